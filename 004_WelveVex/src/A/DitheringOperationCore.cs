@@ -1,0 +1,97 @@
+using ImageMagick;
+using System;
+using System.Collections.Generic;
+using WelveVex.Extension.SMAPI.Operation;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+using Ixtador.Framework.Extensions;
+using Ixtador.Framework.Shapes;
+
+namespace A;
+
+[SmapiCppIgnored]
+internal class DitheringOperationCore : BaseOperation, IOperation, BLE
+{
+    private IList<ScanLayer> inputLayers;
+
+    private IList<IxtadorLayer> outputLayers;
+
+    private YKE context;
+
+    public override OperationType OpeartionType
+    {
+        get
+        {
+            return OperationType.Dithering;
+        }
+    }
+
+    YKE BLE.C
+    {
+        set
+        {
+            context = value;
+        }
+    }
+
+    public DitheringOperationCore()
+    {
+        outputLayers = new List<IxtadorLayer>();
+    }
+
+    IList<IxtadorLayer> BLE.Execute(IList<IxtadorLayer> layers)
+    {
+        D();
+        outputLayers.Clear();
+        if (layers != null)
+        {
+            foreach (IxtadorLayer item in layers)
+            {
+                // Cloned so that each input layer maps to one output layer; shapes that are not
+                // images are carried over by the clone.
+                IxtadorLayer ixtadorLayer = item.CloneUnsafe();
+                foreach (IxtadorShape shape in item.GetDefaultPass().Shapes)
+                {
+                    if (shape.AsIxtadorShape() == IxtadorShapeType.Image)
+                    {
+                        IxtadorImage ixtadorImage = shape as IxtadorImage;
+                        AJE imageData = ixtadorImage.I();
+                        ImageMagick.MagickImage magickImage = null;
+                        // Falls back to decoding the stored bytes only when no image is held in
+                        // memory; if both are empty, the image is skipped.
+                        if (ixtadorImage.F() != null)
+                        {
+                            magickImage = ixtadorImage.F();
+                        }
+                        else if (!imageData.B.IsNullOrEmptyArray())
+                        {
+                            magickImage = imageData.B.I();
+                        }
+                        if (magickImage != null)
+                        {
+                            // Bilevel reduces the image to pure black and white with no dither
+                            // settings chosen here.
+                            magickImage.ColorType = ColorType.Bilevel;
+                            // Replace receives the object it came from, so the original shape also
+                            // ends up changed.
+                            ixtadorImage.Replace(magickImage);
+                            ixtadorLayer.AddAware(ixtadorImage);
+                        }
+                    }
+                }
+                outputLayers.Add(ixtadorLayer);
+            }
+        }
+        return outputLayers;
+    }
+
+    public IList<ScanLayer> GetOutput()
+    {
+        return ALE.A(this, inputLayers);
+    }
+
+    public void SetInput(IList<ScanLayer> layerList)
+    {
+        inputLayers = layerList;
+    }
+}

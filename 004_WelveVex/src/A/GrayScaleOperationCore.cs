@@ -1,0 +1,114 @@
+using ImageMagick;
+using System;
+using System.Collections.Generic;
+using WelveVex.Extension.SMAPI.Operation;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+using Ixtador.Framework.Extensions;
+using Ixtador.Framework.Shapes;
+
+namespace A;
+
+[SmapiCppIgnored]
+internal class GrayScaleOperationCore : BaseOperation, IOperation, BLE
+{
+    private IList<ScanLayer> inputLayers;
+
+    private IList<IxtadorLayer> outputLayers;
+
+    private YKE context;
+
+    private int colors;
+
+    public override OperationType OpeartionType
+    {
+        get
+        {
+            return OperationType.GrayScale;
+        }
+    }
+
+    YKE BLE.C
+    {
+        set
+        {
+            context = value;
+        }
+    }
+
+    public GrayScaleOperationCore()
+    {
+        outputLayers = new List<IxtadorLayer>();
+        // 256 colours matches the default. The other constructor accepts any count without
+        // validating it.
+        colors = 256;
+    }
+
+    public GrayScaleOperationCore(int colors)
+    {
+        outputLayers = new List<IxtadorLayer>();
+        this.colors = colors;
+    }
+
+    IList<IxtadorLayer> BLE.Execute(IList<IxtadorLayer> layers)
+    {
+        D();
+        outputLayers.Clear();
+        if (layers != null)
+        {
+            foreach (IxtadorLayer item in layers)
+            {
+                // The layer is cloned so that the images changed below are added to the copy.
+                // Non-image shapes come only from the clone.
+                IxtadorLayer ixtadorLayer = item.CloneUnsafe();
+                foreach (IxtadorShape shape in item.GetDefaultPass().Shapes)
+                {
+                    if (shape.AsIxtadorShape() == IxtadorShapeType.Image)
+                    {
+                        IxtadorImage ixtadorImage = shape as IxtadorImage;
+                        AJE imageData = ixtadorImage.I();
+                        ImageMagick.MagickImage magickImage = null;
+                        // The image held in memory is preferred over the stored bytes; with
+                        // neither, the image is skipped unchanged.
+                        if (ixtadorImage.F() != null)
+                        {
+                            magickImage = ixtadorImage.F();
+                        }
+                        else if (!imageData.B.IsNullOrEmptyArray())
+                        {
+                            magickImage = imageData.B.I();
+                        }
+                        if (magickImage != null)
+                        {
+                            // FloydSteinberg error diffusion softens the banding that a small
+                            // colour count produces.
+                            QuantizeSettings quantizeSettings = new QuantizeSettings();
+                            quantizeSettings.DitherMethod = DitherMethod.FloydSteinberg;
+                            quantizeSettings.Colors = colors;
+                            magickImage.Quantize(quantizeSettings);
+                            // Alpha is dropped after quantizing, so transparent areas keep their
+                            // underlying colour.
+                            magickImage.HasAlpha = false;
+                            // The same image object is changed in place, so the shape in the
+                            // source layer is also affected.
+                            ixtadorImage.Replace(magickImage);
+                            ixtadorLayer.AddAware(ixtadorImage);
+                        }
+                    }
+                }
+                outputLayers.Add(ixtadorLayer);
+            }
+        }
+        return outputLayers;
+    }
+
+    public IList<ScanLayer> GetOutput()
+    {
+        return ALE.A(this, inputLayers);
+    }
+
+    public void SetInput(IList<ScanLayer> layerList)
+    {
+        inputLayers = layerList;
+    }
+}

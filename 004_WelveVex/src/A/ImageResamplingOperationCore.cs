@@ -1,0 +1,111 @@
+using ImageMagick;
+using System;
+using System.Collections.Generic;
+using WelveVex.Extension.SMAPI.Operation;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+using Ixtador.Framework.Extensions;
+using Ixtador.Framework.Shapes;
+
+namespace A;
+
+[SmapiCppIgnored]
+internal class ImageResamplingOperationCore : BaseOperation, IOperation, BLE
+{
+    private IList<ScanLayer> inputLayers;
+
+    private IList<IxtadorLayer> outputLayers;
+
+    private YKE context;
+
+    private PixelInterpolateMethod interpolateMethod;
+
+    private int width;
+
+    private int height;
+
+    public override OperationType OpeartionType
+    {
+        get
+        {
+            return OperationType.ImageResampling;
+        }
+    }
+
+    YKE BLE.C
+    {
+        set
+        {
+            context = value;
+        }
+    }
+
+    public ImageResamplingOperationCore(int width, int height, PixelInterpolateMethod interpolateMethod)
+    {
+        this.height = height;
+        this.width = width;
+        this.interpolateMethod = interpolateMethod;
+        outputLayers = new List<IxtadorLayer>();
+    }
+
+    public ImageResamplingOperationCore(int width, int height)
+    {
+        this.height = height;
+        this.width = width;
+        // Nearest-neighbour keeps hard pixel edges and adds no new grey levels.
+        interpolateMethod = PixelInterpolateMethod.Nearest;
+        outputLayers = new List<IxtadorLayer>();
+    }
+
+    IList<IxtadorLayer> BLE.Execute(IList<IxtadorLayer> layers)
+    {
+        D();
+        outputLayers.Clear();
+        if (layers != null)
+        {
+            foreach (IxtadorLayer item in layers)
+            {
+                IxtadorLayer ixtadorLayer = item.CloneUnsafe();
+                foreach (IxtadorShape shape in item.GetDefaultPass().Shapes)
+                {
+                    if (shape.AsIxtadorShape() == IxtadorShapeType.Image)
+                    {
+                        IxtadorImage ixtadorImage = shape as IxtadorImage;
+                        AJE imageData = ixtadorImage.I();
+                        ImageMagick.MagickImage magickImage = null;
+                        if (ixtadorImage.F() != null)
+                        {
+                            magickImage = ixtadorImage.F();
+                        }
+                        else if (!imageData.B.IsNullOrEmptyArray())
+                        {
+                            magickImage = imageData.B.I();
+                        }
+                        if (magickImage != null)
+                        {
+                            // Resizes to exactly width by height with no aspect-ratio lock. Zero
+                            // or negative sizes are not checked here.
+                            magickImage.InterpolativeResize(width, height, interpolateMethod);
+                            // The image is changed in place, so the shape in the input layer also
+                            // ends up resized.
+                            ixtadorImage.Replace(magickImage);
+                            ixtadorLayer.AddAware(ixtadorImage);
+                        }
+                    }
+                }
+                outputLayers.Add(ixtadorLayer);
+            }
+        }
+        return outputLayers;
+    }
+
+    public IList<ScanLayer> GetOutput()
+    {
+        return ALE.A(this, inputLayers);
+    }
+
+    public void SetInput(IList<ScanLayer> layerList)
+    {
+        inputLayers = layerList;
+    }
+}

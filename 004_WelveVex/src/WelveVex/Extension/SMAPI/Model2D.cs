@@ -1,0 +1,717 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+using Ixtador.Framework.Shapes;
+
+namespace WelveVex.Extension.SMAPI
+{
+    public class Model2D
+    {
+        private IList<IxtadorLayer> _layerList;
+        private Matrix _transformationMatrix;
+        private List<IxtadorPoint> _tightBoundaryPoints;
+
+        /// <summary>
+        /// 构造方法一
+        /// </summary>
+        /// <param name="operationQueue">操作队列，将Graph</param>
+        public Model2D(Operation.OperationQueue operationQueue)
+        {
+            _transformationMatrix = new Matrix();
+            Initial(operationQueue);
+        }
+
+        /// <summary>
+        /// 构造方法二
+        /// </summary>
+        /// <param name="operationQueue">操作队列，将Graph队列中的元素变换后添加到记录器中</param>
+        /// <param name="transformationMatrix">变换矩阵</param>
+        public Model2D(Operation.OperationQueue operationQueue, Matrix transformationMatrix)
+        {
+            // The matrix is kept by reference, so later Move, Rotate and Scale calls change the
+            // caller's instance too.
+            _transformationMatrix = transformationMatrix;
+            Initial(operationQueue);
+        }
+
+        /// <summary>
+        /// Each access transforms and converts all layers again.
+        /// </summary>
+        public IList<ScanLayer> ScanLayerList { get => ScanLayerConvertor.ToScanLayer(LayerList); }
+
+        /// <summary>
+        /// 变换后的图形列表（仅支持2维图形）
+        /// </summary>
+        internal IList<IxtadorLayer> LayerList => GetTransformedLayers();
+
+        public RectangleF BoundingRectangle
+        {
+            get
+            {
+                var region = new RectangleF();
+                if (LayerList != null)
+                {
+                    var rect = new IxtadorRectangle();
+                    if (LayerList.GetBoundingRectangle(rect))
+                    {
+                        region.X = (float)rect.Left;
+                        // Y is taken from Bottom, not Top.
+                        region.Y = (float)rect.Bottom;
+                        region.Width = rect.Width;
+                        region.Height = rect.Height;
+                    }
+                }
+                return region;
+            }
+        }
+
+        public IList<Point3D> TightBoundary
+        {
+            get
+            {
+                CalculateTightBoundary();
+                if (_tightBoundaryPoints != null)
+                {
+                    return ConvertPoints(_tightBoundaryPoints);
+                }
+                return null;
+            }
+        }
+
+        public DistanceUnit Unit { get; set; }
+
+        public float MaximumSegmentationError { get; set; }
+
+        private void Transform(List<IxtadorShape> shapes)
+        {
+            // GDI+ stores the matrix as M11, M12, M21, M22, OffsetX, OffsetY, so indices 0 to 3
+            // are the linear part and 4 and 5 the translation.
+            float reserveRatio = _transformationMatrix.Elements[0];
+            float verticalMirrorAndReserveRatio = _transformationMatrix.Elements[1];
+
+            float horizontalMirrorAndReserveRatio = _transformationMatrix.Elements[2];
+            float horizontalAndVerticalMirrorAndReserveRatio = _transformationMatrix.Elements[3];
+
+            float matrixMoveX = _transformationMatrix.Elements[4];
+            float matrixMoveY = _transformationMatrix.Elements[5];
+
+
+            foreach (var shape in shapes)
+            {
+                switch (shape.ShapeType)
+                {
+                    case IxtadorShapeType.Polyline:
+                        TransformPoly(shape as IxtadorPolyline, reserveRatio, verticalMirrorAndReserveRatio,
+                            horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
+                        break;
+                    case IxtadorShapeType.Dot:
+                        var dot = (IxtadorDot)shape;
+                        var dotPointX = dot.X;
+                        var dotPointY = dot.Y;
+                        dot.X = (float)(dotPointX * reserveRatio + dotPointY * verticalMirrorAndReserveRatio+ matrixMoveX);
+                        dot.Y = (float)(dotPointX * verticalMirrorAndReserveRatio + dotPointY * horizontalAndVerticalMirrorAndReserveRatio + matrixMoveY);
+                        break;
+                    case IxtadorShapeType.Line:
+                        var line = (IxtadorLine)shape;
+                        line.Start.MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                            horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
+                        line.End.MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                            horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
+                        break;
+                    // Only PixelPoints 1 to 4 are transformed here; index 0 is left as it is.
+                    case IxtadorShapeType.Image:
+                        var image = shape as IxtadorImage;
+                        var svgIMG = image.ExplodeContent as Operation.SVGExplodeContent_IMG;
+                        if (svgIMG != null)
+                        {
+                            svgIMG.PixelPoints[1].MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                                horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
+                            svgIMG.PixelPoints[2].MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                                horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
+                            svgIMG.PixelPoints[3].MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                                horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
+                            svgIMG.PixelPoints[4].MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                                horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
+                        }
+                        break;
+                    default:
+                        break;
+                }
+            }
+        }
+
+        private void TransformPoly(IxtadorPolyline poly, float reserveRatio, float verticalMirrorAndReserveRatio,
+            float horizontalMirrorAndReserveRatio, float horizontalAndVerticalMirrorAndReserveRatio, float MovingDistanceX, float MovingDistanceY)
+        {
+            foreach (var point in poly.Points)
+            {
+                point.MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                    horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, MovingDistanceX, MovingDistanceY);
+            }
+        }
+
+        /// <summary>
+        /// Builds new clones on every call, so each read of LayerList transforms the whole job
+        /// again and never changes _layerList. Returns null only when the matrix is null.
+        /// </summary>
+        private IList<IxtadorLayer> GetTransformedLayers()
+        {
+            List<IxtadorLayer> bmps = null;
+
+            if (_transformationMatrix != null)
+            {
+                bmps = new List<IxtadorLayer>();
+                IxtadorLayer bmp = null;
+                if (_layerList != null)
+                {
+
+                    foreach (var curLayer in _layerList)
+                    {
+                        // Clone copies only the layer state, so the Shapes list is rebuilt below
+                        // before the transform is applied; otherwise the source shapes would be
+                        // moved.
+                        bmp = curLayer.Clone() as IxtadorLayer;
+
+                        //注意：Clone后，copy仍与cur共享Shapes（即只复制了state，未复制Shapes）
+                        IList<IxtadorShape> curShapes = curLayer.Shapes;
+                        List<IxtadorShape> newShapes = new List<IxtadorShape>();
+                        for (int j = 0; j < curShapes.Count; j += 1)
+                        {
+                            var curShape = curShapes[j];
+                            switch (curShape.ShapeType)
+                            {
+                                case IxtadorShapeType.Polyline:
+                                case IxtadorShapeType.Dot:
+                                case IxtadorShapeType.Line:
+                                case IxtadorShapeType.Image:
+                                    newShapes.Add(curShape.Clone() as IxtadorShape);
+                                    break;
+                                default:
+                                    // Any shape that is not a primitive is exploded into
+                                    // primitives within MaximumSegmentationError, because
+                                    // Transform and CalculateTightBoundary only handle polylines,
+                                    // dots, lines and images.
+                                    newShapes.AddRange(curShape.ExplodeShape(Operation.ExplodeMode.UnPlay, MaximumSegmentationError));
+                                    break;
+                            }
+                        }
+                        this.Transform(newShapes);
+                        //此时newShapes已是变换后的shapes，同时注意：同一个shape上的pen与brush引用关系，也在Clone深拷贝时被保留了，因此在变换后，自动也得到了相应更新
+
+                        bmp.Shapes = newShapes;
+
+                        bmps.Add(bmp);
+                    }
+                }
+            }
+
+            return bmps;
+        }
+
+        private IList<Point3D> ConvertPoints(IList<IxtadorPoint> points)
+        {
+            var result = new List<Point3D>();
+
+            float reserveRatio = _transformationMatrix.Elements[0];
+            float verticalMirrorAndReserveRatio = _transformationMatrix.Elements[1];
+
+            float horizontalMirrorAndReserveRatio = _transformationMatrix.Elements[2];
+            float horizontalAndVerticalMirrorAndReserveRatio = _transformationMatrix.Elements[3];
+
+            float matrixMoveX = _transformationMatrix.Elements[4];
+            float matrixMoveY = _transformationMatrix.Elements[5];
+
+            foreach (var point in points)
+            {
+                var point3D = new Point3D(point.X, point.Y, point.Z);
+                point3D.MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                    horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
+                result.Add(point3D);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 根据变换后的图形列表，来计算出最小凸多边形（支持2维图形）
+        /// </summary>
+        private void CalculateTightBoundary()
+        {
+            // The outline is computed only once, while the field is null, and that result is
+            // reused by later reads.
+            if (_tightBoundaryPoints == null)
+            {
+                var layers = LayerList;
+                var points = new List<PointF>();
+                foreach (var layer in layers)
+                {
+                    foreach (var curShape in layer.Shapes)
+                    {
+                        switch (curShape.ShapeType)
+                        {
+                            case IxtadorShapeType.Polyline:
+                                var poly = (IxtadorPolyline)curShape;
+                                foreach (var point in poly.Points)
+                                {
+                                    points.Add(new PointF((float)point.X, (float)point.Y));
+                                }
+                                break;
+                            case IxtadorShapeType.Dot:
+                                var dot = (IxtadorDot)curShape;
+                                points.Add(new PointF(dot.X, dot.Y));
+                                break;
+                            case IxtadorShapeType.Line:
+                                var line = (IxtadorLine)curShape;
+                                points.Add(new PointF((float)line.Start.X, (float)line.Start.Y));
+                                points.Add(new PointF((float)line.End.X, (float)line.End.Y));
+                                break;
+                            case IxtadorShapeType.Image:
+                                var img = (IxtadorImage)curShape;
+                                points.Add(new PointF((float)img.Point.X, (float)img.Point.Y));
+                                points.Add(new PointF(((float)img.Point.X + (float)img.Width), (float)img.Point.Y));
+                                points.Add(new PointF(((float)img.Point.X + (float)img.Width), (float)img.Point.Y + (float)img.Height));
+                                points.Add(new PointF(((float)img.Point.X), (float)img.Point.Y + (float)img.Height));
+                                break;
+                            default:
+                                break;
+                        }
+                    }
+                }
+
+                var tightBoundaryPointF = ConvexHull(points);
+                _tightBoundaryPoints = new List<IxtadorPoint>();
+                // An empty point set leaves an empty list rather than null, so TightBoundary then
+                // returns an empty list.
+                if (tightBoundaryPointF != null && tightBoundaryPointF.Count > 0)
+                {
+                    foreach (PointF p in tightBoundaryPointF)
+                    {
+                        _tightBoundaryPoints.Add(new IxtadorPoint(p.X, p.Y, Utility.FLOAT_PLACE_HOLDER));
+                    }
+                    // The first hull point is appended again so the outline is returned as a
+                    // closed ring.
+                    _tightBoundaryPoints.Add(new IxtadorPoint(tightBoundaryPointF[0].X, tightBoundaryPointF[0].Y, Utility.FLOAT_PLACE_HOLDER));
+                }
+            }
+        }
+
+        /// <summary>
+        /// 使用旋转卡壳算法
+        /// </summary>
+        /// <returns></returns>
+        /// <param name="points">Points.</param>
+        private static IList<PointF> ConvexHull(List<PointF> points)
+        {
+            var stack = new List<PointF>();
+            // Empty or null input returns an empty list.
+            if (points != null && points.Count > 0)
+            {
+                bool is_reserve = true;
+                if (is_reserve == true)
+                {
+                    // Duplicates are removed before sorting; repeated points would give zero cross
+                    // products and could stay in the chains.
+                    points = points.UnRepeat();
+                }
+                //1.按point.x从小到大给点排序，确定下和上 
+
+                points.Sort((point1, point2) =>
+                {
+                    if (point1.X == point2.X)
+                        return point1.Y.CompareTo(point2.Y);
+                    else
+                        return point1.X.CompareTo(point2.X);
+                });
+
+                //2 deal down   
+                int count_up = 0, count_down = 0;
+                // One list is built from both ends: the upper chain grows at the tail and the
+                // lower chain grows at the head, and they share the first point visited.
+                for (int i = points.Count - 1; i >= 0; i--)
+                {
+                    var point = points[i];
+                    while (count_up >= 2)
+                    {
+                        var top = stack.PeekLast();
+                        // The tail point is kept only while the turn is strictly negative;
+                        // collinear and positive turns pop it.
+                        if (top.Minus(stack[stack.Count - 2]).CutProduct(point.Minus(top)) < 0)
+                        {
+                            break;
+                        }
+                        stack.RemoveAt(stack.Count - 1);
+                        count_up -= 1;
+                    }
+                    stack.PushLast(point);
+                    count_up += 1;
+
+                    while (count_down >= 2)
+                    {
+                        var bottom = stack.PeekFirst();
+                        // The head works the same way with the opposite sign, because it runs in
+                        // the other direction.
+                        if (bottom.Minus(stack[1]).CutProduct(point.Minus(bottom)) > 0)
+                        {
+                            break;
+                        }
+                        stack.RemoveAt(0);
+                        count_down -= 1;
+                    }
+                    // The first point is already in the list from the tail push, so it is not
+                    // pushed at the head a second time.
+                    if (count_down > 0)
+                    {
+                        stack.PushFirst(point);
+                    }
+                    count_down += 1;
+                }
+                // The leftmost point ends up at both ends of the list, so one copy is removed. For
+                // a single distinct point this leaves the list empty.
+                stack.RemoveAt(stack.Count - 1);
+            }
+            return stack;
+        }
+
+        private void Initial(Operation.OperationQueue operationQueue)
+        {
+            if (operationQueue != null)
+            {
+                Unit = operationQueue.Unit;
+
+                // Layers are generated from the queue only when it has none yet. The unit is read
+                // from the queue before that step.
+                if (operationQueue.Layers == null)
+                {
+                    SVGUnitConverter.ConvertOperationQueue(operationQueue);
+                }
+                _layerList = operationQueue.Layers;
+            }
+
+            if (_layerList == null)
+            {
+                // An empty list keeps every later loop and bounding box call free of null checks.
+                _layerList = new List<IxtadorLayer>();
+            }
+
+            // This must run after _layerList is assigned, because it fills the pixel data of the
+            // image shapes in that list.
+            this.ReplaceImgToImg2D(_layerList);
+        }
+
+        private void ReplaceImgToImg2D(IList<IxtadorLayer> layerList)
+        {
+            foreach (var curLayer in layerList)
+            {
+                IList<IxtadorShape> curShapes = curLayer.Shapes;
+                foreach (var curShape in curShapes)
+                {
+                    if (curShape.ShapeType == IxtadorShapeType.Image)
+                    {
+                        var img = curShape as IxtadorImage;
+                        Operation.SVGExplodeContent_IMG info = img.ExplodeContent as Operation.SVGExplodeContent_IMG;
+                        if (info != null)
+                        {
+                            float resolution = info.XResolution;
+                            float scale = info.Scale;
+                            PixelModulation pixelModulation = info.Pixelmodulation;
+
+                            var imgWidth = (double)(resolution * img.Width);
+                            var imgHeight = (double)(scale * img.Height);
+                            // This caps the pixel count at 30000. For example, 300 x 200 = 60000
+                            // gives a ratio of 2, so each side is divided by √2 to 212.1 x 141.4.
+                            // Ceiling that gives 213 x 142, which is 30246, slightly above the
+                            // cap.
+                            var maxSize = 30000;
+                            if (imgHeight * imgWidth > maxSize)
+                            {
+                                double ratio = (imgHeight * imgWidth) / maxSize;
+                                imgHeight = imgHeight / Math.Sqrt(ratio);
+                                imgWidth = imgWidth / Math.Sqrt(ratio);
+                            }
+                            imgHeight=(int)Math.Ceiling(imgHeight);
+                            imgWidth=(int)Math.Ceiling(imgWidth);
+                            if (pixelModulation == PixelModulation.EVENMODULING || pixelModulation == PixelModulation.ODDMODULING)
+                            {
+                                // This rounds each side up to a multiple of 8 for the two
+                                // modulation modes. For example, 213 becomes 216, 142 becomes 144,
+                                // and 144 stays 144 because the outer % 8 makes the padding zero.
+                                imgHeight = imgHeight + (8 - (imgHeight % 8)) % 8;
+                                imgWidth = imgWidth + (8 - (imgWidth % 8)) % 8;
+                            }
+                            Bitmap srcBmp = new Bitmap((int)imgWidth, (int)imgHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+
+                            Graphics g = Graphics.FromImage(srcBmp);
+                            g.CompositingMode = CompositingMode.SourceCopy;
+                            g.CompositingQuality = CompositingQuality.HighQuality;
+                            g.SmoothingMode = SmoothingMode.HighQuality;
+                            g.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                            g.PixelOffsetMode = PixelOffsetMode.Half;
+                            var img2D = img.Image;
+                            // The whole source image is stretched to fill the new bitmap, so the
+                            // source aspect ratio is not kept once padding is added.
+                            g.DrawImage(img2D, new Rectangle(0, 0, (int)imgWidth, (int)imgHeight), 0, 0, img2D.Width, img2D.Height, GraphicsUnit.Pixel);
+                            g.Dispose();
+                            // The bitmap is 24bpp, but it is read as 32bpp ARGB, so GDI+ converts
+                            // the pixels on lock.
+                            var data = srcBmp.LockBits(new Rectangle(0, 0, srcBmp.Width, srcBmp.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                           
+                            this.FillArrayDataField(info, img.Point, data);
+                            srcBmp.Dispose();
+                            srcBmp = null;
+                        }
+                    }
+                }
+            }
+        }
+
+        private void FillArrayDataField(Operation.SVGExplodeContent_IMG info, IxtadorPoint point, System.Drawing.Imaging.BitmapData bmpFileData)
+        {
+            float[] pixelArray = null;
+            if (info!=null)
+            {
+                int width = bmpFileData.Width;
+                int height = bmpFileData.Height;
+                float distanceX = info.XResolution;
+                float distanceY = info.Scale;
+                // Five floats are reserved per pixel.
+                pixelArray = new float[(width * height) * 5];
+                // The third value starts at 300 and grows by 0.01 for each pixel written, row by
+                // row.
+                float averageColour = 300f;
+                for (int y = 0; y < height; y += 1)
+                {
+                    // Pixel positions start at the image point. X steps by XResolution and Y steps
+                    // by Scale, the same factors used to size the bitmap.
+                    var dy = (float)point.Y + (y * distanceY);
+                    for (int x = 0; x < width; x += 1)
+                    {
+                        var dx = (float)point.X + (x * distanceX);
+
+                        int pixelIndex = y * width + x;
+                        pixelArray[pixelIndex] = dx;
+                        pixelArray[pixelIndex + 1] = dy;
+                        pixelArray[pixelIndex + 2] = averageColour;
+                        averageColour += 0.01f;
+                    }
+                }
+            }
+            info.ArrayData = pixelArray;
+        }
+
+        /// <summary>
+        /// 移动图形
+        /// </summary>
+        /// <param name="dx">沿X方向移动的距离（单位1微米）</param>
+        /// <param name="dy">沿Y方向移动的距离（单位1微米）</param>
+        public void Move(float dx, float dy)
+        {
+            float m11 = _transformationMatrix.Elements[0];
+            float m12 = _transformationMatrix.Elements[1];
+            float m21 = _transformationMatrix.Elements[2];
+            float m22 = _transformationMatrix.Elements[3];
+
+            var div = m11 * m22 - m21 * m12;
+            // The offset is mapped through the inverse of the linear part because Translate
+            // prepends by default. That way the job moves by exactly dx, dy in output coordinates.
+            // For example, with a uniform scale of 2, dx = 10 becomes 5 before prepending, which
+            // gives 10 after the matrix. When the determinant is 0, the offset is used as given.
+            if (div != 0)
+            {//1〕先求矩阵的逆矩阵；[a,b;c,d].(-1)=              
+                //1/(a*d-c*b)              
+                //[d,-b;-c,a]              
+                //2〕再用逆矩阵乘结果；[x;y]=[a'd'b'c'e'f']*[u;v]=[a'u+c'v+e';b'u+d'v+f']              
+
+                var dx_div = (m22 * dx - m12 * dy) / div;
+                var dy_div = (-m21 * dx + m11 * dy) / div;
+                dx = dx_div;
+                dy = dy_div;
+
+            }
+            _transformationMatrix.Translate(dx, dy);
+        }
+
+        /// <summary>
+        /// 旋转
+        /// </summary>
+        /// <param name="angle">角度（以x轴为基准，顺时针为正方向）</param>
+        public void Rotate(float angle)
+        {
+            Rotate(angle, ReferencePositionType.BoundCenter);
+        }
+
+        /// <summary>
+        /// 以referenceStyle为中心点进行旋转
+        /// </summary>
+        /// <param name="angle"></param>
+        /// <param name="referenceStyle"></param>
+        public void Rotate(float angle, WelveVex.ScanDevice.Base.ReferencePositionType referenceStyle)
+        {
+
+            // The reference point is taken from the transformed layers, so it is in output
+            // coordinates.
+            var layerList = GetTransformedLayers();
+
+            var referencePoint = layerList.GetReferencePoint(referenceStyle);
+            if (referencePoint != null)
+            {
+                Rotate(angle, referencePoint.ToPoint3D());
+            }
+
+        }
+
+        /// <summary>
+        /// 旋转角度
+        /// </summary>
+        /// <param name="angle">角度，以x轴为基准，顺时针为正方向</param>
+        /// <param name="referencePoint">旋转中心</param>
+        public void Rotate(float angle, Point3D referencePoint)
+        {
+            // All three steps are prepended, so the last one prepended acts on the points first.
+            _transformationMatrix.Translate(-referencePoint.X, -referencePoint.Y, MatrixOrder.Prepend);
+            _transformationMatrix.Rotate(angle * 180 / 3.14f, MatrixOrder.Prepend);
+            _transformationMatrix.Translate(referencePoint.X, referencePoint.Y, MatrixOrder.Prepend);
+
+        }
+
+        /// <summary>
+        /// 缩放,根据
+        /// </summary>
+        /// <param name="scaleX"></param>
+        /// <param name="scaleY"></param>
+        public void Scale(float scaleX, float scaleY)
+        {
+            Scale(scaleX, scaleY, ReferencePositionType.BoundCenter);
+        }
+
+        public void Scale(float scaleX, float scaleY, ReferencePositionType referenceStyle)
+        {
+            var layerList = GetTransformedLayers();
+
+            // This returns without changing anything when no reference point can be found, for
+            // example when the layers are empty.
+            var referencePoint = layerList.GetReferencePoint(referenceStyle);
+            if (referencePoint != null)
+            {
+                //1、移动到目标坐标系原点，即:the_matrix.translate(-targetPosition.x, -targetPosition.y);
+                _transformationMatrix.Translate(-referencePoint.X, -referencePoint.Y, MatrixOrder.Prepend);
+                //2、相对新原点进行缩放
+                _transformationMatrix.Scale(scaleX, scaleY, MatrixOrder.Prepend);
+                //3、还原至正常坐标系，即:the_matrix.translate(targetPosition.x, targetPosition.y);
+                _transformationMatrix.Translate(referencePoint.X, referencePoint.Y, MatrixOrder.Prepend);
+            }
+        }
+
+        /// <summary>
+        /// 根据全局坐标值的大小，来定比例
+        /// </summary>
+        /// <param name="rectangle"></param>
+        /// <param name="maintainAspectRatio">尺寸按指定的长宽等比缩放</param>
+        public void Scale(RectangleF rectangle, bool maintainAspectRatio)
+        {
+            IxtadorRectangle globalSize = new IxtadorRectangle();
+            // The scale ratios come from the untransformed layers, not from the current matrix
+            // result.
+            if (_layerList.GetBoundingRectangle(globalSize))
+            {
+                float scaleWidth = rectangle.Width / (float)globalSize.Width;
+                float scaleHeight = rectangle.Height / (float)globalSize.Height;
+                if (maintainAspectRatio)
+                {
+                    // The larger ratio is chosen, so the result covers the rectangle in both
+                    // directions. For example, 100 x 50 into 200 x 200 gives 2 and 4, so 4 is used
+                    // and the result is 400 x 200.
+                    float zoom = scaleWidth > scaleHeight ? scaleWidth : scaleHeight;
+                    scaleWidth = zoom;
+                    scaleHeight = zoom;
+                }
+
+                // Matrix.Scale prepends by default, so it scales the source coordinates before any
+                // existing transform.
+                _transformationMatrix.Scale(scaleWidth, scaleHeight);
+
+                var point = _layerList.GetReferencePoint(ReferencePositionType.BoundCenter);
+                if (point != null)
+                {
+                    // The centre offset is measured from the untransformed bound centre to the
+                    // rectangle centre, and then passed to Move in output units.
+                    var distanceX = rectangle.X + rectangle.Width / 2f - point.X;
+                    var distanceY = rectangle.Y + rectangle.Height / 2f - point.Y;
+
+                    Move((float)distanceX, (float)distanceY);
+                }
+
+
+            }
+
+        }
+
+        /// <summary>
+        /// 调整图形上的全局宽高
+        /// </summary>
+        /// <param name="width"></param>
+        /// <param name="height"></param>
+        public void Resize(float width, float height)
+        {
+            Resize(width, height, ReferencePositionType.BoundCenter);
+        }
+
+
+        /// <summary>
+        /// 调整图形上的全局宽高，based on referenceStyle
+        /// </summary>
+        /// <param name="width"></param>
+        /// <param name="height"></param>
+        /// <param name="referenceStyle"></param>
+        public void Resize(float width, float height, ReferencePositionType referenceStyle)
+        {
+            IxtadorRectangle globalSize = new IxtadorRectangle();
+            if (_layerList.GetBoundingRectangle(globalSize))
+            {
+                var globalWidth = globalSize.Width;
+                var globalHeight = globalSize.Height;
+                // A zero extent, such as a horizontal line or a single dot, is skipped to avoid
+                // dividing by zero. That means no scaling at all, even along the other axis.
+                if (!(globalWidth == 0 || globalHeight == 0))
+                {
+                    float scaleWidth = (float)(width / globalWidth);
+                    float scaleHeight = (float)(height / globalHeight);
+                    Scale(scaleWidth, scaleHeight, referenceStyle);
+                }
+            }
+        }
+
+
+
+
+        /// <summary>
+        /// 以指定的部件为参考点，平移至指定点处
+        /// </summary>
+        /// <param name="referenceStyle"></param>
+        /// <param name="refPosition"></param>
+        public void MoveTo(ReferencePositionType referenceStyle, Point3D refPosition)
+        {
+            // Each read of LayerList rebuilds the transformed clones.
+            if (LayerList != null)
+            {
+                var curPosition = LayerList.GetReferencePoint(referenceStyle: referenceStyle);
+                if ((curPosition != null) && (refPosition != null))
+                {
+                    Move(refPosition.X - curPosition.X, refPosition.Y - curPosition.Y);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The live instance is returned, not a copy, so changes made by the caller affect this
+        /// model.
+        /// </summary>
+        public Matrix GetTransformationMatrix()
+        {
+            return _transformationMatrix;
+        }
+
+
+    }
+}

@@ -1,0 +1,18 @@
+using WelveVex.ScanDevice.Base;
+
+namespace WelveVex.Extension.SMAPI.Operation;
+
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// Which primitives an explode keeps. Each member carries SmapiCppIncluded, so a new member needs
+/// the same attribute to be marked the same way.
+/// </summary>
+public enum ExplodeMode
+{
+
+	[SmapiCppIncluded]
+	DotsAndPolylines,
+	[SmapiCppIncluded]
+	DotsLinesPolylinesAndArcs
+}

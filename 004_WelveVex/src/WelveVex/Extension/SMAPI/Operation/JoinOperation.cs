@@ -1,0 +1,196 @@
+using System.Collections.Generic;
+
+using Ixtador.Framework;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Algorithms;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+
+namespace WelveVex.Extension.SMAPI.Operation
+{
+    /// <summary>
+    /// Join 수행 시 입력된 만큼의 Gap는 Join 시키도록 개선한 Operation
+    /// CPP Export에서 불필요한 독자 UI에서 쓰이는 클래스는 제외시킴. Java에서 쓰이지 않는 클래스는 빌드가능
+    /// </summary>
+    [SmapiCppIgnoredAttribute]
+    public class JoinOperation : BaseOperation, IOperation, IExtension
+    {
+        #region << Private Value's >>
+
+        private IList<ScanLayer> inputList;
+
+        private IList<IxtadorLayer> resultList;
+
+        private ClosingOption option;
+
+        private ExtensionContext context;
+
+        private float joiningTolerance;
+
+        #endregion
+
+        #region << Constructor/Destructor >>
+
+        public JoinOperation()
+        {
+            this.resultList = new List<IxtadorLayer>();
+
+            // The tolerance stays at float.MinValue until a constructor or the property sets it.
+            // The option defaults to MakeClosedContour unless a ClosingType is given.
+            this.joiningTolerance = float.MinValue;
+            this.option = ClosingOption.MakeClosedContour;
+        }
+
+        public JoinOperation(float joiningTolerance)
+            : this()
+        {
+            this.joiningTolerance = joiningTolerance;
+        }
+
+        public JoinOperation(ClosingType closingType, float joiningTolerance)
+            : this(joiningTolerance)
+        {
+            this.option = GetClosingOption(closingType);
+        }
+
+        #endregion
+
+        #region << Public Properties >>
+
+        /// <summary>
+        /// 해당 Operation의 형식
+        /// </summary>
+        public override OperationType OpeartionType
+        {
+            get
+            {
+                return OperationType.Join;
+            }
+        }
+
+        public float JoiningTolerance
+        {
+            get
+            {
+                return this.joiningTolerance;
+            }
+
+            set
+            {
+                this.joiningTolerance = value;
+            }
+        }
+
+        ExtensionContext IExtension.Context
+        {
+            set
+            {
+                this.context = value;
+            }
+        }
+
+        #endregion
+
+        #region << Public Method's >>
+
+        public IList<ScanLayer> GetOutput()
+        {
+            return GetLayerListAsScanLayerList(this, this.inputList);
+        }
+
+        public void SetInput(IList<ScanLayer> layerList)
+        {
+            this.inputList = layerList;
+        }
+
+        private void DraftProcess1(IList<IxtadorLayer> layerList)
+        {
+            if (layerList != null)
+            {
+                foreach (IxtadorLayer aLayer in layerList)
+                {
+                    IxtadorLayer tmpLayer = IxtadorObjectFactory.vDupLayer(aLayer);
+
+                    this.resultList.Add(tmpLayer);
+                }
+            }
+        }
+
+        private void DraftProcess2(IList<IxtadorLayer> layerList)
+        {
+            if (layerList != null)
+            {
+                foreach (IxtadorLayer aLayer in layerList)
+                {
+                    IxtadorLayer tmpLayer = IxtadorObjectFactory.vDupLayer(aLayer);
+
+                    GapCloserElevationInfo outputInfo = new GapCloserElevationInfo();
+                    GapCloseResult result = ClosingProcess.Process(aLayer.LayerShapes, this.joiningTolerance,
+                                                                   option, outputInfo);
+                    tmpLayer.AddShape(result.polylineList);
+
+                    this.resultList.Add(tmpLayer);
+                }
+            }
+        }
+
+        #endregion
+
+        #region << IExtension Interface Method's >>
+
+        /// <summary>
+        /// All shapes from all input layers are merged into one output layer. A null layerList
+        /// returns resultList without adding anything. This method does not clear resultList
+        /// itself.
+        /// </summary>
+        IList<IxtadorLayer> IExtension.Execute(IList<IxtadorLayer> layerList)
+        {
+            base.__Init();
+
+            if (layerList != null)
+            {
+                IxtadorLayer tmpLayer = IxtadorObjectFactory.CreateIxtadorLayer();
+                tmpLayer.Name = "Temp_Layer";
+
+                List<IxtadorShape> outputShapeList = new List<IxtadorShape>();
+
+                GapClosingFailures failues = new GapClosingFailures();
+
+                // Layers are prepared before their shapes are collected, and gap closing runs on
+                // the collected list.
+                Utils.PrepareLayerList(layerList);
+                IList<IxtadorShape> newShapesList = Utils.GetShapeList(layerList);
+
+                // failues receives the closing failures but is not read afterwards.
+                GapClosingResult result = GapClosingProcess.Process(newShapesList, this.joiningTolerance, this.option, failues);
+                if (result != null)
+                {
+                    // The closing shapes are added first and the remaining shapes after them, so
+                    // this order is the order in the output layer.
+                    foreach (GapCloseShapeInfo aInfo in result.gapCloseShapeInfo)
+                    {
+                        outputShapeList.Add(aInfo.gapCloseLineShape);
+                    }
+
+                    foreach (IxtadorShape aShape in result.shapeList)
+                    {
+                        outputShapeList.Add(aShape);
+                    }
+                }
+                else
+                {
+                    outputShapeList.AddRange(newShapesList);
+                }
+
+                tmpLayer.AddShape(outputShapeList);
+
+                this.resultList.Add(tmpLayer);
+            }
+
+            return this.resultList;
+        }
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using Ixtador.Framework;
+using WelveVex.ScanDevice;
+using Ixtador.Framework.Shapes;
+using WelveVex.ScanDevice.Base;
+
+namespace WelveVex.Extension.SMAPI.Operation
+{
+    /// <summary>
+    /// Rotates every shape on all layers around a single center point. Image shapes also have their
+    /// corner polygon rotated so the outline follows the content.
+    /// </summary>
+    [SmapiCppIgnored]
+    public class RotateOperation : BaseOperation, IOperation, IExecuteOperation {
+        IList<ScanLayer> inputScanLayerList;
+        IList<IxtadorLayer> outputIxtadorLayerList = new List<IxtadorLayer>();
+
+        float angle;
+        ReferencePositionStyle referencePositionStyle = DefaultValue.RotateOperation_ReferencePositionStyle;
+        Point3D referencePoint;
+        OperationContext operationContext;
+
+        public RotateOperation(float angle) {
+            // The incoming angle is converted by the ratio Divider / Multiplier, computed in
+            // double to limit rounding before the cast back to float.
+            this.angle = (float) ((double) angle * DefaultValue.RotateOperation_Divider /  DefaultValue.RotateOperation_Multiplier);
+            // Null means the center comes from referencePositionStyle rather than an explicit
+            // point.
+            this.referencePoint = null;
+        }
+
+        public RotateOperation(float angle, ReferencePositionType referencePositionType): this(angle) {
+            this.referencePositionStyle = HelperUtilities.ToReferencePositionStyle(referencePositionType);
+        }
+
+        public RotateOperation(float angle, Point3D referencePoint) : this(angle) {
+            if (referencePoint != null) {
+                // A private copy, so later changes to the caller's point do not move the rotation
+                // center.
+                this.referencePoint = new Point3D();
+                this.referencePoint.Copy(referencePoint);
+            }
+        }
+
+        public override OperationType OpeartionType {
+            get {
+                return DefaultValue.RotateOperation_OpeartionType;
+            }
+        }
+
+        OperationContext IExecuteOperation.Context {
+            set {
+                operationContext = value;
+            }
+        }
+
+        #region Output/Input Processing Members
+
+        public IList<ScanLayer> GetOutput() {
+            return DispatchHelper.GetOutput(this, inputScanLayerList);
+        }
+
+
+        public void SetInput(IList<ScanLayer> layerList) {
+            inputScanLayerList = layerList;
+        }
+
+
+        #endregion
+
+        #region IOperation Members
+
+        IList<IxtadorLayer> IExecuteOperation.Execute(IList<IxtadorLayer> ixtadorLayerList) {
+
+            Consume();
+
+            if (ixtadorLayerList != null) {
+                IxtadorPoint centerPoint = DispatchHelper.GetReferencePoint(referencePositionStyle, ixtadorLayerList, referencePoint);
+                // If no center can be found, nothing is rotated or emitted, and the result is the
+                // empty list.
+                if (centerPoint != null) {
+                    foreach (IxtadorLayer ixtadorLayer in ixtadorLayerList) {
+                        IxtadorShapeProvider.RotateShapes(ixtadorLayer.Shapes, angle, centerPoint);
+                        foreach (IxtadorShape shape in ixtadorLayer.Shapes) {
+                            if (shape is IxtadorImage &&  shape.ShapeType == IxtadorShapeType.IMAGE) {
+                                var polygon = ((IxtadorImage)shape).GetPolygon();
+                                if (polygon != null) {
+                                    Point3D tempPoint = null;
+                                    if (referencePoint != null) {
+                                        tempPoint = new Point3D(referencePoint.X, referencePoint.Y, referencePoint.Z);
+                                    } else {
+                                        // The reference point is recomputed for every image, after
+                                        // the shapes of this layer and of earlier layers have
+                                        // already been rotated.
+                                        IxtadorPoint ixtadorReferencePoint = HelperUtilities.GetReferencePoint(referencePositionStyle, ixtadorLayerList);
+                                        tempPoint = new Point3D(ixtadorReferencePoint.X, ixtadorReferencePoint.Y, ixtadorReferencePoint.Z);
+                                    }
+
+                                    // Assumes the polygon has at least four corners. Only the
+                                    // first four are rotated.
+                                    Point3D[] points = polygon.Polygons;
+                                    Point3D.Rotate(points[0], angle, tempPoint);
+                                    Point3D.Rotate(points[1], angle, tempPoint);
+                                    Point3D.Rotate(points[2], angle, tempPoint);
+                                    Point3D.Rotate(points[3], angle, tempPoint);
+                                }
+                            }
+                        }
+                        // Input layers are returned as they are, rotated in place, not copied.
+                        outputIxtadorLayerList.Add(ixtadorLayer);
+                    }
+                }
+            }
+
+            return outputIxtadorLayerList;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+
+namespace WelveVex.Extension.SMAPI.SurfaceMarking
+{
+	/// <summary>
+	/// An implementation of SurfaceMarking that converts a 3D model into a 3D shape by projecting
+	/// one or more 2D models along the Z axis.
+	/// </summary>
+	public class SurfaceProjection : SurfaceMarking
+	{
+		/// <summary>
+		/// The 3D model is fixed at construction; only the 2D list can grow afterwards through
+		/// Add2Dmodel.
+		/// </summary>
+		private readonly Model3D m3Model;
+		private readonly IList<Model2D> m2Models;
+
+		/// <summary>
+		/// Construct a new instance of SurfaceProjection with a single 3D model.
+		/// </summary>
+		/// <param name="model3D">A 3D model</param>
+		public SurfaceProjection(Model3D model3D)
+		{
+			m3Model = model3D;
+			m2Models = new List<Model2D>();
+		}
+
+		/// <summary>
+		/// Construct a new instance of SurfaceProjection with a single 3D model and one 2D model.
+		/// </summary>
+		/// <param name="model3D">A 3D model</param>
+		/// <param name="model2D">A 2D model</param>
+		public SurfaceProjection(Model3D model3D, Model2D model2D) : this(model3D)
+		{
+			m2Models.Add(model2D);
+		}
+
+		/// <summary>
+		/// Construct a new instance of SurfaceProjection with a single 3D model and several 2D models.
+		/// </summary>
+		/// <param name="model3D">A 3D model</param>
+		/// <param name="models2D">A collection of 2D models</param>
+		public SurfaceProjection(Model3D model3D, IEnumerable<Model2D> models2D) 
+			: this(model3D)
+		{
+			// A null collection throws here; null entries are added as they are and are not
+			// filtered.
+			foreach (var m2d in models2D)
+			{
+				m2Models.Add(m2d);
+			}
+		}
+
+
+		/// <summary>
+		/// Perform 2D->3D projective surface marking.
+		/// </summary>
+		/// <returns>List of new scanningLayer objects.</returns>
+		/// <exception cref="WelveVex.Extension.SMAPI.License.LicenseException">Missing valid license.</exception>
+		public override IList<ScanLayer> Perform()
+		{
+			CheckLicense();
+			IList<ScanLayer> scanLayers = null;
+			// A null 3D model or an empty 2D list makes Perform return null rather than an empty
+			// list, so callers must check for null.
+			if ((null != m3Model) && (null != m2Models) && (m2Models.Count > 0))
+			{
+				// A copy of the list is passed, so models added later do not change a projection
+				// already in progress.
+				scanLayers = ProjectiveSurfaceMarking3.Mark(m3Model, new List<Model2D>(m2Models));
+			}
+
+			return scanLayers;
+		}
+
+		/// <summary>
+		/// Add a 2D model to projection list.
+		/// </summary>
+		/// <param name="model2D">
+		/// An instance of a <see cref="Model2D"/> to be projected over <see cref="Model3D"/>. 
+		/// In order to work scanner's axis should be aligned with 3D model.
+		/// </param>
+		public void Add2Dmodel(Model2D model2D)
+		{
+			m2Models.Add(model2D);
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+
+namespace WelveVex.ScanDevice.Base
+{
+    /// <summary>
+    /// Specifies the compaction mode for Macro Pdf417.
+    /// </summary>
+    [System.Runtime.InteropServices.ComVisible(true)]
+    public enum MacroPdf417CompactionMode
+    {
+        /// <summary>
+        /// Default compaction mode.
+        /// </summary>
+        [SmapiCppIncluded]
+        [ScriptField("MacroPdf417CompactionMode.TextMode")]
+        TextMode = 0,
+        /// <summary>
+        /// Byte compaction mode.
+        /// </summary>
+        [SmapiCppIncluded]
+        [ScriptField("MacroPdf417CompactionMode.ByteMode")]
+        ByteMode = 1,
+        /// <summary>
+        /// Numeric compaction mode.
+        /// </summary>
+        [SmapiCppIncluded]
+        [ScriptField("MacroPdf417CompactionMode.NumericMode")]
+        NumericMode = 2,
+    }
+}

@@ -1,0 +1,206 @@
+namespace WelveVex.ScanDevice.Base
+{
+    /// <summary>
+    /// Defines some script wobble constants.
+    /// </summary>
+    public static class WobbleConstants
+    {
+        /// <summary>
+        /// Circular thickness limits and default, all in millimeters; callers converting to inches
+        /// must scale them.
+        /// </summary>
+        private static float circularThicknessMininMM = 0.01f;
+        private static float circularThicknessMaxinMM = 10.0f;
+        private static float circularDefaultThicknessInMM = 0.5f;
+
+        /// <summary>
+        /// Circular Wobble Thickness default in millimeters.
+        /// </summary>
+        public static float CircularDefaultThicknessInMM
+        {
+            get { return circularDefaultThicknessInMM; }
+        }
+
+        /// <summary>
+        /// Circular Wobble Thickness maximum in millimeters.
+        /// </summary>
+        public static float CircularThicknessMaxinMM
+        {
+            get { return circularThicknessMaxinMM; }
+        }
+
+        /// <summary>
+        /// Circular Wobble Thickness minimum in millimeters.
+        /// </summary>
+        public static float CircularThicknessMininMM
+        {
+            get { return circularThicknessMininMM; }
+        }
+
+		/// <summary>
+		/// Circular period limits and default; no unit is attached to these values.
+		/// </summary>
+		private static float circularPeriodMin = 0.02f;
+		private static float circularPeriodMax = 10.9f;
+		private static float circularPeriodDefault = 3.0f;
+
+		/// <summary>
+		/// Minimum value for circular wobble period.
+		/// </summary>
+		public static float CircularPeriodMin
+        {
+            get { return circularPeriodMin; }
+        }
+
+		/// <summary>
+		/// Maximum value for circular wobble period.
+		/// </summary>
+		public static float CircularPeriodMax
+        {
+            get { return circularPeriodMax; }
+        }
+
+		/// <summary>
+		/// Default value for circular wobble period.
+		/// </summary>
+		public static float CircularPeriodDefault
+        {
+            get { return circularPeriodDefault; }
+        }
+
+		/// <summary>
+		/// Overlap is a percentage, kept below 100 by the maximum of 99.
+		/// </summary>
+		private static float circularOverlapPctMin = 0.02f;
+		private static float circularOverlapPctMax = 99.0f;
+		private static float circularOverlapPctDefualt = 50.0f;
+
+		/// <summary>
+		/// Minimum value for circular wobble overlap percentage.
+		/// </summary>
+		public static float CircularOverlapPctMin
+        {
+            get { return circularOverlapPctMin; }
+        }
+
+		/// <summary>
+		/// Maximum value for circular wobble overlap percentage.
+		/// </summary>
+		public static float CircularOverlapPctMax
+        {
+            get { return circularOverlapPctMax; }
+        }
+
+		/// <summary>
+		/// Default value for circular wobble overlap percentage.
+		/// </summary>
+		public static float CircularOverlapPctDefualt
+        {
+            get { return circularOverlapPctDefualt; }
+        }
+
+		/// <summary>
+		/// Lissajous X width limits in millimeters and X frequency limits with no unit; the default
+		/// width of 2 mm lies inside the 0.01 to 10 range.
+		/// </summary>
+		private static float lissajousDefaultXWidthInMM = 2.0f;
+		private static float lissajousXWidthMinInMM = 0.01f;
+		private static float lissajousXWidthMaxInMM = 10f;
+		private static float lissajousXFreqMax = 10f;
+		private static float lissajousXFreqMin = 0.01f;
+		private static float lissajousDefaultXFrequency = 1.0f;
+
+		public static float LissajousDefaultXWidthInMM
+        {
+            get { return lissajousDefaultXWidthInMM; }
+        }
+
+		public static float LissajousXWidthMinInMM
+        {
+            get { return lissajousXWidthMinInMM; }
+        }
+
+		public static float LissajousXWidthMaxInMM
+        {
+            get { return lissajousXWidthMaxInMM; }
+        }
+
+		/// <summary>
+		/// Gets Lissajous Frequency X Maximum
+		/// </summary>
+		public static float LissajousXFreqMax
+        {
+            get { return lissajousXFreqMax; }
+        }
+
+		/// <summary>
+		/// Gets Lissajous Frequency X Minimum
+		/// </summary>
+		public static float LissajousXFreqMin
+        {
+            get { return lissajousXFreqMin; }
+        }
+
+		/// <summary>
+		/// Gets Lissajous Default X Frequency
+		/// </summary>
+		public static float LissajousDefaultXFrequency
+        {
+            get { return lissajousDefaultXFrequency; }
+        }
+
+		/// <summary>
+		/// Time-plot speed limits and default, in millimeters; the default of 1000 lies inside the
+		/// 1 to 20000 range.
+		/// </summary>
+		private static float lissajousTimePlotSpeedMaxInMM = 20000f;
+		private static float lissajousTimePlotSpeedMinInMM = 1f;
+		private static float lissajousTimePlotDefaultSpeedInMM = 1000.00f;
+
+		/// <summary>
+		/// Gets LissajousTimePlotSpeedMax in millimeters.
+		/// </summary>
+		public static float LissajousTimePlotSpeedMaxInMM
+        {
+            get { return lissajousTimePlotSpeedMaxInMM; }
+        }
+
+		/// <summary>
+		/// Gets LissajousTimePlotSpeedMin in millimeters.
+		/// </summary>
+		public static float LissajousTimePlotSpeedMinInMM
+        {
+            get { return lissajousTimePlotSpeedMinInMM; }
+        }
+
+		/// <summary>
+		/// Gets Lissajous Default Time Plot Speed
+		/// </summary>
+		public static float LissajousTimePlotDefaultSpeedInMM
+        {
+            get { return lissajousTimePlotDefaultSpeedInMM; }
+        }
+
+		/// <summary>
+		/// The custom time-plot speed range matches the Lissajous one; there is no custom default.
+		/// </summary>
+		private static float customTimePlotSpeedMaxInMM = 20000f;
+		private static float customTimePlotSpeedMinInMM = 1f;
+
+		/// <summary>
+		/// Gets CustomTimePlotSpeedMax in millimeters.
+		/// </summary>
+		public static float CustomTimePlotSpeedMaxInMM
+        {
+            get { return customTimePlotSpeedMaxInMM; }
+        }
+
+		/// <summary>
+		/// Gets CustomTimePlotSpeedMin in millimeters.
+		/// </summary>
+		public static float CustomTimePlotSpeedMinInMM
+        {
+            get { return customTimePlotSpeedMinInMM; }
+        }
+    }
+}

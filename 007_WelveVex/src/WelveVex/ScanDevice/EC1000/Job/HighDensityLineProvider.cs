@@ -1,0 +1,96 @@
+using WelveVex.ScanDevice.Base;
+using WelveVex.ScanDevice.ScanInterface.Command;
+using ImageMagick;
+
+namespace WelveVex.ScanDevice.EC1000.Job
+{
+    /// <summary>
+    /// Turns one scan line of a MagickImage into one byte per pixel. Only the first channel of each
+    /// pixel is read, so a gray image gives its intensity.
+    /// </summary>
+    internal class HighDensityLineProvider : RasterLineProvider
+    {
+        /// <summary>
+        /// Fetched once in the constructor and reused for every line, so the image must stay alive
+        /// and unchanged while this provider is used.
+        /// </summary>
+        IPixelCollection<byte> pixelCash;
+        int srcPixelIndexMultiplier;
+        int lastScannedLine;
+
+        public HighDensityLineProvider(RasterScanCommand rasterScanCommand, MagickImage image)
+            : base(rasterScanCommand)
+        {
+            this.pixelCash = image.GetPixels();
+            // Bytes per pixel in the arrays from GetArea. Pixel i starts at i * channels; for
+            // example, with 3 channels pixel 5 starts at byte 15.
+            this.srcPixelIndexMultiplier = pixelCash.Channels;
+            switch (rasterScanCommand.RasterScanningDirection)
+            {
+                case RasterScanningDirection.HorizontalForward:
+                case RasterScanningDirection.HorizontalBackward:
+                {
+                    // Horizontal scanning gives one line per image row; vertical scanning swaps
+                    // the roles, so a line is a column.
+                    this.TotalLineCount = image.Height;
+                    this.LineLength = image.Width;
+                    break;
+                }
+                case RasterScanningDirection.VerticalForward:
+                case RasterScanningDirection.VerticalBackward:
+                {
+                    this.TotalLineCount = image.Width;
+                    this.LineLength = image.Height;
+                    break;
+                }
+            }
+            // -1 never equals a line index, so the first call always fills LineData.
+            this.lastScannedLine = -1;
+        }
+
+        protected override void CalculateRasterLineData()
+        {
+            // Only recomputes when the line changes. Asking twice for the same line reuses
+            // LineData as it is.
+            if (lastScannedLine != ScanLineIndex)
+            {
+                if (RasterScanCommand.RasterScanningDirection == RasterScanningDirection.HorizontalForward || RasterScanCommand.RasterScanningDirection == RasterScanningDirection.HorizontalBackward)
+                {
+                    var line = ScanLineIndex;
+                    var bytes = pixelCash.GetArea(0, line, LineLength, 1);
+
+                    // A backward line is stored reversed: LineData[0] takes the last pixel of the
+                    // row.
+                    if (ThisLineIsBackward)
+                    {
+                        for (var i = LineLength - 1; i >= 0; i--)
+                            LineData[LineLength - 1 - i] = bytes[(int)(i * srcPixelIndexMultiplier)];
+                    }
+                    else
+                    {
+                        for (var i = 0; i < LineLength; i++)
+                            LineData[i] = bytes[(int)(i * srcPixelIndexMultiplier)];
+                    }
+                }
+                else
+                {
+                    // Reads column ScanLineIndex as a 1-pixel-wide area LineLength pixels tall, so
+                    // consecutive pixels are again channels bytes apart.
+                    var bytes = pixelCash.GetArea(ScanLineIndex, 0, 1, LineLength);
+
+                    if (ThisLineIsBackward)
+                    {
+                        for (var i = LineLength - 1; i >= 0; i--)
+                            LineData[LineLength - 1 - i] = bytes[(int)(i * srcPixelIndexMultiplier)];
+                    }
+                    else
+                    {
+                        for (var i = 0; i <= LineLength - 1; i++)
+                            LineData[i] = bytes[(int)(i * srcPixelIndexMultiplier)];
+                    }
+                }
+                lastScannedLine = ScanLineIndex;
+            }
+        }
+    }
+}

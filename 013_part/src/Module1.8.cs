@@ -1,0 +1,925 @@
+using System;
+using System.Diagnostics;
+using System.Drawing.Drawing2D;
+using System.Runtime.InteropServices;
+using System.Security;
+using WelveVex.Extension.SMAPI.SurfaceMarking;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+using RenbetixSMAPICpp;
+
+internal partial class Module1
+{
+	/// <summary>
+	/// Replaces the object held behind wrapper e. The wrapper owns what it holds, so the previous
+	/// object is disposed first.
+	/// </summary>
+	internal static unsafe void erl(msclr.es* e, SpiralShape _new_ptr)
+	{
+		// Compares by reference, so storing the object already held does nothing. Without this
+		// check the object would be disposed and then stored again while disposed.
+		if ((object)dia((eu*)e) != _new_ptr)
+		{
+			bool obj = dia((eu*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				// Only targets that implement IDisposable are disposed. Any caller still using the
+				// old object after another is stored will find it disposed.
+				IDisposable disposable = dia((eu*)e) as IDisposable;
+				if ((object)disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			// A null argument is accepted: the old target is still disposed and the handle is left
+			// pointing at null.
+			erm((eu*)e, _new_ptr);
+		}
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe eu* erm(eu* e, SpiralShape t)
+	{
+		// Reads the wrapper's first eight bytes as a GCHandle value. A handle must already be
+		// allocated there. A zero or freed value makes the cast throw InvalidOperationException.
+		// Every accessor and setter in this file reads its handle the same way.
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		// GCHandle is a struct, but Target writes to the shared handle slot. Setting it through
+		// this copy retargets the handle the wrapper holds, without freeing or reallocating the
+		// handle.
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe SurfaceProjection ers(jt* e)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		// A target of any other type makes this cast throw InvalidCastException. A null target
+		// comes back as null.
+		return (SurfaceProjection)((GCHandle)intPtr).Target;
+	}
+
+	internal static unsafe void ert(msclr.jr* e, SurfaceMarking _new_ptr)
+	{
+		if ((object)erv((ju*)e) != _new_ptr)
+		{
+			bool obj = erv((ju*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				IDisposable disposable = erv((ju*)e) as IDisposable;
+				if ((object)disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			erw((ju*)e, _new_ptr);
+		}
+	}
+
+	internal static unsafe void eru(msclr.js* e, SurfaceProjection _new_ptr)
+	{
+		if ((object)ers((jt*)e) != _new_ptr)
+		{
+			bool obj = ers((jt*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				IDisposable disposable = ers((jt*)e) as IDisposable;
+				if ((object)disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			erx((jt*)e, _new_ptr);
+		}
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe SurfaceMarking erv(ju* e)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		return (SurfaceMarking)((GCHandle)intPtr).Target;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe ju* erw(ju* e, SurfaceMarking t)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe jt* erx(jt* e, SurfaceProjection t)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe SurfaceWrapping esc(jw* e)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		return (SurfaceWrapping)((GCHandle)intPtr).Target;
+	}
+
+	internal static unsafe void esd(msclr.jv* e, SurfaceWrapping _new_ptr)
+	{
+		if ((object)esc((jw*)e) != _new_ptr)
+		{
+			bool obj = esc((jw*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				IDisposable disposable = esc((jw*)e) as IDisposable;
+				if ((object)disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			ese((jw*)e, _new_ptr);
+		}
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe jw* ese(jw* e, SurfaceWrapping t)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	internal static unsafe RenbetixSystemMatrix* esf(RenbetixSystemMatrix* e, float m11, float m12, float m21, float m22, float dx, float dy)
+	{
+		// The Middle is an 8-byte block, one slot for the handle read at offset zero.
+		RenbetixSystemMatrixMiddle* ptr = (RenbetixSystemMatrixMiddle*)@new(8uL);
+		bool flag = false;
+		RenbetixSystemMatrixMiddle* ptr2;
+		try
+		{
+			if (ptr != null)
+			{
+				ptr2 = fbj(ptr);
+				flag = true;
+			}
+			else
+			{
+				ptr2 = null;
+				flag = true;
+			}
+		}
+		finally
+		{
+			// flag stays false only when fbj throws. The raw block is then freed here, the
+			// exception propagates, and e is left unwritten.
+			if (!flag)
+			{
+				delete(ptr, 8uL);
+			}
+		}
+		*(RenbetixSystemMatrixMiddle**)e = ptr2;
+		// The Middle is already stored in e because esj reaches the handle through it. Point (x,
+		// y) maps to (x*m11 + y*m21 + dx, x*m12 + y*m22 + dy). With 2, 0, 0, 3, 5, 0, the point
+		// (1, 1) becomes (7, 3).
+		Matrix m = new Matrix(m11, m12, m21, m22, dx, dy);
+		esj(*(msclr.bl**)e, m);
+		return e;
+	}
+
+	internal static unsafe RenbetixSystemMatrix* esf(RenbetixSystemMatrix* e)
+	{
+		RenbetixSystemMatrixMiddle* ptr = (RenbetixSystemMatrixMiddle*)@new(8uL);
+		bool flag = false;
+		RenbetixSystemMatrixMiddle* ptr2;
+		try
+		{
+			if (ptr != null)
+			{
+				ptr2 = fbj(ptr);
+				flag = true;
+			}
+			else
+			{
+				ptr2 = null;
+				flag = true;
+			}
+		}
+		finally
+		{
+			if (!flag)
+			{
+				delete(ptr, 8uL);
+			}
+		}
+		*(RenbetixSystemMatrixMiddle**)e = ptr2;
+		// A parameterless Matrix is the identity.
+		Matrix m = new Matrix();
+		esj(*(msclr.bl**)e, m);
+		return e;
+	}
+
+	internal static unsafe void esg(RenbetixSystemMatrix* e)
+	{
+		// fet releases the Middle's own contents before its 8 bytes are freed. A null Middle is
+		// skipped.
+		RenbetixSystemMatrixMiddle* ptr = *(RenbetixSystemMatrixMiddle**)e;
+		if (ptr != null)
+		{
+			fet(ptr);
+			delete(ptr, 8uL);
+		}
+	}
+
+	internal static unsafe void esh(RenbetixSystemMatrix* e, float angle)
+	{
+		// Rotate takes degrees and prepends by default, so it applies before transforms already in
+		// the matrix. After Translate(10, 0), Rotate(90) sends (1, 0) to (0, 1), then on to (10,
+		// 1).
+		ctp(*(bo**)e).Rotate(angle);
+	}
+
+	internal static unsafe void esi(RenbetixSystemMatrix* e, float dx, float dy)
+	{
+		// Translate also prepends, so the offset is applied before transforms already in the
+		// matrix.
+		ctp(*(bo**)e).Translate(dx, dy);
+	}
+
+	internal static unsafe void esj(msclr.bl* e, Matrix _new_ptr)
+	{
+		if ((object)ctp((bo*)e) != _new_ptr)
+		{
+			bool obj = ctp((bo*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				// Matrix implements IDisposable itself, so its native matrix is released here with
+				// no cast before the new one is stored.
+				Matrix matrix = ctp((bo*)e);
+				if (matrix != null)
+				{
+					matrix.Dispose();
+				}
+			}
+			esk((bo*)e, _new_ptr);
+		}
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe bo* esk(bo* e, Matrix t)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe TextSerialItem eso(jy* e)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		return (TextSerialItem)((GCHandle)intPtr).Target;
+	}
+
+	internal static unsafe void esp(msclr.jx* e, TextSerialItem _new_ptr)
+	{
+		if ((object)eso((jy*)e) != _new_ptr)
+		{
+			bool obj = eso((jy*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				IDisposable disposable = eso((jy*)e) as IDisposable;
+				if ((object)disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			esq((jy*)e, _new_ptr);
+		}
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe jy* esq(jy* e, TextSerialItem t)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe TextShape ets(ka* e)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		return (TextShape)((GCHandle)intPtr).Target;
+	}
+
+	internal static unsafe void ett(msclr.jz* e, TextShape _new_ptr)
+	{
+		if ((object)ets((ka*)e) != _new_ptr)
+		{
+			bool obj = ets((ka*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				IDisposable disposable = ets((ka*)e) as IDisposable;
+				if ((object)disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			etu((ka*)e, _new_ptr);
+		}
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe ka* etu(ka* e, TextShape t)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe TimeSerialItem eui(kc* e)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		return (TimeSerialItem)((GCHandle)intPtr).Target;
+	}
+
+	internal static unsafe void euj(msclr.kb* e, TimeSerialItem _new_ptr)
+	{
+		if ((object)eui((kc*)e) != _new_ptr)
+		{
+			bool obj = eui((kc*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				IDisposable disposable = eui((kc*)e) as IDisposable;
+				if ((object)disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			euk((kc*)e, _new_ptr);
+		}
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe kc* euk(kc* e, TimeSerialItem t)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	internal static unsafe RenbetixTransformMatrix2D* eul(RenbetixTransformMatrix2D* e)
+	{
+		// Same allocation pattern as the System.Drawing matrix wrapper: one 8-byte Middle, freed
+		// in finally only if fbi throws.
+		RenbetixTransformMatrix2DMiddle* ptr = (RenbetixTransformMatrix2DMiddle*)@new(8uL);
+		bool flag = false;
+		RenbetixTransformMatrix2DMiddle* ptr2;
+		try
+		{
+			if (ptr != null)
+			{
+				ptr2 = fbi(ptr);
+				flag = true;
+			}
+			else
+			{
+				ptr2 = null;
+				flag = true;
+			}
+		}
+		finally
+		{
+			if (!flag)
+			{
+				delete(ptr, 8uL);
+			}
+		}
+		*(RenbetixTransformMatrix2DMiddle**)e = ptr2;
+		TransformMatrix2D t = new TransformMatrix2D();
+		// The Middle is stored in e before this call, since eus reaches the handle through it.
+		eus(*(msclr.ja**)e, t);
+		return e;
+	}
+
+	internal static unsafe RenbetixTransformMatrix2D* eul(RenbetixTransformMatrix2D* e, float angle)
+	{
+		RenbetixTransformMatrix2DMiddle* ptr = (RenbetixTransformMatrix2DMiddle*)@new(8uL);
+		bool flag = false;
+		RenbetixTransformMatrix2DMiddle* ptr2;
+		try
+		{
+			if (ptr != null)
+			{
+				ptr2 = fbi(ptr);
+				flag = true;
+			}
+			else
+			{
+				ptr2 = null;
+				flag = true;
+			}
+		}
+		finally
+		{
+			if (!flag)
+			{
+				delete(ptr, 8uL);
+			}
+		}
+		*(RenbetixTransformMatrix2DMiddle**)e = ptr2;
+		TransformMatrix2D t = new TransformMatrix2D(angle);
+		eus(*(msclr.ja**)e, t);
+		return e;
+	}
+
+	internal static unsafe void eum(RenbetixTransformMatrix2D* e)
+	{
+		RenbetixTransformMatrix2DMiddle* ptr = *(RenbetixTransformMatrix2DMiddle**)e;
+		if (ptr != null)
+		{
+			fes(ptr);
+			delete(ptr, 8uL);
+		}
+	}
+
+	/// <summary>
+	/// Sets one element of the held matrix in place; the other elements keep their values.
+	/// </summary>
+	internal static unsafe void eun(RenbetixTransformMatrix2D* e, float m00)
+	{
+		enm(*(jh**)e).M00 = m00;
+	}
+
+	internal static unsafe void euo(RenbetixTransformMatrix2D* e, float m01)
+	{
+		enm(*(jh**)e).M01 = m01;
+	}
+
+	internal static unsafe void eup(RenbetixTransformMatrix2D* e, float m10)
+	{
+		enm(*(jh**)e).M10 = m10;
+	}
+
+	internal static unsafe void euq(RenbetixTransformMatrix2D* e, float m11)
+	{
+		enm(*(jh**)e).M11 = m11;
+	}
+
+	/// <summary>
+	/// Overwrites any elements set one at a time.
+	/// </summary>
+	internal static unsafe void eur(RenbetixTransformMatrix2D* e)
+	{
+		enm(*(jh**)e).LoadIdentity();
+	}
+
+	internal static unsafe void eus(msclr.ja* e, TransformMatrix2D _new_ptr)
+	{
+		if ((object)enm((jh*)e) != _new_ptr)
+		{
+			bool obj = enm((jh*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				IDisposable disposable = enm((jh*)e) as IDisposable;
+				if ((object)disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			eut((jh*)e, _new_ptr);
+		}
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe jh* eut(jh* e, TransformMatrix2D t)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	internal static unsafe RenbetixUnicodeRange* euu(RenbetixUnicodeRange* e)
+	{
+		// One 8-byte Middle as above; fbp throwing frees it in finally.
+		RenbetixUnicodeRangeMiddle* ptr = (RenbetixUnicodeRangeMiddle*)@new(8uL);
+		bool flag = false;
+		RenbetixUnicodeRangeMiddle* ptr2;
+		try
+		{
+			if (ptr != null)
+			{
+				ptr2 = fbp(ptr);
+				flag = true;
+			}
+			else
+			{
+				ptr2 = null;
+				flag = true;
+			}
+		}
+		finally
+		{
+			if (!flag)
+			{
+				delete(ptr, 8uL);
+			}
+		}
+		*(RenbetixUnicodeRangeMiddle**)e = ptr2;
+		UnicodeRange utf = new UnicodeRange();
+		euw(*(msclr.kd**)e, utf);
+		return e;
+	}
+
+	internal static unsafe void euv(RenbetixUnicodeRange* e)
+	{
+		RenbetixUnicodeRangeMiddle* ptr = *(RenbetixUnicodeRangeMiddle**)e;
+		if (ptr != null)
+		{
+			fez(ptr);
+			delete(ptr, 8uL);
+		}
+	}
+
+	internal static unsafe void euw(msclr.kd* e, UnicodeRange _new_ptr)
+	{
+		if ((object)eux((ke*)e) != _new_ptr)
+		{
+			bool obj = eux((ke*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				IDisposable disposable = eux((ke*)e) as IDisposable;
+				if ((object)disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			euy((ke*)e, _new_ptr);
+		}
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe UnicodeRange eux(ke* e)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		return (UnicodeRange)((GCHandle)intPtr).Target;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe ke* euy(ke* e, UnicodeRange t)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe UserSerialItem evb(kg* e)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		return (UserSerialItem)((GCHandle)intPtr).Target;
+	}
+
+	internal static unsafe void evc(msclr.kf* e, UserSerialItem _new_ptr)
+	{
+		if ((object)evb((kg*)e) != _new_ptr)
+		{
+			bool obj = evb((kg*)e) == null;
+			obj = !obj;
+			if (obj)
+			{
+				IDisposable disposable = evb((kg*)e) as IDisposable;
+				if ((object)disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			evd((kg*)e, _new_ptr);
+		}
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe kg* evd(kg* e, UserSerialItem t)
+	{
+		IntPtr intPtr = new IntPtr(*(long*)e);
+		GCHandle gCHandle = (GCHandle)intPtr;
+		gCHandle.Target = (object)t;
+		return e;
+	}
+
+	internal static unsafe RenbetixVectorImage* evf(RenbetixVectorImage* e)
+	{
+		*(RenbetixVectorImageMiddle**)e = null;
+		RenbetixVectorImageMiddle* ptr;
+		RenbetixVectorImageMiddle* ptr2 = (RenbetixVectorImageMiddle*)@new(8uL);
+		bool flag = false;
+		try
+		{
+			if (ptr2 != null)
+			{
+				ptr = faa(ptr2);
+				flag = true;
+			}
+			else
+			{
+				ptr = null;
+				flag = true;
+			}
+		}
+		finally
+		{
+			// Reached with flag false only when faa throws; the raw block is freed and e stays
+			// null.
+			if (!flag)
+			{
+				delete(ptr2, 8uL);
+			}
+		}
+		*(RenbetixVectorImageMiddle**)e = ptr;
+		enp((msclr.jb*)ptr, null);
+		return e;
+	}
+
+	internal static unsafe void evg(RenbetixVectorImage* e)
+	{
+		// A null Middle, as left by a failed construction, is skipped. Otherwise fdk runs before
+		// the 8 bytes are freed.
+		RenbetixVectorImageMiddle* ptr = *(RenbetixVectorImageMiddle**)e;
+		if (ptr != null)
+		{
+			fdk(ptr);
+			delete(ptr, 8uL);
+		}
+	}
+
+	internal static unsafe void evh(RenbetixVectorImage* e, float speed)
+	{
+		// Every setter here reaches the image through the Middle stored in e. Each call changes
+		// the single image that wrapper holds.
+		enn(*(RenbetixVectorImageMiddle**)e).SetJumpSpeed(speed);
+	}
+
+	internal static unsafe void evi(RenbetixVectorImage* e, float speed)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetMarkSpeed(speed);
+	}
+
+	internal static unsafe void evj(RenbetixVectorImage* e, int time)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetMarkDelay(time);
+	}
+
+	internal static unsafe void evk(RenbetixVectorImage* e, int count)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetRepeatCount(count);
+	}
+
+	internal static unsafe void evl(RenbetixVectorImage* e, float dutyCycle)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetChannelOneDutyCycle(dutyCycle);
+	}
+
+	internal static unsafe void evm(RenbetixVectorImage* e, float dutyCycle)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetChannelTwoDutyCycle(dutyCycle);
+	}
+
+	internal static unsafe void evn(RenbetixVectorImage* e, int time)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetJumpDelay(time);
+	}
+
+	internal static unsafe void evo(RenbetixVectorImage* e, int time)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetLaserOffDelay(time);
+	}
+
+	internal static unsafe void evp(RenbetixVectorImage* e, int time)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetLaserOnDelay(time);
+	}
+
+	internal static unsafe void evq(RenbetixVectorImage* e, float laserPowerPercentage)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetLaserPowerPercentage(laserPowerPercentage);
+	}
+
+	internal static unsafe void evr(RenbetixVectorImage* e, float frequency)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetModulationFrequency(frequency);
+	}
+
+	internal static unsafe void evs(RenbetixVectorImage* e, int time)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetPolyDelay(time);
+	}
+
+	internal static unsafe float evt(RenbetixVectorImage* e)
+	{
+		float estimatedCycleTime = enn(*(RenbetixVectorImageMiddle**)e).GetEstimatedCycleTime();
+		return estimatedCycleTime;
+	}
+
+	/// <summary>
+	/// U1 marshals the bool as one byte, matching a native bool rather than a four-byte BOOL.
+	/// </summary>
+	internal static unsafe void evu(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool variablePolyDelayEnabled)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).VariablePolyDelayEnabled = variablePolyDelayEnabled;
+	}
+
+	internal static unsafe void evv(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool isStreamed)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).IsStreamed = isStreamed;
+	}
+
+	internal static unsafe void evw(RenbetixVectorImage* e, int pulseWaveform)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetPulseWaveform(pulseWaveform);
+	}
+
+	internal static unsafe void evx(RenbetixVectorImage* e, ScanDeviceEnums.VelocityCompensationMode velocityCompensationMode, float limit, float aggressiveness)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetVelocityCompensationMode(velocityCompensationMode, limit, aggressiveness);
+	}
+
+	internal static unsafe void evy(RenbetixVectorImage* e, float maxRadialError)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetMaxRadialError(maxRadialError);
+	}
+
+	internal static unsafe void evz(RenbetixVectorImage* e, float breakAngle)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetBreakAngle(breakAngle);
+	}
+
+	internal static unsafe void ewa(RenbetixVectorImage* e, sbyte* laserPropertyVariable)
+	{
+		// new string(sbyte*) reads bytes up to the first zero and decodes them with the system
+		// default ANSI code page. A null pointer yields an empty string.
+		string laserPropertyVariable2 = new string(laserPropertyVariable);
+		enn(*(RenbetixVectorImageMiddle**)e).SetLaserPropertyVariable(laserPropertyVariable2);
+	}
+
+	internal static unsafe void ewb(RenbetixVectorImage* e, int pipelineDelay)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SetPipelineDelay(pipelineDelay);
+	}
+
+	internal static unsafe void ewc(RenbetixVectorImage* e, float wobbleOverlapPercentage, float wobbleThickness)
+	{
+		// Wobble is switched on with both values in one call; ewd switches it off again.
+		enn(*(RenbetixVectorImageMiddle**)e).EnableWobble(wobbleOverlapPercentage, wobbleThickness);
+	}
+
+	internal static unsafe void ewd(RenbetixVectorImage* e)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).DisableWobble();
+	}
+
+	internal static unsafe ScanDeviceEnums.DistanceUnit ewe(RenbetixVectorImage* e)
+	{
+		return enn(*(RenbetixVectorImageMiddle**)e).DistanceUnit;
+	}
+
+	internal static unsafe void ewf(RenbetixVectorImage* e, float x, float y, float z, int durationOfStay)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDot(x, y, z, durationOfStay);
+	}
+
+	internal static unsafe void ewg(RenbetixVectorImage* e, float startX, float startY, float startZ, float endX, float endY, float endZ)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddLine(startX, startY, startZ, endX, endY, endZ);
+	}
+
+	internal static unsafe void ewh(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddCircle(centerX, centerY, centerZ, radius);
+	}
+
+	internal static unsafe void ewk(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float startAngle, float sweepAngle)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddArc(centerX, centerY, centerZ, radius, startAngle, sweepAngle);
+	}
+
+	internal static unsafe void ewr(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipse(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor);
+	}
+
+	internal static unsafe void ews(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle);
+	}
+
+	/// <summary>
+	/// This overload passes a maximum segmentation error on to the image. The shorter one leaves
+	/// that value to the image.
+	/// </summary>
+	internal static unsafe void ews(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle, float maxSegmentationError)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle, maxSegmentationError);
+	}
+
+	/// <summary>
+	/// A circle with an explicit maximum segmentation error, unlike the radius-only circle above.
+	/// </summary>
+	internal static unsafe void ewv(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float maximumSegmentationError)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddPrecisionCircle(centerX, centerY, centerZ, radius, maximumSegmentationError);
+	}
+
+	internal static unsafe void ewy(RenbetixVectorImage* e, float x, float y, float width, float height, float angle, float elevation)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddRectangle(x, y, width, height, angle, elevation);
+	}
+
+	internal static unsafe void exk(RenbetixVectorImage* e, RenbetixIScannable* scannableObject)
+	{
+		// The scannable wrapper's first eight bytes are taken as the handle value that dgt
+		// resolves.
+		IScannable scannableObject2 = dgt(*(long*)scannableObject);
+		enn(*(RenbetixVectorImageMiddle**)e).AddScannableObject(scannableObject2);
+	}
+
+	internal static unsafe void exl(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
+	{
+		// The group wrapper's first eight bytes are taken as the handle value that dhz resolves.
+		GroupShape groupShape2 = dhz(*(long*)groupShape);
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddGroupShape(groupShape2);
+	}
+
+	internal static unsafe void exm(RenbetixVectorImage* e, int delayTime)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDelay(delayTime);
+	}
+
+	internal static unsafe void exn(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
+	{
+		GroupShape group = dhz(*(long*)groupShape);
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddGroup(group);
+	}
+
+	internal static unsafe void exo(RenbetixVectorImage* e, int delayTime)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDelay(delayTime);
+	}
+
+	internal static unsafe void exp(RenbetixVectorImage* e, ScanDeviceEnums.WritePort port, int value)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddWritePort(port, value);
+	}
+
+	/// <summary>
+	/// Port, polarity, wait time and debounce time are passed through unchanged. Their units are
+	/// whatever the image expects.
+	/// </summary>
+	internal static unsafe void exq(RenbetixVectorImage* e, ScanDeviceEnums.WaitForIOPort port, ScanDeviceEnums.WaitForIOTriggerPolarity triggerPolarity, int waitTime, int debounceTime)
+	{
+		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddWaitForIO(port, triggerPolarity, waitTime, debounceTime);
+	}
+
+	internal static unsafe void exr(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool enableSkyWriting)
+	{
+		enn(*(RenbetixVectorImageMiddle**)e).SkyWritingEnabled = enableSkyWriting;
+	}
+
+	internal static unsafe void exs(RenbetixVectorImage* e, char* path)
+	{
+		// new string(char*) reads UTF-16 characters up to the first zero. A null pointer yields an
+		// empty string.
+		string path2 = new string(path);
+		enn(*(RenbetixVectorImageMiddle**)e).Export(path2);
+	}
+}

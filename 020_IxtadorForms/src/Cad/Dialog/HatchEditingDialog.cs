@@ -1,0 +1,593 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Windows.Forms;
+using Ixtador.Framework;
+using Ixtador.Framework.GeometricEntities;
+using Ixtador.Forms.Cad;
+using Ixtador.Framework.Common;
+using Ixtador.Framework.Common.Canvas;
+using Ixtador.Framework.Hatch;
+using Ixtador.Framework.RawCanvasLibrary.Utilities;
+using Ixtador.Forms.Cad.Dialog.RespectLevel;
+using Ixtador.Framework.Shapes;
+using Ixtador.Forms.Cad.Action;
+
+namespace Ixtador.Forms.Cad.Dialog
+{
+    public partial class HatchEditingDialog : Form, IHatchEditingDialog, ICanvasDialog
+    {
+        private HatchPattern m_showingPattern;
+        private List<HatchPattern> m_patternList = new List<HatchPattern>();
+
+        public HatchEditingDialog()
+        {
+            InitializeComponent();
+            InitializeCombobox();
+        }
+
+        #region Шаблоны штриховки
+        /// <summary>
+        /// Устанавливает интерфейс и создает новый шаблон штриховки в стиле отступов
+        /// </summary>
+        private void HatchOffsetMode()
+        {
+            m_offsetPatternPanel.Visible = true;
+            m_inOutPatternPanel.Visible = false;
+            m_linePatternPanel.Visible = false;
+            m_helicalPatternPanel.Visible = false;
+
+            // Every new pattern is added both as a node in m_hatchList, with the pattern in its
+            // Tag, and to m_patternList. The two must stay in step, since deletion goes through
+            // the node Tag and PatternList returns the list.
+            HatchPatternOffset newPatternOffset = new HatchPatternOffset();
+            newPatternOffset.i_Offset = 0.01f;
+            newPatternOffset.e_OffsetStyle = HatchOffsetStyle.TwoSides;
+            newPatternOffset.e_CornerStyle = HatchCornerStyle.Smooth;
+            newPatternOffset.e_OffsetAlgorithm = HatchOffsetAlgorithm.MaJian;
+            TreeNode offsetNode = new TreeNode();
+            offsetNode.Text = "Смещение";
+            offsetNode.Tag = newPatternOffset;
+            m_hatchList.Nodes.Add(offsetNode);
+            m_patternList.Add(newPatternOffset);
+
+            // Setting SelectedNode raises BeforeSelect, which validates and stores the fields of
+            // the pattern shown so far, and then AfterSelect, which shows the new pattern from the
+            // node's Tag. If the old fields are invalid the selection is cancelled, but the
+            // assignments below still make the new pattern the shown one.
+            m_hatchList.SelectedNode = m_hatchList.Nodes[m_hatchList.Nodes.Count - 1];
+
+            m_showingPattern = newPatternOffset;
+
+            InitUIPatternParams();
+
+            return;
+        }
+        /// <summary>
+        /// Устанавливает интерфейс и создает новый шаблон штриховки в стиле "ёлочка"
+        /// </summary>
+        private void HatchInOutMode()
+        {
+            m_offsetPatternPanel.Visible = false;
+            m_inOutPatternPanel.Visible = true;
+            m_linePatternPanel.Visible = false;
+            m_helicalPatternPanel.Visible = false;
+            HatchPatternOffsetInOut newPatternInOut = new HatchPatternOffsetInOut();
+            newPatternInOut.i_InStart = 0.01f;
+            newPatternInOut.i_InAddCount = 2;
+            newPatternInOut.i_OutStart = 0.01f;
+            newPatternInOut.i_OutAddCount = 2;
+            newPatternInOut.e_CornerStyle = HatchCornerStyle.Smooth;
+            newPatternInOut.e_OffsetAlgorithm = HatchOffsetAlgorithm.MaJian;
+            TreeNode inOutNode = new TreeNode();
+            inOutNode.Text = "Внутрь-наружу"; 
+            inOutNode.Tag = newPatternInOut;
+            m_hatchList.Nodes.Add(inOutNode);
+            m_patternList.Add(newPatternInOut);
+
+            m_hatchList.SelectedNode = m_hatchList.Nodes[m_hatchList.Nodes.Count - 1];
+
+            m_showingPattern = newPatternInOut;
+
+            InitUIPatternParams();
+
+            return;
+        }
+        /// <summary>
+        /// Устанавливает интерфейс и создает новый шаблон штриховки в стиле линии
+        /// </summary>
+        private void HatchLineMode()
+        {
+            m_offsetPatternPanel.Visible = false;
+            m_inOutPatternPanel.Visible = false;
+            m_linePatternPanel.Visible = true;
+            m_helicalPatternPanel.Visible = false;
+            HatchPatternLine newPatternLine = new HatchPatternLine();
+            newPatternLine.i_LineStartRadius = 0.0f;
+            newPatternLine.i_LineEndRadius = 0.0f;
+            newPatternLine.i_LineAngle = 0.0f;
+            newPatternLine.i_LineLength = 0.1f;
+            newPatternLine.i_LineOffset = 0.0f;
+            newPatternLine.e_LineStyle = HatchLineStyle.NoLine;
+            newPatternLine.e_CornerStyle = HatchCornerStyle.None;
+            newPatternLine.e_LineBorderGapDirection = HatchLineBorderGapDirection.Horizontal;
+            TreeNode lineNode = new TreeNode();
+            lineNode.Text = "Линия";
+            lineNode.Tag = newPatternLine;
+            int increased = m_hatchList.Nodes.Add(lineNode);
+            m_patternList.Add(newPatternLine);
+
+            m_hatchList.SelectedNode = m_hatchList.Nodes[m_hatchList.Nodes.Count - 1];
+
+            m_showingPattern = newPatternLine;
+
+            InitUIPatternParams();
+
+            return;
+        }
+        /// <summary>
+        /// Устанавливает интерфейс и создает новый шаблон штриховки в стиле спирали
+        /// </summary>
+        private void HatchHelixMode()
+        {
+            m_offsetPatternPanel.Visible = false;
+            m_inOutPatternPanel.Visible = false;
+            m_linePatternPanel.Visible = false;
+            m_helicalPatternPanel.Visible = true;
+            HatchPatternHelix newPatternHelix = new HatchPatternHelix();
+            newPatternHelix.i_Offset = 0.01f;
+            newPatternHelix.e_HelixStyle = HelixStyle.TwoSides;
+            newPatternHelix.e_CornerStyle = HatchCornerStyle.Smooth;
+            newPatternHelix.e_OffsetAlgorithm = HatchOffsetAlgorithm.MaJian;
+            TreeNode helixNode = new TreeNode();
+            helixNode.Text = "Спираль";
+            helixNode.Tag = newPatternHelix;
+            int increased = m_hatchList.Nodes.Add(helixNode);
+            m_patternList.Add(newPatternHelix);
+
+            m_hatchList.SelectedNode = m_hatchList.Nodes[m_hatchList.Nodes.Count - 1];
+
+            m_showingPattern = newPatternHelix;
+
+            InitUIPatternParams();
+
+            return;
+        }
+
+        /// <summary>
+        /// Adds a tree node for an existing pattern without touching m_patternList, because
+        /// Initialize fills that list first. A pattern of any other type gets a node with empty
+        /// text.
+        /// </summary>
+        private void AddHatch(HatchPattern hatchPattern) 
+        {
+            TreeNode hatchNode = new TreeNode();
+            if (HatchPatternFactory.GetPatternType(hatchPattern) == HatchingStyle.Line)
+            {
+                hatchNode.Text = "Линия";
+            }
+            else if (HatchPatternFactory.GetPatternType(hatchPattern) == HatchingStyle.Offset)
+            {
+                hatchNode.Text = "Смещение";
+            }
+            else if (HatchPatternFactory.GetPatternType(hatchPattern) == HatchingStyle.InOut)
+            {
+                hatchNode.Text = "Внутрь-наружу";
+            }
+            else if (HatchPatternFactory.GetPatternType(hatchPattern) == HatchingStyle.Spiral)
+            {
+                hatchNode.Text = "Спираль";
+            }
+
+            hatchNode.Tag = hatchPattern;
+            m_hatchList.Nodes.Add(hatchNode);
+        }
+
+        /// <summary>
+        /// Shows the panel matching the type of m_showingPattern and loads its values into that
+        /// panel's fields. When no pattern is shown, the panels and fields stay as they are.
+        /// </summary>
+        private void InitUIPatternParams()
+        {
+            if (m_showingPattern != null)
+            {
+                if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Line)
+                {
+                    HatchPatternLine patternLine = (HatchPatternLine)m_showingPattern;
+
+                    m_inOutPatternPanel.Visible = false;
+                    m_linePatternPanel.Visible = true;
+                    m_offsetPatternPanel.Visible = false;
+                    m_helicalPatternPanel.Visible = false;
+
+                    // The pattern keeps its angle in radians and the field edits degrees, so the
+                    // value is converted here. A stored 0.7854 shows as about 45.
+                    _lineAngleTextBox.i_Value = patternLine.i_LineAngle * (180 / (float)Math.PI);
+                    // Combobox indexes are read and written as the integer values of the enums, so
+                    // the item order in each combobox must match the enum member order. Reordering
+                    // either side silently maps selections to the wrong style.
+                    m_lineBorderGapDirectionCombobox.SelectedIndex = (int)patternLine.e_LineBorderGapDirection;
+                    _lineStartRadiusTextBox.i_Value = patternLine.i_LineStartRadius;
+                    _lineLengthTextBox.i_Value = patternLine.i_LineLength;
+                    m_lineStyleCombobox.SelectedIndex = (int)patternLine.e_LineStyle;
+                    _lineEndRadiusTextBox.i_Value = patternLine.i_LineEndRadius;
+                    _lineOffsetTextBox.i_Value = patternLine.i_LineOffset;
+                    m_lineCornerStyleCombobox.SelectedIndex = (int)patternLine.e_CornerStyle;
+                    _lineIsReversedCheckbox.Checked = patternLine.b_LineIsReversed;
+                }
+                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Offset)
+                {
+                    HatchPatternOffset patternOffset = (HatchPatternOffset)m_showingPattern;
+
+                    m_inOutPatternPanel.Visible = false;
+                    m_linePatternPanel.Visible = false;
+                    m_offsetPatternPanel.Visible = true;
+                    m_helicalPatternPanel.Visible = false;
+
+                    _offsetValueTextBox.i_Value = patternOffset.i_Offset;
+                    m_offsetValueCombobox.SelectedIndex = (int)patternOffset.e_OffsetStyle;
+                    m_offsetCornerStyleCombobox.SelectedIndex = (int)patternOffset.e_CornerStyle;
+                }
+                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.InOut)
+                {
+                    HatchPatternOffsetInOut patternInOut = (HatchPatternOffsetInOut)m_showingPattern;
+
+                    m_inOutPatternPanel.Visible = true;
+                    m_linePatternPanel.Visible = false;
+                    m_offsetPatternPanel.Visible = false;
+                    m_helicalPatternPanel.Visible = false;
+
+                    _inOutOuterOffsetTextBox.i_Value = patternInOut.i_OutStart;
+                    _inOutInnerOffsetTextBox.i_Value = patternInOut.i_InStart;
+                    _inOutInnerCountTextBox.i_Value = patternInOut.i_InAddCount;
+                    _inOutOuterCountTextBox.i_Value = patternInOut.i_OutAddCount;
+                    m_inOutCornerStyleCombobox.SelectedIndex = (int)patternInOut.e_CornerStyle;
+                }
+                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Spiral)
+                {
+                    HatchPatternHelix patternHelix = (HatchPatternHelix)m_showingPattern;
+
+                    m_inOutPatternPanel.Visible = false;
+                    m_linePatternPanel.Visible = false;
+                    m_offsetPatternPanel.Visible = false;
+                    m_helicalPatternPanel.Visible = true;
+
+                    _helicalStepTextBox.i_Value = patternHelix.i_Offset;
+                    m_helicalStyleComboBox.SelectedIndex = (int)patternHelix.e_HelixStyle;
+                    m_helicalCornerStyleComboBox.SelectedIndex = (int)patternHelix.e_CornerStyle;
+                }
+            }
+        }
+       
+        /// <summary>
+        /// Runs on BeforeSelect, before AfterSelect swaps m_showingPattern. Valid field values are
+        /// written into the pattern that is still shown; invalid ones cancel the selection so the
+        /// user stays on the faulty pattern and no half-edited values are lost.
+        /// </summary>
+        private void HatchParam_BeforeCheck(object sender, TreeViewCancelEventArgs e)
+        {
+            if (EntryCheck())
+            {
+                ApplyUIPatternParams();
+            }
+            else
+            {
+                e.Cancel = true;
+            }
+        }
+
+        /// <summary>
+        /// Validates only the numeric fields of the panel for the shown pattern. It returns true
+        /// when no pattern is shown, so an empty list never blocks selection or confirmation on its
+        /// own.
+        /// </summary>
+        private bool EntryCheck()
+        {
+            if (m_showingPattern != null)
+            {
+                if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Line)
+                {
+                    if (!ControlUtils.CheckNumericTextBoxesEntry(_lineStartRadiusTextBox,
+                                                    _lineEndRadiusTextBox,
+                                                    _lineAngleTextBox,
+                                                    _lineOffsetTextBox,
+                                                    _lineLengthTextBox))
+                    {
+                        return false;
+                    }
+                }
+                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Offset)
+                {
+                    if (!ControlUtils.CheckNumericTextBoxesEntry(_offsetValueTextBox))
+                    {
+                        return false;
+                    }
+                }
+                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.InOut)
+                {
+                    if (!ControlUtils.CheckNumericTextBoxesEntry(_inOutInnerOffsetTextBox,
+                                                    _inOutOuterOffsetTextBox,
+                                                    _inOutInnerCountTextBox,
+                                                    _inOutOuterCountTextBox))
+                    {
+                        return false;
+                    }
+                }
+                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Spiral)
+                {
+                    if (!ControlUtils.CheckNumericTextBoxesEntry(_helicalStepTextBox))
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            return true;
+        }
+
+        private void ApplyUIPatternParams()
+        {
+            if (m_showingPattern != null)
+            {
+                if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Line)
+                {
+                    HatchPatternLine patternLine = (HatchPatternLine)m_showingPattern;
+
+                    patternLine.i_LineStartRadius = _lineStartRadiusTextBox.f_Value;
+                    patternLine.i_LineEndRadius = _lineEndRadiusTextBox.f_Value;
+                    patternLine.e_LineBorderGapDirection = (HatchLineBorderGapDirection)m_lineBorderGapDirectionCombobox.SelectedIndex;
+                    patternLine.i_LineOffset = _lineOffsetTextBox.f_Value;
+                    // Stored angle is in radians while the field shows degrees;
+                    // InitUIPatternParams converts back. An entry of 90 stores about 1.5708, and
+                    // reading it back shows 90 again up to float rounding.
+                    patternLine.i_LineAngle = (float)(_lineAngleTextBox.f_Value * (Math.PI / 180));
+                    patternLine.i_LineLength = _lineLengthTextBox.f_Value;
+                    patternLine.e_LineStyle = (HatchLineStyle)m_lineStyleCombobox.SelectedIndex;
+                    patternLine.b_LineIsReversed = _lineIsReversedCheckbox.Checked;
+                    patternLine.e_CornerStyle = (HatchCornerStyle)m_lineCornerStyleCombobox.SelectedIndex;
+                }
+                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Offset)
+                {
+                    HatchPatternOffset patternOffset = (HatchPatternOffset)m_showingPattern;
+
+                    patternOffset.i_Offset = _offsetValueTextBox.f_Value;
+                    patternOffset.e_OffsetStyle = (HatchOffsetStyle)m_offsetValueCombobox.SelectedIndex;
+                    patternOffset.e_CornerStyle = (HatchCornerStyle)m_offsetCornerStyleCombobox.SelectedIndex;
+                }
+                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.InOut)
+                {
+                    HatchPatternOffsetInOut patternInOut = (HatchPatternOffsetInOut)m_showingPattern;
+
+                    patternInOut.i_OutStart = _inOutOuterOffsetTextBox.f_Value;
+                    patternInOut.i_OutAddCount = (int)_inOutOuterCountTextBox.f_Value;
+                    patternInOut.i_InStart = _inOutInnerOffsetTextBox.f_Value;
+                    patternInOut.i_InAddCount = (int)_inOutInnerCountTextBox.f_Value;
+                    patternInOut.e_CornerStyle = (HatchCornerStyle)m_inOutCornerStyleCombobox.SelectedIndex;
+
+                }
+                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Spiral)
+                {
+                    HatchPatternHelix patternHelix = (HatchPatternHelix)m_showingPattern;
+
+                    patternHelix.i_Offset = _helicalStepTextBox.f_Value;
+                    patternHelix.e_HelixStyle = (HelixStyle)m_helicalStyleComboBox.SelectedIndex;
+                    patternHelix.e_CornerStyle = (HatchCornerStyle)m_helicalCornerStyleComboBox.SelectedIndex;
+                }
+            }
+        }
+
+        private void HatchParam_Selected(object sender, TreeViewEventArgs e)
+        {
+            // AfterSelect fires only after HatchParam_BeforeCheck has already stored the previous
+            // pattern's fields, so switching the shown pattern here loses no edits.
+            m_showingPattern = (HatchPattern)e.Node.Tag;
+            InitUIPatternParams();
+        }
+
+        private void saveButton_Click(object sender, EventArgs e)
+        {
+            // The current fields are stored only when they validate and at least one pattern
+            // exists; otherwise DialogResult is reset to None further down. That reset is needed
+            // because okButton has DialogResult OK in the designer and would otherwise close the
+            // form.
+            if (EntryCheck())
+            {
+                if (m_patternList.Count > 0)
+                {
+                    ApplyUIPatternParams();
+                    this.DialogResult = DialogResult.OK;
+                    return;
+                }
+            }
+            // An empty pattern list gets a message box. Invalid field input gets none here, since
+            // the check itself reports it, and the dialog simply stays open.
+            if (m_patternList.Count == 0)
+            {
+                // On a right-to-left UI culture the message box is shown with RTL reading and
+                // right alignment; otherwise no options are passed.
+                Int32 localeFlags = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft
+                    ? (Int32)MessageBoxOptions.RtlReading
+                    | (Int32)MessageBoxOptions.RightAlign
+                    : (Int32)0;
+                DialogResult result = MessageBox.Show("Необходимо использовать хотя бы один шаблон штриховки",
+                                                                    "Ошибка создания поверхности",
+                                                                     MessageBoxButtons.OK,
+                                                                     MessageBoxIcon.Asterisk,
+                                                                     MessageBoxDefaultButton.Button1,
+                                                                     (MessageBoxOptions)localeFlags);
+            }
+
+            this.DialogResult = DialogResult.None;
+        }
+
+        /// <summary>
+        /// The pattern is removed from m_patternList by reference through the node Tag, so a node
+        /// and its list entry must hold the same object.
+        /// </summary>
+        private void DeleteHatch()
+        {
+            if (m_hatchList.SelectedNode != null)
+            {
+                m_patternList.Remove((HatchPattern)m_hatchList.SelectedNode.Tag);
+                m_hatchList.Nodes.Remove(m_hatchList.SelectedNode);
+
+                // After a deletion the last node is selected and its pattern shown. With no nodes
+                // left, nothing is shown and all parameter panels are hidden, so no stale fields
+                // remain on screen.
+                if (m_hatchList.Nodes.Count > 0)
+                {
+                    m_hatchList.SelectedNode = m_hatchList.Nodes[m_hatchList.Nodes.Count - 1];
+                    m_showingPattern = (HatchPattern)m_hatchList.SelectedNode.Tag;
+                }
+                else
+                {
+                    m_hatchList.SelectedNode = null;
+                    m_showingPattern = null;
+                    m_inOutPatternPanel.Visible = false;
+                    m_linePatternPanel.Visible = false;
+                    m_offsetPatternPanel.Visible = false;
+                    m_helicalPatternPanel.Visible = false;
+                }
+            }
+        }
+
+        private void toolBarButton1_Click(object sender, EventArgs e)
+        {
+            this.HatchOffsetMode();
+        }
+
+        private void toolBarButton2_Click(object sender, EventArgs e)
+        {
+            this.HatchInOutMode();
+        }
+
+        private void toolBarButton3_Click(object sender, EventArgs e)
+        {
+            this.HatchLineMode();
+        }
+
+        private void toolBarButton4_Click(object sender, EventArgs e)
+        {
+            this.HatchHelixMode();
+        }
+
+        private void toolBarButtonDeleteHatch_Click_1(object sender, EventArgs e)
+        {
+            this.DeleteHatch();
+        }
+
+        private void cancelButton_Click(object sender, EventArgs e)
+        {
+            // okButton's designer DialogResult is changed to Cancel here as well, so after
+            // cancelling that button no longer closes the form with OK.
+            this.okButton.DialogResult = DialogResult.Cancel;
+            this.DialogResult = DialogResult.Cancel;
+        }
+
+        /// <summary>
+        /// Задает допустимые диапазоны значений полей ввода
+        /// </summary>
+        private void InitializeRespectLevelIxtadorDialog(IActionReceiver actReceiver)
+        {
+            float maxValue = actReceiver.RespectLevel.MaxValue;
+
+            _lineLengthTextBox.MinValue = 0f;
+            _lineLengthTextBox.MaxValue = maxValue;
+            _lineAngleTextBox.MinValue = -360f;
+            _lineAngleTextBox.MaxValue = 360f;
+            _lineStartRadiusTextBox.MinValue = -maxValue;
+            _lineStartRadiusTextBox.MaxValue = maxValue;
+            _lineEndRadiusTextBox.MinValue = -maxValue;
+            _lineEndRadiusTextBox.MaxValue = maxValue;
+            _lineOffsetTextBox.MinValue = 0f;
+            _lineOffsetTextBox.MaxValue = maxValue;
+
+            _inOutInnerOffsetTextBox.MinValue = 0f;
+            _inOutInnerOffsetTextBox.MaxValue = maxValue;
+            _inOutInnerCountTextBox.MinValue = 0f;
+            _inOutInnerCountTextBox.MaxValue = 50000f;
+            _inOutOuterOffsetTextBox.MinValue = 0f;
+            _inOutOuterOffsetTextBox.MaxValue = maxValue;
+            _inOutOuterCountTextBox.MinValue = 0f;
+            _inOutOuterCountTextBox.MaxValue = 50000f;
+
+            _helicalStepTextBox.MinValue = 0f;
+            _helicalStepTextBox.MaxValue = maxValue;
+
+            _offsetValueTextBox.MinValue = 0f;
+            _offsetValueTextBox.MaxValue = maxValue;
+        }
+
+        private void InitializeCombobox()
+        {
+            // The line style items are built from enum names in enum order, because the selected
+            // index is cast straight to HatchLineStyle.
+            this.m_lineStyleCombobox.Items.Clear();
+            this.m_lineStyleCombobox.Items.AddRange(new object[] { HatchLineStyle.NoLine.ToString(),
+                                                                             HatchLineStyle.Straight.ToString(),
+                                                                             HatchLineStyle.Arc.ToString(),
+                                                                             HatchLineStyle.SemiCircle.ToString(),
+                                                                             HatchLineStyle.FullCircle.ToString(),
+                                                                             HatchLineStyle.Diamond.ToString() });
+        }
+        #endregion
+
+
+        protected override void Dispose(Boolean disposing)
+        {
+            if (disposing)
+            {
+                if (components != null)
+                {
+                    components.Dispose();
+                }
+            }
+
+            base.Dispose(disposing);
+        }
+
+        #region IHatchEditingDialog
+        /// <summary>
+        /// Must be called before the dialog is shown. It sets the field ranges and works on a deep
+        /// copy of the hatch's patterns, so edits reach the hatch only through PatternList after
+        /// the dialog returns OK.
+        /// </summary>
+        public void Initialize(IxtadorHatch hatch, IActionReceiver actReceiver)
+        {
+            InitializeRespectLevelIxtadorDialog(actReceiver);
+            // Deep copy, so a cancelled dialog leaves hatch.HatchPatternList untouched.
+            m_patternList = MySetsUtils.CloneDeep<HatchPattern>(hatch.HatchPatternList);
+            foreach (HatchPattern hatchPattern in this.m_patternList)
+            {
+                AddHatch(hatchPattern);
+            }
+        }
+        public List<HatchPattern> PatternList { get { return m_patternList; } }
+        #endregion
+
+        #region ICanvasDialog
+        public CanvasDialogType DialogType { get { return CanvasDialogType.HatchingEditing; } }
+        #endregion
+
+        #region Диалоги
+        /// <summary>
+        /// Any result other than OK, including None or Abort, is reported to the caller as Cancel.
+        /// </summary>
+        public DialogResult ShowFormModal()
+        {
+            if (HandleDialogHelper.ShowDialog(this, this.Owner) == DialogResult.OK)
+            {
+                return DialogResult.OK;
+            }
+
+            return DialogResult.Cancel;
+        }
+
+        public void CloseForm()
+        {
+            ControlUtils.CloseForm(this);
+        }
+        #endregion
+
+    }
+}

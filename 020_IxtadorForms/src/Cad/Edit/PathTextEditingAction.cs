@@ -1,0 +1,1115 @@
+using Ixtador.Forms.Cad.Dialog;
+using Ixtador.Framework;
+using Ixtador.Framework.DataStructures;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Text;
+using Ixtador.Framework.UndoRedo;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace Ixtador.Forms.Cad.Edit
+{
+	/// <summary>
+	/// 路径文本的编辑动作。
+	/// 
+	/// 用户可以拖动水平偏移控制点调整文本在路径上的起点位置，拖动垂直偏移控制点调整文本到路径的距离，
+	/// 拖动文本主体移动整个文本，也可以旋转文本或者双击打开编辑对话框。
+	/// </summary>
+	public class PathTextEditingAction : ShapeEditingAction
+	{
+		/// <summary>
+		/// 编辑状态。
+		/// </summary>
+		private enum EditingState
+		{
+			None,
+			RotationCompleted,
+			DraggingVerticalOffset,
+			DraggingHorizontalOffset,
+			MovingText,
+			DialogShowing,
+			Rotating
+		}
+
+		/// <summary>
+		///	编辑的路径文本对象。
+		/// </summary>
+		private IxtadorPathText editingPathText;
+		/// <summary>
+		/// 拖动过程中显示的路径文本。
+		/// </summary>
+		private IxtadorPathText previewPathText;
+		/// <summary>
+		/// 文本所在的路径。
+		/// </summary>
+		private IxtadorPolyline basePath;
+		/// <summary>
+		/// 当前的编辑状态。
+		/// </summary>
+		private EditingState state;
+		/// <summary>
+		/// 调整垂直偏移时使用的辅助线。
+		/// </summary>
+		private IxtadorLine coincideLine;
+		/// <summary>
+		/// 鼠标位置在辅助线上的垂足。
+		/// </summary>
+		private IxtadorPoint perpendicularPoint;
+		/// <summary>
+		/// 垂直偏移控制点的角度。
+		/// </summary>
+		private float verticalOffsetAngle;
+		/// <summary>
+		/// 水平偏移控制点的角度。
+		/// </summary>
+		private float horizontalOffsetAngle;
+		/// <summary>
+		/// 文本在路径上的起点位置。
+		/// </summary>
+		private IxtadorPoint textPosition;
+		/// <summary>
+		/// 开始拖动时鼠标在路径上距起点的距离。
+		/// </summary>
+		private float dragStartDistance;
+		/// <summary>
+		/// 控制点到文本起点的长度。
+		/// </summary>
+		private float hotMarkLength;
+		/// <summary>
+		/// 开始移动文本时的鼠标位置。
+		/// </summary>
+		private IxtadorPoint dragStartPoint;
+		private ContextMenuItemInfo addToLabelMenuItem;
+		private ContextMenuItemInfo editMenuItem;
+		/// <summary>
+		/// 路径的长度。
+		/// </summary>
+		private float pathLength;
+		/// <summary>
+		/// 是否允许编辑文本到路径的距离。
+		/// </summary>
+		private bool enableDistanceToPathShapeEditing;
+		/// <summary>
+		/// 编辑对话框
+		/// </summary>
+		private ITextEditingDialog editingDialog;
+		/// <summary>
+		/// 上一次绘制旋转时的角度。
+		/// </summary>
+		private float lastRotationAngle;
+
+
+		/// <summary>
+		/// 编辑路径文本的构造函数。
+		/// </summary>
+		public PathTextEditingAction()
+		{
+			this.enableDistanceToPathShapeEditing = true;
+		}
+
+		public PathTextEditingAction(bool enableDistanceToPathShapeEditing)
+		{
+			this.enableDistanceToPathShapeEditing = enableDistanceToPathShapeEditing;
+		}
+
+		/// <summary>
+		/// 编辑的路径文本对象。
+		/// </summary>
+		public IxtadorPathText EditingPathText
+		{
+			get
+			{
+				return this.editingPathText;
+			}
+			set
+			{
+				this.editingPathText = value;
+				this.basePath = TextUtil.GetPath(this.editingPathText.EditingSingleShape, this.editingPathText.IsClosedPath);
+				this.textPosition = TextUtil.GetTextPosition(this.basePath, this.editingPathText.PathOffsetX);
+				// If no position on the path is found, a default point is used so the handle maths
+				// never runs on null.
+				if (this.textPosition == null)
+				{
+					this.textPosition = new IxtadorPoint();
+				}
+				this.verticalOffsetAngle = this.GetVerticalOffsetHotAngle(this.textPosition, this.basePath);
+				this.horizontalOffsetAngle = this.GetHorizontalOffsetHotAngle(this.textPosition, this.basePath);
+				// The preview starts as a copy so that drawing during a drag never changes the
+				// committed text.
+				this.previewPathText = (IxtadorPathText)this.editingPathText.Clone();
+				// 获取对应的路径的长度。
+				this.pathLength = ShapeFinder.GetPathLength(this.basePath);
+			}
+		}   	
+		
+		public bool EnableDistanceToPathShapeEditing
+		{
+			get
+			{
+				return this.enableDistanceToPathShapeEditing;
+			}
+			set
+			{
+				this.enableDistanceToPathShapeEditing = value;
+			}
+		}
+		protected override IxtadorPoint RotationRefPoint
+		{
+			get
+			{
+				// The rotation centre is the centre of the text's minimum boundary.
+				return ShapeFinder.GetShapeCenter(this.editingPathText.MinimumBoundary);
+			}
+		}
+		public override IxtadorPoint RotationPoint
+		{
+			get
+			{
+				return ShapeFinder.GetShapeCenter(this.editingPathText.MinimumBoundary);
+			}
+		}
+		public override bool ShapeRotatable
+		{          
+			get
+			{ 
+				return !this.editingPathText.ShapeFixed; 
+			}
+		}
+
+		/// <summary>
+		/// 编辑对象。
+		/// </summary>
+		private void Edit()
+		{
+			// The clone is taken before the dialog can change anything, so the undo command holds
+			// the text as it was before editing.
+			IxtadorShape oldShape = this.editingPathText.Clone();
+			this.editingDialog = (ITextEditingDialog)this.EditingActionReceiver.DialogFactory.CreateDialog(CanvasDialogType.PathTextEditing);
+			this.editingDialog.SetArgument(this.EditingActionReceiver);
+			this.editingDialog.SetValues(this.editingPathText);
+			this.state = EditingState.DialogShowing;
+			if (this.editingDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			{
+				this.state = EditingState.None;
+				ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.EditPathText));
+				this.editingPathText.Text = this.editingDialog.Text;
+				this.editingPathText.CompositeToSingle();
+				this.NotifyEditing(new EditingCompleteEventArgs(false, true));
+				this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+				this.EditingActionReceiver.PublishToChild(this.editingPathText);
+
+				ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
+				at.AddCommand(tempCommand);
+				this.EditingActionReceiver.Host.AddToHistory(at);
+			}
+			else
+			{
+				// KeyDown and Terminate set the state to None when they force the dialog closed;
+				// in that case the layout is not invalidated again here.
+				if (this.state != EditingState.None)
+				{
+					this.state = EditingState.None;
+					this.InvalidateLayout();
+				}
+			}
+		}
+		/// <summary>
+		/// 获取某个节点的垂直偏移的角度。
+		/// </summary>
+		private float GetVerticalOffsetHotAngle(IxtadorPoint hotPointCoordinate, IxtadorPolyline basePath)
+		{
+			System.Collections.Generic.List<IxtadorPoint> pathPointList = TextUtil.GetPointList(basePath);
+			int i = 0;
+			// With no position, node 0 is used, so the handles follow the first segment.
+			if (hotPointCoordinate != null)
+			{
+				i = TextUtil.GetPathNodeIndex(basePath, hotPointCoordinate);
+			}
+			// The modulo takes the segment from node i to the next node and wraps the last node to
+			// the first. For example, with 4 points and i = 3 the segment runs from point 3 to
+			// point 0. Adding PI/2 turns the segment direction into its normal.
+			return (float)(MathUtil.GetAngle(pathPointList[i % pathPointList.Count], pathPointList[(i + 1) % pathPointList.Count]) + System.Math.PI / 2);
+		}
+
+		/// <summary>
+		/// 获取某个节点的水平偏移的角度。
+		/// </summary>
+		private float GetHorizontalOffsetHotAngle(IxtadorPoint hotPointCoordinate, IxtadorPolyline basePath)
+		{
+			System.Collections.Generic.List<IxtadorPoint> pathPointList = TextUtil.GetPointList(basePath);
+			int i = 0;
+			if (hotPointCoordinate != null)
+			{
+				i = TextUtil.GetPathNodeIndex(basePath, hotPointCoordinate);
+			}
+			return MathUtil.GetAngle(pathPointList[i % pathPointList.Count], pathPointList[(i + 1) % pathPointList.Count]);
+		}
+
+		private void InitLayCoincideLine(float angle)
+		{
+			IxtadorPoint p = this.textPosition;
+			float dy = (float)System.Math.Sin(angle);
+			float dx = (float)System.Math.Cos(angle);
+			this.coincideLine = ShapeAllocator.Allocate(IxtadorShapeType.Line) as IxtadorLine;
+			// The helper line is two units long and centred on textPosition. Only its direction
+			// matters, because foot points are projected onto its infinite extension.
+			ShapeFinder.SetX(ShapeFinder.GetStartPoint(this.coincideLine), ShapeFinder.GetX(p) - dx);
+			ShapeFinder.SetY(ShapeFinder.GetStartPoint(this.coincideLine), ShapeFinder.GetY(p) - dy);
+			ShapeFinder.SetX(ShapeFinder.GetEndPoint(this.coincideLine), ShapeFinder.GetX(p) + dx);
+			ShapeFinder.SetY(ShapeFinder.GetEndPoint(this.coincideLine), ShapeFinder.GetY(p) + dy);
+		}
+
+		private IxtadorPoint GetLaycCoincideLineTowardPoint(IxtadorPoint p)
+		{
+			float angle = MathUtil.GetAngle(ShapeFinder.GetStartPoint(this.coincideLine), ShapeFinder.GetEndPoint(this.coincideLine));
+			// The mouse point is projected onto the helper line, so the vertical drag only follows
+			// motion along the handle direction.
+			return MathUtil.GetPerpendicularPoint(ShapeFinder.GetStartPoint(this.coincideLine), angle, p);
+		}
+
+		private bool GetHorizontalOffsetHot(IxtadorPoint hotPoint, out float newOffset)
+		{
+			bool b = false;
+			// If no foot point is found, newOffset keeps the current VerticalOffsetY and the
+			// method returns false.
+			newOffset = this.editingPathText.VerticalOffsetY;
+			this.perpendicularPoint = this.GetLaycCoincideLineTowardPoint(hotPoint);
+			if (this.perpendicularPoint != null)
+			{
+				b = true;
+
+				// 计算路径文本的垂直偏移值。
+				IxtadorLine baseLine = ShapeAllocator.Allocate(IxtadorShapeType.Line) as IxtadorLine;
+				// baseLine passes through textPosition at right angles to the vertical handle, so
+				// it splits the plane into the handle's side and the opposite side.
+				ShapeFinder.SetX(ShapeFinder.GetStartPoint(baseLine), ShapeFinder.GetX(this.textPosition) + (float)Math.Cos(this.verticalOffsetAngle + Math.PI / 2));
+				ShapeFinder.SetY(ShapeFinder.GetStartPoint(baseLine), ShapeFinder.GetY(this.textPosition) + (float)Math.Sin(this.verticalOffsetAngle + Math.PI / 2));
+				ShapeFinder.SetX(ShapeFinder.GetEndPoint(baseLine), ShapeFinder.GetX(this.textPosition) - (float)Math.Cos(this.verticalOffsetAngle + Math.PI / 2));
+				ShapeFinder.SetY(ShapeFinder.GetEndPoint(baseLine), ShapeFinder.GetY(this.textPosition) - (float)Math.Sin(this.verticalOffsetAngle + Math.PI / 2));
+				LineEquation lineEquation = GeometryFinder.GetLineEquation(baseLine);
+				// Handle position is textPosition moved hotMarkLength along the angle. For
+				// example, (10,10) with length 8 and angle 0 gives (18,10). The same formula is
+				// repeated wherever handles are drawn or hit-tested, so all of these places must
+				// stay in step.
+				float dx = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+				float dy = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+				// preSide is the side of the line where the vertical handle is drawn; only its
+				// sign is used.
+				float preSide = (float)GeometryFinder.GetPointSideOfLine(lineEquation, dx, dy);
+				float currSide = (float)GeometryFinder.GetSignedDistance(lineEquation, this.perpendicularPoint);
+				float dis = GeometryFinder.GetPointToPointDistance(this.textPosition, this.perpendicularPoint);
+				// If the foot point is on the same side as the handle the offset is positive,
+				// otherwise negative. Its size is always the distance from textPosition to the
+				// foot point.
+				if (preSide * currSide > 0)
+				{
+					newOffset = dis;
+				}
+				else
+				{
+					newOffset = -dis;
+				}
+			}
+			return b;
+
+		}
+
+		private IxtadorPoint GetMoveVector()
+		{
+			IxtadorPoint moveVec = new IxtadorPoint();
+			float oldValue = this.editingPathText.VerticalOffsetY;
+			//根据文本整体框架水平偏移点坐标获取出用来调整垂直偏移的点的坐标。
+			ShapeFinder.SetX(moveVec, ShapeFinder.GetX(this.textPosition) + oldValue * (float)Math.Cos(this.verticalOffsetAngle));
+			ShapeFinder.SetY(moveVec, ShapeFinder.GetY(this.textPosition) + oldValue * (float)Math.Sin(this.verticalOffsetAngle));
+
+			return moveVec;
+		}
+
+		/// <summary>
+		/// 获取指定点在路径上的垂足。
+		/// </summary>
+		private static IxtadorPoint GetMovePoint(IxtadorPolyline line, IxtadorPoint p)
+		{
+			return GeometryFinder.GetPerpendicularPointFromPolyline(line, p);
+		}
+
+		private void DrawVerticalOffsetMark(IShapeDraw graphics, int color)
+		{
+			float hotMarkBias = GraphicsConvertor.ConvertWorldSizeToGraphicsSize(this.EditingActionReceiver, this.EditingActionReceiver.Style.HotPointSize);
+
+			graphics.SetColor(color);
+
+			float dx = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+			float dy = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+			graphics.DrawLine(ShapeFinder.GetX(this.textPosition), ShapeFinder.GetY(this.textPosition), dx, dy);
+
+			graphics.FillRotatedRectCenter(dx, dy, this.verticalOffsetAngle, hotMarkBias, color);
+		}
+
+		private void DrawHorizontalOffsetMark(IShapeDraw graphics, int color)
+		{
+			float hotMarkBias = GraphicsConvertor.ConvertWorldSizeToGraphicsSize(this.EditingActionReceiver, this.EditingActionReceiver.Style.HotPointSize);
+
+			graphics.SetColor(color);
+
+			float dx = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
+			float dy = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
+			graphics.DrawLine(ShapeFinder.GetX(this.textPosition), ShapeFinder.GetY(this.textPosition), dx, dy);
+
+			graphics.FillRotatedRectCenter(dx, dy, this.horizontalOffsetAngle, hotMarkBias, color);
+		}
+
+		/// <summary>
+		/// 绘制路径的轮廓线。
+		/// </summary>
+		private void DrawPathOutline(IShapeDraw graphics)
+		{
+			if (!this.editingPathText.ShapeFixed)
+			{
+				graphics.SetXorMode();
+				graphics.SetColor(this.EditingActionReceiver.Style.ShapeColor);
+				graphics.DrawShape(this.editingPathText.EditingSingleShape);
+				graphics.SetNormalMode();
+			}
+		}
+
+		private void OnAddToLabelButtonClick(object sender, EventArgs e)
+		{
+			// The flag is changed before the commands are built, so they see the text as no longer
+			// movable on its own.
+			this.editingPathText.CanMoveIndependently = false;
+			ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.MoveAlignmentPointToTextBase));
+			IxtadorShape shape = this.editingPathText.EditingSingleShape;
+			// The text gets a clone as its shape, so the original object stays available as the
+			// old value for the update command.
+			this.editingPathText.EditingSingleShape = shape.Clone();
+			IList<ICommand> removeTicketCommands = this.EditingActionReceiver.Ticket.Labels.CreateRemoveCommands(this.editingPathText, this.EditingActionReceiver.Pen);
+			ICommand updateCommand = this.EditingActionReceiver.Pen.CreateUpdateShapeCommand(this.EditingActionReceiver.Ticket, this.editingPathText, shape, this.editingPathText.EditingSingleShape);
+
+			at.AddCommands(removeTicketCommands);
+			at.AddCommand(updateCommand);
+
+			this.NotifyEditing(new EditingCompleteEventArgs(false, true));
+			this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+			this.EditingActionReceiver.PublishToChild(this.editingPathText);
+			this.EditingActionReceiver.Host.AddToHistory(at);
+		}
+
+		private void OnMoveToLegendButtonClick(object sender, EventArgs e)
+		{
+			this.Edit();
+		}
+
+		private ICommand CreatePathShapeCommand(IxtadorPathText oldShape, IxtadorPathText newShape)
+		{
+			CompositeIndex index = this.EditingActionReceiver.GetCompositeIndex(newShape);
+			// Without a composite index no update command can be built, so the edit throws instead
+			// of recording an incomplete undo entry.
+			if (index == null)
+			{
+				throw new ArgumentException(Resource.GetString(StringId.ShapeParentZeroErrorFormat), Resource.GetString(StringId.FindShapeFatherError));
+			}
+			ICommand tempCommand = this.EditingActionReceiver.Pen.CreateUpdateShapeCommand(newShape, oldShape, index.ChildIndex, index.RedundentIndex);
+			return tempCommand;
+		}
+
+		public override void Initialize(IActionReceiver actReceiver)
+		{
+			float distance = GraphicsConvertor.ConvertWorldSizeToGraphicsSize(actReceiver, actReceiver.Style.HotPointSize);
+			// Handles sit twice the hot point size away from the text start, converted from world
+			// size to graphics size.
+			this.hotMarkLength = 2 * distance;
+			this.InitializeEditingAction(actReceiver);
+		}
+
+		public override void Draw(IShapeDraw graphics)
+		{
+			int movingColor = this.EditingActionReceiver.Style.ActionActiveColor;
+			int actionColor = this.EditingActionReceiver.Style.EditingActionColor;
+			float distance = GraphicsConvertor.ConvertWorldSizeToGraphicsSize(this.EditingActionReceiver, this.EditingActionReceiver.Style.HotPointSize);
+			// This is recomputed on every draw so the handle distance follows the current view
+			// scale.
+			this.hotMarkLength = 2 * distance;
+			// While moving or rotating, the offset handles and path outline are hidden and only
+			// the preview is drawn.
+			if (this.state != EditingState.MovingText)
+			{
+				if (this.state != EditingState.Rotating)
+				{
+					if (this.enableDistanceToPathShapeEditing)
+					{
+						this.DrawVerticalOffsetMark(graphics, movingColor);
+					}
+					this.DrawHorizontalOffsetMark(graphics, movingColor);
+					if (!this.editingPathText.ShapeFixed)
+					{
+						this.DrawPathOutline(graphics);
+					}
+				}
+			}
+
+			graphics.SetColor(this.EditingActionReceiver.Style.ShapeColor);
+			switch (this.state)
+			{
+				case EditingState.DraggingHorizontalOffset:
+					{
+						graphics.DrawShape(this.previewPathText);
+						this.DrawHorizontalOffsetMark(graphics, actionColor);
+						break;
+					}
+				case EditingState.DraggingVerticalOffset:
+					{
+						graphics.DrawShape(this.previewPathText);
+						// The helper line is hatched in ClearColor.
+						graphics.SetColor(ClearColor);
+						if (this.coincideLine != null)
+							graphics.HatchLine(this.coincideLine);
+						// The vertical handle is only drawn once a foot point has been found.
+						if (this.perpendicularPoint != null)
+						{
+							this.DrawVerticalOffsetMark(graphics, actionColor);
+						}
+						break;
+					}
+				case EditingState.MovingText:
+					{
+						graphics.DrawShape(this.previewPathText);
+						graphics.SetXorMode();
+						graphics.DrawShape(this.previewPathText.EditingSingleShape);
+						graphics.SetNormalMode();
+						break;
+					}
+				case EditingState.None:
+					{
+						graphics.DrawShape(this.editingPathText);
+						if (!this.editingPathText.ShapeFixed)
+						{
+							base.DrawHotspots(graphics, false);
+							base.DrawMovingShapes(graphics, this.editingPathText);
+						}
+						break;
+					}
+				case EditingState.Rotating:
+					{
+						base.DrawHotspots(graphics, true);
+						break;
+					}
+			}
+		}
+
+		public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
+		{
+			base.AppendToContextMenu(menus);
+			if (menus == null)
+			{
+				throw new ArgumentNullException(Resource.GetString(StringId.MenusIsNull));
+			}
+			// Menu items are created once and reused each time the menu opens.
+			if (this.editingPathText.ShapeFixed && this.addToLabelMenuItem == null)
+			{
+				this.addToLabelMenuItem = ContextMenuItemConstructorHelper.CreateFromResource(StringId.AddToLocalText,
+					StringId.AddToLocalTextToolTip, new EventHandler(this.OnAddToLabelButtonClick));
+			}
+			// No edit entries are offered during rotation.
+			if (this.IsShallSelected(this.editingPathText) && this.state != EditingState.Rotating)
+			{
+				if (this.editMenuItem == null)
+				{
+					this.editMenuItem = ContextMenuItemConstructorHelper.CreateFromResource(StringId.EditPathText,
+						StringId.EditPathTextToolTip, new EventHandler(this.OnMoveToLegendButtonClick));
+				}
+				menus.Add(this.editMenuItem);
+				if (this.editingPathText.ShapeFixed)
+				{
+					// The label entry is only offered for fixed texts, the same condition under
+					// which it is created.
+					menus.Add(this.addToLabelMenuItem);
+				}
+			}
+		}
+
+		public override void KeyDown(CanvasKeyEventArgs keyEventArgs)
+		{
+			if (keyEventArgs == null)
+			{
+				throw new ArgumentNullException(Resource.GetString(StringId.KeyEventArgsIsNull));
+			}
+			if (keyEventArgs.KeyCode == Keys.Escape)
+			{
+				if (this.state != EditingState.None)
+				{
+					if (this.state == EditingState.DialogShowing)
+					{
+						// The dialog is force-closed before the state is reset, because the
+						// DialogShowing check needs the old state.
+						this.editingDialog.CloseForce();
+					}
+					// Escape only cancels when some editing state is active. Other keys are passed
+					// on.
+					this.state = EditingState.None;
+					this.NotifyEditing(new EditingCancelingEventArgs(true));
+					this.EditingActionReceiver.Cursor = CanvasCursors.FromType(CanvasCursorType.Selecting);
+					this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+					keyEventArgs.Handled = true;
+					return;
+				}
+			}
+			else
+			{
+				this.NotifyKeyDown(keyEventArgs, this.editingPathText);
+			}
+		}
+
+		public override void KeyUp(CanvasKeyEventArgs keyEventArgs)
+		{ }
+
+		public override void MouseDown(CanvasMouseEventArgs mouseEventArgs)
+		{
+			if (mouseEventArgs == null)
+			{
+				throw new ArgumentNullException(Resource.GetString(StringId.MouseEventArgsIsNull));
+			}
+
+			if (this.IsShallSelected(this.editingPathText))
+			{
+				if (mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left)
+				{
+					if (this.state == EditingState.None)
+					{
+						if (mouseEventArgs.Clicks > 1)
+						{
+							//双击，打开属性对话框
+							IxtadorShape oldShape = this.editingPathText.Clone();
+							this.editingDialog = (ITextEditingDialog)this.EditingActionReceiver.DialogFactory.CreateDialog(CanvasDialogType.PathTextEditing);
+							this.editingDialog.SetArgument(this.EditingActionReceiver);
+							this.editingDialog.SetValues(this.editingPathText);
+							// The double-click dialog hides the legend button. Edit(), reached
+							// from the menu, leaves it as it is.
+							this.editingDialog.ApplyToLegendButton = false;
+							this.state = EditingState.DialogShowing;
+							// ShowDialog blocks, so the state stays DialogShowing until the dialog
+							// closes. Escape and Terminate use that state to force it closed.
+							if (this.editingDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+							{
+								this.state = EditingState.None;
+
+								ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.EditPathText));
+								this.editingPathText.Text = this.editingDialog.Text;
+								this.editingPathText.CompositeToSingle();
+								this.NotifyEditing(new EditingCompleteEventArgs(false, true));
+								this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+								this.EditingActionReceiver.PublishToChild(this.editingPathText);
+
+								ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
+								at.AddCommand(tempCommand);
+								this.EditingActionReceiver.Host.AddToHistory(at);
+							}
+							else
+							{
+								if (this.state != EditingState.None)
+								{
+									this.state = EditingState.None;
+									this.InvalidateLayout();
+								}
+							}
+						}
+						else
+						{
+							float angle1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+							float angle2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+							float offset1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
+							float offset2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
+
+							// Rotation is checked first, then the vertical handle, then the
+							// horizontal one. Where these overlap, the earlier one wins.
+							if (!this.editingPathText.ShapeFixed && this.NotifyRotationStart(mouseEventArgs))
+							{
+								this.state = EditingState.Rotating;
+								mouseEventArgs.Handled = true;
+							}
+							else if (this.enableDistanceToPathShapeEditing && this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, angle1, angle2))
+							{
+								this.state = EditingState.DraggingVerticalOffset;
+								this.InitLayCoincideLine(this.verticalOffsetAngle);
+								IxtadorPoint tempPoint = this.GetMoveVector();
+								// The view is centred on the point at the current vertical offset
+								// along the handle direction.
+								this.EditingActionReceiver.CenterViewToWorld(ShapeFinder.GetX(tempPoint), ShapeFinder.GetY(tempPoint));
+								mouseEventArgs.Handled = true;
+							}
+							else if (this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, offset1, offset2))
+							{
+								this.state = EditingState.DraggingHorizontalOffset;
+								IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+								IxtadorPoint p = PathTextEditingAction.GetMovePoint(this.basePath, refPoint);
+								if (p != null)
+								{
+									this.dragStartDistance = ShapeFinder.GetDistanceToStart(this.basePath, p);
+								}
+								// The start distance is only updated when a foot point on the path
+								// is found; otherwise the value from an earlier drag remains.
+								mouseEventArgs.Handled = true;
+								this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+							}
+							else if ((Control.ModifierKeys & Keys.Shift) == 0)
+							{
+								if (this.IsPointOnShape(mouseEventArgs.X, mouseEventArgs.Y))
+								{
+									if (!this.editingPathText.ShapeFixed)
+									{
+										this.state = EditingState.MovingText;
+										this.dragStartPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+										mouseEventArgs.Handled = true;
+									}
+									else
+									{
+										this.state = EditingState.DraggingHorizontalOffset;
+										IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+										IxtadorPoint p = PathTextEditingAction.GetMovePoint(this.basePath, refPoint);
+										if (p != null)
+										{
+											this.dragStartDistance = ShapeFinder.GetDistanceToStart(this.basePath, p);
+										}
+										mouseEventArgs.Handled = true;
+										this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+									}
+								}
+							}
+						}
+					}
+					// Handled reports whether any drag, rotation or dialog state was entered.
+					mouseEventArgs.Handled = (this.state != EditingState.None);
+				}
+			}
+			//添加鼠标事件基类响应处理操作
+			base.MouseDown(mouseEventArgs);
+		}
+
+		public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
+		{
+			if (mouseEventArgs == null)
+			{
+				throw new ArgumentNullException(Resource.GetString(StringId.MouseEventArgsIsNull));
+			}
+			if (this.state == EditingState.DraggingHorizontalOffset)
+			{
+				IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+				IxtadorPoint p = PathTextEditingAction.GetMovePoint(this.basePath, refPoint);
+				if (p != null)
+				{
+					// The preview is recloned from the committed text on every move, so the delta
+					// from dragStartDistance is applied to the original offset once and never adds
+					// up across moves.
+					this.previewPathText = (IxtadorPathText)this.editingPathText.Clone();
+					float distanceToStart = ShapeFinder.GetDistanceToStart(this.basePath, p);
+					// The new offset is the stored offset plus how far the mouse's foot point has
+					// moved along the path since the drag began.
+					float old = this.previewPathText.PathOffsetX + distanceToStart - this.dragStartDistance;
+					// Wrap an offset that runs past the end back onto the path, e.g. with
+					// pathLength 100 a raw offset of 250 becomes 50. The pathLength > 0 guard
+					// stops this loop from running forever on a zero-length path.
+					while (this.pathLength > 0 && old >= this.pathLength)
+					{
+						old = old - this.pathLength;
+					}
+					// A drag back past the path start gives a negative offset, which is clamped to
+					// 0 instead of wrapping.
+					if (old >= 0)
+					{
+						this.previewPathText.PathOffsetX = old;
+					}
+					else
+					{
+						this.previewPathText.PathOffsetX = 0;
+					}
+				}
+			}
+			else if (this.state == EditingState.DraggingVerticalOffset)
+			{
+				IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+				float temp;
+				if (this.GetHorizontalOffsetHot(refPoint, out temp))
+				{
+					this.previewPathText.VerticalOffsetY = temp;
+				}
+			}
+			else if (this.state == EditingState.MovingText)
+			{
+				float cx = mouseEventArgs.X - ShapeFinder.GetX(this.dragStartPoint);
+				float cy = mouseEventArgs.Y - ShapeFinder.GetY(this.dragStartPoint);
+				// A zero delta leaves the previous preview in place instead of recloning it.
+				if (cx != 0f || cy != 0f)
+				{
+					this.previewPathText = (IxtadorPathText)this.editingPathText.Clone();
+					ShapeEditor.MoveShape(this.previewPathText.EditingSingleShape, cx, cy);
+				}
+
+				this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ActionLayers);
+			}
+
+			//设置鼠标指针是否为拖动形状的样子。
+			if ((this.EditingActionReceiver.Style.ShouldSelectCoveredSymbol && this.IsPointOnShape(mouseEventArgs.X, mouseEventArgs.Y) && !this.IsPointOnHandle(mouseEventArgs.X, mouseEventArgs.Y)) || this.state == EditingState.MovingText)
+			{
+				this.EditingActionReceiver.Cursor = CanvasCursors.FromType(CanvasCursorType.Moving);
+			}
+			else
+			{
+				this.EditingActionReceiver.Cursor = CanvasCursors.FromType(CanvasCursorType.Selecting);
+			}
+			mouseEventArgs.Handled = true;
+			this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ActionLayers);
+		}
+
+		public override void MouseUp(CanvasMouseEventArgs mouseEventArgs)
+		{
+			if (mouseEventArgs == null)
+			{
+				throw new ArgumentNullException(Resource.GetString(StringId.MouseEventArgsIsNull));
+			}
+			if (this.state == EditingState.DraggingHorizontalOffset)
+			{
+				IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+				IxtadorPoint p = PathTextEditingAction.GetMovePoint(this.basePath, refPoint);
+				if (p != null)
+				{
+					this.state = EditingState.None;
+					// The clone is taken before PathOffsetX changes so the undo command holds the
+					// old value.
+					IxtadorShape oldShape = this.editingPathText.Clone();
+
+					ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.EditPathTextTopic));
+					float distanceToStart = ShapeFinder.GetDistanceToStart(this.basePath, p);
+					// The same wrap-and-clamp as the MouseMove preview, so the committed offset
+					// matches what was shown while dragging.
+					float old = this.editingPathText.PathOffsetX + distanceToStart - this.dragStartDistance;
+					while (this.pathLength > 0 && old >= this.pathLength)
+					{
+						old = old - this.pathLength;
+					}
+					if (old >= 0)
+					{
+						this.editingPathText.PathOffsetX = old;
+					}
+					else
+					{
+						this.editingPathText.PathOffsetX = 0;
+					}
+
+					this.InvalidateLayout();
+					this.EditingActionReceiver.PublishToChild(this.editingPathText);
+
+					ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
+					at.AddCommand(tempCommand);
+					this.EditingActionReceiver.Host.AddToHistory(at);
+				}
+				else
+				{
+					// If the release point has no foot on the path, the drag ends without an undo
+					// entry.
+					this.InvalidateLayout();
+				}
+			}
+			else if (this.state == EditingState.DraggingVerticalOffset)
+			{
+				IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+				// The initial value is overwritten by the out parameter; the result is only used
+				// when the call returns true.
+				float temp = this.editingPathText.VerticalOffsetY;
+				if (this.GetHorizontalOffsetHot(refPoint, out temp))
+				{
+					this.state = EditingState.None;
+					IxtadorShape oldShape = this.editingPathText.Clone();
+
+					ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.EditPathTextTopic));
+					this.editingPathText.VerticalOffsetY = temp;
+					this.InvalidateLayout();
+					this.EditingActionReceiver.PublishToChild(this.editingPathText);
+
+					ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
+					at.AddCommand(tempCommand);
+					this.EditingActionReceiver.Host.AddToHistory(at);
+				}
+				else
+				{
+					this.InvalidateLayout();
+				}
+			}
+
+			//拖动文本外部框架
+			if (this.state == EditingState.MovingText)
+			{
+				this.state = EditingState.None;
+				float cx = mouseEventArgs.X - ShapeFinder.GetX(this.dragStartPoint);
+				float cy = mouseEventArgs.Y - ShapeFinder.GetY(this.dragStartPoint);
+				// A click with no movement adds no history entry.
+				if (cx != 0f || cy != 0f)
+				{
+					// The clone is taken before the move so undo can restore the position.
+					IxtadorShape oldShape = this.editingPathText.Clone();
+
+					ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.EditPathTextTopic));
+					ShapeEditor.MoveShape(this.editingPathText.EditingSingleShape, cx, cy);
+					// CompositeToSingle follows the move of EditingSingleShape, as it does after
+					// dialog edits.
+					this.editingPathText.CompositeToSingle();
+					this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+
+					this.InvalidateLayout();
+					this.EditingActionReceiver.PublishToChild(this.editingPathText);
+
+					ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
+					at.AddCommand(tempCommand);
+					this.EditingActionReceiver.Host.AddToHistory(at);
+				}
+			}
+
+			mouseEventArgs.Handled = true;
+			this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ActionLayers);
+		}
+
+		public override void MouseWheel(CanvasMouseEventArgs mouseEventArgs)
+		{ }
+
+		public override void Terminate()
+		{
+			if (this.state == EditingState.DialogShowing)
+			{
+				this.editingDialog.CloseForce();
+			}
+			this.state = EditingState.None;
+			this.EditingActionReceiver.Cursor = CanvasCursors.FromType(CanvasCursorType.Selecting);
+
+			this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+			this.NotifyEditing(new EditingCompleteEventArgs(true, false));
+		}
+
+		public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
+		{ }
+
+		public override bool ToggleHotspotsSelections(float x, float y)
+		{
+			bool result = false;
+
+			float angle1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+			float angle2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+			float offset1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
+			float offset2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
+			if (this.IsShallSelected(this.editingPathText))
+			{
+				// Hotspot 0 is the vertical handle and 1 is the horizontal one. With one hotspot
+				// already selected, only a click on that same handle toggles it again.
+				if (this.SelectedHotspotsList.Count == 0)
+				{
+					if (this.IsPointEqualsHandle(x, y, angle1, angle2))
+					{
+						this.SelectHotspot(0);
+						result = true;
+					}
+					else if (this.IsPointEqualsHandle(x, y, offset1, offset2))
+					{
+						this.SelectHotspot(1);
+						result = true;
+					}
+				}
+				else if (this.SelectedHotspotsList.Count == 1)
+				{
+					if (this.IsPointEqualsHandle(x, y, angle1, angle2))
+					{
+						if (this.SelectedHotspotsList[0].HotspotIndex == 0)
+						{
+							this.SelectHotspot(0);
+							result = true;
+						}
+					}
+					else if (this.IsPointEqualsHandle(x, y, offset1, offset2))
+					{
+						if (this.SelectedHotspotsList[0].HotspotIndex == 1)
+						{
+							this.SelectHotspot(1);
+							result = true;
+						}
+					}
+				}
+			}
+
+			return result;
+		}
+		public override bool AddHotspotsSelections(CanvasMouseEventArgs mouseEventArgs)
+		{
+			if (mouseEventArgs == null)
+			{
+				throw new ArgumentNullException(Resource.GetString(StringId.MouseEventArgsIsNull));
+			}
+			bool result = false;
+			if (this.IsShallSelected(this.editingPathText))
+			{
+				float angle1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+				float angle2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+				float offset1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
+				float offset2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
+				if (this.SelectedHotspotsList.Count == 0)
+				{
+					if (this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, angle1, angle2))
+					{
+						this.AddHotspotToSelection(0);
+						result = true;
+					}
+					else if (this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, offset1, offset2))
+					{
+						this.AddHotspotToSelection(1);
+						result = true;
+					}
+				}
+				else if (this.SelectedHotspotsList.Count == 1)
+				{
+					// With one hotspot already selected, a click on that same handle reports
+					// success but adds nothing.
+					if (this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, angle1, angle2))
+					{
+						if (this.SelectedHotspotsList[0].HotspotIndex == 0)
+						{
+							result = true;
+						}
+					}
+					else if (this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, offset1, offset2))
+					{
+						if (this.SelectedHotspotsList[0].HotspotIndex == 1)
+						{
+							result = true;
+						}
+					}
+				}
+			}
+			return result;
+		}
+
+		public override void DrawMultipleEditing(IShapeDraw graphics, float dx, float dy)
+		{ }
+
+		public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
+		{ }
+
+		public override bool OnShape(float x, float y)
+		{
+			float distance = ShapeFinder.GetDistanceToPoint(this.editingPathText, GeometryFinder.GetPoint(x, y));
+
+			// A distance of exactly 0 counts as off the shape; any positive distance within half
+			// the cursor test size counts as on it.
+			if (distance > 0)
+			{
+				return (distance <= GraphicsConvertor.ConvertWorldSizeToGraphicsSize(this.EditingActionReceiver, this.EditingActionReceiver.Style.ShapeOnTestCursorSize) / 2);
+			}
+			else
+			{
+				return false;
+			}
+		}
+
+		public override bool OnHotspots(float x, float y)
+		{
+			float angle1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+			float angle2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+			float offset1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
+			float offset2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
+			if (this.IsPointEqualsHandle(x, y, angle1, angle2))
+			{
+				return true;
+			}
+			if (this.IsPointEqualsHandle(x, y, offset1, offset2))
+			{
+				return true;
+			}
+
+			return false;
+		}
+		public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
+		{
+			if (this.IsShallSelected(this.editingPathText))
+			{
+				if (!this.editingPathText.ShapeFixed)
+				{
+					// The old state is cloned before the move so the command can undo it.
+					IxtadorShape oldShape = this.editingPathText.Clone();
+					ShapeEditor.MoveShape(this.editingPathText, dx, dy);
+					ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
+					this.AddCommandToList(undoCommands, tempCommand);
+				}
+			}
+		}
+
+		public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
+		{
+			if (this.IsShallSelected(this.editingPathText))
+			{
+				if (!this.editingPathText.ShapeFixed)
+				{
+					graphics.SetColor(this.EditingActionReceiver.Style.ShapeColor);
+					// The moved copy is only for display; the text itself stays in place until
+					// MoveShape commits it.
+					IxtadorPathText offsetShape = (IxtadorPathText)this.editingPathText.Clone();
+					ShapeEditor.MoveShape(offsetShape, dx, dy);
+					graphics.DrawShape(offsetShape);
+				}
+			}
+		}
+
+		protected override void RotationCompleted(float rotationAngle)//处理完成之后，旋转的角度根据这传入的角度来完成
+		{
+			// RotationCompleted is a separate state, so Draw's None branch does not draw handles
+			// right after a rotation.
+			this.state = EditingState.RotationCompleted;
+			ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.RotatePathText));
+			IxtadorShape oldShape = this.editingPathText.Clone();
+			// The committed rotation uses RotationBoundsRefPoint, not the point passed to
+			// DrawRotation.
+			ShapeEditor.RotateShape(this.editingPathText, rotationAngle, this.RotationBoundsRefPoint);
+			this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+			this.InvalidateLayout();
+			this.EditingActionReceiver.PublishToChild(this.editingPathText);
+
+			ICommand tempCommand = this.CreateUpdateShapeCommand(oldShape, this.editingPathText);
+			at.AddCommand(tempCommand);
+			this.EditingActionReceiver.Host.AddToHistory(at);
+		}
+
+		public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
+		{
+			if (!this.editingPathText.ShapeFixed)
+			{
+				int shapeColor = this.EditingActionReceiver.Style.ShapeColor;
+
+				// The preview is rotated only by the change since the last draw, because it keeps
+				// its earlier rotation between calls.
+				ShapeEditor.RotateShape(this.previewPathText, rotationAngle - this.lastRotationAngle, rotationRefPoint);
+				graphics.SetColor(shapeColor);
+
+				graphics.DrawShape(this.previewPathText);
+				graphics.SetXorMode();
+				graphics.DrawShape(this.previewPathText.EditingSingleShape);
+				graphics.SetNormalMode();
+
+				this.lastRotationAngle = rotationAngle;
+			}
+		}
+
+		public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
+		{
+			if (this.IsShallSelected(this.editingPathText))
+			{
+				// Rotation needs the text to be selected, rotation to be allowed and the text not
+				// fixed; otherwise no command is added.
+				if (this.CanRotateShape())
+				{
+					if (!this.editingPathText.ShapeFixed)
+					{
+						IxtadorShape oldShape = this.editingPathText.Clone();
+						ShapeEditor.RotateShape(this.editingPathText, rotationAngle, rotationRefPoint);
+						ICommand tempCommand = this.CreateUpdateShapeCommand(oldShape, this.editingPathText);
+						this.AddCommandToList(undoCommands, tempCommand);
+					}
+				}
+			}
+		}
+	}
+}

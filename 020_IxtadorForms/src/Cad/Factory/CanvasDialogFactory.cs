@@ -1,0 +1,92 @@
+using System;
+
+namespace Ixtador.Forms.Cad.Factory
+{
+    /// <summary>
+    /// A canvas dialog factory.
+    /// </summary>
+    public class CanvasDialogFactory
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CanvasDialogFactory"/> class.
+        /// </summary>
+        public CanvasDialogFactory()
+        {
+        }
+        /// <summary>
+        /// Creates a canvas dialog.
+        /// </summary>
+        /// <param name="dialogType">Type of the dialog.</param>
+        /// <returns>A canvas dialog.</returns>
+        public ICanvasDialog CreateDialog(CanvasDialogType dialogType)
+        {
+            // A subclass override is consulted first; any non-null result replaces the built-in
+            // dialog for that type.
+            ICanvasDialog canvasDialog = this.CreateCustomDialog(dialogType);
+            
+            if (canvasDialog != null)
+            {
+                return canvasDialog;
+            }
+
+            switch(dialogType)
+            {
+                case CanvasDialogType.HatchingInserting:
+                    return new Dialog.HatchingInserting();
+                case CanvasDialogType.HatchingEditing:
+                    return new Dialog.HatchingEditing();
+                case CanvasDialogType.ScaleFactor:
+                    return new Dialog.ScaleFactor();
+                case CanvasDialogType.ArrayCreating:
+                    return new Dialog.ArrayCreating();
+                case CanvasDialogType.RectangularArrayEditing:
+                    return new Dialog.RectangularArrayEditing();
+                case CanvasDialogType.FilletRadius:
+                    return new Dialog.FilletRadius();
+                case CanvasDialogType.SimpleText:
+                    return new Dialog.SimpleText();
+                case CanvasDialogType.SimplifyPolylinesTolerance:
+                    return new Dialog.SimplifyPolylinesTolerance();
+                case CanvasDialogType.JoiningTolerance:
+                    return new Dialog.JoiningTolerance();
+                case CanvasDialogType.Mirroring:
+                    return new Dialog.Mirroring();
+                case CanvasDialogType.OverlapRemoving:
+                    return new Dialog.OverlapRemoving();
+                case CanvasDialogType.Divide:
+                    return new Dialog.Divide();
+                case CanvasDialogType.SymmetricPolylineInserting:
+                    return new Dialog.SymmetricPolylineInserting();
+                case CanvasDialogType.SymmetricPolylineNoOfSides:
+                    return new Dialog.SymmetricPolylineNoOfSides();
+                case CanvasDialogType.PolarArrayEditing:
+                    return new Dialog.PolarArrayEditing();
+                case CanvasDialogType.TextEditing:
+                    return new Dialog.TextEditing();
+                // Path text reuses the plain text editing dialog.
+                case CanvasDialogType.PathTextEditing:
+                    return new Dialog.TextEditing();
+                case CanvasDialogType.SequenceEdit:
+                    return new Dialog.SequenceEdit();
+                case CanvasDialogType.SpiralEditing:
+                    return new Dialog.SpiralEditing();
+                case CanvasDialogType.BezierPathFreehandSmoothness:
+                    return new Dialog.BezierPathFreehandSmoothness();
+                // Unlisted types yield null, so callers must check the result. Every call creates
+                // a new dialog instance.
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// Creates a custom dialog if inherited class needs.
+        /// </summary>
+        /// <param name="dialogType">Type of the dialog.</param>
+        /// <returns>A canvas dialog or <see langword="null"/>.</returns>
+        protected virtual ICanvasDialog CreateCustomDialog(CanvasDialogType dialogType)
+        {
+            return null;
+        }
+    }
+}

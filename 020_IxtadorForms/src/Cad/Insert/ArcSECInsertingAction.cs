@@ -1,0 +1,280 @@
+using Ixtador.Framework;
+using Ixtador.Framework.Commands;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Shapes.Manipulator;
+using Ixtador.Framework.UndoRedo;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace Ixtador.Forms.Cad.Insert
+{
+    /// <summary>
+    /// Inserts an arc through two end points. A third point only fixes the centre, which lies on
+    /// the perpendicular bisector of the two end points.
+    /// </summary>
+    public class ArcSECInsertingAction : IAction
+    {
+        private PointGettingAction _pointGettingActionC;
+        private PointGettingAction _pointGettingActionS;
+        private PointGettingAction _pointGettingActionE;
+        private QD _qd;
+
+        private IActionReceiver _iActReceiver;
+
+        private EventHandler<ActionResultEventArgs> _EventHandler_ActionCompleted;
+        public event EventHandler<ActionResultEventArgs> ActionCompleted
+        {
+            add { EventHandler<ActionResultEventArgs> eventHandler, prevHandler; eventHandler = _EventHandler_ActionCompleted; do { prevHandler = eventHandler; eventHandler = System.Threading.Interlocked.CompareExchange(ref _EventHandler_ActionCompleted, (EventHandler<ActionResultEventArgs>)Delegate.Combine(prevHandler, value), prevHandler); } while (eventHandler != prevHandler); }
+            remove { EventHandler<ActionResultEventArgs> eventHandler, prevHandler; eventHandler = _EventHandler_ActionCompleted; do { prevHandler = eventHandler; eventHandler = System.Threading.Interlocked.CompareExchange(ref _EventHandler_ActionCompleted, (EventHandler<ActionResultEventArgs>)Delegate.Remove(prevHandler, value), prevHandler); } while (eventHandler != prevHandler); }
+        }
+
+        public ArcSECInsertingAction()
+        {
+            _qd = QD.NONE;
+        }
+
+        /// <summary>
+        /// Returns the centre. cs is the radius, start is the angle from the centre to the first
+        /// point, and swip is the signed sweep to the second point. The loops give swip in (-2*PI,
+        /// 0] when inverse and [0, 2*PI) otherwise. For example, start 3*PI/2 and end 0 give swip
+        /// PI/2 normally.
+        /// </summary>
+        private IxtadorPoint GetArcCES(out float cs, out float start, out float swip)
+        {
+            IxtadorPoint c = _pointGettingActionC.IxtadorPoint;
+            IxtadorPoint e = _pointGettingActionE.IxtadorPoint;
+            IxtadorPoint s = _pointGettingActionS.IxtadorPoint;
+
+            // The bisector runs through the midpoint, perpendicular to the chord. OnPolarLine
+            // places the centre on it relative to s.
+            IxtadorPoint center = Ixtador.Framework.Shapes.Manipulator.Internal.Math.OnPolarLine(
+                Ixtador.Framework.Shapes.Manipulator.Internal.Math.MidPoint(c, e),
+                c.AngleTo(e) + (float)(System.Math.PI / 2), s);
+            cs = center.DistanceFrom(c);
+            start = center.AngleTo(c);
+
+            float end = center.AngleTo(e);
+            if ((CADv7.GetInputOption() & InputOptions.ArcInverse) != 0)
+            {
+                while (end > start) end -= (float)(System.Math.PI * 2);
+            }
+            else
+            {
+                while (end < start) end += (float)(System.Math.PI * 2);
+            }
+            // When the centre comes out at an end point, cs is 0 and the caller asks for the third
+            // point again.
+            swip = end - start;
+
+            return center;
+        }
+
+        private void GetCenterPointHandler(object setter, ActionResultEventArgs e)
+        {
+            _iActReceiver.Actions.RemoveTmp(_pointGettingActionC);
+            if (e.IsCanceled) return;
+
+            _pointGettingActionE = new PointGettingAction(_iActReceiver);
+            _pointGettingActionE.SetRubberBand(_iActReceiver.GetRubberBand(RubberBand.Types.Normal));
+            _iActReceiver.Actions.AppendCurrent(_pointGettingActionE);
+            _pointGettingActionE.Completed += GetEndPointHandler;
+            _pointGettingActionE.SetMouseXYObservable(_iActReceiver);
+
+            _qd = QD.SELECT_E;
+        }
+        
+        /// <summary>
+        /// The second end point is stored in _pointGettingActionE.
+        /// </summary>
+        private void GetEndPointHandler(object setter, ActionResultEventArgs e)
+        {
+            _iActReceiver.Actions.RemoveTmp(_pointGettingActionE);
+            if (e.IsCanceled) return;
+
+            _pointGettingActionS = new PointGettingAction(_iActReceiver);
+            _pointGettingActionS.SetRubberBand(_iActReceiver.GetRubberBand(RubberBand.Types.Normal));
+            _iActReceiver.Actions.AppendCurrent(_pointGettingActionS);
+            _pointGettingActionS.Completed += GetStartPointHandler;
+            _pointGettingActionS.SetMouseXYObservable(_iActReceiver);
+
+            _qd = QD.SELECT_S;
+        }
+
+        private void GetStartPointHandler(object setter, ActionResultEventArgs e)
+        {
+            _iActReceiver.Actions.RemoveTmp(_pointGettingActionS);
+            if (e.IsCanceled) return;
+
+            // Cleared first, so a later Terminate stops no sub-action.
+            _qd = QD.NONE;
+
+            float cs;
+            float start;
+            float swip;
+            IxtadorPoint center = GetArcCES(out cs, out start, out swip);
+
+            // A zero radius gives no arc; only the third point is asked for again.
+            if (cs != 0)
+            {
+                IxtadorEllipticalArc el = (IxtadorEllipticalArc)ShapeFactory.Create(IxtadorShapeType.EllipticalArc);
+                el.IxtadorPoint1.CopyFrom(center);
+                el.E1 = 1;
+                el.E2 = 0;
+                el.R2 = cs;
+                el.R3 = swip;
+                el.SWCS = start;
+                el.Manipulator = ManipulatorRepo.Create(IxtadorManipulatorType.EllipticalArc);
+
+                // Token before the insert, commit after, so the insert is a single undo step.
+                var actToken = new ActionToken(_iActReceiver.GetShapeDatabase(), _iActReceiver.GetShapeLayers(), Dict.InsertShape);
+                _iActReceiver.CreateInsertShapeActionUnit(el);
+                _iActReceiver.GetShapeDatabase().CommitActionToken(actToken);
+
+                _iActReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                _iActReceiver.Actions.RemoveCurrent();
+                _iActReceiver.CommitChanges(el);
+
+                if (_EventHandler_ActionCompleted != null)
+                {
+                    _EventHandler_ActionCompleted(this, CADv7.GetOkResult());
+                }
+            }
+
+            //. Process to handle error correctly when these variables is same each other.
+            else
+            {
+                // No rubber band is set here, unlike the first request for this point.
+                _pointGettingActionS = new PointGettingAction(_iActReceiver);
+                _iActReceiver.Actions.AppendCurrent(_pointGettingActionS);
+                _pointGettingActionS.Completed += GetStartPointHandler;
+                _pointGettingActionS.SetMouseXYObservable(_iActReceiver);
+                _qd = QD.SELECT_S;
+            }
+        }
+
+        public void Draw(IShapeDraw graphics)
+        {    
+            if (_qd == QD.SELECT_E)
+            {
+                graphics.SetDrawing(CADv7.GetCurrentProject(_iActReceiver).GetShapeDrawingAttribut());
+
+                // With only the chord known, the preview is the half circle on it: centre at the
+                // midpoint, radius half the chord, sweep PI.
+                IxtadorPoint c = Ixtador.Framework.Shapes.Manipulator.Internal.Math.MidPoint(_pointGettingActionC.IxtadorPoint, _pointGettingActionE.IxtadorPoint);
+                float r = _pointGettingActionC.IxtadorPoint.DistanceFrom(_pointGettingActionE.IxtadorPoint) / 2f;
+                float start = c.AngleTo(_pointGettingActionC.IxtadorPoint);
+                float swip = (float)System.Math.PI;
+                graphics.DrawArc(c.X, c.Y, r, 1, 0, start, swip);
+            }
+            else if (_qd == QD.SELECT_S)
+            {
+                float cs;
+                float start;
+                float swip;
+                // Here s holds the computed centre, not the third point.
+                IxtadorPoint s = GetArcCES(out cs, out start, out swip);
+
+                graphics.SetDrawing(CADv7.GetCurrentProject(_iActReceiver).GetShapeDrawingAttribut());
+                graphics.DrawArc(s.X, s.Y, cs, 1, 0, start, swip);
+
+                // Draws a radius to the middle of the sweep as a visual cue for the centre.
+                float endX = s.X + cs * (float)System.Math.Cos(start + swip / 2f);
+                float endY = s.Y + cs * (float)System.Math.Sin(start + swip / 2f);
+                graphics.DrawLine(s.X, s.Y, endX, endY);
+            }
+        }
+
+        public void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
+        {
+        }
+
+        public void Initialize(IActionReceiver actReceiver)
+        {
+            if (actReceiver == null) throw new ArgumentNullException(Dict.ActionReceiverObjectNotExist);
+            _iActReceiver = actReceiver;
+            _pointGettingActionC = new PointGettingAction(actReceiver);
+            _pointGettingActionC.SetRubberBand(actReceiver.GetRubberBand(RubberBand.Types.Normal));
+            actReceiver.Actions.AppendCurrent(_pointGettingActionC);
+            _pointGettingActionC.Completed += GetCenterPointHandler;
+            _pointGettingActionC.SetMouseXYObservable(actReceiver);
+            _qd = QD.SELECT_C;
+        }
+
+        public void KeyDown(CanvasKeyEventArgs keyEventArgs)
+        {
+            if (keyEventArgs == null) throw new ArgumentNullException(Dict.CanvaseKeyEventArgObjectNotExist);
+            if (keyEventArgs.KeyCode == Keys.Escape)
+            {
+                if (_qd == QD.SELECT_E)
+                    _pointGettingActionE.Terminate();
+                else if (_qd == QD.SELECT_C)
+                    _pointGettingActionC.Terminate();
+                else if (_qd == QD.SELECT_S)
+                    _pointGettingActionS.Terminate();
+
+                // Escape always reports a cancelled result (true).
+                if (_EventHandler_ActionCompleted != null)
+                {
+                    _EventHandler_ActionCompleted(this, new ActionResultEventArgs(true));
+                }
+                _iActReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+                keyEventArgs.SetSuppress(true);
+            }
+        }
+
+        public void KeyUp(CanvasKeyEventArgs keyEventArgs)
+        {
+        }
+
+        public void MouseDown(CanvasMouseEventArgs mouseEventArgs)
+        {
+            if (mouseEventArgs == null) throw new ArgumentNullException(Dict.CanvaseMouseEventArgObjectNotExist);
+
+            if (mouseEventArgs.Buttons == MouseButtons.Left)
+            {
+                mouseEventArgs.SetGoNextActionDelegArg(true);
+            }
+        }
+
+        public void MouseMove(CanvasMouseEventArgs mouseEventArgs)
+        {
+            if (mouseEventArgs == null) throw new ArgumentNullException(Dict.CanvaseMouseEventArgObjectNotExist);
+
+            _iActReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+            mouseEventArgs.SetGoNextActionDelegArg(true);
+        }
+
+        public void MouseUp(CanvasMouseEventArgs mouseEventArgs)
+        {
+        }
+
+        public void MouseWheel(CanvasMouseEventArgs mouseEventArgs)
+        {
+        }
+
+        public void Terminate()
+        {
+            if (_qd == QD.SELECT_E)
+                _pointGettingActionE.Terminate();
+            else if (_qd == QD.SELECT_C)
+                _pointGettingActionC.Terminate();
+            else if (_qd == QD.SELECT_S)
+                _pointGettingActionS.Terminate();
+
+            if (_EventHandler_ActionCompleted != null)
+            {
+                _EventHandler_ActionCompleted(this, new ActionResultEventArgs(true));
+            }
+            _iActReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+        }
+
+        private enum QD
+        {
+            NONE = 0,
+            SELECT_S = 1,
+            SELECT_C = 2,
+            SELECT_E = 3
+        }
+    }
+}

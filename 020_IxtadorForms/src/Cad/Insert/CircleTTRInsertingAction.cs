@@ -1,0 +1,718 @@
+namespace Ixtador.Forms.Cad.Insert
+{
+    using Ixtador.Framework.Shapes;
+    using Ixtador.Framework.UndoRedo;
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Windows.Forms;
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Tool that builds a circle touching two picked shapes. It runs in phases: PC.B waits for the
+    /// first shape, PC.C for the second, PC.D previews the circle under the mouse and takes a
+    /// diameter in a text box. PC.A is set after the last step ends, whether it finished or was
+    /// canceled.
+    /// </summary>
+    public class CircleTTRInsertingAction : IAction, IDisposable
+    {
+        #region 멤버 변수
+
+        /// <summary>
+        /// Chooses which sub-action Escape and Terminate cancel, what Draw paints and whether
+        /// MouseMove recomputes the preview.
+        /// </summary>
+        private PC _curPhase;
+
+        private IActionReceiver _actReceiver;
+
+        private ShapeGettingAction _getLineL;
+
+        private ShapeGettingAction _getLineR;
+
+        private PointGettingAction _getCenter;
+
+        private IxtadorShape _circleShape;
+
+        /// <summary>
+        /// Copy of the circle from the last preview. It is what gets committed to undo and placed
+        /// on the canvas, and its CenterPoint positions the diameter box.
+        /// </summary>
+        private IxtadorEllipticalArc _undoCircle;
+
+        /// <summary>
+        /// Taken from _undoCircle in each PC.D Draw, so the input box shows the previewed value
+        /// until the user types.
+        /// </summary>
+        private float _diameter;
+
+        /// <summary>
+        /// Set by TextChanged and cleared after a valid entry or on LostFocus. While it is true,
+        /// mouse moves leave the preview alone so typing is not overwritten.
+        /// </summary>
+        private bool _updateInput;
+
+        private NumericTextBox _diaInput;
+
+        private EventHandler<ActionResultEventArgs> _actionCompleted;
+
+        private bool _disposed;
+        #endregion
+
+        #region 생성자 / 소멸자
+
+        public CircleTTRInsertingAction()
+        {
+        }
+        #endregion
+
+        #region event
+
+        /// <summary>
+        /// Lock-free add and remove. Each swap is retried with CompareExchange until no other
+        /// thread has changed the delegate between the read and the write, so no handler is lost.
+        /// </summary>
+        public event EventHandler<ActionResultEventArgs> ActionCompleted
+        {
+            add
+            {
+                EventHandler<ActionResultEventArgs> priorHandler = _actionCompleted;
+                EventHandler<ActionResultEventArgs> newHandler;
+                do
+                {
+                    newHandler = priorHandler;
+                    EventHandler<ActionResultEventArgs> combinedHandler = (EventHandler<ActionResultEventArgs>)System.Delegate.Combine(newHandler, value);
+                    priorHandler = System.Threading.Interlocked.CompareExchange(ref _actionCompleted, combinedHandler, newHandler);
+                }
+                while (priorHandler != newHandler);
+            }
+            remove
+            {
+                EventHandler<ActionResultEventArgs> priorHandler = _actionCompleted;
+                EventHandler<ActionResultEventArgs> newHandler;
+                do
+                {
+                    newHandler = priorHandler;
+                    EventHandler<ActionResultEventArgs> remainingHandler = (EventHandler<ActionResultEventArgs>)System.Delegate.Remove(newHandler, value);
+                    priorHandler = System.Threading.Interlocked.CompareExchange(ref _actionCompleted, remainingHandler, newHandler);
+                }
+                while (priorHandler != newHandler);
+            }
+        }
+
+        #endregion
+
+        #region member F/N
+
+        /// <summary>
+        /// The first shape is chosen. Begin picking the second with the same shape-type filter. A
+        /// cancel keeps the phase at PC.B.
+        /// </summary>
+        private void GetLineL_ActionCompleted(object sender, ActionResultEventArgs args)
+        {
+            _actReceiver.RemoveReferenceAction(_getLineL);
+            if (!ActionResultEventArgs.IsCanceled(args))
+            {
+                this._getLineR = new ShapeGettingAction(_actReceiver);
+                _getLineR.Instruction = _actReceiver.GetInstructionText(LocalHelper.GetString(1902));
+                System.EventHandler<ShapeValidationEventArgs> shapeValidationEventHandler;
+                shapeValidationEventHandler = new System.EventHandler<ShapeValidationEventArgs>(this._getLineR_ShapeValidation);
+                _getLineR.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this._getLineR_ActionCompleted);
+                _actReceiver.AddReferenceAction(_getLineR);
+                _getLineR.AddAccepter(_actReceiver, SelectionMethods.ClickOnTheShape, shapeValidationEventHandler);
+                _curPhase = PC.C;
+            }
+        }
+
+        private void _getLineR_ActionCompleted(object sender, ActionResultEventArgs args)
+        {
+            _actReceiver.RemoveReferenceAction(_getLineR);
+            if (!ActionResultEventArgs.IsCanceled(args))
+            {
+                _getCenter = new PointGettingAction(_actReceiver);
+                _getCenter.Instruction = _actReceiver.GetInstructionText(LocalHelper.GetString(1486));
+                _getCenter.MouseDownUpState = true;
+                _getCenter.ActionCompleted += new EventHandler<ActionResultEventArgs>(_getCenter_ActionCompleted);
+                _actReceiver.AddReferenceAction(_getCenter);
+                _getCenter.ParentAction = _actReceiver;
+                _actReceiver.SetCurrentCanvasCursor(LocalHelper.GetCanvasCursor(CanvasCursorType.Inserting));
+                _curPhase = PC.D;
+                // Recompute the preview right away at the second pick point, so a circle is shown
+                // before the mouse moves.
+                this._getCenter_PointValidation(this._getLineR.ExactPickedPoint);
+            }
+        }
+
+        /// <summary>
+        /// On completion, record _undoCircle as a single undo step, add it to the canvas and close
+        /// the input box. The LengthSquared check means a zero-sized circle is never committed.
+        /// </summary>
+        private void _getCenter_ActionCompleted(object sender, ActionResultEventArgs args)
+        {
+            _actReceiver.RemoveReferenceAction(_getCenter);
+            if (!ActionResultEventArgs.IsCanceled(args))
+            {
+                if (this._undoCircle != null)
+                {
+                    if (this._undoCircle.LengthSquared() != 0)
+                    {
+                        ActionToken undoToken = _actReceiver.UndoRedoService.BeginAction(_actReceiver.Resource, LocalHelper.GetString(29000));
+                        _actReceiver.AppendUndoShape(_undoCircle);
+                        _actReceiver.UndoRedoService.EndAction(undoToken);
+                        _actReceiver.Invalidate_Mask();
+                        _actReceiver.AddSuppliedShape(_undoCircle);
+                    }
+                }
+                // Handlers come off before disposal so a late focus or validation event cannot
+                // reach the disposed box.
+                _diaInput.TextChanged -= new EventHandler(_diaInput_TextChanged);
+                _diaInput.Validating -= new CancelEventHandler(_diaInput_Validating);
+                _diaInput.LostFocus -= new EventHandler(_diaInput_LostFocus);
+                _actReceiver.RemoveControl(_diaInput);
+                _diaInput.Dispose();
+                _actReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                if (this._actionCompleted != null)
+                {
+                    this._actionCompleted(this, ActionResultEventArgs.FromCompletion());
+                }
+            }
+            this._curPhase = PC.A;
+        }
+
+        #endregion
+
+        #region member F/N
+
+        /// <summary>
+        /// Recomputes the preview circle for the two picked shapes. It uses only the first shape of
+        /// each pick. If TireTipRadius returns null, the previous _circleShape and _undoCircle stay
+        /// in place.
+        /// </summary>
+        private void ValidateLines(IxtadorPoint point)
+        {
+            IxtadorShape shapeL = null;
+            IxtadorEllipticalArc undoShape = null;
+            List<IxtadorShape> shapesForL = _getLineL.GetShapes();
+            List<IxtadorShape> shapesForR = _getLineR.GetShapes();
+            IxtadorPoint pointForL = _getLineL.ExactPickedPoint;
+            IxtadorPoint pointForR = _getLineR.ExactPickedPoint;
+            List<float> clipDistances = new List<float>();
+            // The order is line, polybezier, polychain, polygon. TireTipRadius gets these values
+            // by position.
+            clipDistances.Add(_actReceiver.LineClipDistance);
+            clipDistances.Add(_actReceiver.PolybezierClipDistance);
+            clipDistances.Add(_actReceiver.PolychainClipDistance);
+            clipDistances.Add(_actReceiver.PolygonClipDistance);
+            if (shapesForL.Count > 0)
+            {
+                if (shapesForR.Count > 0)
+                {
+                    shapeL = Framework.MathExtension.TireTipRadius(shapesForL[0], shapesForR[0], pointForL, pointForR, point, clipDistances, out undoShape);
+                    if (shapeL != null)
+                    {
+                        this._circleShape = shapeL;
+                        if (undoShape != null)
+                        {
+                            this._undoCircle = (IxtadorEllipticalArc)undoShape.Clone();
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Checks a typed diameter against the current construction. If it fits, this commits the
+        /// result and ends the action and returns true. If not, it writes a hint into the input box
+        /// and returns false, which keeps focus in the box.
+        /// </summary>
+        private bool ValidateCenter(float diameter)
+        {
+            bool valid = false;
+            List<IxtadorShape> shapesForL = _getLineL.GetShapes();
+            List<IxtadorShape> shapesForR = _getLineR.GetShapes();
+            IxtadorPoint pointForL = _getLineL.ExactPickedPoint;
+            IxtadorPoint pointForR = _getLineR.ExactPickedPoint;
+            IxtadorEllipticalArc undoShape = null;
+            if (shapesForL.Count > 0)
+            {
+                if (shapesForR.Count > 0)
+                {
+                    if (this._circleShape != null)
+                    {
+                        valid = Framework.MathExtension.TireTipRadiusDiameterValidate(shapesForL[0], shapesForR[0], pointForL, pointForR, diameter, _circleShape, out undoShape);
+                        if (valid)
+                        {
+                            // The point pick is canceled before commit. Its completion handler
+                            // then gets a canceled result and skips its own commit.
+                            _getCenter.Cancel();
+                            if (undoShape != null)
+                            {
+                                ActionToken undoToken = _actReceiver.UndoRedoService.BeginAction(_actReceiver.Resource, LocalHelper.GetString(29000));
+                                _actReceiver.AppendUndoShape(undoShape);
+                                _actReceiver.UndoRedoService.EndAction(undoToken);
+                                _actReceiver.Invalidate_Mask();
+                                _actReceiver.AddSuppliedShape(undoShape);
+                            }
+                            _diaInput.TextChanged -= new EventHandler(_diaInput_TextChanged);
+                            _diaInput.Validating -= new CancelEventHandler(_diaInput_Validating);
+                            _actReceiver.RemoveControl(_diaInput);
+                            _diaInput.Dispose();
+                            _actReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                            if (this._actionCompleted != null)
+                            {
+                                this._actionCompleted(this, ActionResultEventArgs.FromCompletion());
+                            }
+                        }
+                        else
+                        {
+                            // The circle is rebuilt from a fixed point on the preview shape, the
+                            // begin point of a line or the last vertex of a polyline, so the hint
+                            // in the box matches the preview.
+                            IxtadorPoint intersectPoint = null;
+                            if (_circleShape.ShapeType == IxtadorShapeType.Line)
+                            {
+                                intersectPoint = ((IxtadorLine)_circleShape).BeginPoint;
+                            }
+                            else if (_circleShape.ShapeType == IxtadorShapeType.Polyline)
+                            {
+                                IxtadorPolyline regidPolyline = ((IxtadorPolyline)_circleShape);
+                                intersectPoint = Framework.MathExtension.GetPoints(regidPolyline)[Framework.MathExtension.GetPoints(regidPolyline).Count - 1];
+                            }
+                            if (intersectPoint != null)
+                            {
+                                List<float> clipDistances = new List<float>();
+                                clipDistances.Add(_actReceiver.LineClipDistance);
+                                clipDistances.Add(_actReceiver.PolybezierClipDistance);
+                                clipDistances.Add(_actReceiver.PolychainClipDistance);
+                                clipDistances.Add(_actReceiver.PolygonClipDistance);
+                                IxtadorShape shapeL = Framework.MathExtension.TireTipRadius(shapesForL[0], shapesForR[0], pointForL, pointForR, intersectPoint, clipDistances, out undoShape);
+                                if (undoShape != null)
+                                {
+                                    float radius = undoShape.LengthSquared();
+                                    this._diaInput.Text = string.Format(LocalHelper.GetString(29027), radius.ToString());
+                                }
+                                else
+                                {
+                                    this._diaInput.Text = LocalHelper.GetString(29148);
+                                }
+                            }
+                            else
+                            {
+                                this._diaInput.Text = LocalHelper.GetString(29148);
+                            }
+                        }
+                    }
+                }
+            }
+
+            return valid;
+        }
+
+        /// <summary>
+        /// A mouse-driven preview update. It is skipped while the user is typing a diameter.
+        /// </summary>
+        private void _getCenter_PointValidation(IxtadorPoint point)
+        {
+            if (!_updateInput)
+            {
+                // Regeneration is suspended so the recompute does not redraw partway through.
+                GeomScreen.SuspendRegeneration();
+                this.ValidateLines(point);
+                GeomScreen.ResumeRegeneration();
+                GeomScreen.SetStatusText(LocalHelper.GetString(29187));
+                if (this._circleShape != null)
+                {
+                    this._setTopContorl();
+                    this._eventInputNoti();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Builds the diameter box once per action. The box stays out of tab order until phase
+        /// PC.D, and values below 0 are not accepted.
+        /// </summary>
+        private void _eventInputInit()
+        {
+            _diaInput = KeyboardHelper.CreateTextInputControl();
+            _diaInput.Precision = 50;
+            _diaInput.Format = LocalHelper.GetString(27419);
+            _diaInput.TabStop = false;
+            _diaInput.Multiline = true;
+            _diaInput.MinimumValue = 0.0f;
+            _diaInput.Radix = _actReceiver.View.Radix;
+            _diaInput.BorderStyle = BorderStyle.FixedSingle;
+            _diaInput.Value = _diameter;
+            _diaInput.TextChanged += new EventHandler(_diaInput_TextChanged);
+            _diaInput.Validating += new CancelEventHandler(_diaInput_Validating);
+            _diaInput.LostFocus += new System.EventHandler(_diaInput_LostFocus);
+            _actReceiver.AddControl(_diaInput);
+        }
+
+        /// <summary>
+        /// In PC.D this puts focus in the box so typed digits go to the diameter. In other phases
+        /// it only takes the box out of tab order.
+        /// </summary>
+        private void _eventInputNoti()
+        {
+            if (_curPhase == PC.D)
+            {
+                if (!Utility.IsFocused(_diaInput))
+                {
+                    _diaInput.TabStop = true;
+                    bool result = _diaInput.Focus();
+                }
+            }
+            else
+            {
+                if (Utility.IsFocused(_diaInput))
+                {
+                    _diaInput.TabStop = false;
+                }
+            }
+        }
+        /// <summary>
+        /// Places the box up and to the left of the circle center, offset by 1.25 times its own
+        /// size. For example, an 80×20 box with its center at (400,300) goes to (300,275).
+        /// </summary>
+        private void _setTopContorl()
+        {
+            if (_undoCircle != null)
+            {
+                Point diameterInputPosition = new Point();
+                diameterInputPosition = Point.Round(
+                    this._actReceiver.ConvertPoint(_undoCircle.CenterPoint.X, _undoCircle.CenterPoint.Y));
+                diameterInputPosition.X -= (int)(_diaInput.Width * 1.25);
+                diameterInputPosition.Y -= (int)(_diaInput.Height * 1.25);
+                _diaInput.Location = diameterInputPosition;
+                _diaInput.Value = _diameter;
+            }
+        }
+
+        private void _diaInput_LostFocus(object sender, EventArgs e)
+        {
+            _updateInput = false;
+            if (this._circleShape != null)
+            {
+                _setTopContorl();
+                this._eventInputNoti();
+            }
+        }
+
+        private void _diaInput_Validating(object sender, CancelEventArgs e)
+        {
+            // Setting e.Cancel keeps focus in the box until a diameter fits or the action ends
+            // another way.
+            float tempDiameter = Utility.GetNumericValue(_diaInput);
+            if (this.ValidateCenter(tempDiameter))
+            {
+                _updateInput = false;
+            }
+            else
+            {
+                e.Cancel = true;
+            }
+        }
+
+        private void _diaInput_TextChanged(object sender, EventArgs e)
+        {
+            _updateInput = true;
+        }
+
+        /// <summary>
+        /// Returns the start index of the polyline segment nearest to point. Segment i runs from
+        /// vertex i to i+1. For a closed polyline the loop also checks the closing segment from the
+        /// last vertex back to vertex 0, using modulo on the indices. The polyline needs at least
+        /// two points.
+        /// </summary>
+        private static int NearestIndex(IxtadorPolyline regidPolyline, IxtadorPoint point)
+        {
+            float nearestDistance;
+            int nearestIndex;
+            List<IxtadorPoint> allpoints = Framework.MathExtension.GetPoints(regidPolyline);
+            float distance = point.DistanceFrom(allpoints[0], allpoints[1]);
+            int vertexCount = Framework.MathExtension.IsClosed(regidPolyline) ? allpoints.Count + 1 : allpoints.Count;
+            nearestIndex = 0;
+            for (int n = 2; n < vertexCount; n++)
+            {
+                nearestDistance = point.DistanceFrom(allpoints[(n - 1) % allpoints.Count], allpoints[n % allpoints.Count]);
+                if (nearestDistance < distance)
+                {
+                    distance = nearestDistance;
+                    nearestIndex = n - 1;
+                }
+            }
+            return nearestIndex;
+        }
+
+        /// <summary>
+        /// Used for both picks. It keeps only the first hit, and only when it is a line, polyline
+        /// or arc. Otherwise the whole set is rejected.
+        /// </summary>
+        private void _getLineR_ShapeValidation(object sender, ShapeValidationEventArgs args)
+        {
+            IList<IxtadorShape> results = ShapeValidationEventArgs.GetResults(args);
+            bool checkLineL = false;
+            if (results != null)
+            {
+                if (results.Count > 0)
+                {
+                    if (CircleTTRInsertingAction.ValidateShapeType(results[0]))
+                    {
+                        checkLineL = true;
+                    }
+                    if (!checkLineL)
+                    {
+                        ShapeValidationEventArgs.Reject(results);
+                    }
+                    else
+                    {
+                        // Runs from the end down to index 1 so removals do not shift the indexes
+                        // still to be visited.
+                        for (int n = results.Count - 1; n > 0; n--)
+                        {
+                            results.RemoveAt(n);
+                        }
+                    }
+                }
+            }
+        }
+
+        private static bool ValidateShapeType(IxtadorShape shape)
+        {
+            if (shape.ShapeType == IxtadorShapeType.Line || shape.ShapeType == IxtadorShapeType.Polyline || shape.ShapeType == IxtadorShapeType.Arc)
+            {
+                return true;
+            }
+            return false;
+        }
+
+        #endregion
+
+        #region IAction 멤버
+
+        /// <summary>
+        /// In PC.C this highlights the first pick. For a polyline that is only the nearest segment.
+        /// In PC.D it shows the faded construction shape, the result circle and a crosshair at its
+        /// center.
+        /// </summary>
+        public void Draw(IShapeDraw graphics)
+        {
+            int idx = _actReceiver.View.CurrentPresentationIndex;
+            float scale = _actReceiver.CalcScaleByPresentation(this._actReceiver.View.CurrentPresentation);
+            graphics.SetStroke(_actReceiver.View.ActionLayerStroke);
+            if (this._curPhase == PC.C)
+            {
+                List<IxtadorShape> regidShapesL = _getLineL.GetShapes();
+                IxtadorPoint regidCenter = _getLineL.ExactPickedPoint;
+                if (regidShapesL.Count > 0)
+                {
+                    if (regidShapesL[0].ShapeType == IxtadorShapeType.Polyline)
+                    {
+                        IxtadorPolyline regidPLine = ((IxtadorPolyline)regidShapesL[0]);
+                        List<IxtadorPoint> allpoints = Framework.MathExtension.GetPoints(regidPLine);
+                        int index = CircleTTRInsertingAction.NearestIndex(regidPLine, regidCenter);
+                        if (index >= 0)
+                        {
+                            graphics.DrawLine(allpoints[index % allpoints.Count], allpoints[(index + 1) % allpoints.Count]);
+                        }
+                    }
+                    else
+                    {
+                        graphics.DrawShape(regidShapesL[0]);
+                    }
+                }
+            }
+            if (this._curPhase == PC.D)
+            {
+                if (this._circleShape != null)
+                {
+                    graphics.PushOpacity();
+                    graphics.DrawShape(this._circleShape);
+                    graphics.PopOpacity();
+                    if (this._undoCircle != null)
+                    {
+                        graphics.DrawShape(this._undoCircle);
+                        graphics.DrawMarkerAsCrosshair(this._undoCircle.CenterPoint.X, this._undoCircle.CenterPoint.Y, scale, idx);
+                        _diameter = this._undoCircle.LengthSquared();
+                    }
+                }
+            }
+        }
+
+        public void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
+        {
+        }
+
+        /// <summary>
+        /// Begins the first shape pick. The input box is made here but gets no focus before PC.D.
+        /// </summary>
+        public void Initialize(IActionReceiver actReceiver)
+        {
+            if (actReceiver == null)
+            {
+                throw new ArgumentNullException(LocalHelper.GetString(14074));
+            }
+            _actReceiver = actReceiver;
+            this._getLineL = new ShapeGettingAction(_actReceiver);
+            _getLineL.Instruction = _actReceiver.GetInstructionText(LocalHelper.GetString(1753));
+            System.EventHandler<ShapeValidationEventArgs> shapeValidationEventHandler;
+            shapeValidationEventHandler = new System.EventHandler<ShapeValidationEventArgs>(this._getLineR_ShapeValidation);
+
+            _getLineL.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.GetLineL_ActionCompleted);
+
+            // The shape mask is saved before picking starts.
+            _actReceiver.SaveShapeMask();
+            _actReceiver.AddReferenceAction(_getLineL);
+            _getLineL.AddAccepter(_actReceiver, SelectionMethods.ClickOnTheShape, shapeValidationEventHandler);
+            _actReceiver.SetCurrentCanvasCursor(LocalHelper.GetCanvasCursor(CanvasCursorType.Selecting));
+            _curPhase = PC.B;
+            this._eventInputInit();
+        }
+
+        /// <summary>
+        /// Escape cancels the current sub-action, removes the box and reports the whole action as
+        /// canceled.
+        /// </summary>
+        public void KeyDown(CanvasKeyEventArgs keyEventArgs)
+        {
+            if (keyEventArgs == null)
+            {
+                throw new ArgumentNullException(LocalHelper.GetString(27359));
+            }
+            if (keyEventArgs.KeyCode == Keys.Escape)
+            {
+                if (_curPhase == PC.B)
+                {
+                    _getLineL.Cancel();
+                }
+                else if (_curPhase == PC.C)
+                {
+                    _getLineR.Cancel();
+                }
+                else if (_curPhase == PC.D)
+                {
+                    _getCenter.Cancel();
+                }
+                _actReceiver.RemoveControl(_diaInput);
+                _diaInput.Dispose();
+                if (_actionCompleted != null)
+                {
+                    _actionCompleted(this, new ActionResultEventArgs(true));
+                }
+                _actReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
+                keyEventArgs.Handled = true;
+            }
+        }
+
+        public void KeyUp(CanvasKeyEventArgs keyEventArgs)
+        {
+        }
+
+        public void MouseDown(CanvasMouseEventArgs mouseEventArgs)
+        {
+            if (mouseEventArgs == null)
+            {
+                throw new ArgumentNullException(LocalHelper.GetString(14097));
+            }
+            if (mouseEventArgs.Button == MouseButtons.Left)
+            {
+                mouseEventArgs.Handled = true;
+            }
+        }
+
+        public void MouseMove(CanvasMouseEventArgs mouseEventArgs)
+        {
+            if (mouseEventArgs == null)
+            {
+                throw new ArgumentNullException(LocalHelper.GetString(14097));
+            }
+            if (this._curPhase == PC.B || this._curPhase == PC.C)
+            {
+                this._actReceiver.SetCurrentCanvasCursor(LocalHelper.GetCanvasCursor(CanvasCursorType.Selecting));
+            }
+            if (_curPhase == PC.D)
+            {
+                IxtadorPoint point = Misc.New<IxtadorPoint>();
+                point.X = mouseEventArgs.X;
+                point.Y = mouseEventArgs.Y;
+                _getCenter_PointValidation(point);
+            }
+            mouseEventArgs.Handled = true;
+            _actReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
+        }
+
+        public void MouseUp(CanvasMouseEventArgs mouseEventArgs)
+        {
+        }
+
+        public void MouseWheel(CanvasMouseEventArgs mouseEventArgs)
+        {
+        }
+
+        /// <summary>
+        /// Same teardown as Escape. The cursor is also reset to selecting.
+        /// </summary>
+        public void Terminate()
+        {
+            if (_curPhase == PC.B)
+            {
+                _getLineL.Cancel();
+            }
+            else if (_curPhase == PC.C)
+            {
+                _getLineR.Cancel();
+            }
+            else if (_curPhase == PC.D)
+            {
+                _getCenter.Cancel();
+            }
+            _actReceiver.RemoveControl(_diaInput);
+            _diaInput.Dispose();
+            if (_actionCompleted != null)
+            {
+                _actionCompleted(this, new ActionResultEventArgs(true));
+            }
+            _actReceiver.SetCurrentCanvasCursor(LocalHelper.GetCanvasCursor(CanvasCursorType.Selecting));
+            _actReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
+
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Dispose releases the input box only once. _disposed is set only on the disposing path.
+        /// </summary>
+        private void Dispose(bool disposing)
+        {
+            if (!this._disposed)
+            {
+                if (disposing)
+                {
+                    if (_diaInput != null)
+                    {
+                        _diaInput.Dispose();
+                    }
+                    this._disposed = true;
+                }
+            }
+        }
+
+        #endregion
+
+        #region enums
+
+        private enum PC
+        {
+            A,
+            B,
+            C,
+            D
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Ixtador.Forms.Cad.Dialog;
+using Ixtador.Framework;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.UndoRedo;
+
+namespace Ixtador.Forms.Cad.Insert
+{
+    /// <summary>
+    /// Asks for text and font in a dialog, then inserts the text shape at a picked point.
+    /// </summary>
+    public class SimpleTextInsertingAction : IAction
+    {
+        /// <summary>
+        /// A idle, B waiting for placement, C placed, D dialog open.
+        /// </summary>
+        enum ID { A, B, C, D }
+        private IActionReceiver actionReceiver;
+        private ISimpleTextDialog dialogSimpleText;
+        private IxtadorSimpleText simpleText;
+        private PointGettingAction pgAction;
+        private ID state;
+
+        /// <summary>
+        /// SimpleText를 삽입하는 Action이 완료되었음을 알릴 이벤트
+        /// </summary>
+        public event EventHandler<ActionResultEventArgs> ActionCompleted;
+
+        public SimpleTextInsertingAction()
+        {
+        }
+
+        void pgAction_ActionCompleted(object sender, ActionResultEventArgs args)
+        {
+            this.actionReceiver.RemoveEntity(this.pgAction);
+            if (!args.IsCanceled)
+            {
+                this.state = ID.C;
+
+                IxtadorPoint vertex = this.pgAction.GetPosition();
+                // Adding the text inside a multi-token makes the insertion a single undo step.
+                ActionToken token = AppCommand.MultiTokenBegin(this.actionReceiver.Undoer, this.actionReceiver.Redoer, "Insert Text");
+                this.actionReceiver.AddShape(this.simpleText);
+                AppCommand.MultiTokenEnd(this.actionReceiver.Undoer, token);
+                this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+
+                if (this.ActionCompleted != null)
+                    this.ActionCompleted(this, new ActionResultEventArgs());
+
+                // The move runs after the undo token is closed and after ActionCompleted is
+                // raised.
+                this.simpleText.Move(new IxtadorPoint(vertex.X, vertex.Y));
+            }
+        }
+        public void Draw(Ixtador.Framework.Shapes.IShapeDraw graphics)
+        {
+            // 사용하지 않음
+        }
+
+        /// <summary>
+        /// 사용하지 않는 메서드
+        /// </summary>
+        public void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
+        {
+            // 사용하지 않음
+        }
+
+        /// <summary>
+        /// Point를 그리기 위한 명령어의 초기화 작업을 하는 함수임
+        /// </summary>
+        /// <param name="actReceiver">액션을 처리할 ActionReceiver를 지정함</param>
+        public void Initialize(IActionReceiver actReceiver)
+        {
+            if (actReceiver == null)
+                throw new IxtadorException("actReceiver 가 null 입니다.");
+
+            this.actionReceiver = actReceiver;
+            this.dialogSimpleText = (ISimpleTextDialog)this.actionReceiver.DialogFactory.CreateCanvasDialog(CanvasDialogType.SimpleText);
+            // State D is set before the modal dialog opens, so Escape or Terminate during it close
+            // the dialog instead of a point action.
+            this.state = ID.D;
+
+            if (this.dialogSimpleText.ShowDialog() == DialogResult.OK)
+            {
+                this.state = ID.A;
+
+                // The text shape is built from the dialog values now and added only once a point
+                // is picked.
+                this.simpleText = (IxtadorSimpleText)ShapeFactory.Create(IxtadorShapeType.SimpleText);
+                this.simpleText.FontName = dialogSimpleText.FontName;
+                this.simpleText.FontSize = dialogSimpleText.FontSize;
+                this.simpleText.FontBold = dialogSimpleText.FontBold;
+                this.simpleText.FontItalic = dialogSimpleText.FontItalic;
+                this.simpleText.Text = dialogSimpleText.SimpleText;
+
+                this.pgAction = Ixtador.Forms.Cad.Factory.CreateAction<PointGettingAction>(this.actionReceiver);
+                this.pgAction.Title = this.actionReceiver.Message("Start");
+                this.actionReceiver.AddEntity(this.pgAction);
+                this.pgAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(pgAction_ActionCompleted);
+                this.pgAction.ContextActionReceiver = this.actionReceiver;
+
+                this.state = ID.B;
+            }
+            else
+            {
+                // State was set to D just above, so on a cancelled dialog this branch always runs
+                // and reports a cancelled result.
+                if (this.state != ID.A)
+                {
+                    this.state = ID.A;
+
+                    if (this.ActionCompleted != null)
+                        this.ActionCompleted(this, new ActionResultEventArgs(true, false));
+
+                    this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    this.actionReceiver.Cursor(CanvasCursorType.Selecting);
+
+                    this.state = ID.A;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Key 다운 이벤트
+        /// </summary>
+        public void KeyDown(CanvasKeyEventArgs keyEventArgs)
+        {
+            if (keyEventArgs == null)
+                throw new IxtadorException("keyEventArgs 가 null 입니다.");
+
+            if (keyEventArgs.Key == System.Windows.Forms.Keys.Escape)
+            {
+                if(this.state == ID.B)
+                {
+                    this.pgAction.Cancel();
+                }
+                else if(this.state == ID.D)
+                {
+                    this.dialogSimpleText.Cancel();
+                }
+
+                this.state = ID.A;
+                if (this.ActionCompleted != null)
+                    this.ActionCompleted(this, new ActionResultEventArgs());
+                this.actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+                keyEventArgs.Handled = true;
+            }
+        }
+
+        /// <summary>
+        /// 사용하지 않는 메서드
+        /// </summary>
+        public void KeyUp(CanvasKeyEventArgs keyEventArgs)
+        {
+            // 사용하지 않음
+        }
+
+        /// <summary>
+        /// Mouse 다운 이벤트
+        /// </summary>
+        public void MouseDown(CanvasMouseEventArgs mouseEventArgs)
+        {
+            if (mouseEventArgs == null)
+                throw new IxtadorException("mouseEventArgs 가 null 입니다.");
+
+            // After placement, a left click only returns the state to idle.
+            if (this.state == ID.C)
+            {
+                if (mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left)
+                {
+                    this.state = ID.A;
+                    mouseEventArgs.Handled = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Mouse 이동 이벤트
+        /// </summary>
+        public void MouseMove(CanvasMouseEventArgs mouseEventArgs)
+        {
+            if (mouseEventArgs == null)
+                throw new IxtadorException("mouseEventArgs 가 null 입니다.");
+
+            this.actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+
+            mouseEventArgs.Handled = true;
+        }
+
+        /// <summary>
+        /// Mouse 업 이벤트
+        /// </summary>
+        public void MouseUp(CanvasMouseEventArgs mouseEventArgs)
+        {
+            // 사용하지 않습니다.
+        }
+
+        /// <summary>
+        /// Mouse 휠 이벤트
+        /// </summary>
+        public void MouseWheel(CanvasMouseEventArgs mouseEventArgs)
+        {
+            // 사용하지 않음
+        }
+
+        /// <summary>
+        /// ActionManager 에서 명령어를 종료할 때 호출
+        /// </summary>
+        public void Terminate()
+        {
+            if (this.state == ID.B)
+            {
+                this.pgAction.Cancel();
+            }
+            else if(this.state == ID.D)
+            {
+                this.dialogSimpleText.Cancel();
+            }
+
+            this.state = ID.A;
+            if (this.ActionCompleted != null)
+                this.ActionCompleted(this, new ActionResultEventArgs(true));
+            this.actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+        }
+    }
+}

@@ -1,0 +1,132 @@
+namespace Ixtador.Framework.Shapes
+{
+	using System;
+	using System.Collections.Generic;
+	using System.IO;
+
+	[Serializable()]
+	public class IxtadorPolyline : IxtadorShape
+	{
+		private List<IxtadorPoint> vertices = null;
+		private bool           closed;
+
+		public IxtadorPolyline ()
+		{
+			Closed = true;
+
+			Vertices = new List<IxtadorPoint> ();
+		}
+
+		public bool Closed
+		{
+			get
+			{
+				return closed;
+			}
+			set
+			{
+				closed = value;
+			}
+		}
+
+		public List<IxtadorPoint> Vertices
+		{
+			get
+			{
+				return vertices;
+			}
+			set
+			{
+				vertices = value;
+			}
+		}
+
+		public override IxtadorShapeType ShapeType
+		{
+			get
+			{
+				return IxtadorShapeType.IxtadorPolyline;
+			}
+		}
+
+		protected override void CopyShape (IxtadorShape sourceShape)
+		{
+			IxtadorPolyline sourcePolyline = (IxtadorPolyline) sourceShape;
+
+			Vertices    = sourcePolyline.Vertices.GetListCopy ();
+			Closed      = sourcePolyline.Closed;
+			Manipulator = sourcePolyline.Manipulator;
+		}
+
+		public override string ToString ()
+		{
+			return
+					"IxtadorPolyline(" +
+					"Vertices=" + Vertices.Count + ", " +
+					"Closed=" + System.Convert.ToString (Closed) +
+					")";
+		}
+
+		#region Implementation of IBinarySerializable
+
+		public override void Serialize (BinaryWriter writer, float serializeVersion)
+		{
+			base.Serialize (writer, serializeVersion);
+
+			if (vertices == null)
+			{
+				writer.Write (false);
+			}
+			else
+			{
+				writer.Write (true);
+				writer.Write (vertices.Count);
+
+				for (int i = 0; i < vertices.Count; i++)
+				{
+					IxtadorPoint p = vertices [i];
+
+					if (p == null)
+					{
+						writer.Write (false);
+					}
+					else
+					{
+						writer.Write (true);
+						p.Serialize (writer);
+					}
+				}
+			}
+
+			writer.Write (closed);
+		}
+
+		public override void Deserialize (BinaryReader reader, float deserializeVersion)
+		{
+			base.Deserialize (reader, deserializeVersion);
+
+			if (reader.ReadBoolean ())
+			{
+				for (int count = reader.ReadInt32 (), i = 0; i < count; i++)
+				{
+					if (reader.ReadBoolean ())
+					{
+						IxtadorPoint p = new IxtadorPoint ();
+
+						p.Deserialize (reader);
+						vertices.Add (p);
+					}
+				}
+			}
+			else
+			{
+				vertices = null;
+			}
+
+			closed = reader.ReadBoolean ();
+		}
+
+		#endregion
+
+	}
+}

@@ -1,0 +1,39 @@
+namespace Ixtador.Framework.Shapes.Manipulator
+{
+	/// <summary>
+	/// Manipulator kinds. This enum has members that the shape type enum lacks, such as Circle and
+	/// Rectangle, so the two cannot be converted by value.
+	/// </summary>
+	public enum IxtadorManipulatorType
+	{
+		None,
+		Dot,
+		Barcode,
+		BezierPath,
+		Circle,
+		CircularArc,
+		ConstructionLine,
+		Ellipse,
+		EllipticalArc,
+		SymmetricPolygon,
+		Group,
+		Hatch,
+		Image,
+		Line,
+		Logo,
+		Path,
+		PathText,
+		Polyline,
+		Rectangle,
+		Text,
+		SimpleText,
+		RectangularArray,
+		PolarArray,
+		Spiral,
+		TreeDFace,
+		HeightMap,
+		Delay,
+		WaitForIO,
+		WritePort
+	}
+}

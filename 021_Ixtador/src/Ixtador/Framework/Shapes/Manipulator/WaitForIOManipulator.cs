@@ -1,0 +1,370 @@
+using System;
+using System.Drawing.Drawing2D;
+
+namespace Ixtador.Framework.Shapes.Manipulator
+{
+    /// <summary>
+    /// 決定等待輸入port 圖形如何可以被操控
+    /// </summary>
+    public sealed class WaitForIOManipulator : IShapeManipulator
+    {
+        /// <summary>
+        /// 建構式
+        /// </summary>
+        public WaitForIOManipulator()
+        {
+        }
+
+        #region IShapeManipulator 成員
+        /// <summary>
+        /// 表示操控器類別
+        /// </summary>
+        public IxtadorManipulatorType ManipulatorType
+        {
+            get { return IxtadorManipulatorType.WaitForIO; }
+        }
+        /// <summary>
+        /// 複製這個 port
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <returns>一個 port</returns>
+        public IxtadorShape Clone(IxtadorShape shape)
+        {
+            // Builds a fresh WaitForIO instance and copies the source's XML-backed values into it,
+            // so the result is separate from the source shape.
+            IxtadorShape retShape = IxtadorFactory.CreateShapeInstance(IxtadorShapeType.WaitForIO);
+            IxtadorFactory.CopyObjectXmlValue(retShape, shape);
+            return retShape;
+        }
+        /// <summary>
+        /// 移動 port
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="dx">平移量x</param>
+        /// <param name="dy">平移量y</param>
+        public void Move(IxtadorShape shape, float dx, float dy)
+        {
+            // Every method casts to IxtadorWaitForIO: passing another shape type throws
+            // InvalidCastException, and a null shape throws on the first member access.
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // A port is handled as a single point, so moving it only shifts the centre; there is
+            // no size or outline to update.
+            port.CenterX += dx;
+            port.CenterY += dy;
+        }
+        /// <summary>
+        /// 旋轉
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="angle">旋轉角度</param>
+        public void Rotate(IxtadorShape shape, float angle)
+        {
+            // The angle goes straight to Math.Sin and Math.Cos, so it is in radians.
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // rotation around the origin
+            double x = port.CenterX;
+            // Both coordinates are saved before either is written, because the new Y still needs
+            // the old X.
+            double y = port.CenterY;
+            // The trigonometry runs in double and is narrowed back to float only on assignment.
+            port.CenterX = (float)(x * Math.Cos(angle) - y * Math.Sin(angle));
+            port.CenterY = (float)(y * Math.Cos(angle) + x * Math.Sin(angle));
+        }
+        /// <summary>
+        /// 旋轉
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="angle">旋轉角度</param>
+        /// <param name="refPoint">參考點</param>
+        public void Rotate(IxtadorShape shape, float angle, IxtadorPoint refPoint)
+        {
+            // Rotates about refPoint in place; the shape passed in is changed.
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+
+            float sintheta = (float)Math.Sin(angle);
+            float costheta = (float)Math.Cos(angle);
+            // The old centre is kept in tmpX and tmpY because CenterX is overwritten before
+            // CenterY is computed from it.
+            float tmpX = port.CenterX;
+            float tmpY = port.CenterY;
+            // Example: centre (2,0), refPoint (1,0), angle π/2 gives X = 0 - 0 + 1 + 0 = 1.
+            port.CenterX = tmpX * costheta - tmpY * sintheta + refPoint.X * (1 - costheta) + refPoint.Y * sintheta;
+            // The same example gives Y = 0 + 2 + 0 - 1 = 1, so the new centre is (1,1).
+            port.CenterY = tmpY * costheta + tmpX * sintheta + refPoint.Y * (1 - costheta) - refPoint.X * sintheta;
+        }
+        /// <summary>
+        /// 圖形縮放
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="scaleFactor">縮放比例</param>
+        public void Scale(IxtadorShape shape, float scaleFactor)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // Scaling is about the origin, so a centre away from the origin also moves; a factor
+            // of 0 collapses it onto the origin.
+            port.CenterX *= scaleFactor;
+            port.CenterY *= scaleFactor;
+        }
+        /// <summary>
+        /// 圖形在x 軸和y 軸的縮放
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="scaleX">圖形在x 軸的縮放</param>
+        /// <param name="scaleY">圖形在y 軸的縮放</param>
+        public void Scale(IxtadorShape shape, float scaleX, float scaleY)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            port.CenterX *= scaleX;
+            port.CenterY *= scaleY;
+        }
+        /// <summary>
+        /// 縮放
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="scaleX">圖形在x 軸的縮放</param>
+        /// <param name="scaleY">圖形在y 軸的縮放</param>
+        /// <param name="refPoint">參考點</param>
+        public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorPoint refPoint)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // Scaling is relative to refPoint. Example: centre (4,6), refPoint (2,2), scaleX 2,
+            // scaleY 0.5 gives (6,4).
+            port.CenterX = (port.CenterX - refPoint.X) * scaleX + refPoint.X;
+            port.CenterY = (port.CenterY - refPoint.Y) * scaleY + refPoint.Y;
+        }
+        /// <summary>
+        /// 縮放圖形
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="scaleX">圖形在x 軸的縮放</param>
+        /// <param name="scaleY">圖形在y 軸的縮放</param>
+        /// <param name="shapeBoundary">圖形的邊界</param>
+        /// <param name="refPoint">參考點</param>
+        public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorRectangle shapeBoundary, IxtadorPoint refPoint)
+        {
+            // A point has no extent, so the boundary argument is not used and the call matches
+            // scaling about refPoint.
+            Scale(shape, scaleX, scaleY, refPoint);
+        }
+        /// <summary>
+        /// 縮放圖形
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="a">應用於 2D 向量的線性變換矩陣中的 (0, 0) 項</param>
+        /// <param name="b">應用於 2D 向量的線性變換矩陣中的 (0, 1) 項</param>
+        /// <param name="c">應用於 2D 向量的線性變換矩陣中的 (1, 0) 項</param>
+        /// <param name="d">應用於 2D 向量的線性變換矩陣中的 (1, 1) 項</param>
+        /// <param name="xShift">x向量平移量</param>
+        /// <param name="yShift">y向量平移量</param>
+        /// <returns>返回一個圖形</returns>
+        public IxtadorShape Transform(IxtadorShape shape, float a, float b, float c, float d, float xShift, float yShift)
+        {
+            IxtadorWaitForIO orignPort = (IxtadorWaitForIO)shape;
+            // Unlike the other methods, Transform returns a transformed clone and leaves the
+            // original centre as it was.
+            IxtadorWaitForIO retPort = (IxtadorWaitForIO)orignPort.Clone();
+            float cx = orignPort.CenterX;
+            float cy = orignPort.CenterY;
+            // Example: a=0, b=-1, c=1, d=0, shift (10,0) and centre (3,4) give X = 0 - 4 + 10 = 6.
+            retPort.CenterX = cx * a + cy * b + xShift;
+            // The same example gives Y = 3 + 0 + 0 = 3, so the centre becomes (6,3), a quarter
+            // turn plus a shift.
+            retPort.CenterY = cx * c + cy * d + yShift;
+            return retPort;
+        }
+        /// <summary>
+        /// 判斷點是否為圖形上之點
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="point">點</param>
+        /// <returns>判斷此點是否為圖形上之點</returns>
+        public bool IsPointOnTheShape(IxtadorShape shape, IxtadorPoint point)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // A hit only happens where the point matches the centre under EqualityOfTwoPoints' own
+            // equality rule.
+            return ComputationOfGeometry.EqualityOfTwoPoints(point, port.CenterX, port.CenterY);
+        }
+        /// <summary>
+        /// 判斷某點是否落在圖形某側
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="point">點</param>
+        /// <returns>返回點落在圖形的的哪一側列舉值</returns>
+        public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
+        {
+            // The same PointLocation value is returned for every shape and point.
+            return PointLocation.OnTheOtherSide;
+        }
+        /// <summary>
+        /// 判斷圖形是否有與矩形相交
+        /// 判斷圖形的外接矩形與矩形的外接矩形是否有相交
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="rect">矩形</param>
+        /// <returns>返回布林值：true表示相交，false表示不相交</returns>
+        public bool CrossesRectangle(IxtadorShape shape, IxtadorRectangle rect)
+        {
+            // Returns false for every input.
+            return false;
+        }
+        /// <summary>
+        /// 判斷圖形是否在矩形内部
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="rect">矩形</param>
+        /// <returns>返回布林值：true表示“完全”在“矩形內”，false表示不知道是哪個方向</returns>
+        public bool InsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // Decided by the centre alone, using the rectangle's FullyContainThePoint rule.
+            return rect.FullyContainThePoint(port.CenterX, port.CenterY);
+        }
+        /// <summary>
+        /// 判斷圖形是否在矩形内部
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="rect">矩形</param>
+        /// <returns>返回布林值：true表示物件是在指定矩形範圍內或相交，false表示物件是在指定矩形範圍外</returns>
+        public bool CrossesOrInsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // The same test as InsideRectangle: for a single point, crossing and lying inside are
+            // not told apart.
+            return rect.FullyContainThePoint(port.CenterX, port.CenterY);
+        }
+        /// <summary>
+        /// 判斷點到圖形的最短距離
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="point">點</param>
+        /// <returns>返回某點到圖形的最短距離</returns>
+        public float ShortestDistanceFromPoint(IxtadorShape shape, IxtadorPoint point)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // The distance is measured to the centre, so it is 0 only when the point sits at the
+            // centre.
+            return ComputationOfGeometry.ShortestDistanceBetweenPointAndPoint(point, port.CenterX, port.CenterY);
+        }
+        /// <summary>
+        /// 判斷矩形某頂點座標最接近圖形上那一個點
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="point">點</param>
+        /// <returns>返回點物件</returns>
+        public IxtadorPoint ClosestPointTo(IxtadorShape shape, IxtadorPoint point)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // Every query point gives the centre, returned as a newly created point object.
+            return IxtadorFactory.CreateIxtadorPoint(port.CenterX, port.CenterY);
+        }
+        /// <summary>
+        /// 圖形邊界最小的 x 座標
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="minimumX">返回圖形邊界最小的 x 座標</param>
+        public bool BoundaryMinimumX(IxtadorShape shape, ref float minimumX)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // Minimum and maximum on each axis are all the centre coordinate, and every boundary
+            // query returns true.
+            minimumX = port.CenterX;
+            return true;
+        }
+        /// <summary>
+        /// 圖形邊界最小的 y 座標
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="minimumY">返回圖形邊界最小的 y 座標</param>
+        public bool BoundaryMinimumY(IxtadorShape shape, ref float minimumY)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            minimumY = port.CenterY;
+            return true;
+        }
+        /// <summary>
+        /// 圖形邊界最大的 x 座標
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="maximumX">返回圖形邊界最大的 x 座標</param>
+        public bool BoundaryMaximumX(IxtadorShape shape, ref float maximumX)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            maximumX = port.CenterX;
+            return true;
+        }
+        /// <summary>
+        /// 圖形邊界最大的 y 座標
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="maximumY">返回圖形邊界最大的 y 座標</param>
+        public bool BoundaryMaximumY(IxtadorShape shape, ref float maximumY)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            maximumY = port.CenterY;
+            return true;
+        }
+        /// <summary>
+        /// 改變圖形左下角頂點的座標
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="lowerLeftCorner">左下角頂點</param>
+        public bool BoundaryLowerLeftCorner(IxtadorShape shape, IxtadorPoint lowerLeftCorner)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            // The corner passed in is updated with the centre through
+            // UpdateBoundaryOfIxtadorRectangle.
+            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(lowerLeftCorner, port.CenterX, port.CenterY);
+            return true;
+        }
+        /// <summary>
+        /// 改變圖形右上角頂點的座標
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="upperRightCorner">右上角頂點</param>
+        public bool BoundaryUpperRightCorner(IxtadorShape shape, IxtadorPoint upperRightCorner)
+        {
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(upperRightCorner, port.CenterX, port.CenterY);
+            return true;
+        }
+        /// <summary>
+        /// 圖形邊界
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="shapeBoundary">矩形</param>
+        public bool Boundary(IxtadorShape shape, IxtadorRectangle shapeBoundary)
+        {
+            // Both corners are updated with the same centre, so a boundary built from this shape
+            // alone has zero width and height.
+            IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
+            //Minimum(左下角點 lower left corner)
+            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(shapeBoundary.LLPoint, port.CenterX, port.CenterY);
+            //Maximum(右上角點 upper right corner)
+            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(shapeBoundary.URPoint, port.CenterX, port.CenterY);
+            return true;
+        }
+        /// <summary>
+        /// 圖形寬度
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="width">返回圖形寬度</param>
+        public bool BoundaryWidth(IxtadorShape shape, ref float width)
+        {
+            // A point has zero extent, so width and height are always reported as 0.
+            width = 0;
+            return true;
+        }
+        /// <summary>
+        /// 圖形高度
+        /// </summary>
+        /// <param name="shape">圖形物件</param>
+        /// <param name="height">返回圖形高度</param>
+        public bool BoundaryHeight(IxtadorShape shape, ref float height)
+        {
+            height = 0;
+            return true;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+namespace Ixtador.Framework.Shapes
+{
+	/// <summary>
+	/// The anchor point of a bounding box. The baseline values apply to text.
+	/// </summary>
+	public enum ReferencePositionStyle
+	{
+		LowerLeft,
+		LowerMiddle,
+		LowerRight,
+		CenterLeft,
+		CenterMiddle,
+		CenterRight,
+		UpperLeft,
+		UpperMiddle,
+		UpperRight,
+		BaselineLeft,
+		BaselineMiddle,
+		BaselineRight
+	}
+}

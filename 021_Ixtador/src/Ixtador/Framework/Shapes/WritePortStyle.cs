@@ -1,0 +1,14 @@
+namespace Ixtador.Framework.Shapes
+{
+	/// <summary>
+	/// Which output group a port write targets.
+	/// </summary>
+	public enum WritePortStyle
+	{
+		System,
+		Extended,
+		DigitalPower,
+		AnalogPower,
+		AuxiliaryAnalogOutput
+	}
+}

@@ -1,0 +1,511 @@
+using System.Collections.Generic;
+using System.Drawing;
+using A;
+using Ixtador.Framework.Hatch;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
+
+namespace Ixtador.Framework.Text
+{
+    /// <summary>
+    /// Text settings for one character. A setting either holds a literal Character or names a
+    /// variable, never both at once. NextCharacterSetting chains settings, and Clone follows that
+    /// chain.
+    /// </summary>
+    public class CharacterSetting
+    {
+        private CharacterSetting nextCharacterSetting;
+
+        private bool isVariable;
+
+        private string variableName;
+
+        private string fontFaceName;
+
+        private char character;
+
+        private TextScript scriptMode;
+
+        private float superscriptScale;
+
+        private float superscriptOffsetScale;
+
+        private float subscriptScale;
+
+        private float subscriptOffsetScale;
+
+        private float characterRotation;
+
+        private float characterScaleX;
+
+        private float characterScaleY;
+
+        private float characterObliqueAngle;
+
+        private float horizontalCharGap;
+
+        private bool backwardCharacter;
+
+        private bool upsideDownCharacter;
+
+        private bool autoKerning;
+
+        private float textHeight;
+
+        private FontStyle fontStyle;
+
+        private MarkingOrder markingOrder;
+
+        private List<HatchPattern> hatchPatternList;
+
+        private IPropertyExtender extender;
+        
+        public CharacterSetting()
+        {
+            // A height of zero and an empty face name mean no font has been chosen yet. Scripts
+            // default to half size with an offset scale of 1, and the X and Y scales to 1, so
+            // unchanged text renders at its natural size.
+            textHeight = 0f;
+            fontFaceName = "";
+            fontStyle = FontStyle.Regular;
+            scriptMode = TextScript.NONE;
+            superscriptScale = 0.5f;
+            superscriptOffsetScale = 1f;
+            subscriptScale = 0.5f;
+            subscriptOffsetScale = 1f;
+            characterScaleX = 1f;
+            characterScaleY = 1f;
+            autoKerning = true;
+            hatchPatternList = new List<HatchPattern>();
+            extender = new PropertyExtender();
+            markingOrder = MarkingOrder.LMO;
+        }
+
+        public bool IsVariable
+        {
+            get
+            {
+                return isVariable;
+            }
+            set
+            {
+                isVariable = value;
+            }
+        }
+
+        public string VariableName
+        {
+            get
+            {
+                return variableName;
+            }
+            set
+            {
+                // Setting a name always switches the setting into variable mode. This holds even
+                // when the same name is assigned again to a setting that currently holds a
+                // character.
+                if (variableName != value || !isVariable)
+                {
+                    variableName = value;
+                    isVariable = true;
+                }
+            }
+        }
+        
+        public float SuperscriptScale
+        {
+            get
+            {
+                return superscriptScale;
+            }
+            set
+            {
+                superscriptScale = value;
+            }
+        }
+
+        public float SuperscriptOffsetScale
+        {
+            get
+            {
+                return superscriptOffsetScale;
+            }
+            set
+            {
+                superscriptOffsetScale = value;
+            }
+        }
+
+        public float SubscriptScale
+        {
+            get
+            {
+                return subscriptScale;
+            }
+            set
+            {
+                subscriptScale = value;
+            }
+        }
+
+        public float SubscriptOffsetScale
+        {
+            get
+            {
+                return subscriptOffsetScale;
+            }
+            set
+            {
+                subscriptOffsetScale = value;
+            }
+        }
+
+        public float CharacterRotation
+        {
+            get
+            {
+                return characterRotation;
+            }
+            set
+            {
+                characterRotation = value;
+            }
+        }
+
+        public float CharacterScaleX
+        {
+            get
+            {
+                return characterScaleX;
+            }
+            set
+            {
+                characterScaleX = value;
+            }
+        }
+
+        public float CharacterScaleY
+        {
+            get
+            {
+                return characterScaleY;
+            }
+            set
+            {
+                characterScaleY = value;
+            }
+        }
+
+        public float CharacterObliqueAngle
+        {
+            get
+            {
+                return characterObliqueAngle;
+            }
+            set
+            {
+                characterObliqueAngle = value;
+            }
+        }
+
+        public float HorizontalCharGap
+        {
+            get
+            {
+                return horizontalCharGap;
+            }
+            set
+            {
+                horizontalCharGap = value;
+            }
+        }
+        
+        public bool BackwardCharacter
+        {
+            get
+            {
+                return backwardCharacter;
+            }
+            set
+            {
+                backwardCharacter = value;
+            }
+        }
+
+        public bool UpsideDownCharacter
+        {
+            get
+            {
+                return upsideDownCharacter;
+            }
+            set
+            {
+                upsideDownCharacter = value;
+            }
+        }
+
+        public bool AutoKerning
+        {
+            get
+            {
+                return autoKerning;
+            }
+            set
+            {
+                autoKerning = value;
+            }
+        }
+
+        public TextScript ScriptMode
+        {
+            get
+            {
+                return scriptMode;
+            }
+            set
+            {
+                scriptMode = value;
+            }
+        }
+
+        public char Character
+        {
+            get
+            {
+                return character;
+            }
+            set
+            {
+                // Assigning a character always leaves variable mode. This holds even when the same
+                // character is re-assigned while a variable was active. The stored variableName is
+                // kept, so a later VariableName assignment of the same name still re-enables
+                // variable mode.
+                if (character != value || isVariable)
+                {
+                    character = value;
+                    isVariable = false;
+                }
+            }
+        }
+
+        public string FontFaceName
+        {
+            get
+            {
+                return fontFaceName;
+            }
+            set
+            {
+                fontFaceName = value;
+            }
+        }
+
+        public float TextHeight
+        {
+            get
+            {
+                return textHeight;
+            }
+            set
+            {
+                textHeight = value;
+            }
+        }
+
+        public FontStyle FontStyle
+        {
+            get
+            {
+                return fontStyle;
+            }
+            set
+            {
+                fontStyle = value;
+            }
+        }
+
+        public MarkingOrder MarkingOrder
+        {
+            get
+            {
+                return markingOrder;
+            }
+            set
+            {
+                markingOrder = value;
+            }
+        }
+
+
+        public List<HatchPattern> HatchPatternList
+        {
+            get
+            {
+                return hatchPatternList;
+            }
+            set
+            {
+                hatchPatternList = value;
+            }
+        }
+
+        public IPropertyExtender Extender
+        {
+            get
+            {
+                return extender;
+            }
+            set
+            {
+                extender = value;
+            }
+        }
+
+        public CharacterSetting NextCharacterSetting
+        {
+            get
+            {
+                return nextCharacterSetting;
+            }
+            set
+            {
+                nextCharacterSetting = value;
+            }
+        }
+        /// <summary>
+        /// Copies every setting through its accessors into a new instance. The font, hatch and
+        /// extender values go through helper calls rather than plain assignment. The chained next
+        /// setting is cloned only when one exists, so the clone's chain stays null otherwise.
+        /// </summary>
+        public CharacterSetting Clone()
+        {
+            CharacterSetting clone = BDB.A();
+            EJD.A(clone, FJD.A(this));
+            CJD.A(clone, DJD.A(this));
+            AJD.A(clone, BJD.A(this));
+            YID.A(clone, ZID.A(this));
+            WID.A(clone, XID.A(this));
+            JHB.A(clone, IHB.B(this));
+            KGB.A(clone, JGB.B(this));
+            LGB.A(clone, IGB.B(this));
+            PGB.A(clone, OGB.B(this));
+            QGB.A(clone, NGB.B(this));
+            UID.A(clone, VID.A(this));
+            YGB.A(clone, WGB.B(this));
+            XGB.A(clone, VGB.B(this));
+            SID.A(clone, TID.A(this));
+            QID.A(clone, RID.A(this));
+            OID.A(clone, PID.A(this));
+            MID.A(clone, NID.A(this));
+            KID.A(clone, LID.A(this));
+            IID.A(clone, JID.A(this));
+            GID.A(clone, HID.A(this));
+            EID.A(clone, UIC.A(FID.A(this)));
+            BID.A(clone, CID.A(DID.A(this)));
+            if (nextCharacterSetting != null)
+            {
+                YHD.A(clone, ZHD.A(AID.A(this)));
+            }
+            return clone;
+        }
+        /// <summary>
+        /// Variable settings show as "$" followed by the name. A character equal to the sentinel
+        /// code shows as "Null". Any other character shows as the character followed by its numeric
+        /// code in parentheses.
+        /// </summary>
+        public override string ToString()
+        {
+            if (XID.A(this))
+            {
+                return XF.A("$", variableName);
+            }
+            if (BJD.A(this) == ID.A(24648))
+            {
+                return "Null";
+            }
+            char currentCharacter = BJD.A(this);
+            string text = GJD.A(ref currentCharacter);
+            int code = BJD.A(this);
+            // The code is formatted with the culture returned by KN.A, so the text does not depend
+            // on the thread culture.
+            return QBD.A(text, "(", LN.A(ref code, KN.A()), ")");
+        }
+        /// <summary>
+        /// Applies one property change from a boxed value. Each cast unboxes to the exact field
+        /// type, so a float setting passed as a double, or a wrong enum type, throws
+        /// InvalidCastException. A null value for a bool, float or enum property throws
+        /// NullReferenceException. Unlisted property types are ignored without error.
+        /// </summary>
+        public void UpdateCharacterProperty(TextStateProperty propertyType, object propertyValue)
+        {
+            switch (propertyType)
+            {
+                case TextStateProperty.character_backward:
+                    autoKerning = (bool)propertyValue;
+                    break;
+                case TextStateProperty.character_backward_char:
+                    backwardCharacter = (bool)propertyValue;
+                    break;
+                case TextStateProperty.character_upsidedown_char:
+                    upsideDownCharacter = (bool)propertyValue;
+                    break;
+                case TextStateProperty.character_rotation:
+                    characterRotation = (float)propertyValue;
+                    break;
+                case TextStateProperty.char_obliqueAngle:
+                    characterObliqueAngle = (float)propertyValue;
+                    break;
+                case TextStateProperty.char_scaleX:
+                    characterScaleX = (float)propertyValue;
+                    break;
+                case TextStateProperty.char_scaleY:
+                    characterScaleY = (float)propertyValue;
+                    break;
+                case TextStateProperty.char_script:
+                    scriptMode = (TextScript)propertyValue;
+                    break;
+                case TextStateProperty.char_subOffsetScale:
+                    subscriptOffsetScale = (float)propertyValue;
+                    break;
+                case TextStateProperty.char_subScale:
+                    subscriptScale = (float)propertyValue;
+                    break;
+                case TextStateProperty.char_supOffsetScale:
+                    superscriptOffsetScale = (float)propertyValue;
+                    break;
+                case TextStateProperty.char_supScale:
+                    superscriptScale = (float)propertyValue;
+                    break;
+                case TextStateProperty.font_height:
+                    textHeight = (float)propertyValue;
+                    break;
+                case TextStateProperty.font_name:
+                    fontFaceName = (string)propertyValue;
+                    break;
+                case TextStateProperty.font_style:
+                    fontStyle = (FontStyle)propertyValue;
+                    break;
+                case TextStateProperty.horizontal_character_gap:
+                    horizontalCharGap = (float)propertyValue;
+                    break;
+                case TextStateProperty.marking_order:
+                    markingOrder = (MarkingOrder)propertyValue;
+                    break;
+                case TextStateProperty.hatch_pattern:
+                    // The incoming list goes through CID.A before being stored, the same call
+                    // Clone uses for this field.
+                    hatchPatternList = CID.A((List<HatchPattern>)propertyValue);
+                    break;
+                case TextStateProperty.hatch_pattern_clear:
+                    // Clears the current list in place, so any other holder of the same list
+                    // instance sees it emptied.
+                    HJD.A(hatchPatternList);
+                    break;
+                // Silently ignoring unknown types lets callers send properties that only apply to
+                // other text levels.
+                default:
+                    break;
+            }
+        }
+    }
+}

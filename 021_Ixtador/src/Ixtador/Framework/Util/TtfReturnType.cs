@@ -1,0 +1,19 @@
+namespace Ixtador.Framework.Util
+{
+    /// <summary>
+    /// Used in GetPolyPointsXxxx function. Used to identify what type of result is expected.
+    /// </summary>
+    public enum TtfReturnType
+    {
+        /// <summary>
+        /// Names both what is returned and the order of the parts; OutlineAndHatch and
+        /// HatchAndOutline return the same parts in a different order.
+        /// </summary>
+        OutlineOnly,
+        HatchOnly,
+        OffsetOnly,
+        OutlineAndHatch,
+        HatchAndOutline,
+        OutlineOffsetHatch
+    }
+}

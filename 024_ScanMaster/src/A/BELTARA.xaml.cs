@@ -1,0 +1,20 @@
+using System.Windows;
+
+namespace A
+{
+	internal partial class BELTARA : Window
+	{
+		public BELTARA()
+		{
+			this.InitializeComponent();
+		}
+
+		public BELTARA(SEK A)
+		{
+			this.InitializeComponent();
+			// Bindings in the window's XAML resolve against this object; null leaves them
+			// unresolved.
+			this.DataContext = A;
+		}
+	}
+}

@@ -1,0 +1,24 @@
+namespace A
+{
+    using Ixtador.Framework.CommandManager;
+
+    /// <summary>
+    /// Kinds of command handled with the Ixtador command manager; members are ordered from zero.
+    /// </summary>
+    internal enum CommandKind
+    {
+        Value0,
+        Value1,
+        Value2,
+        Value3,
+        Value4,
+        Value5,
+        Value6,
+        Value7,
+        Value8,
+        Value9,
+        Value10,
+        Value11,
+        Value12
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using Ixtador.Framework;
+
+namespace A;
+
+internal static class ConnectionEditorFactory
+{
+    /// <summary>
+    /// Returns an editor only for the one supported provider name; any other name, including null,
+    /// gives null.
+    /// </summary>
+    public static BOK Create(string providerName)
+    {
+        try
+        {
+            if (providerName == QOK.A(257342))
+            {
+                return new DOK();
+            }
+            return null;
+        }
+        catch (Exception ex)
+        {
+            QPK.A(ex, (object)providerName);
+            throw;
+        }
+    }
+}

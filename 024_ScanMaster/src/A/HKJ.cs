@@ -1,0 +1,50 @@
+namespace A
+{
+    using System;
+    using System.Windows.Forms;
+    using Ixtador.Framework.Shapes;
+    using Ixtador.Framework.UndoRedo;
+    using ScanMaster.Data.Project;
+
+
+    /// <summary>
+    /// A named group of surface marking models kept in a synced collection with their view models.
+    /// </summary>
+    internal interface ISurfaceMarkingModelGroup
+    {
+        string Name { get; }
+
+        ScanMasterDesigner.Framework.Extensions.SyncedCollection<ScanMaster.Data.Image3D.SurfaceMarking.SurfaceMarkingModelData, ATJ> SurfaceMarkingModelDataCollection { get; }
+    }
+    
+
+    internal interface IRefreshable
+    {
+
+        void Refresh();
+    }
+
+    /// <summary>
+    /// Services the surface marking process needs from its host: the 3D model, viewer and laser
+    /// variables.
+    /// </summary>
+    internal interface ISurfaceMarkingProcessServices
+    {
+        JSJ Associated3DModel { get; }
+
+        bool IsModel3DModified { get; }
+
+        RALVELIO.ThreeDViewer ThreeDViewerControl { get; }
+
+        RALVELIO.SurfaceMarkingViewType SurfaceMarkingViewType { get; }
+
+        double MarkingProceeBreakLength { get; }
+
+        /// <summary>
+        /// Runs the action against the given model; the result tells whether it ran.
+        /// </summary>
+        bool RunWithModel(Action action, ATJ model);
+
+        ScanMaster.Data.Laser.ILaserVariableService LaserVariableService { get; }
+    }
+}

@@ -1,0 +1,23 @@
+namespace A
+{
+    using System.Collections.Generic;
+    using ScanMaster.Data.Image3D.SurfaceMarking;
+
+    
+
+    
+
+    
+
+    
+
+    /// <summary>
+    /// Source of surface marking items; ReloadItems rebuilds the Items list.
+    /// </summary>
+    internal interface ISurfaceMarkingItemSource
+    {
+        IList<YUJ> Items { get; }
+
+        void ReloadItems();
+    }
+}

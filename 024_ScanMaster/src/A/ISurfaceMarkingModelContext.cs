@@ -1,0 +1,30 @@
+namespace A
+{
+    using Ixtador.Framework.Shapes;
+    using ScanMaster.Data.Image3D.SurfaceMarking;
+
+    
+    
+
+    
+    
+
+    /// <summary>
+    /// Context a surface marking model needs: process services, project services and its scan image
+    /// view model.
+    /// </summary>
+    internal interface ISurfaceMarkingModelContext
+    {
+        ISurfaceMarkingProcessServices SurfaceMarkingProcessServices { get; }
+
+        IScanProjectServices ScanProjectServices { get; }
+
+        ROJ AssociatedScanImageVM { get; }
+
+        SurfaceMarkingModelData SurfaceMarkingModelData { get; }
+    }
+
+    
+
+   
+}

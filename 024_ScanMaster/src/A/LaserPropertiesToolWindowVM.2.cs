@@ -1,0 +1,28 @@
+using System.Linq.Expressions;
+using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
+
+namespace A
+{
+	[DataTemplateView(typeof(ENJ))]
+	internal sealed class LaserPropertiesToolWindowVM : ToolWindowVM
+	{
+		public LaserPropertiesToolWindowVM()
+		{
+			Name = MJJ.ToolWindow_Name_LaserProperties;
+			// ContentId identifies this tool window to the docking framework.
+			ContentId = QOK.A(159228);
+		}
+
+		public QPJ ScanProjectVM
+		{
+			get
+			{
+				return GetFromStore<QPJ>(() => ScanProjectVM);
+			}
+			set
+			{
+				SetToStore<QPJ>(() => ScanProjectVM, value);
+			}
+		}
+	}
+}

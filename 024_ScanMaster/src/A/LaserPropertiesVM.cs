@@ -1,0 +1,474 @@
+using System;
+using System.Collections.Generic;
+using Ixtador.Framework.Shapes;
+using ScanMaster.Data.Laser;
+using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
+using ScanMasterDesigner.Framework;
+using ScanMasterDesigner.Framework.Wpf;
+
+namespace A
+{
+    /// <summary>
+    /// Holds two alternative values and the test on the selection that picks between them.
+    /// TrueValue is used when Condition returns true, FalseValue otherwise.
+    /// </summary>
+    internal class IKJ<T0>
+    {
+        public IKJ(Func<ALJ, bool> condition, T0 trueValue, T0 falseValue)
+        {
+            Condition = condition;
+            TrueValue = trueValue;
+            FalseValue = falseValue;
+        }
+
+        public Func<ALJ, bool> Condition { get; private set; }
+
+        public T0 TrueValue { get; private set; }
+
+        public T0 FalseValue { get; private set; }
+    }
+
+    /// <summary>
+    /// Base for one row of the laser settings panel. EB loads the row from the selection, CB calls
+    /// B on the row's data, and BB raises change notifications so the view rereads the row.
+    /// </summary>
+    internal abstract class JKJ : PropertyStoreViewModelBase
+    {
+        protected JKJ()
+        {
+        }
+
+        public abstract bool IsVisible { get; }
+
+        public abstract bool IsEnabled { get; }
+
+        /// <summary>
+        /// Does nothing by default. Rows whose choice list depends on the laser settings override
+        /// it to rebuild that list.
+        /// </summary>
+        internal virtual void DB()
+        {
+        }
+
+        internal abstract void BB();
+
+        internal abstract void CB();
+
+        internal abstract void EB(ALJ source);
+    }
+
+    internal abstract class KKJ<T0> : JKJ
+    {
+        /// <summary>
+        /// Getter reads the row's config from the selection. Setter writes an edited value back to
+        /// a shape's laser properties. DataProperty holds the loaded state that the bound
+        /// properties read from.
+        /// </summary>
+        public KKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, GJJ<T0> dataProperty)
+        {
+            LaserPropertiesVM = laserPropertiesVM;
+            Name = name;
+            Getter = getter;
+            Setter = setter;
+            DataProperty = dataProperty;
+        }
+
+        protected Func<ALJ, LaserPropertyUIConfig<T0>> Getter { get; private set; }
+
+        protected Action<IxtadorShape, LaserProperties, T0> Setter { get; private set; }
+
+        protected GJJ<T0> DataProperty { get; private set; }
+
+        protected YKJ LaserPropertiesVM { get; private set; }
+
+        public string Name { get; protected set; }
+
+        public DelegateCommand HelpCommand { get; set; }
+
+        public DelegateCommand EditWobblePatternCommand { get; set; }
+
+        public DelegateCommand ShowWobblePatternsCommand { get; set; }
+
+        public override bool IsVisible
+        {
+            get
+            {
+                return this.DataProperty.IsVisible;
+            }
+        }
+
+        public override bool IsEnabled
+        {
+            get
+            {
+                return this.DataProperty.IsEnabled;
+            }
+        }
+
+        /// <summary>
+        /// Follows the same enabled state as the row itself.
+        /// </summary>
+        public bool CanEnableDisplayWobblePattern
+        {
+            get
+            {
+                return this.DataProperty.IsEnabled;
+            }
+        }
+
+        /// <summary>
+        /// Only loads the data. The view sees the change once BB raises the notifications.
+        /// </summary>
+        internal override void EB(ALJ source)
+        {
+            this.DataProperty.A(this.Getter(source));
+        }
+
+        internal override void CB()
+        {
+            this.DataProperty.B();
+        }
+
+        internal override void BB()
+        {
+            base.RaisePropertyChanged<bool>(() => this.IsVisible);
+            base.RaisePropertyChanged<bool>(() => this.IsEnabled);
+        }
+    }
+
+    /// <summary>
+    /// Yes/no row. Value is read-only here, so this row passes no edits back.
+    /// </summary>
+    internal class LKJ : KKJ<bool>
+    {
+        public LKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new JJJ())
+        {
+            this.boolPropertyData = (DataProperty as JJJ);
+        }
+
+        public bool? Value
+        {
+            get
+            {
+                return this.boolPropertyData.Value;
+            }
+        }
+
+        internal override void BB()
+        {
+            base.BB();
+            base.RaisePropertyChanged<bool?>(() => this.Value);
+        }
+
+        private JJJ boolPropertyData;
+    }
+
+    /// <summary>
+    /// Decimal row with limits. The subclasses cast DataProperty back to its concrete type once in
+    /// the constructor, so the getters avoid repeated casts.
+    /// </summary>
+    internal class MKJ : KKJ<float>
+    {
+        public MKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new HJJ())
+        {
+            this.floatPropertyData = (DataProperty as HJJ);
+        }
+
+        public float Min
+        {
+            get
+            {
+                return this.floatPropertyData.Min;
+            }
+        }
+
+        public float Max
+        {
+            get
+            {
+                return this.floatPropertyData.Max;
+            }
+        }
+
+        public bool CanSetMinimum
+        {
+            get
+            {
+                return this.floatPropertyData.CanSetMinimum;
+            }
+        }
+
+        public bool CanSetMaximum
+        {
+            get
+            {
+                return this.floatPropertyData.CanSetMaximum;
+            }
+        }
+
+        public float? Value
+        {
+            get
+            {
+                return this.floatPropertyData.Value;
+            }
+            // The edit is passed to the owning view model with the row's setter, not stored here.
+            // A null value throws when read through Value, so a binding must never push null.
+            set
+            {
+                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+            }
+        }
+
+        internal override void BB()
+        {
+            base.BB();
+            base.RaisePropertyChanged<float?>(() => this.Value);
+            base.RaisePropertyChanged<bool>(() => this.CanSetMaximum);
+            base.RaisePropertyChanged<bool>(() => this.CanSetMinimum);
+            base.RaisePropertyChanged<float>(() => this.Max);
+            base.RaisePropertyChanged<float>(() => this.Min);
+            // Name is raised as well, because WE can rename the row.
+            base.RaisePropertyChanged<string>(() => this.Name);
+        }
+
+        public void WE(string name)
+        {
+            this.Name = name;
+        }
+
+        private HJJ floatPropertyData;
+    }
+
+    /// <summary>
+    /// Decimal row whose label depends on the selection.
+    /// </summary>
+    internal class NKJ : MKJ
+    {
+        public NKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter, IKJ<string> nameCondition) : base(laserPropertiesVM, name, getter, setter)
+        {
+            this.nameCondition = nameCondition;
+        }
+
+        internal override void EB(ALJ source)
+        {
+            // The label is chosen before the base load, so the name and the data both come from
+            // the same source.
+            if (this.nameCondition.Condition(source))
+            {
+                base.Name = this.nameCondition.TrueValue;
+            }
+            else
+            {
+                base.Name = this.nameCondition.FalseValue;
+            }
+            base.EB(source);
+        }
+
+        internal override void BB()
+        {
+            base.BB();
+            base.RaisePropertyChanged<string>(() => this.Name);
+        }
+
+        private IKJ<string> nameCondition;
+    }
+
+    internal class OKJ : KKJ<int>
+    {
+        public OKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IJJ())
+        {
+            this.IntPropertyData = (DataProperty as IJJ);
+        }
+
+        protected IJJ IntPropertyData { get; private set; }
+
+        public int Min
+        {
+            get
+            {
+                return this.IntPropertyData.Min;
+            }
+        }
+
+        public int Max
+        {
+            get
+            {
+                return this.IntPropertyData.Max;
+            }
+        }
+
+        public bool CanSetMinimum
+        {
+            get
+            {
+                return this.IntPropertyData.CanSetMinimum;
+            }
+        }
+
+        public bool CanSetMaximum
+        {
+            get
+            {
+                return this.IntPropertyData.CanSetMaximum;
+            }
+        }
+
+        /// <summary>
+        /// The edit is passed to the owning view model with the row's setter. A null value throws
+        /// when read through Value.
+        /// </summary>
+        public virtual int? Value
+        {
+            get
+            {
+                return this.IntPropertyData.Value;
+            }
+            set
+            {
+                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+            }
+        }
+
+        internal override void BB()
+        {
+            base.BB();
+            base.RaisePropertyChanged<int?>(() => this.Value);
+            base.RaisePropertyChanged<bool>(() => this.CanSetMaximum);
+            base.RaisePropertyChanged<bool>(() => this.CanSetMinimum);
+            base.RaisePropertyChanged<int>(() => this.Max);
+            base.RaisePropertyChanged<int>(() => this.Min);
+        }
+    }
+
+    /// <summary>
+    /// Pulse waveform row. It offers the waveform choices and reports a loaded value that matches
+    /// none of them.
+    /// </summary>
+    internal class PKJ : KKJ<int>
+    {
+        public PKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IJJ())
+        {
+            this.IntPropertyData = (DataProperty as IJJ);
+        }
+
+        private IJJ IntPropertyData { get; set; }
+
+        private bool CWModeChecked { get; set; }
+
+        public IEnumerable<KeyValuePair<int, string>> Choices
+        {
+            get
+            {
+                // The list is built on first read. The error is raised again because
+                // GetChoiceValueError reports nothing while the list is still null.
+                if (this.pulseWaveforms == null)
+                {
+                    this.pulseWaveforms = LaserPropertyUtil.GetPulseWaveforms(this.pulseWaveforms, base.LaserPropertiesVM.LaserSettings, ROK.A(3200) != 0);
+                    this.RaisePropertyChanged<string>(() => this.IntChoiceValueError);
+                }
+                return this.pulseWaveforms;
+            }
+        }
+
+        public int? Value
+        {
+            get
+            {
+                return this.IntPropertyData.Value;
+            }
+            set
+            {
+                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+            }
+        }
+
+        public string CWModePulseWaveform
+        {
+            get
+            {
+                int num = 0;
+                // Shown only in CW mode. Otherwise the text is empty.
+                if (this.CWModeChecked)
+                {
+                    num = ROK.A(3204);
+                    return num.ToString();
+                }
+                return string.Empty;
+            }
+        }
+
+        public string IntChoiceValueError
+        {
+            get
+            {
+                return this.GetChoiceValueError();
+            }
+        }
+
+        /// <summary>
+        /// Base load first, then Value is overwritten with the source's PulseWaveform. Reversing
+        /// the order would let the base load replace the waveform value.
+        /// </summary>
+        internal override void EB(ALJ source)
+        {
+            base.EB(source);
+            this.IntPropertyData.Value = new int?(source.LaserPropertiesUIConfig.PulseWaveform.Value);
+            this.CWModeChecked = source.LaserPropertiesUIConfig.CWMode.Value;
+            // These are raised here rather than in BB, because BB only raises the base
+            // notifications for this row.
+            base.RaisePropertyChanged<int?>(() => this.Value);
+            base.RaisePropertyChanged<string>(() => this.CWModePulseWaveform);
+            base.RaisePropertyChanged<string>(() => this.IntChoiceValueError);
+        }
+
+        internal override void BB()
+        {
+            base.BB();
+        }
+
+        /// <summary>
+        /// The existing list is passed in and the result replaces it. Choices, the value and the
+        /// error are then raised, since all of them depend on the list.
+        /// </summary>
+        internal override void DB()
+        {
+            this.pulseWaveforms = LaserPropertyUtil.GetPulseWaveforms(this.pulseWaveforms, base.LaserPropertiesVM.LaserSettings, ROK.A(3208) != 0);
+            base.RaisePropertyChanged<IEnumerable<KeyValuePair<int, string>>>(() => this.Choices);
+            base.RaisePropertyChanged<int?>(() => this.Value);
+            base.RaisePropertyChanged<string>(() => this.CWModePulseWaveform);
+            base.RaisePropertyChanged<string>(() => this.IntChoiceValueError);
+        }
+
+        private string GetChoiceValueError()
+        {
+            string result = string.Empty;
+            // No waveform error is reported in CW mode.
+            if (this.CWModeChecked)
+            {
+                return result;
+            }
+            // A null value or a list that is not built yet gives no error. Otherwise the index of
+            // the match, which is -1 when nothing matches, is compared against a threshold from
+            // ROK.A.
+            int? value = this.Value;
+            if (value != null && null != this.pulseWaveforms && this.pulseWaveforms.FindIndex(new Predicate<KeyValuePair<int, string>>(this.MatchesValue)) < ROK.A(3212))
+            {
+                result = "Pulse Waveform has an invalid value";
+            }
+            return result;
+        }
+
+        private bool MatchesValue(KeyValuePair<int, string> choice)
+        {
+            int key = choice.Key;
+            int? value = this.Value;
+            // The null check is needed because GetValueOrDefault turns null into 0. Without it, a
+            // missing value would match a choice whose key is 0.
+            return key == value.GetValueOrDefault() && value != null;
+        }
+
+        private List<KeyValuePair<int, string>> pulseWaveforms;
+    }
+}

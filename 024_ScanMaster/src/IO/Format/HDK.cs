@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Shapes.Manipulator;
+using Ixtador.Forms.Cad.Factory;
+using Ixtador.Forms.Cad.Edit;
+
+namespace IO.Format
+{
+    class HDK : EditingActionFactory
+    {
+        private QJJ core;
+
+        public HDK(QJJ vpCore)
+        {
+            core = vpCore;
+        }
+
+        /// <summary>
+        /// Only the one custom shape type gets an editing action; any other shape sets noEditing
+        /// and returns null.
+        /// </summary>
+        protected override ShapeEditingAction CreateCustomEditingAction(IxtadorShape shape, ShapeEditingStyle editingStyle, ref bool noEditing)
+        {
+            if (shape.ShapeType == (IxtadorShapeType)1206)
+            {
+                noEditing = false;
+                return new EDK(core) { A = shape as FDK };
+            }
+
+            noEditing = true;
+            return null;
+        }
+
+        protected override ShapeEditingAction CreateCustomEditingAction(IList<IxtadorShape> shapeList, ShapeEditingStyle editingStyle, ref bool noEditing)
+        {
+            if (shapeList != null)
+            {
+                // Only the first shape's type is checked, yet every shape is cast to FDK below, so
+                // a mixed list throws. An empty list fails on this index.
+                if(shapeList[0].ShapeType == (IxtadorShapeType)1206)
+                {
+                    noEditing = false;
+                    XCK cmls = new XCK(core);
+                    List<FDK> lcl = new List<FDK>();
+                    foreach (IxtadorShape sh in shapeList)
+                    {
+                        lcl.Add((FDK)sh);
+                    }
+                    if(lcl.Count > 0)
+                    {
+                        cmls.A = lcl;
+                    }
+                    return cmls;
+                }
+            }
+            // A null list returns null without touching noEditing.
+            return null;
+        }
+    }
+}

@@ -1,0 +1,239 @@
+#pragma warning disable
+using System;
+using System.Windows;
+
+using Ixtador.Framework.Utility;
+using Ixtador.Framework;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Graphs;
+using Ixtador.Framework.Algorithms;
+using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Complexity.GeometryOptimization;
+using Ixtador.Framework.Acquisition;
+using Ixtador.Forms;
+using Ixtador.Forms.Cad;
+using Ixtador.Forms.Cad.UI;
+using Ixtador.Forms.Cad.Actions;
+using Ixtador.Forms.Cad.CustomShape;
+using Ixtador.Forms.Cad.GeometryOptimization;
+using Ixtador.Forms.Diagnostics;
+using Ixtador.Sectioning;
+using Ixtador.Sectioning.ExternalApp;
+using Ixtador.Sectioning.OmniGravity;
+using Ixtador.Sectioning.ProcessesRegistrationMgr;
+using Ixtador.Sectioning.Robustness;
+using Ixtador.VectorImage;
+
+using ScanMaster;
+using ScanMaster.Data;
+using ScanMaster.Data.Util;
+
+using ScanMasterDesigner.Framework;
+using DevComponents.DotNetBar;
+using System.Windows.Controls;
+using ScanMaster.Helpers;
+using ScanMaster.Data.Documents.Document;
+using ScanMaster.Analyze;
+using Omni.IO;
+using RALVELIO;
+
+using System.Data.SqlTypes;
+using System.Data.SqlClient;
+using System.Xml.Schema;
+
+using ScanMaster.Properties;
+using ScanMaster.Common;
+using ScanMaster.Measurements.Datum;
+using System.Windows.Controls.Primitives;
+using ScanMasterDesigner.ProjectUniqueKey;
+using ThreeDCore;
+using System.Xml.Serialization;
+using System.Data.SQLite;
+using System.Data.OleDb;
+using ScanMaster.Data.Commands;
+using ScanMaster.Data.Shapes;
+using ScanMaster.Data.Automation;
+using ScanMaster.Data.Actions;
+using System.Reflection.Emit;
+using ScanMaster.Workspaces;
+using ScanMaster.Data.Automation.Sections;
+using ScanMaster.Acquire.Execution;
+using ScanMaster.Acquire.Objects;
+using System.Windows.Media.TextFormatting;
+using System.Windows.Threading;
+using ScanMaster.Deprecated;
+using ScanMaster.Data.Automation.Tiling;
+using System.Resources;
+using ScanMaster.Data.PropertiesProvider;
+using ScanMaster.Data.Helpers;
+using Ixtador.Framework.Maths;
+using WPFToolkit.Extended.Controls;
+using ScanMaster.Activities;
+using ScanMaster.Workspaces.Forms;
+using Ixtador.Sectioning.ProcessesRegistrationMgr.Containers;
+using ScanMaster.Analyze.Views;
+using OmniVT.Conversions;
+using System.Windows.Controls.DataVisualization.Charting;
+using Microsoft.Win32;
+using ScanMaster.Forms.WorkflowForms;
+using Ixtador.Conversion.Jpeg;
+using Ixtador.Sectioning.PatternRecognition;
+using Ixtador.Conversion.Fbj;
+using Ixtador.Conversion.BitmapFile;
+using Microsoft.VisualBasic;
+using Ixtador.Sectioning.ImagingUtilities.Parameters;
+using System.Dynamic;
+using Ixtador.Sectioning.ImagingUtilities;
+using Ixtador.Sectioning.Patterns;
+using Instrument.Acquire.EMR;
+using ScanMaster.Common.GridProperty;
+using ScanMaster.Acquire.PropertiesProvider;
+using ScanMaster.Common.GridProperty.Helpers;
+using Ixtador.Framework.Behaviors;
+using ScanMasterDesigner.Framework.Wpf;
+using ScanMaster.PropertyViewer;
+using ScanMaster.Analyze.ReferenceUnit;
+using ScanMaster.Common264;
+using A;
+using Ixtador.Sectioning.Evaluations;
+using Ixtador.Sectioning.Graphics.GraphicsServices;
+using Ixtador.Sectioning.Graphics.GraphicsServices.GeometryServices;
+using ScanMaster.Common379;
+
+#pragma warning restore
+namespace ScanMaster.Automation.Tiling
+{
+  /// <summary>
+  /// View model holding the options for directional tiling optimization: whether complex shapes are
+  /// exploded, the sort direction, and a tolerance in percent.
+  /// </summary>
+  public class TilingDirectionalOptimizeVM : PropertyStoreViewModelBase
+  {
+    public TilingDirectionalOptimizeVM(bool isExplodeComplexShapes, SortDirection sortDirection, float tolerancePercentage)
+    {
+      IsExplodeComplexShapes = isExplodeComplexShapes;
+      SortDirection = sortDirection;
+      TolerancePercentage = tolerancePercentage;
+      // Change notices are raised once after all three values are set, so bindings read a complete
+      // set of values.
+      base.RaisePropertyChanged<bool>(() => this.IsExplodeComplexShapes);
+      base.RaisePropertyChanged<SortDirection>(() => this.SortDirection);
+      base.RaisePropertyChanged<float>(() => this.TolerancePercentage);
+    }
+
+    /// <summary>
+    /// Kept in a plain field rather than the property store, so setting it raises no change notice
+    /// by itself, unlike the two store-backed properties.
+    /// </summary>
+    public bool IsExplodeComplexShapes
+    {
+      get
+      {
+        try
+        {
+          return isExplodeComplexShapes;
+        }
+        catch (Exception ex)
+        {
+          QPK.A(ex, new object[]
+          {
+                        this
+          });
+          throw;
+        }
+      }
+      set
+      {
+        try
+        {
+          isExplodeComplexShapes = value;
+        }
+        catch (Exception ex)
+        {
+          QPK.D(ex, new object[]
+          {
+                        this,
+                        value
+          });
+          throw;
+        }
+      }
+    }
+
+    public SortDirection SortDirection
+    {
+      get
+      {
+        try
+        {
+          return base.GetFromStore<SortDirection>(() => this.SortDirection);
+        }
+        catch (Exception ex)
+        {
+          QPK.A(ex, new object[]
+          {
+                        this
+          });
+          throw;
+        }
+      }
+      set
+      {
+        try
+        {
+          // Stored through the base property store, keyed by this property's expression, which
+          // handles storage and change notice.
+          base.SetToStore<SortDirection>(() => this.SortDirection, value);
+        }
+        catch (Exception ex)
+        {
+          QPK.D(ex, new object[]
+          {
+                        this,
+                        value
+          });
+          throw;
+        }
+      }
+    }
+
+    public float TolerancePercentage
+    {
+      get
+      {
+        try
+        {
+          return base.GetFromStore<float>(() => this.TolerancePercentage);
+        }
+        catch (Exception ex)
+        {
+          QPK.A(ex, new object[]
+          {
+                        this
+          });
+          throw;
+        }
+      }
+      set
+      {
+        try
+        {
+          // No range check is made, so any float, including a negative value or NaN, is stored as
+          // given.
+          base.SetToStore<float>(() => this.TolerancePercentage, value);
+        }
+        catch (Exception ex)
+        {
+          QPK.D(ex, new object[]
+          {
+                        this,
+                        value
+          });
+          throw;
+        }
+      }
+    }
+
+    private bool isExplodeComplexShapes;
+  }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using ScanMasterDesigner.Framework.Wpf;
+
+namespace ScanMaster.CadForms
+{
+    /// <summary>
+    /// Interaction logic for DirectionalOptimizeWindow.xaml
+    /// </summary>
+    public partial class DirectionalOptimizeWindow : Window
+    {
+        /// <summary>
+        /// The view model is passed in by the caller, so the window holds no state of its own.
+        /// </summary>
+        internal DirectionalOptimizeWindow(DirectionalOptimizeVM directionalOptimizeVM)
+        {
+            InitializeComponent();
+
+            DataContext = directionalOptimizeVM;
+        }
+    }
+}

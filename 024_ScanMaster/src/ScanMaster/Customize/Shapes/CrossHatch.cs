@@ -1,0 +1,14 @@
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using ScanMaster.Data.Project;
+using Ixtador.Forms.Cad;
+using WelveVex.ScanDevice;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Application;
+using Ixtador.Framework.UndoRedo;
+using ScanMaster.CadForms;
+using WelveVex.ScanDevice.Geom;
+
+namespace ScanMaster.Customize.Shapes
+{
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ScanMaster.View
+{
+    /// <summary>
+    /// Interaction logic for FontMissingView.xaml
+    /// </summary>
+    public partial class FontMissingView : Window
+    {
+        public FontMissingView()
+        {
+            // Loads the notice layout; call before showing this window.
+            this.InitializeComponent();
+        }
+    }
+}

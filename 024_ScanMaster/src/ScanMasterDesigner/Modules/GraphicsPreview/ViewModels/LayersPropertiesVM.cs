@@ -1,0 +1,26 @@
+using ScanMasterDesigner.Framework;
+using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
+using ScanMasterDesigner.Modules.ProjectManager.ViewModels;
+using System;
+using ScanMasterDesigner.Modules.ProjectManager.Views;
+namespace ScanMasterDesigner.Modules.GraphicsPreview.ViewModels;
+
+/// <summary>
+/// The view for this tool window comes from the DataTemplateView attribute.
+/// </summary>
+[DataTemplateView(typeof(Views.LayersPropertiesV))]
+internal sealed class LayersPropertiesVM : ToolWindowVM
+{
+    public LayersPropertiesVM()
+    {
+        this.Name = R.ToolWindow_Name_EngravedLayers;
+        this.ContentId = L.A(158997);
+    }
+    public ScanProjectVM ScanProjectVM
+    {
+        // Failures reading or writing the store are logged with this view model, plus the assigned
+        // value on set, then rethrown, so callers still see the original exception.
+        get { try { return GetFromStore(() => this.ScanProjectVM); } catch (Exception ex) { ex.LogError(this); throw; } }
+        set { try { SetToStore(() => this.ScanProjectVM, value); } catch (Exception ex) { ex.LogError(this, value); throw; } }
+    }
+}

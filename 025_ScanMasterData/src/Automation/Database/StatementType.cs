@@ -1,0 +1,13 @@
+namespace ScanMaster.Data.Automation.Database
+{
+    /// <summary>
+    /// Kind of SQL statement. It is saved as an int, so the member order must stay fixed.
+    /// </summary>
+    public enum StatementType
+    {
+        SelectStatement,
+        InsertStatement,
+        UpdateStatement,
+        DeleteStatement
+    }
+}

@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+using ScanMaster.Data.Dot;
+using ScanMaster.Extensions;
+using System.Runtime.CompilerServices;
+
+
+namespace ScanMaster.Data.Shapes
+{
+    /// <summary>
+    /// Percentage reads the gap relative to something else, while Absolute is a plain distance.
+    /// </summary>
+    public enum HatchGapMode
+    {
+        Absolute = 0,
+        Percentage = 1,
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace ScanMaster.PropertyViewer.View.Hatch
+{
+    public partial class HatchProfileConfigurationView : Window
+    {
+        /// <summary>
+        /// Loads the hatch profile layout; no DataContext is assigned here.
+        /// </summary>
+        public HatchProfileConfigurationView()
+        {
+            InitializeComponent();
+        }
+    }
+}

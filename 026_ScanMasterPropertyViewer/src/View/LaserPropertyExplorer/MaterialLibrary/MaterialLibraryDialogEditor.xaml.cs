@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer.MaterialLibrary
+{
+    public partial class MaterialLibraryDialogEditor : Window
+    {
+        /// <summary>
+        /// Loads the editor layout; the caller is responsible for setting the DataContext.
+        /// </summary>
+        public MaterialLibraryDialogEditor()
+        {
+            InitializeComponent();
+        }
+    }
+}

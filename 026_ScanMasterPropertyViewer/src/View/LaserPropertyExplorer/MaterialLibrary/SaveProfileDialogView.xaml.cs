@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer.MaterialLibrary
+{
+    public partial class SaveProfileDialogView : Window
+    {
+        /// <summary>
+        /// Loads the save profile layout; the caller supplies the DataContext.
+        /// </summary>
+        public SaveProfileDialogView()
+        {
+            InitializeComponent();
+        }
+    }
+}

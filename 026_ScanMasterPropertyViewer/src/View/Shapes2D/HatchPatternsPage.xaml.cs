@@ -1,0 +1,22 @@
+using System.Windows;
+using System.Windows.Controls;
+using ScanMaster.Data.Shapes;
+using ScanMaster.Data.Shapes.Roots;
+using ScanMasterDesigner.Framework.Wpf;
+using ScanMasterDesigner.Framework.Wpf.Controls;
+using PrimitiveShapeRoot = ScanMaster.Data.Shapes.Roots.PrimitiveShapeRoot;
+
+namespace ScanMaster.PropertyViewer.View.Shapes2D
+{
+    public partial class HatchPatternsPage : UserControl
+    {
+        /// <summary>
+        /// InitializeComponent loads the empty StackPanel from XAML; the page declares no named
+        /// elements, so no generated fields get assigned.
+        /// </summary>
+        public HatchPatternsPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+
+namespace ScanMaster.PropertyViewer.View.Shapes2D
+{
+    public partial class SpiralPropertyPage : UserControl
+	{
+		/// <summary>
+		/// Code-behind holds no logic; the page's content comes from its XAML.
+		/// </summary>
+		public SpiralPropertyPage()
+		{
+			// Builds the XAML tree; named elements are unusable before this call returns.
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,557 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+using Ixtador.Framework.Barcode;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Shapes.Manipulator;
+using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
+using ScanMasterDesigner.Framework.Wpf;
+
+namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
+{
+    public class PropertyPageTwoDViewModel : PropertyStoreViewModelBase
+    {
+        /// <summary>
+        /// Backing field for Shape2DPropertyPageService. It must be set before SelectedShapeList or
+        /// SetShapeList is used, because both call into it.
+        /// </summary>
+        IShape2DPropertyPageService _Service;
+        public PropertyPageTwoDViewModel()
+        {
+        }
+
+        public IShape2DPropertyPageService Shape2DPropertyPageService
+        {
+            get
+            {
+                return _Service;
+            }
+            set
+            {
+                _Service = value;
+            }
+        }
+        #region IsPropertyPageVMExist
+        public bool IsPropertyPageVMExist
+        {
+            // The store is keyed by the property named in the lambda, so each getter and setter
+            // must name its own property.
+            get { return GetFromStore(() => IsPropertyPageVMExist); }
+            private set { SetToStore(() => IsPropertyPageVMExist, value); }
+        }
+        #endregion
+
+        #region PropertyPageVM
+        /// <summary>
+        /// Null when no page fits the selection; IsPropertyPageVMExist reflects this.
+        /// </summary>
+        public TwoDShapePropertyPageVM PropertyPageVM
+        {
+            get { return GetFromStore(() => PropertyPageVM); }
+            private set { SetToStore(() => PropertyPageVM, value); }
+        }
+        #endregion
+
+        #region ShapeLists
+        /// <summary>
+        /// Get the property page VM list
+        /// </summary>
+        public ObservableCollection<ObservableCollection<Shape2DViewModel>> ShapeLists
+        {
+            get { return GetFromStore(() => ShapeLists); }
+            private set { SetToStore(() => ShapeLists, value); }
+        }
+        #endregion
+
+        #region SelectedShapeList
+        /// <summary>
+        /// Get the selected property page VMs
+        /// </summary>
+        public ObservableCollection<Shape2DViewModel> SelectedShapeList
+        {
+            get { return GetFromStore(() => SelectedShapeList); }
+            set 
+            {
+                // Built even for a null value, so the service then gets an empty collection
+                // instead of null.
+                ObservableCollection<IxtadorShape> ar_Shapes = new ObservableCollection<IxtadorShape>();
+                    
+                if(value != null)
+                {
+                    foreach(var item in value)
+                    {
+                        if(item.ParentShape == null)
+                            ar_Shapes.Add(item.Shape);
+                        else
+                            ar_Shapes.Add(item.ParentShape);
+                    }
+                }
+
+                // The service is told about every assignment, even when the store reports no
+                // change, and before the page is rebuilt. Each entry is passed as its parent shape
+                // when it has one, so the service receives top-level shapes rather than child
+                // shapes.
+                Shape2DPropertyPageService.OnSelectedShapeChanged(ar_Shapes); 
+
+                // The page is rebuilt only when the store reports that the value changed, so
+                // assigning the same list again does not recreate the page.
+                if (SetToStore(() => SelectedShapeList, value))
+                    _OnSelectedShapeChanged();    
+            }
+        }
+        #endregion
+        /// <summary>
+        /// Creates the need ViewModels
+        /// </summary>
+        public void SetShapeList(IEnumerable<IxtadorShape> shapeList)
+        {
+            ObservableCollection<Shape2DViewModel> rectangleList = new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> groupList = new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> picList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> symbolList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> drillList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> profileList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> rotateList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> rotateCmdList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> rotateYawList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> rotatePitchList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> rotatePitchCmdList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> rotateRollList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> rotateRollCmdList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> dynamicTextList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> textList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> linearBarcodeList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> dmBarcodeList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> macroPdf417BarcodeList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> microQrBarcodeList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> pdf417BarcodeList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> qrBarcodeList = new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> customList = new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> nonGroupList = new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> contentList = new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> imageList =  new ObservableCollection<Shape2DViewModel>();
+            ObservableCollection<Shape2DViewModel> allList = new ObservableCollection<Shape2DViewModel>();
+            // Every shape is added to allList. It also goes into at most one kind list: a Group
+            // with another manipulator type, or a barcode whose settings match none of the tested
+            // types, is in allList only.
+            foreach (var item in shapeList)
+            {
+                var shapeVM = Shape2DViewModel.Create(item, Shape2DPropertyPageService);
+                switch(shapeVM.Shape.ShapeType)
+                {
+                    case IxtadorShapeType.Rectangle:
+                        rectangleList.Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.Ellipse:
+                        symbolList.Add(shapeVM); 
+                        break;
+                    case IxtadorShapeType.Triangle:
+                        symbolList.Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.PolyLine:
+                        symbolList.Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.Group:
+                        var manipulatorTypeA = shapeVM.Shape.Manipulator.ManipulatorType;
+                        switch(manipulatorTypeA)
+                        {
+                            case IxtadorManipulatorType.Drill:
+                                drillList.Add(shapeVM);
+                                break;
+                            case IxtadorManipulatorType.Profile:
+                                profileList.Add(shapeVM);
+                                break;
+                            case IxtadorManipulatorType.Rotation:
+                                rotateList.Add(shapeVM);
+                                break;
+                            case IxtadorManipulatorType.CmdRotation:
+                                rotateCmdList.Add(shapeVM);
+                                break;
+                        }
+                        break;
+                    case IxtadorShapeType.DrillPattern:
+                        var manipulatorType = shapeVM.Shape.Manipulator.ManipulatorType;
+                        // Only yaw and pitch are tested here. Every other manipulator type,
+                        // including unexpected ones, goes to the roll list.
+                        if (manipulatorType == IxtadorManipulatorType.YawAxisRotation)
+                            rotateYawList.Add(shapeVM);
+                        else if (manipulatorType == IxtadorManipulatorType.PitchAxisRotation)
+                            rotatePitchList.Add(shapeVM);
+                        else
+                            rotateRollList.Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.Text:
+                        if (shapeVM.Shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic == true)
+                            dynamicTextList.Add(shapeVM);
+                        else
+                            textList.Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.DrillId:
+                        groupList.Add(shapeVM); 
+                        break;
+                    case IxtadorShapeType.SessionText:
+                        if (shapeVM.Shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic == true)
+                            contentList.Add(shapeVM);
+                        else
+                            customList.Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.ContentText:
+                        groupList.Add(shapeVM); 
+                        break;
+                    case IxtadorShapeType.Barcode:
+                        // Separate is-checks rather than else-if, so a settings object that passes
+                        // two of these tests would appear in two lists.
+                        if ((shapeVM.Shape as IxtadorBarcode).BarcodeSettings is DataMatrixSettings)
+                            dmBarcodeList.Add(shapeVM); 
+                        if ((shapeVM.Shape as IxtadorBarcode).BarcodeSettings is LinearBarcodeSettings)
+                            linearBarcodeList.Add(shapeVM); 
+                        if ((shapeVM.Shape as IxtadorBarcode).BarcodeSettings is MacroPDF417BarcodeSetting)
+                            macroPdf417BarcodeList.Add(shapeVM); 
+                        if ((shapeVM.Shape as IxtadorBarcode).BarcodeSettings is MicroQRCodeSettings)
+                            microQrBarcodeList.Add(shapeVM); 
+                        if ((shapeVM.Shape as IxtadorBarcode).BarcodeSettings is PDF417BarcodeSetting)
+                            pdf417BarcodeList.Add(shapeVM); 
+                        if ((shapeVM.Shape as IxtadorBarcode).BarcodeSettings is QRCodeSettings)
+                            qrBarcodeList.Add(shapeVM); 
+                        break;
+                    case IxtadorShapeType.Bitmap:
+                        picList.Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.ExecCmdText:
+                        rotateCmdList .Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.YawAxisExecCmdText:
+                        // YawAxisExecCmdText shares the yaw list with yaw DrillPattern shapes,
+                        // while the pitch and roll command texts have lists of their own.
+                        rotateYawList .Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.PitchAxisExecCmdText:
+                        rotatePitchCmdList .Add(shapeVM); 
+                        break;
+                    case IxtadorShapeType.RollAxisExecCmdText:
+                        rotateRollCmdList.Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.BatchNoText:
+                        profileList.Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.IdCodeText:
+                        profileList.Add(shapeVM);
+                        break;
+                    case IxtadorShapeType.Dispatch:
+                        imageList.Add(shapeVM);
+                        break;
+                    default:
+                        nonGroupList.Add(shapeVM);
+                        break;
+                }
+                allList.Add(shapeVM);
+            }
+            // A new collection replaces the old one on every call, so the previous lists are
+            // dropped rather than merged.
+            ShapeLists = new ObservableCollection<ObservableCollection<Shape2DViewModel>>();
+
+            // The order of these checks fixes the order of the lists shown. Empty lists are left
+            // out.
+            if (rectangleList.Count > 0)
+                ShapeLists.Add(rectangleList);
+
+            if (drillList.Count > 0)
+                ShapeLists.Add(drillList);
+
+            if (profileList.Count > 0)
+                ShapeLists.Add(profileList);
+
+            if (rotateList.Count > 0)
+                ShapeLists.Add(rotateList);
+
+            if (rotateCmdList.Count > 0)
+                ShapeLists.Add(rotateCmdList);
+
+            if (rotateYawList.Count > 0)
+                ShapeLists.Add(rotateYawList);
+
+            if (rotatePitchList.Count > 0)
+                ShapeLists.Add(rotatePitchList);
+
+            if (rotateRollList.Count > 0)
+                ShapeLists.Add(rotateRollList);
+
+            if (rotatePitchCmdList.Count > 0)
+                ShapeLists.Add(rotatePitchCmdList);
+
+            if (rotateRollCmdList.Count > 0)
+                ShapeLists.Add(rotateRollCmdList);
+
+            if (textList.Count > 0)
+                ShapeLists.Add(textList);
+
+            if (dynamicTextList.Count > 0)
+                ShapeLists.Add(dynamicTextList);
+
+            if (dmBarcodeList.Count > 0)
+                ShapeLists.Add(dmBarcodeList);
+
+            if (linearBarcodeList.Count > 0)
+                ShapeLists.Add(linearBarcodeList);
+
+            if (macroPdf417BarcodeList.Count > 0)
+                ShapeLists.Add(macroPdf417BarcodeList);
+
+            if (microQrBarcodeList.Count > 0)
+                ShapeLists.Add(microQrBarcodeList);
+
+            if (pdf417BarcodeList.Count > 0)
+                ShapeLists.Add(pdf417BarcodeList);
+
+            if (qrBarcodeList.Count > 0)
+                ShapeLists.Add(qrBarcodeList);
+
+            if (picList.Count > 0)
+                ShapeLists.Add(picList);
+
+            if (customList.Count > 0)
+                ShapeLists.Add(customList);
+
+            if (contentList.Count > 0)
+                ShapeLists.Add(contentList);
+
+            if (imageList.Count > 0)
+                ShapeLists.Add(imageList);
+
+            if (symbolList.Count > 0)
+                ShapeLists.Add(symbolList);
+
+            if (nonGroupList.Count > 0)
+                ShapeLists.Add(nonGroupList);
+
+            // allList is added only if at least one kind list is non-empty. If every shape fell
+            // into no kind list, or the input was empty, ShapeLists stays empty.
+            if (ShapeLists.Count > 0)
+                ShapeLists.Insert(0, allList);
+
+            // When ShapeLists is empty, SelectedShapeList keeps its previous value, so the old
+            // page stays shown.
+            if (ShapeLists.Count > 0)
+                SelectedShapeList = ShapeLists[0];
+        }
+        /// <summary>
+        /// Maps one shape to its property page view model, which is given the whole list. The
+        /// choice follows ShapeType and then, for some types, the manipulator type, the dynamic
+        /// text flag or the barcode settings type. The result is null for a Group with any other
+        /// manipulator, for a barcode whose settings match none of the tested types, and for any
+        /// ShapeType not listed, including PolyLine and Dispatch.
+        /// </summary>
+        internal static TwoDShapePropertyPageVM GetViewModel(IxtadorShape shape, ObservableCollection<Shape2DViewModel> shapeVMList, IShape2DPropertyPageService service)
+        {
+            TwoDShapePropertyPageVM result = null;
+            switch(shape.ShapeType)
+            {
+                case IxtadorShapeType.Rectangle:
+                    result = new RectangleShapePropertyPageVM(shapeVMList, service);
+                    break;
+                case IxtadorShapeType.Ellipse:
+                    result = new EllipseShapePropertyPageVM(shapeVMList, service);
+                    break;
+                case IxtadorShapeType.Triangle:
+                    result = new RoundShapePropertyPageVM(shapeVMList, service);
+                    break;
+                case IxtadorShapeType.Group:
+                    var manipulatorType = shape.Manipulator.ManipulatorType;
+                    switch(manipulatorType)
+                    {
+                        case IxtadorManipulatorType.Drill:
+                            result = new DrillShapePropertyPageVM(shapeVMList, service);
+                            break;
+                        case IxtadorManipulatorType.Profile:
+                            result = new ProfileShapePropertyPageVM(shapeVMList, service);
+                            break;
+                        case IxtadorManipulatorType.Rotation:
+                            result = new Shapes2D.RotationShapePropertyPageVM(shapeVMList, service);
+                            break;
+                        case IxtadorManipulatorType.CmdRotation:
+                            result = new Shapes2D.CmdRotationShapePropertyPageVM(shapeVMList, service);
+                            break;
+                    }
+                    break;
+                case IxtadorShapeType.DrillPattern:
+                    switch(shape.Manipulator.ManipulatorType)
+                    {
+                        case IxtadorManipulatorType.YawAxisRotation:
+                            result = new Shapes2D.YawRotationShapePropertyPageVM(shapeVMList, service);
+                            break;
+
+                        case IxtadorManipulatorType.PitchAxisRotation:
+                            result = new Shapes2D.PitchRotationShapePropertyPageVM(shapeVMList, service);
+                            break;
+
+                        // Any manipulator other than yaw or pitch falls through to the roll page.
+                        // This matches the roll list used in SetShapeList.
+                        default:
+                            result = new Shapes2D.RollRotationShapePropertyPageVM(shapeVMList, service);
+                            break;
+                    }
+                    break;
+                case IxtadorShapeType.Text:
+                    if (shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic == true)
+                    {
+                        result = new Shapes2D.DynamicTextShapePropertyPageVM(shapeVMList, service);
+                    }
+                    else
+                    {
+                        result = new Shapes2D.TextShapePropertyPageVM(shapeVMList, service);
+
+                    }
+                    break;
+                case IxtadorShapeType.DrillId:
+                    result = new ProfileShapePropertyPageVM(shapeVMList, service);
+                    break;
+                case IxtadorShapeType.SessionText:
+                    if (shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic == true)
+                    {
+                        result = new Shapes2D.ContentShapePropertyPageVM(shapeVMList, service);
+                    }
+                    else
+                    {
+                        result = new Shapes2D.CustomShapePropertyPageVM(shapeVMList, service);
+                    }
+                    break;
+                case IxtadorShapeType.ContentText:
+                    result = new ProfileShapePropertyPageVM(shapeVMList, service);
+                    break;
+                case IxtadorShapeType.Barcode:
+                    var bar = shape as IxtadorBarcode;
+                    result = null;
+                    // Linear is tested first here, while SetShapeList tests DataMatrix first. The
+                    // tests are independent is-checks, so the order matters only for a settings
+                    // type that passes more than one of them.
+                    if (bar.BarcodeSettings is LinearBarcodeSettings)
+                        result = new Shapes2D.LinearBarcodeShapePropertyPageVM(shapeVMList, service);
+                    else if (bar.BarcodeSettings is DataMatrixSettings)
+                        if (((DataMatrixSettings)(bar.BarcodeSettings)).IsSEMI_T7_0516)
+                            result = new Shapes2D.DataMatrixBarcodeShapePropertyPageVM(shapeVMList, service, true);
+                        else
+                            result = new Shapes2D.DataMatrixBarcodeShapePropertyPageVM(shapeVMList, service, false);
+                    else if (bar.BarcodeSettings is MacroPDF417BarcodeSetting)
+                        result = new Shapes2D.MacroPDF417BarcodeShapePropertyPageVM(shapeVMList, service);
+                    else if (bar.BarcodeSettings is MicroQRCodeSettings)
+                        result = new Shapes2D.MicroQRBarcodeShapePropertyPageVM(shapeVMList, service);
+                    else if (bar.BarcodeSettings is PDF417BarcodeSetting)
+                        result = new Shapes2D.PDF417BarcodeShapePropertyPageVM(shapeVMList, service);
+                    else if (bar.BarcodeSettings is QRCodeSettings)
+                        result = new Shapes2D.QRBarcodeShapePropertyPageVM(shapeVMList, service);
+                    break;
+                case IxtadorShapeType.Bitmap:
+                    result = new ImagePropertyPageVM(shapeVMList, service);
+                    break;
+
+                case IxtadorShapeType.ExecCmdText:
+                    result = new Shapes2D.CmdRotationShapePropertyPageVM(shapeVMList, service);
+                    break;
+
+                case IxtadorShapeType.YawAxisExecCmdText:
+                    result = new Shapes2D.YawRotationShapePropertyPageVM(shapeVMList, service);
+                    break;
+                
+                case IxtadorShapeType.PitchAxisExecCmdText:
+                    result = new Shapes2D.PitchRotationShapePropertyPageVM(shapeVMList, service);
+                    break;
+
+                case IxtadorShapeType.RollAxisExecCmdText:
+                    result = new Shapes2D.RollRotationShapePropertyPageVM(shapeVMList, service);
+                    break;
+
+                case IxtadorShapeType.BatchNoText:
+                    result = new Shapes2D.CustomShapePropertyPageVM(shapeVMList, service);
+                    break;
+
+                case IxtadorShapeType.IdCodeText:
+                    result = new Shapes2D.CustomShapePropertyPageVM(shapeVMList, service);
+                    break;
+
+            }
+            return result;
+        }
+        /// <summary>
+        /// Picks the property page for the current selection. If every shape shares one manipulator
+        /// type, and barcodes also share their settings text, the page comes from GetViewModel.
+        /// Otherwise a mixed page is shown. If nothing is selected, or no page fits, the result is
+        /// null.
+        /// </summary>
+        void _OnSelectedShapeChanged()
+        {
+            TwoDShapePropertyPageVM result = null;
+
+            if (SelectedShapeList != null)
+            {
+                if (SelectedShapeList.Count > 0)
+                {
+                    bool bMatch = true;
+                    // The first shape sets the reference that every other item is compared
+                    // against. This includes the first item itself, which always matches.
+                    var manip = SelectedShapeList.First().Shape.Manipulator.ManipulatorType;
+                    string settings = null;
+                    bool dyn = false;
+                    // Barcode settings are compared through ToString, so two barcodes match only
+                    // when their settings give the same text.
+                    if (IxtadorManipulatorType.Barcode == manip)
+                        settings = SelectedShapeList.First().Shape.As<IxtadorBarcode>().BarcodeSettings.ToString();
+                    else if ((IxtadorManipulatorType.DynamicText == manip) || (IxtadorManipulatorType.DynamicDmText == manip))
+                        dyn = SelectedShapeList.First().Shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic;
+
+                    foreach (var item in SelectedShapeList)
+                    {
+                        // A differing manipulator type ends the scan at once. Because of this, the
+                        // type checks in the branches below always see the same type as manip.
+                        if (manip != item.Shape.Manipulator.ManipulatorType)
+                        {
+                            bMatch = false;
+                            break;
+                        }
+
+                        if (IxtadorManipulatorType.Barcode == manip)
+                        {
+                            if (IxtadorManipulatorType.Barcode != item.Shape.Manipulator.ManipulatorType)
+                                continue;
+                            var s_ = item.Shape.As<IxtadorBarcode>().BarcodeSettings.ToString();
+                            if (settings == s_)
+                                continue;
+                            bMatch = false;
+                            break;
+                        }
+                        else if ((IxtadorManipulatorType.DynamicText == manip) || (IxtadorManipulatorType.DynamicDmText == manip))
+                        {
+                            if (IxtadorManipulatorType.Text != item.Shape.Manipulator.ManipulatorType)
+                                continue;
+                            var d_ = item.Shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic;
+                            if (dyn == d_)
+                                continue;
+                            bMatch = false;
+                            break;
+                        }
+                        else if (IxtadorManipulatorType.Text == manip)
+                        {
+                            if (IxtadorManipulatorType.Text != item.Shape.Manipulator.ManipulatorType)
+                                continue;
+                            var d_ = item.Shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic;
+                            if (dyn != d_)
+                            {
+                                bMatch = false;
+                                break;
+                            }
+                        }
+                    }
+                    if (bMatch == false)
+                        result = new Shapes2D.MixedTypedShapeListPropertyPageVM(SelectedShapeList, Shape2DPropertyPageService);
+                    else
+                        result = GetViewModel(SelectedShapeList.Last().Shape, SelectedShapeList, Shape2DPropertyPageService);
+                }
+            }
+            // Set before PropertyPageVM, so anything bound to this flag sees it updated before the
+            // page itself changes.
+            IsPropertyPageVMExist = ((result != null) ? true : false);
+            PropertyPageVM = result;
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Windows.Forms;
+using Ixtador.Framework.Native;
+
+namespace A
+{
+	internal static class QGK
+	{
+		public static void A()
+		{
+			try
+			{
+				// Initialize runs on a thread-pool thread, so A returns at once; this catch only
+				// sees a failure to queue the work, not errors inside Initialize.
+				ThreadPool.QueueUserWorkItem(delegate(object state)
+				{
+					QGK.Initialize();
+				});
+			}
+			catch (Exception ex)
+			{
+				OKK.C(ex);
+				throw;
+			}
+		}
+
+		private static void Initialize()
+		{
+			try
+			{
+			}
+			catch (Exception ex)
+			{
+				OKK.C(ex);
+				throw;
+			}
+		}
+
+		private static void LoadLibrary(string fileName)
+		{
+			try
+			{
+				IntPtr ptr = Kernel32NativeMethods.LoadLibrary(Path.Combine(Application.StartupPath, fileName));
+			}
+			catch (Exception ex)
+			{
+				OKK.A(ex, fileName);
+				throw;
+			}
+		}
+	}
+}

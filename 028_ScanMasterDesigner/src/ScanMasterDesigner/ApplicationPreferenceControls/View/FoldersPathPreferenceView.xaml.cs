@@ -1,0 +1,21 @@
+using System.Windows.Controls;
+using ScanMasterDesigner.Wpf;
+using ScanMasterDesigner.ApplicationPreferenceControls.ViewModel;
+
+namespace ScanMasterDesigner.ApplicationPreferenceControls.View
+{
+    /// <summary>
+    /// Interaction logic for FoldersPathPreferenceView.xaml
+    /// </summary>
+    public partial class TilingPreferenceView : UserControl
+    {
+        /// <summary>
+        /// Sets no DataContext of its own; its bindings depend on the container's inherited
+        /// context.
+        /// </summary>
+        public TilingPreferenceView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Windows;
+
+namespace ScanMasterDesigner
+{
+    /// <summary>
+    /// レーザパラメータ設定エディタ
+    /// </summary>
+    public partial class LaserSettingsEditorView : Window
+    {
+        private LaserSettingsViewModel _laserSettingsViewModel;
+
+        public LaserSettingsEditorView(LaserSettingsViewModel laserSettingsViewModel)
+        {
+            this.InitializeComponent();
+
+            this.LaserSettingsViewModel = laserSettingsViewModel;
+            // XAML bindings resolve against this model; it is set after InitializeComponent so the
+            // loaded layout receives it.
+            this.DataContext = laserSettingsViewModel;
+        }
+
+        public LaserSettingsViewModel LaserSettingsViewModel
+        { 
+            get { return _laserSettingsViewModel; }
+            // Reassigning this later leaves DataContext unchanged.
+            set { _laserSettingsViewModel = value; }
+        }
+    }
+}

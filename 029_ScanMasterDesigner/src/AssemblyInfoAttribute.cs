@@ -1,0 +1,8 @@
+using global::System;
+
+internal class AssemblyInfoAttribute : global::System.Attribute
+{
+	public AssemblyInfoAttribute(string str)
+	{
+	}
+}

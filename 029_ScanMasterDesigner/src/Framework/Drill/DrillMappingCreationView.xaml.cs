@@ -1,0 +1,17 @@
+namespace ScanMasterDesigner.Framework.Drill
+{
+    using System.Windows;
+
+    public partial class DrillRecipeMappingEditor : Window
+    {
+        /// <summary>
+        /// The view model is used as the data context for the bindings that InitializeComponent
+        /// creates.
+        /// </summary>
+        public DrillRecipeMappingEditor(DrillRecipeMappingEditorVM drillRecipeMappingEditorVM)
+        {
+            InitializeComponent();
+            this.DataContext = drillRecipeMappingEditorVM;
+        }
+    }
+}

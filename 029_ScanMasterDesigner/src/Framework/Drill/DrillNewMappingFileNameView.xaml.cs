@@ -1,0 +1,22 @@
+using ScanMasterDesigner.Framework.ViewModels.Drill;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ScanMasterDesigner.Framework.Drill
+{
+    /// <summary>
+    /// Interaction logic for DrillNewMappingFileNameView.xaml
+    /// </summary>
+    public partial class DrillNewMappingFileNameView : Window
+    {
+        /// <summary>
+        /// The view model becomes the DataContext after InitializeComponent, so the XAML bindings
+        /// resolve against it.
+        /// </summary>
+        public DrillNewMappingFileNameView(DrillNewMappingFileNameVM drillNewMappingFileNameVM)
+        {
+            this.InitializeComponent();
+            this.DataContext = drillNewMappingFileNameVM;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Windows;
+using System.Windows.Controls;
+using
+
+    ScanMasterDesigner.Framework.ViewModels.Drill;
+
+namespace ScanMasterDesigner.Framework.Drill
+{
+    /// <summary>
+    /// Interaction logic for DrillMappingCreationView.xaml
+    /// </summary>
+    public partial class DrillMappingCreationView : Window
+    {
+        /// <summary>
+        /// The view model becomes the DataContext after InitializeComponent, so the XAML bindings
+        /// resolve against it.
+        /// </summary>
+        public DrillMappingCreationView(DrillMappingCreationVM drillMappingCreationVM)
+        {
+            this.InitializeComponent();
+            this.DataContext = drillMappingCreationVM;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace ScanMasterDesigner.Framework;
+
+/// <summary>
+/// Handlers for A event argument types.
+/// </summary>
+internal delegate void ZdlEventHandler(object sender, A.ZDL e);
+
+internal delegate void TdlEventHandler(object sender, A.TDL e);
+
+internal delegate void VdlEventHandler(object sender, A.VDL e);
+
+internal delegate void XdlEventHandler(object sender, A.XDL e);

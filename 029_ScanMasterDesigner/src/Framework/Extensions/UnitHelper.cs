@@ -1,0 +1,36 @@
+using Ixtador.Framework;
+using ScanMasterDesigner.Framework.Properties;
+
+namespace ScanMasterDesigner.Framework.Extensions
+{
+    /// <summary>
+    /// Unit helper methods.
+    /// </summary>
+    public static class UnitHelper
+    {
+        /// <summary>
+        /// Any name other than the inches resource text, including null, gives millimetres.
+        /// </summary>
+        public static Unit GetUnitFromName( string unitName )
+        {
+            if ( unitName == Resources.Unit_Inches )
+                return Unit.Inches;
+
+            return Unit.Millimeters;
+        }
+
+        /// <summary>
+        /// Creates a IxtadorFramework.Unit based on the passed unit type.
+        /// </summary>
+        /// <param name="unitType">Unit type.</param>
+        /// <returns>IxtadorFramework.Unit</returns>
+        public static Unit CreateUnit( UnitType unitType )
+        {
+            // Every unit type other than inches maps to millimetres.
+            if ( unitType == UnitType.Inches )
+                return Unit.Inches;
+
+            return Unit.Millimeters;
+        }
+    }
+}

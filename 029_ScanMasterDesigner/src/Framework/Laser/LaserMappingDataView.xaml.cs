@@ -1,0 +1,23 @@
+using ScanMasterDesigner.Framework.Laser;
+using System.Diagnostics.CodeAnalysis;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ScanMasterDesigner.Framework.Laser
+{
+    /// <summary>
+    /// LaserMappingDataView.xaml の相互作用ロジック
+    /// </summary>
+    public partial class LaserMappingDataView : UserControl
+    {
+        /// <summary>
+        /// The XAML root declares no content, so this view renders nothing unless content is set
+        /// elsewhere.
+        /// </summary>
+        public LaserMappingDataView()
+        {
+            // Loads the XAML markup; it must run before any XAML-defined members are used.
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using ScanMasterDesigner.Framework.Wpf;
+using System.Windows;
+using WelveVex.ScanDevice.Base;
+namespace ScanMasterDesigner.Framework.Laser
+{
+    public partial class LaserNewMappingFileNameView : Window
+    {
+        /// <summary>
+        /// The dialog binds directly to the passed view model, which supplies the title, proposed
+        /// name and OK command.
+        /// </summary>
+        public LaserNewMappingFileNameView(LaserNewMappingFileNameVM drillNewMappingFileNameVM)
+        {
+            InitializeComponent();
+            this.DataContext = drillNewMappingFileNameVM;
+        }
+    }
+}

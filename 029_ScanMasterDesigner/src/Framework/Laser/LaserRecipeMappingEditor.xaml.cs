@@ -1,0 +1,17 @@
+using ScanMasterDesigner.Framework.Wpf;
+using System.Windows;
+using WelveVex.ScanDevice.Base;
+namespace ScanMasterDesigner.Framework.Laser
+{
+    public partial class LaserRecipeMappingEditor : Window
+    {
+        /// <summary>
+        /// The editor window binds directly to the passed view model as its data context.
+        /// </summary>
+        public LaserRecipeMappingEditor(LaserRecipeMappingEditorVM drillRecipeMappingEditorVM)
+        {
+            InitializeComponent();
+            this.DataContext = drillRecipeMappingEditorVM;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Windows;
+using System.Windows.Controls;
+using ScanMasterDesigner.Framework;
+using Ixtador.Forms;
+using Ixtador.Forms.Property;
+using WelveVex.ScanDevice;
+using ScanMaster.Data;
+using Ixtador.Forms.FunctionPanel;
+using Ixtador.Renbetix.Scanner.Stream;
+using Ixtador.Conversion.Files;
+using DevComponents.DotNetBar;
+using ScanMasterDesigner.Framework.Vector;
+using ScanMasterDesigner.Framework.Vector.Mapping.Xml;
+
+namespace ScanMasterDesigner.Framework.Laser
+{
+    /// <summary>
+    /// Interaction logic for MappingView.xaml
+    /// </summary>
+    public partial class LaserMappingView : UserControl
+    {
+        /// <summary>
+        /// Code-behind for the mapping view; the layout comes entirely from the paired XAML and
+        /// this class adds no behaviour of its own.
+        /// </summary>
+        public LaserMappingView()
+        {
+            // Must run first; it builds the element tree from the XAML before anything else can
+            // use it.
+            this.InitializeComponent();            
+        }
+    }
+}

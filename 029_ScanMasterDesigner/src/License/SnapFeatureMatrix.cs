@@ -1,0 +1,7 @@
+namespace ScanMasterDesigner.License
+{
+    internal sealed class SnapFeatureMatrix
+    {
+        internal SnapFeatureMatrix() { }
+    }
+}

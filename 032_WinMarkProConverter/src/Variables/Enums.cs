@@ -1,0 +1,9 @@
+namespace WinMarkProConverter.Variables
+{
+    /// <summary>
+    /// Empty class; no members are declared.
+    /// </summary>
+    class Enums
+    {
+    }
+}
