@@ -3,7 +3,6 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 
-using LorneLor.CommonLib.DataType;
 
 namespace LorneLor.CommonLib.Protocol
 {

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
-using LorneLor.CommonLib.io;
 using LorneLor.CommonLib.Extension;
 using LorneLor.CommonLib.General;
 

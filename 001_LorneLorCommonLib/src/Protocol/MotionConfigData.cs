@@ -177,12 +177,12 @@ namespace LorneLor.CommonLib.Protocol
 
         public string ToXML()
         {
-            return XmlHelper.ToXML(this);
+            return XmlHelper.ToXML(this, 0, false);
         }
 
         public string ToXML(uint puiTabIndent)
         {
-            return XmlHelper.ToXML(this, puiTabIndent);
+            return XmlHelper.ToXML(this, puiTabIndent, false);
         }
 
         public string ToXMLHeader()
