@@ -51,11 +51,11 @@ namespace LorneLor.CommonLib.Protocol
 
 			// BitConverter reads in the byte order of the running machine, so the sender must use
 			// the same order. No alignment is assumed.
-			KFactor		   =		 BitConverter.ToInt32(pbPacketStream, i);
+			KFactor		   =		 BitConverter.ToSingle(pbPacketStream, i);
 			i += 4;
-			YKFactor	   =		 BitConverter.ToInt32(pbPacketStream, i);
+			YKFactor	   =		 BitConverter.ToSingle(pbPacketStream, i);
 			i += 4;
-			ZKFactor	   =		 BitConverter.ToInt32(pbPacketStream, i);
+			ZKFactor	   =		 BitConverter.ToSingle(pbPacketStream, i);
 			i += 4;
 
 			FocalLength    =		 BitConverter.ToInt32(pbPacketStream, i);
@@ -145,20 +145,20 @@ namespace LorneLor.CommonLib.Protocol
 			// GetBytes of a short gives 2 bytes, of an int or float 4 bytes, and of a bool 1 byte.
 			// These sizes set the packet length.
 			byte[] pbZMode		= BitConverter.GetBytes(ZMode);
-			byte[] pbTable1XOff = BitConverter.GetBytes(Table1XOffset);
-			byte[] pbTable1YOff = BitConverter.GetBytes(Table1YOffset);
-			byte[] pbTable2XOff = BitConverter.GetBytes(Table2XOffset);
-			byte[] pbTable2YOff = BitConverter.GetBytes(Table2YOffset);
+			byte[] pbTable1XOff = BitConverter.GetBytes((short)Table1XOffset);
+			byte[] pbTable1YOff = BitConverter.GetBytes((short)Table1YOffset);
+			byte[] pbTable2XOff = BitConverter.GetBytes((short)Table2XOffset);
+			byte[] pbTable2YOff = BitConverter.GetBytes((short)Table2YOffset);
 			byte[] pbTable1XGain= BitConverter.GetBytes(Table1XGain);
 			byte[] pbTable1YGain= BitConverter.GetBytes(Table1YGain);
 			byte[] pbTable2XGain= BitConverter.GetBytes(Table2XGain);
 			byte[] pbTable2YGain= BitConverter.GetBytes(Table2YGain);
 			byte[] pbTable1Rotation=BitConverter.GetBytes(Table1Rotation);
 			byte[] pbTable2Rotation=BitConverter.GetBytes(Table2Rotation);
-			byte[] pbTable3XOff = BitConverter.GetBytes(Table3XOffset);
-			byte[] pbTable3YOff = BitConverter.GetBytes(Table3YOffset);
-			byte[] pbTable4XOff = BitConverter.GetBytes(Table4XOffset);
-			byte[] pbTable4YOff = BitConverter.GetBytes(Table4YOffset);
+			byte[] pbTable3XOff = BitConverter.GetBytes((short)Table3XOffset);
+			byte[] pbTable3YOff = BitConverter.GetBytes((short)Table3YOffset);
+			byte[] pbTable4XOff = BitConverter.GetBytes((short)Table4XOffset);
+			byte[] pbTable4YOff = BitConverter.GetBytes((short)Table4YOffset);
 			byte[] pbTable3XGain= BitConverter.GetBytes(Table3XGain);
 			byte[] pbTable3YGain= BitConverter.GetBytes(Table3YGain);
 			byte[] pbTable4XGain= BitConverter.GetBytes(Table4XGain);
