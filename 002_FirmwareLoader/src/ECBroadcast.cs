@@ -5,6 +5,7 @@ using System.ComponentModel;
 using LorneLor.BroadcastMain;
 using System.Threading;
 using Renbetix.FirmwareLoader;
+using LorneLor.ECUtilsMain;
 
 /// <summary>
 /// Finds controllers through the shared Broadcast instance and keeps the last details read from one
@@ -55,8 +56,8 @@ public class ECBroadcast
     private System.Collections.ArrayList lstLocalIPAddresses = new System.Collections.ArrayList();
 
     // Cbroadcast variables
-    private string strBroadcastAddress = "224.168.100.2";
-    private int iBroadcastPortNumber = 11000;
+    private string strBroadcastAddress = Environment.GetEnvironmentVariable("RENBETIX_BROADCAST_ADDRESS") ?? "224.168.100.2";
+    private int iBroadcastPortNumber = Convert.ToInt32(Environment.GetEnvironmentVariable("RENBETIX_BROADCAST_PORT") ?? "11000");
     private int piServerCount = 0;
     private string pstrServerList = "";
     BroadcastNameData broadcast;

@@ -4,11 +4,9 @@ using System.Net.Sockets;
 using System.Net;
 
 using LorneLor.CommonLib.General;
-using LorneLor.CommonLib.Processing;
 using LorneLor.CommonLib.Threading;
 using LorneLor.CommonLib.Protocol;
 using LorneLor.CommonLib;
-using LorneLor.SessionMain.Session;
 
 namespace LorneLor.SessionMain
 {

@@ -9,7 +9,6 @@ using System.Xml;
 using LorneLor.CommonLib.General;
 using LorneLor.CommonLib.Protocol;
 
-using LorneLor.Broadcast;
 using LorneLor.FTP;
 using LorneLor.SessionUtils;
 

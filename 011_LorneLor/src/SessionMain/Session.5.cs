@@ -10,7 +10,6 @@ using System.Threading;
 using LorneLor.CommonLib.Protocol;
 using LorneLor.SessionUtils;
 using LorneLor.CommonLib.General;
-using LorneLor.FTPClient;
 
 
 

@@ -11,8 +11,6 @@ using System.Xml;
 using LorneLor.CommonInteropLib.PInvoke;
 using LorneLor.CommonLib.General;
 using LorneLor.CommonLib.Protocol;
-using LorneLor.CommonLib.Protocol.PreRequisites;
-using LorneLor.CommonLib.Protocol.PreWrites;
 using LorneLor.FTP;
 using LorneLor.BroadcastMain;
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml;
 using System.Collections;
 using System.Globalization;
+using LorneLor.ECUtilsMain;
 
 namespace Renbetix.FirmwareLoader
 {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using LorneLor.FTP;
+using LorneLor.ECUtilsMain;
 
 namespace Renbetix.FirmwareLoader
 {

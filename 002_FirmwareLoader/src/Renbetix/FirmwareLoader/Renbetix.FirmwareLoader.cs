@@ -1,13 +1,9 @@
 using System;
 using System.Management;
 using System.Runtime.InteropServices;
-using Renbetix.FTPClient;
-using Renbetix.TelnetClient;
-using Renbetix.Broadcast;
 using System.Net.Sockets;
 using System.IO.Compression;
 using System.Windows.Forms;
-using Renbetix.Util;
 
 
 namespace Renbetix.FirmwareLoader

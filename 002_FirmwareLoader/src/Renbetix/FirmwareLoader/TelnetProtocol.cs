@@ -3,6 +3,7 @@ using System.Net.Sockets;
 using System.Threading;
 using De.Mud.Telnet;
 using Net.Graphite.Telnet;
+using LorneLor.ECUtilsMain;
 
 namespace Renbetix.FirmwareLoader
 {

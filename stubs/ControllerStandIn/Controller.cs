@@ -1,0 +1,176 @@
+// Stand-in for the EC1000/SMC marking controller (a device): it advertises itself on UDP, serves
+// its file system over FTP and gives a telnet shell, on this machine, as far as the controller
+// stack (LorneLor.BroadcastMain, LorneLor.FTP, Renbetix.FirmwareLoader) talks to it.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace ControllerStandIn
+{
+    /// <summary>
+    /// One controller. Its file system is the folder Root (device path /a/b is Root/a/b). The
+    /// firmware processes SMCServer.elf and LxServer.elf run until killed and start again on
+    /// reboot.
+    /// </summary>
+    public class Controller
+    {
+        public string Root;
+        public string Name = "SMC-StandIn";
+        public int FtpPort = 2121;
+        public int TelnetPort = 2323;
+        /// <summary>Where the adverts go (UDP), e.g. 127.0.0.1:11000.</summary>
+        public IPEndPoint AdvertTarget = new IPEndPoint(IPAddress.Loopback, 11000);
+        public int AdvertPeriodMs = 500;
+
+        public readonly List<string> Processes = new List<string> { "SMCServer.elf", "LxServer.elf" };
+        private readonly List<TcpListener> m_lstListeners = new List<TcpListener>();
+        private volatile bool m_bRunning;
+
+        public void Start()
+        {
+            foreach (string strFolder in new[] { "mnt/SMC/Config", "mnt/SMC/Jobs", "mnt/SMC/Data" })
+                Directory.CreateDirectory(Path.Combine(Root, strFolder));
+            m_bRunning = true;
+            Listen(FtpPort, oClient => new FtpSession(this, oClient).Run());
+            Listen(TelnetPort, oClient => new TelnetSession(this, oClient).Run());
+            StartThread(Advertise);
+        }
+
+        public void Stop()
+        {
+            m_bRunning = false;
+            foreach (TcpListener oListener in m_lstListeners)
+                oListener.Stop();
+        }
+
+        /// <summary>
+        /// The local file of a device path, or null when the path leaves Root.
+        /// </summary>
+        internal string LocalPath(string strDevicePath)
+        {
+            string strRoot = Path.GetFullPath(Root);
+            string strFull = Path.GetFullPath(Path.Combine(strRoot, strDevicePath.Replace('\\', '/').TrimStart('/')));
+            return strFull == strRoot || strFull.StartsWith(strRoot.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar) ? strFull : null;
+        }
+
+        internal void Log(string strText)
+        {
+            Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + strText);
+        }
+
+        private void Listen(int iPort, Action<TcpClient> oServe)
+        {
+            TcpListener oListener = new TcpListener(IPAddress.Loopback, iPort);
+            oListener.Start();
+            m_lstListeners.Add(oListener);
+            StartThread(() =>
+            {
+                while (m_bRunning)
+                {
+                    TcpClient oClient;
+                    try { oClient = oListener.AcceptTcpClient(); }
+                    catch (Exception) { return; }
+                    StartThread(() =>
+                    {
+                        try { oServe(oClient); }
+                        catch (Exception ex) { Log("connection ended: " + ex.Message); }
+                        finally { oClient.Close(); }
+                    });
+                }
+            });
+        }
+
+        internal static void StartThread(ThreadStart oWork)
+        {
+            Thread oThread = new Thread(oWork);
+            oThread.IsBackground = true;
+            oThread.Start();
+        }
+
+        /// <summary>
+        /// Sends its SystemInfo (type 1) and StatusInfo (type 7) adverts every AdvertPeriodMs:
+        /// "LECs", version, own address and request address in 8-byte slots, packet count and
+        /// number, opcode = data type, data size, XML text; integers little-endian.
+        /// </summary>
+        private void Advertise()
+        {
+            using (UdpClient oUdp = new UdpClient())
+            {
+                while (m_bRunning)
+                {
+                    string strSystem = "<Broadcast><FriendlyName>" + Name + "</FriendlyName><MSN>0001</MSN><AVer>1.0.0</AVer>"
+                        + "<FPGAFirmVer>1.0</FPGAFirmVer><ObjExtVer>1.0</ObjExtVer><IP>127.0.0.1</IP><NetMask>255.0.0.0</NetMask>"
+                        + "<Port>" + FtpPort + "</Port><StateCode>" + (Processes.Count == 2 ? 0 : 128) + "</StateCode>"
+                        + "<FreePermStorage>" + FreeSpaceKb() + "</FreePermStorage></Broadcast>";
+                    string strStatus = "<Broadcast><HeadInterfaceType>0</HeadInterfaceType></Broadcast>";
+                    foreach (KeyValuePair<int, string> oAdvert in new Dictionary<int, string> { { 1, strSystem }, { 7, strStatus } })
+                    {
+                        byte[] arPacket = AdvertPacket(oAdvert.Key, Encoding.UTF8.GetBytes(oAdvert.Value));
+                        try { oUdp.Send(arPacket, arPacket.Length, AdvertTarget); }
+                        catch (SocketException) { }
+                    }
+                    Thread.Sleep(AdvertPeriodMs);
+                }
+            }
+        }
+
+        private static byte[] AdvertPacket(int iType, byte[] arData)
+        {
+            MemoryStream oStream = new MemoryStream();
+            BinaryWriter oWriter = new BinaryWriter(oStream);
+            oWriter.Write(Encoding.ASCII.GetBytes("LECs"));
+            oWriter.Write((uint)1);
+            oWriter.Write(new byte[] { 127, 0, 0, 1, 0, 0, 0, 0 });
+            oWriter.Write(new byte[8]);
+            oWriter.Write((ushort)1);
+            oWriter.Write((ushort)0);
+            oWriter.Write((uint)iType);
+            oWriter.Write((uint)arData.Length);
+            oWriter.Write(arData);
+            return oStream.ToArray();
+        }
+
+        private long FreeSpaceKb()
+        {
+            try { return new DriveInfo(Path.GetPathRoot(Path.GetFullPath(Root))).AvailableFreeSpace / 1024; }
+            catch (Exception) { return 0; }
+        }
+
+        /// <summary>
+        /// ControllerStandIn [--root DIR] [--name NAME] [--ftp-port N] [--telnet-port N]
+        /// [--advert HOST:PORT]. Runs until Enter is pressed (without a console, until killed).
+        /// </summary>
+        public static void Main(string[] args)
+        {
+            Controller oController = new Controller();
+            oController.Root = Path.Combine(Directory.GetCurrentDirectory(), "controller-root");
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                string strValue = args[i + 1];
+                switch (args[i])
+                {
+                    case "--root": oController.Root = Path.GetFullPath(strValue); break;
+                    case "--name": oController.Name = strValue; break;
+                    case "--ftp-port": oController.FtpPort = int.Parse(strValue, CultureInfo.InvariantCulture); break;
+                    case "--telnet-port": oController.TelnetPort = int.Parse(strValue, CultureInfo.InvariantCulture); break;
+                    case "--advert":
+                        string[] arParts = strValue.Split(':');
+                        oController.AdvertTarget = new IPEndPoint(IPAddress.Parse(arParts[0]), int.Parse(arParts[1], CultureInfo.InvariantCulture));
+                        break;
+                    default: throw new ArgumentException("unknown option " + args[i]);
+                }
+            }
+            oController.Start();
+            oController.Log("controller '" + oController.Name + "' root " + oController.Root + ", FTP 127.0.0.1:" + oController.FtpPort
+                + ", telnet 127.0.0.1:" + oController.TelnetPort + ", adverts to " + oController.AdvertTarget + ". Enter stops it.");
+            if (Console.ReadLine() == null)
+                Thread.Sleep(Timeout.Infinite);     // no console: runs until killed
+            oController.Stop();
+        }
+    }
+}
