@@ -96,6 +96,15 @@ namespace LorneLor.CommonLib.General
 
         private System.Collections.ArrayList stringArray = new System.Collections.ArrayList();
 
+        /// <summary>
+        /// Levels named on the logger itself, on the scale of LogLevel.
+        /// </summary>
+        public const int INFORM = LogLevel.INFO_LOG;
+        public const int LOG_INFO = LogLevel.INFO_LOG;
+        public const int FINE = LogLevel.Detail;
+        public const int LOG_DEBUG = LogLevel.DEBUG;
+        public const int LOG_VERBOSE = LogLevel.Trace;
+
         #region Constructors
 
         // Protect the default construtor to prevent any direct

@@ -12,7 +12,13 @@ namespace LorneLor.CommonLib.Protocol
         Terminate,
         StartButKeepJobs,
         RestartButKeepJobs,
-        DontKeepJobs
+        DontKeepJobs,
+
+        // Names the sessions use for the same reasons: a normal (user) abort ends the running
+        // job, and a logout ends the session.
+        Normal = Job,
+        Aborted = Job,
+        Logout = Terminate
     }
 
     /// <summary>

@@ -10,7 +10,6 @@ using System.Threading;
 using LorneLor.LxMessageMain;
 
 using LorneLor.CommonLib.General;
-using LorneLor.CommonLib.Validation;
 using LorneLor.CommonLib.Protocol;
 using LorneLor.CommonInteropLib.PInvoke;
 using System.Linq;
