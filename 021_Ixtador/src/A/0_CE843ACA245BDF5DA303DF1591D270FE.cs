@@ -2,6 +2,7 @@ namespace A {
     using System;
     using System.Collections.Generic;
     using Ixtador.Framework.Hatching;
+    using JB = Ixtador.Framework.Hatching.HatchContour;
     /// <summary>
     /// A directed edge of an offset loop. Its bounds are cached in fields, so after StartPoint or
     /// EndPoint changes, A() must be called to refresh them.
@@ -162,8 +163,8 @@ namespace A {
         /// <returns>複製的Edge</returns>
         internal LB gpb() {
             LB copy = new LB();
-            QDD.B(copy, TDD.A(this).A());
-            PDD.B(copy, SDD.A(this).A());
+            QDD.B(copy, TDD.A(this).Clone());
+            PDD.B(copy, SDD.A(this).Clone());
             RDD.B(copy, VBD.B(this));
             YDD.A(copy, ZDD.A(this));
             WDD.A(copy, XDD.A(this));
@@ -187,18 +188,18 @@ namespace A {
             int start = ID.A(23372);
             System.Collections.Generic.List<JB> parts = SCD.A();
             if (!KDD.B(curve)) {
-                curve.B(tolerance);
+                curve.Simplify(tolerance);
                 bool split = SB.A(curve, parts, ID.A(23376) != 0, tolerance);
             }
             else {
                 start = ID.A(23380);
-                QCD.A(parts, curve.A());
+                QCD.A(parts, curve.Clone());
             }
             for (int count = UCD.A(parts), index = start; index < count; index += ID.A(23392)) {
                 part = XCD.A(parts, index);
                 QCD.A(result, part);
                 if (!keepOrientation) {
-                    if (part.gpa() > ID.god(23384)) {
+                    if (part.Area() > ID.god(23384)) {
                         AED.A(JCD.A(part));
                     }
                 }
@@ -217,8 +218,8 @@ namespace A {
             // The sign of area times distance decides the direction. A positive area with a
             // negative distance, or the reverse, flags the offset as running the opposite way, and
             // that flag is passed on to both the split and the offset.
-            bool opposite = curve.gpa() * distance < ID.god(23396);
-            curve.B(distance);
+            bool opposite = curve.Area() * distance < ID.god(23396);
+            curve.Simplify(distance);
             if (!alreadySplit) {
                 SB.A(curve, pieces, opposite, distance);
             }
@@ -231,7 +232,7 @@ namespace A {
                 int index = ID.A(23404);
                 for (; index < count; index += ID.A(23436)) {
                     JB source = XCD.A(pieces, index);
-                    area = source.gpa();
+                    area = source.Area();
                     // Pieces whose area equals the compared value are skipped, so a piece with no
                     // extent produces no offset.
                     if (area != ID.god(23408)) {
@@ -239,16 +240,16 @@ namespace A {
                         // ever walks the pieces of the current offset.
                         VCD.A(offsetPieces);
                         offset = new JB();
-                        source.A(offset, distance, opposite, cornerStyle);
+                        source.Offset(offset, distance, opposite, cornerStyle);
                         int pieceIndex = ID.A(23416);
-                        offset.B(distance);
+                        offset.Simplify(distance);
                         bool split = SB.A(offset, offsetPieces, opposite, distance);
                         while (pieceIndex < UCD.A(offsetPieces)) {
                             piece = XCD.A(offsetPieces, pieceIndex);
                             // Pieces with too few points to form an outline are dropped before
                             // their area is read.
                             if (ICD.A(JCD.A(piece)) > ID.A(23420)) {
-                                pieceArea = piece.gpa();
+                                pieceArea = piece.Area();
                                 // For an opposite offset the signed piece area must exceed the
                                 // source area. Otherwise its magnitude must shrink. For example, a
                                 // source area of 100 keeps a piece of area 64 and rejects one of
@@ -396,10 +397,10 @@ namespace A {
                             edgeCount = EED.A(edges);
                             int edgeIndex = ID.A(23604);
                             for (; edgeIndex < edgeCount; edgeIndex += ID.A(23608)) {
-                                LCD.A(points, TDD.B(DED.A(edges, edgeIndex)).A());
+                                LCD.A(points, TDD.B(DED.A(edges, edgeIndex)).Clone());
                             }
                         }
-                        if (SP.A(curve.gpa()) > minArea) {
+                        if (SP.A(curve.Area()) > minArea) {
                             JDD.A(curve, ID.A(23612) != 0);
                             QCD.A(result, curve);
                         }

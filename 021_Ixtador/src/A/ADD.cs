@@ -6,6 +6,11 @@ namespace A
         /// Readonly with no initializer, so it always holds null.
         /// </summary>
         internal static readonly ADD ats;
+
+        internal static void A(System.Collections.Generic.List<double> buffer, System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchResultShape> shapes, Ixtador.Framework.Hatching.HatchPoint currentPosition)
+        {
+            Ixtador.Framework.Hatching.HatchingCbnHelper.ExportHatchResultToBuffer(buffer, shapes, currentPosition);
+        }
     }
 
     internal sealed class ADE

@@ -14,6 +14,11 @@ namespace A
         /// Never assigned, so reading it gives null.
         /// </summary>
         protected internal static readonly AED aty;
+
+        internal static void A(System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points)
+        {
+            points.Reverse();
+        }
     }
 
     internal sealed class AEE

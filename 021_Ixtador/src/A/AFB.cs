@@ -22,6 +22,11 @@ namespace A
         /// No initializer or static constructor, so it is null.
         /// </summary>
         protected internal static readonly AFD aue;
+
+        internal static void A(System.Collections.Generic.List<NB> loops, NB loop)
+        {
+            loops.Add(loop);
+        }
     }
 
     internal sealed class AFE

@@ -23,6 +23,11 @@ namespace A
         /// </summary>
         internal static readonly AID aux;
         protected internal static readonly AID auy;
+
+        internal static Ixtador.Framework.Text.CharacterSetting A(Ixtador.Framework.Text.CharacterSetting setting)
+        {
+            return setting.NextCharacterSetting;
+        }
     }
 
     internal sealed class AIE

@@ -23,6 +23,11 @@ namespace A
         /// No initializer, so it is null.
         /// </summary>
         protected internal static readonly AJD avg;
+
+        internal static void A(Ixtador.Framework.Text.CharacterSetting setting, char value)
+        {
+            setting.Character = value;
+        }
     }
 
     internal sealed class AJE
@@ -48,5 +53,10 @@ namespace A
         /// </summary>
         protected internal static readonly AK avj;
         internal static readonly AK avk;
+
+        internal static Ixtador.Framework.Shapes.IxtadorPoint A(Ixtador.Framework.Shapes.IxtadorEllipticalArc arc)
+        {
+            return arc.CenterPoint;
+        }
     }
 }

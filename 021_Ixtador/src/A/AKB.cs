@@ -46,5 +46,10 @@ namespace A
         /// Holds null for the program's lifetime.
         /// </summary>
         protected internal static readonly AL avq;
+
+        internal static Ixtador.Framework.Shapes.IxtadorShape A(Ixtador.Framework.Shapes.IxtadorShape shape)
+        {
+            return shape.Clone();
+        }
     }
 }

@@ -38,5 +38,10 @@ namespace A
         /// Readonly and unassigned, so null.
         /// </summary>
         internal static readonly AQ awt;
+
+        internal static double A(double angle)
+        {
+            return System.Math.Tan(angle);
+        }
     }
 }

@@ -38,5 +38,10 @@ namespace A
         /// Readonly and unassigned, so null.
         /// </summary>
         internal static readonly AW aya;
+
+        internal static void A(ref Ixtador.Framework.Util.ComplexNumber number, double value)
+        {
+            number.RealNumber = value;
+        }
     }
 }

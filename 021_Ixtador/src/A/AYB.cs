@@ -31,6 +31,11 @@ namespace A
         /// Stays null; the class never sets it.
         /// </summary>
         protected internal static readonly AYE ayq;
+
+        internal static Ixtador.Framework.Shapes.IxtadorPoint A(Ixtador.Framework.Algorithms.PathOptimizerShapeDetail shapeDetail)
+        {
+            return shapeDetail.EndPoint;
+        }
     }
 
     internal sealed class AZ

@@ -38,5 +38,10 @@ namespace A
         /// Readonly and unassigned, so null.
         /// </summary>
         internal static readonly BDB azn;
+
+        internal static Ixtador.Framework.Text.CharacterSetting A()
+        {
+            return new Ixtador.Framework.Text.CharacterSetting();
+        }
     }
 }

@@ -14,6 +14,11 @@ namespace A
         /// Never assigned, so reading it gives null.
         /// </summary>
         internal static readonly BDD azp;
+
+        internal static Ixtador.Framework.Hatching.HatchPoint A()
+        {
+            return new Ixtador.Framework.Hatching.HatchPoint();
+        }
     }
 
     internal sealed class BDE

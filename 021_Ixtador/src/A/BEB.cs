@@ -23,6 +23,16 @@ namespace A
         /// </summary>
         internal static readonly BED azw;
         protected internal static readonly BED azx;
+
+        internal static void A(NB loop, KB value)
+        {
+            loop.LoopState = value;
+        }
+
+        internal static void B(NB loop, KB value)
+        {
+            loop.LoopState = value;
+        }
     }
 
     internal sealed class BEE

@@ -22,6 +22,11 @@ namespace A
         /// No initializer or static constructor, so it is null.
         /// </summary>
         internal static readonly BFD bad;
+
+        internal static System.Collections.Generic.List<NB> A()
+        {
+            return new System.Collections.Generic.List<NB>();
+        }
     }
 
     internal sealed class BFE

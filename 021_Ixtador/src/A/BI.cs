@@ -6,6 +6,11 @@ namespace A
         /// Readonly with no initializer, so it always holds null.
         /// </summary>
         protected internal static readonly BI bas;
+
+        internal static int A(System.Collections.Generic.List<Ixtador.Framework.Shapes.IxtadorPoint> points)
+        {
+            return points.Count;
+        }
     }
 
     internal sealed class BIB
@@ -30,6 +35,11 @@ namespace A
         /// Stays null; the class never sets it.
         /// </summary>
         protected internal static readonly BID bav;
+
+        internal static void A(Ixtador.Framework.Text.CharacterSetting setting, System.Collections.Generic.List<Ixtador.Framework.Hatch.HatchPattern> value)
+        {
+            setting.HatchPatternList = value;
+        }
     }
 
     internal sealed class BIE

@@ -40,5 +40,10 @@ namespace A
         /// </summary>
         internal static readonly BJD bbc;
         protected internal static readonly BJD bbd;
+
+        internal static char A(Ixtador.Framework.Text.CharacterSetting setting)
+        {
+            return setting.Character;
+        }
     }
 }

@@ -22,6 +22,11 @@ namespace A
         /// No initializer, so it is null.
         /// </summary>
         internal static readonly BK bbg;
+
+        internal static double A(double angle)
+        {
+            return System.Math.Sin(angle);
+        }
     }
 
     internal sealed class BKB

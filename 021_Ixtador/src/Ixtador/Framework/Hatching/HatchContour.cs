@@ -65,7 +65,7 @@ namespace Ixtador.Framework.Hatching
 			{
 				return vertices;
 			}
-			private set
+			internal set
 			{
 				vertices = value;
 			}

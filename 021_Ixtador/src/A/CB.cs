@@ -1,0 +1,36 @@
+namespace A
+{
+    /// <summary>
+    /// Result of HatchGeometry.IntersectSegments. Every value is a hidden constant cast in by the
+    /// method, so no value is named here.
+    /// </summary>
+    internal enum CB
+    {
+    }
+
+    /// <summary>
+    /// Result of HatchGeometry.ClassifyIntersection: one flag for where the crossing lies on each
+    /// segment, combined with a bitwise OR. The flag values are hidden constants.
+    /// </summary>
+    [System.Flags]
+    internal enum DB
+    {
+    }
+
+    /// <summary>
+    /// Direction of an offset edge (LB) between its start and end point.
+    /// </summary>
+    internal enum FB
+    {
+        Forward,
+        Backward
+    }
+
+    /// <summary>
+    /// State of an offset loop (NB). The default value marks a loop that no boundary segment came
+    /// near; the marked state is a hidden constant.
+    /// </summary>
+    internal enum KB
+    {
+    }
+}

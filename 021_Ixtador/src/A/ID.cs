@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Reflection;
+
+namespace A
+{
+    /// <summary>
+    /// Reads this part's hidden constants by byte offset from the part's own embedded resource.
+    /// The resource is not shipped with the build, so data stays null and every read throws.
+    /// </summary>
+    internal class ID
+    {
+        internal static readonly byte[] data;
+
+        static ID()
+        {
+            if (data != null)
+            {
+                return;
+            }
+            // This is null when no resource has that name, as in this build.
+            Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Ixtador.Framework%");
+            data = ID.B(manifestResourceStream);
+        }
+
+        /// <summary>
+        /// Stands where the packed resource would be unpacked. It unpacks and decodes nothing: a
+        /// missing resource gives null, and a present one is refused.
+        /// </summary>
+        private static byte[] B(Stream stream)
+        {
+            if (stream == null)
+            {
+                return null;
+            }
+            throw new NotSupportedException();
+        }
+
+        internal static int A(int offset)
+        {
+            // The offset is in bytes. With no data the read throws.
+            return BitConverter.ToInt32(data, offset);
+        }
+
+        internal static float goc(int offset)
+        {
+            return BitConverter.ToSingle(data, offset);
+        }
+
+        internal static double god(int offset)
+        {
+            return BitConverter.ToDouble(data, offset);
+        }
+    }
+}

@@ -1,0 +1,541 @@
+using System;
+using System.Collections.Generic;
+using Ixtador.Framework.Hatching;
+
+namespace A
+{
+    internal sealed class RDD
+    {
+        internal static void A(LB edge, FB value)
+        {
+            edge.EdgeDirection = value;
+        }
+
+        internal static void B(LB edge, FB value)
+        {
+            edge.EdgeDirection = value;
+        }
+    }
+
+    internal sealed class VBD
+    {
+        internal static FB B(LB edge)
+        {
+            return edge.EdgeDirection;
+        }
+    }
+
+    internal sealed class QDD
+    {
+        internal static void A(LB edge, HatchPoint value)
+        {
+            edge.StartPoint = value;
+        }
+
+        internal static void B(LB edge, HatchPoint value)
+        {
+            edge.StartPoint = value;
+        }
+    }
+
+    internal sealed class PDD
+    {
+        internal static void A(LB edge, HatchPoint value)
+        {
+            edge.EndPoint = value;
+        }
+
+        internal static void B(LB edge, HatchPoint value)
+        {
+            edge.EndPoint = value;
+        }
+    }
+
+    internal sealed class TDD
+    {
+        internal static HatchPoint A(LB edge)
+        {
+            return edge.StartPoint;
+        }
+
+        internal static HatchPoint B(LB edge)
+        {
+            return edge.StartPoint;
+        }
+    }
+
+    internal sealed class SDD
+    {
+        internal static HatchPoint A(LB edge)
+        {
+            return edge.EndPoint;
+        }
+
+        internal static HatchPoint B(LB edge)
+        {
+            return edge.EndPoint;
+        }
+    }
+
+    internal sealed class ODD
+    {
+        internal static void A(LB edge, double value)
+        {
+            edge.MinX = value;
+        }
+    }
+
+    internal sealed class NDD
+    {
+        internal static void A(LB edge, double value)
+        {
+            edge.MaxX = value;
+        }
+    }
+
+    internal sealed class MDD
+    {
+        internal static void A(LB edge, double value)
+        {
+            edge.MinY = value;
+        }
+    }
+
+    internal sealed class LDD
+    {
+        internal static void A(LB edge, double value)
+        {
+            edge.MaxY = value;
+        }
+    }
+
+    internal sealed class UDD
+    {
+        internal static double A(LB edge)
+        {
+            return edge.MinX;
+        }
+
+        internal static double B(LB edge)
+        {
+            return edge.MinX;
+        }
+    }
+
+    internal sealed class TED
+    {
+        internal static double A(LB edge)
+        {
+            return edge.MaxX;
+        }
+    }
+
+    internal sealed class VDD
+    {
+        internal static double A(LB edge)
+        {
+            return edge.MinY;
+        }
+    }
+
+    internal sealed class UED
+    {
+        internal static double A(LB edge)
+        {
+            return edge.MaxY;
+        }
+    }
+
+    internal sealed class YDD
+    {
+        internal static void A(LB edge, NB value)
+        {
+            edge.Loop = value;
+        }
+    }
+
+    internal sealed class ZDD
+    {
+        internal static NB A(LB edge)
+        {
+            return edge.Loop;
+        }
+
+        internal static NB B(LB edge)
+        {
+            return edge.Loop;
+        }
+    }
+
+    internal sealed class WDD
+    {
+        internal static void A(LB edge, LB value)
+        {
+            edge.NextEdge = value;
+        }
+    }
+
+    internal sealed class XDD
+    {
+        internal static LB A(LB edge)
+        {
+            return edge.NextEdge;
+        }
+
+        internal static LB B(LB edge)
+        {
+            return edge.NextEdge;
+        }
+    }
+
+    internal sealed class CED
+    {
+        internal static void A(NB loop, List<LB> value)
+        {
+            loop.OffsetEdges = value;
+        }
+    }
+
+    internal sealed class HED
+    {
+        internal static List<LB> A(NB loop)
+        {
+            return loop.OffsetEdges;
+        }
+
+        internal static List<LB> B(NB loop)
+        {
+            return loop.OffsetEdges;
+        }
+    }
+
+    internal sealed class JED
+    {
+        internal static KB A(NB loop)
+        {
+            return loop.LoopState;
+        }
+    }
+
+    internal sealed class GFD
+    {
+        internal static void A(PB edge, HatchPoint value)
+        {
+            edge.StartPoint = value;
+        }
+    }
+
+    internal sealed class FFD
+    {
+        internal static void A(PB edge, HatchPoint value)
+        {
+            edge.EndPoint = value;
+        }
+    }
+
+    internal sealed class EFD
+    {
+        internal static void A(PB edge, int value)
+        {
+            edge.StartIndex = value;
+        }
+    }
+
+    internal sealed class DFD
+    {
+        internal static HatchPoint A(PB edge)
+        {
+            return edge.StartPoint;
+        }
+
+        internal static HatchPoint B(PB edge)
+        {
+            return edge.StartPoint;
+        }
+    }
+
+    internal sealed class CFD
+    {
+        internal static HatchPoint A(PB edge)
+        {
+            return edge.EndPoint;
+        }
+
+        internal static HatchPoint B(PB edge)
+        {
+            return edge.EndPoint;
+        }
+    }
+
+    internal sealed class LFD
+    {
+        internal static void A(QB crossing, double value)
+        {
+            crossing.X = value;
+        }
+    }
+
+    internal sealed class KFD
+    {
+        internal static void A(QB crossing, double value)
+        {
+            crossing.Y = value;
+        }
+    }
+
+    internal sealed class JFD
+    {
+        internal static void A(QB crossing, int value)
+        {
+            crossing.Index = value;
+        }
+    }
+
+    internal sealed class IFD
+    {
+        internal static void A(QB crossing, PB value)
+        {
+            crossing.PolyEdge = value;
+        }
+    }
+
+    internal sealed class HFD
+    {
+        internal static void A(QB crossing, bool value)
+        {
+            crossing.IsExists = value;
+        }
+    }
+
+    internal sealed class PFD
+    {
+        internal static int A(QB crossing)
+        {
+            return crossing.Index;
+        }
+    }
+
+    internal sealed class OFD
+    {
+        internal static PB A(QB crossing)
+        {
+            return crossing.PolyEdge;
+        }
+    }
+
+    internal sealed class NFD
+    {
+        internal static double A(QB crossing)
+        {
+            return crossing.Y;
+        }
+    }
+
+    internal sealed class MFD
+    {
+        internal static double A(QB crossing)
+        {
+            return crossing.X;
+        }
+    }
+
+    internal sealed class VFD
+    {
+        internal static void A(RB segment, HatchPoint value)
+        {
+            segment.StartPoint = value;
+        }
+    }
+
+    internal sealed class UFD
+    {
+        internal static void A(RB segment, HatchPoint value)
+        {
+            segment.EndPoint = value;
+        }
+    }
+
+    internal sealed class TFD
+    {
+        internal static void A(RB segment, double value)
+        {
+            segment.XMin = value;
+        }
+    }
+
+    internal sealed class SFD
+    {
+        internal static void A(RB segment, double value)
+        {
+            segment.XMax = value;
+        }
+    }
+
+    internal sealed class RFD
+    {
+        internal static void A(RB segment, double value)
+        {
+            segment.YMin = value;
+        }
+    }
+
+    internal sealed class QFD
+    {
+        internal static void A(RB segment, double value)
+        {
+            segment.YMax = value;
+        }
+    }
+
+    internal sealed class PED
+    {
+        internal static double A(RB segment)
+        {
+            return segment.XMin;
+        }
+    }
+
+    internal sealed class OED
+    {
+        internal static double A(RB segment)
+        {
+            return segment.XMax;
+        }
+    }
+
+    internal sealed class QED
+    {
+        internal static double A(RB segment)
+        {
+            return segment.YMin;
+        }
+    }
+
+    internal sealed class RED
+    {
+        internal static double A(RB segment)
+        {
+            return segment.YMax;
+        }
+    }
+
+    internal sealed class NED
+    {
+        internal static HatchPoint A(RB segment)
+        {
+            return segment.StartPoint;
+        }
+    }
+
+    internal sealed class MED
+    {
+        internal static HatchPoint A(RB segment)
+        {
+            return segment.EndPoint;
+        }
+    }
+
+    internal sealed class IED
+    {
+        internal static List<LB> A()
+        {
+            return new List<LB>();
+        }
+    }
+
+    internal sealed class EED
+    {
+        internal static int A(List<LB> edges)
+        {
+            return edges.Count;
+        }
+    }
+
+    internal sealed class DED
+    {
+        internal static LB A(List<LB> edges, int index)
+        {
+            return edges[index];
+        }
+    }
+
+    internal sealed class GED
+    {
+        internal static void A(List<LB> edges, LB edge)
+        {
+            edges.Add(edge);
+        }
+    }
+
+    internal sealed class FED
+    {
+        internal static void A(List<LB> edges, Comparison<LB> comparison)
+        {
+            edges.Sort(comparison);
+        }
+    }
+
+    internal sealed class LED
+    {
+        internal static int A(List<NB> loops)
+        {
+            return loops.Count;
+        }
+    }
+
+    internal sealed class KED
+    {
+        internal static NB A(List<NB> loops, int index)
+        {
+            return loops[index];
+        }
+    }
+
+    internal sealed class YED
+    {
+        internal static List<RB> A()
+        {
+            return new List<RB>();
+        }
+    }
+
+    internal sealed class XED
+    {
+        internal static List<RB> A(IEnumerable<RB> collection)
+        {
+            return new List<RB>(collection);
+        }
+    }
+
+    internal sealed class WED
+    {
+        internal static int A(List<RB> segments)
+        {
+            return segments.Count;
+        }
+    }
+
+    internal sealed class VED
+    {
+        internal static void A(List<RB> segments, Comparison<RB> comparison)
+        {
+            segments.Sort(comparison);
+        }
+    }
+
+    internal sealed class SED
+    {
+        internal static RB A(List<RB> segments, int index)
+        {
+            return segments[index];
+        }
+    }
+
+    internal sealed class ZED
+    {
+        internal static void A(List<RB> segments, RB segment)
+        {
+            segments.Add(segment);
+        }
+    }
+}
