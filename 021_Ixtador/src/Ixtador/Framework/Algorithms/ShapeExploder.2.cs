@@ -325,7 +325,7 @@ namespace Ixtador.Framework.Algorithms
                         y += code[i + 2];
                         vec[1] = new IxtadorPoint(x, y);
 
-                        matrix.TransformPoints(vec);
+                        IxtadorPoint.TransformPoints(matrix, vec);
                         line.ListEntryPoint.Add(vec[0]);
                         line.ListExitPoint.Add(vec[1]);
 
@@ -419,7 +419,7 @@ namespace Ixtador.Framework.Algorithms
                                 // transformed lines.
                                 IxtadorPoint[] points = pEllipsePoints.ToArray();
 
-                                matrix.TransformPoints(points);
+                                IxtadorPoint.TransformPoints(matrix, points);
 
                                 List<IxtadorPoint> pList = new List<IxtadorPoint>();
                                 pList.AddRange(points);

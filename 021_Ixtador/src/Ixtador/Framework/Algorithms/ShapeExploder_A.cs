@@ -567,7 +567,7 @@ namespace Ixtador.Framework.Algorithms
 							IxtadorPoint[] array = arcPoints.ToArray();
 							// Points are transformed before fitting, so a fitted arc is already in
 							// drawing space.
-							matrix.TransformPoints(array);
+							IxtadorPoint.TransformPoints(matrix, array);
 							List<IxtadorPoint> transformed = new List<IxtadorPoint>();
 							transformed.AddRange(array);
 							IxtadorEllipticalArc fittedArc = A((IList<IxtadorPoint>)transformed);
@@ -618,7 +618,7 @@ namespace Ixtador.Framework.Algorithms
 			if (points.Count == 2)
 			{
 				IxtadorPoint[] array = points.ToArray();
-				matrix.TransformPoints(array);
+				IxtadorPoint.TransformPoints(matrix, array);
 				IxtadorLine line = (IxtadorLine)BaseShape.Create(IxtadorShapeType.Line);
 				line.Start.CopyFrom(array[0]);
 				line.End.CopyFrom(array[1]);
@@ -627,7 +627,7 @@ namespace Ixtador.Framework.Algorithms
 			else if (points.Count > 2)
 			{
 				IxtadorPoint[] array2 = points.ToArray();
-				matrix.TransformPoints(array2);
+				IxtadorPoint.TransformPoints(matrix, array2);
 				List<IxtadorPoint> list = new List<IxtadorPoint>();
 				list.AddRange(array2);
 				IxtadorPolyline polyline = (IxtadorPolyline)BaseShape.Create(IxtadorShapeType.Polyline);

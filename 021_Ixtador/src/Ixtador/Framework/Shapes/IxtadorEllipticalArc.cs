@@ -173,7 +173,7 @@ namespace Ixtador.Framework.Shapes
             else
             {
                 IxtadorBinaryIO.WriteBool(writer, true);
-                ((IBinarySerializable)centerPt).Serialize(writer);
+                ((IBinarySerializable)centerPt).Serialize(writer, serializeVersion);
             }
 
             IxtadorBinaryIO.WriteFloat(writer, startAngle);
@@ -191,7 +191,7 @@ namespace Ixtador.Framework.Shapes
             base.Deserialize(reader, deserializeVersion);
             if (IxtadorBinaryIO.ReadBool(reader))
             {
-                ((IBinarySerializable)centerPt).Deserialize(reader);
+                ((IBinarySerializable)centerPt).Deserialize(reader, deserializeVersion);
             }
             else
             {

@@ -179,7 +179,7 @@ namespace Ixtador.Framework.Shapes
             else
             {
                 IxtadorBinaryIO.WriteBool(writer, true);
-                ((IBinarySerializable)location).Serialize(writer);
+                ((IBinarySerializable)location).Serialize(writer, serializeVersion);
             }
 
             //Version 1.10.2 is when the image data was serialized as a .Net bitmap object
@@ -236,7 +236,7 @@ namespace Ixtador.Framework.Shapes
             italicAngle = IxtadorBinaryIO.ReadFloat(reader);
             if (IxtadorBinaryIO.ReadBool(reader))
             {
-                ((IBinarySerializable)location).Deserialize(reader);
+                ((IBinarySerializable)location).Deserialize(reader, deserializeVersion);
             }
             else
             {

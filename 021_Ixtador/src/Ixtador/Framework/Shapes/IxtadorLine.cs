@@ -124,7 +124,7 @@ namespace Ixtador.Framework.Shapes
             else
             {
                 IxtadorBinaryIO.WriteBool(writer, true);
-                ((IBinarySerializable)startPt).Serialize(writer);
+                ((IBinarySerializable)startPt).Serialize(writer, serializeVersion);
             }
 
             if (endPt == null)
@@ -134,7 +134,7 @@ namespace Ixtador.Framework.Shapes
             else
             {
                 IxtadorBinaryIO.WriteBool(writer, true);
-                ((IBinarySerializable)endPt).Serialize(writer);
+                ((IBinarySerializable)endPt).Serialize(writer, serializeVersion);
             }
 
             if (LineStrokeSettings != null)
@@ -157,7 +157,7 @@ namespace Ixtador.Framework.Shapes
             base.Deserialize(reader, deserializeVersion);
             if (IxtadorBinaryIO.ReadBool(reader))
             {
-                ((IBinarySerializable)startPt).Deserialize(reader);
+                ((IBinarySerializable)startPt).Deserialize(reader, deserializeVersion);
             }
             else
             {
@@ -166,7 +166,7 @@ namespace Ixtador.Framework.Shapes
 
             if (IxtadorBinaryIO.ReadBool(reader))
             {
-                ((IBinarySerializable)endPt).Deserialize(reader);
+                ((IBinarySerializable)endPt).Deserialize(reader, deserializeVersion);
             }
             else
             {

@@ -200,7 +200,7 @@ namespace Ixtador.Framework.Util
                     // The TransformationMatrix getter hands out a Matrix that this method disposes
                     // after use, so the getter must return a fresh instance and never a shared
                     // one.
-                    rotationTransform.TransformPoints(anchorPoints);
+                    PointUtil.TransformPoints(rotationTransform, anchorPoints);
                     rotationTransform.Dispose();
                     return anchorPoints;
                 }
