@@ -31,6 +31,14 @@ namespace Ixtador.Framework.Shapes
             point.Scale(factorX, factorY);
         }
 
+        /// <summary>
+        /// Scales the point about refPoint.
+        /// </summary>
+        public static void ScalarMult(IxtadorPoint point, float factorX, float factorY, IxtadorPoint refPoint)
+        {
+            point.Scale(factorX, factorY, refPoint);
+        }
+
         public static void RotateAboutOrigin(IxtadorPoint point, float angle)
         {
             point.Rotate(angle);
