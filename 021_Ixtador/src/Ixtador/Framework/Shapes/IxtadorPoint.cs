@@ -235,6 +235,7 @@ namespace Ixtador.Framework.Shapes
         public IxtadorPoint ToPointQ() { return Clone(); }
         public IxtadorPoint ConvergeToPoint() { return Clone(); }
         public IxtadorPoint PlainPoint { get { return Clone(); } }
+        public IxtadorPoint AsIxtadorPoint { get { return Clone(); } }
 
         /// <summary>
         /// A copy that keeps X and Y and drops Z to 0.
@@ -279,6 +280,12 @@ namespace Ixtador.Framework.Shapes
             _y += dy;
         }
 
+        public void Move(float dx, float dy, float dz)
+        {
+            Move(dx, dy);
+            _z += dz;
+        }
+
         public void Offset(float dx, float dy) { Move(dx, dy); }
         public void OffsetPoint(float dx, float dy) { Move(dx, dy); }
         public void Translate(float dx, float dy) { Move(dx, dy); }
@@ -304,6 +311,18 @@ namespace Ixtador.Framework.Shapes
         }
 
         public void Rotate(float angle, IxtadorPoint center) { Rotate(angle, center.X, center.Y); }
+
+        /// <summary>
+        /// Turns the point counter-clockwise around the origin by the angle whose sine and cosine
+        /// are given; a negated sine turns it the other way.
+        /// </summary>
+        public void Rotate(float sin, float cos)
+        {
+            float x = _x;
+            _x = x * cos - _y * sin;
+            _y = x * sin + _y * cos;
+        }
+
         public void RotatePoint(float angle, IxtadorPoint center) { Rotate(angle, center.X, center.Y); }
         public void TurnPoint(float angle, IxtadorPoint center) { Rotate(angle, center.X, center.Y); }
 
@@ -386,6 +405,7 @@ namespace Ixtador.Framework.Shapes
 
         public float DistanceFromPoint(IxtadorPoint start, IxtadorPoint end) { return DistanceToSegment(start, end); }
         public float DistanceFrom(IxtadorPoint start, IxtadorPoint end) { return DistanceToSegment(start, end); }
+        public float DistanceTo(IxtadorPoint start, IxtadorPoint end) { return DistanceToSegment(start, end); }
         public float DistanceToEdge(float x1, float y1, float x2, float y2) { return PointUtil.ShortestDistance(this, x1, y1, x2, y2); }
         public float PointToSegmentDistanceF(float x1, float y1, float x2, float y2) { return PointUtil.ShortestDistance(this, x1, y1, x2, y2); }
 
@@ -474,6 +494,7 @@ namespace Ixtador.Framework.Shapes
         }
 
         public bool EqualXY(IxtadorPoint point) { return EqualXY(point, _vectorTolerance); }
+        public bool EqualXY(float x, float y) { return Math.Abs(_x - x) <= _vectorTolerance && Math.Abs(_y - y) <= _vectorTolerance; }
         public bool EqualXYZ(IxtadorPoint point) { return EqualXYZ(point, _vectorTolerance); }
         public bool EqualPoint(IxtadorPoint point) { return EqualXY(point, _vectorTolerance); }
         public bool IsEqual(IxtadorPoint point) { return EqualXY(point, _vectorTolerance); }

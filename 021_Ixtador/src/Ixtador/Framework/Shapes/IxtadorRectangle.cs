@@ -178,6 +178,7 @@ namespace Ixtador.Framework.Shapes
         public bool Inside(IxtadorPoint point) { return Contains(point.X, point.Y); }
         public bool IsPointInRectangle(IxtadorPoint point) { return Contains(point.X, point.Y); }
         public bool PointIsInside(float x, float y) { return Contains(x, y); }
+        public bool PointIsInside(IxtadorPoint point) { return Contains(point.X, point.Y); }
         public bool FullyContainThePoint(float x, float y) { return Contains(x, y); }
 
         /// <summary>
