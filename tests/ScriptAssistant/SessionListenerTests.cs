@@ -1,0 +1,142 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using EC1000ScriptAssistant;
+using Xunit;
+
+namespace Tests.ScriptAssistant
+{
+    /// <summary>
+    /// Plays the controller's script: sends framed invocations to a listening SessionListener and
+    /// reads the framed replies.
+    /// </summary>
+    public class SessionListenerTests
+    {
+        static readonly int Port = StartListener();
+
+        static int StartListener()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            new Thread(() => new SessionListener().Listen(port)) { IsBackground = true }.Start();
+            return port;
+        }
+
+        static object[] Call(int target, string method, params object[] args)
+        {
+            using (var client = Connect())
+            {
+                return Call(client, target, method, args);
+            }
+        }
+
+        static TcpClient Connect()
+        {
+            for (int i = 0; ; i++)
+            {
+                try { return new TcpClient("localhost", Port); }
+                catch (SocketException) when (i < 100) { Thread.Sleep(100); }
+            }
+        }
+
+        static object[] Call(TcpClient client, int target, string method, params object[] args)
+        {
+            var writer = new BinaryWriter(client.GetStream());
+            writer.Write(7);                                 // message id
+            writer.Write((int)MessageType.MethodInvocation);
+            writer.Write(target);
+            WriteString(writer, method);
+            writer.Write((byte)args.Length);
+            foreach (var arg in args)
+            {
+                if (arg is int i) { writer.Write((byte)ArgDataType.Int32); writer.Write(i); }
+                else if (arg is byte[] b) { writer.Write((byte)ArgDataType.ByteArray); writer.Write(b.Length); writer.Write(b); }
+                else { writer.Write((byte)ArgDataType.String); WriteString(writer, (string)arg); }
+            }
+            writer.Flush();
+
+            var reader = new BinaryReader(client.GetStream());
+            reader.ReadInt32();
+            Assert.Equal(MessageType.MethodReturn, (MessageType)reader.ReadInt32());
+            Assert.Equal(7, reader.ReadInt32());
+            var reply = new object[reader.ReadByte()];
+            for (int i = 0; i < reply.Length; i++)
+            {
+                reply[i] = MessageHelper.DeserializeData(reader, (ArgDataType)reader.ReadByte());
+            }
+            return reply;
+        }
+
+        static void WriteString(BinaryWriter writer, string text)
+        {
+            writer.Write(false);
+            writer.Write(Encoding.Unicode.GetByteCount(text));
+            writer.Write(Encoding.Unicode.GetBytes(text));
+        }
+
+        [Fact]
+        public void MessageBoxRequestIsAnsweredWithTheButtonPressed()
+        {
+            new Thread(() =>
+            {
+                Form box = null;
+                while (box == null)
+                {
+                    Thread.Sleep(100);
+                    box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Script asks");
+                }
+                box.Invoke(new MethodInvoker(() => box.AcceptButton.PerformClick()));
+            }) { IsBackground = true }.Start();
+
+            Assert.Equal(new object[] { (int)DialogResult.OK }, Call(0, "ShowMessageBox", "Go on?", "Script asks", (int)MessageBoxButtons.OKCancel));
+        }
+
+        [Fact]
+        public void DllReaderLoadsAnAssemblyAndCallsAStaticMethod()
+        {
+            using (var client = Connect())
+            {
+                var reader = Call(client, 0, "NewDllReader");
+                Assert.Equal(1, reader[0]);
+                int id = (int)reader[1];
+
+                Assert.Equal(new object[] { 1 }, Call(client, id, "Load", typeof(Math).Assembly.Location));
+                byte[] intInt = { 6, 6 };   // DotNetDataType.Int32 twice
+                Assert.Equal(new object[] { 1, 7 }, Call(client, id, "CallStaticMethod", "System.Math", "Max", 6, 2, intInt, 3, 7));
+
+                var failed = Call(client, id, "Load", Path.Combine(Path.GetTempPath(), "no-such.dll"));
+                Assert.Equal(2, failed[0]);
+                Assert.StartsWith("Exception: ", (string)failed[1]);
+            }
+        }
+
+        [Fact]
+        public void DatabaseQueryThroughOdbcGivesColumnsAndRecords()
+        {
+            using (var client = Connect())
+            {
+                var db = Call(client, 0, "NewDatabase",
+                    "Driver={PostgreSQL Unicode};Server=localhost;Port=5432;Database=scriptassistant;Uid=scriptassistant;Pwd=scriptassistant",
+                    "System.Data.Odbc");
+                Assert.Equal(1, db[0]);
+
+                var query = Call(client, (int)db[1], "ExecuteQuery", "SELECT id, name FROM parts ORDER BY id");
+                Assert.Equal(new object[] { 1, true, 2, 2, "id", "name" }, query.Where((v, i) => i != 1).ToArray());
+                Assert.Equal(new object[] { 1, 2, "mirror" }, Call(client, (int)query[1], "GetRecord", 1));
+            }
+        }
+
+        [Fact]
+        public void UnknownMethodGetsTheFailureReply()
+        {
+            Assert.Equal(new object[] { 2, "Object 0 has no method Explode" }, Call(0, "Explode"));
+        }
+    }
+}
