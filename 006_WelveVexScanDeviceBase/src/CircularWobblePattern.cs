@@ -3,7 +3,6 @@ using System.Linq;
 using System.IO;
 
 using Ixtador.Framework;
-using Currents;
 
 using Newtonsoft.Json;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
-using IXTADOR.MarkingOptimization;
-using Renbetix.Mes.Smapi;
 
 
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Currents;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using static WelveVex.ScanDevice.Base.JsonLaserToolMappingSchemaValidator;
 
 namespace WelveVex.ScanDevice.Base
 {

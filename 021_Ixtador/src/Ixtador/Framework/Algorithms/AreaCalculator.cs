@@ -1,7 +1,6 @@
 namespace Ixtador.Framework.Algorithms
 {
     using Ixtador.Framework.Shapes;
-    using Ixtador.Framework.Shapes.Logos;
     using System;
 
     /// <summary>

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Processes;
-using Ixtador.Framework.License;
-using Ixtador.Framework.Algorithms.Tin;
 
 namespace Ixtador.Framework.Algorithms
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Utilities;
 
 namespace Ixtador.Framework.Algorithms
 {

@@ -2,7 +2,6 @@ namespace Ixtador.Framework.Algorithms
 {
     using System.Collections.Generic;
     using Ixtador.Framework.Shapes;
-    using Ixtador.Framework.Utilities;
 
     /// <summary>  
     /// The class has static methods that close gaps between 2 shapes.  

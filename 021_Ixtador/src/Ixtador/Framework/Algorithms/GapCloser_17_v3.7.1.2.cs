@@ -2,8 +2,6 @@ using Ixtador.Framework.Shapes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ixtador.Framework.Common;
-using Ixtador.Framework.Algorithms.Common;
 
 namespace Ixtador.Framework.Algorithms
 {

@@ -1,5 +1,6 @@
 using System;
 using Ixtador.Framework.Shapes;
+using ScanMaster.Customize;
 
 namespace Ixtador.Framework.Algorithms
 {
@@ -630,11 +631,11 @@ namespace Ixtador.Framework.Algorithms
                     isInObject = true;
                     isInSubject = true;
                     break;
-                case ClipOperation.ASubtractB:
+                case ClipOperation.DifferenceAB:
                     isInObject = false;
                     isInSubject = true;
                     break;
-                case ClipOperation.BSubtractA:
+                case ClipOperation.DifferenceBA:
                     isInObject = true;
                     isInSubject = false;
                     break;
@@ -763,7 +764,7 @@ namespace Ixtador.Framework.Algorithms
                     case ClipOperation.Intersection:
                         firstIntersectionPolygon = subject._ComputeIntersection();
                         break;
-                    case ClipOperation.ASubtractB:
+                    case ClipOperation.DifferenceAB:
                         firstIntersectionPolygon = _ComputeIntersection();
                         break;
                     default:

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
+using ScanMaster.Customize;
 
 namespace Ixtador.Framework.Algorithms
 {
@@ -50,7 +51,7 @@ namespace Ixtador.Framework.Algorithms
             Polygon polygon = null;
             // The two-list overload only handles the two subtractions; others return an empty
             // list.
-            if (clippingType == ClipOperation.ASubtractB || clippingType == ClipOperation.BSubtractA)
+            if (clippingType == ClipOperation.DifferenceAB || clippingType == ClipOperation.DifferenceBA)
             {
                 polygon = _PolyClip(polylineListA, polylineListB, clippingType);
             }
@@ -104,7 +105,7 @@ namespace Ixtador.Framework.Algorithms
             Polygon polygonA = _PolyClip(polylineListA, ClipOperation.Intersection);
             Polygon polygonB = _PolyClip(polylineListB, ClipOperation.Union);
 
-            if (polygonA != null && clippingType == ClipOperation.ASubtractB)
+            if (polygonA != null && clippingType == ClipOperation.DifferenceAB)
             { 
                 polylineClip = polygonA;
                 if (polygonB != null)
@@ -117,7 +118,7 @@ namespace Ixtador.Framework.Algorithms
                    polylineClip = polygonB;
                    // B minus A is computed as A-minus-B with the operands swapped.
                    if (polygonA != null)
-                       polylineClip = polygonB.Clip(polygonA, ClipOperation.ASubtractB);                  
+                       polylineClip = polygonB.Clip(polygonA, ClipOperation.DifferenceAB);                  
                 }
             }
             

@@ -1,7 +1,5 @@
 using Ixtador.Framework.Barcode;
-using Ixtador.Framework.Internal;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Texts;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;

@@ -1,5 +1,4 @@
 using Ixtador.Framework.Barcode;
-using Ixtador.Framework.Extensions;
 using Ixtador.Framework;
 using Ixtador.Framework.Interfaces;
 using Ixtador.Framework.Shapes;

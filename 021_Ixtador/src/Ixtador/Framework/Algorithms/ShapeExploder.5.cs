@@ -4,13 +4,9 @@ using System.Linq;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-using IMats = Ixtador.Framework.Algorithms.ShapeExploder.ManipulatorImplementations;
 
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Utilities;
 using Ixtador.Framework.Barcode;
-using Ixtador.Framework.Graph2D.Imaging;
-using Ixtador.Framework.Fonts;
 using Ixtador.Framework.Interfaces;
 
 namespace Ixtador.Framework.Algorithms

@@ -727,7 +727,7 @@ namespace Ixtador.Framework.Algorithms
             // current static purpose.
             if (shapeExploder != null)
             {
-                return shapeExploder.ExplodeDotsAndLines(shape, ShapeExploder.explodePurpose, shapeResult, filterOffset);
+                return shapeExploder.ExplodeToDotsAndLines(shape, ShapeExploder.explodePurpose, shapeResult, filterOffset);
             }
 
             // With no custom exploder, an unknown type still reports success, so it is neither
@@ -829,7 +829,7 @@ namespace Ixtador.Framework.Algorithms
 
             if (shapeExploder != null)
             {
-                return shapeExploder.ExplodeDotsAndLines(shape, ShapeExploder.explodePurpose, shapeResult, filterOffset);
+                return shapeExploder.ExplodeToDotsAndLines(shape, ShapeExploder.explodePurpose, shapeResult, filterOffset);
             }
 
             // As at top level, an unknown type with no custom exploder is treated as handled and

@@ -4,20 +4,10 @@ namespace Ixtador.Framework.Algorithms
 	using System.Runtime.CompilerServices;
 
 	using Ixtador;
-	using Ixtador.FC;
-	using Ixtador.Files;
-	using Ixtador.Files.Converters;
-	using Ixtador.Numerics;
-	using Ixtador.Native;
 	using Ixtador.Framework;
-	using Ixtador.Files.Collections;
 	using Ixtador.Framework.Shapes;
-	using Ixtador.Framework.Styles;
-	using Ixtador.Framework.TrueType;
 	using Ixtador.Framework.Algorithms;
 	using Ixtador.Framework.Interfaces;
-	using Ixtador.Framework.Extensions;
-	using Ixtador.Framework.Collections;
 
 	using System.IO;
 	using System.Linq;

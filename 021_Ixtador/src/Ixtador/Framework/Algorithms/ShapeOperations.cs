@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Ixtador.Framework.Core.Resximporter;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Core;
 using Ixtador.Framework.Floats;
 
 namespace Ixtador.Framework.Algorithms

@@ -1,6 +1,5 @@
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Core;
 
 namespace Ixtador.Framework.Algorithms
 {

@@ -632,7 +632,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 IxtadorShape shape = list[_selectedShapeIndex].Shape;
 
-                IxtadorShape reversedShape = _customShapeOperator.ReverseCustomShapeResults(shape);
+                IxtadorShape reversedShape = _customShapeOperator.ReverseShape(shape);
 
                 if (reversedShape != null)
                 {

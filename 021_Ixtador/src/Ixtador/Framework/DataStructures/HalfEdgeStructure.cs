@@ -1,7 +1,5 @@
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.ErrorManagement;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.FileManagement;
 using Ixtador.Framework.Serialize;
 using System;
 using System.Collections.Generic;

@@ -4,8 +4,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;
 using System.IO;
-using Ixtador.Framework.Common;
-using Ixtador.Framework.Common.Serialization;
 
 namespace Ixtador.Framework.Hatch
 {

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Ixtador.Framework.Common;
-using Ixtador.Framework.Common.Serialization;
 using Ixtador.Framework.Shapes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

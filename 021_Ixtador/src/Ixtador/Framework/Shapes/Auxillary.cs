@@ -2,7 +2,6 @@ using System;
 using Ixtador.Framework.Util;
 using Ixtador.Framework;
 using Ixtador.Framework.Serialize;
-using Ixtador.Framework.Collections;
 
 namespace Ixtador.Framework.Shapes
 {

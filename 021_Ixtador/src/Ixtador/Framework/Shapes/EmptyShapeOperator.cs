@@ -1,3 +1,5 @@
+using Ixtador.Framework.Algorithms;
+
 namespace Ixtador.Framework.Shapes
 {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Linq;
 
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Serialize;
-using Ixtador.Framework.General;
 
 namespace Ixtador.Framework.Shapes
 {

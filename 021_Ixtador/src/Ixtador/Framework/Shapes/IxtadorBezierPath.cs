@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Ixtador.Framework.Serialize;
-using Ixtador.Framework.General;
-using Ixtador.Framework.Geometry;
 using Ixtador.Framework.Shapes.Manipulator;
 
 namespace Ixtador.Framework.Shapes

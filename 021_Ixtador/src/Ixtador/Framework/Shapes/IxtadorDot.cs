@@ -1,8 +1,6 @@
 using System.Runtime;
 
 using Ixtador.Framework.Serialize;
-using Ixtador.Framework.Geometry;
-using Ixtador.Framework.General;
 
 namespace Ixtador.Framework.Shapes
 {

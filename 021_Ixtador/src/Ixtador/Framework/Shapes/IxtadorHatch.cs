@@ -7,7 +7,6 @@ using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.General;
 
 namespace Ixtador.Framework.Shapes
 {

@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 
 using Ixtador.Framework.Serialize;
-using Ixtador.Framework.Geometry;
-using Ixtador.Framework.General;
 
 namespace Ixtador.Framework.Shapes
 {

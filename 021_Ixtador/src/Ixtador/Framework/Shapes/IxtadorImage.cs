@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
-using Ixtador.Framework.Extensions;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.Shapes.Manipulator;
 using ImageMagick;

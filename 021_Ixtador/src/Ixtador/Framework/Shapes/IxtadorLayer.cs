@@ -4,7 +4,6 @@ namespace Ixtador.Framework.Shapes
     using System.Collections.Generic;
     using System.IO;
     using Ixtador.Framework.Algorithms;
-    using Ixtador.Framework.Geometry;
     using Ixtador.Framework.Serialize;
 
     using SflLayerFlag = Ixtador.Framework.Shapes.IxtadorLayerFlags;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.Shapes.Manipulator;
-using Ixtador.Framework.Array;
 using Ixtador.Framework.Shapes.Associations;
 
 namespace Ixtador.Framework.Shapes
@@ -30,7 +29,7 @@ namespace Ixtador.Framework.Shapes
             layerList = new List<IxtadorLayer>();
             // A new document starts in inches with one named layer, so it is never empty of
             // layers.
-            units = new Unit(UnitType.UnitInches);
+            units = new Unit(UnitType.Inch);
             layerList.Add(new IxtadorLayer());
             layerList[0].Name = Ixtador.Framework.Resources.sLayer0;
             shapeAssociations = new Mediator();

@@ -1,7 +1,5 @@
-using Ixtador.Framework.DebugHelp;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
-using Ixtador.Framework.Shapes.Util;
 using System;
 using System.Collections.Generic;
 using System.IO;

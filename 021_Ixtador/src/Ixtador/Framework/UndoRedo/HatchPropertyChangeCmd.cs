@@ -1,6 +1,4 @@
-using Ixtador.Framework.DebugHelp;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.Util;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Security.Permissions;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.Util;
-using Ixtador.Framework.DebugHelp;
 
 namespace Ixtador.Framework.UndoRedo
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Cbn;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Framework.Util

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ixtador.Framework.Barcode;
-using Ixtador.Framework.Printer;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Framework.Util

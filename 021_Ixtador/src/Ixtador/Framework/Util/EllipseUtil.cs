@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Ixtador.Framework.DataStructures;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.Interfaces;
 using Ixtador.Framework.Shapes.Manipulator;
 using static System.Math;
 

@@ -1,6 +1,5 @@
 using System;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Constants;
 
 namespace Ixtador.Framework.Util
 {

@@ -1,16 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ixtador.Framework.General;
-using Ixtador.Framework.Values;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.Drawing;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Exceptions;
-using Ixtador.Framework.Shapes.GeometrySetOperations;
 using Ixtador.Framework.Util;
-using Ixtador.Framework.Shapes.Optimization;
-using Ixtador.Framework.Util.LinearAlgebra;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {

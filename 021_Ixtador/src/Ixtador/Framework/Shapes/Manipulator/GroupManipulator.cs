@@ -1,13 +1,6 @@
 using System.Resources;
 using System.Linq;
 using System.Diagnostics;
-using Ixtador.Framework.Messages;
-using Ixtador.Framework.IO;
-using Ixtador.Framework.Threads;
-using Ixtador.Framework.Applications;
-using Ixtador.Framework.Applications.Thread_Pools.Tasks;
-using Ixtador.Framework.Threads.Groups;
-using Ixtador.Framework.Threads.Infrastructures;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {

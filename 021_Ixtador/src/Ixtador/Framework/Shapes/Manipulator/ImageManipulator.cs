@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 
-using Ixtador.Framework.Shapes.Image;
-using Ixtador.Framework.Types;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {

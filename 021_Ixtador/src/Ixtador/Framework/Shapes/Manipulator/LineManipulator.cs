@@ -1,6 +1,5 @@
 using System;
 
-using Ixtador.Framework.Image;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {

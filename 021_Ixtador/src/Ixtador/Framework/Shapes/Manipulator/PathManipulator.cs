@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Ixtador.Framework.Image;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {

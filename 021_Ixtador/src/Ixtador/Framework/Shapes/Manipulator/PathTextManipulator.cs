@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Ixtador.Framework.Shapes.Primitive;
 
 
 namespace Ixtador.Framework.Shapes.Manipulator

@@ -1,0 +1,13 @@
+namespace Ixtador.Framework.Algorithms
+{
+    /// <summary>
+    /// The direction in which shapes are ordered.
+    /// </summary>
+    public enum SortDirection
+    {
+        LeftToRight,
+        RightToLeft,
+        TopToBottom,
+        BottomToTop,
+    }
+}

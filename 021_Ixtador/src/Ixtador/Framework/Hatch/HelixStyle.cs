@@ -1,0 +1,11 @@
+namespace Ixtador.Framework.Hatch
+{
+    /// <summary>
+    /// Specifies the direction in which a helix hatch runs.
+    /// </summary>
+    public enum HelixStyle
+    {
+        OutToInward,
+        InwardToOut,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Ixtador.Framework.Logging
+{
+    /// <summary>
+    /// The decision of a log filter.
+    /// </summary>
+    public enum FilterDecision
+    {
+        Neutral,
+        Accept,
+        Reject,
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+
+namespace Ixtador.Framework
+{
+	/// <summary>
+	/// A length unit, converting values between units through their size in inches.
+	/// </summary>
+	[Serializable]
+	public class Unit
+	{
+		private UnitType unitType;
+
+		public Unit(UnitType unitType)
+		{
+			this.unitType = unitType;
+		}
+
+		public static Unit Inches
+		{
+			get { return new Unit(UnitType.Inch); }
+		}
+
+		public static Unit Millimeters
+		{
+			get { return new Unit(UnitType.Millimeter); }
+		}
+
+		public UnitType UnitType
+		{
+			get { return unitType; }
+			set { unitType = value; }
+		}
+
+		/// <summary>
+		/// Gets how many of this unit make one inch, e.g. 25.4 for millimetres.
+		/// </summary>
+		public float CustomUnitsPerInch
+		{
+			get
+			{
+				switch (unitType)
+				{
+					case UnitType.Millimeter:
+						return 25.4f;
+					case UnitType.Centimeter:
+						return 2.54f;
+					default:
+						return 1f;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Converts a length from the source unit to the destination unit, e.g. 1 inch to 25.4
+		/// millimetres.
+		/// </summary>
+		public static float ConvertToUnits(Unit sourceUnit, Unit destinationUnit, float value)
+		{
+			return value * destinationUnit.CustomUnitsPerInch / sourceUnit.CustomUnitsPerInch;
+		}
+	}
+}
