@@ -36,7 +36,7 @@ namespace WelveVex.ScanDevice.Base
             lSourceShapeList.Add(originalShape);
             lResShape.AddBoundaryShapes(lSourceShapeList);
 
-            HatchPatternOffsetInOut lHatchPattern = new HatchPatternOffsetInOut();
+            Ixtador.Framework.Hatch.HatchPatternOffsetInOut lHatchPattern = new Ixtador.Framework.Hatch.HatchPatternOffsetInOut();
 
             // Exactly one side gets one offset ring of the given width; the other side gets a zero
             // gap and zero count so only one ring is produced.
@@ -57,8 +57,8 @@ namespace WelveVex.ScanDevice.Base
 
             // Sharp corners keep offset segments straight so each edge of the result stays
             // parallel to a source edge, which the slope and distance matching below relies on.
-            lHatchPattern.CornerStyle = HatchCornerStyle.Sharp;
-            lHatchPattern.OffsetAlgorithm = HatchOffsetAlgorithm.INSIDE_OUT;
+            lHatchPattern.CornerStyle = Ixtador.Framework.Hatch.HatchCornerStyle.Sharp;
+            lHatchPattern.OffsetAlgorithm = Ixtador.Framework.Hatch.HatchOffsetAlgorithm.INSIDE_OUT;
 
             lResShape.AddHatchPatterns(lHatchPattern);
 

@@ -984,6 +984,7 @@ namespace Ixtador.Framework.Algorithms
             
             return true;
         }
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
         private static bool ExplodeGroup(IxtadorGroup groupToExplode,
                                          ShapeExplodeResult result,
                                          float estimatedEllipseElementLenght,
@@ -1010,6 +1011,8 @@ namespace Ixtador.Framework.Algorithms
             
             return true;
         }
+#endif
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
         private static bool ExplodeRectangularArray(IxtadorRectangularArray rectangularArrayToExplode,
                                                     ShapeExplodeResult result,
                                                     float estimatedEllipseElementLenght,
@@ -1035,6 +1038,8 @@ namespace Ixtador.Framework.Algorithms
 
             return true;
         }
+#endif
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
         private static bool ExplodePolarArray(IxtadorPolarArray polarArrayToExplode,
                                               ShapeExplodeResult result,
                                               float estimatedEllipseElementLenght,
@@ -1060,6 +1065,7 @@ namespace Ixtador.Framework.Algorithms
 
             return true;
         }
+#endif
         
         private static bool ExplodeHachure(IxtadorHatch hachureToExplode,
                                            ShapeExplodeResult result,

@@ -174,6 +174,7 @@ namespace Ixtador.Framework.Algorithms
         /// Emits the barcode pattern, then the human-readable text, both in the order set by their
         /// marking plans. The result is the AND of every step that ran.
         /// </summary>
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.2.cs; built once there
         private static bool ExplodeBarcode(IxtadorBarcode gsibc, ShapeExplodeResult results)
         {
             bool explodedOK = true;
@@ -245,6 +246,7 @@ namespace Ixtador.Framework.Algorithms
 
             return explodedOK;
         }
+#endif
 
         /// <summary>
         /// Each helper recomputes the pattern data from the barcode. The character width it returns
@@ -575,12 +577,14 @@ namespace Ixtador.Framework.Algorithms
             return true;
         }
 
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.2.cs; built once there
         private static bool ExplodeHatch(IxtadorHatch hatch, ShapeExplodeResult results, float resolution)
         {
             // Only the hatch boundaries are exploded, and they are exploded as a single shape.
             ExplodeShape(hatch.HatchBoundaries, results.ExplodedShapes, resolution);
             return true;
         }
+#endif
 
         private static bool ExplodePath(IxtadorPath path, IList<IxtadorShape> explodedShapes)
         {

@@ -19,6 +19,7 @@ namespace Ixtador.Framework.Algorithms
 
 	public sealed partial class ShapeExploder
 	{
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.5.cs; built once there
 		private static bool ExplodeText(IxtadorText text, ShapeExplodeResult result)
 		{
 			// Glyph outlines come back flat, so every piece is given the text's Z here.
@@ -55,11 +56,13 @@ namespace Ixtador.Framework.Algorithms
 			}
 			return true;
 		}
+#endif
 
 		/// <summary>
 		/// Works like ExplodeText, but every glyph piece gets a fixed Z rather than one taken from
 		/// the text.
 		/// </summary>
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.5.cs; built once there
 		private static bool ExplodePathText(IxtadorPathText text, ShapeExplodeResult result)
 		{
 			float z = 0.025f;
@@ -92,6 +95,7 @@ namespace Ixtador.Framework.Algorithms
 			}
 			return true;
 		}
+#endif
 
 		/// <summary>
 		/// Unlike ExplodeShape, simple shapes (lines, dots, circular arcs, polylines) return true
@@ -155,6 +159,7 @@ namespace Ixtador.Framework.Algorithms
 		/// <summary>
 		/// Simple shapes are cloned, so the result never shares instances with the source drawing.
 		/// </summary>
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.3.cs; built once there
 		private static bool ExplodeShape(IxtadorShape shape, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			switch (shape.ShapeType)
@@ -208,12 +213,14 @@ namespace Ixtador.Framework.Algorithms
 				return false;
 			}
 		}
+#endif
 
 		/// <summary>
 		/// A child that cannot be exploded is always recorded in UnexplodedShapes. It is also
 		/// copied into Shapes only when keepUnexploded is set. The group itself always reports
 		/// success.
 		/// </summary>
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
 		private static bool ExplodeGroup(IxtadorGroup group, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			foreach (IxtadorShape current in group.Shapes)
@@ -229,10 +236,12 @@ namespace Ixtador.Framework.Algorithms
 			}
 			return true;
 		}
+#endif
 
 		/// <summary>
 		/// Same rule as ExplodeGroup, applied to the array's member shapes.
 		/// </summary>
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
 		private static bool ExplodeRectangularArray(IxtadorRectangularArray array, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			foreach (IxtadorShape current in array.Shapes)
@@ -248,10 +257,12 @@ namespace Ixtador.Framework.Algorithms
 			}
 			return true;
 		}
+#endif
 
 		/// <summary>
 		/// Same rule as ExplodeGroup, applied to the array's member shapes.
 		/// </summary>
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
 		private static bool ExplodePolarArray(IxtadorPolarArray array, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			foreach (IxtadorShape current in array.Shapes)
@@ -267,12 +278,15 @@ namespace Ixtador.Framework.Algorithms
 			}
 			return true;
 		}
+#endif
 
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.2.cs; built once there
 		private static bool ExplodeHatch(IxtadorHatch hatch, ShapeExplodeResult result, float tolerance)
 		{
 			ExplodeHatchData(hatch.PathData, result.Shapes, tolerance);
 			return true;
 		}
+#endif
 
 		/// <summary>
 		/// Data is read in records of 13 floats, and the first float of each record selects the
@@ -397,6 +411,7 @@ namespace Ixtador.Framework.Algorithms
 			}
 		}
 
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.2.cs; built once there
 		private static bool ExplodeLogo(IxtadorLogo logo, ShapeExplodeResult result, float tolerance)
 		{
 			// Without bounds the logo cannot be scaled to its size, so it is reported as not
@@ -594,6 +609,7 @@ namespace Ixtador.Framework.Algorithms
 			}
 			return false;
 		}
+#endif
 
 		/// <summary>
 		/// Fewer than two points produce nothing. Points are transformed only when a shape is
@@ -626,6 +642,7 @@ namespace Ixtador.Framework.Algorithms
 			}
 		}
 
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.2.cs; built once there
 		private static bool ExplodePath(IxtadorPath path, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			bool flag = false;
@@ -655,5 +672,6 @@ namespace Ixtador.Framework.Algorithms
 			}
 			return true;
 		}
+#endif
 	}
 }

@@ -380,7 +380,7 @@ namespace Ixtador.Framework.Barcode
 			this.InvertImage = qRCodeSetting.invertImage;
 			this.autoExpand = qRCodeSetting.autoExpand;
 			base.HatchStyle = qRCodeSetting.HatchStyle;
-			base.HatchDrawingMode = qRCodeSetting.qrCodeSize;
+			base.HatchDrawingMode = qRCodeSetting.HatchDrawingMode;
 			base.HatchSpacing = qRCodeSetting.HatchSpacing;
 			base.HatchWidth = qRCodeSetting.HatchWidth;
 			base.LineDirection = qRCodeSetting.LineDirection;
@@ -408,7 +408,7 @@ namespace Ixtador.Framework.Barcode
 			else
 			{
 				writer.Write(true);
-				writer.Write((short)this.hatchPattern.HatchPatternType);
+				writer.Write((short)this.hatchPattern.BarcodeHatchPatternType);
 				this.hatchPattern.Serialize(writer, serializeVersion);
 			}
 			writer.Write(this.quietZone);

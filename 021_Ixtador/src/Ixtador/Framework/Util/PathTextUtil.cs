@@ -4,7 +4,7 @@ using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
-using Math = Ixtador.Framework.Algorithms.Math;
+using Math = Ixtador.Framework.Util.PathTextMath;
 
 namespace Ixtador.Framework.Util
 {

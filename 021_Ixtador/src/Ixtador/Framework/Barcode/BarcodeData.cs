@@ -1,0 +1,56 @@
+namespace Ixtador.Framework.Barcode
+{
+	/// <summary>
+	/// The geometry of a generated barcode: the module rectangles and the rectangles of the
+	/// readable text, each as a flat list of floats, and the size of the barcode.
+	/// </summary>
+	public class BarcodeData
+	{
+		private float[] moduleRectFloats;
+
+		public BarcodeData()
+		{
+			moduleRectFloats = new float[0];
+		}
+
+		public float BarcodeWidth { get; set; }
+
+		public float BarcodeHeight { get; set; }
+
+		public float[] ModuleRectFloats
+		{
+			get
+			{
+				return moduleRectFloats;
+			}
+			set
+			{
+				moduleRectFloats = value ?? new float[0];
+			}
+		}
+
+		public float[] ReadableTextRectFloats { get; set; }
+
+		/// <summary>
+		/// Gets the number of floats of the module rectangles.
+		/// </summary>
+		public int Length
+		{
+			get
+			{
+				return moduleRectFloats.Length;
+			}
+		}
+
+		/// <summary>
+		/// Gets a float of the module rectangles.
+		/// </summary>
+		public float this[int index]
+		{
+			get
+			{
+				return moduleRectFloats[index];
+			}
+		}
+	}
+}

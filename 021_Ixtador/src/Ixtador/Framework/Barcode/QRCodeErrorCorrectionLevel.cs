@@ -1,0 +1,13 @@
+namespace Ixtador.Framework.Barcode
+{
+	/// <summary>
+	/// The error correction level of a QR code.
+	/// </summary>
+	public enum QRCodeErrorCorrectionLevel
+	{
+		L,
+		M,
+		Q,
+		H,
+	}
+}

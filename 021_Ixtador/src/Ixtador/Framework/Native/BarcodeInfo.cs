@@ -1,0 +1,83 @@
+using System;
+using System.Runtime.InteropServices;
+using Ixtador.Framework.Barcode;
+
+namespace Ixtador.Framework.Native
+{
+  /// <summary>
+  /// The fields that every two-dimensional barcode information block passed to the native
+  /// generator starts with: the value text, the module hatch and whether readable text is drawn.
+  /// The blocks are classes so that the hatch settings can be filled in through plain parameters.
+  /// </summary>
+  [StructLayout(LayoutKind.Sequential)]
+  public class BarcodeInfo
+  {
+    public IntPtr value;
+    public BarcodeHatchStyle HatchStyle;
+    public int SpaceWidth;
+    public int DisplayReadableText;
+  }
+
+  /// <summary>
+  /// The information block of a Data Matrix barcode.
+  /// </summary>
+  [StructLayout(LayoutKind.Sequential)]
+  public class DataMatrixBarcodeInfo : BarcodeInfo
+  {
+    public int EnableAngles;
+  }
+
+  /// <summary>
+  /// The information block of a QR code barcode.
+  /// </summary>
+  [StructLayout(LayoutKind.Sequential)]
+  public class QRCodeInfo : BarcodeInfo
+  {
+  }
+
+  /// <summary>
+  /// The information block of a Micro QR code barcode.
+  /// </summary>
+  [StructLayout(LayoutKind.Sequential)]
+  public class MicroQRCodeInfo : BarcodeInfo
+  {
+  }
+
+  /// <summary>
+  /// The information block of a PDF417 barcode.
+  /// </summary>
+  [StructLayout(LayoutKind.Sequential)]
+  public class PDF417BarcodeInfo : BarcodeInfo
+  {
+  }
+
+  /// <summary>
+  /// The information block of a Macro PDF417 barcode.
+  /// </summary>
+  [StructLayout(LayoutKind.Sequential)]
+  public class MacroPDF417BarcodeInfo : BarcodeInfo
+  {
+  }
+
+  /// <summary>
+  /// The buffer that the native generator returns: the width and height of the barcode and
+  /// pointers to arrays of doubles with their lengths in doubles. It stays owned by the
+  /// generator and is released with FreeBarcodeData.
+  /// </summary>
+  [StructLayout(LayoutKind.Sequential)]
+  public struct FillBufferInfo
+  {
+    public float barcodeWidth;
+    public double barcodeHeight;
+    public IntPtr moduleRects;
+    public int moduleRectsSize;
+    public IntPtr readableTextRects;
+    public int readableTextRectsSize;
+    public IntPtr groupRects;
+    public int groupRectsSize;
+    public IntPtr humanReadableRects;
+    public int humanReadableRectsSize;
+    public IntPtr humanReadableRects2;
+    public int humanReadableRectsSize2;
+  }
+}
