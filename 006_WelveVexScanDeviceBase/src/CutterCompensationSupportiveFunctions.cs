@@ -80,7 +80,7 @@ namespace WelveVex.ScanDevice.Base
             // intercept.
             if (!lIsClosed)
             {
-                List<HatchPattern> lHatchPatternList = new List<HatchPattern>();
+                List<Ixtador.Framework.Hatch.HatchPattern> lHatchPatternList = new List<Ixtador.Framework.Hatch.HatchPattern>();
                 lHatchPatternList.Add(lHatchPattern);
 
                 List<IxtadorShape> lHatchShapeList = HatchUtil.GetPrimitiveShapeList(lSourceShapeList, lHatchPatternList);

@@ -40,6 +40,19 @@ namespace WelveVex.ScanDevice.Base
         public bool IsShapeLevelHatch { get; set; }
 
         /// <summary>
+        /// Gets or sets the name of the laser profile that the pattern is marked with.
+        /// </summary>
+        [SmapiCppIncluded]
+        [JsonProperty(PropertyName = "laser_profile_name")]
+        public string LaserProfileName { get; set; }
+
+        /// <summary>
+        /// Gets or sets the laser parameters read from the laser profile.
+        /// </summary>
+        [SmapiCppIncluded]
+        public LaserParameters LaserParameters { get; set; }
+
+        /// <summary>
         /// Gets or sets the unit of the lengths of the pattern.
         /// </summary>
         [SmapiCppIgnored]

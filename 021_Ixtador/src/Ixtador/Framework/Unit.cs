@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace Ixtador.Framework
 {
@@ -48,6 +49,19 @@ namespace Ixtador.Framework
 						return 1f;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Writes the unit; Deserialize reads it back.
+		/// </summary>
+		public void Serialize(BinaryWriter writer, float serializeVersion)
+		{
+			writer.Write((int)unitType);
+		}
+
+		public void Deserialize(BinaryReader reader, float deserializeVersion)
+		{
+			unitType = (UnitType)reader.ReadInt32();
 		}
 
 		/// <summary>

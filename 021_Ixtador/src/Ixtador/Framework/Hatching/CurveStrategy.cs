@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System;
 using Ixtador.Framework.Hatching;
+using Contour = Ixtador.Framework.Hatching.HatchContour;
 
 namespace Ixtador.Framework.Hatching
 {
@@ -37,7 +38,7 @@ namespace Ixtador.Framework.Hatching
 					// nested node ends up with the opposite flag to isHole.
 					if (!(node.ClockwisePolygon ^ isHole))
 					{
-						node.OuterPolyline.Points.Reverse();
+						node.OuterPolyline.Vertices.Reverse();
 					}
 					result = true;
 				}
@@ -62,10 +63,10 @@ namespace Ixtador.Framework.Hatching
 		private static bool Encloses(Contour outer, Contour inner)
 		{
 			bool result = false;
-			List<Ixtador.Framework.Hatching.HatchPoint> list = outer.Points;
-			for (int innerCount = inner.Points.Count, j = 0; j < innerCount; j += 1)
+			List<Ixtador.Framework.Hatching.HatchPoint> list = outer.Vertices;
+			for (int innerCount = inner.Vertices.Count, j = 0; j < innerCount; j += 1)
 			{
-				Ixtador.Framework.Hatching.HatchPoint innerPoint = inner.Points[j];
+				Ixtador.Framework.Hatching.HatchPoint innerPoint = inner.Vertices[j];
 				double x = innerPoint.X;
 				double y = innerPoint.Y;
 				int pointCount = list.Count;
@@ -193,7 +194,7 @@ namespace Ixtador.Framework.Hatching
 				if (first.Chain == null)
 				{
 					Contour contour = new Contour();
-					List<Ixtador.Framework.Hatching.HatchPoint> points = contour.Points;
+					List<Ixtador.Framework.Hatching.HatchPoint> points = contour.Vertices;
 					SweepEdge edge = first;
 					do
 					{
@@ -225,7 +226,7 @@ namespace Ixtador.Framework.Hatching
 			SweepEdge firstEdge = null;
 			for (int contourCount = contours.Count, j = 0; j < contourCount; j++)
 			{
-				List<Ixtador.Framework.Hatching.HatchPoint> list = contours[j].Points;
+				List<Ixtador.Framework.Hatching.HatchPoint> list = contours[j].Vertices;
 				SweepEdge lastEdge = null;
 				int last = list.Count - 1;
 				Ixtador.Framework.Hatching.HatchPoint start = list[0];
@@ -585,7 +586,7 @@ namespace Ixtador.Framework.Hatching
 		/// </summary>
 		private static void BuildSegments(Contour contour, List<PolySegment> segments)
 		{
-			List<Ixtador.Framework.Hatching.HatchPoint> list = contour.Points;
+			List<Ixtador.Framework.Hatching.HatchPoint> list = contour.Vertices;
 			int last = list.Count - 1;
 			if (list.Count > 1)
 			{
@@ -618,7 +619,7 @@ namespace Ixtador.Framework.Hatching
 			for (int i = 0; i < count; i += 1)
 			{
 				Contour contour = contours[i];
-				double area = Math.Abs(contour.gpa());
+				double area = Math.Abs(contour.Area());
 				if (area >= largestArea)
 				{
 					largestArea = area;
@@ -637,7 +638,7 @@ namespace Ixtador.Framework.Hatching
 		private static void AddLoop(List<Contour> loops, LoopPiece start)
 		{
 			Contour contour = new Contour();
-			List<Ixtador.Framework.Hatching.HatchPoint> list = contour.Points;
+			List<Ixtador.Framework.Hatching.HatchPoint> list = contour.Vertices;
 			LoopPiece piece = start;
 			List<Ixtador.Framework.Hatching.HatchPoint> piecePoints;
 			do
@@ -664,9 +665,9 @@ namespace Ixtador.Framework.Hatching
 			double minX = 1E+300;
 			double minY = 1E+300;
 			int i = 0;
-			while (i < contour.Points.Count)
+			while (i < contour.Vertices.Count)
 			{
-				Ixtador.Framework.Hatching.HatchPoint hatchPoint = contour.Points[i];
+				Ixtador.Framework.Hatching.HatchPoint hatchPoint = contour.Vertices[i];
 				if (hatchPoint.X > maxX)
 				{
 					maxX = hatchPoint.X;
@@ -701,7 +702,7 @@ namespace Ixtador.Framework.Hatching
 			bool intersects = false;
 			List<PolySegment> segments = new List<PolySegment>();
 			List<SplitPoint> splitPoints = new List<SplitPoint>();
-			List<Ixtador.Framework.Hatching.HatchPoint> points = contour.Points;
+			List<Ixtador.Framework.Hatching.HatchPoint> points = contour.Vertices;
 			CurveStrategy.BuildSegments(contour, segments);
 			int segmentCount = segments.Count;
 			int i = 0;
@@ -869,15 +870,15 @@ namespace Ixtador.Framework.Hatching
 			}
 			// Results whose signed area has the opposite sign to the source, or is near zero, are
 			// reversed so that they wind the same way as the source.
-			double sourceArea = contour.gpa();
+			double sourceArea = contour.Area();
 			int resultCount = result.Count;
 			int m = 0;
 			while (m < resultCount)
 			{
 				contour = result[m];
-				if (sourceArea * contour.gpa() < 1E-50)
+				if (sourceArea * contour.Area() < 1E-50)
 				{
-					contour.Points.Reverse();
+					contour.Vertices.Reverse();
 				}
 				m += 2;
 			}
@@ -917,7 +918,7 @@ namespace Ixtador.Framework.Hatching
 				for (int i = 0; i < count; i++)
 				{
 					Contour contour = contours[i];
-					double area = contour.gpa();
+					double area = contour.Area();
 					list.Add(new PolyTreeNode(contour, Math.Abs(area), area > 0.0));
 				}
 				list.Sort(new Comparison<PolyTreeNode>(PolyTreeNode.Compare));
@@ -943,7 +944,7 @@ namespace Ixtador.Framework.Hatching
 						topLevel.Add(node);
 						if (node.ClockwisePolygon)
 						{
-							node.OuterPolyline.Points.Reverse();
+							node.OuterPolyline.Vertices.Reverse();
 						}
 					}
 				}
@@ -986,7 +987,7 @@ namespace Ixtador.Framework.Hatching
 		}
 
 		/// <summary>
-		/// Copies the contours that report IsValid into result, keeping their order.
+		/// Copies the contours that report IsValidAsSource into result, keeping their order.
 		/// </summary>
 		public static void CollectValid(List<Contour> contours, List<Contour> result)
 		{
@@ -994,7 +995,7 @@ namespace Ixtador.Framework.Hatching
 			for (int i = 0; i < count; i += 2)
 			{
 				Contour contour = contours[i];
-				if (contour.IsValid)
+				if (contour.IsValidAsSource)
 				{
 					result.Add(contour);
 				}

@@ -90,7 +90,19 @@ namespace Ixtador.Framework.Hatching
 		/// </summary>
 		public double gpc()
 		{
-			return Contour.GetSignedArea(points);
+			double area = 0.0;
+			int count = points.Count;
+			if (count > 2)
+			{
+				HatchPoint previous = points[count - 1];
+				for (int i = 0; i < count; i++)
+				{
+					HatchPoint current = points[i];
+					area += previous.X * current.Y - current.X * previous.Y;
+					previous = current;
+				}
+			}
+			return area / 2.0;
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Contour = Ixtador.Framework.Hatching.HatchContour;
 
 namespace Ixtador.Framework.Hatching
 {

@@ -102,7 +102,7 @@ namespace Ixtador.Framework.Shapes
         #region operations
 
         /// <summary>
-        /// The settings object is recreated to match the source's BarcodeType, so that CopyFrom
+        /// The settings object is recreated to match the source's BarcodeType, so that Copy
         /// receives an instance of the same settings subclass. Any type not tested below becomes
         /// LinearBarcodeSettings.
         /// </summary>
@@ -113,18 +113,18 @@ namespace Ixtador.Framework.Shapes
                 this.BarcodeSettings = new BarModule2DSettings();
             else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix)
                 this.BarcodeSettings = new DataMatrixSettings();
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.Qr)
-                this.BarcodeSettings = new QrCodeSettings();
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.QRCode)
+                this.BarcodeSettings = new QRCodeSettings();
             else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.Code2D)
                 this.BarcodeSettings = new Code2DSettings();
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.MicroQR)
-                this.BarcodeSettings = new MicroQrCodeSettings();
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.Pdf417)
-                this.BarcodeSettings = new Pdf417Settings();
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.MicroQRCode)
+                this.BarcodeSettings = new MicroQRCodeSettings();
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.PDF417)
+                this.BarcodeSettings = new PDF417BarcodeSetting();
             else
                 this.BarcodeSettings = new LinearBarcodeSettings();
 
-            this.BarcodeSettings.CopyFrom(barcode.BarcodeSettings);
+            this.BarcodeSettings.Copy(barcode.BarcodeSettings);
             // Location is copied into the existing point, so this.Location must be non-null here.
             this.Location.CopyFrom(barcode.Location);
             this.FlipHorizontally = barcode.FlipHorizontally;
@@ -228,14 +228,14 @@ namespace Ixtador.Framework.Shapes
                     BarcodeType barcodeType = (BarcodeType)reader.ReadInt32();
                     if (barcodeType == BarcodeType.BarModule2D)
                         this._barcodeSettings = new BarModule2DSettings();
-                    else if (barcodeType == BarcodeType.Qr)
-                        this._barcodeSettings = new QrCodeSettings();
+                    else if (barcodeType == BarcodeType.QRCode)
+                        this._barcodeSettings = new QRCodeSettings();
                     else if (barcodeType == BarcodeType.Code2D)
                         this._barcodeSettings = new Code2DSettings();
-                    else if (barcodeType == BarcodeType.MicroQR)
-                        this._barcodeSettings = new MicroQrCodeSettings();
-                    else if (barcodeType == BarcodeType.Pdf417)
-                        this._barcodeSettings = new Pdf417Settings();
+                    else if (barcodeType == BarcodeType.MicroQRCode)
+                        this._barcodeSettings = new MicroQRCodeSettings();
+                    else if (barcodeType == BarcodeType.PDF417)
+                        this._barcodeSettings = new PDF417BarcodeSetting();
                     else
                         this._barcodeSettings = new LinearBarcodeSettings();
                     this._barcodeSettings.Deserialize(reader, deserializeVersion);
@@ -271,14 +271,14 @@ namespace Ixtador.Framework.Shapes
                         this._barcodeSettings = new BarModule2DSettings();
                     else if (barcodeType == BarcodeType.DataMatrix)
                         this._barcodeSettings = new DataMatrixSettings();
-                    else if (barcodeType == BarcodeType.Qr)
-                        this._barcodeSettings = new QrCodeSettings();
+                    else if (barcodeType == BarcodeType.QRCode)
+                        this._barcodeSettings = new QRCodeSettings();
                     else if (barcodeType == BarcodeType.Code2D)
                         this._barcodeSettings = new Code2DSettings();
-                    else if (barcodeType == BarcodeType.MicroQR)
-                        this._barcodeSettings = new MicroQrCodeSettings();
-                    else if (barcodeType == BarcodeType.Pdf417)
-                        this._barcodeSettings = new Pdf417Settings();
+                    else if (barcodeType == BarcodeType.MicroQRCode)
+                        this._barcodeSettings = new MicroQRCodeSettings();
+                    else if (barcodeType == BarcodeType.PDF417)
+                        this._barcodeSettings = new PDF417BarcodeSetting();
                     else
                         this._barcodeSettings = new LinearBarcodeSettings();
                     this._barcodeSettings.Deserialize(reader, deserializeVersion);

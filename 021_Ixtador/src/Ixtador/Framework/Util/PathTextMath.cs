@@ -62,5 +62,37 @@ namespace Ixtador.Framework.Util
             }
             return (float)(((point.X - start.X) * dx + (point.Y - start.Y) * dy) / lengthSquared);
         }
+
+        /// <summary>
+        /// Cosine of an angle in radians.
+        /// </summary>
+        public static double COSDouble(double angle)
+        {
+            return System.Math.Cos(angle);
+        }
+
+        /// <summary>
+        /// Sine of an angle in radians.
+        /// </summary>
+        public static double SIDouble(double angle)
+        {
+            return System.Math.Sin(angle);
+        }
+
+        /// <summary>
+        /// Cosine of a direction angle D in radians.
+        /// </summary>
+        public static double COSDeno(float d)
+        {
+            return System.Math.Cos(d);
+        }
+
+        /// <summary>
+        /// Sine of a direction angle D in radians.
+        /// </summary>
+        public static double SIDeno(float d)
+        {
+            return System.Math.Sin(d);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Ixtador.Framework.UndoRedo;
 
 namespace Ixtador.Framework.Shapes.Associations
@@ -101,6 +102,68 @@ namespace Ixtador.Framework.Shapes.Associations
 				}
 			}
 			return commands;
+		}
+
+		/// <summary>
+		/// Drops all handlers.
+		/// </summary>
+		public void Clear()
+		{
+			handlers.Clear();
+		}
+
+		/// <summary>
+		/// Writes the number of handlers, then for each the handler type, the id of the shape it
+		/// follows and the handler's own data. Deserialize reads the same layout.
+		/// </summary>
+		public void Serialize(ShapeDocument document, BinaryWriter writer, float serializeVersion)
+		{
+			int count = 0;
+			foreach (List<IShapeAssociationHandler> list in handlers.Values)
+			{
+				count += list.Count;
+			}
+			writer.Write(count);
+			foreach (KeyValuePair<IxtadorShape, List<IShapeAssociationHandler>> entry in handlers)
+			{
+				foreach (IShapeAssociationHandler handler in entry.Value)
+				{
+					writer.Write((int)handler.HandlerType);
+					writer.Write(entry.Key.Id);
+					handler.Serialize(document, writer, serializeVersion);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Replaces the handlers with those written by Serialize.
+		/// </summary>
+		public void Deserialize(ShapeDocument document, BinaryReader reader, float deserializeVersion)
+		{
+			handlers.Clear();
+			int count = reader.ReadInt32();
+			for (int i = 0; i < count; i++)
+			{
+				IxtadorAssociationHandlerType handlerType = (IxtadorAssociationHandlerType)reader.ReadInt32();
+				IxtadorShape shape = document.FindShape(reader.ReadInt32());
+				IShapeAssociationHandler handler = CreateHandler(handlerType);
+				handler.Document = document;
+				handler.Deserialize(document, reader, deserializeVersion);
+				Register(shape, handler);
+			}
+		}
+
+		private static IShapeAssociationHandler CreateHandler(IxtadorAssociationHandlerType handlerType)
+		{
+			switch (handlerType)
+			{
+				case IxtadorAssociationHandlerType.HatchAndShape:
+					return new HatchBoundaryAssociationHandler();
+				case IxtadorAssociationHandlerType.PathTextAndShape:
+					return new PathTextPathAssociationHandler();
+				default:
+					return new LineParallelAssociationHandler();
+			}
 		}
 	}
 }
