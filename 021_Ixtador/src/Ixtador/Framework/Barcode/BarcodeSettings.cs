@@ -94,6 +94,21 @@ namespace Ixtador.Framework.Barcode
 		public BarcodeScanDirection LineDirection { get; set; }
 
 		/// <summary>
+		/// Gets or sets the colour of the readable text and the foreground as 0xAARRGGBB.
+		/// </summary>
+		public uint ForeColor { get; set; }
+
+		public uint BackgroundColor { get; set; }
+
+		public uint BarColor { get; set; }
+
+		public uint ModuleColor { get; set; }
+
+		public int Rotation { get; set; }
+
+		public int SizingMode { get; set; }
+
+		/// <summary>
 		/// Generates the barcode data; errorIndex is -1 unless the generator reports an error.
 		/// </summary>
 		public virtual BarcodeData GetBarcodeData(out int errorIndex)
@@ -128,6 +143,12 @@ namespace Ixtador.Framework.Barcode
 			HatchSpacing = barcodeSettings.HatchSpacing;
 			HatchWidth = barcodeSettings.HatchWidth;
 			LineDirection = barcodeSettings.LineDirection;
+			ForeColor = barcodeSettings.ForeColor;
+			BackgroundColor = barcodeSettings.BackgroundColor;
+			BarColor = barcodeSettings.BarColor;
+			ModuleColor = barcodeSettings.ModuleColor;
+			Rotation = barcodeSettings.Rotation;
+			SizingMode = barcodeSettings.SizingMode;
 		}
 
 		/// <summary>
@@ -154,6 +175,12 @@ namespace Ixtador.Framework.Barcode
 			writer.Write(quietZoneWidth);
 			writer.Write(borderWidth);
 			writer.Write((short)markingOrder);
+			writer.Write(ForeColor);
+			writer.Write(BackgroundColor);
+			writer.Write(BarColor);
+			writer.Write(ModuleColor);
+			writer.Write(Rotation);
+			writer.Write(SizingMode);
 		}
 
 		/// <summary>
@@ -175,6 +202,12 @@ namespace Ixtador.Framework.Barcode
 			quietZoneWidth = reader.ReadSingle();
 			borderWidth = reader.ReadSingle();
 			markingOrder = (MarkingOrder)reader.ReadInt16();
+			ForeColor = reader.ReadUInt32();
+			BackgroundColor = reader.ReadUInt32();
+			BarColor = reader.ReadUInt32();
+			ModuleColor = reader.ReadUInt32();
+			Rotation = reader.ReadInt32();
+			SizingMode = reader.ReadInt32();
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using System.IO;
+
 namespace Ixtador.Framework.Barcode
 {
 	/// <summary>
@@ -8,6 +10,31 @@ namespace Ixtador.Framework.Barcode
 		public DataMatrixSettings()
 		{
 			BarcodeType = BarcodeType.DataMatrix;
+		}
+
+		public int Size { get; set; }
+
+		public bool EnableAngles { get; set; }
+
+		public int DataFormat { get; set; }
+
+		/// <summary>
+		/// Writes the base settings, then the fields of this kind in declaration order.
+		/// </summary>
+		public override void Serialize(BinaryWriter writer, float serializeVersion)
+		{
+			base.Serialize(writer, serializeVersion);
+			writer.Write(Size);
+			writer.Write(EnableAngles);
+			writer.Write(DataFormat);
+		}
+
+		public override void Deserialize(BinaryReader reader, float deserializeVersion)
+		{
+			base.Deserialize(reader, deserializeVersion);
+			Size = reader.ReadInt32();
+			EnableAngles = reader.ReadBoolean();
+			DataFormat = reader.ReadInt32();
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace Ixtador.Framework.Barcode
 {
@@ -11,6 +12,30 @@ namespace Ixtador.Framework.Barcode
 		{
 		}
 
+		public float XDimensionInPixel { get; set; }
+
+		public float YDimensionInPixel { get; set; }
+
+		public bool IsCaseSensitive { get; set; }
+
+		public bool AskFontForWidth { get; set; }
+
+		public bool AllowLowerCaseCharacters { get; set; }
+
+		public bool CaseInvalidCharacters { get; set; }
+
+		public bool LineBreakDecodeFlag { get; set; }
+
+		public int CheckDigit { get; set; }
+
+		public bool IsAppendCheckDigitToHumanReadable { get; set; }
+
+		public bool SendNumberSystemCharacter { get; set; }
+
+		public int FixedSide { get; set; }
+
+		public bool ExternalChecksumFlag { get; set; }
+
 		/// <summary>
 		/// Builds the native specification block of this barcode, or IntPtr.Zero for a type that
 		/// is not linear. The caller frees the block.
@@ -18,6 +43,43 @@ namespace Ixtador.Framework.Barcode
 		public IntPtr ToLinearBarcodeData()
 		{
 			return LinearBarcodeFactory.CreateLinearBarcodeInfo(this);
+		}
+
+		/// <summary>
+		/// Writes the base settings, then the fields of this kind in declaration order.
+		/// </summary>
+		public override void Serialize(BinaryWriter writer, float serializeVersion)
+		{
+			base.Serialize(writer, serializeVersion);
+			writer.Write(XDimensionInPixel);
+			writer.Write(YDimensionInPixel);
+			writer.Write(IsCaseSensitive);
+			writer.Write(AskFontForWidth);
+			writer.Write(AllowLowerCaseCharacters);
+			writer.Write(CaseInvalidCharacters);
+			writer.Write(LineBreakDecodeFlag);
+			writer.Write(CheckDigit);
+			writer.Write(IsAppendCheckDigitToHumanReadable);
+			writer.Write(SendNumberSystemCharacter);
+			writer.Write(FixedSide);
+			writer.Write(ExternalChecksumFlag);
+		}
+
+		public override void Deserialize(BinaryReader reader, float deserializeVersion)
+		{
+			base.Deserialize(reader, deserializeVersion);
+			XDimensionInPixel = reader.ReadSingle();
+			YDimensionInPixel = reader.ReadSingle();
+			IsCaseSensitive = reader.ReadBoolean();
+			AskFontForWidth = reader.ReadBoolean();
+			AllowLowerCaseCharacters = reader.ReadBoolean();
+			CaseInvalidCharacters = reader.ReadBoolean();
+			LineBreakDecodeFlag = reader.ReadBoolean();
+			CheckDigit = reader.ReadInt32();
+			IsAppendCheckDigitToHumanReadable = reader.ReadBoolean();
+			SendNumberSystemCharacter = reader.ReadBoolean();
+			FixedSide = reader.ReadInt32();
+			ExternalChecksumFlag = reader.ReadBoolean();
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using System.IO;
+
 namespace Ixtador.Framework.Barcode
 {
 	/// <summary>
@@ -8,6 +10,63 @@ namespace Ixtador.Framework.Barcode
 		public PDF417BarcodeSetting()
 		{
 			BarcodeType = BarcodeType.PDF417;
+		}
+
+		public int Columns { get; set; }
+
+		public int Rows { get; set; }
+
+		public int ErrorCorrectionLevel { get; set; }
+
+		public int StringEncoding { get; set; }
+
+		public int ReadingDirection { get; set; }
+
+		public string ByteCompactionFile { get; set; }
+
+		public float HorizontalScale { get; set; }
+
+		public float VerticalScale { get; set; }
+
+		public float HorizontalModuleSize { get; set; }
+
+		public float VerticalModuleSize { get; set; }
+
+		public bool ApplyModuleRatio { get; set; }
+
+		/// <summary>
+		/// Writes the base settings, then the fields of this kind in declaration order.
+		/// </summary>
+		public override void Serialize(BinaryWriter writer, float serializeVersion)
+		{
+			base.Serialize(writer, serializeVersion);
+			writer.Write(Columns);
+			writer.Write(Rows);
+			writer.Write(ErrorCorrectionLevel);
+			writer.Write(StringEncoding);
+			writer.Write(ReadingDirection);
+			writer.Write(ByteCompactionFile ?? string.Empty);
+			writer.Write(HorizontalScale);
+			writer.Write(VerticalScale);
+			writer.Write(HorizontalModuleSize);
+			writer.Write(VerticalModuleSize);
+			writer.Write(ApplyModuleRatio);
+		}
+
+		public override void Deserialize(BinaryReader reader, float deserializeVersion)
+		{
+			base.Deserialize(reader, deserializeVersion);
+			Columns = reader.ReadInt32();
+			Rows = reader.ReadInt32();
+			ErrorCorrectionLevel = reader.ReadInt32();
+			StringEncoding = reader.ReadInt32();
+			ReadingDirection = reader.ReadInt32();
+			ByteCompactionFile = reader.ReadString();
+			HorizontalScale = reader.ReadSingle();
+			VerticalScale = reader.ReadSingle();
+			HorizontalModuleSize = reader.ReadSingle();
+			VerticalModuleSize = reader.ReadSingle();
+			ApplyModuleRatio = reader.ReadBoolean();
 		}
 	}
 }

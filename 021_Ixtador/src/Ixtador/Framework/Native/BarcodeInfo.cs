@@ -16,6 +16,14 @@ namespace Ixtador.Framework.Native
     public BarcodeHatchStyle HatchStyle;
     public int SpaceWidth;
     public int DisplayReadableText;
+    public uint ForegroundColor;
+    public uint ReadableTextColor;
+    public uint BackgroundColor;
+    public uint BarColor;
+    public uint ModuleColor;
+    public int Rotation;
+    public int SizingMode;
+    public int GapPoints;
   }
 
   /// <summary>
@@ -24,7 +32,11 @@ namespace Ixtador.Framework.Native
   [StructLayout(LayoutKind.Sequential)]
   public class DataMatrixBarcodeInfo : BarcodeInfo
   {
+    public int Size;
     public int EnableAngles;
+    public int DataFormatMode;
+    public int CirclesGapPoints;
+    public int DotGapPoints;
   }
 
   /// <summary>
@@ -33,6 +45,14 @@ namespace Ixtador.Framework.Native
   [StructLayout(LayoutKind.Sequential)]
   public class QRCodeInfo : BarcodeInfo
   {
+    public int Version;
+    public int ECCMode;
+    public int EncodeMode;
+    public int EncodeModeForKanaKanji;
+    public int KanjiSubMode;
+    public int CharacterSet;
+    public int ModuleDataRowCnt;
+    public int ModuleDataColCnt;
   }
 
   /// <summary>
@@ -41,6 +61,15 @@ namespace Ixtador.Framework.Native
   [StructLayout(LayoutKind.Sequential)]
   public class MicroQRCodeInfo : BarcodeInfo
   {
+    public int Version;
+    public int EncodeMode;
+    public int Mask;
+    public int KanjiSubmode;
+    public int AIIdentifier;
+    public int DataProcessor;
+    public int StringEncoding;
+    public int ReadableTextPlacement;
+    public int ReadableTextJustification;
   }
 
   /// <summary>
@@ -49,14 +78,35 @@ namespace Ixtador.Framework.Native
   [StructLayout(LayoutKind.Sequential)]
   public class PDF417BarcodeInfo : BarcodeInfo
   {
+    public int Columns;
+    public int Rows;
+    public int ECCLevel;
+    public int StringEncoding;
+    public int ReadingDirectionOption;
+    public string ByteCompactionFileName;
+    public float HorizontalScalingFactor;
+    public float VerticalScalingFactor;
+    public float HorizontalModuleSize;
+    public float VerticalModuleSize;
+    public bool ApplyModuleRatio;
   }
 
   /// <summary>
   /// The information block of a Macro PDF417 barcode.
   /// </summary>
   [StructLayout(LayoutKind.Sequential)]
-  public class MacroPDF417BarcodeInfo : BarcodeInfo
+  public class MacroPDF417BarcodeInfo : PDF417BarcodeInfo
   {
+    public int SegmentIndex;
+    public int FileIDValue;
+    public string FileNameValue;
+    public string SenderValue;
+    public string AddresseeValue;
+    public int FileSize;
+    public int TimeStamp;
+    public int ChecksumValue;
+    public string OptionalDataFile;
+    public bool Segmented;
   }
 
   /// <summary>

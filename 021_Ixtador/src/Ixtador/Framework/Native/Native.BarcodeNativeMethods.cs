@@ -124,7 +124,7 @@ namespace Ixtador.Framework.Native
         // not call InitBarcode.
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         DataMatrixBarcodeInfo structure = new DataMatrixBarcodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(dataMatrixSettings.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(dataMatrixSettings.Text);
         // Two bytes per char because the buffer holds the UTF-16 chars copied below, NUL included.
         // For a 96-char array that is 192 bytes.
         IntPtr num1 = Marshal.AllocHGlobal(valueChars.Length * 2);
@@ -190,7 +190,7 @@ namespace Ixtador.Framework.Native
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         DataMatrixBarcodeInfo structure = new DataMatrixBarcodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(semiT70516Settings.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(semiT70516Settings.Text);
         IntPtr num3 = Marshal.AllocHGlobal(valueChars.Length * 2);
         Marshal.Copy(valueChars, 0, num3, valueChars.Length);
         structure.value = num3;
@@ -240,7 +240,7 @@ namespace Ixtador.Framework.Native
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         QRCodeInfo structure = new QRCodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(qrCodeSettings.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(qrCodeSettings.Text);
         IntPtr num5 = Marshal.AllocHGlobal(valueChars.Length * 2);
         Marshal.Copy(valueChars, 0, num5, valueChars.Length);
         structure.value = num5;
@@ -295,7 +295,7 @@ namespace Ixtador.Framework.Native
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         MicroQRCodeInfo structure = new MicroQRCodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(microQrCodeSettings.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(microQrCodeSettings.Text);
         IntPtr num7 = Marshal.AllocHGlobal(valueChars.Length * 2);
         Marshal.Copy(valueChars, 0, num7, valueChars.Length);
         structure.value = num7;
@@ -350,7 +350,7 @@ namespace Ixtador.Framework.Native
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         PDF417BarcodeInfo structure = new PDF417BarcodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(pdF417BarcodeSetting.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(pdF417BarcodeSetting.Text);
         IntPtr num9 = Marshal.AllocHGlobal(valueChars.Length * 2);
         Marshal.Copy(valueChars, 0, num9, valueChars.Length);
         structure.value = num9;
@@ -409,7 +409,7 @@ namespace Ixtador.Framework.Native
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         MacroPDF417BarcodeInfo structure = new MacroPDF417BarcodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(pdF417BarcodeSetting.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(pdF417BarcodeSetting.Text);
         IntPtr num11 = Marshal.AllocHGlobal(valueChars.Length * 2);
         Marshal.Copy(valueChars, 0, num11, valueChars.Length);
         structure.value = num11;
@@ -481,7 +481,7 @@ namespace Ixtador.Framework.Native
         IntPtr linearBarcodeData = barcodeSettings1.ToLinearBarcodeData();
         if (linearBarcodeData != IntPtr.Zero)
         {
-          char[] valueChars = BarcodeNativeMethods.GetValueChars(barcodeSettings1.BarcodeValue);
+          char[] valueChars = BarcodeNativeMethods.GetValueChars(barcodeSettings1.Text);
           IntPtr num = Marshal.AllocHGlobal(valueChars.Length * 2);
           Marshal.Copy(valueChars, 0, num, valueChars.Length);
           // The handle is created only after the input buffers exist, and no InitBarcode call is
@@ -559,7 +559,7 @@ namespace Ixtador.Framework.Native
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         DataMatrixBarcodeInfo structure = new DataMatrixBarcodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(dataMatrixSettings.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(dataMatrixSettings.Text);
         IntPtr num1 = Marshal.AllocHGlobal(valueChars.Length * 2);
         Marshal.Copy(valueChars, 0, num1, valueChars.Length);
         structure.value = num1;
@@ -609,7 +609,7 @@ namespace Ixtador.Framework.Native
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         QRCodeInfo structure = new QRCodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(qrCodeSettings.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(qrCodeSettings.Text);
         IntPtr num3 = Marshal.AllocHGlobal(valueChars.Length * 2);
         Marshal.Copy(valueChars, 0, num3, valueChars.Length);
         structure.value = num3;
@@ -663,7 +663,7 @@ namespace Ixtador.Framework.Native
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         MicroQRCodeInfo structure = new MicroQRCodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(microQrCodeSettings.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(microQrCodeSettings.Text);
         IntPtr num5 = Marshal.AllocHGlobal(valueChars.Length * 2);
         Marshal.Copy(valueChars, 0, num5, valueChars.Length);
         structure.value = num5;
@@ -718,7 +718,7 @@ namespace Ixtador.Framework.Native
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         PDF417BarcodeInfo structure = new PDF417BarcodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(pdF417BarcodeSetting.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(pdF417BarcodeSetting.Text);
         IntPtr num7 = Marshal.AllocHGlobal(valueChars.Length * 2);
         Marshal.Copy(valueChars, 0, num7, valueChars.Length);
         structure.value = num7;
@@ -775,7 +775,7 @@ namespace Ixtador.Framework.Native
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
         BarcodeNativeMethods.InitBarcode(barcodeHandle, 300.0);
         MacroPDF417BarcodeInfo structure = new MacroPDF417BarcodeInfo();
-        char[] valueChars = BarcodeNativeMethods.GetValueChars(pdF417BarcodeSetting.BarcodeValue);
+        char[] valueChars = BarcodeNativeMethods.GetValueChars(pdF417BarcodeSetting.Text);
         IntPtr num9 = Marshal.AllocHGlobal(valueChars.Length * 2);
         Marshal.Copy(valueChars, 0, num9, valueChars.Length);
         structure.value = num9;
@@ -842,7 +842,7 @@ namespace Ixtador.Framework.Native
         IntPtr linearBarcodeData = barcodeSettings1.ToLinearBarcodeData();
         if (linearBarcodeData != IntPtr.Zero)
         {
-          char[] valueChars = BarcodeNativeMethods.GetValueChars(barcodeSettings1.BarcodeValue);
+          char[] valueChars = BarcodeNativeMethods.GetValueChars(barcodeSettings1.Text);
           IntPtr num = Marshal.AllocHGlobal(valueChars.Length * 2);
           Marshal.Copy(valueChars, 0, num, valueChars.Length);
           IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
@@ -911,13 +911,13 @@ namespace Ixtador.Framework.Native
       DataMatrixSettings settings,
       DataMatrixBarcodeInfo dataMatrixBarcodeInfo)
     {
-      switch (settings.HatchDisplayPattern.BarcodeHatchPatternType)
+      switch (settings.HatchPattern.BarcodeHatchPatternType)
       {
         case BarcodeHatchPatternType.Dot:
           dataMatrixBarcodeInfo.HatchStyle = BarcodeHatchStyle.Dot;
           break;
         case BarcodeHatchPatternType.Line:
-          LineBarcodeHatchPattern displayPattern = settings.HatchDisplayPattern as LineBarcodeHatchPattern;
+          LineBarcodeHatchPattern displayPattern = settings.HatchPattern as LineBarcodeHatchPattern;
           // Line styles for Data Matrix: no start and no end gives Line_1 or Line_5, end only
           // gives Line_2 or Line_6, start only gives Line_3 or Line_7, and both gives Line_4 or
           // Line_8. The higher number in each pair is used when UseSpacing is set.
@@ -956,22 +956,22 @@ namespace Ixtador.Framework.Native
             dataMatrixBarcodeInfo.HatchStyle = BarcodeHatchStyle.Line_1;
           // Every line variant takes its gap points from the same pattern, whichever style was
           // chosen.
-          dataMatrixBarcodeInfo.GapPoints = (settings.HatchDisplayPattern as LineBarcodeHatchPattern).ToGapPoints();
+          dataMatrixBarcodeInfo.GapPoints = (settings.HatchPattern as LineBarcodeHatchPattern).ToGapPoints();
           break;
         case BarcodeHatchPatternType.Helix:
           dataMatrixBarcodeInfo.HatchStyle = BarcodeHatchStyle.Helix;
-          dataMatrixBarcodeInfo.GapPoints = (settings.HatchDisplayPattern as HelixBarcodeHatchPattern).ToGapPoints();
+          dataMatrixBarcodeInfo.GapPoints = (settings.HatchPattern as HelixBarcodeHatchPattern).ToGapPoints();
           break;
         case BarcodeHatchPatternType.Circle:
           dataMatrixBarcodeInfo.HatchStyle = BarcodeHatchStyle.Circle;
           // Circle patterns fill CirclesGapPoints, not GapPoints. Dot-circle fills both the circle
           // and the dot gap arrays.
-          dataMatrixBarcodeInfo.CirclesGapPoints = (settings.HatchDisplayPattern as CircleBarcodeHatchPattern).ToGapPoints();
+          dataMatrixBarcodeInfo.CirclesGapPoints = (settings.HatchPattern as CircleBarcodeHatchPattern).ToGapPoints();
           break;
         case BarcodeHatchPatternType.DotCircle:
           dataMatrixBarcodeInfo.HatchStyle = BarcodeHatchStyle.Dot_Circle;
-          dataMatrixBarcodeInfo.CirclesGapPoints = (settings.HatchDisplayPattern as DotCircleBarcodeHatchPattern).ToCircleGapPoints();
-          dataMatrixBarcodeInfo.DotGapPoints = (settings.HatchDisplayPattern as DotCircleBarcodeHatchPattern).ToDotGapPoints();
+          dataMatrixBarcodeInfo.CirclesGapPoints = (settings.HatchPattern as DotCircleBarcodeHatchPattern).ToCircleGapPoints();
+          dataMatrixBarcodeInfo.DotGapPoints = (settings.HatchPattern as DotCircleBarcodeHatchPattern).ToDotGapPoints();
           break;
       }
     }
@@ -984,13 +984,13 @@ namespace Ixtador.Framework.Native
       QRCodeSettings settings,
       QRCodeInfo qrCodeInfo)
     {
-      switch (settings.HatchDisplayPattern.BarcodeHatchPatternType)
+      switch (settings.HatchPattern.BarcodeHatchPatternType)
       {
         case BarcodeHatchPatternType.Dot:
           qrCodeInfo.HatchStyle = BarcodeHatchStyle.Dot;
           break;
         case BarcodeHatchPatternType.Line:
-          LineBarcodeHatchPattern displayPattern = settings.HatchDisplayPattern as LineBarcodeHatchPattern;
+          LineBarcodeHatchPattern displayPattern = settings.HatchPattern as LineBarcodeHatchPattern;
           if (displayPattern.StartPoint)
           {
             if (displayPattern.EndPoint)
@@ -1022,11 +1022,11 @@ namespace Ixtador.Framework.Native
             qrCodeInfo.HatchStyle = BarcodeHatchStyle.Line_5;
           else
             qrCodeInfo.HatchStyle = BarcodeHatchStyle.Line_1;
-          qrCodeInfo.GapPoints = (settings.HatchDisplayPattern as LineBarcodeHatchPattern).ToGapPoints();
+          qrCodeInfo.GapPoints = (settings.HatchPattern as LineBarcodeHatchPattern).ToGapPoints();
           break;
         case BarcodeHatchPatternType.Helix:
           qrCodeInfo.HatchStyle = BarcodeHatchStyle.Helix;
-          qrCodeInfo.GapPoints = (settings.HatchDisplayPattern as HelixBarcodeHatchPattern).ToGapPoints();
+          qrCodeInfo.GapPoints = (settings.HatchPattern as HelixBarcodeHatchPattern).ToGapPoints();
           break;
       }
     }
@@ -1038,13 +1038,13 @@ namespace Ixtador.Framework.Native
       MicroQRCodeSettings settings,
       MicroQRCodeInfo qrCodeInfo)
     {
-      switch (settings.HatchDisplayPattern.BarcodeHatchPatternType)
+      switch (settings.HatchPattern.BarcodeHatchPatternType)
       {
         case BarcodeHatchPatternType.Dot:
           qrCodeInfo.HatchStyle = BarcodeHatchStyle.Dot;
           break;
         case BarcodeHatchPatternType.Line:
-          LineBarcodeHatchPattern displayPattern = settings.HatchDisplayPattern as LineBarcodeHatchPattern;
+          LineBarcodeHatchPattern displayPattern = settings.HatchPattern as LineBarcodeHatchPattern;
           if (displayPattern.StartPoint)
           {
             if (displayPattern.EndPoint)
@@ -1076,11 +1076,11 @@ namespace Ixtador.Framework.Native
             qrCodeInfo.HatchStyle = BarcodeHatchStyle.Line_5;
           else
             qrCodeInfo.HatchStyle = BarcodeHatchStyle.Line_1;
-          qrCodeInfo.GapPoints = (settings.HatchDisplayPattern as LineBarcodeHatchPattern).ToGapPoints();
+          qrCodeInfo.GapPoints = (settings.HatchPattern as LineBarcodeHatchPattern).ToGapPoints();
           break;
         case BarcodeHatchPatternType.Helix:
           qrCodeInfo.HatchStyle = BarcodeHatchStyle.Helix;
-          qrCodeInfo.GapPoints = (settings.HatchDisplayPattern as HelixBarcodeHatchPattern).ToGapPoints();
+          qrCodeInfo.GapPoints = (settings.HatchPattern as HelixBarcodeHatchPattern).ToGapPoints();
           break;
       }
     }
@@ -1092,7 +1092,7 @@ namespace Ixtador.Framework.Native
       PDF417BarcodeSetting settings,
       PDF417BarcodeInfo pdf417Info)
     {
-      switch (settings.HatchDisplayPattern.BarcodeHatchPatternType)
+      switch (settings.HatchPattern.BarcodeHatchPatternType)
       {
         case BarcodeHatchPatternType.Dot:
           pdf417Info.HatchStyle = BarcodeHatchStyle.Dot;
@@ -1100,22 +1100,22 @@ namespace Ixtador.Framework.Native
         case BarcodeHatchPatternType.Line:
           // Start and end pick the style: neither gives Line_1, end only Line_2, start only
           // Line_3, and both Line_4.
-          if ((settings.HatchDisplayPattern as LineBarcodeHatchPattern).StartPoint)
+          if ((settings.HatchPattern as LineBarcodeHatchPattern).StartPoint)
           {
-            if ((settings.HatchDisplayPattern as LineBarcodeHatchPattern).EndPoint)
+            if ((settings.HatchPattern as LineBarcodeHatchPattern).EndPoint)
               pdf417Info.HatchStyle = BarcodeHatchStyle.Line_4;
             else
               pdf417Info.HatchStyle = BarcodeHatchStyle.Line_3;
           }
-          else if ((settings.HatchDisplayPattern as LineBarcodeHatchPattern).EndPoint)
+          else if ((settings.HatchPattern as LineBarcodeHatchPattern).EndPoint)
             pdf417Info.HatchStyle = BarcodeHatchStyle.Line_2;
           else
             pdf417Info.HatchStyle = BarcodeHatchStyle.Line_1;
-          pdf417Info.GapPoints = (settings.HatchDisplayPattern as LineBarcodeHatchPattern).ToGapPoints();
+          pdf417Info.GapPoints = (settings.HatchPattern as LineBarcodeHatchPattern).ToGapPoints();
           break;
         case BarcodeHatchPatternType.Helix:
           pdf417Info.HatchStyle = BarcodeHatchStyle.Helix;
-          pdf417Info.GapPoints = (settings.HatchDisplayPattern as HelixBarcodeHatchPattern).ToGapPoints();
+          pdf417Info.GapPoints = (settings.HatchPattern as HelixBarcodeHatchPattern).ToGapPoints();
           break;
       }
     }
@@ -1127,28 +1127,28 @@ namespace Ixtador.Framework.Native
       MacroPDF417BarcodeSetting settings,
       MacroPDF417BarcodeInfo macroPdf417Info)
     {
-      switch (settings.HatchDisplayPattern.BarcodeHatchPatternType)
+      switch (settings.HatchPattern.BarcodeHatchPatternType)
       {
         case BarcodeHatchPatternType.Dot:
           macroPdf417Info.HatchStyle = BarcodeHatchStyle.Dot;
           break;
         case BarcodeHatchPatternType.Line:
-          if ((settings.HatchDisplayPattern as LineBarcodeHatchPattern).StartPoint)
+          if ((settings.HatchPattern as LineBarcodeHatchPattern).StartPoint)
           {
-            if ((settings.HatchDisplayPattern as LineBarcodeHatchPattern).EndPoint)
+            if ((settings.HatchPattern as LineBarcodeHatchPattern).EndPoint)
               macroPdf417Info.HatchStyle = BarcodeHatchStyle.Line_4;
             else
               macroPdf417Info.HatchStyle = BarcodeHatchStyle.Line_3;
           }
-          else if ((settings.HatchDisplayPattern as LineBarcodeHatchPattern).EndPoint)
+          else if ((settings.HatchPattern as LineBarcodeHatchPattern).EndPoint)
             macroPdf417Info.HatchStyle = BarcodeHatchStyle.Line_2;
           else
             macroPdf417Info.HatchStyle = BarcodeHatchStyle.Line_1;
-          macroPdf417Info.GapPoints = (settings.HatchDisplayPattern as LineBarcodeHatchPattern).ToGapPoints();
+          macroPdf417Info.GapPoints = (settings.HatchPattern as LineBarcodeHatchPattern).ToGapPoints();
           break;
         case BarcodeHatchPatternType.Helix:
           macroPdf417Info.HatchStyle = BarcodeHatchStyle.Helix;
-          macroPdf417Info.GapPoints = (settings.HatchDisplayPattern as HelixBarcodeHatchPattern).ToGapPoints();
+          macroPdf417Info.GapPoints = (settings.HatchPattern as HelixBarcodeHatchPattern).ToGapPoints();
           break;
       }
     }
