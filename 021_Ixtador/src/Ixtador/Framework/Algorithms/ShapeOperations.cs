@@ -199,7 +199,7 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static IxtadorPoint startpoint(IxtadorPath shape, int i)
         {
-            IxtadorPoint sp = Ixtador.Framework.Floats.FloatCollectionFactory.IxtadorPointFactory.GetNew();
+            IxtadorPoint sp = IxtadorPointFactory.GetNew();
             if (i == 0)
             {
                 sp.Assign(shape.StartPoint);
