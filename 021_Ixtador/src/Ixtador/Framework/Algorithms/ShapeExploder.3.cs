@@ -1,5 +1,4 @@
 using Ixtador.Framework.Barcode;
-using Ixtador.Framework.Extensions;
 using Ixtador.Framework;
 using Ixtador.Framework.Interfaces;
 using Ixtador.Framework.Shapes;
@@ -985,6 +984,7 @@ namespace Ixtador.Framework.Algorithms
             
             return true;
         }
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
         private static bool ExplodeGroup(IxtadorGroup groupToExplode,
                                          ShapeExplodeResult result,
                                          float estimatedEllipseElementLenght,
@@ -1011,6 +1011,8 @@ namespace Ixtador.Framework.Algorithms
             
             return true;
         }
+#endif
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
         private static bool ExplodeRectangularArray(IxtadorRectangularArray rectangularArrayToExplode,
                                                     ShapeExplodeResult result,
                                                     float estimatedEllipseElementLenght,
@@ -1036,6 +1038,8 @@ namespace Ixtador.Framework.Algorithms
 
             return true;
         }
+#endif
+#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
         private static bool ExplodePolarArray(IxtadorPolarArray polarArrayToExplode,
                                               ShapeExplodeResult result,
                                               float estimatedEllipseElementLenght,
@@ -1061,6 +1065,7 @@ namespace Ixtador.Framework.Algorithms
 
             return true;
         }
+#endif
         
         private static bool ExplodeHachure(IxtadorHatch hachureToExplode,
                                            ShapeExplodeResult result,

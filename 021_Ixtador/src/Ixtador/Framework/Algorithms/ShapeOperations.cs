@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Ixtador.Framework.Core.Resximporter;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Core;
 using Ixtador.Framework.Floats;
 
 namespace Ixtador.Framework.Algorithms
@@ -201,7 +199,7 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static IxtadorPoint startpoint(IxtadorPath shape, int i)
         {
-            IxtadorPoint sp = Ixtador.Framework.Floats.FloatCollectionFactory.IxtadorPointFactory.GetNew();
+            IxtadorPoint sp = IxtadorPointFactory.GetNew();
             if (i == 0)
             {
                 sp.Assign(shape.StartPoint);
