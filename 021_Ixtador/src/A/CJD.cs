@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Ixtador.Framework;
 using System.Drawing;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Hatching;
