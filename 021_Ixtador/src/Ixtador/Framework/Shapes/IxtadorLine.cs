@@ -38,11 +38,11 @@ namespace Ixtador.Framework.Shapes
         {
             switch (lineShapeSubType)
             {
-                case StrokePatternType.SolidLine:
+                case StrokePatternType.Solid:
                     this.LineStrokeSettings = new SolidStrokeSettings();
                     break;
 
-                case StrokePatternType.DashLine:
+                case StrokePatternType.Dash:
                     this.LineStrokeSettings = new DashStrokeSettings();
                     break;
             }
@@ -70,9 +70,9 @@ namespace Ixtador.Framework.Shapes
         {
             get
             {
-                StrokePatternType type = StrokePatternType.SolidLine;
+                StrokePatternType type = StrokePatternType.Solid;
                 if (LineStrokeSettings != null)
-                    type = LineStrokeSettings.StrokePatternType;
+                    type = LineStrokeSettings.PatternType;
                 return type;
             }
         }
@@ -93,10 +93,10 @@ namespace Ixtador.Framework.Shapes
 
             if ((LineStrokeSettings != null) && (m_Shape.LineStrokeSettings != null))
             {
-                if (LineStrokeSettings.StrokePatternType ==
-                            m_Shape.LineStrokeSettings.StrokePatternType)
+                if (LineStrokeSettings.PatternType ==
+                            m_Shape.LineStrokeSettings.PatternType)
                 {
-                    LineStrokeSettings.CopySettings(m_Shape.LineStrokeSettings);
+                    LineStrokeSettings.CopyStrokeSettings(m_Shape.LineStrokeSettings);
                 }
             }
         }
@@ -141,7 +141,7 @@ namespace Ixtador.Framework.Shapes
             {
                 IxtadorBinaryIO.WriteBool(writer, true);
                 IxtadorBinaryIO.WriteInt(writer,
-                            (int)LineStrokeSettings.StrokePatternType);
+                            (int)LineStrokeSettings.PatternType);
                 ((IBinarySerializable)LineStrokeSettings).Serialize(writer,
                                                         serializeVersion);
             }
@@ -181,11 +181,11 @@ namespace Ixtador.Framework.Shapes
                         (StrokePatternType)IxtadorBinaryIO.ReadInt(reader);
                     switch (lineShapeSubType)
                     {
-                        case StrokePatternType.SolidLine:
+                        case StrokePatternType.Solid:
                             this.LineStrokeSettings = new SolidStrokeSettings();
                             break;
 
-                        case StrokePatternType.DashLine:
+                        case StrokePatternType.Dash:
                             this.LineStrokeSettings = new DashStrokeSettings();
                             break;
                     }

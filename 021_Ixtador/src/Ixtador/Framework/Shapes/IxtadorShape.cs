@@ -36,10 +36,10 @@ namespace Ixtador.Framework.Shapes
 
 		protected IxtadorShape ()
 		{
-			shapeID           = Ixtador.Framework.IxtadorShapeIdentifer.GetShapeId ();
-			color             = ColorExtender.CreateArgb (1, 255, 0, 0);
+			shapeID           = Ixtador.Framework.Factory.IdFactory.GetUniqueId ();
+			color             = IxtadorColor.FromArgb (1, 255, 0, 0);
 
-			referencePosition = ReferencePositionStyle.Center;
+			referencePosition = ReferencePositionStyle.CenterMiddle;
 		}
 
 		private int trackingId = -1;
@@ -187,7 +187,7 @@ namespace Ixtador.Framework.Shapes
 			Manipulator       = sourceShape.Manipulator;
 			if (sourceShape.Extender != null)
 			{
-				Extender      = sourceShape.Extender.GetCopyOfExtender();
+				Extender      = sourceShape.Extender.Clone();
 			}
 			else
 			{
@@ -201,7 +201,7 @@ namespace Ixtador.Framework.Shapes
 
 		public virtual void RenewShapeId ()
 		{
-			shapeID = IxtadorShapeIdentifer.GetShapeId ();
+			shapeID = Ixtador.Framework.Factory.IdFactory.GetUniqueId ();
 		}
 
 		/// <summary>
@@ -228,7 +228,7 @@ namespace Ixtador.Framework.Shapes
 
 		public IxtadorShape Clone ()
 		{
-			IxtadorShape result = Manipulator.CloneShape (this);
+			IxtadorShape result = Manipulator.Clone (this);
 			result.TrackingId = TrackingId;
 
 			return result;
@@ -236,42 +236,42 @@ namespace Ixtador.Framework.Shapes
 
 		public void Move (float dx, float dy)
 		{
-			Manipulator.MoveShape (this, dx, dy);
+			Manipulator.Move (this, dx, dy);
 		}
 
 		public void Rotate (float angle)
 		{
-			Manipulator.RotateShape (this, angle);
+			Manipulator.Rotate (this, angle);
 		}
 
 		public void Rotate (float angle, IxtadorPoint refPoint)
 		{
-			Manipulator.RotateShape (this, angle, refPoint);
+			Manipulator.Rotate (this, angle, refPoint);
 		}
 
 		public void Scale (float scaleFactor)
 		{
-			Manipulator.ScaleShape (this, scaleFactor);
+			Manipulator.Scale (this, scaleFactor);
 		}
 
 		public void Scale (float scaleX, float scaleY)
 		{
-			Manipulator.ScaleShape (this, scaleX, scaleY);
+			Manipulator.Scale (this, scaleX, scaleY);
 		}
 
 		public void Scale (float scaleX, float scaleY, IxtadorPoint refPoint)
 		{
-			Manipulator.ScaleShape (this, scaleX, scaleY, refPoint);
+			Manipulator.Scale (this, scaleX, scaleY, refPoint);
 		}
 
 		public void Scale (float scaleX, float scaleY, IxtadorRectangle shapeBoundary, IxtadorPoint refPoint)
 		{
-			Manipulator.ScaleShape (this, scaleX, scaleY, shapeBoundary, refPoint);
+			Manipulator.Scale (this, scaleX, scaleY, shapeBoundary, refPoint);
 		}
 
 		public IxtadorShape Transform (float a, float b, float c, float d, float xShift, float yShift)
 		{
-			return Manipulator.TransformShapeAffinely (this, a, b, c, d, xShift, yShift);
+			return Manipulator.Transform (this, a, b, c, d, xShift, yShift);
 		}
 
 		public bool IsPointOnTheShape (IxtadorPoint point)
@@ -311,32 +311,32 @@ namespace Ixtador.Framework.Shapes
 
 		public bool BoundaryMinimumX (ref float minimumX)
 		{
-			return Manipulator.Boundary_MinimumX_Of_Shape (this, ref minimumX);
+			return Manipulator.BoundaryMinimumX (this, ref minimumX);
 		}
 
 		public bool BoundaryMinimumY (ref float minimumY)
 		{
-			return Manipulator.Boundary_MinimumY_Of_Shape (this, ref minimumY);
+			return Manipulator.BoundaryMinimumY (this, ref minimumY);
 		}
 
 		public bool BoundaryMaximumX (ref float maximumX)
 		{
-			return Manipulator.Boundary_MaximumX_Of_Shape (this, ref maximumX);
+			return Manipulator.BoundaryMaximumX (this, ref maximumX);
 		}
 
 		public bool BoundaryMaximumY (ref float maximumY)
 		{
-			return Manipulator.Boundary_MaximumY_Of_Shape (this, ref maximumY);
+			return Manipulator.BoundaryMaximumY (this, ref maximumY);
 		}
 
 		public bool BoundaryLowerLeftCorner (IxtadorPoint lowerLeftCorner)
 		{
-			return Manipulator.LowerLeftCornerOfShapeBoundary (this, lowerLeftCorner);
+			return Manipulator.BoundaryLowerLeftCorner (this, lowerLeftCorner);
 		}
 
 		public bool BoundaryUpperRightCorner (IxtadorPoint upperRightCorner)
 		{
-			return Manipulator.UpperRightCornerOfShapeBoundary (this, upperRightCorner);
+			return Manipulator.BoundaryUpperRightCorner (this, upperRightCorner);
 		}
 
 		public bool Boundary (IxtadorRectangle shapeBoundary)
@@ -346,12 +346,12 @@ namespace Ixtador.Framework.Shapes
 
 		public bool BoundaryWidth (ref float width)
 		{
-			return Manipulator.Width_Of_Shape_Boundary (this, ref width);
+			return Manipulator.BoundaryWidth (this, ref width);
 		}
 
 		public bool BoundaryHeight (ref float height)
 		{
-			return Manipulator.Height_Of_Shape_Boundary (this, ref height);
+			return Manipulator.BoundaryHeight (this, ref height);
 		}
 
 		#region Implementation of IBinarySerializable
@@ -366,7 +366,7 @@ namespace Ixtador.Framework.Shapes
 
 			if (shapeManipulator == null)
 			{
-				writer.Write ((int) IxtadorManipulatorType.NoManipulator);
+				writer.Write ((int) IxtadorManipulatorType.None);
 			}
 			else
 			{
@@ -408,19 +408,19 @@ namespace Ixtador.Framework.Shapes
 
 			if (deserializeVersion < 3.4f)
 			{
-				color |= ColorExtender.CreateArgb (1, 0, 0, 0);
+				color |= IxtadorColor.FromArgb (1, 0, 0, 0);
 			}
 
 			thickness    = reader.ReadSingle ();
 
 			IxtadorManipulatorType manipType = (IxtadorManipulatorType) reader.ReadInt32 ();
-			Manipulator = ShapeManipulatorFactory.CreateManipulator (manipType);
+			Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator (manipType);
 
 			if (reader.ReadBoolean ())
 			{
 				if (shapeExtender == null)
 				{
-					shapeExtender = PropertyExtenderFactory.CreatePropertyExtender ();
+					shapeExtender = new PropertyExtender ();
 				}
 
 				shapeExtender.Deserialize (reader, deserializeVersion);
