@@ -51,7 +51,7 @@ public class Ixtador3DFace : IxtadorShape, IBinarySerializable
 		}
 	}
 
-	public override IxtadorShapeType ShapeType => IxtadorShapeType.Face3d;
+	public override IxtadorShapeType ShapeType => IxtadorShapeType.ThreeDFace;
 
 	public Ixtador3DFace()
 	{
@@ -72,7 +72,7 @@ public class Ixtador3DFace : IxtadorShape, IBinarySerializable
 
 	public override string ToString()
 	{
-		return StringHelper.ConcatAll("P1=[", m_firstCornerPoint.ToString(), "];P2=[", m_secondCornerPoint.ToString(), "];P3=[", m_thirdCornerPoint.ToString(), "]");
+		return string.Concat("P1=[", m_firstCornerPoint.ToString(), "];P2=[", m_secondCornerPoint.ToString(), "];P3=[", m_thirdCornerPoint.ToString(), "]");
 	}
 
 	public override void Serialize(BinaryWriter writer, float serializeVersion)

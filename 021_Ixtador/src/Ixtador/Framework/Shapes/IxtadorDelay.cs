@@ -104,6 +104,8 @@ namespace Ixtador.Framework.Shapes
             }
         }
 
+        private int TriggerType { get; set; }
+
         private IxtadorPoint m_endPoint
         {
             get;

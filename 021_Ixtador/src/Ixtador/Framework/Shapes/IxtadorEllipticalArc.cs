@@ -53,6 +53,8 @@ namespace Ixtador.Framework.Shapes
             set { axisAngle = value; }
         }
 
+        public StrokeSettings StrokeSettings { get; set; }
+
         public IxtadorPoint CenterPoint
         {
             get { return centerPt; }

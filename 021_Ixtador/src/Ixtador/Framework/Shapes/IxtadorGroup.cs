@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.Shapes;
 
@@ -120,7 +121,7 @@ namespace Ixtador.Framework.Shapes
             for (int i = 0; i < shapeCount; i++)
             {
                 IxtadorShape shape =
-                    IxtadorShapeFactory.CreateShape(
+                    ShapeFactory.CreateShape(
                                     (IxtadorShapeType)IxtadorBinaryIO.ReadInt(reader));
                 if (shape == null)
                 {

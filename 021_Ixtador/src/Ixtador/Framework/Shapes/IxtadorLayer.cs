@@ -4,6 +4,7 @@ namespace Ixtador.Framework.Shapes
     using System.Collections.Generic;
     using System.IO;
     using Ixtador.Framework.Algorithms;
+    using Ixtador.Framework.Factory;
     using Ixtador.Framework.Serialize;
 
     using SflLayerFlag = Ixtador.Framework.Shapes.IxtadorLayerFlags;
@@ -42,7 +43,7 @@ namespace Ixtador.Framework.Shapes
         {
             layerShapes = new PagedList<IxtadorShape>();
 
-            uid = IdGenerator.GenerateInt32();
+            uid = Ixtador.Framework.Factory.IdFactory.GetUniqueId();
         }
 
         /// <summary>
@@ -161,7 +162,7 @@ namespace Ixtador.Framework.Shapes
                 // if that type wrote no data of its own.
                 IxtadorShapeType type = (IxtadorShapeType)reader.ReadInt32();
 
-                IxtadorShape shape = IxtadorShapeFactory.Create(type);
+                IxtadorShape shape = ShapeFactory.CreateShape(type);
 
                 if (shape != null)
                 {
@@ -178,7 +179,7 @@ namespace Ixtador.Framework.Shapes
             // Flag that says whether extender data follows.
             if (reader.ReadBoolean())
             {
-                layerExtender = new LayerExtender();
+                layerExtender = new PropertyExtender();
                 layerExtender.Deserialize(reader, deserializeVersion);
             }
         }
@@ -205,7 +206,7 @@ namespace Ixtador.Framework.Shapes
                 {
                     IxtadorShapeType type = (IxtadorShapeType)reader.ReadInt32();
 
-                    IxtadorShape shape = IxtadorShapeFactory.Create(type);
+                    IxtadorShape shape = ShapeFactory.CreateShape(type);
 
                     if (shape != null)
                     {
@@ -236,7 +237,7 @@ namespace Ixtador.Framework.Shapes
                 {
                     IxtadorShapeType type = (IxtadorShapeType)reader.ReadInt32();
 
-                    IxtadorShape shape = IxtadorShapeFactory.Create(type);
+                    IxtadorShape shape = ShapeFactory.CreateShape(type);
 
                     if (shape != null)
                     {
@@ -250,7 +251,7 @@ namespace Ixtador.Framework.Shapes
                 }
                 if (reader.ReadBoolean())
                 {
-                    layerExtender = new LayerExtender();
+                    layerExtender = new PropertyExtender();
                     layerExtender.Deserialize(reader, deserializeVersion);
                 }
                 return;
@@ -278,7 +279,7 @@ namespace Ixtador.Framework.Shapes
             {
                 IxtadorShapeType type = (IxtadorShapeType)reader.ReadInt32();
 
-                IxtadorShape shape = IxtadorShapeFactory.Create(type);
+                IxtadorShape shape = ShapeFactory.CreateShape(type);
 
                 if (shape != null)
                 {
@@ -292,7 +293,7 @@ namespace Ixtador.Framework.Shapes
             }
             if(reader.ReadBoolean())
             {
-                layerExtender = new LayerExtender();
+                layerExtender = new PropertyExtender();
                 layerExtender.Deserialize(reader, deserializeVersion);
             }
         }
@@ -319,7 +320,7 @@ namespace Ixtador.Framework.Shapes
                 if (layerShapes[i] == null)
                 {
                     // A null shape is stored as its type code alone, with no data after it.
-                    writer.Write((int)IxtadorShapeType.Unknown);
+                    writer.Write((int)IxtadorShapeType.None);
                     continue;
                 }
                 writer.Write((int)layerShapes[i].ShapeType);
@@ -354,7 +355,7 @@ namespace Ixtador.Framework.Shapes
                 {
                     if (layerShapes[i] == null)
                     {
-                        writer.Write((int)IxtadorShapeType.Unknown);
+                        writer.Write((int)IxtadorShapeType.None);
                         continue;
                     }
                     writer.Write((int)layerShapes[i].ShapeType);
@@ -379,7 +380,7 @@ namespace Ixtador.Framework.Shapes
                 {
                     if (layerShapes[i] == null)
                     {
-                        writer.Write((int)IxtadorShapeType.Unknown);
+                        writer.Write((int)IxtadorShapeType.None);
                         continue;
                     }
                     writer.Write((int)layerShapes[i].ShapeType);
@@ -428,7 +429,7 @@ namespace Ixtador.Framework.Shapes
             {
                 if (layerShapes[i] == null)
                 {
-                    writer.Write((int)IxtadorShapeType.Unknown);
+                    writer.Write((int)IxtadorShapeType.None);
                     continue;
                 }
                 writer.Write((int)layerShapes[i].ShapeType);

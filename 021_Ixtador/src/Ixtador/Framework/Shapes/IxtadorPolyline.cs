@@ -45,7 +45,7 @@ namespace Ixtador.Framework.Shapes
 		{
 			get
 			{
-				return IxtadorShapeType.IxtadorPolyline;
+				return IxtadorShapeType.Polyline;
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace Ixtador.Framework.Shapes
 		{
 			IxtadorPolyline sourcePolyline = (IxtadorPolyline) sourceShape;
 
-			Vertices    = sourcePolyline.Vertices.GetListCopy ();
+			Vertices    = IxtadorPoint.CloneList (sourcePolyline.Vertices);
 			Closed      = sourcePolyline.Closed;
 			Manipulator = sourcePolyline.Manipulator;
 		}

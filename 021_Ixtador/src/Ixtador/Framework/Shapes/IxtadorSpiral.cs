@@ -161,7 +161,7 @@ namespace Ixtador.Framework.Shapes
         /// <value>IxtadorShapeType.IxtadorSpiral</value>
         public override IxtadorShapeType ShapeType
         {
-            get { return IxtadorShapeType.IxtadorSpiral; }
+            get { return IxtadorShapeType.Spiral; }
         }
 
         /// <summary>
@@ -281,7 +281,7 @@ namespace Ixtador.Framework.Shapes
         {
             // The base shape fields come first; Deserialize must read every field in this same
             // order and type.
-            base.Serialize(this, writer, serializeVersion);
+            base.Serialize(writer, serializeVersion);
             centerPoint.Serialize(writer);
             writer.Write(pitch);
             writer.Write(innerRadius);
@@ -301,7 +301,7 @@ namespace Ixtador.Framework.Shapes
         /// <param name="deserializeVersion">The version of the IO.</param>
         public override void Deserialize(System.IO.BinaryReader reader, float deserializeVersion)
         {
-            base.Deserialize(this, reader, deserializeVersion);
+            base.Deserialize(reader, deserializeVersion);
             centerPoint.Deserialize(reader);
             pitch = reader.ReadSingle();
             innerRadius = reader.ReadSingle();

@@ -115,7 +115,7 @@ public class PropertyExtender : IPropertyExtender, IBinarySerializable
 	public void RegisterProperty(string name, object propertyValue)
 	{
 		// Empty and whitespace names are rejected too, not only null.
-		if (StringHelper.IsNullEmptyOrWhiteSpace(name))
+		if (string.IsNullOrWhiteSpace(name))
 		{
 			throw new IxtadorFrameworkArgumentException("name", "can not be null.");
 		}

@@ -27,9 +27,9 @@ public class ShapeCompositeIndexSearcher
 	{
 		compositeIndex = null;
 		bool result = false;
-		for (int i = layerStartIndex; i < refDocument.IxtadorLayers.Count; i++)
+		for (int i = layerStartIndex; i < refDocument.LayerList.Count; i++)
 		{
-			IList<IxtadorShape> documentShapes = refDocument.IxtadorLayers[i].DocumentShapes;
+			IList<IxtadorShape> documentShapes = refDocument.LayerList[i].ShapeList;
 			// Only the layer of the previous match starts at the saved shape index; later layers
 			// start at 0.
 			for (int j = ((i == selectedLayerIndex) ? shapeStartIndex : 0); j < documentShapes.Count; j++)
@@ -58,11 +58,11 @@ public class ShapeCompositeIndexSearcher
 		bool result = false;
 		int num = -1;
 		int num2 = -1;
-		foreach (IxtadorLayer ixtadorLayer in refDocument.IxtadorLayers)
+		foreach (IxtadorLayer ixtadorLayer in refDocument.LayerList)
 		{
 			num++;
 			num2 = -1;
-			foreach (IxtadorShape documentShape in ixtadorLayer.DocumentShapes)
+			foreach (IxtadorShape documentShape in ixtadorLayer.ShapeList)
 			{
 				num2++;
 				if (documentShape == shape)

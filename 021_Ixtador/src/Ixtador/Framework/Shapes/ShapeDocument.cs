@@ -4,6 +4,7 @@ using System.IO;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.Shapes.Associations;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.Shapes
 {
@@ -31,7 +32,7 @@ namespace Ixtador.Framework.Shapes
             // layers.
             units = new Unit(UnitType.Inch);
             layerList.Add(new IxtadorLayer());
-            layerList[0].Name = Ixtador.Framework.Resources.sLayer0;
+            layerList[0].LayerName = Ixtador.Framework.Resources.sLayer0;
             shapeAssociations = new Mediator();
         }
 
@@ -68,7 +69,7 @@ namespace Ixtador.Framework.Shapes
 
                 // The helper fills the rectangle and reports whether a box could be found; null is
                 // returned when it cannot, for example when there are no shapes.
-                if (ShapeDocumentBoundingBox(this, returnBoundingBox))
+                if (ShapeUtil.Boundary(this, returnBoundingBox))
                 {
                     return returnBoundingBox;
                 }
@@ -93,7 +94,7 @@ namespace Ixtador.Framework.Shapes
         {
             layerList.Clear();
             layerList.Add(new IxtadorLayer());
-            layerList[0].Name = Ixtador.Framework.Resources.sLayer0;
+            layerList[0].LayerName = Ixtador.Framework.Resources.sLayer0;
             // Associations refer to shapes by position, so they are cleared with the layers to
             // avoid pointing at shapes that are gone.
             shapeAssociations.Clear();
@@ -180,7 +181,7 @@ namespace Ixtador.Framework.Shapes
         {
             IxtadorRectangle returnBoundingBox = new IxtadorRectangle();
 
-            if (ShapeDocumentBoundingBoxWithoutShapeFlags(this, shapeFlags, returnBoundingBox))
+            if (ShapeUtil.BoundaryWithoutShapeFlags(this, shapeFlags, returnBoundingBox))
             {
                 return returnBoundingBox;
             }
