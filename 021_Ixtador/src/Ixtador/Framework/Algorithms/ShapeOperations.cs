@@ -236,5 +236,25 @@ namespace Ixtador.Framework.Algorithms
             return reverse;
         }
         #endregion
+
+        /// <summary>
+        /// Hands a new shape the manipulator that does its geometry.
+        /// </summary>
+        public static void SetBaseManipulator(IxtadorShape shape, Ixtador.Framework.Shapes.Manipulator.IShapeManipulator manipulator)
+        {
+            shape.Manipulator = manipulator;
+        }
+
+        /// <summary>
+        /// Gives a new shape the default reference position when its reference is measured on its
+        /// bounding box; a null shape (a type no factory makes) is left alone.
+        /// </summary>
+        public static void SetDefaultReferenceMeasurementProperties(IxtadorShape shape, ReferencePositionStyle style, bool hasShapeBoundingBoxReference)
+        {
+            if (shape != null && hasShapeBoundingBoxReference)
+            {
+                shape.SetReferencePointStyle(style, false);
+            }
+        }
     }
 }

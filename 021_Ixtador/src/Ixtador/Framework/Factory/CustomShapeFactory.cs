@@ -1,4 +1,5 @@
 using System;
+using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.Shapes.Associations;
@@ -167,10 +168,10 @@ namespace Ixtador.Framework.Factory
                     // A construction line is a dashed IxtadorLine and uses the plain line
                     // manipulator, not _constructionLineShapeManipulator.
                     case IxtadorShapeType.ConstructionLine:
-                        shape = new IxtadorLine(StrokePatternType.Dashed);
+                        shape = new IxtadorLine(StrokePatternType.Dash);
                         ShapeOperations.SetBaseManipulator(shape, _lineShapeManipulator);
                         break;
-                    case IxtadorShapeType.PolyLine:
+                    case IxtadorShapeType.Polyline:
                         shape = new IxtadorPolyline();
                         ShapeOperations.SetBaseManipulator(shape, _polylineShapeManipulator);
                         break;
@@ -186,7 +187,7 @@ namespace Ixtador.Framework.Factory
                         shape = new IxtadorGroup();
                         ShapeOperations.SetBaseManipulator(shape, _groupShapeManipulator);
                         break;
-                    case IxtadorShapeType.PolarProximityArray:
+                    case IxtadorShapeType.PolarArray:
                         shape = new IxtadorPolarArray();
                         ShapeOperations.SetBaseManipulator(shape, _polarArrayShapeManipulator);
                         break;
@@ -235,19 +236,19 @@ namespace Ixtador.Framework.Factory
                         ShapeOperations.SetBaseManipulator(shape, _heightMapShapeManipulator);
                         break;
                     case IxtadorShapeType.ThreeDFace:
-                        shape = new IxtadorThreeDFace();
+                        shape = new Ixtador3DFace();
                         ShapeOperations.SetBaseManipulator(shape, _3DfaceShapeManipulator);
                         break;
-                    case IxtadorShapeType.Wait:
-                        shape = new IxtadorWait();
+                    case IxtadorShapeType.Delay:
+                        shape = new IxtadorDelay();
                         ShapeOperations.SetBaseManipulator(shape, _delayShapeManipulator);
                         break;
                     case IxtadorShapeType.WaitForIO:
-                        shape = new IxtadorWaitForIo();
+                        shape = new IxtadorWaitForIO();
                         ShapeOperations.SetBaseManipulator(shape, _waitForIOShapeManipulator);
                         break;
-                    case IxtadorShapeType.WriteSinglePort:
-                        shape = new IxtadorWriteSinglePort();
+                    case IxtadorShapeType.WritePort:
+                        shape = new IxtadorWritePort();
                         ShapeOperations.SetBaseManipulator(shape, _writeSingleIOShapeManipulator);
                         break;
                     case IxtadorShapeType.Dot:
@@ -283,82 +284,82 @@ namespace Ixtador.Framework.Factory
                 // is seen by every caller.
                 switch (manipulatorType)
                 {
-                    case IxtadorManipulatorType.DotShapeManipulator:
+                    case IxtadorManipulatorType.Dot:
                         manipulator = _pointShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.DelayShapeManipulator:
+                    case IxtadorManipulatorType.Delay:
                         manipulator = _delayShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.WaitForIOShapeManipulator:
+                    case IxtadorManipulatorType.WaitForIO:
                         manipulator = _waitForIOShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.WriteSinglePortShapeManipulator:
+                    case IxtadorManipulatorType.WritePort:
                         manipulator = _writeSingleIOShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.LineShapeManipulator:
+                    case IxtadorManipulatorType.Line:
                         manipulator = _lineShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.EllipticalArcShapeManipulator:
+                    case IxtadorManipulatorType.EllipticalArc:
                         manipulator = _ellipticalArcShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.EllipseShapeManipulator:
+                    case IxtadorManipulatorType.Ellipse:
                         manipulator = _ellipseShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.CircularArcShapeManipulator:
+                    case IxtadorManipulatorType.CircularArc:
                         manipulator = _circularArcShapeManipulator;
                         break;                        
-                    case IxtadorManipulatorType.CircleShapeManipulator:
+                    case IxtadorManipulatorType.Circle:
                         manipulator = _circleShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.PolylineShapeManipulator:
+                    case IxtadorManipulatorType.Polyline:
                         manipulator = _polylineShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.RegularPolygonManipulator:
+                    case IxtadorManipulatorType.SymmetricPolygon:
                         manipulator = _regularPolygonManipulator;
                         break;
-                    case IxtadorManipulatorType.RectangleShapeManipulator:
+                    case IxtadorManipulatorType.Rectangle:
                         manipulator = _rectangleShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.BarcodeShapeManipulator:
+                    case IxtadorManipulatorType.Barcode:
                         manipulator = _barcodeShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.BezierPathShapeManipulator:
+                    case IxtadorManipulatorType.BezierPath:
                         manipulator = _bezierPathShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.ConstructionLineShapeManipulator:
+                    case IxtadorManipulatorType.ConstructionLine:
                         manipulator = _constructionLineShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.GroupShapeManipulator:
+                    case IxtadorManipulatorType.Group:
                         manipulator = _groupShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.RectangularArrayShapeManipulator:
+                    case IxtadorManipulatorType.RectangularArray:
                         manipulator = _rectArrayShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.PolarArrayShapeManipulator:
+                    case IxtadorManipulatorType.PolarArray:
                         manipulator = _polarArrayShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.PolylineHatchShapeManipulator:
+                    case IxtadorManipulatorType.Hatch:
                         manipulator = _hatchPolylineShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.BitmapShapeManipulator:
+                    case IxtadorManipulatorType.Image:
                         manipulator = _bitmapShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.LogoShapeManipulator:
+                    case IxtadorManipulatorType.Logo:
                         manipulator = _logoShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.PenShapeManipulator:
+                    case IxtadorManipulatorType.Path:
                         manipulator = _penShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.PathTextShapeManipulator:
+                    case IxtadorManipulatorType.PathText:
                         manipulator = _pathTextShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.SimpleTextShapeManipulator:
+                    case IxtadorManipulatorType.SimpleText:
                         manipulator = _simpleTextShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.TextShapeManipulator:
+                    case IxtadorManipulatorType.Text:
                         manipulator = _textShapeManipulator;
                         break;
-                    case IxtadorManipulatorType.SpiralShapeManipulator:
+                    case IxtadorManipulatorType.Spiral:
                         manipulator = _spiralManipulator;
                         break;
                     // Hatch-free types like HeightMap, ThreeDFace and unknown values fall through
@@ -386,13 +387,13 @@ namespace Ixtador.Framework.Factory
                 switch (associationHandlerType)
                 {
                     case IxtadorAssociationHandlerType.HatchAndShape:
-                        associationHandler = new IxtadorHatchAndShapeAssociationHandler();
+                        associationHandler = new HatchBoundaryAssociationHandler();
                         break;
                     case IxtadorAssociationHandlerType.PathTextAndShape:
-                        associationHandler = new IxtadorPathTextAndShapeAssociationHandler();
+                        associationHandler = new PathTextPathAssociationHandler();
                         break;
                     case IxtadorAssociationHandlerType.ParallelLine:
-                        associationHandler = new IxtadorParallelLineAssociationHandler();
+                        associationHandler = new LineParallelAssociationHandler();
                         break;
                 }
             }

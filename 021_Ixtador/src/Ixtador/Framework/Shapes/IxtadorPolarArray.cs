@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Ixtador.Framework.Algorithms;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.Util;
@@ -185,7 +186,7 @@ namespace Ixtador.Framework.Shapes
                 // Shapes are added by reference, not copied. Each one's parent enumerator is
                 // pointed at this array's expanded copies.
                 IxtadorShape detachedShape = eachShape;
-                detachedShape.ParentShapeEnumerator = this.GetExpandedShapeEnumerator;
+                detachedShape.GetShapeScope = this.GetExpandedShapeEnumerator;
                 this.basicShapes.Add(detachedShape);
             }
             // Any addition forces the expanded copies to be rebuilt.
@@ -212,8 +213,8 @@ namespace Ixtador.Framework.Shapes
                         float matrixAngle = 0.0f;
                         for (int indexItemCont = 0; indexItemCont < this.itemCount; indexItemCont += 1)
                         {
-                            IList<IxtadorShape> basicShape = FactoryUtil.CreateShapeList(this.basicShapes);
-                            ShapeTranformUtil.FromParamsRotateAround(basicShape, matrixAngle, this.Center);
+                            IList<IxtadorShape> basicShape = ShapeUtil.CreateDeepClone(this.basicShapes);
+                            ShapeUtil.Rotate(basicShape, matrixAngle, this.Center);
                             this.expandedArrayShape.AddRange(basicShape);
                             matrixAngle += this.angleBetweenItems;
                         }
@@ -227,10 +228,10 @@ namespace Ixtador.Framework.Shapes
                             // copy is translated by the base point's displacement, so orientation
                             // is kept. For example, a base point at (10,0) with the centre at
                             // (0,0) and 90 degrees moves to (0,10), a translation of (-10,10).
-                            IxtadorPoint rotatedBasePoint = MathUtil.Clone(this.collectBaseOrigin);
-                            MathUtil.Rotate(rotatedBasePoint, (float)indexItemCont * angleBetweenItems, this.Center);
-                            IList<IxtadorShape> basicShape = FactoryUtil.CreateShapeList(this.basicShapes);
-                            ShapeTranformUtil.FromParamsTranslate(basicShape, rotatedBasePoint.X - this.collectBaseOrigin.X, rotatedBasePoint.Y - this.collectBaseOrigin.Y);
+                            IxtadorPoint rotatedBasePoint = new IxtadorPoint(this.collectBaseOrigin);
+                            rotatedBasePoint.Rotate((float)indexItemCont * angleBetweenItems, this.Center);
+                            IList<IxtadorShape> basicShape = ShapeUtil.CreateDeepClone(this.basicShapes);
+                            ShapeUtil.Move(basicShape, rotatedBasePoint.X - this.collectBaseOrigin.X, rotatedBasePoint.Y - this.collectBaseOrigin.Y);
                             this.expandedArrayShape.AddRange(basicShape);
                         }
                     }
@@ -239,7 +240,7 @@ namespace Ixtador.Framework.Shapes
                     // shapes do.
                     foreach (IxtadorShape eachArrayShape in this.expandedArrayShape)
                     {
-                        eachArrayShape.ParentShapeEnumerator = this.GetExpandedShapeEnumerator;
+                        eachArrayShape.GetShapeScope = this.GetExpandedShapeEnumerator;
                     }
                 }
                 // A count of zero or less yields an empty list.
@@ -267,13 +268,13 @@ namespace Ixtador.Framework.Shapes
             this.angleBetweenItems = source.angleBetweenItems;
             this.itemCount = source.itemCount;
             // The points are copied so the two arrays don't share point objects.
-            this.center = FactoryUtil.ToPointReadOnly(source.center);
-            this.collectBaseOrigin = FactoryUtil.ToPointReadOnly(source.collectBaseOrigin);
+            this.center = new IxtadorPoint(source.center);
+            this.collectBaseOrigin = new IxtadorPoint(source.collectBaseOrigin);
             // The copied shape list is rebound to this instance's enumerator, not the source's.
-            this.basicShapes = FactoryUtil.CreateShapeList(source.basicShapes);
+            this.basicShapes = ShapeUtil.CreateDeepClone(source.basicShapes);
             foreach (IxtadorShape eachBasicShape in this.basicShapes)
             {
-                eachBasicShape.ParentShapeEnumerator = this.GetExpandedShapeEnumerator;
+                eachBasicShape.GetShapeScope = this.GetExpandedShapeEnumerator;
             }
             this.rotateEachItem = source.rotateEachItem;
             // Forces expansion on the next read, since the expanded list is not copied.
@@ -309,7 +310,7 @@ namespace Ixtador.Framework.Shapes
         public override void Serialize(BinaryWriter writer, float serializeVersion)
         {
             // The field order must match Deserialize exactly.
-            this.WriteToStream(writer, serializeVersion);
+            base.Serialize(writer, serializeVersion);
             if (this.basicShapes == null)
             {
                 writer.Write(false);
@@ -324,11 +325,11 @@ namespace Ixtador.Framework.Shapes
                     {
                         // A null entry is written as the Invalid type code with no body, so the
                         // reader can skip it by type alone.
-                        writer.Write((int)IxtadorShapeType.Invalid);
+                        writer.Write((int)IxtadorShapeType.None);
                         continue;
                     }
                     writer.Write((int)this.basicShapes[indexBasicGridShape].ShapeType);
-                    ShapeSerializeUtil.SerializeShape(this.basicShapes[indexBasicGridShape], writer, serializeVersion);
+                    this.basicShapes[indexBasicGridShape].Serialize(writer, serializeVersion);
                 }
             }
             if (this.center == null)
@@ -338,7 +339,7 @@ namespace Ixtador.Framework.Shapes
             else
             {
                 writer.Write(true);
-                SerializeCommon.WritePoint(this.center, writer);
+                this.center.Serialize(writer);
             }
 
             if (this.collectBaseOrigin == null)
@@ -348,7 +349,7 @@ namespace Ixtador.Framework.Shapes
             else
             {
                 writer.Write(true);
-                SerializeCommon.WritePoint(this.collectBaseOrigin, writer);
+                this.collectBaseOrigin.Serialize(writer);
             }
 
             writer.Write(this.angleBetweenItems);
@@ -358,14 +359,14 @@ namespace Ixtador.Framework.Shapes
 
         public override void Deserialize(BinaryReader reader, float deserializeVersion)
         {
-            this.ReadFromStream(reader, deserializeVersion);
+            base.Deserialize(reader, deserializeVersion);
             if (reader.ReadBoolean())
             {
                 int listCount = reader.ReadInt32();
                 // Loaded shapes are appended to the existing list, not replacing it.
                 for (int indexBasicGridShape = 0; indexBasicGridShape < listCount; indexBasicGridShape += 1)
                 {
-                    IxtadorShape loadingShape = IxtadorShapeCreator.CreateShape((IxtadorShapeType)reader.ReadInt32());
+                    IxtadorShape loadingShape = ShapeFactory.CreateShape((IxtadorShapeType)reader.ReadInt32());
                     if (loadingShape == null)
                     {
                         // A type the creator cannot build loads as a null entry with no body read,
@@ -373,8 +374,8 @@ namespace Ixtador.Framework.Shapes
                         this.basicShapes.Add(null);
                         continue;
                     }
-                    ShapeSerializeUtil.DeserializeShape(loadingShape, reader, deserializeVersion);
-                    loadingShape.ParentShapeEnumerator = this.GetExpandedShapeEnumerator;
+                    loadingShape.Deserialize(reader, deserializeVersion);
+                    loadingShape.GetShapeScope = this.GetExpandedShapeEnumerator;
                     this.basicShapes.Add(loadingShape);
                 }
             }
@@ -386,7 +387,7 @@ namespace Ixtador.Framework.Shapes
             {
                 // The point is read into the existing instance, so center must be non-null at this
                 // point.
-                SerializeCommon.ReadPoint(this.center, reader);
+                this.center.Deserialize(reader);
             }
             else
             {
@@ -395,7 +396,7 @@ namespace Ixtador.Framework.Shapes
             if (reader.ReadBoolean())
             {
                 // The base point is read the same way and must likewise be non-null.
-                SerializeCommon.ReadPoint(this.collectBaseOrigin, reader);
+                this.collectBaseOrigin.Deserialize(reader);
             }
             else
             {

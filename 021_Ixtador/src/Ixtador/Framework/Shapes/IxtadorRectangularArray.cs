@@ -3,7 +3,9 @@ namespace Ixtador.Framework.Shapes
 	using System;
 	using System.Collections.Generic;
 	using System.IO;
+	using Ixtador.Framework.Factory;
 	using Ixtador.Framework.Serialize;
+	using Ixtador.Framework.Util;
 
 	public class IxtadorRectangularArray : IxtadorShape,
 		IBinarySerializable, IDisposable
@@ -227,8 +229,8 @@ namespace Ixtador.Framework.Shapes
 				for (int j = cellStart; (cellForward) ? (j < cellEnd) : (j >= cellEnd); j = (cellForward) ? j + 1 : j - 1)
 				{
 					double rx = j * columnOffset;
-					double cx = ry * MathExtension.Cos (-arrayAngle) + rx * MathExtension.Sin (-arrayAngle);
-					double cy = ry * MathExtension.Sin (-arrayAngle) - rx * MathExtension.Cos (-arrayAngle);
+					double cx = ry * Math.Cos (-arrayAngle) + rx * Math.Sin (-arrayAngle);
+					double cy = ry * Math.Sin (-arrayAngle) - rx * Math.Cos (-arrayAngle);
 
 					for (int k = 0; k < basicShapes.Count; k++)
 					{
@@ -274,8 +276,8 @@ namespace Ixtador.Framework.Shapes
 				for (int j = cellStart; (cellForward) ? (j < cellEnd) : (j >= cellEnd); j = (cellForward) ? j + 1 : j - 1)
 				{
 					double ry = j * rowOffset;
-					double cx = ry * MathExtension.Cos (-arrayAngle) + rx * MathExtension.Sin (-arrayAngle);
-					double cy = ry * MathExtension.Sin (-arrayAngle) - rx * MathExtension.Cos (-arrayAngle);
+					double cx = ry * Math.Cos (-arrayAngle) + rx * Math.Sin (-arrayAngle);
+					double cy = ry * Math.Sin (-arrayAngle) - rx * Math.Cos (-arrayAngle);
 
 					for (int k = 0; k < basicShapes.Count; k++)
 					{
@@ -364,7 +366,7 @@ namespace Ixtador.Framework.Shapes
 		{
 			get
 			{
-				return IxtadorShapeType.IxtadorRectangularArray;
+				return IxtadorShapeType.RectangularArray;
 			}
 		}
 
@@ -377,7 +379,7 @@ namespace Ixtador.Framework.Shapes
 			columnOffset = sourceArray.ColumnOffset;
 			rowCount     = sourceArray.RowCount;
 			rowOffset    = sourceArray.RowOffset;
-			basicShapes  = sourceArray.BasicShapeList.GetListShapeCopy ();
+			basicShapes  = ShapeUtil.CreateDeepClone (sourceArray.BasicShapeList);
 
 			foreach (IxtadorShape shape in basicShapes)
 			{
