@@ -156,9 +156,9 @@ namespace Ixtador.Framework.UndoRedo
                 {
                     ICommand c = commandList[i];
                     if (c is ShapeAddCmd)
-                        u |= UndoRedoResponsibilityFlag.IAmResponsibleForCreatingShapes;
+                        u |= UndoRedoResponsibilityFlag.ShapeAdd;
                     else if (c is Ixtador.Framework.UndoRedo.ShapeDeleteCmd)
-                        u |= UndoRedoResponsibilityFlag.IAmResponsibleForDeletingShapes;
+                        u |= UndoRedoResponsibilityFlag.ShapeDelete;
                    
                 }
             }

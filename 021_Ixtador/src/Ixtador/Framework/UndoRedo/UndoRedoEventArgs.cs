@@ -16,6 +16,7 @@ namespace Ixtador.Framework.UndoRedo {
       /// Constructor
       /// </summary>
 		public UndoRedoEventArgs() { }
+		public UndoRedoEventArgs(UndoRedoResponsibilityFlag responsibilityFlag) { this.responsibilityFlag = responsibilityFlag; }
 		
 		/// <summary>
 		/// The flag the handler sets to tell the service whether it has already taken care of this

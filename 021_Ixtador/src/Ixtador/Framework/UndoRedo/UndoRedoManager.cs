@@ -28,6 +28,7 @@ namespace Ixtador.Framework.UndoRedo
         private Hashtable redoButtons;
         private Hashtable undoHistoryViewers;
         private Hashtable redoHistoryViewers;
+        private static int lastId;
 
         #endregion
 
@@ -76,22 +77,22 @@ namespace Ixtador.Framework.UndoRedo
             if (undoButtons.ContainsKey(undoRedoStackId))
             {
                 // invert the enablement status for the undo buttons
-                bool invertEnable = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).IsUndoStackEmpty();
+                bool invertEnable = !((UndoRedoStack)undoRedoStacks[undoRedoStackId]).CanUndo;
                 foreach (IUndoRedoButtonWrapper wrapper in (List<IUndoRedoButtonWrapper>)undoButtons[undoRedoStackId])
                     if (invertEnable)
-                        wrapper.Disable();
+                        wrapper.DisableButton();
                     else
-                        wrapper.Enable();
+                        wrapper.EnableButton();
             }
             if (redoButtons.ContainsKey(undoRedoStackId))
             {
                 // set the enablement status for the redo buttons
-                bool doEnable = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).IsRedoStackEmpty();
+                bool doEnable = !((UndoRedoStack)undoRedoStacks[undoRedoStackId]).CanRedo;
                 foreach (IUndoRedoButtonWrapper wrapper in (List<IUndoRedoButtonWrapper>)redoButtons[undoRedoStackId])
                     if (doEnable)
-                        wrapper.Disable();
+                        wrapper.DisableButton();
                     else
-                        wrapper.Enable();
+                        wrapper.EnableButton();
             }
         }
         /// <summary>
@@ -101,20 +102,28 @@ namespace Ixtador.Framework.UndoRedo
         {
             if (undoHistoryViewers.ContainsKey(undoRedoStackId))
             {
-                string[] history = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).GetUndoHistory();
+                string[] history = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).UndoHistory;
                 foreach (IUndoRedoHistoryViewer viewer in (List<IUndoRedoHistoryViewer>)undoHistoryViewers[undoRedoStackId])
-                    viewer.Update(history);
+                    viewer.UpdatedUndoHistory(history);
             }
             if (redoHistoryViewers.ContainsKey(undoRedoStackId))
             {
-                string[] history = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).GetRedoHistory();
+                string[] history = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).RedoHistory;
                 foreach (IUndoRedoHistoryViewer viewer in (List<IUndoRedoHistoryViewer>)redoHistoryViewers[undoRedoStackId])
-                    viewer.Update(history);
+                    viewer.UpdatedRedoHistory(history);
             }
         }
         #endregion
 
         #region INTERFACE
+
+        /// <summary>
+        /// Ids of stacks and targets, unique in the process; never UndoRedoStack.InvalidInstanceId.
+        /// </summary>
+        public static int GenerateId()
+        {
+            return System.Threading.Interlocked.Increment(ref lastId);
+        }
 
         /// <summary>
         /// Refreshes controls after redoing, in case the stack raised no event for this action.
@@ -165,10 +174,10 @@ namespace Ixtador.Framework.UndoRedo
         /// </summary>
         public int RegisterUndoRedoStack(UndoRedoStack undoRedoStack)
         {
-            int newId = UndoRedoStack.GetUniqueInstanceId();
+            int newId = GenerateId();
             undoRedoStacks.Add(newId, undoRedoStack);
-            undoRedoStack.ActionTokenIssue += new EventHandler<ActionTokenIssueEventArgs>(OnActionTokenIssue);
-            undoRedoStack.SetUndoRedoStackId(newId);
+            undoRedoStack.ActionTokenIssued += new EventHandler<ActionTokenIssueEventArgs>(OnActionTokenIssue);
+            undoRedoStack.SetUID(newId);
             undoRedoStack.SetUndoRedoManager(this);
             return newId;
         }

@@ -47,6 +47,7 @@ namespace Ixtador.Framework.UndoRedo
     #endregion
 
     #region public properties
+    public const int InvalidInstanceId = 0;
     public int UID { get { return m_uid; } }
     // 현재 stack의 owner인 UndoRedoManager 객체
     public UndoRedoManager UndoRedoManager { get { return m_undoRedoMan; } }
@@ -202,14 +203,14 @@ namespace Ixtador.Framework.UndoRedo
       // token's componentId, and the last started group sits on top.
       for (int i = 0; i < m_UndoRedoGroupNames.Count; i++)
       {
-        ActionToken grpToken = UndoRedoManager.CreateActionToken(componentId, m_UndoRedoGroupNames[i]);
+        ActionToken grpToken = new ActionToken(componentId, m_UndoRedoGroupNames[i]);
         if (grpToken != null)
           m_UndoredoGroupActionTokens.Push(grpToken);  // push the grouping token
       }
 
       m_UndoRedoGroupNames.Clear();
 
-      m_currActionToken = UndoRedoManager.CreateActionToken(componentId, actionName);
+      m_currActionToken = new ActionToken(componentId, actionName);
       if (ActionTokenIssued != null)
       {
         ActionTokenIssued(this, new ActionTokenIssueEventArgs(m_currActionToken));
@@ -245,7 +246,7 @@ namespace Ixtador.Framework.UndoRedo
 
       // if part of a grouping than remove the grouping token above this token and add this token into that.
       if (m_UndoredoGroupActionTokens.Count > 0)
-        UndoRedoManager.AddTokenToActionToken(m_UndoredoGroupActionTokens.Peek(), token.SaveState());
+        m_UndoredoGroupActionTokens.Peek().AddCommand(token.GetCommands());
       else
       {
         // A new edit outside grouping becomes one undo entry and invalidates all redo history,
@@ -267,7 +268,7 @@ namespace Ixtador.Framework.UndoRedo
     {
       if (m_currActionToken == null)
         throw new InvalidOperationException("Attempted to dispose a token when no token is active.");
-      UndoRedoManager.RevertToState(token, this);
+      token.Undo(this);
       m_currActionToken = null;
       if (ActionTokenDisposed != null)
       {
@@ -311,7 +312,7 @@ namespace Ixtador.Framework.UndoRedo
           // A nested group folds into its enclosing group. Only the outermost group becomes a
           // single undo entry.
           if (m_UndoredoGroupActionTokens.Count > 0)
-            UndoRedoManager.AddTokenToActionToken(m_UndoredoGroupActionTokens.Peek(), tk.SaveState());
+            m_UndoredoGroupActionTokens.Peek().AddCommand(tk.GetCommands());
           else
           {
             m_undoStack.Push(tk);
@@ -342,7 +343,7 @@ namespace Ixtador.Framework.UndoRedo
         if (m_UndoRedoGroupNames.Count > 0)
           m_UndoRedoGroupNames.RemoveAt(m_UndoRedoGroupNames.Count - 1);
         else
-          UndoRedoManager.RevertToState(m_UndoredoGroupActionTokens.Pop(), this);
+          m_UndoredoGroupActionTokens.Pop().Undo(this);
         if (UndoRedoGroupingDisposed != null)
         {
           UndoRedoGroupingDisposed(this, new UndoRedoGroupEventArgs());
@@ -379,7 +380,7 @@ namespace Ixtador.Framework.UndoRedo
           throw new InvalidOperationException("Cannot undo while grouping is active. You must stop grouping after all relevant undoable operations have been issued.");
         m_isUndoInProgress = true;
         m_currUndoingActionToken = m_undoStack.Pop();
-        UndoRedoManager.RevertToState(m_currUndoingActionToken, this);
+        m_currUndoingActionToken.Undo(this);
         // The undone token moves to redo. That can push the redo stack over the limit, which is
         // why SaveRedoToDisk follows.
         m_redoStack.Push(m_currUndoingActionToken);
@@ -387,7 +388,7 @@ namespace Ixtador.Framework.UndoRedo
         SaveRedoToDisk();
         if (AfterUndoAction != null)
         {
-          AfterUndoAction(this, new UndoRedoEventArgs(m_currUndoingActionToken.GetUndoOperationInformation()));
+          AfterUndoAction(this, new UndoRedoEventArgs(m_currUndoingActionToken.GetResponsibilityFlags()));
         }
       }
     }
@@ -415,13 +416,13 @@ namespace Ixtador.Framework.UndoRedo
         m_currRedoingActionToken = m_redoStack.Pop();
         // Redo reapplies the token's state and moves it back to the undo stack, so the undo limit
         // is checked again afterwards.
-        UndoRedoManager.ApplyStateFromToken(m_currRedoingActionToken, this);
+        m_currRedoingActionToken.Redo(this);
         m_undoStack.Push(m_currRedoingActionToken);
         m_isRedoInProgress = false;
         SaveUndoToDisk();
         if (AfterRedoAction != null)
         {
-          AfterRedoAction(this, new UndoRedoEventArgs(m_currRedoingActionToken.GetUndoOperationInformation()));
+          AfterRedoAction(this, new UndoRedoEventArgs(m_currRedoingActionToken.GetResponsibilityFlags()));
         }
       }
     }
