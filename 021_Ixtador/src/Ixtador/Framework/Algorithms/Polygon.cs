@@ -446,7 +446,7 @@ namespace Ixtador.Framework.Algorithms
 
             //pick a point on x-axe that is before the point
             node = NodeUtils.GetShallowNext(node);
-            NodePoint infPointX = NodePointUtils.Create(double.MinValue, NodePointUtils.GetCoordinateY(NodeUtils.GetStartPoint(node)));
+            NodePoint infPointX = NodePointUtils.Create(-1.0e9, NodePointUtils.GetCoordinateY(NodeUtils.GetStartPoint(node)));
             NodePoint tempPoint = NodePointUtils.Create();
             Node rayTrace = PolygonUtils.Create(
                 infPointX, //the start point
@@ -575,7 +575,7 @@ namespace Ixtador.Framework.Algorithms
                                     NodeUtils.GetCenterPoint(current),       //the center point
                                     NodeUtils.GetDirection(current),          //the direction of the center point
                                     null, null, null, //the cross-reference of the node is only for the polyline intersection
-                                    false,   //before or after the service call
+                                    true,    //the node is an intersection
                                     null,    //external bool field
                                     central_AMatrix[i],    //current parameter
                                     false,  //the node is intersected or is a processing node
@@ -588,7 +588,7 @@ namespace Ixtador.Framework.Algorithms
                                     NodeUtils.GetCenterPoint(subCurrent),       //the center point
                                     NodeUtils.GetDirection(subCurrent),          //the direction of the center point
                                     null, null, null, //the cross-reference of the node is only for the polyline intersection
-                                    false,   //before or after the service call
+                                    true,    //the node is an intersection
                                     null,    //external bool field
                                     central_BMatrix[i],    //current parameter
                                     false,  //the node is intersected or is a processing node
@@ -647,7 +647,7 @@ namespace Ixtador.Framework.Algorithms
 
             // The argument order matters: this ring uses the object flag, the clipped polygon the
             // subject flag.
-            _IsInObjectNodes(this, isInObject);
+            subject._IsInObjectNodes(this, isInObject);
             _IsInObjectNodes(subject, isInSubject);
         }
 
