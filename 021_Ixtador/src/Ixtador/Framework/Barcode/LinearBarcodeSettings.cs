@@ -10,7 +10,16 @@ namespace Ixtador.Framework.Barcode
 	{
 		public LinearBarcodeSettings()
 		{
+			LinearBarcode = new LinearBarcode();
 		}
+
+		public LinearBarcode LinearBarcode { get; set; }
+
+		/// <summary>
+		/// Gets or sets the colour and human-readable text; null leaves both at the generator's
+		/// defaults.
+		/// </summary>
+		public BarcodeForeground Foreground { get; set; }
 
 		public float XDimensionInPixel { get; set; }
 

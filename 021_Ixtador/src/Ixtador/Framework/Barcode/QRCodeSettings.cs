@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Ixtador.Framework.Native;
 
 namespace Ixtador.Framework.Barcode
 {
@@ -310,6 +311,34 @@ namespace Ixtador.Framework.Barcode
 		}
 
 		/// <summary>
+		/// Gets the version number of the size (QRCodeSize.Version02 is 2), as the generator takes it.
+		/// </summary>
+		public int Version
+		{
+			get { return (int)this.qrCodeSize; }
+		}
+
+		public int ECCMode
+		{
+			get { return (int)this.errorCorrectionLevel; }
+		}
+
+		public int EncodeMode
+		{
+			get { return (int)this.encodingMode; }
+		}
+
+		public int EncodeModeKanaKanji { get; set; }
+
+		public int KanjiSubMode { get; set; }
+
+		public int CharacterSet { get; set; }
+
+		public int ModuleDataRowCnt { get; set; }
+
+		public int ModuleDataColCnt { get; set; }
+
+		/// <summary>
 		/// The default height is 20 and the default size is Version02. Other settings keep their
 		/// type defaults.
 		/// </summary>
@@ -329,7 +358,7 @@ namespace Ixtador.Framework.Barcode
 		{
 			if (this.invalidated || this.hatchPattern.IsDirty)
 			{
-				this.barcodeData = QRCodeDataGenerator.Create(this, out this.errorIndex);
+				this.barcodeData = BarcodeNativeMethods.GenerateBarcodeData(this, out this.errorIndex);
 				this.invalidated = false;
 				this.hatchPattern.IsDirty = false;
 			}
@@ -351,7 +380,7 @@ namespace Ixtador.Framework.Barcode
 			}
 			// The result replaces the cached data without clearing the invalidated flag, so a
 			// later GetBarcodeData call may overwrite it again.
-			this.barcodeData = QRCodeDataGenerator.Create(barcodeSettings, out this.errorIndex);
+			this.barcodeData = BarcodeNativeMethods.GenerateBarcodeData(barcodeSettings, out this.errorIndex);
 			errorIndex = this.errorIndex;
 			return this.barcodeData;
 		}
@@ -446,17 +475,17 @@ namespace Ixtador.Framework.Barcode
 				{
 					case BarcodeHatchPatternType.Dot:
 					{
-						this.hatchPattern = new BarcodeHatchPatternDot();
+						this.hatchPattern = new DotBarcodeHatchPattern();
 						break;
 					}
 					case BarcodeHatchPatternType.Helix:
 					{
-						this.hatchPattern = new BarcodeHatchPatternHelix();
+						this.hatchPattern = new HelixBarcodeHatchPattern();
 						break;
 					}
 					case BarcodeHatchPatternType.Line:
 					{
-						this.hatchPattern = new BarcodeHatchPatternLine();
+						this.hatchPattern = new LineBarcodeHatchPattern();
 						break;
 					}
 				}
