@@ -6,12 +6,6 @@ namespace ThreeDCore
     using System.Collections.ObjectModel;
     using System.IO;
 
-    public enum LayerOrder
-    {
-        Top_to_Bottom,
-        Bottom_to_Top,
-    }
-
     /// <summary>
     /// Pairs a layer order with a display name. Setting LayerOrder also resets OrderName to the
     /// enum's name, so an OrderName set earlier is lost.

@@ -194,7 +194,7 @@ namespace ThreeDCore
             move.DataHolder = moveDataHolder;
             OperationResult result = move.DoOperation();
 
-            if (result != OperationResult.OperationSucceeded)
+            if (result != OperationResult.OperationResultOk)
             {
                 // A failure is shown to the user and not thrown, and no change event is raised.
                 MessageBox.Show(result.ToString(), LocalizingResources.ErrorMsg_Caption, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
@@ -225,7 +225,7 @@ namespace ThreeDCore
             modifyShape.DataHolder = modificationDataHolder;
             OperationResult result = modifyShape.DoOperation();
 
-            if (result != OperationResult.OperationSucceeded)
+            if (result != OperationResult.OperationResultOk)
             {
                 MessageBox.Show(result.ToString(), LocalizingResources.ErrorMsg_Caption, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
             }
@@ -267,7 +267,7 @@ namespace ThreeDCore
 
             OperationResult result = scaleOperation.DoOperation();
 
-            if (result != OperationResult.OperationSucceeded)
+            if (result != OperationResult.OperationResultOk)
             {
                 MessageBox.Show(result.ToString(), LocalizingResources.ErrorMsg_Caption, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
             }
