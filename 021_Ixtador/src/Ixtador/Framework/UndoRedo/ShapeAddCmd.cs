@@ -1,5 +1,6 @@
 using System;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Factory;
 using System.Runtime.Serialization;
 using Ixtador.Framework.Algorithms;
 using System.IO;
@@ -68,7 +69,7 @@ namespace Ixtador.Framework.UndoRedo
             // create the shape to be deserialized
             IxtadorShapeType shapeType = (IxtadorShapeType)ShapeSerialization.ReadShapeType(reader);
             this.shapeAdded = ShapeFactory.CreateShape(shapeType);
-            this.shapeAdded.Read(reader, ShapeSerialization.GetSerializationData());
+            this.shapeAdded.Deserialize(reader, ShapeSerialization.GetSerializationData());
             // The deserialized shape is only a detached copy. This flag makes undo fetch the
             // actual shape from the target document.
             this.referenceMappingInvalid = true;
@@ -91,18 +92,18 @@ namespace Ixtador.Framework.UndoRedo
             // we need to update the shape references, because the provided document instance might differ from the one on which the command was originally executed
             if (referenceMappingInvalid)
             {
-                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTargetDocumentById(undoRedoTargetId);
-                layer = targetDocument.GetLayer(layerIndex);
+                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                layer = targetDocument.Layers[layerIndex];
                 // After loading, the shape is taken from the document at its recorded index, so
                 // the document must already contain it at that position.
-                shapeAdded = layer.GetShape(shapeIndex);
+                shapeAdded = layer.ShapeList[shapeIndex];
                 referenceMappingInvalid = false;
             }
 
             if (!undoExecuted)
             {
                 undoExecuted = true;
-                var deletedShape = layer.DeleteShape(shapeIndex);
+                layer.ShapeList.RemoveAt(shapeIndex);
             }
         }
         /// <summary>
@@ -114,8 +115,8 @@ namespace Ixtador.Framework.UndoRedo
             // we need to update the shape references, because the associated document instance might differ from that on which the command was originally executed
             if (referenceMappingInvalid)
             {
-                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTargetDocumentById(undoRedoTargetId);
-                layer = targetDocument.GetLayer(layerIndex);
+                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                layer = targetDocument.Layers[layerIndex];
                 referenceMappingInvalid = false;
             }
 
@@ -124,7 +125,7 @@ namespace Ixtador.Framework.UndoRedo
                 undoExecuted = false;
                 // Reinserts at the original index, which relies on later commands having been
                 // undone first so that the index is still valid.
-                layer.AddShape(shapeIndex, shapeAdded);
+                layer.ShapeList.Insert(shapeIndex, shapeAdded);
             }
         }
 
@@ -145,14 +146,14 @@ namespace Ixtador.Framework.UndoRedo
             // The shape type is written first so the reader can create the right shape class
             // before reading its data.
             ShapeSerialization.WriteShapeType(writer, (int)this.shapeAdded.ShapeType);
-            this.shapeAdded.Write(writer, ShapeSerialization.GetSerializationData());
+            this.shapeAdded.Serialize(writer, ShapeSerialization.GetSerializationData());
             ShapeSerialization.FlushStream(writer);
 
             //read the serialized shape and write each block individually to the info object
-            var streamAsArray = extendedStream.GetStreamAsArray();
+            var streamAsArray = extendedStream.GetDataChunks();
             // The block count and the "SerializedShape" keys written in the loop must match, or
             // deserialization reads the wrong number of blocks.
-            info.AddValue("SerializationBlockCount", PagedMemoryStream.GetBlockCount(streamAsArray));
+            info.AddValue("SerializationBlockCount", streamAsArray.Count);
             for (int i = 0; i < streamAsArray.Count; i += 1)
             {
                 info.AddValue("SerializedShape" + i, streamAsArray[i], typeof(byte[]));

@@ -1,5 +1,6 @@
 using System;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Factory;
 using System.Runtime.Serialization;
 using System.IO;
 
@@ -48,7 +49,7 @@ namespace Ixtador.Framework.UndoRedo
             System.IO.BinaryReader reader = new System.IO.BinaryReader(tempStream);
             IxtadorShapeType shapeType = (IxtadorShapeType)ShapeSerialization.ReadShapeType(reader);
             this.shapeDeleted = ShapeFactory.CreateShape(shapeType);
-            this.shapeDeleted.Read(reader, ShapeSerialization.GetSerializationData());
+            this.shapeDeleted.Deserialize(reader, ShapeSerialization.GetSerializationData());
             // The shape read here is what undo reinserts, so undo only needs the layer to be
             // resolved again.
             this.referenceMappingInvalid = true;
@@ -70,15 +71,15 @@ namespace Ixtador.Framework.UndoRedo
             if (referenceMappingInvalid)
             {
                 referenceMappingInvalid = false;
-                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTargetDocumentById(undoRedoTargetId);
-                layer = targetDocument.GetLayer(layerIndex);
+                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                layer = targetDocument.Layers[layerIndex];
                 referenceMappingInvalid = false;
             }
 
             if (!undoExecuted)
             {
                 undoExecuted = true;
-                layer.AddShape(shapeIndexInLayer, shapeDeleted);
+                layer.ShapeList.Insert(shapeIndexInLayer, shapeDeleted);
             }
         }
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
@@ -86,11 +87,11 @@ namespace Ixtador.Framework.UndoRedo
             // we need to update the shape references, because the associated document instance might differ from that on which the command was originally executed
             if (referenceMappingInvalid)
             {
-                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTargetDocumentById(undoRedoTargetId);
-                layer = targetDocument.GetLayer(layerIndex);
+                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                layer = targetDocument.Layers[layerIndex];
                 // Redo after loading deletes whatever shape sits at the recorded index, so the
                 // document must match the state at the time the command was recorded.
-                shapeDeleted = layer.GetShape(shapeIndexInLayer);
+                shapeDeleted = layer.ShapeList[shapeIndexInLayer];
                 referenceMappingInvalid = false;
             }
 
@@ -98,7 +99,7 @@ namespace Ixtador.Framework.UndoRedo
             {
                 undoExecuted = false;
                 // Deletes by index, not by reference, so the index must still point at this shape.
-                layer.DeleteShape(shapeIndexInLayer);
+                layer.ShapeList.RemoveAt(shapeIndexInLayer);
             }
         }
 
@@ -117,7 +118,7 @@ namespace Ixtador.Framework.UndoRedo
             // The shape type is written first so the constructor can create the matching shape
             // class before reading.
             ShapeSerialization.WriteShapeType(writer, (int)this.shapeDeleted.ShapeType);
-            this.shapeDeleted.Write(writer, ShapeSerialization.GetSerializationData());
+            this.shapeDeleted.Serialize(writer, ShapeSerialization.GetSerializationData());
             ShapeSerialization.FlushStream(writer);
             // ToArray copies only the written bytes, not the whole buffer capacity.
             byte[] streamBuffer = tempStream.ToArray();

@@ -1,5 +1,6 @@
 using System;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Factory;
 using System.Runtime.Serialization;
 using Ixtador.Framework.Algorithms;
 using System.IO;
@@ -66,13 +67,13 @@ namespace Ixtador.Framework.UndoRedo
             // create the shape before the change and deserialize the data
             IxtadorShapeType shapeType = (IxtadorShapeType)ShapeSerialization.ReadShapeType(reader);
             this.shapeBeforeState = ShapeFactory.CreateShape(shapeType);
-            this.shapeBeforeState.Read(reader, ShapeSerialization.GetSerializationData());
+            this.shapeBeforeState.Deserialize(reader, ShapeSerialization.GetSerializationData());
 
             // create the shape after the change and deserialize the data
             this.shapeAfterState = ShapeFactory.CreateShape(shapeType);
             // Reading continues where the before state ended, so the two snapshots must be written
             // back to back with nothing between them.
-            this.shapeAfterState.Read(reader, ShapeSerialization.GetSerializationData());
+            this.shapeAfterState.Deserialize(reader, ShapeSerialization.GetSerializationData());
 
             this.referenceMappingInvalid = true;
             ShapeSerialization.CloseStream(reader);
@@ -88,9 +89,9 @@ namespace Ixtador.Framework.UndoRedo
             if (referenceMappingInvalid)
             {
                 referenceMappingInvalid = false;
-                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTargetDocumentById(undoRedoTargetId);
-                var targetLayer = targetDocument.GetLayer(layerIndex);
-                changedShape = targetLayer.GetShape(shapeIndex);
+                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                var targetLayer = targetDocument.Layers[layerIndex];
+                changedShape = targetLayer.ShapeList[shapeIndex];
                 referenceMappingInvalid = false;
             }
 
@@ -99,7 +100,7 @@ namespace Ixtador.Framework.UndoRedo
                 undoExecuted = true;
                 // Copies data into the existing shape instead of swapping instances, so references
                 // held by other commands stay valid.
-                shapeBeforeState.CopyShapeDataInto(changedShape);
+                changedShape.Copy(shapeBeforeState);
             }
         }
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
@@ -108,9 +109,9 @@ namespace Ixtador.Framework.UndoRedo
             if (referenceMappingInvalid)
             {
                 referenceMappingInvalid = false;
-                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTargetDocumentById(undoRedoTargetId);
-                var targetLayer = targetDocument.GetLayer(layerIndex);
-                changedShape = targetLayer.GetShape(shapeIndex);
+                var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                var targetLayer = targetDocument.Layers[layerIndex];
+                changedShape = targetLayer.ShapeList[shapeIndex];
                 referenceMappingInvalid = false;
             }
 
@@ -119,7 +120,7 @@ namespace Ixtador.Framework.UndoRedo
                 undoExecuted = false;
                 // Reapplies the state recorded at construction, overwriting any unrecorded edits
                 // made since.
-                shapeAfterState.CopyShapeDataInto(changedShape);
+                changedShape.Copy(shapeAfterState);
             }
 
         }
@@ -141,15 +142,15 @@ namespace Ixtador.Framework.UndoRedo
             System.IO.BinaryWriter writer = new System.IO.BinaryWriter(extendedStream);
             // Only one type is written, which assumes an edit never changes a shape's type.
             ShapeSerialization.WriteShapeType(writer, (int)shapeBeforeState.ShapeType);
-            this.shapeBeforeState.Write(writer, ShapeSerialization.GetSerializationData());
+            this.shapeBeforeState.Serialize(writer, ShapeSerialization.GetSerializationData());
             // The after state must follow directly after the before state; the constructor reads
             // them in this order.
-            this.shapeAfterState.Write(writer, ShapeSerialization.GetSerializationData());
+            this.shapeAfterState.Serialize(writer, ShapeSerialization.GetSerializationData());
             ShapeSerialization.FlushStream(writer);
 
             //read the serialized shape and write each block individually to the info object
-            var streamAsArray = extendedStream.GetStreamAsArray();
-            info.AddValue("SerializationBlockCount", PagedMemoryStream.GetBlockCount(streamAsArray));
+            var streamAsArray = extendedStream.GetDataChunks();
+            info.AddValue("SerializationBlockCount", streamAsArray.Count);
             for (int i = 0; i < streamAsArray.Count; i += 1)
             {
                 info.AddValue("SerializedShape" + i, streamAsArray[i], typeof(byte[]));
