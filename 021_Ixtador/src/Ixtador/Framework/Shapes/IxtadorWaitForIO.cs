@@ -98,6 +98,8 @@ namespace Ixtador.Framework.Shapes
             get { return m_z; }
             set { m_z = value; }
         }
+        public float CenterX { get { return X; } set { X = value; } }
+        public float CenterY { get { return Y; } set { Y = value; } }
 
         /// <summary>
         /// A getter/setter for the start point.

@@ -60,7 +60,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // Is the point inside the polygon
             // Can't check because a construction line is NOT drawn.
-            return PointLocation.PointNotOnShape;
+            return PointLocation.Nondeterministic;
         }
 
         /// <summary>

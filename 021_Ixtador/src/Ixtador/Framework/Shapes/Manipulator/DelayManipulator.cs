@@ -1,4 +1,5 @@
 using Ixtador.Framework.Shapes.Manipulator;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -17,10 +18,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <summary>
         /// Gets the shape manipulator type.
         /// </summary>
-        /// <value>IxtadorManipulatorType.GxAndDelayManipulator</value>
+        /// <value>IxtadorManipulatorType.Delay</value>
         public IxtadorManipulatorType ManipulatorType
         {
-            get { return IxtadorManipulatorType.GxAndDelayManipulator; }
+            get { return IxtadorManipulatorType.Delay; }
         }
 
         /// <summary>
@@ -34,7 +35,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // A delay is created and then copied into, so a source of another type gives a delay
             // with only what Copy takes from it.
-            returnShape = IxtadorShape.CreateShape(IxtadorShapeType.IxtadorDelay);
+            returnShape = ShapeFactory.CreateShape(IxtadorShapeType.Delay);
             returnShape.Copy(shape);
             return returnShape;
         }
@@ -204,7 +205,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public bool IsPointOnTheShape(IxtadorShape shape, IxtadorPoint point)
         {
             IxtadorDelay delayTemp = (IxtadorDelay)shape;
-            return IxtadorFloatingPoint.IsEqualFloat(point, delayTemp.X, delayTemp.Y);
+            return point.EqualXY(delayTemp.X, delayTemp.Y);
         }
 
         /// <summary>
@@ -215,7 +216,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
             // Always reports on edge, whatever the point, because a delay has no inside.
-            return PointLocation.OnEdge;
+            return PointLocation.OnTheShape;
         }
 
         /// <summary>
@@ -239,7 +240,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorDelay delayTemp = (IxtadorDelay)shape;
 
-            return IxtadorFloatingPoint.IsPointWithinTheBoxOrOnTheEdge(rect, delayTemp.X, delayTemp.Y);
+            return rect.Contains(delayTemp.X, delayTemp.Y);
         }
 
         /// <summary>
@@ -253,7 +254,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorDelay delayTemp = (IxtadorDelay)shape;
 
             // A point cannot cross an edge, so crossing or inside is the same test as inside.
-            return IxtadorFloatingPoint.IsPointWithinTheBoxOrOnTheEdge(rect, delayTemp.X, delayTemp.Y);
+            return rect.Contains(delayTemp.X, delayTemp.Y);
         }
 
         /// <summary>
@@ -266,7 +267,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorDelay delayTemp = (IxtadorDelay)shape;
 
-            return IxtadorDistanceCalculator.ShortestDistanceFromPointToIxtadorPoint(point, delayTemp.X, delayTemp.Y);
+            return point.Distance(delayTemp.X, delayTemp.Y);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -17,7 +18,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <summary>
         /// Gets the Shape Manipulator Type.
         /// </summary>
-        public IxtadorManipulatorType ManipulatorType => IxtadorManipulatorType.MANIPULATOR_DOT;
+        public IxtadorManipulatorType ManipulatorType => IxtadorManipulatorType.Dot;
         /// <summary>
         /// Shape Manipulator will clone a shape.
         /// </summary>
@@ -27,8 +28,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // A fresh dot is made first and the source shape is copied into it, so the clone and
             // the source share no object.
-            IxtadorShape cloneShape = ShapeFactory.CreateShape(IxtadorShapeType.SHAPETYPE_DOT);
-            cloneShape.CopyFrom(shape);
+            IxtadorShape cloneShape = ShapeFactory.CreateShape(IxtadorShapeType.Dot);
+            cloneShape.Copy(shape);
             return cloneShape;
         }
         /// <summary>
@@ -57,8 +58,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorDot dot = (IxtadorDot)shape;
             double xx = dot.X;
             double yy = dot.Y;
-            dot.X = (float)(xx * MathFunction.Cos(angle) - yy * MathFunction.Sin(angle));
-            dot.Y = (float)(yy * MathFunction.Cos(angle) + xx * MathFunction.Sin(angle));
+            dot.X = (float)(xx * Math.Cos(angle) - yy * Math.Sin(angle));
+            dot.Y = (float)(yy * Math.Cos(angle) + xx * Math.Sin(angle));
         }
         /// <summary>
         /// Shape Manipulator shall rotate a shape by a given angle.
@@ -72,8 +73,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // refY) about the origin and then adding refPoint back. For example, with ref (1, 1),
             // dot (2, 1), Cos 0 and Sin 1, the dot ends at (1, 2).
             IxtadorDot dot = (IxtadorDot)shape;
-            float ang1 = (float)MathFunction.Cos(angle);
-            float ang2 = (float)MathFunction.Sin(angle);
+            float ang1 = (float)Math.Cos(angle);
+            float ang2 = (float)Math.Sin(angle);
             // The old X and Y are kept here because the line that writes X runs before the line
             // that uses X to compute Y.
             float xx = (float)(dot.X);
@@ -182,7 +183,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             )
         {
             IxtadorDot dot = (IxtadorDot)shape;
-            return IxtadorGeometry.IsSamePoint(point, dot.X, dot.Y);
+            return point.EqualXY(dot.X, dot.Y);
         }
         /// <summary>
         /// Shape Manipulator shall check if a point is inside the shape, outside the shape
@@ -197,7 +198,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             )
         {
             // This always reports the point as on the shape, whatever point is given.
-            return PointLocation.POINT_ON_THE_SHAPE;
+            return PointLocation.OnTheShape;
         }
         /// <summary>
         /// Shape Manipulator shall check if a shape crosses over a given rectangle.
@@ -220,7 +221,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public bool InsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
         {
             IxtadorDot dot = (IxtadorDot)shape;
-            return IxtadorGeometry.IsPointInside(rect, dot.X, dot.Y);
+            return rect.Contains(dot.X, dot.Y);
         }
         /// <summary>
         /// Shape Manipulator shall check if a shape crosses
@@ -234,7 +235,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorDot dot = (IxtadorDot)shape;
             // For a dot, crossing or being inside is the same as the dot lying inside the
             // rectangle.
-            return IxtadorGeometry.IsPointInside(rect, dot.X, dot.Y);
+            return rect.Contains(dot.X, dot.Y);
         }
         /// <summary>
         /// Shape Manipulator shall compute the shortest distance between
@@ -251,7 +252,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorDot dot = (IxtadorDot)shape;
             // The distance is measured straight to the dot, because the dot is its own closest
             // point.
-            return IxtadorGeometry.DistanceBetweenTwoPoints(point, dot.X, dot.Y);
+            return point.Distance(dot.X, dot.Y);
         }
         /// <summary>
         /// Shape Manipulator shall compute the closest point to a given point.

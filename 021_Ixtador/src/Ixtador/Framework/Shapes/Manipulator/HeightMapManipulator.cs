@@ -1,10 +1,11 @@
 using System;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
     /// <summary>
-    /// Stateless manipulator for height-map shapes: cloning and the four-argument scaling overload
-    /// do work, every other member leaves the shape unchanged and returns a fixed default.
+    /// Stateless manipulator for height-map shapes: cloning does work, every other member leaves
+    /// the shape unchanged and returns a fixed default.
     /// </summary>
     [Serializable]
     public sealed class HeightMapManipulator : IShapeManipulator
@@ -27,7 +28,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
         public IxtadorManipulatorType ManipulatorType
         {
-            get { return IxtadorManipulatorType.HEIGHT_MAP; }
+            get { return IxtadorManipulatorType.HeightMap; }
         }
 
         #endregion
@@ -39,10 +40,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            // The clone always comes from the factory as a HEIGHT_MAP shape, whatever type the
+            // The clone always comes from the factory as a HeightMap shape, whatever type the
             // source shape reports, and then takes its parameters.
-            IxtadorShape clone = IxtadorShapeFactory.Instance.CreateShape(IxtadorShapeType.HEIGHT_MAP);
-            IxtadorCommon.CopyShapeParameters(clone, shape);
+            IxtadorShape clone = ShapeFactory.CreateShape(IxtadorShapeType.HeightMap);
+            clone.Copy(shape);
             return clone;
         }
 
@@ -73,10 +74,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public void Scale(IxtadorShape shape, float scaleX, float scaleY,
             IxtadorRectangle shapeBoundary, IxtadorPoint refPoint)
         {
-            // Only this overload scales; the shared helper receives this manipulator, and
-            // shapeBoundary is not passed on. The one-, two- and three-argument Scale overloads
-            // are empty and do not forward here.
-            IxtadorCommon.ScaleShape(this, shape, scaleX, scaleY, refPoint);
+            // shapeBoundary is not passed on; the three-argument overload, which is empty, does
+            // the work.
+            Scale(shape, scaleX, scaleY, refPoint);
         }
 
         public IxtadorShape Transform(IxtadorShape shape, float a, float b, float c, float d,
@@ -93,7 +93,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
-            return PointLocation.NONE;
+            return PointLocation.Nondeterministic;
         }
 
         public bool CrossesRectangle(IxtadorShape shape, IxtadorRectangle rect)

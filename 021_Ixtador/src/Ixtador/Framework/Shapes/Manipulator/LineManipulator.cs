@@ -1,4 +1,5 @@
 using System;
+using Ixtador.Framework.Factory;
 
 
 namespace Ixtador.Framework.Shapes.Manipulator
@@ -19,24 +20,18 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorLine line = (IxtadorLine)shape;
             IxtadorShape result = null;
             // The copy keeps the stroke pattern by choosing the matching factory type; any pattern
-            // other than Continuous or Dotted, including values added later, becomes a dashed
-            // line.
-            switch (line.StrokePattern)
+            // other than Solid, including values added later, becomes a dashed line.
+            switch (line.PatternType)
             {
-                case StrokePatternType.Continuous:
+                case StrokePatternType.Solid:
                     {
-                        result = IxtadorShapeFactory.CreateShape(IxtadorShapeType.Line);
+                        result = ShapeFactory.CreateShape(IxtadorShapeType.Line);
                         break;
                     }
-                case StrokePatternType.Dotted:
-                    {
-                        result = IxtadorShapeFactory.CreateShape(IxtadorShapeType.DottedLine);
-                        break;
-                    }
-                case StrokePatternType.Dashed:
+                case StrokePatternType.Dash:
                 default:
                     {
-                        result = IxtadorShapeFactory.CreateShape(IxtadorShapeType.DashedLine);
+                        result = ShapeFactory.CreateShape(IxtadorShapeType.ConstructionLine);
                         break;
                     }
             }
@@ -45,7 +40,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // an empty line.
             if (result != null)
             {
-                IxtadorShapeManipulation.Copy(result, shape);
+                result.Copy(shape);
             }
 
             return result;
@@ -108,7 +103,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorRectangle shapeBoundary, IxtadorPoint refPoint)
         {
             // shapeBoundary is ignored; only the scale factors and refPoint are passed on.
-            this.TransformScaleFromRect(shape, scaleX, scaleY, refPoint);
+            this.Scale(shape, scaleX, scaleY, refPoint);
         }
 
         public IxtadorShape Transform(IxtadorShape shape, float a, float b, float c, float d, float xShift, float yShift)
@@ -151,13 +146,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
             // Lines have no inside or outside, so the location is always undefined.
-            return PointLocation.undefined;
+            return PointLocation.Nondeterministic;
         }
 
         public bool CrossesRectangle(IxtadorShape shape, IxtadorRectangle rect)
         {
             IxtadorLine line = (IxtadorLine)shape;
-            return IxtadorGeometryOperations.LineIntersectsWithRectangle(rect, line.Start, line.End);
+            return rect.IntersectsWithLineSegment(line.Start, line.End);
         }
 
         public bool InsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
@@ -189,14 +184,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorLine line = (IxtadorLine)shape;
             // The containment test runs first because a segment lying fully inside may not
             // intersect the rectangle's edges.
-            return this.InsideRectangle(shape, rect) || IxtadorGeometryOperations.LineIntersectsWithRectangle(rect, line.Start, line.End);
+            return this.InsideRectangle(shape, rect) || rect.IntersectsWithLineSegment(line.Start, line.End);
         }
 
         public float ShortestDistanceFromPoint(IxtadorShape shape, IxtadorPoint point)
         {
             IxtadorLine line = (IxtadorLine)shape;
 
-            return IxtadorGeometryOperations.ShortestDistanceFromPointToALine(point, line.Start, line.End);
+            return point.DistanceToSegment(line.Start, line.End);
         }
 
         public IxtadorPoint ClosestPointTo(IxtadorShape shape, IxtadorPoint point)

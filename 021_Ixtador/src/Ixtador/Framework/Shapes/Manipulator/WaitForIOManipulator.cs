@@ -1,4 +1,5 @@
 using System;
+using Ixtador.Framework.Factory;
 using System.Drawing.Drawing2D;
 
 namespace Ixtador.Framework.Shapes.Manipulator
@@ -30,10 +31,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <returns>一個 port</returns>
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            // Builds a fresh WaitForIO instance and copies the source's XML-backed values into it,
+            // Builds a fresh WaitForIO instance and copies the source's values into it,
             // so the result is separate from the source shape.
-            IxtadorShape retShape = IxtadorFactory.CreateShapeInstance(IxtadorShapeType.WaitForIO);
-            IxtadorFactory.CopyObjectXmlValue(retShape, shape);
+            IxtadorShape retShape = ShapeFactory.CreateShape(IxtadorShapeType.WaitForIO);
+            retShape.Copy(shape);
             return retShape;
         }
         /// <summary>
@@ -181,9 +182,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public bool IsPointOnTheShape(IxtadorShape shape, IxtadorPoint point)
         {
             IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
-            // A hit only happens where the point matches the centre under EqualityOfTwoPoints' own
-            // equality rule.
-            return ComputationOfGeometry.EqualityOfTwoPoints(point, port.CenterX, port.CenterY);
+            // A hit only happens where the point matches the centre under EqualXY's tolerance.
+            return point.EqualXY(port.CenterX, port.CenterY);
         }
         /// <summary>
         /// 判斷某點是否落在圖形某側
@@ -194,7 +194,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
             // The same PointLocation value is returned for every shape and point.
-            return PointLocation.OnTheOtherSide;
+            return PointLocation.Outside;
         }
         /// <summary>
         /// 判斷圖形是否有與矩形相交
@@ -244,7 +244,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
             // The distance is measured to the centre, so it is 0 only when the point sits at the
             // centre.
-            return ComputationOfGeometry.ShortestDistanceBetweenPointAndPoint(point, port.CenterX, port.CenterY);
+            return point.Distance(port.CenterX, port.CenterY);
         }
         /// <summary>
         /// 判斷矩形某頂點座標最接近圖形上那一個點
@@ -256,7 +256,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
             // Every query point gives the centre, returned as a newly created point object.
-            return IxtadorFactory.CreateIxtadorPoint(port.CenterX, port.CenterY);
+            return new IxtadorPoint(port.CenterX, port.CenterY);
         }
         /// <summary>
         /// 圖形邊界最小的 x 座標
@@ -312,9 +312,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public bool BoundaryLowerLeftCorner(IxtadorShape shape, IxtadorPoint lowerLeftCorner)
         {
             IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
-            // The corner passed in is updated with the centre through
-            // UpdateBoundaryOfIxtadorRectangle.
-            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(lowerLeftCorner, port.CenterX, port.CenterY);
+            // The corner passed in is set to the centre.
+            lowerLeftCorner.Set(port.CenterX, port.CenterY);
             return true;
         }
         /// <summary>
@@ -325,7 +324,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public bool BoundaryUpperRightCorner(IxtadorShape shape, IxtadorPoint upperRightCorner)
         {
             IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
-            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(upperRightCorner, port.CenterX, port.CenterY);
+            upperRightCorner.Set(port.CenterX, port.CenterY);
             return true;
         }
         /// <summary>
@@ -339,9 +338,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // alone has zero width and height.
             IxtadorWaitForIO port = (IxtadorWaitForIO)shape;
             //Minimum(左下角點 lower left corner)
-            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(shapeBoundary.LLPoint, port.CenterX, port.CenterY);
+            shapeBoundary.LLPoint.Set(port.CenterX, port.CenterY);
             //Maximum(右上角點 upper right corner)
-            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(shapeBoundary.URPoint, port.CenterX, port.CenterY);
+            shapeBoundary.URPoint.Set(port.CenterX, port.CenterY);
             return true;
         }
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using Ixtador.Framework.Factory;
 using System.Drawing.Drawing2D;
 
 namespace Ixtador.Framework.Shapes.Manipulator
@@ -30,10 +31,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <returns>一個port</returns>
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            // Creates a WritePort instance and copies the source's XML-backed values into it; the
+            // Creates a WritePort instance and copies the source's values into it; the
             // clone is a separate object.
-            IxtadorShape retShape = IxtadorFactory.CreateShapeInstance(IxtadorShapeType.WritePort);
-            IxtadorFactory.CopyObjectXmlValue(retShape, shape);
+            IxtadorShape retShape = ShapeFactory.CreateShape(IxtadorShapeType.WritePort);
+            retShape.Copy(shape);
             return retShape;
         }
         /// <summary>
@@ -176,8 +177,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public bool IsPointOnTheShape(IxtadorShape shape, IxtadorPoint point)
         {
             IxtadorWritePort port = (IxtadorWritePort)shape;
-            // True only where the point equals the centre under EqualityOfTwoPoints' own rule.
-            return ComputationOfGeometry.EqualityOfTwoPoints(point, port.CenterX, port.CenterY);
+            // True only where the point equals the centre under EqualXY's tolerance rule.
+            return point.EqualXY(port.CenterX, port.CenterY);
         }
         /// <summary>
         /// 判斷某點是否落在圖形某側
@@ -188,7 +189,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
             // The same PointLocation value is returned for every input.
-            return PointLocation.OnTheOtherSide;
+            return PointLocation.Outside;
         }
         /// <summary>
         /// 判斷圖形是否有與矩形相交
@@ -236,7 +237,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorWritePort port = (IxtadorWritePort)shape;
             // The distance is measured to the centre.
-            return ComputationOfGeometry.ShortestDistanceBetweenPointAndPoint(point, port.CenterX, port.CenterY);
+            return point.Distance(port.CenterX, port.CenterY);
         }
         /// <summary>
         /// 判斷矩形某頂點座標最接近圖形上那一個點
@@ -248,7 +249,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorWritePort port = (IxtadorWritePort)shape;
             // Every query gets the centre back as a new point object.
-            return IxtadorFactory.CreateIxtadorPoint(port.CenterX, port.CenterY);
+            return new IxtadorPoint(port.CenterX, port.CenterY);
         }
         /// <summary>
         /// 圖形邊界最小的 x 座標
@@ -304,7 +305,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorWritePort port = (IxtadorWritePort)shape;
             // The given corner is updated with the centre.
-            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(lowerLeftCorner, port.CenterX, port.CenterY);
+            lowerLeftCorner.Set(port.CenterX, port.CenterY);
             return true;
         }
         /// <summary>
@@ -315,7 +316,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public bool BoundaryUpperRightCorner(IxtadorShape shape, IxtadorPoint upperRightCorner)
         {
             IxtadorWritePort port = (IxtadorWritePort)shape;
-            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(upperRightCorner, port.CenterX, port.CenterY);
+            upperRightCorner.Set(port.CenterX, port.CenterY);
             return true;
         }
         /// <summary>
@@ -329,9 +330,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // boundary.
             IxtadorWritePort port = (IxtadorWritePort)shape;
             //Minimum(左下角點 lower left corner)
-            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(shapeBoundary.LLPoint, port.CenterX, port.CenterY);
+            shapeBoundary.LLPoint.Set(port.CenterX, port.CenterY);
             //Maximum(右上角點 upper right corner)
-            ComputationOfGeometry.UpdateBoundaryOfIxtadorRectangle(shapeBoundary.URPoint, port.CenterX, port.CenterY);
+            shapeBoundary.URPoint.Set(port.CenterX, port.CenterY);
             return true;
         }
         /// <summary>
