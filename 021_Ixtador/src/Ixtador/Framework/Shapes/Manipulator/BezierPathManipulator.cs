@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -17,7 +18,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
          // A new shape is made through the factory and then filled from the source, so the clone
          // has the BezierPath type whatever type the argument has.
          IxtadorShape clonedShape = ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
-         clonedShape.CopyFrom(shape);
+         clonedShape.Copy(shape);
 
          return clonedShape;
       }
@@ -132,7 +133,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
       //-------------------------------------------------------
       public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
       {
-         return PointLocation.OutSide;
+         return PointLocation.Outside;
       }
       //--------------------------------------------------------
       // Determines whether a point lies on a cubic bezier curve.
@@ -140,8 +141,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
       //            [P] = the point in question
       private static bool IsBezierPointOnTheLine(IxtadorPoint A, IxtadorPoint B, IxtadorPoint C, IxtadorPoint D, IxtadorPoint P)
       {
-         // Solves x(t) = P.X for t, then checks whether y(t) matches P.Y. Coefficients are passed
-         // lowest power first: i + j*t + k*t^2 + l*t^3 = 0.
+         // Solves x(t) = P.X for t, then checks whether y(t) matches P.Y: i + j*t + k*t^2 + l*t^3
+         // = 0, handed to the solver highest power first.
          bool pointIsInside = false;
          float i = A.X - P.X;
          float j = -3 * A.X + 3 * B.X;
@@ -152,22 +153,22 @@ namespace Ixtador.Framework.Shapes.Manipulator
          // without checking y.
          if (i != 0 || j != 0 || k != 0 || l != 0)
          {
-            ComplexNumber[] roots = Mathematics.SolveCubicEquationRealCoefficients(new float[] { i, j, k, l });
+            ComplexNumber[] roots = MathUtil.FindRoot(new float[] { l, k, j, i });
 
             for (int n = 0; n < roots.Length; ++n)
             {
                // Real roots are not limited to [0,1]. A root outside that range evaluates the
                // extended cubic, so a point beyond the segment's end points can still match.
-               if (roots[n].Im == 0)
+               if (roots[n].ImaginaryNumber == 0)
                {
-                  float t = (float)roots[n].Re;
+                  float t = (float)roots[n].RealNumber;
 
                   float y = (1 - t) * (1 - t) * (1 - t) * A.Y + 3 * t * (1 - t) * (1 - t) * B.Y +
                         3 * (t * t) * (1 - t) * C.Y + t * t * t * D.Y;
 
-                  // Y is compared with a tolerance of 3 through AreAlmostEqual. X uses no
+                  // Y is compared with a tolerance of 3 through FloatEq. X uses no
                   // tolerance, because the root gives an exact solution for x.
-                  if (Mathematics.AreAlmostEqual(P.Y, y, 3))
+                  if (MathUtil.FloatEq(P.Y, y, 3))
                   {
                      pointIsInside = true;
                      break;
@@ -1312,8 +1313,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
          double z = DotProduct(N, C1);
          double w = DotProduct(N, C0) + cl;
 
-         // The coefficients go to the solver highest power first. IsBezierPointOnTheLine passes
-         // its array lowest power first, so the two callers do not share an order.
+         // The coefficients go to the solver highest power first.
          float[] coefficients = new float[] { (float)x, (float)y, (float)z, (float)w };
 
          // When all four coefficients are zero, every t solves the equation. That case, where the
@@ -1325,16 +1325,16 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPoint P2 = A[2];
             IxtadorPoint P3 = A[3];
 
-            ComplexNumber[] roots = Mathematics.SolveCubicEquationRealCoefficients(coefficients);
+            ComplexNumber[] roots = MathUtil.FindRoot(coefficients);
             IxtadorPoint hit = IxtadorPoint.New();
 
             for (int i = 0; i < roots.Length; ++i)
             {
                // Only roots with an imaginary part of exactly zero count. A root whose imaginary
                // part is a tiny nonzero float from rounding is skipped.
-               if (roots[i].Im == 0)
+               if (roots[i].ImaginaryNumber == 0)
                {
-                  float t = (float)roots[i].Re;
+                  float t = (float)roots[i].RealNumber;
 
                   if (t >= 0 && t <= 1)
                   {

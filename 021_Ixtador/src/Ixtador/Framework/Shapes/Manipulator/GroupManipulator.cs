@@ -1,6 +1,8 @@
 using System.Resources;
 using System.Linq;
 using System.Diagnostics;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -29,7 +31,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             get
             {
-                return IxtadorManipulatorType.GroupManipulator;
+                return IxtadorManipulatorType.Group;
             }
         }
 
@@ -42,8 +44,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            IxtadorShape clonedShape = IxtadorShape.CreateIxtadorShape(IxtadorShapeType.IxtadorGroup);
-            clonedShape.Assign(shape);
+            IxtadorShape clonedShape = ShapeFactory.CreateShape(IxtadorShapeType.Group);
+            clonedShape.Copy(shape);
             return clonedShape;
         }
 
@@ -151,7 +153,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorGroup group = (IxtadorGroup)shape;
             // Transform builds a new group and fills it with each member's transformed result,
             // leaving the source group as it was. An empty source gives an empty new group.
-            IxtadorGroup transformedGroup = (IxtadorGroup)IxtadorShape.CreateIxtadorShape(IxtadorShapeType.IxtadorGroup);
+            IxtadorGroup transformedGroup = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
 
             for (int i = 0; i < group.IxtadorShapeList.Count; i += 1)
             {
@@ -264,7 +266,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public float ShortestDistanceFromPoint(IxtadorShape shape, IxtadorPoint point)
         {
             // This writes a debug trace entry on every call, before any group work.
-            Ixtador.Framework.Debug.Methods.WriteEntry();
+            System.Diagnostics.Debug.WriteLine("GroupManipulator.ShortestDistanceFromPoint");
             float shortestDistance = 0;
             float tempDistance = -1;
             IxtadorGroup group = (IxtadorGroup)shape;
@@ -344,9 +346,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         public bool BoundaryMinimumX(IxtadorShape shape, ref float minimumX)
         {
-            // The group extremes come from the shared path helper over the member list. The ref
+            // The group extremes come from ShapeUtil over the member list. The ref
             // value and the bool result follow that helper's rules.
-            return IxtadorPathUtilities.BoundaryMinimumX(((IxtadorGroup)shape).IxtadorShapeList, ref minimumX);
+            return ShapeUtil.BoundaryMinimumX(((IxtadorGroup)shape).IxtadorShapeList, ref minimumX);
         }
 
         /// <summary>
@@ -354,7 +356,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         public bool BoundaryMinimumY(IxtadorShape shape, ref float minimumY)
         {
-            return IxtadorPathUtilities.BoundaryMinimumY(((IxtadorGroup)shape).IxtadorShapeList, ref minimumY);
+            return ShapeUtil.BoundaryMinimumY(((IxtadorGroup)shape).IxtadorShapeList, ref minimumY);
         }
 
         /// <summary>
@@ -362,7 +364,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         public bool BoundaryMaximumX(IxtadorShape shape, ref float maximumX)
         {
-            return IxtadorPathUtilities.BoundaryMaximumX(((IxtadorGroup)shape).IxtadorShapeList, ref maximumX);
+            return ShapeUtil.BoundaryMaximumX(((IxtadorGroup)shape).IxtadorShapeList, ref maximumX);
         }
 
         /// <summary>
@@ -370,7 +372,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         public bool BoundaryMaximumY(IxtadorShape shape, ref float maximumY)
         {
-            return IxtadorPathUtilities.BoundaryMaximumY(((IxtadorGroup)shape).IxtadorShapeList, ref maximumY);
+            return ShapeUtil.BoundaryMaximumY(((IxtadorGroup)shape).IxtadorShapeList, ref maximumY);
         }
 
         /// <summary>
@@ -379,7 +381,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public bool BoundaryLowerLeftCorner(IxtadorShape shape, IxtadorPoint lowerLeftCorner)
         {
             // The corner point is passed by reference, and the helper fills it in place.
-            return IxtadorPathUtilities.BoundaryLowerLeftCorner(((IxtadorGroup)shape).IxtadorShapeList, lowerLeftCorner);
+            return ShapeUtil.BoundaryLowerLeftCorner(((IxtadorGroup)shape).IxtadorShapeList, lowerLeftCorner);
         }
 
         /// <summary>
@@ -387,7 +389,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         public bool BoundaryUpperRightCorner(IxtadorShape shape, IxtadorPoint upperRightCorner)
         {
-            return IxtadorPathUtilities.BoundaryUpperRightCorner(((IxtadorGroup)shape).IxtadorShapeList, upperRightCorner);
+            return ShapeUtil.BoundaryUpperRightCorner(((IxtadorGroup)shape).IxtadorShapeList, upperRightCorner);
         }
 
         /// <summary>

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 
 
 namespace Ixtador.Framework.Shapes.Manipulator
@@ -28,7 +30,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             get
             {
-                return IxtadorManipulatorType.PolylineManipulator;
+                return IxtadorManipulatorType.Polyline;
             }
         }
 
@@ -43,9 +45,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // A new empty polyline is created and then filled from the source, so the clone is
             // always of polyline type whatever the factory's default holds.
-            IxtadorShape clone = IxtadorShapeFactory.Create(IxtadorShapeType.Polyline);
+            IxtadorShape clone = ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
-            IxtadorShapeHelper.Assign(clone, shape);
+            clone.Copy(shape);
 
             return clone;
         }
@@ -62,9 +64,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // nothing is returned.
             IxtadorPolyline asPolyline = (IxtadorPolyline)shape;
 
-            for (int i = 0; i < asPolyline.Points().Count; i += 1)
+            for (int i = 0; i < asPolyline.Points.Count; i += 1)
             {
-                IxtadorPointHelper.Set((IxtadorPoint)asPolyline.Points().ElementAt(i), dx, dy);
+                IxtadorPointHelper.Set((IxtadorPoint)asPolyline.Points.ElementAt(i), dx, dy);
             }
         }
 
@@ -77,10 +79,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorPolyline asPolyline = (IxtadorPolyline)shape;
 
-            for (int i = 0; i < asPolyline.Points().Count; i++)
+            for (int i = 0; i < asPolyline.Points.Count; i++)
             {
                 // Rotation is about the origin (0,0), not about the shape's centre.
-                IxtadorPointHelper.RotateAroundToZero((IxtadorPoint)asPolyline.Points().ElementAt(i), angle);
+                IxtadorPointHelper.RotateAroundToZero((IxtadorPoint)asPolyline.Points.ElementAt(i), angle);
             }
         }
 
@@ -94,9 +96,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorPolyline asPolyline = (IxtadorPolyline)shape;
 
-            for (int i = 0; i < asPolyline.Points().Count; i++)
+            for (int i = 0; i < asPolyline.Points.Count; i++)
             {
-                IxtadorPointHelper.RotateAroundReferencePoint((IxtadorPoint)asPolyline.Points().ElementAt(i), angle, refPoint);
+                IxtadorPointHelper.RotateAroundReferencePoint((IxtadorPoint)asPolyline.Points.ElementAt(i), angle, refPoint);
             }
         }
 
@@ -109,9 +111,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorPolyline asPolyline = (IxtadorPolyline)shape;
 
-            for (int i = 0; i < asPolyline.Points().Count; i++)
+            for (int i = 0; i < asPolyline.Points.Count; i++)
             {
-                IxtadorPointHelper.Scale((IxtadorPoint)asPolyline.Points().ElementAt(i), scaleFactor);
+                IxtadorPointHelper.Scale((IxtadorPoint)asPolyline.Points.ElementAt(i), scaleFactor);
             }
         }
 
@@ -125,9 +127,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorPolyline asPolyline = (IxtadorPolyline)shape;
 
-            for (int i = 0; i < asPolyline.Points().Count; i++)
+            for (int i = 0; i < asPolyline.Points.Count; i++)
             {
-                IxtadorPointHelper.Scale((IxtadorPoint)asPolyline.Points().ElementAt(i), scaleX, scaleY);
+                IxtadorPointHelper.Scale((IxtadorPoint)asPolyline.Points.ElementAt(i), scaleX, scaleY);
             }
         }
 
@@ -142,9 +144,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorPolyline asPolyline = (IxtadorPolyline)shape;
 
-            for (int i = 0; i < asPolyline.Points().Count; i++)
+            for (int i = 0; i < asPolyline.Points.Count; i++)
             {
-                IxtadorPointHelper.Scale((IxtadorPoint)asPolyline.Points().ElementAt(i), scaleX, scaleY, refPoint);
+                IxtadorPointHelper.Scale((IxtadorPoint)asPolyline.Points.ElementAt(i), scaleX, scaleY, refPoint);
             }
         }
 
@@ -183,9 +185,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // unchanged, while Move, Rotate and Scale change the points in place.
             IxtadorPolyline transformedPolyline = (IxtadorPolyline)((IxtadorPolyline)shape).Clone();
 
-            for (int i = 0; i < transformedPolyline.Points().Count; i++)
+            for (int i = 0; i < transformedPolyline.Points.Count; i++)
             {
-                IxtadorPointHelper.Transform(transformedPolyline.Points().ElementAt(i), a, b, c, d, xShift, yShift);
+                IxtadorPointHelper.Transform(transformedPolyline.Points.ElementAt(i), a, b, c, d, xShift, yShift);
             }
 
             return transformedPolyline;
@@ -210,9 +212,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline asPolyline = (IxtadorPolyline)shape;
             // A closed polyline starts with the closing segment, from the last point back to point
             // 0. The walk then goes on 0→1, 1→2 and so on, so every edge is visited once.
-            if (asPolyline.IsClosed())
+            if (asPolyline.IsClosed)
             {
-                startIndex = asPolyline.Points().Count - 1;
+                startIndex = asPolyline.Points.Count - 1;
                 endIndex = 0;
             }
             else
@@ -230,12 +232,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // For an open polyline of one point, endIndex 1 is already past the end, so the loop
             // never runs and the result is false.
-            while (endIndex < asPolyline.Points().Count)
+            while (endIndex < asPolyline.Points.Count)
             {
-                lineDx = asPolyline.Points().ElementAt(endIndex).X - asPolyline.Points().ElementAt(startIndex).X;
-                pointDx = point.X - asPolyline.Points().ElementAt(startIndex).X;
-                lineDy = asPolyline.Points().ElementAt(endIndex).Y - asPolyline.Points().ElementAt(startIndex).Y;
-                pointDy = point.Y - asPolyline.Points().ElementAt(startIndex).Y;
+                lineDx = asPolyline.Points.ElementAt(endIndex).X - asPolyline.Points.ElementAt(startIndex).X;
+                pointDx = point.X - asPolyline.Points.ElementAt(startIndex).X;
+                lineDy = asPolyline.Points.ElementAt(endIndex).Y - asPolyline.Points.ElementAt(startIndex).Y;
+                pointDy = point.Y - asPolyline.Points.ElementAt(startIndex).Y;
 
                 // This asks whether the point lies on the ray from the segment start. It needs
                 // exact equality of the two angles. Example: start (0,0), end (4,2), point (2,1)
@@ -270,7 +272,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </returns>
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
-            return IxtadorShapeHelper.WhereThePointIs(shape, point);
+            return PolylineUtil.WhereThePointIs(shape, point);
         }
 
         /// <summary>
@@ -288,9 +290,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // The segment order is the same as in IsPointOnTheShape. For a closed polyline, the
             // closing edge is checked against the rectangle too.
-            if (asPolyline.IsClosed())
+            if (asPolyline.IsClosed)
             {
-                startIndex = asPolyline.Points().Count - 1;
+                startIndex = asPolyline.Points.Count - 1;
                 endIndex = 0;
             }
             else
@@ -305,10 +307,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 return false;
             }
 
-            while (endIndex < asPolyline.Points().Count)
+            while (endIndex < asPolyline.Points.Count)
             {
-                if (IxtadorRectangleHelper.CrossesLine(rect,
-                    asPolyline.Points().ElementAt(startIndex), asPolyline.Points().ElementAt(endIndex)))
+                if (rect.CrossesLine(
+                    asPolyline.Points.ElementAt(startIndex), asPolyline.Points.ElementAt(endIndex)))
                 {
                     return true;
                 }
@@ -331,12 +333,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public bool InsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
         {
             IxtadorPolyline asPolyline = (IxtadorPolyline)shape;
-            for (int i = 0; i < asPolyline.Points().Count; i++)
+            for (int i = 0; i < asPolyline.Points.Count; i++)
             {
                 // Every point must lie within the rectangle, edges included. One point outside is
                 // enough to return false. An empty polyline returns true.
-                if (!(asPolyline.Points().ElementAt(i).X >= rect.LowerLeftCorner().X && asPolyline.Points().ElementAt(i).X <= rect.UpperRightCorner().X &&
-                   asPolyline.Points().ElementAt(i).Y >= rect.LowerLeftCorner().Y && asPolyline.Points().ElementAt(i).Y <= rect.UpperRightCorner().Y))
+                if (!(asPolyline.Points.ElementAt(i).X >= rect.LowerLeftCorner.X && asPolyline.Points.ElementAt(i).X <= rect.UpperRightCorner.X &&
+                   asPolyline.Points.ElementAt(i).Y >= rect.LowerLeftCorner.Y && asPolyline.Points.ElementAt(i).Y <= rect.UpperRightCorner.Y))
                 {
                     return false;
                 }
@@ -395,17 +397,17 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // A single point has no segments, so the distance is measured to that point directly.
             // This check comes before the closed/open split because for one point that split
             // yields no segment.
-            if (asPolyline.Points().Count == 1)
+            if (asPolyline.Points.Count == 1)
             {
-                shortestDistance = IxtadorPointHelper.Distance(point, asPolyline.Points().ElementAt(0));
+                shortestDistance = IxtadorPointHelper.Distance(point, asPolyline.Points.ElementAt(0));
             }
             else
             {
                 // The segment order is the same as in the other walks. For a closed polyline, the
                 // closing edge is included.
-                if (asPolyline.IsClosed())
+                if (asPolyline.IsClosed)
                 {
-                    startIndex = asPolyline.Points().Count - 1;
+                    startIndex = asPolyline.Points.Count - 1;
                     endIndex = 0;
                 }
                 else
@@ -419,10 +421,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     return float.MaxValue;
                 }
 
-                while (endIndex < asPolyline.Points().Count)
+                while (endIndex < asPolyline.Points.Count)
                 {
                     distance = IxtadorPointHelper.DistanceFromPointOnLine(point,
-                        asPolyline.Points().ElementAt(startIndex), asPolyline.Points().ElementAt(endIndex));
+                        asPolyline.Points.ElementAt(startIndex), asPolyline.Points.ElementAt(endIndex));
                     if (distance < shortestDistance)
                     {
                         shortestDistance = distance;
@@ -465,9 +467,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // The segment order is the same as in IsPointOnTheShape. For a closed polyline, the
             // closing edge (last → 0) is tested first.
-            if (asPolyline.IsClosed())
+            if (asPolyline.IsClosed)
             {
-                startIndex = asPolyline.Points().Count - 1;
+                startIndex = asPolyline.Points.Count - 1;
                 endIndex = 0;
             }
             else
@@ -483,10 +485,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 return null;
             }
 
-            while (endIndex < asPolyline.Points().Count)
+            while (endIndex < asPolyline.Points.Count)
             {
                 distance = IxtadorPointHelper.DistanceFromPointOnLine(point,
-                    asPolyline.Points().ElementAt(startIndex), asPolyline.Points().ElementAt(endIndex));
+                    asPolyline.Points.ElementAt(startIndex), asPolyline.Points.ElementAt(endIndex));
                 // Only a strictly smaller distance replaces the best one, so on a tie the earlier
                 // segment in walk order wins.
                 if (distance < shortestDistance)
@@ -507,17 +509,17 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // point.
                 if (indexStart == 0)
                 {
-                    indexEnd = asPolyline.Points().Count - 1;
+                    indexEnd = asPolyline.Points.Count - 1;
                 }
                 else
                 {
                     indexEnd = indexStart - 1;
                 }
 
-                float dx = asPolyline.Points().ElementAt(indexStart).X - asPolyline.Points().ElementAt(indexEnd).X;
-                float dy = asPolyline.Points().ElementAt(indexStart).Y - asPolyline.Points().ElementAt(indexEnd).Y;
-                float wx = point.X - asPolyline.Points().ElementAt(indexEnd).X;
-                float wy = point.Y - asPolyline.Points().ElementAt(indexEnd).Y;
+                float dx = asPolyline.Points.ElementAt(indexStart).X - asPolyline.Points.ElementAt(indexEnd).X;
+                float dy = asPolyline.Points.ElementAt(indexStart).Y - asPolyline.Points.ElementAt(indexEnd).Y;
+                float wx = point.X - asPolyline.Points.ElementAt(indexEnd).X;
+                float wy = point.Y - asPolyline.Points.ElementAt(indexEnd).Y;
 
                 // This is the dot product of the segment direction with the vector from the
                 // segment start to the point. When it is zero or less, the projection falls at or
@@ -526,7 +528,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
                 if (fp <= 0)
                 {
-                    return new IxtadorPoint(asPolyline.Points().ElementAt(indexEnd));
+                    return new IxtadorPoint(asPolyline.Points.ElementAt(indexEnd));
                 }
 
                 // This is the squared segment length. When fp is at least as large, the projection
@@ -535,7 +537,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
                 if (fq <= fp)
                 {
-                    return new IxtadorPoint(asPolyline.Points().ElementAt(indexStart));
+                    return new IxtadorPoint(asPolyline.Points.ElementAt(indexStart));
                 }
 
                 // u is the projection's fraction along the segment, strictly between 0 and 1 here.
@@ -543,8 +545,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // so the result is (1,0).
                 float u = fp / fq;
 
-                return new IxtadorPoint(u * dx + asPolyline.Points().ElementAt(indexEnd).X,
-                    u * dy + asPolyline.Points().ElementAt(indexEnd).Y);
+                return new IxtadorPoint(u * dx + asPolyline.Points.ElementAt(indexEnd).X,
+                    u * dy + asPolyline.Points.ElementAt(indexEnd).Y);
             }
 
             return null;
@@ -560,7 +562,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </returns>
         public bool BoundaryMinimumX(IxtadorShape shape, ref float minimumX)
         {
-            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points();
+            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points;
             if (points.Count > 0)
             {
                 // Seeding with float.MaxValue means the first point always replaces it. On an
@@ -592,7 +594,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </returns>
         public bool BoundaryMinimumY(IxtadorShape shape, ref float minimumY)
         {
-            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points();
+            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points;
             if (points.Count > 0)
             {
                 // Seeding with float.MaxValue means the first point always replaces it. On an
@@ -624,7 +626,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </returns>
         public bool BoundaryMaximumX(IxtadorShape shape, ref float maximumX)
         {
-            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points();
+            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points;
             if (points.Count > 0)
             {
                 // Seeding with float.MinValue, the lowest finite float, means the first point
@@ -656,7 +658,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </returns>
         public bool BoundaryMaximumY(IxtadorShape shape, ref float maximumY)
         {
-            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points();
+            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points;
             if (points.Count > 0)
             {
                 // Seeding with float.MinValue means the first point always replaces it. On an
@@ -688,7 +690,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </returns>
         public bool BoundaryLowerLeftCorner(IxtadorShape shape, IxtadorPoint lowerLeftCorner)
         {
-            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points();
+            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points;
             if (points.Count > 0)
             {
                 // The result is written into the caller's point object. When the list is empty,
@@ -725,7 +727,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </returns>
         public bool BoundaryUpperRightCorner(IxtadorShape shape, IxtadorPoint upperRightCorner)
         {
-            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points();
+            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points;
             if (points.Count > 0)
             {
                 // The result is written into the caller's point object, and it is left unchanged
@@ -762,32 +764,32 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </returns>
         public bool Boundary(IxtadorShape shape, IxtadorRectangle shapeBoundary)
         {
-            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points();
+            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points;
             if (points.Count > 0)
             {
                 // The rectangle's own corner objects are changed in place. They are reset first so
                 // that any earlier contents do not affect the extent.
-                shapeBoundary.LowerLeftCorner().X = float.MaxValue;
-                shapeBoundary.LowerLeftCorner().Y = float.MaxValue;
-                shapeBoundary.UpperRightCorner().X = float.MinValue;
-                shapeBoundary.UpperRightCorner().Y = float.MinValue;
+                shapeBoundary.LowerLeftCorner.X = float.MaxValue;
+                shapeBoundary.LowerLeftCorner.Y = float.MaxValue;
+                shapeBoundary.UpperRightCorner.X = float.MinValue;
+                shapeBoundary.UpperRightCorner.Y = float.MinValue;
                 for (int i = 0; i < points.Count; i++)
                 {
-                    if (points.ElementAt(i).X < shapeBoundary.LowerLeftCorner().X)
+                    if (points.ElementAt(i).X < shapeBoundary.LowerLeftCorner.X)
                     {
-                        shapeBoundary.LowerLeftCorner().X = points.ElementAt(i).X;
+                        shapeBoundary.LowerLeftCorner.X = points.ElementAt(i).X;
                     }
-                    if (points.ElementAt(i).Y < shapeBoundary.LowerLeftCorner().Y)
+                    if (points.ElementAt(i).Y < shapeBoundary.LowerLeftCorner.Y)
                     {
-                        shapeBoundary.LowerLeftCorner().Y = points.ElementAt(i).Y;
+                        shapeBoundary.LowerLeftCorner.Y = points.ElementAt(i).Y;
                     }
-                    if (points.ElementAt(i).X > shapeBoundary.UpperRightCorner().X)
+                    if (points.ElementAt(i).X > shapeBoundary.UpperRightCorner.X)
                     {
-                        shapeBoundary.UpperRightCorner().X = points.ElementAt(i).X;
+                        shapeBoundary.UpperRightCorner.X = points.ElementAt(i).X;
                     }
-                    if (points.ElementAt(i).Y > shapeBoundary.UpperRightCorner().Y)
+                    if (points.ElementAt(i).Y > shapeBoundary.UpperRightCorner.Y)
                     {
-                        shapeBoundary.UpperRightCorner().Y = points.ElementAt(i).Y;
+                        shapeBoundary.UpperRightCorner.Y = points.ElementAt(i).Y;
                     }
                 }
 
@@ -809,7 +811,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </returns>
         public bool BoundaryWidth(IxtadorShape shape, ref float width)
         {
-            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points();
+            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points;
             if (points.Count > 0)
             {
                 // One pass tracks both extremes. A single point, or points all on one vertical
@@ -848,7 +850,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </returns>
         public bool BoundaryHeight(IxtadorShape shape, ref float height)
         {
-            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points();
+            List<IxtadorPoint> points = ((IxtadorPolyline)shape).Points;
             if (points.Count > 0)
             {
                 // One pass tracks both extremes. A single point, or points all on one horizontal
