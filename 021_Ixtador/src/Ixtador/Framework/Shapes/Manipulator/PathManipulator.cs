@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 
 
 namespace Ixtador.Framework.Shapes.Manipulator
@@ -28,11 +30,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // Reordering or skipping subpaths would shift every later shape.
                 if (i == 0)
                 {
-                    newShape = IxtadorPathOperations.CreateShapeFromSubpath(path.Subpaths[i], path.StartPoint);
+                    newShape = path.Subpaths[i].GetShape(path.StartPoint);
                 }
                 else
                 {
-                    newShape = IxtadorPathOperations.CreateShapeFromSubpath(path.Subpaths[i], path.Subpaths[i - 1].EndPoint);
+                    newShape = path.Subpaths[i].GetShape(path.Subpaths[i - 1].SubpathEndPoint);
                 }
 
                 pathDecomposed.Add(newShape);
@@ -47,8 +49,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            IxtadorShape clone = IxtadorShapeFactory.CreateShape(IxtadorShapeType.Path);
-            IxtadorShapeManipulation.Copy(clone, shape);
+            IxtadorShape clone = ShapeFactory.CreateShape(IxtadorShapeType.Path);
+            clone.Copy(shape);
 
             return clone;
         }
@@ -65,7 +67,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < subpaths.Count; i = i + 1)
             {
-                IxtadorSubpathOperations.Move(subpaths[i], dx, dy);
+                subpaths[i].Move(dx, dy);
             }
         }
 
@@ -79,7 +81,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < subpaths.Count; i = i + 1)
             {
-                IxtadorSubpathOperations.Rotate(subpaths[i], angle);
+                subpaths[i].Rotate(angle);
             }
         }
 
@@ -93,7 +95,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < subpaths.Count; i = i + 1)
             {
-                IxtadorSubpathOperations.Rotate(subpaths[i], angle, refPoint);
+                subpaths[i].Rotate(angle, refPoint);
             }
         }
 
@@ -107,7 +109,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < subpaths.Count; i = i + 1)
             {
-                IxtadorSubpathOperations.Scale(subpaths[i], scaleFactor);
+                subpaths[i].Scale(scaleFactor);
             }
         }
 
@@ -121,7 +123,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < subpaths.Count; i = i + 1)
             {
-                IxtadorSubpathOperations.Scale(subpaths[i], scaleX, scaleY);
+                subpaths[i].Scale(scaleX, scaleY);
             }
         }
 
@@ -135,13 +137,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < subpaths.Count; i = i + 1)
             {
-                IxtadorSubpathOperations.Scale(subpaths[i], scaleX, scaleY, refPoint);
+                subpaths[i].Scale(scaleX, scaleY, refPoint);
             }
         }
 
         public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorRectangle shapeBoundary, IxtadorPoint refPoint)
         {
-            this.TransformScaleFromRect(shape, scaleX, scaleY, refPoint);
+            this.Scale(shape, scaleX, scaleY, refPoint);
         }
 
         /// Transformada afim:
@@ -160,7 +162,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // Works on a clone and builds a new path, so the input path is left unchanged.
             IxtadorPath path = (IxtadorPath)shape.Clone();
-            IxtadorPath transformPath = (IxtadorPath)IxtadorShapeFactory.CreateShape(IxtadorShapeType.Path);
+            IxtadorPath transformPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
 
             List<IxtadorShape> decomposedPath = _GetPathDecomposition(path);
 
@@ -170,7 +172,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // Pieces of any type other than Polyline, EllipticalArc or BezierPath are dropped.
                 IxtadorShape transformedShape = decomposedPath[i].Transform(a, b, c, d, xShift, yShift);
 
-                switch (transformedShape.Type)
+                switch (transformedShape.ShapeType)
                 {
                     case IxtadorShapeType.Polyline:
                         {
@@ -182,7 +184,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                                 continue;
                             }
 
-                            transformPath.Subpaths.Add(polyline.ToSubpath());
+                            transformPath.Subpaths.Add(new PolylineSubpath(polyline));
                             break;
                         }
                     case IxtadorShapeType.EllipticalArc:
@@ -193,7 +195,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                                 continue;
                             }
 
-                            transformPath.Subpaths.Add(ellipticalArc.ToSubpath());
+                            transformPath.Subpaths.Add(new EllipticalArcSubpath(ellipticalArc));
                             break;
                         }
                     case IxtadorShapeType.BezierPath:
@@ -210,7 +212,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                             IxtadorPoint currentP1 = bezierPath.Points[0];
                             IxtadorPoint currentC2 = bezierPath.Points[1];
 
-                            IxtadorBezierPath subPath = (IxtadorBezierPath)IxtadorShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
+                            IxtadorBezierPath subPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
                             subPath.Points.Add(currentP1);
                             // The points are added as 0, 2, 1, so points 1 and 2 swap places in
                             // the emitted subpath.
@@ -222,7 +224,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
                             subPath.Points.Add(mirroredP1);
 
-                            transformPath.Subpaths.Add(subPath.ToSubpath());
+                            transformPath.Subpaths.Add(new BezierSubpath(subPath));
 
                             // After the first curve, each group of three points (j+4, j+5, and the
                             // next) becomes a smooth segment. Its first control point is mirrored
@@ -230,10 +232,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
                             // With 10 points the loop runs for j = 0 and j = 3.
                             for (int j = 0; j < (bezierPath.Points.Count - 6); j = j + 3)
                             {
-                                subPath = (IxtadorBezierPath)IxtadorShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
+                                subPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
                                 subPath.Points.Add(currentP1);
 
-                                subPath.ConnectionMode = BezierConnectionMode.Smooth;
+                                BezierConnectionMode connectionMode = BezierConnectionMode.Smooth;
 
                                 // Reflects the previous outgoing control through the joint so the
                                 // tangent stays continuous. Example: C2 (1,1), P1 (2,2) gives
@@ -249,10 +251,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
                                 currentP1 = p2.Clone();
 
                                 // The mode is set to Smooth first and then overwritten before
-                                // ToSubpath, so only the second value reaches the subpath.
-                                subPath.ConnectionMode = BezierConnectionMode.StartPointAndEndPointAreNotMirrored;
+                                // the subpath is made, so only the second value reaches it.
+                                connectionMode = BezierConnectionMode.Cusp;
 
-                                transformPath.Subpaths.Add(subPath.ToSubpath());
+                                transformPath.Subpaths.Add(new BezierSubpath(subPath) { EndConnectionMode = connectionMode });
                             }
 
                             break;
@@ -269,9 +271,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPoint transformedStartPoint = path.StartPoint;
             IxtadorPointManipulation.Transform(transformedStartPoint, a, b, c, d, xShift, yShift);
 
-            IxtadorShapeManipulation.SetStartPoint(transformPath, transformedStartPoint);
+            transformPath.StartPoint = transformedStartPoint;
 
-            transformPath.IsClosed = path.IsClosed;
+            transformPath.Closed = path.Closed;
 
             return transformPath;
         }
@@ -296,7 +298,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             List<IxtadorShape> shapeDecomposition = _GetPathDecomposition((IxtadorPath)shape);
             for (int i = 0; i < shapeDecomposition.Count; i = i + 1)
             {
-                if (IxtadorShapeOperator.IsPointOnTheShape(shapeDecomposition[i], point))
+                if (shapeDecomposition[i].IsPointOnTheShape(point))
                 {
                     returnValue = true;
                     break;
@@ -309,7 +311,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
             // Location relative to a path is not computed; it is always undefined.
-            return PointLocation.undefined;
+            return PointLocation.Nondeterministic;
         }
 
         public bool CrossesRectangle(IxtadorShape shape, IxtadorRectangle rect)
@@ -364,7 +366,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             List<IxtadorShape> shapeDecomposition = _GetPathDecomposition((IxtadorPath)shape);
             for (int i = 0; i < shapeDecomposition.Count; i = i + 1)
             {
-                if (IxtadorShapeOperator.CrossesOrInsideRectangle(shapeDecomposition[i], rect))
+                if (shapeDecomposition[i].CrossesOrInsideRectangle(rect))
                 {
                     returnValue = true;
                     break;
@@ -386,7 +388,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 List<IxtadorShape> shapeDecomposition = _GetPathDecomposition(path);
                 for (int i = 0; i < shapeDecomposition.Count; i = i + 1)
                 {
-                    distance = IxtadorShapeOperator.ShortestDistanceFromPoint(shapeDecomposition[i], point);
+                    distance = shapeDecomposition[i].ShortestDistanceFromPoint(point);
                     // Negative distances from a piece are treated as "no result" and ignored.
                     if (distance >= 0)
                     {
@@ -399,12 +401,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
                 // For a closed path the implicit closing segment, from the last EndPoint back to
                 // StartPoint, is also measured because the decomposition leaves it out.
-                if (path.IsClosed)
+                if (path.Closed)
                 {
-                    IxtadorLine pathDume = (IxtadorLine)IxtadorShapeFactory.CreateShape(IxtadorShapeType.Line);
+                    IxtadorLine pathDume = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                     pathDume.Start = path.StartPoint.Clone();
-                    pathDume.End = path.Subpaths[path.Subpaths.Count - 1].EndPoint.Clone();
-                    distance = IxtadorShapeOperator.ShortestDistanceFromPoint(pathDume, point);
+                    pathDume.End = path.Subpaths[path.Subpaths.Count - 1].SubpathEndPoint.Clone();
+                    distance = pathDume.ShortestDistanceFromPoint(point);
                     if (distance < result)
                     {
                         result = distance;
@@ -442,10 +444,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 List<IxtadorShape> shapeDecomposition = _GetPathDecomposition(path);
                 for (int i = 0; i < shapeDecomposition.Count; i = i + 1)
                 {
-                    distance = IxtadorShapeOperator.ClosestPointTo(shapeDecomposition[i], point);
+                    distance = shapeDecomposition[i].ClosestPointTo(point);
                     if (distance != null)
                     {
-                        shortestDistance = IxtadorGeometryOperations.DistanceBetweenPoints(point, distance);
+                        shortestDistance = point.Distance(distance);
                         if (shortestDistance < distanceToTheShape)
                         {
                             distanceToTheShape = shortestDistance;
@@ -466,47 +468,47 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         public bool BoundaryMinimumX(IxtadorShape shape, ref float minimumX)
         {
-            return IxtadorGeometryOperations.FindBoundaryMinimumX(_GetPathDecomposition((IxtadorPath)shape), ref minimumX);
+            return ShapeUtil.BoundaryMinimumX(_GetPathDecomposition((IxtadorPath)shape), ref minimumX);
         }
 
         public bool BoundaryMinimumY(IxtadorShape shape, ref float minimumY)
         {
-            return IxtadorGeometryOperations.FindBoundaryMinimumY(_GetPathDecomposition((IxtadorPath)shape), ref minimumY);
+            return ShapeUtil.BoundaryMinimumY(_GetPathDecomposition((IxtadorPath)shape), ref minimumY);
         }
 
         public bool BoundaryMaximumX(IxtadorShape shape, ref float maximumX)
         {
-            return IxtadorGeometryOperations.FindBoundaryMaximumX(_GetPathDecomposition((IxtadorPath)shape), ref maximumX);
+            return ShapeUtil.BoundaryMaximumX(_GetPathDecomposition((IxtadorPath)shape), ref maximumX);
         }
 
         public bool BoundaryMaximumY(IxtadorShape shape, ref float maximumY)
         {
-            return IxtadorGeometryOperations.FindBoundaryMaximumY(_GetPathDecomposition((IxtadorPath)shape), ref maximumY);
+            return ShapeUtil.BoundaryMaximumY(_GetPathDecomposition((IxtadorPath)shape), ref maximumY);
         }
 
         public bool BoundaryLowerLeftCorner(IxtadorShape shape, IxtadorPoint lowerLeftCorner)
         {
-            return IxtadorGeometryOperations.FindBoundaryLowerLeftCorner(_GetPathDecomposition((IxtadorPath)shape), lowerLeftCorner);
+            return ShapeUtil.BoundaryLowerLeftCorner(_GetPathDecomposition((IxtadorPath)shape), lowerLeftCorner);
         }
 
         public bool BoundaryUpperRightCorner(IxtadorShape shape, IxtadorPoint upperRightCorner)
         {
-            return IxtadorGeometryOperations.FindBoundaryUpperRightCorner(_GetPathDecomposition((IxtadorPath)shape), upperRightCorner);
+            return ShapeUtil.BoundaryUpperRightCorner(_GetPathDecomposition((IxtadorPath)shape), upperRightCorner);
         }
 
         public bool Boundary(IxtadorShape shape, IxtadorRectangle shapeBoundary)
         {
-            return IxtadorGeometryOperations.FindBoundary(_GetPathDecomposition((IxtadorPath)shape), shapeBoundary);
+            return ShapeUtil.Boundary(_GetPathDecomposition((IxtadorPath)shape), shapeBoundary);
         }
 
         public bool BoundaryWidth(IxtadorShape shape, ref float width)
         {
-            return IxtadorGeometryOperations.FindBoundaryWidth(_GetPathDecomposition((IxtadorPath)shape), ref width);
+            return ShapeUtil.BoundaryWidth(_GetPathDecomposition((IxtadorPath)shape), ref width);
         }
 
         public bool BoundaryHeight(IxtadorShape shape, ref float height)
         {
-            return IxtadorGeometryOperations.FindBoundaryHeight(_GetPathDecomposition((IxtadorPath)shape), ref height);
+            return ShapeUtil.BoundaryHeight(_GetPathDecomposition((IxtadorPath)shape), ref height);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -12,20 +13,29 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public SymmetricPolygonManipulator()
         { }
 
+        /// <summary>
+        /// True when the point lies within the polygon's bounding box, edges included.
+        /// </summary>
+        private static bool WithinBoundaryLimits(IxtadorPolyline polyline, IxtadorPoint point)
+        {
+            IxtadorRectangle bounds = new IxtadorRectangle();
+            return polyline.Boundary(bounds) && bounds.Contains(point);
+        }
+
         public IxtadorManipulatorType ManipulatorType
         {
-            get { return IxtadorManipulatorType.SymmetricPolygonManipulator; }
+            get { return IxtadorManipulatorType.SymmetricPolygon; }
         }
 
         public IxtadorShape Clone(IxtadorShape shape)
         {
             // The clone is always created as a polyline; the manipulator type is then copied from
             // the source so the clone keeps symmetric or irregular behaviour.
-            IxtadorShape clone = (IxtadorPolyline)IxtadorShapeCreator.IxtadorShapeCreate(IxtadorShapeType.PolylineType);
-            IxtadorShape.Copy(clone, shape);
+            IxtadorShape clone = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            clone.Copy(shape);
             // Set after Copy so whatever Copy assigns is replaced by the source's current
             // manipulator type.
-            IxtadorPolyline.SetManipulator(clone, ((IxtadorPolyline)shape).ManipulatorType);
+            clone.Manipulator = ShapeFactory.GetManipulator(((IxtadorPolyline)shape).Manipulator.ManipulatorType);
             return clone;
         }
 
@@ -36,7 +46,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline p = (IxtadorPolyline)shape;
             for (int i = 0; i < p.Vertices.Count; i++)
             {
-                IxtadorPolyline.TranslateVertex(p.Vertices[i], dx, dy);
+                p.Vertices[i].Move(dx, dy);
             }
         }
 
@@ -47,7 +57,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline p = (IxtadorPolyline)shape;
             for (int i = 0; i < p.Vertices.Count; i++)
             {
-                IxtadorPolyline.RotateVertex(p.Vertices[i], angle);
+                p.Vertices[i].Rotate(angle);
             }
         }
 
@@ -57,7 +67,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline p = (IxtadorPolyline)shape;
             for (int i = 0; i < p.Vertices.Count; i++)
             {
-                IxtadorPolyline.RotateVertex(p.Vertices[i], angle, refPoint);
+                p.Vertices[i].Rotate(angle, refPoint);
             }
         }
 
@@ -68,7 +78,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline p = (IxtadorPolyline)shape;
             for (int i = 0; i < p.Vertices.Count; i++)
             {
-                IxtadorPolyline.ScaleVertex(p.Vertices[i], scaleFactor);
+                p.Vertices[i].Scale(scaleFactor);
             }
         }
 
@@ -81,13 +91,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
             {
                 // SymmetricPolygon is unable to scale with scaleX != scaleY.
                 // Force shape to change to IrregularPolygon.
-                IxtadorPolyline.SetManipulator(p, (IxtadorManipulatorType)IxtadorManipulatorType.IrregularPolygonManipulator);
+                p.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
             }
             for (int i = 0; i < p.Vertices.Count; i++)
             {
                 // Vertices are scaled even when the type changed, so this call always reshapes the
                 // polygon.
-                IxtadorPolyline.ScaleVertex(p.Vertices[i], scaleX, scaleY);
+                p.Vertices[i].Scale(scaleX, scaleY);
             }
         }
 
@@ -100,11 +110,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
             {
                 // SymmetricPolygon is unable to scale with scaleX != scaleY.
                 // Force shape to change to IrregularPolygon.
-                IxtadorPolyline.SetManipulator(p, (IxtadorManipulatorType)IxtadorManipulatorType.IrregularPolygonManipulator);
+                p.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
             }
             for (int i = 0; i < p.Vertices.Count; i++)
             {
-                IxtadorPolyline.ScaleVertex(p.Vertices[i], scaleX, scaleY, refPoint);
+                p.Vertices[i].Scale(scaleX, scaleY, refPoint);
             }
         }
 
@@ -131,10 +141,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline p = (IxtadorPolyline)shape;
 
             // Is the point inside the polygon
-            if (p.HasClosingLine)
+            if (p.IsClosed)
             {
                 // Is the point even within overall limits
-                if (IxtadorPolyline.WithinBoundaryLimits(p, point))
+                if (WithinBoundaryLimits(p, point))
                 {
                     float x1, y1, x2, y2;
                     bool isInside = false;
@@ -145,7 +155,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     if (const_i <= 1)
                     {
                         // Point is not on a plygon with less than 3 points.
-                        return PointLocation.PointNotOnShape;
+                        return PointLocation.Nondeterministic;
                     }
                     // Even-odd ray casting: each edge crossed by a ray running in +X from the
                     // point flips isInside. For a square (0,0),(2,0),(2,2),(0,2) and point (1,1),
@@ -179,21 +189,21 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     }
                     if (isInside)
                     {
-                        return PointLocation.PointInsideShapeSolid;
+                        return PointLocation.Inside;
                     }
                     else
                     {
-                        return PointLocation.PointOutisdeShape;
+                        return PointLocation.Outside;
                     }
                 }
                 else
                 {
-                    return PointLocation.PointOutisdeShape;
+                    return PointLocation.Outside;
                 }
             }
             else
             {
-                return PointLocation.PointNotOnShape;
+                return PointLocation.Nondeterministic;
             }
         }
 
@@ -208,12 +218,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline p = (IxtadorPolyline)shape;
 
             // Build a conmposite line (hypotenus of rectangle).
-            IxtadorLine diagLine = (IxtadorLine)IxtadorShapeCreator.IxtadorShapeCreate(IxtadorShapeType.LineType);
+            IxtadorLine diagLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             int const_i;
             int k;
             // A closed polygon also tests the closing edge (last vertex to first); an open one
             // starts at the first segment.
-            if (p.HasClosingLine)
+            if (p.IsClosed)
             {
                 const_i = p.Vertices.Count - 1;
                 k = 0;
@@ -234,13 +244,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
             {
                 // One line object is reused for every edge, so only its end points are overwritten
                 // each pass.
-                diagLine.P0.X = p.Vertices[const_i].X;
-                diagLine.P0.Y = p.Vertices[const_i].Y;
-                diagLine.P1.X = p.Vertices[k].X;
-                diagLine.P1.Y = p.Vertices[k].Y;
+                diagLine.StartPoint.X = p.Vertices[const_i].X;
+                diagLine.StartPoint.Y = p.Vertices[const_i].Y;
+                diagLine.EndPoint.X = p.Vertices[k].X;
+                diagLine.EndPoint.Y = p.Vertices[k].Y;
                 // Returns on the first edge that meets the rectangle; later edges are not
                 // examined.
-                if (diagLine.IntersectsWith(rect))
+                if (rect.IntersectsWithLineSegment(diagLine.StartPoint, diagLine.EndPoint))
                 {
                     return true;
                 }
@@ -292,10 +302,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline p = (IxtadorPolyline)shape;
 
             // Build a conmposite line (hypotenus of rectangle).
-            IxtadorLine diagLine = (IxtadorLine)IxtadorShapeCreator.IxtadorShapeCreate(IxtadorShapeType.LineType);
+            IxtadorLine diagLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             int const_i;
             int k;
-            if (p.HasClosingLine)
+            if (p.IsClosed)
             {
                 const_i = p.Vertices.Count - 1;
                 k = 0;
@@ -311,11 +321,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             while (k < p.Vertices.Count)
             {
-                diagLine.P0.X = p.Vertices[const_i].X;
-                diagLine.P0.Y = p.Vertices[const_i].Y;
-                diagLine.P1.X = p.Vertices[k].X;
-                diagLine.P1.Y = p.Vertices[k].Y;
-                if (diagLine.IntersectsWith(rect))
+                diagLine.StartPoint.X = p.Vertices[const_i].X;
+                diagLine.StartPoint.Y = p.Vertices[const_i].Y;
+                diagLine.EndPoint.X = p.Vertices[k].X;
+                diagLine.EndPoint.Y = p.Vertices[k].Y;
+                if (rect.IntersectsWithLineSegment(diagLine.StartPoint, diagLine.EndPoint))
                 {
                     return true;
                 }
@@ -336,7 +346,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             int k;
             // Edge ordering matches CrossesRectangle, so closed shapes include the distance to the
             // closing edge.
-            if (p.HasClosingLine)
+            if (p.IsClosed)
             {
                 const_i = p.Vertices.Count - 1;
                 k = 0;
@@ -354,7 +364,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             while (k < p.Vertices.Count)
             {
-                thisDist = IxtadorLine.ShortestDistanceFromPoint(point, p.Vertices[const_i], p.Vertices[k]);
+                thisDist = point.DistanceToSegment(p.Vertices[const_i], p.Vertices[k]);
                 if (thisDist < shortestDistance)
                 {
                     shortestDistance = thisDist;
