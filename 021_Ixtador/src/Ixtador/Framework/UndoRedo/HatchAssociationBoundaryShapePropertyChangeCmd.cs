@@ -62,7 +62,7 @@ namespace Ixtador.Framework.UndoRedo
         {
             if (referenceMappingInvalid)
             {
-                IxtadorLayer layer = ((ShapeDocument)undoRedoInfoProvider.GetInfoById(undoRedoTargetId)).Layers[layerIndex];
+                IxtadorLayer layer = ((ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).Layers[layerIndex];
                 hatch = (IxtadorHatch)layer.Shapes[shapeIndex];
                 // The flag stays true, so the hatch is looked up by index on every call once
                 // deserialized.
@@ -80,7 +80,7 @@ namespace Ixtador.Framework.UndoRedo
         {
             if (referenceMappingInvalid)
             {
-                IxtadorLayer layer = ((ShapeDocument)undoRedoInfoProvider.GetInfoById(undoRedoTargetId)).Layers[layerIndex];
+                IxtadorLayer layer = ((ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).Layers[layerIndex];
                 hatch = (IxtadorHatch)layer.Shapes[shapeIndex];
                 referenceMappingInvalid = true;
             }

@@ -80,7 +80,7 @@ namespace Ixtador.Framework.UndoRedo
             for (var i = 0; i < afterBoundaryListCount; i += 1)
             {
                 var shape = IxtadorShapeFactory.CreateEmptyShape((IxtadorShapeType)binaryReader.ReadInt32());
-                shape.Deserialize(binaryReader, SerializeVersionUtil.GetSerializeVersion());
+                shape.Deserialize(binaryReader, FileHeader.Version);
                 afterBoundaryList.Add(shape);
             }
             referenceMappingInvalid = true;
@@ -129,7 +129,7 @@ namespace Ixtador.Framework.UndoRedo
             if (this.referenceMappingInvalid)
             {
                 this.beforeBoundaryList = new List<IxtadorShape>();
-                var document = (ShapeDocument)undoRedoInfoProvider.GetImmutableReferenceWithId(this.undoRedoDocumentTargetId);
+                var document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoDocumentTargetId);
                 var boundaryShapeIndicesEnumerator = this.boundaryShapeIndices.GetEnumerator();
                 while (boundaryShapeIndicesEnumerator.MoveNext())
                 {
@@ -155,7 +155,7 @@ namespace Ixtador.Framework.UndoRedo
             if (this.referenceMappingInvalid)
             {
                 this.beforeBoundaryList = new List<IxtadorShape>();
-                var document = (ShapeDocument)undoRedoInfoProvider.GetImmutableReferenceWithId(this.undoRedoDocumentTargetId);
+                var document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoDocumentTargetId);
                 var boundaryShapeIndicesEnumerator = this.boundaryShapeIndices.GetEnumerator();
                 while (boundaryShapeIndicesEnumerator.MoveNext())
                 {
@@ -191,7 +191,7 @@ namespace Ixtador.Framework.UndoRedo
             foreach (var item in this.afterBoundaryList)
             {
                 binaryWriter.Write((int)item.ShapeType);
-                item.Serialize(binaryWriter, SerializeVersionUtil.GetSerializeVersion());
+                item.Serialize(binaryWriter, FileHeader.Version);
             }
             binaryWriter.Flush();
             byte[] byteData = writer.ToArray();

@@ -81,9 +81,9 @@ namespace Ixtador.Framework.UndoRedo
             BinaryReader reader = new BinaryReader(new MemoryStream(simpleShapeData));
             IxtadorShapeType type = (IxtadorShapeType)reader.ReadInt32();
             this.shapeBeforeState = (IxtadorHatch)IxtadorShapeFactory.CreateEmptyShape(type);
-            this.shapeBeforeState.Deserialize(reader, SerializeVersionUtil.GetSerializeVersion());
+            this.shapeBeforeState.Deserialize(reader, FileHeader.Version);
             this.shapeAfterState = (IxtadorHatch)IxtadorShapeFactory.CreateEmptyShape(type);
-            this.shapeAfterState.Deserialize(reader, SerializeVersionUtil.GetSerializeVersion());
+            this.shapeAfterState.Deserialize(reader, FileHeader.Version);
             this.referenceMappingInvalid = true;
             return;
 
@@ -116,7 +116,7 @@ namespace Ixtador.Framework.UndoRedo
             if (this.referenceMappingInvalid)
             {
                 this.referenceMappingInvalid = false;
-                var doc = (ShapeDocument)undoRedoInfoProvider.GetImmutableReferenceWithId(undoRedoTargetId);
+                var doc = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 var layer = doc.LayerCollection[this.layerIndex];
                 this.changedShape = (IxtadorHatch)layer.ShapeCollection[this.shapeIndex];
                 this.referenceMappingInvalid = false;
@@ -144,7 +144,7 @@ namespace Ixtador.Framework.UndoRedo
             if (this.referenceMappingInvalid)
             {
                 this.referenceMappingInvalid = false;
-                var doc = (ShapeDocument)undoRedoInfoProvider.GetImmutableReferenceWithId(undoRedoTargetId);
+                var doc = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 var layer = doc.LayerCollection[this.layerIndex];
                 this.changedShape = (IxtadorHatch)layer.ShapeCollection[this.shapeIndex];
                 this.referenceMappingInvalid = false;
@@ -186,8 +186,8 @@ namespace Ixtador.Framework.UndoRedo
             MemoryStream writer = new MemoryStream();
             BinaryWriter Writer = new BinaryWriter(writer);
             Writer.Write((int)this.shapeBeforeState.ShapeType);
-            this.shapeBeforeState.Serialize(Writer, SerializeVersionUtil.GetSerializeVersion());
-            this.shapeAfterState.Serialize(Writer, SerializeVersionUtil.GetSerializeVersion());
+            this.shapeBeforeState.Serialize(Writer, FileHeader.Version);
+            this.shapeAfterState.Serialize(Writer, FileHeader.Version);
             Writer.Flush();
             byte[] byteData = writer.ToArray();
             info.AddValue(Ud8fd383e7b1d47e09b3864d5ff0ececd.U19e0a1217c344b09a292f71fb62e9900, byteData, byteData.GetType());

@@ -81,7 +81,7 @@ namespace Ixtador.Framework.UndoRedo
             // The shape type written first decides which concrete shape is created, so the read
             // order must mirror GetObjectData exactly: type, image, before state, after state.
             image = (IxtadorImage)(Ixtador.Framework.Shapes.Shape.CreateShapeByType(imageType));
-            image.Deserialize(reader, DocumentInfoManager.SerializeVersion); 
+            image.Deserialize(reader, FileHeader.Version); 
 
             //read the image before state
             shapeBeforeState = new ImageWithRasterPropertyInUndoRedo();
@@ -89,12 +89,12 @@ namespace Ixtador.Framework.UndoRedo
             // stored data, so any property the state stream does not carry comes from the saved
             // image.
             shapeBeforeState.CopyFromIxtadorImage(image);
-            shapeBeforeState.Deserialize(reader, DocumentInfoManager.SerializeVersion);
+            shapeBeforeState.Deserialize(reader, FileHeader.Version);
 
             //read the image after state
             shapeAfterState = new ImageWithRasterPropertyInUndoRedo();
             shapeAfterState.CopyFromIxtadorImage(image);
-            shapeAfterState.Deserialize(reader, DocumentInfoManager.SerializeVersion);
+            shapeAfterState.Deserialize(reader, FileHeader.Version);
 
             // The deserialized image is a detached copy; Undo and Redo will swap it for the live
             // shape found by index in the target document.
@@ -124,8 +124,8 @@ namespace Ixtador.Framework.UndoRedo
             {
                 referenceMappingInvalid = false;
 
-                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetDocumentWithId(undoRedoTargetId));
-                IxtadorLayer layer = ShapeDocumentHelper.GetLayerWithIndxBeyondLayers(doc, layerIndex);
+                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
+                IxtadorLayer layer = doc.Layers[layerIndex];
                 image = (IxtadorImage)(LayerHelper.GetShapeWithIndxBeyondShapes(layer, shapeIndex));
                 referenceMappingInvalid = false;
             }
@@ -144,8 +144,8 @@ namespace Ixtador.Framework.UndoRedo
             if (referenceMappingInvalid)
             {
                 referenceMappingInvalid = false;
-                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetDocumentWithId(undoRedoTargetId));
-                IxtadorLayer layer = ShapeDocumentHelper.GetLayerWithIndxBeyondLayers(doc, layerIndex);
+                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
+                IxtadorLayer layer = doc.Layers[layerIndex];
                 image = (IxtadorImage)(LayerHelper.GetShapeWithIndxBeyondShapes(layer, shapeIndex));
                 referenceMappingInvalid = false;
             }
@@ -181,12 +181,12 @@ namespace Ixtador.Framework.UndoRedo
             // The shape type is written ahead of the image so the deserializing constructor can
             // create the right concrete shape before reading its data.
             writer.Serialize((int)(image.ShapeType));
-            image.Serialize(writer, DocumentInfoManager.SerializeVersion);
+            image.Serialize(writer, FileHeader.Version);
 
             // Before state is written ahead of after state; the constructor reads them in the same
             // order.
-            shapeBeforeState.Serialize(writer, DocumentInfoManager.SerializeVersion);
-            shapeAfterState.Serialize(writer, DocumentInfoManager.SerializeVersion);
+            shapeBeforeState.Serialize(writer, FileHeader.Version);
+            shapeAfterState.Serialize(writer, FileHeader.Version);
 
             // Flush before ToArray, or bytes still held by the writer would be missing from the
             // saved stream.

@@ -77,13 +77,13 @@ namespace Ixtador.Framework.UndoRedo
             BinaryReader reader = new BinaryReader(new MemoryStream(simpleShapeData));
             IxtadorShapeType type = (IxtadorShapeType)reader.ReadInt32();
             image = (IxtadorImage)IxtadorShapeFactory.CreateEmptyShape(type);
-            image.Deserialize(reader, SerializeVersionUtil.GetSerializeVersion());
+            image.Deserialize(reader, FileHeader.Version);
             this.shapeBeforeState = new ImageWithoutRasterPropertyInUndoRedo();
             this.shapeBeforeState.CopyFromIxtadorImage(image);
-            this.shapeBeforeState.Deserialize(reader, SerializeVersionUtil.GetSerializeVersion());
+            this.shapeBeforeState.Deserialize(reader, FileHeader.Version);
             this.shapeAfterState = new ImageWithoutRasterPropertyInUndoRedo();
             this.shapeAfterState.CopyFromIxtadorImage(image);
-            this.shapeAfterState.Deserialize(reader, SerializeVersionUtil.GetSerializeVersion());
+            this.shapeAfterState.Deserialize(reader, FileHeader.Version);
             this.referenceMappingInvalid = true;
             return;
         }
@@ -105,7 +105,7 @@ namespace Ixtador.Framework.UndoRedo
             if (this.referenceMappingInvalid)
             {
                 this.referenceMappingInvalid = false;
-                ShapeDocument doc = (ShapeDocument)undoRedoInfoProvider.GetImmutableReferenceWithId(undoRedoTargetId);
+                ShapeDocument doc = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 IxtadorLayer layer = doc.LayerCollection[this.layerIndex];
                 this.image = (IxtadorImage)layer.ShapeCollection[this.shapeIndex];
                 this.referenceMappingInvalid = false;
@@ -121,7 +121,7 @@ namespace Ixtador.Framework.UndoRedo
             if (this.referenceMappingInvalid)
             {
                 this.referenceMappingInvalid = false;
-                ShapeDocument doc = (ShapeDocument)undoRedoInfoProvider.GetImmutableReferenceWithId(undoRedoTargetId);
+                ShapeDocument doc = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 IxtadorLayer layer = doc.LayerCollection[this.layerIndex];
                 this.image = (IxtadorImage)layer.ShapeCollection[this.shapeIndex];
                 this.referenceMappingInvalid = false;
@@ -150,9 +150,9 @@ namespace Ixtador.Framework.UndoRedo
             MemoryStream writer = new MemoryStream();
             BinaryWriter Writer = new BinaryWriter(writer);
             Writer.Write((int)this.image.ShapeType);
-            this.image.Serialize(Writer, SerializeVersionUtil.GetSerializeVersion());
-            this.shapeBeforeState.Serialize(Writer, SerializeVersionUtil.GetSerializeVersion());
-            this.shapeAfterState.Serialize(Writer, SerializeVersionUtil.GetSerializeVersion());
+            this.image.Serialize(Writer, FileHeader.Version);
+            this.shapeBeforeState.Serialize(Writer, FileHeader.Version);
+            this.shapeAfterState.Serialize(Writer, FileHeader.Version);
             Writer.Flush();
             byte[] byteData = writer.ToArray();
             info.AddValue(Ud8fd383e7b1d47e09b3864d5ff0ececd.U19e0a1217c344b09a292f71fb62e9900, byteData, byteData.GetType());

@@ -68,7 +68,7 @@ namespace Ixtador.Framework.UndoRedo
 
             //read the layer
             layer = new IxtadorLayer();
-            layer.Deserialize(reader, DocumentInfoManager.SerializeVersion);
+            layer.Deserialize(reader, FileHeader.Version);
             referenceMappingInvalid = true;
         }
 
@@ -87,7 +87,7 @@ namespace Ixtador.Framework.UndoRedo
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
             System.IO.BinaryWriter writer = new System.IO.BinaryWriter(stream);
 
-            layer.Serialize(writer, DocumentInfoManager.SerializeVersion);
+            layer.Serialize(writer, FileHeader.Version);
 
             writer.Flush();
             byte[] streamBytes = stream.ToArray();
@@ -117,16 +117,15 @@ namespace Ixtador.Framework.UndoRedo
             // later Redo reinserts that same object.
             if (referenceMappingInvalid)
             {
-                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetDocumentWithId(undoRedoTargetId));
-                this.layer = ShapeDocumentHelper.GetLayerWithIndxBeyondLayers(
-                    doc, layerIndex);
+                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
+                this.layer = doc.Layers[layerIndex];
                 referenceMappingInvalid = false;
             }
             if (undoExecuted == false)
             {
-                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetDocumentWithId(undoRedoTargetId));
+                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
                 //delete the layer
-                ShapeDocumentHelper.DeleteLayerWithIndxBeyondLayers(doc, layerIndex);
+                doc.Layers.RemoveAt(layerIndex);
                 undoExecuted = true;
             }
         }
@@ -141,9 +140,9 @@ namespace Ixtador.Framework.UndoRedo
             {
                 // The layer re-added is the one captured in Undo, or the deserialized copy if Redo
                 // runs without a prior Undo after reopening.
-                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetDocumentWithId(undoRedoTargetId));
+                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
                 //add the deleted layer to the document at specified index
-                ShapeDocumentHelper.AddLayerWithIndxBeyondLayers(doc, layerIndex, layer);
+                doc.Layers.Insert(layerIndex, layer);
 
                 undoExecuted = false;
             }

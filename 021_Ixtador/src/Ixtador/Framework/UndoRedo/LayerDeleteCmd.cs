@@ -65,7 +65,7 @@ namespace Ixtador.Framework.UndoRedo
 
             //read the layer
             layer = new IxtadorLayer();
-            layer.Deserialize(reader, DocumentInfoManager.SerializeVersion);
+            layer.Deserialize(reader, FileHeader.Version);
             //close all the streams
             reader.Close();
             memStream.Close();
@@ -90,7 +90,7 @@ namespace Ixtador.Framework.UndoRedo
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
             System.IO.BinaryWriter writer = new System.IO.BinaryWriter(stream);
 
-            layer.Serialize(writer, DocumentInfoManager.SerializeVersion);
+            layer.Serialize(writer, FileHeader.Version);
 
             writer.Flush();
             byte[] streamBytes = stream.ToArray();
@@ -117,9 +117,9 @@ namespace Ixtador.Framework.UndoRedo
         {
             if (undoExecuted == false)
             {
-                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetDocumentWithId(undoRedoTargetId));
+                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
                 //add the deleted layer to the document at specified index
-                ShapeDocumentHelper.AddLayerWithIndxBeyondLayers(doc, layerIndex, layer);
+                doc.Layers.Insert(layerIndex, layer);
                 undoExecuted = true;
             }
         }
@@ -133,17 +133,16 @@ namespace Ixtador.Framework.UndoRedo
             //need to find the layer here since the document could be saved and retrieved after undo.
             if (referenceMappingInvalid)
             {
-                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetDocumentWithId(undoRedoTargetId));
-                this.layer = ShapeDocumentHelper.GetLayerWithIndxBeyondLayers(
-                    doc, layerIndex);
+                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
+                this.layer = doc.Layers[layerIndex];
                 referenceMappingInvalid = false;
             }
 
             if (undoExecuted == true)
             {
-                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetDocumentWithId(undoRedoTargetId));
+                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
                 //delete the layer
-                ShapeDocumentHelper.DeleteLayerWithIndxBeyondLayers(doc, layerIndex);
+                doc.Layers.RemoveAt(layerIndex);
                 undoExecuted = false;
             }
         }

@@ -86,7 +86,7 @@ namespace Ixtador.Framework.UndoRedo
             if (referenceMappingInvalid)
             {
                 referenceMappingInvalid = false;
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetInfoById(undoRedoTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 indexChangedLayer = (IxtadorLayer)document.Layers[layerAfterIndex];
                 // The flag is set back to true, so the lookup repeats on every later Undo or Redo
                 // rather than only once.
@@ -98,7 +98,7 @@ namespace Ixtador.Framework.UndoRedo
             if (undoExecuted == false)
             {
                 undoExecuted = true;
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetInfoById(undoRedoTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 // Removal comes before insertion so layerBeforeIndex refers to the list without
                 // the moved layer, e.g. moving back from 3 to 1 removes slot 3, then inserts at 1.
                 document.Layers.RemoveAt(layerAfterIndex);
@@ -114,7 +114,7 @@ namespace Ixtador.Framework.UndoRedo
             if (referenceMappingInvalid)
             {
                 referenceMappingInvalid = false;
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetInfoById(undoRedoTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 // Before redo the layer sits at layerBeforeIndex, so that is where the live
                 // instance is looked up.
                 indexChangedLayer = (IxtadorLayer)document.Layers[layerBeforeIndex];
@@ -124,7 +124,7 @@ namespace Ixtador.Framework.UndoRedo
             if (undoExecuted == true)
             {
                 undoExecuted = false;
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetInfoById(undoRedoTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 document.Layers.RemoveAt(layerBeforeIndex);
                 document.Layers.Insert(layerAfterIndex, indexChangedLayer);
             }

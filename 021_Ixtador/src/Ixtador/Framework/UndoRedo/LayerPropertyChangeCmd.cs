@@ -78,11 +78,11 @@ namespace Ixtador.Framework.UndoRedo
             layerBeforeState = new IxtadorLayer();
             // The before state is read before the after state, matching the write order in
             // GetObjectData.
-            layerBeforeState.Deserialize(reader, DocumentInfoManager.SerializeVersion);
+            layerBeforeState.Deserialize(reader, FileHeader.Version);
 
             //read the layer after state
             layerAfterState = new IxtadorLayer();
-            layerAfterState.Deserialize(reader, DocumentInfoManager.SerializeVersion);
+            layerAfterState.Deserialize(reader, FileHeader.Version);
             reader.Close();
             // changedLayer is not serialized; it is looked up by index on the first Undo or Redo.
             referenceMappingInvalid = true;
@@ -108,9 +108,8 @@ namespace Ixtador.Framework.UndoRedo
             if (referenceMappingInvalid)
             {
                 referenceMappingInvalid = false;
-                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetDocumentWithId(undoRedoTargetId));
-                this.changedLayer = ShapeDocumentHelper.GetLayerWithIndxBeyondLayers(
-                    doc, layerIndex);
+                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
+                this.changedLayer = doc.Layers[layerIndex];
                 referenceMappingInvalid = false;
             }
 
@@ -133,9 +132,8 @@ namespace Ixtador.Framework.UndoRedo
             if (referenceMappingInvalid)
             {
                 referenceMappingInvalid = false;
-                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetDocumentWithId(undoRedoTargetId));
-                this.changedLayer = ShapeDocumentHelper.GetLayerWithIndxBeyondLayers(
-                    doc, layerIndex);
+                ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
+                this.changedLayer = doc.Layers[layerIndex];
                 referenceMappingInvalid = false;
             }
 
@@ -165,8 +163,8 @@ namespace Ixtador.Framework.UndoRedo
             System.IO.BinaryWriter writer = new System.IO.BinaryWriter(stream);
 
             // The changed layer itself is not saved; only the two snapshots are.
-            layerBeforeState.Serialize(writer, DocumentInfoManager.SerializeVersion);
-            layerAfterState.Serialize(writer, DocumentInfoManager.SerializeVersion);
+            layerBeforeState.Serialize(writer, FileHeader.Version);
+            layerAfterState.Serialize(writer, FileHeader.Version);
 
             writer.Flush();
             byte[] streamBytes = stream.ToArray();

@@ -106,7 +106,7 @@ namespace Ixtador.Framework.UndoRedo
             //read the changed path
             IxtadorShapeType shapeType = (IxtadorShapeType)(reader.Deserialize());
             this.afterBoundary = Shape.CreateShapeByType(shapeType);
-            this.afterBoundary.Deserialize(reader, DocumentInfoManager.SerializeVersion);
+            this.afterBoundary.Deserialize(reader, FileHeader.Version);
 
             // Neither the path text nor the before boundary is serialized; both are found again by
             // index on first use.
@@ -152,7 +152,7 @@ namespace Ixtador.Framework.UndoRedo
                 //we are undoing for first time but after reloading from saved undoredo stack object
                 //we need to recreate the reference to document's member and member's member
                 ShapeDocument document = (ShapeDocument)(undoRedoInfoProvider
-                    .GetDocumentWithId(undoRedoDocumentTargetId));
+                    .GetTargetById(undoRedoDocumentTargetId));
                 CompositeIndex compositeIndex = boundaryShapeIndex;
                 // The before boundary is read straight from Layers and Shapes by index, so the
                 // saved indexes must still be in range.
@@ -191,7 +191,7 @@ namespace Ixtador.Framework.UndoRedo
                 //we are undoing for first time but after reloading from saved undoredo stack object
                 //we need to recreate the reference to document's member and member's member
                 ShapeDocument document = (ShapeDocument)(undoRedoInfoProvider
-                    .GetDocumentWithId(undoRedoDocumentTargetId));
+                    .GetTargetById(undoRedoDocumentTargetId));
                 CompositeIndex compositeIndex = boundaryShapeIndex;
                 this.beforeBoundary = document.Layers[compositeIndex.CompositeLayerIndex].Shapes[compositeIndex.CompositeShapeIndex];
 
@@ -238,7 +238,7 @@ namespace Ixtador.Framework.UndoRedo
             // The type is written first so the constructor can create the right shape before
             // deserializing it.
             writer.Serialize((int)(afterBoundary.ShapeType));
-            afterBoundary.Serialize(writer, DocumentInfoManager.SerializeVersion);
+            afterBoundary.Serialize(writer, FileHeader.Version);
 
             writer.Flush();
             byte[] streamBytes = stream.ToArray();

@@ -138,7 +138,7 @@ namespace Ixtador.Framework.UndoRedo
             // takes the first path text association handler linked to it.
             if (referenceMappingInvalid)
             {
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTarget(undoRedoTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 IxtadorLayer layer = document.GetLayers()[layerIndex];
 
                 this.changedShape = (IxtadorPathText)(layer.GetShape(shapeIndex));
@@ -187,7 +187,7 @@ namespace Ixtador.Framework.UndoRedo
             // The same lookup as in Undo, so Redo also works as the first call after loading.
             if(referenceMappingInvalid)
             {
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTarget(undoRedoTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 IxtadorLayer layer = document.GetLayers()[layerIndex];
 
                 this.changedShape = (IxtadorPathText)(layer.GetShape(shapeIndex));

@@ -90,7 +90,7 @@ namespace Ixtador.Framework.UndoRedo
 			if ( referenceMappingInvalid )
 			{
 				referenceMappingInvalid = false;
-				ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTarget(undoRedoTargetId);
+				ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
 				IxtadorLayer layer = document.GetLayers()[layerIndex];
 				
 				this.changedShape = (IxtadorPathText)(layer.GetShape(shapeIndex));
@@ -126,7 +126,7 @@ namespace Ixtador.Framework.UndoRedo
 			if(referenceMappingInvalid)
 			{
 				referenceMappingInvalid = false;
-				ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTarget(undoRedoTargetId);
+				ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
 				IxtadorLayer layer = document.GetLayers()[layerIndex];
 				
 				this.changedShape = (IxtadorPathText)(layer.GetShape(shapeIndex));

@@ -74,7 +74,7 @@ namespace Ixtador.Framework.UndoRedo
             // it from the saved bytes.
             if (this.referenceMappingInvalid)
             {
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTarget(this.undoRedoDocumentTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoDocumentTargetId);
 
                 IxtadorShape shape1 = document.Get(associationShapeIndex );
                 IxtadorShape shape2 = document.Get(dependentShapeIndex);
@@ -104,7 +104,7 @@ namespace Ixtador.Framework.UndoRedo
             // document.
             if (this.referenceMappingInvalid)
             {
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTarget(this.undoRedoDocumentTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoDocumentTargetId);
 
                 this.associationHandler = HandlerFactory.CreateHandler(handlerType, document);
 

@@ -80,7 +80,7 @@ namespace Ixtador.Framework.UndoRedo
             // the link was removed.
             if (this.referenceMappingInvalid)
             {
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTarget(this.undoRedoDocumentTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoDocumentTargetId);
 
                 this.associationHandler = HandlerFactory.CreateHandler(handlerType, document);
 
@@ -114,7 +114,7 @@ namespace Ixtador.Framework.UndoRedo
             // saved bytes.
             if (this.referenceMappingInvalid)
             {
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetUndoRedoTarget(this.undoRedoDocumentTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoDocumentTargetId);
                 IxtadorShape shape1 = document.Get(associatedShapeIndex);
                 IxtadorShape shape2 = document.Get(dependentShapeIndex);
                 this.associationHandler = HandlerFactory.CreateHandler(handlerType, document);

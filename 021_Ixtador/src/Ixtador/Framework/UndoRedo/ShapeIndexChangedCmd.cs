@@ -84,7 +84,7 @@ namespace Ixtador.Framework.UndoRedo
             if (undoExecuted == false)
             {
                 undoExecuted = true;
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetInfoById(undoRedoTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 // The live shape is taken from its current position rather than the stored
                 // reference, so a deserialized copy is never inserted.
                 indexChangedShape = (IxtadorShape)(document.Layers[layerAfterIndex].Shapes[shapeAfterIndex]);
@@ -103,7 +103,7 @@ namespace Ixtador.Framework.UndoRedo
             if (undoExecuted == true)
             {
                 undoExecuted = false;
-                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetInfoById(undoRedoTargetId);
+                ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 indexChangedShape = (IxtadorShape)(document.Layers[layerBeforeIndex].Shapes[shapeBeforeIndex]);
                 document.Layers[layerBeforeIndex].Shapes.RemoveAt(shapeBeforeIndex);
                 document.Layers[layerAfterIndex].Shapes.Insert(shapeAfterIndex, indexChangedShape);
