@@ -36,7 +36,7 @@ namespace Ixtador.Framework.Shapes
             _barcodeSettings = new LinearBarcodeSettings();
             // Barcodes default to a bottom-left reference point, which is the corner Location
             // refers to.
-            this.ReferencePointStyle = ReferencePositionStyle.BottomLeft;
+            SetReferencePointStyle(ReferencePositionStyle.BottomLeft, false);
         }
 
         #region properties
@@ -68,7 +68,7 @@ namespace Ixtador.Framework.Shapes
             // Evaluation of the current settings is delegated to BarcodeTextEvaluator. The error
             // index it reports is passed straight through to the caller.
             int ei;
-            BarcodeData bc = BarcodeTextEvaluator.GetBarcodeData(this.BarcodeSettings, out ei);
+            BarcodeData bc = this.BarcodeSettings.GetBarcodeData(out ei);
             errorIndex = ei;
             return bc;
         }

@@ -38,7 +38,7 @@ namespace Ixtador.Framework.Shapes
 
         public IxtadorImage()
         {
-            imageManipulator = new ImageManipulator();
+            Manipulator = new ImageManipulator();
             location = new IxtadorPoint();
             ItalicCharactersVertically = false;
             resourceHandler = null;
@@ -74,7 +74,7 @@ namespace Ixtador.Framework.Shapes
 
         public override IxtadorShapeType ShapeType
         {
-            get { return IxtadorShapeType.DiscreteImage; }
+            get { return IxtadorShapeType.Image; }
         }
 
         public int ImageDataChangeSequenceId
@@ -88,6 +88,8 @@ namespace Ixtador.Framework.Shapes
             get { return italicAngle; }
             set { italicAngle = value; }
         }
+
+        public bool ItalicCharactersVertically { get; set; }
 
         public object SyncRoot
         {
@@ -112,7 +114,7 @@ namespace Ixtador.Framework.Shapes
             {
                 if (imageData != value)
                 {
-                    imageDataChangeSequenceId = IxtadorUniqueId.Current;
+                    imageDataChangeSequenceId = Ixtador.Framework.Factory.IdFactory.GetUniqueId();
                     imageData = value;
                 }
             }
@@ -149,7 +151,7 @@ namespace Ixtador.Framework.Shapes
             width = source.width;
             angle = source.angle;
             italicAngle = source.italicAngle;
-            imageDataChangeSequenceId = IxtadorUniqueId.Current;
+            imageDataChangeSequenceId = Ixtador.Framework.Factory.IdFactory.GetUniqueId();
 
             ImageMagickImageData = GetMagickNetImage(source);
         }
@@ -189,13 +191,13 @@ namespace Ixtador.Framework.Shapes
             {
                 if (imageData != null)
                 {
-                    using (MemoryStream compressedStream = MemoryStreamPool.AcquireMemoryStream())
+                    using (MemoryStream compressedStream = new MemoryStream())
                     {
                         
                         using (DeflateStream subscribedCompressionStream = new DeflateStream(compressedStream, CompressionLevel.Fastest))
                         {
 
-                            using (MemoryStream pngStream = MemoryStreamPool.AcquireMemoryStream())
+                            using (MemoryStream pngStream = new MemoryStream())
                             {
                                 //Getting the raw data of the magick image in the ".png" format.  It is a lossless format.
                                 imageData.Write(pngStream, MagickFormat.Png);
@@ -294,7 +296,7 @@ namespace Ixtador.Framework.Shapes
                         for (int i = 0; i < colorCount * 4 && i / 4 < palette.Entries.Length; i += 4)
                         {
                             int n = i / 4;
-                            palette.Entries[n] = Color.FromArgb(colorData[i],
+                            palette.Entries[n] = System.Drawing.Color.FromArgb(colorData[i],
                                                                     colorData[i + 1],
                                                                     colorData[i + 2],
                                                                     colorData[i + 3]);
@@ -305,7 +307,7 @@ namespace Ixtador.Framework.Shapes
 
                 if (image != null)
                 {
-                    imageData = image.ToMagickImage();
+                    imageData = Ixtador.Framework.Util.ImageUtil.GetMagickImage(image);
                 }
             }
             else if (deserializeVersion >= IxtadorCurrentBinaryVersion.v1_10_3)
@@ -318,12 +320,12 @@ namespace Ixtador.Framework.Shapes
                     {
                         using (DeflateStream readerSubscribedStream = new DeflateStream(readerStream, CompressionMode.Decompress))
                         {
-                            using (MemoryStream decompressedStream = MemoryStreamPool.AcquireMemoryStream())
+                            using (MemoryStream decompressedStream = new MemoryStream())
                             {
                                 readerSubscribedStream.CopyTo(decompressedStream);
 
                                 long cnt = decompressedStream.Seek(0, SeekOrigin.Begin);
-                                imageData = decompressedStream.ToMagickImage();
+                                imageData = new MagickImage(decompressedStream);
                             }
                         }
                     }
@@ -368,7 +370,7 @@ namespace Ixtador.Framework.Shapes
             {
                 if (ResourceHandler != null)
                 {
-                    ResourceHandler.ProcessDisposeRequest(this);
+                    ResourceHandler.DeallocateResource(this);
                 }
                 imageData = null;
                 disposed = true;

@@ -54,7 +54,7 @@ namespace Ixtador.Framework.Shapes
 
             // Defaults written to pre-version-5 files; m_dataCell and m_pinBits start at 0.
             m_dataCellCount = 8;
-            m_pinSetSize = IxtadorConstant.QTY_OF_DIGITAL_IO_PIN_SET;
+            m_pinSetSize = IxtadorConstants.QTY_OF_DIGITAL_IO_PIN_SET;
 
             this.m_startPoint = new IxtadorPoint();
             this.m_endPoint = new IxtadorPoint();
@@ -274,10 +274,10 @@ namespace Ixtador.Framework.Shapes
                 // loaded value afterwards.
                 for (int i = 0; i < pinCount; i++)
                 {
-                    WritePinStatus pinStatus = WritePinStatus.Low;
+                    WritePinStatus pinStatus = WritePinStatus.Clear;
                     if ((m_pinBits & 0x1) != 0)
                     {
-                        pinStatus = WritePinStatus.High;
+                        pinStatus = WritePinStatus.Set;
                     }
                     m_stausList.Add(pinStatus);
                     m_pinBits = m_pinBits >> 1;

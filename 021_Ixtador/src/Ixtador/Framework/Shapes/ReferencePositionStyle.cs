@@ -16,6 +16,7 @@ namespace Ixtador.Framework.Shapes
 		UpperRight,
 		BaselineLeft,
 		BaselineMiddle,
-		BaselineRight
+		BaselineRight,
+		BottomLeft = LowerLeft
 	}
 }

@@ -9,6 +9,8 @@ namespace Ixtador.Framework.Shapes
 		Extended,
 		DigitalPower,
 		AnalogPower,
-		AuxiliaryAnalogOutput
+		AuxiliaryAnalogOutput,
+		SingleBitMode,
+		EightBitMode
 	}
 }
