@@ -35,6 +35,8 @@ namespace Ixtador.Framework.Shapes
             get { return _controlPoints; }
         }
 
+        public IList<IxtadorPoint> Points { get { return ControlPoints; } }
+
         /// <summary>
         /// List of connection modes.
         /// </summary>

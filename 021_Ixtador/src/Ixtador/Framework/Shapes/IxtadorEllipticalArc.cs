@@ -61,6 +61,8 @@ namespace Ixtador.Framework.Shapes
             set { centerPt = value; }
         }
 
+        public IxtadorPoint Center { get { return CenterPoint; } set { CenterPoint = value; } }
+
         public override IxtadorShapeType ShapeType
         {
             get { return IxtadorShapeType.EllipticalArc; }

@@ -50,6 +50,8 @@ namespace Ixtador.Framework.Shapes
             }
         }
 
+        public IList<IxtadorShape> IxtadorShapeList { get { return ShapeList; } }
+
         public override IxtadorShapeType ShapeType
         {
             get { return IxtadorShapeType.Group; }

@@ -64,6 +64,11 @@ namespace Ixtador.Framework.Shapes
             set { endPt = value; }
         }
 
+        public IxtadorPoint Start { get { return StartPoint; } set { StartPoint = value; } }
+        public IxtadorPoint End { get { return EndPoint; } set { EndPoint = value; } }
+        public IxtadorPoint X0Y0 { get { return StartPoint; } set { StartPoint = value; } }
+        public IxtadorPoint X1Y1 { get { return EndPoint; } set { EndPoint = value; } }
+
         public StrokeSettings LineStrokeSettings { get; set; }
 
         public StrokePatternType PatternType

@@ -62,6 +62,10 @@ namespace Ixtador.Framework.Shapes
             }
         }
 
+        public IList<Subpath> Subpaths { get { return SubpathList; } }
+
+        public IxtadorPoint StartPoint { get { return StartPointOfPath; } set { StartPointOfPath = value; } }
+
         public bool Closed {
             get {
                 return closed;

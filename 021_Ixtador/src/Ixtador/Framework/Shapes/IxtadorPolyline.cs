@@ -41,6 +41,36 @@ namespace Ixtador.Framework.Shapes
 			}
 		}
 
+		/// <summary>
+		/// The segments as start and end point pairs, [A,B,B,C] for vertices A, B, C; a closed
+		/// polyline ends with the pair back to its first vertex.
+		/// </summary>
+		public List<IxtadorPoint> LineSegments
+		{
+			get
+			{
+				List<IxtadorPoint> segments = new List<IxtadorPoint> ();
+
+				for (int i = 1; i < vertices.Count; i++)
+				{
+					segments.Add (vertices [i - 1]);
+					segments.Add (vertices [i]);
+				}
+
+				if (closed && vertices.Count > 2)
+				{
+					segments.Add (vertices [vertices.Count - 1]);
+					segments.Add (vertices [0]);
+				}
+
+				return segments;
+			}
+		}
+
+		public List<IxtadorPoint> Points { get { return Vertices; } set { Vertices = value; } }
+
+		public bool IsClosed { get { return Closed; } set { Closed = value; } }
+
 		public override IxtadorShapeType ShapeType
 		{
 			get

@@ -28,19 +28,19 @@ public class PolylineSubpath : Subpath
 
 	public PolylineSubpath()
 	{
-		base.SubpathType = SubpathType.Line;
+		base.SubpathType = SubpathType.Polyline;
 		pointList = new List<IxtadorPoint>();
 	}
 
 	public PolylineSubpath(IxtadorPolyline polyline)
 	{
-		base.SubpathType = SubpathType.Line;
+		base.SubpathType = SubpathType.Polyline;
 		SetPolyline(polyline);
 	}
 
 	public PolylineSubpath(IEnumerable<IxtadorPoint> vertices)
 	{
-		base.SubpathType = SubpathType.Line;
+		base.SubpathType = SubpathType.Polyline;
 		pointList = new List<IxtadorPoint>();
 		using IEnumerator<IxtadorPoint> enumerator = vertices.GetEnumerator();
 		// The first vertex is skipped because it is the start point, which is passed to GetShape
@@ -77,7 +77,7 @@ public class PolylineSubpath : Subpath
 
 	public override IxtadorShape GetShape(IxtadorPoint startPoint)
 	{
-		IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)Factory.CreateShape(IxtadorShapeType.Polyline);
+		IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)Factory.ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 		List<IxtadorPoint> list = new List<IxtadorPoint>();
 		list.Add(startPoint.Clone());
 		for (int i = 0; i < pointList.Count; i++)
@@ -88,8 +88,8 @@ public class PolylineSubpath : Subpath
 			ixtadorPoint.Depth += startPoint.Depth;
 			list.Add(ixtadorPoint);
 		}
-		ixtadorPolyline.SetPoints(list);
-		ixtadorPolyline.IsFilled = false;
+		ixtadorPolyline.Vertices = list;
+		ixtadorPolyline.Closed = false;
 		return ixtadorPolyline;
 	}
 
@@ -117,7 +117,7 @@ public class PolylineSubpath : Subpath
 		if (list.Count > 1)
 		{
 			// Direction of the last leg; with no stored points the result stays 0.
-			result = Geometry.AngleBetweenTwoPoints(list[list.Count - 2], list[list.Count - 1]);
+			result = list[list.Count - 2].AngleTo(list[list.Count - 1]);
 		}
 		return result;
 	}
@@ -128,7 +128,7 @@ public class PolylineSubpath : Subpath
 		{
 			SubpathType = SubpathType
 		};
-		obj.pointList = Utils.CopyPointList(pointList);
+		obj.pointList = IxtadorPoint.CloneList(pointList);
 		return obj;
 	}
 
@@ -230,7 +230,7 @@ public class PolylineSubpath : Subpath
 				// count written.
 				if (reader.ReadBoolean())
 				{
-					IxtadorPoint ixtadorPoint = Geometry.GetPoint();
+					IxtadorPoint ixtadorPoint = new IxtadorPoint();
 					ixtadorPoint.Deserialize(reader);
 					// Points are appended to the existing list, not to a fresh one.
 					pointList.Add(ixtadorPoint);

@@ -86,6 +86,8 @@ namespace Ixtador.Framework.Shapes
             get { return layerList; }
         }
 
+        public IList<IxtadorLayer> Layers { get { return LayerList; } }
+
         #region Methods
         /// <summary>
         /// Clears the document, leaving a single empty layer.
