@@ -33,7 +33,7 @@ namespace Ixtador.Framework.Shapes
             }
         }
 
-        public BezierSubpath() : base(SubpathType.BezierSubpath)
+        public BezierSubpath() : base(SubpathType.BezierPath)
         {
             this.p1 = new IxtadorPoint();
             this.p2 = new IxtadorPoint();
@@ -43,14 +43,14 @@ namespace Ixtador.Framework.Shapes
         /// <summary>
         /// controlPoint0 is not stored. The start comes from the startPoint passed to GetShape.
         /// </summary>
-        public BezierSubpath(IxtadorPoint controlPoint0, IxtadorPoint controlPoint1, IxtadorPoint controlPoint2, IxtadorPoint controlPoint3) : base(SubpathType.BezierSubpath)
+        public BezierSubpath(IxtadorPoint controlPoint0, IxtadorPoint controlPoint1, IxtadorPoint controlPoint2, IxtadorPoint controlPoint3) : base(SubpathType.BezierPath)
         {
             this.p1 = controlPoint1.Clone();
             this.p2 = controlPoint2.Clone();
             this.p3 = controlPoint3.Clone();
         }
 
-        public BezierSubpath(IxtadorBezierPath bezierPath) : base(SubpathType.BezierSubpath)
+        public BezierSubpath(IxtadorBezierPath bezierPath) : base(SubpathType.BezierPath)
         {
             this.p1 = new IxtadorPoint();
             this.p2 = new IxtadorPoint();
@@ -120,10 +120,10 @@ namespace Ixtador.Framework.Shapes
                 this.p2 = bezierPath.Points[2].Clone();
                 this.p3 = bezierPath.Points[3].Clone();
             }
-            if (bezierPath.Connections.Count > 2)
+            if (bezierPath.ConnectionModes.Count > 2)
             {
                 // Only the third connection mode is taken, which GetShape writes as the end mode.
-                this.EndConnectionMode = bezierPath.Connections[2];
+                this.EndConnectionMode = bezierPath.ConnectionModes[2];
             }
         }
 
@@ -133,9 +133,9 @@ namespace Ixtador.Framework.Shapes
         /// </summary>
         public override IxtadorShape GetShape(IxtadorPoint startPoint)
         {
-            IxtadorBezierPath bezierPath = (IxtadorBezierPath)IxtadorShape.IxtadorShapeFactory.GetIxtadorShape(IxtadorShapeType.BezierPath);
+            IxtadorBezierPath bezierPath = (IxtadorBezierPath)Factory.ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
             IList<IxtadorPoint> points = bezierPath.Points;
-            IList<BezierConnectionMode> connections = bezierPath.Connections;
+            IList<BezierConnectionMode> connections = bezierPath.ConnectionModes;
             IxtadorPoint start = startPoint.Clone();
             IxtadorPoint control1 = this.p1.Clone();
             IxtadorPoint control2 = this.p2.Clone();

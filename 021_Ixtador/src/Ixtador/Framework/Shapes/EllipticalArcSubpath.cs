@@ -46,12 +46,12 @@ namespace Ixtador.Framework.Shapes
             }
         }
 
-        public EllipticalArcSubpath() : base(SubpathType.EllipticalArcSubpath)
+        public EllipticalArcSubpath() : base(SubpathType.EllipticalArc)
         {
             this.endPoint = new IxtadorPoint();
         }
 
-        public EllipticalArcSubpath(IxtadorEllipticalArc arc) : base(SubpathType.EllipticalArcSubpath)
+        public EllipticalArcSubpath(IxtadorEllipticalArc arc) : base(SubpathType.EllipticalArc)
         {
             this.Init(arc);
         }
@@ -60,7 +60,7 @@ namespace Ixtador.Framework.Shapes
         /// Angles are in radians. b = ratio * major, e.g. majorLength 10 with ratio 0.5 gives b =
         /// 5.
         /// </summary>
-        public EllipticalArcSubpath(float startAngle, float sweepAngle, IxtadorPoint center, float arcAxisAngle, float majorLength, float ratioMinorMajor) : base(SubpathType.EllipticalArcSubpath)
+        public EllipticalArcSubpath(float startAngle, float sweepAngle, IxtadorPoint center, float arcAxisAngle, float majorLength, float ratioMinorMajor) : base(SubpathType.EllipticalArc)
         {
             this.a = majorLength;
             this.b = ratioMinorMajor * majorLength;
@@ -122,16 +122,16 @@ namespace Ixtador.Framework.Shapes
             {
                 if (halfDx < tolerance && halfDy > -tolerance && halfDy < tolerance)
                 {
-                    IxtadorEllipticalArc fullArc = (IxtadorEllipticalArc)IxtadorShape.IxtadorShapeFactory.GetIxtadorShape(IxtadorShapeType.EllipticalArc);
-                    fullArc.Manipulator = new IxtadorManipulator(IxtadorManipulatorType.Translate);
+                    IxtadorEllipticalArc fullArc = (IxtadorEllipticalArc)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+                    fullArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                     sweepAngle = 2 * 3.1415926535897931;
                     fullArc.StartAngle = (float)startAngle;
-                    fullArc.Angle = (float)sweepAngle;
-                    fullArc.Major = (float)radiusX;
-                    fullArc.Minor = (float)(radiusY / radiusX);
+                    fullArc.SweepAngle = (float)sweepAngle;
+                    fullArc.MajorLength = (float)radiusX;
+                    fullArc.RatioMinorMajor = (float)(radiusY / radiusX);
                     fullArc.AxisAngle = this.axisAngle;
                     IxtadorPoint centerPoint = midPoint.Clone();
-                    float major = fullArc.Major;
+                    float major = fullArc.MajorLength;
                     centerPoint.Move((float)(-(double)major * Math.Cos((double)this.axisAngle)), (float)(-(double)major * Math.Sin((double)this.axisAngle)));
                     IxtadorPoint.Copy(fullArc.CenterPoint, centerPoint);
                     resultShape = fullArc;
@@ -151,16 +151,16 @@ namespace Ixtador.Framework.Shapes
             }
             if (flag)
             {
-                IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)IxtadorShape.IxtadorShapeFactory.GetIxtadorShape(IxtadorShapeType.Polyline);
-                ixtadorPolyline.PointList.Add(midPoint.Clone());
-                ixtadorPolyline.PointList.Add(this.endPoint.Clone());
+                IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                ixtadorPolyline.Vertices.Add(midPoint.Clone());
+                ixtadorPolyline.Vertices.Add(this.endPoint.Clone());
                 // The line end takes the start's Zc, to match the flat Bézier output.
-                ixtadorPolyline.PointList[1].Zc = midPoint.Zc;
+                ixtadorPolyline.Vertices[1].Zc = midPoint.Zc;
                 resultShape = ixtadorPolyline;
                 return resultShape;
             }
-            IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)IxtadorShape.IxtadorShapeFactory.GetIxtadorShape(IxtadorShapeType.EllipticalArc);
-            ellipticalArc.Manipulator = new IxtadorManipulator(IxtadorManipulatorType.Translate);
+            IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            ellipticalArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
             // This changes the stored radii for good: negative a or b is saved back as its
             // absolute value.
             this.a = Math.Abs(this.a);
@@ -250,32 +250,32 @@ namespace Ixtador.Framework.Shapes
                 }
             }
             ellipticalArc.StartAngle = (float)startAngle;
-            ellipticalArc.Angle = (float)sweepAngle;
-            ellipticalArc.Major = (float)radiusX;
-            ellipticalArc.Minor = (float)(radiusY / radiusX);
+            ellipticalArc.SweepAngle = (float)sweepAngle;
+            ellipticalArc.MajorLength = (float)radiusX;
+            ellipticalArc.RatioMinorMajor = (float)(radiusY / radiusX);
             ellipticalArc.AxisAngle = this.axisAngle;
             ellipticalArc.CenterPoint.Xc = (float)centerX;
             ellipticalArc.CenterPoint.Yc = (float)centerY;
             // The manipulator type follows the result. A ratio of exactly 1 is a circle or
             // circular arc, and exactly 2π is treated as closed.
-            if (ellipticalArc.Minor == 1f)
+            if (ellipticalArc.RatioMinorMajor == 1f)
             {
-                if (ellipticalArc.Angle == (float)(2 * 3.1415926535897931))
+                if (ellipticalArc.SweepAngle == (float)(2 * 3.1415926535897931))
                 {
-                    ellipticalArc.Manipulator = new IxtadorManipulator(IxtadorManipulatorType.Circle);
+                    ellipticalArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                 }
                 else
                 {
-                    ellipticalArc.Manipulator = new IxtadorManipulator(IxtadorManipulatorType.CircularArc);
+                    ellipticalArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 }
             }
-            else if (ellipticalArc.Angle == (float)(2 * 3.1415926535897931))
+            else if (ellipticalArc.SweepAngle == (float)(2 * 3.1415926535897931))
             {
-                ellipticalArc.Manipulator = new IxtadorManipulator(IxtadorManipulatorType.Ellipse);
+                ellipticalArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
             }
             else
             {
-                ellipticalArc.Manipulator = new IxtadorManipulator(IxtadorManipulatorType.EllipticalArc);
+                ellipticalArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
             }
             resultShape = ellipticalArc;
             return resultShape;
@@ -284,14 +284,14 @@ namespace Ixtador.Framework.Shapes
         private void Init(IxtadorEllipticalArc arc)
         {
             // Same math as the angle-based constructor, taking values from an existing arc.
-            this.a = arc.Major;
-            this.b = arc.Minor * arc.Major;
+            this.a = arc.MajorLength;
+            this.b = arc.RatioMinorMajor * arc.MajorLength;
             this.axisAngle = arc.AxisAngle;
             this.endPoint = new IxtadorPoint();
-            float startAngle = arc.StartAngle + arc.Angle;
+            float startAngle = arc.StartAngle + arc.SweepAngle;
             this.endPoint.Xc = (float)((double)this.a * Math.Cos((double)startAngle) * Math.Cos((double)this.axisAngle) - (double)this.b * Math.Sin((double)startAngle) * Math.Sin((double)this.axisAngle) + (double)arc.CenterPoint.Xc);
             this.endPoint.Yc = (float)((double)this.a * Math.Cos((double)startAngle) * Math.Sin((double)this.axisAngle) + (double)this.b * Math.Sin((double)startAngle) * Math.Cos((double)this.axisAngle) + (double)arc.CenterPoint.Yc);
-            if ((double)arc.Angle > 0)
+            if ((double)arc.SweepAngle > 0)
             {
                 this.sweepPositive = true;
             }
@@ -299,7 +299,7 @@ namespace Ixtador.Framework.Shapes
             {
                 this.sweepPositive = false;
             }
-            if ((double)Math.Abs(arc.Angle) > 3.1415926535897931)
+            if ((double)Math.Abs(arc.SweepAngle) > 3.1415926535897931)
             {
                 this.largeArc = true;
             }
@@ -307,7 +307,7 @@ namespace Ixtador.Framework.Shapes
             {
                 this.largeArc = false;
             }
-            if ((double)Math.Abs(arc.Angle) >= 1.5707963267948966)
+            if ((double)Math.Abs(arc.SweepAngle) >= 1.5707963267948966)
             {
                 this.axisAngle = this.axisAngle + arc.StartAngle;
             }
@@ -344,14 +344,14 @@ namespace Ixtador.Framework.Shapes
         {
             double direction = 0;
             IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)this.GetShape(startPoint);
-            double startAngle = ixtadorEllipticalArc.StartAngle + ixtadorEllipticalArc.Angle;
-            if (ixtadorEllipticalArc.Angle > 0)
+            double startAngle = ixtadorEllipticalArc.StartAngle + ixtadorEllipticalArc.SweepAngle;
+            if (ixtadorEllipticalArc.SweepAngle > 0)
             {
-                direction = Math.Atan2((double)ixtadorEllipticalArc.Minor * Math.Cos(startAngle), -Math.Sin(startAngle));
+                direction = Math.Atan2((double)ixtadorEllipticalArc.RatioMinorMajor * Math.Cos(startAngle), -Math.Sin(startAngle));
             }
             else
             {
-                direction = Math.Atan2((double)ixtadorEllipticalArc.Minor * Math.Cos(startAngle), -Math.Sin(startAngle)) + 3.1415926535897931;
+                direction = Math.Atan2((double)ixtadorEllipticalArc.RatioMinorMajor * Math.Cos(startAngle), -Math.Sin(startAngle)) + 3.1415926535897931;
             }
             return (float)direction;
         }

@@ -32,7 +32,7 @@ namespace Ixtador.Framework.Shapes
         {
             // A path gets its own PathManipulator, which CopyShape later replaces with a copy of
             // the source manipulator.
-            shapeManipulator = new PathManipulator();
+            Manipulator = new PathManipulator();
             subPathList = new List<Subpath>();
             startPointOfPath = new IxtadorPoint();
             IsCountourPath = false;
@@ -66,6 +66,8 @@ namespace Ixtador.Framework.Shapes
 
         public IxtadorPoint StartPoint { get { return StartPointOfPath; } set { StartPointOfPath = value; } }
 
+        public bool IsCountourPath { get; set; }
+
         public bool Closed {
             get {
                 return closed;
@@ -88,10 +90,10 @@ namespace Ixtador.Framework.Shapes
                 if(index == 0) {
                     // May return null for a subpath it cannot map; the null is kept so the count
                     // and order still match the subpaths.
-                    retIxtadorShape = MapFactory.CreateShapeUsingItsSubpath(this.subPathList[index], this.startPointOfPath);
+                    retIxtadorShape = this.subPathList[index].GetShape(this.startPointOfPath);
                 }
                 else {
-                    retIxtadorShape = MapFactory.CreateShapeUsingItsSubpath(this.subPathList[index], AdapterFunctionUtility.GetEndPoint(this.subPathList[index - 1]));
+                    retIxtadorShape = this.subPathList[index].GetShape(this.subPathList[index - 1].SubpathEndPoint);
                 }
                 objectList.Add(retIxtadorShape);
             }
@@ -103,7 +105,7 @@ namespace Ixtador.Framework.Shapes
         /// </summary>
         public override IxtadorShapeType ShapeType {
             get {
-                return IxtadorShapeType.PATH;
+                return IxtadorShapeType.Path;
             }
         }
 
@@ -114,11 +116,11 @@ namespace Ixtador.Framework.Shapes
         protected override void CopyShape(IxtadorShape sourceShape)
         {
             IxtadorPath sourcePath = (IxtadorPath)sourceShape;
-            this.ShapeManipulator = sourcePath.ShapeManipulator.GetCopy();
+            this.Manipulator = sourcePath.Manipulator;
             IsCountourPath = sourcePath.IsCountourPath;
             List<Subpath> sourceProp = new List<Subpath>();
             for(int count = 0; count < sourcePath.subPathList.Count; count++) {
-                sourceProp.Add(sourcePath.subPathList[count].GetCopy());
+                sourceProp.Add(sourcePath.subPathList[count].Clone());
             }
             this.subPathList = sourceProp;
         }
@@ -146,7 +148,7 @@ namespace Ixtador.Framework.Shapes
             // the path is rebuilt as shapes first.
             if(serializeVersion <= 1.0f) {
                 List<IxtadorShape> listTemp = this.GetObjectList();
-                this.BaseSerialize(writer, serializeVersion);
+                base.Serialize(writer, serializeVersion);
                 if(startPointOfPath != null) {
                     writer.Write(true);
                     startPointOfPath.Serialize(writer);
@@ -154,8 +156,6 @@ namespace Ixtador.Framework.Shapes
                 else {
                     writer.Write(false);
                 }
-                // The closed flag is written here, but on reading it goes into IsCountourPath, not
-                // into closed.
                 writer.Write(closed);
                 writer.Write(listTemp.Count);
                 for(int count = 0; count < listTemp.Count; count++) {
@@ -163,16 +163,16 @@ namespace Ixtador.Framework.Shapes
                     // skip it and keep the count.
                     if(listTemp[count] == null) {
                         //Not Suppported
-                        writer.Write((int)IxtadorShapeType.INVALID);
+                        writer.Write((int)IxtadorShapeType.None);
                     }
                     else {
                         writer.Write((int)listTemp[count].ShapeType);
-                        listTemp[count].BaseSerialize(writer, serializeVersion);
+                        listTemp[count].Serialize(writer, serializeVersion);
                     }
                 }
             }
             else {
-                this.BaseSerialize(writer, serializeVersion);
+                base.Serialize(writer, serializeVersion);
                 if(startPointOfPath != null) {
                     writer.Write(true);
                     startPointOfPath.Serialize(writer);
@@ -185,7 +185,7 @@ namespace Ixtador.Framework.Shapes
                 for(int count = 0; count < subPathList.Count; count++) {
                     // Each subpath is stored as its type id then its own data, which the reader
                     // uses to choose the subpath class.
-                    writer.Write((int)subPathList[count].Type);
+                    writer.Write((int)subPathList[count].SubpathType);
                     subPathList[count].Serialize(writer, serializeVersion);    
                 }
             }
@@ -195,7 +195,7 @@ namespace Ixtador.Framework.Shapes
         {
             if(deserializeVersion <= 1.0f)
             {
-                this.BaseDeserialize(reader, deserializeVersion);
+                base.Deserialize(reader, deserializeVersion);
                 if(reader.ReadBoolean()) {
                     this.startPointOfPath.Deserialize(reader);
                 }
@@ -204,13 +204,13 @@ namespace Ixtador.Framework.Shapes
                     // same object would fail at startPointOfPath.Deserialize.
                     startPointOfPath = null;
                 }
-                IsCountourPath = reader.ReadBoolean();
+                closed = reader.ReadBoolean();
                 // Subpaths read here are added to whatever is already in the list, so this is
                 // expected on an empty path.
                 int newSize = reader.ReadInt32();
                 for(int count = 0; count < newSize; count++) {
                     //first deserialize sub class of the shape to see what sub shape it contains
-                    IxtadorShape tempShape = ReverseMapFactory.CreateIxtadorShape((IxtadorShapeType)(reader.ReadInt32()));
+                    IxtadorShape tempShape = Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)(reader.ReadInt32()));
                     if(tempShape == null) {
                         // A null entry is added so the number of entries matches the stored count;
                         // code walking the list has to allow nulls.
@@ -218,35 +218,35 @@ namespace Ixtador.Framework.Shapes
                         continue;
                     }
                     else {
-                        tempShape.BaseDeserialize(reader, deserializeVersion);
+                        tempShape.Deserialize(reader, deserializeVersion);
                     }
                     //If any unknown type encounters simply through it.
-                    if((int)(tempShape.ShapeType) == (int)(IxtadorShapeType.LINE)) { //Polyline class also contains line shape in it
+                    if((int)(tempShape.ShapeType) == (int)(IxtadorShapeType.Polyline)) { //Polyline class also contains line shape in it
                         PolylineSubpath newSubPath = new PolylineSubpath();
-                        newSubPath.UpdateUsingShape(tempShape);
+                        newSubPath.SetShape(tempShape);
                         this.subPathList.Add(newSubPath);
                     }
-                    else if((int)(tempShape.ShapeType) == (int)(IxtadorShapeType.ARC)) {
+                    else if((int)(tempShape.ShapeType) == (int)(IxtadorShapeType.EllipticalArc)) {
                         EllipticalArcSubpath newSubPath = new EllipticalArcSubpath();
-                        newSubPath.UpdateUsingShape(tempShape);
+                        newSubPath.SetShape(tempShape);
                         this.subPathList.Add(newSubPath);
                     }
-                    else if((int)(tempShape.ShapeType) == (int)(IxtadorShapeType.BEZIER_CURVE)) {
+                    else if((int)(tempShape.ShapeType) == (int)(IxtadorShapeType.BezierPath)) {
                         BezierSubpath newSubPath = new BezierSubpath();
-                        newSubPath.UpdateUsingShape(tempShape);
+                        newSubPath.SetShape(tempShape);
                         this.subPathList.Add(newSubPath);
                     }
                 }                
             }
             else {
-               this.BaseDeserialize(reader, deserializeVersion);
+               base.Deserialize(reader, deserializeVersion);
                if(reader.ReadBoolean()) {
                    this.startPointOfPath.Deserialize(reader);
                }
                else {
                    this.startPointOfPath = null;
                }
-               IsCountourPath = reader.ReadBoolean();
+               closed = reader.ReadBoolean();
                int newSize = reader.ReadInt32();
 
                for(int count = 0; count < newSize; count++) {
@@ -263,7 +263,7 @@ namespace Ixtador.Framework.Shapes
                        newSubPath.Deserialize(reader, deserializeVersion);
                        this.subPathList.Add(newSubPath);
                    }
-                   else if(type == SubpathType.Bezier) {
+                   else if(type == SubpathType.BezierPath) {
                        BezierSubpath newSubPath = new BezierSubpath();
                        newSubPath.Deserialize(reader, deserializeVersion);
                        this.subPathList.Add(newSubPath);

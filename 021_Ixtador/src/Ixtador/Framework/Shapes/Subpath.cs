@@ -30,6 +30,19 @@ public abstract class Subpath
 	{
 	}
 
+	protected Subpath(SubpathType subpathType)
+	{
+		subPathType = subpathType;
+	}
+
+	/// <summary>
+	/// Copies what the base holds, the kind of segment, from one subpath to another.
+	/// </summary>
+	protected static void Copy(Subpath target, Subpath source)
+	{
+		target.subPathType = source.subPathType;
+	}
+
 	public abstract IxtadorShape GetShape(IxtadorPoint startPoint);
 
 	public abstract void SetShape(IxtadorShape shape);
