@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Hatch;
+using Ixtador.Framework.Util;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.Algorithms;
@@ -37,6 +39,8 @@ namespace Ixtador.Framework.Shapes
             this._boundaryShapes = new List<IxtadorShape>();
             _needUpdateLoadedData = true;
         }
+
+        public bool Recalculated { get; set; }
 
         public bool Associativity
         {
@@ -91,7 +95,7 @@ namespace Ixtador.Framework.Shapes
             // The lists are new, but the pattern and boundary objects themselves are shared with
             // the source.
             _hatchPatterns = new List<HatchPattern>(ixtadorShape.PatternList);
-            this._boundaryShapes = new IxtadorShapeList(ixtadorShape.BoundaryShapeList);
+            this._boundaryShapes = new List<IxtadorShape>(ixtadorShape.BoundaryShapeList);
             // Cached data is dropped and flagged, so the next GetLoadedData regenerates it from
             // the copied inputs.
             this.Recalculated = false;
@@ -264,7 +268,7 @@ namespace Ixtador.Framework.Shapes
                     //Check if this shape exist.
                     if (reader.ReadBoolean())
                     {
-                        IxtadorShape shape = IxtadorShapeFactory.CreateShape((IxtadorShapeType)reader.ReadInt32());
+                        IxtadorShape shape = ShapeFactory.CreateShape((IxtadorShapeType)reader.ReadInt32());
                         shape.Deserialize(reader, deserializeVersion);
                         this._boundaryShapes.Add(shape);
                     }
@@ -309,13 +313,13 @@ namespace Ixtador.Framework.Shapes
                 foreach (var item in BoundaryShapeList)
                 {
                     float useMinimumSegmentSize = MinimumSegmentSize;
-                    if (item.Data != null)
+                    if (item.Extender != null)
                     {
                         // A per-shape custom tolerance replaces MinimumSegmentSize for that shape
                         // only.
-                        if (item.Data.Contains(IxtadorKeyValuePairConst.Key_CustomToleranceValue))
+                        if (item.Extender.IsPropertyRegistered(IxtadorKeyValuePairConst.Key_CustomToleranceValue))
                         {
-                            useMinimumSegmentSize = item.Data.GetProperty<float>(IxtadorKeyValuePairConst.Key_CustomToleranceValue);
+                            useMinimumSegmentSize = item.Extender.GetProperty<float>(IxtadorKeyValuePairConst.Key_CustomToleranceValue);
                         }
                     }
 
@@ -323,36 +327,36 @@ namespace Ixtador.Framework.Shapes
                     // Strict explode reduces each boundary to lines, circles and arcs, so the
                     // connector sees only primitives.
                     ShapeExplodeResult _explodedResult =
-                    ShapeExploder.ExplodeShape2PrimitiveIxtadorShapes(item, ExplodeOption.Strict, false,
+                    ShapeExploder.ExplodeShapes(item, ExplodeOption.Strict, false,
                     useMinimumSegmentSize);
-                    _explodedShape.AddRange(_explodedResult.PrimitiveShapes);
+                    _explodedShape.AddRange(_explodedResult.ResultShapes);
                 }
                 #endregion
                 #region Using ArrangeParallelIxtadorPaths2Polygon
                 //Split parallels and convert to polygons 
-                GapCloseResult result = ShapeConnector.ArrangeParallelIxtadorPaths2Polygon(
+                GapCloseResult result = GapCloser.JoinShapes(
                                     _explodedShape, ClosingTolerance, ClosingOption.LeaveUnclosedShapes, null);
 
 
 
                 // Closed and unclosed results are both passed on; _openShapes holds both kinds.
-                foreach (var pShape in result.ClosedShapes)
+                foreach (var pShape in result.ResultShapes)
                 {
                     _openShapes.Add(pShape);
                 }
-                foreach (IxtadorShape pShape in result.UnclosedShapes)
+                foreach (IxtadorShape pShape in result.NonJoinedShapes)
                 {
                     _openShapes.Add(pShape);
                 }
                 #endregion
 
-                hatchData = DzHatchGenerator.ArrangeShapes2LoopSet(_openShapes, this.PatternList);
+                hatchData = HatchUtil.GetHatchedData(_openShapes, this.PatternList);
 
                 return hatchData;
             }
             else
             {
-                hatchData = DzHatchGenerator.ArrangeShapes2LoopSet(this.BoundaryShapeList, this.PatternList);
+                hatchData = HatchUtil.GetHatchedData(this.BoundaryShapeList, this.PatternList);
 
                 return hatchData;
             }
@@ -387,7 +391,7 @@ namespace Ixtador.Framework.Shapes
                         writer.Write(true);
                         // The hatching style goes ahead of each pattern so that
                         // HatchPatternFactory can create the matching subclass.
-                        writer.Write((int)this._hatchPatterns[i].HatchingStyle);
+                        writer.Write((int)this._hatchPatterns[i].Style);
 
                         this._hatchPatterns[i].Serialize(writer, serializeVersion);
                     }
@@ -409,7 +413,7 @@ namespace Ixtador.Framework.Shapes
                 //Check if this pattern exist.
                 if (reader.ReadBoolean())
                 {
-                    HatchPattern hatchPattern = HatchPatternFactory.CreateHatchPattern((HatchingStyle)reader.ReadInt32());
+                    HatchPattern hatchPattern = HatchPatternFactory.Create((HatchingStyle)reader.ReadInt32());
                     hatchPattern.Deserialize(reader, deserializeVersion);
 
                     this._hatchPatterns.Add(hatchPattern);
