@@ -107,7 +107,7 @@ namespace Ixtador.Framework.Shapes
             InverseTransformationMatrix = new Matrix();
             TransformationMatrix =  new Matrix();
             // Called last because it is a base class step that may depend on the fields set above.
-            SetLocationStyle(ReferencePositionStyle.UpperLeft);
+            SetReferencePointStyle(ReferencePositionStyle.UpperLeft, false);
         }
 
         /// <summary>
@@ -500,6 +500,8 @@ namespace Ixtador.Framework.Shapes
         /// Marks the cache stale without recomputing; work is deferred until a getter calls
         /// UpdateLoadedData.
         /// </summary>
+        public void Invalidate() { InvalidateLoadedData(); }
+
         public void InvalidateLoadedData()
         {
             m_invalidate = true;
@@ -515,26 +517,26 @@ namespace Ixtador.Framework.Shapes
             if (m_invalidate)
             {
                 nint engravingJob;
-                engravingJob = Engine.nCreateEngravingJob();
+                engravingJob = Ixtador.Framework.Native.TextNativeMethods.CreateTextHandle();
 
                 // Sized from the attribute size table entry for Text; Calculate fills it but it is
                 // not kept after this call.
                 float[] info = new float[AttributesSizes.ATT_SIZE_SHAPE_TEXT[(int)eAttributeName.Text]];
-                m_loadedData = Ixtador.Framework.Util.Text.Calculate(engravingJob, m_text, this.m_textBoxWidth,
+                m_loadedData = TextUtil.GetTextData(engravingJob, m_text, this.m_textBoxWidth,
                     this.m_textBoxHeight, this.m_italicAngle, this.m_textAngle, this.m_scaleX, this.m_scaleY,
                     this.m_horizontalAlign, this.m_verticalAlign, this.m_wordWrap, this.m_lineSpace,
                     this.MarkingOrder, this.m_lineSpaceStyle, info);
 
                 float numberOfArrows; // not used here
-                m_cursorPositionData = Ixtador.Framework.Util.Text.SetupCursor(engravingJob, out numberOfArrows);
+                m_cursorPositionData = TextUtil.GetCaretPositionData(engravingJob, out numberOfArrows);
 
-                Engine.nDestroyEngravingJob(engravingJob);
+                Ixtador.Framework.Native.TextNativeMethods.ReleaseTextHandle(engravingJob);
 
                 IxtadorPoint cbnLowerLeft = IxtadorPoint.Create();
                 IxtadorPoint cbnUpperRight = IxtadorPoint.Create();
                 // New points are built first and only stored when bounds exist, so a failed lookup
                 // never leaves half-updated bounds.
-                if (Ixtador.Framework.Util.Text.TryGetCBN(m_loadedData, cbnLowerLeft, cbnUpperRight))
+                if (LogoUtil.Boundary(m_loadedData, cbnLowerLeft, cbnUpperRight))
                 {
                     this.m_cbnLowerLeft = cbnLowerLeft;
                     this.m_cbnUpperRight = cbnUpperRight;

@@ -11,6 +11,7 @@ namespace Ixtador.Framework.Util
         /// distance.
         /// </summary>
         Factor,
-        Exactly
+        Exactly,
+        AbsoluteToBaseline
     }
 }

@@ -7,6 +7,7 @@ namespace Ixtador.Framework.Util
         /// </summary>
         Top,
         Center,
-        Bottom
+        Bottom,
+        Baseline
     }
 }
