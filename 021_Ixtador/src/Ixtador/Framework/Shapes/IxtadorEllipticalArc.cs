@@ -61,6 +61,8 @@ namespace Ixtador.Framework.Shapes
             set { centerPt = value; }
         }
 
+        public float RotationAngle { get { return AxisAngle; } set { AxisAngle = value; } }
+
         public IxtadorPoint Center { get { return CenterPoint; } set { CenterPoint = value; } }
 
         public override IxtadorShapeType ShapeType

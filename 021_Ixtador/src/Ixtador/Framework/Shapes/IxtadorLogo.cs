@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using Ixtador.Framework.Serialize;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.Shapes
 {
@@ -46,6 +47,14 @@ namespace Ixtador.Framework.Shapes
         /// Indicates top right corner point in cbn data.
         /// </summary>
         private IxtadorPoint cbnUpperRightCorner;
+        /// <summary>
+        /// Values per CBN record: the command, then the relative x and y.
+        /// </summary>
+        private const int CbnVectorStepValue = 3;
+        /// <summary>
+        /// First serialize version of the layout written after version 6.0.
+        /// </summary>
+        private const float CurrentLogoSerializeVersion = 7.0f;
 
         /// <summary>
         /// Constructor
@@ -59,10 +68,10 @@ namespace Ixtador.Framework.Shapes
             // can run on a logo that never received CBN data.
             cbnData = new float[26];
             originalFileName = String.Empty;
-            _CbnDataChangeSequenceId = CommonFunctionUtility.GetUniqueId();
+            _CbnDataChangeSequenceId = Ixtador.Framework.Factory.IdFactory.GetUniqueId();
             // New logos use the bottom-left corner as their reference point, matching the
             // bottom-left origin used by the point transform.
-            SetReferencePointPercentage(ReferencePositionStyle.LEFT_BOTTOM, isUserDefinedReferencePositionUsed: true);
+            SetReferencePointStyle(ReferencePositionStyle.LowerLeft, false);
         }
         /// <summary>
         /// Get/Set the CbnData ChangeSequenceId to keep track on change of CbnData
@@ -167,7 +176,7 @@ namespace Ixtador.Framework.Shapes
         /// </summary>
         public override IxtadorShapeType ShapeType {
             get {
-                return IxtadorShapeType.LOGO;
+                return IxtadorShapeType.Logo;
             }
         }
         /// <summary>
@@ -257,7 +266,7 @@ namespace Ixtador.Framework.Shapes
             // drawing box with a bottom-left point; imageData then keeps its previous value, which
             // may be null.
             if(!isImageDataValid) {
-                if(this.LogoDrawingBBox != null && this.LogoDrawingBBox.BBoxRectBottomLeftAbsolutePoint != null) {
+                if(this.cbnUpperRightCorner != null && this.cbnLowerLeftCorner != null) {
                     // The pen starts at the origin and every record moves it relatively, so points
                     // are in CBN units until the matrix below maps them.
                     float penX = 0.0f;
@@ -286,7 +295,7 @@ namespace Ixtador.Framework.Shapes
                         }
                         else if(cbnData[count] == 3) {
                             //For arc
-                            IxtadorEllipticalArc ellipticalArc = GeometricFunctionUtility.GetEllipticalArcFromCbnData(penX, penY, cbnData[count + 1], cbnData[count + 2], cbnData[count + 3], cbnData[count + 4]);
+                            IxtadorEllipticalArc ellipticalArc = LogoUtil.ArcFromCbn(penX, penY, cbnData[count + 1], cbnData[count + 2], cbnData[count + 3], cbnData[count + 4]);
                             // The pen moves by the offset held in the arc record even when no arc
                             // could be built from it, so later records stay in place.
                             penX += cbnData[count + 5];
@@ -295,18 +304,18 @@ namespace Ixtador.Framework.Shapes
                                 // The sweep is cut into 50 steps and every second one is sampled,
                                 // giving 25 points plus the closing point added after the loop.
                                 float deltaAngle = ellipticalArc.StartAngle / 50f;
-                                double pointXX = (double)(ellipticalArc.SemimajorAxisXCenter + (ellipticalArc.SemimajorAxisLength * Math.Cos(ellipticalArc.RotationAngle)));
-                                double pointYY = (double)(ellipticalArc.SemiminorAxisYCenter + (ellipticalArc.SemimajorAxisLength * Math.Sin(ellipticalArc.RotationAngle)));
+                                double pointXX = (double)(ellipticalArc.CenterPoint.X + (ellipticalArc.MajorLength * Math.Cos(ellipticalArc.RotationAngle)));
+                                double pointYY = (double)(ellipticalArc.CenterPoint.Y + (ellipticalArc.MajorLength * Math.Sin(ellipticalArc.RotationAngle)));
                                 // Only even step numbers are sampled, so with a sweep of 100 the
                                 // points fall at 0, 4, 8, up to 96, and the end at 100 is added
                                 // separately.
                                 for(int i = 0; i < 50; i += 2) {
-                                    pointXX = (double)(ellipticalArc.SemimajorAxisXCenter + (ellipticalArc.SemiminorAxisLength * Math.Cos(ellipticalArc.RotationAngle + (i * deltaAngle))));
-                                    pointYY = (double)(ellipticalArc.SemiminorAxisYCenter + (ellipticalArc.SemiminorAxisLength * Math.Sin(ellipticalArc.RotationAngle + (i * deltaAngle))));
+                                    pointXX = (double)(ellipticalArc.CenterPoint.X + ((ellipticalArc.MajorLength * ellipticalArc.RatioMinorMajor) * Math.Cos(ellipticalArc.RotationAngle + (i * deltaAngle))));
+                                    pointYY = (double)(ellipticalArc.CenterPoint.Y + ((ellipticalArc.MajorLength * ellipticalArc.RatioMinorMajor) * Math.Sin(ellipticalArc.RotationAngle + (i * deltaAngle))));
                                     loadedImage.Add(new PointF((float)pointXX, (float)pointYY));
                                 }
-                                pointXX = (double)(ellipticalArc.SemimajorAxisXCenter + (ellipticalArc.SemiminorAxisLength * Math.Cos(ellipticalArc.RotationAngle + ellipticalArc.StartAngle)));
-                                pointYY = (double)(ellipticalArc.SemiminorAxisYCenter + (ellipticalArc.SemiminorAxisLength * Math.Sin(ellipticalArc.RotationAngle + ellipticalArc.StartAngle)));
+                                pointXX = (double)(ellipticalArc.CenterPoint.X + ((ellipticalArc.MajorLength * ellipticalArc.RatioMinorMajor) * Math.Cos(ellipticalArc.RotationAngle + ellipticalArc.StartAngle)));
+                                pointYY = (double)(ellipticalArc.CenterPoint.Y + ((ellipticalArc.MajorLength * ellipticalArc.RatioMinorMajor) * Math.Sin(ellipticalArc.RotationAngle + ellipticalArc.StartAngle)));
                                 loadedImage.Add(new PointF((float)pointXX, (float)pointYY));
                             }
                             count += 6;
@@ -316,11 +325,11 @@ namespace Ixtador.Framework.Shapes
                     // box corner to the origin, scale, flip, rotate, then move back.
                     PointF[] transformedImage = loadedImage.ToArray();
                     Matrix scalingMatrix = new Matrix();
-                    scalingMatrix.Translate(-this.LogoDrawingBBox.BBoxRectBottomLeftAbsolutePoint.X, -this.LogoDrawingBBox.BBoxRectBottomLeftAbsolutePoint.Y, MatrixOrder.Append);
+                    scalingMatrix.Translate(-this.cbnLowerLeftCorner.X, -this.cbnLowerLeftCorner.Y, MatrixOrder.Append);
                     // Scaling maps the drawing box onto Width by Height; for a box 200 wide and a
                     // Width of 50 the x factor is 0.25. A box with zero width or height gives an
                     // infinite factor.
-                    scalingMatrix.Scale(this.Width / (this.LogoDrawingBBox.BBoxRectTopRightAbsolutePoint.X - this.LogoDrawingBBox.BBoxRectBottomLeftAbsolutePoint.X), (this.Height / (this.LogoDrawingBBox.BBoxRectTopRightAbsolutePoint.Y - this.LogoDrawingBBox.BBoxRectBottomLeftAbsolutePoint.Y)), MatrixOrder.Append);
+                    scalingMatrix.Scale(this.Width / (this.cbnUpperRightCorner.X - this.cbnLowerLeftCorner.X), (this.Height / (this.cbnUpperRightCorner.Y - this.cbnLowerLeftCorner.Y)), MatrixOrder.Append);
                     if(this.FlippedHorizontally) {
                         // The mirror maps x in 0..Width to -Width..0, and the following shift by
                         // Width brings it back to 0..Width, so flipping leaves the logo in place.
@@ -329,8 +338,8 @@ namespace Ixtador.Framework.Shapes
                     }
                     // LogoAngle is held in the unit GfUoM converts from, and Matrix.Rotate takes
                     // degrees, so it is converted here.
-                    scalingMatrix.Rotate((float)GfUoM.ConvertToDegree(this.LogoAngle), MatrixOrder.Append);
-                    scalingMatrix.Translate(this.LogoDrawingBBox.BBoxRectBottomLeftAbsolutePoint.X, this.LogoDrawingBBox.BBoxRectBottomLeftAbsolutePoint.Y, MatrixOrder.Append);
+                    scalingMatrix.Rotate(MathUtil.ToDegrees(this.LogoAngle), MatrixOrder.Append);
+                    scalingMatrix.Translate(this.cbnLowerLeftCorner.X, this.cbnLowerLeftCorner.Y, MatrixOrder.Append);
 
                     // Transforms the array in place, so the cache holds only the final display
                     // points.
@@ -351,7 +360,7 @@ namespace Ixtador.Framework.Shapes
             // Versions up to 6.0 use this layout; BaseSerialize data comes first, then fields in
             // the same order as the writer below.
             if(deserializeVersion <= 6.0f) {
-                this.BaseDeserialize(binaryReader, deserializeVersion);
+                base.Deserialize(binaryReader, deserializeVersion);
                 this.logoHeight = binaryReader.ReadSingle();
                 this.logoWidth = binaryReader.ReadSingle();
                 this.angle = binaryReader.ReadSingle();
@@ -424,7 +433,7 @@ namespace Ixtador.Framework.Shapes
             // Must write fields in exactly the order AddDataForBackwardCombitablity reads them for
             // the same version.
             if(serializeVersion <= 6.0f) {
-                this.BaseSerialize(binaryWriter, serializeVersion);
+                base.Serialize(binaryWriter, serializeVersion);
                 binaryWriter.Write(this.logoHeight);
                 binaryWriter.Write(this.logoWidth);
                 binaryWriter.Write(angle);
@@ -477,12 +486,12 @@ namespace Ixtador.Framework.Shapes
             this.cbnData = cbnData;
             // The corners are filled in place; if no box can be found both are set to null, and a
             // later call then passes null corners to the same function.
-            if(!CommonFunctionUtility.GetCbnDataLocationBBox(cbnData, cbnLowerLeftCorner, cbnUpperRightCorner)) {
+            if(!LogoUtil.Boundary(cbnData, cbnLowerLeftCorner, cbnUpperRightCorner)) {
                 cbnLowerLeftCorner = null;
                 cbnUpperRightCorner = null;
             }
             // Every call takes a new change id, even when the same array is passed again.
-            _CbnDataChangeSequenceId = CommonFunctionUtility.GetUniqueId();
+            _CbnDataChangeSequenceId = Ixtador.Framework.Factory.IdFactory.GetUniqueId();
         }
         /// <summary>
         /// It sets the invalidate flag.
@@ -540,13 +549,13 @@ namespace Ixtador.Framework.Shapes
                 AddDataForBackwardCombitablity(writer, serializeVersion);
             }
             else if(serializeVersion >= IxtadorLogo.CurrentLogoSerializeVersion) {
-                this.BaseSerialize(writer, serializeVersion);
+                base.Serialize(writer, serializeVersion);
                 writer.Write(this.logoHeight);
                 writer.Write(this.logoWidth);
                 writer.Write(angle);
                 // Newer versions write the file name with WriteString, while the read side uses
                 // ReadString, so both must keep the same string format.
-                writer.WriteString(originalFileName);
+                writer.Write(originalFileName);
                 writer.Write(logoFlippedHorizontally);
                 writer.Write(italicAngle);
                 if(cbnData == null) {
@@ -594,7 +603,7 @@ namespace Ixtador.Framework.Shapes
                 AddDataForBackwardCombitablity(reader, deserializeVersion);
             }
             else if(deserializeVersion >= IxtadorLogo.CurrentLogoSerializeVersion) {
-                this.BaseDeserialize(reader, deserializeVersion);
+                base.Deserialize(reader, deserializeVersion);
                 this.logoHeight = reader.ReadSingle();
                 this.logoWidth = reader.ReadSingle();
                 this.angle = reader.ReadSingle();
