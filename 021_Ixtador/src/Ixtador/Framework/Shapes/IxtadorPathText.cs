@@ -54,7 +54,7 @@ namespace Ixtador.Framework.Shapes
         /// </summary>
         public IxtadorPathText()
         {
-            ManipulatorProperty = new PathTextManipulator();
+            Manipulator = new PathTextManipulator();
             Text = String.Empty;
             Path = null;
             isLoadedDataDirty = false;
@@ -69,7 +69,7 @@ namespace Ixtador.Framework.Shapes
             InverseTransformationMatrix = new Matrix();
             // The reference position is set after the matrices so the base class sees a fully
             // initialised transform.
-            SetReferencePosition(ReferencePositionStyle.Automatic, false);
+            SetReferencePointStyle(ReferencePositionStyle.Automatic, false);
             MarkingOrder = MarkingOrder.Order1;
             TextDataConversionMode = TtfConversionMode.GlyphContour;
             HorizontalAlign = TextHorizontalAlign.Left;
@@ -308,8 +308,8 @@ namespace Ixtador.Framework.Shapes
                 this.transformationMatrix = value;
                 // The inverse is built on a clone because MathUtil.MatrixInverse works in place;
                 // inverting the assigned matrix directly would overwrite the forward transform.
-                Matrix inverseMatrix = MathUtil.CloneMatrix(this.transformationMatrix);
-                MathUtil.MatrixInverse(inverseMatrix);
+                Matrix inverseMatrix = this.transformationMatrix.Clone();
+                inverseMatrix.Invert();
                 this.InverseTransformationMatrix = inverseMatrix;
             }
         }
@@ -432,7 +432,7 @@ namespace Ixtador.Framework.Shapes
                 case IxtadorShapeType.Path:
                     // For a path the success flag is simply its closed state. A clone is returned
                     // so callers can edit the result without touching the stored shape.
-                    validGet = ((IxtadorPath)this.pathShape).IsClosed;
+                    validGet = ((IxtadorPath)this.pathShape).Closed;
                     resultPath = (IxtadorPath)this.pathShape.Clone();
                     break;
 
@@ -458,12 +458,12 @@ namespace Ixtador.Framework.Shapes
         {
             bool validGet = true;
             // A line always converts, into a two-point path from its start to its end.
-            resultPath = (IxtadorPath)IxtadorShapeCreator.CreateShape(IxtadorShapeType.Path);
-            resultPath.StartPoint = FactoryUtil.ToPointReadOnly(line.StartPoint);
-            List<IxtadorPoint> points = FactoryUtil.CreatePointList();
-            points.Add(FactoryUtil.ToPointReadOnly(line.StartPoint));
-            points.Add(FactoryUtil.ToPointReadOnly(line.EndPoint));
-            resultPath.PathItems.FromPointList(points);
+            resultPath = (IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.Path);
+            resultPath.StartPoint = new IxtadorPoint(line.StartPoint);
+            List<IxtadorPoint> points = new List<IxtadorPoint>();
+            points.Add(new IxtadorPoint(line.StartPoint));
+            points.Add(new IxtadorPoint(line.EndPoint));
+            resultPath.SubpathList.Add(new PolylineSubpath(points));
             return validGet;
         }
 
@@ -478,19 +478,19 @@ namespace Ixtador.Framework.Shapes
             // The returned flag reports closure, not conversion. With fewer than two vertices
             // resultPath stays as passed in, but the flag can still be true.
             bool validGet = polyline.IsClosed;
-            if (polyline.VertexList.Count > 1)
+            if (polyline.Vertices.Count > 1)
             {
-                resultPath = (IxtadorPath)IxtadorShapeCreator.CreateShape(IxtadorShapeType.Path);
+                resultPath = (IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.Path);
 
-                List<IxtadorPoint> points = FactoryUtil.ToPointList(polyline.VertexList);
+                List<IxtadorPoint> points = IxtadorPoint.CloneList(polyline.Vertices);
                 if (polyline.IsClosed)
                 {
                     // A closed polyline gets its first vertex appended again so the path ends
                     // where it started. For example, vertices A,B,C become A,B,C,A.
-                    points.Add(FactoryUtil.ToPointReadOnly(MathUtil.GetPointAtIndex(polyline.VertexList, 0)));
+                    points.Add(new IxtadorPoint(polyline.Vertices[0]));
                 }
-                resultPath.StartPoint = FactoryUtil.ToPointReadOnly(MathUtil.GetPointAtIndex(polyline.VertexList, 0));
-                resultPath.PathItems.FromPointList(points);
+                resultPath.StartPoint = new IxtadorPoint(polyline.Vertices[0]);
+                resultPath.SubpathList.Add(new PolylineSubpath(points));
             }
             return validGet;
         }
@@ -505,8 +505,8 @@ namespace Ixtador.Framework.Shapes
         {
             bool validGet = false;
             // The manipulator type decides whether the arc is treated as closed or open.
-            if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.CenterAngleAxis
-                || ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.BasePointTangentAngleAxis)
+            if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle
+                || ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
             {
                 validGet = ConvertClosedArcToPath(ellipticalArc, ref resultPath);
             }
@@ -529,17 +529,17 @@ namespace Ixtador.Framework.Shapes
             // approximate curves to line segments within a tolerance of 20.0.
             bool validGet = IsClosedBezierPath(bezierPath);
             float availableError = 20.0f;
-            if (bezierPath.VertexList.Count > 1)
+            if (bezierPath.Points.Count > 1)
             {
-                ShapeExplodeResult explodedShapes = BasicShapeExploder.Explode(bezierPath, ExplodeOption.PreserveLine, false, availableError);
-                List<IxtadorPoint> points = FactoryUtil.CreatePointList();
-                for (int i = 0; i < explodedShapes.ShapeList.Count; i++)
+                ShapeExplodeResult explodedShapes = ShapeExploder.ExplodeShapes(bezierPath, ExplodeOption.PreserveLine, false, availableError);
+                List<IxtadorPoint> points = new List<IxtadorPoint>();
+                for (int i = 0; i < explodedShapes.ResultShapes.Count; i++)
                 {
                     // Only polyline pieces of the exploded result contribute points; every other
                     // piece type is dropped.
-                    if (explodedShapes.ShapeList[i].ShapeType == IxtadorShapeType.Polyline)
+                    if (explodedShapes.ResultShapes[i].ShapeType == IxtadorShapeType.Polyline)
                     {
-                        points.AddRange(((IxtadorPolyline)explodedShapes.ShapeList[i]).VertexList);
+                        points.AddRange(((IxtadorPolyline)explodedShapes.ResultShapes[i]).Vertices);
                     }
                 }
                 if (points.Count > 1)
@@ -548,12 +548,12 @@ namespace Ixtador.Framework.Shapes
                     {
                         // A closed curve repeats its first point at the end, as a closed polyline
                         // does.
-                        points.Add(FactoryUtil.ToPointReadOnly(MathUtil.GetPointAtIndex(points, 0)));
+                        points.Add(new IxtadorPoint(points[0]));
                     }
 
-                    resultPath = (IxtadorPath)IxtadorShapeCreator.CreateShape(IxtadorShapeType.Path);
-                    resultPath.StartPoint = FactoryUtil.ToPointReadOnly(MathUtil.GetPointAtIndex(points, 0));
-                    resultPath.PathItems.FromPointList(points);
+                    resultPath = (IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.Path);
+                    resultPath.StartPoint = new IxtadorPoint(points[0]);
+                    resultPath.SubpathList.Add(new PolylineSubpath(points));
                 }
             }
             return validGet;
@@ -570,25 +570,25 @@ namespace Ixtador.Framework.Shapes
             bool validGet = false;
             float availableError = 20.0f;
             // A full 360-degree arc is not converted, and resultPath is left as passed in.
-            if (ellipticalArc.ArcAngle != 360.0f)
+            if (ellipticalArc.SweepAngle != 360.0f)
             {
-                ShapeExplodeResult explodedShapes = BasicShapeExploder.Explode(ellipticalArc, ExplodeOption.PreserveLine, false, availableError);
-                List<IxtadorPoint> points = FactoryUtil.CreatePointList();
-                for (int i = 0; i < explodedShapes.ShapeList.Count; i++)
+                ShapeExplodeResult explodedShapes = ShapeExploder.ExplodeShapes(ellipticalArc, ExplodeOption.PreserveLine, false, availableError);
+                List<IxtadorPoint> points = new List<IxtadorPoint>();
+                for (int i = 0; i < explodedShapes.ResultShapes.Count; i++)
                 {
-                    if (explodedShapes.ShapeList[i].ShapeType == IxtadorShapeType.Polyline)
+                    if (explodedShapes.ResultShapes[i].ShapeType == IxtadorShapeType.Polyline)
                     {
-                        points.AddRange(((IxtadorPolyline)explodedShapes.ShapeList[i]).VertexList);
+                        points.AddRange(((IxtadorPolyline)explodedShapes.ResultShapes[i]).Vertices);
                     }
                 }
                 if (points.Count > 1)
                 {
                     // The first point is appended again so the arc outline is closed back to its
                     // start.
-                    points.Add(FactoryUtil.ToPointReadOnly(MathUtil.GetPointAtIndex(points, 0)));
-                    resultPath = (IxtadorPath)IxtadorShapeCreator.CreateShape(IxtadorShapeType.Path);
-                    resultPath.StartPoint = FactoryUtil.ToPointReadOnly(MathUtil.GetPointAtIndex(points, 0));
-                    resultPath.PathItems.FromPointList(points);
+                    points.Add(new IxtadorPoint(points[0]));
+                    resultPath = (IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.Path);
+                    resultPath.StartPoint = new IxtadorPoint(points[0]);
+                    resultPath.SubpathList.Add(new PolylineSubpath(points));
                 }
             }
             return validGet;
@@ -600,22 +600,22 @@ namespace Ixtador.Framework.Shapes
             float availableError = 20.0f;
             // As in the closed case, a full circle is skipped. An open arc keeps its end points
             // without a closing segment.
-            if (ellipticalArc.ArcAngle != 360.0f)
+            if (ellipticalArc.SweepAngle != 360.0f)
             {
-                ShapeExplodeResult explodedShapes = BasicShapeExploder.Explode(ellipticalArc, ExplodeOption.PreserveLine, false, availableError);
-                List<IxtadorPoint> points = FactoryUtil.CreatePointList();
-                for (int i = 0; i < explodedShapes.ShapeList.Count; i++)
+                ShapeExplodeResult explodedShapes = ShapeExploder.ExplodeShapes(ellipticalArc, ExplodeOption.PreserveLine, false, availableError);
+                List<IxtadorPoint> points = new List<IxtadorPoint>();
+                for (int i = 0; i < explodedShapes.ResultShapes.Count; i++)
                 {
-                    if (explodedShapes.ShapeList[i].ShapeType == IxtadorShapeType.Polyline)
+                    if (explodedShapes.ResultShapes[i].ShapeType == IxtadorShapeType.Polyline)
                     {
-                        points.AddRange(((IxtadorPolyline)explodedShapes.ShapeList[i]).VertexList);
+                        points.AddRange(((IxtadorPolyline)explodedShapes.ResultShapes[i]).Vertices);
                     }
                 }
                 if (points.Count > 1)
                 {
-                    resultPath = (IxtadorPath)IxtadorShapeCreator.CreateShape(IxtadorShapeType.Path);
-                    resultPath.StartPoint = FactoryUtil.ToPointReadOnly(MathUtil.GetPointAtIndex(points, 0));
-                    resultPath.PathItems.FromPointList(points);
+                    resultPath = (IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.Path);
+                    resultPath.StartPoint = new IxtadorPoint(points[0]);
+                    resultPath.SubpathList.Add(new PolylineSubpath(points));
                 }
             }
             return validGet;
@@ -627,7 +627,7 @@ namespace Ixtador.Framework.Shapes
         /// </summary>
         private static bool IsClosedBezierPath(IxtadorBezierPath bezierPath)
         {
-            IList<IxtadorPoint> bezierPathPoints = bezierPath.VertexList;
+            IList<IxtadorPoint> bezierPathPoints = bezierPath.Points;
             bool validGet = false;
             if (bezierPathPoints[0].PointEquals(bezierPathPoints[bezierPathPoints.Count - 1]))
             {
@@ -644,15 +644,15 @@ namespace Ixtador.Framework.Shapes
         {
             if (version <= 8.0f)
             {
-                this.ReadFromStream(reader, version);
+                base.Deserialize(reader, version);
                 this.associativity = reader.ReadBoolean();
                 // A presence flag precedes the optional path shape, followed by its type code and
                 // then its body.
                 if (reader.ReadBoolean())
                 {
                     IxtadorShapeType shapeType = (IxtadorShapeType)reader.ReadInt32();
-                    this.pathShape = IxtadorShapeCreator.CreateShape(shapeType);
-                    ShapeSerializeUtil.DeserializeShape(this.pathShape, reader, version);
+                    this.pathShape = Ixtador.Framework.Factory.ShapeFactory.CreateShape(shapeType);
+                    this.pathShape.Deserialize(reader, version);
                 }
                 else
                 {
@@ -691,7 +691,7 @@ namespace Ixtador.Framework.Shapes
         {
             if (version <= 8.0f)
             {
-                this.WriteToStream(writer, version);
+                base.Serialize(writer, version);
                 writer.Write(this.associativity);
                 if (this.pathShape == null)
                 {
@@ -701,7 +701,7 @@ namespace Ixtador.Framework.Shapes
                 {
                     writer.Write(true);
                     writer.Write((Int32)this.pathShape.ShapeType);
-                    ShapeSerializeUtil.SerializeShape(this.pathShape, writer, version);
+                    this.pathShape.Serialize(writer, version);
                 }
                 // A null text is written as an absent flag with no string body.
                 if (this.text == null)
@@ -759,7 +759,7 @@ namespace Ixtador.Framework.Shapes
             this.lineSpace = pathText.lineSpace;
             // The matrix is cloned so the copies don't share one instance; the setter also
             // rebuilds the inverse for the copy.
-            this.TransformationMatrix = MathUtil.CloneMatrix(pathText.TransformationMatrix);
+            this.TransformationMatrix = pathText.TransformationMatrix.Clone();
             // A copy never keeps associativity, whatever the source had.
             this.Associativity = false;
             this.isLoadedDataDirty = false;
@@ -768,6 +768,8 @@ namespace Ixtador.Framework.Shapes
         /// <summary>
         /// 図形の側で持つ読み込み情報を無効にします。
         /// </summary>
+        private void HandleValueChanged() { InvalidateLoadedData(); }
+
         public void InvalidateLoadedData()
         {
             this.isLoadedDataDirty = true;
@@ -802,11 +804,11 @@ namespace Ixtador.Framework.Shapes
                     this.TextDataConversionMode,
                     coordinatesList,
                     this.ScaleY);
-                IxtadorPoint lowerLeftPoint = PointFactory.CreateInstance();
-                IxtadorPoint upperRightPoint = PointFactory.CreateInstance();
+                IxtadorPoint lowerLeftPoint = new IxtadorPoint();
+                IxtadorPoint upperRightPoint = new IxtadorPoint();
                 // When no bound can be computed, both corners become null and CbnLowerLeft and
                 // CbnUpperRight then return null.
-                if (PictTextUtil.CalcTextBound(this.loadedData, lowerLeftPoint, upperRightPoint))
+                if (LogoUtil.Boundary(this.loadedData, lowerLeftPoint, upperRightPoint))
                 {
                     this.lowerLeft = lowerLeftPoint;
                     this.upperRight = upperRightPoint;
@@ -846,7 +848,7 @@ namespace Ixtador.Framework.Shapes
             // returned as produced, or as null.
             if (path != null && geted)
             {
-                path.IsClosed = false;
+                path.Closed = false;
             }
             return path;
         }
@@ -868,7 +870,7 @@ namespace Ixtador.Framework.Shapes
             else if (serializeVersion >= 8.1f)
             {
                 // 機種データバージョン8.1以降
-                this.WriteToStream(writer, serializeVersion);
+                base.Serialize(writer, serializeVersion);
                 writer.Write(this.associativity);
 
                 if (this.pathShape == null)
@@ -879,7 +881,7 @@ namespace Ixtador.Framework.Shapes
                 {
                     writer.Write(true);
                     writer.Write((Int32)this.pathShape.ShapeType);
-                    ShapeSerializeUtil.SerializeShape(this.pathShape, writer, serializeVersion);
+                    this.pathShape.Serialize(writer, serializeVersion);
                 }
                 // From 8.1 on, the text is written without a presence flag, so it must be
                 // non-null; BinaryWriter.Write(string) throws on null.
@@ -946,14 +948,14 @@ namespace Ixtador.Framework.Shapes
             else if (deserializeVersion >= 8.1f)
             {
                 // 機種データバージョン8.1以降
-                this.ReadFromStream(reader, deserializeVersion);
+                base.Deserialize(reader, deserializeVersion);
                 this.associativity = reader.ReadBoolean();
 
                 if (reader.ReadBoolean())
                 {
                     IxtadorShapeType shapeType = (IxtadorShapeType)reader.ReadInt32();
-                    this.pathShape = IxtadorShapeCreator.CreateShape(shapeType);
-                    ShapeSerializeUtil.DeserializeShape(this.pathShape, reader, deserializeVersion);
+                    this.pathShape = Ixtador.Framework.Factory.ShapeFactory.CreateShape(shapeType);
+                    this.pathShape.Deserialize(reader, deserializeVersion);
                 }
                 else
                 {

@@ -17,6 +17,7 @@ namespace Ixtador.Framework.Shapes
 		BaselineLeft,
 		BaselineMiddle,
 		BaselineRight,
+		Automatic,
 		BottomLeft = LowerLeft
 	}
 }

@@ -6,6 +6,7 @@ namespace Ixtador.Framework.Text
 	public enum TtfConversionMode
 	{
 		Default,
-		WinMark
+		WinMark,
+		GlyphContour
 	}
 }

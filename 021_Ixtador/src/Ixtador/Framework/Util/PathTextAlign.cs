@@ -8,6 +8,7 @@ namespace Ixtador.Framework.Util
         Baseline,
         Ascender,
         Descender,
-        Center
+        Center,
+        Left
     }
 }

@@ -15,6 +15,14 @@ namespace Ixtador.Framework.Util
     /// </summary>
     public sealed class PathTextUtil
     {
+        /// <summary>
+        /// Part of the path text layout engine (see PictTextUtil), which is not available here.
+        /// </summary>
+        public static float[] GetXComponentOfPath(IxtadorPathText pathText, out float pathLength)
+        {
+            throw new System.NotSupportedException("The path text layout engine is not available.");
+        }
+
         private PathTextUtil()
         {
             //empty

@@ -12,6 +12,7 @@ namespace Ixtador.Framework.Util
         /// </summary>
         Factor,
         Exactly,
-        AbsoluteToBaseline
+        AbsoluteToBaseline,
+        HalfSpace
     }
 }
