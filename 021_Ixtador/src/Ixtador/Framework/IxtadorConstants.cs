@@ -9,5 +9,19 @@ namespace Ixtador.Framework
 		/// Pins in a set of digital IO pins: a write port writes one set of eight.
 		/// </summary>
 		public const int QTY_OF_DIGITAL_IO_PIN_SET = 8;
+
+		/// <summary>
+		/// The version documents are saved in now.
+		/// </summary>
+		public static float CURRENT_SAVE_VERSION
+		{
+			get { return FileHeader.Version; }
+		}
+
+		/// <summary>
+		/// First document version that saves shapes by their layer and shape index; it is the 3.0
+		/// layout of the shape document.
+		/// </summary>
+		public const float COMPOSITE_INDEX_SAVE = 3.0f;
 	}
 }

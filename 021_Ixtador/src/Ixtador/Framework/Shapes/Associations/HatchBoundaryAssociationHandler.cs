@@ -29,12 +29,12 @@ namespace Ixtador.Framework.Shapes.Associations
 		public IList<ICommand> ShapePropertyChanged(int undoRedoDocumentTargetId)
 		{
 			//Set Boundary on Associated shape
-			((IxtadorHatch)associatedShape).UpdateBoundaryReference();
+			((IxtadorHatch)associatedShape).InvalidateLoadedData();
 			// The boundary reference is refreshed first so the command below records the hatch's
 			// new boundary.
-			List<ICommand> lstHatchUndoRedoCommands = UndoRedoCommandHelper.CreateUndoRedoList();
-			ICommand bndChangedCommand = ShapeFactory.CommandFactory.CreateBoundaryChangedCommand(undoRedoDocumentTargetId, shapeDocument, (IxtadorHatch)associatedShape);
-			UndoRedoCommandHelper.AddCommandToCommandGroup(lstHatchUndoRedoCommands, bndChangedCommand);
+			List<ICommand> lstHatchUndoRedoCommands = new List<ICommand>();
+			ICommand bndChangedCommand = new HatchAssociationBoundaryShapePropertyChangeCmd(undoRedoDocumentTargetId, shapeDocument, (IxtadorHatch)associatedShape);
+			lstHatchUndoRedoCommands.Add(bndChangedCommand);
 			return lstHatchUndoRedoCommands;
 		}
 
@@ -46,32 +46,32 @@ namespace Ixtador.Framework.Shapes.Associations
 		/// with current property changes.</returns>
 		public IList<ICommand> ShapeDeleted(int undoRedoDocumentTargetId)
 		{
-			List<ICommand> commandList = UndoRedoCommandHelper.CreateUndoRedoList();
+			List<ICommand> commandList = new List<ICommand>();
 
 			// Note that the shape has been deleted.
-			((IxtadorHatch)associatedShape).SetInValid();
+			((IxtadorHatch)associatedShape).InvalidateLoadedData();
 
 			// Record the current bounding lines.
-			IEnumerable<IxtadorShape> shapesEnumeration = ((IxtadorHatch)associatedShape).GetBoundaryReference();
+			IEnumerable<IxtadorShape> shapesEnumeration = ((IxtadorHatch)associatedShape).BoundaryShapeList;
 
 			// Remove the back pointers.
-			((IxtadorHatch)associatedShape).ClearRegion();
+			((IxtadorHatch)associatedShape).ClearBoundaryShapes();
 
 			// Restore old regions.
-			((IxtadorHatch)associatedShape).SetBoundaryLines(shapesEnumeration.ToList());
+			((IxtadorHatch)associatedShape).AddBoundaryShapes(shapesEnumeration.ToList());
 
 			// Remove all shapes that are referenced by the old regions (it will remove the Hatch region also).
 			foreach (IxtadorShape boundary in shapesEnumeration)
 			{
 				// One evaluate command per boundary shape, so each shape can be checked again
 				// against the hatch on undo or redo.
-				UndoRedoCommandHelper.AddCommandToCommandGroup(commandList, ShapeFactory.CommandFactory.CreateNonUserExitShapeEvaluateCommand(shapeDocument.ShapeIndexManager,
+				commandList.Add(ShapeFactory.CommandFactory.CreateNonUserExitShapeEvaluateCommand(shapeDocument.ShapeIndexManager,
 					associatedShape, boundary, undoRedoDocumentTargetId));
 			}
 
 			//Set Boundary on associated shape
-			ICommand bndChangedCommand = ShapeFactory.CommandFactory.CreateHatchReferenceCommand(undoRedoDocumentTargetId, shapeDocument, (IxtadorHatch)associatedShape, shapesEnumeration, ((IxtadorHatch)associatedShape).GetBoundaryReference());
-			UndoRedoCommandHelper.AddCommandToCommandGroup(commandList, bndChangedCommand);
+			ICommand bndChangedCommand = new HatchAssociationRemoveCmd(undoRedoDocumentTargetId, shapeDocument, (IxtadorHatch)associatedShape, shapesEnumeration, ((IxtadorHatch)associatedShape).BoundaryShapeList);
+			commandList.Add(bndChangedCommand);
 			return commandList;
 		}
 
@@ -113,16 +113,16 @@ namespace Ixtador.Framework.Shapes.Associations
 			// Deserialize must match this exactly.
 			if (serializeVersion == IxtadorConstants.CURRENT_SAVE_VERSION)
 			{
-				IxtadorIO.LittleEndian.Write(writer, associatedShape.ShapeIndex);
-				IxtadorIO.LittleEndian.Write(writer, dependentShape.ShapeIndex);
+				writer.Write(associatedShape.Id);
+				writer.Write(dependentShape.Id);
 			}
 			else if (serializeVersion >= IxtadorConstants.COMPOSITE_INDEX_SAVE)
 			{
-				CompositeIndex compositeIndexAssociatedShape = ShapeWrapperFactory.ShapeCollectionHelper.GetCompositeIndex(shapeDocument, associatedShape);
-				CompositeIndex compositeIndexDepedentShape = ShapeWrapperFactory.ShapeCollectionHelper.GetCompositeIndex(shapeDocument, dependentShape);
+				CompositeIndex compositeIndexAssociatedShape = shapeDocument.FindShapeIndex(associatedShape);
+				CompositeIndex compositeIndexDepedentShape = shapeDocument.FindShapeIndex(dependentShape);
 
-				CompositeIndexHelper.Write(compositeIndexAssociatedShape, writer, serializeVersion);
-				CompositeIndexHelper.Write(compositeIndexDepedentShape, writer, serializeVersion);
+				compositeIndexAssociatedShape.Serialize(writer, serializeVersion);
+				compositeIndexDepedentShape.Serialize(writer, serializeVersion);
 			}
 		}
 		/// <summary>
@@ -135,20 +135,20 @@ namespace Ixtador.Framework.Shapes.Associations
 		{
 			if (deserializeVersion == IxtadorConstants.CURRENT_SAVE_VERSION)
 			{
-				int hatchShapeIndex = IxtadorIO.LittleEndian.ReadInt32(reader);
-				int boundaryShapeIndex = IxtadorIO.LittleEndian.ReadInt32(reader);
-				this.associatedShape = shapeDocument.GetShape(hatchShapeIndex);
-				this.dependentShape = shapeDocument.GetShape(boundaryShapeIndex);
+				int hatchShapeIndex = reader.ReadInt32();
+				int boundaryShapeIndex = reader.ReadInt32();
+				this.associatedShape = shapeDocument.FindShape(hatchShapeIndex);
+				this.dependentShape = shapeDocument.FindShape(boundaryShapeIndex);
 				// The boundary list is copied so entries can be replaced before it is set back on
 				// the hatch.
-				List<IxtadorShape> boundaryShapes = new List<IxtadorShape>(((IxtadorHatch)this.associatedShape).GetBoundaryReference());
+				List<IxtadorShape> boundaryShapes = new List<IxtadorShape>(((IxtadorHatch)this.associatedShape).BoundaryShapeList);
 				// Only even positions are compared with the dependent shape, so a match at an odd
 				// position is left as is.
 				for (int i = 0; i < boundaryShapes.Count; i += 2)
 				{
 					//Change the boundry of the hatch pattern to a new object that has the same index
 					//but has different Angle3Vertex back references
-					if (boundaryShapes[i].ShapeIndex == this.dependentShape.ShapeIndex)
+					if (boundaryShapes[i].Id == this.dependentShape.Id)
 					{
 						// Replaces the stored entry with the shape just loaded, so the hatch
 						// points at the live object with this index.
@@ -156,37 +156,37 @@ namespace Ixtador.Framework.Shapes.Associations
 
 					}
 				}
-				((IxtadorHatch)this.associatedShape).ClearRegion();
-				((IxtadorHatch)this.associatedShape).SetBoundaryLines(boundaryShapes);
+				((IxtadorHatch)this.associatedShape).ClearBoundaryShapes();
+				((IxtadorHatch)this.associatedShape).AddBoundaryShapes(boundaryShapes);
 			}
 			else if (deserializeVersion >= IxtadorConstants.COMPOSITE_INDEX_SAVE)
 			{
 				CompositeIndex compositeIndexAssociatedShape = new CompositeIndex();
 				CompositeIndex compositeIndexDependentShape = new CompositeIndex();
 
-				CompositeIndexHelper.Read(compositeIndexAssociatedShape, reader, deserializeVersion);
-				CompositeIndexHelper.Read(compositeIndexDependentShape, reader, deserializeVersion);
+				compositeIndexAssociatedShape.Deserialize(reader, deserializeVersion);
+				compositeIndexDependentShape.Deserialize(reader, deserializeVersion);
 
-				this.associatedShape = ShapeWrapperFactory.ShapeCollectionHelper.GetShapeByCompositeIndex(shapeDocument, compositeIndexAssociatedShape);
-				this.dependentShape = ShapeWrapperFactory.ShapeCollectionHelper.GetShapeByCompositeIndex(shapeDocument, compositeIndexDependentShape);
-				List<IxtadorShape> boundaryShapes = new List<IxtadorShape>(((IxtadorHatch)this.associatedShape).GetBoundaryReference());
+				this.associatedShape = shapeDocument.FindShape(compositeIndexAssociatedShape);
+				this.dependentShape = shapeDocument.FindShape(compositeIndexDependentShape);
+				List<IxtadorShape> boundaryShapes = new List<IxtadorShape>(((IxtadorHatch)this.associatedShape).BoundaryShapeList);
 				for (int i = 0; i < boundaryShapes.Count; i += 2)
 				{
 					//Change the boundry of the hatch pattern to a new object that has the same index
 					//but has different Angle3Vertex back references
-					if (boundaryShapes[i].ShapeIndex == this.dependentShape.ShapeIndex)
+					if (boundaryShapes[i].Id == this.dependentShape.Id)
 					{
 						boundaryShapes[i] = this.dependentShape;
 					}
 				}
-				((IxtadorHatch)this.associatedShape).ClearRegion();
-				((IxtadorHatch)this.associatedShape).SetBoundaryLines(boundaryShapes);
+				((IxtadorHatch)this.associatedShape).ClearBoundaryShapes();
+				((IxtadorHatch)this.associatedShape).AddBoundaryShapes(boundaryShapes);
 			}
 		}
 		/// <summary>
 		/// Gets the type of the handler.
 		/// </summary>
 		/// <value>The type of the handler.</value>
-		public IxtadorAssociationHandlerType HandlerType => IxtadorAssociationHandlerType.HatchBoundary;
+		public IxtadorAssociationHandlerType HandlerType => IxtadorAssociationHandlerType.HatchAndShape;
 	}
 }

@@ -37,44 +37,44 @@ namespace Ixtador.Framework.Shapes.Associations
 			IxtadorLine associatedShapeLine = (IxtadorLine)associatedShape;
 			// Compares the corners before and after the move to find which end of the dependent
 			// line stayed still.
-			if (IxtadorMath.CompareFloats(dependentShapeLine.LowerLeftCorner, tempDependentShapeLine.LowerLeftCorner))
+			if (dependentShapeLine.StartPoint.EqualXY(tempDependentShapeLine.StartPoint))
 			{
-				if (IxtadorMath.CompareFloats(dependentShapeLine.UpperRightCorner, tempDependentShapeLine.UpperRightCorner))
+				if (dependentShapeLine.EndPoint.EqualXY(tempDependentShapeLine.EndPoint))
 				{
-					float currentAssociatedAngle = IxtadorMath.LineRotationAngle(associatedShapeLine.LowerLeftCorner, associatedShapeLine.UpperRightCorner);
-					float dependentAngle = IxtadorMath.LineRotationAngle(dependentShapeLine.LowerLeftCorner, dependentShapeLine.UpperRightCorner);
-					float angle = IxtadorMath.MinimumAngle(currentAssociatedAngle, dependentAngle);
+					float currentAssociatedAngle = associatedShapeLine.StartPoint.AngleTo(associatedShapeLine.EndPoint);
+					float dependentAngle = dependentShapeLine.StartPoint.AngleTo(dependentShapeLine.EndPoint);
+					float angle = Ixtador.Framework.Util.MathUtil.GetAngleInMinusPIToPlusPI(dependentAngle - currentAssociatedAngle);
 					// Both ends unchanged: the line is rotated by the smallest angle between the
 					// two directions so it lines up again.
-					associatedShapeLine.UpperRightCorner.Rotate(angle, associatedShapeLine.LowerLeftCorner);
+					associatedShapeLine.EndPoint.Rotate(angle, associatedShapeLine.StartPoint);
 				}
 				else
 				{
 					// Only the upper end moved: the swing of that end about the fixed lower end
 					// gives the angle, and the associated line turns about its own lower end.
-					float angle = IxtadorNative.GetAngle(dependentShapeLine.LowerLeftCorner, tempDependentShapeLine.UpperRightCorner, dependentShapeLine.UpperRightCorner);
-					associatedShapeLine.UpperRightCorner.Rotate(angle, associatedShapeLine.LowerLeftCorner);
+					float angle = Ixtador.Framework.Util.PointUtil.ThreePointAngle(dependentShapeLine.StartPoint, tempDependentShapeLine.EndPoint, dependentShapeLine.EndPoint);
+					associatedShapeLine.EndPoint.Rotate(angle, associatedShapeLine.StartPoint);
 				}
 			}
-			else if (IxtadorMath.CompareFloats(dependentShapeLine.UpperRightCorner, tempDependentShapeLine.UpperRightCorner))
+			else if (dependentShapeLine.EndPoint.EqualXY(tempDependentShapeLine.EndPoint))
 			{
-				float angle = IxtadorNative.GetAngle(dependentShapeLine.UpperRightCorner, tempDependentShapeLine.LowerLeftCorner, dependentShapeLine.LowerLeftCorner);
+				float angle = Ixtador.Framework.Util.PointUtil.ThreePointAngle(dependentShapeLine.EndPoint, tempDependentShapeLine.StartPoint, dependentShapeLine.StartPoint);
 				// Only the lower end moved, so the associated line turns about its upper end.
-				associatedShapeLine.LowerLeftCorner.Rotate(angle, associatedShapeLine.UpperRightCorner);
+				associatedShapeLine.StartPoint.Rotate(angle, associatedShapeLine.EndPoint);
 			}
 			else
 			{
 				// Both ends moved: treated like an upper-end move, taking the angle about the new
 				// lower corner.
-				float angle = IxtadorNative.GetAngle(dependentShapeLine.LowerLeftCorner, tempDependentShapeLine.UpperRightCorner, dependentShapeLine.UpperRightCorner);
-				associatedShapeLine.UpperRightCorner.Rotate(angle, associatedShapeLine.LowerLeftCorner);
+				float angle = Ixtador.Framework.Util.PointUtil.ThreePointAngle(dependentShapeLine.StartPoint, tempDependentShapeLine.EndPoint, dependentShapeLine.EndPoint);
+				associatedShapeLine.EndPoint.Rotate(angle, associatedShapeLine.StartPoint);
 			}
 			// The snapshot is refreshed after every change, so the next call measures only the
 			// newest move.
 			tempDependentShape = dependentShape.Clone();
 			// The rotation is applied directly and no commands are returned, so it is not undone
 			// on its own.
-			return UndoRedoCommandHelper.CreateUndoRedoList();
+			return new List<ICommand>();
 		}
 
 		/// <summary>
@@ -85,11 +85,11 @@ namespace Ixtador.Framework.Shapes.Associations
 		/// with current property changes.</returns>
 		public IList<ICommand> ShapeDeleted(int undoRedoDocumentTargetId)
 		{
-			((IxtadorHatch)associatedShape).SetInValid();
+			((IxtadorHatch)associatedShape).InvalidateLoadedData();
 			//Set Boundary on Associated shape
-			((IxtadorHatch)associatedShape).ClearRegion();
-			((IxtadorHatch)associatedShape).SetBoundaryLines(((IxtadorHatch)associatedShape).GetBoundaryReference().ToList());
-			return UndoRedoCommandHelper.CreateUndoRedoList();
+			((IxtadorHatch)associatedShape).ClearBoundaryShapes();
+			((IxtadorHatch)associatedShape).AddBoundaryShapes(((IxtadorHatch)associatedShape).BoundaryShapeList.ToList());
+			return new List<ICommand>();
 		}
 		/// <summary>
 		/// Gets or sets the document.
@@ -118,8 +118,8 @@ namespace Ixtador.Framework.Shapes.Associations
 		{
 			// Always written as two plain indices, whatever the version, and read back the same
 			// way below.
-			IxtadorIO.LittleEndian.Write(writer, associatedShape.ShapeIndex);
-			IxtadorIO.LittleEndian.Write(writer, dependentShape.ShapeIndex);
+			writer.Write(associatedShape.Id);
+			writer.Write(dependentShape.Id);
 		}
 		/// <summary>
 		/// Serializes the association's data into in a manner recognized by the Deserialize method.
@@ -129,10 +129,10 @@ namespace Ixtador.Framework.Shapes.Associations
 		/// <param name="deserializeVersion">The deserialize version.</param>
 		public void Deserialize(ShapeDocument shapeDocument, BinaryReader reader, float deserializeVersion)
 		{
-			int associatedShapeIndex = IxtadorIO.LittleEndian.ReadInt32(reader);
-			int dependentShapeIndex = IxtadorIO.LittleEndian.ReadInt32(reader);
-			associatedShape = shapeDocument.GetShape(associatedShapeIndex);
-			dependentShape = shapeDocument.GetShape(dependentShapeIndex);
+			int associatedShapeIndex = reader.ReadInt32();
+			int dependentShapeIndex = reader.ReadInt32();
+			associatedShape = shapeDocument.FindShape(associatedShapeIndex);
+			dependentShape = shapeDocument.FindShape(dependentShapeIndex);
 			// The snapshot is rebuilt on load, so moves are measured from the loaded position.
 			tempDependentShape = (IxtadorLine)dependentShape.Clone();
 		}
@@ -140,6 +140,6 @@ namespace Ixtador.Framework.Shapes.Associations
 		/// Gets the type of the handler.
 		/// </summary>
 		/// <value>The type of the handler.</value>
-		public IxtadorAssociationHandlerType HandlerType => IxtadorAssociationHandlerType.LineParallel;
+		public IxtadorAssociationHandlerType HandlerType => IxtadorAssociationHandlerType.ParallelLine;
 	}
 }
