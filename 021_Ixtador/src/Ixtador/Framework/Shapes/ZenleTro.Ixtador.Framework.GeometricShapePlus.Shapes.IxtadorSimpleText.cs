@@ -431,7 +431,7 @@ namespace Ixtador.Framework.Shapes
                 TtfFonts.TtfFonts_SetTextMirror(ptrTtfFonts, false);
 
                 TtfFonts.TtfFonts_SetHorizontalAlignment(ptrTtfFonts, TextHorizontalAlign.prime);
-                TtfFonts.TtfFonts_SetVerticalAlignment(ptrTtfFonts, TextVerticalAlign.baseline);
+                TtfFonts.TtfFonts_SetVerticalAlignment(ptrTtfFonts, TextVerticalAlign.Baseline);
                 TtfFonts.TtfFonts_SetFontFaceName(ptrTtfFonts, this.fontFaceName);
                 TtfFonts.TtfFonts_SetFontStyle(ptrTtfFonts, (TtfFontStyle)this.fontStyle);
                 TtfFonts.TtfFonts_SetCharacterBorder(ptrTtfFonts, this.includeCharacterBorder);
@@ -519,7 +519,7 @@ namespace Ixtador.Framework.Shapes
             // those keep their current values.
             if (deserializeVersion <= (float)IxtadorVersions.FIRST)
             {
-                this.ReadBase(reader, deserializeVersion);
+                base.Deserialize(reader, deserializeVersion);
 
                 if (reader.ReadBoolean())
                 {
@@ -576,16 +576,16 @@ namespace Ixtador.Framework.Shapes
                             switch (style)
                             {
                                 case HatchingStyle.Line:
-                                    pattern = new HatchPatternLine(HatchingStyle.Line);
+                                    pattern = new HatchPatternLine();
                                     break;
                                 case HatchingStyle.Offset:
-                                    pattern = new HatchPatternOffset(HatchingStyle.Offset);
+                                    pattern = new HatchPatternOffset();
                                     break;
                                 case HatchingStyle.InsideOutside:
-                                    pattern = new HatchPatternOffsetInOut(HatchingStyle.InsideOutside);
+                                    pattern = new HatchPatternOffsetInOut();
                                     break;
                                 case HatchingStyle.Helix:
-                                    pattern = new HatchPatternHelix(HatchingStyle.Helix);
+                                    pattern = new HatchPatternHelix();
                                     break;
                             }
 
@@ -611,7 +611,7 @@ namespace Ixtador.Framework.Shapes
             // has no scale values.
             if (serializeVersion <= (float)IxtadorVersions.FIRST)
             {
-                this.WriteBase(writer, serializeVersion);
+                base.Serialize(writer, serializeVersion);
 
                 if (this.textString == null)
                 {
@@ -782,7 +782,7 @@ namespace Ixtador.Framework.Shapes
         /// <value>The type of the shape.</value>
         public override IxtadorShapeType ShapeType
         {
-            get { return IxtadorShapeType.IXTADOR_TTF; }
+            get { return IxtadorShapeType.SimpleText; }
         }
 
         /// <summary>
@@ -817,7 +817,7 @@ namespace Ixtador.Framework.Shapes
             // after the text height, which is the only difference from the version 1 layout.
             if (serializeVersion >= (float)IxtadorVersions.TEXT_STRING)
             {
-                this.WriteBase(writer, serializeVersion);
+                base.Serialize(writer, serializeVersion);
 
                 // Each reference field is preceded by a presence flag, so null round-trips as null
                 // rather than an empty value.
@@ -909,7 +909,7 @@ namespace Ixtador.Framework.Shapes
 
             if (deserializeVersion >= (float)IxtadorVersions.TEXT_STRING)
             {
-                this.ReadBase(reader, deserializeVersion);
+                base.Deserialize(reader, deserializeVersion);
 
                 if (reader.ReadBoolean())
                 {
@@ -972,16 +972,16 @@ namespace Ixtador.Framework.Shapes
                             switch (style)
                             {
                                 case HatchingStyle.Line:
-                                    pattern = new HatchPatternLine(HatchingStyle.Line);
+                                    pattern = new HatchPatternLine();
                                     break;
                                 case HatchingStyle.Offset:
-                                    pattern = new HatchPatternOffset(HatchingStyle.Offset);
+                                    pattern = new HatchPatternOffset();
                                     break;
                                 case HatchingStyle.InsideOutside:
-                                    pattern = new HatchPatternOffsetInOut(HatchingStyle.InsideOutside);
+                                    pattern = new HatchPatternOffsetInOut();
                                     break;
                                 case HatchingStyle.Helix:
-                                    pattern = new HatchPatternHelix(HatchingStyle.Helix);
+                                    pattern = new HatchPatternHelix();
                                     break;
                             }
 
