@@ -156,7 +156,7 @@ namespace Ixtador.Framework.Algorithms
             while (node != null)
             {
                 IxtadorPolyline polyline;
-                polyline = (IxtadorPolyline)IxtadorPolylineUtils.Create(IxtadorShapeType.polyline);
+                polyline = new IxtadorPolyline();
                 NodePoint firstPoint = NodeUtils.GetStartPoint(firstNode);
                 PolylineUtils.GetVertices(polyline).Add(PointUtils.Create((float)NodePointUtils.GetCoordinateX(firstPoint), (float)NodePointUtils.GetCoordinateY(firstPoint)));
                 firstNode = NodeUtils.GetNext(firstNode);
@@ -167,7 +167,7 @@ namespace Ixtador.Framework.Algorithms
                     PolylineUtils.GetVertices(polyline).Add(PointUtils.Create((float)NodePointUtils.GetCoordinateX(firstPoint), (float)NodePointUtils.GetCoordinateY(firstPoint)));
                     firstNode = NodeUtils.GetNext(firstNode);
                 }
-                IxtadorPolylineUtils.SetIsPolygon(polyline, true);
+                polyline.Closed = true;
                 ListUtils.Add(resultPolyline, polyline);
 
                 polygon = NodeUtils.GetNextPolygon(node);

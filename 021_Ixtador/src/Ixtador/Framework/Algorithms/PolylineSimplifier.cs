@@ -35,8 +35,8 @@ namespace Ixtador.Framework.Algorithms
             
 
             List<int> vertIndexes = new List<int>();
-            IntUtils.Add(vertIndexes, beginning);
-            IntUtils.Add(vertIndexes, end);
+            vertIndexes.Add(beginning);
+            vertIndexes.Add(end);
 
             //  For the case where first and last point are too close, remove the last point
             while (end > 1 && PointUtils.LessThanOrEqualTo(ListUtils.GetPoint(vertices, beginning), ListUtils.GetPoint(vertices, end)))
@@ -47,7 +47,7 @@ namespace Ixtador.Framework.Algorithms
             // The original last index stays in the keep list, so only points strictly between the
             // new end and it are dropped.
             if (!ListUtils.Contain(vertIndexes, end))
-                IntUtils.Add(vertIndexes, end);
+                vertIndexes.Add(end);
 
             _fPolyLineSimplifyPolyline(vertices, beginning, end, simplifyTolerance, vertIndexes);
             ListUtils.Sort(vertIndexes);
@@ -55,7 +55,7 @@ namespace Ixtador.Framework.Algorithms
             // Removal runs from the highest index down so indexes are not shifted.
             for (int pos = ListUtils.Count(vertices) - 1; pos >= 0; pos -= 1)
             {
-                if (IntUtils.IndexOf(vertIndexes, pos) < 0)
+                if (vertIndexes.IndexOf(pos) < 0)
                     ListUtils.RemoveAt(vertices, pos);
             }
         }
@@ -81,7 +81,7 @@ namespace Ixtador.Framework.Algorithms
             if (maxDistance > simplifyTolerance && maxIndex != 0)
             {
                 //  Found the vertex farthest away from line and it's further away than our tolerance value.
-                IntUtils.Add(vertIndexes, maxIndex);
+                vertIndexes.Add(maxIndex);
 
                 //Now lets compare with the before list and after list
                 _fPolyLineSimplifyPolyline(vertices, beginning, maxIndex, simplifyTolerance, vertIndexes);
@@ -106,7 +106,7 @@ namespace Ixtador.Framework.Algorithms
             double C = y2 - y1;
             double B = x1 - x2;
             double A = x2 * y1 - x1 * y2;
-            return (float)(MathUtils.Abs(C * x3 + B * y3 + A) / MathUtils.Sqrt(C * C + B * B));
+            return (float)(Math.Abs(C * x3 + B * y3 + A) / Math.Sqrt(C * C + B * B));
         }
 
         /// <summary>

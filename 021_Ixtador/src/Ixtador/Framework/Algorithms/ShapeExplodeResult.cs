@@ -58,5 +58,18 @@ namespace Ixtador.Framework.Algorithms
         {
             get { return this.nonExplodedShapes; }
         }
+
+        /// <summary>
+        /// The names the explode methods give these lists: the pieces go to the result shapes,
+        /// shapes kept whole to the non-exploded shapes, and unexploded shapes that still count
+        /// as results to the result shapes that do not match the destination types.
+        /// </summary>
+        internal IList<IxtadorShape> Explosions { get { return this.resultShapes; } }
+        internal IList<IxtadorShape> Shapes { get { return this.resultShapes; } }
+        internal IList<IxtadorShape> Swath { get { return this.resultShapes; } }
+        internal IList<IxtadorShape> Boxes { get { return this.nonExplodedShapes; } }
+        internal IList<IxtadorShape> MovingOnly { get { return this.nonExplodedShapes; } }
+        internal IList<IxtadorShape> AllShapes { get { return this.nonExplodedShapes; } }
+        internal IList<IxtadorShape> Centrelines { get { return this.resultShapesNotMatchingDestinationTypes; } }
     }
 }

@@ -1,6 +1,7 @@
 namespace Ixtador.Framework.Algorithms
 {
     using Ixtador.Framework.Barcode;
+    using Ixtador.Framework.Factory;
     using Ixtador.Framework.Interfaces;
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.Shapes.Manipulator;
@@ -38,12 +39,12 @@ namespace Ixtador.Framework.Algorithms
         private static bool IsClosedPolyline(IxtadorBezierPath polyline)
         {
             // The closed state is taken from the geometry here, not from an IsClosed flag.
-            IList<IxtadorPoint> points = polyline.GetPointList();
+            IList<IxtadorPoint> points = polyline.ControlPoints;
             bool isClosed = false;
             // A polyline counts as closed when its first and last points coincide within the
             // helper's tolerance. The list must hold at least one point, since index 0 is read
             // without a count check.
-            if (IxtadorMathHelper.PointsEqual(points[0], points[points.Count - 1]))
+            if (points[0].EqualXY(points[points.Count - 1]))
             {
                 isClosed = true;
             }
@@ -61,33 +62,33 @@ namespace Ixtador.Framework.Algorithms
         private static List<IxtadorShape> ExplodePath(IxtadorPath path)
         {
             List<IxtadorShape> shapeList = new List<IxtadorShape>();
-            for (int index = 0; index < path.PathElements.Count; index++)
+            for (int index = 0; index < path.SubpathList.Count; index++)
             {
                 IxtadorShape shape;
                 if (index == 0)
                 {
                     // The first element has no predecessor, so it starts at the path's own start
                     // point.
-                    shape = IxtadorShape.Create(path.PathElements[index], path.StartPoint);
+                    shape = path.SubpathList[index].GetShape(path.StartPointOfPath);
                 }
                 else
                 {
                     // Each later element starts where the previous one ends, which keeps the
                     // pieces joined end to end.
-                    IxtadorPoint startPoint = IxtadorRangable.Create(path.PathElements[index - 1].EndPoint);
+                    IxtadorPoint startPoint = new IxtadorPoint(path.SubpathList[index - 1].SubpathEndPoint);
                     // The new start point takes the path start point's vector tolerance, so joined
                     // points are compared with the same tolerance as the path.
-                    startPoint.SetVectorTolerance(path.StartPoint.VectorTolerance);
-                    shape = IxtadorShape.Create(path.PathElements[index], startPoint);
+                    startPoint.SetVectorTolerance(path.StartPointOfPath.VectorTolerance);
+                    shape = path.SubpathList[index].GetShape(startPoint);
                 }
 
-                if (shape.Type == IxtadorShapeType.EllipticalArc)
+                if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
                 {
                     // An elliptical arc ending at exactly 360.0 is a full ellipse. It gets a
                     // standard rotation manipulator, and only exact equality triggers this.
-                    if (((IxtadorEllipticalArc)shape).EndAngle == 360.0)
+                    if (((IxtadorEllipticalArc)shape).StartAngle + ((IxtadorEllipticalArc)shape).SweepAngle == 360.0)
                     {
-                        shape.Set(IxtadorManipulator.Create(IxtadorManipulatorType.StandardRotation));
+                        shape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
                     }
                 }
 
@@ -96,16 +97,16 @@ namespace Ixtador.Framework.Algorithms
 
             // A closed path gets one extra line from its last element point back to the start
             // point, so the pieces form a loop.
-            if (path.IsClosed)
+            if (path.Closed)
             {
-                IxtadorLine endLine = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
+                IxtadorLine endLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                 // The path indexer is read at the last element index, giving that element's point
                 // as the start of the closing line.
-                IxtadorPoint startPoint = path[path.PathElements.Count - 1];
-                startPoint.SetVectorTolerance(path.StartPoint.VectorTolerance);
+                IxtadorPoint startPoint = new IxtadorPoint(path.SubpathList[path.SubpathList.Count - 1].SubpathEndPoint);
+                startPoint.SetVectorTolerance(path.StartPointOfPath.VectorTolerance);
 
-                endLine.GetStartPoint().SetPoint(startPoint);
-                endLine.GetEndPoint().SetPoint(path.StartPoint);
+                endLine.StartPoint.SetPoint(startPoint);
+                endLine.EndPoint.SetPoint(path.StartPointOfPath);
                 shapeList.Add(endLine);
             }
 
@@ -138,9 +139,9 @@ namespace Ixtador.Framework.Algorithms
         {
             // Only the vector tolerance of each point changes, so no point moves despite the
             // method name.
-            for (int index = 0; index < polyline.GetPointList().Count; index++)
+            for (int index = 0; index < polyline.Vertices.Count; index++)
             {
-                polyline.GetPointList()[index].SetVectorTolerance(filterOffset);
+                polyline.Vertices[index].SetVectorTolerance(filterOffset);
             }
         }
 
@@ -154,8 +155,8 @@ namespace Ixtador.Framework.Algorithms
         {
             // Both end points take the same tolerance, so the line is matched consistently at
             // either end.
-            line.GetStartPoint().SetVectorTolerance(filterOffset);
-            line.GetEndPoint().SetVectorTolerance(filterOffset);
+            line.StartPoint.SetVectorTolerance(filterOffset);
+            line.EndPoint.SetVectorTolerance(filterOffset);
         }
 
         /// <summary>
@@ -171,44 +172,45 @@ namespace Ixtador.Framework.Algorithms
 
             float barcodeHeight;
             float barcodeWidth;
+            int errorIndex;
 
             // The settings class is chosen by barcode type; the last branch treats every other
             // type as linear. A Settings object of another class makes the cast yield null and the
             // property read throw.
-            if (barcode.Settings.Type == IxtadorBCodeType.DataMatrix)
+            if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix)
             {
-                barcodeHeight = (barcode.Settings as DataMatrixSettings).Height;
-                barcodeWidth = (barcode.Settings as DataMatrixSettings).WidthAt100Dpi;
+                barcodeHeight = (barcode.BarcodeSettings as DataMatrixSettings).Height;
+                barcodeWidth = barcode.GetBarcodeData(out errorIndex).BarcodeWidth;
             }
-            else if (barcode.Settings.Type == IxtadorBCodeType.DataMatrixOld)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrixRectangle)
             {
-                barcodeHeight = (barcode.Settings as DataMatrixSettings).Height;
-                barcodeWidth = (barcode.Settings as DataMatrixSettings).WidthAt100Dpi;
+                barcodeHeight = (barcode.BarcodeSettings as DataMatrixSettings).Height;
+                barcodeWidth = barcode.GetBarcodeData(out errorIndex).BarcodeWidth;
             }
-            else if (barcode.Settings.Type == IxtadorBCodeType.QrCode)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.QRCode)
             {
-                barcodeHeight = (barcode.Settings as QRCodeSettings).Height;
-                barcodeWidth = (barcode.Settings as QRCodeSettings).WidthAt100Dpi;
+                barcodeHeight = (barcode.BarcodeSettings as QRCodeSettings).Height;
+                barcodeWidth = barcode.GetBarcodeData(out errorIndex).BarcodeWidth;
             }
-            else if (barcode.Settings.Type == IxtadorBCodeType.MicroQrCode)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.MicroQRCode)
             {
-                barcodeHeight = (barcode.Settings as MicroQRCodeSettings).Height;
-                barcodeWidth = (barcode.Settings as MicroQRCodeSettings).WidthAt100Dpi;
+                barcodeHeight = (barcode.BarcodeSettings as MicroQRCodeSettings).Height;
+                barcodeWidth = barcode.GetBarcodeData(out errorIndex).BarcodeWidth;
             }
-            else if (barcode.Settings.Type == IxtadorBCodeType.Pdf417)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.PDF417)
             {
-                barcodeHeight = (barcode.Settings as PDF417BarcodeSetting).Height;
-                barcodeWidth = (barcode.Settings as PDF417BarcodeSetting).WidthAt100Dpi;
+                barcodeHeight = (barcode.BarcodeSettings as PDF417BarcodeSetting).Height;
+                barcodeWidth = barcode.GetBarcodeData(out errorIndex).BarcodeWidth;
             }
-            else if (barcode.Settings.Type == IxtadorBCodeType.MacroPdf417)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.MacroPDF417)
             {
-                barcodeHeight = (barcode.Settings as MacroPDF417BarcodeSetting).Height;
-                barcodeWidth = (barcode.Settings as MacroPDF417BarcodeSetting).WidthAt100Dpi;
+                barcodeHeight = (barcode.BarcodeSettings as MacroPDF417BarcodeSetting).Height;
+                barcodeWidth = barcode.GetBarcodeData(out errorIndex).BarcodeWidth;
             }
             else
             {
-                barcodeHeight = (barcode.Settings as LinearBarcodeSettings).Height;
-                barcodeWidth = (barcode.Settings as LinearBarcodeSettings).WidthAt100Dpi;
+                barcodeHeight = (barcode.BarcodeSettings as LinearBarcodeSettings).Height;
+                barcodeWidth = barcode.GetBarcodeData(out errorIndex).BarcodeWidth;
             }
 
             // A width or height of zero or less returns the identity matrix, so no mirror,
@@ -217,7 +219,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 if (barcodeHeight > 0.0f)
                 {
-                    if (barcode.HorizontalMirrorEnabled)
+                    if (barcode.FlipHorizontally)
                     {
                         // The mirror scale is prepended so it acts first, in the barcode's own
                         // coordinates. The appended translate then shifts the flipped image back
@@ -226,7 +228,7 @@ namespace Ixtador.Framework.Algorithms
                         barcodeMatrix.Translate(barcodeWidth, 0f, MatrixOrder.Append);
                     }
 
-                    if (barcode.VerticalMirrorEnabled)
+                    if (barcode.FlipVertically)
                     {
                         // The vertical mirror works the same way on y: with height 30, y = 5 gives
                         // -5, then 25. Both mirrors can be combined.
@@ -237,8 +239,8 @@ namespace Ixtador.Framework.Algorithms
                     // Rotation and the rotation offset are appended after the mirrors, so
                     // mirroring happens in the unrotated frame and the offset moves the final
                     // result.
-                    barcodeMatrix.Rotate(barcode.RotationAngle * (float)Math.PI / 180f, MatrixOrder.Append);
-                    barcodeMatrix.Translate(barcode.RotationOffset.Horizontal, barcode.RotationOffset.Vertical, MatrixOrder.Append);
+                    barcodeMatrix.Rotate(barcode.Angle * (float)Math.PI / 180f, MatrixOrder.Append);
+                    barcodeMatrix.Translate(barcode.Location.X, barcode.Location.Y, MatrixOrder.Append);
                 }
             }
 
@@ -458,16 +460,16 @@ namespace Ixtador.Framework.Algorithms
                 // A shape that could not be exploded is kept whole as a box. Arcs and elliptical
                 // arcs are not also given as centrelines here.
                 shapeExplodeResult.Boxes.Add(shape);
-                if (shape.Type != IxtadorShapeType.Arc && shape.Type != IxtadorShapeType.EllipticalArc)
+                if (shape.ShapeType != IxtadorShapeType.EllipticalArc)
                 {
-                    shapeExplodeResult.Centrelines.Add(shape.OriginalShape);
+                    shapeExplodeResult.Centrelines.Add(shape);
                 }
 
                 // With forced explosion, even an unexploded shape's original is listed among the
                 // explosions.
                 if (forceToExplode)
                 {
-                    shapeExplodeResult.Explosions.Add(shape.OriginalShape);
+                    shapeExplodeResult.Explosions.Add(shape);
                 }
             }
 
@@ -489,7 +491,7 @@ namespace Ixtador.Framework.Algorithms
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (ShapeExploder.ExplodeDotsLinesAndArcs(shape, shapeExplodeResult, filterOffset, forceToExplode))
+                if (ShapeExploder.ExplodeComplexShape(shape, shapeExplodeResult, filterOffset, forceToExplode))
                 {
                     shapeExplodeResult.ExplodedShapes.Add(shape);
                     continue;
@@ -498,14 +500,14 @@ namespace Ixtador.Framework.Algorithms
                 shapeExplodeResult.Boxes.Add(shape);
                 // Circles, arcs and full 360-degree elliptical arcs are kept out of the
                 // centrelines in this mode. Partial elliptical arcs are still included.
-                if (shape.Type != IxtadorShapeType.Arc && shape.Type != IxtadorShapeType.Circle && (shape.Type != IxtadorShapeType.EllipticalArc || (shape as IxtadorEllipticalArc).EndAngle != 360.0))
+                if ((shape.ShapeType != IxtadorShapeType.EllipticalArc || (shape as IxtadorEllipticalArc).StartAngle + (shape as IxtadorEllipticalArc).SweepAngle != 360.0))
                 {
-                    shapeExplodeResult.Centrelines.Add(shape.OriginalShape);
+                    shapeExplodeResult.Centrelines.Add(shape);
                 }
 
                 if (forceToExplode)
                 {
-                    shapeExplodeResult.Explosions.Add(shape.OriginalShape);
+                    shapeExplodeResult.Explosions.Add(shape);
                 }
             }
 
@@ -527,7 +529,7 @@ namespace Ixtador.Framework.Algorithms
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (ShapeExploder.ExplodeDotsLinesPolylinesAndArcs(shape, shapeExplodeResult, filterOffset, forceToExplode))
+                if (ShapeExploder.ExplodeComplexShape(shape, shapeExplodeResult, filterOffset, forceToExplode))
                 {
                     shapeExplodeResult.ExplodedShapes.Add(shape);
                     continue;
@@ -536,14 +538,14 @@ namespace Ixtador.Framework.Algorithms
                 shapeExplodeResult.Boxes.Add(shape);
                 // Arcs, polylines, Bezier paths and full elliptical arcs are left out of the
                 // centrelines in this mode.
-                if (shape.Type != IxtadorShapeType.Arc && shape.Type != IxtadorShapeType.Polyline && (shape.Type != IxtadorShapeType.EllipticalArc || (shape as IxtadorEllipticalArc).EndAngle != 360.0) && shape.Type != IxtadorShapeType.BezierPath)
+                if (shape.ShapeType != IxtadorShapeType.Polyline && (shape.ShapeType != IxtadorShapeType.EllipticalArc || (shape as IxtadorEllipticalArc).StartAngle + (shape as IxtadorEllipticalArc).SweepAngle != 360.0) && shape.ShapeType != IxtadorShapeType.BezierPath)
                 {
-                    shapeExplodeResult.Centrelines.Add(shape.OriginalShape);
+                    shapeExplodeResult.Centrelines.Add(shape);
                 }
 
                 if (forceToExplode)
                 {
-                    shapeExplodeResult.Explosions.Add(shape.OriginalShape);
+                    shapeExplodeResult.Explosions.Add(shape);
                 }
             }
 
@@ -567,7 +569,7 @@ namespace Ixtador.Framework.Algorithms
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (ExplodeDotsAndPolylines(shape, shapeExplodeResult, filterOffset, forceToExplode))
+                if (ExplodeShape(shape, shapeExplodeResult, filterOffset, forceToExplode))
                 {
                     shapeExplodeResult.ExplodedShapes.Add(shape);
                     continue;
@@ -576,19 +578,19 @@ namespace Ixtador.Framework.Algorithms
                 shapeExplodeResult.Boxes.Add(shape);
                 // Only polylines and Bezier paths are kept out of the centrelines in this mode.
                 // Every other unexploded shape is added.
-                switch (shape.Type)
+                switch (shape.ShapeType)
                 {
                     case IxtadorShapeType.Polyline:
                     case IxtadorShapeType.BezierPath:
                         break;
                     default:
-                        shapeExplodeResult.Centrelines.Add(shape.OriginalShape);
+                        shapeExplodeResult.Centrelines.Add(shape);
                         break;
                 }
 
                 if (forceToExplode)
                 {
-                    shapeExplodeResult.Explosions.Add(shape.OriginalShape);
+                    shapeExplodeResult.Explosions.Add(shape);
                 }
             }
 
@@ -614,7 +616,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 // One-level explosion takes no forced flag and adds no centrelines for unexploded
                 // shapes; they go only to boxes and, when forced, to explosions.
-                if (ShapeExploder.ExplodeOneLevel(shape, shapeExplodeResult, filterOffset))
+                if (ShapeExploder.ExplodeShape(shape, shapeExplodeResult, filterOffset))
                 {
                     shapeExplodeResult.ExplodedShapes.Add(shape);
                     continue;
@@ -623,7 +625,7 @@ namespace Ixtador.Framework.Algorithms
                 shapeExplodeResult.Boxes.Add(shape);
                 if (forceToExplode)
                 {
-                    shapeExplodeResult.Explosions.Add(shape.OriginalShape);
+                    shapeExplodeResult.Explosions.Add(shape);
                 }
             }
 
@@ -648,77 +650,77 @@ namespace Ixtador.Framework.Algorithms
             IList<IxtadorShape> shapeHierarchy = shapeResult.Explosions;
             // At top level a point or line counts as handled but adds nothing to Explosions. The
             // child variant below adds the original instead.
-            if (shape.Type == IxtadorShapeType.Point || shape.Type == IxtadorShapeType.Line)
+            if (shape.ShapeType == IxtadorShapeType.Dot || shape.ShapeType == IxtadorShapeType.Line)
             {
                 return true;
             }
 
-            if (shape.Type == IxtadorShapeType.EllipticalArc)
+            if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
-                return ShapeExploder.ExplodeEllipticalArc((IxtadorEllipticalArc)shape, shapeHierarchy, filterOffset);
+                return ShapeExploder.ExplodeEllipseInternal((IxtadorEllipticalArc)shape, shapeHierarchy, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.Polyline)
+            if (shape.ShapeType == IxtadorShapeType.Polyline)
             {
                 return ShapeExploder.ExplodePolyline((IxtadorPolyline)shape, shapeHierarchy);
             }
 
-            if (shape.Type == IxtadorShapeType.Group)
+            if (shape.ShapeType == IxtadorShapeType.Group)
             {
                 return ShapeExploder.ExplodeGroup((IxtadorGroup)shape, shapeResult, filterOffset, forceToExplode);
             }
 
-            if (shape.Type == IxtadorShapeType.RectangularArray)
+            if (shape.ShapeType == IxtadorShapeType.RectangularArray)
             {
                 return ShapeExploder.ExplodeRectangularArray((IxtadorRectangularArray)shape, shapeResult, filterOffset, forceToExplode);
             }
 
-            if (shape.Type == IxtadorShapeType.PolarArray)
+            if (shape.ShapeType == IxtadorShapeType.PolarArray)
             {
                 return ShapeExploder.ExplodePolarArray((IxtadorPolarArray)shape, shapeResult, filterOffset, forceToExplode);
             }
 
-            if (shape.Type == IxtadorShapeType.Hatch)
+            if (shape.ShapeType == IxtadorShapeType.Hatch)
             {
                 return ShapeExploder.ExplodeHatch((IxtadorHatch)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.SimpleText)
+            if (shape.ShapeType == IxtadorShapeType.SimpleText)
             {
-                return ShapeExploder.ExplodeSimpletext((IxtadorSimpleText)shape, shapeResult, filterOffset);
+                return ShapeExploder.ExplodeSimpleText((IxtadorSimpleText)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.BezierPath)
+            if (shape.ShapeType == IxtadorShapeType.BezierPath)
             {
-                return ShapeExploder.ExplodePolyline((IxtadorBezierPath)shape, shapeHierarchy, filterOffset);
+                return ShapeExploder.ExplodeBezierPath((IxtadorBezierPath)shape, shapeHierarchy, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.Path)
+            if (shape.ShapeType == IxtadorShapeType.Path)
             {
                 return ShapeExploder.ExplodePath((IxtadorPath)shape, shapeResult, filterOffset, forceToExplode);
             }
 
-            if (shape.Type == IxtadorShapeType.Logo)
+            if (shape.ShapeType == IxtadorShapeType.Logo)
             {
                 return ShapeExploder.ExplodeLogo((IxtadorLogo)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.Text)
+            if (shape.ShapeType == IxtadorShapeType.Text)
             {
                 return ShapeExploder.ExplodeText((IxtadorText)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.PathText)
+            if (shape.ShapeType == IxtadorShapeType.PathText)
             {
                 return ShapeExploder.ExplodePathText((IxtadorPathText)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.Spiral)
+            if (shape.ShapeType == IxtadorShapeType.Spiral)
             {
                 return ShapeExploder.ExplodeSpiral((IxtadorSpiral)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.Barcode)
+            if (shape.ShapeType == IxtadorShapeType.Barcode)
             {
                 return ShapeExploder.ExplodeBarcode((IxtadorBarcode)shape, shapeResult);
             }
@@ -751,78 +753,78 @@ namespace Ixtador.Framework.Algorithms
             IList<IxtadorShape> shapeHierarchy = shapeResult.Explosions;
             // A point or line inside a group or array is already simple, so its original goes
             // straight into the explosions.
-            if (shape.Type == IxtadorShapeType.Point || shape.Type == IxtadorShapeType.Line)
+            if (shape.ShapeType == IxtadorShapeType.Dot || shape.ShapeType == IxtadorShapeType.Line)
             {
-                shapeHierarchy.Add(shape.OriginalShape);
+                shapeHierarchy.Add(shape);
                 return true;
             }
 
-            if (shape.Type == IxtadorShapeType.EllipticalArc)
+            if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
-                return ShapeExploder.ExplodeEllipticalArc((IxtadorEllipticalArc)shape, shapeHierarchy, filterOffset);
+                return ShapeExploder.ExplodeEllipseInternal((IxtadorEllipticalArc)shape, shapeHierarchy, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.Polyline)
+            if (shape.ShapeType == IxtadorShapeType.Polyline)
             {
                 return ShapeExploder.ExplodePolyline((IxtadorPolyline)shape, shapeHierarchy);
             }
 
-            if (shape.Type == IxtadorShapeType.Group)
+            if (shape.ShapeType == IxtadorShapeType.Group)
             {
                 return ShapeExploder.ExplodeGroup((IxtadorGroup)shape, shapeResult, filterOffset, forceToExplode);
             }
 
-            if (shape.Type == IxtadorShapeType.RectangularArray)
+            if (shape.ShapeType == IxtadorShapeType.RectangularArray)
             {
                 return ShapeExploder.ExplodeRectangularArray((IxtadorRectangularArray)shape, shapeResult, filterOffset, forceToExplode);
             }
 
-            if (shape.Type == IxtadorShapeType.PolarArray)
+            if (shape.ShapeType == IxtadorShapeType.PolarArray)
             {
                 return ShapeExploder.ExplodePolarArray((IxtadorPolarArray)shape, shapeResult, filterOffset, forceToExplode);
             }
 
-            if (shape.Type == IxtadorShapeType.Hatch)
+            if (shape.ShapeType == IxtadorShapeType.Hatch)
             {
                 return ShapeExploder.ExplodeHatch((IxtadorHatch)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.SimpleText)
+            if (shape.ShapeType == IxtadorShapeType.SimpleText)
             {
-                return ShapeExploder.ExplodeSimpletext((IxtadorSimpleText)shape, shapeResult, filterOffset);
+                return ShapeExploder.ExplodeSimpleText((IxtadorSimpleText)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.BezierPath)
+            if (shape.ShapeType == IxtadorShapeType.BezierPath)
             {
-                return ShapeExploder.ExplodePolyline((IxtadorBezierPath)shape, shapeHierarchy, filterOffset);
+                return ShapeExploder.ExplodeBezierPath((IxtadorBezierPath)shape, shapeHierarchy, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.Path)
+            if (shape.ShapeType == IxtadorShapeType.Path)
             {
                 return ShapeExploder.ExplodePath((IxtadorPath)shape, shapeResult, filterOffset, forceToExplode);
             }
 
-            if (shape.Type == IxtadorShapeType.Logo)
+            if (shape.ShapeType == IxtadorShapeType.Logo)
             {
                 return ShapeExploder.ExplodeLogo((IxtadorLogo)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.Text)
+            if (shape.ShapeType == IxtadorShapeType.Text)
             {
                 return ShapeExploder.ExplodeText((IxtadorText)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.PathText)
+            if (shape.ShapeType == IxtadorShapeType.PathText)
             {
                 return ShapeExploder.ExplodePathText((IxtadorPathText)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.Spiral)
+            if (shape.ShapeType == IxtadorShapeType.Spiral)
             {
                 return ShapeExploder.ExplodeSpiral((IxtadorSpiral)shape, shapeResult, filterOffset);
             }
 
-            if (shape.Type == IxtadorShapeType.Barcode)
+            if (shape.ShapeType == IxtadorShapeType.Barcode)
             {
                 return ShapeExploder.ExplodeBarcode((IxtadorBarcode)shape, shapeResult);
             }
@@ -851,17 +853,17 @@ namespace Ixtador.Framework.Algorithms
         /// </returns>
         private static bool ExplodeRectangularArray(IxtadorRectangularArray rectArray, ShapeExplodeResult shapeResult, float filterOffset, bool forceToExplode)
         {
-            foreach (IxtadorShape shape in rectArray.GetShapeList())
+            foreach (IxtadorShape shape in rectArray.ExplodedArrayShapes)
             {
                 // A child that cannot be exploded is kept as a centreline, and also as an
                 // explosion when forced. Nested groups and arrays recurse through
                 // ExplodeChildShape.
                 if (!ExplodeChildShape(shape, shapeResult, filterOffset, forceToExplode))
                 {
-                    shapeResult.Centrelines.Add(shape.OriginalShape);
+                    shapeResult.Centrelines.Add(shape);
                     if (forceToExplode)
                     {
-                        shapeResult.Explosions.Add(shape.OriginalShape);
+                        shapeResult.Explosions.Add(shape);
                     }
                 }
             }
@@ -884,14 +886,14 @@ namespace Ixtador.Framework.Algorithms
         /// </returns>
         private static bool ExplodePolarArray(IxtadorPolarArray polarArray, ShapeExplodeResult shapeResult, float filterOffset, bool forceToExplode)
         {
-            foreach (IxtadorShape shape in polarArray.GetShapeList())
+            foreach (IxtadorShape shape in polarArray.ExplodedArrayShapes)
             {
                 if (!ExplodeChildShape(shape, shapeResult, filterOffset, forceToExplode))
                 {
-                    shapeResult.Centrelines.Add(shape.OriginalShape);
+                    shapeResult.Centrelines.Add(shape);
                     if (forceToExplode)
                     {
-                        shapeResult.Explosions.Add(shape.OriginalShape);
+                        shapeResult.Explosions.Add(shape);
                     }
                 }
             }
@@ -913,16 +915,16 @@ namespace Ixtador.Framework.Algorithms
         /// <returns>True for the status.</returns>
         private static bool ExplodeGroup(IxtadorGroup shape, ShapeExplodeResult shapeResult, float filterOffset, bool forceToExplode)
         {
-            foreach (IxtadorShape subShape in shape.GetShapeArray())
+            foreach (IxtadorShape subShape in shape.ShapeList)
             {
                 // Sub-shapes are handled in array order, and nested groups recurse through
                 // ExplodeChildShape.
                 if (!ExplodeChildShape(subShape, shapeResult, filterOffset, forceToExplode))
                 {
-                    shapeResult.Centrelines.Add(subShape.OriginalShape);
+                    shapeResult.Centrelines.Add(subShape);
                     if (forceToExplode)
                     {
-                        shapeResult.Explosions.Add(subShape.OriginalShape);
+                        shapeResult.Explosions.Add(subShape);
                     }
                 }
             }
@@ -943,31 +945,31 @@ namespace Ixtador.Framework.Algorithms
         /// </returns>
         private static bool ExplodePolyline(IxtadorPolyline polyline, IList<IxtadorShape> shapeResult)
         {
-            IList<IxtadorPoint> points = polyline.GetPointList();
+            IList<IxtadorPoint> points = polyline.Vertices;
             // This makes one line per pair of neighbouring points, so n points give n - 1 lines.
             // Empty or single-point lists give none.
             for (int index = 0; index < points.Count - 1; index++)
             {
-                IxtadorLine line = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
+                IxtadorLine line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
                 // The line's own points take the vertex values through SetPoint, so the polyline's
                 // points are not placed in the line.
-                line.GetStartPoint().SetPoint(points[index]);
-                line.GetEndPoint().SetPoint(points[index + 1]);
+                line.StartPoint.SetPoint(points[index]);
+                line.EndPoint.SetPoint(points[index + 1]);
 
                 shapeResult.Add(line);
             }
 
-            if (polyline.IsClosed)
+            if (polyline.Closed)
             {
                 // A closing line needs at least two points. With exactly two, it runs back over
                 // the first segment in reverse.
                 if (points.Count > 1)
                 {
-                    IxtadorLine endLine = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
+                    IxtadorLine endLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
-                    endLine.GetStartPoint().SetPoint(points[points.Count - 1]);
-                    endLine.GetEndPoint().SetPoint(points[0]);
+                    endLine.StartPoint.SetPoint(points[points.Count - 1]);
+                    endLine.EndPoint.SetPoint(points[0]);
 
                     shapeResult.Add(endLine);
                 }
