@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 namespace Ixtador.Framework.Algorithms
 {
+    using Ixtador.Framework.Factory;
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.Shapes.Manipulator;
     using Ixtador.Framework.Util;
@@ -65,7 +66,7 @@ namespace Ixtador.Framework.Algorithms
                     if (partPolyline.Points.Count == 2 && !partPolyline.IsClosed)
                     {
                         converted = true;
-                        IxtadorLine line = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
+                        IxtadorLine line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                         line.X0Y0.CopyFrom(partPolyline.Points[0]);
                         line.X1Y1.CopyFrom(partPolyline.Points[1]);
                         result.Add(line);
@@ -86,9 +87,9 @@ namespace Ixtador.Framework.Algorithms
         private static void FindSelfOverlapsKeepingCorners(IxtadorPolyline polyline, float beamWidth, List<IxtadorShape> overlapShapes, List<IxtadorShape> result)
         {
             List<IxtadorPoint> points = polyline.Points;
-            IxtadorLine segment = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
+            IxtadorLine segment = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             List<IxtadorPoint> remainingPoints = new List<IxtadorPoint>();
-            IxtadorPolyline remaining = (IxtadorPolyline)IxtadorShape.Create(IxtadorShapeType.Polyline);
+            IxtadorPolyline remaining = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             List<PolylinePosition> positions = new List<PolylinePosition>();
             List<PolylinePosition> hits = new List<PolylinePosition>();
             PolylinePosition position = default(PolylinePosition);
@@ -131,11 +132,11 @@ namespace Ixtador.Framework.Algorithms
                     {
                         if (j == points.Count)
                         {
-                            float angle = IxtadorLine.GetAngle(points[(j - 1) % points.Count], points[j % points.Count]);
-                            float nextAngle = IxtadorLine.GetAngle(points[j % points.Count], points[(j + 1) % points.Count]);
-                            if (!MathUtilities.Eq(angle, nextAngle, 0.001f))
+                            float angle = IxtadorPoint.Angle(points[(j - 1) % points.Count], points[j % points.Count]);
+                            float nextAngle = IxtadorPoint.Angle(points[j % points.Count], points[(j + 1) % points.Count]);
+                            if (!MathUtil.FloatEq(angle, nextAngle, 0.001f))
                             {
-                                if (!MathUtilities.Eq(angle + (float)(Math.PI / 2), nextAngle, 0.001f))
+                                if (!MathUtil.FloatEq(angle + (float)(Math.PI / 2), nextAngle, 0.001f))
                                 {
                                     // Any other turn at the closing point leaves the point out of
                                     // the comparison polyline.
@@ -152,9 +153,9 @@ namespace Ixtador.Framework.Algorithms
                     // the point is dropped and hits line up with k+3 (see below).
                     if (j == k + 2)
                     {
-                        float angle = IxtadorLine.GetAngle(points[(j - 1) % points.Count], points[j % points.Count]);
-                        float nextAngle = IxtadorLine.GetAngle(points[j % points.Count], points[(j + 1) % points.Count]);
-                        if (MathUtilities.Eq(angle + (float)(Math.PI / 2), nextAngle, 0.001f))
+                        float angle = IxtadorPoint.Angle(points[(j - 1) % points.Count], points[j % points.Count]);
+                        float nextAngle = IxtadorPoint.Angle(points[j % points.Count], points[(j + 1) % points.Count]);
+                        if (MathUtil.FloatEq(angle + (float)(Math.PI / 2), nextAngle, 0.001f))
                         {
                             remainingPoints.Add((IxtadorPoint)points[j % points.Count].Clone());
                             startsWithCorner = true;
@@ -232,9 +233,9 @@ namespace Ixtador.Framework.Algorithms
                 {
                     List<IxtadorPoint> lastPoints = ((IxtadorPolyline)freeParts[last]).Points;
                     List<IxtadorPoint> firstPoints = ((IxtadorPolyline)freeParts[0]).Points;
-                    if (MathUtilities.IsEqual(firstPoints[0].X, lastPoints[lastPoints.Count - 1].X, tolerance))
+                    if (MathUtil.FloatEq(firstPoints[0].X, lastPoints[lastPoints.Count - 1].X, tolerance))
                     {
-                        if (MathUtilities.IsEqual(firstPoints[0].Y, lastPoints[lastPoints.Count - 1].Y, tolerance))
+                        if (MathUtil.FloatEq(firstPoints[0].Y, lastPoints[lastPoints.Count - 1].Y, tolerance))
                         {
                             // The last point of the last part is skipped because it is the same
                             // point as the first point of the first part.
@@ -256,7 +257,7 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static void MarkOverlapsKeepingCorners(IxtadorPolyline polyline, List<PolylinePosition> positions, float beamWidth, List<IxtadorShape> overlapParts, List<IxtadorShape> freeParts)
         {
-            IxtadorLine segment = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
+            IxtadorLine segment = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             IxtadorPoint midPoint, end;
             bool overlaps = false;
             bool[] isOverlap = new bool[positions.Count];
@@ -305,9 +306,9 @@ namespace Ixtador.Framework.Algorithms
         private static void FindSelfOverlaps(IxtadorPolyline polyline, float beamWidth, List<IxtadorShape> overlapShapes, List<IxtadorShape> result)
         {
             List<IxtadorPoint> points = polyline.Points;
-            IxtadorLine segment = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
+            IxtadorLine segment = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             List<IxtadorPoint> remainingPoints = new List<IxtadorPoint>();
-            IxtadorPolyline remaining = (IxtadorPolyline)IxtadorShape.Create(IxtadorShapeType.Polyline);
+            IxtadorPolyline remaining = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             List<PolylinePosition> positions = new List<PolylinePosition>();
             List<PolylinePosition> hits = new List<PolylinePosition>();
             PolylinePosition position = default(PolylinePosition);
@@ -363,7 +364,7 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static void MarkOverlaps(IxtadorPolyline polyline, List<PolylinePosition> positions, float beamWidth, List<IxtadorShape> overlapParts, List<IxtadorShape> freeParts)
         {
-            IxtadorLine segment = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
+            IxtadorLine segment = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             IxtadorPoint midPoint, end;
             bool overlaps = false;
             bool[] isOverlap = new bool[positions.Count];
@@ -431,7 +432,7 @@ namespace Ixtador.Framework.Algorithms
                             // because it is only a piece of the source.
                             IxtadorPolyline part = (IxtadorPolyline)polyline.Clone();
                             part.IsClosed = false;
-                            part.Manipulator = IxtadorManipulator.Create(IxtadorManipulatorType.Polyline);
+                            part.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                             part.Points = freePoints;
                             freeShapes.Add(part);
                         }
@@ -463,7 +464,7 @@ namespace Ixtador.Framework.Algorithms
                         {
                             IxtadorPolyline part = (IxtadorPolyline)polyline.Clone();
                             part.IsClosed = false;
-                            part.Manipulator = IxtadorManipulator.Create(IxtadorManipulatorType.Polyline);
+                            part.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                             part.Points = overlapPoints;
                             overlapShapes.Add(part);
                         }
@@ -495,7 +496,7 @@ namespace Ixtador.Framework.Algorithms
                 {
                     IxtadorPolyline part = (IxtadorPolyline)polyline.Clone();
                     part.IsClosed = false;
-                    part.Manipulator = IxtadorManipulator.Create(IxtadorManipulatorType.Polyline);
+                    part.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                     part.Points = overlapPoints;
                     overlapShapes.Add(part);
                 }
@@ -506,7 +507,7 @@ namespace Ixtador.Framework.Algorithms
                 List<IxtadorPoint> firstPoints;
                 IxtadorPolyline part = (IxtadorPolyline)polyline.Clone();
                 part.IsClosed = false;
-                part.Manipulator = IxtadorManipulator.Create(IxtadorManipulatorType.Polyline);
+                part.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                 if (freeShapes.Count > 0)
                 {
                     firstPoints = ((IxtadorPolyline)freeShapes[0]).Points;
@@ -544,7 +545,7 @@ namespace Ixtador.Framework.Algorithms
         private static void FindBeamIntersections(IxtadorPolyline polyline, IxtadorLine line, float beamWidth, List<PolylinePosition> positions)
         {
             List<IxtadorPoint> points = polyline.Points;
-            IxtadorLine segment = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
+            IxtadorLine segment = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             List<double> factors = new List<double>();
             PolylinePosition position = default(PolylinePosition);
             for (int segmentCount = polyline.IsClosed ? points.Count : points.Count - 1, i = 0; i < segmentCount; i += 1)
@@ -566,16 +567,16 @@ namespace Ixtador.Framework.Algorithms
         /// <summary>Finner skjæringer mellom en linje og området rundt en annen linje.</summary>
         private static void FindLineBeamIntersections(IxtadorLine line, IxtadorLine beamLine, float beamWidth, List<double> factors)
         {
-            double angle = IxtadorLine.GetAngle(beamLine.X0Y0, beamLine.X1Y1);
+            double angle = IxtadorPoint.Angle(beamLine.X0Y0, beamLine.X1Y1);
             double halfWidth = beamWidth / 2f;
             // The sides are moved out along the normal (-sin, cos). For a horizontal beam with
             // width 2 the normal is (0,1), so upper lies at y+1 and lower at y-1.
             double xImpact = halfWidth * Math.Cos(angle);
             double yImpact = halfWidth * Math.Sin(angle);
-            IxtadorLine upper = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
-            IxtadorLine lower = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
-            IxtadorEllipticalArc startCircle = (IxtadorEllipticalArc)IxtadorShape.Create(IxtadorShapeType.EllipticalArc);
-            IxtadorEllipticalArc endCircle = (IxtadorEllipticalArc)IxtadorShape.Create(IxtadorShapeType.EllipticalArc);
+            IxtadorLine upper = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            IxtadorLine lower = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            IxtadorEllipticalArc startCircle = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            IxtadorEllipticalArc endCircle = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             upper.X0Y0.X = beamLine.X0Y0.X - (float)yImpact;
             upper.X0Y0.Y = beamLine.X0Y0.Y + (float)xImpact;
             upper.X1Y1.X = beamLine.X1Y1.X - (float)yImpact;
@@ -585,15 +586,15 @@ namespace Ixtador.Framework.Algorithms
             lower.X1Y1.X = beamLine.X1Y1.X + (float)yImpact;
             lower.X1Y1.Y = beamLine.X1Y1.Y - (float)xImpact;
             startCircle.StartAngle = 0f;
-            startCircle.AngleSpan = (float)(2 * Math.PI);
+            startCircle.SweepAngle = (float)(2 * Math.PI);
             startCircle.CenterPoint = beamLine.X0Y0;
-            startCircle.Radius = (float)halfWidth;
-            startCircle.Ratio = 1f;
+            startCircle.MajorLength = (float)halfWidth;
+            startCircle.RatioMinorMajor = 1f;
             endCircle.StartAngle = 0f;
-            endCircle.AngleSpan = (float)(2 * Math.PI);
+            endCircle.SweepAngle = (float)(2 * Math.PI);
             endCircle.CenterPoint = beamLine.X1Y1;
-            endCircle.Radius = (float)halfWidth;
-            endCircle.Ratio = 1f;
+            endCircle.MajorLength = (float)halfWidth;
+            endCircle.RatioMinorMajor = 1f;
             AddLineIntersection(line, lower, factors);
             AddLineIntersection(line, upper, factors);
             AddEllipseIntersections(line, startCircle, factors);
@@ -626,10 +627,10 @@ namespace Ixtador.Framework.Algorithms
         /// <summary>Finner skjæringer mellom ellipse eller bue med en linje.</summary>
         private static void AddEllipseIntersections(IxtadorLine line, IxtadorEllipticalArc ellipse, List<double> factors)
         {
-            double radiusX = ellipse.Radius;
-            double radiusY = ellipse.Ratio * radiusX;
+            double radiusX = ellipse.MajorLength;
+            double radiusY = ellipse.RatioMinorMajor * radiusX;
             IxtadorPoint center = new IxtadorPoint(ellipse.CenterPoint);
-            center.Rotate(-ellipse.Rotation);
+            center.Rotate(-ellipse.AxisAngle);
             double squareY = Math.Pow(radiusX * (line.X1Y1.Y - line.X0Y0.Y), 2.0);
             double squareX = Math.Pow(radiusY * (line.X1Y1.X - line.X0Y0.X), 2.0);
             double linearY = 2.0 * Math.Pow(radiusX, 2.0) * (line.X1Y1.Y - line.X0Y0.Y) * (line.X0Y0.Y - center.Y);
@@ -649,12 +650,12 @@ namespace Ixtador.Framework.Algorithms
             // no parameter to solve for.
             if (quadratic != 0.0 || linear != 0.0)
             {
-                roots = MathUtilities.SolvePolynomial(coefficients);
+                roots = MathUtil.FindRoot(coefficients);
                 for (int i = 0; i < roots.Length; i += 1)
                 {
-                    if (roots[i].Imaginary == 0.0)
+                    if (roots[i].ImaginaryNumber == 0.0)
                     {
-                        float root = (float)roots[i].Real;
+                        float root = (float)roots[i].RealNumber;
                         if (root >= 0f)
                         {
                             if (root <= 1f)
@@ -1000,7 +1001,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 case IxtadorShapeType.Line:
                     line = (IxtadorLine)shape;
-                    angle = IxtadorLine.GetAngle(line.X0Y0, line.X1Y1);
+                    angle = IxtadorPoint.Angle(line.X0Y0, line.X1Y1);
                     // An angle in [-pi/2, pi/2) means the segment runs toward larger X, so the
                     // start X is the smaller X.
                     if (angle >= -halfPi && angle < halfPi)
@@ -1017,7 +1018,7 @@ namespace Ixtador.Framework.Algorithms
                     startPointNo = sweepEvent.SegmentIndex;
                     pointStart = points[startPointNo];
                     pointEnd = points[(startPointNo + 1) % points.Count];
-                    angle = IxtadorLine.GetAngle(pointStart, pointEnd);
+                    angle = IxtadorPoint.Angle(pointStart, pointEnd);
                     if (angle >= -halfPi && angle < halfPi)
                     {
                         alphaMin = pointStart.X - halfWidth;
@@ -1029,7 +1030,7 @@ namespace Ixtador.Framework.Algorithms
                     return;
                 case IxtadorShapeType.EllipticalArc:
                     rect = IxtadorRectangle.Create();
-                    if (shape.GetBoundingBox(rect))
+                    if (shape.Boundary(rect))
                     {
                         alphaMin = rect.MinPoint.X - halfWidth;
                         alphaMax = rect.MaxPoint.X + halfWidth;
@@ -1066,7 +1067,7 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static void AddLineEvents(IxtadorLine line, float beamWidth, List<SweepEvent> events, ShapeData data)
         {
-            float angle = IxtadorLine.GetAngle(line.X0Y0, line.X1Y1);
+            float angle = IxtadorPoint.Angle(line.X0Y0, line.X1Y1);
             float halfPi = (float)(Math.PI / 2);
             float minY, maxX, maxY;
             SweepEvent first, second;
@@ -1287,7 +1288,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 IxtadorPoint start = points[i];
                 IxtadorPoint end = points[(i + 1) % points.Count];
-                float angle = IxtadorLine.GetAngle(start, end);
+                float angle = IxtadorPoint.Angle(start, end);
                 // An angle in [0, pi) means the segment goes upward. Then the start Y is its low
                 // Y.
                 if (angle >= 0f && angle < Math.PI)
@@ -1491,7 +1492,7 @@ namespace Ixtador.Framework.Algorithms
         private static void AddArcEvents(IxtadorEllipticalArc arc, float beamWidth, List<SweepEvent> events, ShapeData data)
         {
             IxtadorRectangle rect = IxtadorRectangle.Create();
-            if (arc.GetBoundingBox(rect))
+            if (arc.Boundary(rect))
             {
                 float minX = rect.MinPoint.X - beamWidth;
                 float minY = rect.MinPoint.Y - beamWidth;
@@ -1543,7 +1544,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 float start;
                 float end;
-                if (arc.AngleSpan > 0f)
+                if (arc.SweepAngle > 0f)
                 {
                     start = shapeIntervals[0].Start;
                     end = shapeIntervals[0].End;
@@ -1594,19 +1595,19 @@ namespace Ixtador.Framework.Algorithms
                 RemoveEmptyIntervals(joined);
                 if (joined.Count > 0)
                 {
-                    float arcStart = MathUtilities.NormalizeAngle(arc.StartAngle);
-                    float arcEnd = MathUtilities.NormalizeAngle(arc.StartAngle + arc.AngleSpan);
+                    float arcStart = MathUtil.GetAngleInZeroTo2PI(arc.StartAngle);
+                    float arcEnd = MathUtil.GetAngleInZeroTo2PI(arc.StartAngle + arc.SweepAngle);
                     // The end angle is moved to lie on the sweep side of the start. For example,
                     // start 3 with span +1 gives a normalized end near 4 - 2*pi, which is moved
                     // back up to about 4.
-                    float adjustedEnd = AdjustEndAngle(arcStart, arc.AngleSpan, arcEnd);
+                    float adjustedEnd = AdjustEndAngle(arcStart, arc.SweepAngle, arcEnd);
                     bool wrapped = false;
                     if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle || arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
                     {
-                        if (!MathUtilities.Eq(joined[0].Start, arcStart, 0.001f))
+                        if (!MathUtil.FloatEq(joined[0].Start, arcStart, 0.001f))
                         {
                             Interval lastInterval = joined[joined.Count - 1];
-                            if (!MathUtilities.Eq(lastInterval.End, adjustedEnd, 0.001f))
+                            if (!MathUtil.FloatEq(lastInterval.End, adjustedEnd, 0.001f))
                             {
                                 wrapped = true;
                                 Interval closing = joined[joined.Count - 1];
@@ -1626,7 +1627,7 @@ namespace Ixtador.Framework.Algorithms
                     if (!wrapped)
                     {
                         Interval first = joined[0];
-                        if (!MathUtilities.Eq(first.Start, arcStart, 0.001f))
+                        if (!MathUtil.FloatEq(first.Start, arcStart, 0.001f))
                         {
                             Interval firstJoined = joined[0];
                             gaps.Add(new Interval(arcStart, firstJoined.Start));
@@ -1638,7 +1639,7 @@ namespace Ixtador.Framework.Algorithms
                             gaps.Add(new Interval(joined[m - 1].End, joined[m].Start));
                         }
                         Interval last = joined[joined.Count - 1];
-                        if (!MathUtilities.Eq(last.End, adjustedEnd, 0.001f))
+                        if (!MathUtil.FloatEq(last.End, adjustedEnd, 0.001f))
                         {
                             Interval lastJoined = joined[joined.Count - 1];
                             gaps.Add(new Interval(lastJoined.End, adjustedEnd));
@@ -1662,11 +1663,11 @@ namespace Ixtador.Framework.Algorithms
                 IxtadorEllipticalArc part = (IxtadorEllipticalArc)arc.Clone();
                 if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
                 {
-                    part.Manipulator = IxtadorManipulator.Create(IxtadorManipulatorType.Arc);
+                    part.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 }
                 else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
                 {
-                    part.Manipulator = IxtadorManipulator.Create(IxtadorManipulatorType.EllipticalArc);
+                    part.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 }
                 Interval interval = intervals[i];
                 start = interval.Start;
@@ -1674,7 +1675,7 @@ namespace Ixtador.Framework.Algorithms
                 float end = sameInterval.End;
                 part.StartAngle = start;
                 float span = end - start;
-                if (arc.AngleSpan >= 0f)
+                if (arc.SweepAngle >= 0f)
                 {
                     while (span < 0f)
                     {
@@ -1688,7 +1689,7 @@ namespace Ixtador.Framework.Algorithms
                         span -= (float)(2 * Math.PI);
                     }
                 }
-                part.AngleSpan = span;
+                part.SweepAngle = span;
                 result.Add(part);
             }
             return result;
@@ -1831,7 +1832,7 @@ namespace Ixtador.Framework.Algorithms
         private static void FindOverlapIntervals(IxtadorPoint start, IxtadorPoint end, IxtadorPoint otherStart, IxtadorPoint otherEnd, float beamWidth, List<Interval> intervals)
         {
             List<float> factors = new List<float>();
-            float angle = IxtadorLine.GetAngle(otherStart, otherEnd);
+            float angle = IxtadorPoint.Angle(otherStart, otherEnd);
             float halfWidth = beamWidth / 2f;
             float otherX0 = otherStart.X;
             float otherY0 = otherStart.Y;
@@ -1861,15 +1862,15 @@ namespace Ixtador.Framework.Algorithms
         private static void FindArcOverlapIntervals(IxtadorPoint start, IxtadorPoint end, IxtadorEllipticalArc arc, float beamWidth, List<Interval> intervals)
         {
             List<float> factors = new List<float>();
-            float rotation = arc.Rotation;
+            float rotation = arc.AxisAngle;
             float startAngle = arc.StartAngle;
-            float angleSpan = arc.AngleSpan;
+            float angleSpan = arc.SweepAngle;
             float endAngle = startAngle + angleSpan;
-            float radius = arc.Radius;
-            float secondRadius = arc.Radius;
+            float radius = arc.MajorLength;
+            float secondRadius = arc.MajorLength;
             IxtadorPoint center = arc.CenterPoint;
-            IxtadorPoint arcStart = IxtadorEllipticalArc.GetPoint(startAngle, rotation, radius, secondRadius, center);
-            IxtadorPoint arcEnd = IxtadorEllipticalArc.GetPoint(endAngle, rotation, radius, secondRadius, center);
+            IxtadorPoint arcStart = new IxtadorPoint(startAngle, rotation, radius, secondRadius, center);
+            IxtadorPoint arcEnd = new IxtadorPoint(endAngle, rotation, radius, secondRadius, center);
             float x0 = start.X;
             float y0 = start.Y;
             float x1 = end.X;
@@ -1877,7 +1878,7 @@ namespace Ixtador.Framework.Algorithms
             float halfWidth = beamWidth / 2f;
             AddCapIntersections(x0, y0, x1, y1, arcStart.X, arcStart.Y, halfWidth, startAngle + rotation, -(float)Math.PI, factors);
             AddCapIntersections(x0, y0, x1, y1, arcEnd.X, arcEnd.Y, halfWidth, endAngle + rotation, (float)Math.PI, factors);
-            if (arc.Ratio == 1f)
+            if (arc.RatioMinorMajor == 1f)
             {
                 float inverseRotation = -rotation;
                 IxtadorPoint rotatedStart = (IxtadorPoint)start.Clone();
@@ -1900,7 +1901,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 List<IxtadorShape> shapes = new List<IxtadorShape>();
                 shapes.Add(arc);
-                ShapeExplodeResult explodeResult = ShapeExploder.Explode(shapes, ExplodeOption.ToPolylines, false, tolerance);
+                ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(shapes, ExplodeOption.DotsAndPolylines, false, tolerance);
                 int i = 0;
                 while (i < explodeResult.Shapes.Count)
                 {
@@ -1966,13 +1967,13 @@ namespace Ixtador.Framework.Algorithms
             {
                 float factor = first;
                 float x = factor * dx + fx;
-                if (MathUtilities.IsApproximatelyBetween((float)Math.Atan2(factor * dy + fy, x), startAngle, angleSpan, angleTolerance))
+                if (MathUtil.AngleOnOrInsideRange((float)Math.Atan2(factor * dy + fy, x), startAngle, angleSpan, angleTolerance))
                 {
                     factors.Add(factor);
                 }
                 float otherFactor = second;
                 x = otherFactor * dx + fx;
-                if (MathUtilities.IsApproximatelyBetween((float)Math.Atan2(otherFactor * dy + fy, x), startAngle, angleSpan, angleTolerance))
+                if (MathUtil.AngleOnOrInsideRange((float)Math.Atan2(otherFactor * dy + fy, x), startAngle, angleSpan, angleTolerance))
                 {
                     factors.Add(otherFactor);
                 }
@@ -2067,8 +2068,8 @@ namespace Ixtador.Framework.Algorithms
             {
                 float x = firstFactor * (x1 - x0) + x0;
                 float y = firstFactor * (y1 - y0) + y0;
-                IxtadorPoint rotated = MathUtilities.RotatePoint(otherX0, otherY0, angle, x, y);
-                float parameter = MathUtilities.GetLineParameter(rotated.X, rotated.Y, otherX0, otherY0, otherX1, otherY1);
+                IxtadorPoint rotated = new IxtadorPoint(x, y); rotated.Rotate(angle, otherX0, otherY0);
+                float parameter = rotated.GetParameter(new IxtadorPoint(otherX0, otherY0), new IxtadorPoint(otherX1, otherY1));
                 if (parameter >= 0f)
                 {
                     if (parameter <= 1f)
@@ -2079,8 +2080,8 @@ namespace Ixtador.Framework.Algorithms
                 }
                 float otherX = secondFactor * (x1 - x0) + x0;
                 float otherY = secondFactor * (y1 - y0) + y0;
-                rotated = MathUtilities.RotatePoint(otherX0, otherY0, angle, otherX, otherY);
-                float otherParameter = MathUtilities.GetLineParameter(rotated.X, rotated.Y, otherX0, otherY0, otherX1, otherY1);
+                rotated = new IxtadorPoint(otherX, otherY); rotated.Rotate(angle, otherX0, otherY0);
+                float otherParameter = rotated.GetParameter(new IxtadorPoint(otherX0, otherY0), new IxtadorPoint(otherX1, otherY1));
                 if (otherParameter >= 0f)
                 {
                     if (otherParameter <= 1f)
@@ -2094,8 +2095,8 @@ namespace Ixtador.Framework.Algorithms
             {
                 float x = firstFactor * (x1 - x0) + x0;
                 float y = firstFactor * (y1 - y0) + y0;
-                IxtadorPoint rotated = MathUtilities.RotatePoint(otherX0, otherY0, angle, x, y);
-                float parameter = MathUtilities.GetLineParameter(rotated.X, rotated.Y, otherX0, otherY0, otherX1, otherY1);
+                IxtadorPoint rotated = new IxtadorPoint(x, y); rotated.Rotate(angle, otherX0, otherY0);
+                float parameter = rotated.GetParameter(new IxtadorPoint(otherX0, otherY0), new IxtadorPoint(otherX1, otherY1));
                 if (parameter >= 0f)
                 {
                     if (parameter <= 1f)
@@ -2105,8 +2106,8 @@ namespace Ixtador.Framework.Algorithms
                 }
                 float otherX = secondFactor * (x1 - x0) + x0;
                 float otherY = secondFactor * (y1 - y0) + y0;
-                rotated = MathUtilities.RotatePoint(otherX0, otherY0, angle, otherX, otherY);
-                float otherParameter = MathUtilities.GetLineParameter(rotated.X, rotated.Y, otherX0, otherY0, otherX1, otherY1);
+                rotated = new IxtadorPoint(otherX, otherY); rotated.Rotate(angle, otherX0, otherY0);
+                float otherParameter = rotated.GetParameter(new IxtadorPoint(otherX0, otherY0), new IxtadorPoint(otherX1, otherY1));
                 if (otherParameter >= 0f && otherParameter <= 1f)
                 {
                     factors.Add(secondFactor);
@@ -2134,13 +2135,13 @@ namespace Ixtador.Framework.Algorithms
             {
                 float factor = first;
                 double x = factor * dx + fx;
-                if (MathUtilities.IsApproximatelyBetween((float)Math.Atan2(factor * dy + fy, x), startAngle, angleSpan, 0.001f))
+                if (MathUtil.AngleOnOrInsideRange((float)Math.Atan2(factor * dy + fy, x), startAngle, angleSpan, 0.001f))
                 {
                     factors.Add(factor);
                 }
                 factor = second;
                 x = factor * dx + fx;
-                if (MathUtilities.IsApproximatelyBetween((float)Math.Atan2(factor * dy + fy, x), startAngle, angleSpan, 0.001f))
+                if (MathUtil.AngleOnOrInsideRange((float)Math.Atan2(factor * dy + fy, x), startAngle, angleSpan, 0.001f))
                 {
                     factors.Add(factor);
                 }
@@ -2313,12 +2314,12 @@ namespace Ixtador.Framework.Algorithms
             {
                 part = (IxtadorPolyline)polyline.Clone();
                 part.IsClosed = false;
-                part.Manipulator = IxtadorManipulator.Create(IxtadorManipulatorType.Polyline);
+                part.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                 part.Points = partPoints;
             }
             else if (partPoints.Count == 2)
             {
-                IxtadorLine line = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
+                IxtadorLine line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                 line.X0Y0 = partPoints[0];
                 line.X1Y1 = partPoints[1];
                 return line;
@@ -2481,9 +2482,9 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static void AddArcSegmentAngles(IxtadorEllipticalArc arc, IxtadorPoint start, IxtadorPoint end, float beamWidth, List<float> angles)
         {
-            float rotation = arc.Rotation;
-            float radiusX = arc.Radius;
-            float radiusY = arc.Radius * arc.Ratio;
+            float rotation = arc.AxisAngle;
+            float radiusX = arc.MajorLength;
+            float radiusY = arc.MajorLength * arc.RatioMinorMajor;
             IxtadorPoint center = arc.CenterPoint;
             float halfWidth = beamWidth / 2f;
             float inverseRotation = -rotation;
@@ -2491,7 +2492,7 @@ namespace Ixtador.Framework.Algorithms
             IxtadorPoint rotatedEnd = (IxtadorPoint)end.Clone();
             rotatedStart.Rotate(inverseRotation);
             rotatedEnd.Rotate(inverseRotation);
-            float angle = IxtadorLine.GetAngle(rotatedStart, rotatedEnd);
+            float angle = IxtadorPoint.Angle(rotatedStart, rotatedEnd);
             float xImpact = halfWidth * (float)Math.Cos(angle);
             float yImpact = halfWidth * (float)Math.Sin(angle);
             IxtadorPoint rotatedCenter = (IxtadorPoint)center.Clone();
@@ -2524,14 +2525,14 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static void FindArcArcOverlaps(IxtadorEllipticalArc arc, IxtadorEllipticalArc other, float beamWidth, List<Interval> intervals)
         {
-            if (other.Ratio == 1f)
+            if (other.RatioMinorMajor == 1f)
             {
                 FindArcCircleOverlaps(arc, other, beamWidth, intervals);
                 return;
             }
             List<IxtadorShape> shapes = new List<IxtadorShape>();
             shapes.Add(other);
-            ShapeExplodeResult explodeResult = ShapeExploder.Explode(shapes, ExplodeOption.ToPolylines, false, tolerance);
+            ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(shapes, ExplodeOption.DotsAndPolylines, false, tolerance);
             for (int i = 0; i < explodeResult.Shapes.Count; i += 1)
             {
                 IxtadorPolyline polyline = (IxtadorPolyline)explodeResult.Shapes[i];
@@ -2569,15 +2570,15 @@ namespace Ixtador.Framework.Algorithms
         private static void FindArcCircleOverlaps(IxtadorEllipticalArc arc, IxtadorEllipticalArc circle, float beamWidth, List<Interval> intervals)
         {
             List<float> angles = new List<float>();
-            float rotation = arc.Rotation;
-            float circleRotation = circle.Rotation;
+            float rotation = arc.AxisAngle;
+            float circleRotation = circle.AxisAngle;
             float startAngle = circle.StartAngle;
-            float angleSpan = circle.AngleSpan;
+            float angleSpan = circle.SweepAngle;
             float endAngle = startAngle + angleSpan;
-            float radius = circle.Radius;
+            float radius = circle.MajorLength;
             IxtadorPoint center = circle.CenterPoint;
-            IxtadorPoint startPoint = IxtadorEllipticalArc.GetPoint(startAngle, circleRotation, radius, radius, center);
-            IxtadorPoint endPoint = IxtadorEllipticalArc.GetPoint(endAngle, circleRotation, radius, radius, center);
+            IxtadorPoint startPoint = new IxtadorPoint(startAngle, circleRotation, radius, radius, center);
+            IxtadorPoint endPoint = new IxtadorPoint(endAngle, circleRotation, radius, radius, center);
             float halfWidth = beamWidth / 2f;
             float inverseRotation = -rotation;
             startPoint.Rotate(inverseRotation);
@@ -2642,9 +2643,9 @@ namespace Ixtador.Framework.Algorithms
         {
             float equalTolerance = tolerance < 0.001f ? tolerance : 0.001f;
             IxtadorPoint ellipseCenter = (IxtadorPoint)arc.CenterPoint.Clone();
-            ellipseCenter.Rotate(-arc.Rotation);
-            float radiusX = arc.Radius;
-            float radiusY = arc.Ratio * radiusX;
+            ellipseCenter.Rotate(-arc.AxisAngle);
+            float radiusX = arc.MajorLength;
+            float radiusY = arc.RatioMinorMajor * radiusX;
             float cosine = 1f;
             float sine = 0f;
             float ellipseX = ellipseCenter.X;
@@ -2675,15 +2676,15 @@ namespace Ixtador.Framework.Algorithms
             // When all coefficients except the constant are zero, there is nothing to solve.
             if (c4 != 0f || (c3 != 0f || (c2 != 0f || c1 != 0f)))
             {
-                ComplexNumber[] roots = MathUtilities.SolvePolynomial(coefficients);
+                ComplexNumber[] roots = MathUtil.FindRoot(coefficients);
                 for (int i = 0; i < roots.Length; i += 1)
                 {
-                    if (roots[i].Imaginary == 0.0)
+                    if (roots[i].ImaginaryNumber == 0.0)
                     {
-                        float angle = (float)(2.0 * Math.Atan(roots[i].Real));
+                        float angle = (float)(2.0 * Math.Atan(roots[i].RealNumber));
                         float oppositeAngle = angle + (float)Math.PI;
-                        angle = MathUtilities.NormalizeAngle((float)angle);
-                        oppositeAngle = MathUtilities.NormalizeAngle((float)oppositeAngle);
+                        angle = MathUtil.GetAngleInZeroTo2PI((float)angle);
+                        oppositeAngle = MathUtil.GetAngleInZeroTo2PI((float)oppositeAngle);
                         IxtadorPoint ellipsePoint = new IxtadorPoint();
                         float circleSin;
                         float circleCos;
@@ -2697,11 +2698,11 @@ namespace Ixtador.Framework.Algorithms
                         ellipsePoint.Y = (float)(ellipseY + radiusY * Math.Sin(angle));
                         circlePoint.X = (float)(circleX + radius * cosine * circleCos - radius * sine * circleSin);
                         circlePoint.Y = (float)(circleY + radius * sine * circleCos + radius * cosine * circleSin);
-                        xIsEqual = MathUtilities.IsEqual(ellipsePoint.X, circlePoint.X, equalTolerance);
-                        yIsEqual = MathUtilities.IsEqual(ellipsePoint.Y, circlePoint.Y, equalTolerance);
+                        xIsEqual = MathUtil.FloatEq(ellipsePoint.X, circlePoint.X, equalTolerance);
+                        yIsEqual = MathUtil.FloatEq(ellipsePoint.Y, circlePoint.Y, equalTolerance);
                         if (xIsEqual & yIsEqual)
                         {
-                            if (MathUtilities.IsApproximatelyBetween(circleAngle, startAngle, angleSpan, equalTolerance))
+                            if (MathUtil.AngleOnOrInsideRange(circleAngle, startAngle, angleSpan, equalTolerance))
                             {
                                 angles.Add(angle);
                             }
@@ -2714,11 +2715,11 @@ namespace Ixtador.Framework.Algorithms
                             circleCos = (float)(radius * cosine * (dx + radiusX * Math.Cos(oppositeAngle)) + radius * sine * (dy + radiusY * Math.Sin(oppositeAngle))) / (radius * radius * (sine * sine + cosine * cosine));
                             circlePoint.X = circleX + radius * cosine * circleCos - radius * sine * circleSin;
                             circlePoint.Y = circleY + radius * sine * circleCos + radius * cosine * circleSin;
-                            xIsEqual = MathUtilities.IsEqual(ellipsePoint.X, circlePoint.X, equalTolerance);
-                            yIsEqual = MathUtilities.IsEqual(ellipsePoint.Y, circlePoint.Y, equalTolerance);
+                            xIsEqual = MathUtil.FloatEq(ellipsePoint.X, circlePoint.X, equalTolerance);
+                            yIsEqual = MathUtil.FloatEq(ellipsePoint.Y, circlePoint.Y, equalTolerance);
                             if (xIsEqual & yIsEqual)
                             {
-                                if (MathUtilities.IsApproximatelyBetween(circleAngle, startAngle, angleSpan, equalTolerance))
+                                if (MathUtil.AngleOnOrInsideRange(circleAngle, startAngle, angleSpan, equalTolerance))
                                 {
                                     angles.Add(oppositeAngle);
                                 }
@@ -2735,13 +2736,13 @@ namespace Ixtador.Framework.Algorithms
         private static void AddArcIntervals(IxtadorEllipticalArc arc, IxtadorShape other, int segmentIndex, float beamWidth, List<float> angles, List<Interval> intervals)
         {
             float startAngle = arc.StartAngle;
-            float angleSpan = arc.AngleSpan;
-            float normalizedStart = MathUtilities.NormalizeAngle(startAngle);
+            float angleSpan = arc.SweepAngle;
+            float normalizedStart = MathUtil.GetAngleInZeroTo2PI(startAngle);
             int i = 0;
             float angle;
             while (i < angles.Count)
             {
-                angle = MathUtilities.NormalizeAngle(angles[i]);
+                angle = MathUtil.GetAngleInZeroTo2PI(angles[i]);
                 angles[i] = AdjustEndAngle(normalizedStart, angleSpan, angle);
                 i += 1;
             }
@@ -2767,13 +2768,13 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static void AddArcInterval(IxtadorEllipticalArc arc, IxtadorShape other, int segmentIndex, float beamWidth, float fromAngle, float toAngle, List<Interval> intervals)
         {
-            if (!MathUtilities.Eq(fromAngle, toAngle, 0.001f))
+            if (!MathUtil.FloatEq(fromAngle, toAngle, 0.001f))
             {
                 float startAngle = arc.StartAngle;
-                float angleSpan = arc.AngleSpan;
+                float angleSpan = arc.SweepAngle;
                 float endAngle = startAngle + angleSpan;
-                bool fromInside = MathUtilities.IsAngleBetween(fromAngle, startAngle, angleSpan);
-                bool toInside = MathUtilities.IsAngleBetween(toAngle, startAngle, angleSpan);
+                bool fromInside = MathUtil.AngleOnOrInsideRange(fromAngle, startAngle, angleSpan);
+                bool toInside = MathUtil.AngleOnOrInsideRange(toAngle, startAngle, angleSpan);
                 if (fromInside | toInside)
                 {
                     float halfWidth = beamWidth / 2f;
@@ -2783,7 +2784,7 @@ namespace Ixtador.Framework.Algorithms
                         return;
                     }
                     float oppositeAngle;
-                    if (arc.AngleSpan > 0f)
+                    if (arc.SweepAngle > 0f)
                     {
                         oppositeAngle = (float)Math.PI + (toAngle + fromAngle) / 2f;
                     }
@@ -2845,12 +2846,12 @@ namespace Ixtador.Framework.Algorithms
             }
             if (!fromInside)
             {
-                if (MathUtilities.IsAngleBetween(startAngle, fromAngle, span))
+                if (MathUtil.AngleOnOrInsideRange(startAngle, fromAngle, span))
                 {
                     intervals.Add(new Interval(startAngle, toAngle));
                     return;
                 }
-                if (MathUtilities.IsAngleBetween(endAngle, fromAngle, span))
+                if (MathUtil.AngleOnOrInsideRange(endAngle, fromAngle, span))
                 {
                     intervals.Add(new Interval(toAngle, endAngle));
                     return;
@@ -2858,12 +2859,12 @@ namespace Ixtador.Framework.Algorithms
             }
             else if (!toInside)
             {
-                if (MathUtilities.IsAngleBetween(startAngle, fromAngle, span))
+                if (MathUtil.AngleOnOrInsideRange(startAngle, fromAngle, span))
                 {
                     intervals.Add(new Interval(startAngle, fromAngle));
                     return;
                 }
-                if (MathUtilities.IsAngleBetween(endAngle, fromAngle, span))
+                if (MathUtil.AngleOnOrInsideRange(endAngle, fromAngle, span))
                 {
                     intervals.Add(new Interval(fromAngle, endAngle));
                     return;
@@ -2879,10 +2880,10 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static IxtadorPoint GetPointOnArc(double angle, IxtadorEllipticalArc arc)
         {
-            float rotation = arc.Rotation;
+            float rotation = arc.AxisAngle;
             IxtadorPoint center = arc.CenterPoint;
-            float radiusX = arc.Radius;
-            float radiusY = arc.Ratio * radiusX;
+            float radiusX = arc.MajorLength;
+            float radiusY = arc.RatioMinorMajor * radiusX;
             double x = center.X + radiusX * Math.Cos(angle) * Math.Cos(rotation) - radiusY * Math.Sin(angle) * Math.Sin(rotation);
             double y = center.Y + radiusX * Math.Cos(angle) * Math.Sin(rotation) + radiusY * Math.Sin(angle) * Math.Cos(rotation);
             return new IxtadorPoint((float)x, (float)y);
@@ -2893,7 +2894,7 @@ namespace Ixtador.Framework.Algorithms
         private static bool IsNearLine(IxtadorPoint point, IxtadorLine line, float lineWidth)
         {
             bool result = false;
-            if (MathUtilities.GetDistance(line, point) < lineWidth / 2f)
+            if (line.ShortestDistanceFromPoint(point) < lineWidth / 2f)
             {
                 result = true;
             }
@@ -2907,12 +2908,12 @@ namespace Ixtador.Framework.Algorithms
             {
                 IxtadorPoint start = points[segmentIndex % points.Count];
                 IxtadorPoint end = points[(segmentIndex + 1) % points.Count];
-                if (MathUtilities.GetDistanceToSegment(point, start, end) < lineWidth / 2f)
+                if (point.DistanceToSegment(start, end) < lineWidth / 2f)
                 {
                     result = true;
                 }
             }
-            else if (MathUtilities.GetDistance(polyline, point) < lineWidth / 2f)
+            else if (polyline.ShortestDistanceFromPoint(point) < lineWidth / 2f)
             {
                 result = true;
             }
@@ -2921,7 +2922,7 @@ namespace Ixtador.Framework.Algorithms
         private static bool IsNearArc(IxtadorPoint point, IxtadorEllipticalArc arc, float lineWidth)
         {
             bool result = false;
-            if (MathUtilities.GetDistance(arc, point) < lineWidth / 2f)
+            if (arc.ShortestDistanceFromPoint(point) < lineWidth / 2f)
             {
                 result = true;
             }
