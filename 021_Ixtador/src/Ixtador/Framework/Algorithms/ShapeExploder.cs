@@ -491,7 +491,7 @@ namespace Ixtador.Framework.Algorithms
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (ShapeExploder.ExplodeComplexShape(shape, shapeExplodeResult, filterOffset, forceToExplode))
+                if (ShapeExploder.ExplodeDotsLinesAndArcs(shape, shapeExplodeResult, filterOffset, forceToExplode))
                 {
                     shapeExplodeResult.ExplodedShapes.Add(shape);
                     continue;
@@ -529,7 +529,7 @@ namespace Ixtador.Framework.Algorithms
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (ShapeExploder.ExplodeComplexShape(shape, shapeExplodeResult, filterOffset, forceToExplode))
+                if (ShapeExploder.ExplodeDotsLinesPolylinesAndArcs(shape, shapeExplodeResult, filterOffset, forceToExplode))
                 {
                     shapeExplodeResult.ExplodedShapes.Add(shape);
                     continue;
@@ -569,7 +569,7 @@ namespace Ixtador.Framework.Algorithms
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (ExplodeShape(shape, shapeExplodeResult, filterOffset, forceToExplode))
+                if (ExplodeDotsAndPolylines(shape, shapeExplodeResult, filterOffset, forceToExplode))
                 {
                     shapeExplodeResult.ExplodedShapes.Add(shape);
                     continue;
@@ -616,7 +616,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 // One-level explosion takes no forced flag and adds no centrelines for unexploded
                 // shapes; they go only to boxes and, when forced, to explosions.
-                if (ShapeExploder.ExplodeShape(shape, shapeExplodeResult, filterOffset))
+                if (ShapeExploder.ExplodeOneLevel(shape, shapeExplodeResult, filterOffset))
                 {
                     shapeExplodeResult.ExplodedShapes.Add(shape);
                     continue;
@@ -657,7 +657,7 @@ namespace Ixtador.Framework.Algorithms
 
             if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
-                return ShapeExploder.ExplodeEllipseInternal((IxtadorEllipticalArc)shape, shapeHierarchy, filterOffset);
+                return ShapeExploder.ExplodeEllipticalArc((IxtadorEllipticalArc)shape, shapeHierarchy, filterOffset);
             }
 
             if (shape.ShapeType == IxtadorShapeType.Polyline)
@@ -687,12 +687,12 @@ namespace Ixtador.Framework.Algorithms
 
             if (shape.ShapeType == IxtadorShapeType.SimpleText)
             {
-                return ShapeExploder.ExplodeSimpleText((IxtadorSimpleText)shape, shapeResult, filterOffset);
+                return ShapeExploder.ExplodeSimpletext((IxtadorSimpleText)shape, shapeResult, filterOffset);
             }
 
             if (shape.ShapeType == IxtadorShapeType.BezierPath)
             {
-                return ShapeExploder.ExplodeBezierPath((IxtadorBezierPath)shape, shapeHierarchy, filterOffset);
+                return ShapeExploder.ExplodePolyline((IxtadorBezierPath)shape, shapeHierarchy, filterOffset);
             }
 
             if (shape.ShapeType == IxtadorShapeType.Path)
@@ -761,7 +761,7 @@ namespace Ixtador.Framework.Algorithms
 
             if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
-                return ShapeExploder.ExplodeEllipseInternal((IxtadorEllipticalArc)shape, shapeHierarchy, filterOffset);
+                return ShapeExploder.ExplodeEllipticalArc((IxtadorEllipticalArc)shape, shapeHierarchy, filterOffset);
             }
 
             if (shape.ShapeType == IxtadorShapeType.Polyline)
@@ -791,12 +791,12 @@ namespace Ixtador.Framework.Algorithms
 
             if (shape.ShapeType == IxtadorShapeType.SimpleText)
             {
-                return ShapeExploder.ExplodeSimpleText((IxtadorSimpleText)shape, shapeResult, filterOffset);
+                return ShapeExploder.ExplodeSimpletext((IxtadorSimpleText)shape, shapeResult, filterOffset);
             }
 
             if (shape.ShapeType == IxtadorShapeType.BezierPath)
             {
-                return ShapeExploder.ExplodeBezierPath((IxtadorBezierPath)shape, shapeHierarchy, filterOffset);
+                return ShapeExploder.ExplodePolyline((IxtadorBezierPath)shape, shapeHierarchy, filterOffset);
             }
 
             if (shape.ShapeType == IxtadorShapeType.Path)
