@@ -18,8 +18,9 @@ namespace Ixtador.Framework.Algorithms
         public GapCloseResult()
         {
             m_ResultShapes = new List<IxtadorShape>();
-            JoinedShapes = new List<IxtadorShape>();
+            JoinedShapes = m_ResultShapes;
             NonJoinedShapes = new List<IxtadorShape>();
+            RemovedShapes = new List<IxtadorShape>();
         }
 
         /// <summary>
@@ -39,5 +40,12 @@ namespace Ixtador.Framework.Algorithms
         /// 3d Shapes that were not joined due to complexities such as lying between two elevation
         /// </summary>
         public IList<IxtadorShape> NonJoinedShapes{ get; private set; }
+
+        /// <summary>
+        /// The input shapes that joining replaced.
+        /// </summary>
+        public IList<IxtadorShape> RemovedShapes { get; private set; }
+
+        internal IList<IxtadorShape> NonClosableShapes { get { return NonJoinedShapes; } }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.DataStructures;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Algorithms
 {
@@ -149,11 +150,11 @@ namespace Ixtador.Framework.Algorithms
 					{
 						// Closing rebuilds the path as subpaths of a clone, leaving the input path
 						// untouched; the result starts hidden.
-						IxtadorPath y = (IxtadorPath)IxtadorShape.StaticMethods.CreateShape(IxtadorShapeType.IxtadorPath);
+						IxtadorPath y = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
 						List<Subpath> subpaths = ToSubpaths((IxtadorBezierPath)path.Clone());
-						y.Subpaths.AddRange(subpaths);
+						y.AddSubpaths(subpaths);
 						y.StartPoint = path.Points[0].Clone();
-						y.IsVisible = false;
+						y.ShapeFlag |= IxtadorShapeFlags.Hidden;
 						return y;
 					}
 					if (option == ClosingOption.SnapEndPoints && IxtadorPoint.DistanceBetween(path.Points[0], path.Points[path.Points.Count - 1]) < tolerance)
@@ -220,8 +221,8 @@ namespace Ixtador.Framework.Algorithms
 					TreeEndPoint end = new TreeEndPoint(endPoint, item, EndType.End);
 					start.Partner = end;
 					end.Partner = start;
-					twoDTree.Insert(start);
-					twoDTree.Insert(end);
+					twoDTree.AddElement(start);
+					twoDTree.AddElement(end);
 					added = true;
 				}
 				// Shapes of other types, closed shapes, or shapes whose end points cannot be read
@@ -239,28 +240,28 @@ namespace Ixtador.Framework.Algorithms
 			bool result = false;
 			switch (shape.ShapeType)
 			{
-			case IxtadorShapeType.IxtadorLine:
+			case IxtadorShapeType.Line:
 				result = true;
 				break;
 
-			case IxtadorShapeType.IxtadorPolyline:
+			case IxtadorShapeType.Polyline:
 				result = !((IxtadorPolyline)shape).IsClosed;
 				break;
 
-			case IxtadorShapeType.IxtadorEllipticalArc:
+			case IxtadorShapeType.EllipticalArc:
 			{
 				IxtadorEllipticalArc ixtadorEllipticalArc = shape as IxtadorEllipticalArc;
 				// Arcs count only with a clockwise or counterclockwise direction; any other
 				// direction value is left out.
-				result = (ixtadorEllipticalArc.ArcInfo.Direction == ArcDirection.CounterClockwise || ixtadorEllipticalArc.ArcInfo.Direction == ArcDirection.Clockwise);
+				result = ixtadorEllipticalArc.SweepAngle != 0f;
 				break;
 			}
-			case IxtadorShapeType.IxtadorBezierPath:
-				result = !((IxtadorBezierPath)shape).IsClosed;
+			case IxtadorShapeType.BezierPath:
+				result = !((IxtadorBezierPath)shape).ControlPoints[0].EqualXY(((IxtadorBezierPath)shape).ControlPoints[((IxtadorBezierPath)shape).ControlPoints.Count - 1]);
 				break;
 
-			case IxtadorShapeType.IxtadorPath:
-				result = !((IxtadorPath)shape).IsClosed;
+			case IxtadorShapeType.Path:
+				result = !((IxtadorPath)shape).Closed;
 				break;
 			}
 			return result;
@@ -274,7 +275,7 @@ namespace Ixtador.Framework.Algorithms
 			float minDistance = float.MaxValue;
 			// Candidates include the shape's own ends, but those are already marked used before
 			// the search, so a shape never matches itself.
-			ITwoDTreeElement[] candidates = tree.FindInRadius(point.X, point.Y, tolerance);
+			ITwoDTreeElement[] candidates = tree.NearestSet(point.X, point.Y, tolerance);
 			for (int i = 0; i < candidates.Length; i++)
 			{
 				TreeEndPoint candidate = (TreeEndPoint)candidates[i];
@@ -343,7 +344,7 @@ namespace Ixtador.Framework.Algorithms
 			{
 				result.NonClosableShapes.Add(shape);
 			}
-			IEnumerator<ITwoDTreeElement> elements = twoDTree.Elements();
+			IEnumerator<ITwoDTreeElement> elements = twoDTree.GetEnumerator();
 			TreeEndPoint first;
 			// Finds the first unused end to seed the first chain; an empty tree returns the result
 			// holding only non-joinable shapes.
