@@ -15,13 +15,14 @@ namespace Ixtador.Framework.Algorithms
     public sealed partial class ShapeExploder
     {
         /// <summary>
-        /// Arcs are a destination type of this option and stay as they are; every other shape
+        /// Arcs are a destination type of this option and go into the explosions as they are; every other shape
         /// explodes as for dots and lines.
         /// </summary>
         private static bool ExplodeDotsLinesAndArcs(IxtadorShape shape, ShapeExplodeResult shapeResult, float filterOffset, bool forceToExplode)
         {
             if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
+                shapeResult.Explosions.Add(shape);
                 return true;
             }
 
@@ -29,7 +30,7 @@ namespace Ixtador.Framework.Algorithms
         }
 
         /// <summary>
-        /// Arcs and polylines stay as they are, a Bezier path becomes one polyline, and every
+        /// Arcs and polylines go into the explosions as they are, a Bezier path becomes one polyline, and every
         /// other shape explodes as for dots and lines.
         /// </summary>
         private static bool ExplodeDotsLinesPolylinesAndArcs(IxtadorShape shape, ShapeExplodeResult shapeResult, float filterOffset, bool forceToExplode)
@@ -38,6 +39,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 case IxtadorShapeType.EllipticalArc:
                 case IxtadorShapeType.Polyline:
+                    shapeResult.Explosions.Add(shape);
                     return true;
                 case IxtadorShapeType.BezierPath:
                     shapeResult.Explosions.Add(CreatePolyline(GetBezierPoints((IxtadorBezierPath)shape, filterOffset)));
@@ -48,7 +50,7 @@ namespace Ixtador.Framework.Algorithms
         }
 
         /// <summary>
-        /// Polylines stay as they are, an arc or a Bezier path becomes one polyline, and every
+        /// Polylines go into the explosions as they are, an arc or a Bezier path becomes one polyline, and every
         /// other shape explodes as for dots and lines.
         /// </summary>
         private static bool ExplodeDotsAndPolylines(IxtadorShape shape, ShapeExplodeResult shapeResult, float filterOffset, bool forceToExplode)
@@ -56,6 +58,7 @@ namespace Ixtador.Framework.Algorithms
             switch (shape.ShapeType)
             {
                 case IxtadorShapeType.Polyline:
+                    shapeResult.Explosions.Add(shape);
                     return true;
                 case IxtadorShapeType.EllipticalArc:
                     shapeResult.Explosions.Add(CreatePolyline(GetArcPoints((IxtadorEllipticalArc)shape, filterOffset)));

@@ -648,10 +648,10 @@ namespace Ixtador.Framework.Algorithms
         private static bool ExplodeDotsAndLines(IxtadorShape shape, ShapeExplodeResult shapeResult, float filterOffset, bool forceToExplode)
         {
             IList<IxtadorShape> shapeHierarchy = shapeResult.Explosions;
-            // At top level a point or line counts as handled but adds nothing to Explosions. The
-            // child variant below adds the original instead.
+            // A point or line is already a dot or a line, so it goes into the explosions as it is.
             if (shape.ShapeType == IxtadorShapeType.Dot || shape.ShapeType == IxtadorShapeType.Line)
             {
+                shapeHierarchy.Add(shape);
                 return true;
             }
 

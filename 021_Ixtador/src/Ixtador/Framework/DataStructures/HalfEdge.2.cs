@@ -167,6 +167,8 @@ namespace Ixtador.Framework.DataStructures
             set { halfEdge = value; }
         }
 
+        public HalfEdge HEdge { get { return halfEdge; } set { halfEdge = value; } }
+
         /// <summary>
         /// Circles the vertex by stepping Prev.Opposite from Edge.Opposite. It needs every Opposite
         /// and Prev link around the vertex, and the walk ends only on returning to the start.

@@ -12,8 +12,8 @@ namespace Ixtador.Framework.DataStructures
 		{
 			get
 			{
-				Vector3dHE item = this.Next.Vertex.Point;
-				return Math.Atan2(item.Y - this.Vertex.Point.Y, item.X - this.Vertex.Point.X);
+				HEVertex item = this.Next.Vertex;
+				return Math.Atan2(item.Y - this.Vertex.Y, item.X - this.Vertex.X);
 			}
 		}
 
@@ -50,5 +50,15 @@ namespace Ixtador.Framework.DataStructures
 		public HalfEdge()
 		{
 		}
+
+		/// <summary>
+		/// The names the half-edge structure and its faces and vertices give these links.
+		/// </summary>
+		public HalfEdge Prev { get { return Previous; } set { Previous = value; } }
+		public HalfEdge Last { get { return Previous; } set { Previous = value; } }
+		public HalfEdge Twin { get { return Pair; } set { Pair = value; } }
+		public HalfEdge Opposite { get { return Pair; } set { Pair = value; } }
+		public HEVertex StartVertex { get { return Vertex; } set { Vertex = value; } }
+		public double GetAngle() { return Angle; }
 	}
 }

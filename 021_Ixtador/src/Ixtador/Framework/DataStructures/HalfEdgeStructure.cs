@@ -1,6 +1,7 @@
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Serialize;
+using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -345,7 +346,7 @@ namespace Ixtador.Framework.DataStructures
                     // The first test for the outer face: a face that contains the first vertex of
                     // another face, without that vertex lying on its own boundary, is treated as
                     // enclosing it. That face is swapped into index 0.
-                    if (item.OnFace(other.Edge.StartVertex.X, other.Edge.StartVertex.Y))
+                    if (item.IsPointInFace(other.Edge.StartVertex.X, other.Edge.StartVertex.Y))
                     {
                         if (!item.IsVertexOnFace(other.Edge.StartVertex))
                         {
@@ -370,7 +371,7 @@ namespace Ixtador.Framework.DataStructures
                         // The fallback test uses the midpoint of each edge. A face that contains
                         // an edge midpoint, where neither half of that edge lies on the face, is
                         // moved to the front.
-                        if (item.OnFace((ed.StartVertex.X + ed.Twin.StartVertex.X) / 2f, (ed.StartVertex.Y + ed.Twin.StartVertex.Y) / 2f))
+                        if (item.IsPointInFace((ed.StartVertex.X + ed.Twin.StartVertex.X) / 2f, (ed.StartVertex.Y + ed.Twin.StartVertex.Y) / 2f))
                         {
                             if (!item.IsEdgeOnFace(ed) && !item.IsEdgeOnFace(ed.Twin))
                             {
@@ -744,9 +745,9 @@ namespace Ixtador.Framework.DataStructures
         /// <returns></returns>
         private static bool IsEqualTo(float x, float y, HEVertex vt, float epsilon)
         {
-            if (NumericTolerance.AreEqual(x, vt.X, epsilon))
+            if (MathUtil.FloatEq(x, vt.X, epsilon))
             {
-                return NumericTolerance.AreEqual(y, vt.Y, epsilon);
+                return MathUtil.FloatEq(y, vt.Y, epsilon);
             }
             return false;
         }
@@ -812,10 +813,10 @@ namespace Ixtador.Framework.DataStructures
 
             // Shapes are exploded into parts first, and only the plain lines are kept. Every other
             // kind of shape is dropped.
-            foreach (Shapes.IxtadorShape shape in shapes.Explode(ExplodeOption.DFS_POST_ORDER, true, 0.0001))
+            foreach (Shapes.IxtadorShape shape in ShapeExploder.ExplodeShapes(shapes, ExplodeOption.DotsAndLines, true, 0.0001f).ResultShapes)
             {
                 // Check for type:
-                if (shape.Type == Shapes.Enumerations.ShapeType.LINE)
+                if (shape.ShapeType == IxtadorShapeType.Line)
                 {
                     IxtadorLine gsl = shape as IxtadorLine;
                     gslList.Add(gsl);

@@ -39,6 +39,11 @@ namespace Ixtador.Framework.DataStructures
             }
         }
 
+        public static LineEquation CreateLineEquation(IxtadorPoint startPoint, IxtadorPoint endPoint)
+        {
+            return new LineEquation(startPoint, endPoint);
+        }
+
         public LineEquation(float startPointX, float startPointY, float endPointX, float endPointY)
         {
             a = startPointY - endPointY;
@@ -96,7 +101,7 @@ namespace Ixtador.Framework.DataStructures
 
         public static double SubstitutePoint(IxtadorLine line, IxtadorPoint point)
         {
-            return line.Equation.SubstitutePoint(point);
+            return new LineEquation(line).SubstitutePoint(point);
         }
 
         /// <summary>
@@ -203,7 +208,7 @@ namespace Ixtador.Framework.DataStructures
         public IxtadorPoint Intersection(IxtadorLine line)
         {
             IxtadorPoint isp = new IxtadorPoint();
-            return Intersection(line.Equation);
+            return Intersection(new LineEquation(line));
         }
 
         public IxtadorPoint Intersection(IxtadorPoint startPoint, IxtadorPoint endPoint)
@@ -225,7 +230,7 @@ namespace Ixtador.Framework.DataStructures
             double isFactor = 1.0;
             if (isp != null)
             {
-                isFactor = Utilites.Factorize(isp, startPoint, endPoint);
+                isFactor = isp.GetParameter(startPoint, endPoint);
             }
             else
             {
@@ -246,7 +251,7 @@ namespace Ixtador.Framework.DataStructures
         public static IxtadorPoint Intersection(IxtadorLine line1, IxtadorLine line2)
         {
             IxtadorPoint isp = new IxtadorPoint();
-            return line1.Equation.Intersection(line2.Equation);
+            return new LineEquation(line1).Intersection(new LineEquation(line2));
         }
 
         public static IxtadorPoint Intersection(IxtadorPoint startPointOfLine1, IxtadorPoint endPointOfLine1, IxtadorPoint startPointOfLine2, IxtadorPoint endPointOfLine2)
@@ -284,8 +289,8 @@ namespace Ixtador.Framework.DataStructures
         public static LineEquation[] CreateBisector(IxtadorLine line1, IxtadorLine line2)
         {
             LineEquation[] biss = new LineEquation[2];
-            LineEquation line1Equation = line1.Equation;
-            LineEquation line2Equation = line2.Equation;
+            LineEquation line1Equation = new LineEquation(line1);
+            LineEquation line2Equation = new LineEquation(line2);
 
             return CreateBisector(line1Equation, line2Equation);
         }       
@@ -300,7 +305,7 @@ namespace Ixtador.Framework.DataStructures
             // So, BC line is perpendiculat to AD. 
             // We have equation to line AD (variable le). Using its sloper cooeficients
             // we find sloper koeficients A and B for line BC. coeficients (C) at line equation equals to -A*x0-B*y0 withs (x0,y0) at line BC.
-            LineEquation le = line.Equation;
+            LineEquation le = new LineEquation(line);
             IxtadorPoint middlePoint = IxtadorPoint.CreateMiddlePoint(line.StartPoint, line.EndPoint);
             LineEquation newLineEquation = new LineEquation();
             // Turning (A, B) into (B, -A) gives a normal at right angles to the original. C is
