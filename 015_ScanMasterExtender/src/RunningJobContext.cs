@@ -55,7 +55,7 @@ namespace ScanMaster.Extender
         void scanDocument_DocumentScanningStatusChanged(object sender, DocumentScanningStatusEventArgs e)
         {
             // Only the stop status fires JobFinished; other status changes are dropped.
-            if (e.ScanningStatus == DocumentScanningStatus.ScanDocumentStop &&
+            if (e.ScanningStatus == DocumentScanningStatus.NotScanning &&
                 JobFinished != null)
             {
                 JobFinished(this, EventArgs.Empty);

@@ -16,11 +16,7 @@ using IxtadorAlgorithms = Ixtador.Framework.Algorithms;
 using IxtadorShapes = Ixtador.Framework.Shapes;
 using IxtadorShapeManipulator = Ixtador.Framework.Shapes.Manipulator;
 using IxtadorUtil = Ixtador.Framework.Util;
-using IxtadorShapeEditorSupport = Ixtador.Framework.Support;
-using IxtadorContainer = Ixtador.Framework.Container;
-using IxtadorEntityAssociation = Ixtador.Framework.Association;
 using IxtadorText = Ixtador.Framework.Text;
-using IxtadorSupportObject = Ixtador.Framework.Support;
 
 namespace WelveVex.ScanDevice
 {

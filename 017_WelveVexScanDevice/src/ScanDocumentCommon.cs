@@ -1,5 +1,5 @@
 using System.IO;
-using Ixtador.Framework.Boundary;
+using Ixtador.Framework.Shapes;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;

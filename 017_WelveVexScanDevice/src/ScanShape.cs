@@ -5,6 +5,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Serialize;
+using Ixtador.Framework.Shapes;
 namespace WelveVex.ScanDevice
 {
 	/// <summary>

@@ -1,3 +1,5 @@
+using Ixtador.Framework.Shapes;
+
 namespace WelveVex.ScanDevice
 {
 	public static class ScanShapeCreator

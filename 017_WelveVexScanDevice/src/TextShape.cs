@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Boundary;
 
 using System.Runtime.InteropServices;
 using System.Collections.Generic;

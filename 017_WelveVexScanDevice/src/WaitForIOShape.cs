@@ -1,4 +1,3 @@
-using Ixtador.Framework.Boundary;
 using System.Runtime.InteropServices;
 
 namespace WelveVex.ScanDevice

@@ -1,10 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
-using Cti.Hardware.ScanDevice.Base;
+using WelveVex.ScanDevice.Base;
 using System.Globalization;
 
 
-namespace Cti.Hardware.ScanDevice
+namespace WelveVex.ScanDevice
 {
     /// <summary>
     /// Represents the exception on which the device status doesnot enable.

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Runtime.InteropServices;
-using Cti.Hardware.ScanDevice.Base;
-using Cti.Hardware.ScanDevice.ScanInterface.Command;
+using WelveVex.ScanDevice.Base;
+using WelveVex.ScanDevice.ScanInterface.Command;
 
-namespace Cti.Hardware.ScanDevice
+namespace WelveVex.ScanDevice
 {
     /// <summary>
     /// Represents dynamic text 
@@ -288,7 +288,7 @@ namespace Cti.Hardware.ScanDevice
         /// </summary>
         [SmapiCppIncluded]
         [Obsolete("FlippingStyle property is deprecated, please use Flip method instead.")]
-        public Cti.Hardware.ScanDevice.Base.FlipType FlippingStyle
+        public WelveVex.ScanDevice.Base.FlipType FlippingStyle
         {
             get
             {
@@ -575,9 +575,9 @@ namespace Cti.Hardware.ScanDevice
         /// <summary>
         /// Flips the geometry around the left-right axis, up-down axis, or origin according to the parameter setting
         /// </summary>
-        /// <param name="flippingStyle">A System.Cti.Hardware.ScanDevice.Base.FlipType enumeration representing a flipping style.</param>
+        /// <param name="flippingStyle">A WelveVex.ScanDevice.Base.FlipType enumeration representing a flipping style.</param>
         [SmapiCppIncluded]
-        public void Flip(Cti.Hardware.ScanDevice.Base.FlipType flippingStyle)
+        public void Flip(WelveVex.ScanDevice.Base.FlipType flippingStyle)
         {
             // Flipping changes the current transformation matrix in place, so repeated calls build
             // on one another.
