@@ -17,14 +17,14 @@ namespace App.Fonts
 	{
 		int numVertices = 0;
 		int highBitVertexCounter = 0;
-		List<DxfVertex> vertices;
+		List<DxfGroupValue> vertices;
 		List<IxtadorShape> shapes;
 		bool drawn;
 
 		public DxfPolylineShape()
 		{
 			this.SetShapeType( DxfShapeType.LwPolyline );
-			this.vertices = new List<DxfVertex>();
+			this.vertices = new List<DxfGroupValue>();
 			this.shapes = new List<IxtadorShape>();
 		}
 
@@ -45,7 +45,7 @@ namespace App.Fonts
 			}
 		}
 
-		public IList<DxfVertex> Vertices
+		public IList<DxfGroupValue> Vertices
 		{
 			get { return vertices; }
 		}
@@ -69,8 +69,8 @@ namespace App.Fonts
 				// highBitVertexCounter entries in vertices; a count of 0 or 1 skips the loop.
 				for ( int vertIndex = 0; vertIndex < highBitVertexCounter - 1; vertIndex++ )
 				{
-					DxfVertex vertex1 = vertices[vertIndex];
-					DxfVertex vertex2 = vertices[vertIndex + 1];
+					DxfGroupValue vertex1 = vertices[vertIndex];
+					DxfGroupValue vertex2 = vertices[vertIndex + 1];
 
 
 					// A near-zero bulge extends the current straight run; the end point is added
@@ -104,8 +104,8 @@ namespace App.Fonts
 				// arc from the last vertex's bulge.
 				if ( numVertices == 1 && highBitVertexCounter > 0 ) // closed polyline
 				{
-					DxfVertex lastVertex = vertices[highBitVertexCounter - 1];
-					DxfVertex firstVertex = vertices[0];
+					DxfGroupValue lastVertex = vertices[highBitVertexCounter - 1];
+					DxfGroupValue firstVertex = vertices[0];
 
 					if ( IsNearZero( lastVertex ) )
 					{
@@ -136,7 +136,7 @@ namespace App.Fonts
 				{
 					// Open polyline: a pending straight run still needs its final vertex before it
 					// is stored.
-					DxfVertex lastVertex = vertices[highBitVertexCounter - 1];
+					DxfGroupValue lastVertex = vertices[highBitVertexCounter - 1];
 
 					lwPolylnShp.Vertices.Add( lastVertex.Point.Clone() );
 					shapes.Add( lwPolylnShp );
@@ -175,7 +175,7 @@ namespace App.Fonts
 		/// </summary>
 		/// <param name="vertex1"></param>
 		/// <param name="vertex2"></param>
-		public static IxtadorEllipticalArc CreateArc( DxfVertex vertex1, DxfVertex vertex2 )
+		public static IxtadorEllipticalArc CreateArc( DxfGroupValue vertex1, DxfGroupValue vertex2 )
 		{              
 			// Builds a circular arc, with the minor/major ratio fixed at 1, from vertex1's bulge
 			// over the chord to vertex2.

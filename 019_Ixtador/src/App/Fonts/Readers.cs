@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Ixtador.Conversion.Files.Misc;
+using Ixtador.Conversion.Files.Readers.PS;
 using Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts.TtfTables;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Factory;

@@ -26,7 +26,7 @@ namespace Ixtador.Conversion.Files.Readers
     public sealed class DxfReader : FileReader, IDisposable
     {
         private StreamReader sr;
-        private List<TextStyle> styles;
+        private List<Style> styles;
         private List<DxfEntityBuffer> blocks;
         private List<LorderiaDxfShape> shapeList;
 
@@ -55,7 +55,7 @@ namespace Ixtador.Conversion.Files.Readers
         /// </summary>
         public DxfReader()
         {
-            styles = new List<TextStyle>();
+            styles = new List<Style>();
             blocks = new List<DxfEntityBuffer>();
             shapeList = new List<LorderiaDxfShape>();
 
@@ -559,7 +559,7 @@ namespace Ixtador.Conversion.Files.Readers
             string value = string.Empty;
             int iValue;
             double dValue;
-            TextStyle style = new TextStyle();
+            Style style = new Style();
 
             if (style == null)
             {
@@ -597,7 +597,7 @@ namespace Ixtador.Conversion.Files.Readers
                         fontFile = ResourceStrings.DxfReaderTxtShxFileName;
                     }
 
-                    style.FontFile = fontFile;
+                    style.PrimaryFontFileName = fontFile;
                     this.SetDxfTextFont(style);
                 }
                 else if (key == StringTable.A(4310))
@@ -606,11 +606,11 @@ namespace Ixtador.Conversion.Files.Readers
                 }
                 else if (key == StringTable.A(4563))
                 {
-                    if (int.TryParse(value, out iValue)) style.Flags = iValue;
+                    if (int.TryParse(value, out iValue)) style.StandardFlag = iValue;
                 }
                 else if (key == StringTable.A(4571))
                 {
-                    if (double.TryParse(value, out dValue)) style.FixedHeight = dValue;
+                    if (double.TryParse(value, out dValue)) style.TextHeight = dValue;
                 }
                 else if (key == StringTable.A(4576))
                 {
@@ -627,11 +627,11 @@ namespace Ixtador.Conversion.Files.Readers
                 }
                 else if (key == StringTable.A(4586))
                 {
-                    if (int.TryParse(value, out iValue)) style.GenerationFlags = iValue;
+                    if (int.TryParse(value, out iValue)) style.TextGenerationFlag = iValue;
                 }
                 else if (key == StringTable.A(4591))
                 {
-                    if (double.TryParse(value, out dValue)) style.LastHeightUsed = dValue;
+                    if (double.TryParse(value, out dValue)) style.LastHeight = dValue;
                 }
             }
 
@@ -3483,7 +3483,7 @@ namespace Ixtador.Conversion.Files.Readers
         /// Sets the font style of a text style, reusing the one of a style with the same font file.
         /// </summary>
         /// <param name="style"></param>
-        private void SetDxfTextFont(TextStyle style)
+        private void SetDxfTextFont(Style style)
         {
             bool found = false;
             if (this.styles.Count > 1)
@@ -3491,9 +3491,9 @@ namespace Ixtador.Conversion.Files.Readers
                 int i = 0;
                 while (i < this.styles.Count)
                 {
-                    if (style.FontFile.ToUpperInvariant() == this.styles[i].FontFile.ToUpperInvariant())
+                    if (style.PrimaryFontFileName.ToUpperInvariant() == this.styles[i].PrimaryFontFileName.ToUpperInvariant())
                     {
-                        style.FontStyle = this.styles[i].FontStyle;
+                        style.TextStyle = this.styles[i].TextStyle;
                         found = true;
                         break;
                     }
@@ -3503,12 +3503,12 @@ namespace Ixtador.Conversion.Files.Readers
 
                 if (!found)
                 {
-                    style.FontStyle = GetFontStyle(style.FontFile);
+                    style.TextStyle = GetFontStyle(style.PrimaryFontFileName);
                 }
             }
             else
             {
-                style.FontStyle = GetFontStyle(style.FontFile);
+                style.TextStyle = GetFontStyle(style.PrimaryFontFileName);
             }
         }
 

@@ -838,5 +838,16 @@ namespace Ixtador.Conversion.Files.Readers
         tempList.Clear();
       }
     }
+
+    /// <summary>
+    /// Closes the XML reader of the last read.
+    /// </summary>
+    public void Dispose()
+    {
+      if (this.xmlReader != null)
+      {
+        this.xmlReader.Close();
+      }
+    }
   }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ixtador.Framework;
-using Ixtador.Framework.Color;
 using Ixtador.Framework.Enums;
 using Ixtador.Framework.Extensions.IxtadorColorExtension;
 using Ixtador.Framework.Extensions.IxtadorImageExtension;

@@ -9,7 +9,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
     /// <summary>
     /// An <see cref="LorderiaDxfShape"/> that maps to the LWPolyline object in dxf.
     /// </summary>
-    /// <seealso cref="DxfVertex"/>
+    /// <seealso cref="DxfGroupValue"/>
     internal sealed class DxfLwPolyline : LorderiaDxfShape
     {
         /// <summary>
@@ -17,7 +17,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         /// verticesCount - 1, so the list must already hold that many entries.
         /// </summary>
         private int flag, verticesCount = 0;
-        private List<DxfVertex> vertices;
+        private List<DxfGroupValue> vertices;
         private List<IxtadorShape> shapeList;
         /// <summary>
         /// Set once the list is built, so repeated calls do not append the same shapes again.
@@ -44,7 +44,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         /// <summary>
         /// Gets the vertices.
         /// </summary>
-        public IList<DxfVertex> Vertices
+        public IList<DxfGroupValue> Vertices
         {
             get { return vertices; }
         }
@@ -63,7 +63,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         public DxfLwPolyline()
         {
             SetShapeType(DxfShapeType.LwPolyline);
-            vertices = new List<DxfVertex>();
+            vertices = new List<DxfGroupValue>();
             shapeList = new List<IxtadorShape>();
         }
 
@@ -84,8 +84,8 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                 // vertices the loop does not run.
                 for (int i = 0; i < verticesCount - 1; i++)
                 {
-                    DxfVertex firstVertex = vertices[i];
-                    DxfVertex secondVertex = vertices[i + 1];
+                    DxfGroupValue firstVertex = vertices[i];
+                    DxfGroupValue secondVertex = vertices[i + 1];
 
                     //if it can be represented as a ixtador polyline, add the first vertex to a ixtador polyline
                     if (CanRepresentAsPolyline(firstVertex))
@@ -122,8 +122,8 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                 {
                     // The closing segment runs from the last vertex back to the first and uses the
                     // last vertex's bulge. Only a flag of exactly 1 takes this branch.
-                    DxfVertex firstVertex = vertices[verticesCount - 1];
-                    DxfVertex secondVertex = vertices[0];
+                    DxfGroupValue firstVertex = vertices[verticesCount - 1];
+                    DxfGroupValue secondVertex = vertices[0];
                     //if it can be represented as a ixtador polyline
                     if (CanRepresentAsPolyline(firstVertex))
                     {
@@ -198,7 +198,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         /// <param name="firstPoint"> The starting dxf vertex. </param>
         /// <param name="secondPoint"> The ending dxf vertex.</param>
         /// <returns> Null if the two points are too close. </returns>
-        public static IxtadorEllipticalArc CreateArc(DxfVertex firstPoint, DxfVertex secondPoint)
+        public static IxtadorEllipticalArc CreateArc(DxfGroupValue firstPoint, DxfGroupValue secondPoint)
         {
             // Builds a circular arc from a DXF bulge. The bulge is the tangent of a quarter of the
             // included angle, and its sign gives the direction.

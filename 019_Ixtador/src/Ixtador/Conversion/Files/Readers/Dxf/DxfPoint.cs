@@ -5,7 +5,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
     /// <summary>
     /// Point entity; Location is created in the constructor and filled in place.
     /// </summary>
-    internal sealed class DxfPoint : LorderiaDxfShape
+    internal sealed class PointShape : LorderiaDxfShape
     {
         private IxtadorPoint point;
 
@@ -17,7 +17,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         /// <summary>
         /// Default constructor
         /// </summary>
-        public DxfPoint()
+        public PointShape()
         {
             SetShapeType(DxfShapeType.Point);
             point = new IxtadorPoint();

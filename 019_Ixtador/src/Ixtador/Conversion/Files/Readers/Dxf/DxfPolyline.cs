@@ -6,13 +6,13 @@ using System.Collections.Generic;
 
 namespace Ixtador.Conversion.Files.Readers.Dxf
 {
-    internal sealed class DxfPolyline : LorderiaDxfShape
+    internal sealed class PolylineEdge : LorderiaDxfShape
     {
         private int flag;
         private double startingWidth;
         private double endingWidth;
         private int curveType;
-        private IList<DxfVertex> vertices;
+        private IList<DxfGroupValue> vertices;
 
         private bool shapeListConstructed;
         private List<IxtadorShape> shapeList;
@@ -40,7 +40,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
             set { curveType = value; }
         }
 
-        public IList<DxfVertex> Vertices
+        public IList<DxfGroupValue> Vertices
         {
             get
             {
@@ -62,9 +62,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         /// <summary>
         /// Default constrcutor.
         /// </summary>
-        public DxfPolyline()
+        public PolylineEdge()
         {
-            vertices = new List<DxfVertex>();
+            vertices = new List<DxfGroupValue>();
             shapeList = new List<IxtadorShape>();
             SetShapeType(DxfShapeType.Polyline);
         }
@@ -113,8 +113,8 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
             {
                 for (int i = 0; i < verticesCount - 1; i++)
                 {
-                    DxfVertex vertex1 = vertices[i];
-                    DxfVertex vertex2 = vertices[i + 1];
+                    DxfGroupValue vertex1 = vertices[i];
+                    DxfGroupValue vertex2 = vertices[i + 1];
                     // Vertices with flag 16 add no segment.
                     if (vertex1.Flag != 16)
                     {
@@ -145,8 +145,8 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                 // with other bits does not.
                 if (flag == (int)DxfPolylineFlag.Closed && verticesCount > 0)
                 {
-                    DxfVertex lastVertexData = vertices[verticesCount - 1];
-                    DxfVertex firstVertexData = vertices[0];
+                    DxfGroupValue lastVertexData = vertices[verticesCount - 1];
+                    DxfGroupValue firstVertexData = vertices[0];
                     if (CanRepresentAsPolyline(lastVertexData))
                     {
                         polyline.Vertices.Add(lastVertexData.Location.Clone());

@@ -7,7 +7,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
     /// A DXF SOLID entity held as four corner points; the constructor sets the shape type and gives
     /// every corner a fresh point, so the getters never return null unless a setter is given null.
     /// </summary>
-    internal sealed class DxfSolid : LorderiaDxfShape
+    internal sealed class SolidShape : LorderiaDxfShape
     {
         #region Private Fields
         /// <summary>
@@ -71,9 +71,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
 
         #region Constructors
         /// <summary>
-        /// Constructor of DxfSolid object
+        /// Constructor of SolidShape object
         /// </summary>
-        public DxfSolid()
+        public SolidShape()
         {
             // The shape type is set here, once, so readers can branch on it without a type test.
             SetShapeType(DxfShapeType.Solid);

@@ -8,7 +8,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
     /// A DXF SPLINE entity: it collects knots, weighted control points and fit points as they are
     /// read, and turns them into a cubic Bezier path on request.
     /// </summary>
-    internal sealed class DxfSpline : LorderiaDxfShape
+    internal sealed class SplineEdge : LorderiaDxfShape
     {
         #region Private Fields
         /// <summary>
@@ -220,9 +220,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
 
         #region Constructor
         /// <summary>
-        /// constructor of DxfSpline object
+        /// constructor of SplineEdge object
         /// </summary>
-        public DxfSpline()
+        public SplineEdge()
         {
             // The three lists are created empty here and only exposed as IList, so readers add to
             // them in place rather than replacing them.

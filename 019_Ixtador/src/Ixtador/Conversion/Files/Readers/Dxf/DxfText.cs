@@ -14,7 +14,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
     /// A DXF TEXT entity. ProcessMtext resolves its style, splits the string into one
     /// CharacterSetting per char and reports whether every font it needs can be found.
     /// </summary>
-    internal sealed class DxfText : LorderiaDxfShape
+    internal sealed class TextShape : LorderiaDxfShape
     {
 
         #region Private Properties
@@ -288,9 +288,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         #region Constructor
 
         /// <summary>
-        /// Constructor of DxfText object
+        /// Constructor of TextShape object
         /// </summary>
-        public DxfText()
+        public TextShape()
         {
             SetShapeType(DxfShapeType.Text);
             firstAlignmentPoint = new IxtadorPoint();
@@ -329,7 +329,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
             // look for style matching with "TextStyleName"
             foreach (Style style in styles)
             {
-                // search style object that has same name as "TextStyleName of the DxfText 
+                // search style object that has same name as "TextStyleName of the TextShape 
                 if (style.Name.ToUpperInvariant().Trim() == TextStyleName.ToUpperInvariant().Trim())
                 {
                     // The matched style is used as is, not copied, so the txt.shx fallback below

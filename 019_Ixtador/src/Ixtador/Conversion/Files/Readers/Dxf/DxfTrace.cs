@@ -6,7 +6,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
     /// A DXF TRACE entity held as four corner points, each a separate instance set up in the
     /// constructor, so the getters never return null unless a setter is given null.
     /// </summary>
-    internal sealed class DxfTrace : LorderiaDxfShape
+    internal sealed class TraceShape : LorderiaDxfShape
     {
         #region Private fields
         /// <summary>
@@ -70,9 +70,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
 
         #region Constructors
         /// <summary>
-        /// constructor of DxfTrace object
+        /// constructor of TraceShape object
         /// </summary>
-        public DxfTrace()
+        public TraceShape()
         {
             // The shape type tag is what callers use to tell this four-corner shape from a solid
             // with the same layout.

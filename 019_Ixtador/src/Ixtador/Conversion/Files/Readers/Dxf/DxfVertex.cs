@@ -7,7 +7,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
     /// A vertex of a DXF polyline. Only bulge, flag and location can be read back; the other values
     /// are stored but never read.
     /// </summary>
-    internal sealed class DxfVertex : LorderiaDxfShape
+    internal sealed class DxfGroupValue : LorderiaDxfShape
     {
         #region Private Fields
         private double startingWidth;
@@ -106,9 +106,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
 
         #region Constructor
         /// <summary>
-        /// Constructor of DxfVertex object
+        /// Constructor of DxfGroupValue object
         /// </summary>
-        public DxfVertex()
+        public DxfGroupValue()
         {
             SetShapeType(DxfShapeType.Vertex);
             // Location has no setter, so readers fill in the coordinates of this instance rather

@@ -20,7 +20,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
     /// ProcessMtext, one CharacterSetting per output character with the font, height and style in
     /// force at that point.
     /// </summary>
-    internal sealed class DxfMtext : LorderiaDxfShape
+    internal sealed class MtextShape : LorderiaDxfShape
     {
         private float rectangleWidth;
         private IxtadorPoint insertionPoint;
@@ -159,7 +159,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         /// <summary>
         /// Default constructor
         /// </summary>
-        public DxfMtext()
+        public MtextShape()
         {
             SetShapeType(DxfShapeType.Mtext);
             insertionPoint = new IxtadorPoint();

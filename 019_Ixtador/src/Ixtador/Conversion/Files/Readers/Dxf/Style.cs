@@ -58,6 +58,11 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         /// </summary>
         private int standardFlag;
 
+        /// <summary>
+        /// handle of the style entry
+        /// </summary>
+        private string handle;
+
         #endregion
 
         #region Public Properties
@@ -144,6 +149,14 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         {
             set { standardFlag = value; }
         }
+
+        /// <summary>
+        /// sets handle
+        /// </summary>
+        public string Handle
+        {
+            set { handle = value; }
+        }
         #endregion
 
         #region Constructor
@@ -153,7 +166,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         public Style()
         {
             // Font style starts as Regular; name and primary font file stay null until set, and
-            // DxfText calls Trim on both, so a reader must fill them in before a style is used.
+            // TextShape calls Trim on both, so a reader must fill them in before a style is used.
             textStyle = FontStyle.Regular;
         }
         #endregion

@@ -2,7 +2,6 @@ using System.Globalization;
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Framework;
 using Ixtador.Framework.Drawing;
-using Ixtador.Framework.String;
 using App.Fonts;
 
 namespace Ixtador.Conversion.Files.Writers.Logo

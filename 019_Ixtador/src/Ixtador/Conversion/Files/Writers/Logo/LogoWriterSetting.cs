@@ -1,7 +1,6 @@
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Framework;
 using Ixtador.Framework.Drawing;
-using Ixtador.Framework.String;
 
 namespace Ixtador.Conversion.Files.Writers.Logo
 {

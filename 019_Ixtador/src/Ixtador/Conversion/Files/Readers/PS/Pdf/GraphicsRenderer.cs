@@ -12,6 +12,7 @@ using Ixtador.Framework.Util;
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Conversion.Files.Algorithms;
 using Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts;
+using App.Fonts;
 using System.Globalization;
 
 namespace Ixtador.Conversion.Files.Readers.PS.Pdf
@@ -25,7 +26,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
         GraphicState currentGraphicState;
          Stack<PdfOperator> operatorStack;
         PdfDictionary resources;
-        TtfImporter ttfImporter;
+        TextOutlineLoader ttfImporter;
         IPdfDataExposer pdfDataGrabber;
         LoadedFont currentFontProperties;
         List<LoadedFont> loadedFontsList;
@@ -63,7 +64,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             this.unprocessedTextList = unprocessedTextList; 
             textPropertiesList = new List<TextProperties>();
             ttfFntProp = new FontPropertyType();
-            ttfImporter = new TtfImporter();
+            ttfImporter = new TextOutlineLoader();
         }
 
         public IList<IxtadorShape> ShapeList
@@ -1264,7 +1265,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                                     ttfImporter.SetFont(ttfFntProp.FaceName, ttfFntProp.Style);
                                     // FontSize is replaced by the importer's scale for the face.
                                     // The raw size stays in fontOriginalSize for advances.
-                                    float scale = (float)(TtfImporter.GetScaleValue(ttfFntProp.FaceName, textState.FontSize));
+                                    float scale = (float)(TextOutlineLoader.MeasureDescent(ttfFntProp.FaceName, textState.FontSize));
                                     textState.FontSize = scale;
                                 }
                             }
@@ -1404,7 +1405,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             if (pdfFontFileType == PdfFontFileType.STANDARD)
             {
                 ttfImporter.SetFont(ttfFntProp.FaceName, ttfFntProp.Style);
-                float scale = (float)(TtfImporter.GetScaleValue(ttfFntProp.FaceName, textState.FontSize));
+                float scale = (float)(TextOutlineLoader.MeasureDescent(ttfFntProp.FaceName, textState.FontSize));
                 textState.FontSize = scale;
             }
 
@@ -1438,7 +1439,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             if (currentFontProperties.CurrentFontFile2 != null)
             {
                 pdfFontFileType = PdfFontFileType.FONTRFILE2;
-                FontFileHandler.Initilize(currentFontProperties.CurrentFontFile2);
+                GlyphOutlines.Initialize(currentFontProperties.CurrentFontFile2);
             }
             else
             {
@@ -1575,14 +1576,14 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                     }
                     else if (pdfFontFileType == PdfFontFileType.STANDARD)
                     {
-                        charShape = ttfImporter.GetOutlines(ch, bBox);
+                        charShape = ttfImporter.GetGlyphShapes(ch, bBox);
                         width = (bBox[2] - bBox[0]);
                     }
                     else if (pdfFontFileType == PdfFontFileType.FONTRFILE2)
                     {
                         if (isIntegerList[j] && !currentFontProperties.IsIdentityCMap)
                         {
-                            charShape = FontFileHandler.GetCharacterOutlines(Convert.ToInt32(strList[j], CultureInfo.InvariantCulture), out width);
+                            charShape = GlyphOutlines.GetShapes(Convert.ToInt32(strList[j], CultureInfo.InvariantCulture), ref width);
                             // An integer token is one glyph code for the whole token. Setting i
                             // past the end stops the per-character loop after one glyph.
                             i = charList.Length;
@@ -1591,17 +1592,17 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                         {
                             // With an identity CMap the integer is a glyph index rather than a
                             // character code, so a different lookup is used.
-                            charShape = FontFileHandler.GetCharacterOutlinesFromIndex(Convert.ToInt32(strList[j], CultureInfo.InvariantCulture.NumberFormat), out width, out bBox);
+                            charShape = GlyphOutlines.GetShapes(Convert.ToInt32(strList[j], CultureInfo.InvariantCulture.NumberFormat), ref width, ref bBox);
                             i = charList.Length;
 
                         }
                         else
                         {
-                            charShape = FontFileHandler.GetCharacterOutlines((ch), out width, out bBox);
+                            charShape = GlyphOutlines.GetShapes((ch), ref width, ref bBox);
                         }
                         // Outlines and width are both scaled by 1/unitsPerEm. With 2048 units per
                         // em, a 1024-unit advance becomes 0.5.
-                        unitScale = 1.0f / FontFileHandler.GetUnitsPerEm();
+                        unitScale = 1.0f / GlyphOutlines.GetGlyphCount();
                         for (int k = 0; k < charShape.Count; k++)
                         {
                             charShape[k] = charShape[k].Transform(unitScale, 0, 0, unitScale, 0, 0);

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using App.Fonts;
 
 namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
 {
@@ -246,10 +247,10 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
         /// </summary>
         /// <param name="fontDic"></param>
         /// <returns></returns>
-        FontFile2 GetFontFile(PdfDictionary fontDic)
+        BinaryFontReader GetFontFile(PdfDictionary fontDic)
         {
 
-            FontFile2 fontFile2 = null;
+            BinaryFontReader fontFile2 = null;
 
             // A null descriptor means neither FontDescriptor nor DescendantFonts was present, so
             // there is no embedded file to read.
@@ -280,7 +281,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
                         PdfStream stream2 = (PdfStream)obj;
                         PdfDictionaryNode filter = (PdfDictionaryNode)((PdfStream)obj).BaseDictionary.ObjectList["Filter"];
                         byte[] ttfFileByteStream = stream2.GetDecodedStreamArray();
-                        fontFile2 = new FontFile2(ttfFileByteStream);
+                        fontFile2 = new BinaryFontReader(ttfFileByteStream);
 
                     }
                 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using App.Fonts;
 namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
 {
     /// <summary>
@@ -11,7 +12,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
         Hashtable cMapTable;
         int noOfBytesInCMapTable;
         // TTF file having font information.
-        FontFile2 currentFontFile2;
+        BinaryFontReader currentFontFile2;
         string baseFontName;
         double[] glyphsWidthsArray;
         int widthStart;
@@ -43,7 +44,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
             get { return noOfBytesInCMapTable; }
             set { noOfBytesInCMapTable = value; }
         }
-        public FontFile2 CurrentFontFile2
+        public BinaryFontReader CurrentFontFile2
         {
             get { return currentFontFile2; }
             set { currentFontFile2 = value; }

@@ -1,0 +1,11 @@
+namespace Ixtador.Conversion.Files.Misc
+{
+    /// <summary>
+    /// Whether a file conversion component reads or writes its format.
+    /// </summary>
+    public enum ConversionType
+    {
+        Read,
+        Write
+    }
+}
