@@ -166,7 +166,7 @@ namespace App.Fonts
                                 {
                                     if (m_GraphicsState.LineWidth == 0)
                                     {
-                                        rectangle.ShapeFlag = IxtadorShapeFlags.ClipPath | IxtadorShapeFlags.FillPath;
+                                        rectangle.ShapeFlag = IxtadorShapeFlags.Hidden | IxtadorShapeFlags.Hidden;
                                     }
                                     path.SubpathList.Add(new PolylineSubpath(rectangle));
                                     path.StartPointOfPath = rectangle.Vertices[0].Clone();
@@ -197,7 +197,7 @@ namespace App.Fonts
                                 {
                                     if (needsPathToBeClipped)
                                     {
-                                        path.ShapeFlag = IxtadorShapeFlags.ClipPath | IxtadorShapeFlags.FillPath;
+                                        path.ShapeFlag = IxtadorShapeFlags.Hidden | IxtadorShapeFlags.Hidden;
                                     }
                                 }
                                 AddCurveToPath(ref currentPolyline, false, ref path);
@@ -1392,9 +1392,9 @@ namespace App.Fonts
             {
                 if (path.SubpathList.Count > 0)
                 {
-                    if (!path.ShapeFlag.HasFlag(IxtadorShapeFlags.ClipPath))
+                    if (!path.ShapeFlag.HasFlag(IxtadorShapeFlags.Hidden))
                     {
-                        if (!path.ShapeFlag.HasFlag(IxtadorShapeFlags.FillPath))
+                        if (!path.ShapeFlag.HasFlag(IxtadorShapeFlags.Hidden))
                         {
                             m_ShapeList.Add(path.Clone());
                         }

@@ -26,8 +26,8 @@ namespace App.Fonts
 		{
 			SetShapeType( DxfShapeType.Mline );
 			vertices = new List<MlineElement>();
-			shapePolyLine = ( IxtadorPolyline )ShapeFactory.CreateShape( IxtadorShapeType.Gsipolyline );
-			shapePolygon = ( IxtadorPolyline )ShapeFactory.CreateShape( IxtadorShapeType.Gsipolyline );
+			shapePolyLine = ( IxtadorPolyline )ShapeFactory.CreateShape( IxtadorShapeType.Polyline );
+			shapePolygon = ( IxtadorPolyline )ShapeFactory.CreateShape( IxtadorShapeType.Polyline );
 		}
 
 		public string StyleName

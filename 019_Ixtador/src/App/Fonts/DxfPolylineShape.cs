@@ -57,7 +57,7 @@ namespace App.Fonts
 
 		public void BuildShapes()
 		{
-			IxtadorPolyline lwPolylnShp = (IxtadorPolyline)ShapeFactory.CreateShape( IxtadorShapeType.Gsipolyline );
+			IxtadorPolyline lwPolylnShp = (IxtadorPolyline)ShapeFactory.CreateShape( IxtadorShapeType.Polyline );
 
 			// Runs before the drawn check, so each call rescales the first highBitVertexCounter
 			// vertex points again.
@@ -87,7 +87,7 @@ namespace App.Fonts
 						{
 							lwPolylnShp.Vertices.Add( vertex1.Point.Clone() );
 							shapes.Add( lwPolylnShp );
-							lwPolylnShp = (IxtadorPolyline)ShapeFactory.CreateShape( IxtadorShapeType.Gsipolyline );
+							lwPolylnShp = (IxtadorPolyline)ShapeFactory.CreateShape( IxtadorShapeType.Polyline );
 						}
 
 						IxtadorEllipticalArc arc = CreateArc( vertex1, vertex2 );
@@ -179,9 +179,9 @@ namespace App.Fonts
 		{              
 			// Builds a circular arc, with the minor/major ratio fixed at 1, from vertex1's bulge
 			// over the chord to vertex2.
-			IxtadorEllipticalArc arc = ( IxtadorEllipticalArc )ShapeFactory.CreateShape( IxtadorShapeType.Gsiellipticalarc );
+			IxtadorEllipticalArc arc = ( IxtadorEllipticalArc )ShapeFactory.CreateShape( IxtadorShapeType.EllipticalArc );
 			arc.Manipulator =
-				ShapeFactory.GetManipulator( IxtadorManipulatorType.EllipticalArcDragManipulator );
+				ShapeFactory.GetManipulator( IxtadorManipulatorType.CircularArc );
 
 			double c, d1, m;
 

@@ -83,7 +83,7 @@ namespace App.Fonts
             // A full ellipse, or an arc whose axis angle is 0, keeps its shape and only has its
             // center scaled; any other arc is exploded into a polyline.
             if (shapeToEdit.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse || 
-                (shapeToEdit.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellliptical && edittingShape.AxisAngle == 0))
+                (shapeToEdit.Manipulator.ManipulatorType == IxtadorManipulatorType.EllipticalArc && edittingShape.AxisAngle == 0))
             {
                 // The center is changed in place, so the caller's shape is modified.
                 edittingShape.CenterPoint.X *= xConversionFactor;   
@@ -94,7 +94,7 @@ namespace App.Fonts
             {
                 float minimumDistance;
                 minimumDistance = FileConversionUtil.GenerateMinimumSegmentSizeToExplodeShape(shapeToEdit);
-                ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(shapeToEdit, ExplodeOption.Full, true, minimumDistance);
+                ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(shapeToEdit, ExplodeOption.DotsAndPolylines, true, minimumDistance);
 
                 foreach (IxtadorShape explodeResultShape in explodeResult.ResultShapes)
                 {

@@ -46,6 +46,18 @@ namespace App.Fonts {
             }
         }
         
+        internal static string E_NoShapesToWriteMsg {
+            get {
+                return ResourceManager.GetString("E_NoShapesToWriteMsg", resourceCulture);
+            }
+        }
+        
+        internal static string E_userArray {
+            get {
+                return ResourceManager.GetString("E_userArray", resourceCulture);
+            }
+        }
+        
         internal static string ErrLog_AttributeFormatIncorrect {
             get {
                 return ResourceManager.GetString("ErrLog_AttributeFormatIncorrect", resourceCulture);
@@ -163,6 +175,12 @@ namespace App.Fonts {
         internal static string ErrLog_SvgImagePathNotFound {
             get {
                 return ResourceManager.GetString("ErrLog_SvgImagePathNotFound", resourceCulture);
+            }
+        }
+        
+        internal static string IxtadorConversionFiles_FileReader_InvalidFileName {
+            get {
+                return ResourceManager.GetString("IxtadorConversionFiles_FileReader_InvalidFileName", resourceCulture);
             }
         }
         

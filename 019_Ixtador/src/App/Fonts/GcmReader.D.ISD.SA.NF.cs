@@ -220,7 +220,7 @@ namespace App.Fonts
 				{
 					// Check if it is a full ellipse
 					newEllipticalArc.SweepAngle = (float)(2 * System.Math.PI);
-					newEllipticalArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.AngleArrowAfterToFlip);
+					newEllipticalArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Ellipse);
 				}
 			}
 

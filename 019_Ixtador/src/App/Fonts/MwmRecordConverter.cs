@@ -210,7 +210,7 @@ namespace App.Fonts
             this.graphicObjectList.Add(new GraphicObject());
 
             this.tempPolygon = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-            this.tempPolygon.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.RectangleManipulator);
+            this.tempPolygon.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Rectangle);
         }
         #endregion
 
@@ -562,7 +562,7 @@ namespace App.Fonts
             IxtadorShape lastShape = wmfDocument.LayerList[0].ShapeList[shapeCount - 1];
             lastShape.Thickness = currentPenWidth;
             lastShape.Color = currentPenColor;
-            lastShape.ShapeFlag = lastShape.ShapeFlag & ~IxtadorShapeFlags.VisibleState;
+            lastShape.ShapeFlag = lastShape.ShapeFlag & ~IxtadorShapeFlags.None;
             if (lastShape.ShapeType == IxtadorShapeType.Group)
             {
                 IxtadorGroup groupShape = (IxtadorGroup)lastShape;
@@ -579,7 +579,7 @@ namespace App.Fonts
             IxtadorShape lastShape = wmfDocument.LayerList[0].ShapeList[shapeCount - 1];
             lastShape.Thickness = currentPenWidth;
             lastShape.Color = currentPenColor;
-            lastShape.ShapeFlag = lastShape.ShapeFlag & ~IxtadorShapeFlags.VisibleState;
+            lastShape.ShapeFlag = lastShape.ShapeFlag & ~IxtadorShapeFlags.None;
             if (lastShape.ShapeType == IxtadorShapeType.Group)
             {
                 IxtadorGroup groupShape = (IxtadorGroup)lastShape;
@@ -594,7 +594,7 @@ namespace App.Fonts
         {
             int shapeCount = wmfDocument.LayerList[0].ShapeList.Count;
             IxtadorShape lastShape = wmfDocument.LayerList[0].ShapeList[shapeCount - 1];
-            lastShape.ShapeFlag = lastShape.ShapeFlag & ~IxtadorShapeFlags.VisibleState;
+            lastShape.ShapeFlag = lastShape.ShapeFlag & ~IxtadorShapeFlags.None;
             lastShape.Thickness = 0;
             lastShape.Color = Color.Black.ToArgb();
             if (lastShape.ShapeType == IxtadorShapeType.Group)
@@ -895,7 +895,7 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (createdShape.StartPoint.EqualXY(createdShape.EndPoint) == false)
@@ -959,7 +959,7 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             createdShape = (IxtadorLine)TransformMetafileShape(createdShape);
@@ -984,7 +984,7 @@ namespace App.Fonts
             
             IxtadorEllipticalArc createdShape = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
 
-            createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArcManipulator);
+            createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 
             arcEllipseLeftInPixel = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
             arcEllipseTopInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
@@ -997,7 +997,7 @@ namespace App.Fonts
 
             if ((arcEllipseRightInPixel - arcEllipseLeftInPixel) == Math.Abs(arcEllipseBottomInPixel - arcEllipseTopInPixel))
             {
-                createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArcManipulator);
+                createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 createdShape.CenterPoint.X = (arcEllipseRightInPixel + arcEllipseLeftInPixel) / 2;
                 createdShape.CenterPoint.Y = (arcEllipseBottomInPixel + arcEllipseTopInPixel) / 2;
                 createdShape.MajorLength = Math.Abs(arcEllipseRightInPixel - createdShape.CenterPoint.X);
@@ -1038,13 +1038,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -1071,7 +1071,7 @@ namespace App.Fonts
             float angle;
             if ((arcEllipseRightInPixel - arcEllipseLeftInPixel) == Math.Abs(arcEllipseBottomInPixel - arcEllipseTopInPixel))
             {
-                createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArcManipulator);
+                createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 createdShape.CenterPoint.X = (arcEllipseRightInPixel + arcEllipseLeftInPixel) / 2;
                 createdShape.CenterPoint.Y = (arcEllipseBottomInPixel + arcEllipseTopInPixel) / 2;
                 createdShape.MajorLength = Math.Abs(arcEllipseRightInPixel - createdShape.CenterPoint.X);
@@ -1116,7 +1116,7 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             createdShape = (IxtadorEllipticalArc)TransformMetafileShape(createdShape);
@@ -1138,7 +1138,7 @@ namespace App.Fonts
 
             if ((ellipseRightInPixel - ellipseLeftInPixel) == (ellipseTopInPixel - ellipseBottomInPixel))
             {
-                createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircleManipulator);
+                createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                 createdShape.CenterPoint.X = (ellipseRightInPixel + ellipseLeftInPixel) / 2;
                 createdShape.CenterPoint.Y = (ellipseBottomInPixel + ellipseTopInPixel) / 2;
                 createdShape.MajorLength = Math.Abs(createdShape.CenterPoint.X - ellipseLeftInPixel);
@@ -1149,7 +1149,7 @@ namespace App.Fonts
             }
             else
             {
-                createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipseLikeEllipticalArcManipulator);
+                createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 createdShape.CenterPoint.X = (ellipseRightInPixel + ellipseLeftInPixel) / 2;
                 createdShape.CenterPoint.Y = (ellipseBottomInPixel + ellipseTopInPixel) / 2;
                 createdShape.AxisAngle = 0;
@@ -1173,13 +1173,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -1212,13 +1212,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -1259,13 +1259,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -1289,7 +1289,7 @@ namespace App.Fonts
             
             if (segmentsCount != 0)
             {
-                createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.Bezier);
+                createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
                 for (int i = 20; i < (numberOfPoints * 8) + 20; i += 8)
                 {
                     vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 4);
@@ -1325,7 +1325,7 @@ namespace App.Fonts
 
                 if (isInvisiblePen)
                 {
-                    createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                    createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 }
 
                 createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
@@ -1334,7 +1334,7 @@ namespace App.Fonts
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -1361,7 +1361,7 @@ namespace App.Fonts
             
             if (segmentsCount != 0)
             {
-                createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.Bezier);
+                createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 
                 createdShape.ControlPoints.Add(new IxtadorPoint(currentPointForDrawing.X, currentPointForDrawing.Y));
                 createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
@@ -1400,7 +1400,7 @@ namespace App.Fonts
 
                 if (isInvisiblePen)
                 {
-                    createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                    createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 }
 
                 createdShape = (IxtadorBezierPath)TransformMetafileShape(createdShape);
@@ -1427,7 +1427,7 @@ namespace App.Fonts
 
             if (segmentsCount != 0)
             {
-                createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.Bezier);
+                createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
                 for (int i = 20; i < (numberOfPoints * 4) + 20; i += 4)
                 {
                     vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 2);
@@ -1463,7 +1463,7 @@ namespace App.Fonts
 
                 if (isInvisiblePen)
                 {
-                    createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                    createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 }
 
                 createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
@@ -1472,7 +1472,7 @@ namespace App.Fonts
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -1499,7 +1499,7 @@ namespace App.Fonts
             {
                 segmentsCount = numberOfPoints / 3;
 
-                createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.Bezier);
+                createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 
                 createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
                 createdShape.ControlPoints.Add(new IxtadorPoint(currentPointForDrawing.X, currentPointForDrawing.Y));
@@ -1537,7 +1537,7 @@ namespace App.Fonts
 
                 if (isInvisiblePen)
                 {
-                    createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                    createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 }
 
                 createdShape = (IxtadorBezierPath)TransformMetafileShape(createdShape);
@@ -1572,13 +1572,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -1610,13 +1610,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -1644,13 +1644,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -1684,7 +1684,7 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             createdShape = (IxtadorPolyline)TransformMetafileShape(createdShape);
@@ -1714,13 +1714,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -1755,7 +1755,7 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             createdShape = (IxtadorPolyline)TransformMetafileShape(createdShape);
@@ -1808,7 +1808,7 @@ namespace App.Fonts
                 {
                     if (isInvisiblePen)
                     {
-                        createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                        createdShape.ShapeFlag = IxtadorShapeFlags.None;
                     }
 
                     return createdShape;
@@ -1817,14 +1817,14 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                groupedShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                groupedShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 SetThicknessOfShape(groupedShape, 0);
                 SetColorOfShape(groupedShape, Color.Black.ToArgb());
-                groupedShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                groupedShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(groupedShape);
                 return null;
             }
@@ -1871,7 +1871,7 @@ namespace App.Fonts
                 {
                     if (isInvisiblePen)
                     {
-                        createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                        createdShape.ShapeFlag = IxtadorShapeFlags.None;
                     }
 
                     return createdShape;
@@ -1880,13 +1880,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                groupedShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                groupedShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 SetThicknessOfShape(groupedShape, 0);
-                groupedShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                groupedShape.ShapeFlag = IxtadorShapeFlags.None;
                 SetColorOfShape(groupedShape, Color.Black.ToArgb());
                 shapeListUsedForTransferring.Add(groupedShape);
                 return null;
@@ -1933,7 +1933,7 @@ namespace App.Fonts
                 {
                     if (isInvisiblePen)
                     {
-                        createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                        createdShape.ShapeFlag = IxtadorShapeFlags.None;
                     }
 
                     return createdShape;
@@ -1942,13 +1942,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                groupedShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                groupedShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 SetThicknessOfShape(groupedShape, 0);
-                groupedShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                groupedShape.ShapeFlag = IxtadorShapeFlags.None;
                 SetColorOfShape(groupedShape, Color.Black.ToArgb());
                 shapeListUsedForTransferring.Add(groupedShape);
                 return null;
@@ -1994,7 +1994,7 @@ namespace App.Fonts
                 {
                     if (isInvisiblePen)
                     {
-                        createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                        createdShape.ShapeFlag = IxtadorShapeFlags.None;
                     }
 
                     return createdShape;
@@ -2003,13 +2003,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                groupedShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                groupedShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 SetThicknessOfShape(groupedShape, 0);
-                groupedShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                groupedShape.ShapeFlag = IxtadorShapeFlags.None;
                 SetColorOfShape(groupedShape, Color.Black.ToArgb());
                 shapeListUsedForTransferring.Add(groupedShape);
                 return null;
@@ -2026,7 +2026,7 @@ namespace App.Fonts
             float y1 = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
             float x2 = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
             float y2 = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4));
-            createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.RectangleManipulator);
+            createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Rectangle);
             createdShape.Vertices.Add(new IxtadorPoint(x1,y1));
             createdShape.Vertices.Add(new IxtadorPoint(x2,y1));
             createdShape.Vertices.Add(new IxtadorPoint(x2,y2));
@@ -2036,13 +2036,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 createdShape.Thickness = 0;
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdShape);
                 return null;
             }
@@ -2134,13 +2134,13 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdPath.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdPath.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             if (isInitialSet)
             {
                 createdPath.Thickness = 0;
-                createdPath.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdPath.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(createdPath);
                 return null;
             }
@@ -2688,7 +2688,7 @@ namespace App.Fonts
 
                         ShapeExplodeResult explodedShapes = ShapeExploder.ExplodeShapes(
                             createdShape,
-                            ExplodeOption.TextExplodeToGroupOfPolylines,
+                            ExplodeOption.DotsAndPolylines,
                             true,
                             minimumSegmentSizeToExplodeShape);
 
@@ -2752,7 +2752,7 @@ namespace App.Fonts
                         createdShape.Thickness = 0;
                     }
 
-                    createdShape.ShapeFlag = createdShape.ShapeFlag & ~IxtadorShapeFlags.VisibleState;   // clear the VisibleState
+                    createdShape.ShapeFlag = createdShape.ShapeFlag & ~IxtadorShapeFlags.None;   // clear the VisibleState
                     createdShape.Color = Color.Black.ToArgb();
                     if (createdShape.ShapeType == IxtadorShapeType.Group)
                     {
@@ -2801,7 +2801,7 @@ namespace App.Fonts
                     polylineSegments = (IxtadorPolyline)shapeToTransfer;
                     TransformApparentSegments(polylineSegments.Vertices);
                     break;
-                case IxtadorShapeType.Bezier:
+                case IxtadorShapeType.BezierPath:
                     bezierSegments = (IxtadorBezierPath)shapeToTransfer;
                     TransformApparentSegments(bezierSegments.ControlPoints);
                     break;
@@ -2837,7 +2837,7 @@ namespace App.Fonts
         private IxtadorEllipticalArc CreateCircularArc(IxtadorPoint midPoint, float radiusWidth, float radiusHeight, float startingPoint, float endingPoint)
         {
             IxtadorEllipticalArc createdShape = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
-            createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArcGeneralManipulator);
+            createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
             createdShape.CenterPoint.X = midPoint.X;
             createdShape.CenterPoint.Y = midPoint.Y;
             createdShape.AxisAngle = 0;
@@ -2848,7 +2848,7 @@ namespace App.Fonts
 
             if (isInvisiblePen)
             {
-                createdShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                createdShape.ShapeFlag = IxtadorShapeFlags.None;
             }
 
             return createdShape;
@@ -2926,7 +2926,7 @@ namespace App.Fonts
                         if (combinedArcShapes.SweepAngle >= 2 * PI)
                         {
                             combinedArcShapes.SweepAngle = 2 * PI;
-                            combinedArcShapes.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircleManipulator);
+                            combinedArcShapes.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                         }
                         combinedShapes.Add(combinedArcShapes);
                     break;
@@ -2942,10 +2942,10 @@ namespace App.Fonts
                         }
                         combinedShapes.Add(newLine);
                         break;
-                    case IxtadorShapeType.Bezier:
+                    case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath newBezierShape = (IxtadorBezierPath)shapeListForCombining[currentShapeIndex++];
                         IxtadorBezierPath combinedBezierShapes = (IxtadorBezierPath)newBezierShape.Clone();
-                        while (currentShapeIndex < shapeListForCombining.Count && shapeListForCombining[currentShapeIndex].ShapeType == IxtadorShapeType.Bezier)
+                        while (currentShapeIndex < shapeListForCombining.Count && shapeListForCombining[currentShapeIndex].ShapeType == IxtadorShapeType.BezierPath)
                         {
                             newBezierShape = (IxtadorBezierPath)shapeListForCombining[currentShapeIndex++];
                             if (newBezierShape != null)
@@ -2998,7 +2998,7 @@ namespace App.Fonts
                 if (this.isInitialSet)
                 {
                     combinedShapes[0].Thickness = 0;
-                    combinedShapes[0].ShapeFlag = IxtadorShapeFlags.VisibleState;
+                    combinedShapes[0].ShapeFlag = IxtadorShapeFlags.None;
                     shapeListUsedForTransferring.Add(combinedShapes[0]);
                     return;
                 }
@@ -3021,7 +3021,7 @@ namespace App.Fonts
                             if (this.isInitialSet)
                             {
                                 combinedShape.Thickness = 0;
-                                combinedShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                                combinedShape.ShapeFlag = IxtadorShapeFlags.None;
                                 shapeListUsedForTransferring.Add(combinedShape);
                                 return;
                             }
@@ -3062,11 +3062,11 @@ namespace App.Fonts
                         IxtadorEllipticalArc createdArcShape = (IxtadorEllipticalArc)combinedShapes[counter];
                         combinedShape.SubpathList.Add(new EllipticalArcSubpath(createdArcShape));
                         break;
-                    case IxtadorShapeType.Bezier:
+                    case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath createdBezierShape = (IxtadorBezierPath)combinedShapes[counter];
                         for(int i = 0; i < createdBezierShape.ControlPoints.Count - 1; i += 3)
                         {
-                            IxtadorBezierPath savedBezier = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.Bezier);
+                            IxtadorBezierPath savedBezier = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
                             savedBezier.ControlPoints.Add(createdBezierShape.ControlPoints[i]);
                             savedBezier.ControlPoints.Add(createdBezierShape.ControlPoints[i + 1]);
                             savedBezier.ControlPoints.Add(createdBezierShape.ControlPoints[i + 2]);
@@ -3093,7 +3093,7 @@ namespace App.Fonts
                     startPoint.Y = (float)(createdEllipticalArc.CenterPoint.Y + createdEllipticalArc.MajorLength * System.Math.Sin(createdEllipticalArc.StartAngle));
                     combinedShape.StartPointOfPath = startPoint;
                     break;
-                case IxtadorShapeType.Bezier:
+                case IxtadorShapeType.BezierPath:
                     IxtadorBezierPath createdBezierArc = (IxtadorBezierPath)combinedShapes[0];
                     combinedShape.StartPointOfPath = createdBezierArc.ControlPoints[0].Clone();
                     break;
@@ -3115,7 +3115,7 @@ namespace App.Fonts
             if (this.isInitialSet)
             {
                 combinedShape.Thickness = 0;
-                combinedShape.ShapeFlag = IxtadorShapeFlags.VisibleState;
+                combinedShape.ShapeFlag = IxtadorShapeFlags.None;
                 shapeListUsedForTransferring.Add(combinedShape);
                 return;
             }
@@ -3354,7 +3354,7 @@ namespace App.Fonts
                 }
                 else
                 {
-                    insideShape.ShapeFlag = insideShape.ShapeFlag & ~IxtadorShapeFlags.VisibleState;
+                    insideShape.ShapeFlag = insideShape.ShapeFlag & ~IxtadorShapeFlags.None;
                 }
             }
         }

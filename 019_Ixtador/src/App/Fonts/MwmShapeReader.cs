@@ -210,7 +210,7 @@ namespace App.Fonts
                         // then gives the shape a black color in place of the pen color.
                         if (this.mvarFilledPolygon)
                         {
-                            aGraphicObject1.ShapeFlag &= ~(IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke);
+                            aGraphicObject1.ShapeFlag &= ~(IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                             if (this.mvarIsFileFrame)
                             {
                                 aGraphicObject1.Color = Color.Black.ToArgb();
@@ -558,7 +558,7 @@ namespace App.Fonts
             aObject.Thickness = this.mvarPenWidth;
             if (this.mvarIsFileFrame)
             {
-                aObject.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aObject.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aLine;
         }
@@ -588,7 +588,7 @@ namespace App.Fonts
             aObject.Thickness = this.mvarPenWidth;
             if (this.mvarIsFileFrame)
             {
-                aObject.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aObject.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aPolyLine;
         }
@@ -619,7 +619,7 @@ namespace App.Fonts
             aObject.Thickness = this.mvarPenWidth;
             if (this.mvarIsFileFrame)
             {
-                aObject.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aObject.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aPoly;
         }
@@ -700,7 +700,7 @@ namespace App.Fonts
             aPath.Thickness = this.mvarPenWidth;
             if (this.mvarIsFileFrame)
             {
-                aPath.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aPath.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aPath;
         }
@@ -727,7 +727,7 @@ namespace App.Fonts
             aObject.Thickness = this.mvarPenWidth;
             if (this.mvarIsFileFrame)
             {
-                aObject.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aObject.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aPolyLine;
         }
@@ -774,14 +774,14 @@ namespace App.Fonts
                 {
                     if (this.mvarIsFileFrame)
                     {
-                        aTempPolyLine.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                        aTempPolyLine.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
                     }
                     return aTempPolyLine;
                 }
             }            
             if (this.mvarIsFileFrame && aGroup != null)
             {
-                aGroup.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aGroup.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aGroup;
         }
@@ -869,7 +869,7 @@ namespace App.Fonts
             aObject.Thickness = this.mvarPenWidth;
             if (this.mvarIsFileFrame)
             {
-                aObject.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aObject.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aArc;
         }
@@ -889,7 +889,7 @@ namespace App.Fonts
             aLeft = ConvertByteValueToInt(src, 8, 2);
             if (aRight - aLeft == Math.Abs(aBottom - aTop))        // Then this is a circle
             {                
-                aArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipseFromAxis);
+                aArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
                 aArc.CenterPoint.X = (aRight + aLeft) / 2;
                 aArc.CenterPoint.Y = (aTop + aBottom) / 2;
                 aArc.MajorLength = Math.Abs(aArc.CenterPoint.X - aLeft);
@@ -900,7 +900,7 @@ namespace App.Fonts
             }
             else  // Then this is an ellipse.
             {
-                aArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.FullEllipse);
+                aArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
                 aArc.CenterPoint.X = (aRight + aLeft) / 2;
                 aArc.CenterPoint.Y = (aTop + aBottom) / 2;
                 aArc.AxisAngle = 0;
@@ -923,7 +923,7 @@ namespace App.Fonts
             aObject.Thickness = this.mvarPenWidth;
             if (this.mvarIsFileFrame)
             {
-                aObject.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aObject.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aArc;
         }
@@ -963,7 +963,7 @@ namespace App.Fonts
             aPath.Thickness = this.mvarPenWidth;
             if (this.mvarIsFileFrame)
             {
-                aPath.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aPath.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aPath;
         }
@@ -995,7 +995,7 @@ namespace App.Fonts
             aPath.Thickness = this.mvarPenWidth;
             if (this.mvarIsFileFrame)
             {
-                aPath.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aPath.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aPath;
         }
@@ -1113,7 +1113,7 @@ namespace App.Fonts
             anAscent = (float)aCharLineGapInfo[0].Ascent / TextNativeMethods.IntegerScale * 1;
             aDecent = (float)aCharLineGapInfo[0].Decent / TextNativeMethods.IntegerScale * -1;
             anEllipseWidth = anAscent;
-            aText.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.ExtTextOutAndRectangle);            
+            aText.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Text);            
             aText.TextAngle = (float)this.mvarFontDetails.Escapement;            
             // TextOut keeps its y and x in the last 4 bytes of the record, after the string. The
             // characters start at offset 4.
@@ -1179,7 +1179,7 @@ namespace App.Fonts
             aDecent = (float)aCharLineGapInfo[0].Decent / TextNativeMethods.IntegerScale * -1;
             anEllipseWidth = anAscent;
 
-            aText.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.ExtTextOutAndRectangle);
+            aText.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Text);
             aText.TextAngle = (float)this.mvarFontDetails.Escapement;
             aPoint.X = ConvertByteValueToInt(src, 4, 2);
             aPoint.Y = this.YCoordinate(ConvertByteValueToInt(src, 2, 2)) + anEllipseWidth;
@@ -1776,7 +1776,7 @@ namespace App.Fonts
             aObject.Thickness = this.mvarPenWidth;
             if (this.mvarIsFileFrame)
             {
-                aObject.ShapeFlag = IxtadorShapeFlags.AppliedStroke | IxtadorShapeFlags.DisplayStroke;
+                aObject.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
             return aEllipticalArc;
         }

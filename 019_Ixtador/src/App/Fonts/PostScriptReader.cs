@@ -1293,13 +1293,13 @@ namespace App.Fonts
             int flag = Convert.ToInt32(tokens[0], CultureInfo.InvariantCulture.NumberFormat); // Layer表示
             if (flag == 0)
             {
-                layer.LayerFlag |= IxtadorLayerFlags.NonVisible;
+                layer.LayerFlag |= IxtadorLayerFlags.Hidden;
             }
 
             flag = Convert.ToInt32(tokens[2], CultureInfo.InvariantCulture.NumberFormat); // Layer印刷
             if (flag == 0)
             {
-                layer.LayerFlag |= IxtadorLayerFlags.NonPrintable;
+                layer.LayerFlag |= IxtadorLayerFlags.NotMarkable;
             }
         }
 
@@ -1412,7 +1412,7 @@ namespace App.Fonts
 
             if (invisible)
             {
-                path.ShapeFlag = IxtadorShapeFlags.NonVisible | IxtadorShapeFlags.NoFill;
+                path.ShapeFlag = IxtadorShapeFlags.Hidden | IxtadorShapeFlags.Hidden;
             }
         }
 
@@ -1447,7 +1447,7 @@ namespace App.Fonts
                 group = CreateGroup(paths);
                 if (invisible)
                 {
-                    group.ShapeFlag = IxtadorShapeFlags.NonVisible;
+                    group.ShapeFlag = IxtadorShapeFlags.Hidden;
                 }
                 layer.ShapeList.Add(group);
 
@@ -1655,7 +1655,7 @@ namespace App.Fonts
             float width = 0f;
             float[] metrics = new float[12];
             IntPtr data = IntPtr.Zero;
-            TtfReturnType format = TtfReturnType.GetOutlinesFormat;
+            TtfReturnType format = TtfReturnType.OutlineOnly;
 
             IntPtr handle = TextNativeMethods.CreateAndInitializeTextHandle();
             TextNativeMethods.FinishText(handle);

@@ -469,7 +469,7 @@ namespace App.Fonts
             float spaceWidth = 0.0f;
             float[] metrix = new float[12];
             IntPtr buffer = IntPtr.Zero;
-            TtfReturnType returnType = TtfReturnType.Unhandled;
+            TtfReturnType returnType = TtfReturnType.OutlineOnly;
             // The native handle is finished and given defaults before the face is set. Its outline
             // buffer is deleted and the handle released before returning, so no native memory
             // outlives the call.
@@ -2639,7 +2639,7 @@ namespace App.Fonts
             if (isUnfilled == true)
             {
                 // Unfilled paths are both hidden and unfilled.
-                path.ShapeFlag = IxtadorShapeFlags.HiddenShape | IxtadorShapeFlags.UnfilledShape;
+                path.ShapeFlag = IxtadorShapeFlags.Hidden | IxtadorShapeFlags.Hidden;
             }
         }
 
@@ -2679,7 +2679,7 @@ namespace App.Fonts
                 compositeShape = CreateCompositeShape(pathList);
                 if (unsupportedShapeFlag)
                 {
-                    compositeShape.ShapeFlag = IxtadorShapeFlags.HiddenShape;
+                    compositeShape.ShapeFlag = IxtadorShapeFlags.Hidden;
                 }
 
                 this.AddShapeToLayer(compositeShape, layer);

@@ -301,7 +301,7 @@ namespace App.Fonts
                     bPath.ControlPoints.Insert(2, p2);
                 }
 
-                ShapeExplodeResult res = ShapeExploder.ExplodeShapes(s, ExplodeOption.Polylines, true, 0.05f);
+                ShapeExplodeResult res = ShapeExploder.ExplodeShapes(s, ExplodeOption.DotsAndPolylines, true, 0.05f);
 
                 foreach (IxtadorShape explodedSp in res.ResultShapes)
                 {

@@ -110,7 +110,7 @@ namespace App.Fonts
             // Get the ttf data. 
             //
             IntPtr ttfData = IntPtr.Zero;
-            TtfReturnType resultType = TtfReturnType.Polylines;
+            TtfReturnType resultType = TtfReturnType.OutlineOnly;
             int len = TextNativeMethods.GetOutLines(this.textHandle, -1, resultType,
                 ref ttfData, transMatrix);
 

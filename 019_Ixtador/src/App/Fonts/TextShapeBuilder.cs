@@ -40,7 +40,7 @@ namespace App.Fonts
                     IntPtr pdwOutLines = IntPtr.Zero;
                     int hr = 0;
 
-                    TtfReturnType returnType = TtfReturnType.MatrixXYEdgesList;
+                    TtfReturnType returnType = TtfReturnType.OutlineOnly;
 
                     int nPoints = 0;
                     float[] ttfOutLines = null;
@@ -97,7 +97,7 @@ namespace App.Fonts
                     hr = TextNativeMethods.AppendCharacters(hText, text.Text);
 
                     // Get Point Lists data from Text Hold.
-                    returnType = TtfReturnType.MatrixXYEdgesList;
+                    returnType = TtfReturnType.OutlineOnly;
 
                     // The native call fills boundary in native units; RestoreTextBoundary below
                     // rescales it to the item size.
@@ -372,7 +372,7 @@ namespace App.Fonts
             Matrix m = null;
             int hr = 0;
 
-            TtfReturnType returnType = TtfReturnType.XYEdgesList;
+            TtfReturnType returnType = TtfReturnType.OutlineOnly;
             List<IxtadorShape> cShapes = null;
 
             #endregion

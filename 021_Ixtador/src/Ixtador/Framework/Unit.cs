@@ -10,10 +10,38 @@ namespace Ixtador.Framework
 	public class Unit
 	{
 		private UnitType unitType;
+		private float unitsPerInch = 1f;
+		private string unitName;
 
 		public Unit(UnitType unitType)
 		{
 			this.unitType = unitType;
+			this.unitName = unitType.ToString();
+			// A point is 1/72 inch; a pixel is 1/90 inch, as the SVG reader counts it.
+			if (unitType == UnitType.Point)
+			{
+				this.unitsPerInch = 72f;
+			}
+			else if (unitType == UnitType.Pixel)
+			{
+				this.unitsPerInch = 90f;
+			}
+		}
+
+		/// <summary>
+		/// A unit with its own size: how many of it make one inch (used by the types that have no
+		/// fixed size, such as Custom or Point), and its display name.
+		/// </summary>
+		public Unit(UnitType unitType, float unitsPerInch, string unitName)
+		{
+			this.unitType = unitType;
+			this.unitsPerInch = unitsPerInch;
+			this.unitName = unitName;
+		}
+
+		public string UnitName
+		{
+			get { return unitName; }
 		}
 
 		public static Unit Inches
@@ -45,8 +73,13 @@ namespace Ixtador.Framework
 						return 25.4f;
 					case UnitType.Centimeter:
 						return 2.54f;
+					case UnitType.Micrometer:
+						return 25400f;
+					case UnitType.Hundred:
+						// hundredths of a millimetre
+						return 2540f;
 					default:
-						return 1f;
+						return unitsPerInch;
 				}
 			}
 		}

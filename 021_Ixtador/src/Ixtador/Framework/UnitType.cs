@@ -8,5 +8,14 @@ namespace Ixtador.Framework
 		Inch,
 		Millimeter,
 		Centimeter,
+		Point,
+		Pixel,
+		Micrometer,
+		Hundred,
+		Custom,
+		Metric,
+		USStandard,
+		Linear,
+		Unitless,
 	}
 }

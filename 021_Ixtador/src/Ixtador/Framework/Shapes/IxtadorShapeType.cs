@@ -31,6 +31,9 @@ namespace Ixtador.Framework.Shapes
 		Delay,
 		WaitForIO,
 		WritePort,
-		DashLine
+		DashLine,
+		ClipRgn,
+		DynamicTag,
+		StateTag
 	}
 }

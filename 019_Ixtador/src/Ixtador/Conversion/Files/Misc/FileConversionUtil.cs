@@ -582,7 +582,7 @@ namespace Ixtador.Conversion.Files.Misc
                 {
                     if (hatchPatterns.Count > 0)
                     {
-                        var hatch = (IxtadorHatch)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorHatchType);
+                        var hatch = (IxtadorHatch)ShapeFactory.CreateShape(IxtadorShapeType.Hatch);
                         var boundaryShape = new List<IxtadorShape>();
                         boundaryShape.Add(textGroup);
                         hatch.AddBoundaryShapes(boundaryShape);
@@ -640,7 +640,7 @@ namespace Ixtador.Conversion.Files.Misc
             int controlPointsCount = controlPoints.Count;
 
             IxtadorBezierPath bezierPath =
-                (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorBezierPathType);
+                (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 
             // With fewer than four control points the result is always a single cubic segment of
             // four points. With zero control points all four entries stay null, and null is added
@@ -873,7 +873,7 @@ namespace Ixtador.Conversion.Files.Misc
         {
             List<Ixtador3DFace> ixtador3dfaces = new List<Ixtador3DFace>();
             Ixtador3DFace ixtador3DFace =
-                (Ixtador3DFace)ShapeFactory.CreateShape(IxtadorShapeType.Ixtador3DFaceType);
+                (Ixtador3DFace)ShapeFactory.CreateShape(IxtadorShapeType.ThreeDFace);
             IxtadorPoint unique1;
             IxtadorPoint unique2;
             IxtadorPoint insectPoint;
@@ -973,7 +973,7 @@ namespace Ixtador.Conversion.Files.Misc
                                 ixtador3DFace.SecondCornerPoint = insectPoint.Clone();
                                 ixtador3DFace.ThirdCornerPoint = checkedList[3];
                                 ixtador3dfaces.Add(ixtador3DFace);
-                                ixtador3DFace = (Ixtador3DFace)ShapeFactory.CreateShape(IxtadorShapeType.Ixtador3DFaceType);
+                                ixtador3DFace = (Ixtador3DFace)ShapeFactory.CreateShape(IxtadorShapeType.ThreeDFace);
                                 ixtador3DFace.FirstCornerPoint = insectPoint.Clone();
                                 ixtador3DFace.SecondCornerPoint = checkedList[1];
                                 ixtador3DFace.ThirdCornerPoint = checkedList[2];
@@ -989,7 +989,7 @@ namespace Ixtador.Conversion.Files.Misc
                                     ixtador3DFace.SecondCornerPoint = checkedList[1];
                                     ixtador3DFace.ThirdCornerPoint = insectPoint.Clone();
                                     ixtador3dfaces.Add(ixtador3DFace);
-                                    ixtador3DFace = (Ixtador3DFace)ShapeFactory.CreateShape(IxtadorShapeType.Ixtador3DFaceType);
+                                    ixtador3DFace = (Ixtador3DFace)ShapeFactory.CreateShape(IxtadorShapeType.ThreeDFace);
                                     ixtador3DFace.FirstCornerPoint = insectPoint.Clone();
                                     ixtador3DFace.SecondCornerPoint = checkedList[2];
                                     ixtador3DFace.ThirdCornerPoint = checkedList[3];
@@ -1001,7 +1001,7 @@ namespace Ixtador.Conversion.Files.Misc
                                     ixtador3DFace.SecondCornerPoint = checkedList[1];
                                     ixtador3DFace.ThirdCornerPoint = checkedList[2];
                                     ixtador3dfaces.Add(ixtador3DFace);
-                                    ixtador3DFace = (Ixtador3DFace)ShapeFactory.CreateShape(IxtadorShapeType.Ixtador3DFaceType);
+                                    ixtador3DFace = (Ixtador3DFace)ShapeFactory.CreateShape(IxtadorShapeType.ThreeDFace);
                                     ixtador3DFace.FirstCornerPoint = checkedList[0].Clone();
                                     ixtador3DFace.SecondCornerPoint = checkedList[2].Clone();
                                     ixtador3DFace.ThirdCornerPoint = checkedList[3];
@@ -1091,7 +1091,7 @@ namespace Ixtador.Conversion.Files.Misc
         /// </summary>
         public static void ProcessMirroring(IxtadorShape shapeToMirror)
         {
-            IxtadorLine mirrorLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorLineType);
+            IxtadorLine mirrorLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             mirrorLine.StartPoint = new IxtadorPoint(0.0f, 0.0f);
             mirrorLine.EndPoint = new IxtadorPoint(0.0f, 1.0f);
             float traslationOffset;

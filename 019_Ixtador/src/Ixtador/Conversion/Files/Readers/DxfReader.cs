@@ -512,7 +512,7 @@ namespace Ixtador.Conversion.Files.Readers
                         layer.Color = iColor;
                         if (iColor < 0)
                         {
-                            layer.LayerFlag = IxtadorLayerFlags.LayerFrozen | IxtadorLayerFlags.LayerNotVisible;
+                            layer.LayerFlag = IxtadorLayerFlags.Locked | IxtadorLayerFlags.Hidden;
                         }
                     }
                 }
@@ -523,7 +523,7 @@ namespace Ixtador.Conversion.Files.Readers
                     {
                         if ((iFlag == 1) || (iFlag == 2))
                         {
-                            layer.LayerFlag = IxtadorLayerFlags.LayerFrozen | IxtadorLayerFlags.LayerNotVisible;
+                            layer.LayerFlag = IxtadorLayerFlags.Locked | IxtadorLayerFlags.Hidden;
                         }
                     }
                 }
@@ -970,7 +970,7 @@ namespace Ixtador.Conversion.Files.Readers
                 {
                     if (ixtadorLayer.LayerName == entity.LayerName)
                     {
-                        if (ixtadorLayer.LayerFlag == IxtadorLayerFlags.LayerFrozen)
+                        if (ixtadorLayer.LayerFlag == IxtadorLayerFlags.Locked)
                         {
                             entity.Frozen = true;
                         }
@@ -2627,7 +2627,7 @@ namespace Ixtador.Conversion.Files.Readers
             {
                 if (dxfentity.Frozen)
                 {
-                    shape.ShapeFlag = IxtadorShapeFlags.DoNotVisible;
+                    shape.ShapeFlag = IxtadorShapeFlags.Hidden;
                 }
 
                 shape.Color = dxfentity.Color;
@@ -3176,7 +3176,7 @@ namespace Ixtador.Conversion.Files.Readers
             {
                 if (frozen)
                 {
-                    shape.ShapeFlag = IxtadorShapeFlags.DoNotVisible | IxtadorShapeFlags.Frozen;
+                    shape.ShapeFlag = IxtadorShapeFlags.Hidden | IxtadorShapeFlags.Locked;
                 }
 
                 layer.ShapeList.Add(shape);

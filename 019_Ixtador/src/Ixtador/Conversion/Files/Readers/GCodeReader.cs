@@ -563,7 +563,7 @@ namespace Ixtador.Conversion.Files.Readers
                 {
                     sweepAngle = PI2;
                     endAngle = 0;
-                    gmut = IxtadorManipulatorType.Arc;
+                    gmut = IxtadorManipulatorType.Circle;
                 }
 
                 IxtadorEllipticalArc arcShape1 = EllipticalArcMaker(gmut, (float)startAngle, (float)sweepAngle, (float)arcCenterPointX, (float)arcCenterPointY, (float)actualRadius, 0);
@@ -573,7 +573,7 @@ namespace Ixtador.Conversion.Files.Readers
             {
                 // When the end point equals the current position, the R form gives a full circle
                 // around the derived centre.
-                gmut = IxtadorManipulatorType.Arc;
+                gmut = IxtadorManipulatorType.Circle;
 
                 IxtadorEllipticalArc arcShape1 = EllipticalArcMaker(gmut, 0, (float)PI2, (float)arcCenterPointX, (float)arcCenterPointY, (float)actualRadius, 0);
                 DocumentOfShapes.LayerList[0].ShapeList.Add(arcShape1);
@@ -628,7 +628,7 @@ namespace Ixtador.Conversion.Files.Readers
                 if ((sweepAngle * sweepAngle) < SquaredThreshold)
                 {
                     sweepAngle = PI2;
-                    gmut = IxtadorManipulatorType.Arc;
+                    gmut = IxtadorManipulatorType.Circle;
                 }
 
                 arcShape1 = EllipticalArcMaker(gmut, (float)startAngle, (float)sweepAngle, (float)centerX, (float)centerY, actualRadius, 0);
@@ -638,7 +638,7 @@ namespace Ixtador.Conversion.Files.Readers
                 // For a full circle, the radius is the distance from the centre to the end point.
                 // The check for a start and end radius mismatch is still made above.
                 actualRadius = (float)Math.Sqrt(((centerX - fEndX) * (centerX - fEndX)) + ((centerY - fEndY) * (centerY - fEndY)));
-                gmut = IxtadorManipulatorType.Arc;
+                gmut = IxtadorManipulatorType.Circle;
 
                 arcShape1 = EllipticalArcMaker(gmut, 0, (float)PI2, (float)centerX, (float)centerY, actualRadius, 0);
             }
@@ -1062,13 +1062,13 @@ namespace Ixtador.Conversion.Files.Readers
                             {
                                 // These entries set the document units straight away, while the
                                 // header unit line only sets the file information.
-                                this.DocumentOfShapes.Units = new Unit(UnitType.Mm);
+                                this.DocumentOfShapes.Units = new Unit(UnitType.Millimeter);
                                 break;
                             }
 
                         case 15:
                             {
-                                this.DocumentOfShapes.Units = new Unit(UnitType.Inches);
+                                this.DocumentOfShapes.Units = new Unit(UnitType.Inch);
                                 break;
                             }
 
@@ -1125,7 +1125,7 @@ namespace Ixtador.Conversion.Files.Readers
 
             if (met == StringTable.A(6557))
             {
-                return new Unit(UnitType.Micro);
+                return new Unit(UnitType.Micrometer);
             }
 
             if (met == StringTable.A(6580))
@@ -1135,10 +1135,10 @@ namespace Ixtador.Conversion.Files.Readers
 
             if (met == StringTable.A(6593))
             {
-                return new Unit(UnitType.Inches);
+                return new Unit(UnitType.Inch);
             }
 
-            return new Unit(UnitType.Mm);
+            return new Unit(UnitType.Millimeter);
         }
 
         /// <summary>

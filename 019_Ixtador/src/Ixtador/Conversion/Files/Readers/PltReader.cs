@@ -1622,7 +1622,7 @@ namespace Ixtador.Conversion.Files.Readers
 
             // ポリゴンを生成する
             IxtadorPolyline polygon = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-            polygon.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polygon);
+            polygon.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
 
             IxtadorPoint start = new IxtadorPoint();
             IxtadorPoint pos_2 = new IxtadorPoint();
@@ -1777,7 +1777,7 @@ namespace Ixtador.Conversion.Files.Readers
             }
 
             IxtadorPolyline polygon = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-            polygon.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polygon);
+            polygon.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
 
             IxtadorPoint start = new IxtadorPoint();
             IxtadorPoint pos_2 = new IxtadorPoint();

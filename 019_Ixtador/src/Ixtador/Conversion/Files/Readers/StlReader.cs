@@ -371,7 +371,7 @@ namespace Ixtador.Conversion.Files.Readers
             this.MappingTriangle(p);
 
             IxtadorHeightMap heightMap = null;
-            Ixtador.Framework.Shapes.IxtadorShapeType type = Ixtador.Framework.Shapes.IxtadorShapeType.RectangleHeightMap;
+            Ixtador.Framework.Shapes.IxtadorShapeType type = Ixtador.Framework.Shapes.IxtadorShapeType.HeightMap;
             
             heightMap = (IxtadorHeightMap)ShapeFactory.CreateShape(type);
 
@@ -456,7 +456,7 @@ namespace Ixtador.Conversion.Files.Readers
             {
                 Ixtador3DFace s3DFace
                     =
-                    (Ixtador3DFace)ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Triangle3DFace);
+                    (Ixtador3DFace)ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.ThreeDFace);
                 linestring = stlReader.ReadLine();
                 //去除前后空格
                 linestring = linestring.Trim();
@@ -580,7 +580,7 @@ namespace Ixtador.Conversion.Files.Readers
                         {
                             Ixtador3DFace s3DFace
                                 =
-                                (Ixtador3DFace)ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Triangle3DFace);
+                                (Ixtador3DFace)ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.ThreeDFace);
 
                             // Each record starts with a 12-byte normal, which is skipped. Corner
                             // order is kept as in the file.

@@ -201,7 +201,7 @@ namespace Ixtador.Conversion.Files.Readers
         private IxtadorShape BuildCircleShape(SvgElement element)
         {
             IxtadorEllipticalArc circle = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
-            circle.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircleArc);
+            circle.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
             circle.SweepAngle = (float)(Math.PI * 2.0);
             circle.CenterPoint = new IxtadorPoint(0, Negate(0f));
             circle.MajorLength = 0;

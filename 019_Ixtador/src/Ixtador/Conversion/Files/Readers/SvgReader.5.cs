@@ -98,7 +98,7 @@ namespace Ixtador.Conversion.Files.Readers
             // leaves a gap between two edges of the path.
             if (ixtadorEllipticalArcShape != null)
             {
-                if (ixtadorEllipticalArcShape.ShapeType == IxtadorShapeType.Arc)
+                if (ixtadorEllipticalArcShape.ShapeType == IxtadorShapeType.EllipticalArc)
                 {
                     subpathEllipticalArc = new EllipticalArcSubpath();
                     subpathEllipticalArc.SetShape(ixtadorEllipticalArcShape);
@@ -132,7 +132,7 @@ namespace Ixtador.Conversion.Files.Readers
             ixtadorEllipticalArcShape = CreateSvgArc(startPoint, ellipticalAttributeValueList);
             if (ixtadorEllipticalArcShape != null)
             {
-                if (ixtadorEllipticalArcShape.ShapeType == IxtadorShapeType.Arc)
+                if (ixtadorEllipticalArcShape.ShapeType == IxtadorShapeType.EllipticalArc)
                 {
                     subpathEllipticalArc = new EllipticalArcSubpath();
                     subpathEllipticalArc.SetShape(ixtadorEllipticalArcShape);
@@ -167,7 +167,7 @@ namespace Ixtador.Conversion.Files.Readers
             ixtadorEllipticalArcShape = CreateSvgArc(startPoint, ellipticalAttributeValueList);
             if (ixtadorEllipticalArcShape != null)
             {
-                if (ixtadorEllipticalArcShape.ShapeType == IxtadorShapeType.Arc)
+                if (ixtadorEllipticalArcShape.ShapeType == IxtadorShapeType.EllipticalArc)
                 {
                     subpathEllipticalArc = new EllipticalArcSubpath();
                     subpathEllipticalArc.SetShape(ixtadorEllipticalArcShape);
@@ -198,7 +198,7 @@ namespace Ixtador.Conversion.Files.Readers
             ixtadorEllipticalArcShape = CreateSvgArc(startPoint, ellipticalAttributeValueList);
             if (ixtadorEllipticalArcShape != null)
             {
-                if (ixtadorEllipticalArcShape.ShapeType == IxtadorShapeType.Arc)
+                if (ixtadorEllipticalArcShape.ShapeType == IxtadorShapeType.EllipticalArc)
                 {
                     subpathEllipticalArc = new EllipticalArcSubpath();
                     subpathEllipticalArc.SetShape(ixtadorEllipticalArcShape);

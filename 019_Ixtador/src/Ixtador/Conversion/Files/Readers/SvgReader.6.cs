@@ -26,9 +26,9 @@ namespace Ixtador.Conversion.Files.Readers
 		private IList<IxtadorShape> ConvertPathToPath(SvgAttribute pathAttribute, int l)
 		{
 			IList<IxtadorShape> pathsList = new List<IxtadorShape>();
-			pathsList.Add((IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.PATH));
+			pathsList.Add((IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path));
 
-			IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.POLYLINE);
+			IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
 			string currentNumberType;
 			string attributeValue = string.Empty;
@@ -256,7 +256,7 @@ namespace Ixtador.Conversion.Files.Readers
 							{
 								// This hack helps to draw a new curve shape for each relative operation,
 								// in order not to connect different curve shapes
-								IxtadorBezierPath newPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BEZIER_PATH);
+								IxtadorBezierPath newPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 								// With no points yet, the start saved before the loop begins the
 								// segment. Otherwise index 3, the end of a one-segment path, does.
 								if (bezierPath.ControlPoints.Count == 0)
@@ -326,7 +326,7 @@ namespace Ixtador.Conversion.Files.Readers
 
 						if (isRelative == true)
 						{
-							newBezier = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BEZIER_PATH);
+							newBezier = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 							newBezier.ControlPoints.Add(bezierPath.ControlPoints[3]);
 							newBezier.ControlPoints.Add(cp1);
 							newBezier.ControlPoints.Add(cp2);
@@ -548,7 +548,7 @@ namespace Ixtador.Conversion.Files.Readers
 						for (l = 0; l < coordinateList.Count - 3; l += 4)
 						{
 							// Append shape.
-							IxtadorBezierPath newPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BEZIER_PATH);
+							IxtadorBezierPath newPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 							// Each step starts a new path at the previous end point. editingCurve
 							// becomes a copy of that path, so the next reflection uses its last
 							// two points.
@@ -603,7 +603,7 @@ namespace Ixtador.Conversion.Files.Readers
 					{
 						for (p = 0; p < coordinateList.Count - 3; p += 4)
 						{
-							IxtadorBezierPath newPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BEZIER_PATH);
+							IxtadorBezierPath newPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 							// Indexes 2 and 3 are the last two points of a four-point path.
 							newPath.ControlPoints.Add(editingCurve.ControlPoints[3].Clone());
 							newPath.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
@@ -684,23 +684,23 @@ namespace Ixtador.Conversion.Files.Readers
 			float yAlign, yOld, differance;
 			switch (inverter.ShapeType)
 			{
-				case IxtadorShapeType.POLYLINE:
+				case IxtadorShapeType.Polyline:
 					IxtadorPolyline polyLine = (IxtadorPolyline)inverter;
 					SvgReader.InvertYAlgin(polyLine.Vertices);
 
 					break;
-				case IxtadorShapeType.ELLIPTICAL_ARC:
+				case IxtadorShapeType.EllipticalArc:
 					IxtadorEllipticalArc circleElip = (IxtadorEllipticalArc)inverter;
 					circleElip.CenterPoint.Y = SvgReader.Negate(circleElip.CenterPoint.Y);
 
 					break;
-				case IxtadorShapeType.LINE:
+				case IxtadorShapeType.Line:
 					IxtadorLine line = (IxtadorLine)inverter;
 					line.StartPoint.Y = SvgReader.Negate(line.StartPoint.Y);
 					line.EndPoint.Y = SvgReader.Negate(line.EndPoint.Y);
 
 					break;
-				case IxtadorShapeType.BEZIER_PATH:
+				case IxtadorShapeType.BezierPath:
 					IxtadorBezierPath bezierPath = (IxtadorBezierPath)inverter;
 					if (bezierPath.ControlPoints.Count > 0)
 					{
@@ -715,7 +715,7 @@ namespace Ixtador.Conversion.Files.Readers
 					}
 
 					break;
-				case IxtadorShapeType.PATH:
+				case IxtadorShapeType.Path:
 					yOld = ((IxtadorPath)inverter).StartPointOfPath.Y;
 					yAlign = SvgReader.Negate(yOld);
 
@@ -723,10 +723,10 @@ namespace Ixtador.Conversion.Files.Readers
 					inverter.Move(0, differance);
 
 					break;
-				case IxtadorShapeType.GROUP:
+				case IxtadorShapeType.Group:
 					// The group is rebuilt from its inverted children, and only the children are
 					// carried into the new group here.
-					IxtadorGroup newGroup = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.GROUP);
+					IxtadorGroup newGroup = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
 					foreach (IxtadorShape shape in ((IxtadorGroup)inverter).ShapeList)
 					{
 						newGroup.ShapeList.Add(this.InvertShapes(shape));
@@ -735,12 +735,12 @@ namespace Ixtador.Conversion.Files.Readers
 					inverter = newGroup;
 
 					break;
-				case IxtadorShapeType.TEXT:
+				case IxtadorShapeType.Text:
 					IxtadorText textm = (IxtadorText)inverter;
 					textm.SetLocation(new IxtadorPoint(textm.Location.X, SvgReader.Negate(textm.Location.Y)));
 
 					break;
-				case IxtadorShapeType.IMAGE:
+				case IxtadorShapeType.Image:
 					IxtadorImage image = (IxtadorImage)inverter;
 					image.Location.Y = SvgReader.Negate(image.Location.Y);
 
@@ -762,7 +762,7 @@ namespace Ixtador.Conversion.Files.Readers
 		{
 			// A group passes the class to each child first, and then the same properties are
 			// applied to the group itself.
-			if (ixtadorShape.ShapeType == IxtadorShapeType.GROUP)
+			if (ixtadorShape.ShapeType == IxtadorShapeType.Group)
 			{
 				foreach (IxtadorShape shp in ((IxtadorGroup)ixtadorShape).ShapeList)
 				{
@@ -851,7 +851,7 @@ namespace Ixtador.Conversion.Files.Readers
 						break;
 					case SvgConstants.AnchorAttributeName_Style:
 						IxtadorRectangle rect = new IxtadorRectangle();
-						if (ixtadorShape.ShapeType == IxtadorShapeType.TEXT)
+						if (ixtadorShape.ShapeType == IxtadorShapeType.Text)
 						{
 
 							IxtadorText textShape = (IxtadorText) ixtadorShape;

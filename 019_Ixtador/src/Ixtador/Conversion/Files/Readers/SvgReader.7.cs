@@ -256,24 +256,24 @@ namespace Ixtador.Conversion.Files.Readers
             // shape.
             switch (shape.ShapeType)
             {
-                case IxtadorShapeType.Ellipse:
+                case IxtadorShapeType.EllipticalArc:
                     // Ellipses are transformed as point sets and refitted, because a general
                     // matrix can turn a circle into a sheared ellipse.
                     errorShape = TransformEllipticalArc(shape, a, b, c, d, e, f);
                     errorShape = FlipShapeVertically(errorShape);
                     break;
-                case IxtadorShapeType.Polygon:
+                case IxtadorShapeType.Polyline:
                     errorShape = TransformExplodedShape(shape, a, b, c, d, e, f);
                     errorShape = FlipShapeVertically(errorShape);
                     break;
-                case IxtadorShapeType.CubicBezier:
+                case IxtadorShapeType.BezierPath:
                     errorShape = FlipShapeVertically(shape);
                     errorShape = ApplyMatrix(shape, a, b, c, d, e, f, lineNumberAndColumnNumber);
                     break;
                 case IxtadorShapeType.Polyline:
                 case IxtadorShapeType.Line:
                 case IxtadorShapeType.Text:
-                case IxtadorShapeType.GifPicture:
+                case IxtadorShapeType.Image:
                     errorShape = FlipShapeVertically(shape);
                     errorShape = errorShape.Transform(a, b, c, d, e, f);
                     break;
@@ -418,7 +418,7 @@ namespace Ixtador.Conversion.Files.Readers
             // Uses a fixed segment length, independent of the shape's size.
             float segmentlength = 0.001f;
             ShapeExplodeResult result = ShapeExploder.ExplodeShapes(shape,
-                ExplodeOption.DiscretizeEllipticalArc,
+                ExplodeOption.DotsAndPolylines,
                 false, segmentlength);
 
             // Only the vertices of the last exploded polyline are kept.
@@ -468,7 +468,7 @@ namespace Ixtador.Conversion.Files.Readers
             }
             bool arcClockwise;
             ShapeExplodeResult result = ShapeExploder.ExplodeShapes(shape,
-                ExplodeOption.DiscretizeEllipticalArc,
+                ExplodeOption.DotsAndPolylines,
                     false, segmentlength);
 
             for (int i = 0; i < result.ResultShapes.Count; i++)
@@ -611,7 +611,7 @@ namespace Ixtador.Conversion.Files.Readers
         /// <returns></returns>
         private static IxtadorShape CreateSvgArc(IxtadorPoint startpointlowercase, IList<float> prParams)
         {
-            IxtadorEllipticalArc ellps = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.Ellipse);
+            IxtadorEllipticalArc ellps = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             float rx, ry, phi, totalRotation, cosPhi, sinPhi, x1, y1, px, py;
             double x1s, y1s, rxSquare, rySquare, lambda, coefficient, cx, cy, ux, uy, vx, vy, uxs, uys, vxs, vys, theta1;
 
@@ -675,7 +675,7 @@ namespace Ixtador.Conversion.Files.Readers
 
                 if (rx == ry)
                 {
-                    ellps.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.FixedAspect);
+                    ellps.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                     ellps.RatioMinorMajor = 1;
                 }
 

@@ -1221,7 +1221,7 @@ namespace Ixtador.Conversion.Files.Writers
 
             List<IxtadorShape> arcShapeList = new List<IxtadorShape>();
             arcShapeList.Add(arc);
-            ShapeExplodeResult expRes = ShapeExploder.ExplodeShapes(arc, ExplodeOption.UseMaxSize, false, this.MinSegmentSizeToExplode);
+            ShapeExplodeResult expRes = ShapeExploder.ExplodeShapes(arc, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
 
             for (int countshape = 0; countshape < expRes.ResultShapes.Count; countshape++)
             {
@@ -1385,7 +1385,7 @@ namespace Ixtador.Conversion.Files.Writers
             // Explode the shape and decorate the objects,
             // if the minimal segment size is higher than zero.
             ShapeExplodeResult result =
-                ShapeExploder.ExplodeShapes(ellipticalArc, ExplodeOption.UseMaxSize, false, this.MinSegmentSizeToExplode);
+                ShapeExploder.ExplodeShapes(ellipticalArc, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
             for (int index = 0; index < result.ResultShapes.Count; index++)
             {
                 //All in Circular Arc is drawn as Polylines. No drawing in Arc Mode. See FRQ_001_027_63558
@@ -1763,7 +1763,7 @@ namespace Ixtador.Conversion.Files.Writers
             if (MinSegmentSizeToExplode != 0)
             {
                 ShapeExplodeResult result =
-                    ShapeExploder.ExplodeShapes(shape, ExplodeOption.UseDefault, true, this.MinSegmentSizeToExplode);
+                    ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsLinesPolylinesAndArcs, true, this.MinSegmentSizeToExplode);
                 foreach (IxtadorShape resultingShape in result.ResultShapes)
                 {
                     WriteShape(resultingShape);

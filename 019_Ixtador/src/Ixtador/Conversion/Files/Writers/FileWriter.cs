@@ -19,6 +19,7 @@ using Ixtador.Conversion.Files.EventArguments;
 using System.Threading;
 using System.Globalization;
 using Ixtador.Conversion.Files;
+using App.Fonts;
 
 namespace Ixtador.Conversion.Files.Writers
 {
@@ -991,7 +992,7 @@ namespace Ixtador.Conversion.Files.Writers
                     case IxtadorShapeType.Hatch:
                         m_ShapeWritingLibraryInstance.WriteHatch((IxtadorHatch)shape);
                         break;
-                    case IxtadorShapeType.IxtadorText:
+                    case IxtadorShapeType.Text:
                         m_ShapeWritingLibraryInstance.WriteText((IxtadorText)shape);
                         break;
                     case IxtadorShapeType.RectangularArray:
@@ -1025,7 +1026,7 @@ namespace Ixtador.Conversion.Files.Writers
                         m_ShapeWritingLibraryInstance.WriteThreeDFace((Ixtador3DFace)shape);
                         break;
                     default:
-                        throw new FileWritingException(Ixtador.ErrorMessages.E_userArray);
+                        throw new FileWritingException(ErrorMessages.E_userArray);
                 }
             }
         }
@@ -1194,7 +1195,7 @@ namespace Ixtador.Conversion.Files.Writers
             // axis angle is exactly 0, the minor/major ratio is exactly 1 and the sweep equals
             // m2PI. A shape with the same geometry but a sweep that differs in the last digit
             // falls through to the ellipse test at the end.
-            if (ellipticalArc.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.CircleR))
+            if (ellipticalArc.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle))
             {
                 if (ellipticalArc.AxisAngle == 0)
                 {

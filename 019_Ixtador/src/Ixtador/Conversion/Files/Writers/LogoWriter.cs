@@ -644,7 +644,7 @@ namespace Ixtador.Conversion.Files.Writers
                         case IxtadorShapeType.EllipticalArc:
                             {
                                 IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)subShape;
-                                if (ellipticalArc.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArcManipulator))
+                                if (ellipticalArc.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc))
                                 {
                                     this.WriteShapeCircularArc(ellipticalArc);
                                 }
@@ -1494,7 +1494,7 @@ namespace Ixtador.Conversion.Files.Writers
             float offx = transformMatrix.Elements[4];
             float offy = transformMatrix.Elements[5];
 
-            ShapeExplodeResult expRes = ShapeExploder.ExplodeShapes(ellipticalArc, ExplodeOption.FixArcVertexCount, false, this.MinSegmentSizeToExplode);
+            ShapeExplodeResult expRes = ShapeExploder.ExplodeShapes(ellipticalArc, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
 
             for (int i = 0; i < expRes.ResultShapes.Count; i++)
             {
@@ -1583,7 +1583,7 @@ namespace Ixtador.Conversion.Files.Writers
                 if (arcResult == null)
                 {
                     arcResult = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
-                    arcResult.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArcManipulator);
+                    arcResult.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 
                     arcResult.MajorLength = xAxisLength;
                     arcResult.RatioMinorMajor = 1;
@@ -1771,7 +1771,7 @@ namespace Ixtador.Conversion.Files.Writers
         // This method is used to explode and write the ellipticalArc.
         private void ExplodeArcAndWriteArc(IxtadorEllipticalArc ellipticalArc)
         {
-            ShapeExplodeResult result = ShapeExploder.ExplodeShapes(ellipticalArc, ExplodeOption.FixArcVertexCount, false, this.MinSegmentSizeToExplode);
+            ShapeExplodeResult result = ShapeExploder.ExplodeShapes(ellipticalArc, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
             IList<IxtadorShape> shapes = result.ResultShapes;
 
             for (int i = 0; i < shapes.Count; ++i)

@@ -99,7 +99,7 @@ namespace Ixtador.Conversion.Files.Writers
       {
         // A closed polyline with the GradientLine manipulator is written as <rect>. This reads
         // vertices 0 to 3, so such a polyline needs at least four vertices in rectangle order.
-        if (polyline.Closed && (polyline.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.GradientLine)))
+        if (polyline.Closed && (polyline.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.Rectangle)))
         {
           WriteShapeRectanglePolyline(polyline);
         }
@@ -379,7 +379,7 @@ namespace Ixtador.Conversion.Files.Writers
 
       // Text is exploded into basic shapes and written as a group, so no SVG text element is
       // produced.
-      explodedResult = ShapeExploder.ExplodeShapes(textClone, ExplodeOption.AllExplode, false, this.MinSegmentSizeToExplode);
+      explodedResult = ShapeExploder.ExplodeShapes(textClone, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
       foreach (IxtadorShape resultShape in explodedResult.ResultShapes)
       {
         groupShape.ShapeList.Add(resultShape);
@@ -495,7 +495,7 @@ namespace Ixtador.Conversion.Files.Writers
       IxtadorGroup groupShape = new IxtadorGroup();
       WriteSvgElement(SvgStrings.FillStyle);
 
-      ShapeExplodeResult hatchExplodeResult = ShapeExploder.ExplodeShapes(hatch, ExplodeOption.AllExplode, false, this.MinSegmentSizeToExplode);
+      ShapeExplodeResult hatchExplodeResult = ShapeExploder.ExplodeShapes(hatch, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
       foreach (IxtadorShape resultShape in hatchExplodeResult.ResultShapes)
       {
         groupShape.ShapeList.Add(resultShape);
@@ -589,7 +589,7 @@ namespace Ixtador.Conversion.Files.Writers
       // Style 설정
       WriteSvgElement(SvgStrings.FillStyle);
 
-      explodedResult = ShapeExploder.ExplodeShapes(pathTextClone, ExplodeOption.AllExplode, false, this.MinSegmentSizeToExplode);
+      explodedResult = ShapeExploder.ExplodeShapes(pathTextClone, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
       foreach (IxtadorShape resultShape in explodedResult.ResultShapes)
       {
         groupShape.ShapeList.Add(resultShape);
@@ -602,7 +602,7 @@ namespace Ixtador.Conversion.Files.Writers
       ShapeExplodeResult explodedResult;
       IxtadorGroup groupShape = new IxtadorGroup();
       // Logos are exploded into basic shapes without a style note and written as a group.
-      explodedResult = ShapeExploder.ExplodeShapes(logo, ExplodeOption.AllExplode, false, this.MinSegmentSizeToExplode);
+      explodedResult = ShapeExploder.ExplodeShapes(logo, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
       foreach (IxtadorShape resultShape in explodedResult.ResultShapes)
       {
         groupShape.ShapeList.Add(resultShape);
@@ -619,7 +619,7 @@ namespace Ixtador.Conversion.Files.Writers
       // Style 설정
       WriteSvgElement(SvgStrings.FillStyle);
 
-      explodedResult = ShapeExploder.ExplodeShapes(simpleTextClone, ExplodeOption.AllExplode, false, this.MinSegmentSizeToExplode);
+      explodedResult = ShapeExploder.ExplodeShapes(simpleTextClone, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
       foreach (IxtadorShape resultShape in explodedResult.ResultShapes)
       {
         groupShape.ShapeList.Add(resultShape);
@@ -637,7 +637,7 @@ namespace Ixtador.Conversion.Files.Writers
       // Style 설정
       WriteSvgElement(SvgStrings.FillStyle);
 
-      explodedResult = ShapeExploder.ExplodeShapes(spiralClone, ExplodeOption.AllExplode, false, this.MinSegmentSizeToExplode);
+      explodedResult = ShapeExploder.ExplodeShapes(spiralClone, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
       foreach (IxtadorShape resultShape in explodedResult.ResultShapes)
       {
         groupShape.ShapeList.Add(resultShape);
@@ -655,7 +655,7 @@ namespace Ixtador.Conversion.Files.Writers
       // Style 설정
       WriteSvgElement(SvgStrings.FillStyle);
 
-      explodedResult = ShapeExploder.ExplodeShapes(barcodeClone, ExplodeOption.AllExplode, false, this.MinSegmentSizeToExplode);
+      explodedResult = ShapeExploder.ExplodeShapes(barcodeClone, ExplodeOption.DotsAndPolylines, false, this.MinSegmentSizeToExplode);
       foreach (IxtadorShape resultShape in explodedResult.ResultShapes)
       {
         groupShape.ShapeList.Add(resultShape);

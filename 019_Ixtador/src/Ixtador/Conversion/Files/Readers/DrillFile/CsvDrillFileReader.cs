@@ -80,7 +80,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 };
                 this._objDocument.LayerList.Add(layer);
                 // Coordinates are read as inches, with no unit conversion applied.
-                this._objDocument.Units = new Ixtador.Framework.Unit(UnitType.In);
+                this._objDocument.Units = new Ixtador.Framework.Unit(UnitType.Inch);
                 try
                 {
                     ProcessInterestedData();

@@ -1106,7 +1106,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             {
                 // The target document is switched to microns and all its existing layers are
                 // cleared, so any earlier content is lost as soon as it is attached.
-                m_documentOfShapes.Units = new Unit(UnitType.Micron);
+                m_documentOfShapes.Units = new Unit(UnitType.Micrometer);
                 m_documentOfShapes.LayerList.Clear();
             }
         }

@@ -72,7 +72,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
 
             // Rotated ellipses, and double rounded rectangles with no axis angle, only have their
             // center scaled and are not exploded.
-            if (ellipticArc.Manipulator.ManipulatorType==IxtadorManipulatorType.RotatedEllipse||(ellipticArc.Manipulator.ManipulatorType==IxtadorManipulatorType.DoubleRoundedRectangle&&ellipticalArc.AxisAngle==0))
+            if (ellipticArc.Manipulator.ManipulatorType==IxtadorManipulatorType.Ellipse||(ellipticArc.Manipulator.ManipulatorType==IxtadorManipulatorType.EllipticalArc&&ellipticalArc.AxisAngle==0))
             {
                 ellipticalArc.CenterPoint.X *= (float)sf;
                 ellipticalArc.CenterPoint.Y *= (float)yf;
@@ -82,7 +82,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
             // The segment size controls how finely the curve is broken into polyline pieces.
             float minSegmentLength= FileConversionUtil.GenerateMinimumSegmentSizeToExplodeShape(ellipticArc);
             foreach (IxtadorShape resultShape in ShapeExploder.ExplodeShapes(ellipticArc,
-                ExplodeOption.ShatterCurves, true,minSegmentLength).ResultShapes)
+                ExplodeOption.DotsAndPolylines, true,minSegmentLength).ResultShapes)
             {
                 if (resultShape.ShapeType == IxtadorShapeType.Polyline)
                 {

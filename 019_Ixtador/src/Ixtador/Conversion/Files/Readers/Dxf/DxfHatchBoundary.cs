@@ -216,7 +216,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
       DxfGroupValue v2)
     {
       IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc) ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
-      ixtadorEllipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc_CurvatureForMajorDia1);
+      ixtadorEllipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
       double x1 = (double) v1.Location.X;
       double y1 = (double) v1.Location.Y;
       double x2 = (double) v2.Location.X;

@@ -73,7 +73,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         /// </summary>
         public void ConstructShapeList()
         {
-            IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolyline);
+            IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             // This runs on every call, before the guard below, so each call scales the vertex
             // locations again.
             this.ConvertToWCS();
@@ -104,7 +104,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                             // polyline stops where the arc begins.
                             polyline.Vertices.Add(firstVertex.Location.Clone());
                             shapeList.Add(polyline);
-                            polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolyline);
+                            polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                         }
 
                         //create arc from the polyline vertices, add the elliptic to the shapelist, end the previous polyline.
@@ -202,9 +202,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         {
             // Builds a circular arc from a DXF bulge. The bulge is the tangent of a quarter of the
             // included angle, and its sign gives the direction.
-            IxtadorEllipticalArc circleArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorEllipticalArc);
+            IxtadorEllipticalArc circleArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             //set manipulator
-            circleArc.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalAngleArcManipulator);
+            circleArc.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc);
 
             double chordLength, subtense;
             double xi = firstPoint.Location.X, yi = firstPoint.Location.Y, 

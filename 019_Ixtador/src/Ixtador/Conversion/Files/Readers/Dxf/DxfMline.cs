@@ -117,8 +117,8 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         {
             SetShapeType(DxfShapeType.Mline);
             vertices = new List<DxfMlineVertex>();
-            bottomPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolyline);
-            topPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolyline);
+            bottomPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            topPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
         }
 
         /// <summary>

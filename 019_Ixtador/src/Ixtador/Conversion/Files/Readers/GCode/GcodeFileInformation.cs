@@ -31,7 +31,7 @@ namespace Ixtador.Conversion.Files.Readers.GCode
         public GcodeFileInformation()
         {
             // Millimetres is the default unit until the file states otherwise.
-            this.unitOfFile = new Unit(UnitType.Milimeter);
+            this.unitOfFile = new Unit(UnitType.Millimeter);
         }
 
         public string FileDescription

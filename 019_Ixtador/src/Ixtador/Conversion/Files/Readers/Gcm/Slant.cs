@@ -30,21 +30,21 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
         /// </summary>
         public static void GetSlantedObject(IxtadorShape shape, float angle)
         {
-            if (shape.ShapeType == IxtadorShapeType.IxtadorPolyline)
+            if (shape.ShapeType == IxtadorShapeType.Polyline)
             {
 
                 Slant.GetSlantedPolyline((IxtadorPolyline)shape, angle);
             }
-            else if (shape.ShapeType == IxtadorShapeType.IxtadorLine)
+            else if (shape.ShapeType == IxtadorShapeType.Line)
             {
 
                 Slant.GetSlantedLine((IxtadorLine)shape, angle);
             }
-            else if (shape.ShapeType == IxtadorShapeType.IxtadorDot)
+            else if (shape.ShapeType == IxtadorShapeType.Dot)
             {
                 shape = Slant.GetSlantedDot((IxtadorDot)shape, angle);
             }
-            else if (shape.ShapeType == IxtadorShapeType.IxtadorCircularArc)
+            else if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
 
                 IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)shape;
@@ -91,7 +91,7 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
         /// </summary>
         static IxtadorEllipticalArc GetSlantedCircularArc(IxtadorEllipticalArc originalCircularArc, float angle)
         {
-            IxtadorEllipticalArc slantedRetVal = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorCircularArc);
+            IxtadorEllipticalArc slantedRetVal = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             double xc1, xc2, x_2, yc_2, A, A_2, D, xc, yc, n_2, n, B;
             double epsilon;
             double C, xval, yval;
@@ -152,7 +152,7 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
             } else if (slantedRetVal.SweepAngle * slantedRetVal.SweepAngle <= epsilon)
             {
                 slantedRetVal.SweepAngle = (float)Math.PI * 2;
-                slantedRetVal.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.IxtadorArc);
+                slantedRetVal.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
             }
             // The centre is moved with the same shear rule as the points.
             slantedRetVal.Move((float)(ellipticalArc.CenterPoint.X + ellipticalArc.CenterPoint.Y / C), (float)ellipticalArc.CenterPoint.Y);
@@ -192,7 +192,7 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
         {
             double B = Math.Tan((angle * Math.PI) / 180);
 
-            IxtadorDot slantedRetVal = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorDot);
+            IxtadorDot slantedRetVal = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
             IxtadorPoint point = new IxtadorPoint(originalDot.X, originalDot.Y);
             Matrix transformer = null;
             try

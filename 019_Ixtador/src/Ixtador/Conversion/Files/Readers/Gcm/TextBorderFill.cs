@@ -39,7 +39,7 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
 
         public void InitializeToDefaultValues()
         {
-            _BorderFillType = TtfReturnType.SOLID;
+            _BorderFillType = TtfReturnType.HatchOnly;
             _BorderGap = 0;
         }
 

@@ -75,7 +75,7 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
                         gcmText.TextString = textString;
                     }
                     TextNativeMethods.AppendCharacters(textHandle, gcmText.TextString);
-                    returnType = TtfReturnType.OutlineandHatching;
+                    returnType = TtfReturnType.OutlineAndHatch;
                     // The float count sizes the managed copy. The native buffer has to be copied
                     // before DeleteTtfData frees it.
                     noOfFloats = TextNativeMethods.GetOutLines(textHandle, (-1), 
@@ -299,7 +299,7 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
             string text = gcmText.TextString.Substring(charIndex, 1);
             float[] textData = null;
             Matrix scaleMatrix = null;
-            TtfReturnType returnType = TtfReturnType.OnlyHatching;
+            TtfReturnType returnType = TtfReturnType.HatchOnly;
             IntPtr outlines = IntPtr.Zero;
             List<IxtadorShape> shapeList = null;
             IntPtr textHandle = TextNativeMethods.CreateAndInitializeTextHandle();

@@ -71,8 +71,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             compoundPathShapes = new List<IxtadorShape>();
             objectTable = new List<GraphicObject>();
             this.objectTable.Add(new GraphicObject());
-            this.strokedBoundary = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
-            this.strokedBoundary.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.GSIMTPOLYLINE);
+            this.strokedBoundary = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
+            this.strokedBoundary.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
         }
 
         protected override void OnAfterPreprocessedData()
@@ -406,8 +406,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorShape sp = this.document.LayerList[0].ShapeList[lastIndex - 1];
             sp.Thickness = penWidth;
             sp.Color = penColor;
-            sp.ShapeFlag = sp.ShapeFlag & (~(IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE));
-            if (sp.ShapeType == IxtadorShapeType.GSITTGROUP)
+            sp.ShapeFlag = sp.ShapeFlag & (~(IxtadorShapeFlags.None | IxtadorShapeFlags.None));
+            if (sp.ShapeType == IxtadorShapeType.Group)
             {
                 IxtadorGroup group = (IxtadorGroup)sp;
                 this.SetThicknessOfCompoundPath(group, penWidth);
@@ -421,8 +421,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorShape sp = this.document.LayerList[0].ShapeList[lastIndex - 1];
             sp.Thickness = penWidth;
             sp.Color = penColor;
-            sp.ShapeFlag = sp.ShapeFlag & (~(IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE));
-            if (sp.ShapeType == IxtadorShapeType.GSITTGROUP)
+            sp.ShapeFlag = sp.ShapeFlag & (~(IxtadorShapeFlags.None | IxtadorShapeFlags.None));
+            if (sp.ShapeType == IxtadorShapeType.Group)
             {
                 IxtadorGroup group = (IxtadorGroup)sp;
                 this.SetThicknessOfCompoundPath(group, penWidth);
@@ -434,10 +434,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             int lastIndex = this.document.LayerList[0].ShapeList.Count;
             IxtadorShape sp = this.document.LayerList[0].ShapeList[lastIndex - 1];
-            sp.ShapeFlag = sp.ShapeFlag & (~(IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE));
+            sp.ShapeFlag = sp.ShapeFlag & (~(IxtadorShapeFlags.None | IxtadorShapeFlags.None));
             sp.Thickness = 0;
             sp.Color = Color.Black.ToArgb();
-            if (sp.ShapeType == IxtadorShapeType.GSITTGROUP)
+            if (sp.ShapeType == IxtadorShapeType.Group)
             {
                 IxtadorGroup group = (IxtadorGroup)sp;
                 this.SetShapeFlagOfCompoundPath(group);
@@ -676,14 +676,14 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private void ProcessCloseFigure()
         {
-            IxtadorLine LastLineSegment = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.GSITTLINE);
+            IxtadorLine LastLineSegment = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             LastLineSegment.StartPoint.X = currentPosition.X;
             LastLineSegment.StartPoint.Y = currentPosition.Y;
             LastLineSegment.EndPoint.X = recentMoveToPosition.X;
             LastLineSegment.EndPoint.Y = recentMoveToPosition.Y;
 
             if (invisiblePen)
-                LastLineSegment.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                LastLineSegment.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (!LastLineSegment.StartPoint.EqualXY(LastLineSegment.EndPoint))
             {
                 LastLineSegment = (IxtadorLine)(this.ApplyTransform(LastLineSegment));
@@ -714,7 +714,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorLine ReadLineTo(byte[] buffer)
         {
-            IxtadorLine lineTo = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.GSITTLINE);
+            IxtadorLine lineTo = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             connectedPathStarted = true;
             lineTo.StartPoint.X = currentPosition.X;
             lineTo.StartPoint.Y = currentPosition.Y;
@@ -723,7 +723,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             currentPosition.X = lineTo.EndPoint.X;
             currentPosition.Y = lineTo.EndPoint.Y;
             if (invisiblePen)
-                lineTo.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                lineTo.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             lineTo = (IxtadorLine)ApplyTransform(lineTo);
             connectedShapes.Add(lineTo);
             return null;
@@ -731,8 +731,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         private IxtadorEllipticalArc ReadShapeArc(byte[] buffer)
         {
             float left, top, right, bottom, sX, sY, eX, eY, angle, majorAxis, minorAxis;
-            IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTELLIPTICALARC));
-            ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.GSIMTELLIPTICALARC);
+            IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc));
+            ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
             left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
             top = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
             right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
@@ -743,7 +743,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             eY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 22, 2));
             if ((right - left) == Math.Abs(bottom - top))
             {
-                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.GSIMTELLIPTICALARC);
+                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 ellipticalArc.CenterPoint.X = (right + left) / 2;
                 ellipticalArc.CenterPoint.Y = (bottom + top) / 2;
                 ellipticalArc.MajorLength = Math.Abs(right - ellipticalArc.CenterPoint.X);
@@ -783,11 +783,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 ellipticalArc.SweepAngle = secondArcAngle - ellipticalArc.StartAngle;
             }
             if (invisiblePen)
-                ellipticalArc.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                ellipticalArc.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 ellipticalArc.Thickness = 0.0f;
-                ellipticalArc.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                ellipticalArc.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(ellipticalArc);
                 return null;
             }
@@ -797,7 +797,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         private IxtadorEllipticalArc ReadArcTo(byte[] buffer)
         {
             float left, top, right, bottom, sX, sY, eX, eY, angle;
-            IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTELLIPTICALARC));
+            IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc));
             connectedPathStarted = true;
             left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
             top = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
@@ -811,7 +811,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             if ((right - left) == Math.Abs(bottom - top))
             {
-                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.GSIMTELLIPTICALARC);
+                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 ellipticalArc.CenterPoint.X = (right + left) / 2;
                 ellipticalArc.CenterPoint.Y = (bottom + top) / 2;
                 ellipticalArc.MajorLength = Math.Abs(right - ellipticalArc.CenterPoint.X);
@@ -853,7 +853,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             currentPosition.X = eX;
             currentPosition.Y = eY;
             if (invisiblePen)
-                ellipticalArc.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                ellipticalArc.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             ellipticalArc = (IxtadorEllipticalArc)(ApplyTransform(ellipticalArc));
             connectedShapes.Add(ellipticalArc);
             return null;
@@ -861,7 +861,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         private IxtadorEllipticalArc ReadShapeEllipse(byte[] buffer)
         {
             float left, top, right, bottom;
-            IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTELLIPTICALARC));
+            IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc));
             left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
             top = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
             right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
@@ -869,7 +869,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             if ((right - left) == top - bottom)
             {
-                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.GSIMTCIRCLE);
+                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                 ellipticalArc.CenterPoint.X = (right + left) / 2;
                 ellipticalArc.CenterPoint.Y = (bottom + top) / 2;
                 ellipticalArc.MajorLength = (float)Math.Abs(ellipticalArc.CenterPoint.X - left);
@@ -880,7 +880,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             }
             else
             {
-                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.GSIMTELLIPSE);
+                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
                 ellipticalArc.CenterPoint.X = (right + left) / 2;
                 ellipticalArc.CenterPoint.Y = (bottom + top) / 2;
                 ellipticalArc.AxisAngle = 0.0f;
@@ -903,11 +903,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             }
             if (invisiblePen)
-                ellipticalArc.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                ellipticalArc.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 ellipticalArc.Thickness = 0.0f;
-                ellipticalArc.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                ellipticalArc.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(ellipticalArc);
                 return null;
             }
@@ -916,7 +916,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorPath ReadShapeChord(byte[] buffer)
         {
-            IxtadorPath chord = (IxtadorPath)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPATH));
+            IxtadorPath chord = (IxtadorPath)(ShapeFactory.CreateShape(IxtadorShapeType.Path));
             IxtadorPoint lineStartPoint = new IxtadorPoint();
             IxtadorPoint lineEndPoint = new IxtadorPoint();
             IxtadorEllipticalArc elArc = null;
@@ -926,7 +926,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             lineStartPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 18, 2));
             lineEndPoint.X = MwmReader.ConvertByteValueToInt(buffer, 20, 2);
             lineEndPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 22, 2));
-            IxtadorPolyline linesec = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            IxtadorPolyline linesec = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             linesec.Vertices.Add(new IxtadorPoint(lineStartPoint.X, lineStartPoint.Y));
             linesec.Vertices.Add(new IxtadorPoint(lineEndPoint.X, lineEndPoint.Y));
             chord.StartPointOfPath = lineStartPoint.Clone();
@@ -934,11 +934,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             chord.SubpathList.Add(new PolylineSubpath(linesec));
             chord.Closed = true;
             if (invisiblePen)
-                chord.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                chord.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 chord.Thickness = 0.0f;
-                chord.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                chord.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(chord);
                 return null;
             }
@@ -950,7 +950,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float left, top, right, bottom;
             IxtadorPoint lineStartPoint = new IxtadorPoint();
             IxtadorPoint lineEndPoint = new IxtadorPoint();
-            IxtadorPath pie = (IxtadorPath)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPATH));
+            IxtadorPath pie = (IxtadorPath)(ShapeFactory.CreateShape(IxtadorShapeType.Path));
             IxtadorEllipticalArc elArc = null;
 
             elArc = this.ReadShapeArc(buffer);
@@ -962,7 +962,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             lineStartPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 18, 2));
             lineEndPoint.X = MwmReader.ConvertByteValueToInt(buffer, 20, 2);
             lineEndPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 22, 2));
-            IxtadorPolyline lineSection = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            IxtadorPolyline lineSection = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             lineSection.Vertices.Add(new IxtadorPoint(lineStartPoint.X, lineStartPoint.Y));
             lineSection.Vertices.Add(new IxtadorPoint(((right + left) / 2), ((top + bottom) / 2)));
             lineSection.Vertices.Add(new IxtadorPoint(lineEndPoint.X, lineEndPoint.Y));
@@ -971,11 +971,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             pie.SubpathList.Add(new PolylineSubpath(lineSection));
             pie.Closed = true;
             if (invisiblePen)
-                pie.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                pie.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 pie.Thickness = 0.0f;
-                pie.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                pie.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(pie);
                 return null;
             }
@@ -995,7 +995,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             if (b != 0)
             {
-                bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTBEZIERPATH));
+                bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.BezierPath));
                 for (int j = 20; j < (count * 8 + 20); j = j + 8)
                 {
                     x = MwmReader.ConvertByteValueToInt(buffer, j, 4);
@@ -1028,13 +1028,13 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                     }
                 }
                 if (invisiblePen)
-                    bezierCurve.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                    bezierCurve.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
             }
             if (compoundPathStarted)
             {
                 bezierCurve.Thickness = 0.0f;
-                bezierCurve.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                bezierCurve.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(bezierCurve);
                 return null;
             }
@@ -1053,7 +1053,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             j = count / 3;
             if (j != 0)
             {
-                bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTBEZIERPATH));
+                bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.BezierPath));
                 bezierCurve.ControlPoints.Add(new IxtadorPoint(currentPosition.X, currentPosition.Y));
                 bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
                 for (int i = 20; i < (count * 8 + 20); i = i + 8)
@@ -1085,7 +1085,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                     }
                 }
                 if (invisiblePen)
-                    bezierCurve.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                    bezierCurve.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
                 bezierCurve = (IxtadorBezierPath)(ApplyTransform(bezierCurve));
                 connectedShapes.Add(bezierCurve);
@@ -1104,7 +1104,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             j = count / 3;
             if (j != 0)
             {
-                bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTBEZIERPATH));
+                bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.BezierPath));
                 for (int i = 20; i < (count * 4 + 20); i = i + 4)
                 {
                     x = MwmReader.ConvertByteValueToInt(buffer, i, 2);
@@ -1137,13 +1137,13 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                     }
                 }
                 if (invisiblePen)
-                    bezierCurve.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                    bezierCurve.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
             }
             if (compoundPathStarted)
             {
                 bezierCurve.Thickness = 0.0f;
-                bezierCurve.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                bezierCurve.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(bezierCurve);
                 return null;
             }
@@ -1162,7 +1162,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             if (count != 0)
             {
                 j = count / 3;
-                bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTBEZIERPATH));
+                bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.BezierPath));
                 bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
                 bezierCurve.ControlPoints.Add(new IxtadorPoint(currentPosition.X, currentPosition.Y));
                 for (int i = 20; i < count * 4 + 20; i = i + 4)
@@ -1191,7 +1191,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 }
                 bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
                 if (invisiblePen)
-                    bezierCurve.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                    bezierCurve.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 bezierCurve = (IxtadorBezierPath)(ApplyTransform(bezierCurve));
                 connectedShapes.Add(bezierCurve);
             }
@@ -1199,7 +1199,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorPolyline ReadShapePolygon(byte[] buffer)
         {
-            IxtadorPolyline polygon = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            IxtadorPolyline polygon = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             float x = 0, y = 0;
             int count;
 
@@ -1213,11 +1213,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             if (polygon.Vertices.Count > 2)
                 polygon.Closed = true;
             if (invisiblePen)
-                polygon.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                polygon.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 polygon.Thickness = 0.0f;
-                polygon.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                polygon.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(polygon);
                 return null;
             }
@@ -1226,7 +1226,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorPolyline ReadShapePolygon16(byte[] buffer)
         {
-            IxtadorPolyline polygon = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            IxtadorPolyline polygon = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             float x = 0, y = 0;
             int count;
 
@@ -1240,11 +1240,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             if (polygon.Vertices.Count > 2)
                 polygon.Closed = true;
             if (invisiblePen)
-                polygon.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                polygon.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 polygon.Thickness = 0.0f;
-                polygon.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                polygon.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(polygon);
                 return null;
             }
@@ -1259,11 +1259,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
             if (count > 1)
-                group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTGROUP));
+                group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.Group));
             baseIndex = 24 + ((count) * 4);
             for (int k = 24; k < (count * 4 + 24); k = k + 4)
             {
-                IxtadorPolyline polygon = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+                IxtadorPolyline polygon = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
                 b = MwmReader.ConvertByteValueToInt(buffer, k, 4);
                 for (int i = baseIndex; i < (b * 8 + baseIndex); i = i + 8)
                 {
@@ -1279,16 +1279,16 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 else
                 {
                     if (invisiblePen)
-                        polygon.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                        polygon.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                     return polygon;
                 }
             }
             if (invisiblePen)
-                group.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                group.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 this.SetThicknessOfCompoundPath(group, 0.0f);
-                group.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                group.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 this.SetStrokeColorOfCompoundPath(group, Color.Black.ToArgb());
                 compoundPathShapes.Add(group);
                 return null;
@@ -1304,11 +1304,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
             if (count > 1)
-                group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTGROUP));
+                group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.Group));
             baseIndex = 24 + ((count) * 4);
             for (int k = 24; k < (count * 4 + 24); k = k + 4)
             {
-                IxtadorPolyline polygon = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+                IxtadorPolyline polygon = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
                 b = MwmReader.ConvertByteValueToInt(buffer, k, 4);
                 for (int i = baseIndex; i < ((b) * 4 + baseIndex); i = i + 4)
                 {
@@ -1323,16 +1323,16 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 else
                 {
                     if (invisiblePen)
-                        polygon.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                        polygon.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                     return polygon;
                 }
             }
             if (invisiblePen)
-                group.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                group.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 this.SetThicknessOfCompoundPath(group, 0.0f);
-                group.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                group.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 this.SetStrokeColorOfCompoundPath(group, Color.Black.ToArgb());
                 compoundPathShapes.Add(group);
                 return null;
@@ -1342,7 +1342,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorPolyline ReadShapePolyline(byte[] buffer)
         {
-            IxtadorPolyline polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            IxtadorPolyline polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             float x = 0, y = 0;
             int count;
 
@@ -1354,11 +1354,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 polyline.Vertices.Add(new IxtadorPoint(x, y));
             }
             if (invisiblePen)
-                polyline.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                polyline.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 polyline.Thickness = 0.0f;
-                polyline.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                polyline.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(polyline);
                 return null;
             }
@@ -1367,7 +1367,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorPolyline ReadShapePolylineTo(byte[] buffer)
         {
-            IxtadorPolyline polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            IxtadorPolyline polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             float x = 0, y = 0;
             int count;
             count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
@@ -1382,14 +1382,14 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             currentPosition.X = x;
             currentPosition.Y = y;
             if (invisiblePen)
-                polyline.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                polyline.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             polyline = (IxtadorPolyline)(ApplyTransform(polyline));
             connectedShapes.Add(polyline);
             return null;
         }
         private IxtadorPolyline ReadShapePolyline16(byte[] buffer)
         {
-            IxtadorPolyline polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            IxtadorPolyline polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             float x = 0, y = 0;
             int count;
 
@@ -1401,11 +1401,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 polyline.Vertices.Add(new IxtadorPoint(x, y));
             }
             if (invisiblePen)
-                polyline.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                polyline.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 polyline.Thickness = 0.0f;
-                polyline.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                polyline.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(polyline);
                 return null;
             }
@@ -1414,7 +1414,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorPolyline ReadShapePolylineTo16(byte[] buffer)
         {
-            IxtadorPolyline polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            IxtadorPolyline polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             float x = 0, y = 0;
             int count;
             count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
@@ -1429,7 +1429,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             currentPosition.X = x;
             currentPosition.Y = y;
             if (invisiblePen)
-                polyline.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                polyline.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             polyline = (IxtadorPolyline)(ApplyTransform(polyline));
             connectedShapes.Add(polyline);
             return null;
@@ -1442,11 +1442,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorGroup group = null;
             count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
             if (count > 1)
-                group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTGROUP));
+                group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.Group));
             baseIndex = 24 + ((count) * 4);
             for (int k = 24; k < (count * 4 + 24); k = k + 4)
             {
-                line = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+                line = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
                 b = MwmReader.ConvertByteValueToInt(buffer, k, 4);
                 for (int i = baseIndex; i < (b * 8 + baseIndex); i = i + 8)
                 {
@@ -1460,16 +1460,16 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 else
                 {
                     if (invisiblePen)
-                        line.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                        line.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                     return line;
                 }
             }
             if (invisiblePen)
-                group.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                group.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 this.SetThicknessOfCompoundPath(group, 0.0f);
-                group.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                group.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 this.SetStrokeColorOfCompoundPath(group, Color.Black.ToArgb());
                 compoundPathShapes.Add(group);
                 return null;
@@ -1484,11 +1484,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
             if (count > 1)
-                group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTGROUP));
+                group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.Group));
             baseIndex = 24 + ((count) * 4);
             for (int k = 24; k < (count * 4 + 24); k = k + 4)
             {
-                IxtadorPolyline line = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+                IxtadorPolyline line = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
                 b = MwmReader.ConvertByteValueToInt(buffer, k, 4);
                 for (int i = baseIndex; i < (b * 4 + baseIndex); i = i + 4)
                 {
@@ -1502,16 +1502,16 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 else
                 {
                     if (invisiblePen)
-                        line.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                        line.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                     return line;
                 }
             }
             if (invisiblePen)
-                group.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                group.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 this.SetThicknessOfCompoundPath(group, 0.0f);
-                group.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                group.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 this.SetStrokeColorOfCompoundPath(group, Color.Black.ToArgb());
                 compoundPathShapes.Add(group);
                 return null;
@@ -1520,24 +1520,24 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorPolyline ReadShapeRectangle(byte[] buffer)
         {
-            IxtadorPolyline rectangle = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            IxtadorPolyline rectangle = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             float left, top, right, bottom;
             left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
             top =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
             right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
             bottom =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 12, 4));
-            rectangle.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.GSIMTPOLYLINE);
+            rectangle.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
             rectangle.Vertices.Add(new IxtadorPoint(left, top));
             rectangle.Vertices.Add(new IxtadorPoint(right, top));
             rectangle.Vertices.Add(new IxtadorPoint(right, bottom));
             rectangle.Vertices.Add(new IxtadorPoint(left, bottom));
             rectangle.Closed = true;
             if (invisiblePen)
-                rectangle.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                rectangle.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 rectangle.Thickness = 0.0f;
-                rectangle.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                rectangle.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(rectangle);
                 return null;
             }
@@ -1548,7 +1548,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             float left, top, right, bottom;
             float width, height;
-            IxtadorPath roundRectangle = (IxtadorPath)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPATH));
+            IxtadorPath roundRectangle = (IxtadorPath)(ShapeFactory.CreateShape(IxtadorShapeType.Path));
             left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
             top = YCoordinate(MwmReader.ConvertByteValueToInt(buffer, 4, 4));
             right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
@@ -1556,7 +1556,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             width = MwmReader.ConvertByteValueToInt(buffer, 16, 4) / 2f;
             height = MwmReader.ConvertByteValueToInt(buffer, 20, 4) / 2f;
             IxtadorEllipticalArc elArc;
-            IxtadorPolyline pline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            IxtadorPolyline pline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             pline.Vertices.Add(new IxtadorPoint(right, (bottom + height)));
             pline.Vertices.Add(new IxtadorPoint(right, (top - height)));
             this.ResetShapeYCoordinates(pline);
@@ -1571,7 +1571,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             this.ResetShapeYCoordinates(elArc);
             roundRectangle.SubpathList.Add(new EllipticalArcSubpath(elArc));
 
-            pline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            pline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             pline.Vertices.Add(new IxtadorPoint((right - width), top));
             pline.Vertices.Add(new IxtadorPoint((left + width), top));
             this.ResetShapeYCoordinates(pline);
@@ -1586,7 +1586,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             this.ResetShapeYCoordinates(elArc);
             roundRectangle.SubpathList.Add(new EllipticalArcSubpath(elArc));
 
-            pline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            pline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             pline.Vertices.Add(new IxtadorPoint(left, (top - height)));
             pline.Vertices.Add(new IxtadorPoint(left, (bottom + height)));
             this.ResetShapeYCoordinates(pline);
@@ -1601,7 +1601,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             this.ResetShapeYCoordinates(elArc);
             roundRectangle.SubpathList.Add(new EllipticalArcSubpath(elArc));
 
-            pline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+            pline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             pline.Vertices.Add(new IxtadorPoint(((left + width)), bottom));
             pline.Vertices.Add(new IxtadorPoint(((right - width)), bottom));
             this.ResetShapeYCoordinates(pline);
@@ -1617,11 +1617,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             roundRectangle.SubpathList.Add(new EllipticalArcSubpath(elArc));
             roundRectangle.Closed = true;
             if (invisiblePen)
-                roundRectangle.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                roundRectangle.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
             if (compoundPathStarted)
             {
                 roundRectangle.Thickness = 0;
-                roundRectangle.ShapeFlag = IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE;
+                roundRectangle.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
                 compoundPathShapes.Add(roundRectangle);
                 return null;
             }
@@ -1630,7 +1630,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorText ReadExtTextOutA(byte[] buffer)
         {
-            IxtadorText text = (IxtadorText)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTTEXT));
+            IxtadorText text = (IxtadorText)(ShapeFactory.CreateShape(IxtadorShapeType.Text));
             IList<CharacterSetting> chSettings = new List<CharacterSetting>();
             int count = Math.Abs(MwmReader.ConvertByteValueToInt(buffer, 36, 4));
             char[] cBuff = new char[count];
@@ -1685,7 +1685,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorShape ReadExtTextOutW(byte[] buffer)
         {
-            IxtadorText text = (IxtadorText)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTTEXT));
+            IxtadorText text = (IxtadorText)(ShapeFactory.CreateShape(IxtadorShapeType.Text));
             int posIdx = 68, i = 0;
             IList<CharacterSetting> chSettings = new List<CharacterSetting>();
             int count = Math.Abs(MwmReader.ConvertByteValueToInt(buffer, 36, 4));
@@ -1991,11 +1991,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 shape.Thickness = 0;
                 if (applyTransform)
                 {
-                    if (shape.ShapeType == IxtadorShapeType.GSITTTEXT)
+                    if (shape.ShapeType == IxtadorShapeType.Text)
                     {
-                        IxtadorGroup group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTGROUP));
+                        IxtadorGroup group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.Group));
                         float minSegmentSize = FileConversionUtil.GenerateMinimumSegmentSizeToExplodeShape(shape);
-                        ShapeExplodeResult shapeExplodeResult = ShapeExploder.ExplodeShapes(shape, ExplodeOption.Normal, true, minSegmentSize);
+                        ShapeExplodeResult shapeExplodeResult = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsLinesPolylinesAndArcs, true, minSegmentSize);
                         foreach (IxtadorShape sp in shapeExplodeResult.ResultShapes)
                         {
                             IxtadorPolyline polyline =(IxtadorPolyline)(sp);
@@ -2016,7 +2016,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         if (!invisiblePen)
                         {
                             shape.Color = penColor; 
-                            if (shape.ShapeType == IxtadorShapeType.GSITTGROUP)
+                            if (shape.ShapeType == IxtadorShapeType.Group)
                             {
                                 IxtadorGroup group = (IxtadorGroup)shape;
                                 this.SetThicknessOfCompoundPath(group, penWidth);
@@ -2035,9 +2035,9 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 {
                     if (invisiblePen)
                         shape.Thickness = 0;
-                    shape.ShapeFlag = shape.ShapeFlag & (~(IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE));
+                    shape.ShapeFlag = shape.ShapeFlag & (~(IxtadorShapeFlags.None | IxtadorShapeFlags.None));
                     shape.Color = Color.Black.ToArgb();
-                    if (shape.ShapeType == IxtadorShapeType.GSITTGROUP)
+                    if (shape.ShapeType == IxtadorShapeType.Group)
                     {
                         IxtadorGroup group = shape as IxtadorGroup;
                         if (invisiblePen)
@@ -2053,25 +2053,25 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             switch (shape.ShapeType)
             {
-                case IxtadorShapeType.GSITTPOLYLINE:
+                case IxtadorShapeType.Polyline:
                     IxtadorPolyline polyline = (IxtadorPolyline)(shape);
                     this.ResetYCoordinates(polyline.Vertices);
                     break;
-                case IxtadorShapeType.GSITTBEZIERPATH:
+                case IxtadorShapeType.BezierPath:
                     IxtadorBezierPath bezierPath = (IxtadorBezierPath)(shape);
                     this.ResetYCoordinates(bezierPath.ControlPoints);
                     break;
-                case IxtadorShapeType.GSITTLINE:
+                case IxtadorShapeType.Line:
                     IxtadorLine line = (IxtadorLine)(shape);
                     this.ResetYCoordinate(line.StartPoint);
                     this.ResetYCoordinate(line.EndPoint);
                     break;
-                case IxtadorShapeType.GSITTELLIPTICALARC:
+                case IxtadorShapeType.EllipticalArc:
                     IxtadorEllipticalArc ellarc = (IxtadorEllipticalArc)(shape);
                     this.ResetYCoordinate(ellarc.CenterPoint);
                     break;
-                case IxtadorShapeType.GSITTELLIPSE:
-                case IxtadorShapeType.GSITTPATH:
+                case IxtadorShapeType.EllipticalArc:
+                case IxtadorShapeType.Path:
                     break;
 
             }
@@ -2090,8 +2090,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private IxtadorEllipticalArc SetEllipticalArc(IxtadorPoint centerPoint, float minor, float major, float startAngle, float endAngle)
         {
-            IxtadorEllipticalArc elArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTELLIPTICALARC));
-            elArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.GSIMTPARTIALELLIPSE);
+            IxtadorEllipticalArc elArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc));
+            elArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
             elArc.CenterPoint.X = centerPoint.X;
             elArc.CenterPoint.Y = centerPoint.Y;
             elArc.AxisAngle = 0.0f;
@@ -2100,7 +2100,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             elArc.StartAngle = startAngle;
             elArc.SweepAngle = (endAngle) - (startAngle);
             if (invisiblePen)
-                elArc.ShapeFlag = IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE;
+                elArc.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             return elArc;
         }
         private static float GetEllipticArcAngle(float angle, float ratioMinorMajor)
@@ -2140,21 +2140,21 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 IxtadorShapeType sType = connectedShapes[index].ShapeType;
                 switch (sType)
                 {
-                    case IxtadorShapeType.GSITTLINE:
-                        polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPOLYLINE));
+                    case IxtadorShapeType.Line:
+                        polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
                         do
                         {
                             line = (IxtadorLine)(connectedShapes[index++]);
                             polyline.Vertices.Add(line.StartPoint);
                         }
-                        while (index < connectedShapes.Count && connectedShapes[index].ShapeType == IxtadorShapeType.GSITTLINE);
+                        while (index < connectedShapes.Count && connectedShapes[index].ShapeType == IxtadorShapeType.Line);
                         polyline.Vertices.Add(line.EndPoint);
                         subPathList.Add(polyline);
                         break;
-                    case IxtadorShapeType.GSITTELLIPTICALARC:
+                    case IxtadorShapeType.EllipticalArc:
                         arc = (IxtadorEllipticalArc)(connectedShapes[index++]);
                         cloneArc = (IxtadorEllipticalArc)(arc.Clone());
-                        while (index < connectedShapes.Count && connectedShapes[index].ShapeType == IxtadorShapeType.GSITTELLIPTICALARC)
+                        while (index < connectedShapes.Count && connectedShapes[index].ShapeType == IxtadorShapeType.EllipticalArc)
                         {
                             arc = (IxtadorEllipticalArc)(connectedShapes[index++]);
                             cloneArc.SweepAngle += arc.StartAngle;
@@ -2162,13 +2162,13 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         if (cloneArc.SweepAngle >= 2 * Pi)
                         {
                             cloneArc.SweepAngle = (float)(2 * Math.PI);
-                            cloneArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.GSIMTCIRCLE);
+                            cloneArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                         }
                         subPathList.Add(cloneArc);
                         break;
-                    case IxtadorShapeType.GSITTPOLYLINE:
+                    case IxtadorShapeType.Polyline:
                         connectedPolyline = (IxtadorPolyline)(connectedShapes[index++]);
-                        while (index < connectedShapes.Count && connectedShapes[index].ShapeType == IxtadorShapeType.GSITTPOLYLINE)
+                        while (index < connectedShapes.Count && connectedShapes[index].ShapeType == IxtadorShapeType.Polyline)
                         {
                             polyline = (IxtadorPolyline)connectedShapes[index++];
                             polyline.Vertices.RemoveAt(0);
@@ -2176,10 +2176,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         }
                         subPathList.Add(connectedPolyline);
                         break;
-                    case IxtadorShapeType.GSITTBEZIERPATH:
+                    case IxtadorShapeType.BezierPath:
                         bezier = (IxtadorBezierPath)(connectedShapes[index++]);
                         cloneBezier = (IxtadorBezierPath)(bezier.Clone());
-                        while (index < connectedShapes.Count && connectedShapes[index].ShapeType == IxtadorShapeType.GSITTBEZIERPATH)
+                        while (index < connectedShapes.Count && connectedShapes[index].ShapeType == IxtadorShapeType.BezierPath)
                         {
                             bezier = (IxtadorBezierPath)(connectedShapes[index++]);
                             if (bezier != null && bezier.ControlPoints.Count > 1)
@@ -2204,7 +2204,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorPolyline pline;
             if (subPathList.Count == 1)
             {
-                if (subPathList[0].ShapeType == IxtadorShapeType.GSITTPOLYLINE && closedPath)
+                if (subPathList[0].ShapeType == IxtadorShapeType.Polyline && closedPath)
                 {
                     pline = (IxtadorPolyline)(subPathList[0]);
                     if (pline.Vertices[0].EqualXY(pline.Vertices[pline.Vertices.Count - 1]))
@@ -2214,7 +2214,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 if (compoundPathStarted)
                 {
                     subPathList[0].Thickness = 0.0f;
-                    subPathList[0].ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                    subPathList[0].ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                     compoundPathShapes.Add(subPathList[0]);
                 }
                 else
@@ -2222,16 +2222,16 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             }
             else if (subPathList.Count == 2)
             {
-                if (subPathList[0].ShapeType == IxtadorShapeType.GSITTPOLYLINE)
+                if (subPathList[0].ShapeType == IxtadorShapeType.Polyline)
                 {
-                    if (subPathList[1].ShapeType == IxtadorShapeType.GSITTPOLYLINE && ((IxtadorPolyline)(subPathList[1])).Vertices.Count == 2)
+                    if (subPathList[1].ShapeType == IxtadorShapeType.Polyline && ((IxtadorPolyline)(subPathList[1])).Vertices.Count == 2)
                     {
                         pline = (IxtadorPolyline)(subPathList[0]);
                         pline.Closed = true;
                         if (compoundPathStarted)
                         {
                             pline.Thickness = 0.0f;
-                            pline.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                            pline.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                             compoundPathShapes.Add(pline);
                         }
                         else
@@ -2252,21 +2252,21 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             int i;
             IxtadorShapeType sType;
-            IxtadorPath path = (IxtadorPath)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTPATH));
+            IxtadorPath path = (IxtadorPath)(ShapeFactory.CreateShape(IxtadorShapeType.Path));
             for (i = 0; i < subPathList.Count; i++)
             {
                 sType = subPathList[i].ShapeType;
                 switch (sType)
                 {
-                    case IxtadorShapeType.GSITTELLIPTICALARC:
+                    case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc ellArc = (IxtadorEllipticalArc)(subPathList[i]);
                         path.SubpathList.Add(new EllipticalArcSubpath(ellArc));
                         break;
-                    case IxtadorShapeType.GSITTBEZIERPATH:
+                    case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath bezier = (IxtadorBezierPath)(subPathList[i]);
                         for (int j = 0; j < bezier.ControlPoints.Count - 1; j = j + 3)
                         {
-                            IxtadorBezierPath cubicBezier = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTBEZIERPATH));
+                            IxtadorBezierPath cubicBezier = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.BezierPath));
                             cubicBezier.ControlPoints.Add(bezier.ControlPoints[j]);
                             cubicBezier.ControlPoints.Add(bezier.ControlPoints[j + 1]);
                             cubicBezier.ControlPoints.Add(bezier.ControlPoints[j + 2]);
@@ -2274,7 +2274,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                             path.SubpathList.Add(new BezierSubpath(cubicBezier));
                         }
                         break;
-                    case IxtadorShapeType.GSITTPOLYLINE:
+                    case IxtadorShapeType.Polyline:
                         IxtadorPolyline polyline = (IxtadorPolyline)(subPathList[i]);
                         path.SubpathList.Add(new PolylineSubpath(polyline));
                         break;
@@ -2283,7 +2283,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             sType = subPathList[0].ShapeType;
             switch (sType)
             {
-                case IxtadorShapeType.GSITTELLIPTICALARC:
+                case IxtadorShapeType.EllipticalArc:
                     {
                         IxtadorEllipticalArc ellArc = (IxtadorEllipticalArc)(subPathList[0]);
                         IxtadorPoint pt = new IxtadorPoint();
@@ -2292,25 +2292,25 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         path.StartPointOfPath = pt;
                         break;
                     }
-                case IxtadorShapeType.GSITTBEZIERPATH:
+                case IxtadorShapeType.BezierPath:
                     {
                         IxtadorBezierPath bezier = (IxtadorBezierPath)(subPathList[0]);
                         path.StartPointOfPath = bezier.ControlPoints[0].Clone();
                         break;
                     }
-                case IxtadorShapeType.GSITTPOLYLINE:
+                case IxtadorShapeType.Polyline:
                     {
                         IxtadorPolyline pp = (IxtadorPolyline)(subPathList[0]);
                         path.StartPointOfPath = pp.Vertices[0].Clone();
                         break;
                     }
             }
-            if (closedPath && connectedShapes[connectedShapes.Count - 1].ShapeType == IxtadorShapeType.GSITTLINE)
+            if (closedPath && connectedShapes[connectedShapes.Count - 1].ShapeType == IxtadorShapeType.Line)
                 path.Closed = true;
             if (compoundPathStarted)
             {
                 path.Thickness = 0.0f;
-                path.ShapeFlag = (IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE);
+                path.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 compoundPathShapes.Add(path);
                 return;
             }
@@ -2428,7 +2428,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private void CreateCompoundPath()
         {
-            IxtadorGroup group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.GSITTGROUP));
+            IxtadorGroup group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.Group));
             if (connectedShapes.Count > 0)
             {
                 CreateConnectedPath();
@@ -2447,7 +2447,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             foreach (IxtadorShape sp in compoundPath.ShapeList)
             {
-                if (sp.ShapeType == IxtadorShapeType.GSITTGROUP)
+                if (sp.ShapeType == IxtadorShapeType.Group)
                     SetThicknessOfCompoundPath((IxtadorGroup)sp, thickness);
                 else
                     sp.Thickness = thickness;
@@ -2457,7 +2457,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             foreach (IxtadorShape sp in compoundPath.ShapeList)
             {
-                if (sp.ShapeType == IxtadorShapeType.GSITTGROUP)
+                if (sp.ShapeType == IxtadorShapeType.Group)
                     SetStrokeColorOfCompoundPath((IxtadorGroup)sp, color);
                 else
                     sp.Color = color;
@@ -2467,10 +2467,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             foreach (IxtadorShape sp in compoundPath.ShapeList)
             {
-                if (sp.ShapeType == IxtadorShapeType.GSITTGROUP)
+                if (sp.ShapeType == IxtadorShapeType.Group)
                     SetShapeFlagOfCompoundPath((IxtadorGroup)sp);
                 else
-                    sp.ShapeFlag = sp.ShapeFlag & (~(IxtadorShapeFlags.AreaFilled | IxtadorShapeFlags.GSISHAPEVISIBLE));
+                    sp.ShapeFlag = sp.ShapeFlag & (~(IxtadorShapeFlags.None | IxtadorShapeFlags.None));
             }
         }
         private void AddGraphicObjectToList(GraphicObject graphicObject, int index)

@@ -136,7 +136,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         numberOfRecount++;
                         if (filledPolygon)
                         {
-                            shape.ShapeFlag &= ~(IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable);
+                            shape.ShapeFlag &= ~(IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                             if (invisiblePen)
                             {
                                 shape.Color = System.Drawing.Color.Black.ToArgb();
@@ -477,7 +477,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             lineShape.Thickness = penWidth;
             if (invisiblePen)
             {
-                lineShape.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                lineShape.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return lineShape;
@@ -502,7 +502,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             polyLine.Thickness = penWidth;
             if (invisiblePen)
             {
-                polyLine.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                polyLine.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return polyLine;
@@ -534,7 +534,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             rectangleShape.Thickness = penWidth;
             if (invisiblePen)
             {
-                rectangleShape.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                rectangleShape.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return rectangleShape;
@@ -602,7 +602,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             roundedRect.Thickness = penWidth;
             if (invisiblePen)
             {
-                roundedRect.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                roundedRect.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return roundedRect;
@@ -630,7 +630,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             if (invisiblePen)
             {
-                polygon.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                polygon.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return polygon;
@@ -682,7 +682,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 {
                     if (invisiblePen)
                     {
-                        polygon.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                        polygon.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
                     }
 
                     return polygon;
@@ -691,7 +691,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             if (invisiblePen && group != null)
             {
-                group.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                group.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return group;
@@ -735,7 +735,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             }
             else
             {
-                arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalCurve);
+                arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 arc.CenterPoint.X = (xC + xP) / 2;
                 arc.CenterPoint.Y = (yC + yP) / 2;
                 arc.AxisAngle = 0f;
@@ -767,7 +767,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             arc.Thickness = penWidth;
             if (invisiblePen)
             {
-                arc.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                arc.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return arc;
@@ -801,7 +801,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             }
             else
             {
-                ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalShape);
+                ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
                 ellipse.CenterPoint.X = (xDim + xCoord) / 2;
                 ellipse.CenterPoint.Y = (yDim + yCoord) / 2;
                 ellipse.AxisAngle = 0;
@@ -825,7 +825,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             ellipse.Thickness = penWidth;
             if (invisiblePen)
             {
-                ellipse.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                ellipse.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return ellipse;
@@ -865,7 +865,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             if (invisiblePen)
             {
-                pie.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                pie.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return pie;
@@ -895,7 +895,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
             if (invisiblePen)
             {
-                chordShape.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                chordShape.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return chordShape;
@@ -1508,7 +1508,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         private IxtadorEllipticalArc SetEllipticalArc(IxtadorPoint centerPoint, float minor, float major, float startAngle, float endAngle)
         {
             IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
-            ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalCurve);
+            ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
             ellipse.CenterPoint.X = centerPoint.X;
             ellipse.CenterPoint.Y = centerPoint.Y;
             ellipse.AxisAngle = 0f;
@@ -1521,7 +1521,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             ellipse.Thickness = this.penWidth;
             if (this.invisiblePen)
             {
-                ellipse.ShapeFlag = IxtadorShapeFlags.Visible | IxtadorShapeFlags.Selectable;
+                ellipse.ShapeFlag = IxtadorShapeFlags.None | IxtadorShapeFlags.None;
             }
 
             return ellipse;

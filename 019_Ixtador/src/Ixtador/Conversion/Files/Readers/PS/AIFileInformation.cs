@@ -22,7 +22,7 @@ namespace Ixtador.Conversion.Files.Readers.PS
 			: base()
 		{
 			// Inches is the unit assumed when the file states none.
-			this.unitOfFile = new Unit(UnitType.Inches);
+			this.unitOfFile = new Unit(UnitType.Inch);
 		}
 		/// <summary>
 		/// Upper corner of the boundary; pairs with BoundaryMinPoint.

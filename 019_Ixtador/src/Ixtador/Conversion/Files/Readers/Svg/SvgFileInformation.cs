@@ -26,7 +26,7 @@ namespace Ixtador.Conversion.Files.Readers.Svg
         /// </summary>
         public SvgFileInformation()
         {
-            unit = new Unit(UnitType.Px);
+            unit = new Unit(UnitType.Pixel);
         }
 
         /// <summary>

@@ -105,9 +105,9 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             this.contentStream = streamReader;
 
             IxtadorPath currentPath =
-                           (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.PATH);
+                           (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
             IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.
-                            CreateShape(IxtadorShapeType.POLYLINE);
+                            CreateShape(IxtadorShapeType.Polyline);
             Stack<string> residualOparandsFromLastLine = new Stack<string>();
             try
             {
@@ -172,7 +172,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                                     // on the path.
                                     if (currentGraphicState.LineWidth == 0.0)
                                     {
-                                        pLine.ShapeFlag = IxtadorShapeFlags.TransparentShapeMask | IxtadorShapeFlags.Tooner;
+                                        pLine.ShapeFlag = IxtadorShapeFlags.Hidden | IxtadorShapeFlags.Hidden;
                                     }
                                     currentPath.SubpathList.Add(new PolylineSubpath(pLine));
                                     currentPath.StartPointOfPath = pLine.Vertices[0].Clone();
@@ -203,7 +203,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                                 {
                                     if (enableClip)
                                     {
-                                        currentPath.ShapeFlag = IxtadorShapeFlags.TransparentShapeMask | IxtadorShapeFlags.Tooner;
+                                        currentPath.ShapeFlag = IxtadorShapeFlags.Hidden | IxtadorShapeFlags.Hidden;
                                     }
                                 }
                                 this.CreateNewPath(ref polyline, false, ref currentPath);
@@ -1061,7 +1061,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 
         IxtadorBezierPath CreateBezier(PdfOperator pdfOperator, ref float currentX, ref float currentY)
         {
-            IxtadorBezierPath bezierPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BEZIERPATH);
+            IxtadorBezierPath bezierPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
             float Tx = 0, Ty = 0;
             IxtadorPoint p = new IxtadorPoint(currentX, currentY);
             bezierPath.ControlPoints.Add(p);
@@ -1119,7 +1119,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
         IxtadorPolyline CreateRectangle(PdfOperator pdfOperator)
         {
             IxtadorPolyline pLine = (IxtadorPolyline)ShapeFactory.
-                            CreateShape(IxtadorShapeType.POLYLINE);
+                            CreateShape(IxtadorShapeType.Polyline);
 
             // The offset is added to the corner only. Width and height are relative and stay
             // unshifted.
@@ -1134,7 +1134,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             pLine.Vertices.Add(new IxtadorPoint(x, y + height));
             pLine.Closed = true;
             pLine.Manipulator = ShapeFactory.GetManipulator
-                ((IxtadorManipulatorType.BuildingModelPolyline));
+                ((IxtadorManipulatorType.Polyline));
 
             return pLine;
         }
@@ -1348,7 +1348,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                 charSetting.FontFaceName = ttfFntProp.FaceName;
                 charSettingList.Add(charSetting);
             }
-            IxtadorText attribText = (IxtadorText)ShapeFactory.CreateShape(IxtadorShapeType.TEXT);
+            IxtadorText attribText = (IxtadorText)ShapeFactory.CreateShape(IxtadorShapeType.Text);
             
             UnprocessedText unprocessedText = new UnprocessedText(attribText, charSettingList);
             // The placeholder is added to shapeList now, so it lands in the same layer as the
@@ -1517,8 +1517,8 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             List<string> strList = charAndPosition.CharList;
             List<double> positionList = charAndPosition.PositionList;
             bool[] isIntegerList = charAndPosition.IsInteger.ToArray();
-            IxtadorGroup groupTextChar = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.GROUP);
-            IxtadorImage ixtadorImage = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.IMAGE);
+            IxtadorGroup groupTextChar = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
+            IxtadorImage ixtadorImage = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.Image);
             // This is the text-space part of the rendering matrix: horizontal scale times size on
             // x, size on y, and rise as the y shift. With scale 1, size 12 and rise 0 it is [12 0
             // 0 12 0 0]. It is then multiplied by the text matrix and the graphic matrix, in that
@@ -1556,7 +1556,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                     // below.
                     float unitScale = 1.0f / 30000.0f;
                     IList<IxtadorShape> charShape = new List<IxtadorShape>();
-                    ixtadorImage = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.IMAGE);
+                    ixtadorImage = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.Image);
                     // Type3 glyphs are bitmaps, not outlines. The image is placed at the running
                     // x, and the x advances by the font's shift plus the returned displacement
                     // rather than through the text matrix.
@@ -1679,7 +1679,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 
                 // A new empty group is returned after the shapes were added, so callers passing
                 // true never receive the shapes already stored.
-                groupTextChar = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.GROUP);
+                groupTextChar = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
             }
             
             return groupTextChar;
@@ -1698,7 +1698,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                     currentPath.StartPointOfPath = polyline.Vertices[0].Clone();
                 }
                 polyline = (IxtadorPolyline)ShapeFactory.
-                            CreateShape(IxtadorShapeType.POLYLINE);
+                            CreateShape(IxtadorShapeType.Polyline);
             }
         } //END CreatePolylineSubpath
         
@@ -1712,13 +1712,13 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             if ((currentPath != null) && (currentPath.SubpathList.Count > 0))
             {
                 // Paths flagged as transparent or toner are never added to the output.
-                if (((currentPath.ShapeFlag & IxtadorShapeFlags.TransparentShapeMask) == 0) && ((currentPath.ShapeFlag & IxtadorShapeFlags.Tooner) == 0))
+                if (((currentPath.ShapeFlag & IxtadorShapeFlags.Hidden) == 0) && ((currentPath.ShapeFlag & IxtadorShapeFlags.Hidden) == 0))
                 {
                     // The path is cloned because the working path object is replaced right after
                     // this.
                     shapeList.Add(currentPath.Clone());
                 }
-                currentPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.PATH);
+                currentPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
             }
 
         }//END CreateNewPath
