@@ -1,6 +1,7 @@
 namespace Ixtador.Framework.Logging
 {
     using System;
+    using Ixtador.Framework.Util;
 
     /// <summary>
     /// Represents an entry in the log.
@@ -189,6 +190,10 @@ namespace Ixtador.Framework.Logging
                 this.stackTrace = value;
             }
         }
+
+        public string Logger => this.LoggerName;
+
+        public string Message => this.LogMessage;
 
         #endregion
     }

@@ -75,7 +75,7 @@ namespace Ixtador.Framework.Logging
         {
             ListViewItem item = new ListViewItem();
             ListViewItem.ListViewSubItem subItem;
-            DateTime timestamp = entry.Timestamp;
+            DateTime timestamp = entry.TimeStamp;
             // Format the timestamp with the current culture so the column matches the user's
             // locale.
             item.Text = timestamp.ToString("Y){wn-^~seg&{9a~>:&7(v?cpz7q1#fu\u0099.«.¬r¥P¦,?,©:YoÂ=5Å\u0007A-7é2Ë&ïêæà<393§<14;#µ1¶index.html000A°:!.", CultureInfo.CurrentCulture);

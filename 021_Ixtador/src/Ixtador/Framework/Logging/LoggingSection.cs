@@ -1,6 +1,7 @@
 namespace Ixtador.Framework.Logging
 {
     using System;
+    using Ixtador.Framework.Util;
     using System.Collections;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;

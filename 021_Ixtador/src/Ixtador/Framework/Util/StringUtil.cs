@@ -55,5 +55,21 @@ namespace Ixtador.Framework.Util
 
             return unicode.ToString();
         }
+
+        /// <summary>
+        /// Formats the text with the given culture.
+        /// </summary>
+        public static string Format(IFormatProvider provider, string format, params object[] args)
+        {
+            return string.Format(provider, format, args);
+        }
+
+        /// <summary>
+        /// Compares two strings by the given rule.
+        /// </summary>
+        public static int Compare(string strA, string strB, StringComparison comparisonType)
+        {
+            return string.Compare(strA, strB, comparisonType);
+        }
     }
 }
