@@ -185,16 +185,16 @@ namespace Ixtador.Framework.Security
             {
                 // These replace any earlier key, fingerprint spec and license path, so every later
                 // read uses this instance's values.
-                m_publicKeyXml = parameters.PublicKeyXml;
-                m_fingerprint = parameters.Fingerprint;
-                m_license_file = parameters.LicenseFile;
+                m_publicKeyXml = parameters.RsaPublicKeyXml;
+                m_fingerprint = parameters.HashContents;
+                m_license_file = parameters.UserLicenseFile;
             }
 
             // verify the authorization...
             if (ReadAuthInfo())
             {
                 // find the authorization information...
-                LicenseCategory licenseType = LicenseCategory.Production;
+                LicenseCategory licenseType = LicenseCategory.None;
                 // The signature check above reads the file as signed XML, and the rows are then
                 // read from the same file as plain XML.
                 DataSetAuthorizationInfo authInfo = this.DeserializeAuthInfo();
@@ -213,7 +213,7 @@ namespace Ixtador.Framework.Security
                         MessageBoxOptions options = (MessageBoxOptions)((Session.InMatlab ? MessageBoxOptions.DefaultDesktopOnly : 0));
                         // DefaultDesktopOnly is used inside Session.InMatlab so the box appears
                         // without a normal owner window.
-                        MessageBox.Show(Utility.Strings.RESTARTACAD, Title.ACAD, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, options);
+                        MessageBox.Show(Strings.RESTARTACAD, Title.ACAD, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, options);
                         throw new LicenseException(type, instance, Strings.LICENSE_EXPIRED_OR_DATE_TAMPERED, null);
                     }
                     else
