@@ -284,7 +284,7 @@ namespace Ixtador.Framework.Logging
                     }
                     else
                     {
-                        throw Error(reader, "Expected <filter> element instead of <{0}>");
+                        throw Error(reader, "Expected <filter> element instead of <{0}>", reader.Name);
                     }
                 }
                 else if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("filters"))
@@ -348,7 +348,7 @@ namespace Ixtador.Framework.Logging
                     }
                     else
                     {
-                        throw Error(reader, "Expected <listener> element instead of <{0}>");
+                        throw Error(reader, "Expected <listener> element instead of <{0}>", reader.Name);
                     }
                 }
                 else if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("listeners"))
