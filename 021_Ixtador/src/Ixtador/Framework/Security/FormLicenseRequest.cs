@@ -247,7 +247,7 @@ namespace Ixtador.Framework.Security
 			{
                 if (lblExportAuthInfoFileName.Text.Length > 0)
                 {
-                    FileInfo file = new FileInfo(StringFunctions.RemoveWhiteSpace(lblExportAuthInfoFileName.Text));
+                    FileInfo file = new FileInfo(StringExtensions.RemoveWhiteSpace(lblExportAuthInfoFileName.Text));
 
                     if (file.Exists)
                     {
