@@ -56,7 +56,7 @@ namespace Ixtador.Framework.UndoRedo
             // The layer rebuilt here is a copy; Undo and Redo swap it for the live layer from the
             // document before moving anything.
             indexChangedLayer = new IxtadorLayer();
-            IxtadorLayer.ReadObject(indexChangedLayer, br, TransFormStatus.Translation);
+            indexChangedLayer.Deserialize(br, FileHeader.Version);
 
             br.Close();
             // Marks the deserialized layer as a detached copy that must be replaced by the
@@ -151,7 +151,7 @@ namespace Ixtador.Framework.UndoRedo
 
             // Only the layer itself is written; the document is found again by undoRedoTargetId
             // when the command is read back.
-            IxtadorLayer.WriteObject(indexChangedLayer, br, TransFormStatus.Translation);
+            indexChangedLayer.Serialize(br, FileHeader.Version);
 
             br.Flush();
 

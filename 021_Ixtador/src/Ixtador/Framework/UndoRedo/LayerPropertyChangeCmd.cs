@@ -55,7 +55,7 @@ namespace Ixtador.Framework.UndoRedo
             // The after state is a property copy, not a reference, so later edits to the layer do
             // not alter what Redo restores.
             this.layerAfterState = new IxtadorLayer();
-            this.layerAfterState.CopyProperties(changedLayer);
+            this.layerAfterState.Copy(changedLayer);
         }
 
         #region ISerializable implement
@@ -119,7 +119,7 @@ namespace Ixtador.Framework.UndoRedo
                 this.undoExecuted = true;
                 // Only properties are copied, so the layer object itself and its position are
                 // unchanged.
-                this.changedLayer.CopyProperties(layerBeforeState);
+                this.changedLayer.Copy(layerBeforeState);
             }
         }
 
@@ -142,7 +142,7 @@ namespace Ixtador.Framework.UndoRedo
             {
                 this.undoExecuted = false;
                 // The after state is reapplied onto the same live layer object.
-                this.changedLayer.CopyProperties(layerAfterState);
+                this.changedLayer.Copy(layerAfterState);
             }
         }
 

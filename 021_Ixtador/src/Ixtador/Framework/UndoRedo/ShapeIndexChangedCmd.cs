@@ -57,11 +57,11 @@ namespace Ixtador.Framework.UndoRedo
 
             // The shape type byte comes first so the right concrete shape can be created before
             // its data is read.
-            IxtadorShapeType type = (IxtadorShapeType)(BinaryReadWrite.ReadInt8(br));
+            IxtadorShapeType type = (IxtadorShapeType)(br.ReadByte());
             // If no factory knows the type this is null and ReadObject below receives null.
             indexChangedShape = Ixtador.Framework.Factory.ShapeFactory.CreateShape(type);
 
-            IxtadorShape.ReadObject(indexChangedShape, br, TransFormStatus.Translation);
+            indexChangedShape.Deserialize(br, FileHeader.Version);
         }
         #endregion Constructors
 
@@ -87,11 +87,11 @@ namespace Ixtador.Framework.UndoRedo
                 ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 // The live shape is taken from its current position rather than the stored
                 // reference, so a deserialized copy is never inserted.
-                indexChangedShape = (IxtadorShape)(document.Layers[layerAfterIndex].Shapes[shapeAfterIndex]);
-                document.Layers[layerAfterIndex].Shapes.RemoveAt(shapeAfterIndex);
+                indexChangedShape = (IxtadorShape)(document.Layers[layerAfterIndex].ShapeList[shapeAfterIndex]);
+                document.Layers[layerAfterIndex].ShapeList.RemoveAt(shapeAfterIndex);
                 // Works across layers: the shape leaves layerAfterIndex and goes back into
                 // layerBeforeIndex at shapeBeforeIndex.
-                document.Layers[layerBeforeIndex].Shapes.Insert(shapeBeforeIndex, indexChangedShape);
+                document.Layers[layerBeforeIndex].ShapeList.Insert(shapeBeforeIndex, indexChangedShape);
             }
         }
 
@@ -104,9 +104,9 @@ namespace Ixtador.Framework.UndoRedo
             {
                 undoExecuted = false;
                 ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
-                indexChangedShape = (IxtadorShape)(document.Layers[layerBeforeIndex].Shapes[shapeBeforeIndex]);
-                document.Layers[layerBeforeIndex].Shapes.RemoveAt(shapeBeforeIndex);
-                document.Layers[layerAfterIndex].Shapes.Insert(shapeAfterIndex, indexChangedShape);
+                indexChangedShape = (IxtadorShape)(document.Layers[layerBeforeIndex].ShapeList[shapeBeforeIndex]);
+                document.Layers[layerBeforeIndex].ShapeList.RemoveAt(shapeBeforeIndex);
+                document.Layers[layerAfterIndex].ShapeList.Insert(shapeAfterIndex, indexChangedShape);
             }
         }
         /// <summary>
@@ -126,9 +126,9 @@ namespace Ixtador.Framework.UndoRedo
             System.IO.BinaryWriter br = new System.IO.BinaryWriter(ms);
 
             // Written as an 8-bit value, so shape type values must fit in one byte to round-trip.
-            BinaryReadWrite.WriteInt8(br, (int)indexChangedShape.ShapeType);
+            br.Write((byte)indexChangedShape.ShapeType);
 
-            IxtadorShape.WriteObject(indexChangedShape, br, TransFormStatus.Translation);
+            indexChangedShape.Serialize(br, FileHeader.Version);
 
             br.Flush();
             byte[] tempByte = ms.ToArray();
