@@ -65,6 +65,12 @@ namespace Ixtador.Framework.Shapes
 
         public IxtadorPoint Center { get { return CenterPoint; } set { CenterPoint = value; } }
 
+        public float ArcRotation { get { return AxisAngle; } set { AxisAngle = value; } }
+        public float ArcCenterToStartPoint { get { return StartAngle; } set { StartAngle = value; } }
+        public float ArcCenterToEndPoint { get { return SweepAngle; } set { SweepAngle = value; } }
+        public float MaximumRadius { get { return MajorLength; } set { MajorLength = value; } }
+        public float MaxRadToMin { get { return RatioMinorMajor; } set { RatioMinorMajor = value; } }
+
         public override IxtadorShapeType ShapeType
         {
             get { return IxtadorShapeType.EllipticalArc; }

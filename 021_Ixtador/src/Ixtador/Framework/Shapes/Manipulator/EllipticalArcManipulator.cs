@@ -4,6 +4,7 @@ using System.Linq;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -54,18 +55,18 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // branch reports a hit at distance 0.
             if (A != 0 || B != 0)
             {
-                ComplexNumber[] solution = MathTools.solveQuartic(a2);
+                ComplexNumber[] solution = MathUtil.FindRoot(a2);
                 int k = 0;
                 // The loop steps by 2, so only the even-indexed roots the solver returns are
                 // examined.
                 for (int i = 0; i < solution.Length; i += 2)
                 {
-                    if (solution[i].GetIm() == 0) 
+                    if (solution[i].ImaginaryNumber == 0) 
                     {
                         // A real root t scales origin onto the ellipse. Its parametric angle is
                         // then tested against the arc span.
-                        IxtadorPoint intersectionPoint = new IxtadorPoint((float)solution[i].GetRe() * origin.X, (float)solution[i].GetRe() * origin.Y);
-                        if (IxtadorPoint.IsPointInShapeRadius((float)MathTools.EllipseAngle(intersectionPoint, radius1, radius2), startAngle, arcLength))
+                        IxtadorPoint intersectionPoint = new IxtadorPoint((float)solution[i].RealNumber * origin.X, (float)solution[i].RealNumber * origin.Y);
+                        if (IxtadorPoint.IsPointInShapeRadius((float)intersectionPoint.GetEllipticAngle(radius1, radius2), startAngle, arcLength))
                         {
                             distance[k] = IxtadorPoint.DistancePointToPoint(intersectionPoint, origin);
                             k++;
@@ -123,12 +124,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // result is false.
             if (qwe != 0 || rotation != 0)
             {
-                ComplexNumber[] solution = MathTools.solveQuartic(a2);
+                ComplexNumber[] solution = MathUtil.FindRoot(a2);
                 for (int i = 0; i < solution.Length; i++)
                 {
-                    if (solution[i].GetIm() == 0)
+                    if (solution[i].ImaginaryNumber == 0)
                     {
-                        float t = (float)solution[i].GetRe();
+                        float t = (float)solution[i].RealNumber;
                         // Roots outside [0,1] lie on the edge's extension beyond its endpoints and
                         // are ignored.
                         if (t >= 0 && t <= 1)
@@ -166,7 +167,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
         public IxtadorManipulatorType ManipulatorType
         {
-            get { return IxtadorManipulatorType.IxtadorEllipticalArcManipulator; }
+            get { return IxtadorManipulatorType.EllipticalArc; }
         }
 
         /// <summary>
@@ -176,7 +177,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <returns></returns>
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            IxtadorShape eArc_Target = IxtadorShapeFactory.GetShape(IxtadorShapeType.IxtadorEllipticalArc);
+            IxtadorShape eArc_Target = ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
 
             eArc_Target.Copy(shape);
 
@@ -251,8 +252,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
 
             eArc.Center.Scale(scaleX, scaleY);
-            // MinimumRadius receives the ratio bSmallRad/aBigRad, not a length.
-            eArc.MinimumRadius = (float)(bSmallRad / aBigRad);
+            eArc.RatioMinorMajor = (float)(bSmallRad / aBigRad);
             // The new rotation is the direction of the image of the theta point, which is taken as
             // the new major axis.
             eArc.ArcRotation = (float)Math.Atan2(ayComp, axComp);
@@ -322,7 +322,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             eArc.Center.Scale(scaleX, scaleY, refPoint);
 
-            eArc.MinimumRadius = (float)(bSmallRad / aBigRad);
+            eArc.RatioMinorMajor = (float)(bSmallRad / aBigRad);
             eArc.ArcRotation = (float)Math.Atan2(ayComp, axComp);
             // The start angle is shifted by theta in every branch. When exactly one factor is
             // below 1, the start angle and the sweep are both negated.
@@ -406,13 +406,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float tolerance = (float)(eArcCast.MaximumRadius * ValueTools.DEFAULT_ERROR_TOLERANCE_FOR_SMALL_SIZES);
             tolerance = (tolerance == 0 ? ERROR_TOLERANCE_FOR_SCALE : tolerance);
 
-            ShapeExplodeResult sER = eArcCast.Explode(ExplodeOption.ToPolylines, true, tolerance);
+            ShapeExplodeResult sER = ShapeExploder.ExplodeShapes(eArcCast, ExplodeOption.ToPolylines, true, tolerance);
 
             // Each pass overwrites retPolyline, so only the points of the last exploded image are
             // used.
-            for (int i = 0; i < sER.ExplodedImages.Count; i++)
+            for (int i = 0; i < sER.ResultShapes.Count; i++)
             {
-                retPolyline = ((IxtadorPolyline)sER.ExplodedImages[i]).GetPointsList();
+                retPolyline = ((IxtadorPolyline)sER.ResultShapes[i]).Points;
             }
 
             for (int j = 0; j < retPolyline.Count; j++)
@@ -432,15 +432,15 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 if (retArc != null)
                     return retArc;
 
-                IxtadorPolyline polylineRet = (IxtadorPolyline)IxtadorShapeFactory.GetShape(IxtadorShapeType.IxtadorPolyline);
-                polylineRet.AddPoints(retPolyline);
+                IxtadorPolyline polylineRet = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                polylineRet.Points.AddRange(retPolyline);
 
                 return polylineRet;
             }
             else
             {
-                IxtadorPolyline polylineRet = (IxtadorPolyline)IxtadorShapeFactory.GetShape(IxtadorShapeType.IxtadorPolyline);
-                polylineRet.AddPoints(retPolyline);
+                IxtadorPolyline polylineRet = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                polylineRet.Points.AddRange(retPolyline);
 
                 return polylineRet;
             }
@@ -536,7 +536,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // below the ellipse's |y| at the same x.
                 if (Math.Abs(radar1 - radar2) < IxtadorPoint.GSIPOINT_EPSILON)
                 {
-                    return PointLocation.OnShape;
+                    return PointLocation.OnTheShape;
                 }
                 else if (radar2 < radar1)
                 {
@@ -547,7 +547,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     return PointLocation.Outside;
                 }
             }
-            return PointLocation.NotValid;
+            return PointLocation.Nondeterministic;
         }
 
         public bool CrossesRectangle(IxtadorShape shape, IxtadorRectangle rect)
@@ -677,12 +677,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // endpoints and the ray hit are considered.
                 if (!(I6 == 0 && A6 == 0 && G6 == 0))
                 {
-                    retQua = MathTools.solveQuartic(polyNonZeroArr);
+                    retQua = MathUtil.FindRoot(polyNonZeroArr);
                     for (int i = 0; i < retQua.Length; i++)
                     {
-                        if ((retQua[i].GetIm() == 0))
+                        if ((retQua[i].ImaginaryNumber == 0))
                         {
-                            a4[counter] = (float)retQua[i].GetRe();
+                            a4[counter] = (float)retQua[i].RealNumber;
                             counter++;
                         }
                     }
@@ -696,8 +696,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
                 double en = a * Math.Cos(elipseStartAngle + elipseArcLength);
                 double gn = b * Math.Sin(elipseStartAngle + elipseArcLength);
-                t_ADist = MathTools.Dist(retPoint, (float)fc, (float)fcs);
-                double tf1Dist = MathTools.Dist(retPoint, (float)en, (float)gn);
+                t_ADist = retPoint.Distance((float)fc, (float)fcs);
+                double tf1Dist = retPoint.Distance((float)en, (float)gn);
                 if (t_ADist > tf1Dist)
                     t_ADist = tf1Dist;
 
@@ -709,7 +709,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     double lkokos8 = b * Math.Sqrt(Math.Abs(1 - a4[i] * a4[i] / aSqrt));
                     temp.Set(a4[i], (float)lkokos8);
 
-                    if (IxtadorPoint.IsPointInShapeRadius((float)MathTools.EllipseAngle(temp, a, b), elipseStartAngle, elipseArcLength))
+                    if (IxtadorPoint.IsPointInShapeRadius((float)temp.GetEllipticAngle(a, b), elipseStartAngle, elipseArcLength))
                     {
                         // fasit1 is the outward normal direction at (x, y), which is proportional
                         // to (x·b², y·a²). fasit2 is the direction from the foot to the query
@@ -717,11 +717,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
                         // roots whose normal does not reach the point on this side.
                         double fasit1 = Math.Atan2(lkokos8 * aSqrt, a4[i] * bSqrt);
                         double fasit2 = Math.Atan2(retPoint.Y - lkokos8, retPoint.X - a4[i]);
-                        if (MathTools.AreEqual(fasit1, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
-                            MathTools.AreEqual(fasit1 + 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
-                            MathTools.AreEqual(fasit1 - 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON))
+                        if (MathUtil.DoubleEq(fasit1, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
+                            MathUtil.DoubleEq(fasit1 + 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
+                            MathUtil.DoubleEq(fasit1 - 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON))
                         {
-                            retVal = MathTools.Dist(retPoint, a4[i], (float)lkokos8);
+                            retVal = retPoint.Distance(a4[i], (float)lkokos8);
                             if (retVal < t_ADist)
                             {
                                 t_ADist = retVal;
@@ -731,16 +731,16 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
                     lkokos8 = -lkokos8;
                     temp.Set(a4[i], (float)lkokos8);
-                    if (IxtadorPoint.IsPointInShapeRadius((float)MathTools.EllipseAngle(temp, a, b), elipseStartAngle, elipseArcLength))
+                    if (IxtadorPoint.IsPointInShapeRadius((float)temp.GetEllipticAngle(a, b), elipseStartAngle, elipseArcLength))
                     {
                         double fasit1 = Math.Atan2(lkokos8 * aSqrt, a4[i] * bSqrt);
                         double fasit2 = Math.Atan2(retPoint.Y - lkokos8, retPoint.X - a4[i]);
 
-                        if (MathTools.AreEqual(fasit1, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
-                            MathTools.AreEqual(fasit1 + 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
-                            MathTools.AreEqual(fasit1 - 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON))
+                        if (MathUtil.DoubleEq(fasit1, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
+                            MathUtil.DoubleEq(fasit1 + 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
+                            MathUtil.DoubleEq(fasit1 - 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON))
                         {
-                            retVal = MathTools.Dist(retPoint, a4[i], (float)lkokos8);
+                            retVal = retPoint.Distance(a4[i], (float)lkokos8);
                             if (retVal < t_ADist)
                             {
                                 t_ADist = retVal;
@@ -763,17 +763,17 @@ namespace Ixtador.Framework.Shapes.Manipulator
             {
                 // In the circle case, a full sweep means the distance is simply | |p| - a |.
                 if (Math.Abs(elipseArcLength) >= IxtadorMathConstants.TWO_PI)
-                    return (float)Math.Abs(MathTools.Dist(retPoint, 0, 0) - a);
+                    return (float)Math.Abs(retPoint.Distance(0, 0) - a);
                 else
                 {
                     // Inside the angular span, the radial distance applies. Outside it, the nearer
                     // endpoint is used.
-                    if (IxtadorPoint.IsPointInShapeRadius(MathTools.Angle(0, 0, retPoint), elipseStartAngle, elipseArcLength))
+                    if (IxtadorPoint.IsPointInShapeRadius(IxtadorPoint.Angle(IxtadorPoint.Zero, retPoint), elipseStartAngle, elipseArcLength))
                     {
-                        return (float)(Math.Abs(MathTools.Dist(retPoint, 0, 0) - a));
+                        return (float)(Math.Abs(retPoint.Distance(0, 0) - a));
                     }
-                    float fc = MathTools.Dist(retPoint, (float)(a * Math.Cos(elipseStartAngle)), (float)(a * Math.Sin(elipseStartAngle)));
-                    float fes1 = MathTools.Dist(retPoint, (float)(a * Math.Cos(elipseStartAngle + elipseArcLength)), (float)(a * Math.Sin(elipseStartAngle + elipseArcLength)));
+                    float fc = retPoint.Distance((float)(a * Math.Cos(elipseStartAngle)), (float)(a * Math.Sin(elipseStartAngle)));
+                    float fes1 = retPoint.Distance((float)(a * Math.Cos(elipseStartAngle + elipseArcLength)), (float)(a * Math.Sin(elipseStartAngle + elipseArcLength)));
                     return (fc <= fes1) ? fc : fes1;
                 }
             }
@@ -824,12 +824,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // terms is nonzero. Otherwise only the endpoints are compared.
                 if (I10 != 0 || A10 != 0 || G10 != 0)
                 {
-                    retQua = MathTools.solveQuartic(polyNonZeroArr);
+                    retQua = MathUtil.FindRoot(polyNonZeroArr);
                     for (int i = 0; i < retQua.Length; i++)
                     {
-                        if ((retQua[i].GetIm() == 0))
+                        if ((retQua[i].ImaginaryNumber == 0))
                         {
-                            a8[counter] = (float)retQua[i].GetRe();
+                            a8[counter] = (float)retQua[i].RealNumber;
                             counter++;
                         }
                     }
@@ -840,17 +840,17 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     lkokos8 = b * (float)Math.Sqrt(Math.Abs(1 - a8[i] * a8[i] / aSqrt));
                     temp = new IxtadorPoint(a8[i], lkokos8);
 
-                    if (IxtadorPoint.IsPointInShapeRadius((float)MathTools.EllipseAngle(temp, a, b), elipseStartAngle, elipseArcLength))
+                    if (IxtadorPoint.IsPointInShapeRadius((float)temp.GetEllipticAngle(a, b), elipseStartAngle, elipseArcLength))
                     {
                         // The root is kept only when the outward normal at the foot points at the
                         // query point, modulo 2π.
                         double fasit1 = Math.Atan2(lkokos8 * aSqrt, a8[i] * bSqrt);
                         double fasit2 = Math.Atan2(retPoint.Y - lkokos8, retPoint.X - a8[i]);
-                        if (MathTools.AreEqual(fasit1, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
-                            MathTools.AreEqual(fasit1 + 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
-                            MathTools.AreEqual(fasit1 - 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON))
+                        if (MathUtil.DoubleEq(fasit1, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
+                            MathUtil.DoubleEq(fasit1 + 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
+                            MathUtil.DoubleEq(fasit1 - 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON))
                         {
-                            double dist = MathTools.Dist(retPoint, a8[i], lkokos8);
+                            double dist = retPoint.Distance(a8[i], lkokos8);
                             if (dist < closestPointToShape)
                             {
                                 closestPointToShape = dist;
@@ -861,16 +861,16 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
                     lkokos8 = -lkokos8;
                     temp = new IxtadorPoint(a8[i], lkokos8);
-                    if (IxtadorPoint.IsPointInShapeRadius((float)MathTools.EllipseAngle(temp, a, b), elipseStartAngle, elipseArcLength))
+                    if (IxtadorPoint.IsPointInShapeRadius((float)temp.GetEllipticAngle(a, b), elipseStartAngle, elipseArcLength))
                     {
                         double fasit1 = Math.Atan2(lkokos8 * aSqrt, a8[i] * bSqrt);
                         double fasit2 = Math.Atan2(retPoint.Y - lkokos8, retPoint.X - a8[i]);
 
-                        if (MathTools.AreEqual(fasit1, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
-                            MathTools.AreEqual(fasit1 + 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
-                            MathTools.AreEqual(fasit1 - 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON))
+                        if (MathUtil.DoubleEq(fasit1, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
+                            MathUtil.DoubleEq(fasit1 + 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON) ||
+                            MathUtil.DoubleEq(fasit1 - 2 * Math.PI, fasit2, IxtadorPoint.GSIPOINT_EPSILON))
                         {
-                            double dist = MathTools.Dist(retPoint, a8[i], lkokos8);
+                            double dist = retPoint.Distance(a8[i], lkokos8);
                             if (dist < closestPointToShape)
                             {
                                 closestPointToShape = dist;
@@ -934,7 +934,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // to the start.
                 float angleFromPoint = eArc.ArcCenterToStartPoint + eArc.ArcRotation;
                 float angleToPoint = eArc.ArcCenterToStartPoint + eArc.ArcRotation + eArc.ArcCenterToEndPoint;
-                float angleDiff = IxtadorLine.LineAngle(eArc.Center, point);
+                float angleDiff = IxtadorPoint.Angle(eArc.Center, point);
 
                 // Either sweep direction is accepted. Inside the span, the point on the circle
                 // along the query direction is returned. Outside it, the nearer endpoint is
@@ -979,7 +979,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // the two extremes of x. Example: ω=0 gives t=0 and t=π, which are the points cx ± a.
             double semi = Math.Atan2(-minimumRadius * Math.Sin(eArc.ArcRotation), maximumRadius * Math.Cos(eArc.ArcRotation));
             float newSemiCircle;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 minimumX = Math.Min(minimumX, newSemiCircle);
@@ -987,7 +987,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // Atan2 lies in (-π, π], so adding π gives (0, 2π]. The modulo maps 2π back to 0.
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 minimumX = Math.Min(minimumX, newSemiCircle);
@@ -1017,14 +1017,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // the extremes are cy ± b.
             double semi = Math.Atan2(minimumRadius * Math.Cos(eArc.ArcRotation), maximumRadius * Math.Sin(eArc.ArcRotation));
             float newSemiCircle;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 minimumY = Math.Min(minimumY, newSemiCircle);
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 minimumY = Math.Min(minimumY, newSemiCircle);
@@ -1052,14 +1052,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             maximumX = (float)Math.Max(fes1, en);
             double semi = Math.Atan2(-minimumRadius * Math.Sin(eArc.ArcRotation), maximumRadius * Math.Cos(eArc.ArcRotation));
             float newSemiCircle;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 maximumX = Math.Max(maximumX, newSemiCircle);
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 maximumX = Math.Max(maximumX, newSemiCircle);
@@ -1087,14 +1087,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             maximumY = (float)Math.Max(fes1, en);
             double semi = Math.Atan2(minimumRadius * Math.Cos(eArc.ArcRotation), maximumRadius * Math.Sin(eArc.ArcRotation));
             float newSemiCircle;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 maximumY = Math.Max(maximumY, newSemiCircle);
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 maximumY = Math.Max(maximumY, newSemiCircle);
@@ -1128,14 +1128,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // These are the extremes of y, at tan t = b·cos ω / (a·sin ω).
             double semi = Math.Atan2(minimumRadius * Math.Cos(eArc.ArcRotation), maximumRadius * Math.Sin(eArc.ArcRotation));
             float newSemiCircle;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 lowerLeftCorner.Y = Math.Min(lowerLeftCorner.Y, newSemiCircle);
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 lowerLeftCorner.Y = Math.Min(lowerLeftCorner.Y, newSemiCircle);
@@ -1143,14 +1143,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // These are the extremes of x, at tan t = -b·sin ω / (a·cos ω).
             semi = Math.Atan2(-minimumRadius * Math.Sin(eArc.ArcRotation), maximumRadius * Math.Cos(eArc.ArcRotation));
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 lowerLeftCorner.X = Math.Min(lowerLeftCorner.X, newSemiCircle);
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 lowerLeftCorner.X = Math.Min(lowerLeftCorner.X, newSemiCircle);
@@ -1185,14 +1185,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // These are the extremes of y, at tan t = b·cos ω / (a·sin ω).
             double semi = Math.Atan2(minimumRadius * Math.Cos(eArc.ArcRotation), maximumRadius * Math.Sin(eArc.ArcRotation));
             float newSemiCircle;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 upperRightCorner.Y = Math.Max(upperRightCorner.Y, newSemiCircle);
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 upperRightCorner.Y = Math.Max(upperRightCorner.Y, newSemiCircle);
@@ -1200,14 +1200,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // These are the extremes of x, at tan t = -b·sin ω / (a·cos ω).
             semi = Math.Atan2(-minimumRadius * Math.Sin(eArc.ArcRotation), maximumRadius * Math.Cos(eArc.ArcRotation));
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 upperRightCorner.X = Math.Max(upperRightCorner.X, newSemiCircle);
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 upperRightCorner.X = Math.Max(upperRightCorner.X, newSemiCircle);
@@ -1246,7 +1246,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // the angle π later.
             double semi = Math.Atan2(minimumRadius * Math.Cos(eArc.ArcRotation), maximumRadius * Math.Sin(eArc.ArcRotation));
             float newSemiCircle;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 shapeBoundary.LowerLeftCorner.Y = Math.Min(shapeBoundary.LowerLeftCorner.Y, newSemiCircle);
@@ -1254,7 +1254,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 shapeBoundary.LowerLeftCorner.Y = Math.Min(shapeBoundary.LowerLeftCorner.Y, newSemiCircle);
@@ -1263,7 +1263,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // These are the x extremes, at tan t = -b·sin ω / (a·cos ω), and the angle π later.
             semi = Math.Atan2(-minimumRadius * Math.Sin(eArc.ArcRotation), maximumRadius * Math.Cos(eArc.ArcRotation));
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 shapeBoundary.LowerLeftCorner.X = Math.Min(shapeBoundary.LowerLeftCorner.X, newSemiCircle);
@@ -1271,7 +1271,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 shapeBoundary.LowerLeftCorner.X = Math.Min(shapeBoundary.LowerLeftCorner.X, newSemiCircle);
@@ -1303,7 +1303,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             double semi = Math.Atan2(-minimumRadius * Math.Sin(eArc.ArcRotation), maximumRadius * Math.Cos(eArc.ArcRotation));
             float newSemiCircle;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 lowerLeftCornerX = Math.Min(lowerLeftCornerX, newSemiCircle);
@@ -1311,7 +1311,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.X + maximumRadius * Math.Cos(semi) * Math.Cos(eArc.ArcRotation) - minimumRadius * Math.Sin(semi) * Math.Sin(eArc.ArcRotation));
                 lowerLeftCornerX = Math.Min(lowerLeftCornerX, newSemiCircle);
@@ -1346,7 +1346,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             double semi = Math.Atan2(minimumRadius * Math.Cos(eArc.ArcRotation), maximumRadius * Math.Sin(eArc.ArcRotation));
             float newSemiCircle;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 lowerLeftCornerY = Math.Min(lowerLeftCornerY, newSemiCircle);
@@ -1354,7 +1354,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
 
             semi = (semi + Math.PI) % IxtadorMathConstants.TWO_PI;
-            if (MathTools.IsAngleInArc((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
+            if (MathUtil.AngleOnOrInsideRange((float)semi, eArc.ArcCenterToStartPoint, eArc.ArcCenterToEndPoint))
             {
                 newSemiCircle = (float)(eArc.Center.Y + maximumRadius * Math.Cos(semi) * Math.Sin(eArc.ArcRotation) + minimumRadius * Math.Sin(semi) * Math.Cos(eArc.ArcRotation));
                 lowerLeftCornerY = Math.Min(lowerLeftCornerY, newSemiCircle);
