@@ -70,6 +70,9 @@ namespace Ixtador.Framework.Shapes
         public float ArcCenterToEndPoint { get { return SweepAngle; } set { SweepAngle = value; } }
         public float MaximumRadius { get { return MajorLength; } set { MajorLength = value; } }
         public float MaxRadToMin { get { return RatioMinorMajor; } set { RatioMinorMajor = value; } }
+        public float XRotation { get { return AxisAngle; } set { AxisAngle = value; } }
+        public float SemiMajorAxis { get { return MajorLength; } set { MajorLength = value; } }
+        public float AxisRatio { get { return RatioMinorMajor; } set { RatioMinorMajor = value; } }
 
         public override IxtadorShapeType ShapeType
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -34,8 +35,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
         ///
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            IxtadorShape newShape = ShapeFactory.GetInstance.Shape(IxtadorShapeType.SimpleEllipticalArc);
-            ShapeCopy.Copy(newShape, shape);
+            IxtadorShape newShape = ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            newShape.Copy(shape);
             return newShape;
         }
 
@@ -50,7 +51,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         ///
         public void Move(IxtadorShape shape, float dx, float dy)
         {
-            PointTransform.Move(((IxtadorEllipticalArc)shape).Center, dx, dy);
+            ((IxtadorEllipticalArc)shape).Center.Move(dx, dy);
         }
 
         ///
@@ -64,7 +65,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public void Rotate(IxtadorShape shape, float angle)
         {
             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)shape;
-            PointTransform.Rotate(ellipticalArc.Center, angle);
+            ellipticalArc.Center.Rotate(angle);
             ellipticalArc.XRotation = ellipticalArc.XRotation + angle;
         }
 
@@ -80,7 +81,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public void Rotate(IxtadorShape shape, float angle, IxtadorPoint refPoint)
         {
             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)shape;
-            PointTransform.Rotate(ellipticalArc.Center, angle, refPoint);
+            ellipticalArc.Center.Rotate(angle, refPoint);
             ellipticalArc.XRotation = ellipticalArc.XRotation + angle;
         }
 
@@ -134,7 +135,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             double newSemiMinorAxis = Math.Sqrt(minorX * minorX + minorY * minorY);
             // Only the center is moved by the scale; the radii are set from the values computed
             // above.
-            PointTransform.Scale(ellipticalArc.Center, scaleX, scaleY);
+            ellipticalArc.Center.Scale(scaleX, scaleY);
             // The ratio is taken before SemiMajorAxis is overwritten; a zero new major axis (scale
             // factor 0) makes this a division by zero.
             ellipticalArc.AxisRatio = (float)(newSemiMinorAxis / newSemiMajorAxis);
@@ -149,7 +150,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // where the arc starts rather than turning the axes.
             if (Math.Abs(scaleX) != Math.Abs(scaleY))
             {
-                ellipticalArc.SetAppliedManipulator(ShapeManipulatorFactory.GetInstance().ShapeManipulator(IxtadorManipulatorType.Polyline));
+                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
             }
             else
             {
@@ -187,7 +188,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             double minorX = (semiMajorAxis * Math.Cos(parameter + (Math.PI / 2)) * Math.Cos(xRotation) - semiMinorAxis * Math.Sin(parameter + (Math.PI / 2)) * Math.Sin(xRotation)) * scaleX;
             double minorY = (semiMajorAxis * Math.Cos(parameter + (Math.PI / 2)) * Math.Sin(xRotation) + semiMinorAxis * Math.Sin(parameter + (Math.PI / 2)) * Math.Cos(xRotation)) * scaleY;
             double newSemiMinorAxis = Math.Sqrt(minorX * minorX + minorY * minorY);
-            PointTransform.Scale(ellipticalArc.Center, scaleX, scaleY, refPoint);
+            ellipticalArc.Center.Scale(scaleX, scaleY, refPoint);
             ellipticalArc.AxisRatio = (float)(newSemiMinorAxis / newSemiMajorAxis);
             // Read before XRotation is overwritten, as in the two-factor Scale.
             float rotationChange = (float)Math.Atan2(majorY, majorX) - ellipticalArc.XRotation;
@@ -195,7 +196,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             ellipticalArc.SemiMajorAxis = (float)newSemiMajorAxis;
             if (Math.Abs(scaleX) != Math.Abs(scaleY))
             {
-                ellipticalArc.SetAppliedManipulator(ShapeManipulatorFactory.GetInstance().ShapeManipulator(IxtadorManipulatorType.Polyline));
+                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
             }
             else
             {
@@ -237,42 +238,41 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float pointSpacingIncrement = ellipticalArc.SemiMajorAxis * 0.5f;
             pointSpacingIncrement = pointSpacingIncrement == 0.0f ? 0.5f : pointSpacingIncrement;
 
-            ShapeExplodeResult explodeResult = ShapeExplode.Explode(ellipticalArc, ExplodeOption.AllPoints, false, pointSpacingIncrement);
+            ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(ellipticalArc, ExplodeOption.AllPoints, false, pointSpacingIncrement);
             // Only the points of the last exploded polyline are kept; if explode returns none, the
             // list stays empty and an empty polyline is returned.
-            for (int i = 0; i < explodeResult.Polylines.Count; i++)
+            for (int i = 0; i < explodeResult.ResultShapes.Count; i++)
             {
-                polylineList = ((IxtadorPolyline)explodeResult.Polylines[i]).Points;
+                polylineList = ((IxtadorPolyline)explodeResult.ResultShapes[i]).Points;
             }
 
             for (int i = 0; i < polylineList.Count; i++)
             {
-                PointTransform.Transform(polylineList[i], a, b, c, d, xShift, yShift);
+                polylineList[i].Transform(a, b, c, d, xShift, yShift);
             }
 
-            // Sweep direction is passed to the fit so the refitted arc keeps the original
-            // orientation; a zero sweep counts as negative.
-            bool isPositive = ellipticalArc.SweepAngle > 0.0f ? true : false;
+            // The fit takes its direction from the middle point and is told whether the sweep
+            // passes π.
             // An arc fit needs at least three points; fewer, or a failed fit, fall back to a
             // polyline through the transformed points.
             if (polylineList.Count >= 3)
             {
-                IxtadorEllipticalArc result = CircleTransform.FitArc(polylineList, isPositive, IsRayFormDistanceValid);
+                IxtadorEllipticalArc result = ShapeOptimizer.ArcFromPolylineArray(polylineList, Math.Abs(ellipticalArc.SweepAngle) > Math.PI, IxtadorManipulatorType.CircularArc);
                 if (result != null)
                 {
-                    result.SetAppliedManipulator(ShapeManipulatorFactory.GetInstance().ShapeManipulator(IxtadorManipulatorType.ArcFittedToPolyline));
+                    result.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                     return result;
                 }
                 else
                 {
-                    IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.GetInstance.Shape(IxtadorShapeType.Polyline);
+                    IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                     polyline.Points = polylineList;
                     return polyline;
                 }
             }
             else
             {
-                IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.GetInstance.Shape(IxtadorShapeType.Polyline);
+                IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                 polyline.Points = polylineList;
                 return polyline;
             }
@@ -293,7 +293,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)shape;
             // Treats the shape as a circle of radius SemiMajorAxis; AxisRatio, start and sweep
             // angles are ignored here. The tolerance is an absolute 0.002 in drawing units.
-            if (Math.Abs(Distance.Between(ellipticalArc.Center, point) - ellipticalArc.SemiMajorAxis) <= 0.002)
+            if (Math.Abs(ellipticalArc.Center.Distance(point) - ellipticalArc.SemiMajorAxis) <= 0.002)
             {
                 return true;
             }
@@ -309,12 +309,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <param name="shape">the shape</param>
         /// <param name="point">the point</param>
         ///
-        /// <returns>the point location PointLocation.OnTheShape, PointLocation.InsideTheShape, PointLocation.OutsideTheShape</returns>
+        /// <returns>the point location PointLocation.OnTheShape, PointLocation.Inside, PointLocation.Outside</returns>
         ///
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)shape;
-            float distance = Distance.Between(ellipticalArc.Center, point);
+            float distance = ellipticalArc.Center.Distance(point);
             // Same circle test and tolerance as IsPointOnTheShape; points within the band count as
             // on the shape before the inside test is tried.
             if (Math.Abs(distance - ellipticalArc.SemiMajorAxis) <= 0.002)
@@ -323,10 +323,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
             else if (distance < ellipticalArc.SemiMajorAxis)
             {
-                return PointLocation.InsideTheShape;
+                return PointLocation.Inside;
             }
 
-            return PointLocation.OutsideTheShape;
+            return PointLocation.Outside;
         }
 
         /// <summary>
@@ -358,14 +358,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // equation in t to solve.
             if ((quadratic != 0) || (linear != 0))
             {
-                ComplexNumber[] roots = PolynomialSolver.Roots(coefficients);
+                ComplexNumber[] roots = MathUtil.FindRoot(coefficients);
                 for (int i = 0; i < roots.Length; i++)
                 {
-                    // Only real roots are kept; here X is tested as the imaginary part and Y read
-                    // as the root value.
-                    if (roots[i].X == 0)
+                    // Only real roots are kept.
+                    if (roots[i].ImaginaryNumber == 0)
                     {
-                        float segmentParameter = (float)roots[i].Y;
+                        float segmentParameter = (float)roots[i].RealNumber;
                         // Roots outside 0..1 lie on the line beyond the segment's end points.
                         if ((segmentParameter >= 0.0f) && (segmentParameter <= 1.0f))
                         {
@@ -374,7 +373,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                             // angles.
                             double cosine = ((segmentParameter * dx) + offsetX) / rMajor;
                             double sine = (segmentParameter * dy) + offsetY;
-                            if (ArcAngle.IsInSweep((float)Math.Atan2(sine / rMinor, cosine), startAngle, sweepAngle))
+                            if (MathUtil.AngleOnOrInsideRange((float)Math.Atan2(sine / rMinor, cosine), startAngle, sweepAngle))
                             {
                                 result = true;
                             }
@@ -418,10 +417,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // The rectangle corners are rotated by -xRotation about the center so the ellipse can
             // be treated as axis-aligned in SegmentCrossesArc.
-            PointTransform.Rotate(lowerLeft, -xRotation, center);
-            PointTransform.Rotate(upperLeft, -xRotation, center);
-            PointTransform.Rotate(upperRight, -xRotation, center);
-            PointTransform.Rotate(lowerRight, -xRotation, center);
+            lowerLeft.Rotate(-xRotation, center);
+            upperLeft.Rotate(-xRotation, center);
+            upperRight.Rotate(-xRotation, center);
+            lowerRight.Rotate(-xRotation, center);
 
             // Each of the four edges is tested in turn; the first crossing found returns true. An
             // arc fully inside or fully outside crosses no edge and returns false.
@@ -534,7 +533,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)shape;
             // Distance to the full circle of radius SemiMajorAxis; the arc's ends and AxisRatio
             // are not considered. Example: center (0,0), radius 5, point (3,4) gives 0.
-            return (float)Math.Abs(Distance.Between(ellipticalArc.Center, point) - ellipticalArc.SemiMajorAxis);
+            return (float)Math.Abs(ellipticalArc.Center.Distance(point) - ellipticalArc.SemiMajorAxis);
         }
 
         ///
@@ -726,7 +725,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             get
             {
-                return IxtadorManipulatorType.SimpleEllipticalArc;
+                return IxtadorManipulatorType.Circle;
             }
         }
     }
