@@ -1,6 +1,8 @@
 using Ixtador.Framework.Algorithms;
 using System;
 using System.Collections.Generic;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -16,7 +18,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {}
 
         public IxtadorManipulatorType ManipulatorType
-        { get{ return IxtadorManipulatorType.CIRCULAR_ARC; } }
+        { get{ return IxtadorManipulatorType.CircularArc; } }
 
         /// <summary>
         /// Clones the given shape entity (it doesn't include the database object id).
@@ -25,10 +27,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <returns>IxtadorShape: New instance of shape.</returns>
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            // The copy starts as an UNDEFINED shape and takes its contents from the source through
-            // Copy. Per the summary, the database object id is not carried over.
-            IxtadorShape s = ShapeFactory.GetShapeType(IxtadorShapeType.UNDEFINED);
-            IxtadorShapeManipulator.Copy(s, shape);
+            // The copy starts as an empty elliptical arc and takes its contents from the source
+            // through Copy. Per the summary, the database object id is not carried over.
+            IxtadorShape s = ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            s.Copy(shape);
 
             return s;
         }
@@ -182,9 +184,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // If only one Axis is scaled the shape will behave differently than expected, this code fixes that.
             if (IxtadorMath.Abs(scaleX) != IxtadorMath.Abs(scaleY))
             {
-                // From here on, every operation on this arc goes through the spline manipulator
-                // instead of this class.
-                IxtadorShapeManipulator.SetManipulator(arc, ShapeManipulatorFactory.GetManipulator(IxtadorManipulatorType.SPLINE));
+                // From here on, every operation on this arc goes through the elliptical arc
+                // manipulator instead of this class.
+                arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 return;
             }
 
@@ -265,7 +267,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // If only one Axis is scaled the shape will behave differently than expected, this code fixes that.
             if (IxtadorMath.Abs(scaleX) != IxtadorMath.Abs(scaleY))
             {
-                IxtadorShapeManipulator.SetManipulator(arc, ShapeManipulatorFactory.GetManipulator(IxtadorManipulatorType.SPLINE));
+                arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 return;
             }
 
@@ -325,13 +327,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // to 0.01 so that Explode gets a positive tolerance.
             float lengthError = IxtadorEllipticalArcManipulator.MinorAxis(arc) * IxtadorMath.FLT_CALC_EPSILON;
             lengthError = (lengthError == 0) ? 0.01f : lengthError;
-            ShapeExplodeResult explodeResult = IxtadorEllipticalArcManipulator.Explode(arc, ExplodeOption.PointBased, true, lengthError);
+            ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(arc, ExplodeOption.PointBased, true, lengthError);
             // Each iteration replaces allPoints, so the points kept are those of the last exploded
             // polyline. Every exploded shape is cast to IxtadorPolyline, and any other shape type
             // would throw InvalidCastException.
-            for (int i = 0; i < explodeResult.ExplodedShapes.Count; ++i)
+            for (int i = 0; i < explodeResult.ResultShapes.Count; ++i)
             {
-                allPoints = IxtadorShapeManipulator.Points((IxtadorPolyline)explodeResult.ExplodedShapes[i]);
+                allPoints = ((IxtadorPolyline)explodeResult.ResultShapes[i]).Points;
             }
             
             // A positive sweep means anticlockwise. A sweep of 0 or a negative sweep is treated as
@@ -348,30 +350,29 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // polyline holding whatever points exist, possibly none.
             if (allPoints.Count >= 3)
             {
-                // Circularise returns null when the transformed points do not lie on a circle in
-                // the given direction, for example after a non-uniform scale.
-                IxtadorEllipticalArc circularArc = Polyline.Circularise(allPoints, clockWiseDirection, ManipulatorType);
+                // The fit returns null when the transformed points do not lie on a circle, for example after a non-uniform scale.
+                IxtadorEllipticalArc circularArc = ShapeOptimizer.ArcFromPolylineArray(allPoints, Math.Abs(IxtadorEllipticalArcManipulator.SweepAngle(arc)) > Math.PI, ManipulatorType);
                 if (circularArc != null)
                 {
                     // The fitted arc gets the circular arc manipulator so that later operations
                     // come back to this class.
-                    IxtadorShapeManipulator.SetManipulator(circularArc, ShapeManipulatorFactory.GetManipulator(IxtadorManipulatorType.CIRCULAR_ARC));
+                    circularArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                     return circularArc;
                 }
                 else
                 {
                     // On a failed fit the sampled points are returned as a polyline, so the result
                     // type differs from the input type.
-                    IxtadorPolyline arcPolyLine = (IxtadorPolyline)ShapeFactory.GetShapeType(IxtadorShapeType.POLYLINE);
-                    IxtadorPolylineManipulator.SetPoints(arcPolyLine, allPoints);
+                    IxtadorPolyline arcPolyLine = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                    arcPolyLine.Points = allPoints;
                     return arcPolyLine;
                 }
             }
             else
             {
                 // point only.
-                IxtadorPolyline dlgPolyLine = (IxtadorPolyline)ShapeFactory.GetShapeType(IxtadorShapeType.POLYLINE);
-                IxtadorPolylineManipulator.SetPoints(dlgPolyLine, allPoints);
+                IxtadorPolyline dlgPolyLine = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                dlgPolyLine.Points = allPoints;
                 return dlgPolyLine;
             }
         }
@@ -400,7 +401,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float negAngle = -(float)Math.Abs((IxtadorMath.X(point) - x) / MinorAxis);
             // The angle is made relative to the arc's own orientation by subtracting RotationAngle
             // before the sweep test.
-            if (Polyline.AngularPositionInSweepAngle((posAngle - angle), startAngle, sweepAngle))
+            if (MathUtil.AngleOnOrInsideRange((posAngle - angle), startAngle, sweepAngle))
             {
                 // The y coordinate is compared with == on floats, so the result is true only when
                 // the computed value matches exactly.
@@ -409,7 +410,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     return true;
                 }
             }
-            if (Polyline.AngularPositionInSweepAngle((negAngle - angle), startAngle, sweepAngle))
+            if (MathUtil.AngleOnOrInsideRange((negAngle - angle), startAngle, sweepAngle))
             {
                 if (y + (axisLeap * (float)Math.Sin(negAngle)) == IxtadorMath.Y(point))
                 {
@@ -429,7 +430,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // This always reports ON_BOUNDARY, whatever the point, because an open arc encloses no
             // area.
-            return PointLocation.ON_BOUNDARY;
+            return PointLocation.OnTheShape;
         }
 
         /// <summary>
@@ -461,7 +462,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // positive and negative candidates checked separately.
             float posAngle = (float)Math.Abs((left - x) / MinorAxis);
             float negAngle = -(float)Math.Abs((left - x) / MinorAxis);
-            if (Polyline.AngularPositionInSweepAngle((posAngle - angle), startAngle, sweepAngle))
+            if (MathUtil.AngleOnOrInsideRange((posAngle - angle), startAngle, sweepAngle))
             {
                 // PointRectRelationShip decides whether the arc's y at that angle falls within
                 // bottom..top.
@@ -470,7 +471,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     return true;
                 }
             }
-            if (Polyline.AngularPositionInSweepAngle((negAngle - angle), startAngle, sweepAngle))
+            if (MathUtil.AngleOnOrInsideRange((negAngle - angle), startAngle, sweepAngle))
             {
                 if (IxtadorRectangle.PointRectRelationShip(y + (axisLeap * (float)Math.Sin(negAngle)), bottom, top))
                 {
@@ -479,14 +480,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
             posAngle = (float)Math.Abs((right - x) / MinorAxis);
             negAngle = -(float)Math.Abs((right - x) / MinorAxis);
-            if (Polyline.AngularPositionInSweepAngle((posAngle - angle), startAngle, sweepAngle))
+            if (MathUtil.AngleOnOrInsideRange((posAngle - angle), startAngle, sweepAngle))
             {
                 if (IxtadorRectangle.PointRectRelationShip(y + (axisLeap * (float)Math.Sin(posAngle)), bottom, top))
                 {
                     return true;
                 }
             }
-            if (Polyline.AngularPositionInSweepAngle((negAngle - angle), startAngle, sweepAngle))
+            if (MathUtil.AngleOnOrInsideRange((negAngle - angle), startAngle, sweepAngle))
             {
                 if (IxtadorRectangle.PointRectRelationShip(y + (axisLeap * (float)Math.Sin(negAngle)), bottom, top))
                 {
@@ -499,14 +500,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // mirror, 2π minus the first.
             posAngle = (float)Math.Acos((bottom - y) / axisLeap);
             negAngle = IxtadorMath.TWO_PI - (float)Math.Acos((bottom - y) / axisLeap);
-            if (Polyline.AngularPositionInSweepAngle((posAngle - angle), startAngle, sweepAngle))
+            if (MathUtil.AngleOnOrInsideRange((posAngle - angle), startAngle, sweepAngle))
             {
                 if (IxtadorRectangle.PointRectRelationShip(x + (MinorAxis * (float)Math.Cos(posAngle)), left, right))
                 {
                     return true;
                 }
             }
-            if (Polyline.AngularPositionInSweepAngle((negAngle - angle), startAngle, sweepAngle))
+            if (MathUtil.AngleOnOrInsideRange((negAngle - angle), startAngle, sweepAngle))
             {
                 if (IxtadorRectangle.PointRectRelationShip(x + (MinorAxis * (float)Math.Cos(negAngle)), left, right))
                 {
@@ -517,14 +518,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // left..right.
             posAngle = (float)Math.Acos((top - y) / axisLeap);
             negAngle = IxtadorMath.TWO_PI - (float)Math.Acos((top - y) / axisLeap);
-            if (Polyline.AngularPositionInSweepAngle((posAngle - angle), startAngle, sweepAngle))
+            if (MathUtil.AngleOnOrInsideRange((posAngle - angle), startAngle, sweepAngle))
             {
                 if (IxtadorRectangle.PointRectRelationShip(x + (MinorAxis * (float)Math.Cos(posAngle)), left, right))
                 {
                     return true;
                 }
             }
-            if (Polyline.AngularPositionInSweepAngle((negAngle - angle), startAngle, sweepAngle))
+            if (MathUtil.AngleOnOrInsideRange((negAngle - angle), startAngle, sweepAngle))
             {
                 if (IxtadorRectangle.PointRectRelationShip(x + (MinorAxis * (float)Math.Cos(negAngle)), left, right))
                 {
@@ -546,10 +547,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // corners of its box lie within rect, with the edges inclusive.
             IxtadorEllipticalArc arc = (IxtadorEllipticalArc)shape;
 
-            IxtadorRectangle lrect = ShapeFactory.GetRectangle();
+            IxtadorRectangle lrect = new IxtadorRectangle();
             // GetBoundary fills the fresh rectangle in place. The result depends on the
             // manipulator currently attached to the arc.
-            IxtadorShapeManipulator.GetBoundary(arc, lrect);
+            arc.Boundary(lrect);
             if ((IxtadorMath.X(lrect.LowerLeft) >= IxtadorMath.X(rect.LowerLeft)) && ((IxtadorMath.X(lrect.LowerLeft) <= IxtadorMath.X(rect.UpperRight))))
             {
                 if ((IxtadorMath.Y(lrect.LowerLeft) >= IxtadorMath.Y(rect.LowerLeft)) && ((IxtadorMath.Y(lrect.LowerLeft) <= IxtadorMath.Y(rect.UpperRight))))
@@ -600,7 +601,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // The direction from the centre to the point is tested against the absolute sweep,
             // which starts at StartingAngle + RotationAngle. If it falls inside, the nearest point
             // is radial.
-            if (Polyline.AngularPositionInSweepAngle(IxtadorPointManipulator.AngularPosition(IxtadorEllipticalArcManipulator.CenterPoint(arc), point), IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange(IxtadorPointManipulator.AngularPosition(IxtadorEllipticalArcManipulator.CenterPoint(arc), point), IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 // Inside the sweep the distance is |centre distance - radius|. Example: centre
                 // (0,0), radius 5 and point (6,8) give |10 - 5| = 5. A point on the centre gives
@@ -631,7 +632,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc arc = (IxtadorEllipticalArc)shape;
             // A new point is created for every call, and the caller owns it.
-            IxtadorPoint minorPoint = ShapeFactory.GetPoint();
+            IxtadorPoint minorPoint = new IxtadorPoint();
 
             float startAngle = IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc);
             float endAngle = IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc) + IxtadorEllipticalArcManipulator.SweepAngle(arc);
@@ -648,8 +649,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
             else
             {
-                IxtadorPoint startPoint = ShapeFactory.GetPoint((float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc)))), (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Sin(IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc)))));
-                IxtadorPoint endPoint = ShapeFactory.GetPoint((float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc) + IxtadorEllipticalArcManipulator.SweepAngle(arc)))), (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Sin(IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc) + IxtadorEllipticalArcManipulator.SweepAngle(arc)))));
+                IxtadorPoint startPoint = new IxtadorPoint((float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc)))), (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Sin(IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc)))));
+                IxtadorPoint endPoint = new IxtadorPoint((float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc) + IxtadorEllipticalArcManipulator.SweepAngle(arc)))), (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Sin(IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc) + IxtadorEllipticalArcManipulator.SweepAngle(arc)))));
 
 
                 float MinorDistance = IxtadorPointManipulator.PointToPointDistance(point, startPoint);
@@ -659,11 +660,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // one of the temporaries.
                 if (MinorDistance < MinorDistance1)
                 {
-                    minorPoint = ShapeFactory.GetPoint(startPoint);
+                    minorPoint = new IxtadorPoint(startPoint);
                 }
                 else
                 {
-                    minorPoint = ShapeFactory.GetPoint(endPoint);
+                    minorPoint = new IxtadorPoint(endPoint);
                 }
             }
 
@@ -693,7 +694,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float itx;
             // The candidate parameter is tested against StartingAngle alone, without rotation,
             // because it is a parametric angle of the unrotated ellipse.
-            if (Polyline.AngularPositionInSweepAngle((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan1Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan1Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 minimumX = IxtadorMath.Min(minimumX, itx);
@@ -701,7 +702,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // C# % keeps the sign of the dividend, so the shifted angle stays within (-2π, 2π)
             // rather than being normalised to [0, 2π).
             atan1Angle = (atan1Angle + IxtadorMath.PI) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan1Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan1Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 minimumX = IxtadorMath.Min(minimumX, itx);
@@ -729,7 +730,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // = π/2 and y = cy + r.
             double atan2Angle = Math.Atan2(axisLeap * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
             float ity;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 minimumY = IxtadorMath.Min(minimumY, ity);
@@ -737,7 +738,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // The opposite extreme is π further along. The % has the same sign behaviour as in the
             // x case.
             atan2Angle = (atan2Angle + IxtadorMath.PI) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 minimumY = IxtadorMath.Min(minimumY, ity);
@@ -763,7 +764,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             maximumX = (float)(Math.Max(xStrt, xEnd));
             double atan1Angle = Math.Atan2(-axisLeap * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
             float itx;
-            if (Polyline.AngularPositionInSweepAngle((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan1Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan1Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 maximumX = IxtadorMath.Max(maximumX, itx);
@@ -771,7 +772,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // This candidate is shifted by PI_OVER_TWO, whereas BoundaryMinimumX shifts by PI.
             // Changes to one method are not mirrored automatically in the other.
             atan1Angle = (atan1Angle + IxtadorMath.PI_OVER_TWO) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan1Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan1Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 maximumX = IxtadorMath.Max(maximumX, itx);
@@ -797,13 +798,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
             maximumY = (float)Math.Max(yStrt, yEnd);
             double atan2Angle = Math.Atan2(axisLeap * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
             float ity;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 maximumY = IxtadorMath.Max(maximumY, ity);
             }
             atan2Angle = (atan2Angle + IxtadorMath.PI_OVER_TWO) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 maximumY = IxtadorMath.Max(maximumY, ity);
@@ -834,13 +835,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // The y extremes come first, from tan t = b·cos φ / (a·sin φ), followed by the x
             // extremes below.
             double atan2Angle = Math.Atan2(axisLeap * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.Y(lowerLeftCorner, IxtadorMath.Min(IxtadorMath.Y(lowerLeftCorner), ity));
             }
             atan2Angle = (atan2Angle + IxtadorMath.PI) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.Y(lowerLeftCorner, IxtadorMath.Min(IxtadorMath.Y(lowerLeftCorner), ity));
@@ -849,13 +850,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // The same variable is reused for the x extreme parameter, tan t = -b·sin φ / (a·cos
             // φ).
             atan2Angle = Math.Atan2(-axisLeap * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.X(lowerLeftCorner, IxtadorMath.Min(IxtadorMath.X(lowerLeftCorner), itx));
             }
             atan2Angle = (atan2Angle + IxtadorMath.PI) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.X(lowerLeftCorner, IxtadorMath.Min(IxtadorMath.X(lowerLeftCorner), itx));
@@ -885,7 +886,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPointManipulator.X(upperRightCorner, (float)Math.Max(xStrt, xEnd));
             IxtadorPointManipulator.Y(upperRightCorner, (float)Math.Max(yStrt, yEnd));
             double atan2Angle = Math.Atan2(axisLeap * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.Y(upperRightCorner, IxtadorMath.Max(IxtadorMath.Y(upperRightCorner), ity));
@@ -893,20 +894,20 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // The second y candidate is shifted by PI_OVER_TWO, unlike the PI shift in Boundary
             // and BoundaryLowerLeftCorner.
             atan2Angle = (atan2Angle + IxtadorMath.PI_OVER_TWO) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.Y(upperRightCorner, IxtadorMath.Max(IxtadorMath.Y(upperRightCorner), ity));
             }
 
             atan2Angle = Math.Atan2(-axisLeap * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.X(upperRightCorner, IxtadorMath.Max(IxtadorMath.X(upperRightCorner), itx));
             }
             atan2Angle = (atan2Angle + IxtadorMath.PI_OVER_TWO) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.X(upperRightCorner, IxtadorMath.Max(IxtadorMath.X(upperRightCorner), itx));
@@ -946,14 +947,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // This gives the parameter of the vertical extremes. Example: φ = 0 and a = b = r give
             // t = π/2, reaching cy + r if the sweep covers it.
             double atan2Angle = Math.Atan2(axisLeap * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.Y(shapeBoundary.LowerLeft, IxtadorMath.Min(IxtadorMath.Y(shapeBoundary.LowerLeft), ity));
                 IxtadorPointManipulator.Y(shapeBoundary.UpperRight, IxtadorMath.Max(IxtadorMath.Y(shapeBoundary.UpperRight), ity));
             }
             atan2Angle = (atan2Angle + IxtadorMath.PI) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.Y(shapeBoundary.LowerLeft, IxtadorMath.Min(IxtadorMath.Y(shapeBoundary.LowerLeft), ity));
@@ -963,14 +964,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // This gives the parameter of the horizontal extremes. Example: φ = 0 gives t = 0 and
             // t = π, reaching cx ± r.
             atan2Angle = Math.Atan2(-axisLeap * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.X(shapeBoundary.LowerLeft, IxtadorMath.Min(IxtadorMath.X(shapeBoundary.LowerLeft), itx));
                 IxtadorPointManipulator.X(shapeBoundary.UpperRight, IxtadorMath.Max(IxtadorMath.X(shapeBoundary.UpperRight), itx));
             }
             atan2Angle = (atan2Angle + IxtadorMath.PI) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 IxtadorPointManipulator.X(shapeBoundary.LowerLeft, IxtadorMath.Min(IxtadorMath.X(shapeBoundary.LowerLeft), itx));
@@ -997,14 +998,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // Both bounds are tracked together so that a single pass gives maxX - minX.
             float minX = (float)Math.Min(xStrt, xEnd), maxX = (float)Math.Max(xStrt, xEnd);
             double atan1Angle = Math.Atan2(-axisLeap * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
-            if (Polyline.AngularPositionInSweepAngle((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan1Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan1Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 minX = IxtadorMath.Min(minX, itx);
                 maxX = IxtadorMath.Max(maxX, itx);
             }
             atan1Angle = (atan1Angle + IxtadorMath.PI) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan1Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float itx = (float)(IxtadorMath.X(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan1Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))) - (axisLeap * Math.Sin(atan1Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 minX = IxtadorMath.Min(minX, itx);
@@ -1031,14 +1032,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             double yEnd = IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + axisLeap * Math.Sin(IxtadorEllipticalArcManipulator.StartingAngle(arc) + IxtadorEllipticalArcManipulator.SweepAngle(arc) + IxtadorEllipticalArcManipulator.RotationAngle(arc));
             float minY = (float)Math.Min(yStrt, yEnd), maxY = (float)Math.Max(yStrt, yEnd);
             double atan2Angle = Math.Atan2(axisLeap * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc)), IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc)));
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 minY = IxtadorMath.Min(minY, ity);
                 maxY = IxtadorMath.Max(maxY, ity);
             }
             atan2Angle = (atan2Angle + IxtadorMath.PI) % IxtadorMath.TWO_PI;
-            if (Polyline.AngularPositionInSweepAngle((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
+            if (MathUtil.AngleOnOrInsideRange((float)atan2Angle, IxtadorEllipticalArcManipulator.StartingAngle(arc), IxtadorEllipticalArcManipulator.SweepAngle(arc)))
             {
                 float ity = (float)(IxtadorMath.Y(IxtadorEllipticalArcManipulator.CenterPoint(arc)) + (IxtadorEllipticalArcManipulator.MinorAxis(arc) * Math.Cos(atan2Angle) * Math.Sin(IxtadorEllipticalArcManipulator.RotationAngle(arc))) + (axisLeap * Math.Sin(atan2Angle) * Math.Cos(IxtadorEllipticalArcManipulator.RotationAngle(arc))));
                 minY = IxtadorMath.Min(minY, ity);
