@@ -2,6 +2,7 @@ using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -122,9 +123,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // unfilled entries stay 0.
             float[] p = new float[5];
 
-            float A = ellipArc.MajorAxisLength();
-            float B = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
-            float Aa = B * B * (point.X() * point.X()) + A * A * (point.Y() * point.Y());
+            float A = ellipArc.MajorLength;
+            float B = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
+            float Aa = B * B * (point.X * point.X) + A * A * (point.Y * point.Y);
             float Bb = 0.0F;
             float Cc = -A * A * B * B;
             float[] a =
@@ -137,9 +138,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // When the point is the center, the line through center and point is undefined. The
             // minor semi-axis is returned as the distance instead.
-            if (ellipArc.Center().Equals(point))
+            if (ellipArc.Center.Equals(point))
             {
-                float dist1 = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
+                float dist1 = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
                 // point at the center
                 return dist1;
             }
@@ -148,17 +149,17 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // quadratic is degenerate and the distance is reported as 0.
             if ((Aa != 0) || (Bb != 0))
             {
-                ComplexNumber[] xRoots = MathUtil.QuadraticRoots(a);
+                ComplexNumber[] xRoots = MathUtil.FindRoot(a);
                 int j = 0;
                 for (int i = 0; i < xRoots.Length; i++)
                 {
                     // Only real scale factors correspond to actual points on the ellipse. Complex
                     // roots are skipped.
-                    if (xRoots[i].Im == 0)
+                    if (xRoots[i].ImaginaryNumber == 0)
                     {
                         IxtadorPoint pomPoint = StaticPoint.GetPoint();
-                        pomPoint.SetX((float) xRoots[i].Re * (point.X() - ellipArc.Center().X()) + ellipArc.Center().X());
-                        pomPoint.SetY((float) xRoots[i].Re * (point.Y() - ellipArc.Center().Y()) + ellipArc.Center().Y());
+                        pomPoint.SetX((float) xRoots[i].RealNumber * (point.X - ellipArc.Center.X) + ellipArc.Center.X);
+                        pomPoint.SetY((float) xRoots[i].RealNumber * (point.Y - ellipArc.Center.Y) + ellipArc.Center.Y);
                         p[j++] = IxtadorPoint.Distance(pomPoint, point);
                     }
                 }
@@ -181,10 +182,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
         private static bool CheckIxtadorLineIntersection(float a, float b, IxtadorPoint p1, float a1, float b1, IxtadorPoint p2, IxtadorPoint p3)
         {
             bool rtv = false;
-            double m1 = p3.X() - p2.X();
-            double m2 = p3.Y() - p2.Y();
-            double m3 = p2.X() - p1.X();
-            double m4 = p2.Y() - p1.Y();
+            double m1 = p3.X - p2.X;
+            double m2 = p3.Y - p2.Y;
+            double m3 = p2.X - p1.X;
+            double m4 = p2.Y - p1.Y;
             double m, m5, m6;
             m = b * b * m1 * m1 + a * a * m2 * m2;
             m5 = b * b * 2.0F * m1 * m3 + a * a * 2.0F * m2 * m4;
@@ -196,13 +197,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // not intersecting.
             if (!((m == 0) && (m5 == 0)))
             {
-                ComplexNumber[] roots = MathUtil.QuadraticRoots(A2);
+                ComplexNumber[] roots = MathUtil.FindRoot(A2);
 
                 for (int i = 0; i < roots.Length; i++)
                 {
-                    if (roots[i].Im == 0)
+                    if (roots[i].ImaginaryNumber == 0)
                     {
-                        float pomT = ((float)(roots[i].Re));
+                        float pomT = ((float)(roots[i].RealNumber));
                         // Only roots with 0 <= t <= 1 lie between p2 and p3. Roots outside that
                         // range hit the full ellipse beyond the segment's ends.
                         if ((pomT >= 0.0) && (pomT <= 1.0))
@@ -212,7 +213,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                             // Dividing by a and b maps the hit point onto the unit circle. The
                             // atan2 of that point is the parametric angle, which is what the arc's
                             // start and sweep are measured in.
-                            if (MathUtil.IsAngleInArc((float)Math.Atan2((pomT * m2 + m4) / b, pomX), a1, b1))
+                            if (MathUtil.AngleOnOrInsideRange((float)Math.Atan2((pomT * m2 + m4) / b, pomX), a1, b1))
                             {
                                 rtv = true;
                             }
@@ -228,13 +229,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public IxtadorManipulatorType ManipulatorType { get => IxtadorManipulatorType.EllipticalArc; }
 
         /// <summary>
-        /// The copy is a fresh shape from the factory filled from the source by IxtadorUtil.Update.
+        /// The copy is a fresh shape from the factory filled from the source by Copy.
         /// The source shape is left unchanged.
         /// </summary>
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            IxtadorShape newShape = IxtadorShapeFactory.Instance().GetShape(IxtadorShapeType.EllipticalArc);
-            IxtadorUtil.Instance().Update(newShape, shape);
+            IxtadorShape newShape = ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            newShape.Copy(shape);
             return newShape;
         }
 
@@ -244,7 +245,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
             // Move ellipse Center
-            ellipArc.Center().Move(dx, dy);
+            ellipArc.Center.Move(dx, dy);
         }
 
         /// <summary>
@@ -256,16 +257,16 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            ellipArc.Center().Rotate(angle);
-            ellipArc.SetRotationAngle(ellipArc.RotationAngle() + angle);
+            ellipArc.Center.Rotate(angle);
+            ellipArc.RotationAngle = ellipArc.RotationAngle + angle;
         }
 
         public void Rotate(IxtadorShape shape, float angle, IxtadorPoint refPoint)
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            ellipArc.Center().Rotate(angle, refPoint);
-            ellipArc.SetRotationAngle(ellipArc.RotationAngle() + angle);
+            ellipArc.Center.Rotate(angle, refPoint);
+            ellipArc.RotationAngle = ellipArc.RotationAngle + angle;
         }
 
         public void Scale(IxtadorShape shape, float scaleFactor)
@@ -282,9 +283,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            double majorAxis = ellipArc.MajorAxisLength();
-            double minorAxis = majorAxis * ellipArc.EccentricityRatio();
-            double phi = ellipArc.RotationAngle();
+            double majorAxis = ellipArc.MajorLength;
+            double minorAxis = majorAxis * ellipArc.RatioMinorMajor;
+            double phi = ellipArc.RotationAngle;
 
             // Equation of ellipse is 
             // A*x^2 + B*x*y + C*y^2 + F = 0 where
@@ -310,12 +311,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // The center is scaled about the origin, while the axes are scaled about the center.
             // The two steps are independent.
-            ellipArc.Center().Scale(scaleX, scaleY);
+            ellipArc.Center.Scale(scaleX, scaleY);
             // The eccentricity ratio is derived before the major length is stored. A zero new
             // major axis makes this 0/0, which gives NaN.
-            ellipArc.SetEccentricity((float)(newMinorAxis / newMajorAxis));
-            ellipArc.SetRotationAngle((float)Math.Atan2(majory, majorx));
-            ellipArc.SetMajorAxisLength((float)newMajorAxis);
+            ellipArc.RatioMinorMajor = (float)(newMinorAxis / newMajorAxis);
+            ellipArc.RotationAngle = (float)Math.Atan2(majory, majorx);
+            ellipArc.MajorLength = (float)newMajorAxis;
         }
 
         /// <summary>
@@ -326,9 +327,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            double majorAxis = ellipArc.MajorAxisLength();
-            double minorAxis = majorAxis * ellipArc.EccentricityRatio();
-            double phi = ellipArc.RotationAngle();
+            double majorAxis = ellipArc.MajorLength;
+            double minorAxis = majorAxis * ellipArc.RatioMinorMajor;
+            double phi = ellipArc.RotationAngle;
 
 
             // Equation of ellipse is 
@@ -345,10 +346,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             double minory = (majorAxis * Math.Cos(BB + Math.PI / 2) * Math.Sin(phi) + minorAxis * Math.Sin(BB + Math.PI / 2) * Math.Cos(phi)) * scaleY;
             double newMinorAxis = Math.Sqrt(Math.Pow(minorx, 2) + Math.Pow(minory, 2));
 
-            ellipArc.Center().Scale(scaleX, scaleY, refPoint);
-            ellipArc.SetEccentricity((float)(newMinorAxis / newMajorAxis));
-            ellipArc.SetRotationAngle((float)Math.Atan2(majory, majorx));
-            ellipArc.SetMajorAxisLength((float)newMajorAxis);
+            ellipArc.Center.Scale(scaleX, scaleY, refPoint);
+            ellipArc.RatioMinorMajor = (float)(newMinorAxis / newMajorAxis);
+            ellipArc.RotationAngle = (float)Math.Atan2(majory, majorx);
+            ellipArc.MajorLength = (float)newMajorAxis;
         }
 
         /// <summary>
@@ -371,51 +372,48 @@ namespace Ixtador.Framework.Shapes.Manipulator
             List<IxtadorPoint> points = new List<IxtadorPoint>();
 
             // Explode elliptical arc into polyLine
-            float ellipseAbsoluteFactor = ellipArc.MajorAxisLength() * 0.1F;
+            float ellipseAbsoluteFactor = ellipArc.MajorLength * 0.1F;
             // Sampling uses 10% of the major axis length. A zero-length arc would give a factor of
             // 0, so a tiny positive value is used instead.
             ellipseAbsoluteFactor = ellipseAbsoluteFactor == 0 ? 0.00001f : ellipseAbsoluteFactor;
-            ShapeExplodeResult result = ShapeManipulator.Explode
+            ShapeExplodeResult result = ShapeExploder.ExplodeShapes
                 (ellipArc, ExplodeOption.NumberOfPoints, false, ellipseAbsoluteFactor);
 
             int j;
-            for (int i = 0; i < result.PolyLines().Length; i++)
+            for (int i = 0; i < result.ResultShapes.Count; i++)
             {
                 // points is reassigned for each polyline. After the loop it holds only the last
                 // polyline's points, and that is what gets fitted.
-                points = result.PolyLines()[i].Points();
+                points = ((IxtadorPolyline)result.ResultShapes[i]).Points;
 
                 // Transform points
                 for (j = 0; j < points.Count; j++)
                 {
-                    // TransformPointLinear changes the points inside the explode result in place.
-                    TransformShape.TransformPointLinear(points[j], a, b, c, d, xShift, yShift);
+                    // Transform changes the points inside the explode result in place.
+                    points[j].Transform(a, b, c, d, xShift, yShift);
                 }
             }
 
-            // The sweep's sign tells the fitter which direction the arc runs. A zero sweep counts
-            // as not right.
-            bool isRight = ellipArc.SweepAngle() > 0 ? true : false;
+            // The fitter takes the direction from the middle point and is told whether the sweep
+            // passes π.
+            IxtadorEllipticalArc ell;
 
             // Create ellipse, else create polyline
-            if (points.Count >= EllipseRecognizer.MinimumNoOfPoints)
+            if (points.Count >= 3)
             {
-                if (TransformShape.EllipseFitting(points, isRight, this.GetBoundaryPrecision(), out IxtadorEllipticalArc ell))
+                if ((ell = ShapeOptimizer.ArcFromPolylineArray(points, Math.Abs(ellipArc.SweepAngle) > Math.PI, IxtadorManipulatorType.EllipticalArc)) != null)
                 {
-                    ell.SetManipulatorType(IxtadorManipulatorType.EllipticalArc);
                     return ell;
                 }
                 else  // return polyline
                 {
-                    IxtadorPolyline newPolyLine = (IxtadorPolyline)IxtadorShapeFactory.Instance()
-                                                 .GetShape((IxtadorShapeType)(int)IxtadorShapeType.PolyLine);
-                    newPolyLine.SetPoints(points);
+                    IxtadorPolyline newPolyLine = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                    newPolyLine.Points = points;
                     return newPolyLine;
                 }
             }
-            IxtadorPolyline polyLine = (IxtadorPolyline)IxtadorShapeFactory.Instance()
-                                        .GetShape((IxtadorShapeType)(int)IxtadorShapeType.PolyLine);
-            polyLine.SetPoints(points);
+            IxtadorPolyline polyLine = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            polyLine.Points = points;
             return polyLine;
         }
 
@@ -437,51 +435,51 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // DISPLACE
             pomPoint.Move(
-                -ellipArc.Center().X(), -ellipArc.Center().Y());
+                -ellipArc.Center.X, -ellipArc.Center.Y);
 
             // ROTATE BACK
-            pomPoint.Rotate(-ellipArc.RotationAngle());
+            pomPoint.Rotate(-ellipArc.RotationAngle);
             // phi is the parametric angle with x = a*cos(phi), and Acos only returns values in [0,
             // π]. For |x| greater than the major axis length, phi is NaN, every comparison fails,
             // and the result is false.
-            double phi = Math.Acos(pomPoint.X() / ellipArc.MajorAxisLength());
+            double phi = Math.Acos(pomPoint.X / ellipArc.MajorLength);
             // |x*tan(phi)| equals |a*sin(phi)|. Multiplied by the ratio below, it becomes
             // b*|sin(phi)|, the ellipse's |y| at this x.
-            float x = (float)Math.Abs(pomPoint.X() * Math.Tan(phi));
-            float y = (float)Math.Abs(pomPoint.Y());
+            float x = (float)Math.Abs(pomPoint.X * Math.Tan(phi));
+            float y = (float)Math.Abs(pomPoint.Y);
             // Near phi = π/2, tan blows up, so the expected |y| is taken directly as the minor
             // semi-axis.
             if (Math.Abs(phi - Math.PI / 2) < 0.00001)
             {
-                x = ellipArc.MajorAxisLength();
-                x = x * ellipArc.EccentricityRatio();
+                x = ellipArc.MajorLength;
+                x = x * ellipArc.RatioMinorMajor;
             }
             else if ((Math.Abs(phi - Math.PI / 2) < 0.00001) || Math.Abs(phi) < 0.00001)
             {
-                x = ellipArc.MajorAxisLength();
-                y = (float)Math.Abs(pomPoint.X());
+                x = ellipArc.MajorLength;
+                y = (float)Math.Abs(pomPoint.X);
             }
             else
             {
-                x = x * ellipArc.EccentricityRatio();
+                x = x * ellipArc.RatioMinorMajor;
             }
             // The point is on the full ellipse. The remaining checks decide whether it lies in the
             // arc's angular range.
             if (Math.Abs(x - y) < 0.00001)
             {
-                if (Math.Abs(Math.Atan2(pomPoint.Y(), pomPoint.X())) < 0.00001)
+                if (Math.Abs(Math.Atan2(pomPoint.Y, pomPoint.X)) < 0.00001)
                 {
                     phi += 2 * Math.PI;
                 }
                 // Normalises the start angle to [0, 2π) so that it can be compared with phi. For
                 // example, a start of -π/2 becomes 3π/2.
-                float StartAngle = ((float)Math.IEEERemainder(ellipArc.StartAngle(), (float)(2 * Math.PI)));
+                float StartAngle = ((float)Math.IEEERemainder(ellipArc.StartAngle, (float)(2 * Math.PI)));
                 if (StartAngle < 0) StartAngle = (float)(2 * Math.PI + StartAngle);
                 // The two alternatives accept both positive and negative sweeps.
                 if ((phi >= StartAngle &&
-                       phi <= StartAngle + ellipArc.SweepAngle()) ||
+                       phi <= StartAngle + ellipArc.SweepAngle) ||
                       (phi <= StartAngle &&
-                       phi >= StartAngle + ellipArc.SweepAngle()))
+                       phi >= StartAngle + ellipArc.SweepAngle))
                     onArc = true;
             }
             return onArc;
@@ -494,40 +492,40 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            if (Math.Abs(ellipArc.SweepAngle()) >= (Math.PI * 2))
+            if (Math.Abs(ellipArc.SweepAngle) >= (Math.PI * 2))
             {
                 IxtadorPoint pomPoint = StaticPoint.GetPoint();
                 StaticPoint.Copy(pomPoint, point);
 
                 // DISPLACE
                 pomPoint.Move(
-                    -ellipArc.Center().X(), -ellipArc.Center().Y());
+                    -ellipArc.Center.X, -ellipArc.Center.Y);
 
                 // ROTATE BACK
-                pomPoint.Rotate(-ellipArc.RotationAngle());
-                double phi = Math.Acos(pomPoint.X() / ellipArc.MajorAxisLength());
-                float x = (float)Math.Abs(pomPoint.X() * Math.Tan(phi));
-                float y = (float)Math.Abs(pomPoint.Y());
+                pomPoint.Rotate(-ellipArc.RotationAngle);
+                double phi = Math.Acos(pomPoint.X / ellipArc.MajorLength);
+                float x = (float)Math.Abs(pomPoint.X * Math.Tan(phi));
+                float y = (float)Math.Abs(pomPoint.Y);
                 if (Math.Abs(phi - Math.PI / 2) < 0.00001)
                 {
-                    x = ellipArc.MajorAxisLength();
-                    x = x * ellipArc.EccentricityRatio();
+                    x = ellipArc.MajorLength;
+                    x = x * ellipArc.RatioMinorMajor;
                 }
                 else if ((Math.Abs(phi - Math.PI / 2) < 0.00001) || Math.Abs(phi) < 0.00001)
                 {
-                    x = ellipArc.MajorAxisLength();
-                    y = (float)Math.Abs(pomPoint.X());
+                    x = ellipArc.MajorLength;
+                    y = (float)Math.Abs(pomPoint.X);
                 }
                 else
                 {
-                    x = x * ellipArc.EccentricityRatio();
+                    x = x * ellipArc.RatioMinorMajor;
                 }
 
                 // Uses the same expected-|y| comparison as IsPointOnTheShape. |y| below the
                 // ellipse's height at that x means inside, and above it means outside.
                 if (Math.Abs(x - y) < 0.00001)
                 {
-                    return PointLocation.Border;
+                    return PointLocation.OnTheShape;
                 }
                 else if (y < x)
                 {
@@ -538,7 +536,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     return PointLocation.Outside;
                 }
             }
-            return PointLocation.Unknown;
+            return PointLocation.Nondeterministic;
         }
 
         /// <summary>
@@ -550,19 +548,19 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            float majorLength = ellipArc.MajorAxisLength();
-            float minorLength = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
-            IxtadorPoint center = ellipArc.Center();
-            float startAngle = ellipArc.RotationAngle();
-            float ellipArcStart = ellipArc.StartAngle();
-            float ellipArcSweep = ellipArc.SweepAngle();
+            float majorLength = ellipArc.MajorLength;
+            float minorLength = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
+            IxtadorPoint center = ellipArc.Center;
+            float startAngle = ellipArc.RotationAngle;
+            float ellipArcStart = ellipArc.StartAngle;
+            float ellipArcSweep = ellipArc.SweepAngle;
 
             // bl and ur combine opposite corner coordinates to make all four corners in order
             // around the rectangle.
-            IxtadorPoint ul = GlobalPoint.GetPoint(rect.UpperLeft().X(), rect.UpperLeft().Y());
-            IxtadorPoint bl = GlobalPoint.GetPoint(rect.UpperLeft().X(), rect.LowerRight().Y());
-            IxtadorPoint br = GlobalPoint.GetPoint(rect.LowerRight().X(), rect.LowerRight().Y());
-            IxtadorPoint ur = GlobalPoint.GetPoint(rect.LowerRight().X(), rect.UpperLeft().Y());
+            IxtadorPoint ul = GlobalPoint.GetPoint(rect.UpperLeft.X, rect.UpperLeft.Y);
+            IxtadorPoint bl = GlobalPoint.GetPoint(rect.UpperLeft.X, rect.LowerRight.Y);
+            IxtadorPoint br = GlobalPoint.GetPoint(rect.LowerRight.X, rect.LowerRight.Y);
+            IxtadorPoint ur = GlobalPoint.GetPoint(rect.LowerRight.X, rect.UpperLeft.Y);
 
             // Let rotation point to be center of ellipse
             ul.Rotate(-startAngle, center);
@@ -585,16 +583,16 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            IxtadorRectangle pomRect = GlobalRectangle.GetRect();
-            bool rtv = ShapeManipulator.Boundary(ellipArc, pomRect);
-            if (pomRect.UpperLeft().X() >= rect.UpperLeft().X())
-              if (pomRect.UpperLeft().X() <= rect.LowerRight().X())
-                if (pomRect.UpperLeft().Y() >= rect.UpperLeft().Y())
-                  if (pomRect.UpperLeft().Y() <= rect.LowerRight().Y())
-                    if (pomRect.LowerRight().X() >= rect.UpperLeft().X())
-                      if (pomRect.LowerRight().X() <= rect.LowerRight().X())
-                        if (pomRect.LowerRight().Y() >= rect.UpperLeft().Y())
-                          if (pomRect.LowerRight().Y() <= rect.LowerRight().Y())
+            IxtadorRectangle pomRect = new IxtadorRectangle();
+            bool rtv = ellipArc.Boundary(pomRect);
+            if (pomRect.UpperLeft.X >= rect.UpperLeft.X)
+              if (pomRect.UpperLeft.X <= rect.LowerRight.X)
+                if (pomRect.UpperLeft.Y >= rect.UpperLeft.Y)
+                  if (pomRect.UpperLeft.Y <= rect.LowerRight.Y)
+                    if (pomRect.LowerRight.X >= rect.UpperLeft.X)
+                      if (pomRect.LowerRight.X <= rect.LowerRight.X)
+                        if (pomRect.LowerRight.Y >= rect.UpperLeft.Y)
+                          if (pomRect.LowerRight.Y <= rect.LowerRight.Y)
                             return true;
             return false;
         }
@@ -623,24 +621,24 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // Displace ellipse to the first quadrant of its center
             pomPoint.Move(
-                -ellipArc.Center().X(), -ellipArc.Center().Y());
+                -ellipArc.Center.X, -ellipArc.Center.Y);
 
             // Rotate (back) the ellipse so that it comes with its axes along
             // the Cartesian coordinates.
-            pomPoint.Rotate(-ellipArc.RotationAngle());
+            pomPoint.Rotate(-ellipArc.RotationAngle);
 
             // aMajor and aMinor are the squared semi-axes, a^2 and b^2, not lengths.
-            double aMajor = ellipArc.MajorAxisLength() * ellipArc.MajorAxisLength();
-            double aMinor = aMajor * ellipArc.EccentricityRatio() * ellipArc.EccentricityRatio();
+            double aMajor = ellipArc.MajorLength * ellipArc.MajorLength;
+            double aMinor = aMajor * ellipArc.RatioMinorMajor * ellipArc.RatioMinorMajor;
             double A, B, C, D;
             // Coefficients of the quartic in x, highest power first. They are passed to
-            // QuarticRoots in the order leading, B, A, C, D.
+            // FindRoot in the order leading, B, A, C, D.
             double leading = (aMajor - aMinor) * (aMajor - aMinor);
-            B = 4.0 * aMajor * pomPoint.X() * (aMajor - aMinor);
-            A = aMajor * (aMajor * pomPoint.X() * pomPoint.X() + aMinor *
-                pomPoint.Y() * pomPoint.Y() - (aMajor - aMinor) * (aMajor - aMinor));
-            C = 4.0 * aMajor * aMajor * pomPoint.X() * (aMajor - aMinor);
-            D = -aMajor * aMajor * aMajor * pomPoint.X() * pomPoint.X();
+            B = 4.0 * aMajor * pomPoint.X * (aMajor - aMinor);
+            A = aMajor * (aMajor * pomPoint.X * pomPoint.X + aMinor *
+                pomPoint.Y * pomPoint.Y - (aMajor - aMinor) * (aMajor - aMinor));
+            C = 4.0 * aMajor * aMajor * pomPoint.X * (aMajor - aMinor);
+            D = -aMajor * aMajor * aMajor * pomPoint.X * pomPoint.X;
             float[] X = new float[5];
             int n = 0;
             double mindist;
@@ -650,7 +648,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // A zero eccentricity ratio means a zero minor axis. In that case the quartic branch
             // is skipped and the shape is handled as a circle of radius MajorAxisLength below.
-            if (ellipArc.EccentricityRatio() != 0)
+            if (ellipArc.RatioMinorMajor != 0)
             {
                 b = new float[]
                 {
@@ -665,30 +663,30 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // given point are the zeros of a polynomial of fourth degree.
                 if (C != 0 || A != 0 || B != 0)
                 {
-                    z = MathUtil.QuarticRoots(b);
+                    z = MathUtil.FindRoot(b);
 
                     // Choose only the real roots.
                     for (int i = 0; i < z.Length; i++)
                     {
-                        if (z[i].Im == 0)
+                        if (z[i].ImaginaryNumber == 0)
                         {
-                            X[n++] = (float)z[i].Re;
+                            X[n++] = (float)z[i].RealNumber;
                         }
                     }
                 }
 
                 // Distances to the start and end points of the arc
-                ddx = ellipArc.MajorAxisLength() * Math.Cos(ellipArc.StartAngle());
-                ddy = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio() *
-                    Math.Sin(ellipArc.StartAngle());
-                edx = ellipArc.MajorAxisLength() * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle());
-                edy = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio() *
-                    Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle());
+                ddx = ellipArc.MajorLength * Math.Cos(ellipArc.StartAngle);
+                ddy = ellipArc.MajorLength * ellipArc.RatioMinorMajor *
+                    Math.Sin(ellipArc.StartAngle);
+                edx = ellipArc.MajorLength * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle);
+                edy = ellipArc.MajorLength * ellipArc.RatioMinorMajor *
+                    Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle);
 
-                mindist = Math.Sqrt((ddx - pomPoint.X()) * (ddx - pomPoint.X()) + (ddy - pomPoint.Y()) *
-                    (ddy - pomPoint.Y()));
-                dshape = Math.Sqrt((edx - pomPoint.X()) * (edx - pomPoint.X()) + (edy - pomPoint.Y()) *
-                    (edy - pomPoint.Y()));
+                mindist = Math.Sqrt((ddx - pomPoint.X) * (ddx - pomPoint.X) + (ddy - pomPoint.Y) *
+                    (ddy - pomPoint.Y));
+                dshape = Math.Sqrt((edx - pomPoint.X) * (edx - pomPoint.X) + (edy - pomPoint.Y) *
+                    (edy - pomPoint.Y));
                 if (mindist > dshape)
                     mindist = dshape;
 
@@ -696,17 +694,17 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 {
                     // Each real root x has two ellipse points, ±y. Abs keeps Sqrt from returning
                     // NaN when rounding pushes x^2 slightly past a^2.
-                    ty = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio() *
+                    ty = ellipArc.MajorLength * ellipArc.RatioMinorMajor *
                         Math.Sqrt(Math.Abs(1.0 - X[i] * X[i] / aMajor));
                     // Direction of the outward normal at (x, y), which is (x/a^2, y/b^2) up to
                     // scale. The candidate is kept only if the line to the point runs along that
                     // normal in either direction, within 0.001 rad. The ±π variants handle the
                     // atan2 wrap.
                     normalAngle = Math.Atan2(ty * aMajor, X[i] * aMinor);
-                    lineAngle = Math.Atan2(pomPoint.Y() - ty, pomPoint.X() - X[i]);
-                    if (MathUtil.IsEqual(normalAngle, lineAngle, 0.001) ||
-                        MathUtil.IsEqual(normalAngle + Math.PI, lineAngle, 0.001) ||
-                        MathUtil.IsEqual(normalAngle - Math.PI, lineAngle, 0.001))
+                    lineAngle = Math.Atan2(pomPoint.Y - ty, pomPoint.X - X[i]);
+                    if (MathUtil.DoubleEq(normalAngle, lineAngle, 0.001) ||
+                        MathUtil.DoubleEq(normalAngle + Math.PI, lineAngle, 0.001) ||
+                        MathUtil.DoubleEq(normalAngle - Math.PI, lineAngle, 0.001))
                     {
                         dist = pomPoint.Distance(X[i], (float)ty);
                         if (dist < mindist)
@@ -715,10 +713,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     // The same test for the mirrored point below the major axis.
                     ty = -ty;
                     normalAngle = Math.Atan2(ty * aMajor, X[i] * aMinor);
-                    lineAngle = Math.Atan2(pomPoint.Y() - ty, pomPoint.X() - X[i]);
-                    if (MathUtil.IsEqual(normalAngle, lineAngle, 0.001) ||
-                        MathUtil.IsEqual(normalAngle + Math.PI, lineAngle, 0.001) ||
-                        MathUtil.IsEqual(normalAngle - Math.PI, lineAngle, 0.001))
+                    lineAngle = Math.Atan2(pomPoint.Y - ty, pomPoint.X - X[i]);
+                    if (MathUtil.DoubleEq(normalAngle, lineAngle, 0.001) ||
+                        MathUtil.DoubleEq(normalAngle + Math.PI, lineAngle, 0.001) ||
+                        MathUtil.DoubleEq(normalAngle - Math.PI, lineAngle, 0.001))
                     {
                         dist = pomPoint.Distance(X[i], (float)ty);
                         if (dist < mindist)
@@ -738,32 +736,32 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
 
             // Circle case for a closed curve: the distance is |distance to center - radius|.
-            if (Math.Abs(ellipArc.SweepAngle()) >= Math.PI * 2)
-                return Math.Abs(IxtadorPoint.Distance(ellipArc.Center(), point) - ellipArc.MajorAxisLength());
+            if (Math.Abs(ellipArc.SweepAngle) >= Math.PI * 2)
+                return Math.Abs(IxtadorPoint.Distance(ellipArc.Center, point) - ellipArc.MajorLength);
 
-            float pomDist = PointManipulator.Distance(ellipArc.Center(), point);
-            pomDist = (pomDist < 0) ? (float)(MathUtil.TWO_PI + pomDist) : pomDist;
+            float pomDist = ellipArc.Center.Distance(point);
+            pomDist = (pomDist < 0) ? (float)(IxtadorMathConstants.TWO_PI + pomDist) : pomDist;
 
-            float minYsweep = ellipArc.StartAngle();
-            float maxYsweep = ellipArc.StartAngle() + ellipArc.SweepAngle();
+            float minYsweep = ellipArc.StartAngle;
+            float maxYsweep = ellipArc.StartAngle + ellipArc.SweepAngle;
 
             // Orders the angular range so that a negative sweep still gives min <= max.
             if (minYsweep > maxYsweep)
             {
                 minYsweep = maxYsweep;
-                maxYsweep = ellipArc.StartAngle();
+                maxYsweep = ellipArc.StartAngle;
             }
 
             if (pomDist >= minYsweep && pomDist <= maxYsweep)
             {
-                return Math.Abs(IxtadorPoint.Distance(ellipArc.Center(), point) - ellipArc.MajorAxisLength());
+                return Math.Abs(IxtadorPoint.Distance(ellipArc.Center, point) - ellipArc.MajorLength);
             }
 
             // Circle end points are computed around the origin, not the center.
-            IxtadorPoint Xs = IxtadorPoint.CreatePoint((float)(ellipArc.MajorAxisLength() * Math.Cos(ellipArc.StartAngle())),
-                (float)(ellipArc.MajorAxisLength() * Math.Sin(ellipArc.StartAngle())));
-            IxtadorPoint Xe = IxtadorPoint.CreatePoint((float)(ellipArc.MajorAxisLength() * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle())),
-                (float)(ellipArc.MajorAxisLength() * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle())));
+            IxtadorPoint Xs = IxtadorPoint.CreatePoint((float)(ellipArc.MajorLength * Math.Cos(ellipArc.StartAngle)),
+                (float)(ellipArc.MajorLength * Math.Sin(ellipArc.StartAngle)));
+            IxtadorPoint Xe = IxtadorPoint.CreatePoint((float)(ellipArc.MajorLength * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle)),
+                (float)(ellipArc.MajorLength * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle)));
 
             float s = IxtadorPoint.Distance(Xs, point);
             float e = IxtadorPoint.Distance(Xe, point);
@@ -789,18 +787,18 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // Displace ellipse to the first quadrant of its center
             pomPoint.Move(
-                -ellipArc.Center().X(), -ellipArc.Center().Y());
-            pomPoint.Rotate(-ellipArc.RotationAngle());
+                -ellipArc.Center.X, -ellipArc.Center.Y);
+            pomPoint.Rotate(-ellipArc.RotationAngle);
 
-            double aMajor = ellipArc.MajorAxisLength() * ellipArc.MajorAxisLength();
-            double aMinor = aMajor * ellipArc.EccentricityRatio() * ellipArc.EccentricityRatio();
+            double aMajor = ellipArc.MajorLength * ellipArc.MajorLength;
+            double aMinor = aMajor * ellipArc.RatioMinorMajor * ellipArc.RatioMinorMajor;
             double A, B, C, D;
             double leading = (aMajor - aMinor) * (aMajor - aMinor);
-            B = 4.0 * aMajor * pomPoint.X() * (aMajor - aMinor);
-            A = aMajor * (aMajor * pomPoint.X() * pomPoint.X() + aMinor *
-                pomPoint.Y() * pomPoint.Y() - (aMajor - aMinor) * (aMajor - aMinor));
-            C = 4 * aMajor * aMajor * pomPoint.X() * (aMajor - aMinor);
-            D = -aMajor * aMajor * aMajor * pomPoint.X() * pomPoint.X();
+            B = 4.0 * aMajor * pomPoint.X * (aMajor - aMinor);
+            A = aMajor * (aMajor * pomPoint.X * pomPoint.X + aMinor *
+                pomPoint.Y * pomPoint.Y - (aMajor - aMinor) * (aMajor - aMinor));
+            C = 4 * aMajor * aMajor * pomPoint.X * (aMajor - aMinor);
+            D = -aMajor * aMajor * aMajor * pomPoint.X * pomPoint.X;
             List<double> X = new List<double>();
 
             double[] P = {
@@ -818,19 +816,19 @@ namespace Ixtador.Framework.Shapes.Manipulator
             double dist;
 
             // Start and end points of the arc
-            dx = ellipArc.MajorAxisLength() * Math.Cos(ellipArc.StartAngle());
-            dy = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio() *
-                Math.Sin(ellipArc.StartAngle());
-            distMin = Math.Sqrt((dx - pomPoint.X()) * (dx - pomPoint.X()) + (dy - pomPoint.Y()) *
-                (dy - pomPoint.Y()));
+            dx = ellipArc.MajorLength * Math.Cos(ellipArc.StartAngle);
+            dy = ellipArc.MajorLength * ellipArc.RatioMinorMajor *
+                Math.Sin(ellipArc.StartAngle);
+            distMin = Math.Sqrt((dx - pomPoint.X) * (dx - pomPoint.X) + (dy - pomPoint.Y) *
+                (dy - pomPoint.Y));
             // resultPoint starts as the start point. It is replaced only by a strictly closer
             // candidate, so on ties the start point wins.
             StaticPoint.Copy(resultPoint, (float)dx, (float)dy);
-            dx = ellipArc.MajorAxisLength() * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle());
-            dy = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio() *
-                Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle());
-            dist = Math.Sqrt((dx - pomPoint.X()) * (dx - pomPoint.X()) + (dy - pomPoint.Y()) *
-                (dy - pomPoint.Y()));
+            dx = ellipArc.MajorLength * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle);
+            dy = ellipArc.MajorLength * ellipArc.RatioMinorMajor *
+                Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle);
+            dist = Math.Sqrt((dx - pomPoint.X) * (dx - pomPoint.X) + (dy - pomPoint.Y) *
+                (dy - pomPoint.Y));
 
             if (distMin > dist)
             {
@@ -846,7 +844,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             {
                 // Without Abs, Sqrt returns NaN when rounding pushes X[t]^2 past a^2. NaN fails
                 // every comparison, so that candidate is skipped.
-                dy = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio() *
+                dy = ellipArc.MajorLength * ellipArc.RatioMinorMajor *
                     Math.Sqrt(1.0 - X[t] * X[t] / aMajor);
                 // Slope of the normal at (x, y), compared with the slope from the candidate to
                 // point within 0.001. A zero x or an equal x divides by zero, which gives infinity
@@ -854,7 +852,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 double pom = dy * aMajor / (X[t] *
                     aMinor);
 
-                double temp5 = (point.Y() - dy) / (point.X() - X[t]);
+                double temp5 = (point.Y - dy) / (point.X - X[t]);
                 if (Math.Abs(pom - temp5) < 0.001)
                 {
                     // found solution
@@ -863,7 +861,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     // places it on the arc's angular range.
                     if (ellipArc.IsPointOnTheShape(pomPoint))
                     {
-                        double tDist = Math.Sqrt((point.X() - X[t]) * (point.X() - X[t]) + (point.Y() - dy) * (point.Y() - dy));
+                        double tDist = Math.Sqrt((point.X - X[t]) * (point.X - X[t]) + (point.Y - dy) * (point.Y - dy));
                         if (tDist < distMin)
                         {
                             distMin = tDist;
@@ -875,7 +873,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 pom = dy * aMajor / (X[t] *
                     aMinor);
 
-                temp5 = (point.Y() - dy) / (point.X() - X[t]);
+                temp5 = (point.Y - dy) / (point.X - X[t]);
                 if (Math.Abs(pom - temp5) < 0.001)
                 {
                     // found solution
@@ -883,7 +881,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     StaticPoint.Copy(pomPoint, (float)X[t], (float)dy);
                     if (ellipArc.IsPointOnTheShape(pomPoint))
                     {
-                        double tDist = Math.Sqrt((point.X() - X[t]) * (point.X() - X[t]) + (point.Y() - dy) * (point.Y() - dy));
+                        double tDist = Math.Sqrt((point.X - X[t]) * (point.X - X[t]) + (point.Y - dy) * (point.Y - dy));
                         if (tDist < distMin)
                         {
                             distMin = tDist;
@@ -893,8 +891,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 }
             }
             // Return to and initial location
-            resultPoint.Rotate(ellipArc.RotationAngle());
-            resultPoint.Move(ellipArc.Center().X(), ellipArc.Center().Y());
+            resultPoint.Rotate(ellipArc.RotationAngle);
+            resultPoint.Move(ellipArc.Center.X, ellipArc.Center.Y);
             return resultPoint;
         }
 
@@ -903,14 +901,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            float A = ellipArc.MajorAxisLength();
-            float B = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
+            float A = ellipArc.MajorLength;
+            float B = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
 
-            double xs = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle());
+            double xs = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle);
 
-            double xe = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle());
+            double xe = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle);
 
             // End points always belong to the arc, so they seed the extreme before the interior
             // stationary points are checked.
@@ -918,22 +916,22 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             // dx/dt = 0 where tan(t) = -B*sin(θ)/(A*cos(θ)). For example, θ = 0 gives t = 0, the
             // rightmost point, and t + π, the leftmost. Each counts only if t lies within the arc.
-            double temp = Math.Atan2(-B*Math.Sin(ellipArc.RotationAngle()), A * Math.Cos(ellipArc.RotationAngle()));
+            double temp = Math.Atan2(-B*Math.Sin(ellipArc.RotationAngle), A * Math.Cos(ellipArc.RotationAngle));
             
-            if(MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            if(MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
               minimumX = Math.Min(minimumX, txs);
             }            
             // The opposite stationary point is half a turn away. Since temp comes from Atan2 and
             // lies in (-π, π], adding π and taking % keeps the value in [0, 2π).
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
               minimumX = Math.Min(minimumX, txs);
             }
@@ -945,32 +943,32 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            float A = ellipArc.MajorAxisLength();
-            float B = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
-            double ys = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle());
+            float A = ellipArc.MajorLength;
+            float B = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
+            double ys = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle);
 
-            double ye = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle());
+            double ye = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle);
 
             minimumY = (float)Math.Min(ys, ye);
 
             // dy/dt = 0 where tan(t) = B*cos(θ)/(A*sin(θ)). For example, θ = 0 gives t = π/2, the
             // top, and 3π/2, the bottom.
-            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle()), A * Math.Sin(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle), A * Math.Sin(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
                 minimumY = Math.Min(minimumY, typ);
             }
 
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
                 minimumY = Math.Min(minimumY, typ);
             }
@@ -981,30 +979,30 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            float A = ellipArc.MajorAxisLength();
-            float B = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
-            double xs = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle());
+            float A = ellipArc.MajorLength;
+            float B = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
+            double xs = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle);
 
-            double xe = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle());
+            double xe = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle);
 
             maximumX = (float)Math.Max(xs, xe);
 
-            double temp = Math.Atan2(-B * Math.Sin(ellipArc.RotationAngle()), A * Math.Cos(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            double temp = Math.Atan2(-B * Math.Sin(ellipArc.RotationAngle), A * Math.Cos(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
                 maximumX = Math.Max(maximumX, txs);
             }
 
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
                 maximumX = Math.Max(maximumX, txs);
             }
@@ -1015,29 +1013,29 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            float A = ellipArc.MajorAxisLength();
-            float B = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
-            double ys = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle());
+            float A = ellipArc.MajorLength;
+            float B = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
+            double ys = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle);
 
-            double ye = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle());
+            double ye = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle);
 
             maximumY = (float)Math.Max(ys, ye);
 
-            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle()), A * Math.Sin(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle), A * Math.Sin(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
                 maximumY = Math.Max(maximumY, typ);
             }
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
                 maximumY = Math.Max(maximumY, typ);
             }
@@ -1052,54 +1050,54 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            float A = ellipArc.MajorAxisLength();
-            float B = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
-            double xs = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle());
+            float A = ellipArc.MajorLength;
+            float B = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
+            double xs = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle);
 
-            double xe = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle());
+            double xe = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle);
 
-            double ys = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle());
+            double ys = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle);
 
-            double ye = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle());
+            double ye = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle);
 
             lowerLeftCorner.SetX((float)Math.Min(xs, xe));
             lowerLeftCorner.SetY((float)Math.Min(ys, ye));
 
-            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle()), A * Math.Sin(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle), A * Math.Sin(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
-                lowerLeftCorner.SetY(Math.Min(lowerLeftCorner.Y(), typ));
+                lowerLeftCorner.SetY(Math.Min(lowerLeftCorner.Y, typ));
             }
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
-                lowerLeftCorner.SetY(Math.Min(lowerLeftCorner.Y(), typ));
+                lowerLeftCorner.SetY(Math.Min(lowerLeftCorner.Y, typ));
             }
-            temp = Math.Atan2(-B * Math.Sin(ellipArc.RotationAngle()), A * Math.Cos(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = Math.Atan2(-B * Math.Sin(ellipArc.RotationAngle), A * Math.Cos(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
-                lowerLeftCorner.SetX(Math.Min(lowerLeftCorner.X(), txs));
+                lowerLeftCorner.SetX(Math.Min(lowerLeftCorner.X, txs));
             }
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
-                lowerLeftCorner.SetX(Math.Min(lowerLeftCorner.X(), txs));
+                lowerLeftCorner.SetX(Math.Min(lowerLeftCorner.X, txs));
             }
             return true;
         }
@@ -1111,54 +1109,54 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            float A = ellipArc.MajorAxisLength();
-            float B = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
-            double xs = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle());
+            float A = ellipArc.MajorLength;
+            float B = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
+            double xs = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle);
 
-            double xe = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle());
+            double xe = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle);
 
-            double ys = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle());
+            double ys = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle);
 
-            double ye = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle());
+            double ye = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle);
 
             upperRightCorner.SetX((float)Math.Max(xs, xe));
             upperRightCorner.SetY((float)Math.Max(ys, ye));
 
-            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle()), A * Math.Sin(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle), A * Math.Sin(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
-                upperRightCorner.SetY(Math.Max(upperRightCorner.Y(), typ));
+                upperRightCorner.SetY(Math.Max(upperRightCorner.Y, typ));
             }
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
-                upperRightCorner.SetY(Math.Max(upperRightCorner.Y(), typ));
+                upperRightCorner.SetY(Math.Max(upperRightCorner.Y, typ));
             }
-            temp = Math.Atan2(-B * Math.Sin(ellipArc.RotationAngle()), A * Math.Cos(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = Math.Atan2(-B * Math.Sin(ellipArc.RotationAngle), A * Math.Cos(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
-                upperRightCorner.SetX(Math.Max(upperRightCorner.X(), txs));
+                upperRightCorner.SetX(Math.Max(upperRightCorner.X, txs));
             }
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
-                upperRightCorner.SetX(Math.Max(upperRightCorner.X(), txs));
+                upperRightCorner.SetX(Math.Max(upperRightCorner.X, txs));
             }
             return true;
         }
@@ -1172,60 +1170,60 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            float A = ellipArc.MajorAxisLength();
-            float B = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
-            double xs = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle());
+            float A = ellipArc.MajorLength;
+            float B = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
+            double xs = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle);
 
-            double xe = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle());
+            double xe = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle);
 
-            double ys = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle());
+            double ys = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle);
 
-            double ye = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle());
+            double ye = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle);
 
-            shapeBoundary.UpperLeft().SetX((float)Math.Min(xs, xe));
-            shapeBoundary.UpperLeft().SetY((float)Math.Min(ys, ye));
-            shapeBoundary.LowerRight().SetX((float)Math.Max(xs, xe));
-            shapeBoundary.LowerRight().SetY((float)Math.Max(ys, ye));
+            shapeBoundary.UpperLeft.SetX((float)Math.Min(xs, xe));
+            shapeBoundary.UpperLeft.SetY((float)Math.Min(ys, ye));
+            shapeBoundary.LowerRight.SetX((float)Math.Max(xs, xe));
+            shapeBoundary.LowerRight.SetY((float)Math.Max(ys, ye));
 
-            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle()), A * Math.Sin(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle), A * Math.Sin(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
-                shapeBoundary.UpperLeft().SetY(Math.Min(shapeBoundary.UpperLeft().Y(), typ));
-                shapeBoundary.LowerRight().SetY(Math.Max(shapeBoundary.LowerRight().Y(), typ));
+                shapeBoundary.UpperLeft.SetY(Math.Min(shapeBoundary.UpperLeft.Y, typ));
+                shapeBoundary.LowerRight.SetY(Math.Max(shapeBoundary.LowerRight.Y, typ));
             }
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
-                shapeBoundary.UpperLeft().SetY(Math.Min(shapeBoundary.UpperLeft().Y(), typ));
-                shapeBoundary.LowerRight().SetY(Math.Max(shapeBoundary.LowerRight().Y(), typ));
+                shapeBoundary.UpperLeft.SetY(Math.Min(shapeBoundary.UpperLeft.Y, typ));
+                shapeBoundary.LowerRight.SetY(Math.Max(shapeBoundary.LowerRight.Y, typ));
             }
-            temp = Math.Atan2(-B * Math.Sin(ellipArc.RotationAngle()), A * Math.Cos(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = Math.Atan2(-B * Math.Sin(ellipArc.RotationAngle), A * Math.Cos(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
-                shapeBoundary.UpperLeft().SetX(Math.Min(shapeBoundary.UpperLeft().X(), txs));
-                shapeBoundary.LowerRight().SetX(Math.Max(shapeBoundary.LowerRight().X(), txs));
+                shapeBoundary.UpperLeft.SetX(Math.Min(shapeBoundary.UpperLeft.X, txs));
+                shapeBoundary.LowerRight.SetX(Math.Max(shapeBoundary.LowerRight.X, txs));
             }
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
-                shapeBoundary.UpperLeft().SetX(Math.Min(shapeBoundary.UpperLeft().X(), txs));
-                shapeBoundary.LowerRight().SetX(Math.Max(shapeBoundary.LowerRight().X(), txs));
+                shapeBoundary.UpperLeft.SetX(Math.Min(shapeBoundary.UpperLeft.X, txs));
+                shapeBoundary.LowerRight.SetX(Math.Max(shapeBoundary.LowerRight.X, txs));
             }
             return true;
         }
@@ -1238,32 +1236,32 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            float A = ellipArc.MajorAxisLength();
-            float B = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
-            double xs = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle());
+            float A = ellipArc.MajorLength;
+            float B = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
+            double xs = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle);
 
-            double xe = ellipArc.Center().X() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle());
+            double xe = ellipArc.Center.X + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle);
 
             float minx = (float)Math.Min(xs, xe);
             float maxx = (float)Math.Max(xs, xe);
 
-            double temp = Math.Atan2(-B * Math.Sin(ellipArc.RotationAngle()), A * Math.Cos(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            double temp = Math.Atan2(-B * Math.Sin(ellipArc.RotationAngle), A * Math.Cos(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
                 minx = Math.Min(minx, txs);
                 maxx = Math.Max(maxx, txs);
             }
 
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float txs = (float)(ellipArc.Center().X() + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle()) -
-                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle()));
+                float txs = (float)(ellipArc.Center.X + A * Math.Cos(temp) * Math.Cos(ellipArc.RotationAngle) -
+                          B * Math.Sin(temp) * Math.Sin(ellipArc.RotationAngle));
 
                 minx = Math.Min(minx, txs);
                 maxx = Math.Max(maxx, txs);
@@ -1281,32 +1279,32 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorEllipticalArc ellipArc = (IxtadorEllipticalArc)shape;
 
-            float A = ellipArc.MajorAxisLength();
-            float B = ellipArc.MajorAxisLength() * ellipArc.EccentricityRatio();
+            float A = ellipArc.MajorLength;
+            float B = ellipArc.MajorLength * ellipArc.RatioMinorMajor;
 
-            double ys = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle()) * Math.Cos(ellipArc.RotationAngle());
+            double ys = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle) * Math.Cos(ellipArc.RotationAngle);
 
-            double ye = ellipArc.Center().Y() + A * Math.Cos(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(ellipArc.StartAngle() + ellipArc.SweepAngle()) * Math.Cos(ellipArc.RotationAngle());
+            double ye = ellipArc.Center.Y + A * Math.Cos(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(ellipArc.StartAngle + ellipArc.SweepAngle) * Math.Cos(ellipArc.RotationAngle);
 
             float miny = (float)Math.Min(ys, ye);
             float maxy = (float)Math.Max(ys, ye);
 
-            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle()), A * Math.Sin(ellipArc.RotationAngle()));
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            double temp = Math.Atan2(B * Math.Cos(ellipArc.RotationAngle), A * Math.Sin(ellipArc.RotationAngle));
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
                 miny = Math.Min(miny, typ);
                 maxy = Math.Max(maxy, typ);
             }
-            temp = (temp + Math.PI) % MathUtil.TWO_PI;
-            if (MathUtil.EqualsArcBetween((float)temp, ellipArc.StartAngle(), ellipArc.SweepAngle()))
+            temp = (temp + Math.PI) % IxtadorMathConstants.TWO_PI;
+            if (MathUtil.AngleOnOrInsideRange((float)temp, ellipArc.StartAngle, ellipArc.SweepAngle))
             {
-                float typ = (float)(ellipArc.Center().Y() + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle()) +
-                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle()));
+                float typ = (float)(ellipArc.Center.Y + A * Math.Cos(temp) * Math.Sin(ellipArc.RotationAngle) +
+                          B * Math.Sin(temp) * Math.Cos(ellipArc.RotationAngle));
 
                 miny = Math.Min(miny, typ);
                 maxy = Math.Max(maxy, typ);
