@@ -1,5 +1,6 @@
 using System;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -22,23 +23,23 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         private static IxtadorPolyline ShapeBoundary(IxtadorSpiral shape)
         {
-            IxtadorPolyline boundary = IxtadorShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
+            IxtadorPolyline boundary = ShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
             float w;
 
-            w = shape.MajorX();
-            IxtadorPoint gp = new IxtadorPoint(shape.ReferencePoint);
-            boundary.Vertices.Add(new IxtadorPoint(gp.X() - w, gp.Y() - w));
-            boundary.Vertices.Add(new IxtadorPoint(gp.X() + w, gp.Y() - w));
-            boundary.Vertices.Add(new IxtadorPoint(gp.X() + w, gp.Y() + w));
-            boundary.Vertices.Add(new IxtadorPoint(gp.X() - w, gp.Y() + w));
-            boundary.IsClosed(false);
+            w = shape.OuterRadius;
+            IxtadorPoint gp = new IxtadorPoint(shape.CenterPoint);
+            boundary.Vertices.Add(new IxtadorPoint(gp.X - w, gp.Y - w));
+            boundary.Vertices.Add(new IxtadorPoint(gp.X + w, gp.Y - w));
+            boundary.Vertices.Add(new IxtadorPoint(gp.X + w, gp.Y + w));
+            boundary.Vertices.Add(new IxtadorPoint(gp.X - w, gp.Y + w));
+            boundary.IsClosed = false;
             return boundary;
         }
 
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            IxtadorSpiral clone = (IxtadorSpiral)IxtadorShapeFactory.CreateShape(IxtadorShapeType.Spiral);
-            clone.Clone(shape);
+            IxtadorSpiral clone = (IxtadorSpiral)ShapeFactory.CreateShape(IxtadorShapeType.Spiral);
+            clone.Copy(shape);
             return clone;
         }
 
@@ -47,25 +48,25 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorSpiral sp = (IxtadorSpiral)shape;
             // Only the reference point moves, because the spiral's other geometry is held relative
             // to it.
-            sp.ReferencePoint.Move(dx, dy);
+            sp.CenterPoint.Move(dx, dy);
         }
 
         public void Rotate(IxtadorShape shape, float angle)
         {
             IxtadorSpiral sp = shape as IxtadorSpiral;
-            sp.RotationAngle(sp.RotationAngle() + angle);
+            sp.Angle = sp.Angle + angle;
             // The spiral's own angle and its position both turn, so the shape rotates as a rigid
             // body about the origin.
-            sp.ReferencePoint.Rotate(angle);
+            sp.CenterPoint.Rotate(angle);
         }
 
         public void Rotate(IxtadorShape shape, float angle, IxtadorPoint refPoint)
         {
             IxtadorSpiral sp = shape as IxtadorSpiral;
-            sp.RotationAngle(sp.RotationAngle() + angle);
+            sp.Angle = sp.Angle + angle;
             // Same rule as the other Rotate overload, but the reference point turns about
             // refPoint.
-            sp.ReferencePoint.Rotate(angle, refPoint);
+            sp.CenterPoint.Rotate(angle, refPoint);
         }
 
         public void Scale(IxtadorShape shape, float scaleFactor)
@@ -73,10 +74,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorSpiral sp = shape as IxtadorSpiral;
             // Lengths must stay non-negative, so only the magnitude is applied. The signed factor
             // still moves the reference point, but the winding direction is not toggled here.
-            sp.MinorX(sp.MinorX() * Math.Abs(scaleFactor));
-            sp.MajorX(sp.MajorX() * Math.Abs(scaleFactor));
-            sp.A(sp.A() * Math.Abs(scaleFactor));
-            sp.ReferencePoint.Scale(scaleFactor);
+            sp.InnerRadius = sp.InnerRadius * Math.Abs(scaleFactor);
+            sp.OuterRadius = sp.OuterRadius * Math.Abs(scaleFactor);
+            sp.Pitch = sp.Pitch * Math.Abs(scaleFactor);
+            sp.CenterPoint.Scale(scaleFactor);
         }
 
         public void Scale(IxtadorShape shape, float scaleX, float scaleY)
@@ -93,24 +94,24 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // When both factors are negative the mirror is a half turn, so the handedness
                 // stays and only the angle moves by 180. C# % keeps the dividend's sign, so 90
                 // becomes -90, not 270.
-                sp.RotationAngle(sp.RotationAngle() - 180);
-                sp.RotationAngle(sp.RotationAngle() % 360);
+                sp.Angle = sp.Angle - 180;
+                sp.Angle = sp.Angle % 360;
             }
             else if (scaleX < 0)
             {
                 // A single-axis mirror reverses the winding direction. Writing !x == true is the
                 // same as !x.
-                sp.Clockwise(!sp.Clockwise() == true);
+                sp.Clockwise = !sp.Clockwise == true;
                 // Reflects the angle, so 30 becomes 330. A value of 0 becomes 360, which the next
                 // line folds back to 0.
-                sp.RotationAngle(360 - sp.RotationAngle());
-                sp.RotationAngle(sp.RotationAngle() % 360);
+                sp.Angle = 360 - sp.Angle;
+                sp.Angle = sp.Angle % 360;
             }
             else if (scaleY < 0)
             {
-                sp.Clockwise(!sp.Clockwise() == true);
-                sp.RotationAngle(360 - sp.RotationAngle());
-                sp.RotationAngle(sp.RotationAngle() % 360);
+                sp.Clockwise = !sp.Clockwise == true;
+                sp.Angle = 360 - sp.Angle;
+                sp.Angle = sp.Angle % 360;
             }
             // If one factor has magnitude 1 and the other does not, the unit axis takes the
             // other's magnitude and keeps its own sign. For example, (2, 1) becomes (2, 2) and (1,
@@ -132,10 +133,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
             // Radii and A take the magnitude, because the flips above already handled the sign.
             // The reference point gets the signed value so its position mirrors about refPoint.
-            sp.MinorX(sp.MinorX() * Math.Abs(scaleX));
-            sp.MajorX(sp.MajorX() * Math.Abs(scaleX));
-            sp.A(sp.A() * Math.Abs(scaleX));
-            sp.ReferencePoint.Scale(scaleX, scaleX, refPoint);
+            sp.InnerRadius = sp.InnerRadius * Math.Abs(scaleX);
+            sp.OuterRadius = sp.OuterRadius * Math.Abs(scaleX);
+            sp.Pitch = sp.Pitch * Math.Abs(scaleX);
+            sp.CenterPoint.Scale(scaleX, scaleX, refPoint);
         }
 
         public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorRectangle shapeBoundary, IxtadorPoint refPoint)
@@ -156,7 +157,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
             IxtadorPolyline circlePolyline = ShapeBoundary(shape as IxtadorSpiral);
-            return IxtadorManipulatorHelper.WhereThePointIs(circlePolyline, point);
+            return PolylineUtil.WhereThePointIs(circlePolyline, point);
         }
 
         /// <summary>
@@ -171,47 +172,47 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // that lies wholly inside the rectangle, or touches only at a corner, returns false. A
             // zero radius would divide by zero, so callers check the radius first.
             float trialAngle, xOnCircle, mirroredXOnCircle;
-            if (Math.Abs(rect.UpperLeft().Y() - circleCenter.Y()) <= circleRadius)
+            if (Math.Abs(rect.UpperLeft.Y - circleCenter.Y) <= circleRadius)
             {
-                trialAngle = (float)Math.Asin(Math.Min(Math.Max((rect.UpperLeft().Y() - circleCenter.Y()) / circleRadius, -1.0f), 1.0f));
-                xOnCircle = circleCenter.X() + circleRadius * (float)Math.Cos(trialAngle);
-                mirroredXOnCircle = circleCenter.X() + circleRadius * (float)Math.Cos(Math.PI - trialAngle);
-                if ((xOnCircle > rect.UpperLeft().X() && xOnCircle < rect.LowerRight().X())
-                || (mirroredXOnCircle > rect.UpperLeft().X() && mirroredXOnCircle < rect.LowerRight().X()))
+                trialAngle = (float)Math.Asin(Math.Min(Math.Max((rect.UpperLeft.Y - circleCenter.Y) / circleRadius, -1.0f), 1.0f));
+                xOnCircle = circleCenter.X + circleRadius * (float)Math.Cos(trialAngle);
+                mirroredXOnCircle = circleCenter.X + circleRadius * (float)Math.Cos(Math.PI - trialAngle);
+                if ((xOnCircle > rect.UpperLeft.X && xOnCircle < rect.LowerRight.X)
+                || (mirroredXOnCircle > rect.UpperLeft.X && mirroredXOnCircle < rect.LowerRight.X))
                 {
                     return true;
                 }
             }
-            if (Math.Abs(rect.LowerRight().Y() - circleCenter.Y()) <= circleRadius)
+            if (Math.Abs(rect.LowerRight.Y - circleCenter.Y) <= circleRadius)
             {
-                trialAngle = (float)Math.Asin(Math.Min(Math.Max((rect.LowerRight().Y() - circleCenter.Y()) / circleRadius, -1.0f), 1.0f));
-                xOnCircle = circleCenter.X() + circleRadius * (float)Math.Cos(trialAngle);
-                mirroredXOnCircle = circleCenter.X() + circleRadius * (float)Math.Cos(Math.PI - trialAngle);
-                if ((xOnCircle > rect.UpperLeft().X() && xOnCircle < rect.LowerRight().X())
-                || (mirroredXOnCircle > rect.UpperLeft().X() && mirroredXOnCircle < rect.LowerRight().X()))
+                trialAngle = (float)Math.Asin(Math.Min(Math.Max((rect.LowerRight.Y - circleCenter.Y) / circleRadius, -1.0f), 1.0f));
+                xOnCircle = circleCenter.X + circleRadius * (float)Math.Cos(trialAngle);
+                mirroredXOnCircle = circleCenter.X + circleRadius * (float)Math.Cos(Math.PI - trialAngle);
+                if ((xOnCircle > rect.UpperLeft.X && xOnCircle < rect.LowerRight.X)
+                || (mirroredXOnCircle > rect.UpperLeft.X && mirroredXOnCircle < rect.LowerRight.X))
                 {
                     return true;
                 }
             }
             float trialAngleFromCos, yOnCircle, mirroredYOnCircle;
-            if (Math.Abs(rect.UpperLeft().X() - circleCenter.X()) <= circleRadius)
+            if (Math.Abs(rect.UpperLeft.X - circleCenter.X) <= circleRadius)
             {
-                trialAngleFromCos = (float)Math.Acos(Math.Min(Math.Max((rect.UpperLeft().X() - circleCenter.X()) / circleRadius, -1.0f), 1.0f));
-                yOnCircle = circleCenter.Y() + circleRadius * (float)Math.Sin(trialAngleFromCos);
-                mirroredYOnCircle = circleCenter.Y() + circleRadius * (float)Math.Sin(-trialAngleFromCos);
-                if ((yOnCircle > rect.UpperLeft().Y() && yOnCircle < rect.LowerRight().Y())
-                || (mirroredYOnCircle > rect.UpperLeft().Y() && mirroredYOnCircle < rect.LowerRight().Y()))
+                trialAngleFromCos = (float)Math.Acos(Math.Min(Math.Max((rect.UpperLeft.X - circleCenter.X) / circleRadius, -1.0f), 1.0f));
+                yOnCircle = circleCenter.Y + circleRadius * (float)Math.Sin(trialAngleFromCos);
+                mirroredYOnCircle = circleCenter.Y + circleRadius * (float)Math.Sin(-trialAngleFromCos);
+                if ((yOnCircle > rect.UpperLeft.Y && yOnCircle < rect.LowerRight.Y)
+                || (mirroredYOnCircle > rect.UpperLeft.Y && mirroredYOnCircle < rect.LowerRight.Y))
                 {
                     return true;
                 }
             }
-            if (Math.Abs(rect.LowerRight().X() - circleCenter.X()) <= circleRadius)
+            if (Math.Abs(rect.LowerRight.X - circleCenter.X) <= circleRadius)
             {
-                trialAngleFromCos = (float)Math.Acos(Math.Min(Math.Max((rect.LowerRight().X() - circleCenter.X()) / circleRadius, -1.0f), 1.0f));
-                yOnCircle = circleCenter.Y() + circleRadius * (float)Math.Sin(trialAngleFromCos);
-                mirroredYOnCircle = circleCenter.Y() + circleRadius * (float)Math.Sin(-trialAngleFromCos);
-                if ((yOnCircle > rect.UpperLeft().Y() && yOnCircle < rect.LowerRight().Y())
-                || (mirroredYOnCircle > rect.UpperLeft().Y() && mirroredYOnCircle < rect.LowerRight().Y()))
+                trialAngleFromCos = (float)Math.Acos(Math.Min(Math.Max((rect.LowerRight.X - circleCenter.X) / circleRadius, -1.0f), 1.0f));
+                yOnCircle = circleCenter.Y + circleRadius * (float)Math.Sin(trialAngleFromCos);
+                mirroredYOnCircle = circleCenter.Y + circleRadius * (float)Math.Sin(-trialAngleFromCos);
+                if ((yOnCircle > rect.UpperLeft.Y && yOnCircle < rect.LowerRight.Y)
+                || (mirroredYOnCircle > rect.UpperLeft.Y && mirroredYOnCircle < rect.LowerRight.Y))
                 {
                     return true;
                 }
@@ -224,39 +225,39 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorSpiral sp = shape as IxtadorSpiral;
 
             // OPTIMIZATION - check whether the outer or the inner circle of the spiral crosses the rectangle
-            if (sp.MajorX() > 0.000000001)
+            if (sp.OuterRadius > 0.000000001)
             {
-                if (sp.MajorY() > 0.000000001)
+                if (sp.OuterRadius > 0.000000001)
                 {
-                    if (CrossesCircleInRectangle(sp.ReferencePoint, sp.MajorX(), rect))
+                    if (CrossesCircleInRectangle(sp.CenterPoint, sp.OuterRadius, rect))
                     {
                         return true;
                     }
                 }
             }
-            if (sp.MinorX() > 0.000000001)
+            if (sp.InnerRadius > 0.000000001)
             {
-                if (sp.MinorY() > 0.000000001)
+                if (sp.InnerRadius > 0.000000001)
                 {
-                    if (CrossesCircleInRectangle(sp.ReferencePoint, sp.MinorX(), rect))
+                    if (CrossesCircleInRectangle(sp.CenterPoint, sp.InnerRadius, rect))
                     {
                         return true;
                     }
                 }
             }
-            float q = sp.A();
-            float w = sp.RotationAngle();
+            float q = sp.Pitch;
+            float w = sp.Angle;
             // r and y are the spiral parameter values at the inner and outer radius. A point at
             // parameter t lies at distance A*t from the center, so MajorX 50 with A 5 gives y =
             // 10.
-            float r = sp.MinorX() / q;
-            float y = sp.MajorX() / q;
+            float r = sp.InnerRadius / q;
+            float y = sp.OuterRadius / q;
 
             float centerX, centerY;
-            centerX = sp.ReferencePoint.X();
-            centerY = sp.ReferencePoint.Y();
+            centerX = sp.CenterPoint.X;
+            centerY = sp.CenterPoint.Y;
             int direction;
-            if (sp.Clockwise())
+            if (sp.Clockwise)
             {
                 direction = -1;
             }
@@ -264,18 +265,18 @@ namespace Ixtador.Framework.Shapes.Manipulator
             {
                 direction = 1;
             }
-            float startX = sp.MajorX() * (float)Math.Cos(w);
+            float startX = sp.OuterRadius * (float)Math.Cos(w);
             // Picks the phase so that the curve at t = y starts at the rotation angle. The sign
             // from direction mirrors the curve for clockwise spirals.
-            float startingAngle = (float)(Math.Atan2(direction * sp.MajorX() * (float)Math.Sin(w) / q / y, startX / q / y) - 360 * y);
+            float startingAngle = (float)(Math.Atan2(direction * sp.OuterRadius * (float)Math.Sin(w) / q / y, startX / q / y) - 360 * y);
             // pts holds a closed loop, with the first corner repeated, so that pts[i]..pts[i+1]
             // covers all four edges for i = 0..3.
             IxtadorPoint[] pts = new IxtadorPoint[5];
-            pts[0] = rect.UpperLeft();
-            pts[1] = new IxtadorPoint(rect.LowerRight().X(), rect.UpperLeft().Y());
-            pts[2] = rect.LowerRight();
-            pts[3] = new IxtadorPoint(rect.UpperLeft().X(), rect.LowerRight().Y());
-            pts[4] = rect.UpperLeft();
+            pts[0] = rect.UpperLeft;
+            pts[1] = new IxtadorPoint(rect.LowerRight.X, rect.UpperLeft.Y);
+            pts[2] = rect.LowerRight;
+            pts[3] = new IxtadorPoint(rect.UpperLeft.X, rect.LowerRight.Y);
+            pts[4] = rect.UpperLeft;
 
             // Compute the lower and upper limits of t-values for the centerline to fall within the rectangle
             float left = 0, right = y;
@@ -284,8 +285,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // the spiral.
             for (int i = 0; i < 4; i++)
             {
-                float farthest = Math.Max(sp.ReferencePoint.Distance(pts[i]), sp.ReferencePoint.Distance(pts[i + 1]));
-                float nearest = sp.ReferencePoint.DistanceToSegment(pts[i], pts[i + 1]);
+                float farthest = Math.Max(sp.CenterPoint.Distance(pts[i]), sp.CenterPoint.Distance(pts[i + 1]));
+                float nearest = sp.CenterPoint.DistanceToSegment(pts[i], pts[i + 1]);
                 left = (float)Math.Max(left, Math.Ceiling(farthest / q));
                 right = (float)Math.Min(right, Math.Floor(nearest / q));
             }
@@ -308,18 +309,18 @@ namespace Ixtador.Framework.Shapes.Manipulator
             degreeStep = minDegreeStepSize / t1;
             t1 -= degreeStep;
             // Walks the curve inward from left down to right, testing each chord against every
-            // rectangle edge. The first proper crossing returns true. Results flagged as parallel
-            // are ignored, even if they overlap.
+            // rectangle edge. The first crossing inside both segments returns true. Parallel
+            // segments give None and are ignored, even if they overlap.
             while (t1 >= right)
             {
                 outsideX2 = centerX + q * t1 * (float)Math.Cos(360 * t1 + startingAngle);
                 outsideY2 = centerY + direction * q * t1 * (float)Math.Sin(360 * t1 + startingAngle);
                 for (int i = 0; i < 4; i++)
                 {
-                    IntersectionTypes intersectionType = IxtadorManipulatorHelper.IntersectionOfTwoLinesOnTheirSegmentPoints(outsideX1, outsideY1, outsideX2, outsideY2, pts[i], pts[i + 1], transversePoint);
-                    if (intersectionType != IntersectionTypes.NonIntersecting)
+                    IntersectionTypes intersectionType = PointUtil.CheckLineIntersection(outsideX1, outsideY1, outsideX2, outsideY2, pts[i], pts[i + 1], transversePoint);
+                    if (intersectionType == IntersectionTypes.Inner)
                     {
-                        if (((int)IntersectionTypes.Parallel & (int)intersectionType) == 0)
+                        if (((int)IntersectionTypes.None & (int)intersectionType) == 0)
                         {
                             return true;
                         }
@@ -338,27 +339,27 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public bool InsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
         {
             IxtadorSpiral sp = shape as IxtadorSpiral;
-            float centerX = sp.ReferencePoint.X();
-            float centerY = sp.ReferencePoint.Y();
+            float centerX = sp.CenterPoint.X;
+            float centerY = sp.CenterPoint.Y;
 
             // OPTIMIZATION - a spiral without extent is only its reference point
-            if (sp.MajorX() == 0.0)
+            if (sp.OuterRadius == 0.0)
             {
-                return rect.Inside(sp.ReferencePoint);
+                return rect.Inside(sp.CenterPoint);
             }
 
             // When MajorY is positive the outer boundary is treated as a full circle of radius
             // MajorX. Containment then reduces to the square built by ShapeBoundary fitting inside
             // the rectangle, with edges allowed to touch.
-            if (sp.MajorY() > 0.000000001)
+            if (sp.OuterRadius > 0.000000001)
             {
-                if (rect.UpperLeft().X() <= centerX - sp.MajorX())
+                if (rect.UpperLeft.X <= centerX - sp.OuterRadius)
                 {
-                    if (rect.UpperLeft().Y() <= centerY - sp.MajorX())
+                    if (rect.UpperLeft.Y <= centerY - sp.OuterRadius)
                     {
-                        if (rect.LowerRight().X() >= centerX + sp.MajorX())
+                        if (rect.LowerRight.X >= centerX + sp.OuterRadius)
                         {
-                            if (rect.LowerRight().Y() >= centerY + sp.MajorX())
+                            if (rect.LowerRight.Y >= centerY + sp.OuterRadius)
                             {
                                 return true;
                             }
@@ -368,11 +369,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 return false;
             }
 
-            float r = sp.MinorX() / sp.A();
-            float y = sp.MajorX() / sp.A();
-            float w = sp.RotationAngle();
+            float r = sp.InnerRadius / sp.Pitch;
+            float y = sp.OuterRadius / sp.Pitch;
+            float w = sp.Angle;
             int direction;
-            if (sp.Clockwise())
+            if (sp.Clockwise)
             {
                 direction = -1;
             }
@@ -380,22 +381,22 @@ namespace Ixtador.Framework.Shapes.Manipulator
             {
                 direction = 1;
             }
-            float startX = sp.MajorX() * (float)Math.Cos(w);
-            float startingAngle = (float)(Math.Atan2(direction * sp.MajorX() * (float)Math.Sin(w) / sp.A() / y, startX / sp.A() / y) - 360 * y);
+            float startX = sp.OuterRadius * (float)Math.Cos(w);
+            float startingAngle = (float)(Math.Atan2(direction * sp.OuterRadius * (float)Math.Sin(w) / sp.Pitch / y, startX / sp.Pitch / y) - 360 * y);
             float t = y;
             // Only the outermost span of at most 360 parameter units is sampled, starting from the
             // outer end. The result rests on those samples, and any sample outside the rectangle
             // returns false at once.
             float left = Math.Max(r, y - 360.0f);
-            float minStepSize = sp.A() / 100.0f;
-            float minDegreeStepSize = (float)Math.Abs(Math.Acos(1.0f - minStepSize / sp.A())) / 360.0f;
+            float minStepSize = sp.Pitch / 100.0f;
+            float minDegreeStepSize = (float)Math.Abs(Math.Acos(1.0f - minStepSize / sp.Pitch)) / 360.0f;
             float degreeStep;
             degreeStep = minDegreeStepSize / t;
             while (t >= left)
             {
-                float x1 = sp.ReferencePoint.X() + sp.A() * t * (float)Math.Cos(360 * t + startingAngle);
-                float y1 = sp.ReferencePoint.Y() + direction * sp.A() * t * (float)Math.Sin(360 * t + startingAngle);
-                if (!rect.Inside(x1, y1))
+                float x1 = sp.CenterPoint.X + sp.Pitch * t * (float)Math.Cos(360 * t + startingAngle);
+                float y1 = sp.CenterPoint.Y + direction * sp.Pitch * t * (float)Math.Sin(360 * t + startingAngle);
+                if (!rect.Contains(x1, y1))
                 {
                     return false;
                 }
@@ -411,7 +412,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorSpiral sp = shape as IxtadorSpiral;
 
             // OPTIMIZATION - make sure the surrounding rectangle is not just a point
-            if (rect.Width() > 0.0 || rect.Height() > 0.0)
+            if (rect.Width > 0.0 || rect.Height > 0.0)
             {
                 if (CrossesRectangle(sp, rect))
                 {
@@ -435,16 +436,16 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorSpiral sp = shape as IxtadorSpiral;
             // For inward spirals the winding is taken reversed, so the parametrisation below
             // always runs outward from the inner end.
-            bool clockwise = sp.Outward() ? sp.Clockwise() : sp.Clockwise() == false;
+            bool clockwise = sp.Outwards ? sp.Clockwise : sp.Clockwise == false;
             float rad;
-            float distance = sp.ReferencePoint.Distance(point);
-            float angle = sp.ReferencePoint.Angle(point);
-            float xD0 = point.X() - sp.ReferencePoint.X();
-            float yD0 = point.Y() - sp.ReferencePoint.Y();
-            float A = sp.A();
-            float w = sp.RotationAngle();
-            float r = sp.MinorX() / A;
-            float y = sp.MajorX() / A;
+            float distance = sp.CenterPoint.Distance(point);
+            float angle = sp.CenterPoint.AngleTo(point);
+            float xD0 = point.X - sp.CenterPoint.X;
+            float yD0 = point.Y - sp.CenterPoint.Y;
+            float A = sp.Pitch;
+            float w = sp.Angle;
+            float r = sp.InnerRadius / A;
+            float y = sp.OuterRadius / A;
             int direction;
             if (clockwise)
             {
@@ -454,10 +455,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             {
                 direction = 1;
             }
-            float x0 = sp.MajorX() * (float)Math.Cos(w);
-            float y0 = direction * sp.MajorX() * (float)Math.Sin(w);
-            float a = (float)Math.Atan2(y0 / sp.MajorX(), x0 / sp.MajorX());
-            if (sp.Outward())
+            float x0 = sp.OuterRadius * (float)Math.Cos(w);
+            float y0 = direction * sp.OuterRadius * (float)Math.Sin(w);
+            float a = (float)Math.Atan2(y0 / sp.OuterRadius, x0 / sp.OuterRadius);
+            if (sp.Outwards)
             {
                 a -= (float)(360 * r);
             }
@@ -467,23 +468,23 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
             // With MajorY positive the outer edge is a full circle, so the distance is how far the
             // point sits from radius MajorX. Otherwise only the endpoint at (x0, y0) counts.
-            if (sp.MajorY() > 0)
+            if (sp.OuterRadius > 0)
             {
-                rv = Math.Abs(distance - sp.MajorX());
+                rv = Math.Abs(distance - sp.OuterRadius);
             }
             else
             {
-                rv = IxtadorManipulatorHelper.DistanceFromPointToLocation(xD0, yD0, x0, y0);
+                rv = PointUtil.Distance(xD0, yD0, x0, y0);
             }
-            if (sp.MinorY() > 0)
+            if (sp.InnerRadius > 0)
             {
-                rv = Math.Min(rv, Math.Abs(distance - sp.MinorX()));
+                rv = Math.Min(rv, Math.Abs(distance - sp.InnerRadius));
             }
             else
             {
                 double x = A * r * Math.Cos(360 * r + a);
                 double y2 = direction * A * r * Math.Sin(360 * r + a);
-                rv = Math.Min(rv, IxtadorManipulatorHelper.DistanceFromPointToLocation(xD0, yD0, (float)x, (float)y2));
+                rv = Math.Min(rv, PointUtil.Distance(xD0, yD0, (float)x, (float)y2));
             }
             rad = (float)((direction * angle - a) % 360 / 180 / Math.PI);
             float grx = distance / A;
@@ -499,7 +500,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 {
                     double computedX2 = A * t * Math.Cos(360 * t + a);
                     double computedY = direction * A * t * Math.Sin(360 * t + a);
-                    float trialDistance = IxtadorManipulatorHelper.DistanceFromPointToLocation(xD0, yD0, (float)computedX2, (float)computedY);
+                    float trialDistance = PointUtil.Distance(xD0, yD0, (float)computedX2, (float)computedY);
                     if (rv > trialDistance)
                     {
                         rv = trialDistance;
@@ -515,7 +516,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // Brute force over a sampled curve with spacing A/100. On a tie the first sample wins,
             // and the winner is copied rather than shared. If no samples come back, a default
             // point is returned.
-            IxtadorPoint[] pts = IxtadorManipulatorHelper.DiscretizedCurveCoordinatesForSpiral(shape as IxtadorSpiral, (shape as IxtadorSpiral).A() / 100);
+            IxtadorPoint[] pts = (shape as IxtadorSpiral).GetSpiralPoints((shape as IxtadorSpiral).Pitch / 100);
             float d = (float)1e99;
             foreach (IxtadorPoint v in pts)
             {
@@ -535,15 +536,15 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // square. All four Boundary* extremum methods always return true.
             float res = (float)1e99;
             IxtadorPolyline boundary = ShapeBoundary(shape as IxtadorSpiral);
-            for (int i = 0; i < IxtadorManipulatorHelper.GetVertexNumber(boundary.Vertices); i++)
+            for (int i = 0; i < boundary.Vertices.Count; i++)
             {
                 if (i == 0)
                 {
-                    res = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    res = boundary.Vertices[i].X;
                 }
-                else if (res > IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i)))
+                else if (res > boundary.Vertices[i].X)
                 {
-                    res = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    res = boundary.Vertices[i].X;
                 }
             }
             minimumX = res;
@@ -554,15 +555,15 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             float result = (float)1e99;
             IxtadorPolyline boundary = ShapeBoundary(shape as IxtadorSpiral);
-            for (int i = 0; i < IxtadorManipulatorHelper.GetVertexNumber(boundary.Vertices); i++)
+            for (int i = 0; i < boundary.Vertices.Count; i++)
             {
                 if (i == 0)
                 {
-                    result = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    result = boundary.Vertices[i].Y;
                 }
-                else if (result > IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i)))
+                else if (result > boundary.Vertices[i].Y)
                 {
-                    result = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    result = boundary.Vertices[i].Y;
                 }
             }
             minimumY = result;
@@ -573,15 +574,15 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             float result = (float)-1e99;
             IxtadorPolyline boundary = ShapeBoundary(shape as IxtadorSpiral);
-            for (int i = 0; i < IxtadorManipulatorHelper.GetVertexNumber(boundary.Vertices); i++)
+            for (int i = 0; i < boundary.Vertices.Count; i++)
             {
                 if (i == 0)
                 {
-                    result = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    result = boundary.Vertices[i].X;
                 }
-                else if (result < IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i)))
+                else if (result < boundary.Vertices[i].X)
                 {
-                    result = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    result = boundary.Vertices[i].X;
                 }
             }
             maximumX = result;
@@ -592,15 +593,15 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             float result = (float)-1e99;
             IxtadorPolyline boundary = ShapeBoundary(shape as IxtadorSpiral);
-            for (int i = 0; i < IxtadorManipulatorHelper.GetVertexNumber(boundary.Vertices); i++)
+            for (int i = 0; i < boundary.Vertices.Count; i++)
             {
                 if (i == 0)
                 {
-                    result = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    result = boundary.Vertices[i].Y;
                 }
-                else if (result < IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i)))
+                else if (result < boundary.Vertices[i].Y)
                 {
-                    result = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    result = boundary.Vertices[i].Y;
                 }
             }
             maximumY = result;
@@ -617,24 +618,24 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float minimumX = (float)1e99;
             float minimumY = (float)1e99;
             IxtadorPolyline boundary = ShapeBoundary(sp);
-            for (int i = 0; i < IxtadorManipulatorHelper.GetVertexNumber(boundary.Vertices); i++)
+            for (int i = 0; i < boundary.Vertices.Count; i++)
             {
                 if (i == 0)
                 {
-                    minimumX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
-                    minimumY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    minimumX = boundary.Vertices[i].X;
+                    minimumY = boundary.Vertices[i].Y;
                 }
-                if (minimumY > IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i)))
+                if (minimumY > boundary.Vertices[i].Y)
                 {
-                    minimumY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    minimumY = boundary.Vertices[i].Y;
                 }
-                if (minimumX > IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i)))
+                if (minimumX > boundary.Vertices[i].X)
                 {
-                    minimumX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    minimumX = boundary.Vertices[i].X;
                 }
             }
-            lowerLeftCorner.X(minimumX);
-            lowerLeftCorner.Y(minimumY);
+            lowerLeftCorner.X = minimumX;
+            lowerLeftCorner.Y = minimumY;
             return true;
         }
 
@@ -647,31 +648,31 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float maximumX = (float)-1e99;
             float maximumY = (float)-1e99;
             IxtadorPolyline boundary = ShapeBoundary(sp);
-            for (int i = 0; i < IxtadorManipulatorHelper.GetVertexNumber(boundary.Vertices); i++)
+            for (int i = 0; i < boundary.Vertices.Count; i++)
             {
                 if (i == 0)
                 {
-                    maximumY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
-                    maximumX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    maximumY = boundary.Vertices[i].Y;
+                    maximumX = boundary.Vertices[i].X;
                 }
-                if (maximumY < IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i)))
+                if (maximumY < boundary.Vertices[i].Y)
                 {
-                    maximumY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    maximumY = boundary.Vertices[i].Y;
                 }
-                if (maximumX < IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i)))
+                if (maximumX < boundary.Vertices[i].X)
                 {
-                    maximumX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    maximumX = boundary.Vertices[i].X;
                 }
             }
-            upperRightCorner.X(maximumX);
-            upperRightCorner.Y(maximumY);
+            upperRightCorner.X = maximumX;
+            upperRightCorner.Y = maximumY;
             return true;
         }
 
         /// <summary>
         /// Fills the rectangle with UpperLeft as the minimum corner and LowerRight as the maximum
         /// corner. This matches how CrossesCircleInRectangle and InsideRectangle read the
-        /// rectangle, with UpperLeft().Y() as the smaller Y.
+        /// rectangle, with UpperLeft().Y as the smaller Y.
         /// </summary>
         public bool Boundary(IxtadorShape shape, IxtadorRectangle shapeBoundary)
         {
@@ -681,36 +682,36 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float gmxX = (float)-1e99;
             float gmxY = (float)1e99;
             IxtadorPolyline boundary = ShapeBoundary(sp);
-            for (int i = 0; i < IxtadorManipulatorHelper.GetVertexNumber(boundary.Vertices); i++)
+            for (int i = 0; i < boundary.Vertices.Count; i++)
             {
                 if (i == 0)
                 {
-                    gmxY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
-                    gmxX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
-                    gmnX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
-                    gmnY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    gmxY = boundary.Vertices[i].Y;
+                    gmxX = boundary.Vertices[i].X;
+                    gmnX = boundary.Vertices[i].X;
+                    gmnY = boundary.Vertices[i].Y;
                 }
-                if (gmxY < IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i)))
+                if (gmxY < boundary.Vertices[i].Y)
                 {
-                    gmxY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    gmxY = boundary.Vertices[i].Y;
                 }
-                if (gmnY > IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i)))
+                if (gmnY > boundary.Vertices[i].Y)
                 {
-                    gmnY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    gmnY = boundary.Vertices[i].Y;
                 }
-                if (gmxX < IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i)))
+                if (gmxX < boundary.Vertices[i].X)
                 {
-                    gmxX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    gmxX = boundary.Vertices[i].X;
                 }
-                if (gmnX > IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i)))
+                if (gmnX > boundary.Vertices[i].X)
                 {
-                    gmxX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    gmxX = boundary.Vertices[i].X;
                 }
             }
-            shapeBoundary.UpperLeft().X(gmnX);
-            shapeBoundary.UpperLeft().Y(gmnY);
-            shapeBoundary.LowerRight().X(gmxX);
-            shapeBoundary.LowerRight().Y(gmxY);
+            shapeBoundary.UpperLeft.X = gmnX;
+            shapeBoundary.UpperLeft.Y = gmnY;
+            shapeBoundary.LowerRight.X = gmxX;
+            shapeBoundary.LowerRight.Y = gmxY;
             return true;
         }
 
@@ -720,20 +721,20 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float mnX = (float)1e99;
             float mxX = (float)-1e99;
             IxtadorPolyline boundary = ShapeBoundary(sp);
-            for (int i = 0; i < IxtadorManipulatorHelper.GetVertexNumber(boundary.Vertices); i++)
+            for (int i = 0; i < boundary.Vertices.Count; i++)
             {
                 if (i == 0)
                 {
-                    mxX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
-                    mnX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    mxX = boundary.Vertices[i].X;
+                    mnX = boundary.Vertices[i].X;
                 }
-                if (mxX < IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i)))
+                if (mxX < boundary.Vertices[i].X)
                 {
-                    mxX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    mxX = boundary.Vertices[i].X;
                 }
-                if (mnX > IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i)))
+                if (mnX > boundary.Vertices[i].X)
                 {
-                    mxX = IxtadorManipulatorHelper.GetX(boundary.Vertices.Get(i));
+                    mxX = boundary.Vertices[i].X;
                 }
             }
             width = mxX - mnX;
@@ -750,20 +751,20 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float mnY = (float)1e99;
             float mxY = (float)-1e99;
             IxtadorPolyline boundary = ShapeBoundary(sp);
-            for (int i = 0; i < IxtadorManipulatorHelper.GetVertexNumber(boundary.Vertices); i++)
+            for (int i = 0; i < boundary.Vertices.Count; i++)
             {
                 if (i == 0)
                 {
-                    mxY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
-                    mnY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    mxY = boundary.Vertices[i].Y;
+                    mnY = boundary.Vertices[i].Y;
                 }
-                if (mxY < IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i)))
+                if (mxY < boundary.Vertices[i].Y)
                 {
-                    mxY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    mxY = boundary.Vertices[i].Y;
                 }
-                if (mnY > IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i)))
+                if (mnY > boundary.Vertices[i].Y)
                 {
-                    mnY = IxtadorManipulatorHelper.GetY(boundary.Vertices.Get(i));
+                    mnY = boundary.Vertices[i].Y;
                 }
             }
             height = mxY - mnY;
