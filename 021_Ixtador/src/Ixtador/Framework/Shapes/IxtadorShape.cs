@@ -37,7 +37,7 @@ namespace Ixtador.Framework.Shapes
 		protected IxtadorShape ()
 		{
 			shapeID           = Ixtador.Framework.Factory.IdFactory.GetUniqueId ();
-			color             = IxtadorColor.FromArgb (1, 255, 0, 0);
+			color             = ColorExtender.CreateArgb (1, 255, 0, 0);
 
 			referencePosition = ReferencePositionStyle.CenterMiddle;
 		}
@@ -408,7 +408,7 @@ namespace Ixtador.Framework.Shapes
 
 			if (deserializeVersion < 3.4f)
 			{
-				color |= IxtadorColor.FromArgb (1, 0, 0, 0);
+				color |= ColorExtender.CreateArgb (1, 0, 0, 0);
 			}
 
 			thickness    = reader.ReadSingle ();
