@@ -517,7 +517,7 @@ namespace Ixtador.Framework.Shapes
             if (m_invalidate)
             {
                 nint engravingJob;
-                engravingJob = Ixtador.Framework.Native.TextNativeMethods.CreateTextHandle();
+                engravingJob = Ixtador.Framework.Native.TextNativeMethods.CreateAndInitializeTextHandle();
 
                 // Sized from the attribute size table entry for Text; Calculate fills it but it is
                 // not kept after this call.
