@@ -2,6 +2,7 @@ namespace Ixtador.Framework.Algorithm
 {
     using System.Collections.Generic;
     using Ixtador.Framework.Shapes;
+    using Ixtador.Framework.Util;
 
     /// <summary>
     /// Katmanlardaki birbirine bağlı çizgi zincirlerini kapalı ve açık şekiller olarak ayırır.
@@ -47,7 +48,7 @@ namespace Ixtador.Framework.Algorithm
         private static void AddAsDash(List<IxtadorShape> chain, int layerNumber, List<IxtadorLayer> layers)
         {
             IxtadorLayer D = new IxtadorLayer();
-            D.Name = ("Dash" + layerNumber.ToString());
+            D.LayerName = ("Dash" + layerNumber.ToString());
             CopyShapes(chain, D);
             layers.Add(D);
             chain.Clear();
@@ -59,7 +60,7 @@ namespace Ixtador.Framework.Algorithm
         private static void AddAsSolid(List<IxtadorShape> chain, int layerNumber, List<IxtadorLayer> layers)
         {
             IxtadorLayer D = new IxtadorLayer();
-            D.Name = ("Solid" + layerNumber.ToString());
+            D.LayerName = ("Solid" + layerNumber.ToString());
             CopyShapes(chain, D);
             layers.Add(D);
             chain.Clear();
@@ -71,7 +72,7 @@ namespace Ixtador.Framework.Algorithm
             {
                 // Shapes are added by reference, so the same shape objects end up in both the
                 // source layer and the new layer.
-                layer.Shapes.Add(item);
+                layer.ShapeList.Add(item);
             }
         }
 
@@ -93,31 +94,31 @@ namespace Ixtador.Framework.Algorithm
                 {
                     // Layers with zero or one shape are skipped entirely and never appear in
                     // either result.
-                    if (item2.Shapes.Count > 1)
+                    if (item2.ShapeList.Count > 1)
                     {
                         List<IxtadorShape> list2 = new List<IxtadorShape>();
-                        IxtadorShape ixtadorShape = item2.Shapes.GetShapeAt(0);
+                        IxtadorShape ixtadorShape = item2.ShapeList[0];
                         IxtadorPoint startPoint = new IxtadorPoint();
                         IxtadorPoint endPoint = new IxtadorPoint();
                         // If the first shape has no reference points, the whole layer is dropped.
-                        if (ixtadorShape.TryGetIxtadorReferencePoints(startPoint, endPoint))
+                        if (ShapeUtil.UpdateEndPoints(ixtadorShape, startPoint, endPoint))
                         {
                             list2.Add(ixtadorShape);
                             // With exactly two shapes only the first one is classified, and the
                             // second shape is never examined.
-                            if (item2.Shapes.Count == 2)
+                            if (item2.ShapeList.Count == 2)
                             {
                                 AddChain(startPoint, endPoint, maximumDistance, list2, ref num, list, item);
                                 continue;
                             }
-                            for (int i = 1; i < item2.Shapes.Count; i++)
+                            for (int i = 1; i < item2.ShapeList.Count; i++)
                             {
-                                IxtadorShape shapeAt = item2.Shapes.GetShapeAt(i);
+                                IxtadorShape shapeAt = item2.ShapeList[i];
                                 IxtadorPoint ixtadorPoint = new IxtadorPoint();
                                 IxtadorPoint ixtadorPoint2 = new IxtadorPoint();
                                 // Shapes without reference points are silently skipped, and the
                                 // chain is not broken at them.
-                                if (shapeAt.TryGetIxtadorReferencePoints(ixtadorPoint, ixtadorPoint2))
+                                if (ShapeUtil.UpdateEndPoints(shapeAt, ixtadorPoint, ixtadorPoint2))
                                 {
                                     // Links are only tested end to start in list order, so
                                     // reversed or out-of-order segments start a new chain.

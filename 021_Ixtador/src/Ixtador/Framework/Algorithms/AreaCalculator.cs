@@ -21,21 +21,21 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static float AreaOfPolyline(IxtadorPolyline polyline)
         {
-            if (polyline.IsClosedPolyline())
+            if (polyline.Closed)
             {
-                if (polyline.VertexCount > 1)
+                if (polyline.Vertices.Count > 1)
                 {
                     float num = 0f;
                     int i;
-                    // The step of 2 reads vertices in pairs, (0,1), (2,3) and so on, and the
-                    // wrap-around term uses vertex 1, not vertex 0.
-                    for (i = 0; i < polyline.VertexCount - 2; i += 2)
+                    // Each vertex is paired with the next one, and the wrap-around term pairs the
+                    // last vertex with vertex 0.
+                    for (i = 0; i < polyline.Vertices.Count - 1; i++)
                     {
-                        num += polyline.VertexAt(i).X * polyline.VertexAt(i + 1).Y;
-                        num -= polyline.VertexAt(i).Y * polyline.VertexAt(i + 1).X;
+                        num += polyline.Vertices[i].X * polyline.Vertices[i + 1].Y;
+                        num -= polyline.Vertices[i].Y * polyline.Vertices[i + 1].X;
                     }
-                    num += polyline.VertexAt(i).X * polyline.VertexAt(1).Y;
-                    num -= polyline.VertexAt(i).Y * polyline.VertexAt(1).X;
+                    num += polyline.Vertices[i].X * polyline.Vertices[0].Y;
+                    num -= polyline.Vertices[i].Y * polyline.Vertices[0].X;
                     // Half of the summed cross products is the signed area, and Abs makes the
                     // result independent of winding direction.
                     num /= 2f;
@@ -58,7 +58,7 @@ namespace Ixtador.Framework.Algorithms
         /// <returns>Parametre olarak gönderilen şeklin alan değeri. Hesaplanamaz ise 0 döner.</returns>
         public static float AreaOfShape(IxtadorShape shape)
         {
-            switch (shape.GetShapeType())
+            switch (shape.ShapeType)
             {
             case IxtadorShapeType.Polyline:
                 return AreaOfPolyline((IxtadorPolyline)shape);

@@ -57,13 +57,13 @@ namespace Ixtador.Framework.Algorithms
         /// </summary>
         private static IxtadorShape ReverseIxtadorEllipticalArc(IxtadorEllipticalArc shape)
         {
-            float arcLength = shape.ArcLength;
-            float arcRange = shape.ArcRange;
+            float arcLength = shape.StartAngle;
+            float arcRange = shape.SweepAngle;
             // The clone keeps every other arc setting. Only the start angle and the range are
             // rewritten afterwards.
             IxtadorEllipticalArc reverse = (IxtadorEllipticalArc)shape.Clone();
-            reverse.ArcStartAngle = arcLength + arcRange;
-            reverse.ArcRange = -arcRange;
+            reverse.StartAngle = arcLength + arcRange;
+            reverse.SweepAngle = -arcRange;
 
             return reverse;
         }
@@ -75,17 +75,17 @@ namespace Ixtador.Framework.Algorithms
         {
             IxtadorBezierPath reverse = (IxtadorBezierPath)shape.Clone();
 
-            List<IxtadorPoint> vertices = IxtadorPointCollection.Clone(shape.Vertices);
+            List<IxtadorPoint> vertices = IxtadorPointCollection.Clone(shape.ControlPoints);
             vertices.Reverse();
-            reverse.Vertices.Clear();
+            reverse.ControlPoints.Clear();
             for (int i = 0; i < vertices.Count; i += 2)
             {
-                reverse.Vertices.Add(vertices[i]);
+                reverse.ControlPoints.Add(vertices[i]);
             }
 
             // Connection modes are reversed the same way, but the odd indexes are kept. With 6
             // modes, reversed indexes 1, 3 and 5 are written back.
-            List<BezierConnectionMode> connections = BezierConnectionModeCollection.Clone(shape.ConnectionModes);
+            List<BezierConnectionMode> connections = new List<BezierConnectionMode>(shape.ConnectionModes);
             connections.Reverse();
             reverse.ConnectionModes.Clear();
             for (int i = 1; i < connections.Count; i += 2)
@@ -143,7 +143,7 @@ namespace Ixtador.Framework.Algorithms
                     IxtadorShape polyline = ReverseIxtadorPolyline((IxtadorPolyline)clonedSHape);
                     if (polyline != null)
                     {
-                        PolylineSubpath newPath = PolylineSubpath.Create((IxtadorPolyline)polyline);
+                        PolylineSubpath newPath = new PolylineSubpath((IxtadorPolyline)polyline);
                         newSubpaths.Add(newPath);
                         isReverseSuccessful = true;
                     }
@@ -153,7 +153,7 @@ namespace Ixtador.Framework.Algorithms
                     IxtadorShape arc = ReverseIxtadorEllipticalArc((IxtadorEllipticalArc)clonedSHape);
                     if (arc != null)
                     {
-                        EllipticalArcSubpath newPath = EllipticalArcSubpath.Create((IxtadorEllipticalArc)arc);
+                        EllipticalArcSubpath newPath = new EllipticalArcSubpath((IxtadorEllipticalArc)arc);
                         newSubpaths.Add(newPath);
                         isReverseSuccessful = true;
                     }
@@ -163,7 +163,7 @@ namespace Ixtador.Framework.Algorithms
                     IxtadorShape arc = ReverseIxtadorBezierPath((IxtadorBezierPath)clonedSHape);
                     if (arc != null)
                     {
-                        BezierSubpath newPath = BezierSubpath.Create((IxtadorBezierPath)arc);
+                        BezierSubpath newPath = new BezierSubpath((IxtadorBezierPath)arc);
                         newSubpaths.Add(newPath);
                         isReverseSuccessful = true;
                     }
@@ -178,9 +178,9 @@ namespace Ixtador.Framework.Algorithms
                 reverse = (IxtadorPath)shape.Clone();
                 // The old path's final end point becomes the new start point. The path is expected
                 // to have at least one subpath; an empty Subpaths list fails here on index -1.
-                reverse.StartPoint = Ixtador.Framework.Floats.IxtadorPathSubpathProcessor.CopyPoint(subpaths[subpaths.Count - 1].EndPoint);
+                reverse.StartPoint = Ixtador.Framework.Floats.IxtadorPathSubpathProcessor.CopyPoint(IxtadorPathSubpathProcessor.GetSubpathEndPoint(subpaths[subpaths.Count - 1]));
                 reverse.Subpaths.Clear();
-                reverse.Subpaths = newSubpaths;
+                reverse.AddSubpaths(newSubpaths);
             }
             return reverse;
         }
@@ -225,9 +225,9 @@ namespace Ixtador.Framework.Algorithms
             ReverseCustomShapeDetails details = ReverseCustomShape(shape);
             IxtadorShape reverse = null;
 
-            if (details.IsCustomReverseOperationPerformed)
+            if (details.HandleByCustomShapeReverseProcess)
             {
-                reverse = details.ReverseCustomShape;
+                reverse = details.ReversedShape;
             }
             else
             {

@@ -360,7 +360,7 @@ namespace Ixtador.Framework.DataStructures
         /// <returns>Returns line which is perpendicular to the specified line.</returns>
         public static LineEquation FindPerpendicularLineEquation(IxtadorLine lineToGetPerpendicular, IxtadorPoint pointAtPerpendicular)
         {
-            return lineToGetPerpendicular.Equation.FindPerpendicularLineEquation(pointAtPerpendicular);
+            return new LineEquation(lineToGetPerpendicular).FindPerpendicularLineEquation(pointAtPerpendicular);
         }
 
         /// <summary>
@@ -395,7 +395,7 @@ namespace Ixtador.Framework.DataStructures
         /// <returns>Returns line which is parallel to the specified line.</returns>
         public static LineEquation FindParallelLineEquation(IxtadorLine lineToGetParallel, double offset)
         {
-            return lineToGetParallel.Equation.FindParallelLineEquation(offset);
+            return new LineEquation(lineToGetParallel).FindParallelLineEquation(offset);
         }
 
         /// <summary>
