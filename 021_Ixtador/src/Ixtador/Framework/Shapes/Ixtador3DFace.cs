@@ -51,6 +51,13 @@ public class Ixtador3DFace : IxtadorShape, IBinarySerializable
 		}
 	}
 
+	/// <summary>
+	/// The three corners under the names the face manipulator gives them.
+	/// </summary>
+	public IxtadorPoint SecondVertex { get { return SecondCornerPoint; } set { SecondCornerPoint = value; } }
+	public IxtadorPoint ThirdVertex { get { return ThirdCornerPoint; } set { ThirdCornerPoint = value; } }
+	public IxtadorPoint FourthVertex { get { return FirstCornerPoint; } set { FirstCornerPoint = value; } }
+
 	public override IxtadorShapeType ShapeType => IxtadorShapeType.ThreeDFace;
 
 	public Ixtador3DFace()

@@ -16,6 +16,7 @@ namespace Ixtador.Framework.Shapes
         public static void Rotate(IxtadorPoint point, float angle, IxtadorPoint refPoint) { point.Rotate(angle, refPoint); }
         public static void Scale(IxtadorPoint point, float scaleFactor) { point.Scale(scaleFactor); }
         public static void Scale(IxtadorPoint point, float scaleX, float scaleY) { point.Scale(scaleX, scaleY); }
+        public static void Scale(IxtadorPoint point, float scaleX, float scaleY, IxtadorPoint refPoint) { point.Scale(scaleX, scaleY, refPoint); }
         public static void Transform(IxtadorPoint point, float m11, float m12, float m21, float m22, float dx, float dy) { point.Transform(m11, m12, m21, m22, dx, dy); }
         public static float ShortestDistanceToLineSegment(IxtadorPoint point, IxtadorPoint start, IxtadorPoint end) { return point.DistanceToSegment(start, end); }
     }

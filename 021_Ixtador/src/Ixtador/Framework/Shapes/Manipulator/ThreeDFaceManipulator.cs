@@ -1,4 +1,5 @@
 using System;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -13,7 +14,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             get
             {
-                return IxtadorManipulatorType.ThreeDFaceManipulator;
+                return IxtadorManipulatorType.TreeDFace;
             }
         }
 
@@ -23,8 +24,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            IxtadorShape clone = IxtadorShapeFactory.CreateEmptyShape(IxtadorShapeType.ThreeDFace);
-            ShapeOperations.CopyShape(clone, shape);
+            IxtadorShape clone = ShapeFactory.CreateShape(IxtadorShapeType.ThreeDFace);
+            clone.Copy(shape);
 
             return clone;
         }
@@ -83,19 +84,19 @@ namespace Ixtador.Framework.Shapes.Manipulator
         }
 
         /// <summary>
-        /// The boundary argument is not used here. Scaling goes through the shared default routine
-        /// with the reference point.
+        /// The boundary argument is not used here. Scaling goes through the overload with the
+        /// reference point.
         /// </summary>
         public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorRectangle shapeBoundary, IxtadorPoint refPoint)
         {
-            IxtadorShapeBase.DefaultScale(this, shape, scaleX, scaleY, refPoint);
+            Scale(shape, scaleX, scaleY, refPoint);
         }
 
         public IxtadorShape Transform(IxtadorShape shape, float a, float b, float c, float d, float xShift, float yShift)
         {
             // The shape is deep-copied first, so the caller's shape is left unchanged and a new
             // shape comes back. Move, Rotate and Scale, by contrast, change the vertices in place.
-            Ixtador3DFace target = (Ixtador3DFace)((Ixtador3DFace)shape).DeepCopy();
+            Ixtador3DFace target = (Ixtador3DFace)((Ixtador3DFace)shape).Clone();
 
             PointOperations.Transform(target.FourthVertex, a, b, c, d, xShift, yShift);
             PointOperations.Transform(target.ThirdVertex, a, b, c, d, xShift, yShift);
@@ -173,9 +174,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             Ixtador3DFace whole = (Ixtador3DFace)shape;
 
-            if (PointOperations.AreEqual(whole,point))
+            if (PointOperations.AreEqual(whole.SecondVertex, point) || PointOperations.AreEqual(whole.ThirdVertex, point) || PointOperations.AreEqual(whole.FourthVertex, point))
             {
-                return PointLocation.VertexOfShape;
+                return PointLocation.OnTheShape;
             }
  
             float xp, x1, y1, x2, y2;
@@ -235,11 +236,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
  
             if (c)
             {
-                return PointLocation.InsideShape;
+                return PointLocation.Inside;
             }
             else
             {
-                return PointLocation.OutsideShape;
+                return PointLocation.Outside;
             }
         }
 
@@ -251,15 +252,15 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             Ixtador3DFace whole = (Ixtador3DFace)shape;
 
-            if (IxtadorRectangleOperations.Crosses(rect, whole.FourthVertex, whole.SecondVertex))
+            if (rect.CrossesLine(whole.FourthVertex, whole.SecondVertex))
             {
                 return true;
             }
-            else if (IxtadorRectangleOperations.Crosses(rect, whole.SecondVertex, whole.ThirdVertex))
+            else if (rect.CrossesLine(whole.SecondVertex, whole.ThirdVertex))
             {
                 return true;
             }
-            else if (IxtadorRectangleOperations.Crosses(rect, whole.ThirdVertex, whole.FourthVertex))
+            else if (rect.CrossesLine(whole.ThirdVertex, whole.FourthVertex))
             {
                 return true;
             }
@@ -315,9 +316,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             Ixtador3DFace whole = (Ixtador3DFace)shape;
 
-            if (IxtadorRectangleOperations.ContainsPoint(rect, whole.FourthVertex) &&
-                IxtadorRectangleOperations.ContainsPoint(rect, whole.ThirdVertex) &&
-                IxtadorRectangleOperations.ContainsPoint(rect, whole.SecondVertex))
+            if (rect.Contains(whole.FourthVertex) &&
+                rect.Contains(whole.ThirdVertex) &&
+                rect.Contains(whole.SecondVertex))
             {
                 return true;
             }
