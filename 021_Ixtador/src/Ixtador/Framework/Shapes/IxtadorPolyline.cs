@@ -68,6 +68,7 @@ namespace Ixtador.Framework.Shapes
 		}
 
 		public List<IxtadorPoint> Points { get { return Vertices; } set { Vertices = value; } }
+		public List<IxtadorPoint> Coordinates { get { return Vertices; } }
 
 		public bool IsClosed { get { return Closed; } set { Closed = value; } }
 

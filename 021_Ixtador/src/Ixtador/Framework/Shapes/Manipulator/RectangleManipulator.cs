@@ -1,4 +1,6 @@
 using System;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -26,9 +28,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         public IxtadorManipulatorType ManipulatorType
         {
-            // This manipulator always reports the Polygon type, even though the class is named for
-            // rectangles.
-            get { return IxtadorManipulatorType.Polygon; }
+            get { return IxtadorManipulatorType.Rectangle; }
         }
 
         /// <summary>
@@ -38,12 +38,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <returns>Cloned shape.</returns>
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            // The clone is always created as a Polygon. It then shares the source shape's current
-            // manipulator, so a manipulator switched to Arc by a mixed-sign scale carries over to
-            // the copy.
-            IxtadorShape newShape = IxtadorShapeBase.Create(IxtadorShapeType.Polygon);
-            newShape.CopyProperties(shape);
-            newShape.SetManipulator(shape.Manipulator);
+            // The clone is always created as a polyline. It then shares the source shape's current
+            // manipulator, so a manipulator switched to Polyline by a mixed-sign scale carries
+            // over to the copy.
+            IxtadorShape newShape = ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            newShape.Copy(shape);
+            newShape.Manipulator = shape.Manipulator;
             return newShape;
         }
 
@@ -115,7 +115,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline lineArc = (IxtadorPolyline)shape;
 
             // Scale factors with opposite signs mirror the shape along one axis. If the first edge
-            // is not parallel to an axis, the manipulator is switched to Arc. This check reads
+            // is not parallel to an axis, the manipulator is switched to Polyline. This check reads
             // Coordinates[0] and Coordinates[1], so a shape with fewer than two points throws
             // here.
             if (Math.Sign(scaleX) != Math.Sign(scaleY))
@@ -123,17 +123,16 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // The angle comes from the first edge before any scaling. The manipulator is
                 // replaced before the points move, but this method still finishes the scaling with
                 // the current instance.
-                float angle = Utility.GeometricCalculation.SlopeToAngle(
-                    Utility.GeometricCalculation.Slope(
-                        lineArc.Coordinates[0],
-                        lineArc.Coordinates[1]));
+                float angle = MathUtil.ToDegrees(MathUtil.GetAngleInZeroTo2PI(
+                    lineArc.Coordinates[0].AngleTo(
+                        lineArc.Coordinates[1])));
 
                 if (angle != IxtadorAngle.Degrees0 &&           // To X axis
                     angle != IxtadorAngle.Degrees90 &&          // To Y axis
                     angle != IxtadorAngle.Degrees180 &&         // To X axis
                     angle != IxtadorAngle.Degrees270)           // To Y axis
                 {
-                    shape.SetManipulator(Shapes.Manipulator.ShapeManipulator.Create(IxtadorManipulatorType.Arc));
+                    shape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                 }
             }
 
@@ -143,7 +142,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
         public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorRectangle shapeBoundary, IxtadorPoint refPoint)
         {
-            Utilities.BoundingBoxScaling.ScaleWithRestrictedBoundary(this, shape, scaleX, scaleY, refPoint);
+            Scale(shape, scaleX, scaleY, refPoint);
         }
 
         /// <summary>
@@ -158,19 +157,19 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline lineArc = (IxtadorPolyline)shape;
 
             // This uses the same mirroring rule as the origin-based overload: opposite signs plus
-            // a non-axis-aligned first edge switch the manipulator to Arc. It also needs at least
+            // a non-axis-aligned first edge switch the manipulator to Polyline. It also needs at least
             // two coordinates.
             if (Math.Sign(scaleX) != Math.Sign(scaleY))
             {
-                float angle = Utility.GeometricCalculation.SlopeToAngle(
-                    Utility.GeometricCalculation.Slope(lineArc.Coordinates[0], lineArc.Coordinates[1]));
+                float angle = MathUtil.ToDegrees(MathUtil.GetAngleInZeroTo2PI(
+                    lineArc.Coordinates[0].AngleTo(lineArc.Coordinates[1])));
 
                 if (angle != IxtadorAngle.Degrees0 &&           // To X axis
                     angle != IxtadorAngle.Degrees90 &&          // To Y axis
                     angle != IxtadorAngle.Degrees180 &&         // To X axis
                     angle != IxtadorAngle.Degrees270)           // To Y axis
                 {
-                    shape.SetManipulator(Shapes.Manipulator.ShapeManipulator.Create(IxtadorManipulatorType.Arc));
+                    shape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                 }
             }
 
@@ -239,10 +238,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (polygon.IsClosed)
             {
-                // A point lying on the outline is reported as Over before the inside test runs, so
+                // A point lying on the outline is reported as OnTheShape before the inside test runs, so
                 // boundary points never come back as Inside or Outside.
-                if (polygon.Contains(point))
-                    return PointLocation.Over;
+                if (polygon.IsPointOnTheShape(point))
+                    return PointLocation.OnTheShape;
 
                 float xi, xf, yi, yf;
                 bool oddNumberOfPoints = IxtadorBool.False;
@@ -250,9 +249,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 int p1 = polygon.Coordinates.Count - IxtadorNumber.Int1;
 
                 // A closed shape with fewer than three coordinates has no area to test and returns
-                // None. Note that this differs from Unknown, which is reserved for open shapes.
+                // Nondeterministic, as open shapes do.
                 if (p1 <= IxtadorNumber.Int1)
-                    return PointLocation.None;
+                    return PointLocation.Nondeterministic;
 
                 int p2 = IxtadorNumber.Int0;
 
@@ -294,7 +293,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     return PointLocation.Outside;
             }
 
-            return PointLocation.Unknown;
+            return PointLocation.Nondeterministic;
         }
 
         /// <summary>
@@ -308,7 +307,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPolyline polygon = (IxtadorPolyline)shape;
             // A single line object is reused for every edge so the loop does not allocate per
             // segment.
-            IxtadorLine line = (IxtadorLine)IxtadorShapeBase.Create(IxtadorShapeType.Line);
+            IxtadorLine line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
             int i;
             int j;
@@ -471,8 +470,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             {
                 // The result is the minimum distance from the point to each edge segment, with the
                 // closing edge included for closed shapes.
-                tmpDistance = Utility.GeometricCalculation.ShortestDistance(
-                    point,
+                tmpDistance = point.DistanceToSegment(
                     polygon.Coordinates[i],
                     polygon.Coordinates[j]);
 
