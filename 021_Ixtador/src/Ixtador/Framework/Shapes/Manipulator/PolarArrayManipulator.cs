@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -8,110 +10,96 @@ namespace Ixtador.Framework.Shapes.Manipulator
   /// </summary>
   public sealed class PolarArrayManipulator : IShapeManipulator
   {
-    public IxtadorManipulatorType ManipulatorType => IxtadorManipulatorType.PolarArrayManipulator;
+    public IxtadorManipulatorType ManipulatorType => IxtadorManipulatorType.PolarArray;
 
     public IxtadorShape Clone( IxtadorShape shape )
     {
-      // The factory builds an empty polar array. BaseClone then fills it from the source, so the
+      // The factory builds an empty polar array. Copy then fills it from the source, so the
       // clone's type comes from this call and not from the runtime type of the argument.
-      IxtadorShape clonedShape = IxtadorShapeFactory.Create( IxtadorShapeType.PolarArray );
+      IxtadorShape clonedShape = ShapeFactory.CreateShape( IxtadorShapeType.PolarArray );
 
-      IxtadorShape.BaseClone( clonedShape, shape );
+      clonedShape.Copy( shape );
 
       return clonedShape;
     }
 
     public void Move( IxtadorShape shape, float dx, float dy )
     {
-      // The origin and both reference lines receive the same offset, which keeps their relative
-      // layout unchanged.
+      // The centre, the base point and the basic shapes receive the same offset, which keeps
+      // their relative layout unchanged.
       IxtadorPolarArray polarArray = (IxtadorPolarArray)shape;
 
-      M.Move( polarArray.Origin, dx, dy );
+      polarArray.Center.Move( dx, dy );
 
-      Line2D startReferenceLine = polarArray.StartReferenceLine;
-      Line2D endReferenceLine = polarArray.EndReferenceLine;
+      polarArray.ShapeListBasePoint.Move( dx, dy );
+      ShapeUtil.Move( polarArray.BasicShapeList, dx, dy );
 
-      M.Move( startReferenceLine, dx, dy );
-      M.Move( endReferenceLine, dx, dy );
-
-      // Invalidate runs only after every stored part of the layout has been changed.
-      polarArray.Invalidate();
+      // InvalidateShape runs only after every stored part of the layout has been changed.
+      polarArray.InvalidateShape();
     }
 
     public void Rotate( IxtadorShape shape, float angle )
     {
       IxtadorPolarArray polarArray = (IxtadorPolarArray)shape;
 
-      // This overload passes only the end reference line and the origin to M.Rotate.
-      M.Rotate( polarArray.EndReferenceLine, angle );
+      // The base point and basic shapes, then the centre, turn about the origin.
+      polarArray.ShapeListBasePoint.Rotate( angle );
+      ShapeUtil.Rotate( polarArray.BasicShapeList, angle );
 
-      M.Rotate( polarArray.Origin, angle );
+      polarArray.Center.Rotate( angle );
 
-      polarArray.Invalidate();
+      polarArray.InvalidateShape();
     }
 
     public void Rotate( IxtadorShape shape, float angle, IxtadorPoint refPoint )
     {
       IxtadorPolarArray polarArray = (IxtadorPolarArray)shape;
 
-      Line2D startReferenceLine = polarArray.StartReferenceLine;
-      Line2D endReferenceLine = polarArray.EndReferenceLine;
+      // Here the basic shapes, the base point and the centre all turn with the same angle and
+      // reference point.
+      ShapeUtil.Rotate( polarArray.BasicShapeList, angle, refPoint );
+      polarArray.ShapeListBasePoint.Rotate( angle, refPoint );
+      polarArray.Center.Rotate( angle, refPoint );
 
-      // Here the end line, the start line and the origin all go through M.Rotate with the same
-      // angle and reference point.
-      M.Rotate( endReferenceLine, angle, refPoint );
-      M.Rotate( startReferenceLine, angle, refPoint );
-      M.Rotate( polarArray.Origin, angle, refPoint );
-
-      polarArray.Invalidate();
+      polarArray.InvalidateShape();
     }
 
     public void Scale( IxtadorShape shape, float scaleFactor )
     {
       IxtadorPolarArray polarArray = (IxtadorPolarArray)shape;
 
-      // The origin and both reference lines receive the same factor, so the layout changes as a
-      // whole.
-      M.Scale( polarArray.Origin, scaleFactor );
+      // The centre, the base point and the basic shapes receive the same factor, so the layout
+      // changes as a whole.
+      polarArray.Center.Scale( scaleFactor );
 
-      Line2D startReferenceLine = polarArray.StartReferenceLine;
-      Line2D endReferenceLine = polarArray.EndReferenceLine;
+      polarArray.ShapeListBasePoint.Scale( scaleFactor );
+      ShapeUtil.Scale( polarArray.BasicShapeList, scaleFactor );
 
-      M.ScaleLine2D( startReferenceLine, scaleFactor );
-      M.ScaleLine2D( endReferenceLine, scaleFactor );
-
-      polarArray.Invalidate();
+      polarArray.InvalidateShape();
     }
 
     public void Scale( IxtadorShape shape, float scaleX, float scaleY )
     {
       IxtadorPolarArray polarArray = (IxtadorPolarArray)shape;
 
-      M.Scale( polarArray.Origin, scaleX, scaleY );
+      polarArray.Center.Scale( scaleX, scaleY );
 
-      Line2D startReferenceLine = polarArray.StartReferenceLine;
-      Line2D endReferenceLine = polarArray.EndReferenceLine;
+      polarArray.ShapeListBasePoint.Scale( scaleX, scaleY );
+      ShapeUtil.Scale( polarArray.BasicShapeList, scaleX, scaleY );
 
-      M.ScaleLine2D( startReferenceLine, scaleX, scaleY );
-      M.ScaleLine2D( endReferenceLine, scaleX, scaleY );
-
-      polarArray.Invalidate();
+      polarArray.InvalidateShape();
     }
 
     public void Scale( IxtadorShape shape, float scaleX, float scaleY, IxtadorPoint refPoint )
     {
       IxtadorPolarArray polarArray = (IxtadorPolarArray)shape;
 
-      M.Scale( polarArray.Origin, scaleX, scaleY, refPoint );
+      polarArray.Center.Scale( scaleX, scaleY, refPoint );
 
-      Line2D startReferenceLine = polarArray.StartReferenceLine;
-      Line2D endReferenceLine = polarArray.EndReferenceLine;
+      polarArray.ShapeListBasePoint.Scale( scaleX, scaleY, refPoint );
+      ShapeUtil.Scale( polarArray.BasicShapeList, scaleX, scaleY, refPoint );
 
-      M.ScaleLine2D( startReferenceLine, scaleX, scaleY, refPoint );
-      M.ScaleLine2D( endReferenceLine, scaleX, scaleY, refPoint );
-
-      polarArray.Invalidate();
+      polarArray.InvalidateShape();
     }
 
     /// <summary>
@@ -132,7 +120,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
     {
       // The point counts as on the array as soon as any generated subshape reports it. The search
       // stops at the first hit, and an empty enumeration gives false.
-      IEnumerable<IxtadorShape> enumerator = IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorPolarArray)shape).ExplodedArrayShapes;
 
       bool isPointOnTheShape = false;
 
@@ -149,19 +137,19 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
     public PointLocation WhereThePointIs( IxtadorShape shape, IxtadorPoint point )
     {
-      return PointLocation.OnTheNil;
+      return PointLocation.Nondeterministic;
     }
 
     public bool CrossesRectangle( IxtadorShape shape, IxtadorRectangle rect )
     {
       // This returns true at the first subshape that crosses the rectangle, and false when there
       // are no subshapes.
-      IEnumerable<IxtadorShape> enumerator = IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorPolarArray)shape).ExplodedArrayShapes;
 
       bool crosses = false;
 
       foreach( IxtadorShape subshape in enumerator )
-        if( ShapeUtil.CrossesRect( subshape, rect ) )
+        if( subshape.CrossesRectangle( rect ) )
         {
           crosses = true;
 
@@ -175,12 +163,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
     {
       // Starts true and turns false at the first subshape not inside the rectangle, so an empty
       // enumeration counts as inside.
-      IEnumerable<IxtadorShape> enumerator = IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorPolarArray)shape).ExplodedArrayShapes;
 
       bool inside = true;
 
       foreach( IxtadorShape subshape in enumerator )
-        if( !ShapeUtil.InsideRect( subshape, rect ) )
+        if( !subshape.InsideRectangle( rect ) )
         {
           inside = false;
 
@@ -192,12 +180,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
     public bool CrossesOrInsideRectangle( IxtadorShape shape, IxtadorRectangle rect )
     {
-      IEnumerable<IxtadorShape> enumerator = IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorPolarArray)shape).ExplodedArrayShapes;
 
       bool crosses = false;
 
       foreach( IxtadorShape subshape in enumerator )
-        if( ShapeUtil.CrossesOrInsideRect( subshape, rect ) )
+        if( subshape.CrossesOrInsideRectangle( rect ) )
         {
           crosses = true;
 
@@ -209,7 +197,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
     public float ShortestDistanceFromPoint( IxtadorShape shape, IxtadorPoint point )
     {
-      IEnumerable<IxtadorShape> enumerator = IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorPolarArray)shape).ExplodedArrayShapes;
 
       // The starting value int.MaxValue converts to the float 2147483648. That value is returned
       // unchanged when the array yields no subshapes.
@@ -217,7 +205,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
       foreach( IxtadorShape subshape in enumerator )
       {
-        float sd = ShapeUtil.ShortestDistanceFromPoint( subshape, point );
+        float sd = subshape.ShortestDistanceFromPoint( point );
 
         if( sd < distance )
           distance = sd;
@@ -228,7 +216,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
     public IxtadorPoint ClosestPointTo( IxtadorShape shape, IxtadorPoint point )
     {
-      IEnumerable<IxtadorShape> enumerator = IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorPolarArray)shape).ExplodedArrayShapes;
 
       // Stays null when the array yields no subshapes. On equal distances, the earlier subshape
       // wins because the comparison is strict.
@@ -238,8 +226,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
       foreach( IxtadorShape subshape in enumerator )
       {
-        IxtadorPoint p = ShapeUtil.ClosestPointTo( subshape, point );
-        float d = M.Distance( p, point );
+        IxtadorPoint p = subshape.ClosestPointTo( point );
+        float d = p.Distance( point );
 
         if( d < distance )
         {
@@ -255,47 +243,47 @@ namespace Ixtador.Framework.Shapes.Manipulator
     {
       // All boundary queries work on the enumerated subshapes and pass the ref or out arguments
       // straight to ShapeUtil.
-      return ShapeUtil.BoundaryMinimumX( IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape ), ref minimumX );
+      return ShapeUtil.BoundaryMinimumX( ((IxtadorPolarArray)shape).ExplodedArrayShapes, ref minimumX );
     }
 
     public bool BoundaryMinimumY( IxtadorShape shape, ref float minimumY )
     {
-      return ShapeUtil.BoundaryMinimumY( IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape ), ref minimumY );
+      return ShapeUtil.BoundaryMinimumY( ((IxtadorPolarArray)shape).ExplodedArrayShapes, ref minimumY );
     }
 
     public bool BoundaryMaximumX( IxtadorShape shape, ref float maximumX )
     {
-      return ShapeUtil.BoundaryMaximumX( IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape ), ref maximumX );
+      return ShapeUtil.BoundaryMaximumX( ((IxtadorPolarArray)shape).ExplodedArrayShapes, ref maximumX );
     }
 
     public bool BoundaryMaximumY( IxtadorShape shape, ref float maximumY )
     {
-      return ShapeUtil.BoundaryMaximumY( IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape ), ref maximumY );
+      return ShapeUtil.BoundaryMaximumY( ((IxtadorPolarArray)shape).ExplodedArrayShapes, ref maximumY );
     }
 
     public bool BoundaryLowerLeftCorner( IxtadorShape shape, IxtadorPoint lowerLeftCorner )
     {
-      return ShapeUtil.BoundaryLowerLeftCorner( IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape ), lowerLeftCorner );
+      return ShapeUtil.BoundaryLowerLeftCorner( ((IxtadorPolarArray)shape).ExplodedArrayShapes, lowerLeftCorner );
     }
 
     public bool BoundaryUpperRightCorner( IxtadorShape shape, IxtadorPoint upperRightCorner )
     {
-      return ShapeUtil.BoundaryUpperRightCorner( IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape ), upperRightCorner );
+      return ShapeUtil.BoundaryUpperRightCorner( ((IxtadorPolarArray)shape).ExplodedArrayShapes, upperRightCorner );
     }
 
     public bool Boundary( IxtadorShape shape, IxtadorRectangle shapeBoundary )
     {
-      return ShapeUtil.Boundary( IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape ), shapeBoundary );
+      return ShapeUtil.Boundary( ((IxtadorPolarArray)shape).ExplodedArrayShapes, shapeBoundary );
     }
 
     public bool BoundaryWidth( IxtadorShape shape, ref float width )
     {
-      return ShapeUtil.BoundaryWidth( IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape ), ref width );
+      return ShapeUtil.BoundaryWidth( ((IxtadorPolarArray)shape).ExplodedArrayShapes, ref width );
     }
 
     public bool BoundaryHeight( IxtadorShape shape, ref float height )
     {
-      return ShapeUtil.BoundaryHeight( IxtadorPolarArray.Enumerate( (IxtadorPolarArray)shape ), ref height );
+      return ShapeUtil.BoundaryHeight( ((IxtadorPolarArray)shape).ExplodedArrayShapes, ref height );
     }
   }
 }

@@ -1,21 +1,23 @@
 using System.Collections.Generic;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
   /// <summary>
-  /// Manipulator for rectangular array shapes. The layout is held as a start point, an angle and
+  /// Manipulator for rectangular array shapes. The layout is held as the basic shapes, an angle and
   /// two spacings, and each method casts to IxtadorRectangularArray.
   /// </summary>
   public sealed class RectangularArrayManipulator : IShapeManipulator
   {
-    public IxtadorManipulatorType ManipulatorType => IxtadorManipulatorType.RectangularArrayManipulator;
+    public IxtadorManipulatorType ManipulatorType => IxtadorManipulatorType.RectangularArray;
 
     public IxtadorShape Clone( IxtadorShape shape )
     {
-      // The factory builds an empty rectangular array and BaseClone copies the source into it.
-      IxtadorShape clonedShape = IxtadorShapeFactory.Create( IxtadorShapeType.RectangularArray );
+      // The factory builds an empty rectangular array and Copy copies the source into it.
+      IxtadorShape clonedShape = ShapeFactory.CreateShape( IxtadorShapeType.RectangularArray );
 
-      IxtadorShape.BaseClone( clonedShape, shape );
+      clonedShape.Copy( shape );
 
       return clonedShape;
     }
@@ -24,75 +26,75 @@ namespace Ixtador.Framework.Shapes.Manipulator
     {
       IxtadorRectangularArray rectangularArray = (IxtadorRectangularArray)shape;
 
-      // Only the start point moves. The angle and the spacings are relative, so they stay as they
+      // Only the basic shapes move. The angle and the spacings are relative, so they stay as they
       // are.
-      M.Move( rectangularArray.StartPoint, dx, dy );
+      ShapeUtil.Move( rectangularArray.BasicShapeList, dx, dy );
 
-      rectangularArray.Invalidate();
+      rectangularArray.InvalidateShape();
     }
 
     public void Rotate( IxtadorShape shape, float angle )
     {
       IxtadorRectangularArray rectangularArray = (IxtadorRectangularArray)shape;
 
-      M.Rotate( rectangularArray.StartPoint, angle );
+      ShapeUtil.Rotate( rectangularArray.BasicShapeList, angle );
 
-      // The stored angle accumulates the rotation, so two rotations of 30 each leave Angle raised
-      // by 60.
-      rectangularArray.Angle += angle;
-      rectangularArray.Invalidate();
+      // The stored angle accumulates the rotation, so two rotations of 30 each leave ArrayAngle
+      // lowered by 60: ArrayAngle turns the rows clockwise.
+      rectangularArray.ArrayAngle -= angle;
+      rectangularArray.InvalidateShape();
     }
 
     public void Rotate( IxtadorShape shape, float angle, IxtadorPoint refPoint )
     {
       IxtadorRectangularArray rectangularArray = (IxtadorRectangularArray)shape;
 
-      // The start point turns about refPoint, and the angle is then raised by the same amount as
+      // The basic shapes turn about refPoint, and the angle then changes by the same amount as
       // in the overload without a reference point.
-      M.Rotate( rectangularArray.StartPoint, angle, refPoint );
+      ShapeUtil.Rotate( rectangularArray.BasicShapeList, angle, refPoint );
 
-      rectangularArray.Angle += angle;
-      rectangularArray.Invalidate();
+      rectangularArray.ArrayAngle -= angle;
+      rectangularArray.InvalidateShape();
     }
 
     public void Scale( IxtadorShape shape, float scaleFactor )
     {
       IxtadorRectangularArray rectangularArray = (IxtadorRectangularArray)shape;
 
-      M.Scale( rectangularArray.StartPoint, scaleFactor );
+      ShapeUtil.Scale( rectangularArray.BasicShapeList, scaleFactor );
 
       // A uniform factor multiplies both spacings. A factor of 2 turns spacings of 5 and 8 into 10
       // and 16.
-      rectangularArray.XSpacing *= scaleFactor;
-      rectangularArray.YSpacing *= scaleFactor;
+      rectangularArray.ColumnOffset *= scaleFactor;
+      rectangularArray.RowOffset *= scaleFactor;
 
-      rectangularArray.Invalidate();
+      rectangularArray.InvalidateShape();
     }
 
     public void Scale( IxtadorShape shape, float scaleX, float scaleY )
     {
       IxtadorRectangularArray rectangularArray = (IxtadorRectangularArray)shape;
 
-      M.Scale( rectangularArray.StartPoint, scaleX, scaleY );
+      ShapeUtil.Scale( rectangularArray.BasicShapeList, scaleX, scaleY );
 
-      // The spacings are updated after the start point and before Invalidate, which is the same
+      // The spacings are updated after the basic shapes and before InvalidateShape, which is the same
       // order used in the uniform overload.
-      rectangularArray.YSpacing *= scaleX;
-      rectangularArray.XSpacing *= scaleY;
+      rectangularArray.RowOffset *= scaleX;
+      rectangularArray.ColumnOffset *= scaleY;
 
-      rectangularArray.Invalidate();
+      rectangularArray.InvalidateShape();
     }
 
     public void Scale( IxtadorShape shape, float scaleX, float scaleY, IxtadorPoint refPoint )
     {
       IxtadorRectangularArray rectangularArray = (IxtadorRectangularArray)shape;
 
-      M.Scale( rectangularArray.StartPoint, scaleX, scaleY, refPoint );
+      ShapeUtil.Scale( rectangularArray.BasicShapeList, scaleX, scaleY, refPoint );
 
-      rectangularArray.YSpacing *= scaleX;
-      rectangularArray.XSpacing *= scaleY;
+      rectangularArray.RowOffset *= scaleX;
+      rectangularArray.ColumnOffset *= scaleY;
 
-      rectangularArray.Invalidate();
+      rectangularArray.InvalidateShape();
     }
 
     /// <summary>
@@ -112,7 +114,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
     {
       // Returns true at the first subshape that contains the point, and false when there are no
       // subshapes.
-      IEnumerable<IxtadorShape> enumerator = IxtadorRectangularArray.Enumerate( (IxtadorRectangularArray)shape );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorRectangularArray)shape).ExplodedArrayShapes;
 
       bool isPointOnTheShape = false;
 
@@ -129,18 +131,18 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
     public PointLocation WhereThePointIs( IxtadorShape shape, IxtadorPoint point )
     {
-      return PointLocation.OnTheNil;
+      return PointLocation.Nondeterministic;
     }
 
     public bool CrossesRectangle( IxtadorShape shape, IxtadorRectangle rect )
     {
       // Returns true as soon as any subshape crosses the rectangle.
-      IEnumerable<IxtadorShape> enumerator = IxtadorRectangularArray.Enumerate( (IxtadorRectangularArray)shape );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorRectangularArray)shape).ExplodedArrayShapes;
 
       bool crosses = false;
 
       foreach( IxtadorShape subshape in enumerator )
-        if( ShapeUtil.CrossesRect( subshape, rect ) )
+        if( subshape.CrossesRectangle( rect ) )
         {
           crosses = true;
 
@@ -154,12 +156,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
     {
       // An empty enumeration leaves this true, so an array with no subshapes counts as inside any
       // rectangle.
-      IEnumerable<IxtadorShape> enumerator = IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorRectangularArray)shape).ExplodedArrayShapes;
 
       bool inside = true;
 
       foreach( IxtadorShape subshape in enumerator )
-        if( !ShapeUtil.InsideRect( subshape, rect ) )
+        if( !subshape.InsideRectangle( rect ) )
         {
           inside = false;
 
@@ -171,12 +173,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
     public bool CrossesOrInsideRectangle( IxtadorShape shape, IxtadorRectangle rect )
     {
-      IEnumerable<IxtadorShape> enumerator = IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorRectangularArray)shape).ExplodedArrayShapes;
 
       bool crosses = false;
 
       foreach( IxtadorShape subshape in enumerator )
-        if( ShapeUtil.CrossesOrInsideRect( subshape, rect ) )
+        if( subshape.CrossesOrInsideRectangle( rect ) )
         {
           crosses = true;
 
@@ -188,14 +190,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
     public float ShortestDistanceFromPoint( IxtadorShape shape, IxtadorPoint point )
     {
-      IEnumerable<IxtadorShape> enumerator = IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorRectangularArray)shape).ExplodedArrayShapes;
 
       // When there are no subshapes, the result is int.MaxValue as a float, which is 2147483648.
       float distance = int.MaxValue;
 
       foreach( IxtadorShape subshape in enumerator )
       {
-        float sd = ShapeUtil.ShortestDistanceFromPoint( subshape, point );
+        float sd = subshape.ShortestDistanceFromPoint( point );
 
         if( sd < distance )
           distance = sd;
@@ -206,7 +208,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
     public IxtadorPoint ClosestPointTo( IxtadorShape shape, IxtadorPoint point )
     {
-      IEnumerable<IxtadorShape> enumerator = IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  );
+      IEnumerable<IxtadorShape> enumerator = ((IxtadorRectangularArray)shape).ExplodedArrayShapes;
 
       // Null is returned when there are no subshapes. On ties, the first subshape found is kept.
       IxtadorPoint closestPoint = null;
@@ -215,8 +217,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
       foreach( IxtadorShape subshape in enumerator )
       {
-        IxtadorPoint p = ShapeUtil.ClosestPointTo( subshape, point );
-        float d = M.Distance( p, point );
+        IxtadorPoint p = subshape.ClosestPointTo( point );
+        float d = p.Distance( point );
 
         if( d < distance )
         {
@@ -232,47 +234,47 @@ namespace Ixtador.Framework.Shapes.Manipulator
     {
       // The bounds come from the enumerated subshapes, and the success flag from ShapeUtil is
       // passed through unchanged.
-      return ShapeUtil.BoundaryMinimumX( IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  ), ref minimumX );
+      return ShapeUtil.BoundaryMinimumX( ((IxtadorRectangularArray)shape).ExplodedArrayShapes, ref minimumX );
     }
 
     public bool BoundaryMinimumY( IxtadorShape shape, ref float minimumY )
     {
-      return ShapeUtil.BoundaryMinimumY( IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  ), ref minimumY );
+      return ShapeUtil.BoundaryMinimumY( ((IxtadorRectangularArray)shape).ExplodedArrayShapes, ref minimumY );
     }
 
     public bool BoundaryMaximumX( IxtadorShape shape, ref float maximumX )
     {
-      return ShapeUtil.BoundaryMaximumX( IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  ), ref maximumX );
+      return ShapeUtil.BoundaryMaximumX( ((IxtadorRectangularArray)shape).ExplodedArrayShapes, ref maximumX );
     }
 
     public bool BoundaryMaximumY( IxtadorShape shape, ref float maximumY )
     {
-      return ShapeUtil.BoundaryMaximumY( IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  ), ref maximumY );
+      return ShapeUtil.BoundaryMaximumY( ((IxtadorRectangularArray)shape).ExplodedArrayShapes, ref maximumY );
     }
 
     public bool BoundaryLowerLeftCorner( IxtadorShape shape, IxtadorPoint lowerLeftCorner )
     {
-      return ShapeUtil.BoundaryLowerLeftCorner( IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  ), lowerLeftCorner );
+      return ShapeUtil.BoundaryLowerLeftCorner( ((IxtadorRectangularArray)shape).ExplodedArrayShapes, lowerLeftCorner );
     }
 
     public bool BoundaryUpperRightCorner( IxtadorShape shape, IxtadorPoint upperRightCorner )
     {
-      return ShapeUtil.BoundaryUpperRightCorner( IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  ), upperRightCorner );
+      return ShapeUtil.BoundaryUpperRightCorner( ((IxtadorRectangularArray)shape).ExplodedArrayShapes, upperRightCorner );
     }
 
     public bool Boundary( IxtadorShape shape, IxtadorRectangle shapeBoundary )
     {
-      return ShapeUtil.Boundary( IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  ), shapeBoundary );
+      return ShapeUtil.Boundary( ((IxtadorRectangularArray)shape).ExplodedArrayShapes, shapeBoundary );
     }
 
     public bool BoundaryWidth( IxtadorShape shape, ref float width )
     {
-      return ShapeUtil.BoundaryWidth( IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  ), ref width );
+      return ShapeUtil.BoundaryWidth( ((IxtadorRectangularArray)shape).ExplodedArrayShapes, ref width );
     }
 
     public bool BoundaryHeight( IxtadorShape shape, ref float height )
     {
-      return ShapeUtil.BoundaryHeight( IxtadorRectangularArray.Enumerate(  (IxtadorRectangularArray)shape  ), ref height );
+      return ShapeUtil.BoundaryHeight( ((IxtadorRectangularArray)shape).ExplodedArrayShapes, ref height );
     }
   }
 }
