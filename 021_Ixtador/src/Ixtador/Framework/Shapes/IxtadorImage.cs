@@ -72,6 +72,15 @@ namespace Ixtador.Framework.Shapes
             set { location = value; }
         }
 
+        /// <summary>
+        /// The image's values under the names the image manipulator gives them; AuxY is the skew.
+        /// </summary>
+        public IxtadorPoint InsertionPoint { get { return Location; } set { Location = value; } }
+        public float Angle { get { return ImageAngle; } set { ImageAngle = value; } }
+        public float Width { get { return ImageWidth; } set { ImageWidth = value; } }
+        public float Height { get { return ImageHeight; } set { ImageHeight = value; } }
+        public float AuxY { get { return ItalicAngle; } set { ItalicAngle = value; } }
+
         public override IxtadorShapeType ShapeType
         {
             get { return IxtadorShapeType.Image; }

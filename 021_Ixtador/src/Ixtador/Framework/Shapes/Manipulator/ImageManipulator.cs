@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Ixtador.Framework.Factory;
 
 
 namespace Ixtador.Framework.Shapes.Manipulator
@@ -33,9 +34,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns>cloned IxtadorShape object</returns>
 		public IxtadorShape Clone(IxtadorShape shape)
 		{
-			IxtadorShape returnval = IxtadorShapeFactory.Create(IxtadorShapeType.Image);
+			IxtadorShape returnval = ShapeFactory.CreateShape(IxtadorShapeType.Image);
 			
-			IxtadorImageProperties.IxtadorImageCopyShapeData(returnval, shape);
+			returnval.Copy(shape);
 
 			return returnval;
 		}
@@ -431,9 +432,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
 			if(shapeBoundary.IsPointInRectangle(pointMod))
 			{
-				return PointLocation.PointOnShape;
+				return PointLocation.OnTheShape;
 			}
-			return PointLocation.PointOutsideShape;
+			return PointLocation.Outside;
 		}
 	
 		/// <summary>
@@ -461,8 +462,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			// The modulo closes the outline by joining the last corner back to the first.
 			for (int i=0; i < 4; i = i + 1)
 			{
-				if(IxtadorRectangleProperties.DoesSegmentEntersRectangle
-					(rect, pointvertices[i], pointvertices[(i+1)%4]))
+				if(rect.IntersectsWithLineSegment
+					(pointvertices[i], pointvertices[(i+1)%4]))
 				{
 					return true;
 				}
