@@ -88,6 +88,16 @@ namespace Ixtador.Framework.Shapes
             }
         }
         /// <summary>
+        /// The logo's values under the names the logo manipulator gives them.
+        /// </summary>
+        public float DisplayedWidth { get { return Width; } set { Width = value; } }
+        public float DisplayedHeight { get { return Height; } set { Height = value; } }
+        public float AngleOfRotation { get { return LogoAngle; } set { LogoAngle = value; } }
+        public float AngleOfShear { get { return ItalicAngle; } set { ItalicAngle = value; } }
+        public IxtadorPointReadOnly LocationOfLeftBottomBoundary { get { return Location; } }
+        public IxtadorPointReadOnly MinimumFoundBounds { get { return CbnLowerLeftCorner; } }
+        public IxtadorPointReadOnly MaximumFoundBounds { get { return CbnUpperRightCorner; } }
+        /// <summary>
         /// Get/Set the height of the IxtadorLogo.
         /// </summary>
         public float Height {

@@ -1,3 +1,6 @@
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
+
 namespace Ixtador.Framework.Shapes.Manipulator
 {
   /// <summary>
@@ -31,7 +34,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         }
         result = end - start;
       }
-      else if (direction == Util.LogoArcDirection.CounterClockwise)
+      else if (direction == Util.LogoArcDirection.Counterclockwise)
       {
         // This is the mirror of the clockwise case: end is pushed below start, then raised to the
         // first value at or above it.
@@ -91,7 +94,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         }
         // Mirroring flips X and then shifts by DisplayedHeight, so the mirrored image still spans
         // 0..DisplayedHeight rather than 0..-DisplayedHeight.
-        if (shape.IsMirrored)
+        if (shape.FlippedHorizontally)
         {
           m.Scale(-1, 1, System.Drawing.Drawing2D.MatrixOrder.Prepend);
           m.Translate(shape.DisplayedHeight, 0, System.Drawing.Drawing2D.MatrixOrder.Prepend);
@@ -125,7 +128,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
       InsideDelegate inside, 
       CrossDelegate cross)
     {
-      float[] path = shape.Path;
+      float[] path = shape.CbnData;
       if (shape.MinimumFoundBounds != null && shape.MaximumFoundBounds != null)
       {
         System.Drawing.Drawing2D.Matrix m = prepareMatrix(shape);
@@ -146,7 +149,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         float newX, newY;
         for (int i = 0; i < path.Length; i++)
         {
-          if (path[i] == (float)IxtadorLogoPathType.LineSegment)
+          if (path[i] == (float)LogoUtil.LogoDraw)
           {
             moveX += path[i + 1];
             moveY += path[i + 2];
@@ -159,14 +162,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             lastX = newX;
             lastY = newY;
           }
-          else if (path[i] == (float)IxtadorLogoPathType.Move)
+          else if (path[i] == (float)LogoUtil.LogoMove)
           {
             moveX += path[i + 1];
             moveY += path[i + 2];
             lastX = moveX * m11 + moveY * m21 + dx;
             lastY = moveX * m12 + moveY * m22 + dy;
           }
-          else if (path[i] == (float)IxtadorLogoPathType.Arc)
+          else if (path[i] == (float)LogoUtil.LogoArc)
           {
             // Arc operands are four values after the opcode. The centre is at the current position
             // plus (xe, ye). The end point is at the current position plus (xc, yc). The start
@@ -175,7 +178,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float yc = path[i + 2];
             float xe = path[i + 3];
             float ye = path[i + 4];
-            Util.LogoArcDirection direction = IxtadorMath.PointAngle(-xe, -ye, xc - xe, yc - ye);
+            Util.LogoArcDirection direction = LogoUtil.ArcDirection(-xe, -ye, xc - xe, yc - ye);
             float xCenter = moveX + xe;
             float yCenter = moveY + ye;
             // The radius is the distance from the start point to the centre, so the end point is
@@ -221,7 +224,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             moveY += path[i + 4];
             i += 4;
           }
-          else if (path[i] == (float)IxtadorLogoPathType.Point)
+          else if (path[i] == (float)LogoUtil.LogoPoint)
           {
             moveX += path[i + 1];
             moveY += path[i + 2];
@@ -317,9 +320,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
     /// <returns>The IxtadorLogo copy of the object.</returns>
     public IxtadorShape Clone(IxtadorShape shape)
     {
-      // The copy is a new logo that takes its state from the given shape through CopyFrom.
-      IxtadorShape newShape = IxtadorShapeFactory.CreateShape(IxtadorShapeType.Logo);
-      newShape.CopyFrom(shape);
+      // The copy is a new logo that takes its state from the given shape through Copy.
+      IxtadorShape newShape = ShapeFactory.CreateShape(IxtadorShapeType.Logo);
+      newShape.Copy(shape);
       return newShape;
     }
 
@@ -333,7 +336,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
     public void Move(IxtadorShape shape, float dx, float dy)
     {
       // Every transform below follows one pattern. Rebuild the three corners in drawing space,
-      // apply the operation to all three, set Boundary to the new lower-left, then recover the
+      // apply the operation to all three, set the location to the new lower-left, then recover the
       // angles from the corners. The corners must be rotated by the current AngleOfRotation before
       // the operation, or the recovered angles would lose it.
       IxtadorLogo s = (IxtadorLogo)shape;
@@ -347,8 +350,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
       IxtadorMath.MovePoint(lowerLeftCorner, dx, dy);
       IxtadorMath.MovePoint(upperLeftCorner, dx, dy);
       IxtadorMath.MovePoint(lowerRightCorner, dx, dy);
-      // Boundary must be set before calculateScalePoints, which only updates the angles.
-      s.Boundary = lowerLeftCorner;
+      // The location must be set before calculateScalePoints, which only updates the angles.
+      s.SetLocation(lowerLeftCorner);
       calculateScalePoints(s, lowerLeftCorner, upperLeftCorner, lowerRightCorner);
     }
 
@@ -373,7 +376,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
       IxtadorMath.Rotate(lowerLeftCorner, angle);
       IxtadorMath.Rotate(upperLeftCorner, angle);
       IxtadorMath.Rotate(lowerRightCorner, angle);
-      s.Boundary = lowerLeftCorner;
+      s.SetLocation(lowerLeftCorner);
       calculateScalePoints(s, lowerLeftCorner, upperLeftCorner, lowerRightCorner);
     }
 
@@ -398,7 +401,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
       IxtadorMath.Rotate(lowerLeftCorner, angle, refPoint);
       IxtadorMath.Rotate(upperLeftCorner, angle, refPoint);
       IxtadorMath.Rotate(lowerRightCorner, angle, refPoint);
-      s.Boundary = lowerLeftCorner;
+      s.SetLocation(lowerLeftCorner);
       calculateScalePoints(s, lowerLeftCorner, upperLeftCorner, lowerRightCorner);
     }
 
@@ -428,7 +431,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
       // are never negative and the sign has to be restored from the old values.
       bool xSignChanged = s.DisplayedHeight < 0;
       bool ySignChanged = s.DisplayedWidth < 0;
-      s.Boundary = oldStart;
+      s.SetLocation(oldStart);
       calculateScalePoints(s, oldStart, oldUpperLeft, oldLowerRight);
       if (xSignChanged)
         s.DisplayedHeight = -IxtadorMath.PointDistance(oldStart, oldUpperLeft);
@@ -474,7 +477,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
       IxtadorMath.ScalePoint(oldLowerRight, scaleX, scaleY);
       bool xSignChanged = s.DisplayedHeight < 0;
       bool ySignChanged = s.DisplayedWidth < 0;
-      s.Boundary = oldStart;
+      s.SetLocation(oldStart);
       calculateScalePoints(s, oldStart, oldUpperLeft, oldLowerRight);
       if (xSignChanged)
         s.DisplayedHeight = -IxtadorMath.PointDistance(oldStart, oldUpperLeft);
@@ -522,7 +525,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
       IxtadorMath.ScalePoint(oldLowerRight, scaleX, scaleY, refPoint);
       bool xSignChanged = s.DisplayedHeight < 0;
       bool ySignChanged = s.DisplayedWidth < 0;
-      s.Boundary = oldStart;
+      s.SetLocation(oldStart);
       calculateScalePoints(s, oldStart, oldUpperLeft, oldLowerRight);
       if (xSignChanged)
         s.DisplayedHeight = -IxtadorMath.PointDistance(oldStart, oldUpperLeft);
@@ -615,7 +618,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
       // as prepareMatrix, minus the scaling of the found bounds.
       IxtadorLogo s = (IxtadorLogo)shape;
       System.Drawing.Drawing2D.Matrix m = new System.Drawing.Drawing2D.Matrix();
-      if (s.IsMirrored)
+      if (s.FlippedHorizontally)
       {
         m.Scale(-1, 1, System.Drawing.Drawing2D.MatrixOrder.Prepend);
         m.Translate(s.DisplayedHeight, 0, System.Drawing.Drawing2D.MatrixOrder.Prepend);
@@ -682,7 +685,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
       {
         InsideDelegate c = new InsideDelegate(delegate(float x0, float y0, float x1, float y1)
         {
-          result = IxtadorMathUtil.Cross(x0, y0, x1, y1, rect);
+          result = rect.IntersectsWithLineSegment(new IxtadorPoint(x0, y0), new IxtadorPoint(x1, y1));
           return result;
         });
         // Isolated points never count as crossings here.
@@ -708,12 +711,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
       {
         InsideDelegate c = new InsideDelegate(delegate(float x0, float y0, float x1, float y1)
         {
-          result = IxtadorMathUtil.Inside(x0, y0, x1, y1, rect);
+          result = rect.Contains(x0, y0) && rect.Contains(x1, y1);
           return result;
         });
         CrossDelegate i = new CrossDelegate(delegate(float x, float y)
         {
-          result = IxtadorMathUtil.Inside(rect, x, y);
+          result = rect.Contains(x, y);
           return result;
         });
         calculateData(s, c, i);
@@ -737,12 +740,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
       {
         InsideDelegate c = new InsideDelegate(delegate(float x0, float y0, float x1, float y1)
         {
-          result = IxtadorMathUtil.Cross(x0, y0, x1, y1, rect);
+          result = rect.IntersectsWithLineSegment(new IxtadorPoint(x0, y0), new IxtadorPoint(x1, y1));
           return result;
         });
         CrossDelegate i = new CrossDelegate(delegate(float x, float y)
         {
-          result = IxtadorMathUtil.Inside(rect, x, y);
+          result = rect.Contains(x, y);
           return result;
         });
         calculateData(s, c, i);
