@@ -317,6 +317,18 @@ namespace Ixtador.Framework.Shapes
         /// <returns>
         /// A value that returns the current angle at which a string is drawn.
         /// </returns>
+        /// <summary>
+        /// The text's values under the names the simple text manipulator gives them: Width and
+        /// Height are the scales in UnitSize steps, BoundingBox the box of the text's CBN data.
+        /// </summary>
+        public const float UnitSize = 1f;
+        public IxtadorPoint Pivot { get { return new IxtadorPoint(Location); } set { SetLocation(value); } }
+        public float Orientation { get { return TextAngle; } set { TextAngle = value; } }
+        public float Slant { get { return ItalicAngle; } set { ItalicAngle = value; } }
+        public float Width { get { return ScaleX; } set { ScaleX = value; } }
+        public float Height { get { return ScaleY; } set { ScaleY = value; } }
+        public IxtadorBoundaryBox BoundingBox { get { return new IxtadorBoundaryBox(CbnLowerLeft, CbnUpperRight); } }
+
         public float TextAngle
         {
             get { return this.orientationAngle; }

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using Ixtador.Framework.Factory;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -17,7 +19,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
         }
 
-        public IxtadorManipulatorType ManipulatorType => IxtadorManipulatorType.IXTADOR_MANIPULATOR_SIMPLE_TEXT;
+        public IxtadorManipulatorType ManipulatorType => IxtadorManipulatorType.SimpleText;
 
         /// <summary>
         /// The result is a new IxtadorSimpleText filled by Copy from the source, so later edits to
@@ -25,7 +27,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// </summary>
         public IxtadorShape Clone(IxtadorShape shape)
         {
-            IxtadorShape retShape = new IxtadorSimpleText(IxtadorShapeType.IXTADOR_TEXT);
+            IxtadorShape retShape = ShapeFactory.CreateShape(IxtadorShapeType.SimpleText);
 
             ((IxtadorSimpleText)retShape).Copy((IxtadorSimpleText)shape);
 
@@ -103,7 +105,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // (10,5), the local point (1,1) maps to (12,6).
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             // The angle passed to GDI+ is Orientation * 2 / 3, so an orientation of 90 rotates the
             // matrix by 60.
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
@@ -133,7 +135,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // perpendicular to the orientation. It is rounded to a whole number. For example, an
             // orientation of 0 with the lower-left direction at 80 gives a slant of 0 + 90 - 80 =
             // 10.
-            text.Slant = MathIxtador.RoundToInteger((float)(text.Orientation + 90.0
+            text.Slant = (float)Math.Round((float)(text.Orientation + 90.0
                 - lowerLeftCornerOrientation));
 
             // Width is twice the pivot-to-corner distance, times UnitSize. A distance of 3 gives 6
@@ -144,7 +146,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // cos(Slant). This removes the length added by the shear, so that only the upright
             // height is kept.
             text.Height = pivot.GetDistance(lowerLeftCorner) / 0.5f * IxtadorSimpleText.UnitSize
-                * (float)MathIxtador.Cos(text.Slant);
+                * (float)Math.Cos(text.Slant);
         }
 
         /// <summary>
@@ -162,7 +164,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -182,13 +184,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             float lowerLeftCornerOrientation = pivot.GetDirection(lowerLeftCorner);
 
-            text.Slant = MathIxtador.RoundToInteger((float)(text.Orientation + 90.0
+            text.Slant = (float)Math.Round((float)(text.Orientation + 90.0
                 - lowerLeftCornerOrientation));
 
             text.Width = pivot.GetDistance(upperRightCorner) / 0.5f * IxtadorSimpleText.UnitSize;
 
             text.Height = pivot.GetDistance(lowerLeftCorner) / 0.5f * IxtadorSimpleText.UnitSize
-                * (float)MathIxtador.Cos(text.Slant);
+                * (float)Math.Cos(text.Slant);
         }
 
         /// <summary>
@@ -205,7 +207,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -225,22 +227,22 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             float lowerLeftCornerOrientation = pivot.GetDirection(lowerLeftCorner);
 
-            text.Slant = MathIxtador.RoundToInteger((float)(text.Orientation + 90.0
+            text.Slant = (float)Math.Round((float)(text.Orientation + 90.0
                 - lowerLeftCornerOrientation));
 
             text.Width = pivot.GetDistance(upperRightCorner) / 0.5f * IxtadorSimpleText.UnitSize;
 
             text.Height = pivot.GetDistance(lowerLeftCorner) / 0.5f * IxtadorSimpleText.UnitSize
-                * (float)MathIxtador.Cos(text.Slant);
+                * (float)Math.Cos(text.Slant);
         }
 
         /// <summary>
-        /// The work is handed to IxtadorShapeManip.ScaleUsingRectangleUnit. shapeBoundary is not
+        /// The work is handed to the overload with a reference point. shapeBoundary is not
         /// passed on.
         /// </summary>
         public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorRectangle shapeBoundary, IxtadorPoint refPoint)
         {
-            IxtadorShapeManip.ScaleUsingRectangleUnit(this, shape, scaleX, scaleY, refPoint);
+            Scale(shape, scaleX, scaleY, refPoint);
         }
 
         public IxtadorShape Transform(IxtadorShape shape, float a, float b, float c, float d, float xShift, float yShift)
@@ -255,7 +257,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
-            return PointLocation.IXTADOR_OUTSIDE_SHAPE;
+            return PointLocation.Outside;
         }
 
         /// <summary>
@@ -267,7 +269,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -308,7 +310,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -352,7 +354,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -404,7 +406,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -475,7 +477,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
                 // If segments exist but none qualified, and p1 is empty, ret is still
                 // float.MaxValue at this point, and its square root is returned.
-                ret2 = (float)MathIxtador.Sqrt(ret);
+                ret2 = (float)Math.Sqrt(ret);
             }
 
             return ret2;
@@ -496,7 +498,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -545,7 +547,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -593,7 +595,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -643,7 +645,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -691,7 +693,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -753,7 +755,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -815,7 +817,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -905,7 +907,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
@@ -965,7 +967,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
-            mat.Shear((float)MathIxtador.Tan(text.Slant), 0.0f, MatrixOrder.Append);
+            mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
             mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
