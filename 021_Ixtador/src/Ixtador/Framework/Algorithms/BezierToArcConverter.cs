@@ -1,3 +1,4 @@
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using System;
@@ -27,7 +28,7 @@ namespace Ixtador.Framework.Algorithms
 
             foreach (IxtadorShape item in inputShapeList)
             {
-                if (item.GetShapeType() == IxtadorShapeType.BezierPath)
+                if (item.ShapeType == IxtadorShapeType.BezierPath)
                 {
                     IxtadorBezierPath ixtadorBezierPath = (IxtadorBezierPath)item;
                     // Control points are read in groups of four, one cubic segment each, and
@@ -59,13 +60,13 @@ namespace Ixtador.Framework.Algorithms
             {
                 // A zero radius comes from FitArcs returning early when the center collapses onto
                 // p0, so a straight line from p0 to p3 is emitted instead.
-                if (firstArc.Radius != 0f)
+                if (firstArc.MajorLength != 0f)
                 {
                     outputShapeList.Add(firstArc);
                 }
                 else
                 {
-                    IxtadorLine ixtadorLine = (IxtadorLine)IxtadorShape.CreateShape(IxtadorShapeType.Line);
+                    IxtadorLine ixtadorLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                     ixtadorLine.StartPoint = p0;
                     ixtadorLine.EndPoint = p3;
                     outputShapeList.Add(ixtadorLine);
@@ -116,61 +117,61 @@ namespace Ixtador.Framework.Algorithms
             // squared length units, not as a cosine.
             if (DotProduct(p0, ixtadorPoint, ixtadorPoint2) < 0.75 || DotProduct(ixtadorPoint, p3, ixtadorPoint2) < 0.75)
             {
-                G = (IxtadorEllipticalArc)IxtadorShape.CreateShape(IxtadorShapeType.EllipticalArc);
-                H = (IxtadorEllipticalArc)IxtadorShape.CreateShape(IxtadorShapeType.EllipticalArc);
-                G.AddIntermediateControlPoint(IxtadorManipulatorType.Radius);
-                H.AddIntermediateControlPoint(IxtadorManipulatorType.EndPoint);
+                G = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+                H = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+                G.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
+                H.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 G.CenterPoint = ixtadorPoint2;
-                G.Radius = num;
+                G.MajorLength = num;
                 // Start and sweep angles are in degrees, and each sweep is wrapped into the range
                 // -180 to 180 so the arc takes the shorter way.
                 G.StartAngle = ixtadorPoint2.AngleAgainstXAxis(p0);
                 G.SweepAngle = ixtadorPoint2.AngleAgainstXAxis(ixtadorPoint) - G.StartAngle;
-                G.VerticalRadius = 1f;
+                G.RatioMinorMajor = 1f;
                 if (G.SweepAngle > 180.0)
                 {
                     IxtadorEllipticalArc ixtadorEllipticalArc = G;
-                    ixtadorEllipticalArc.SweepAngle -= 360.0;
+                    ixtadorEllipticalArc.SweepAngle -= 360f;
                 }
                 else if (G.SweepAngle < -180.0)
                 {
                     IxtadorEllipticalArc ixtadorEllipticalArc2 = G;
-                    ixtadorEllipticalArc2.SweepAngle += 360.0;
+                    ixtadorEllipticalArc2.SweepAngle += 360f;
                 }
                 H.CenterPoint = ixtadorPoint2;
-                H.Radius = num;
+                H.MajorLength = num;
                 H.StartAngle = ixtadorPoint2.AngleAgainstXAxis(ixtadorPoint);
                 H.SweepAngle = ixtadorPoint2.AngleAgainstXAxis(p3) - H.StartAngle;
-                H.VerticalRadius = 1f;
+                H.RatioMinorMajor = 1f;
                 if (H.SweepAngle > 180.0)
                 {
                     IxtadorEllipticalArc ixtadorEllipticalArc3 = H;
-                    ixtadorEllipticalArc3.SweepAngle -= 360.0;
+                    ixtadorEllipticalArc3.SweepAngle -= 360f;
                 }
                 else if (H.SweepAngle < -180.0)
                 {
                     IxtadorEllipticalArc ixtadorEllipticalArc4 = H;
-                    ixtadorEllipticalArc4.SweepAngle += 360.0;
+                    ixtadorEllipticalArc4.SweepAngle += 360f;
                 }
             }
             else
             {
-                G = (IxtadorEllipticalArc)IxtadorShape.CreateShape(IxtadorShapeType.EllipticalArc);
-                G.AddIntermediateControlPoint(IxtadorManipulatorType.Radius);
+                G = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+                G.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 G.CenterPoint = ixtadorPoint2;
-                G.Radius = num;
+                G.MajorLength = num;
                 G.StartAngle = ixtadorPoint2.AngleAgainstXAxis(p0);
                 G.SweepAngle = ixtadorPoint2.AngleAgainstXAxis(p3) - G.StartAngle;
-                G.VerticalRadius = 1f;
+                G.RatioMinorMajor = 1f;
                 if (G.SweepAngle > 180.0)
                 {
                     IxtadorEllipticalArc ixtadorEllipticalArc5 = G;
-                    ixtadorEllipticalArc5.SweepAngle -= 360.0;
+                    ixtadorEllipticalArc5.SweepAngle -= 360f;
                 }
                 else if (G.SweepAngle < -180.0)
                 {
                     IxtadorEllipticalArc ixtadorEllipticalArc6 = G;
-                    ixtadorEllipticalArc6.SweepAngle += 360.0;
+                    ixtadorEllipticalArc6.SweepAngle += 360f;
                 }
                 H = null;
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.Algorithms
 {
@@ -122,16 +123,16 @@ namespace Ixtador.Framework.Algorithms
             switch (sortDirection)
             {
                 case SortDirection.LeftToRight:
-                    shape.GetBoundingX(ref result);
+                    shape.BoundaryMinimumX(ref result);
                     break;
                 case SortDirection.BottomToTop:
-                    shape.GetBoundingBottom(ref result);
+                    shape.BoundaryMinimumY(ref result);
                     break;
                 case SortDirection.RightToLeft:
-                    shape.GetBoundingRight(ref result);
+                    shape.BoundaryMaximumX(ref result);
                     break;
                 case SortDirection.TopToBottom:
-                    shape.GetBoundingTop(ref result);
+                    shape.BoundaryMaximumY(ref result);
                     break;
             }
 
@@ -300,7 +301,7 @@ namespace Ixtador.Framework.Algorithms
             // If yes, then call the default ReverseCommands method of IxtadorShape class.
             if (result == null)
             {
-                result = sender.ReverseCommands();
+                result = ShapeUtil.GetReversedShape(sender);
             }
 
             return result;

@@ -115,6 +115,15 @@ namespace Ixtador.Framework.Algorithms
         }
 
         /// <summary>
+        /// The names the directional optimizer gives the start and end point, the shape and
+        /// whether it may be reversed.
+        /// </summary>
+        public IxtadorPoint FirstPoint { get { return this.startPoint; } set { this.startPoint = value; } }
+        public IxtadorPoint LastPoint { get { return this.endPoint; } set { this.endPoint = value; } }
+        public IxtadorShape ShapeForProcessing { get { return this.shape; } set { this.shape = value; } }
+        public bool Reversible { get { return ShapeCanReversible; } set { ShapeCanReversible = value; } }
+
+        /// <summary>
         /// Gets or sets the LowerLeft.
         /// </summary>
         /// <value>
