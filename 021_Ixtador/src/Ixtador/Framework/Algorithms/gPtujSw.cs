@@ -218,7 +218,7 @@ namespace Ixtador.Framework.Algorithms
         {
             // The name is copied once when the layer is wrapped, so later renames of the layer are
             // not reflected here.
-            _layerName = layer.Name;
+            _layerName = layer.LayerName;
             _list = new List<SequenceEditorShape>();
             _layer = layer;
         }
@@ -300,9 +300,9 @@ namespace Ixtador.Framework.Algorithms
         public override string ToString()
         {
             // Simple text shapes are shown by their text content rather than their resource name.
-            if (_shape.GetCommandType() == IxtadorShapeType.SimpleText)
+            if (_shape.ShapeType == IxtadorShapeType.SimpleText)
             {
-                return IxtadorFrameworkHelper.GetTextStringOfIxtadorSimpleText((IxtadorSimpleText)_shape);
+                return ((IxtadorSimpleText)_shape).TextString;
             }
 
             return ShapeName;
@@ -479,7 +479,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 sequenceLayerIndex++;
                 SequenceEditorLayer sequenceEditorLayer = new SequenceEditorLayer(layer);
-                foreach (IxtadorShape shape in layer.GetList())
+                foreach (IxtadorShape shape in layer.ShapeList)
                 {
                     sequenceShapeIndex++;
 
