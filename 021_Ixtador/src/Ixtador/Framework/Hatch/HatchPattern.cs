@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using Ixtador.Framework.Serialize;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
+using A;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.Hatch;
 
@@ -165,6 +168,33 @@ public abstract class HatchPattern : Ixtador.Framework.Serialize.IBinarySerializ
 		}
 	}
 
+	/// <summary>
+	/// Gets or sets whether the hatch is repeated on each work plane.
+	/// </summary>
+	public bool RepeatWorkPlaneHatches { get; set; }
+
+	public string TaskDescription { get; set; }
+
+	public HatchingStyle PatternStyle => Style;
+
+	/// <summary>
+	/// Gets or sets the origin of the hatch in the native engine's pattern block.
+	/// </summary>
+	public float HatchOriginX { get; set; }
+
+	public float HatchOriginY { get; set; }
+
+	public float HatchOriginZ { get; set; }
+
+	/// <summary>
+	/// Gets the hatch data blocks of this pattern over the boundaries: one block, as the native
+	/// engine generates it.
+	/// </summary>
+	public List<float[]> GetHatchedData(System.Collections.Generic.IEnumerable<Ixtador.Framework.Shapes.IxtadorShape> boundaryShapes)
+	{
+		return new List<float[]> { GenerateHatchData(boundaryShapes) };
+	}
+
 	public virtual Ixtador.Framework.Shapes.IPropertyExtender Extender
 	{
 		get
@@ -208,28 +238,28 @@ public abstract class HatchPattern : Ixtador.Framework.Serialize.IBinarySerializ
 	/// </summary>
 	protected virtual float[] GenerateHatchData(System.Collections.Generic.IEnumerable<Ixtador.Framework.Shapes.IxtadorShape> boundaryShapes)
 	{
-		IntPtr policyNative = HatchNative.CreatePolicy();
+		IntPtr policyNative = NativeWrapper.CreatePolicy();
 		foreach (Ixtador.Framework.Shapes.IxtadorShape boundaryShape in boundaryShapes)
 		{
-			HatchNative.AddBoundaryShape(policyNative, boundaryShape);
+			HatchUtil.AddBoundaryShape(policyNative, boundaryShape);
 		}
-		HatchNative.SetHatchPattern(policyNative, this);
+		HatchUtil.AddHatchPattern(policyNative, this);
 		// Passed by ref. The native call replaces it with the number of floats it returned, and
 		// that count sizes the managed array.
 		int numYPositions = ConstantTable.GetInt32(19852);
 		IntPtr nativeHatchData = IntPtr.Zero;
 		if (ApplySmoothing)
 		{
-			nativeHatchData = HatchNative.GenerateSmoothedHatchData(policyNative, ref numYPositions);
+			nativeHatchData = NativeWrapper.GenerateSmoothedHatchData(policyNative, ref numYPositions);
 		}
 		else
 		{
-			nativeHatchData = HatchNative.GenerateHatchData(policyNative, ref numYPositions);
+			nativeHatchData = NativeWrapper.GenerateHatchData(policyNative, ref numYPositions);
 		}
 		float[] array = new float[numYPositions];
 		Marshal.Copy(nativeHatchData, array, 0, numYPositions);
-		HatchNative.FreeHatchData(policyNative, nativeHatchData);
-		HatchNative.DestroyPolicy(policyNative);
+		NativeWrapper.FreeHatchData(policyNative, nativeHatchData);
+		NativeWrapper.DestroyPolicy(policyNative);
 		return array;
 	}
 }

@@ -5,6 +5,8 @@ using Ixtador.Framework.Serialize;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
+using A;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Hatch;
 
@@ -95,6 +97,15 @@ public class HatchPatternHelix : HatchPattern
 			hatchPatternVersion = value;
 		}
 	}
+
+	public float LineOverlapOffset { get { return HelixGap; } set { HelixGap = value; } }
+
+	/// <summary>
+	/// Values of the native engine's helix pattern block.
+	/// </summary>
+	public float Angle { get; set; }
+
+	public float SpaceInterval { get; set; }
 
 	public override HatchingStyle Style => HatchingStyle.Helix;
 
@@ -280,7 +291,7 @@ public class HatchPatternHelix : HatchPattern
 
 	/// <summary>
 	/// Reads the layout that Serialize wrote for the same version. Extender data is read into the
-	/// existing extender, or into a new DictionaryPropertyExtender.
+	/// existing extender, or into a new PropertyExtender.
 	/// </summary>
 	public override void Deserialize(BinaryReader reader, float deserializeVersion)
 	{
@@ -305,7 +316,7 @@ public class HatchPatternHelix : HatchPattern
 			{
 				if (extender == null)
 				{
-					extender = new Ixtador.Framework.Shapes.DictionaryPropertyExtender();
+					extender = new Ixtador.Framework.Shapes.PropertyExtender();
 				}
 				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Deserialize(reader, deserializeVersion);
 			}
@@ -321,7 +332,7 @@ public class HatchPatternHelix : HatchPattern
 			{
 				if (extender == null)
 				{
-					extender = new Ixtador.Framework.Shapes.DictionaryPropertyExtender();
+					extender = new Ixtador.Framework.Shapes.PropertyExtender();
 				}
 				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Deserialize(reader, deserializeVersion);
 			}

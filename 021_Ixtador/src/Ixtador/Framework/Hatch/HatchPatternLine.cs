@@ -4,6 +4,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;
 using System.IO;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Hatch
 {
@@ -38,11 +39,11 @@ namespace Ixtador.Framework.Hatch
             HatchPatternVersion = HATCH_PATTERN_VERSION;
             IncrementalStepCount = 1;
 
-            if (HatchPatterns.hatchPatterns != null)
+            if (HatchPatternFactory.DefaultPatterns != null)
             {
                 // Only the first Line-style entry is used. An entry with Line style that is not a
                 // HatchPatternLine makes the pattern keep its defaults.
-                if (HatchPatterns.hatchPatterns.FirstOrDefault(m => m.Style == HatchingStyle.Line) is HatchPatternLine patternLine)
+                if (HatchPatternFactory.DefaultPatterns.FirstOrDefault(m => m.Style == HatchingStyle.Line) is HatchPatternLine patternLine)
                 {
                     BorderGapDirection = patternLine.BorderGapDirection;
                     CornerStyle = patternLine.CornerStyle;
@@ -99,6 +100,27 @@ namespace Ixtador.Framework.Hatch
         public float Angle { get; set; }
 
         public override HatchingStyle Style => HatchingStyle.Line;
+
+        public float PatternSpacing { get { return Spacing; } set { Spacing = value; } }
+
+        /// <summary>
+        /// Values of the native engine's line pattern block.
+        /// </summary>
+        public bool Invisible { get; set; }
+
+        public float OffsetX { get; set; }
+
+        public float OffsetY { get; set; }
+
+        public float PatternLength { get; set; }
+
+        public HatchPatternType Type { get; set; }
+
+        public ushort ComponentCount { get; set; }
+
+        public float LinetypeScale { get; set; }
+
+        public float LineWidth { get; set; }
 
         protected override float HatchPatternVersion { get; set; }
 
@@ -208,7 +230,7 @@ namespace Ixtador.Framework.Hatch
         /// </summary>
         public override HatchPattern Clone()
         {
-            var hatchPattern = (HatchPatternLine)CreateHatchPattern(HatchingStyle.Line);
+            var hatchPattern = (HatchPatternLine)HatchPatternFactory.Create(HatchingStyle.Line);
             hatchPattern.BorderGapDirection = BorderGapDirection;
             hatchPattern.CornerStyle = CornerStyle;
             hatchPattern.BorderGap = BorderGap;
@@ -472,7 +494,7 @@ namespace Ixtador.Framework.Hatch
                 else if (reader.ReadBoolean())
                 {
                     if (Extender == null)
-                        Extender = PatternExtender.Create();
+                        Extender = new PropertyExtender();
 
                     Extender.Deserialize(reader, deserializeVersion);
                 }
@@ -496,7 +518,7 @@ namespace Ixtador.Framework.Hatch
                 if (reader.ReadBoolean())
                 {
                     if (Extender == null)
-                        Extender = PatternExtender.Create();
+                        Extender = new PropertyExtender();
 
                     Extender.Deserialize(reader, deserializeVersion);
                 }

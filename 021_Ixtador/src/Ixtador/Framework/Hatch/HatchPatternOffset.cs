@@ -4,6 +4,7 @@ using System.Linq;
 using Ixtador.Framework.Shapes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Hatch
 {
@@ -32,9 +33,9 @@ namespace Ixtador.Framework.Hatch
             HatchPatternVersion = 1f;
             EnableRandomStartings = false;
 
-            if (HatchPatterns.hatchPatterns != null)
+            if (HatchPatternFactory.DefaultPatterns != null)
             {
-                if (HatchPatterns.hatchPatterns.Where(m => m.Style == HatchingStyle.Offset).FirstOrDefault() is HatchPatternOffset offsetPattern)
+                if (HatchPatternFactory.DefaultPatterns.Where(m => m.Style == HatchingStyle.Offset).FirstOrDefault() is HatchPatternOffset offsetPattern)
                 {
                     OffsetGap = offsetPattern.OffsetGap;
                     OffsetStyle = offsetPattern.OffsetStyle;
@@ -67,6 +68,10 @@ namespace Ixtador.Framework.Hatch
         [JsonConverter(typeof(StringEnumConverter))]
         public HatchOffsetStyle OffsetStyle { get; set; }
 
+        public float PatternSpacing { get { return OffsetGap; } set { OffsetGap = value; } }
+
+        public float Angle { get; set; }
+
         public override HatchingStyle Style => HatchingStyle.Offset;
 
         public override IPropertyExtender Extender { get; set; }
@@ -80,7 +85,7 @@ namespace Ixtador.Framework.Hatch
         /// </summary>
         public override HatchPattern Clone()
         {
-            var hatchPattern = (HatchPatternOffset)CreateHatchPattern(HatchingStyle.Offset);
+            var hatchPattern = (HatchPatternOffset)HatchPatternFactory.Create(HatchingStyle.Offset);
             hatchPattern.OffsetGap = OffsetGap;
             hatchPattern.OffsetStyle = OffsetStyle;
             hatchPattern.CornerStyle = CornerStyle;
@@ -251,7 +256,7 @@ namespace Ixtador.Framework.Hatch
                 else if (reader.ReadBoolean())
                 {
                     if (Extender == null)
-                        Extender = PatternExtender.Create();
+                        Extender = new PropertyExtender();
 
                     Extender.Deserialize(reader, deserializeVersion);
                 }
@@ -268,7 +273,7 @@ namespace Ixtador.Framework.Hatch
                 if (reader.ReadBoolean())
                 {
                     if (Extender == null)
-                        Extender = PatternExtender.Create();
+                        Extender = new PropertyExtender();
 
                     Extender.Deserialize(reader, deserializeVersion);
                 }

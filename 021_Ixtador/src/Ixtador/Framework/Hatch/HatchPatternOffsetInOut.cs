@@ -5,6 +5,8 @@ using Ixtador.Framework.Serialize;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
+using A;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Framework.Hatch;
 
@@ -126,6 +128,19 @@ public class HatchPatternOffsetInOut : HatchPattern
 			hatchPatternVersion = value;
 		}
 	}
+
+	/// <summary>
+	/// Values of the native engine's in-out pattern block.
+	/// </summary>
+	public float Angle { get; set; }
+
+	public float LineRetractOffset { get; set; }
+
+	public float LineOverlapOffset { get; set; }
+
+	public float InnerAngle { get; set; }
+
+	public float OriginalOffset { get; set; }
 
 	public override HatchingStyle Style => HatchingStyle.OffsetInOut;
 
@@ -335,7 +350,7 @@ public class HatchPatternOffsetInOut : HatchPattern
 
 	/// <summary>
 	/// Mirror of Serialize. An extender read here goes into an existing instance, or a
-	/// DictionaryPropertyExtender is created when there is none.
+	/// PropertyExtender is created when there is none.
 	/// </summary>
 	public override void Deserialize(BinaryReader reader, float deserializeVersion)
 	{
@@ -364,7 +379,7 @@ public class HatchPatternOffsetInOut : HatchPattern
 			{
 				if (extender == null)
 				{
-					extender = new Ixtador.Framework.Shapes.DictionaryPropertyExtender();
+					extender = new Ixtador.Framework.Shapes.PropertyExtender();
 				}
 				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Deserialize(reader, deserializeVersion);
 			}
@@ -382,7 +397,7 @@ public class HatchPatternOffsetInOut : HatchPattern
 			{
 				if (extender == null)
 				{
-					extender = new Ixtador.Framework.Shapes.DictionaryPropertyExtender();
+					extender = new Ixtador.Framework.Shapes.PropertyExtender();
 				}
 				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Deserialize(reader, deserializeVersion);
 			}

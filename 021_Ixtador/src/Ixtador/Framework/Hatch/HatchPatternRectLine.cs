@@ -26,6 +26,18 @@ namespace Ixtador.Framework.Hatch
         [JsonProperty(PropertyName = "equalize_distance")]
         public bool EqualizeDistance { get; set; }
 
+        /// <summary>
+        /// Gets or sets how far the rectangle is widened below and above, and whether the lines
+        /// are centred in its height.
+        /// </summary>
+        public float OffsetMin { get; set; }
+
+        public float OffsetMax { get; set; }
+
+        public float CenterOffset { get; set; }
+
+        public bool CenterOffsetEnable { get; set; }
+
         public override HatchingStyle Style => HatchingStyle.RectLine;
 
         /// <summary>

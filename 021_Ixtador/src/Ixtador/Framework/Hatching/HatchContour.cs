@@ -75,7 +75,7 @@ namespace Ixtador.Framework.Hatching
 		{
 			get
 			{
-				return IxtadorShapeType.Closed;
+				return IxtadorShapeType.HatchResultPolyline;
 			}
 		}
 

@@ -41,8 +41,8 @@ namespace Ixtador.Framework.Hatching
 		{
 			get
 			{
-				// Always reports the straight shape type, whatever the endpoints are.
-				return IxtadorShapeType.Straight;
+				// Always reports the hatch result line type, whatever the endpoints are.
+				return IxtadorShapeType.HatchResultLine;
 			}
 		}
 	}

@@ -54,8 +54,8 @@ namespace Ixtador.Framework.Hatching
                 }
                 HatchLine hatchLine = (HatchLine)hatchResultShapes[pos];
 
-                HatchPoint startPt = hatchLine.Start;
-                HatchPoint endPt = hatchLine.Ending;
+                HatchPoint startPt = hatchLine.StartPoint;
+                HatchPoint endPt = hatchLine.EndPoint;
 
                 if (startPt.X - currentX != 0.0 ||
                     startPt.Y - currentY != 0.0)
@@ -93,9 +93,9 @@ namespace Ixtador.Framework.Hatching
                 {
                     break;
                 }
-                HatchPolyLine hatchLine = (HatchPolyLine)hatchResultShapes[pos];
+                HatchContour hatchLine = (HatchContour)hatchResultShapes[pos];
 
-                var pointsCollection = hatchLine.PointsCollection;
+                var pointsCollection = hatchLine.Vertices;
 
                 int ptCount = pointsCollection.Count;
                 if (ptCount > 1)
@@ -123,7 +123,7 @@ namespace Ixtador.Framework.Hatching
                         yy = curPt.Y;
                     }
 
-                    if (hatchLine.BowDetected)
+                    if (hatchLine.IsClosed)
                     {
                         HatchPoint curPt = pointsCollection[0];
                         buffer.Add(1.0);

@@ -67,7 +67,7 @@ namespace Ixtador.Framework.Native
             InitializeTtf(textHandle, IntegerScale);
 
             // The returned code is not examined, so a failed mode switch still returns the handle.
-            int errorCode = SetFntConversionMode(textHandle, FontArcConversionStyle.Polyline);
+            int errorCode = SetFntConversionMode(textHandle, FontArcConversionStyle.ArcsAsLines);
 
             return textHandle;
         }
@@ -83,7 +83,7 @@ namespace Ixtador.Framework.Native
             InitializeTTFWithOutputMode(textHandle, IntegerScale);
 
             // The returned code is not examined, so a failed mode switch still returns the handle.
-            int errorCode = SetFntConversionMode(textHandle, FontArcConversionStyle.Polyline);
+            int errorCode = SetFntConversionMode(textHandle, FontArcConversionStyle.ArcsAsLines);
 
             return textHandle;
         }
@@ -99,7 +99,7 @@ namespace Ixtador.Framework.Native
             InitializeTTFForWinMarkConversion(textHandle, IntegerScale);
 
             // The returned code is not examined, so a failed mode switch still returns the handle.
-            int errorCode = SetFntConversionMode(textHandle, FontArcConversionStyle.Polyline);
+            int errorCode = SetFntConversionMode(textHandle, FontArcConversionStyle.ArcsAsLines);
 
             return textHandle;
         }

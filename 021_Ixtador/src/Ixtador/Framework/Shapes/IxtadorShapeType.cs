@@ -34,6 +34,9 @@ namespace Ixtador.Framework.Shapes
 		DashLine,
 		ClipRgn,
 		DynamicTag,
-		StateTag
+		StateTag,
+		HatchDot,
+		HatchResultLine,
+		HatchResultPolyline
 	}
 }

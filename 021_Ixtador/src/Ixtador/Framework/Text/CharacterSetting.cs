@@ -68,7 +68,7 @@ namespace Ixtador.Framework.Text
             textHeight = 0f;
             fontFaceName = "";
             fontStyle = FontStyle.Regular;
-            scriptMode = TextScript.NONE;
+            scriptMode = TextScript.NoScript;
             superscriptScale = 0.5f;
             superscriptOffsetScale = 1f;
             subscriptScale = 0.5f;
@@ -440,63 +440,63 @@ namespace Ixtador.Framework.Text
         {
             switch (propertyType)
             {
-                case TextStateProperty.character_backward:
+                case TextStateProperty.AutoKerning:
                     autoKerning = (bool)propertyValue;
                     break;
-                case TextStateProperty.character_backward_char:
+                case TextStateProperty.BackwardCharacter:
                     backwardCharacter = (bool)propertyValue;
                     break;
-                case TextStateProperty.character_upsidedown_char:
+                case TextStateProperty.UpsideDownCharacter:
                     upsideDownCharacter = (bool)propertyValue;
                     break;
-                case TextStateProperty.character_rotation:
+                case TextStateProperty.CharacterRotation:
                     characterRotation = (float)propertyValue;
                     break;
-                case TextStateProperty.char_obliqueAngle:
+                case TextStateProperty.CharacterObliqueAngle:
                     characterObliqueAngle = (float)propertyValue;
                     break;
-                case TextStateProperty.char_scaleX:
+                case TextStateProperty.CharacterScaleX:
                     characterScaleX = (float)propertyValue;
                     break;
-                case TextStateProperty.char_scaleY:
+                case TextStateProperty.CharacterScaleY:
                     characterScaleY = (float)propertyValue;
                     break;
-                case TextStateProperty.char_script:
+                case TextStateProperty.ScriptMode:
                     scriptMode = (TextScript)propertyValue;
                     break;
-                case TextStateProperty.char_subOffsetScale:
+                case TextStateProperty.SubscriptOffsetScale:
                     subscriptOffsetScale = (float)propertyValue;
                     break;
-                case TextStateProperty.char_subScale:
+                case TextStateProperty.SubscriptScale:
                     subscriptScale = (float)propertyValue;
                     break;
-                case TextStateProperty.char_supOffsetScale:
+                case TextStateProperty.SuperscriptOffsetScale:
                     superscriptOffsetScale = (float)propertyValue;
                     break;
-                case TextStateProperty.char_supScale:
+                case TextStateProperty.SuperscriptScale:
                     superscriptScale = (float)propertyValue;
                     break;
-                case TextStateProperty.font_height:
+                case TextStateProperty.TextHeight:
                     textHeight = (float)propertyValue;
                     break;
-                case TextStateProperty.font_name:
+                case TextStateProperty.FontFace:
                     fontFaceName = (string)propertyValue;
                     break;
-                case TextStateProperty.font_style:
+                case TextStateProperty.FontStyle:
                     fontStyle = (FontStyle)propertyValue;
                     break;
-                case TextStateProperty.horizontal_character_gap:
+                case TextStateProperty.HorizontalCharGap:
                     horizontalCharGap = (float)propertyValue;
                     break;
-                case TextStateProperty.marking_order:
+                case TextStateProperty.MarkingOrder:
                     markingOrder = (MarkingOrder)propertyValue;
                     break;
-                case TextStateProperty.hatch_pattern:
+                case TextStateProperty.HatchPatterns:
                     // The incoming list goes through CID.A before being stored, the same call
                     // Clone uses for this field.
                     hatchPatternList = CID.A((List<HatchPattern>)propertyValue);
                     break;
-                case TextStateProperty.hatch_pattern_clear:
+                case TextStateProperty.HatchPatternClear:
                     // Clears the current list in place, so any other holder of the same list
                     // instance sees it emptied.
                     HJD.A(hatchPatternList);

@@ -19,37 +19,37 @@ namespace Ixtador.Framework.Util
             // LeftToRight is only a starting value. Every branch overwrites it, including the
             // fallback for linear barcodes.
             MarkingOrder order = MarkingOrder.LeftToRight;
-            if (barcode.Settings.CodeType == BarcodeType.DataMatrix)
+            if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix)
             {
                 // Square and rectangular DataMatrix share DataMatrixSettings. If the Settings
                 // object is not of the cast type, the cast yields null and reading MarkingOrder
                 // throws.
-                order = (barcode.Settings as DataMatrixSettings).MarkingOrder;
+                order = (barcode.BarcodeSettings as DataMatrixSettings).MarkingOrder;
             }
-            else if (barcode.Settings.CodeType == BarcodeType.DataMatrixRectangle)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrixRectangle)
             {
-                order = (barcode.Settings as DataMatrixSettings).MarkingOrder;
+                order = (barcode.BarcodeSettings as DataMatrixSettings).MarkingOrder;
             }
-            else if (barcode.Settings.CodeType == BarcodeType.QRCode)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.QRCode)
             {
-                order = (barcode.Settings as QRCodeSettings).MarkingOrder;
+                order = (barcode.BarcodeSettings as QRCodeSettings).MarkingOrder;
             }
-            else if (barcode.Settings.CodeType == BarcodeType.MicroQRCode)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.MicroQRCode)
             {
-                order = (barcode.Settings as MicroQRCodeSettings).MarkingOrder;
+                order = (barcode.BarcodeSettings as MicroQRCodeSettings).MarkingOrder;
             }
-            else if (barcode.Settings.CodeType == BarcodeType.PDF417)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.PDF417)
             {
-                order = (barcode.Settings as PDF417BarcodeSetting).MarkingOrder;
+                order = (barcode.BarcodeSettings as PDF417BarcodeSetting).MarkingOrder;
             }
-            else if (barcode.Settings.CodeType == BarcodeType.MacroPDF417)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.MacroPDF417)
             {
-                order = (barcode.Settings as MacroPDF417BarcodeSetting).MarkingOrder;
+                order = (barcode.BarcodeSettings as MacroPDF417BarcodeSetting).MarkingOrder;
             }
             else
             {
                 // Any code type not listed above is treated as a linear barcode.
-                order = (barcode.Settings as LinearBarcodeSettings).MarkingOrder;
+                order = (barcode.BarcodeSettings as LinearBarcodeSettings).MarkingOrder;
             }
             return order;
         }

@@ -47,7 +47,7 @@ namespace Ixtador.Framework.Util
                 // 0.375 and 0.125.
                 x = ((1 - u) * (1 - u) * (1 - u)) * p0.X + 3 * u * ((1 - u) * (1 - u)) * p1.X + 3 * u * u * (1 - u) * p2.X + u * u * u * p3.X;
                 y = ((1 - u) * (1 - u) * (1 - u)) * p0.Y + 3 * u * ((1 - u) * (1 - u)) * p1.Y + 3 * u * u * (1 - u) * p2.Y + u * u * u * p3.Y;
-                distance = Distance(point, x, y);
+                distance = point.Distance(x, y);
                 // A strict comparison keeps the earliest u when two samples are equally close.
                 if (distance < minimumDistance)
                 {
@@ -158,9 +158,9 @@ namespace Ixtador.Framework.Util
             // polyline.
             if (!BezierUtil.IsBezierOutsideBoundary(p0123X, p0123Y, p123X, p123Y, p23X, p23Y, p3X, p3Y, boundaryRectangle))
             {
-                quadraticApproximationPoints1.Set(p0123X, p0123Y, p0123Z, rightNearSplitX, rightNearSplitY, rightNearSplitZ, rightMiddleX, rightMiddleY, rightMiddleZ, rightNearEndX, rightNearEndY, rightNearEndZ, p3X, p3Y, p3Z);
-                cubicBezierPoints1.Set(p0123X, p0123Y, p0123Z, p123X, p123Y, p123Z, p23X, p23Y, p23Z, p3X, p3Y, p3Z);
-                approximationDetail1.Set(cubicBezierPoints1, quadraticApproximationPoints1);
+                quadraticApproximationPoints1 = new QuadraticApproximationPoints(p0123X, p0123Y, p0123Z, rightNearSplitX, rightNearSplitY, rightNearSplitZ, rightMiddleX, rightMiddleY, rightMiddleZ, rightNearEndX, rightNearEndY, rightNearEndZ, p3X, p3Y, p3Z);
+                cubicBezierPoints1 = new CubicBezierPoints(p0123X, p0123Y, p0123Z, p123X, p123Y, p123Z, p23X, p23Y, p23Z, p3X, p3Y, p3Z);
+                approximationDetail1 = new BezierApproximationDetail(cubicBezierPoints1, quadraticApproximationPoints1);
                 bezierApproximationDetailStack.Push(approximationDetail1);
             }
 
@@ -171,9 +171,9 @@ namespace Ixtador.Framework.Util
             // control points, so a half judged outside cannot show any visible part.
             if (!BezierUtil.IsBezierOutsideBoundary(p0X, p0Y, p01X, p01Y, p012X, p012Y, p0123X, p0123Y, boundaryRectangle))
             {
-                quadraticApproximationPoints2.Set(p0X, p0Y, p0Z, leftNearStartX, leftNearStartY, leftNearStartZ, leftMiddleX, leftMiddleY, leftMiddleZ, leftNearSplitX, leftNearSplitY, leftNearSplitZ, p0123X, p0123Y, p0123Z);
-                cubicBezierPoints2.Set(p0X, p0Y, p0Z, p01X, p01Y, p01Z, p012X, p012Y, p012Z, p0123X, p0123Y, p0123Z);
-                approximationDetail2.Set(cubicBezierPoints2, quadraticApproximationPoints2);
+                quadraticApproximationPoints2 = new QuadraticApproximationPoints(p0X, p0Y, p0Z, leftNearStartX, leftNearStartY, leftNearStartZ, leftMiddleX, leftMiddleY, leftMiddleZ, leftNearSplitX, leftNearSplitY, leftNearSplitZ, p0123X, p0123Y, p0123Z);
+                cubicBezierPoints2 = new CubicBezierPoints(p0X, p0Y, p0Z, p01X, p01Y, p01Z, p012X, p012Y, p012Z, p0123X, p0123Y, p0123Z);
+                approximationDetail2 = new BezierApproximationDetail(cubicBezierPoints2, quadraticApproximationPoints2);
                 bezierApproximationDetailStack.Push(approximationDetail2);
             }
         }
@@ -236,18 +236,18 @@ namespace Ixtador.Framework.Util
             float leftMiddleZ = MidPointValue(leftNearSplitZ, leftNearStartZ);
             float rightMiddleZ = MidPointValue(rightNearSplitZ, rightNearEndZ);
             QuadraticApproximationPoints quadraticApproximationPoints1 = new QuadraticApproximationPoints();
-            quadraticApproximationPoints1.Set(p0123X, p0123Y, p0123Z, rightNearSplitX, rightNearSplitY, rightNearSplitZ, rightMiddleX, rightMiddleY, rightMiddleZ, rightNearEndX, rightNearEndY, rightNearEndZ, p3X, p3Y, p3Z);
+            quadraticApproximationPoints1 = new QuadraticApproximationPoints(p0123X, p0123Y, p0123Z, rightNearSplitX, rightNearSplitY, rightNearSplitZ, rightMiddleX, rightMiddleY, rightMiddleZ, rightNearEndX, rightNearEndY, rightNearEndZ, p3X, p3Y, p3Z);
             CubicBezierPoints cubicBezierPoints1 = new CubicBezierPoints();
-            cubicBezierPoints1.Set(p0123X, p0123Y, p0123Z, p123X, p123Y, p123Z, p23X, p23Y, p23Z, p3X, p3Y, p3Z);
+            cubicBezierPoints1 = new CubicBezierPoints(p0123X, p0123Y, p0123Z, p123X, p123Y, p123Z, p23X, p23Y, p23Z, p3X, p3Y, p3Z);
             BezierApproximationDetail approximationDetail1 = new BezierApproximationDetail();
-            approximationDetail1.Set(cubicBezierPoints1, quadraticApproximationPoints1);
+            approximationDetail1 = new BezierApproximationDetail(cubicBezierPoints1, quadraticApproximationPoints1);
             bezierApproximationDetailStack.Push(approximationDetail1);
             QuadraticApproximationPoints quadraticApproximationPoints2 = new QuadraticApproximationPoints();
-            quadraticApproximationPoints2.Set(p0X, p0Y, p0Z, leftNearStartX, leftNearStartY, leftNearStartZ, leftMiddleX, leftMiddleY, leftMiddleZ, leftNearSplitX, leftNearSplitY, leftNearSplitZ, p0123X, p0123Y, p0123Z);
+            quadraticApproximationPoints2 = new QuadraticApproximationPoints(p0X, p0Y, p0Z, leftNearStartX, leftNearStartY, leftNearStartZ, leftMiddleX, leftMiddleY, leftMiddleZ, leftNearSplitX, leftNearSplitY, leftNearSplitZ, p0123X, p0123Y, p0123Z);
             CubicBezierPoints cubicBezierPoints2 = new CubicBezierPoints();
-            cubicBezierPoints2.Set(p0X, p0Y, p0Z, p01X, p01Y, p01Z, p012X, p012Y, p012Z, p0123X, p0123Y, p0123Z);
+            cubicBezierPoints2 = new CubicBezierPoints(p0X, p0Y, p0Z, p01X, p01Y, p01Z, p012X, p012Y, p012Z, p0123X, p0123Y, p0123Z);
             BezierApproximationDetail approximationDetail2 = new BezierApproximationDetail();
-            approximationDetail2.Set(cubicBezierPoints2, quadraticApproximationPoints2);
+            approximationDetail2 = new BezierApproximationDetail(cubicBezierPoints2, quadraticApproximationPoints2);
             bezierApproximationDetailStack.Push(approximationDetail2);
         }
 
@@ -263,16 +263,16 @@ namespace Ixtador.Framework.Util
                 bezierApproximationDetail = bezierApproximationDetailStack.Pop();
                 // A failed piece is split again from its own cubic control points, not from the
                 // five approximation points.
-                if (!BezierUtil.TryAddQuadraticApproximation(bezierApproximationDetail.GetQuadraticApproximation(), maximumError, approximatedPointList))
+                if (!BezierUtil.TryAddQuadraticApproximation(bezierApproximationDetail.ApproximatedPoints, maximumError, approximatedPointList))
                 {
                     //if we get to this point, we have not found a good approximation for this control point group.
                     //bezierControlPointsStack will be adding further sub-divisions to other control points
                     //since we do not have a good approximation for this control point group, we sub-divide it
                     CubicBezierPoints cbp;
-                    cbp = bezierApproximationDetail.GetCubicBezierPoints();
+                    cbp = bezierApproximationDetail.BezierPoints;
                     // The split pushes onto the same stack, so the new left half is handled before
                     // any piece still waiting below it.
-                    BezierUtil.SubdivideBezier(cbp.P0X(), cbp.P0Y(), cbp.P0Z(), cbp.P1X(), cbp.P1Y(), cbp.P1Z(), cbp.P2X(), cbp.P2Y(), cbp.P2Z(), cbp.P3X(), cbp.P3Y(), cbp.P3Z(), bezierApproximationDetailStack, boundaryRectangle);
+                    BezierUtil.SubdivideBezier(cbp.XP0, cbp.YP0, cbp.ZP0, cbp.XP1, cbp.YP1, cbp.ZP1, cbp.XP2, cbp.YP2, cbp.ZP2, cbp.XP3, cbp.YP3, cbp.ZP3, bezierApproximationDetailStack, boundaryRectangle);
                 }
             }
         }
@@ -284,14 +284,14 @@ namespace Ixtador.Framework.Util
             {
                 bezierApproximationDetail = bezierApproximationDetailStack.Pop();
                 // If this test fails, the piece is split again from its cubic control points.
-                if (!BezierUtil.TryAddQuadraticApproximation(bezierApproximationDetail.GetQuadraticApproximation(), maximumError, approximatedPointList))
+                if (!BezierUtil.TryAddQuadraticApproximation(bezierApproximationDetail.ApproximatedPoints, maximumError, approximatedPointList))
                 {
                     //if we get to this point, we have not found a good approximation for this control point group.
                     //bezierControlPointsStack will be adding further sub-divisions to other control points
                     //since we do not have a good approximation for this control point group, we sub-divide it
                     CubicBezierPoints cbp;
-                    cbp = bezierApproximationDetail.GetCubicBezierPoints();
-                    BezierUtil.SubdivideBezier(cbp.P0X(), cbp.P0Y(), cbp.P0Z(), cbp.P1X(), cbp.P1Y(), cbp.P1Z(), cbp.P2X(), cbp.P2Y(), cbp.P2Z(), cbp.P3X(), cbp.P3Y(), cbp.P3Z(), bezierApproximationDetailStack);
+                    cbp = bezierApproximationDetail.BezierPoints;
+                    BezierUtil.SubdivideBezier(cbp.XP0, cbp.YP0, cbp.ZP0, cbp.XP1, cbp.YP1, cbp.ZP1, cbp.XP2, cbp.YP2, cbp.ZP2, cbp.XP3, cbp.YP3, cbp.ZP3, bezierApproximationDetailStack);
                 }
             }
         }
@@ -318,11 +318,11 @@ namespace Ixtador.Framework.Util
                 //if this is the first point, add it to the approximatedPointList
                 if (approximatedPointList.Count() == 0)
                 {
-                    approximatedPointList.Add(new IxtadorPoint(p01p5Points.P0X(), p01p5Points.P0Y(), p01p5Points.P0Z()));
+                    approximatedPointList.Add(new IxtadorPoint(p01p5Points.XP0, p01p5Points.YP0, p01p5Points.ZP0));
                 }
                 // Two points are added per accepted piece, the middle P2 and the end P4.
-                approximatedPointList.Add(new IxtadorPoint(p01p5Points.P2X(), p01p5Points.P2Y(), p01p5Points.P2Z()));
-                approximatedPointList.Add(new IxtadorPoint(p01p5Points.P4X(), p01p5Points.P4Y(), p01p5Points.P4Z()));
+                approximatedPointList.Add(new IxtadorPoint(p01p5Points.XP2, p01p5Points.YP2, p01p5Points.ZP2));
+                approximatedPointList.Add(new IxtadorPoint(p01p5Points.XP4, p01p5Points.YP4, p01p5Points.ZP4));
             }
             return hasTheSolutionBeenFound;
         }
@@ -338,8 +338,8 @@ namespace Ixtador.Framework.Util
             var isOnSegment = false;
             // Each triple (P0,P1,P2) and (P2,P3,P4) is treated as a quadratic Bezier. Both must be
             // under maximumError for the piece to be accepted.
-            var estimatedError = EstimateMaximumError(p01p5Points.P0X(), p01p5Points.P0Y(), p01p5Points.P1X(), p01p5Points.P1Y(), p01p5Points.P2X(), p01p5Points.P2Y());
-            var estimatedError2 = EstimateMaximumError(p01p5Points.P2X(), p01p5Points.P2Y(), p01p5Points.P3X(), p01p5Points.P3Y(), p01p5Points.P4X(), p01p5Points.P4Y());
+            var estimatedError = EstimateMaximumError(p01p5Points.XP0, p01p5Points.YP0, p01p5Points.XP1, p01p5Points.YP1, p01p5Points.XP2, p01p5Points.YP2);
+            var estimatedError2 = EstimateMaximumError(p01p5Points.XP2, p01p5Points.YP2, p01p5Points.XP3, p01p5Points.YP3, p01p5Points.XP4, p01p5Points.YP4);
             // The non-short-circuit & evaluates both comparisons, but both estimates are already
             // computed, so it acts like &&.
             if (estimatedError < maximumError & estimatedError2 < maximumError)
@@ -554,7 +554,7 @@ namespace Ixtador.Framework.Util
             IList<IxtadorPoint> bezierControlPoints = bezierPath.ControlPoints;
             // Segment k uses control points 3k to 3k+3, and neighbouring segments share their end
             // point. For example, segment 1 uses indices 3 to 6 and needs at least 7 points.
-            int index = 3 * bezierParameterOfThePoint.BezierIndex;
+            int index = 3 * bezierParameterOfThePoint.Segment;
             if (index + 3 < bezierControlPoints.Count())
             {
                 float u = (float)bezierParameterOfThePoint.U;
@@ -587,7 +587,7 @@ namespace Ixtador.Framework.Util
             float segmentU;
             float u = 0.0F;
             // Stays -1 when the path has fewer than 4 control points. The new BezierParameter is
-            // then returned without Assign being called.
+            // then returned without being set.
             int index = -1;
             int i = 0;
             // Steps by 3 because segments share end points, so i / 3 is the segment index. On a
@@ -606,7 +606,7 @@ namespace Ixtador.Framework.Util
             }
             if (index >= 0)
             {
-                bezierParameter.Assign(index, u);
+                bezierParameter = new BezierParameter(index, u);
             }
             return bezierParameter;
         }
@@ -717,14 +717,14 @@ namespace Ixtador.Framework.Util
             // zero, the curve lies on the line and no u values are added.
             if (a2 != 0.0F | a1 != 0.0F | a0 != 0.0F)
             {
-                //polynomial orders 3, 2, 1, 0 are valid for the function FindRootsOfRealPolynomial
-                ComplexNumber[] roots = MathUtil.FindRootsOfRealPolynomial(polynomialCoefficients);
+                //polynomial orders 3, 2, 1, 0 are valid for the function FindRoot
+                ComplexNumber[] roots = MathUtil.FindRoot(polynomialCoefficients);
                 for (int i = 0; i < roots.Length; i += 1)
                 {
                     //find real roots:
-                    if (roots[i].Im() == 0.0F)
+                    if (roots[i].ImaginaryNumber == 0.0F)
                     {
-                        float uInterception = (float)roots[i].Re();
+                        float uInterception = (float)roots[i].RealNumber;
                         intersectionUList.Add(uInterception);
                     }
                 }
@@ -778,14 +778,14 @@ namespace Ixtador.Framework.Util
             // Only a6 non-zero skips root finding, as in the line case.
             if (a5 != 0.0F | (a4 != 0.0F | (a3 != 0.0F | (a2 != 0.0F | (a1 != 0.0F | a0 != 0.0F)))))
             {
-                //polynomial orders 6,5,4,3,2,1,0 are valid for the function FindRootsOfRealPolynomial
-                ComplexNumber[] roots = MathUtil.FindRootsOfRealPolynomial(polynomialCoefficients);
+                //polynomial orders 6,5,4,3,2,1,0 are valid for the function FindRoot
+                ComplexNumber[] roots = MathUtil.FindRoot(polynomialCoefficients);
                 for (int i = 0; i < roots.Length; i += 1)
                 {
                     //find real roots:
-                    if (roots[i].Im() == 0.0F)
+                    if (roots[i].ImaginaryNumber == 0.0F)
                     {
-                        float uInterception = (float)roots[i].Re();
+                        float uInterception = (float)roots[i].RealNumber;
                         intersectionUList.Add(uInterception);
                     }
                 }
@@ -808,9 +808,9 @@ namespace Ixtador.Framework.Util
             // At least one full segment, 4 points, is needed before a path can count as closed.
             if (controlPointsList.Count() > 3)
             {
-                // Compares only the first and last control points, so it depends on IsSamePoint's
+                // Compares only the first and last control points, so it depends on EqualXY's
                 // notion of equality.
-                if (BezierUtil.IsSamePoint(controlPointsList[0], controlPointsList[controlPointsList.Count() - 1]))
+                if (controlPointsList[0].EqualXY(controlPointsList[controlPointsList.Count() - 1]))
                 {
                     isClosed = true;
                 }

@@ -1,6 +1,7 @@
 namespace Ixtador.Framework.Util
 {
     using Ixtador.Framework.Algorithms;
+    using Ixtador.Framework.Factory;
     using Ixtador.Framework.Hatch;
     using Ixtador.Framework.Shapes;
     using System;
@@ -81,7 +82,7 @@ namespace Ixtador.Framework.Util
 
         public static void AddBoundaryShape(IntPtr hatchingHandle, IxtadorShape shape)
         {
-            switch (shape.ShapeKind)
+            switch (shape.ShapeType)
             {
                 case IxtadorShapeType.Polyline:
                 {
@@ -98,7 +99,7 @@ namespace Ixtador.Framework.Util
                     // to SetPolyline is the number of floats, not the number of vertices.
                     IntPtr destination = Marshal.AllocCoTaskMem(vertices.Count * 12);
                     Marshal.Copy(values, 0, destination, vertices.Count * 3);
-                    HatchPolylineFlag flag = polyline.isClosed ? HatchPolylineFlag.Closed : HatchPolylineFlag.NotClosed;
+                    HatchPolylineFlag flag = polyline.Closed ? HatchPolylineFlag.Closed : HatchPolylineFlag.NotClosed;
                     NativeWrapper.SetPolyline(hatchingHandle, flag, destination, vertices.Count * 3);
                     // The buffer is freed as soon as SetPolyline returns, so it must not be kept
                     // by the native side.
@@ -248,7 +249,7 @@ namespace Ixtador.Framework.Util
             {
                 foreach (HatchPattern pattern in patternList)
                 {
-                    list.Add(pattern.CreateDeepClone());
+                    list.Add(pattern.Clone());
                 }
             }
             return list;
@@ -266,7 +267,7 @@ namespace Ixtador.Framework.Util
             }
             for (int i = 0; i < patternList1.Count; i++)
             {
-                if (!patternList1[i].IsEqualTo(patternList2[i]))
+                if (!patternList1[i].IsPatternEqual(patternList2[i]))
                 {
                     return false;
                 }
@@ -279,9 +280,9 @@ namespace Ixtador.Framework.Util
             float baseY = rectLineHatchPattern.BaseY;
             // Centring is attempted only for a single polyline boundary. Otherwise the pattern's
             // own BaseY is returned unchanged.
-            if ((hatch.BoundaryShape.Count == 1) && IxtadorShapeType.Polyline == hatch.BoundaryShape[0].ShapeKind)
+            if ((hatch.BoundaryShapeList.Count == 1) && IxtadorShapeType.Polyline == hatch.BoundaryShapeList[0].ShapeType)
             {
-                baseY = ModifyBoundaryAndBaseYOfHatchPattern(hatch.BoundaryShape[0].Clone() as IxtadorPolyline, rectLineHatchPattern);
+                baseY = ModifyBoundaryAndBaseYOfHatchPattern(hatch.BoundaryShapeList[0].Clone() as IxtadorPolyline, rectLineHatchPattern);
             }
             return baseY;
         }
@@ -353,20 +354,20 @@ namespace Ixtador.Framework.Util
             float num2 = (float) (Math.PI / 2.0);
             float f = (num < num2) ? num : num2;
             IxtadorRectangle outRectangle = new IxtadorRectangle();
-            Ixtador.Framework.Hatch.HatchPattern.GetBoundary(shapeList, outRectangle);
+            ShapeUtil.Boundary(shapeList, outRectangle);
             float hatchBoundaryLength = Math.Max(outRectangle.Width, outRectangle.Height) * f;
             hatchBoundaryLength = (hatchBoundaryLength == 0f) ? 1f : hatchBoundaryLength;
             foreach (IxtadorShape shape in shapeList)
             {
-                ShapeExplodeResult result = ShapeUtil.ExplodeEntity(shape, ExplodeOption.SplitCircleAndArcByAngle, ExplodePurpose.Hatch, false, hatchBoundaryLength);
-                for (int i = 0; i < result.ShapeList.Count; i++)
+                ShapeExplodeResult result = ShapeExploder.ExplodeShapes(shape, ExplodeOption.SplitCircleAndArcByAngle, ExplodePurpose.Hatch, false, hatchBoundaryLength);
+                for (int i = 0; i < result.ResultShapes.Count; i++)
                 {
-                    IxtadorShapeType shapeKind = result.ShapeList[i].ShapeKind;
+                    IxtadorShapeType shapeKind = result.ResultShapes[i].ShapeType;
                     // Only lines, polylines and points are kept. Anything else left over from the
                     // explode is dropped.
-                    if (((shapeKind == IxtadorShapeType.Line) || (shapeKind == IxtadorShapeType.Polyline)) || (shapeKind == IxtadorShapeType.Point))
+                    if (((shapeKind == IxtadorShapeType.Line) || (shapeKind == IxtadorShapeType.Polyline)) || (shapeKind == IxtadorShapeType.Dot))
                     {
-                        list.Add(result.ShapeList[i]);
+                        list.Add(result.ResultShapes[i]);
                     }
                 }
             }
@@ -504,7 +505,7 @@ namespace Ixtador.Framework.Util
 
         public static HatchPattern GetHatchPattern(HatchingStyle patternStyle, Unit sourceUnit, Unit destinationUnit)
         {
-            HatchPattern pattern = HatchPattern.Create(patternStyle);
+            HatchPattern pattern = HatchPatternFactory.Create(patternStyle);
             if (pattern != null)
             {
                 ScaleHatchPattern(pattern, sourceUnit, destinationUnit);
@@ -529,45 +530,45 @@ namespace Ixtador.Framework.Util
                 case HatchingStyle.Line:
                 {
                     HatchPatternLine line = pattern as HatchPatternLine;
-                    line.OffsetX = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line.OffsetX);
-                    line.OffsetY = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line.OffsetY);
-                    line.PatternSpacing = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line.PatternSpacing);
-                    line.BaseY = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line.BaseY);
+                    line.OffsetX = Unit.ConvertToUnits(sourceUnit, destinationUnit, line.OffsetX);
+                    line.OffsetY = Unit.ConvertToUnits(sourceUnit, destinationUnit, line.OffsetY);
+                    line.PatternSpacing = Unit.ConvertToUnits(sourceUnit, destinationUnit, line.PatternSpacing);
+                    line.BaseY = Unit.ConvertToUnits(sourceUnit, destinationUnit, line.BaseY);
                     pattern = line;
                     return;
                 }
                 case HatchingStyle.Offset:
                 {
                     HatchPatternOffset offset = pattern as HatchPatternOffset;
-                    offset.PatternSpacing = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, offset.PatternSpacing);
+                    offset.PatternSpacing = Unit.ConvertToUnits(sourceUnit, destinationUnit, offset.PatternSpacing);
                     pattern = offset;
                     return;
                 }
                 case HatchingStyle.OffsetInOut:
                 {
                     HatchPatternOffsetInOut inOut = pattern as HatchPatternOffsetInOut;
-                    inOut.LineOverlapOffset = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, inOut.LineOverlapOffset);
-                    inOut.OriginalOffset = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, inOut.OriginalOffset);
+                    inOut.LineOverlapOffset = Unit.ConvertToUnits(sourceUnit, destinationUnit, inOut.LineOverlapOffset);
+                    inOut.OriginalOffset = Unit.ConvertToUnits(sourceUnit, destinationUnit, inOut.OriginalOffset);
                     pattern = inOut;
                     return;
                 }
                 case HatchingStyle.Helix:
                 {
                     HatchPatternHelix helix = pattern as HatchPatternHelix;
-                    helix.LineOverlapOffset = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, helix.LineOverlapOffset);
+                    helix.LineOverlapOffset = Unit.ConvertToUnits(sourceUnit, destinationUnit, helix.LineOverlapOffset);
                     pattern = helix;
                     return;
                 }
                 case HatchingStyle.RectLine:
                 {
                     HatchPatternRectLine line2 = pattern as HatchPatternRectLine;
-                    line2.OffsetX = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line2.OffsetX);
-                    line2.OffsetY = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line2.OffsetY);
-                    line2.PatternSpacing = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line2.PatternSpacing);
-                    line2.BaseY = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line2.BaseY);
-                    line2.OffsetMin = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line2.OffsetMin);
-                    line2.OffsetMax = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line2.OffsetMax);
-                    line2.CenterOffset = Ixtador.Framework.Util.UnitUtil.Conversion(sourceUnit, destinationUnit, line2.CenterOffset);
+                    line2.OffsetX = Unit.ConvertToUnits(sourceUnit, destinationUnit, line2.OffsetX);
+                    line2.OffsetY = Unit.ConvertToUnits(sourceUnit, destinationUnit, line2.OffsetY);
+                    line2.PatternSpacing = Unit.ConvertToUnits(sourceUnit, destinationUnit, line2.PatternSpacing);
+                    line2.BaseY = Unit.ConvertToUnits(sourceUnit, destinationUnit, line2.BaseY);
+                    line2.OffsetMin = Unit.ConvertToUnits(sourceUnit, destinationUnit, line2.OffsetMin);
+                    line2.OffsetMax = Unit.ConvertToUnits(sourceUnit, destinationUnit, line2.OffsetMax);
+                    line2.CenterOffset = Unit.ConvertToUnits(sourceUnit, destinationUnit, line2.CenterOffset);
                     pattern = line2;
                     return;
                 }

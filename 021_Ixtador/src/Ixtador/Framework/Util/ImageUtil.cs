@@ -94,7 +94,7 @@ namespace Ixtador.Framework.Util
 
         public static Bitmap GetBitmap(IxtadorImage image)
         {
-            return GetBitmap(image.MagickImage);
+            return GetBitmap(image.ImageMagickImageData);
 
         }
 

@@ -336,9 +336,9 @@ namespace Ixtador.Framework.Util
 				float bY2,
 				IxtadorPoint intersectionPoint)
 		{
-			// NONE is returned for parallel or coincident lines, and intersectionPoint is then
+			// None is returned for parallel or coincident lines, and intersectionPoint is then
 			// left untouched.
-			IntersectionTypes intersectionType = IntersectionTypes.NONE;
+			IntersectionTypes intersectionType = IntersectionTypes.None;
 
 			double U;
 			double W;
@@ -360,49 +360,49 @@ namespace Ixtador.Framework.Util
 
 				#region Checking type of intersection between lines
 				// The U == 0 and U == 1 checks are exact floating point compares, so a crossing
-				// very near an end point usually reports STARTOF, ON or ENDOF instead.
+				// very near an end point usually reports OuterStart, Inner or OuterEnd instead.
 				if (U < 0)
 				{
-					intersectionType = IntersectionTypes.STARTOF_LINEA;
+					intersectionType = IntersectionTypes.OuterStartA;
 				}
 				else if (U == 0)
 				{
-					intersectionType = IntersectionTypes.ONSTARTPOINT_LINEA;
+					intersectionType = IntersectionTypes.OnStartA;
 				}
 				else if ((U > 0) && (U < 1))
 				{
 					// they cross somewhere along their length
-					intersectionType = IntersectionTypes.ON_LINEA;
+					intersectionType = IntersectionTypes.InnerA;
 				}
 				else if (U == 1)
 				{
-					intersectionType = IntersectionTypes.ONENDPOINT_LINEA;
+					intersectionType = IntersectionTypes.OnEndA;
 				}
 				else if (U > 1)
 				{
-					intersectionType = IntersectionTypes.ENDOF_LINEA;
+					intersectionType = IntersectionTypes.OuterEndA;
 				}
 
 				// W places the crossing on line B in the same way U places it on line A.
 				if (W < 0)
 				{
-					intersectionType = intersectionType | IntersectionTypes.STARTOF_LINEB;
+					intersectionType = intersectionType | IntersectionTypes.OuterStartB;
 				}
 				else if (W == 0)
 				{
-					intersectionType = intersectionType | IntersectionTypes.ONSTARTPOINT_LINEB;
+					intersectionType = intersectionType | IntersectionTypes.OnStartB;
 				}
 				else if ((W > 0) && (W < 1))
 				{
-					intersectionType = intersectionType | IntersectionTypes.ON_LINEB;
+					intersectionType = intersectionType | IntersectionTypes.InnerB;
 				}
 				else if (W == 1)
 				{
-					intersectionType = intersectionType | IntersectionTypes.ONENDPOINT_LINEB;
+					intersectionType = intersectionType | IntersectionTypes.OnEndB;
 				}
 				else if (W > 1)
 				{
-					intersectionType = intersectionType | IntersectionTypes.ENDOF_LINEB;
+					intersectionType = intersectionType | IntersectionTypes.OuterEndB;
 				}
 				#endregion
 			}

@@ -1,4 +1,5 @@
 using System;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 
 
@@ -24,12 +25,12 @@ namespace Ixtador.Framework.Util
             // InvalidCastException here.
             IxtadorPolyline pointPoly = (IxtadorPolyline)shape;
 
-            // Only closed outlines have an inside; open polylines always get NotPossible.
-            if (pointPoly.IsClose)
+            // Only closed outlines have an inside; open polylines always get Nondeterministic.
+            if (pointPoly.Closed)
             {
                 if (IxtadorPoint.Equals(pointPoly, point))
                 {
-                    return PointLocation.InsideLine;
+                    return PointLocation.Inside;
                 }
 
                 float x0, y0, x1, y1;
@@ -41,7 +42,7 @@ namespace Ixtador.Framework.Util
                 // Fewer than three vertices cannot enclose an area.
                 if ((pointPoly.Vertices.Count - 1) <= 1)
                 {
-                  return  PointLocation.NotPossible;
+                  return  PointLocation.Nondeterministic;
                 }
 
                 bool bNotDone = false;
@@ -126,10 +127,10 @@ namespace Ixtador.Framework.Util
 
                 // A point exactly on an edge may land on either side, because boundary points are
                 // not treated specially.
-                return memberFlag ? PointLocation.InsideLine : PointLocation.OutsideLine;
+                return memberFlag ? PointLocation.Inside : PointLocation.Outside;
             }
 
-            return PointLocation.NotPossible;
+            return PointLocation.Nondeterministic;
         }
 
         /// <summary>
@@ -137,9 +138,9 @@ namespace Ixtador.Framework.Util
         /// </summary>
         public static bool IsPointInsidePolyline(IxtadorPolyline polyline, IxtadorPoint point)
         {
-            // Any result other than InsideLine gives false, including NotPossible for open or
+            // Any result other than Inside gives false, including Nondeterministic for open or
             // degenerate polylines.
-            return WhereThePointIs(polyline, point) == PointLocation.InsideLine;
+            return WhereThePointIs(polyline, point) == PointLocation.Inside;
 
         }
 
@@ -243,17 +244,17 @@ namespace Ixtador.Framework.Util
             // A closed polyline accepts indices up to Count-1, because the last segment wraps to
             // vertex 0 through the modulo below. An open polyline accepts indices only up to
             // Count-2.
-            if ((polyline.IsClose && parameter.IntegralPartOfParameter < polyline.Vertices.Count) || (parameter.IntegralPartOfParameter < (polyline.Vertices.Count - 1)))
+            if ((polyline.Closed && parameter.Segment < polyline.Vertices.Count) || (parameter.Segment < (polyline.Vertices.Count - 1)))
             {
-                int iReference = parameter.IntegralPartOfParameter;
+                int iReference = parameter.Segment;
                 // A fraction of 0 means the segment's start vertex, and -1 is a marker for its end
                 // vertex.
-                if (parameter.FractionalPartOfParameter == 0)
+                if (parameter.T == 0)
                 {
                     return new IxtadorPoint(polyline.Vertices[iReference]);
                 }
 
-                if (parameter.FractionalPartOfParameter == -1)
+                if (parameter.T == -1)
                 {
                     return new IxtadorPoint(polyline.Vertices[(iReference + 1) % polyline.Vertices.Count]);
                 }
@@ -270,7 +271,7 @@ namespace Ixtador.Framework.Util
 
                 // The point is interpolated linearly, Z included. For example, with the segment
                 // from (0,0) to (10,0) and a fraction of 0.25, the result is (2.5,0).
-                return new IxtadorPoint((float)((float)(polyline.Vertices[iReference].X) + (parameter.FractionalPartOfParameter * dx)), (float)(polyline.Vertices[iReference].Y + (parameter.FractionalPartOfParameter * dy)), (float)(polyline.Vertices[iReference].Z + (parameter.FractionalPartOfParameter * dz)));
+                return new IxtadorPoint((float)((float)(polyline.Vertices[iReference].X) + (parameter.T * dx)), (float)(polyline.Vertices[iReference].Y + (parameter.T * dy)), (float)(polyline.Vertices[iReference].Z + (parameter.T * dz)));
             }
 
             throw new ArgumentOutOfRangeException("Polyline Parameter is out of range");
@@ -282,29 +283,29 @@ namespace Ixtador.Framework.Util
         public static bool AreParametersSame(IxtadorPolyline polyline, PolylineParameter parameter1, PolylineParameter parameter2)
         {
             // These range rules are the same as in PointOnPolyline.
-            if (polyline.IsClose)
+            if (polyline.Closed)
             {
-                if (parameter1.IntegralPartOfParameter >= (polyline.Vertices.Count)) { throw new ArgumentOutOfRangeException("the parameter1 is out of range"); }
-                if (parameter2.IntegralPartOfParameter >= (polyline.Vertices.Count)) { throw new ArgumentOutOfRangeException("the parameter2 is out of range"); }
+                if (parameter1.Segment >= (polyline.Vertices.Count)) { throw new ArgumentOutOfRangeException("the parameter1 is out of range"); }
+                if (parameter2.Segment >= (polyline.Vertices.Count)) { throw new ArgumentOutOfRangeException("the parameter2 is out of range"); }
 
             }
             else
             {
-                if (parameter1.IntegralPartOfParameter >= (polyline.Vertices.Count - 1)) { throw new ArgumentOutOfRangeException("the parameter1 is out of range"); }
-                if (parameter2.IntegralPartOfParameter >= (polyline.Vertices.Count - 1)) { throw new ArgumentOutOfRangeException("the parameter2 is out of range"); }
+                if (parameter1.Segment >= (polyline.Vertices.Count - 1)) { throw new ArgumentOutOfRangeException("the parameter1 is out of range"); }
+                if (parameter2.Segment >= (polyline.Vertices.Count - 1)) { throw new ArgumentOutOfRangeException("the parameter2 is out of range"); }
             }
 
             // On the same segment, different fractions describe the same point only if the segment
             // has zero length.
-            if (parameter1.IntegralPartOfParameter == parameter2.IntegralPartOfParameter)
+            if (parameter1.Segment == parameter2.Segment)
             {
-                if (parameter1.FractionalPartOfParameter == parameter2.FractionalPartOfParameter)
+                if (parameter1.T == parameter2.T)
                 {
                     return true;
                 }
 
-                float dx = polyline.Vertices[(parameter1.IntegralPartOfParameter + 1) % polyline.Vertices.Count].X - polyline.Vertices[parameter1.IntegralPartOfParameter].X;
-                float dy = polyline.Vertices[(parameter1.IntegralPartOfParameter + 1) % polyline.Vertices.Count].Y - polyline.Vertices[parameter1.IntegralPartOfParameter].Y;
+                float dx = polyline.Vertices[(parameter1.Segment + 1) % polyline.Vertices.Count].X - polyline.Vertices[parameter1.Segment].X;
+                float dy = polyline.Vertices[(parameter1.Segment + 1) % polyline.Vertices.Count].Y - polyline.Vertices[parameter1.Segment].Y;
 
                 if (dx == 0 && dy == 0)
                 {
@@ -320,7 +321,7 @@ namespace Ixtador.Framework.Util
 
             // After ordering, the earlier parameter can only match the later one if it sits at a
             // vertex or on a zero-length segment.
-            if (PolylineParameter.CompareParameters(ref parameter1, parameter2) < 0)
+            if (parameter1.CompareTo(parameter2) < 0)
             {
                 firstParameter = parameter1;
                 secondParameter = parameter2;
@@ -335,25 +336,25 @@ namespace Ixtador.Framework.Util
             float x1;
             float y1;
 
-            if (firstParameter.FractionalPartOfParameter == 0)
+            if (firstParameter.T == 0)
             {
-                x1 = polyline.Vertices[firstParameter.IntegralPartOfParameter].X;
-                y1 = polyline.Vertices[firstParameter.IntegralPartOfParameter].Y;
+                x1 = polyline.Vertices[firstParameter.Segment].X;
+                y1 = polyline.Vertices[firstParameter.Segment].Y;
             }
-            else if (firstParameter.FractionalPartOfParameter == -1)
+            else if (firstParameter.T == -1)
             {
-                x1 = polyline.Vertices[(firstParameter.IntegralPartOfParameter + 1) % polyline.Vertices.Count].X;
-                y1 = polyline.Vertices[(firstParameter.IntegralPartOfParameter + 1) % polyline.Vertices.Count].Y;
+                x1 = polyline.Vertices[(firstParameter.Segment + 1) % polyline.Vertices.Count].X;
+                y1 = polyline.Vertices[(firstParameter.Segment + 1) % polyline.Vertices.Count].Y;
             }
             else
             {
-                float dx = polyline.Vertices[(firstParameter.IntegralPartOfParameter + 1) % polyline.Vertices.Count].X - polyline.Vertices[firstParameter.IntegralPartOfParameter].X;
-                float dy = polyline.Vertices[(firstParameter.IntegralPartOfParameter + 1) % polyline.Vertices.Count].Y - polyline.Vertices[firstParameter.IntegralPartOfParameter].Y;
+                float dx = polyline.Vertices[(firstParameter.Segment + 1) % polyline.Vertices.Count].X - polyline.Vertices[firstParameter.Segment].X;
+                float dy = polyline.Vertices[(firstParameter.Segment + 1) % polyline.Vertices.Count].Y - polyline.Vertices[firstParameter.Segment].Y;
 
                 if (dx == 0 && dy == 0)
                 {
-                    x1 = polyline.Vertices[firstParameter.IntegralPartOfParameter].X;
-                    y1 = polyline.Vertices[firstParameter.IntegralPartOfParameter].Y;
+                    x1 = polyline.Vertices[firstParameter.Segment].X;
+                    y1 = polyline.Vertices[firstParameter.Segment].Y;
                 }
                 else
                 {
@@ -366,27 +367,27 @@ namespace Ixtador.Framework.Util
             float x2;
             float y2;
 
-            if (secondParameter.FractionalPartOfParameter == 0)
+            if (secondParameter.T == 0)
             {
-                x2 = polyline.Vertices[secondParameter.IntegralPartOfParameter].X;
-                y2 = polyline.Vertices[secondParameter.IntegralPartOfParameter].Y;
+                x2 = polyline.Vertices[secondParameter.Segment].X;
+                y2 = polyline.Vertices[secondParameter.Segment].Y;
 
             }
-            else if (secondParameter.FractionalPartOfParameter == -1)
+            else if (secondParameter.T == -1)
             {
-                x2 = polyline.Vertices[(secondParameter.IntegralPartOfParameter + 1) % polyline.Vertices.Count].X;
-                y2 = polyline.Vertices[(secondParameter.IntegralPartOfParameter + 1) % polyline.Vertices.Count].Y;
+                x2 = polyline.Vertices[(secondParameter.Segment + 1) % polyline.Vertices.Count].X;
+                y2 = polyline.Vertices[(secondParameter.Segment + 1) % polyline.Vertices.Count].Y;
 
             }
             else
             {
-                float dx = polyline.Vertices[(firstParameter.IntegralPartOfParameter + 1) % polyline.Vertices.Count].X - polyline.Vertices[firstParameter.IntegralPartOfParameter].X;
-                float dy = polyline.Vertices[(firstParameter.IntegralPartOfParameter + 1) % polyline.Vertices.Count].Y - polyline.Vertices[firstParameter.IntegralPartOfParameter].Y;
+                float dx = polyline.Vertices[(firstParameter.Segment + 1) % polyline.Vertices.Count].X - polyline.Vertices[firstParameter.Segment].X;
+                float dy = polyline.Vertices[(firstParameter.Segment + 1) % polyline.Vertices.Count].Y - polyline.Vertices[firstParameter.Segment].Y;
 
                 if (dx == 0 && dy == 0)
                 {
-                    x2 = polyline.Vertices[secondParameter.IntegralPartOfParameter].X;
-                    y2 = polyline.Vertices[secondParameter.IntegralPartOfParameter].Y;
+                    x2 = polyline.Vertices[secondParameter.Segment].X;
+                    y2 = polyline.Vertices[secondParameter.Segment].Y;
                 }
                 else
                 {
@@ -420,7 +421,7 @@ namespace Ixtador.Framework.Util
 
             // The slice is always built from the lower parameter to the higher one. The order the
             // caller gave is restored at the end.
-            if (PolylineParameter.CompareParameters(ref parameter1, parameter2) < 0)
+            if (parameter1.CompareTo(parameter2) < 0)
             {
                 firstParameter = parameter1;
                 secondParameter = parameter2;
@@ -433,14 +434,14 @@ namespace Ixtador.Framework.Util
 
             // A fraction of 0 adds no start point. The start vertex itself is only added if it is
             // the far end of an earlier segment in the loop.
-            if (firstParameter.FractionalPartOfParameter != 0)
+            if (firstParameter.T != 0)
             {
                 newPolyline.Vertices.Add(PointOnPolyline(polyline, firstParameter));
             }
 
             // Vertices are read at i + 1 without wrapping, so a slice cannot cross the closing
             // segment of a closed polyline.
-            for (int i = firstParameter.IntegralPartOfParameter; i < secondParameter.IntegralPartOfParameter; i++)
+            for (int i = firstParameter.Segment; i < secondParameter.Segment; i++)
             {
                 float dx = (polyline.Vertices[i + 1].X - polyline.Vertices[i].X);
                 float dy = polyline.Vertices[i + 1].Y - polyline.Vertices[i].Y;
@@ -452,13 +453,13 @@ namespace Ixtador.Framework.Util
                 }
             }
 
-            if (secondParameter.FractionalPartOfParameter != 0)
+            if (secondParameter.T != 0)
             {
                 newPolyline.Vertices.Add(PointOnPolyline(polyline, secondParameter));
             }
 
             // If parameter1 comes after parameter2, the result runs from parameter1 to parameter2.
-            if (PolylineParameter.CompareParameters(ref parameter1, parameter2) > 0)
+            if (parameter1.CompareTo(parameter2) > 0)
             {
                 newPolyline.Vertices.Reverse();
             }
@@ -511,7 +512,7 @@ namespace Ixtador.Framework.Util
             float result = 0;
 
             // The copy keeps the translation below from moving the caller's vertices.
-            var copy = polyline.Vertices.DeepClone();
+            var copy = PointUtil.CreateClone(polyline.Vertices);
 
             // Polylines with three or fewer vertices always give an area of 0.
             if (copy.Count > 3)
@@ -523,7 +524,7 @@ namespace Ixtador.Framework.Util
 
                 for (int i = 0; i < copy.Count; i++)
                 {
-                    PointTranscriber.DisplacePointAlongTranslationDirection(copy[i], x0, y0);
+                    copy[i].Move(x0, y0);
                 }
 
                 for (int i = 1; i <= copy.Count; i++)
@@ -546,15 +547,15 @@ namespace Ixtador.Framework.Util
             var vertices = polyline.Vertices;
 
             // At least two vertices are required, and segment 0 is the starting candidate.
-            float smallestSegment = VectorMaths.GetDistanceFromPointToSegment(pointToFindProjection, vertices[0], vertices[1]);
+            float smallestSegment = PointUtil.ShortestDistance(pointToFindProjection, vertices[0], vertices[1]);
             indexOfSmallestSegment = 0;
 
             // A closed polyline gets one extra iteration to test the segment from the last vertex
             // back to vertex 0.
-            int segmentEnd = polyline.IsClose ? vertices.Count + 1 : vertices.Count;
+            int segmentEnd = polyline.Closed ? vertices.Count + 1 : vertices.Count;
             for (int i = 2; i < segmentEnd; i++)
             {
-                float distance = VectorMaths.GetDistanceFromPointToSegment(pointToFindProjection, vertices[(i - 1) % vertices.Count], vertices[i % vertices.Count]);
+                float distance = PointUtil.ShortestDistance(pointToFindProjection, vertices[(i - 1) % vertices.Count], vertices[i % vertices.Count]);
                 // The strict comparison keeps the lowest index when distances tie.
                 if (distance < smallestSegment)
                 {

@@ -14,11 +14,11 @@ namespace Ixtador.Framework.Util
 
         /// <summary>
         /// Translation constructor. Scale fields stay 0 and ReferencePoint keeps its default, so
-        /// read them only when DetailType is TransformMatrix.
+        /// read them only when DetailType is ScaleDetail.
         /// </summary>
         public ShapeArrangeDetails(IxtadorShape shape, float dx, float dy)
         {
-            this.DetailType = ShapeDetailType.Translation;
+            this.DetailType = ShapeDetailType.MoveDetail;
             this.Shape = shape;
             this.Dx = dx;
             this.Dy = dy;
@@ -26,7 +26,7 @@ namespace Ixtador.Framework.Util
 
         public ShapeArrangeDetails(IxtadorShape shape, float scaleX, float scaleY, IxtadorPoint referencePoint)
         {
-            this.DetailType = ShapeDetailType.TransformMatrix;
+            this.DetailType = ShapeDetailType.ScaleDetail;
             this.Shape = shape;
             this.ScaleX = scaleX;
             this.ScaleY = scaleY;

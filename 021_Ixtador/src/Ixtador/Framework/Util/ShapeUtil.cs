@@ -1466,6 +1466,88 @@ namespace Ixtador.Framework.Util
         }
 
         /// <summary>
+        /// Gets the direction angle, in radians, of the edge from the first point to the second:
+        /// turning a polyline by its negative lays that edge along the X axis.
+        /// </summary>
+        public static float CalculatePolylinePlaneZ(IxtadorPoint point1, IxtadorPoint point2)
+        {
+            return PointUtil.DirectionAngleTo(point1.X, point1.Y, point2);
+        }
+
+        /// <summary>
+        /// Turns the polyline's vertices by the angle, in radians, counterclockwise about the
+        /// center.
+        /// </summary>
+        public static void PolylineTrans(IxtadorPolyline polyline, float angle, IxtadorPoint center)
+        {
+            float centerX = center.X;
+            float centerY = center.Y;
+            float cos = (float)Math.Cos(angle);
+            float sin = (float)Math.Sin(angle);
+            foreach (IxtadorPoint vertex in polyline.Vertices)
+            {
+                float x = vertex.X - centerX;
+                float y = vertex.Y - centerY;
+                vertex.X = centerX + (x * cos) - (y * sin);
+                vertex.Y = centerY + (x * sin) + (y * cos);
+            }
+        }
+
+        /// <summary>
+        /// Sets minimum to the smallest X and Y of the polyline's vertices; false when it has none.
+        /// </summary>
+        public static bool GetPolylineMinVertex(IxtadorPolyline polyline, IxtadorPoint minimum)
+        {
+            if (polyline.Vertices.Count == 0)
+            {
+                return false;
+            }
+            minimum.X = float.MaxValue;
+            minimum.Y = float.MaxValue;
+            foreach (IxtadorPoint vertex in polyline.Vertices)
+            {
+                minimum.X = Math.Min(minimum.X, vertex.X);
+                minimum.Y = Math.Min(minimum.Y, vertex.Y);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Sets maximum to the largest X and Y of the polyline's vertices; false when it has none.
+        /// </summary>
+        public static bool GetPolylineMaxVertex(IxtadorPolyline polyline, IxtadorPoint maximum)
+        {
+            if (polyline.Vertices.Count == 0)
+            {
+                return false;
+            }
+            maximum.X = float.MinValue;
+            maximum.Y = float.MinValue;
+            foreach (IxtadorPoint vertex in polyline.Vertices)
+            {
+                maximum.X = Math.Max(maximum.X, vertex.X);
+                maximum.Y = Math.Max(maximum.Y, vertex.Y);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Sets difference to the height of the polyline's vertices, largest Y less smallest Y;
+        /// true when they differ.
+        /// </summary>
+        public static bool GetMaximumSubtractMinimumYCoordinate(IxtadorPolyline polyline, ref float difference)
+        {
+            IxtadorPoint minimum = new IxtadorPoint();
+            IxtadorPoint maximum = new IxtadorPoint();
+            if (!GetPolylineMinVertex(polyline, minimum) || !GetPolylineMaxVertex(polyline, maximum))
+            {
+                return false;
+            }
+            difference = maximum.Y - minimum.Y;
+            return difference != 0f;
+        }
+
+        /// <summary>
         /// Determines if the X- and Y- Ranges of @a shapeToFind crosses or is inside of @a refRectangle
         /// </summary>
         /// <param name="shapeToFind">shape to find inside or crosses of @a refRectangle</param>
