@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Ixtador.Conversion.Files.Misc;
+using Ixtador.Conversion.Files.Readers.PS;
 using Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts.TtfTables;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Factory;
@@ -300,7 +301,7 @@ namespace App.Fonts
                     bPath.ControlPoints.Insert(2, p2);
                 }
 
-                ShapeExplodeResult res = ShapeExploder.ExplodeShapes(s, ExplodeOption.Polylines, true, 0.05f);
+                ShapeExplodeResult res = ShapeExploder.ExplodeShapes(s, ExplodeOption.DotsAndPolylines, true, 0.05f);
 
                 foreach (IxtadorShape explodedSp in res.ResultShapes)
                 {

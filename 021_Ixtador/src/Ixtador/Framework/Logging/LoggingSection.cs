@@ -1,6 +1,7 @@
 namespace Ixtador.Framework.Logging
 {
     using System;
+    using Ixtador.Framework.Util;
     using System.Collections;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -283,7 +284,7 @@ namespace Ixtador.Framework.Logging
                     }
                     else
                     {
-                        throw Error(reader, "Expected <filter> element instead of <{0}>");
+                        throw Error(reader, "Expected <filter> element instead of <{0}>", reader.Name);
                     }
                 }
                 else if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("filters"))
@@ -347,7 +348,7 @@ namespace Ixtador.Framework.Logging
                     }
                     else
                     {
-                        throw Error(reader, "Expected <listener> element instead of <{0}>");
+                        throw Error(reader, "Expected <listener> element instead of <{0}>", reader.Name);
                     }
                 }
                 else if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("listeners"))

@@ -16,6 +16,8 @@ namespace Ixtador.Framework.Shapes
 		UpperRight,
 		BaselineLeft,
 		BaselineMiddle,
-		BaselineRight
+		BaselineRight,
+		Automatic,
+		BottomLeft = LowerLeft
 	}
 }

@@ -12,6 +12,7 @@ using Ixtador.Framework.Util;
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Conversion.Files.Algorithms;
 using Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts;
+using App.Fonts;
 using System.Globalization;
 
 namespace Ixtador.Conversion.Files.Readers.PS.Pdf
@@ -25,7 +26,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
         GraphicState currentGraphicState;
          Stack<PdfOperator> operatorStack;
         PdfDictionary resources;
-        TtfImporter ttfImporter;
+        TextOutlineLoader ttfImporter;
         IPdfDataExposer pdfDataGrabber;
         LoadedFont currentFontProperties;
         List<LoadedFont> loadedFontsList;
@@ -63,7 +64,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             this.unprocessedTextList = unprocessedTextList; 
             textPropertiesList = new List<TextProperties>();
             ttfFntProp = new FontPropertyType();
-            ttfImporter = new TtfImporter();
+            ttfImporter = new TextOutlineLoader();
         }
 
         public IList<IxtadorShape> ShapeList
@@ -104,9 +105,9 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             this.contentStream = streamReader;
 
             IxtadorPath currentPath =
-                           (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.PATH);
+                           (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
             IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.
-                            CreateShape(IxtadorShapeType.POLYLINE);
+                            CreateShape(IxtadorShapeType.Polyline);
             Stack<string> residualOparandsFromLastLine = new Stack<string>();
             try
             {
@@ -171,7 +172,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                                     // on the path.
                                     if (currentGraphicState.LineWidth == 0.0)
                                     {
-                                        pLine.ShapeFlag = IxtadorShapeFlags.TransparentShapeMask | IxtadorShapeFlags.Tooner;
+                                        pLine.ShapeFlag = IxtadorShapeFlags.Hidden | IxtadorShapeFlags.Hidden;
                                     }
                                     currentPath.SubpathList.Add(new PolylineSubpath(pLine));
                                     currentPath.StartPointOfPath = pLine.Vertices[0].Clone();
@@ -202,7 +203,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                                 {
                                     if (enableClip)
                                     {
-                                        currentPath.ShapeFlag = IxtadorShapeFlags.TransparentShapeMask | IxtadorShapeFlags.Tooner;
+                                        currentPath.ShapeFlag = IxtadorShapeFlags.Hidden | IxtadorShapeFlags.Hidden;
                                     }
                                 }
                                 this.CreateNewPath(ref polyline, false, ref currentPath);
@@ -1060,7 +1061,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 
         IxtadorBezierPath CreateBezier(PdfOperator pdfOperator, ref float currentX, ref float currentY)
         {
-            IxtadorBezierPath bezierPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BEZIERPATH);
+            IxtadorBezierPath bezierPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
             float Tx = 0, Ty = 0;
             IxtadorPoint p = new IxtadorPoint(currentX, currentY);
             bezierPath.ControlPoints.Add(p);
@@ -1118,7 +1119,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
         IxtadorPolyline CreateRectangle(PdfOperator pdfOperator)
         {
             IxtadorPolyline pLine = (IxtadorPolyline)ShapeFactory.
-                            CreateShape(IxtadorShapeType.POLYLINE);
+                            CreateShape(IxtadorShapeType.Polyline);
 
             // The offset is added to the corner only. Width and height are relative and stay
             // unshifted.
@@ -1133,7 +1134,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             pLine.Vertices.Add(new IxtadorPoint(x, y + height));
             pLine.Closed = true;
             pLine.Manipulator = ShapeFactory.GetManipulator
-                ((IxtadorManipulatorType.BuildingModelPolyline));
+                ((IxtadorManipulatorType.Polyline));
 
             return pLine;
         }
@@ -1264,7 +1265,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                                     ttfImporter.SetFont(ttfFntProp.FaceName, ttfFntProp.Style);
                                     // FontSize is replaced by the importer's scale for the face.
                                     // The raw size stays in fontOriginalSize for advances.
-                                    float scale = (float)(TtfImporter.GetScaleValue(ttfFntProp.FaceName, textState.FontSize));
+                                    float scale = (float)(TextOutlineLoader.MeasureDescent(ttfFntProp.FaceName, textState.FontSize));
                                     textState.FontSize = scale;
                                 }
                             }
@@ -1347,7 +1348,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                 charSetting.FontFaceName = ttfFntProp.FaceName;
                 charSettingList.Add(charSetting);
             }
-            IxtadorText attribText = (IxtadorText)ShapeFactory.CreateShape(IxtadorShapeType.TEXT);
+            IxtadorText attribText = (IxtadorText)ShapeFactory.CreateShape(IxtadorShapeType.Text);
             
             UnprocessedText unprocessedText = new UnprocessedText(attribText, charSettingList);
             // The placeholder is added to shapeList now, so it lands in the same layer as the
@@ -1404,7 +1405,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             if (pdfFontFileType == PdfFontFileType.STANDARD)
             {
                 ttfImporter.SetFont(ttfFntProp.FaceName, ttfFntProp.Style);
-                float scale = (float)(TtfImporter.GetScaleValue(ttfFntProp.FaceName, textState.FontSize));
+                float scale = (float)(TextOutlineLoader.MeasureDescent(ttfFntProp.FaceName, textState.FontSize));
                 textState.FontSize = scale;
             }
 
@@ -1438,7 +1439,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             if (currentFontProperties.CurrentFontFile2 != null)
             {
                 pdfFontFileType = PdfFontFileType.FONTRFILE2;
-                FontFileHandler.Initilize(currentFontProperties.CurrentFontFile2);
+                GlyphOutlines.Initialize(currentFontProperties.CurrentFontFile2);
             }
             else
             {
@@ -1516,8 +1517,8 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             List<string> strList = charAndPosition.CharList;
             List<double> positionList = charAndPosition.PositionList;
             bool[] isIntegerList = charAndPosition.IsInteger.ToArray();
-            IxtadorGroup groupTextChar = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.GROUP);
-            IxtadorImage ixtadorImage = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.IMAGE);
+            IxtadorGroup groupTextChar = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
+            IxtadorImage ixtadorImage = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.Image);
             // This is the text-space part of the rendering matrix: horizontal scale times size on
             // x, size on y, and rise as the y shift. With scale 1, size 12 and rise 0 it is [12 0
             // 0 12 0 0]. It is then multiplied by the text matrix and the graphic matrix, in that
@@ -1555,7 +1556,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                     // below.
                     float unitScale = 1.0f / 30000.0f;
                     IList<IxtadorShape> charShape = new List<IxtadorShape>();
-                    ixtadorImage = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.IMAGE);
+                    ixtadorImage = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.Image);
                     // Type3 glyphs are bitmaps, not outlines. The image is placed at the running
                     // x, and the x advances by the font's shift plus the returned displacement
                     // rather than through the text matrix.
@@ -1575,14 +1576,14 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                     }
                     else if (pdfFontFileType == PdfFontFileType.STANDARD)
                     {
-                        charShape = ttfImporter.GetOutlines(ch, bBox);
+                        charShape = ttfImporter.GetGlyphShapes(ch, bBox);
                         width = (bBox[2] - bBox[0]);
                     }
                     else if (pdfFontFileType == PdfFontFileType.FONTRFILE2)
                     {
                         if (isIntegerList[j] && !currentFontProperties.IsIdentityCMap)
                         {
-                            charShape = FontFileHandler.GetCharacterOutlines(Convert.ToInt32(strList[j], CultureInfo.InvariantCulture), out width);
+                            charShape = GlyphOutlines.GetShapes(Convert.ToInt32(strList[j], CultureInfo.InvariantCulture), ref width);
                             // An integer token is one glyph code for the whole token. Setting i
                             // past the end stops the per-character loop after one glyph.
                             i = charList.Length;
@@ -1591,17 +1592,17 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                         {
                             // With an identity CMap the integer is a glyph index rather than a
                             // character code, so a different lookup is used.
-                            charShape = FontFileHandler.GetCharacterOutlinesFromIndex(Convert.ToInt32(strList[j], CultureInfo.InvariantCulture.NumberFormat), out width, out bBox);
+                            charShape = GlyphOutlines.GetShapes(Convert.ToInt32(strList[j], CultureInfo.InvariantCulture.NumberFormat), ref width, ref bBox);
                             i = charList.Length;
 
                         }
                         else
                         {
-                            charShape = FontFileHandler.GetCharacterOutlines((ch), out width, out bBox);
+                            charShape = GlyphOutlines.GetShapes((ch), ref width, ref bBox);
                         }
                         // Outlines and width are both scaled by 1/unitsPerEm. With 2048 units per
                         // em, a 1024-unit advance becomes 0.5.
-                        unitScale = 1.0f / FontFileHandler.GetUnitsPerEm();
+                        unitScale = 1.0f / GlyphOutlines.GetGlyphCount();
                         for (int k = 0; k < charShape.Count; k++)
                         {
                             charShape[k] = charShape[k].Transform(unitScale, 0, 0, unitScale, 0, 0);
@@ -1678,7 +1679,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 
                 // A new empty group is returned after the shapes were added, so callers passing
                 // true never receive the shapes already stored.
-                groupTextChar = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.GROUP);
+                groupTextChar = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
             }
             
             return groupTextChar;
@@ -1697,7 +1698,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                     currentPath.StartPointOfPath = polyline.Vertices[0].Clone();
                 }
                 polyline = (IxtadorPolyline)ShapeFactory.
-                            CreateShape(IxtadorShapeType.POLYLINE);
+                            CreateShape(IxtadorShapeType.Polyline);
             }
         } //END CreatePolylineSubpath
         
@@ -1711,13 +1712,13 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             if ((currentPath != null) && (currentPath.SubpathList.Count > 0))
             {
                 // Paths flagged as transparent or toner are never added to the output.
-                if (((currentPath.ShapeFlag & IxtadorShapeFlags.TransparentShapeMask) == 0) && ((currentPath.ShapeFlag & IxtadorShapeFlags.Tooner) == 0))
+                if (((currentPath.ShapeFlag & IxtadorShapeFlags.Hidden) == 0) && ((currentPath.ShapeFlag & IxtadorShapeFlags.Hidden) == 0))
                 {
                     // The path is cloned because the working path object is replaced right after
                     // this.
                     shapeList.Add(currentPath.Clone());
                 }
-                currentPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.PATH);
+                currentPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
             }
 
         }//END CreateNewPath
