@@ -37,6 +37,10 @@ namespace WelveVex.ScanDevice.ScanInterface
         NotAvailableForConnection,
         ConnectedWithError,
         NotConnectedInError,
+        /// <summary>
+        /// The device is attached to (watched, not controlled by) this application.
+        /// </summary>
+        Attached,
     }
 
     /// <summary>

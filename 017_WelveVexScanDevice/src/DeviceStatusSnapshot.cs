@@ -123,11 +123,11 @@ namespace WelveVex.ScanDevice
 		{
 			get
 			{
-				if ((statusCategory & DeviceStatusCategories.XY2Status) > DeviceStatusCategories.None)
+				if ((statusCategory & DeviceStatusCategories.XY2GalvoStatus) > DeviceStatusCategories.None)
 				{
 					return galvoStatusXY2;
 				}
-				throw new DeviceStatusCategoryNotEnabledException(statusCategory, DeviceStatusCategories.XY2Status);
+				throw new DeviceStatusCategoryNotEnabledException(statusCategory, DeviceStatusCategories.XY2GalvoStatus);
 			}
 		}
 
@@ -136,11 +136,11 @@ namespace WelveVex.ScanDevice
 		{
 			get
 			{
-				if ((statusCategory & DeviceStatusCategories.GSBStatus) > DeviceStatusCategories.None)
+				if ((statusCategory & DeviceStatusCategories.GSBGalvoStatus) > DeviceStatusCategories.None)
 				{
 					return galvoStatusGSB;
 				}
-				throw new DeviceStatusCategoryNotEnabledException(statusCategory, DeviceStatusCategories.GSBStatus);
+				throw new DeviceStatusCategoryNotEnabledException(statusCategory, DeviceStatusCategories.GSBGalvoStatus);
 			}
 		}
 
@@ -288,21 +288,21 @@ namespace WelveVex.ScanDevice
 					this.laserPositionStatus.Copy(laserPositionStatus);
 				}
 			}
-			if ((enabledStatusCategories & DeviceStatusCategories.XY2Status) > DeviceStatusCategories.None)
+			if ((enabledStatusCategories & DeviceStatusCategories.XY2GalvoStatus) > DeviceStatusCategories.None)
 			{
 				uint xY2GalvoStatus = scanDevice.XY2GalvoStatus;
 				if (xY2GalvoStatus != galvoStatusXY2)
 				{
-					result |= DeviceStatusCategories.XY2Status;
+					result |= DeviceStatusCategories.XY2GalvoStatus;
 					galvoStatusXY2 = xY2GalvoStatus;
 				}
 			}
-			if ((enabledStatusCategories & DeviceStatusCategories.GSBStatus) > DeviceStatusCategories.None)
+			if ((enabledStatusCategories & DeviceStatusCategories.GSBGalvoStatus) > DeviceStatusCategories.None)
 			{
 				uint gSBGalvoStatus = scanDevice.GSBGalvoStatus;
 				if (gSBGalvoStatus != galvoStatusGSB)
 				{
-					result |= DeviceStatusCategories.GSBStatus;
+					result |= DeviceStatusCategories.GSBGalvoStatus;
 					galvoStatusGSB = gSBGalvoStatus;
 				}
 			}

@@ -225,7 +225,7 @@ namespace WelveVex.ScanDevice
             // null.
             this.Text = string.Empty;
             this.height = 1;
-            ShapeName = "Micro QR Barcode";
+            ((IScanShape)this).ShapeName = "Micro QR Barcode";
         }
 
         #endregion

@@ -224,14 +224,14 @@ namespace WelveVex.ScanDevice
             this.location = new Point3D();
             this.hatchPattern = new DotBarcodeHatchPattern();
             // Level 0 is set explicitly, although it may also be the enum's zero value.
-            errorCorrectionLevel = Pdf417ErrorCorrectionLevel.ErrorsCorrectionLevel0;
+            errorCorrectionLevel = Pdf417ErrorCorrectionLevel.Level0;
             this.Text = string.Empty;
             this.height = 1;
             this.Width = 1;
             // Default grid is 6 rows by 8 columns, with Width and Height both 1.
             this.NumberOfRows = 6;
             this.NumberOfColumns = 8;
-            ShapeName = "Pdf Barcode";
+            ((IScanShape)this).ShapeName = "Pdf Barcode";
             // The only boolean that starts true; the other flags start false.
             this.autoExpand = true;
         }

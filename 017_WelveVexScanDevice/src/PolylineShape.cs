@@ -229,7 +229,7 @@ namespace WelveVex.ScanDevice
         public PolylineShape()
         {
             this.verticeList = new List<Point3D>();
-            ShapeName = "Polyline";
+            ((IScanShape)this).ShapeName = "Polyline";
         }
 
         /// <summary>

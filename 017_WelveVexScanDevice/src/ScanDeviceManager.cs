@@ -363,15 +363,15 @@ namespace WelveVex.ScanDevice
             // A null status counts as success, as does any status not listed here.
             if (status != null)
             {
-                if (status.ConnectionStatus == ConnectCallStatus.AlreadyConnected)
+                if (status.ConnectionStatus == ConnectCallStatus.DeviceAlreadyInUse)
                 {
                     throw new DeviceAlreadyInUseException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_FailToConnect, deviceUniqueName), deviceUniqueName);
                 }
-                else if (status.ConnectionStatus == ConnectCallStatus.ErrorMessage)
+                else if (status.ConnectionStatus == ConnectCallStatus.DeviceCommunicationFailure)
                 {
                     throw new DeviceCommunicationFailureException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_FailToConnectDetailed, deviceUniqueName, status.Message), deviceUniqueName, status.Message);
                 }
-                else if (status.ConnectionStatus == ConnectCallStatus.FatalError)
+                else if (status.ConnectionStatus == ConnectCallStatus.DeviceConnectionFailure)
                 {
                     throw new DeviceFailureException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_FailToConnectDetailed, deviceUniqueName, status.Message), deviceUniqueName, status.Message);
                 }
@@ -405,15 +405,15 @@ namespace WelveVex.ScanDevice
 
             if (status != null)
             {
-                if (status.ConnectionStatus == ConnectCallStatus.AlreadyConnected)
+                if (status.ConnectionStatus == ConnectCallStatus.DeviceAlreadyInUse)
                 {
                     throw new DeviceAlreadyInUseException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_FailToConnect, deviceUniqueName), deviceUniqueName);
                 }
-                else if (status.ConnectionStatus == ConnectCallStatus.ErrorMessage)
+                else if (status.ConnectionStatus == ConnectCallStatus.DeviceCommunicationFailure)
                 {
                     throw new DeviceCommunicationFailureException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_FailToConnectDetailed, deviceUniqueName, status.Message), deviceUniqueName, status.Message);
                 }
-                else if (status.ConnectionStatus == ConnectCallStatus.FatalError)
+                else if (status.ConnectionStatus == ConnectCallStatus.DeviceConnectionFailure)
                 {
                     throw new DeviceFailureException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_FailToConnectDetailed, deviceUniqueName, status.Message), deviceUniqueName, status.Message);
                 }
@@ -605,7 +605,7 @@ namespace WelveVex.ScanDevice
 
             // Creating a document needs an idle device. An existing document for the same device
             // is disposed and replaced, so each device holds at most one tracked document.
-            if (device.ScanningStatus != DeviceScanningStatus.Ready)
+            if (device.ScanningStatus != DeviceScanningStatus.NotScanning)
             {
                 throw new DeviceAlreadyInUseException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_DeviceAlreadyInUse, deviceUniqueName));
             }
@@ -636,7 +636,7 @@ namespace WelveVex.ScanDevice
                 throw new DeviceNotFoundException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_DeviceNotFound, deviceUniqueName));
             }
 
-            if (device.ScanningStatus != DeviceScanningStatus.Ready)
+            if (device.ScanningStatus != DeviceScanningStatus.NotScanning)
             {
                 throw new DeviceAlreadyInUseException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_DeviceAlreadyInUse, deviceUniqueName));
             }
@@ -874,7 +874,7 @@ namespace WelveVex.ScanDevice
             }
 
             CorrectionFileUploadStatus status = device.UploadCorrectionFile(correctionTableFileData, correctionTableFileName, makeActive, correctionTableNumber);
-            if (status.Status == CorrectionFileUploadCallStatus.Failed)
+            if (status.Status == CorrectionFileUploadCallStatus.Failure)
             {
                 throw new CorrectionFileUploadFailedException(status.Message);
             }
@@ -1069,7 +1069,7 @@ namespace WelveVex.ScanDevice
                 throw new ConfigurationLoadingException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_LoadConfigurationDataFail, ex.InnerException));
             }
 
-            if (status != null && (status.ConnectionStatus != ConnectCallStatus.NoError))
+            if (status != null && (status.ConnectionStatus != ConnectCallStatus.Success))
             {
                 throw new ConfigurationLoadingException(string.Format(CultureInfo.CurrentCulture, LocalizingResources.ErrorMsg_ScanDeviceManager_LoadConfigurationDataFail, status.Message));
             }
@@ -1455,7 +1455,7 @@ namespace WelveVex.ScanDevice
                 // at least one changed.
                 DeviceStatusCategories changedCategories = statusSnapshot.UpdateStatus(device, this.enabledStatusCategories);
 
-                if (changedCategories != DeviceStatusCategories.NoStatus)
+                if (changedCategories != DeviceStatusCategories.None)
                 {
                     this.OnDeviceStatusChanged(deviceUniqueName, changedCategories);
                 }
@@ -1836,7 +1836,7 @@ namespace WelveVex.ScanDevice
                                 binaryReader.BaseStream.Seek(relativeScanInformationDataStartIndex, SeekOrigin.Current);
                                 int absoluteScanInformationDataStartIndex = (int)binaryReader.BaseStream.Position;
                                 byte[] scanInformationData = binaryReader.ReadBytes(dataLength);
-                                ScanningInformationDeserializingStatus status = ScanningInformationDeserializingStatus.NormalizingDataNotFound;
+                                ScanningInformationDeserializingStatus status = ScanningInformationDeserializingStatus.FileTypeMismatch;
                                 ScanDocumnetDeserializeDataHolder holder = ScanDocument.DeserializeScanShapesAndScanInformation(scanInformationData);
                                 if (holder != null)
                                 {
@@ -1853,11 +1853,11 @@ namespace WelveVex.ScanDevice
                                 // Any status other than the two handled here falls through and
                                 // null is returned, which sends the caller on to the raw job data
                                 // path.
-                                if (status == ScanningInformationDeserializingStatus.NormalizingDataFound)
+                                if (status == ScanningInformationDeserializingStatus.Success)
                                 {
                                     return holder;
                                 }
-                                else if (status == ScanningInformationDeserializingStatus.StreamSavedUsingNewerVersionNotCompatible)
+                                else if (status == ScanningInformationDeserializingStatus.NewerVersion)
                                 {
                                     throw new StoredDocumentDataIncompatibleException(LocalizingResources.ErrorMsg_ScanDeviceManager_FileSavedUsingNewerVersion);
                                 }
@@ -1882,7 +1882,7 @@ namespace WelveVex.ScanDevice
         {
             ScanDocument scanDocument = null;
             ScanningInformation scanningInformation = new ScanningInformation();
-            ScanningInformationDeserializingStatus status = ScanningInformationDeserializingStatus.NormalizingDataNotFound;
+            ScanningInformationDeserializingStatus status = ScanningInformationDeserializingStatus.FileTypeMismatch;
             int scanDocumentDataStartindex = -1;
             // The formats are tried in order: device-independent scanning data first, then the
             // stream container read by TryDeserializeAsScanMasterFile, then raw job data checked
@@ -1896,11 +1896,11 @@ namespace WelveVex.ScanDevice
                 status = holder.Status;
             }
 
-            if (status == ScanningInformationDeserializingStatus.NormalizingDataFound)
+            if (status == ScanningInformationDeserializingStatus.Success)
             {
                 scanDocument = new ScanDocument(markingDevice, scanningInformation);
             }
-            else if (status == ScanningInformationDeserializingStatus.StreamSavedUsingNewerVersionNotCompatible)
+            else if (status == ScanningInformationDeserializingStatus.NewerVersion)
             {
                 throw new StoredDocumentDataIncompatibleException(LocalizingResources.ErrorMsg_ScanDeviceManager_ScanningDataSavedUsingNewerVersion);
             }
@@ -1911,7 +1911,7 @@ namespace WelveVex.ScanDevice
                 // The start index is reset so that a failed container attempt leaves no offset
                 // from the first attempt behind.
                 scanDocumentDataStartindex = -1;
-                if (holder != null && holder.Status == ScanningInformationDeserializingStatus.NormalizingDataFound)
+                if (holder != null && holder.Status == ScanningInformationDeserializingStatus.Success)
                 {
                     scanningInformation = holder.ScanInformationData;
                     scanDocumentDataStartindex = holder.ScanDocumentDataStartIndex;

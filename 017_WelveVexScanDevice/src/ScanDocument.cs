@@ -869,9 +869,9 @@ public class ScanDocument : IDisposable, _ScanDocument
         {
             switch (startScanningStatus.StartScanningCallStatus)
             {
-                case ScanInterface.StartScanningCallStatus.CommunicationFailure: //Represents a failure notified through a status of StartScanning call. i.e a communication error has occurred when processing the markJob command.
+                case ScanInterface.StartScanningCallStatus.DeviceCommunicationFailure: //Represents a failure notified through a status of StartScanning call. i.e a communication error has occurred when processing the markJob command.
                     throw new DeviceCommunicationFailureException(string.Format(System.Globalization.CultureInfo.CurrentCulture, StringResources.ErrorMsg_ScanDocument_MarkingFailedReason, this.scanningDevice.FriendlyName, startScanningStatus.Message), this.scanningDevice.FriendlyName, startScanningStatus.Message);
-                case ScanInterface.StartScanningCallStatus.Failure: //Represents a failure notified through a status of StartScanning call. i.e A general operation error has occurred when processing the markJob command
+                case ScanInterface.StartScanningCallStatus.DeviceFailure: //Represents a failure notified through a status of StartScanning call. i.e A general operation error has occurred when processing the markJob command
                     throw new DeviceFailureException(string.Format(System.Globalization.CultureInfo.CurrentCulture, StringResources.ErrorMsg_ScanDocument_MarkingFailedReason, this.scanningDevice.FriendlyName, startScanningStatus.Message), this.scanningDevice.FriendlyName, startScanningStatus.Message); 
             }
         }
@@ -952,11 +952,11 @@ public class ScanDocument : IDisposable, _ScanDocument
         {
             switch (startScanningStatus.StartScanningCallStatus)
             {
-                case ScanInterface.StartScanningCallStatus.CommunicationFailure: //Represents a failure notified through a status of StartScanning call. i.e a communication error has occurred when processing the markJob command.
+                case ScanInterface.StartScanningCallStatus.DeviceCommunicationFailure: //Represents a failure notified through a status of StartScanning call. i.e a communication error has occurred when processing the markJob command.
                     this.abortScriptEventProcessingThread = true;
                     this.scriptEventSemaphore.Release();
                     throw new DeviceCommunicationFailureException(string.Format(System.Globalization.CultureInfo.CurrentCulture, StringResources.ErrorMsg_ScanDocument_MarkingFailedReason, this.scanningDevice.FriendlyName, startScanningStatus.Message), this.scanningDevice.FriendlyName, startScanningStatus.Message);
-                case ScanInterface.StartScanningCallStatus.Failure: //Represents a failure notified through a status of StartScanning call. i.e A general operation error has occurred when processing the markJob command
+                case ScanInterface.StartScanningCallStatus.DeviceFailure: //Represents a failure notified through a status of StartScanning call. i.e A general operation error has occurred when processing the markJob command
                     this.abortScriptEventProcessingThread = true;
                     this.scriptEventSemaphore.Release();
                     throw new DeviceFailureException(string.Format(System.Globalization.CultureInfo.CurrentCulture, StringResources.ErrorMsg_ScanDocument_MarkingFailedReason, this.scanningDevice.FriendlyName, startScanningStatus.Message), this.scanningDevice.FriendlyName, startScanningStatus.Message);      
@@ -1329,10 +1329,10 @@ public class ScanDocument : IDisposable, _ScanDocument
     [SmapiCppIncluded]
     public void StoreScanDocument(StoredScanDocumentEntry scanDocumentEntry)
       {
-        // Offline documents may target only DeviceMemoryRam. This check runs before any file is
+        // Offline documents may target only TempOnDevice. This check runs before any file is
         // created.
         if (this.isOffline 
-            && scanDocumentEntry.StorageLocation != StorageLocation.DeviceMemoryRam)
+            && scanDocumentEntry.StorageLocation != StorageLocation.TempOnDevice)
           {
             throw new ArgumentException(StringResources.ErrorMsg_OfflineScanDocumentStoreInCard, "scanDocumentEntry");
           }

@@ -20,7 +20,7 @@ namespace WelveVex.ScanDevice
             this.ScanDocumentDataStartIndex = -1;
             this.ScanInformationData = null;
             this.ScanInformationDataBytes = null;
-            this.Status = ScanningInformationDeserializingStatus.WrongVersion;
+            this.Status = ScanningInformationDeserializingStatus.FileTypeMismatch;
         }
     }
 
