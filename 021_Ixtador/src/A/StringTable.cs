@@ -16,5 +16,18 @@ namespace A
             }
             throw new NotSupportedException();
         }
+
+        /// <summary>
+        /// The same read for a string that the code names by its holder and field rather than by
+        /// offset.
+        /// </summary>
+        internal static string Get(string name)
+        {
+            if (ID.data == null)
+            {
+                throw new ArgumentNullException("data");
+            }
+            throw new NotSupportedException();
+        }
     }
 }

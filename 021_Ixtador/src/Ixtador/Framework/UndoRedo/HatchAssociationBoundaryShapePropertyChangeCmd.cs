@@ -25,7 +25,7 @@ namespace Ixtador.Framework.UndoRedo
             this.hatch = hatch;
             // Captures the hatch's position now; undo and redo after deserialization rely on the
             // hatch still being at this layer and shape index.
-            CompositeIndex ci = document[hatch];
+            CompositeIndex ci = document.FindShapeIndex(hatch);
             shapeIndex = ci.ShapeIndex;
             layerIndex = ci.LayerIndex;
             undoRedoTargetId = undoRedoTargetDocumentId;
@@ -63,14 +63,14 @@ namespace Ixtador.Framework.UndoRedo
             if (referenceMappingInvalid)
             {
                 IxtadorLayer layer = ((ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).Layers[layerIndex];
-                hatch = (IxtadorHatch)layer.Shapes[shapeIndex];
+                hatch = (IxtadorHatch)layer.ShapeList[shapeIndex];
                 // The flag stays true, so the hatch is looked up by index on every call once
                 // deserialized.
                 referenceMappingInvalid = true;                
             }
             // Undo and Redo do the same thing: the hatch recomputes from its boundary shapes in
             // whatever state they are now.
-            hatch.AssociatedBoundaryShapeModified();
+            hatch.InvalidateLoadedData();
         }
 
         /// <summary>
@@ -81,10 +81,10 @@ namespace Ixtador.Framework.UndoRedo
             if (referenceMappingInvalid)
             {
                 IxtadorLayer layer = ((ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).Layers[layerIndex];
-                hatch = (IxtadorHatch)layer.Shapes[shapeIndex];
+                hatch = (IxtadorHatch)layer.ShapeList[shapeIndex];
                 referenceMappingInvalid = true;
             }
-            hatch.AssociatedBoundaryShapeModified();
+            hatch.InvalidateLoadedData();
         }
    
         /// <summary>

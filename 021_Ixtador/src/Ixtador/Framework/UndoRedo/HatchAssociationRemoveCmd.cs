@@ -79,7 +79,7 @@ namespace Ixtador.Framework.UndoRedo
             afterBoundaryList = new List<IxtadorShape>();
             for (var i = 0; i < afterBoundaryListCount; i += 1)
             {
-                var shape = IxtadorShapeFactory.CreateEmptyShape((IxtadorShapeType)binaryReader.ReadInt32());
+                var shape = Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)binaryReader.ReadInt32());
                 shape.Deserialize(binaryReader, FileHeader.Version);
                 afterBoundaryList.Add(shape);
             }
@@ -93,7 +93,7 @@ namespace Ixtador.Framework.UndoRedo
         /// <param name="document"></param>
         private void InitLocatedShapeCompositeIndex(ShapeDocument document)
         {
-            CompositeIndex index = document.GetContainingLayerIndex(this.hatch);
+            CompositeIndex index = document.FindShapeIndex(this.hatch);
             this.shapeIndex = index.ShapeIndex;
             this.layerIndex = index.LayerIndex;
         }
@@ -107,7 +107,7 @@ namespace Ixtador.Framework.UndoRedo
             this.boundaryShapeIndices = new List<CompositeIndex>();
             foreach (var item in beforeBoundaryList)
             {
-                var index = document.GetContainingLayerIndex(item);
+                var index = document.FindShapeIndex(item);
                 this.boundaryShapeIndices.Add(index);
             }
         }
@@ -134,17 +134,17 @@ namespace Ixtador.Framework.UndoRedo
                 while (boundaryShapeIndicesEnumerator.MoveNext())
                 {
                     CompositeIndex boundaryShapeIndex = boundaryShapeIndicesEnumerator.Current;
-                    this.beforeBoundaryList.Add(document.LayerCollection[boundaryShapeIndex.LayerIndex].ShapeCollection[boundaryShapeIndex.ShapeIndex]);
+                    this.beforeBoundaryList.Add(document.Layers[boundaryShapeIndex.LayerIndex].ShapeList[boundaryShapeIndex.ShapeIndex]);
                 }
 
-                this.hatch = (IxtadorHatch)document.LayerCollection[this.layerIndex].ShapeCollection[this.shapeIndex];
+                this.hatch = (IxtadorHatch)document.Layers[this.layerIndex].ShapeList[this.shapeIndex];
 
                 referenceMappingInvalid = false;
             }
 
-            hatch.RemoveBoundaries();
-            hatch.AddBoundaries(beforeBoundaryList);
-            hatch.RenewHatchObjectWithoutInvalidate(true);
+            hatch.ClearBoundaryShapes();
+            hatch.AddBoundaryShapes(beforeBoundaryList);
+            hatch.Associativity = true;
         }
 
         /// <summary>
@@ -160,17 +160,17 @@ namespace Ixtador.Framework.UndoRedo
                 while (boundaryShapeIndicesEnumerator.MoveNext())
                 {
                     CompositeIndex boundaryShapeIndex = boundaryShapeIndicesEnumerator.Current;
-                    this.beforeBoundaryList.Add(document.LayerCollection[boundaryShapeIndex.LayerIndex].ShapeCollection[boundaryShapeIndex.ShapeIndex]);
+                    this.beforeBoundaryList.Add(document.Layers[boundaryShapeIndex.LayerIndex].ShapeList[boundaryShapeIndex.ShapeIndex]);
                 }
 
-                this.hatch = (IxtadorHatch)document.LayerCollection[this.layerIndex].ShapeCollection[this.shapeIndex];
+                this.hatch = (IxtadorHatch)document.Layers[this.layerIndex].ShapeList[this.shapeIndex];
 
                 referenceMappingInvalid = false;
             }
 
-            hatch.RemoveBoundaries();
-            hatch.AddBoundaries(this.afterBoundaryList);
-            hatch.RenewHatchObjectWithoutInvalidate(true);
+            hatch.ClearBoundaryShapes();
+            hatch.AddBoundaryShapes(this.afterBoundaryList);
+            hatch.Associativity = true;
 
         }
 
@@ -187,7 +187,7 @@ namespace Ixtador.Framework.UndoRedo
 
             var writer = new MemoryStream();
             var binaryWriter = new BinaryWriter(writer);
-            binaryWriter.Write(this.afterBoundaryList.CountAsInt());
+            binaryWriter.Write(this.afterBoundaryList.Count);
             foreach (var item in this.afterBoundaryList)
             {
                 binaryWriter.Write((int)item.ShapeType);

@@ -63,7 +63,7 @@ namespace Ixtador.Framework.UndoRedo
             this.shapeIndex = shapeIndex;
             this.changedShape = changedHatch;
             this.shapeBeforeState = snapshotOfShapeBeforeChange;
-            this.shapeAfterState = (IxtadorHatch)changedHatch.RecursiveClone();
+            this.shapeAfterState = (IxtadorHatch)changedHatch.Clone();
         }
 
         /// <summary>
@@ -80,9 +80,9 @@ namespace Ixtador.Framework.UndoRedo
             simpleShapeData = (byte[])info.GetValue(Ud8fd383e7b1d47e09b3864d5ff0ececd.U19e0a1217c344b09a292f71fb62e9900, simpleShapeData.GetType());
             BinaryReader reader = new BinaryReader(new MemoryStream(simpleShapeData));
             IxtadorShapeType type = (IxtadorShapeType)reader.ReadInt32();
-            this.shapeBeforeState = (IxtadorHatch)IxtadorShapeFactory.CreateEmptyShape(type);
+            this.shapeBeforeState = (IxtadorHatch)Ixtador.Framework.Factory.ShapeFactory.CreateShape(type);
             this.shapeBeforeState.Deserialize(reader, FileHeader.Version);
-            this.shapeAfterState = (IxtadorHatch)IxtadorShapeFactory.CreateEmptyShape(type);
+            this.shapeAfterState = (IxtadorHatch)Ixtador.Framework.Factory.ShapeFactory.CreateShape(type);
             this.shapeAfterState.Deserialize(reader, FileHeader.Version);
             this.referenceMappingInvalid = true;
             return;
@@ -94,18 +94,18 @@ namespace Ixtador.Framework.UndoRedo
         /// </summary>
         private static void ChangeShapeAddContourShape(IxtadorHatch stateShape, IxtadorHatch changedShape, bool isAssociated, ReadOnlyCollection<IxtadorShape> contourShapeCollection)
         {
-            changedShape.RenewHatchObjectWithoutInvalidate(isAssociated);
-            if (!changedShape.IsAssociated)
+            changedShape.Associativity = isAssociated;
+            if (!changedShape.Associativity)
             {
-                changedShape.RemoveBoundaries();
-                changedShape.AddBoundaries(stateShape.ContourShapeCollection.ToList());
+                changedShape.ClearBoundaryShapes();
+                changedShape.AddBoundaryShapes(stateShape.BoundaryShapeList.ToList());
             }
             else
             {
-                changedShape.RemoveBoundaries();
-                changedShape.AddBoundaries(contourShapeCollection);
+                changedShape.ClearBoundaryShapes();
+                changedShape.AddBoundaryShapes(contourShapeCollection);
             }
-            changedShape.Invalidate();
+            changedShape.InvalidateLoadedData();
         }
 
         /// <summary>
@@ -117,8 +117,8 @@ namespace Ixtador.Framework.UndoRedo
             {
                 this.referenceMappingInvalid = false;
                 var doc = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
-                var layer = doc.LayerCollection[this.layerIndex];
-                this.changedShape = (IxtadorHatch)layer.ShapeCollection[this.shapeIndex];
+                var layer = doc.Layers[this.layerIndex];
+                this.changedShape = (IxtadorHatch)layer.ShapeList[this.shapeIndex];
                 this.referenceMappingInvalid = false;
             }
 
@@ -127,10 +127,10 @@ namespace Ixtador.Framework.UndoRedo
                 undoExecuted = true;
 
                 //before is assoc
-                var beforeContourShapeIsAssoc = changedShape.IsAssociated;
-                var changedShapeContourShapeCollection = changedShape.ContourShapeCollection;
+                var beforeContourShapeIsAssoc = changedShape.Associativity;
+                var changedShapeContourShapeCollection = changedShape.BoundaryShapeList;
 
-                changedShape.Assign(this.shapeBeforeState);
+                changedShape.Copy(this.shapeBeforeState);
 
                 ChangeShapeAddContourShape(shapeBeforeState, changedShape, beforeContourShapeIsAssoc, changedShapeContourShapeCollection);
             }
@@ -145,8 +145,8 @@ namespace Ixtador.Framework.UndoRedo
             {
                 this.referenceMappingInvalid = false;
                 var doc = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
-                var layer = doc.LayerCollection[this.layerIndex];
-                this.changedShape = (IxtadorHatch)layer.ShapeCollection[this.shapeIndex];
+                var layer = doc.Layers[this.layerIndex];
+                this.changedShape = (IxtadorHatch)layer.ShapeList[this.shapeIndex];
                 this.referenceMappingInvalid = false;
             }
 
@@ -155,10 +155,10 @@ namespace Ixtador.Framework.UndoRedo
                 undoExecuted = false;
 
                 //before is assoc 
-                var beforeContourShapeIsAssoc = changedShape.IsAssociated;
-                var changedShapeContourShapeCollection = changedShape.ContourShapeCollection;
+                var beforeContourShapeIsAssoc = changedShape.Associativity;
+                var changedShapeContourShapeCollection = changedShape.BoundaryShapeList;
 
-                changedShape.Assign(this.shapeAfterState);
+                changedShape.Copy(this.shapeAfterState);
 
                 ChangeShapeAddContourShape(shapeAfterState, changedShape, beforeContourShapeIsAssoc, changedShapeContourShapeCollection);
             }

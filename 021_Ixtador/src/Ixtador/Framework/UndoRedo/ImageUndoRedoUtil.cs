@@ -20,15 +20,15 @@ namespace Ixtador.Framework.UndoRedo
             destinationImage.Thickness = sourceUndoRedoImage.Thickness;
             if (sourceUndoRedoImage.ShapeExtender != null)
             {
-                destinationImage.ShapeExtender = sourceUndoRedoImage.ShapeExtender.Clone();
+                destinationImage.Extender = sourceUndoRedoImage.ShapeExtender.Clone();
             }
             else
             {
-                destinationImage.ShapeExtender = null;
+                destinationImage.Extender = null;
             }
-            destinationImage.ShapeManipulator = sourceUndoRedoImage.ShapeManipulator;
+            destinationImage.Manipulator = sourceUndoRedoImage.ShapeManipulator;
             destinationImage.GetShapeScope = sourceUndoRedoImage.GetShapeScope;
-            destinationImage.ReferencePosition = sourceUndoRedoImage.ReferencePosition;
+            destinationImage.SetReferencePointStyle(sourceUndoRedoImage.ReferencePosition, false);
         }
 
         /// <summary>
@@ -41,15 +41,15 @@ namespace Ixtador.Framework.UndoRedo
             destinationUndoRedoImage.ShapeFlag = sourceImage.ShapeFlag;
             destinationUndoRedoImage.Color = sourceImage.Color;
             destinationUndoRedoImage.Thickness = sourceImage.Thickness;
-            if (sourceImage.ShapeExtender != null)
+            if (sourceImage.Extender != null)
             {
-                destinationUndoRedoImage.ShapeExtender = sourceImage.ShapeExtender.Clone();
+                destinationUndoRedoImage.ShapeExtender = sourceImage.Extender.Clone();
             }
             else
             {
                 destinationUndoRedoImage.ShapeExtender = null;
             }
-            destinationUndoRedoImage.ShapeManipulator = sourceImage.ShapeManipulator;
+            destinationUndoRedoImage.ShapeManipulator = sourceImage.Manipulator;
             destinationUndoRedoImage.GetShapeScope = sourceImage.GetShapeScope;
             destinationUndoRedoImage.ReferencePosition = sourceImage.ReferencePosition;
         }
@@ -103,7 +103,7 @@ namespace Ixtador.Framework.UndoRedo
 
             undoRedoImage.Thickness = reader.ReadSingle();
             IxtadorManipulatorType shapeManipulatorType = (IxtadorManipulatorType)reader.ReadInt32();
-            undoRedoImage.ShapeManipulator = ShapeManipulatorFactory.CreateShapeManipulatorByType(shapeManipulatorType);
+            undoRedoImage.ShapeManipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(shapeManipulatorType);
             if (reader.ReadBoolean())
             {
                 if (undoRedoImage.ShapeExtender == null)

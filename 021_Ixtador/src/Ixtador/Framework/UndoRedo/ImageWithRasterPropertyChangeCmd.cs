@@ -80,7 +80,7 @@ namespace Ixtador.Framework.UndoRedo
             IxtadorShapeType imageType = (IxtadorShapeType)(reader.Deserialize());
             // The shape type written first decides which concrete shape is created, so the read
             // order must mirror GetObjectData exactly: type, image, before state, after state.
-            image = (IxtadorImage)(Ixtador.Framework.Shapes.Shape.CreateShapeByType(imageType));
+            image = (IxtadorImage)(Ixtador.Framework.Factory.ShapeFactory.CreateShape(imageType));
             image.Deserialize(reader, FileHeader.Version); 
 
             //read the image before state
@@ -126,7 +126,7 @@ namespace Ixtador.Framework.UndoRedo
 
                 ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
                 IxtadorLayer layer = doc.Layers[layerIndex];
-                image = (IxtadorImage)(LayerHelper.GetShapeWithIndxBeyondShapes(layer, shapeIndex));
+                image = (IxtadorImage)(layer.ShapeList[shapeIndex]);
                 referenceMappingInvalid = false;
             }
 
@@ -146,7 +146,7 @@ namespace Ixtador.Framework.UndoRedo
                 referenceMappingInvalid = false;
                 ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
                 IxtadorLayer layer = doc.Layers[layerIndex];
-                image = (IxtadorImage)(LayerHelper.GetShapeWithIndxBeyondShapes(layer, shapeIndex));
+                image = (IxtadorImage)(layer.ShapeList[shapeIndex]);
                 referenceMappingInvalid = false;
             }
 

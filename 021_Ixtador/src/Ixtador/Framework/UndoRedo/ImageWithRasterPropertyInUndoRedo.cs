@@ -61,7 +61,7 @@ namespace Ixtador.Framework.UndoRedo
         unsafe private void CopyPropertyFromIxtadorImage(IxtadorImage sourceImage)
         {
             //get the bitmap from the source image
-            Bitmap bmp = sourceImage.GetBitmap();
+            Bitmap bmp = Ixtador.Framework.Util.ImageUtil.GetBitmap(sourceImage);
             // With no bitmap, dataBytes stays null, and Serialize then records that no pixel data
             // exists.
             if(bmp != null)
@@ -145,7 +145,7 @@ namespace Ixtador.Framework.UndoRedo
                 for (int i = 0; i < entryCount; i++)
                 {
                     ind = i*4;
-                    palette.Entries[i] = Color.FromArgb(strideDataBytes[ind],
+                    palette.Entries[i] = System.Drawing.Color.FromArgb(strideDataBytes[ind],
                         strideDataBytes[ind + 1], strideDataBytes[ind + 2], strideDataBytes[ind + 3]);
                 }
                 // Bitmap.Palette returns a copy, so the edited palette takes effect only when it
@@ -155,7 +155,7 @@ namespace Ixtador.Framework.UndoRedo
             
             // A second Bitmap copies the pixels out of the bitmap built on the unmanaged buffer,
             // so the image handed to destinationImage owns its own pixel data.
-            destinationImage.SetBitmap(new Bitmap(bitmap));
+            destinationImage.ImageMagickImageData = Ixtador.Framework.Util.ImageUtil.GetMagickImage(new Bitmap(bitmap));
         }
 
         /// <summary>

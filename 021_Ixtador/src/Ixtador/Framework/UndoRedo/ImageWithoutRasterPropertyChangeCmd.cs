@@ -76,7 +76,7 @@ namespace Ixtador.Framework.UndoRedo
             simpleShapeData = (byte[])info.GetValue(Ud8fd383e7b1d47e09b3864d5ff0ececd.U19e0a1217c344b09a292f71fb62e9900, simpleShapeData.GetType());
             BinaryReader reader = new BinaryReader(new MemoryStream(simpleShapeData));
             IxtadorShapeType type = (IxtadorShapeType)reader.ReadInt32();
-            image = (IxtadorImage)IxtadorShapeFactory.CreateEmptyShape(type);
+            image = (IxtadorImage)Ixtador.Framework.Factory.ShapeFactory.CreateShape(type);
             image.Deserialize(reader, FileHeader.Version);
             this.shapeBeforeState = new ImageWithoutRasterPropertyInUndoRedo();
             this.shapeBeforeState.CopyFromIxtadorImage(image);
@@ -106,8 +106,8 @@ namespace Ixtador.Framework.UndoRedo
             {
                 this.referenceMappingInvalid = false;
                 ShapeDocument doc = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
-                IxtadorLayer layer = doc.LayerCollection[this.layerIndex];
-                this.image = (IxtadorImage)layer.ShapeCollection[this.shapeIndex];
+                IxtadorLayer layer = doc.Layers[this.layerIndex];
+                this.image = (IxtadorImage)layer.ShapeList[this.shapeIndex];
                 this.referenceMappingInvalid = false;
             }
             this.shapeBeforeState.CopyToIxtadorImage(image);
@@ -122,8 +122,8 @@ namespace Ixtador.Framework.UndoRedo
             {
                 this.referenceMappingInvalid = false;
                 ShapeDocument doc = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
-                IxtadorLayer layer = doc.LayerCollection[this.layerIndex];
-                this.image = (IxtadorImage)layer.ShapeCollection[this.shapeIndex];
+                IxtadorLayer layer = doc.Layers[this.layerIndex];
+                this.image = (IxtadorImage)layer.ShapeList[this.shapeIndex];
                 this.referenceMappingInvalid = false;
             }
             this.shapeAfterState.CopyToIxtadorImage(image);

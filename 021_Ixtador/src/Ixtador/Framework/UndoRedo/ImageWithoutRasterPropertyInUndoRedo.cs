@@ -123,8 +123,8 @@ namespace Ixtador.Framework.UndoRedo
             this.location.Assign(sourceImage.Location);
             this.height = sourceImage.Height;
             this.width = sourceImage.Width;
-            this.x = sourceImage.X;
-            this.y = sourceImage.Y;
+            this.x = sourceImage.ImageAngle;
+            this.y = sourceImage.ItalicAngle;
         }
 
         /// <summary>
@@ -136,8 +136,8 @@ namespace Ixtador.Framework.UndoRedo
             CopyIxtadorShapePropertiesOnlyToIxtadorShape(destinationImage);
             destinationImage.Location.Assign(this.location);
             destinationImage.Width = this.width;
-            destinationImage.X = x;
-            destinationImage.Y = y;
+            destinationImage.ImageAngle = x;
+            destinationImage.ItalicAngle = y;
             destinationImage.Height = height;
         }
 
