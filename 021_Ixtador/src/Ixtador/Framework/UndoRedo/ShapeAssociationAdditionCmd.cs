@@ -17,11 +17,11 @@ namespace Ixtador.Framework.UndoRedo
         public ShapeAssociationAdditionCmd(int undoRedoDocumentTargetId, IShapeAssociationHandler associationHandler)
         {
             this.associationHandler = associationHandler;
-            this.handlerType = associationHandler.GetAssociationHandlerType();
+            this.handlerType = associationHandler.HandlerType;
             // Both indexes come from the dependent shape index combined with the associated or
             // dependent part.
-            this.associationShapeIndex = associationHandler.GetShapeDocument().GetShapeCompositeIndexByShapeId(associationHandler.GetDependentShapeIndex(), associationHandler.GetAssociatedShapePart());
-            this.dependentShapeIndex = associationHandler.GetShapeDocument().GetShapeCompositeIndexByShapeId(associationHandler.GetDependentShapeIndex(), associationHandler.GetDependentShapePart());
+            this.associationShapeIndex = associationHandler.Document.FindShapeIndex(associationHandler.AssociatedShape);
+            this.dependentShapeIndex = associationHandler.Document.FindShapeIndex(associationHandler.DependentShape);
             this.undoRedoDocumentTargetId = undoRedoDocumentTargetId;
 
             using (MemoryStream ms = new MemoryStream())
@@ -30,7 +30,7 @@ namespace Ixtador.Framework.UndoRedo
                 {
                     // The handler is saved as it is now so that Redo can rebuild it from the bytes
                     // after loading.
-                    associationHandler.Serialize(associationHandler.GetDependentShapeIndex(), bw, Framework.Shapes.Version.ShapeSerializationVersion);
+                    associationHandler.Serialize(associationHandler.Document, bw, FileHeader.Version);
                     bw.Flush();
                     serializedHandlerData = ms.ToArray();
                 }
@@ -76,11 +76,11 @@ namespace Ixtador.Framework.UndoRedo
             {
                 ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoDocumentTargetId);
 
-                IxtadorShape shape1 = document.Get(associationShapeIndex );
-                IxtadorShape shape2 = document.Get(dependentShapeIndex);
-                this.associationHandler = HandlerFactory.CreateHandler(handlerType, document);
+                IxtadorShape shape1 = document.FindShape(associationShapeIndex);
+                IxtadorShape shape2 = document.FindShape(dependentShapeIndex);
+                this.associationHandler = Ixtador.Framework.Factory.ShapeFactory.GetAssociationHandler(handlerType, document);
                 // The associated shape is passed first and the dependent shape second.
-                this.associationHandler.SetShapes(shape1, shape2);
+                this.associationHandler.Initialize(shape1, shape2);
 
                 this.referenceMappingInvalid = false;
             }
@@ -89,9 +89,8 @@ namespace Ixtador.Framework.UndoRedo
             {
                 undoExecuted = true;
 
-                // The returned command list is not used; only the side effect of the call is
-                // relied on.
-                IList<ICommand> commands = this.associationHandler.GetShapeDocument().GetCommandsBasedOnAssociationHandlerAddition(this.associationHandler.GetDependentShapeIndex(), this.associationHandler.GetAssociatedShapePart(), this.undoRedoDocumentTargetId);
+                // The link is dropped from the document's associations.
+                this.associationHandler.Document.ShapeAssociations.Unregister(this.associationHandler);
             }
         }
         /// <summary>
@@ -106,11 +105,11 @@ namespace Ixtador.Framework.UndoRedo
             {
                 ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoDocumentTargetId);
 
-                this.associationHandler = HandlerFactory.CreateHandler(handlerType, document);
+                this.associationHandler = Ixtador.Framework.Factory.ShapeFactory.GetAssociationHandler(handlerType, document);
 
                 using (BinaryReader br = new BinaryReader(new MemoryStream(this.serializedHandlerData)))
                 {
-                    associationHandler.DeSerialize(document, br, Framework.Shapes.Version.ShapeSerializationVersion);
+                    associationHandler.Deserialize(document, br, FileHeader.Version);
                     br.Close();
                 }
                 
@@ -122,9 +121,9 @@ namespace Ixtador.Framework.UndoRedo
             {
                 undoExecuted = false;
 
-                // Redo of an addition uses the deletion call, mirroring
-                // ShapeAssociationDeletionCmd.Undo.
-                associationHandler.GetShapeDocument().GetCommandsBasedOnAssociationHandlerDeletion(this.dependentShapeIndex, associationHandler);
+                // Redo of an addition registers the handler again under the shape it follows,
+                // mirroring ShapeAssociationDeletionCmd.Undo.
+                associationHandler.Document.ShapeAssociations.Register(associationHandler.DependentShape, associationHandler);
             }
         }
         #endregion

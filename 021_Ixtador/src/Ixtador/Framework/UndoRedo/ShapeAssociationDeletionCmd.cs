@@ -17,20 +17,20 @@ namespace Ixtador.Framework.UndoRedo
         public ShapeAssociationDeletionCmd(int undoRedoTargetDocumentId, IShapeAssociationHandler associationHandler)
         {
             this.associationHandler = associationHandler;
-            this.handlerType = associationHandler.GetAssociationHandlerType();
+            this.handlerType = associationHandler.HandlerType;
 
             this.undoRedoDocumentTargetId = undoRedoTargetDocumentId;
             // The indexes are taken while the link still exists, since both use the handler's
             // dependent shape index.
-            this.dependentShapeIndex = associationHandler.GetShapeDocument().GetShapeCompositeIndexByShapeId(associationHandler.GetDependentShapeIndex(), associationHandler.GetDependentShapePart());
-            this.associatedShapeIndex = associationHandler.GetShapeDocument().GetShapeCompositeIndexByShapeId(associationHandler.GetDependentShapeIndex(), associationHandler.GetAssociatedShapePart());
+            this.dependentShapeIndex = associationHandler.Document.FindShapeIndex(associationHandler.DependentShape);
+            this.associatedShapeIndex = associationHandler.Document.FindShapeIndex(associationHandler.AssociatedShape);
             using (MemoryStream ms = new MemoryStream())
             {
                 using (BinaryWriter bw = new BinaryWriter(ms))
                 {
                     // The handler is saved before the link is removed, so Undo can rebuild it from
                     // these bytes.
-                    associationHandler.Serialize(associationHandler.GetDependentShapeIndex(), bw, Framework.Shapes.Version.ShapeSerializationVersion);
+                    associationHandler.Serialize(associationHandler.Document, bw, FileHeader.Version);
                     bw.Flush();
                     serializedHandlerData = ms.ToArray();
                 }
@@ -82,11 +82,11 @@ namespace Ixtador.Framework.UndoRedo
             {
                 ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoDocumentTargetId);
 
-                this.associationHandler = HandlerFactory.CreateHandler(handlerType, document);
+                this.associationHandler = Ixtador.Framework.Factory.ShapeFactory.GetAssociationHandler(handlerType, document);
 
                 using (BinaryReader br = new BinaryReader(new MemoryStream(this.serializedHandlerData)))
                 {
-                    associationHandler.DeSerialize(document, br, Framework.Shapes.Version.ShapeSerializationVersion);
+                    associationHandler.Deserialize(document, br, FileHeader.Version);
                     br.Close();
                 }
                 
@@ -99,9 +99,9 @@ namespace Ixtador.Framework.UndoRedo
             {
                 undoExecuted = true;
 
-                // Undo of a deletion uses the deletion call, mirroring
-                // ShapeAssociationAdditionCmd.Redo.
-                associationHandler.GetShapeDocument().GetCommandsBasedOnAssociationHandlerDeletion(this.dependentShapeIndex, associationHandler);
+                // Undo of a deletion registers the handler again under the shape it follows,
+                // mirroring ShapeAssociationAdditionCmd.Redo.
+                associationHandler.Document.ShapeAssociations.Register(associationHandler.DependentShape, associationHandler);
             }
         }
         /// <summary>
@@ -115,13 +115,13 @@ namespace Ixtador.Framework.UndoRedo
             if (this.referenceMappingInvalid)
             {
                 ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoDocumentTargetId);
-                IxtadorShape shape1 = document.Get(associatedShapeIndex);
-                IxtadorShape shape2 = document.Get(dependentShapeIndex);
-                this.associationHandler = HandlerFactory.CreateHandler(handlerType, document);
+                IxtadorShape shape1 = document.FindShape(associatedShapeIndex);
+                IxtadorShape shape2 = document.FindShape(dependentShapeIndex);
+                this.associationHandler = Ixtador.Framework.Factory.ShapeFactory.GetAssociationHandler(handlerType, document);
                 
                 // The associated shape is passed first and the dependent shape second, the same
                 // order used by the addition step.
-                this.associationHandler.SetShapes(shape1, shape2);
+                this.associationHandler.Initialize(shape1, shape2);
 
                 this.referenceMappingInvalid = false;
             }
@@ -130,9 +130,8 @@ namespace Ixtador.Framework.UndoRedo
             {
                 undoExecuted = false;
 
-                // The returned command list is not used; only the side effect of the call is
-                // relied on.
-                IList<ICommand> commands = this.associationHandler.GetShapeDocument().GetCommandsBasedOnAssociationHandlerAddition(associationHandler.GetDependentShapeIndex(), this.associationHandler.GetAssociatedShapePart(), this.undoRedoDocumentTargetId);
+                // The link is dropped from the document's associations.
+                this.associationHandler.Document.ShapeAssociations.Unregister(this.associationHandler);
             }
         }
         #endregion

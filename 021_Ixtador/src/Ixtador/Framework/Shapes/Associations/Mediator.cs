@@ -105,6 +105,17 @@ namespace Ixtador.Framework.Shapes.Associations
 		}
 
 		/// <summary>
+		/// Drops one handler, under whichever shape it is registered.
+		/// </summary>
+		public void Unregister(IShapeAssociationHandler handler)
+		{
+			foreach (List<IShapeAssociationHandler> list in handlers.Values)
+			{
+				list.Remove(handler);
+			}
+		}
+
+		/// <summary>
 		/// Drops all handlers.
 		/// </summary>
 		public void Clear()
