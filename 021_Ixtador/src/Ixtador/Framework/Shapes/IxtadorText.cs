@@ -351,6 +351,14 @@ namespace Ixtador.Framework.Shapes
             set { this.m_MarkingOrder = value; }
         }
         /// <summary>
+        /// Gets or sets the upper left and lower right corners of the text's alignment box, in its
+        /// unrotated frame; null when the text has none.
+        /// </summary>
+        public IxtadorPoint UpLeftBoundaryPoint { get; set; }
+
+        public IxtadorPoint LowRightBoundaryPoint { get; set; }
+
+        /// <summary>
         /// Transformation Matrix used for text Affine Transform; 
         /// </summary>
         public Matrix TransformationMatrix

@@ -743,8 +743,8 @@ namespace Ixtador.Framework.Util
         /// <param name="intersectionUList"></param>
         public static void FindBezierArcIntersection(IxtadorPoint p0, IxtadorPoint p1, IxtadorPoint p2, IxtadorPoint p3, IxtadorEllipticalArc arc, IList<float> intersectionUList)
         {
-            float r0 = arc.RadiusY();
-            float r1 = arc.RadiusX() * r0;
+            float r0 = arc.MajorLength;
+            float r1 = arc.RatioMinorMajor * r0;
             // The cubic in power form is x(u) = Ax u^3 + Bx u^2 + Cx u + Dx, and the same holds
             // for y.
             float Ax = -p0.X + 3 * p1.X - 3 * p2.X + p3.X;

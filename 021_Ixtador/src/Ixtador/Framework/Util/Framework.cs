@@ -743,6 +743,14 @@ namespace Ixtador.Framework.Util
 			return (value1 - value2 - tolerance) * (value1 - value2 + tolerance) <= 0f;
 		}
 
+		/// <summary>
+		/// Sets the number of decimal digits a number format writes.
+		/// </summary>
+		public static void SetupNumberFormatInformation(System.Globalization.NumberFormatInfo numberFormat, int accuracy)
+		{
+			numberFormat.NumberDecimalDigits = accuracy;
+		}
+
 		public static bool DoubleEq(double value1, double value2, double tolerance)
 		{
 			return (value1 - value2 - tolerance) * (value1 - value2 + tolerance) <= 0.0;

@@ -116,9 +116,9 @@ namespace Ixtador.Framework.Util
                 {
                     IxtadorEllipticalArc arc = (IxtadorEllipticalArc) shape;
                     // The major axis is passed as a vector, its length times its direction.
-                    float inX = arc.MajorAxisLength * ((float) arc.MajorAxisDirection.X);
-                    float inY = arc.MajorAxisLength * ((float) arc.MajorAxisDirection.Y);
-                    NativeWrapper.SetArc(hatchingHandle, arc.CenterPoint.X, arc.CenterPoint.Y, arc.CenterPoint.Z, inX, inY, arc.RadiusRatio, arc.StartAngle, arc.EndAngle);
+                    float inX = arc.MajorLength * ((float) Math.Cos(arc.AxisAngle));
+                    float inY = arc.MajorLength * ((float) Math.Sin(arc.AxisAngle));
+                    NativeWrapper.SetArc(hatchingHandle, arc.CenterPoint.X, arc.CenterPoint.Y, arc.CenterPoint.Z, inX, inY, arc.RatioMinorMajor, arc.StartAngle, arc.StartAngle + arc.SweepAngle);
                     return;
                 }
             }

@@ -30,6 +30,15 @@ namespace Ixtador.Framework.Util
         /// no degree values assigned.
         /// </summary>
         Circle,
-        Error
+        Error,
+        TopToBottom,
+        BottomToTop,
+        LeftToRight,
+        RightToLeft,
+        TopLeftToBottomRight,
+        TopRightToBottomLeft,
+        BottomLeftToTopRight,
+        BottomRightToTopLeft,
+        Unknown
     }
 }

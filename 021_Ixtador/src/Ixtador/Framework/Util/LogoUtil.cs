@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 
@@ -143,8 +144,8 @@ namespace Ixtador.Framework.Util
 		/// <returns>IxtadorEllipticalArc.</returns>
 		private static IxtadorEllipticalArc Arc(string[] tokens, Ixtador.Framework.Shapes.IxtadorPoint currentLocation)
 		{
-			IxtadorEllipticalArc currentArc = (IxtadorEllipticalArc)IxtadorShapeFactory.Create(IxtadorShapeType.EllipticalArc);
-			currentArc.Manipulator = ManipulatorFactory.Create(IxtadorManipulatorType.IxtadorEllipticalArcManipulator);
+			IxtadorEllipticalArc currentArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+			currentArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 
 			float endX = Convert.ToSingle(tokens[1], CultureInfo.CurrentCulture);
 			float endY = Convert.ToSingle(tokens[2], CultureInfo.CurrentCulture);
@@ -157,7 +158,7 @@ namespace Ixtador.Framework.Util
 			double endAngle = (double)0.0f;
 
 			currentArc.Center = center;
-			currentArc.MajorRadius = (float)Math.Sqrt(Math.Pow(centerX, 2.0) + Math.Pow(centerY, 2.0));
+			currentArc.MajorLength = (float)Math.Sqrt(Math.Pow(centerX, 2.0) + Math.Pow(centerY, 2.0));
 
 			// The first argument is the start relative to the centre, which is the negated centre
 			// offset. The second is the end relative to the centre.
@@ -188,7 +189,7 @@ namespace Ixtador.Framework.Util
 					}
 
 					currentArc.StartAngle = (float)startAngle;
-					currentArc.Sweep = (float)(endAngle - startAngle);
+					currentArc.SweepAngle = (float)(endAngle - startAngle);
 					break;
 				case LogoArcDirection.Counterclockwise:
 					startAngle = Math.Atan2(-centerY, -centerX);
@@ -206,7 +207,7 @@ namespace Ixtador.Framework.Util
 					}
 
 					currentArc.StartAngle = (float)startAngle;
-					currentArc.Sweep = (float)(endAngle - startAngle);
+					currentArc.SweepAngle = (float)(endAngle - startAngle);
 					break;
 				case LogoArcDirection.Circle:
 					// endX == startX and endY == startY, so it's a full circle
@@ -232,15 +233,15 @@ namespace Ixtador.Framework.Util
 		/// <returns>IxtadorLine.</returns>
 		private static IxtadorLine Line(string[] tokens, Ixtador.Framework.Shapes.IxtadorPoint currentLocation)
 		{
-			IxtadorLine line = (IxtadorLine)IxtadorShapeFactory.Create(IxtadorShapeType.Line);
-			line.From.X = currentLocation.X;
-			line.From.Y = currentLocation.Y;
+			IxtadorLine line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+			line.StartPoint.X = currentLocation.X;
+			line.StartPoint.Y = currentLocation.Y;
 
 			currentLocation.X += float.Parse(tokens[1], CultureInfo.CurrentCulture);
 			currentLocation.Y += float.Parse(tokens[2], CultureInfo.CurrentCulture);
 
-			line.To.X = currentLocation.X;
-			line.To.Y = currentLocation.Y;
+			line.EndPoint.X = currentLocation.X;
+			line.EndPoint.Y = currentLocation.Y;
 
 			return line;
 		}
@@ -311,9 +312,9 @@ namespace Ixtador.Framework.Util
 									// first point, the list is treated as a closed loop and that
 									// duplicate is removed.
 									IxtadorPoint p2 = polyline.Points[polyline.Points.Count - 2];
-									if (IxtadorUtil.IsEqual(p1.X, p2.X, colinearityCriterion))
+									if (MathUtil.DoubleEq(p1.X, p2.X, colinearityCriterion))
 									{
-										if (IxtadorUtil.IsEqual(p1.Y, p2.Y, colinearityCriterion))
+										if (MathUtil.DoubleEq(p1.Y, p2.Y, colinearityCriterion))
 										{
 											bool bRemovedLine = polyline.Points.Remove(p2);
 											polyline.Closed = true;
@@ -340,17 +341,17 @@ namespace Ixtador.Framework.Util
 									// A draw extends the previous line into a polyline only when
 									// that line ends at the current location. After a move the
 									// location differs, so a separate line starts instead.
-									if (IxtadorUtil.IsEqual(line.To.X, currentLocation.X, colinearityCriterion) &&
-									    IxtadorUtil.IsEqual(line.To.Y, currentLocation.Y, colinearityCriterion))
+									if (MathUtil.DoubleEq(line.EndPoint.X, currentLocation.X, colinearityCriterion) &&
+									    MathUtil.DoubleEq(line.EndPoint.Y, currentLocation.Y, colinearityCriterion))
 									{
-										IxtadorPolyline polyline = (IxtadorPolyline)IxtadorShapeFactory.Create(IxtadorShapeType.Polyline);
+										IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 										IxtadorPoint first = new IxtadorPoint();
 										IxtadorPoint second = new IxtadorPoint();
 										IxtadorPoint third = new IxtadorPoint();
-										first.X = line.From.X;
-										first.Y = line.From.Y;
-										second.X = line.To.X;
-										second.Y = line.To.Y;
+										first.X = line.StartPoint.X;
+										first.Y = line.StartPoint.Y;
+										second.X = line.EndPoint.X;
+										second.Y = line.EndPoint.Y;
 										currentLocation.X += Convert.ToSingle(tokens[1], CultureInfo.CurrentCulture);
 										third.X = currentLocation.X;
 										currentLocation.Y += Convert.ToSingle(tokens[2], CultureInfo.CurrentCulture);
@@ -413,12 +414,12 @@ namespace Ixtador.Framework.Util
 								shapeList.Add(prevShape);
 							}
 
-							prevShape = IxtadorShapeFactory.Create(IxtadorShapeType.Dot);
+							prevShape = ShapeFactory.CreateShape(IxtadorShapeType.Dot);
 							currentLocation.X += Convert.ToSingle(tokens[1], CultureInfo.CurrentCulture);
 							currentLocation.Y += Convert.ToSingle(tokens[2], CultureInfo.CurrentCulture);
 							IxtadorDot dot = (IxtadorDot)prevShape;
-							dot.XPosition = currentLocation.X;
-							dot.YPosition = currentLocation.Y;
+							dot.X = currentLocation.X;
+							dot.Y = currentLocation.Y;
 							break;
 						}
 					}
@@ -440,9 +441,9 @@ namespace Ixtador.Framework.Util
 					IxtadorPolyline polyline = (IxtadorPolyline)prevShape;
 					IxtadorPoint p1 = polyline.Points[0];
 					IxtadorPoint p2 = polyline.Points[polyline.Points.Count - 2];
-					if (IxtadorUtil.IsEqual(p1.X, p2.X, colinearityCriterion))
+					if (MathUtil.DoubleEq(p1.X, p2.X, colinearityCriterion))
 					{
-						if (IxtadorUtil.IsEqual(p1.Y, p2.Y, colinearityCriterion))
+						if (MathUtil.DoubleEq(p1.Y, p2.Y, colinearityCriterion))
 						{
 							bool bRemovedLine = polyline.Points.Remove(p2);
 							polyline.Closed = true;
@@ -891,14 +892,14 @@ namespace Ixtador.Framework.Util
 
 			if (direction == LogoArcDirection.Clockwise || direction == LogoArcDirection.Counterclockwise)
 			{
-				currentArc = (IxtadorEllipticalArc)IxtadorShapeFactory.Create(IxtadorShapeType.EllipticalArc);
+				currentArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
 				// The centre is absolute: the current pen position plus the relative centre
 				// offset. The radius is the length of that offset, because the arc starts at the
 				// pen.
-				currentArc.Center.Manipulate(currentX + relativeCenterX, currentY + relativeCenterY);
-				currentArc.MajorRadius = (float)Math.Sqrt((relativeCenterX * relativeCenterX) + (relativeCenterY * relativeCenterY));
-				currentArc.Rotation = 0.0f;
-				currentArc.Ratio = 1.0f;
+				currentArc.Center.Set(currentX + relativeCenterX, currentY + relativeCenterY);
+				currentArc.MajorLength = (float)Math.Sqrt((relativeCenterX * relativeCenterX) + (relativeCenterY * relativeCenterY));
+				currentArc.AxisAngle = 0.0f;
+				currentArc.RatioMinorMajor = 1.0f;
 
 				if (direction == LogoArcDirection.Clockwise)
 				{
@@ -917,7 +918,7 @@ namespace Ixtador.Framework.Util
 						endAngle -= 2.0f * (float)Math.PI;
 					}
 
-					currentArc.Sweep = endAngle - currentArc.StartAngle;
+					currentArc.SweepAngle = endAngle - currentArc.StartAngle;
 				}
 				else if (direction == LogoArcDirection.Counterclockwise)
 				{
@@ -935,7 +936,7 @@ namespace Ixtador.Framework.Util
 						endAngle += 2.0f * (float)Math.PI;
 					}
 
-					currentArc.Sweep = endAngle - currentArc.StartAngle;
+					currentArc.SweepAngle = endAngle - currentArc.StartAngle;
 				}
 			}
 
@@ -961,13 +962,13 @@ namespace Ixtador.Framework.Util
 
 			if (direction == LogoArcDirection.Clockwise || direction == LogoArcDirection.Counterclockwise)
 			{
-				currentArc = (IxtadorEllipticalArc)IxtadorShapeFactory.Create(IxtadorShapeType.EllipticalArc);
+				currentArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
 				// Z is offset only for the centre. The direction, radius and angles use X and Y
 				// only.
-				currentArc.Center.Manipulate(currentX + relativeCenterX, currentY + relativeCenterY, currentZ + relativeCenterZ);
-				currentArc.MajorRadius = (float)Math.Sqrt((relativeCenterX * relativeCenterX) + (relativeCenterY * relativeCenterY));
-				currentArc.Rotation = 0.0f;
-				currentArc.Ratio = 1.0f;
+				currentArc.Center.Set(currentX + relativeCenterX, currentY + relativeCenterY, currentZ + relativeCenterZ);
+				currentArc.MajorLength = (float)Math.Sqrt((relativeCenterX * relativeCenterX) + (relativeCenterY * relativeCenterY));
+				currentArc.AxisAngle = 0.0f;
+				currentArc.RatioMinorMajor = 1.0f;
 
 				if (direction == LogoArcDirection.Clockwise)
 				{
@@ -983,7 +984,7 @@ namespace Ixtador.Framework.Util
 						endAngle -= 2.0f * (float)Math.PI;
 					}
 
-					currentArc.Sweep = endAngle - currentArc.StartAngle;
+					currentArc.SweepAngle = endAngle - currentArc.StartAngle;
 				}
 				else if (direction == LogoArcDirection.Counterclockwise)
 				{
@@ -999,7 +1000,7 @@ namespace Ixtador.Framework.Util
 						endAngle += 2.0f * (float)Math.PI;
 					}
 
-					currentArc.Sweep = endAngle - currentArc.StartAngle;
+					currentArc.SweepAngle = endAngle - currentArc.StartAngle;
 				}
 			}
 
@@ -1067,18 +1068,18 @@ namespace Ixtador.Framework.Util
 						// because j advances by 2 and each pass emits a start and an end point.
 						// For a sweep of pi: ceil(0.5 * 8) = 4, plus 1 is 5, times 2 is 10, so
 						// five segments.
-						int steps = ((int)Math.Ceiling(Math.Abs(currentArc.Sweep / (2.0 * Math.PI) * 8.0)) + 1) * 2;
+						int steps = ((int)Math.Ceiling(Math.Abs(currentArc.SweepAngle / (2.0 * Math.PI) * 8.0)) + 1) * 2;
 						for (int j = 0; j < steps; j += 2)
 						{
 							// Each segment runs from fraction j/steps to (j+2)/steps of the sweep,
 							// so the last segment ends exactly at StartAngle + Sweep.
-							float x1 = currentArc.Center.X + (currentArc.MajorRadius * (float)Math.Cos(currentArc.StartAngle + (currentArc.Sweep * j / steps)));
-							float y1 = currentArc.Center.Y + (currentArc.MajorRadius * currentArc.Ratio * (float)Math.Sin(currentArc.StartAngle + (currentArc.Sweep * j / steps)));
+							float x1 = currentArc.Center.X + (currentArc.MajorLength * (float)Math.Cos(currentArc.StartAngle + (currentArc.SweepAngle * j / steps)));
+							float y1 = currentArc.Center.Y + (currentArc.MajorLength * currentArc.RatioMinorMajor * (float)Math.Sin(currentArc.StartAngle + (currentArc.SweepAngle * j / steps)));
 							float xx1 = (x1 * sx) + (y1 * syx) + tx;
 							float yy1 = (x1 * sy) + (y1 * syy) + ty;
 							pointList.Add(new PointF(xx1, yy1));
-							float x2 = currentArc.Center.X + (currentArc.MajorRadius * (float)Math.Cos(currentArc.StartAngle + (currentArc.Sweep * (j + 2) / steps)));
-							float y2 = currentArc.Center.Y + (currentArc.MajorRadius * currentArc.Ratio * (float)Math.Sin(currentArc.StartAngle + (currentArc.Sweep * (j + 2) / steps)));
+							float x2 = currentArc.Center.X + (currentArc.MajorLength * (float)Math.Cos(currentArc.StartAngle + (currentArc.SweepAngle * (j + 2) / steps)));
+							float y2 = currentArc.Center.Y + (currentArc.MajorLength * currentArc.RatioMinorMajor * (float)Math.Sin(currentArc.StartAngle + (currentArc.SweepAngle * (j + 2) / steps)));
 							float xx2 = (x2 * sx) + (y2 * syx) + tx;
 							float yy2 = (x2 * sy) + (y2 * syy) + ty;
 							pointList.Add(new PointF(xx2, yy2));
@@ -1549,7 +1550,7 @@ namespace Ixtador.Framework.Util
 					// null, so the next draw starts a new one with its transformed start point.
 					if (polyline == null)
 					{
-						polyline = (IxtadorPolyline)IxtadorShapeFactory.Create(IxtadorShapeType.Polyline);
+						polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 						shapes.Add(polyline);
 						float x = (currentX * sx) + (currentY * syx) + tx;
 						float y = (currentX * sy) + (currentY * syy) + ty;
@@ -1578,7 +1579,7 @@ namespace Ixtador.Framework.Util
 					{
 						// Arcs are transformed as shapes, not sampled into points, unlike
 						// ConvertCbnToPoints.
-						IxtadorShape shape = currentArc.TransformData(sx, syx, sy, syy, tx, ty);
+						IxtadorShape shape = currentArc.Transform(sx, syx, sy, syy, tx, ty);
 						shapes.Add(shape);
 					}
 
@@ -1589,11 +1590,11 @@ namespace Ixtador.Framework.Util
 					polyline = null;
 					currentX += cbnData[i + 1];
 					currentY += cbnData[i + 2];
-					IxtadorDot dot = (IxtadorDot)IxtadorShapeFactory.Create(IxtadorShapeType.Dot);
+					IxtadorDot dot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
 					float x = (currentX * sx) + (currentY * syx) + tx;
 					float y = (currentX * sy) + (currentY * syy) + ty;
-					dot.XPosition = x;
-					dot.YPosition = y;
+					dot.X = x;
+					dot.Y = y;
 					shapes.Add(dot);
 				}
 			}
@@ -1664,7 +1665,7 @@ namespace Ixtador.Framework.Util
 				// A fixed culture is used so the decimal separator does not depend on the
 				// machine's culture.
 				writingFormat = NumberFormatInfo.GetInstance(new CultureInfo("en-AU"));
-				IxtadorMath.SetupNumberFormatInformation(writingFormat, accuracy);
+				MathUtil.SetupNumberFormatInformation(writingFormat, accuracy);
 			}
 
 			/// <summary>

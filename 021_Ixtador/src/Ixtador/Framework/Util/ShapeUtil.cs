@@ -26,16 +26,16 @@ namespace Ixtador.Framework.Util
         private static IxtadorPoint GetPointFromEllipticalArc(IxtadorEllipticalArc arc, float angle)
         {
             IxtadorPoint point = new IxtadorPoint();
-            float maj = arc.Majoraxis;
+            float maj = arc.MajorLength;
             // MinorAxis is used as a ratio of the major axis, not a length. Majoraxis 10 and
             // MinorAxis 0.5 give a minor semi-axis of 5.
-            float min = arc.MinorAxis * maj;
+            float min = arc.RatioMinorMajor * maj;
             // Parametric ellipse rotated by OrientationAngle: the point (maj*cos a, min*sin a) is
             // rotated, then offset by the center. Both angles are in radians.
-            point.X = (float)(arc.Center.X + maj * Math.Cos(angle) * Math.Cos(arc.OrientationAngle) -
-                min * Math.Sin(angle) * Math.Sin(arc.OrientationAngle));
-            point.Y = (float)(arc.Center.Y + maj * Math.Cos(angle) * Math.Sin(arc.OrientationAngle) +
-                min * Math.Sin(angle) * Math.Cos(arc.OrientationAngle));
+            point.X = (float)(arc.Center.X + maj * Math.Cos(angle) * Math.Cos(arc.AxisAngle) -
+                min * Math.Sin(angle) * Math.Sin(arc.AxisAngle));
+            point.Y = (float)(arc.Center.Y + maj * Math.Cos(angle) * Math.Sin(arc.AxisAngle) +
+                min * Math.Sin(angle) * Math.Cos(arc.AxisAngle));
             return point;
         }
 
@@ -213,12 +213,12 @@ namespace Ixtador.Framework.Util
 
         private static IxtadorPoint FindIntersectionOfTwoLines(IxtadorPoint point11, IxtadorPoint point12, IxtadorPoint point21, IxtadorPoint point22, bool doExtend = false)
         {
-            IxtadorPoint intersection =
-                LineUtil.Intersection(
-                    LineUtil.Line(point11, point12),
-                    point21, point22, doExtend);
+            // The first pair gives an unbounded line; the second is a segment unless doExtend.
+            IxtadorPoint intersection = new IxtadorPoint();
+            IntersectionTypes type = PointUtil.CheckLineIntersection(point11, point12, point21, point22, intersection);
+            bool onSecond = (type & (IntersectionTypes.InnerB | IntersectionTypes.OnStartB | IntersectionTypes.OnEndB)) != 0;
 
-            return intersection;
+            return (type != IntersectionTypes.None && (doExtend || onSecond)) ? intersection : null;
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace Ixtador.Framework.Util
         {
             // The X and Y values of CursorPosition are swapped when building each IxtadorPoint,
             // which is why Y appears first in every constructor below.
-            CursorPosition[] anchorPoints = textShape.AllAnchorPoints;
+            CursorPosition[] anchorPoints = textShape.GetCursorPositionData();
             List<IxtadorPoint> anchorPointsTransformed = new List<IxtadorPoint>();
 
             CursorPosition previousAnchorPoint = new CursorPosition();
@@ -243,32 +243,32 @@ namespace Ixtador.Framework.Util
                 // Each start point closes the previous line. The code adds the midpoint between
                 // that line's start and its last anchor (only the Y values are averaged), then the
                 // last anchor itself, and then the new start.
-                if (anchorPoint.IsStartPoint)
+                if (anchorPoint.StartOfNewLine)
                 {
                     if (idx != 0)
                     {
                         CursorPosition tempAnchorPoint = anchorPoints[idx - 1];
                         anchorPointsTransformed.Add(
                             new IxtadorPoint(
-                                (previousAnchorPoint.Y + tempAnchorPoint.Y) / 2.0f,
-                                previousAnchorPoint.X));
+                                (previousAnchorPoint.StartY + tempAnchorPoint.StartY) / 2.0f,
+                                previousAnchorPoint.StartX));
 
                         anchorPointsTransformed.Add(
-                            new IxtadorPoint(tempAnchorPoint.Y, tempAnchorPoint.X)); // inserting the end of the last line
+                            new IxtadorPoint(tempAnchorPoint.StartY, tempAnchorPoint.StartX)); // inserting the end of the last line
                     }
 
                     previousAnchorPoint = anchorPoint;
 
-                    anchorPointsTransformed.Add(new IxtadorPoint(anchorPoint.Y, anchorPoint.X));
+                    anchorPointsTransformed.Add(new IxtadorPoint(anchorPoint.StartY, anchorPoint.StartX));
                 }
                 else if (idx == anchorPoints.Length - 1) // last line is added
                 {
                     CursorPosition lastAnchorPoint = anchorPoints[idx];
 
                     anchorPointsTransformed.Add(
-                            new IxtadorPoint((previousAnchorPoint.Y + lastAnchorPoint.Y) / 2.0f, previousAnchorPoint.X));
+                            new IxtadorPoint((previousAnchorPoint.StartY + lastAnchorPoint.StartY) / 2.0f, previousAnchorPoint.StartX));
 
-                    anchorPointsTransformed.Add(new IxtadorPoint(lastAnchorPoint.Y, lastAnchorPoint.X));
+                    anchorPointsTransformed.Add(new IxtadorPoint(lastAnchorPoint.StartY, lastAnchorPoint.StartX));
                 }
             }
 
@@ -289,8 +289,8 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static bool GetStartEndPointsForLine(IxtadorLine line, IxtadorPoint startPoint, IxtadorPoint endPoint)
         {
-            startPoint.CopyFrom(line.Endpoint1);
-            endPoint.CopyFrom(line.Endpoint2);
+            startPoint.CopyFrom(line.StartPoint);
+            endPoint.CopyFrom(line.EndPoint);
 
             return true;
         }
@@ -307,15 +307,15 @@ namespace Ixtador.Framework.Util
 
         private static bool GetStartEndPointsForPolyline(IxtadorPolyline polyline, IxtadorPoint startPoint, IxtadorPoint endPoint)
         {
-            if (polyline.PointList.Count > 1)
+            if (polyline.Vertices.Count > 1)
             {
-                startPoint.CopyFrom(polyline.PointList[0]);
+                startPoint.CopyFrom(polyline.Vertices[0]);
 
                 // A closed polyline ends where it starts, so both points are set from the first
                 // vertex.
                 IxtadorPoint end = polyline.IsClosed
-                    ? polyline.PointList[0]
-                    : polyline.PointList[polyline.PointList.Count - 1];
+                    ? polyline.Vertices[0]
+                    : polyline.Vertices[polyline.Vertices.Count - 1];
 
                 endPoint.CopyFrom(end);
 
@@ -350,9 +350,9 @@ namespace Ixtador.Framework.Util
 
                 // A closed path returns to its StartPoint. Otherwise the path ends at the end of
                 // its last subpath.
-                IxtadorPoint end = path.IsClosed
+                IxtadorPoint end = path.Closed
                     ? path.StartPoint
-                    : subpathList[count - 1].GetEndPoint();
+                    : subpathList[count - 1].SubpathEndPoint;
 
                 endPoint.CopyFrom(end);
                 return true;
@@ -366,16 +366,16 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static IxtadorLine GetDeepClonedLine(IxtadorLine original)
         {
-            IxtadorLine clone = (IxtadorLine)original.CloneWithProperties();
-            clone.Endpoint1 = IxtadorPoint.Clone(original.Endpoint2);
-            clone.Endpoint2 = IxtadorPoint.Clone(original.Endpoint1);
+            IxtadorLine clone = (IxtadorLine)original.Clone();
+            clone.StartPoint = IxtadorPoint.Clone(original.EndPoint);
+            clone.EndPoint = IxtadorPoint.Clone(original.StartPoint);
 
             return clone;
         }
 
         private static IxtadorEllipticalArc GetDeepClonedArc(IxtadorEllipticalArc original)
         {
-            IxtadorEllipticalArc clone = (IxtadorEllipticalArc)original.CloneWithProperties();
+            IxtadorEllipticalArc clone = (IxtadorEllipticalArc)original.Clone();
             // Swaps start and end by beginning at the old end angle and sweeping back. With start
             // 0.5 and sweep 1.0 the result is start 1.5 and sweep -1.0.
             clone.StartAngle = original.StartAngle + original.SweepAngle;
@@ -385,7 +385,7 @@ namespace Ixtador.Framework.Util
 
         private static IxtadorBezierPath GetDeepClonedBezierPath(IxtadorBezierPath original)
         {
-            IxtadorBezierPath clone = (IxtadorBezierPath)original.CloneWithProperties();
+            IxtadorBezierPath clone = (IxtadorBezierPath)original.Clone();
             // The points are copied before Clear, because the reversal reads from the copy while
             // it refills the clone's own list.
             List<IxtadorPoint> points = new List<IxtadorPoint>(clone.Points);
@@ -397,12 +397,12 @@ namespace Ixtador.Framework.Util
 
             // The connection modes are reversed as well, so each one stays paired with the same
             // segment as the points.
-            IList<BezierConnectionMode> connections = new List<BezierConnectionMode>(clone.Connections);
+            IList<BezierConnectionMode> connections = new List<BezierConnectionMode>(clone.ConnectionModes);
 
-            clone.Connections.Clear();
+            clone.ConnectionModes.Clear();
             for (int index = connections.Count - 1; index >= 0; index--)
             {
-                clone.Connections.Add(connections[index]);
+                clone.ConnectionModes.Add(connections[index]);
             }
 
             return clone;
@@ -410,16 +410,16 @@ namespace Ixtador.Framework.Util
 
         private static IxtadorPolyline GetDeepClonedPolyline(IxtadorPolyline original)
         {
-            IxtadorPolyline clone = (IxtadorPolyline)original.CloneWithProperties();
+            IxtadorPolyline clone = (IxtadorPolyline)original.Clone();
             // This reverses the clone's list in place. That reverses the original too whenever
-            // CloneWithProperties shares the PointList.
-            clone.PointList.Reverse();
+            // Clone shares the Vertices.
+            clone.Vertices.Reverse();
             return clone;
         }
 
         private static IxtadorPath GetDeepClonedPath(IxtadorPath original)
         {
-            IxtadorPath clone = (IxtadorPath)original.CloneWithProperties();
+            IxtadorPath clone = (IxtadorPath)original.Clone();
             IList<Subpath> originalSubpathList = original.SubpathList;
             List<Subpath> subpathList = new List<Subpath>();
 
@@ -431,17 +431,17 @@ namespace Ixtador.Framework.Util
                 IxtadorShape shapeReversed = GetReversedShape(original, index);
                 // Subpath types other than Polyline, EllipticalArc and BezierPath are dropped from
                 // the reversed path.
-                if (originalSubpathList[index].Type == SubpathType.Polyline)
+                if (originalSubpathList[index].SubpathType == SubpathType.Polyline)
                 {
                     PolylineSubpath sub = new PolylineSubpath(GetDeepClonedPolyline((IxtadorPolyline)shapeReversed));
                     subpathList.Add(sub);
                 }
-                else if (originalSubpathList[index].Type == SubpathType.EllipticalArc)
+                else if (originalSubpathList[index].SubpathType == SubpathType.EllipticalArc)
                 {
                     EllipticalArcSubpath sub = new EllipticalArcSubpath(GetDeepClonedArc((IxtadorEllipticalArc)shapeReversed));
                     subpathList.Add(sub);
                 }
-                else if (originalSubpathList[index].Type == SubpathType.BezierPath)
+                else if (originalSubpathList[index].SubpathType == SubpathType.BezierPath)
                 {
                     BezierSubpath sub = new BezierSubpath(GetDeepClonedBezierPath((IxtadorBezierPath)shapeReversed));
                     subpathList.Add(sub);
@@ -450,9 +450,9 @@ namespace Ixtador.Framework.Util
 
             // The reversed path starts where the original ended. An empty SubpathList makes this
             // index -1.
-            clone.StartPoint = new IxtadorPoint(originalSubpathList[originalSubpathList.Count - 1].GetEndPoint());
+            clone.StartPoint = new IxtadorPoint(originalSubpathList[originalSubpathList.Count - 1].SubpathEndPoint);
             clone.SubpathList.Clear();
-            clone.SubpathList = subpathList;
+            clone.AddSubpaths(subpathList);
 
             return clone;
         }
@@ -468,10 +468,10 @@ namespace Ixtador.Framework.Util
             }
             else
             {
-                endPoint.CopyFrom(path.SubpathList[orderIdx - 1].GetEndPoint()); // last endPoint is now startPoint
+                endPoint.CopyFrom(path.SubpathList[orderIdx - 1].SubpathEndPoint); // last endPoint is now startPoint
             }
 
-            return IxtadorShape.ReverseShapeDirection(path.SubpathList[orderIdx], endPoint);
+            return path.SubpathList[orderIdx].GetShape(endPoint);
         }
 
         /// <summary>
@@ -488,7 +488,7 @@ namespace Ixtador.Framework.Util
             PagedList<IxtadorShape> result = new PagedList<IxtadorShape>();
             foreach (IxtadorShape shape in shapeList)
             {
-                result.Add(shape.CloneWithProperties());
+                result.Add(shape.Clone());
             }
 
             return result;
@@ -509,7 +509,7 @@ namespace Ixtador.Framework.Util
         /// </returns>
         public static bool BoundaryWidth(IEnumerable<IxtadorShape> shapeList, ref float width)
         {
-            // The point objects are reused by every MinimumCoordinate and MaximumCoordinate call.
+            // The point objects are reused by every BoundaryLowerLeftCorner and BoundaryUpperRightCorner call.
             // The float sentinels mark that no shape has reported yet.
             IxtadorPoint pointMin = new IxtadorPoint(float.MaxValue, float.MaxValue);
             float xMin = float.MaxValue;
@@ -520,7 +520,7 @@ namespace Ixtador.Framework.Util
             foreach (IxtadorShape shape in shapeList)
             {
                 // Determining X-Width
-                if (shape.MinimumCoordinate(pointMin))
+                if (shape.BoundaryLowerLeftCorner(pointMin))
                 {
                     if (pointMin.X < xMin)
                     {
@@ -528,7 +528,7 @@ namespace Ixtador.Framework.Util
                     }
                 }
 
-                if (shape.MaximumCoordinate(pointMax))
+                if (shape.BoundaryUpperRightCorner(pointMax))
                 {
                     if (pointMax.X > xMax)
                     {
@@ -572,7 +572,7 @@ namespace Ixtador.Framework.Util
             foreach (IxtadorShape shape in shapeList)
             {
                 // Determining Y-Height
-                if (shape.MinimumCoordinate(pointMin))
+                if (shape.BoundaryLowerLeftCorner(pointMin))
                 {
                     if (pointMin.Y < yMin)
                     {
@@ -580,7 +580,7 @@ namespace Ixtador.Framework.Util
                     }
                 }
 
-                if (shape.MaximumCoordinate(pointMax))
+                if (shape.BoundaryUpperRightCorner(pointMax))
                 {
                     if (pointMax.Y > yMax)
                     {
@@ -626,7 +626,7 @@ namespace Ixtador.Framework.Util
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (shape.MinimumCoordinate(pointMin))
+                if (shape.BoundaryLowerLeftCorner(pointMin))
                 {
                     if (pointMin.X < xMin)
                     {
@@ -639,7 +639,7 @@ namespace Ixtador.Framework.Util
                     }
                 }
 
-                if (shape.MaximumCoordinate(pointMax))
+                if (shape.BoundaryUpperRightCorner(pointMax))
                 {
                     if (pointMax.X > xMax)
                     {
@@ -690,9 +690,9 @@ namespace Ixtador.Framework.Util
             foreach (IxtadorShape shape in shapeList)
             {
                 // Skips any shape that has at least one of the given flags set.
-                if ((shape.FlagStatus & shapeFlags) == 0)
+                if ((shape.ShapeFlag & shapeFlags) == 0)
                 {
-                    if (shape.MinimumCoordinate(pointMin))
+                    if (shape.BoundaryLowerLeftCorner(pointMin))
                     {
                         if (pointMin.X < xMin)
                         {
@@ -705,7 +705,7 @@ namespace Ixtador.Framework.Util
                         }
                     }
 
-                    if (shape.MaximumCoordinate(pointMax))
+                    if (shape.BoundaryUpperRightCorner(pointMax))
                     {
                         if (pointMax.X > xMax)
                         {
@@ -756,7 +756,7 @@ namespace Ixtador.Framework.Util
             float xMax = -32000.0F;
             float yMax = -32000.0F;
 
-            IList<IxtadorLayer> layerStack = document.LayerStack;
+            IList<IxtadorLayer> layerStack = document.LayerList;
             // Every layer is included, and shapes are taken in layer order.
             for (int index = 0; index < layerStack.Count; index++)
             {
@@ -765,7 +765,7 @@ namespace Ixtador.Framework.Util
                 {
                     IxtadorShape shape = shapeList[numShapes];
 
-                    if (shape.MinimumCoordinate(pointMin))
+                    if (shape.BoundaryLowerLeftCorner(pointMin))
                     {
                         if (pointMin.X < xMin)
                         {
@@ -778,7 +778,7 @@ namespace Ixtador.Framework.Util
                         }
                     }
 
-                    if (shape.MaximumCoordinate(pointMax))
+                    if (shape.BoundaryUpperRightCorner(pointMax))
                     {
                         if (pointMax.X > xMax)
                         {
@@ -834,7 +834,7 @@ namespace Ixtador.Framework.Util
             IxtadorPoint pointMax = new IxtadorPoint(float.MinValue, float.MinValue);
             float xMax = -32000.0F;
             float yMax = -32000.0F;
-            IList<IxtadorLayer> layerStack = document.LayerStack;
+            IList<IxtadorLayer> layerStack = document.LayerList;
             for (int index = 0; index < layerStack.Count; index++)
             {
                 IList<IxtadorShape> shapeList = layerStack[index].ShapeList;
@@ -842,9 +842,9 @@ namespace Ixtador.Framework.Util
                 {
                     IxtadorShape shape = shapeList[numShapes];
                     // Skips shapes having any of the given flags, as in the list overload.
-                    if ((shape.FlagStatus & shapeFlags) == 0)
+                    if ((shape.ShapeFlag & shapeFlags) == 0)
                     {
-                        if (shape.MinimumCoordinate(pointMin))
+                        if (shape.BoundaryLowerLeftCorner(pointMin))
                         {
                             if (pointMin.X < xMin)
                             {
@@ -857,7 +857,7 @@ namespace Ixtador.Framework.Util
                             }
                         }
 
-                        if (shape.MaximumCoordinate(pointMax))
+                        if (shape.BoundaryUpperRightCorner(pointMax))
                         {
                             if (pointMax.X > xMax)
                             {
@@ -901,13 +901,13 @@ namespace Ixtador.Framework.Util
         {
             float boundary = 32000.0F;
             // xMin is passed by ref, so each shape sees the value left by the previous one. The
-            // result relies on HasMinimumX reporting a shape's own extreme rather than a running
+            // result relies on BoundaryMinimumX reporting a shape's own extreme rather than a running
             // minimum.
             float xMin = 32000.0F;
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (shape.HasMinimumX(ref xMin))
+                if (shape.BoundaryMinimumX(ref xMin))
                 {
                     if (xMin < boundary)
                     {
@@ -946,7 +946,7 @@ namespace Ixtador.Framework.Util
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (shape.HasMinimumY(ref yMin))
+                if (shape.BoundaryMinimumY(ref yMin))
                 {
                     if (yMin < boundary)
                     {
@@ -984,7 +984,7 @@ namespace Ixtador.Framework.Util
             foreach (IxtadorShape shape in shapeList)
             {
                 // xMax carries over between calls through ref, as in BoundaryMinimumX.
-                if (shape.HasMaximumX(ref xMax) && xMax > boundary)
+                if (shape.BoundaryMaximumX(ref xMax) && xMax > boundary)
                 {
                     boundary = xMax;
                 }
@@ -1018,7 +1018,7 @@ namespace Ixtador.Framework.Util
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (shape.HasMaximumY(ref yMax))
+                if (shape.BoundaryMaximumY(ref yMax))
                 {
                     if (yMax > boundary)
                     {
@@ -1057,7 +1057,7 @@ namespace Ixtador.Framework.Util
 
             foreach (IxtadorShape shape in shapeList)
             {
-                if (shape.MinimumCoordinate(pointMin))
+                if (shape.BoundaryLowerLeftCorner(pointMin))
                 {
                     if (pointMin.X < xMin)
                     {
@@ -1101,7 +1101,7 @@ namespace Ixtador.Framework.Util
             float yMax = -32000.0F;
             foreach (IxtadorShape shape in shapeList)
             {
-                if (shape.MaximumCoordinate(pointMax))
+                if (shape.BoundaryUpperRightCorner(pointMax))
                 {
                     if (pointMax.X > xMax)
                     {
@@ -1144,7 +1144,7 @@ namespace Ixtador.Framework.Util
         {
             // Only shape types that have distinct ends are handled. Every other type, including
             // BezierSpline, returns false and leaves both points unchanged.
-            switch (shape.Type)
+            switch (shape.ShapeType)
             {
                 case IxtadorShapeType.Line:
                     return GetStartEndPointsForLine((IxtadorLine)shape, startPoint, endPoint);
@@ -1176,7 +1176,7 @@ namespace Ixtador.Framework.Util
         public static IxtadorShape GetReversedShape(IxtadorShape shape)
         {
             // Returns null for any type not listed, so callers must check the result.
-            switch (shape.Type)
+            switch (shape.ShapeType)
             {
                 case IxtadorShapeType.Line:
                     return GetDeepClonedLine((IxtadorLine)shape);
@@ -1203,25 +1203,19 @@ namespace Ixtador.Framework.Util
         /// </summary>
         internal static bool HasLength(IxtadorShape shape)
         {
-            switch (shape.Type)
+            switch (shape.ShapeType)
             {
                 case IxtadorShapeType.Line:
                 case IxtadorShapeType.Polyline:
                 case IxtadorShapeType.EllipticalArc:
                 case IxtadorShapeType.BezierPath:
-                case IxtadorShapeType.BezierSpline:
+                case IxtadorShapeType.Spline:
                 case IxtadorShapeType.Path:
                     return true;
                 case IxtadorShapeType.Text:
-                case IxtadorShapeType.Point:
-                case IxtadorShapeType.Ellipse:
-                case IxtadorShapeType.Polygon:
-                case IxtadorShapeType.PolygonPartition:
-                case IxtadorShapeType.PolygonHatch:
-                case IxtadorShapeType.PolygonTriangulation:
+                case IxtadorShapeType.Dot:
                 case IxtadorShapeType.Image:
                 case IxtadorShapeType.Group:
-                case IxtadorShapeType.Connector:
                 default:
                     break;
             }
@@ -1710,7 +1704,7 @@ namespace Ixtador.Framework.Util
                     || justificationType == ReferencePositionStyle.CenterMiddle
                     || justificationType == ReferencePositionStyle.CenterRight)
                 {
-                    if (shape.Type == IxtadorShapeType.Text)
+                    if (shape.ShapeType == IxtadorShapeType.Text)
                     {
                         IxtadorText textShape = (IxtadorText)shape;
 
