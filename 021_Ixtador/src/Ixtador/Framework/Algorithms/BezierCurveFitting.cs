@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Framework.Algorithms
@@ -146,7 +147,7 @@ namespace Ixtador.Framework.Algorithms
                 for (j = left; j <= right; j += 1)
                     ps.Points.Add(new IxtadorPoint(points.Points[j]));
 
-                bezCurve = ps.Clone();
+                bezCurve = (IxtadorPolyline)ps.Clone();
                 AddBezier(bezCurve);
                 return;
             }
@@ -249,7 +250,7 @@ namespace Ixtador.Framework.Algorithms
 
             foreach (var eachSelectedShape in selectedShapes)
             {
-                if (eachSelectedShape.Type == IxtadorShapeType.Polyline)
+                if (eachSelectedShape.ShapeType == IxtadorShapeType.Polyline)
                 {
                     IxtadorPolyline polyline = eachSelectedShape as IxtadorPolyline;
                     // A four-point polyline is handled as a triangle. Only the first three points
@@ -346,15 +347,15 @@ namespace Ixtador.Framework.Algorithms
                         }
                     }
                 }
-                else if (eachSelectedShape.Type == IxtadorShapeType.Line)
+                else if (eachSelectedShape.ShapeType == IxtadorShapeType.Line)
                 {
                     // A line becomes an open two-point polyline. The point instances are shared,
                     // not copied.
                     IxtadorLine line = eachSelectedShape as IxtadorLine;
                     IxtadorPolyline tempPolyLine = new IxtadorPolyline();
                     tempPolyLine.IsClosed = false;
-                    tempPolyLine.Points.Add(line.P1);
-                    tempPolyLine.Points.Add(line.P2);
+                    tempPolyLine.Points.Add(line.StartPoint);
+                    tempPolyLine.Points.Add(line.EndPoint);
 
                     bezierList.Add(GetFittedBeziers(tempPolyLine, error));
                 }
@@ -381,13 +382,13 @@ namespace Ixtador.Framework.Algorithms
             }
 
             List<IxtadorPolyline> beziers = ConvertToBezier(polyline, error);
-            IxtadorBezierPath ixtadorBezier = (IxtadorBezierPath)IxtadorShape.CreateShape(IxtadorShapeType.Bezier);
+            IxtadorBezierPath ixtadorBezier = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 
             // The path starts with the first point and one gateConnected mode. Each curve then
             // adds its points after the first, plus one gateDisconnected mode, so the mode count
             // is the curve count + 1.
             ixtadorBezier.Points.Add(new IxtadorPoint(beziers[0].Points[0]));
-            ixtadorBezier.ConnectionModes.Add(BezierConnectionMode.gateConnected);
+            ixtadorBezier.ConnectionModes.Add(BezierConnectionMode.Smooth);
 
             foreach (var eachBezier in beziers)
             {
@@ -395,7 +396,7 @@ namespace Ixtador.Framework.Algorithms
                 {
                     ixtadorBezier.Points.Add(new IxtadorPoint(eachBezier.Points[i]));
                 }
-                ixtadorBezier.ConnectionModes.Add(BezierConnectionMode.gateDisconnected);
+                ixtadorBezier.ConnectionModes.Add(BezierConnectionMode.Cusp);
             }
             return ixtadorBezier;
         }
