@@ -361,6 +361,10 @@ namespace Ixtador.Framework.Text
             }
         }
 
+        public string FontFace { get { return FontFaceName; } set { FontFaceName = value; } }
+        public float CharHorizontalGap { get { return HorizontalCharGap; } set { HorizontalCharGap = value; } }
+        public List<HatchPattern> HatchPatterns { get { return HatchPatternList; } set { HatchPatternList = value; } }
+
         public CharacterSetting NextCharacterSetting
         {
             get

@@ -27,6 +27,9 @@ namespace Ixtador.Framework.Text
             this.hatchPatterns = new List<Ixtador.Framework.Hatch.HatchPattern>();
         }
         public List<float> IndentPositions{get{ return this.indentPositions;}set{ this.indentPositions = value;}}
+        public List<float> IndentPosition{get{ return this.IndentPositions;}set{ this.IndentPositions = value;}}
+        public static RtfGenerator CreateInstance() { return new RtfGenerator(); }
+        public string Generate(IEnumerable<CharacterSetting> characterList) { return GenerateRtf(characterList); }
 
         private void OpenGroup()
         {

@@ -86,6 +86,12 @@ namespace Ixtador.Framework.Text
         /// </summary>
         public event EventHandler<VariableAppendEventArgs> VariableAppended;
 
+        public event EventHandler<TextStateChangeEventArgs> OnTextStateChange { add { TextStateChanged += value; } remove { TextStateChanged -= value; } }
+        public event EventHandler<TextAppendEventArgs> OnTextAppend { add { TextAppended += value; } remove { TextAppended -= value; } }
+        public event EventHandler<VariableAppendEventArgs> OnVariableAppend { add { VariableAppended += value; } remove { VariableAppended -= value; } }
+        public static RtfParser CreateInstance() { return new RtfParser(); }
+        public void Parse(string rtfText) { ParseRtf(rtfText); }
+
         /// <summary>
         /// Fire the TextStateChanged event.
         /// </summary>

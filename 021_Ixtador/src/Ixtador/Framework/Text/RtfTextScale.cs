@@ -96,19 +96,19 @@ namespace Ixtador.Framework.Text
                     break;
                 case (TextStateProperty.AutoKerning):
                     bool isAutoKerning = (bool)param;
-                    baseSetting.IsAutoKerning = isAutoKerning;
+                    baseSetting.AutoKerning = isAutoKerning;
                     break;
                 case (TextStateProperty.MarkingOrder):
                     MarkingOrder mo = (MarkingOrder)param;
-                    baseSetting.OrderOfCharacter = mo;
+                    baseSetting.MarkingOrder = mo;
                     break;
                 case (TextStateProperty.BackwardCharacter):
                     bool ib = (bool)param;
-                    baseSetting.IsBackward = ib;
+                    baseSetting.BackwardCharacter = ib;
                     break;
                 case (TextStateProperty.CharacterObliqueAngle):
                     float oa = (float)param;
-                    baseSetting.ObliqueAngle = oa;
+                    baseSetting.CharacterObliqueAngle = oa;
                     break;
                 case (TextStateProperty.CharacterRotation):
                     float rot = (float)param;
@@ -148,7 +148,7 @@ namespace Ixtador.Framework.Text
                     break;
                 case (TextStateProperty.UpsideDownCharacter):
                     bool isUpsidedown = (bool)param;
-                    baseSetting.IsUpsideDown = isUpsidedown;
+                    baseSetting.UpsideDownCharacter = isUpsidedown;
                     break;
                 case (TextStateProperty.IndentPosition):
                     float posIndent = (float)param;
@@ -433,7 +433,7 @@ namespace Ixtador.Framework.Text
             // set text
             if (listSetting.Count > 1)
             {
-                currentSetting = CharacterSetting.DeepCopy(listSetting[1]);
+                currentSetting = listSetting[1].Clone();
                 listSetting.Clear();
             }
 
@@ -442,7 +442,7 @@ namespace Ixtador.Framework.Text
             for (int i = 0; i < chars.Length; i++)
             {
                 char ch = chars[i];
-                CharacterSetting cs = CharacterSetting.DeepCopy(currentSetting);
+                CharacterSetting cs = currentSetting.Clone();
                 cs.Character = ch;
                 if (cs.HatchPatterns == null)
                 {
