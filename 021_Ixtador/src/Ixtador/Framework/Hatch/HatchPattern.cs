@@ -178,6 +178,13 @@ public abstract class HatchPattern : Ixtador.Framework.Serialize.IBinarySerializ
 	public HatchingStyle PatternStyle => Style;
 
 	/// <summary>
+	/// Values the rtf generator writes in its hatch table.
+	/// </summary>
+	public int AddInteriorBoundaries { get; set; }
+
+	public bool IsAssociative { get; set; }
+
+	/// <summary>
 	/// Gets or sets the origin of the hatch in the native engine's pattern block.
 	/// </summary>
 	public float HatchOriginX { get; set; }

@@ -107,6 +107,15 @@ public class HatchPatternHelix : HatchPattern
 
 	public float SpaceInterval { get; set; }
 
+	/// <summary>
+	/// Values the rtf generator writes in its hatch table.
+	/// </summary>
+	public float InstanceDensity { get; set; }
+
+	public int VerticalPlacementStrategy { get; set; }
+
+	public int IsFlip { get; set; }
+
 	public override HatchingStyle Style => HatchingStyle.Helix;
 
 	public override Ixtador.Framework.Shapes.IPropertyExtender Extender

@@ -122,6 +122,37 @@ namespace Ixtador.Framework.Hatch
 
         public float LineWidth { get; set; }
 
+        /// <summary>
+        /// Values the rtf generator writes in its hatch table.
+        /// </summary>
+        public int HatchLineType { get; set; }
+
+        public int PatternFileName { get; set; }
+
+        public float PatternAngle { get; set; }
+
+        public float PatternRotationAngle { get; set; }
+
+        public float PatternLineAngle { get; set; }
+
+        public float PatternFaceSize { get; set; }
+
+        public int MaximumNumberOfLines { get; set; }
+
+        public int MinimumLineSpacing { get; set; }
+
+        public int MinimumNumberOfSegmentsPerLine { get; set; }
+
+        public bool IsSolidFill { get; set; }
+
+        public int BackgroundColor { get; set; }
+
+        public int HatchColor { get; set; }
+
+        public int HatchTransparency { get; set; }
+
+        public bool ApplyForXref { get; set; }
+
         protected override float HatchPatternVersion { get; set; }
 
         /// <summary>

@@ -80,6 +80,15 @@ namespace Ixtador.Framework.Hatch
         public bool EnableRandomStartings { get; set; }
 
         /// <summary>
+        /// Values the rtf generator writes in its hatch table.
+        /// </summary>
+        public int OffsetDirection { get; set; }
+
+        public int OffsetStart { get; set; }
+
+        public bool HideBoundaryLoops { get; set; }
+
+        /// <summary>
         /// The copy starts from a freshly created pattern that already holds template defaults.
         /// Every field is then overwritten, including EnableRandomStartings.
         /// </summary>

@@ -142,6 +142,21 @@ public class HatchPatternOffsetInOut : HatchPattern
 
 	public float OriginalOffset { get; set; }
 
+	/// <summary>
+	/// Values the rtf generator writes in its hatch table.
+	/// </summary>
+	public float IncomingAngle { get; set; }
+
+	public float OutgoingAngle { get; set; }
+
+	public float AngleNoise { get; set; }
+
+	public float DistanceNoise { get; set; }
+
+	public int OffsetStart { get; set; }
+
+	public int DepthLimit { get; set; }
+
 	public override HatchingStyle Style => HatchingStyle.OffsetInOut;
 
 	public override Ixtador.Framework.Shapes.IPropertyExtender Extender

@@ -365,6 +365,37 @@ namespace Ixtador.Framework.Text
         public float CharHorizontalGap { get { return HorizontalCharGap; } set { HorizontalCharGap = value; } }
         public List<HatchPattern> HatchPatterns { get { return HatchPatternList; } set { HatchPatternList = value; } }
 
+        /// <summary>
+        /// Code of the first character that the rtf generator writes through a \' escape.
+        /// </summary>
+        public const char StackSeparator = '\u0080';
+        public string Font { get { return FontFaceName; } set { FontFaceName = value; } }
+        public float Height { get { return TextHeight; } set { TextHeight = value; } }
+        public int Bold { get { return (fontStyle & FontStyle.Bold) != 0 ? 1 : 0; } set { fontStyle = value != 0 ? fontStyle | FontStyle.Bold : fontStyle & ~FontStyle.Bold; } }
+        public int Italic { get { return (fontStyle & FontStyle.Italic) != 0 ? 1 : 0; } set { fontStyle = value != 0 ? fontStyle | FontStyle.Italic : fontStyle & ~FontStyle.Italic; } }
+        public MarkingOrder MarkingStyle { get { return MarkingOrder; } set { MarkingOrder = value; } }
+        public List<HatchPattern> HatchPatternIndices { get { return HatchPatternList; } set { HatchPatternList = value; } }
+        public char CharacterCode { get { return Character; } }
+
+        /// <summary>
+        /// Values the rtf generator writes for each character; they start at their defaults on
+        /// a new or cloned setting.
+        /// </summary>
+        public ColorMask Color { get; set; }
+        public float HatchPatternIndex { get; set; }
+        public float Width { get; set; }
+        public float VerticalOffset { get; set; }
+        public float BreadthTop { get; set; }
+        public float BreadthBottom { get; set; }
+        public float BreadthLeft { get; set; }
+        public float BreadthRight { get; set; }
+        public TextJustificationType TextJustification { get; set; }
+        public bool Overline { get; set; }
+        public bool Strike { get; set; }
+        public bool VerticalContinue { get; set; }
+        public List<float> IndentPositions { get; set; } = new List<float>();
+        public string Comment { get; set; }
+
         public CharacterSetting NextCharacterSetting
         {
             get

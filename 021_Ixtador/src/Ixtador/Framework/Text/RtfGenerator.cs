@@ -100,7 +100,7 @@ namespace Ixtador.Framework.Text
                 var hp = this.hatchPatterns[i];
                 // The cast in each case relies on HatchingStyle matching the concrete pattern
                 // type. A style not listed here writes only the \fileend trailer for the entry.
-                switch (hp.HatchingStyle)
+                switch (hp.Style)
                 {
                     case Ixtador.Framework.Hatch.HatchingStyle.Line:
                         var hpl = (Ixtador.Framework.Hatch.HatchPatternLine)hp;
@@ -125,8 +125,8 @@ namespace Ixtador.Framework.Text
                     case Ixtador.Framework.Hatch.HatchingStyle.Offset:
                         var hpo = (Ixtador.Framework.Hatch.HatchPatternOffset)hp;
                         this.builder.Append("{");
-                        this.AppendValue("\\fileguid", hpo.Id);
-                        this.AppendValue("\\filestyle", (int)hpo.HatchingStyle);
+                        this.AppendValue("\\fileguid", hpo.ReferenceId);
+                        this.AppendValue("\\filestyle", (int)hpo.Style);
                         this.AppendValue("\\filedirection", (int)hpo.OffsetDirection);
                         this.AppendValue("\\filestart", (int)hpo.OffsetStart);
                         this.AppendValue("\\fileboundary", hpo.AddInteriorBoundaries);
@@ -180,7 +180,7 @@ namespace Ixtador.Framework.Text
                 }
                 this.builder.Append("\\fileend");
                 // Every entry ends with the pattern's Id, whatever its style.
-                this.builder.Append(this.hatchPatterns[i].Id);
+                this.builder.Append(this.hatchPatterns[i].ReferenceId);
                 this.builder.Append(";");
                 this.builder.Append('}');
             }
