@@ -13,5 +13,18 @@ namespace Ixtador.Framework
 		{
 			return new string(value.Where(c => !char.IsWhiteSpace(c)).ToArray());
 		}
+
+		/// <summary>
+		/// The character at index, or '\0' past the end, which ends any word being read.
+		/// </summary>
+		public static char Chr(this string value, int index)
+		{
+			return index < value.Length ? value[index] : '\0';
+		}
+
+		public static bool IsNumberOrMinus(this char c)
+		{
+			return char.IsDigit(c) || c == '-';
+		}
 	}
 }

@@ -185,6 +185,18 @@ public abstract class HatchPattern : Ixtador.Framework.Serialize.IBinarySerializ
 	public bool IsAssociative { get; set; }
 
 	/// <summary>
+	/// What the pattern is offset to, as an rtf hatch definition gives it.
+	/// </summary>
+	public int OffsetTo { get; set; }
+
+	/// <summary>
+	/// Applies the type number of an rtf hatch definition; only a line hatch has a type.
+	/// </summary>
+	public virtual void ApplyParam(int param)
+	{
+	}
+
+	/// <summary>
 	/// Gets or sets the origin of the hatch in the native engine's pattern block.
 	/// </summary>
 	public float HatchOriginX { get; set; }

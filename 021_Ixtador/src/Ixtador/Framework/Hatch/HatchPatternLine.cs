@@ -153,6 +153,24 @@ namespace Ixtador.Framework.Hatch
 
         public bool ApplyForXref { get; set; }
 
+        /// <summary>
+        /// Values an rtf hatch definition gives for a line hatch.
+        /// </summary>
+        public float OffsetStartX { get; set; }
+
+        public float OffsetStartY { get; set; }
+
+        public bool DrawUsingPixels { get; set; }
+
+        public bool DrawBorder { get; set; }
+
+        public int LineCount { get; set; }
+
+        public override void ApplyParam(int param)
+        {
+            Type = (HatchPatternType)param;
+        }
+
         protected override float HatchPatternVersion { get; set; }
 
         /// <summary>

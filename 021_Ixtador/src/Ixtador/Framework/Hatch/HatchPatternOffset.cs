@@ -89,6 +89,11 @@ namespace Ixtador.Framework.Hatch
         public bool HideBoundaryLoops { get; set; }
 
         /// <summary>
+        /// Value an rtf hatch definition gives for an offset hatch.
+        /// </summary>
+        public bool Inward { get; set; }
+
+        /// <summary>
         /// The copy starts from a freshly created pattern that already holds template defaults.
         /// Every field is then overwritten, including EnableRandomStartings.
         /// </summary>

@@ -157,6 +157,15 @@ public class HatchPatternOffsetInOut : HatchPattern
 
 	public int DepthLimit { get; set; }
 
+	/// <summary>
+	/// Values an rtf hatch definition gives for an inside-outside hatch.
+	/// </summary>
+	public int Recurse { get; set; }
+
+	public float MinSize { get; set; }
+
+	public float ScaleFactor { get; set; }
+
 	public override HatchingStyle Style => HatchingStyle.OffsetInOut;
 
 	public override Ixtador.Framework.Shapes.IPropertyExtender Extender

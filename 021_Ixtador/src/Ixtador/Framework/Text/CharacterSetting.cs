@@ -396,6 +396,27 @@ namespace Ixtador.Framework.Text
         public List<float> IndentPositions { get; set; } = new List<float>();
         public string Comment { get; set; }
 
+        public TextScript ScriptSize { get { return ScriptMode; } set { ScriptMode = value; } }
+        public bool IsSubscript { get { return ScriptMode == TextScript.Subscript; } }
+        public bool IsSuperscript { get { return ScriptMode == TextScript.Superscript; } }
+
+        /// <summary>
+        /// Values the rtf parser keeps for each group; they start at their defaults on a new or
+        /// cloned setting.
+        /// </summary>
+        public string FontColor { get; set; }
+        public string BackColor { get; set; }
+        public string TextBackColor { get; set; }
+        public float LineSpacing { get; set; }
+        public float Indent { get; set; }
+        public float SpaceAfter { get; set; }
+        public float SpaceBefore { get; set; }
+        public float KerningThreshold { get; set; }
+        public float ScriptOffset { get; set; }
+        public TextHorizontalAlign HorizontalAlign { get; set; }
+        public TextVerticalAlign LocalVerticalAlign { get; set; }
+        public bool Underline { get; set; }
+
         public CharacterSetting NextCharacterSetting
         {
             get

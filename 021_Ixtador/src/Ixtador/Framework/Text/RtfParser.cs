@@ -136,9 +136,9 @@ namespace Ixtador.Framework.Text
         /// <param name="after">The new (after a RTF token) character settings.</param>
         void RaiseCSTextStateChanges(CharacterSetting before, CharacterSetting after)
         {
-            if(before.FontName != after.FontName)
+            if(before.FontFace != after.FontFace)
             {
-                RaiseTextStateChanged(TextStateProperty.FontName, before.FontName);
+                RaiseTextStateChanged(TextStateProperty.FontFace, before.FontFace);
             }
 
             if(before.FontStyle != after.FontStyle)
@@ -146,9 +146,9 @@ namespace Ixtador.Framework.Text
                 RaiseTextStateChanged(TextStateProperty.FontStyle, before.FontStyle);
             }
 
-            if(before.FontSize != after.FontSize)
+            if(before.TextHeight != after.TextHeight)
             {
-                RaiseTextStateChanged(TextStateProperty.FontSize, before.FontSize);
+                RaiseTextStateChanged(TextStateProperty.TextHeight, before.TextHeight);
             }
 
             if(before.Indent != after.Indent)
@@ -296,9 +296,9 @@ namespace Ixtador.Framework.Text
 
                 MemoryStream mem = new MemoryStream(byteVals);
                 System.IO.BinaryReader reader = new System.IO.BinaryReader(mem);
-                Ixtador.Framework.Shapes.IPropertyExtender pictureExt = new Ixtador.Framework.Shapes.RasterPictureExtender();
-                ((Ixtador.Framework.Shapes.RasterPictureExtender)pictureExt).ReadXML(reader, Ixtador.Framework.Shapes.MarkingObject.IXTADOR_FRAMEWORK_VERSION);
-                this.RaiseTextStateChanged(TextStateProperty.PictureProp, pictureExt);
+                Ixtador.Framework.Shapes.IPropertyExtender pictureExt = new Ixtador.Framework.Shapes.PropertyExtender();
+                ((Ixtador.Framework.Shapes.PropertyExtender)pictureExt).Deserialize(reader, Ixtador.Framework.IxtadorVersion.Version1007);
+                this.RaiseTextStateChanged(TextStateProperty.Extender, pictureExt);
             }
             else if (RtfSectionTypes.VariableName == mState.SectionType)
             {
@@ -516,7 +516,7 @@ namespace Ixtador.Framework.Text
                 case Constants.Rotation:
                     float r = GetFloat(param);
 
-                    this.RaiseTextStateChanged(TextStateProperty.RotAngle, r);
+                    this.RaiseTextStateChanged(TextStateProperty.CharacterRotation, r);
                     break;
                 case Constants.Underline:
                     if (String.Compare(param, Constants.ToggleOn) == 0 || string.IsNullOrEmpty(param))
@@ -591,15 +591,15 @@ namespace Ixtador.Framework.Text
                     this.RaiseTextStateChanged(TextStateProperty.ScriptSize, TextScript.Subscript);
                     break;
                 case Constants.NoScript:
-                    mState.Characters.ScriptSize = TextScript.Normal;
-                    this.RaiseTextStateChanged(TextStateProperty.ScriptSize, TextScript.Normal);
+                    mState.Characters.ScriptSize = TextScript.NoScript;
+                    this.RaiseTextStateChanged(TextStateProperty.ScriptSize, TextScript.NoScript);
                     break;
 
                 case Constants.ScaleX:
-                    this.RaiseTextStateChanged(TextStateProperty.ScaleX, GetFloat(param));
+                    this.RaiseTextStateChanged(TextStateProperty.CharacterScaleX, GetFloat(param));
                     break;
                 case Constants.ScaleY:
-                    this.RaiseTextStateChanged(TextStateProperty.ScaleY, GetFloat(param));
+                    this.RaiseTextStateChanged(TextStateProperty.CharacterScaleY, GetFloat(param));
                     break;
 
                 case Constants.ScaleW:
@@ -692,7 +692,7 @@ namespace Ixtador.Framework.Text
                     break;
 
                 case Constants.StripeHatch:
-                    HatchPattern linePattern = (HatchPatternLine)HatchManager.GetPattern(Ixtador.Framework.Hatch.HatchingStyle.Line);
+                    HatchPattern linePattern = (HatchPatternLine)Ixtador.Framework.Factory.HatchPatternFactory.Create(Ixtador.Framework.Hatch.HatchingStyle.Line);
 
                     if (mPatterns.ContainsKey(mState.HatchType))
                         mPatterns[mState.HatchType] = linePattern;
@@ -722,7 +722,7 @@ namespace Ixtador.Framework.Text
                     break;
 
                 case Constants.HatchGapDirection:
-                    ((HatchPatternLine)mPatterns[mState.HatchType]).GapDirection = (HatchLineBorderGapDirection)GetIntParam(param);
+                    ((HatchPatternLine)mPatterns[mState.HatchType]).BorderGapDirection = (HatchLineBorderGapDirection)GetIntParam(param);
                     break;
 
                 case Constants.HatchLineStyle:
@@ -738,7 +738,7 @@ namespace Ixtador.Framework.Text
                     break;
 
                 case Constants.HatchGap:
-                    ((HatchPatternLine)mPatterns[mState.HatchType]).Gap = GetFloat(param);
+                    ((HatchPatternLine)mPatterns[mState.HatchType]).BorderGap = GetFloat(param);
                     break;
 
                 case Constants.HatchBackgroundType:
@@ -774,7 +774,7 @@ namespace Ixtador.Framework.Text
                     break;
 
                 case Constants.OffsetHatch:
-                    HatchPattern patternOffset = (HatchPatternOffset)HatchManager.GetPattern(Ixtador.Framework.Hatch.HatchingStyle.Offset);
+                    HatchPattern patternOffset = (HatchPatternOffset)Ixtador.Framework.Factory.HatchPatternFactory.Create(Ixtador.Framework.Hatch.HatchingStyle.Offset);
                     if (mPatterns.ContainsKey(mState.HatchType))
                         mPatterns[mState.HatchType] = patternOffset;
                     else
@@ -790,11 +790,11 @@ namespace Ixtador.Framework.Text
                     break;
 
                 case Constants.HatchOffsetFillStyle:
-                    ((HatchPatternOffset)mPatterns[mState.HatchType]).FillStyle = (HatchOffsetStyle)GetIntParam(param);
+                    ((HatchPatternOffset)mPatterns[mState.HatchType]).OffsetStyle = (HatchOffsetStyle)GetIntParam(param);
                     break;
 
                 case Constants.HatchOffsetValue:
-                    ((HatchPatternOffset)mPatterns[mState.HatchType]).Value = GetFloat(param);
+                    ((HatchPatternOffset)mPatterns[mState.HatchType]).OffsetGap = GetFloat(param);
                     break;
 
                 case Constants.HatchOffsetBackgroundType:
@@ -810,7 +810,7 @@ namespace Ixtador.Framework.Text
                     break;
 
                 case Constants.HelixScale:
-                    HatchPattern helix = (HatchPatternHelix)HatchManager.GetPattern(Ixtador.Framework.Hatch.HatchingStyle.Helix);
+                    HatchPattern helix = (HatchPatternHelix)Ixtador.Framework.Factory.HatchPatternFactory.Create(Ixtador.Framework.Hatch.HatchingStyle.Helix);
                     if (mPatterns.ContainsKey(mState.HatchType))
                         mPatterns[mState.HatchType] = helix;
                     else
@@ -826,11 +826,11 @@ namespace Ixtador.Framework.Text
                     break;
 
                 case Constants.HatchHelixStyle:
-                    ((HatchPatternHelix)mPatterns[mState.HatchType]).Style = (HelixStyle)GetIntParam(param);
+                    ((HatchPatternHelix)mPatterns[mState.HatchType]).HelixStyle = (HelixStyle)GetIntParam(param);
                     break;
 
                 case Constants.HatchHelixValue:
-                    ((HatchPatternHelix)mPatterns[mState.HatchType]).Value = GetFloat(param);
+                    ((HatchPatternHelix)mPatterns[mState.HatchType]).HelixGap = GetFloat(param);
                     break;
 
                 case Constants.HatchHelixBackgroundType:
@@ -846,7 +846,7 @@ namespace Ixtador.Framework.Text
                     break;
 
                 case Constants.OffsetInOut:
-                    HatchPattern patternOffsetInOut = (HatchPatternOffsetInOut)HatchManager.GetPattern(Ixtador.Framework.Hatch.HatchingStyle.OffsetInOut);
+                    HatchPattern patternOffsetInOut = (HatchPatternOffsetInOut)Ixtador.Framework.Factory.HatchPatternFactory.Create(Ixtador.Framework.Hatch.HatchingStyle.OffsetInOut);
                     if (mPatterns.ContainsKey(mState.HatchType))
                         mPatterns[mState.HatchType] = patternOffsetInOut;
                     else
@@ -882,7 +882,7 @@ namespace Ixtador.Framework.Text
                     break;
 
                 case Constants.NoHatchTag:
-                    this.RaiseTextStateChanged(TextStateProperty.HatchType, null);
+                    this.RaiseTextStateChanged(TextStateProperty.HatchPatternClear, null);
                     break;
 
                 case Constants.HatchArray:
@@ -896,7 +896,7 @@ namespace Ixtador.Framework.Text
                         }
                     }
 
-                    this.RaiseTextStateChanged(TextStateProperty.PatternArrayProps, patterns);
+                    this.RaiseTextStateChanged(TextStateProperty.HatchPatterns, patterns);
                     break;
 
                 default:
