@@ -399,6 +399,18 @@ namespace Ixtador.Framework.Text
         public TextScript ScriptSize { get { return ScriptMode; } set { ScriptMode = value; } }
         public bool IsSubscript { get { return ScriptMode == TextScript.Subscript; } }
         public bool IsSuperscript { get { return ScriptMode == TextScript.Superscript; } }
+        public float ScaleX { get { return CharacterScaleX; } set { CharacterScaleX = value; } }
+        public float ScaleY { get { return CharacterScaleY; } set { CharacterScaleY = value; } }
+        public float RatioX { get { return CharacterScaleX; } }
+        public float RatioY { get { return CharacterScaleY; } }
+        public float SubOffsetScale { get { return SubscriptOffsetScale; } set { SubscriptOffsetScale = value; } }
+        public float SubSize { get { return SubscriptScale; } set { SubscriptScale = value; } }
+        public float SupOffsetScale { get { return SuperscriptOffsetScale; } set { SuperscriptOffsetScale = value; } }
+        public float SupSize { get { return SuperscriptScale; } set { SuperscriptScale = value; } }
+        /// <summary>
+        /// Bold and italic as the TrueType engine names them; their numbers match FontStyle's.
+        /// </summary>
+        public TtfFontStyle TtfFontStyle { get { return (TtfFontStyle)(fontStyle & (FontStyle.Bold | FontStyle.Italic)); } }
 
         /// <summary>
         /// Values the rtf parser keeps for each group; they start at their defaults on a new or

@@ -457,6 +457,11 @@ namespace Ixtador.Framework.Text
             return g.Generate(listSetting);
         }
 
+        public string Scale(string rtfText, decimal scaleFactor, bool isHatchPatternNeedToScale) { return FindScaledText(rtfText, (float)scaleFactor, isHatchPatternNeedToScale); }
+        public string ScaleWithoutHatchFont(string rtfText, decimal scaleFactor) { return FindScaledText(rtfText, (float)scaleFactor); }
+        public string SetText(string rtfText, string textToSet) { return GenerateRtfTextWithText(rtfText, textToSet); }
+        public string SetFontFaceName(string rtfText, string fontFaceName) { return GenerateRtfTextWithFontFaceName(rtfText, fontFaceName); }
+        public string SetTextHeight(string rtfText, float textHeight) { return GenerateRtfTextWithTextHeight(rtfText, textHeight); }
         #endregion
     }
 }

@@ -29,5 +29,7 @@ namespace Ixtador.Framework.Text
 			get { return text; }
 			set { text = value; }
 		}
+
+		public string Value { get { return Text; } set { Text = value; } }
 	}
 }

@@ -44,5 +44,8 @@ namespace Ixtador.Framework.Text
 			get { return propVal; }
 			set { propVal = value; }
 		}
+
+		public TextStateProperty Property { get { return TextProperty; } set { TextProperty = value; } }
+		public object Value { get { return PropertyValueObject; } set { PropertyValueObject = value; } }
 	}
 }

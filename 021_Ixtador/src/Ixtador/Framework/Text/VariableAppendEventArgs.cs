@@ -30,5 +30,7 @@ namespace Ixtador.Framework.Text
 			get { return variableName; }
 			set { variableName = value; }
 		}
+
+		public string Value { get { return VariableName; } set { VariableName = value; } }
 	}
 }
