@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using YDL = ScanMasterDesigner.Framework.XdlEventHandler;
 
 namespace A
 {
@@ -83,7 +84,7 @@ namespace A
 				}
 				else
 				{
-					this.statusLabel.Text = args.A.Message;
+					this.statusLabel.Text = args.Error.Message;
 					this.sendButton.Visible = (IDL.A(22032) != 0);
 					this.sendButton.Text = ErrorReportStrings.RetryText;
 				}
@@ -116,8 +117,8 @@ namespace A
 				this.infoPanel.Visible = (IDL.A(22044) != 0);
 				this.infoPanel.Dock = (DockStyle)IDL.A(22048);
 				this.messageLabel.Text = this.ReportArgs.Message;
-				this.titleLabel.Text = string.Format(ErrorReportStrings.HeaderFormat, HEL.B);
-				this.descriptionLabel.Text = string.Format(ErrorReportStrings.DescriptionFormat, HEL.B);
+				this.titleLabel.Text = string.Format(ErrorReportStrings.HeaderFormat, HEL.Caption);
+				this.descriptionLabel.Text = string.Format(ErrorReportStrings.DescriptionFormat, HEL.Caption);
 			}
 			catch
 			{
@@ -179,7 +180,7 @@ namespace A
 			catch (Exception ex)
 			{
 				// Save failures are shown in a message box and do not close the form.
-				DialogResult dialogResult = MessageBox.Show(string.Format(ErrorReportStrings.SaveErrorMessageFormat, ex.Message), string.Format(ErrorReportStrings.SaveErrorCaptionFormat, HEL.A), (MessageBoxButtons)IDL.A(22076), (MessageBoxIcon)IDL.A(22080));
+				DialogResult dialogResult = MessageBox.Show(string.Format(ErrorReportStrings.SaveErrorMessageFormat, ex.Message), string.Format(ErrorReportStrings.SaveErrorCaptionFormat, HEL.Title), (MessageBoxButtons)IDL.A(22076), (MessageBoxIcon)IDL.A(22080));
 			}
 		}
 
@@ -208,12 +209,12 @@ namespace A
 		}
 
 		/// <summary>
-		/// Every edit stores the current comment text in HEL.C, so the text at send time is what
+		/// Every edit stores the current comment text in HEL.Note, so the text at send time is what
 		/// gets used.
 		/// </summary>
 		private void OnCommentChanged(object sender, EventArgs e)
 		{
-			HEL.C = this.commentTextBox.Text;
+			HEL.Note = this.commentTextBox.Text;
 		}
 
 		protected override void Dispose(bool disposing)

@@ -15,6 +15,13 @@ namespace A
 	using System.Threading;
 	using System.Windows.Threading;
 	using System.Xml;
+	using AEL = ScanMasterDesigner.Framework.ZdlEventHandler;
+	using QDL = ErrorReportForm;
+	using SDL = StackFrameInfo;
+	using TDL = ErrorReportEventArgs;
+	using UDL = ScanMasterDesigner.Framework.TdlEventHandler;
+	using WDL = ScanMasterDesigner.Framework.VdlEventHandler;
+	using YDL = ScanMasterDesigner.Framework.XdlEventHandler;
 
 	internal partial class HEL
 	{
@@ -295,13 +302,13 @@ namespace A
 		{
 			try
 			{
-				if (report.aq.Data[HDL.A(66926)] == null)
+				if (report.Exception.Data[HDL.A(66926)] == null)
 				{
-					HEL.CaptureStack(report.aq, null);
+					HEL.CaptureStack(report.Exception, null);
 				}
 				using (QDL dialog = new QDL())
 				{
-					dialog.p = report;
+					dialog.ReportArgs = report;
 					dialog.ShowDialog();
 				}
 			}
@@ -435,18 +442,18 @@ namespace A
 				try
 				{
 					TDL tdl = new TDL();
-					tdl.aq = exception;
-					tdl.an = (IDL.A(22848) != 0);
-					tdl.D = HEL.firstDialogOption;
-					tdl.E = HEL.secondDialogOption;
-					tdl.au = exception.Message;
+					tdl.exception = exception;
+					tdl.canContinue = (IDL.A(22848) != 0);
+					tdl.IsReportingEnabled = HEL.firstDialogOption;
+					tdl.IsAutoSendEnabled = HEL.secondDialogOption;
+					tdl.Message = exception.Message;
 					// Subscribers may change the report or set C to take over handling. When C is
 					// set, no dialog is shown and nothing is sent.
 					if (HEL.exceptionReported != null)
 					{
 						HEL.exceptionReported(null, tdl);
 					}
-					if (!tdl.C)
+					if (!tdl.ReportSent)
 					{
 						HEL.ProcessReport(tdl);
 					}
@@ -511,8 +518,8 @@ namespace A
 
 		/// <summary>
 		/// Common path for the global handlers. The Data marker stops double handling when the same
-		/// exception reaches more than one hook. canContinue false forces B, and forceExitFlag also
-		/// forces B when continuing is allowed. The exit decision is read from tdl.B after
+		/// exception reaches more than one hook. canContinue false forces Continue, and forceExitFlag also
+		/// forces Continue when continuing is allowed. The exit decision is read from tdl.Continue after
 		/// subscribers and the dialog have had a chance to change it.
 		/// </summary>
 		internal static void HandleException(Exception exception, bool canContinue)
@@ -532,30 +539,30 @@ namespace A
 				try
 				{
 					TDL tdl = new TDL();
-					tdl.aq = exception;
-					tdl.an = canContinue;
-					tdl.D = HEL.firstDialogOption;
-					tdl.E = HEL.secondDialogOption;
-					tdl.au = exception.Message;
+					tdl.exception = exception;
+					tdl.canContinue = canContinue;
+					tdl.IsReportingEnabled = HEL.firstDialogOption;
+					tdl.IsAutoSendEnabled = HEL.secondDialogOption;
+					tdl.Message = exception.Message;
 					if (!canContinue)
 					{
-						tdl.B = (IDL.A(22904) != 0);
+						tdl.Continue = (IDL.A(22904) != 0);
 					}
 					else if (HEL.forceExitFlag)
 					{
-						tdl.B = (IDL.A(22908) != 0);
+						tdl.Continue = (IDL.A(22908) != 0);
 					}
 					if (HEL.exceptionReported != null)
 					{
 						HEL.exceptionReported(null, tdl);
 					}
-					if (!tdl.C)
+					if (!tdl.ReportSent)
 					{
 						HEL.ProcessReport(tdl);
 					}
 					// If a handler or the dialog throws, this line is skipped and flag keeps its
 					// initial value.
-					flag = ((tdl.B ? 1 : 0) == IDL.A(22912));
+					flag = ((tdl.Continue ? 1 : 0) == IDL.A(22912));
 				}
 				catch (ThreadAbortException)
 				{
@@ -704,7 +711,7 @@ namespace A
 				HEL.ShowReportDialog(report);
 				return;
 			}
-			HEL.SendReport(report.A);
+			HEL.SendReport(report.Exception);
 		}
 
 		[SecuritySafeCritical]
@@ -909,7 +916,7 @@ namespace A
 					}
 					// With an empty list nothing can match, so j runs to the end and the loop that
 					// follows adds nothing.
-					if (list.Count > IDL.A(23236) && HEL.StackFrameComparer.FramesEqual(frame2, list[list.Count - IDL.A(23240)].A))
+					if (list.Count > IDL.A(23236) && HEL.StackFrameComparer.FramesEqual(frame2, list[list.Count - IDL.A(23240)].Frame))
 					{
 						break;
 					}
@@ -1258,9 +1265,9 @@ namespace A
 					{
 						foreach (SDL sdl in list)
 						{
-							if (!HEL.IsDynamicMethod(sdl.A.GetMethod()))
+							if (!HEL.IsDynamicMethod(sdl.Frame.GetMethod()))
 							{
-								HEL.WriteFrame(exception, writer, sdl.A, sdl.ak);
+								HEL.WriteFrame(exception, writer, sdl.Frame, sdl.Flag);
 							}
 						}
 					}
@@ -2099,7 +2106,7 @@ namespace A
 
 			int IEqualityComparer<SDL>.GetHashCode(SDL entry)
 			{
-				return entry.A.GetMethod().MetadataToken ^ entry.A.GetMethod().DeclaringType.GetHashCode();
+				return entry.Frame.GetMethod().MetadataToken ^ entry.Frame.GetMethod().DeclaringType.GetHashCode();
 			}
 
 			bool IEqualityComparer<StackFrame>.Equals(StackFrame x, StackFrame y)
@@ -2114,7 +2121,7 @@ namespace A
 
 			internal static bool EntriesEqual(SDL x, SDL y)
 			{
-				return HEL.StackFrameComparer.FramesEqual(x.A, y.A);
+				return HEL.StackFrameComparer.FramesEqual(x.Frame, y.Frame);
 			}
 
 			internal static bool FramesEqual(StackFrame x, StackFrame y)

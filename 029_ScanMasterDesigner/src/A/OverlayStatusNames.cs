@@ -1,9 +1,4 @@
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Framework.Export;
-using ScanMasterDesigner.Framework.Import;
-using ScanMasterDesigner.Framework.ScanMasterDataModels;
-using ScanMasterDesigner.Framework.CommandData;
-using ScanMasterDesigner.General;
 #pragma warning disable 66
 #pragma warning disable 169
 

@@ -3,7 +3,6 @@ namespace A
     using Xceed.Wpf.AvalonDock;
     using Xceed.Wpf.AvalonDock.Layout;
 using Xceed.Wpf.AvalonDock.Controls;
-using Xceed.Wpf.AvalonDock.Converters;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using System;
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Framework.Export;
-using ScanMasterDesigner.Framework.Import;
 #pragma warning disable 66
 #pragma warning disable 169
 

@@ -1,4 +1,3 @@
-using DevComponents.Rendering;
 namespace A
 {
     /// <summary>

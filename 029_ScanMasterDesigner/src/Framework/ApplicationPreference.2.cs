@@ -1,16 +1,9 @@
 using System;
 using System.Xml.Serialization;
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.SuperGrid.Style;
-using DevComponents.DotNetBar.SuperGrid;
-using DevComponents.WinForms.Drawing;
-using Ixtador.Extensions.Units;
 using Ixtador.Forms;
-using Ixtador.Forms.FrameworkUI;
 using ScanMaster.Extender;
 using Ixtador.Framework.Hatch;
-using Ixtador.Math;
-using DevComponents.WinForms;
 using Ixtador.Framework;
 using System.Xml;
 using System.Globalization;

@@ -7,8 +7,6 @@ using System.IO;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Rendering;
-using Ixtador.Conversion.Files;
-using Ixtador.Extension;
 using Ixtador.Forms;
 using Ixtador.Framework;
 using Ixtador.Framework.Hatch;

@@ -5,7 +5,7 @@ namespace ScanMasterDesigner.Framework;
 /// </summary>
 internal delegate void ZdlEventHandler(object sender, A.ZDL e);
 
-internal delegate void TdlEventHandler(object sender, A.TDL e);
+internal delegate void TdlEventHandler(object sender, A.ErrorReportEventArgs e);
 
 internal delegate void VdlEventHandler(object sender, A.VDL e);
 

@@ -5,8 +5,6 @@ using Ixtador.Framework;
 using ScanMaster.Data.Automation;
 using ScanMaster.Data.Automation.Tiling;
 using System.Xml.XPath;
-using ScanMaster.Data.Automation.Cad;
-using ScanMaster.Data.Automation.Common;
 
 namespace ScanMasterDesigner.Framework.EditorPreferences
 {

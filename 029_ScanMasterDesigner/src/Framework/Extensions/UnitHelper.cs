@@ -13,7 +13,7 @@ namespace ScanMasterDesigner.Framework.Extensions
         /// </summary>
         public static Unit GetUnitFromName( string unitName )
         {
-            if ( unitName == Resources.Unit_Inches )
+            if ( unitName == A.Resources.Unit_Inches )
                 return Unit.Inches;
 
             return Unit.Millimeters;
@@ -27,7 +27,7 @@ namespace ScanMasterDesigner.Framework.Extensions
         public static Unit CreateUnit( UnitType unitType )
         {
             // Every unit type other than inches maps to millimetres.
-            if ( unitType == UnitType.Inches )
+            if ( unitType == UnitType.Inch )
                 return Unit.Inches;
 
             return Unit.Millimeters;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using ScanMasterDesigner.Framework.Wpf;
-using Ixtador.Windows.Interface;
 using Newtonsoft.Json;
 using WelveVex.ScanDevice.Base;
 

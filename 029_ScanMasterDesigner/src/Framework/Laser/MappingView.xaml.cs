@@ -2,15 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using ScanMasterDesigner.Framework;
 using Ixtador.Forms;
-using Ixtador.Forms.Property;
 using WelveVex.ScanDevice;
 using ScanMaster.Data;
-using Ixtador.Forms.FunctionPanel;
-using Ixtador.Renbetix.Scanner.Stream;
-using Ixtador.Conversion.Files;
 using DevComponents.DotNetBar;
-using ScanMasterDesigner.Framework.Vector;
-using ScanMasterDesigner.Framework.Vector.Mapping.Xml;
 
 namespace ScanMasterDesigner.Framework.Laser
 {

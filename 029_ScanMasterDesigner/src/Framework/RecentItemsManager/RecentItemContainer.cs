@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using DevComponents.DotNetBar;
 
-using global::ScanMasterDesigner.Framework.UI;
 
 namespace ScanMasterDesigner.Framework.RecentItemsManager
 {

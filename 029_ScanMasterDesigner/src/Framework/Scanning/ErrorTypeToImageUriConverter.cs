@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using Ixtador.Framework.Diagnostics;
 
 namespace ScanMasterDesigner.Framework.Scanning
 {

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
-using Ixtador.Framework.Diagnostics;
 using ScanMasterDesigner.Framework.Wpf;
 
 namespace ScanMasterDesigner.Framework.Scanning

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
-using Ixtador.Framework.Diagnostics;
 
 namespace ScanMasterDesigner.Framework.Scanning
 {

@@ -1,5 +1,4 @@
 using System;
-using Ixtador.Framework.Diagnostics;
 
 namespace ScanMasterDesigner.Framework.Scanning
 {

@@ -1,6 +1,3 @@
-using ScanMasterDesigner.Framework.ProjectFile.Rules.RuleMatrix;
-using ScanMasterDesigner.Framework.ProjectSkeleton.Rules.RuleMatrix;
-using StringElement.Language;
 
 namespace ScanMasterDesigner.Framework.UsersAndGroups
 {

@@ -2,7 +2,6 @@ using System;
 using ScanMasterDesigner.Framework.Wpf;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using ScanMasterDesigner.Framework.Localization;
 
 namespace ScanMasterDesigner.Framework.UsersAndGroups
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Ixtador.Framework.Serialize;
-using ScanMasterDesigner.Framework.Serialize;
 
 namespace ScanMasterDesigner.Framework.UsersAndGroups
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using Ixtador.Framework;
 using ScanMaster.Data;
-using ScanMaster.Data.DataModel;
 using ScanMasterDesigner.Framework.Properties;
 
 namespace ScanMasterDesigner.Framework.UsersAndGroups

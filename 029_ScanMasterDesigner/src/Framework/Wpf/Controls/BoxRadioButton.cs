@@ -1,5 +1,4 @@
 using ScanMasterDesigner.Framework.Extensions;
-using ScanMasterDesigner.Framework.Utilities;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

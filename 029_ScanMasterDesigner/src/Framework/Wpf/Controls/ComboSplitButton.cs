@@ -70,7 +70,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
                 DependencyProperty.Register("ArrowPlacementAndDirection",
                                 typeof(ComboSplitButtonLocationAndDirection),
                                 typeof(ComboSplitButton),
-                                new UIPropertyMetadata(ComboSplitButtonLocationAndDirection.BottomRight));
+                                new UIPropertyMetadata(ComboSplitButtonLocationAndDirection.LocationDownAndDirectionRight));
 
         public DataTemplate ButtonContentTemplate
         {

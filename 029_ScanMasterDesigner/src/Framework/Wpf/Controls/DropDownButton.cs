@@ -211,7 +211,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 
         private void OnPreviewMouseDownOutsideCapturedElementEvent(object sender, RoutedEventArgs e)
         {
-            (sender as SplitButton).CloseDropDown();
+            (sender as DropDownButton).CloseDropDown();
         }
 
         private void OnMouseDown(object sender, MouseButtonEventArgs e)

@@ -10,8 +10,6 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
     using System.Windows.Media.Imaging;
     using DevComponents.DotNetBar;
     using Ixtador.Framework;
-    using Ixtador.Nvvfs.Fonts;
-    using Ixtador.Nvvfs.FontSourceFiles;
     using ScanMaster.Data;
     using ScanMasterDesigner.Framework.Wpf.Controls;
     using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;

@@ -19,12 +19,12 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
             // The extension includes the leading dot. Equals is case-sensitive, so an extension
             // differing only in case falls to the TrueType branch.
             string extension = Path.GetExtension(fontName);
-            if (extension.Equals(Properties.ZipConstants.OvfFontExtension))
+            if (extension.Equals(A.Resources.OvfFontExtension))
             {
                 FontIconUri = new Uri(@"pack://application:,,,/ScanMasterDesigner.Framework;component/EmbeddedResources/AllIcons/Ovf16.png", UriKind.RelativeOrAbsolute);
                 FontTextColor = "black";
             }
-            else if (extension.Equals(Properties.ZipConstants.HershyFontExtension))
+            else if (extension.Equals(A.Resources.HershyFontExtension))
             {
                 FontIconUri = new Uri(@"pack://application:,,,/ScanMasterDesigner.Framework;component/EmbeddedResources/AllIcons/Hershy16.png", UriKind.RelativeOrAbsolute);
                 FontTextColor = "black";

@@ -1,4 +1,3 @@
-using ScanMasterDesigner.Framework.Utilities;
 using System;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;

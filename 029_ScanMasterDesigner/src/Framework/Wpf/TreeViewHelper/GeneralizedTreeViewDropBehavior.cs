@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interactivity;
 using System.Windows.Controls;
-using Ixtador.Diagnostics;
 
 namespace ScanMasterDesigner.Framework.Wpf.TreeViewHelper {
     /// <summary>

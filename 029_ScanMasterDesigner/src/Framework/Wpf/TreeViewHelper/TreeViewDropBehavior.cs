@@ -115,8 +115,8 @@ namespace ScanMasterDesigner.Framework.Wpf.TreeViewHelper
                             // When a layer is dropped on an element, the position is recomputed
                             // against the element's top-level tree item, so the layer lands beside
                             // that layer rather than inside it.
-                            if (dragDropData.DraggedElementType == DroppedObjectType.LAYER
-                                && dragDropData.DroppedElementType == DroppedObjectType.ELEMENT)
+                            if (dragDropData.DraggedElementType == DragDropElementType.Layer
+                                && dragDropData.DroppedElementType == DragDropElementType.Shape)
                             {
                                 var item = dropElement as TreeViewItem;
 
@@ -216,8 +216,8 @@ namespace ScanMasterDesigner.Framework.Wpf.TreeViewHelper
                                     // An element dragged onto a layer is placed as that layer's
                                     // first child, so the marker goes below the layer, or below
                                     // its first child when expanded.
-                                    if (dragDropData.DraggedElementType == DroppedObjectType.ELEMENT
-                                        && dragDropData.DroppedElementType == DroppedObjectType.LAYER
+                                    if (dragDropData.DraggedElementType == DragDropElementType.Shape
+                                        && dragDropData.DroppedElementType == DragDropElementType.Layer
                                         )
                                     {
                                         var item = dropTarget;
@@ -276,8 +276,8 @@ namespace ScanMasterDesigner.Framework.Wpf.TreeViewHelper
 
                                     }
                                     else if (
-                                        dragDropData.DraggedElementType == DroppedObjectType.LAYER
-                                        && dragDropData.DroppedElementType == DroppedObjectType.ELEMENT
+                                        dragDropData.DraggedElementType == DragDropElementType.Layer
+                                        && dragDropData.DroppedElementType == DragDropElementType.Shape
                                         )
                                     {
                                         var item = dropTarget;
@@ -301,8 +301,8 @@ namespace ScanMasterDesigner.Framework.Wpf.TreeViewHelper
 
                                     }
                                     else if (
-                                        dragDropData.DraggedElementType != DroppedObjectType.LAYER
-                                        || dragDropData.DroppedElementType == DroppedObjectType.LAYER
+                                        dragDropData.DraggedElementType != DragDropElementType.Layer
+                                        || dragDropData.DroppedElementType == DragDropElementType.Layer
                                         )
                                     {
                                         this._adorner.Update(dropElement, dropAbove);

@@ -10,8 +10,6 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls.Ribbon
     using System.Windows.Controls.Ribbon;
     using System.Windows.Interactivity;
     using Ixtador.Framework;
-    using Ixtador.Nvvfs.Fonts;
-    using Ixtador.Nvvfs.FontSourceFiles;
 
     /// <summary>
     /// Plain CheckBox subclass that adds no behaviour of its own; it exists as a distinct type for

@@ -10,8 +10,6 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls.Ribbon
     using System.Windows.Controls.Ribbon;
     using System.Windows.Interactivity;
     using Ixtador.Framework;
-    using Ixtador.Nvvfs.Fonts;
-    using Ixtador.Nvvfs.FontSourceFiles;
 
     /// <summary>
     /// Bindable state for a ribbon check box, with an optional command that reacts to changes of

@@ -11,8 +11,6 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls.Ribbon
     using System.Windows.Controls.Ribbon;
     using System.Windows.Interactivity;
     using Ixtador.Framework;
-    using Ixtador.Nvvfs.Fonts;
-    using Ixtador.Nvvfs.FontSourceFiles;
 
     /// <summary>
     /// Bindable data for a ribbon combo box. User changes to the selection run

@@ -1,0 +1,29 @@
+using System.Windows.Forms;
+using YDL = ScanMasterDesigner.Framework.XdlEventHandler;
+
+namespace A
+{
+	internal partial class ErrorReportForm
+	{
+		/// <summary>
+		/// Points the send callbacks at this form before it is shown: the worker's result is
+		/// passed to OnSendCompleted, which shows it through UpdateStatus on the UI thread.
+		/// </summary>
+		private void C()
+		{
+			this.reportCallback = new YDL(this.OnSendCompleted);
+			this.updateCallback = new YDL(this.UpdateStatus);
+		}
+
+		/// <summary>
+		/// A send still running when the form closes is aborted, as the close button does.
+		/// </summary>
+		private void B(object sender, FormClosingEventArgs e)
+		{
+			if (this.sendThread != null && this.sendThread.IsAlive)
+			{
+				this.sendThread.Abort();
+			}
+		}
+	}
+}
