@@ -361,6 +361,74 @@ namespace Ixtador.Framework.Text
             }
         }
 
+        public string FontFace { get { return FontFaceName; } set { FontFaceName = value; } }
+        public float CharHorizontalGap { get { return HorizontalCharGap; } set { HorizontalCharGap = value; } }
+        public List<HatchPattern> HatchPatterns { get { return HatchPatternList; } set { HatchPatternList = value; } }
+
+        /// <summary>
+        /// Code of the first character that the rtf generator writes through a \' escape.
+        /// </summary>
+        public const char StackSeparator = '\u0080';
+        public string Font { get { return FontFaceName; } set { FontFaceName = value; } }
+        public float Height { get { return TextHeight; } set { TextHeight = value; } }
+        public int Bold { get { return (fontStyle & FontStyle.Bold) != 0 ? 1 : 0; } set { fontStyle = value != 0 ? fontStyle | FontStyle.Bold : fontStyle & ~FontStyle.Bold; } }
+        public int Italic { get { return (fontStyle & FontStyle.Italic) != 0 ? 1 : 0; } set { fontStyle = value != 0 ? fontStyle | FontStyle.Italic : fontStyle & ~FontStyle.Italic; } }
+        public MarkingOrder MarkingStyle { get { return MarkingOrder; } set { MarkingOrder = value; } }
+        public List<HatchPattern> HatchPatternIndices { get { return HatchPatternList; } set { HatchPatternList = value; } }
+        public char CharacterCode { get { return Character; } }
+
+        /// <summary>
+        /// Values the rtf generator writes for each character; they start at their defaults on
+        /// a new or cloned setting.
+        /// </summary>
+        public ColorMask Color { get; set; }
+        public float HatchPatternIndex { get; set; }
+        public float Width { get; set; }
+        public float VerticalOffset { get; set; }
+        public float BreadthTop { get; set; }
+        public float BreadthBottom { get; set; }
+        public float BreadthLeft { get; set; }
+        public float BreadthRight { get; set; }
+        public TextJustificationType TextJustification { get; set; }
+        public bool Overline { get; set; }
+        public bool Strike { get; set; }
+        public bool VerticalContinue { get; set; }
+        public List<float> IndentPositions { get; set; } = new List<float>();
+        public string Comment { get; set; }
+
+        public TextScript ScriptSize { get { return ScriptMode; } set { ScriptMode = value; } }
+        public bool IsSubscript { get { return ScriptMode == TextScript.Subscript; } }
+        public bool IsSuperscript { get { return ScriptMode == TextScript.Superscript; } }
+        public float ScaleX { get { return CharacterScaleX; } set { CharacterScaleX = value; } }
+        public float ScaleY { get { return CharacterScaleY; } set { CharacterScaleY = value; } }
+        public float RatioX { get { return CharacterScaleX; } }
+        public float RatioY { get { return CharacterScaleY; } }
+        public float SubOffsetScale { get { return SubscriptOffsetScale; } set { SubscriptOffsetScale = value; } }
+        public float SubSize { get { return SubscriptScale; } set { SubscriptScale = value; } }
+        public float SupOffsetScale { get { return SuperscriptOffsetScale; } set { SuperscriptOffsetScale = value; } }
+        public float SupSize { get { return SuperscriptScale; } set { SuperscriptScale = value; } }
+        /// <summary>
+        /// Bold and italic as the TrueType engine names them; their numbers match FontStyle's.
+        /// </summary>
+        public TtfFontStyle TtfFontStyle { get { return (TtfFontStyle)(fontStyle & (FontStyle.Bold | FontStyle.Italic)); } }
+
+        /// <summary>
+        /// Values the rtf parser keeps for each group; they start at their defaults on a new or
+        /// cloned setting.
+        /// </summary>
+        public string FontColor { get; set; }
+        public string BackColor { get; set; }
+        public string TextBackColor { get; set; }
+        public float LineSpacing { get; set; }
+        public float Indent { get; set; }
+        public float SpaceAfter { get; set; }
+        public float SpaceBefore { get; set; }
+        public float KerningThreshold { get; set; }
+        public float ScriptOffset { get; set; }
+        public TextHorizontalAlign HorizontalAlign { get; set; }
+        public TextVerticalAlign LocalVerticalAlign { get; set; }
+        public bool Underline { get; set; }
+
         public CharacterSetting NextCharacterSetting
         {
             get
