@@ -415,7 +415,7 @@ namespace App.Fonts
 
     internal sealed class PdfFontLoader
     {
-        private PdfDocumentReader reader;
+        private ITextSink reader;
 
         private Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary resources;
 
@@ -441,7 +441,7 @@ namespace App.Fonts
             }
         }
 
-        public PdfFontLoader(PdfDocumentReader reader, Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary resources, string fontName)
+        public PdfFontLoader(ITextSink reader, Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary resources, string fontName)
         {
             this.resources = resources;
             this.reader = reader;

@@ -62,7 +62,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             int charRead;
             PdfDictionary dict = new PdfDictionary(PdfDictionaryType.Generic);
             int j = beginIndex;
-            PdfDictionaryEntry cde = null;
+            PdfDictionaryNode cde = null;
 
             
             for (; j < cData.Length; j++)
@@ -91,22 +91,22 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                                 {
                                     
                                     dict._dictionaryList.Add(cde.Name.ToString(), cde);
-                                    cde = new PdfDictionaryEntry();
+                                    cde = new PdfDictionaryNode();
                                 }
                             }
                             else
                             {
-                                cde = new PdfDictionaryEntry();
+                                cde = new PdfDictionaryNode();
                             }
 
                             if (cde.Name == null)
                                 cde.Name = (PdfName)obj;
                             else
-                                cde.CurrentPdfObject = obj;
+                                cde.Object = obj;
                         }
                         else
                         {
-                            cde.CurrentPdfObject = obj;
+                            cde.Object = obj;
                         }
                     }
                 }

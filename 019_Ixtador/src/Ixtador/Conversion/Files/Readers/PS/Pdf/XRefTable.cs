@@ -11,7 +11,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
     /// from the file the first time they are asked for and kept in an object list. Only classic
     /// "xref" sections are read; the newest section's entry of an object wins over older ones.
     /// </summary>
-    internal sealed class XRefTable
+    internal class XRefTable
     {
         private readonly StreamReader reader;
         private readonly Dictionary<PdfIndirectReference, long> offsets;
