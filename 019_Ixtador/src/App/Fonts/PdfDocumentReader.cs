@@ -377,16 +377,6 @@ namespace App.Fonts
 			PdfObject resultingObject = _interpreter.ReadIndirectObject(reference);
 			return resultingObject;
 		}
-
-		public PdfObject GetEntry(PdfDictionary dictionary, string keyName)
-		{
-			return ResolveDictionaryObject(dictionary, keyName);
-		}
-
-		public PdfObject Resolve(PdfIndirectReference reference)
-		{
-			return ResolveReference(reference);
-		}
 		#endregion
 		#endregion
 

@@ -1472,7 +1472,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                     }
                     // Spaces are removed, so "Arial Bold" is searched as "ArialBold".
                     baseFontName = baseFontName.Replace(" ", String.Empty);
-                    String retFontName = FileConversionUtil.SearchForPS(baseFontName, out currentFontDetails);
+                    String retFontName = FileConversionUtil.SearchForPS(baseFontName, ref currentFontDetails);
                     if (string.IsNullOrEmpty(currentFontDetails.FaceName) == false)
                     {
                         if (!availableFonts.Contains(currentFontDetails.FaceName))
@@ -1509,14 +1509,14 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             float[] bBox = new float[12];
             char[] charList = textOperand.ToCharArray();
             bool isShapeCreated = false;
-            StringOperations charAndPosition = new StringOperations(currentFontProperties.CMapTable, currentFontProperties.NoOfBytesInCMapTable, currentFontProperties.IsIdentityCMap, pdfFontFileType == PdfFontFileType.STANDARD)
-                {FontEncoding = currentFontProperties.FontEncoding};
+            EncodingDifferencesReader charAndPosition = new EncodingDifferencesReader(currentFontProperties.CMapTable, currentFontProperties.NoOfBytesInCMapTable, currentFontProperties.IsIdentityCMap, pdfFontFileType == PdfFontFileType.STANDARD)
+                {EncodingForText = currentFontProperties.FontEncoding};
             // This splits the operand into glyph strings and numeric adjustments, and marks which
             // strings are glyph codes.
-            charAndPosition.ExtractStringsAndPositions(textOperand);
-            List<string> strList = charAndPosition.CharList;
-            List<double> positionList = charAndPosition.PositionList;
-            bool[] isIntegerList = charAndPosition.IsInteger.ToArray();
+            charAndPosition.ParseDifferences(textOperand);
+            List<string> strList = charAndPosition.StringArray;
+            List<double> positionList = charAndPosition.OffsetList;
+            bool[] isIntegerList = charAndPosition.IsConstrainedStringArray.ToArray();
             IxtadorGroup groupTextChar = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
             IxtadorImage ixtadorImage = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.Image);
             // This is the text-space part of the rendering matrix: horizontal scale times size on

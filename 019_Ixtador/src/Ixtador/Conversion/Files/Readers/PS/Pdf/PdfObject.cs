@@ -99,7 +99,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                     break;
 
                 case '[':
-                    pdfObj = PdfArray.ParseArray(cData, beginIndex + 1, out charLength);
+                    pdfObj = PdfArray.CreateArray(cData, beginIndex + 1, out charLength);
                     break;
 
                 default:

@@ -26,7 +26,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
         /// <summary>
         /// Hashtable containing pdf characters and type3 pdf character descriptions as strings. 
         /// </summary>
-        private static FontProperties _CharacterDictionary;
+        private static LoadedFont _CharacterDictionary;
 
         /// <summary>
         /// This property gets a value xo-ordinate shift. 
@@ -40,7 +40,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
         /// <summary>
         /// Hashtable containing pdf characters and type3 pdf character descriptions as strings. 
         /// </summary>
-        internal static FontProperties FontResources
+        internal static LoadedFont CurrentFontProperties
         {
             set { _CharacterDictionary = value; }
         }
@@ -55,9 +55,9 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
             int desiredByte = (int)characterValue;
             string charString = string.Empty;
             
-            if (!_CharacterDictionary.KeyAndValue.ContainsKey(desiredByte.ToString(CultureInfo.InvariantCulture)))
+            if (!_CharacterDictionary.CharProcs.ContainsKey(desiredByte.ToString(CultureInfo.InvariantCulture)))
             {
-                string[] encoding = _CharacterDictionary.Encoding;
+                string[] encoding = _CharacterDictionary.Differences;
                 Object characterValueObject = (object)encoding.GetValue(desiredByte);
 
                 charString = characterValueObject.ToString();
@@ -67,7 +67,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
                 charString = desiredByte.ToString(CultureInfo.InvariantCulture);
             }
 
-            Hashtable CharacterDefinations = _CharacterDictionary.KeyAndValue;
+            Hashtable CharacterDefinations = _CharacterDictionary.CharProcs;
             string Dvalue;
             Dvalue = CharacterDefinations[charString].ToString();
             string charBlock = Dvalue;
