@@ -11,6 +11,8 @@ namespace Ixtador.Framework.Util
         /// distance.
         /// </summary>
         Factor,
-        Exactly
+        Exactly,
+        AbsoluteToBaseline,
+        HalfSpace
     }
 }
