@@ -2112,7 +2112,7 @@ namespace App.Fonts
             }
             if ((style & System.Drawing.FontStyle.Bold) == System.Drawing.FontStyle.Bold)
             {
-                logFont.Weight = FontWeight.Bold;
+                logFont.Weight = FontWeight.FW_BOLD;
             }
             IntPtr font = Gdi32NativeMethods.CreateFontIndirect(ref logFont);
             Gdi32NativeMethods.SelectObject(deviceContext, font);
@@ -2129,7 +2129,7 @@ namespace App.Fonts
                 Gdi32NativeMethods.GetKerningPairs(deviceContext, count, kerningPairs);
             }
 
-            Gdi32NativeMethods.GetGlyphOutline(deviceContext, 65u, GlyphOutlineFormat.Native, out glyphMetrics, 0u, buffer, ref matrix);
+            Gdi32NativeMethods.GetGlyphOutline(deviceContext, 65u, GlyphOutlineFormat.GGO_NATIVE, out glyphMetrics, 0u, buffer, ref matrix);
             // The scale factor comes from the origin Y of one reference glyph fetched at a font
             // height of 2048. Every later offset is multiplied by it so that glyph units become
             // the style's text height.
@@ -2156,9 +2156,9 @@ namespace App.Fonts
                 // The first call with a null buffer only returns the size the outline needs. The
                 // second call fills the buffer allocated at that size. Both calls must use the
                 // same character, format and matrix.
-                int size = (int)Gdi32NativeMethods.GetGlyphOutline(deviceContext, (uint)character, GlyphOutlineFormat.Native, out glyphMetrics, 0u, buffer, ref matrix);
+                int size = (int)Gdi32NativeMethods.GetGlyphOutline(deviceContext, (uint)character, GlyphOutlineFormat.GGO_NATIVE, out glyphMetrics, 0u, buffer, ref matrix);
                 buffer = Marshal.AllocHGlobal(size);
-                size = (int)Gdi32NativeMethods.GetGlyphOutline(deviceContext, (uint)character, GlyphOutlineFormat.Native, out glyphMetrics, (uint)size, buffer, ref matrix);
+                size = (int)Gdi32NativeMethods.GetGlyphOutline(deviceContext, (uint)character, GlyphOutlineFormat.GGO_NATIVE, out glyphMetrics, (uint)size, buffer, ref matrix);
                 if (vertical)
                 {
                     // In vertical layout the glyph is centred on the column. Half the black box

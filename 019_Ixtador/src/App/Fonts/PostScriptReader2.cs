@@ -822,7 +822,7 @@ namespace App.Fonts
 
             if ((fontStyle & System.Drawing.FontStyle.Bold) == System.Drawing.FontStyle.Bold)
             {
-                lFont.Weight = FontWeight.UltraBold;
+                lFont.Weight = FontWeight.FW_ULTRABOLD;
             }
 
             IntPtr hFont = Gdi32NativeMethods.CreateFontIndirect(ref lFont);
@@ -846,7 +846,7 @@ namespace App.Fonts
             // A fixed reference glyph is measured first. The ratio of the text height to its
             // origin Y (fraction part) becomes the scale factor number, which is applied to every
             // later metric.
-            Gdi32NativeMethods.GetGlyphOutline(hdc, 65u, GlyphOutlineFormat.Native, out pgm, 0u, pMemoryBlock, ref pMat2);
+            Gdi32NativeMethods.GetGlyphOutline(hdc, 65u, GlyphOutlineFormat.GGO_NATIVE, out pgm, 0u, pMemoryBlock, ref pMat2);
             number = textHeight / pgm.GMGlyphOriginPoint.Y.Fract;
             int pTTPolygonHeader = Marshal.SizeOf(typeof(TTPolygonHeader));
             if (pPointReq == true)
@@ -868,9 +868,9 @@ namespace App.Fonts
                 // This is the two-call pattern: the first call returns the buffer size, which is
                 // allocated before the second call fills it. The buffer is freed at the end of
                 // each iteration.
-                int pGetGlyphOutlineResult = (int)Gdi32NativeMethods.GetGlyphOutline(hdc, (uint)character, GlyphOutlineFormat.Native, out pgm, 0u, pMemoryBlock, ref pMat2);
+                int pGetGlyphOutlineResult = (int)Gdi32NativeMethods.GetGlyphOutline(hdc, (uint)character, GlyphOutlineFormat.GGO_NATIVE, out pgm, 0u, pMemoryBlock, ref pMat2);
                 pMemoryBlock = Marshal.AllocHGlobal(pGetGlyphOutlineResult);
-                pGetGlyphOutlineResult = (int)Gdi32NativeMethods.GetGlyphOutline(hdc, (uint)character, GlyphOutlineFormat.Native, out pgm, (uint)pGetGlyphOutlineResult, pMemoryBlock, ref pMat2);
+                pGetGlyphOutlineResult = (int)Gdi32NativeMethods.GetGlyphOutline(hdc, (uint)character, GlyphOutlineFormat.GGO_NATIVE, out pgm, (uint)pGetGlyphOutlineResult, pMemoryBlock, ref pMat2);
                 if (pPointReq == true)
                 {
                     // The horizontal offset centres the glyph: minus its origin X plus half its

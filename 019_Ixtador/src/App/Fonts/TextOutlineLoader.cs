@@ -265,12 +265,12 @@ namespace App.Fonts
             // Construct a font from the font manager
             // 
             fontSpec.Height = 2048;
-            fontSpec.Weight = FontWeight.FwNormal;
-            fontSpec.Quality = FontQuality.FontQualityDraft;
-            fontSpec.PitchAndFamily = FontPitchAndFamily.FontPitchVariable |
-                FontPitchAndFamily.FontFamilySwiss;
-            fontSpec.OutPrecision = FontOutPrecision.FontOutlinePrecisionBitmap;
-            fontSpec.ClipPrecision = FontClipPrecision.FontClipMinimumStrokePrecision;
+            fontSpec.Weight = FontWeight.FW_NORMAL;
+            fontSpec.Quality = FontQuality.DRAFT_QUALITY;
+            fontSpec.PitchAndFamily = FontPitchAndFamily.VARIABLE_PITCH |
+                FontPitchAndFamily.FF_SWISS;
+            fontSpec.OutPrecision = FontOutPrecision.OUT_STROKE_PRECIS;
+            fontSpec.ClipPrecision = FontClipPrecision.CLIP_STROKE_PRECIS;
             fontSpec.FaceName = fontFace;
 
             Mat2 transformationMatrix = new Mat2();
@@ -305,7 +305,7 @@ namespace App.Fonts
             int rc = Gdi32NativeMethods.GetTextMetrics(hdc, ref textMetric);
 
             // read metrics from font
-            uint rc2 = Gdi32NativeMethods.GetGlyphOutline(hdc, 'A', GlyphOutlineFormat.GgoNative,
+            uint rc2 = Gdi32NativeMethods.GetGlyphOutline(hdc, 'A', GlyphOutlineFormat.GGO_NATIVE,
                out glyphMetrics, 0, IntPtr.Zero, ref transformationMatrix);
             offsetFactor = ((double)glyphMetrics.GMGlyphOriginPoint.Y.Fract) /
                   ((double)(textMetric.TMAscent + textMetric.TMDescent -
