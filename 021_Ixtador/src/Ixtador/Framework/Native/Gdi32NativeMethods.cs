@@ -28,7 +28,7 @@ namespace Ixtador.Framework.Native
         public static extern IntPtr SelectObject(IntPtr hdc, IntPtr gdiObject);
 
         [DllImport(Gdi32)]
-        public static extern bool DeleteObject(IntPtr gdiObject);
+        public static extern uint DeleteObject(IntPtr gdiObject);
 
         [DllImport(Gdi32, CharSet = CharSet.Unicode)]
         public static extern int GetTextMetrics(IntPtr hdc, ref TextMetric textMetric);

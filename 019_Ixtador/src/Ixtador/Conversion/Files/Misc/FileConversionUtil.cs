@@ -1166,7 +1166,7 @@ namespace Ixtador.Conversion.Files.Misc
             FileStream fStream = null;
             bool isEntryCreated = false;
 
-            TtfOffsetTable tableOffset;
+            TtfOffsetTable tableOffset = new TtfOffsetTable();
             tableOffset.MajorVersion = 0;
             tableOffset.MinorVersion = 0;
             tableOffset.NumberOfTables = 0;
@@ -1897,15 +1897,15 @@ namespace Ixtador.Conversion.Files.Misc
             FileStream fStream = null;
             bool isEntryCreated = false;
 
-            TtfOffsetTable tableOffset;
+            TtfOffsetTable tableOffset = new TtfOffsetTable();
             tableOffset.MajorVersion = 0;
             tableOffset.MinorVersion = 0;
             tableOffset.NumberOfTables = 0;
             byte[] tempBuff = new byte[maxBuffSize];
             char[] szUniTag = new char[maxBuffSize];
-            TtfTableDirectory tableDirectory;
+            TtfTableDirectory tableDirectory = new TtfTableDirectory();
             tableDirectory.SZTag = new char[TAG_SIZE];
-            tableDirectory.CheckSum = 0;
+            tableDirectory.Checksum = 0;
             tableDirectory.Offset = 0;
             tableDirectory.Length = 0;
 
