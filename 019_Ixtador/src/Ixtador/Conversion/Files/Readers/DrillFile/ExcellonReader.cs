@@ -365,11 +365,11 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                     success = ReadDecimalValue(sourceLine, ref indexCounter, ref toolName);
                     if (success)
                     {
-                        foreach (ToolInformation toolParam in mExcellonStatusInfo.ToolInformationList)
+                        foreach (ToolInformation toolParam in mExcellonStatusInfo.ToolList)
                         {
                             if (string.Equals(toolParam.toolName, toolName, StringComparison.OrdinalIgnoreCase))
                             {
-                                mExcellonStatusInfo.Tool = toolParam;
+                                mExcellonStatusInfo.CurrentTool = toolParam;
                                 isFound = true;
                                 // Each tool selection also picks the layer named after the tool,
                                 // creating the layer when missing, so dots are grouped per tool.
@@ -381,15 +381,15 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                         {
                             ToolInformation newToolParam = default(ToolInformation);
                             newToolParam.toolName = toolName;
-                            mExcellonStatusInfo.ToolInformationList.Add(newToolParam);
-                            mExcellonStatusInfo.Tool = newToolParam;
+                            mExcellonStatusInfo.ToolList.Add(newToolParam);
+                            mExcellonStatusInfo.CurrentTool = newToolParam;
                             SetUnit(toolName);
                         }
                     }
                 }
                 else if (sourceLine[indexCounter] == 'Z')
                 {
-                    mExcellonStatusInfo.FMatStatus = ClosureState.Closed;
+                    mExcellonStatusInfo.ReadingAbsoluteIncrementalModel = ClosureState.Closed;
                     indexCounter = indexCounter + 1;
                 }
             }
@@ -417,7 +417,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                         if (stringBuilderString[indexCounter + 3] == 'H')
                         {
                             indexCounter = indexCounter + 4;
-                            mExcellonStatusInfo.OutputUnit = SelectionState.Unselected;
+                            mExcellonStatusInfo.InchesMillimeters = SelectionState.Unselected;
                             mCodeGReadCommand = ColorIndex.Index33;
                             if (stringBuilderString.Length > indexCounter && stringBuilderString[indexCounter] == ',')
                             {
@@ -505,7 +505,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             {
                 if (sourceLine[indexCounter] == 'Z')
                 {
-                    mExcellonStatusInfo.FMatStatus = ClosureState.Open;
+                    mExcellonStatusInfo.ReadingAbsoluteIncrementalModel = ClosureState.Open;
                     indexCounter = indexCounter + 1;
                 }
             }
@@ -567,21 +567,21 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 // rate, written back into the list by name.
                 if (Char.IsDigit(zChar) && mCodeGReadCommand == ColorIndex.Index46)
                 {
-                    if (mExcellonStatusInfo.ToolInformationList.Count > 0)
+                    if (mExcellonStatusInfo.ToolList.Count > 0)
                     {
                         float tool = 0.0f;
                         success = ReadDecimalValue(workString, ref indexCounter, ref tool);
                         if (success)
                         {
-                            ToolParam = mExcellonStatusInfo.Tool;
+                            ToolParam = mExcellonStatusInfo.CurrentTool;
                             ToolParam.SpindleFeedRate = tool;
-                            mExcellonStatusInfo.Tool = ToolParam;
-                            for (int tindex = 0; tindex < mExcellonStatusInfo.ToolInformationList.Count; tindex++)
+                            mExcellonStatusInfo.CurrentTool = ToolParam;
+                            for (int tindex = 0; tindex < mExcellonStatusInfo.ToolList.Count; tindex++)
                             {
-                                tempToolParam = mExcellonStatusInfo.ToolInformationList[tindex];
+                                tempToolParam = mExcellonStatusInfo.ToolList[tindex];
                                 if (Compare(ToolParam, tempToolParam) == 1)
                                 {
-                                    mExcellonStatusInfo.ToolInformationList[tindex] = ToolParam;
+                                    mExcellonStatusInfo.ToolList[tindex] = ToolParam;
                                     break;
                                 }
                             }
@@ -622,21 +622,21 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                         if (workString.Length > indexCounter + 1 &&
                             Char.IsDigit(workString[indexCounter + 1]) &&
                             mCodeGReadCommand == ColorIndex.Index46 &&
-                            mExcellonStatusInfo.ToolInformationList.Count > 0)
+                            mExcellonStatusInfo.ToolList.Count > 0)
                         {
                             float tool = 0.0f;
                             success = ReadDecimalValue(workString, ref indexCounter, ref tool);
                             if (success)
                             {
-                                ToolParam = mExcellonStatusInfo.Tool;
+                                ToolParam = mExcellonStatusInfo.CurrentTool;
                                 ToolParam.SpindleFeedRate = tool;
-                                mExcellonStatusInfo.Tool = ToolParam;
-                                for (int tindex = 0; tindex < mExcellonStatusInfo.ToolInformationList.Count; tindex++)
+                                mExcellonStatusInfo.CurrentTool = ToolParam;
+                                for (int tindex = 0; tindex < mExcellonStatusInfo.ToolList.Count; tindex++)
                                 {
-                                    tempToolParam = mExcellonStatusInfo.ToolInformationList[tindex];
+                                    tempToolParam = mExcellonStatusInfo.ToolList[tindex];
                                     if (Compare(ToolParam, tempToolParam) == 1)
                                     {
-                                        mExcellonStatusInfo.ToolInformationList[tindex] = ToolParam;
+                                        mExcellonStatusInfo.ToolList[tindex] = ToolParam;
                                         break;
                                     }
                                 }
@@ -653,20 +653,20 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             // penetration depth offset; no number is read.
             if (mCodeGReadCommand == ColorIndex.Index46)
             {
-                if (mExcellonStatusInfo.ToolInformationList.Count > 0)
+                if (mExcellonStatusInfo.ToolList.Count > 0)
                 {
                     float tool = 0.0f;
                     if (success)
                     {
-                        ToolParam = mExcellonStatusInfo.Tool;
+                        ToolParam = mExcellonStatusInfo.CurrentTool;
                         ToolParam.DrillPenetrationDepthOffset = tool;
-                        mExcellonStatusInfo.Tool = ToolParam;
-                        for (int tindex = 0; tindex < mExcellonStatusInfo.ToolInformationList.Count; tindex++)
+                        mExcellonStatusInfo.CurrentTool = ToolParam;
+                        for (int tindex = 0; tindex < mExcellonStatusInfo.ToolList.Count; tindex++)
                         {
-                            tempToolParam = mExcellonStatusInfo.ToolInformationList[tindex];
+                            tempToolParam = mExcellonStatusInfo.ToolList[tindex];
                             if (Compare(ToolParam, tempToolParam) == 1)
                             {
-                                mExcellonStatusInfo.ToolInformationList[tindex] = ToolParam;
+                                mExcellonStatusInfo.ToolList[tindex] = ToolParam;
                                 break;
                             }
                         }
@@ -789,7 +789,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                                 stringBuilderString[indexCounter + 4] == 'C')
                             {
                                 indexCounter = indexCounter + 5;
-                                mExcellonStatusInfo.OutputUnit = SelectionState.Selected;
+                                mExcellonStatusInfo.InchesMillimeters = SelectionState.Selected;
                                 if (stringBuilderString.Length > indexCounter && stringBuilderString[indexCounter] == ',')
                                 {
                                     indexCounter = indexCounter + 1;
@@ -826,7 +826,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                     case 00:               //Rapid positioning
                         {
                             mCodeGReadCommand = ColorIndex.Index16;
-                            mExcellonStatusInfo.DrillStatus = SideKind.Right;
+                            mExcellonStatusInfo.FilesNotation = SideKind.Right;
                             break;
                         }
                     case 01:               //Linear interpolation
@@ -847,7 +847,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                     case 05:               //Drill mode
                         {
                             mCodeGReadCommand = ColorIndex.Index20;
-                            mExcellonStatusInfo.DrillStatus = SideKind.Left;
+                            mExcellonStatusInfo.FilesNotation = SideKind.Left;
                             break;
                         }
                     // G81 switches to drill mode only when the motion mode is Horizontal;
@@ -857,20 +857,20 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                             mCodeGReadCommand = ColorIndex.Index23;
                             if (mMotionCommandMode == OrientationKind.Horizontal)
                             {
-                                mExcellonStatusInfo.DrillStatus = SideKind.Left;
+                                mExcellonStatusInfo.FilesNotation = SideKind.Left;
                             }
                             break;
                         }
                     case 90:               //Absolute mode. Used in Incremental/Absolute Plotting modes.
                         {
                             mCodeGReadCommand = ColorIndex.Index26;
-                            mExcellonStatusInfo.PositioningMode = LockState.Unlocked;
+                            mExcellonStatusInfo.ZerosNotation = LockState.Unlocked;
                             break;
                         }
                     case 91:               //Incremental mode. Used in Incremental/Absolute Plotting modes.
                         {
                             mCodeGReadCommand = ColorIndex.Index27;
-                            mExcellonStatusInfo.PositioningMode = LockState.Locked;
+                            mExcellonStatusInfo.ZerosNotation = LockState.Locked;
                             break;
                         }
                     case 93:
@@ -949,7 +949,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                     break;
                 case 71:     //Metric unit                
                     mCodeGReadCommand = ColorIndex.Index10;
-                    mExcellonStatusInfo.OutputUnit = SelectionState.Selected;
+                    mExcellonStatusInfo.InchesMillimeters = SelectionState.Selected;
                     // Metric sets the document unit with the factor 25400 and the name "mm". Inch
                     // (M72, and M70 in Horizontal mode) uses the factor 100 and the name "mils".
                     mShapeDocument.Units = new Unit(UnitType.Linear, 25400f, "mm");
@@ -961,7 +961,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                         if (mMotionCommandMode == OrientationKind.Horizontal)
                         {
                             mCodeGReadCommand = ColorIndex.Index9;
-                            mExcellonStatusInfo.OutputUnit = SelectionState.Unselected;
+                            mExcellonStatusInfo.InchesMillimeters = SelectionState.Unselected;
                             mShapeDocument.Units = new Unit(UnitType.Linear, 100f, "mils");
                         }
                         break;
@@ -969,7 +969,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 case 72:       //Inch unit
                     {
                         mCodeGReadCommand = ColorIndex.Index11;
-                        mExcellonStatusInfo.OutputUnit = SelectionState.Unselected;
+                        mExcellonStatusInfo.InchesMillimeters = SelectionState.Unselected;
                         mShapeDocument.Units = new Unit(UnitType.Linear, 100f, "mils");
                         break;
                     }
@@ -1012,7 +1012,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             // list entry.
             if (mCodeGReadCommand == ColorIndex.Index46)
             {
-                if (mExcellonStatusInfo.ToolInformationList.Count > 0)
+                if (mExcellonStatusInfo.ToolList.Count > 0)
                 {
                     // This reads the character after 'C' without a length check, so the line must
                     // not end directly after the letter.
@@ -1021,16 +1021,16 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                         success = ReadDecimalValue(sourceLine, ref indexCounter, ref sourceLineFVlaueC);
                         if (success)
                         {
-                            ToolInformation ToolParam = mExcellonStatusInfo.Tool;
+                            ToolInformation ToolParam = mExcellonStatusInfo.CurrentTool;
                             ToolParam.ToolCircumference = sourceLineFVlaueC;
-                            mExcellonStatusInfo.Tool = ToolParam;
+                            mExcellonStatusInfo.CurrentTool = ToolParam;
 
-                            for (int tindex = 0; tindex < mExcellonStatusInfo.ToolInformationList.Count; tindex++)
+                            for (int tindex = 0; tindex < mExcellonStatusInfo.ToolList.Count; tindex++)
                             {
-                                ToolInformation drillInf = mExcellonStatusInfo.ToolInformationList[tindex];
+                                ToolInformation drillInf = mExcellonStatusInfo.ToolList[tindex];
                                 if (Compare(ToolParam, drillInf) == 1)
                                 {
-                                    mExcellonStatusInfo.ToolInformationList[tindex] = ToolParam;
+                                    mExcellonStatusInfo.ToolList[tindex] = ToolParam;
                                     break;
                                 }
                             }
@@ -1101,22 +1101,22 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
 
                     // The zero format status is set to Open while the F value is read and is put
                     // back afterwards, so an F word does not change the TZ/LZ setting.
-                    ClosureState oldStatus = mExcellonStatusInfo.FMatStatus;
-                    mExcellonStatusInfo.FMatStatus = ClosureState.Open;
+                    ClosureState oldStatus = mExcellonStatusInfo.ReadingAbsoluteIncrementalModel;
+                    mExcellonStatusInfo.ReadingAbsoluteIncrementalModel = ClosureState.Open;
                     // After G00 (DrillStatus Right) the F value is stored as FormatValue. After a
                     // tool number it is stored as that tool's spindle feed rate.
-                    if (mExcellonStatusInfo.DrillStatus == SideKind.Right)
+                    if (mExcellonStatusInfo.FilesNotation == SideKind.Right)
                     {
                         success = ReadDecimalValue(sourceLine, ref indexCounter, ref sourceLineFVlaueF);
 
                         if (success)
                         {
-                            mExcellonStatusInfo.FormatValue = sourceLineFVlaueF;
+                            mExcellonStatusInfo.StandRelatedUnitToMilsConverter = sourceLineFVlaueF;
                         }
                     }
                     else if (mCodeGReadCommand == ColorIndex.Index46)
                     {
-                        if (mExcellonStatusInfo.ToolInformationList.Count > 0)
+                        if (mExcellonStatusInfo.ToolList.Count > 0)
                         {
                             if (Char.IsDigit(sourceLine[indexCounter]))
                             {
@@ -1125,22 +1125,22 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                                 if (success)
                                 {
                                     ToolInformation ToolParam, tempToolParam;
-                                    ToolParam = mExcellonStatusInfo.Tool;
+                                    ToolParam = mExcellonStatusInfo.CurrentTool;
                                     ToolParam.SpindleFeedRate = tool;
                                     // ToolInformation is a value type: the changed copy is stored
                                     // back as the current tool and also written over the list
                                     // entry with the same name, otherwise the list keeps the old
                                     // values.
-                                    mExcellonStatusInfo.Tool = ToolParam;
-                                    for (int tindex = 0; tindex < mExcellonStatusInfo.ToolInformationList.Count; tindex++)
+                                    mExcellonStatusInfo.CurrentTool = ToolParam;
+                                    for (int tindex = 0; tindex < mExcellonStatusInfo.ToolList.Count; tindex++)
                                     {
-                                        tempToolParam = mExcellonStatusInfo.ToolInformationList[tindex];
+                                        tempToolParam = mExcellonStatusInfo.ToolList[tindex];
                                         // Compare returns 1 for the same tool name, ignoring case,
                                         // and 0 otherwise. It works as an equality test here, not
                                         // as an ordering.
                                         if (Compare(ToolParam, tempToolParam) == 1)
                                         {
-                                            mExcellonStatusInfo.ToolInformationList[tindex] = ToolParam;
+                                            mExcellonStatusInfo.ToolList[tindex] = ToolParam;
                                             break;
                                         }
                                     }
@@ -1149,7 +1149,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                         }
                     }
 
-                    mExcellonStatusInfo.FMatStatus = oldStatus;
+                    mExcellonStatusInfo.ReadingAbsoluteIncrementalModel = oldStatus;
                     return success;
                 }
             }
@@ -1175,7 +1175,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             // A drill hit is created only in drill mode (DrillStatus Left, set by G05, or by G81
             // in the Horizontal motion mode) and after a tool has been selected (Index46 state set
             // by a T number).
-            if (mExcellonStatusInfo.DrillStatus == SideKind.Left && mCodeGReadCommand == ColorIndex.Index46)
+            if (mExcellonStatusInfo.FilesNotation == SideKind.Left && mCodeGReadCommand == ColorIndex.Index46)
             {
                 success = ReadDecimalValueofXY(stringBuilderString, ref sourceLineFVlaueX, ref sourceLineFVlaueY, ref indexCounter);
                 if (success)
@@ -1197,7 +1197,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
 
             // In rapid/route mode (DrillStatus Right, set by G00) coordinates only move the
             // position and never add a dot. They are taken only in the motion states listed here.
-            if (mExcellonStatusInfo.DrillStatus == SideKind.Right)
+            if (mExcellonStatusInfo.FilesNotation == SideKind.Right)
             {
                 switch (mCodeGReadCommand)
                 {
@@ -1244,11 +1244,11 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                     // The positioning mode is switched to Unlocked only while the offsets are
                     // assigned, then restored. The setting read by the rest of the file stays
                     // unchanged.
-                    LockState positioningMode = mExcellonStatusInfo.PositioningMode;
-                    mExcellonStatusInfo.PositioningMode = LockState.Unlocked;
+                    LockState positioningMode = mExcellonStatusInfo.ZerosNotation;
+                    mExcellonStatusInfo.ZerosNotation = LockState.Unlocked;
                     mExcellonStatusInfo.OffsetX = sourceLineFVlaueX;
                     mExcellonStatusInfo.OffsetY = sourceLineFVlaueY;
-                    mExcellonStatusInfo.PositioningMode = positioningMode;
+                    mExcellonStatusInfo.ZerosNotation = positioningMode;
                 }
             }
             else if (mCodeGReadCommand == ColorIndex.Blue || mCodeGReadCommand == ColorIndex.White)
@@ -1256,11 +1256,11 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 success = ReadDecimalValueofXY(stringBuilderString, ref sourceLineFVlaueX, ref sourceLineFVlaueY, ref indexCounter);
                 if (success)
                 {
-                    LockState positioningMode = mExcellonStatusInfo.PositioningMode;
-                    mExcellonStatusInfo.PositioningMode = LockState.Unlocked;
+                    LockState positioningMode = mExcellonStatusInfo.ZerosNotation;
+                    mExcellonStatusInfo.ZerosNotation = LockState.Unlocked;
                     mExcellonStatusInfo.OffsetX = sourceLineFVlaueX;
                     mExcellonStatusInfo.OffsetY = sourceLineFVlaueY;
-                    mExcellonStatusInfo.PositioningMode = positioningMode;
+                    mExcellonStatusInfo.ZerosNotation = positioningMode;
                 }
             }
             else if (mCodeGReadCommand == ColorIndex.Index30)
@@ -1326,7 +1326,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             bool success = true;
 
             // A lone Y value in drill mode drills at the new Y and the last X.
-            if (mExcellonStatusInfo.DrillStatus == SideKind.Left && mCodeGReadCommand == ColorIndex.Index46)
+            if (mExcellonStatusInfo.FilesNotation == SideKind.Left && mCodeGReadCommand == ColorIndex.Index46)
             {
                 success = ReadDecimalValueofY(sourceLine, ref sourceLineFVlaueY, ref indexCounter);
                 if (success)
@@ -1340,7 +1340,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 return success;
             }
 
-            if (mExcellonStatusInfo.DrillStatus == SideKind.Right)
+            if (mExcellonStatusInfo.FilesNotation == SideKind.Right)
             {
                 switch (mCodeGReadCommand)
                 {
@@ -1374,10 +1374,10 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 success = ReadDecimalValueofY(sourceLine, ref sourceLineFVlaueY, ref indexCounter);
                 if (success)
                 {
-                    LockState positioningMode = mExcellonStatusInfo.PositioningMode;
-                    mExcellonStatusInfo.PositioningMode = LockState.Unlocked;
+                    LockState positioningMode = mExcellonStatusInfo.ZerosNotation;
+                    mExcellonStatusInfo.ZerosNotation = LockState.Unlocked;
                     mExcellonStatusInfo.OffsetY = sourceLineFVlaueY;
-                    mExcellonStatusInfo.PositioningMode = positioningMode;
+                    mExcellonStatusInfo.ZerosNotation = positioningMode;
                 }
             }
             else if (mCodeGReadCommand == ColorIndex.Blue || mCodeGReadCommand == ColorIndex.White)
@@ -1385,10 +1385,10 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 success = ReadDecimalValueofY(sourceLine, ref sourceLineFVlaueY, ref indexCounter);
                 if (success)
                 {
-                    LockState positioningMode = mExcellonStatusInfo.PositioningMode;
-                    mExcellonStatusInfo.PositioningMode = LockState.Unlocked;
+                    LockState positioningMode = mExcellonStatusInfo.ZerosNotation;
+                    mExcellonStatusInfo.ZerosNotation = LockState.Unlocked;
                     mExcellonStatusInfo.OffsetY = sourceLineFVlaueY;
-                    mExcellonStatusInfo.PositioningMode = positioningMode;
+                    mExcellonStatusInfo.ZerosNotation = positioningMode;
                 }
             }
             else
@@ -1584,7 +1584,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             }
             // The implied decimal point is applied only when the output unit is one of these two
             // states. Any other state parses the digits as written.
-            if (mExcellonStatusInfo.OutputUnit == SelectionState.Unselected || mExcellonStatusInfo.OutputUnit == SelectionState.Selected)
+            if (mExcellonStatusInfo.InchesMillimeters == SelectionState.Unselected || mExcellonStatusInfo.InchesMillimeters == SelectionState.Selected)
             {
                 getFloatValueOfXY(sBuilder, strCount);
             }
@@ -1633,7 +1633,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 {
                     // Inch (Unselected) pads zeros at the end, as trailing zeros were left out.
                     // Metric pads zeros at the front, as leading zeros were left out.
-                    if (mExcellonStatusInfo.OutputUnit == SelectionState.Unselected)
+                    if (mExcellonStatusInfo.InchesMillimeters == SelectionState.Unselected)
                     {
                         nAddVal = sBuilder.Length;
                         for (int j = nAddVal; j < nlngValue; j++)

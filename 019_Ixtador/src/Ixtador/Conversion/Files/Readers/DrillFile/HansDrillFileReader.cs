@@ -73,7 +73,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             this.m_sb = new StringBuilder();
             this.m_layer = null;
             this.m_current = string.Empty;
-            this.m_scamHeaderState = ProcessPhase.Initial;
+            this.m_scamHeaderState = ProcessPhase.Idle;
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 }
 
                 //ファイル判定ループ解除
-                if (m_scamHeaderState == ProcessPhase.EndOfData)
+                if (m_scamHeaderState == ProcessPhase.Finish)
                 {
                     break;
                 }
@@ -243,22 +243,22 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 // below; it cannot match them and falls through with parsing disabled.
                 if (lineValue.Equals(StringTable.A(3432), StringComparison.OrdinalIgnoreCase))
                 {
-                    this.m_scamHeaderState = ProcessPhase.EndOfData;
+                    this.m_scamHeaderState = ProcessPhase.Finish;
                     executedParseLine = false;
                 }
                 else if (lineValue.StartsWith(StringTable.A(3445), StringComparison.OrdinalIgnoreCase))
                 {
-                    this.m_scamHeaderState = ProcessPhase.Tools;
+                    this.m_scamHeaderState = ProcessPhase.Run;
                     executedParseLine = false;
                 }
                 else if (lineValue.StartsWith(StringTable.A(3458), StringComparison.OrdinalIgnoreCase))
                 {
-                    this.m_scamHeaderState = ProcessPhase.Header;
+                    this.m_scamHeaderState = ProcessPhase.Start;
                     executedParseLine = false;
                 }
                 else if (lineValue.StartsWith(StringTable.A(3479), StringComparison.OrdinalIgnoreCase))
                 {
-                    this.m_scamHeaderState = ProcessPhase.Offsets;
+                    this.m_scamHeaderState = ProcessPhase.Pause;
                     // Unlike the other section markers, the offsets marker line is parsed at once,
                     // so offsets written on the same line take effect.
                     executedParseLine = true;
@@ -328,7 +328,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             bool executedParseLine = true;
 
             //始点取得
-            if (this.m_scamHeaderState == ProcessPhase.Coordinates)
+            if (this.m_scamHeaderState == ProcessPhase.Resume)
             {
                 executedParseLine = this._GetLineValues(lineValue, ref code, ref sparecode, ref startStatus);
 
@@ -354,7 +354,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
 
                 }
             }
-            else if (this.m_scamHeaderState == ProcessPhase.Offsets)
+            else if (this.m_scamHeaderState == ProcessPhase.Pause)
             {
                 executedParseLine = this._GetLineValues(lineValue, ref code, ref sparecode, ref startStatus);
                 if (executedParseLine)
@@ -387,7 +387,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             float code = 0;
             bool executedParseLine = true;
 
-            if (this.m_scamHeaderState == ProcessPhase.Coordinates)
+            if (this.m_scamHeaderState == ProcessPhase.Resume)
             {
                 executedParseLine = this._GetLineValue(lineValue, ref code, ref startStatus);
 
@@ -403,7 +403,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                     this.AddShape(newDot);
                 }
             }
-            else if (this.m_scamHeaderState == ProcessPhase.Offsets)
+            else if (this.m_scamHeaderState == ProcessPhase.Pause)
             {
                 executedParseLine = this._GetLineValue(lineValue, ref code, ref startStatus);
                 if (executedParseLine)
@@ -438,7 +438,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             {
 
                 // TOOL定義
-                if (this.m_scamHeaderState == ProcessPhase.Tools)
+                if (this.m_scamHeaderState == ProcessPhase.Run)
                 {
                     string toolName = string.Empty;
                     executedParseLine = this._GetDaperToolStatus(lineValue, ref startStatus, ref toolName);
@@ -468,7 +468,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 {
                     // A T followed by a digit outside the tools section switches to coordinate
                     // parsing, so holes are only emitted after the first tool selection.
-                    this.m_scamHeaderState = ProcessPhase.Coordinates;
+                    this.m_scamHeaderState = ProcessPhase.Resume;
                     //次が数値の場合
                     string toolName = string.Empty;
                     executedParseLine = this._GetDaperToolStatus(lineValue, ref startStatus, ref toolName);
