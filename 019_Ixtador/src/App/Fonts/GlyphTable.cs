@@ -458,10 +458,10 @@ namespace App.Fonts
             {
                 newGlyph = ReadGlyph(metrics.SecondValue, 200000, null);
             }
-            newGlyph.CharCode = tableHmtx.GetAdvanceWidth(glyphIndex);
+            newGlyph.AdvanceWidth = tableHmtx.GetAdvanceWidth(glyphIndex);
             newGlyph.LineWidth = tableHmtx.GetAdvanceMinusBearing(glyphIndex);
             newGlyph.LineWidth = tableHmtx.GetLeftSideBearing(glyphIndex);
-            newGlyph.CharCode = character;
+            newGlyph.PlotChar = character;
             return newGlyph;
         }
         #endregion

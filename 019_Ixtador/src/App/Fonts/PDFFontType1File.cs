@@ -489,13 +489,13 @@ namespace App.Fonts
                 PdfDictionaryEntry entry = (PdfDictionaryEntry)fontResources.ObjectList[fontName];
                 if (entry != null)
                 {
-                    Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.Value;
+                    Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.CurrentPdfObject;
                     if (pdfObject.TypeOfPdfObject == PdfObjectType.IndirectReference)
                     {
                         pdfObject = reader.Resolve((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfIndirectReference)pdfObject);
                         if (pdfObject.TypeOfPdfObject == PdfObjectType.PdfObject)
                         {
-                            pdfObject = ((PdfIndirectObject)pdfObject).Value;
+                            pdfObject = ((PdfIndirectObject)pdfObject).Reference;
                             fontDictionary = (Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary)pdfObject;
                         }
                     }
@@ -511,7 +511,7 @@ namespace App.Fonts
             PdfDictionaryEntry entry = (PdfDictionaryEntry)fontDictionary.ObjectList[StringTable.Get(8641)];
             if (entry != null)
             {
-                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.Value;
+                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.CurrentPdfObject;
                 result = ((PdfName)pdfObject).Text;
             }
 
@@ -531,7 +531,7 @@ namespace App.Fonts
                 }
                 else
                 {
-                    Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject descendants = descendantsEntry.Value;
+                    Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject descendants = descendantsEntry.CurrentPdfObject;
                     if (descendants.TypeOfPdfObject == PdfObjectType.Array)
                     {
                         PdfArray array = (PdfArray)descendants;
@@ -540,7 +540,7 @@ namespace App.Fonts
                             Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = reader.Resolve((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfIndirectReference)array.Items[0]);
                             if (pdfObject != null && pdfObject.TypeOfPdfObject == PdfObjectType.PdfObject)
                             {
-                                pdfObject = ((PdfIndirectObject)pdfObject).Value;
+                                pdfObject = ((PdfIndirectObject)pdfObject).Reference;
                                 entry = (PdfDictionaryEntry)((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary)pdfObject).ObjectList[StringTable.Get(8658)];
                             }
                         }
@@ -561,13 +561,13 @@ namespace App.Fonts
             Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary descriptor = new Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary(PdfDictionaryType.Font);
             if (entry != null)
             {
-                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.Value;
+                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.CurrentPdfObject;
                 if (pdfObject.TypeOfPdfObject == PdfObjectType.IndirectReference)
                 {
                     Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject resolved = reader.Resolve((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfIndirectReference)pdfObject);
                     if (resolved != null && resolved.TypeOfPdfObject == PdfObjectType.PdfObject)
                     {
-                        Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject content = ((PdfIndirectObject)resolved).Value;
+                        Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject content = ((PdfIndirectObject)resolved).Reference;
                         descriptor = (Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary)content;
                     }
                 }
@@ -588,13 +588,13 @@ namespace App.Fonts
             PdfDictionaryEntry entry = (PdfDictionaryEntry)descriptor.ObjectList[StringTable.Get(8718)];
             if (entry != null)
             {
-                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.Value;
+                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.CurrentPdfObject;
                 if (pdfObject.TypeOfPdfObject == PdfObjectType.IndirectReference)
                 {
                     pdfObject = reader.Resolve((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfIndirectReference)pdfObject);
                     if (pdfObject.TypeOfPdfObject == PdfObjectType.PdfObject)
                     {
-                        pdfObject = ((PdfIndirectObject)pdfObject).Value;
+                        pdfObject = ((PdfIndirectObject)pdfObject).Reference;
                     }
 
                     if (pdfObject.TypeOfPdfObject == PdfObjectType.Stream)
@@ -617,13 +617,13 @@ namespace App.Fonts
             Hashtable hashtable = new Hashtable();
             if (entry != null)
             {
-                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.Value;
+                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.CurrentPdfObject;
                 if (pdfObject.TypeOfPdfObject == PdfObjectType.IndirectReference)
                 {
                     pdfObject = reader.Resolve((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfIndirectReference)pdfObject);
                     if (pdfObject.TypeOfPdfObject == PdfObjectType.PdfObject)
                     {
-                        pdfObject = ((PdfIndirectObject)pdfObject).Value;
+                        pdfObject = ((PdfIndirectObject)pdfObject).Reference;
                     }
                 }
 
@@ -632,13 +632,13 @@ namespace App.Fonts
                     Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary procDictionary = (Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary)pdfObject;
                     foreach (string item in procDictionary.ObjectList.Keys)
                     {
-                        pdfObject = (procDictionary.ObjectList[item] as PdfDictionaryEntry).Value;
+                        pdfObject = (procDictionary.ObjectList[item] as PdfDictionaryEntry).CurrentPdfObject;
                         if (pdfObject.TypeOfPdfObject == PdfObjectType.IndirectReference)
                         {
                             pdfObject = reader.Resolve((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfIndirectReference)pdfObject);
                             if (pdfObject.TypeOfPdfObject == PdfObjectType.PdfObject)
                             {
-                                pdfObject = ((PdfIndirectObject)pdfObject).Value;
+                                pdfObject = ((PdfIndirectObject)pdfObject).Reference;
                             }
 
                             if (pdfObject.TypeOfPdfObject == PdfObjectType.Stream)
@@ -649,7 +649,7 @@ namespace App.Fonts
                                 byte[] array;
                                 if (filterEntry == null)
                                 {
-                                    array = ((PdfStreamObject)pdfObject).StreamData;
+                                    array = ((PdfStreamObject)pdfObject).StreamValue;
                                 }
                                 else
                                 {
@@ -681,13 +681,13 @@ namespace App.Fonts
             Hashtable hashtable = new Hashtable();
             if (entry != null)
             {
-                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.Value;
+                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.CurrentPdfObject;
                 if (pdfObject.TypeOfPdfObject == PdfObjectType.IndirectReference)
                 {
                     pdfObject = reader.Resolve((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfIndirectReference)pdfObject);
                     if (pdfObject.TypeOfPdfObject == PdfObjectType.PdfObject)
                     {
-                        pdfObject = ((PdfIndirectObject)pdfObject).Value;
+                        pdfObject = ((PdfIndirectObject)pdfObject).Reference;
                     }
 
                     if (pdfObject.TypeOfPdfObject == PdfObjectType.Stream)
@@ -698,7 +698,7 @@ namespace App.Fonts
                         byte[] array;
                         if (filterEntry == null)
                         {
-                            array = ((PdfStreamObject)pdfObject).StreamData;
+                            array = ((PdfStreamObject)pdfObject).StreamValue;
                         }
                         else
                         {
@@ -721,22 +721,22 @@ namespace App.Fonts
             PdfDictionaryEntry entry = (PdfDictionaryEntry)fontDictionary.ObjectList[StringTable.Get(8788)];
             if (entry != null)
             {
-                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.Value;
+                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.CurrentPdfObject;
                 if (pdfObject.TypeOfPdfObject == PdfObjectType.IndirectReference)
                 {
                     Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject resolved = reader.Resolve((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfIndirectReference)pdfObject);
                     if (resolved != null && resolved.TypeOfPdfObject == PdfObjectType.PdfObject)
                     {
-                        Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject content = ((PdfIndirectObject)resolved).Value;
+                        Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject content = ((PdfIndirectObject)resolved).Reference;
                         Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary encodingDictionary = (Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary)content;
                         PdfDictionaryEntry baseEncodingEntry = (PdfDictionaryEntry)encodingDictionary.ObjectList[StringTable.Get(8805)];
                         if (baseEncodingEntry != null)
                         {
-                            pdfObject = baseEncodingEntry.Value;
+                            pdfObject = baseEncodingEntry.CurrentPdfObject;
                         }
 
                         PdfDictionaryEntry differencesEntry = (PdfDictionaryEntry)encodingDictionary.ObjectList[StringTable.Get(8830)];
-                        PdfArray differencesArray = (PdfArray)differencesEntry.Value;
+                        PdfArray differencesArray = (PdfArray)differencesEntry.CurrentPdfObject;
                         IList<Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject> list = differencesArray.Items;
                         differences = new string[list.Count];
                         for (int i = 0; i < list.Count; i++)
@@ -777,16 +777,16 @@ namespace App.Fonts
             PdfDictionaryEntry entry = (PdfDictionaryEntry)fontDictionary.ObjectList[StringTable.Get(8893)];
             if (entry != null)
             {
-                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.Value;
+                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = entry.CurrentPdfObject;
                 if (pdfObject != null && pdfObject.TypeOfPdfObject == PdfObjectType.IndirectReference)
                 {
                     Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject resolved = reader.Resolve((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfIndirectReference)pdfObject);
                     if (resolved != null && resolved.TypeOfPdfObject == PdfObjectType.PdfObject)
                     {
-                        Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject content = ((PdfIndirectObject)resolved).Value;
+                        Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject content = ((PdfIndirectObject)resolved).Reference;
                         Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary subTypeDictionary = (Ixtador.Conversion.Files.Readers.PS.Pdf.PdfDictionary)content;
                         PdfDictionaryEntry subTypeEntry = (PdfDictionaryEntry)subTypeDictionary.ObjectList[StringTable.Get(8908)];
-                        pdfObject = subTypeEntry.Value;
+                        pdfObject = subTypeEntry.CurrentPdfObject;
                         string subTypeName = ((PdfName)pdfObject).Text;
                         result = (PdfFontSubType)Enum.Parse(typeof(PdfFontSubType), subTypeName);
                     }
@@ -813,26 +813,26 @@ namespace App.Fonts
             PdfDictionaryEntry firstCharEntry = (PdfDictionaryEntry)fontDictionary.ObjectList[StringTable.Get(8932)];
             if (firstCharEntry != null)
             {
-                first = (int)((PdfNumber)(Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject)firstCharEntry.Value).Value;
+                first = (int)((PdfNumber)(Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject)firstCharEntry.CurrentPdfObject).Value;
                 firstChar = first;
             }
 
             PdfDictionaryEntry lastCharEntry = (PdfDictionaryEntry)fontDictionary.ObjectList[StringTable.Get(8951)];
             if (lastCharEntry != null)
             {
-                lastChar = (int)((PdfNumber)(Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject)lastCharEntry.Value).Value;
+                lastChar = (int)((PdfNumber)(Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject)lastCharEntry.CurrentPdfObject).Value;
             }
 
             PdfDictionaryEntry widthsEntry = (PdfDictionaryEntry)fontDictionary.ObjectList[StringTable.Get(8968)];
             if (widthsEntry != null)
             {
-                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = widthsEntry.Value;
+                Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject pdfObject = widthsEntry.CurrentPdfObject;
                 if (pdfObject.TypeOfPdfObject == PdfObjectType.IndirectReference)
                 {
                     pdfObject = reader.Resolve((Ixtador.Conversion.Files.Readers.PS.Pdf.PdfIndirectReference)pdfObject);
                     if (pdfObject.TypeOfPdfObject == PdfObjectType.PdfObject)
                     {
-                        pdfObject = ((PdfIndirectObject)pdfObject).Value;
+                        pdfObject = ((PdfIndirectObject)pdfObject).Reference;
                         if (pdfObject.TypeOfPdfObject == PdfObjectType.Array)
                         {
                             PdfArray widths = (PdfArray)pdfObject;

@@ -387,7 +387,7 @@ namespace App.Fonts
 			if (filterType != null)
 			{
 				filterList = new List<IStreamConverter>();
-				PdfObject filterObject = ((PdfDictionaryEntry)filterType).Value;
+				PdfObject filterObject = ((PdfDictionaryEntry)filterType).CurrentPdfObject;
 				switch (filterObject.TypeOfPdfObject)
 				{
 					case PdfObjectType.Array:

@@ -111,10 +111,10 @@ namespace App.Fonts
                     // 縦書きの場合はX座標が同じ文字列を集約して処理する
                     if (!hasVerticalLocation)
                     {
-                        verticalLocation = styles[0].Location;
+                        verticalLocation = styles[0].Position;
                         hasVerticalLocation = true;
                     }
-                    if (verticalLocation.EqualXY(styles[0].Location))
+                    if (verticalLocation.EqualXY(styles[0].Position))
                     {
                         verticalTexts.Add(text);
                         verticalStyles.Add(styles[0]);
@@ -126,7 +126,7 @@ namespace App.Fonts
                         verticalStyles.Clear();
                         verticalTexts.Add(text);
                         verticalStyles.Add(styles[0]);
-                        verticalLocation = styles[0].Location;
+                        verticalLocation = styles[0].Position;
                     }
                 }
                 else
@@ -141,7 +141,7 @@ namespace App.Fonts
                     // 文字列先頭がスペースの場合
                     if (styles[0].Text[0] == ' ')
                     {
-                        styles[0].Location.X += GetSpaceWidth(styles[0]);
+                        styles[0].Position.X += GetSpaceWidth(styles[0]);
                     }
                     ApplyTextTransform(styles[0], text);
                 }
@@ -728,12 +728,12 @@ namespace App.Fonts
                     {
                         if (style.TextType == TextType.VerticalPointText)
                         {
-                            style.Location.X += moveX;
+                            style.Position.X += moveX;
                             moveX = 0f;
                         }
                         else
                         {
-                            style.Location.Y += moveY;
+                            style.Position.Y += moveY;
                             moveY = 0f;
                             nextMoveX = 0f;
                         }
@@ -786,10 +786,10 @@ namespace App.Fonts
                     if (style.TextType == TextType.VerticalPointText)
                     {
                         shapes.Add(CreateVerticalText(style));
-                        location = style.Location.Clone();
+                        location = style.Position.Clone();
                         // Each vertical line starts a fresh style at the same location.
                         style = textStyle.Clone();
-                        style.Location = location;
+                        style.Position = location;
                         style.TextType = TextType.VerticalPointText;
                     }
                     else
@@ -801,14 +801,14 @@ namespace App.Fonts
                                 styles.Add(style);
                             }
                         }
-                        location = style.Location.Clone();
+                        location = style.Position.Clone();
                         style = textStyle.Clone();
                     }
 
                     if (!string.IsNullOrEmpty(font.FileName))
                     {
-                        style.Font = font;
-                        style.Location = location;
+                        style.FontProperty = font;
+                        style.Position = location;
                     }
 
                     if (fontSize != 0f)
@@ -883,7 +883,7 @@ namespace App.Fonts
                             flush = true;
                             newLine = true;
                             advance = ParseFloat(tokens[0]);
-                            style.Location.Y += moveY;
+                            style.Position.Y += moveY;
                         }
                         else
                         {
@@ -924,7 +924,7 @@ namespace App.Fonts
                             {
                                 flush = true;
                                 newLine = true;
-                                style.Location.Y += moveY;
+                                style.Position.Y += moveY;
                                 moveY = 0f;
                             }
                         }
@@ -940,7 +940,7 @@ namespace App.Fonts
                                 {
                                     flush = true;
                                     newLine = true;
-                                    style.Location.Y += moveY;
+                                    style.Position.Y += moveY;
                                     moveY = 0f;
                                     advance = 0f;
                                     tokens[0] = tokens[0].Remove(index, 1);
@@ -967,7 +967,7 @@ namespace App.Fonts
                 {
                     if (operands.IndexOf(StringTable.A(7862), StringComparison.Ordinal) > 0)
                     {
-                        style.Location.Y += moveY;
+                        style.Position.Y += moveY;
                         moveY = 0f;
                         newLine = true;
                         flush = true;
@@ -992,12 +992,12 @@ namespace App.Fonts
                 if (flush)
                 {
                     NormalizeText(style);
-                    style.Location.X += offsetX;
+                    style.Position.X += offsetX;
                     TextStyle2 nextStyle = style.Clone();
                     // The full text matrix is applied to the location when the line is flushed.
                     // The text matrix operator must therefore come before the first flush, or
                     // indexing the empty matrix throws.
-                    style.Location.Transform(matrix[0], matrix[2], matrix[1], matrix[3], matrix[4], matrix[5]);
+                    style.Position.Transform(matrix[0], matrix[2], matrix[1], matrix[3], matrix[4], matrix[5]);
                     if (style.TextType == TextType.VerticalAreaText)
                     {
                         shapes.Add(CreateVerticalText(style));
@@ -1012,11 +1012,11 @@ namespace App.Fonts
                     offsetX += advance;
                     if (!string.IsNullOrEmpty(font.FileName))
                     {
-                        style.Font = font;
+                        style.FontProperty = font;
                     }
                     else
                     {
-                        style.Font = nextStyle.Font.Clone();
+                        style.FontProperty = nextStyle.FontProperty.Clone();
                     }
 
                     if (fontSize != 0f)
@@ -1029,7 +1029,7 @@ namespace App.Fonts
                     // running X offset resets.
                     if (newLine)
                     {
-                        style.Location.X += advance;
+                        style.Position.X += advance;
                         newLine = false;
                         offsetX = 0f;
                     }
@@ -1460,7 +1460,7 @@ namespace App.Fonts
         /// <summary>テキストの配置位置を設定する</summary>
         private static void SetTextLocation(TextStyle2 style, IxtadorText text)
         {
-            IxtadorPoint location = style.Location.Clone();
+            IxtadorPoint location = style.Position.Clone();
             float height = GetLineHeight(style);
             location.Y += height;
 
@@ -1474,11 +1474,11 @@ namespace App.Fonts
             System.Drawing.Font drawingFont = null;
             try
             {
-                FontPropertyType font = style.Font;
+                FontPropertyType font = style.FontProperty;
                 drawingFont = new System.Drawing.Font(font.FaceName, style.CharSpacing);
-                ascent = drawingFont.FontFamily.GetCellAscent(style.Font.Style);
-                descent = drawingFont.FontFamily.GetCellDescent(style.Font.Style);
-                emHeight = drawingFont.FontFamily.GetEmHeight(style.Font.Style);
+                ascent = drawingFont.FontFamily.GetCellAscent(style.FontProperty.Style);
+                descent = drawingFont.FontFamily.GetCellDescent(style.FontProperty.Style);
+                emHeight = drawingFont.FontFamily.GetEmHeight(style.FontProperty.Style);
                 ascent = ascent / emHeight * style.RiseOffset;
                 descent = descent / emHeight * style.RiseOffset;
                 // The line height is the ascent plus 5/3 of the descent, both scaled from font
@@ -1521,7 +1521,7 @@ namespace App.Fonts
                 if (index > 0)
                 {
                     // 縦位置・横倍率が同じか判定
-                    if (style.Location.Y != styles[index - 1].Location.Y || style.FontSize != styles[index - 1].FontSize)
+                    if (style.Position.Y != styles[index - 1].Position.Y || style.FontSize != styles[index - 1].FontSize)
                     {
                         if (fontAvailable)
                         {
@@ -1532,7 +1532,7 @@ namespace App.Fonts
                             text.Scale(scale, scale);
                             shapes.Add(text);
 
-                            if (style.Location.Y == styles[index - 1].Location.Y)
+                            if (style.Position.Y == styles[index - 1].Position.Y)
                             {
                                 IxtadorRectangle boundary = new IxtadorRectangle();
                                 if (text.Boundary(boundary))
@@ -1564,7 +1564,7 @@ namespace App.Fonts
                         // width, measured only for fonts that are available.
                         if (previous.Text[0] == ' ' || previous.Text[previous.Text.Length - 1] == ' ')
                         {
-                            FontPropertyType previousFont = previous.Font;
+                            FontPropertyType previousFont = previous.FontProperty;
                             if (previousFont.FontAvailable)
                             {
                                 offsetX += GetSpaceWidth(previous);
@@ -1573,7 +1573,7 @@ namespace App.Fonts
                     }
                 }
 
-                FontPropertyType font = style.Font;
+                FontPropertyType font = style.FontProperty;
                 if (font.FontAvailable && style.RiseOffset == 0f)
                 {
                     MapTextHeight(style);
@@ -1582,7 +1582,7 @@ namespace App.Fonts
                 AddCharacterSettings(characters, style);
                 if (characters.Count > 0)
                 {
-                    if (!style.Font.FontAvailable)
+                    if (!style.FontProperty.FontAvailable)
                     {
                         fontAvailable = false;
                     }
@@ -1592,7 +1592,7 @@ namespace App.Fonts
                 // unless the font is unavailable.
                 if (style.Text != StringTable.A(1470) || !fontAvailable)
                 {
-                    style.Location.X += offsetX;
+                    style.Position.X += offsetX;
                     pendingStyles.Add(style);
                 }
             }
@@ -1660,7 +1660,7 @@ namespace App.Fonts
             IntPtr handle = TextNativeMethods.CreateAndInitializeTextHandle();
             TextNativeMethods.FinishText(handle);
             TextNativeMethods.SetDefaults(handle);
-            TextNativeMethods.SetFontFace(handle, style.Font.FaceName);
+            TextNativeMethods.SetFontFace(handle, style.FontProperty.FaceName);
             TextNativeMethods.AppendCharacters(handle, StringTable.A(1470));
             TextNativeMethods.GetOutLines(handle, 0, format, ref data, metrics);
             TextNativeMethods.DeleteTtfData(handle, data);
@@ -1687,8 +1687,8 @@ namespace App.Fonts
         {
             SetTextLocation(style, text);
             text.ScaleX = style.FontSize;
-            text.Rotate(style.WordSpacing, style.Location);
-            if (style.IsMirrored)
+            text.Rotate(style.WordSpacing, style.Position);
+            if (style.Enabled)
             {
                 MirrorText(text, style);
                 // After mirroring, a vertical scale of -1 has already been applied by the flip, so
@@ -1701,7 +1701,7 @@ namespace App.Fonts
 
             if (style.HorizontalScale != 1f || style.VerticalScale != 1f)
             {
-                text.Scale(style.HorizontalScale, style.VerticalScale, style.Location);
+                text.Scale(style.HorizontalScale, style.VerticalScale, style.Position);
             }
         }
 
@@ -1711,7 +1711,7 @@ namespace App.Fonts
             List<CharacterSetting> characters = new List<CharacterSetting>();
             List<TextStyle2> styles = new List<TextStyle2>();
             IxtadorText text = (IxtadorText)ShapeFactory.CreateShape(IxtadorShapeType.Text);
-            FontPropertyType font = style.Font;
+            FontPropertyType font = style.FontProperty;
             if (font.FontAvailable)
             {
                 if (style.RiseOffset == 0f)
@@ -1723,7 +1723,7 @@ namespace App.Fonts
             AddCharacterSettings(characters, style);
             if (characters.Count > 0)
             {
-                if (style.Font.FontAvailable)
+                if (style.FontProperty.FontAvailable)
                 {
                     SetRtfText(characters, text);
                     ApplyTextTransform(style, text);
@@ -1763,7 +1763,7 @@ namespace App.Fonts
 
             if (!string.IsNullOrEmpty(style.Text))
             {
-                FontPropertyType font = style.Font;
+                FontPropertyType font = style.FontProperty;
                 setting.FontStyle = font.Style;
                 setting.FontFaceName = font.FaceName;
                 // The mapped height is used when there is one. Otherwise the raw font size held in
@@ -1826,7 +1826,7 @@ namespace App.Fonts
                 // Mapped heights are cached by the pair of font size and face name.
                 if (style.CharSpacing == property.TextHeight)
                 {
-                    FontPropertyType font = style.Font;
+                    FontPropertyType font = style.FontProperty;
                     if (font.FaceName == property.FontFaceName)
                     {
                         style.RiseOffset = property.MappedTextHeight;
@@ -1840,9 +1840,9 @@ namespace App.Fonts
             if (!found)
             {
                 property = default(TextPropertyType);
-                style.RiseOffset = FileConversionUtil.MapAndGetTextHeight(style.Font.FaceName, style.CharSpacing);
+                style.RiseOffset = FileConversionUtil.MapAndGetTextHeight(style.FontProperty.FaceName, style.CharSpacing);
                 property.TextHeight = style.CharSpacing;
-                property.FontFaceName = style.Font.FaceName;
+                property.FontFaceName = style.FontProperty.FaceName;
                 property.MappedTextHeight = style.RiseOffset;
                 textProperties.Add(property);
             }
@@ -1929,7 +1929,7 @@ namespace App.Fonts
         private static void MirrorText(IxtadorText text, TextStyle2 style)
         {
             IxtadorLine line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
-            line.StartPoint = style.Location.Clone();
+            line.StartPoint = style.Position.Clone();
             // The line is a unit vector along the text direction. After rotating it back to
             // horizontal, its end Y gives the offset for flipping about the baseline.
             line.EndPoint = new IxtadorPoint(line.StartPoint.X + (float)Math.Cos(style.WordSpacing), line.StartPoint.Y + (float)Math.Sin(style.WordSpacing));
@@ -1957,7 +1957,7 @@ namespace App.Fonts
             IxtadorGroup group = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
             IxtadorText text;
             List<TextStyle2> styles;
-            FontPropertyType font = style.Font;
+            FontPropertyType font = style.FontProperty;
             if (font.FontAvailable)
             {
                 if (style.RiseOffset == 0f)
@@ -1967,7 +1967,7 @@ namespace App.Fonts
             }
 
             AddCharacterSettings(characters, style);
-            if (style.Font.FontAvailable)
+            if (style.FontProperty.FontAvailable)
             {
                 CreateVerticalCharacters(style, characters, shapes);
             }
@@ -2000,10 +2000,10 @@ namespace App.Fonts
         private void CreateVerticalCharacters(TextStyle2 style, IList<CharacterSetting> characters, IList<IxtadorShape> shapes)
         {
             List<CharacterSetting> currentCharacters = new List<CharacterSetting>();
-            IxtadorPoint rotationCenter = style.Location.Clone();
+            IxtadorPoint rotationCenter = style.Position.Clone();
             float lineHeight;
-            IxtadorPoint location = style.Location.Clone();
-            IxtadorPoint baseLocation = style.Location.Clone();
+            IxtadorPoint location = style.Position.Clone();
+            IxtadorPoint baseLocation = style.Position.Clone();
             List<IxtadorPoint> offsets = new List<IxtadorPoint>();
             List<IxtadorPoint> origins = new List<IxtadorPoint>();
             int glyphIndex = 0;
@@ -2013,7 +2013,7 @@ namespace App.Fonts
             rotationCenter.Y -= lineHeight;
             // There is one glyph offset for each non-space character. Spaces move the pen down a
             // line height without using an offset.
-            GetGlyphOffsets(style.Font.FaceName, System.Drawing.FontStyle.Regular, style.Text, style.RiseOffset, offsets, origins);
+            GetGlyphOffsets(style.FontProperty.FaceName, System.Drawing.FontStyle.Regular, style.Text, style.RiseOffset, offsets, origins);
 
             foreach (CharacterSetting character in characters)
             {
@@ -2026,7 +2026,7 @@ namespace App.Fonts
                     location.Y = baseLocation.Y + offsets[glyphIndex].Y;
                     location.Y -= origins[glyphIndex++].Y;
                 }
-                style.Location = location.Clone();
+                style.Position = location.Clone();
                 SetTextLocation(style, text);
                 SetRtfText(currentCharacters, text);
                 text.ScaleX = style.FontSize;
@@ -2044,16 +2044,16 @@ namespace App.Fonts
         /// <summary>縦書きテキストを配置する</summary>
         private static void LayoutVerticalTexts(IList<TextStyle2> styles, IList<IxtadorText> texts)
         {
-            IxtadorPoint rotationCenter = styles[0].Location.Clone();
+            IxtadorPoint rotationCenter = styles[0].Position.Clone();
             float lineHeight;
-            IxtadorPoint location = styles[0].Location.Clone();
-            IxtadorPoint baseLocation = styles[0].Location.Clone();
+            IxtadorPoint location = styles[0].Position.Clone();
+            IxtadorPoint baseLocation = styles[0].Position.Clone();
             List<IxtadorPoint> offsets = new List<IxtadorPoint>();
             List<IxtadorPoint> origins = new List<IxtadorPoint>();
             int styleIndex = 0;
             int glyphIndex = 0;
             lineHeight = GetLineHeight(styles[0]);
-            GetGlyphOffsets(styles[0].Font.FaceName, System.Drawing.FontStyle.Regular, styles[0].Text, styles[0].RiseOffset, offsets, origins);
+            GetGlyphOffsets(styles[0].FontProperty.FaceName, System.Drawing.FontStyle.Regular, styles[0].Text, styles[0].RiseOffset, offsets, origins);
 
             foreach (IxtadorText text in texts)
             {
@@ -2063,7 +2063,7 @@ namespace App.Fonts
                 location.X -= origins[glyphIndex].X;
                 location.Y = baseLocation.Y + offsets[glyphIndex].Y;
                 location.Y -= origins[glyphIndex].Y;
-                styles[styleIndex].Location = location.Clone();
+                styles[styleIndex].Position = location.Clone();
                 SetTextLocation(styles[styleIndex], text);
                 text.ScaleX = styles[styleIndex].FontSize;
                 if (styles[styleIndex].WordSpacing != 0f)
@@ -2241,9 +2241,9 @@ namespace App.Fonts
         /// <summary>Fontを設定する</summary>
         private void SetFont(string psName, TextStyle2 style)
         {
-            FontPropertyType font = style.Font;
+            FontPropertyType font = style.FontProperty;
             FindFont(psName, ref font);
-            style.Font = font.Clone();
+            style.FontProperty = font.Clone();
         }
 
         /// <summary>PostScript名からFontを取得する</summary>
@@ -2312,7 +2312,7 @@ namespace App.Fonts
             if (!string.IsNullOrEmpty(style.Text))
             {
                 flush = true;
-                style.Location.Y += moveY;
+                style.Position.Y += moveY;
                 moveY = 0f;
                 FindFont(tokens[0], ref font);
                 fontSize = ParseFloat(tokens[1]);
@@ -2338,12 +2338,12 @@ namespace App.Fonts
                 lineEnded = true;
                 if (style.TextType == TextType.VerticalPointText)
                 {
-                    style.Location.X += moveX;
+                    style.Position.X += moveX;
                     moveX = 0f;
                 }
                 else
                 {
-                    style.Location.Y += moveY;
+                    style.Position.Y += moveY;
                     moveY = 0f;
                     nextMoveX = 0f;
                 }
@@ -2359,12 +2359,12 @@ namespace App.Fonts
                         lineEnded = true;
                         if (style.TextType == TextType.VerticalPointText)
                         {
-                            style.Location.X += moveX;
+                            style.Position.X += moveX;
                             moveX = 0f;
                         }
                         else
                         {
-                            style.Location.Y += moveY;
+                            style.Position.Y += moveY;
                             moveY = 0f;
                             nextMoveX = 0f;
                         }
@@ -2403,19 +2403,19 @@ namespace App.Fonts
                     // Area text keeps its own location and applies the full matrix when it is
                     // flushed. Only point and path text take the translation from here, scaled by
                     // the column lengths.
-                    style.Location.X = values[4] * scaleX;
-                    style.Location.Y = values[5] * scaleY;
+                    style.Position.X = values[4] * scaleX;
+                    style.Position.Y = values[5] * scaleY;
                 }
 
                 // The text counts as mirrored when a = -d with a non-zero a, or when b = c with a
                 // non-zero b.
                 if (values[0] != 0f && values[0] == -values[3])
                 {
-                    style.IsMirrored = true;
+                    style.Enabled = true;
                 }
                 else if (values[1] != 0f && values[1] == values[2])
                 {
-                    style.IsMirrored = true;
+                    style.Enabled = true;
                 }
 
                 // This is a Gram-Schmidt step. The first column is normalised, and the shear is

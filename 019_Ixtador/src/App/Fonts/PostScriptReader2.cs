@@ -425,13 +425,13 @@ namespace App.Fonts
             System.Drawing.Font font = null;
             try
             {
-                FontPropertyType fontProperty = textStyle.Font;
+                FontPropertyType fontProperty = textStyle.FontProperty;
                 // The font is created only to reach its family metrics. Its size comes from
                 // CharSpacing, and the metrics are scaled by RiseOffset instead.
                 font = new System.Drawing.Font(fontProperty.FaceName, textStyle.CharSpacing);
-                ascent = font.FontFamily.GetCellAscent(textStyle.Font.Style);
-                descent = font.FontFamily.GetCellDescent(textStyle.Font.Style);
-                emHeight = font.FontFamily.GetEmHeight(textStyle.Font.Style);
+                ascent = font.FontFamily.GetCellAscent(textStyle.FontProperty.Style);
+                descent = font.FontFamily.GetCellDescent(textStyle.FontProperty.Style);
+                emHeight = font.FontFamily.GetEmHeight(textStyle.FontProperty.Style);
                 // Cell ascent and descent are given in font design units. Dividing by the em
                 // height and multiplying by RiseOffset converts them to text units. Example: em
                 // height 2048, ascent 1854, descent 434 and RiseOffset 12 give ascent 10.86 and
@@ -476,7 +476,7 @@ namespace App.Fonts
             IntPtr handle = TextNativeMethods.CreateAndInitializeTextHandle();
             int pFinishResult = TextNativeMethods.FinishText(handle);
             int pSetDefaultResult = TextNativeMethods.SetDefaults(handle);
-            TextNativeMethods.SetFontFace(handle, textStyle.Font.FaceName);
+            TextNativeMethods.SetFontFace(handle, textStyle.FontProperty.FaceName);
             int pAppendResult = TextNativeMethods.AppendCharacters(handle, StringTable.A(1470));
             TextNativeMethods.GetOutLines(handle, 0, returnType, ref buffer, metrix);
             TextNativeMethods.DeleteTtfData(handle, buffer);
@@ -512,7 +512,7 @@ namespace App.Fonts
             SetTextLocation(textStyle, text);
             text.ScaleX = textStyle.FontSize;
             text.Rotate(textStyle.WordSpacing, textStyle.Position);
-            if (textStyle.IsMirrored)
+            if (textStyle.Enabled)
             {
                 MirrorShapeHorizontally(text, textStyle);
                 // MirrorShapeHorizontally has already flipped the text vertically. Resetting a -1
@@ -679,7 +679,7 @@ namespace App.Fonts
             initialPosition.Y -= lineHeight;
 
             GetShapePolygonPointOfEachCharacter(
-                textStyle.Font.FaceName,
+                textStyle.FontProperty.FaceName,
                 System.Drawing.FontStyle.Regular,
                 textStyle.Text,
                 textStyle.RiseOffset,
@@ -736,7 +736,7 @@ namespace App.Fonts
             int numberOfShape = 0;
             lineHeight = GetLineHeight(textStyles[0]);
             GetShapePolygonPointOfEachCharacter(
-                textStyles[0].Font.FaceName,
+                textStyles[0].FontProperty.FaceName,
                 System.Drawing.FontStyle.Regular,
                 textStyles[0].Text,
                 textStyles[0].RiseOffset,
@@ -1059,11 +1059,11 @@ namespace App.Fonts
                 // non-zero). SetShapePropertyOrigin reflects such texts about their baseline.
                 if (matrix[0] != 0f && matrix[0] == -matrix[3])
                 {
-                    textStyle.IsMirrored = true;
+                    textStyle.Enabled = true;
                 }
                 else if (matrix[1] != 0f && matrix[1] == matrix[2])
                 {
-                    textStyle.IsMirrored = true;
+                    textStyle.Enabled = true;
                 }
 
                 // This removes the skew, Gram-Schmidt style. The first column is made unit length,
@@ -1920,11 +1920,11 @@ namespace App.Fonts
                         int textState = Convert.ToInt32(splitParameters[splitParameters.Count - 2], CultureInfo.InvariantCulture.NumberFormat);
                         if (textState < 8)
                         {
-                            textStyle.TextState = (TextState)textState;
+                            textStyle.State = (TextState)textState;
                         }
                         else
                         {
-                            textStyle.TextState = TextState.UnhandledByLorderia;
+                            textStyle.State = TextState.UnhandledByLorderia;
                         }
                     }
                 }
@@ -1959,7 +1959,7 @@ namespace App.Fonts
                     // text. The end position is carried over only in that case.
                     if (!string.IsNullOrEmpty(pendingFont.FileName))
                     {
-                        textStyle.Font = pendingFont;
+                        textStyle.FontProperty = pendingFont;
                         textStyle.Position = position;
                     }
 
@@ -2174,13 +2174,13 @@ namespace App.Fonts
                     offsetX += lineOffsetX;
                     if (!string.IsNullOrEmpty(pendingFont.FileName))
                     {
-                        textStyle.Font = pendingFont;
+                        textStyle.FontProperty = pendingFont;
                     }
                     else
                     {
                         // The font is cloned, so the next text does not share a font object with
                         // the text just created.
-                        textStyle.Font = nextTextStyle.Font.Clone();
+                        textStyle.FontProperty = nextTextStyle.FontProperty.Clone();
                     }
 
                     if (pendingFontHeight != 0f)
@@ -2753,7 +2753,7 @@ namespace App.Fonts
                         // space width, measured only when its font is available.
                         if (previousStyle.Text[0] == ' ' || previousStyle.Text[previousStyle.Text.Length - 1] == ' ')
                         {
-                            if (previousStyle.Font.FontAvailable)
+                            if (previousStyle.FontProperty.FontAvailable)
                             {
                                 lineOffsetX += GetSpaceCharWidth(previousStyle);
                             }
@@ -2761,7 +2761,7 @@ namespace App.Fonts
                     }
                 }
 
-                if (textStyle.Font.FontAvailable)
+                if (textStyle.FontProperty.FontAvailable)
                 {
                     // A height mapping is needed only for available fonts that have no mapped
                     // height yet.
@@ -2774,7 +2774,7 @@ namespace App.Fonts
                 this.CreateCharacterSettings(characters, textStyle);
                 if (characters.Count > 0)
                 {
-                    if (!textStyle.Font.FontAvailable)
+                    if (!textStyle.FontProperty.FontAvailable)
                     {
                         areFontsAvailable = false;
                     }
@@ -2852,7 +2852,7 @@ namespace App.Fonts
             List<CharacterSetting> currentCharacters = new List<CharacterSetting>();
             List<TextStyle2> unknownFontStyles = new List<TextStyle2>();
             IxtadorText ixtadorText = (IxtadorText)ShapeFactory.CreateShape(IxtadorShapeType.Text);
-            FontPropertyType pFontPropertyExtent = textStyle.Font;
+            FontPropertyType pFontPropertyExtent = textStyle.FontProperty;
             if (pFontPropertyExtent.FontAvailable == true)
             {
                 if (textStyle.RiseOffset == 0f)
@@ -2864,7 +2864,7 @@ namespace App.Fonts
             this.CreateCharacterSettings(currentCharacters, textStyle);
             if (currentCharacters.Count > 0)
             {
-                if (textStyle.Font.FontAvailable == true)
+                if (textStyle.FontProperty.FontAvailable == true)
                 {
                     SetRtfText(currentCharacters, ixtadorText);
                     SetShapePropertyOrigin(textStyle, ixtadorText);
@@ -2910,8 +2910,8 @@ namespace App.Fonts
 
             if (string.IsNullOrEmpty(textStyle.Text) == false)
             {
-                characterSetting.FontStyle = textStyle.Font.Style;
-                characterSetting.FontFaceName = textStyle.Font.FaceName;
+                characterSetting.FontStyle = textStyle.FontProperty.Style;
+                characterSetting.FontFaceName = textStyle.FontProperty.FaceName;
                 // The mapped height is preferred. CharSpacing, the height from the font command,
                 // is the fallback.
                 characterSetting.TextHeight = textStyle.RiseOffset != 0f ? textStyle.RiseOffset : textStyle.CharSpacing;
@@ -2983,7 +2983,7 @@ namespace App.Fonts
                 // reuses its earlier mapping.
                 if (textStyle.CharSpacing == textProperty.TextHeight)
                 {
-                    if (textStyle.Font.FaceName == textProperty.FontFaceName)
+                    if (textStyle.FontProperty.FaceName == textProperty.FontFaceName)
                     {
                         textStyle.RiseOffset = textProperty.MappedTextHeight;
                         isFound = true;
@@ -2995,9 +2995,9 @@ namespace App.Fonts
             if (!isFound)
             {
                 textProperty = default(TextPropertyType);
-                textStyle.RiseOffset = FileConversionUtil.MapAndGetTextHeight(textStyle.Font.FaceName, textStyle.CharSpacing);
+                textStyle.RiseOffset = FileConversionUtil.MapAndGetTextHeight(textStyle.FontProperty.FaceName, textStyle.CharSpacing);
                 textProperty.TextHeight = textStyle.CharSpacing;
-                textProperty.FontFaceName = textStyle.Font.FaceName;
+                textProperty.FontFaceName = textStyle.FontProperty.FaceName;
                 textProperty.MappedTextHeight = textStyle.RiseOffset;
                 this.textPropertyList.Add(textProperty);
             }
@@ -3014,7 +3014,7 @@ namespace App.Fonts
             List<CharacterSetting> currentCharacters = new List<CharacterSetting>();
             List<CharacterSetting> singleCharacter = new List<CharacterSetting>();
             IxtadorGroup ixtadorGroup = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
-            FontPropertyType pFontPropertyExtent = textStyle.Font;
+            FontPropertyType pFontPropertyExtent = textStyle.FontProperty;
             if (pFontPropertyExtent.FontAvailable == true)
             {
                 if (textStyle.RiseOffset == 0f)
@@ -3024,7 +3024,7 @@ namespace App.Fonts
             }
 
             this.CreateCharacterSettings(currentCharacters, textStyle);
-            if (textStyle.Font.FontAvailable == true)
+            if (textStyle.FontProperty.FontAvailable == true)
             {
                 CreateShapeFromEachCharacterOfText(textStyle, currentCharacters, shapeList);
             }
@@ -3059,10 +3059,10 @@ namespace App.Fonts
         /// <param name="textStyle">Text style.</param>
         private void FindFontPropertyType(string psFontName, TextStyle2 textStyle)
         {
-            FontPropertyType fontPropertyType = textStyle.Font;
+            FontPropertyType fontPropertyType = textStyle.FontProperty;
             this.GetMappedAndTTFFont(psFontName, ref fontPropertyType);
             // The found font is cloned, so the style does not share it with the cache.
-            textStyle.Font = fontPropertyType.Clone();
+            textStyle.FontProperty = fontPropertyType.Clone();
         }
 
         /// <summary>

@@ -108,6 +108,12 @@ namespace App.Fonts
             set { plotChar = value; }
         }
 
+        public int AdvanceWidth
+        {
+            get { return currentLineWidth; }
+            set { currentLineWidth = value; }
+        }
+
         public int BoundsLeft
         {
             get { return boundsLeft; }

@@ -109,7 +109,8 @@ namespace Ixtador.Framework.Native
         public int Escapement;
         public int Orientation;
         public FontWeight Weight;
-        public byte Italic;
+        [MarshalAs(UnmanagedType.U1)]
+        public bool Italic;
         public byte Underline;
         public byte StrikeOut;
         public byte CharacterSet;
