@@ -23,5 +23,11 @@ namespace Ixtador.Framework
 		/// layout of the shape document.
 		/// </summary>
 		public const float COMPOSITE_INDEX_SAVE = 3.0f;
+
+		/// <summary>
+		/// The culture the file writers format numbers in while writing: a point as the decimal
+		/// separator, as the older (VB 6) writers wrote them.
+		/// </summary>
+		public const string VB_6_CULTURE_NAME = "en-US";
 	}
 }

@@ -10,7 +10,6 @@ using Ixtador.Framework.Properties;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Font;
 using Ixtador.Framework.Shapes.Manipulator;
-using Ixtador.Framework.Utility;
 using System.Drawing;
 using System.Linq.Expressions;
 using System.IO;
