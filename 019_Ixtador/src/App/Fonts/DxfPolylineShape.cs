@@ -77,7 +77,7 @@ namespace App.Fonts
 					// when the run is flushed.
 					if ( IsNearZero( vertex1 ) )
 					{
-						lwPolylnShp.Vertices.Add( vertex1.Point.Clone() );
+						lwPolylnShp.Vertices.Add( vertex1.Location.Clone() );
 					}
 					else
 					{
@@ -85,7 +85,7 @@ namespace App.Fonts
 						// and arcs stay in drawing order.
 						if ( lwPolylnShp.Vertices.Count != 0 )
 						{
-							lwPolylnShp.Vertices.Add( vertex1.Point.Clone() );
+							lwPolylnShp.Vertices.Add( vertex1.Location.Clone() );
 							shapes.Add( lwPolylnShp );
 							lwPolylnShp = (IxtadorPolyline)ShapeFactory.CreateShape( IxtadorShapeType.Polyline );
 						}
@@ -110,15 +110,15 @@ namespace App.Fonts
 					if ( IsNearZero( lastVertex ) )
 					{
 						//drawing a line between lastpoint in arraylist to 1st point
-						lwPolylnShp.Vertices.Add( lastVertex.Point.Clone() );
-						lwPolylnShp.Vertices.Add( firstVertex.Point.Clone() );
+						lwPolylnShp.Vertices.Add( lastVertex.Location.Clone() );
+						lwPolylnShp.Vertices.Add( firstVertex.Location.Clone() );
 						this.shapes.Add( lwPolylnShp );
 					}
 					else
 					{
 						if ( lwPolylnShp.Vertices.Count > 0 )
 						{
-							lwPolylnShp.Vertices.Add( lastVertex.Point.Clone() );
+							lwPolylnShp.Vertices.Add( lastVertex.Location.Clone() );
 							shapes.Add( lwPolylnShp );
 						}
 
@@ -138,7 +138,7 @@ namespace App.Fonts
 					// is stored.
 					DxfGroupValue lastVertex = vertices[highBitVertexCounter - 1];
 
-					lwPolylnShp.Vertices.Add( lastVertex.Point.Clone() );
+					lwPolylnShp.Vertices.Add( lastVertex.Location.Clone() );
 					shapes.Add( lwPolylnShp );
 				}
 				drawn = true;
@@ -164,8 +164,8 @@ namespace App.Fonts
 
 					for ( int vertIndex = 0; vertIndex < highBitVertexCounter; vertIndex++ )
 					{
-						vertices[vertIndex].Point.X *= sx;
-						vertices[vertIndex].Point.Y *= sy;
+						vertices[vertIndex].Location.X *= sx;
+						vertices[vertIndex].Location.Y *= sy;
 					}
 				}
 			}
@@ -185,10 +185,10 @@ namespace App.Fonts
 
 			double c, d1, m;
 
-			double a3X = vertex1.Point.X;
-			double a3Y = vertex1.Point.Y;
-			double a4X = vertex2.Point.X;
-			double a4Y = vertex2.Point.Y;
+			double a3X = vertex1.Location.X;
+			double a3Y = vertex1.Location.Y;
+			double a4X = vertex2.Location.X;
+			double a4Y = vertex2.Location.Y;
 
 			// A vertical chord (equal X) gives an infinite slope, which the IsInfinity branch
 			// below handles.

@@ -101,7 +101,7 @@ namespace Ixtador.Conversion.Files.Readers
             insertShapes = new List<InsertShape>();
 
             unloadedFilledSolidAlgorithm = new FilledShapeProcessor(this);
-            unloadedFilledSolidAlgorithm.FilledShapeFound += this.UnloadedFilledSolidAlgorithm_FilledShapeFound;
+            unloadedFilledSolidAlgorithm.ShapeFilled += this.UnloadedFilledSolidAlgorithm_FilledShapeFound;
             this.Processors.Add(unloadedFilledSolidAlgorithm);
 
             dfi = new DxfFileInformation();
@@ -725,23 +725,23 @@ namespace Ixtador.Conversion.Files.Readers
                     }
                     else if (key == StringTable.A(4307))
                     {
-                        dxfBlock.Name = value;
+                        dxfBlock.EntityBlock = value;
                     }
                     else if (key == StringTable.A(4563))
                     {
-                        if (int.TryParse(value, out iValue)) dxfBlock.Flags = iValue;
+                        if (int.TryParse(value, out iValue)) dxfBlock.EntityBlockFlag = iValue;
                     }
                     else if (key == StringTable.A(4325))
                     {
-                        if (float.TryParse(value, out fValue)) dxfBlock.BasePoint.X = fValue;
+                        if (float.TryParse(value, out fValue)) dxfBlock.EntityBlockBasePoint.X = fValue;
                     }
                     else if (key == StringTable.A(4610))
                     {
-                        if (float.TryParse(value, out fValue)) dxfBlock.BasePoint.Y = fValue;
+                        if (float.TryParse(value, out fValue)) dxfBlock.EntityBlockBasePoint.Y = fValue;
                     }
                     else if (key == StringTable.A(4568))
                     {
-                        dxfBlock.Name = value;
+                        dxfBlock.EntityBlock = value;
                     }
                 }
             }
@@ -880,7 +880,7 @@ namespace Ixtador.Conversion.Files.Readers
                 entity.Color = IxtadorColor.GetIxtadorColor(Color.Black);
                 this.ReadEntitiesMText(entity);
                 MtextShape mText = (MtextShape)entity;
-                if (mText.Text.Length == 0 || (mText.Text.Length == 1 && mText.Text[0] == ' '))
+                if (mText.TextString.Length == 0 || (mText.TextString.Length == 1 && mText.TextString[0] == ' '))
                 {
                     entity = null;
                 }
@@ -891,18 +891,18 @@ namespace Ixtador.Conversion.Files.Readers
                 entity.Color = IxtadorColor.GetIxtadorColor(Color.Black);
                 this.ReadEntitiesText(entity);
                 TextShape text = (TextShape)entity;
-                if (text.Text == null)
+                if (text.StringItself == null)
                 {
                     entity = null;
                 }
-                else if (text.Text.Length == 0 || (text.Text.Length == 1 && text.Text[0] == ' '))
+                else if (text.StringItself.Length == 0 || (text.StringItself.Length == 1 && text.StringItself[0] == ' '))
                 {
                     entity = null;
                 }
             }
             else if (shapeType == StringTable.A(4971))
             {
-                entity = new HelixShape();
+                entity = new DxfHelix();
                 entity.Color = IxtadorColor.GetIxtadorColor(Color.Black);
                 this.ReadEntitiesHelix(entity);
             }
@@ -1019,17 +1019,17 @@ namespace Ixtador.Conversion.Files.Readers
             float fValue;
 
             EllipticArcShape dxfarc = (EllipticArcShape)entity;
-            dxfarc.Type = ShapeManipulatingType.CircularArc;
+            dxfarc.ElipticalArcType = ShapeManipulatingType.CircularArc;
 
             while (((key = this.ReadDxfLine()) != StringTable.A(4301)) && (key != null))
             {
                 value = this.ReadDxfLine();
                 bCommonKeysAppended = true;
 
-                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfarc.Center.X = fValue; }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfarc.Center.Y = fValue; }
-                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfarc.Center.Z = fValue; }
-                else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxfarc.MajorAxis.X = fValue; }
+                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfarc.CenterPoint.X = fValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfarc.CenterPoint.Y = fValue; }
+                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfarc.CenterPoint.Z = fValue; }
+                else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxfarc.UnitaryRadiusPoint.X = fValue; }
                 else if (key == StringTable.A(4581))
                 {
                     if (float.TryParse(value, out fValue))
@@ -1075,17 +1075,17 @@ namespace Ixtador.Conversion.Files.Readers
             float fValue;
 
             EllipticArcShape dxfarc = (EllipticArcShape)entity;
-            dxfarc.Type = ShapeManipulatingType.Circle;
+            dxfarc.ElipticalArcType = ShapeManipulatingType.Circle;
 
             while (((key = this.ReadDxfLine()) != StringTable.A(4301)) && (key != null))
             {
                 value = this.ReadDxfLine();
                 bCommonKeysAppended = true;
 
-                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfarc.Center.X = fValue; }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfarc.Center.Y = fValue; }
-                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfarc.Center.Z = fValue; }
-                else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxfarc.MajorAxis.X = fValue; }
+                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfarc.CenterPoint.X = fValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfarc.CenterPoint.Y = fValue; }
+                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfarc.CenterPoint.Z = fValue; }
+                else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxfarc.UnitaryRadiusPoint.X = fValue; }
                 else if (key == StringTable.A(5058))
                 {
                     if (float.TryParse(value, out fValue)) dxfarc.SetXExtrusion(fValue);
@@ -1119,20 +1119,20 @@ namespace Ixtador.Conversion.Files.Readers
             float fValue;
 
             EllipticArcShape dxfarc = (EllipticArcShape)entity;
-            dxfarc.Type = ShapeManipulatingType.Ellipse;
+            dxfarc.ElipticalArcType = ShapeManipulatingType.Ellipse;
 
             while (((key = this.ReadDxfLine()) != StringTable.A(4301)) && (key != null))
             {
                 value = this.ReadDxfLine();
                 bCommonKeysAppended = true;
 
-                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfarc.Center.X = fValue; }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfarc.Center.Y = fValue; }
-                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfarc.Center.Z = fValue; }
-                else if (key == StringTable.A(4330)) { if (float.TryParse(value, out fValue)) dxfarc.MajorAxis.X = fValue; }
-                else if (key == StringTable.A(5084)) { if (float.TryParse(value, out fValue)) dxfarc.MajorAxis.Y = fValue; }
-                else if (key == StringTable.A(5089)) { if (float.TryParse(value, out fValue)) dxfarc.MajorAxis.Z = fValue; }
-                else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxfarc.Ratio = fValue; }
+                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfarc.CenterPoint.X = fValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfarc.CenterPoint.Y = fValue; }
+                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfarc.CenterPoint.Z = fValue; }
+                else if (key == StringTable.A(4330)) { if (float.TryParse(value, out fValue)) dxfarc.UnitaryRadiusPoint.X = fValue; }
+                else if (key == StringTable.A(5084)) { if (float.TryParse(value, out fValue)) dxfarc.UnitaryRadiusPoint.Y = fValue; }
+                else if (key == StringTable.A(5089)) { if (float.TryParse(value, out fValue)) dxfarc.UnitaryRadiusPoint.Z = fValue; }
+                else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxfarc.AxisRatio = fValue; }
                 else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxfarc.AxisRatio = fValue; }
                 else if (key == StringTable.A(4591)) { if (float.TryParse(value, out fValue)) dxfarc.EndAngle = fValue; }
                 else if (key == StringTable.A(5058)) { if (float.TryParse(value, out fValue)) dxfarc.SetXExtrusion(fValue); }
@@ -1171,11 +1171,11 @@ namespace Ixtador.Conversion.Files.Readers
                 bCommonKeysAppended = true;
 
                 if (key == StringTable.A(4307)) { dxfinsert.BlockName = value; }
-                else if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfinsert.InsertionPoint.X = fValue; }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfinsert.InsertionPoint.Y = fValue; }
-                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfinsert.InsertionPoint.Z = fValue; }
-                else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxfinsert.ScaleX = fValue; }
-                else if (key == StringTable.A(4591)) { if (float.TryParse(value, out fValue)) dxfinsert.ScaleY = fValue; }
+                else if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfinsert.Location.X = fValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfinsert.Location.Y = fValue; }
+                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfinsert.Location.Z = fValue; }
+                else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxfinsert.ScalingX = fValue; }
+                else if (key == StringTable.A(4591)) { if (float.TryParse(value, out fValue)) dxfinsert.ScalingY = fValue; }
                 else if (key == StringTable.A(5094)) { if (float.TryParse(value, out fValue)) dxfinsert.ScaleZ = fValue; }
                 else if (key == StringTable.A(4581))
                 {
@@ -1311,14 +1311,14 @@ namespace Ixtador.Conversion.Files.Readers
                     if (float.TryParse(value, out fValue))
                     {
                         DxfGroupValue newVertex = new DxfGroupValue();
-                        newVertex.Point.X = fValue;
+                        newVertex.Location.X = fValue;
                         dxfLWPolyline.Vertices.Add(newVertex);
                         vertexIndex++;
                     }
                 }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfLWPolyline.Vertices[vertexIndex].Point.Y = fValue; }
-                else if (key == StringTable.A(4571)) { if (double.TryParse(value, out dValue)) dxfLWPolyline.Vertices[vertexIndex].StartWidth = dValue; }
-                else if (key == StringTable.A(4581)) { if (double.TryParse(value, out dValue)) dxfLWPolyline.Vertices[vertexIndex].EndWidth = dValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfLWPolyline.Vertices[vertexIndex].Location.Y = fValue; }
+                else if (key == StringTable.A(4571)) { if (double.TryParse(value, out dValue)) dxfLWPolyline.Vertices[vertexIndex].StartingWidth = dValue; }
+                else if (key == StringTable.A(4581)) { if (double.TryParse(value, out dValue)) dxfLWPolyline.Vertices[vertexIndex].EndingWidth = dValue; }
                 else if (key == StringTable.A(4591))
                 {
                     if (double.TryParse(value, out dValue))
@@ -1369,10 +1369,10 @@ namespace Ixtador.Conversion.Files.Readers
                 value = this.ReadDxfLine();
                 bCommonKeysAppended = true;
 
-                if (key == StringTable.A(4571)) { if (double.TryParse(value, out dValue)) dxfpolyline.DefaultStartWidth = dValue; }
-                else if (key == StringTable.A(4576)) { if (double.TryParse(value, out dValue)) dxfpolyline.DefaultEndWidth = dValue; }
-                else if (key == StringTable.A(4563)) { if (int.TryParse(value, out iValue)) dxfpolyline.Flags = iValue; }
-                else if (key == StringTable.A(5104)) { if (int.TryParse(value, out iValue)) dxfpolyline.SurfaceType = iValue; }
+                if (key == StringTable.A(4571)) { if (double.TryParse(value, out dValue)) dxfpolyline.StartingWidth = dValue; }
+                else if (key == StringTable.A(4576)) { if (double.TryParse(value, out dValue)) dxfpolyline.EndingWidth = dValue; }
+                else if (key == StringTable.A(4563)) { if (int.TryParse(value, out iValue)) dxfpolyline.Flag = iValue; }
+                else if (key == StringTable.A(5104)) { if (int.TryParse(value, out iValue)) dxfpolyline.CurveType = iValue; }
                 else if (key == StringTable.A(5058)) { if (float.TryParse(value, out fValue)) dxfpolyline.SetXExtrusion(fValue); }
                 else if (key == StringTable.A(5065)) { if (float.TryParse(value, out fValue)) dxfpolyline.SetYExtrusion(fValue); }
                 else if (key == StringTable.A(5072)) { if (float.TryParse(value, out fValue)) dxfpolyline.SetZExtrusion(fValue); }
@@ -1409,10 +1409,10 @@ namespace Ixtador.Conversion.Files.Readers
         /// <param name="polyline"></param>
         private static void ApplyPolylineDefaultWidth(PolylineEdge polyline)
         {
-            double width = polyline.DefaultStartWidth;
-            if (width > polyline.DefaultEndWidth)
+            double width = polyline.StartingWidth;
+            if (width > polyline.EndingWidth)
             {
-                width = polyline.DefaultEndWidth;
+                width = polyline.EndingWidth;
             }
 
             if (width > polyline.Thickness)
@@ -1449,18 +1449,18 @@ namespace Ixtador.Conversion.Files.Readers
                 value = this.ReadDxfLine();
                 bCommonKeysAppended = true;
 
-                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) vertex.Point.X = fValue; }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) vertex.Point.Y = fValue; }
+                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) vertex.Location.X = fValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) vertex.Location.Y = fValue; }
                 else if (key == StringTable.A(5048))
                 {
                     if (float.TryParse(value, out fValue))
                     {
-                        vertex.Point.Z = fValue;
+                        vertex.Location.Z = fValue;
                         vertex.HasZ = true;
                     }
                 }
-                else if (key == StringTable.A(4571)) { if (double.TryParse(value, out dValue)) vertex.StartWidth = dValue; }
-                else if (key == StringTable.A(4576)) { if (double.TryParse(value, out dValue)) vertex.EndWidth = dValue; }
+                else if (key == StringTable.A(4571)) { if (double.TryParse(value, out dValue)) vertex.StartingWidth = dValue; }
+                else if (key == StringTable.A(4576)) { if (double.TryParse(value, out dValue)) vertex.EndingWidth = dValue; }
                 else if (key == StringTable.A(4591))
                 {
                     if (double.TryParse(value, out dValue))
@@ -1469,8 +1469,8 @@ namespace Ixtador.Conversion.Files.Readers
                         vertex.HasBulge = true;
                     }
                 }
-                else if (key == StringTable.A(4581)) { if (double.TryParse(value, out dValue)) vertex.TangentDirection = dValue; }
-                else if (key == StringTable.A(4563)) { if (int.TryParse(value, out iValue)) vertex.Flags = iValue; }
+                else if (key == StringTable.A(4581)) { if (double.TryParse(value, out dValue)) vertex.CurveFitTangent = dValue; }
+                else if (key == StringTable.A(4563)) { if (int.TryParse(value, out iValue)) vertex.Flag = iValue; }
                 else
                 {
                     bCommonKeysAppended = false;
@@ -1506,33 +1506,33 @@ namespace Ixtador.Conversion.Files.Readers
 
                 if (key == StringTable.A(4307)) { dxfMline.StyleName = value; }
                 else if (key == StringTable.A(4571)) { if (double.TryParse(value, out dValue)) dxfMline.Scale = dValue; }
-                else if (key == StringTable.A(4563)) { if (int.TryParse(value, out iValue)) dxfMline.Justification = iValue; }
+                else if (key == StringTable.A(4563)) { if (int.TryParse(value, out iValue)) dxfMline.MlineJustification = iValue; }
                 else if (key == StringTable.A(4586)) { if (int.TryParse(value, out iValue)) dxfMline.Flags = iValue; }
                 else if (key == StringTable.A(5109)) { if (int.TryParse(value, out iValue)) dxfMline.VertexCount = iValue; }
-                else if (key == StringTable.A(5114)) { if (int.TryParse(value, out iValue)) dxfMline.ElementCount = iValue; }
+                else if (key == StringTable.A(5114)) { if (int.TryParse(value, out iValue)) dxfMline.VertexCount = iValue; }
                 else if (key == StringTable.A(4330))
                 {
                     if (double.TryParse(value, out dValue))
                     {
                         MlineElement element = new MlineElement();
                         element.OriginX = dValue;
-                        dxfMline.Elements.Add(element);
+                        dxfMline.Vertices.Add(element);
                         elementIndex++;
                     }
                 }
-                else if (key == StringTable.A(5084)) { if (double.TryParse(value, out dValue)) dxfMline.Elements[elementIndex].OriginY = dValue; }
-                else if (key == StringTable.A(5089)) { if (double.TryParse(value, out dValue)) dxfMline.Elements[elementIndex].OriginZ = dValue; }
-                else if (key == StringTable.A(4335)) { if (double.TryParse(value, out dValue)) dxfMline.Elements[elementIndex].MiterX = dValue; }
+                else if (key == StringTable.A(5084)) { if (double.TryParse(value, out dValue)) dxfMline.Vertices[elementIndex].OriginY = dValue; }
+                else if (key == StringTable.A(5089)) { if (double.TryParse(value, out dValue)) dxfMline.Vertices[elementIndex].OriginZ = dValue; }
+                else if (key == StringTable.A(4335)) { if (double.TryParse(value, out dValue)) dxfMline.Vertices[elementIndex].MiterX = dValue; }
                 else if (key == StringTable.A(5119))
                 {
                     if (double.TryParse(value, out dValue))
                     {
-                        dxfMline.Elements[elementIndex].MiterY = Convert.ToDouble(value, CultureInfo.InvariantCulture.NumberFormat);
+                        dxfMline.Vertices[elementIndex].MiterY = Convert.ToDouble(value, CultureInfo.InvariantCulture.NumberFormat);
                     }
                 }
-                else if (key == StringTable.A(4340)) { if (double.TryParse(value, out dValue)) dxfMline.Elements[elementIndex].DirectionX = dValue; }
-                else if (key == StringTable.A(5124)) { if (double.TryParse(value, out dValue)) dxfMline.Elements[elementIndex].DirectionY = dValue; }
-                else if (key == StringTable.A(4576)) { if (double.TryParse(value, out dValue)) dxfMline.Elements[elementIndex].Distances.Add(dValue); }
+                else if (key == StringTable.A(4340)) { if (double.TryParse(value, out dValue)) dxfMline.Vertices[elementIndex].DirectionX = dValue; }
+                else if (key == StringTable.A(5124)) { if (double.TryParse(value, out dValue)) dxfMline.Vertices[elementIndex].DirectionY = dValue; }
+                else if (key == StringTable.A(4576)) { if (double.TryParse(value, out dValue)) dxfMline.Vertices[elementIndex].Distances.Add(dValue); }
                 else
                 {
                     bCommonKeysAppended = false;
@@ -1568,13 +1568,13 @@ namespace Ixtador.Conversion.Files.Readers
                 value = this.ReadDxfLine();
                 bCommonKeysAppended = true;
 
-                if (key == StringTable.A(4563)) { if (int.TryParse(value, out iValue)) dxfspline.Flags = iValue; }
+                if (key == StringTable.A(4563)) { if (int.TryParse(value, out iValue)) dxfspline.SplineFlag = iValue; }
                 else if (key == StringTable.A(4586)) { if (int.TryParse(value, out iValue)) dxfspline.Degree = iValue; }
-                else if (key == StringTable.A(5109)) { if (int.TryParse(value, out iValue)) dxfspline.KnotCount = iValue; }
-                else if (key == StringTable.A(5114)) { if (int.TryParse(value, out iValue)) dxfspline.ControlPointCount = iValue; }
-                else if (key == StringTable.A(5129)) { if (int.TryParse(value, out iValue)) dxfspline.FitPointCount = iValue; }
+                else if (key == StringTable.A(5109)) { if (int.TryParse(value, out iValue)) dxfspline.NoOfKnots = iValue; }
+                else if (key == StringTable.A(5114)) { if (int.TryParse(value, out iValue)) dxfspline.NoOfControlPoints = iValue; }
+                else if (key == StringTable.A(5129)) { if (int.TryParse(value, out iValue)) dxfspline.NoOfFitPoints = iValue; }
                 else if (key == StringTable.A(4591)) { if (double.TryParse(value, out dValue)) dxfspline.KnotTolerance = dValue; }
-                else if (key == StringTable.A(5094)) { if (double.TryParse(value, out dValue)) dxfspline.ControlPointTolerance = dValue; }
+                else if (key == StringTable.A(5094)) { if (double.TryParse(value, out dValue)) dxfspline.ControlTolerance = dValue; }
                 else if (key == StringTable.A(5134)) { if (double.TryParse(value, out dValue)) dxfspline.FitTolerance = dValue; }
                 else if (key == StringTable.A(4335)) { if (double.TryParse(value, out dValue)) dxfspline.StartTangentX = dValue; }
                 else if (key == StringTable.A(5119)) { if (double.TryParse(value, out dValue)) dxfspline.StartTangentY = dValue; }
@@ -1639,18 +1639,18 @@ namespace Ixtador.Conversion.Files.Readers
                 value = this.ReadDxfLine();
                 bCommonKeysAppended = true;
 
-                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxftrace.Corner1.X = fValue; }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxftrace.Corner1.Y = fValue; }
-                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxftrace.Corner1.Z = fValue; }
-                else if (key == StringTable.A(4330)) { if (float.TryParse(value, out fValue)) dxftrace.Corner2.X = fValue; }
-                else if (key == StringTable.A(5084)) { if (float.TryParse(value, out fValue)) dxftrace.Corner2.Y = fValue; }
-                else if (key == StringTable.A(5089)) { if (float.TryParse(value, out fValue)) dxftrace.Corner2.Z = fValue; }
-                else if (key == StringTable.A(4335)) { if (float.TryParse(value, out fValue)) dxftrace.Corner3.X = fValue; }
-                else if (key == StringTable.A(5119)) { if (float.TryParse(value, out fValue)) dxftrace.Corner3.Y = fValue; }
-                else if (key == StringTable.A(5139)) { if (float.TryParse(value, out fValue)) dxftrace.Corner3.Z = fValue; }
-                else if (key == StringTable.A(4340)) { if (float.TryParse(value, out fValue)) dxftrace.Corner4.X = fValue; }
-                else if (key == StringTable.A(5124)) { if (float.TryParse(value, out fValue)) dxftrace.Corner4.Y = fValue; }
-                else if (key == StringTable.A(5144)) { if (float.TryParse(value, out fValue)) dxftrace.Corner4.Z = fValue; }
+                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxftrace.FirstCorner.X = fValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxftrace.FirstCorner.Y = fValue; }
+                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxftrace.FirstCorner.Z = fValue; }
+                else if (key == StringTable.A(4330)) { if (float.TryParse(value, out fValue)) dxftrace.SecondCorner.X = fValue; }
+                else if (key == StringTable.A(5084)) { if (float.TryParse(value, out fValue)) dxftrace.SecondCorner.Y = fValue; }
+                else if (key == StringTable.A(5089)) { if (float.TryParse(value, out fValue)) dxftrace.SecondCorner.Z = fValue; }
+                else if (key == StringTable.A(4335)) { if (float.TryParse(value, out fValue)) dxftrace.ThirdCorner.X = fValue; }
+                else if (key == StringTable.A(5119)) { if (float.TryParse(value, out fValue)) dxftrace.ThirdCorner.Y = fValue; }
+                else if (key == StringTable.A(5139)) { if (float.TryParse(value, out fValue)) dxftrace.ThirdCorner.Z = fValue; }
+                else if (key == StringTable.A(4340)) { if (float.TryParse(value, out fValue)) dxftrace.FourthCorner.X = fValue; }
+                else if (key == StringTable.A(5124)) { if (float.TryParse(value, out fValue)) dxftrace.FourthCorner.Y = fValue; }
+                else if (key == StringTable.A(5144)) { if (float.TryParse(value, out fValue)) dxftrace.FourthCorner.Z = fValue; }
                 else if (key == StringTable.A(5058)) { if (float.TryParse(value, out fValue)) dxftrace.SetXExtrusion(fValue); }
                 else if (key == StringTable.A(5065)) { if (float.TryParse(value, out fValue)) dxftrace.SetYExtrusion(fValue); }
                 else if (key == StringTable.A(5072)) { if (float.TryParse(value, out fValue)) dxftrace.SetZExtrusion(fValue); }
@@ -1685,18 +1685,18 @@ namespace Ixtador.Conversion.Files.Readers
                 value = this.ReadDxfLine();
                 bCommonKeysAppended = true;
 
-                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner1.X = fValue; }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner1.Y = fValue; }
-                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner1.Z = fValue; }
-                else if (key == StringTable.A(4330)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner2.X = fValue; }
-                else if (key == StringTable.A(5084)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner2.Y = fValue; }
-                else if (key == StringTable.A(5089)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner2.Z = fValue; }
-                else if (key == StringTable.A(4335)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner3.X = fValue; }
-                else if (key == StringTable.A(5119)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner3.Y = fValue; }
-                else if (key == StringTable.A(5139)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner3.Z = fValue; }
-                else if (key == StringTable.A(4340)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner4.X = fValue; }
-                else if (key == StringTable.A(5124)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner4.Y = fValue; }
-                else if (key == StringTable.A(5144)) { if (float.TryParse(value, out fValue)) dxfsolid.Corner4.Z = fValue; }
+                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfsolid.FirstCorner.X = fValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfsolid.FirstCorner.Y = fValue; }
+                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfsolid.FirstCorner.Z = fValue; }
+                else if (key == StringTable.A(4330)) { if (float.TryParse(value, out fValue)) dxfsolid.SecondCorner.X = fValue; }
+                else if (key == StringTable.A(5084)) { if (float.TryParse(value, out fValue)) dxfsolid.SecondCorner.Y = fValue; }
+                else if (key == StringTable.A(5089)) { if (float.TryParse(value, out fValue)) dxfsolid.SecondCorner.Z = fValue; }
+                else if (key == StringTable.A(4335)) { if (float.TryParse(value, out fValue)) dxfsolid.ThirdCorner.X = fValue; }
+                else if (key == StringTable.A(5119)) { if (float.TryParse(value, out fValue)) dxfsolid.ThirdCorner.Y = fValue; }
+                else if (key == StringTable.A(5139)) { if (float.TryParse(value, out fValue)) dxfsolid.ThirdCorner.Z = fValue; }
+                else if (key == StringTable.A(4340)) { if (float.TryParse(value, out fValue)) dxfsolid.FourthCorner.X = fValue; }
+                else if (key == StringTable.A(5124)) { if (float.TryParse(value, out fValue)) dxfsolid.FourthCorner.Y = fValue; }
+                else if (key == StringTable.A(5144)) { if (float.TryParse(value, out fValue)) dxfsolid.FourthCorner.Z = fValue; }
                 else if (key == StringTable.A(5058)) { if (float.TryParse(value, out fValue)) dxfsolid.SetXExtrusion(fValue); }
                 else if (key == StringTable.A(5065)) { if (float.TryParse(value, out fValue)) dxfsolid.SetYExtrusion(fValue); }
                 else if (key == StringTable.A(5072)) { if (float.TryParse(value, out fValue)) dxfsolid.SetZExtrusion(fValue); }
@@ -1732,9 +1732,9 @@ namespace Ixtador.Conversion.Files.Readers
                 value = this.ReadDxfLine();
                 bCommonKeysAppended = true;
 
-                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxf3DFace.Corner1.X = fValue; }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxf3DFace.Corner1.Y = fValue; }
-                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxf3DFace.Corner1.Z = fValue; }
+                if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxf3DFace.FirstPoint.X = fValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxf3DFace.FirstPoint.Y = fValue; }
+                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxf3DFace.FirstPoint.Z = fValue; }
                 else if (key == StringTable.A(4330)) { if (float.TryParse(value, out fValue)) dxf3DFace.Corner2.X = fValue; }
                 else if (key == StringTable.A(5084)) { if (float.TryParse(value, out fValue)) dxf3DFace.Corner2.Y = fValue; }
                 else if (key == StringTable.A(5089)) { if (float.TryParse(value, out fValue)) dxf3DFace.Corner2.Z = fValue; }
@@ -1744,7 +1744,7 @@ namespace Ixtador.Conversion.Files.Readers
                 else if (key == StringTable.A(4340)) { if (float.TryParse(value, out fValue)) dxf3DFace.Corner4.X = fValue; }
                 else if (key == StringTable.A(5124)) { if (float.TryParse(value, out fValue)) dxf3DFace.Corner4.Y = fValue; }
                 else if (key == StringTable.A(5144)) { if (float.TryParse(value, out fValue)) dxf3DFace.Corner4.Z = fValue; }
-                else if (key == StringTable.A(4563)) { if (int.TryParse(value, out iValue)) dxf3DFace.EdgeFlags = iValue; }
+                else if (key == StringTable.A(4563)) { if (int.TryParse(value, out iValue)) dxf3DFace.FaceFlags = iValue; }
                 else
                 {
                     bCommonKeysAppended = false;
@@ -1821,20 +1821,20 @@ namespace Ixtador.Conversion.Files.Readers
             switch (edgeType)
             {
                 case 1:
-                    line = (LineShape)hatch.Boundaries[boundaryIndex].GetEdge(edgeIndex);
+                    line = (LineShape)hatch.HatchBoundaryList[boundaryIndex].GetEdge(edgeIndex);
                     if (float.TryParse(value, out fValue)) line.StartPoint.X = fValue;
                     break;
                 case 2:
                     arc = (EllipticArcShape)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                    if (float.TryParse(value, out fValue)) arc.Center.X = fValue;
+                    if (float.TryParse(value, out fValue)) arc.CenterPoint.X = fValue;
                     break;
                 case 3:
                     ellipse = (EllipticArcShape)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                    if (float.TryParse(value, out fValue)) ellipse.Center.X = fValue;
+                    if (float.TryParse(value, out fValue)) ellipse.CenterPoint.X = fValue;
                     break;
                 case 4:
                     spline = (SplineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                    if (spline.ControlPointCount > 0 && float.TryParse(value, out fValue))
+                    if (spline.NoOfControlPoints > 0 && float.TryParse(value, out fValue))
                     {
                         spline.ControlPoints.Add(new DxfTextShape());
                         controlPointIndex = controlPointIndex + 1;
@@ -1847,7 +1847,7 @@ namespace Ixtador.Conversion.Files.Readers
                     vertex = new DxfGroupValue();
                     if (float.TryParse(value, out fValue))
                     {
-                        vertex.Point.X = fValue;
+                        vertex.Location.X = fValue;
                     }
 
                     polyline.Vertices.Add(vertex);
@@ -1880,11 +1880,11 @@ namespace Ixtador.Conversion.Files.Readers
                     break;
                 case 2:
                     arc = (EllipticArcShape)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                    if (float.TryParse(value, out fValue)) arc.Center.Y = fValue;
+                    if (float.TryParse(value, out fValue)) arc.CenterPoint.Y = fValue;
                     break;
                 case 3:
                     ellipse = (EllipticArcShape)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                    if (float.TryParse(value, out fValue)) ellipse.Center.Y = fValue;
+                    if (float.TryParse(value, out fValue)) ellipse.CenterPoint.Y = fValue;
                     break;
                 case 4:
                     spline = (SplineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
@@ -1899,7 +1899,7 @@ namespace Ixtador.Conversion.Files.Readers
                     vertex = polyline.Vertices[vertexIndex];
                     if (float.TryParse(value, out fValue))
                     {
-                        vertex.Point.Y = fValue;
+                        vertex.Location.Y = fValue;
                     }
 
                     break;
@@ -1942,7 +1942,7 @@ namespace Ixtador.Conversion.Files.Readers
 
                 if (key == StringTable.A(4307))
                 {
-                    hatch.PatternName = value;
+                    hatch.HatchName = value;
                 }
                 else if (key == StringTable.A(4563))
                 {
@@ -1950,11 +1950,11 @@ namespace Ixtador.Conversion.Files.Readers
                 }
                 else if (key == StringTable.A(4586))
                 {
-                    hatch.IsAssociative = value == StringTable.A(4304);
+                    hatch.AssociativeHatch = value == StringTable.A(4304);
                 }
                 else if (key == StringTable.A(5149))
                 {
-                    if (int.TryParse(value, out iValue)) hatch.BoundaryCount = iValue;
+                    if (int.TryParse(value, out iValue)) hatch.HatchBoundaryCount = iValue;
                     hatch.SetBoundaries(new List<DxfHatchBoundary>());
                     hatch.SetBoundaries(new List<DxfHatchBoundary>());
                     hatch.SetBoundaries(new List<DxfHatchBoundary>());
@@ -1963,7 +1963,7 @@ namespace Ixtador.Conversion.Files.Readers
                 else if (key == StringTable.A(5154))
                 {
                     boundaryIndex++;
-                    hatch.Boundaries.Add(new DxfHatchBoundary());
+                    hatch.HatchBoundaryList.Add(new DxfHatchBoundary());
                     if (int.TryParse(value, out iValue)) hatch.GetBoundary(boundaryIndex).BoundaryType = iValue;
                     edgeType = -1;
                 }
@@ -1982,7 +1982,7 @@ namespace Ixtador.Conversion.Files.Readers
                 }
                 else if (key == StringTable.A(5109))
                 {
-                    int boundaryType = hatch.Boundaries[boundaryIndex].BoundaryType;
+                    int boundaryType = hatch.HatchBoundaryList[boundaryIndex].BoundaryType;
                     if ((boundaryType >> 1) % 2 == 1)
                     {
                         // the boundary is a polyline
@@ -2032,7 +2032,7 @@ namespace Ixtador.Conversion.Files.Readers
                             break;
                         case 3:
                             ellipse = (EllipticArcShape)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                            if (float.TryParse(value, out fValue)) ellipse.MajorAxis.X = fValue;
+                            if (float.TryParse(value, out fValue)) ellipse.UnitaryRadiusPoint.X = fValue;
                             break;
                     }
                 }
@@ -2046,7 +2046,7 @@ namespace Ixtador.Conversion.Files.Readers
                             break;
                         case 3:
                             ellipse = (EllipticArcShape)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                            if (float.TryParse(value, out fValue)) ellipse.MajorAxis.Y = fValue;
+                            if (float.TryParse(value, out fValue)) ellipse.UnitaryRadiusPoint.Y = fValue;
                             break;
                     }
                 }
@@ -2083,28 +2083,28 @@ namespace Ixtador.Conversion.Files.Readers
                             break;
                         case 4:
                             spline = (SplineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                            if (int.TryParse(value, out iValue)) spline.Flags += iValue * 4;
+                            if (int.TryParse(value, out iValue)) spline.SplineFlag += iValue * 4;
                             break;
                         case 5:
                             polyline = (PolylineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(0);
-                            if (int.TryParse(value, out iValue)) polyline.Flags = iValue;
+                            if (int.TryParse(value, out iValue)) polyline.Flag = iValue;
                             break;
                     }
                 }
                 else if (key == StringTable.A(5129))
                 {
                     spline = (SplineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                    if (int.TryParse(value, out iValue)) spline.Flags += iValue * 2;
+                    if (int.TryParse(value, out iValue)) spline.SplineFlag += iValue * 2;
                 }
                 else if (key == StringTable.A(5169))
                 {
                     spline = (SplineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                    if (int.TryParse(value, out iValue)) spline.KnotCount = iValue;
+                    if (int.TryParse(value, out iValue)) spline.NoOfKnots = iValue;
                 }
                 else if (key == StringTable.A(5174))
                 {
                     spline = (SplineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                    if (int.TryParse(value, out iValue)) spline.ControlPointCount = iValue;
+                    if (int.TryParse(value, out iValue)) spline.NoOfControlPoints = iValue;
                 }
                 else if (key == StringTable.A(4571))
                 {
@@ -2114,14 +2114,14 @@ namespace Ixtador.Conversion.Files.Readers
                             arc = (EllipticArcShape)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
                             if (float.TryParse(value, out fValue))
                             {
-                                arc.MajorAxis.X = fValue;
-                                arc.MajorAxis.Y = 0f;
+                                arc.UnitaryRadiusPoint.X = fValue;
+                                arc.UnitaryRadiusPoint.Y = 0f;
                             }
 
                             break;
                         case 3:
                             ellipse = (EllipticArcShape)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                            if (float.TryParse(value, out fValue)) ellipse.Ratio = fValue;
+                            if (float.TryParse(value, out fValue)) ellipse.AxisRatio = fValue;
                             break;
                         case 4:
                             spline = (SplineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
@@ -2146,8 +2146,8 @@ namespace Ixtador.Conversion.Files.Readers
                                     angle = dValue * 3.141592653589793 / 180d;
                                 }
 
-                                double majorLength = Math.Sqrt(Math.Pow((double)ellipse.MajorAxis.X, 2d) + Math.Pow((double)ellipse.MajorAxis.Y, 2d));
-                                double minorLength = majorLength * ellipse.Ratio;
+                                double majorLength = Math.Sqrt(Math.Pow((double)ellipse.UnitaryRadiusPoint.X, 2d) + Math.Pow((double)ellipse.UnitaryRadiusPoint.Y, 2d));
+                                double minorLength = majorLength * ellipse.AxisRatio;
                                 ellipse.AxisRatio = (float)Math.Atan2(majorLength * Math.Sin(angle), minorLength * Math.Cos(angle));
                                 break;
                             }
@@ -2170,15 +2170,15 @@ namespace Ixtador.Conversion.Files.Readers
                                     angle = dValue * 3.141592653589793 / 180d;
                                 }
 
-                                double majorLength = Math.Sqrt(Math.Pow((double)ellipse.MajorAxis.X, 2d) + Math.Pow((double)ellipse.MajorAxis.Y, 2d));
-                                double minorLength = majorLength * ellipse.Ratio;
+                                double majorLength = Math.Sqrt(Math.Pow((double)ellipse.UnitaryRadiusPoint.X, 2d) + Math.Pow((double)ellipse.UnitaryRadiusPoint.Y, 2d));
+                                double minorLength = majorLength * ellipse.AxisRatio;
                                 ellipse.EndAngle = (float)Math.Atan2(majorLength * Math.Sin(angle), minorLength * Math.Cos(angle));
                                 break;
                             }
                     }
                 }
                 else if (key == StringTable.A(5104)) { if (int.TryParse(value, out iValue)) hatch.HatchStyle = iValue; }
-                else if (key == StringTable.A(5179)) { if (int.TryParse(value, out iValue)) hatch.PatternType = iValue; }
+                else if (key == StringTable.A(5179)) { if (int.TryParse(value, out iValue)) hatch.HatchPatternType = iValue; }
                 else if (key == StringTable.A(5184)) { if (double.TryParse(value, out dValue)) hatch.PatternAngle = dValue; }
                 else if (key == StringTable.A(4576)) { if (double.TryParse(value, out dValue)) hatch.PatternScale = dValue; }
                 else if (key == StringTable.A(5189))
@@ -2187,58 +2187,58 @@ namespace Ixtador.Conversion.Files.Readers
                 }
                 else if (key == StringTable.A(5194))
                 {
-                    if (int.TryParse(value, out iValue)) hatch.PatternLineCount = iValue;
-                    hatch.SetPatternLines(new List<HatchPatternLine2>());
+                    if (int.TryParse(value, out iValue)) hatch.PatternDefinitionLineCount = iValue;
+                    hatch.SetRawPatternDefinationLines(new List<HatchPatternLine2>());
                     patternLineIndex = -1;
                 }
                 else if (key == StringTable.A(5199))
                 {
-                    hatch.PatternLines.Add(new HatchPatternLine2());
+                    hatch.RawPatternDefinationLines.Add(new HatchPatternLine2());
                     patternLineIndex++;
-                    if (double.TryParse(value, out dValue)) hatch.PatternLines[patternLineIndex].Angle = dValue;
+                    if (double.TryParse(value, out dValue)) hatch.RawPatternDefinationLines[patternLineIndex].Angle = dValue;
                 }
                 else if (key == StringTable.A(5094))
                 {
                     if (float.TryParse(value, out fValue))
                     {
-                        if (hatch.PatternLines[patternLineIndex].BasePoint == null)
+                        if (hatch.RawPatternDefinationLines[patternLineIndex].BasePoint == null)
                         {
-                            hatch.PatternLines[patternLineIndex].BasePoint = new IxtadorPoint();
+                            hatch.RawPatternDefinationLines[patternLineIndex].BasePoint = new IxtadorPoint();
                         }
 
-                        hatch.PatternLines[patternLineIndex].BasePoint.X = fValue;
+                        hatch.RawPatternDefinationLines[patternLineIndex].BasePoint.X = fValue;
                     }
                 }
                 else if (key == StringTable.A(5134))
                 {
                     if (float.TryParse(value, out fValue))
                     {
-                        if (hatch.PatternLines[patternLineIndex].BasePoint == null)
+                        if (hatch.RawPatternDefinationLines[patternLineIndex].BasePoint == null)
                         {
-                            hatch.PatternLines[patternLineIndex].BasePoint = new IxtadorPoint();
+                            hatch.RawPatternDefinationLines[patternLineIndex].BasePoint = new IxtadorPoint();
                         }
 
-                        hatch.PatternLines[patternLineIndex].BasePoint.Y = fValue;
+                        hatch.RawPatternDefinationLines[patternLineIndex].BasePoint.Y = fValue;
                     }
                 }
-                else if (key == StringTable.A(5204)) { if (float.TryParse(value, out fValue)) hatch.PatternLines[patternLineIndex].OffsetX = fValue; }
-                else if (key == StringTable.A(5209)) { if (float.TryParse(value, out fValue)) hatch.PatternLines[patternLineIndex].OffsetY = fValue; }
+                else if (key == StringTable.A(5204)) { if (float.TryParse(value, out fValue)) hatch.RawPatternDefinationLines[patternLineIndex].OffsetX = fValue; }
+                else if (key == StringTable.A(5209)) { if (float.TryParse(value, out fValue)) hatch.RawPatternDefinationLines[patternLineIndex].OffsetY = fValue; }
                 else if (key == StringTable.A(5214))
                 {
-                    if (int.TryParse(value, out iValue)) hatch.PatternLines[patternLineIndex].DashCount = iValue;
+                    if (int.TryParse(value, out iValue)) hatch.RawPatternDefinationLines[patternLineIndex].DashCount = iValue;
                     dashIndex = -1;
                 }
                 else if (key == StringTable.A(5219))
                 {
                     if (double.TryParse(value, out dValue))
                     {
-                        if (hatch.PatternLines[patternLineIndex].DashLengths == null)
+                        if (hatch.RawPatternDefinationLines[patternLineIndex].DashLengths == null)
                         {
-                            hatch.PatternLines[patternLineIndex].SetDashLengths(new List<double>());
+                            hatch.RawPatternDefinationLines[patternLineIndex].SetDashLengths(new List<double>());
                         }
 
                         dashIndex++;
-                        hatch.PatternLines[patternLineIndex].DashLengths.Add(dValue);
+                        hatch.RawPatternDefinationLines[patternLineIndex].DashLengths.Add(dValue);
                     }
                 }
                 else if (key == StringTable.A(5224))
@@ -2282,28 +2282,28 @@ namespace Ixtador.Conversion.Files.Readers
 
                 if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxfmtext.InsertionPoint.X = fValue; }
                 else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfmtext.InsertionPoint.Y = fValue; }
-                else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxfmtext.TextHeight = fValue; }
-                else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxfmtext.ReferenceWidth = fValue; }
-                else if (key == StringTable.A(4586)) { if (int.TryParse(value, out iValue)) dxfmtext.Attachment = iValue; }
+                else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxfmtext.InitialTextHeight = fValue; }
+                else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxfmtext.RectangleWidth = fValue; }
+                else if (key == StringTable.A(4586)) { if (int.TryParse(value, out iValue)) dxfmtext.AttachmentPoint = iValue; }
                 else if (key == StringTable.A(5109)) { if (int.TryParse(value, out iValue)) dxfmtext.DrawingDirection = iValue; }
                 else if (key == StringTable.A(4304))
                 {
-                    dxfmtext.Text = string.Concat(dxfmtext.Text, value);
+                    dxfmtext.TextString = string.Concat(dxfmtext.TextString, value);
                 }
                 else if (key == StringTable.A(4568))
                 {
-                    dxfmtext.Text = string.Concat(dxfmtext.Text, value);
+                    dxfmtext.TextString = string.Concat(dxfmtext.TextString, value);
                 }
                 else if (key == StringTable.A(4319))
                 {
-                    dxfmtext.StyleName = value;
+                    dxfmtext.TextStyleName = value;
                 }
                 else if (key == StringTable.A(4330))
                 {
                     if (float.TryParse(value, out fValue))
                     {
                         dxfmtext.DirectionX = fValue;
-                        dxfmtext.Rotation = (float)Math.Acos((double)fValue);
+                        dxfmtext.RotationAngle = (float)Math.Acos((double)fValue);
                     }
                 }
                 else if (key == StringTable.A(5084))
@@ -2311,23 +2311,23 @@ namespace Ixtador.Conversion.Files.Readers
                     if (float.TryParse(value, out fValue))
                     {
                         dxfmtext.DirectionY = fValue;
-                        dxfmtext.Rotation = (float)Math.Asin((double)fValue);
-                        dxfmtext.Rotation = (float)Math.Atan((double)(dxfmtext.DirectionY / dxfmtext.DirectionX));
+                        dxfmtext.RotationAngle = (float)Math.Asin((double)fValue);
+                        dxfmtext.RotationAngle = (float)Math.Atan((double)(dxfmtext.DirectionY / dxfmtext.DirectionX));
                     }
                 }
-                else if (key == StringTable.A(4591)) { if (float.TryParse(value, out fValue)) dxfmtext.ActualWidth = fValue; }
-                else if (key == StringTable.A(5094)) { if (float.TryParse(value, out fValue)) dxfmtext.ActualHeight = fValue; }
+                else if (key == StringTable.A(4591)) { if (float.TryParse(value, out fValue)) dxfmtext.HorizontalWidthTotal = fValue; }
+                else if (key == StringTable.A(5094)) { if (float.TryParse(value, out fValue)) dxfmtext.MtextHeight = fValue; }
                 else if (key == StringTable.A(4581))
                 {
                     if (float.TryParse(value, out fValue))
                     {
                         dxfmtext.DirectionX = (float)Math.Cos((double)fValue);
                         dxfmtext.DirectionY = Math.Sign(fValue);
-                        dxfmtext.Rotation = (float)(fValue * 3.141592653589793 / 180d);
+                        dxfmtext.RotationAngle = (float)(fValue * 3.141592653589793 / 180d);
                     }
                 }
-                else if (key == StringTable.A(5114)) { if (int.TryParse(value, out iValue)) dxfmtext.LineSpacingStyle = iValue; }
-                else if (key == StringTable.A(5134)) { if (float.TryParse(value, out fValue)) dxfmtext.LineSpacingFactor = fValue; }
+                else if (key == StringTable.A(5114)) { if (int.TryParse(value, out iValue)) dxfmtext.SpacingStyle = iValue; }
+                else if (key == StringTable.A(5134)) { if (float.TryParse(value, out fValue)) dxfmtext.SpacingFactor = fValue; }
                 else if (key == StringTable.A(5058)) { if (float.TryParse(value, out fValue)) dxfmtext.SetXExtrusion(fValue); }
                 else if (key == StringTable.A(5065)) { if (float.TryParse(value, out fValue)) dxfmtext.SetYExtrusion(fValue); }
                 else if (key == StringTable.A(5072)) { if (float.TryParse(value, out fValue)) dxfmtext.SetZExtrusion(fValue); }
@@ -2363,21 +2363,21 @@ namespace Ixtador.Conversion.Files.Readers
                 bCommonKeysAppended = true;
 
                 if (key == StringTable.A(5038)) { if (float.TryParse(value, out fValue)) dxftext.Thickness = fValue; }
-                else if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxftext.InsertionPoint.X = fValue; }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxftext.InsertionPoint.Y = fValue; }
-                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxftext.InsertionPoint.Z = fValue; }
-                else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxftext.Height = fValue; }
-                else if (key == StringTable.A(4304)) { dxftext.Text = value; }
-                else if (key == StringTable.A(4581)) { if (float.TryParse(value, out fValue)) dxftext.Rotation = (float)(fValue * 3.141592653589793 / 180d); }
-                else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxftext.WidthFactor = fValue; }
+                else if (key == StringTable.A(4325)) { if (float.TryParse(value, out fValue)) dxftext.FirstAlignmentPoint.X = fValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxftext.FirstAlignmentPoint.Y = fValue; }
+                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxftext.FirstAlignmentPoint.Z = fValue; }
+                else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxftext.TextHeight = fValue; }
+                else if (key == StringTable.A(4304)) { dxftext.StringItself = value; }
+                else if (key == StringTable.A(4581)) { if (float.TryParse(value, out fValue)) dxftext.TextRotation = (float)(fValue * 3.141592653589793 / 180d); }
+                else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxftext.XScaleFactorWidth = fValue; }
                 else if (key == StringTable.A(5053)) { if (float.TryParse(value, out fValue)) dxftext.ObliqueAngle = fValue; }
-                else if (key == StringTable.A(4319)) { dxftext.StyleName = value; }
-                else if (key == StringTable.A(4586)) { if (int.TryParse(value, out iValue)) dxftext.GenerationFlags = iValue; }
-                else if (key == StringTable.A(5109)) { if (int.TryParse(value, out iValue)) dxftext.HorizontalJustification = iValue; }
-                else if (key == StringTable.A(4330)) { if (float.TryParse(value, out fValue)) dxftext.AlignmentPoint.X = fValue; }
-                else if (key == StringTable.A(5084)) { if (float.TryParse(value, out fValue)) dxftext.AlignmentPoint.Y = fValue; }
-                else if (key == StringTable.A(5089)) { if (float.TryParse(value, out fValue)) dxftext.AlignmentPoint.Z = fValue; }
-                else if (key == StringTable.A(5114)) { if (int.TryParse(value, out iValue)) dxftext.VerticalJustification = iValue; }
+                else if (key == StringTable.A(4319)) { dxftext.TextStyleName = value; }
+                else if (key == StringTable.A(4586)) { if (int.TryParse(value, out iValue)) dxftext.TextGenerationFlag = iValue; }
+                else if (key == StringTable.A(5109)) { if (int.TryParse(value, out iValue)) dxftext.HorizontalTextJustificationType = iValue; }
+                else if (key == StringTable.A(4330)) { if (float.TryParse(value, out fValue)) dxftext.SecondAlignmentPoint.X = fValue; }
+                else if (key == StringTable.A(5084)) { if (float.TryParse(value, out fValue)) dxftext.SecondAlignmentPoint.Y = fValue; }
+                else if (key == StringTable.A(5089)) { if (float.TryParse(value, out fValue)) dxftext.SecondAlignmentPoint.Z = fValue; }
+                else if (key == StringTable.A(5114)) { if (int.TryParse(value, out iValue)) dxftext.VerticalTextJustificationType = iValue; }
                 else if (key == StringTable.A(5058)) { if (float.TryParse(value, out fValue)) dxftext.SetXExtrusion(fValue); }
                 else if (key == StringTable.A(5065)) { if (float.TryParse(value, out fValue)) dxftext.SetYExtrusion(fValue); }
                 else if (key == StringTable.A(5072)) { if (float.TryParse(value, out fValue)) dxftext.SetZExtrusion(fValue); }
@@ -2400,7 +2400,7 @@ namespace Ixtador.Conversion.Files.Readers
         /// <param name="entity"></param>
         private void ReadEntitiesHelix(LorderiaDxfShape entity)
         {
-            HelixShape dxfHelix = (HelixShape)entity;
+            DxfHelix dxfHelix = (DxfHelix)entity;
             bool bCommonKeysAppended;
             string key;
             string value;
@@ -2418,11 +2418,11 @@ namespace Ixtador.Conversion.Files.Readers
                 else if (key == StringTable.A(4330)) { if (float.TryParse(value, out fValue)) dxfHelix.StartPoint.X = fValue; }
                 else if (key == StringTable.A(5084)) { if (float.TryParse(value, out fValue)) dxfHelix.StartPoint.Y = fValue; }
                 else if (key == StringTable.A(5089)) { if (float.TryParse(value, out fValue)) dxfHelix.StartPoint.Z = fValue; }
-                else if (key == StringTable.A(4335)) { if (float.TryParse(value, out fValue)) dxfHelix.AxisX = fValue; }
-                else if (key == StringTable.A(5119)) { if (float.TryParse(value, out fValue)) dxfHelix.AxisY = fValue; }
-                else if (key == StringTable.A(5139)) { if (float.TryParse(value, out fValue)) dxfHelix.AxisZ = fValue; }
+                else if (key == StringTable.A(4335)) { if (float.TryParse(value, out fValue)) dxfHelix.AxisVectorX = fValue; }
+                else if (key == StringTable.A(5119)) { if (float.TryParse(value, out fValue)) dxfHelix.AxizVectorY = fValue; }
+                else if (key == StringTable.A(5139)) { if (float.TryParse(value, out fValue)) dxfHelix.AxizVectorZ = fValue; }
                 else if (key == StringTable.A(4571)) { if (float.TryParse(value, out fValue)) dxfHelix.Radius = fValue; }
-                else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxfHelix.Turns = fValue; }
+                else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxfHelix.NumberOfTurns = fValue; }
                 else if (key == StringTable.A(4591)) { if (float.TryParse(value, out fValue)) dxfHelix.TurnHeight = fValue; }
                 else if (key == StringTable.A(5229)) { if (int.TryParse(value, out iValue)) dxfHelix.Handedness = iValue; }
                 else
@@ -2556,7 +2556,7 @@ namespace Ixtador.Conversion.Files.Readers
                     break;
                 case DxfShapeType.EllipticArc:
                     EllipticArcShape tmpArc = (EllipticArcShape)dxfentity;
-                    switch (tmpArc.Type)
+                    switch (tmpArc.ElipticalArcType)
                     {
                         case ShapeManipulatingType.Circle:
                             ixtadorShape = CreateDxfCircle(tmpArc);
@@ -2589,7 +2589,7 @@ namespace Ixtador.Conversion.Files.Readers
                     shapes = this.CreateDxfHatch((HatchShape)dxfentity);
                     break;
                 case DxfShapeType.Helix:
-                    ixtadorShape = CreateDxfHelix((HelixShape)dxfentity);
+                    ixtadorShape = CreateDxfHelix((DxfHelix)dxfentity);
                     break;
                 case DxfShapeType.Vertex:
                     break;
@@ -2648,7 +2648,7 @@ namespace Ixtador.Conversion.Files.Readers
             if (dxfPolyline.Vertices.Count > 0)
             {
                 dxfPolyline.BuildShapes();
-                path.StartPointOfPath = dxfPolyline.Vertices[0].Point;
+                path.StartPointOfPath = dxfPolyline.Vertices[0].Location;
                 foreach (IxtadorShape shape in dxfPolyline.Shapes)
                 {
                     if (shape.ShapeType == IxtadorShapeType.Polyline)
@@ -2679,8 +2679,8 @@ namespace Ixtador.Conversion.Files.Readers
             IxtadorPath path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
             if (dxfPolyline.Vertices.Count > 0)
             {
-                dxfPolyline.BuildShapes();
-                path.StartPointOfPath = dxfPolyline.Vertices[0].Point;
+                dxfPolyline.ConstructShapeList();
+                path.StartPointOfPath = dxfPolyline.Vertices[0].Location;
                 foreach (IxtadorShape shape in dxfPolyline.Shapes)
                 {
                     if (shape.ShapeType == IxtadorShapeType.Polyline)
@@ -2720,7 +2720,7 @@ namespace Ixtador.Conversion.Files.Readers
                 }
             }
 
-            if ((dxfPolyline.Flags & 1) > 0)
+            if ((dxfPolyline.Flag & 1) > 0)
             {
                 path.Closed = true;
             }
@@ -2731,7 +2731,7 @@ namespace Ixtador.Conversion.Files.Readers
         private static IxtadorGroup CreateDxfMline(DxfMlineShape dxfMline)
         {
             IxtadorGroup group = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
-            IxtadorPolyline offsetPolyline = dxfMline.OffsetPolyline;
+            IxtadorPolyline offsetPolyline = dxfMline.OuterPolyLine;
             IxtadorPolyline basePolyline = dxfMline.BasePolyline;
             group.ShapeList.Add(basePolyline);
             group.ShapeList.Add(offsetPolyline);
@@ -2751,11 +2751,11 @@ namespace Ixtador.Conversion.Files.Readers
         {
             float startAngle, endAngle, remainder;
             float twoPi = 6.2831855f;
-            float radiusX = dxfArc.MajorAxis.X;
-            float radiusY = dxfArc.MajorAxis.Y;
+            float radiusX = dxfArc.UnitaryRadiusPoint.X;
+            float radiusY = dxfArc.UnitaryRadiusPoint.Y;
             IxtadorEllipticalArc arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
-            arc.CenterPoint = dxfArc.Center;
+            arc.CenterPoint = dxfArc.CenterPoint;
             arc.StartAngle = dxfArc.AxisRatio;
             startAngle = dxfArc.AxisRatio;
             endAngle = dxfArc.EndAngle;
@@ -2798,10 +2798,10 @@ namespace Ixtador.Conversion.Files.Readers
         {
             IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
-            ellipse.CenterPoint = dxfEllipse.Center.Clone();
-            ellipse.MajorLength = (float)Math.Sqrt(Math.Pow((double)dxfEllipse.MajorAxis.X, 2d) + Math.Pow((double)dxfEllipse.MajorAxis.Y, 2d));
-            ellipse.RatioMinorMajor = dxfEllipse.Ratio;
-            ellipse.AxisAngle = (float)(6.283185307179586 + Math.Atan2(dxfEllipse.MajorAxis.Y, (double)dxfEllipse.MajorAxis.X) % 6.283185307179586);
+            ellipse.CenterPoint = dxfEllipse.CenterPoint.Clone();
+            ellipse.MajorLength = (float)Math.Sqrt(Math.Pow((double)dxfEllipse.UnitaryRadiusPoint.X, 2d) + Math.Pow((double)dxfEllipse.UnitaryRadiusPoint.Y, 2d));
+            ellipse.RatioMinorMajor = dxfEllipse.AxisRatio;
+            ellipse.AxisAngle = (float)(6.283185307179586 + Math.Atan2(dxfEllipse.UnitaryRadiusPoint.Y, (double)dxfEllipse.UnitaryRadiusPoint.X) % 6.283185307179586);
             ellipse.SweepAngle = 6.2831855f;
             if (dxfEllipse.PointsRelativeToOcs)
             {
@@ -2815,8 +2815,8 @@ namespace Ixtador.Conversion.Files.Readers
         {
             IxtadorEllipticalArc circle = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             circle.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
-            circle.CenterPoint = dxfCircle.Center.Clone();
-            circle.MajorLength = dxfCircle.MajorAxis.X;
+            circle.CenterPoint = dxfCircle.CenterPoint.Clone();
+            circle.MajorLength = dxfCircle.UnitaryRadiusPoint.X;
             circle.RatioMinorMajor = 1f;
             circle.SweepAngle = 6.2831855f;
             if (dxfCircle.PointsRelativeToOcs)
@@ -2833,10 +2833,10 @@ namespace Ixtador.Conversion.Files.Readers
             float twoPi = 6.2831855f;
             IxtadorEllipticalArc arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
-            arc.CenterPoint = dxfArc.Center.Clone();
-            arc.MajorLength = (float)Math.Sqrt(Math.Pow((double)dxfArc.MajorAxis.X, 2d) + Math.Pow((double)dxfArc.MajorAxis.Y, 2d));
-            arc.RatioMinorMajor = dxfArc.Ratio;
-            arc.AxisAngle = (float)(6.283185307179586 + Math.Atan2(dxfArc.MajorAxis.Y, (double)dxfArc.MajorAxis.X) % 6.283185307179586);
+            arc.CenterPoint = dxfArc.CenterPoint.Clone();
+            arc.MajorLength = (float)Math.Sqrt(Math.Pow((double)dxfArc.UnitaryRadiusPoint.X, 2d) + Math.Pow((double)dxfArc.UnitaryRadiusPoint.Y, 2d));
+            arc.RatioMinorMajor = dxfArc.AxisRatio;
+            arc.AxisAngle = (float)(6.283185307179586 + Math.Atan2(dxfArc.UnitaryRadiusPoint.Y, (double)dxfArc.UnitaryRadiusPoint.X) % 6.283185307179586);
             startAngle = dxfArc.AxisRatio;
             endAngle = dxfArc.EndAngle;
             arc.SweepAngle = endAngle - startAngle;
@@ -2875,24 +2875,24 @@ namespace Ixtador.Conversion.Files.Readers
             List<IxtadorShape> shapes = new List<IxtadorShape>();
             IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             IxtadorPoint point1 = new IxtadorPoint();
-            point1.X = dxfTrace.Corner1.X;
-            point1.Y = dxfTrace.Corner1.Y;
-            point1.Z = dxfTrace.Corner1.Z;
+            point1.X = dxfTrace.FirstCorner.X;
+            point1.Y = dxfTrace.FirstCorner.Y;
+            point1.Z = dxfTrace.FirstCorner.Z;
             polyline.Vertices.Add(point1);
             IxtadorPoint point2 = new IxtadorPoint();
-            point2.X = dxfTrace.Corner2.X;
-            point2.Y = dxfTrace.Corner2.Y;
-            point2.Z = dxfTrace.Corner2.Z;
+            point2.X = dxfTrace.SecondCorner.X;
+            point2.Y = dxfTrace.SecondCorner.Y;
+            point2.Z = dxfTrace.SecondCorner.Z;
             polyline.Vertices.Add(point2);
             IxtadorPoint point4 = new IxtadorPoint();
-            point4.X = dxfTrace.Corner4.X;
-            point4.Y = dxfTrace.Corner4.Y;
-            point4.Z = dxfTrace.Corner4.Z;
+            point4.X = dxfTrace.FourthCorner.X;
+            point4.Y = dxfTrace.FourthCorner.Y;
+            point4.Z = dxfTrace.FourthCorner.Z;
             polyline.Vertices.Add(point4);
             IxtadorPoint point3 = new IxtadorPoint();
-            point3.X = dxfTrace.Corner3.X;
-            point3.Y = dxfTrace.Corner3.Y;
-            point3.Z = dxfTrace.Corner3.Z;
+            point3.X = dxfTrace.ThirdCorner.X;
+            point3.Y = dxfTrace.ThirdCorner.Y;
+            point3.Z = dxfTrace.ThirdCorner.Z;
             polyline.Vertices.Add(point3);
             polyline.Closed = true;
             shapes.Add(polyline);
@@ -2905,29 +2905,29 @@ namespace Ixtador.Conversion.Files.Readers
             List<IxtadorShape> shapes = new List<IxtadorShape>();
             IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             IxtadorPoint point = new IxtadorPoint();
-            point.X = dxfSolid.Corner1.X;
-            point.Y = dxfSolid.Corner1.Y;
-            point.Z = dxfSolid.Corner1.Z;
+            point.X = dxfSolid.FirstCorner.X;
+            point.Y = dxfSolid.FirstCorner.Y;
+            point.Z = dxfSolid.FirstCorner.Z;
             polyline.Vertices.Add(point);
             point = new IxtadorPoint();
-            point.X = dxfSolid.Corner2.X;
-            point.Y = dxfSolid.Corner2.Y;
-            point.Z = dxfSolid.Corner2.Z;
+            point.X = dxfSolid.SecondCorner.X;
+            point.Y = dxfSolid.SecondCorner.Y;
+            point.Z = dxfSolid.SecondCorner.Z;
             polyline.Vertices.Add(point);
             point = new IxtadorPoint();
-            point.X = dxfSolid.Corner4.X;
-            point.Y = dxfSolid.Corner4.Y;
-            point.Z = dxfSolid.Corner4.Z;
+            point.X = dxfSolid.FourthCorner.X;
+            point.Y = dxfSolid.FourthCorner.Y;
+            point.Z = dxfSolid.FourthCorner.Z;
             polyline.Vertices.Add(point);
             point = new IxtadorPoint();
-            point.X = dxfSolid.Corner3.X;
-            point.Y = dxfSolid.Corner3.Y;
-            point.Z = dxfSolid.Corner3.Z;
+            point.X = dxfSolid.ThirdCorner.X;
+            point.Y = dxfSolid.ThirdCorner.Y;
+            point.Z = dxfSolid.ThirdCorner.Z;
             polyline.Vertices.Add(point);
             point = new IxtadorPoint();
-            point.X = dxfSolid.Corner1.X;
-            point.Y = dxfSolid.Corner1.Y;
-            point.Z = dxfSolid.Corner1.Z;
+            point.X = dxfSolid.FirstCorner.X;
+            point.Y = dxfSolid.FirstCorner.Y;
+            point.Z = dxfSolid.FirstCorner.Z;
             polyline.Vertices.Add(point);
             shapes.Add(polyline);
             unloadedFilledSolidAlgorithm.AddFilledShapes(FillingShapeType.Solid, shapes, DocumentOfShapes);
@@ -2944,16 +2944,16 @@ namespace Ixtador.Conversion.Files.Readers
             {
                 foreach (DxfEntityBuffer candidate in blocks)
                 {
-                    if (dxfInsert.BlockName == candidate.Name)
+                    if (dxfInsert.BlockName == candidate.EntityBlock)
                     {
                         block = candidate;
                         break;
                     }
                 }
 
-                if (block.Group == null && block.Entities.Count > 0)
+                if (block.DrawingBlock == null && block.BlockDxfShapeList.Count > 0)
                 {
-                    foreach (LorderiaDxfShape entity in block.Entities)
+                    foreach (LorderiaDxfShape entity in block.BlockDxfShapeList)
                     {
                         IList<IxtadorShape> shapes = this.DxfShapeAccumulate(entity);
                         blockShapes.AddRange(shapes);
@@ -2967,19 +2967,19 @@ namespace Ixtador.Conversion.Files.Readers
                             group.ShapeList.Add(shape);
                         }
 
-                        block.Group = (IxtadorGroup)((IxtadorShape)group).Clone();
+                        block.DrawingBlock = (IxtadorGroup)((IxtadorShape)group).Clone();
                     }
                 }
-                else if (block.Group != null)
+                else if (block.DrawingBlock != null)
                 {
-                    group = (IxtadorGroup)((IxtadorShape)block.Group).Clone();
+                    group = (IxtadorGroup)((IxtadorShape)block.DrawingBlock).Clone();
                 }
                 else
                 {
                     group = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
                 }
 
-                dxfInsert.SetBlockOrigin(block.BasePoint);
+                dxfInsert.SetBlockOrigin(block.EntityBlockBasePoint);
                 dxfInsert.SetBlockGroup(group);
                 insertShapes.Add(dxfInsert);
             }
@@ -2992,7 +2992,7 @@ namespace Ixtador.Conversion.Files.Readers
             IxtadorBezierPath bezierPath = null;
             if (dxfSpline.ControlPoints.Count > 0)
             {
-                bezierPath = dxfSpline.CreateBezierPath();
+                bezierPath = dxfSpline.GetCubicBezierPath();
             }
 
             return bezierPath;
@@ -3002,9 +3002,9 @@ namespace Ixtador.Conversion.Files.Readers
         {
             IList<Ixtador3DFace> faces = new List<Ixtador3DFace>();
             List<IxtadorPoint> corners = new List<IxtadorPoint>();
-            if (dxfFace.Corner1 != null)
+            if (dxfFace.FirstPoint != null)
             {
-                corners.Add(dxfFace.Corner1);
+                corners.Add(dxfFace.FirstPoint);
             }
 
             if (dxfFace.Corner2 != null)
@@ -3031,13 +3031,13 @@ namespace Ixtador.Conversion.Files.Readers
             List<IxtadorShape> shapes = new List<IxtadorShape>();
             bool fontAvailable = true;
             IxtadorText text = (IxtadorText)ShapeFactory.CreateShape(IxtadorShapeType.Text);
-            dxfMText.SetHatchPatterns(textHatchingList);
-            fontAvailable = dxfMText.ResolveFont(styles, nestedList, sbbShapeList);
+            dxfMText.SetHatchPatternList(textHatchingList);
+            fontAvailable = dxfMText.ProcessMtext(styles, nestedList, sbbShapeList);
             if (fontAvailable)
             {
-                text.LineSpaceStyle = (TextLineSpaceStyle)dxfMText.LineSpacingStyle;
-                text.Text = MtextShape.ParseText(dxfMText.Text);
-                dxfMText.Parse(dxfMText.Text);
+                text.LineSpaceStyle = (TextLineSpaceStyle)dxfMText.SpacingStyle;
+                text.Text = MtextShape.ParseText(dxfMText.TextString);
+                dxfMText.Parse(dxfMText.TextString);
                 ApplyDxfMTextAlignment(text, dxfMText);
                 ApplyDxfTextLineSpaceStyle(text, dxfMText);
                 ApplyDxfTextParagraphAlignment(text, dxfMText);
@@ -3046,7 +3046,7 @@ namespace Ixtador.Conversion.Files.Readers
             else
             {
                 // the font is not available on the file system, the text is processed later
-                UnprocessedText unprocessedText = new UnprocessedText(text, dxfMText.Text);
+                UnprocessedText unprocessedText = new UnprocessedText(text, dxfMText.TextString);
                 unprocessedTexts.Add(unprocessedText);
                 unProcessedTextEntities.Add(dxfMText);
             }
@@ -3061,23 +3061,23 @@ namespace Ixtador.Conversion.Files.Readers
             bool fontAvailable = true;
             IxtadorText text = (IxtadorText)ShapeFactory.CreateShape(IxtadorShapeType.Text);
             float locationY = 0f;
-            dxfText.SetHatchPatterns(textHatchingList);
-            fontAvailable = dxfText.ResolveFont(styles, nestedList, sbbShapeList);
+            dxfText.SetHatchPatternList(textHatchingList);
+            fontAvailable = dxfText.ProcessMtext(styles, nestedList, sbbShapeList);
             if (fontAvailable)
             {
                 text.Text = dxfText.GetDisplayText();
-                dxfText.Parse(dxfText.Text);
-                locationY = dxfText.InsertionPoint.Y + dxfText.WidthFactor;
-                text.SetLocation(new IxtadorPoint(dxfText.InsertionPoint.X, locationY));
-                if (dxfText.Rotation != 0f)
+                dxfText.Parse(dxfText.StringItself);
+                locationY = dxfText.FirstAlignmentPoint.Y + dxfText.XScaleFactorWidth;
+                text.SetLocation(new IxtadorPoint(dxfText.FirstAlignmentPoint.X, locationY));
+                if (dxfText.TextRotation != 0f)
                 {
-                    ((IxtadorShape)text).Rotate(dxfText.Rotation, dxfText.InsertionPoint);
+                    ((IxtadorShape)text).Rotate(dxfText.TextRotation, dxfText.FirstAlignmentPoint);
                 }
             }
             else
             {
                 // the font is not available on the file system, the text is processed later
-                UnprocessedText unprocessedText = new UnprocessedText(text, dxfText.Text);
+                UnprocessedText unprocessedText = new UnprocessedText(text, dxfText.StringItself);
                 unprocessedTexts.Add(unprocessedText);
                 unProcessedTextEntities.Add(dxfText);
             }
@@ -3094,10 +3094,10 @@ namespace Ixtador.Conversion.Files.Readers
             List<IxtadorShape> boundaryShapes = new List<IxtadorShape>();
             List<IxtadorShape> tmpShapes = new List<IxtadorShape>();
 
-            if (dxfHatch.Boundaries != null)
+            if (dxfHatch.HatchBoundaryList != null)
             {
                 int i = 0;
-                while (i < dxfHatch.Boundaries.Count)
+                while (i < dxfHatch.HatchBoundaryList.Count)
                 {
                     tmpShapes = (List<IxtadorShape>)dxfHatch.GetBoundary(i).ShapeList;
                     boundaryShapes.AddRange(tmpShapes);
@@ -3105,21 +3105,21 @@ namespace Ixtador.Conversion.Files.Readers
                 }
             }
 
-            if (dxfHatch.PatternName != null && dxfHatch.PatternName.ToUpper(CultureInfo.InvariantCulture) == StringTable.A(4800))
+            if (dxfHatch.HatchName != null && dxfHatch.HatchName.ToUpper(CultureInfo.InvariantCulture) == StringTable.A(4800))
             {
                 unloadedFilledSolidAlgorithm.AddFilledShapes(FillingShapeType.SolidHatch, boundaryShapes, hatch);
             }
-            else if (dxfHatch.PatternLines != null && dxfHatch.PatternLines.Count != 0)
+            else if (dxfHatch.RawPatternDefinationLines != null && dxfHatch.RawPatternDefinationLines.Count != 0)
             {
                 patterns = new List<HatchPattern>();
                 int j = 0;
-                while (j < dxfHatch.PatternLines.Count)
+                while (j < dxfHatch.RawPatternDefinationLines.Count)
                 {
                     HatchPatternLine line = new HatchPatternLine();
-                    line.Angle = (float)(dxfHatch.PatternLines[j].Angle * 0.017453292519943295);
-                    line.BaseX = dxfHatch.PatternLines[j].BasePoint.X;
-                    line.BaseY = dxfHatch.PatternLines[j].BasePoint.Y;
-                    line.Spacing = (float)Math.Sqrt((double)(dxfHatch.PatternLines[j].OffsetX * dxfHatch.PatternLines[j].OffsetX + dxfHatch.PatternLines[j].OffsetY * dxfHatch.PatternLines[j].OffsetY));
+                    line.Angle = (float)(dxfHatch.RawPatternDefinationLines[j].Angle * 0.017453292519943295);
+                    line.BaseX = dxfHatch.RawPatternDefinationLines[j].BasePoint.X;
+                    line.BaseY = dxfHatch.RawPatternDefinationLines[j].BasePoint.Y;
+                    line.Spacing = (float)Math.Sqrt((double)(dxfHatch.RawPatternDefinationLines[j].OffsetX * dxfHatch.RawPatternDefinationLines[j].OffsetX + dxfHatch.RawPatternDefinationLines[j].OffsetY * dxfHatch.RawPatternDefinationLines[j].OffsetY));
                     if (line.BorderGap > 0f)
                     {
                         line.BorderGapDirection = HatchLineBorderGapDirection.Positive;
@@ -3152,10 +3152,10 @@ namespace Ixtador.Conversion.Files.Readers
             return shapes;
         }
 
-        private static IxtadorPolyline CreateDxfHelix(HelixShape dxfHelix)
+        private static IxtadorPolyline CreateDxfHelix(DxfHelix dxfHelix)
         {
             IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-            if (dxfHelix.AxisX != 0f || dxfHelix.AxisY != 0f)
+            if (dxfHelix.AxisVectorX != 0f || dxfHelix.AxizVectorY != 0f)
             {
                 Create3DHelix(dxfHelix, polyline);
             }
@@ -3275,11 +3275,11 @@ namespace Ixtador.Conversion.Files.Readers
             float y;
             if (attributes.DrawingDirection == 1)
             {
-                y = attributes.InsertionPoint.Y + attributes.ActualWidth - attributes.ContentHeight;
+                y = attributes.InsertionPoint.Y + attributes.HorizontalWidthTotal - attributes.ContentHeight;
             }
             else
             {
-                y = attributes.InsertionPoint.Y + attributes.ActualWidth - attributes.TextHeight;
+                y = attributes.InsertionPoint.Y + attributes.HorizontalWidthTotal - attributes.InitialTextHeight;
             }
 
             shape.SetLocation(new IxtadorPoint(attributes.InsertionPoint.X + shape.Location.X, y + shape.Location.Y));
@@ -3290,11 +3290,11 @@ namespace Ixtador.Conversion.Files.Readers
             double vertSpacing;
             if (attributes.DrawingDirection == 1)
             {
-                vertSpacing = attributes.LineSpacingFactor * ((attributes.ColumnWidth + attributes.ContentHeight) / 2f) * 5d / 3d;
+                vertSpacing = attributes.SpacingFactor * ((attributes.ColumnWidth + attributes.ContentHeight) / 2f) * 5d / 3d;
             }
             else
             {
-                vertSpacing = attributes.LineSpacingFactor * attributes.TextHeight * 5d / 3d;
+                vertSpacing = attributes.SpacingFactor * attributes.InitialTextHeight * 5d / 3d;
             }
 
             shape.LineSpaceStyle = TextLineSpaceStyle.Exact;
@@ -3304,9 +3304,9 @@ namespace Ixtador.Conversion.Files.Readers
         private static void ApplyDxfTextParagraphAlignment(IxtadorText shape, MtextShape attributes)
         {
             IxtadorPoint myNewLocation = new IxtadorPoint(shape.Location.X, shape.Location.Y);
-            float totalLength = attributes.ContentHeight + attributes.ActualHeight;
+            float totalLength = attributes.ContentHeight + attributes.MtextHeight;
             float halfTotalLength = totalLength / 2f;
-            switch (attributes.Attachment)
+            switch (attributes.AttachmentPoint)
             {
                 case 1:
                     shape.VerticalAlign = TextVerticalAlign.Bottom;
@@ -3402,16 +3402,16 @@ namespace Ixtador.Conversion.Files.Readers
             float textBoxWidth = 0f;
             if (((IxtadorShape)shape).BoundaryWidth(ref textBoxWidth))
             {
-                if ((attributes.ReferenceWidth != 0f) && (attributes.ReferenceWidth < textBoxWidth))
+                if ((attributes.RectangleWidth != 0f) && (attributes.RectangleWidth < textBoxWidth))
                 {
-                    shape.TextBoxWidth = attributes.ReferenceWidth;
+                    shape.TextBoxWidth = attributes.RectangleWidth;
                     shape.WordWrap = true;
                 }
             }
 
-            if (attributes.Rotation != 0f)
+            if (attributes.RotationAngle != 0f)
             {
-                ((IxtadorShape)shape).Rotate(attributes.Rotation, attributes.InsertionPoint);
+                ((IxtadorShape)shape).Rotate(attributes.RotationAngle, attributes.InsertionPoint);
             }
         }
 
@@ -3438,12 +3438,12 @@ namespace Ixtador.Conversion.Files.Readers
                         int j = 0;
                         while (j < this.blocks.Count)
                         {
-                            if (this.blocks[j].Name == dxfInsert.BlockName)
+                            if (this.blocks[j].EntityBlock == dxfInsert.BlockName)
                             {
                                 int k = 0;
-                                while (k < this.blocks[j].Entities.Count)
+                                while (k < this.blocks[j].BlockDxfShapeList.Count)
                                 {
-                                    if (this.blocks[j].Entities[k].ShapeType == DxfShapeType.Mtext || this.blocks[j].Entities[k].ShapeType == DxfShapeType.Text)
+                                    if (this.blocks[j].BlockDxfShapeList[k].ShapeType == DxfShapeType.Mtext || this.blocks[j].BlockDxfShapeList[k].ShapeType == DxfShapeType.Text)
                                     {
                                         blnTemp = true;
                                         break;
@@ -3552,12 +3552,12 @@ namespace Ixtador.Conversion.Files.Readers
                 {
                     float locationY = 0f;
                     TextShape textData = (TextShape)this.unProcessedTextEntities[i];
-                    textData.Parse(textData.Text);
-                    locationY = textData.InsertionPoint.Y + textData.WidthFactor;
-                    text.SetLocation(new IxtadorPoint(textData.InsertionPoint.X, locationY));
-                    if (textData.Rotation != 0f)
+                    textData.Parse(textData.StringItself);
+                    locationY = textData.FirstAlignmentPoint.Y + textData.XScaleFactorWidth;
+                    text.SetLocation(new IxtadorPoint(textData.FirstAlignmentPoint.X, locationY));
+                    if (textData.TextRotation != 0f)
                     {
-                        ((IxtadorShape)text).Rotate(textData.Rotation, textData.InsertionPoint);
+                        ((IxtadorShape)text).Rotate(textData.TextRotation, textData.FirstAlignmentPoint);
                     }
                 }
 
@@ -3582,7 +3582,7 @@ namespace Ixtador.Conversion.Files.Readers
         /// <summary>
         /// Builds a helix lying on the XY plane.
         /// </summary>
-        private static void CreatePlanarHelix(HelixShape helix, IxtadorPolyline polyline)
+        private static void CreatePlanarHelix(DxfHelix helix, IxtadorPolyline polyline)
         {
             float endRadius = helix.AxisBasePoint.DistanceTo(helix.StartPoint);
             float startRadius = 0f;
@@ -3603,7 +3603,7 @@ namespace Ixtador.Conversion.Files.Readers
                 direction = 1;
             }
 
-            if (helix.AxisZ < 0f)
+            if (helix.AxizVectorZ < 0f)
             {
                 direction = -direction;
             }
@@ -3614,7 +3614,7 @@ namespace Ixtador.Conversion.Files.Readers
             }
 
             int heightDirection;
-            if (helix.AxisZ < 0f)
+            if (helix.AxizVectorZ < 0f)
             {
                 heightDirection = -1;
             }
@@ -3626,10 +3626,10 @@ namespace Ixtador.Conversion.Files.Readers
             radius = endRadius;
             startRadius = helix.Radius;
             double angle = startAngle;
-            while (angle <= 3.141592653589793 * helix.Turns * 2d + startAngle)
+            while (angle <= 3.141592653589793 * helix.NumberOfTurns * 2d + startAngle)
             {
-                x = (float)((startRadius + angle * (radius - startRadius) / (6.283185307179586 * helix.Turns)) * Math.Cos(angle));
-                y = (float)(direction * (startRadius + angle * (radius - startRadius) / (6.283185307179586 * helix.Turns)) * Math.Sin(angle));
+                x = (float)((startRadius + angle * (radius - startRadius) / (6.283185307179586 * helix.NumberOfTurns)) * Math.Cos(angle));
+                y = (float)(direction * (startRadius + angle * (radius - startRadius) / (6.283185307179586 * helix.NumberOfTurns)) * Math.Sin(angle));
                 z = (float)(heightDirection * (helix.TurnHeight * angle) / 6.283185307179586);
                 IxtadorPoint point = new IxtadorPoint(x, y, z);
                 float h = helix.AxisBasePoint.X;
@@ -3644,7 +3644,7 @@ namespace Ixtador.Conversion.Files.Readers
         /// <summary>
         /// Builds a helix around an arbitrary axis.
         /// </summary>
-        private static void Create3DHelix(HelixShape helix, IxtadorPolyline polyline)
+        private static void Create3DHelix(DxfHelix helix, IxtadorPolyline polyline)
         {
             double lastHalfTurn = -1d;
             double xWork = 0d;
@@ -3668,9 +3668,9 @@ namespace Ixtador.Conversion.Files.Readers
             xAxis[0] /= startLength;
             xAxis[1] /= startLength;
             xAxis[2] /= startLength;
-            zAxis[0] = helix.AxisX;
-            zAxis[1] = helix.AxisY;
-            zAxis[2] = helix.AxisZ;
+            zAxis[0] = helix.AxisVectorX;
+            zAxis[1] = helix.AxizVectorY;
+            zAxis[2] = helix.AxizVectorZ;
             axisLength = Math.Sqrt(Math.Pow(zAxis[0], 2d) + Math.Pow(zAxis[1], 2d) + Math.Pow(zAxis[2], 2d));
             zAxis[0] /= axisLength;
             zAxis[1] /= axisLength;
@@ -3678,16 +3678,16 @@ namespace Ixtador.Conversion.Files.Readers
             length = startLength;
             endLength = helix.Radius;
 
-            if (helix.Constraint == 0)
+            if (helix.ConstrainType == 0)
             {
-                heightTotal = helix.TurnHeight * helix.Turns;
+                heightTotal = helix.TurnHeight * helix.NumberOfTurns;
             }
-            else if (helix.Constraint == 2)
+            else if (helix.ConstrainType == 2)
             {
-                heightTotal = helix.Turns;
+                heightTotal = helix.NumberOfTurns;
             }
 
-            angleStep = 2f * helix.Turns * 3.141592653589793 / steps;
+            angleStep = 2f * helix.NumberOfTurns * 3.141592653589793 / steps;
             lengthStep = (endLength - length) / steps;
             growing = endLength > length;
             if (growing)
@@ -3701,13 +3701,13 @@ namespace Ixtador.Conversion.Files.Readers
 
             steps = steps < 100d ? 100d : steps;
             upOrDown = helix.Handedness == 0;
-            if (helix.AxisY < 0f)
+            if (helix.AxizVectorY < 0f)
             {
                 upOrDown = !upOrDown;
             }
 
             double heightStep = heightTotal / steps;
-            double maxAngle = 2f * helix.Turns * 3.141592653589793;
+            double maxAngle = 2f * helix.NumberOfTurns * 3.141592653589793;
             double current = angleStep;
             while (current < maxAngle)
             {

@@ -338,7 +338,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
 
     private static IxtadorBezierPath getHatchSplinedPath(SplineEdge spline)
     {
-      return spline.GetBezierPath();
+      return spline.GetCubicBezierPath();
     }
 
     private static IxtadorEllipticalArc getHatchEllipticArcFromArc(EllipticArcShape arc)
@@ -346,11 +346,11 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
       float twoPi = 6.283185f;
       IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc) ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
       ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
-      ellipticalArc.CenterPoint = arc.Center.Clone();
-      ellipticalArc.MajorLength = (float) Math.Sqrt(Math.Pow((double) arc.EccentricityVector.X, 2.0) + Math.Pow((double) arc.EccentricityVector.Y, 2.0));
-      ellipticalArc.RatioMinorMajor = arc.MinorMajorRatio;
+      ellipticalArc.CenterPoint = arc.CenterPoint.Clone();
+      ellipticalArc.MajorLength = (float) Math.Sqrt(Math.Pow((double) arc.UnitaryRadiusPoint.X, 2.0) + Math.Pow((double) arc.UnitaryRadiusPoint.Y, 2.0));
+      ellipticalArc.RatioMinorMajor = arc.AxisRatio;
       // Axis angle comes from the eccentricity vector direction. Its length gives MajorLength.
-      ellipticalArc.AxisAngle = (float) (6.2831853071795862 + Math.Atan2((double) arc.EccentricityVector.Y, (double) arc.EccentricityVector.X) % 6.2831853071795862);
+      ellipticalArc.AxisAngle = (float) (6.2831853071795862 + Math.Atan2((double) arc.UnitaryRadiusPoint.Y, (double) arc.UnitaryRadiusPoint.X) % 6.2831853071795862);
       // The start angle is read from AxisRatio as it stands.
       float startAngle = arc.AxisRatio;
       float endAngle = arc.EndAngle;
@@ -464,8 +464,8 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
           break;
         case 2:
           EllipticArcShape ellipticArc = new EllipticArcShape();
-          ellipticArc.ManipulatingCondition = ShapeManipulatingType.CircularArc;
-          ellipticArc.MinorMajorRatio = 1f;
+          ellipticArc.ElipticalArcType = ShapeManipulatingType.CircularArc;
+          ellipticArc.AxisRatio = 1f;
           this.edgesList[edgeNo] = (LorderiaDxfShape) ellipticArc;
           break;
         case 3:
