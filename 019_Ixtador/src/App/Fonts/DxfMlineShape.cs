@@ -13,6 +13,7 @@ namespace App.Fonts
 	sealed class DxfMlineShape : LorderiaDxfShape
 	{
 		string styleName;
+		int flags;
 		int vertexCount;
 		int lineCount;
 		double scale;
@@ -68,6 +69,15 @@ namespace App.Fonts
 		{
 			set { vertexCount = value; }
 			get { return lineCount; }
+		}
+
+		/// <summary>
+		/// Gets and sets the flags of the mline (group 71).
+		/// </summary>
+		public int Flags
+		{
+			get { return flags; }
+			set { flags = value; }
 		}
 
 		public IxtadorPolyline OuterPolyLine

@@ -69,6 +69,8 @@ namespace App.Fonts
 
 		private double patternAngle = 0.0;
 		private double patternScale = 0.0;
+		private int iSeedPointCount = 0;
+		private bool bPatternDouble = false;
 		private double dOpacity = 0.0;
 		#endregion
 
@@ -162,6 +164,32 @@ namespace App.Fonts
 			set
 			{
 				iPatternType = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets and sets the number of seed points the file announces.
+		/// </summary>
+		public int SeedPointCount
+		{
+			get
+			{
+				return iSeedPointCount;
+			}
+			set
+			{
+				iSeedPointCount = value;
+			}
+		}
+
+		/// <summary>
+		/// Sets whether the pattern is doubled (crossed).
+		/// </summary>
+		public bool IsPatternDouble
+		{
+			set
+			{
+				bPatternDouble = value;
 			}
 		}
 

@@ -20,6 +20,7 @@ namespace App.Fonts
         private IxtadorPoint point;
         private float scalingX;
         private float scalingY;
+        private float scalingZ;
         private float rotation;
         private float opacity;
         private IxtadorGroup blockDefinitionShape;
@@ -98,6 +99,15 @@ namespace App.Fonts
             {
                 return ((this.opacity));
             }
+        }
+
+        /// <summary>
+        /// Gets and sets the scale along Z.
+        /// </summary>
+        public float ScaleZ
+        {
+            get { return scalingZ; }
+            set { scalingZ = value; }
         }
 
         /// <summary>

@@ -1324,7 +1324,7 @@ namespace Ixtador.Conversion.Files.Readers
                     if (double.TryParse(value, out dValue))
                     {
                         dxfLWPolyline.Vertices[vertexIndex].Bulge = dValue;
-                        dxfLWPolyline.Vertices[vertexIndex].HasBulge = true;
+                        dxfLWPolyline.Vertices[vertexIndex].IsCurvePoint = true;
                     }
                 }
                 else if (key == StringTable.A(5058)) { if (float.TryParse(value, out fValue)) dxfLWPolyline.SetXExtrusion(fValue); }
@@ -1456,7 +1456,7 @@ namespace Ixtador.Conversion.Files.Readers
                     if (float.TryParse(value, out fValue))
                     {
                         vertex.Location.Z = fValue;
-                        vertex.HasZ = true;
+                        vertex.ExtrudeChanged = true;
                     }
                 }
                 else if (key == StringTable.A(4571)) { if (double.TryParse(value, out dValue)) vertex.StartingWidth = dValue; }
@@ -1466,7 +1466,7 @@ namespace Ixtador.Conversion.Files.Readers
                     if (double.TryParse(value, out dValue))
                     {
                         vertex.Bulge = dValue;
-                        vertex.HasBulge = true;
+                        vertex.IsCurvePoint = true;
                     }
                 }
                 else if (key == StringTable.A(4581)) { if (double.TryParse(value, out dValue)) vertex.CurveFitTangent = dValue; }
@@ -1946,7 +1946,7 @@ namespace Ixtador.Conversion.Files.Readers
                 }
                 else if (key == StringTable.A(4563))
                 {
-                    hatch.IsSolidFill = value == StringTable.A(4304);
+                    hatch.NonSolidLegacyHatch = value == StringTable.A(4304);
                 }
                 else if (key == StringTable.A(4586))
                 {
@@ -2177,7 +2177,7 @@ namespace Ixtador.Conversion.Files.Readers
                             }
                     }
                 }
-                else if (key == StringTable.A(5104)) { if (int.TryParse(value, out iValue)) hatch.HatchStyle = iValue; }
+                else if (key == StringTable.A(5104)) { if (int.TryParse(value, out iValue)) hatch.PixelSize = iValue; }
                 else if (key == StringTable.A(5179)) { if (int.TryParse(value, out iValue)) hatch.HatchPatternType = iValue; }
                 else if (key == StringTable.A(5184)) { if (double.TryParse(value, out dValue)) hatch.PatternAngle = dValue; }
                 else if (key == StringTable.A(4576)) { if (double.TryParse(value, out dValue)) hatch.PatternScale = dValue; }
@@ -2225,7 +2225,7 @@ namespace Ixtador.Conversion.Files.Readers
                 else if (key == StringTable.A(5209)) { if (float.TryParse(value, out fValue)) hatch.RawPatternDefinationLines[patternLineIndex].OffsetY = fValue; }
                 else if (key == StringTable.A(5214))
                 {
-                    if (int.TryParse(value, out iValue)) hatch.RawPatternDefinationLines[patternLineIndex].DashCount = iValue;
+                    if (int.TryParse(value, out iValue)) hatch.RawPatternDefinationLines[patternLineIndex].DashLengthCount = iValue;
                     dashIndex = -1;
                 }
                 else if (key == StringTable.A(5219))

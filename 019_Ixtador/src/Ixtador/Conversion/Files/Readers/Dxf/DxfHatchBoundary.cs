@@ -418,7 +418,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         }
         // Polyface 1 is taken as a closed loop, adding the segment from the last vertex back to
         // the first.
-        if (polyline.Polyface == 1)
+        if (polyline.Flag == 1)
         {
           DxfGroupValue v1 = edgeVertices[edgeVertices.Count - 1];
           DxfGroupValue v2 = edgeVertices[0];

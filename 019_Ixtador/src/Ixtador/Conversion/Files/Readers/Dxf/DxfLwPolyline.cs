@@ -88,7 +88,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                     DxfGroupValue secondVertex = vertices[i + 1];
 
                     //if it can be represented as a ixtador polyline, add the first vertex to a ixtador polyline
-                    if (CanRepresentAsPolyline(firstVertex))
+                    if (IsNearZero(firstVertex))
                     {
                         // Only the start of a straight segment is added here. Its end is added by
                         // the next segment, by the closing step or by the open-end step below.
@@ -125,7 +125,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                     DxfGroupValue firstVertex = vertices[verticesCount - 1];
                     DxfGroupValue secondVertex = vertices[0];
                     //if it can be represented as a ixtador polyline
-                    if (CanRepresentAsPolyline(firstVertex))
+                    if (IsNearZero(firstVertex))
                     {
                         //create the lwpolyline
                         polyline.Vertices.Add(firstVertex.Location.Clone());

@@ -99,6 +99,14 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         #region ConstructShapeList Method
 
         /// <summary>
+        /// gets the polyline runs and arcs ConstructShapeList made of the vertices
+        /// </summary>
+        public IList<IxtadorShape> Shapes
+        {
+            get { return shapeList; }
+        }
+
+        /// <summary>
         /// Splits the vertices into straight polyline runs and arcs. The check on
         /// shapeListConstructed means repeated calls do not rebuild the list, but ConvertToWCS
         /// still scales the vertices again on every call.
@@ -118,7 +126,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                     // Vertices with flag 16 add no segment.
                     if (vertex1.Flag != 16)
                     {
-                        if (CanRepresentAsPolyline(vertex1))
+                        if (IsNearZero(vertex1))
                         {
                             polyline.Vertices.Add(vertex1.Location.Clone());
                         }
@@ -147,7 +155,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                 {
                     DxfGroupValue lastVertexData = vertices[verticesCount - 1];
                     DxfGroupValue firstVertexData = vertices[0];
-                    if (CanRepresentAsPolyline(lastVertexData))
+                    if (IsNearZero(lastVertexData))
                     {
                         polyline.Vertices.Add(lastVertexData.Location.Clone());
                         polyline.Vertices.Add(firstVertexData.Location.Clone());

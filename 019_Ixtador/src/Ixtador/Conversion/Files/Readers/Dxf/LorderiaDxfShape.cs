@@ -120,9 +120,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
             float epsi = 0.0001f;
             bool flag = false;
 
-            if (value.Value >= -epsi)
+            if (value.Bulge >= -epsi)
             {
-                flag = value.Value <= epsi;
+                flag = value.Bulge <= epsi;
             }
 
             return flag;
