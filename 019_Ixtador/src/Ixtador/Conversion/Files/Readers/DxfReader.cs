@@ -1585,15 +1585,15 @@ namespace Ixtador.Conversion.Files.Readers
                 {
                     if (float.TryParse(value, out fValue))
                     {
-                        DxfTextShape controlPoint = new DxfTextShape();
-                        controlPoint.Width = fValue;
+                        DxfControlPoint controlPoint = new DxfControlPoint();
+                        controlPoint.X = fValue;
                         dxfspline.ControlPoints.Add(controlPoint);
                         controlPointIndex++;
                     }
                 }
-                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfspline.ControlPoints[controlPointIndex].Height = fValue; }
-                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfspline.ControlPoints[controlPointIndex].ObliqueAngle = fValue; }
-                else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxfspline.ControlPoints[controlPointIndex].WidthFactor = fValue; }
+                else if (key == StringTable.A(4610)) { if (float.TryParse(value, out fValue)) dxfspline.ControlPoints[controlPointIndex].Y = fValue; }
+                else if (key == StringTable.A(5048)) { if (float.TryParse(value, out fValue)) dxfspline.ControlPoints[controlPointIndex].Z = fValue; }
+                else if (key == StringTable.A(4576)) { if (float.TryParse(value, out fValue)) dxfspline.ControlPoints[controlPointIndex].W = fValue; }
                 else if (key == StringTable.A(4330))
                 {
                     if (float.TryParse(value, out fValue))
@@ -1836,9 +1836,9 @@ namespace Ixtador.Conversion.Files.Readers
                     spline = (SplineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
                     if (spline.NoOfControlPoints > 0 && float.TryParse(value, out fValue))
                     {
-                        spline.ControlPoints.Add(new DxfTextShape());
+                        spline.ControlPoints.Add(new DxfControlPoint());
                         controlPointIndex = controlPointIndex + 1;
-                        spline.ControlPoints[controlPointIndex].Width = fValue;
+                        spline.ControlPoints[controlPointIndex].X = fValue;
                     }
 
                     break;
@@ -1890,7 +1890,7 @@ namespace Ixtador.Conversion.Files.Readers
                     spline = (SplineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
                     if (spline.ControlPoints.Count > 0 && float.TryParse(value, out fValue))
                     {
-                        spline.ControlPoints[controlPointIndex].Height = fValue;
+                        spline.ControlPoints[controlPointIndex].Y = fValue;
                     }
 
                     break;
@@ -2014,7 +2014,7 @@ namespace Ixtador.Conversion.Files.Readers
                     {
                         case 4:
                             spline = (SplineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(edgeIndex);
-                            if (float.TryParse(value, out fValue)) spline.ControlPoints[controlPointIndex].WidthFactor = fValue;
+                            if (float.TryParse(value, out fValue)) spline.ControlPoints[controlPointIndex].W = fValue;
                             break;
                         case 5:
                             polyline = (PolylineEdge)hatch.GetBoundary(boundaryIndex).GetEdge(0);
@@ -2896,7 +2896,7 @@ namespace Ixtador.Conversion.Files.Readers
             polyline.Vertices.Add(point3);
             polyline.Closed = true;
             shapes.Add(polyline);
-            unloadedFilledSolidAlgorithm.AddFilledShapes(FillingShapeType.Solid, shapes, DocumentOfShapes);
+            unloadedFilledSolidAlgorithm.AddShapes(FillingShapeType.Solid, shapes, DocumentOfShapes);
             return shapes;
         }
 
@@ -2930,7 +2930,7 @@ namespace Ixtador.Conversion.Files.Readers
             point.Z = dxfSolid.FirstCorner.Z;
             polyline.Vertices.Add(point);
             shapes.Add(polyline);
-            unloadedFilledSolidAlgorithm.AddFilledShapes(FillingShapeType.Solid, shapes, DocumentOfShapes);
+            unloadedFilledSolidAlgorithm.AddShapes(FillingShapeType.Solid, shapes, DocumentOfShapes);
             return shapes;
         }
 
@@ -3036,8 +3036,8 @@ namespace Ixtador.Conversion.Files.Readers
             if (fontAvailable)
             {
                 text.LineSpaceStyle = (TextLineSpaceStyle)dxfMText.SpacingStyle;
-                text.Text = MtextShape.ParseText(dxfMText.TextString);
-                dxfMText.Parse(dxfMText.TextString);
+                text.Text = MtextShape.GenerateRtfString(dxfMText.Characters);
+                dxfMText.CalculateMaxTextHeightAscentAndDescent(dxfMText.Characters);
                 ApplyDxfMTextAlignment(text, dxfMText);
                 ApplyDxfTextLineSpaceStyle(text, dxfMText);
                 ApplyDxfTextParagraphAlignment(text, dxfMText);
@@ -3046,7 +3046,7 @@ namespace Ixtador.Conversion.Files.Readers
             else
             {
                 // the font is not available on the file system, the text is processed later
-                UnprocessedText unprocessedText = new UnprocessedText(text, dxfMText.TextString);
+                UnprocessedText unprocessedText = new UnprocessedText(text, dxfMText.Characters);
                 unprocessedTexts.Add(unprocessedText);
                 unProcessedTextEntities.Add(dxfMText);
             }
@@ -3065,8 +3065,8 @@ namespace Ixtador.Conversion.Files.Readers
             fontAvailable = dxfText.ProcessMtext(styles, nestedList, sbbShapeList);
             if (fontAvailable)
             {
-                text.Text = dxfText.GetDisplayText();
-                dxfText.Parse(dxfText.StringItself);
+                text.Text = dxfText.GenerateRtfString();
+                dxfText.CalculateLineHeight(dxfText.Characters);
                 locationY = dxfText.FirstAlignmentPoint.Y + dxfText.XScaleFactorWidth;
                 text.SetLocation(new IxtadorPoint(dxfText.FirstAlignmentPoint.X, locationY));
                 if (dxfText.TextRotation != 0f)
@@ -3077,7 +3077,7 @@ namespace Ixtador.Conversion.Files.Readers
             else
             {
                 // the font is not available on the file system, the text is processed later
-                UnprocessedText unprocessedText = new UnprocessedText(text, dxfText.StringItself);
+                UnprocessedText unprocessedText = new UnprocessedText(text, dxfText.Characters);
                 unprocessedTexts.Add(unprocessedText);
                 unProcessedTextEntities.Add(dxfText);
             }
@@ -3107,7 +3107,7 @@ namespace Ixtador.Conversion.Files.Readers
 
             if (dxfHatch.HatchName != null && dxfHatch.HatchName.ToUpper(CultureInfo.InvariantCulture) == StringTable.A(4800))
             {
-                unloadedFilledSolidAlgorithm.AddFilledShapes(FillingShapeType.SolidHatch, boundaryShapes, hatch);
+                unloadedFilledSolidAlgorithm.AddHatchShapes(FillingShapeType.SolidHatch, boundaryShapes, hatch);
             }
             else if (dxfHatch.RawPatternDefinationLines != null && dxfHatch.RawPatternDefinationLines.Count != 0)
             {
@@ -3122,11 +3122,11 @@ namespace Ixtador.Conversion.Files.Readers
                     line.Spacing = (float)Math.Sqrt((double)(dxfHatch.RawPatternDefinationLines[j].OffsetX * dxfHatch.RawPatternDefinationLines[j].OffsetX + dxfHatch.RawPatternDefinationLines[j].OffsetY * dxfHatch.RawPatternDefinationLines[j].OffsetY));
                     if (line.BorderGap > 0f)
                     {
-                        line.BorderGapDirection = HatchLineBorderGapDirection.Positive;
+                        line.BorderGapDirection = HatchLineBorderGapDirection.Outward;
                     }
                     else
                     {
-                        line.BorderGapDirection = HatchLineBorderGapDirection.Negative;
+                        line.BorderGapDirection = HatchLineBorderGapDirection.Inward;
                     }
 
                     patterns.Add(line);
@@ -3275,7 +3275,7 @@ namespace Ixtador.Conversion.Files.Readers
             float y;
             if (attributes.DrawingDirection == 1)
             {
-                y = attributes.InsertionPoint.Y + attributes.HorizontalWidthTotal - attributes.ContentHeight;
+                y = attributes.InsertionPoint.Y + attributes.HorizontalWidthTotal - attributes.MaxTextHeight;
             }
             else
             {
@@ -3290,21 +3290,21 @@ namespace Ixtador.Conversion.Files.Readers
             double vertSpacing;
             if (attributes.DrawingDirection == 1)
             {
-                vertSpacing = attributes.SpacingFactor * ((attributes.ColumnWidth + attributes.ContentHeight) / 2f) * 5d / 3d;
+                vertSpacing = attributes.SpacingFactor * ((attributes.RectangleWidth + attributes.MaxTextHeight) / 2f) * 5d / 3d;
             }
             else
             {
                 vertSpacing = attributes.SpacingFactor * attributes.InitialTextHeight * 5d / 3d;
             }
 
-            shape.LineSpaceStyle = TextLineSpaceStyle.Exact;
+            shape.LineSpaceStyle = TextLineSpaceStyle.Exactly;
             shape.LineSpace = (float)vertSpacing;
         }
 
         private static void ApplyDxfTextParagraphAlignment(IxtadorText shape, MtextShape attributes)
         {
             IxtadorPoint myNewLocation = new IxtadorPoint(shape.Location.X, shape.Location.Y);
-            float totalLength = attributes.ContentHeight + attributes.MtextHeight;
+            float totalLength = attributes.MaxTextHeight + attributes.MtextHeight;
             float halfTotalLength = totalLength / 2f;
             switch (attributes.AttachmentPoint)
             {
@@ -3327,7 +3327,7 @@ namespace Ixtador.Conversion.Files.Readers
                     }
                     else
                     {
-                        myNewLocation.Y += attributes.ContentHeight / 2f;
+                        myNewLocation.Y += attributes.MaxTextHeight / 2f;
                     }
 
                     shape.HorizontalAlign = TextHorizontalAlign.Left;
@@ -3339,7 +3339,7 @@ namespace Ixtador.Conversion.Files.Readers
                     }
                     else
                     {
-                        myNewLocation.Y += attributes.ContentHeight / 2f;
+                        myNewLocation.Y += attributes.MaxTextHeight / 2f;
                     }
 
                     shape.HorizontalAlign = TextHorizontalAlign.Center;
@@ -3351,7 +3351,7 @@ namespace Ixtador.Conversion.Files.Readers
                     }
                     else
                     {
-                        myNewLocation.Y += attributes.ContentHeight / 2f;
+                        myNewLocation.Y += attributes.MaxTextHeight / 2f;
                     }
 
                     shape.HorizontalAlign = TextHorizontalAlign.Right;
@@ -3363,7 +3363,7 @@ namespace Ixtador.Conversion.Files.Readers
                     }
                     else
                     {
-                        myNewLocation.Y += attributes.ContentHeight;
+                        myNewLocation.Y += attributes.MaxTextHeight;
                     }
 
                     shape.HorizontalAlign = TextHorizontalAlign.Left;
@@ -3375,7 +3375,7 @@ namespace Ixtador.Conversion.Files.Readers
                     }
                     else
                     {
-                        myNewLocation.Y += attributes.ContentHeight;
+                        myNewLocation.Y += attributes.MaxTextHeight;
                     }
 
                     shape.HorizontalAlign = TextHorizontalAlign.Center;
@@ -3387,7 +3387,7 @@ namespace Ixtador.Conversion.Files.Readers
                     }
                     else
                     {
-                        myNewLocation.Y += attributes.ContentHeight;
+                        myNewLocation.Y += attributes.MaxTextHeight;
                     }
 
                     shape.HorizontalAlign = TextHorizontalAlign.Right;
@@ -3542,7 +3542,7 @@ namespace Ixtador.Conversion.Files.Readers
                 if (this.unProcessedTextEntities[i].ShapeType == DxfShapeType.Mtext)
                 {
                     MtextShape mtext = (MtextShape)this.unProcessedTextEntities[i];
-                    mtext.Parse(this.unprocessedTexts[i].Characters);
+                    mtext.CalculateMaxTextHeightAscentAndDescent(this.unprocessedTexts[i].Characters);
                     ApplyDxfMTextAlignment(text, mtext);
                     ApplyDxfTextLineSpaceStyle(text, mtext);
                     ApplyDxfTextParagraphAlignment(text, mtext);
@@ -3552,7 +3552,7 @@ namespace Ixtador.Conversion.Files.Readers
                 {
                     float locationY = 0f;
                     TextShape textData = (TextShape)this.unProcessedTextEntities[i];
-                    textData.Parse(textData.StringItself);
+                    textData.CalculateLineHeight(this.unprocessedTexts[i].Characters);
                     locationY = textData.FirstAlignmentPoint.Y + textData.XScaleFactorWidth;
                     text.SetLocation(new IxtadorPoint(textData.FirstAlignmentPoint.X, locationY));
                     if (textData.TextRotation != 0f)

@@ -124,7 +124,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
             List<DxfHatchBoundary> boundaryPathsClone = new List<DxfHatchBoundary>(boundaryPaths.Count);
             foreach (DxfHatchBoundary boundary in boundaryPaths)
             {
-                boundaryPathsClone.Add((DxfHatchBoundary)boundary.Clone());
+                boundaryPathsClone.Add((DxfHatchBoundary)boundary.Duplicate());
             }
             return boundaryPathsClone;
         }

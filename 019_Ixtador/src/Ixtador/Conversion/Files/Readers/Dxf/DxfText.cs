@@ -187,6 +187,10 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
             {
                 xScaleFactorWidth = value;
             }
+            get
+            {
+                return xScaleFactorWidth;
+            }
         }
 
         /// <summary>
@@ -550,7 +554,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                 TextNativeMethods.FinishText(createTextHandle);
                 TextNativeMethods.SetDefaults(createTextHandle);
                 TextNativeMethods.SetFontFace(createTextHandle, characters[0].FontFaceName);
-                TextNativeMethods.SetFontStyle(createTextHandle, characters[0].FontStyle);
+                TextNativeMethods.SetFontStyle(createTextHandle, (TtfFontStyle)characters[0].FontStyle);
                 TextNativeMethods.SetTextHeight(createTextHandle, (float)characters[0].TextHeight);
                 // The line height comes from measuring a single "A" with the native text engine.
                 TextNativeMethods.AppendCharacters(createTextHandle, "A");

@@ -7,6 +7,7 @@ using Ixtador.Framework.Text;
 using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -72,6 +73,10 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         public IList<CharacterSetting> Characters => characterSettingList;
 
         public IxtadorPoint InsertionPoint => insertionPoint;
+        /// <summary>
+        /// True when the processed text holds a line break.
+        /// </summary>
+        public bool IsMultiLine => characterSettingList != null && characterSettingList.Any(c => c.Character == '\n');
 
         #region Public properties
 
@@ -96,6 +101,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         public int DrawingDirection
         {
             set { drawDirection = value; }
+            get { return drawDirection; }
         }
 
         public string TextString
@@ -131,11 +137,13 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         public float HorizontalWidthTotal
         {
             set { horizontalWidthTotal = value; }
+            get { return horizontalWidthTotal; }
         }
 
         public float MtextHeight
         {
             set { mtextHeight = value; }
+            get { return mtextHeight; }
         }
 
         public int SpacingStyle
@@ -163,7 +171,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         {
             SetShapeType(DxfShapeType.Mtext);
             insertionPoint = new IxtadorPoint();
-            textStyleName = NonLocalizingResources.DxfMTextStandardTextStyleName;
+            textStyleName = App.Fonts.ResourceStrings.DxfMTextStandardTextStyleName;
             unavailableFonts = new List<string>();
             characterSettingList = new List<CharacterSetting>();
             hatchPatternList = new List<HatchPattern>();
@@ -739,7 +747,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
         private void SetMaxAscentDescentAndHeight(IntPtr textHandle, CharacterSetting characterSetting, ref float textHeight)
         {
             TextNativeMethods.SetFontFace(textHandle, characterSetting.FontFaceName);
-            TextNativeMethods.SetFontStyle(textHandle, characterSetting.FontStyle);
+            TextNativeMethods.SetFontStyle(textHandle, (TtfFontStyle)characterSetting.FontStyle);
             TextNativeMethods.SetTextHeight(textHandle, characterSetting.TextHeight);
 
             TextNativeMethods.AppendCharacters(textHandle, "A");
