@@ -76,4 +76,12 @@ namespace App.Fonts
         internal const string ZQ = ".txt";
         internal const string B = ".sa";
     }
+
+    /// <summary>
+    /// The fixed-point format specifier the logo writer puts before the writing accuracy.
+    /// </summary>
+    internal static class RL
+    {
+        internal const string Cee = "F";
+    }
 }

@@ -15,7 +15,7 @@ namespace App.Fonts
 	{
 		private TextAlignmentSettings alignment = default(TextAlignmentSettings);
 		private TextBorderFill borderFill = default(TextBorderFill);
-		private TextDirection direction = TextDirection.Normal;
+		private TextDirection direction = TextDirection.Horizontal;
 		private TtfFontStyle style;
 		private float height;
 		private float width;
@@ -34,7 +34,7 @@ namespace App.Fonts
 			// Like the alignment, the border struct is set up through its field so the defaults
 			// stay in this object.
 			this.borderFill.InitializeToDefaultValues();
-			this.Direction = TextDirection.Normal;
+			this.Direction = TextDirection.Horizontal;
 			this.LineSpacing = 1;
 			this.Text = string.Empty;
 			this.origin = new IxtadorPoint();

@@ -164,7 +164,7 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
             // into this object.
             txtAllignmentSettings.InitializeToDefaultValues();
             txtBorderFill.InitializeToDefaultValues();
-            txtWritingDirection = TextDirection.Left_To_Right;
+            txtWritingDirection = TextDirection.Horizontal;
             textHeight = 1;
             // The text starts as an empty string, not null, so code that reads it before any
             // assignment gets a string with no characters.
