@@ -3,7 +3,6 @@ namespace App.Fonts
 	using Ixtador.Conversion.Files.Readers.Gcm;
 	using Ixtador.Framework.Hatch;
 	using Ixtador.Framework.Shapes;
-	using Ixtador.Framework.Shapes.Serialization;
 	using Ixtador.Framework.Util;
 	using System;
 	using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using System;
-using Ixtador.Framework.Geometry;
-using Ixtador.Framework.Layouting;
 using Ixtador.Framework.Shapes;
 using Ixtador.Conversion.Files.Readers;
 

@@ -1,4 +1,3 @@
-using Ixtador.Framework.Attributes;
 using System;
 
 namespace Ixtador.Conversion.Files.Misc

@@ -5,17 +5,13 @@ namespace Ixtador.Conversion.Files.Readers
     using System.IO;
     using Ixtador.Conversion.Files.Misc;
     using Ixtador.Conversion.Files.Readers.DrillFile;
-    using Ixtador.Framework.Environment;
     using Ixtador.Framework.Logging;
-    using Ixtador.Framework.Methods;
     using Ixtador.Framework.Shapes;
     using Ixtador.Conversion.Files;
     using ImageMagick;
     using Ixtador.Conversion.Files.EventArguments;
-    using Ixtador.Framework.Utils;
     using App.Fonts;
     using System.Text;
-    using Ixtador.Framework.Mathematics;
 
     /// <summary>
     /// ドリルファイルの読込オブジェクトクラス

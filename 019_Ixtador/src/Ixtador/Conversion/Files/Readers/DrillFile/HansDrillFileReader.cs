@@ -5,12 +5,9 @@ using System.Text;
 using App.Fonts;
 using Ixtador.Conversion.Files.EventArguments;
 using Ixtador.Framework;
-using Ixtador.Framework.Environment;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Logging;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Utils;
-using Ixtador.Framework.Mathematics;
 
 namespace Ixtador.Conversion.Files.Readers.DrillFile
 {

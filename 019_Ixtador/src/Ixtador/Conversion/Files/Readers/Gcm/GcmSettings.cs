@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.Properties;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Util;

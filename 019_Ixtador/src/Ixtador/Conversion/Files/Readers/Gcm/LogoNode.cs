@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
-using Ixtador.Framework.Shapes.Properties;
 using Ixtador.Framework.Hatch;
-using Ixtador.Conversion.Files.Extensions;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Conversion.Files.Resources;
 

@@ -1,7 +1,6 @@
 using System.Globalization;
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Framework;
-using Ixtador.Framework.Drawing;
 using App.Fonts;
 
 namespace Ixtador.Conversion.Files.Writers.Logo

@@ -1,6 +1,5 @@
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Framework;
-using Ixtador.Framework.Drawing;
 
 namespace Ixtador.Conversion.Files.Writers.Logo
 {
