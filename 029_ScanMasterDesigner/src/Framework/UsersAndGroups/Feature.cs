@@ -85,6 +85,26 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         }
 
         /// <summary>
+        /// The key of the feature in a role's rules (its complete namespace).
+        /// </summary>
+        internal string B => this.CompleteFeatureNamespaceProperty;
+
+        /// <summary>
+        /// The namespace of this feature, under which its sub features are created.
+        /// </summary>
+        internal string ElementNamespace => this.CompleteFeatureNamespaceProperty;
+
+        /// <summary>
+        /// The namespace this feature was created under; its siblings share it.
+        /// </summary>
+        internal string ParentNamespace => this.mParentFeatureNamespace;
+
+        /// <summary>
+        /// The feature's display text.
+        /// </summary>
+        public string Name => this.TextProperty;
+
+        /// <summary>
         /// Gets the error message
         /// </summary>
         public string ErrorMessage

@@ -20,7 +20,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         /// <summary>
         /// A backup of the rules defined in the file. Useful for restoring side effects when the file data is updated.
         /// </summary>        
-        private IList<RuleMatrix.RuleStandardAccessType> ruleSet;
+        private IList<A.RuleEntry> ruleSet;
 
         /// <summary>
         /// An alternative storage format for the rules.
@@ -45,7 +45,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         {
             this.RoleId = Guid.NewGuid().ToString();
             this.RoleName = roleName;
-            this.RuleSet = new List<RuleMatrix.RuleStandardAccessType>();
+            this.RuleSet = new List<A.RuleEntry>();
             this.Rules = new Dictionary<string, bool>();
         }
 
@@ -58,7 +58,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         {
             this.RoleId = Guid.NewGuid().ToString();
             this.RoleName = roleName;
-            this.RuleSet = new List<RuleMatrix.RuleStandardAccessType>();
+            this.RuleSet = new List<A.RuleEntry>();
             this.Rules = ruleDictionary;
         }
 
@@ -68,7 +68,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         public Role()
         {
             this.RoleId = Guid.NewGuid().ToString();
-            this.RuleSet = new List<RuleMatrix.RuleStandardAccessType>();
+            this.RuleSet = new List<A.RuleEntry>();
             this.Rules = new Dictionary<string, bool>();
         }
 
@@ -84,7 +84,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         /// <summary>
         /// A list containing the rule objects for current role.
         /// </summary>
-        internal IList<RuleMatrix.RuleStandardAccessType> RuleSet { get => ruleSet; private set => ruleSet = value; }
+        internal IList<A.RuleEntry> RuleSet { get => ruleSet; private set => ruleSet = value; }
 
         /// <summary>
         /// An alternative storage format for the rules. Exposing this for more efficient rule set manip.
@@ -130,19 +130,19 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         {
             Role r = new Role();
 
-            // Files older than 1.1 store rule objects and go through RuleStandardAccessType to
+            // Files older than 1.1 store rule objects and go through RuleEntry to
             // build the dictionary; newer files store plain name and bool pairs.
             if (version < 1.1f)
             {
                 r.RoleId = SerializeHelper.DeserializeStringAsBytes(reader);
                 r.RoleName = SerializeHelper.DeserializeStringAsBytes(reader);
                 int numberofRules = reader.ReadInt32();
-                r.RuleSet = new List<RuleMatrix.RuleStandardAccessType>();
+                r.RuleSet = new List<A.RuleEntry>();
                 r.Rules = new Dictionary<string, bool>();
 
                 for (int i = 0; i < numberofRules; i++)
                 {
-                    RuleMatrix.RuleStandardAccessType.AddToDictionary(RuleMatrix.RuleStandardAccessType.Deserialize(reader, version), r.Rules);
+                    A.RuleEntry.ApplyRule(A.RuleEntry.Deserialize(reader, version), r.Rules);
                 }
             }
             else
