@@ -52,5 +52,25 @@ namespace Ixtador.Framework.Barcode
 				return moduleRectFloats[index];
 			}
 		}
+
+		#region members the barcode manipulator uses
+
+		/// <summary>
+		/// The symbology, the bar outlines and the module width the manipulator reads: values
+		/// held for it (the generator sets none of them); the module rectangles are the data's.
+		/// </summary>
+		public BarcodeType BarcodeType { get; set; }
+
+		public float[] BarWidths { get; set; }
+
+		public float RectWidth { get; set; }
+
+		public float[] BarWidthArray() { return BarWidths; }
+
+		public float[] HeightArray() { return ModuleRectFloats; }
+
+		public float GetRectWidth() { return RectWidth; }
+
+		#endregion
 	}
 }

@@ -39,5 +39,7 @@ namespace Ixtador.Framework.Barcode
 		MacroPDF417,
 		BarModule2D,
 		Code2D,
+		MaxiCode,
+		GS1DataMatrix,
 	}
 }

@@ -18,6 +18,9 @@ namespace Ixtador.Framework.Barcode
 
 		public int DataFormat { get; set; }
 
+		// member the barcode manipulator uses: the stored width of the symbol
+		public float Width { get; set; }
+
 		/// <summary>
 		/// Writes the base settings, then the fields of this kind in declaration order.
 		/// </summary>

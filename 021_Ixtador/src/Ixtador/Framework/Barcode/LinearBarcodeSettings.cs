@@ -45,6 +45,12 @@ namespace Ixtador.Framework.Barcode
 
 		public bool ExternalChecksumFlag { get; set; }
 
+		// members the barcode manipulator uses: the stored widths of the bars and the readable
+		// text, and the length along the bars
+		public float Width { get; set; }
+		public float TextWidth { get; set; }
+		public float LineHeight { get; set; }
+
 		/// <summary>
 		/// Builds the native specification block of this barcode, or IntPtr.Zero for a type that
 		/// is not linear. The caller frees the block.

@@ -30,6 +30,9 @@ namespace Ixtador.Framework.Barcode
 
 		public int ReadableTextJustification { get; set; }
 
+		// member the barcode manipulator uses: the stored width of the symbol
+		public float Width { get; set; }
+
 		/// <summary>
 		/// Writes the base settings, then the fields of this kind in declaration order.
 		/// </summary>

@@ -34,6 +34,10 @@ namespace Ixtador.Framework.Barcode
 
 		public bool ApplyModuleRatio { get; set; }
 
+		// members the barcode manipulator uses: the stored width and the length along the rows
+		public float Width { get; set; }
+		public float LineHeight { get; set; }
+
 		/// <summary>
 		/// Writes the base settings, then the fields of this kind in declaration order.
 		/// </summary>

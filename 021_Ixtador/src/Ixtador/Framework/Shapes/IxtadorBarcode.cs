@@ -99,6 +99,15 @@ namespace Ixtador.Framework.Shapes
 
         #endregion
 
+        #region members the manipulators use
+
+        public BarcodeSettings BarcodeSetting { get { return BarcodeSettings; } }
+        public IxtadorPoint Position { get { return Location; } set { Location = value; } }
+        public bool FlipHorizontal { get { return FlipHorizontally; } set { FlipHorizontally = value; } }
+        public bool FlipVertical { get { return FlipVertically; } set { FlipVertically = value; } }
+
+        #endregion
+
         #region operations
 
         /// <summary>

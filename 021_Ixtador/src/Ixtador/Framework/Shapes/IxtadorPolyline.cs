@@ -72,6 +72,12 @@ namespace Ixtador.Framework.Shapes
 
 		public bool IsClosed { get { return Closed; } set { Closed = value; } }
 
+		#region members the manipulators use
+		public IxtadorPoint GetPoint (int index) { return Vertices [index]; }
+		public int PointCount () { return Vertices.Count; }
+		public void AddPoint (IxtadorPoint point) { Vertices.Add (point); }
+		#endregion
+
 		public override IxtadorShapeType ShapeType
 		{
 			get

@@ -5,6 +5,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Barcode;
+using Ixtador.Framework.Factory;
+// The symbologies are the framework's BarcodeType.
+using LinearBarcodeType = Ixtador.Framework.Barcode.BarcodeType;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -35,7 +38,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // A fresh polyline is built on every call and never cached, so each boundary or hit
             // test sees the barcode's current settings, angle and position.
-            IxtadorPolyline poly = ShapeFactory.GetShape(IxtadorShapeType.POLYLINE) as IxtadorPolyline;
+            IxtadorPolyline poly = ShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
             float newHeight;
             float newWidth;
 
@@ -114,8 +117,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // The copy is a new factory barcode filled from shape, so later edits to the result do
             // not go through the original reference.
-            IxtadorBarcode barcode = ShapeFactory.GetShape(IxtadorShapeType.BARCODE) as IxtadorBarcode;
-            barcode.Clone(shape);
+            IxtadorBarcode barcode = ShapeFactory.CreateShape(IxtadorShapeType.Barcode) as IxtadorBarcode;
+            barcode.Copy(shape);
 
             return barcode;
         }
@@ -309,7 +312,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 }
                 else if (barcode.BarcodeSetting.BarcodeType == LinearBarcodeType.QRCode)
                 {
-                    (barcode.BarcodeSetting as QRCodeSettings).Width = (barcode.BarcodeSetting as QRCodeSettings).Width * (newHeight / (barcode.BarcodeSetting as QRCodeSettings).Height);
+                    // A QR code's Width is read from its generated data, which follows the Height.
                     (barcode.BarcodeSetting as QRCodeSettings).Height = newHeight;
                 }
                 else if (barcode.BarcodeSetting.BarcodeType == LinearBarcodeType.MicroQRCode)
@@ -583,7 +586,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     int dataLength;
                     // The bar geometry comes from BarcodeData in local coordinates and is mapped
                     // into the design surface by rotateMatrix.
-                    BarcodeData barcodeData = barcode.CreateBarcodeData(out dataLength);
+                    BarcodeData barcodeData = barcode.GetBarcodeData(out dataLength);
                     float[] barcodeTargetArray = barcodeData.BarWidthArray();
 
                     if (barcodeTargetArray != null)
@@ -661,8 +664,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
 					switch (barcodeData.BarcodeType)
                     {
-						case LinearBarcodeType.Code128Auto:
-						case LinearBarcodeType.Code128Set:
+						case LinearBarcodeType.Code128:
+						case LinearBarcodeType.Code128A: case LinearBarcodeType.Code128B: case LinearBarcodeType.Code128C:
 							// Code 128 is measured point to point using every fourth point only,
 							// with no segment projection.
 							for (int loop = 0; loop < barcodePolyPoints.Length; loop = loop + 4)
@@ -741,7 +744,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorBarcode barcode = shape as IxtadorBarcode;
             // One line object is reused for every segment and overwritten in each pass.
-            IxtadorLine newLine = ShapeFactory.GetShape(IxtadorShapeType.LINE) as IxtadorLine;
+            IxtadorLine newLine = ShapeFactory.CreateShape(IxtadorShapeType.Line) as IxtadorLine;
 
             IxtadorPoint resultPoint = null;
             IxtadorPoint shortestPoint = new IxtadorPoint();
@@ -752,7 +755,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             int dataLength;
             // When no barcode data is produced, resultPoint stays null and null is returned, so
             // callers must handle that.
-            BarcodeData barcodeData = barcode.CreateBarcodeData(out dataLength);
+            BarcodeData barcodeData = barcode.GetBarcodeData(out dataLength);
 
             if (barcodeData != null)
             {
