@@ -391,6 +391,32 @@ namespace Ixtador.Framework.Shapes
             } 
         }
 
+        #region members the manipulators use
+
+        /// <summary>
+        /// The text's values under the names the text manipulator gives them: its position and
+        /// rotation, its slant (RatioArc) and its character height and width scales, which are the
+        /// text's ScaleX and ScaleY in the order the scale helpers of TextUtil take them; the text
+        /// height is the height of the box the text is fitted into.
+        /// </summary>
+        public IxtadorPointReadOnly Position { get { return Location; } }
+        public IxtadorPoint TextPosition { set { SetLocation(value); } }
+        public float TextRotation { get { return TextAngle; } set { TextAngle = value; } }
+        public float RatioArc { get { return ItalicAngle; } set { ItalicAngle = value; } }
+        public float TextCharHeight { get { return ScaleX; } set { ScaleX = value; } }
+        public float TextCharWidth { get { return ScaleY; } set { ScaleY = value; } }
+        public float TextHeight { get { return TextBoxHeight; } set { TextBoxHeight = value; } }
+
+        /// <summary>
+        /// Values the text manipulator scales that the text holds nowhere else (its font sizes
+        /// are in the text itself): held as they are set.
+        /// </summary>
+        public float TextEmSize { get; set; }
+        public FontSizeType FontSizeType { get; set; }
+        public float CharacterHeightInViewPort { get; set; }
+
+        #endregion
+
         /// <summary>
         /// Reads the layout written by SerializeOldFormat; fields must be read in exactly the order
         /// they were written. Versions above 1 and up to 4 read nothing here, so the stream is left

@@ -18,6 +18,12 @@ namespace Ixtador.Framework.Shapes
 		BaselineMiddle,
 		BaselineRight,
 		Automatic,
+		// the text reference positions the text manipulator names, after the stored values
+		TextTopLeft,
+		TextTopRight,
+		TextBottomLeft,
+		TextHeightTop,
+		TextHeightBottom,
 		BottomLeft = LowerLeft
 	}
 }

@@ -43,5 +43,29 @@ namespace Ixtador.Framework.Util
         /// Distance of the point from the line through start at the given angle.
         /// </summary>
         public static float PointDistanceWithAngle(IxtadorPoint start, float lineAngle, IxtadorPoint point) { return start.PerpendicularDistanceTo(lineAngle, point); }
+
+        #region the text and path text manipulators' names
+        public static float LineRotationAngle(IxtadorPoint from, IxtadorPoint to) { return LineAngle(from, to); }
+        public static float LineLength(IxtadorPoint point1, IxtadorPoint point2) { return PointDistance(point1, point2); }
+        public static float RadiansToDegrees(float angle) { return MathUtil.ToDegrees(angle); }
+        public static double CosD(float angleInDegrees) { return Math.Cos(angleInDegrees * Math.PI / 180.0); }
+        public static double Sqrt(float value) { return Math.Sqrt(value); }
+        /// <summary>
+        /// Rounds to the thousandth, the step at which the text manipulator compares the results.
+        /// </summary>
+        public static double RoundNum(float value) { return Math.Round(value, 3); }
+        public static float NormalizeAngle(float angle) { return MathUtil.GetAngleInZeroTo2PI(angle); }
+        public static void TransformPointCollection(System.Drawing.Drawing2D.Matrix matrix, IxtadorPoint[] points) { PointUtil.TransformPoints(matrix, points); }
+        /// <summary>
+        /// Segment tests against a rectangle, borders included: some point of the segment lies in
+        /// it, or the whole segment does; and the same point test by coordinates.
+        /// </summary>
+        public static bool LineCrossesRectangle(float x1, float y1, float x2, float y2, IxtadorRectangle rect) { return rect.IntersectsWithLineSegment(new IxtadorPoint(x1, y1), new IxtadorPoint(x2, y2)); }
+        public static bool LineInsideRectangle(float x1, float y1, float x2, float y2, IxtadorRectangle rect) { return rect.Contains(x1, y1) && rect.Contains(x2, y2); }
+        public static bool ContainsPoint(IxtadorRectangle rect, float x, float y) { return rect.Contains(x, y); }
+        public static bool LineRectangleCrossingTest(float x1, float y1, float x2, float y2, IxtadorRectangle rect) { return LineCrossesRectangle(x1, y1, x2, y2, rect); }
+        public static bool InsideLineRectangleTest(float x1, float y1, float x2, float y2, IxtadorRectangle rect) { return LineInsideRectangle(x1, y1, x2, y2, rect); }
+        public static bool InsideRectangle(IxtadorRectangle rect, float x, float y) { return rect.Contains(x, y); }
+        #endregion
     }
 }

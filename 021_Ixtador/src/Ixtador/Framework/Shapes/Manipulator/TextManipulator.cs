@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using Ixtador.Framework.Algorithms;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.Shapes.Manipulator
 {
@@ -42,7 +44,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 				float scale = Math.Abs(scaleX);
 				// The font, em size and text height all take the same absolute factor so they stay
 				// in step; a negative scale only mirrors and never shrinks the font.
-				thisText.Action_UpdateTextFont(FontSystem.ScaleFont(thisText.Font, scale, true));
+				thisText.Text = TextUtil.ScaleRtfText(thisText.Text, scale, true);
 				if ((FontSizeType)thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
 				{
 					thisText.CharacterHeightInViewPort = thisText.CharacterHeightInViewPort * scale;
@@ -66,7 +68,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 				// Stretching the text, this only works on the current TrueType fonts being used for most standard fonts.
 				float scale = Math.Abs(scaleY);
 				// Same font update as the X branch, but driven by the Y factor.
-				thisText.Action_UpdateTextFont(FontSystem.ScaleFont(thisText.Font, scale, true));
+				thisText.Text = TextUtil.ScaleRtfText(thisText.Text, scale, true);
 				if ((FontSizeType)thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
 				{
 					thisText.CharacterHeightInViewPort = thisText.CharacterHeightInViewPort * scale;
@@ -94,7 +96,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			// text character bounding box is in character coordinates.
 			// Using this matrix with GetBoundary gives the to get the 
 			// bounding box in world coordinates.
-			return thisText.Transform;
+			return TextUtil.GetTransformMatrix(thisText);
 		}
 
 		/// <summary>
@@ -107,7 +109,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			// This matrix produces viewport coordinates when
 			// the bounding box is in wold coordinates.  This
 			// matrix develops the text in viewport coordinates.
-			return thisText.InverseShapeTransform;
+			return thisText.InverseTransformationMatrix;
 		}
 
 		/// <summary>
@@ -122,14 +124,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			// Guards against a zero scale so the explode never receives 0; with the constant above
 			// this always keeps 0.382.
 			scale = (scale == 0.0f) ? 1.0f : scale;
-			return Explode.ExplodeText(text, ExplodeOption.StandardLines, false, scale).ToList();
+			return ShapeExploder.ExplodeShapes(text, ExplodeOption.StandardLines, false, scale).ResultShapes;
 		}
 
 		/// <summary>
 		/// Gets the manipulator type.
 		/// </summary>
 		/// <value>The type of the manipulator.</value>
-		public IxtadorManipulatorType ManipulatorType => IxtadorManipulatorType.TextManipulator;
+		public IxtadorManipulatorType ManipulatorType => IxtadorManipulatorType.Text;
 
 		/// <summary>
 		/// Clones the specified shape.
@@ -138,10 +140,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public IxtadorShape Clone(IxtadorShape shape)
 		{
-			IxtadorShape result = ShapeFactory.CreateNewShape(IxtadorShapeType.Text);
+			IxtadorShape result = ShapeFactory.CreateShape(IxtadorShapeType.Text);
 			// Builds a fresh text shape and copies all state into it, so the result shares no
 			// identity with the source shape.
-			result.CopyFrom(shape);
+			result.Copy(shape);
 			return result;
 		}
 
@@ -219,8 +221,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
 			// Transform the points to viewport coordinates.
 			Matrix transform = ShapeTransform(thisText);
-			IxtadorNative.TransformNew(lowerLeft, transform);
-			IxtadorNative.TransformNew(upperRight, transform);
+			lowerLeft.Transform(transform);
+			upperRight.Transform(transform);
 			
 			// Scale the points.
 			lowerLeft.Scale(scaleFactor);
@@ -243,7 +245,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			// Determine the amount of scaling in terms of dpi for the character size
 			float scale = Math.Abs(scaleFactor);
 			// A uniform scale changes font size, em size and height by the same absolute factor.
-			thisText.Action_UpdateTextFont(FontSystem.ScaleFont(thisText.Font, scale, true));
+			thisText.Text = TextUtil.ScaleRtfText(thisText.Text, scale, true);
 			if ((FontSizeType)thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
 			{
 				thisText.CharacterHeightInViewPort = thisText.CharacterHeightInViewPort * scale;
@@ -268,8 +270,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
 			// Transform the points to viewport coordinates.
 			Matrix transform = ShapeTransform(thisText);
-			IxtadorNative.TransformNew(lowerLeft, transform);
-			IxtadorNative.TransformNew(upperRight, transform);
+			lowerLeft.Transform(transform);
+			upperRight.Transform(transform);
 
 			// Scale the points.
 			lowerLeft.Scale(scaleX, scaleY);
@@ -297,7 +299,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			{
 				// With equal factors the font just grows uniformly, like the one-factor Scale.
 				float scale = Math.Abs(scaleX);
-				thisText.Action_UpdateTextFont(FontSystem.ScaleFont(thisText.Font, scale, true));
+				thisText.Text = TextUtil.ScaleRtfText(thisText.Text, scale, true);
 				if ((FontSizeType)thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
 				{
 					thisText.CharacterHeightInViewPort = thisText.CharacterHeightInViewPort * scale;
@@ -329,14 +331,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			IxtadorRectangle initialShapeBoundary = IxtadorRectangle.New();
 			// The boundary is read twice, once here to find the baseline angle and once below to
 			// find the sizes to aim for.
-			bool valid = thisText.GetBoundary(initialShapeBoundary);
+			bool valid = thisText.Boundary(initialShapeBoundary);
 			// Preserving the initial text boundary.
 			IxtadorPoint boundleLowerLeft = IxtadorPoint.New((float)initialShapeBoundary.LowerLeftCorner.X, (float)initialShapeBoundary.LowerLeftCorner.Y, 0.0f);
 			// Both points share the lower-left Y, so they describe the bottom edge of the
 			// boundary.
 			IxtadorPoint boundleUpperRight = IxtadorPoint.New((float)initialShapeBoundary.UpperRightCorner.X, (float)initialShapeBoundary.LowerLeftCorner.Y, 0.0f);
-			IxtadorNative.TransformNew(boundleLowerLeft, thisText.LocalTransform());
-			IxtadorNative.TransformNew(boundleUpperRight, thisText.LocalTransform());
+			boundleLowerLeft.Transform(thisText.InverseTransformationMatrix);
+			boundleUpperRight.Transform(thisText.InverseTransformationMatrix);
 
 			// The angle of the baseline after the local transform; the rotation steps below work
 			// relative to it.
@@ -344,7 +346,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
 			// Scaling the text in the viewport.
 			IxtadorRectangle boundle = IxtadorRectangle.New();
-			valid = thisText.GetBoundary(boundle);
+			valid = thisText.Boundary(boundle);
 			// The aimed-for width and height are the current boundary scaled by the requested
 			// factors; the loop then re-measures against them.
 			float width0 = (float)Math.Abs(boundle.Width * scaleX);
@@ -358,16 +360,16 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			{
 				float lastWidth = 0.0f;
 				float lastHeight = 0.0f;
-				ThisApplication.ComputeEnlargeFactor(scaleX, scaleY, thisText.TextRotation - angle, ref lastWidth, ref lastHeight);
-				ratio1 = ThisApplication.GetShapeRatio(scaleX, scaleY, thisText.TextCharHeight, thisText.TextCharWidth, thisText.TextRotation - angle, thisText.RatioArc);
+				TextUtil.CalculateTextScale(scaleX, scaleY, thisText.TextRotation - angle, ref lastWidth, ref lastHeight);
+				ratio1 = TextUtil.CalculateObliqueAngle(scaleX, scaleY, thisText.TextCharHeight, thisText.TextCharWidth, thisText.TextRotation - angle, thisText.RatioArc);
 				// Rotation is worked out relative to the baseline angle and then the baseline
 				// angle is added back, so the baseline stays the frame of reference.
-				thisText.TextRotation = ThisApplication.GetShapeRotation(scaleX, scaleY, thisText.TextRotation - angle) + angle;
+				thisText.TextRotation = TextUtil.CalculateTextAngle(scaleX, scaleY, thisText.TextRotation - angle) + angle;
 				thisText.TextCharHeight = thisText.TextCharHeight * lastWidth;
 				thisText.TextCharWidth = thisText.TextCharWidth * lastHeight;
 				float ratio2 = (float)IxtadorMath.RoundNum(thisText.TextCharHeight * (float)IxtadorMath.CosD(ratio1) / thisText.TextCharWidth);
 				thisText.RatioArc = (float)IxtadorMath.RoundNum(thisText.TextCharWidth * (float)IxtadorMath.CosD(ratio) / thisText.TextCharHeight);
-				bool valid1 = thisText.GetBoundary(boundle);
+				bool valid1 = thisText.Boundary(boundle);
 				// The factors are re-derived from the target size and the new boundary, so any
 				// further pass would only correct what is left over.
 				scaleX = width0 / boundle.Width;
@@ -381,7 +383,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			// The stored RatioArc ends as ratio1 from the last pass, replacing the value set
 			// inside the loop.
 			thisText.RatioArc = ratio1;
-			var refPositionStyle = thisText.RefPositionStyle();
+			var refPositionStyle = thisText.ReferencePosition;
 			if (refPositionStyle == ReferencePositionStyle.TextTopLeft || refPositionStyle == ReferencePositionStyle.TextHeightBottom
 				|| refPositionStyle == ReferencePositionStyle.TextHeightTop)
 			{
@@ -391,7 +393,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			}
 			// The anchor is computed with the requested factors kept from before the loop, not the
 			// corrected ones.
-			IxtadorPointReadOnly position = IxtadorNative.InverseTransform(ThisApplication.GetReferencePositionStyle(refPositionStyle, scaleX1, scaleY1), shape);
+			IxtadorPointReadOnly position = ReferencePositionStyleExtender.GetReferencePointOfShape(TextUtil.GetCorrectedReferenceStyleForScaling(refPositionStyle, scaleX1, scaleY1), shape);
 
 			// Setting the text's position.
 			float OffsetFromLLX = refPoint.X - position.X;
@@ -399,7 +401,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
 			// Shifts the text by the gap between refPoint and the anchor, so the anchor ends up on
 			// refPoint.
-			thisText.ShiftPositionTo(OffsetFromLLX, OffsetFromLLY);
+			thisText.Move(OffsetFromLLX, OffsetFromLLY);
 		}
 
 		/// <summary>
@@ -417,7 +419,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			// anchor below.
 			float offsetX = refPoint.X - shapeBoundary.LowerLeftCorner.X;
 			float offsetY = refPoint.Y - shapeBoundary.LowerLeftCorner.Y;
-			ReferencePositionStyle reference = shape.RefPositionStyle();
+			ReferencePositionStyle reference = shape.ReferencePosition;
 			//if the reference point is any of the following 3, use the textbottomleft, otherwise the text is jumping around when scaling happens.
 			if (((reference == ReferencePositionStyle.TextTopRight) || (reference == ReferencePositionStyle.TextTopLeft) || (reference == ReferencePositionStyle.TextHeightTop))) 
 			{
@@ -425,14 +427,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
 				// mapped but TextHeightBottom is not.
 				reference = ReferencePositionStyle.TextBottomLeft;
 			}
-			IxtadorPoint position = IxtadorPoint.Clone(IxtadorNative.InverseTransform(reference, shape));
+			IxtadorPoint position = IxtadorPoint.Clone(ReferencePositionStyleExtender.GetReferencePointOfShape(reference, shape));
 			position.Offset(-offsetX, -offsetY);
 			// The anchor's offset from the lower-left corner is scaled per axis and then placed
 			// relative to refPoint; for example, an offset of 4 with a scaleX of 2 gives 8.
 			float newLLX = scaleX * (position.X - shapeBoundary.LowerLeftCorner.X);
 			float newLLY = scaleY * (position.Y - shapeBoundary.LowerLeftCorner.Y);
 			IxtadorPoint newPosition = IxtadorPoint.New(refPoint.X + newLLX, refPoint.Y + newLLY);
-			shape.ProportionallyScaleToFit(scaleX, scaleY, newPosition);
+			shape.Scale(scaleX, scaleY, newPosition);
 		}
 
 		/// <summary>
@@ -452,7 +454,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			// Shifting comes first, so the later scale and rotate act on the shifted text.
 			if (xShift != 0.0f || yShift != 0.0f)
 			{
-				thisText.ShiftPositionTo(xShift, yShift);
+				thisText.Move(xShift, yShift);
 			}
 
 			float scaleX = 1.0f;
@@ -500,7 +502,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
 		{
-			return PointLocation.OutsideBoundary;
+			return PointLocation.Outside;
 		}
 
 		/// <summary>
@@ -516,7 +518,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			IxtadorText thisText = (IxtadorText)shape;
 			Matrix transform = TextTransform(thisText);
 			PointF[] ptFCharacterBox;
-			PointF[] myPoints = IxtadorShapeGeometryHelper.ConvertPointsForVector(thisText.CharacterBoxPolygon, transform, out ptFCharacterBox, thisText);
+			PointF[] myPoints = TextUtil.ConvertTextDataToPoints(thisText.GetLoadedData(), transform, out ptFCharacterBox, thisText);
 			// The matrix is only needed for the conversion, so it is disposed right after.
 			transform.Dispose();
 
@@ -545,7 +547,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			IxtadorText thisText = (IxtadorText)shape;
 			Matrix transform = TextTransform(thisText);
 			PointF[] ptFCharacterBox;
-			PointF[] chracterBoxPolygon = IxtadorShapeGeometryHelper.ConvertPointsForVector(thisText.CharacterBoxPolygon, transform, out ptFCharacterBox, thisText);
+			PointF[] chracterBoxPolygon = TextUtil.ConvertTextDataToPoints(thisText.GetLoadedData(), transform, out ptFCharacterBox, thisText);
 			transform.Dispose();
 			// Empty text, with no segments and no box points, never counts as inside.
 			if ((chracterBoxPolygon.Length != 0) || (ptFCharacterBox.Length != 0))
@@ -586,7 +588,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			IxtadorText thisText = (IxtadorText)shape;
 			Matrix transform = TextTransform(thisText);
 			PointF[] ptFCharacterBox;
-			PointF[] chracterBoxPolygon = IxtadorShapeGeometryHelper.ConvertPointsForVector(thisText.CharacterBoxPolygon, transform, out ptFCharacterBox, thisText);
+			PointF[] chracterBoxPolygon = TextUtil.ConvertTextDataToPoints(thisText.GetLoadedData(), transform, out ptFCharacterBox, thisText);
 			transform.Dispose();
 
 			for (int i = 0; i < chracterBoxPolygon.Length; i = i + 2)
@@ -625,7 +627,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			float minDst = Constants.DefaultDifferenceFromZero;
 			Matrix transform = TextTransform(thisText);
 			PointF[] ptFCharacterBox;
-			PointF[] chracterBoxPolygon = IxtadorShapeGeometryHelper.ConvertPointsForVector(thisText.CharacterBoxPolygon, transform, out ptFCharacterBox, thisText);
+			PointF[] chracterBoxPolygon = TextUtil.ConvertTextDataToPoints(thisText.GetLoadedData(), transform, out ptFCharacterBox, thisText);
 			transform.Dispose();
 			if ((chracterBoxPolygon.Length != 0) || (ptFCharacterBox.Length != 0))
 			{
@@ -702,7 +704,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public bool BoundaryMinimumX(IxtadorShape shape, ref float minimumX)
 		{
-			return IxtadorShapeGeometryHelper.GetCharacterBoxMinimumX(ExplodeTextStandardLines(shape), ref minimumX);
+			return ShapeUtil.BoundaryMinimumX(ExplodeTextStandardLines(shape), ref minimumX);
 		}
 
 		/// <summary>
@@ -713,7 +715,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public bool BoundaryMinimumY(IxtadorShape shape, ref float minimumY)
 		{
-			return IxtadorShapeGeometryHelper.GetCharacterBoxMinimumY(ExplodeTextStandardLines(shape), ref minimumY);
+			return ShapeUtil.BoundaryMinimumY(ExplodeTextStandardLines(shape), ref minimumY);
 		}
 
 		/// <summary>
@@ -724,7 +726,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public bool BoundaryMaximumX(IxtadorShape shape, ref float maximumX)
 		{
-			return IxtadorShapeGeometryHelper.GetCharacterBoxMaximumX(ExplodeTextStandardLines(shape), ref maximumX);
+			return ShapeUtil.BoundaryMaximumX(ExplodeTextStandardLines(shape), ref maximumX);
 		}
 
 		/// <summary>
@@ -735,7 +737,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public bool BoundaryMaximumY(IxtadorShape shape, ref float maximumY)
 		{
-			return IxtadorShapeGeometryHelper.GetCharacterBoxMaximumY(ExplodeTextStandardLines(shape), ref maximumY);
+			return ShapeUtil.BoundaryMaximumY(ExplodeTextStandardLines(shape), ref maximumY);
 		}
 
 		/// <summary>
@@ -746,7 +748,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public bool BoundaryLowerLeftCorner(IxtadorShape shape, IxtadorPoint lowerLeftCorner)
 		{
-			return IxtadorShapeGeometryHelper.GetCharacterBoxLowerLeftCorner(ExplodeTextStandardLines(shape), lowerLeftCorner);
+			return ShapeUtil.BoundaryLowerLeftCorner(ExplodeTextStandardLines(shape), lowerLeftCorner);
 		}
 
 		/// <summary>
@@ -757,7 +759,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public bool BoundaryUpperRightCorner(IxtadorShape shape, IxtadorPoint upperRightCorner)
 		{
-			return IxtadorShapeGeometryHelper.GetCharacterBoxUpperRightCorner(ExplodeTextStandardLines(shape), upperRightCorner);
+			return ShapeUtil.BoundaryUpperRightCorner(ExplodeTextStandardLines(shape), upperRightCorner);
 		}
 
 		/// <summary>
@@ -768,7 +770,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public bool Boundary(IxtadorShape shape, IxtadorRectangle shapeBoundary)
 		{
-			return IxtadorShapeGeometryHelper.GetCharacterBoxBoundary(ExplodeTextStandardLines(shape), shapeBoundary);
+			return ShapeUtil.Boundary(ExplodeTextStandardLines(shape), shapeBoundary);
 		}
 
 		/// <summary>
@@ -779,7 +781,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public bool BoundaryWidth(IxtadorShape shape, ref float width)
 		{
-			return IxtadorShapeGeometryHelper.GetCharacterBoxWidth(ExplodeTextStandardLines(shape), ref width);
+			return ShapeUtil.BoundaryWidth(ExplodeTextStandardLines(shape), ref width);
 		}
 
 		/// <summary>
@@ -790,7 +792,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// <returns></returns>
 		public bool BoundaryHeight(IxtadorShape shape, ref float height)
 		{
-			return IxtadorShapeGeometryHelper.GetCharacterBoxHeight(ExplodeTextStandardLines(shape), ref height);
+			return ShapeUtil.BoundaryHeight(ExplodeTextStandardLines(shape), ref height);
 		}
 		#endregion
 	}
