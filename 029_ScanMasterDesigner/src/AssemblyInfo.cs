@@ -76,3 +76,4 @@ using System.Windows.Markup;
 [assembly: XmlnsDefinition("urn:logic-devices-and-controls:scanmaster:desiger.framework", "ScanMasterDesigner.Framework.Languages")]
 [assembly: XmlnsDefinition("urn:logic-devices-and-controls:scanmaster:desiger.framework", "ScanMasterDesigner.Framework.UsersAndGroups")]
 [assembly: XmlnsDefinition("urn:logic-devices-and-controls:scanmaster:desiger.framework", "ScanMasterDesigner.Framework.Validation")]
+[assembly: InternalsVisibleTo("Tests")]

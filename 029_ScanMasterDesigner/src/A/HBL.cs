@@ -20,5 +20,19 @@ namespace A
         internal static string DynamicUiData_RuleMatrix_ProjectContent => ScanMasterDesigner.Framework.Properties.Resources.DynamicUiData_RuleMatrix_ProjectContent;
 
         internal static string DynamicUiData_RuleMatrix_ProjectManagement => ScanMasterDesigner.Framework.Properties.Resources.DynamicUiData_RuleMatrix_ProjectManagement;
+
+        internal static string ErrorMsg_ScanProjectEditor_FileIsReadOnly => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_ScanProjectEditor_FileIsReadOnly;
+
+        internal static string ErrorMsg_ScanProjectEditor_FileNotFound => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_ScanProjectEditor_FileNotFound;
+
+        internal static string ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted;
+
+        internal static string ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted;
+
+        internal static string ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission;
+
+        internal static string ErrorMsg_UserAndRoleData_LoginDataLoadingFailed => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserAndRoleData_LoginDataLoadingFailed;
+
+        internal static string ScanProjectEditor_Msg_FileMayBeCorrupted => ScanMasterDesigner.Framework.Properties.Resources.ScanProjectEditor_Msg_FileMayBeCorrupted;
     }
 }

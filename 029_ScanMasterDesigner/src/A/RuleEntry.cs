@@ -278,10 +278,9 @@ namespace A
             Feature subFeature = default;
             try
             {
-                // Public properties decide whether a feature is a group or a leaf. A type with any
-                // public property is treated as a group, even if none of them holds a Feature. In
-                // that case nothing is written for it.
-                properties = feature.GetType().GetProperties();
+                // Public Feature properties decide whether a feature is a group or a leaf; the
+                // properties every Feature has (such as ErrorMessage) do not count.
+                properties = Array.FindAll(feature.GetType().GetProperties(), p => typeof(Feature).IsAssignableFrom(p.PropertyType));
 
                 if (properties.Length > 0)
                 {

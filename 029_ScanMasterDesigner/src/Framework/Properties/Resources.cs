@@ -23,6 +23,18 @@ namespace ScanMasterDesigner.Framework.Properties
 
         internal static global::System.Globalization.CultureInfo Culture { get; set; }
 
+        internal static string DynamicUiData_ChangePasswordDialog_ConfirmThePasswordYouHaveEntered => ResourceManager.GetString("DynamicUiData_ChangePasswordDialog_ConfirmThePasswordYouHaveEntered", Culture);
+
+        internal static string DynamicUiData_ChangePasswordDialog_EnterANewPassword => ResourceManager.GetString("DynamicUiData_ChangePasswordDialog_EnterANewPassword", Culture);
+
+        internal static string DynamicUiData_ChangePasswordDialog_LoggedInAsB0B => ResourceManager.GetString("DynamicUiData_ChangePasswordDialog_LoggedInAsB0B", Culture);
+
+        internal static string DynamicUiData_ChangePasswordDialog_PasswordsDoesNotMatch => ResourceManager.GetString("DynamicUiData_ChangePasswordDialog_PasswordsDoesNotMatch", Culture);
+
+        internal static string DynamicUiData_ChangePasswordDialog_ProvideOldPassword => ResourceManager.GetString("DynamicUiData_ChangePasswordDialog_ProvideOldPassword", Culture);
+
+        internal static string DynamicUiData_ChangePasswordDialog_TheProvidedPasswordIsInvalid => ResourceManager.GetString("DynamicUiData_ChangePasswordDialog_TheProvidedPasswordIsInvalid", Culture);
+
         internal static string DynamicUiData_RuleMatrix_AddRemove => ResourceManager.GetString("DynamicUiData_RuleMatrix_AddRemove", Culture);
 
         internal static string DynamicUiData_RuleMatrix_AdministrativePrivilages => ResourceManager.GetString("DynamicUiData_RuleMatrix_AdministrativePrivilages", Culture);
@@ -211,6 +223,24 @@ namespace ScanMasterDesigner.Framework.Properties
 
         internal static string DynamicUiData_RuleMatrix_ViewProjectProperties => ResourceManager.GetString("DynamicUiData_RuleMatrix_ViewProjectProperties", Culture);
 
+        internal static string DynamicUiData_UserManagerHelper_Role => ResourceManager.GetString("DynamicUiData_UserManagerHelper_Role", Culture);
+
+        internal static string DynamicUiData_UserManagerHelper_User => ResourceManager.GetString("DynamicUiData_UserManagerHelper_User", Culture);
+
         internal static string ErrorMsg_Feature_UserRightsNotAllowToDoAction => ResourceManager.GetString("ErrorMsg_Feature_UserRightsNotAllowToDoAction", Culture);
+
+        internal static string ErrorMsg_ScanProjectEditor_FileIsReadOnly => ResourceManager.GetString("ErrorMsg_ScanProjectEditor_FileIsReadOnly", Culture);
+
+        internal static string ErrorMsg_ScanProjectEditor_FileNotFound => ResourceManager.GetString("ErrorMsg_ScanProjectEditor_FileNotFound", Culture);
+
+        internal static string ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted => ResourceManager.GetString("ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted", Culture);
+
+        internal static string ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted => ResourceManager.GetString("ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted", Culture);
+
+        internal static string ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission => ResourceManager.GetString("ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission", Culture);
+
+        internal static string ErrorMsg_UserAndRoleData_LoginDataLoadingFailed => ResourceManager.GetString("ErrorMsg_UserAndRoleData_LoginDataLoadingFailed", Culture);
+
+        internal static string ScanProjectEditor_Msg_FileMayBeCorrupted => ResourceManager.GetString("ScanProjectEditor_Msg_FileMayBeCorrupted", Culture);
     }
 }

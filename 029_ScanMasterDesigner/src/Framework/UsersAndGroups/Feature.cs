@@ -102,7 +102,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         /// <summary>
         /// The feature's display text.
         /// </summary>
-        public string Name => this.TextProperty;
+        internal string Name => this.TextProperty;
 
         /// <summary>
         /// Gets the error message

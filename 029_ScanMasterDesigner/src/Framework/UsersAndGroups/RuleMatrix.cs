@@ -405,9 +405,9 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             Feature subFeature = default;
             try
             {
-                // A feature with public properties is a branch and one without is a leaf. Only
-                // leaves get dictionary entries, each keyed by its B value in upper case.
-                properties = feature.GetType().GetProperties();
+                // A feature with public Feature properties is a branch and one without is a leaf.
+                // Only leaves get dictionary entries, each keyed by its B value in upper case.
+                properties = Array.FindAll(feature.GetType().GetProperties(), p => typeof(Feature).IsAssignableFrom(p.PropertyType));
 
                 if (properties.Length > 0)
                 {

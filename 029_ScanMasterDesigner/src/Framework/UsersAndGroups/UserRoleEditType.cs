@@ -5,6 +5,8 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
     /// </summary>
     public enum UserRoleEditType
     {
-        UserEditMode, RoleEditMode
+        UserEditMode, RoleEditMode,
+        User = UserEditMode,
+        Role = RoleEditMode
     }
 }

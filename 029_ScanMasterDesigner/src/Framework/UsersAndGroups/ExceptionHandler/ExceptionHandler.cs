@@ -3,14 +3,14 @@ using System;
 namespace ScanMasterDesigner.Framework.UsersAndGroups.ExceptionHandler
 {
     /// <summary>
-    /// The name by which Feature passes a caught exception and its object to the error reporter
+    /// The name by which Feature passes a caught exception and its values to the error reporter
     /// before rethrowing.
     /// </summary>
     internal class ExceptionHandler
     {
-        internal void LogSystemException(Exception exception, object source)
+        internal void LogSystemException(Exception exception, params object[] values)
         {
-            A.HEL.CaptureArguments(exception, source);
+            A.HEL.CaptureArgumentArray(exception, values);
         }
     }
 }
