@@ -1,17 +1,15 @@
-using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
 namespace Ixtador.Framework.Shapes
 {
     /// <summary>
-    /// The axis-aligned box between two corners given in any order: the simple text's CBN
-    /// extents, or the box of one outline segment that the simple text manipulator tests against
-    /// a selection rectangle.
+    /// An axis-aligned box given by two opposite corners, in whatever order they come.
     /// </summary>
     public class IxtadorBoundaryBox
     {
-        private readonly IxtadorRectangle _box;
+        private readonly IxtadorPoint lowerLeft;
+        private readonly IxtadorPoint upperRight;
 
         public IxtadorBoundaryBox(IxtadorPointReadOnly corner1, IxtadorPointReadOnly corner2)
             : this(new IxtadorPoint(corner1), new IxtadorPoint(corner2))
@@ -20,47 +18,48 @@ namespace Ixtador.Framework.Shapes
 
         public IxtadorBoundaryBox(IxtadorPoint corner1, IxtadorPoint corner2)
         {
-            _box = new IxtadorRectangle(Math.Min(corner1.X, corner2.X), Math.Min(corner1.Y, corner2.Y),
-                Math.Max(corner1.X, corner2.X), Math.Max(corner1.Y, corner2.Y));
+            lowerLeft = new IxtadorPoint(System.Math.Min(corner1.X, corner2.X), System.Math.Min(corner1.Y, corner2.Y));
+            upperRight = new IxtadorPoint(System.Math.Max(corner1.X, corner2.X), System.Math.Max(corner1.Y, corner2.Y));
         }
 
         /// <summary>
-        /// The box's four edges through the matrix, as consecutive endpoint pairs. A box of no
-        /// size has no edges: its one point comes back through separatePoints.
-        /// </summary>
-        public PointF[] GetBoundary2(Matrix matrix, out PointF[] separatePoints)
-        {
-            PointF lowerLeft = new PointF(_box.Left, _box.Bottom);
-            if (_box.Width == 0 && _box.Height == 0)
-            {
-                separatePoints = new[] { lowerLeft };
-                matrix.TransformPoints(separatePoints);
-                return new PointF[0];
-            }
-
-            PointF lowerRight = new PointF(_box.Right, _box.Bottom);
-            PointF upperRight = new PointF(_box.Right, _box.Top);
-            PointF upperLeft = new PointF(_box.Left, _box.Top);
-            PointF[] edges = { lowerLeft, lowerRight, lowerRight, upperRight, upperRight, upperLeft, upperLeft, lowerLeft };
-            matrix.TransformPoints(edges);
-            separatePoints = new PointF[0];
-            return edges;
-        }
-
-        /// <summary>
-        /// True when the box overlaps the rectangle without lying wholly inside it.
+        /// True when this box and the rectangle overlap, edges included.
         /// </summary>
         public bool CrossesBoundaryBox(IxtadorRectangle rect)
         {
-            return rect.CrossesRectangle(_box) && !InsideBoundaryBox(rect);
+            return lowerLeft.X <= rect.Right && upperRight.X >= rect.Left && lowerLeft.Y <= rect.Top && upperRight.Y >= rect.Bottom;
         }
 
         /// <summary>
-        /// True when the whole box lies inside the rectangle, borders included.
+        /// True when this box lies within the rectangle, edges included.
         /// </summary>
         public bool InsideBoundaryBox(IxtadorRectangle rect)
         {
-            return rect.Contains(_box.LowerLeft) && rect.Contains(_box.UpperRight);
+            return rect.Contains(lowerLeft) && rect.Contains(upperRight);
+        }
+
+        /// <summary>
+        /// The four edges of the box mapped by the matrix, as consecutive start and end points.
+        /// The box has no separate points, so isolatedPoints is empty.
+        /// </summary>
+        public PointF[] GetBoundary2(Matrix matrix, out PointF[] isolatedPoints)
+        {
+            PointF[] corners =
+            {
+                new PointF(lowerLeft.X, lowerLeft.Y),
+                new PointF(upperRight.X, lowerLeft.Y),
+                new PointF(upperRight.X, upperRight.Y),
+                new PointF(lowerLeft.X, upperRight.Y)
+            };
+            matrix.TransformPoints(corners);
+            PointF[] edges = new PointF[8];
+            for (int i = 0; i < 4; i++)
+            {
+                edges[2 * i] = corners[i];
+                edges[2 * i + 1] = corners[(i + 1) % 4];
+            }
+            isolatedPoints = new PointF[0];
+            return edges;
         }
     }
 }
