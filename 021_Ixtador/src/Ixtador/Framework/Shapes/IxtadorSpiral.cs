@@ -132,6 +132,19 @@ namespace Ixtador.Framework.Shapes
             get { return returnToStart; }
             set { returnToStart = value; }
         }
+
+        /// <summary>
+        /// The spiral's values under the names SpiralUtil reads: the outer radius, the rotations
+        /// until the outer boundary, the angle of the line from the centre in degrees, the
+        /// direction, whether it winds outwards, and the centre and its Z.
+        /// </summary>
+        public float Radius { get { return outerRadius; } }
+        public float NumberOfLoops { get { return innerRotations; } }
+        public float StartAngle { get { return (float)(angle * 180.0 / Math.PI); } }
+        public bool ClockDirection { get { return clockwise; } }
+        public bool RadiusOutsideSpiral { get { return outwards; } }
+        public IxtadorPoint Center { get { return centerPoint; } }
+        public float Z { get { return centerPoint.Z; } }
         #endregion
 
         /// <summary>

@@ -43,5 +43,22 @@ namespace Ixtador.Framework.Util
         /// Distance of the point from the line through start at the given angle.
         /// </summary>
         public static float PointDistanceWithAngle(IxtadorPoint start, float lineAngle, IxtadorPoint point) { return start.PerpendicularDistanceTo(lineAngle, point); }
+
+        /// <summary>
+        /// Radians in one degree.
+        /// </summary>
+        public const float RADIAN = (float)(Math.PI / 180);
+        /// <summary>
+        /// Direction from the center to the point, in radians within [0, 2π).
+        /// </summary>
+        public static float GetAngleFromCenter(IxtadorPoint center, IxtadorPoint point) { return MathUtil.GetAngleInZeroTo2PI(center.AngleTo(point)); }
+        /// <summary>
+        /// The angle shifted by whole turns into the turn that begins at the reference angle.
+        /// </summary>
+        public static float GetBiggerAngle(float referenceAngle, float angle) { return referenceAngle + MathUtil.GetAngleInZeroTo2PI(angle - referenceAngle); }
+        /// <summary>
+        /// True when the angle lies counterclockwise between the smaller and the bigger angle.
+        /// </summary>
+        public static bool IsAngleBetween(float angle, float smallerAngle, float biggerAngle) { return MathUtil.AngleInsideRange(angle, smallerAngle, biggerAngle - smallerAngle); }
     }
 }
