@@ -1298,7 +1298,7 @@ namespace App.Fonts
                     if (i == 20)
                     {
                         createdShape.ControlPoints.Add(new IxtadorPoint(vertexPointX, vertexPointY));
-                        createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                        createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
                         continue;
                     }
 
@@ -1313,7 +1313,7 @@ namespace App.Fonts
                         segmentsCounter += 1;
                         if (segmentsCounter < segmentsCount)
                         {
-                            createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                            createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
                             controlPointsStep = 0;
                         }
                     }
@@ -1328,7 +1328,7 @@ namespace App.Fonts
                     createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 }
 
-                createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
             }
 
             if (isInitialSet)
@@ -1364,7 +1364,7 @@ namespace App.Fonts
                 createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 
                 createdShape.ControlPoints.Add(new IxtadorPoint(currentPointForDrawing.X, currentPointForDrawing.Y));
-                createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
 
                 for (int i = 20; i < (numberOfPoints * 8) + 20; i += 8)
                 {
@@ -1382,7 +1382,7 @@ namespace App.Fonts
                         segmentsCounter += 1;
                         if (segmentsCounter < segmentsCount)
                         {
-                            createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                            createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
                             controlPointsStep = -1;
                         }
                         else
@@ -1396,7 +1396,7 @@ namespace App.Fonts
                     controlPointsStep += 1;
                 }
 
-                createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
 
                 if (isInvisiblePen)
                 {
@@ -1436,7 +1436,7 @@ namespace App.Fonts
                     if (i == 20)
                     {
                         createdShape.ControlPoints.Add(new IxtadorPoint(vertexPointX, vertexPointY));
-                        createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                        createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
                         continue;
                     }
 
@@ -1451,7 +1451,7 @@ namespace App.Fonts
                         segmentsCounter += 1;
                         if (segmentsCounter < segmentsCount)
                         {
-                            createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                            createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
                             controlPointsStep = 0;
                         }
                     }
@@ -1466,7 +1466,7 @@ namespace App.Fonts
                     createdShape.ShapeFlag = IxtadorShapeFlags.None;
                 }
 
-                createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
             }
 
             if (isInitialSet)
@@ -1501,7 +1501,7 @@ namespace App.Fonts
 
                 createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 
-                createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
                 createdShape.ControlPoints.Add(new IxtadorPoint(currentPointForDrawing.X, currentPointForDrawing.Y));
 
                 for (int i = 20; i < (numberOfPoints * 4) + 20; i += 4)
@@ -1521,7 +1521,7 @@ namespace App.Fonts
                         if (segmentsCounter < segmentsCount)
                         {
                             controlPointsStep = -1;
-                            createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                            createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
                         }
                         else
                         {
@@ -1533,7 +1533,7 @@ namespace App.Fonts
                     controlPointsStep += 1;
                 }
 
-                createdShape.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                createdShape.ConnectionModes.Add(BezierConnectionMode.Smooth);
 
                 if (isInvisiblePen)
                 {
@@ -2176,7 +2176,7 @@ namespace App.Fonts
 
             returnvalue = TextNativeMethods.SetFontFace(handle, currentFont.FontFaceName);
 
-            returnvalue = TextNativeMethods.SetFontStyle(handle, currentFont.TextFontStyle);
+            returnvalue = TextNativeMethods.SetFontStyle(handle, App.Fonts.TextOutlineLoader.ToTtfFontStyle(currentFont.TextFontStyle));
 
             returnvalue = TextNativeMethods.SetTextHeight(handle, currentFont.Height);
             
@@ -2270,7 +2270,7 @@ namespace App.Fonts
 
             returnValue = TextNativeMethods.SetDefaults(handle);
             returnValue = TextNativeMethods.SetFontFace(handle, currentFont.FontFaceName);
-            returnValue = TextNativeMethods.SetFontStyle(handle, currentFont.TextFontStyle);
+            returnValue = TextNativeMethods.SetFontStyle(handle, App.Fonts.TextOutlineLoader.ToTtfFontStyle(currentFont.TextFontStyle));
             returnValue = TextNativeMethods.SetTextHeight(handle, currentFont.Height);
             returnValue = TextNativeMethods.AppendCharacters(handle, StringTable.A(3996));
             CharacterLineGapInfo[] characterLineGapInfo = TextUtil.GetCharacterLineGaps(handle);
@@ -2964,7 +2964,7 @@ namespace App.Fonts
                         combinedBezierShapes.ConnectionModes.Clear();
                         for (int i = 0; i < (combinedBezierShapes.ControlPoints.Count / 3)+ 1; i++)
                         {
-                            combinedBezierShapes.ConnectionModes.Add(BezierConnectionMode.AutoSmooth);
+                            combinedBezierShapes.ConnectionModes.Add(BezierConnectionMode.Smooth);
                         }
 
                         combinedShapes.Add(combinedBezierShapes);

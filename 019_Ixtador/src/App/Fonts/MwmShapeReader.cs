@@ -1101,7 +1101,7 @@ namespace App.Fonts
             int aReturnValue = TextNativeMethods.FinishText(aTextHandle);
             int aReturnValue1 = TextNativeMethods.SetDefaults(aTextHandle);
             int aReturnValue2 = TextNativeMethods.SetFontFace(aTextHandle, this.mvarFontDetails.FontFaceName);
-            TextNativeMethods.SetFontStyle(aTextHandle, this.mvarFontDetails.TextFontStyle);
+            TextNativeMethods.SetFontStyle(aTextHandle, App.Fonts.TextOutlineLoader.ToTtfFontStyle(this.mvarFontDetails.TextFontStyle));
             int aReturnValue3 = TextNativeMethods.SetTextHeight(aTextHandle, this.mvarFontDetails.Height);
 
             int aReturnValue4 = TextNativeMethods.AppendCharacters(aTextHandle, "0");
@@ -1167,7 +1167,7 @@ namespace App.Fonts
             int aReturnValue = TextNativeMethods.FinishText(aTextHandle);
             TextNativeMethods.SetDefaults(aTextHandle);
             TextNativeMethods.SetFontFace(aTextHandle, this.mvarFontDetails.FontFaceName);
-            int aReturnValue3 = TextNativeMethods.SetFontStyle(aTextHandle, this.mvarFontDetails.TextFontStyle);
+            int aReturnValue3 = TextNativeMethods.SetFontStyle(aTextHandle, App.Fonts.TextOutlineLoader.ToTtfFontStyle(this.mvarFontDetails.TextFontStyle));
             TextNativeMethods.SetTextHeight(aTextHandle, this.mvarFontDetails.Height);
 
             int aReturnValue4 = TextNativeMethods.AppendCharacters(aTextHandle, "0");
@@ -1421,7 +1421,7 @@ namespace App.Fonts
                                 this.mvarTextVerticalAlign = TextVerticalAlign.Bottom;
                                 break;
                             case TextAlignBaseline:
-                                this.mvarTextVerticalAlign = TextVerticalAlign.Middle;
+                                this.mvarTextVerticalAlign = TextVerticalAlign.Center;
                                 break;
                             case TextAlignLeftTop:
                                 this.mvarTextVerticalAlign = TextVerticalAlign.Top;

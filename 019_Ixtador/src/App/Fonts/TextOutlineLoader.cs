@@ -349,7 +349,7 @@ namespace App.Fonts
         /// <summary>
         /// Converts the given font style to a native TTF expected style.
         /// </summary>
-        private static TtfFontStyle ToTtfFontStyle(FontStyle fontStyle)
+        internal static TtfFontStyle ToTtfFontStyle(FontStyle fontStyle)
         {
             TtfFontStyle style;
             // 

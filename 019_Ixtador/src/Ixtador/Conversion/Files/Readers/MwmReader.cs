@@ -667,6 +667,38 @@ namespace Ixtador.Conversion.Files.Readers {
             /// is filled.
             /// </summary>
             internal bool isFilled;
+
+            /// <summary>
+            /// Gets or sets the kind of object in this table slot. It is kept in graphicHandle, whose
+            /// TextAlignment values carry the ObjectType numbers (Center = Pen, Right = Font, Top =
+            /// Brush, Middle = Palette, Bottom = Region, Baseline = ColorSpace).
+            /// </summary>
+            internal Mwm.ObjectType TypeOfObject { get => (Mwm.ObjectType)(int)graphicHandle; set => graphicHandle = (TextAlignment)(int)value; }
+
+            /// <summary>
+            /// Gets or sets the font of a font object.
+            /// </summary>
+            internal CreateFontIndirect FontDetatils { get => fontInfo; set => fontInfo = value; }
+
+            /// <summary>
+            /// Gets or sets the width of a pen object.
+            /// </summary>
+            internal float PenWidth { get => lineWidth; set => lineWidth = value; }
+
+            /// <summary>
+            /// Gets or sets the ARGB color of a pen object.
+            /// </summary>
+            internal int PenColor { get => lineColor; set => lineColor = value; }
+
+            /// <summary>
+            /// Gets or sets whether a pen object draws nothing.
+            /// </summary>
+            internal bool InvisiblePen { get => isInvisible; set => isInvisible = value; }
+
+            /// <summary>
+            /// Gets or sets whether a brush object fills polygons.
+            /// </summary>
+            internal bool FilledPolygon { get => isFilled; set => isFilled = value; }
         }
         #endregion
 

@@ -12,7 +12,6 @@ namespace Ixtador.Conversion.Files.Readers
     using Framework;
     using Framework.Shapes;
     using Ixtador.Conversion.Files.Common;
-    using Ixtador.Conversion.Files.ErrorLog;
     using Ixtador.Conversion.Files.Readers.Svg;
     using Ixtador.Conversion.Files.Writers.Svg;
     using Ixtador.Framework.Factory;
@@ -526,7 +525,7 @@ namespace Ixtador.Conversion.Files.Readers
                             }
 
                             // The scan stops at the first line-type command or at a second arc,
-                            // because either one already sends the whole path to ParsePath.
+                            // because either one already sends the whole path to ConvertPathToPath.
                             // Commands after that point are never counted.
                             if (lineCount > 0 || arcCount > 1)
                             {
@@ -540,12 +539,12 @@ namespace Ixtador.Conversion.Files.Readers
                         if (lineCount > 0)
                         {
                             // create polyline
-                            shapes = ParsePath(attrib, element.LineNo);
+                            shapes = ConvertPathToPath(attrib, element.LineNo);
                         }
                         else if (arcCount == 1 && cubicCount == 0 && quadraticCount == 0
                                  && smoothCubicCount == 0 && smoothQuadraticCount == 0)
                         {
-                            shapes.Add(ParseShape(attrib));
+                            shapes.Add(ConvertPathToLine(attrib));
                         }
                         else if (arcCount == 0 && smoothCubicCount == 0 && smoothQuadraticCount == 0
                                  && (cubicCount > 0 || quadraticCount > 0))
@@ -568,7 +567,7 @@ namespace Ixtador.Conversion.Files.Readers
                         {
                             IxtadorBezierPath path = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 
-                            ParseBezierPath(path, attrib, element);
+                            ConvertQuadraticToCubicBezier(path, attrib, element);
 
                             // may be there is nothing to create bezier
                             if (path != null)
@@ -583,7 +582,7 @@ namespace Ixtador.Conversion.Files.Readers
                         {
                             // This covers every remaining mix, such as two or more arcs, an arc
                             // together with curves, or plain curves together with smooth ones.
-                            shapes = ParsePath(attrib, element.LineNo);
+                            shapes = ConvertPathToPath(attrib, element.LineNo);
                         }
                     }
                     else if (attrib.Name == Values.Attribute.Transform)
@@ -677,7 +676,7 @@ namespace Ixtador.Conversion.Files.Readers
                             // Points collected under the previous curve command are flushed into
                             // segments before the new command starts collecting. The next curve
                             // then continues from the last control point.
-                            bezierPath = CreateBezierSegments(currentpoint, ref shape, pathType, pointList, false);
+                            bezierPath = ConvertPathToCurve(currentpoint, ref shape, pathType, pointList, false);
 
                             if (shape.ControlPoints.Count > 0)
                             {
@@ -724,7 +723,7 @@ namespace Ixtador.Conversion.Files.Readers
             // nothing was built at all, the first result is cleared so the method returns null.
             if (isValue)
             {
-                bezierPath = CreateBezierSegments(currentpoint, ref shape, pathType, pointList, false);
+                bezierPath = ConvertPathToCurve(currentpoint, ref shape, pathType, pointList, false);
             }
             else if (shape.ControlPoints.Count == 0)
             {

@@ -208,7 +208,7 @@ namespace Ixtador.Conversion.Files.Readers
 			{
 				foreach (SvgElement tempClass in SvgElements)
 				{
-					shapes = FindShapesById(tempClass, id);
+					shapes = ExtractShapes(tempClass, id);
 					if (shapes.Count > 0)
 						break;
 				}
@@ -236,9 +236,9 @@ namespace Ixtador.Conversion.Files.Readers
 					clonedShape = shapes[i].Clone();
 					// The clone is flipped into the SVG orientation so the x/y offset moves it in
 					// the SVG direction, then flipped back.
-					clonedShape = FlipShapeVertically(clonedShape);
+					clonedShape = InvertShapes(clonedShape);
 					clonedShape.Move(offsetX, offsetY);
-					clonedShape = FlipShapeVertically(clonedShape);
+					clonedShape = InvertShapes(clonedShape);
 					// Scaling is skipped when both multipliers are exactly 1.
 					if (widthMultiplier != 1 || heightMultiplier != 1)
 						clonedShape.Scale(widthMultiplier, heightMultiplier);
@@ -502,9 +502,9 @@ namespace Ixtador.Conversion.Files.Readers
 						IxtadorShape shape = layer.ShapeList[i];
 						// Shapes are flipped into the SVG orientation so the scale about the
 						// origin matches the file, then flipped back.
-						shape = FlipShapeVertically(shape);
+						shape = InvertShapes(shape);
 						shape.Scale(scaleX, scaleY);
-						shape = FlipShapeVertically(shape);
+						shape = InvertShapes(shape);
 					}
 				}
 			}
@@ -817,7 +817,7 @@ namespace Ixtador.Conversion.Files.Readers
 			{
 				// Styles are applied only when at least one property survives the merge.
 				if (inheritClass.Properties.Count > 0)
-					ApplyCssStyle(inheritClass, shape, elementLineNo);
+					ParseStyleAttribute(inheritClass, shape, elementLineNo);
 			}
 		}
 		/// <summary>

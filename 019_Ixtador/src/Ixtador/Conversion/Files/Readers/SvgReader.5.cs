@@ -741,7 +741,7 @@ namespace Ixtador.Conversion.Files.Readers
             // children, after their own styles.
             foreach (IxtadorShape ixtadorShape in spiritShapeList)
             {
-                ApplyCssStyle(combineCssClass, ixtadorShape, svgElement.LineNo);
+                ParseStyleAttribute(combineCssClass, ixtadorShape, svgElement.LineNo);
             }
 
             return spiritShapeList;

@@ -7,7 +7,6 @@ using Ixtador.Conversion.Files.Readers.Svg;
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Framework.Factory;
 using System.Globalization;
-using Ixtador.Conversion.TextGenerators;
 using System.Drawing;
 using ImageMagick;
 using System.Drawing.Imaging;
@@ -490,7 +489,7 @@ namespace Ixtador.Conversion.Files.Readers
 					if (editingCurve.ControlPoints.Count < 4)
 					{
 						editingCurve.ControlPoints.Add(editingPoint);
-						editingCurve.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+						editingCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
 					}
 
 					for (i = 0; i < coordinateList.Count - 1; i += 2)
@@ -499,7 +498,7 @@ namespace Ixtador.Conversion.Files.Readers
 						editingCurve.ControlPoints.Add(secondPoint);
 					}
 
-					editingCurve.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+					editingCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
 
 					bezierPathList.Add(editingCurve);
 					break;
@@ -507,7 +506,7 @@ namespace Ixtador.Conversion.Files.Readers
 					if (editingCurve.ControlPoints.Count < 4)
 					{
 						editingCurve.ControlPoints.Add(editingPoint);
-						editingCurve.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+						editingCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
 					}
 
 					// q offsets are relative to editingPoint. Its Y is taken back to source
@@ -521,7 +520,7 @@ namespace Ixtador.Conversion.Files.Readers
 						editingCurve.ControlPoints.Add(secondPoint);
 					}
 
-					editingCurve.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+					editingCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
 
 					bezierPathList.Add(editingCurve);
 					break;
@@ -532,7 +531,7 @@ namespace Ixtador.Conversion.Files.Readers
 					{
 						editingCurve.ControlPoints.Add(editingPoint);
 						editingCurve.ControlPoints.Add(editingPoint);
-						editingCurve.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+						editingCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
 					}
 
 					// Only a curve holding exactly one point reaches this exit.
@@ -553,7 +552,7 @@ namespace Ixtador.Conversion.Files.Readers
 							// becomes a copy of that path, so the next reflection uses its last
 							// two points.
 							newPath.ControlPoints.Add(editingCurve.ControlPoints[editingCurve.ControlPoints.Count - 1].Clone());
-							newPath.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+							newPath.ConnectionModes.Add(BezierConnectionMode.Cusp);
 
 							thirdPoint = SvgReader.ReflectControlPoint(editingCurve.ControlPoints[editingCurve.ControlPoints.Count - 2],
 																	   editingCurve.ControlPoints[editingCurve.ControlPoints.Count - 1]);
@@ -563,7 +562,7 @@ namespace Ixtador.Conversion.Files.Readers
 							newPath.ControlPoints.Add(secondPoint);
 							secondPoint = new IxtadorPoint(coordinateList[l + 2], SvgReader.Negate(coordinateList[l + 3]));
 							newPath.ControlPoints.Add(secondPoint);
-							newPath.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+							newPath.ConnectionModes.Add(BezierConnectionMode.Cusp);
 
 							editingCurve = (IxtadorBezierPath)newPath.Clone();
 							bezierPathList.Add(newPath);
@@ -581,7 +580,7 @@ namespace Ixtador.Conversion.Files.Readers
 							editingCurve.ControlPoints.Add(secondPoint);
 							secondPoint = new IxtadorPoint(coordinateList[k + 2], SvgReader.Negate(coordinateList[k + 3]));
 							editingCurve.ControlPoints.Add(secondPoint);
-							editingCurve.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+							editingCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
 						}
 						bezierPathList.Add(editingCurve);
 					}
@@ -591,7 +590,7 @@ namespace Ixtador.Conversion.Files.Readers
 					{
 						editingCurve.ControlPoints.Add(editingPoint);
 						editingCurve.ControlPoints.Add(editingPoint);
-						editingCurve.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+						editingCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
 					}
 
 					if (editingCurve.ControlPoints.Count < 2)
@@ -606,7 +605,7 @@ namespace Ixtador.Conversion.Files.Readers
 							IxtadorBezierPath newPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
 							// Indexes 2 and 3 are the last two points of a four-point path.
 							newPath.ControlPoints.Add(editingCurve.ControlPoints[3].Clone());
-							newPath.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+							newPath.ConnectionModes.Add(BezierConnectionMode.Cusp);
 
 							// Offsets are taken from the previous end point, with its Y negated
 							// back to source orientation before adding.
@@ -620,7 +619,7 @@ namespace Ixtador.Conversion.Files.Readers
 							newPath.ControlPoints.Add(secondPoint);
 							secondPoint = new IxtadorPoint(thirdPoint.X + coordinateList[p + 2], SvgReader.Negate(thirdPoint.Y + coordinateList[p + 3]));
 							newPath.ControlPoints.Add(secondPoint);
-							newPath.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+							newPath.ConnectionModes.Add(BezierConnectionMode.Cusp);
 
 							editingCurve = (IxtadorBezierPath)newPath.Clone();
 							bezierPathList.Add(newPath);
@@ -640,7 +639,7 @@ namespace Ixtador.Conversion.Files.Readers
 							editingCurve.ControlPoints.Add(secondPoint);
 							secondPoint = new IxtadorPoint(thirdPoint.X + coordinateList[p + 2], SvgReader.Negate(thirdPoint.Y + coordinateList[p + 3]));
 							editingCurve.ControlPoints.Add(secondPoint);
-							editingCurve.ConnectionModes.Add(BezierConnectionMode.TwoCurve);
+							editingCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
 							bezierPathList.Add(editingCurve);
 						}
 					}
@@ -838,11 +837,11 @@ namespace Ixtador.Conversion.Files.Readers
 						int k;
 						// The first class whose trimmed name matches is applied recursively to the
 						// same shape.
-						for (k = 0; k < aki.CssClasses.Count; k++)
+						for (k = 0; k < this.styleSheet.CssClasses.Count; k++)
 						{
-							if (aki.CssClasses[k].Name.Trim() ==
+							if (this.styleSheet.CssClasses[k].Name.Trim() ==
 							    cssClass.Properties[i].Values[0].AttributeValue.Trim()) {
-								CssClass css = aki.CssClasses[k];
+								CssClass css = this.styleSheet.CssClasses[k];
 								this.ParseStyleAttribute(css, ixtadorShape, lineNo);
 								break;
 							}

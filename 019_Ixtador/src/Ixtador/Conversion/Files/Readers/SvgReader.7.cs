@@ -50,18 +50,18 @@ namespace Ixtador.Conversion.Files.Readers
                 {
                     if (values.Count == 2)
                     {
-                        shape = FlipShapeVertically(shape);
+                        shape = InvertShapes(shape);
                         shape.Move(values[0], values[1]);
-                        shape = FlipShapeVertically(shape);
+                        shape = InvertShapes(shape);
 
                         move.X = values[0];
                         move.Y = values[1];
                     }
                     else
                     {
-                        shape = FlipShapeVertically(shape);
+                        shape = InvertShapes(shape);
                         shape.Move(values[0], 0);
-                        shape = FlipShapeVertically(shape);
+                        shape = InvertShapes(shape);
 
                         move.X = values[0];
                         move.Y = 0;
@@ -89,7 +89,7 @@ namespace Ixtador.Conversion.Files.Readers
                             shape = null; shape = transformedShape;
                         }
 
-                        shape = FlipShapeVertically(shape);
+                        shape = InvertShapes(shape);
                         ayi(values);
                     }
                 }
@@ -102,7 +102,7 @@ namespace Ixtador.Conversion.Files.Readers
                 {
                     // Scaling happens between two flips so that a negative or unequal y factor
                     // acts on the file's y axis. A single value scales both axes uniformly.
-                    shape = FlipShapeVertically(shape);
+                    shape = InvertShapes(shape);
                     if (values.Count == 2)
                     {
                         shape.Scale(values[0], values[1]);
@@ -111,7 +111,7 @@ namespace Ixtador.Conversion.Files.Readers
                     {
                         shape.Scale(values[0]);
                     }
-                    shape = FlipShapeVertically(shape);
+                    shape = InvertShapes(shape);
                     ayi(values);
                 }
 
@@ -260,21 +260,17 @@ namespace Ixtador.Conversion.Files.Readers
                     // Ellipses are transformed as point sets and refitted, because a general
                     // matrix can turn a circle into a sheared ellipse.
                     errorShape = TransformEllipticalArc(shape, a, b, c, d, e, f);
-                    errorShape = FlipShapeVertically(errorShape);
-                    break;
-                case IxtadorShapeType.Polyline:
-                    errorShape = TransformExplodedShape(shape, a, b, c, d, e, f);
-                    errorShape = FlipShapeVertically(errorShape);
+                    errorShape = InvertShapes(errorShape);
                     break;
                 case IxtadorShapeType.BezierPath:
-                    errorShape = FlipShapeVertically(shape);
+                    errorShape = InvertShapes(shape);
                     errorShape = ApplyMatrix(shape, a, b, c, d, e, f, lineNumberAndColumnNumber);
                     break;
                 case IxtadorShapeType.Polyline:
                 case IxtadorShapeType.Line:
                 case IxtadorShapeType.Text:
                 case IxtadorShapeType.Image:
-                    errorShape = FlipShapeVertically(shape);
+                    errorShape = InvertShapes(shape);
                     errorShape = errorShape.Transform(a, b, c, d, e, f);
                     break;
                 // Builds a new group whose children are each transformed recursively. A child of
@@ -427,14 +423,14 @@ namespace Ixtador.Conversion.Files.Readers
                 IxtadorPolyline poly = (IxtadorPolyline)result.ResultShapes[i];
                 ixtadorPoints = poly.Vertices;
             }
-            CreateRoundedRectPath(ixtadorPoints);
+            InvertYAlgin(ixtadorPoints);
 
             // Each point is transformed in place in the exploded vertex list.
             for (int i = 0; i < ixtadorPoints.Count; i++)
             {
                 ixtadorPoints[i].Transform(a, b, c, d, e, f);
             }
-            CreateRoundedRectPath(ixtadorPoints);
+            InvertYAlgin(ixtadorPoints);
             IxtadorPolyline transformedPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             transformedPolyline.Vertices = ixtadorPoints;
 
@@ -476,13 +472,13 @@ namespace Ixtador.Conversion.Files.Readers
                 IxtadorPolyline poly = (IxtadorPolyline)result.ResultShapes[i];
                 ixtadorPoints = poly.Vertices;
             }
-            CreateRoundedRectPath(ixtadorPoints);
+            InvertYAlgin(ixtadorPoints);
 
             for (int i = 0; i < ixtadorPoints.Count; i++)
             {
                 ixtadorPoints[i].Transform(a, b, c, d, e, f);
             }
-            CreateRoundedRectPath(ixtadorPoints);
+            InvertYAlgin(ixtadorPoints);
 
 
             // The direction is taken from the original sweep sign and is passed to the refit, so
@@ -1112,7 +1108,7 @@ namespace Ixtador.Conversion.Files.Readers
             int err = TextNativeMethods.FinishText(Text);
             TextNativeMethods.SetDefaults(Text);
             err = TextNativeMethods.SetFontFace(Text, prChar.FontFaceName);
-            TextNativeMethods.SetFontStyle(Text, prChar.FontStyle);
+            TextNativeMethods.SetFontStyle(Text, App.Fonts.TextOutlineLoader.ToTtfFontStyle(prChar.FontStyle));
             err = TextNativeMethods.SetTextHeight(Text, 1);
             err = TextNativeMethods.AppendCharacters(Text, StringTable.A(3996));
             CharacterLineGapInfo[] charGaps = TextUtil.GetCharacterLineGaps(Text);

@@ -308,7 +308,7 @@ namespace Ixtador.Conversion.Files.Readers
 					{
 						FinishCurrentSubpath(ref polyline, path);
 						var curve = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
-						var bezierPathCollection = CreateBezierSegments(currentPoint, ref curve, elementType, drawingPoint, true);
+						var bezierPathCollection = ConvertPathToCurve(currentPoint, ref curve, elementType, drawingPoint, true);
 
 						foreach (IxtadorBezierPath item in bezierPathCollection)
 						{
@@ -330,7 +330,7 @@ namespace Ixtador.Conversion.Files.Readers
 
 						// get previous curve
 						IxtadorPath currentPath = path;
-						if (currentPath.SubpathList.Count > 0 && currentPath.SubpathList[currentPath.SubpathList.Count - 1].SubpathType == SubpathType.Bezier)
+						if (currentPath.SubpathList.Count > 0 && currentPath.SubpathList[currentPath.SubpathList.Count - 1].SubpathType == SubpathType.BezierPath)
 						{
 							currentPoint = currentPath.StartPointOfPath;
 							int pathCount = currentPath.SubpathList.Count;
@@ -347,7 +347,7 @@ namespace Ixtador.Conversion.Files.Readers
 							Subpath beizerPath = currentPath.SubpathList[pathCount - 1];
 							var curve = (IxtadorBezierPath)beizerPath.GetShape(currentPoint).Clone();
 
-							var bezierPathCollection = CreateBezierSegments(currentPoint, ref curve, elementType, drawingPoint, true);
+							var bezierPathCollection = ConvertPathToCurve(currentPoint, ref curve, elementType, drawingPoint, true);
 
 							foreach (IxtadorBezierPath item in bezierPathCollection)
 							{
@@ -365,7 +365,7 @@ namespace Ixtador.Conversion.Files.Readers
 						else
 						{
 							var curve = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
-							var bezierPathCollection = CreateBezierSegments(currentPoint, ref curve, elementType, drawingPoint, true);
+							var bezierPathCollection = ConvertPathToCurve(currentPoint, ref curve, elementType, drawingPoint, true);
 
 							foreach (IxtadorBezierPath item in bezierPathCollection)
 							{
@@ -385,7 +385,7 @@ namespace Ixtador.Conversion.Files.Readers
 					{
 						FinishCurrentSubpath(ref polyline, path);
 						var curve = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
-						AppendPathCommand(currentPoint, elementType, ref curve, drawingPoint, true);
+						ConvertQuadraticToCubicBezier(currentPoint, elementType, ref curve, drawingPoint, true);
 						if (curve != null && curve.ControlPoints.Count > 0)
 						{
 							path.SubpathList.Add(new BezierSubpath(curve));
@@ -402,7 +402,7 @@ namespace Ixtador.Conversion.Files.Readers
 						FinishCurrentSubpath(ref polyline, path);
 
 						IxtadorPath currentPath = path;
-						if (currentPath.SubpathList.Count > 0 && currentPath.SubpathList[currentPath.SubpathList.Count - 1].SubpathType == SubpathType.Bezier)
+						if (currentPath.SubpathList.Count > 0 && currentPath.SubpathList[currentPath.SubpathList.Count - 1].SubpathType == SubpathType.BezierPath)
 						{
 							currentPoint = currentPath.StartPointOfPath;
 							int pathCount = currentPath.SubpathList.Count;
@@ -414,7 +414,7 @@ namespace Ixtador.Conversion.Files.Readers
 							Subpath beizerPath = currentPath.SubpathList[pathCount - 1];
 							var curve = (IxtadorBezierPath)beizerPath.GetShape(currentPoint).Clone();
 
-							AppendPathCommand(currentPoint, elementType, ref curve, drawingPoint, true);
+							ConvertQuadraticToCubicBezier(currentPoint, elementType, ref curve, drawingPoint, true);
 							if (curve != null)
 							{
 								if (curve.ControlPoints.Count > 0)
@@ -427,7 +427,7 @@ namespace Ixtador.Conversion.Files.Readers
 						else
 						{
 							var curve = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
-							AppendPathCommand(currentPoint, elementType, ref curve, drawingPoint, true);
+							ConvertQuadraticToCubicBezier(currentPoint, elementType, ref curve, drawingPoint, true);
 							if (curve != null)
 							{
 								if (curve.ControlPoints.Count > 0)

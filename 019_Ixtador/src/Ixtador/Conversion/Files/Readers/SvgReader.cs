@@ -13,9 +13,6 @@ using Ixtador.Conversion.Files.Misc;
 using Ixtador.Conversion.Files.Readers.Svg;
 using Ixtador.Conversion.Files.Writers.Svg;
 using Ixtador.Framework;
-using Ixtador.Framework.Base;
-using Ixtador.Framework.Filling;
-using Ixtador.Framework.Graphics;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Text;
 

@@ -1003,7 +1003,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                     if (j == 20)
                     {
                         bezierCurve.ControlPoints.Add(new IxtadorPoint(x, y));
-                        bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                        bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                         continue;
                     }
                     else
@@ -1018,7 +1018,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         l++;
                         if (l < b)
                         {
-                            bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                            bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                             i = 0;
                         }
                     }
@@ -1029,7 +1029,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 }
                 if (invisiblePen)
                     bezierCurve.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
-                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
             }
             if (compoundPathStarted)
             {
@@ -1055,7 +1055,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             {
                 bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.BezierPath));
                 bezierCurve.ControlPoints.Add(new IxtadorPoint(currentPosition.X, currentPosition.Y));
-                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                 for (int i = 20; i < (count * 8 + 20); i = i + 8)
                 {
                     x = MwmReader.ConvertByteValueToInt(buffer, i, 4);
@@ -1070,7 +1070,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         if (k < j)
                         {
                             point = 0;
-                            bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                            bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                         }
                         else
                         {
@@ -1086,7 +1086,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 }
                 if (invisiblePen)
                     bezierCurve.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
-                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                 bezierCurve = (IxtadorBezierPath)(ApplyTransform(bezierCurve));
                 connectedShapes.Add(bezierCurve);
             }
@@ -1112,7 +1112,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                     if (i == 20)
                     {
                         bezierCurve.ControlPoints.Add(new IxtadorPoint(x, y));
-                        bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                        bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                         continue;
                     }
                     else
@@ -1127,7 +1127,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         k++;
                         if (k < j)
                         {
-                            bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                            bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                             point = 0;
                         }
                     }
@@ -1138,7 +1138,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 }
                 if (invisiblePen)
                     bezierCurve.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
-                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
             }
             if (compoundPathStarted)
             {
@@ -1163,7 +1163,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             {
                 j = count / 3;
                 bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.BezierPath));
-                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                 bezierCurve.ControlPoints.Add(new IxtadorPoint(currentPosition.X, currentPosition.Y));
                 for (int i = 20; i < count * 4 + 20; i = i + 4)
                 {
@@ -1179,7 +1179,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         if (k < j)
                         {
                             point = -1;
-                            bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                            bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                         }
                         else
                         {
@@ -1189,7 +1189,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                     }
                     point++;
                 }
-                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Independent);
+                bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                 if (invisiblePen)
                     bezierCurve.ShapeFlag = (IxtadorShapeFlags.None | IxtadorShapeFlags.None);
                 bezierCurve = (IxtadorBezierPath)(ApplyTransform(bezierCurve));
@@ -1640,7 +1640,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             Ixtador.Framework.Native.TextNativeMethods.FinishText(textHandle);
             Ixtador.Framework.Native.TextNativeMethods.SetDefaults(textHandle);
             Ixtador.Framework.Native.TextNativeMethods.SetFontFace(textHandle, createFontIndirect.FontFaceName);
-            Ixtador.Framework.Native.TextNativeMethods.SetFontStyle(textHandle, createFontIndirect.TextFontStyle);
+            Ixtador.Framework.Native.TextNativeMethods.SetFontStyle(textHandle, App.Fonts.TextOutlineLoader.ToTtfFontStyle(createFontIndirect.TextFontStyle));
             Ixtador.Framework.Native.TextNativeMethods.SetTextHeight(textHandle, createFontIndirect.Height);
             Ixtador.Framework.Native.TextNativeMethods.AppendCharacters(textHandle, "A");
             CharacterLineGapInfo[] cInfos = TextUtil.GetCharacterLineGaps(textHandle);
@@ -1695,7 +1695,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             Ixtador.Framework.Native.TextNativeMethods.FinishText(textHandle);
             Ixtador.Framework.Native.TextNativeMethods.SetDefaults(textHandle);
             Ixtador.Framework.Native.TextNativeMethods.SetFontFace(textHandle, createFontIndirect.FontFaceName);
-            Ixtador.Framework.Native.TextNativeMethods.SetFontStyle(textHandle, createFontIndirect.TextFontStyle);
+            Ixtador.Framework.Native.TextNativeMethods.SetFontStyle(textHandle, App.Fonts.TextOutlineLoader.ToTtfFontStyle(createFontIndirect.TextFontStyle));
             Ixtador.Framework.Native.TextNativeMethods.SetTextHeight(textHandle, createFontIndirect.Height);
             Ixtador.Framework.Native.TextNativeMethods.AppendCharacters(textHandle, "A");
             CharacterLineGapInfo[] cInfos = TextUtil.GetCharacterLineGaps(textHandle);
@@ -1835,7 +1835,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                                 verticalAlign = TextVerticalAlign.Bottom;
                                 break;
                             case 0x18://baseline
-                                verticalAlign = TextVerticalAlign.Middle;
+                                verticalAlign = TextVerticalAlign.Center;
                                 break;
                             case 0x00://top
                                 verticalAlign = TextVerticalAlign.Top;
@@ -2070,7 +2070,6 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                     IxtadorEllipticalArc ellarc = (IxtadorEllipticalArc)(shape);
                     this.ResetYCoordinate(ellarc.CenterPoint);
                     break;
-                case IxtadorShapeType.EllipticalArc:
                 case IxtadorShapeType.Path:
                     break;
 
@@ -2190,7 +2189,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         }
                         cloneBezier.ConnectionModes.Clear();
                         for (int i = 0; i < ((cloneBezier.ControlPoints.Count / 3) + 1); i++)
-                            cloneBezier.ConnectionModes.Add(BezierConnectionMode.Independent);
+                            cloneBezier.ConnectionModes.Add(BezierConnectionMode.Cusp);
                         subPathList.Add(cloneBezier);
                         break;
                 }

@@ -1000,78 +1000,78 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             fwAlign = ConvertByteValueToInt(buffer, 2, 2);
             if (verticalText == true)
             {
-                if ((fwAlign & (int)TestAlign.TA_RIGHT) == (int)TestAlign.TA_RIGHT)
+                if ((fwAlign & (int)TextAlignmentMode.TaRight) == (int)TextAlignmentMode.TaRight)
                 {
-                    tempHorizontalAlign.Add((byte)TestAlign.TA_RIGHT);
+                    tempHorizontalAlign.Add((byte)TextAlignmentMode.TaRight);
                     topLeftAlignedText = true;
                 }
 
-                if ((fwAlign & (int)TestAlign.TA_CENTER) == (int)TestAlign.TA_CENTER)
+                if ((fwAlign & (int)TextAlignmentMode.TaCenter) == (int)TextAlignmentMode.TaCenter)
                 {
-                    tempHorizontalAlign.Add((byte)TestAlign.TA_CENTER);
+                    tempHorizontalAlign.Add((byte)TextAlignmentMode.TaCenter);
                     topCenterAlignedText = true;
                 }
 
-                if ((fwAlign & (int)TestAlign.TA_LEFT) == 0 && topLeftAlignedText == false && topCenterAlignedText == false)
+                if ((fwAlign & (int)TextAlignmentMode.TaTopLeft) == 0 && topLeftAlignedText == false && topCenterAlignedText == false)
                 {
-                    tempHorizontalAlign.Add((byte)TestAlign.TA_LEFT);
+                    tempHorizontalAlign.Add((byte)TextAlignmentMode.TaTopLeft);
                 }
 
-                if ((fwAlign & (int)TestAlign.TA_BOTTOM) == (int)TestAlign.TA_BOTTOM)
+                if ((fwAlign & (int)TextAlignmentMode.TaBottom) == (int)TextAlignmentMode.TaBottom)
                 {
-                    tempVerticalAlign.Add((byte)TestAlign.TA_BOTTOM);
+                    tempVerticalAlign.Add((byte)TextAlignmentMode.TaBottom);
                     baseLineLeftAlignedText = true;
                 }
 
-                if ((fwAlign & (int)TestAlign.TA_BASELINE) == (int)TestAlign.TA_BASELINE)
+                if ((fwAlign & (int)TextAlignmentMode.TaBaseLine) == (int)TextAlignmentMode.TaBaseLine)
                 {
-                    tempVerticalAlign.Add((byte)TestAlign.TA_BASELINE);
+                    tempVerticalAlign.Add((byte)TextAlignmentMode.TaBaseLine);
                     baselineCenterAlignedText = true;
                 }
 
-                if ((fwAlign & (int)TestAlign.TA_TOP) == 0 && baseLineLeftAlignedText == false
+                if ((fwAlign & (int)TextAlignmentMode.TaTopLeft) == 0 && baseLineLeftAlignedText == false
                     && baselineCenterAlignedText == false)
                 {
-                    tempVerticalAlign.Add((byte)TestAlign.TA_TOP);
+                    tempVerticalAlign.Add((byte)TextAlignmentMode.TaTopLeft);
                 }
             }
             else
             {
-                if ((fwAlign & (int)TestAlign.TA_RIGHT) == (int)TestAlign.TA_RIGHT)
+                if ((fwAlign & (int)TextAlignmentMode.TaRight) == (int)TextAlignmentMode.TaRight)
                 {
-                    tempHorizontalAlign.Add((byte)TestAlign.TA_RIGHT);
+                    tempHorizontalAlign.Add((byte)TextAlignmentMode.TaRight);
                     baseLineLeftAlignedText = true;
                 }
 
-                if ((fwAlign & (int)TestAlign.TA_CENTER) == (int)TestAlign.TA_CENTER)
+                if ((fwAlign & (int)TextAlignmentMode.TaCenter) == (int)TextAlignmentMode.TaCenter)
                 {
-                    tempHorizontalAlign.Add((byte)TestAlign.TA_CENTER);
+                    tempHorizontalAlign.Add((byte)TextAlignmentMode.TaCenter);
                     baselineCenterAlignedText = true;
                 }
 
-                if ((fwAlign & (int)TestAlign.TA_LEFT) == 0 && baseLineLeftAlignedText == false && baselineCenterAlignedText == false)
+                if ((fwAlign & (int)TextAlignmentMode.TaTopLeft) == 0 && baseLineLeftAlignedText == false && baselineCenterAlignedText == false)
                 {
-                    tempHorizontalAlign.Add((byte)TestAlign.TA_LEFT);
+                    tempHorizontalAlign.Add((byte)TextAlignmentMode.TaTopLeft);
                 }
 
-                if ((fwAlign & (int)TestAlign.TA_BOTTOM) == (int)TestAlign.TA_BOTTOM)
+                if ((fwAlign & (int)TextAlignmentMode.TaBottom) == (int)TextAlignmentMode.TaBottom)
                 {
-                    tempVerticalAlign.Add((byte)TestAlign.TA_BOTTOM);
+                    tempVerticalAlign.Add((byte)TextAlignmentMode.TaBottom);
                     topLeftAlignedText = true;
                 }
 
-                if ((fwAlign & (int)TestAlign.TA_BASELINE) == (int)TestAlign.TA_BASELINE)
+                if ((fwAlign & (int)TextAlignmentMode.TaBaseLine) == (int)TextAlignmentMode.TaBaseLine)
                 {
-                    tempVerticalAlign.Add((byte)TestAlign.TA_BASELINE);
+                    tempVerticalAlign.Add((byte)TextAlignmentMode.TaBaseLine);
                     topCenterAlignedText = true;
                 }
 
-                if ((fwAlign & (int)TestAlign.TA_TOP) == 0 && topLeftAlignedText == false && topCenterAlignedText == false)
+                if ((fwAlign & (int)TextAlignmentMode.TaTopLeft) == 0 && topLeftAlignedText == false && topCenterAlignedText == false)
                 {
-                    tempVerticalAlign.Add((byte)TestAlign.TA_TOP);
+                    tempVerticalAlign.Add((byte)TextAlignmentMode.TaTopLeft);
                 }
 
-                if (((fwAlign & (int)TestAlign.TA_UPDATECP) == (int)TestAlign.TA_UPDATECP) != false && fwAlign != 0)
+                if (((fwAlign & (int)TextAlignmentMode.TaUpdateCp) == (int)TextAlignmentMode.TaUpdateCp) != false && fwAlign != 0)
                 {
                     this.considerAlignment = false;
                 }
@@ -1089,30 +1089,30 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                     {
                         switch (tempHorizontalAlign[index1])
                         {
-                            case (byte)TestAlign.TA_CENTER:
+                            case (byte)TextAlignmentMode.TaCenter:
                                 this.horizontalAlign = TextHorizontalAlign.Center;
                                 break;
 
-                            case (byte)TestAlign.TA_RIGHT:
+                            case (byte)TextAlignmentMode.TaRight:
                                 this.horizontalAlign = TextHorizontalAlign.Right;
                                 break;
 
-                            case (byte)TestAlign.TA_LEFT:
+                            case (byte)TextAlignmentMode.TaTopLeft:
                                 this.horizontalAlign = TextHorizontalAlign.Left;
                                 break;
                         }
 
                         switch (tempVerticalAlign[index2])
                         {
-                            case (byte)TestAlign.TA_BOTTOM:
+                            case (byte)TextAlignmentMode.TaBottom:
                                 this.verticalAlign = TextVerticalAlign.Top;
                                 break;
 
-                            case (byte)TestAlign.TA_BASELINE:
+                            case (byte)TextAlignmentMode.TaBaseLine:
                                 this.verticalAlign = TextVerticalAlign.Bottom;
                                 break;
 
-                            case (byte)TestAlign.TA_TOP:
+                            case (byte)TextAlignmentMode.TaTopLeft:
                                 this.verticalAlign = TextVerticalAlign.Baseline;
                                 break;
                         }
@@ -1148,7 +1148,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             TextNativeMethods.FinishText(textHandle);
             TextNativeMethods.SetDefaults(textHandle);
             TextNativeMethods.SetFontFace(textHandle, this.createFontIndirect.FontFaceName);
-            TextNativeMethods.SetFontStyle(textHandle, this.createFontIndirect.TextFontStyle);
+            TextNativeMethods.SetFontStyle(textHandle, App.Fonts.TextOutlineLoader.ToTtfFontStyle(this.createFontIndirect.TextFontStyle));
             TextNativeMethods.SetTextHeight(textHandle, this.createFontIndirect.Height);
             TextNativeMethods.AppendCharacters(textHandle, "A");
             CharacterLineGapInfo[] charLineGaps = TextUtil.GetCharacterLineGaps(textHandle);
@@ -1207,7 +1207,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             TextNativeMethods.FinishText(textHandle);
             TextNativeMethods.SetDefaults(textHandle);
             TextNativeMethods.SetFontFace(textHandle, this.createFontIndirect.FontFaceName);
-            TextNativeMethods.SetFontStyle(textHandle, this.createFontIndirect.TextFontStyle);
+            TextNativeMethods.SetFontStyle(textHandle, App.Fonts.TextOutlineLoader.ToTtfFontStyle(this.createFontIndirect.TextFontStyle));
             TextNativeMethods.SetTextHeight(textHandle, this.createFontIndirect.Height);
             TextNativeMethods.AppendCharacters(textHandle, "A");
             CharacterLineGapInfo[] charLineGaps = TextUtil.GetCharacterLineGaps(textHandle);
@@ -1530,7 +1530,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         private static int SetTextReadingPosition(int fwOpts)
         {
             int stringStartPosition;
-            if ((fwOpts & (int)EtoOption.EtoClipped) == (int)EtoOption.EtoClipped)
+            if ((fwOpts & (int)ExtTextOutOptions.EtoClipped) == (int)ExtTextOutOptions.EtoClipped)
             {
                 stringStartPosition = 18;
             }

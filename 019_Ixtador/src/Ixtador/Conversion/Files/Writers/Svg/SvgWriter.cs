@@ -1071,7 +1071,13 @@ namespace App.Fonts
     {
         Left = 0,
         Center = 1,
-        Right = 2
+        Right = 2,
+
+        // The SVG reader's names for the direction a length or percentage refers to: the
+        // viewport's width, its height, or its normalized diagonal.
+        Horizontal = Left,
+        Vertical = Center,
+        Diagonal = Right
     }
 
     internal enum OrientationKind
