@@ -9,8 +9,8 @@ namespace Ixtador.Framework.Factory
         }
 
         /// <summary>
-        /// Returns a shared singleton pattern for each known style; any style not listed returns
-        /// null.
+        /// Returns a new pattern for each editable style and a shared singleton pattern for each
+        /// fixed style; any style not listed returns null.
         /// </summary>
         public virtual HatchPattern Create(HatchingStyle hatchingStyle)
         {
@@ -18,6 +18,12 @@ namespace Ixtador.Framework.Factory
 
             switch (hatchingStyle)
             {
+                case HatchingStyle.Line: pattern = new HatchPatternLine(); break;
+                case HatchingStyle.Offset: pattern = new HatchPatternOffset(); break;
+                case HatchingStyle.OffsetInOut: pattern = new HatchPatternOffsetInOut(); break;
+                case HatchingStyle.Helix: pattern = new HatchPatternHelix(); break;
+                case HatchingStyle.RectLine: pattern = new HatchPatternRectLine(); break;
+
                 case HatchingStyle.Vertical:
                     pattern = VerticalLinePattern.Instance;
                     break;
