@@ -63,10 +63,10 @@ namespace Ixtador.Framework.Shapes.Associations
 			// Remove all shapes that are referenced by the old regions (it will remove the Hatch region also).
 			foreach (IxtadorShape boundary in shapesEnumeration)
 			{
-				// One evaluate command per boundary shape, so each shape can be checked again
-				// against the hatch on undo or redo.
-				commandList.Add(ShapeFactory.CommandFactory.CreateNonUserExitShapeEvaluateCommand(shapeDocument.ShapeIndexManager,
-					associatedShape, boundary, undoRedoDocumentTargetId));
+				// One evaluate command per boundary shape: on undo or redo the hatch recomputes
+				// from its boundaries as they are then.
+				commandList.Add(new HatchAssociationBoundaryShapePropertyChangeCmd(undoRedoDocumentTargetId, shapeDocument,
+					(IxtadorHatch)associatedShape));
 			}
 
 			//Set Boundary on associated shape
