@@ -83,6 +83,14 @@ namespace A {
             get { return this.maxY; }
             set { this.maxY = value; }
         }
+        // The names CurveStrategy reads this edge by (there as SweepEdge).
+        public HatchPoint Start => this.StartPoint;
+        public HatchPoint End => this.EndPoint;
+        public FB Direction => this.EdgeDirection;
+        public LB Next { get => this.NextEdge; set => this.NextEdge = value; }
+        public NB Chain { get => this.Loop; set => this.Loop = value; }
+        public void UpdateBounds() => this.A();
+        public static int Compare(LB first, LB second) => A(first, second);
         /// <summary>
         /// Recomputes the cached bounds from the current endpoints. As in the constructor, the X
         /// order follows EdgeDirection, while the Y bounds come from an actual comparison.

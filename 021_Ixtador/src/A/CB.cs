@@ -23,7 +23,9 @@ namespace A
     internal enum FB
     {
         Forward,
-        Backward
+        Backward,
+        Up,
+        Down
     }
 
     /// <summary>

@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System;
 using Ixtador.Framework.Hatching;
 using Contour = Ixtador.Framework.Hatching.HatchContour;
+using SweepEdge = A.LB;
+using EdgeDirection = A.FB;
+using EdgeChain = A.NB;
 
 namespace Ixtador.Framework.Hatching
 {

@@ -1,3 +1,5 @@
+using SweepEdge = A.LB;
+
 namespace Ixtador.Framework.Hatching
 {
 	/// <summary>
