@@ -29,7 +29,7 @@ namespace WelveVex.ScanDevice.Base
             // The input shape is wrapped as the boundary of a temporary hatch so the hatch engine
             // can produce the single offset ring; the hatch itself is never returned.
             List<IxtadorShape> lRes = new List<IxtadorShape>();
-            IxtadorHatch lResShape = (IxtadorHatch)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorHatch);
+            IxtadorHatch lResShape = (IxtadorHatch)ShapeFactory.CreateShape(IxtadorShapeType.Hatch);
 
             List<IxtadorShape> lSourceShapeList = new List<IxtadorShape>();
 
@@ -319,7 +319,7 @@ namespace WelveVex.ScanDevice.Base
                     IxtadorPoint lAdjacentPoint = offsetPoly.Vertices[0];
                     IxtadorPoint lExtendingPoint = offsetPoly.Vertices[1];
 
-                    if (extensionStyle == CutterCompensationExtensionStyle.AlongStartSegment)
+                    if (extensionStyle == CutterCompensationExtensionStyle.ExtendToClosingSegment)
                     {
                         ExtendSegment(lAdjacentPoint, lExtendingPoint, lClosingLine);
                     }
@@ -343,7 +343,7 @@ namespace WelveVex.ScanDevice.Base
                     IxtadorPoint lAdjacentPoint = offsetPoly.Vertices[offsetPoly.Vertices.Count - 1];
                     IxtadorPoint lExtendingPoint = offsetPoly.Vertices[offsetPoly.Vertices.Count - 2];
 
-                    if (extensionStyle == CutterCompensationExtensionStyle.AlongStartSegment)
+                    if (extensionStyle == CutterCompensationExtensionStyle.ExtendToClosingSegment)
                     {
                         ExtendSegment(lAdjacentPoint, lExtendingPoint, lClosingLine);
                     }
@@ -443,7 +443,7 @@ namespace WelveVex.ScanDevice.Base
                     IxtadorPoint lAdjacentPoint = offsetPoly.Vertices[0];
                     IxtadorPoint lExtendingPoint = offsetPoly.Vertices[1];
 
-                    if (extensionStyle == CutterCompensationExtensionStyle.AlongStartSegment)
+                    if (extensionStyle == CutterCompensationExtensionStyle.ExtendToClosingSegment)
                     {
                         ExtendSegment(lAdjacentPoint, lExtendingPoint, lClosingLine);
                     }
@@ -522,7 +522,7 @@ namespace WelveVex.ScanDevice.Base
                     IxtadorPoint lAdjacentPoint = offsetPoly.Vertices[offsetPoly.Vertices.Count - 1];
                     IxtadorPoint lExtendingPoint = offsetPoly.Vertices[offsetPoly.Vertices.Count - 2];
 
-                    if (extensionStyle == CutterCompensationExtensionStyle.AlongStartSegment)
+                    if (extensionStyle == CutterCompensationExtensionStyle.ExtendToClosingSegment)
                     {
                         ExtendSegment(lAdjacentPoint, lExtendingPoint, lClosingLine);
                     }
@@ -728,22 +728,22 @@ namespace WelveVex.ScanDevice.Base
         {
             bool lRes = false;
 
-            if (shape.ShapeType == IxtadorShapeType.IxtadorEllipse)
+            if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
                 // An ellipse counts as closed only for these three manipulator types.
-                lRes = shape.Manipulator.ManipulatorType == IxtadorManipulatorType.EllipseManipulator
-                    || shape.Manipulator.ManipulatorType == IxtadorManipulatorType.EllipticalArcManipulator
-                    || shape.Manipulator.ManipulatorType == IxtadorManipulatorType.PolygonManipulator;
+                lRes = shape.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse
+                    || shape.Manipulator.ManipulatorType == IxtadorManipulatorType.EllipticalArc
+                    || shape.Manipulator.ManipulatorType == IxtadorManipulatorType.SymmetricPolygon;
             }
-            else if (shape.ShapeType == IxtadorShapeType.IxtadorPolyline)
+            else if (shape.ShapeType == IxtadorShapeType.Polyline)
             {
                 lRes = ((IxtadorPolyline)shape).Closed;
             }
-            else if (shape.ShapeType == IxtadorShapeType.IxtadorBezierPath)
+            else if (shape.ShapeType == IxtadorShapeType.BezierPath)
             {
                 lRes = BezierUtil.IsBezierClosed((IxtadorBezierPath)shape);
             }
-            else if (shape.ShapeType == IxtadorShapeType.IxtadorPath)
+            else if (shape.ShapeType == IxtadorShapeType.Path)
             {
                 lRes = ((IxtadorPath)shape).Closed;
             }
