@@ -73,6 +73,15 @@ namespace Ixtador.Framework.Shapes
         public float XRotation { get { return AxisAngle; } set { AxisAngle = value; } }
         public float SemiMajorAxis { get { return MajorLength; } set { MajorLength = value; } }
         public float AxisRatio { get { return RatioMinorMajor; } set { RatioMinorMajor = value; } }
+        /// <summary>
+        /// EllipseUtil's names: H the major radius, V the minor to major ratio, S1 the start, S2
+        /// the sweep and T1 the axis angle.
+        /// </summary>
+        public float H { get { return MajorLength; } set { MajorLength = value; } }
+        public float V { get { return RatioMinorMajor; } set { RatioMinorMajor = value; } }
+        public float S1 { get { return StartAngle; } set { StartAngle = value; } }
+        public float S2 { get { return SweepAngle; } set { SweepAngle = value; } }
+        public float T1 { get { return AxisAngle; } set { AxisAngle = value; } }
 
         public override IxtadorShapeType ShapeType
         {

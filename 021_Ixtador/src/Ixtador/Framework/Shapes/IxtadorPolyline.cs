@@ -69,6 +69,7 @@ namespace Ixtador.Framework.Shapes
 
 		public List<IxtadorPoint> Points { get { return Vertices; } set { Vertices = value; } }
 		public List<IxtadorPoint> Coordinates { get { return Vertices; } }
+		public static IxtadorPoint GetVertexByIndex(IList<IxtadorPoint> vertices, int index) { return vertices[index]; }
 
 		public bool IsClosed { get { return Closed; } set { Closed = value; } }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Ixtador.Framework.DataStructures;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using static System.Math;
@@ -354,7 +355,7 @@ namespace Ixtador.Framework.Util
         {
             IxtadorPoint point = Vertices.GetInstance();
             IxtadorPoint reflectedPoint = Vertices.GetInstance();
-            IxtadorBezierPath path = (IxtadorBezierPath)IxtadorBezierPath.Create(IxtadorShapeType.BezierPath);
+            IxtadorBezierPath path = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
             double sweptAngle = 0.0;
             double remainingAngle, segmentStart, nextStart, segmentSweep;
             int segmentCount = 0;
@@ -419,7 +420,7 @@ namespace Ixtador.Framework.Util
                     double startY = centerY + majorRadius * Sin(rotation) * Cos(startEta) + minorRadius * Cos(rotation) * Sin(startEta);
                     point = IxtadorPoint.CreateFromXY((float)startX, (float)startY);
                     path.Points.Add(point);
-                    path.ConnectionModes.Add(BezierConnectionMode.None);
+                    path.ConnectionModes.Add(BezierConnectionMode.Cusp);
                     // Derivative of the rotated parametric ellipse at startEta; the control point
                     // sits alpha times this derivative away from the start.
                     double startDerivativeX = -majorRadius * Cos(rotation) * Sin(startEta) - minorRadius * Sin(rotation) * Cos(startEta);
@@ -836,14 +837,14 @@ namespace Ixtador.Framework.Util
                 // null is returned.
                 if (linearTerm != 0.0 || quadraticTerm != 0.0 || cubicTerm != 0.0)
                 {
-                    returnFromFunction = ComplexNumber.FindComplexNumber(polynomialCoefficients);
+                    returnFromFunction = MathUtil.FindRoot(polynomialCoefficients);
                     for (int count = 0; count < returnFromFunction.Length; count++)
                     {
                         // Only roots whose imaginary part is exactly zero are kept; a root with a
                         // tiny imaginary part from rounding is dropped.
-                        if (returnFromFunction[count].Image == 0.0)
+                        if (returnFromFunction[count].ImaginaryNumber == 0.0)
                         {
-                            roots[index] = (float)returnFromFunction[count].Real;
+                            roots[index] = (float)returnFromFunction[count].RealNumber;
                             index++;
                         }
                     }
@@ -1011,7 +1012,7 @@ namespace Ixtador.Framework.Util
         public static IxtadorBezierPath EllipticalArcToBezierPath(IxtadorEllipticalArc ellipticalArc)
         {
             IxtadorBezierPath path;
-            path = (IxtadorBezierPath)IxtadorBezierPath.Create(IxtadorShapeType.BezierPath);
+            path = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
             // Splits the sweep into the fewest equal pieces of at most 72 degrees. Example: a
             // sweep of 3PI/2 uses ceil(270/72) = 4 pieces of 67.5 degrees each. A zero sweep gives
             // 0/0.
@@ -1029,7 +1030,7 @@ namespace Ixtador.Framework.Util
         public static IxtadorBezierPath EllipticalArcToBezierPath(IxtadorEllipticalArc ellipticalArc, float minimumDividingAngle)
         {
             IxtadorBezierPath path;
-            path = (IxtadorBezierPath)IxtadorBezierPath.Create(IxtadorShapeType.BezierPath);
+            path = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
             double actualMinDividingAngle;
             // A requested angle above 18 degrees is replaced by equal pieces of at most 30
             // degrees.
@@ -1072,11 +1073,11 @@ namespace Ixtador.Framework.Util
             IxtadorPoint center2 = FindLineIntersection(vertexThree, vertexFour,
                                                                             vertexFive, vertexSix);
             IxtadorPolyline tempPolyline;
-            tempPolyline = (IxtadorPolyline)IxtadorPolyline.Create(IxtadorShapeType.Polyline);
+            tempPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             for (int count = 0; count < vertexList.Count; count +=
                 1)
             {
-                tempPolyline.VertexList.Add(IxtadorPolyline.GetVertexByIndex(vertexList, count));
+                tempPolyline.Points.Add(IxtadorPolyline.GetVertexByIndex(vertexList, count));
             }
 
             // An arc is built only when the center from the middle and last edges matches within a
@@ -1122,8 +1123,8 @@ namespace Ixtador.Framework.Util
                     }
                 }
 
-                aEllipse = (IxtadorEllipticalArc)IxtadorEllipticalArc.Create(IxtadorShapeType.EllipticalArc);
-                aEllipse.ManipulatorType = (ManipulatorProduced.CreateManipulatorCircle(IxtadorManipulatorType.ManipulatorCircleE2));
+                aEllipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+                aEllipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 aEllipse.H = (float)distanceOne;
                 aEllipse.V = 1.0f;
                 aEllipse.CenterPoint = ellipticalArcCenter;

@@ -60,5 +60,20 @@ namespace Ixtador.Framework.Util
         /// True when the angle lies counterclockwise between the smaller and the bigger angle.
         /// </summary>
         public static bool IsAngleBetween(float angle, float smallerAngle, float biggerAngle) { return MathUtil.AngleInsideRange(angle, smallerAngle, biggerAngle - smallerAngle); }
+        /// <summary>
+        /// True when the value lies within the tolerance of the reference value.
+        /// </summary>
+        public static bool QuickUnitCheck(double value, double reference, double tolerance) { return Math.Abs(value - reference) <= tolerance; }
+        /// <summary>
+        /// The parametric angles where cosCoefficient cos t + sinCoefficient sin t + constant is
+        /// zero: the crossings of a line with an ellipse; false when the line misses it.
+        /// </summary>
+        public static bool SolveEllipseLineIntersections(double cosCoefficient, double sinCoefficient, double constant, out double theta1, out double theta2) { return MathUtil.SolveTrigonometricEquation(cosCoefficient, sinCoefficient, constant, out theta1, out theta2); }
+        /// <summary>
+        /// True when the parametric angle lies on the arc from the start angle over the sweep, ends included.
+        /// </summary>
+        public static bool ParametricAngleIsOnEllipticalArc(double angle, float startAngle, float sweepAngle) { return MathUtil.AngleOnOrInsideRange(angle, startAngle, sweepAngle); }
+        public static void ConvertAngleToEllipticalArcLineIntersection(ref EllipticalArcLineIntersectionInfo intersection, double angle) { intersection.Theta = angle; }
+        public static void ConvertParameterToEllipticalArcLineIntersection(ref EllipticalArcLineIntersectionInfo intersection, double parameter) { intersection.T = parameter; }
     }
 }

@@ -34,6 +34,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		HeightMap,
 		Delay,
 		WaitForIO,
-		WritePort
+		WritePort,
+		/// <summary>
+		/// The kinds EllipseUtil.CreateCircularArc gives a fixed half-turn sweep; no manipulator
+		/// here reports them.
+		/// </summary>
+		ManipulatorNeg,
+		ManipulatorRadius
 	}
 }
