@@ -104,6 +104,8 @@ namespace Ixtador.Framework.DataStructures
             return new LineEquation(line).SubstitutePoint(point);
         }
 
+        public LineEquation Rotate(float angle) { return GetRotatedEquation(angle); }
+
         /// <summary>
         /// Picks two points on the line, rotates them with IxtadorPoint.Rotate and builds the line
         /// through them again. With a zero angle, or A and B both zero, it returns a copy

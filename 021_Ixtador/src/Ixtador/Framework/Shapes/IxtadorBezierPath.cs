@@ -38,6 +38,25 @@ namespace Ixtador.Framework.Shapes
         public IList<IxtadorPoint> Points { get { return ControlPoints; } }
 
         /// <summary>
+        /// The control points four to a segment, each segment's end repeated as the next one's
+        /// start, as IntersectionUtil walks them.
+        /// </summary>
+        public List<IxtadorPoint> Point2DList
+        {
+            get
+            {
+                List<IxtadorPoint> points = new List<IxtadorPoint>();
+                for (int i = 0; i + 3 < ControlPoints.Count; i += 3)
+                {
+                    points.AddRange(new[] { ControlPoints[i], ControlPoints[i + 1], ControlPoints[i + 2], ControlPoints[i + 3] });
+                }
+                return points;
+            }
+        }
+
+        public IxtadorPoint GetPoint(Ixtador.Framework.Util.BezierParameter parameter) { return Ixtador.Framework.Util.BezierUtil.FindPointOnABezierPath(parameter, this); }
+
+        /// <summary>
         /// List of connection modes.
         /// </summary>
         public IList<BezierConnectionMode> ConnectionModes

@@ -82,6 +82,9 @@ namespace Ixtador.Framework.Shapes
         public float S1 { get { return StartAngle; } set { StartAngle = value; } }
         public float S2 { get { return SweepAngle; } set { SweepAngle = value; } }
         public float T1 { get { return AxisAngle; } set { AxisAngle = value; } }
+        public float Radius { get { return MajorLength; } set { MajorLength = value; } }
+        public float Ratio { get { return RatioMinorMajor; } set { RatioMinorMajor = value; } }
+        public float EndAngle { get { return StartAngle + SweepAngle; } }
 
         public override IxtadorShapeType ShapeType
         {

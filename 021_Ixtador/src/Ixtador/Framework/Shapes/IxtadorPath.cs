@@ -68,6 +68,44 @@ namespace Ixtador.Framework.Shapes
 
         public bool IsCountourPath { get; set; }
 
+        public bool IsClosed { get { return Closed; } }
+
+        /// <summary>
+        /// The subpath at the index as a shape, starting where the one before it ends; null for
+        /// an index past the last subpath.
+        /// </summary>
+        public IxtadorShape GetSubpath(int index)
+        {
+            if (index < 0 || index >= subPathList.Count)
+            {
+                return null;
+            }
+            return subPathList[index].GetShape(index == 0 ? startPointOfPath : subPathList[index - 1].SubpathEndPoint);
+        }
+
+        /// <summary>
+        /// The point at the parameter: on a polyline or Bezier subpath the segment and its 0 to 1
+        /// value, on an arc the 0 to 1 share of its sweep; null when the subpath is missing.
+        /// </summary>
+        public IxtadorPoint GetPoint(Ixtador.Framework.Util.PathParameter parameter)
+        {
+            IxtadorShape shape = GetSubpath(parameter.SubpathIndex);
+            if (shape is IxtadorPolyline)
+            {
+                return ((IxtadorPolyline)shape).GetPoint(new Ixtador.Framework.Util.PolylineParameter(parameter.SegmentIndex, parameter.Parameter));
+            }
+            if (shape is IxtadorBezierPath)
+            {
+                return ((IxtadorBezierPath)shape).GetPoint(new Ixtador.Framework.Util.BezierParameter(parameter.SegmentIndex, parameter.Parameter));
+            }
+            IxtadorEllipticalArc arc = shape as IxtadorEllipticalArc;
+            if (arc == null)
+            {
+                return null;
+            }
+            return new IxtadorPoint((float)(arc.StartAngle + parameter.Parameter * arc.SweepAngle), arc.AxisAngle, arc.MajorLength, arc.MajorLength * arc.RatioMinorMajor, arc.CenterPoint);
+        }
+
         public bool Closed {
             get {
                 return closed;

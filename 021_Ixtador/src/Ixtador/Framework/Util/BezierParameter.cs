@@ -47,6 +47,12 @@ namespace Ixtador.Framework.Util
             get { return _u; }
             set { _u = value; }
         }
+
+        /// <summary>
+        /// IntersectionUtil's names for Segment and U.
+        /// </summary>
+        public int BezierSegmentIndex { get { return Segment; } set { Segment = value; } }
+        public double BezierSegmentParameter { get { return U; } set { U = value; } }
         #endregion
 
         #region Methods

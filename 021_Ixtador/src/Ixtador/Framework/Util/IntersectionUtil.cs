@@ -28,7 +28,7 @@ namespace Ixtador.Framework.Util
             {
                 // The modulo wraps the end index to 0 for the closing segment of a closed
                 // polyline.
-                var intersectionPoint = FincLineAndSegmentIntersectionPoint(lineEquation, polylinePointList[i], polylinePointList[(i + 1) % polylinePointList.Count]);
+                var intersectionPoint = lineEquation.Intersection(polylinePointList[i], polylinePointList[(i + 1) % polylinePointList.Count]);
                 if (intersectionPoint == null)
                     continue;
                 // The value is compared against 0..1 as the position of the hit along this
@@ -51,7 +51,7 @@ namespace Ixtador.Framework.Util
             var polylinePointListCount = polylineToFindIntersect.IsClosed ? polylinePointList.Count : polylinePointList.Count - 1;
             for (int i = 0; i < polylinePointListCount; i = i + 1)
             {
-                var intersectionPoint = FincLineAndSegmentIntersectionPoint(lineEquation, polylinePointList[i], polylinePointList[(i + 1) % polylinePointList.Count]);
+                var intersectionPoint = lineEquation.Intersection(polylinePointList[i], polylinePointList[(i + 1) % polylinePointList.Count]);
                 if (intersectionPoint == null)
                     continue;
                 var t = intersectionPoint.DistanceFromPoint(polylinePointList[i], polylinePointList[(i + 1) % polylinePointList.Count]);
@@ -79,7 +79,7 @@ namespace Ixtador.Framework.Util
             var polylinePointListCount = polylineToFindIntersect.IsClosed ? polylinePointList.Count : polylinePointList.Count - 1;
             for (int i = 0; i < polylinePointListCount; i = i + 1)
             {
-                var intersectionPoint = FincLineAndSegmentIntersectionPoint(lineEquation, polylinePointList[i], polylinePointList[(i + 1) % polylinePointList.Count]);
+                var intersectionPoint = lineEquation.Intersection(polylinePointList[i], polylinePointList[(i + 1) % polylinePointList.Count]);
                 if (intersectionPoint == null)
                     continue;
                 intersectionPointList.Add(intersectionPoint);
@@ -199,12 +199,12 @@ namespace Ixtador.Framework.Util
                         if (t < MathHelper.ZeroTolerance || t > 1 - MathHelper.ZeroTolerance)
                             continue;
 
-                        var param = new BezierParameter(i, t);
+                        var param = new BezierParameter(i / 4, t);
                         bezierParameterList.Add(param);
                     }
                     else
                     {
-                        var param = new BezierParameter(i, t);
+                        var param = new BezierParameter(i / 4, t);
                         bezierParameterList.Add(param);
                     }
                 }
@@ -247,9 +247,9 @@ namespace Ixtador.Framework.Util
             {
                 // Only real roots are kept. They are not limited to 0..1 here, so the callers
                 // apply any range check.
-                if (roots[i].Imaginary != 0)
+                if (roots[i].ImaginaryNumber != 0)
                     continue;
-                var root = roots[i].Real;
+                var root = roots[i].RealNumber;
                 intersectionPointTList.Add(root);
             }
         }
@@ -272,7 +272,7 @@ namespace Ixtador.Framework.Util
                 if (subpath == null)
                     continue;
 
-                switch (subpath.Type)
+                switch (subpath.ShapeType)
                 {
                     case IxtadorShapeType.Polyline:
                         {
@@ -353,7 +353,7 @@ namespace Ixtador.Framework.Util
                 if (subpath == null)
                     continue;
 
-                switch (subpath.Type)
+                switch (subpath.ShapeType)
                 {
                     case IxtadorShapeType.Polyline:
                         {
@@ -407,11 +407,11 @@ namespace Ixtador.Framework.Util
         /// </summary>
         public static void FindIntersectionWithLine(LineEquation lineEquation, IxtadorShape shapeToFindIntersect, IList<IxtadorPoint> intersectionPointList)
         {
-            switch (shapeToFindIntersect.Type)
+            switch (shapeToFindIntersect.ShapeType)
             {
                 case IxtadorShapeType.Line:
                     {
-                        var intersectionPoint = FincLineAndLineIntersectionPoint(lineEquation, (IxtadorLine)shapeToFindIntersect);
+                        var intersectionPoint = lineEquation.Intersection((IxtadorLine)shapeToFindIntersect);
                         if (intersectionPoint != null)
                             intersectionPointList.Add(intersectionPoint);
                         break;
@@ -465,7 +465,7 @@ namespace Ixtador.Framework.Util
 
         public static void FindLineIntersectionsWithLine(LineEquation lineEquation, IxtadorLine lineToFindIntersect, bool findIntersectionOnlyOnShape, IList<float> intersectionTList)
         {
-            var intersectionPoint = FincLineAndLineIntersectionPoint(lineEquation, lineToFindIntersect);
+            var intersectionPoint = lineEquation.Intersection(lineToFindIntersect);
 
             if (intersectionPoint == null)
                 return;
@@ -581,7 +581,7 @@ namespace Ixtador.Framework.Util
         public static IxtadorPoint FindPointOnShape(IxtadorShape shape, ShapeIntersectionParameter intersectionParameter)
         {
             IxtadorPoint intersectionPoint = null;
-            switch (shape.Type)
+            switch (shape.ShapeType)
             {
                 case IxtadorShapeType.Polyline:
                     {
@@ -611,7 +611,7 @@ namespace Ixtador.Framework.Util
                         var subpathIndex = intersectionParameter.SecondPolylineIndex;
                         // The subpath type is read from the path itself, so SecondPolylineIndex
                         // must be a valid subpath index.
-                        PathParameter pathParam = new PathParameter(path.Subpaths[subpathIndex].Type, subpathIndex, intersectionParameter.FirstPolylineIndex, intersectionParameter.FirstParameter);
+                        PathParameter pathParam = new PathParameter(path.Subpaths[subpathIndex].SubpathType, subpathIndex, intersectionParameter.FirstPolylineIndex, intersectionParameter.FirstParameter);
                         intersectionPoint = path.GetPoint(pathParam);
                         break;
                     }
@@ -669,8 +669,8 @@ namespace Ixtador.Framework.Util
         {
             // Every shape type is tested against this infinite line. Its segment limits come only
             // from the line flag.
-            var lineEquation = line.GetLineEquation();
-            switch (shapeToFindIntersect.Type)
+            var lineEquation = new LineEquation(line);
+            switch (shapeToFindIntersect.ShapeType)
             {
                 case IxtadorShapeType.Polyline:
                     {

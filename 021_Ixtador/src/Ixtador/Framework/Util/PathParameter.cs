@@ -60,6 +60,11 @@ namespace Ixtador.Framework.Util
 		}
 
 		/// <summary>
+		/// IntersectionUtil's name for SegmentIndex.
+		/// </summary>
+		public int Index { get { return SegmentIndex; } set { SegmentIndex = value; } }
+
+		/// <summary>
 		/// Orders by subpath index, then by segment index, then by parameter.
 		/// </summary>
 		public int CompareTo(PathParameter other)

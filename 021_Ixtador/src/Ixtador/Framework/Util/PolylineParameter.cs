@@ -40,6 +40,12 @@ namespace Ixtador.Framework.Util
 		}
 
 		/// <summary>
+		/// IntersectionUtil's names for Segment and T.
+		/// </summary>
+		public int Index { get { return Segment; } set { Segment = value; } }
+		public double Parameter { get { return T; } set { T = value; } }
+
+		/// <summary>
 		/// String representation of the parameter
 		/// </summary>
 		public override string ToString()

@@ -33,6 +33,13 @@ namespace Ixtador.Framework.Util
         }
 
         /// <summary>
+        /// IntersectionUtil's names: the segment, the value on it, and a path's subpath index.
+        /// </summary>
+        public int FirstPolylineIndex { get { return Segment; } set { Segment = value; } }
+        public double FirstParameter { get { return Value; } set { Value = value; } }
+        public int SecondPolylineIndex { get { return SubShapeIndex; } set { SubShapeIndex = value; } }
+
+        /// <summary>
         /// Numbers are formatted with the invariant culture, so the output does not depend on the
         /// user's locale.
         /// </summary>
