@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Collections;
 using System.Globalization;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Shapes.Manipulator;
 
 namespace Ixtador.Framework.Util
 {
@@ -266,7 +267,7 @@ namespace Ixtador.Framework.Util
                     else
                     {
                         System.Windows.Forms.MessageBoxOptions dlgInfo = (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? System.Windows.Forms.MessageBoxOptions.RightAlign : 0);
-                        DialogResult dres = Ixtador.Framework.Util.MessageBoxEx.Show(StringResource.Strings.MSG_HorWidthIsLowMinus, Ixtador.Framework.Util.IxtadorMessageBox.DefaultSolfwareTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, dlgInfo);
+                        DialogResult dres = MessageBox.Show(StringResource.Strings.MSG_HorWidthIsLowMinus, Ixtador.Framework.Util.IxtadorMessageBox.DefaultSolfwareTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, dlgInfo);
                     }
                 }
             }
@@ -524,7 +525,7 @@ namespace Ixtador.Framework.Util
                 else
                 {
                     System.Windows.Forms.MessageBoxOptions dlgInfo = (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? System.Windows.Forms.MessageBoxOptions.RightAlign : 0);
-                    DialogResult dres = Ixtador.Framework.Util.MessageBoxEx.Show(StringResource.Strings.MSG_VerHightIsLowMinus, Ixtador.Framework.Util.IxtadorMessageBox.DefaultSolfwareTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, dlgInfo);
+                    DialogResult dres = MessageBox.Show(StringResource.Strings.MSG_VerHightIsLowMinus, Ixtador.Framework.Util.IxtadorMessageBox.DefaultSolfwareTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, dlgInfo);
                 }
             }
         }
@@ -678,9 +679,9 @@ namespace Ixtador.Framework.Util
 
                                             // These shape types get one factor on both axes, taken
                                             // from the width ratio, so their proportions are kept.
-                                            if (currentShape.ObjectType == eIxtadorObjectType.Circle ||
-                                                currentShape.ObjectType == eIxtadorObjectType.Star ||
-                                                currentShape.ObjectType == eIxtadorObjectType.Arc)
+                                            if (currentShape.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle ||
+                                                currentShape.Manipulator.ManipulatorType == IxtadorManipulatorType.SymmetricPolygon ||
+                                                currentShape.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
                                             {
                                                 float UnitScale = Yscalefactor;
                                                 shapeDetails.Add(new ShapeArrangeDetails(currentShape, UnitScale, UnitScale, centerPt2));
@@ -701,7 +702,7 @@ namespace Ixtador.Framework.Util
                         {
                             isCanceled = true;
                             System.Windows.Forms.MessageBoxOptions dlgInfo = (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? System.Windows.Forms.MessageBoxOptions.RightAlign : 0);
-                            DialogResult dres = Ixtador.Framework.Util.MessageBoxEx.Show(StringResource.Strings.MSG_CannotUnisizeWH, Ixtador.Framework.Util.IxtadorMessageBox.DefaultSolfwareTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, dlgInfo);
+                            DialogResult dres = MessageBox.Show(StringResource.Strings.MSG_CannotUnisizeWH, Ixtador.Framework.Util.IxtadorMessageBox.DefaultSolfwareTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, dlgInfo);
 
                         }
                     }
@@ -752,9 +753,9 @@ namespace Ixtador.Framework.Util
                             Minfactor = testStretH;
                         }
 
-                        if (currentShape.ObjectType != eIxtadorObjectType.Circle &&
-                            currentShape.ObjectType != eIxtadorObjectType.Star &&
-                            currentShape.ObjectType != eIxtadorObjectType.Arc
+                        if (currentShape.Manipulator.ManipulatorType != IxtadorManipulatorType.Circle &&
+                            currentShape.Manipulator.ManipulatorType != IxtadorManipulatorType.SymmetricPolygon &&
+                            currentShape.Manipulator.ManipulatorType != IxtadorManipulatorType.CircularArc
                             )
                         {
                             // Only circles, stars and arcs need their two factors to match. Any
@@ -764,7 +765,7 @@ namespace Ixtador.Framework.Util
 
                         float ss2 = testStretW * 10;
 
-                        if (!IxtadorCheckNearZero.IsNearZero(testStretW, testStretH, ss2))
+                        if (!MathUtil.FloatEq(testStretW, testStretH, ss2))
                         {
                             resultnow = false;
                             break;
@@ -984,7 +985,7 @@ namespace Ixtador.Framework.Util
             if (!String.IsNullOrEmpty(errorMessage) && !isCanceled)
             {
                 System.Windows.Forms.MessageBoxOptions dlgInfo = (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? System.Windows.Forms.MessageBoxOptions.RightAlign : 0);
-                DialogResult dres = Ixtador.Framework.Util.MessageBoxEx.Show(errorMessage, Ixtador.Framework.Util.IxtadorMessageBox.DefaultSolfwareTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, dlgInfo);
+                DialogResult dres = MessageBox.Show(errorMessage, Ixtador.Framework.Util.IxtadorMessageBox.DefaultSolfwareTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, dlgInfo);
             }
         }
         /// <summary>

@@ -12,6 +12,11 @@ namespace Ixtador.Framework.Util
         public IxtadorShape Shape { get; set; }
         public float Distance { get; set; }
         /// <summary>
+        /// ShapeArrangeUtil's names for Shape and Distance (a shape's edge or centre position).
+        /// </summary>
+        public IxtadorShape CurrentShape { get { return Shape; } set { Shape = value; } }
+        public float Horizontal { get { return Distance; } set { Distance = value; } }
+        /// <summary>
         /// Orders by Distance ascending, so sorting puts the nearest shape first. Throws if other
         /// is null.
         /// </summary>
