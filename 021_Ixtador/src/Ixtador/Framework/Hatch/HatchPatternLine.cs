@@ -122,6 +122,55 @@ namespace Ixtador.Framework.Hatch
 
         public float LineWidth { get; set; }
 
+        /// <summary>
+        /// Values the rtf generator writes in its hatch table.
+        /// </summary>
+        public int HatchLineType { get; set; }
+
+        public int PatternFileName { get; set; }
+
+        public float PatternAngle { get; set; }
+
+        public float PatternRotationAngle { get; set; }
+
+        public float PatternLineAngle { get; set; }
+
+        public float PatternFaceSize { get; set; }
+
+        public int MaximumNumberOfLines { get; set; }
+
+        public int MinimumLineSpacing { get; set; }
+
+        public int MinimumNumberOfSegmentsPerLine { get; set; }
+
+        public bool IsSolidFill { get; set; }
+
+        public int BackgroundColor { get; set; }
+
+        public int HatchColor { get; set; }
+
+        public int HatchTransparency { get; set; }
+
+        public bool ApplyForXref { get; set; }
+
+        /// <summary>
+        /// Values an rtf hatch definition gives for a line hatch.
+        /// </summary>
+        public float OffsetStartX { get; set; }
+
+        public float OffsetStartY { get; set; }
+
+        public bool DrawUsingPixels { get; set; }
+
+        public bool DrawBorder { get; set; }
+
+        public int LineCount { get; set; }
+
+        public override void ApplyParam(int param)
+        {
+            Type = (HatchPatternType)param;
+        }
+
         protected override float HatchPatternVersion { get; set; }
 
         /// <summary>
