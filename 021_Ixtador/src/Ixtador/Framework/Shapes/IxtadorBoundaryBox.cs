@@ -11,6 +11,11 @@ namespace Ixtador.Framework.Shapes
         private readonly IxtadorPoint lowerLeft;
         private readonly IxtadorPoint upperRight;
 
+        public IxtadorBoundaryBox(IxtadorPointReadOnly corner1, IxtadorPointReadOnly corner2)
+            : this(new IxtadorPoint(corner1), new IxtadorPoint(corner2))
+        {
+        }
+
         public IxtadorBoundaryBox(IxtadorPoint corner1, IxtadorPoint corner2)
         {
             lowerLeft = new IxtadorPoint(System.Math.Min(corner1.X, corner2.X), System.Math.Min(corner1.Y, corner2.Y));

@@ -44,6 +44,38 @@ namespace Ixtador.Framework.Util
         /// </summary>
         public static float PointDistanceWithAngle(IxtadorPoint start, float lineAngle, IxtadorPoint point) { return start.PerpendicularDistanceTo(lineAngle, point); }
 
+        /// <summary>
+        /// Radians in one degree.
+        /// </summary>
+        public const float RADIAN = (float)(Math.PI / 180);
+        /// <summary>
+        /// Direction from the center to the point, in radians within [0, 2π).
+        /// </summary>
+        public static float GetAngleFromCenter(IxtadorPoint center, IxtadorPoint point) { return MathUtil.GetAngleInZeroTo2PI(center.AngleTo(point)); }
+        /// <summary>
+        /// The angle shifted by whole turns into the turn that begins at the reference angle.
+        /// </summary>
+        public static float GetBiggerAngle(float referenceAngle, float angle) { return referenceAngle + MathUtil.GetAngleInZeroTo2PI(angle - referenceAngle); }
+        /// <summary>
+        /// True when the angle lies counterclockwise between the smaller and the bigger angle.
+        /// </summary>
+        public static bool IsAngleBetween(float angle, float smallerAngle, float biggerAngle) { return MathUtil.AngleInsideRange(angle, smallerAngle, biggerAngle - smallerAngle); }
+        /// <summary>
+        /// True when the value lies within the tolerance of the reference value.
+        /// </summary>
+        public static bool QuickUnitCheck(double value, double reference, double tolerance) { return Math.Abs(value - reference) <= tolerance; }
+        /// <summary>
+        /// The parametric angles where cosCoefficient cos t + sinCoefficient sin t + constant is
+        /// zero: the crossings of a line with an ellipse; false when the line misses it.
+        /// </summary>
+        public static bool SolveEllipseLineIntersections(double cosCoefficient, double sinCoefficient, double constant, out double theta1, out double theta2) { return MathUtil.SolveTrigonometricEquation(cosCoefficient, sinCoefficient, constant, out theta1, out theta2); }
+        /// <summary>
+        /// True when the parametric angle lies on the arc from the start angle over the sweep, ends included.
+        /// </summary>
+        public static bool ParametricAngleIsOnEllipticalArc(double angle, float startAngle, float sweepAngle) { return MathUtil.AngleOnOrInsideRange(angle, startAngle, sweepAngle); }
+        public static void ConvertAngleToEllipticalArcLineIntersection(ref EllipticalArcLineIntersectionInfo intersection, double angle) { intersection.Theta = angle; }
+        public static void ConvertParameterToEllipticalArcLineIntersection(ref EllipticalArcLineIntersectionInfo intersection, double parameter) { intersection.T = parameter; }
+
         #region the text and path text manipulators' names
         public static float LineRotationAngle(IxtadorPoint from, IxtadorPoint to) { return LineAngle(from, to); }
         public static float LineLength(IxtadorPoint point1, IxtadorPoint point2) { return PointDistance(point1, point2); }
