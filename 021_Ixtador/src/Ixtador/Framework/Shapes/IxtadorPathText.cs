@@ -405,6 +405,37 @@ namespace Ixtador.Framework.Shapes
 
         #endregion
 
+        #region members the manipulators use
+
+        /// <summary>
+        /// The path text under the names the path text manipulator gives it: the text has no
+        /// shape to lay out when it has no path; recomputing marks the layout stale, so the next
+        /// read lays it out again; the laid-out text is placed by TransformationMatrix (handed out
+        /// as a copy the caller disposes) and the inverse takes drawing points into the text's
+        /// own space; the oblique angle is the italic angle; the scales are ScaleX and ScaleY in
+        /// units of the text engine's integer scale; the bounds are the layout's.
+        /// </summary>
+        public bool IsPathTextShapeNull() { return Path == null; }
+        public void ReCompute() { InvalidateLoadedData(); }
+        public Matrix ShapeMatrixTransformWithoutOwner() { return TransformationMatrix.Clone(); }
+        public Matrix Transformation { get { return InverseTransformationMatrix; } }
+        public float ObliqueAngle { get { return ItalicAngle; } set { ItalicAngle = value; } }
+        public float HorizontalScale { get { return ScaleX; } }
+        public float VerticalScale { get { return ScaleY; } }
+        public static float ScaleBase { get { return Native.TextNativeMethods.IntegerScale; } }
+        public float LineSpacing { get { return LineSpace; } set { LineSpace = value; } }
+        public float LetterSpacing { get { return PathTextSpace; } set { PathTextSpace = value; } }
+        public IxtadorPointReadOnly LowerLeftBoundaryCorner { get { return CbnLowerLeft; } }
+        public IxtadorPointReadOnly UpperRightBoundaryCorner { get { return CbnUpperRight; } }
+
+        /// <summary>
+        /// The em size the manipulator scales; the text's own font sizes are in its text, so this
+        /// is held as it is set.
+        /// </summary>
+        public float FontEmSize { get; set; }
+
+        #endregion
+
         /// <summary>
         /// パス形状オブジェクトを<see cref="IxtadorPath"/>オブジェクトとして取得します。
         /// </summary>

@@ -1,5 +1,9 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
+// The geometry helper is the framework's IxtadorMath.
+using IxtadorGeometry = Ixtador.Framework.Util.IxtadorMath;
 
 
 namespace Ixtador.Framework.Shapes.Manipulator
@@ -36,7 +40,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             if (!path_text.IsPathTextShapeNull())
             {
-                float num = path_text.Path.Length;
+                float num = PathTextUtil.FindLengthOfShape(path_text.Path);
                 if (scaleY < num)
                 {
                     path_text.FontEmSize = scaleY;
@@ -63,8 +67,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // A fresh path text is made by the factory and filled from the given shape, so the
             // result never shares identity with the input.
-            IxtadorPathText ixtadorPathText = (IxtadorPathText)IxtadorShapeFactory.Create(IxtadorShapeType.PathText);
-            ixtadorPathText.Clone(shape);
+            IxtadorPathText ixtadorPathText = (IxtadorPathText)ShapeFactory.CreateShape(IxtadorShapeType.PathText);
+            ixtadorPathText.Copy(shape);
             return ixtadorPathText;
         }
 
@@ -195,7 +199,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // Spacing and font size only take a magnitude, so the sign of the factor is dropped
             // here; the flip it causes is already carried by the axis angles above.
             float abs_scale = System.Math.Abs(scaleFactor);
-            ixtadorPathText.LetterSpacing = IxtadorPathText.ScaleSpacing(ixtadorPathText.LetterSpacing, abs_scale, true);
+            ixtadorPathText.LetterSpacing = ixtadorPathText.LetterSpacing * abs_scale;
             // The font size goes through OnPathTextHeightScale, so it is not always the old size
             // times the factor.
             OnPathTextHeightScale(ixtadorPathText, ixtadorPathText.FontEmSize * abs_scale);
@@ -245,7 +249,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float y_angle = origin.AngleTo(y_axis);
             float oblique_angle = IxtadorGeometry.NormalizeAngle((float)(ixtadorPathText.ObliqueAngle + System.Math.PI / 2.0 - y_angle));
             ixtadorPathText.ObliqueAngle = oblique_angle;
-            ixtadorPathText.LetterSpacing = IxtadorPathText.ScaleSpacing(ixtadorPathText.LetterSpacing, scale, true);
+            ixtadorPathText.LetterSpacing = ixtadorPathText.LetterSpacing * scale;
             OnPathTextHeightScale(ixtadorPathText, ixtadorPathText.FontEmSize * scale);
             ixtadorPathText.LineSpacing = ixtadorPathText.LineSpacing * scale;
             ixtadorPathText.ReCompute();
@@ -298,7 +302,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float y_angle = origin.AngleTo(y_axis);
             float oblique_angle = IxtadorGeometry.NormalizeAngle((float)(ixtadorPathText.ObliqueAngle + System.Math.PI / 2.0 - y_angle));
             ixtadorPathText.ObliqueAngle = oblique_angle;
-            ixtadorPathText.LetterSpacing = IxtadorPathText.ScaleSpacing(ixtadorPathText.LetterSpacing, scale, true);
+            ixtadorPathText.LetterSpacing = ixtadorPathText.LetterSpacing * scale;
             OnPathTextHeightScale(ixtadorPathText, ixtadorPathText.FontEmSize * scale);
             ixtadorPathText.LineSpacing = ixtadorPathText.LineSpacing * scale;
             ixtadorPathText.ReCompute();
@@ -375,7 +379,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix myMatrix = ixtadorPathText.ShapeMatrixTransformWithoutOwner();
             // Limbo points are not tested here, so a text made only of limbo points never crosses
             // a rectangle.
-            PointF[] points = ixtadorPathText.PathTextShape.ShapePointCollectionWithoutLimboShiftsOrRotations(myMatrix, out var limbo_points, ixtadorPathText);
+            PointF[] points = TextUtil.ConvertTextDataToPoints(ixtadorPathText.GetLoadedData(), myMatrix, out var limbo_points, ixtadorPathText);
             myMatrix.Dispose();
             // Points come in pairs, each pair being one segment, so the count must be even; any
             // segment touching the rectangle is enough.
@@ -402,7 +406,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPathText ixtadorPathText = (IxtadorPathText)shape;
             ixtadorPathText = SimpleCopy(ixtadorPathText);
             Matrix myMatrix = ixtadorPathText.ShapeMatrixTransformWithoutOwner();
-            PointF[] points = ixtadorPathText.PathTextShape.ShapePointCollectionWithoutLimboShiftsOrRotations(myMatrix, out var limbo_points, ixtadorPathText);
+            PointF[] points = TextUtil.ConvertTextDataToPoints(ixtadorPathText.GetLoadedData(), myMatrix, out var limbo_points, ixtadorPathText);
             myMatrix.Dispose();
             // With no segments and no limbo points there is nothing to enclose, so the answer is
             // false rather than the vacuous true the loops below would give.
@@ -444,7 +448,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPathText ixtadorPathText = (IxtadorPathText)shape;
             ixtadorPathText = SimpleCopy(ixtadorPathText);
             Matrix myMatrix = ixtadorPathText.ShapeMatrixTransformWithoutOwner();
-            PointF[] points = ixtadorPathText.PathTextShape.ShapePointCollectionWithoutLimboShiftsOrRotations(myMatrix, out var limbo_points, ixtadorPathText);
+            PointF[] points = TextUtil.ConvertTextDataToPoints(ixtadorPathText.GetLoadedData(), myMatrix, out var limbo_points, ixtadorPathText);
             myMatrix.Dispose();
             // A segment counts when it either crosses the rectangle or lies inside it; the first
             // such segment, or the first limbo point inside, returns true.
@@ -483,7 +487,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float num = 65535f;
             float num2 = 65535f;
             Matrix myMatrix = ixtadorPathText.ShapeMatrixTransformWithoutOwner();
-            PointF[] points = ixtadorPathText.PathTextShape.ShapePointCollectionWithoutLimboShiftsOrRotations(myMatrix, out var limbo_points, ixtadorPathText);
+            PointF[] points = TextUtil.ConvertTextDataToPoints(ixtadorPathText.GetLoadedData(), myMatrix, out var limbo_points, ixtadorPathText);
             myMatrix.Dispose();
             if (points.Length != 0 || limbo_points.Length != 0)
             {
