@@ -52,6 +52,11 @@ namespace Ixtador.Framework.Shapes
             set { shapeIndex = value; }
         }
 
+        #region members the path text undo commands use
+        public int CompositeLayerIndex { get { return LayerIndex; } }
+        public int CompositeShapeIndex { get { return ShapeIndex; } }
+        #endregion
+
         #region IBinarySerializable Members
 
         /// <summary>

@@ -119,6 +119,11 @@ namespace Ixtador.Framework.Shapes
             }
         }
 
+        #region members the path text undo commands use
+        public IList<IxtadorShape> Shapes { get { return ShapeList; } }
+        public IxtadorShape GetShape(int index) { return ShapeList[index]; }
+        #endregion
+
         /// <summary>
         /// 레이어의 이름을 가져오거나 설정합니다.
         /// </summary>

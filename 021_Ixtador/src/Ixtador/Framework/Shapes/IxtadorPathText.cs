@@ -434,6 +434,18 @@ namespace Ixtador.Framework.Shapes
         /// </summary>
         public float FontEmSize { get; set; }
 
+        /// <summary>
+        /// The path text as its undo commands name it: whether it follows a live path (its
+        /// associativity), the shape it runs along (its path), its type, and updating it, which
+        /// marks its layout stale; the flag the commands clear is held as it is set.
+        /// </summary>
+        public bool IsSelected { get { return Associativity; } set { Associativity = value; } }
+        public IxtadorShape ReferenceCell { get { return Path; } set { Path = value; } }
+        public IxtadorShapeType GetShapeType() { return ShapeType; }
+        public void Update() { InvalidateLoadedData(); }
+        public void InvalidateMyRenderableComponent() { InvalidateLoadedData(); }
+        public static bool EnableForcePathtextallentireUpdating { get; set; }
+
         #endregion
 
         /// <summary>

@@ -88,6 +88,12 @@ namespace Ixtador.Framework.Shapes
 
         public IList<IxtadorLayer> Layers { get { return LayerList; } }
 
+        #region members the path text undo commands use
+        public IList<IxtadorLayer> GetLayers() { return LayerList; }
+        public CompositeIndex GetCompostieIndexForShape(IxtadorShape shape) { return FindShapeIndex(shape); }
+        public IEnumerable<IShapeAssociationHandler> GetShapeAssociations(IxtadorShape shape) { return ShapeAssociations.GetHandlers(shape); }
+        #endregion
+
         #region Methods
         /// <summary>
         /// Clears the document, leaving a single empty layer.

@@ -105,7 +105,7 @@ namespace Ixtador.Framework.UndoRedo
 
             //read the changed path
             IxtadorShapeType shapeType = (IxtadorShapeType)(reader.Deserialize());
-            this.afterBoundary = Shape.CreateShapeByType(shapeType);
+            this.afterBoundary = Factory.ShapeFactory.CreateShape(shapeType);
             this.afterBoundary.Deserialize(reader, FileHeader.Version);
 
             // Neither the path text nor the before boundary is serialized; both are found again by
@@ -172,7 +172,7 @@ namespace Ixtador.Framework.UndoRedo
                 this.undoExecuted = true;
 
                 // The text is reattached to the original live boundary shape.
-                this.pathText.ChangeAssociatedPath(this.beforeBoundary, false);
+                this.pathText.Path = this.beforeBoundary;
 
                 //Force updating the pathtextall flag so user won't be confused why text doesn't change after pathtext moves.
                 Ixtador.Framework.Shapes.IxtadorPathText.EnableForcePathtextallentireUpdating = false;
@@ -207,7 +207,7 @@ namespace Ixtador.Framework.UndoRedo
             {
                 this.undoExecuted = false;
                 // Redo attaches the cloned after boundary, not a shape taken from the document.
-                this.pathText.ChangeAssociatedPath(this.afterBoundary, false);
+                this.pathText.Path = this.afterBoundary;
 
                 //Force updating the pathtextall flag so user won't be confused why text doesn't change after pathtext moves.
                 Ixtador.Framework.Shapes.IxtadorPathText.EnableForcePathtextallentireUpdating = false;

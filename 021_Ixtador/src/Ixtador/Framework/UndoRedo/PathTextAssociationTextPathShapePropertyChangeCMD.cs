@@ -27,10 +27,10 @@ namespace Ixtador.Framework.UndoRedo
 
             // The shape is kept by layer and shape index so that a step loaded from saved history
             // can find the live shape again.
-            CompositeIndex ci = document.GetShapeCompositeIndexByShapeId(changedPathText);
+            CompositeIndex ci = document.FindShapeIndex(changedPathText);
 
-            this.shapeIndex = ci.GetShapeId();
-            this.layerIndex = ci.GetLayerIndex();
+            this.shapeIndex = ci.ShapeIndex;
+            this.layerIndex = ci.LayerIndex;
 
             this.undoRedoTargetId = undoRedoTargetDocumentId;
             this.changedShape = changedPathText;
@@ -42,10 +42,10 @@ namespace Ixtador.Framework.UndoRedo
             this.dependentShapeBeforeLength = dependentShapeBeforeLength;
             this.dependentShapeAfterLength = dependentShapeAfterLength;
 
-            // Both indexes are found from the dependent shape index, one with the dependent part
-            // and one with the associated part.
-            this.dependentShapeIndex = document.Get(pathTextPathAssociationHandler.GetDependentShapeIndex(), pathTextPathAssociationHandler.GetDependentShapePart());
-            this.associatedShapeIndex = document.Get(pathTextPathAssociationHandler.GetDependentShapeIndex(), pathTextPathAssociationHandler.GetAssociatedShapePart());
+            // The indexes of the handler's dependent shape (the path) and associated shape (the
+            // text).
+            this.dependentShapeIndex = document.FindShapeIndex(pathTextPathAssociationHandler.DependentShape);
+            this.associatedShapeIndex = document.FindShapeIndex(pathTextPathAssociationHandler.AssociatedShape);
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace Ixtador.Framework.UndoRedo
 
             // This buffer is replaced by the array read on the next line, so its size has no
             // effect on loading.
-            byte[] serializedShapes = new byte[23 * 4 + IxtadorPathText.MAX_LENGTH * 2];
+            byte[] serializedShapes = new byte[23 * 4];
             serializedShapes = (byte[])info.GetValue("serializedDataToStore", serializedShapes.GetType());
 
             MemoryStream ms = new MemoryStream(serializedShapes);
@@ -70,12 +70,12 @@ namespace Ixtador.Framework.UndoRedo
             // The shape type is written once and used to build both states, so before and after
             // must be the same kind of shape.
             IxtadorShapeType targetShape = (IxtadorShapeType)br.ReadInt32();
-            shapeBeforeState = (IxtadorPathText)IxtadorShapeFactory.MakeShape(targetShape);
+            shapeBeforeState = (IxtadorPathText)Factory.ShapeFactory.CreateShape(targetShape);
             // The before state must be read before the after state, and both before the two
             // lengths, in the same order they were written.
-            shapeBeforeState.DeSerialize(br, Framework.Shapes.Version.ShapeSerializationVersion);
-            shapeAfterState = (IxtadorPathText)IxtadorShapeFactory.MakeShape(targetShape);
-            shapeAfterState.DeSerialize(br, Framework.Shapes.Version.ShapeSerializationVersion);
+            shapeBeforeState.Deserialize(br, FileHeader.Version);
+            shapeAfterState = (IxtadorPathText)Factory.ShapeFactory.CreateShape(targetShape);
+            shapeAfterState.Deserialize(br, FileHeader.Version);
 
             dependentShapeBeforeLength = br.ReadSingle();
             dependentShapeAfterLength = br.ReadSingle();
@@ -244,8 +244,8 @@ namespace Ixtador.Framework.UndoRedo
             // Writes the type, before state, after state, then both lengths; the load constructor
             // reads them back in this order.
             tempBinWriter.Write((int)shapeBeforeState.GetShapeType());
-            shapeBeforeState.Serialize(tempBinWriter, Framework.Shapes.Version.ShapeSerializationVersion);
-            shapeAfterState.Serialize(tempBinWriter, Framework.Shapes.Version.ShapeSerializationVersion);
+            shapeBeforeState.Serialize(tempBinWriter, FileHeader.Version);
+            shapeAfterState.Serialize(tempBinWriter, FileHeader.Version);
             tempBinWriter.Write(dependentShapeBeforeLength);
             tempBinWriter.Write(dependentShapeAfterLength);
             // The writer is flushed before ToArray so that all written bytes end up in the array.

@@ -45,19 +45,19 @@ namespace Ixtador.Framework.UndoRedo
 			this.undoExecuted = info.GetBoolean("undoExecuted");
 
             // The size here does not matter, because the array read on the next line replaces it.
-            byte[] serializedShapes = new byte[23*4 + IxtadorPathText.MAX_LENGTH*2 ];
+            byte[] serializedShapes = new byte[23*4];
 			serializedShapes = (byte[])info.GetValue("serializedDataToStore", serializedShapes.GetType());
 
 			MemoryStream ms = new MemoryStream(serializedShapes);
 			BinaryReader br = new BinaryReader ( ms );
             // One type code is used for both states, so both must be the same kind of shape.
             IxtadorShapeType targetShape = (IxtadorShapeType)br.ReadInt32();
-            shapeBeforeState = (IxtadorPathText)IxtadorShapeFactory.MakeShape(targetShape);
+            shapeBeforeState = (IxtadorPathText)Factory.ShapeFactory.CreateShape(targetShape);
 			// Both shapes are built first, then read before and after, matching the order
 			// GetObjectData writes them.
-			shapeAfterState = (IxtadorPathText)IxtadorShapeFactory.MakeShape(targetShape);
-            shapeBeforeState.DeSerialize(br, Framework.Shapes.Version.ShapeSerializationVersion);
-            shapeAfterState.DeSerialize(br, Framework.Shapes.Version.ShapeSerializationVersion);
+			shapeAfterState = (IxtadorPathText)Factory.ShapeFactory.CreateShape(targetShape);
+            shapeBeforeState.Deserialize(br, FileHeader.Version);
+            shapeAfterState.Deserialize(br, FileHeader.Version);
 
             // Forces the first Undo or Redo after loading to look up the live shape in the
             // document.
@@ -178,8 +178,8 @@ namespace Ixtador.Framework.UndoRedo
             // Writes the type first, then the before and after states; this order must match the
             // load constructor.
             tempBinWriter.Write((int)shapeBeforeState.GetShapeType());
-            shapeBeforeState.Serialize(tempBinWriter, Framework.Shapes.Version.ShapeSerializationVersion);
-            shapeAfterState.Serialize(tempBinWriter, Framework.Shapes.Version.ShapeSerializationVersion);
+            shapeBeforeState.Serialize(tempBinWriter, FileHeader.Version);
+            shapeAfterState.Serialize(tempBinWriter, FileHeader.Version);
 			tempBinWriter.Flush();
 			byte[] saveData = tempMemStream.ToArray();
 			info.AddValue("serializedDataToStore", saveData, saveData.GetType());

@@ -800,7 +800,7 @@ namespace Ixtador.Framework.Util
                     FrameworkMessage.ShapeDocument_Attach);
             }
             //2. wrap undo redo command
-            var pathTextPropertyChangedCmd = new Ixtador.Framework.UndoRedo.PathTextPropertyChangedCommand(undoRedoTargetDocumentId,
+            var pathTextPropertyChangedCmd = new Ixtador.Framework.UndoRedo.PathTextPropertyChangeCmd(undoRedoTargetDocumentId,
                 changedPathText, snapshotOfShapeBeforeChange, DocumentUtil.GetStackIndex(compositeIndex),
                 DocumentUtil.GetShapeIndex(compositeIndex));
 

@@ -61,6 +61,14 @@ namespace Ixtador.Framework.Shapes.Associations
 		public ShapeDocument Document { get => shapeDocument; set => shapeDocument = value; }
 
 		/// <summary>
+		/// The length of the dependent shape that the path text undo command sets back; held as
+		/// it is set, since nothing here changes a shape's length.
+		/// </summary>
+		public float DependentShapeLength { get; private set; }
+
+		public void UpdateDependantShape(float dependentShapeLength) { DependentShapeLength = dependentShapeLength; }
+
+		/// <summary>
 		/// Initializes the specified path text and path shapes.
 		/// </summary>
 		public void Initialize(IxtadorShape associatedShape, IxtadorShape dependentShape)
