@@ -119,6 +119,8 @@ namespace Ixtador.Framework.Shapes
             }
         }
 
+        public IList<IxtadorShape> ShapeCollection { get { return ShapeList; } }
+
         /// <summary>
         /// 레이어의 이름을 가져오거나 설정합니다.
         /// </summary>

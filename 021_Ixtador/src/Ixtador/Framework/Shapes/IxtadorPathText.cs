@@ -823,6 +823,12 @@ namespace Ixtador.Framework.Shapes
         }
 
         /// <summary>
+        /// The outline shapes of the loaded data through the text's matrix, as the exploder
+        /// makes them.
+        /// </summary>
+        public List<IxtadorShape> OutlineShapes { get { return Ixtador.Framework.Util.TextUtil.ConvertTextDataToShapes(GetLoadedData(), TransformationMatrix, this); } }
+
+        /// <summary>
         /// 図形の側で持つ読み込み情報を取得します。
         /// </summary>
         public int[] GetLoadedData()

@@ -274,6 +274,11 @@ namespace Ixtador.Framework.Shapes
 			return Manipulator.Transform (this, a, b, c, d, xShift, yShift);
 		}
 
+		/// <summary>
+		/// TextUtil's name for Transform.
+		/// </summary>
+		public IxtadorShape ConvertTo (float a, float b, float c, float d, float xShift, float yShift) { return Transform (a, b, c, d, xShift, yShift); }
+
 		public bool IsPointOnTheShape (IxtadorPoint point)
 		{
 			return Manipulator.IsPointOnTheShape (this, point);

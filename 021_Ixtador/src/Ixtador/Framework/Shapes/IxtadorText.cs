@@ -200,6 +200,20 @@ namespace Ixtador.Framework.Shapes
         }
         
         /// <summary>
+        /// The text's values under TextUtil's names. Its TransformationMatrix holds every
+        /// transform, mirroring included, so the separate mirroring is the identity;
+        /// GetTransformationMatrix gives a copy the caller may dispose.
+        /// </summary>
+        public string RtfText { get { return Text; } set { Text = value; } }
+        public float ObliqueAngle { get { return ItalicAngle; } set { ItalicAngle = value; } }
+        public TextHorizontalAlign HorizontalAlignment { get { return HorizontalAlign; } set { HorizontalAlign = value; } }
+        public TextVerticalAlign VerticalAlignment { get { return VerticalAlign; } set { VerticalAlign = value; } }
+        public bool WordWrapping { get { return WordWrap; } set { WordWrap = value; } }
+        public Matrix GetTransformationMatrix() { return TransformationMatrix.Clone(); }
+        public Matrix MirroringMatrix { get { return new Matrix(); } }
+        public System.Collections.Generic.List<IxtadorShape> OutlineShapes { get { return TextUtil.ConvertTextDataToShapes(GetLoadedData(), TransformationMatrix, this); } }
+
+        /// <summary>
         /// A getter for the text location.
         /// </summary>
         public IxtadorPointReadOnly Location

@@ -7,6 +7,7 @@ namespace Ixtador.Framework.Text
 	{
 		Default,
 		WinMark,
-		GlyphContour
+		GlyphContour,
+		SkyfontMode
 	}
 }

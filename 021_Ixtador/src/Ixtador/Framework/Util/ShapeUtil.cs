@@ -475,6 +475,13 @@ namespace Ixtador.Framework.Util
         }
 
         /// <summary>
+        /// TextUtil's names: a new shape from the shape factory, and the arc of a text-data arc
+        /// record (relative end and centre, as a CBN arc command).
+        /// </summary>
+        public static IxtadorShape CreateIxtadorShape(IxtadorShapeType shapeType) { return Ixtador.Framework.Factory.ShapeFactory.CreateShape(shapeType); }
+        public static IxtadorEllipticalArc GetEllipticalArcFromTextData(float currentX, float currentY, float relativeEndX, float relativeEndY, float relativeCenterX, float relativeCenterY) { return LogoUtil.ArcFromCbn(currentX, currentY, relativeEndX, relativeEndY, relativeCenterX, relativeCenterY); }
+
+        /// <summary>
         /// Creates a deep clone of the specified shape list.
         /// </summary>
         /// <param name="shapeList">

@@ -33,14 +33,14 @@ namespace Ixtador.Framework.Util
 
 
     /// <summary>
-    /// Drops the repeated closing point of each closed polyline and turns off its AutoCorrection.
+    /// Drops the repeated closing point of each closed polyline and marks the polyline closed.
     /// Polylines with one point or fewer are left unchanged.
     /// </summary>
     private static void RemoveDummyPoint(IList<IxtadorShape> shapes)
     {
       for (int shapeIndex = 0; shapeIndex < shapes.Count; shapeIndex +=1)
       {
-        if (shapes[shapeIndex].IxtadorType == IxtadorShapeType.Polyline)
+        if (shapes[shapeIndex].ShapeType == IxtadorShapeType.Polyline)
         {
           IxtadorPolyline polyline = (IxtadorPolyline)shapes[shapeIndex];
           List<IxtadorPoint> points = polyline.PointCollection;
@@ -49,7 +49,7 @@ namespace Ixtador.Framework.Util
             if (points[0] == points[points.Count - 1])
             {
               polyline.PointCollection.RemoveAt(points.Count - 1);
-              polyline.AutoCorrection = false;
+              polyline.Closed = true;
             }
           }
         }
@@ -123,7 +123,7 @@ namespace Ixtador.Framework.Util
           }
         }
 
-        shapesForEachCharacter.ShapesList.AddRange(validShapes);
+        shapesForEachCharacter.CharacterData.Add(validShapes);
       }
 
       return shapesForEachCharacter;
@@ -342,10 +342,10 @@ namespace Ixtador.Framework.Util
     {
       // The pattern is built with the current user rotation, so SetPropertyValue must run before
       // any patterns are added.
-      IntPtr patternHandle = HatchUtil.CreateHatchPattern(pattern, userRotationAngle);
+      IntPtr patternHandle = HatchUtil.CreateNativeHatchPattern(pattern, userRotationAngle);
       if (patternHandle != IntPtr.Zero)
       {
-        int bundle = pattern.Bundle;
+        int bundle = pattern.ReferenceId;
         int addedHatchIndex = PROAddHatchIndex(textHandle, patternHandle);
         // Dictionary.Add throws if the engine returns an index already present; InitEnvironments
         // clears the dictionary on each call.
@@ -540,7 +540,7 @@ namespace Ixtador.Framework.Util
         List<IxtadorShape> shapes = ConvertTextDataToShapes(textData, matrix);
 
 
-        shapesForAllCharacters.ShapesList.AddRange(shapes);
+        shapesForAllCharacters.CharacterData.Add(shapes);
 
         float currentX = boundingRect[2];
         float currentY = boundingRect[3];
@@ -1043,12 +1043,12 @@ namespace Ixtador.Framework.Util
       float shift = 10;
       // A horizontal flip mirrors across the vertical line through the center, and a vertical flip
       // across the horizontal line.
-      if ((flipStyle & FlipStyleFlags.FlippedHorizontally) > FlipStyleFlags.None)
+      if ((flipStyle & FlipStyleFlags.Horizontal) > FlipStyleFlags.None)
       {
         UpdateMirrorMatrix(transformationMatrix, centerPointX, centerPointY, centerPointX, centerPointY + shift);
       }
 
-      if ((flipStyle & FlipStyleFlags.FlippedVertically) > FlipStyleFlags.None)
+      if ((flipStyle & FlipStyleFlags.Vertical) > FlipStyleFlags.None)
       {
         UpdateMirrorMatrix(transformationMatrix, centerPointX, centerPointY, centerPointX + shift, centerPointY);
       }
@@ -1359,14 +1359,14 @@ namespace Ixtador.Framework.Util
             // A sweep angle of 0 means a full circle.
             float sweepAngle = arc.SweepAngle * 0.50f;
             sweepAngle = (sweepAngle == 0.0f ? 360.0f : sweepAngle);
-            ShapeExplodeResult result = arc.Explode(ExplodeOption.Default, false, sweepAngle);
+            ShapeExplodeResult result = ShapeExploder.ExplodeShapes(arc, ExplodeOption.Default, false, sweepAngle);
             List<IxtadorPoint> arcPointList = new List<IxtadorPoint>();
 
-            for (int index = 0; index < result.Shapes.Count; index++)
+            for (int index = 0; index < result.ResultShapes.Count; index++)
             {
-              if ((int)result.Shapes[index].IxtadorType == (int)IxtadorShapeType.Polyline)
+              if ((int)result.ResultShapes[index].ShapeType == (int)IxtadorShapeType.Polyline)
               {
-                IxtadorPolyline polyline = (IxtadorPolyline)result.Shapes[index];
+                IxtadorPolyline polyline = (IxtadorPolyline)result.ResultShapes[index];
                 arcPointList.AddRange(polyline.PointCollection);
               }
             }
@@ -1400,7 +1400,7 @@ namespace Ixtador.Framework.Util
     public static PointF[] ConvertTextDataToPoints(int[] textData, Matrix matrix, out PointF[] dots, IxtadorPathText pathText)
     {
       IxtadorRectangle bound = new IxtadorRectangle();
-      GeometryUtil.GetTotalBounds(pathText.OutlineShapes, bound);
+      ShapeUtil.Boundary(pathText.OutlineShapes, bound);
 
       return TextUtil.ConvertTextDataToPoints(textData, matrix, out dots);
     }
@@ -1417,7 +1417,7 @@ namespace Ixtador.Framework.Util
     {
 
       IxtadorRectangle bound = new IxtadorRectangle();
-      GeometryUtil.GetTotalBounds(text.OutlineShapes, bound);
+      ShapeUtil.Boundary(text.OutlineShapes, bound);
       
       return TextUtil.ConvertTextDataToPoints(textData, matrix, out dots);
     }
@@ -1508,8 +1508,7 @@ namespace Ixtador.Framework.Util
         }
       }
 
-      // A polyline whose last point equals its first loses that duplicate and has AutoCorrection
-      // turned off.
+      // A polyline whose last point equals its first loses that duplicate and is marked closed.
       RemoveDummyPoint(shapes);
 
       return shapes;
@@ -1684,7 +1683,7 @@ namespace Ixtador.Framework.Util
               int dataStart = hatchPatternInformation[hatchPatternIndex * dimension + 2];
               int dataEnd = hatchPatternInformation[hatchPatternIndex * dimension + 3];
 
-              outline.HatchBundle = bundle.ToString();
+              outline.LayerName = bundle.ToString();
               // Records in textData are five ints wide; an arc record takes two such slots, hence
               // the extra skip below.
               for (int i = dataStart; i < dataEnd; i += 5)

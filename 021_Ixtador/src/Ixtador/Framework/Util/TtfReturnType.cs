@@ -14,6 +14,11 @@ namespace Ixtador.Framework.Util
         OffsetOnly,
         OutlineAndHatch,
         HatchAndOutline,
-        OutlineOffsetHatch
+        OutlineOffsetHatch,
+        /// <summary>
+        /// TextUtil's names: the outline and hatch parts apart, and every part.
+        /// </summary>
+        DistinctHatchAndOutline = OutlineAndHatch,
+        AllOutline = OutlineOffsetHatch
     }
 }
