@@ -14,5 +14,14 @@ namespace Ixtador.Framework.Algorithms
         /// The index of a list's first item.
         /// </summary>
         public const int FIRST_ITEM = 0;
+
+        /// <summary>
+        /// The path text helper's values: π, the factor two over one that scales a bounding-box
+        /// diagonal, and the smallest non-zero tolerance handed to the exploder (IxtadorPoint's
+        /// GSIPOINT_EPSILON).
+        /// </summary>
+        public const float PI = (float)System.Math.PI;
+        public const float TWO_OVER_ONE = 2f / 1f;
+        public const float SMALLEST_ANGULAR_TOLERANCE = 0.0001f;
     }
 }

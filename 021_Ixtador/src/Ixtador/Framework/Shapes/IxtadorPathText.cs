@@ -823,6 +823,29 @@ namespace Ixtador.Framework.Shapes
         }
 
         /// <summary>
+        /// Places the text from world data, keeping its own transformation matrix: the direction,
+        /// and, on an arc path, the start offset of the world line from the arc centre (x0, y0)
+        /// to the text's start (x1, y1), taken back through the matrix into the arc's plane as
+        /// angle times radius; on other paths the given offset.
+        /// </summary>
+        public void SetWorldTextDataExcludingTransformationMatrix(Matrix matrix, float offset, PathTextDirection direction, float x0, float y0, float x1, float y1)
+        {
+            this.TextDirection = direction;
+            IxtadorEllipticalArc arc = this.Path as IxtadorEllipticalArc;
+            if (arc == null)
+            {
+                this.StartOffset = offset;
+                return;
+            }
+            Matrix inverse = matrix.Clone();
+            inverse.Invert();
+            System.Drawing.PointF[] points = { new System.Drawing.PointF(x0, y0), new System.Drawing.PointF(x1, y1) };
+            inverse.TransformPoints(points);
+            inverse.Dispose();
+            this.StartOffset = (float)Math.Atan2(points[1].Y - points[0].Y, points[1].X - points[0].X) * arc.MajorLength;
+        }
+
+        /// <summary>
         /// The outline shapes of the loaded data through the text's matrix, as the exploder
         /// makes them.
         /// </summary>

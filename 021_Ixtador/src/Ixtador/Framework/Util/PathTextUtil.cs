@@ -1,6 +1,7 @@
 using System.Drawing.Drawing2D;
 using System.Collections.Generic;
 using Ixtador.Framework.Algorithms;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
@@ -16,11 +17,14 @@ namespace Ixtador.Framework.Util
     public sealed class PathTextUtil
     {
         /// <summary>
-        /// Part of the path text layout engine (see PictTextUtil), which is not available here.
+        /// The path under the text flattened along the text direction, as x, y pairs, and its
+        /// length: what the layout engine (PictTextUtil) places the characters on.
         /// </summary>
         public static float[] GetXComponentOfPath(IxtadorPathText pathText, out float pathLength)
         {
-            throw new System.NotSupportedException("The path text layout engine is not available.");
+            float textStartOffsetAlongShape;
+            pathLength = FindLengthOfShape(pathText.Path, pathText.TextDirection);
+            return CreateRealPointsAlongPathText(pathText, out textStartOffsetAlongShape);
         }
 
         private PathTextUtil()
@@ -38,7 +42,7 @@ namespace Ixtador.Framework.Util
             var defaultAngularToleranceRadians = 2.5f * Algorithms.Constants.PI / 180f;
 
             var pathTextRectangle = new IxtadorRectangle();
-            if (IxtadorGeometryUtil.IsValidGeometry(pathTextShape, pathTextRectangle))
+            if (pathTextShape.Boundary(pathTextRectangle))
             {
                 // The tolerance handed to the curve converters is the bounding-box diagonal scaled
                 // by TWO_OVER_ONE. For a 3 x 4 rectangle the diagonal is 5 before that scaling.
@@ -50,7 +54,7 @@ namespace Ixtador.Framework.Util
                 pathTextReferenceShapeDiagonalLength = pathTextReferenceShapeDiagonalLength == 0
                                                        ? Algorithms.Constants.SMALLEST_ANGULAR_TOLERANCE
                                                        : pathTextReferenceShapeDiagonalLength;
-                var shapeType = ShapeTypeUtil.GetShapeType(pathTextShape);
+                var shapeType = pathTextShape.ShapeType;
                 switch (shapeType)
                 {
                     case IxtadorShapeType.Line:
@@ -85,11 +89,11 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static IxtadorPolyline ConvertLineToPolyline(IxtadorLine pathTextShape)
         {
-            var convertedPolyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
+            var convertedPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             var vertices = new List<IxtadorPoint>();
-            vertices.Add(pathTextShape.startPoint.Clone());
-            vertices.Add(pathTextShape.endPoint.Clone());
-            convertedPolyline.vertices = vertices;
+            vertices.Add(pathTextShape.StartPoint.Clone());
+            vertices.Add(pathTextShape.EndPoint.Clone());
+            convertedPolyline.Vertices = vertices;
             return convertedPolyline;
         }
 
@@ -99,9 +103,9 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static IxtadorPolyline ConvertPolylineToPolyline(IxtadorPolyline pathTextShape)
         {
-            var convertedPolyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
-            convertedPolyline.vertices = Ixtador.Framework.Shapes.IxtadorPoint.ClonePoints(pathTextShape.vertices);
-            convertedPolyline.isClosed = pathTextShape.isClosed;
+            var convertedPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            convertedPolyline.Vertices = Ixtador.Framework.Shapes.IxtadorPoint.ClonePoints(pathTextShape.Vertices);
+            convertedPolyline.Closed = pathTextShape.Closed;
             return convertedPolyline;
         }
 
@@ -113,8 +117,8 @@ namespace Ixtador.Framework.Util
         {
             IxtadorPolyline ixtadorPolyline;
 
-            if (pathTextShape.manipulatorType == IxtadorManipulatorType.Arc3P
-                || pathTextShape.manipulatorType == IxtadorManipulatorType.Arc3PBulge)
+            if (pathTextShape.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc
+                || pathTextShape.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
             {
                 ixtadorPolyline = ConvertEllipticalArc3PToPolyline(pathTextShape, angularTolerance);
             }
@@ -132,29 +136,29 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static IxtadorPolyline ConvertShapeToPolyline(IxtadorBezierPath pathTextShape, float angularTolerance)
         {
-            var ixtadorPolyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
+            var ixtadorPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
             // With two or fewer control points nothing is exploded, and the polyline is returned
             // as the factory created it.
-            if (pathTextShape.controlPoints.Count > Constants.TWO)
+            if (pathTextShape.ControlPoints.Count > Constants.TWO)
             {
-                var explodeEllipticalArcResult = Math.Explode(pathTextShape, ExplodeOption.EXPLODE_ALL, false, angularTolerance);
+                var explodeEllipticalArcResult = ShapeExploder.ExplodeShapes(pathTextShape, ExplodeOption.DotsAndPolylines, false, angularTolerance);
                 var explodedShapeVerticesList = new List<IxtadorPoint>();
                 
                 //collect exploded shape vertices
-                for (int i = Constants.ZERO; i < explodeEllipticalArcResult.explodedShapes.Count; ++i)
+                for (int i = Constants.ZERO; i < explodeEllipticalArcResult.ResultShapes.Count; ++i)
                 {
                     // Only Line pieces are collected, so any other kind of exploded piece adds no
                     // vertices.
-                    if (explodeEllipticalArcResult.explodedShapes[i].IxtadorShapeType == IxtadorShapeType.Line)
+                    if (explodeEllipticalArcResult.ResultShapes[i].ShapeType == IxtadorShapeType.Polyline)
                     {
-                        explodedShapeVerticesList.AddRange(((IxtadorPolyline)explodeEllipticalArcResult.explodedShapes[i]).vertices);
+                        explodedShapeVerticesList.AddRange(((IxtadorPolyline)explodeEllipticalArcResult.ResultShapes[i]).Vertices);
                     }
                 }
 
                 // Set if the shape is closed
-                ixtadorPolyline.isClosed = BezierPathHasSameStartAndEndPoints(pathTextShape);
-                ixtadorPolyline.vertices = explodedShapeVerticesList;
+                ixtadorPolyline.Closed = BezierPathHasSameStartAndEndPoints(pathTextShape);
+                ixtadorPolyline.Vertices = explodedShapeVerticesList;
             }
             return ixtadorPolyline;
         }
@@ -164,20 +168,20 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static IxtadorPolyline ConvertShapeToPolyline(IxtadorSpiral pathTextShape, float angularTolerance)
         {
-            var ixtadorPolyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
-            var explodeEllipticalArcResult = Math.Explode(pathTextShape, ExplodeOption.EXPLODE_ALL, false, angularTolerance);
+            var ixtadorPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            var explodeEllipticalArcResult = ShapeExploder.ExplodeShapes(pathTextShape, ExplodeOption.DotsAndPolylines, false, angularTolerance);
             var explodedShapeVerticesList = new List<IxtadorPoint>();
 
             //collect exploded shape vertices
-            for (int i = Constants.ZERO; i < explodeEllipticalArcResult.explodedShapes.Count; ++i)
+            for (int i = Constants.ZERO; i < explodeEllipticalArcResult.ResultShapes.Count; ++i)
             {
-                if (explodeEllipticalArcResult.explodedShapes[i].IxtadorShapeType == IxtadorShapeType.Line)
+                if (explodeEllipticalArcResult.ResultShapes[i].ShapeType == IxtadorShapeType.Polyline)
                 {
-                    explodedShapeVerticesList.AddRange(((IxtadorPolyline)explodeEllipticalArcResult.explodedShapes[i]).vertices);
+                    explodedShapeVerticesList.AddRange(((IxtadorPolyline)explodeEllipticalArcResult.ResultShapes[i]).Vertices);
                 }
             }
-            ixtadorPolyline.isClosed = pathTextShape.isClosed;
-            ixtadorPolyline.vertices = explodedShapeVerticesList;
+            ixtadorPolyline.Closed = pathTextShape.ReturnToStart;
+            ixtadorPolyline.Vertices = explodedShapeVerticesList;
             return ixtadorPolyline;
         }
 
@@ -187,24 +191,24 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static IxtadorPolyline ConvertEllipticalArc3PToPolyline(IxtadorEllipticalArc pathTextShape, float angularTolerance)
         {
-            var ixtadorPolyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
-            if (pathTextShape.sweepAngle != Constants.ZERO_DEGREES)
+            var ixtadorPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            if (pathTextShape.SweepAngle != Constants.ZERO_DEGREES)
             {
-                var explodeEllipticalArcResult = Math.Explode(pathTextShape, ExplodeOption.EXPLODE_ALL, false, angularTolerance);
+                var explodeEllipticalArcResult = ShapeExploder.ExplodeShapes(pathTextShape, ExplodeOption.DotsAndPolylines, false, angularTolerance);
                 var explodedShapeVerticesList = new List<IxtadorPoint>();
 
                 //collect exploded shape vertices
-                for (int i = Constants.ZERO; i < explodeEllipticalArcResult.explodedShapes.Count; ++i)
+                for (int i = Constants.ZERO; i < explodeEllipticalArcResult.ResultShapes.Count; ++i)
                 {
-                    if (explodeEllipticalArcResult.explodedShapes[i].IxtadorShapeType == IxtadorShapeType.Line)
+                    if (explodeEllipticalArcResult.ResultShapes[i].ShapeType == IxtadorShapeType.Polyline)
                     {
-                        explodedShapeVerticesList.AddRange(((IxtadorPolyline)explodeEllipticalArcResult.explodedShapes[i]).vertices);
+                        explodedShapeVerticesList.AddRange(((IxtadorPolyline)explodeEllipticalArcResult.ResultShapes[i]).Vertices);
                     }
                 }
 
                 // Set if the shape is closed
-                ixtadorPolyline.isClosed = false;
-                ixtadorPolyline.vertices = explodedShapeVerticesList;
+                ixtadorPolyline.Closed = false;
+                ixtadorPolyline.Vertices = explodedShapeVerticesList;
             }
             return ixtadorPolyline;
         }
@@ -215,23 +219,23 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static IxtadorPolyline ExplodeNonFullEllipticalArcToPolyline(IxtadorEllipticalArc pathTextShape, float angularTolerance)
         {
-            var arcPolyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
-            if (pathTextShape.sweepAngle != Constants.ZERO_DEGREES)
+            var arcPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            if (pathTextShape.SweepAngle != Constants.ZERO_DEGREES)
             {
-                var arcExplodeResult = Math.Explode(pathTextShape, ExplodeOption.EXPLODE_ALL, false, angularTolerance);
+                var arcExplodeResult = ShapeExploder.ExplodeShapes(pathTextShape, ExplodeOption.DotsAndPolylines, false, angularTolerance);
                 var arcVertices = new List<IxtadorPoint>();
 
                 //gather the vertices of the exploded line pieces
-                foreach (var explodedShape in arcExplodeResult.explodedShapes)
+                foreach (var explodedShape in arcExplodeResult.ResultShapes)
                 {
-                    if (explodedShape.IxtadorShapeType == IxtadorShapeType.Line)
+                    if (explodedShape.ShapeType == IxtadorShapeType.Polyline)
                     {
-                        arcVertices.AddRange(((IxtadorPolyline)explodedShape).vertices);
+                        arcVertices.AddRange(((IxtadorPolyline)explodedShape).Vertices);
                     }
                 }
 
-                arcPolyline.isClosed = false;
-                arcPolyline.vertices = arcVertices;
+                arcPolyline.Closed = false;
+                arcPolyline.Vertices = arcVertices;
             }
             return arcPolyline;
         }
@@ -242,28 +246,28 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static IxtadorPolyline ConvertShapeToPolyline(IxtadorPath pathTextShape, float angularTolerance)
         {
-            var ixtadorPolyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
+            var ixtadorPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             var explodedShapeVerticesList = new List<IxtadorPoint>();
             var pathTextSegments = ConvertPathTextToShapes(pathTextShape);
 
             for (int subpathIndex = Constants.ZERO; subpathIndex < pathTextSegments.Count; ++subpathIndex)
             {
                 //explode each subpath
-                var explodeEllipticalArcResult = Math.Explode(pathTextSegments[subpathIndex], ExplodeOption.EXPLODE_ALL, false, angularTolerance);
+                var explodeEllipticalArcResult = ShapeExploder.ExplodeShapes(pathTextSegments[subpathIndex], ExplodeOption.DotsAndPolylines, false, angularTolerance);
 
                 //collect exploded shape vertices
-                for (int i = Constants.ZERO; i < explodeEllipticalArcResult.explodedShapes.Count; ++i)
+                for (int i = Constants.ZERO; i < explodeEllipticalArcResult.ResultShapes.Count; ++i)
                 {
-                    if (explodeEllipticalArcResult.explodedShapes[i].IxtadorShapeType == IxtadorShapeType.Line)
+                    if (explodeEllipticalArcResult.ResultShapes[i].ShapeType == IxtadorShapeType.Polyline)
                     {
-                        explodedShapeVerticesList.AddRange(((IxtadorPolyline)explodeEllipticalArcResult.explodedShapes[i]).vertices);
+                        explodedShapeVerticesList.AddRange(((IxtadorPolyline)explodeEllipticalArcResult.ResultShapes[i]).Vertices);
                     }
                 }
             }
 
             // Set if the shape is closed
-            ixtadorPolyline.isClosed = PathUtil.IsPathClosed(pathTextShape);
-            ixtadorPolyline.vertices = explodedShapeVerticesList;
+            ixtadorPolyline.Closed = pathTextShape.Closed;
+            ixtadorPolyline.Vertices = explodedShapeVerticesList;
             return ixtadorPolyline;
         }
 
@@ -276,7 +280,7 @@ namespace Ixtador.Framework.Util
         {
             // The caller reaches this only with more than two control points, so both index reads
             // are in range.
-            IList<IxtadorPoint> controlPoints = pathTextShape.controlPoints;
+            IList<IxtadorPoint> controlPoints = pathTextShape.ControlPoints;
             bool bezierPathIsClosed = Constants.FALSE;
 
             // If bezierPath have the same points in start and end consider it a isClose path
@@ -298,14 +302,14 @@ namespace Ixtador.Framework.Util
         {
             // A subpath stores only its end, so its start comes from the path start (index 0) or
             // from the end of the previous subpath.
-            IxtadorPoint startPoint = IxtadorPoint.Zero();
+            IxtadorPoint startPoint = IxtadorPoint.Zero;
             if (subpathIndex == Constants.ZERO)
             {
-                startPoint.Assign(pathTextShape.startPoint);
+                startPoint.Assign(pathTextShape.StartPoint);
             }
             else
             {
-                startPoint.Assign(pathTextShape.subpaths[subpathIndex - Constants.ONE].endPoint);
+                startPoint.Assign(pathTextShape.Subpaths[subpathIndex - Constants.ONE].SubpathEndPoint);
             }
             return startPoint;
         }
@@ -319,7 +323,7 @@ namespace Ixtador.Framework.Util
         /// <returns>IxtadorPath instance with one Subpath</returns>
         private static IxtadorShape CreateIxtadorPathPerSubpath(IxtadorPath pathTextShape, int subpathIndex)
         {
-            IList<Subpath> subpaths = pathTextShape.subpaths;
+            IList<Subpath> subpaths = pathTextShape.Subpaths;
             IxtadorPoint startPoint = CreateStartPointForIxtadorPath(pathTextShape, subpathIndex);
             return PathUtil.CreateIxtadorPath(subpaths[subpathIndex], startPoint);
         }
@@ -333,7 +337,7 @@ namespace Ixtador.Framework.Util
         {
             var pathTextSegments = new List<IxtadorShape>();
             //Subpath per subpath
-            for (int subpathIndex = Constants.ZERO; subpathIndex < pathTextShape.subpaths.Count; subpathIndex += Constants.ONE)
+            for (int subpathIndex = Constants.ZERO; subpathIndex < pathTextShape.Subpaths.Count; subpathIndex += Constants.ONE)
             {
                var ixtadorPath = CreateIxtadorPathPerSubpath(pathTextShape, subpathIndex);
                 //collect subpaths
@@ -361,7 +365,7 @@ namespace Ixtador.Framework.Util
                 // Create polyline segment of text direction
                 polylineSegmentOfTextDirection = CreatePolylineSegmentOfTheTextDirection(polyline, insertPointSegmentIndex, locationPointOfTheText);
                 // The result is open, because it already starts and ends at the rotation point.
-                polylineSegmentOfTextDirection.isClosed = Constants.FALSE;
+                polylineSegmentOfTextDirection.Closed = Constants.FALSE;
             }
 
             return polylineSegmentOfTextDirection;
@@ -372,7 +376,7 @@ namespace Ixtador.Framework.Util
                                                                     IxtadorPoint locationPointOfTheText)
         {
             //collect vertices of the given polyline
-            List<IxtadorPoint> ixtadorPolylineVertices = polyline.vertices;
+            List<IxtadorPoint> ixtadorPolylineVertices = polyline.Vertices;
 
             //initialize list for new polyline
             List<IxtadorPoint> vertices = Ixtador.Framework.Shapes.IxtadorPoint.CreateVertices();
@@ -400,9 +404,9 @@ namespace Ixtador.Framework.Util
             // A single vertex describes no direction, so null is returned in that case.
             if (vertices.Count > Constants.ONE)
             {
-                polylineSegmentOfTextDirection = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
+                polylineSegmentOfTextDirection = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                 // Set corresponding vertices and convert the polyline accordingly
-                polylineSegmentOfTextDirection.vertices = vertices;
+                polylineSegmentOfTextDirection.Vertices = vertices;
             }
             return polylineSegmentOfTextDirection;
         }
@@ -419,7 +423,7 @@ namespace Ixtador.Framework.Util
             var polyline = ConvertPathTextShapeToPolyline(shape);
 
             int isReverse = Constants.ZERO;
-            if (ShapeTypeUtil.GetPrimitiveShapeType(shape.IxtadorShapeType) == IxtadorPrimitiveShapeType.EllipticalArc)
+            if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
                 // Among elliptical-arc primitives, a IxtadorEllipticalArc is marked 2 and any
                 // other kind is marked 1. Non-arc shapes stay 0.
@@ -427,24 +431,24 @@ namespace Ixtador.Framework.Util
             }
 
             //isReverse == 2 means shape is EllipticalArc and 1 is for EllipticalCenterArc
-            if (polyline != null && ((direction == PathTextDirection.POSITIVE && (isReverse == Math.ONE || isReverse == 0))
-                                     || (direction == PathTextDirection.NEGATIVE && isReverse == Math.TWO)))
+            if (polyline != null && ((direction == PathTextDirection.StartToEnd && (isReverse == Math.ONE || isReverse == 0))
+                                     || (direction == PathTextDirection.EndToStart && isReverse == Math.TWO)))
             {
                 //closed polylines keep their start point when reversed
-                if (polyline.isClosed && polyline.vertices.Count > Constants.ONE)
+                if (polyline.Closed && polyline.Vertices.Count > Constants.ONE)
                 {
                     // Reversing a closed list keeps the start vertex. [A,B,C,D] reverses to
                     // [D,C,B,A], A is inserted at the front to give [A,D,C,B,A], and the trailing
                     // A is removed to give [A,D,C,B].
-                    IxtadorPoint firstPoint = polyline.vertices[Constants.ZERO].Clone();
-                    polyline.vertices.Reverse();
-                    polyline.vertices.Insert(Constants.ZERO, firstPoint);
-                    polyline.vertices.RemoveAt(polyline.vertices.Count - Constants.ONE);
+                    IxtadorPoint firstPoint = polyline.Vertices[Constants.ZERO].Clone();
+                    polyline.Vertices.Reverse();
+                    polyline.Vertices.Insert(Constants.ZERO, firstPoint);
+                    polyline.Vertices.RemoveAt(polyline.Vertices.Count - Constants.ONE);
                 }
                 else
                 {
                     // Open polylines are simply reversed, so their old end becomes the new start.
-                    polyline.vertices.Reverse();
+                    polyline.Vertices.Reverse();
                 }
             }
             return polyline;
@@ -457,13 +461,13 @@ namespace Ixtador.Framework.Util
         /// </summary>
         public static int FindProjectedPointSegment(IxtadorPolyline polyline, IxtadorPoint point)
         {
-            List<IxtadorPoint> vertices = polyline.vertices;
+            List<IxtadorPoint> vertices = polyline.Vertices;
             int insertIndex = Constants.ZERO;
             float distance = Constants.FLOAT_ZERO;
             float smallestProjectedPointDistance = Constants.HIGHEST_FLOAT_VALUE;
             bool projectedPointOnSegment = Constants.FALSE;
             //initialize an algorithm to iterate over its vertices in circle if needed
-            int countOfExceedingElementsForCircleInclusion = polyline.isClosed ? vertices.Count + Constants.ONE : vertices.Count;
+            int countOfExceedingElementsForCircleInclusion = polyline.Closed ? vertices.Count + Constants.ONE : vertices.Count;
 
             for (int currentVertex = Constants.ONE; currentVertex < countOfExceedingElementsForCircleInclusion; ++currentVertex)
             {
@@ -546,7 +550,7 @@ namespace Ixtador.Framework.Util
             // Sums whole segments before the found one, then adds the distance from that segment's
             // start to the point's projection.
             float arcLenthBetweenPoints = Constants.FLOAT_ZERO;
-            List<IxtadorPoint> vertices = polyline.vertices;
+            List<IxtadorPoint> vertices = polyline.Vertices;
             int segmentWherePointLies = FindProjectedPointSegment(polyline, point);
             float result = Constants.H0_FLOAT_VALUE;
             
@@ -589,9 +593,9 @@ namespace Ixtador.Framework.Util
 
             if (shapeCurvePolyline != null)
             {
-                var vertices = shapeCurvePolyline.vertices;
+                var vertices = shapeCurvePolyline.Vertices;
                 var currentOperatingIndex =
-                        shapeCurvePolyline.isClosed ?
+                        shapeCurvePolyline.Closed ?
                         vertices.Count + Constants.ONE
                         : vertices.Count;
                 //For Circle and ellipse we need one more point set to make full rotation around the given shape.
@@ -618,9 +622,9 @@ namespace Ixtador.Framework.Util
 
             if (convertedPolyline != null)
             {
-                var vertices = convertedPolyline.vertices;
+                var vertices = convertedPolyline.Vertices;
                 var currentOperatingIndex =
-                        convertedPolyline.isClosed ?
+                        convertedPolyline.Closed ?
                         vertices.Count + Constants.ONE
                         : vertices.Count;
                 //For Circle and ellipse we need one more point set to make full rotation around the given shape.
@@ -644,9 +648,9 @@ namespace Ixtador.Framework.Util
 
             if (shapeCurvePolyline != null)
             {
-                var vertices = shapeCurvePolyline.vertices;
+                var vertices = shapeCurvePolyline.Vertices;
                 var currentOperatingIndex =
-                        shapeCurvePolyline.isClosed ?
+                        shapeCurvePolyline.Closed ?
                         vertices.Count + Constants.ONE
                         : vertices.Count;
                 //For Circle and ellipse we need one more point set to make full rotation around the given shape.
@@ -668,12 +672,12 @@ namespace Ixtador.Framework.Util
         {
             // The text start offset is applied along the direction-adjusted polyline.
             IxtadorPoint locationPointOfTheText = null;
-            IxtadorPolyline shapePolyline = FindPolylineOfTheShapeAlongTextDirection(pathText.pathTextShape,
-                pathText.pathTextTextDirection);
+            IxtadorPolyline shapePolyline = FindPolylineOfTheShapeAlongTextDirection(pathText.Path,
+                pathText.TextDirection);
             if (shapePolyline != null)
             {
                 locationPointOfTheText = FindLocationPointOnThePolyline(
-                    shapePolyline, pathText.textStartOffsetAlongShape);
+                    shapePolyline, pathText.StartOffset);
             }
             return locationPointOfTheText;
         }
@@ -697,11 +701,11 @@ namespace Ixtador.Framework.Util
             {
                 if (startOffset > Constants.H0_FLOAT_VALUE)
                 {
-                    List<IxtadorPoint> vertices = polyline.vertices;
+                    List<IxtadorPoint> vertices = polyline.Vertices;
                     float offset = startOffset;
                     float distance = Constants.FLOAT_ZERO;
                     //initialize an algorithm to iterate over its vertices in circle if needed
-                    int countOfExceedingElementsForCircleInclusion = polyline.isClosed ? vertices.Count + Constants.ONE : vertices.Count;
+                    int countOfExceedingElementsForCircleInclusion = polyline.Closed ? vertices.Count + Constants.ONE : vertices.Count;
                     //start iterating circle by circle
                     for (int currentVertex = Constants.ONE; currentVertex < countOfExceedingElementsForCircleInclusion; ++currentVertex)
                     {
@@ -716,7 +720,7 @@ namespace Ixtador.Framework.Util
                         else
                         {
                             //create a point instance to be returned as the result of the method
-                            locationPointOfTheText = IxtadorPoint.Zero();
+                            locationPointOfTheText = IxtadorPoint.Zero;
                             //caluculate inter placed point 
                             //calculate D
                             float D = Math.ComputeD(vertices[(currentVertex - Constants.ONE) % vertices.Count], vertices[currentVertex % vertices.Count]);
@@ -734,11 +738,11 @@ namespace Ixtador.Framework.Util
             if (locationPointOfTheText == null)
             {
                 //handle offset cases out of the path: use the first vertex
-                List<IxtadorPoint> vertices = polyline.vertices;
+                List<IxtadorPoint> vertices = polyline.Vertices;
                 //we need at least two points to calculate something
                 if (vertices.Count > Constants.ONE)
                 {
-                    locationPointOfTheText = IxtadorPoint.Zero();
+                    locationPointOfTheText = IxtadorPoint.Zero;
                     locationPointOfTheText.Assign(vertices[Constants.ZERO]);
                 }
             }
@@ -759,22 +763,22 @@ namespace Ixtador.Framework.Util
             IxtadorPoint locationPointOnPathText = null;
             // Three-point arcs are placed directly from the circle rather than from the flattened
             // polyline.
-            if (pathText.pathTextShape is IxtadorEllipticalArc)
+            if (pathText.Path is IxtadorEllipticalArc)
             {
-                var pathTextEllipticalArc = (IxtadorEllipticalArc)pathText.pathTextShape;
-                if (pathTextEllipticalArc.manipulatorType == IxtadorManipulatorType.Arc3P ||
-                    pathTextEllipticalArc.manipulatorType == IxtadorManipulatorType.Arc3PBulge)
+                var pathTextEllipticalArc = (IxtadorEllipticalArc)pathText.Path;
+                if (pathTextEllipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc ||
+                    pathTextEllipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
                 {
                     // Arc length divided by radius gives an angle. With radius 10 and offset 5
                     // that is 0.5, so the point sits at (start + sweep) - 0.5, counted back from
                     // the arc's end angle.
-                    var angularOffset = startOffset / pathTextEllipticalArc.radius1;
-                    angularOffset -= (float)(pathTextEllipticalArc.startAngle + pathTextEllipticalArc.sweepAngle);
+                    var angularOffset = startOffset / pathTextEllipticalArc.MajorLength;
+                    angularOffset -= (float)(pathTextEllipticalArc.StartAngle + pathTextEllipticalArc.SweepAngle);
                     angularOffset = -angularOffset; // reverse the offset direction
-                    locationPointOnPathText = IxtadorPoint.Zero();
+                    locationPointOnPathText = IxtadorPoint.Zero;
                     // Only radius1 is used, so the arc is treated as a circle here.
-                    locationPointOnPathText.x = (float)((double)pathTextEllipticalArc.center.x + pathTextEllipticalArc.radius1 * Math.COSDouble(angularOffset));
-                    locationPointOnPathText.y = (float)((double)pathTextEllipticalArc.center.y + pathTextEllipticalArc.radius1 * Math.SIDouble(angularOffset));
+                    locationPointOnPathText.x = (float)((double)pathTextEllipticalArc.CenterPoint.x + pathTextEllipticalArc.MajorLength * Math.COSDouble(angularOffset));
+                    locationPointOnPathText.y = (float)((double)pathTextEllipticalArc.CenterPoint.y + pathTextEllipticalArc.MajorLength * Math.SIDouble(angularOffset));
                     return locationPointOnPathText;
                 }
             }
@@ -791,18 +795,17 @@ namespace Ixtador.Framework.Util
                                                                 int undoRedoTargetDocumentId)
         {
             //1. find associated composite index
-            var compositeIndex = DocumentUtil2.FindCompositeIndex(document, changedPathText);
+            var compositeIndex = document.FindShapeIndex(changedPathText);
             // A path text that has no composite index in the document cannot be recorded for undo,
             // so an exception is thrown.
             if (compositeIndex == null)
             {
-                throw new Ixtador.Framework.Exceptions.IxtadorInvalidOperationException(IxtadorMessage.MSG_DOCUMENT_ERROR_NULL_COMPOSITE_INDEX,
-                    FrameworkMessage.ShapeDocument_Attach);
+                throw new IxtadorFrameworkInvalidOperationException("The path text is not in the document.");
             }
             //2. wrap undo redo command
-            var pathTextPropertyChangedCmd = new Ixtador.Framework.UndoRedo.PathTextPropertyChangedCommand(undoRedoTargetDocumentId,
-                changedPathText, snapshotOfShapeBeforeChange, DocumentUtil.GetStackIndex(compositeIndex),
-                DocumentUtil.GetShapeIndex(compositeIndex));
+            var pathTextPropertyChangedCmd = new PathTextPropertyChangeCmd(undoRedoTargetDocumentId,
+                changedPathText, snapshotOfShapeBeforeChange, compositeIndex.ShapeIndex,
+                compositeIndex.LayerIndex);
 
             return pathTextPropertyChangedCmd;
         }
@@ -813,39 +816,39 @@ namespace Ixtador.Framework.Util
         /// </summary>
         internal static float[] CreateRealPointsAlongPathText(IxtadorPathText pathText, out float textStartOffsetAlongShape)
         {
-            textStartOffsetAlongShape = pathText.textStartOffsetAlongShape;
+            textStartOffsetAlongShape = pathText.StartOffset;
             var realPointsToBeReturned = new List<float>();
-            if (pathText.pathTextShape is IxtadorEllipticalArc)
+            if (pathText.Path is IxtadorEllipticalArc)
             {
-                var pathShape = (IxtadorEllipticalArc)pathText.pathTextShape;
-                if (pathShape.manipulatorType == IxtadorManipulatorType.Arc3P
-                    || pathShape.manipulatorType == IxtadorManipulatorType.Arc3PBulge)
+                var pathShape = (IxtadorEllipticalArc)pathText.Path;
+                if (pathShape.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc
+                    || pathShape.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
                 {
                     // For three-point arcs no points are produced. The out value becomes an angle:
                     // offset / radius + TWO_PI - (start + sweep).
-                    textStartOffsetAlongShape = (textStartOffsetAlongShape / pathShape.radius1) +
+                    textStartOffsetAlongShape = (textStartOffsetAlongShape / pathShape.MajorLength) +
                                                 Constants.TWO_PI;
-                    textStartOffsetAlongShape -= (float)(pathShape.startAngle + pathShape.sweepAngle);
+                    textStartOffsetAlongShape -= (float)(pathShape.StartAngle + pathShape.SweepAngle);
                     return realPointsToBeReturned.ToArray();
                 }
             }
 
             var defaultAngularToleranceRadians = 2.5f * (Algorithms.Constants.PI / 180f);
-            var polylineAlongTextDirection = FindPolylineOfTheShapeAlongTextDirection(pathText.pathTextShape, pathText.pathTextTextDirection);
+            var polylineAlongTextDirection = FindPolylineOfTheShapeAlongTextDirection(pathText.Path, pathText.TextDirection);
             if (polylineAlongTextDirection != null)
             {
-                var explodeOption = ExplodeOption.EXPLODE_ALL;
+                var explodeOption = ExplodeOption.DotsAndPolylines;
 
-                if (polylineAlongTextDirection.isClosed)
+                if (polylineAlongTextDirection.Closed)
                 {
                     // A closed polyline is rotated to begin at the text location, so the start
                     // offset becomes zero.
                     var pathTextStartLocation = CreateSufficientInitializedPolylineSegmentOfTextDirection(
-                                                   polylineAlongTextDirection, pathText.textStartOffsetAlongShape);
+                                                   polylineAlongTextDirection, pathText.StartOffset);
                     textStartOffsetAlongShape = Constants.ZERO;
                     polylineAlongTextDirection = pathTextStartLocation;
                 }
-                else if (pathText.textStartOffsetAlongShape < Constants.H0_FLOAT_VALUE)
+                else if (pathText.StartOffset < Constants.H0_FLOAT_VALUE)
                 {
                     // On open shapes, offsets below H0_FLOAT_VALUE are raised to it.
                     textStartOffsetAlongShape = Constants.H0_FLOAT_VALUE;
@@ -854,16 +857,16 @@ namespace Ixtador.Framework.Util
                 if (explodeOption != Constants.ZERO
                     && polylineAlongTextDirection != null)
                 {
-                    var polylineExplodeResult = Math.Explode(polylineAlongTextDirection, ExplodeOption.EXPLODE_ALL, false,
-                                    defaultAngularToleranceRadians).explodedShapes;
+                    var polylineExplodeResult = ShapeExploder.ExplodeShapes(polylineAlongTextDirection, ExplodeOption.DotsAndPolylines, false,
+                                    defaultAngularToleranceRadians).ResultShapes;
 
                     //collect exploded shape vertices
                     for (int i = Constants.ZERO; i < polylineExplodeResult.Count; ++i)
                     {
-                        if (polylineExplodeResult[i].IxtadorShapeType == IxtadorShapeType.Line)
+                        if (polylineExplodeResult[i].ShapeType == IxtadorShapeType.Polyline)
                         {
                             var polyline = (IxtadorPolyline)polylineExplodeResult[i];
-                            var polylineVertices = polyline.vertices;
+                            var polylineVertices = polyline.Vertices;
                             for (int vertixPerPointIndex = Constants.ZERO; vertixPerPointIndex < polylineVertices.Count; ++vertixPerPointIndex)
                             {
                                 // Coordinates are interleaved: x0, y0, x1, y1, and so on.
@@ -871,7 +874,7 @@ namespace Ixtador.Framework.Util
                                 realPointsToBeReturned.Add(polylineVertices[vertixPerPointIndex].y);
                             }
                             //add the last point if the shape is closed
-                            if (polyline.isClosed)
+                            if (polyline.Closed)
                             {
                                 if (polylineVertices.Count > Constants.ONE)
                                 {
@@ -896,7 +899,7 @@ namespace Ixtador.Framework.Util
         {
             // The stored matrix is cloned, so scaling here never changes the path text's own
             // transform.
-            Matrix transformation = pathText.pathTextTransformationMatrix.Clone();
+            Matrix transformation = pathText.TransformationMatrix.Clone();
             // Scaling by the reciprocal of the inverse scale brings model units to the screen
             // scale on both axes.
             transformation.Scale(Constants.ONE_FLOAT_VALUE / ModelUnitsToScreenUnitsScale.InverseOfModelUnitsToScreenUnitsScale(),
@@ -913,13 +916,11 @@ namespace Ixtador.Framework.Util
         public static bool IsThisPathTextReversible(IxtadorPathText pathText)
         {
             bool result = Constants.FALSE;
-            if (pathText.pathTextShape.IxtadorShapeType == IxtadorShapeType.EllipticalArc)
+            if (pathText.Path.ShapeType == IxtadorShapeType.EllipticalArc)
             {
-                if (((IxtadorEllipticalArc)pathText.pathTextShape).manipulatorType ==
-                    IxtadorManipulatorType.Arc3P
+                if (((IxtadorEllipticalArc)pathText.Path).Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc
                     ||
-                    ((IxtadorEllipticalArc)pathText.pathTextShape).manipulatorType ==
-                    IxtadorManipulatorType.Arc3PBulge)
+                    ((IxtadorEllipticalArc)pathText.Path).Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
                 {
                     result = Constants.TRUE;
                 }
@@ -938,24 +939,24 @@ namespace Ixtador.Framework.Util
             pointToBeCOnverted = IxtadorPoint.Clone(pointToBeCOnverted);
 
             pointToBeCOnverted.Transform(
-                pathText.pathTextTransformationMatrix);
+                pathText.TransformationMatrix);
             if (pointToBeCOnverted != null)
             {
                 //create a temp line and swap the direction
-                var tempLineToAchieveTheSetterValue = IxtadorLine.Create();
-                tempLineToAchieveTheSetterValue.startPoint.Assign(IxtadorPoint.Clone(pointToBeCOnverted));
+                var tempLineToAchieveTheSetterValue = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+                tempLineToAchieveTheSetterValue.StartPoint.Assign(IxtadorPoint.Clone(pointToBeCOnverted));
                 // The end point is computed in shape space and transformed after assignment, so
                 // both line ends end up in the same space.
-                tempLineToAchieveTheSetterValue.endPoint.Assign(GetChordAngle(pathText));
-                tempLineToAchieveTheSetterValue.endPoint.Transform(pathText.pathTextTransformationMatrix);
+                tempLineToAchieveTheSetterValue.EndPoint.Assign(GetChordAngle(pathText));
+                tempLineToAchieveTheSetterValue.EndPoint.Transform(pathText.TransformationMatrix);
                 pathText.SetWorldTextDataExcludingTransformationMatrix(
-                    pathText.pathTextTransformationMatrix,
-                    pathText.textStartOffsetAlongShape,
-                    pathText.pathTextTextDirection,
-                    tempLineToAchieveTheSetterValue.startPoint.x,
-                    tempLineToAchieveTheSetterValue.startPoint.y,
-                    tempLineToAchieveTheSetterValue.endPoint.x,
-                    tempLineToAchieveTheSetterValue.endPoint.y);
+                    pathText.TransformationMatrix,
+                    pathText.StartOffset,
+                    pathText.TextDirection,
+                    tempLineToAchieveTheSetterValue.StartPoint.x,
+                    tempLineToAchieveTheSetterValue.StartPoint.y,
+                    tempLineToAchieveTheSetterValue.EndPoint.x,
+                    tempLineToAchieveTheSetterValue.EndPoint.y);
             }
         }
 
@@ -965,15 +966,13 @@ namespace Ixtador.Framework.Util
         private static IxtadorPoint FindCenterPointOfThePathType(IxtadorPathText pathText)
         {
             IxtadorPoint point = null;
-            if (pathText.pathTextShape.IxtadorShapeType == IxtadorShapeType.EllipticalArc)
+            if (pathText.Path.ShapeType == IxtadorShapeType.EllipticalArc)
             {
-                if (((IxtadorEllipticalArc)pathText.pathTextShape).manipulatorType ==
-                    IxtadorManipulatorType.Arc3P
+                if (((IxtadorEllipticalArc)pathText.Path).Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc
                     ||
-                    ((IxtadorEllipticalArc)pathText.pathTextShape).manipulatorType ==
-                    IxtadorManipulatorType.Arc3PBulge)
+                    ((IxtadorEllipticalArc)pathText.Path).Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
                 {
-                    point = ((IxtadorEllipticalArc)pathText.pathTextShape).center;
+                    point = ((IxtadorEllipticalArc)pathText.Path).CenterPoint;
                 }
             }
             return point;
@@ -985,25 +984,25 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static IxtadorPoint GetChordAngle(IxtadorPathText pathText)
         {
-            var locationOffset = pathText.textStartOffsetAlongShape;
-            var radius = ((IxtadorEllipticalArc)pathText.pathTextShape).radius1;
+            var locationOffset = pathText.StartOffset;
+            var radius = ((IxtadorEllipticalArc)pathText.Path).MajorLength;
             double offset = (double)locationOffset / (double)radius;
-            if (pathText.pathTextShape is IxtadorEllipticalArc)
+            if (pathText.Path is IxtadorEllipticalArc)
             {
-                if ((IxtadorDirection)pathText.pathTextDirection == IxtadorDirection.Positive)
+                if (pathText.TextDirection == PathTextDirection.StartToEnd)
                 {
                     // For the positive direction the angle is mirrored to pi - angle, so the point
                     // comes from the other side of the arc.
                     offset = Constants.ONE_PI_DOUBLE_VALUE - offset;
                 }
             }
-            else if ((IxtadorDirection)pathText.pathTextDirection == IxtadorDirection.Negative)
+            else if (pathText.TextDirection == PathTextDirection.EndToStart)
             {
                 offset = Constants.ONE_PI_DOUBLE_VALUE - offset;
             }
-            var y = (double)((IxtadorEllipticalArc)pathText.pathTextShape).center.y + radius * Math.SIDouble(offset);
+            var y = (double)((IxtadorEllipticalArc)pathText.Path).CenterPoint.y + radius * Math.SIDouble(offset);
 
-            return new IxtadorPoint() { x = (float)(((IxtadorEllipticalArc)pathText.pathTextShape).center.x + radius * Math.COSDouble(offset)), y = (float)y };
+            return new IxtadorPoint() { x = (float)(((IxtadorEllipticalArc)pathText.Path).CenterPoint.x + radius * Math.COSDouble(offset)), y = (float)y };
         }
     }
 }
