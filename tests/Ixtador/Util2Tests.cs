@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing.Drawing2D;
+using Ixtador.Framework.DataStructures;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
+using Xunit;
+
+namespace Tests.Ixtador
+{
+    public class GeometryUtilTests
+    {
+        private static IxtadorPolyline Polyline(bool closed, params float[] xy)
+        {
+            var polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            for (int i = 0; i < xy.Length; i += 2)
+            {
+                polyline.Points.Add(new IxtadorPoint(xy[i], xy[i + 1]));
+            }
+            polyline.Closed = closed;
+            return polyline;
+        }
+
+        private static IxtadorLine Line(float x0, float y0, float x1, float y1)
+        {
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.StartPoint.Set(x0, y0);
+            line.EndPoint.Set(x1, y1);
+            return line;
+        }
+
+        [Fact]
+        public void CutterCompensationFindsCrossingsOnPolylineSidesAndOnALineExtended()
+        {
+            var axis = new LineEquation(new IxtadorPoint(0, 0), new IxtadorPoint(10, 0));
+            var points = new List<IxtadorPoint>();
+
+            IntersectionUtil.FindIntersectionWithLine(axis, Polyline(true, 2, -1, 4, -1, 4, 1, 2, 1), points);
+            IntersectionUtil.FindIntersectionWithLine(axis, Line(5, -3, 5, -1), points);
+
+            Assert.Equal(3, points.Count);
+            Assert.Equal(4, points[0].X, 4);
+            Assert.Equal(2, points[1].X, 4);
+            Assert.Equal(5, points[2].X, 4);
+            Assert.Equal(0, points[2].Y, 4);
+        }
+
+        [Fact]
+        public void DistributingLeftEdgesMovesOnlyTheInnerShapeToEvenSteps()
+        {
+            var middle = Line(10, 0, 15, 0);
+            var shapes = new List<IxtadorShape> { Line(40, 0, 45, 0), middle, Line(0, 0, 5, 0) };
+            var details = new List<ShapeArrangeDetails>();
+
+            ShapeArrangeUtil.Distribute(shapes, DistributeStyle.LeftEdgesHorizontally, details);
+
+            var detail = Assert.Single(details);
+            Assert.Same(middle, detail.Shape);
+            Assert.Equal(10, detail.Dx, 4);
+            Assert.Equal(0, detail.Dy, 4);
+        }
+
+        [Fact]
+        public void TextDataBecomesAClosedPolylineAfterALift()
+        {
+            int[] records =
+            {
+                0, 5, 5, 0, 0,
+                2, 10, 0, 0, 0,
+                2, 0, 10, 0, 0,
+                2, -10, 0, 0, 0,
+                2, 0, -10, 0, 0,
+            };
+
+            List<IxtadorShape> shapes = TextUtil.ConvertTextDataToShapes(records, new Matrix());
+
+            var polyline = (IxtadorPolyline)Assert.Single(shapes);
+            Assert.True(polyline.Closed);
+            Assert.Equal(4, polyline.Points.Count);
+            Assert.Equal(5, polyline.Points[0].X, 4);
+            Assert.Equal(15, polyline.Points[2].Y, 4);
+        }
+
+        [Fact]
+        public void PathLengthCountsTheClosingSegmentOfAClosedPath()
+        {
+            Assert.Equal(7, PathTextUtil.FindLengthOfShape((IxtadorShape)Polyline(false, 0, 0, 3, 0, 3, 4)), 3);
+            Assert.Equal(12, PathTextUtil.FindLengthOfShape((IxtadorShape)Polyline(true, 0, 0, 3, 0, 3, 4)), 3);
+        }
+
+        [Fact]
+        public void SquareInnerRadiusAndQuarterCircleLength()
+        {
+            Assert.Equal(1, SymmetricPolygonUtil.GetInnerRadius(Polyline(true, 1, 1, -1, 1, -1, -1, 1, -1)), 4);
+            Assert.Equal(5 * Math.PI / 2, EllipseUtil.FindLengthOfEllipticalArc(0f, (float)(Math.PI / 2), 5f, 5f), 3);
+        }
+    }
+}
