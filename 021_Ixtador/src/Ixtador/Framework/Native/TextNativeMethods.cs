@@ -323,6 +323,19 @@ namespace Ixtador.Framework.Native
         [DllImport(TtfDllName, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SetIndentPositions")]
         public static extern int SetIndentPositions(IntPtr textHandle, float[] indentPositions, int indentPositionLength);
 
+        /// <summary>
+        /// The simple text's settings (TtfFonts): the text's origin, its mirroring and its
+        /// characters' orientation.
+        /// </summary>
+        [DllImport(TtfDllName, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SetTextOrigin")]
+        public static extern int SetTextOrigin(IntPtr textHandle, float[] origin, int originIndex);
+
+        [DllImport(TtfDllName, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SetTextMirror")]
+        public static extern int SetTextMirror(IntPtr textHandle, [MarshalAs(UnmanagedType.Bool)]bool mirror);
+
+        [DllImport(TtfDllName, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SetOrientationAngle")]
+        public static extern int SetOrientationAngle(IntPtr textHandle, float angle);
+
         [DllImport(TtfDllName, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl, EntryPoint = "SetTextHorizontalAlign")]
         public static extern int SetTextHorizontalAlign(IntPtr textHandle, TextHorizontalAlign alignStyle);
 

@@ -18,6 +18,10 @@ namespace Ixtador.Framework.Shapes
 		BaselineMiddle,
 		BaselineRight,
 		Automatic,
-		BottomLeft = LowerLeft
+		BottomLeft = LowerLeft,
+		/// <summary>
+		/// The simple text's reference: its origin.
+		/// </summary>
+		Origin = Automatic + 1
 	}
 }

@@ -62,7 +62,7 @@ namespace Ixtador.Framework.Shapes
             this.includeCharacterBorder = true;
             // The reference position is the origin. The false argument is passed through to the
             // base class unchanged.
-            this.SetReferencePositionStyle(ReferencePositionStyle.Origin, false);
+            this.SetReferencePointStyle(ReferencePositionStyle.Origin, false);
             // Starts invalid so the first read of data or extents generates them, even though no
             // setter has run with a changed value.
             this.invalidateDataDeserialized = true;
@@ -508,7 +508,7 @@ namespace Ixtador.Framework.Shapes
                 // Extents are found from the generated codes. If GetExtents reports failure, both
                 // corners become null, and CbnLowerLeft and CbnUpperRight then return null instead
                 // of a stale box.
-                if (IxtadorBoundingBox.GetExtents(loadedData, lowerLeft, upperRight))
+                if (LogoUtil.Boundary(loadedData, lowerLeft, upperRight))
                 {
                     this.extents1 = lowerLeft;
                     this.extents2 = upperRight;

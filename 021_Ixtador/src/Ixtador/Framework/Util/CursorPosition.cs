@@ -22,6 +22,18 @@ namespace Ixtador.Framework.Util
 		private bool startOfNewLine;
 
 		/// <summary>
+		/// The engine's last field: the X offset from the pen's end to this cursor, which the
+		/// simple text takes off its data's final X (engine units).
+		/// </summary>
+		private float match;
+
+		public float Match
+		{
+			get { return match; }
+			set { match = value; }
+		}
+
+		/// <summary>
 		/// Returns start position of <c>X</c> axis
 		/// </summary>
 		public float StartX

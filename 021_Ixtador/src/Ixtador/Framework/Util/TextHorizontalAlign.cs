@@ -7,6 +7,10 @@ namespace Ixtador.Framework.Util
         /// </summary>
         Left,
         Center,
-        Right
+        Right,
+        /// <summary>
+        /// The simple text's alignment, passed to the font engine as it is.
+        /// </summary>
+        prime
     }
 }

@@ -19,6 +19,10 @@ namespace Ixtador.Framework.Util
         /// TextUtil's names: the outline and hatch parts apart, and every part.
         /// </summary>
         DistinctHatchAndOutline = OutlineAndHatch,
-        AllOutline = OutlineOffsetHatch
+        AllOutline = OutlineOffsetHatch,
+        /// <summary>
+        /// The simple text's output: CBN records (XYCode), ended by XYCode.XYCode_EOT.
+        /// </summary>
+        XYCodes = OutlineOffsetHatch + 1
     }
 }
