@@ -1,5 +1,6 @@
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Algorithms;
+using Ixtador.Framework.Shapes.Manipulator;
 
 namespace Ixtador.Framework.Algorithms
 {
@@ -49,15 +50,15 @@ namespace Ixtador.Framework.Algorithms
                 // anything else.
                 case IxtadorShapeType.Polyline:
                     IxtadorPolyline polyline = (IxtadorPolyline)shape;
-                    if (polyline.NoOfSides == (int)PrimitivePolylineType.Rectangle)
+                    if (polyline.Manipulator.ManipulatorType == IxtadorManipulatorType.Rectangle)
                     {
                         name = IxtadorShapeResourceConstants.SHAPE_NAME_RECTANGLE;
                     }
-                    else if (polyline.NoOfSides == (int)PrimitivePolylineType.NSidedPolygon)
+                    else if (polyline.Manipulator.ManipulatorType == IxtadorManipulatorType.SymmetricPolygon)
                     {
                         name = IxtadorShapeResourceConstants.SHAPE_NAME_NSIDED_POLYGON;
                     }
-                    else if(polyline.NoOfSides == (int)PrimitivePolylineType.NPointedStar)
+                    else if(polyline.Manipulator.ManipulatorType == IxtadorManipulatorType.SymmetricPolygon)
                     {
                         name = IxtadorShapeResourceConstants.SHAPE_NAME_NPOINTED_STAR;
                     }
@@ -66,19 +67,19 @@ namespace Ixtador.Framework.Algorithms
                 // matches none of them also gets an empty name.
                 case IxtadorShapeType.EllipticalArc:
                     IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)shape;
-                    if (ellipticalArc.NoOfSides == (int)PrimitiveEllipticalArcType.Circle)
+                    if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
                     {
                         name = IxtadorShapeResourceConstants.SHAPE_NAME_CIRCLE;
                     }
-                    else if (ellipticalArc.NoOfSides == (int)PrimitiveEllipticalArcType.Ellipse)
+                    else if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
                     {
                         name = IxtadorShapeResourceConstants.SHAPE_NAME_ELLIPSE;
                     }
-                    else if (ellipticalArc.NoOfSides == (int)PrimitiveEllipticalArcType.CircularArc)
+                    else if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
                     {
                         name = IxtadorShapeResourceConstants.SHAPE_NAME_CIRCULAR_ARC;
                     }
-                    else if (ellipticalArc.NoOfSides == (int)PrimitiveEllipticalArcType.EllipticalArc)
+                    else if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.EllipticalArc)
                     {
                         name = IxtadorShapeResourceConstants.SHAPE_NAME_ELLIPTICAL_ARC;
                     }
