@@ -119,6 +119,8 @@ namespace Ixtador.Framework.Shapes
             }
         }
 
+        public IList<IxtadorShape> ShapeCollection { get { return ShapeList; } }
+
         #region members the path text undo commands use
         public IList<IxtadorShape> Shapes { get { return ShapeList; } }
         public IxtadorShape GetShape(int index) { return ShapeList[index]; }

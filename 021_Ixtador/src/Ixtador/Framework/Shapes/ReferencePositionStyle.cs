@@ -18,12 +18,16 @@ namespace Ixtador.Framework.Shapes
 		BaselineMiddle,
 		BaselineRight,
 		Automatic,
+		BottomLeft = LowerLeft,
+		/// <summary>
+		/// The simple text's reference: its origin.
+		/// </summary>
+		Origin = Automatic + 1,
 		// the text reference positions the text manipulator names, after the stored values
 		TextTopLeft,
 		TextTopRight,
 		TextBottomLeft,
 		TextHeightTop,
-		TextHeightBottom,
-		BottomLeft = LowerLeft
+		TextHeightBottom
 	}
 }

@@ -14,6 +14,15 @@ namespace Ixtador.Framework.Util
         OffsetOnly,
         OutlineAndHatch,
         HatchAndOutline,
-        OutlineOffsetHatch
+        OutlineOffsetHatch,
+        /// <summary>
+        /// TextUtil's names: the outline and hatch parts apart, and every part.
+        /// </summary>
+        DistinctHatchAndOutline = OutlineAndHatch,
+        AllOutline = OutlineOffsetHatch,
+        /// <summary>
+        /// The simple text's output: CBN records (XYCode), ended by XYCode.XYCode_EOT.
+        /// </summary>
+        XYCodes = OutlineOffsetHatch + 1
     }
 }
