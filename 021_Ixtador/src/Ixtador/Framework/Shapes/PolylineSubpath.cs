@@ -17,8 +17,8 @@ public class PolylineSubpath : Subpath
 	{
 		get
 		{
-			// A single stored point still yields null here, even though it would be a valid end.
-			if (pointList.Count > 1)
+			// The start point is not stored, so a single stored point is already the end.
+			if (pointList.Count > 0)
 			{
 				return pointList[pointList.Count - 1];
 			}
