@@ -156,6 +156,8 @@ namespace Ixtador.Framework.Shapes
             IxtadorPath sourcePath = (IxtadorPath)sourceShape;
             this.Manipulator = sourcePath.Manipulator;
             IsCountourPath = sourcePath.IsCountourPath;
+            startPointOfPath = sourcePath.startPointOfPath.Clone();
+            closed = sourcePath.closed;
             List<Subpath> sourceProp = new List<Subpath>();
             for(int count = 0; count < sourcePath.subPathList.Count; count++) {
                 sourceProp.Add(sourcePath.subPathList[count].Clone());
