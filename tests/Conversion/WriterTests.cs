@@ -6,7 +6,9 @@ using System.Xml.Linq;
 using Ixtador.Conversion.Files.Writers;
 using Ixtador.Conversion.Files.Writers.GCode;
 using Ixtador.Framework;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Shapes.Manipulator;
 using Xunit;
 
 namespace Tests.Conversion
@@ -19,7 +21,7 @@ namespace Tests.Conversion
     {
         private static IxtadorLine Line(float x1, float y1, float x2, float y2)
         {
-            var line = new IxtadorLine();
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             line.StartPoint = new IxtadorPoint(x1, y1);
             line.EndPoint = new IxtadorPoint(x2, y2);
             return line;
@@ -27,7 +29,8 @@ namespace Tests.Conversion
 
         private static IxtadorEllipticalArc Circle(float x, float y, float radius)
         {
-            var circle = new IxtadorEllipticalArc();
+            var circle = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            circle.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
             circle.CenterPoint = new IxtadorPoint(x, y);
             circle.MajorLength = radius;
             circle.RatioMinorMajor = 1f;

@@ -14,7 +14,7 @@ namespace Tests.Sectioning
         [Fact]
         public void GridStartsWithThreeColumnsAndRowsAndKeepsThemAfterOptimizing()
         {
-            var square = new IxtadorPolyline();
+            var square = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             square.Vertices.Add(new IxtadorPoint(0, 0));
             square.Vertices.Add(new IxtadorPoint(30, 0));
             square.Vertices.Add(new IxtadorPoint(30, 30));
@@ -43,7 +43,7 @@ namespace Tests.Sectioning
         [Fact]
         public void AnUnknownShapeStopsTheUpdateWithTheOptimizersError()
         {
-            var line = new IxtadorLine();
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             line.StartPoint = new IxtadorPoint(0, 0);
             line.EndPoint = new IxtadorPoint(10, 10);
             IxtadorShape curve = ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
