@@ -33,8 +33,6 @@ using System.Windows.Markup;
 //
 [assembly: AssemblyVersion("4.1.14.21305")]
 [assembly: AssemblyFileVersion("4.1.14.21305")]
-[assembly: XmlnsDefinition("http://schemas.microsoft.com/winfx/2006/xaml/presentation", "ScanMasterDesigner.Framework.Controls")]
-[assembly: XmlnsDefinition("http://schemas.microsoft.com/winfx/2006/xaml/presentation", "ScanMasterDesigner.Framework.CommandPanel.Application")]
 
 //local namespace for use inside this solution.
 [assembly: XmlnsDefinition("urn:logic-devices-and-controls:scanmaster:desiger.framework", "ScanMasterDesigner.Framework")]

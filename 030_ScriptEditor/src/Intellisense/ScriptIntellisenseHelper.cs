@@ -1345,7 +1345,7 @@ namespace ScriptEditor.Intellisense
                             break;
                         }
 
-                        if (var.VarScope == ScanScriptVariable.Scope.Global)
+                        if (var.VarScope == Scope.Global)
                         {
                             if (string.Compare(var.VariableType, "Table", StringComparison.OrdinalIgnoreCase) == 0)
                             {
