@@ -185,6 +185,7 @@ namespace WelveVex.ScanDevice.Base
         /// </summary>
         [ScriptField("DataMatrixSize.S16x48")]
         [SmapiCppIncluded]
-        S16x48 = 0x1030
+        S16x48 = 0x1030,
+        ECC200Auto = 0,
     }
 }

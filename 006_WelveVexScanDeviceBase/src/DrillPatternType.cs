@@ -49,5 +49,8 @@ namespace WelveVex.ScanDevice.Base
         /// </summary>
         [SmapiCppIncluded]
         JumpAndDrill,
+        PulseBurstMode,
+        Tracer,
+        AlignmentSpot,
     }
 }

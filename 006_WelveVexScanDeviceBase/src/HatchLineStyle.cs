@@ -21,5 +21,6 @@ namespace WelveVex.ScanDevice.Base
         Hatch2Times,
         [SmapiCppIncluded]
         Hatch3Times,
+        Alternate,
     }
 }

@@ -63,5 +63,16 @@ namespace WelveVex.ScanDevice.Base
         /// </summary>
         [SmapiCppIgnored]
         public AngleUnit AngleUnit { get; set; }
+
+        /// <summary>
+        /// Returns a copy of the pattern with its own laser parameters.
+        /// </summary>
+        [SmapiCppIgnored]
+        public HatchPattern Clone()
+        {
+            HatchPattern clone = (HatchPattern)MemberwiseClone();
+            clone.LaserParameters = LaserParameters?.Clone();
+            return clone;
+        }
     }
 }

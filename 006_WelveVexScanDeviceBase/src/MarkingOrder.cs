@@ -26,5 +26,10 @@ namespace WelveVex.ScanDevice.Base
         /// </summary>
         [SmapiCppIncluded]
         OutlineBeforeHatch,
+        AllVectorsFollowHatchPattern,
+        BeforeOtherText,
+        CharDot,
+        HeadToTail,
+        Raster,
     }
 }

@@ -16,6 +16,7 @@ namespace WelveVex.ScanDevice.Base
         /// 8 bit per pixel.
         /// </summary>
         [SmapiCppIncluded]
-        EightBpp
+        EightBpp,
+        Original,
     }
 }

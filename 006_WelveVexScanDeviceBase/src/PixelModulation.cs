@@ -25,6 +25,7 @@ namespace WelveVex.ScanDevice.Base
         /// The laser jump and fire.
         /// </summary>
         [SmapiCppIncluded]
-        JumpAndFire
+        JumpAndFire,
+        None,
     }
 }

@@ -70,6 +70,7 @@ namespace WelveVex.ScanDevice.Base
         /// Use spine interpolation algorithm.
         /// </summary>
         [SmapiCppIncluded]
-        Spline = 12
+        Spline = 12,
+        Area,
     }
 }

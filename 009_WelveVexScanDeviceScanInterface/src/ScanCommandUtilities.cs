@@ -402,11 +402,11 @@ namespace WelveVex.ScanDevice.ScanInterface
                         ScanCommandUtilities.WriteBooleanProperty(writer, false);
                         ScanCommandUtilities.WriteLinePattern(writer, (HatchPatternLine)pattern);
                         break;
-                    case HatchingStyle.RectangularLine:
+                    case HatchingStyle.Rectangular:
                         ScanCommandUtilities.WriteBooleanProperty(writer, true);
                         ScanCommandUtilities.WriteRectangularPattern(writer, (HatchPatternRectLine)pattern);
                         break;
-                    case HatchingStyle.Offset:
+                    case HatchingStyle.OffsetFill:
                         // Offset, offset-in-out and helix records have no leading flag.
                         ScanCommandUtilities.WriteOffsetPattern(writer, (HatchPatternOffset)pattern);
                         break;
@@ -456,7 +456,7 @@ namespace WelveVex.ScanDevice.ScanInterface
                             ScanCommandUtilities.ReadLinePattern(reader, (HatchPatternLine)pattern, version);
                             break;
                         }
-                    case HatchingStyle.RectangularLine:
+                    case HatchingStyle.Rectangular:
                         {
                             pattern = new HatchPatternRectLine();
                             // Same discarded flag as for line records, where it is written as
@@ -465,7 +465,7 @@ namespace WelveVex.ScanDevice.ScanInterface
                             ScanCommandUtilities.ReadRectangularPattern(reader, (HatchPatternRectLine)pattern, version);
                             break;
                         }
-                    case HatchingStyle.Offset:
+                    case HatchingStyle.OffsetFill:
                         {
                             pattern = new HatchPatternOffset();
                             ScanCommandUtilities.ReadOffsetPattern(reader, (HatchPatternOffset)pattern, version);

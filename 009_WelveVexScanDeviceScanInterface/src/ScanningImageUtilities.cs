@@ -199,9 +199,9 @@ namespace WelveVex.ScanDevice.ScanInterface
                         var item = new Ixtador.Framework.Hatch.HatchPatternHelix()
                         {
                             HelixGap = helix.HelixGap,
-                            CornerStyle = helix.CornerStyle,
-                            OffsetAlgorithm = helix.OffsetAlgorithm,
-                            HelixStyle = helix.HelixStyle
+                            CornerStyle = (Ixtador.Framework.Hatch.HatchCornerStyle)helix.CornerStyle,
+                            OffsetAlgorithm = (Ixtador.Framework.Hatch.HatchOffsetAlgorithm)helix.OffsetAlgorithm,
+                            HelixStyle = (Ixtador.Framework.Hatch.HelixStyle)helix.HelixStyle
                         };
                         // ApplySmoothing and the repeat count are copied here for every style,
                         // including helix, whose binary record in ScanCommandUtilities stores no
@@ -221,19 +221,19 @@ namespace WelveVex.ScanDevice.ScanInterface
                             BaseX = line.BaseX,
                             BaseY = line.BaseY,
                             BorderGap = line.BorderGap,
-                            BorderGapDirection = line.BorderGapDirection,
-                            CornerStyle = line.CornerStyle,
-                            LineStyle = line.LineStyle,
+                            BorderGapDirection = (Ixtador.Framework.Hatch.HatchLineBorderGapDirection)line.BorderGapDirection,
+                            CornerStyle = (Ixtador.Framework.Hatch.HatchCornerStyle)line.CornerStyle,
+                            LineStyle = (Ixtador.Framework.Hatch.HatchLineStyle)line.LineStyle,
                             Spacing = line.Spacing,
                             WithOffset = line.WithOffset,
-                            OffsetAlgorithm = line.OffsetAlgorithm,
+                            OffsetAlgorithm = (Ixtador.Framework.Hatch.HatchOffsetAlgorithm)line.OffsetAlgorithm,
 
                         };
                         item.ApplySmoothing = line.ApplySmoothing;                        
                         item.IndividualHatchLineRepeatCount = line.IndividualHatchLineRepeatCount;
                         return item;
                     }
-                case Base.HatchingStyle.RectangularLine:
+                case Base.HatchingStyle.Rectangular:
                     {
                         ScanDevice.Base.HatchPatternRectLine rectLine = hatchPattern as ScanDevice.Base.HatchPatternRectLine;
                         // Incremental rotation settings are not copied here either, only the base
@@ -248,26 +248,26 @@ namespace WelveVex.ScanDevice.ScanInterface
                             BaseX = rectLine.BaseX,
                             BaseY = rectLine.BaseY,
                             BorderGap = rectLine.BorderGap,
-                            BorderGapDirection = rectLine.BorderGapDirection,
-                            CornerStyle = rectLine.CornerStyle,
-                            LineStyle = rectLine.LineStyle,
+                            BorderGapDirection = (Ixtador.Framework.Hatch.HatchLineBorderGapDirection)rectLine.BorderGapDirection,
+                            CornerStyle = (Ixtador.Framework.Hatch.HatchCornerStyle)rectLine.CornerStyle,
+                            LineStyle = (Ixtador.Framework.Hatch.HatchLineStyle)rectLine.LineStyle,
                             Spacing = rectLine.Spacing,
                             WithOffset = rectLine.WithOffset,
-                            OffsetAlgorithm = rectLine.OffsetAlgorithm
+                            OffsetAlgorithm = (Ixtador.Framework.Hatch.HatchOffsetAlgorithm)rectLine.OffsetAlgorithm
                         };
                         item.ApplySmoothing = rectLine.ApplySmoothing;                        
                         item.IndividualHatchLineRepeatCount = rectLine.IndividualHatchLineRepeatCount;
                         return item;
                     }
-                case Base.HatchingStyle.Offset:
+                case Base.HatchingStyle.OffsetFill:
                     {
                         ScanDevice.Base.HatchPatternOffset offset = hatchPattern as ScanDevice.Base.HatchPatternOffset;
                         var item = new Ixtador.Framework.Hatch.HatchPatternOffset()
                         {
                             OffsetGap = offset.OffsetGap,
-                            CornerStyle = offset.CornerStyle,
-                            OffsetAlgorithm = offset.OffsetAlgorithm,
-                            OffsetStyle = offset.OffsetStyle,
+                            CornerStyle = (Ixtador.Framework.Hatch.HatchCornerStyle)offset.CornerStyle,
+                            OffsetAlgorithm = (Ixtador.Framework.Hatch.HatchOffsetAlgorithm)offset.OffsetAlgorithm,
+                            OffsetStyle = (Ixtador.Framework.Hatch.HatchOffsetStyle)offset.OffsetStyle,
                         };
                         item.ApplySmoothing = offset.ApplySmoothing;                        
                         item.IndividualHatchLineRepeatCount = offset.IndividualHatchLineRepeatCount;
@@ -282,8 +282,8 @@ namespace WelveVex.ScanDevice.ScanInterface
                             InsideOffsetGap = offsetInOut.InsideOffsetGap,
                             OutsideOffsetCount = offsetInOut.OutsideOffsetCount,
                             OutsideOffsetGap = offsetInOut.OutsideOffsetGap,
-                            CornerStyle = offsetInOut.CornerStyle,
-                            OffsetAlgorithm = offsetInOut.OffsetAlgorithm
+                            CornerStyle = (Ixtador.Framework.Hatch.HatchCornerStyle)offsetInOut.CornerStyle,
+                            OffsetAlgorithm = (Ixtador.Framework.Hatch.HatchOffsetAlgorithm)offsetInOut.OffsetAlgorithm
                         };
                         item.ApplySmoothing = offsetInOut.ApplySmoothing;                        
                         item.IndividualHatchLineRepeatCount = offsetInOut.IndividualHatchLineRepeatCount;

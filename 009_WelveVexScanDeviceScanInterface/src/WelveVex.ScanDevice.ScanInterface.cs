@@ -251,7 +251,7 @@ namespace WelveVex.ScanDevice.ScanInterface
         /// </summary>
         public LaserVariable()
         {
-            VelocityCompensationMode = VelocityCompensationMode.Normal;
+            VelocityCompensationMode = VelocityCompensationMode.Disabled;
             VelocityCompensationLimit = 50;
             VelocityCompensationAggressiveness = 3000;
 

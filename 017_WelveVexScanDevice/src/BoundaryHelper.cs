@@ -650,7 +650,7 @@ namespace WelveVex.ScanDevice
 
             if (location != null)
             {
-                polyline = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolylineShape) as IxtadorPolyline;
+                polyline = ShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
                 polyline.Vertices.Add(new IxtadorPoint());
                 polyline.Vertices.Add(new IxtadorPoint());
                 polyline.Vertices.Add(new IxtadorPoint());
@@ -683,13 +683,13 @@ namespace WelveVex.ScanDevice
         {
             float width = 0;
 
-            var ixtadorBarcode = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorBarcodeShape) as IxtadorBarcode;
+            var ixtadorBarcode = ShapeFactory.CreateShape(IxtadorShapeType.Barcode) as IxtadorBarcode;
             var barcodeSetting = new DataMatrixSettings();
 
             ixtadorBarcode.BarcodeSettings = barcodeSetting;
             barcodeSetting.Text = barcodeShape.Text;
-            barcodeSetting.DataMatrixFormat = barcodeShape.DataMatrixFormat;
-            barcodeSetting.DataMatrixSize = barcodeShape.DataMatrixSize;
+            barcodeSetting.DataFormat = (int)barcodeShape.DataMatrixFormat;
+            barcodeSetting.Size = (int)barcodeShape.DataMatrixSize;
             barcodeSetting.Height = barcodeShape.Height;
             barcodeSetting.InvertImage = barcodeShape.InvertImage;
             barcodeSetting.QuietZone = barcodeShape.QuietZone;
@@ -720,15 +720,15 @@ namespace WelveVex.ScanDevice
         {
             float width = 0;
 
-            var ixtadorBarcode = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorBarcodeShape) as IxtadorBarcode;
+            var ixtadorBarcode = ShapeFactory.CreateShape(IxtadorShapeType.Barcode) as IxtadorBarcode;
             var barcodeSetting = new QRCodeSettings();
 
             ixtadorBarcode.BarcodeSettings = barcodeSetting;
             barcodeSetting.Text = barcodeShape.Text;
-            barcodeSetting.ErrorCorrectionLevel = barcodeShape.ErrorCorrectionLevel;
-            barcodeSetting.QRCodeSize = barcodeShape.CodeSize;
-            barcodeSetting.EncodingMode = barcodeShape.EncodingMode;
-            barcodeSetting.MaskPattern = barcodeShape.MaskPattern;
+            barcodeSetting.ErrorCorrectionLevel = (Ixtador.Framework.Barcode.QRCodeErrorCorrectionLevel)barcodeShape.ErrorCorrectionLevel;
+            barcodeSetting.QRCodeSize = (Ixtador.Framework.Barcode.QRCodeSize)barcodeShape.CodeSize;
+            barcodeSetting.EncodingMode = (Ixtador.Framework.Barcode.QRCodeEncodingMode)barcodeShape.EncodingMode;
+            barcodeSetting.MaskPattern = (Ixtador.Framework.Barcode.QRCodeMaskPattern)barcodeShape.MaskPattern;
             barcodeSetting.Height = barcodeShape.Height;
             barcodeSetting.InvertImage = barcodeShape.InvertImage;
             barcodeSetting.QuietZone = barcodeShape.QuietZone;
@@ -759,15 +759,15 @@ namespace WelveVex.ScanDevice
         {
             float width = 0;
 
-            var ixtadorBarcode = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorBarcodeShape) as IxtadorBarcode;
+            var ixtadorBarcode = ShapeFactory.CreateShape(IxtadorShapeType.Barcode) as IxtadorBarcode;
             var barcodeSetting = new MicroQRCodeSettings();
 
             ixtadorBarcode.BarcodeSettings = barcodeSetting;
             barcodeSetting.Text = barcodeShape.Text;
-            barcodeSetting.ErrorCorrectionLevel = barcodeShape.ErrorCorrectionLevel;
-            barcodeSetting.QRCodeSize = barcodeShape.CodeSize;
-            barcodeSetting.EncodingMode = barcodeShape.EncodingMode;
-            barcodeSetting.MaskPattern = barcodeShape.MaskPattern;
+            barcodeSetting.ErrorCorrectionLevel = (Ixtador.Framework.Barcode.QRCodeErrorCorrectionLevel)barcodeShape.ErrorCorrectionLevel;
+            barcodeSetting.Version = (int)barcodeShape.CodeSize;
+            barcodeSetting.EncodeMode = (int)barcodeShape.EncodingMode;
+            barcodeSetting.Mask = (int)barcodeShape.MaskPattern;
             barcodeSetting.Height = barcodeShape.Height;
             barcodeSetting.InvertImage = barcodeShape.InvertImage;
             barcodeSetting.QuietZone = barcodeShape.QuietZone;
@@ -830,7 +830,7 @@ namespace WelveVex.ScanDevice
         /// </summary>
         private static IxtadorPolyline CreateSpiralMargins(SpiralShape spiral)
         {
-            var spiralBoundaryRectangle = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolylineShape) as IxtadorPolyline;
+            var spiralBoundaryRectangle = ShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
             var radius = spiral.OuterRadius;
             var center = new Point3D(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z);
             spiralBoundaryRectangle.Vertices.Add(new IxtadorPoint(center.X - radius, center.Y - radius));
@@ -853,13 +853,13 @@ namespace WelveVex.ScanDevice
             IxtadorPolyline textMargins = null;
             var maxDeviance = 0.001f;
 
-            var shapeResult = ShapeExploder.ExplodeShapes(tmpIxtadorText, ExplodeOption.Character, true, maxDeviance);
+            var shapeResult = ShapeExploder.ExplodeShapes(tmpIxtadorText, ExplodeOption.DotsAndPolylines, true, maxDeviance);
 
             IxtadorRectangle textRectangle = new IxtadorRectangle();
 
             if (ShapeUtil.Boundary(shapeResult.ResultShapes, textRectangle))
             {
-                textMargins = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolylineShape) as IxtadorPolyline;
+                textMargins = ShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
 
                 IxtadorPoint[] vertices = new IxtadorPoint[]
                 {
@@ -890,7 +890,7 @@ namespace WelveVex.ScanDevice
 
             if (tmpIxtadorText.CbnLowerLeft != null && tmpIxtadorText.CbnUpperRight != null)
             {
-                textMargins = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolylineShape) as IxtadorPolyline;
+                textMargins = ShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
 
                 IxtadorPoint[] vertices = new IxtadorPoint[]
                 {
@@ -922,7 +922,7 @@ namespace WelveVex.ScanDevice
 
                 if (tmpIxtadorText.CbnLowerLeft != null && tmpIxtadorText.CbnUpperRight != null)
                 {
-                    textMargins = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolylineShape) as IxtadorPolyline;
+                    textMargins = ShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
                     IxtadorPoint[] points = new IxtadorPoint[4];
 
                     var textTransformMatrix = GetTransformMatrixOfTextShapes(tmpIxtadorText);
@@ -969,7 +969,7 @@ namespace WelveVex.ScanDevice
                 ur.Move((float)(image.Height * Math.Tan(slant)), image.Height);
                 ur.Rotate(image.Angle, ll);
 
-                imageMargins = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolylineShape) as IxtadorPolyline;
+                imageMargins = ShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
                 imageMargins.Vertices.Add(ll);
                 imageMargins.Vertices.Add(lr);
                 imageMargins.Vertices.Add(ur);
@@ -988,7 +988,7 @@ namespace WelveVex.ScanDevice
 
             if (tmpIxtadorText.CbnLowerLeft != null && tmpIxtadorText.CbnUpperRight != null)
             {
-                textMargins = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPolylineShape) as IxtadorPolyline;
+                textMargins = ShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
                 IxtadorPoint[] vertices = new IxtadorPoint[]
                 {
                     new IxtadorPoint(tmpIxtadorText.CbnLowerLeft.X, tmpIxtadorText.CbnLowerLeft.Y),
@@ -1075,7 +1075,7 @@ namespace WelveVex.ScanDevice
         /// </summary>
         private static IxtadorText GetIxtadorTextShape(DynamicTextShape dynamicTextShape)
         {
-            var ixtadorText = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorTextShape) as IxtadorText;
+            var ixtadorText = ShapeFactory.CreateShape(IxtadorShapeType.Text) as IxtadorText;
 
             if (ixtadorText.Extender == null)
             {
@@ -1086,7 +1086,7 @@ namespace WelveVex.ScanDevice
             ixtadorText.TextAngle = dynamicTextShape.Angle;
             ixtadorText.ScaleX = dynamicTextShape.ScaleX;
             ixtadorText.ScaleY = dynamicTextShape.ScaleY;
-            ixtadorText.MarkingOrder = dynamicTextShape.MarkingOrder;
+            ixtadorText.MarkingOrder = (Ixtador.Framework.MarkingOrder)dynamicTextShape.MarkingOrder;
             ixtadorText.TransformationMatrix = dynamicTextShape.TransformationMatrix.Clone();
 
             var hatchPatternList = new List<Ixtador.Framework.Hatch.HatchPattern>();
@@ -1117,7 +1117,7 @@ namespace WelveVex.ScanDevice
                 charSetting.HatchPatternList.AddRange(hatchPatternList);
                 charSetting.Character = ch;
                 charSetting.AutoKerning = false;
-                charSetting.MarkingOrder = dynamicTextShape.MarkingOrder;
+                charSetting.MarkingOrder = (Ixtador.Framework.MarkingOrder)dynamicTextShape.MarkingOrder;
                 charSettingList.Add(charSetting);
             }
 
@@ -1126,7 +1126,7 @@ namespace WelveVex.ScanDevice
 
             // The style is set before the reference point is measured; the measurement depends on
             // the text's boundary.
-            ixtadorText.SetReferencePointStyle(dynamicTextShape.ReferencePosition, false);
+            ixtadorText.SetReferencePointStyle((ReferencePositionStyle)dynamicTextShape.ReferencePosition, false);
             var point = UpdateTextReferncePositionLocation(ixtadorText, dynamicTextShape.ReferencePosition);
             // The offset is location minus reference point. Example: location (10, 5) with the
             // reference point at (12, 3) moves the text by (-2, 2), so the reference point lands
@@ -1173,39 +1173,39 @@ namespace WelveVex.ScanDevice
             {
                 switch (referencePositionType)
                 {
-                    case ReferencePositionType.LeftBottom:
+                    case ReferencePositionType.LowerLeft:
                         x = text3Ds[0].X;
                         y = text3Ds[0].Y;
                         break;
-                    case ReferencePositionType.CenterBottom:
+                    case ReferencePositionType.LowerMiddle:
                         x = ((text3Ds[0].X + text3Ds[1].X) / 2);
                         y = text3Ds[0].Y;
                         break;
-                    case ReferencePositionType.RightBottom:
+                    case ReferencePositionType.LowerRight:
                         x = text3Ds[1].X;
                         y = text3Ds[1].Y;
                         break;
-                    case ReferencePositionType.LeftCenter:
+                    case ReferencePositionType.CenterLeft:
                         x = text3Ds[0].X;
                         y = ((text3Ds[0].Y + text3Ds[3].Y) / 2);
                         break;
-                    case ReferencePositionType.CenterCenter:
+                    case ReferencePositionType.CenterMiddle:
                         x = ((text3Ds[0].X + text3Ds[1].X) / 2);
                         y = ((text3Ds[0].Y + text3Ds[3].Y) / 2);
                         break;
-                    case ReferencePositionType.RightCenter:
+                    case ReferencePositionType.CenterRight:
                         x = text3Ds[1].X;
                         y = ((text3Ds[0].Y + text3Ds[3].Y) / 2);
                         break;
-                    case ReferencePositionType.LeftTop:
+                    case ReferencePositionType.UpperLeft:
                         x = text3Ds[3].X;
                         y = text3Ds[3].Y;
                         break;
-                    case ReferencePositionType.CenterTop:
+                    case ReferencePositionType.UpperMiddle:
                         x = ((text3Ds[3].X + text3Ds[2].X) / 2);
                         y = text3Ds[2].Y;
                         break;
-                    case ReferencePositionType.RightTop:
+                    case ReferencePositionType.UpperRight:
                         x = text3Ds[2].X;
                         y = text3Ds[2].Y;
                         break;
@@ -1224,20 +1224,20 @@ namespace WelveVex.ScanDevice
             IxtadorPoint point = null;
             switch (referencePositionType)
             {
-                case ReferencePositionType.LeftBottom:
-                case ReferencePositionType.CenterBottom:
-                case ReferencePositionType.RightBottom:
-                case ReferencePositionType.LeftCenter:
-                case ReferencePositionType.CenterCenter:
-                case ReferencePositionType.RightCenter:
-                case ReferencePositionType.LeftTop:
-                case ReferencePositionType.CenterTop:
-                case ReferencePositionType.RightTop:
+                case ReferencePositionType.LowerLeft:
+                case ReferencePositionType.LowerMiddle:
+                case ReferencePositionType.LowerRight:
+                case ReferencePositionType.CenterLeft:
+                case ReferencePositionType.CenterMiddle:
+                case ReferencePositionType.CenterRight:
+                case ReferencePositionType.UpperLeft:
+                case ReferencePositionType.UpperMiddle:
+                case ReferencePositionType.UpperRight:
                     point = GetReferencePositionAccordingToTextBoundary(text, referencePositionType);
                     break;
-                case ReferencePositionType.Baseline_LeftBottom:
-                case ReferencePositionType.Baseline_CenterBottom:
-                case ReferencePositionType.Baseline_RightBottom:
+                case ReferencePositionType.BaselineLeft:
+                case ReferencePositionType.BaselineMiddle:
+                case ReferencePositionType.BaselineRight:
                     point = GetBaselinePosition(text, referencePositionType);
                     break;
             }
@@ -1265,15 +1265,15 @@ namespace WelveVex.ScanDevice
             {
                 switch (referencePositionType)
                 {
-                    case ReferencePositionType.Baseline_LeftBottom:
+                    case ReferencePositionType.BaselineLeft:
                         x = text3Ds[0].X;
                         y = baseLinePoints[0].Y;
                         break;
-                    case ReferencePositionType.Baseline_CenterBottom:
+                    case ReferencePositionType.BaselineMiddle:
                         x = ((text3Ds[0].X + text3Ds[1].X) / 2);
                         y = baseLinePoints[1].Y;
                         break;
-                    case ReferencePositionType.Baseline_RightBottom:
+                    case ReferencePositionType.BaselineRight:
                         x = text3Ds[1].X;
                         y = baseLinePoints[2].Y;
                         break;
@@ -1321,14 +1321,14 @@ namespace WelveVex.ScanDevice
 
         private static IxtadorPathText GetIxtadorPathTextShape(DynamicArcTextShape arcTextShape)
         {
-            var ixtadorArcText = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPathTextShape) as IxtadorPathText;
+            var ixtadorArcText = ShapeFactory.CreateShape(IxtadorShapeType.PathText) as IxtadorPathText;
 
             if (ixtadorArcText.Extender == null)
             {
                 ixtadorArcText.Extender = new PropertyExtender();
             }
 
-            var arc = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorEllipticalArcShape) as IxtadorEllipticalArc;
+            var arc = ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc) as IxtadorEllipticalArc;
             arc.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc);
             arc.MajorLength = arcTextShape.Radius;
             arc.CenterPoint.Copy(arcTextShape.Center.X, arcTextShape.Center.Y, arcTextShape.Center.Z);
@@ -1337,8 +1337,8 @@ namespace WelveVex.ScanDevice
             arc.SweepAngle = (float)(2 * Math.PI);
             ixtadorArcText.Path = arc;
             ixtadorArcText.TransformationMatrix = arcTextShape.TransformationMatrix.Clone();
-            ixtadorArcText.TextAlign = arcTextShape.Align;
-            ixtadorArcText.MarkingOrder = arcTextShape.MarkingOrder;
+            ixtadorArcText.TextAlign = (PathTextAlign)arcTextShape.Align;
+            ixtadorArcText.MarkingOrder = (Ixtador.Framework.MarkingOrder)arcTextShape.MarkingOrder;
 
             // The sweep was set to +2*pi above, so clockwise here is always false. The Clockwise
             // flag therefore chooses ClockWise directly.
@@ -1346,16 +1346,16 @@ namespace WelveVex.ScanDevice
             if (arcTextShape.Clockwise)
             {
                 if (clockwise)
-                    ixtadorArcText.TextDirection = PathTextDirection.ClockWise;
+                    ixtadorArcText.TextDirection = PathTextDirection.StartToEnd;
                 else
-                    ixtadorArcText.TextDirection = PathTextDirection.CounterClockWise;
+                    ixtadorArcText.TextDirection = PathTextDirection.EndToStart;
             }
             else
             {
                 if (!clockwise)
-                    ixtadorArcText.TextDirection = PathTextDirection.ClockWise;
+                    ixtadorArcText.TextDirection = PathTextDirection.StartToEnd;
                 else
-                    ixtadorArcText.TextDirection = PathTextDirection.CounterClockWise;
+                    ixtadorArcText.TextDirection = PathTextDirection.EndToStart;
             }
 
             var hatchPatternList = new List<Ixtador.Framework.Hatch.HatchPattern>();
@@ -1388,7 +1388,7 @@ namespace WelveVex.ScanDevice
                 charSetting.HatchPatternList.AddRange(hatchPatternList);
                 charSetting.Character = ch;
                 charSetting.CharacterScaleX = arcTextShape.ScaleX;
-                charSetting.MarkingOrder = arcTextShape.MarkingOrder;
+                charSetting.MarkingOrder = (Ixtador.Framework.MarkingOrder)arcTextShape.MarkingOrder;
                 charSettingList.Add(charSetting);
             }
 
@@ -1564,10 +1564,10 @@ namespace WelveVex.ScanDevice
 
             switch (shape.ShapeType)
             {
-                case IxtadorShapeType.IxtadorTextShape:
+                case IxtadorShapeType.Text:
                     result = TextUtil.GetTransformMatrix(shape as IxtadorText);
                     break;
-                case IxtadorShapeType.IxtadorPathTextShape:
+                case IxtadorShapeType.PathText:
                     result = PathTextUtil.GetPathTextTransformMatrix(shape as IxtadorPathText);
                     break;
             }
@@ -1576,44 +1576,44 @@ namespace WelveVex.ScanDevice
 
         private static ReferencePositionStyle GetReferenceStyle(Base.ReferencePositionType referencePositionType)
         {
-            var referenceStyle = ReferencePositionStyle.CenterCenter;
+            var referenceStyle = ReferencePositionStyle.CenterMiddle;
 
             switch (referencePositionType)
             {
-                case Base.ReferencePositionType.LeftBottom:
+                case Base.ReferencePositionType.LowerLeft:
                     referenceStyle = ReferencePositionStyle.BottomLeft;
                     break;
-                case Base.ReferencePositionType.CenterBottom:
-                    referenceStyle = ReferencePositionStyle.BottomCenter;
+                case Base.ReferencePositionType.LowerMiddle:
+                    referenceStyle = ReferencePositionStyle.LowerMiddle;
                     break;
-                case Base.ReferencePositionType.RightBottom:
-                    referenceStyle = ReferencePositionStyle.BottomRight;
+                case Base.ReferencePositionType.LowerRight:
+                    referenceStyle = ReferencePositionStyle.LowerRight;
                     break;
-                case Base.ReferencePositionType.LeftCenter:
+                case Base.ReferencePositionType.CenterLeft:
                     referenceStyle = ReferencePositionStyle.CenterLeft;
                     break;
-                case Base.ReferencePositionType.CenterCenter:
-                    referenceStyle = ReferencePositionStyle.CenterCenter;
+                case Base.ReferencePositionType.CenterMiddle:
+                    referenceStyle = ReferencePositionStyle.CenterMiddle;
                     break;
-                case Base.ReferencePositionType.RightCenter:
+                case Base.ReferencePositionType.CenterRight:
                     referenceStyle = ReferencePositionStyle.CenterRight;
                     break;
-                case Base.ReferencePositionType.LeftTop:
-                    referenceStyle = ReferencePositionStyle.TopLeft;
+                case Base.ReferencePositionType.UpperLeft:
+                    referenceStyle = ReferencePositionStyle.UpperLeft;
                     break;
-                case Base.ReferencePositionType.CenterTop:
-                    referenceStyle = ReferencePositionStyle.TopCenter;
+                case Base.ReferencePositionType.UpperMiddle:
+                    referenceStyle = ReferencePositionStyle.UpperMiddle;
                     break;
-                case Base.ReferencePositionType.RightTop:
-                    referenceStyle = ReferencePositionStyle.TopRight;
+                case Base.ReferencePositionType.UpperRight:
+                    referenceStyle = ReferencePositionStyle.UpperRight;
                     break;
-                case Base.ReferencePositionType.Baseline_LeftBottom:
+                case Base.ReferencePositionType.BaselineLeft:
                     referenceStyle = ReferencePositionStyle.BaselineLeft;
                     break;
-                case Base.ReferencePositionType.Baseline_CenterBottom:
-                    referenceStyle = ReferencePositionStyle.BaselineCenter;
+                case Base.ReferencePositionType.BaselineMiddle:
+                    referenceStyle = ReferencePositionStyle.BaselineMiddle;
                     break;
-                case Base.ReferencePositionType.Baseline_RightBottom:
+                case Base.ReferencePositionType.BaselineRight:
                     referenceStyle = ReferencePositionStyle.BaselineRight;
                     break;
             }

@@ -17,6 +17,10 @@ using IxtadorShapes = Ixtador.Framework.Shapes;
 using IxtadorShapeManipulator = Ixtador.Framework.Shapes.Manipulator;
 using IxtadorUtil = Ixtador.Framework.Util;
 using IxtadorText = Ixtador.Framework.Text;
+using HatchPatternLine = Ixtador.Framework.Hatch.HatchPatternLine;
+using HatchLineStyle = Ixtador.Framework.Hatch.HatchLineStyle;
+using HatchCornerStyle = Ixtador.Framework.Hatch.HatchCornerStyle;
+using HatchLineBorderGapDirection = Ixtador.Framework.Hatch.HatchLineBorderGapDirection;
 
 namespace WelveVex.ScanDevice
 {
@@ -40,8 +44,8 @@ namespace WelveVex.ScanDevice
                     // Parameters from a variable are converted to the working distance unit,
                     // radians and seconds, so the formulas below can use them directly.
                     laserProperties.SetDistanceUnit(distanceUnit);
-                    laserProperties.SetAngleUnit(AngleUnit.Radian);
-                    laserProperties.SetTimeUnit(TimeUnit.Second);
+                    laserProperties.SetAngleUnit(AngleUnit.Radians);
+                    laserProperties.SetTimeUnit(TimeUnit.Seconds);
                 }
             }
             if (!fromVariable)
@@ -181,7 +185,7 @@ namespace WelveVex.ScanDevice
             // ExplodeShapes turns the curve into straight pieces using minimumSegmentSize, so
             // every exploded shape is timed with the same polyline and dot rules as commands that
             // are already straight.
-            ShapeExplodeResult result = ShapeExploder.ExplodeShapes(shape, ExplodeOption.MaxCurveAsSegmentTimes4, true, minimumSegmentSize);
+            ShapeExplodeResult result = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, minimumSegmentSize);
             CycleTimeInfoCollectorInternal cycleTimeInfoCollector = new CycleTimeInfoCollectorInternal();
             if (result != null)
             {
@@ -234,7 +238,7 @@ namespace WelveVex.ScanDevice
             // The minimum exploded segment length is 0.001 in the working unit. For inches it is
             // multiplied by 25.4, giving 0.0254.
             float minimumSegmentSize = 0.001f;
-            if(distanceUnit == DistanceUnit.Inch)
+            if(distanceUnit == DistanceUnit.Inches)
                 minimumSegmentSize *= 25.4f;
 
             // The first jump is measured from a default-constructed point, not from null, so the
@@ -283,7 +287,7 @@ namespace WelveVex.ScanDevice
                 EllipticalArcScanCommand ellipticalArcCommand = scanComand as EllipticalArcScanCommand;
                 cycleTimeInfo = CalculateTimeForEllipticalArc(ref previousEndPoint, ellipticalArcCommand, laserProperties, variablePolyDelayEnable, minimumSegmentSize);
             }
-            else if (scanComand.ScanCommandType == ScanCommandType.Degree3BezierPath)
+            else if (scanComand.ScanCommandType == ScanCommandType.Degree3Bezier)
             {
                 Degree3BezierPathScanCommand degree3BezierPathScanCommand = scanComand as Degree3BezierPathScanCommand;
                 cycleTimeInfo = CalculateTimeForBezierPath(ref previousEndPoint, degree3BezierPathScanCommand, laserProperties, variablePolyDelayEnable, minimumSegmentSize);
@@ -293,7 +297,7 @@ namespace WelveVex.ScanDevice
                 DynamicArcTextScanCommand dynamicArcCommand = scanComand as DynamicArcTextScanCommand;
                 cycleTimeInfo = CalculateTimeForDynamicArcText(ref previousEndPoint, dynamicArcCommand, laserProperties, variablePolyDelayEnable, minimumSegmentSize);
             }
-            else if (scanComand.ScanCommandType == ScanCommandType.HatchShape)
+            else if (scanComand.ScanCommandType == ScanCommandType.Hatch)
             {
                 HatchShapeScanCommand hatchScanCommand = scanComand as HatchShapeScanCommand;
                 cycleTimeInfo = CalculateTimeForHatch(ref previousEndPoint, hatchScanCommand, laserProperties, variablePolyDelayEnable, minimumSegmentSize);
@@ -433,7 +437,7 @@ namespace WelveVex.ScanDevice
                                                                 LaserParameters laserProperties, 
                                                                 bool variablePolyDelayEnable, float minimumSegmentSize)
         {
-            IxtadorBezierPath ixtadorBezierPath = (ShapeFactory.CreateShape(IxtadorShapeType.Degree3BezierPath) as IxtadorBezierPath);
+            IxtadorBezierPath ixtadorBezierPath = (ShapeFactory.CreateShape(IxtadorShapeType.BezierPath) as IxtadorBezierPath);
             foreach (Point3D point2d in degree3BezierPathScanCommand.ControlPoints)
             {
                 ixtadorBezierPath.ControlPoints.Add(new IxtadorPoint(point2d.X, point2d.Y, point2d.Z));
@@ -462,8 +466,8 @@ namespace WelveVex.ScanDevice
             ixtadorEllipticalArc.MajorLength = dynamicArcCommand.Radius;
             ixtadorEllipticalArc.RatioMinorMajor = 1.0f;
             ixtadorPathText.Path = ixtadorEllipticalArc;
-            ixtadorPathText.TextAlign = dynamicArcCommand.TextAlign;
-            ixtadorPathText.TextDirection = (IxtadorUtil.PathTextDirection)dynamicArcCommand.TextDirection;
+            ixtadorPathText.TextAlign = (IxtadorUtil.PathTextAlign)dynamicArcCommand.TextAlign;
+            ixtadorPathText.TextDirection = (IxtadorUtil.PathTextDirection)(dynamicArcCommand.Clockwise ? 1 : 0);
             ixtadorEllipticalArc.StartAngle = dynamicArcCommand.StartAngle;
 
             ixtadorPathText.StartOffset = 0;
@@ -483,7 +487,7 @@ namespace WelveVex.ScanDevice
             charSetting.HorizontalCharGap = dynamicArcCommand.InterCharacterGap;
             charSetting.FontFaceName = dynamicArcCommand.FontName;
             charSetting.TextHeight = dynamicArcCommand.TextHeight;
-            charSetting.MarkingOrder = dynamicArcCommand.MarkingOrder;
+            charSetting.MarkingOrder = (Ixtador.Framework.MarkingOrder)dynamicArcCommand.MarkingOrder;
             // Raster-order text gets no hatch pattern. Other orders get a single line pattern
             // taken from the command.
             if (dynamicArcCommand.MarkingOrder != MarkingOrder.Raster)
@@ -495,7 +499,7 @@ namespace WelveVex.ScanDevice
                 UpdateDefaultLineHatchPatternProperties(patternLine);
                 patternLine.Spacing = hatchPatternObj.LineSpace;
                 patternLine.Angle = hatchPatternObj.Angle;
-                patternLine.LineStyle = hatchPatternObj.Style;
+                patternLine.LineStyle = (HatchLineStyle)hatchPatternObj.Style;
                 patternLine.IndividualHatchLineRepeatCount = hatchPatternObj.RepeatCount;
                 
                 charSetting.HatchPatternList.Add(patternLine);
@@ -531,7 +535,7 @@ namespace WelveVex.ScanDevice
                                                            LaserParameters laserProperties, 
                                                            bool variablePolyDelayEnable, float minimumSegmentSize)
         {
-            IxtadorHatch ixtadorHatch = ShapeFactory.CreateShape(IxtadorShapeType.HatchShape) as IxtadorHatch;
+            IxtadorHatch ixtadorHatch = ShapeFactory.CreateShape(IxtadorShapeType.Hatch) as IxtadorHatch;
             List<Ixtador.Framework.Hatch.HatchPattern> patternList = new List<Ixtador.Framework.Hatch.HatchPattern>();
             foreach (var currentHatchPattern in hatchScanCommand.HatchPatternList)
             {
@@ -620,7 +624,7 @@ namespace WelveVex.ScanDevice
             patternLine.Spacing = 0.01f;
             patternLine.BorderGap = 0.0f;
             patternLine.LineStyle = HatchLineStyle.Unidirectional;
-            patternLine.CornerStyle = HatchCornerStyle.Normal;
+            patternLine.CornerStyle = HatchCornerStyle.Sharp;
             patternLine.BorderGapDirection = HatchLineBorderGapDirection.Vertical;
             patternLine.IndividualHatchLineRepeatCount = 1;
         }

@@ -270,7 +270,7 @@ namespace WelveVex.ScanDevice
         [Obsolete("FlippingStyle property is deprecated, please use Flip method instead.")]
         public FlipType FlippingStyle
         {
-            get { return FlipType.NoneValue; }
+            get { return FlipType.None; }
             set { this.Flip(value); }
         }
         #endregion
@@ -334,7 +334,7 @@ namespace WelveVex.ScanDevice
             // This is the default dot duration for the PRECISE command, in microseconds.
             this.dotDurationInMicroseconds = 500000;
             this.primitiveLineHatchPattern = new LineHatchPattern();
-            this.markingOrder = MarkingOrder.OutlineFirstValue;
+            this.markingOrder = MarkingOrder.OutlineBeforeHatch;
             // This assignment goes through the property setter, so the invertibility check also
             // runs for the default identity matrix.
             TransformationMatrix = new Matrix();
@@ -368,7 +368,7 @@ namespace WelveVex.ScanDevice
             }
 
             // Evaluate hatch style
-            if (style == HatchLineStyle.BiDirectionalSerpentine || style == HatchLineStyle.SpiralSerpentine)
+            if (style == HatchLineStyle.Serpentine || style == HatchLineStyle.SerpentineConnected)
             {
                 throw new NotSupportedException("Serpentine hatch patterns not supported for dynamic shapes");
             }

@@ -198,7 +198,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 // The check runs before any pattern is built, so a rejected call leaves the
                 // pattern list unchanged. Every AddHatchPattern* overload repeats this guard.
@@ -251,7 +251,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -294,7 +294,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -328,7 +328,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -367,7 +367,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -407,7 +407,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -445,7 +445,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -479,7 +479,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -529,7 +529,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -586,7 +586,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -632,7 +632,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -669,7 +669,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -711,7 +711,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -754,7 +754,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -794,7 +794,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
@@ -831,7 +831,7 @@ namespace WelveVex.ScanDevice
         {
             //indexは今後拡張するかもしれないので、実装及びAPIフラグはあるが、
             //処理は落とすことにする(事前にWarningダイアログとか出る可能性あるので)
-            if (algorithm == HatchOffsetAlgorithm.OffsetInterferenceIndex)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources
                     .ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);

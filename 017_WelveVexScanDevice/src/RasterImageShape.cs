@@ -761,11 +761,11 @@ namespace WelveVex.ScanDevice
                 Unit mmOrInch = Unit.Millimeters;
                 switch (rasterParameters.DistanceUnit)
                 {
-                    case DistanceUnit.Inch:
+                    case DistanceUnit.Inches:
                         mmOrInch = Unit.Inches;
                         break;
 
-                    case DistanceUnit.Millimeter:
+                    case DistanceUnit.Millimeters:
                         mmOrInch = Unit.Millimeters;
                         break;
 
@@ -857,8 +857,8 @@ namespace WelveVex.ScanDevice
             // divided by the row width.
             int noOfPixelsPerCoulumn = imageDataArray.Length / noOfPixelsPerRow;
             MagickReadSettings magicReadSettings = new MagickReadSettings();
-            magicReadSettings.Height = noOfPixelsPerCoulumn;
-            magicReadSettings.Width = noOfPixelsPerRow;
+            magicReadSettings.Height = (uint)noOfPixelsPerCoulumn;
+            magicReadSettings.Width = (uint)noOfPixelsPerRow;
             magicReadSettings.ColorSpace = ColorSpace.Gray;
             magicReadSettings.Format = MagickFormat.Gray;
             // This replaces the current image. RawImageData is not touched.
@@ -883,12 +883,12 @@ namespace WelveVex.ScanDevice
             }
 
             // An 8-bit buffer becomes the Magick image and leaves RawImageData as it was.
-            if (pixelSize == PixelSize.Eight)
+            if (pixelSize == PixelSize.EightBit)
             {
                 int heigth = imageDataArray.Length / noOfPixelsPerRow;
                 MagickReadSettings magicReadSettings = new MagickReadSettings();
-                magicReadSettings.Height = heigth;
-                magicReadSettings.Width = noOfPixelsPerRow;
+                magicReadSettings.Height = (uint)heigth;
+                magicReadSettings.Width = (uint)noOfPixelsPerRow;
                 magicReadSettings.ColorSpace = ColorSpace.Gray;
                 magicReadSettings.Format = MagickFormat.Gray;
                 MagickImageData = new MagickImage(imageDataArray, magicReadSettings);

@@ -66,7 +66,7 @@ namespace WelveVex.ScanDevice
                 character.HatchPatternList = cloneHatchPatternList;
             }
             character.HorizontalCharGap = charInfo.CharacterGap;
-            character.ScriptMode = charInfo.ScriptMode;
+            character.ScriptMode = (Ixtador.Framework.Util.TextScript)charInfo.ScriptMode;
             character.SubscriptOffsetScale = charInfo.SubscriptOffsetScale;
             character.SubscriptScale = charInfo.SubscriptScale;
             character.SuperscriptOffsetScale = charInfo.SuperscriptOffsetScale;
@@ -137,12 +137,12 @@ namespace WelveVex.ScanDevice
                         lineHatchPattern.Deserialize(reader, deserializeVersion);
                         hatchPattern = lineHatchPattern;
                         break;
-                    case WelveVex.ScanDevice.Base.HatchingStyle.Offset:
+                    case WelveVex.ScanDevice.Base.HatchingStyle.OffsetFill:
                         WelveVex.ScanDevice.Base.HatchPatternOffset offsetHatchPattern = new WelveVex.ScanDevice.Base.HatchPatternOffset();
                         offsetHatchPattern.Deserialize(reader, deserializeVersion);
                         hatchPattern = offsetHatchPattern;
                         break;
-                    case WelveVex.ScanDevice.Base.HatchingStyle.InOut:
+                    case WelveVex.ScanDevice.Base.HatchingStyle.OffsetInOut:
                         WelveVex.ScanDevice.Base.HatchPatternOffsetInOut inOutHatchPattern = new WelveVex.ScanDevice.Base.HatchPatternOffsetInOut();
                         inOutHatchPattern.Deserialize(reader, deserializeVersion);
                         hatchPattern = inOutHatchPattern;
@@ -153,7 +153,7 @@ namespace WelveVex.ScanDevice
                         hatchPattern = helixHatchPattern;
                         break;
 
-                    case WelveVex.ScanDevice.Base.HatchingStyle.RectLine:
+                    case WelveVex.ScanDevice.Base.HatchingStyle.Rectangular:
                         WelveVex.ScanDevice.Base.HatchPatternRectLine rectLineHatchPattern = new WelveVex.ScanDevice.Base.HatchPatternRectLine();
                         rectLineHatchPattern.Deserialize(reader, deserializeVersion);
                         hatchPattern = rectLineHatchPattern;
@@ -327,7 +327,7 @@ namespace WelveVex.ScanDevice
                     writer.Write(lineHatchPattern.IncrementalStartAngle);
                     writer.Write(lineHatchPattern.IncrementalStepCount);
                     break;
-                case WelveVex.ScanDevice.Base.HatchingStyle.Offset:
+                case WelveVex.ScanDevice.Base.HatchingStyle.OffsetFill:
                     WelveVex.ScanDevice.Base.HatchPatternOffset offsetHatchPattern = (WelveVex.ScanDevice.Base.HatchPatternOffset)hatchPattern;
                     writer.Write(offsetHatchPattern.OffsetGap);
                     writer.Write((int)offsetHatchPattern.OffsetStyle);
@@ -336,7 +336,7 @@ namespace WelveVex.ScanDevice
                     writer.Write(offsetHatchPattern.ApplySmoothing);
                     writer.Write(offsetHatchPattern.IndividualHatchLineRepeatCount);
                     break;
-                case WelveVex.ScanDevice.Base.HatchingStyle.InOut:
+                case WelveVex.ScanDevice.Base.HatchingStyle.OffsetInOut:
                     WelveVex.ScanDevice.Base.HatchPatternOffsetInOut inOutHatchPattern = (WelveVex.ScanDevice.Base.HatchPatternOffsetInOut)hatchPattern;
                     writer.Write(inOutHatchPattern.InsideOffsetGap);
                     writer.Write(inOutHatchPattern.InsideOffsetCount);
@@ -376,7 +376,7 @@ namespace WelveVex.ScanDevice
                     lineHatchPattern.IncrementalStartAngle = reader.ReadSingle();
                     lineHatchPattern.IncrementalStepCount = reader.ReadInt32();
                     break;
-                case WelveVex.ScanDevice.Base.HatchingStyle.Offset:
+                case WelveVex.ScanDevice.Base.HatchingStyle.OffsetFill:
                     WelveVex.ScanDevice.Base.HatchPatternOffset offsetHatchPattern = (WelveVex.ScanDevice.Base.HatchPatternOffset)hatchPattern;
                     offsetHatchPattern.OffsetGap = reader.ReadSingle();
                     offsetHatchPattern.OffsetStyle = (WelveVex.ScanDevice.Base.HatchOffsetStyle)reader.ReadInt32();
@@ -389,7 +389,7 @@ namespace WelveVex.ScanDevice
                     }
                     catch (NotImplementedException) { }
                     break;
-                case WelveVex.ScanDevice.Base.HatchingStyle.InOut:
+                case WelveVex.ScanDevice.Base.HatchingStyle.OffsetInOut:
                     WelveVex.ScanDevice.Base.HatchPatternOffsetInOut inOutHatchPattern = (WelveVex.ScanDevice.Base.HatchPatternOffsetInOut)hatchPattern;
                     inOutHatchPattern.InsideOffsetGap = reader.ReadSingle();
                     inOutHatchPattern.InsideOffsetCount = reader.ReadInt32();
@@ -1016,7 +1016,7 @@ namespace WelveVex.ScanDevice
                                     writer.Write(0);
                                 }
                                 break;
-                            case WelveVex.ScanDevice.Base.DrillPatternType.Circle:
+                            case WelveVex.ScanDevice.Base.DrillPatternType.CircleShape:
                                 WelveVex.ScanDevice.Base.CircleDrillShapePattern circleDrillShapePattern = drillPattern as WelveVex.ScanDevice.Base.CircleDrillShapePattern;
                                 writer.Write(circleDrillShapePattern.MinRadius);
                                 writer.Write(circleDrillShapePattern.DeltaRadius);
@@ -1039,7 +1039,7 @@ namespace WelveVex.ScanDevice
                                     writer.Write((int)0);
                                 circleDrillShapePattern.LaserParameters.Serialize(writer);
                                 break;
-                            case WelveVex.ScanDevice.Base.DrillPatternType.Spiral:
+                            case WelveVex.ScanDevice.Base.DrillPatternType.SpiralShape:
                                 WelveVex.ScanDevice.Base.SpiralDrillShapePattern spiralDrillShapePattern = drillPattern as WelveVex.ScanDevice.Base.SpiralDrillShapePattern;
                                 writer.Write(spiralDrillShapePattern.Pitch);
                                 writer.Write(spiralDrillShapePattern.InnerRadius);
@@ -1846,7 +1846,7 @@ namespace WelveVex.ScanDevice
                                     }
                                 }
                                 break;
-                            case WelveVex.ScanDevice.Base.DrillPatternType.Circle:
+                            case WelveVex.ScanDevice.Base.DrillPatternType.CircleShape:
                                 WelveVex.ScanDevice.Base.CircleDrillShapePattern circleDrillPattern = new WelveVex.ScanDevice.Base.CircleDrillShapePattern();
                                 circleDrillPattern.MinRadius = reader.ReadSingle();
                                 circleDrillPattern.DeltaRadius = reader.ReadSingle();
@@ -1887,7 +1887,7 @@ namespace WelveVex.ScanDevice
 
                                 listControlledDrillPattern.Add(circleDrillPattern);
                                 break;
-                            case WelveVex.ScanDevice.Base.DrillPatternType.Spiral:
+                            case WelveVex.ScanDevice.Base.DrillPatternType.SpiralShape:
                                 WelveVex.ScanDevice.Base.SpiralDrillShapePattern spiralDrillPattern = new WelveVex.ScanDevice.Base.SpiralDrillShapePattern();
                                 spiralDrillPattern.Pitch = reader.ReadSingle();
                                 spiralDrillPattern.InnerRadius = reader.ReadSingle();
@@ -1935,10 +1935,10 @@ namespace WelveVex.ScanDevice
                             case WelveVex.ScanDevice.Base.DrillPatternType.PulseBurstMode:
                                 drillShape.AddJumpAndDrillPoint(point3D);
                                 break;
-                            case WelveVex.ScanDevice.Base.DrillPatternType.Circle:
+                            case WelveVex.ScanDevice.Base.DrillPatternType.CircleShape:
                                 drillShape.AddCirclePoint(point3D, spotSize);
                                 break;
-                            case WelveVex.ScanDevice.Base.DrillPatternType.Spiral:
+                            case WelveVex.ScanDevice.Base.DrillPatternType.SpiralShape:
                                 drillShape.AddSpiralPoint(point3D.X, point3D.Y, point3D.Z);
                                 break;
                             case WelveVex.ScanDevice.Base.DrillPatternType.Tracer:
@@ -2180,8 +2180,8 @@ namespace WelveVex.ScanDevice
                     case WelveVex.ScanDevice.Base.FlipType.Vertical:
                         flipStyle = Ixtador.Framework.Shapes.FlipStyleFlags.Vertical;
                         break;
-                    case WelveVex.ScanDevice.Base.FlipType.Both:
-                        flipStyle = Ixtador.Framework.Shapes.FlipStyleFlags.Both;
+                    case WelveVex.ScanDevice.Base.FlipType.HorizontalAndVertical:
+                        flipStyle = Ixtador.Framework.Shapes.FlipStyleFlags.Horizontal | Ixtador.Framework.Shapes.FlipStyleFlags.Vertical;
                         break;
                 }
                 if (flipStyle != Ixtador.Framework.Shapes.FlipStyleFlags.None)
@@ -2244,7 +2244,7 @@ namespace WelveVex.ScanDevice
                 case BarcodeHatchPatternType.Line:
                     Ixtador.Framework.Barcode.LineBarcodeHatchPattern lineBarcodeHatchPattern = new Ixtador.Framework.Barcode.LineBarcodeHatchPattern();
                     LineBarcodeHatchPattern _lineBarcodeHatchPattern = pattern as LineBarcodeHatchPattern;
-                    lineBarcodeHatchPattern.LineSpace = _lineBarcodeHatchPattern.LineSpace;
+                    lineBarcodeHatchPattern.Spacing = _lineBarcodeHatchPattern.LineSpace;
                     lineBarcodeHatchPattern.Serpentine = _lineBarcodeHatchPattern.Serpentine;
                     lineBarcodeHatchPattern.Vertical = _lineBarcodeHatchPattern.Vertical;
                     lineBarcodeHatchPattern.MergeCells = _lineBarcodeHatchPattern.MergeCells;
@@ -2252,7 +2252,7 @@ namespace WelveVex.ScanDevice
                 case BarcodeHatchPatternType.Helix:
                     HelixBarcodeHatchPattern helixBarcodeHatchPattern = pattern as HelixBarcodeHatchPattern;
                     Ixtador.Framework.Barcode.HelixBarcodeHatchPattern helixBarcodeHatchPatternProperty = new Ixtador.Framework.Barcode.HelixBarcodeHatchPattern();
-                    helixBarcodeHatchPatternProperty.LineSpace = helixBarcodeHatchPattern.LineSpace;
+                    helixBarcodeHatchPatternProperty.Pitch = helixBarcodeHatchPattern.LineSpace;
                     return helixBarcodeHatchPatternProperty;
                 case BarcodeHatchPatternType.Dot:
                     DotBarcodeHatchPattern dotBarcodeHatchPattern = pattern as DotBarcodeHatchPattern;
@@ -2277,7 +2277,7 @@ namespace WelveVex.ScanDevice
         }
         #endregion
         #region For writing 
-        public static Ixtador.Framework.Shapes.IxtadorText GetIxtadorTextShape(TextShape textShape)
+        public static Ixtador.Framework.Shapes.IxtadorText GetIxtadorTextShape(this TextShape textShape)
         {
             Ixtador.Framework.Shapes.IxtadorText ixtadorText = Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Text) as Ixtador.Framework.Shapes.IxtadorText;
             if (ixtadorText.Extender == null)
@@ -2293,9 +2293,9 @@ namespace WelveVex.ScanDevice
             ixtadorText.TextBoxHeight = textShape.TextBoxHeight;
             ixtadorText.TextBoxWidth = textShape.TextBoxWidth;
             ixtadorText.LineSpace = textShape.LineSpace;
-            ixtadorText.LineSpaceStyle = textShape.LineSpaceStyle;
-            ixtadorText.HorizontalAlign = textShape.HorizontalAlign;
-            ixtadorText.VerticalAlign = textShape.VerticalAlign;
+            ixtadorText.LineSpaceStyle = (Ixtador.Framework.Util.TextLineSpaceStyle)textShape.LineSpaceStyle;
+            ixtadorText.HorizontalAlign = (Ixtador.Framework.Util.TextHorizontalAlign)textShape.HorizontalAlign;
+            ixtadorText.VerticalAlign = (Ixtador.Framework.Util.TextVerticalAlign)textShape.VerticalAlign;
             ixtadorText.WordWrap = textShape.WordWrap;
             ixtadorText.TransformationMatrix = textShape.TransformationMatrix.Clone();
 
@@ -2341,28 +2341,28 @@ namespace WelveVex.ScanDevice
             ixtadorPathText.Path = pathShape;
 
 
-            ixtadorPathText.TextAlign = arcTextShape.Align;
+            ixtadorPathText.TextAlign = (Ixtador.Framework.Util.PathTextAlign)arcTextShape.Align;
             bool pathClockwise = pathShape.SweepAngle < 0;
             if (arcTextShape.Clockwise)
             {
                 if (pathClockwise)
                 {
-                    ixtadorPathText.TextDirection = Ixtador.Framework.Util.PathTextDirection.CounterClockwise;
+                    ixtadorPathText.TextDirection = Ixtador.Framework.Util.PathTextDirection.StartToEnd;
                 }
                 else
                 {
-                    ixtadorPathText.TextDirection = Ixtador.Framework.Util.PathTextDirection.Clockwise;
+                    ixtadorPathText.TextDirection = Ixtador.Framework.Util.PathTextDirection.EndToStart;
                 }
             }
             else
             {
                 if (pathClockwise)
                 {
-                    ixtadorPathText.TextDirection = Ixtador.Framework.Util.PathTextDirection.Clockwise;
+                    ixtadorPathText.TextDirection = Ixtador.Framework.Util.PathTextDirection.EndToStart;
                 }
                 else
                 {
-                    ixtadorPathText.TextDirection = Ixtador.Framework.Util.PathTextDirection.CounterClockwise;
+                    ixtadorPathText.TextDirection = Ixtador.Framework.Util.PathTextDirection.StartToEnd;
                 }
             }
 

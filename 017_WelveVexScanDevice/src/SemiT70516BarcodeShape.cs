@@ -45,7 +45,7 @@ namespace WelveVex.ScanDevice
 		}
 
 		[SmapiCppIncluded]
-		public DataMatrixSize DataMatrixSize => DataMatrixSize.Square2080;
+		public DataMatrixSize DataMatrixSize => DataMatrixSize.S8x32;
 
 		[SmapiCppIncluded]
 		public float Height => 1f;
@@ -109,7 +109,7 @@ namespace WelveVex.ScanDevice
 		}
 
 		[SmapiCppIncluded]
-		public DataMatrixFormat DataMatrixFormat => DataMatrixFormat.Ecc_200;
+		public DataMatrixFormat DataMatrixFormat => DataMatrixFormat.Default;
 
 		[SmapiCppIncluded]
 		public bool AutoExpand => false;

@@ -500,7 +500,7 @@ namespace WelveVex.ScanDevice
                 // The helper object is built from the current state only to measure the boundary,
                 // and the reference style is set on it before the point is looked up.
                 var text = this.GetIxtadorTextShape();
-                text.SetReferencePointStyle(referencePositionType);
+                text.SetReferencePointStyle((Ixtador.Framework.Shapes.ReferencePositionStyle)referencePositionType, false);
                 var referencePoint = BoundaryHelper.FindPointOfShapeAccordingToBoundaryBox(text, referencePositionType);
 
                 // If no reference point is found, for example when there is no boundary to

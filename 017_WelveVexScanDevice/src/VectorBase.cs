@@ -18,6 +18,8 @@ using Ixtador.Framework.Text;
 using Ixtador.Framework.Util;
 
 using ImageMagick;
+using WaitForIOPin = WelveVex.ScanDevice.Base.WaitForIOPin;
+using WaitForIOTrigger = WelveVex.ScanDevice.Base.WaitForIOTrigger;
 
 namespace WelveVex.ScanDevice
 {
@@ -93,7 +95,7 @@ namespace WelveVex.ScanDevice
             // Segmentation size is 0.01 in metric units. For inches it becomes 0.01 / 25.4 ≈
             // 0.000394, so the same physical size is kept.
             minimumSegmentSize = 0.01f;
-            if (distanceUnit == DistanceUnit.Inch)
+            if (distanceUnit == DistanceUnit.Inches)
             {
                 const float millimetersPerInch = 25.4f;
                 minimumSegmentSize = minimumSegmentSize / millimetersPerInch;
@@ -130,7 +132,7 @@ namespace WelveVex.ScanDevice
         }
 
         internal VectorBase()
-            : this(new List<LaserParameters>(), null, DistanceUnit.Metric)
+            : this(new List<LaserParameters>(), null, DistanceUnit.Millimeters)
         {
         }
 
@@ -531,16 +533,16 @@ namespace WelveVex.ScanDevice
             // Account for cutter compensation by determining if there is an outer circle radial offset required:
             float radius = circleShape.Radius;
 
-            // Cutter compensation on a circle changes only the radius. Left adds the width. Any
+            // Cutter compensation on a circle changes only the radius. Outer adds the width. Any
             // other direction subtracts it, but only when the width is smaller than the radius.
-            // For example, with radius 5: width 1 gives 6 on the left and 4 otherwise. With width
+            // For example, with radius 5: width 1 gives 6 outward and 4 otherwise. With width
             // 5 or more, the radius stays 5.
             if(circleShape.CutterCompensationWidth > 0.0f)
             {
                 CutterCompensationDirection direction = circleShape.CutterCompensationDirection;
                 float offsetMagnitude = circleShape.CutterCompensationWidth;
 
-                if (direction == CutterCompensationDirection.Left)
+                if (direction == CutterCompensationDirection.Outer)
                 {
                     radius += offsetMagnitude;
                 }
@@ -727,7 +729,7 @@ namespace WelveVex.ScanDevice
 
                 // The ellipse is first broken into lines. Compensation is then computed for each
                 // resulting shape separately, always with a round extension style.
-                ShapeExplodeResult origShapeExplodeResult = ShapeExploder.ExplodeShapes(ixtadorArc, ExplodeOption.Line, true, maximumSegmentationError);
+                ShapeExplodeResult origShapeExplodeResult = ShapeExploder.ExplodeShapes(ixtadorArc, ExplodeOption.DotsAndLines, true, maximumSegmentationError);
 
                 float elevation = ellipseShape.CenterPoint.Z;
                 for (int i = 0; i < origShapeExplodeResult.ResultShapes.Count; i++)
@@ -814,7 +816,7 @@ namespace WelveVex.ScanDevice
 
                 // Exploded into lines before compensation. Each piece is offset separately, using
                 // the shape's own extension style.
-                ShapeExplodeResult origShapeExplodeResult = ShapeExploder.ExplodeShapes(ixtadorArc, ExplodeOption.Line, true, maximumSegmentationError);
+                ShapeExplodeResult origShapeExplodeResult = ShapeExploder.ExplodeShapes(ixtadorArc, ExplodeOption.DotsAndLines, true, maximumSegmentationError);
 
                 float elevation = ellipticalArcShape.CenterPoint.Z;
                 for (int i = 0; i < origShapeExplodeResult.ResultShapes.Count; i++)
@@ -1286,9 +1288,9 @@ namespace WelveVex.ScanDevice
             ixtadorText.TextBoxHeight = textShape.TextBoxHeight;
             ixtadorText.TextBoxWidth = textShape.TextBoxWidth;
             ixtadorText.LineSpace = textShape.LineSpace;
-            ixtadorText.LineSpaceStyle = textShape.LineSpaceStyle;
-            ixtadorText.HorizontalAlign = textShape.HorizontalAlign;
-            ixtadorText.VerticalAlign = textShape.VerticalAlign;
+            ixtadorText.LineSpaceStyle = (Ixtador.Framework.Util.TextLineSpaceStyle)textShape.LineSpaceStyle;
+            ixtadorText.HorizontalAlign = (Ixtador.Framework.Util.TextHorizontalAlign)textShape.HorizontalAlign;
+            ixtadorText.VerticalAlign = (Ixtador.Framework.Util.TextVerticalAlign)textShape.VerticalAlign;
             ixtadorText.WordWrap = textShape.WordWrap;
             ixtadorText.TransformationMatrix = textShape.TransformationMatrix.Clone();
 
@@ -1423,11 +1425,11 @@ namespace WelveVex.ScanDevice
                 {
                     // Splines are exploded into lines. Other types use the Ellipse option, so
                     // elliptical curves survive as arcs.
-                    explodeResults = ShapeExploder.ExplodeShapes(shape, ExplodeOption.Line, true, maximumSegmentationError);
+                    explodeResults = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndLines, true, maximumSegmentationError);
                 }
                 else
                 {
-                    explodeResults = ShapeExploder.ExplodeShapes(shape, ExplodeOption.Ellipse, true, maximumSegmentationError);
+                    explodeResults = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsLinesPolylinesAndArcs, true, maximumSegmentationError);
                 }
                
 
@@ -1532,8 +1534,8 @@ namespace WelveVex.ScanDevice
             DataMatrixSettings subSetting = new DataMatrixSettings();
             ixtadorBarcode.BarcodeSettings = subSetting;
             subSetting.Text = dataMatrixShape.Text;
-            subSetting.DataMatrixFormat = dataMatrixShape.DataMatrixFormat;
-            subSetting.DataMatrixSize = dataMatrixShape.DataMatrixSize;
+            subSetting.DataFormat = (int)dataMatrixShape.DataMatrixFormat;
+            subSetting.Size = (int)dataMatrixShape.DataMatrixSize;
             subSetting.Height = dataMatrixShape.Height;
             subSetting.InvertImage = dataMatrixShape.InvertImage;
             subSetting.QuietZone = dataMatrixShape.QuietZone;
@@ -1541,9 +1543,9 @@ namespace WelveVex.ScanDevice
             subSetting.AutoExpand = dataMatrixShape.AutoExpand;
             ixtadorBarcode.FlipHorizontally = dataMatrixShape.FlipHorizontally;
             ixtadorBarcode.FlipVertically = dataMatrixShape.FlipVertically;
-            subSetting.MarkingOrder = dataMatrixShape.MarkingOrder;
-            subSetting.HatchingDirection = dataMatrixShape.HatchingDirection;
-            subSetting.HatchLineDirection = dataMatrixShape.HatchLineDirection;
+            subSetting.MarkingOrder = (Ixtador.Framework.MarkingOrder)dataMatrixShape.MarkingOrder;
+            subSetting.HatchingDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)dataMatrixShape.HatchingDirection;
+            subSetting.HatchLineDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)dataMatrixShape.HatchLineDirection;
             ixtadorBarcode.Angle = dataMatrixShape.Angle;
             int dotDurationMicroSeconds;
             subSetting.HatchPattern = GenerateBarcodeHatchPattern(dataMatrixShape.HatchPattern, out dotDurationMicroSeconds);
@@ -1572,7 +1574,7 @@ namespace WelveVex.ScanDevice
             LinearBarcodeSettings subSetting = new LinearBarcodeSettings();
             ixtadorBarcode.BarcodeSettings = subSetting;
             subSetting.Text = linearBarcodeShape.Text;
-            subSetting.BarcodeType = linearBarcodeShape.BarcodeType;
+            subSetting.BarcodeType = (Ixtador.Framework.Barcode.BarcodeType)linearBarcodeShape.BarcodeType;
             subSetting.Height = linearBarcodeShape.Height;
             subSetting.InvertImage = linearBarcodeShape.InvertImage;
             subSetting.QuietZone = linearBarcodeShape.QuietZone;
@@ -1581,7 +1583,7 @@ namespace WelveVex.ScanDevice
             subSetting.Width = linearBarcodeShape.Width;
             ixtadorBarcode.FlipHorizontally = linearBarcodeShape.FlipHorizontally;
             ixtadorBarcode.FlipVertically = linearBarcodeShape.FlipVertically;
-            subSetting.MarkingOrder = linearBarcodeShape.MarkingOrder;
+            subSetting.MarkingOrder = (Ixtador.Framework.MarkingOrder)linearBarcodeShape.MarkingOrder;
             int dotDurationMicroSeconds;
             subSetting.HatchPattern = GenerateBarcodeHatchPattern(linearBarcodeShape.HatchPattern, out dotDurationMicroSeconds);
             subSetting.HumanReadableTextData = GenerateBarcodeHumanReadableInfo(linearBarcodeShape.HumanReadableData);
@@ -1608,10 +1610,10 @@ namespace WelveVex.ScanDevice
             Ixtador.Framework.Barcode.QRCodeSettings subSetting = new Ixtador.Framework.Barcode.QRCodeSettings();
             ixtadorBarcode.BarcodeSettings = subSetting;
             subSetting.Text = qrCodeShape.Text;
-            subSetting.ErrorCorrectionLevel = qrCodeShape.ErrorCorrectionLevel;
-            subSetting.QRCodeSize = qrCodeShape.CodeSize;
-            subSetting.EncodingMode = qrCodeShape.EncodingMode;
-            subSetting.MaskPattern = qrCodeShape.MaskPattern;
+            subSetting.ErrorCorrectionLevel = (Ixtador.Framework.Barcode.QRCodeErrorCorrectionLevel)qrCodeShape.ErrorCorrectionLevel;
+            subSetting.QRCodeSize = (Ixtador.Framework.Barcode.QRCodeSize)qrCodeShape.CodeSize;
+            subSetting.EncodingMode = (Ixtador.Framework.Barcode.QRCodeEncodingMode)qrCodeShape.EncodingMode;
+            subSetting.MaskPattern = (Ixtador.Framework.Barcode.QRCodeMaskPattern)qrCodeShape.MaskPattern;
             subSetting.Height = qrCodeShape.Height;
             subSetting.InvertImage = qrCodeShape.InvertImage;
             subSetting.QuietZone = qrCodeShape.QuietZone;
@@ -1619,9 +1621,9 @@ namespace WelveVex.ScanDevice
             subSetting.AutoExpand = qrCodeShape.AutoExpand;
             ixtadorBarcode.FlipHorizontally = qrCodeShape.FlipHorizontally;
             ixtadorBarcode.FlipVertically = qrCodeShape.FlipVertically;
-            subSetting.MarkingOrder = qrCodeShape.MarkingOrder;
-            subSetting.HatchingDirection = qrCodeShape.HatchingDirection;
-            subSetting.HatchLineDirection = qrCodeShape.HatchLineDirection;
+            subSetting.MarkingOrder = (Ixtador.Framework.MarkingOrder)qrCodeShape.MarkingOrder;
+            subSetting.HatchingDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)qrCodeShape.HatchingDirection;
+            subSetting.HatchLineDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)qrCodeShape.HatchLineDirection;
             ixtadorBarcode.Angle = qrCodeShape.Angle;
             int dotDurationMicroSeconds;
             subSetting.HatchPattern = GenerateBarcodeHatchPattern(qrCodeShape.HatchPattern, out dotDurationMicroSeconds);
@@ -1643,8 +1645,8 @@ namespace WelveVex.ScanDevice
             var subSetting = new SEMI_T7_0516Settings();
             ixtadorBarcode.BarcodeSettings = subSetting;
             subSetting.Text = semibarCodeShape.Text;
-            subSetting.DataMatrixFormat = semibarCodeShape.DataMatrixFormat;
-            subSetting.DataMatrixSize = semibarCodeShape.DataMatrixSize;
+            subSetting.DataFormat = (int)semibarCodeShape.DataMatrixFormat;
+            subSetting.Size = (int)semibarCodeShape.DataMatrixSize;
             subSetting.Height = semibarCodeShape.Height;
             subSetting.InvertImage = semibarCodeShape.InvertImage;
             subSetting.QuietZone = semibarCodeShape.QuietZone;
@@ -1652,9 +1654,9 @@ namespace WelveVex.ScanDevice
             subSetting.AutoExpand = semibarCodeShape.AutoExpand;
             ixtadorBarcode.FlipHorizontally = semibarCodeShape.FlipHorizontally;
             ixtadorBarcode.FlipVertically = semibarCodeShape.FlipVertically;
-            subSetting.MarkingOrder = semibarCodeShape.MarkingOrder;
-            subSetting.HatchingDirection = semibarCodeShape.HatchingDirection;
-            subSetting.HatchLineDirection = semibarCodeShape.HatchLineDirection;
+            subSetting.MarkingOrder = (Ixtador.Framework.MarkingOrder)semibarCodeShape.MarkingOrder;
+            subSetting.HatchingDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)semibarCodeShape.HatchingDirection;
+            subSetting.HatchLineDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)semibarCodeShape.HatchLineDirection;
             ixtadorBarcode.Angle = semibarCodeShape.Angle;
             int dotDurationMicroSeconds;
             subSetting.HatchPattern = GenerateBarcodeHatchPattern(semibarCodeShape.HatchPattern, out dotDurationMicroSeconds);
@@ -1681,10 +1683,10 @@ namespace WelveVex.ScanDevice
             Ixtador.Framework.Barcode.MicroQRCodeSettings subSetting = new Ixtador.Framework.Barcode.MicroQRCodeSettings();
             ixtadorBarcode.BarcodeSettings = subSetting;
             subSetting.Text = microQrCodeShape.Text;
-            subSetting.ErrorCorrectionLevel = microQrCodeShape.ErrorCorrectionLevel;
-            subSetting.QRCodeSize = microQrCodeShape.CodeSize;
-            subSetting.EncodingMode = microQrCodeShape.EncodingMode;
-            subSetting.MaskPattern = microQrCodeShape.MaskPattern;
+            subSetting.ErrorCorrectionLevel = (Ixtador.Framework.Barcode.QRCodeErrorCorrectionLevel)microQrCodeShape.ErrorCorrectionLevel;
+            subSetting.Version = (int)microQrCodeShape.CodeSize;
+            subSetting.EncodeMode = (int)microQrCodeShape.EncodingMode;
+            subSetting.Mask = (int)microQrCodeShape.MaskPattern;
             subSetting.Height = microQrCodeShape.Height;
             subSetting.InvertImage = microQrCodeShape.InvertImage;
             subSetting.QuietZone = microQrCodeShape.QuietZone;
@@ -1692,9 +1694,9 @@ namespace WelveVex.ScanDevice
             subSetting.AutoExpand = microQrCodeShape.AutoExpand;
             ixtadorBarcode.FlipHorizontally = microQrCodeShape.FlipHorizontally;
             ixtadorBarcode.FlipVertically = microQrCodeShape.FlipVertically;
-            subSetting.MarkingOrder = microQrCodeShape.MarkingOrder;
-            subSetting.HatchingDirection = microQrCodeShape.HatchingDirection;
-            subSetting.HatchLineDirection = microQrCodeShape.HatchLineDirection;
+            subSetting.MarkingOrder = (Ixtador.Framework.MarkingOrder)microQrCodeShape.MarkingOrder;
+            subSetting.HatchingDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)microQrCodeShape.HatchingDirection;
+            subSetting.HatchLineDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)microQrCodeShape.HatchLineDirection;
             ixtadorBarcode.Angle = microQrCodeShape.Angle;
             int dotDurationMicroSeconds;
             subSetting.HatchPattern = GenerateBarcodeHatchPattern(microQrCodeShape.HatchPattern, out dotDurationMicroSeconds);
@@ -1727,19 +1729,19 @@ namespace WelveVex.ScanDevice
             subSetting.AutoExpand = pdfBarcodeShape.AutoExpand;
             ixtadorBarcode.FlipHorizontally = pdfBarcodeShape.FlipHorizontally;
             ixtadorBarcode.FlipVertically = pdfBarcodeShape.FlipVertically;
-            subSetting.MarkingOrder = pdfBarcodeShape.MarkingOrder;
-            subSetting.HatchingDirection = pdfBarcodeShape.HatchingDirection;
-            subSetting.HatchLineDirection = pdfBarcodeShape.HatchLineDirection;
+            subSetting.MarkingOrder = (Ixtador.Framework.MarkingOrder)pdfBarcodeShape.MarkingOrder;
+            subSetting.HatchingDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)pdfBarcodeShape.HatchingDirection;
+            subSetting.HatchLineDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)pdfBarcodeShape.HatchLineDirection;
             ixtadorBarcode.Angle = pdfBarcodeShape.Angle;
             int dotDurationMicroSeconds;
             subSetting.HatchPattern = GenerateBarcodeHatchPattern(pdfBarcodeShape.HatchPattern, out dotDurationMicroSeconds);
             ixtadorBarcode.Location = new IxtadorPoint(pdfBarcodeShape.Location.X, pdfBarcodeShape.Location.Y, pdfBarcodeShape.Location.Z);
-            subSetting.CompactMode = pdfBarcodeShape.CompactMode;
-            subSetting.ErrorCorrectionLevel = pdfBarcodeShape.ErrorCorrectionLevel;
+            subSetting.CompactMode = (int)pdfBarcodeShape.CompactMode;
+            subSetting.ErrorCorrectionLevel = (int)pdfBarcodeShape.ErrorCorrectionLevel;
 
             subSetting.Width = pdfBarcodeShape.Width;
-            subSetting.NumberOfRows = pdfBarcodeShape.NumberOfRows;
-            subSetting.NumberOfColomns = pdfBarcodeShape.NumberOfColumns;
+            subSetting.Rows = pdfBarcodeShape.NumberOfRows;
+            subSetting.Columns = pdfBarcodeShape.NumberOfColumns;
 
             ExplodeAndAddIxtadorShape(ixtadorBarcode, pdfBarcodeShape.Location.Z, dotDurationMicroSeconds);
         }
@@ -1767,19 +1769,19 @@ namespace WelveVex.ScanDevice
             subSetting.AutoExpand = macroPdfBarcodeShape.AutoExpand;
             ixtadorBarcode.FlipHorizontally = macroPdfBarcodeShape.FlipHorizontally;
             ixtadorBarcode.FlipVertically = macroPdfBarcodeShape.FlipVertically;
-            subSetting.MarkingOrder = macroPdfBarcodeShape.MarkingOrder;
-            subSetting.HatchingDirection = macroPdfBarcodeShape.HatchingDirection;
-            subSetting.HatchLineDirection = macroPdfBarcodeShape.HatchLineDirection;
+            subSetting.MarkingOrder = (Ixtador.Framework.MarkingOrder)macroPdfBarcodeShape.MarkingOrder;
+            subSetting.HatchingDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)macroPdfBarcodeShape.HatchingDirection;
+            subSetting.HatchLineDirection = (Ixtador.Framework.Barcode.BarcodeScanDirection)macroPdfBarcodeShape.HatchLineDirection;
             ixtadorBarcode.Angle = macroPdfBarcodeShape.Angle;
             int dotDurationMicroSeconds;
             subSetting.HatchPattern = GenerateBarcodeHatchPattern(macroPdfBarcodeShape.HatchPattern, out dotDurationMicroSeconds);
             ixtadorBarcode.Location = new IxtadorPoint(macroPdfBarcodeShape.Location.X, macroPdfBarcodeShape.Location.Y, macroPdfBarcodeShape.Location.Z);
-            subSetting.CompactMode = macroPdfBarcodeShape.CompactMode;
-            subSetting.ErrorCorrectionLevel = macroPdfBarcodeShape.ErrorCorrectionLevel;
+            subSetting.CompactMode = (int)macroPdfBarcodeShape.CompactMode;
+            subSetting.ErrorCorrectionLevel = (int)macroPdfBarcodeShape.ErrorCorrectionLevel;
 
             subSetting.Width = macroPdfBarcodeShape.Width;
-            subSetting.NumberOfRows = macroPdfBarcodeShape.NumberOfRows;
-            subSetting.NumberOfColomns = macroPdfBarcodeShape.NumberOfColumns;
+            subSetting.Rows = macroPdfBarcodeShape.NumberOfRows;
+            subSetting.Columns = macroPdfBarcodeShape.NumberOfColumns;
 
             ExplodeAndAddIxtadorShape(ixtadorBarcode, macroPdfBarcodeShape.Location.Z, dotDurationMicroSeconds);
         }
@@ -2017,7 +2019,7 @@ namespace WelveVex.ScanDevice
 
             ixtadorText.Path = ixtadorArc;
 
-            ixtadorText.TextAlign = arcTextShape.Align;
+            ixtadorText.TextAlign = (PathTextAlign)arcTextShape.Align;
 
             // The sweep was just set to +2π, so this stays false. As a result, Clockwise selects
             // reverse reading, and otherwise standard reading is used.
@@ -2026,22 +2028,22 @@ namespace WelveVex.ScanDevice
             {
                 if (ixtadorArcNegSweep)
                 {
-                    ixtadorText.TextDirection = PathTextDirection.StandardTextReading;
+                    ixtadorText.TextDirection = PathTextDirection.StartToEnd;
                 }
                 else
                 {
-                    ixtadorText.TextDirection = PathTextDirection.ReverseTextReading;
+                    ixtadorText.TextDirection = PathTextDirection.EndToStart;
                 }
             }
             else
             {
                 if (!ixtadorArcNegSweep)
                 {
-                    ixtadorText.TextDirection = PathTextDirection.StandardTextReading;
+                    ixtadorText.TextDirection = PathTextDirection.StartToEnd;
                 }
                 else
                 {
-                    ixtadorText.TextDirection = PathTextDirection.ReverseTextReading;
+                    ixtadorText.TextDirection = PathTextDirection.EndToStart;
                 }
             }
 
@@ -2122,7 +2124,7 @@ namespace WelveVex.ScanDevice
 
             ixtadorText.Path = ixtadorArc;
 
-            ixtadorText.TextAlign = arcTextShape.Align;
+            ixtadorText.TextAlign = (PathTextAlign)arcTextShape.Align;
 
             if (arcTextShape.Clockwise)
             {
@@ -2254,7 +2256,7 @@ namespace WelveVex.ScanDevice
                 character.HatchPatternList.Add(pattern);
             }
             character.HorizontalCharGap = charInfo.CharacterGap;
-            character.ScriptMode = charInfo.ScriptMode;
+            character.ScriptMode = (Ixtador.Framework.Util.TextScript)charInfo.ScriptMode;
             character.SubscriptOffsetScale = charInfo.SubscriptOffsetScale;
             character.SubscriptScale = charInfo.SubscriptScale;
             character.SuperscriptOffsetScale = charInfo.SuperscriptOffsetScale;
@@ -2276,7 +2278,7 @@ namespace WelveVex.ScanDevice
         /// </summary>
         private void ExplodeAndAddIxtadorShape(IxtadorShape shape, bool usePrecisionCircleAlgorithm, float elevation, int dotDurationMicroSeconds, float maximumSegmentationError)
         {
-            ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(shape, ExplodeOption.Ellipse, true, maximumSegmentationError);
+            ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsLinesPolylinesAndArcs, true, maximumSegmentationError);
 
             GroupShape groupScanShape = new GroupShape();
 
@@ -2516,7 +2518,7 @@ namespace WelveVex.ScanDevice
                     {
                         ArcShape arc = shape as ArcShape;
                         IxtadorEllipticalArc gsArcShape = ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc) as IxtadorEllipticalArc;
-                        gsArcShape.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.PartialCircle);
+                        gsArcShape.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc);
                         gsArcShape.CenterPoint = ToIxtadorPoint(arc.CenterPoint);
                         gsArcShape.MajorLength = arc.Radius;
                         gsArcShape.RatioMinorMajor = 1;
@@ -2560,7 +2562,7 @@ namespace WelveVex.ScanDevice
                     {
                         EllipticalArcShape elpiArc = shape as EllipticalArcShape;
                         IxtadorEllipticalArc gsElpiArc = ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc) as IxtadorEllipticalArc;
-                        gsElpiArc.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.SuperEllipse);
+                        gsElpiArc.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc);
                         gsElpiArc.CenterPoint = ToIxtadorPoint(elpiArc.CenterPoint);
                         gsElpiArc.MajorLength = elpiArc.MajorLength;
                         gsElpiArc.RatioMinorMajor = elpiArc.RatioMinorMajor;
@@ -2664,7 +2666,7 @@ namespace WelveVex.ScanDevice
             // Keep in step with the constructor, which sets the same minimum segment size: 0.01,
             // divided by 25.4 for inches.
             this.minimumSegmentSize = (float)0.01;
-            if (this.distanceUnit == DistanceUnit.Inch)
+            if (this.distanceUnit == DistanceUnit.Inches)
             {
                 const float millimetersPerInch = 25.4f;
                 this.minimumSegmentSize = this.minimumSegmentSize / millimetersPerInch;

@@ -1559,8 +1559,8 @@ namespace WelveVex.ScanDevice
             dynamicTextScanCommand.TextBoxHeight = shape.TextBoxHeight;
             dynamicTextScanCommand.TextBoxWidth = shape.TextBoxWidth;
             dynamicTextScanCommand.TextBoxLocation = shape.TextBoxLocation;
-            dynamicTextScanCommand.TextHorizontalAlign = shape.TextHorizontalAlign;
-            dynamicTextScanCommand.TextVerticalAlign = shape.TextVerticalAlign;
+            dynamicTextScanCommand.TextHorizontalAlign = (SInfTextHorizontalAlign)shape.TextHorizontalAlign;
+            dynamicTextScanCommand.TextVerticalAlign = (SInfTextVerticalAlign)shape.TextVerticalAlign;
 
             return dynamicTextScanCommand;
         }

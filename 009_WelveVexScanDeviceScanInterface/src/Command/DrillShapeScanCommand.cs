@@ -75,7 +75,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                 {
                     // FixedDelay shares the JumpAndDrill layout and is read as a JumpAndDrill
                     // pattern. It is therefore saved again under the JumpAndDrill tag.
-                    case DrillPatternType.FixedDelay:
+                    case DrillPatternType.JumpAndFire:
                     case DrillPatternType.JumpAndDrill:
                         JumpAndDrillShapePattern pattern = new JumpAndDrillShapePattern();
                         pattern.LaserModulationDelay = reader.ReadSingle();
@@ -127,7 +127,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
 
                         patterns.Add(pointAndShootDrillShapePattern);
                         break;
-                    case DrillPatternType.Circle:
+                    case DrillPatternType.CircleShape:
                         CircleDrillShapePattern circlePattern = new CircleDrillShapePattern();
                         circlePattern.MinRadius = reader.ReadSingle();
                         circlePattern.DeltaRadius = reader.ReadSingle();
@@ -168,7 +168,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                         break;
                     // Spiral booleans are single bytes, unlike the int flags of the circle
                     // pattern. Any change must match the writer byte for byte.
-                    case DrillPatternType.Spiral:
+                    case DrillPatternType.SpiralShape:
                         SpiralDrillShapePattern spiralDrillShapePattern = new SpiralDrillShapePattern();
                         spiralDrillShapePattern.Pitch = reader.ReadSingle();
                         spiralDrillShapePattern.InnerRadius = reader.ReadSingle();
@@ -255,7 +255,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                             writer.Write(0);
                         }
                         break;
-                    case DrillPatternType.Circle:
+                    case DrillPatternType.CircleShape:
                         CircleDrillShapePattern circlePattern = pattern as CircleDrillShapePattern;
                         writer.Write(circlePattern.MinRadius);
                         writer.Write(circlePattern.DeltaRadius);
@@ -287,7 +287,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                         }
                         CommnadSerializationHelper.SerializeLaserParameters(circlePattern.LaserParameters, writer);
                         break;
-                    case DrillPatternType.Spiral:
+                    case DrillPatternType.SpiralShape:
                         SpiralDrillShapePattern spiralDrillShapePattern = pattern as SpiralDrillShapePattern;
                         writer.Write(spiralDrillShapePattern.Pitch);
                         writer.Write(spiralDrillShapePattern.InnerRadius);

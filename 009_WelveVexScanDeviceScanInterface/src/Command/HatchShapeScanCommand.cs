@@ -430,7 +430,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
          {
             switch (shape.ShapeType)
             {
-               case IxtadorShapeType.LINE:
+               case IxtadorShapeType.Line:
                   IxtadorLine lineShape = (IxtadorLine)shape;
                   // Tag 1 marks a line; the tags 1, 2 and 3 must match the cases in Deserialize.
                   writer.Write(1);
@@ -442,7 +442,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                   writer.Write(lineShape.EndPoint.Z);
                   break;
 
-               case IxtadorShapeType.POLYLINE:
+               case IxtadorShapeType.Polyline:
                   IxtadorPolyline polylineShape = (IxtadorPolyline)shape;
                   writer.Write(2);
                   WriteBooleanProperty(writer, polylineShape.Closed);
@@ -455,7 +455,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                   }
                   break;
 
-               case IxtadorShapeType.ELLIPTICALARC:
+               case IxtadorShapeType.EllipticalArc:
                   IxtadorEllipticalArc ellipticalArcShape = (IxtadorEllipticalArc)shape;
                   writer.Write(3);
                   writer.Write(ellipticalArcShape.CenterPoint.X);
@@ -512,7 +512,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
             switch (shapeType)
             {
                case 1:
-                  IxtadorLine ixtadorLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.LINE);
+                  IxtadorLine ixtadorLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                   ixtadorLine.StartPoint.X = reader.ReadSingle();
                   ixtadorLine.StartPoint.Y = reader.ReadSingle();
                   ixtadorLine.StartPoint.Z = reader.ReadSingle();
@@ -523,7 +523,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                   break;
 
                case 2:
-                  IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.POLYLINE);
+                  IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                   ixtadorPolyline.Closed = ReadBooleanProperty(reader);
                   var vertexCount = reader.ReadInt32();
                   for (int j = 0; j < vertexCount; j++)
@@ -539,7 +539,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                   break;
 
                case 3:
-                  IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.ELLIPTICALARC);
+                  IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
                   ixtadorEllipticalArc.CenterPoint.X = reader.ReadSingle();
                   ixtadorEllipticalArc.CenterPoint.Y = reader.ReadSingle();
                   ixtadorEllipticalArc.CenterPoint.Z = reader.ReadSingle();

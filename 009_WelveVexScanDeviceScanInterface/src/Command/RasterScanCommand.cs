@@ -428,7 +428,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
         public string RasterImagePath { get; set; } = string.Empty;
         public bool OverrideSourceImageResolution { get; set; } = false;
         public MagickImage MagickImageData { get; set; } = null;
-        public OutputImageColorDepthStyle OutputImageColorDepth { get; set; } = OutputImageColorDepthStyle.Gray8;
+        public OutputImageColorDepthStyle OutputImageColorDepth { get; set; } = OutputImageColorDepthStyle.EightBpp;
         public bool AdjustPercPixelAlignment { get; set; } = false;
 
         public RasterScanCommand()

@@ -63,7 +63,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Svi
             // for inches. Example: 0.01 / 25.4 is about 0.000394.
             minimumSegmentSize = 0.01f;
 
-            if (distanceUnitType == DistanceUnit.Inch)
+            if (distanceUnitType == DistanceUnit.Inches)
             {
                 minimumSegmentSize = minimumSegmentSize / 25.4f;
             }
@@ -851,7 +851,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Svi
 
                 case ScanCommandType.Degree3Bezier:
 
-                    var bezierPath = ShapeFactory.CreateShape(IxtadorShapeType.PathBezier3) as IxtadorBezierPath;
+                    var bezierPath = ShapeFactory.CreateShape(IxtadorShapeType.BezierPath) as IxtadorBezierPath;
 
                     var degreeBezier = scanCommand as Degree3BezierPathScanCommand;
 
@@ -927,7 +927,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Svi
             // WriteIxtadorShape, which may explode composite pieces again.
             if (minimumSegmentSize != 0)
             {
-                var explodedShapes = ShapeExploder.ExplodeShapes(shape, ExplodeOption.BezierArcEllipticalLinearSplines, true, minimumSegmentSize);
+                var explodedShapes = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsLinesPolylinesAndArcs, true, minimumSegmentSize);
 
                 foreach (var explodedShape in explodedShapes.ResultShapes)
                 {
@@ -963,7 +963,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Svi
                     break;
 
                 case IxtadorShapeType.PolyBezier3:
-                case IxtadorShapeType.PathBezier3:
+                case IxtadorShapeType.BezierPath:
                 case IxtadorShapeType.Polydoun:
                 case IxtadorShapeType.PathDoun:
                 case IxtadorShapeType.Polytri:
@@ -1045,7 +1045,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Svi
         private static float GetScaleFactor(DistanceUnit unit)
         {
             var scale = 1.0f;
-            if (unit == DistanceUnit.Inch)
+            if (unit == DistanceUnit.Inches)
             {
                 scale = 1 / 25.4f;
             }

@@ -30,5 +30,6 @@ namespace Ixtador.Framework
 		Linear_GS1DB,
 		Linear_GS1,
 		DB,
+		StartMarking,
 	}
 }

@@ -448,7 +448,7 @@ namespace WelveVex.ScanDevice
             this.primitiveLineHatchPattern = new LineHatchPattern();
 
             this.markingOrder = MarkingOrder.CharDot;
-            this.referencePosition = ReferencePositionType.BottomLeft;
+            this.referencePosition = ReferencePositionType.LowerLeft;
             // Routed through the setter so the invertibility rule also holds for the default; a
             // new Matrix is the identity, which is invertible.
             this.TransformationMatrix = new Matrix();
@@ -605,7 +605,7 @@ namespace WelveVex.ScanDevice
         {
             // Exact is refused before anything is built, so the pattern list and the primitive
             // flag stay unchanged. Every AddHatchPattern* overload applies the same guard.
-            if (algorithm == HatchOffsetAlgorithm.Exact)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources.ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
             }
@@ -638,7 +638,7 @@ namespace WelveVex.ScanDevice
         [SmapiCppIncluded]
         public void AddHatchPatternOffsetFilling(float offsetGap, HatchOffsetStyle style, HatchOffsetAlgorithm algorithm, HatchCornerStyle cornerStyle)
         {
-            if (algorithm == HatchOffsetAlgorithm.Exact)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources.ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
             }
@@ -664,7 +664,7 @@ namespace WelveVex.ScanDevice
         [SmapiCppIncluded]
         public void AddHatchPatternOffsetInOut(float insideOffsetGap, int insideOffsetCount, float outsideOffsetGap, int outsideOffsetCount, HatchOffsetAlgorithm algorithm, HatchCornerStyle cornerStyle)
         {
-            if (algorithm == HatchOffsetAlgorithm.Exact)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources.ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
             }
@@ -690,7 +690,7 @@ namespace WelveVex.ScanDevice
         [SmapiCppIncluded]
         public void AddHatchPatternHelixFilling(float helixGap, HelixStyle style, HatchOffsetAlgorithm algorithm, HatchCornerStyle cornerStyle)
         {
-            if (algorithm == HatchOffsetAlgorithm.Exact)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources.ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
             }
@@ -721,7 +721,7 @@ namespace WelveVex.ScanDevice
         [SmapiCppIncluded]
         public void AddHatchPatternLine(float borderGap, HatchLineBorderGapDirection borderGapDirection, float lineGap, float lineAngle, float baseX, float baseY, HatchLineStyle hatchStyle, bool withOffset, HatchOffsetAlgorithm algorithm, HatchCornerStyle cornerStyle, bool applySmoothing)
         {
-            if (algorithm == HatchOffsetAlgorithm.Exact)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources.ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
             }
@@ -753,7 +753,7 @@ namespace WelveVex.ScanDevice
         [SmapiCppIncluded]
         public void AddHatchPatternOffsetFilling(float offsetGap, HatchOffsetStyle style, HatchOffsetAlgorithm algorithm, HatchCornerStyle cornerStyle, bool applySmoothing)
         {
-            if (algorithm == HatchOffsetAlgorithm.Exact)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources.ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
             }
@@ -780,7 +780,7 @@ namespace WelveVex.ScanDevice
         [SmapiCppIncluded]
         public void AddHatchPatternOffsetInOut(float insideOffsetGap, int insideOffsetCount, float outsideOffsetGap, int outsideOffsetCount, HatchOffsetAlgorithm algorithm, HatchCornerStyle cornerStyle, bool applySmoothing)
         {
-            if (algorithm == HatchOffsetAlgorithm.Exact)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources.ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
             }
@@ -807,7 +807,7 @@ namespace WelveVex.ScanDevice
         [SmapiCppIncluded]
         public void AddHatchPatternHelixFilling(float helixGap, HelixStyle style, HatchOffsetAlgorithm algorithm, HatchCornerStyle cornerStyle, bool applySmoothing)
         {
-            if (algorithm == HatchOffsetAlgorithm.Exact)
+            if (algorithm == HatchOffsetAlgorithm.InterferenceIndex)
             {
                 throw new NotImplementedException(LocalizingResources.ErrorMessage_HatchShape_HatchOffsetInterferenceIndexNotImplemented);
             }

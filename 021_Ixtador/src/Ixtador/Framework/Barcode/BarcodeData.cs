@@ -71,6 +71,11 @@ namespace Ixtador.Framework.Barcode
 
 		public float GetRectWidth() { return RectWidth; }
 
+		/// <summary>
+		/// The outline of the barcode as flat x, y pairs, for the scan device API's width.
+		/// </summary>
+		public float[] OutlineData { get; set; }
+
 		#endregion
 	}
 }

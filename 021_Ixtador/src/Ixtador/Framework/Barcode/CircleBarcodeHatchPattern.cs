@@ -18,6 +18,9 @@ namespace Ixtador.Framework.Barcode
 		/// </summary>
 		public float Spacing { get; set; }
 
+		// member the scan device API sets
+		public float CircleRadius { get; set; }
+
 		/// <summary>
 		/// Gets the spacing in the generator's points, at the 300 points per inch it is
 		/// initialised with.

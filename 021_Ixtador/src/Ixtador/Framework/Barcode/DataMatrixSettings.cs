@@ -21,6 +21,11 @@ namespace Ixtador.Framework.Barcode
 		// member the barcode manipulator uses: the stored width of the symbol
 		public float Width { get; set; }
 
+		// members the scan device API sets: auto expansion and the directions of the hatch
+		public bool AutoExpand { get; set; }
+		public BarcodeScanDirection HatchingDirection { get; set; }
+		public BarcodeScanDirection HatchLineDirection { get; set; }
+
 		/// <summary>
 		/// Writes the base settings, then the fields of this kind in declaration order.
 		/// </summary>

@@ -23,6 +23,10 @@ namespace Ixtador.Framework.Barcode
 		/// </summary>
 		public float DotSpacing { get; set; }
 
+		// members the scan device API sets
+		public float CircleRadius { get; set; }
+		public int DotsPerCircle { get; set; }
+
 		/// <summary>
 		/// Gets the circle spacing in the generator's points, at the 300 points per inch it is
 		/// initialised with.

@@ -26,6 +26,11 @@ namespace Ixtador.Framework.Barcode
 
 		public bool UseSpacing { get; set; }
 
+		// members the scan device API sets
+		public bool Serpentine { get; set; }
+		public bool Vertical { get; set; }
+		public bool MergeCells { get; set; }
+
 		/// <summary>
 		/// Gets the spacing in the generator's points, at the 300 points per inch it is
 		/// initialised with.

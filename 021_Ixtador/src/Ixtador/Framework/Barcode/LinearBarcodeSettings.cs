@@ -50,6 +50,8 @@ namespace Ixtador.Framework.Barcode
 		public float Width { get; set; }
 		public float TextWidth { get; set; }
 		public float LineHeight { get; set; }
+		public float PrintRatio { get; set; }
+		public HumanReadableTextInfo HumanReadableTextData { get; set; } = new HumanReadableTextInfo();
 
 		/// <summary>
 		/// Builds the native specification block of this barcode, or IntPtr.Zero for a type that

@@ -38,6 +38,12 @@ namespace Ixtador.Framework.Barcode
 		public float Width { get; set; }
 		public float LineHeight { get; set; }
 
+		// members the scan device API sets: auto expansion and the directions of the hatch
+		public bool AutoExpand { get; set; }
+		public BarcodeScanDirection HatchingDirection { get; set; }
+		public BarcodeScanDirection HatchLineDirection { get; set; }
+		public int CompactMode { get; set; }
+
 		/// <summary>
 		/// Writes the base settings, then the fields of this kind in declaration order.
 		/// </summary>

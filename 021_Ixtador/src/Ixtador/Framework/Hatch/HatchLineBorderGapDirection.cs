@@ -7,5 +7,6 @@ namespace Ixtador.Framework.Hatch
     {
         Inward,
         Outward,
+        Vertical,
     }
 }

@@ -37,6 +37,15 @@ namespace Ixtador.Framework.Shapes
 		StateTag,
 		HatchDot,
 		HatchResultLine,
-		HatchResultPolyline
+		HatchResultPolyline,
+		PolyBezier3,
+		Polydoun,
+		PathDoun,
+		Polytri,
+		SpiralContour,
+		Polygon,
+		Raster,
+		Rectangle,
+		SuperEllipse,
 	}
 }
