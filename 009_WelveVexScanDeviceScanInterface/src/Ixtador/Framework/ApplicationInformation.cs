@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Ixtador.Framework.Hatch;
+
 namespace Ixtador.Framework
 {
     /// <summary>
@@ -12,5 +15,11 @@ namespace Ixtador.Framework
         {
             get { return "ScanMaster Designer"; }
         }
+
+        /// <summary>
+        /// The hatch patterns of the default hatch profile, set by the designer from its
+        /// preferences; readers fill texts with them when asked to.
+        /// </summary>
+        public static IList<HatchPattern> DefaultHatchPatterns { get; set; }
     }
 }
