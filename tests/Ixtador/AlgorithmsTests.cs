@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ixtador.Framework.Algorithms;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Shapes;
 using ScanMaster.Customize;
 using Xunit;
 
@@ -60,6 +63,110 @@ namespace Tests.Ixtador
         {
             Assert.Equal(new[] { "0,0 0,10 10,0 10,10" }, Rings(Square(0, 0, 10).Clip(Square(20, 20, 10), ClipOperation.DifferenceAB)));
             Assert.Empty(Rings(Square(0, 0, 10).Clip(Square(20, 20, 10), ClipOperation.Union)));
+        }
+    }
+
+    public class ShapeAlgorithmsTests
+    {
+        private static IxtadorPolyline Polyline(bool closed, params float[] xy)
+        {
+            var polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            for (int i = 0; i < xy.Length; i += 2)
+            {
+                polyline.Vertices.Add(new IxtadorPoint(xy[i], xy[i + 1]));
+            }
+            polyline.Closed = closed;
+            return polyline;
+        }
+
+        private static IxtadorLine Line(float x0, float y0, float x1, float y1)
+        {
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.StartPoint.Set(x0, y0);
+            line.EndPoint.Set(x1, y1);
+            return line;
+        }
+
+        private static string Text(IxtadorPoint point)
+        {
+            return point.X.ToString("0.##") + "," + point.Y.ToString("0.##");
+        }
+
+        private static string Text(IxtadorShape shape)
+        {
+            var line = (IxtadorLine)shape;
+            return Text(line.StartPoint) + " " + Text(line.EndPoint);
+        }
+
+        [Fact]
+        public void PolygonClipperClipsPolylines()
+        {
+            IxtadorPolyline first = Polyline(true, 0, 0, 10, 0, 10, 10, 0, 10);
+            IxtadorPolyline second = Polyline(true, 5, 5, 15, 5, 15, 15, 5, 15);
+
+            IList<IxtadorPolyline> overlap = PolygonClipper.PolygonClip(new List<IxtadorPolyline> { first, second }, ClipOperation.Intersection);
+            IList<IxtadorPolyline> rest = PolygonClipper.PolygonClip(new List<IxtadorPolyline> { first }, new List<IxtadorPolyline> { second }, ClipOperation.DifferenceAB);
+
+            Assert.True(overlap.Single().Closed);
+            Assert.Equal("10,10 10,5 5,10 5,5", string.Join(" ", overlap.Single().Vertices.Select(Text).OrderBy(s => s)));
+            Assert.Equal("0,0 0,10 10,0 10,5 5,10 5,5", string.Join(" ", rest.Single().Vertices.Select(Text).OrderBy(s => s)));
+        }
+
+        [Fact]
+        public void ExplodeGivesTheLinesOfAGroup()
+        {
+            var arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            arc.CenterPoint = new IxtadorPoint(0, 0);
+            arc.MajorLength = 10;
+            arc.RatioMinorMajor = 1;
+            arc.StartAngle = 0;
+            arc.SweepAngle = (float)(Math.PI / 2);
+            var group = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
+            group.ShapeList.Add(Polyline(true, 0, 0, 4, 0, 4, 3));
+            group.ShapeList.Add(arc);
+
+            IList<IxtadorShape> lines = ShapeExploder.ExplodeShapes(group, ExplodeOption.DotsAndLines, true, 0.01f).ResultShapes;
+            IList<IxtadorShape> polylines = ShapeExploder.ExplodeShapes(arc, ExplodeOption.DotsAndPolylines, true, 0.01f).ResultShapes;
+
+            Assert.All(lines, shape => Assert.IsType<IxtadorLine>(shape));
+            Assert.Equal(new[] { "0,0 4,0", "4,0 4,3", "4,3 0,0" }, lines.Take(3).Select(Text));
+            Assert.Equal("10,0", Text(((IxtadorLine)lines[3]).StartPoint));
+            Assert.Equal("0,10", Text(((IxtadorLine)lines.Last()).EndPoint));
+            // Each chord stays within 0.01 of the arc: its middle lies at least 9.99 from the centre.
+            Assert.All(lines.Skip(3).Cast<IxtadorLine>(), line => Assert.True(IxtadorPoint.MidPoint(line.StartPoint, line.EndPoint).Distance(0, 0) > 9.99f));
+            Assert.Equal(lines.Count - 2, ((IxtadorPolyline)polylines.Single()).Vertices.Count);
+            // A shape that already is a line is a result too.
+            Assert.Single(ShapeExploder.ExplodeShapes(Line(0, 0, 1, 1), ExplodeOption.DotsAndLines, true, 0.01f).ResultShapes);
+        }
+
+        [Fact]
+        public void JoinShapesChainsAndClosesLinesAcrossGaps()
+        {
+            IxtadorShape[] lines = { Line(0, 0, 10, 0), Line(10, 10, 10, 0.05f), Line(0, 0.02f, 10, 10), Line(50, 50, 60, 50) };
+
+            GapCloseResult result = GapCloser.JoinShapes(lines, 0.1f, ClosingOption.Close, new GapCloserElevationInfo());
+
+            IxtadorPath path = (IxtadorPath)result.ResultShapes.Single();
+            Assert.True(path.Closed);
+            Assert.Equal(lines.Take(3), result.RemovedShapes.OrderBy(s => Array.IndexOf(lines, s)));
+            Assert.Same(lines[3], result.NonJoinedShapes.Single());
+            IList<IxtadorShape> outline = ShapeExploder.ExplodeShapes(path, ExplodeOption.DotsAndLines, true, 0.01f).ResultShapes;
+            Assert.Equal(new[] { "10,0 0,0", "0,0 0,0.02", "0,0.02 10,10", "10,10 10,0.05", "10,0.05 10,0" }, outline.Select(Text));
+        }
+
+        [Fact]
+        public void RemoveIntersectionCutsOverlapsAndKeepsCrossings()
+        {
+            var overlaps = new List<IxtadorShape>();
+
+            List<IxtadorShape> overlapping = ShapeIntersectionRemoving.RemoveIntersection(new List<IxtadorShape> { Line(0, 0, 10, 0), Line(5, 0, 15, 0) }, 0.1f, 0.001f, overlaps, false);
+            List<IxtadorShape> crossing = ShapeIntersectionRemoving.RemoveIntersection(new List<IxtadorShape> { Line(0, 0, 10, 0), Line(5, -5, 5, 5) }, 0.1f, 0.001f, new List<IxtadorShape>(), false);
+
+            // Which of the two lines gives up the shared stretch (widened by half the beam) is
+            // not fixed; either way 14.95 of the 15 stays and 5.05 goes to the overlaps.
+            Assert.Equal(14.95, overlapping.Cast<IxtadorLine>().Sum(line => line.StartPoint.Distance(line.EndPoint)), 2);
+            Assert.Equal(5.05, overlaps.Cast<IxtadorLine>().Single().StartPoint.Distance(((IxtadorLine)overlaps[0]).EndPoint), 2);
+            Assert.Equal(new[] { "0,0 10,0", "5,-5 5,5" }, crossing.Select(Text).OrderBy(s => s));
         }
     }
 }
