@@ -1375,7 +1375,7 @@ namespace RALVELIO
             // the selector, tooltip, operation and cursor are all reset.
             if (this.extrusionLengthSelector.Visible)
             {
-                if (NativeMethods.SetExtrusionDistance(this.Handle, this.extrusionLengthSelector.Value) == OperationResult.Failed)
+                if (NativeMethods.SetExtrusionDistance(this.Handle, this.extrusionLengthSelector.Value) == OperationResult.ExtrudeOperationError)
                 {
                     MessageBoxOptions rtlOption = (System.Globalization.CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign : (MessageBoxOptions)0);
                     MessageBox.Show(LocalizingResources.ThreeDViewer_ErrorMsg_ErrorInExtrusionOperation, LocalizingResources.ThreeDViewer_Error, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, rtlOption);
