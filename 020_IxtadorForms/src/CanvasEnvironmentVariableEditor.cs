@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Design;
 using Ixtador.Forms.Cad;
-using Ixtador.Forms.Cad.Design;
 using Ixtador.Forms;
 
 namespace Ixtador.Forms

@@ -1,10 +1,6 @@
-using B;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.Layout;
 using Ixtador.Framework.Shapes.Manipulator;
-using Ixtador.Framework.Shapes.Parameters;
-using Ixtador.Framework.Shapes.Text;
 using System;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ using System;
 
 using System.Drawing;
 using System.IO;
-using Ixtador.Common;
 using Ixtador.Framework.Serialize;
 
 namespace Ixtador.Forms.Cad

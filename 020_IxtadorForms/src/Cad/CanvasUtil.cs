@@ -3,10 +3,8 @@ namespace Ixtador.Forms.Cad
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
-    using Ixtador.Common;
     using Ixtador.Framework.Algorithms;
     using Ixtador.Framework.Shapes;
-    using Ixtador.Forms.Cad.Commands;
     using Ixtador.Forms.Cad.Dialog;
     using Ixtador.Framework.Text;
     

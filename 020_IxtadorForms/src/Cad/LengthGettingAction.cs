@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Ixtador.Forms.Properties;
-using Ixtador.Forms.Utilities;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Forms.Cad

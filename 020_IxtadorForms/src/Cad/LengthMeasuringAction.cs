@@ -5,7 +5,6 @@ namespace Ixtador.Forms.Cad
     using System.Drawing;
     using System.Windows.Forms;
     using Ixtador.Framework.Shapes;
-    using Ixtador.Shapes;
 
     /// <summary>
     /// Implementation of IAction for measureing length.

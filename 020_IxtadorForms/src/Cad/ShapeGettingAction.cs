@@ -1,6 +1,5 @@
 using Ixtador.Forms;
 using Ixtador.Framework;
-using Ixtador.Framework.Delegates;
 using Ixtador.Framework.Shapes;
 using System;
 using System.Collections.Generic;

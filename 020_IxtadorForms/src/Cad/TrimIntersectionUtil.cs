@@ -2,7 +2,6 @@
 
 using System;
 using System.Collections.Generic;
-using Ixtador.Framework.MathDomain;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
 #endregion using

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
-using Ixtador.Forms.Utility;
 using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms.Cad.CustomShape

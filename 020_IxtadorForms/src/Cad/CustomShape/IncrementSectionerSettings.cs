@@ -1,6 +1,5 @@
 using System;
 using Ixtador.Framework.Shapes;
-using Ixtador.Forms.Utility;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;

@@ -1,6 +1,5 @@
 using System;
 using Ixtador.Framework.Shapes;
-using Ixtador.Forms.Utility;
 
 namespace Ixtador.Forms.Cad.CustomShape
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using Ixtador.Framework.DataStructures;
-using Ixtador.Framework.Properties;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Forms.Cad.CustomShape

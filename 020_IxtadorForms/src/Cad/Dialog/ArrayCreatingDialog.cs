@@ -4,11 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
-using Ixtador.Framework.CadApplications;
-using Ixtador.Framework.Pictures;
-using Ixtador.Framework.CadObjects;
 using Ixtador.Framework;
-using Ixtador.Framework.CommonMath;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Forms.Cad.Dialog

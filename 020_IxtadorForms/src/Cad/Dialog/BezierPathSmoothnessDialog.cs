@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Ixtador.Framework.IO;
 
 namespace Ixtador.Forms.Cad.Dialog
 {

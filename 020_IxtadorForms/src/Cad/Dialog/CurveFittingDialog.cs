@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
-using Ixtador.Framework.IO;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Forms.Cad.Dialog

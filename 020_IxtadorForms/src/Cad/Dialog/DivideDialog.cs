@@ -109,7 +109,7 @@ namespace Ixtador.Forms.Cad.Dialog
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.m_rbKeepOriginalShapes = new System.Windows.Forms.RadioButton();
             this.m_rbBreakOriginalShapes = new System.Windows.Forms.RadioButton();
-            this.m_nudNumberOfSubparts = new Ixtador.Forms.Cad.Dialog.NumericTextBox();
+            this.m_nudNumberOfSubparts = new Ixtador.Forms.NumericTextBox();
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();
             // 

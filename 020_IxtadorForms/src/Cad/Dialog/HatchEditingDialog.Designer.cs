@@ -1,8 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Ixtador.Forms.Cad;
-using Ixtador.Framework.Common;
-using Ixtador.Framework.RawCanvasLibrary.Utilities;
 
 namespace Ixtador.Forms.Cad.Dialog
 {

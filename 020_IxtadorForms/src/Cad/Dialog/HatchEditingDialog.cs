@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Forms;
 using Ixtador.Framework;
-using Ixtador.Framework.GeometricEntities;
 using Ixtador.Forms.Cad;
-using Ixtador.Framework.Common;
-using Ixtador.Framework.Common.Canvas;
 using Ixtador.Framework.Hatch;
-using Ixtador.Framework.RawCanvasLibrary.Utilities;
-using Ixtador.Forms.Cad.Dialog.RespectLevel;
 using Ixtador.Framework.Shapes;
-using Ixtador.Forms.Cad.Action;
 
 namespace Ixtador.Forms.Cad.Dialog
 {

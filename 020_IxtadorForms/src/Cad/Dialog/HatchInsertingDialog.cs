@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using Ixtador.Framework.Hatch;
-using Ixtador.Forms.Controls;
 
 namespace Ixtador.Forms.Cad.Dialog
 {

@@ -5,7 +5,6 @@ using System.Globalization;
 namespace Ixtador.Forms.Cad.Dialog
 {
     using Ixtador.Framework.Algorithms;
-    using Ixtador.Framework.Base;
     using System.Drawing;
 
     /// <summary>
@@ -252,7 +251,7 @@ namespace Ixtador.Forms.Cad.Dialog
             this.m_radioButtonNumericalQuick = new System.Windows.Forms.RadioButton();
             this.m_radioButtonGeometricRobust = new System.Windows.Forms.RadioButton();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
-            this.m_nudJoinTolerance = new Ixtador.Forms.Cad.Dialog.NumericTextBox();
+            this.m_nudJoinTolerance = new Ixtador.Forms.NumericTextBox();
             this.groupBox2.SuspendLayout();
             this.SuspendLayout();
             // 

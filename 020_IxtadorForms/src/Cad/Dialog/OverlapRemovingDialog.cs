@@ -77,7 +77,7 @@ namespace Ixtador.Forms.Cad.Dialog
             this.BeamWidthLabel = new System.Windows.Forms.Label();
             this.RemoveCornerCheckBox = new System.Windows.Forms.CheckBox();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.BeamWidthTextBox = new Ixtador.Forms.Cad.Dialog.NumericTextBox();
+            this.BeamWidthTextBox = new Ixtador.Forms.NumericTextBox();
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Ixtador.Forms.Controls;
 
 namespace Ixtador.Forms.Cad.Dialog;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Ixtador.Forms.Controls;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Forms.Cad.Dialog;

@@ -3,15 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
-using Ixtador.CADCAMLib.Enums;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework;
-using Ixtador.Framework.Cad.Dialog;
-using Ixtador.Framework.Cad.Util;
-using Ixtador.Framework.Enums;
-using Ixtador.Framework.Enums.AppTypes;
-using Ixtador.Framework.EventArguments;
-using Ixtador.Framework.Localization;
 
 namespace Ixtador.Forms.Cad.Dialog
 {

@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 
 using Ixtador.Framework;
-using Ixtador.CanvasExecution;
 using Ixtador.Forms;
 
 using ClientLanguages = Ixtador.Framework.Language.Languages;

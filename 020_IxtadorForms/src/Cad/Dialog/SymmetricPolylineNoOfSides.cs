@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Forms;
 
 using Ixtador.Forms.Cad.Dialog;
-using IActionReceiver = Gssoft.Gscad.CADInterface.IActionReceiver;
 
 namespace Ixtador.Forms.Cad.Dialog
 {

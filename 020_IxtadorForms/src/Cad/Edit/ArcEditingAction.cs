@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Forms.Cad.Base;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Forms.Cad.Edit

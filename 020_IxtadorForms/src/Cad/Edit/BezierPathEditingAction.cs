@@ -3,7 +3,6 @@ using System;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using System.Collections.Generic;
-using CadIxtador.Resources;
 using System.Windows.Forms;
 #endregion
 

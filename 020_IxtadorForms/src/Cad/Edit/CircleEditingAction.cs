@@ -1,4 +1,3 @@
-using Ixtador.Framework.Exceptions;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using System;

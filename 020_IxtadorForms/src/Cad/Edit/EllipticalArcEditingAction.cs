@@ -1,8 +1,6 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Forms.Cad.OptionsManagement;
-using Ixtador.Forms.Framework.OptionsManagement;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

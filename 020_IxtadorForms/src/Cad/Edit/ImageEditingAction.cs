@@ -3,7 +3,6 @@ namespace Ixtador.Forms.Cad.Edit
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
-    using Ixtador.Forms.Commands;
     using Ixtador.Forms.Properties;
     using Ixtador.Framework;
     using Ixtador.Framework.Shapes;

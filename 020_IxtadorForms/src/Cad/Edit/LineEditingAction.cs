@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Graphics;
 
 namespace Ixtador.Forms.Cad.Edit
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Ixtador.Forms.Res;
-using Ixtador.Framework.GeometryUtilities;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 

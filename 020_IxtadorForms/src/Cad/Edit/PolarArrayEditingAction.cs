@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using Ixtador;
-using Ixtador.Geometry;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Framework.Draw;
 using Ixtador.Forms.Cad.Dialog;
 namespace Ixtador.Forms.Cad.Edit
 {

@@ -1,5 +1,3 @@
-using Ixtador.Bj2.Forms.Cad.Edit;
-using Ixtador.Framework.Canvas;
 using Ixtador.Framework.Shapes;
 using System;
 using System.Collections.Generic;

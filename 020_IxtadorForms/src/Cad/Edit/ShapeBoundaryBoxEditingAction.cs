@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.NET.Core.Cad;
 using SystemForms = System.Windows.Forms;
 
 namespace Ixtador.Forms.Cad.Edit

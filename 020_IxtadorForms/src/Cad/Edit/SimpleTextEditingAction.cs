@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
-using Ixtador.Framework.Language;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 

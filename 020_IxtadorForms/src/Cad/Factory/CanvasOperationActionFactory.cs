@@ -2,7 +2,6 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Forms.Cad.Operation;
-using Ixtador.Forms.Cad.Operation.Transforming;
 
 namespace Ixtador.Forms.Cad.Factory
 {

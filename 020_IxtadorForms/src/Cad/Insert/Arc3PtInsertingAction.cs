@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using A;
 using Ixtador.Framework;
-using Ixtador.Framework.PropertyGridObject.Description;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Forms.PropertyGridObjects;
 using Ixtador.Forms.Shapes;
 using Ixtador.Forms.Properties;
 

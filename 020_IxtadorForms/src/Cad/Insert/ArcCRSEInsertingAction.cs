@@ -6,10 +6,7 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Forms;
-using Ixtador.Forms.Drawing;
-using Ixtador.Forms.UndoRedo;
 using System.Windows.Forms;
-using Ixtador.Resources;
 
 namespace Ixtador.Forms.Cad.Insert
 {

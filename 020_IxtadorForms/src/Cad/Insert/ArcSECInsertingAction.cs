@@ -1,5 +1,4 @@
 using Ixtador.Framework;
-using Ixtador.Framework.Commands;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;

@@ -3,7 +3,6 @@ namespace Ixtador.Forms.Cad.Insert
     using Ixtador.Framework;
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.UndoRedo;
-    using Ixtador.Framework.Utilities;
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;

@@ -6,7 +6,6 @@ using Ixtador.Framework.Native;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
-using Ixtador.Forms.Cad.Undo;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Ixtador.Forms.Drawing;
 using Ixtador.Framework;
 using System.Windows.Forms;
-using Ixtador.Framework.Events;
-using Ixtador.Forms.Extensions;
 using Ixtador.Forms.Properties;
-using Ixtador.Forms.Cad.Extensions;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 

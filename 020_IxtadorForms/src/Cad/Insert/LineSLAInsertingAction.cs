@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Forms.Cad.Snap;
-using Ixtador.Framework.Commands;
 using Ixtador.Framework.UndoRedo;
 
 namespace Ixtador.Forms.Cad.Insert

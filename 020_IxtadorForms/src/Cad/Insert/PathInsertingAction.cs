@@ -1,11 +1,5 @@
-using Ixtador.Framework.Common;
-using Ixtador.Framework.General;
-using Ixtador.Framework.Graphics;
 using Ixtador.Framework.Hatch;
-using Ixtador.Framework.Light;
-using Ixtador.Framework.ShapeText;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Standard;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
 using System;

@@ -6,7 +6,6 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Forms.Cad.Snap;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Framework.Commands;
 
 namespace Ixtador.Forms.Cad.Insert
 {

@@ -54,7 +54,7 @@ namespace Ixtador.Forms.Cad.Insert
                 this.simpleText.Move(new IxtadorPoint(vertex.X, vertex.Y));
             }
         }
-        public void Draw(Ixtador.Framework.Shapes.IShapeDraw graphics)
+        public void Draw(IShapeDraw graphics)
         {
             // 사용하지 않음
         }

@@ -1,7 +1,5 @@
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Forms.Cad.ImageOperation;
-using Ixtador.Forms.Cad.ImageOperation.PartialImage;
 using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;

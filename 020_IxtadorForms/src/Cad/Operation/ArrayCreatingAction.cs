@@ -1,14 +1,7 @@
 using Ixtador.Framework;
-using Ixtador.Framework.Environment;
-using Ixtador.Framework.Environment.EntityFramework;
-using Ixtador.Framework.Helper;
-using Ixtador.Framework.Options;
-using Ixtador.Framework.Properties;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Forms.Cad;
-using Ixtador.Forms.Dialog;
-using Ixtador.Forms.Layers;
 using Ixtador.Forms.Cad.Dialog;
 using System;
 using System.Collections.Generic;

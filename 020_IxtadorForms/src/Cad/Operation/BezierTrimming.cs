@@ -4,12 +4,9 @@ using System.Linq;
 using System.Windows;
 
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Geometry;
 using Ixtador.Framework.Util;
 
-using Ixtador.Framework.Math;
 
-using Ixtador.Forms.Cad.Tool;
 
 
 namespace Ixtador.Forms.Cad.Operation

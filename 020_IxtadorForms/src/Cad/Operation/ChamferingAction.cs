@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Forms.Cad.Operation.UndoRedo;
 
 using GU = Ixtador.Framework.Geometry.Utility;
 

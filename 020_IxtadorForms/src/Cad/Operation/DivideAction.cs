@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.Group;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
 #pragma warning disable CS1591

@@ -1,11 +1,8 @@
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.OpenSource;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Associations;
-using Ixtador.Framework.ShapeAttributes;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework;
-using Ixtador.Language;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

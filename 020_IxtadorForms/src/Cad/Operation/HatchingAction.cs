@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Hatch;
-using Ixtador.Framework.Properties;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Associations;
 using Ixtador.Framework.UndoRedo;

@@ -1,14 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Ixtador.Framework.Appearance;
-using Ixtador.Framework.Application;
-using Ixtador.Framework.Editor;
-using Ixtador.Framework.Properties;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Table;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
-using Ixtador.Framework.Widget.Grid;
 namespace Ixtador.Forms.Cad.Operation
 {
     public class MakingSameAction : IAction

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ixtador.Framework.Select;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
 

@@ -2,8 +2,6 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.CadPro;
-using Ixtador.Framework.ShapeAttributes;
 using Ixtador.Framework.UndoRedo;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.DrawingElements;
 using Ixtador.Framework.Shapes;
 using System.Collections.Generic;
 

@@ -1,11 +1,5 @@
 using Ixtador.Forms.Cad.Operation;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Diagnostics;
-using Ixtador.Framework.DrawingElements;
-using Ixtador.Framework.FormInteroperation;
-using Ixtador.Framework.Geometry;
-using Ixtador.Framework.Graphics;
-using Ixtador.Framework.Language;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using System;

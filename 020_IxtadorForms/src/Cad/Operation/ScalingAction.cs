@@ -5,7 +5,6 @@ namespace Ixtador.Forms.Cad.Operation
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.Shapes.Associations;
     using Ixtador.Framework.UndoRedo;
-    using Ixtador.Framework.UndoRedo.Commands.Composite;
     using Ixtador.Forms.Cad;
     using Ixtador.Forms.Cad.Dialog;
     using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.Geometries;
 
 namespace Ixtador.Forms.Cad.Operation
 {

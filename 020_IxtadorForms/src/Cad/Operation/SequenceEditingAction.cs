@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
-using Ixtador.Forms.Common;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Mathematics;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 

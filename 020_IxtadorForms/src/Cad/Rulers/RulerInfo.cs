@@ -1,7 +1,6 @@
 using System;
 using Ixtador.Framework.Serialize;
 using System.Drawing;
-using Ixtador.Forms.Common;
 using System.IO;
 
 namespace Ixtador.Forms.Cad.Rulers

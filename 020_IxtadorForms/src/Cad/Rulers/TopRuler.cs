@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Ixtador.Forms.Cad.UndoRedo;
 using System.Drawing;
 using System.Globalization;
 

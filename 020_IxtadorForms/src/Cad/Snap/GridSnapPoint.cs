@@ -1,5 +1,4 @@
 #region
-using Ixtador.Forms.Cad.Draw;
 using Ixtador.Framework.Shapes;
 #endregion
 

@@ -1,7 +1,5 @@
 using System;
 using Ixtador.Framework;
-using Ixtador.Framework.Font;
-using Ixtador.Framework.Graphics;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Text;

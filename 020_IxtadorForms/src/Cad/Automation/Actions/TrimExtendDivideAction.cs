@@ -1,4 +1,3 @@
-using Ixtador.Algorithms;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
