@@ -1891,22 +1891,22 @@ namespace Ixtador.Forms
         }
         private void WmVScroll2()
         {
-            NativeMethods.SendMessage(this.Handle, WindowMessage.WM_LBUTTONUP, 0, -Size.Width * 3);
+            NativeMethods.SendMessage(this.Handle, WindowMessage.LeftButtonUp, 0, -Size.Width * 3);
         }
 
         private void WmVScroll1()
         {
-            NativeMethods.SendMessage(this.Handle, WindowMessage.WM_LBUTTONUP, 0, Size.Width * 3);
+            NativeMethods.SendMessage(this.Handle, WindowMessage.LeftButtonUp, 0, Size.Width * 3);
         }
 
         private void WmVScroll()
         {
-            NativeMethods.SendMessage(this.Handle, WindowMessage.WM_LBUTTONDOWN, 0, Size.Width * 3);
+            NativeMethods.SendMessage(this.Handle, WindowMessage.LeftButtonDown, 0, Size.Width * 3);
         }
 
         private void WmVScroll0()
         {
-            NativeMethods.SendMessage(this.Handle, WindowMessage.WM_MOUSEMOVE, Size.Width, -Size.Width * 3);
+            NativeMethods.SendMessage(this.Handle, WindowMessage.MouseMove, Size.Width, -Size.Width * 3);
         }
 
         /// <summary>

@@ -811,5 +811,45 @@ namespace Ixtador.Forms.Properties {
 				return ((System.Drawing.Bitmap)(obj));
 			}
 		}
+
+		/// <summary>
+		///   Messages of the numeric text box's checks; the limits are {0} (minimum) and {1}
+		///   (maximum).
+		/// </summary>
+		internal static string ERR_CannotConvertToNumber {
+			get { return ResourceManager.GetString("ERR_CannotConvertToNumber", resourceCulture); }
+		}
+		
+		internal static string ERR_CannotConvertToInteger {
+			get { return ResourceManager.GetString("ERR_CannotConvertToInteger", resourceCulture); }
+		}
+		
+		internal static string ERR_NumberOutOfLimit {
+			get { return ResourceManager.GetString("ERR_NumberOutOfLimit", resourceCulture); }
+		}
+		
+		internal static string ERR_NumberOutOfLimit_Both {
+			get { return ResourceManager.GetString("ERR_NumberOutOfLimit_Both", resourceCulture); }
+		}
+		
+		internal static string ERR_NumberOutOfLimit_Min {
+			get { return ResourceManager.GetString("ERR_NumberOutOfLimit_Min", resourceCulture); }
+		}
+		
+		internal static string ERR_NumberOutOfLimit_Max {
+			get { return ResourceManager.GetString("ERR_NumberOutOfLimit_Max", resourceCulture); }
+		}
+		
+		internal static string ERR_NumberOutOfLimit_None {
+			get { return ResourceManager.GetString("ERR_NumberOutOfLimit_None", resourceCulture); }
+		}
+		
+		internal static string ERR_EmptyField {
+			get { return ResourceManager.GetString("ERR_EmptyField", resourceCulture); }
+		}
+		
+		internal static string ERR_ZeroNotAllowed {
+			get { return ResourceManager.GetString("ERR_ZeroNotAllowed", resourceCulture); }
+		}
 	}
 }
