@@ -168,7 +168,7 @@ namespace Ixtador.Forms.Wpf.Controls
                 aDecimalCount = Convert.ToInt32(NumberFormat.Substring(awIndexOf));
             }
 
-            rMaxValue = ConvertForMaxDecimal(value, aDecimalCount);
+            rMaxValue = FloorRound(value, aDecimalCount);
 
             return rMaxValue.ToString(System.Threading.Thread.CurrentThread.CurrentCulture);
         }
@@ -185,7 +185,7 @@ namespace Ixtador.Forms.Wpf.Controls
                 aDecimalCount = Convert.ToInt32(NumberFormat.Substring(awIndexOf));
             }
 
-            rMinValue = ConvertForMinDecimal(value, aDecimalCount);
+            rMinValue = CeilingRound(value, aDecimalCount);
 
             return rMinValue.ToString(System.Threading.Thread.CurrentThread.CurrentCulture);
         }

@@ -154,7 +154,7 @@ namespace Ixtador.Forms.Wpf.Controls
         private string FormatValue(float decValue)
         {
             string rText = decValue.ToString(NumberFormat, System.Threading.Thread.CurrentThread.CurrentCulture);
-            bool rFormated = IsValueFormated(decValue);
+            bool rFormated = IsUpperCastNeed(decValue);
 
             // Counts the integer digits of the value, for example 123.4f gives floor(2.09) + 1 =
             // 3; for 0 Log10 is -Infinity and the int cast of that is not a usable count.

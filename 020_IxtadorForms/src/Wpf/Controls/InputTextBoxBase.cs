@@ -586,6 +586,80 @@ namespace Ixtador.Forms.Wpf.Controls
         #endregion private methods/events
 
         /// <summary>
+        /// True after the text was edited and before it was taken as the value; the same flag as
+        /// TextModified.
+        /// </summary>
+        protected bool IsChanged
+        {
+            get { return TextModified; }
+            set { TextModified = value; }
+        }
+
+        /// <summary>
+        /// Start and length of the selection in the inner TextBox (0 before the template is
+        /// applied).
+        /// </summary>
+        protected int SelectionStartIndex => TextBox != null ? TextBox.SelectionStart : 0;
+
+        protected int SelectionLength => TextBox != null ? TextBox.SelectionLength : 0;
+
+        /// <summary>
+        /// Takes what the inner TextBox holds as the control's Text.
+        /// </summary>
+        protected void CommitCurrentInput()
+        {
+            if (TextBox != null)
+            {
+                Text = TextBox.Text;
+            }
+        }
+
+        /// <summary>
+        /// Writes the text to the control and to the inner TextBox.
+        /// </summary>
+        protected void SetText(string text)
+        {
+            Text = text;
+            if (TextBox != null)
+            {
+                TextBox.Text = text;
+            }
+        }
+
+        protected void SetSelectionStartIndex(int index)
+        {
+            if (TextBox != null)
+            {
+                TextBox.SelectionStart = index;
+            }
+        }
+
+        protected void SetSelectionLength(int length)
+        {
+            if (TextBox != null)
+            {
+                TextBox.SelectionLength = length;
+            }
+        }
+
+        protected void SetCaretIndex(int index)
+        {
+            if (TextBox != null)
+            {
+                TextBox.CaretIndex = index;
+            }
+        }
+
+        /// <summary>
+        /// Sets the error message; the error shows while there is one.
+        /// </summary>
+        protected void SetError(string error)
+        {
+            Error = error;
+            ErrorVisibility = string.IsNullOrEmpty(error) ? Visibility.Collapsed : Visibility.Visible;
+        }
+
+        /// <summary>
         /// Clears the text inside the TextBox
         /// </summary>
         public void Clear()

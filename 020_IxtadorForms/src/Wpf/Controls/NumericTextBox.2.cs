@@ -92,6 +92,21 @@ namespace Ixtador.Forms.Wpf.Controls
         /// default(T) is the zero of every numeric struct, so zero checks compare against it.
         /// </summary>
         protected T ZeroValue => default(T);
+        /// <summary>
+        /// The Format under the names the float, double and integer boxes read it by.
+        /// </summary>
+        protected string NumberFormat => Format;
+
+        protected string NumericFormat => Format;
+
+        /// <summary>
+        /// The exponent letter of a number in scientific notation.
+        /// </summary>
+        protected static bool IsExponentialValid(string str)
+        {
+            return str == "E" || str == "e";
+        }
+
         protected string NegativeSign => NumberFormatInfo.CurrentInfo.NegativeSign;
         protected string DecimalSeparator => NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
 
