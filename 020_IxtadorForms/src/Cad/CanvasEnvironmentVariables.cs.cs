@@ -5,6 +5,7 @@ using System.ComponentModel;
 using Ixtador;
 using Ixtador.Forms;
 using Ixtador.Framework;
+using Ixtador.Framework.Algorithms;
 using Ixtador.Forms.Cad.Snap;
 using Ixtador.Forms.Cad.Rulers;
 using System.Windows.Media;
@@ -45,11 +46,11 @@ namespace Ixtador.Forms.Cad
             // forwarded to EnvironmentChanged. The snap info is created without a subscription, so
             // its changes do not raise EnvironmentChanged.
             this.gridInfo = new GridInfo();
-            this.gridInfo.InfoChanged += new EventHandler(this.OnGridInfoChanged);
+            this.gridInfo.GridChanged += new EventHandler(this.OnGridInfoChanged);
             this.rulerInfo = new RulerInfo();
-            this.rulerInfo.InfoChanged += new EventHandler(this.OnRulersInfoChanged);
+            this.rulerInfo.RulersChanged += new EventHandler(this.OnRulersInfoChanged);
             this.canvasTooltipInfo = new CanvasTooltipInfo();
-            this.canvasTooltipInfo.InfoChanged += new EventHandler(this.OnCanvasTooltipInfoChanged);
+            this.canvasTooltipInfo.CanvasTooltipInfoChanged += new EventHandler(this.OnCanvasTooltipInfoChanged);
 
             this.snapInfo = new SnapInfo();
 

@@ -38,9 +38,9 @@ namespace Ixtador.Forms.Cad
             // Colors are stored as packed ARGB integers; the first argument is alpha, so both
             // background colors are partly transparent (120 and 100 of 255) and the text color is
             // opaque black.
-            this.backgroundCenterColor = Argb.FromArgb(120, 210, 154, 49);
-            this.backgroundOuterColor = Argb.FromArgb(100, 227, 193, 130);
-            this.tooltipTextColor = Argb.FromArgb(255, 0, 0, 0);
+            this.backgroundCenterColor = Color.FromArgb(120, 210, 154, 49).ToArgb();
+            this.backgroundOuterColor = Color.FromArgb(100, 227, 193, 130).ToArgb();
+            this.tooltipTextColor = Color.FromArgb(255, 0, 0, 0).ToArgb();
             this.tooltipsEnabled = true;
         }
         #endregion // Constructor
@@ -153,12 +153,12 @@ namespace Ixtador.Forms.Cad
             // Field order must match Serialize exactly: font string, center color, outer color,
             // text color, enabled flag. The version argument is not consulted, so any change to
             // this layout breaks existing streams.
-            string strFont = SerializeUtils.ReadString(reader);
+            string strFont = SerializeHelper.DeserializeStringAsBytes(reader);
             this.tooltipFont = (Font)StringSerializer.Decode(typeof(System.Drawing.Font), strFont);
             this.backgroundCenterColor = reader.ReadInt32();
             this.backgroundOuterColor = reader.ReadInt32();
             this.tooltipTextColor = reader.ReadInt32();
-            this.tooltipsEnabled = SerializeUtils.ReadBool(reader);
+            this.tooltipsEnabled = IxtadorBinaryIO.ReadBool(reader);
         }
 
         public void Serialize(BinaryWriter writer, float serializeVersion)
@@ -166,11 +166,11 @@ namespace Ixtador.Forms.Cad
             // The font is written as an encoded string rather than binary, and the three colors as
             // raw 32-bit integers.
             string result = StringSerializer.Encode(typeof(System.Drawing.Font), this.tooltipFont);
-            SerializeUtils.WriteString(writer, result);
-            SerializeUtils.WriteInt32(writer, this.backgroundCenterColor);
-            SerializeUtils.WriteInt32(writer, this.backgroundOuterColor);
-            SerializeUtils.WriteInt32(writer, this.tooltipTextColor);
-            SerializeUtils.WriteBool(writer, this.tooltipsEnabled);
+            SerializeHelper.SerializeStringAsBytes(writer, result);
+            IxtadorBinaryIO.WriteInt(writer, this.backgroundCenterColor);
+            IxtadorBinaryIO.WriteInt(writer, this.backgroundOuterColor);
+            IxtadorBinaryIO.WriteInt(writer, this.tooltipTextColor);
+            IxtadorBinaryIO.WriteBool(writer, this.tooltipsEnabled);
         }
         #endregion
     }

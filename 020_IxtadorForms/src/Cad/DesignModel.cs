@@ -245,7 +245,13 @@ namespace Ixtador.Forms.Cad
 
         ShiftToRemove = 32,
 
-        ClearSelectionWhenNothingSelected = 64
+        ClearSelectionWhenNothingSelected = 64,
+
+        /// <summary>
+        /// Selects the shapes inside a polygon drawn point by point; it goes with neither
+        /// CrossingWindow nor ShiftToRemove.
+        /// </summary>
+        PolygonalWindow = 128
     }
 
     public enum GridStyle

@@ -5,7 +5,7 @@ namespace Ixtador.Framework.Algorithms
     /// <summary>
     /// Raises the sequence editor's events.
     /// </summary>
-    internal static class EventHandlerExtensions
+    public static class EventHandlerExtensions
     {
         /// <summary>
         /// Calls the handlers when any are attached.
