@@ -13,5 +13,6 @@ namespace WelveVex.ScanDevice.Base
         ExtendToClosingSegment,
         [SmapiCppIncluded]
         ExtendToPerpendicular,
+        NoExtension,
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Ixtador.Framework.Command.Arguments;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.Shapes;
 

@@ -121,17 +121,17 @@ namespace ScanMaster.Data.Drill
             {
                if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase))
                {
-                  this.distanceUnit = DistanceUnit.Mm;
+                  this.distanceUnit = DistanceUnit.Millimeters;
                }
                else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase))
                {
-                  this.distanceUnit = DistanceUnit.Inch;
+                  this.distanceUnit = DistanceUnit.Inches;
                }
                else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase))
                {
                   // Centimeters maps to Mm with no scaling, so a value of 1 cm is read as 1 mm.
                   // Unknown or empty names leave the current unit unchanged.
-                  this.distanceUnit = DistanceUnit.Mm;
+                  this.distanceUnit = DistanceUnit.Millimeters;
                }
             }
          }
@@ -171,7 +171,7 @@ namespace ScanMaster.Data.Drill
             {
                if (value.Equals("Microseconds", StringComparison.InvariantCultureIgnoreCase))
                {
-                  this.timeUnit = TimeUnit.MicroSeconds;
+                  this.timeUnit = TimeUnit.Microseconds;
                }
                else if (value.Equals("Seconds", StringComparison.InvariantCultureIgnoreCase))
                {
@@ -280,9 +280,9 @@ namespace ScanMaster.Data.Drill
          DrillPattern = new JumpAndDrillPattern();
 
          //Initialize units with default values
-         this.distanceUnit = DistanceUnit.Mm;
+         this.distanceUnit = DistanceUnit.Millimeters;
          this.angleUnit = AngleUnit.Radians;
-         this.timeUnit = TimeUnit.MicroSeconds;
+         this.timeUnit = TimeUnit.Microseconds;
       }
 
       /// <summary>
@@ -540,12 +540,12 @@ namespace ScanMaster.Data.Drill
          if (sourceUnit != destinationUnit)
          {
             //millimeters to inches
-            if (destinationUnit == DistanceUnit.Inch && sourceUnit == DistanceUnit.Mm)
+            if (destinationUnit == DistanceUnit.Inches && sourceUnit == DistanceUnit.Millimeters)
             {
                // 0.03937008 is 1/25.4, so 25.4 mm becomes 1 inch.
                scaleFactor = 0.03937008f;
             }
-            else if (destinationUnit == DistanceUnit.Mm && sourceUnit == DistanceUnit.Inch)
+            else if (destinationUnit == DistanceUnit.Millimeters && sourceUnit == DistanceUnit.Inches)
             {
                scaleFactor = 25.4f;
             }
@@ -583,11 +583,11 @@ namespace ScanMaster.Data.Drill
          if (sourceUnit != destinationUnit)
          {
             //Seconds to MicroSeconds
-            if (destinationUnit == TimeUnit.MicroSeconds && sourceUnit == TimeUnit.Seconds)
+            if (destinationUnit == TimeUnit.Microseconds && sourceUnit == TimeUnit.Seconds)
             {
                scaleFactor = 1000000.0f;
             }
-            else if (destinationUnit == TimeUnit.Seconds && sourceUnit == TimeUnit.MicroSeconds)
+            else if (destinationUnit == TimeUnit.Seconds && sourceUnit == TimeUnit.Microseconds)
             {
                // 0.000001 turns 1,000,000 us into 1 s. The reverse factor is 1000000.
                scaleFactor = 0.000001f;

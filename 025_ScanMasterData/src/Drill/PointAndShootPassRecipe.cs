@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml;
 
 using ScanMaster.Data.Laser;
-using ScanMaster.Data.Project.UnitOperations;
 
 namespace ScanMaster.Data.Drill
 {

@@ -13,7 +13,6 @@ namespace ScanMaster.Data.Image2D
     using Ixtador.Framework;
     using Ixtador.Framework.Serialize;
     using Ixtador.Framework.Shapes;
-    using Ixtador.Framework.Transform2d;
 
     using ScanMaster.Data.Project;
 

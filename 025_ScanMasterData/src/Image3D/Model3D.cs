@@ -34,7 +34,7 @@ namespace ScanMaster.Data.Image3D
 
         public Collection<ThreeDCore.Shape3D> Shape3DList { get;private set; }
 
-        public Unit Unit { get; set; }
+        public ThreeDCore.Unit Unit { get; set; }
 
         public IntPtr DataModelOld { get; private set; }
 
@@ -106,7 +106,7 @@ namespace ScanMaster.Data.Image3D
                 Name = System.Text.Encoding.Unicode.GetString(m);
             }
 
-            Unit = (Unit)reader.ReadInt32();
+            Unit = (ThreeDCore.Unit)reader.ReadInt32();
 
             // Older layout: a raw file buffer followed by a double array. Both are read even when
             // they cannot be used, so the stream stays aligned for the lighting block.

@@ -1,4 +1,3 @@
-using Ixtador.Framework.AlgebraicEquations;
 using IxtadorFramework = Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 

@@ -1,4 +1,3 @@
-using Ixtador.Framework.AlgebraicEquations;
 using Ixtador.Framework.Shapes;
 using IxtadorFramework = Ixtador.Framework;
 using System.IO;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Ixtador.Framework.AlgebraicEquations;
 using IxtadorFramework = Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using System.IO;

@@ -1,6 +1,5 @@
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
-using ScanMaster.Data.LILO.UI;
 using ScanMaster.Data.Shapes;
 using System;
 using System.Collections.Generic;

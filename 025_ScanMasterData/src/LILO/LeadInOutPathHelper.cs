@@ -107,7 +107,7 @@ namespace ScanMaster.Data.LILO
 
                     // PositiveSweep is set only for arcs. Polyline and Bezier leads keep whatever
                     // value was there before.
-                    if(shape.ShapeType == IxtadorShapeType.ELLIPTICAL_ARC)
+                    if(shape.ShapeType == IxtadorShapeType.EllipticalArc)
                     {
                         shapeLILOProperties.StartParameter.PositiveSweep =((IxtadorEllipticalArc)shape).SweepAngle>0;
                     }
@@ -174,7 +174,7 @@ namespace ScanMaster.Data.LILO
 
                     IxtadorShape shape = PathUtil.FindSubShapeOfPath(path, maxSubpathIndex);
 
-                    if (shape.ShapeType == IxtadorShapeType.ELLIPTICAL_ARC)
+                    if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
                     {
                         shapeLILOProperties.EndParameter.PositiveSweep = ((IxtadorEllipticalArc)shape).SweepAngle > 0;
                     }
@@ -348,7 +348,7 @@ namespace ScanMaster.Data.LILO
 
             // The subpath and segment indices are 0. Callers only use the angle offset and the
             // sweep flag.
-            return new PathParameter(SubpathType.ELLIPTICAL_ARC, 0, 0, parameterAngle - startAngle_, positiveSweep);
+            return new PathParameter(SubpathType.EllipticalArc, 0, 0, parameterAngle - startAngle_, positiveSweep);
         }
 
         //private functions
@@ -430,12 +430,12 @@ namespace ScanMaster.Data.LILO
             leadLength = 0f;
             IxtadorShape leadParameterSubpath = PathUtil.FindSubShapeOfPath(path, leadParameter.SubpathIndex);
                     
-            if(leadParameterSubpath.ShapeType == IxtadorShapeType.ELLIPTICAL_ARC)
+            if(leadParameterSubpath.ShapeType == IxtadorShapeType.EllipticalArc)
             {
                 IxtadorEllipticalArc arc = (IxtadorEllipticalArc)leadParameterSubpath;
                 // ParameterValue is stored relative to StartAngle, so the start angle is added
                 // back to get the absolute angle.
-                IxtadorPoint arcPointAtLeadParameter = PathUtil.FindPointOnPath(path, new PathParameter(SubpathType.ELLIPTICAL_ARC, 
+                IxtadorPoint arcPointAtLeadParameter = PathUtil.FindPointOnPath(path, new PathParameter(SubpathType.EllipticalArc, 
                     leadParameter.SubpathIndex, leadParameter.SegmentIndex, leadParameter.ParameterValue + arc.StartAngle, leadParameter.PositiveSweep ));
 
                 IxtadorPoint leadEndPoint = TrimBySelfArc(arc, arcPointAtLeadParameter, leadEnd);
@@ -444,11 +444,11 @@ namespace ScanMaster.Data.LILO
                 // other holder of that point also sees the trimmed end.
                 leadEnd.Copy(leadEndPoint);
             }
-            else if(leadParameterSubpath.ShapeType == IxtadorShapeType.BEZIER_PATH)
+            else if(leadParameterSubpath.ShapeType == IxtadorShapeType.BezierPath)
             {
                 //get lead start/end point
                 IxtadorBezierPath bezierPath = (IxtadorBezierPath)leadParameterSubpath;
-                IxtadorPoint bezierPointAtLeadParameter = PathUtil.FindPointOnPath(path, new PathParameter(SubpathType.BEZIER_PATH, 
+                IxtadorPoint bezierPointAtLeadParameter = PathUtil.FindPointOnPath(path, new PathParameter(SubpathType.BezierPath, 
                     leadParameter.SubpathIndex, leadParameter.SegmentIndex, leadParameter.ParameterValue));
 
                 IxtadorPoint leadEndPoint = TrimBySelfBezier(bezierPath, bezierPointAtLeadParameter, leadEnd);
@@ -568,9 +568,9 @@ namespace ScanMaster.Data.LILO
         private static bool FindLILOInfoAfterTrim(IxtadorPath path, LILOProperties shapeLILOProperties, LILOParameter leadParameter, IList<ShapeOffsetHolder> shapeDocumentShapes, IxtadorPoint leadEnd, ref float leadLILOLength, ref float leadPointAngle, bool exterior )
         {
             bool result = false;
-            SubpathType leadParameterSubpathType = SubpathType.NONE;
+            SubpathType leadParameterSubpathType = SubpathType.Polyline;
             // An index equal to the subpath count still names a shape to PathUtil, but it has no
-            // SubpathList entry, so its type stays NONE.
+            // SubpathList entry, so its type stays Polyline, as a line.
             if(leadParameter.SubpathIndex < path.SubpathList.Count)
             {
                 leadParameterSubpathType= path.SubpathList[leadParameter.SubpathIndex].SubpathType;
@@ -591,13 +591,13 @@ namespace ScanMaster.Data.LILO
                 IxtadorShape leadParameterSubpath = PathUtil.FindSubShapeOfPath(path, leadParameter.SubpathIndex);
 
                 //this is the point at lead parameter value on lead parameter subpath
-                if (leadParameterSubpath.ShapeType == IxtadorShapeType.POLYLINE)
+                if (leadParameterSubpath.ShapeType == IxtadorShapeType.Polyline)
                 {
                     // For a polyline, the tangent reference is the end of the lead's segment
                     // (parameter 1), which lies on the segment's direction.
                     tangentPoint = PathUtil.FindPointOnPath(path, new PathParameter(leadParameterSubpathType, leadParameter.SubpathIndex, leadParameter.SegmentIndex, 1.0f, leadParameter.PositiveSweep));
                 }
-                else if (leadParameterSubpath.ShapeType == IxtadorShapeType.ELLIPTICAL_ARC)
+                else if (leadParameterSubpath.ShapeType == IxtadorShapeType.EllipticalArc)
                 {
                     IxtadorEllipticalArc arc = (IxtadorEllipticalArc)leadParameterSubpath;
                     // Arc parameters are relative, so the point is recomputed from the absolute
@@ -606,7 +606,7 @@ namespace ScanMaster.Data.LILO
                     FindAfterTangentPointOfArc(arc, currentLeadPositionOnPath, leadParameter.ParameterValue, isReverse, out tangentPoint);
                     
                 }
-                else if (leadParameterSubpath.ShapeType == IxtadorShapeType.BEZIER_PATH)
+                else if (leadParameterSubpath.ShapeType == IxtadorShapeType.BezierPath)
                 {
                     FindAfterTangentPointOfBezier((IxtadorBezierPath)leadParameterSubpath, currentLeadPositionOnPath, leadParameter.ParameterValue, out tangentPoint);
                 }
@@ -659,15 +659,15 @@ namespace ScanMaster.Data.LILO
                 int cornerPointIndex = 0;
                 switch (subPath.ShapeType)
                 {
-                    case IxtadorShapeType.POLYLINE:
+                    case IxtadorShapeType.Polyline:
                         // For a polyline, the length compared is that of its longest segment, not
                         // of the whole polyline. cornerPointIndex records which segment that is.
                         cornerPointIndex = LeadInOutUtil.GetMaxSegmentIndexOfPolyline((IxtadorPolyline)subPath, out length);
                         break;
-                    case IxtadorShapeType.BEZIER_PATH:
+                    case IxtadorShapeType.BezierPath:
                         length = FindBezierPathLength((IxtadorBezierPath)subPath);
                         break;
-                    case IxtadorShapeType.ELLIPTICAL_ARC:
+                    case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)subPath;
                         length = EllipseUtil.FindLengthOfEllipticalArc(arc.StartAngle, arc.StartAngle + arc.SweepAngle, arc.MajorLength,arc.MajorLength*arc.RatioMinorMajor);
                         break;
@@ -700,7 +700,7 @@ namespace ScanMaster.Data.LILO
 
                 switch (subPath.ShapeType)
                 {
-                    case IxtadorShapeType.POLYLINE:
+                    case IxtadorShapeType.Polyline:
                         IxtadorPolyline maxPolyline = (IxtadorPolyline)subPath;
 
                         // The midpoint (t = 0.5) of the longest segment.
@@ -710,7 +710,7 @@ namespace ScanMaster.Data.LILO
                         leadCenterParameterValue = (float)indexPoint.T;
 
                         break;
-                    case IxtadorShapeType.BEZIER_PATH:
+                    case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath bezierPath = (IxtadorBezierPath)subPath;
 
                         // Half of the curve length measured by sampling. The result is mapped back
@@ -720,7 +720,7 @@ namespace ScanMaster.Data.LILO
                         leadCenterSegmentIndex = bezierParamater.Segment;
                         leadCenterParameterValue = (float)bezierParamater.U;
                         break;
-                    case IxtadorShapeType.ELLIPTICAL_ARC:
+                    case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)subPath;
 
                         leadCenterSegmentIndex = 0;
@@ -780,7 +780,7 @@ namespace ScanMaster.Data.LILO
                 FindCorrectParametricValue(path, leadOutMaxSubPathIndex, ref leadOutLineParameter);
 
                 IxtadorShape leadOutSubpath = PathUtil.FindSubShapeOfPath(path, leadOutMaxSubPathIndex);
-                if (leadOutSubpath.ShapeType == IxtadorShapeType.ELLIPTICAL_ARC)
+                if (leadOutSubpath.ShapeType == IxtadorShapeType.EllipticalArc)
                 {
                     // The sweep flag for the lead-out comes from the subpath the lead-out landed
                     // on, which can differ from the centre's subpath.
@@ -839,7 +839,7 @@ namespace ScanMaster.Data.LILO
                 //2.find suitable pathparameters
                 IxtadorShape localLeadOutSubpath = PathUtil.FindSubShapeOfPath(path, leadOutMaxSubPathIndex);
 
-                if(localLeadOutSubpath.ShapeType == IxtadorShapeType.ELLIPTICAL_ARC)
+                if(localLeadOutSubpath.ShapeType == IxtadorShapeType.EllipticalArc)
                 {
                     localLeadInPositiveSweep = ((IxtadorEllipticalArc)localLeadOutSubpath).SweepAngle > 0;
                 }
@@ -894,7 +894,7 @@ namespace ScanMaster.Data.LILO
                 //2.find suitable pathparameters
                 IxtadorShape localLeadOutSubpath = PathUtil.FindSubShapeOfPath(path, leadOutMaxSubPathIndex);
 
-                if (localLeadOutSubpath.ShapeType == IxtadorShapeType.ELLIPTICAL_ARC)
+                if (localLeadOutSubpath.ShapeType == IxtadorShapeType.EllipticalArc)
                 {
                     localLeadInPositiveSweep = ((IxtadorEllipticalArc)localLeadOutSubpath).SweepAngle > 0;
                 }
@@ -940,15 +940,15 @@ namespace ScanMaster.Data.LILO
 
             switch (leadSubshape.ShapeType)
             {
-                case IxtadorShapeType.POLYLINE:
+                case IxtadorShapeType.Polyline:
                     // The lead end is computed the same way for all three subpath kinds; only the
                     // adjacent point differs.
                     result = LeadInOutUtil.GetLeadEnd(adjacentPointToLeadCenter, leadCenter, leadInLength, leadInPointAngle, isReverse, exterior);
                     break;
-                case IxtadorShapeType.BEZIER_PATH:
+                case IxtadorShapeType.BezierPath:
                     result = LeadInOutUtil.GetLeadEnd(adjacentPointToLeadCenter, leadCenter, leadInLength, leadInPointAngle, isReverse, exterior);
                     break;
-                case IxtadorShapeType.ELLIPTICAL_ARC:
+                case IxtadorShapeType.EllipticalArc:
                     result = LeadInOutUtil.GetLeadEnd(adjacentPointToLeadCenter, leadCenter, leadInLength, leadInPointAngle, isReverse, exterior);
                     break;
                 default:
@@ -973,16 +973,16 @@ namespace ScanMaster.Data.LILO
 
             switch (leadSubshape.ShapeType)
             {
-                case IxtadorShapeType.POLYLINE:
+                case IxtadorShapeType.Polyline:
                     // The direction flag is inverted for the lead-out, because its reference point
                     // lies after the lead rather than before it. This puts it on the same material
                     // side as the lead-in.
                     result = LeadInOutUtil.GetLeadEnd(adjacentPointToLeadCenter, leadCenter, leadOutLength, leadOutPointAngle, !isReverse, exterior);
                     break;
-                case IxtadorShapeType.BEZIER_PATH:
+                case IxtadorShapeType.BezierPath:
                     result = LeadInOutUtil.GetLeadEnd(adjacentPointToLeadCenter, leadCenter, leadOutLength, leadOutPointAngle, !isReverse, exterior);
                     break;
-                case IxtadorShapeType.ELLIPTICAL_ARC:
+                case IxtadorShapeType.EllipticalArc:
                     result = LeadInOutUtil.GetLeadEnd(adjacentPointToLeadCenter, leadCenter, leadOutLength, leadOutPointAngle, !isReverse, exterior);
                     break;
                 default:
@@ -999,19 +999,19 @@ namespace ScanMaster.Data.LILO
             bool isReverse = true;
             switch (leadInSubpath.ShapeType)
             {
-                case IxtadorShapeType.POLYLINE:
+                case IxtadorShapeType.Polyline:
                     IxtadorPolyline polyline = (IxtadorPolyline)leadInSubpath;
                     int index = leadInSegmentIndex;                    
                     // A polyline segment runs from Vertices[i] to Vertices[i+1], so the vertex
                     // before the lead is the segment's start.
                     result = polyline.Vertices[index].Clone();
                     break;
-                case IxtadorShapeType.BEZIER_PATH:
+                case IxtadorShapeType.BezierPath:
                     IxtadorBezierPath bezierPath = (IxtadorBezierPath)leadInSubpath;
                     isReverse = IsReverse(path);
                     FindBeforeTangentPointOfBezier(bezierPath, leadIn, leadInParameterValue, out result);
                     break;
-                case IxtadorShapeType.ELLIPTICAL_ARC:
+                case IxtadorShapeType.EllipticalArc:
                     IxtadorEllipticalArc arc = (IxtadorEllipticalArc)leadInSubpath;
                     isReverse = IsReverse(path);
                     FindBeforeTangentPointOfArc( arc, leadIn, leadInParameterValue, isReverse,out result);
@@ -1028,18 +1028,18 @@ namespace ScanMaster.Data.LILO
             bool isReverse = true;
             switch (leadOutSubpath.ShapeType)
             {
-                case IxtadorShapeType.POLYLINE:
+                case IxtadorShapeType.Polyline:
                     IxtadorPolyline polyline = (IxtadorPolyline)leadOutSubpath;
                     int index = leadOutSegmentIndex + 1;
                     // The modulo wraps the closing segment of a closed polyline to vertex 0.
                     result = polyline.Vertices[index % polyline.Vertices.Count].Clone();
                     break;
-                case IxtadorShapeType.BEZIER_PATH:
+                case IxtadorShapeType.BezierPath:
                     IxtadorBezierPath bezierPath = (IxtadorBezierPath)leadOutSubpath;
                     isReverse = IsReverse(path);
                     FindAfterTangentPointOfBezier(bezierPath, leadOut, leadOutParameterValue, out result);
                     break;
-                case IxtadorShapeType.ELLIPTICAL_ARC:
+                case IxtadorShapeType.EllipticalArc:
                     IxtadorEllipticalArc arc = (IxtadorEllipticalArc)leadOutSubpath;
                     isReverse = IsReverse(path);
                     FindAfterTangentPointOfArc(arc, leadOut, leadOutParameterValue, isReverse, out result);
@@ -1284,7 +1284,7 @@ namespace ScanMaster.Data.LILO
         //Approximate polyline with the path's maximum segmentation error, do not explode bezier geom
         public static IxtadorPolyline GetApproximatedPolyline(IxtadorPath path, int leadParameterSubpathIndex, int leadParameterSegmentIndex, IList<int> excludeIndexRange)
         {
-            IxtadorPolyline result = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.POLYLINE);
+            IxtadorPolyline result = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             float ShapingError = path.GetMaximumSegmentationError();
             IList<Subpath> subpathList = path.SubpathList;
 
@@ -1294,13 +1294,13 @@ namespace ScanMaster.Data.LILO
             for (int subPathIndex = 0; subPathIndex <= subpathList.Count; subPathIndex++)
             {
                 IxtadorShape subpath = PathUtil.FindSubShapeOfPath(path, subPathIndex);
-                ShapeExplodeResult subpathExplodeResult = ShapeExploder.ExplodeShapes(subpath, ExplodeOption.DoNotExplodeBezierGeometry, true, ShapingError);
+                ShapeExplodeResult subpathExplodeResult = ShapeExploder.ExplodeShapes(subpath, ExplodeOption.DotsAndPolylines, true, ShapingError);
 
                 currentSubpathVertexCount = 0;
 
                 foreach (IxtadorShape shape in subpathExplodeResult.ResultShapes)
                 {
-                    if (shape.ShapeType == IxtadorShapeType.POLYLINE)
+                    if (shape.ShapeType == IxtadorShapeType.Polyline)
                     {
                         List<IxtadorPoint> vertices = ((IxtadorPolyline)shape).Vertices;
 
@@ -1315,7 +1315,7 @@ namespace ScanMaster.Data.LILO
 
                 if (leadParameterSubpathIndex == subPathIndex)
                 {
-                    if (subpath.ShapeType == IxtadorShapeType.POLYLINE)
+                    if (subpath.ShapeType == IxtadorShapeType.Polyline)
                     {
                         // For a polyline subpath, only the lead's own segment is excluded. For
                         // arcs and Bezier paths, every vertex of the flattened subpath is
@@ -1343,19 +1343,19 @@ namespace ScanMaster.Data.LILO
         /// </summary>
         private static bool IsReverse(IxtadorPath path)
         {
-            IxtadorPolyline approximatedResult = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.POLYLINE);
+            IxtadorPolyline approximatedResult = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             float ShapingError = path.GetMaximumSegmentationError();
             IList<Subpath> subpathList = path.SubpathList;
 
             for (int subPathIndex = 0; subPathIndex <= subpathList.Count; subPathIndex++)
             {
                 IxtadorShape subpath = PathUtil.FindSubShapeOfPath(path, subPathIndex);
-                ShapeExplodeResult subpathExplodeResult = ShapeExploder.ExplodeShapes(subpath, ExplodeOption.DoNotExplodeBezierGeometry, true, ShapingError);
+                ShapeExplodeResult subpathExplodeResult = ShapeExploder.ExplodeShapes(subpath, ExplodeOption.DotsAndPolylines, true, ShapingError);
 
 
                 foreach (IxtadorShape shape in subpathExplodeResult.ResultShapes)
                 {
-                    if (shape.ShapeType == IxtadorShapeType.POLYLINE)
+                    if (shape.ShapeType == IxtadorShapeType.Polyline)
                     {
                         List<IxtadorPoint> vertices = ((IxtadorPolyline)shape).Vertices;
 
@@ -1376,7 +1376,7 @@ namespace ScanMaster.Data.LILO
         private static void FindCorrectParametricValue(IxtadorPath path, int maxSubpathIndex, ref float leadCenterParameterValue)
         {
             IxtadorShape subPath = PathUtil.FindSubShapeOfPath(path, maxSubpathIndex);
-            if (subPath.ShapeType == IxtadorShapeType.ELLIPTICAL_ARC)
+            if (subPath.ShapeType == IxtadorShapeType.EllipticalArc)
             {
                 var arc = (IxtadorEllipticalArc)subPath;
                 if (arc.SweepAngle > 0)

@@ -262,7 +262,7 @@ namespace ScanMaster.Data.LILO
         {
             IxtadorPoint pointOnPath = null;
 
-            if ( shape.ShapeType == IxtadorShapeType.PolyLine )
+            if ( shape.ShapeType == IxtadorShapeType.Polyline )
             {
                 IxtadorPolyline polyline = (IxtadorPolyline)shape;
 
@@ -283,12 +283,12 @@ namespace ScanMaster.Data.LILO
                     IxtadorShape subPath = PathUtil.FindSubShapeOfPath( path, shapeParameter.SubpathIndex );
                     // An index equal to SubpathList.Count denotes the closing line of the path,
                     // which is not in SubpathList. It is treated as a line.
-                    SubpathType type = shapeParameter.SubpathIndex == path.SubpathList.Count ? SubpathType.Line :path.SubpathList[shapeParameter.SubpathIndex].SubpathType;
+                    SubpathType type = shapeParameter.SubpathIndex == path.SubpathList.Count ? SubpathType.Polyline :path.SubpathList[shapeParameter.SubpathIndex].SubpathType;
 
                     pointOnPath = PathUtil.FindPointOnPath( path, new PathParameter( type, shapeParameter.SubpathIndex,
                         shapeParameter.SegmentIndex, shapeParameter.ParameterValue, shapeParameter.PositiveSweep ) );
 
-                    if ( type == SubpathType.Arc )
+                    if ( type == SubpathType.EllipticalArc )
                     {
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)subPath;
 						// start angle needs to be updated.
@@ -339,7 +339,7 @@ namespace ScanMaster.Data.LILO
                         // Find the intersections b/w lines b'se lead fms polyline
                         foreach (IxtadorShape fSh in otherShapeOffsetList)
                         {
-                            if ( fSh.ShapeType == IxtadorShapeType.PolyLine )
+                            if ( fSh.ShapeType == IxtadorShapeType.Polyline )
                             {
                                 // convert to polyline
                                 IxtadorPolyline fPolyline = (IxtadorPolyline)fSh;
@@ -422,7 +422,7 @@ namespace ScanMaster.Data.LILO
         {
             startLeadInShape = null;
             endLeadOutShape = null;
-            if ( originalShapeToApplyLILO.ShapeType == IxtadorShapeType.PolyLine )
+            if ( originalShapeToApplyLILO.ShapeType == IxtadorShapeType.Polyline )
             {
                 GeneratePolylineShapeLILOResults( (IxtadorPolyline)originalShapeToApplyLILO, leadInOutProperties, out startLeadInShape, out endLeadOutShape );
             }
@@ -479,7 +479,7 @@ namespace ScanMaster.Data.LILO
         {
             bool leadInOutCalculated = false;
 
-            if ( shape.ShapeType == IxtadorShapeType.PolyLine )
+            if ( shape.ShapeType == IxtadorShapeType.Polyline )
             {
                 leadInOutCalculated = CalculateLeadInOutOfPolyline( (IxtadorPolyline)shape, shapeLILOProperties, shapeDocumentShapes, exterior );
             }
@@ -506,7 +506,7 @@ namespace ScanMaster.Data.LILO
             // along the shape's text-direction polyline. It is not taken from the user input's
             // OverlapDistance.
             float overlapDistance = GetOverlapDistance( shape, shapeLILOProperties );
-            if ( shape.ShapeType == IxtadorShapeType.PolyLine )
+            if ( shape.ShapeType == IxtadorShapeType.Polyline )
             {
                 IxtadorPolyline polyline = (IxtadorPolyline)shape;
                 PolylineParameter polylineParameter = PolylineUtil.FindPolylineParameterOfProjectedPointOnPolyline( polyline, leadExtentPoint );
@@ -540,7 +540,7 @@ namespace ScanMaster.Data.LILO
             IxtadorPoint startPoint = FindPointOnShape( shape, shapeLILOProperties.StartParameter );
             IxtadorPoint endPoint = FindPointOnShape( shape, shapeLILOProperties.EndParameter );
 
-            IxtadorPolyline linesAlongText = PathTextUtil.FindPolylineOfTheShapeAlongTextDirection( shape, PathTextDirection.LeftToRight );
+            IxtadorPolyline linesAlongText = PathTextUtil.FindPolylineOfTheShapeAlongTextDirection( shape, PathTextDirection.StartToEnd );
             List<IxtadorPoint> lineAlongTextPointList = linesAlongText.Vertices;
 
             float direction;
@@ -624,7 +624,7 @@ namespace ScanMaster.Data.LILO
         {
             bool leadEndCalculated = false;
 
-            if ( shape.ShapeType == IxtadorShapeType.PolyLine )
+            if ( shape.ShapeType == IxtadorShapeType.Polyline )
             {
                 leadEndCalculated = CalculateLeadInOfPolyline( (IxtadorPolyline)shape, shapeLILOProperties, shapeDocumentShapes, leadInPoint, exterior );
             }
@@ -647,7 +647,7 @@ namespace ScanMaster.Data.LILO
         {
             bool leadEndCalculated = false;
 
-            if ( shape.ShapeType == IxtadorShapeType.PolyLine )
+            if ( shape.ShapeType == IxtadorShapeType.Polyline )
             {
                 leadEndCalculated = CalculateLeadOutOfPolyline( (IxtadorPolyline)shape, shapeLILOProperties, shapeDocumentShapes, leadOutPoint, exterior );
             }
@@ -675,7 +675,7 @@ namespace ScanMaster.Data.LILO
             {
                 overlapDistance = shapeLILOProperties.UserInputData.OverlapDistance;
             }
-            if ( shape.ShapeType == IxtadorShapeType.PolyLine )
+            if ( shape.ShapeType == IxtadorShapeType.Polyline )
             {
                 IxtadorPolyline polyline = (IxtadorPolyline)shape;
                 PolylineParameter leadOutParameter = PolylineUtil.FindPolylineParameterOfProjectedPointOnPolyline( polyline, leadOutStart );
@@ -712,7 +712,7 @@ namespace ScanMaster.Data.LILO
             {
                 overlapDistance = shapeLILOProperties.UserInputData.OverlapDistance;
             }
-            if ( shape.ShapeType == IxtadorShapeType.PolyLine )
+            if ( shape.ShapeType == IxtadorShapeType.Polyline )
             {
                 IxtadorPolyline polyline = (IxtadorPolyline)shape;
                 PolylineParameter leadInParameter = PolylineUtil.FindPolylineParameterOfProjectedPointOnPolyline( polyline, leadInStart );
@@ -1735,7 +1735,7 @@ namespace ScanMaster.Data.LILO
             hatchPattern.OutsideOffsetCount = 1;
             hatchPattern.InsideOffsetGap = (float)safetyMargin;
             hatchPattern.OutsideOffsetGap = (float)safetyMargin;
-            hatchPattern.OffsetAlgorithm = HatchOffsetAlgorithm.Area;
+            hatchPattern.OffsetAlgorithm = HatchOffsetAlgorithm.DirectOffset;
             hatchPattern.CornerStyle = HatchCornerStyle.Sharp;
             hatchPattern.ApplySmoothing = false;
 
@@ -1843,8 +1843,8 @@ namespace ScanMaster.Data.LILO
                 int endSubPathIndex = pathLILOProperties.EndParameter.SubpathIndex;
 
                 // The closing-line index equals SubpathList.Count, as in FindPointOnShape.
-                SubpathType startLILOSegmentType = startSubPathIndex == path.SubpathList.Count ? SubpathType.Line :path.SubpathList[startSubPathIndex].SubpathType;
-                SubpathType endLILOSegmentType = endSubPathIndex == path.SubpathList.Count ? SubpathType.Line : path.SubpathList[endSubPathIndex].SubpathType;
+                SubpathType startLILOSegmentType = startSubPathIndex == path.SubpathList.Count ? SubpathType.Polyline :path.SubpathList[startSubPathIndex].SubpathType;
+                SubpathType endLILOSegmentType = endSubPathIndex == path.SubpathList.Count ? SubpathType.Polyline : path.SubpathList[endSubPathIndex].SubpathType;
 
                 // Parameter 1 is the end of the sub-segment. It is used only as a direction target
                 // for the lead angle.
@@ -1865,11 +1865,11 @@ namespace ScanMaster.Data.LILO
 
                 if ( pathLILOProperties.ResultLeadInOutData != null )
                 {
-                    if ( startLILOSegmentType == SubpathType.Line )
+                    if ( startLILOSegmentType == SubpathType.Polyline )
                     {
                         startLeadInShape = CreateStartLeadInPart( pathLILOProperties, startLILOPoint, startLINEPointAngle, elevation );
                     }
-                    else if ( startLILOSegmentType == SubpathType.Arc )
+                    else if ( startLILOSegmentType == SubpathType.EllipticalArc )
                     {
                         IxtadorEllipticalArc arcSegment = (IxtadorEllipticalArc)PathUtil.FindSubShapeOfPath( path, startSubPathIndex );
                         float majorLength = arcSegment.MajorLength;
@@ -1881,7 +1881,7 @@ namespace ScanMaster.Data.LILO
 
                         startLeadInShape = CreateStartLeadInPart( pathLILOProperties, startLILOPoint, startLINEPointAngle, elevation );
                     }
-                    else if ( startLILOSegmentType == SubpathType.Bezier )
+                    else if ( startLILOSegmentType == SubpathType.BezierPath )
                     {
                         IxtadorBezierPath bezierSegment = (IxtadorBezierPath)PathUtil.FindSubShapeOfPath( path, startSubPathIndex );
                         IList<IxtadorPoint> pointlist = bezierSegment.ControlPoints;
@@ -1899,11 +1899,11 @@ namespace ScanMaster.Data.LILO
                     }
 
 
-                    if ( endLILOSegmentType == SubpathType.Line )
+                    if ( endLILOSegmentType == SubpathType.Polyline )
                     {
                         endLeadOutShape = CreateEndLeadOutPart( pathLILOProperties, endLILOPoint, endLINEPointAngle, elevation );
                     }
-                    else if ( endLILOSegmentType == SubpathType.Arc )
+                    else if ( endLILOSegmentType == SubpathType.EllipticalArc )
                     {
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)PathUtil.FindSubShapeOfPath( path, endSubPathIndex );
                         float majorLength = arc.MajorLength;
@@ -1911,7 +1911,7 @@ namespace ScanMaster.Data.LILO
                         endLINEPointAngle = FindArcTangentAngle( pathLILOProperties.EndParameter.ParameterValue + arc.StartAngle + arc.AxisAngle, majorLength, minorLength, arc.SweepAngle > 0 ? true : false );
                         endLeadOutShape = CreateEndLeadOutPart( pathLILOProperties, endLILOPoint, endLINEPointAngle, elevation );
                     }
-                    else if ( endLILOSegmentType == SubpathType.Bezier )
+                    else if ( endLILOSegmentType == SubpathType.BezierPath )
                     {
                         IxtadorBezierPath bezierSegment = (IxtadorBezierPath)PathUtil.FindSubShapeOfPath( path, endSubPathIndex );
                         IList<IxtadorPoint> pointlist = bezierSegment.ControlPoints;
@@ -1940,7 +1940,7 @@ namespace ScanMaster.Data.LILO
         public static IList<IxtadorShape> CreateResultedShapes(IxtadorPolyline polyline, LILOProperties polylineLILOProperties, float elevationToAddToExistingElevation)
         {
             List<IxtadorShape> createdShapeList = new List<IxtadorShape>();
-            IxtadorPolyline shapePolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.PolyLine);
+            IxtadorPolyline shapePolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             if (polylineLILOProperties != null && polyline.Closed)
             {
                 List<IxtadorPoint> polylineVertexts = polyline.Vertices;
@@ -2031,8 +2031,8 @@ namespace ScanMaster.Data.LILO
                 int startSubPathIndex = pathLILOProperties.StartParameter.SubpathIndex;
                 int endSubPathIndex = pathLILOProperties.EndParameter.SubpathIndex;
 
-                SubpathType startLILOSegmentType = startSubPathIndex == path.SubpathList.Count ? SubpathType.Line : path.SubpathList[startSubPathIndex].SubpathType;
-                SubpathType endLILOSegmentType =  endSubPathIndex == path.SubpathList.Count ? SubpathType.Line : path.SubpathList[endSubPathIndex].SubpathType;
+                SubpathType startLILOSegmentType = startSubPathIndex == path.SubpathList.Count ? SubpathType.Polyline : path.SubpathList[startSubPathIndex].SubpathType;
+                SubpathType endLILOSegmentType =  endSubPathIndex == path.SubpathList.Count ? SubpathType.Polyline : path.SubpathList[endSubPathIndex].SubpathType;
 
                 float firstInParameterValue = 1;
                 float firstOutParameterValue = 1;
@@ -2052,11 +2052,11 @@ namespace ScanMaster.Data.LILO
                 //create the first part
                 if ( pathLILOProperties.ResultLeadInOutData != null )
                 {
-                    if ( startLILOSegmentType == SubpathType.Line )
+                    if ( startLILOSegmentType == SubpathType.Polyline )
                     {
-                        IxtadorPolyline newPartPolyline = (IxtadorPolyline)ShapeFactory.CreateShape( IxtadorShapeType.PolyLine );
+                        IxtadorPolyline newPartPolyline = (IxtadorPolyline)ShapeFactory.CreateShape( IxtadorShapeType.Polyline );
                         IxtadorShape startLead = CreateStartLeadInPart( pathLILOProperties, startLILOPoint, startLINEPointAngle, elevationToAddToExistingElevation );
-                        if ( startLead.ShapeType == IxtadorShapeType.PolyLine )
+                        if ( startLead.ShapeType == IxtadorShapeType.Polyline )
                         {
                             // A polyline lead is merged into the same part, so it is marked as one
                             // continuous stroke.
@@ -2078,7 +2078,7 @@ namespace ScanMaster.Data.LILO
                         }
                         AddShapeToShapeList( newPartPolyline, createdShapeList );
                     }
-                    else if ( startLILOSegmentType == SubpathType.Arc )
+                    else if ( startLILOSegmentType == SubpathType.EllipticalArc )
                     {
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)PathUtil.FindSubShapeOfPath( path, startSubPathIndex );
                         float majorLength = arc.MajorLength;
@@ -2096,7 +2096,7 @@ namespace ScanMaster.Data.LILO
                         eliparcFirst.SweepAngle = arc.SweepAngle - startParameter;
                         AddShapeToShapeList( eliparcFirst, createdShapeList );
                     }
-                    else if ( startLILOSegmentType == SubpathType.Bezier )
+                    else if ( startLILOSegmentType == SubpathType.BezierPath )
                     {
                         IxtadorBezierPath bezierSegment = (IxtadorBezierPath)PathUtil.FindSubShapeOfPath( path, startSubPathIndex );
                         IList<IxtadorPoint> pointlist = bezierSegment.ControlPoints;
@@ -2147,9 +2147,9 @@ namespace ScanMaster.Data.LILO
                     }
 
                     //create the last part
-                    if ( endLILOSegmentType == SubpathType.Line )
+                    if ( endLILOSegmentType == SubpathType.Polyline )
                     {
-                        IxtadorPolyline newPartPolyline = (IxtadorPolyline)ShapeFactory.CreateShape( IxtadorShapeType.PolyLine );
+                        IxtadorPolyline newPartPolyline = (IxtadorPolyline)ShapeFactory.CreateShape( IxtadorShapeType.Polyline );
                         List<IxtadorPoint> pointlist = ((IxtadorPolyline)PathUtil.FindSubShapeOfPath( path, endSubPathIndex )).Vertices;
                         for ( int j = 0; j <= pathLILOProperties.EndParameter.SegmentIndex; j++ )
                         {
@@ -2158,7 +2158,7 @@ namespace ScanMaster.Data.LILO
                         }
 
                         IxtadorShape endLead = CreateEndLeadOutPart( pathLILOProperties, endLILOPoint, endLINEPointAngle, elevationToAddToExistingElevation );
-                        if ( endLead.ShapeType == IxtadorShapeType.PolyLine )
+                        if ( endLead.ShapeType == IxtadorShapeType.Polyline )
                         {
                             newPartPolyline.Vertices.AddRange( ((IxtadorPolyline)endLead).Vertices );
                             AddShapeToShapeList( newPartPolyline, createdShapeList );
@@ -2171,7 +2171,7 @@ namespace ScanMaster.Data.LILO
                         }
 
                     }
-                    else if ( endLILOSegmentType == SubpathType.Arc )
+                    else if ( endLILOSegmentType == SubpathType.EllipticalArc )
                     {
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)PathUtil.FindSubShapeOfPath( path, endSubPathIndex );
                         float majorLength = arc.MajorLength;
@@ -2188,7 +2188,7 @@ namespace ScanMaster.Data.LILO
 
                         AddShapeToShapeList(CreateEndLeadOutPart(pathLILOProperties, endLILOPoint, endLINEPointAngle, elevationToAddToExistingElevation), createdShapeList);
                     }
-                    else if ( endLILOSegmentType == SubpathType.Bezier )
+                    else if ( endLILOSegmentType == SubpathType.BezierPath )
                     {
                         IxtadorBezierPath bezierSegment = (IxtadorBezierPath)PathUtil.FindSubShapeOfPath( path, endSubPathIndex );
 
@@ -2393,7 +2393,7 @@ namespace ScanMaster.Data.LILO
         /// <returns>modified elliptical shape</returns>
         public static IxtadorEllipticalArc CreateStartArc(LILOArcInfo arcInfo, IxtadorPoint startLILOPoint, float firstLineAngle,bool exterior, float elevationToAddToExistingElevation)
         {
-            IxtadorEllipticalArc arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.Arc);
+            IxtadorEllipticalArc arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             float lineAngle = firstLineAngle;
             // Interior leads reverse the line direction so that the arc centre falls on the inner
             // side.
@@ -2416,7 +2416,7 @@ namespace ScanMaster.Data.LILO
             arc.CenterPoint.Copy( leadArc.CenterPoint );
             arc.CenterPoint.Z += elevationToAddToExistingElevation;
 
-            arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.DefaultArcManipulator);
+            arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 
             return arc;
         }
@@ -2431,7 +2431,7 @@ namespace ScanMaster.Data.LILO
         /// <returns>modified elliptical shape</returns>
         public static IxtadorEllipticalArc CreateEndArc(LILOArcInfo arcInfo, IxtadorPoint endLILOPoint, float endLineAngle, bool exterior, float elevationToAddToExistingElevation)
         {
-            IxtadorEllipticalArc arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.Arc);
+            IxtadorEllipticalArc arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             float lineAngle = endLineAngle;
             // The lead-out reverses direction in the exterior case, which is the opposite of the
             // lead-in. The two arcs therefore bend to the same side.
@@ -2453,7 +2453,7 @@ namespace ScanMaster.Data.LILO
             arc.CenterPoint.Copy( leadArc.CenterPoint );
             arc.CenterPoint.Z += elevationToAddToExistingElevation;
 
-            arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.DefaultArcManipulator);
+            arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 
             return arc;
         }
@@ -2502,7 +2502,7 @@ namespace ScanMaster.Data.LILO
             // A polyline that starts where the previous one ends is appended to it, dropping the
             // duplicated joint vertex. A polyline that does not touch the previous one is dropped,
             // because it is neither merged nor added.
-            if ( shapeList.Count > 0 && shapeList[shapeList.Count - 1].ShapeType == IxtadorShapeType.PolyLine && shape.ShapeType == IxtadorShapeType.PolyLine )
+            if ( shapeList.Count > 0 && shapeList[shapeList.Count - 1].ShapeType == IxtadorShapeType.Polyline && shape.ShapeType == IxtadorShapeType.Polyline )
             {
                 IxtadorPolyline existingPolyline = (IxtadorPolyline)shapeList[shapeList.Count - 1];
                 IxtadorPolyline shapeToAddPolyline = (IxtadorPolyline)shape;

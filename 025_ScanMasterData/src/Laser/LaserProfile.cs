@@ -10,7 +10,6 @@ using Ixtador.Framework;
 using Ixtador.Framework.Serialize;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ScanMaster.Data.Factory;
 using ScanMaster.Data.Shapes;
 using System.Windows.Forms;
 using WelveVex.ScanDevice.Base;
@@ -149,9 +148,9 @@ namespace ScanMaster.Data.Laser
                 {
                     // Matching ignores case. An empty or unrecognised name keeps the constructor
                     // default, Millimeters.
-                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase)) { distanceUnit = UnitType.Millimeters; }
-                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase)) { distanceUnit = UnitType.Inches; }
-                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase)) { distanceUnit = UnitType.Centimeters; }
+                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase)) { distanceUnit = UnitType.Millimeter; }
+                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase)) { distanceUnit = UnitType.Inch; }
+                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase)) { distanceUnit = UnitType.Centimeter; }
                 }
             }
         }
@@ -306,7 +305,7 @@ namespace ScanMaster.Data.Laser
             currentContentType = laserContentType;
             isContentSet = false;
             Version = LatestVersion;
-            distanceUnit = UnitType.Millimeters;
+            distanceUnit = UnitType.Millimeter;
             timeUnit = TimeUnitType.Microseconds;
             angleUnit = AngleUnitType.Radians;
         }

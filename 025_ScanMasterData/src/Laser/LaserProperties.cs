@@ -63,6 +63,7 @@ namespace ScanMaster.Data.Laser
         private float velocityCompensationLimit;
         private VelocityCompensationMode velocityCompensationMode;
         private WobblePatternType wobblePatternType;
+        private bool enableWobble;
         private LaserVariable laserVariable;
         [NonSerialized]
         private ILaserVariableService laserVariableService;
@@ -635,7 +636,7 @@ namespace ScanMaster.Data.Laser
         {
             get
             {
-                if (WobblePattern != null && WobblePattern.WobblePatternType == WobblePatternType.CustomWobble)
+                if (WobblePattern != null && WobblePattern.WobblePatternType == WobblePatternType.Custom)
                 {
                     return (CustomWobblePattern)WobblePattern;
                 }
@@ -1054,7 +1055,7 @@ namespace ScanMaster.Data.Laser
                         writer.WriteEndElement();
                         break;
 
-                    case WobblePatternType.CustomWobble:
+                    case WobblePatternType.Custom:
                         CustomWobblePattern customWobblePattern = (CustomWobblePattern)WobblePattern;
                         writer.WriteStartElement("CustomWobblePattern");
                         writer.WriteStartElement("WobblePatternType");
@@ -1279,7 +1280,7 @@ namespace ScanMaster.Data.Laser
                             WobblePattern = lissajousWobblePattern;
                             break;
 
-                        case WobblePatternType.CustomWobble:
+                        case WobblePatternType.Custom:
                             float x = 0.0f;
                             float y = 0.0f;
                             // These 1024-element buffers only give the constructor something to

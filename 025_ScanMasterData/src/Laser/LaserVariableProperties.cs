@@ -205,19 +205,19 @@ namespace ScanMaster.Data.Laser
 							int subTypeCircular = reader.ReadInt32();
 							// An unrecognised circular subtype creates no pattern, and its data is
 							// left unread in the stream.
-							if (subTypeCircular == (int)CircularWobblePattern.CircularType.ConstantFluence)
+							if (subTypeCircular == (int)CircularWobbleSubType.ConstantFluence)
 							{
 								ConstantFluenceCircularWobblePattern pattern = new ConstantFluenceCircularWobblePattern(0, 0);
 								((WobblePattern)pattern).Deserialize(reader, deserializeVersion);
 								WobblePattern = pattern;
 							}
-							else if (subTypeCircular == (int)CircularWobblePattern.CircularType.ConstantOverlap)
+							else if (subTypeCircular == (int)CircularWobbleSubType.ConstantOverlap)
 							{
 								ConstantOverlapCircularWobblePattern pattern = new ConstantOverlapCircularWobblePattern(0, 0);
 								((WobblePattern)pattern).Deserialize(reader, deserializeVersion);
 								WobblePattern = pattern;
 							}
-							else if (subTypeCircular == (int)CircularWobblePattern.CircularType.ConstantPeriod)
+							else if (subTypeCircular == (int)CircularWobbleSubType.ConstantPeriod)
 							{
 								ConstantPeriodCircularWobblePattern pattern = new ConstantPeriodCircularWobblePattern(0, 0);
 								((WobblePattern)pattern).Deserialize(reader, deserializeVersion);

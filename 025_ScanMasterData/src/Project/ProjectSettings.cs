@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using Ixtador.Framework;
 using Ixtador.Framework.Serialize;
 using ScanMaster.Data.Laser;
-using ScanMaster.Data.Project.SkyWriting;
 
 namespace ScanMaster.Data.Project
 {
@@ -325,7 +324,7 @@ namespace ScanMaster.Data.Project
             ShowModulationAsFrequency = true;
             // A value of -1 is assigned as the simmer current default.
             SimmerCurrentDefault = -1.0f;
-            DefaultUnit = new Unit(UnitType.Micrometers);
+            DefaultUnit = new Unit(UnitType.Micrometer);
             LaserType = NonLocalizingResources.GeneralLaserName;	// Default to standard lasers... Others are specialty options
             MaximumSegmentationError = 0.02f;
             TraceAlignMarkingSpeed = 1000.0f;

@@ -21,7 +21,6 @@ using ScanMaster.Data.Laser;
 using ScanMaster.Data.Script;
 using ScanMaster.Data.SerialNumber;
 using ScanMaster.Data.Shapes;
-using ScanMaster.Data.Text;
 using ScanMaster.Data.Util;
 using ScanMasterDesigner.Framework.Hardware;
 using ThreeDCore;
@@ -499,7 +498,7 @@ namespace ScanMaster.Data.Project
 					// step.
 					writer.Write((int)this.variableList[i].VariableType);
 
-					if (this.variableList[i].VariableType == VariableType.SERIAL_NUMBER)
+					if (this.variableList[i].VariableType == VariableType.SerialNumber)
 					{
 						this.variableList[i].Serialize(writer, LatestVersion);
 					}
@@ -685,7 +684,7 @@ namespace ScanMaster.Data.Project
 				{
 					int type = reader.ReadInt32();
 
-					if (type == (int)VariableType.SERIAL_NUMBER)
+					if (type == (int)VariableType.SerialNumber)
 					{
 						SerialNumberVariableSettings help = new SerialNumberVariableSettings();
 						help.Deserialize(reader, version);
@@ -971,7 +970,7 @@ namespace ScanMaster.Data.Project
 								else if(needLatestTextUpdate)
 								{
 									// Text Update
-									textShape.MarkingOrder = MarkingOrder.TextLayerOrder;
+									textShape.MarkingOrder = MarkingOrder.ByLayer;
 									TextShapeModifier textModifier = new TextShapeModifier();
 									textModifier.UpdateTextShape(textShape);
 								}
@@ -1007,7 +1006,7 @@ namespace ScanMaster.Data.Project
 								else if (needLatestTextUpdate)
 								{
 									// PathText Update
-									pathTextShape.MarkingOrder = MarkingOrder.TextLayerOrder;
+									pathTextShape.MarkingOrder = MarkingOrder.ByLayer;
 									TextShapeModifier textModifier = new TextShapeModifier();
 									textModifier.UpdatePathTextShape(pathTextShape);
 								}

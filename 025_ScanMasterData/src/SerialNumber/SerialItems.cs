@@ -1,6 +1,4 @@
 using Ixtador.Framework;
-using ScanMaster.Data.Dot;
-using ScanMaster.Extensions;
 using ScanMaster.Data.Project;
 using System;
 

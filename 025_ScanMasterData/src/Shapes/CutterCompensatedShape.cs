@@ -126,11 +126,11 @@ namespace ScanMaster.Data.Shapes
 							// added only while the width is below the length, so the radius never
 							// reaches zero or goes negative. Other elliptical manipulators go to
 							// the general offset routine.
-							if (ellipticalArcShape.Manipulator.ManipulatorType == IxtadorManipulatorType.Arc || ellipticalArcShape.Manipulator.ManipulatorType == IxtadorManipulatorType.ClippedArc)
+							if (ellipticalArcShape.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle || ellipticalArcShape.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
 							{
 								IxtadorEllipticalArc updatedShape = (IxtadorEllipticalArc)ellipticalArcShape.Clone();
 
-								if (compensationDirection == CutterCompensationDirection.Left)
+								if (compensationDirection == CutterCompensationDirection.Outer)
 								{
 									updatedShape.MajorLength = updatedShape.MajorLength + cutterWidth;
 
@@ -222,7 +222,7 @@ namespace ScanMaster.Data.Shapes
 				case IxtadorShapeType.Path:
 				case IxtadorShapeType.BezierPath:
 
-					IxtadorExplodedVertices explodedShapes = ShapeExploder.ExplodeShapes(shapeToIntersect, ExplodeOption.PathAndBezierPath, true, 0.01f);
+					ShapeExplodeResult explodedShapes = ShapeExploder.ExplodeShapes(shapeToIntersect, ExplodeOption.DotsLinesPolylinesAndArcs, true, 0.01f);
 
 					foreach (IxtadorShape pathShape in explodedShapes.ResultShapes)
 					{
@@ -604,7 +604,7 @@ namespace ScanMaster.Data.Shapes
 				}
 			}
 
-			if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Arc || ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.FullEllipse)
+			if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle || ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 			{
 				// For an arc or full ellipse, the first and last inside spans can meet at the
 				// seam. Their pairs are joined into one piece by moving the last pair's start to
@@ -635,13 +635,13 @@ namespace ScanMaster.Data.Shapes
 				// For a negative sweep this test is always true.
 				if (newEllipticalArc.SweepAngle < Math.PI * 2)
 				{
-					if (newEllipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Arc)
+					if (newEllipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 					{
-						newEllipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.ClippedArc);
+						newEllipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 					}
-					else if (newEllipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.FullEllipse)
+					else if (newEllipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 					{
-						newEllipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.ClippedEllipse);
+						newEllipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 					}
 				}
 
@@ -1340,7 +1340,7 @@ namespace ScanMaster.Data.Shapes
 		{
 			get
 			{
-				ReferencePositionStyle referencePosition = ReferencePositionStyle.Default;
+				ReferencePositionStyle referencePosition = ReferencePositionStyle.Automatic;
 
 				if (OriginalShape != null)
 				{

@@ -91,7 +91,7 @@ namespace ScanMaster.Data.Shapes
 		public CutterCompensationProperties()
 		{
 			width = 0;
-			direction = CutterCompensationDirection.Left;
+			direction = CutterCompensationDirection.Outer;
 
 			extensionStyle = CutterCompensationExtensionStyle.NoExtension;
 		}

@@ -140,7 +140,7 @@ namespace ScanMaster.Data.Shapes
 
             // Placement is measured from the lower-left corner. The false argument is passed
             // through to the base call as it stands.
-            SetReferencePointStyle(ReferencePositionStyle.LowerLeftCorner, false);
+            SetReferencePointStyle(ReferencePositionStyle.LowerLeft, false);
         }
 
         public override IxtadorShapeType ShapeType

@@ -1,4 +1,3 @@
-using ScanMaster.Data.Dot;
 using Newtonsoft.Json;
 using System.Runtime.CompilerServices;
 

@@ -19,12 +19,12 @@ namespace ScanMaster.Data.Shapes
         {
             HatchPattern result = base.Create(hatchingStyle);
 
-            if (hatchingStyle == HatchingStyle.Outline || hatchingStyle == HatchingStyle.SmallArc || hatchingStyle == HatchingStyle.ChangeOrder || hatchingStyle == HatchingStyle.GapOutline)
+            if (hatchingStyle == HatchingStyle.Line || hatchingStyle == HatchingStyle.OffsetFill || hatchingStyle == HatchingStyle.Helix || hatchingStyle == HatchingStyle.RectLine)
             {
                 result.Extender = new PropertyExtender();
                 result.Extender.RegisterProperty("HatchPatternGapProperties", new HatchPatternGapProperties());
             }
-            else if (hatchingStyle == HatchingStyle.OffsetContour)
+            else if (hatchingStyle == HatchingStyle.OffsetInOut)
             {
                 result.Extender = new PropertyExtender();
                 // This is registered under the same key as for the other styles but with a

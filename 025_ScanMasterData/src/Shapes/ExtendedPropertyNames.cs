@@ -1,5 +1,4 @@
 using Ixtador.Framework.DataStructures;
-using ScanMaster.Data.Dot;
 
 
 namespace ScanMaster.Data.Shapes

@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using ScanMaster.Data.Dot;
-using ScanMaster.Extensions;
 using System.Runtime.CompilerServices;
 
 

@@ -111,7 +111,7 @@ namespace ScanMaster.Data.Shapes {
 		/// <summary>
 		/// Gets or sets the IPG power port. Only valid if 
 		/// <see cref="PixelModulation"/> is set to
-		/// <see cref="WelveVex.ScanDevice.Base.PixelModulation.PowerModulation"/>.
+		/// <see cref="WelveVex.ScanDevice.Base.PixelModulation.Power"/>.
 		/// </summary>
 		/// <remarks>
 		/// Determines which IPG should be available for the image object.
@@ -230,20 +230,20 @@ namespace ScanMaster.Data.Shapes {
 				// SettlingTime keep their earlier values. The casts expect the modulation object
 				// to match its ModulationType.
 				switch (rasterParameters.PixelModulation.ModulationType) {
-					case PixelModulation.PowerModulation:
+					case PixelModulation.Power:
 						PowerPixelModulation powerProfile =
 							(PowerPixelModulation)rasterParameters.PixelModulation;
 						Port = powerProfile.Port;
 						break;
 
-					case PixelModulation.LaserOnTimeModulation:
+					case PixelModulation.LaserOnTime:
 						LaserOnTimePixelModulation laserOnTimeProfile =
 							(LaserOnTimePixelModulation)rasterParameters.PixelModulation;
 						LaserOnTime = laserOnTimeProfile.LaserOnTime;
 						SettlingTime = laserOnTimeProfile.SettlingTime;
 						break;
 
-					case PixelModulation.JumpAndFireModulation:
+					case PixelModulation.JumpAndFire:
 						JumpAndFirePixelModulation jumpAndFireProfile =
 							(JumpAndFirePixelModulation)rasterParameters.PixelModulation;
 						PulsePeriod = jumpAndFireProfile.PulsePeriod;
@@ -264,9 +264,9 @@ namespace ScanMaster.Data.Shapes {
 			// does not contain, because Deserialize leaves those fields untouched.
 			DpiHorizontal			= 300F;
 			DpiVertical				= 300F;
-			PixelModulation			= PixelModulation.None;
+			PixelModulation			= PixelModulation.PulseWidth;
 			RasterScanningDirection	= RasterScanningDirection.RightToLeft;
-			PixelScanningDirection  = PixelScanningDirection.PowerFirst;
+			PixelScanningDirection  = PixelScanningDirection.Forward;
 			LaserOnTime				= 100F;
 			PulsePeriod				= 100F;
 			SettlingTime            = 50.0f;
@@ -300,7 +300,7 @@ namespace ScanMaster.Data.Shapes {
 			RasterProfileName = string.Empty;
 			interpolationAlgorithm = RasterInterpolationAlgorithm.NearestNeighbor;
 			OverrideSourceImageResolution = false;
-			OutputImageColorDepth = OutputImageColorDepthStyle._8Bit;
+			OutputImageColorDepth = OutputImageColorDepthStyle.EightBpp;
 			AdjustPercPixelAlignment = false;
 		} // Constructor
 

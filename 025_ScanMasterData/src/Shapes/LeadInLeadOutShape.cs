@@ -109,7 +109,7 @@ namespace ScanMaster.Data.Shapes {
 		public override ReferencePositionStyle ReferencePosition {
 			get { 
 				// Centroid is used when there is no wrapped shape.
-				ReferencePositionStyle result = ReferencePositionStyle.Centroid;
+				ReferencePositionStyle result = ReferencePositionStyle.CenterMiddle;
 				if (null != OriginalShape) {
 					result = OriginalShape.ReferencePosition;
 				}

@@ -1,7 +1,5 @@
 using Ixtador.Framework;
 using Newtonsoft.Json;
-using ScanMaster.Extensions;
-using ThreeDCore.Math;
 using ScanMaster.Data.Laser;
 
 namespace ScanMaster.Data.Shapes

@@ -49,7 +49,7 @@ namespace ScanMaster.Data.Shapes
         {
             IsPathOptimizeEnabled = true;
             SortDirection = SortDirection.Auto;
-            StartPositionType = ReferencePositionStyle.Auto;
+            StartPositionType = ReferencePositionStyle.Automatic;
         }
 
         #endregion

@@ -42,7 +42,7 @@ namespace ScanMaster.Data.Shapes {
     /// </summary>
     public TextHatchPatternLine() {
 			lineSpace = 0.1f;
-			style = HatchLineStyle.Line;
+			style = HatchLineStyle.Unidirectional;
 			// Angle is left at 0.
 			repeatCount = 1;
 		} // TextHatchPatternLine

@@ -6,7 +6,6 @@ using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
-using ScanMaster.Data.Factory;
 using static Ixtador.Framework.Factory.HatchPatternFactory;
 
 namespace ScanMaster.Data.Shapes
@@ -350,7 +349,7 @@ namespace ScanMaster.Data.Shapes
                 pattern.BaseX = 0;
                 pattern.BaseY = 0;
                 pattern.BorderGap = 0;
-                pattern.LineStyle = patternLine.Style;
+                pattern.LineStyle = (Ixtador.Framework.Hatch.HatchLineStyle)patternLine.Style;
                 pattern.Spacing = patternLine.LineSpace;
                 // Loaded patterns are appended to the current list, so deserializing into an
                 // instance that already has patterns keeps the old ones.

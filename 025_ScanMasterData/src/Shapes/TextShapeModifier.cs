@@ -96,7 +96,7 @@ namespace ScanMaster.Data.Shapes
 
         private void parser_TextStateChanged(object sender, TextStateChangeEventArgs e)
         {
-            if (e.TextProperty == TextStateProperty.Border)
+            if (e.TextProperty == TextStateProperty.IncludeBorder)
             {
                 // Border is sticky. Once any run turns it on, a later "off" never clears it.
                 bool tempIncludeBorder = (bool)e.PropertyValueObject;

@@ -400,17 +400,17 @@ namespace ScanMaster.Data.Util
                 IxtadorShape currentShape = FindShapeOfSubPath(path, i);
                 // Subpath types other than polyline, elliptical arc and bezier are skipped, and so
                 // are dropped from the reversed path.
-                if (subpathList[i].SubpathType == Ixtador.Framework.Shapes.SubpathType.PolylineSubPath)
+                if (subpathList[i].SubpathType == Ixtador.Framework.Shapes.SubpathType.Polyline)
                 {
                     PolylineSubpath reversedPSubpath = new PolylineSubpath((IxtadorPolyline)GetReversedPolyline((IxtadorPolyline)currentShape));
                     reversedSubpathList.Add(reversedPSubpath);
                 }
-                else if (subpathList[i].SubpathType == Ixtador.Framework.Shapes.SubpathType.EllipticalArcSubPath)
+                else if (subpathList[i].SubpathType == Ixtador.Framework.Shapes.SubpathType.EllipticalArc)
                 {
                     EllipticalArcSubpath reversedESubpath = new EllipticalArcSubpath((IxtadorEllipticalArc)GetReversedArc((IxtadorEllipticalArc)currentShape));
                     reversedSubpathList.Add(reversedESubpath);
                 }
-                else if (subpathList[i].SubpathType == Ixtador.Framework.Shapes.SubpathType.BezierSubPath)
+                else if (subpathList[i].SubpathType == Ixtador.Framework.Shapes.SubpathType.BezierPath)
                 {
                     BezierSubpath reveresedBSubpath = new BezierSubpath(GetReversedBezierPath((IxtadorBezierPath)currentShape));
                     reversedSubpathList.Add(reveresedBSubpath);
@@ -733,7 +733,7 @@ namespace ScanMaster.Data.Util
             if ((polyline.Vertices.Count > 2) && (polyline.Vertices[polyline.Vertices.Count - 1].DistanceTo(polyline.Vertices[0]) < closingTolerance))
             {
                 IxtadorPolyline resultPolyline = null;
-                if (option == ClosingOption.ExtendOrTrimOption)
+                if (option == ClosingOption.ExtendAndTrim)
                 {
                     IxtadorPolyline polylineClone = (IxtadorPolyline)polyline.Clone();
                     IxtadorLine bordLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
@@ -754,7 +754,7 @@ namespace ScanMaster.Data.Util
                         return resultPolyline;
                     }
                 }
-                else if (option == ClosingOption.ShiftOneEndOfPolyline)
+                else if (option == ClosingOption.MakeItContinuous)
                 {
                     // More than 3 vertices are needed so that at least 3 remain after the last one
                     // is dropped.
@@ -777,7 +777,7 @@ namespace ScanMaster.Data.Util
                 // When extend or trim fails, closing falls back to simply flagging the original
                 // shape as closed. A result with only one vertex does not fall back and gives
                 // null.
-                if ((option == ClosingOption.IgnoreClosingPointOption) || ((option == ClosingOption.ExtendOrTrimOption) && (resultPolyline == null)))
+                if ((option == ClosingOption.MakeItDiscontinuous) || ((option == ClosingOption.ExtendAndTrim) && (resultPolyline == null)))
                 {
                     IxtadorPolyline ignoredPolyline = (IxtadorPolyline)polyline.Clone();
                     ignoredPolyline.Closed = true;
@@ -808,18 +808,18 @@ namespace ScanMaster.Data.Util
             {
                 if (pathStart.DistanceTo(pathEnd) < closingTolerance)
                 {
-                    if (option == ClosingOption.ExtendOrTrimOption)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         // ExtendOrTrimOfPathClosing and ShiftOneEndOfPathClosing can return null,
                         // and that null triggers the fallback below.
                         resultPath = ExtendOrTrimOfPathClosing(path, closingTolerance);
                     }
-                    else if (option == ClosingOption.ShiftOneEndOfPolyline)
+                    else if (option == ClosingOption.MakeItContinuous)
                     {
                         resultPath = ShiftOneEndOfPathClosing(path);
                     }
 
-                    if ((option == ClosingOption.IgnoreClosingPointOption) || ((resultPath == null) && ((option == ClosingOption.ExtendOrTrimOption) || (option == ClosingOption.ShiftOneEndOfPolyline))))
+                    if ((option == ClosingOption.MakeItDiscontinuous) || ((resultPath == null) && ((option == ClosingOption.ExtendAndTrim) || (option == ClosingOption.MakeItContinuous))))
                     {
                         IxtadorPoint firstStartPt = path.StartPointOfPath;
                         IxtadorPoint lastEndPt = subpathList[subpathList.Count - 1].SubpathEndPoint;
@@ -837,7 +837,7 @@ namespace ScanMaster.Data.Util
             {
                 // For a single subpath, extend or trim is attempted only when that subpath is a
                 // polyline; other types go straight to the fallback.
-                if (option == ClosingOption.ExtendOrTrimOption)
+                if (option == ClosingOption.ExtendAndTrim)
                 {
                     IxtadorShape firstShape = FindShapeOfSubPath(path, 0);
                     if (firstShape.ShapeType == IxtadorShapeType.Polyline)
@@ -872,10 +872,10 @@ namespace ScanMaster.Data.Util
                         }
                     }
                 }
-                // ShiftOneEndOfPolyline is not attempted for a single subpath; it simply closes
+                // MakeItContinuous is not attempted for a single subpath; it simply closes
                 // the path by flagging it when the ends are within tolerance.
-                if ((option == ClosingOption.IgnoreClosingPointOption) || (option == ClosingOption.ShiftOneEndOfPolyline) ||
-                  ((resultPath == null) && (option == ClosingOption.ExtendOrTrimOption)))
+                if ((option == ClosingOption.MakeItDiscontinuous) || (option == ClosingOption.MakeItContinuous) ||
+                  ((resultPath == null) && (option == ClosingOption.ExtendAndTrim)))
                 {
                     IxtadorPoint firstStartPt = path.StartPointOfPath;
                     IxtadorPoint lastEndPt = path.SubpathList[path.SubpathList.Count - 1].SubpathEndPoint;

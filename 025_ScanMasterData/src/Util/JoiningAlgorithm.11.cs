@@ -24,7 +24,7 @@ namespace ScanMaster.Data.Util
             IxtadorPath newPath = null;
 
             IList<Subpath> subPathList = path.SubpathList;
-            if (subPathList[0].SubpathType == SubpathType.PolyLine)
+            if (subPathList[0].SubpathType == SubpathType.Polyline)
             {
                 // The shape returned here is changed in place and then set on the clone, so
                 // whether the input path sees the change depends on what FindShapeOfSubPath
@@ -53,7 +53,7 @@ namespace ScanMaster.Data.Util
                     newPath.Closed = true;
                 }
             }
-            else if (subPathList[subPathList.Count - 1].SubpathType == SubpathType.PolyLine)
+            else if (subPathList[subPathList.Count - 1].SubpathType == SubpathType.Polyline)
             {
                 IxtadorPolyline lastPolylinee = (IxtadorPolyline)FindShapeOfSubPath(path, subPathList.Count - 1);
 
@@ -73,7 +73,7 @@ namespace ScanMaster.Data.Util
                     newPath.Closed = true;
                 }
             }
-            else if (subPathList[0].SubpathType == SubpathType.Bezier)
+            else if (subPathList[0].SubpathType == SubpathType.BezierPath)
             {
                 IxtadorBezierPath bezierPath = (IxtadorBezierPath)FindShapeOfSubPath(path, 0);
 
@@ -92,7 +92,7 @@ namespace ScanMaster.Data.Util
                     newPath.StartPointOfPath = point.Clone();
                 }
             }
-            else if (subPathList[subPathList.Count - 1].SubpathType == SubpathType.Bezier)
+            else if (subPathList[subPathList.Count - 1].SubpathType == SubpathType.BezierPath)
             {
                 IxtadorBezierPath bezierPath = (IxtadorBezierPath)FindShapeOfSubPath(path, subPathList.Count - 1);
 
@@ -125,9 +125,9 @@ namespace ScanMaster.Data.Util
             // the one that changes the shapes least wins.
             float diffOfLineLengthMax = float.MaxValue;
 
-            if (subPathList[0].SubpathType == SubpathType.PolyLine)
+            if (subPathList[0].SubpathType == SubpathType.Polyline)
             {
-                if (subPathList[subPathList.Count - 1].SubpathType == SubpathType.PolyLine)
+                if (subPathList[subPathList.Count - 1].SubpathType == SubpathType.Polyline)
                 {
                     IxtadorPolyline lastLine = (IxtadorPolyline)FindShapeOfSubPath(path, subPathList.Count - 1);
                     IxtadorPolyline firstLine = (IxtadorPolyline)FindShapeOfSubPath(path, 0);
@@ -136,7 +136,7 @@ namespace ScanMaster.Data.Util
                     // The closing point is where the infinite lines through the first segment and
                     // the reversed last segment cross. Both path ends must lie within
                     // closingTolerance of it.
-                    if (PointUtil.CheckLineIntersection(firstLine.Vertices[0], firstLine.Vertices[1], lastLine.Vertices[lastLine.Vertices.Count - 1], lastLine.Vertices[lastLine.Vertices.Count - 2], closingPt) != IntersectionTypes.NoIntersection && closingPt.DistanceTo(firstLine.Vertices[0]) < closingTolerance &&
+                    if (PointUtil.CheckLineIntersection(firstLine.Vertices[0], firstLine.Vertices[1], lastLine.Vertices[lastLine.Vertices.Count - 1], lastLine.Vertices[lastLine.Vertices.Count - 2], closingPt) != IntersectionTypes.None && closingPt.DistanceTo(firstLine.Vertices[0]) < closingTolerance &&
                         closingPt.DistanceTo(lastLine.Vertices[lastLine.Vertices.Count - 1]) < closingTolerance)
                     {
                         float param1 = PointUtil.FindParametricTOfAPointOnLine(closingPt, firstLine.Vertices[0], firstLine.Vertices[1]);
@@ -159,7 +159,7 @@ namespace ScanMaster.Data.Util
 
                             // The result is built from the modified subpaths on a new path, with
                             // the meeting point as its start.
-                            pathWithoutModification = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPath);
+                            pathWithoutModification = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                             AddSubpathListToGivenPAath(pathWithoutModification, subPathList);
                             pathWithoutModification.StartPointOfPath = closingPt.Clone();
                             pathWithoutModification.Closed = true;
@@ -206,7 +206,7 @@ namespace ScanMaster.Data.Util
                                 IxtadorEllipticalArc reversedArc = GetReversedArc(updatedArc);
                                 subPathList[subPathList.Count - 1].SetShape(reversedArc);
 
-                                newPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPath);
+                                newPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                                 AddSubpathListToGivenPAath(newPath, subPathList);
                                 newPath.StartPointOfPath = intersectionPt.Clone();
                                 newPath.Closed = true;
@@ -230,7 +230,7 @@ namespace ScanMaster.Data.Util
             }
             else if (subPathList[0].SubpathType == SubpathType.EllipticalArc)
             {
-                if (subPathList[subPathList.Count - 1].SubpathType == SubpathType.PolyLine)
+                if (subPathList[subPathList.Count - 1].SubpathType == SubpathType.Polyline)
                 {
                     IxtadorEllipticalArc firstEllipticalArc = (IxtadorEllipticalArc)FindShapeOfSubPath(path, 0);
                     IxtadorPolyline lastLine = (IxtadorPolyline)FindShapeOfSubPath(path, subPathList.Count - 1);
@@ -263,7 +263,7 @@ namespace ScanMaster.Data.Util
                                 IxtadorEllipticalArc updatedArc = GetUpdatedArc(firstEllipticalArc, intersection, true);
                                 subPathList[0].SetShape(updatedArc);
 
-                                newPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPath);
+                                newPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                                 AddSubpathListToGivenPAath(newPath, subPathList);
                                 newPath.StartPointOfPath = intersectionPt.Clone();
                                 newPath.Closed = true;
@@ -317,7 +317,7 @@ namespace ScanMaster.Data.Util
                                     IxtadorEllipticalArc reversedArc = GetReversedArc(updatedEllipticalArc);
                                     subPathList[subPathList.Count - 1].SetShape(reversedArc);
 
-                                    newPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPath);
+                                    newPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                                     AddSubpathListToGivenPAath(newPath, subPathList);
                                     newPath.StartPointOfPath = intersectionPt.Clone();
                                     newPath.Closed = true;
@@ -351,7 +351,7 @@ namespace ScanMaster.Data.Util
 
         /// <summary>
         /// Closes an elliptical arc whose sweep is more than half a turn and whose ends are within
-        /// closingTolerance. Returns null otherwise, or when Strict or Weaken meets some other
+        /// closingTolerance. Returns null otherwise, or when ExtendAndTrim or MakeItContinuous meets some other
         /// manipulator type.
         /// </summary>
         private static IxtadorShape CloseEllipticalArc(IxtadorEllipticalArc ellipticalArc, float closingTolerance,
@@ -364,37 +364,37 @@ namespace ScanMaster.Data.Util
             // not nearly closed.
             if (Math.Abs(ellipticalArc.SweepAngle) > (float)Math.PI && startPoint.DistanceTo(endPoint) < closingTolerance)
             {
-                if (option == ClosingOption.Strict || option == ClosingOption.Weaken)
+                if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                 {
-                    if (ellipticalArc.Manipulator.ManipulatorType == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CornerManipulatorWithCenter)
+                    if (ellipticalArc.Manipulator.ManipulatorType == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc)
                     {
                         IxtadorEllipticalArc closedArc = (IxtadorEllipticalArc)ellipticalArc.Clone();
                         // The manipulator is switched from the corner kind to the two-axis kind,
                         // matching whether a centre is kept. IsShapeNeedToJoin treats only corner
                         // kinds as open.
-                        closedArc.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.TwoAxisWithCenter);
+                        closedArc.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Circle);
                         closedArc.StartAngle = 0;
                         // Setting StartAngle to 0 and SweepAngle to 2π gives a full ellipse, which
                         // drops the original gap.
                         closedArc.SweepAngle = (float)(2 * Math.PI);
                         return closedArc;
                     }
-                    else if (ellipticalArc.Manipulator.ManipulatorType == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CornerManipulatorWithoutCenter)
+                    else if (ellipticalArc.Manipulator.ManipulatorType == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc)
                     {
                         IxtadorEllipticalArc closedArc = (IxtadorEllipticalArc)ellipticalArc.Clone();
-                        closedArc.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.TwoAxisWithoutCenter);
+                        closedArc.Manipulator = ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Ellipse);
                         closedArc.StartAngle = 0;
                         closedArc.SweepAngle = (float)(2 * Math.PI);
                         return closedArc;
                     }
                 }
-                else if (option == ClosingOption.Strengthen)
+                else if (option == ClosingOption.MakeItDiscontinuous)
                 {
-                    // Strengthen keeps the arc's geometry unchanged and wraps it in a closed path
+                    // MakeItDiscontinuous keeps the arc's geometry unchanged and wraps it in a closed path
                     // instead of turning it into a full ellipse.
                     startPoint = GetPointOfEllipticalArc(ellipticalArc, ellipticalArc.StartAngle);
                     endPoint = GetPointOfEllipticalArc(ellipticalArc, ellipticalArc.StartAngle + ellipticalArc.SweepAngle);
-                    IxtadorPath path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPath);
+                    IxtadorPath path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     EllipticalArcSubpath newArcSubpath = new EllipticalArcSubpath((IxtadorEllipticalArc)ellipticalArc.Clone());
                     path.SubpathList.Add(newArcSubpath);
                     path.StartPointOfPath = startPoint.Clone();
@@ -407,7 +407,7 @@ namespace ScanMaster.Data.Util
         }
 
         /// <summary>
-        /// Strengthen and Strict wrap the Bezier in a closed path. Weaken snaps the last control
+        /// MakeItDiscontinuous and ExtendAndTrim wrap the Bezier in a closed path. MakeItContinuous snaps the last control
         /// point onto the first. Returns null below four control points or when the ends are too
         /// far apart.
         /// </summary>
@@ -421,16 +421,16 @@ namespace ScanMaster.Data.Util
 
                 if (startPoint.DistanceTo(endPoint) < closingTolerance)
                 {
-                    if (option == ClosingOption.Strengthen || option == ClosingOption.Strict)
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.ExtendAndTrim)
                     {
-                        IxtadorPath path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorPath);
+                        IxtadorPath path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         List<Subpath> subpaths = GetBezierSubPathListOfBezierPathShape((IxtadorBezierPath)bezierPath.Clone());
                         path.AddSubpaths(subpaths);
                         path.StartPointOfPath = bezierPath.ControlPoints[0].Clone();
                         path.Closed = true;
                         return path;
                     }
-                    else if (option == ClosingOption.Weaken && bezierPath.ControlPoints[0].DistanceTo(bezierPath.ControlPoints[bezierPath.ControlPoints.Count - 1]) < closingTolerance)
+                    else if (option == ClosingOption.MakeItContinuous && bezierPath.ControlPoints[0].DistanceTo(bezierPath.ControlPoints[bezierPath.ControlPoints.Count - 1]) < closingTolerance)
                     {
                         IxtadorBezierPath path = (IxtadorBezierPath)bezierPath.Clone();
                         // This works on a clone, so the caller's Bezier is left as it was.
@@ -550,13 +550,13 @@ namespace ScanMaster.Data.Util
                     break;
                 case IxtadorShapeType.EllipticalArc:
                     IxtadorEllipticalArc arc = (IxtadorEllipticalArc)shape;
-                    needToJoin = arc.Manipulator.ManipulatorType == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CornerManipulatorWithoutCenter ||
-                                        arc.Manipulator.ManipulatorType == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CornerManipulatorWithCenter;
+                    needToJoin = arc.Manipulator.ManipulatorType == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc ||
+                                        arc.Manipulator.ManipulatorType == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc;
                     break;
-                case IxtadorShapeType.Bezier:
+                case IxtadorShapeType.BezierPath:
                     needToJoin = !BezierUtil.IsBezierClosed((IxtadorBezierPath)shape);
                     break;
-                case IxtadorShapeType.IxtadorPath:
+                case IxtadorShapeType.Path:
                     needToJoin = !((IxtadorPath)shape).Closed;
                     break;
             }

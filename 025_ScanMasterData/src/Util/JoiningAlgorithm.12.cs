@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.DataStructures;
-using Ixtador.Framework.Exceptions;
 using Ixtador.Framework.Util;
 using Ixtador.Framework.Algorithms;
 using ScanMaster.Data.Laser;

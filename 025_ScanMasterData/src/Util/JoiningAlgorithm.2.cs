@@ -21,19 +21,19 @@ namespace ScanMaster.Data.Util
 
         if (polyline1ToPathClosestType == JoiningAlgorithm.ShapesClosestType.StartStart)
         {
-          if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection)
+          if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
           {
             // Intersection trimming is delegated for all four end pairings. The result may be
             // null, and no later branch in this method runs to replace it, because the else-if
             // chain ends once this branch is taken.
             retPath = FindPathShapeOfPolylinePathExtendTrimOption(polyline, path, closingTolerance, conflictDataInfo, JoiningAlgorithm.GapClosingTypeOfLineArc.StartStart);
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.ClosestPointGenerateCyclicArc || (retPath == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection))
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (retPath == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
           {
             retPath = (Ixtador.Framework.Shapes.IxtadorPath)path.Clone();
             pointList = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
 
-            if (retPath.SubpathList[0].SubpathType == Ixtador.Framework.Shapes.SubpathType.IsPolyline)
+            if (retPath.SubpathList[0].SubpathType == Ixtador.Framework.Shapes.SubpathType.Polyline)
             {
               Ixtador.Framework.Shapes.IxtadorPolyline subpathPolyline = (Ixtador.Framework.Shapes.IxtadorPolyline)FindShapeOfSubPath(retPath, 0);
 
@@ -66,16 +66,16 @@ namespace ScanMaster.Data.Util
             }
 
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimToClosestPointSafe)
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
           {
             retPath = (Ixtador.Framework.Shapes.IxtadorPath)path.Clone();
             pointList = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
 
-            if (retPath.SubpathList[0].SubpathType == Ixtador.Framework.Shapes.SubpathType.IsPolyline)
+            if (retPath.SubpathList[0].SubpathType == Ixtador.Framework.Shapes.SubpathType.Polyline)
             {
               Ixtador.Framework.Shapes.IxtadorPolyline subpathPolyline = (Ixtador.Framework.Shapes.IxtadorPolyline)FindShapeOfSubPath(retPath, 0);
 
-              // TrimToClosestPointSafe drops the polyline vertex nearest the path. The path's own
+              // MakeItContinuous drops the polyline vertex nearest the path. The path's own
               // start then stands in for it as the joint, so no separate gap segment is drawn.
               // With a single-vertex polyline, nothing is prepended.
               pointList.RemoveAt(0);
@@ -106,16 +106,16 @@ namespace ScanMaster.Data.Util
         }
         else if (polyline1ToPathClosestType == JoiningAlgorithm.ShapesClosestType.StartEnd)
         {
-          if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection)
+          if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
           {
             retPath = FindPathShapeOfPolylinePathExtendTrimOption(polyline, path, closingTolerance, conflictDataInfo, JoiningAlgorithm.GapClosingTypeOfLineArc.StartEnd);
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.ClosestPointGenerateCyclicArc || (retPath == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection))
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (retPath == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
           {
             retPath = (Ixtador.Framework.Shapes.IxtadorPath)path.Clone();
             pointList = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
 
-            if (retPath.SubpathList[retPath.SubpathList.Count - 1].SubpathType == Ixtador.Framework.Shapes.SubpathType.IsPolyline)
+            if (retPath.SubpathList[retPath.SubpathList.Count - 1].SubpathType == Ixtador.Framework.Shapes.SubpathType.Polyline)
             {
               Ixtador.Framework.Shapes.IxtadorPolyline subpathPolyline = (Ixtador.Framework.Shapes.IxtadorPolyline)FindShapeOfSubPath(retPath, retPath.SubpathList.Count - 1);
 
@@ -138,12 +138,12 @@ namespace ScanMaster.Data.Util
             }
 
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimToClosestPointSafe)
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
           {
             retPath = (Ixtador.Framework.Shapes.IxtadorPath)path.Clone();
             pointList = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
 
-            if (retPath.SubpathList[retPath.SubpathList.Count - 1].SubpathType == Ixtador.Framework.Shapes.SubpathType.IsPolyline)
+            if (retPath.SubpathList[retPath.SubpathList.Count - 1].SubpathType == Ixtador.Framework.Shapes.SubpathType.Polyline)
             {
               Ixtador.Framework.Shapes.IxtadorPolyline subpathPolyline = (Ixtador.Framework.Shapes.IxtadorPolyline)FindShapeOfSubPath(retPath, retPath.SubpathList.Count - 1);
 
@@ -170,16 +170,16 @@ namespace ScanMaster.Data.Util
         }
         else if (polyline1ToPathClosestType == JoiningAlgorithm.ShapesClosestType.EndStart)
         {
-          if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection)
+          if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
           {
             retPath = FindPathShapeOfPolylinePathExtendTrimOption(polyline, path, closingTolerance, conflictDataInfo, JoiningAlgorithm.GapClosingTypeOfLineArc.EndStart);
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.ClosestPointGenerateCyclicArc || (retPath == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection))
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (retPath == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
           {
             retPath = (Ixtador.Framework.Shapes.IxtadorPath)path.Clone();
             pointList = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
 
-            if (retPath.SubpathList[0].SubpathType == Ixtador.Framework.Shapes.SubpathType.IsPolyline)
+            if (retPath.SubpathList[0].SubpathType == Ixtador.Framework.Shapes.SubpathType.Polyline)
             {
               Ixtador.Framework.Shapes.IxtadorPolyline subpathPolyline = (Ixtador.Framework.Shapes.IxtadorPolyline)FindShapeOfSubPath(retPath, 0);
 
@@ -204,12 +204,12 @@ namespace ScanMaster.Data.Util
             }
 
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimToClosestPointSafe)
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
           {
             retPath = (Ixtador.Framework.Shapes.IxtadorPath)path.Clone();
             pointList = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
 
-            if (retPath.SubpathList[0].SubpathType == Ixtador.Framework.Shapes.SubpathType.IsPolyline)
+            if (retPath.SubpathList[0].SubpathType == Ixtador.Framework.Shapes.SubpathType.Polyline)
             {
               Ixtador.Framework.Shapes.IxtadorPolyline subpathPolyline = (Ixtador.Framework.Shapes.IxtadorPolyline)FindShapeOfSubPath(retPath, 0);
 
@@ -237,16 +237,16 @@ namespace ScanMaster.Data.Util
         }
         else if (polyline1ToPathClosestType == JoiningAlgorithm.ShapesClosestType.EndEnd)
         {
-          if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection)
+          if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
           {
             retPath = FindPathShapeOfPolylinePathExtendTrimOption(polyline, path, closingTolerance, conflictDataInfo, JoiningAlgorithm.GapClosingTypeOfLineArc.EndEnd);
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.ClosestPointGenerateCyclicArc || (retPath == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection))
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (retPath == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
           {
             retPath = (Ixtador.Framework.Shapes.IxtadorPath)path.Clone();
             pointList = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
 
-            if (retPath.SubpathList[retPath.SubpathList.Count - 1].SubpathType == Ixtador.Framework.Shapes.SubpathType.IsPolyline)
+            if (retPath.SubpathList[retPath.SubpathList.Count - 1].SubpathType == Ixtador.Framework.Shapes.SubpathType.Polyline)
             {
               Ixtador.Framework.Shapes.IxtadorPolyline subpathPolyline = (Ixtador.Framework.Shapes.IxtadorPolyline)FindShapeOfSubPath(retPath, retPath.SubpathList.Count - 1);
 
@@ -266,12 +266,12 @@ namespace ScanMaster.Data.Util
               retPath.SubpathList.Add(subpathPolylineSubpath);
             }
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimToClosestPointSafe)
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
           {
             retPath = (Ixtador.Framework.Shapes.IxtadorPath)path.Clone();
             pointList = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
 
-            if (retPath.SubpathList[retPath.SubpathList.Count - 1].SubpathType == Ixtador.Framework.Shapes.SubpathType.IsPolyline)
+            if (retPath.SubpathList[retPath.SubpathList.Count - 1].SubpathType == Ixtador.Framework.Shapes.SubpathType.Polyline)
             {
               Ixtador.Framework.Shapes.IxtadorPolyline subpathPolyline = (Ixtador.Framework.Shapes.IxtadorPolyline)FindShapeOfSubPath(retPath, retPath.SubpathList.Count - 1);
 
@@ -321,11 +321,11 @@ namespace ScanMaster.Data.Util
 
         if (polyline1ToBezierPathClosestType == JoiningAlgorithm.ShapesClosestType.StartStart)
         {
-          if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection || option == Ixtador.Framework.Algorithms.ClosingOption.ClosestPointGenerateCyclicArc)
+          if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim || option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous)
           {
             // A fresh path is built instead of a clone, because the Bézier control points are
             // regrouped into subpaths below.
-            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.IsPath);
+            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Path);
 
             polylinevertices = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
             polylinevertices.Reverse();
@@ -356,9 +356,9 @@ namespace ScanMaster.Data.Util
               retPath.SubpathList.Add(bezierSubpath);
             }
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimToClosestPointSafe)
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
           {
-            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.IsPath);
+            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Path);
 
             polylinevertices = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
             // The polyline's first vertex, the one nearest the Bézier start, is dropped. The
@@ -388,9 +388,9 @@ namespace ScanMaster.Data.Util
         }
         else if (polyline1ToBezierPathClosestType == JoiningAlgorithm.ShapesClosestType.StartEnd)
         {
-          if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection || option == Ixtador.Framework.Algorithms.ClosingOption.ClosestPointGenerateCyclicArc)
+          if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim || option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous)
           {
-            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.IsPath);
+            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Path);
 
             for (int i = 0; i < bezierPathVertices.Count - 3; i = i + 3)
             {
@@ -417,9 +417,9 @@ namespace ScanMaster.Data.Util
             var polylineSubpath = new Ixtador.Framework.Shapes.PolylineSubpath(mergedVertices);
             retPath.SubpathList.Add(polylineSubpath);
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimToClosestPointSafe)
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
           {
-            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.IsPath);
+            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Path);
 
             for (int i = 0; i < bezierPathVertices.Count - 3; i = i + 3)
             {
@@ -450,9 +450,9 @@ namespace ScanMaster.Data.Util
         }
         else if (polyline1ToBezierPathClosestType == JoiningAlgorithm.ShapesClosestType.EndStart)
         {
-          if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection || option == Ixtador.Framework.Algorithms.ClosingOption.ClosestPointGenerateCyclicArc)
+          if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim || option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous)
           {
-            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.IsPath);
+            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Path);
 
             polylinevertices = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
 
@@ -475,9 +475,9 @@ namespace ScanMaster.Data.Util
               retPath.SubpathList.Add(bezierSubpath);
             }
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimToClosestPointSafe)
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
           {
-            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.IsPath);
+            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Path);
 
             polylinevertices = Ixtador.Framework.Util.PointUtil.CreateClone(polylineVertices);
             // The polyline's last vertex is the one nearest the Bézier start, so that vertex is
@@ -506,9 +506,9 @@ namespace ScanMaster.Data.Util
         }
         else if (polyline1ToBezierPathClosestType == JoiningAlgorithm.ShapesClosestType.EndEnd)
         {
-          if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimUsingIntersection || option == Ixtador.Framework.Algorithms.ClosingOption.ClosestPointGenerateCyclicArc)
+          if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim || option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous)
           {
-            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.IsPath);
+            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Path);
 
             for (int i = 0; i < bezierPathVertices.Count - 3; i = i + 3)
             {
@@ -534,9 +534,9 @@ namespace ScanMaster.Data.Util
             var polylineSubpath = new Ixtador.Framework.Shapes.PolylineSubpath(mergedVertices);
             retPath.SubpathList.Add(polylineSubpath);
           }
-          else if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimToClosestPointSafe)
+          else if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
           {
-            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.IsPath);
+            retPath = (Ixtador.Framework.Shapes.IxtadorPath)Ixtador.Framework.Factory.ShapeFactory.CreateShape(Ixtador.Framework.Shapes.IxtadorShapeType.Path);
 
             for (int i = 0; i < bezierPathVertices.Count - 3; i = i + 3)
             {

@@ -1,10 +1,6 @@
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Factory;
-using Ixtador.Framework.IxtadorSharpExtensionMethods.IxtadorShape;
 using Ixtador.Framework.Shapes;
-using Ixtador.IxtadorPrimitives.MaxRectangles;
-using ScanMaster.Data.Model;
-using ScanMaster.Data.Model.JDA;
 using System;
 using System.Collections.Generic;
 
@@ -18,7 +14,7 @@ namespace ScanMaster.Data.Util
         /// Builds one polyline from two lines, starting at the far end of line1, passing through
         /// the touching ends and ending at the far end of line2. The closest-type argument picks
         /// which ends touch, so the caller must pass the pair that really is nearest. With
-        /// ClosingOption.Off no gap vertex is added, so the result runs straight from line1's near
+        /// ClosingOption.MakeItContinuous no gap vertex is added, so the result runs straight from line1's near
         /// end to line2's far end.
         /// </summary>
         static IxtadorShape JoinLineWithLine(IxtadorLine line1, IxtadorLine line2, ShapesClosestType line1ToLine2ClosestType, float closingTolerance, ClosingOption option, JoinConflictDataInfo conflictDataInfo)
@@ -41,23 +37,23 @@ namespace ScanMaster.Data.Util
                 // by any float amount go through extend/trim or bridging.
                 if (distanceStart1Start2 != 0)
                 {
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         // The near end of each line is passed first. The helper appends whatever
                         // vertices close the gap, so it must run after line1's two vertices and
                         // before line2's far end.
                         LineLineExtendOrTrim(line1.StartPoint, line1.EndPoint, line2.StartPoint, line2.EndPoint, closingTolerance, conflictDataInfo, joinedShape);
                     }
-                    else if (option == ClosingOption.BridgeGap)
+                    else if (option == ClosingOption.MakeItDiscontinuous)
                     {
                         // Bridging adds line2's near end as a separate vertex, so the gap becomes
                         // a straight segment between the two near ends.
                         joinedShape.Vertices.Add(line2.StartPoint.Clone());
                     }
                 }
-                else if (option == ClosingOption.ExtendTrim)
+                else if (option == ClosingOption.ExtendAndTrim)
                 {
-                    // When the ends already coincide under ExtendTrim, a conflict entry is still
+                    // When the ends already coincide under ExtendAndTrim, a conflict entry is still
                     // recorded, with the shared point as the joint and no second point.
                     UpdateConflictData(line1.StartPoint, line1.EndPoint, line2.StartPoint, line2.EndPoint, line1.StartPoint, null, conflictDataInfo);
                     // This runs while the polyline holds only line1's two vertices. The same
@@ -75,18 +71,18 @@ namespace ScanMaster.Data.Util
                 joinedShape.Vertices.Add(line1.StartPoint.Clone());
                 if (distanceStart1End2 != 0)
                 {
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         // Line2's ends are passed in swapped order, so its end point is treated as
                         // the near end.
                         LineLineExtendOrTrim(line1.StartPoint, line1.EndPoint, line2.EndPoint, line2.StartPoint, closingTolerance, conflictDataInfo, joinedShape);
                     }
-                    else if (option == ClosingOption.BridgeGap)
+                    else if (option == ClosingOption.MakeItDiscontinuous)
                     {
                         joinedShape.Vertices.Add(line2.EndPoint.Clone());
                     }
                 }
-                else if (option == ClosingOption.ExtendTrim)
+                else if (option == ClosingOption.ExtendAndTrim)
                 {
                     UpdateConflictData(line1.StartPoint, line1.EndPoint, line2.EndPoint, line2.StartPoint, line1.StartPoint, null, conflictDataInfo);
                     UpdateResultShapeAndJoiningInfo(joinedShape, line1ToLine2ClosestType, conflictDataInfo);
@@ -101,16 +97,16 @@ namespace ScanMaster.Data.Util
                 joinedShape.Vertices.Add(line1.EndPoint.Clone());
                 if (distanceEnd1Start2 != 0)
                 {
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         LineLineExtendOrTrim(line1.EndPoint, line1.StartPoint, line2.StartPoint, line2.EndPoint, closingTolerance, conflictDataInfo, joinedShape);
                     }
-                    else if (option == ClosingOption.BridgeGap)
+                    else if (option == ClosingOption.MakeItDiscontinuous)
                     {
                         joinedShape.Vertices.Add(line2.StartPoint.Clone());
                     }
                 }
-                else if (option == ClosingOption.ExtendTrim)
+                else if (option == ClosingOption.ExtendAndTrim)
                 {
                     UpdateConflictData(line1.EndPoint, line1.StartPoint, line2.StartPoint, line2.EndPoint, line1.EndPoint, null, conflictDataInfo);
                     UpdateResultShapeAndJoiningInfo(joinedShape, line1ToLine2ClosestType, conflictDataInfo);
@@ -125,16 +121,16 @@ namespace ScanMaster.Data.Util
                 joinedShape.Vertices.Add(line1.EndPoint.Clone());
                 if (distanceEnd1End2 != 0)
                 {
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         LineLineExtendOrTrim(line1.EndPoint, line1.StartPoint, line2.EndPoint, line2.StartPoint, closingTolerance, conflictDataInfo, joinedShape);
                     }
-                    else if (option == ClosingOption.BridgeGap)
+                    else if (option == ClosingOption.MakeItDiscontinuous)
                     {
                         joinedShape.Vertices.Add(line2.EndPoint.Clone());
                     }
                 }
-                else if (option == ClosingOption.ExtendTrim)
+                else if (option == ClosingOption.ExtendAndTrim)
                 {
                     UpdateConflictData(line1.EndPoint, line1.StartPoint, line2.EndPoint, line2.StartPoint, line1.EndPoint, null, conflictDataInfo);
                     UpdateResultShapeAndJoiningInfo(joinedShape, line1ToLine2ClosestType, conflictDataInfo);
@@ -173,12 +169,12 @@ namespace ScanMaster.Data.Util
                 {
                     // Extend/trim is tried first. If it returns null, the code below falls back to
                     // bridging with the same clone-and-insert steps.
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         joinedShape = FindPathShapeOfLinePathExtendTrimOption(line, path, closingTolerance, conflictDataInfo, GapClosingTypeOfLineArc.StartStart);
                     }
 
-                    if (option == ClosingOption.BridgeGap || (joinedShape == null && option == ClosingOption.ExtendTrim))
+                    if (option == ClosingOption.MakeItDiscontinuous || (joinedShape == null && option == ClosingOption.ExtendAndTrim))
                     {
                         joinedShape = (IxtadorPath)path.Clone();
                         // A polyline first subpath takes the line's vertices directly, so no extra
@@ -217,9 +213,9 @@ namespace ScanMaster.Data.Util
                         }
                     }
 
-                    // Off drops the line's near end, so the line's far end is joined to the path
+                    // MakeItContinuous drops the line's near end, so the line's far end is joined to the path
                     // start by one straight segment.
-                    if (option == ClosingOption.Off)
+                    if (option == ClosingOption.MakeItContinuous)
                     {
                         joinedShape = (IxtadorPath)path.Clone();
                         if (joinedShape.SubpathList[0].SubpathType == SubpathType.Polyline)
@@ -241,12 +237,12 @@ namespace ScanMaster.Data.Util
                 }
                 else if (lineToPathClosestType == ShapesClosestType.StartEnd)
                 {
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         joinedShape = FindPathShapeOfLinePathExtendTrimOption(line, path, closingTolerance, conflictDataInfo, GapClosingTypeOfLineArc.StartEnd);
                     }
 
-                    if (option == ClosingOption.BridgeGap || (joinedShape == null && option == ClosingOption.ExtendTrim))
+                    if (option == ClosingOption.MakeItDiscontinuous || (joinedShape == null && option == ClosingOption.ExtendAndTrim))
                     {
                         joinedShape = (IxtadorPath)path.Clone();
                         // StartEnd joins at the last subpath, so vertices are appended at the end
@@ -278,7 +274,7 @@ namespace ScanMaster.Data.Util
                         }
                     }
 
-                    if (option == ClosingOption.Off)
+                    if (option == ClosingOption.MakeItContinuous)
                     {
                         joinedShape = (IxtadorPath)path.Clone();
                         if (joinedShape.SubpathList[joinedShape.SubpathList.Count - 1].SubpathType == SubpathType.Polyline)
@@ -300,12 +296,12 @@ namespace ScanMaster.Data.Util
                 {
                     // EndStart mirrors StartStart, with the line's start and end swapped, so the
                     // line keeps its own direction into the path.
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         joinedShape = FindPathShapeOfLinePathExtendTrimOption(line, path, closingTolerance, conflictDataInfo, GapClosingTypeOfLineArc.EndStart);
                     }
 
-                    if (option == ClosingOption.BridgeGap || (joinedShape == null && option == ClosingOption.ExtendTrim))
+                    if (option == ClosingOption.MakeItDiscontinuous || (joinedShape == null && option == ClosingOption.ExtendAndTrim))
                     {
                         joinedShape = (IxtadorPath)path.Clone();
                         if (joinedShape.SubpathList[0].SubpathType == SubpathType.Polyline)
@@ -333,7 +329,7 @@ namespace ScanMaster.Data.Util
                         }
                     }
 
-                    if (option == ClosingOption.Off)
+                    if (option == ClosingOption.MakeItContinuous)
                     {
                         joinedShape = (IxtadorPath)path.Clone();
                         if (joinedShape.SubpathList[0].SubpathType == SubpathType.Polyline)
@@ -357,12 +353,12 @@ namespace ScanMaster.Data.Util
                 {
                     // EndEnd mirrors StartEnd, with the line reversed so that its start becomes
                     // the new end of the path.
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         joinedShape = FindPathShapeOfLinePathExtendTrimOption(line, path, closingTolerance, conflictDataInfo, GapClosingTypeOfLineArc.EndEnd);
                     }
 
-                    if (option == ClosingOption.BridgeGap || (joinedShape == null && option == ClosingOption.ExtendTrim))
+                    if (option == ClosingOption.MakeItDiscontinuous || (joinedShape == null && option == ClosingOption.ExtendAndTrim))
                     {
                         joinedShape = (IxtadorPath)path.Clone();
                         if (joinedShape.SubpathList[joinedShape.SubpathList.Count - 1].SubpathType == SubpathType.Polyline)
@@ -388,7 +384,7 @@ namespace ScanMaster.Data.Util
                         }
                     }
 
-                    if (option == ClosingOption.Off)
+                    if (option == ClosingOption.MakeItContinuous)
                     {
                         joinedShape = (IxtadorPath)path.Clone();
                         if (joinedShape.SubpathList[joinedShape.SubpathList.Count - 1].SubpathType == SubpathType.Polyline)
@@ -416,7 +412,7 @@ namespace ScanMaster.Data.Util
 
         /// <summary>
         /// Builds a new path from a Bezier path's control points and a line. There is no
-        /// extend/trim step here, so ExtendTrim behaves exactly like BridgeGap. If there are no
+        /// extend/trim step here, so ExtendAndTrim behaves exactly like MakeItDiscontinuous. If there are no
         /// control points the method returns null, and any closest type outside the four handled
         /// ones also returns null.
         /// </summary>
@@ -433,7 +429,7 @@ namespace ScanMaster.Data.Util
                 // create bezierpath
                 if (lineToBezierPathClosestType == ShapesClosestType.StartStart)
                 {
-                    if (option == ClosingOption.BridgeGap || option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.ExtendAndTrim)
                     {
                         joinedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         pathVertexList.Add(line.EndPoint.Clone());
@@ -463,11 +459,11 @@ namespace ScanMaster.Data.Util
                             joinedShape.SubpathList.Add(bezierPathSeg);
                         }
                     }
-                    else if (option == ClosingOption.Off)
+                    else if (option == ClosingOption.MakeItContinuous)
                     {
                         joinedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         pathVertexList.Add(line.EndPoint.Clone());
-                        // Off leaves out the line's near end, so the line's far end is connected
+                        // MakeItContinuous leaves out the line's near end, so the line's far end is connected
                         // straight to the curve start.
                         pathVertexList.Add(bezierControlPoints[0].Clone());
 
@@ -488,7 +484,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (lineToBezierPathClosestType == ShapesClosestType.StartEnd)
                 {
-                    if (option == ClosingOption.BridgeGap || option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.ExtendAndTrim)
                     {
                         joinedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         // For the End cases the Bezier segments come first and the line polyline
@@ -516,7 +512,7 @@ namespace ScanMaster.Data.Util
                         var pathToAdd = new PolylineSubpath(pathVertexList);
                         joinedShape.SubpathList.Add(pathToAdd);
                     }
-                    else if (option == ClosingOption.Off)
+                    else if (option == ClosingOption.MakeItContinuous)
                     {
                         joinedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         for (int i = 0; i < bezierControlPoints.Count - 3; i += 3)
@@ -539,7 +535,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (lineToBezierPathClosestType == ShapesClosestType.EndStart)
                 {
-                    if (option == ClosingOption.BridgeGap || option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.ExtendAndTrim)
                     {
                         joinedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         // EndStart keeps the line's direction, so its end leads into the curve
@@ -562,7 +558,7 @@ namespace ScanMaster.Data.Util
                             joinedShape.SubpathList.Add(bezierPathSeg);
                         }
                     }
-                    else if (option == ClosingOption.Off)
+                    else if (option == ClosingOption.MakeItContinuous)
                     {
                         joinedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         pathVertexList.Add(line.StartPoint.Clone());
@@ -585,7 +581,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (lineToBezierPathClosestType == ShapesClosestType.EndEnd)
                 {
-                    if (option == ClosingOption.BridgeGap || option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.ExtendAndTrim)
                     {
                         joinedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         for (int i = 0; i < bezierControlPoints.Count - 3; i += 3)
@@ -608,7 +604,7 @@ namespace ScanMaster.Data.Util
                         var pathToAdd = new PolylineSubpath(pathVertexList);
                         joinedShape.SubpathList.Add(pathToAdd);
                     }
-                    else if (option == ClosingOption.Off)
+                    else if (option == ClosingOption.MakeItContinuous)
                     {
                         joinedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         for (int i = 0; i < bezierControlPoints.Count - 3; i += 3)

@@ -1,11 +1,7 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Analysis;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
-using Ixtador.IxtadorException.NotFoundEx;
-using Ixtador.IxtadorException.NullEx;
-using ScanMaster.BusinessObject;
 using System.Collections.Generic;
 
 namespace ScanMaster.Data.Util
@@ -34,15 +30,15 @@ namespace ScanMaster.Data.Util
 
             if (lineToArcClosestType == ShapesClosestType.StartStart)
             {
-                if (option == ClosingOption.ExtendTrim)
+                if (option == ClosingOption.ExtendAndTrim)
                 {
                     resultPath = FindPathShapeOfLineEllipticalArcExtendTrimOption(line, ellipticalArc,
                         closingTolerance, GapClosingTypeOfLineArc.StartStart);
                 }
-                // ExtendTrim tries the combined closing first, and falls back to the trim layout
-                // below when that returns null. resultPath starts null, so Trim always takes this
+                // ExtendAndTrim tries the combined closing first, and falls back to the trim layout
+                // below when that returns null. resultPath starts null, so MakeItDiscontinuous always takes this
                 // branch.
-                if (option == ClosingOption.Trim || (resultPath == null && option == ClosingOption.ExtendTrim))
+                if (option == ClosingOption.MakeItDiscontinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     // The path starts at the line's far end, so the line runs toward the arc's
@@ -62,7 +58,7 @@ namespace ScanMaster.Data.Util
                     subPathList.Add(ellipticalArcSubPath);
                     resultPath.AddSubpaths(subPathList);
                 }
-                else if (option == ClosingOption.Extend)
+                else if (option == ClosingOption.MakeItContinuous)
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     resultPath.StartPointOfPath = line.EndPoint.Clone();
@@ -82,12 +78,12 @@ namespace ScanMaster.Data.Util
 
             if (lineToArcClosestType == ShapesClosestType.EndEnd)
             {
-                if (option == ClosingOption.ExtendTrim)
+                if (option == ClosingOption.ExtendAndTrim)
                 {
                     resultPath = FindPathShapeOfLineEllipticalArcExtendTrimOption(line, ellipticalArc,
                         closingTolerance, GapClosingTypeOfLineArc.EndEnd);
                 }
-                if (option == ClosingOption.Trim || (resultPath == null && option == ClosingOption.ExtendTrim))
+                if (option == ClosingOption.MakeItDiscontinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     // In the end-end case the arc is drawn first, from its start, and the line is
@@ -104,7 +100,7 @@ namespace ScanMaster.Data.Util
                     subPathList.Add(polyLineSubPath);
                     resultPath.AddSubpaths(subPathList);
                 }
-                else if (option == ClosingOption.Extend)
+                else if (option == ClosingOption.MakeItContinuous)
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     resultPath.StartPointOfPath = ellipticalArcStartPoint.Clone();
@@ -123,12 +119,12 @@ namespace ScanMaster.Data.Util
             }
             if (lineToArcClosestType == ShapesClosestType.StartEnd)
             {
-                if (option == ClosingOption.ExtendTrim)
+                if (option == ClosingOption.ExtendAndTrim)
                 {
                     resultPath = FindPathShapeOfLineEllipticalArcExtendTrimOption(line, ellipticalArc,
                         closingTolerance, GapClosingTypeOfLineArc.StartEnd);
                 }
-                if (option == ClosingOption.Trim || (resultPath == null && option == ClosingOption.ExtendTrim))
+                if (option == ClosingOption.MakeItDiscontinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     // The line's start is nearest the arc's end, so the arc comes first and the
@@ -145,7 +141,7 @@ namespace ScanMaster.Data.Util
                     subPathList.Add(polyLineSubPath);
                     resultPath.AddSubpaths(subPathList);
                 }
-                else if (option == ClosingOption.Extend)
+                else if (option == ClosingOption.MakeItContinuous)
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     resultPath.StartPointOfPath = ellipticalArcStartPoint.Clone();
@@ -164,12 +160,12 @@ namespace ScanMaster.Data.Util
             }
             if (lineToArcClosestType == ShapesClosestType.EndStart)
             {
-                if (option == ClosingOption.ExtendTrim)
+                if (option == ClosingOption.ExtendAndTrim)
                 {
                     resultPath = FindPathShapeOfLineEllipticalArcExtendTrimOption(line, ellipticalArc,
                         closingTolerance, GapClosingTypeOfLineArc.EndStart);
                 }
-                if (option == ClosingOption.Trim || (resultPath == null && option == ClosingOption.ExtendTrim))
+                if (option == ClosingOption.MakeItDiscontinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     // The line's end is nearest the arc's start, so the line is walked forward
@@ -186,7 +182,7 @@ namespace ScanMaster.Data.Util
                     subPathList.Add(ellipticalArcSubPath);
                     resultPath.AddSubpaths(subPathList);
                 }
-                else if (option == ClosingOption.Extend)
+                else if (option == ClosingOption.MakeItContinuous)
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     resultPath.StartPointOfPath = line.StartPoint.Clone();
@@ -204,7 +200,7 @@ namespace ScanMaster.Data.Util
                 }
             }
             // The result is null when no closest type matched, or when the option is none of
-            // ExtendTrim, Trim or Extend.
+            // ExtendAndTrim, MakeItDiscontinuous or MakeItContinuous.
             return resultPath;
         }
 
@@ -257,15 +253,15 @@ namespace ScanMaster.Data.Util
             {
                 if (path1ToPath2ClosestType == ShapesClosestType.StartStart)
                 {
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         resultPath = FindPathShapeOfPathPathExtendTrimOption(path1, path2, closingTolerance, conflictDataInfo,
                             GapClosingTypeOfLineArc.StartStart);
                     }
-                    // Trim and Extend skip the combined closing and go straight to the
+                    // MakeItDiscontinuous and MakeItContinuous skip the combined closing and go straight to the
                     // end-to-start join; the option is passed on, so that helper decides between
                     // trimming and extending.
-                    if (option == ClosingOption.Trim || option == ClosingOption.Extend || (resultPath == null && option == ClosingOption.ExtendTrim))
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.MakeItContinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                     {
                         if (path1ToPath2ClosestType == ShapesClosestType.StartStart)
                         {
@@ -280,12 +276,12 @@ namespace ScanMaster.Data.Util
                 }
                 else if (path1ToPath2ClosestType == ShapesClosestType.StartEnd)
                 {
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         resultPath = FindPathShapeOfPathPathExtendTrimOption(path1, path2, closingTolerance, conflictDataInfo,
                             GapClosingTypeOfLineArc.StartEnd);
                     }
-                    if (option == ClosingOption.Trim || option == ClosingOption.Extend || (resultPath == null && option == ClosingOption.ExtendTrim))
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.MakeItContinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                     {
                         if (path1ToPath2ClosestType == ShapesClosestType.StartEnd)
                         {
@@ -299,12 +295,12 @@ namespace ScanMaster.Data.Util
                 }
                 else if (path1ToPath2ClosestType == ShapesClosestType.EndStart)
                 {
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         resultPath = FindPathShapeOfPathPathExtendTrimOption(path1, path2, closingTolerance, conflictDataInfo,
                             GapClosingTypeOfLineArc.EndStart);
                     }
-                    if (option == ClosingOption.Trim || option == ClosingOption.Extend || (resultPath == null && option == ClosingOption.ExtendTrim))
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.MakeItContinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                     {
                         if (path1ToPath2ClosestType == ShapesClosestType.EndStart)
                         {
@@ -316,12 +312,12 @@ namespace ScanMaster.Data.Util
                 }
                 else if (path1ToPath2ClosestType == ShapesClosestType.EndEnd)
                 {
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         resultPath = FindPathShapeOfPathPathExtendTrimOption(path1, path2, closingTolerance, conflictDataInfo,
                             GapClosingTypeOfLineArc.EndEnd);
                     }
-                    if (option == ClosingOption.Trim || option == ClosingOption.Extend || (resultPath == null && option == ClosingOption.ExtendTrim))
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.MakeItContinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                     {
                         if (path1ToPath2ClosestType == ShapesClosestType.EndEnd)
                         {

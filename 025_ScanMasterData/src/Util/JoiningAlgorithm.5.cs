@@ -45,7 +45,7 @@ namespace ScanMaster.Data.Util
 				// is reversed to end at that point and is placed before the path.
 				if (bezierPathToPathClosestType == ShapesClosestType.StartStart)
 				{
-					if (option == ClosingOption.OpenWithTwoDupLinesExceptLast || option == ClosingOption.OpenWithTwoDupLinesIncludingLast)
+					if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItDiscontinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -82,7 +82,7 @@ namespace ScanMaster.Data.Util
 						retUnifiedShape.StartPointOfPath = bezierPathEndPoint.Clone();
 						retUnifiedShape.AddSubpaths(retSplList);
 					}
-					else if (option == ClosingOption.OpenToSingularPoint)
+					else if (option == ClosingOption.MakeItContinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -99,7 +99,7 @@ namespace ScanMaster.Data.Util
 				}
 				else if (bezierPathToPathClosestType == ShapesClosestType.StartEnd)
 				{
-					if (option == ClosingOption.OpenWithTwoDupLinesExceptLast || option == ClosingOption.OpenWithTwoDupLinesIncludingLast)
+					if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItDiscontinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -129,7 +129,7 @@ namespace ScanMaster.Data.Util
 						retUnifiedShape.StartPointOfPath = pathStartPoint.Clone();
 						retUnifiedShape.AddSubpaths(retSplList);
 					}
-					else if (option == ClosingOption.OpenToSingularPoint)
+					else if (option == ClosingOption.MakeItContinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -148,7 +148,7 @@ namespace ScanMaster.Data.Util
 				}
 				else if (bezierPathToPathClosestType == ShapesClosestType.EndStart)
 				{
-					if (option == ClosingOption.OpenWithTwoDupLinesExceptLast || option == ClosingOption.OpenWithTwoDupLinesIncludingLast)
+					if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItDiscontinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -175,7 +175,7 @@ namespace ScanMaster.Data.Util
 						retUnifiedShape.StartPointOfPath = bezierPathStartPoint.Clone();
 						retUnifiedShape.AddSubpaths(retSplList);
 					}
-					else if (option == ClosingOption.OpenToSingularPoint)
+					else if (option == ClosingOption.MakeItContinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -195,7 +195,7 @@ namespace ScanMaster.Data.Util
 				}
 				else if (bezierPathToPathClosestType == ShapesClosestType.EndEnd)
 				{
-					if (option == ClosingOption.OpenWithTwoDupLinesExceptLast || option == ClosingOption.OpenWithTwoDupLinesIncludingLast)
+					if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItDiscontinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -222,7 +222,7 @@ namespace ScanMaster.Data.Util
 						retUnifiedShape.StartPointOfPath = pathStartPoint.Clone();
 						retUnifiedShape.AddSubpaths(retSplList);
 					}
-					else if (option == ClosingOption.OpenToSingularPoint)
+					else if (option == ClosingOption.MakeItContinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -267,7 +267,7 @@ namespace ScanMaster.Data.Util
 				// joining line runs to curve 2's start, and curve 2 follows in its own direction.
 				if (bezierPath1ToBezierPath2ClosestType == ShapesClosestType.StartStart)
 				{
-					if (option == ClosingOption.OpenWithTwoDupLinesExceptLast || option == ClosingOption.OpenWithTwoDupLinesIncludingLast)
+					if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItDiscontinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -291,7 +291,7 @@ namespace ScanMaster.Data.Util
                         retUnifiedShape.StartPointOfPath = bezierPath1EndPoint;
                         retUnifiedShape.AddSubpaths(retSplList);
                     }
-                    else if (option == ClosingOption.OpenToSingularPoint)
+                    else if (option == ClosingOption.MakeItContinuous)
                     {
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -316,7 +316,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (bezierPath1ToBezierPath2ClosestType == ShapesClosestType.StartEnd)
 				{
-					if (option == ClosingOption.OpenWithTwoDupLinesExceptLast || option == ClosingOption.OpenWithTwoDupLinesIncludingLast)
+					if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItDiscontinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -338,7 +338,7 @@ namespace ScanMaster.Data.Util
                         retUnifiedShape.StartPointOfPath = bezierPath2StartPoint;
                         retUnifiedShape.AddSubpaths(retSplList);
                     }
-                    else if (option == ClosingOption.OpenToSingularPoint)
+                    else if (option == ClosingOption.MakeItContinuous)
                     {
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -361,7 +361,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (bezierPath1ToBezierPath2ClosestType == ShapesClosestType.EndStart)
 				{
-					if (option == ClosingOption.OpenWithTwoDupLinesExceptLast || option == ClosingOption.OpenWithTwoDupLinesIncludingLast)
+					if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItDiscontinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -382,7 +382,7 @@ namespace ScanMaster.Data.Util
                         retUnifiedShape.StartPointOfPath = bezierPath1StartPoint;
                         retUnifiedShape.AddSubpaths(retSplList);
                     }
-                    else if (option == ClosingOption.OpenToSingularPoint)
+                    else if (option == ClosingOption.MakeItContinuous)
                     {
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -404,7 +404,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (bezierPath1ToBezierPath2ClosestType == ShapesClosestType.EndEnd)
 				{
-					if (option == ClosingOption.OpenWithTwoDupLinesExceptLast || option == ClosingOption.OpenWithTwoDupLinesIncludingLast)
+					if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItDiscontinuous)
 					{
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;
@@ -426,7 +426,7 @@ namespace ScanMaster.Data.Util
                         retUnifiedShape.StartPointOfPath = bezierPath1StartPoint;
                         retUnifiedShape.AddSubpaths(retSplList);
                     }
-                    else if (option == ClosingOption.OpenToSingularPoint)
+                    else if (option == ClosingOption.MakeItContinuous)
                     {
                         retUnifiedShape = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         IxtadorBezierPath clonedBezierPath;

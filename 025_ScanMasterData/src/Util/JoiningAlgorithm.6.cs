@@ -49,16 +49,16 @@ namespace ScanMaster.Data.Util
                 if (arcToPathClosestType == ShapesClosestType.StartStart)
                 {
                     //Path extend trim optioin
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
-                        // ExtendTrim tries the extend/trim join first. The plain extend join below
+                        // ExtendAndTrim tries the extend/trim join first. The plain extend join below
                         // runs only if that attempt returns null.
                         resultPath = FindPathShapeOfEllipticalArcPathExtendTrimOption(ellipticalArc, path, closingTolerance, GapClosingTypeOfLineArc.StartStart);
                     }
-                    //Extend option
-                    if (option == ClosingOption.Extend || option == ClosingOption.All || (resultPath == null && option == ClosingOption.ExtendTrim))
+                    //MakeItDiscontinuous option
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.MakeItContinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                     {
-                        // This also runs for Extend and All. Under ExtendTrim it is the fallback
+                        // This also runs for MakeItDiscontinuous and MakeItContinuous. Under ExtendAndTrim it is the fallback
                         // when the extend/trim attempt fails.
                         resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         // The arc is reversed because the result runs into the path's start. The
@@ -99,12 +99,12 @@ namespace ScanMaster.Data.Util
                 else if (arcToPathClosestType == ShapesClosestType.StartEnd)
                 {
                     //Path extend trim option
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         resultPath = FindPathShapeOfEllipticalArcPathExtendTrimOption(ellipticalArc, path, closingTolerance, GapClosingTypeOfLineArc.StartEnd);
                     }
-                    //Extend option   
-                    if (option == ClosingOption.Extend || option == ClosingOption.All || (resultPath == null && option == ClosingOption.ExtendTrim))
+                    //MakeItDiscontinuous option   
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.MakeItContinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                     {
                         resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         // For StartEnd the path comes first and the arc follows unreversed. The
@@ -138,12 +138,12 @@ namespace ScanMaster.Data.Util
                 else if (arcToPathClosestType == ShapesClosestType.EndStart)
                 {
                     //Path extend trim option
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         resultPath = FindPathShapeOfEllipticalArcPathExtendTrimOption(ellipticalArc, path, closingTolerance, GapClosingTypeOfLineArc.EndStart);
                     }
-                    //Extend option   
-                    if (option == ClosingOption.Extend || option == ClosingOption.All || (resultPath == null && option == ClosingOption.ExtendTrim))
+                    //MakeItDiscontinuous option   
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.MakeItContinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                     {
                         resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         // For EndStart the forward arc comes first and ends at its end point,
@@ -174,12 +174,12 @@ namespace ScanMaster.Data.Util
                 else if (arcToPathClosestType == ShapesClosestType.EndEnd)
                 {
                     //Path extend trim option
-                    if (option == ClosingOption.ExtendTrim)
+                    if (option == ClosingOption.ExtendAndTrim)
                     {
                         resultPath = FindPathShapeOfEllipticalArcPathExtendTrimOption(ellipticalArc, path, closingTolerance, GapClosingTypeOfLineArc.EndEnd);
                     }
-                    //Extend option   
-                    if (option == ClosingOption.Extend || option == ClosingOption.All || (resultPath == null && option == ClosingOption.ExtendTrim))
+                    //MakeItDiscontinuous option   
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.MakeItContinuous || (resultPath == null && option == ClosingOption.ExtendAndTrim))
                     {
                         resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         // For EndEnd the arc follows the path but is reversed. It then begins at
@@ -238,8 +238,8 @@ namespace ScanMaster.Data.Util
                 List<IxtadorPoint> gapLinelistPoint = new List<IxtadorPoint>();
                 if (arcToBezierPathClosestType == ShapesClosestType.StartStart)
                 {
-                    //Extend...
-                    if (option == ClosingOption.Extend || option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                    //MakeItDiscontinuous...
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                     {
                         joinedPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
 
@@ -280,8 +280,8 @@ namespace ScanMaster.Data.Util
                 }
                 else if (arcToBezierPathClosestType == ShapesClosestType.StartEnd)
                 {
-                    //Extend...
-                    if (option == ClosingOption.Extend || option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                    //MakeItDiscontinuous...
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                     {
                         joinedPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
 
@@ -315,8 +315,8 @@ namespace ScanMaster.Data.Util
                 }
                 else if (arcToBezierPathClosestType == ShapesClosestType.EndStart)
                 {
-                    //Extend...
-                    if (option == ClosingOption.Extend || option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                    //MakeItDiscontinuous...
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                     {
                         joinedPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         // For EndStart the arc leads, so the result starts at the arc's start and
@@ -350,8 +350,8 @@ namespace ScanMaster.Data.Util
                 }
                 else if (arcToBezierPathClosestType == ShapesClosestType.EndEnd)
                 {
-                    //Extend...
-                    if (option == ClosingOption.Extend || option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                    //MakeItDiscontinuous...
+                    if (option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                     {
                         joinedPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         joinedPath.StartPointOfPath = arcStartPoint.Clone();
@@ -408,26 +408,26 @@ namespace ScanMaster.Data.Util
             IxtadorPoint arc2EndPoint = JoiningAlgorithm.GetPointOfEllipticalArc(ellipticalArc2, ellipticalArc2.StartAngle + ellipticalArc2.SweepAngle);//Closest end point of ellipticalArc2
             List<IxtadorPoint> gapLinelistPoint = new List<IxtadorPoint>();
             List<Subpath> tempSubpath = new List<Subpath>();
-            // For two arcs, ExtendTrim and All try three joins in order: a joining arc, then
+            // For two arcs, ExtendAndTrim and MakeItContinuous try three joins in order: a joining arc, then
             // extend/trim, then a straight gap line. A later try runs only when the earlier ones
             // returned null.
             if (arc1Toarc2ClosestType == ShapesClosestType.StartStart)
             {
                 //Free gap shape option 
-                if (option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                 {
                     resultShape = FindEllipticalArcOfJoiningTwoArcs(ellipticalArc1, ellipticalArc2, closingTolerance, GapClosingTypeOfLineArc.StartStart);
                 }
                 //Shortest gap shape option
-                if (option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                 {
                     if (resultShape == null)
                     {
                         resultShape = FindPathShapeOfEllipticalArcEllipticalArcExtendTrimOption(ellipticalArc1, ellipticalArc2, closingTolerance, GapClosingTypeOfLineArc.StartStart);
                     }
                 }
-                //Extend option
-                if (option == ClosingOption.Extend || ((option == ClosingOption.All || option == ClosingOption.ExtendTrim) && resultShape == null))
+                //MakeItDiscontinuous option
+                if (option == ClosingOption.MakeItDiscontinuous || ((option == ClosingOption.MakeItContinuous || option == ClosingOption.ExtendAndTrim) && resultShape == null))
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     // Arc1 is walked backwards, so the result starts at its original end.
@@ -453,20 +453,20 @@ namespace ScanMaster.Data.Util
             else if (arc1Toarc2ClosestType == ShapesClosestType.StartEnd)
             {
                 //Free gap shape option
-                if (option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                 {
                     resultShape = FindEllipticalArcOfJoiningTwoArcs(ellipticalArc1, ellipticalArc2, closingTolerance, GapClosingTypeOfLineArc.StartEnd);
                 }
                 //Shortest gap shape option
-                if (option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                 {
                     if (resultShape == null)
                     {
                         resultShape = FindPathShapeOfEllipticalArcEllipticalArcExtendTrimOption(ellipticalArc1, ellipticalArc2, closingTolerance, GapClosingTypeOfLineArc.StartEnd);
                     }
                 }
-                //Extend option
-                if (option == ClosingOption.Extend || ((option == ClosingOption.All || option == ClosingOption.ExtendTrim) && resultShape == null))
+                //MakeItDiscontinuous option
+                if (option == ClosingOption.MakeItDiscontinuous || ((option == ClosingOption.MakeItContinuous || option == ClosingOption.ExtendAndTrim) && resultShape == null))
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     // For StartEnd arc2 is walked first. It ends at its end point, which is
@@ -486,20 +486,20 @@ namespace ScanMaster.Data.Util
             else if (arc1Toarc2ClosestType == ShapesClosestType.EndStart)
             {
                 //Free gap shape option
-                if (option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                 {
                     resultShape = FindEllipticalArcOfJoiningTwoArcs(ellipticalArc1, ellipticalArc2, closingTolerance, GapClosingTypeOfLineArc.EndStart);
                 }
                 //Shortest gap shape option
-                if (option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                 {
                     if (resultShape == null)
                     {
                         resultShape = FindPathShapeOfEllipticalArcEllipticalArcExtendTrimOption(ellipticalArc1, ellipticalArc2, closingTolerance, GapClosingTypeOfLineArc.EndStart);
                     }
                 }
-                //Extend option
-                if (option == ClosingOption.Extend || ((option == ClosingOption.All || option == ClosingOption.ExtendTrim) && resultShape == null))
+                //MakeItDiscontinuous option
+                if (option == ClosingOption.MakeItDiscontinuous || ((option == ClosingOption.MakeItContinuous || option == ClosingOption.ExtendAndTrim) && resultShape == null))
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     // For EndStart both arcs keep their direction: arc1 ends at its end, the gap
@@ -519,20 +519,20 @@ namespace ScanMaster.Data.Util
             else if (arc1Toarc2ClosestType == ShapesClosestType.EndEnd)
             {
                 //Free gap shape option
-                if (option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                 {
                     resultShape = FindEllipticalArcOfJoiningTwoArcs(ellipticalArc1, ellipticalArc2, closingTolerance, GapClosingTypeOfLineArc.EndEnd);
                 }
                 //Shortest gap shape option
-                if (option == ClosingOption.ExtendTrim || option == ClosingOption.All)
+                if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItContinuous)
                 {
                     if (resultShape == null)
                     {
                         resultShape = FindPathShapeOfEllipticalArcEllipticalArcExtendTrimOption(ellipticalArc1, ellipticalArc2, closingTolerance, GapClosingTypeOfLineArc.EndEnd);
                     }
                 }
-                //Extend option
-                if (option == ClosingOption.Extend || ((option == ClosingOption.All || option == ClosingOption.ExtendTrim) && resultShape == null))
+                //MakeItDiscontinuous option
+                if (option == ClosingOption.MakeItDiscontinuous || ((option == ClosingOption.MakeItContinuous || option == ClosingOption.ExtendAndTrim) && resultShape == null))
                 {
                     resultPath = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                     resultPath.StartPointOfPath = arc1StartPoint.Clone();

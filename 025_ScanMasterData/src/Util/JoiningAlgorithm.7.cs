@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Ixtador.Framework.Shapes;
 using System.Windows.Media.Media3D;
-using ThreeDCore.Util;
 using Ixtador.Framework.Util;
 using Ixtador.Framework.Factory;
 

@@ -334,7 +334,7 @@ namespace ScanMaster.Data.Util
                 {
                     // A Line subpath is read back as a polyline, which is why the polyline join is
                     // used for it.
-                    if (subPaths[0].SubpathType == SubpathType.Line)
+                    if (subPaths[0].SubpathType == SubpathType.Polyline)
                     {
                         IxtadorPolyline polylineSubPath = (IxtadorPolyline)FindShapeOfSubPath(path, 0);
 
@@ -379,7 +379,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (closingType == GapClosingTypeOfLineArc.StartEnd)
                 {
-                    if (subPaths[subPaths.Count - 1].SubpathType == SubpathType.Line)
+                    if (subPaths[subPaths.Count - 1].SubpathType == SubpathType.Polyline)
                     {
                         IxtadorPolyline polylineSubPath = (IxtadorPolyline)FindShapeOfSubPath(path, subPaths.Count - 1);
 
@@ -417,7 +417,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (closingType == GapClosingTypeOfLineArc.EndStart)
                 {
-                    if (subPaths[0].SubpathType == SubpathType.Line)
+                    if (subPaths[0].SubpathType == SubpathType.Polyline)
                     {
                         IxtadorPolyline polylineSubPath = (IxtadorPolyline)FindShapeOfSubPath(path, 0);
 
@@ -448,7 +448,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (closingType == GapClosingTypeOfLineArc.EndEnd)
                 {
-                    if (subPaths[subPaths.Count - 1].SubpathType == SubpathType.Line)
+                    if (subPaths[subPaths.Count - 1].SubpathType == SubpathType.Polyline)
                     {
                         IxtadorPolyline polylineSubPath = (IxtadorPolyline)FindShapeOfSubPath(path, subPaths.Count - 1);
 
@@ -509,7 +509,7 @@ namespace ScanMaster.Data.Util
                 // for StartEnd and EndEnd.
                 if (closingType == GapClosingTypeOfLineArc.StartStart)
                 {
-                    if (subPaths[0].SubpathType == SubpathType.Line)
+                    if (subPaths[0].SubpathType == SubpathType.Polyline)
                     {
                         IxtadorPolyline polylineSubPath = (IxtadorPolyline)FindShapeOfSubPath(path, 0);
 
@@ -544,7 +544,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (closingType == GapClosingTypeOfLineArc.StartEnd)
                 {
-                    if (subPaths[subPaths.Count - 1].SubpathType == SubpathType.Line)
+                    if (subPaths[subPaths.Count - 1].SubpathType == SubpathType.Polyline)
                     {
                         IxtadorPolyline polylineSubPath = (IxtadorPolyline)FindShapeOfSubPath(path, subPaths.Count - 1);
 
@@ -577,7 +577,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (closingType == GapClosingTypeOfLineArc.EndStart)
                 {
-                    if (subPaths[0].SubpathType == SubpathType.Line)
+                    if (subPaths[0].SubpathType == SubpathType.Polyline)
                     {
                         IxtadorPolyline polylineSubPath = (IxtadorPolyline)FindShapeOfSubPath(path, 0);
 
@@ -608,7 +608,7 @@ namespace ScanMaster.Data.Util
                 }
                 else if (closingType == GapClosingTypeOfLineArc.EndEnd)
                 {
-                    if (subPaths[subPaths.Count - 1].SubpathType == SubpathType.Line)
+                    if (subPaths[subPaths.Count - 1].SubpathType == SubpathType.Polyline)
                     {
                         IxtadorPolyline polylineSubPath = (IxtadorPolyline)FindShapeOfSubPath(path, subPaths.Count - 1);
 

@@ -1,21 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Ixtador.Framework.Factory;
-using Ixtador.Framework.Geometry;
-using Ixtador.Framework.Graphics;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
-using Ixtador.Framework.Shapes.ShapeCommon;
-using Ixtador.Framework.GeometryValidate;
 using Ixtador.Framework.Util;
-using ScanMaster.Data.InfoClass;
-using ScanMaster.Data.Model;
-using ScanMaster.Data.OutData;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Serialization;
-using Ixtador.Framework.Output.Package;
-using Ixtador.Framework.Manager;
 
 namespace ScanMaster.Data.Util
 {
@@ -33,7 +23,7 @@ namespace ScanMaster.Data.Util
             IxtadorEllipticalArc ellipticalArc, IxtadorPath path, float closingTolerance, GapClosingTypeOfLineArc closingType)
         {
             IxtadorPath modifiedLinePath = null;
-            Subpath subpath;
+            IxtadorShape subpath;
             IList<Subpath> subpathList = path.SubpathList;
             IxtadorPath reversedLinePath;
 
@@ -217,7 +207,7 @@ namespace ScanMaster.Data.Util
             // needs at least one.
             if (path1.SubpathList.Count > 0 && path2.SubpathList.Count > 0)
             {
-                Subpath subpath;
+                IxtadorShape subpath;
                 IList<Subpath> subpathList;
                 IxtadorPath reversedLinePath;
 
@@ -372,7 +362,7 @@ namespace ScanMaster.Data.Util
             List<Subpath> subPathList = new List<Subpath>();
 
             // Only these three options produce a joined path; any other option returns null.
-            if (option == ClosingOption.Default || option == ClosingOption.AbandonFromGap || option == ClosingOption.AddTransferLength)
+            if (option == ClosingOption.ExtendAndTrim || option == ClosingOption.MakeItDiscontinuous || option == ClosingOption.MakeItContinuous)
             {
                 // PathとPathの接合処理
                 if (subpathList1[subpathList1.Count - 1].SubpathType == SubpathType.Polyline && subpathList2[0].SubpathType == SubpathType.Polyline)
@@ -545,13 +535,13 @@ namespace ScanMaster.Data.Util
                         // After clamping to a full turn, the anti-clockwise manipulators are
                         // swapped for their clockwise counterparts; other types are left
                         // unchanged.
-                        if (intersecionPoints.Manipulator.ManipulatorType == IxtadorManipulatorType.AntiClockwiseEllipticalArc)
+                        if (intersecionPoints.Manipulator.ManipulatorType == IxtadorManipulatorType.EllipticalArc)
                         {
-                            intersecionPoints.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.ClockwiseVertexEllipticalArc);
+                            intersecionPoints.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
                         }
-                        else if (intersecionPoints.Manipulator.ManipulatorType == IxtadorManipulatorType.AntiClockwiseFilletArc)
+                        else if (intersecionPoints.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
                         {
-                            intersecionPoints.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.ClockwiseFilletArc);
+                            intersecionPoints.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                         }
                     }
                     else

@@ -5,8 +5,6 @@ using Ixtador.Framework;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
-using Ixtador.Framework.Models;
-using Ixtador.Framework.Models.Geometry;
 namespace ScanMaster.Data.Util
 {
     public sealed partial class JoiningAlgorithm
@@ -58,14 +56,14 @@ namespace ScanMaster.Data.Util
                     // closing-option branches.
                     if (distanceFromStartPointOfLine2PolylineStartPoint != 0)
                     {
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                         {
                             jshp = FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, closingTolerance, conflictDataInfo, GapClosingTypeOfLineArc.StartStart);
                         }
-                        // TrimExtend falls through to this branch when the trim/extend helper
+                        // ExtendAndTrim falls through to this branch when the trim/extend helper
                         // returns null, so a failed trim still yields a joined polyline with a
                         // straight connecting segment instead of no result.
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.Ellipse || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend))
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
                         {
 
                             jshp = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
@@ -75,10 +73,10 @@ namespace ScanMaster.Data.Util
                             jshp.Vertices.AddRange(verticesClone);
 
                         }
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.Arc)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
                         {
                             jshp = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-                            // With the Arc option the line's start point is never added, so the
+                            // With the MakeItContinuous option the line's start point is never added, so the
                             // result runs from the line's far end straight to the polyline's first
                             // vertex. Example: line (0,0)-(5,0) and polyline starting at (6,1)
                             // give vertices (5,0), (6,1), ...
@@ -98,10 +96,10 @@ namespace ScanMaster.Data.Util
                         jshp.Vertices.Add(line.EndPoint.Clone());
                         jshp.Vertices.AddRange(verticesClone);
 
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                         {
                             IxtadorPoint lineStartPoint = line.StartPoint;
-                            // Conflict data is recorded only for TrimExtend. It is built from the
+                            // Conflict data is recorded only for ExtendAndTrim. It is built from the
                             // line and the first polyline segment, vertices 0 and 1, which exist
                             // because the count check above requires at least two vertices.
                             UpdateConflictData(line.StartPoint, line.EndPoint, polyline.Vertices[0], polyline.Vertices[1], lineStartPoint, null, conflictDataInfo);
@@ -115,11 +113,11 @@ namespace ScanMaster.Data.Util
 
                     if (distanceFromStartPointOfLine2PolylineEndPoint != 0)
                     {
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                         {
                             jshp = FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, closingTolerance, conflictDataInfo, GapClosingTypeOfLineArc.StartEnd);
                         }
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.Ellipse || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend))
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
                         {
 
                             jshp = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
@@ -133,7 +131,7 @@ namespace ScanMaster.Data.Util
                             jshp.Vertices.AddRange(verticesClone);
 
                         }
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.Arc)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
                         {
                             jshp = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                             jshp.Vertices.Add(line.EndPoint.Clone());
@@ -151,7 +149,7 @@ namespace ScanMaster.Data.Util
                         jshp.Vertices.AddRange(verticesClone);
                         jshp.Vertices.Add(line.EndPoint.Clone());
 
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                         {
                             IxtadorPoint lineStartPoint = line.StartPoint;
                             // The conflict uses the polyline's last segment, Count-2 to Count-1,
@@ -167,11 +165,11 @@ namespace ScanMaster.Data.Util
                 {
                     if (distanceFromEndPointOfLine2PolylineStartPoint != 0)
                     {
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                         {
                             jshp = FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, closingTolerance, conflictDataInfo, GapClosingTypeOfLineArc.EndStart);
                         }
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.Ellipse || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend))
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
                         {
 
                             jshp = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
@@ -183,7 +181,7 @@ namespace ScanMaster.Data.Util
                             jshp.Vertices.AddRange(verticesClone);
 
                         }
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.Arc)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
                         {
                             jshp = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                             jshp.Vertices.Add(line.StartPoint.Clone());
@@ -200,7 +198,7 @@ namespace ScanMaster.Data.Util
 
                         jshp.Vertices.AddRange(verticesClone);
 
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                         {
                             IxtadorPoint lineEndPoint = line.EndPoint;
                             UpdateConflictData(line.EndPoint, line.StartPoint, polyline.Vertices[0], polyline.Vertices[1], lineEndPoint, null, conflictDataInfo);
@@ -214,11 +212,11 @@ namespace ScanMaster.Data.Util
                 {
                     if (distanceFromEndPointOfLine2PolylineEndPoint != 0)
                     {
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                         {
                             jshp = FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, closingTolerance, conflictDataInfo, GapClosingTypeOfLineArc.EndEnd);
                         }
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.Ellipse || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend))
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
                         {
 
                             jshp = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
@@ -231,7 +229,7 @@ namespace ScanMaster.Data.Util
                             verticesClone.Reverse();
                             jshp.Vertices.AddRange(verticesClone);
                         }
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.Arc)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
                         {
                             jshp = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                             jshp.Vertices.Add(line.StartPoint.Clone());
@@ -252,7 +250,7 @@ namespace ScanMaster.Data.Util
                         // is appended, so the coincident point appears only once.
                         jshp.Vertices.Add(line.StartPoint.Clone());
 
-                        if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                        if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                         {
                             IxtadorPoint lineEndPoint = line.EndPoint;
                             UpdateConflictData(line.EndPoint, line.StartPoint, polyline.Vertices[polyline.Vertices.Count - 2], polyline.Vertices[polyline.Vertices.Count - 1], lineEndPoint, null, conflictDataInfo);
@@ -287,14 +285,14 @@ namespace ScanMaster.Data.Util
                 IxtadorPoint endPointOfEclipse = GetPointOfEllipticalArc(ellipticalArc, ellipticalArc.StartAngle + ellipticalArc.SweepAngle);
                 if (polyline1ToBezierPathClosestType == ShapesClosestType.StartStart)
                 {
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                     {
                         jshp = FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, ellipticalArc, closingTolerance, GapClosingTypeOfLineArc.StartStart);
                     }
-                    // When the TrimExtend helper returns null, the code falls back to a straight
-                    // segment between the polyline and the arc, the same result as the Ellipse
+                    // When the ExtendAndTrim helper returns null, the code falls back to a straight
+                    // segment between the polyline and the arc, the same result as the MakeItDiscontinuous
                     // option.
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.Ellipse || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend))
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
                     {
 
                         jshp = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
@@ -317,12 +315,12 @@ namespace ScanMaster.Data.Util
                         jshp.AddSubpaths(subpaths);
 
                     }
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.Arc)
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
                     {
 
                         jshp = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         List<IxtadorPoint> verticesClone = PointUtil.CreateClone(polyline.Vertices);
-                        // For the Arc option the polyline vertex nearest the arc is dropped before
+                        // For the MakeItContinuous option the polyline vertex nearest the arc is dropped before
                         // reversal, so the new last segment runs from the second vertex straight
                         // to the arc start.
                         verticesClone.RemoveAt(0);
@@ -342,11 +340,11 @@ namespace ScanMaster.Data.Util
                 }
                 else if (polyline1ToBezierPathClosestType == ShapesClosestType.EndEnd)
                 {
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                     {
                         jshp = FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, ellipticalArc, closingTolerance, GapClosingTypeOfLineArc.EndEnd);
                     }
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.Ellipse || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend))
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
                     {
                         jshp = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         // At an end-to-end joint the arc is traversed first, from its start point.
@@ -368,7 +366,7 @@ namespace ScanMaster.Data.Util
                         jshp.AddSubpaths(subpaths);
 
                     }
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.Arc)
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
                     {
                         jshp = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         jshp.StartPointOfPath = startPointOfEclipse.Clone();
@@ -376,7 +374,7 @@ namespace ScanMaster.Data.Util
                         subpaths.Add(ellipticalArcSubPath);
 
                         List<IxtadorPoint> verticesClone = PointUtil.CreateClone(polyline.Vertices);
-                        // The Arc option removes the polyline's last vertex, the one nearest the
+                        // The MakeItContinuous option removes the polyline's last vertex, the one nearest the
                         // arc, so the connection goes from the arc end to the next vertex inward.
                         verticesClone.RemoveAt(verticesClone.Count - 1);
                         verticesClone.Add(endPointOfEclipse.Clone());
@@ -389,11 +387,11 @@ namespace ScanMaster.Data.Util
                 else if (polyline1ToBezierPathClosestType == ShapesClosestType.StartEnd)
                 {
 
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                     {
                         jshp = FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, ellipticalArc, closingTolerance, GapClosingTypeOfLineArc.StartEnd);
                     }
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.Ellipse || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend))
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
                     {
 
                         jshp = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
@@ -412,7 +410,7 @@ namespace ScanMaster.Data.Util
                         subpaths.Add(polyine);
                         jshp.AddSubpaths(subpaths);
                     }
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.Arc)
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
                     {
                         jshp = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         jshp.StartPointOfPath = startPointOfEclipse.Clone();
@@ -433,12 +431,12 @@ namespace ScanMaster.Data.Util
                 else if (polyline1ToBezierPathClosestType == ShapesClosestType.EndStart)
                 {
 
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend)
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim)
                     {
                         jshp = FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, ellipticalArc, closingTolerance, GapClosingTypeOfLineArc.EndStart);
                     }
 
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.Ellipse || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.TrimExtend))
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous || (jshp == null && option == Ixtador.Framework.Algorithms.ClosingOption.ExtendAndTrim))
                     {
                         jshp = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         // The polyline's end meets the arc's start, so both keep their own
@@ -455,11 +453,11 @@ namespace ScanMaster.Data.Util
 
                         jshp.AddSubpaths(subpaths);
                     }
-                    if (option == Ixtador.Framework.Algorithms.ClosingOption.Arc)
+                    if (option == Ixtador.Framework.Algorithms.ClosingOption.MakeItContinuous)
                     {
                         jshp = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                         List<IxtadorPoint> verticesClone = PointUtil.CreateClone(polyline.Vertices);
-                        // The Arc option drops the polyline's last vertex before the arc start is
+                        // The MakeItContinuous option drops the polyline's last vertex before the arc start is
                         // appended, so the polyline bridges from its second-to-last vertex to the
                         // arc.
                         verticesClone.RemoveAt(verticesClone.Count - 1);

@@ -4,7 +4,6 @@ using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
-using ScanMaster.Data.Imaging;
 using ScanMaster.Data.Laser;
 using System;
 using System.Collections.Generic;
@@ -126,7 +125,7 @@ namespace ScanMaster.Data.Util
                 // Each branch copies into the result the end info of the two outer, unjoined ends,
                 // in the order they appear in the result. The laser properties compared are those
                 // at the two ends that meet at the join.
-                if (shape1ToShape2ClosestType == ShapesClosestType.Start)
+                if (shape1ToShape2ClosestType == ShapesClosestType.StartStart)
                 {
                     conflictDataInfo.ResultJoiningInfo.IsShapeInfoExist = true;
                     // With the Start type the first shape is traversed reversed, so its end info
@@ -474,7 +473,7 @@ namespace ScanMaster.Data.Util
                 // The closest type names which ends meet, first shape then second. The output
                 // vertex order is arranged so those two ends sit next to each other in the middle
                 // of the result.
-                if (polyline1ToPolyline2ClosestType == ShapesClosestType.Start)
+                if (polyline1ToPolyline2ClosestType == ShapesClosestType.StartStart)
                 {
 
                     if (option == ClosingOption.ExtendAndTrim)

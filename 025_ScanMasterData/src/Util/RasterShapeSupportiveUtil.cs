@@ -23,7 +23,7 @@ namespace ScanMaster.Data.Util
         {
             float pixelPerInch = 0;
 
-            if ((imageProperties.RasterScanningDirection == RasterScanningDirection.TopLeftHorizontally) || (imageProperties.RasterScanningDirection == RasterScanningDirection.TopRightHorizontally))
+            if ((imageProperties.RasterScanningDirection == RasterScanningDirection.LeftToRight) || (imageProperties.RasterScanningDirection == RasterScanningDirection.RightToLeft))
             {
                 pixelPerInch = imageProperties.DpiVertical;
             }
@@ -180,14 +180,14 @@ namespace ScanMaster.Data.Util
                 // vertical scan takes the height and vertical DPI.
                 switch (imageProperties.RasterScanningDirection)
                 {
-                    case RasterScanningDirection.TopLeftHorizontally:
-                    case RasterScanningDirection.TopRightHorizontally:
+                    case RasterScanningDirection.LeftToRight:
+                    case RasterScanningDirection.RightToLeft:
                         numPixelsPerLine = rasterImage.ImageWidth;
                         pixelPerInch = imageProperties.DpiHorizontal;
                         break;
 
-                    case RasterScanningDirection.TopLeftVertically:
-                    case RasterScanningDirection.TopRightVertically:
+                    case RasterScanningDirection.TopToBottom:
+                    case RasterScanningDirection.BottomToTop:
                         numPixelsPerLine = rasterImage.ImageHeight;
                         pixelPerInch = imageProperties.DpiVertical;
                         break;
@@ -270,12 +270,12 @@ namespace ScanMaster.Data.Util
             var imageProperties = rasterImage.Extender.GetProperty<ImageProperties>("ImageProperties");
 
             // Without pixel modulation, the laser's stored marking speed is returned as is.
-            if ((imageProperties.PixelModulation == PixelModulation.Modulate) || (imageProperties.PixelModulation == PixelModulation.ModulateTrigViaIO))
+            if ((imageProperties.PixelModulation == PixelModulation.Power) || (imageProperties.PixelModulation == PixelModulation.JumpAndFire))
             {
                 var isPolygonScanningEnabled = polygonScanningHeadData.PolygonScanningEnabled;
                 // ModulateTrigViaIO always takes the frequency path, even when polygon scanning is
                 // enabled.
-                if ((imageProperties.PixelModulation == PixelModulation.Modulate) && isPolygonScanningEnabled)
+                if ((imageProperties.PixelModulation == PixelModulation.Power) && isPolygonScanningEnabled)
                 {
                     // With polygon scanning enabled the polygon head drives the speed
                     markingSpeed = polygonScanningHeadData.MarkingSpeed;

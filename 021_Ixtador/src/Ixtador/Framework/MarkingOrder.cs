@@ -30,5 +30,8 @@ namespace Ixtador.Framework
 		Linear_GS1DB,
 		Linear_GS1,
 		DB,
+		ByLayer,
+		FillBorder,
+		FillBorderBorder,
 	}
 }

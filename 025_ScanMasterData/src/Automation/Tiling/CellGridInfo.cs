@@ -1,5 +1,4 @@
 using Ixtador.Framework.DataStructures;
-using Ixtador.Framework.Math;
 using System.IO;
 
 namespace ScanMaster.Data.Automation.Tiling

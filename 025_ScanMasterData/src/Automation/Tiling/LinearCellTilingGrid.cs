@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.DataStructures;
-using Ixtador.Framework.Math;
 using ScanMaster.Data.Util;
 using Ixtador.Framework.Shapes;
 

@@ -5,9 +5,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using Ixtador.Framework.Serialize;
 using Ixtador.Framework.DataStructures;
-using Ixtador.Framework.Shapes.Interface;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Math;
 using ScanMaster.Data.Util;
 
 namespace ScanMaster.Data.Automation.Tiling

@@ -6,21 +6,14 @@ using System.Collections.Generic;
 using Ixtador.Framework.Serialize;
 using System.Xml.Serialization;
 using System.Windows;
-using Ixtador.Framework.Math2D;
-using ScanMaster.Data.Geometry;
-using ScanMaster.Data.Automation.Parameters;
 using Ixtador.Framework;
-using ScanMaster.Data.Patterns.Parameters;
 using ScanMaster.Data.Project;
 using ScanMaster.Data.Util;
 using ScanMasterDesigner.Framework;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Collections;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.Tiling;
 using WelveVex.ScanDevice.Base;
 using ScanMasterDesigner.Framework.Hardware;
-using Ixtador.Framework.Common;
 
 namespace ScanMaster.Data.Automation.Tiling
 {
@@ -1147,13 +1140,13 @@ namespace ScanMaster.Data.Automation.Tiling
         public float ElevationValue { get; set; }
 
         /// <summary>
-        /// Defaults to a tolerance of 0.01 with Average closing; elevation override is off and the
+        /// Defaults to a tolerance of 0.01 with ExtendAndTrim closing; elevation override is off and the
         /// elevation is 0.
         /// </summary>
         public TilingJoinOperationInfo()
         {
             this.JoiningTolerance = 0.01f;
-            this.JoinStyle = ClosingOption.Average;
+            this.JoinStyle = ClosingOption.ExtendAndTrim;
         }
 
         /// <summary>

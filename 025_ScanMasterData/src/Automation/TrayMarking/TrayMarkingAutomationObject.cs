@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using Ixtador.Framework.Serialize;
-using ScanMaster.Data.Automation.Haml.Abstract;
 
 namespace ScanMaster.Data.Automation.TrayMarking
 {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -20,6 +21,29 @@ namespace Ixtador.Framework.Serialize
         public object Deserialize(XmlReader reader)
         {
             return serializer.Deserialize(reader);
+        }
+
+        public object Deserialize(TextReader reader)
+        {
+            return serializer.Deserialize(reader);
+        }
+
+        public static T Deserialize<T>(XmlReader reader)
+        {
+            return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+        }
+
+        /// <summary>
+        /// Writes the object as XML laid out by its own type's attributes.
+        /// </summary>
+        public static void Serialize<T>(XmlWriter writer, T o)
+        {
+            new XmlSerializer(o.GetType()).Serialize(writer, o);
+        }
+
+        public static void Serialize<T>(TextWriter writer, T o)
+        {
+            new XmlSerializer(o.GetType()).Serialize(writer, o);
         }
     }
 }

@@ -30,5 +30,8 @@ namespace Ixtador.Framework.Algorithms
         LINE,
         LINE_X_0,
         HORIZONTAL,
+        ExtendAndTrim,
+        MakeItDiscontinuous,
+        MakeItContinuous,
     }
 }

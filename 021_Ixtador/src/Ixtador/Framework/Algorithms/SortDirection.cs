@@ -9,5 +9,6 @@ namespace Ixtador.Framework.Algorithms
         RightToLeft,
         TopToBottom,
         BottomToTop,
+        Auto,
     }
 }

@@ -14,6 +14,7 @@ namespace Ixtador.Framework.Util
 		int _subpathIndex;
 		int _segmentIndex;
 		double _parameter;
+		bool _positiveSweep;
 
 		public PathParameter(SubpathType subpathType, int subpathIndex, int segmentIndex, double parameter)
 		{
@@ -21,6 +22,17 @@ namespace Ixtador.Framework.Util
 			_subpathIndex = subpathIndex;
 			_segmentIndex = segmentIndex;
 			_parameter = parameter;
+			_positiveSweep = false;
+		}
+
+		/// <summary>
+		/// For an elliptical arc subpath the parameter is its angle, and positiveSweep tells
+		/// whether the arc sweeps counterclockwise.
+		/// </summary>
+		public PathParameter(SubpathType subpathType, int subpathIndex, int segmentIndex, double parameter, bool positiveSweep)
+			: this(subpathType, subpathIndex, segmentIndex, parameter)
+		{
+			_positiveSweep = positiveSweep;
 		}
 
 		/// <summary>
@@ -63,6 +75,22 @@ namespace Ixtador.Framework.Util
 		/// IntersectionUtil's name for SegmentIndex.
 		/// </summary>
 		public int Index { get { return SegmentIndex; } set { SegmentIndex = value; } }
+
+		/// <summary>
+		/// The lead-in/lead-out code's names for SegmentIndex and Parameter.
+		/// </summary>
+		public int Segment { get { return SegmentIndex; } set { SegmentIndex = value; } }
+
+		public double Value { get { return Parameter; } set { Parameter = value; } }
+
+		/// <summary>
+		/// Whether the elliptical arc the parameter lies on sweeps counterclockwise.
+		/// </summary>
+		public bool PositiveSweep
+		{
+			get { return _positiveSweep; }
+			set { _positiveSweep = value; }
+		}
 
 		/// <summary>
 		/// Orders by subpath index, then by segment index, then by parameter.
