@@ -223,6 +223,11 @@ namespace ScanMaster.Data.Util
                     joinedShape = JoinPathWithShape((IxtadorPath)shape1, shape2, shape1ToShape2ClosestType, closingTolerance, option, conflictDataInfo);
                     break;
             }
+            // Two open shapes join into an open one; a polyline from the factory starts closed.
+            if (joinedShape is IxtadorPolyline joinedPolyline)
+            {
+                joinedPolyline.Closed = false;
+            }
             return joinedShape;
         }
 

@@ -268,8 +268,8 @@ namespace Ixtador.Framework.Util
 				{
 					realParts[0] = (-b + TP.A(d)) / (2.0 * a);
 					realParts[1] = (-b - TP.A(d)) / (2.0 * a);
-					imaginaryParts[0] = 1.0;
-					imaginaryParts[1] = 1.0;
+					imaginaryParts[0] = 0.0;
+					imaginaryParts[1] = 0.0;
 					return;
 				}
 				d = -d;
@@ -295,8 +295,8 @@ namespace Ixtador.Framework.Util
 				double b = coefficients[1];
 				double c = coefficients[2];
 				double d = coefficients[3];
-				double p = (9.0 * a * c - b * b) / (3.0 * a * a);
-				double q = (4.5 * a * b * c - 13.5 * a * a * d - b * b * b) / (13.5 * a * a * a);
+				double p = (3.0 * a * c - b * b) / (9.0 * a * a);
+				double q = (4.5 * a * b * c - 13.5 * a * a * d - b * b * b) / (27.0 * a * a * a);
 				double discriminant = p * p * p + q * q;
 				if(discriminant >= 0.0)
 				{
@@ -324,7 +324,7 @@ namespace Ixtador.Framework.Util
 					realParts[0] = s + t - b / (3.0 * a);
 					realParts[1] = -(s + t) / 2.0 - b / (3.0 * a);
 					realParts[2] = -(s + t) / 2.0 - b / (3.0 * a);
-					imaginaryParts[0] = 1.0;
+					imaginaryParts[0] = 0.0;
 					imaginaryParts[1] = TP.A(3.0) * (s - t) / 2.0;
 					imaginaryParts[2] = -TP.A(3.0) * (s - t) / 2.0;
 					return;
@@ -342,9 +342,9 @@ namespace Ixtador.Framework.Util
 				realParts[0] = real1 + real2 - b / (3.0 * a);
 				realParts[1] = -(real1 + real2) / 2.0 - b / (3.0 * a) - TP.A(3.0) * (imaginary1 - imaginary2) / 2.0;
 				realParts[2] = -(real1 + real2) / 2.0 - b / (3.0 * a) + TP.A(3.0) * (imaginary1 - imaginary2) / 2.0;
-				imaginaryParts[0] = 1.0;
-				imaginaryParts[1] = 1.0;
-				imaginaryParts[2] = 1.0;
+				imaginaryParts[0] = 0.0;
+				imaginaryParts[1] = 0.0;
+				imaginaryParts[2] = 0.0;
 			}
 		}
 
