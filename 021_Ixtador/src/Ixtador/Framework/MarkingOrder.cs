@@ -30,6 +30,7 @@ namespace Ixtador.Framework
 		Linear_GS1DB,
 		Linear_GS1,
 		DB,
+		StartMarking,
 		ByLayer,
 		FillBorder,
 		FillBorderBorder,
