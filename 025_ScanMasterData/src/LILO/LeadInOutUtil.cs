@@ -2327,7 +2327,7 @@ namespace ScanMaster.Data.LILO
                 LILOLineInfo lineInfo = (LILOLineInfo)shapeLILOProperties.ResultLeadInOutData;
 
 
-                float endLineAngle2 = endLineAngle - lineInfo.EndPointAngle;
+                float endLineAngle2 = lineInfo.EndPointAngle + endLineAngle;
                 IxtadorPoint endLILOEndPoint = new IxtadorPoint();
                 endLILOEndPoint.X = (float)(endLILOPoint.X + lineInfo.EndLILOLength * Math.Cos(endLineAngle2));
                 endLILOEndPoint.Y = (float)(endLILOPoint.Y + lineInfo.EndLILOLength * Math.Sin(endLineAngle2));
@@ -2364,7 +2364,7 @@ namespace ScanMaster.Data.LILO
             {
                 LILOLineInfo lineInfo = (LILOLineInfo)shapeLILOProperties.ResultLeadInOutData;
 
-                float firstLineAngle2 = firstLineAngle - lineInfo.StartPointAngle;
+                float firstLineAngle2 = lineInfo.StartPointAngle + firstLineAngle;
                 IxtadorPoint startLILOEndPoint = new IxtadorPoint();
                 startLILOEndPoint.X = (float)(startLILOPoint.X + lineInfo.StartLILOLength * Math.Cos(firstLineAngle2));
                 startLILOEndPoint.Y = (float)(startLILOPoint.Y + lineInfo.StartLILOLength * Math.Sin(firstLineAngle2));

@@ -266,10 +266,10 @@ namespace Ixtador.Framework.Util
 		/// <param name="endPoint">Second point bordering the arc (argument xsS of Foley and VanDam).</param>
 		public static float ThreePointAngle(IxtadorPoint referencePoint, IxtadorPoint directionPoint, IxtadorPoint endPoint)
 		{
-			// angle1 is the ray to endPoint and angle2 the ray to directionPoint, both measured
-			// from referencePoint.
-			double angle1 = System.Math.Atan2(endPoint.Y - referencePoint.Y, endPoint.X - referencePoint.X);
-			double angle2 = System.Math.Atan2(directionPoint.Y - referencePoint.Y, directionPoint.X - referencePoint.X);
+			// angle1 is the ray to directionPoint and angle2 the ray to endPoint, both measured
+			// from referencePoint, so the result turns counterclockwise from the first to the second.
+			double angle1 = System.Math.Atan2(directionPoint.Y - referencePoint.Y, directionPoint.X - referencePoint.X);
+			double angle2 = System.Math.Atan2(endPoint.Y - referencePoint.Y, endPoint.X - referencePoint.X);
 
 			while (angle1 < 0.0) angle1 += 2.0 * System.Math.PI;
 			while (angle2 < angle1) angle2 += 2.0 * System.Math.PI;
