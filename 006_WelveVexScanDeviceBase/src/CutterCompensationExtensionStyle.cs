@@ -14,5 +14,6 @@ namespace WelveVex.ScanDevice.Base
         [SmapiCppIncluded]
         ExtendToPerpendicular,
         Round,
+        NoExtension,
     }
 }
