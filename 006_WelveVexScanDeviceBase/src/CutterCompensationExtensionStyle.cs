@@ -13,5 +13,7 @@ namespace WelveVex.ScanDevice.Base
         ExtendToClosingSegment,
         [SmapiCppIncluded]
         ExtendToPerpendicular,
+        Round,
+        NoExtension,
     }
 }

@@ -30,5 +30,9 @@ namespace Ixtador.Framework
 		Linear_GS1DB,
 		Linear_GS1,
 		DB,
+		StartMarking,
+		ByLayer,
+		FillBorder,
+		FillBorderBorder,
 	}
 }
