@@ -173,6 +173,31 @@ namespace LorneLor.BroadcastMain
         }
 
         /// <summary>
+        /// The controllers heard by the client as an LECList document:
+        /// &lt;LECList&gt;&lt;Devices&gt;&lt;LEC&gt;&lt;Name/&gt;&lt;MAC/&gt;&lt;IP/&gt;&lt;/LEC&gt;...&lt;/Devices&gt;&lt;/LECList&gt;,
+        /// the MAC from each one's SystemInfo advert.
+        /// </summary>
+        public uint getSMCServerList(int piClientID, out int piServerCount, out string pstrServerList)
+        {
+            ArrayList lstServers;
+            uint uiRet = getServerList(piClientID, out piServerCount, out lstServers);
+            XmlDocument oDoc = new XmlDocument();
+            XmlNode oDevices = oDoc.AppendChild(oDoc.CreateElement("LECList")).AppendChild(oDoc.CreateElement("Devices"));
+            foreach (BroadcastNameData oServer in lstServers)
+            {
+                XmlDocument oSystem = new XmlDocument();
+                oSystem.LoadXml((string)oServer.DataByType[SystemInfoType] ?? "<Broadcast/>");
+                XmlNode oMac = oSystem.SelectSingleNode("//MAC");
+                XmlNode oLec = oDevices.AppendChild(oDoc.CreateElement("LEC"));
+                oLec.AppendChild(oDoc.CreateElement("Name")).InnerText = oServer.Name;
+                oLec.AppendChild(oDoc.CreateElement("MAC")).InnerText = oMac == null ? "" : oMac.InnerText;
+                oLec.AppendChild(oDoc.CreateElement("IP")).InnerText = oServer.Address.ToString();
+            }
+            pstrServerList = oDoc.OuterXml;
+            return uiRet;
+        }
+
+        /// <summary>
         /// The last advert text of type piDataType from the controller named strServerName.
         /// </summary>
         public uint getBroadcastData(int piClientID, string strServerName, int piDataType, out string pstrData)

@@ -1,5 +1,3 @@
-using Renbetix.Broadcast;
-
 namespace WelveVex.ScanDevice.EC1000
 {
     /// <summary>

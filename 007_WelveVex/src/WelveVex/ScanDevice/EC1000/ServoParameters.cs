@@ -456,6 +456,10 @@ namespace WelveVex.ScanDevice.EC1000
             }
         }
 
+        internal string Serialize() => ToString();
+
+        internal void Deserialize(string innerxml) => FromString(innerxml);
+
         /// <summary>
         /// Returns the Rev Version number of the ServoParameters Class
         /// </summary>

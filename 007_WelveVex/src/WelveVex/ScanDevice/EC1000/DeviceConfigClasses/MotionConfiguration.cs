@@ -4,7 +4,6 @@ namespace WelveVex.ScanDevice.EC1000.DeviceConfigClasses
     using System.Globalization;
     using System.Linq;
     using System.Xml;
-    using Ixtador.Framework.Serialization;
 
     /// <summary>
     /// Defines motion axis configuration of the device.

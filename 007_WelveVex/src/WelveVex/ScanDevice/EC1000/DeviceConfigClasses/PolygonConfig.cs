@@ -6,9 +6,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
 using DevComponents.DotNetBar;
-using Ixtador.DeviceControl.Scanner;
-using Ixtador.LaserBeam.MotionControl.BeamController;
-using WelveVex.ScanDevice.EC1000.Exceptions;
 
 
 namespace WelveVex.ScanDevice.EC1000.DeviceConfigClasses
