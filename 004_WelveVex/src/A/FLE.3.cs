@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using WelveVex.ScanDevice.Base;
-using Ixtador.Framework.Conversion.Image;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Conversion;
 namespace A
 {
 internal sealed partial class FLE

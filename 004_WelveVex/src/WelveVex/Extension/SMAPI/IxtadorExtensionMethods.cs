@@ -1,17 +1,12 @@
 using WelveVex.Extension.SMAPI.Util;
 using WelveVex.ScanDevice;
-using WelveVex.ScanDevice.Algorithms;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Barcode;
-using Ixtador.Framework.Conversion.Files;
-using Ixtador.Framework.Conversion.Files.IMG;
-using Ixtador.Framework.Element.HatchField;
 using Ixtador.Framework.Extensions;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Vector;
 using ImageMagick;
 using System;
 using System.Collections.Generic;

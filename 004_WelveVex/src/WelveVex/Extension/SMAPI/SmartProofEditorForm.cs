@@ -1,8 +1,6 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Collections;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.UI;
 using System;
 using System.Collections.Generic;
 

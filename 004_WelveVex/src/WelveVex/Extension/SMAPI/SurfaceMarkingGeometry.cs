@@ -6,9 +6,7 @@ using System.Drawing.Imaging;
 using System.Runtime.CompilerServices;
 using WelveVex.Extension.SMAPI.SurfaceMarking;
 using WelveVex.ScanDevice.Base;
-using WelveVex.ScanDevice.UI;
 using Ixtador.Framework.Shapes;
-using Ixtador.Util;
 using ImageMagick;
 
 namespace WelveVex.Extension.SMAPI

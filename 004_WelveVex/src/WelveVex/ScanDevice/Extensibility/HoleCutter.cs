@@ -4,9 +4,6 @@ using System.Linq;
 using Ixtador.Framework;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
-using WelveVex.ScanDevice.Extensibility.Base;
-using WelveVex.ScanDevice.Domain;
-using Ixtador.Conversion.Files.Colors;
 
 namespace WelveVex.ScanDevice.Extensibility {
     internal sealed partial class HoleCutter {

@@ -1,4 +1,3 @@
-using WelveVex.Extension.SMAPI.Visual;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Shapes;

@@ -1,6 +1,4 @@
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Curves;
-using Ixtador.Framework.Graphics;
 using Ixtador.Framework.Shapes;
 using System;
 using System.Collections.Generic;

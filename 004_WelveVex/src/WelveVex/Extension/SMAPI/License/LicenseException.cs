@@ -17,7 +17,7 @@ namespace WelveVex.Extension.SMAPI.License
         /// Initializes a new instance of the <see cref="LicenseException"/> class.
         /// </summary>
         public LicenseException()
-            : base(Licenses.LicensesStatusMessage)
+            : base(LicenseManager.LastLicenseCheckStatusMessage)
         {
         }
 
@@ -63,12 +63,12 @@ namespace WelveVex.Extension.SMAPI.License
         /// <summary>
         /// Gets the Status of the current license.
         /// </summary>
-        public static LicenseStatus LicenseStatus => Licenses.LicensesStatus;
+        public static LicenseStatus LicenseStatus => LicenseManager.LastLicenseCheckStatus;
 
         /// <summary>
         /// Gets the Status of the current license as a string.
         /// </summary>
-        public static string LicenseStatusMessage => Licenses.LicensesStatusMessage;
+        public static string LicenseStatusMessage => LicenseManager.LastLicenseCheckStatusMessage;
 
         #endregion
 

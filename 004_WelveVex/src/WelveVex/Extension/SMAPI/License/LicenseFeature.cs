@@ -34,6 +34,8 @@ namespace WelveVex.Extension.SMAPI.License
 		/// <summary>
 		/// 3D processing API.
 		/// </summary>
-		ThreeDProcessingApi
+		ThreeDProcessingApi,
+		NickMarking,
+		SURFACE_MARKING
 	}
 }

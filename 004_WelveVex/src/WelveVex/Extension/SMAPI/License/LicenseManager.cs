@@ -54,6 +54,12 @@ namespace WelveVex.Extension.SMAPI.License
             get { return portNumber; }
         }
 
+        internal static void SetLastLicenseCheck(LicenseStatus status, string message)
+        {
+            lastLicenseCheckStatus = status;
+            lastLicenseCheckStatusMessage = message;
+        }
+
         /// <summary>
         /// Checks whether the given feature is enabled in the license
         /// </summary>

@@ -31,6 +31,10 @@ namespace WelveVex.Extension.SMAPI.License
 		/// <summary>
 		/// The activation failed.
 		/// </summary>
-		ActivationFailed
+		ActivationFailed,
+		/// <summary>
+		/// No check has been made yet.
+		/// </summary>
+		Unknown
 	}
 }

@@ -1,4 +1,3 @@
-using Ixtador.Convert;
 using Ixtador.Framework;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;

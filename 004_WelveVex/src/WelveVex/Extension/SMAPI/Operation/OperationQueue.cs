@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Text;
-using WelveVex.Extension.SMAPI.Operation.Helper;
-using WelveVex.Extension.SMAPI.PowerMark.File.Image;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.Space3d;
 using Ixtador.Conversion.Files;
 using WelveVex.Extension.SMAPI.Files;
 

@@ -5,7 +5,6 @@ using WelveVex.ScanDevice;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using WelveVex.ScanDevice.Base;
-using WelveVex.Extension.SMAPI.Mapper;
 
 namespace WelveVex.Extension.SMAPI.Operation {
     /// <summary>
