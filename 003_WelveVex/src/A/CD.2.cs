@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Geometry2D;
-using Ixtador.Framework.Mathematics;
 using Ixtador.Framework.Shapes;
 
 namespace A

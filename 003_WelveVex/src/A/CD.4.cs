@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using WelveVex.Extension;
 using WelveVex.ScanDevice;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Objects;
 using Ixtador.Framework.Shapes;
 
 namespace A

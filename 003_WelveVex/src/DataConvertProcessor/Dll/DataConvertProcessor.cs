@@ -4,9 +4,7 @@ using System.Linq;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework;
 using Ixtador.Framework.Util;
-using Converters;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.MathConstants;
 
 namespace DataConvertProcessor.Dll
 {

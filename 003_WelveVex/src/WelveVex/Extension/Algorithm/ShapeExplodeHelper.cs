@@ -15,7 +15,6 @@ using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Text;
 using Ixtador.Framework.Util;
-using Ixtador.Framework.Util.Internal;
 
 namespace WelveVex.Extension.Algorithm
 {

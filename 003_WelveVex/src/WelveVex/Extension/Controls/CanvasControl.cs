@@ -11,7 +11,6 @@ using WelveVex.Extension.Properties;
 using WelveVex.Extension.Shapes;
 using WelveVex.Extension.Util;
 using WelveVex.ScanDevice.Base;
-using Ixtador.Framework.Extensions.Conversions.Units;
 
 namespace WelveVex.Extension.Controls
 {

@@ -1,5 +1,4 @@
 using WelveVex.Extension.Controls.Canvas;
-using WelveVex.Extension.Controls.Draw;
 using WelveVex.Extension.Util;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ namespace WelveVex.Extension.Shapes
 	using System.Drawing;
 	using Algorithm;
 	using WelveVex.Extension.Controls.Canvas;
-	using WelveVex.Extension.Exceptions;
 	using WelveVex.Extension.Util;
 	using WelveVex.ScanDevice;
 	using WelveVex.ScanDevice.Base;

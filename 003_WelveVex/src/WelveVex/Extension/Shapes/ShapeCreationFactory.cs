@@ -1,5 +1,4 @@
 using A;
-using WelveVex.Extension.Shapes.Barcodes;
 using System;
 
 #nullable disable

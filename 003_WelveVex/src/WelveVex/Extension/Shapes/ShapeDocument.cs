@@ -1,5 +1,4 @@
 using A;
-using WelveVex.Extension.Shapes.Barcodes;
 using WelveVex.ScanDevice.Base;
 using System;
 using System.Collections.Generic;
