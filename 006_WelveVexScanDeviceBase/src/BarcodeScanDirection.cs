@@ -17,6 +17,9 @@ namespace WelveVex.ScanDevice.Base
         [SmapiCppIncluded]
         RightToLeft,
         [SmapiCppIncluded]
-        LeftToRight
+        LeftToRight,
+        AlongXAxis,
+        AlongYAxis,
+        Serpentine
     }
 }

@@ -60,6 +60,7 @@ namespace WelveVex.ScanDevice.Base
         /// it end at 22.
         /// </summary>
         SEMI_T195 = 28,
-        SEMI_T7_0516 = 29
+        SEMI_T7_0516 = 29,
+        Unknown
     }
 }

@@ -31,5 +31,6 @@ namespace WelveVex.ScanDevice.Base
         CharDot,
         HeadToTail,
         Raster,
+        Follow,
     }
 }

@@ -23,6 +23,7 @@ namespace WelveVex.ScanDevice
 		/// Align text to bottom.
 		/// </summary>
 		[SmapiCppIncluded]
-		Bottom
+		Bottom,
+		Baseline
 	};
 }

@@ -1,6 +1,5 @@
 using WelveVex.Extension.SMAPI.License;
 using WelveVex.ScanDevice;
-using WelveVex.ScanDevice.ScanShapes;
 using WelveVex.ScanDevice.Base;
 using Newtonsoft.Json;
 using System;
@@ -313,9 +312,8 @@ namespace WinMarkProConverter
                 json += JsonConvert.SerializeObject(commonProp, Formatting.Indented);
 
                 string pathFile = Path.GetDirectoryName(MKHPathName);
-                // Output goes into a "WinMark To SMD" folder next to the drawing. The doubled
-                // slash is tolerated by Windows paths.
-                string parentFolderName = $"{pathFile}//WinMark To SMD";
+                // Output goes into a "WinMark To SMD" folder next to the drawing.
+                string parentFolderName = Path.Combine(pathFile, "WinMark To SMD");
                 if (!System.IO.Directory.Exists(parentFolderName))
                 {
                     System.IO.Directory.CreateDirectory(parentFolderName);

@@ -185,7 +185,7 @@ namespace WinMarkProConverter
             this.Location = this.lowerPoint;
             this.Italic_Angle = 0.00f;
             this.Line_Space = 0.00f;
-            this.Line_Space_Style = TextLineSpaceStyle.AbsoluteSpace;
+            this.Line_Space_Style = TextLineSpaceStyle.Exactly;
             this.Is_Enable_Word_Wrapping = false;
             this.Vertical_Align = 1; // Base Line
             this.Dot_Duration = 1;
@@ -314,7 +314,7 @@ namespace WinMarkProConverter
             }
 
             textShape.HorizontalAlign = TextHorizontalAlign.Left;
-            textShape.VerticalAlign = TextVerticalAlign.Base;
+            textShape.VerticalAlign = TextVerticalAlign.Baseline;
             textShape.LineSpace = this.Line_Space;
             textShape.LineSpaceStyle = this.Line_Space_Style;
             
@@ -363,7 +363,7 @@ namespace WinMarkProConverter
                 //if Text will find-CCW and Positive sign else Negative
                 startAngle = this.textRadius < 0 ? (-startAngle) : (startAngle);
                 DynamicArcTextShape textShape = new DynamicArcTextShape();
-                textShape.Align = ArcTextAlign.Left;
+                textShape.Align = ArcTextAlign.Baseline;
                 textShape.Center.X = centerOfShape[0];
                 textShape.Center.Y = centerOfShape[1];
                 textShape.Center.Z = 0;
@@ -388,7 +388,7 @@ namespace WinMarkProConverter
                     TextShape textShape1 = new TextShape();
                     textShape1.AddText("0", Font_Name, Font_Style, Height, Character_Gap);
                     textShape1.HorizontalAlign = TextHorizontalAlign.Left;
-                    textShape1.VerticalAlign = TextVerticalAlign.Base;
+                    textShape1.VerticalAlign = TextVerticalAlign.Baseline;
                     ScanShapeUtil.GetBoundingBox(textShape1, aabox1);
                     scale = this.textWidth / aabox1.Width;
                     widthRatio *= scale;

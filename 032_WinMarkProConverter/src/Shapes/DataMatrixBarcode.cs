@@ -18,9 +18,9 @@ namespace WinMarkProConverter.Shapes
         public DataMatrixBarcode(TwoDBarcodeEntity twoDBarcode)
         {
             barCode2D = twoDBarcode;
-            DataMatrix_Size = DataMatrixSize.DMS_10x10;
-            Hatching_Direction = BarcodeScanDirection.BSD_Horizontal;
-            Hatch_Line_Direction = BarcodeScanDirection.BSD_Left2Right;
+            DataMatrix_Size = DataMatrixSize.S10x10;
+            Hatching_Direction = BarcodeScanDirection.AlongXAxis;
+            Hatch_Line_Direction = BarcodeScanDirection.LeftToRight;
             Is_Auto_Expand = true;
         }
 
@@ -99,7 +99,7 @@ namespace WinMarkProConverter.Shapes
         /// </summary>
         public DataMatrixFormat DataTrix_Format
         {
-            get { return DataMatrixFormat.DMF_Default; }
+            get { return DataMatrixFormat.Default; }
         }
 
         public LaserProperties Laser_Properties

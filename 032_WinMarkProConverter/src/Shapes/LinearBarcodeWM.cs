@@ -108,7 +108,7 @@ namespace WinMarkProConverter.Shapes
                     return itemBarcodeType;
                 }
             }
-            return BarcodeType.BT_Unknown;
+            return BarcodeType.Unknown;
         }
 
         public void AddShapeFromExtentionDLL(ICollection<ScanShape> iShapeBase)
@@ -125,7 +125,7 @@ namespace WinMarkProConverter.Shapes
                 // The as-cast yields null for any other pattern type, and reading Line_Gap then
                 // throws.
                 BarcodeLineHatchPattern HatchPattern = Hatch_Pattern as BarcodeLineHatchPattern;
-                iLBS.HatchPattern = WelveVex.ScanDevice.Base.BarcodeHatchPattern.CreateLineHatchPattern(HatchPattern.Line_Gap, HatchPattern.Is_Vertical, HatchPattern.Is_Serpentine);
+                iLBS.HatchPattern = WelveVex.ScanDevice.BarcodeHatchPattern.CreateLineHatchPattern(HatchPattern.Line_Gap, HatchPattern.Is_Vertical, HatchPattern.Is_Serpentine);
             }
 
             iLBS.Height = (float)Height * convert1;

@@ -22,12 +22,12 @@ namespace WinMarkProConverter.Shapes
         {
             this.twoDBarcodeE = twoDBarcodeE;
             Is_Auto_Expand = false;
-            Hatching_Direction = BarcodeScanDirection.BSD_Horizontal;
-            Hatch_Line_Direction = BarcodeScanDirection.BSD_Left2Right;
-            QRCode_Size = MicroQRCodeSize.QRS_M2;
-            Encoding_Mode = QRCodeEncodingMode.QRE_Automatic;
-            Mask = MicroQRCodeMaskPattern.QRM_Mask4;
-            Error_Correction_Level = QRCodeErrorCorrectionLevel.QRL_M;
+            Hatching_Direction = BarcodeScanDirection.AlongXAxis;
+            Hatch_Line_Direction = BarcodeScanDirection.LeftToRight;
+            QRCode_Size = MicroQRCodeSize.S13x13;
+            Encoding_Mode = QRCodeEncodingMode.DefaultEncodingMode;
+            Mask = MicroQRCodeMaskPattern.Default;
+            Error_Correction_Level = QRCodeErrorCorrectionLevel.M;
             Initialize();
         }
         /// <summary>
@@ -44,23 +44,23 @@ namespace WinMarkProConverter.Shapes
                 {
                     case 0:
                         {
-                            QRCode_Size = MicroQRCodeSize.QRS_M2;
-                            Encoding_Mode = QRCodeEncodingMode.QRE_Numeric;
-                            Error_Correction_Level = QRCodeErrorCorrectionLevel.QRL_L;
+                            QRCode_Size = MicroQRCodeSize.S13x13;
+                            Encoding_Mode = QRCodeEncodingMode.Numeric;
+                            Error_Correction_Level = QRCodeErrorCorrectionLevel.L;
                             break;
                         }
                     case 1:
                         {
-                            QRCode_Size = MicroQRCodeSize.QRS_M2;
-                            Encoding_Mode = QRCodeEncodingMode.QRE_Numeric;
-                            Error_Correction_Level = QRCodeErrorCorrectionLevel.QRL_M;
+                            QRCode_Size = MicroQRCodeSize.S13x13;
+                            Encoding_Mode = QRCodeEncodingMode.Numeric;
+                            Error_Correction_Level = QRCodeErrorCorrectionLevel.M;
                             break;
                         }
                     case 2:
                         {
-                            QRCode_Size = MicroQRCodeSize.QRS_M4;
-                            Encoding_Mode = QRCodeEncodingMode.QRE_Numeric;
-                            Error_Correction_Level = QRCodeErrorCorrectionLevel.QRL_Q;
+                            QRCode_Size = MicroQRCodeSize.S17x17;
+                            Encoding_Mode = QRCodeEncodingMode.Numeric;
+                            Error_Correction_Level = QRCodeErrorCorrectionLevel.Q;
                             break;
                         }
                 }
@@ -71,19 +71,19 @@ namespace WinMarkProConverter.Shapes
                 {
                     case 0:
                         {
-                            QRCode_Size = MicroQRCodeSize.QRS_M1;
+                            QRCode_Size = MicroQRCodeSize.S11x11;
                             break;
                         }
                     case 1:
                         {
-                            QRCode_Size = MicroQRCodeSize.QRS_M2;
-                            Error_Correction_Level = QRCodeErrorCorrectionLevel.QRL_M;
+                            QRCode_Size = MicroQRCodeSize.S13x13;
+                            Error_Correction_Level = QRCodeErrorCorrectionLevel.M;
                             break;
                         }
                     case 2:
                         {
-                            QRCode_Size = MicroQRCodeSize.QRS_M4;
-                            Error_Correction_Level = QRCodeErrorCorrectionLevel.QRL_Q;
+                            QRCode_Size = MicroQRCodeSize.S17x17;
+                            Error_Correction_Level = QRCodeErrorCorrectionLevel.Q;
                             break;
                         }
                 }

@@ -33,8 +33,8 @@ namespace WinMarkProConverter.Shapes
             this.twoDBarCodeE = twoDBarcodeE;
             Is_Auto_Expand = false;
             Hatching_Direction = BarcodeScanDirection.Serpentine;
-            Hatch_Line_Direction = BarcodeScanDirection.Vertical;
-            Mask = QRCodeMaskPattern.Pattern8;
+            Hatch_Line_Direction = BarcodeScanDirection.AlongYAxis;
+            Mask = QRCodeMaskPattern.DefaultMaskPattern;
 
             Initialize();
         }
@@ -42,29 +42,29 @@ namespace WinMarkProConverter.Shapes
         private void Initialize()
         {
             // Size is always Version2, whatever the length of the text.
-            QRCode_Size = QRCodeSize.Version2;
+            QRCode_Size = QRCodeSize.S25x25;
             
             // Data input mode 0 forces numeric encoding; any other value lets the encoder choose.
             if (twoDBarCodeE.DataInputMode == 0)
                 Encoding_Mode = QRCodeEncodingMode.Numeric;
             else
-                Encoding_Mode = QRCodeEncodingMode.Automatic;
+                Encoding_Mode = QRCodeEncodingMode.DefaultEncodingMode;
 
             // Only modes 0 to 3 are mapped; any other value leaves the level at the enum's
             // default.
             switch (twoDBarCodeE.ErrorCorrectionMode)
             {
                 case 0:
-                    Error_Correction_Level = QRCodeErrorCorrectionLevel.Low;
+                    Error_Correction_Level = QRCodeErrorCorrectionLevel.L;
                     break;
                 case 1:
-                    Error_Correction_Level = QRCodeErrorCorrectionLevel.Medium;
+                    Error_Correction_Level = QRCodeErrorCorrectionLevel.M;
                     break;
                 case 2:
-                    Error_Correction_Level = QRCodeErrorCorrectionLevel.High;
+                    Error_Correction_Level = QRCodeErrorCorrectionLevel.Q;
                     break;
                 case 3:
-                    Error_Correction_Level = QRCodeErrorCorrectionLevel.Max;
+                    Error_Correction_Level = QRCodeErrorCorrectionLevel.H;
                     break;
             }
         }

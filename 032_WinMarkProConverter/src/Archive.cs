@@ -1,11 +1,10 @@
-using ScanMaster.WinMarkProConverter;
 using System;
 using System.Linq;
 using System.Text;
 using System.Xaml;
 using System.IO;
 
-namespace ScanMaster.ViewModel.WinMarkProConverter
+namespace WinMarkProConverter
 {
     public class Archive
     {
@@ -21,13 +20,13 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
         public Archive(Stream _stream, ArchiveOp _op)
         {
             this.op = _op;
-            if (_op == ArchiveOp.archiveRead) this.reader = new BinaryReader(_stream);
+            if (_op == ArchiveOp.load) this.reader = new BinaryReader(_stream);
             else this.writer = new BinaryWriter(_stream);
         }
 
         public bool IsStoring()
         {
-            if (this.op == ArchiveOp.archiveWrite)
+            if (this.op == ArchiveOp.store)
             {
                 return true;
             }

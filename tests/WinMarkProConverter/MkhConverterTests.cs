@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+using WinMarkProConverter;
+using Xunit;
+
+namespace Tests.WinMarkProConverter
+{
+    /// <summary>
+    /// Job 11: a .mkh drawing in, the designer's JSON out, through ReadMKHFile.ReadDrawing as Main
+    /// calls it. The drawing is built byte by byte the way Archive and the entity readers read it:
+    /// Int32 and Single values, strings as a length byte and their bytes.
+    /// </summary>
+    public class MkhConverterTests
+    {
+        private static void Text(BinaryWriter w, string s)
+        {
+            w.Write((byte)s.Length);
+            w.Write(Encoding.ASCII.GetBytes(s));
+        }
+
+        // A property list: its (unused) magic number, the count, then name/value pairs.
+        private static void Props(BinaryWriter w, params string[] pairs)
+        {
+            w.Write(0);
+            w.Write(pairs.Length / 2);
+            foreach (string s in pairs) Text(w, s);
+        }
+
+        private static void Points(BinaryWriter w, params float[] xy)
+        {
+            w.Write(xy.Length / 2);
+            foreach (float f in xy) w.Write(f);
+        }
+
+        private static string Drawing(string name, int version)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "mkh-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, name + ".mkh");
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(0); w.Write(version); // drawing magic number, format version
+                w.Write(1);                   // builder number
+                Props(w);                     // header without properties
+                w.Write(0); w.Write(1);       // entity list, sub-version 1
+                w.Write(3);                   // three entities
+
+                Text(w, "PolylineEntity");
+                w.Write(0); w.Write(1);
+                Points(w, 0f, 0f, 1f, 0.5f);
+                Props(w, "ArrayRows", "1", "ArrayColumns", "1", "Power", "80");
+
+                Text(w, "ArcEntity");
+                w.Write(0); w.Write(1);
+                Points(w, 1.5f, 1f, 1f, 1f, 1f, 1.5f); // axis point, centre, end point
+                Props(w, "ArrayRows", "1", "ArrayColumns", "1", "ArcRadius", "0.5", "ArcMinorRadius", "0.5", "ArcStart", "0", "ArcEnd", "90");
+
+                Text(w, "BareCodeEntity");
+                w.Write(0); w.Write(1);
+                Points(w, 0f, 2f, 2f, 2f, 2f, 2.5f, 0f, 2.5f);
+                w.Write(0); w.Write(0); w.Write(0); // rotation, mirrored X and Y
+                Props(w, "ArrayRows", "1", "ArrayColumns", "1", "BarcodeNumber", "12345", "BarcodeStyle", "7", "BarcodeHeight", "0.5");
+            }
+            return path;
+        }
+
+        [Fact]
+        public void DrawingBecomesDesignerJson()
+        {
+            string path = Drawing("sample", 5);
+            var reader = new ReadMKHFile();
+            reader.ReadDrawing(path);
+
+            string json = Path.Combine(Path.GetDirectoryName(path), "WinMark To SMD", "sample.json");
+            JToken[] shapes = JObject.Parse(File.ReadAllText(json))["Layers"][0]["Shapes"].ToArray();
+            Assert.Equal(new[] { "Polyline", "arc", "barcode" }, shapes.Select(s => (string)s["Shape"]));
+            Assert.Equal(new[] { 1f, -0.5f, 0f }, shapes[0]["Points"][1].Select(v => (float)v));
+            Assert.Equal(80f, (float)shapes[0]["Laser_Properties"]["Power_Percentage"]);
+            Assert.Equal(new[] { 1f, -1f, 0f }, shapes[1]["Center"].Select(v => (float)v));
+            Assert.Equal(90f, (float)shapes[1]["Sweep_Angle"]);
+            Assert.Equal("12345", (string)shapes[2]["Text"]);
+            Assert.Equal(2f, (float)shapes[2]["Width"]);
+
+            ScanShape[] preview = reader.ListOfShapeBase.ToArray();
+            Assert.IsType<PolylineShape>(preview[0]);
+            Assert.Equal(12.7f, ((ArcShape)preview[1]).Radius, 3);
+            Assert.Equal(BarcodeType.Code128, ((LinearBarcodeShape)preview[2]).BarcodeType);
+        }
+
+        // The converter reports a failed read only in its "Warning" box: close it and give its
+        // message (Mono's message box keeps the text in msgbox_text).
+        private static string Warning(Action read)
+        {
+            string message = null;
+            var watcher = new Thread(() =>
+            {
+                Form box = null;
+                while (box == null)
+                {
+                    Thread.Sleep(100);
+                    box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Warning");
+                }
+                message = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                box.Invoke(new MethodInvoker(box.Close));
+            }) { IsBackground = true };
+            watcher.Start();
+            read();
+            watcher.Join();
+            return message;
+        }
+
+        [Fact]
+        public void UnsupportedVersionOrTruncatedDrawingGivesTheWarningAndNoJson()
+        {
+            string old = Drawing("old", 2);
+            Assert.EndsWith("(v2) is not supported!", Warning(() => new ReadMKHFile().ReadDrawing(old)));
+            Assert.False(Directory.Exists(Path.Combine(Path.GetDirectoryName(old), "WinMark To SMD")));
+
+            string cut = Drawing("cut", 5);
+            using (var f = File.OpenWrite(cut)) f.SetLength(60); // inside the first polyline's nodes
+            Assert.Equal("File: cut - Unable to read beyond the end of the stream.", Warning(() => new ReadMKHFile().ReadDrawing(cut)));
+            Assert.False(Directory.Exists(Path.Combine(Path.GetDirectoryName(cut), "WinMark To SMD")));
+        }
+    }
+}
