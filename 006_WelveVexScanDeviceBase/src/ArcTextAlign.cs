@@ -37,6 +37,7 @@ namespace WelveVex.ScanDevice.Base
         /// </summary>
         [SmapiCppIncluded]
         [ScriptField("ArcTextAlign.Center")]
-        Center = 3
+        Center = 3,
+        Left = 4
     }
 }

@@ -363,7 +363,7 @@ namespace WinMarkProConverter
                 //if Text will find-CCW and Positive sign else Negative
                 startAngle = this.textRadius < 0 ? (-startAngle) : (startAngle);
                 DynamicArcTextShape textShape = new DynamicArcTextShape();
-                textShape.Align = ArcTextAlign.Baseline;
+                textShape.Align = ArcTextAlign.Left;
                 textShape.Center.X = centerOfShape[0];
                 textShape.Center.Y = centerOfShape[1];
                 textShape.Center.Z = 0;
