@@ -14,6 +14,8 @@ using ScanMaster.Data.Shapes;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Wpf.Controls;
+using DrillPattern = ScanMaster.Data.Drill.DrillPattern;
+using DrillPatternType = ScanMaster.Data.Drill.DrillPatternType;
 
 namespace ScanMaster.PropertyViewer
 {

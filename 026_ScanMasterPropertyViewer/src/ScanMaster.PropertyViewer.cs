@@ -14,7 +14,6 @@ using Ixtador.Framework.Shapes;
 
 using ScanMaster.Data;
 using ScanMaster.Data.Laser;
-using ScanMaster.PropertyViewer.Properties;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 
 namespace ScanMaster.PropertyViewer

@@ -15,6 +15,8 @@ using ScanMasterDesigner.Framework.Extensions;
 using Ixtador.Forms.Wpf.Controls;
 using System.Windows.Threading;
 using System.Windows.Forms;
+using PDF417ErrorCorrectionLevel = WelveVex.ScanDevice.Base.Pdf417ErrorCorrectionLevel;
+using PDF417CompactionMode = WelveVex.ScanDevice.Base.Pdf417CompactionMode;
 
 namespace A
 {

@@ -7,6 +7,7 @@ using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
+using PDF417ErrorCorrectionLevel = WelveVex.ScanDevice.Base.Pdf417ErrorCorrectionLevel;
 
 namespace A {
   /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Ixtador.Framework.ViewModelMessages;
-using ScanMasterDesigner.Framework.WPF;
 using ScanMaster.PropertyViewer;
 using Ixtador.Framework.Shapes;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
@@ -11,11 +9,8 @@ using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.View.Shapes2D;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
-using ScanMaster.Data.Wpf;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
-using Ixtador.Framework.Exceptions;
-using ScanMaster.PropertyViewer.Common;
 
 namespace A
 {

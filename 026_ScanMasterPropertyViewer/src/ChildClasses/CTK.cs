@@ -6,7 +6,6 @@ using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using System.Collections.ObjectModel;
 using ScanMaster.PropertyViewer.ViewModel;
 using System.Windows;
-using Ixtador.Forms.Common;
 using System.Windows.Threading;
 
 

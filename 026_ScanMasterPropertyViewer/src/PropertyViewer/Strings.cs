@@ -1,8 +1,8 @@
-namespace PropertyViewer {
+namespace A {
     [System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Design", "CA1020:AvoidNamespacesWithFewTypes")]
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
-    internal class Strings {
+    internal class PUK {
         
         /// <summary>
         /// Shared by every property below; built once per AppDomain by the ResourceManager getter.
@@ -17,7 +17,7 @@ namespace PropertyViewer {
         private static global::System.Globalization.CultureInfo resourceCulture;
         
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal Strings() {
+        internal PUK() {
         }
         
         /// <summary>
@@ -36,7 +36,7 @@ namespace PropertyViewer {
                     // in this assembly, or every lookup below throws
                     // MissingManifestResourceException on first use. Satellite assemblies for
                     // other languages are found under the same base name.
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("A.PUK", typeof(Strings).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("A.PUK", typeof(PUK).Assembly);
                     // Assigned through a local so other readers never see a partly built object in
                     // the field.
                     resourceMan = temp;

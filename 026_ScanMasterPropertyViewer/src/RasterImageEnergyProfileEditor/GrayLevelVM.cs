@@ -5,8 +5,6 @@ using Ixtador.Framework;
 
 using ScanMaster;
 using ScanMaster.Data.Shapes;
-using ScanMaster.Design;
-using ScanMaster.Design.Controls;
 using ScanMaster.PropertyViewer;
 
 namespace ScanMaster.PropertyViewer.RasterImageEnergyProfileEditor

@@ -11,7 +11,6 @@ namespace ScanMaster.PropertyViewer.ShapeTree
     using System.Windows.Interactivity;
     using System.Windows.Threading;
     using ScanMasterDesigner.Framework.UsersAndGroups;
-    using ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix;
     using ScanMasterDesigner.Framework.Wpf;
     using ScanMasterDesigner.Framework.Wpf.TreeViewHelper;
 

@@ -2,9 +2,7 @@ using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using System.Windows;
 using System.Windows.Interop;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
-using Ixtador.Measure;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.ViewModel;
 using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 
@@ -13,7 +11,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
     /// <summary>
     /// Interaction logic for CircularArcPropertyPage.xaml
     /// </summary>
-    internal partial class CircularArcPropertyPage
+    partial class CircularArcPropertyPage
     {
     }
 }

@@ -1,10 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using ScanMaster.Data.Shapes;
-using ScanMaster.Data.Shapes.Roots;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Wpf.Controls;
-using PrimitiveShapeRoot = ScanMaster.Data.Shapes.Roots.PrimitiveShapeRoot;
 
 namespace ScanMaster.PropertyViewer.View.Shapes2D
 {

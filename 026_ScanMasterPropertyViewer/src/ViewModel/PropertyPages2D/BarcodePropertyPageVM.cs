@@ -7,16 +7,13 @@ using System.Collections.ObjectModel;
 using Ixtador.Framework;
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Transformation;
 using ScanMaster.Data.SerialNumber;
 using ScanMaster.Data.Shapes;
-using ScanMaster.PropertyViewer.Resource;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMaster.PropertyViewer.ViewModel.SerialNumber;
-using ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix;
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {
     /// <summary>

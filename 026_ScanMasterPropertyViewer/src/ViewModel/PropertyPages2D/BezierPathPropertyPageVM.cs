@@ -8,7 +8,6 @@ using ScanMaster.PropertyViewer.View.Shapes2D;
 using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
-using ScanMaster.Resources.Language;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D

@@ -1,12 +1,7 @@
 using System;
 using System.Windows.Data;
-using Ixtador.Forms.Design;
-using Ixtador.Framework.Fonts;
-using Ixtador.Framework.IxtadorObjectManagement.Interfaces;
 using Ixtador.Framework.Shapes;
 using ScanMasterDesigner.Framework.Extensions;
-using ScanMasterDesigner.Framework.PatternManagement;
-using ScanMasterDesigner.Framework.Plugins.DesignerDescription.Common.ParameterEvaluation;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D {
     /// <summary>

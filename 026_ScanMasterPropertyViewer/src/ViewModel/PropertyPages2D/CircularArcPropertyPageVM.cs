@@ -1,14 +1,11 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
-using ScanMaster.PropertyViewer.Store.Addins;
 using ScanMaster.PropertyViewer.View.Shapes2D;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
-using Ixtador.Framework.UnitSystem;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.ViewModel;
 using System.Linq.Expressions;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D

@@ -1,9 +1,8 @@
 using DevComponents.DotNetBar.Rendering;
+using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
 using Ixtador.Framework.Barcode;
-using Ixtador.Framework.Extensions;
 using Ixtador.Framework.Shapes;
-using Ixtador.Forms.Extensions;
 using ScanMaster.Data;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;

@@ -1,7 +1,6 @@
 using DevComponents.DotNetBar;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
-using ScanMaster.PropertyViewer.Model;
 using ScanMasterDesigner.Framework.Wpf;
 using System;
 using System.Collections.Generic;

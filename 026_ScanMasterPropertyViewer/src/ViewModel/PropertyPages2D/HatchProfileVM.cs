@@ -15,10 +15,11 @@ using Ixtador.Forms.Wpf.Controls;
 using ScanMaster.Data.Util;
 using ScanMaster.Data;
 using ScanMaster.Data.Laser;
-using ScanMaster.PropertyViewer.Properties;
 using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+using HatchingStyle = Ixtador.Framework.Hatch.HatchingStyle;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {

@@ -1,32 +1,11 @@
 using System.Windows;
-using BaseEntity.Shared;
-using DevComponents.WpfRibbon;
 using Ixtador.Framework.Hatch;
-using Ixtador.State;
-using ScanMaster.App;
-using ScanMaster.Coloring;
 using ScanMaster.Data;
-using ScanMaster.Data.Coloring;
-using ScanMaster.Data.Dal;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Data.Util;
-using ScanMaster.Designer.Service;
-using ScanMaster.Helper;
-using ScanMaster.Helpers;
-using ScanMaster.PropertyViewer.ViewModel.ScanEditing;
-using ScanMaster.UI.Controls.Editor;
-using ScanMaster.UI.Controls.Editor.Panels;
-using ScanMaster.UI.Docking;
-using ScanMaster.View;
-using ScanMaster.Window;
-using ScanMasterApp.View.ASRSailWindow;
 using DevComponents.DotNetBar;
 using Ixtador.Framework;
-using ScanMaster.Util;
-using ScanMaster.Properties;
-using DevComponents.DotNetBar.Metro;
 using System.Windows.Controls;
-using Ixtador.Framework.Beams;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {

@@ -1,5 +1,4 @@
 using ScanMaster.Data.Drill;
-using ScanMaster.Data.Helper;
 using ScanMasterDesigner.Framework.Wpf;
 using System.Linq.Expressions;
 

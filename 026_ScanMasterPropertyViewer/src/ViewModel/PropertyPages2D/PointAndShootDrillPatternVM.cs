@@ -1,6 +1,4 @@
 using ScanMaster.Data.Drill;
-using ScanMaster.Data.Optics;
-using ScanMaster.Design.Plugs.Solrozo.ApplicationsVM.Properties;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using System;
 

@@ -1,4 +1,3 @@
-using Ixtador.Framework.Diagnostics;
 using Ixtador.Framework.Shapes;
 using System;
 using System.Globalization;

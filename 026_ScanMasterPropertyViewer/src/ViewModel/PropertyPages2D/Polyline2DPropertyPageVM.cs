@@ -3,7 +3,6 @@ using Ixtador.Framework.Shapes;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using ScanMaster.PropertyViewer.View.Shapes2D;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
-using ScanMaster.PropertyViewer.Properties;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -11,7 +10,6 @@ using System.Linq.Expressions;
 using System.Windows.Controls;
 using ScanMaster.PropertyViewer;
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Framework.Thread;
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {
     /// <summary>

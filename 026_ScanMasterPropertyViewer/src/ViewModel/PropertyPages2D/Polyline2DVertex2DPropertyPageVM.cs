@@ -2,12 +2,9 @@ using Ixtador.Forms.Cad;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data.Shapes;
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Framework.Events;
-using ScanMasterDesigner.Framework.ThemesAndCulture;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Wpf.Controls;
-using ScanMasterDesigner.Framework.Wpf.Controls.Export.Themes;
 using System;
 using System.Linq.Expressions;
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D

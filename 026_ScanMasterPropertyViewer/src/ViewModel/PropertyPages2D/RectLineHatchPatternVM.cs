@@ -1,9 +1,5 @@
-using ScanMaster.Properties;
-using Ixtador.Forms.Design;
-using Ixtador.Framework.IxtadorObjectManagement.Interfaces;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Hatch;
-using ScanMasterDesigner.Framework.DXF.Shared;
 using Ixtador.Framework.Util;
 
 

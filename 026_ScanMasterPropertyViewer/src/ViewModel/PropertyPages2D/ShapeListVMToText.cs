@@ -7,7 +7,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Data;
-using ScanMaster.Data.PropertyViewer;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {

@@ -3,7 +3,6 @@ using System.Globalization;
 using Ixtador.Framework.Util;
 using Ixtador.Forms.Wpf.Controls;
 using ScanMaster.Data.Drill;
-using ScanMaster.PropertyViewer.Properties;
 using ScanMasterDesigner.Framework.Extensions;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D

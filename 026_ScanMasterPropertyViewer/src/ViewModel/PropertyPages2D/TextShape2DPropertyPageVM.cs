@@ -1,4 +1,3 @@
-using ScanMaster.Design.Library;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.View;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using System;
 

@@ -5,12 +5,8 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Media.Media3D;
 using Ixtador.Framework.Shapes;
-using ScanMaster.Data.Objects.Path;
-using Ixtador.Framework.RenderDescription;
 using Ixtador.Framework;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
-using Ixtador.Framework.MathStruct;
-using Ixtador.Framework.MaterialDescription;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 {

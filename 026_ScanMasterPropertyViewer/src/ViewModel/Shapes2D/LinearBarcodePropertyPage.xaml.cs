@@ -16,10 +16,10 @@ using ScanMaster.Data.Project;
 using ScanMaster.Data.Shapes;
 using Ixtador.Framework.Shapes;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
-using ScanMaster.PropertyViewer.BarcodeExtensions;
 using Ixtador.Framework.Barcode;
 using System.Windows.Threading;
 using System.Windows.Forms;
+using MarkingOrder = Ixtador.Framework.MarkingOrder;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 {

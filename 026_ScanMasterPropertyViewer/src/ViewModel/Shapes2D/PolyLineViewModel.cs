@@ -1,5 +1,4 @@
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.View;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using System;
 

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using ScanMasterDesigner.Framework.Wpf;
+using TreeViewHelper = ScanMasterDesigner.Framework.Wpf.TreeViewHelper;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 {

@@ -24,11 +24,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                 return new Uri("/ScanMaster.PropertyViewer;component/Images/Shape2D_Spiral.bmp", UriKind.Relative);
             }
         }
-        internal override ViewModelType ShapeVMType
+        internal override ShapeViewModelType ShapeVMType
         {
             get
             {
-                return ViewModelType.Spiral;
+                return ShapeViewModelType.Spiral;
             }
         }
     }

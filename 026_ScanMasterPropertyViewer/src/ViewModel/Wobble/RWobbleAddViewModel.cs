@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using WelveVex.ScanDevice.Base;
-using Ixtador.Framework.Log;
 using ScanMasterDesigner.Framework.Wpf;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Wobble

@@ -1,6 +1,5 @@
 using System;
 using WelveVex.ScanDevice.Base;
-using Ixtador.Framework.Log;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Wobble
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Util;
 using ScanMaster.Data.Laser;
-using ScanMaster.PropertyViewer.Properties;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;

@@ -1,7 +1,6 @@
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
 using ScanMaster.PropertyViewer;
-using ScanMaster.PropertyViewer.Properties;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;

@@ -1,0 +1,14 @@
+namespace A
+{
+    /// <summary>
+    /// Another short name for this part's hidden string reader, ZVK, which reads the part's own
+    /// string resource (not shipped, so every read throws).
+    /// </summary>
+    internal static class LFK
+    {
+        internal static string A(int offset)
+        {
+            return ZVK.A(offset);
+        }
+    }
+}
