@@ -202,5 +202,22 @@ namespace WelveVex.ScanDevice.Base
         {
             get { return customTimePlotSpeedMinInMM; }
         }
+
+		/// <summary>
+		/// Table (custom) wobble default frequencies in Hz, the ones a new CustomWobblePattern
+		/// starts with.
+		/// </summary>
+		private static float tableWobbleXDefaultFreqInHz = 1.0f;
+		private static float tableWobbleYDefaultFreqInHz = 1.0f;
+
+		public static float TableWobbleXDefaultFreqInHz
+        {
+            get { return tableWobbleXDefaultFreqInHz; }
+        }
+
+		public static float TableWobbleYDefaultFreqInHz
+        {
+            get { return tableWobbleYDefaultFreqInHz; }
+        }
     }
 }

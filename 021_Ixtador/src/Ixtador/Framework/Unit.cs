@@ -54,6 +54,14 @@ namespace Ixtador.Framework
 			get { return new Unit(UnitType.Millimeter); }
 		}
 
+		/// <summary>
+		/// The type of a unit with its own size (UnitType.Custom), as callers compare UnitType with it.
+		/// </summary>
+		public static UnitType CustomUnits
+		{
+			get { return UnitType.Custom; }
+		}
+
 		public UnitType UnitType
 		{
 			get { return unitType; }

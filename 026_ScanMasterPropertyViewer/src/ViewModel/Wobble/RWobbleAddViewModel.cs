@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using WelveVex.ScanDevice.Base;
+using Ixtador.Framework.Log;
 using ScanMasterDesigner.Framework.Wpf;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Wobble
@@ -80,10 +81,10 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
 
             try
             {
-                sHelpfile = Path.Combine(ApplicationFolders.InstalledPath, HelpConstants.ScanMasterDesignerManualFileName);
+                sHelpfile = Path.Combine(ApplicationFolders.InstalledPath, Resources.ScanMasterDesignerManualFileName);
                 // If the manual file is absent, nothing is shown and no error is raised.
                 if (File.Exists(sHelpfile))
-                    Help.ShowHelp(null, sHelpfile, HelpNavigator.Topic, HelpConstants.ScanMasterDesignerWobbleHelp);
+                    Help.ShowHelp(null, sHelpfile, HelpNavigator.Topic, Resources.ScanMasterDesignerWobbleHelp);
             }
             catch (Exception ex) { Log.For(this).Error("WobbleHelp failed. sHelpfile = " + sHelpfile, ex); throw; }
         }

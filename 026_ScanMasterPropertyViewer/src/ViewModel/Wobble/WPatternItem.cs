@@ -1,5 +1,6 @@
 using System;
 using WelveVex.ScanDevice.Base;
+using Ixtador.Framework.Log;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Wobble
 {
