@@ -7,6 +7,7 @@ using WelveVex.ScanDevice.Base;
 using ScanMaster.Data.Laser;
 
 using ScanMasterDesigner.Framework.Logging;
+using A;
 
 namespace ScanMaster.PropertyViewer
 {

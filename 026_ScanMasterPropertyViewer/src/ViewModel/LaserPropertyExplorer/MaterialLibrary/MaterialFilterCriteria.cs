@@ -1,4 +1,5 @@
 using ScanMasterDesigner.Framework.Wpf;
+using Strings = A.PUK;
 
 namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary
 {
