@@ -102,7 +102,7 @@ namespace ScanMaster.PropertyViewer
                 // Directory.GetFiles throws if that folder is missing, and the method logs and
                 // rethrows.
                 string[] fileFullNameList = Directory.GetFiles(Path.Combine(ApplicationFolders.ProfileFolder, @"DrillRecipeFiles"),
-                    $"*{Properties.Resources.DrillShape_RecipeFileExtension}");
+                    $"*{Resources.DrillShape_RecipeFileExtension}");
                 return fileFullNameList;
             }
             catch (Exception err)
@@ -764,7 +764,7 @@ namespace ScanMaster.PropertyViewer
             try
             {
                 var folder = Path.Combine(ApplicationFolders.ProfileFolder, @"DrillRecipeFiles");
-                var fileName = $"{drillRecipe.DrillingName}{Properties.Resources.DrillShape_RecipeFileExtension}";
+                var fileName = $"{drillRecipe.DrillingName}{Resources.DrillShape_RecipeFileExtension}";
                 string drillRecipeAbsoluteFilePath = Path.Combine(folder, fileName);
                 // The dirty flag is set before the save, so a recipe that has never been written
                 // to disk is saved even if nothing in it changed.

@@ -10,6 +10,7 @@ namespace ScanMaster.Data.Drill
         JumpAndDrill = 0,
         PointAndShoot = 1,
         Circle = 2,
-        Spiral = 3
+        Spiral = 3,
+        None
     }
 }

@@ -1,24 +1,44 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text;
+
 namespace A
 {
     /// <summary>
-    /// Reads this part's hidden constants by byte offset through ResourceConstants, which holds the
-    /// part's own constant resource (not shipped, so every read throws).
+    /// Reads this part's hidden constants by byte offset, in the shape of ResourceConstants, from
+    /// the part's own constant resource. The resource is not shipped, so data stays null and every
+    /// read throws.
     /// </summary>
     internal static class AWK
     {
+        internal static readonly byte[] data;
+
+        static AWK()
+        {
+            if (data == null)
+            {
+                var resourceName = "U2Nhbk1hc3Rlci5Qcm9wZXJ0eVZpZXdlciU=";
+                var nameBytes = Convert.FromBase64String(resourceName);
+                resourceName = Encoding.UTF8.GetString(nameBytes, 0, nameBytes.Length);
+                Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
+                data = YVK.A(0, manifestResourceStream);
+            }
+        }
+
         internal static int A(int offset)
         {
-            return global::ScanMaster.PropertyViewer.ResourceConstants.ReadInt32(offset);
+            return BitConverter.ToInt32(data, offset);
         }
 
         internal static float aex(int offset)
         {
-            return global::ScanMaster.PropertyViewer.ResourceConstants.ReadSingle(offset);
+            return BitConverter.ToSingle(data, offset);
         }
 
         internal static double aey(int offset)
         {
-            return global::ScanMaster.PropertyViewer.ResourceConstants.ReadDouble(offset);
+            return BitConverter.ToDouble(data, offset);
         }
     }
 }

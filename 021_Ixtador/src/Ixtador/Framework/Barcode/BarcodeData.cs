@@ -32,6 +32,14 @@ namespace Ixtador.Framework.Barcode
 		public float[] ReadableTextRectFloats { get; set; }
 
 		/// <summary>
+		/// The filled modules of the barcode: the module rectangles' floats.
+		/// </summary>
+		public float[] FilledData
+		{
+			get { return ModuleRectFloats; }
+		}
+
+		/// <summary>
 		/// Gets the number of floats of the module rectangles.
 		/// </summary>
 		public int Length

@@ -51,6 +51,12 @@ namespace Ixtador.Framework.Barcode
 		public float TextWidth { get; set; }
 		public float LineHeight { get; set; }
 		public float PrintRatio { get; set; }
+		/// <summary>
+		/// The factors the bar height and width are drawn with against the stored Height and
+		/// Width; 1 draws them as stored.
+		/// </summary>
+		public float HeightRatio { get; set; } = 1f;
+		public float WidthRatio { get; set; } = 1f;
 		public HumanReadableTextInfo HumanReadableTextData { get; set; } = new HumanReadableTextInfo();
 
 		/// <summary>

@@ -1,0 +1,16 @@
+using System;
+using System.Diagnostics;
+
+namespace ScanMaster.PropertyViewer
+{
+    /// <summary>
+    /// Writes a failure, with the values the failing method worked on, to the error trace.
+    /// </summary>
+    internal static class ExceptionLogger
+    {
+        internal static void ErrorLog(Exception exception, string values = null)
+        {
+            Trace.TraceError(values == null ? exception.ToString() : exception + " (" + values + ")");
+        }
+    }
+}
