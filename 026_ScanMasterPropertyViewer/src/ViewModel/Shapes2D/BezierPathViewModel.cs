@@ -17,7 +17,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         {
             get
             {
-                return DynamicUIData.PropertyEditor_ShapeType_BezierPath;
+                return A.VPK.DynamicUIData_PropertyEditor_ShapeType_BezierPath;
             }
         }
 

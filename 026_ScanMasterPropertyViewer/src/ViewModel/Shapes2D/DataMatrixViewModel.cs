@@ -24,7 +24,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             {
                 if (!this.IsT7())
                 {
-                    return DynamicUIData.PropertyEditor_ShapeType_DataMatrix;
+                    return A.VPK.DynamicUIData_PropertyEditor_ShapeType_DataMatrix;
                 }
                 // When the SEMI T7 flag is set, this fixed literal is shown instead of the
                 // DynamicUIData name.

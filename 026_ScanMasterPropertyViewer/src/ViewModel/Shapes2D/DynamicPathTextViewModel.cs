@@ -18,7 +18,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         {
             get
             {
-                return DynamicUIData.PropertyEditor_ShapeType_DynamicPathText;
+                return A.VPK.DynamicUIData_PropertyEditor_ShapeType_DynamicPathText;
             }
         }
 

@@ -18,7 +18,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         {
             get
             {
-                return DynamicUIData.PropertyEditor_ShapeType_LeadInLeadOutShape;
+                return A.VPK.DynamicUIData_PropertyEditor_ShapeType_LeadInLeadOutShape;
             }
         }
 

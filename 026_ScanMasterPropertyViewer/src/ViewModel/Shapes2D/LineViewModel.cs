@@ -14,7 +14,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         }
 
         /// <summary>
-        /// This name is a fixed literal and does not come from DynamicUIData. It does not follow
+        /// This name is a fixed literal and does not come from A.VPK.DynamicUIData_ It does not follow
         /// the other shapes' display names.
         /// </summary>
         public override string ShapeTypeName

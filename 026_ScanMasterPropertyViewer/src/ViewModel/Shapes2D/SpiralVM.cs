@@ -13,7 +13,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         }
         public override string ShapeTypeName
         {
-            get { return DynamicUIData.PropertyEditor_ShapeType_Spiral; }
+            get { return A.VPK.DynamicUIData_PropertyEditor_ShapeType_Spiral; }
         }
        public override Uri ImageUri
         {

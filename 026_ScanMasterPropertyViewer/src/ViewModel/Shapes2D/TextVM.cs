@@ -13,7 +13,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         }
         public override string ShapeTypeName
         {
-            get { return DynamicUIData.PropertyEditor_ShapeType_Text; }
+            get { return A.VPK.DynamicUIData_PropertyEditor_ShapeType_Text; }
         }
        public override Uri ImageUri
         {

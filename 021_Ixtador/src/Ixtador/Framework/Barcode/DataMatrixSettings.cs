@@ -15,6 +15,13 @@ namespace Ixtador.Framework.Barcode
 		public int Size { get; set; }
 
 		public bool EnableAngles { get; set; }
+		/// <summary>
+		/// Whether these are the settings of a SEMI T7-0516 code (a Data Matrix subtype).
+		/// </summary>
+		public bool IsSEMI_T7_0516
+		{
+			get { return BarcodeType == BarcodeType.SEMI_T7_0516; }
+		}
 
 		public int DataFormat { get; set; }
 
