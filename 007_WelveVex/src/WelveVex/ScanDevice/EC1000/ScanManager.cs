@@ -1,8 +1,6 @@
 using WelveVex.ScanDevice.Base;
 using WelveVex.ScanDevice.EC1000;
 using WelveVex.ScanDevice.ScanInterface;
-using Renbetix.Broadcast;
-using Renbetix.Session;
 
 namespace WelveVex.ScanDevice.EC1000
 {

@@ -60,6 +60,16 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             // Do nothing.
         }
 
+        internal virtual void SaveToDisk(string fileName)
+        {
+            // Do nothing.
+        }
+
+        internal virtual void SaveCopyToDisk(string fileName)
+        {
+            // Do nothing.
+        }
+
         public virtual bool IsValid => true;
 
         public virtual string XmlData
@@ -77,5 +87,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         {
             return new DeviceConfigurationVM();
         }
+
+        internal virtual DeviceConfigurationVM Clone() => BuildClone();
     }
 }
