@@ -21,6 +21,7 @@ namespace ControllerStandIn
     {
         public string Root;
         public string Name = "SMC-StandIn";
+        public string Mac = "00-1B-2C-3D-4E-5F";
         public int FtpPort = 2121;
         public int TelnetPort = 2323;
         /// <summary>Where the adverts go (UDP), e.g. 127.0.0.1:11000.</summary>
@@ -103,7 +104,7 @@ namespace ControllerStandIn
             {
                 while (m_bRunning)
                 {
-                    string strSystem = "<Broadcast><FriendlyName>" + Name + "</FriendlyName><MSN>0001</MSN><AVer>1.0.0</AVer>"
+                    string strSystem = "<Broadcast><FriendlyName>" + Name + "</FriendlyName><MSN>0001</MSN><MAC>" + Mac + "</MAC><AVer>1.0.0</AVer>"
                         + "<FPGAFirmVer>1.0</FPGAFirmVer><ObjExtVer>1.0</ObjExtVer><IP>127.0.0.1</IP><NetMask>255.0.0.0</NetMask>"
                         + "<Port>" + FtpPort + "</Port><StateCode>" + (Processes.Count == 2 ? 0 : 128) + "</StateCode>"
                         + "<FreePermStorage>" + FreeSpaceKb() + "</FreePermStorage></Broadcast>";

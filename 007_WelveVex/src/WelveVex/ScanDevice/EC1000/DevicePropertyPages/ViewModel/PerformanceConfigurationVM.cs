@@ -1,5 +1,4 @@
 using System.Xml;
-using WelveVex.ScanDevice.EC1000.DevicePropertyPages.Models;
 
 namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
 {

@@ -1,0 +1,75 @@
+using System.IO;
+using WelveVex.ScanDevice.EC1000;
+using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
+using Xunit;
+
+namespace Tests.ScanDeviceEC1000
+{
+    public class ConfigurationTests
+    {
+        private const string ServoXml = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><XmlData name=\"ServoConfiguration\" version=\"1.0.1\"><ServoParameters>"
+            + "<ServoParameters><AxisId>X</AxisId><MaxVelocity>200</MaxVelocity></ServoParameters>"
+            + "<ServoParameters><AxisId>Y</AxisId><MaxVelocity>210</MaxVelocity></ServoParameters>"
+            + "<ServoParameters><AxisId>Z</AxisId><MaxVelocity>50</MaxVelocity></ServoParameters></ServoParameters></XmlData>";
+
+        [Fact]
+        public void ServoConfigurationIsEditedOnItsPageAndSavedToItsFile()
+        {
+            DeserializationState state;
+            var page = new ServoConfigurationVM(ServoConfiguration.Deserialize(ServoXml, out state));
+            Assert.True(state.Success);
+            page.InitializeVM();
+            Assert.Equal(210f, page.MaxVelocityY);
+            Assert.True(page.IsZAxisDataExist);
+
+            page.MaxVelocityY = 300f;
+            page.UpdateData();
+            string file = Path.GetTempFileName();
+            try
+            {
+                page.SaveToDisk(file);
+                ServoConfiguration saved = ServoConfiguration.Deserialize(File.ReadAllText(file), out state);
+                Assert.True(state.Success);
+                Assert.Equal(300f, saved.ServoParametersY.MaxVelocity);
+                Assert.Equal(200f, saved.ServoParametersX.MaxVelocity);
+                Assert.Equal("Z", saved.ServoParametersZ.AxisId);
+                Assert.Equal(50f, saved.ServoParametersZ.MaxVelocity);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ABadConfigurationIsReportedThroughItsState()
+        {
+            DeserializationState state;
+            ServoConfiguration.Deserialize("<XmlData><ServoParameters>", out state);
+            Assert.False(state.Success);
+            Assert.StartsWith("The servo configuration is not well-formed XML", state.ErrorMessage);
+
+            // A value that is no number names the element that held it; the rest keeps its defaults.
+            ServoConfiguration config = ServoConfiguration.Deserialize(ServoXml.Replace(">210<", ">fast<"), out state);
+            Assert.False(state.Success);
+            Assert.Contains("ServoParameters", state.ErrorMessage);
+            Assert.Equal(200f, config.ServoParametersX.MaxVelocity);
+            Assert.Null(config.ServoParametersZ);
+        }
+
+        [Fact]
+        public void OffsetsInMillimetresStayInMillimetres()
+        {
+            DeserializationState state;
+            var adjustment = new PerformanceAdjustment { XOffset = 2f, YOffset = 1.5f, OffsetUnitType = OffsetUnitType.Millimeters };
+            PerformanceAdjustment read = PerformanceAdjustment.Deserialize(adjustment.Serialize(), out state);
+            Assert.True(state.Success);
+            Assert.Equal(OffsetUnitType.Millimeters, read.OffsetUnitType);
+            Assert.Equal(2f, read.XOffset);
+
+            adjustment.OffsetUnitType = OffsetUnitType.Bits;
+            adjustment.YOffset = 3f;
+            Assert.Equal(OffsetUnitType.Bits, PerformanceAdjustment.Deserialize(adjustment.Serialize(), out state).OffsetUnitType);
+        }
+    }
+}
