@@ -3,6 +3,7 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using System;
 using System.Collections.Generic;
+using DataStructures = Ixtador.Framework.DataStructures;
 
 namespace A
 {

@@ -25,7 +25,7 @@ namespace A
 
         private bool canAcquire;
 
-        private LC settings;
+        private Ixtador.Forms.Cad.Snap.SnappingEnableInformation settings;
 
         private System.Collections.Generic.List<Ixtador.Framework.Shapes.IxtadorShape> shapes;
 
@@ -39,7 +39,7 @@ namespace A
 
         private System.EventHandler<Ixtador.Forms.Cad.Snap.ObjectSnappingEventArgs> snappingHandler;
 
-        public JC(Ixtador.Forms.Cad.IActionReceiver receiver, LC snapSettings, System.Collections.Generic.IList<Ixtador.Forms.Cad.Snap.ObjectSnapPoint> trackedPoints)
+        public JC(Ixtador.Forms.Cad.IActionReceiver receiver, Ixtador.Forms.Cad.Snap.SnappingEnableInformation snapSettings, System.Collections.Generic.IList<Ixtador.Forms.Cad.Snap.ObjectSnapPoint> trackedPoints)
         {
             actionReceiver = receiver;
             settings = snapSettings;
@@ -49,7 +49,7 @@ namespace A
             extraSnapPoints = new System.Collections.Generic.List<Ixtador.Forms.Cad.Snap.ObjectSnapPoint>();
         }
 
-        public JC(Ixtador.Forms.Cad.IActionReceiver receiver, LC snapSettings, System.Collections.Generic.IList<Ixtador.Forms.Cad.Snap.ObjectSnapPoint> trackedPoints, System.EventHandler<Ixtador.Forms.Cad.Snap.ObjectSnappingEventArgs> handler)
+        public JC(Ixtador.Forms.Cad.IActionReceiver receiver, Ixtador.Forms.Cad.Snap.SnappingEnableInformation snapSettings, System.Collections.Generic.IList<Ixtador.Forms.Cad.Snap.ObjectSnapPoint> trackedPoints, System.EventHandler<Ixtador.Forms.Cad.Snap.ObjectSnappingEventArgs> handler)
         {
             actionReceiver = receiver;
             settings = snapSettings;

@@ -2,6 +2,7 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Forms.Cad.Operation;
+using ScanMaster.Customize;
 
 namespace Ixtador.Forms.Cad.Factory
 {

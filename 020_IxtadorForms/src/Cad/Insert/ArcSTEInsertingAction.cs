@@ -7,17 +7,17 @@ namespace Ixtador.Forms.Cad.Insert
 	/// then a tangent angle. The arc is rebuilt from those three inputs both for the preview and
 	/// for the final shape.
 	/// </summary>
-	public class ArcSTEInsertingAction : global::Ixtador.Forms.Cad.Insert.IAction
+	public class ArcSTEInsertingAction : global::Ixtador.Forms.Cad.IAction
 	{
-		private global::Ixtador.Forms.Cad.Insert.PointGettingAction startPointAction;
+		private global::Ixtador.Forms.Cad.PointGettingAction startPointAction;
 
-		private global::Ixtador.Forms.Cad.Insert.PointGettingAction endPointAction;
+		private global::Ixtador.Forms.Cad.PointGettingAction endPointAction;
 
-		private global::Ixtador.Forms.Cad.Insert.AngleGettingAction angleAction;
+		private global::Ixtador.Forms.Cad.AngleGettingAction angleAction;
 
 		private global::Ixtador.Forms.Cad.Insert.ArcSTEInsertingAction.State state;
 
-		private global::Ixtador.Forms.Cad.Insert.IActionReceiver receiver;
+		private global::Ixtador.Forms.Cad.IActionReceiver receiver;
 
 		private global::System.EventHandler<ActionResultEventArgs> actionCompleted;
 
@@ -81,7 +81,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Detaches the finished start-point child action. Unless the result reports cancellation,
 		/// it then begins collecting the end point.
 		/// </summary>
-		private void OnStartPointCompleted(object sender, global::Ixtador.Forms.ActionResultEventArgs e)
+		private void OnStartPointCompleted(object sender, global::Ixtador.Forms.Cad.ActionResultEventArgs e)
 		{
 			global::A.CN.A(receiver, startPointAction);
 			if (!global::A.IO.A(e))
@@ -99,7 +99,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Begins collecting the angle once the end point is set. The angle is measured around the
 		/// start point, against a horizontal reference one unit to its right.
 		/// </summary>
-		private void OnEndPointCompleted(object sender, global::Ixtador.Forms.ActionResultEventArgs e)
+		private void OnEndPointCompleted(object sender, global::Ixtador.Forms.Cad.ActionResultEventArgs e)
 		{
 			global::A.CN.A(receiver, endPointAction);
 			if (!global::A.IO.A(e))
@@ -110,7 +110,7 @@ namespace Ixtador.Forms.Cad.Insert
 				global::A.EDE.A(angleAction, true);
 				global::A.AN.A(receiver, angleAction);
 				global::A.TXD.A(angleAction, new global::System.EventHandler<ActionResultEventArgs>(OnAngleCompleted));
-				global::A.DDE.A(angleAction, receiver, origin, global::A.GM.A(global::A.LK.A(origin) + 1f, global::A.KK.A(origin)), global::A.LQB.A(endPointAction), new global::System.EventHandler<global::Ixtador.Forms.Cad.Insert.AngleValidationEventArgs>(this.OnAngleValidating));
+				global::A.DDE.A(angleAction, receiver, origin, global::A.GM.A(global::A.LK.A(origin) + 1f, global::A.KK.A(origin)), global::A.LQB.A(endPointAction), new global::System.EventHandler<global::Ixtador.Forms.Cad.AngleValidationEventArgs>(this.OnAngleValidating));
 				state = global::Ixtador.Forms.Cad.Insert.ArcSTEInsertingAction.State.GettingAngle;
 			}
 		}
@@ -119,7 +119,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Rejects any tangent along the chord or exactly opposite it. Such a tangent has no finite
 		/// circle through both points.
 		/// </summary>
-		private void OnAngleValidating(object sender, global::Ixtador.Forms.Cad.Insert.AngleValidationEventArgs e)
+		private void OnAngleValidating(object sender, global::Ixtador.Forms.Cad.AngleValidationEventArgs e)
 		{
 			float chordAngle = global::A.YKC.A(global::A.LQB.A(startPointAction), global::A.LQB.A(endPointAction));
 			if (global::A.XKC.A(global::A.YXD.A(e), chordAngle, 0f) || global::A.XKC.A(global::A.YXD.A(e), chordAngle + 3.1415927f, 0f))
@@ -128,7 +128,7 @@ namespace Ixtador.Forms.Cad.Insert
 			}
 		}
 
-		private void OnAngleCompleted(object sender, global::Ixtador.Forms.ActionResultEventArgs e)
+		private void OnAngleCompleted(object sender, global::Ixtador.Forms.Cad.ActionResultEventArgs e)
 		{
 			global::A.CN.A(receiver, angleAction);
 			if (!global::A.IO.A(e))
@@ -227,7 +227,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Draws the action.
 		/// </summary>
 		/// <param name="graphics"></param>
-		public void Draw(global::Ixtador.Forms.IShapeDraw graphics)
+		public void Draw(global::Ixtador.Forms.Cad.IShapeDraw graphics)
 		{
 			global::A.EM.A(graphics, global::A.NQB.A(global::A.CJ.A(receiver)));
 			if (startPointAction != null)
@@ -262,7 +262,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Appends the new menu item to the find shape context menu
 		/// </summary>
 		/// <param name="menus">The menu of find shape dialog</param>
-		public void AppendToContextMenu(global::System.Collections.Generic.IList<global::Ixtador.Forms.Cad.Insert.ContextMenuItemInfo> menus)
+		public void AppendToContextMenu(global::System.Collections.Generic.IList<global::Ixtador.Forms.Cad.ContextMenuItemInfo> menus)
 		{
 		}
 
@@ -270,7 +270,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Initializes the action.
 		/// </summary>
 		/// <param name="actReceiver">The action receiver host.</param>
-		public void Initialize(global::Ixtador.Forms.Cad.Insert.IActionReceiver actReceiver)
+		public void Initialize(global::Ixtador.Forms.Cad.IActionReceiver actReceiver)
 		{
 			// Starts the first step. The receiver must be non-null because every later step routes
 			// through it.
@@ -292,7 +292,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes a key down event
 		/// </summary>
 		/// <param name="keyEventArgs">The key event arguments.</param>
-		public void KeyDown(global::Ixtador.Forms.Cad.Insert.CanvasKeyEventArgs keyEventArgs)
+		public void KeyDown(global::Ixtador.Forms.Cad.CanvasKeyEventArgs keyEventArgs)
 		{
 			if (keyEventArgs == null)
 			{
@@ -330,7 +330,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes a key up event
 		/// </summary>
 		/// <param name="keyEventArgs">The key event arguments.</param>
-		public void KeyUp(global::Ixtador.Forms.Cad.Insert.CanvasKeyEventArgs keyEventArgs)
+		public void KeyUp(global::Ixtador.Forms.Cad.CanvasKeyEventArgs keyEventArgs)
 		{
 		}
 
@@ -338,7 +338,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes a mouse down event
 		/// </summary>
 		/// <param name="mouseEventArgs">Mouse event arguments.</param>
-		public void MouseDown(global::Ixtador.Forms.Cad.Insert.CanvasMouseEventArgs mouseEventArgs)
+		public void MouseDown(global::Ixtador.Forms.Cad.CanvasMouseEventArgs mouseEventArgs)
 		{
 			if (mouseEventArgs == null)
 			{
@@ -355,7 +355,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes the mouse move event.
 		/// </summary>
 		/// <param name="mouseEventArgs">Mouse event arguments</param>
-		public void MouseMove(global::Ixtador.Forms.Cad.Insert.CanvasMouseEventArgs mouseEventArgs)
+		public void MouseMove(global::Ixtador.Forms.Cad.CanvasMouseEventArgs mouseEventArgs)
 		{
 			if (mouseEventArgs == null)
 			{
@@ -370,7 +370,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes a mouse up event
 		/// </summary>
 		/// <param name="mouseEventArgs">Mouse event arguments</param>
-		public void MouseUp(global::Ixtador.Forms.Cad.Insert.CanvasMouseEventArgs mouseEventArgs)
+		public void MouseUp(global::Ixtador.Forms.Cad.CanvasMouseEventArgs mouseEventArgs)
 		{
 		}
 
@@ -378,7 +378,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes the mouse wheel event
 		/// </summary>
 		/// <param name="mouseEventArgs">Mouse event arguments</param>
-		public void MouseWheel(global::Ixtador.Forms.Cad.Insert.CanvasMouseEventArgs mouseEventArgs)
+		public void MouseWheel(global::Ixtador.Forms.Cad.CanvasMouseEventArgs mouseEventArgs)
 		{
 		}
 

@@ -6,15 +6,15 @@ namespace Ixtador.Forms.Cad.Insert
 	/// Inserts a full circle whose diameter is the segment between two picked points. The center is
 	/// at their midpoint and the radius is half their distance.
 	/// </summary>
-	public class Circle2PtInsertingAction : global::Ixtador.Forms.Cad.Insert.IAction
+	public class Circle2PtInsertingAction : global::Ixtador.Forms.Cad.IAction
 	{
 		private global::Ixtador.Forms.Cad.Insert.Circle2PtInsertingAction.State state;
 
-		private global::Ixtador.Forms.Cad.Insert.PointGettingAction firstPointAction;
+		private global::Ixtador.Forms.Cad.PointGettingAction firstPointAction;
 
-		private global::Ixtador.Forms.Cad.Insert.PointGettingAction secondPointAction;
+		private global::Ixtador.Forms.Cad.PointGettingAction secondPointAction;
 
-		private global::Ixtador.Forms.Cad.Insert.IActionReceiver receiver;
+		private global::Ixtador.Forms.Cad.IActionReceiver receiver;
 
 		private global::System.EventHandler<ActionResultEventArgs> actionCompleted;
 
@@ -27,7 +27,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Once the first point is set, the second-point request is given the first point as its
 		/// reference, so its preview can draw relative to it.
 		/// </summary>
-		private void OnFirstPointCompleted(object sender, global::Ixtador.Forms.ActionResultEventArgs e)
+		private void OnFirstPointCompleted(object sender, global::Ixtador.Forms.Cad.ActionResultEventArgs e)
 		{
 			global::A.CN.A(receiver, firstPointAction);
 			if (!global::A.IO.A(e))
@@ -42,7 +42,7 @@ namespace Ixtador.Forms.Cad.Insert
 			}
 		}
 
-		private void OnSecondPointCompleted(object sender, global::Ixtador.Forms.ActionResultEventArgs e)
+		private void OnSecondPointCompleted(object sender, global::Ixtador.Forms.Cad.ActionResultEventArgs e)
 		{
 			global::A.CN.A(receiver, secondPointAction);
 			if (!global::A.IO.A(e))
@@ -129,7 +129,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Draws the action.
 		/// </summary>
 		/// <param name="graphics"></param>
-		public void Draw(global::Ixtador.Forms.IShapeDraw graphics)
+		public void Draw(global::Ixtador.Forms.Cad.IShapeDraw graphics)
 		{
 			if (firstPointAction != null)
 			{
@@ -150,7 +150,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Appends the new menu item to the find shape context menu
 		/// </summary>
 		/// <param name="menus">The menu of find shape dialog</param>
-		public void AppendToContextMenu(global::System.Collections.Generic.IList<global::Ixtador.Forms.Cad.Insert.ContextMenuItemInfo> menus)
+		public void AppendToContextMenu(global::System.Collections.Generic.IList<global::Ixtador.Forms.Cad.ContextMenuItemInfo> menus)
 		{
 		}
 
@@ -158,7 +158,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Initializes the action.
 		/// </summary>
 		/// <param name="actReceiver">The action receiver host.</param>
-		public void Initialize(global::Ixtador.Forms.Cad.Insert.IActionReceiver actReceiver)
+		public void Initialize(global::Ixtador.Forms.Cad.IActionReceiver actReceiver)
 		{
 			if (actReceiver == null)
 			{
@@ -178,7 +178,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes a key down event
 		/// </summary>
 		/// <param name="keyEventArgs">The key event arguments.</param>
-		public void KeyDown(global::Ixtador.Forms.Cad.Insert.CanvasKeyEventArgs keyEventArgs)
+		public void KeyDown(global::Ixtador.Forms.Cad.CanvasKeyEventArgs keyEventArgs)
 		{
 			if (keyEventArgs == null)
 			{
@@ -212,7 +212,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes a key up event
 		/// </summary>
 		/// <param name="keyEventArgs">The key event arguments.</param>
-		public void KeyUp(global::Ixtador.Forms.Cad.Insert.CanvasKeyEventArgs keyEventArgs)
+		public void KeyUp(global::Ixtador.Forms.Cad.CanvasKeyEventArgs keyEventArgs)
 		{
 			if (keyEventArgs == null)
 			{
@@ -227,7 +227,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes a mouse down event
 		/// </summary>
 		/// <param name="mouseEventArgs">Mouse event arguments.</param>
-		public void MouseDown(global::Ixtador.Forms.Cad.Insert.CanvasMouseEventArgs mouseEventArgs)
+		public void MouseDown(global::Ixtador.Forms.Cad.CanvasMouseEventArgs mouseEventArgs)
 		{
 			if (mouseEventArgs == null)
 			{
@@ -244,7 +244,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes the mouse move event.
 		/// </summary>
 		/// <param name="mouseEventArgs">Mouse event arguments</param>
-		public void MouseMove(global::Ixtador.Forms.Cad.Insert.CanvasMouseEventArgs mouseEventArgs)
+		public void MouseMove(global::Ixtador.Forms.Cad.CanvasMouseEventArgs mouseEventArgs)
 		{
 			if (mouseEventArgs == null)
 			{
@@ -259,7 +259,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes a mouse up event
 		/// </summary>
 		/// <param name="mouseEventArgs">Mouse event arguments</param>
-		public void MouseUp(global::Ixtador.Forms.Cad.Insert.CanvasMouseEventArgs mouseEventArgs)
+		public void MouseUp(global::Ixtador.Forms.Cad.CanvasMouseEventArgs mouseEventArgs)
 		{
 			if (mouseEventArgs == null)
 			{
@@ -273,7 +273,7 @@ namespace Ixtador.Forms.Cad.Insert
 		/// Processes the mouse wheel event
 		/// </summary>
 		/// <param name="mouseEventArgs">Mouse event arguments</param>
-		public void MouseWheel(global::Ixtador.Forms.Cad.Insert.CanvasMouseEventArgs mouseEventArgs)
+		public void MouseWheel(global::Ixtador.Forms.Cad.CanvasMouseEventArgs mouseEventArgs)
 		{
 		}
 

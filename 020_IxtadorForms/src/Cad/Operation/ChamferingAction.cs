@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 
-using GU = Ixtador.Framework.Geometry.Utility;
+using GU = Ixtador.Framework.Util.PointUtil;
 
 namespace Ixtador.Forms.Cad.Operation
 {

@@ -175,5 +175,21 @@ namespace Ixtador.Forms.Cad.Rulers
                 }
             }
         }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        private void Dispose(bool disposing)
+        {
+            if (!this.disposed)
+            {
+                if (disposing && Ruler != null)
+                    Ruler.Dispose();
+            }
+            this.disposed = true;
+        }
     }
 }
