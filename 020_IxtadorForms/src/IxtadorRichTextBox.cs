@@ -7,6 +7,7 @@ using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
 using Ixtador.Forms.Cad;
 using Ixtador.Forms.Cad.TextEditor;
+using Ixtador.Forms.Editors;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -19,13 +20,13 @@ using System.Windows.Forms;
 
 namespace Ixtador.Forms
 {
-    public sealed partial class IxtadorRichTextBox : System.Windows.Forms.UserControl, ITextEditor, OB
+    public sealed partial class IxtadorRichTextBox : System.Windows.Forms.UserControl, ITextEditor, ITextEditorHost
     {
         private bool loggingEnabled;
 
         private TextWriter logWriter;
 
-        private XB editor;
+        private TextEditorEngine editor;
 
         private bool isDraggingWidthMarker;
 
@@ -401,7 +402,7 @@ namespace Ixtador.Forms
 
         private void OnCanvasPaint(object sender, PaintEventArgs e)
         {
-            PB surface = canvas;
+            VB surface = canvas;
             surface.D(Color.White);
             editor.L(surface);
             surface.E();
@@ -924,7 +925,7 @@ namespace Ixtador.Forms
 
         private float UnitsToPixels(float units)
         {
-            return canvas.K(units);
+            return canvas.ToPixels(units);
         }
 
         protected override void OnGotFocus(EventArgs e)
@@ -1212,8 +1213,8 @@ namespace Ixtador.Forms
                     }
                     float left = canvas.L;
                     float top = canvas.M;
-                    ((OB)this).UD(value, canvas.L, canvas.M);
-                    ((OB)this).DE(left, top, contentWidth, contentHeight);
+                    ((ITextEditorHost)this).UpdateOrigin(value, canvas.L, canvas.M);
+                    ((ITextEditorHost)this).SetContentBounds(left, top, contentWidth, contentHeight);
                     canvas.Refresh();
                     ruler.Refresh();
                 }
@@ -1636,48 +1637,48 @@ namespace Ixtador.Forms
             editor.LB();
         }
 
-        void OB.YD()
+        void ITextEditorHost.Redraw()
         {
             canvas.Refresh();
         }
 
-        float OB.VD => defaultScale;
+        float ITextEditorHost.Zoom => defaultScale;
 
-        void OB.UD(float zoomFactor, float left, float top)
+        void ITextEditorHost.UpdateOrigin(float zoomFactor, float left, float top)
         {
             canvas.O(zoomFactor, left, top);
             ruler.Refresh();
         }
 
-        float OB.WD => canvas.L;
+        float ITextEditorHost.OffsetX => canvas.L;
 
-        float OB.XD => canvas.M;
+        float ITextEditorHost.OffsetY => canvas.M;
 
-        float OB.ZoomFactor => canvas.N;
+        float ITextEditorHost.Scale => canvas.N;
 
-        float OB.ZD => canvas.L;
+        float ITextEditorHost.ViewLeft => canvas.L;
 
-        float OB.AE => canvas.M;
+        float ITextEditorHost.ViewTop => canvas.M;
 
         /// <summary>
         /// Bottom and right edges of the visible area in world units, worked out from the canvas
         /// pixel size.
         /// </summary>
-        float OB.BE => canvas.M - PixelsToUnits(canvas.Height);
+        float ITextEditorHost.ViewBottom => canvas.M - PixelsToUnits(canvas.Height);
 
-        float OB.CE => canvas.L + PixelsToUnits(canvas.Width);
+        float ITextEditorHost.ViewRight => canvas.L + PixelsToUnits(canvas.Width);
 
-        void OB.DE(float left, float top, float width, float height)
+        void ITextEditorHost.SetContentBounds(float left, float top, float width, float height)
         {
             UpdateScrollBars(left, top, width, height);
         }
 
-        void OB.EE(float x1, float y1, float x2, float y2)
+        void ITextEditorHost.EnsureVisible(float x1, float y1, float x2, float y2)
         {
             ScrollIntoView(x1, y1, x2, y2);
         }
 
-        void OB.FE(CursorSetting setting)
+        void ITextEditorHost.OnCursorSettingChanged(CursorSetting setting)
         {
             if (CursorSettingChanged != null)
             {
@@ -1686,7 +1687,7 @@ namespace Ixtador.Forms
             }
         }
 
-        void OB.GE(VariableSetting setting)
+        void ITextEditorHost.OnVariableDetected(VariableSetting setting)
         {
             if (VariableFoundEventHandler != null)
             {
@@ -1695,22 +1696,22 @@ namespace Ixtador.Forms
             }
         }
 
-        float OB.HE(int pixels)
+        float ITextEditorHost.GetLineStart(int pixels)
         {
             return PixelsToUnits(pixels);
         }
 
-        float OB.IE(float units)
+        float ITextEditorHost.UnitsToPixels(float units)
         {
             return UnitsToPixels(units);
         }
 
-        float OB.JE => canvas.K;
+        float ITextEditorHost.UnitScale => canvas.K;
 
         /// <summary>
         /// Fixed at 96, which is the standard Windows logical DPI, and does not follow the monitor.
         /// </summary>
-        float OB.KE => 96f;
+        float ITextEditorHost.PixelScale => 96f;
 
         /// <summary>
         /// The editor is disposed with the control's components, so it must not be used afterwards.
