@@ -21,7 +21,7 @@ namespace ThreeDCore
 
     public enum Unit
     {
-        Inch, Millimeter
+        Inch, Millimeter, Mil
     }
 
     public enum Axis

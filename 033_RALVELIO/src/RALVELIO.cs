@@ -116,6 +116,7 @@ namespace RALVELIO
     {
         Box,
         Pyramid,
-        Blank
+        Blank,
+        PreviewLine
     }
 }

@@ -99,7 +99,7 @@ namespace ScanMaster.Scan3D.UndoRedoCommands
             surfaceMarkingModelData = null;
             switch (surfaceMarkingMethod)
             {
-                case SurfaceMarkingMethod.None:
+                case SurfaceMarkingMethod.Projection:
                     surfaceMarkingModelData = new ProjectionModelData();
                     break;
                 case SurfaceMarkingMethod.Wrapping:
@@ -107,7 +107,7 @@ namespace ScanMaster.Scan3D.UndoRedoCommands
                     break;
             }
 
-            // Any method other than None or Wrapping leaves the model null, and this call then
+            // Any method other than Projection or Wrapping leaves the model null, and this call then
             // throws.
             surfaceMarkingModelData.Deserialize(br1, ScanProject.LatestVersion);
 

@@ -92,7 +92,7 @@ namespace ScanMaster.Scan3D.UndoRedoCommands
             deletedSurfaceMarkingModelData = null;
             switch (surfaceMarkingMethod)
             {
-                case SurfaceMarkingMethod.None:
+                case SurfaceMarkingMethod.Projection:
                     deletedSurfaceMarkingModelData = new ProjectionModelData();
                     break;
                 case SurfaceMarkingMethod.Wrapping:
@@ -101,7 +101,7 @@ namespace ScanMaster.Scan3D.UndoRedoCommands
             }
 
 
-            // Throws if the stored method is neither None nor Wrapping, because the model is still
+            // Throws if the stored method is neither Projection nor Wrapping, because the model is still
             // null then.
             deletedSurfaceMarkingModelData.Deserialize(br1, ScanProject.LatestVersion);
         }

@@ -104,14 +104,14 @@ namespace ScanMaster.Scan3D.UndoRedoCommands
         }
 
         /// <summary>
-        /// Returns null for any method other than None or Wrapping; the caller then fails on
+        /// Returns null for any method other than Projection or Wrapping; the caller then fails on
         /// Deserialize.
         /// </summary>
         private static SurfaceMarkingModelData CreateSurfacemarkingModel(SurfaceMarkingMethod method)
         {
             switch (method)
             {
-                case SurfaceMarkingMethod.None:
+                case SurfaceMarkingMethod.Projection:
                     return new ProjectionModelData();
                 case SurfaceMarkingMethod.Wrapping:
                     return new WrappingModelData();

@@ -76,13 +76,13 @@ namespace ScanMaster.Scan3D.Util
         {
             // Every English-type unit maps to inches and every other unit maps to millimetres, so
             // finer unit distinctions are lost in this direction.
-            if (unit.UnitType == Ixtador.Framework.UnitType.English)
+            if (unit.UnitType == Ixtador.Framework.UnitType.Inch)
             {
-                return Unit.Inches;
+                return Unit.Inch;
             }
             else
             {
-                return Unit.Millimeters;
+                return Unit.Millimeter;
             }
         }
 
@@ -96,7 +96,7 @@ namespace ScanMaster.Scan3D.Util
         {
             // Only Inches maps to Ixtador inches. Every other ThreeDCore unit, including any added
             // later, falls through to millimetres.
-            if (unit == Unit.Inches)
+            if (unit == Unit.Inch)
             {
                 return Ixtador.Framework.Unit.Inches;
             }

@@ -62,14 +62,14 @@ namespace ScanMaster.Scan3D.ViewModel
                     // afterwards. The restore goes through the setter, so the viewer gets the old
                     // mode back.
                     RALVELIO.ObjectSelectionMode tempSelectionMode = this.SelectionMode;
-                    this.SelectionMode = RALVELIO.ObjectSelectionMode.None;
+                    this.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
 
                     this.markingVolumeVisible = value;
                     if (this.threeDViewerControl != null)
                     {
                         // Visible shows the marking volume as PreviewLine. Hidden sends None
                         // rather than leaving the last type in place.
-                        var type = this.markingVolumeVisible ? RALVELIO.MarkingVolumeType.PreviewLine : RALVELIO.MarkingVolumeType.None;
+                        var type = this.markingVolumeVisible ? RALVELIO.MarkingVolumeType.PreviewLine : RALVELIO.MarkingVolumeType.Blank;
                         this.threeDViewerControl.ChangeMarkingVolumeType(type);
                     }
 
@@ -94,7 +94,7 @@ namespace ScanMaster.Scan3D.ViewModel
                     // Same save, None, restore pattern as MarkingVolumeVisible. SetRulerVisibility
                     // does its own save and restore too, but by then this mode is already None.
                     RALVELIO.ObjectSelectionMode tempSelectionMode = this.SelectionMode;
-                    this.SelectionMode = RALVELIO.ObjectSelectionMode.None;
+                    this.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
                     this.rulerVisible = value;
                     if (this.threeDViewerControl != null)
                     {
@@ -122,7 +122,7 @@ namespace ScanMaster.Scan3D.ViewModel
                 if (this.isShadedVisualStyle != value)
                 {
                     RALVELIO.ObjectSelectionMode tempSelectionMode = this.SelectionMode;
-                    this.SelectionMode = RALVELIO.ObjectSelectionMode.None;
+                    this.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
                     this.isShadedVisualStyle = value;
                     // The style is worked out even with no viewer, so the bool alone holds the
                     // state until one is attached.
@@ -151,7 +151,7 @@ namespace ScanMaster.Scan3D.ViewModel
                 if (this.isTransparencyViewEnabled != value)
                 {
                     RALVELIO.ObjectSelectionMode tempSelectionMode = this.SelectionMode;
-                    this.SelectionMode = RALVELIO.ObjectSelectionMode.None;
+                    this.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
 
                     this.isTransparencyViewEnabled = value;
                     // 0.75 when enabled and 0 when disabled. The value goes straight to
@@ -233,10 +233,10 @@ namespace ScanMaster.Scan3D.ViewModel
         /// </summary>
         public CanvasHelper3D()
         {
-            this.Canvas3DGridMode = RALVELIO.GridMode.BothLines;
+            this.Canvas3DGridMode = RALVELIO.GridMode.Line;
             this.MarkingVolumeVisible = true;
             this.RulerVisible = true;
-            this.SelectionMode = RALVELIO.ObjectSelectionMode.None;
+            this.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
             this.IsShadedVisualStyle = true;
         }
 
@@ -272,9 +272,9 @@ namespace ScanMaster.Scan3D.ViewModel
             // Reads the viewer's own mode rather than the cached field, because the two can
             // differ.
             RALVELIO.ObjectSelectionMode tempSelectionMode = this.threeDViewerControl.SelectionMode;
-            if (tempSelectionMode != RALVELIO.ObjectSelectionMode.None)
+            if (tempSelectionMode != RALVELIO.ObjectSelectionMode.Neutral)
             {
-                this.SelectionMode = RALVELIO.ObjectSelectionMode.None;
+                this.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
                 this.threeDViewerControl.SetRulerVisibility(visibility);
                 this.SelectionMode = tempSelectionMode;
             }

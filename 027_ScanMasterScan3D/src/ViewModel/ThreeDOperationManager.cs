@@ -10,6 +10,7 @@ using ScanMaster.Scan3D.Misc;
 using ScanMaster.Scan3D.View.Dialogs;
 using ScanMasterDesigner.Framework.Wpf;
 using ThreeDCore;
+using Unit = ThreeDCore.Unit;
 using RALVELIO;
 using Application = System.Windows.Application;
 using MessageBox = System.Windows.Forms.MessageBox;
@@ -35,7 +36,7 @@ public static class ThreeDOperationManager
 
         // Picking is turned off while the modal dialog is open and is restored to the caller's
         // mode at the end, whatever the outcome.
-        canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.None;
+        canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
 
         string result = null;
         var needRedraw = false;
@@ -203,7 +204,7 @@ public static class ThreeDOperationManager
                         // runs. Picking is paused during the operation and restored afterwards.
                         control.SetFacesToBeRevolved(dataModel);
                         var previousMode1 = canvasHelper.SelectionMode;
-                        canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.None;
+                        canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
                         result = DoOperation(Operation3DType.Revolve, dataModel, control);
                         canvasHelper.SelectionMode = previousMode1;
                         control.RedrawModel();
@@ -215,7 +216,7 @@ public static class ThreeDOperationManager
 
             case Canvas3DOperation.FaceExtrusion:
             {
-                control.StartOperation(OperationMode.FaceExtrusion);
+                control.StartOperation(OperationMode.Extrusion);
                 result = true;
                 break;
             }
@@ -241,7 +242,7 @@ public static class ThreeDOperationManager
                         }
 
                         var previousMode1 = canvasHelper.SelectionMode;
-                        canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.None;
+                        canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
                         result = DoOperation(Operation3DType.Fillet, data, control);
                         canvasHelper.SelectionMode = previousMode1;
                         control.RedrawModel();
@@ -253,82 +254,82 @@ public static class ThreeDOperationManager
 
             case Canvas3DOperation.TopAlign:
             {
-                result = Align(Alignment.Top, control);
+                result = Align(Alignment.TopAlign, control);
                 break;
             }
 
             case Canvas3DOperation.BottomAlign:
             {
-                result = Align(Alignment.Bottom, control);
+                result = Align(Alignment.BottomAlign, control);
                 break;
             }
 
             case Canvas3DOperation.LeftAlign:
             {
-                result = Align(Alignment.Left, control);
+                result = Align(Alignment.LeftAlign, control);
                 break;
             }
 
             case Canvas3DOperation.RightAlign:
             {
-                result = Align(Alignment.Right, control);
+                result = Align(Alignment.RightAlign, control);
                 break;
             }
 
             case Canvas3DOperation.FrontAlign:
             {
-                result = Align(Alignment.Front, control);
+                result = Align(Alignment.FrontAlign, control);
                 break;
             }
 
             case Canvas3DOperation.BackAlign:
             {
-                result = Align(Alignment.Back, control);
+                result = Align(Alignment.BackAlign, control);
                 break;
             }
 
             case Canvas3DOperation.CenterXAlign:
             {
-                result = Align(Alignment.CenterX, control);
+                result = Align(Alignment.CenterXAlign, control);
                 break;
             }
 
             case Canvas3DOperation.CenterYAlign:
             {
-                result = Align(Alignment.CenterY, control);
+                result = Align(Alignment.CenterYAlign, control);
                 break;
             }
 
             case Canvas3DOperation.CenterZAlign:
             {
-                result = Align(Alignment.CenterZ, control);
+                result = Align(Alignment.CenterZAlign, control);
                 break;
             }
 
             case Canvas3DOperation.VerticesSelection:
             {
-                canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Vertex;
+                canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Vertices;
                 result = true;
                 break;
             }
 
             case Canvas3DOperation.EdgesSelection:
             {
-                canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Edge;
+                canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Edges;
                 result = true;
                 break;
             }
 
             case Canvas3DOperation.FacesSelection:
             {
-                canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Face;
+                canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Faces;
                 result = true;
                 break;
             }
 
             case Canvas3DOperation.NeutralSelection:
             {
-                canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.None;
+                canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
                 result = true;
                 break;
             }
@@ -446,7 +447,7 @@ public static class ThreeDOperationManager
 
             case Canvas3DOperation.MoveToOriginCenterOfBoundingBox:
             {
-                result = MoveToOrigin(control, BasePoint.BoundingBoxCenter);
+                result = MoveToOrigin(control, BasePoint.CenterOfBoundingVolume);
                 break;
             }
 
@@ -498,8 +499,8 @@ public static class ThreeDOperationManager
                         var data = ThreeDCoreMain.GetFaceOrientDataHolder(orientFace.Axis, model3D.Unit);
                         control.SetFaceToBeOriented(data);
                         var previousMode1 = canvasHelper.SelectionMode;
-                        canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.None;
-                        result = DoOperation(Operation3DType.OrientFace, data, control);
+                        canvasHelper.SelectionMode = RALVELIO.ObjectSelectionMode.Neutral;
+                        result = DoOperation(Operation3DType.FaceOrientation, data, control);
                         canvasHelper.SelectionMode = previousMode1;
                         control.RedrawModel();
                     }
@@ -538,7 +539,7 @@ public static class ThreeDOperationManager
                 // Places the angle selector before the rotate mode starts, so it shows at that
                 // corner.
                 control.DefaultAngleSelectorRightCornerLocation = new System.Drawing.Point(20, 20);
-                control.StartOperation(OperationMode.Rotate);
+                control.StartOperation(OperationMode.Rotation);
                 result = false;
                 break;
             }
@@ -564,85 +565,85 @@ public static class ThreeDOperationManager
 
         switch (operationResult)
         {
-            case OperationResult.AlignError:
+            case OperationResult.AlignOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_AlignOperation;
                 break;
 
-            case OperationResult.CommonError:
+            case OperationResult.BooleanCommonOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_CommonOperation;
                 break;
 
-            case OperationResult.CutError:
+            case OperationResult.BooleanCutOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_CutOperation;
                 break;
 
-            case OperationResult.FuseError:
+            case OperationResult.BooleanFuseOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_FuseOperation;
                 break;
 
-            case OperationResult.ModifyBoxError:
+            case OperationResult.BoxModifyOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_BoxModify;
                 break;
 
-            case OperationResult.ModifyConeError:
+            case OperationResult.ConeModifyOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_ConeModify;
                 break;
 
-            case OperationResult.ModifyCylinderError:
+            case OperationResult.CylinderModifyOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_CylinderModify;
                 break;
 
-            case OperationResult.DeleteError:
+            case OperationResult.DeleteOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_DeleteOperation;
                 break;
 
-            case OperationResult.ExtrusionError:
+            case OperationResult.ExtrudeOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_ExtrudeOperation;
                 break;
 
-            case OperationResult.FaceOrientError:
+            case OperationResult.FaceOrientOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_FaceOrientAlignment;
                 break;
 
-            case OperationResult.ShellError:
+            case OperationResult.FilletOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_FilletOperation;
                 break;
 
-            case OperationResult.MeshShapeError:
+            case OperationResult.FuseOperationWithMeshError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_NotValideMeshShapes;
                 break;
 
-            case OperationResult.MirrorError:
+            case OperationResult.MirrorOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_MirrorOperation;
                 break;
 
-            case OperationResult.ModifyError:
+            case OperationResult.ModifyOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_ModifyOperation;
                 break;
 
-            case OperationResult.MoveError:
+            case OperationResult.MoveOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_MoveOperation;
                 break;
 
-            case OperationResult.RevolveError:
+            case OperationResult.RevolveOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_RevolveOperation;
                 break;
 
-            case OperationResult.RotateError:
+            case OperationResult.RotateOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_RotateOperation;
                 break;
 
-            case OperationResult.ScaleError:
+            case OperationResult.ScaleOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_ScaleOperation;
                 break;
 
-            case OperationResult.ModifySphereError:
+            case OperationResult.SphereModifyOperationError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_SphereModify;
                 break;
 
             // For Common, this result means the two solids do not overlap, so that reason is added
             // after the generic no-object text.
-            case OperationResult.FilletNullShapeError:
+            case OperationResult.NoResultingObject:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_NoObject;
 
                 if (operation == Operation3DType.Common)
@@ -652,7 +653,7 @@ public static class ThreeDOperationManager
 
                 break;
 
-            case OperationResult.FilletSelectedShapeError:
+            case OperationResult.OperationSelectedSurfaceError:
                 err = LocalizingResources.ErrorMsg_ThreeDOperations_SelectedFaceError;
                 break;
 
@@ -663,7 +664,7 @@ public static class ThreeDOperationManager
                 break;
         }
 
-        if (operationResult != OperationResult.Ok)
+        if (operationResult != OperationResult.OperationResultOk)
         {
             var options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign : 0;
             MessageBox.Show(err, ApplicationInformation.ApplicationName, MessageBoxButtons.OK,
@@ -678,7 +679,7 @@ public static class ThreeDOperationManager
             ThreeDCoreMain.FreeOperationDataHolder(dataHolder);
         }
 
-        return operationResult == OperationResult.Ok;
+        return operationResult == OperationResult.OperationResultOk;
     }
 
     /// <summary>
@@ -856,7 +857,7 @@ public static class ThreeDOperationManager
 
         foreach (var id in shapesIds)
         {
-            if (Shape3D.GetShapeType(threeDViewerControl.DataModel, id) == ShapeType.Stl)
+            if (Shape3D.GetShapeType(threeDViewerControl.DataModel, id) == ShapeType.Mesh)
             {
                 MessageBox.Show(LocalizingResources.ErrorMsg_ThreeDOperations_CantUseStlShapesInBooleanOperations, ApplicationInformation.ApplicationName,
                                 MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, options);

@@ -20,17 +20,17 @@ namespace ScanMaster.Scan3D.View.Dialogs
         /// </summary>
         public float MaxDimensions
         {
-            get { return unit == Unit.inch ? Shape3D.MaximumDimensionsInchMode : Shape3D.MaximumDimensionsMillimeterMode; }
+            get { return unit == Unit.Inch ? Shape3D.MaximumDimensionsInchMode : Shape3D.MaximumDimensionsMillimeterMode; }
         }
         public float MaxLocationLimit
         {
-            get { return unit == Unit.inch ? Shape3D.MaxLocationLimitInchMode : Shape3D.MaxLocationLimitMillimeterMode; }
+            get { return unit == Unit.Inch ? Shape3D.MaxLocationLimitInchMode : Shape3D.MaxLocationLimitMillimeterMode; }
         }
         public float MinLocationLimit
         {
             // Locations are limited to a range symmetric about zero, from minus the unit's maximum
             // up to that maximum.
-            get { double i = unit == Unit.inch ? ((Shape3D.MaxLocationLimitInchMode)) : ((Shape3D.MaxLocationLimitMillimeterMode)); return -(float)i; }
+            get { double i = unit == Unit.Inch ? ((Shape3D.MaxLocationLimitInchMode)) : ((Shape3D.MaxLocationLimitMillimeterMode)); return -(float)i; }
         }
         public CreateBox(Unit unit)
         {
@@ -41,13 +41,21 @@ namespace ScanMaster.Scan3D.View.Dialogs
             this.unit = unit;
             // The default edge is 1 inch or 25 mm, nearly the same physical size, since 1 in is
             // 25.4 mm.
-            BoxHeight = unit == Unit.inch ? 1 : 25;
-            BoxWidth = unit == Unit.inch ? 1 : 25;
-            BoxLength = unit == Unit.inch ? 1 : 25;
+            BoxHeight = unit == Unit.Inch ? 1 : 25;
+            BoxWidth = unit == Unit.Inch ? 1 : 25;
+            BoxLength = unit == Unit.Inch ? 1 : 25;
             ErrorContainer = new ErrorContainer();
             // The bindings read the properties when the data context is set, so every default is
             // assigned before this line.
             this.DataContext = this;
+        }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the callers act only on a true DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
         }
     }
 }

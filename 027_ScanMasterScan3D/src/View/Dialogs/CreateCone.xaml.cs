@@ -172,5 +172,13 @@ namespace ScanMaster.Scan3D.View.Dialogs
         }
 
         #endregion // Private Methods
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the callers act only on a true DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

@@ -60,7 +60,7 @@ namespace ScanMaster.Scan3D.View.Dialogs
             get
             {
                 // Converts the millimetre floor into the dialog's unit each time it is read.
-                return UnitHelper3D.Convert(Unit.Mm, this.unit, MinRadiusInMM);
+                return UnitHelper3D.Convert(Unit.Millimeter, this.unit, MinRadiusInMM);
             }
         }
 
@@ -75,7 +75,7 @@ namespace ScanMaster.Scan3D.View.Dialogs
             get
             {
                 // Converts the 254 mm ceiling into the dialog's unit the same way.
-                return UnitHelper3D.Convert(Unit.Mm, this.unit, MaxRadiusInMM);
+                return UnitHelper3D.Convert(Unit.Millimeter, this.unit, MaxRadiusInMM);
             }
         }
 
@@ -86,5 +86,13 @@ namespace ScanMaster.Scan3D.View.Dialogs
         /// The error container.
         /// </value>
         public ErrorContainer ErrorContainer { get; set; }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the callers act only on a true DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

@@ -5,7 +5,6 @@ namespace ScanMaster.Scan3D.View.Dialogs
     using System.ComponentModel;
     using System.Windows.Controls;
     using Ixtador.Forms.Wpf.Controls;
-    using ScanMaster.Properties;
 
     /// <summary>
     /// Mirror Shape Dialog
@@ -481,5 +480,13 @@ namespace ScanMaster.Scan3D.View.Dialogs
         }
 
         #endregion
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the callers act only on a true DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

@@ -14,13 +14,13 @@ namespace ScanMaster.Scan3D.View.Dialogs
         public double DeltaZ { get; set; }
         public float MaxLocationLimit
         {
-            get { return unit == Unit.inch ? Shape3D.MaxLocationLimitInchMode : Shape3D.MaxLocationLimitMillimeterMode; }
+            get { return unit == Unit.Inch ? Shape3D.MaxLocationLimitInchMode : Shape3D.MaxLocationLimitMillimeterMode; }
         }
         public float MinLocationLimit
         {
             // The range is symmetric about zero: the minimum is the negated maximum, so a limit of
             // L allows moves from -L to L.
-            get { double i = unit == Unit.inch ? ((Shape3D.MaxLocationLimitInchMode)) : ((Shape3D.MaxLocationLimitMillimeterMode)); return -(float)i; }
+            get { double i = unit == Unit.Inch ? ((Shape3D.MaxLocationLimitInchMode)) : ((Shape3D.MaxLocationLimitMillimeterMode)); return -(float)i; }
         }
         /// <summary>
         /// All deltas start at zero, so pressing OK without edits leaves the shape where it was.
@@ -36,5 +36,12 @@ namespace ScanMaster.Scan3D.View.Dialogs
             ErrorContainer = new ErrorContainer();
         }
 
+        /// <summary>
+        /// OK closes the dialog as confirmed; the callers act only on a true DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

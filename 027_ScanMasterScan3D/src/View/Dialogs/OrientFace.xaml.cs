@@ -31,5 +31,13 @@ namespace ScanMaster.Scan3D.View.Dialogs
             get;
             set;
         }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the callers act only on a true DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

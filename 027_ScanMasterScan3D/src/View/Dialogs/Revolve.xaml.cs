@@ -35,7 +35,7 @@ namespace ScanMaster.Scan3D.View.Dialogs
             // ChangeVisibleGrid. Otherwise both Visibility fields keep their default, Visible, and
             // both input grids would show.
             this.IsVector = true;
-            this.Axis = ThreeDCore.Axis.X;
+            this.Axis = ThreeDCore.Axis.XAxis;
 
             this.ErrorContainer = new ErrorContainer();
             this.ErrorContainer.PropertyChanged += ErrorContainer_PropertyChanged;
@@ -265,5 +265,12 @@ namespace ScanMaster.Scan3D.View.Dialogs
         }
         #endregion // Private Methods
 
+        /// <summary>
+        /// OK closes the dialog as confirmed; the callers act only on a true DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

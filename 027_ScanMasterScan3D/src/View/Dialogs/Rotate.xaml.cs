@@ -256,12 +256,12 @@ namespace ScanMaster.Scan3D.View.Dialogs
 		public string PointValidityError { get; set; }
 
 		/// <summary>The maximum location limit.</summary>
-		public float MaxLocationLimit => unit == Unit.inch
+		public float MaxLocationLimit => unit == Unit.Inch
 			? Shape3D.MaxLocationLimitInchMode
 			: Shape3D.MaxLocationLimitMillimeterMode;
 
 		/// <summary>The minimum location limit.</summary>
-		public float MinLocationLimit => -(unit == Unit.inch ? Shape3D.MaxLocationLimitInchMode : Shape3D.MaxLocationLimitMillimeterMode);
+		public float MinLocationLimit => -(unit == Unit.Inch ? Shape3D.MaxLocationLimitInchMode : Shape3D.MaxLocationLimitMillimeterMode);
 
 		#endregion Properties
 
@@ -285,9 +285,9 @@ namespace ScanMaster.Scan3D.View.Dialogs
 			K = 1;
 			// The second point starts away from the origin, 1 inch or 10 mm per axis. This way the
 			// two-points axis is valid as soon as the user switches to it.
-			X2 = unit == Unit.inch ? 1 : 10;
-			Y2 = unit == Unit.inch ? 1 : 10;
-			Z2 = unit == Unit.inch ? 1 : 10;
+			X2 = unit == Unit.Inch ? 1 : 10;
+			Y2 = unit == Unit.Inch ? 1 : 10;
+			Z2 = unit == Unit.Inch ? 1 : 10;
 			Angle = 45;
 			// isVector starts false, so assigning true takes the change branch and runs
 			// ChangeVisibleGrid. Without it, both subgrids would keep the default Visible and
@@ -328,7 +328,7 @@ namespace ScanMaster.Scan3D.View.Dialogs
 			{
 				// Only the exact vector (0,0,0) is rejected; any tiny non-zero component is
 				// accepted.
-				VectorValidityError = I == 0 && J == 0 && K == 0 ? Localization.LocalizingResources.ErrorMsg_ValidateAxis_NullVector : null;
+				VectorValidityError = I == 0 && J == 0 && K == 0 ? LocalizingResources.ErrorMsg_ValidateAxis_NullVector : null;
 				// The inactive mode's error is cleared, so IsValid only reflects the mode that is
 				// shown.
 				PointValidityError = null;
@@ -338,7 +338,7 @@ namespace ScanMaster.Scan3D.View.Dialogs
 				// A zero difference on every axis means the two points coincide and give a
 				// zero-length axis. For example, (0,0,0) and (10,10,10) pass, but (5,5,5) twice
 				// fails.
-				PointValidityError = X - X2 == 0 && Y - Y2 == 0 && Z - Z2 == 0 ? Localization.LocalizingResources.ErrorMsg_ValidateAxis_NullVector : null;
+				PointValidityError = X - X2 == 0 && Y - Y2 == 0 && Z - Z2 == 0 ? LocalizingResources.ErrorMsg_ValidateAxis_NullVector : null;
 				VectorValidityError = null;
 			}
 
@@ -363,5 +363,13 @@ namespace ScanMaster.Scan3D.View.Dialogs
 		private double x2;
 		private double y2;
 		private double z2;
+
+		/// <summary>
+		/// OK closes the dialog as confirmed; the callers act only on a true DialogResult.
+		/// </summary>
+		private void OnOk(object sender, RoutedEventArgs e)
+		{
+			this.DialogResult = true;
+		}
 	}
 }

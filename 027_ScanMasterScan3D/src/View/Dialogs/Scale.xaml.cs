@@ -61,7 +61,7 @@ namespace ScanMaster.Scan3D.View.Dialogs
             // This is set last: it copies X's factor to Y and Z and recomputes the sizes. Example:
             // width 4, height 5 and length 10 give factors 1 and new sizes 4, 5 and 10.
             this.IsSameFactor = true;
-            this.ScaleBasePoint = ThreeDCore.BasePoint.BoundingBoxCenter;
+            this.ScaleBasePoint = ThreeDCore.BasePoint.CenterOfBoundingVolume;
             this.ErrorContainer = new ErrorContainer();
             this.DataContext = this;
         }
@@ -326,25 +326,25 @@ namespace ScanMaster.Scan3D.View.Dialogs
                 // A value without a case leaves ImagePath as it was.
                 switch (this.scaleBasePoint)
                 {
-                    case ThreeDCore.BasePoint.BackCenter:
+                    case ThreeDCore.BasePoint.CenterOfBack:
                         this.ImagePath = "/ScanMaster.Scan3D;component/Images/CenterOfBack32.png";
                         break;
-                    case ThreeDCore.BasePoint.BottomCenter:
+                    case ThreeDCore.BasePoint.CenterOfBottom:
                         this.ImagePath = "/ScanMaster.Scan3D;component/Images/CenterOfBottom32.png";
                         break;
-                    case ThreeDCore.BasePoint.BoundingBoxCenter:
+                    case ThreeDCore.BasePoint.CenterOfBoundingVolume:
                         this.ImagePath = "/ScanMaster.Scan3D;component/Images/CenterOfBoundingBox32.png";
                         break;
-                    case ThreeDCore.BasePoint.FrontCenter:
+                    case ThreeDCore.BasePoint.CenterOfFront:
                         this.ImagePath = "/ScanMaster.Scan3D;component/Images/CenterOfFront32.png";
                         break;
-                    case ThreeDCore.BasePoint.LeftCenter:
+                    case ThreeDCore.BasePoint.CenterOfLeft:
                         this.ImagePath = "/ScanMaster.Scan3D;component/Images/CenterOfLeft32.png";
                         break;
-                    case ThreeDCore.BasePoint.RightCenter:
+                    case ThreeDCore.BasePoint.CenterOfRight:
                         this.ImagePath = "/ScanMaster.Scan3D;component/Images/CenterOfRight32.png";
                         break;
-                    case ThreeDCore.BasePoint.TopCenter:
+                    case ThreeDCore.BasePoint.CenterOfTop:
                         this.ImagePath = "/ScanMaster.Scan3D;component/Images/CenterOfTop32.png";
                         break;
                     default:
@@ -398,5 +398,13 @@ namespace ScanMaster.Scan3D.View.Dialogs
             this.OnPropertyChanged(ViewModelBase.GetPropertyName(() => this.IsSameFactor));
         }
         #endregion
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the callers act only on a true DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

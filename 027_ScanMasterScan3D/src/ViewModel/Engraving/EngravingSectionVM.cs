@@ -11,10 +11,7 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Forms.Wpf.Controls;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMaster.Data.Image3D.Engraving;
-using ScanMaster.Data.Image3D.Structure;
 using ScanMaster.Scan3D.Util;
-using ScanMaster.Scan3D.ViewModel.Database;
-using ScanMasterDesigner.Framework.SdPropertyStore;
 using ScanMasterDesigner.Framework.Wpf;
 using ThreeDCore;
 
@@ -272,9 +269,9 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
             lineStruct.Angle = 0;
             lineStruct.BorderGap = 0;
             lineStruct.LineStyle = HatchLineStyle.OnlyTrack;
-            lineStruct.CornerStyle = HatchCornerStyle.NormalCorner;
+            lineStruct.CornerStyle = HatchCornerStyle.Sharp;
             lineStruct.BorderGapDirection = HatchLineBorderGapDirection.Default;
-            lineStruct.CornerStyle = HatchCornerStyle.NormalCorner;
+            lineStruct.CornerStyle = HatchCornerStyle.Sharp;
 
             HatchPatternList.Add(lineStruct);
             SelectedHatchPatternVM = lineStruct;
@@ -291,7 +288,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
             offsetStruct.Name = LocalizingResources.Hatching_OffsetHatch + (offsetHatchIndex++).ToString(CultureInfo.InvariantCulture);
             offsetStruct.OffsetAlgorithm = HatchOffsetAlgorithm.Parallel;
             offsetStruct.OffsetStyle = HatchOffsetStyle.Free;
-            offsetStruct.CornerStyle = HatchCornerStyle.NormalCorner;
+            offsetStruct.CornerStyle = HatchCornerStyle.Sharp;
 
             HatchPatternList.Add(offsetStruct);
             SelectedHatchPatternVM = offsetStruct;
@@ -308,7 +305,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
             helixStruct.Name = LocalizingResources.Hatching_HelixHatch + (helixHatchIndex++).ToString(CultureInfo.InvariantCulture);
             helixStruct.OffsetAlgorithm = HatchOffsetAlgorithm.Parallel;
             helixStruct.HelixStyle = HelixStyle.Centered;
-            helixStruct.CornerStyle = HatchCornerStyle.NormalCorner;
+            helixStruct.CornerStyle = HatchCornerStyle.Sharp;
 
             HatchPatternList.Add(helixStruct);
             SelectedHatchPatternVM = helixStruct;
@@ -395,7 +392,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
         public string Name => LocalizingResources.PrimitiveShapes_Section + SectionId.ToString(CultureInfo.InvariantCulture);
 
         public ErrorContainer ErrorContainer { get; private set; }
-        public double MinimumSectionHeight => Unit == Unit.Millimeters ? MinimumSectionHeightInMM : MinimumSectionHeightInInch;
+        public double MinimumSectionHeight => Unit == Unit.Millimeter ? MinimumSectionHeightInMM : MinimumSectionHeightInInch;
         public string SectionHeightZeroError
         {
             get => GetFromStore(() => SectionHeightZeroError);

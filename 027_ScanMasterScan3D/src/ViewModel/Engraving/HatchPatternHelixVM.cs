@@ -80,7 +80,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
         {
             get
             {
-                return UnitHelper3D.Convert(Unit.Millimeters, Unit, 0.00012192f);
+                return UnitHelper3D.Convert(Unit.Millimeter, Unit, 0.00012192f);
             }
         }
 
@@ -91,7 +91,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
         {
             get
             {
-                return UnitHelper3D.Convert(Unit.Millimeters, Unit, 1024.001f);
+                return UnitHelper3D.Convert(Unit.Millimeter, Unit, 1024.001f);
             }
         }
 
@@ -108,7 +108,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
             Style = HatchingStyle.Helix;
             this.HatchPattern = new HatchPatternHelix();
             Unit = newUnit;
-            HelixGap = Unit == Unit.Inches ? 0.01f : 0.254f;
+            HelixGap = Unit == Unit.Inch ? 0.01f : 0.254f;
         }
 
         /// <summary>

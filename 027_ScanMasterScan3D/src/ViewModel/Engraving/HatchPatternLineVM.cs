@@ -218,7 +218,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
         {
             get
             {
-                return UnitHelper3D.Convert(Unit.Millimeters, Unit, -1024.001f);
+                return UnitHelper3D.Convert(Unit.Millimeter, Unit, -1024.001f);
             }
         }
 
@@ -226,7 +226,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
         {
             get
             {
-                return UnitHelper3D.Convert(Unit.Millimeters, Unit, 1024.001f);
+                return UnitHelper3D.Convert(Unit.Millimeter, Unit, 1024.001f);
             }
         }
 
@@ -246,7 +246,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
         {
             get
             {
-                return UnitHelper3D.Convert(Unit.Millimeters, Unit, 1024.001f);
+                return UnitHelper3D.Convert(Unit.Millimeter, Unit, 1024.001f);
             }
         }
 
@@ -257,7 +257,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
         {
             get
             {
-                return UnitHelper3D.Convert(Unit.Millimeters, Unit, 0.00012192f);
+                return UnitHelper3D.Convert(Unit.Millimeter, Unit, 0.00012192f);
             }
         }
 
@@ -265,7 +265,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
         {
             get
             {
-                return UnitHelper3D.Convert(Unit.Millimeters, Unit, 1024.001f);
+                return UnitHelper3D.Convert(Unit.Millimeter, Unit, 1024.001f);
             }
         }
 
@@ -282,7 +282,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
             Style = Ixtador.Framework.Hatch.HatchingStyle.Line;
             HatchPattern = new HatchPatternLineWithIncrementalAngle();
             Unit = newUnit;
-            Spacing = Unit == Unit.Inches ? 0.01f : 0.254f;
+            Spacing = Unit == Unit.Inch ? 0.01f : 0.254f;
         }
 
         /// <summary>

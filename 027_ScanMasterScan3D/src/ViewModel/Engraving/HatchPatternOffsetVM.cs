@@ -78,7 +78,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
         {
             get
             {
-                return UnitHelper3D.Convert(Unit.Millimeters, Unit, 0.00012192f);
+                return UnitHelper3D.Convert(Unit.Millimeter, Unit, 0.00012192f);
             }
         }
 
@@ -86,7 +86,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
         {
             get
             {
-                return UnitHelper3D.Convert(Unit.Millimeters, Unit, 1024.001f);
+                return UnitHelper3D.Convert(Unit.Millimeter, Unit, 1024.001f);
             }
         }
 
@@ -103,7 +103,7 @@ namespace ScanMaster.Scan3D.ViewModel.Engraving
             Style = HatchingStyle.Offset;
             HatchPattern = new HatchPatternOffset();
             Unit = newUnit;
-            OffsetGap = Unit == Unit.Inches ? 0.01f : 0.254f;
+            OffsetGap = Unit == Unit.Inch ? 0.01f : 0.254f;
         }
 
         /// <summary>

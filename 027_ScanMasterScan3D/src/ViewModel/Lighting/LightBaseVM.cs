@@ -79,7 +79,7 @@ namespace ScanMaster.Scan3D.ViewModel.Lighting
             get
             {
                 // Any unit other than MM gets the inch limit.
-                return CurrentUnit == Unit.MM ? Shape3D.MaxLocationLimitMillimeterMode : Shape3D.MaxLocationLimitInchMode;
+                return CurrentUnit == Unit.Millimeter ? Shape3D.MaxLocationLimitMillimeterMode : Shape3D.MaxLocationLimitInchMode;
             }
         }
 

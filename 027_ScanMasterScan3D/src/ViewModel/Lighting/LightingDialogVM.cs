@@ -228,7 +228,7 @@ namespace ScanMaster.Scan3D.ViewModel.Lighting
                             }
 
                             break;
-                        case LightType.Spotlight:
+                        case LightType.Spot:
                             var spotlight = light.Clone() as Spotlight;
                             if (spotlight != null)
                             {
@@ -290,7 +290,7 @@ namespace ScanMaster.Scan3D.ViewModel.Lighting
         private void AddSpotlight()
         {
             var light = new Spotlight();
-            light.Name = UserTextInputValidator.GenerateUniqueVariableName(ThreeDCore.LightType.Spotlight.ToString(), name => LightList.All(e => !name.IsEqual(e.Light.Name, true)));
+            light.Name = UserTextInputValidator.GenerateUniqueVariableName(ThreeDCore.LightType.Spot.ToString(), name => LightList.All(e => !name.IsEqual(e.Light.Name, true)));
             var spotlight = light;
             AddLightVM(new SpotlightVM(spotlight, this.unit));
         }

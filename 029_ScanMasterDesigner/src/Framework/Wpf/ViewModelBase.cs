@@ -25,7 +25,7 @@ namespace ScanMasterDesigner.Framework.Wpf
         /// <summary>
         /// The name of the member the expression reads, as in () => Name.
         /// </summary>
-        protected static string GetPropertyName<T>(Expression<Func<T>> propertyExpression)
+        public static string GetPropertyName<T>(Expression<Func<T>> propertyExpression)
         {
             Expression body = propertyExpression.Body;
             if (body is UnaryExpression unary)

@@ -1,4 +1,6 @@
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace ScanMasterDesigner.Framework.Wpf
 {
@@ -20,6 +22,18 @@ namespace ScanMasterDesigner.Framework.Wpf
             }
 
             return window.ShowDialog();
+        }
+
+        /// <summary>
+        /// Writes the text box that has the keyboard focus back to its binding source, so a value
+        /// still being typed is applied before a command acts on the data.
+        /// </summary>
+        public static void CommitFocusedElement()
+        {
+            if (Keyboard.FocusedElement is TextBox textBox)
+            {
+                textBox.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
+            }
         }
     }
 }

@@ -8,5 +8,6 @@ namespace Ixtador.Framework.Hatch
         Sharp,
         SmoothWithLines,
         SmoothWithArcs,
+        Smooth,
     }
 }

@@ -8,5 +8,6 @@ namespace Ixtador.Framework.Hatch
         Inward,
         Outward,
         Vertical,
+        Default,
     }
 }

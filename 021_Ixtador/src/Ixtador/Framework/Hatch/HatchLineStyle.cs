@@ -11,5 +11,6 @@ namespace Ixtador.Framework.Hatch
         SerpentineConnected,
         Hatch2Times,
         Hatch3Times,
+        OnlyTrack,
     }
 }

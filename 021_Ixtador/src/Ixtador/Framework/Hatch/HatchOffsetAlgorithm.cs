@@ -11,5 +11,6 @@ namespace Ixtador.Framework.Hatch
         Type_2,
         Type_3,
         INSIDE_OUT,
+        Parallel,
     }
 }

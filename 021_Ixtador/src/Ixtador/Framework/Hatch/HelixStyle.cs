@@ -7,5 +7,6 @@ namespace Ixtador.Framework.Hatch
     {
         OutToInward,
         InwardToOut,
+        Centered,
     }
 }
