@@ -2,10 +2,12 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using Ixtador.Framework.UndoRedo;
+using ScanMaster.Data.Image3D.Engraving;
 using ScanMaster.Data.Image3D.SurfaceMarking;
 using ScanMaster.Data.Laser;
 using ScanMaster.Scan3D.UndoRedoCommands;
 using ScanMaster.Scan3D.Util;
+using ScanMaster.Scan3D.ViewModel.Engraving;
 using ThreeDCore;
 using Xunit;
 
@@ -96,6 +98,70 @@ namespace Tests.ScanMasterScan3D
             Assert.Equal(Unit.Millimeter, UnitHelper3D.Get3DUnit(global::Ixtador.Framework.Unit.Millimeters));
             Assert.Equal(0.01f, UnitHelper3D.Convert(Unit.Millimeter, Unit.Inch, 0.254f), 5);
             Assert.Equal(25.4f, UnitHelper3D.Convert(global::Ixtador.Framework.Unit.Inches, Unit.Millimeter, 1f), 4);
+        }
+    }
+
+    public class EngravingSectionTests
+    {
+        // A section from -10 to 10 mm, engraved from 0 to 1 mm with layers 0.3 mm apart.
+        private static EngravingSectionVM Section(out EngravingSectionData data)
+        {
+            var section = new EngravingSection(new LaserProperties());
+            data = section.EngravingSectionData;
+            data.MinimumZLimit = -10;
+            data.MaximumZLimit = 10;
+            data.MaximumZ = 1;
+            data.IsLayerGapMode = true;
+            data.LayerGap = 0.3;
+            data.NoOfLayers = 1;
+            return new EngravingSectionVM(section, Unit.Millimeter);
+        }
+
+        [Fact]
+        public void LayerCountFollowsTheGapAndTheGapFollowsTheCount()
+        {
+            var vm = Section(out var data);
+            Assert.Equal(4, data.NoOfLayers);
+            Assert.False(vm.IsSectionDirty);
+
+            vm.IsLayerGapMode = false;
+            vm.NoOfLayers = 5;
+            Assert.Equal(0.25, data.LayerGap, 6);
+            Assert.True(vm.IsGeneralSectionDataDirty);
+
+            vm.NoOfLayers = 0;
+            Assert.Equal(5, data.NoOfLayers);
+        }
+
+        [Fact]
+        public void DepthsStayWithinTheLimitsAndAnEmptySectionIsAnError()
+        {
+            var vm = Section(out var data);
+            vm.MinimumZ = -20;
+            Assert.Equal(0, data.MinimumZ);
+            Assert.False(vm.HasError);
+
+            vm.MaximumZ = 0;
+            Assert.True(vm.HasError);
+            Assert.Contains(vm.MinimumSectionHeight.ToString(System.Globalization.CultureInfo.CurrentCulture), vm.SectionHeightZeroError);
+            Assert.Equal(1, data.NoOfLayers);
+
+            vm.MaximumZ = 2;
+            Assert.False(vm.HasError);
+        }
+
+        [Fact]
+        public void UnitChangeConvertsTheDepthsAndKeepsTheLayers()
+        {
+            var vm = Section(out var data);
+            vm.OnUnitChange(Unit.Inch);
+
+            Assert.Equal(Unit.Inch, vm.Unit);
+            Assert.Equal(10 / 25.4, data.MaximumZLimit, 5);
+            Assert.Equal(1 / 25.4, data.MaximumZ, 5);
+            Assert.Equal(0.3 / 25.4, data.LayerGap, 5);
+            Assert.Equal(4, data.NoOfLayers);
+            Assert.Equal(EngravingSectionVM.MinimumSectionHeightInInch, vm.MinimumSectionHeight);
         }
     }
 }
