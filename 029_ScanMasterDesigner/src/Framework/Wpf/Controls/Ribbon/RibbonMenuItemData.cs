@@ -1,0 +1,18 @@
+namespace ScanMasterDesigner.Framework.Wpf.Controls.Ribbon
+{
+    /// <summary>
+    /// Bindable data for an entry of a ribbon menu.
+    /// </summary>
+    public class RibbonMenuItemData : RibbonItemData
+    {
+        public RibbonMenuItemData()
+        {
+        }
+
+        /// <summary>
+        /// Whether the entry shows its large image rather than its small one.
+        /// </summary>
+        [PropertyStore("UseLargeImage")]
+        public bool UseLargeImage { get { return GetFromStore(() => this.UseLargeImage); } set { SetToStore(() => this.UseLargeImage, value); } }
+    }
+}

@@ -1,0 +1,13 @@
+namespace ScanMasterDesigner.Framework.Wpf.Controls.Ribbon
+{
+    /// <summary>
+    /// An item the user placed on the ribbon's quick access toolbar, as the ribbon manager reads
+    /// the toolbar and the project type preferences keep it.
+    /// </summary>
+    public class RibbonQatItem
+    {
+        public RibbonQatItem()
+        {
+        }
+    }
+}
