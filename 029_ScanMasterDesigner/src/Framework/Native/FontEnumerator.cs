@@ -52,9 +52,9 @@ namespace ScanMasterDesigner.Framework.Native
                     NewLogFont.Orientation = 0;
                     NewLogFont.Weight = Ixtador.Framework.Native.FontWeight.FW_NORMAL;
                     NewLogFont.Italic = false;
-                    NewLogFont.Underline = false;
-                    NewLogFont.Strikeout = false;
-                    NewLogFont.CharSet = Ixtador.Framework.Native.FontCharSet.DEFAULT_CHARSET;
+                    NewLogFont.Underline = 0;
+                    NewLogFont.StrikeOut = 0;
+                    NewLogFont.CharacterSet = (byte)Ixtador.Framework.Native.FontCharSet.DEFAULT_CHARSET;
                     NewLogFont.OutPrecision = Ixtador.Framework.Native.FontOutPrecision.OUT_DEFAULT_PRECIS;
                     NewLogFont.ClipPrecision = Ixtador.Framework.Native.FontClipPrecision.CLIP_DEFAULT_PRECIS;
                     NewLogFont.Quality = Ixtador.Framework.Native.FontQuality.DEFAULT_QUALITY;

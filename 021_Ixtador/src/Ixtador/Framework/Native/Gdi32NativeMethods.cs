@@ -44,7 +44,15 @@ namespace Ixtador.Framework.Native
 
         [DllImport(Gdi32)]
         public static extern uint GetFontUnicodeRanges(IntPtr hdc, IntPtr glyphSet);
+
+        [DllImport(Gdi32, CharSet = CharSet.Unicode)]
+        public static extern int EnumFontFamiliesEx(IntPtr hdc, IntPtr logFont, EnumFontExDelegate enumFontFamExProc, IntPtr lParam, uint flags);
     }
+
+    /// <summary>
+    /// EnumFontFamExProc: called once per font; a nonzero return goes on with the enumeration.
+    /// </summary>
+    public delegate int EnumFontExDelegate(ref EnumLogFontEx logFont, ref NewTextMetricEx textMetric, int fontType, int lParam);
 
     /// <summary>
     /// FW_ weights of LOGFONT.
@@ -57,11 +65,20 @@ namespace Ixtador.Framework.Native
     }
 
     /// <summary>
+    /// Character sets of LOGFONT.
+    /// </summary>
+    public enum FontCharSet : byte
+    {
+        DEFAULT_CHARSET = 1
+    }
+
+    /// <summary>
     /// Output quality of LOGFONT.
     /// </summary>
     public enum FontQuality : byte
     {
-        DRAFT_QUALITY = 1
+        DRAFT_QUALITY = 1,
+        DEFAULT_QUALITY = 0
     }
 
     /// <summary>
@@ -71,7 +88,9 @@ namespace Ixtador.Framework.Native
     public enum FontPitchAndFamily : byte
     {
         VARIABLE_PITCH = 2,
-        FF_SWISS = 0x20
+        FF_SWISS = 0x20,
+        DEFAULT_PITCH = 0,
+        FF_DONTCARE = 0
     }
 
     /// <summary>
@@ -79,7 +98,8 @@ namespace Ixtador.Framework.Native
     /// </summary>
     public enum FontOutPrecision : byte
     {
-        OUT_STROKE_PRECIS = 3
+        OUT_STROKE_PRECIS = 3,
+        OUT_DEFAULT_PRECIS = 0
     }
 
     /// <summary>
@@ -87,7 +107,8 @@ namespace Ixtador.Framework.Native
     /// </summary>
     public enum FontClipPrecision : byte
     {
-        CLIP_STROKE_PRECIS = 2
+        CLIP_STROKE_PRECIS = 2,
+        CLIP_DEFAULT_PRECIS = 0
     }
 
     /// <summary>
@@ -148,6 +169,39 @@ namespace Ixtador.Framework.Native
         public byte TMStruckOut;
         public byte TMPitchAndFamily;
         public byte TMCharSet;
+    }
+
+    /// <summary>
+    /// ENUMLOGFONTEXW: the font EnumFontFamiliesEx enumerates, with its full name, style and script.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct EnumLogFontEx
+    {
+        public LogFont LogFont;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string FullName;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+        public string Style;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+        public string Script;
+    }
+
+    /// <summary>
+    /// NEWTEXTMETRICEXW: the metrics EnumFontFamiliesEx passes with each font, and its
+    /// FONTSIGNATURE.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct NewTextMetricEx
+    {
+        public TextMetric TextMetric;
+        public uint Flags;
+        public uint SizeEM;
+        public uint CellHeight;
+        public uint AverageWidth;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+        public uint[] UnicodeSubsetBitfield;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+        public uint[] CodePageBitfield;
     }
 
     /// <summary>
