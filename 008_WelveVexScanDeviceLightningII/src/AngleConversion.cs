@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using WelveVex.ScanDevice.Base.Library;
 
 namespace WelveVex.ScanDevice.LightningII
 {

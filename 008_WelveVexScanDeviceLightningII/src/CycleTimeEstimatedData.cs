@@ -1,11 +1,7 @@
-using WelveVex.ScanDevice.Base.Library;
-using WelveVex.ScanDevice.Base.Settings;
-using WelveVex.ScanDevice.Base.Types;
 using WelveVex.ScanDevice.ScanInterface;
 using System.Runtime.CompilerServices;
 
 using System.Windows.Forms;
-using WelveVex.ScanDevice.Base.Library.MotionControl;
 
 namespace WelveVex.ScanDevice.LightningII
 {

@@ -206,21 +206,21 @@ namespace WelveVex.ScanDevice.LightningII
         {
             if (string.Compare(messageTypeString, "RuntimeErrorMessage", StringComparison.OrdinalIgnoreCase) == 0)
             {
-                return ErrorMessageType.RuntimeError;
+                return ErrorMessageType.RuntimeErrorMessage;
             }
 
             if (string.Compare(messageTypeString, "CompileErrorMessage", StringComparison.OrdinalIgnoreCase) == 0)
             {
-                return ErrorMessageType.CompilerError;
+                return ErrorMessageType.CompileErrorMessage;
             }
 
             if (string.Compare(messageTypeString, "SpecialErrorMessage", StringComparison.OrdinalIgnoreCase) == 0)
             {
-                return ErrorMessageType.SpecialError;
+                return ErrorMessageType.SpecialErrorMessage;
             }
 
-            // Unknown or missing type strings fall back to RuntimeError rather than failing.
-            return ErrorMessageType.RuntimeError;
+            // Unknown or missing type strings fall back to RuntimeErrorMessage rather than failing.
+            return ErrorMessageType.RuntimeErrorMessage;
         }
     }
 }

@@ -31,5 +31,27 @@ namespace WelveVex.ScanDevice.EC1000
         {
             get { return "The performance adjustments element {0} holds an invalid value: {1}"; }
         }
+
+        /// <summary>
+        /// Custom numeric format of the numeric text boxes: the integer part ("0") and one
+        /// optional digit per decimal place ("#").
+        /// </summary>
+        internal static string StringExtensions_GetNumericTextBoxTextFormat_ZeroFormat
+        {
+            get { return "0."; }
+        }
+
+        internal static string StringExtensions_GetNumericTextBoxTextFormat_DigitPlaceholder
+        {
+            get { return "#"; }
+        }
+
+        /// <summary>
+        /// Element of the output settings of a device's settings.
+        /// </summary>
+        internal static string TagImageEnhancementSettings
+        {
+            get { return "ImageEnhancementSettings"; }
+        }
     }
 }

@@ -43,10 +43,9 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
 
         public RasterLineReader(RasterScanCommand command) {
             this.command = command;
-            // Y_MINUS gives serpentine scanning, where every second line runs backward. X_PLUS
-            // reverses every line.
-            alternateLines = command.PixelScanningDirection == PixelScanningDirection.Y_MINUS;
-            reverseLines = command.PixelScanningDirection == PixelScanningDirection.X_PLUS;
+            // Serpentine scanning runs every second line backward; Backward reverses every line.
+            alternateLines = command.PixelScanningDirection == PixelScanningDirection.Serpentine;
+            reverseLines = command.PixelScanningDirection == PixelScanningDirection.Backward;
             startPoint = new Point3D();
             endPoint = new Point3D();
             PixelCorrections = null;
