@@ -518,7 +518,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
                         }
                         break;
 
-                    case DrillPatternType.Circle:
+                    case DrillPatternType.CircleShape:
                         {
                             CircleDrillShapePattern circleDrillPattern = drillPattern as CircleDrillShapePattern;
 
@@ -556,7 +556,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
                         }
                         break;
 
-                    case DrillPatternType.Spiral:
+                    case DrillPatternType.SpiralShape:
                         {
                             SpiralDrillShapePattern spiralDrillPattern = drillPattern as SpiralDrillShapePattern;
 
