@@ -519,7 +519,7 @@ namespace Lorderia.Hardware.ScanDevice.Ethernet
                     }
                 }
                 //serialize CircleShapePattern
-                else if (drlPat.PatternType == DrillPatternType.Circle)
+                else if (drlPat.PatternType == DrillPatternType.CircleShape)
                 {
                     CircleDrillShapePattern circleDrillPattern = drlPat as CircleDrillShapePattern;
                     _binWriter.Write(circleDrillPattern.MinRadius);
@@ -557,7 +557,7 @@ namespace Lorderia.Hardware.ScanDevice.Ethernet
                     _binWriter.Write(circleDrillPattern.LaserParameters.WobbleThickness);
                 }
                 //serialize SpiralShapePattern
-                else if (drlPat.PatternType == DrillPatternType.Spiral)
+                else if (drlPat.PatternType == DrillPatternType.SpiralShape)
                 {
                     SpiralDrillShapePattern spiralDrillPattern = drlPat as SpiralDrillShapePattern;
                     _binWriter.Write(spiralDrillPattern.Clockwise ? 1 : 0);

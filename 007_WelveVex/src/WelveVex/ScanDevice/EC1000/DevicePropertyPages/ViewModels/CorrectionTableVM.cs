@@ -218,7 +218,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModels
         {
             var xmlDoc = new XmlDocument();
             xmlDoc.InnerXml = correctionTable.Serialize();
-            XmlSerializeHelper.SerializeFile(filePath, xmlDoc);
+            TextFieldValidator.WriteXmlDocToFile(filePath, xmlDoc);
         }
     }
 }
