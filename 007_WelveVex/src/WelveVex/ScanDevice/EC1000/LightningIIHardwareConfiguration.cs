@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Xml;
 using System.Xml.Serialization;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
+using WelveVex.ScanDevice.EC1000.DevicePropertyPages.Models;
 
 namespace WelveVex.ScanDevice.EC1000
 {

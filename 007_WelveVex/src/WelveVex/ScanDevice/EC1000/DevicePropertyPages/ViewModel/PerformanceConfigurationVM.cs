@@ -1,4 +1,5 @@
 using System.Xml;
+using WelveVex.ScanDevice.EC1000.DevicePropertyPages.Models;
 
 namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
 {
