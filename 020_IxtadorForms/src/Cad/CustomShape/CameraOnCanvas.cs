@@ -14,6 +14,7 @@ using CameraException = Ixtador.Forms.Cad.CustomShape.Camera.CameraException;
 using DSDevice = Ixtador.Forms.Cad.CustomShape.Camera.DSDevice;
 using VideoFormatInfo = Ixtador.Forms.Cad.CustomShape.Camera.VideoFormatInfo;
 using VideoFrameData = Ixtador.Forms.Cad.CustomShape.Camera.VideoFrameData;
+using CaptureDevice = IxtadorDotNet.Forms.CameraCaptureDevice;
 
 namespace Ixtador.Forms.Cad.CustomShape
 {

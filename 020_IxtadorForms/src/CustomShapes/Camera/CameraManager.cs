@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Ixtador.Forms.Cad.CustomShape.Camera;
+using CameraSource = Ixtador.Forms.Cad.CustomShape.CameraOnCanvas;
 
 namespace Ixtador.Forms.CustomShapes.Camera
 {

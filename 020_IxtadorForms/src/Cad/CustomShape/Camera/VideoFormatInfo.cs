@@ -1,0 +1,23 @@
+namespace Ixtador.Forms.Cad.CustomShape.Camera
+{
+    /// <summary>
+    /// One video format (capability) a camera offers: its index, pixel format name and frame
+    /// size, and the values that identify it in a calibration file.
+    /// </summary>
+    public class VideoFormatInfo
+    {
+        public int CapabilityNumber { get; set; }
+
+        public int iIndex { get; set; }
+
+        public string SubFormat { get; set; }
+
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+
+        public int AllocLimitBase { get; set; }
+
+        public string MD5 { get; set; }
+    }
+}
