@@ -1,0 +1,571 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Ixtador.Forms.Cad;
+using Ixtador.Framework.Shapes;
+
+namespace Ixtador.Forms
+{
+    /// <summary>
+    /// Draws on a <see cref="Canvas"/> with GDI+: coordinates are drawing units, turned into
+    /// pixels by the canvas's view. Colours are ARGB values (an alpha of 0 counts as opaque).
+    /// Lines, polylines, elliptical arcs, beziers, dots, groups and images (their frame) are drawn
+    /// as they are; shapes whose outline is computed elsewhere (paths, hatches, texts and the
+    /// rest) are drawn as their bounding box.
+    /// </summary>
+    internal sealed class CanvasGraphics : IShapeDraw
+    {
+        private const int ArcSegments = 64;
+
+        private readonly Canvas canvas;
+
+        private readonly Graphics graphics;
+
+        private Color color = Color.Black;
+
+        private float lineThickness = 1f;
+
+        private float dotSize = 3f;
+
+        private bool dashMode;
+
+        public CanvasGraphics(Canvas canvas, Graphics graphics)
+        {
+            this.canvas = canvas;
+            this.graphics = graphics;
+        }
+
+        private static Color ToColor(int argb)
+        {
+            Color value = Color.FromArgb(argb);
+            return value.A == 0 ? Color.FromArgb(255, value) : value;
+        }
+
+        private PointF Pixel(float x, float y)
+        {
+            IxtadorPoint point = canvas.ToPixel(x, y);
+            return new PointF(point.X, point.Y);
+        }
+
+        private Pen CreatePen()
+        {
+            Pen pen = new Pen(color, Math.Max(1f, lineThickness));
+            if (dashMode)
+            {
+                pen.DashStyle = DashStyle.Dash;
+            }
+            return pen;
+        }
+
+        private void DrawPixelLines(PointF[] points, bool closed)
+        {
+            if (points.Length < 2)
+            {
+                return;
+            }
+            using (Pen pen = CreatePen())
+            {
+                if (closed)
+                {
+                    graphics.DrawPolygon(pen, points);
+                }
+                else
+                {
+                    graphics.DrawLines(pen, points);
+                }
+            }
+        }
+
+        public float ClippingRectangleTop => canvas.ClippingRectangleTop;
+
+        public float ClippingRectangleBottom => canvas.ClippingRectangleBottom;
+
+        public float ClippingRectangleLeft => canvas.ClippingRectangleLeft;
+
+        public float ClippingRectangleRight => canvas.ClippingRectangleRight;
+
+        public IxtadorPoint ToPixel(float realX, float realY) => canvas.ToPixel(realX, realY);
+
+        public IxtadorPoint ToReal(float pixelX, float pixelY) => canvas.ToReal(pixelX, pixelY);
+
+        public float DistanceToPixel(float realDistance) => canvas.DistanceToPixel(realDistance);
+
+        public float DistanceToReal(float pixelDistance) => canvas.DistanceToReal(pixelDistance);
+
+        public void SetDrawingColor(int drawingColor)
+        {
+            color = ToColor(drawingColor);
+        }
+
+        public void SetLineThickness(float thickness)
+        {
+            lineThickness = thickness;
+        }
+
+        public void EnableDashMode()
+        {
+            dashMode = true;
+        }
+
+        public void DisableDashMode()
+        {
+            dashMode = false;
+        }
+
+        public void ChangeDotSize(float dotSizeInPixels)
+        {
+            dotSize = dotSizeInPixels;
+        }
+
+        public void DrawDot(float x, float y)
+        {
+            PointF p = Pixel(x, y);
+            using (Brush brush = new SolidBrush(color))
+            {
+                graphics.FillEllipse(brush, p.X - dotSize / 2f, p.Y - dotSize / 2f, dotSize, dotSize);
+            }
+        }
+
+        public void DrawDotWithoutStyle(float x, float y)
+        {
+            PointF p = Pixel(x, y);
+            using (Brush brush = new SolidBrush(color))
+            {
+                graphics.FillRectangle(brush, p.X, p.Y, 1f, 1f);
+            }
+        }
+
+        public void DrawDot(IxtadorDot dot)
+        {
+            DrawDot(dot.X, dot.Y);
+        }
+
+        public void DrawLine(float x1, float y1, float x2, float y2)
+        {
+            DrawPixelLines(new[] { Pixel(x1, y1), Pixel(x2, y2) }, false);
+        }
+
+        public void DrawLine(IxtadorPoint startPoint, IxtadorPoint endPoint)
+        {
+            DrawLine(startPoint.X, startPoint.Y, endPoint.X, endPoint.Y);
+        }
+
+        public void DrawLine(IxtadorLine line)
+        {
+            DrawLine(line.StartPoint, line.EndPoint);
+        }
+
+        public void DrawDashLine(float x1, float y1, float x2, float y2, float dashDistance, float spaceDistance)
+        {
+            using (Pen pen = CreatePen())
+            {
+                float dash = Math.Max(DistanceToPixel(dashDistance), 1f) / pen.Width;
+                float space = Math.Max(DistanceToPixel(spaceDistance), 1f) / pen.Width;
+                pen.DashPattern = new[] { dash, space };
+                graphics.DrawLine(pen, Pixel(x1, y1), Pixel(x2, y2));
+            }
+        }
+
+        public void DrawDashLine(IxtadorPoint startPoint, IxtadorPoint endPoint, float dashDistance, float spaceDistance)
+        {
+            DrawDashLine(startPoint.X, startPoint.Y, endPoint.X, endPoint.Y, dashDistance, spaceDistance);
+        }
+
+        public void DrawDashLine(IxtadorLine line)
+        {
+            bool previous = dashMode;
+            dashMode = true;
+            DrawLine(line);
+            dashMode = previous;
+        }
+
+        public void DrawCircle(float centerX, float centerY, float radius)
+        {
+            DrawEllipticalArc(centerX, centerY, radius, 1f, 0f, 0f, (float)(2 * Math.PI));
+        }
+
+        /// <summary>
+        /// Angles in radians; the sweep is counter-clockwise when positive.
+        /// </summary>
+        public void DrawEllipticalArc(float centerX, float centerY, float majorLength, float ratioMinorMajor, float axisAngle, float startAngle, float sweepAngle)
+        {
+            PointF[] points = new PointF[ArcSegments + 1];
+            double cos = Math.Cos(axisAngle);
+            double sin = Math.Sin(axisAngle);
+            for (int i = 0; i <= ArcSegments; i++)
+            {
+                double angle = startAngle + sweepAngle * i / ArcSegments;
+                double x = majorLength * Math.Cos(angle);
+                double y = majorLength * ratioMinorMajor * Math.Sin(angle);
+                points[i] = Pixel((float)(centerX + x * cos - y * sin), (float)(centerY + x * sin + y * cos));
+            }
+            DrawPixelLines(points, false);
+        }
+
+        public void DrawEllipticalArc(IxtadorEllipticalArc ellipticalArc)
+        {
+            DrawEllipticalArc(ellipticalArc.CenterPoint.X, ellipticalArc.CenterPoint.Y, ellipticalArc.MajorLength, ellipticalArc.RatioMinorMajor, ellipticalArc.AxisAngle, ellipticalArc.StartAngle, ellipticalArc.SweepAngle);
+        }
+
+        public void DrawPolyline(float[] x, float[] y, bool closed)
+        {
+            PointF[] points = new PointF[Math.Min(x.Length, y.Length)];
+            for (int i = 0; i < points.Length; i++)
+            {
+                points[i] = Pixel(x[i], y[i]);
+            }
+            DrawPixelLines(points, closed);
+        }
+
+        public void DrawPolyline(IxtadorPolyline polyline)
+        {
+            DrawPolyline(polyline.Vertices.ToArray(), polyline.Closed);
+        }
+
+        public void DrawPolyline(IxtadorPoint[] vertices, bool closed)
+        {
+            PointF[] points = new PointF[vertices.Length];
+            for (int i = 0; i < vertices.Length; i++)
+            {
+                points[i] = Pixel(vertices[i].X, vertices[i].Y);
+            }
+            DrawPixelLines(points, closed);
+        }
+
+        public void DrawPolyline(bool closed, params IxtadorPoint[] vertices)
+        {
+            DrawPolyline(vertices, closed);
+        }
+
+        public void DrawPolyline(bool closed, params float[] vertices)
+        {
+            PointF[] points = new PointF[vertices.Length / 2];
+            for (int i = 0; i < points.Length; i++)
+            {
+                points[i] = Pixel(vertices[2 * i], vertices[2 * i + 1]);
+            }
+            DrawPixelLines(points, closed);
+        }
+
+        /// <summary>
+        /// The control points run start, control, control, end, control, control, end...
+        /// </summary>
+        public void DrawBezierPath(IxtadorBezierPath bezierPath)
+        {
+            IList<IxtadorPoint> controlPoints = bezierPath.ControlPoints;
+            for (int i = 0; i + 3 < controlPoints.Count; i += 3)
+            {
+                DrawBezier(controlPoints[i], controlPoints[i + 1], controlPoints[i + 2], controlPoints[i + 3]);
+            }
+        }
+
+        public void DrawBezier(IxtadorPoint controlPoint1, IxtadorPoint controlPoint2, IxtadorPoint controlPoint3, IxtadorPoint controlPoint4)
+        {
+            using (Pen pen = CreatePen())
+            {
+                graphics.DrawBezier(pen, Pixel(controlPoint1.X, controlPoint1.Y), Pixel(controlPoint2.X, controlPoint2.Y), Pixel(controlPoint3.X, controlPoint3.Y), Pixel(controlPoint4.X, controlPoint4.Y));
+            }
+        }
+
+        public void DrawBezier(IxtadorPoint[] controlPointArray)
+        {
+            for (int i = 0; i + 3 < controlPointArray.Length; i += 3)
+            {
+                DrawBezier(controlPointArray[i], controlPointArray[i + 1], controlPointArray[i + 2], controlPointArray[i + 3]);
+            }
+        }
+
+        public void DrawPath(IxtadorPath path)
+        {
+            DrawBoundary(path);
+        }
+
+        public void DrawHatch(IxtadorHatch hatch)
+        {
+            DrawBoundary(hatch);
+        }
+
+        public void DrawImage(IxtadorImage image)
+        {
+            DrawBoundary(image);
+        }
+
+        public void DrawImage(Bitmap bitmap, float x, float y)
+        {
+            PointF p = Pixel(x, y);
+            graphics.DrawImage(bitmap, p.X, p.Y - bitmap.Height);
+        }
+
+        public void AllocateResourceForRasterImage(IxtadorImage image)
+        {
+        }
+
+        public void DeallocateResourceForRasterImage(IxtadorImage image)
+        {
+        }
+
+        public void DrawRectangle(IxtadorRectangle rect)
+        {
+            DrawRectangle(rect.LowerLeft, rect.UpperRight);
+        }
+
+        public void DrawRectangle(IxtadorPoint lowerLeftPoint, IxtadorPoint upperRightPoint)
+        {
+            DrawRectangle(lowerLeftPoint.X, lowerLeftPoint.Y, upperRightPoint.X, upperRightPoint.Y);
+        }
+
+        public void DrawRectangle(float minX, float minY, float maxX, float maxY)
+        {
+            DrawPolyline(true, minX, minY, maxX, minY, maxX, maxY, minX, maxY);
+        }
+
+        private void DrawBoundary(IxtadorShape shape)
+        {
+            IxtadorRectangle box = new IxtadorRectangle();
+            if (shape.Boundary(box))
+            {
+                DrawRectangle(box);
+            }
+        }
+
+        public void DrawShapes(IEnumerable<IxtadorShape> shapeList)
+        {
+            foreach (IxtadorShape shape in shapeList)
+            {
+                DrawShapes(shape);
+            }
+        }
+
+        public void DrawShapes(IxtadorShape shape)
+        {
+            switch (shape)
+            {
+                case IxtadorLine line:
+                    DrawLine(line);
+                    break;
+                case IxtadorPolyline polyline:
+                    DrawPolyline(polyline);
+                    break;
+                case IxtadorEllipticalArc arc:
+                    DrawEllipticalArc(arc);
+                    break;
+                case IxtadorBezierPath bezierPath:
+                    DrawBezierPath(bezierPath);
+                    break;
+                case IxtadorDot dot:
+                    DrawDot(dot);
+                    break;
+                case IxtadorGroup group:
+                    DrawShapes(group.ShapeList);
+                    break;
+                default:
+                    DrawBoundary(shape);
+                    break;
+            }
+        }
+
+        public void DrawShapesWithShapeColors(IEnumerable<IxtadorShape> shapeList)
+        {
+            foreach (IxtadorShape shape in shapeList)
+            {
+                DrawShapesWithShapeColors(shape);
+            }
+        }
+
+        public void DrawShapesWithShapeColors(IxtadorShape shape)
+        {
+            Color previous = color;
+            color = ToColor(shape.Color);
+            DrawShapes(shape);
+            color = previous;
+        }
+
+        public void DrawText(string fontFaceName, FontStyle fontStyle, float x, float y, float height, float angle, string text)
+        {
+            float pixelHeight = Math.Max(DistanceToPixel(height), 1f);
+            using (Font font = new Font(fontFaceName, pixelHeight, fontStyle, GraphicsUnit.Pixel))
+            using (Brush brush = new SolidBrush(color))
+            {
+                PointF p = Pixel(x, y);
+                GraphicsState state = graphics.Save();
+                graphics.TranslateTransform(p.X, p.Y);
+                graphics.RotateTransform(-(float)(angle * 180.0 / Math.PI));
+                graphics.DrawString(text, font, brush, 0f, -pixelHeight);
+                graphics.Restore(state);
+            }
+        }
+
+        public void DrawBorder(Control control, int color)
+        {
+            using (Pen pen = new Pen(ToColor(color)))
+            {
+                graphics.DrawRectangle(pen, control.Left - 1, control.Top - 1, control.Width + 1, control.Height + 1);
+            }
+        }
+
+        public void DrawDashedRectangle(float minX, float minY, float maxX, float maxY, int borderColor, int backgroundColor)
+        {
+            DrawFramedRectangle(minX, minY, maxX, maxY, borderColor, backgroundColor, true);
+        }
+
+        public void DrawNonDashedRectangle(float minX, float minY, float maxX, float maxY, int borderColor, int backgroundColor)
+        {
+            DrawFramedRectangle(minX, minY, maxX, maxY, borderColor, backgroundColor, false);
+        }
+
+        private void DrawFramedRectangle(float minX, float minY, float maxX, float maxY, int borderColor, int backgroundColor, bool dashed)
+        {
+            RectangleF area = PixelRectangle(minX, minY, maxX, maxY);
+            using (Brush brush = new SolidBrush(Color.FromArgb(backgroundColor)))
+            {
+                graphics.FillRectangle(brush, area);
+            }
+            using (Pen pen = new Pen(ToColor(borderColor)))
+            {
+                if (dashed)
+                {
+                    pen.DashStyle = DashStyle.Dash;
+                }
+                graphics.DrawRectangle(pen, area.X, area.Y, area.Width, area.Height);
+            }
+        }
+
+        private RectangleF PixelRectangle(float minX, float minY, float maxX, float maxY)
+        {
+            PointF a = Pixel(minX, minY);
+            PointF b = Pixel(maxX, maxY);
+            return RectangleF.FromLTRB(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Max(a.X, b.X), Math.Max(a.Y, b.Y));
+        }
+
+        public void DrawEditableHotspot(float x, float y, float hotspotRealSize, int color)
+        {
+            float half = hotspotRealSize / 2f;
+            RectangleF area = PixelRectangle(x - half, y - half, x + half, y + half);
+            using (Brush brush = new SolidBrush(ToColor(color)))
+            {
+                graphics.FillRectangle(brush, area);
+            }
+        }
+
+        public void DrawEditableHotspot(IxtadorPoint point, float hotspotRealSize, int color)
+        {
+            DrawEditableHotspot(point.X, point.Y, hotspotRealSize, color);
+        }
+
+        public void DrawNonEditableHotspot(float x, float y, float hotspotRealSize, int color)
+        {
+            float half = hotspotRealSize / 2f;
+            RectangleF area = PixelRectangle(x - half, y - half, x + half, y + half);
+            using (Pen pen = new Pen(ToColor(color)))
+            {
+                graphics.DrawRectangle(pen, area.X, area.Y, area.Width, area.Height);
+            }
+        }
+
+        /// <summary>
+        /// A triangle pointing along direction (radians) from the point.
+        /// </summary>
+        public void DrawHotspotArrow(float x, float y, float direction, float hotspotRealSize, int color)
+        {
+            float size = hotspotRealSize;
+            double side = 2.5;
+            PointF tip = Pixel(x + size * (float)Math.Cos(direction), y + size * (float)Math.Sin(direction));
+            PointF left = Pixel(x + size / 2f * (float)Math.Cos(direction + side), y + size / 2f * (float)Math.Sin(direction + side));
+            PointF right = Pixel(x + size / 2f * (float)Math.Cos(direction - side), y + size / 2f * (float)Math.Sin(direction - side));
+            using (Brush brush = new SolidBrush(ToColor(color)))
+            {
+                graphics.FillPolygon(brush, new[] { tip, left, right });
+            }
+        }
+
+        public void DrawHotspotArrow(IxtadorPoint point, float direction, float hotspotRealSize, int color)
+        {
+            DrawHotspotArrow(point.X, point.Y, direction, hotspotRealSize, color);
+        }
+
+        public void FillRectangle(float minX, float minY, float maxX, float maxY)
+        {
+            using (Brush brush = new SolidBrush(color))
+            {
+                graphics.FillRectangle(brush, PixelRectangle(minX, minY, maxX, maxY));
+            }
+        }
+
+        public void FillPolygon(float[] x, float[] y)
+        {
+            PointF[] points = new PointF[Math.Min(x.Length, y.Length)];
+            for (int i = 0; i < points.Length; i++)
+            {
+                points[i] = Pixel(x[i], y[i]);
+            }
+            FillPixelPolygon(points);
+        }
+
+        public void FillPolygon(IxtadorPolyline polyline)
+        {
+            FillPolygon(polyline.Vertices.ToArray());
+        }
+
+        public void FillPolygon(params IxtadorPoint[] vertices)
+        {
+            PointF[] points = new PointF[vertices.Length];
+            for (int i = 0; i < vertices.Length; i++)
+            {
+                points[i] = Pixel(vertices[i].X, vertices[i].Y);
+            }
+            FillPixelPolygon(points);
+        }
+
+        private void FillPixelPolygon(PointF[] points)
+        {
+            if (points.Length < 3)
+            {
+                return;
+            }
+            using (Brush brush = new SolidBrush(color))
+            {
+                graphics.FillPolygon(brush, points);
+            }
+        }
+
+        /// <summary>
+        /// Fills the contours together with the alternate rule, so inner contours make holes.
+        /// </summary>
+        public void FillRegion(IEnumerable<IxtadorPoint[]> contourCollection)
+        {
+            using (GraphicsPath path = new GraphicsPath(FillMode.Alternate))
+            using (Brush brush = new SolidBrush(color))
+            {
+                foreach (IxtadorPoint[] contour in contourCollection)
+                {
+                    if (contour.Length < 3)
+                    {
+                        continue;
+                    }
+                    PointF[] points = new PointF[contour.Length];
+                    for (int i = 0; i < contour.Length; i++)
+                    {
+                        points[i] = Pixel(contour[i].X, contour[i].Y);
+                    }
+                    path.AddPolygon(points);
+                }
+                graphics.FillPath(brush, path);
+            }
+        }
+
+        /// <summary>
+        /// Draws each point, moved by the matrix, as a dot.
+        /// </summary>
+        public void DrawPoints(IEnumerable<IxtadorPoint> pointCollection, Matrix matrix)
+        {
+            foreach (IxtadorPoint point in pointCollection)
+            {
+                PointF[] transformed = { new PointF(point.X, point.Y) };
+                matrix?.TransformPoints(transformed);
+                DrawDot(transformed[0].X, transformed[0].Y);
+            }
+        }
+    }
+}
