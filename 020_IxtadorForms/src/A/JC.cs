@@ -2740,7 +2740,7 @@ namespace A
         /// Position along a polyline: the segment index, then a parameter t within that segment.
         /// The sort order is by segment, then by t.
         /// </summary>
-        private struct SegmentParameter : System.IComparable<SegmentParameter>
+        internal struct SegmentParameter : System.IComparable<SegmentParameter>
         {
             public int Segment;
 
@@ -2782,7 +2782,7 @@ namespace A
             }
         }
 
-        private class Track
+        internal class Track
         {
             private Ixtador.Framework.Shapes.IxtadorShape shape;
 
@@ -2801,7 +2801,7 @@ namespace A
             }
         }
 
-        private class TrackIntersection
+        internal class TrackIntersection
         {
             private Ixtador.Framework.Shapes.IxtadorPoint point;
 
@@ -2820,7 +2820,7 @@ namespace A
             }
         }
 
-        private class TrackedShape
+        internal class TrackedShape
         {
             private Ixtador.Framework.Shapes.IxtadorShape shape;
 

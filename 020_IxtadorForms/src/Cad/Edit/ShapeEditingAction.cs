@@ -16,7 +16,7 @@ namespace Ixtador.Forms.Cad.Edit
 			this.selectedHotspots = new List<HotspotDescription>();
 		}
 
-		protected IActionReceiver IActionReceiver { get => actionReceiver; set => actionReceiver = value; }
+		protected internal IActionReceiver IActionReceiver { get => actionReceiver; set => actionReceiver = value; }
 
 		IActionReceiver actionReceiver;
 
@@ -53,7 +53,7 @@ namespace Ixtador.Forms.Cad.Edit
 
 		public bool SpecificEditingActionStartForcefully { get => this.specificEditingActionStartForcefully; set => this.specificEditingActionStartForcefully = value; }
 
-		protected void PerformActionCompleted()
+		protected internal void PerformActionCompleted()
 		{
 			if (ActionCompleted != null)
 			{
@@ -68,7 +68,7 @@ namespace Ixtador.Forms.Cad.Edit
 		/// A cancelled result is passed on unchanged. Only results that were not cancelled get the
 		/// forced-start flag copied in.
 		/// </summary>
-		protected void PerformActionCompleted(ActionResultEventArgs args)
+		protected internal void PerformActionCompleted(ActionResultEventArgs args)
 		{
 			if (ActionCompleted != null)
 			{
@@ -125,7 +125,7 @@ namespace Ixtador.Forms.Cad.Edit
 		/// Arrow-key nudge of a single shape. An undo transaction is opened only when an arrow key
 		/// matched, so other keys leave no empty undo step. Returns true only when the shape moved.
 		/// </summary>
-		protected virtual bool Nudge(CanvasKeyEventArgs keyEventArgs, IxtadorShape shape)
+		protected internal virtual bool Nudge(CanvasKeyEventArgs keyEventArgs, IxtadorShape shape)
 		{
 			float nudgeDistance;
 			ActionToken token = null;
@@ -202,7 +202,7 @@ namespace Ixtador.Forms.Cad.Edit
 		/// A shape is editable only if the canvas allows editing, the shape is not locked and it
 		/// lies on no locked layer of the reference shape.
 		/// </summary>
-		protected bool IsShapeEditable(IxtadorShape shape)
+		protected internal bool IsShapeEditable(IxtadorShape shape)
 		{
 			if (!this.IActionReceiver.Settings.Editable)
 			{
@@ -319,7 +319,7 @@ namespace Ixtador.Forms.Cad.Edit
 		/// the arc's right end. This is drawn only in single-shape editing with a rotatable shape.
 		/// While rotating, it also draws the reference point and the preview from DrawRotation.
 		/// </summary>
-		protected void DrawRotationSupportedHotspots(IShapeDraw graphics, bool rotationInProgress)
+		protected internal void DrawRotationSupportedHotspots(IShapeDraw graphics, bool rotationInProgress)
         {
             if (!this.multipleEditingEnabled)
             {
@@ -408,7 +408,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// Square hit test with half the hotspot size as its half-width. The boundaries are
         /// excluded here, while the IxtadorPoint overload below includes them.
         /// </summary>
-        protected bool OnHotspot(float x, float y, float hotspotX, float hotspotY)
+        protected internal bool OnHotspot(float x, float y, float hotspotX, float hotspotY)
 		{
             float radius = this.IActionReceiver.ConvertPixelToDrawing(this.IActionReceiver.Settings.ShapeEditHotspotSizeBrowse) / 2;
 
@@ -448,7 +448,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// match is removed, so the list holds at most one entry per id when it is built only
         /// through these methods.
         /// </summary>
-        protected void ToggleHotspot(int hotspotId)
+        protected internal void ToggleHotspot(int hotspotId)
         {
             bool isHotpotIsAlreadySelected = false;
 
@@ -472,7 +472,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// Adds the hotspot only if no entry with that id exists, so repeated calls never create
         /// duplicates.
         /// </summary>
-        protected void AddHotspot(int hotspotId)
+        protected internal void AddHotspot(int hotspotId)
         {
             bool isHotpotIsAlreadySelected = false;
 
@@ -496,7 +496,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// Builds the undo command from the snapshot and the changed shape. Throws when the shape
         /// is not on any layer, because the command needs the layer and shape indices.
         /// </summary>
-        protected ICommand CreateShapePropertyChangedCmd(IxtadorShape snapshotOfShapeBeforeChange, IxtadorShape changedShape)
+        protected internal ICommand CreateShapePropertyChangedCmd(IxtadorShape snapshotOfShapeBeforeChange, IxtadorShape changedShape)
         {
             CompositeIndex ci = this.IActionReceiver.GetCompositeLayerIndex(changedShape);
 
