@@ -6,7 +6,7 @@ using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.DataStructures;
 using Ixtador.Framework.Util;
 
-namespace Ixtador.Forms {
+namespace A {
     /// <summary>
     /// Static helpers that copy the parts of a polyline and a second shape lying inside the band
     /// bounded by two lines parallel to the stroke from fromPoint to toPoint, joining them into new
@@ -61,7 +61,7 @@ namespace Ixtador.Forms {
                         break;
 
                     case IxtadorShapeType.EllipticalArc:
-                        if (TF.A((IxtadorEllipticalArc)target, toPoint, pLineI, pLineL, out rangeStartL, out rangeEndL) == false) break;
+                        if (EllipticalArcBridge.TryGetBridgeAngles((IxtadorEllipticalArc)target, toPoint, pLineI, pLineL, out rangeStartL, out rangeEndL) == false) break;
                         modified = LG.A(polyline, (IxtadorEllipticalArc)target, selStart, selEnd, rangeStartL, rangeEndL, copiedShapes);
                         break;
 
@@ -1239,9 +1239,9 @@ namespace Ixtador.Forms {
                 }
             }
             else {
-                // The TF.B result picks which side of the arc is kept; it decides the start angle
+                // The IsInArcOrder result picks which side of the arc is kept; it decides the start angle
                 // and is passed on, negated or as is, to the piece builders.
-                var arc_section = TF.B(arcStart, arcEnd, arc);
+                var arc_section = EllipticalArcBridge.IsInArcOrder(arcStart, arcEnd, arc);
 
                 IxtadorPath p_1 = (IxtadorPath)KS.A(IxtadorShapeType.Path);
                 IxtadorPoint arc_portion = null;
@@ -1252,7 +1252,7 @@ namespace Ixtador.Forms {
                 }
 
                 p_1.StartPoint = arc_portion;
-                var s = TF.B(arcEnd, !arc_section, arc);
+                var s = EllipticalArcBridge.CreateArcToAngle(arcEnd, !arc_section, arc);
                 p_1.Subpaths.Add(s);
 
                 if (polyline.IsClosed) {
@@ -1272,7 +1272,7 @@ namespace Ixtador.Forms {
 
                     p_1.Subpaths.Add(XZD.A(ls));
 
-                    var closingArc = TF.A(arcStart, arc_section, arc);
+                    var closingArc = EllipticalArcBridge.CreateArcFromAngle(arcStart, arc_section, arc);
                     p_1.Subpaths.Add(closingArc);
 
                     copiedShapes.Add(p_1);
@@ -1302,7 +1302,7 @@ namespace Ixtador.Forms {
 
                     pip.Subpaths.Add(XZD.A(p1));
 
-                    var closingArc = TF.A(arcStart, arc_section, arc);
+                    var closingArc = EllipticalArcBridge.CreateArcFromAngle(arcStart, arc_section, arc);
                     pip.Subpaths.Add(closingArc);
 
                     copiedShapes.Add(p_1);

@@ -69,9 +69,9 @@ namespace A
                     IxtadorEllipticalArc arc = (IxtadorEllipticalArc) otherShape;
                     float arcStart;
                     float arcEnd;
-                    if (TF.A(arc, endPoint, leftParallel, rightParallel, out arcStart, out arcEnd))
+                    if (EllipticalArcBridge.TryGetBridgeAngles(arc, endPoint, leftParallel, rightParallel, out arcStart, out arcEnd))
                     {
-                        cut = TF.B(arc, bezierPath, arcStart, arcEnd, leftCrossing, rightCrossing, result);
+                        cut = EllipticalArcBridge.BridgeArcToBezier(arc, bezierPath, arcStart, arcEnd, leftCrossing, rightCrossing, result);
                     }
                 }
                 else if (XR.A(otherShape) == IxtadorShapeType.BezierPath)

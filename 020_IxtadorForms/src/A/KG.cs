@@ -69,9 +69,9 @@ namespace A
 
                     case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)st;
-                        if (TF.A(arc, endPoint, startLe, endLe, out float arcStart, out float arcEnd))
+                        if (EllipticalArcBridge.TryGetBridgeAngles(arc, endPoint, startLe, endLe, out float arcStart, out float arcEnd))
                         {
-                            result = TF.C(arc, inPath, arcStart, arcEnd, start, end, creationList);
+                            result = EllipticalArcBridge.BridgeArcToPath(arc, inPath, arcStart, arcEnd, start, end, creationList);
                         }
                         break;
 
