@@ -1161,10 +1161,10 @@ namespace A {
             bool forceBeginning = false;
             if (KJF.A(ref polyStart, polyEnd) <= 0) forceBeginning = true;
 
-            // Circles and capsules take the sweep branch; any other manipulator type uses the TF
+            // Circles and ellipses take the sweep branch; any other manipulator type uses the
             // arc-section helpers.
             if (HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Circle ||
-                HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Capsule) {
+                HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Ellipse) {
                 if (polyline.IsClosed) {
                     IxtadorPath newPath = (IxtadorPath)KS.A(IxtadorShapeType.Path);
                     var startPoint = KFE.A(arcStart, IKC.A(arc), SJC.A(arc), SJC.A(arc) * RJC.A(arc), QJC.A(arc));

@@ -55,7 +55,7 @@ internal sealed class BD {
 				fillet = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)
 					KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.EllipticalArc);
 				VUD.A(fillet, RSD.A(
-					Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArcSweepAngle));
+					Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc));
 				XUD.A(fillet, 1f);
 				WSD.A(fillet, 0f);
 				VSD.A(fillet, (float)System.Math.PI * 2f);
@@ -413,7 +413,7 @@ internal sealed class BD {
 			WSD.A(offsetArc, 0f);
 			VSD.A(offsetArc, (float)System.Math.PI * 2f);
 			VUD.A(offsetArc, RSD.A(
-				Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArcSweepAngle));
+				Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc));
 			if(sides.ArcOutside) {
 				YUD.A(offsetArc, SJC.A(arc) + radius);
 			}
@@ -465,7 +465,7 @@ internal sealed class BD {
 						fillet = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)
 							KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.EllipticalArc);
 						VUD.A(fillet, RSD.A(
-							Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArcSweepAngle));
+							Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc));
 						XUD.A(fillet, 1f);
 						WSD.A(fillet, 0f);
 						VSD.A(fillet, (float)System.Math.PI * 2f);
@@ -598,11 +598,11 @@ internal sealed class BD {
 			WSD.A(offsetFirst, 0f);
 			VSD.A(offsetFirst, (float)System.Math.PI * 2f);
 			VUD.A(offsetFirst, RSD.A(
-				Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArcSweepAngle));
+				Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc));
 			WSD.A(offsetSecond, 0f);
 			VSD.A(offsetSecond, (float)System.Math.PI * 2f);
 			VUD.A(offsetSecond, RSD.A(
-				Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArcSweepAngle));
+				Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc));
 			// Offsetting outward adds the radius and inward subtracts it. An inward offset with a
 			// radius at least the arc's radius gives zero or a negative radius, which the
 			// intersection then receives unchanged.
@@ -654,7 +654,7 @@ internal sealed class BD {
 						fillet = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)
 							KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.EllipticalArc);
 						VUD.A(fillet, RSD.A(
-							Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArcSweepAngle));
+							Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc));
 						XUD.A(fillet, 1f);
 						WSD.A(fillet, 0f);
 						VSD.A(fillet, (float)System.Math.PI * 2f);

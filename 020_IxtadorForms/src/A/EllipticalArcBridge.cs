@@ -91,10 +91,10 @@ namespace A {
 
             // Both arcs closed: one path goes round the long part of this arc, across the band,
             // round the long part of the other arc and back, so the outline closes on p.
-            if ((HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Start
-                 || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Box)
-                && (HOD.A(IOD.A(other)) == IxtadorManipulatorType.Start
-                    || HOD.A(IOD.A(other)) == IxtadorManipulatorType.Box)) {
+            if ((HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Circle
+                 || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Ellipse)
+                && (HOD.A(IOD.A(other)) == IxtadorManipulatorType.Circle
+                    || HOD.A(IOD.A(other)) == IxtadorManipulatorType.Ellipse)) {
                 var path = (IxtadorPath)KS.A(IxtadorShapeType.Path);
                 var p = KFE.A(startAngle, IKC.A(arc), SJC.A(arc), SJC.A(arc) * RJC.A(arc), QJC.A(arc));
                 CAE.A(path, p);
@@ -116,8 +116,8 @@ namespace A {
                 list2.Add(p);
                 NIF.A(UKC.A(path), new PolylineSubpath(list2));
                 results.Add(path);
-            } else if (HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Start
-                       || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Box) {
+            } else if (HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Circle
+                       || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Ellipse) {
                 var path2 = (IxtadorPath)KS.A(IxtadorShapeType.Path);
                 IxtadorPoint value4 = null;
                 if (flag) {
@@ -146,8 +146,8 @@ namespace A {
                 var l5 = CreateArcFromAngle(otherStartAngle, flag, other);
                 NIF.A(UKC.A(path2), l5);
                 results.Add(path2);
-            } else if (HOD.A(IOD.A(other)) == IxtadorManipulatorType.Start
-                       || HOD.A(IOD.A(other)) == IxtadorManipulatorType.Box) {
+            } else if (HOD.A(IOD.A(other)) == IxtadorManipulatorType.Circle
+                       || HOD.A(IOD.A(other)) == IxtadorManipulatorType.Ellipse) {
                 var path3 = (IxtadorPath)KS.A(IxtadorShapeType.Path);
                 IxtadorPoint value9 = null;
                 if (flag2) {
@@ -419,8 +419,8 @@ namespace A {
         private static bool BridgeToClosedPath(IxtadorEllipticalArc arc, IxtadorPath path, float startAngle, float endAngle,
             bool fromArcEnd, PathParameter startParameter, PathParameter endParameter, List<IxtadorShape> results) {
             var flag = false;
-            if (HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Box
-                || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Start) {
+            if (HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Ellipse
+                || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Circle) {
                 flag = BridgeClosedArcToClosedPath(arc, path, startAngle, endAngle, startParameter, endParameter, results);
             } else {
                 flag = true;
@@ -530,8 +530,8 @@ namespace A {
         private static bool BridgeToOpenPath(IxtadorEllipticalArc arc, IxtadorPath path, float startAngle, float endAngle,
             bool fromArcEnd, PathParameter startParameter, PathParameter endParameter, List<IxtadorShape> results) {
             var flag = false;
-            if (HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Box
-                || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Start) {
+            if (HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Ellipse
+                || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Circle) {
                 flag = BridgeClosedArcToOpenPath(arc, path, startAngle, endAngle, startParameter, endParameter, results);
             } else {
                 flag = true;
@@ -1094,8 +1094,8 @@ namespace A {
 
             // Closed arc: one path from a Bézier end to its start cut, round the long part of the
             // arc and from the end cut to the other Bézier end; it is closed when the Bézier is.
-            if (HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Start
-                || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Box) {
+            if (HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Circle
+                || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Ellipse) {
                 var path = (IxtadorPath)KS.A(IxtadorShapeType.Path);
                 CAE.A(path, BPC.A(value));
                 var list = BF.B(startParameter, flag3, bezier);

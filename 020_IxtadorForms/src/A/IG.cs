@@ -189,9 +189,9 @@ namespace A
             if (built)
             {
                 IxtadorPoint centre = ZXC.A(firstPart.EndPoint, secondPart.StartPoint);
-                arc.Centre = centre;
+                arc.CenterPoint = centre;
                 arc.Radius = YXC.A(firstPart.EndPoint, secondPart.StartPoint) / 2f;
-                arc.MajorToMinorRatio = 1f;
+                arc.RatioMinorMajor = 1f;
                 float endTheta = YKC.A(centre, firstPart.EndPoint);
                 float arcPointingDirection;
                 // The side the first part's start lies on, seen from the centre, sets the sign of
@@ -204,9 +204,9 @@ namespace A
                 {
                     arcPointingDirection = -3.1415927f;
                 }
-                arc.EndTheta = endTheta;
-                arc.ArcPointingDirection = arcPointingDirection;
-                arc.ManipulatorType = RSD.A(IxtadorManipulatorType.ModifyRadiusManipulator);
+                arc.StartAngle = endTheta;
+                arc.SweepAngle = arcPointingDirection;
+                arc.Manipulator = RSD.A(IxtadorManipulatorType.CircularArc);
                 ES.A(addedShapes, firstPart);
                 ES.A(addedShapes, arc);
                 ES.A(addedShapes, secondPart);
@@ -312,9 +312,9 @@ namespace A
                 // centre (0,2) and radius 2, and the sweep of plus or minus pi makes a half
                 // circle.
                 IxtadorPoint centre = ZXC.A(linePart.EndPoint, segmentPart.StartPoint);
-                arc.Centre = centre;
+                arc.CenterPoint = centre;
                 arc.Radius = YXC.A(linePart.EndPoint, segmentPart.StartPoint) / 2f;
-                arc.MajorToMinorRatio = 1f;
+                arc.RatioMinorMajor = 1f;
                 float endTheta = YKC.A(centre, linePart.EndPoint);
                 float arcPointingDirection;
                 if (YDE.A(centre, linePart.StartPoint, linePart.EndPoint) > 0f)
@@ -325,9 +325,9 @@ namespace A
                 {
                     arcPointingDirection = -3.1415927f;
                 }
-                arc.EndTheta = endTheta;
-                arc.ArcPointingDirection = arcPointingDirection;
-                arc.ManipulatorType = RSD.A(IxtadorManipulatorType.ModifyRadiusManipulator);
+                arc.StartAngle = endTheta;
+                arc.SweepAngle = arcPointingDirection;
+                arc.Manipulator = RSD.A(IxtadorManipulatorType.CircularArc);
                 ES.A(addedShapes, linePart);
                 ES.A(addedShapes, arc);
                 ES.A(addedShapes, newPolyline);
@@ -546,12 +546,12 @@ namespace A
             {
                 sweep += 6.2831855f;
             }
-            arc.Centre = centre;
+            arc.CenterPoint = centre;
             arc.Radius = radius;
-            arc.MajorToMinorRatio = 1f;
-            arc.EndTheta = endTheta;
-            arc.ArcPointingDirection = sweep;
-            arc.ManipulatorType = RSD.A(IxtadorManipulatorType.ModifyRadiusManipulator);
+            arc.RatioMinorMajor = 1f;
+            arc.StartAngle = endTheta;
+            arc.SweepAngle = sweep;
+            arc.Manipulator = RSD.A(IxtadorManipulatorType.CircularArc);
             trimmedLine = (IxtadorLine)LKC.A(line);
             if (pointCount == 2)
             {
@@ -782,12 +782,12 @@ namespace A
             {
                 sweep += 6.2831855f;
             }
-            arc.Centre = centre;
+            arc.CenterPoint = centre;
             arc.Radius = radius;
-            arc.MajorToMinorRatio = 1f;
-            arc.EndTheta = endTheta;
-            arc.ArcPointingDirection = sweep;
-            arc.ManipulatorType = RSD.A(IxtadorManipulatorType.ModifyRadiusManipulator);
+            arc.RatioMinorMajor = 1f;
+            arc.StartAngle = endTheta;
+            arc.SweepAngle = sweep;
+            arc.Manipulator = RSD.A(IxtadorManipulatorType.CircularArc);
             IxtadorLine firstPart = (IxtadorLine)LKC.A(firstLine);
             IxtadorLine secondPart = (IxtadorLine)LKC.A(secondLine);
             // The intercept may lie inside a line (trim it to the tangent on the side kept) or
@@ -1227,7 +1227,7 @@ namespace A
             handled = false;
             if (!object.ReferenceEquals(line, shape))
             {
-                IxtadorShapeType type = shape.Type;
+                IxtadorShapeType type = shape.ShapeType;
                 if (type != IxtadorShapeType.Polyline)
                 {
                     if (type == IxtadorShapeType.Line)

@@ -355,7 +355,7 @@ namespace A {
             if (ZIC.A(ListIxtadorPoint) > 2) {
                 // The manipulator type is set only for closed outlines, before the points are
                 // assigned.
-                VUD.A(objPolyline, RSD.A(IxtadorManipulatorType.MirregularLine));
+                VUD.A(objPolyline, RSD.A(IxtadorManipulatorType.Polyline));
                 HZD.A(objPolyline, ListIxtadorPoint);
                 ES.A(CreateList, objPolyline);
             }
@@ -959,7 +959,7 @@ namespace A {
                 APC.A(ListIxtadorPoint, BPC.A(DKC.A(LstPoint, 1)));
             }
             if (ZIC.A(ListIxtadorPoint) > 2) {
-                VUD.A(objPolyline, RSD.A(IxtadorManipulatorType.MirregularLine));
+                VUD.A(objPolyline, RSD.A(IxtadorManipulatorType.Polyline));
                 HZD.A(objPolyline, ListIxtadorPoint);
                 ES.A(CreateList, objPolyline);
             }
@@ -1465,7 +1465,7 @@ namespace A {
                 APC.A(ListIxtadorPoint, BPC.A(DKC.A(LstPoint, 1)));
             }
             if (ZIC.A(ListIxtadorPoint) > 2) {
-                VUD.A(objPolyline, RSD.A(IxtadorManipulatorType.MirregularLine));
+                VUD.A(objPolyline, RSD.A(IxtadorManipulatorType.Polyline));
                 HZD.A(objPolyline, ListIxtadorPoint);
                 ES.A(CreateList, objPolyline);
             }
@@ -1759,7 +1759,7 @@ namespace A {
                 APC.A(ListIxtadorPoint, BPC.A(DKC.A(LstPoint, 1)));
             }
             if (ZIC.A(ListIxtadorPoint) > 2) {
-                VUD.A(objPolyline, RSD.A(IxtadorManipulatorType.MirregularLine));
+                VUD.A(objPolyline, RSD.A(IxtadorManipulatorType.Polyline));
                 HZD.A(objPolyline, ListIxtadorPoint);
                 ES.A(CreateList, objPolyline);
             }

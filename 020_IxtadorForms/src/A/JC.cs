@@ -383,7 +383,7 @@ namespace A
         }
 
         /// <summary>
-        /// Wall and road manipulated arcs offer both ends and only the quadrants that fall inside
+        /// Open arcs (circular and elliptical arc manipulators) offer both ends and only the quadrants that fall inside
         /// their sweep. All other arcs offer just the start point and all four quadrants, whatever
         /// their sweep.
         /// </summary>
@@ -398,8 +398,8 @@ namespace A
 
             if (((int)settings.A & 1) > 0)
             {
-                if (HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.WallManipulator ||
-                    HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.RoadManipulator)
+                if (HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc ||
+                    HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc)
                 {
                     Ixtador.Framework.Shapes.IxtadorPoint startPointOnArc = GetEllipsePoint(FJC.A(arc), QJC.A(arc),
                         SJC.A(arc), SJC.A(arc) * RJC.A(arc), IKC.A(arc));
@@ -430,8 +430,8 @@ namespace A
                     SJC.A(arc), SJC.A(arc) * RJC.A(arc), IKC.A(arc));
                 Ixtador.Framework.Shapes.IxtadorPoint quadrant270 = GetEllipsePoint((float)(3 * Math.PI / 2), QJC.A(arc),
                     SJC.A(arc), SJC.A(arc) * RJC.A(arc), IKC.A(arc));
-                if (HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.WallManipulator ||
-                    HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.RoadManipulator)
+                if (HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc ||
+                    HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc)
                 {
                     // ESD checks whether the quadrant angle, shifted by the arc rotation IKC, lies
                     // within the sweep CHC starting at FJC + IKC.
@@ -672,7 +672,7 @@ namespace A
         }
 
         /// <summary>
-        /// Collects one entry per distinct shape among the acquired points, skipping wall and road
+        /// Collects one entry per distinct shape among the acquired points, skipping circular and elliptical arc
         /// shapes. WKC decides whether a shape is already present. A shape counts only if the
         /// acquired point lies on one of its ends, which is the only case where extension is
         /// meaningful.
@@ -694,8 +694,8 @@ namespace A
                         while (j < ON.A(ASD.A(acquired)))
                         {
                             Ixtador.Framework.Shapes.IxtadorShape shape = MN.A(ASD.A(acquired), j);
-                            if (IOD.A(shape) != RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Wall) &&
-                                IOD.A(shape) != RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Road))
+                            if (IOD.A(shape) != RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc) &&
+                                IOD.A(shape) != RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc))
                             {
                                 found = false;
 

@@ -493,7 +493,7 @@ namespace A
 			XUD.A(newArc, 1f);
 			WSD.A(newArc, startAngle);
 			VSD.A(newArc, sweepAngle);
-			VUD.A(newArc, RSD.A(IxtadorManipulatorType.Arc));
+			VUD.A(newArc, RSD.A(IxtadorManipulatorType.CircularArc));
 			// Parameters in [0,1] mean each tangent point lies between its segment's start and the
 			// corner; otherwise the radius is too large for the segment and nothing is returned.
 			if (firstParameter >= 0f && firstParameter <= 1f && secondParameter >= 0f && secondParameter <= 1f)
@@ -654,7 +654,7 @@ namespace A
 			XUD.A(newArc, 1f);
 			WSD.A(newArc, startAngle);
 			VSD.A(newArc, sweepAngle);
-			VUD.A(newArc, RSD.A(IxtadorManipulatorType.Arc));
+			VUD.A(newArc, RSD.A(IxtadorManipulatorType.CircularArc));
 			if (firstParameter >= 0f && firstParameter <= 1f && secondParameter >= 0f && secondParameter <= 1f)
 			{
 				arcStart = BPC.A(firstTangent);

@@ -728,15 +728,15 @@ namespace A
                 // The && binds tighter than the ||, so a polyline subpath is accepted with any
                 // parameter value. Line and multi-line subpaths are accepted only when the
                 // parameter lies in [0, 1].
-                if ((KKF.A(ref line1) == SubpathType.LineSubPath || KKF.A(ref line1) == SubpathType.MultiLineSubpath) &&
+                if ((KKF.A(ref line1) == SubpathType.Polyline || KKF.A(ref line1) == SubpathType.Polyline) &&
                     (GKF.A(ref line1) >= 0 && GKF.A(ref line1) <= 1) ||
-                    KKF.A(ref line1) == SubpathType.PolyLineSubPath)
+                    KKF.A(ref line1) == SubpathType.Polyline)
                 {
                     if (CKF.A(ref line2) <= index)
                     {
-                        if ((KKF.A(ref line2) == SubpathType.LineSubPath || KKF.A(ref line2) == SubpathType.MultiLineSubpath) &&
+                        if ((KKF.A(ref line2) == SubpathType.Polyline || KKF.A(ref line2) == SubpathType.Polyline) &&
                             (GKF.A(ref line2) >= 0 && GKF.A(ref line2) <= 1) ||
-                            KKF.A(ref line2) == SubpathType.PolyLineSubPath)
+                            KKF.A(ref line2) == SubpathType.Polyline)
                         {
                             List<PathParameter> parray1 = JKF.A();
                             List<PathParameter> parray2 = JKF.A();
@@ -807,9 +807,9 @@ namespace A
             PathParameter line1 = DKF.A(point, path);
             if (CKF.A(ref line1) <= index)
             {
-                if ((KKF.A(ref line1) == SubpathType.LineSubPath || KKF.A(ref line1) == SubpathType.MultiLineSubpath) &&
+                if ((KKF.A(ref line1) == SubpathType.Polyline || KKF.A(ref line1) == SubpathType.Polyline) &&
                     (GKF.A(ref line1) >= 0 && GKF.A(ref line1) <= 1) ||
-                    KKF.A(ref line1) == SubpathType.PolyLineSubPath)
+                    KKF.A(ref line1) == SubpathType.Polyline)
                 {
                     List<PathParameter> parray1 = JKF.A();
                     List<PathParameter> parray2 = JKF.A();

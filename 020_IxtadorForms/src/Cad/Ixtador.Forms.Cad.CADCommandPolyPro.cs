@@ -160,8 +160,8 @@ namespace Ixtador.Forms.Cad
             FZC.A(AKC.A(ixtadorBezierPath), BPC.A(JS.A(line)));
             FZC.A(AKC.A(ixtadorBezierPath), BPC.A(GS.A(line)));
             FZC.A(AKC.A(ixtadorBezierPath), BPC.A(GS.A(line)));
-            DVD.A(EVD.A(ixtadorBezierPath), Ixtador.Framework.Shapes.BezierConnectionMode.None);
-            DVD.A(EVD.A(ixtadorBezierPath), Ixtador.Framework.Shapes.BezierConnectionMode.None);
+            DVD.A(EVD.A(ixtadorBezierPath), Ixtador.Framework.Shapes.BezierConnectionMode.Cusp);
+            DVD.A(EVD.A(ixtadorBezierPath), Ixtador.Framework.Shapes.BezierConnectionMode.Cusp);
             int segmentIndex = 0;
             // pickPoint (the press position) chooses the curve parameter t. point (the release or
             // current position) is where the curve is pulled to at that t.

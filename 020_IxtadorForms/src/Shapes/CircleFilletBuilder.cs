@@ -122,13 +122,13 @@ namespace Ixtador.Forms.Shapes
 			List<Ixtador.Framework.Shapes.IxtadorPoint> points = GKC.A(polyline);
 			if (segmentIndex == 0)
 			{
-				endSegment = (Ixtador.Framework.Shapes.IxtadorLine)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorLine);
+				endSegment = (Ixtador.Framework.Shapes.IxtadorLine)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.Line);
 				MM.A(JS.A(endSegment), DKC.A(points, 0));
 				MM.A(GS.A(endSegment), DKC.A(points, 1));
 			}
 			else if (segmentIndex == ZIC.A(points) - 2)
 			{
-				endSegment = (Ixtador.Framework.Shapes.IxtadorLine)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorLine);
+				endSegment = (Ixtador.Framework.Shapes.IxtadorLine)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.Line);
 				MM.A(JS.A(endSegment), DKC.A(points, ZIC.A(points) - 1));
 				MM.A(GS.A(endSegment), DKC.A(points, ZIC.A(points) - 2));
 			}
@@ -572,7 +572,7 @@ namespace Ixtador.Forms.Shapes
 				}
 				// The fillet is a new circular arc: ratio 1, the absolute radius, centred on the
 				// chosen centre.
-				filletArc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorEllipticalArc);
+				filletArc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.EllipticalArc);
 				VUD.A(filletArc, RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc));
 				MM.A(QJC.A(filletArc), center);
 				XUD.A(filletArc, 1f);
@@ -760,7 +760,7 @@ namespace Ixtador.Forms.Shapes
 						VSD.A(trimmedArc, -6.2831855f);
 					}
 				}
-				filletArc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorEllipticalArc);
+				filletArc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.EllipticalArc);
 				VUD.A(filletArc, RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc));
 				MM.A(QJC.A(filletArc), center);
 				XUD.A(filletArc, 1f);
@@ -898,7 +898,7 @@ namespace Ixtador.Forms.Shapes
 			}
 			if (intersected)
 			{
-				locus = (Ixtador.Framework.Shapes.IxtadorPolyline)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorPolyline);
+				locus = (Ixtador.Framework.Shapes.IxtadorPolyline)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.Polyline);
 				if (ZIC.A(locusPoints) > 0)
 				{
 					HZD.A(locus, locusPoints);
@@ -1661,7 +1661,7 @@ namespace Ixtador.Forms.Shapes
 					VSD.A(trimmedFirst, -6.2831855f);
 				}
 			}
-			connectingArc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorEllipticalArc);
+			connectingArc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.EllipticalArc);
 			VUD.A(connectingArc, RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc));
 			MM.A(QJC.A(connectingArc), center);
 			XUD.A(connectingArc, 1f);
@@ -1803,7 +1803,7 @@ namespace Ixtador.Forms.Shapes
 			}
 			if (intersected)
 			{
-				locus = (Ixtador.Framework.Shapes.IxtadorPolyline)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorPolyline);
+				locus = (Ixtador.Framework.Shapes.IxtadorPolyline)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.Polyline);
 				if (ZIC.A(locusPoints) > 0)
 				{
 					HZD.A(locus, locusPoints);
@@ -2000,13 +2000,13 @@ namespace Ixtador.Forms.Shapes
 				{
 					switch (XR.A(shape))
 					{
-					case Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorLine:
+					case Ixtador.Framework.Shapes.IxtadorShapeType.Line:
 					{
 						Ixtador.Framework.Shapes.IxtadorLine line = (Ixtador.Framework.Shapes.IxtadorLine)shape;
 						locus = FilletWithLine(arc, line, pickPoint, bounds, results, out filletArc);
 						break;
 					}
-					case Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorPolyline:
+					case Ixtador.Framework.Shapes.IxtadorShapeType.Polyline:
 					{
 						Ixtador.Framework.Shapes.IxtadorPolyline polyline = (Ixtador.Framework.Shapes.IxtadorPolyline)shape;
 						// Closed polylines are rejected here, even though FindNearestSegment can
@@ -2020,7 +2020,7 @@ namespace Ixtador.Forms.Shapes
 						// segment.
 						if (ZIC.A(GKC.A(polyline)) == 2)
 						{
-							Ixtador.Framework.Shapes.IxtadorLine segment = (Ixtador.Framework.Shapes.IxtadorLine)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorLine);
+							Ixtador.Framework.Shapes.IxtadorLine segment = (Ixtador.Framework.Shapes.IxtadorLine)KS.A(Ixtador.Framework.Shapes.IxtadorShapeType.Line);
 							MM.A(JS.A(segment), DKC.A(GKC.A(polyline), 0));
 							MM.A(GS.A(segment), DKC.A(GKC.A(polyline), 1));
 							locus = FilletWithLine(arc, segment, pickPoint, bounds, results, out filletArc);
@@ -2031,7 +2031,7 @@ namespace Ixtador.Forms.Shapes
 						}
 						break;
 					}
-					case Ixtador.Framework.Shapes.IxtadorShapeType.IxtadorEllipticalArc:
+					case Ixtador.Framework.Shapes.IxtadorShapeType.EllipticalArc:
 					{
 						Ixtador.Framework.Shapes.IxtadorEllipticalArc otherArc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)shape;
 						// The second arc must also be a circle, or no fillet is made.
