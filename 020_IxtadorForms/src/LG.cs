@@ -629,7 +629,7 @@ namespace A {
                 }
 
                 if (polyline.IsClosed) {
-                    path0.IsClosed = true;
+                    path0.Closed = true;
                 }
 
                 copiedShapes.Add(path0);
@@ -1093,14 +1093,14 @@ namespace A {
                 for (int i = 0; i < subpaths2.Count; i++) {
                     newPath.Subpaths.Add(subpaths2[i]);
                 }
-                if (bezier.IsClosed) {
-                    newPath.IsClosed = true;
+                if (BezierUtil.IsBezierClosed(bezier)) {
+                    newPath.Closed = true;
                 }
                 copiedShapes.Add(newPath);
 
                 modified = true;
 
-            } else if (bezier.IsClosed) {
+            } else if (BezierUtil.IsBezierClosed(bezier)) {
                 modified = CopyWithClosedBezier(polyline, bezier, polyStart, polyEnd, bezierStart, bezierEnd, copiedShapes);
             } else {
                 IxtadorPath newPath = (IxtadorPath)KS.A(IxtadorShapeType.Path);

@@ -72,7 +72,7 @@ namespace A
             ZRD.A(candidates);
             // Flag 32 enables intersections among the shapes of the acquired points, not among
             // every shape on the canvas.
-            if (((int)settings.A & 32) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 32) > 0)
             {
                 this.AddTrackedShapeIntersections(area);
             }
@@ -244,7 +244,7 @@ namespace A
         private void AddDotSnapPoints(Ixtador.Framework.Shapes.IxtadorShape shape, Ixtador.Framework.Shapes.IxtadorRectangle area)
         {
             Ixtador.Framework.Shapes.IxtadorDot dot = (Ixtador.Framework.Shapes.IxtadorDot)shape;
-            if (((int)settings.A & 16) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 16) > 0)
             {
                 this.AddCandidate(area, GM.A(MPC.A(dot), LPC.A(dot)), (Ixtador.Framework.Shapes.IxtadorShape)dot, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
             }
@@ -256,13 +256,13 @@ namespace A
             Ixtador.Framework.Shapes.IxtadorLine line = (Ixtador.Framework.Shapes.IxtadorLine)shape;
             // The midpoint is computed up front but added only when flag 2 is set.
             mid = GM.A((LK.A(JS.A(line)) + LK.A(GS.A(line))) / 2f, (KK.A(JS.A(line)) + KK.A(GS.A(line))) / 2f);
-            if (((int)settings.A & 1) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
                 this.AddCandidate(area, JS.A(line), (Ixtador.Framework.Shapes.IxtadorShape)line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
                 this.AddCandidate(area, GS.A(line), (Ixtador.Framework.Shapes.IxtadorShape)line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
             }
 
-            if (((int)settings.A & 2) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 2) > 0)
             {
                 this.AddCandidate(area, mid, (Ixtador.Framework.Shapes.IxtadorShape)line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.MidPoint);
             }
@@ -283,7 +283,7 @@ namespace A
             float x = HRC.A(spiral) * (float)XL.A(PRC.A(spiral));
             float y = direction * HRC.A(spiral) * (float)WL.A(PRC.A(spiral));
             float theta = (float)(PJC.A(y / MRC.A(spiral) / startRatio, x / MRC.A(spiral) / startRatio) - 2 * Math.PI * startRatio);
-            if (((int)settings.A & 1) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
                 // If KRC is not positive, only the start end is offered.
                 if (KRC.A(spiral) > 0)
@@ -302,7 +302,7 @@ namespace A
                     (Ixtador.Framework.Shapes.IxtadorShape)spiral, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
             }
 
-            if (((int)settings.A & 4) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 4) > 0)
             {
                 this.AddCandidate(area, IRC.A(spiral), (Ixtador.Framework.Shapes.IxtadorShape)spiral, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Center);
             }
@@ -350,7 +350,7 @@ namespace A
                     {
                         Ixtador.Framework.Shapes.IxtadorPoint mid = ZXC.A(VOC.A(path),
                             WOC.A(XOC.A(subpaths, SKC.A(subpaths) - 1)));
-                        if (((int)settings.A & 2) > 0)
+                        if (((int)settings.ObjectSnappingTypesEnabled & 2) > 0)
                         {
                             this.AddCandidate(area, mid, (Ixtador.Framework.Shapes.IxtadorShape)path,
                                 Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.MidPoint);
@@ -368,7 +368,7 @@ namespace A
         private void AddBezierSnapPoints(Ixtador.Framework.Shapes.IxtadorShape shape, Ixtador.Framework.Shapes.IxtadorRectangle area)
         {
             Ixtador.Framework.Shapes.IxtadorBezierPath bezierPath = (Ixtador.Framework.Shapes.IxtadorBezierPath)shape;
-            if (((int)settings.A & 1) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
                 int lastIndex =
                     DSD.A(bezierPath) ? YJC.A(AKC.A(bezierPath)) - 3 : YJC.A(AKC.A(bezierPath));
@@ -390,13 +390,13 @@ namespace A
         private void AddArcSnapPoints(Ixtador.Framework.Shapes.IxtadorShape shape, Ixtador.Framework.Shapes.IxtadorRectangle area)
         {
             Ixtador.Framework.Shapes.IxtadorEllipticalArc arc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)shape;
-            if (((int)settings.A & 4) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 4) > 0)
             {
                 this.AddCandidate(area, QJC.A(arc), (Ixtador.Framework.Shapes.IxtadorShape)arc,
                     Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Center);
             }
 
-            if (((int)settings.A & 1) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
                 if (HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc ||
                     HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc)
@@ -420,7 +420,7 @@ namespace A
                 }
             }
 
-            if (((int)settings.A & 8) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 8) > 0)
             {
                 Ixtador.Framework.Shapes.IxtadorPoint quadrant180 = GetEllipsePoint((float)Math.PI, QJC.A(arc), SJC.A(arc),
                     SJC.A(arc) * RJC.A(arc), IKC.A(arc));
@@ -484,7 +484,7 @@ namespace A
         {
             Ixtador.Framework.Shapes.IxtadorPoint mid;
             Ixtador.Framework.Shapes.IxtadorPolyline polyline = (Ixtador.Framework.Shapes.IxtadorPolyline)shape;
-            if (((int)settings.A & 1) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
                 int i = 0;
 
@@ -496,7 +496,7 @@ namespace A
                 }
             }
 
-            if (((int)settings.A & 2) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 2) > 0)
             {
                 int k = 1;
 
@@ -521,7 +521,7 @@ namespace A
                 }
             }
 
-            if (((int)settings.A & 4) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 4) > 0)
             {
                 if (HOD.A(IOD.A(polyline)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.GroundManipulator)
                 {
@@ -2660,13 +2660,13 @@ namespace A
                 }
             }
 
-            if (((int)settings.A & 128) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 128) > 0)
             {
                 System.Collections.Generic.List<Ixtador.Framework.Shapes.IxtadorPoint> origins =
                     CPC.A();
                 // Flag 2 is also the midpoint flag for object snaps. Here the same bit also
                 // decides whether the direction points from Initialize become polar origins.
-                if (((int)settings.A & 2) > 0)
+                if (((int)settings.ObjectSnappingTypesEnabled & 2) > 0)
                 {
                     DUD.A(origins, directionPoints);
                 }
@@ -2688,7 +2688,7 @@ namespace A
                 }
             }
 
-            if (((int)settings.A & 64) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 64) > 0)
             {
                 this.FindExtensionTracks(cursor, extensionTracks);
                 TrackIntersection extensionIntersection = FindTrackIntersection(extensionTracks, cursor, aperture * 2);

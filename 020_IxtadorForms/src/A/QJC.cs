@@ -415,7 +415,7 @@ namespace A
     {
         internal static void A(IxtadorPath path, bool closed)
         {
-            path.IsCountourPath = closed;
+            path.Closed = closed;
         }
     }
 

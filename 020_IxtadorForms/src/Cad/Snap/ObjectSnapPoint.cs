@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Forms.Cad.Snap
@@ -12,12 +13,17 @@ namespace Ixtador.Forms.Cad.Snap
 		private IxtadorPoint point;
 		private IxtadorShape shape;
 		private ObjectSnappingTypes snappingType;
+		private List<IxtadorShape> shapes = new List<IxtadorShape>();
 
 		public ObjectSnapPoint(IxtadorPoint point, IxtadorShape shape, ObjectSnappingTypes snappingType)
 		{
 			this.point = point;
 			this.shape = shape;
 			this.snappingType = snappingType;
+			if (shape != null)
+			{
+				shapes.Add(shape);
+			}
 		}
 
 		/// <summary>
@@ -37,5 +43,20 @@ namespace Ixtador.Forms.Cad.Snap
 		public IxtadorShape Shape => shape;
 
 		public ObjectSnappingTypes SnappingType => snappingType;
+
+		/// <summary>
+		/// Every shape the point lies on: the one it was made for, and those the object snapper
+		/// merges in when their snap points fall on the same spot.
+		/// </summary>
+		public List<IxtadorShape> Shapes
+		{
+			get => shapes;
+			set => shapes = value;
+		}
+
+		/// <summary>
+		/// Whether (x, y) lies within threshold of the point on both axes.
+		/// </summary>
+		public bool InsideThresholdBox(float x, float y, float threshold) => point.InsideThresholdBox(x, y, threshold);
 	}
 }

@@ -53,6 +53,8 @@ namespace Ixtador.Framework.Util
         /// </summary>
         public int BezierSegmentIndex { get { return Segment; } set { Segment = value; } }
         public double BezierSegmentParameter { get { return U; } set { U = value; } }
+        public int PointIndex { get { return Segment; } set { Segment = value; } }
+        public double Proportion { get { return U; } set { U = value; } }
         #endregion
 
         #region Methods

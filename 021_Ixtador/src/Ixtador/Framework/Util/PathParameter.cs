@@ -84,6 +84,11 @@ namespace Ixtador.Framework.Util
 		public double Value { get { return Parameter; } set { Parameter = value; } }
 
 		/// <summary>
+		/// The polyline bridge's name for SubpathIndex.
+		/// </summary>
+		public int PointIndex { get { return SubpathIndex; } set { SubpathIndex = value; } }
+
+		/// <summary>
 		/// Whether the elliptical arc the parameter lies on sweeps counterclockwise.
 		/// </summary>
 		public bool PositiveSweep

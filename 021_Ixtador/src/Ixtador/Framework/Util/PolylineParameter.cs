@@ -44,6 +44,8 @@ namespace Ixtador.Framework.Util
 		/// </summary>
 		public int Index { get { return Segment; } set { Segment = value; } }
 		public double Parameter { get { return T; } set { T = value; } }
+		public int PointIndex { get { return Segment; } set { Segment = value; } }
+		public double Proportion { get { return T; } set { T = value; } }
 
 		/// <summary>
 		/// String representation of the parameter
