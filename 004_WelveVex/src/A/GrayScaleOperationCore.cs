@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using WelveVex.Extension.SMAPI.Operation;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
-using Ixtador.Framework.Extensions;
 using Ixtador.Framework.Shapes;
 
 namespace A;

@@ -4,7 +4,6 @@ using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Barcode;
-using Ixtador.Framework.Extensions;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using ImageMagick;

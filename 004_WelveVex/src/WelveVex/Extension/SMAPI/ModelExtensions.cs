@@ -15,7 +15,7 @@ using Ixtador.Framework.Util;
 using ImageMagick;
 using ScanHatchPattern = WelveVex.ScanDevice.Base.HatchPattern;
 using IxtadorHatchPattern = Ixtador.Framework.Hatch.HatchPattern;
-using ScanPropertyExtender = WelveVex.ScanDevice.IPropertyExtender;
+using ScanPropertyExtender = Ixtador.Framework.Shapes.IPropertyExtender;
 using IxtadorPropertyExtender = Ixtador.Framework.Shapes.IPropertyExtender;
 
 namespace WelveVex.Extension.SMAPI

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using WelveVex.ScanDevice.Base;
-using Ixtador.Framework.Extensions;
 using Ixtador.Framework.Shapes;
 
 namespace WelveVex.Extension.SMAPI.Algorithm;

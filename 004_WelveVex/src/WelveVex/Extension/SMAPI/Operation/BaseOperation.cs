@@ -1,7 +1,6 @@
 using A;
 using WelveVex.Extension.SMAPI.License;
 using WelveVex.ScanDevice.Base;
-using Ixtador.Framework.Extensions;
 
 namespace WelveVex.Extension.SMAPI.Operation;
 
@@ -20,6 +19,14 @@ public abstract class BaseOperation
     {
         // This calls the virtual OpeartionType before the derived constructor body has run. The
         // overrides only return constants, so they do not depend on derived fields.
+        D();
+    }
+
+    /// <summary>
+    /// The licence check that Execute makes again before the work.
+    /// </summary>
+    internal void InitializeAfterAddInFeatureMachine()
+    {
         D();
     }
 

@@ -1,5 +1,4 @@
 using WelveVex.ScanDevice;
-using Ixtador.Framework.Extensions;
 using Ixtador.Framework.Shapes;
 using A;
 using WelveVex.ScanDevice.Base;

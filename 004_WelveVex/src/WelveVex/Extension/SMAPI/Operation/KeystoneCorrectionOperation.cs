@@ -94,7 +94,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             get
             {
-                return OperationType.KeystoneCorrection;
+                return OperationType.KeyStoneCorrection;
             }
         }
 
@@ -282,7 +282,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                                 break;
                             case IxtadorShapeType.Line:
                                 IxtadorLine line = shape as IxtadorLine;
-                                this.DoKeystoneCorrection(line.BeginPoint);
+                                this.DoKeystoneCorrection(line.StartPoint);
                                 this.DoKeystoneCorrection(line.EndPoint);
                                 break;
                         }
