@@ -114,7 +114,7 @@ namespace A
         /// Applies the matrix to the point in place as an affine transform, with three rows of
         /// rotation/scale plus translation taken from fd.
         /// </summary>
-        public static void Transform(Point3D point, RLE matrix)
+        public static void Transform(Point3D point, TransformMatrix matrix)
         {
             // The coordinates are copied first because point.X is overwritten before Y and Z are
             // computed.
@@ -130,7 +130,7 @@ namespace A
         /// <summary>
         /// Same as Transform, but returns a new point and leaves the input unchanged.
         /// </summary>
-        public static Point3D GetTransformed(Point3D point, RLE matrix)
+        public static Point3D GetTransformed(Point3D point, TransformMatrix matrix)
         {
             Point3D result = new Point3D();
             double x = point.X;
@@ -148,7 +148,7 @@ namespace A
         /// length. For example, a uniform scale of 2 turns 5 into 10. A scale that differs per axis
         /// is measured only along X.
         /// </summary>
-        public static float TransformLength(float length, RLE matrix)
+        public static float TransformLength(float length, TransformMatrix matrix)
         {
             Point3D origin = new Point3D();
             Point3D end = new Point3D();
@@ -168,26 +168,26 @@ namespace A
         /// Transforms the origin and the tip and takes their difference, so translation cancels and
         /// only the linear part acts. For example, a translation alone leaves (1,0,0) as (1,0,0).
         /// </summary>
-        public static ModelAxisVector TransformVector(ModelAxisVector vector, RLE matrix)
+        public static ModelAxisVector TransformVector(ModelAxisVector vector, TransformMatrix matrix)
         {
             ModelAxisVector result = new ModelAxisVector();
             Point3D origin = new Point3D();
             Point3D tip = new Point3D();
-            tip.X = vector.I;
-            tip.Y = vector.J;
-            tip.Z = vector.K;
+            tip.X = vector.Ui;
+            tip.Y = vector.Uj;
+            tip.Z = vector.Uk;
             Transform(origin, matrix);
             Transform(tip, matrix);
-            result.I = tip.X - origin.X;
-            result.J = tip.Y - origin.Y;
-            result.K = tip.Z - origin.Z;
+            result.Ui = tip.X - origin.X;
+            result.Uj = tip.Y - origin.Y;
+            result.Uk = tip.Z - origin.Z;
             return result;
         }
 
         /// <summary>
         /// Returns a new polyline; the input points are not modified.
         /// </summary>
-        public static IxtadorPolyline TransformPolyline(IxtadorPolyline polyline, RLE matrix)
+        public static IxtadorPolyline TransformPolyline(IxtadorPolyline polyline, TransformMatrix matrix)
         {
             IxtadorPolyline result = new IxtadorPolyline();
             foreach (IxtadorPoint point in polyline.Points)
@@ -198,7 +198,7 @@ namespace A
             return result;
         }
 
-        internal static IxtadorPoint TransformPoint(IxtadorPoint point, RLE matrix)
+        internal static IxtadorPoint TransformPoint(IxtadorPoint point, TransformMatrix matrix)
         {
             IxtadorPoint result = new IxtadorPoint();
             double x = point.X;

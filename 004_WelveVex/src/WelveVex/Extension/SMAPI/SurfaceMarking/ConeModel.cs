@@ -18,7 +18,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
             _baseRadiusInMM = global::A.JNE.dtf(18544);
             _topRadiusInMM = global::A.JNE.dtf(18548);
             _heightInMM = global::A.JNE.dtf(18552);
-            Axis = new ModelAxisVector();
+            DirectionOfCenterAxis = new ModelAxisVector();
         }
         public override ModelType ModelType => ModelType.Cone;
 

@@ -15,7 +15,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
             BasePoint = new Point3D();
             _radiusInMM = global::A.JNE.dtf(18596);
             _heightInMM = global::A.JNE.dtf(18600);
-            Axis = new ModelAxisVector();
+            DirectionOfCenterAxis = new ModelAxisVector();
         }
         public override ModelType ModelType => ModelType.Cylinder;
 

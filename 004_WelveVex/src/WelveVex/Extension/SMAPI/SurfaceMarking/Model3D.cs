@@ -45,7 +45,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
             CurrentStateMatrix = new TransformMatrix();
             _centerAxis = new ModelAxisVector();
             _centerPoint = new Point3D();
-            Unit = WelveVex.ScanDevice.Base.DistanceUnit.Millimeter;
+            Unit = WelveVex.ScanDevice.Base.DistanceUnit.Millimeters;
             _jsonContentType = _jsonString;
             _isDirty = false;
         }
@@ -118,7 +118,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
         {
             // Reads return the stored point passed through the current state matrix, so Move,
             // Rotate and Scale show up here without altering the stored value.
-            get { return ScaleUtil.Scale(_centerPoint, this.CurrentStateMatrix); }
+            get { return global::A.MatrixTransform.GetTransformed(_centerPoint, this.CurrentStateMatrix); }
             set { _centerPoint = value; }
         }
 
@@ -139,6 +139,11 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
         public DistanceUnit Unit { get; set; }
 
         internal TransformMatrix CurrentStateMatrix { get; set; }
+
+        /// <summary>
+        /// The base point, under the name the models' own code uses.
+        /// </summary>
+        internal Point3D OriginPoint { get { return BasePoint; } set { BasePoint = value; } }
 
         /// <summary>
         /// Gets or sets the axis vector as an array of its Ui, Uj and Uk components.
@@ -265,7 +270,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
         /// <param name="uk">The k direction component</param>
         public void GetAxisComponents(ref float ui, ref float uj, ref float uk)
         {
-            var centerAxisScaled = ScaleUtil.Scale(_centerAxis, CurrentStateMatrix);
+            var centerAxisScaled = global::A.MatrixTransform.TransformVector(_centerAxis, CurrentStateMatrix);
             ui = centerAxisScaled.Ui;
             uj = centerAxisScaled.Uj;
             uk = centerAxisScaled.Uk;

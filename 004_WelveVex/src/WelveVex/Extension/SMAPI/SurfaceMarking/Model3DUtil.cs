@@ -121,10 +121,10 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
             float z = 0;
             model.GetAxisComponents(ref x, ref y, ref z);
 
-            IxtadorPolyline polyline = model.Contour;
+            IxtadorPolyline polyline = model.WireInput;
             // Each contour point is read as (radius, height): X is swept around the axis and Y
             // becomes z.
-            List<IxtadorPoint> points = polyline.PackedList();
+            List<IxtadorPoint> points = polyline.Points;
             int step = 13;
             double angleIncrement = System.Math.PI * 2 / step;
             // Buffer size assumes exactly 13 samples per contour point; e.g. 4 contour points give
@@ -247,33 +247,33 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
                 // "Bottom" adds the full Y length.
                 switch (referenceStyle)
                 {
-                    case ReferencePositionType.LeftTopCorner:
+                    case ReferencePositionType.UpperLeft:
                         break;
-                    case ReferencePositionType.CenterTop:
+                    case ReferencePositionType.UpperMiddle:
                         p.X = p.X + (float)(boundingCube.XLength / 2.0);
                         break;
-                    case ReferencePositionType.RightTopCorner:
+                    case ReferencePositionType.UpperRight:
                         p.X = p.X + (float)boundingCube.XLength;
                         break;
-                    case ReferencePositionType.LeftMiddle:
+                    case ReferencePositionType.CenterLeft:
                         p.Y = p.Y + (float)(boundingCube.YLength / 2.0);
                         break;
-                    case ReferencePositionType.Center:
+                    case ReferencePositionType.CenterMiddle:
                         p.X = p.X + (float)(boundingCube.XLength / 2.0);
                         p.Y = p.Y + (float)(boundingCube.YLength / 2.0);
                         break;
-                    case ReferencePositionType.RightMiddle:
+                    case ReferencePositionType.CenterRight:
                         p.X = p.X + (float)boundingCube.XLength;
                         p.Y = p.Y + (float)(boundingCube.YLength / 2.0);
                         break;
-                    case ReferencePositionType.LeftBottomCorner:
+                    case ReferencePositionType.LowerLeft:
                         p.Y = p.Y + (float)boundingCube.YLength;
                         break;
-                    case ReferencePositionType.CenterBottom:
+                    case ReferencePositionType.LowerMiddle:
                         p.X = p.X + (float)(boundingCube.XLength / 2.0);
                         p.Y = p.Y + (float)boundingCube.YLength;
                         break;
-                    case ReferencePositionType.RightBottomCorner:
+                    case ReferencePositionType.LowerRight:
                         p.X = p.X + (float)boundingCube.XLength;
                         p.Y = p.Y + (float)boundingCube.YLength;
                         break;

@@ -23,7 +23,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
 		/// <param name="revolveXZWire">The revolve 2D XZ polyline wire - [N,2] where N is the number of 2D points.</param>
 		public RevolveModel(double[,] revolveXZWire)
         {
-            AxisOrder = new ModelAxisVector();
+            DirectionOfCenterAxis = new ModelAxisVector();
             // Length counts every element of the [N,2] array, so halving it gives N; an empty
             // array makes the index below -1 and throws.
             int wireLength = revolveXZWire.Length / 2;
@@ -107,7 +107,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
                 // The array is sized from the stored wire but filled from the generated wire; if
                 // the generated wire has more points, the writes go past the end and throw.
                 var wirePoints = new double[WireInput.Points.Count, 3];
-                var scaledWire = WireSurface.GenerateRevolvedWirePoints(this);
+                var scaledWire = GetScaledWire();
                 for (int i = 0; i < scaledWire.Points.Count; i++)
                 {
                     var point = scaledWire.Points[i];
@@ -128,7 +128,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
         {
             int wireLength = revolveXZWire.Length / 2;
             // A fresh polyline is used on every set, so points from a previous value are not kept.
-            _xzWire = IxtadorPolyline.Empty;
+            _xzWire = new IxtadorPolyline();
             for (int i = 0; i < wireLength; i = i + 1)
             {
                 Point point = new Point((float)revolveXZWire[i, 0], (float)(revolveXZWire[i, 1]));
@@ -185,15 +185,15 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
         /// </summary>
         public IxtadorPolyline GetScaledWire()
         {
-            IxtadorPolyline wire = IxtadorPolyline.Empty;
+            IxtadorPolyline wire = new IxtadorPolyline();
             if (_xzWire.Points.Count > 0)
             {
                 // Both corners start from the same value and get the same scaling, so the distance
-                // computed below follows from ModelScaling.Apply alone.
+                // computed below follows from the transform alone.
                 Point3D scaleX = new Point3D(float.MaxValue, float.MaxValue, float.MaxValue);
                 Point3D scaleY = new Point3D(float.MaxValue, float.MaxValue, float.MaxValue);
-                ModelScaling.Apply(scaleX, this.Scale);
-                ModelScaling.Apply(scaleY, this.Scale);
+                global::A.MatrixTransform.Transform(scaleX, this.CurrentStateMatrix);
+                global::A.MatrixTransform.Transform(scaleY, this.CurrentStateMatrix);
 
                 double dx = scaleX.X - scaleY.X;
                 double dy = scaleX.Y - scaleY.Y;

@@ -15,7 +15,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
         public SphereModel()
         {
             OriginPoint = new Point3D();
-            AxisOrder = new ModelAxisVector();
+            DirectionOfCenterAxis = new ModelAxisVector();
             Radius = 1f;
         }
 
@@ -57,7 +57,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
         [JsonProperty(PropertyName = "radius")]
         public float Radius
         {
-            get { return ModelScaling.Apply(this._radius, this.Scale); }
+            get { return global::A.MatrixTransform.TransformLength(this._radius, this.CurrentStateMatrix); }
             set { this._radius = value; }
         }
     }

@@ -31,7 +31,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
 		{
 			// Only the SurfaceMarking feature is checked; every Perform override calls this first,
 			// so no layers are produced without a licence.
-			LicensedFeature feature = LicensedFeature.SurfaceMarking;
+			LicenseFeature feature = LicenseFeature.SURFACE_MARKING;
 			try
 			{
 				bool licensed = LicenseValidator.IsLicensed(feature);
