@@ -31,5 +31,8 @@ namespace Ixtador.Framework
 		Linear_GS1,
 		DB,
 		StartMarking,
+		ByLayer,
+		FillBorder,
+		FillBorderBorder,
 	}
 }
