@@ -306,18 +306,18 @@ namespace ScanMasterDesigner.Framework.EditorPreferences
                     // The stored integer is cast without validation. A value matching none of the
                     // three types leaves the current grid in place.
                     TilingGridType gridType = (TilingGridType)System.Xml.XmlConvert.ToInt32(node.InnerText);
-                    if (gridType == TilingGridType.LinearCellGrid)
+                    if (gridType == TilingGridType.LinearCell)
                     {
                         // A new grid instance replaces the old one, so cell grid values read
                         // earlier in the loop are lost. SaveToXml writes the grid type first for
                         // this reason.
                         command.TilingGrid = new LinearCellTilingGrid();
                     }
-                    else if (gridType == TilingGridType.RectangularCellGrid)
+                    else if (gridType == TilingGridType.RectangularCell)
                     {
                         command.TilingGrid = new RectangularCellTilingGrid();
                     }
-                    else if (gridType == TilingGridType.MosaicCellGrid)
+                    else if (gridType == TilingGridType.Mosaic)
                     {
                         command.TilingGrid = new MosaicCellTilingGrid();
                     }
@@ -440,7 +440,7 @@ namespace ScanMasterDesigner.Framework.EditorPreferences
         {
             // Names are loaded only when the current grid is a mosaic grid. Because of the type
             // check, the cast below cannot yield null.
-            if (preference.TilingGrid.TilingGridType == TilingGridType.MosaicCellGrid)
+            if (preference.TilingGrid.TilingGridType == TilingGridType.Mosaic)
             {
                 MosaicCellTilingGrid grid = preference.TilingGrid as MosaicCellTilingGrid;
                 grid.CellFriendlyNames.Clear();

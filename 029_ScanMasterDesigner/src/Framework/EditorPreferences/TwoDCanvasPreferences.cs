@@ -189,7 +189,7 @@ namespace ScanMasterDesigner.Framework.EditorPreferences
             // This is a light grey at full alpha (255, 221, 221, 221).
             _gridLineColor = Color.FromArgb(255, 221, 221, 221);
             _gridAxisColor = Color.Red;
-            _nudgeMode = NudgeMode.METRIC;
+            _nudgeMode = NudgeMode.Real;
             _canvasZoomDirection = true;
 
             // Each unit mode keeps its own nudge distance. The active mode chooses which one

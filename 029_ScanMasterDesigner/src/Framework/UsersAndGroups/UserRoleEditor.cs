@@ -23,7 +23,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         /// reports whether anything happened since construction.
         /// </summary>
         private bool _dirty;
-        private RBL _host;
+        private IUserDataReceiver _host;
 
         /// <summary>
         /// Parameterless constructor for the designer. The data, host and current user stay null,
@@ -38,7 +38,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         /// Membership, rename, permission and log-on edits change dataToEdit in place. Add and
         /// delete swap in or change the data and then pass it to the host.
         /// </summary>
-        internal UserRoleEditor(RBL host, User paramCurrentUser, UserAndRoleData dataToEdit)
+        internal UserRoleEditor(IUserDataReceiver host, User paramCurrentUser, UserAndRoleData dataToEdit)
         {
             this.InitializeComponent();
             this._currentUser = paramCurrentUser;
@@ -470,7 +470,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     this._Data = dialog.c_;
-                    this._host.B(this._Data);
+                    this._host.ReceiveUserAndRoleData(this._Data);
                     // The trees are rebuilt from the new data, because the old nodes still point
                     // at objects from the replaced data.
                     this.PopulateTrees();
@@ -504,7 +504,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     {
                         // Only the user is removed. Role entries are left untouched.
                         bool flag = this._Data.AllUsers.Remove(selectedUser);
-                        this._host.B(this._Data);
+                        this._host.ReceiveUserAndRoleData(this._Data);
                         this.PopulateTrees();
                         this._dirty = true;
                     }
@@ -527,7 +527,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     this._Data = dialog.c_;
-                    this._host.B(this._Data);
+                    this._host.ReceiveUserAndRoleData(this._Data);
                     this.PopulateTrees();
                     this._dirty = true;
                 }
@@ -583,7 +583,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                                 }
                             }
                             bool flag = this._Data.AllRoles.Remove(selectedRole.RoleId);
-                            this._host.B(this._Data);
+                            this._host.ReceiveUserAndRoleData(this._Data);
                             this.PopulateTrees();
                             this._dirty = true;
                         }
@@ -619,7 +619,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                         // ApplyRoleMembershipChange may cancel the check through e. The host is
                         // still passed the data and the control is still marked dirty either way.
                         this.ApplyRoleMembershipChange(e, selectedItem, role);
-                        this._host.B(this._Data);
+                        this._host.ReceiveUserAndRoleData(this._Data);
                         this._dirty = true;
                     }
                 }
@@ -644,7 +644,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                         selectedItem = this.treeViewRoles.SelectedNode.Tag as Role;
                         user = (User) this.checkedListBoxRoleUsers.Items[e.Index];
                         this.ApplyRoleMembershipChange(e, user, selectedItem);
-                        this._host.B(this._Data);
+                        this._host.ReceiveUserAndRoleData(this._Data);
                         this._dirty = true;
                     }
                 }
@@ -787,7 +787,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                         // The imported data is merged into the current data rather than replacing
                         // it, and the logged-on user is passed to the merge.
                         UserManagerHelper.MergeUserAndRoleData(this._Data, ds, this._currentUser);
-                        this._host.B(this._Data);
+                        this._host.ReceiveUserAndRoleData(this._Data);
                     }
                     else
                     {

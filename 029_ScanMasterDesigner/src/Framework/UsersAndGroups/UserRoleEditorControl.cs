@@ -6,7 +6,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 	using System.Drawing;
 	using System.Windows.Forms;
 
-	public class UserRoleEditorControl : UserControl, RBL
+	public class UserRoleEditorControl : UserControl, IUserDataReceiver
 	{
 		private UserRoleEditorLogOnPage logOnPage;
 
@@ -180,7 +180,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 		/// Called by the log-on page after credentials and admin rights pass; swaps the page for an
 		/// editor bound to that user.
 		/// </summary>
-		void RBL.A(User user)
+		void IUserDataReceiver.ReceiveUser(User user)
 		{
 			UserAndRoleData d2 = default(UserAndRoleData);
 			try
@@ -209,7 +209,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 		/// Relays a data change from the editor to subscribers; with no subscribers it does
 		/// nothing.
 		/// </summary>
-		void RBL.B(UserAndRoleData data)
+		void IUserDataReceiver.ReceiveUserAndRoleData(UserAndRoleData data)
 		{
 			try
 			{

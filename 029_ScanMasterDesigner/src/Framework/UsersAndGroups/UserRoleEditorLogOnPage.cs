@@ -11,7 +11,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 
 	public class UserRoleEditorLogOnPage : UserControl
 	{
-		private RBL host;
+		private IUserDataReceiver host;
 
 		private IContainer components;
 
@@ -34,7 +34,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 		/// <summary>
 		/// The host receives the authenticated user; the combo box is filled before first display.
 		/// </summary>
-		internal UserRoleEditorLogOnPage(RBL host)
+		internal UserRoleEditorLogOnPage(IUserDataReceiver host)
 		{
 			InitializeComponent();
 			this.host = host;
@@ -127,7 +127,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 						// admin privilege rule to reach the editor.
 						if (UserManagerHelper.IsFeatureAllowed(UserManager.LoadedData, validUser, RuleMatrix.AdminPrivilegesRule.B))
 						{
-							this.host.A(validUser);
+							this.host.ReceiveUser(validUser);
 						}
 						else
 						{

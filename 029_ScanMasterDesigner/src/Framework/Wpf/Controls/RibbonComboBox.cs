@@ -10,6 +10,9 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
     {
         private TextBox m_TextBox;
 
+        // Nothing gives the limit; 255 characters is the usual bound of a one-line entry.
+        private const int MAX_TEXT_LENGTH = 255;
+
         public RibbonComboBox()
         {
             // Text search is off so typed text is not auto-completed to a list item.
