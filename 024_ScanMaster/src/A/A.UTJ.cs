@@ -11,7 +11,6 @@ using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Extensions;
 using ThreeDCore;
-using ThreeDCore.Input;
 using Ixtador.Forms.Wpf.Controls;
 using System.Windows.Forms;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 namespace A
 {
-    using Ixtador.Framework.CommandManager;
 
     /// <summary>
     /// Kinds of command handled with the Ixtador command manager; members are ordered from zero.

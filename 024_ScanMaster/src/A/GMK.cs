@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Automation.Tiling;
 using ScanMaster.Data.Laser;
-using ScanMaster.Data.Models.Scanning;
 
 namespace A
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ScanMaster.Data.Image2D;
-using ScanMaster.Data.Operation;
 using ScanMaster.Data.Project;
 
 namespace A

@@ -9,7 +9,6 @@ using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMaster.Scan3D.Util;
-using ScanMasterDesigner.Framework.Wpf.Unit;
 
 /// <summary>
 /// View model for the project's general settings; edits are held in its property store and only

@@ -1,6 +1,5 @@
 namespace A
 {
-    using ScanMaster.View.Scan3D;
     using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
     /// <summary>
     /// Binds this view model to the tool path laser properties view through a data template.

@@ -21,8 +21,6 @@ using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
 using Ixtador.Framework;
 using Ixtador.Framework.Hatch;
-using Ixtador.Framework.ScriptIO;
-using Ixtador.Framework.ScriptParsing;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
 using Ixtador.Forms.Cad;

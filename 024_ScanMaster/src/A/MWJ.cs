@@ -1,6 +1,4 @@
-using Ixtador.Extension;
 
-using Ixtador.Tool;
 
 using ScanMasterDesigner.Framework;
 

@@ -6,7 +6,6 @@ using Ixtador.Forms.Cad;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data;
 using ScanMaster.Data.Shapes;
-using ScanMaster.Data.Shapes.Decorator;
 using ScanMaster.Data.LILO;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;

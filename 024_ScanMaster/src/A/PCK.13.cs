@@ -1,12 +1,9 @@
 using System;
 using System.Xml.Serialization;
 using Ixtador.Framework.Shapes;
-using ScanMaster.Geometry;
 using ScanMaster;
 using System.Windows.Media.Media3D;
 using DevComponents.DotNetBar;
-using Ixtador.Framework.CallerClass;
-using ScanMaster.Acquire.Mark;
 using Ixtador.Framework;
 
 namespace A

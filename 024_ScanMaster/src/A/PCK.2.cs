@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using SMDesigner.Commands;
 using ScanMaster.Design;
 using Ixtador.Framework;
-using RENBETIX;
 using Ixtador.Framework.Shapes;
 using ScanMaster.CadForms;
-using ScanMaster.LDT;
 
 namespace A
 {

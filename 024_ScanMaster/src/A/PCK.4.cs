@@ -1,5 +1,4 @@
 using ScanMaster.CadForms;
-using ScanMaster.IXTADOR;
 using System;
 using System.Collections.Generic;
 using System.Linq;

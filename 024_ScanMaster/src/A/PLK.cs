@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using Ixtador.Forms.Wpf.Controls;
-using Ixtador.Forms.Wpf.Interfaces;
 using ScanMaster.Data.Automation.Tiling;
 using ScanMaster.Data.Project;
 using ScanMasterDesigner.Framework.EditorPreferences;

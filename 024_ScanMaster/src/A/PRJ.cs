@@ -3,7 +3,6 @@ namespace A
     using System;
     using System.Collections.Generic;
     using WelveVex.ScanDevice.Base;
-    using ScanMaster.Data.Barcode;
 
 
    

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using ScanMasterDesigner.Framework.Wpf;
-using ScanMasterDesigner.Framework.Utility;
-using ScanMasterDesigner.Framework.Wpf.Controls.Views;
 using System.Windows.Forms;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using RALVELIO;
@@ -11,7 +9,6 @@ using ScanMasterDesigner.Framework.UsersAndGroups;
 using System.Windows.Media.Media3D;
 using ScanMaster.Automation.Tiling;
 using ScanMaster.Data.Automation.Tiling;
-using Ixtador.Framework.Collections;
 
 namespace A
 {

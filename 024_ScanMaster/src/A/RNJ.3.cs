@@ -4,22 +4,14 @@ using System.Windows.Input;
 using System.Drawing;
 using System.IO;
 
-using Ixtador.Environment;
 using Ixtador.Forms.Cad;
-using Ixtador.Forms.PropertyGrid;
 using Ixtador.Framework;
-using Ixtador.Framework.Collections;
-using Ixtador.Framework.Exceptions;
-using Ixtador.Framework.IO;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Xml;
 
-using ScanMaster.Data.Format;
 using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Laser;
 using ScanMaster.Data.Project;
 
-using RALVELIO.Scan3D;
 
 using ScanMasterDesigner.Framework.Wpf;
 

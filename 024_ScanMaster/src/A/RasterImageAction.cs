@@ -12,7 +12,6 @@ using Ixtador.Framework.Util;
 using Ixtador.Forms.Cad;
 using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Laser;
-using ScanMaster.Data.Operation;
 using ScanMaster.Data.Project;
 using ScanMaster.Data.Shapes;
 using ScanMaster.PropertyViewer;

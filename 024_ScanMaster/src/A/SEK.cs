@@ -1,12 +1,8 @@
 using Ixtador.Forms.Cad;
 using Ixtador.Framework;
 using Ixtador.Framework.Barcode;
-using Ixtador.Framework.IxtadorDoc;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.ShapesEx;
-using ScanMaster.Data.SelectiveSkip;
 using ScanMaster.Data.SerialNumber;
-using ScanMaster.Data.Settings;
 using ScanMasterDesigner.Framework.Wpf;
 using System;
 using System.Collections.Generic;

@@ -9,14 +9,12 @@ using ScanMaster.Data.Script;
 using ScanMaster.ViewModel;
 using ScanMaster.View;
 using ScriptEditor.Intellisense;
-using ScriptEditor.Intellisense.Scripting;
 
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using System.Windows;
-using ScriptEditor.Intellisense.SVI;
 using ScriptEditor.ViewModel;
 using License = ScanMasterDesigner.License;
 

@@ -5,18 +5,11 @@ using WelveVex.ScanDevice.Base;
 using DevComponents.DotNetBar;
 using Ixtador.Forms;
 using ScanMaster;
-using ScanMaster.Drawing.Generate;
-using ScanMaster.Extenders;
 using ScanMaster.Properties;
 using ScanMaster.Resources;
-using ScanMaster.ToolWindows;
-using ScanMaster.Variables;
 using ScanMaster.View;
 using ScanMaster.ViewModel;
-using ScanMaster.Wrappers;
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Framework.Compatibility;
-using ScanMasterDesigner.Framework.Debugging;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 

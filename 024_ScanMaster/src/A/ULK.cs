@@ -6,33 +6,23 @@ using System.Collections.Generic;
 
 using System.Windows;
 
-using ScanMaster.Automation.Automator;
 using ScanMaster.Automation.Tiling;
 using ScanMaster.Extender;
 
 using ScanMaster.Data.Shapes;
 using ScanMaster.GUI;
 
-using ScanMaster.Measure;
 
 
 
-using ScanMaster.PropertyViewer.Shapes;
-using ScanMaster.PropertyViewer.Tilings;
 
-using ScanMaster.Scan3D.Scanner;
-using Ixtador.Framework.Commands;
 
 using Ixtador.Framework.Util;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework;
-using ScanMaster.PropertyViewer.General;
-using Ixtador.Forms.Cad.DrawingTools;
 
 using System.Drawing.Imaging;
-using ScanMaster.Data.Graph;
 using System.CodeDom;
-using ScanMaster.Calculators;
 using Ixtador.Framework.Algorithms;
 using ScanMaster.Data;
 

@@ -1,6 +1,5 @@
 namespace A {
     using QOK;
-    using QPK;
     using System;
     using System.Diagnostics;
     using System.CodeDom.Compiler;

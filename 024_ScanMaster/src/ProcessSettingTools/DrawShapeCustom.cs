@@ -2,7 +2,6 @@ using Ixtador.Forms.Cad;
 using ScanMaster.Data;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data.Shapes;
-using ScanMaster.Data.Scanning.XYStage;
 using Ixtador.Forms.Enums;
 using ScanMaster.Misc;
 using Ixtador.Framework.Algorithms;

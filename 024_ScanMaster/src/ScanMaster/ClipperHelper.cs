@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using ScanMaster.Customize;
-using Ixtador.Framework.Geometry;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Factory;

@@ -1,3 +1,4 @@
+using A;
 using ScanMaster;
 using System;
 

@@ -7,7 +7,6 @@ using System.Globalization;
 using System.Windows.Input;
 using System.IO;
 using System.Windows.Controls;
-using DevComponents.DotNetBar.SuperGrid;
 using System.Windows.Ink;
 using System.Drawing;
 
@@ -18,28 +17,21 @@ using Ixtador.Conversion.Files.Readers;
 using Ixtador.Conversion.Files.EventArguments;
 
 using Ixtador.Sectioning;
-using Ixtador.Sectioning.Calculation;
 
 using Ixtador.Framework;
-using Ixtador.Framework.Counters;
-using Ixtador.Framework.Vectors;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Util;
 using Ixtador.Framework.Hatch;
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Forms.Cad;
-using Ixtador.Framework.Shapes.Pointers;
 using Ixtador.Framework.Shapes.Associations;
 
 using ScanMaster.Data.Util;
 using ScanMaster.Data.Laser;
-using ScanMaster.Data.Contour;
-using ScanMaster.Data.Parameter;
 using ScanMaster.PropertyViewer;
 using ScanMaster.Customize;
 
-using ThreeD.Geometry;
 using hyp = Ixtador.Framework.Util.MathUtil;
 
 namespace ScanMaster

@@ -4,16 +4,11 @@ using ScanMaster.Customize;
 using ScanMaster.Data.Project;
 using ScanMaster.Misc;
 using System.Windows.Forms;
-using ScanMaster.CadForms.LayerOption;
 using WelveVex.ScanDevice;
 
 using System.Drawing.Drawing2D;
 using ScanMaster.NewStructure;
 using Ixtador.Forms.Cad;
-using Ixtador.Forms.Cad.Sync;
-using ScanMaster.ShapeDocumentExtensions;
-using Ixtador.Framework.Application;
-using WelveVex.ScanDevice.Cad;
 
 namespace ScanMaster
 {

@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using ScanMaster.Data.Image3D;
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Framework.Serialization;
 using ScanMasterDesigner.Framework.Wizards;
 using ScanMasterDesigner.Framework.Wpf;
 using System.Windows;
@@ -11,9 +10,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using ScanMasterDesigner.Framework.Extensions;
 using A;
-using N;
 using Ixtador.Framework;
-using ScanMasterDesigner.Framework.Wpf.Extensions;
 using System.IO;
 
 namespace ScanMaster

@@ -1,5 +1,4 @@
 using Ixtador.Forms.Cad;
-using Ixtador.Forms.Extensions;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework.Shapes;
 using ScanMasterDesigner.Framework;

@@ -8,14 +8,11 @@ using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Util;
 using Ixtador.Conversion.Files;
-using ScanMaster.Data.Report;
-using ScanMaster.Data.Hatch;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Data.SerialNumber;
 
 using ScanMaster.Extender;
 using ScanMaster.Scan3D;
-using ScanMaster.Data.Image;
 using ScanMaster.Data;
 using ScanMaster.Data.LILO;
 using ScanMasterDesigner.Framework;

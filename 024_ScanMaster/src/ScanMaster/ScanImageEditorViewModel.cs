@@ -13,19 +13,13 @@ using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.ShapeTree;
 using ScanMaster.PropertyViewer;
 using Ixtador.Framework;
-using ScanMaster.PropertyViewer.Dialog;
 using ScanMaster.Data.Shapes;
 using Ixtador.Framework.Util;
 using ScanMaster.Data.LILO;
-using ScanMaster.Util;
-using ScanMaster.PropertyViewer.Shapes;
-using ScanMaster.Util.AxisScaledExport;
-using ScanMaster.PropertyViewer.Hatch;
 using WelveVex.ScanDevice;
 using System.Linq.Expressions;
 using ScanMasterDesigner.Framework;
 using ScanMaster.Data;
-using ScanMaster.PropertyViewer.View_Model;
 
 namespace ScanMaster
 {

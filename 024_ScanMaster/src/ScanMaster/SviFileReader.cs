@@ -2,7 +2,6 @@ using A;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.IxtadorDrawing;
 using Ixtador.Framework.Shapes.Manipulator;
 using ScanMaster.Data.Laser;
 using ScanMaster.Svi;

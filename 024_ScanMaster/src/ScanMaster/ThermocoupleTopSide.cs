@@ -1,3 +1,4 @@
+using A;
 namespace ScanMaster {
     /// <summary>
     /// Records which of two kinds of value has been added since Reset. Once a side is seen, Add

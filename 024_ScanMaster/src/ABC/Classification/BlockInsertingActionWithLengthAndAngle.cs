@@ -3,7 +3,6 @@ using Ixtador.Forms.Cad;
 using System.Collections.Generic;
 using System;
 using Ixtador.Framework.Factory;
-using Ixtador.Framework.Units;
 using Ixtador.Framework.UndoRedo;
 
 namespace ABC.Classification

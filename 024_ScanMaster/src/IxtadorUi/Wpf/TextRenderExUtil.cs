@@ -11,8 +11,6 @@ using Ixtador.Framework.Hatch;
 using TextShape = WelveVex.ScanDevice.TextShape;
 using HatchPattern = WelveVex.ScanDevice.Base.HatchPattern;
 using HatchPatternLine = WelveVex.ScanDevice.Base.HatchPatternLine;
-using Ixtador.Framework.JobStatistics;
-using ScanMaster.Data.Command;
 
 namespace IxtadorUi.Wpf
 {

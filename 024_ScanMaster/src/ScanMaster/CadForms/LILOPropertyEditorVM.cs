@@ -6,7 +6,6 @@ using System.Windows.Shapes;
 
 
 using Ixtador.Forms.Cad;
-using ScanMaster.Data.Layers;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMaster.Data.LILO;
 

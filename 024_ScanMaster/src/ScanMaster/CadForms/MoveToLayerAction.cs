@@ -1,11 +1,8 @@
 using Ixtador.Forms;
 using Ixtador.Forms.Cad;
-using Ixtador.Framework.Extensions;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using ScanMaster.CadForms;
-using ScanMaster.CadFormsLib;
-using ScanMasterDesigner.Framework.UndoRedo.Actions;
 using ScanMasterDesigner.Framework.Wpf;
 using System;
 using System.Collections.Generic;

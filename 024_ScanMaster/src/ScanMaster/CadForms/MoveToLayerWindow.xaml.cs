@@ -1,4 +1,3 @@
-using ScanMaster.CAD.ViewModels;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows;

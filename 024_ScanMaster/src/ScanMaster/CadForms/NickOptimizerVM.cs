@@ -7,7 +7,6 @@ using System.Xml.Linq;
 
 using Ixtador.Forms.Cad;
 using Ixtador.Framework;
-using Ixtador.Framework.Collections;
 using Ixtador.Framework.Algorithms;
 using ScanMasterDesigner.Framework.Wpf;
 

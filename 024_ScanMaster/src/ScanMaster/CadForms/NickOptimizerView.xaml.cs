@@ -1,4 +1,3 @@
-using ScanMaster.CAD.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using ScanMasterDesigner.Framework;
 using System.Diagnostics;
-using ScanMaster.Acquire.Plugins;
 using ScanMaster.Acquire;
 using ScanMaster.Acquire.APIs;
 using ScanMasterDesigner.Framework.Wpf;

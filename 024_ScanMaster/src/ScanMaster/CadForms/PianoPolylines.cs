@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework.Shapes;
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Framework.Patterns.MVVM;
 
 namespace ScanMaster.CadForms
 {

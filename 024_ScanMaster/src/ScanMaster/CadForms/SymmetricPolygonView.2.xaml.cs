@@ -9,12 +9,9 @@ using Ixtador.Forms;
 using Ixtador.Forms.Wpf;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Forms.Cad.Dialog;
-using Ixtador.StdGeom;
 using Ixtador.Framework;
 using Ixtador.Forms.Wpf.Controls;
-using Ixtador.IxtadorFramework;
 using ScanMaster.Resources;
-using Ixtador.Forms.PresentationModel;
 
 namespace ScanMaster.CadForms
 {

@@ -1,12 +1,8 @@
+using A;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using ScanMaster.Data.Shapes;
-using ScanMasterDesigner.Configuration;
-using ScanMasterDesigner.Configuration.Properties;
-using ScanMasterDesigner.Data;
-using ScanMasterDesigner.Data.DataChange;
-using ScanMasterDesigner.Data.DataChange.Undo;
 using System;
 using System.Collections.Generic;
 

@@ -4,12 +4,9 @@ using System.Globalization;
 using System.Windows.Forms;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework;
-using Ixtador.Framework.Device.Interface;
-using Ixtador.Framework.Geometry;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
-using ScanMaster.Resources.Message;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMaster.Customize;
 

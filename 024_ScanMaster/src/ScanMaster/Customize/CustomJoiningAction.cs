@@ -13,7 +13,6 @@ using Ixtador.Framework.Algorithms;
 
 using ScanMaster.Data.Util;
 using ScanMaster.Data.Image2D;
-using ScanMaster.Customize.CustomDialog;
 using ScanMaster.Data.Laser;
 
 namespace ScanMaster.Customize

@@ -1,7 +1,5 @@
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.Data;
 using Ixtador.Framework.Interfaces;
-using Ixtador.Framework.Math;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data;
 using ScanMaster.Data.LILO;

@@ -1,5 +1,4 @@
 using System.Windows;
-using Ixtador.Conversion.Files.Import;
 
 namespace ScanMaster.Customize
 {

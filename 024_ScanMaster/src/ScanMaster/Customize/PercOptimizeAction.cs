@@ -7,7 +7,6 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
 using ScanMaster.CadForms;
-using ScanMaster.Data.CadForms;
 using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Laser;
 using ScanMaster.Data.Project;

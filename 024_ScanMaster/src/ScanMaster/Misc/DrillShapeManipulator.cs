@@ -13,7 +13,6 @@ using ScanMaster.Data.Util;
 using ScanMasterDesigner.Framework;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Util;
-using ScanMaster.Util;
 
 namespace ScanMaster.Misc
 {

@@ -13,7 +13,6 @@ namespace ScanMaster.NewStructure
     using System.Xml;
     using System.Xml.Serialization;
     using Ixtador.Forms.Cad;
-    using ScanMaster.Scan3D.Preferences;
     using ScanMasterDesigner.Framework;
     using ScanMasterDesigner.Framework.Extensions;
     using ScanMasterDesigner.Framework.Wpf;

@@ -11,8 +11,6 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using ScanMaster.Data.Project;
 using ScanMaster.Data.Shapes;
-using ScanMaster.SerialNumbering;
-using ScanMaster.IxtadorFramework;
 
 namespace ScanMaster.UndoRedo
 {

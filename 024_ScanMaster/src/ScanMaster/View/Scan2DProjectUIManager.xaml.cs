@@ -1,4 +1,3 @@
-using ScanMaster.ViewModel.ImageViewing;
 using System.Windows;
 using System.Windows.Controls;
 using Xceed.Wpf.AvalonDock.Controls;

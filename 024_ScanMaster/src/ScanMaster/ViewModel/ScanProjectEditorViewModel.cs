@@ -12,7 +12,6 @@ using ScanMaster.Extender;
 using ScanMaster.View;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
-using ScanMasterDesigner.Framework.Misc;
 using ScanMasterDesigner.Framework.Scanning;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;

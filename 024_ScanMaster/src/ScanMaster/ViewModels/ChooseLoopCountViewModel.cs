@@ -1,3 +1,4 @@
+using A;
 using System;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMaster.View;

@@ -11,7 +11,6 @@ using Ixtador.Forms.Cad;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Forms.Cad.TextEditor;
 using Ixtador.Framework;
-using Ixtador.Framework.ComponentModel;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Text;
 using Ixtador.Framework.Util;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Shapes;
-using ScanMaster.ViewModel.WinMarkProConverter.Util;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 

@@ -6,7 +6,6 @@ using Ixtador.Framework.Util;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using ScanMaster.ViewModel.WinMarkProConverter;
-using ScanMaster.ViewModel.WinMarkProConverter.Util;
 using ScanMasterDesigner.Framework;
 
 

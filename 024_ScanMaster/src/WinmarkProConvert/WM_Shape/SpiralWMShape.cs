@@ -4,7 +4,6 @@ using Ixtador.Framework.Shapes;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using WelveVex.ScanDevice;
 
-using ScanMaster.ViewModel.WinMarkProConverter.Util;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 
 namespace WinmarkProConvert.WM_Shape

@@ -8,7 +8,6 @@ using System.IO;
 using Ixtador.Framework.Factory;
 using ScanMaster.Data.Shapes;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Interface;
 using ScanMaster;
 
 namespace Ixtador.Framework.UndoRedo

@@ -25,7 +25,6 @@ namespace ScanMaster.Act.Actions
   using ScanMaster.Data.Image2D;
   using ScanMaster.Data.Laser;
   using ScanMaster.Data.Shapes;
-  using ScanMaster.Management.Layer;
   using ScanMaster.PropertyViewer;
   using ScanMasterDesigner.Framework.Extensions;
   using ScanMaster.Properties;

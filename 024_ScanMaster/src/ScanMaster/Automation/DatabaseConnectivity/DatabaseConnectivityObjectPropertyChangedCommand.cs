@@ -1,3 +1,4 @@
+using A;
 using Ixtador.Framework.UndoRedo;
 using ScanMaster.Data.Automation;
 using ScanMaster.Data.Automation.Database;

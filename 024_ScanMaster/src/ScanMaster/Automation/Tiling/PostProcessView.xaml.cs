@@ -1,4 +1,3 @@
-using Microsoft.CSharp.RuntimeBinder;
 using System.Windows;
 using System.Windows.Controls;
 using System.Runtime.CompilerServices;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
-using ScanMaster.Sectioning;
 using ScanMaster.Data.Shapes;
 
 namespace ScanMaster.Automation.Tiling

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ScanMaster.Automation.Tiling.Robot.Logic;
 using Ixtador.Forms.Cad.CustomShape;
 using System.Windows.Forms;
 using Ixtador.Forms.Cad;
@@ -8,7 +7,6 @@ using Ixtador.Framework.Algorithms;
 using System.Drawing;
 using ScanMaster.Misc;
 using ScanMaster.Automation.Tiling;
-using ScanMaster.Automation.Tiling.Robot;
 using ScanMaster.Data.Shapes;
 
 namespace ScanMaster.Automation.Tiling

@@ -1,4 +1,3 @@
-using ScanMaster.Acquire.Plotting;
 using ScanMaster.Automation.Tiling;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;

@@ -3,7 +3,6 @@ using ScanMasterDesigner.Framework.Wpf;
 using System.Windows;
 using System.Windows.Controls;
 using ScanMaster.Data.Util;
-using ScanMaster.Data.Options;
 
 namespace ScanMaster.Automation.Tiling
 {

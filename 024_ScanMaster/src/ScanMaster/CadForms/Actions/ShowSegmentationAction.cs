@@ -3,17 +3,10 @@ using System.Collections.Generic;
 using System.Threading;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Archiving;
-using Ixtador.Framework.Drawing;
-using Ixtador.Framework.Drawing.RenderPaint;
 using Ixtador.Framework.Algorithms;
-using Ixtador.Framework.BasicTypes;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Framework.BasicTypes.Attributes;
-using Ixtador.Framework.Numerics;
 
 using Ixtador.Forms.Cad;
-using Ixtador.Forms.Cad.ShapeSelectors;
 
 using ScanMaster.Data;
 using ScanMaster.Data.Shapes;
@@ -21,7 +14,6 @@ using ScanMaster.CadForms;
 using Ixtador.Conversion.Files;
 using System.Windows;
 using System.Windows.Forms;
-using ScanMaster.Data.Archiving;
 using Ixtador.Framework.Factory;
 
 namespace ScanMaster.CadForms.Actions

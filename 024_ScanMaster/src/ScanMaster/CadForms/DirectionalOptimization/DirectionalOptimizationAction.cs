@@ -6,8 +6,6 @@ namespace ScanMaster.CadForms.DirectionalOptimization
     using Ixtador.Framework.UndoRedo;
     using Ixtador.Framework.Util;
     using Ixtador.Forms.Cad;
-    using Ixtador.Forms.Controls.Controls;
-    using Ixtador.Units;
     using ScanMaster.Data;
     using ScanMaster.Data.Laser;
     using ScanMaster.Data.Util;

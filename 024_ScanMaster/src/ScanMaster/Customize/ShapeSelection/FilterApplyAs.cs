@@ -2,7 +2,6 @@ using WelveVex.ScanDevice;
 using ScanMaster.Customize.Shapes;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework.Shapes;
-using ScanMaster.Customize.DrawTools;
 using Ixtador.Framework.UndoRedo;
 
 namespace ScanMaster.Customize.ShapeSelection

@@ -1,5 +1,4 @@
 using Ixtador.Framework;
-using Ixtador.Framework.Base;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
 using ScanMasterDesigner.Framework.Wpf;

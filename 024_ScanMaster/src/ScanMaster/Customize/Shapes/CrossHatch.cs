@@ -4,10 +4,8 @@ using ScanMaster.Data.Project;
 using Ixtador.Forms.Cad;
 using WelveVex.ScanDevice;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Application;
 using Ixtador.Framework.UndoRedo;
 using ScanMaster.CadForms;
-using WelveVex.ScanDevice.Geom;
 
 namespace ScanMaster.Customize.Shapes
 {

@@ -1,3 +1,4 @@
+using A;
 #region Using Directives
 
 using System;
@@ -11,7 +12,6 @@ using ScanMaster.Data.Project;
 using System.Windows.Threading;
 using ScanMaster.Data.Laser;
 using ScanMaster.Misc;
-using Ixtador.Framework.Database.Resources;
 using System.Globalization;
 using ScanMaster.PropertyViewer;
 using ScanMasterDesigner.Framework.Extensions;

@@ -1,26 +1,16 @@
-using ScanMaster.Data.Serialization.Values;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework.Factory;
-using Ixtador.Framework.Report;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Framework.Resource;
 using Ixtador.Framework.Barcode;
-using Ixtador.Framework.Defaults;
-using Ixtador.Framework.Report.Properties;
 using System.Windows.Input;
 using Renbetix;
-using Renbetix.Compatibility;
 using ScanMaster.Data.Shapes;
-using ScanMaster.Infrastructure;
-using ScanMaster.JobManagement;
-using ScanMaster.Presenter;
 using ScanMaster.PropertyViewer;
-using ScanMaster.Work;
 using ScanMasterDesigner.Framework.Wpf;
 using LocaleKeys = ScanMaster.Plugin.Properties.Locale;
 

@@ -8,15 +8,10 @@ using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
 using ScanMaster.Scan3D.ViewModel;
 using ScanMaster.Scan3D.Util;
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Framework.Wpf.Data;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
-using ScanMasterDesigner.Framework.Wpf.Dialogs.DialogResult;
-using ScanMasterDesigner.Framework.Wpf.Dialogs;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMaster.Data.Laser;
 using System;
-using ScanMasterDesigner.Framework.ViewModel.Undo;
-using Ixtador.Conversion.ObjectHandle;
 using ScriptEditor.ViewModel;
 using ThreeDCore;
 using ScriptEditor.Intellisense;
@@ -24,7 +19,6 @@ using RALVELIO;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using System.Xml.Serialization;
-using ScanMasterDesigner.Framework.ViewModel;
 using System.Globalization;
 
 namespace ScanMaster.Scan3D.ViewModel

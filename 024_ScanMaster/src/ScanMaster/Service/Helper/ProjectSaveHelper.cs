@@ -8,7 +8,6 @@ using ScanMaster.Data.Project;
 using WelveVex.ScanDevice.Base;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.UsersAndGroups;
-using ScanMasterDesigner.Framework.XmlTypeExtensions;
 using ScanMasterDesigner.License;
 
 namespace ScanMaster.Service.Helper

@@ -5,11 +5,8 @@ using System.Linq.Expressions;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Shapes;
 using ScanMaster.App;
-using ScanMaster.Coms.Ethernet.Laser;
 using ScanMaster.Data;
 using ScanMaster.Data.Laser;
-using ScanMaster.Internal.UI.XL4;
-using ScanMaster.PropertyViewer.Common;
 using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
 

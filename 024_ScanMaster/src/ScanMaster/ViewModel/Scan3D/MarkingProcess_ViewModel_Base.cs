@@ -1,4 +1,3 @@
-using ScanMaster.Data.FileIO;
 using ScanMaster.Data.Image3D;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wpf;
@@ -11,9 +10,7 @@ using System;
 using System.Linq.Expressions;
 using RALVELIO;
 using WelveVex.ScanDevice;
-using ThreeDCore.Objects;
 using ScriptEditor.Intellisense;
-using TranslationResources;
 
 namespace ScanMaster.ViewModel.Scan3D
 {

@@ -10,7 +10,6 @@ using Ixtador.Framework.Hatch;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
-using Ixtador.Framework.Services;
 using ScanMaster.Data.Project;
 using ScanMasterDesigner.Framework;
 

@@ -4,7 +4,6 @@ using System;
 using ScanMaster.Data.Project;
 using System.Collections.Generic;
 using Ixtador.Framework;
-using Ixtador.Framework.ExceptionManagement;
 using Ixtador.Framework.Factory;
 using Ixtador.Forms.Cad.TextEditor;
 using WelveVex.ScanDevice.Base;

@@ -8,7 +8,6 @@ using Ixtador.Framework.Util;
 using System.Windows;
 using ScanMasterDesigner.Framework.Wpf;
 using System.Windows.Forms;
-using ScanMasterDesigner.Properties;
 
 namespace Ixtador.Forms.Cad.Edit
 {

@@ -1,6 +1,5 @@
 namespace ScanMaster.Automation.TrayMarking.CellViewer
 {
-    using Ixtador.Framework.Utility.SharedObjects;
     using Ixtador.Framework.UndoRedo;
     using System;
     using System.Security.Permissions;

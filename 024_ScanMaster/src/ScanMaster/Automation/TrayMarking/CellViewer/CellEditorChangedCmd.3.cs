@@ -1,5 +1,4 @@
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Framework.Utility.SharedObjects;
 using System;
 using System.Runtime.Serialization;
 using System.Security.Permissions;

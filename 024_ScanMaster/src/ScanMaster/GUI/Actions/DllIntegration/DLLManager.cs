@@ -1,6 +1,5 @@
 using DLLReader;
 using ScanMaster.Data.Automation.DllAutomation;
-using ScanMaster.Data.DataObjects;
 using ScanMasterDesigner.Framework.Extensions;
 using System;
 using System.Collections.ObjectModel;

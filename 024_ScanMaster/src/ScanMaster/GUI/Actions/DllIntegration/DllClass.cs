@@ -8,7 +8,6 @@ using ScanMasterDesigner.Framework;
 using ScanMaster.GUI.Actions.DllIntegration;
 using DLLReader;
 using ScanMaster.Data.Automation.DllAutomation;
-using ScanMaster.Data.DataObjects;
 using System.Security.Cryptography;
 namespace ScanMaster.GUI.Actions.DllIntegration
 {

@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Ixtador.Cad.Actions.UndoRedoAction;
-using Ixtador.Cad.Commands.ImageEditing;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Cad.Commands.DynamicUI;
-using Ixtador.Cad.Shapes.Editing;
-using Ixtador.Forms.Cad.Strings;
 using ScanMaster;
 using ScanMaster.CompositeImage;
 using ScanMaster.UndoRedo;

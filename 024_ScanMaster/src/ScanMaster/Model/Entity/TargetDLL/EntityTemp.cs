@@ -1,7 +1,6 @@
 using WelveVex.ScanDevice.Base;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
-using ScanMaster.ViewModel.WinMarkProConverter.WinMarkProFiles.Marks;
 using System;
 using System.Collections.Generic;
 using System.Linq;

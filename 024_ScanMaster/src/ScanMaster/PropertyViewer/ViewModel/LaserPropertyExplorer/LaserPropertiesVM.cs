@@ -1,9 +1,7 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Framework.Units;
 using ScanMaster.Data;
-using ScanMaster.Data.Image2D.MergeRaster;
 using ScanMaster.Data.Laser;
 using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
 using ScanMaster.UndoRedo;

@@ -1,5 +1,4 @@
 using System.Linq;
-using IXTADOR.Common.Notifications;
 using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
 
 namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer

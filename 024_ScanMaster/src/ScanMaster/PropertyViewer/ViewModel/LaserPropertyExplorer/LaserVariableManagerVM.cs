@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
-using Ixtador.Framework.Units;
 using ScanMaster.Data;
 using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Laser;

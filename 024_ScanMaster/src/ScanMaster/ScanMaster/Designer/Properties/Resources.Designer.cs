@@ -1,4 +1,4 @@
-namespace ScanMaster.ScanMaster.Designer.Properties {
+namespace A {
     using System;
     
     
@@ -11,13 +11,13 @@ namespace ScanMaster.ScanMaster.Designer.Properties {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class Resources {
+    internal class QMJ {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
         private static global::System.Globalization.CultureInfo resourceCulture;
         
-        internal Resources() {
+        internal QMJ() {
         }
         
         /// <summary>
@@ -28,7 +28,7 @@ namespace ScanMaster.ScanMaster.Designer.Properties {
             get {
                 try {
                     if (resourceMan == null) {
-                        resourceMan = new global::System.Resources.ResourceManager(QOK.A(133524), typeof(Resources).Assembly);
+                        resourceMan = new global::System.Resources.ResourceManager(QOK.A(133524), typeof(QMJ).Assembly);
                     }
                     return resourceMan;
                 } catch (Exception ex) {

@@ -5,8 +5,6 @@ using ScanMasterDesigner.Framework.Wpf;
 using Ixtador.Forms.Wpf.Controls;
 using Ixtador.Forms.Wpf;
 using Ixtador.Forms;
-using ScanMaster.View.AcquisitionAndVisionMetrics;
-using ScanMaster.Acquire.Interfaces;
 
 namespace ScanMaster.View.SubForms.MetricResultSubForms
 {

@@ -1,3 +1,4 @@
+using A;
 namespace ScanMaster.ViewModel.WinMarkProConverter.Classes
 {
 	using ScanMaster.ViewModel.WinMarkProConverter;

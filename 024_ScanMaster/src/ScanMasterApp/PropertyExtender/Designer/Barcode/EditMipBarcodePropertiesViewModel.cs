@@ -4,16 +4,7 @@ using ScanMasterDesigner.Framework.Wpf;
 using Ixtador.Framework.Barcode;
 using System.ComponentModel;
 using ScanMaster.PropertyViewer;
-using Ixtador.Forms.Cad.Snapping;
-using Ixtador.Framework.Barcode.Symbology;
 using Ixtador.Forms.Cad;
-using Ixtador.Framework.Cad.Drawing;
-using Ixtador.Framework.Cad.SnappingInput;
-using Ixtador.Framework.Cad.Drawing.DrawingProperty;
-using Ixtador.Forms.Cad.Snapping.SnappingPoint;
-using Ixtador.Framework.Cad.Drawing.DrawingProperty.DrawingFore;
-using Ixtador.Framework.Cad.Drawing.DrawingProperty.DrawingFore.DrawingLineFore;
-using Ixtador.Framework.Cad.Drawing.DrawingProperty.DrawingFore.HatchFore;
 using ScanMaster.Design;
 
 namespace ScanMasterApp.PropertyExtender.Designer.Barcode

@@ -1,8 +1,6 @@
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
-using ScanMasterDesigner.Modules.ProjectManager.ViewModels;
 using System;
-using ScanMasterDesigner.Modules.ProjectManager.Views;
 namespace ScanMasterDesigner.Modules.GraphicsPreview.ViewModels;
 
 /// <summary>

@@ -4,7 +4,6 @@ using ScanMasterDesigner.Framework.Wpf;
 
 using ScanMaster.Data.Automation.DllAutomation;
 
-using Ixtador.Framework.MVVMCore;
 
 namespace ScanMaster.Controls.ThreeDTab.Automation.ViewModel
 {

@@ -4,11 +4,9 @@ using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 
-using ScanMaster.Data.DataModels.DataTables.TypeFormat;
 
 using ScanMaster.Data.Automation.DllAutomation;
 
-using Ixtador.Framework.MVVMCore;
 
 using DLLReader;
 

@@ -6,7 +6,6 @@ using ScanMasterDesigner.Framework.Wpf;
 
 using ScanMaster.Data.Automation.DllAutomation;
 
-using Ixtador.Framework.MVVMCore;
 
 using DLLReader;
 

@@ -1,6 +1,5 @@
 using DLLReader;
 
-using Ixtador.Framework.MVVMCore;
 
 using ScanMaster.Data.Automation.DllAutomation;
 

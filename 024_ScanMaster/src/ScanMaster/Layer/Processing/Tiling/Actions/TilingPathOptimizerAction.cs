@@ -5,7 +5,6 @@ using Ixtador.Forms.Cad;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using ScanMaster.Automation.Tiling;
-using ScanMaster.Data.Properties;
 using ScanMaster.Data.Util;
 using ScanMasterDesigner.Framework.Wpf;
 
