@@ -553,6 +553,8 @@ namespace Ixtador.Forms
             InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
+        void IActionReceiver.AddAction(IAction action) => PushAction(action);
+
         public void RemoveAction(IAction action)
         {
             actions.Remove(action);
@@ -952,6 +954,10 @@ namespace Ixtador.Forms
             ruler.Initialize(this, rulerManager);
             InvalidateView(InvalidateViewLevels.Rulers);
         }
+
+        void IActionReceiver.Invalidate(InvalidateViewLevels level) => InvalidateView(level);
+
+        void IActionReceiver.Invalidate(InvalidateViewLevels level, bool force) => InvalidateView(level, force);
 
         public void InvalidateView(InvalidateViewLevels level)
         {

@@ -449,6 +449,12 @@ namespace Ixtador.Forms
             }
         }
 
+        public void DrawHotspot(float x, float y, float hotspotRealSize, int color) { DrawEditableHotspot(x, y, hotspotRealSize, color); }
+
+        public void DrawHotspot(IxtadorPoint point, float hotspotRealSize, int color) { DrawEditableHotspot(point, hotspotRealSize, color); }
+
+        public void DrawShape(IxtadorShape shape) { DrawShapes(shape); }
+
         public void DrawEditableHotspot(IxtadorPoint point, float hotspotRealSize, int color)
         {
             DrawEditableHotspot(point.X, point.Y, hotspotRealSize, color);

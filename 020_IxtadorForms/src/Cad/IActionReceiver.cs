@@ -43,6 +43,7 @@ namespace Ixtador.Forms.Cad
 
         void RemoveAction(IAction action);
         void PushAction(IAction action);
+        void AddAction(IAction action);
         void ShapePropertyChanged(IxtadorShape shape);
         void ShapePropertyChanged(IEnumerable<IxtadorShape> shapeList);
 
@@ -67,6 +68,8 @@ namespace Ixtador.Forms.Cad
         /// </summary>
         void InvalidateView(InvalidateViewLevels level);
         void InvalidateView(InvalidateViewLevels level, bool force);
+        void Invalidate(InvalidateViewLevels level);
+        void Invalidate(InvalidateViewLevels level, bool force);
 
         /// <summary>
         /// These convert a length, not a position. IShapeDraw hotspot sizes are given in real

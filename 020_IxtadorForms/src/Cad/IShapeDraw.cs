@@ -78,6 +78,9 @@ namespace Ixtador.Forms.Cad
         void DrawHotspotArrow(IxtadorPoint point, float direction, float hotspotRealSize, int color);
         void DrawHotspotArrow(float x, float y, float direction, float hotspotRealSize, int color);
         void DrawNonEditableHotspot(float x, float y, float hotspotRealSize, int color);
+        void DrawHotspot(float x, float y, float hotspotRealSize, int color);
+        void DrawHotspot(IxtadorPoint point, float hotspotRealSize, int color);
+        void DrawShape(IxtadorShape shape);
         void FillRectangle(float minX, float minY, float maxX, float maxY);
         void FillPolygon(float[] x, float[] y);
         void FillPolygon(IxtadorPolyline polyline);

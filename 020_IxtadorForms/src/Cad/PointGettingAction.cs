@@ -159,6 +159,8 @@ namespace Ixtador.Forms.Cad
       set { this.acquiredPoint = value; }
     }
 
+    public IxtadorPoint Point { get { return AcquiredPoint; } set { AcquiredPoint = value; } }
+
     /// <summary>
     /// Gets or sets whether the textboxes for point keyin are forcibly disabled
     /// </summary>

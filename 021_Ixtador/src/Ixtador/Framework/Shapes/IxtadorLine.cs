@@ -68,6 +68,8 @@ namespace Ixtador.Framework.Shapes
         public IxtadorPoint End { get { return EndPoint; } set { EndPoint = value; } }
         public IxtadorPoint X0Y0 { get { return StartPoint; } set { StartPoint = value; } }
         public IxtadorPoint X1Y1 { get { return EndPoint; } set { EndPoint = value; } }
+        public IxtadorPoint P1 { get { return StartPoint; } set { StartPoint = value; } }
+        public IxtadorPoint P2 { get { return EndPoint; } set { EndPoint = value; } }
 
         public StrokeSettings LineStrokeSettings { get; set; }
 
