@@ -57,6 +57,19 @@ namespace Ixtador.Forms.Cad
 			}
 		}
 
+		public bool Cancelled { get { return TerminationOccurred; } set { TerminationOccurred = value; } }
+
+		public bool Canceled { get { return TerminationOccurred; } set { TerminationOccurred = value; } }
+
+		public bool IsCanceled { get { return TerminationOccurred; } set { TerminationOccurred = value; } }
+
+		public bool Cancel { get { return TerminationOccurred; } set { TerminationOccurred = value; } }
+
+		/// <summary>
+		/// The completing editing action's flag of the same name (ShapeEditingAction.PerformActionCompleted).
+		/// </summary>
+		public bool SpecificEditingActionStartForcefully { get; set; }
+
 		public bool KeepSelectedShapes
 		{
 			get
