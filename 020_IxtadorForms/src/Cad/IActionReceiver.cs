@@ -52,6 +52,7 @@ namespace Ixtador.Forms.Cad
 
         SnapProcessor Snapper { get; }
         EditingActionFactory EditingActionFactory { get; }
+        ShapeEditingStyle ShapeEditingMode { get; }
 
         /// <summary>
         /// ToPixel and ToReal convert in opposite directions between real and pixel coordinates.

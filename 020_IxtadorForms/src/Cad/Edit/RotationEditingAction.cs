@@ -72,14 +72,14 @@ namespace Ixtador.Forms.Cad.Edit
         private void angleGettingActionActionCompleted(object sender, ActionResultEventArgs argsResult)
         {
             // 释放事件
-            this.m_activeReceiver.ReleaseMouseDownEvent(this.m_angleGettingAction);
+            this.m_activeReceiver.RemoveAction(this.m_angleGettingAction);
 
             // A cancelled sub-action leaves the angle unchanged and raises no completion here;
             // only a real result is read, redrawn and reported.
-            if (!argsResult.IsCancel)
+            if (!argsResult.Cancel)
             {
                 // 获取参数
-                this.m_rotationAngle = this.m_angleGettingAction.CastValue();
+                this.m_rotationAngle = this.m_angleGettingAction.AcquiredAngle;
 
                 // 重绘
                 this.m_activeReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
@@ -124,7 +124,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (null == actReceiver)
             {
-                throw new ArgumentNullException(Ao.Resx.AR.GetResxString(Ao.Resx.CoreInfo.ARGUMENT_IS_NULL));
+                throw new ArgumentNullException(Strings.ArgumentIsNull);
             }
 
             // The receiver is stored before the sub-action is built because every later handler
@@ -133,10 +133,10 @@ namespace Ixtador.Forms.Cad.Edit
             this.m_activeReceiver = actReceiver;
 
             // 新建角度获取工具
-            this.m_angleGettingAction = new AngleGettingAction(this.m_activeReceiver);
+            this.m_angleGettingAction = this.m_activeReceiver.CreateAngleGettingAction();
 
             // 捕获鼠标按下事件
-            this.m_activeReceiver.CaptureMouseDownEvent(this.m_angleGettingAction);
+            this.m_activeReceiver.PushAction(this.m_angleGettingAction);
 
             // 克隆旋转点
             IxtadorPoint rotationPointClone = this.m_rotationPoint.Clone();
@@ -145,13 +145,13 @@ namespace Ixtador.Forms.Cad.Edit
             this.m_angleGettingAction.ActionCompleted += this.angleGettingActionActionCompleted;
 
             // 给子动作赋信息
-            this.m_angleGettingAction.SetData(this.m_activeReceiver, this.m_reference, rotationPointClone);
+            this.m_angleGettingAction.Initialize(this.m_activeReceiver, this.m_reference, rotationPointClone);
 
             // 显示角度大小
-            this.m_angleGettingAction.Symbol = true;
+            this.m_angleGettingAction.ShowEndPointDirection = true;
 
             // 添加提示信息
-            this.m_angleGettingAction.Tips = this.m_activeReceiver.GetMessage(Ao.Resx.CoreInfo.INIT_REFERENCE_POINT);
+            this.m_angleGettingAction.AngleTooltip = this.m_activeReceiver.GetLocalizeString(Strings.InitReferencePoint);
 
             // Reset on every Initialize so a reused instance starts from zero rather than the
             // angle of its previous run.
@@ -166,11 +166,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (null == keyEventArgs)
             {
-                throw new ArgumentNullException(Ao.Resx.AR.GetResxString(Ao.Resx.CoreInfo.ARGUMENT_IS_NULL));
+                throw new ArgumentNullException(Strings.ArgumentIsNull);
             }
 
             // 判断按键是否为Esc
-            if (Keys.Escape == keyEventArgs.KeyValue)
+            if (Keys.Escape == keyEventArgs.KeyCode)
             {
                 // 结束子动作
                 this.m_angleGettingAction.Terminate();
@@ -191,7 +191,7 @@ namespace Ixtador.Forms.Cad.Edit
                 this.m_activeReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
 
                 // 标记按键事件已处理
-                keyEventArgs.Handler = true;
+                keyEventArgs.Handled = true;
 
                 // Escape is consumed here so the key does not reach other handlers once the action
                 // has ended.
@@ -199,10 +199,10 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             // 按删除键
-            if (Keys.Delete == keyEventArgs.KeyValue)
+            if (Keys.Delete == keyEventArgs.KeyCode)
             {
                 // 标记按键事件已处理
-                keyEventArgs.Handler = true;
+                keyEventArgs.Handled = true;
 
                 // Delete is swallowed while rotating so it cannot act on the selection underneath.
                 return;
@@ -227,7 +227,7 @@ namespace Ixtador.Forms.Cad.Edit
             // this only checks its argument.
             if (null == mouseEventArgs)
             {
-                throw new ArgumentNullException(Ao.Resx.AR.GetResxString(Ao.Resx.CoreInfo.ARGUMENT_IS_NULL));
+                throw new ArgumentNullException(Strings.ArgumentIsNull);
             }
         }
 
@@ -239,11 +239,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (null == mouseEventArgs)
             {
-                throw new ArgumentNullException(Ao.Resx.AR.GetResxString(Ao.Resx.CoreInfo.ARGUMENT_IS_NULL));
+                throw new ArgumentNullException(Strings.ArgumentIsNull);
             }
 
             // 更新旋转角度
-            this.m_rotationAngle = this.m_angleGettingAction.CastValue();
+            this.m_rotationAngle = this.m_angleGettingAction.AcquiredAngle;
 
             // Raised on every mouse move after the angle is refreshed, so listeners read
             // RotationAngle already matching the cursor for the live preview.
@@ -264,11 +264,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (null == mouseEventArgs)
             {
-                throw new ArgumentNullException(Ao.Resx.AR.GetResxString(Ao.Resx.CoreInfo.ARGUMENT_IS_NULL));
+                throw new ArgumentNullException(Strings.ArgumentIsNull);
             }
 
             // 标记事件已处理
-            mouseEventArgs.Handler = true;
+            mouseEventArgs.Handled = true;
         }
 
         /// <summary>

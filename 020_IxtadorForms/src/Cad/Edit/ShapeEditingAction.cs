@@ -94,12 +94,12 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		private float GetNudgeDistance()
 		{
-			NudgeMode nudgeMode = this.IActionReceiver.Settings.NudgeMode;
-			float nudgeDistance = this.IActionReceiver.Settings.NudgeDistance;
+			NudgeMode nudgeMode = this.IActionReceiver.Environment.NudgeMode;
+			float nudgeDistance = this.IActionReceiver.Environment.NudgeDistanceInReal;
 
 			if (nudgeMode == NudgeMode.Pixel)
 			{
-				nudgeDistance = this.IActionReceiver.Settings.NudgeDistancePixels;
+				nudgeDistance = this.IActionReceiver.Environment.NudgeDistanceInPixels;
 			}
 
 			// Shift wins over Control when both are held. Shift multiplies the step by 8 and
@@ -115,7 +115,7 @@ namespace Ixtador.Forms.Cad.Edit
 
 			if (nudgeMode == NudgeMode.Pixel)
 			{
-				nudgeDistance = this.IActionReceiver.ConvertPixelToDrawing(nudgeDistance);
+				nudgeDistance = this.IActionReceiver.DistanceToReal(nudgeDistance);
 			}
 
 			return nudgeDistance;
@@ -131,46 +131,46 @@ namespace Ixtador.Forms.Cad.Edit
 			ActionToken token = null;
 			IxtadorShape shapeClone = null;
 			bool isNudgeWasDone = false;
-			if (this.IActionReceiver.Settings.Editable)
+			if (this.IActionReceiver.Environment.AllowEditing)
 			{
 				// The reference shape itself is never nudged; only shapes that differ from it are
 				// moved.
-				if (!shape.IsEqual(this.actionReceiver.ReferenceShape))
+				if (!shape.Equals(this.actionReceiver.Document))
 				{
-					if (keyEventArgs.Key == Keys.Left)
+					if (keyEventArgs.KeyCode == Keys.Left)
 					{
-						token = this.IActionReceiver.UndoRedoManager.Start(this.IActionReceiver.UndoRedoContext, Resources.ResourceText.ShapeNudge);
+						token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.ShapeNudge);
 						// The clone must be taken before Shift, because it is the "before"
 						// snapshot that the undo command restores.
 						shapeClone = shape.Clone();
 						nudgeDistance = GetNudgeDistance();
-						shape.Shift(-nudgeDistance, 0);
+						shape.Move(-nudgeDistance, 0);
 						isNudgeWasDone = true;
 					}
-					else if (keyEventArgs.Key == Keys.Right)
+					else if (keyEventArgs.KeyCode == Keys.Right)
 					{
-						token = this.IActionReceiver.UndoRedoManager.Start(this.IActionReceiver.UndoRedoContext, Resources.ResourceText.ShapeNudge);
+						token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.ShapeNudge);
 						shapeClone = shape.Clone();
 						nudgeDistance = GetNudgeDistance();
-						shape.Shift(nudgeDistance, 0);
+						shape.Move(nudgeDistance, 0);
 						isNudgeWasDone = true;
 					}
-					else if (keyEventArgs.Key == Keys.Up)
+					else if (keyEventArgs.KeyCode == Keys.Up)
 					{
-						token = this.IActionReceiver.UndoRedoManager.Start(this.IActionReceiver.UndoRedoContext, Resources.ResourceText.ShapeNudge);
+						token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.ShapeNudge);
 						shapeClone = shape.Clone();
 						nudgeDistance = GetNudgeDistance();
 						// Up shifts by positive Y and Down by negative Y, so the drawing's Y axis
 						// points up, unlike screen coordinates.
-						shape.Shift(0, nudgeDistance);
+						shape.Move(0, nudgeDistance);
 						isNudgeWasDone = true;
 					}
-					else if (keyEventArgs.Key == Keys.Down)
+					else if (keyEventArgs.KeyCode == Keys.Down)
 					{
-						token = this.IActionReceiver.UndoRedoManager.Start(this.IActionReceiver.UndoRedoContext, Resources.ResourceText.ShapeNudge);
+						token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.ShapeNudge);
 						shapeClone = shape.Clone();
 						nudgeDistance = GetNudgeDistance();
-						shape.Shift(0, -nudgeDistance);
+						shape.Move(0, -nudgeDistance);
 						isNudgeWasDone = true;
 					}
 
@@ -178,12 +178,12 @@ namespace Ixtador.Forms.Cad.Edit
 					// before End closes the transaction, so the command is part of that undo step.
 					if (isNudgeWasDone == true)
 					{
-						this.RedrawReferenceShape(false, true);
+						this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, true);
 						this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
-						this.IActionReceiver.OnShapeChanged(shape);
+						this.IActionReceiver.ShapePropertyChanged(shape);
 						ICommand cmd = CreateShapePropertyChangedCmd(shapeClone, shape);
-						token.Add(cmd);
-						this.IActionReceiver.UndoRedoManager.End(token);
+						token.AddCommand(cmd);
+						this.IActionReceiver.UndoRedoStack.ReturnToken(token);
 					}
 				}
 			}
@@ -204,19 +204,19 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		protected bool IsShapeEditable(IxtadorShape shape)
 		{
-			if (!this.IActionReceiver.Settings.Editable)
+			if (!this.IActionReceiver.Environment.AllowEditing)
 			{
 				return false;
 			}
 
-			if ((shape.ShapeFlags & IxtadorShapeFlags.Locked) > 0)
+			if ((shape.ShapeFlag & IxtadorShapeFlags.Locked) > 0)
 			{
 				return false;
 			}
 
-			foreach (IxtadorLayer layer in this.IActionReceiver.ReferenceShape.Layers)
+			foreach (IxtadorLayer layer in this.IActionReceiver.Document.Layers)
 			{
-				if ((layer.LayerFlags & IxtadorLayerFlags.Locked) > 0)
+				if ((layer.LayerFlag & IxtadorLayerFlags.Locked) > 0)
 				{
 					if (layer.Shapes.Contains(shape))
 					{
@@ -241,9 +241,9 @@ namespace Ixtador.Forms.Cad.Edit
 				{
 					// The Barcode null check comes before the type test, so a barcode shape
 					// without barcode data never blocks the menu.
-					if (shape.ShapeType == IxtadorShapeType.Barcode && ((IxtadorBarcode)shape).Barcode != null)
+					if (shape.ShapeType == IxtadorShapeType.Barcode && ((IxtadorBarcode)shape).BarcodeSettings != null)
 					{
-						if (((IxtadorBarcode)shape).Barcode.BarcodeType == BarcodeType.MaxiCode)
+						if (((IxtadorBarcode)shape).BarcodeSettings.BarcodeType == BarcodeType.MaxiCode)
 						{
 							editable = false;
 							break;
@@ -271,19 +271,19 @@ namespace Ixtador.Forms.Cad.Edit
 			bool canRotate = false;
 			if (this.ShapeRotatable)
 			{
-				float rotationHandleSize = this.IActionReceiver.ConvertPixelToDrawing(this.IActionReceiver.Settings.ShapeEditHotspotSizeBrowse);
+				float rotationHandleSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 				float rotationHandlesExtraDistance = 2 * rotationHandleSize;
 				float rx = this.RotationPoint.X + rotationHandlesExtraDistance;
 				float ry = this.RotationPoint.Y;
-				float rr = actionReceiver.ConvertPixelToDrawing(actionReceiver.Settings.SelectionNodeSizeBrowse);
-				if (IxtadorGeometry.IsPointInCircle(new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y), rx, ry, rr))
+				float rr = actionReceiver.DistanceToReal(actionReceiver.Environment.SelectionPixelDistance);
+				if (new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y).Distance(rx, ry) <= rr)
 				{
 					this.rotationEditing = new RotationEditingAction(this.RotationRefPoint.Clone(), this.RotationPoint.Clone());
-					this.rotationEditing.RotationChanged += RotationEditing_RotationChanged;
+					this.rotationEditing.PreviewRequested += RotationEditing_RotationChanged;
 					this.rotationEditing.ActionCompleted += ShapeRotationEdit_ActionCompleted;
 					// StartAction is called before Initialize, so the rotation action receives its
 					// receiver only after it has been registered.
-					this.actionReceiver.StartAction(this.rotationEditing);
+					this.actionReceiver.PushAction(this.rotationEditing);
 					this.rotationEditing.Initialize(this.IActionReceiver);
 					canRotate = true;
 				}
@@ -302,7 +302,7 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		private void ShapeRotationEdit_ActionCompleted(object sender, ActionResultEventArgs e)
 		{
-			this.IActionReceiver.EndAction(this.rotationEditing);
+			this.IActionReceiver.RemoveAction(this.rotationEditing);
 			if (!e.Cancelled)
 			{
 				this.RotationCompleted(rotationEditing.RotationAngle);
@@ -325,21 +325,23 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (this.ShapeRotatable)
                 {
-                    int hotspotColor = this.IActionReceiver.Settings.SelectionNodeColorBrowse;
-                    int editHotspotColor = this.IActionReceiver.Settings.SelectionNodeColorEdit;
-                    float hotspotSize = this.IActionReceiver.ConvertPixelToDrawing(this.IActionReceiver.Settings.ShapeEditHotspotSizeBrowse);
-                    int selectionLineColor = this.IActionReceiver.Settings.SelectionLineColor;
+                    int hotspotColor = this.IActionReceiver.Environment.EditableHotspotColor;
+                    int editHotspotColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+                    float hotspotSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
+                    int selectionLineColor = this.IActionReceiver.Environment.EditingShapeColor;
 
                     int shapNodeColor = rotationInProgress ? editHotspotColor : hotspotColor;
 
                     float angle = (float)Math.PI; // 180 Deg
                     float radius = 2 * hotspotSize;
 
-                    graphics.SetPen(selectionLineColor);
-                    graphics.DrawCircle(this.RotationPoint.X, this.RotationPoint.Y, hotspotSize / 2, shapNodeColor);
+                    graphics.SetDrawingColor(selectionLineColor);
+                    graphics.SetDrawingColor(shapNodeColor);
+                    graphics.DrawCircle(this.RotationPoint.X, this.RotationPoint.Y, hotspotSize / 2);
+                    graphics.SetDrawingColor(selectionLineColor);
                     // The arc spans from -3π/8 to +3π/8, which is ±67.5° around the positive X
                     // axis.
-                    graphics.DrawArc(this.RotationPoint.X, this.RotationPoint.Y, radius, 1.0f, 0.0f, (float)(-3.0f * angle / 8.0f), (float)(3.0f * angle / 8.0f));
+                    graphics.DrawEllipticalArc(this.RotationPoint.X, this.RotationPoint.Y, radius, 1.0f, 0.0f, (float)(-3.0f * angle / 8.0f), (float)(3.0f * angle / 8.0f));
                     angle = (float)(Math.PI / 2);	// 90 Deg
 
                     float x = this.RotationPoint.X + radius;
@@ -347,13 +349,14 @@ namespace Ixtador.Forms.Cad.Edit
 
                     // The handle centre (x, y) matches the point that CanRotate hit-tests, minus
                     // the extra offset that CanRotate adds.
-                    graphics.FillEllipse(x, y, angle, (float)((3.0f * hotspotSize) / 4.0f), shapNodeColor);
+                    graphics.DrawHotspotArrow(x, y, angle, (float)((3.0f * hotspotSize) / 4.0f), shapNodeColor);
 
                     if (rotationInProgress && this.rotationEditing != null)
                     {
                         float rotationRefPointSize = hotspotSize / 2;
-                        graphics.DrawCircle(this.RotationRefPoint.X, this.RotationRefPoint.Y, rotationRefPointSize / 5, editHotspotColor);
-                        graphics.FillCircle(this.RotationRefPoint.X, this.RotationRefPoint.Y, rotationRefPointSize);
+                        graphics.SetDrawingColor(editHotspotColor);
+                        graphics.DrawCircle(this.RotationRefPoint.X, this.RotationRefPoint.Y, rotationRefPointSize / 5);
+                        graphics.DrawCircle(this.RotationRefPoint.X, this.RotationRefPoint.Y, rotationRefPointSize);
                         this.DrawRotation(graphics, this.rotationEditing.RotationAngle, this.RotationRefPoint);
                     }
                 }
@@ -373,8 +376,8 @@ namespace Ixtador.Forms.Cad.Edit
 		#region editing shape boundary
 
 		/// <summary>
-		/// Outline is drawn with a hollow brush. The brush is reset to solid afterwards so later
-		/// fills are not left hollow.
+		/// Only the outline of the boundary is drawn, so the shape under it stays
+		/// visible.
 		/// </summary>
 		protected void DrawEditingShapeBoundary(IShapeDraw graphics, IxtadorShape editingShape)
         {
@@ -383,14 +386,12 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (editingShape != null)
                 {
-                    int selectionLineColor = this.IActionReceiver.Settings.SelectionNodeColorBrowse;
+                    int selectionLineColor = this.IActionReceiver.Environment.EditableHotspotColor;
                     IxtadorRectangle boundary = new IxtadorRectangle();
-                    if (editingShape.GetShapeBoundingRectangle(boundary) == true)
+                    if (editingShape.Boundary(boundary) == true)
                     {
-                        graphics.SetPen(selectionLineColor);
-                        graphics.SetBrushHollow();
-                        graphics.FillRectangle(boundary);
-                        graphics.SetBrushSolid();
+                        graphics.SetDrawingColor(selectionLineColor);
+                        graphics.DrawRectangle(boundary);
                     }
                 }
             }
@@ -410,7 +411,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         protected bool OnHotspot(float x, float y, float hotspotX, float hotspotY)
 		{
-            float radius = this.IActionReceiver.ConvertPixelToDrawing(this.IActionReceiver.Settings.ShapeEditHotspotSizeBrowse) / 2;
+            float radius = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize) / 2;
 
             if (Math.Abs(x - hotspotX) < radius)
             {
@@ -430,7 +431,7 @@ namespace Ixtador.Forms.Cad.Edit
 				throw new ArgumentNullException(@"hotspot");
 			}
 
-			float radius = this.IActionReceiver.ConvertPixelToDrawing(this.IActionReceiver.Settings.ShapeEditHotspotSizeBrowse) / 2;
+			float radius = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize) / 2;
 
 			if (Math.Abs(x - hotspot.X) <= radius)
 			{
@@ -498,14 +499,14 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         protected ICommand CreateShapePropertyChangedCmd(IxtadorShape snapshotOfShapeBeforeChange, IxtadorShape changedShape)
         {
-            CompositeIndex ci = this.IActionReceiver.GetCompositeLayerIndex(changedShape);
+            CompositeIndex ci = this.IActionReceiver.FindShapeIndex(changedShape);
 
             if (ci == null)
             {
                 throw new ArgumentNullException(@"compositeLayerIndices", @"Shape is not on the layer");
             }
 
-            return new ShapePropertyChangedCommand(this.IActionReceiver.Drawing, changedShape, snapshotOfShapeBeforeChange, ci.LayerIndex, ci.ShapeIndex);
+            return new ShapePropertyChangeCmd(this.IActionReceiver.UndoRedoTargetDocumentId, changedShape, snapshotOfShapeBeforeChange, ci.ShapeIndex, ci.LayerIndex);
         }
 
         #region events
@@ -526,15 +527,15 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (menus == null)
             {
-                throw new ArgumentNullException(Resources.ResourceText.Arg_Name_Menus);
+                throw new ArgumentNullException(@"menus");
             }
 
-            if (this.IActionReceiver.Settings.Editable)
+            if (this.IActionReceiver.Environment.AllowEditing)
             {
                 if (this.AreShapesBoundaryEditable(this.IActionReceiver.SelectedShapes))
                 {
-                    this.contextMenuItem = new ContextMenuItemInfo(Resources.MenuTextStrings.PropertyText, Resources.AppImages.PropertiesBitmap, new EventHandler(PropertiesMenuClick));
-                    this.contextMenuItem.Type = ImageMenuCustomItemType.CheckBox;
+                    this.contextMenuItem = new ContextMenuItemInfo(Strings.PropertyText, Strings.PropertyText, new EventHandler(PropertiesMenuClick));
+                    this.contextMenuItem.Image = Properties.Resources.EditBoundingBoxIcon;
                     menus.Add(this.contextMenuItem);
                 }
             }
@@ -549,7 +550,7 @@ namespace Ixtador.Forms.Cad.Edit
                 this.rotationEditing.Terminate();
             }
 
-            this.actionReceiver.SetEditingAction(CanvasOperation.ShapeBoundaryBoxEdit);
+            this.actionReceiver.StartOperation(CanvasOperation.ShapeBoundaryBoxEdit);
         }
 
         public virtual void Initialize(IActionReceiver actReceiver)
@@ -576,7 +577,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             // In Browse style with a forced start, a left click is marked handled, so later
             // handlers do not process it.
-            if (this.SpecificEditingActionStartForcefully && CanvasSettings.ShapeEditingStyle == ShapeEditingStyle.Browse)
+            if (this.SpecificEditingActionStartForcefully && this.IActionReceiver.ShapeEditingMode == ShapeEditingStyle.BoundingBoxEditing)
             {
                 if ((mouseEventArgs.Button == MouseButtons.Left))
                 {

@@ -1,0 +1,17 @@
+namespace Ixtador.Forms.Cad.Edit
+{
+    /// <summary>
+    /// Texts of the shape editing actions: undo step names, menu texts, tooltips and argument
+    /// messages. The actions name them under several helper names; they all read them here.
+    /// </summary>
+    internal static class Strings
+    {
+        internal static string ArgumentIsNull => "Argument cannot be null.";
+
+        internal static string InitReferencePoint => "Reference point";
+
+        internal static string PropertyText => "Properties";
+
+        internal static string ShapeNudge => "Nudge shape";
+    }
+}
