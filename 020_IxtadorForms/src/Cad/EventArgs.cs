@@ -268,6 +268,19 @@ namespace Ixtador.Forms.Cad
 			{ return this.handled; }
 		}
 
+		public float WorldX { get { return X; } set { X = value; } }
+
+		public float WorldY { get { return Y; } set { Y = value; } }
+
+		public bool IsHandled { get { return Handled; } set { Handled = value; } }
+
+		/// <summary>
+		/// Where an action that hit a hotspot wants the tooltip shown (drawing units).
+		/// </summary>
+		public float ToolTipLocationX { get; set; }
+
+		public float ToolTipLocationY { get; set; }
+
 		public float X
 		{
 			set

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms.Cad.Edit
 {
@@ -45,6 +46,11 @@ namespace Ixtador.Forms.Cad.Edit
             _action = Actions.None;
         }
 
+        public LineEditingAction(IxtadorLine line) : this()
+        {
+            _editingLine = line;
+        }
+
         public IxtadorLine EditingLine
         {
             get { return _editingLine; }
@@ -53,12 +59,12 @@ namespace Ixtador.Forms.Cad.Edit
 
         protected override IxtadorPoint RotationRefPoint
         {
-            get { return _editingLine.BoundingBox.Center; }
+            get { return PointUtil.MidPoint(_editingLine.StartPoint, _editingLine.EndPoint); }
         }
 
         public override IxtadorPoint RotationPoint
         {
-            get { return _editingLine.BoundingBox.Center; }
+            get { return PointUtil.MidPoint(_editingLine.StartPoint, _editingLine.EndPoint); }
         }
 
         public override bool ShapeRotatable
@@ -73,9 +79,9 @@ namespace Ixtador.Forms.Cad.Edit
                 // Stays null unless the stroke pattern is Dash and the stroke properties really
                 // are DashStrokeSettings, so callers fall back to a solid line.
                 DashStrokeSettings dashStroke = null;
-                if (EditingLine.StrokePatternType == StrokePatternType.Dash)
+                if (EditingLine.PatternType == StrokePatternType.Dash)
                 {
-                    dashStroke = _editingLine.StrokeProperties as DashStrokeSettings;
+                    dashStroke = _editingLine.LineStrokeSettings as DashStrokeSettings;
                 }
                 return dashStroke;
             }
@@ -87,7 +93,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         void ActionResponded(object sender, ActionResultEventArgs e)
         {
-            MainForm.RemoveAction(_subAction);
+            IActionReceiver.RemoveAction(_subAction);
 
             // Snapshot taken before any change so the undo command can restore the line as it was.
             IxtadorShape oldValue = _editingLine.Clone();
@@ -103,49 +109,49 @@ namespace Ixtador.Forms.Cad.Edit
                     // collapse the line to zero length. In that case point input restarts instead.
                     if (!_subAction.Point.Equals(_editingLine.EndPoint))
                     {
-                        token = Forms.UndoRedoManager.RegisterAction(MainForm.CommandManager, MainForm.UndoRedoLevel, Strings.MovePointOfShape);
+                        token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, Strings.MovePointOfShape);
                         isModified = true;
                         _editingLine.StartPoint.Set(_subAction.Point);
-                        InvalidateShapeFactory();
-                        MainForm.InvalidateShape(_editingLine);
+                        _editingLine.InvalidateShape();
+                        IActionReceiver.ShapePropertyChanged(_editingLine);
                     }
                 }
                 else if (_action == Actions.End)
                 {
                     if (!_subAction.Point.Equals(_editingLine.StartPoint))
                     {
-                        token = Forms.UndoRedoManager.RegisterAction(MainForm.CommandManager, MainForm.UndoRedoLevel, Strings.MovePointOfShape);
+                        token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, Strings.MovePointOfShape);
                         isModified = true;
                         _editingLine.EndPoint.Set(_subAction.Point);
-                        InvalidateShapeFactory();
-                        MainForm.InvalidateShape(_editingLine);
+                        _editingLine.InvalidateShape();
+                        IActionReceiver.ShapePropertyChanged(_editingLine);
                     }
                 }
                 else if (_action == Actions.Line)
                 {
                     // Moving via the midpoint always registers an undo step, even when the drop
                     // point equals the current midpoint.
-                    token = Forms.UndoRedoManager.RegisterAction(MainForm.CommandManager, MainForm.UndoRedoLevel, Strings.MovePointOfShape);
+                    token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, Strings.MovePointOfShape);
                     isModified = true;
 
                     // The offset is measured from the current midpoint. For example, with a
                     // midpoint of (5,5) and a drop at (8,1), the line moves by (3,-4).
-                    IxtadorPoint mid = GeometryUtils.Mid(_editingLine.StartPoint, _editingLine.EndPoint);
+                    IxtadorPoint mid = PointUtil.MidPoint(_editingLine.StartPoint, _editingLine.EndPoint);
                     float dx = _subAction.Point.X - mid.X;
                     float dy = _subAction.Point.Y - mid.Y;
                     _editingLine.Move(dx, dy);
-                    InvalidateShapeFactory();
-                    MainForm.InvalidateShape(_editingLine);
+                    _editingLine.InvalidateShape();
+                    IActionReceiver.ShapePropertyChanged(_editingLine);
                 }
                 if (isModified && token != null)
                 {
-                    ICommand command = CreateModifyShapeCommand(oldValue, _editingLine);
+                    ICommand command = CreateShapePropertyChangedCmd(oldValue, _editingLine);
                     token.AddCommand(command);
-                    Forms.UndoRedoManager.CommitAction(MainForm.CommandManager, token);
+                    IActionReceiver.UndoRedoStack.ReturnToken(token);
                     // Response keeps the normal handles drawn until the next non-left or unmovable
                     // mouse-down resets the state to None.
                     _action = Actions.Response;
-                    MainForm.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 }
                 else
                 {
@@ -158,11 +164,11 @@ namespace Ixtador.Forms.Cad.Edit
 
         private void StartPointInput()
         {
-            // The same shared PointGettingAction from MainForm is reused for each input. The
+            // Each input gets a new PointGettingAction from the receiver. The
             // candidate points it receives are the start, the end and the midpoint, in that order.
-            _subAction = MainForm.PointGettingAction;
-            _subAction.ActionResponded += new EventHandler<ActionResultEventArgs>(ActionResponded);
-            MainForm.AddAction(_subAction);
+            _subAction = IActionReceiver.CreatePointGettingAction();
+            _subAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(ActionResponded);
+            IActionReceiver.PushAction(_subAction);
             List<IxtadorPoint> points = new List<IxtadorPoint>();
             points.Add(EditingLine.StartPoint.Clone());
             points.Add(EditingLine.EndPoint.Clone());
@@ -170,7 +176,7 @@ namespace Ixtador.Forms.Cad.Edit
             // used elsewhere.
             IxtadorPoint mid = new IxtadorPoint((EditingLine.StartPoint.X + EditingLine.EndPoint.X) / 2, (EditingLine.StartPoint.Y + EditingLine.EndPoint.Y) / 2);
             points.Add(mid);
-            _subAction.Initialize(MainForm, points);
+            _subAction.Initialize(IActionReceiver, points);
         }
 
         void DrawLine(float x1, float y1, float x2, float y2, IShapeDraw graphics)
@@ -183,7 +189,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else
             {
-                graphics.DrawDashLine(x1, y1, x2, y2, EditingLineDashSettings.BackWidth, EditingLineDashSettings.ForeWidth);
+                graphics.DrawDashLine(x1, y1, x2, y2, EditingLineDashSettings.SpaceDistance, EditingLineDashSettings.DashDistance);
             }
         }
 
@@ -194,14 +200,14 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (ShapeMovable(_editingLine))
+            if (IsShapeEditable(_editingLine))
             {
                 bool modifyStart = false;
                 bool modifyEnd = false;
                 IxtadorShape oldValue = _editingLine.Clone();
                 for (int i = 0; i < SelectedHotspots.Count; i++)
                 {
-                    switch ((Actions)Convert.ToInt32(SelectedHotspots[i]))
+                    switch ((Actions)SelectedHotspots[i].HotspotId)
                     {
                         case Actions.Start:
                             modifyStart = true;
@@ -226,34 +232,34 @@ namespace Ixtador.Forms.Cad.Edit
                     _editingLine.EndPoint.Move(dx, dy);
                 }
 
-                ICommand command = CreateModifyShapeCommand(oldValue, _editingLine);
-                AddUndoCommandIfAppicable(undoCommands, command);
+                ICommand command = CreateShapePropertyChangedCmd(oldValue, _editingLine);
+                undoCommands.Add(command);
             }
         }
 
         public override bool ToggleHotspotsSelections(float x, float y)
         {
             bool updateNeeded = false;
-            if (ShapeMovable(_editingLine))
+            if (IsShapeEditable(_editingLine))
             {
                 // The three tests are independent rather than else-if. On a very short line, one
                 // click can toggle several overlapping handles at once.
-                if (TestPoint(x, y, _editingLine.StartPoint))
+                if (OnHotspot(x, y, _editingLine.StartPoint))
                 {
-                    ToggleSelectedHotspot((int)Actions.Start);
+                    ToggleHotspot((int)Actions.Start);
                     updateNeeded = true;
                 }
 
-                if (TestPoint(x, y, _editingLine.EndPoint))
+                if (OnHotspot(x, y, _editingLine.EndPoint))
                 {
-                    ToggleSelectedHotspot((int)Actions.End);
+                    ToggleHotspot((int)Actions.End);
                     updateNeeded = true;
                 }
 
-                IxtadorPoint mid = GeometryUtils.Mid(_editingLine.StartPoint, _editingLine.EndPoint);
-                if (TestPoint(x, y, mid))
+                IxtadorPoint mid = PointUtil.MidPoint(_editingLine.StartPoint, _editingLine.EndPoint);
+                if (OnHotspot(x, y, mid))
                 {
-                    ToggleSelectedHotspot((int)Actions.Line);
+                    ToggleHotspot((int)Actions.Line);
                     updateNeeded = true;
                 }
             }
@@ -272,71 +278,71 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             bool updateNeeded = false;
-            if (ShapeMovable(_editingLine))
+            if (IsShapeEditable(_editingLine))
             {
-                if (TestPoint(mouseEventArgs.X, mouseEventArgs.Y, _editingLine.StartPoint))
+                if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, _editingLine.StartPoint))
                 {
                     mouseEventArgs.ToolTipLocationX = _editingLine.StartPoint.X;
                     mouseEventArgs.ToolTipLocationY = _editingLine.StartPoint.Y;
-                    AddSelectedHotspot((int)Actions.Start);
+                    AddHotspot((int)Actions.Start);
                     updateNeeded = true;
                 }
 
-                if (TestPoint(mouseEventArgs.X, mouseEventArgs.Y, _editingLine.EndPoint))
+                if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, _editingLine.EndPoint))
                 {
-                    AddSelectedHotspot((int)Actions.End);
+                    AddHotspot((int)Actions.End);
                     updateNeeded = true;
                     mouseEventArgs.ToolTipLocationX = _editingLine.EndPoint.X;
                     mouseEventArgs.ToolTipLocationY = _editingLine.EndPoint.Y;
                 }
 
-                IxtadorPoint mid = GeometryUtils.Mid(_editingLine.StartPoint, _editingLine.EndPoint);
-                if (TestPoint(mouseEventArgs.X, mouseEventArgs.Y, mid))
+                IxtadorPoint mid = PointUtil.MidPoint(_editingLine.StartPoint, _editingLine.EndPoint);
+                if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, mid))
                 {
-                    AddSelectedHotspot((int)Actions.Line);
+                    AddHotspot((int)Actions.Line);
                     mouseEventArgs.ToolTipLocationX = (_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2;
                     mouseEventArgs.ToolTipLocationY = (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2;
                     updateNeeded = true;
                 }
                 // The raw click position is recorded as the drag origin, even when no handle was
                 // hit.
-                MainForm.SetMouseDownPoint(mouseEventArgs.X, mouseEventArgs.Y);
+                IActionReceiver.SetCursorPosition(mouseEventArgs.X, mouseEventArgs.Y);
             }
             return updateNeeded;
         }
 
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
-            int penColor = MainForm.DocumentProperty.SelectedHotspotColor;
-            float size = MainForm.LengthPage2View(MainForm.DocumentProperty.HotspotSize);
+            int penColor = IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float size = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
 
             // new Actions() is None (0), the start value for the OR mask.
             Actions actions = new Actions();
             for (int i = 0; i < SelectedHotspots.Count; i++)
             {
-                actions |= (Actions)Convert.ToInt32(SelectedHotspots[i]);
+                actions |= (Actions)SelectedHotspots[i].HotspotId;
             }
 
             if ((actions & Actions.Line) > 0)
             {
-                graphics.DrawControlPoint((_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2, (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2, size, penColor);
+                graphics.DrawEditableHotspot((_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2, (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2, size, penColor);
             }
 
             if ((actions & Actions.Start) > 0)
             {
-                graphics.DrawControlPoint(_editingLine.StartPoint.X, _editingLine.StartPoint.Y, size, penColor);
+                graphics.DrawEditableHotspot(_editingLine.StartPoint.X, _editingLine.StartPoint.Y, size, penColor);
             }
 
             if ((actions & Actions.End) > 0)
             {
-                graphics.DrawControlPoint(_editingLine.EndPoint.X, _editingLine.EndPoint.Y, size, penColor);
+                graphics.DrawEditableHotspot(_editingLine.EndPoint.X, _editingLine.EndPoint.Y, size, penColor);
             }
         }
 
         public override void DrawMultipleEditing(IShapeDraw graphics, float dx, float dy)
         {
-            int penColor = MainForm.DocumentProperty.NormalHotspotColor;
-            float size = MainForm.LengthPage2View(MainForm.DocumentProperty.HotspotSize);
+            int penColor = IActionReceiver.Environment.EditableHotspotColor;
+            float size = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
             float startX = _editingLine.StartPoint.X;
             float startY = _editingLine.StartPoint.Y;
             float endX = _editingLine.EndPoint.X;
@@ -345,18 +351,18 @@ namespace Ixtador.Forms.Cad.Edit
             Actions actions = new Actions();
             for (int i = 0; i < SelectedHotspots.Count; i++)
             {
-                actions |= (Actions)Convert.ToInt32(SelectedHotspots[i]);
+                actions |= (Actions)SelectedHotspots[i].HotspotId;
             }
 
             // With no hotspot selected, the line is drawn unmoved with all three handles in the
             // normal color.
             if (actions == Actions.None)
             {
-                graphics.SetPen(MainForm.DocumentProperty.ShapeColor);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 DrawLine(startX, startY, endX, endY, graphics);
-                graphics.DrawControlPoint(startX, startY, size, penColor);
-                graphics.DrawControlPoint(endX, endY, size, penColor);
-                graphics.DrawControlPoint((startX + endX) / 2, (startY + endY) / 2, size, penColor);
+                graphics.DrawEditableHotspot(startX, startY, size, penColor);
+                graphics.DrawEditableHotspot(endX, endY, size, penColor);
+                graphics.DrawEditableHotspot((startX + endX) / 2, (startY + endY) / 2, size, penColor);
             }
             else
             {
@@ -384,22 +390,22 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                 }
 
-                graphics.SetPen(MainForm.DocumentProperty.ShapeColor);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 DrawLine(startX, startY, endX, endY, graphics);
                 // The handles stay at the committed positions while only the preview line follows
                 // the drag.
-                graphics.DrawControlPoint(_editingLine.StartPoint.X, _editingLine.StartPoint.Y, size, penColor);
-                graphics.DrawControlPoint(_editingLine.EndPoint.X, _editingLine.EndPoint.Y, size, penColor);
-                graphics.DrawControlPoint((_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2, (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2, size, penColor);
+                graphics.DrawEditableHotspot(_editingLine.StartPoint.X, _editingLine.StartPoint.Y, size, penColor);
+                graphics.DrawEditableHotspot(_editingLine.EndPoint.X, _editingLine.EndPoint.Y, size, penColor);
+                graphics.DrawEditableHotspot((_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2, (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2, size, penColor);
             }
         }
 
         public override bool OnShape(float x, float y)
         {
-            float mindis = GeometryUtils.Distance(_editingLine, new IxtadorPoint(x, y));
+            float mindis = _editingLine.ShortestDistanceFromPoint(new IxtadorPoint(x, y));
             // HitTestRange is treated as a full width, so half of it, converted to view units, is
             // the allowed distance from the line.
-            if (mindis <= MainForm.LengthPage2View(MainForm.DocumentProperty.HitTestRange) / 2)
+            if (mindis <= IActionReceiver.DistanceToReal(IActionReceiver.Environment.SelectionPixelDistance) / 2)
             {
                 return true;
             }
@@ -410,18 +416,18 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool OnHotspots(float x, float y)
         {
             bool onHotspots = false;
-            if (TestPoint(x, y, _editingLine.StartPoint))
+            if (OnHotspot(x, y, _editingLine.StartPoint))
             {
                 onHotspots = true;
             }
 
-            if (TestPoint(x, y, _editingLine.EndPoint))
+            if (OnHotspot(x, y, _editingLine.EndPoint))
             {
                 onHotspots = true;
             }
 
-            IxtadorPoint mid = GeometryUtils.Mid(_editingLine.StartPoint, _editingLine.EndPoint);
-            if (TestPoint(x, y, mid))
+            IxtadorPoint mid = PointUtil.MidPoint(_editingLine.StartPoint, _editingLine.EndPoint);
+            if (OnHotspot(x, y, mid))
             {
                 onHotspots = true;
             }
@@ -431,26 +437,26 @@ namespace Ixtador.Forms.Cad.Edit
 
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (ShapeMovable(_editingLine))
+            if (IsShapeEditable(_editingLine))
             {
                 // The clone is taken before Move so the undo command holds the prior geometry.
                 IxtadorShape oldValue = _editingLine.Clone();
                 _editingLine.Move(dx, dy);
-                ICommand command = CreateModifyShapeCommand(oldValue, _editingLine);
-                AddUndoCommandIfAppicable(undoCommands, command);
+                ICommand command = CreateShapePropertyChangedCmd(oldValue, _editingLine);
+                undoCommands.Add(command);
             }
         }
 
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (ShapeMovable(_editingLine))
+            if (IsShapeEditable(_editingLine))
             {
                 float x1 = _editingLine.StartPoint.X + dx;
                 float y1 = _editingLine.StartPoint.Y + dy;
                 float x2 = _editingLine.EndPoint.X + dx;
                 float y2 = _editingLine.EndPoint.Y + dy;
 
-                graphics.SetPen(MainForm.DocumentProperty.ShapeColor);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 DrawLine(x1, y1, x2, y2, graphics);
             }
         }
@@ -465,24 +471,24 @@ namespace Ixtador.Forms.Cad.Edit
             _action = Actions.Response;
 
             //push an undo command
-            ActionToken token = Forms.UndoRedoManager.RegisterAction(MainForm.CommandManager, MainForm.UndoRedoLevel, Strings.RotateShape);
+            ActionToken token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, Strings.RotateShape);
             IxtadorShape oldValue = _editingLine.Clone();
-            _editingLine.RotateRad(rotationAngle, RotationRefPoint);
-            MainForm.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            _editingLine.Rotate(rotationAngle, RotationRefPoint);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
-            InvalidateShapeFactory();
-            MainForm.InvalidateShape(_editingLine);
+            _editingLine.InvalidateShape();
+            IActionReceiver.ShapePropertyChanged(_editingLine);
 
-            ICommand command = CreateModifyShapeCommand(oldValue, _editingLine);
+            ICommand command = CreateShapePropertyChangedCmd(oldValue, _editingLine);
 
             token.AddCommand(command);
 
-            Forms.UndoRedoManager.CommitAction(MainForm.CommandManager, token);
+            IActionReceiver.UndoRedoStack.ReturnToken(token);
         }
 
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int penColor = MainForm.DocumentProperty.ShapeColor;
+            int penColor = IActionReceiver.Environment.EditingShapeColor;
             float cos = (float)Math.Cos(rotationAngle);
             float sin = (float)Math.Sin(rotationAngle);
             float startX = _editingLine.StartPoint.X;
@@ -497,30 +503,30 @@ namespace Ixtador.Forms.Cad.Edit
             float secX = endX * cos - endY * sin + rotationRefPoint.X * (1 - cos) + rotationRefPoint.Y * sin;
             float secY = endY * cos + endX * sin + rotationRefPoint.Y * (1 - cos) - rotationRefPoint.X * sin;
 
-            graphics.SetPen(penColor);
+            graphics.SetDrawingColor(penColor);
             // The rotation preview is always drawn solid, even for dashed lines.
             graphics.DrawLine(firX, firY, secX, secY);
         }
 
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (ShapeMovable(_editingLine))
+            if (IsShapeEditable(_editingLine))
             {
                 if (ShapeRotatable)
                 {
                     IxtadorShape oldValue = _editingLine.Clone();
-                    _editingLine.RotateRad(rotationAngle, rotationRefPoint);
-                    ICommand command = CreateModifyShapeCommand(oldValue, _editingLine);
-                    AddUndoCommandIfAppicable(undoCommands, command);
+                    _editingLine.Rotate(rotationAngle, rotationRefPoint);
+                    ICommand command = CreateShapePropertyChangedCmd(oldValue, _editingLine);
+                    undoCommands.Add(command);
                 }
             }
         }
 
         public override void Draw(IShapeDraw graphics)
         {
-            int selectColor = MainForm.DocumentProperty.SelectedHotspotColor;
-            int penColor = MainForm.DocumentProperty.NormalHotspotColor;
-            float size = MainForm.LengthPage2View(MainForm.DocumentProperty.HotspotSize);
+            int selectColor = IActionReceiver.Environment.EditingSelectedHotspotColor;
+            int penColor = IActionReceiver.Environment.EditableHotspotColor;
+            float size = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
 
             float startX = _editingLine.StartPoint.X;
             float startY = _editingLine.StartPoint.Y;
@@ -531,29 +537,29 @@ namespace Ixtador.Forms.Cad.Edit
             // handle and shape information are drawn, and the method returns early.
             if (_action == Actions.None || _action == Actions.Response)
             {
-                graphics.SetPen(MainForm.DocumentProperty.ShapeColor);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawShape(_editingLine);
-                graphics.DrawControlPoint(startX, startY, size, penColor);
-                graphics.DrawControlPoint(endX, endY, size, penColor);
-                graphics.DrawControlPoint((startX + endX) / 2, (startY + endY) / 2, size, penColor);
-                DrawRotationHotspot(graphics, false);
-                DrawShapeInformation(graphics, _editingLine);
+                graphics.DrawEditableHotspot(startX, startY, size, penColor);
+                graphics.DrawEditableHotspot(endX, endY, size, penColor);
+                graphics.DrawEditableHotspot((startX + endX) / 2, (startY + endY) / 2, size, penColor);
+                DrawRotationSupportedHotspots(graphics, false);
+                DrawEditingShapeBoundary(graphics, _editingLine);
                 return;
             }
             else if (_action == Actions.HotspotsDragging)
             {
                 // During a multi-hotspot drag only the rotation handle is drawn here, and the line
                 // preview is left to DrawMultipleEditing.
-                DrawRotationHotspot(graphics, true);
+                DrawRotationSupportedHotspots(graphics, true);
                 return;
             }
             else if (_action == Actions.Start)
             {
                 // Only the Start state highlights its handle in the selection color. The End and
                 // Line states draw all handles in the normal color.
-                graphics.DrawControlPoint(_editingLine.StartPoint.X, _editingLine.StartPoint.Y, size, selectColor);
-                graphics.DrawControlPoint(_editingLine.EndPoint.X, _editingLine.EndPoint.Y, size, penColor);
-                graphics.DrawControlPoint((_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2, (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2, size, penColor);
+                graphics.DrawEditableHotspot(_editingLine.StartPoint.X, _editingLine.StartPoint.Y, size, selectColor);
+                graphics.DrawEditableHotspot(_editingLine.EndPoint.X, _editingLine.EndPoint.Y, size, penColor);
+                graphics.DrawEditableHotspot((_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2, (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2, size, penColor);
 
                 // The preview start follows the sub-action's current point, not the mouse event.
                 startX = _subAction.Point.X;
@@ -561,20 +567,20 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else if (_action == Actions.End)
             {
-                graphics.DrawControlPoint(_editingLine.StartPoint.X, _editingLine.StartPoint.Y, size, penColor);
-                graphics.DrawControlPoint(_editingLine.EndPoint.X, _editingLine.EndPoint.Y, size, penColor);
-                graphics.DrawControlPoint((_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2, (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2, size, penColor);
+                graphics.DrawEditableHotspot(_editingLine.StartPoint.X, _editingLine.StartPoint.Y, size, penColor);
+                graphics.DrawEditableHotspot(_editingLine.EndPoint.X, _editingLine.EndPoint.Y, size, penColor);
+                graphics.DrawEditableHotspot((_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2, (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2, size, penColor);
 
                 endX = _subAction.Point.X;
                 endY = _subAction.Point.Y;
             }
             else if (_action == Actions.Line)
             {
-                graphics.DrawControlPoint(_editingLine.StartPoint.X, _editingLine.StartPoint.Y, size, penColor);
-                graphics.DrawControlPoint(_editingLine.EndPoint.X, _editingLine.EndPoint.Y, size, penColor);
-                graphics.DrawControlPoint((_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2, (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2, size, penColor);
+                graphics.DrawEditableHotspot(_editingLine.StartPoint.X, _editingLine.StartPoint.Y, size, penColor);
+                graphics.DrawEditableHotspot(_editingLine.EndPoint.X, _editingLine.EndPoint.Y, size, penColor);
+                graphics.DrawEditableHotspot((_editingLine.StartPoint.X + _editingLine.EndPoint.X) / 2, (_editingLine.StartPoint.Y + _editingLine.EndPoint.Y) / 2, size, penColor);
 
-                IxtadorPoint mid = GeometryUtils.Mid(_editingLine.StartPoint, _editingLine.EndPoint);
+                IxtadorPoint mid = PointUtil.MidPoint(_editingLine.StartPoint, _editingLine.EndPoint);
                 float dx = _subAction.Point.X - mid.X;
                 float dy = _subAction.Point.Y - mid.Y;
 
@@ -596,13 +602,13 @@ namespace Ixtador.Forms.Cad.Edit
                 endY += dy;
             }
 
-            graphics.SetPen(MainForm.DocumentProperty.ShapeColor);
+            graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
             DrawLine(startX, startY, endX, endY, graphics);
         }
 
         public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
         {
-            AppendRotationToContextMenu(menus);
+            base.AppendToContextMenu(menus);
         }
 
         public override void KeyDown(CanvasKeyEventArgs keyEventArgs)
@@ -623,19 +629,19 @@ namespace Ixtador.Forms.Cad.Edit
                         _subAction.Terminate();
                     }
 
-                    SwitchAction(InputAction.CreateInstance(true));
+                    PerformActionCompleted(new ActionResultEventArgs(true));
                     _action = Actions.None;
                     _subAction = null;
-                    MainForm.SetCursor(CanvasCursor.GetCursor(CanvasCursorType.Selecting));
-                    MainForm.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
-                    keyEventArgs.SetHandled(true);
+                    keyEventArgs.Handled = true;
                 }
             }
             else
             {
                 // Keys other than Escape go to relative position input for the line.
-                InputRelativePositions(keyEventArgs, _editingLine);
+                Nudge(keyEventArgs, _editingLine);
             }
         }
 
@@ -650,7 +656,7 @@ namespace Ixtador.Forms.Cad.Edit
                 throw new ArgumentNullException(Strings.InputParameterCannotBeNull);
             }
 
-            if (ShapeMovable(_editingLine) && mouseEventArgs.Button == MouseButtons.Left)
+            if (IsShapeEditable(_editingLine) && mouseEventArgs.Button == MouseButtons.Left)
             {
                 if (_action == Actions.None)
                 {
@@ -663,22 +669,22 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         _action = Actions.HotspotsDragging;
                     }
-                    else if (TestPoint(mouseEventArgs.X, mouseEventArgs.Y, _editingLine.StartPoint))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, _editingLine.StartPoint))
                     {
-                        MainForm.SetMouseDownPoint(_editingLine.StartPoint.X, _editingLine.StartPoint.Y);
+                        IActionReceiver.SetCursorPosition(_editingLine.StartPoint.X, _editingLine.StartPoint.Y);
                         _action = Actions.Start;
                         StartPointInput();
                     }
-                    else if (TestPoint(mouseEventArgs.X, mouseEventArgs.Y, _editingLine.EndPoint))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, _editingLine.EndPoint))
                     {
-                        MainForm.SetMouseDownPoint(_editingLine.EndPoint.X, _editingLine.EndPoint.Y);
+                        IActionReceiver.SetCursorPosition(_editingLine.EndPoint.X, _editingLine.EndPoint.Y);
                         _action = Actions.End;
                         StartPointInput();
                     }
-                    else if (TestPoint(mouseEventArgs.X, mouseEventArgs.Y, GeometryUtils.Mid(_editingLine.StartPoint, _editingLine.EndPoint)))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, PointUtil.MidPoint(_editingLine.StartPoint, _editingLine.EndPoint)))
                     {
-                        IxtadorPoint mid = GeometryUtils.Mid(_editingLine.StartPoint, _editingLine.EndPoint);
-                        MainForm.SetMouseDownPoint(mid.X, mid.Y);
+                        IxtadorPoint mid = PointUtil.MidPoint(_editingLine.StartPoint, _editingLine.EndPoint);
+                        IActionReceiver.SetCursorPosition(mid.X, mid.Y);
                         _action = Actions.Line;
                         StartPointInput();
                     }
@@ -696,7 +702,7 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                 }
 
-                mouseEventArgs.SetHandled(_action != Actions.None);
+                mouseEventArgs.Handled = _action != Actions.None;
             }
             else
             {
@@ -705,12 +711,12 @@ namespace Ixtador.Forms.Cad.Edit
                 if (_action == Actions.Response)
                 {
                     _action = Actions.None;
-                    mouseEventArgs.SetHandled(true);
+                    mouseEventArgs.Handled = true;
                 }
             }
 
             // Selection handling runs for every mouse-down, whether or not it was handled above.
-            SelectOnMouseDown(mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
 
         public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
@@ -727,17 +733,17 @@ namespace Ixtador.Forms.Cad.Edit
                 _mouseDownPoint.Set(mouseEventArgs.X, mouseEventArgs.Y);
             }
 
-            if (_action == Actions.LineMovingDragging || (MainForm.DocumentProperty.EnableSelectedShapesMoving && OnShape(mouseEventArgs.X, mouseEventArgs.Y) && !OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)))
+            if (_action == Actions.LineMovingDragging || (IActionReceiver.Environment.AllowEditing && OnShape(mouseEventArgs.X, mouseEventArgs.Y) && !OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)))
             {
-                MainForm.SetCursor(CanvasCursor.GetCursor(CanvasCursorType.Moving));
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                MainForm.SetCursor(CanvasCursor.GetCursor(CanvasCursorType.Selecting));
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
-            mouseEventArgs.SetHandled(true);
-            MainForm.InvalidateView(InvalidateViewLevels.ActionLayers);
+            mouseEventArgs.Handled = true;
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         public override void MouseUp(CanvasMouseEventArgs mouseEventArgs)
@@ -757,19 +763,19 @@ namespace Ixtador.Forms.Cad.Edit
                 // check, so a zero move still ends the drag.
                 if (dx != 0 || dy != 0)
                 {
-                    ActionToken token = Forms.UndoRedoManager.RegisterAction(MainForm.CommandManager, MainForm.UndoRedoLevel, Strings.MoveShape);
+                    ActionToken token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, Strings.MoveShape);
                     IxtadorShape oldValue = _editingLine.Clone();
                     _editingLine.Move(dx, dy);
-                    MainForm.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
-                    InvalidateShapeFactory();
-                    MainForm.InvalidateShape(_editingLine);
+                    _editingLine.InvalidateShape();
+                    IActionReceiver.ShapePropertyChanged(_editingLine);
 
-                    ICommand command = CreateModifyShapeCommand(oldValue, _editingLine);
+                    ICommand command = CreateShapePropertyChangedCmd(oldValue, _editingLine);
 
                     token.AddCommand(command);
 
-                    Forms.UndoRedoManager.CommitAction(MainForm.CommandManager, token);
+                    IActionReceiver.UndoRedoStack.ReturnToken(token);
                 }
             }
         }
@@ -785,10 +791,10 @@ namespace Ixtador.Forms.Cad.Edit
                 _subAction.Terminate();
             }
             _action = Actions.None;
-            MainForm.SetCursor(CanvasCursor.GetCursor(CanvasCursorType.Selecting));
+            IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 
             // This passes a second false argument, unlike the Escape path in KeyDown.
-            SwitchAction(InputAction.CreateInstance(true, false));
+            PerformActionCompleted(new ActionResultEventArgs(true, false));
         }
     }
 }

@@ -10,7 +10,15 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string InitReferencePoint => "Reference point";
 
+        internal static string InputParameterCannotBeNull => "Input parameter cannot be null.";
+
+        internal static string MovePointOfShape => "Move point of shape";
+
+        internal static string MoveShape => "Move shape";
+
         internal static string PropertyText => "Properties";
+
+        internal static string RotateShape => "Rotate shape";
 
         internal static string ShapeNudge => "Nudge shape";
     }
