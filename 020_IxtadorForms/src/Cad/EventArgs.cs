@@ -57,6 +57,19 @@ namespace Ixtador.Forms.Cad
 			}
 		}
 
+		public bool Cancelled { get { return TerminationOccurred; } set { TerminationOccurred = value; } }
+
+		public bool Canceled { get { return TerminationOccurred; } set { TerminationOccurred = value; } }
+
+		public bool IsCanceled { get { return TerminationOccurred; } set { TerminationOccurred = value; } }
+
+		public bool Cancel { get { return TerminationOccurred; } set { TerminationOccurred = value; } }
+
+		/// <summary>
+		/// The completing editing action's flag of the same name (ShapeEditingAction.PerformActionCompleted).
+		/// </summary>
+		public bool SpecificEditingActionStartForcefully { get; set; }
+
 		public bool KeepSelectedShapes
 		{
 			get
@@ -254,6 +267,19 @@ namespace Ixtador.Forms.Cad
 			get
 			{ return this.handled; }
 		}
+
+		public float WorldX { get { return X; } set { X = value; } }
+
+		public float WorldY { get { return Y; } set { Y = value; } }
+
+		public bool IsHandled { get { return Handled; } set { Handled = value; } }
+
+		/// <summary>
+		/// Where an action that hit a hotspot wants the tooltip shown (drawing units).
+		/// </summary>
+		public float ToolTipLocationX { get; set; }
+
+		public float ToolTipLocationY { get; set; }
 
 		public float X
 		{
