@@ -84,7 +84,7 @@ namespace A {
             return modified;
         }
 
-        private static bool CopyWithPolyline(IxtadorPolyline polyline, IxtadorPolyline target, PolylineParameter polyStart, PolylineParameter polyEnd, PolylineParameter targetStart, PolylineParameter targetEnd, List<IxtadorShape> copiedShapes) {
+        internal static bool CopyWithPolyline(IxtadorPolyline polyline, IxtadorPolyline target, PolylineParameter polyStart, PolylineParameter polyEnd, PolylineParameter targetStart, PolylineParameter targetEnd, List<IxtadorShape> copiedShapes) {
             bool forceBegin = false;
             // When KJF.A reports polyStart as not after polyEnd, the "to" piece walks from index 0
             // and the "from" piece walks back toward index 0; otherwise both use the tail of the

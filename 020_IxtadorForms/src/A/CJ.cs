@@ -1902,4 +1902,12 @@ namespace A
             return new List<JC.SegmentParameter>();
         }
     }
+
+    internal sealed class VXC
+    {
+        internal static void A(PointGettingAction action, IxtadorPoint point)
+        {
+            action.AcquiredPoint = point;
+        }
+    }
 }

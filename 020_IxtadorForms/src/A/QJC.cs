@@ -421,9 +421,9 @@ namespace A
 
     internal sealed class RKC
     {
-        internal static IxtadorShape A(IxtadorPath path, int index)
+        internal static IxtadorShape A(IxtadorPath path, int subpathIndex)
         {
-            return path.GetSubpath(index);
+            return PathUtil.FindSubShapeOfPath(path, subpathIndex);
         }
     }
 
@@ -1008,6 +1008,22 @@ namespace A
         internal static IList<IxtadorShape> A(ShapeExplodeResult result)
         {
             return result.ResultShapes;
+        }
+    }
+
+    internal sealed class TIF
+    {
+        internal static PolylineSubpath A(IxtadorShape closingLine)
+        {
+            return new PolylineSubpath((IxtadorPolyline)closingLine);
+        }
+    }
+
+    internal sealed class ZLC
+    {
+        internal static BezierConnectionMode A()
+        {
+            return new BezierConnectionMode();
         }
     }
 }

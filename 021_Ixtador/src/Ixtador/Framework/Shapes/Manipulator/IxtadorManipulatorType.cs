@@ -40,6 +40,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// here reports them.
 		/// </summary>
 		ManipulatorNeg,
-		ManipulatorRadius
+		ManipulatorRadius,
+		/// <summary>
+		/// The polylines the object snapper offers a centre point for; no manipulator here
+		/// reports it.
+		/// </summary>
+		GroundManipulator
 	}
 }
