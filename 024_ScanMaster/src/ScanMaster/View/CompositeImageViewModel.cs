@@ -585,7 +585,7 @@ namespace ScanMaster.View
                     }
                 }
 
-                return new IxtadorRectangle(xMin, yMin, xMax, yMax);
+                return new IxtadorRectangle(xMin, xMax, yMin, yMax);
 
             }
             catch (System.Exception ex)
@@ -623,7 +623,7 @@ namespace ScanMaster.View
                     }
                 }
 
-                return new IxtadorRectangle(xMin, yMin, xMax, yMax);
+                return new IxtadorRectangle(xMin, xMax, yMin, yMax);
 
             }
             catch (System.Exception ex)

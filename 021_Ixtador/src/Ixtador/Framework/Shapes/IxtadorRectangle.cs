@@ -43,7 +43,7 @@ namespace Ixtador.Framework.Shapes
             _p2 = new IxtadorPoint(upperRight);
         }
 
-        public IxtadorRectangle(float left, float bottom, float right, float top)
+        public IxtadorRectangle(float left, float right, float bottom, float top)
         {
             _p1 = new IxtadorPoint(left, bottom);
             _p2 = new IxtadorPoint(right, top);
