@@ -72,7 +72,7 @@ namespace A
             ZRD.A(candidates);
             // Flag 32 enables intersections among the shapes of the acquired points, not among
             // every shape on the canvas.
-            if (((int)settings.A & 32) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 32) > 0)
             {
                 this.AddTrackedShapeIntersections(area);
             }
@@ -244,7 +244,7 @@ namespace A
         private void AddDotSnapPoints(Ixtador.Framework.Shapes.IxtadorShape shape, Ixtador.Framework.Shapes.IxtadorRectangle area)
         {
             Ixtador.Framework.Shapes.IxtadorDot dot = (Ixtador.Framework.Shapes.IxtadorDot)shape;
-            if (((int)settings.A & 16) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 16) > 0)
             {
                 this.AddCandidate(area, GM.A(MPC.A(dot), LPC.A(dot)), (Ixtador.Framework.Shapes.IxtadorShape)dot, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
             }
@@ -256,13 +256,13 @@ namespace A
             Ixtador.Framework.Shapes.IxtadorLine line = (Ixtador.Framework.Shapes.IxtadorLine)shape;
             // The midpoint is computed up front but added only when flag 2 is set.
             mid = GM.A((LK.A(JS.A(line)) + LK.A(GS.A(line))) / 2f, (KK.A(JS.A(line)) + KK.A(GS.A(line))) / 2f);
-            if (((int)settings.A & 1) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
                 this.AddCandidate(area, JS.A(line), (Ixtador.Framework.Shapes.IxtadorShape)line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
                 this.AddCandidate(area, GS.A(line), (Ixtador.Framework.Shapes.IxtadorShape)line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
             }
 
-            if (((int)settings.A & 2) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 2) > 0)
             {
                 this.AddCandidate(area, mid, (Ixtador.Framework.Shapes.IxtadorShape)line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.MidPoint);
             }
@@ -283,7 +283,7 @@ namespace A
             float x = HRC.A(spiral) * (float)XL.A(PRC.A(spiral));
             float y = direction * HRC.A(spiral) * (float)WL.A(PRC.A(spiral));
             float theta = (float)(PJC.A(y / MRC.A(spiral) / startRatio, x / MRC.A(spiral) / startRatio) - 2 * Math.PI * startRatio);
-            if (((int)settings.A & 1) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
                 // If KRC is not positive, only the start end is offered.
                 if (KRC.A(spiral) > 0)
@@ -302,7 +302,7 @@ namespace A
                     (Ixtador.Framework.Shapes.IxtadorShape)spiral, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
             }
 
-            if (((int)settings.A & 4) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 4) > 0)
             {
                 this.AddCandidate(area, IRC.A(spiral), (Ixtador.Framework.Shapes.IxtadorShape)spiral, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Center);
             }
@@ -350,7 +350,7 @@ namespace A
                     {
                         Ixtador.Framework.Shapes.IxtadorPoint mid = ZXC.A(VOC.A(path),
                             WOC.A(XOC.A(subpaths, SKC.A(subpaths) - 1)));
-                        if (((int)settings.A & 2) > 0)
+                        if (((int)settings.ObjectSnappingTypesEnabled & 2) > 0)
                         {
                             this.AddCandidate(area, mid, (Ixtador.Framework.Shapes.IxtadorShape)path,
                                 Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.MidPoint);
@@ -368,7 +368,7 @@ namespace A
         private void AddBezierSnapPoints(Ixtador.Framework.Shapes.IxtadorShape shape, Ixtador.Framework.Shapes.IxtadorRectangle area)
         {
             Ixtador.Framework.Shapes.IxtadorBezierPath bezierPath = (Ixtador.Framework.Shapes.IxtadorBezierPath)shape;
-            if (((int)settings.A & 1) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
                 int lastIndex =
                     DSD.A(bezierPath) ? YJC.A(AKC.A(bezierPath)) - 3 : YJC.A(AKC.A(bezierPath));
@@ -383,23 +383,23 @@ namespace A
         }
 
         /// <summary>
-        /// Wall and road manipulated arcs offer both ends and only the quadrants that fall inside
+        /// Open arcs (circular and elliptical arc manipulators) offer both ends and only the quadrants that fall inside
         /// their sweep. All other arcs offer just the start point and all four quadrants, whatever
         /// their sweep.
         /// </summary>
         private void AddArcSnapPoints(Ixtador.Framework.Shapes.IxtadorShape shape, Ixtador.Framework.Shapes.IxtadorRectangle area)
         {
             Ixtador.Framework.Shapes.IxtadorEllipticalArc arc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)shape;
-            if (((int)settings.A & 4) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 4) > 0)
             {
                 this.AddCandidate(area, QJC.A(arc), (Ixtador.Framework.Shapes.IxtadorShape)arc,
                     Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Center);
             }
 
-            if (((int)settings.A & 1) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
-                if (HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.WallManipulator ||
-                    HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.RoadManipulator)
+                if (HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc ||
+                    HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc)
                 {
                     Ixtador.Framework.Shapes.IxtadorPoint startPointOnArc = GetEllipsePoint(FJC.A(arc), QJC.A(arc),
                         SJC.A(arc), SJC.A(arc) * RJC.A(arc), IKC.A(arc));
@@ -420,7 +420,7 @@ namespace A
                 }
             }
 
-            if (((int)settings.A & 8) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 8) > 0)
             {
                 Ixtador.Framework.Shapes.IxtadorPoint quadrant180 = GetEllipsePoint((float)Math.PI, QJC.A(arc), SJC.A(arc),
                     SJC.A(arc) * RJC.A(arc), IKC.A(arc));
@@ -430,8 +430,8 @@ namespace A
                     SJC.A(arc), SJC.A(arc) * RJC.A(arc), IKC.A(arc));
                 Ixtador.Framework.Shapes.IxtadorPoint quadrant270 = GetEllipsePoint((float)(3 * Math.PI / 2), QJC.A(arc),
                     SJC.A(arc), SJC.A(arc) * RJC.A(arc), IKC.A(arc));
-                if (HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.WallManipulator ||
-                    HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.RoadManipulator)
+                if (HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc ||
+                    HOD.A(IOD.A(shape)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc)
                 {
                     // ESD checks whether the quadrant angle, shifted by the arc rotation IKC, lies
                     // within the sweep CHC starting at FJC + IKC.
@@ -484,7 +484,7 @@ namespace A
         {
             Ixtador.Framework.Shapes.IxtadorPoint mid;
             Ixtador.Framework.Shapes.IxtadorPolyline polyline = (Ixtador.Framework.Shapes.IxtadorPolyline)shape;
-            if (((int)settings.A & 1) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
                 int i = 0;
 
@@ -496,7 +496,7 @@ namespace A
                 }
             }
 
-            if (((int)settings.A & 2) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 2) > 0)
             {
                 int k = 1;
 
@@ -521,7 +521,7 @@ namespace A
                 }
             }
 
-            if (((int)settings.A & 4) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 4) > 0)
             {
                 if (HOD.A(IOD.A(polyline)) == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.GroundManipulator)
                 {
@@ -672,7 +672,7 @@ namespace A
         }
 
         /// <summary>
-        /// Collects one entry per distinct shape among the acquired points, skipping wall and road
+        /// Collects one entry per distinct shape among the acquired points, skipping circular and elliptical arc
         /// shapes. WKC decides whether a shape is already present. A shape counts only if the
         /// acquired point lies on one of its ends, which is the only case where extension is
         /// meaningful.
@@ -694,8 +694,8 @@ namespace A
                         while (j < ON.A(ASD.A(acquired)))
                         {
                             Ixtador.Framework.Shapes.IxtadorShape shape = MN.A(ASD.A(acquired), j);
-                            if (IOD.A(shape) != RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Wall) &&
-                                IOD.A(shape) != RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Road))
+                            if (IOD.A(shape) != RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc) &&
+                                IOD.A(shape) != RSD.A(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.EllipticalArc))
                             {
                                 found = false;
 
@@ -2660,13 +2660,13 @@ namespace A
                 }
             }
 
-            if (((int)settings.A & 128) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 128) > 0)
             {
                 System.Collections.Generic.List<Ixtador.Framework.Shapes.IxtadorPoint> origins =
                     CPC.A();
                 // Flag 2 is also the midpoint flag for object snaps. Here the same bit also
                 // decides whether the direction points from Initialize become polar origins.
-                if (((int)settings.A & 2) > 0)
+                if (((int)settings.ObjectSnappingTypesEnabled & 2) > 0)
                 {
                     DUD.A(origins, directionPoints);
                 }
@@ -2688,7 +2688,7 @@ namespace A
                 }
             }
 
-            if (((int)settings.A & 64) > 0)
+            if (((int)settings.ObjectSnappingTypesEnabled & 64) > 0)
             {
                 this.FindExtensionTracks(cursor, extensionTracks);
                 TrackIntersection extensionIntersection = FindTrackIntersection(extensionTracks, cursor, aperture * 2);
@@ -2740,7 +2740,7 @@ namespace A
         /// Position along a polyline: the segment index, then a parameter t within that segment.
         /// The sort order is by segment, then by t.
         /// </summary>
-        private struct SegmentParameter : System.IComparable<SegmentParameter>
+        internal struct SegmentParameter : System.IComparable<SegmentParameter>
         {
             public int Segment;
 
@@ -2782,7 +2782,7 @@ namespace A
             }
         }
 
-        private class Track
+        internal class Track
         {
             private Ixtador.Framework.Shapes.IxtadorShape shape;
 
@@ -2801,7 +2801,7 @@ namespace A
             }
         }
 
-        private class TrackIntersection
+        internal class TrackIntersection
         {
             private Ixtador.Framework.Shapes.IxtadorPoint point;
 
@@ -2820,7 +2820,7 @@ namespace A
             }
         }
 
-        private class TrackedShape
+        internal class TrackedShape
         {
             private Ixtador.Framework.Shapes.IxtadorShape shape;
 

@@ -3,17 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using ScanMaster.Data;
-using ScanMaster.Data.Interfaces;
-using ScanMaster.DebugMonitor;
-using ScanMaster.PropertyViewer.Controls.VM;
-using ScanMaster.ScriptEditor;
-using ScanMaster.ScriptEditor.Controls.CodeView.Data;
-using ScanMaster.Data.ELFShapes;
-using ScanMaster.View.CommandsAndActions;
-using ScanMaster.View.CompositeImagePropertyView;
-using ScanMaster.View.ScanImagePropertyView;
-using ScanMaster.View.Widgets.MarkSpeedInpuBox;
-using ScanMaster.Widgets.CodeEditor;
 using ScanMaster.Data.Image2D;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
@@ -21,19 +10,10 @@ using Ixtador.Forms;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data.Project;
-using ScanMaster.OperationData;
-using ScanMaster.View.Ribbon;
 using ScanMasterDesigner.Framework.Extensions;
-using ScanMasterDesigner.Framework.MVVM.Attributes;
-using ScanMasterDesigner.Framework.Wpf.Services;
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Framework.Message;
-using ScanMasterDesigner.Framework.MVVM;
-using ScanMasterDesigner.Framework.Utility;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
-using ScanMasterDesigner.Framework.Wpf.Controls.WindowDialog.UndoRedoHistory;
-using ScanMasterDesigner.Import;
 using ScanMasterDesigner.License;
 
 namespace ScanMaster.View
@@ -605,7 +585,7 @@ namespace ScanMaster.View
                     }
                 }
 
-                return new IxtadorRectangle(xMin, yMin, xMax, yMax);
+                return new IxtadorRectangle(xMin, xMax, yMin, yMax);
 
             }
             catch (System.Exception ex)
@@ -643,7 +623,7 @@ namespace ScanMaster.View
                     }
                 }
 
-                return new IxtadorRectangle(xMin, yMin, xMax, yMax);
+                return new IxtadorRectangle(xMin, xMax, yMin, yMax);
 
             }
             catch (System.Exception ex)
