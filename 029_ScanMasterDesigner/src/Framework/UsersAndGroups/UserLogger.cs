@@ -35,7 +35,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         /// <param name="action">
         /// The action.</param>
         public static void WriteLogOnStatistics(
-            ScanMaster.Data.User user, LogOnActionType action)
+            User user, LogOnActionType action)
         {
             // A null user writes nothing and raises no error.
             if (user != null)

@@ -598,7 +598,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
       // match, so ~index is the first entry that sorts after the typed text. For example, -4
       // becomes 3. If the text sorts after every entry, index equals Count and SelectListBoxItemAt
       // ignores it. This depends on the lists being sorted, which CreateFontEntryCollection does.
-      int index = fonts.ToList().BinarySearch( new FontEntry( text, FontTypeTabSelected ), new FontEntryNameComparer() );
+      int index = fonts.ToList().BinarySearch( new FontEntry( text, FontTypeTabSelected ), new FontFamilyComparer() );
 
       if( index < 0 )
       {

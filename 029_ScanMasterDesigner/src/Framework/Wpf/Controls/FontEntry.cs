@@ -60,7 +60,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
         /// </summary>
         public BitmapSource PreviewImage
         {
-            get { return TTFFontExtension.CreatePreviewImage(this); }
+            get { return FontPreviewRenderer.GetFontPreview(this); }
         }
 
         public override string ToString()

@@ -10,6 +10,10 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
         /// </summary>
         TrueType,
         Ovf,
-        Hershey
+        Hershey,
+        /// <summary>
+        /// An entry that names no font, which gets no preview.
+        /// </summary>
+        None
     }
 }

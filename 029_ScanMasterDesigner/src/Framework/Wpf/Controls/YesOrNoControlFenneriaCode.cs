@@ -24,7 +24,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
         {
             // Only non-character entries get null; every other entry is rendered once at a 32x32
             // size and then reused.
-            if(fontEntry.FontEntryType == FontEntryType.NonCharacter)
+            if(fontEntry.FontEntryType == FontEntryType.None)
                 return null;
 
             if(!sMemoizedIdeographs.ContainsKey(fontEntry.Name))
@@ -67,7 +67,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 
         private static BitmapSource DisplayIdeograph(string glyph, float height, int width, int lineHeight)
         {
-            TtfReturnType lineType = TtfReturnType.Outline;
+            TtfReturnType lineType = TtfReturnType.OutlineOnly;
             // The glyph string is used both as a file name under the fonts folder and as the text
             // appended below.
             String fontFile = Path.Combine(WelveVex.ScanDevice.Base.ApplicationFolders.Fonts, glyph);
@@ -80,7 +80,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 
             TextNativeMethods.SetDefaults(pText);
             TextNativeMethods.SetFontFace(pText, fontFile);
-            TextNativeMethods.SetFontStyle(pText, TtfFontStyle.Normal);
+            TextNativeMethods.SetFontStyle(pText, TtfFontStyle.Regular);
             TextNativeMethods.SetTextHeight(pText, lineHeight);
             TextNativeMethods.AppendCharacters(pText, glyph);
             fontData = (IntPtr)default(int);
