@@ -172,6 +172,10 @@ namespace DevComponents.DotNetBar
 
     public class Office2007Form : Form
     {
+        /// <summary>
+        /// The caption drawn in the form's title bar.
+        /// </summary>
+        public string TitleText { get; set; }
     }
 
     /// <summary>The panel that a TabItem shows when it is selected.</summary>

@@ -11,6 +11,7 @@ using DevComponents.DotNetBar;
 using Ixtador.Framework;
 using Ixtador.Framework.Util;
 using ScanMasterDesigner.Framework.Properties;
+using Resources = ScanMasterDesigner.Framework.Properties.Resources;
 
 namespace ScanMasterDesigner.Framework
 {

@@ -242,5 +242,15 @@ namespace ScanMasterDesigner.Framework.Properties
         internal static string ErrorMsg_UserAndRoleData_LoginDataLoadingFailed => ResourceManager.GetString("ErrorMsg_UserAndRoleData_LoginDataLoadingFailed", Culture);
 
         internal static string ScanProjectEditor_Msg_FileMayBeCorrupted => ResourceManager.GetString("ScanProjectEditor_Msg_FileMayBeCorrupted", Culture);
+
+        internal static string ScanMasterApiCommand_ErrorMsg_ErrorInRegEx => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_ErrorInRegEx", Culture);
+
+        internal static string ScanMasterApiCommand_ErrorMsg_InvalidFormat => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_InvalidFormat", Culture);
+
+        internal static string ScanMasterApiCommand_ErrorMsg_ValueShouldBeANumber => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_ValueShouldBeANumber", Culture);
+
+        internal static string ScanMasterApiCommand_ErrorMsg_ValueShouldBeANumberWithoutDecimals => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_ValueShouldBeANumberWithoutDecimals", Culture);
+
+        internal static string ScanMasterApiCommand_ErrorMsg_ValueShouldBeWithinTheRange => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_ValueShouldBeWithinTheRange", Culture);
     }
 }
