@@ -252,5 +252,11 @@ namespace ScanMasterDesigner.Framework.Properties
         internal static string ScanMasterApiCommand_ErrorMsg_ValueShouldBeANumberWithoutDecimals => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_ValueShouldBeANumberWithoutDecimals", Culture);
 
         internal static string ScanMasterApiCommand_ErrorMsg_ValueShouldBeWithinTheRange => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_ValueShouldBeWithinTheRange", Culture);
+
+        internal static string ErrorMsg_RecentItems_FileDoesNotExist => ResourceManager.GetString("ErrorMsg_RecentItems_FileDoesNotExist", Culture);
+
+        internal static string ToolTip_RecentItems_ScanMasterProject => ResourceManager.GetString("ToolTip_RecentItems_ScanMasterProject", Culture);
+
+        internal static string ToolTip_RecentItems_ClickToOpen => ResourceManager.GetString("ToolTip_RecentItems_ClickToOpen", Culture);
     }
 }

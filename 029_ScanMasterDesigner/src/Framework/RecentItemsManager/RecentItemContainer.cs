@@ -16,6 +16,14 @@ namespace ScanMasterDesigner.Framework.RecentItemsManager
     {
         private int _margin = 14, _chartWidth = 240, _itemHeight = 28, _tailMargin = 4;
 
+        // A shortened path keeps its first segment, then "...", then the last segments that fit,
+        // each after its separator: C:\...\Projects\Job.smd.
+        private static readonly string ShortenedPathTemplate = "{0}" + Path.DirectorySeparatorChar + "...";
+        private static readonly string LongFinalNamePathTemplate = "..." + Path.DirectorySeparatorChar + "{0}";
+        private static readonly string LongPathTemplate = Path.DirectorySeparatorChar + "{0}{1}";
+        // Name, full path and size in bytes, one per line.
+        private const string ToolTipTextTemplate = "{0}\n{1}\n{2} bytes";
+
         public event EventHandler ClosePopup;
 
         public event EventHandler<RecentItemContainerEventArgs> OpenItem;
