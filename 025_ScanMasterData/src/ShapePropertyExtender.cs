@@ -17,6 +17,11 @@ namespace ScanMaster.Data
         /// </summary>
         public const Int32 ExtendedPropertiesPropertyType = 20017;
 
+        /// <summary>
+        /// The key under which a shape's property extender holds its name extender.
+        /// </summary>
+        public const String NAME_ID = "Name";
+
         #region Version Constants
 
         /// <summary>
