@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using Xunit;
 
@@ -67,6 +69,42 @@ namespace Tests.ScanMasterDesignerFramework
                 UserManager.LoadedData = null;
                 UserManager.CurrentUser = null;
                 File.Delete(file);
+            }
+        }
+
+        // Job 1, the sign-in screen: an empty name or a wrong password keeps the screen open with
+        // its message; the right name and password sign the user in and close it with OK.
+        [Fact]
+        public void TheSignInScreenTakesOnlyTheRightNameAndPassword()
+        {
+            var data = new UserAndRoleData();
+            data.AllUsers.Add(new User("anna", "secret"));
+            UserManager.LoadedData = data;
+            try
+            {
+                using (var screen = new LogOnscreen(800, 600))
+                {
+                    Control Field(string name) => (Control)typeof(LogOnscreen).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+                    void SignIn(string user, string password)
+                    {
+                        Field("_UsernameComboBox").Text = user;
+                        Field("_PasswordTextBox").Text = password;
+                        typeof(LogOnscreen).GetMethod("_LogOnButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { null, System.EventArgs.Empty });
+                    }
+
+                    SignIn("", "secret");
+                    Assert.Contains("user name", Field("_ErrorLabel").Text);
+                    SignIn("anna", "wrong");
+                    Assert.Contains("Invalid", Field("_ErrorLabel").Text);
+                    Assert.Null(screen.LoggedUser);
+                    SignIn("anna", "secret");
+                    Assert.Equal("anna", screen.LoggedUser.UserName);
+                    Assert.Equal(DialogResult.OK, screen.DialogResult);
+                }
+            }
+            finally
+            {
+                UserManager.LoadedData = null;
             }
         }
     }

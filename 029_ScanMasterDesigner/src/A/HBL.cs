@@ -34,5 +34,13 @@ namespace A
         internal static string ErrorMsg_UserAndRoleData_LoginDataLoadingFailed => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserAndRoleData_LoginDataLoadingFailed;
 
         internal static string ScanProjectEditor_Msg_FileMayBeCorrupted => ScanMasterDesigner.Framework.Properties.Resources.ScanProjectEditor_Msg_FileMayBeCorrupted;
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword;
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty;
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty;
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions;
     }
 }

@@ -258,5 +258,23 @@ namespace ScanMasterDesigner.Framework.Properties
         internal static string ToolTip_RecentItems_ScanMasterProject => ResourceManager.GetString("ToolTip_RecentItems_ScanMasterProject", Culture);
 
         internal static string ToolTip_RecentItems_ClickToOpen => ResourceManager.GetString("ToolTip_RecentItems_ClickToOpen", Culture);
+
+        internal static string ErrorMsg_LogOnControl_EmptyPassword => ResourceManager.GetString("ErrorMsg_LogOnControl_EmptyPassword", Culture);
+
+        internal static string ErrorMsg_LogOnControl_EmptyUserName => ResourceManager.GetString("ErrorMsg_LogOnControl_EmptyUserName", Culture);
+
+        internal static string ErrorMsg_LogOnControl_InvalidUserNameOrPassword => ResourceManager.GetString("ErrorMsg_LogOnControl_InvalidUserNameOrPassword", Culture);
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword => ResourceManager.GetString("ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword", Culture);
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty => ResourceManager.GetString("ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty", Culture);
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty => ResourceManager.GetString("ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty", Culture);
+
+        internal static string Framework_UserRoleEditorLogOnPage_Password => ResourceManager.GetString("Framework_UserRoleEditorLogOnPage_Password", Culture);
+
+        internal static string Framework_UserRoleEditorLogOnPage_Username => ResourceManager.GetString("Framework_UserRoleEditorLogOnPage_Username", Culture);
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions => ResourceManager.GetString("ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions", Culture);
     }
 }

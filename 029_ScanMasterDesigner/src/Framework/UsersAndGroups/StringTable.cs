@@ -1,7 +1,8 @@
 namespace ScanMasterDesigner.Framework.UsersAndGroups
 {
     /// <summary>
-    /// The name by which some feature areas read this part's hidden strings (see A.HDL).
+    /// The name by which some feature areas read this part's hidden strings (see A.HDL), and by
+    /// which the log-on screens read their messages from Properties.Resources.
     /// </summary>
     internal static class StringTable
     {
@@ -9,5 +10,21 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         {
             return A.HDL.A(offset);
         }
+
+        internal static string ErrorMsg_LogOnControl_EmptyPassword => Properties.Resources.ErrorMsg_LogOnControl_EmptyPassword;
+
+        internal static string ErrorMsg_LogOnControl_EmptyUserName => Properties.Resources.ErrorMsg_LogOnControl_EmptyUserName;
+
+        internal static string ErrorMsg_LogOnControl_InvalidUserNameOrPassword => Properties.Resources.ErrorMsg_LogOnControl_InvalidUserNameOrPassword;
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword => Properties.Resources.ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword;
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty => Properties.Resources.ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty;
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty => Properties.Resources.ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty;
+
+        internal static string Framework_UserRoleEditorLogOnPage_Password => Properties.Resources.Framework_UserRoleEditorLogOnPage_Password;
+
+        internal static string Framework_UserRoleEditorLogOnPage_Username => Properties.Resources.Framework_UserRoleEditorLogOnPage_Username;
     }
 }
