@@ -276,5 +276,13 @@ namespace ScanMasterDesigner.Framework.Properties
         internal static string Framework_UserRoleEditorLogOnPage_Username => ResourceManager.GetString("Framework_UserRoleEditorLogOnPage_Username", Culture);
 
         internal static string ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions => ResourceManager.GetString("ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions", Culture);
+
+        internal static string ErrorMsg_AddNewUser_NameWithSpaceCharacter => ResourceManager.GetString("ErrorMsg_AddNewUser_NameWithSpaceCharacter", Culture);
+
+        internal static string ErrorMsg_EntityRenameDlg_EnterNew0Name => ResourceManager.GetString("ErrorMsg_EntityRenameDlg_EnterNew0Name", Culture);
+
+        internal static string ErrorMsg_EntityRenameDlg_NameAlreadyExists => ResourceManager.GetString("ErrorMsg_EntityRenameDlg_NameAlreadyExists", Culture);
+
+        internal static string ErrorMsg_EntityRenameDlg_ProvideAValid0Name => ResourceManager.GetString("ErrorMsg_EntityRenameDlg_ProvideAValid0Name", Culture);
     }
 }
