@@ -284,5 +284,7 @@ namespace ScanMasterDesigner.Framework.Properties
         internal static string ErrorMsg_EntityRenameDlg_NameAlreadyExists => ResourceManager.GetString("ErrorMsg_EntityRenameDlg_NameAlreadyExists", Culture);
 
         internal static string ErrorMsg_EntityRenameDlg_ProvideAValid0Name => ResourceManager.GetString("ErrorMsg_EntityRenameDlg_ProvideAValid0Name", Culture);
+
+        internal static string DynamicUiData_PremissionEditor_Root => ResourceManager.GetString("DynamicUiData_PremissionEditor_Root", Culture);
     }
 }

@@ -28,6 +28,11 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         }
         
         /// <summary>
+        /// The feature text, as the permission editor shows it.
+        /// </summary>
+        public string DisplayName => this.TextProperty;
+
+        /// <summary>
         /// Gets the feature text.
         /// </summary>
         internal string TextProperty

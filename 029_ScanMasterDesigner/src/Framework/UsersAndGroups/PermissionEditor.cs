@@ -95,7 +95,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             this.permissionTree.Nodes.Clear();
 
             TreeNode rootNode = new TreeNode();
-            rootNode.Text = HelperClasses.Framework.HandheldManagementLexicalBinding.DynamicUiData_PremissionEditor_Root;
+            rootNode.Text = Properties.Resources.DynamicUiData_PremissionEditor_Root;
             rootNode.Tag = "All";
             int rootNodeItem = this.permissionTree.Nodes.Add(rootNode);
 
