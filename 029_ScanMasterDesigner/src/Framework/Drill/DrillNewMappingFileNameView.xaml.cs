@@ -1,4 +1,3 @@
-using ScanMasterDesigner.Framework.ViewModels.Drill;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -17,6 +16,14 @@ namespace ScanMasterDesigner.Framework.Drill
         {
             this.InitializeComponent();
             this.DataContext = drillNewMappingFileNameVM;
+        }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the caller reads the view model only then.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
         }
     }
 }

@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using
-
-    ScanMasterDesigner.Framework.ViewModels.Drill;
 
 namespace ScanMasterDesigner.Framework.Drill
 {
@@ -19,6 +16,14 @@ namespace ScanMasterDesigner.Framework.Drill
         {
             this.InitializeComponent();
             this.DataContext = drillMappingCreationVM;
+        }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the caller reads the view model only then.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
         }
     }
 }
