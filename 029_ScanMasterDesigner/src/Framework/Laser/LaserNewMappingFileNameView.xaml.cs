@@ -14,5 +14,13 @@ namespace ScanMasterDesigner.Framework.Laser
             InitializeComponent();
             this.DataContext = drillNewMappingFileNameVM;
         }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the caller reads the view model only then.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }
