@@ -242,5 +242,49 @@ namespace ScanMasterDesigner.Framework.Properties
         internal static string ErrorMsg_UserAndRoleData_LoginDataLoadingFailed => ResourceManager.GetString("ErrorMsg_UserAndRoleData_LoginDataLoadingFailed", Culture);
 
         internal static string ScanProjectEditor_Msg_FileMayBeCorrupted => ResourceManager.GetString("ScanProjectEditor_Msg_FileMayBeCorrupted", Culture);
+
+        internal static string ScanMasterApiCommand_ErrorMsg_ErrorInRegEx => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_ErrorInRegEx", Culture);
+
+        internal static string ScanMasterApiCommand_ErrorMsg_InvalidFormat => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_InvalidFormat", Culture);
+
+        internal static string ScanMasterApiCommand_ErrorMsg_ValueShouldBeANumber => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_ValueShouldBeANumber", Culture);
+
+        internal static string ScanMasterApiCommand_ErrorMsg_ValueShouldBeANumberWithoutDecimals => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_ValueShouldBeANumberWithoutDecimals", Culture);
+
+        internal static string ScanMasterApiCommand_ErrorMsg_ValueShouldBeWithinTheRange => ResourceManager.GetString("ScanMasterApiCommand_ErrorMsg_ValueShouldBeWithinTheRange", Culture);
+
+        internal static string ErrorMsg_RecentItems_FileDoesNotExist => ResourceManager.GetString("ErrorMsg_RecentItems_FileDoesNotExist", Culture);
+
+        internal static string ToolTip_RecentItems_ScanMasterProject => ResourceManager.GetString("ToolTip_RecentItems_ScanMasterProject", Culture);
+
+        internal static string ToolTip_RecentItems_ClickToOpen => ResourceManager.GetString("ToolTip_RecentItems_ClickToOpen", Culture);
+
+        internal static string ErrorMsg_LogOnControl_EmptyPassword => ResourceManager.GetString("ErrorMsg_LogOnControl_EmptyPassword", Culture);
+
+        internal static string ErrorMsg_LogOnControl_EmptyUserName => ResourceManager.GetString("ErrorMsg_LogOnControl_EmptyUserName", Culture);
+
+        internal static string ErrorMsg_LogOnControl_InvalidUserNameOrPassword => ResourceManager.GetString("ErrorMsg_LogOnControl_InvalidUserNameOrPassword", Culture);
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword => ResourceManager.GetString("ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword", Culture);
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty => ResourceManager.GetString("ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty", Culture);
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty => ResourceManager.GetString("ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty", Culture);
+
+        internal static string Framework_UserRoleEditorLogOnPage_Password => ResourceManager.GetString("Framework_UserRoleEditorLogOnPage_Password", Culture);
+
+        internal static string Framework_UserRoleEditorLogOnPage_Username => ResourceManager.GetString("Framework_UserRoleEditorLogOnPage_Username", Culture);
+
+        internal static string ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions => ResourceManager.GetString("ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions", Culture);
+
+        internal static string ErrorMsg_AddNewUser_NameWithSpaceCharacter => ResourceManager.GetString("ErrorMsg_AddNewUser_NameWithSpaceCharacter", Culture);
+
+        internal static string ErrorMsg_EntityRenameDlg_EnterNew0Name => ResourceManager.GetString("ErrorMsg_EntityRenameDlg_EnterNew0Name", Culture);
+
+        internal static string ErrorMsg_EntityRenameDlg_NameAlreadyExists => ResourceManager.GetString("ErrorMsg_EntityRenameDlg_NameAlreadyExists", Culture);
+
+        internal static string ErrorMsg_EntityRenameDlg_ProvideAValid0Name => ResourceManager.GetString("ErrorMsg_EntityRenameDlg_ProvideAValid0Name", Culture);
+
+        internal static string DynamicUiData_PremissionEditor_Root => ResourceManager.GetString("DynamicUiData_PremissionEditor_Root", Culture);
     }
 }
