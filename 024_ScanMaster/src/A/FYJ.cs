@@ -24,7 +24,7 @@ namespace A
   /// shapes are mapped to working clones, and all dialog edits go to the clones, so the document
   /// shapes are untouched until the value is entered and the change is committed as one undo token.
   /// </summary>
-  internal class FYJ : IAction
+  internal partial class FYJ : IAction
   {
     #region Event
 

@@ -1,3 +1,4 @@
+using A;
 using System;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;

@@ -1,3 +1,4 @@
+using A;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;

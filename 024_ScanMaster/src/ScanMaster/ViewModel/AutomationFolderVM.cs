@@ -1,3 +1,4 @@
+using A;
 using System.Windows.Controls;
 using ScanMaster.Data.Automation;
 using ScanMasterDesigner.Framework.Extensions;

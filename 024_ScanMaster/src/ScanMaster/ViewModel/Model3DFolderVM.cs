@@ -1,3 +1,4 @@
+using A;
 using ScanMaster.Data.Image3D;
 using ScanMasterDesigner.Framework.Extensions;
 using System.Windows.Controls;

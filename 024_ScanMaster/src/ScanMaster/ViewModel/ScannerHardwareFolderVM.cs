@@ -1,3 +1,4 @@
+using A;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Hardware;
 using System.Windows.Controls;

@@ -1,3 +1,4 @@
+using A;
 using ScanMaster.Data.Script;
 using ScanMasterDesigner.Framework.Extensions;
 using System.Windows.Controls;

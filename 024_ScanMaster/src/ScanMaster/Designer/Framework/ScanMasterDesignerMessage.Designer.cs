@@ -1,3 +1,4 @@
+using A;
 using System;
 
 namespace ScanMaster.Designer.Framework

@@ -1,3 +1,4 @@
+using A;
 using WelveVex.ScanDevice.Base;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;

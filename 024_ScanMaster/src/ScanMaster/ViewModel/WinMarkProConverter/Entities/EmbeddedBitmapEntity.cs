@@ -1,3 +1,4 @@
+using A;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;

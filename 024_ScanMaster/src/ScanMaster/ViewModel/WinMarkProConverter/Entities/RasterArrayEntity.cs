@@ -1,3 +1,4 @@
+using A;
 using System;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
