@@ -26,7 +26,7 @@ namespace A
 
         internal static void H(Exception e, params object[] args) { Capture(e, args); }
 
-        private static void Capture(Exception e, object[] args)
+        internal static void Capture(Exception e, object[] args)
         {
             // Frame 0 is this method, 1 the short name, 2 the method that caught the exception.
             var method = new StackFrame(2, false).GetMethod();

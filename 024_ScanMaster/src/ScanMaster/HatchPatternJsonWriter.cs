@@ -1,3 +1,4 @@
+using A;
 using Ixtador.Framework.Hatch;
 using System;
 using System.Collections.Generic;

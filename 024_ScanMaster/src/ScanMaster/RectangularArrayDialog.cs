@@ -1,3 +1,4 @@
+using A;
 using Ixtador.Forms.Cad;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework.Shapes;

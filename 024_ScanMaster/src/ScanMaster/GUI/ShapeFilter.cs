@@ -1,3 +1,4 @@
+using A;
 using Ixtador.Framework.Shapes;
 using System;
 
