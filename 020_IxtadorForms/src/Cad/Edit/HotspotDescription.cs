@@ -46,5 +46,10 @@ public class HotspotDescription
 		}
 	}
 
+
+	public int Index { get => this.HotspotId; set => this.HotspotId = value; }
+
+	public int Id { get => this.HotspotId; set => this.HotspotId = value; }
+
 	#endregion
 }

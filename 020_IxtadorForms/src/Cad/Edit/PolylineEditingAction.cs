@@ -96,13 +96,18 @@ namespace Ixtador.Forms.Cad.Edit
 
         }
 
+        public PolylineEditingAction(IxtadorPolyline polyline) : this()
+        {
+            this.polyline = polyline;
+        }
+
 
         /// <summary>
         /// 回転開始点
         /// </summary>
         protected override IxtadorPoint RotationRefPoint
         {
-            get { return this.polyline.StartPosition.ToPoint(); }
+            get { return this.polyline.Vertices[0].Clone(); }
         }
 
         /// <summary>
@@ -110,7 +115,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override IxtadorPoint RotationPoint
         {
-            get { return this.polyline.StartPosition.ToPoint(); }
+            get { return this.polyline.Vertices[0].Clone(); }
         }
 
         /// <summary>
@@ -139,7 +144,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     for (int n = 0; n < this.polyline.Hotspots.Count; n++)
                     {
-                        if (this.IsWithinHotspot(
+                        if (this.OnHotspot(
                              this.m_mouseRightClickEvent.X,
                              this.m_mouseRightClickEvent.Y,
                             this.polyline.Hotspots[n]))
@@ -167,10 +172,10 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (this.polyline.Hotspots.Count >= 2)
                 {
-                    if (this.polyline.IsNearOnMultiLine(
-                       new IxtadorPoint(this.m_mouseRightClickEvent.X,
+                    if (this.OnShape(
+                       this.m_mouseRightClickEvent.X,
                         this.m_mouseRightClickEvent.Y)  //クリックした点
-                       ))
+                       )
                     {
                         ret = true;
                     }
@@ -188,12 +193,12 @@ namespace Ixtador.Forms.Cad.Edit
         {
 
             bool flagMove = false;
-            float thresholdZsa = Cadvas.ConvertCanvasToDrawingDistance(this.CADContext, this.CADContext.ShapeSetting.PickupPointSize) / 2.0f; // 制御点判定の閾値
+            float thresholdZsa = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize) / 2.0f; // 制御点判定の閾値
 
             int n = 0;
             for (; n < this.polyline.Hotspots.Count; n++)
             {
-                if (PolygonHelper.GetDistance(this.polyline.Hotspots[n], mouseEventargs.X, mouseEventargs.Y) <= thresholdZsa) //ハンドルにマウスカーソルがある
+                if (this.polyline.Hotspots[n].Distance( mouseEventargs.X, mouseEventargs.Y) <= thresholdZsa) //ハンドルにマウスカーソルがある
                 {
                     // Pressing on a vertex that is not yet selected adds it, so the vertex under
                     // the cursor always moves together with the current selection.
@@ -220,18 +225,18 @@ namespace Ixtador.Forms.Cad.Edit
 
                 // The pointer is snapped to the vertex centre so the drag starts exactly on the
                 // vertex, not at the press offset.
-                Cadvas.MoveMousePointerTo(this.CADContext, this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y);
+                this.IActionReceiver.SetCursorPosition(this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y);
 
                 #region 制御点移動アクションの準備
 
-                this.hotspotMoveAction = Cadvas.AskBrandNewAction(this.CADContext);
-                this.hotspotMoveAction.Finished += new EventHandler<ActionResultEventArgs>(this.HotspotPointGettingActionFinished);
-                this.CADContext.SetCurrentCanvasAction(this.hotspotMoveAction);
+                this.hotspotMoveAction = this.IActionReceiver.CreatePointGettingAction();
+                this.hotspotMoveAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.HotspotPointGettingActionFinished);
+                this.IActionReceiver.PushAction(this.hotspotMoveAction);
                 // n is the index of the vertex that was hit, because the loop breaks on the first
                 // hit.
                 List<IxtadorPoint> al = this.CreateCandidatePoints(n);
-                PointGettingActionSetter.Start(this.hotspotMoveAction,
-                                      CADContext,
+                this.hotspotMoveAction.Initialize(
+                                      this.IActionReceiver,
                                        al);
                 #endregion
             }
@@ -306,11 +311,11 @@ namespace Ixtador.Forms.Cad.Edit
         private void MouseDown_Selecting(CanvasMouseEventArgs mouseEventargs)
         {
             bool flagHit = false;
-            float thresholdZsa = Cadvas.ConvertCanvasToDrawingDistance(this.CADContext, this.CADContext.ShapeSetting.PickupPointSize) / 2.0f; // 制御点判定の閾値
+            float thresholdZsa = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize) / 2.0f; // 制御点判定の閾値
 
             for (int n = 0; n < this.polyline.Hotspots.Count; n++)
             {
-                if (PolygonHelper.GetDistance(this.polyline.Hotspots[n], mouseEventargs.X, mouseEventargs.Y) <= thresholdZsa)
+                if (this.polyline.Hotspots[n].Distance( mouseEventargs.X, mouseEventargs.Y) <= thresholdZsa)
                 {
                     // Shift-click toggles: an unselected vertex is added, a selected one is
                     // removed. Only the first vertex hit is affected.
@@ -349,7 +354,7 @@ namespace Ixtador.Forms.Cad.Edit
             // ヒットしているかどうか            
             for (int n = 0; n < this.polyline.Hotspots.Count; n++)
             {
-                if (this.IsWithinHotspot(mouseEventargs.X, mouseEventargs.Y, this.polyline.Hotspots[n]))
+                if (this.OnHotspot(mouseEventargs.X, mouseEventargs.Y, this.polyline.Hotspots[n]))
                 {
                     this.radiusIndex = n;
                     break;
@@ -363,18 +368,18 @@ namespace Ixtador.Forms.Cad.Edit
 
                 this.editMode = editModeEnum.Hotspot;
 
-                Cadvas.MoveMousePointerTo(this.CADContext, this.polyline.Hotspots[this.radiusIndex].X, this.polyline.Hotspots[this.radiusIndex].Y);
+                this.IActionReceiver.SetCursorPosition(this.polyline.Hotspots[this.radiusIndex].X, this.polyline.Hotspots[this.radiusIndex].Y);
 
                 #region 制御点移動アクションの準備
 
-                this.hotspotMoveAction = Cadvas.AskBrandNewAction(this.CADContext);
+                this.hotspotMoveAction = this.IActionReceiver.CreatePointGettingAction();
 
-                this.hotspotMoveAction.Finished += new EventHandler<ActionResultEventArgs>(this.HotspotPointGettingActionFinished);
-                this.CADContext.SetCurrentCanvasAction(this.hotspotMoveAction);
+                this.hotspotMoveAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.HotspotPointGettingActionFinished);
+                this.IActionReceiver.PushAction(this.hotspotMoveAction);
                 List<IxtadorPoint> al = this.CreateCandidatePoints(this.radiusIndex);
 
-                PointGettingActionSetter.Start(this.hotspotMoveAction,
-                                               this.CADContext,
+                this.hotspotMoveAction.Initialize(
+                                               this.IActionReceiver,
                                                 al);
                 #endregion
 
@@ -390,7 +395,7 @@ namespace Ixtador.Forms.Cad.Edit
                 return;
             }
 
-            Cadvas.AskCanvasCursorManagerChangeCanvasCursor(this.CADContext, new CanvasCursor(CanvasCursorType.Selecting));
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             this.editMode = editModeEnum.NotEditing;
         }
 
@@ -403,48 +408,48 @@ namespace Ixtador.Forms.Cad.Edit
         private void HotspotPointGettingActionFinished(object sender, ActionResultEventArgs e)
         {
 
-            Cadvas.SetCurrentCanvasAction(this.CADContext, this.hotspotMoveAction);
+            this.IActionReceiver.RemoveAction(this.hotspotMoveAction);
 
             // Cloned before the edit branch so undo holds the state before the vertex change. When
             // the action is cancelled the clone is simply discarded.
             IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
 
             // キャンセルでないなら
-            if (!ActionResultHelper.IsCanceled(e))
+            if (!e.IsCanceled)
             {
                 if (this.editMode == editModeEnum.Hotspot)
                 {
 
-                    ActionToken action = UndoRedoHelper.NewActionToken(Cadvas.AskUndoManager(this.CADContext), Cadvas.AskCurrentLayerId(this.CADContext), "ポリライン編集");
+                    ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン編集");
 
                     // Only the single vertex at radiusIndex is replaced, with the point returned
                     // by the action, which may be snapped to the candidate neighbours.
-                    this.polyline.Hotspots[this.radiusIndex].Set(this.hotspotMoveAction.GetPointDori());
+                    this.polyline.Hotspots[this.radiusIndex].Set(this.hotspotMoveAction.AcquiredPoint);
 
-                    RemoveModifiedPiFromBoundingBoxCashe();
+                    this.polyline.InvalidateShape();
 
-                    Cadvas.UpdateBoundingBoxCache(this.CADContext, this.polyline);
-                    ICommand command = this.CreateShapeEditingCommand(bsShapeDria, this.polyline);
-                    UndoRedoHelper.AddCommand(action, command);
+                    this.IActionReceiver.ShapePropertyChanged(this.polyline);
+                    ICommand command = this.CreateShapePropertyChangedCmd(bsShapeDria, this.polyline);
+                    action.AddCommand(command);
 
-                    Cadvas.AskUndoManager(this.CADContext).AddActionToken(action);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(action);
 
                     this.editMode = editModeEnum.Completed;
                 }
                 else if (this.editMode == editModeEnum.Selecting)
                 {
-                    RemoveModifiedPiFromBoundingBoxCashe();
+                    this.polyline.InvalidateShape();
                 }
                 else if (this.editMode == editModeEnum.HotspotNear)
                 {
-                    ActionToken action = UndoRedoHelper.NewActionToken(Cadvas.AskUndoManager(this.CADContext), Cadvas.AskCurrentLayerId(this.CADContext), "ポリライン編集");
+                    ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン編集");
 
                     foreach (int n in this.selectedIndexes)
                     {
                         // Every selected vertex moves by the same delta: the picked point minus
                         // the press position. This keeps the group's shape, e.g. press (5,5) and
                         // pick (8,9) moves each vertex by (3,4).
-                        this.polyline.Hotspots[n].Offset(this.hotspotMoveAction.GetPointDori().X - this.pointDown.X, this.hotspotMoveAction.GetPointDori().Y - this.pointDown.Y);
+                        this.polyline.Hotspots[n].Offset(this.hotspotMoveAction.AcquiredPoint.X - this.pointDown.X, this.hotspotMoveAction.AcquiredPoint.Y - this.pointDown.Y);
                     }
 
                     // The selection is cleared after the move so the next press starts a fresh
@@ -453,17 +458,17 @@ namespace Ixtador.Forms.Cad.Edit
 
                     this.editMode = editModeEnum.Completed;
 
-                    RemoveModifiedPiFromBoundingBoxCashe();
+                    this.polyline.InvalidateShape();
 
-                    Cadvas.UpdateBoundingBoxCache(this.CADContext, this.polyline);
+                    this.IActionReceiver.ShapePropertyChanged(this.polyline);
 
-                    ICommand command = this.CreateShapeEditingCommand(bsShapeDria, this.polyline);
-                    UndoRedoHelper.AddCommand(action, command);
+                    ICommand command = this.CreateShapePropertyChangedCmd(bsShapeDria, this.polyline);
+                    action.AddCommand(command);
 
-                    Cadvas.AskUndoManager(this.CADContext).AddActionToken(action);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(action);
                 }
 
-                Cadvas.InvalidateView(this.CADContext, InvalidateViewLevels.ShapeLayers); // shapelayer
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers); // shapelayer
             }
 
         }
@@ -485,28 +490,28 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // A running vertex drag is cancelled first, so it cannot finish against a
                     // polyline whose closed state has changed.
-                    this.hotspotMoveAction.CancelPointTaking();
+                    this.hotspotMoveAction.Terminate();
                 }
 
                 // undoマネージャに履歴を登録       
                 IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
 
-                ActionToken action = UndoRedoHelper.NewActionToken(Cadvas.AskUndoManager(this.CADContext), Cadvas.AskCurrentLayerId(this.CADContext), "ポリライン編集");
+                ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン編集");
 
                 // The snapshot is taken before Closed changes, so undo returns the line to open.
                 this.polyline.Closed = true;
 
-                Cadvas.InvalidateView(this.CADContext, InvalidateViewLevels.ShapeLayers); // shapelayer
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers); // shapelayer
 
-                RemoveModifiedPiFromBoundingBoxCashe();
+                this.polyline.InvalidateShape();
 
                 // コマンド追加
-                Cadvas.UpdateBoundingBoxCache(this.CADContext, this.polyline);
+                this.IActionReceiver.ShapePropertyChanged(this.polyline);
 
-                ICommand command = this.CreateShapeEditingCommand(bsShapeDria, this.polyline);
-                UndoRedoHelper.AddCommand(action, command);
+                ICommand command = this.CreateShapePropertyChangedCmd(bsShapeDria, this.polyline);
+                action.AddCommand(command);
 
-                Cadvas.AskUndoManager(this.CADContext).AddActionToken(action);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(action);
             }
         }
 
@@ -525,28 +530,28 @@ namespace Ixtador.Forms.Cad.Edit
                 // 立ち上げ中のアクティブアクションをキャンセル
                 if (this.editMode == editModeEnum.Hotspot)
                 {
-                    this.hotspotMoveAction.CancelPointTaking();
+                    this.hotspotMoveAction.Terminate();
                 }
 
                 // undoマネージャに履歴を登録       
                 IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
 
-                ActionToken action = UndoRedoHelper.NewActionToken(Cadvas.AskUndoManager(this.CADContext), Cadvas.AskCurrentLayerId(this.CADContext), "ポリライン編集");
+                ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン編集");
 
                 // The snapshot is taken before Closed changes, so undo returns the line to closed.
                 this.polyline.Closed = false;
 
-                Cadvas.InvalidateView(this.CADContext, InvalidateViewLevels.ShapeLayers); // shapelayer
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers); // shapelayer
 
-                RemoveModifiedPiFromBoundingBoxCashe();
+                this.polyline.InvalidateShape();
 
                 // コマンド追加
-                Cadvas.UpdateBoundingBoxCache(this.CADContext, this.polyline);
+                this.IActionReceiver.ShapePropertyChanged(this.polyline);
 
-                ICommand command = this.CreateShapeEditingCommand(bsShapeDria, this.polyline);
-                UndoRedoHelper.AddCommand(action, command);
+                ICommand command = this.CreateShapePropertyChangedCmd(bsShapeDria, this.polyline);
+                action.AddCommand(command);
 
-                Cadvas.AskUndoManager(this.CADContext).AddActionToken(action);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(action);
             }
         }
 
@@ -579,7 +584,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The hit threshold is half the pick-marker size, converted from canvas units into
             // drawing units, so it follows the zoom level.
-            float threshold = Cadvas.ConvertCanvasToDrawingDistance(this.CADContext, this.CADContext.ShapeSetting.PickupPointSize) / 2.0f; // 制御点判定の閾値
+            float threshold = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize) / 2.0f; // 制御点判定の閾値
             this.radiusIndex = -1;
 
             bool flagIndex = false;
@@ -596,7 +601,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 for (int n = 0; n < this.polyline.Hotspots.Count; n++)
                 {
-                    if (this.IsWithinHotspot(
+                    if (this.OnHotspot(
                          mouseEventargs.X,
                          mouseEventargs.Y,
                         this.polyline.Hotspots[n]))
@@ -649,8 +654,7 @@ namespace Ixtador.Forms.Cad.Edit
                              (s * dx) + this.polyline.Hotspots[n].X,
                              (s * dy) + this.polyline.Hotspots[n].Y);
 
-                            float distance = PolygonHelper.GetDistance(
-                                checkPoint,
+                            float distance = checkPoint.Distance(
                                  mouseEventargs.X,
                                  mouseEventargs.Y);
 
@@ -696,8 +700,7 @@ namespace Ixtador.Forms.Cad.Edit
                                  (s * dx) + this.polyline.Hotspots[this.polyline.Hotspots.Count - 1].X,
                                  (s * dy) + this.polyline.Hotspots[this.polyline.Hotspots.Count - 1].Y);
 
-                                float distance = PolygonHelper.GetDistance(
-                                    checkPoint,
+                                float distance = checkPoint.Distance(
                                      mouseEventargs.X,
                                      mouseEventargs.Y);
 
@@ -738,20 +741,20 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // History and redraw happen only when something actually changed; a click that
                 // hits neither a vertex nor a segment records nothing.
-                ActionToken action = UndoRedoHelper.NewActionToken(Cadvas.AskUndoManager(this.CADContext), Cadvas.AskCurrentLayerId(this.CADContext), "ポリライン編集");
+                ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン編集");
 
-                KeyMouseEventHelper.SetMouseEventArgsHandled(mouseEventargs, true);
+                mouseEventargs.Handled = true;
 
-                Cadvas.InvalidateView(this.CADContext, InvalidateViewLevels.ShapeLayers); // shapelayer
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers); // shapelayer
 
-                this.RestoreCanvasAction(new CanvasActionRestoreOption(false, true));
+                this.PerformActionCompleted(new ActionResultEventArgs(false, true));
 
-                Cadvas.UpdateBoundingBoxCache(this.CADContext, this.polyline);
+                this.IActionReceiver.ShapePropertyChanged(this.polyline);
 
-                ICommand command = this.CreateShapeEditingCommand(bsShapeDria, this.polyline);
-                UndoRedoHelper.AddCommand(action, command);
+                ICommand command = this.CreateShapePropertyChangedCmd(bsShapeDria, this.polyline);
+                action.AddCommand(command);
 
-                Cadvas.AskUndoManager(this.CADContext).AddActionToken(action);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(action);
 
             }
 
@@ -765,7 +768,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands"></param>
         public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (this.IsMovableShape(this.polyline))
+            if (this.IsShapeEditable(this.polyline))
             {
                 // The snapshot is taken before the offsets, so a single undo command covers all
                 // the selected vertices.
@@ -774,8 +777,8 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     this.polyline.Hotspots[this.SelectedHotspots[n].Index].Offset(dx, dy);
                 }
-                ICommand command = this.CreateShapeEditingCommand(polylineDria, this.polyline);
-                AppendCommand(undoCommands, command);
+                ICommand command = this.CreateShapePropertyChangedCmd(polylineDria, this.polyline);
+                undoCommands.Add(command);
             }
         }
 
@@ -786,7 +789,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="dy"></param>
         public override void MoveSelectedHotspots(float dx, float dy)
         {
-            if (this.IsMovableShape(this.polyline))
+            if (this.IsShapeEditable(this.polyline))
             {
                 for (int n = 0; n < this.SelectedHotspots.Count; n++)
                 {
@@ -804,14 +807,14 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool ToggleHotspotsSelections(float x, float y)
         {
             bool hit = false;
-            if (this.IsMovableShape(this.polyline))
+            if (this.IsShapeEditable(this.polyline))
             {
                 for (int n = 0; n < this.polyline.Hotspots.Count; n++)
                 {
-                    if (this.IsWithinHotspot(x, y, this.polyline.Hotspots[n]))
+                    if (this.OnHotspot(x, y, this.polyline.Hotspots[n]))
                     {
                         hit = true;
-                        this.ToggleHotspotSelection(n);
+                        this.ToggleHotspot(n);
                     }
                 }
             }
@@ -831,14 +834,14 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             bool hit = false;
-            if (this.IsMovableShape(this.polyline))
+            if (this.IsShapeEditable(this.polyline))
             {
                 for (int n = 0; n < this.polyline.Hotspots.Count; n++)
                 {
-                    if (this.IsWithinHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.polyline.Hotspots[n]))
+                    if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.polyline.Hotspots[n]))
                     {
                         hit = true;
-                        this.AddHotspotSelection(n);
+                        this.AddHotspot(n);
                     }
                 }
             }
@@ -855,11 +858,10 @@ namespace Ixtador.Forms.Cad.Edit
         public override void DrawMultipleEditing(IShapeDraw graphics, float dx, float dy)
         {
 
-            int pickupPointColor = this.CADContext.ShapeSetting.PickupPointColor;
+            int pickupPointColor = this.IActionReceiver.Environment.EditableHotspotColor;
 
-            float pickupPointSize = Cadvas.ConvertCanvasToDrawingDistance(
-                                                                            this.CADContext,
-                                                                            this.CADContext.ShapeSetting.PickupPointSize
+            float pickupPointSize = this.IActionReceiver.DistanceToReal(
+                                                                            this.IActionReceiver.Environment.HotspotPixelSize
                                                                            );
 
             // Points are copied so the preview can be offset without changing the stored vertices.
@@ -868,12 +870,12 @@ namespace Ixtador.Forms.Cad.Edit
             for (int n = 0; n < this.polyline.Hotspots.Count; n++)
             {
                 hotspots[n] = new IxtadorPoint(this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y);
-                IxtadorPoly.DrawHotspot(graphics, hotspots[n].X, hotspots[n].Y, pickupPointSize, pickupPointColor);
+                graphics.DrawHotspot(hotspots[n].X, hotspots[n].Y, pickupPointSize, pickupPointColor);
             }
 
             if (this.SelectedHotspots.Count == 0)
             {
-                graphics.DrawColorPen(this.CADContext.ShapeSetting.HotspotColor);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawPolyline(hotspots, this.polyline.Closed);
 
                 return;
@@ -890,7 +892,7 @@ namespace Ixtador.Forms.Cad.Edit
                 dot.Y = dot.Y + dy;
             }
 
-            graphics.DrawColorPen(this.CADContext.ShapeSetting.HotspotColor);
+            graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
             graphics.DrawPolyline(hotspots, this.polyline.Closed);
 
         }
@@ -902,13 +904,13 @@ namespace Ixtador.Forms.Cad.Edit
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
 
-            int selectedPointColor = this.CADContext.ShapeSetting.SelectedPickupPointColor;
-            float pickupPointSize = Cadvas.ConvertCanvasToDrawingDistance(this.CADContext, this.CADContext.ShapeSetting.PickupPointSize);
+            int selectedPointColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float pickupPointSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
             // 選択した点のみ
             for (int n = 0; n < this.SelectedHotspots.Count; n++)
             {
-                IxtadorPoly.DrawHotspot(graphics, this.polyline.Hotspots[this.SelectedHotspots[n].Index].X, this.polyline.Hotspots[this.SelectedHotspots[n].Index].Y, pickupPointSize, selectedPointColor);
+                graphics.DrawHotspot(this.polyline.Hotspots[this.SelectedHotspots[n].Index].X, this.polyline.Hotspots[this.SelectedHotspots[n].Index].Y, pickupPointSize, selectedPointColor);
             }
         }
 
@@ -924,12 +926,11 @@ namespace Ixtador.Forms.Cad.Edit
             bool flag = false;
             // A negative result is taken as "no segment"; otherwise the point counts as on the
             // line within half the segment line width, in drawing units.
-            float result = this.polyline.FindNearestSegmentInDistance(new IxtadorPoint(x, y));
+            float result = this.polyline.ShortestDistanceFromPoint(new IxtadorPoint(x, y));
             if (result >= 0)
             {
-                if (result <= (Cadvas.ConvertCanvasToDrawingDistance(
-                                                                       this.CADContext,
-                                                                       this.CADContext.ShapeSetting.SegmentLineWidth) / 2f))
+                if (result <= (this.IActionReceiver.DistanceToReal(
+                                                                       this.IActionReceiver.Environment.SelectionPixelDistance) / 2f))
                 {
                     flag = true;
                 }
@@ -948,7 +949,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             for (int n = 0; n < this.polyline.Hotspots.Count; n++)
             {
-                if (this.IsWithinHotspot(
+                if (this.OnHotspot(
                     x,
                     y,
                    this.polyline.Hotspots[n]))
@@ -969,12 +970,12 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands"></param>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (this.IsMovableShape(this.polyline))
+            if (this.IsShapeEditable(this.polyline))
             {
                 IxtadorShape editablePolylineDria = this.polyline.Clone();
                 this.polyline.Move(dx, dy);
-                ICommand command = this.CreateShapeEditingCommand(editablePolylineDria, this.polyline);
-                AppendCommand(undoCommands, command);
+                ICommand command = this.CreateShapePropertyChangedCmd(editablePolylineDria, this.polyline);
+                undoCommands.Add(command);
             }
         }
 
@@ -986,7 +987,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="dy"></param>
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (this.IsMovableShape(this.polyline))
+            if (this.IsShapeEditable(this.polyline))
             {
                 IxtadorPoint[] hotspots = new IxtadorPoint[this.polyline.Hotspots.Count];
                 for (int n = 0; n < hotspots.Length; n++)
@@ -994,7 +995,7 @@ namespace Ixtador.Forms.Cad.Edit
                     hotspots[n] = new IxtadorPoint(this.polyline.Hotspots[n].X + dx, this.polyline.Hotspots[n].Y + dy);
                 }
 
-                graphics.DrawColorPen(this.CADContext.ShapeSetting.HotspotColor);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawPolyline(hotspots, this.polyline.Closed);
             }
 
@@ -1009,7 +1010,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             this.editMode = editModeEnum.Completed;
 
-            ActionToken action = UndoRedoHelper.NewActionToken(Cadvas.AskUndoManager(this.CADContext), Cadvas.AskCurrentLayerId(this.CADContext), "ポリライン回転");
+            ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン回転");
 
             // Cloned before Rotate so undo restores the orientation before rotation.
             IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
@@ -1018,15 +1019,15 @@ namespace Ixtador.Forms.Cad.Edit
             // RotationRefPoint return.
             this.polyline.Rotate(rotationAngle, this.RotationRefPoint);
 
-            Cadvas.InvalidateView(this.CADContext, InvalidateViewLevels.ShapeLayers); // shapelayer
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers); // shapelayer
 
-            RemoveModifiedPiFromBoundingBoxCashe();
+            this.polyline.InvalidateShape();
 
-            Cadvas.UpdateBoundingBoxCache(this.CADContext, this.polyline);
-            ICommand command = this.CreateShapeEditingCommand(bsShapeDria, this.polyline);
-            UndoRedoHelper.AddCommand(action, command);
+            this.IActionReceiver.ShapePropertyChanged(this.polyline);
+            ICommand command = this.CreateShapePropertyChangedCmd(bsShapeDria, this.polyline);
+            action.AddCommand(command);
 
-            Cadvas.AskUndoManager(this.CADContext).AddActionToken(action);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(action);
         }
 
 
@@ -1038,17 +1039,17 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="rotationRefPoint"></param>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int hotspotColor = this.CADContext.ShapeSetting.HotspotColor;
+            int hotspotColor = this.IActionReceiver.Environment.EditingShapeColor;
 
             // The vertices are copied before rotating, so the preview never changes the stored
             // polyline.
-            List<IxtadorPoint> hospots = PolygonHelper.GetHotspotsListCopy(this.polyline.Hotspots);
+            List<IxtadorPoint> hospots = IxtadorPoint.CloneList(this.polyline.Hotspots);
             for (int n = 0; n < hospots.Count; n++)
             {
-                PolygonHelper.RotateHotspot(hospots[n], rotationAngle, rotationRefPoint);
+                hospots[n].Rotate(rotationAngle, rotationRefPoint);
             }
 
-            graphics.DrawColorPen(hotspotColor);
+            graphics.SetDrawingColor(hotspotColor);
 
             graphics.DrawPolyline(hospots.ToArray(), this.polyline.Closed);
 
@@ -1063,16 +1064,16 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands"></param>
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (IsMovableShape(this.polyline))
+            if (IsShapeEditable(this.polyline))
             {
                 // The rotation is applied and recorded only when both the movable and the
                 // rotatable checks pass; otherwise nothing is added to undoCommands.
-                if (this.CanRotate())
+                if (this.ShapeRotatable)
                 {
                     IxtadorShape polylineDria = this.polyline.Clone();
                     this.polyline.Rotate(rotationAngle, rotationRefPoint);
-                    ICommand command = this.CreateShapeEditingCommand(polylineDria, this.polyline);
-                    AppendCommand(undoCommands, command);
+                    ICommand command = this.CreateShapePropertyChangedCmd(polylineDria, this.polyline);
+                    undoCommands.Add(command);
                 }
             }
         }
@@ -1084,34 +1085,34 @@ namespace Ixtador.Forms.Cad.Edit
         public override void Draw(IShapeDraw graphics)
         {
 
-            int pickupPointColor = this.CADContext.ShapeSetting.PickupPointColor;
-            int selectedPointColor = this.CADContext.ShapeSetting.SelectedPickupPointColor;
-            float pickupPointSize = Cadvas.ConvertCanvasToDrawingDistance(this.CADContext, this.CADContext.ShapeSetting.PickupPointSize);
+            int pickupPointColor = this.IActionReceiver.Environment.EditableHotspotColor;
+            int selectedPointColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float pickupPointSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
             int n = 0;
 
             if (this.editMode == editModeEnum.NotEditing || this.editMode == editModeEnum.Completed)
             {
 
-                graphics.DrawColorPen(this.CADContext.ShapeSetting.HotspotColor);
-                IxtadorPoly.DrawOnlyPolyline(graphics, this.polyline);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+                graphics.DrawPolyline(this.polyline);
 
                 for (n = 0; n < this.polyline.Hotspots.Count; n++)
                 {
-                    IxtadorPoly.DrawHotspot(graphics, this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y, pickupPointSize, pickupPointColor);
+                    graphics.DrawHotspot(this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y, pickupPointSize, pickupPointColor);
                 }
 
                 // 削除用制御点
-                DoDrawDeleteHotspot(graphics, false);
+                DrawRotationSupportedHotspots(graphics, false);
 
                 // セグメント上の点
-                DoDrawSegmentHotspot(graphics, this.polyline);
+                DrawEditingShapeBoundary(graphics, this.polyline);
 
                 return;
             }
             else if (editMode == editModeEnum.Rotate)
             {
-                DoDrawDeleteHotspot(graphics, true);
+                DrawRotationSupportedHotspots(graphics, true);
                 return;
             }
 
@@ -1132,7 +1133,7 @@ namespace Ixtador.Forms.Cad.Edit
                     hospots[i].Y = hospots[i].Y + (this.pointMove.Y - this.pointDown.Y);
 
                 }
-                graphics.DrawColorPen(this.CADContext.ShapeSetting.HotspotColor);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawPolyline(hospots, this.polyline.Closed);
             }
             else if (this.editMode == editModeEnum.Hotspot)
@@ -1140,16 +1141,16 @@ namespace Ixtador.Forms.Cad.Edit
                 // The dragged vertex is replaced by the action's current point in the preview copy
                 // only; the stored vertex still shows in its original place, drawn in the selected
                 // colour.
-                hospots[radiusIndex] = this.hotspotMoveAction.GetPointDori();
+                hospots[radiusIndex] = this.hotspotMoveAction.AcquiredPoint;
 
-                graphics.DrawColorPen(this.CADContext.ShapeSetting.HotspotColor);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawPolyline(hospots, this.polyline.Closed);
 
                 for (n = 0; n < this.polyline.Hotspots.Count; n++)
                 {
-                    IxtadorPoly.DrawHotspot(graphics, this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y, pickupPointSize, pickupPointColor);
+                    graphics.DrawHotspot(this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y, pickupPointSize, pickupPointColor);
                 }
-                IxtadorPoly.DrawHotspot(graphics, this.polyline.Hotspots[radiusIndex].X, this.polyline.Hotspots[radiusIndex].Y, pickupPointSize, selectedPointColor);
+                graphics.DrawHotspot(this.polyline.Hotspots[radiusIndex].X, this.polyline.Hotspots[radiusIndex].Y, pickupPointSize, selectedPointColor);
 
             }
             else if (this.editMode == editModeEnum.HotspotNear)
@@ -1162,32 +1163,32 @@ namespace Ixtador.Forms.Cad.Edit
 
                 }
 
-                graphics.DrawColorPen(this.CADContext.ShapeSetting.HotspotColor);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawPolyline(hospots, this.polyline.Closed);
 
                 for (n = 0; n < this.polyline.Hotspots.Count; n++)
                 {
-                    IxtadorPoly.DrawHotspot(graphics, this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y, pickupPointSize, pickupPointColor);
+                    graphics.DrawHotspot(this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y, pickupPointSize, pickupPointColor);
                 }
                 for (int i = 0; i < this.selectedIndexes.Count; ++i)
                 {
-                    IxtadorPoly.DrawHotspot(graphics, this.polyline.Hotspots[this.selectedIndexes[i]].X, this.polyline.Hotspots[this.selectedIndexes[i]].Y, pickupPointSize, selectedPointColor);
+                    graphics.DrawHotspot(this.polyline.Hotspots[this.selectedIndexes[i]].X, this.polyline.Hotspots[this.selectedIndexes[i]].Y, pickupPointSize, selectedPointColor);
                 }
 
             }
             else if (this.editMode == editModeEnum.Selecting)
             {
-                graphics.DrawColorPen(this.CADContext.ShapeSetting.HotspotColor);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawPolyline(hospots, this.polyline.Closed);
 
                 for (n = 0; n < this.polyline.Hotspots.Count; n++)
                 {
-                    IxtadorPoly.DrawHotspot(graphics, this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y, pickupPointSize, pickupPointColor);
+                    graphics.DrawHotspot(this.polyline.Hotspots[n].X, this.polyline.Hotspots[n].Y, pickupPointSize, pickupPointColor);
                 }
 
                 for (int i = 0; i < this.selectedIndexes.Count; ++i)
                 {
-                    IxtadorPoly.DrawHotspot(graphics, this.polyline.Hotspots[this.selectedIndexes[i]].X, this.polyline.Hotspots[this.selectedIndexes[i]].Y, pickupPointSize, selectedPointColor);
+                    graphics.DrawHotspot(this.polyline.Hotspots[this.selectedIndexes[i]].X, this.polyline.Hotspots[this.selectedIndexes[i]].Y, pickupPointSize, selectedPointColor);
                 }
             }
         }
@@ -1208,9 +1209,9 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The vertex and open/close items are not offered while rotating or when the shape
             // cannot be moved.
-            if (this.IsMovableShape(this.polyline) && this.editMode != editModeEnum.Rotate)
+            if (this.IsShapeEditable(this.polyline) && this.editMode != editModeEnum.Rotate)
             {
-                if (this.CADContext.ShapeSetting.SnapToPolyline)  //スナップ可
+                if (this.IActionReceiver.Environment.AllowEditing)  //スナップ可
                 {
 
                     // Only lines with more than two vertices get delete, add, open or close items,
@@ -1230,10 +1231,10 @@ namespace Ixtador.Forms.Cad.Edit
                                         this.DeleteRightClickPopup);
 
                                 // アイコンを付ける。
-                                IconRetention.SetIcon(this.deleteItem, IconRetention.DelectImageAsset);
+                                this.deleteItem.Image = Properties.Resources.RemoveVertex;
                             }
 
-                            DrawingContextMenuHelper.AddItem(menus, this.deleteItem);
+                            menus.Add(this.deleteItem);
                         }
                         else if (IsPlPoints()) // ラインの真上
                         {
@@ -1246,10 +1247,10 @@ namespace Ixtador.Forms.Cad.Edit
                                         this.AddMousePoppup);
 
                                 // アイコンを付ける。
-                                IconRetention.SetIcon(this.addItem, IconRetention.EntryImageAsset);
+                                this.addItem.Image = Properties.Resources.AddVertex;
                             }
 
-                            DrawingContextMenuHelper.AddItem(menus, this.addItem);
+                            menus.Add(this.addItem);
                         }
 
                         if (this.polyline.Closed)
@@ -1264,10 +1265,10 @@ namespace Ixtador.Forms.Cad.Edit
                                         this.PlundoMousPoppup);
 
                                 // アイコンを付ける。
-                                IconRetention.SetIcon(this.piundoItem, IconRetention.PolylineOpenImageAsset);
+                                this.piundoItem.Image = Properties.Resources.OpenPolyline;
                             }
 
-                            DrawingContextMenuHelper.AddItem(menus, this.piundoItem);
+                            menus.Add(this.piundoItem);
                             // A closed outline offers only "open"; the "close" item below is
                             // reached only by open lines.
                             return;
@@ -1282,9 +1283,9 @@ namespace Ixtador.Forms.Cad.Edit
                                     this.PlayMousPoppup);
 
                             // アイコンを付ける。
-                            IconRetention.SetIcon(this.plundoItem, IconRetention.PolylineCloseImageAsset);
+                            this.plundoItem.Image = Properties.Resources.ClosePolyline;
                         }
-                        DrawingContextMenuHelper.AddItem(menus, this.plundoItem);
+                        menus.Add(this.plundoItem);
 
                     }
 
@@ -1305,7 +1306,7 @@ namespace Ixtador.Forms.Cad.Edit
                 throw new ArgumentNullException(nameof(keyEventArgs));
             }
 
-            if (KeyMouseEventHelper.GetKeyEventArgsKeyData(keyEventArgs) == Keys.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 // ESCキー
                 if (this.editMode != editModeEnum.NotEditing)
@@ -1322,28 +1323,28 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         // The point-getting action exists only in the two drag modes, so it is
                         // cancelled only there.
-                        this.hotspotMoveAction.CancelPointTaking();
+                        this.hotspotMoveAction.Terminate();
                     }
 
 
-                    this.RestoreCanvasAction(new CanvasActionRestoreOption(true, true));  //制御点移動中のアクションを元に戻す
+                    this.PerformActionCompleted(new ActionResultEventArgs(true, true));  //制御点移動中のアクションを元に戻す
 
                     this.editMode = editModeEnum.NotEditing;
                     // The reference is dropped after the cancel, so a later finish or cancel
                     // cannot reach this action.
                     this.hotspotMoveAction = null;
 
-                    Cadvas.AskCanvasCursorManagerChangeCanvasCursor(this.CADContext, new CanvasCursor(CanvasCursorType.Selecting));
-                    Cadvas.InvalidateView(this.CADContext, InvalidateViewLevels.ShapeLayers);
+                    this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
-                    KeyMouseEventHelper.SetCanvasKeyEventArgsHandled(keyEventArgs, true);
+                    keyEventArgs.Handled = true;
 
                     return;
                 }
             }
             else
             {
-                this.FilterDoubleClickEvent(keyEventArgs, this.EditingShape);
+                this.Nudge(keyEventArgs, this.polyline);
             }
 
         }
@@ -1369,14 +1370,14 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             //---左クリック---
-            if (KeyMouseEventHelper.GetMouseEventArgsButton(mouseEventArgs) == MouseButtons.Left)
+            if (mouseEventArgs.Button == MouseButtons.Left)
             {
                 // 編集可能か?
-                if (this.IsMovableShape(this.polyline))
+                if (this.IsShapeEditable(this.polyline))
                 {
 
                     // ダブルクリックか
-                    if (KeyMouseEventHelper.GetMouseEventArgsClickCount(mouseEventArgs) == 2)
+                    if (mouseEventArgs.Clicks == 2)
                     {
 
                         // A double-click ends any drag state, then removes the vertex under the
@@ -1386,11 +1387,11 @@ namespace Ixtador.Forms.Cad.Edit
 
                     }
                     // 回転グリップ上か
-                    else if (this.IsStoppedGrip(mouseEventArgs))
+                    else if (this.CanRotate(mouseEventArgs))
                     {
                         this.editMode = editModeEnum.Rotate;
 
-                        KeyMouseEventHelper.SetMouseEventArgsHandled(mouseEventArgs, true);
+                        mouseEventArgs.Handled = true;
 
                     }
                     else
@@ -1407,14 +1408,14 @@ namespace Ixtador.Forms.Cad.Edit
                         if (this.editMode == editModeEnum.NotEditing)
                         {
                             this.MouseDown_NotEditing(mouseEventArgs);
-                            KeyMouseEventHelper.SetMouseEventArgsHandled(mouseEventArgs, (this.editMode != editModeEnum.NotEditing));
+                            mouseEventArgs.Handled = (this.editMode != editModeEnum.NotEditing);
                         }
                         else if (this.editMode == editModeEnum.Selecting)
                         {
                             if (Control.ModifierKeys == Keys.Shift)
                             {
                                 this.MouseDown_Selecting(mouseEventArgs);
-                                Cadvas.InvalidateView(this.CADContext, InvalidateViewLevels.ActionLayers);
+                                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                             }
                             else
                             {
@@ -1422,24 +1423,24 @@ namespace Ixtador.Forms.Cad.Edit
                                 // selected group, or leaves editing if no vertex is hit.
                                 this.MouseDown_Hotspot(mouseEventArgs);
                             }
-                            KeyMouseEventHelper.SetMouseEventArgsHandled(mouseEventArgs, (this.editMode != editModeEnum.NotEditing));
+                            mouseEventArgs.Handled = (this.editMode != editModeEnum.NotEditing);
                         }
                     }
 
                     // Marked handled only while an edit mode is active, so a press that hits
                     // nothing reaches other handlers.
-                    KeyMouseEventHelper.SetMouseEventArgsHandled(mouseEventArgs, (this.editMode != editModeEnum.NotEditing));
+                    mouseEventArgs.Handled = (this.editMode != editModeEnum.NotEditing);
                 }
             }
             //---左クリック終わり---
             else if (this.editMode == editModeEnum.Completed)
             {
                 this.editMode = editModeEnum.NotEditing;
-                KeyMouseEventHelper.SetMouseEventArgsHandled(mouseEventArgs, true);
+                mouseEventArgs.Handled = true;
             }
 
             // ---右クリック---
-            if (KeyMouseEventHelper.GetMouseEventArgsButton(mouseEventArgs) == MouseButtons.Right)
+            if (mouseEventArgs.Button == MouseButtons.Right)
             {
                 // The right-press event is kept so that the context menu and its handlers test and
                 // edit at the press position, not at the later menu click.
@@ -1477,18 +1478,18 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The move cursor shows on a segment away from any vertex, and during a whole-line
             // drag.
-            if ((this.CADContext.ShapeSetting.SnapToPolyline && (this.editMode == editModeEnum.NotEditing) &&
+            if ((this.IActionReceiver.Environment.AllowEditing && (this.editMode == editModeEnum.NotEditing) &&
                 (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))) || (this.editMode == editModeEnum.Moving))
             {
-                Cadvas.AskCanvasCursorManagerChangeCanvasCursor(this.CADContext, new CanvasCursor(CanvasCursorType.Moving));
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                Cadvas.AskCanvasCursorManagerChangeCanvasCursor(this.CADContext, new CanvasCursor(CanvasCursorType.Selecting));
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
-            KeyMouseEventHelper.SetMouseEventArgsHandled(mouseEventArgs, true);
-            Cadvas.InvalidateView(this.CADContext, InvalidateViewLevels.ActionLayers);
+            mouseEventArgs.Handled = true;
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             #endregion
 
         }
@@ -1511,21 +1512,21 @@ namespace Ixtador.Forms.Cad.Edit
                 // Cloned before Move so the undo command holds the position before the drag.
                 IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
 
-                Ixtador.Framework.UndoRedo.ActionToken action = UndoRedoHelper.NewActionToken(Cadvas.AskUndoManager(this.CADContext), Cadvas.AskCurrentLayerId(this.CADContext), "ポリライン移動");
+                Ixtador.Framework.UndoRedo.ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン移動");
 
                 // The move uses the release position minus the press position, e.g. press (10,10)
                 // and release (13,6) moves by (3,-4).
                 this.polyline.Move(mouseEventArgs.X - this.pointDown.X, mouseEventArgs.Y - this.pointDown.Y);
 
-                Cadvas.InvalidateView(this.CADContext, InvalidateViewLevels.ShapeLayers); // shapelayer
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers); // shapelayer
 
-                RemoveModifiedPiFromBoundingBoxCashe();
+                this.polyline.InvalidateShape();
 
-                Cadvas.UpdateBoundingBoxCache(this.CADContext, this.polyline);
-                ICommand command = this.CreateShapeEditingCommand(bsShapeDria, this.polyline);
+                this.IActionReceiver.ShapePropertyChanged(this.polyline);
+                ICommand command = this.CreateShapePropertyChangedCmd(bsShapeDria, this.polyline);
 
-                UndoRedoHelper.AddCommand(action, command);
-                Cadvas.AskUndoManager(this.CADContext).AddActionToken(action);
+                action.AddCommand(command);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(action);
 
 
             }
@@ -1547,12 +1548,12 @@ namespace Ixtador.Forms.Cad.Edit
             // hotspotMoveAction may be null.
             if (this.editMode == editModeEnum.Hotspot || this.editMode == editModeEnum.HotspotNear)
             {
-                this.hotspotMoveAction.CancelPointTaking();
+                this.hotspotMoveAction.Terminate();
             }
 
             this.editMode = editModeEnum.NotEditing;
-            Cadvas.AskCanvasCursorManagerChangeCanvasCursor(this.CADContext, new CanvasCursor(CanvasCursorType.Selecting));
-            this.RestoreCanvasAction(new CanvasActionRestoreOption(true, false));
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            this.PerformActionCompleted(new ActionResultEventArgs(true, false));
         }
         #endregion
 

@@ -72,6 +72,7 @@ namespace Ixtador.Framework.Shapes
 		public static IxtadorPoint GetVertexByIndex(IList<IxtadorPoint> vertices, int index) { return vertices[index]; }
 		public List<IxtadorPoint> Point2DList { get { return Vertices; } }
 		public List<IxtadorPoint> PointCollection { get { return Vertices; } }
+		public List<IxtadorPoint> Hotspots { get { return Vertices; } }
 		public IxtadorPoint GetPoint(Ixtador.Framework.Util.PolylineParameter parameter) { return Ixtador.Framework.Util.PolylineUtil.PointOnPolyline(this, parameter); }
 
 		public bool IsClosed { get { return Closed; } set { Closed = value; } }
