@@ -70,6 +70,8 @@ namespace Ixtador.Forms.Cad
 		/// </summary>
 		public bool SpecificEditingActionStartForcefully { get; set; }
 
+		public bool BoundaryEditingActionStartForcefully { get; set; }
+
 		public bool KeepSelectedShapes
 		{
 			get

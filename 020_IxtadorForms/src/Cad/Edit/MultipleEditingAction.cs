@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms.Cad.Edit
 {
@@ -130,8 +131,8 @@ namespace Ixtador.Forms.Cad.Edit
                 ShapeEditingAction shapeEditingAction = (ShapeEditingAction)editingActions[num2];
                 // The call comes before "|| flag" so every editing action gets ActivateSelecting,
                 // even after one has already reported a hit.
-                flag = (shapeEditingAction.ActivateSelecting(mouseEventArgs.X, mouseEventArgs.Y) || flag);
-                num += shapeEditingAction.ModifyMark;
+                flag = (shapeEditingAction.ToggleHotspotsSelections(mouseEventArgs.X, mouseEventArgs.Y) || flag);
+                num += shapeEditingAction.SelectedHotspotCount;
                 num2++;
             }
             if (num > 0)
@@ -151,7 +152,7 @@ namespace Ixtador.Forms.Cad.Edit
             while (num < editingActions.Count)
             {
                 // Stops at the first shape that contains the point; one hit is enough.
-                if (((ShapeEditingAction)editingActions[num]).IsInShape(mouseEventArgs.X, mouseEventArgs.Y))
+                if (((ShapeEditingAction)editingActions[num]).OnShape(mouseEventArgs.X, mouseEventArgs.Y))
                 {
                     result = true;
                     break;
@@ -167,7 +168,7 @@ namespace Ixtador.Forms.Cad.Edit
             while (i < editingActions.Count)
             {
                 // Stops at the first action whose selecting mark is under the point.
-                if (((ShapeEditingAction)editingActions[i]).MoveSelectingMark(mouseEventArgs.X, mouseEventArgs.Y))
+                if (((ShapeEditingAction)editingActions[i]).OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))
                 {
                     result = true;
                     break;
@@ -184,7 +185,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // As in ActivateSelecting, the call is placed first so that no action is skipped
                 // once an earlier one returns true.
-                result = (((ShapeEditingAction)editingActions[num]).KeepSelectingMark(mouseEventArgs) || result);
+                result = (((ShapeEditingAction)editingActions[num]).AddHotspotsSelections(mouseEventArgs) || result);
                 num++;
             }
             return result;
@@ -200,31 +201,31 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // The drag vector is the tracked point minus the press point. For example, a
                     // press at (10,5) with the point now at (13,1) gives a move of (3,-4).
-                    float num = pointGettingAction.StartingPoint.X - mouseDownPoint.X;
-                    float num2 = pointGettingAction.StartingPoint.Y - mouseDownPoint.Y;
+                    float num = pointGettingAction.AcquiredPoint.X - mouseDownPoint.X;
+                    float num2 = pointGettingAction.AcquiredPoint.Y - mouseDownPoint.Y;
                     // The undo token is opened before the moves so that every ICommand the actions
                     // append to the list is recorded as one undoable step.
-                    ActionToken actionToken = UndoRedoManager.StartAction(actionReceiver.Mediator, actionReceiver.ProgramId, ResourceStrings.Get(37206));
+                    ActionToken actionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, StringTable.Get(37206));
                     List<ICommand> list = new List<ICommand>();
                     int num3 = 0;
                     while (num3 < editingActions.Count)
                     {
-                        ((ShapeEditingAction)editingActions[num3]).Move(num, num2, list);
+                        ((ShapeEditingAction)editingActions[num3]).MoveSelectedHotspots(num, num2, list);
                         num3++;
                     }
                     TerminateEditingActions();
                     RaiseActionCompleted();
-                    actionReceiver.ModifyShape(editingShapes);
-                    actionToken.EnqueueRange(list);
+                    actionReceiver.ShapePropertyChanged(editingShapes);
+                    actionToken.AddCommand(list);
                     // A token with rollback content becomes a command on the undo stack. Otherwise
                     // the action is just closed.
-                    if (actionToken.CanRollback())
+                    if (!actionToken.IsEmpty())
                     {
-                        CommandManager.AddCommand(actionReceiver.Mediator, actionToken);
+                        actionReceiver.UndoRedoStack.ReturnToken(actionToken);
                     }
                     else
                     {
-                        UndoRedoManager.EndAction(actionReceiver.Mediator, actionToken);
+                        actionReceiver.UndoRedoStack.DisposeToken(actionToken);
                     }
                 }
             }
@@ -234,7 +235,7 @@ namespace Ixtador.Forms.Cad.Edit
             int num = 0;
             while (num < editingActions.Count)
             {
-                ((ShapeEditingAction)editingActions[num]).UpdateShape();
+                ((ShapeEditingAction)editingActions[num]).ClearHotspotsSelections();
                 num++;
             }
         }
@@ -267,7 +268,7 @@ namespace Ixtador.Forms.Cad.Edit
         }
         private float GetKeyMoveDistance()
         {
-            float val = actionReceiver.CurrentViewport.KeyMovePixels;
+            float val = actionReceiver.Environment.NudgeDistanceInPixels;
             // Ctrl takes precedence over Shift. With KeyMovePixels 4, Ctrl gives 32 pixels and
             // Shift gives 1, and the result is then converted to a world length.
             if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
@@ -278,7 +279,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 val /= 4f;
             }
-            return actionReceiver.PixelToWorldLength(val);
+            return actionReceiver.DistanceToReal(val);
         }
         private bool MoveByKey(CanvasKeyEventArgs keyEventArgs)
         {
@@ -289,25 +290,25 @@ namespace Ixtador.Forms.Cad.Edit
             ActionToken actionToken = null;
             num = GetKeyMoveDistance();
             // Arrow keys do nothing, and return false, on a viewport that is not editable.
-            if (actionReceiver.CurrentViewport.IsEditable)
+            if (actionReceiver.Environment.AllowEditing)
             {
-                if (keyEventArgs.Key == Keys.Left)
+                if (keyEventArgs.KeyCode == Keys.Left)
                 {
                     num2 = 0f - num;
                     result = true;
                 }
-                else if (keyEventArgs.Key == Keys.Right)
+                else if (keyEventArgs.KeyCode == Keys.Right)
                 {
                     num2 = num;
                     result = true;
                 }
-                else if (keyEventArgs.Key == Keys.Up)
+                else if (keyEventArgs.KeyCode == Keys.Up)
                 {
                     // Up adds to Y, so world Y grows upward, unlike screen pixels.
                     num3 = num;
                     result = true;
                 }
-                else if (keyEventArgs.Key == Keys.Down)
+                else if (keyEventArgs.KeyCode == Keys.Down)
                 {
                     num3 = 0f - num;
                     result = true;
@@ -316,28 +317,28 @@ namespace Ixtador.Forms.Cad.Edit
                 // untouched.
                 if (result)
                 {
-                    actionToken = UndoRedoManager.StartAction(actionReceiver.Mediator, actionReceiver.ProgramId, ResourceStrings.Get(25113));
+                    actionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, StringTable.Get(25113));
                     List<ICommand> list = new List<ICommand>();
                     int num4 = 0;
                     while (num4 < editingActions.Count)
                     {
-                        ((ShapeEditingAction)editingActions[num4]).Offset(num2, num3, list);
+                        ((ShapeEditingAction)editingActions[num4]).MoveShape(num2, num3, list);
                         num4++;
                     }
-                    actionReceiver.ModifyShape(editingShapes);
-                    CanvasDrawManager.UpdateViewport(actionReceiver, InvalidateViewLevels.ShapeLayers);
-                    actionToken.EnqueueRange(list);
+                    actionReceiver.ShapePropertyChanged(editingShapes);
+                    actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    actionToken.AddCommand(list);
                     TerminateEditingActions();
-                    RaiseActionCompleted(ArgManager.GetResult(canMoreWork: false, updateModified: true));
-                    CanvasDrawManager.UpdateViewport(actionReceiver, InvalidateViewLevels.ShapeLayers);
-                    actionReceiver.ModifyShape(editingShapes);
-                    if (actionToken.CanRollback())
+                    RaiseActionCompleted(new ActionResultEventArgs(false, true));
+                    actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    actionReceiver.ShapePropertyChanged(editingShapes);
+                    if (!actionToken.IsEmpty())
                     {
-                        CommandManager.AddCommand(actionReceiver.Mediator, actionToken);
+                        actionReceiver.UndoRedoStack.ReturnToken(actionToken);
                     }
                     else
                     {
-                        UndoRedoManager.EndAction(actionReceiver.Mediator, actionToken);
+                        actionReceiver.UndoRedoStack.DisposeToken(actionToken);
                     }
                 }
             }
@@ -350,7 +351,7 @@ namespace Ixtador.Forms.Cad.Edit
             for (int num = editingActions.Count - 1; num >= 0; num--)
             {
                 IAction action = editingActions[num];
-                ((ShapeEditingAction)action).SetMultipleEditing(false);
+                ((ShapeEditingAction)action).MultipleEditingEnabled = false;
                 action.Terminate();
             }
         }
@@ -359,7 +360,7 @@ namespace Ixtador.Forms.Cad.Edit
             bool result = false;
             if (rotationEnabled)
             {
-                float num = actionReceiver.PixelToWorldLength(actionReceiver.CurrentViewport.MarkSize);
+                float num = actionReceiver.DistanceToReal(actionReceiver.Environment.HotspotPixelSize);
                 // The rotation handle sits two mark sizes to the right of the mark centre, with
                 // the same offset DrawRotationMark uses. With a 6-pixel mark the handle is 12
                 // pixels right of the centre, converted to world units.
@@ -368,11 +369,11 @@ namespace Ixtador.Forms.Cad.Edit
                 float y = rotationMarkCenter.Y;
                 // The hit test uses the viewport pick tolerance converted to a world length, so
                 // the grab distance stays constant on screen at any zoom.
-                float num3 = actionReceiver.PixelToWorldLength(actionReceiver.CurrentViewport.PickTolerance);
-                if (CommonAlgorithm.IsNearPoint(new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y), x, y, num3))
+                float num3 = actionReceiver.DistanceToReal(actionReceiver.Environment.SelectionPixelDistance);
+                if (new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y).Distance(x, y) <= num3)
                 {
                     rotationAction = new RotationEditingAction(rotationCenter.ConvergeToPoint(), rotationMarkCenter.ConvergeToPoint());
-                    rotationAction.AngleChanged += OnRotationAngleChanged;
+                    rotationAction.PreviewRequested += OnRotationAngleChanged;
                     rotationAction.ActionCompleted += OnRotationCompleted;
                     actionReceiver.AddAction(rotationAction);
                     rotationAction.Initialize(actionReceiver);
@@ -388,32 +389,35 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (rotationEnabled)
             {
-                int num = actionReceiver.CurrentViewport.MarkColor;
-                int num2 = actionReceiver.CurrentViewport.SelectedMarkColor;
-                float num3 = actionReceiver.PixelToWorldLength(actionReceiver.CurrentViewport.MarkSize);
-                int num4 = actionReceiver.CurrentViewport.MarkLineColor;
+                int num = actionReceiver.Environment.EditableHotspotColor;
+                int num2 = actionReceiver.Environment.EditingSelectedHotspotColor;
+                float num3 = actionReceiver.DistanceToReal(actionReceiver.Environment.HotspotPixelSize);
+                int num4 = actionReceiver.Environment.EditingShapeColor;
                 int num5 = rotating ? num2 : num;
                 float num6 = (float)Math.PI;
                 float num7 = 2f * num3;
-                graphics.SetLineColor(num4);
-                graphics.Ellipse(rotationMarkCenter.X, rotationMarkCenter.Y, num3 / (float)2, num5);
+                graphics.SetDrawingColor(num4);
+                graphics.SetDrawingColor(num5);
+                graphics.DrawCircle(rotationMarkCenter.X, rotationMarkCenter.Y, num3 / (float)2);
+                graphics.SetDrawingColor(num4);
                 // The arc has a radius of two mark sizes and spans from -3π/8 to +3π/8, which is
                 // 67.5 degrees each side of the positive X axis.
-                graphics.Arc(rotationMarkCenter.X, rotationMarkCenter.Y, num7, 1f, 0f, 0f - (float)Math.PI * 3f / 8f, (float)Math.PI * 3f / 8f);
+                graphics.DrawEllipticalArc(rotationMarkCenter.X, rotationMarkCenter.Y, num7, 1f, 0f, 0f - (float)Math.PI * 3f / 8f, (float)Math.PI * 3f / 8f);
                 float start = num6 / (float)2;
                 float x = rotationMarkCenter.X + num7;
                 float y = rotationMarkCenter.Y;
                 // The arrow stub starts at the handle point at angle π/2 and is three quarters of
                 // a mark size long.
-                graphics.LineAngle(x, y, start, 3f * num3 / (float)4, num5);
+                graphics.DrawHotspotArrow(x, y, start, 3f * num3 / (float)4, num5);
                 // The centre dot and shape previews are drawn only while a rotation action exists,
                 // so Rotating without one draws only the mark.
                 if (rotating && rotationAction != null)
                 {
                     float radius = num3 / (float)2;
-                    graphics.Ellipse(rotationCenter.X, rotationCenter.Y, radius / 5f, num2);
-                    graphics.EllipseFill(rotationCenter.X, rotationCenter.Y, radius);
-                    DrawRotatingShapes(graphics, rotationAction.Angle);
+                    graphics.SetDrawingColor(num2);
+                    graphics.DrawCircle(rotationCenter.X, rotationCenter.Y, radius / 5f);
+                    graphics.DrawCircle(rotationCenter.X, rotationCenter.Y, radius);
+                    DrawRotatingShapes(graphics, rotationAction.RotationAngle);
                 }
             }
         }
@@ -424,22 +428,22 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // The rotation is applied only when the rotation action completed without
                 // cancellation; a cancelled rotation is just unregistered.
-                Rotate(rotationAction.Angle);
+                Rotate(rotationAction.RotationAngle);
             }
         }
         private void DrawRotatingShapes(IShapeDraw graphics, float angle)
         {
-            int num = actionReceiver.CurrentViewport.MarkLineColor;
-            graphics.SetLineColor(num);
+            int num = actionReceiver.Environment.EditingShapeColor;
+            graphics.SetDrawingColor(num);
             if (rotationEnabled)
             {
                 int i = 0;
                 while (i < editingActions.Count)
                 {
                     ShapeEditingAction shapeEditingAction = (ShapeEditingAction)editingActions[i];
-                    if (shapeEditingAction.CanRotate)
+                    if (shapeEditingAction.ShapeRotatableInMultipleEditing)
                     {
-                        shapeEditingAction.Draw(graphics, angle, rotationCenter);
+                        shapeEditingAction.DrawRotation(graphics, angle, rotationCenter);
                     }
                     i++;
                 }
@@ -452,7 +456,7 @@ namespace Ixtador.Forms.Cad.Edit
             editingState = EditingState.Rotated;
             if (rotationEnabled)
             {
-                ActionToken actionToken = UndoRedoManager.StartAction(actionReceiver.Mediator, actionReceiver.ProgramId, ResourceStrings.Get(32205));
+                ActionToken actionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, StringTable.Get(32205));
                 List<ICommand> list = new List<ICommand>();
                 int num = 0;
                 while (num < editingActions.Count)
@@ -460,26 +464,26 @@ namespace Ixtador.Forms.Cad.Edit
                     ShapeEditingAction shapeEditingAction = (ShapeEditingAction)editingActions[num];
                     // Shapes whose editing action cannot rotate keep their place while the others
                     // turn about the shared centre.
-                    if (shapeEditingAction.CanRotate)
+                    if (shapeEditingAction.ShapeRotatableInMultipleEditing)
                     {
-                        shapeEditingAction.Rotate(angle, rotationCenter, list);
+                        shapeEditingAction.RotateShape(angle, rotationCenter, list);
                     }
                     num++;
                 }
-                actionToken.EnqueueRange(list);
+                actionToken.AddCommand(list);
                 // The shapes are modified and the edit sessions ended before the undo token is
                 // filed.
-                actionReceiver.ModifyShape(editingShapes);
-                CanvasDrawManager.UpdateViewport(actionReceiver, InvalidateViewLevels.ShapeLayers);
+                actionReceiver.ShapePropertyChanged(editingShapes);
+                actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 TerminateEditingActions();
                 RaiseActionCompleted();
-                if (actionToken.CanRollback())
+                if (!actionToken.IsEmpty())
                 {
-                    CommandManager.AddCommand(actionReceiver.Mediator, actionToken);
+                    actionReceiver.UndoRedoStack.ReturnToken(actionToken);
                 }
                 else
                 {
-                    UndoRedoManager.EndAction(actionReceiver.Mediator, actionToken);
+                    actionReceiver.UndoRedoStack.DisposeToken(actionToken);
                 }
             }
         }
@@ -496,9 +500,9 @@ namespace Ixtador.Forms.Cad.Edit
             }
             TerminateEditingActions();
             editingState = EditingState.None;
-            CanvasDrawManager.UpdateViewport(actionReceiver, InvalidateViewLevels.ShapeLayers);
-            ActionResultEventArgs actionResultEventArgs = ArgManager.GetResult(canMoreWork: true, updateModified: true);
-            if (editingStyle == ShapeEditingStyle.SelectingOnly)
+            actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            ActionResultEventArgs actionResultEventArgs = new ActionResultEventArgs(true, true);
+            if (editingStyle == ShapeEditingStyle.BoundingBoxEditing)
             {
                 actionResultEventArgs.SpecificEditingActionStartForcefully = false;
                 actionResultEventArgs.BoundaryEditingActionStartForcefully = true;
@@ -517,7 +521,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             TerminateSubAction();
             TerminateEditingActions();
-            RaiseActionCompleted(ArgManager.GetResult(canMoreWork: true, updateModified: false));
+            RaiseActionCompleted(new ActionResultEventArgs(true, false));
         }
         /// <summary>
         /// Each state draws its own preview. MarkSelected falls into the plain-draw branch first
@@ -529,13 +533,13 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // During a mark drag the offset comes from the point-getting action; during a
                 // shape move it comes from currentPoint.
-                float moveVectorX = pointGettingAction.StartingPoint.X - mouseDownPoint.X;
-                float moveVectorY = pointGettingAction.StartingPoint.Y - mouseDownPoint.Y;
+                float moveVectorX = pointGettingAction.AcquiredPoint.X - mouseDownPoint.X;
+                float moveVectorY = pointGettingAction.AcquiredPoint.Y - mouseDownPoint.Y;
                 for (int i = 0; i < editingActions.Count; i++)
                 {
                     ShapeEditingAction shapeEditingAction = (ShapeEditingAction)editingActions[i];
-                    shapeEditingAction.DrawMoving(graphics, moveVectorX, moveVectorY);
-                    shapeEditingAction.DrawSelectingMark(graphics);
+                    shapeEditingAction.DrawMultipleEditing(graphics, moveVectorX, moveVectorY);
+                    shapeEditingAction.DrawMultipleSelectedHotspots(graphics);
                 }
             }
             else if (editingState == EditingState.MovingShapes)
@@ -544,7 +548,7 @@ namespace Ixtador.Forms.Cad.Edit
                 float moveVectorY = currentPoint.Y - mouseDownPoint.Y;
                 for (int num = 0; num < editingActions.Count; num++)
                 {
-                    ((ShapeEditingAction)editingActions[num]).DrawOffset(graphics, moveVectorX, moveVectorY);
+                    ((ShapeEditingAction)editingActions[num]).DrawMovingShapes(graphics, moveVectorX, moveVectorY);
                 }
             }
             else if (editingState == EditingState.Rotating)
@@ -563,7 +567,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 for (int k = 0; k < editingActions.Count; k++)
                 {
-                    ((ShapeEditingAction)editingActions[k]).DrawSelectingMark(graphics);
+                    ((ShapeEditingAction)editingActions[k]).DrawMultipleSelectedHotspots(graphics);
                 }
             }
         }
@@ -575,19 +579,19 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (menus == null)
             {
-                throw new ArgumentNullException(ResourceStrings.Get(27424));
+                throw new ArgumentNullException(StringTable.Get(27424));
             }
-            if (actionReceiver.CurrentViewport.IsEditable)
+            if (actionReceiver.Environment.AllowEditing)
             {
-                if (editingStyle == ShapeEditingStyle.SelectingOnly)
+                if (editingStyle == ShapeEditingStyle.BoundingBoxEditing)
                 {
-                    ContextMenuItemInfo item = MenuHelper.Create(ResourceStrings.Get(36523), ResourceStrings.Get(36586), OnSwitchEditingStyle);
-                    MenuHelper.Append(menus, item);
+                    ContextMenuItemInfo item = new ContextMenuItemInfo(StringTable.Get(36523), StringTable.Get(36586), OnSwitchEditingStyle);
+                    menus.Add(item);
                 }
                 else
                 {
-                    ContextMenuItemInfo item2 = MenuHelper.Create(ResourceStrings.Get(36523), ResourceStrings.Get(36237), OnSwitchEditingStyle);
-                    MenuHelper.Append(menus, item2);
+                    ContextMenuItemInfo item2 = new ContextMenuItemInfo(StringTable.Get(36523), StringTable.Get(36237), OnSwitchEditingStyle);
+                    menus.Add(item2);
                 }
             }
         }
@@ -599,7 +603,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(ResourceStrings.Get(14074));
+                throw new ArgumentNullException(StringTable.Get(14074));
             }
             actionReceiver = actReceiver;
             List<IxtadorShape> list = new List<IxtadorShape>();
@@ -609,15 +613,15 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorShape ixtadorShape = editingShapes[i];
                 // A shape the factory cannot create an editing action for is dropped from editing
                 // instead of being kept without one.
-                ShapeEditingAction shapeEditingAction = actionReceiver.ShapeEditingFactory.Create(ixtadorShape, editingStyle);
+                ShapeEditingAction shapeEditingAction = actionReceiver.EditingActionFactory.CreateEditingAction(ixtadorShape, editingStyle);
                 if (shapeEditingAction != null)
                 {
                     shapeEditingAction.Initialize(actReceiver);
                     // Each shape action is put into multiple-editing mode; TerminateEditingActions
                     // turns this off again.
-                    shapeEditingAction.SetMultipleEditing(true);
+                    shapeEditingAction.MultipleEditingEnabled = true;
                     editingActions.Add(shapeEditingAction);
-                    if (shapeEditingAction.CanRotate)
+                    if (shapeEditingAction.ShapeRotatableInMultipleEditing)
                     {
                         list.Add(ixtadorShape);
                     }
@@ -636,7 +640,7 @@ namespace Ixtador.Forms.Cad.Edit
             // The boundary and centre come from those shapes only.
             if (list.Count > 0)
             {
-                if (ShapeHelper.TryGetBoundary(list, boundary))
+                if (ShapeUtil.Boundary(list, boundary))
                 {
                     // One non-zero side is enough. A horizontal or vertical line can still rotate,
                     // but a zero-size boundary (a single point) leaves rotation disabled.
@@ -654,25 +658,25 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(ResourceStrings.Get(27359));
+                throw new ArgumentNullException(StringTable.Get(27359));
             }
             // Escape ends the shape edit sessions first. If no drag or rotation was running, it
             // also ends this whole action through the receiver.
-            if (keyEventArgs.Key == Keys.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 TerminateEditingActions();
                 if (TerminateSubAction())
                 {
-                    RaiseActionCompleted(ArgManager.GetResult(canMoreWork: true, updateModified: true));
+                    RaiseActionCompleted(new ActionResultEventArgs(true, true));
                 }
                 else
                 {
-                    RaiseActionCompleted(ArgManager.GetResult(canMoreWork: true, updateModified: false));
-                    actionReceiver.EndAction();
+                    RaiseActionCompleted(new ActionResultEventArgs(true, false));
+                    actionReceiver.RemoveAction(this);
                 }
                 keyEventArgs.Handled = true;
-                CanvasDrawManager.UpdateViewport(actionReceiver, InvalidateViewLevels.ActionLayers);
-                CanvasCursorManager.Set(actionReceiver, new CanvasCursor(CanvasCursorType.Selecting));
+                actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
             else
             {
@@ -689,7 +693,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(ResourceStrings.Get(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             // CanEdit returns true for an empty shape list without checking the viewport.
             if (CanEdit())
@@ -708,7 +712,7 @@ namespace Ixtador.Forms.Cad.Edit
                     editingState = EditingState.None;
                     mouseEventArgs.Handled = true;
                     UpdateShapes();
-                    CanvasDrawManager.UpdateViewport(actionReceiver, InvalidateViewLevels.ActionLayers);
+                    actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                 }
                 else if (mouseEventArgs.Button == MouseButtons.Left && (editingState == EditingState.None || editingState == EditingState.MarkSelected))
                 {
@@ -718,14 +722,14 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         if (ActivateSelecting(mouseEventArgs))
                         {
-                            CanvasDrawManager.UpdateViewport(actionReceiver, InvalidateViewLevels.ActionLayers);
+                            actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                             mouseEventArgs.Handled = true;
                         }
                     }
                     else if (KeepSelectingMark(mouseEventArgs))
                     {
                         editingState = EditingState.MovingMark;
-                        pointGettingAction = new PointGettingAction(actionReceiver);
+                        pointGettingAction = actionReceiver.CreatePointGettingAction();
                         actionReceiver.AddAction(pointGettingAction);
                         pointGettingAction.Initialize(actionReceiver);
                         pointGettingAction.ActionCompleted += OnPointGettingCompleted;
@@ -733,8 +737,8 @@ namespace Ixtador.Forms.Cad.Edit
                         // The press point is stored both here and as the point-getting start, so
                         // the drag vector starts at zero.
                         mouseDownPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
-                        pointGettingAction.StartingPoint.Assign(mouseDownPoint);
-                        CanvasDrawManager.UpdateViewport(actionReceiver, InvalidateViewLevels.ActionLayers);
+                        pointGettingAction.AcquiredPoint.Assign(mouseDownPoint);
+                        actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                     }
                     else if (IsInShapes(mouseEventArgs))
                     {
@@ -756,7 +760,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             // When the forced-start flag matches the global current style, every left press is
             // consumed even if editing is blocked.
-            if ((specificEditingActionStartForcefully && ShapeEditingSettings.CurrentStyle == ShapeEditingStyle.Editing) || (boundaryEditingActionStartForcefully && ShapeEditingSettings.CurrentStyle == ShapeEditingStyle.SelectingOnly))
+            if ((specificEditingActionStartForcefully && actionReceiver.ShapeEditingMode == ShapeEditingStyle.SpecificShapeEditing) || (boundaryEditingActionStartForcefully && actionReceiver.ShapeEditingMode == ShapeEditingStyle.BoundingBoxEditing))
             {
                 if (mouseEventArgs.Button == MouseButtons.Left)
                 {
@@ -769,13 +773,13 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(ResourceStrings.Get(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             // currentPoint follows the mouse only in MovingShapes; a mark drag reads its position
             // from the point-getting action.
             if (editingState == EditingState.MovingShapes || editingState == EditingState.MovingMark)
             {
-                CanvasDrawManager.UpdateViewport(actionReceiver, InvalidateViewLevels.ActionLayers);
+                actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                 if (editingState == EditingState.MovingShapes)
                 {
                     currentPoint.X = mouseEventArgs.X;
@@ -784,13 +788,13 @@ namespace Ixtador.Forms.Cad.Edit
             }
             // && binds tighter than ||, so the Moving cursor always shows while in MovingShapes;
             // the editable, in-shape and not-on-mark tests only apply when the state is None.
-            if (actionReceiver.CurrentViewport.IsEditable && IsInShapes(mouseEventArgs) && !HitSelectingMark(mouseEventArgs) && editingState == EditingState.None || editingState == EditingState.MovingShapes)
+            if (actionReceiver.Environment.AllowEditing && IsInShapes(mouseEventArgs) && !HitSelectingMark(mouseEventArgs) && editingState == EditingState.None || editingState == EditingState.MovingShapes)
             {
-                CanvasCursorManager.Set(actionReceiver, new CanvasCursor(CanvasCursorType.Moving));
+                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                CanvasCursorManager.Set(actionReceiver, new CanvasCursor(CanvasCursorType.Selecting));
+                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
             // Mouse moves are always marked handled while this action is active.
             mouseEventArgs.Handled = true;
@@ -800,36 +804,36 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(ResourceStrings.Get(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             // The move offset uses the release position, not the last MouseMove point.
             if (editingState == EditingState.MovingShapes)
             {
                 float num = mouseEventArgs.X - mouseDownPoint.X;
                 float num2 = mouseEventArgs.Y - mouseDownPoint.Y;
-                ActionToken actionToken = UndoRedoManager.StartAction(actionReceiver.Mediator, actionReceiver.ProgramId, ResourceStrings.Get(37253));
+                ActionToken actionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, StringTable.Get(37253));
                 List<ICommand> list = new List<ICommand>();
                 for (int i = 0; i < editingActions.Count; i++)
                 {
-                    ((ShapeEditingAction)editingActions[i]).Offset(num, num2, list);
+                    ((ShapeEditingAction)editingActions[i]).MoveShape(num, num2, list);
                 }
-                actionReceiver.ModifyShape(editingShapes);
-                CanvasDrawManager.UpdateViewport(actionReceiver, InvalidateViewLevels.ShapeLayers);
+                actionReceiver.ShapePropertyChanged(editingShapes);
+                actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 // The state is reset before the edit sessions are terminated and listeners are
                 // notified.
                 editingState = EditingState.None;
                 TerminateEditingActions();
                 RaiseActionCompleted();
-                actionToken.EnqueueRange(list);
-                if (actionToken.CanRollback())
+                actionToken.AddCommand(list);
+                if (!actionToken.IsEmpty())
                 {
-                    CommandManager.AddCommand(actionReceiver.Mediator, actionToken);
+                    actionReceiver.UndoRedoStack.ReturnToken(actionToken);
                 }
                 else
                 {
-                    UndoRedoManager.EndAction(actionReceiver.Mediator, actionToken);
+                    actionReceiver.UndoRedoStack.DisposeToken(actionToken);
                 }
-                CanvasCursorManager.Set(actionReceiver, new CanvasCursor(CanvasCursorType.Selecting));
+                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
         }
 
@@ -845,18 +849,18 @@ namespace Ixtador.Forms.Cad.Edit
                     IxtadorShape current = enumerator.Current;
                     // Editing is refused when the viewport is not editable or when any shape has
                     // bit 4 of its Attribute set.
-                    if (!actionReceiver.CurrentViewport.IsEditable || ((int)current.Attribute & 4) > 0)
+                    if (!actionReceiver.Environment.AllowEditing || ((int)current.ShapeFlag & 4) > 0)
                     {
                         return false;
                     }
-                    using (IEnumerator<IxtadorLayer> enumerator2 = actionReceiver.ShapeContainerMediator.Layers.GetEnumerator())
+                    using (IEnumerator<IxtadorLayer> enumerator2 = actionReceiver.Document.Layers.GetEnumerator())
                     {
                         while (enumerator2.MoveNext())
                         {
                             IxtadorLayer current2 = enumerator2.Current;
                             // Only layers with bit 4 of their Attribute set are checked; a shape
                             // inside any such layer blocks editing.
-                            if (((int)current2.Attribute & 4) <= 0)
+                            if (((int)current2.LayerFlag & 4) <= 0)
                             {
                                 continue;
                             }
