@@ -8,6 +8,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 
 /// <summary>
 /// Hatch editing action is an action to edit a hatch.
@@ -72,6 +73,12 @@ public class HatchEditingAction : ShapeEditingAction
 	{
 	}
 
+	public HatchEditingAction( IxtadorHatch hatch )
+		: this()
+	{
+		this.EditingHatch = hatch;
+	}
+
 	/// <summary>
 	/// Gets or sets the editing hatch.
 	/// </summary>
@@ -86,7 +93,7 @@ public class HatchEditingAction : ShapeEditingAction
 		{
 			this.editingHatch = value;
 			// The preview shapes are taken here, so a null hatch throws at this point.
-			this.movingShapes = this.editingHatch.InspectTreeView().ToList();
+			this.movingShapes = ShapeUtil.CreateDeepClone(this.editingHatch.BoundaryShapeList).ToList();
 		}
 	}
 
@@ -95,7 +102,7 @@ public class HatchEditingAction : ShapeEditingAction
 	/// </summary>
 	protected override IxtadorPoint RotationRefPoint
 	{
-		get { return IxtadorPoint.Create(this.editingHatch.HatchParameter.AnchorPoint); }
+		get { return new IxtadorPoint(this.editingHatch.BasePoint); }
 	}
 
 	/// <summary>
@@ -103,7 +110,7 @@ public class HatchEditingAction : ShapeEditingAction
 	/// </summary>
 	public override IxtadorPoint RotationPoint
 	{
-		get { return IxtadorPoint.Create(this.editingHatch.HatchParameter.AnchorPoint); }
+		get { return new IxtadorPoint(this.editingHatch.BasePoint); }
 	}
 
 	/// <summary>
@@ -113,7 +120,7 @@ public class HatchEditingAction : ShapeEditingAction
 	{
 		// A hatch whose association is broken cannot rotate. The same check also blocks moving it
 		// and drawing its rotation handles.
-		get { return !this.editingHatch.HasBreakAssociation; }
+		get { return !this.editingHatch.Associativity; }
 	}
 
 	/// <summary>
@@ -126,26 +133,27 @@ public class HatchEditingAction : ShapeEditingAction
 		// The clone is taken before the dialog can change anything, so undo restores the earlier
 		// patterns.
 		var beforeShape = this.editingHatch.Clone();
-		var dlgEditHatch = this.CreateHatchEditingDialog( this.ActionReceiver );
-		dlgEditHatch.SetBasicCondition( this.editingHatch, this.ActionReceiver );
+		var dlgEditHatch = this.CreateHatchEditingDialog( this.IActionReceiver );
+		dlgEditHatch.Initialize( this.editingHatch, this.IActionReceiver );
 
-		if( dlgEditHatch.ShowDialog() == DialogResult.OK) {
-			var cmdAction = Commands.CommandManager.BeginCommand( this.ActionReceiver.Document, this.ActionReceiver.SelectionSet, "EditHatch");
+		if( dlgEditHatch.ShowFormModal() == DialogResult.OK) {
+			var cmdAction = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "EditHatch");
 			// This call runs before the new patterns are assigned and UpdateSurrounded recomputes
 			// the fill. The double-click path in MouseDown keeps the same order.
-			this.editingHatch.RelativeLofPlays();
-			this.editingHatch.HatchPatterns = new List<HatchPattern>( dlgEditHatch.Hatchings );
-			this.editingHatch.UpdateSurrounded();
-			this.RaiseActionCompleted( this, ActionCompleteEventArgs.CreateActionCompleteEventArgs( false, true ) );
-			this.ActionReceiver.Invalidate( InvalidateViewLevels.ShapeLayers );
+			this.editingHatch.InvalidateLoadedData();
+			this.editingHatch.ClearHatchPatterns();
+			this.editingHatch.AddHatchPatterns( dlgEditHatch.PatternList );
+			this.editingHatch.UpdateLoadedData();
+			this.PerformActionCompleted( new ActionResultEventArgs( false, true ) );
+			this.IActionReceiver.InvalidateView( InvalidateViewLevels.ShapeLayers );
 
 			// The hatch is reselected before the undo command is built, because
 			// UndoRedoModifyShape looks up its composite index and throws if the hatch cannot be
 			// found.
-			this.ActionReceiver.SelectionSet.AddSelectedShape( this.editingHatch );
+			this.IActionReceiver.AddToSelectedShapes( this.editingHatch );
 			var cmdRedoModify = this.UndoRedoModifyShape( (IxtadorHatch)beforeShape, this.editingHatch );
-			cmdAction.AddCommands( cmdRedoModify );
-			Commands.CommandManager.EndCommand( this.ActionReceiver.Document, cmdAction );
+			cmdAction.AddCommand( cmdRedoModify );
+			this.IActionReceiver.UndoRedoStack.ReturnToken( cmdAction );
 		}
 	}
 	/// <summary>
@@ -157,23 +165,24 @@ public class HatchEditingAction : ShapeEditingAction
 	{
 		// The dirty flag is turned off before the association is broken. This keeps undo and redo
 		// consistent with the detached state.
-		this.editingHatch.IsDirtyOn = false; //UndoRedo時の不整合を阻止
+		this.editingHatch.Recalculated = true; //UndoRedo時の不整合を阻止
 
-		var cmdAction = Commands.CommandManager.BeginCommand( this.ActionReceiver.Document, this.ActionReceiver.SelectionSet, "BreakHatchAssociation");
+		var cmdAction = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "BreakHatchAssociation");
 		// The tree is read before BreakAssociation. The shapes from before and after the break are
 		// both passed to the unassociate command, so undo can put back the original links.
-		var oldMovingShapes = this.editingHatch.InspectTreeView();
-		this.editingHatch.BreakAssociation();
-		this.editingHatch.SetDetachedShapes( oldMovingShapes.ToList() );
-		var cmdRemoveAssociations = this.ActionReceiver.Drawing.AssociationManager.RemoveAssociations( this.editingHatch, this.ActionReceiver.CurrentLayer );
-		var cmdUnassociate = Framework.Shapes.UnassociateHatchUtil.CreateUndoRedoCommand( this.ActionReceiver.CurrentLayer, this.ActionReceiver.Drawing, editingHatch, oldMovingShapes, this.editingHatch.InspectTreeView() );
-		cmdAction.AddCommands( cmdRemoveAssociations );
-		cmdAction.AddCommands( cmdUnassociate );
-		this.RaiseActionCompleted( this, ActionCompleteEventArgs.CreateActionCompleteEventArgs( false, true ) );
-		this.ActionReceiver.Invalidate( InvalidateViewLevels.ShapeLayers );
-		this.ActionReceiver.SelectionSet.AddSelectedShape( this.editingHatch );
+		var oldMovingShapes = this.editingHatch.BoundaryShapeList;
+		this.editingHatch.Associativity = false;
+		this.editingHatch.ClearBoundaryShapes();
+		this.editingHatch.AddBoundaryShapes( ShapeUtil.CreateDeepClone( oldMovingShapes ) );
+		var cmdRemoveAssociations = this.IActionReceiver.Document.ShapeAssociations.UnregisterAssociatedShape( this.editingHatch, this.IActionReceiver.UndoRedoTargetDocumentId );
+		var cmdUnassociate = new HatchAssociationRemoveCmd( this.IActionReceiver.UndoRedoTargetDocumentId, this.IActionReceiver.Document, editingHatch, oldMovingShapes, this.editingHatch.BoundaryShapeList );
+		cmdAction.AddCommand( cmdRemoveAssociations );
+		cmdAction.AddCommand( cmdUnassociate );
+		this.PerformActionCompleted( new ActionResultEventArgs( false, true ) );
+		this.IActionReceiver.InvalidateView( InvalidateViewLevels.ShapeLayers );
+		this.IActionReceiver.AddToSelectedShapes( this.editingHatch );
 
-		Commands.CommandManager.EndCommand( this.ActionReceiver.Document, cmdAction );
+		this.IActionReceiver.UndoRedoStack.ReturnToken( cmdAction );
 	}
 
 	/// <summary>
@@ -184,18 +193,18 @@ public class HatchEditingAction : ShapeEditingAction
 	/// <returns>Undoredo command</returns>
 	private ICommand UndoRedoModifyShape( IxtadorHatch beforeShape, IxtadorHatch afterShape )
 	{
-		var compositeIndex = this.ActionReceiver.GetCompositeIndex( afterShape );
+		var compositeIndex = this.IActionReceiver.FindShapeIndex( afterShape );
 		if( compositeIndex == null ) {
 			// Without a stratum and index the modify command cannot put the shape back in place,
 			// so the edit is refused.
-			throw new ArgumentNullException(Local.GetValue(33491),Local.GetValue(33669));
+			throw new ArgumentNullException(StringTable.Get(33491),StringTable.Get(33669));
 		}
 
-		return new UndoRedoModifyShapes( this.ActionReceiver.CurrentLayer,
+		return new HatchPropertyChangeCmd( this.IActionReceiver.UndoRedoTargetDocumentId,
 																				 afterShape,
 																				 beforeShape,
-																				 compositeIndex.Stratum,
-																				 compositeIndex.Index );
+																				 compositeIndex.ShapeIndex,
+																				 compositeIndex.LayerIndex );
 	}
 
 	/// <summary>
@@ -204,19 +213,19 @@ public class HatchEditingAction : ShapeEditingAction
 	/// <param name="graphics">Shape renderer to be drawn the hatch.</param>
 	public override void Draw( IShapeDraw graphics )
 	{
-		graphics.SetColor(this.ActionReceiver.EditLayer.ColorId());
-		RenderShape.RenderShapeForSelecting(graphics, this.editingHatch);
+		graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+		graphics.DrawShapes(this.editingHatch);
 		if (this.state == EditState.Idle || this.state == EditState.Rotated) {
-			if( !this.editingHatch.HasBreakAssociation ) {				
-				ActionHelper.DrawRotationCenter(this, graphics, false);
-				ActionHelper.DrawRotationReferencePoint( this, graphics, this.editingHatch );
+			if( !this.editingHatch.Associativity ) {				
+				this.DrawRotationSupportedHotspots(graphics, false);
+				this.DrawEditingShapeBoundary( graphics, this.editingHatch );
 			}
 		}
 		else if	(this.state == EditState.Rotating) {
-			ActionHelper.DrawRotationCenter(this, graphics, true);
+			this.DrawRotationSupportedHotspots(graphics, true);
 		}
 		else if	(this.state == EditState.Moving) {
-			IxtadorShape.DrawMovingShapes(graphics, this.movingShapes);			
+			graphics.DrawShapes(this.movingShapes);			
 		}		
 	}
 
@@ -227,7 +236,7 @@ public class HatchEditingAction : ShapeEditingAction
 	public override void KeyDown( CanvasKeyEventArgs keyEventArgs )
 	{
 		if( keyEventArgs == null ) {
-			throw new ArgumentNullException(Local.GetValue(27359));
+			throw new ArgumentNullException(StringTable.Get(27359));
 		}
 
 		// Escape only acts while something is in progress; when Idle the key is left unhandled for
@@ -236,13 +245,13 @@ public class HatchEditingAction : ShapeEditingAction
 		{
 			if( state != EditState.Idle ) {
 				if( state == EditState.DialogShowing ) {
-					this.hatchEditingDialog.CloseDialog();
+					this.hatchEditingDialog.CloseForm();
 				}
 
 				this.state = EditState.Idle;
-				this.RaiseActionCompleted( this, ActionCompleteEventArgs.CreateActionCompleteEventArgs( true ) );
-				this.ActionReceiver.SetCursor( new CanvasCursor( CanvasCursorType.Selecting ) );
-				this.ActionReceiver.Invalidate( InvalidateViewLevels.ActionLayers );
+				this.PerformActionCompleted( new ActionResultEventArgs( true ) );
+				this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor( CanvasCursorType.Selecting );
+				this.IActionReceiver.InvalidateView( InvalidateViewLevels.ActionLayers );
 				keyEventArgs.Handled = true;
 			}
 		}
@@ -263,24 +272,24 @@ public class HatchEditingAction : ShapeEditingAction
 	public override void MouseDown( CanvasMouseEventArgs mouseEventArgs )
 	{
 		if( mouseEventArgs == null ) {
-			throw new ArgumentNullException(Local.GetValue(14097));
+			throw new ArgumentNullException(StringTable.Get(14097));
 		}
 
 		// Left clicks on the hatch being edited start a rotation, a move or the edit dialog. Any
 		// other click while in Rotated state only clears that state.
-		if( this.IsEditing( editingHatch ) && mouseEventArgs.Button == MouseButtons.Left )
+		if( this.IsShapeEditable( editingHatch ) && mouseEventArgs.Button == MouseButtons.Left )
 		{
 			if( state == EditState.Idle )
 			{
 				// 矩形が回転可能で、回転ポイントをクリックしたら回転モードとする
-				if( !this.editingHatch.HasBreakAssociation
+				if( !this.editingHatch.Associativity
 					&& mouseEventArgs.Clicks == 1
-					&& this.IsMouseOnRotationCenter( mouseEventArgs ) )
+					&& this.CanRotate( mouseEventArgs ) )
 				{
 					this.state = EditState.Rotating;		// 回転モード中
 				}
 				// 回転中ではなく、この図形が移動可能なら、 この図形をクリックしたら(第一クリック目）を移動モードとする。
-				else if (ActionHelper.ActionEnableState( this.ActionReceiver.EditLayer ) )
+				else if (this.IActionReceiver.Environment.AllowEditing )
 				{
 					// A click with Shift held starts neither a move nor the dialog on the hatch.
 					if( ( Control.ModifierKeys & Keys.Shift ) == 0 )	// Shiftキーが押されていないとき
@@ -290,27 +299,28 @@ public class HatchEditingAction : ShapeEditingAction
 							if( mouseEventArgs.Clicks > 1 )	// ダブルクリックしたら
 							{
 								var shapeBeforeModified = this.editingHatch.Clone();
-								this.hatchEditingDialog = this.CreateHatchEditingDialog( this.ActionReceiver );
-								this.hatchEditingDialog.SetBasicCondition( this.editingHatch, this.ActionReceiver );
+								this.hatchEditingDialog = this.CreateHatchEditingDialog( this.IActionReceiver );
+								this.hatchEditingDialog.Initialize( this.editingHatch, this.IActionReceiver );
 								
 								// DialogShowing is set before the modal ShowDialog call, so Escape
 								// or Terminate can close the dialog while it is open. It returns
 								// to Idle either way.
 								this.state = EditState.DialogShowing;
-								if( this.hatchEditingDialog.ShowDialog() == DialogResult.OK) {
+								if( this.hatchEditingDialog.ShowFormModal() == DialogResult.OK) {
 									this.state = EditState.Idle;
-									var userAction = Commands.CommandManager.BeginCommand(this.ActionReceiver.Document, this.ActionReceiver.SelectionSet, "EditHatch");
-									var newHatchings = new List<HatchPattern>( this.hatchEditingDialog.Hatchings );
-									this.editingHatch.RelativeLofPlays();
-									this.editingHatch.HatchPatterns = newHatchings;
-									this.editingHatch.UpdateSurrounded();
-									this.RaiseActionCompleted( this, ActionCompleteEventArgs.CreateActionCompleteEventArgs( false, true ) );
-									this.ActionReceiver.Invalidate( InvalidateViewLevels.ShapeLayers );
+									var userAction = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "EditHatch");
+									var newHatchings = new List<HatchPattern>( this.hatchEditingDialog.PatternList );
+									this.editingHatch.InvalidateLoadedData();
+									this.editingHatch.ClearHatchPatterns();
+									this.editingHatch.AddHatchPatterns( newHatchings );
+									this.editingHatch.UpdateLoadedData();
+									this.PerformActionCompleted( new ActionResultEventArgs( false, true ) );
+									this.IActionReceiver.InvalidateView( InvalidateViewLevels.ShapeLayers );
 
-									this.ActionReceiver.SelectionSet.AddSelectedShape( this.editingHatch );
+									this.IActionReceiver.AddToSelectedShapes( this.editingHatch );
 									var cmdRedoModify = this.UndoRedoModifyShape( (IxtadorHatch)shapeBeforeModified, this.editingHatch );
-									userAction.AddCommands( cmdRedoModify );
-									Commands.CommandManager.EndCommand( this.ActionReceiver.Document, userAction );
+									userAction.AddCommand( cmdRedoModify );
+									this.IActionReceiver.UndoRedoStack.ReturnToken( userAction );
 								} else {
 									this.state = EditState.Idle;
 								}
@@ -318,11 +328,11 @@ public class HatchEditingAction : ShapeEditingAction
 								mouseEventArgs.IsHandled = true;
 							}
 							// 矩形が移動可能で、図形をクリックしたら移動モードとする
-							else if( !this.editingHatch.HasBreakAssociation )
+							else if( !this.editingHatch.Associativity )
 							{
 								// The preview shapes are rebuilt so the drag starts from the
 								// hatch's current geometry.
-								this.movingShapes = this.editingHatch.InspectTreeView().ToList();
+								this.movingShapes = ShapeUtil.CreateDeepClone(this.editingHatch.BoundaryShapeList).ToList();
 								this.state = EditState.Moving;
 								this.offset = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
 								this.baseLocation = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
@@ -342,7 +352,7 @@ public class HatchEditingAction : ShapeEditingAction
 			mouseEventArgs.IsHandled = true;
 		}
 
-		this.RaiseActionCompleted( this, mouseEventArgs );
+		base.MouseDown( mouseEventArgs );
 	}
 
 	/// <summary>
@@ -353,19 +363,19 @@ public class HatchEditingAction : ShapeEditingAction
 	{
 		// The && condition groups before ||. Dragging always shows the move cursor, even when the
 		// pointer leaves the boundary.
-		if( ActionHelper.ActionEnableState( this.ActionReceiver.EditLayer ) && !this.editingHatch.HasBreakAssociation && this.OnShape( mouseEventArgs.X, mouseEventArgs.Y ) || this.state == EditState.Moving)
+		if( this.IActionReceiver.Environment.AllowEditing && !this.editingHatch.Associativity && this.OnShape( mouseEventArgs.X, mouseEventArgs.Y ) || this.state == EditState.Moving)
 		{
-			this.ActionReceiver.SetCursor( new CanvasCursor( CanvasCursorType.Moving ) );
+			this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor( CanvasCursorType.Moving );
 		}
 		else
 		{
-			this.ActionReceiver.SetCursor( new CanvasCursor( CanvasCursorType.Selecting ) );
+			this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor( CanvasCursorType.Selecting );
 		}
 
 		if( this.state == EditState.Moving ) {
-			IxtadorShape.MoveShape( this.movingShapes, mouseEventArgs.X - this.offset.X, mouseEventArgs.Y - this.offset.Y );
+			ShapeUtil.Move( this.movingShapes, mouseEventArgs.X - this.offset.X, mouseEventArgs.Y - this.offset.Y );
 			this.offset.SetPoint( mouseEventArgs.X, mouseEventArgs.Y );
-			this.ActionReceiver.Invalidate( InvalidateViewLevels.ActionLayers );
+			this.IActionReceiver.InvalidateView( InvalidateViewLevels.ActionLayers );
 		}
 
 		mouseEventArgs.IsHandled = true;
@@ -378,7 +388,7 @@ public class HatchEditingAction : ShapeEditingAction
 	public override void MouseUp( CanvasMouseEventArgs mouseEventArgs )
 	{
 		if( mouseEventArgs == null ) {
-			throw new ArgumentNullException(Local.GetValue(14097));
+			throw new ArgumentNullException(StringTable.Get(14097));
 		}
 
 		if( this.state == EditState.Moving ) {
@@ -389,17 +399,17 @@ public class HatchEditingAction : ShapeEditingAction
 			// undo entry.
 			if( dx != 0.0f || dy != 0.0f ) {
 				var shapeBeforeModified = this.editingHatch.Clone();
-				var cmdAction = Commands.CommandManager.BeginCommand( this.ActionReceiver.Document, this.ActionReceiver.SelectionSet, "MoveHatch");
+				var cmdAction = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "MoveHatch");
 				// The real tree is moved by the total delta. The preview only moved movingShapes.
-				IxtadorShape.MoveShape(this.editingHatch.InspectTreeView(), dx, dy);
-				this.editingHatch.UpdateSurrounded();
-				this.ActionReceiver.Invalidate( InvalidateViewLevels.ShapeLayers );
+				ShapeUtil.Move(this.editingHatch.BoundaryShapeList, dx, dy);
+				this.editingHatch.UpdateLoadedData();
+				this.IActionReceiver.InvalidateView( InvalidateViewLevels.ShapeLayers );
 
-				this.RaiseActionMoving();
-				this.ActionReceiver.SelectionSet.AddSelectedShape( this.editingHatch );
+				this.IActionReceiver.ShapePropertyChanged( this.editingHatch );
+				this.IActionReceiver.AddToSelectedShapes( this.editingHatch );
 				var cmdRedoModify = UndoRedoModifyShape((IxtadorHatch)shapeBeforeModified, this.editingHatch);
-				cmdAction.AddCommands( cmdRedoModify );
-				Commands.CommandManager.EndCommand( this.ActionReceiver.Document, cmdAction );
+				cmdAction.AddCommand( cmdRedoModify );
+				this.IActionReceiver.UndoRedoStack.ReturnToken( cmdAction );
 			}
 		}
 	}
@@ -421,29 +431,29 @@ public class HatchEditingAction : ShapeEditingAction
 		base.AppendToContextMenu( menus );
 
 		if( menus == null ) {
-			throw new ArgumentNullException(Local.GetValue(27424));
+			throw new ArgumentNullException(StringTable.Get(27424));
 		}
 
 		if( this.actEditHatch == null ) {
-			this.actEditHatch = ActionHelper.CreateContextMenuItemInfo( Local.GetValue(33715), Local.GetValue(33760), new EventHandler( this.EditHatchHandler ) );
+			this.actEditHatch = new ContextMenuItemInfo( StringTable.Get(33715), StringTable.Get(33760), new EventHandler( this.EditHatchHandler ) );
 		}
 
-		// The break-association menu item is only created and offered when HasBreakAssociation is
+		// The break-association menu item is only created and offered when Associativity is
 		// true.
-		if( this.editingHatch.HasBreakAssociation ) {
+		if( this.editingHatch.Associativity ) {
 			if( this.ciBreakAssociation == null ) {
-				this.ciBreakAssociation = ActionHelper.CreateContextMenuItemInfo( Local.GetValue(33781), Local.GetValue(33852), new EventHandler( this.BreakAssociationHandler ) );
+				this.ciBreakAssociation = new ContextMenuItemInfo( StringTable.Get(33781), StringTable.Get(33852), new EventHandler( this.BreakAssociationHandler ) );
 			}
 		}
 
-		if (this.IsEditing( this.editingHatch ) ) {
+		if (this.IsShapeEditable( this.editingHatch ) ) {
 			// While rotating, no hatch items are added to the menu.
 			if( this.state != EditState.Rotating ) // 回転中以外のとき
 			{
-				if( this.editingHatch.HasBreakAssociation ) {
-					ActionHelper.AppendControlItems( menus, ciBreakAssociation );
+				if( this.editingHatch.Associativity ) {
+					menus.Add( ciBreakAssociation );
 				}
-				ActionHelper.AppendControlItems( menus, actEditHatch );
+				menus.Add( actEditHatch );
 			}
 		}
 	}
@@ -454,13 +464,13 @@ public class HatchEditingAction : ShapeEditingAction
 	public override void Terminate()
 	{
 		if( state == EditState.DialogShowing ) {
-			this.hatchEditingDialog.CloseDialog();
+			this.hatchEditingDialog.CloseForm();
 		}
 
 		this.state = EditState.Idle;
-		this.ActionReceiver.SetCursor( new CanvasCursor( CanvasCursorType.Selecting ) );
-		this.ActionReceiver.Invalidate( InvalidateViewLevels.ShapeLayers );
-		this.RaiseActionCompleted( this, ActionCompleteEventArgs.CreateActionCompleteEventArgs( true, false ) );
+		this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor( CanvasCursorType.Selecting );
+		this.IActionReceiver.InvalidateView( InvalidateViewLevels.ShapeLayers );
+		this.PerformActionCompleted( new ActionResultEventArgs( true, false ) );
 	}
 
 	/// <summary>
@@ -525,9 +535,9 @@ public class HatchEditingAction : ShapeEditingAction
 		// The hit tolerance is the guide line interval converted to view length, then squared. It
 		// is compared with squared distances, which avoids a square root per segment. For example,
 		// an interval of 3 view units gives a threshold of 9.
-		var distanceModelCoordinates = this.ActionReceiver.ModelToViewLength( this.ActionReceiver.EditLayer.GuideLineInterval() );
+		var distanceModelCoordinates = this.IActionReceiver.DistanceToReal( this.IActionReceiver.Environment.SelectionPixelDistance );
 		distanceModelCoordinates *= distanceModelCoordinates;
-		var boundaries = this.editingHatch.BoundaryLoops;
+		var boundaries = this.editingHatch.GetLoadedData();
 		float startX = 0, startY = 0;
 		float endX, endY;
 		var targetX = x; var targetY = y;
@@ -536,7 +546,7 @@ public class HatchEditingAction : ShapeEditingAction
 		// dy. Positions build up from the origin, so every offset is relative to the end of the
 		// previous segment.
 		for( int i = 0; i < boundaries.Length; i += 4 ) {
-			if (boundaries[i] == (float)SegmentTypes.Line) {
+			if (boundaries[i] == (float)LogoUtil.LogoDraw) {
 				endX = startX + boundaries[i + 1];
 				endY = startY + boundaries[i + 2];
 				var unitEndX = endX - startX;
@@ -566,7 +576,7 @@ public class HatchEditingAction : ShapeEditingAction
 				}
         		startX = endX;
 				startY = endY;
-			}else if(boundaries[i] == (float)SegmentTypes.UnclosedRelative) {
+			}else if(boundaries[i] == (float)LogoUtil.LogoMove) {
 				startX += boundaries[i + 1];
 				startY += boundaries[i + 2];
 			}
@@ -593,10 +603,10 @@ public class HatchEditingAction : ShapeEditingAction
 	/// <param name="undoCommands">Undo commands.</param>
 	public override void MoveShape( float dx, float dy, IList<ICommand> undoCommands )
 	{
-		if( this.IsEditing( editingHatch ) ) {
-			if( !editingHatch.HasBreakAssociation ) {
+		if( this.IsShapeEditable( editingHatch ) ) {
+			if( !editingHatch.Associativity ) {
 				var shapeBeforeModified = this.editingHatch.Clone();
-				IxtadorShape.MoveShape( editingHatch, dx, dy );
+				editingHatch.Move( dx, dy );
 				var redoModify = UndoRedoModifyShape((IxtadorHatch)shapeBeforeModified, this.editingHatch);
 				undoCommands.Add( redoModify );
 			}
@@ -611,13 +621,13 @@ public class HatchEditingAction : ShapeEditingAction
 	/// <param name="dy">dy value of the distance moved.</param>
 	public override void DrawMovingShapes( IShapeDraw graphics, float dx, float dy )
 	{
-		if( this.IsEditing( editingHatch ) ) {
-			if( !editingHatch.HasBreakAssociation ) {
-				graphics.SetColor(this.ActionReceiver.EditLayer.ColorId());
+		if( this.IsShapeEditable( editingHatch ) ) {
+			if( !editingHatch.Associativity ) {
+				graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 
 				var dupHatch = (IxtadorHatch)editingHatch.Clone();
-				IxtadorShape.MoveShape( dupHatch, dx, dy );
-				ActionHelper.DrawMovingShapes( graphics, dupHatch );
+				dupHatch.Move( dx, dy );
+				graphics.DrawShapes( dupHatch );
 			}
 		}
 	}
@@ -633,19 +643,19 @@ public class HatchEditingAction : ShapeEditingAction
 		this.state = EditState.Rotated;	// ダブルクリック直後のタイミングのため、矩形の描画状態を変える		
 		
 		//コマンドスタックに作業内容を記録
-		var cmdAction = Commands.CommandManager.BeginCommand( this.ActionReceiver.Document, this.ActionReceiver.SelectionSet, "RotateColumnWrap");
+		var cmdAction = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "RotateColumnWrap");
 
 		var oldShape = editingHatch.Clone();
 		// The hatch rotates about its anchor point, the same point shown as the rotation center.
-		editingHatch.RotateShape( rotationAngle, this.RotationRefPoint );
-		this.ActionReceiver.Invalidate( InvalidateViewLevels.ShapeLayers );
+		editingHatch.Rotate( rotationAngle, this.RotationRefPoint );
+		this.IActionReceiver.InvalidateView( InvalidateViewLevels.ShapeLayers );
 
-		this.RaiseActionMoving();
+		this.IActionReceiver.ShapePropertyChanged( this.editingHatch );
 
-		this.ActionReceiver.SelectionSet.AddSelectedShape( this.editingHatch );
-		var cmdRotate = this.CreateModifyShapeCommand(oldShape, this.editingHatch);
-		cmdAction.AddCommands( cmdRotate );
-		Commands.CommandManager.EndCommand( this.ActionReceiver.Document, cmdAction );
+		this.IActionReceiver.AddToSelectedShapes( this.editingHatch );
+		var cmdRotate = this.CreateShapePropertyChangedCmd(oldShape, this.editingHatch);
+		cmdAction.AddCommand( cmdRotate );
+		this.IActionReceiver.UndoRedoStack.ReturnToken( cmdAction );
 	}
 
 	/// <summary>
@@ -656,15 +666,15 @@ public class HatchEditingAction : ShapeEditingAction
 	/// <param name="rotationRefPoint"> Reference point of rotating.</param>
 	public override void DrawRotation( IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint )
 	{
-		if( !this.editingHatch.HasBreakAssociation ) {		// 回転可能な状態であれば
-			var colorId = this.ActionReceiver.EditLayer.ColorId();
+		if( !this.editingHatch.Associativity ) {		// 回転可能な状態であれば
+			var colorId = this.IActionReceiver.Environment.EditingShapeColor;
 
 			// Only the angle change since the last frame is applied, because movingShapes already
 			// carries the earlier rotation.
-			IxtadorShape.RotateShape( movingShapes, rotationAngle - this.rotationAngle_, rotationRefPoint );
+			ShapeUtil.Rotate( movingShapes, rotationAngle - this.rotationAngle_, rotationRefPoint );
 
-			graphics.SetColor(colorId);
-			IxtadorShape.DrawMovingShapes( graphics, movingShapes );
+			graphics.SetDrawingColor(colorId);
+			graphics.DrawShapes( movingShapes );
 			this.rotationAngle_ = rotationAngle;
 		}
 	}
@@ -677,12 +687,12 @@ public class HatchEditingAction : ShapeEditingAction
 	/// <param name="undoCommands">Undo commands.</param>
 	public override void RotateShape( float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands )
 	{
-		if( this.IsEditing( editingHatch ) ) {
+		if( this.IsShapeEditable( editingHatch ) ) {
 			if( this.ShapeRotatable ) {
-				if( !editingHatch.HasBreakAssociation ) {
+				if( !editingHatch.Associativity ) {
 					var shapeBeforeModified = this.editingHatch.Clone();
-					editingHatch.RotateShape( rotationAngle, rotationRefPoint );
-					var cmdModify = this.CreateModifyShapeCommand(shapeBeforeModified, this.editingHatch);
+					editingHatch.Rotate( rotationAngle, rotationRefPoint );
+					var cmdModify = this.CreateShapePropertyChangedCmd(shapeBeforeModified, this.editingHatch);
 					undoCommands.Add( cmdModify );
 				}
 			}
@@ -696,6 +706,6 @@ public class HatchEditingAction : ShapeEditingAction
 	/// <returns>Hatch editing dialog.</returns>
 	protected virtual Dialog.IHatchEditingDialog CreateHatchEditingDialog( IActionReceiver actReceiver )
 	{
-		return (Dialog.IHatchEditingDialog)this.ActionReceiver.DialogManager.CreateCanvasDialog( CanvasDialogType.HatchingEditing );
+		return (Dialog.IHatchEditingDialog)this.IActionReceiver.CanvasDialogFactory.CreateDialog( CanvasDialogType.HatchingEditing );
 	}
 }
