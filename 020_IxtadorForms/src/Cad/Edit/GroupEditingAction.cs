@@ -1,6 +1,7 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -128,6 +129,15 @@ namespace Ixtador.Forms.Cad.Edit
         }
 
         /// <summary>
+        /// 初始化 <see cref="GroupEditingAction"/> 类的实例。
+        /// </summary>
+        public GroupEditingAction(IxtadorGroup group, bool alwaysMaintainAspectRatio) : this()
+        {
+            this.EditingGroup = group;
+            this.m_AlwaysMaintainAspectRatio = alwaysMaintainAspectRatio;
+        }
+
+        /// <summary>
         /// 获取或设置所编辑的组。
         /// </summary>
         public IxtadorGroup EditingGroup
@@ -142,7 +152,7 @@ namespace Ixtador.Forms.Cad.Edit
                 this.m_EditingGroup = value;
                 // The preview copy is refreshed on each assignment, so it always starts equal to
                 // the group being edited. Assigning null throws here.
-                this.m_EditedGroup = (IxtadorGroup)this.m_EditingGroup.Copy();
+                this.m_EditedGroup = (IxtadorGroup)this.m_EditingGroup.Clone();
             }
         }
 
@@ -171,9 +181,8 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                // This uses the first point of the first sub-shape of the first shape, so the
-                // group needs at least one nested shape with a point.
-                return this.m_EditingGroup.Shapes[0].Shapes[0].Points[0];
+                // This is the base point of the group.
+                return this.m_EditingGroup.BasePoint.ToIxtadorPoint();
             }
         }
 
@@ -184,7 +193,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return this.m_EditingGroup.Shapes[0].Shapes[0].Points[0];
+                return this.m_EditingGroup.BasePoint.ToIxtadorPoint();
             }
         }
 
@@ -207,11 +216,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             this.m_CurrentScaleXFactor = 1.0F;
             this.m_CurrentScaleYFactor = 1.0F;
-            this.m_EditedGroup = (IxtadorGroup)this.m_EditingGroup.Copy();
-            this.m_PGA = new PointGettingAction(this.Canvas);
-            this.Canvas.AddAction(this.m_PGA);
-            this.m_PGA.Completed += new EventHandler<ActionResultEventArgs>(this.PGACompleted);
-            this.m_PGA.SetCancelActionByKey(this.Canvas);
+            this.m_EditedGroup = (IxtadorGroup)this.m_EditingGroup.Clone();
+            this.m_PGA = this.IActionReceiver.CreatePointGettingAction();
+            this.IActionReceiver.PushAction(this.m_PGA);
+            this.m_PGA.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.PGACompleted);
+            this.m_PGA.Initialize(this.IActionReceiver);
         }
 
         /// <summary>
@@ -225,8 +234,8 @@ namespace Ixtador.Forms.Cad.Edit
         private bool GetScaleFactor(IxtadorPoint endPoint, IxtadorRectangle rect, out float xFactor, out float yFactor)
         {
             bool scalable = false;
-            float dx = (endPoint.X - this.m_PGA.StartPoint.X);
-            float dy = (endPoint.Y - this.m_PGA.StartPoint.Y);
+            float dx = (endPoint.X - this.m_PGA.AcquiredPoint.X);
+            float dy = (endPoint.Y - this.m_PGA.AcquiredPoint.Y);
 
             xFactor = 1.0F;
             yFactor = 1.0F;
@@ -344,13 +353,13 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The finished step is detached before anything else, so a new step can be added in
             // the else branch without two steps being present.
-            this.Canvas.RemoveAction(this.m_PGA);
-            if (!ActionResultEventArgs.IsCanceled(e))
+            this.IActionReceiver.RemoveAction(this.m_PGA);
+            if (!e.IsCanceled)
             {
 
                 // The snapshot is taken before ScaleBy, so undo restores the pre-scale geometry.
-                IxtadorShape oldShape = this.m_EditingGroup.Copy();
-                ActionToken token = this.Canvas.UndoRedo.CreateActionToken(this.Canvas.CurrentLayer, Strings.OperationEdit);
+                IxtadorShape oldShape = this.m_EditingGroup.Clone();
+                ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.OperationEdit);
 
                 IxtadorRectangle rect = new IxtadorRectangle();
                 bool ret = this.m_EditingGroup.Boundary(rect);
@@ -364,38 +373,38 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         if (this.GetScaleFactor(rect.TopRight, rect, out xFactor, out yFactor))
                         {
-                            this.m_EditingGroup.ScaleBy(xFactor, yFactor, rect.TopRight);
+                            this.m_EditingGroup.Scale(xFactor, yFactor, rect.TopRight);
                             scaled = true;
                         }
                     }
                     else if (this.m_FEType == FE.ScaleByBottomEdge)
                     {
-                        float dy = rect.TopRight.Y - this.m_PGA.StartPoint.Y;
+                        float dy = rect.TopRight.Y - this.m_PGA.AcquiredPoint.Y;
                         if (dy != 0.0F)
                         {
                             if (rect.Height != 0.0F)
                             {
                                 yFactor = dy / rect.Height;
-                                this.m_EditingGroup.ScaleBy(this.m_CurrentScaleXFactor, yFactor, rect.TopRight);
+                                this.m_EditingGroup.Scale(this.m_CurrentScaleXFactor, yFactor, rect.TopRight);
                                 scaled = true;
                             }
                         }
                     }
                     else if (this.m_FEType == FE.ScaleByBottomRight)
                     {
-                        IxtadorPoint p = IxtadorUtility.CreatePoint(rect.BottomLeft.X, rect.TopRight.Y);
+                        IxtadorPoint p = new IxtadorPoint(rect.BottomLeft.X, rect.TopRight.Y);
                         if (this.GetScaleFactor(p, rect, out xFactor, out yFactor))
                         {
                             // The end point is the top-left corner, so dx comes out negative for a
                             // press to its right. Negating xFactor gives the positive factor for a
                             // shape that is not mirrored.
-                            this.m_EditingGroup.ScaleBy(-xFactor, yFactor, p);
+                            this.m_EditingGroup.Scale(-xFactor, yFactor, p);
                             scaled = true;
                         }
                     }
                     else if (this.m_FEType == FE.ScaleByRightEdge)
                     {
-                        float dx = rect.BottomLeft.X - this.m_PGA.StartPoint.X;
+                        float dx = rect.BottomLeft.X - this.m_PGA.AcquiredPoint.X;
                         if (dx != 0.0F)
                         {
                             if (rect.Width != 0.0F)
@@ -405,7 +414,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 // For example a left edge at 0 and a press at 30 with width 20
                                 // gives dx -30 and a factor of 1.5.
                                 xFactor = -dx / rect.Width;
-                                this.m_EditingGroup.ScaleBy(xFactor, this.m_CurrentScaleYFactor, rect.BottomLeft);
+                                this.m_EditingGroup.Scale(xFactor, this.m_CurrentScaleYFactor, rect.BottomLeft);
                                 scaled = true;
                             }
                         }
@@ -417,13 +426,13 @@ namespace Ixtador.Forms.Cad.Edit
                             // Both offsets are taken from the bottom-left corner toward a press
                             // above and to the right, so both come out negative and are negated
                             // here.
-                            this.m_EditingGroup.ScaleBy(-xFactor, -yFactor, rect.BottomLeft);
+                            this.m_EditingGroup.Scale(-xFactor, -yFactor, rect.BottomLeft);
                             scaled = true;
                         }
                     }
                     else if (this.m_FEType == FE.ScaleByTopEdge)
                     {
-                        float dy = (rect.BottomLeft.Y - this.m_PGA.StartPoint.Y);
+                        float dy = (rect.BottomLeft.Y - this.m_PGA.AcquiredPoint.Y);
                         if (dy != 0.0F)
                         {
                             if (rect.Height != 0.0F)
@@ -434,33 +443,33 @@ namespace Ixtador.Forms.Cad.Edit
                                 // negating it gives a positive factor. For example a bottom edge
                                 // at 10 and a press at 0 with height 20 gives dy -10 and a factor
                                 // of 0.5.
-                                this.m_EditingGroup.ScaleBy(this.m_CurrentScaleXFactor, yFactor, rect.BottomLeft);
+                                this.m_EditingGroup.Scale(this.m_CurrentScaleXFactor, yFactor, rect.BottomLeft);
                                 scaled = true;
                             }
                         }
                     }
                     else if (this.m_FEType == FE.ScaleByTopLeft)
                     {
-                        IxtadorPoint p = IxtadorUtility.CreatePoint(rect.TopRight.X, rect.BottomLeft.Y);
+                        IxtadorPoint p = new IxtadorPoint(rect.TopRight.X, rect.BottomLeft.Y);
                         if (this.GetScaleFactor(p, rect, out xFactor, out yFactor))
                         {
                             // The end point is the bottom-right corner, so dy is negative for a
                             // press above it; only yFactor is negated.
-                            this.m_EditingGroup.ScaleBy(xFactor, -yFactor, p);
+                            this.m_EditingGroup.Scale(xFactor, -yFactor, p);
                             scaled = true;
                         }
                     }
                     else if (this.m_FEType == FE.ScaleByLeftEdge)
                     {
-                        float dx = (rect.TopRight.X - this.m_PGA.StartPoint.X);
+                        float dx = (rect.TopRight.X - this.m_PGA.AcquiredPoint.X);
                         if ((dx != 0.0F) && (rect.Width != 0.0F))
                         {
                             xFactor = dx / rect.Width;
-                            this.m_EditingGroup.ScaleBy(xFactor, this.m_CurrentScaleYFactor, rect.TopRight);
+                            this.m_EditingGroup.Scale(xFactor, this.m_CurrentScaleYFactor, rect.TopRight);
                             scaled = true;
                         }
                     }
-                    this.Canvas.Invalidate(InvalidateViewLevels.ActionLayers);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                 }
 
                 if (scaled)
@@ -468,20 +477,20 @@ namespace Ixtador.Forms.Cad.Edit
                     // Setting the state to ScaleCompleted makes the next left press return to
                     // Selecting and not start a new handle drag.
                     this.m_FEType = FE.ScaleCompleted;
-                    this.Canvas.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    this.QueryCanSelectChangedCommand();
-                    this.Canvas.CreateSelectableInfo(this.m_EditingGroup);
-                    ICommand command = this.CreateShapeEditCommand(oldShape, this.m_EditingGroup);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    this.PerformActionCompleted();
+                    this.IActionReceiver.ShapePropertyChanged(this.m_EditingGroup);
+                    ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.m_EditingGroup);
                     token.AddCommand(command);
-                    this.Canvas.UndoRedo.CommitActionToken(token);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                 }
                 else
                 {
-                    this.Canvas.UndoRedo.RollbackActionToken(token);
-                    this.m_PGA = new PointGettingAction(this.Canvas);
-                    this.Canvas.AddAction(this.m_PGA);
-                    this.m_PGA.Completed += new EventHandler<ActionResultEventArgs>(this.PGACompleted);
-                    this.m_PGA.SetCancelActionByKey(this.Canvas);
+                    this.IActionReceiver.UndoRedoStack.DisposeToken(token);
+                    this.m_PGA = this.IActionReceiver.CreatePointGettingAction();
+                    this.IActionReceiver.PushAction(this.m_PGA);
+                    this.m_PGA.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.PGACompleted);
+                    this.m_PGA.Initialize(this.IActionReceiver);
                 }
 
             }
@@ -496,11 +505,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// <returns>是否位于边界矩形上。</returns>
         private bool IsInBoundary(IxtadorRectangle rect, float x, float y)
         {
-            float dis = this.Canvas.GetLogicSize(this.Canvas.CanvasContext.ControlPointSize) / 2.0F;
+            float dis = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance) / 2.0F;
             // The arguments are ordered as left, right, bottom and top, following the way they are
             // built from x and y.
-            IxtadorRectangle pickRect = IxtadorUtility.CreateRectangle(x - dis, x + dis, y - dis, y + dis);
-            return IxtadorService.RectanglesIntersect(rect, pickRect);
+            IxtadorRectangle pickRect = new IxtadorRectangle(x - dis, y - dis, x + dis, y + dis);
+            return ShapeUtil.CrossesOrInsideRectangle(rect, pickRect);
         }
 
         /// <summary>
@@ -522,7 +531,7 @@ namespace Ixtador.Forms.Cad.Edit
                         // Dividing by them scales only by the change, so the preview ends at the
                         // full factor without rebuilding the copy. For example with a current
                         // factor of 2 and a new factor of 3, the step applied is 1.5.
-                        this.m_EditedGroup.ScaleBy(xFactor / this.m_CurrentScaleXFactor,
+                        this.m_EditedGroup.Scale(xFactor / this.m_CurrentScaleXFactor,
                             yFactor / this.m_CurrentScaleYFactor, rect.TopRight);
                         this.m_CurrentScaleXFactor = xFactor;
                         this.m_CurrentScaleYFactor = yFactor;
@@ -530,7 +539,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (this.m_FEType == FE.ScaleByBottomEdge)
                 {
-                    float dy = rect.TopRight.Y - this.m_PGA.StartPoint.Y;
+                    float dy = rect.TopRight.Y - this.m_PGA.AcquiredPoint.Y;
                     if (dy != 0.0F)
                     {
                         if (rect.Height != 0.0F)
@@ -539,7 +548,7 @@ namespace Ixtador.Forms.Cad.Edit
                             // Only Y changes on an edge drag. This passes the stored X factor
                             // itself and does not divide by it. Since X stays at 1.0 during an
                             // edge drag, this works out as a step of 1.
-                            this.m_EditedGroup.ScaleBy(this.m_CurrentScaleXFactor,
+                            this.m_EditedGroup.Scale(this.m_CurrentScaleXFactor,
                                 yFactor / this.m_CurrentScaleYFactor, rect.TopRight);
                             this.m_CurrentScaleYFactor = yFactor;
                         }
@@ -547,10 +556,10 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (this.m_FEType == FE.ScaleByBottomRight)
                 {
-                    IxtadorPoint p = IxtadorUtility.CreatePoint(rect.BottomLeft.X, rect.TopRight.Y);
+                    IxtadorPoint p = new IxtadorPoint(rect.BottomLeft.X, rect.TopRight.Y);
                     if (this.GetScaleFactor(p, rect, out xFactor, out yFactor))
                     {
-                        this.m_EditedGroup.ScaleBy(-xFactor / this.m_CurrentScaleXFactor,
+                        this.m_EditedGroup.Scale(-xFactor / this.m_CurrentScaleXFactor,
                             yFactor / this.m_CurrentScaleYFactor, p);
                         // Store the sign-corrected factor so the next division uses the same value
                         // that was applied to the preview.
@@ -560,13 +569,13 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (this.m_FEType == FE.ScaleByRightEdge)
                 {
-                    float dx = rect.BottomLeft.X - this.m_PGA.StartPoint.X;
+                    float dx = rect.BottomLeft.X - this.m_PGA.AcquiredPoint.X;
                     if (dx != 0.0F)
                     {
                         if (rect.Width != 0.0F)
                         {
                             xFactor = -dx / rect.Width;
-                            this.m_EditedGroup.ScaleBy(xFactor / this.m_CurrentScaleXFactor,
+                            this.m_EditedGroup.Scale(xFactor / this.m_CurrentScaleXFactor,
                                 this.m_CurrentScaleYFactor, rect.BottomLeft);
                             this.m_CurrentScaleXFactor = xFactor;
                         }
@@ -576,7 +585,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     if (this.GetScaleFactor(rect.BottomLeft, rect, out xFactor, out yFactor))
                     {
-                        this.m_EditedGroup.ScaleBy(-xFactor / this.m_CurrentScaleXFactor,
+                        this.m_EditedGroup.Scale(-xFactor / this.m_CurrentScaleXFactor,
                             -yFactor / this.m_CurrentScaleYFactor, rect.BottomLeft);
                         this.m_CurrentScaleXFactor = -xFactor;
                         this.m_CurrentScaleYFactor = -yFactor;
@@ -584,7 +593,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (this.m_FEType == FE.ScaleByTopEdge)
                 {
-                    float dy = (rect.BottomLeft.Y - this.m_PGA.StartPoint.Y);
+                    float dy = (rect.BottomLeft.Y - this.m_PGA.AcquiredPoint.Y);
                     if (dy != 0.0F)
                     {
                         if (rect.Height != 0.0F)
@@ -595,7 +604,7 @@ namespace Ixtador.Forms.Cad.Edit
                             if (this.m_FirstAfterMouseDown == false)
                             {
                                 yFactor = -dy / rect.Height;
-                                this.m_EditedGroup.ScaleBy(this.m_CurrentScaleXFactor,
+                                this.m_EditedGroup.Scale(this.m_CurrentScaleXFactor,
                                     yFactor / this.m_CurrentScaleYFactor, rect.BottomLeft);
                                 this.m_CurrentScaleYFactor = yFactor;
                             }
@@ -608,10 +617,10 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (this.m_FEType == FE.ScaleByTopLeft)
                 {
-                    IxtadorPoint p = IxtadorUtility.CreatePoint(rect.TopRight.X, rect.BottomLeft.Y);
+                    IxtadorPoint p = new IxtadorPoint(rect.TopRight.X, rect.BottomLeft.Y);
                     if (this.GetScaleFactor(p, rect, out xFactor, out yFactor))
                     {
-                        this.m_EditedGroup.ScaleBy(xFactor / this.m_CurrentScaleXFactor,
+                        this.m_EditedGroup.Scale(xFactor / this.m_CurrentScaleXFactor,
                             -yFactor / this.m_CurrentScaleYFactor, p);
                         this.m_CurrentScaleXFactor = xFactor;
                         this.m_CurrentScaleYFactor = -yFactor;
@@ -619,13 +628,13 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (this.m_FEType == FE.ScaleByLeftEdge)
                 {
-                    float dx = (rect.TopRight.X - this.m_PGA.StartPoint.X);
+                    float dx = (rect.TopRight.X - this.m_PGA.AcquiredPoint.X);
                     if (dx != 0.0F)
                     {
                         if (rect.Width != 0.0F)
                         {
                             xFactor = dx / rect.Width;
-                            this.m_EditedGroup.ScaleBy(xFactor / this.m_CurrentScaleXFactor,
+                            this.m_EditedGroup.Scale(xFactor / this.m_CurrentScaleXFactor,
                                 this.m_CurrentScaleYFactor, rect.TopRight);
                             this.m_CurrentScaleXFactor = xFactor;
                         }
@@ -640,23 +649,23 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="rect">矩形边界。</param>
         private void DrawControlPoint(IShapeDraw graphics, IxtadorRectangle rect)
         {
-            int penID = this.Canvas.CanvasContext.ControlPointPenID;
-            float controlPointSize = this.Canvas.GetLogicSize(this.Canvas.CanvasContext.ControlPointDrawingSize);
-            DrawService.DrawRectangle(graphics, rect.BottomLeft.X, rect.BottomLeft.Y, controlPointSize, penID);
-            DrawService.DrawRectangle(graphics, rect.BottomLeft.X, rect.TopRight.Y, controlPointSize, penID);
-            DrawService.DrawRectangle(graphics, rect.TopRight.X, rect.BottomLeft.Y, controlPointSize, penID);
-            DrawService.DrawRectangle(graphics, rect.TopRight.X, rect.TopRight.Y, controlPointSize, penID);
+            int penID = this.IActionReceiver.Environment.EditableHotspotColor;
+            float controlPointSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
+            graphics.DrawHotspot(rect.BottomLeft.X, rect.BottomLeft.Y, controlPointSize, penID);
+            graphics.DrawHotspot(rect.BottomLeft.X, rect.TopRight.Y, controlPointSize, penID);
+            graphics.DrawHotspot(rect.TopRight.X, rect.BottomLeft.Y, controlPointSize, penID);
+            graphics.DrawHotspot(rect.TopRight.X, rect.TopRight.Y, controlPointSize, penID);
             // The edge handles are drawn only when the aspect ratio is not locked, matching the
             // hit test in OnHotspots.
             if (this.m_AlwaysMaintainAspectRatio == false)
             {
-                DrawService.DrawRectangle(graphics, (rect.BottomLeft.X + rect.TopRight.X) / 2.0F,
+                graphics.DrawHotspot((rect.BottomLeft.X + rect.TopRight.X) / 2.0F,
                     rect.BottomLeft.Y, controlPointSize, penID);
-                DrawService.DrawRectangle(graphics, (rect.BottomLeft.X + rect.TopRight.X) / 2.0F,
+                graphics.DrawHotspot((rect.BottomLeft.X + rect.TopRight.X) / 2.0F,
                     rect.TopRight.Y, controlPointSize, penID);
-                DrawService.DrawRectangle(graphics, rect.BottomLeft.X,
+                graphics.DrawHotspot(rect.BottomLeft.X,
                     (rect.BottomLeft.Y + rect.TopRight.Y) / 2.0F, controlPointSize, penID);
-                DrawService.DrawRectangle(graphics, rect.TopRight.X,
+                graphics.DrawHotspot(rect.TopRight.X,
                     (rect.BottomLeft.Y + rect.TopRight.Y) / 2.0F, controlPointSize, penID);
             }
         }
@@ -681,18 +690,18 @@ namespace Ixtador.Forms.Cad.Edit
 
                 // Copies the child list before the group is deleted, so the loose shapes can still
                 // be added and selected afterwards.
-                IList<IxtadorShape> shapesBeforeOperate = new List<IxtadorShape>(this.m_EditingGroup.Shapes);
-                ActionToken token = this.Canvas.UndoRedo.CreateActionToken(this.Canvas.CurrentLayer, Strings.OperationEditToPolyline);
+                IList<IxtadorShape> shapesBeforeOperate = new List<IxtadorShape>(this.m_EditingGroup.ShapeList);
+                ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.OperationEditToPolyline);
 
                 // The children are added before the group is deleted, all inside one token, so a
                 // single undo step brings back the group.
-                this.Canvas.AddShapes(shapesBeforeOperate);
-                this.Canvas.DeleteShape(this.m_EditingGroup);
-                this.Canvas.UnselectAllShapes();
-                this.Canvas.SelectShapes(shapesBeforeOperate);
-                this.OnCustomActionTerminated(new ActionTerminatedEventArgs(true, true));
-                this.Canvas.Invalidate(InvalidateViewLevels.ShapeLayers);
-                this.Canvas.UndoRedo.CommitActionToken(token);
+                this.IActionReceiver.AddNewShapes(shapesBeforeOperate);
+                this.IActionReceiver.DeleteShapes(this.m_EditingGroup);
+                this.IActionReceiver.ClearSelectedShapes();
+                this.IActionReceiver.AddToSelectedShapes(shapesBeforeOperate);
+                this.PerformActionCompleted(new ActionResultEventArgs(true, true));
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(token);
             }
         }
         /// <summary>
@@ -703,8 +712,8 @@ namespace Ixtador.Forms.Cad.Edit
         {
             bool hasSameAspectRatio = false;
             float ratio = 0.0F;
-            // A ratio of zero counts as "not the same", even when GetSameAspectRatio succeeds.
-            if (this.m_EditingGroup.GetSameAspectRatio(ref ratio) && (ratio != 0.0F))
+            // A zero height counts as "not the same", even when BoundaryHeight succeeds.
+            if (this.m_EditingGroup.BoundaryHeight(ref ratio) && (ratio != 0.0F))
             {
                 hasSameAspectRatio = true;
             }
@@ -720,9 +729,9 @@ namespace Ixtador.Forms.Cad.Edit
         {
             bool hasSameRotationAngle = false;
             float angle = 0.0F;
-            // An angle of exactly zero counts as "not the same", so the left and right edge
-            // handles cannot be pressed when every shape has zero rotation.
-            if (this.m_EditingGroup.GetSameRotationAngle(ref angle) && (angle != 0.0F))
+            // A zero width counts as "not the same", so the left and right edge
+            // handles cannot be pressed when the group has no width.
+            if (this.m_EditingGroup.BoundaryWidth(ref angle) && (angle != 0.0F))
             {
                 hasSameRotationAngle = true;
             }
@@ -813,11 +822,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // A negative distance counts as a miss. Otherwise a hit lies within half a
             // control-point size.
-            float ret = IxtadorService.DistancePointToGroup(this.m_EditingGroup,
-                IxtadorUtility.CreatePoint(x, y));
+            float ret = this.m_EditingGroup.ShortestDistanceFromPoint(
+                new IxtadorPoint(x, y));
             if (ret >= 0.0F)
             {
-                if (ret <= this.Canvas.GetLogicSize(this.Canvas.CanvasContext.ControlPointSize) / 2.0F)
+                if (ret <= this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance) / 2.0F)
                 {
                     return true;
                 }
@@ -844,38 +853,38 @@ namespace Ixtador.Forms.Cad.Edit
                     // the aspect ratio is not locked.
                     if (this.m_AlwaysMaintainAspectRatio == false)
                     {
-                        if (this.IsOnControlPoint(x, y, (rect.BottomLeft.X + rect.TopRight.X) / 2.0F, rect.BottomLeft.Y))
+                        if (this.OnHotspot(x, y, (rect.BottomLeft.X + rect.TopRight.X) / 2.0F, rect.BottomLeft.Y))
                         {
                             onHotspot = true;
                         }
-                        else if (this.IsOnControlPoint(x, y, rect.TopRight.X, (rect.BottomLeft.Y + rect.TopRight.Y) / 2.0F))
+                        else if (this.OnHotspot(x, y, rect.TopRight.X, (rect.BottomLeft.Y + rect.TopRight.Y) / 2.0F))
                         {
                             onHotspot = true;
                         }
-                        else if (this.IsOnControlPoint(x, y, (rect.BottomLeft.X + rect.TopRight.X) / 2.0F, rect.TopRight.Y))
+                        else if (this.OnHotspot(x, y, (rect.BottomLeft.X + rect.TopRight.X) / 2.0F, rect.TopRight.Y))
                         {
                             onHotspot = true;
                         }
-                        else if (this.IsOnControlPoint(x, y, rect.BottomLeft.X, (rect.BottomLeft.Y + rect.TopRight.Y) / 2.0F))
+                        else if (this.OnHotspot(x, y, rect.BottomLeft.X, (rect.BottomLeft.Y + rect.TopRight.Y) / 2.0F))
                         {
                             onHotspot = true;
                         }
                     }
                     if (onHotspot == false)
                     {
-                        if (this.IsOnControlPoint(x, y, rect.BottomLeft))
+                        if (this.OnHotspot(x, y, rect.BottomLeft))
                         {
                             onHotspot = true;
                         }
-                        else if (this.IsOnControlPoint(x, y, rect.TopRight.X, rect.BottomLeft.Y))
+                        else if (this.OnHotspot(x, y, rect.TopRight.X, rect.BottomLeft.Y))
                         {
                             onHotspot = true;
                         }
-                        else if (this.IsOnControlPoint(x, y, rect.TopRight))
+                        else if (this.OnHotspot(x, y, rect.TopRight))
                         {
                             onHotspot = true;
                         }
-                        else if (this.IsOnControlPoint(x, y, rect.BottomLeft.X, rect.TopRight.Y))
+                        else if (this.OnHotspot(x, y, rect.BottomLeft.X, rect.TopRight.Y))
                         {
                             onHotspot = true;
                         }
@@ -893,11 +902,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands">撤销命令序列。</param>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (this.ShouldDrawAndHandleShapeOperateEvents(this.m_EditingGroup))
+            if (this.IsShapeEditable(this.m_EditingGroup))
             {
-                IxtadorShape oldShape = this.m_EditingGroup.Copy();
+                IxtadorShape oldShape = this.m_EditingGroup.Clone();
                 this.m_EditingGroup.Move(dx, dy);
-                ICommand command = this.CreateShapeEditCommand(oldShape, this.m_EditingGroup);
+                ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.m_EditingGroup);
                 undoCommands.Add(command);
             }
         }
@@ -910,12 +919,12 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="dy">Y变化值。</param>
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (this.ShouldDrawAndHandleShapeOperateEvents(this.m_EditingGroup))
+            if (this.IsShapeEditable(this.m_EditingGroup))
             {
-                IxtadorGroup group = (IxtadorGroup)this.m_EditingGroup.Copy();
+                IxtadorGroup group = (IxtadorGroup)this.m_EditingGroup.Clone();
                 group.Move(dx, dy);
-                graphics.SetPen(this.Canvas.CanvasContext.PrimaryActionPenID);
-                DrawService.DrawShapes(graphics, group.Shapes);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+                graphics.DrawShapes(group.ShapeList);
             }
         }
 
@@ -926,17 +935,17 @@ namespace Ixtador.Forms.Cad.Edit
         protected override void RotationCompleted(float rotationAngle)
         {
             this.m_FEType = FE.ScaleCompleted;
-            ActionToken token = this.Canvas.UndoRedo.CreateActionToken(this.Canvas.CurrentLayer, Strings.OperationRotate);
-            IxtadorShape oldShape = this.m_EditingGroup.Copy();
+            ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.OperationRotate);
+            IxtadorShape oldShape = this.m_EditingGroup.Clone();
             // The reference point is read after the snapshot and before the rotation, so it is
             // taken from the unrotated group.
             this.m_EditingGroup.Rotate(rotationAngle, this.RotationRefPoint);
-            this.Canvas.Invalidate(InvalidateViewLevels.ShapeLayers);
-            this.QueryCanSelectChangedCommand();
-            this.Canvas.CreateSelectableInfo(this.m_EditingGroup);
-            ICommand command = this.CreateShapeEditCommand(oldShape, this.m_EditingGroup);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            this.PerformActionCompleted();
+            this.IActionReceiver.ShapePropertyChanged(this.m_EditingGroup);
+            ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.m_EditingGroup);
             token.AddCommand(command);
-            this.Canvas.UndoRedo.CommitActionToken(token);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(token);
         }
 
         /// <summary>
@@ -947,13 +956,13 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="rotationRefPoint">旋转参考点。</param>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int penID = this.Canvas.CanvasContext.PrimaryActionPenID;
+            int penID = this.IActionReceiver.Environment.EditingShapeColor;
             // The preview is rotated by the change since the last call, since m_EditedGroup keeps
             // earlier rotations. m_OldRotationAngle is never reset in this class, so the next
             // rotation preview starts from the last angle.
             this.m_EditedGroup.Rotate(rotationAngle - this.m_OldRotationAngle, rotationRefPoint);
-            graphics.SetPen(penID);
-            DrawService.DrawGroup(graphics, this.m_EditedGroup);
+            graphics.SetDrawingColor(penID);
+            graphics.DrawShapes(this.m_EditedGroup);
             this.m_OldRotationAngle = rotationAngle;
         }
 
@@ -965,13 +974,13 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands">撤销命令序列。</param>
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (this.ShouldDrawAndHandleShapeOperateEvents(this.m_EditingGroup))
+            if (this.IsShapeEditable(this.m_EditingGroup))
             {
-                if (this.DoRotationManipulation())
+                if (this.ShapeRotatable)
                 {
-                    IxtadorShape oldShape = this.m_EditingGroup.Copy();
+                    IxtadorShape oldShape = this.m_EditingGroup.Clone();
                     this.m_EditingGroup.Rotate(rotationAngle, rotationRefPoint);
-                    ICommand command = this.CreateShapeEditCommand(oldShape, this.m_EditingGroup);
+                    ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.m_EditingGroup);
                     undoCommands.Add(command);
                 }
             }
@@ -991,24 +1000,24 @@ namespace Ixtador.Forms.Cad.Edit
             // While translating, only the group is drawn, with no boundary or handles.
             if (this.m_FEType == FE.Translating)
             {
-                this.DrawEditingGroup(graphics, true);
+                this.DrawRotationSupportedHotspots(graphics, true);
             }
             else if ((this.m_FEType == FE.Selecting) || (this.m_FEType == FE.ScaleCompleted))
             {
                 bool ret = this.m_EditingGroup.Boundary(rect);
                 if (ret == true)
                 {
-                    graphics.SetPen(this.Canvas.CanvasContext.PrimaryActionPenID);
-                    DrawService.DrawShapes(graphics, this.m_EditingGroup.Shapes);
-                    graphics.SetPen(this.Canvas.CanvasContext.EditingTrackingPenID);
-                    graphics.SetSolid();
-                    DrawService.DrawBoundary(graphics, rect);
-                    graphics.SetPass();
+                    graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+                    graphics.DrawShapes(this.m_EditingGroup.ShapeList);
+                    graphics.SetDrawingColor(this.IActionReceiver.Environment.ActionGuidesAndTextColor);
+                    graphics.EnableDashMode();
+                    graphics.DrawRectangle(rect);
+                    graphics.DisableDashMode();
                     this.DrawControlPoint(graphics, rect);
                 }
 
-                this.DrawEditingGroup(graphics, false);
-                this.DrawSelectableInfo(graphics, this.m_EditingGroup);
+                this.DrawRotationSupportedHotspots(graphics, false);
+                this.DrawEditingShapeBoundary(graphics, this.m_EditingGroup);
             }
             else
             {
@@ -1017,12 +1026,12 @@ namespace Ixtador.Forms.Cad.Edit
                 bool ret = this.m_EditedGroup.Boundary(rect);
                 if (ret == true)
                 {
-                    graphics.SetPen(this.Canvas.CanvasContext.PrimaryActionPenID);
-                    DrawService.DrawShapes(graphics, this.m_EditedGroup.Shapes);
-                    graphics.SetPen(this.Canvas.CanvasContext.EditingTrackingPenID);
-                    graphics.SetSolid();
-                    DrawService.DrawBoundary(graphics, rect);
-                    graphics.SetPass();
+                    graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+                    graphics.DrawShapes(this.m_EditedGroup.ShapeList);
+                    graphics.SetDrawingColor(this.IActionReceiver.Environment.ActionGuidesAndTextColor);
+                    graphics.EnableDashMode();
+                    graphics.DrawRectangle(rect);
+                    graphics.DisableDashMode();
                 }
             }
         }
@@ -1035,7 +1044,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(Ixtador.Forms.Strings.EventArgsShouldNotBeNull);
+                throw new ArgumentNullException(Strings.EventArgsShouldNotBeNull);
             }
 
             if (keyEventArgs.KeyCode == Keys.Escape)
@@ -1052,17 +1061,17 @@ namespace Ixtador.Forms.Cad.Edit
                     }
 
                     this.m_FEType = FE.Selecting;
-                    this.OnCustomActionTerminated(new ActionTerminatedEventArgs(true));
-                    this.Canvas.Invalidate(InvalidateViewLevels.ActionLayers);
+                    this.PerformActionCompleted(new ActionResultEventArgs(true));
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                     // Escape is marked handled only when an operation was cancelled. In Selecting
                     // it passes on, and only the cursor is reset.
                     keyEventArgs.Handled = true;
                 }
-                this.Canvas.SetCanvasContextCursorType(new CanvasCursorType(CanvasCursorType.Selecting));
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
             else
             {
-                this.MoveShapeByKey(keyEventArgs, this.m_EditingGroup);
+                this.Nudge(keyEventArgs, this.m_EditingGroup);
             }
 
         }
@@ -1083,7 +1092,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Forms.Strings.EventArgsShouldNotBeNull);
+                throw new ArgumentNullException(Strings.EventArgsShouldNotBeNull);
             }
 
             if (mouseEventArgs.Button == MouseButtons.Left)
@@ -1092,13 +1101,13 @@ namespace Ixtador.Forms.Cad.Edit
                 bool ret = this.m_EditingGroup.Boundary(rect);
                 if (ret == true)
                 {
-                    if (this.ShouldDrawAndHandleShapeOperateEvents(this.m_EditingGroup))
+                    if (this.IsShapeEditable(this.m_EditingGroup))
                     {
                         if (this.m_FEType == FE.Selecting)
                         {
                             // A pending translate is checked before any handle, so it takes
                             // priority over scaling.
-                            if (this.IsPointBeforeTranslate(mouseEventArgs))
+                            if (this.CanRotate(mouseEventArgs))
                             {
                                 this.m_FEType = FE.Translating;
                                 mouseEventArgs.Handled = true;
@@ -1108,63 +1117,63 @@ namespace Ixtador.Forms.Cad.Edit
                                 // The checks are ordered. Edge handles are tested before corners,
                                 // and a hit on the boundary or anchor circle is tried last for a
                                 // move.
-                                if (this.HasSameAspectRatio() && this.IsOnControlPoint(mouseEventArgs.X, mouseEventArgs.Y,
+                                if (this.HasSameAspectRatio() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     (rect.BottomLeft.X + rect.TopRight.X) / 2.0F, rect.BottomLeft.Y))
                                 {
                                     this.m_FEType = FE.ScaleByBottomEdge;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
-                                else if (this.HasSameAspectRatio() && this.IsOnControlPoint(mouseEventArgs.X, mouseEventArgs.Y,
+                                else if (this.HasSameAspectRatio() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     (rect.BottomLeft.X + rect.TopRight.X) / 2.0F, rect.TopRight.Y))
                                 {
                                     this.m_FEType = FE.ScaleByTopEdge;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
-                                else if (this.HasSameRotationAngle() && this.IsOnControlPoint(mouseEventArgs.X, mouseEventArgs.Y,
+                                else if (this.HasSameRotationAngle() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.TopRight.X, (rect.BottomLeft.Y + rect.TopRight.Y) / 2.0F))
                                 {
                                     this.m_FEType = FE.ScaleByRightEdge;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
-                                else if (this.HasSameRotationAngle() && this.IsOnControlPoint(mouseEventArgs.X, mouseEventArgs.Y,
+                                else if (this.HasSameRotationAngle() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.BottomLeft.X, (rect.BottomLeft.Y + rect.TopRight.Y) / 2.0F))
                                 {
                                     this.m_FEType = FE.ScaleByLeftEdge;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
-                                else if (this.CanWholeEdit() && this.IsOnControlPoint(mouseEventArgs.X, mouseEventArgs.Y,
+                                else if (this.CanWholeEdit() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.BottomLeft))
                                 {
                                     this.m_FEType = FE.ScaleByBottomLeft;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
-                                else if (this.CanWholeEdit() && this.IsOnControlPoint(mouseEventArgs.X, mouseEventArgs.Y,
+                                else if (this.CanWholeEdit() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.TopRight.X, rect.BottomLeft.Y))
                                 {
                                     this.m_FEType = FE.ScaleByBottomRight;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
-                                else if (this.CanWholeEdit() && this.IsOnControlPoint(mouseEventArgs.X, mouseEventArgs.Y,
+                                else if (this.CanWholeEdit() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.BottomLeft.X, rect.TopRight.Y))
                                 {
                                     this.m_FEType = FE.ScaleByTopLeft;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
-                                else if (this.CanWholeEdit() && this.IsOnControlPoint(mouseEventArgs.X, mouseEventArgs.Y,
+                                else if (this.CanWholeEdit() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.TopRight))
                                 {
                                     this.m_FEType = FE.ScaleByTopRight;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
-                                else if ((this.IsInAnchorPointCircle(mouseEventArgs.X, mouseEventArgs.Y)) ||
+                                else if ((this.OnShape(mouseEventArgs.X, mouseEventArgs.Y)) ||
                                     (this.IsInBoundary(rect, mouseEventArgs.X, mouseEventArgs.Y)))
                                 {
                                     this.m_FEType = FE.Moving;
@@ -1172,9 +1181,9 @@ namespace Ixtador.Forms.Cad.Edit
                                     // shifts it step by step from m_LastPoint, while MouseUp moves
                                     // the real group once from m_StartPoint, so the two stay the
                                     // same total distance.
-                                    this.m_EditedGroup = (IxtadorGroup)this.m_EditingGroup.Copy();
-                                    this.m_StartPoint = IxtadorUtility.CreatePoint(mouseEventArgs.X, mouseEventArgs.Y);
-                                    this.m_LastPoint = IxtadorUtility.CreatePoint(mouseEventArgs.X, mouseEventArgs.Y);
+                                    this.m_EditedGroup = (IxtadorGroup)this.m_EditingGroup.Clone();
+                                    this.m_StartPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
+                                    this.m_LastPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                                     mouseEventArgs.Handled = true;
                                 }
                             }
@@ -1194,7 +1203,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             // This runs for every press, whether or not it was handled above.
-            this.IndependentEventsHandler(mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
 
         /// <summary>
@@ -1205,7 +1214,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Forms.Strings.EventArgsShouldNotBeNull);
+                throw new ArgumentNullException(Strings.EventArgsShouldNotBeNull);
             }
 
             bool isOn = false;
@@ -1229,16 +1238,16 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The move cursor shows during a drag, or when editing is allowed and the pointer is
             // near the group but not on its boundary.
-            if ((this.m_FEType == FE.Moving) || (this.Canvas.CanvasContext.CanEdit &&
+            if ((this.m_FEType == FE.Moving) || (this.IActionReceiver.Environment.AllowEditing &&
                 (this.m_FEType == FE.Selecting) &&
-                (this.IsInAnchorPointCircle(mouseEventArgs.X, mouseEventArgs.Y) || isOn) &&
-                !this.IsPointOnBoundary(mouseEventArgs.X, mouseEventArgs.Y)))
+                (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) || isOn) &&
+                !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)))
             {
-                this.Canvas.SetCanvasContextCursorType(new CanvasCursorType(CanvasCursorType.Moving));
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                this.Canvas.SetCanvasContextCursorType(new CanvasCursorType(CanvasCursorType.Selecting));
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
             if (this.m_FEType == FE.Moving)
@@ -1247,15 +1256,15 @@ namespace Ixtador.Forms.Cad.Edit
                 // updated in place.
                 this.m_EditedGroup.Move(mouseEventArgs.X - this.m_LastPoint.X,
                     mouseEventArgs.Y - this.m_LastPoint.Y);
-                IxtadorGeometryService.UpdatePoint(this.m_LastPoint, mouseEventArgs.X, mouseEventArgs.Y);
-                this.Canvas.Invalidate(InvalidateViewLevels.ActionLayers);
+                this.m_LastPoint.Set(mouseEventArgs.X, mouseEventArgs.Y);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
             else if (this.m_FEType != FE.Selecting)
             {
                 // Any state other than Selecting and Moving reaches here, including ScaleCompleted
                 // and Translating, and ControlPointProcess is called for it.
                 ControlPointProcess();
-                this.Canvas.Invalidate(InvalidateViewLevels.ActionLayers);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
 
             mouseEventArgs.Handled = true;
@@ -1269,24 +1278,24 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Forms.Strings.EventArgsShouldNotBeNull);
+                throw new ArgumentNullException(Strings.EventArgsShouldNotBeNull);
             }
 
             // m_FEType is not reset here, so the state stays Moving after release.
             if (this.m_FEType == FE.Moving)
             {
-                IxtadorShape oldShape = this.m_EditingGroup.Copy();
-                ActionToken token = this.Canvas.UndoRedo.CreateActionToken(this.Canvas.CurrentLayer, Strings.OperationMove);
+                IxtadorShape oldShape = this.m_EditingGroup.Clone();
+                ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.OperationMove);
                 // One move by the full offset from the press point gives one undo command, however
                 // many MouseMove steps came before.
                 this.m_EditingGroup.Move(mouseEventArgs.X - this.m_StartPoint.X,
                     mouseEventArgs.Y - this.m_StartPoint.Y);
-                this.Canvas.Invalidate(InvalidateViewLevels.ActionLayers);
-                this.QueryCanSelectChangedCommand();
-                this.Canvas.CreateSelectableInfo(this.m_EditingGroup);
-                ICommand command = this.CreateShapeEditCommand(oldShape, this.m_EditingGroup);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+                this.PerformActionCompleted();
+                this.IActionReceiver.ShapePropertyChanged(this.m_EditingGroup);
+                ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.m_EditingGroup);
                 token.AddCommand(command);
-                this.Canvas.UndoRedo.CommitActionToken(token);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(token);
 
                 mouseEventArgs.Handled = true;
             }
@@ -1311,23 +1320,23 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (menus == null)
             {
-                throw new ArgumentNullException(Forms.Strings.ParameterShouldNotBeNull);
+                throw new ArgumentNullException(Strings.ParameterShouldNotBeNull);
             }
 
-            if (this.ShouldDrawAndHandleShapeOperateEvents(this.m_EditingGroup))
+            if (this.IsShapeEditable(this.m_EditingGroup))
             {
                 if (this.m_FEType != FE.Translating)
                 {
-                    if (this.Canvas.CanvasContext.CanEdit)
+                    if (this.IActionReceiver.Environment.AllowEditing)
                     {
                         // The menu item is created once and reused, so the click handler is
                         // attached only once.
                         if (this.m_MenuItemInfo == null)
                         {
-                            this.m_MenuItemInfo = IxtadorService.CreateContextMenuItemInfo(
+                            this.m_MenuItemInfo = new ContextMenuItemInfo(
                                 Strings.ContextEdit, Strings.OperationEditToPolyline, this.MenuItemInfoClick);
                         }
-                        IxtadorService.AppendContextMenuItem(menus, this.m_MenuItemInfo);
+                        menus.Add(this.m_MenuItemInfo);
                     }
                 }
             }
@@ -1346,14 +1355,14 @@ namespace Ixtador.Forms.Cad.Edit
                 this.m_PGA.Terminate();
             }
 
-            this.OnCustomActionTerminated(new ActionTerminatedEventArgs(true, false));
+            this.PerformActionCompleted(new ActionResultEventArgs(true, false));
 
             this.m_FEType = FE.Selecting;
             // m_PGA is cleared after it has been ended. Any later access before RestorePGA would
             // hit null.
             this.m_PGA = null;
-            this.Canvas.SetCanvasContextCursorType(new CanvasCursorType(CanvasCursorType.Selecting));
-            this.Canvas.Invalidate(InvalidateViewLevels.ActionLayers);
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         #endregion Action成员

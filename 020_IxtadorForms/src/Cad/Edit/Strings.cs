@@ -8,6 +8,10 @@ namespace Ixtador.Forms.Cad.Edit
     {
         internal static string ArgumentIsNull => "Argument cannot be null.";
 
+        internal static string ContextEdit => "Ungroup";
+
+        internal static string EventArgsShouldNotBeNull => "Event arguments should not be null.";
+
         internal static string InitReferencePoint => "Reference point";
 
         internal static string InputParameterCannotBeNull => "Input parameter cannot be null.";
@@ -15,6 +19,16 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string MovePointOfShape => "Move point of shape";
 
         internal static string MoveShape => "Move shape";
+
+        internal static string OperationEdit => "Edit group";
+
+        internal static string OperationEditToPolyline => "Ungroup the group";
+
+        internal static string OperationMove => "Move group";
+
+        internal static string OperationRotate => "Rotate group";
+
+        internal static string ParameterShouldNotBeNull => "Parameter should not be null.";
 
         internal static string PropertyText => "Properties";
 
