@@ -6,6 +6,7 @@ using Ixtador;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 using Ixtador.Forms.Cad.Dialog;
 namespace Ixtador.Forms.Cad.Edit
 {
@@ -37,7 +38,7 @@ namespace Ixtador.Forms.Cad.Edit
         private ME _editingMode;
         /// <summary>
         /// Size in point units of the rotation handle's offset to the right of the start point. It
-        /// is turned into a canvas length with PointSizeToScaleLength each time it is used, so the
+        /// is turned into a canvas length with DistanceToReal each time it is used, so the
         /// handle keeps its on-screen size at any zoom.
         /// </summary>
         private float _smallDistance;
@@ -66,6 +67,10 @@ namespace Ixtador.Forms.Cad.Edit
         {
             _smallDistance = 30f;
         }
+        public PolarArrayEditingAction(IxtadorPolarArray polarArray) : this()
+        {
+            _editingArray = polarArray;
+        }
         public IxtadorPolarArray EditingArray
         {
             get
@@ -81,14 +86,18 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return _editingArray.BoundingRectangle.GetCenterPoint();
+                IxtadorRectangle boundary = new IxtadorRectangle();
+                _editingArray.Boundary(boundary);
+                return boundary.Center;
             }
         }
         public override IxtadorPoint RotationPoint
         {
             get
             {
-                return _editingArray.BoundingRectangle.GetCenterPoint();
+                IxtadorRectangle boundary = new IxtadorRectangle();
+                _editingArray.Boundary(boundary);
+                return boundary.Center;
             }
         }
         public override bool ShapeRotatable
@@ -105,25 +114,25 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void CenterGettingCompleted(object sender, ActionResultEventArgs e)
         {
-            ActionReceiver.DeleteAction(_centerGettingAction);
+            IActionReceiver.RemoveAction(_centerGettingAction);
             // Snapshot taken before any change so the undo command can restore the earlier state.
-            IxtadorShape oldShape = _editingArray.CloneS();
+            IxtadorShape oldShape = _editingArray.Clone();
             if(!e.Cancel)
             {
                 if(_editingMode == ME.ChangingCenter)
                 {
-                    ActionToken act = new ActionToken(ActionReceiver.Client, ActionReceiver.ExecutingCommand, R.S(35424));
+                    ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(35424));
                     // The whole array is offset by the centre's displacement, so the pattern moves
                     // with its centre. For example, a centre going from (10,10) to (25,4) moves
                     // every part by (15,-6).
-                    float dx = _centerGettingAction.GetCenter.X - _editingArray.CenterPoint.X;
-                    float dy = _centerGettingAction.GetCenter.Y - _editingArray.CenterPoint.Y;
-                    _editingArray.OffsetPoint(dx, dy);
+                    float dx = _centerGettingAction.AcquiredPoint.X - _editingArray.Center.X;
+                    float dy = _centerGettingAction.AcquiredPoint.Y - _editingArray.Center.Y;
+                    _editingArray.Move(dx, dy);
                     this.ResetGhostShape();
-                    ActionReceiver.SetLastShape(_editingArray);
-                    ICommand cmd = new ShapeEditingCommand(this, oldShape, _editingArray);
-                    UbUndoRedoManager.AddAction(act, cmd);
-                    ActionReceiver.Client.AddActionToken(act);
+                    IActionReceiver.ShapePropertyChanged(_editingArray);
+                    ICommand cmd = this.CreateShapePropertyChangedCmd(oldShape, _editingArray);
+                    act.AddCommand(cmd);
+                    IActionReceiver.UndoRedoStack.ReturnToken(act);
                 }
             }
             _editingMode = ME.Completed;
@@ -134,24 +143,24 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void StartPointGettingCompleted(object sender, ActionResultEventArgs e)
         {
-            ActionReceiver.DeleteAction(_startPointGettingAction);
-            IxtadorShape oldShape = _editingArray.CloneS();
+            IActionReceiver.RemoveAction(_startPointGettingAction);
+            IxtadorShape oldShape = _editingArray.Clone();
             if(!e.Cancel)
             {
                 if(_editingMode == ME.ChangingStartPoint)
                 {
-                    ActionToken act = new ActionToken(ActionReceiver.Client, ActionReceiver.ExecutingCommand, R.S(35424));
-                    float dx = _startPointGettingAction.EndPoint.X - _editingArray.StartPoint.X;
-                    float dy = _startPointGettingAction.EndPoint.Y - _editingArray.StartPoint.Y;
+                    ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(35424));
+                    float dx = _startPointGettingAction.AcquiredPoint.X - _editingArray.ShapeListBasePoint.X;
+                    float dy = _startPointGettingAction.AcquiredPoint.Y - _editingArray.ShapeListBasePoint.Y;
                     // The base shapes and the start point are offset by the same amount so the
                     // shapes stay attached to the start point.
-                    _editingArray.BaseShapes.OffsetPoint(dx, dy);
-                    _editingArray.StartPoint.OffsetPoint(dx, dy);
+                    ShapeUtil.Move(_editingArray.BasicShapeList, dx, dy);
+                    _editingArray.ShapeListBasePoint.OffsetPoint(dx, dy);
                     this.ResetGhostShape();
-                    ActionReceiver.SetLastShape(_editingArray);
-                    ICommand cmd = new ShapeEditingCommand(this, oldShape, _editingArray);
-                    UbUndoRedoManager.AddAction(act, cmd);
-                    ActionReceiver.Client.AddActionToken(act);
+                    IActionReceiver.ShapePropertyChanged(_editingArray);
+                    ICommand cmd = this.CreateShapePropertyChangedCmd(oldShape, _editingArray);
+                    act.AddCommand(cmd);
+                    IActionReceiver.UndoRedoStack.ReturnToken(act);
                 }
             }
             _editingMode = ME.Completed;
@@ -162,19 +171,19 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void RotationAngleGettingCompleted(object sender, ActionResultEventArgs e)
         {
-            ActionReceiver.DeleteAction(_rotationAngleGettingAction);
-            IxtadorShape oldShape = _editingArray.CloneS();
+            IActionReceiver.RemoveAction(_rotationAngleGettingAction);
+            IxtadorShape oldShape = _editingArray.Clone();
             if(!e.Cancel)
             {
                 if(_editingMode == ME.ChangingRotationAngle)
                 {
-                    ActionToken act = new ActionToken(ActionReceiver.Client, ActionReceiver.ExecutingCommand, R.S(35424));
-                    _editingArray.BaseShapes.Rotate(_rotationAngleGettingAction.Angle, _editingArray.StartPoint);
+                    ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(35424));
+                    ShapeUtil.Rotate(_editingArray.BasicShapeList, _rotationAngleGettingAction.AcquiredAngle, _editingArray.ShapeListBasePoint);
                     this.ResetGhostShape();
-                    ActionReceiver.SetLastShape(_editingArray);
-                    ICommand cmd = new ShapeEditingCommand(this, oldShape, _editingArray);
-                    UbUndoRedoManager.AddAction(act, cmd);
-                    ActionReceiver.Client.AddActionToken(act);
+                    IActionReceiver.ShapePropertyChanged(_editingArray);
+                    ICommand cmd = this.CreateShapePropertyChangedCmd(oldShape, _editingArray);
+                    act.AddCommand(cmd);
+                    IActionReceiver.UndoRedoStack.ReturnToken(act);
                 }
             }
             _editingMode = ME.Completed;
@@ -190,25 +199,25 @@ namespace Ixtador.Forms.Cad.Edit
                 // Snapping points of the old preview are reset before it is replaced by a new
                 // clone.
                 DrawGhostArray(_array);
-                _array = (IxtadorPolarArray)array.CloneS();
+                _array = (IxtadorPolarArray)array.Clone();
             }
         }
         private void DrawGhostArray(IxtadorPolarArray array)
         {
             if(array != null)
             {
-                array.ResetSnappingPoints();
+                array.InvalidateShape();
             }
         }
         private void ResetGhostShape()
         {
             DrawGhostArray(_array);
-            this.MakeActionLayerInvalid();
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
         private void ResetShapeLayer(ActionResultEventArgs e)
         {
             DrawGhostArray(_array);
-            this.MakeShapeLayerInvalid(e);
+            this.PerformActionCompleted(e);
         }
         /// <summary>
         /// Draws the edit guides: the circle through the start point, the radius line, the rotation
@@ -217,59 +226,59 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void Draw(IShapeDraw graphics)
         {
-            int r = ActionReceiver.CanvasData.HotspotRedius;
-            int r2 = ActionReceiver.CanvasData.ActiveHotspotRedius;
-            float itemHotspotRadius = ActionReceiver.PointSizeToScaleLength(ActionReceiver.CanvasData.ItemHotspotRadius);
+            int r = IActionReceiver.Environment.EditableHotspotColor;
+            int r2 = IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float itemHotspotRadius = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
             // The handle offset is recomputed from point size on each draw, so drawing and hit
             // testing use the same scale.
-            float smallDistance = ActionReceiver.PointSizeToScaleLength(_smallDistance);
+            float smallDistance = IActionReceiver.DistanceToReal(_smallDistance);
             // While rotating, only the rotation preview is drawn.
             if(_editingMode == ME.Rotating)
             {
-                this.DrawRotation(graphics, true);
+                this.DrawRotationSupportedHotspots(graphics, true);
                 return;
             }
-            graphics.BrushColor = ActionReceiver.CanvasData.BackColor;
-            graphics.BrushStart();
+            graphics.SetDrawingColor(IActionReceiver.Environment.CanvasBackgroundColor);
+            graphics.EnableDashMode();
             // The guide circle radius is the distance from the centre to the start point.
-            float radius = ShapeUtil.Distance(_editingArray.CenterPoint, _editingArray.StartPoint);
-            IxtadorUtil.DrawEllipse(graphics, _editingArray.CenterPoint.X, _editingArray.CenterPoint.Y, radius);
-            IxtadorUtil.DrawLine(graphics, _editingArray.CenterPoint, _editingArray.StartPoint);
-            IxtadorManager.DrawLine(graphics, _editingArray.StartPoint.X, _editingArray.StartPoint.Y, _editingArray.StartPoint.X + smallDistance, _editingArray.StartPoint.Y);
-            graphics.BrushEnd();
-            IxtadorRenderer.DrawHotspot(graphics, _editingArray.CenterPoint, itemHotspotRadius, r);
-            IxtadorRenderer.DrawHotspot(graphics, _editingArray.StartPoint, itemHotspotRadius, r);
-            IxtadorRenderer.DrawHotspot(graphics, _editingArray.StartPoint.X + smallDistance, _editingArray.StartPoint.Y, itemHotspotRadius, r);
-            graphics.BrushColor = ActionReceiver.CanvasData.ItemHotspotColor;
+            float radius = _editingArray.Center.Distance(_editingArray.ShapeListBasePoint);
+            graphics.DrawCircle(_editingArray.Center.X, _editingArray.Center.Y, radius);
+            graphics.DrawLine(_editingArray.Center, _editingArray.ShapeListBasePoint);
+            graphics.DrawLine(_editingArray.ShapeListBasePoint.X, _editingArray.ShapeListBasePoint.Y, _editingArray.ShapeListBasePoint.X + smallDistance, _editingArray.ShapeListBasePoint.Y);
+            graphics.DisableDashMode();
+            graphics.DrawHotspot(_editingArray.Center, itemHotspotRadius, r);
+            graphics.DrawHotspot(_editingArray.ShapeListBasePoint, itemHotspotRadius, r);
+            graphics.DrawHotspot(_editingArray.ShapeListBasePoint.X + smallDistance, _editingArray.ShapeListBasePoint.Y, itemHotspotRadius, r);
+            graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
             // Snapping points, the rotation gizmo and the menu appear only when no drag is in
             // progress.
             if(_editingMode == ME.Normal || _editingMode == ME.Completed)
             {
-                IxtadorRenderer.DrawSnappingPoints(graphics, _editingArray.SnappingPoints);
-                this.DrawRotation(graphics, false);
-                this.DrawMenu(graphics, _editingArray);
+                graphics.DrawShapes(_editingArray);
+                this.DrawRotationSupportedHotspots(graphics, false);
+                this.DrawEditingShapeBoundary(graphics, _editingArray);
             }
             else
             {
                 if(_editingMode == ME.Moving || _editingMode == ME.ChangingStartPoint || _editingMode == ME.ChangingRotationAngle || _editingMode == ME.ChangingCenter)
                 {
-                    graphics.BrushColor = ActionReceiver.CanvasData.ItemHotspotColor;
-                    IxtadorUtil.DrawPolarArray(graphics, _array);
+                    graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
+                    graphics.DrawShapes(_array);
                     if(_editingMode == ME.ChangingStartPoint)
                     {
-                        IxtadorRenderer.DrawHotspot(graphics, _editingArray.StartPoint, itemHotspotRadius, r2);
+                        graphics.DrawHotspot(_editingArray.ShapeListBasePoint, itemHotspotRadius, r2);
                     }
                     else
                     {
                         if(_editingMode == ME.ChangingRotationAngle)
                         {
-                            IxtadorRenderer.DrawHotspot(graphics, _editingArray.StartPoint.X + smallDistance, _editingArray.StartPoint.Y, itemHotspotRadius, r2);
+                            graphics.DrawHotspot(_editingArray.ShapeListBasePoint.X + smallDistance, _editingArray.ShapeListBasePoint.Y, itemHotspotRadius, r2);
                         }
                         else
                         {
                             if(_editingMode == ME.ChangingCenter)
                             {
-                                IxtadorRenderer.DrawHotspot(graphics, _editingArray.CenterPoint, itemHotspotRadius, r2);
+                                graphics.DrawHotspot(_editingArray.Center, itemHotspotRadius, r2);
                             }
                         }
                     }
@@ -278,7 +287,7 @@ namespace Ixtador.Forms.Cad.Edit
         }
         public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
         {
-            this.AppendDisplayAndLockMenu(menus);
+            base.AppendToContextMenu(menus);
         }
         /// <summary>
         /// Binds the action to the receiver. The preview clone is made here, so EditingArray has to
@@ -288,12 +297,12 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if(actReceiver == null)
             {
-                throw new ArgumentNullException(R.S(14074));
+                throw new ArgumentNullException(StringTable.Get(14074));
             }
-            this.InitializeAction(actReceiver);
+            base.Initialize(actReceiver);
             this.SetEditingArray(_editingArray);
-            _clippingRect = IxtadorManager.CreateRectangle();
-            bool flag = _editingArray.GetClippingRectangle(_clippingRect);
+            _clippingRect = new IxtadorRectangle();
+            bool flag = _editingArray.Boundary(_clippingRect);
         }
         /// <summary>
         /// Escape cancels whatever sub-action the current mode owns, closes the dialog if one is
@@ -304,7 +313,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if(keyEventArgs == null)
             {
-                throw new ArgumentNullException(R.S(27359));
+                throw new ArgumentNullException(StringTable.Get(27359));
             }
             if(keyEventArgs.KeyCode == Keys.Escape)
             {
@@ -312,19 +321,19 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     if(_editingMode == ME.ChangingCenter)
                     {
-                        _centerGettingAction.CancelAction();
+                        _centerGettingAction.Terminate();
                     }
                     if(_editingMode == ME.ChangingStartPoint)
                     {
-                        _startPointGettingAction.CancelAction();
+                        _startPointGettingAction.Terminate();
                     }
                     if(_editingMode == ME.ChangingRotationAngle)
                     {
-                        _rotationAngleGettingAction.CancelAction();
+                        _rotationAngleGettingAction.Terminate();
                     }
                     if(_editingMode == ME.DialogEditing)
                     {
-                        _arrayEditingDialog.Close();
+                        _arrayEditingDialog.CloseForm();
                     }
                     _editingMode = ME.Normal;
                     // The shape layer is reset with a cancelled result, so the preview is rebuilt
@@ -335,14 +344,14 @@ namespace Ixtador.Forms.Cad.Edit
                     _centerGettingAction = null;
                     _startPointGettingAction = null;
                     _rotationAngleGettingAction = null;
-                    ActionReceiver.Cursor = CanvasCursorType.Selecting;
-                    ActionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
+                    IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    IActionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
                     keyEventArgs.Handled = true;
                 }
             }
             else
             {
-                bool flag = this.EditingKeyDown(keyEventArgs, _editingArray);
+                bool flag = this.Nudge(keyEventArgs, _editingArray);
             }
         }
         public override void KeyUp(CanvasKeyEventArgs keyEventArgs)
@@ -357,61 +366,61 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if(mouseEventArgs == null)
             {
-                throw new ArgumentNullException(R.S(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
-            if(mouseEventArgs.Button == MouseButtons.Left && this.IsDiaplayShape(_editingArray))
+            if(mouseEventArgs.Button == MouseButtons.Left && this.IsShapeEditable(_editingArray))
             {
                 if(_editingMode == ME.Normal)
                 {
                     // The rotation handle sits this many canvas units to the right of the start
                     // point, matching where Draw places it.
-                    float rad = ActionReceiver.PointSizeToScaleLength(_smallDistance);
-                    if(this.PointOnRotationHotspot(mouseEventArgs))
+                    float rad = IActionReceiver.DistanceToReal(_smallDistance);
+                    if(this.CanRotate(mouseEventArgs))
                     {
                         _editingMode = ME.Rotating;
                         mouseEventArgs.Handled = true;
                     }
                     else
                     {
-                        if(this.IsInsideCircle(mouseEventArgs.X, mouseEventArgs.Y, _editingArray.CenterPoint))
+                        if(this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, _editingArray.Center))
                         {
-                            ActionReceiver.StartSnapping(_editingArray.CenterPoint.X, _editingArray.CenterPoint.Y);
+                            IActionReceiver.SetCursorPosition(_editingArray.Center.X, _editingArray.Center.Y);
                             _editingMode = ME.ChangingCenter;
-                            _centerGettingAction = ActionReceiver.CreatePointGettingAction();
-                            _centerGettingAction.Completed += new EventHandler<ActionResultEventArgs>(CenterGettingCompleted);
-                            ActionReceiver.AddAction(_centerGettingAction);
-                            _centerGettingAction.StartAction(ActionReceiver, _editingArray.CenterPoint.ToPointF());
+                            _centerGettingAction = IActionReceiver.CreatePointGettingAction();
+                            _centerGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(CenterGettingCompleted);
+                            IActionReceiver.PushAction(_centerGettingAction);
+                            _centerGettingAction.Initialize(IActionReceiver, _editingArray.Center);
                             mouseEventArgs.Handled = true;
                         }
                         else
                         {
-                            if(this.IsInsideCircle(mouseEventArgs.X, mouseEventArgs.Y, _editingArray.StartPoint))
+                            if(this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, _editingArray.ShapeListBasePoint))
                             {
-                                ActionReceiver.StartSnapping(_editingArray.StartPoint.X, _editingArray.StartPoint.Y);
+                                IActionReceiver.SetCursorPosition(_editingArray.ShapeListBasePoint.X, _editingArray.ShapeListBasePoint.Y);
                                 _editingMode = ME.ChangingStartPoint;
-                                _startPointGettingAction = ActionReceiver.CreateLengthAndAngleGettingAction();
-                                _startPointGettingAction.Completed += new EventHandler<ActionResultEventArgs>(StartPointGettingCompleted);
-                                ActionReceiver.AddAction(_startPointGettingAction);
+                                _startPointGettingAction = IActionReceiver.CreateLengthAndAngleGettingAction();
+                                _startPointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(StartPointGettingCompleted);
+                                IActionReceiver.PushAction(_startPointGettingAction);
                                 // The length and angle are measured from the centre, so the new
                                 // start point is taken relative to the array's centre.
-                                _startPointGettingAction.StartAction(ActionReceiver, _editingArray.CenterPoint);
+                                _startPointGettingAction.Initialize(IActionReceiver, _editingArray.Center);
                                 mouseEventArgs.Handled = true;
                             }
                             else
                             {
-                                if(this.IsInsideEllipse(mouseEventArgs.X, mouseEventArgs.Y, _editingArray.StartPoint.X + rad, _editingArray.StartPoint.Y))
+                                if(this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, _editingArray.ShapeListBasePoint.X + rad, _editingArray.ShapeListBasePoint.Y))
                                 {
-                                    ActionReceiver.StartSnapping(_editingArray.StartPoint.X + rad, _editingArray.StartPoint.Y);
+                                    IActionReceiver.SetCursorPosition(_editingArray.ShapeListBasePoint.X + rad, _editingArray.ShapeListBasePoint.Y);
                                     _editingMode = ME.ChangingRotationAngle;
-                                    _rotationAngleGettingAction = ActionReceiver.CreateAngleGettingAction();
-                                    _rotationAngleGettingAction.Completed += new EventHandler<ActionResultEventArgs>(RotationAngleGettingCompleted);
-                                    ActionReceiver.AddAction(_rotationAngleGettingAction);
+                                    _rotationAngleGettingAction = IActionReceiver.CreateAngleGettingAction();
+                                    _rotationAngleGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(RotationAngleGettingCompleted);
+                                    IActionReceiver.PushAction(_rotationAngleGettingAction);
                                     // The reference point is one unit to the right of the start
                                     // point, so the angle is measured from the positive X axis
                                     // about the start point.
-                                    IxtadorPoint p = _editingArray.StartPoint.CloneP();
+                                    IxtadorPoint p = _editingArray.ShapeListBasePoint.Clone();
                                     p.OffsetPoint(1f, 0f);
-                                    _rotationAngleGettingAction.StartAction(ActionReceiver, _editingArray.StartPoint, p);
+                                    _rotationAngleGettingAction.Initialize(IActionReceiver, _editingArray.ShapeListBasePoint, p);
                                     // The preview rotation is applied step by step in MouseMove,
                                     // so the accumulated angle starts at zero.
                                     _lastAngle = 0f;
@@ -429,26 +438,26 @@ namespace Ixtador.Forms.Cad.Edit
                                             // together.
                                             if(mouseEventArgs.Clicks > 1)
                                             {
-                                                IxtadorShape oldShape = _editingArray.CloneS();
-                                                _arrayEditingDialog = (IPolarArrayEditingDialog)ActionReceiver.CanvasDialogs.CreateCanvasDialog(CanvasDialogType.PolarArrayEditing);
-                                                _arrayEditingDialog.LoadData(ActionReceiver, _editingArray);
+                                                IxtadorShape oldShape = _editingArray.Clone();
+                                                _arrayEditingDialog = (IPolarArrayEditingDialog)IActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.PolarArrayEditing);
+                                                _arrayEditingDialog.Initialize(IActionReceiver, _editingArray);
                                                 _editingMode = ME.DialogEditing;
-                                                if(_arrayEditingDialog.Show() == DialogResult.OK)
+                                                if(_arrayEditingDialog.ShowFormModal() == DialogResult.OK)
                                                 {
                                                     _editingMode = ME.Normal;
-                                                    ActionToken act = new ActionToken(ActionReceiver.Client, ActionReceiver.ExecutingCommand, R.S(35424));
-                                                    _editingArray.LayerIndex = _arrayEditingDialog.LayerIndex;
-                                                    _editingArray.LineTypeIndex = _arrayEditingDialog.LineTypeIndex;
-                                                    _editingArray.StartPoint.LineThick = _arrayEditingDialog.LineThick;
-                                                    _editingArray.StartPoint.Color = _arrayEditingDialog.Color;
-                                                    _editingArray.Ndraw = _arrayEditingDialog.Ndraw;
-                                                    _editingArray.CenterPoint.SetInitialValues(_arrayEditingDialog.CenterX, _arrayEditingDialog.CenterY);
+                                                    ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(35424));
+                                                    _editingArray.AngleBetweenItems = _arrayEditingDialog.AngleBetweenItems;
+                                                    _editingArray.RotateEachItem = _arrayEditingDialog.RotateEachItem;
+                                                    _editingArray.ShapeListBasePoint.X = _arrayEditingDialog.BasePointX;
+                                                    _editingArray.ShapeListBasePoint.Y = _arrayEditingDialog.BasePointY;
+                                                    _editingArray.NumberOfItems = _arrayEditingDialog.NumberOfItems;
+                                                    _editingArray.Center.SetInitialValues(_arrayEditingDialog.CenterX, _arrayEditingDialog.CenterY);
                                                     this.ResetShapeLayer(new ActionResultEventArgs(false, true));
-                                                    ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                                                    ActionReceiver.SetLastShape(_editingArray);
-                                                    ICommand cmd = new ShapeEditingCommand(this, oldShape, _editingArray);
-                                                    UbUndoRedoManager.AddAction(act, cmd);
-                                                    ActionReceiver.Client.AddActionToken(act);
+                                                    IActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                                                    IActionReceiver.ShapePropertyChanged(_editingArray);
+                                                    ICommand cmd = this.CreateShapePropertyChangedCmd(oldShape, _editingArray);
+                                                    act.AddCommand(cmd);
+                                                    IActionReceiver.UndoRedoStack.ReturnToken(act);
                                                 }
                                                 else
                                                 {
@@ -482,7 +491,7 @@ namespace Ixtador.Forms.Cad.Edit
                 _editingMode = ME.Normal;
                 mouseEventArgs.Handled = true;
             }
-            this.MouseDownForRotation(mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
         /// <summary>
         /// Keeps the preview in step with the drag. The centre and start point modes set absolute
@@ -494,18 +503,18 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if(_editingMode == ME.ChangingCenter)
             {
-                float dx = _centerGettingAction.GetCenter.X - _array.CenterPoint.X;
-                float dy = _centerGettingAction.GetCenter.Y - _array.CenterPoint.Y;
-                _array.OffsetPoint(dx, dy);
+                float dx = _centerGettingAction.AcquiredPoint.X - _array.Center.X;
+                float dy = _centerGettingAction.AcquiredPoint.Y - _array.Center.Y;
+                _array.Move(dx, dy);
             }
             else
             {
                 if(_editingMode == ME.ChangingStartPoint)
                 {
-                    float dx = _startPointGettingAction.EndPoint.X - _array.StartPoint.X;
-                    float dy = _startPointGettingAction.EndPoint.Y - _array.StartPoint.Y;
-                    _array.BaseShapes.OffsetPoint(dx, dy);
-                    _array.StartPoint.OffsetPoint(dx, dy);
+                    float dx = _startPointGettingAction.AcquiredPoint.X - _array.ShapeListBasePoint.X;
+                    float dy = _startPointGettingAction.AcquiredPoint.Y - _array.ShapeListBasePoint.Y;
+                    ShapeUtil.Move(_array.BasicShapeList, dx, dy);
+                    _array.ShapeListBasePoint.OffsetPoint(dx, dy);
                 }
                 else
                 {
@@ -513,14 +522,14 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         // Rotate is relative, so only the change since the last move is applied.
                         // For example, angles of 10 and then 25 apply 10 and then 15.
-                        _array.BaseShapes.Rotate(_rotationAngleGettingAction.Angle - _lastAngle, _array.StartPoint);
-                        _lastAngle = _rotationAngleGettingAction.Angle;
+                        ShapeUtil.Rotate(_array.BasicShapeList, _rotationAngleGettingAction.AcquiredAngle - _lastAngle, _array.ShapeListBasePoint);
+                        _lastAngle = _rotationAngleGettingAction.AcquiredAngle;
                     }
                     else
                     {
                         if(_editingMode == ME.Moving)
                         {
-                            _array.OffsetPoint(mouseEventArgs.X - _mouseUpPoint.X, mouseEventArgs.Y - _mouseUpPoint.Y);
+                            _array.Move(mouseEventArgs.X - _mouseUpPoint.X, mouseEventArgs.Y - _mouseUpPoint.Y);
                             _mouseUpPoint.SetInitialValues(mouseEventArgs.X, mouseEventArgs.Y);
                         }
                     }
@@ -528,16 +537,16 @@ namespace Ixtador.Forms.Cad.Edit
             }
             // The move cursor shows while dragging, or in Normal mode when the pointer is over the
             // shape body but not over the menu.
-            if(_editingMode == ME.Moving || (_editingMode == ME.Normal && !this.PointOnMenu(mouseEventArgs.X, mouseEventArgs.Y) && this.OnShape(mouseEventArgs.X, mouseEventArgs.Y)))
+            if(_editingMode == ME.Moving || (_editingMode == ME.Normal && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y) && this.OnShape(mouseEventArgs.X, mouseEventArgs.Y)))
             {
-                ActionReceiver.Cursor = CanvasCursorType.Moving;
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                ActionReceiver.Cursor = CanvasCursorType.Selecting;
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
             mouseEventArgs.Handled = true;
-            ActionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
+            IActionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
         }
         /// <summary>
         /// Ends a body move. The real shape is offset by the total displacement from the press
@@ -547,7 +556,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if(mouseEventArgs == null)
             {
-                throw new ArgumentNullException(R.S(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             if(_editingMode == ME.Moving)
             {
@@ -556,15 +565,15 @@ namespace Ixtador.Forms.Cad.Edit
                 float dy = mouseEventArgs.Y - _mouseDownPoint.Y;
                 if(dx != 0f || dy != 0f)
                 {
-                    IxtadorShape oldShape = _editingArray.CloneS();
-                    ActionToken act = new ActionToken(ActionReceiver.Client, ActionReceiver.ExecutingCommand, R.S(35479));
-                    _editingArray.OffsetPoint(dx, dy);
-                    ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                    IxtadorShape oldShape = _editingArray.Clone();
+                    ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(35479));
+                    _editingArray.Move(dx, dy);
+                    IActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
                     this.ResetGhostShape();
-                    ActionReceiver.SetLastShape(_editingArray);
-                    ICommand cmd = new ShapeEditingCommand(this, oldShape, _editingArray);
-                    UbUndoRedoManager.AddAction(act, cmd);
-                    ActionReceiver.Client.AddActionToken(act);
+                    IActionReceiver.ShapePropertyChanged(_editingArray);
+                    ICommand cmd = this.CreateShapePropertyChangedCmd(oldShape, _editingArray);
+                    act.AddCommand(cmd);
+                    IActionReceiver.UndoRedoStack.ReturnToken(act);
                 }
             }
         }
@@ -579,27 +588,27 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if(_editingMode == ME.ChangingCenter)
             {
-                _centerGettingAction.CancelAction();
+                _centerGettingAction.Terminate();
             }
             if(_editingMode == ME.ChangingStartPoint)
             {
-                _startPointGettingAction.CancelAction();
+                _startPointGettingAction.Terminate();
             }
             if(_editingMode == ME.ChangingRotationAngle)
             {
-                _rotationAngleGettingAction.CancelAction();
+                _rotationAngleGettingAction.Terminate();
             }
             if(_editingMode == ME.DialogEditing)
             {
-                _arrayEditingDialog.Close();
+                _arrayEditingDialog.CloseForm();
             }
             _editingMode = ME.Normal;
             _centerGettingAction = null;
             _startPointGettingAction = null;
             _rotationAngleGettingAction = null;
-            ActionReceiver.Cursor = CanvasCursorType.Selecting;
+            IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             this.ResetShapeLayer(new ActionResultEventArgs(true, false));
-            ActionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
+            IActionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
         }
         public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
         {
@@ -624,7 +633,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override bool OnShape(float x, float y)
         {
-            if(_editingArray.PointDistance(new IxtadorPoint(x, y)) <= ActionReceiver.PointSizeToScaleLength(ActionReceiver.CanvasData.MinimumDistanceForShape) / 2f)
+            if(_editingArray.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= IActionReceiver.DistanceToReal(IActionReceiver.Environment.SelectionPixelDistance) / 2f)
             {
                 return true;
             }
@@ -636,20 +645,20 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool OnHotspots(float x, float y)
         {
             bool bl = false;
-            float rad = ActionReceiver.PointSizeToScaleLength(_smallDistance);
-            if(this.IsInsideCircle(x, y, _editingArray.CenterPoint))
+            float rad = IActionReceiver.DistanceToReal(_smallDistance);
+            if(this.OnHotspot(x, y, _editingArray.Center))
             {
                 bl = true;
             }
             else
             {
-                if(this.IsInsideCircle(x, y, _editingArray.StartPoint))
+                if(this.OnHotspot(x, y, _editingArray.ShapeListBasePoint))
                 {
                     bl = true;
                 }
                 else
                 {
-                    if(this.IsInsideEllipse(x, y, _editingArray.StartPoint.X + rad, _editingArray.StartPoint.Y))
+                    if(this.OnHotspot(x, y, _editingArray.ShapeListBasePoint.X + rad, _editingArray.ShapeListBasePoint.Y))
                     {
                         bl = true;
                     }
@@ -659,9 +668,9 @@ namespace Ixtador.Forms.Cad.Edit
         }
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if(this.IsDiaplayShape(_editingArray))
+            if(this.IsShapeEditable(_editingArray))
             {
-                _editingArray.OffsetPoint(dx, dy);
+                _editingArray.Move(dx, dy);
             }
         }
         /// <summary>
@@ -670,12 +679,12 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if(this.IsDiaplayShape(_editingArray))
+            if(this.IsShapeEditable(_editingArray))
             {
                 this.SetEditingArray(_editingArray);
-                _array.OffsetPoint(dx, dy);
-                graphics.BrushColor = ActionReceiver.CanvasData.ItemHotspotColor;
-                IxtadorRenderer.DrawSnappingPoints(graphics, _array.SnappingPoints);
+                _array.Move(dx, dy);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
+                graphics.DrawShapes(_array);
             }
         }
         /// <summary>
@@ -685,16 +694,16 @@ namespace Ixtador.Forms.Cad.Edit
         protected override void RotationCompleted(float rotationAngle)
         {
             _editingMode = ME.Completed;
-            ActionToken act = new ActionToken(ActionReceiver.Client, ActionReceiver.ExecutingCommand, R.S(32205));
+            ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(32205));
         
-            IxtadorShape oldShape = _editingArray.CloneS();
-            _editingArray.PolarRotate(rotationAngle, this.GetRotationPoint());
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+            IxtadorShape oldShape = _editingArray.Clone();
+            _editingArray.Rotate(rotationAngle, this.RotationRefPoint);
+            IActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
             this.ResetGhostShape();
-            ActionReceiver.SetLastShape(_editingArray);
-            ICommand cmd = new ShapeEditingCommand(this, oldShape, _editingArray);
-            UbUndoRedoManager.AddAction(act, cmd);
-            ActionReceiver.Client.AddActionToken(act);
+            IActionReceiver.ShapePropertyChanged(_editingArray);
+            ICommand cmd = this.CreateShapePropertyChangedCmd(oldShape, _editingArray);
+            act.AddCommand(cmd);
+            IActionReceiver.UndoRedoStack.ReturnToken(act);
         }
         /// <summary>
         /// Preview rotation applies only the change since the last call, because PolarRotate acts
@@ -702,10 +711,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int color = ActionReceiver.CanvasData.ItemHotspotColor;
-            _array.PolarRotate(rotationAngle - _currentRotationAngle, rotationRefPoint);
-            graphics.BrushColor = color;
-            IxtadorUtil.DrawPolarArray(graphics, _array);
+            int color = IActionReceiver.Environment.EditingShapeColor;
+            _array.Rotate(rotationAngle - _currentRotationAngle, rotationRefPoint);
+            graphics.SetDrawingColor(color);
+            graphics.DrawShapes(_array);
             _currentRotationAngle = rotationAngle;
         }
         /// <summary>
@@ -714,13 +723,13 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if(this.IsDiaplayShape(_editingArray))
+            if(this.IsShapeEditable(_editingArray))
             {
                 if(this.ShapeRotatable)
                 {
-                    IxtadorShape oldShape = _editingArray.CloneS();
-                    _editingArray.PolarRotate(rotationAngle, rotationRefPoint);
-                    ICommand cmd = new ShapeEditingCommand(this, oldShape, _editingArray);
+                    IxtadorShape oldShape = _editingArray.Clone();
+                    _editingArray.Rotate(rotationAngle, rotationRefPoint);
+                    ICommand cmd = this.CreateShapePropertyChangedCmd(oldShape, _editingArray);
                     undoCommands.Add(cmd);
                 }
             }
