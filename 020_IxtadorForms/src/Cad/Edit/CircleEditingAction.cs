@@ -48,6 +48,14 @@ namespace Ixtador.Forms.Cad.Edit
         {
             hotspotType = EditType.NONE;
         }
+
+        /// <summary>
+        /// 构造函数。
+        /// </summary>
+        public CircleEditingAction(IxtadorEllipticalArc circle) : this()
+        {
+            editingCircle = circle;
+        }
         
         /// <summary>
         /// 获取或者设置椭圆圆弧编辑对象。
@@ -73,7 +81,9 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // The rotation reference point and the rotation control point are both the centre
                 // of the bounds, so rotating by the handle turns the arc about its own centre.
-                return editingCircle.Bounds.Center.ToIxtadorPoint();
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                editingCircle.Boundary(bounds);
+                return bounds.Center.ToIxtadorPoint();
             }
         }
 
@@ -84,7 +94,9 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return editingCircle.Bounds.Center.ToIxtadorPoint();
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                editingCircle.Boundary(bounds);
+                return bounds.Center.ToIxtadorPoint();
             }
         }
 
@@ -108,11 +120,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The point-getting action is ended before its EndPoint is read and before the undo
             // entry is built, so that it no longer takes input while the shape changes.
-            EditingAction.EndAction(ActiveView, pointGettingAction);
+            IActionReceiver.RemoveAction(pointGettingAction);
         
             // Snapshot taken before any change. The undo command needs both the old state and the
             // new state of the shape.
-            IxtadorShape oldEntity = editingCircle.CloneT() as IxtadorShape;
+            IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
             
             if (!e.Cancelled)
             {
@@ -123,8 +135,8 @@ namespace Ixtador.Forms.Cad.Edit
                 // the current centre, so the centre lands exactly on that point.
                 if (hotspotType ==  EditType.MOVECENTRE)
                 {
-                    token = ActiveView.UndoManager.StartUserAction(ActiveView.Document, "MOVE_ELLIPTICALARC_CENTRE");
-                    editingCircle.Move(pointGettingAction.EndPoint.X - editingCircle.Center.X, pointGettingAction.EndPoint.Y - editingCircle.Center.Y);
+                    token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, "MOVE_ELLIPTICALARC_CENTRE");
+                    editingCircle.Move(pointGettingAction.AcquiredPoint.X - editingCircle.Center.X, pointGettingAction.AcquiredPoint.Y - editingCircle.Center.Y);
                     needUpdate = true;
                 }
                 else
@@ -132,10 +144,10 @@ namespace Ixtador.Forms.Cad.Edit
                     // Any other handle sets the radius to the distance from the centre to the
                     // picked point. A distance of zero is rejected, so no undo action is opened
                     // and the shape is left unchanged.
-                    float endRadius = editingCircle.Center.DistanceTo(pointGettingAction.EndPoint);
+                    float endRadius = editingCircle.Center.DistanceTo(pointGettingAction.AcquiredPoint);
                     if (endRadius != 0)
                     {
-                        token = ActiveView.UndoManager.StartUserAction(ActiveView.Document, "MOVE_ELLIPTICALARC_CENTRE");
+                        token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, "MOVE_ELLIPTICALARC_CENTRE");
                         editingCircle.Radius = endRadius;
                         needUpdate = true;
                     }
@@ -146,25 +158,25 @@ namespace Ixtador.Forms.Cad.Edit
                 // pick again.
                 if (needUpdate && token != null)
                 {
-                    BefortyUpdateShape();
-                    UpdateShape(ActiveView, editingCircle);
-                    ICommand activeCommand = CreateCommand(this, oldEntity, editingCircle);
+                    editingCircle.InvalidateShape();
+                    IActionReceiver.ShapePropertyChanged(editingCircle);
+                    ICommand activeCommand = CreateShapePropertyChangedCmd(oldEntity, editingCircle);
                     token.AddCommand(activeCommand);
-                    ActiveView.UndoManager.EndUserAction(token);
+                    IActionReceiver.UndoRedoStack.ReturnToken(token);
                     // After a committed edit the state becomes HOVERROTATESHAPE. Draw shows this
                     // state like NONE, and the next MouseDown outside a left-button handle press
                     // resets it to NONE.
                     hotspotType = EditType.HOVERROTATESHAPE;
-                    ActiveView.Invalidate(InvalidateViewLevels.ShapeLayers);
+                    IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     return;
                 }
 
                 // Restarts point picking with the same completion handler, keeping the current
                 // hotspotType, so a rejected point does not end the edit.
-                pointGettingAction = ActiveView.CreatePointGettingAction();
-                pointGettingAction.GetPointCompleted += this.GetPointCompletedHandler;
-                EditingAction.BeginAction(ActiveView, pointGettingAction);
-                pointGettingAction.ActivateTip(ActiveView);
+                pointGettingAction = IActionReceiver.CreatePointGettingAction();
+                pointGettingAction.ActionCompleted += this.GetPointCompletedHandler;
+                IActionReceiver.PushAction(pointGettingAction);
+                pointGettingAction.Initialize(IActionReceiver);
             }
         }
 
@@ -174,11 +186,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">椭圆绘线图形对象。</param>
         void DrawCircleRotateLine(IShapeDraw graphics)
         {
-            int brushID = ActiveView.StyleSheet.HotspotPenID;
+            int brushID = IActionReceiver.Environment.EditableHotspotColor;
             // Angle, in radians, that places the rotate arrow just past the end of the arc: the
             // hotspot size in pixels divided by the radius gives an angle, widened by 1.8. With a
             // 10 pixel hotspot and a radius of 100 this is 0.18 rad.
-            float d = ActiveView.SizeInPixels(ActiveView.StyleSheet.HotspotSize) / editingCircle.Radius * 1.8f;
+            float d = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize) / editingCircle.Radius * 1.8f;
             
             // The arrow sits past the end of the sweep, stepping back when EndAngle is negative
             // and forward otherwise, so it follows the direction in which the arc is drawn.
@@ -189,7 +201,7 @@ namespace Ixtador.Forms.Cad.Edit
             // Turns the angle by a quarter turn (pi/2 as a float) so that the arrowhead lies along
             // the tangent at that point rather than along the radius.
             e = editingCircle.EndAngle < 0 ? (e - 1.5707964f) : (e + 1.5707964f);
-            float ee = ActiveView.SizeInPixels(ActiveView.StyleSheet.HotspotSize);
+            float ee = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
             
             // The two arrowhead points lie one hotspot size behind the tip and half a size to
             // either side. Both are rotated about the tip, so they meet there.
@@ -200,16 +212,16 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint p2 = new IxtadorPoint(px - ee, py - ee / 2);
             p2.Rotate(e, pivot);
 
-            graphics.PenConfig(brushID);
-            float pw = ActiveView.SizeInPixels(1);
+            graphics.SetDrawingColor(brushID);
+            float pw = IActionReceiver.DistanceToReal(1);
             // The arrowhead is drawn twice as thick as a one-pixel line. The width is set back to
             // one pixel afterwards so later drawing is not affected.
-            graphics.PenWidth(2 * pw);
+            graphics.SetLineThickness(2 * pw);
             
-            graphics.FillLine(p1, pivot);
-            graphics.FillLine(p2, pivot);
+            graphics.DrawLine(p1, pivot);
+            graphics.DrawLine(p2, pivot);
 
-            graphics.PenWidth(pw);
+            graphics.SetLineThickness(pw);
         }
 
         /// <summary>
@@ -222,7 +234,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             bool needUpdate = false;
 
-            if (IsValidEditingShape(editingCircle))
+            if (IsShapeEditable(editingCircle))
             {
                 bool toCentre = false;
                 bool toTop = false;
@@ -232,9 +244,9 @@ namespace Ixtador.Forms.Cad.Edit
 
                 // Gathers which handle types are selected. More than one may be present, so each
                 // gets its own flag instead of a single value.
-                for (int i = 0; i < EditingHotspots.Count; ++i)
+                for (int i = 0; i < SelectedHotspots.Count; ++i)
                 {
-                    switch ((EditType)EditingHotspots[i].Type)
+                    switch ((EditType)SelectedHotspots[i].HotspotId)
                     {
                         case EditType.MOVECENTRE:
                             toCentre = true;
@@ -312,11 +324,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands">撤销命令列表。</param>
         public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
         {
-            IxtadorShape oldEntity = editingCircle.CloneT() as IxtadorShape;
+            IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
             
             if (MoveEditingCircle(dx, dy))
             {
-                ICommand editingCommand = CreateCommand(this, oldEntity, editingCircle);
+                ICommand editingCommand = CreateShapePropertyChangedCmd(oldEntity, editingCircle);
                 undoCommands.Add(editingCommand);
             }
         }
@@ -342,40 +354,40 @@ namespace Ixtador.Forms.Cad.Edit
         {
             bool toggled = false;
 
-            if (IsValidEditingShape(editingCircle))
+            if (IsShapeEditable(editingCircle))
             {
-                if (OnPointHotspot(x, y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y)))
+                if (OnHotspot(x, y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y)))
                 {
-                    ToggleHotspotSelection((int)EditType.MOVECENTRE);
+                    ToggleHotspot((int)EditType.MOVECENTRE);
                     toggled = true;
                 }
 
-                if (OnPointHotspot(x, y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius)))
+                if (OnHotspot(x, y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius)))
                 {
-                    ToggleHotspotSelection((int)EditType.MOVETOP);
+                    ToggleHotspot((int)EditType.MOVETOP);
                     toggled = true;
                 }
-                if (OnPointHotspot(x, y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius)))
+                if (OnHotspot(x, y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius)))
                 {
-                    ToggleHotspotSelection((int)EditType.MOVEBOTTOM);
+                    ToggleHotspot((int)EditType.MOVEBOTTOM);
                     toggled = true;
                 }
-                if (OnPointHotspot(x, y, new IxtadorPoint(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y)))
+                if (OnHotspot(x, y, new IxtadorPoint(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y)))
                 {
-                    ToggleHotspotSelection((int)EditType.MOVELEFT);
+                    ToggleHotspot((int)EditType.MOVELEFT);
                     toggled = true;
                 }
-                if (OnPointHotspot(x, y, new IxtadorPoint(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y)))
+                if (OnHotspot(x, y, new IxtadorPoint(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y)))
                 {
-                    ToggleHotspotSelection((int)EditType.MOVERIGHT);
+                    ToggleHotspot((int)EditType.MOVERIGHT);
                     toggled = true;
                 }
 
                 // Toggling may select several handles at one spot, for example when the radius is
                 // tiny. The list is trimmed from the end so at most one hotspot stays selected.
-                while (TotalEditingHotspots > 1)
+                while (SelectedHotspotCount > 1)
                 {
-                    EditingHotspots.RemoveAt(EditingHotspots.Count - 1);
+                    SelectedHotspots.RemoveAt(SelectedHotspots.Count - 1);
                 }
             }
 
@@ -395,80 +407,80 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             bool toggled = false;
-            if (IsValidEditingShape(editingCircle))
+            if (IsShapeEditable(editingCircle))
             {
                 // A handle is added only when none is selected yet. Only the first match is taken,
                 // in the order centre, top, bottom, left, right.
-                if (EditingHotspots.Count == 0)
+                if (SelectedHotspots.Count == 0)
                 {
-                    if (OnPointHotspot(mouseEventArgs.X, mouseEventArgs.Y, editingCircle.Center))
+                    if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, editingCircle.Center))
                     {
-                        AddHotspotsSelection((int)EditType.MOVECENTRE);
+                        AddHotspot((int)EditType.MOVECENTRE);
                         toggled = true;
                     }
-                    else if (OnPointHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius)))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius)))
                     {
-                        AddHotspotsSelection((int)EditType.MOVETOP);
+                        AddHotspot((int)EditType.MOVETOP);
                         toggled = true;
                     }
-                    else if (OnPointHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius)))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius)))
                     {
-                        AddHotspotsSelection((int)EditType.MOVEBOTTOM);
+                        AddHotspot((int)EditType.MOVEBOTTOM);
                         toggled = true;
                     }
-                    else if (OnPointHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y)))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y)))
                     {
-                        AddHotspotsSelection((int)EditType.MOVELEFT);
+                        AddHotspot((int)EditType.MOVELEFT);
                         toggled = true;
                     }
-                    else if (OnPointHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y)))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y)))
                     {
-                        AddHotspotsSelection((int)EditType.MOVERIGHT);
+                        AddHotspot((int)EditType.MOVERIGHT);
                         toggled = true;
                     }
 
-                    while (TotalEditingHotspots > 1)
+                    while (SelectedHotspotCount > 1)
                     {
-                        EditingHotspots.RemoveAt(EditingHotspots.Count - 1);
+                        SelectedHotspots.RemoveAt(SelectedHotspots.Count - 1);
                     }
                 }
-                else if (EditingHotspots.Count == 1)
+                else if (SelectedHotspots.Count == 1)
                 {
-                    if (OnPointHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y)))
+                    if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y)))
                     {
-                        if (EditingHotspots[0].Type == (int)EditType.MOVECENTRE)
+                        if (SelectedHotspots[0].HotspotId == (int)EditType.MOVECENTRE)
                         {
                             toggled = true;
                         }
                     }
 
-                    if (OnPointHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius)))
+                    if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius)))
                     {
-                        if (EditingHotspots[0].Type == (int)EditType.MOVETOP)
+                        if (SelectedHotspots[0].HotspotId == (int)EditType.MOVETOP)
                         {
                             toggled = true;
                         }
                     }
 
-                    if (OnPointHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius)))
+                    if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius)))
                     {
-                        if (EditingHotspots[0].Type == (int)EditType.MOVEBOTTOM)
+                        if (SelectedHotspots[0].HotspotId == (int)EditType.MOVEBOTTOM)
                         {
                             toggled = true;
                         }
                     }
 
-                    if (OnPointHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y)))
+                    if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y)))
                     {
-                        if (EditingHotspots[0].Type == (int)EditType.MOVELEFT)
+                        if (SelectedHotspots[0].HotspotId == (int)EditType.MOVELEFT)
                         {
                             toggled = true;
                         }
                     }
 
-                    if (OnPointHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y)))
+                    if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, new IxtadorPoint(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y)))
                     {
-                        if (EditingHotspots[0].Type == (int)EditType.MOVERIGHT)
+                        if (SelectedHotspots[0].HotspotId == (int)EditType.MOVERIGHT)
                         {
                             toggled = true;
                         }
@@ -487,31 +499,31 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="dy">y轴方向的移动距离。</param>
         public override void DrawMultipleEditing(IShapeDraw graphics, float dx, float dy)
         {
-            int penID = ActiveView.StyleSheet.HotspotPenID;
+            int penID = IActionReceiver.Environment.EditableHotspotColor;
             
-            float hotspotSize = ActiveView.SizeInPixels(ActiveView.StyleSheet.HotspotSize);
+            float hotspotSize = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
             float circleX = editingCircle.Center.X;
             float circleY = editingCircle.Center.Y;
             float circleRadius = editingCircle.Radius;
 
             EditType editType = EditType.NONE;
-            for (int i = 0; i < EditingHotspots.Count; ++i)
+            for (int i = 0; i < SelectedHotspots.Count; ++i)
             {
                 // The enum values for the handles are distinct bits (1 to 16), so OR-ing them
                 // gives the set of selected handles.
-                editType |= (EditType)EditingHotspots[i].Type;
+                editType |= (EditType)SelectedHotspots[i].HotspotId;
             }
 
             if (editType == 0)
             {
-                graphics.PenConfig(ActiveView.StyleSheet.EditingPenID);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawCircle(circleX, circleY, circleRadius);
 
-                graphics.DrawCross(circleX, circleY, hotspotSize, penID);
-                graphics.DrawCross(circleX, circleY + circleRadius, hotspotSize, penID);
-                graphics.DrawCross(circleX, circleY - circleRadius, hotspotSize, penID);
-                graphics.DrawCross(circleX - circleRadius, circleY, hotspotSize, penID);
-                graphics.DrawCross(circleX + circleRadius, circleY, hotspotSize, penID);
+                graphics.DrawHotspot(circleX, circleY, hotspotSize, penID);
+                graphics.DrawHotspot(circleX, circleY + circleRadius, hotspotSize, penID);
+                graphics.DrawHotspot(circleX, circleY - circleRadius, hotspotSize, penID);
+                graphics.DrawHotspot(circleX - circleRadius, circleY, hotspotSize, penID);
+                graphics.DrawHotspot(circleX + circleRadius, circleY, hotspotSize, penID);
             }
             else
             {
@@ -552,16 +564,16 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                 }
 
-                graphics.PenConfig(ActiveView.StyleSheet.EditingPenID);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawCircle(circleX, circleY, circleRadius);
 
                 // Handle crosses stay at the shape's current positions. Only the previewed circle
                 // follows the drag.
-                graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y, hotspotSize, penID);
-                graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius, hotspotSize, penID);
-                graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius, hotspotSize, penID);
-                graphics.DrawCross(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y, hotspotSize, penID);
-                graphics.DrawCross(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y, hotspotSize, penID);
+                graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y, hotspotSize, penID);
+                graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius, hotspotSize, penID);
+                graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius, hotspotSize, penID);
+                graphics.DrawHotspot(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y, hotspotSize, penID);
+                graphics.DrawHotspot(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y, hotspotSize, penID);
             }
         }
 
@@ -571,34 +583,34 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">绘图图形对象。</param>
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
-            int selectedPenID = ActiveView.StyleSheet.SelectedHotspotPenID;
-            float hotspotSize = ActiveView.SizeInPixels(ActiveView.StyleSheet.HotspotSize);
+            int selectedPenID = IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float hotspotSize = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
 
             EditType editType = EditType.NONE;
-            for (int i = 0; i < EditingHotspots.Count; ++i)
+            for (int i = 0; i < SelectedHotspots.Count; ++i)
             {
-                editType |= (EditType)EditingHotspots[i].Type;
+                editType |= (EditType)SelectedHotspots[i].HotspotId;
             }
 
             if ((editType & EditType.MOVECENTRE) > 0)
             {
-                graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y, hotspotSize, selectedPenID);
+                graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y, hotspotSize, selectedPenID);
             }
             if ((editType & EditType.MOVETOP) > 0)
             {
-                graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius, hotspotSize, selectedPenID);
+                graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius, hotspotSize, selectedPenID);
             }
             if ((editType & EditType.MOVEBOTTOM) > 0)
             {
-                graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius, hotspotSize, selectedPenID);
+                graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius, hotspotSize, selectedPenID);
             }
             if ((editType & EditType.MOVELEFT) > 0)
             {
-                graphics.DrawCross(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y, hotspotSize, selectedPenID);
+                graphics.DrawHotspot(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y, hotspotSize, selectedPenID);
             }
             if ((editType & EditType.MOVERIGHT) > 0)
             {
-                graphics.DrawCross(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y, hotspotSize, selectedPenID);
+                graphics.DrawHotspot(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y, hotspotSize, selectedPenID);
             }
         }
 
@@ -611,8 +623,8 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool OnShape(float x, float y)
         {
             // A point counts as on the arc when it is within half the hotspot radius, converted to
-            // drawing units by SizeInPixels.
-            return editingCircle.DistanceTo(new IxtadorPoint(x, y)) <= ActiveView.SizeInPixels(ActiveView.StyleSheet.HotspotRadius / 2);
+            // drawing units by DistanceToReal.
+            return editingCircle.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= IActionReceiver.DistanceToReal(IActionReceiver.Environment.SelectionPixelDistance / 2);
         }
 
         /// <summary>
@@ -624,23 +636,23 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool OnHotspots(float x, float y)
         {
             bool onHotspot = false;
-            if (OnPointHotspot(x, y, editingCircle.Center))
+            if (OnHotspot(x, y, editingCircle.Center))
             {
                 onHotspot = true;
             }
-            else if (OnPointHotspot(x, y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius)))
+            else if (OnHotspot(x, y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius)))
             {
                 onHotspot = true;
             }
-            else if (OnPointHotspot(x, y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius)))
+            else if (OnHotspot(x, y, new IxtadorPoint(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius)))
             {
                 onHotspot = true;
             }
-            else if (OnPointHotspot(x, y, new IxtadorPoint(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y)))
+            else if (OnHotspot(x, y, new IxtadorPoint(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y)))
             {
                 onHotspot = true;
             }
-            else if (OnPointHotspot(x, y, new IxtadorPoint(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y)))
+            else if (OnHotspot(x, y, new IxtadorPoint(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y)))
             {
                 onHotspot = true;
             }
@@ -655,12 +667,12 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands">椭圆编辑命令列表。</param> 
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (IsValidEditingShape(editingCircle))
+            if (IsShapeEditable(editingCircle))
             {
-                IxtadorShape oldEntity = editingCircle.CloneT() as IxtadorShape;
+                IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
                 editingCircle.Move(dx, dy);
 
-                ICommand editingCommand = CreateCommand(this, oldEntity, editingCircle);
+                ICommand editingCommand = CreateShapePropertyChangedCmd(oldEntity, editingCircle);
                 undoCommands.Add(editingCommand);
             }
         }
@@ -673,9 +685,9 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="dy">y轴方向的移动距离。</param>
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (IsValidEditingShape(editingCircle))
+            if (IsShapeEditable(editingCircle))
             {
-                graphics.PenConfig(ActiveView.StyleSheet.EditingPenID);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawCircle(editingCircle.Center.X + dx, editingCircle.Center.Y + dy, editingCircle.Radius);
             }
         }
@@ -687,19 +699,19 @@ namespace Ixtador.Forms.Cad.Edit
         protected override void RotationCompleted(float rotationAngle)
         {
             hotspotType = EditType.HOVERROTATESHAPE;
-            ActionToken token = ActiveView.UndoManager.StartUserAction(ActiveView.Document, "ROTATE_CIRCLE");
+            ActionToken token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, "ROTATE_CIRCLE");
 
-            IxtadorShape oldEntity = editingCircle.CloneT() as IxtadorShape;
+            IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
             editingCircle.Rotate(rotationAngle, RotationRefPoint);
             
-            ActiveView.Invalidate(InvalidateViewLevels.ShapeLayers);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
-            BefortyUpdateShape();
-            UpdateShape(ActiveView, editingCircle);
-            ICommand activeCommand = CreateCommand(this, oldEntity, editingCircle);
+            editingCircle.InvalidateShape();
+            IActionReceiver.ShapePropertyChanged(editingCircle);
+            ICommand activeCommand = CreateShapePropertyChangedCmd(oldEntity, editingCircle);
             token.AddCommand(activeCommand);
 
-            ActiveView.UndoManager.EndUserAction(token);
+            IActionReceiver.UndoRedoStack.ReturnToken(token);
         }
         
         /// <summary>
@@ -710,7 +722,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="rotationRefPoint">旋转图元的参考点。</param>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int penID = ActiveView.StyleSheet.EditingPenID;
+            int penID = IActionReceiver.Environment.EditingShapeColor;
             
             float cosAngle = (float)Math.Cos(rotationAngle);
             float sinAngle = (float)Math.Sin(rotationAngle);
@@ -723,7 +735,7 @@ namespace Ixtador.Forms.Cad.Edit
             float centerY = editingCircle.Center.Y * cosAngle + editingCircle.Center.X * sinAngle
                 + rotationRefPoint.Y * (1 - cosAngle) - rotationRefPoint.X * sinAngle;
 
-            graphics.PenConfig(penID);
+            graphics.SetDrawingColor(penID);
             graphics.DrawCircle(centerX, centerY, editingCircle.Radius);
         }
 
@@ -735,16 +747,16 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands">椭圆编辑命令列表。</param>
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (IsValidEditingShape(editingCircle))
+            if (IsShapeEditable(editingCircle))
             {
                 // ShapeRotatable is always true here, so the check passes. It is kept so that the
                 // shape is rotated only when the editor allows rotation.
                 if (ShapeRotatable)
                 {
-                    IxtadorShape oldEntity = editingCircle.CloneT() as IxtadorShape;
+                    IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
                     editingCircle.Rotate(rotationAngle, rotationRefPoint);
 
-                    ICommand editingCommand = CreateCommand(this, oldEntity, editingCircle);
+                    ICommand editingCommand = CreateShapePropertyChangedCmd(oldEntity, editingCircle);
                     undoCommands.Add(editingCommand);
                 }
             }
@@ -756,11 +768,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">绘图图形对象。</param>
         public override void Draw(IShapeDraw graphics)
         {
-            int penID = ActiveView.StyleSheet.HotspotPenID;
-            int penSelectedID = ActiveView.StyleSheet.SelectedHotspotPenID;
+            int penID = IActionReceiver.Environment.EditableHotspotColor;
+            int penSelectedID = IActionReceiver.Environment.EditingSelectedHotspotColor;
             int targetPenID;
 
-            float hotspotSize = ActiveView.SizeInPixels(ActiveView.StyleSheet.HotspotSize);
+            float hotspotSize = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
             
             float circleX = 0;
             float circleY = 0;
@@ -770,17 +782,17 @@ namespace Ixtador.Forms.Cad.Edit
             // rotation track and the rotate arrow, then stop.
             if (hotspotType == EditType.NONE || hotspotType == EditType.HOVERROTATESHAPE)
             {
-                graphics.PenConfig(ActiveView.StyleSheet.EditingPenID);
-                graphics.DrawArc(editingCircle.Center.X, editingCircle.Center.Y, editingCircle.Radius, editingCircle.MinAxis, editingCircle.SweepAngle, editingCircle.StartAngle, editingCircle.EndAngle);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
+                graphics.DrawEllipticalArc(editingCircle.Center.X, editingCircle.Center.Y, editingCircle.Radius, editingCircle.RatioMinorMajor, editingCircle.AxisAngle, editingCircle.StartAngle, editingCircle.SweepAngle);
 
-                graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y, hotspotSize, penID);
-                graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius, hotspotSize, penID);
-                graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius, hotspotSize, penID);
-                graphics.DrawCross(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y, hotspotSize, penID);
-                graphics.DrawCross(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y, hotspotSize, penID);
+                graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y, hotspotSize, penID);
+                graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius, hotspotSize, penID);
+                graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius, hotspotSize, penID);
+                graphics.DrawHotspot(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y, hotspotSize, penID);
+                graphics.DrawHotspot(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y, hotspotSize, penID);
 
-                DrawRotationTrack(graphics, false);
-                DrawSelectedHotspots(graphics, editingCircle);
+                DrawRotationSupportedHotspots(graphics, false);
+                DrawEditingShapeBoundary(graphics, editingCircle);
                 DrawCircleRotateLine(graphics);
 
                 return;
@@ -788,34 +800,34 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (hotspotType == EditType.ROTATESHAPE)
             {
-                DrawRotationTrack(graphics, true);
+                DrawRotationSupportedHotspots(graphics, true);
                 return;
             }
 
             // While a handle drag is active, only the handle being dragged is drawn with the
             // selected pen.
             targetPenID = hotspotType == EditType.MOVECENTRE ? penSelectedID : penID;
-            graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y, hotspotSize, targetPenID);
+            graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y, hotspotSize, targetPenID);
 
             targetPenID = hotspotType == EditType.MOVETOP ? penSelectedID : penID;
-            graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius, hotspotSize, targetPenID);
+            graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius, hotspotSize, targetPenID);
 
             targetPenID = hotspotType == EditType.MOVEBOTTOM ? penSelectedID : penID;
-            graphics.DrawCross(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius, hotspotSize, targetPenID);
+            graphics.DrawHotspot(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius, hotspotSize, targetPenID);
 
             targetPenID = hotspotType == EditType.MOVELEFT ? penSelectedID : penID;
-            graphics.DrawCross(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y, hotspotSize, targetPenID);
+            graphics.DrawHotspot(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y, hotspotSize, targetPenID);
 
             targetPenID = hotspotType == EditType.MOVERIGHT ? penSelectedID : penID;
-            graphics.DrawCross(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y, hotspotSize, targetPenID);
+            graphics.DrawHotspot(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y, hotspotSize, targetPenID);
 
             // draw the editing circle
             if (hotspotType == EditType.MOVECENTRE)
             {
                 // In these states pointGettingAction was set by MouseDown, and EndPoint follows
                 // the pointer. The preview puts the centre on that point.
-                circleX = pointGettingAction.EndPoint.X;
-                circleY = pointGettingAction.EndPoint.Y;
+                circleX = pointGettingAction.AcquiredPoint.X;
+                circleY = pointGettingAction.AcquiredPoint.Y;
                 circleRadius = editingCircle.Radius;
             }
             else if (hotspotType == EditType.MOVESHAPE)
@@ -832,10 +844,10 @@ namespace Ixtador.Forms.Cad.Edit
                 circleY = editingCircle.Center.Y;
                 // Any other handle drag keeps the centre fixed and previews the radius as the
                 // distance from the centre to the pointer.
-                circleRadius = editingCircle.Center.DistanceTo(pointGettingAction.EndPoint);
+                circleRadius = editingCircle.Center.DistanceTo(pointGettingAction.AcquiredPoint);
             }
-            graphics.PenConfig(ActiveView.StyleSheet.EditingPenID);
-            graphics.DrawArc(circleX, circleY, circleRadius, editingCircle.MinAxis, editingCircle.SweepAngle, editingCircle.StartAngle, editingCircle.EndAngle);
+            graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
+            graphics.DrawEllipticalArc(circleX, circleY, circleRadius, editingCircle.RatioMinorMajor, editingCircle.AxisAngle, editingCircle.StartAngle, editingCircle.SweepAngle);
         }
         
         /// <summary>
@@ -844,7 +856,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="menus">菜单列表。</param>
         public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
         {
-            paintContextMenu(this, menus);
+            base.AppendToContextMenu(menus);
         }
                 
         /// <summary>
@@ -865,13 +877,13 @@ namespace Ixtador.Forms.Cad.Edit
                 if (hotspotType == EditType.MOVECENTRE || hotspotType == EditType.MOVELEFT
                     || hotspotType == EditType.MOVERIGHT || hotspotType == EditType.MOVETOP || hotspotType == EditType.MOVEBOTTOM)
                 {
-                    pointGettingAction.Cancel();
-                    CancelCurrentAction(new ActionResultEventArgs(true));
+                    pointGettingAction.Terminate();
+                    PerformActionCompleted(new ActionResultEventArgs(true));
                     keyEventArgs.Handled = true;
                 }
                 else if (hotspotType == EditType.MOVESHAPE)
                 {
-                    CancelCurrentAction(new ActionResultEventArgs(true));
+                    PerformActionCompleted(new ActionResultEventArgs(true));
                     keyEventArgs.Handled = true;
                 }
 
@@ -880,12 +892,12 @@ namespace Ixtador.Forms.Cad.Edit
                 hotspotType = EditType.NONE;
                 pointGettingAction = null;
 
-                ActiveView.Invalidate(InvalidateViewLevels.ActionLayers);
-                ActiveView.SetCursorHandle(CanvasCursors.GetCursor(CanvasCursorType.Selecting));
+                IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 return;
             }
 
-            if (OnUpDownEdit(this, keyEventArgs, editingCircle))
+            if (Nudge(keyEventArgs, editingCircle))
             {
                 return;
             }
@@ -910,7 +922,7 @@ namespace Ixtador.Forms.Cad.Edit
                 throw new ArgumentNullException("mouseEventArgs");
             }
 
-            if (IsValidEditingShape(editingCircle))
+            if (IsShapeEditable(editingCircle))
             {
                 if (mouseEventArgs.Button == MouseButtons.Left)
                 {
@@ -919,7 +931,7 @@ namespace Ixtador.Forms.Cad.Edit
                     // Where handles overlap, the earlier check wins.
                     if (hotspotType == EditType.NONE)
                     {
-                        if (OnShapeRotation(mouseEventArgs))
+                        if (CanRotate(mouseEventArgs))
                         {
                             hotspotType = EditType.ROTATESHAPE;
                         }
@@ -928,51 +940,51 @@ namespace Ixtador.Forms.Cad.Edit
                             hotspotType = EditType.MOVETOP;
                             // Sets the previous point to the handle's current position, so picking
                             // starts from where the handle sits.
-                            ActiveView.SetPreviousPoint(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius);
-                            pointGettingAction = ActiveView.CreatePointGettingAction();
-                            pointGettingAction.GetPointCompleted += this.GetPointCompletedHandler;
-                            EditingAction.BeginAction(ActiveView, pointGettingAction);
-                            pointGettingAction.ActivateTip(ActiveView);
+                            IActionReceiver.SetCursorPosition(editingCircle.Center.X, editingCircle.Center.Y + editingCircle.Radius);
+                            pointGettingAction = IActionReceiver.CreatePointGettingAction();
+                            pointGettingAction.ActionCompleted += this.GetPointCompletedHandler;
+                            IActionReceiver.PushAction(pointGettingAction);
+                            pointGettingAction.Initialize(IActionReceiver);
                         }
                         else if (OnHotspot(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius, mouseEventArgs.X, mouseEventArgs.Y))
                         {
                             hotspotType = EditType.MOVEBOTTOM;
-                            ActiveView.SetPreviousPoint(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius);
-                            pointGettingAction = ActiveView.CreatePointGettingAction();
-                            pointGettingAction.GetPointCompleted += this.GetPointCompletedHandler;
-                            EditingAction.BeginAction(ActiveView, pointGettingAction);
-                            pointGettingAction.ActivateTip(ActiveView);
+                            IActionReceiver.SetCursorPosition(editingCircle.Center.X, editingCircle.Center.Y - editingCircle.Radius);
+                            pointGettingAction = IActionReceiver.CreatePointGettingAction();
+                            pointGettingAction.ActionCompleted += this.GetPointCompletedHandler;
+                            IActionReceiver.PushAction(pointGettingAction);
+                            pointGettingAction.Initialize(IActionReceiver);
                         }
                         else if (OnHotspot(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y, mouseEventArgs.X, mouseEventArgs.Y))
                         {
                             hotspotType = EditType.MOVELEFT;
-                            ActiveView.SetPreviousPoint(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y);
-                            pointGettingAction = ActiveView.CreatePointGettingAction();
-                            pointGettingAction.GetPointCompleted += this.GetPointCompletedHandler;
-                            EditingAction.BeginAction(ActiveView, pointGettingAction);
-                            pointGettingAction.ActivateTip(ActiveView);
+                            IActionReceiver.SetCursorPosition(editingCircle.Center.X - editingCircle.Radius, editingCircle.Center.Y);
+                            pointGettingAction = IActionReceiver.CreatePointGettingAction();
+                            pointGettingAction.ActionCompleted += this.GetPointCompletedHandler;
+                            IActionReceiver.PushAction(pointGettingAction);
+                            pointGettingAction.Initialize(IActionReceiver);
                         }
                         else if (OnHotspot(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y, mouseEventArgs.X, mouseEventArgs.Y))
                         {
                             hotspotType = EditType.MOVERIGHT;
-                            ActiveView.SetPreviousPoint(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y);
-                            pointGettingAction = ActiveView.CreatePointGettingAction();
-                            pointGettingAction.GetPointCompleted += this.GetPointCompletedHandler;
-                            EditingAction.BeginAction(ActiveView, pointGettingAction);
-                            pointGettingAction.ActivateTip(ActiveView);
+                            IActionReceiver.SetCursorPosition(editingCircle.Center.X + editingCircle.Radius, editingCircle.Center.Y);
+                            pointGettingAction = IActionReceiver.CreatePointGettingAction();
+                            pointGettingAction.ActionCompleted += this.GetPointCompletedHandler;
+                            IActionReceiver.PushAction(pointGettingAction);
+                            pointGettingAction.Initialize(IActionReceiver);
                         }
                         else if (OnHotspot(editingCircle.Center.X, editingCircle.Center.Y, mouseEventArgs.X, mouseEventArgs.Y))
                         {
                             hotspotType = EditType.MOVECENTRE;
-                            ActiveView.SetPreviousPoint(editingCircle.Center.X, editingCircle.Center.Y);
-                            pointGettingAction = ActiveView.CreatePointGettingAction();
-                            pointGettingAction.GetPointCompleted += this.GetPointCompletedHandler;
-                            EditingAction.BeginAction(ActiveView, pointGettingAction);
+                            IActionReceiver.SetCursorPosition(editingCircle.Center.X, editingCircle.Center.Y);
+                            pointGettingAction = IActionReceiver.CreatePointGettingAction();
+                            pointGettingAction.ActionCompleted += this.GetPointCompletedHandler;
+                            IActionReceiver.PushAction(pointGettingAction);
                             // For a centre drag, the tip is also given the current centre as its
                             // base point.
-                            pointGettingAction.ActivateTip(ActiveView, editingCircle.Center.ToIxtadorPoint());
+                            pointGettingAction.Initialize(IActionReceiver, editingCircle.Center.ToIxtadorPoint());
                         }
-                        else if (OnHotspotMoving(mouseEventArgs.X, mouseEventArgs.Y))
+                        else if (OnShape(mouseEventArgs.X, mouseEventArgs.Y))
                         {
                             hotspotType = EditType.MOVESHAPE;
                             // Both points start at the press position, so the move offset is zero
@@ -988,7 +1000,7 @@ namespace Ixtador.Forms.Cad.Edit
                     // Marks the press as handled only when this editor took up an edit, so other
                     // handlers still get presses that miss the shape.
                     mouseEventArgs.Handled = (hotspotType != EditType.NONE);
-                    OnRightButtonMouseDown(this, mouseEventArgs);
+                    base.MouseDown(mouseEventArgs);
                     return;
                 }
             }
@@ -1000,7 +1012,7 @@ namespace Ixtador.Forms.Cad.Edit
                 mouseEventArgs.Handled = true;
             }
             
-            OnRightButtonMouseDown(this, mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
         
         /// <summary>
@@ -1021,20 +1033,20 @@ namespace Ixtador.Forms.Cad.Edit
 
             // Shows the move cursor over the body but not over a handle when auto command is
             // enabled, and always during a body drag.
-            if ((ActiveView.StyleSheet.EnableAutoCommand
-                && OnHotspotMoving(mouseEventArgs.X, mouseEventArgs.Y)
+            if ((IActionReceiver.Environment.AllowEditing
+                && OnShape(mouseEventArgs.X, mouseEventArgs.Y)
                 && !OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))
                 || hotspotType == EditType.MOVESHAPE)
             {
-                ActiveView.SetCursorHandle(CanvasCursors.GetCursor(CanvasCursorType.Moving));
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                ActiveView.SetCursorHandle(CanvasCursors.GetCursor(CanvasCursorType.Selecting));
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
             mouseEventArgs.Handled = true;
-            ActiveView.Invalidate(InvalidateViewLevels.ActionLayers);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -1057,21 +1069,21 @@ namespace Ixtador.Forms.Cad.Edit
                 float moveX = mouseEventArgs.X - startingPoint.X;
                 float moveY = mouseEventArgs.Y - startingPoint.Y;
 
-                IxtadorShape oldEntity = editingCircle.CloneT() as IxtadorShape;
-                ActionToken token = ActiveView.UndoManager.StartUserAction(ActiveView.Document, "MOVE_ELLIPTICALARC");
+                IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
+                ActionToken token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, "MOVE_ELLIPTICALARC");
 
                 editingCircle.Move(moveX, moveY);
 
-                ActiveView.Invalidate(InvalidateViewLevels.ShapeLayers);
+                IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 
                 // The order is: snapshot, move, update the shape, build the command from old and
                 // new, then close the undo action. The command must see the final state.
-                BefortyUpdateShape();
-                UpdateShape(ActiveView, editingCircle);
-                ICommand activeCommand = CreateCommand(this, oldEntity, editingCircle);
+                editingCircle.InvalidateShape();
+                IActionReceiver.ShapePropertyChanged(editingCircle);
+                ICommand activeCommand = CreateShapePropertyChangedCmd(oldEntity, editingCircle);
                 token.AddCommand(activeCommand);
                 
-                ActiveView.UndoManager.EndUserAction(token);
+                IActionReceiver.UndoRedoStack.ReturnToken(token);
             }
         }
 
@@ -1092,18 +1104,18 @@ namespace Ixtador.Forms.Cad.Edit
             if (hotspotType == EditType.MOVECENTRE || hotspotType == EditType.MOVELEFT
                     || hotspotType == EditType.MOVERIGHT || hotspotType == EditType.MOVETOP || hotspotType == EditType.MOVEBOTTOM)
             {
-                pointGettingAction.Cancel();
+                pointGettingAction.Terminate();
             }
             hotspotType = EditType.NONE;
             
-            ActiveView.SetCursorHandle(CanvasCursors.GetCursor(CanvasCursorType.Selecting));
+            IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             
             // The current action is cancelled even when no edit is in progress. The cursor is set
             // to selecting both before and after the cancel.
-            CancelCurrentAction(new ActionResultEventArgs(true, false));
+            PerformActionCompleted(new ActionResultEventArgs(true, false));
 
-            ActiveView.SetCursorHandle(CanvasCursors.GetCursor(CanvasCursorType.Selecting));
-            ActiveView.Invalidate(InvalidateViewLevels.ShapeLayers);
+            IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
     }
 }
