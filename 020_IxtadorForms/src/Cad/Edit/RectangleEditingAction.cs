@@ -65,6 +65,14 @@ namespace Ixtador.Forms.Cad.Edit
             // Starts Idle, so Draw shows the outline with its rotation and move controls.
             editingState = EditingState.Idle;
         }
+
+        /// <summary>
+        /// Constructs the rectangle editing action for the given rectangle.
+        /// </summary>
+        public RectangleEditingAction(IxtadorPolyline rectangle) : this()
+        {
+            editingRectangle = rectangle;
+        }
         /// <summary>
         /// Gets or sets the rectangle being editing.
         /// </summary>
@@ -110,7 +118,7 @@ namespace Ixtador.Forms.Cad.Edit
         private void EditOperationTerminated(object sender, ActionResultEventArgs e)
         {
             // The guide is removed first, so it is not drawn again whatever the outcome.
-            CanvasModel.RemoveGuidingObject(editingOperation);
+            IActionReceiver.RemoveAction(editingOperation);
 
             // The snapshot is taken before any Adjust* call changes the points, so undo restores
             // the shape as it was before the edit.
@@ -119,12 +127,12 @@ namespace Ixtador.Forms.Cad.Edit
 
             // A pending result carries no final point, so nothing is committed and the state is
             // left as it is.
-            if (e.IsPending == false)
+            if (e.TerminationOccurred == false)
             {
                 // The token is opened before the outcome is known. Every path below must either
                 // record it or abort it.
-                ActionToken cmdToken = CanvasModel.UndoRedoManager.GetActionToken(CanvasModel.WorkingLayer,
-                    WSResources.GetString(WSStringLibrary.AC_RECTANGLE_EDITING_ACTION_NAME));
+                ActionToken cmdToken = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId,
+                    Strings.AC_RECTANGLE_EDITING_ACTION_NAME);
 
                 switch (editingState)
                 {
@@ -161,29 +169,29 @@ namespace Ixtador.Forms.Cad.Edit
                     // Set before OnActionCompleted so that listeners see the finished state.
                     editingState = EditingState.EditingDone;  // Edit confirmed.
 
-                    CanvasModel.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
-                    OnActionCompleted(new ShapeActionResultEventArgs(false, true));
+                    PerformActionCompleted(new ActionResultEventArgs(false, true));
 
                     // Associated shapes are updated before the history command is built from the
                     // edited rectangle.
-                    CanvasModel.ForceAssociatedShapesToFollow(editingRectangle);
+                    IActionReceiver.ShapePropertyChanged(editingRectangle);
 
-                    ICommand ahc = new ActionHistoryCommand(this, oldShape, editingRectangle);
-                    cmdToken.Add(ahc);
-                    CanvasModel.UndoRedoManager.RecordCommandToken(cmdToken);
+                    ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+                    cmdToken.AddCommand(ahc);
+                    IActionReceiver.UndoRedoStack.ReturnToken(cmdToken);
                 }
                 else
                 {
                     // A rejected edit leaves no undo entry.
-                    CanvasModel.UndoRedoManager.AbortCommandToken(cmdToken);
+                    IActionReceiver.UndoRedoStack.DisposeToken(cmdToken);
 
                     // A fresh point getter, with no anchor, is started so the user can pick again.
                     // The same state is kept, so the retry edits the same handle.
-                    editingOperation = new PointGettingAction(CanvasModel);
-                    editingOperation.ActionTerminated += this.EditOperationTerminated;
-                    CanvasModel.AddGuidingObject(editingOperation);
-                    editingOperation.Start(CanvasModel);
+                    editingOperation = IActionReceiver.CreatePointGettingAction();
+                    editingOperation.ActionCompleted += this.EditOperationTerminated;
+                    IActionReceiver.PushAction(editingOperation);
+                    editingOperation.Initialize(IActionReceiver);
                 }
             }
         }
@@ -201,7 +209,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPolyline shadowRectangle = new IxtadorPolyline();
             shadowRectangle = (IxtadorPolyline)editingRectangle.Clone();
             shadowRectangle.Move(dX, dY);
-            graphics.DrawIxtadorShapeXOR(shadowRectangle);
+            graphics.DrawShapes(shadowRectangle);
 
         }
 
@@ -943,10 +951,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">The context for drawing.</param>
         private static void DrawIxtadorRectangle(IShapeDraw graphics, IxtadorPoint point0, IxtadorPoint point1, IxtadorPoint point2, IxtadorPoint point3)
         {
-            graphics.DrawLineXOR(point0, point1);
-            graphics.DrawLineXOR(point1, point2);
-            graphics.DrawLineXOR(point2, point3);
-            graphics.DrawLineXOR(point3, point0);
+            graphics.DrawLine(point0, point1);
+            graphics.DrawLine(point1, point2);
+            graphics.DrawLine(point2, point3);
+            graphics.DrawLine(point3, point0);
         }
 
         /// <summary>
@@ -962,7 +970,7 @@ namespace Ixtador.Forms.Cad.Edit
             // wins, so a corner takes priority over the midpoint tested after it.
             for (int i = 0; i < editingRectangle.Points.Count; i++)
             {
-                if (IsPointOnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, editingRectangle.Points[i]))
+                if (OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, editingRectangle.Points[i]))
                 {
                     // Only indexes 0 to 3 map to a state. On a hit at a higher index, isHit is
                     // still set while the state is unchanged.
@@ -989,7 +997,7 @@ namespace Ixtador.Forms.Cad.Edit
                 // The modulo wraps the last corner to point 0, so side 3-0 gets a midpoint handle.
                 IxtadorPoint adjacentPoint = IxtadorPoint.Middle(editingRectangle.Points[i], editingRectangle.Points[(i + 1) % editingRectangle.Points.Count]);
 
-                if (IsPointOnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, adjacentPoint))
+                if (OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, adjacentPoint))
                 {
                     switch (i)
                     {
@@ -1016,14 +1024,14 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // A new point getter is made for each grab. Its termination routes to
                 // EditOperationTerminated.
-                editingOperation = new PointGettingAction(CanvasModel);
-                editingOperation.ActionTerminated += this.EditOperationTerminated;
-                CanvasModel.AddGuidingObject(editingOperation);
+                editingOperation = IActionReceiver.CreatePointGettingAction();
+                editingOperation.ActionCompleted += this.EditOperationTerminated;
+                IActionReceiver.PushAction(editingOperation);
                 // The pick is seeded at the handle and the cursor is snapped there, so the drag
                 // starts with no jump.
-                editingOperation.Start(CanvasModel, anchor);
+                editingOperation.Initialize(IActionReceiver, anchor);
                 editingOperation.Point.SetPoint(anchor);
-                CanvasModel.SetCursorPosition(anchor.X, anchor.Y);
+                IActionReceiver.SetCursorPosition(anchor.X, anchor.Y);
                 mouseEventArgs.Handled = true;
             }
         }
@@ -1036,7 +1044,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // Tolerance is half the handle size converted to world units. Example: a 10-pixel
             // handle gives a tolerance equal to 5 pixels in world units.
-            float tolerance = CanvasModel.PixelToWorldX(ShapeStyle.ControlingPointStyle.Size) / 2;
+            float tolerance = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize) / 2;
             int removedIndex = -1;
             bool isRemoved = false;
             bool isInserted = false;
@@ -1049,7 +1057,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 while (i < editingRectangle.Points.Count)
                 {
-                    if (IsPointOnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, editingRectangle.Points[i]))
+                    if (OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, editingRectangle.Points[i]))
                     {
                         removedIndex = i;
                         break;
@@ -1130,42 +1138,42 @@ namespace Ixtador.Forms.Cad.Edit
             // with ||.
             if (isInserted | isRemoved)
             {
-                ActionToken cmdToken = CanvasModel.UndoRedoManager.GetActionToken(CanvasModel.WorkingLayer,
-                    WSResources.GetString(WSStringLibrary.AC_RECTANGLE_EDITING_ACTION_NAME));
+                ActionToken cmdToken = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId,
+                    Strings.AC_RECTANGLE_EDITING_ACTION_NAME);
 
                 // Hatches bounded by this shape rebuild their boundaries. Their commands go into
                 // the same token as the edit, so a single undo reverts both.
-                foreach (IShapeAssociationHandler handler in CanvasModel.ShapeDatabase.AssociationManager.GetAssociation(editingRectangle).Handlers)
+                foreach (IShapeAssociationHandler handler in IActionReceiver.Document.ShapeAssociations.GetHandlers(editingRectangle))
                 {
-                    if (handler.Shape.ShapeType == IxtadorShapeType.Hatch)
+                    if (handler.AssociatedShape.ShapeType == IxtadorShapeType.Hatch)
                     {
-                        IxtadorHatch hatch = (IxtadorHatch)handler.Shape;
+                        IxtadorHatch hatch = (IxtadorHatch)handler.AssociatedShape;
                         // Auto-update is switched off before the boundaries are rebuilt. The
                         // update is then driven through UpdateAssociations, which returns commands
                         // that can be undone.
-                        hatch.AutoUpdate = false;
-                        ReadOnlyCollection<IxtadorShape> oldBoundaries = hatch.Boundaries;
-                        hatch.ClearBoundaries();
-                        hatch.AddBoundaries(new List<IxtadorShape>(oldBoundaries));
-                        IList<ICommand> associationCommands = CanvasModel.ShapeDatabase.AssociationManager.UpdateAssociations(hatch, CanvasModel.Document);
-                        ICommand hatchCommand = new HatchBoundaryCommand(CanvasModel.Document, CanvasModel.ShapeDatabase, hatch, oldBoundaries, hatch.Boundaries);
-                        cmdToken.AddRange(associationCommands);
-                        cmdToken.Add(hatchCommand);
+                        hatch.Recalculated = false;
+                        ReadOnlyCollection<IxtadorShape> oldBoundaries = hatch.BoundaryShapeList;
+                        hatch.ClearBoundaryShapes();
+                        hatch.AddBoundaryShapes(new List<IxtadorShape>(oldBoundaries));
+                        IList<ICommand> associationCommands = IActionReceiver.Document.ShapeAssociations.ShapePropertyChanged(hatch, IActionReceiver.UndoRedoTargetDocumentId);
+                        ICommand hatchCommand = new HatchAssociationRemoveCmd(IActionReceiver.UndoRedoTargetDocumentId, IActionReceiver.Document, hatch, oldBoundaries, hatch.BoundaryShapeList);
+                        cmdToken.AddCommand(associationCommands);
+                        cmdToken.AddCommand(hatchCommand);
                     }
                 }
 
                 // After a vertex is added or removed, the shape no longer has four corners, so it
                 // is handed to the polygon manipulator.
-                editingRectangle.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.Polygon);
+                editingRectangle.Manipulator = new PolylineManipulator();
                 mouseEventArgs.Handled = true;
-                CanvasModel.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                OnActionCompleted(new ShapeActionResultEventArgs(false, true));
-                CanvasModel.ForceAssociatedShapesToFollow(editingRectangle);
+                IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                PerformActionCompleted(new ActionResultEventArgs(false, true));
+                IActionReceiver.ShapePropertyChanged(editingRectangle);
 
                 // The history command is added last, after the hatch commands.
-                ICommand ahc = new ActionHistoryCommand(this, oldShape, editingRectangle);
-                cmdToken.Add(ahc);
-                CanvasModel.UndoRedoManager.RecordCommandToken(cmdToken);
+                ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+                cmdToken.AddCommand(ahc);
+                IActionReceiver.UndoRedoStack.ReturnToken(cmdToken);
             }
         }
 
@@ -1225,7 +1233,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             bool isAdjusted = false;
 
-            if (HasEditableShapeDefined(editingRectangle))
+            if (IsShapeEditable(editingRectangle))
             {
                 int currentHotSpot;
                 bool isValid = false;
@@ -1368,15 +1376,15 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">The context for drawing.</param>
         public override void Draw(IShapeDraw graphics)
         {
-            graphics.SetColor(ShapeStyle.ControlingPointStyle.BorderColor);
-            int minSize = ShapeStyle.MinimalControlingPointSize;
+            graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
+            int minSize = IActionReceiver.Environment.EditableHotspotColor;
             // Handle size converted to world units at the current zoom.
-            float second = CanvasModel.PixelToWorldX(ShapeStyle.ControlingPointStyle.Size);
-            int second2 = ShapeStyle.HotSpotSize;
+            float second = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
+            int second2 = IActionReceiver.Environment.EditingSelectedHotspotColor;
             IxtadorPoint anchor = null;
             if (editingState == EditingState.Rotating)
             {
-                DrawRotationControl(graphics, true);
+                DrawRotationSupportedHotspots(graphics, true);
             }
             else
             {
@@ -1384,55 +1392,55 @@ namespace Ixtador.Forms.Cad.Edit
                 // square.
                 for (int i = 0; i < editingRectangle.Points.Count; i++)
                 {
-                    DrawIxtadorSquare(graphics, editingRectangle.Points[i], second, minSize);
+                    graphics.DrawHotspot(editingRectangle.Points[i], second, minSize);
                     IxtadorPoint cornerPoint = IxtadorPoint.Middle(editingRectangle.Points[i], editingRectangle.Points[(i + 1) % editingRectangle.Points.Count]);
-                    DrawIxtadorSquare(graphics, cornerPoint, second, minSize);
+                    graphics.DrawHotspot(cornerPoint, second, minSize);
                 }
                 // The handle being dragged is drawn again at HotSpotSize, on top of its shadow.
                 switch (editingState)
                 {
                     case EditingState.EditingPoint0:
                         DrawPoint0Shadow(graphics);
-                        DrawIxtadorSquare(graphics, editingRectangle.Points[0], second, second2);
+                        graphics.DrawHotspot(editingRectangle.Points[0], second, second2);
                         break;
                     case EditingState.EditingPoint3:
                         DrawPoint3Shadow(graphics);
-                        DrawIxtadorSquare(graphics, editingRectangle.Points[3], second, second2);
+                        graphics.DrawHotspot(editingRectangle.Points[3], second, second2);
                         break;
                     case EditingState.EditingPoint2:
                         DrawPoint2Shadow(graphics);
-                        DrawIxtadorSquare(graphics, editingRectangle.Points[2], second, second2);
+                        graphics.DrawHotspot(editingRectangle.Points[2], second, second2);
                         break;
                     case EditingState.EditingPoint1:
                         DrawPoint1Shadow(graphics);
-                        DrawIxtadorSquare(graphics, editingRectangle.Points[1], second, second2);
+                        graphics.DrawHotspot(editingRectangle.Points[1], second, second2);
                         break;
                     case EditingState.EditingSegment30:
                         DrawSegment30Shadow(graphics);
                         anchor = IxtadorPoint.Middle(editingRectangle.Points[3], editingRectangle.Points[0]);
-                        DrawIxtadorSquare(graphics, anchor, second, second2);
+                        graphics.DrawHotspot(anchor, second, second2);
                         break;
                     case EditingState.EditingSegment23:
                         DrawSegment23Shadow(graphics);
                         anchor = IxtadorPoint.Middle(editingRectangle.Points[2], editingRectangle.Points[3]);
-                        DrawIxtadorSquare(graphics, anchor, second, second2);
+                        graphics.DrawHotspot(anchor, second, second2);
                         break;
                     case EditingState.EditingSegment12:
                         DrawSegment12Shadow(graphics);
                         anchor = IxtadorPoint.Middle(editingRectangle.Points[1], editingRectangle.Points[2]);
-                        DrawIxtadorSquare(graphics, anchor, second, second2);
+                        graphics.DrawHotspot(anchor, second, second2);
                         break;
                     case EditingState.EditingSegment01:
                         DrawSegment01Shadow(graphics);
                         anchor = IxtadorPoint.Middle(editingRectangle.Points[0], editingRectangle.Points[1]);
-                        DrawIxtadorSquare(graphics, anchor, second, second2);
+                        graphics.DrawHotspot(anchor, second, second2);
                         break;
                     // Only Idle draws the outline with its rotation and move controls. EditingDone
                     // draws handles only.
                     case EditingState.Idle:
-                        graphics.DrawIxtadorShapeXOR(editingRectangle);
-                        DrawRotationControl(graphics, false);
-                        DrawMoveControl(graphics, editingRectangle);
+                        graphics.DrawShapes(editingRectangle);
+                        DrawRotationSupportedHotspots(graphics, false);
+                        DrawEditingShapeBoundary(graphics, editingRectangle);
                         break;
                     case EditingState.Moving:
                         DrawMovingShadow(graphics);
@@ -1449,7 +1457,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="menus">The context menu.</param>
         public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
         {
-            AppendOrthogonalizeToContextMenu(menus);
+            base.AppendToContextMenu(menus);
         }
 
         /// <summary>
@@ -1460,7 +1468,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(WSResources.INPUT_EVENT_ARGUMENTS_MISSING);
+                throw new ArgumentNullException(Strings.INPUT_EVENT_ARGUMENTS_MISSING);
             }
 
             if (keyEventArgs.KeyCode == Keys.Escape)
@@ -1475,12 +1483,12 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                     // The true argument reports a cancel. Points already changed by earlier edits
                     // are not restored.
-                    OnActionCompleted(new ShapeActionResultEventArgs(true));
+                    PerformActionCompleted(new ActionResultEventArgs(true));
                     editingState = EditingState.Idle;
                     // Cleared so the next grab builds a new point getter.
                     editingOperation = null;
-                    CanvasModel.SetCanvasCursor(CanvasCursorType.Selecting);
-                    CanvasModel.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     keyEventArgs.Handled = true;
                     return;
                 }
@@ -1488,7 +1496,7 @@ namespace Ixtador.Forms.Cad.Edit
             else
             {
                 // Arrow nudges go through the shared helper, whatever the state.
-                ActionUtilities.ArrowKeysMoveShape1(this, keyEventArgs, editingRectangle);
+                Nudge(keyEventArgs, editingRectangle);
             }
         }
 
@@ -1515,12 +1523,12 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(WSResources.INPUT_EVENT_ARGUMENTS_MISSING);
+                throw new ArgumentNullException(Strings.INPUT_EVENT_ARGUMENTS_MISSING);
             }
 
             if (mouseEventArgs.Button == MouseButtons.Left)
             {
-                if (this.HasEditableShapeDefined(editingRectangle))
+                if (this.IsShapeEditable(editingRectangle))
                 {
                     // A double-click always drops any pending state before inserting or removing a
                     // vertex.
@@ -1535,7 +1543,7 @@ namespace Ixtador.Forms.Cad.Edit
                         {
                             // The rotation area is checked before the handles, so where the two
                             // overlap, rotation wins.
-                            if (IsPointInsideRotationArea(mouseEventArgs))
+                            if (CanRotate(mouseEventArgs))
                             {
                                 editingState = EditingState.Rotating;
                                 mouseEventArgs.Handled = true;
@@ -1544,20 +1552,20 @@ namespace Ixtador.Forms.Cad.Edit
                             {
                                 // A handle grab needs the point to be inside the shape and on a
                                 // handle, using the exact test.
-                                if (IsPointInsideShape(mouseEventArgs.WorldX, mouseEventArgs.WorldY) &&
-                                    IsPointOnHotspot_ActualCalc(mouseEventArgs.WorldX, mouseEventArgs.WorldY))
+                                if (OnShape(mouseEventArgs.WorldX, mouseEventArgs.WorldY) &&
+                                    OnHotspots(mouseEventArgs.WorldX, mouseEventArgs.WorldY))
                                 {
                                     OnMouseLeftButtonDown(mouseEventArgs);
                                 }
                                 else if ((Control.ModifierKeys & Keys.Shift) == 0)
                                 {
-                                    if (IsPointInsideShape(mouseEventArgs.WorldX, mouseEventArgs.WorldY))
+                                    if (OnShape(mouseEventArgs.WorldX, mouseEventArgs.WorldY))
                                     {
                                         editingState = EditingState.Moving;
                                         movingStartPose = new IxtadorPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY);
                                         movingPose = new IxtadorPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY);
                                         mouseEventArgs.Handled = true;
-                                        CanvasModel.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                                        IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                                     }
                                 }
                             }
@@ -1577,7 +1585,7 @@ namespace Ixtador.Forms.Cad.Edit
                 mouseEventArgs.Handled = true;
             }
 
-            this.OnMouseDown(mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
 
         /// <summary>
@@ -1591,7 +1599,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(WSResources.INPUT_EVENT_ARGUMENTS_MISSING);
+                throw new ArgumentNullException(Strings.INPUT_EVENT_ARGUMENTS_MISSING);
             }
 
             if (editingState == EditingState.Moving)
@@ -1602,19 +1610,19 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The move cursor shows over the shape's interior away from handles, and always while
             // a move is in progress.
-            if ((ShapeStyle.ShowMovingCursor && IsPointInsideShape(mouseEventArgs.WorldX, mouseEventArgs.WorldY) &&
-                !IsPointOnHotspot_ActualCalc(mouseEventArgs.WorldX, mouseEventArgs.WorldY)) || editingState == EditingState.Moving)
+            if ((IActionReceiver.Environment.AllowEditing && OnShape(mouseEventArgs.WorldX, mouseEventArgs.WorldY) &&
+                !OnHotspots(mouseEventArgs.WorldX, mouseEventArgs.WorldY)) || editingState == EditingState.Moving)
             {
-                CanvasModel.SetCanvasCursor(CanvasCursorType.Moving);
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                CanvasModel.SetCanvasCursor(CanvasCursorType.Selecting);
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
 
             mouseEventArgs.Handled = true;
-            CanvasModel.InvalidateView(InvalidateViewLevels.ActionLayers);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -1626,7 +1634,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(WSResources.INPUT_EVENT_ARGUMENTS_MISSING);
+                throw new ArgumentNullException(Strings.INPUT_EVENT_ARGUMENTS_MISSING);
             }
 
             if (editingState == EditingState.Moving)
@@ -1639,22 +1647,22 @@ namespace Ixtador.Forms.Cad.Edit
                 // Snapshot before Move, for undo.
                 IxtadorShape oldShape = editingRectangle.Clone();
 
-                ActionToken cmdToken = CanvasModel.UndoRedoManager.GetActionToken(CanvasModel.WorkingLayer,
-                    WSResources.GetString(WSStringLibrary.AC_RECTANGLE_MOVING_ACTION_NAME));
+                ActionToken cmdToken = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId,
+                    Strings.AC_RECTANGLE_MOVING_ACTION_NAME);
 
                 editingRectangle.Move(dX, dY);
 
-                NotifyShapeMoved();
+                editingRectangle.InvalidateShape();
 
-                CanvasModel.ForceAssociatedShapesToFollow(editingRectangle);
+                IActionReceiver.ShapePropertyChanged(editingRectangle);
 
-                ICommand ahc = new ActionHistoryCommand(this, oldShape, editingRectangle);
-                cmdToken.Add(ahc);
-                CanvasModel.UndoRedoManager.RecordCommandToken(cmdToken);
+                ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+                cmdToken.AddCommand(ahc);
+                IActionReceiver.UndoRedoStack.ReturnToken(cmdToken);
 
             }
 
-            CanvasModel.InvalidateView(InvalidateViewLevels.ActionLayers);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -1678,11 +1686,11 @@ namespace Ixtador.Forms.Cad.Edit
 
             editingState = EditingState.Idle;
 
-            CanvasModel.SetCanvasCursor(CanvasCursorType.Selecting);
+            IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 
             // Reports cancellation. The second argument is false, while an accepted edit passes
             // true.
-            OnActionCompleted(new ShapeActionResultEventArgs(true, false));
+            PerformActionCompleted(new ActionResultEventArgs(true, false));
         }
 
         /// <summary>Moves a group of hotspots by (dx,dy).</summary> 
@@ -1698,7 +1706,7 @@ namespace Ixtador.Forms.Cad.Edit
             if (AdjustHotspotsPosition(dx, dy))
 
             {
-                ICommand ahc = new ActionHistoryCommand(this, oldShape, editingRectangle);
+                ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
                 undoCommands.Add(ahc);
             }
         }
@@ -1722,7 +1730,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             bool isAssociated = false;
             IList<IxtadorPoint> editingShapePoints = editingRectangle.Points;
-            if (HasEditableShapeDefined(editingRectangle))
+            if (IsShapeEditable(editingRectangle))
             {
                 IxtadorPoint adjacentPoint;
                 if (SelectedHotspots.Count == 0)
@@ -1731,13 +1739,13 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         adjacentPoint = IxtadorPoint.Middle(editingRectangle.Points[i], editingRectangle.Points[(i + 1) % editingRectangle.Points.Count]);
 
-                        if (IsPointOnHotspot(x, y, editingShapePoints[i]))
+                        if (OnHotspot(x, y, editingShapePoints[i]))
                         {
                             ToggleHotspot(i);
                             isAssociated = true;
                             break;
                         }
-                        else if (IsPointOnHotspot(x, y, adjacentPoint))
+                        else if (OnHotspot(x, y, adjacentPoint))
                         {
                             // Midpoint handles use the index count+i, which matches the decoding
                             // in AdjustHotspotsPosition.
@@ -1753,7 +1761,7 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         adjacentPoint = IxtadorPoint.Middle(editingRectangle.Points[i], editingRectangle.Points[(i + 1) % editingRectangle.Points.Count]);
 
-                        if (IsPointOnHotspot(x, y, editingShapePoints[i]))
+                        if (OnHotspot(x, y, editingShapePoints[i]))
                         {
                             // A different handle is ignored while one is selected, so there is at
                             // most one handle selected through this path.
@@ -1768,7 +1776,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 break;
                             }
                         }
-                        else if (IsPointOnHotspot(x, y, adjacentPoint))
+                        else if (OnHotspot(x, y, adjacentPoint))
                         {
                             if (SelectedHotspots[0].Index != editingRectangle.Points.Count + i)
                             {
@@ -1796,12 +1804,12 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(WSResources.INPUT_EVENT_ARGUMENTS_MISSING);
+                throw new ArgumentNullException(Strings.INPUT_EVENT_ARGUMENTS_MISSING);
             }
 
             bool isAssociated = false;
             IList<IxtadorPoint> editingShapePoints = editingRectangle.Points;
-            if (HasEditableShapeDefined(editingRectangle))
+            if (IsShapeEditable(editingRectangle))
             {
                 IxtadorPoint adjacentPoint;
                 {
@@ -1811,15 +1819,15 @@ namespace Ixtador.Forms.Cad.Edit
                         {
                             adjacentPoint = IxtadorPoint.Middle(editingRectangle.Points[i], editingRectangle.Points[(i + 1) % editingRectangle.Points.Count]);
 
-                            if (IsPointOnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, editingShapePoints[i]))
+                            if (OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, editingShapePoints[i]))
                             {
-                                AddToHotspotSelection(i);
+                                AddHotspot(i);
                                 isAssociated = true;
                                 break;
                             }
-                            else if (IsPointOnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, adjacentPoint))
+                            else if (OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, adjacentPoint))
                             {
-                                AddToHotspotSelection(editingRectangle.Points.Count + i);
+                                AddHotspot(editingRectangle.Points.Count + i);
                                 isAssociated = true;
                                 break;
                             }
@@ -1831,7 +1839,7 @@ namespace Ixtador.Forms.Cad.Edit
                         {
                             adjacentPoint = IxtadorPoint.Middle(editingRectangle.Points[i], editingRectangle.Points[(i + 1) % editingRectangle.Points.Count]);
 
-                            if (IsPointOnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, editingShapePoints[i]))
+                            if (OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, editingShapePoints[i]))
                             {
                                 if (SelectedHotspots[0].Index != i)
                                 {
@@ -1843,7 +1851,7 @@ namespace Ixtador.Forms.Cad.Edit
                                     break;
                                 }
                             }
-                            else if (IsPointOnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, adjacentPoint))
+                            else if (OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, adjacentPoint))
                             {
                                 if (SelectedHotspots[0].Index != editingRectangle.Points.Count + i)
                                 {
@@ -1875,10 +1883,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="dy">amount of offset along y-axis in world coordinate</param>
         public override void DrawMultipleEditing(IShapeDraw graphics, float dx, float dy)
         {
-            int minSize = ShapeStyle.MinimalControlingPointSize;
-            float second = CanvasModel.PixelToWorldX(ShapeStyle.ControlingPointStyle.Size);
-            graphics.SetColor(ShapeStyle.ControlingPointStyle.BorderColor);
-            graphics.DrawIxtadorShapeXOR(editingRectangle);
+            int minSize = IActionReceiver.Environment.EditableHotspotColor;
+            float second = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
+            graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
+            graphics.DrawShapes(editingRectangle);
 
             IxtadorPoint point;
 
@@ -1888,8 +1896,8 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 point = IxtadorPoint.Middle(editingRectangle.Points[i], editingRectangle.Points[(i + 1) % editingRectangle.Points.Count]);
 
-                DrawIxtadorSquare(graphics, point, second, minSize);
-                DrawIxtadorSquare(graphics, editingRectangle.Points[i], second, minSize);
+                graphics.DrawHotspot(point, second, minSize);
+                graphics.DrawHotspot(editingRectangle.Points[i], second, minSize);
                 adjacentPoints[i] = new IxtadorPoint(editingRectangle.Points[i].X, editingRectangle.Points[i].Y);
             }
 
@@ -1898,8 +1906,8 @@ namespace Ixtador.Forms.Cad.Edit
             // With nothing selected, only the unmoved outline is drawn.
             if (SelectedHotspots.Count == 0)
             {
-                graphics.SetColor(ShapeStyle.ControlingPointStyle.BorderColor);
-                graphics.DrawPolygon(adjacentPoints, editingRectangle.IsClosed);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
+                graphics.DrawPolyline(adjacentPoints, editingRectangle.IsClosed);
                 return;
             }
 
@@ -1952,7 +1960,7 @@ namespace Ixtador.Forms.Cad.Edit
 
                     // The outline is redrawn after each handle, so with several handles each step
                     // of the preview is drawn.
-                    graphics.DrawPolygon(editingPoints.ToArray(), editingRectangle.IsClosed);
+                    graphics.DrawPolyline(editingPoints.ToArray(), editingRectangle.IsClosed);
                 }
                 else//hotspot itself
                 {
@@ -1997,7 +2005,7 @@ namespace Ixtador.Forms.Cad.Edit
 
                     editingPoints[currentHotSpot] = editingPoint;
 
-                    graphics.DrawPolygon(editingPoints.ToArray(), editingRectangle.IsClosed);
+                    graphics.DrawPolyline(editingPoints.ToArray(), editingRectangle.IsClosed);
                 }
             }
 
@@ -2010,8 +2018,8 @@ namespace Ixtador.Forms.Cad.Edit
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
 
-            int second2 = ShapeStyle.HotSpotSize;
-            float second = CanvasModel.PixelToWorldX(ShapeStyle.ControlingPointStyle.Size);
+            int second2 = IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float second = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
 
             for (int i = 0; i < SelectedHotspots.Count; i++)
             {
@@ -2020,12 +2028,13 @@ namespace Ixtador.Forms.Cad.Edit
                     int currentHotSpot = SelectedHotspots[i].Index - editingRectangle.Points.Count;
 
                     IxtadorPoint adjacentPoint = IxtadorPoint.Middle(editingRectangle.Points[currentHotSpot], editingRectangle.Points[(currentHotSpot + 1) % editingRectangle.Points.Count]);
-                    DrawIxtadorSquare(graphics, adjacentPoint, second, second2);
+                    graphics.DrawHotspot(adjacentPoint, second, second2);
                 }
                 else if (SelectedHotspots[i].Index < editingRectangle.Points.Count)
                 {
                     int currentHotSpot = SelectedHotspots[i].Index;
-                    graphics.DrawCircle(editingRectangle.Points[currentHotSpot].X, editingRectangle.Points[currentHotSpot].Y, second, second2);
+                    graphics.SetDrawingColor(second2);
+                    graphics.DrawCircle(editingRectangle.Points[currentHotSpot].X, editingRectangle.Points[currentHotSpot].Y, second);
                 }
             }
 
@@ -2041,7 +2050,7 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool OnShape(float x, float y)
         {
             // A hit counts within half the highlight line width, converted to world units.
-            return editingRectangle.SegmentDistance(new IxtadorPoint(x, y)) <= CanvasModel.PixelToWorldX(ShapeStyle.PolylineStyle.HighlightLineSize) / 2;
+            return editingRectangle.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= IActionReceiver.DistanceToReal(IActionReceiver.Environment.SelectionPixelDistance) / 2;
         }
 
         /// <summary>
@@ -2054,14 +2063,14 @@ namespace Ixtador.Forms.Cad.Edit
         {
             for (int i = 0; i < editingRectangle.Points.Count; i++)
             {
-                if (IsPointOnHotspot(x, y, editingRectangle.Points[i]))
+                if (OnHotspot(x, y, editingRectangle.Points[i]))
                 {
                     return true;
                 }
 
                 IxtadorPoint adjacentPoint = IxtadorPoint.Middle(editingRectangle.Points[i], editingRectangle.Points[(i + 1) % editingRectangle.Points.Count]);
 
-                if (IsPointOnHotspot(x, y, adjacentPoint))
+                if (OnHotspot(x, y, adjacentPoint))
                 {
                     return true;
                 }
@@ -2079,12 +2088,12 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands">Recordor command for each change to the shape.</param>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (HasEditableShapeDefined(editingRectangle))
+            if (IsShapeEditable(editingRectangle))
             {
                 IxtadorShape oldShape = editingRectangle.Clone();
                 editingRectangle.Move(dx, dy);
 
-                ICommand ahc = new ActionHistoryCommand(this, oldShape, editingRectangle);
+                ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
                 undoCommands.Add(ahc);
             }
         }
@@ -2097,7 +2106,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="dy">Amount of offset along the y-axis in world coordinate.</param>
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (HasEditableShapeDefined(editingRectangle))
+            if (IsShapeEditable(editingRectangle))
             {
                 IxtadorPoint[] points = new IxtadorPoint[editingRectangle.Points.Count];
                 for (int i = 0; i < points.Length; i++)
@@ -2105,8 +2114,8 @@ namespace Ixtador.Forms.Cad.Edit
                     points[i] = new IxtadorPoint(editingRectangle.Points[i].X + dx, editingRectangle.Points[i].Y + dy);
                 }
 
-                graphics.SetColor(ShapeStyle.ControlingPointStyle.BorderColor);
-                graphics.DrawPolygon(points, editingRectangle.IsClosed);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
+                graphics.DrawPolyline(points, editingRectangle.IsClosed);
             }
         }
 
@@ -2118,21 +2127,21 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // EditingDone keeps the idle controls hidden until the next non-left press.
             editingState = EditingState.EditingDone;
-            ActionToken cmdToken = CanvasModel.UndoRedoManager.GetActionToken(CanvasModel.WorkingLayer,
-                WSResources.GetString(WSStringLibrary.AC_RECTANGLE_ROTATING_ACTION_NAME));
+            ActionToken cmdToken = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId,
+                Strings.AC_RECTANGLE_ROTATING_ACTION_NAME);
 
             // Snapshot before the rotation, for undo.
             IxtadorShape oldShape = editingRectangle.Clone();
 
             editingRectangle.Rotate(rotationAngle, RotationPoint);
-            CanvasModel.InvalidateView(InvalidateViewLevels.ShapeLayers);
-            NotifyShapeMoved();
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            editingRectangle.InvalidateShape();
 
-            CanvasModel.ForceAssociatedShapesToFollow(editingRectangle);
+            IActionReceiver.ShapePropertyChanged(editingRectangle);
 
-            ICommand ahc = new ActionHistoryCommand(this, oldShape, editingRectangle);
-            cmdToken.Add(ahc);
-            CanvasModel.UndoRedoManager.RecordCommandToken(cmdToken);
+            ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+            cmdToken.AddCommand(ahc);
+            IActionReceiver.UndoRedoStack.ReturnToken(cmdToken);
 
         }
 
@@ -2145,7 +2154,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="rotationRefPoint">The reference point.</param>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int color = ShapeStyle.ControlingPointStyle.BorderColor;
+            int color = IActionReceiver.Environment.EditingShapeColor;
 
             List<IxtadorPoint> polyline = new List<IxtadorPoint>(editingRectangle.Points);
             for (int i = 0; i < polyline.Count; i++)
@@ -2153,8 +2162,8 @@ namespace Ixtador.Forms.Cad.Edit
                 polyline[i].Rotate(rotationAngle, rotationRefPoint);
             }
 
-            graphics.SetColor(color);
-            graphics.DrawPolygon(polyline.ToArray(), editingRectangle.IsClosed);
+            graphics.SetDrawingColor(color);
+            graphics.DrawPolyline(polyline.ToArray(), editingRectangle.IsClosed);
         }
 
         /// <summary>
@@ -2165,14 +2174,14 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands">recordor command for each change to the shape</param> 
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (HasEditableShapeDefined(editingRectangle))
+            if (IsShapeEditable(editingRectangle))
             {
-                if (HasShapeBeenRotated)
+                if (ShapeRotatable)
                 {
                     IxtadorShape oldShape = editingRectangle.Clone();
                     editingRectangle.Rotate(rotationAngle, rotationRefPoint);
 
-                    ICommand ahc = new ActionHistoryCommand(this, oldShape, editingRectangle);
+                    ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
                     undoCommands.Add(ahc);
                 }
             }

@@ -6,6 +6,12 @@ namespace Ixtador.Forms.Cad.Edit
     /// </summary>
     internal static class Strings
     {
+        internal static string AC_RECTANGLE_EDITING_ACTION_NAME => "Edit rectangle";
+
+        internal static string AC_RECTANGLE_MOVING_ACTION_NAME => "Move rectangle";
+
+        internal static string AC_RECTANGLE_ROTATING_ACTION_NAME => "Rotate rectangle";
+
         internal static string ArgumentIsNull => "Argument cannot be null.";
 
         internal static string ContextEdit => "Ungroup";
@@ -13,6 +19,8 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string EventArgsShouldNotBeNull => "Event arguments should not be null.";
 
         internal static string InitReferencePoint => "Reference point";
+
+        internal static string INPUT_EVENT_ARGUMENTS_MISSING => "Input event arguments are missing.";
 
         internal static string InputParameterCannotBeNull => "Input parameter cannot be null.";
 
