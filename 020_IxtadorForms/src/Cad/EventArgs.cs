@@ -276,6 +276,8 @@ namespace Ixtador.Forms.Cad
 
 		public bool IsHandled { get { return Handled; } set { Handled = value; } }
 
+		public bool Cancel { get { return Handled; } set { Handled = value; } }
+
 		/// <summary>
 		/// Where an action that hit a hotspot wants the tooltip shown (drawing units).
 		/// </summary>

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 using Ixtador.Forms.Cad.Dialog;
 
 namespace Ixtador.Forms.Cad.Edit
@@ -89,6 +90,11 @@ namespace Ixtador.Forms.Cad.Edit
             this.arraySpace = new IxtadorRectangle();
             this.arrayRect = new IxtadorRectangle();
         }
+
+        public RectangularArrayEditingAction(IxtadorRectangularArray array) : this()
+        {
+            this.editingArray = array;
+        }
         public IxtadorRectangularArray EditingArray
         {
             get { return this.editingArray; }
@@ -99,12 +105,28 @@ namespace Ixtador.Forms.Cad.Edit
         /// <summary>
         /// 旋转基准点。
         /// </summary>
-        protected override IxtadorPoint RotationRefPoint => this.editingArray.Bounds.Center;
+        protected override IxtadorPoint RotationRefPoint
+        {
+            get
+            {
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                this.editingArray.Boundary(bounds);
+                return bounds.Center;
+            }
+        }
 
         /// <summary>
         /// 旋转基准点。
         /// </summary>
-        public override IxtadorPoint RotationPoint => this.editingArray.Bounds.Center;
+        public override IxtadorPoint RotationPoint
+        {
+            get
+            {
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                this.editingArray.Boundary(bounds);
+                return bounds.Center;
+            }
+        }
 
         /// <summary>
         /// 是否可以进行旋转操作。
@@ -131,7 +153,7 @@ namespace Ixtador.Forms.Cad.Edit
             float sinir = (float)System.Math.Sin(-rotate);
             // The quadrant tests compare against 0..2π, so the angle goes through Expressions.MV
             // first. cosir and sinir are taken before this step, from the turned angle.
-            rotate = Expressions.MV(rotate);
+            rotate = MathUtil.GetAngleInZeroTo2PI(rotate);
             float baseDistX = this.arrayRect.Width;
             float baseDistY = this.arrayRect.Height;
             if (rotate >= 0 && rotate <= HalfPi)
@@ -192,7 +214,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             float cosir = (float)System.Math.Cos(-rotate);
             float sinir = (float)System.Math.Sin(-rotate);
-            rotate = Expressions.MV(rotate);
+            rotate = MathUtil.GetAngleInZeroTo2PI(rotate);
             IxtadorPoint center = CalculateLCorner();
             if (rotate >= 0 && rotate <= HalfPi)
             {
@@ -245,7 +267,7 @@ namespace Ixtador.Forms.Cad.Edit
             int numY = this.editingArray.RowCount;
             float cosir = (float)System.Math.Cos(-rotate);
             float sinir = (float)System.Math.Sin(-rotate);
-            rotate = Expressions.MV(this.editingArray.Rotation);
+            rotate = MathUtil.GetAngleInZeroTo2PI(this.editingArray.Rotation);
             float rowLength = dyAbs * (numX - 1);
             float colLength = dxAbs * (numY - 1);
             float k;
@@ -369,7 +391,7 @@ namespace Ixtador.Forms.Cad.Edit
         private IxtadorPoint GetXRefPoint(IxtadorPoint fixP, IxtadorPoint urP)
         {
             float theta = fixP.AngleBetweenPoints(urP);
-            float r = this.ScaleFactor * this.recFactor;
+            float r = this.IActionReceiver.DistanceToReal(1f) * this.recFactor;
             float x = (float)(urP.X + r * System.Math.Sin(theta));
             float y = (float)(urP.Y + r * System.Math.Cos(theta));
             return new IxtadorPoint(x, y);
@@ -378,7 +400,7 @@ namespace Ixtador.Forms.Cad.Edit
         private IxtadorPoint GetYRefPoint(IxtadorPoint fixP, IxtadorPoint urP)
         {
             float theta = fixP.AngleBetweenPoints(urP);
-            float r = this.ScaleFactor * this.recFactor;
+            float r = this.IActionReceiver.DistanceToReal(1f) * this.recFactor;
             float x = (float)(urP.X + r * System.Math.Sin(theta));
             float y = (float)(urP.Y + r * System.Math.Cos(theta));
             return new IxtadorPoint(x, y);
@@ -397,7 +419,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 float cosir = (float)System.Math.Cos(-this.editingArray.Rotation);
                 float sinir = (float)System.Math.Sin(-this.editingArray.Rotation);
-                float rotate = Expressions.MV(this.editingArray.Rotation);
+                float rotate = MathUtil.GetAngleInZeroTo2PI(this.editingArray.Rotation);
                 if (rotate >= 0 && rotate <= HalfPi)
                 {
                     num = (xValue - this.arrayRect.Width * sinir + this.arrayRect.Height * cosir) / this.editingArray.XSpacing;
@@ -427,7 +449,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 float cosir = (float)System.Math.Cos(-this.editingArray.Rotation);
                 float sinir = (float)System.Math.Sin(-this.editingArray.Rotation);
-                float rotate = Expressions.MV(this.editingArray.Rotation);
+                float rotate = MathUtil.GetAngleInZeroTo2PI(this.editingArray.Rotation);
                 if (rotate >= 0 && rotate <= HalfPi)
                 {
                     num = (yValue + this.arrayRect.Width * cosir - this.arrayRect.Height * sinir) / this.editingArray.YSpacing;
@@ -456,12 +478,12 @@ namespace Ixtador.Forms.Cad.Edit
             // Cancel true to accept it.
             if (e.Length == 0.0)
             {
-                e.ValidationResult = ResourceStrings.PleaseInputXSpacingOrYSpacingNotZero;
-                e.Cancel = false;
+                e.ErrorMessage = Strings.PleaseInputXSpacingOrYSpacingNotZero;
+                e.LengthIsValid = false;
             }
             else
             {
-                e.Cancel = true;
+                e.LengthIsValid = true;
             }
         }
 
@@ -470,32 +492,32 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The length action is taken off the document before the result is applied, so it
             // stops taking input no matter how the edit ends.
-            this.ShapeDocument.CancelAction(this.lGettingAction);
+            this.IActionReceiver.RemoveAction(this.lGettingAction);
             // Cloned before any change so that the undo command holds the old state.
             IxtadorShape oldShape = this.editingArray.Clone();
             if (!e.Cancelled)
             {
                 if (this.state == EditState.EditingXSpacing)
                 {
-                    ActionToken token = this.Parent.CreateEditShapeAction(this.ParentDocument, ResourceStrings.Edit);
-                    this.editingArray.XSpacing = this.lGettingAction.GettingLength;
-                    this.ShapeDocument.Update(InvalidateViewLevels.ShapeLayers);
+                    ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Edit);
+                    this.editingArray.XSpacing = this.lGettingAction.AcquiredLength;
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     this.EndEditing(new ActionResultEventArgs(false, true));
-                    this.ShapeDocument.UpdateShapeSpatialQueryModule(this.editingArray);
-                    ICommand command = this.CreateModityShapeCommand(oldShape, this.editingArray);
+                    this.IActionReceiver.ShapePropertyChanged(this.editingArray);
+                    ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.editingArray);
                     token.AddCommand(command);
-                    this.Parent.AddAndExecuteUndoableAction(token);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                 }
                 else if (this.state == EditState.EditingYSpacing)
                 {
-                    ActionToken token1 = this.Parent.CreateEditShapeAction(this.ParentDocument, ResourceStrings.Edit);
-                    this.editingArray.YSpacing = this.lGettingAction.GettingLength;
-                    this.ShapeDocument.Update(InvalidateViewLevels.ShapeLayers);
+                    ActionToken token1 = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Edit);
+                    this.editingArray.YSpacing = this.lGettingAction.AcquiredLength;
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     this.EndEditing(new ActionResultEventArgs(false, true));
-                    this.ShapeDocument.UpdateShapeSpatialQueryModule(this.editingArray);
-                    ICommand command1 = this.CreateModityShapeCommand(oldShape, this.editingArray);
+                    this.IActionReceiver.ShapePropertyChanged(this.editingArray);
+                    ICommand command1 = this.CreateShapePropertyChangedCmd(oldShape, this.editingArray);
                     token1.AddCommand(command1);
-                    this.Parent.AddAndExecuteUndoableAction(token1);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(token1);
                 }
             }
             // Confirmed stays on even after a cancel. The next MouseDown that is not an editable
@@ -507,7 +529,7 @@ namespace Ixtador.Forms.Cad.Edit
         private void OnArrayRowOrColFinished(object sender, ActionResultEventArgs e)
         {
             // Same order as the length case: stop the point action, then clone for undo.
-            this.ShapeDocument.CancelAction(this.pGettingAction);
+            this.IActionReceiver.RemoveAction(this.pGettingAction);
             IxtadorPoint lCorner = this.CalculateLCorner();
             IxtadorShape oldShape = this.editingArray.Clone();
             if (!e.Cancelled)
@@ -517,38 +539,38 @@ namespace Ixtador.Forms.Cad.Edit
                     // The picked point is turned into a signed distance measured at a right angle
                     // to the rotation, which is the axis YDist maps to columns. Rows use the
                     // rotation axis itself.
-                    float angle = lCorner.AngleBetweenPoints(this.editingArray.Rotation + (float)(System.Math.PI / 2), this.pGettingAction.GettingPoint);
+                    float angle = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation + (float)(System.Math.PI / 2), this.pGettingAction.AcquiredPoint);
                     int num = this.YDist(angle);
                     // A count of zero or less means the spacing was zero, so no undo entry is
                     // made. The edit still ends and the view is redrawn.
                     if (num > 0)
                     {
-                        ActionToken token = this.Parent.CreateEditShapeAction(this.ParentDocument, ResourceStrings.Edit);
+                        ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Edit);
                         this.editingArray.ColumnCount = num;
-                        this.ShapeDocument.UpdateShapeSpatialQueryModule(this.editingArray);
-                        ICommand command = this.CreateModityShapeCommand(oldShape, this.editingArray);
+                        this.IActionReceiver.ShapePropertyChanged(this.editingArray);
+                        ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.editingArray);
                         token.AddCommand(command);
-                        this.Parent.AddAndExecuteUndoableAction(token);
+                        this.IActionReceiver.UndoRedoStack.ReturnToken(token);
 
                     }
-                    this.ShapeDocument.Update(InvalidateViewLevels.ShapeLayers);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     this.EndEditing(new ActionResultEventArgs(false, true));
                 }
                 else if (this.state == EditState.EditingRowCount)
                 {
-                    float angle1 = lCorner.AngleBetweenPoints(this.editingArray.Rotation,
-                        this.pGettingAction.GettingPoint);
+                    float angle1 = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation,
+                        this.pGettingAction.AcquiredPoint);
                     int num1 = this.XDist(angle1);
                     if (num1 > 0)
                     {
-                        ActionToken token = this.Parent.CreateEditShapeAction(this.ParentDocument, ResourceStrings.Edit);
+                        ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Edit);
                         this.editingArray.RowCount = num1;
-                        this.ShapeDocument.UpdateShapeSpatialQueryModule(this.editingArray);
-                        ICommand command = this.CreateModityShapeCommand(oldShape, this.editingArray);
+                        this.IActionReceiver.ShapePropertyChanged(this.editingArray);
+                        ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.editingArray);
                         token.AddCommand(command);
-                        this.Parent.AddAndExecuteUndoableAction(token);
+                        this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                     }
-                    this.ShapeDocument.Update(InvalidateViewLevels.ShapeLayers);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     this.EndEditing(new ActionResultEventArgs(false, true));
                 }
             }
@@ -574,7 +596,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (a != null)
             {
-                a.UnregisterInvalidateEventSource();
+                a.InvalidateShape();
             }
         }
 
@@ -582,25 +604,25 @@ namespace Ixtador.Forms.Cad.Edit
         private void EndEditing()
         {
             this.Clear(this.currentArray);
-            this.OnShapeEdited();
+            this.PerformActionCompleted();
         }
 
         private void EndEditing(ActionResultEventArgs e)
         {
             this.Clear(this.currentArray);
-            this.OnShapeEdited(e);
+            this.PerformActionCompleted(e);
         }
 
         public override void Draw(IShapeDraw graphics)
         {
-            int hotspotColor = this.ParentDocument.Theme.HotspotsColor;
-            int selectionColor = this.ParentDocument.Theme.SelectionColor;
-            float hotspotLength = this.ScaleFactor * (float)this.ParentDocument.Theme.HotspotsSize;
+            int hotspotColor = this.IActionReceiver.Environment.EditableHotspotColor;
+            int selectionColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float hotspotLength = this.IActionReceiver.DistanceToReal(1f) * (float)this.IActionReceiver.Environment.HotspotPixelSize;
             // During lightweight rotation only the moving preview is drawn. Outline and hotspots
             // are skipped because their corners would show the unrotated array.
             if (this.state == EditState.LightweightRotating)
             {
-                this.DrawMovingShapes(graphics, true);
+                this.DrawRotationSupportedHotspots(graphics, true);
             }
             else
             {
@@ -613,26 +635,26 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint refPointU = GetRL(rCorner, llCorner);
                 IxtadorPoint xRefP = this.CalculatePosLine1();
                 IxtadorPoint yRefP = this.CalculatePosLine();
-                graphics.SelectObject(this.ParentDocument.Theme.GuideLineColor);
-                graphics.BeginDraw();
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.ActionGuidesAndTextColor);
+                graphics.EnableDashMode();
                 graphics.DrawLine(lCorner, rCorner);
                 graphics.DrawLine(rCorner, urCorner);
                 graphics.DrawLine(urCorner, llCorner);
                 graphics.DrawLine(llCorner, lCorner);
-                graphics.EndDraw();
+                graphics.DisableDashMode();
                 graphics.DrawHotspot(yRefP, hotspotLength, hotspotColor);
                 graphics.DrawHotspot(xRefP, hotspotLength, hotspotColor);
-                graphics.DrawArrow(this.GetXRefPoint(lCorner, refPointL), lCorner.AngleBetweenPoints(refPointL), hotspotLength, hotspotColor);
-                graphics.DrawArrow(this.GetYRefPoint(lCorner, refPointU), lCorner.AngleBetweenPoints(refPointU), hotspotLength, hotspotColor);
+                graphics.DrawHotspotArrow(this.GetXRefPoint(lCorner, refPointL), lCorner.AngleBetweenPoints(refPointL), hotspotLength, hotspotColor);
+                graphics.DrawHotspotArrow(this.GetYRefPoint(lCorner, refPointU), lCorner.AngleBetweenPoints(refPointU), hotspotLength, hotspotColor);
                 // At rest the real array is drawn. During an edit the preview currentArray is
                 // drawn instead, and the handle being dragged gets the selection color.
                 if (this.state == EditState.None
                     || this.state == EditState.Confirmed)
                 {
-                    graphics.SelectObject(this.ParentDocument.Theme.ActionLayerColor);
-                    graphics.DrawShapes(this.editingArray.Elements);
-                    this.DrawMovingShapes(graphics, false);
-                    this.DrawDraggingReferences(graphics, this.editingArray);
+                    graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+                    graphics.DrawShapes(this.editingArray.ExplodedArrayShapes);
+                    this.DrawRotationSupportedHotspots(graphics, false);
+                    this.DrawEditingShapeBoundary(graphics, this.editingArray);
                 }
                 else if (this.state == EditState.Moving
                     || this.state == EditState.EditingColumnCount
@@ -640,12 +662,12 @@ namespace Ixtador.Forms.Cad.Edit
                     || this.state == EditState.EditingRowCount
                     || this.state == EditState.EditingXSpacing)
                 {
-                    graphics.SelectObject(this.ParentDocument.Theme.ActionLayerColor);
-                    graphics.DrawShapes(this.currentArray.Elements);
+                    graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+                    graphics.DrawShapes(this.currentArray.ExplodedArrayShapes);
                     if (this.state == EditState.EditingColumnCount)
-                        graphics.DrawArrow(this.GetXRefPoint(lCorner, refPointL), lCorner.AngleBetweenPoints(refPointL), hotspotLength, selectionColor);
+                        graphics.DrawHotspotArrow(this.GetXRefPoint(lCorner, refPointL), lCorner.AngleBetweenPoints(refPointL), hotspotLength, selectionColor);
                     else if (this.state == EditState.EditingRowCount)
-                        graphics.DrawArrow(this.GetYRefPoint(lCorner, refPointU), lCorner.AngleBetweenPoints(refPointU), hotspotLength, selectionColor);
+                        graphics.DrawHotspotArrow(this.GetYRefPoint(lCorner, refPointU), lCorner.AngleBetweenPoints(refPointU), hotspotLength, selectionColor);
                     else if (this.state == EditState.EditingYSpacing)
                         graphics.DrawHotspot(xRefP, hotspotLength, selectionColor);
                     else if (this.state == EditState.EditingXSpacing)
@@ -657,23 +679,23 @@ namespace Ixtador.Forms.Cad.Edit
 
         public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
         {
-            this.AppendToGeneralEditingContextMenu(menus);
+            base.AppendToContextMenu(menus);
         }
 
         public override void Initialize(IActionReceiver actReceiver)
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(ResourceStrings.ActionMissingReceiver);
+                throw new ArgumentNullException(Strings.ActionMissingReceiver);
             }
             else
             {
-                this.Parent = actReceiver;
+                base.Initialize(actReceiver);
                 // Makes the preview copy that the drag states draw and change. EditingArray has to
                 // be set before Initialize.
                 this.Copy(this.editingArray);
-                this.editingArray.GetBoundingBox(this.arraySpace);
-                bool flag = this.editingArray.BoundingBox.ApproximateEquals(this.arrayRect);
+                this.editingArray.Boundary(this.arraySpace);
+                bool flag = ShapeUtil.Boundary(this.editingArray.BasicShapeList, this.arrayRect);
             }
         }
 
@@ -681,11 +703,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(ResourceStrings.KActionMissingParamater);
+                throw new ArgumentNullException(Strings.KActionMissingParamater);
             }
             else
             {
-                if (keyEventArgs.KeyData == System.Windows.Forms.Keys.Escape)
+                if (keyEventArgs.KeyCode == System.Windows.Forms.Keys.Escape)
                 {
                     // Esc stops whichever child action or dialog the current state owns, then ends
                     // the edit as cancelled. Both child actions are cleared so no later state can
@@ -704,19 +726,19 @@ namespace Ixtador.Forms.Cad.Edit
                         }
                         if (this.state == EditState.Dialog)
                         {
-                            this.rectangularArrayEditingDialog.Close();
+                            this.rectangularArrayEditingDialog.CloseForm();
                         }
                         this.state = EditState.None;
                         this.EndEditing(new ActionResultEventArgs(true));
                         this.pGettingAction = null;
                         this.lGettingAction = null;
-                        this.ShapeDocument.SetCursor(new CanvasCursor(CanvasCursorType.Selecting));
-                        this.ShapeDocument.Update(InvalidateViewLevels.ShapeLayers);
-                        keyEventArgs.Cancel = true;
+                        this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                        this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                        keyEventArgs.Handled = true;
                     }
                 }
                 else
-                    this.ProcessKeyDown(keyEventArgs, this.editingArray);
+                    this.Nudge(keyEventArgs, this.editingArray);
             }
         }
 
@@ -728,11 +750,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(ResourceStrings.ActionMissingParamater);
+                throw new ArgumentNullException(Strings.ActionMissingParamater);
             }
             else
             {
-                if (mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left && this.IsEditable(this.editingArray))
+                if (mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left && this.IsShapeEditable(this.editingArray))
                 {
                     if (this.state == EditState.None)
                     {
@@ -746,18 +768,18 @@ namespace Ixtador.Forms.Cad.Edit
                         IxtadorPoint x1 = this.CalculatePosLine1();
                         IxtadorPoint refPoint1Node = this.GetDL(rCorner, llCorner);
                         IxtadorPoint refPoint2Node = this.GetRL(rCorner, llCorner);
-                        if (this.IsLightweightRotationMode(mouseEventArgs))
+                        if (this.CanRotate(mouseEventArgs))
                         {
                             this.state = EditState.LightweightRotating;
                             mouseEventArgs.Cancel = true;
                         }
-                        else if (this.IsMyHotspot(mouseEventArgs.X, mouseEventArgs.Y, y1))
+                        else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, y1))
                         {
-                            this.GdiPlus.SetMouseCursor(y1.X, y1.Y);
+                            this.IActionReceiver.SetCursorPosition(y1.X, y1.Y);
                             this.state = EditState.EditingXSpacing;
-                            this.lGettingAction = this.CreateNewLengthGettingAction();
-                            this.lGettingAction.Selected += new System.EventHandler<ActionResultEventArgs>(this.OnLengthResult);
-                            this.ShapeDocument.AddAction(this.lGettingAction);
+                            this.lGettingAction = this.IActionReceiver.CreateLengthGettingAction();
+                            this.lGettingAction.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this.OnLengthResult);
+                            this.IActionReceiver.PushAction(this.lGettingAction);
                             float angle = lCorner.AngleBetweenPoints(y1);
                             // The length direction follows the sign of the spacing, so the typed
                             // length keeps the sign the array already has.
@@ -766,73 +788,73 @@ namespace Ixtador.Forms.Cad.Edit
                                 angle = angle + (float)System.Math.PI;
                             }
 
-                            this.lGettingAction.SetDirectionAngle(this.ShapeDocument, lCorner, angle, new System.EventHandler<LengthValidationEventArgs>(this.OnLengthValidate));
+                            this.lGettingAction.Initialize(this.IActionReceiver, lCorner, angle, new System.EventHandler<LengthValidationEventArgs>(this.OnLengthValidate));
 
                             mouseEventArgs.Cancel = true;
                         }
-                        else if (this.IsMyHotspot(mouseEventArgs.X, mouseEventArgs.Y, x1))
+                        else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, x1))
                         {
-                            this.GdiPlus.SetMouseCursor(x1.X, x1.Y);
+                            this.IActionReceiver.SetCursorPosition(x1.X, x1.Y);
                             this.state = EditState.EditingYSpacing;
-                            this.lGettingAction = this.CreateNewLengthGettingAction();
-                            this.lGettingAction.Selected += new System.EventHandler<ActionResultEventArgs>(this.OnLengthResult);
-                            this.ShapeDocument.AddAction(this.lGettingAction);
+                            this.lGettingAction = this.IActionReceiver.CreateLengthGettingAction();
+                            this.lGettingAction.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this.OnLengthResult);
+                            this.IActionReceiver.PushAction(this.lGettingAction);
                             float angle1 = lCorner.AngleBetweenPoints(x1);
                             if (this.editingArray.XSpacing < 0) angle1 = angle1 + (float)System.Math.PI;
-                            this.lGettingAction.SetDirectionAngle(this.ShapeDocument, lCorner, angle1, new System.EventHandler<LengthValidationEventArgs>(this.OnLengthValidate));
+                            this.lGettingAction.Initialize(this.IActionReceiver, lCorner, angle1, new System.EventHandler<LengthValidationEventArgs>(this.OnLengthValidate));
 
                             mouseEventArgs.Cancel = true;
                         }
-                        else if (this.IsMyHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetYRefPoint(lCorner, refPoint2Node)))
+                        else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetYRefPoint(lCorner, refPoint2Node)))
                         {
-                            this.GdiPlus.SetMouseCursor(refPoint2Node.X, refPoint2Node.Y);
+                            this.IActionReceiver.SetCursorPosition(refPoint2Node.X, refPoint2Node.Y);
                             this.state = EditState.EditingRowCount;
-                            this.pGettingAction = this.CreateNewPointGettingAction();
-                            this.pGettingAction.Selected += new System.EventHandler<ActionResultEventArgs>(this.OnArrayRowOrColFinished);
-                            this.ShapeDocument.AddAction(this.pGettingAction);
-                            this.pGettingAction.Start(this.ShapeDocument);
+                            this.pGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                            this.pGettingAction.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this.OnArrayRowOrColFinished);
+                            this.IActionReceiver.PushAction(this.pGettingAction);
+                            this.pGettingAction.Initialize(this.IActionReceiver);
                             mouseEventArgs.Cancel = true;
                         }
-                        else if (this.IsMyHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetXRefPoint(lCorner, refPoint1Node)))
+                        else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetXRefPoint(lCorner, refPoint1Node)))
                         {
-                            this.GdiPlus.SetMouseCursor(refPoint1Node.X, refPoint1Node.Y);
+                            this.IActionReceiver.SetCursorPosition(refPoint1Node.X, refPoint1Node.Y);
                             this.state = EditState.EditingColumnCount;
-                            this.pGettingAction = this.CreateNewPointGettingAction();
-                            this.pGettingAction.Selected += new System.EventHandler<ActionResultEventArgs>(this.OnArrayRowOrColFinished);
-                            this.ShapeDocument.AddAction(this.pGettingAction);
-                            this.pGettingAction.Start(this.ShapeDocument);
+                            this.pGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                            this.pGettingAction.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this.OnArrayRowOrColFinished);
+                            this.IActionReceiver.PushAction(this.pGettingAction);
+                            this.pGettingAction.Initialize(this.IActionReceiver);
                             mouseEventArgs.Cancel = true;
                         }
                         else if ((System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift) == 0)
                         {
-                            if (this.IsPointOnBounds(mouseEventArgs.X, mouseEventArgs.Y))
+                            if (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y))
                             {
-                                if (mouseEventArgs.ClickCount > 1)
+                                if (mouseEventArgs.Clicks > 1)
                                 {
-                                    this.rectangularArrayEditingDialog = (IRectangularArrayEditingDialog)this.ShapeDocument.ShowDialog(CanvasDialogType.RectangularArrayEditing);
-                                    this.rectangularArrayEditingDialog.SetShape(this.editingArray, this.ParentDocument);
+                                    this.rectangularArrayEditingDialog = (IRectangularArrayEditingDialog)this.IActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.RectangularArrayEditing);
+                                    this.rectangularArrayEditingDialog.Initialize(this.editingArray, this.IActionReceiver);
                                     this.state = EditState.Dialog;
                                     // The dialog is modal. Values are copied only on OK, and
                                     // rotation, layer and color come with counts and spacing in
                                     // one undoable edit.
-                                    if (this.rectangularArrayEditingDialog.ShowDialog() == DialogResult.OK)
+                                    if (this.rectangularArrayEditingDialog.ShowFormModal() == DialogResult.OK)
                                     {
                                         this.state = EditState.None;
-                                        ActionToken token = this.Parent.CreateEditShapeAction(this.ParentDocument, ResourceStrings.Edit);
+                                        ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Edit);
                                         IxtadorShape oldShape = this.editingArray.Clone();
                                         this.editingArray.RowCount = this.rectangularArrayEditingDialog.RowCount;
                                         this.editingArray.ColumnCount = this.rectangularArrayEditingDialog.ColumnCount;
-                                        this.editingArray.YSpacing = this.rectangularArrayEditingDialog.YSpacing;
-                                        this.editingArray.XSpacing = this.rectangularArrayEditingDialog.XSpacing;
-                                        this.editingArray.Rotation = this.rectangularArrayEditingDialog.Rotation;
-                                        this.editingArray.Layer = this.rectangularArrayEditingDialog.Layer;
-                                        this.editingArray.Color = this.rectangularArrayEditingDialog.Color;
+                                        this.editingArray.RowOffset = this.rectangularArrayEditingDialog.RowOffset;
+                                        this.editingArray.ColumnOffset = this.rectangularArrayEditingDialog.ColumnOffset;
+                                        this.editingArray.ArrayAngle = this.rectangularArrayEditingDialog.ArrayAngle;
+                                        this.editingArray.ArrayScanDirection = this.rectangularArrayEditingDialog.RectangularArrayScanningDirection;
+                                        this.editingArray.CellScanDirection = this.rectangularArrayEditingDialog.RectangularArrayCellScanningDirection;
                                         this.EndEditing(new ActionResultEventArgs(false, true));
-                                        this.ShapeDocument.Update(InvalidateViewLevels.ShapeLayers);
-                                        this.ShapeDocument.UpdateShapeSpatialQueryModule(this.editingArray);
-                                        ICommand command = this.CreateModityShapeCommand(oldShape, this.editingArray);
+                                        this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                                        this.IActionReceiver.ShapePropertyChanged(this.editingArray);
+                                        ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.editingArray);
                                         token.AddCommand(command);
-                                        this.Parent.AddAndExecuteUndoableAction(token);
+                                        this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                                     }
                                     else
                                     {
@@ -859,7 +881,7 @@ namespace Ixtador.Forms.Cad.Edit
                     this.state = EditState.None;
                     mouseEventArgs.Cancel = true;
                 }
-                this.ShowPromptWhenMoveShapeOrReferences(mouseEventArgs);
+                base.MouseDown(mouseEventArgs);
             }
         }
 
@@ -867,7 +889,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(ResourceStrings.ActionMissingParamater);
+                throw new ArgumentNullException(Strings.ActionMissingParamater);
             }
             else
             {
@@ -877,24 +899,24 @@ namespace Ixtador.Forms.Cad.Edit
                     // Live preview: the same count mapping as OnArrayRowOrColFinished, but only
                     // currentArray is changed, so nothing reaches undo until the pick is
                     // confirmed.
-                    float angle = lCorner.AngleBetweenPoints(this.editingArray.Rotation + (float)(System.Math.PI / 2), this.pGettingAction.GettingPoint);
+                    float angle = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation + (float)(System.Math.PI / 2), this.pGettingAction.AcquiredPoint);
                     int num = this.YDist(angle);
                     if (num > 0) this.currentArray.ColumnCount = num;
                 }
                 else if (state == EditState.EditingRowCount)
                 {
-                    float angle2 = lCorner.AngleBetweenPoints(this.editingArray.Rotation, this.pGettingAction.GettingPoint);
+                    float angle2 = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation, this.pGettingAction.AcquiredPoint);
                     int num2 = this.XDist(angle2);
                     if (num2 > 0) this.currentArray.RowCount = num2;
                 }
-                else if (state == EditState.EditingXSpacing) this.currentArray.XSpacing = this.lGettingAction.GettingLength;
-                else if (state == EditState.EditingYSpacing) this.currentArray.YSpacing = this.lGettingAction.GettingLength;
+                else if (state == EditState.EditingXSpacing) this.currentArray.XSpacing = this.lGettingAction.AcquiredLength;
+                else if (state == EditState.EditingYSpacing) this.currentArray.YSpacing = this.lGettingAction.AcquiredLength;
                 else if (state == EditState.Moving)
                 {
                     // refPoint1 moves with each step so the preview gets only the change since the
                     // last event. refPoint keeps the press point for the final total offset on
                     // MouseUp.
-                    this.currentArray.Offset(mouseEventArgs.X - this.refPoint1.X, mouseEventArgs.Y - this.refPoint1.Y);
+                    this.currentArray.Move(mouseEventArgs.X - this.refPoint1.X, mouseEventArgs.Y - this.refPoint1.Y);
                     this.refPoint1.Move(mouseEventArgs.X, mouseEventArgs.Y);
                 }
 
@@ -902,17 +924,17 @@ namespace Ixtador.Forms.Cad.Edit
                 // shows only inside the bounds and away from the outline.
                 if (this.state == EditState.Moving
                     || this.state == EditState.None
-                    && this.IsPointOnBounds(mouseEventArgs.X, mouseEventArgs.Y)
-                    && !this.IsPointOnOutLine(mouseEventArgs.X, mouseEventArgs.Y))
+                    && this.OnShape(mouseEventArgs.X, mouseEventArgs.Y)
+                    && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))
                 {
-                    this.ShapeDocument.SetCursor(new CanvasCursor(CanvasCursorType.Moving));
+                    this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
                 }
                 else
                 {
-                    this.ShapeDocument.SetCursor(new CanvasCursor(CanvasCursorType.Selecting));
+                    this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 }
                 mouseEventArgs.Cancel = true;
-                this.ShapeDocument.Update(InvalidateViewLevels.ActionLayers);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
         }
 
@@ -921,7 +943,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(ResourceStrings.ActionMissingParamater);
+                throw new ArgumentNullException(Strings.ActionMissingParamater);
             }
             else
             {
@@ -934,14 +956,14 @@ namespace Ixtador.Forms.Cad.Edit
                     if (dx != 0 || dy != 0)
                     {
                         IxtadorShape oldArray = this.editingArray.Clone();
-                        ActionToken token = this.Parent.CreateEditShapeAction(this.ParentDocument, ResourceStrings.R(5481));
-                        this.editingArray.Offset(dx, dy);
-                        this.ShapeDocument.Update(InvalidateViewLevels.ShapeLayers);
+                        ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(5481));
+                        this.editingArray.Move(dx, dy);
+                        this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                         this.EndEditing();
-                        this.ShapeDocument.UpdateShapeSpatialQueryModule(this.editingArray);
-                        ICommand command = this.CreateModityShapeCommand(oldArray, this.editingArray);
+                        this.IActionReceiver.ShapePropertyChanged(this.editingArray);
+                        ICommand command = this.CreateShapePropertyChangedCmd(oldArray, this.editingArray);
                         token.AddCommand(command);
-                        this.Parent.AddAndExecuteUndoableAction(token);
+                        this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                     }
                 }
             }
@@ -965,10 +987,10 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else if (state == EditState.Dialog)
             {
-                this.rectangularArrayEditingDialog.Close();
+                this.rectangularArrayEditingDialog.CloseForm();
             }
             state = EditState.None;
-            this.ShapeDocument.SetCursor(new CanvasCursor(CanvasCursorType.Selecting));
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             this.EndEditing(new ActionResultEventArgs(true, false));
         }
 
@@ -1002,7 +1024,7 @@ namespace Ixtador.Forms.Cad.Edit
 
         public override bool OnShape(float x, float y)
         {
-            if (this.editingArray.DistanceTo(new IxtadorPoint(x, y)) <= this.ScaleFactor * (float)this.ParentDocument.Theme.Aperture / 2)
+            if (this.editingArray.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= this.IActionReceiver.DistanceToReal(1f) * (float)this.IActionReceiver.Environment.SelectionPixelDistance / 2)
             {
                 return true;
             }
@@ -1014,19 +1036,19 @@ namespace Ixtador.Forms.Cad.Edit
         {
             IxtadorPoint rP = this.CalculateRCorner();
             IxtadorPoint llP = this.CalculateLLCorner();
-            if (this.IsMyHotspot(x, y, this.CalculatePosLine()))
+            if (this.OnHotspot(x, y, this.CalculatePosLine()))
             {
                 return true;
             }
-            if (this.IsMyHotspot(x, y, this.CalculatePosLine1()))
+            if (this.OnHotspot(x, y, this.CalculatePosLine1()))
             {
                 return true;
             }
-            if (this.IsMyHotspot(x, y, this.GetRL(rP, llP)))
+            if (this.OnHotspot(x, y, this.GetRL(rP, llP)))
             {
                 return true;
             }
-            if (this.IsMyHotspot(x, y, this.GetDL(rP, llP)))
+            if (this.OnHotspot(x, y, this.GetDL(rP, llP)))
             {
                 return true;
             }
@@ -1040,11 +1062,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (this.IsEditable(this.editingArray))
+            if (this.IsShapeEditable(this.editingArray))
             {
                 IxtadorShape oldShape = this.editingArray.Clone();
-                this.editingArray.Offset(dx, dy);
-                ICommand command = this.CreateModityShapeCommand(oldShape, this.editingArray);
+                this.editingArray.Move(dx, dy);
+                ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.editingArray);
                 undoCommands.Add(command);
             }
         }
@@ -1052,14 +1074,14 @@ namespace Ixtador.Forms.Cad.Edit
 
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (this.IsEditable(this.editingArray))
+            if (this.IsShapeEditable(this.editingArray))
             {
                 // The preview is copied fresh from the real array each time, so dx and dy count
                 // from the start of the drag and do not pile up.
                 this.Copy(this.editingArray);
-                this.currentArray.Offset(dx, dy);
-                graphics.SelectObject(this.ParentDocument.Theme.ActionLayerColor);
-                graphics.DrawShapes(this.currentArray.Elements);
+                this.currentArray.Move(dx, dy);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+                graphics.DrawShapes(this.currentArray.ExplodedArrayShapes);
             }
         }
 
@@ -1069,38 +1091,38 @@ namespace Ixtador.Forms.Cad.Edit
         protected override void RotationCompleted(float rotationAngle)
         {
             this.state = EditState.Confirmed;
-            ActionToken token = this.Parent.CreateEditShapeAction(this.ParentDocument, ResourceStrings.R(9309));
+            ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(9309));
             IxtadorShape oldShape = this.editingArray.Clone();
             this.editingArray.Rotate(rotationAngle, this.RotationPoint);
-            this.ShapeDocument.Update(InvalidateViewLevels.ShapeLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             this.EndEditing();
-            this.ShapeDocument.UpdateShapeSpatialQueryModule(this.editingArray);
-            ICommand command = this.CreateModityShapeCommand(oldShape, this.editingArray);
+            this.IActionReceiver.ShapePropertyChanged(this.editingArray);
+            ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.editingArray);
             token.AddCommand(command);
-            this.Parent.AddAndExecuteUndoableAction(token);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(token);
         }
 
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int actionLayerColor = this.ParentDocument.Theme.ActionLayerColor;
+            int actionLayerColor = this.IActionReceiver.Environment.EditingShapeColor;
             // The preview is rotated by the change since the last frame, since currentArray keeps
             // earlier rotations. lastRotationAngle has to match the preview state when a rotation
             // starts.
             this.currentArray.Rotate(rotationAngle - this.lastRotationAngle, rotationRefPoint);
-            graphics.SelectObject(actionLayerColor);
-            graphics.DrawCsTransform(this.currentArray);
+            graphics.SetDrawingColor(actionLayerColor);
+            graphics.DrawShapes(this.currentArray);
             this.lastRotationAngle = rotationAngle;
         }
 
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (this.IsEditable(this.editingArray))
+            if (this.IsShapeEditable(this.editingArray))
             {
-                if (this.IsRotatable())
+                if (this.ShapeRotatable)
                 {
                     IxtadorShape oldShape = this.editingArray.Clone();
                     this.editingArray.Rotate(rotationAngle, rotationRefPoint);
-                    ICommand command = this.CreateModityShapeCommand(oldShape, this.editingArray);
+                    ICommand command = this.CreateShapePropertyChangedCmd(oldShape, this.editingArray);
                     undoCommands.Add(command);
                 }
             }

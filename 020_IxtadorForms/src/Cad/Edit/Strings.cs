@@ -12,9 +12,15 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string AC_RECTANGLE_ROTATING_ACTION_NAME => "Rotate rectangle";
 
+        internal static string ActionMissingParamater => "The action is missing its parameter.";
+
+        internal static string ActionMissingReceiver => "The action is missing its receiver.";
+
         internal static string ArgumentIsNull => "Argument cannot be null.";
 
         internal static string ContextEdit => "Ungroup";
+
+        internal static string Edit => "Edit";
 
         internal static string EventArgsShouldNotBeNull => "Event arguments should not be null.";
 
@@ -23,6 +29,8 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string INPUT_EVENT_ARGUMENTS_MISSING => "Input event arguments are missing.";
 
         internal static string InputParameterCannotBeNull => "Input parameter cannot be null.";
+
+        internal static string KActionMissingParamater => "The key action is missing its parameter.";
 
         internal static string MovePointOfShape => "Move point of shape";
 
@@ -37,6 +45,8 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string OperationRotate => "Rotate group";
 
         internal static string ParameterShouldNotBeNull => "Parameter should not be null.";
+
+        internal static string PleaseInputXSpacingOrYSpacingNotZero => "Please input an X spacing or Y spacing other than zero.";
 
         internal static string PropertyText => "Properties";
 

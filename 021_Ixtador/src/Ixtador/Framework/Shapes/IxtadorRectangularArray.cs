@@ -105,6 +105,10 @@ namespace Ixtador.Framework.Shapes
 			}
 		}
 
+		public float XSpacing { get { return ColumnOffset; } set { ColumnOffset = value; } }
+		public float YSpacing { get { return RowOffset; } set { RowOffset = value; } }
+		public float Rotation { get { return ArrayAngle; } set { ArrayAngle = value; } }
+
 		public IList< IxtadorShape > BasicShapeList
 		{
 			get
