@@ -54,6 +54,14 @@ namespace Ixtador.Forms.Cad.Edit
         }
 
         /// <summary>
+        /// Constructs the action for the given dot.
+        /// </summary>
+        public DotEditingAction(IxtadorDot dot) : this()
+        {
+            editingDot = dot;
+        }
+
+        /// <summary>
         /// Gets/sets the IxtadorDot being editing.
         /// </summary>
         public IxtadorDot EditingDot
@@ -366,7 +374,7 @@ namespace Ixtador.Forms.Cad.Edit
                 editingState = EditingState.Idle;
                 UQB.A(mouseEventArgs, true);
             }
-            REE.A(this, mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
 
         public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
