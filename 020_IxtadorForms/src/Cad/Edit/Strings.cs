@@ -18,6 +18,16 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string ArgumentIsNull => "Argument cannot be null.";
 
+        internal static string CannotChange => "Cannot change the shape.";
+
+        internal static string CannotChangeNoOfSides => "Cannot change the number of sides.";
+
+        internal static string CannotMove => "Cannot move the shape.";
+
+        internal static string CannotRotate => "Cannot rotate the shape.";
+
+        internal static string ChangeNoOfSides => "Change the number of sides";
+
         internal static string ContextEdit => "Ungroup";
 
         internal static string Edit => "Edit";
@@ -35,6 +45,8 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string MovePointOfShape => "Move point of shape";
 
         internal static string MoveShape => "Move shape";
+
+        internal static string NoOfSides => "Number of sides";
 
         internal static string OperationEdit => "Edit group";
 

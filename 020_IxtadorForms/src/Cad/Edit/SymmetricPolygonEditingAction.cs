@@ -2,6 +2,7 @@ using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -80,6 +81,15 @@ namespace Ixtador.Forms.Cad.Edit
             // Adding hotspot selections is on by default, and nothing in this class turns it off.
             this.isAddHotspotsEnabled = true;
         }
+
+        /// <summary>
+        /// Initializes a new instance of the
+        /// <see cref="Ixtador.Forms.Cad.Edit.SymmetricPolygonEditingAction"/> class for the given polygon.
+        /// </summary>
+        public SymmetricPolygonEditingAction(IxtadorPolyline polygon) : this()
+        {
+            this.editingPolygon = polygon;
+        }
         #endregion
 
         #region Properties
@@ -110,7 +120,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // Rotation always turns the polygon about its own center, so a regular polygon
                 // keeps its shape and stays in place.
-                return this.editingPolygon.CalculateCenterWorldCoordinate();
+                return SymmetricPolygonUtil.GetCenterPoint(this.editingPolygon);
             }
         }
 
@@ -122,7 +132,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return this.editingPolygon.CalculateCenterWorldCoordinate();
+                return SymmetricPolygonUtil.GetCenterPoint(this.editingPolygon);
             }
         }
 
@@ -150,15 +160,15 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // Detach first so this handler is not called again for the same pick if the branch
             // below attaches the action once more.
-            ActionTokenizer.Dettach(this.ChartView, this.pointGettingAction);
+            this.IActionReceiver.RemoveAction(this.pointGettingAction);
 
             // Snapshot taken before any point changes so the undo command can restore this exact
             // state.
-            IxtadorShape oldShape = ShapeState.CloneShape(this.editingPolygon);
+            IxtadorShape oldShape = this.editingPolygon.Clone();
             ActionToken actionToken;
-            // The shape is changed only on a result that is not accepted. An accepted result
+            // The shape is changed only on a result that was not cancelled. A cancelled result
             // leaves the polygon unchanged.
-            if (!ActionResultEventArgsHelper.IsAccepted(e))
+            if (!e.TerminationOccurred)
             {
                 actionToken = null;
 
@@ -172,7 +182,7 @@ namespace Ixtador.Forms.Cad.Edit
                     double dDiffAngle = 2.0 * Math.PI / this.EditingSymmetricPolygon.Points.Count;
                     double dRadius = 0.0f;
 
-                    IxtadorPoint ptCenter = this.EditingSymmetricPolygon.Center;
+                    IxtadorPoint ptCenter = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
                     dRadius = IxtadorPoint.CalculateDistance(this.pointGettingAction.Point, ptCenter.X, ptCenter.Y);
 
                     // A pick exactly on the center gives radius zero, which would collapse every
@@ -180,7 +190,7 @@ namespace Ixtador.Forms.Cad.Edit
                     // restarts point picking.
                     if (dRadius != 0.0)
                     {
-                        actionToken = this.ChartView.ActionTokenizer.Begin(this.ChartView.UndoRedoManager, StringID.CannotChange);
+                        actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.CannotChange);
                         flag = true;
 
                         // Angle of the grabbed hotspot before the drag. Its difference from the
@@ -240,11 +250,11 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // Moving the shape to a picked point always records an undo step, because no
                     // zero-radius case applies here.
-                    actionToken = this.ChartView.ActionTokenizer.Begin(this.ChartView.UndoRedoManager, StringID.CannotChange);
+                    actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.CannotChange);
                     flag = true;
 
                     // Calculate distance from the center.
-                    IxtadorPoint ptCenter = this.EditingSymmetricPolygon.Center;
+                    IxtadorPoint ptCenter = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
                     // The offset from the current center to the pick is applied to every point, so
                     // the center lands on the picked point.
                     float fCurrentDistanceX = this.pointGettingAction.Point.X - ptCenter.X;
@@ -258,28 +268,28 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // From here the change is committed: redo memento, undo command and token end
                     // must run in this order inside the same token.
-                    this.SetAvailabilityOfFunctionCommand(false, true);
+                    this.PerformActionCompleted(new ActionResultEventArgs(false, true));
 
-                    this.ChartView.ApplyRedoMemento(this.editingPolygon);
-                    ICommand rICommand = this.CreateUndoRedoCommand(oldShape, this.editingPolygon);
+                    this.IActionReceiver.ShapePropertyChanged(this.editingPolygon);
+                    ICommand rICommand = this.CreateShapePropertyChangedCmd(oldShape, this.editingPolygon);
 
-                    Undo.Push(actionToken, rICommand);
-                    this.ChartView.ActionTokenizer.End(actionToken);
+                    actionToken.AddCommand(rICommand);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
                     // Completed stays until a non-left click resets it to Idle in MouseDown.
                     this.editState = EditState.Completed;
-                    this.ChartView.Invalidate(InvalidateViewLevels.ShapeLayers);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 }
                 else
                 {
                     // No change was made, for example a pick on the center or a state that needs
                     // no update. Point picking restarts from the center so the user can try again.
-                    this.pointGettingAction = this.ChartView.MainPointGettingAction;
-                    this.pointGettingAction.ActionCompletionSignal += new EventHandler<ActionResultEventArgs>(this.OnPointGettingCompleted);
+                    this.pointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                    this.pointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnPointGettingCompleted);
 
-                    ActionTokenizer.Attach(this.ChartView, this.pointGettingAction);
-                    IxtadorPoint ptStart = this.EditingSymmetricPolygon.Center;
-                    this.pointGettingAction.PointGettingAid(this.ChartView, ptStart);
+                    this.IActionReceiver.PushAction(this.pointGettingAction);
+                    IxtadorPoint ptStart = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
+                    this.pointGettingAction.Initialize(this.IActionReceiver, ptStart);
                 }
             }
         }
@@ -301,21 +311,21 @@ namespace Ixtador.Forms.Cad.Edit
             this.editState = EditState.Idle;
             // The dialog is looked up every time and kept in a field so Escape and Terminate can
             // close it while it is showing.
-            this.noOfSidesDialog = (ISymmetricPolylineNoOfSides)this.ChartView.CanvasDialogCenter.FindCanvasDialog(CanvasDialogType.SymmetricPolylineNoOfSides);
+            this.noOfSidesDialog = (ISymmetricPolylineNoOfSides)this.IActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.SymmetricPolylineNoOfSides);
 
             int number = -1;
             // The current side count is passed as the value the dialog starts with.
-            this.noOfSidesDialog.PreDialog(this.ChartView, this.EditingSymmetricPolygon.Points.Count);
+            this.noOfSidesDialog.Initialize(this.IActionReceiver, this.EditingSymmetricPolygon.Points.Count);
 
             // ShowingDialog is set after PreDialog returns, so it is in effect while the result is
             // handled below.
             this.editState = EditState.ShowingDialog;
 
             // Handle result
-            if (this.noOfSidesDialog.ResultOfChange == DialogResult.OK)
+            if (this.noOfSidesDialog.ShowFormModal() == DialogResult.OK)
             {
                 this.editState = EditState.Idle;
-                number = this.noOfSidesDialog.NoOfSides;
+                number = this.noOfSidesDialog.NumberOfSides;
 
                 // Validate number
                 if (number <= 0)
@@ -323,22 +333,22 @@ namespace Ixtador.Forms.Cad.Edit
                     number = this.EditingSymmetricPolygon.Points.Count;
                 }
 
-                ActionToken actionToken = this.ChartView.ActionTokenizer.Begin(this.ChartView.UndoRedoManager, StringID.CannotChangeNoOfSides);
+                ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.CannotChangeNoOfSides);
 
                 // Clone before NumberOfSides is set, because setting it rebuilds the points that
                 // undo must restore.
-                IxtadorShape oldShape = ShapeState.CloneShape(this.editingPolygon);
-                this.EditingSymmetricPolygon.NumberOfSides = number;
+                IxtadorShape oldShape = this.editingPolygon.Clone();
+                SymmetricPolygonUtil.SetNumberOfSides(this.EditingSymmetricPolygon, number);
 
-                this.SetAvailabilityOfFunctionCommand(false, true);
+                this.PerformActionCompleted(new ActionResultEventArgs(false, true));
 
-                this.ChartView.ApplyRedoMemento(this.editingPolygon);
-                ICommand rICommand = this.CreateUndoRedoCommand(oldShape, this.editingPolygon);
+                this.IActionReceiver.ShapePropertyChanged(this.editingPolygon);
+                ICommand rICommand = this.CreateShapePropertyChangedCmd(oldShape, this.editingPolygon);
 
-                Undo.Push(actionToken, rICommand);
-                this.ChartView.ActionTokenizer.End(actionToken);
+                actionToken.AddCommand(rICommand);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-                this.ChartView.Invalidate(InvalidateViewLevels.ShapeLayers);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             }
             else
             {
@@ -347,7 +357,7 @@ namespace Ixtador.Forms.Cad.Edit
                 if (this.editState != EditState.Idle)
                 {
                     this.editState = EditState.Idle;
-                    this.SetAvailabilityOfFunctionCommand(false, true);
+                    this.PerformActionCompleted(new ActionResultEventArgs(false, true));
                 }
             }
         }
@@ -358,7 +368,7 @@ namespace Ixtador.Forms.Cad.Edit
         private void InsertOrRemovePoint(CanvasMouseEventArgs mouseEventArgs)
         {
             // Determination radius
-            float fRadius = this.ChartView.ConvertPixelToWorldUnit(this.ChartView.DrawConfiguration.GetHotspotPixel()) / 2.0f;
+            float fRadius = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize) / 2.0f;
 
             // index is the vertex to remove. flag1 marks a removal and flag2 marks an insertion.
             // At most one of them ends up true.
@@ -368,7 +378,7 @@ namespace Ixtador.Forms.Cad.Edit
             int i = 0;
             // Snapshot taken before the point list changes, because both removal and insertion
             // edit it in place.
-            IxtadorShape oldShape = ShapeState.CloneShape(this.editingPolygon);
+            IxtadorShape oldShape = this.editingPolygon.Clone();
 
             // A vertex is removed only while more than two remain, so a double click can never
             // leave fewer than two points.
@@ -378,7 +388,7 @@ namespace Ixtador.Forms.Cad.Edit
                 // hotspots the lowest index is removed.
                 for (i = 0; i < this.editingPolygon.Points.Count; ++i)
                 {
-                    if (this.IsHotSpotContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY, this.editingPolygon.Points[i]))
+                    if (this.OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, this.editingPolygon.Points[i]))
                     {
                         index = i;
                         break;
@@ -479,22 +489,22 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (isPointInsertedOrRemoved)
             {
-                ActionToken actionToken = this.ChartView.ActionTokenizer.Begin(this.ChartView.UndoRedoManager, StringID.CannotChange);
+                ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.CannotChange);
                 // After the point count changes, the manipulator is replaced with a MoveNodeShape
                 // one.
-                ShapeState.UpdateManipulator(this.editingPolygon, ShapeState.CreateManipulator(IxtadorManipulatorType.MoveNodeShape));
+                this.editingPolygon.Manipulator = new PolylineManipulator();
                 // Handled is set only when a point changed, so other handlers still see a double
                 // click that missed.
                 mouseEventArgs.Handled = true;
-                this.ChartView.Invalidate(InvalidateViewLevels.ShapeLayers);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
-                this.SetAvailabilityOfFunctionCommand(false, true);
+                this.PerformActionCompleted(new ActionResultEventArgs(false, true));
 
-                this.ChartView.ApplyRedoMemento(this.EditingSymmetricPolygon);
-                ICommand rICommand = this.CreateUndoRedoCommand(oldShape, this.editingPolygon);
+                this.IActionReceiver.ShapePropertyChanged(this.EditingSymmetricPolygon);
+                ICommand rICommand = this.CreateShapePropertyChangedCmd(oldShape, this.editingPolygon);
 
-                Undo.Push(actionToken, rICommand);
-                this.ChartView.ActionTokenizer.End(actionToken);
+                actionToken.AddCommand(rICommand);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
             }
         }
 
@@ -510,7 +520,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             // Shapes outside the current draw layer are left untouched, and false tells the caller
             // not to record undo.
-            if (this.IsPolylineInCurrentDrawlayer(this.editingPolygon))
+            if (this.IsShapeEditable(this.editingPolygon))
             {
                 double dDiffAngle;
                 double dAngle;
@@ -520,7 +530,7 @@ namespace Ixtador.Forms.Cad.Edit
                 // For a hotspot move, the polygon is rebuilt as a regular n-gon, Δ = 2π/n, around
                 // the current center.
                 dDiffAngle = 2.0 * Math.PI / this.EditingSymmetricPolygon.Points.Count;
-                IxtadorPoint ptCenter = this.EditingSymmetricPolygon.Center;
+                IxtadorPoint ptCenter = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
 
                 float fCenterAngle = 0.0f;
                 float fMouseAngle = 0.0f;
@@ -630,21 +640,21 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // Hotspot size is set in pixels and converted to world units so the markers keep the
             // same size on screen at any zoom.
-            int imgid = this.ChartView.DrawConfiguration.GetHotspotImgId();
-            float fHotspot = this.ChartView.ConvertPixelToWorldUnit(this.ChartView.DrawConfiguration.GetHotspotPixel());
+            int imgid = this.IActionReceiver.Environment.EditableHotspotColor;
+            float fHotspot = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
             float fGapX, fGapY;
 
-            IxtadorPoint ptCenter = this.EditingSymmetricPolygon.Center;
+            IxtadorPoint ptCenter = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
 
             // Idle: draw the shape with all vertex, midpoint and center handles, plus any manual
             // command lines.
             if (this.editState == EditState.Idle)
             {
                 // Drawing the hotspots of all of the points of the symmetric polyline.
-                graphics.SetLineStyle(this.ChartView.DrawConfiguration.GetPolylineHotspotLineStyle());
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 
                 // Drawing the shape.
-                DrawController.DrawEditingMeasureShape(graphics, this.editingPolygon);
+                graphics.DrawShapes(this.editingPolygon);
 
                 for (int i = 0; i < this.EditingSymmetricPolygon.Points.Count; i++)
                 {
@@ -652,20 +662,20 @@ namespace Ixtador.Forms.Cad.Edit
                     // position matches the one MouseDown hit-tests.
                     fGapX = this.EditingSymmetricPolygon.Points[i].X + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.EditingSymmetricPolygon.Points.Count].X - this.editingPolygon.Points[i].X) / 2);
                     fGapY = this.EditingSymmetricPolygon.Points[i].Y + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.EditingSymmetricPolygon.Points.Count].Y - this.editingPolygon.Points[i].Y) / 2);
-                    graphics.FillCircle(fGapX, fGapY, fHotspot, imgid);
-                    DrawController.DrawHotspotImage(graphics, this.EditingSymmetricPolygon.Points[i], fHotspot, imgid);
+                    graphics.DrawHotspot(fGapX, fGapY, fHotspot, imgid);
+                    graphics.DrawHotspot(this.EditingSymmetricPolygon.Points[i], fHotspot, imgid);
                 }
 
-                DrawController.DrawHotspotImage(graphics, ptCenter, fHotspot, imgid);
+                graphics.DrawHotspot(ptCenter, fHotspot, imgid);
 
                 // In case that manual command actions are in progress.
-                this.DrawManualCommandFreeLine(graphics, false);
-                this.DrawManualCommandFixedLine(graphics, this.editingPolygon);
+                this.DrawRotationSupportedHotspots(graphics, false);
+                this.DrawEditingShapeBoundary(graphics, this.editingPolygon);
             }
             else if (this.editState == EditState.ManualCommandDragging)
             {
                 // Drawing the shape.
-                this.DrawManualCommandFreeLine(graphics, true);
+                this.DrawRotationSupportedHotspots(graphics, true);
                 // During manual command dragging only the free line is drawn, and the polygon
                 // handles are hidden.
                 return;
@@ -673,19 +683,19 @@ namespace Ixtador.Forms.Cad.Edit
             else
             {
                 // Drawing the hotspots of all of the points of the symmetric polyline.
-                graphics.SetLineStyle(this.ChartView.DrawConfiguration.GetPolylineHotspotLineStyle());
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 
-                DrawController.DrawEditingMeasureShape(graphics, this.editingPolygon);
+                graphics.DrawShapes(this.editingPolygon);
 
                 for (int i = 0; i < this.EditingSymmetricPolygon.Points.Count; i++)
                 {
                     fGapX = this.EditingSymmetricPolygon.Points[i].X + ((this.editingPolygon.Points[(i + 1) % this.editingPolygon.Points.Count].X - this.editingPolygon.Points[i].X) / 2);
                     fGapY = this.EditingSymmetricPolygon.Points[i].Y + ((this.editingPolygon.Points[(i + 1) % this.editingPolygon.Points.Count].Y - this.editingPolygon.Points[i].Y) / 2);
-                    graphics.FillCircle(fGapX, fGapY, fHotspot, imgid);
-                    DrawController.DrawHotspotImage(graphics, this.EditingSymmetricPolygon.Points[i], fHotspot, imgid);
+                    graphics.DrawHotspot(fGapX, fGapY, fHotspot, imgid);
+                    graphics.DrawHotspot(this.EditingSymmetricPolygon.Points[i], fHotspot, imgid);
                 }
 
-                DrawController.DrawHotspotImage(graphics, ptCenter, fHotspot, imgid);
+                graphics.DrawHotspot(ptCenter, fHotspot, imgid);
 
                 // Work on a copy so preview drawing never changes the stored points.
                 List<IxtadorPoint> ptsPolyline = IxtadorPoint.CloneList(this.EditingSymmetricPolygon.Points);
@@ -700,7 +710,7 @@ namespace Ixtador.Forms.Cad.Edit
                         ptsPolyline[i].SetX(ptsPolyline[i].X + (this.dragCurrentPoint.X - this.dragStartPoint.X));
                         ptsPolyline[i].SetY(ptsPolyline[i].Y + (this.dragCurrentPoint.Y - this.dragStartPoint.Y));
                     }
-                    graphics.SetLineStyle(this.ChartView.DrawConfiguration.GetPolylineHotspotLineStyle());
+                    graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                     graphics.DrawPolyline(ptsPolyline.ToArray(), this.EditingSymmetricPolygon.Closed);
                 }
                 else if (this.editState == EditState.MovingShape)
@@ -715,9 +725,9 @@ namespace Ixtador.Forms.Cad.Edit
                         ptsPolyline[i].SetX(ptsPolyline[i].X + fDeltaX);
                         ptsPolyline[i].SetY(ptsPolyline[i].Y + fDeltaY);
                     }
-                    graphics.SetLineStyle(this.ChartView.DrawConfiguration.GetPolylineHotspotLineStyle());
+                    graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                     graphics.DrawPolyline(ptsPolyline.ToArray(), this.EditingSymmetricPolygon.Closed);
-                    graphics.FillCircle(ptCenter.X, ptCenter.Y, fHotspot, this.ChartView.DrawConfiguration.GetHotspotColor());
+                    graphics.DrawHotspot(ptCenter.X, ptCenter.Y, fHotspot, this.IActionReceiver.Environment.EditingSelectedHotspotColor);
                 }
                 else if (this.editState == EditState.DraggingHotspot)
                 {
@@ -725,13 +735,13 @@ namespace Ixtador.Forms.Cad.Edit
                     // the vertex.
                     if (this.isGapHit)
                     {
-                        graphics.FillCircle((this.EditingSymmetricPolygon.Points[this.editingIndex].X + ((this.EditingSymmetricPolygon.Points[(this.editingIndex + 1) % this.EditingSymmetricPolygon.Points.Count].X - this.editingPolygon.Points[this.editingIndex].X) / 2)), (this.EditingSymmetricPolygon.Points[this.editingIndex].Y + ((this.EditingSymmetricPolygon.Points[(this.editingIndex + 1) % this.EditingSymmetricPolygon.Points.Count].Y - this.editingPolygon.Points[this.editingIndex].Y) / 2)), fHotspot, this.ChartView.DrawConfiguration.GetHotspotColor());
+                        graphics.DrawHotspot((this.EditingSymmetricPolygon.Points[this.editingIndex].X + ((this.EditingSymmetricPolygon.Points[(this.editingIndex + 1) % this.EditingSymmetricPolygon.Points.Count].X - this.editingPolygon.Points[this.editingIndex].X) / 2)), (this.EditingSymmetricPolygon.Points[this.editingIndex].Y + ((this.EditingSymmetricPolygon.Points[(this.editingIndex + 1) % this.EditingSymmetricPolygon.Points.Count].Y - this.editingPolygon.Points[this.editingIndex].Y) / 2)), fHotspot, this.IActionReceiver.Environment.EditingSelectedHotspotColor);
                     }
                     else
                     {
-                        graphics.FillCircle(this.EditingSymmetricPolygon.Points[this.editingIndex].X, this.EditingSymmetricPolygon.Points[this.editingIndex].Y, fHotspot, this.ChartView.DrawConfiguration.GetHotspotColor());
+                        graphics.DrawHotspot(this.EditingSymmetricPolygon.Points[this.editingIndex].X, this.EditingSymmetricPolygon.Points[this.editingIndex].Y, fHotspot, this.IActionReceiver.Environment.EditingSelectedHotspotColor);
                     }
-                    graphics.SetLineStyle(this.ChartView.DrawConfiguration.GetPolylineHotspotLineStyle());
+                    graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 
                     List<IxtadorPoint> ptListLine = new List<IxtadorPoint>();
                     double dDiffAngle;
@@ -741,14 +751,14 @@ namespace Ixtador.Forms.Cad.Edit
                     // The preview repeats the regular n-gon rebuild from OnPointGettingCompleted,
                     // including the midpoint correction.
                     dDiffAngle = 2 * Math.PI / this.EditingSymmetricPolygon.Points.Count;
-                    IxtadorPoint ptCenter1 = this.EditingSymmetricPolygon.Center;
+                    IxtadorPoint ptCenter1 = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
 
                     // Distance from the center to the current pick, before the midpoint
                     // correction.
                     float fDistContinuePoint = IxtadorPoint.CalculateDistance(this.pointGettingAction.Point, ptCenter1.X, ptCenter1.Y);
                     float fCenterAngle = ptCenter1.PointAngle(this.EditingSymmetricPolygon.Points[this.editingIndex]);
                     float fMouseAngle = ptCenter1.PointAngle(this.pointGettingAction.Point);
-                    graphics.DrawLine(ptCenter1.X, ptCenter1.Y, fDistContinuePoint);
+                    graphics.DrawLine(ptCenter1, this.pointGettingAction.Point);
 
                     if (this.isGapHit)
                     {
@@ -786,7 +796,7 @@ namespace Ixtador.Forms.Cad.Edit
                 throw new ArgumentNullException("menus");
             }
 
-            if (this.IsPolylineInCurrentDrawlayer(this.editingPolygon))
+            if (this.IsShapeEditable(this.editingPolygon))
             {
                 // While a manual command drag is active, the side-count item is not offered.
                 if (this.editState != EditState.ManualCommandDragging)
@@ -795,11 +805,11 @@ namespace Ixtador.Forms.Cad.Edit
                     // once.
                     if (this.noOfSidesMenuItem == null)
                     {
-                        string caption = ResourceProvider.GetResource(StringID.NoOfSides);
-                        string description = ResourceProvider.GetResource(StringID.ChangeNoOfSides);
+                        string caption = Strings.NoOfSides;
+                        string description = Strings.ChangeNoOfSides;
                         this.noOfSidesMenuItem = new ContextMenuItemInfo(caption, description, new EventHandler(this.OnNoOfSidesMenuClick));
                     }
-                    CanvasDialogHelper.AppendCanvasMenu(menus, this.noOfSidesMenuItem);
+                    menus.Add(this.noOfSidesMenuItem);
                 }
             }
         }
@@ -824,7 +834,7 @@ namespace Ixtador.Forms.Cad.Edit
                     // or move.
                     if (this.editState == EditState.ShowingDialog)
                     {
-                        this.noOfSidesDialog.Terminate();
+                        this.noOfSidesDialog.CloseForm();
                     }
                     else if (this.editState == EditState.DraggingHotspot || this.editState == EditState.MovingShape)
                     {
@@ -832,12 +842,12 @@ namespace Ixtador.Forms.Cad.Edit
                     }
 
                     this.editState = EditState.Idle;
-                    this.SetAvailabilityOfFunctionCommand(true, true);
+                    this.PerformActionCompleted(new ActionResultEventArgs(true, true));
                     // Dropping the reference means a later pick must attach a fresh action.
                     this.pointGettingAction = null;
 
-                    this.ChartView.Cursor = CursorState.CreateCursor(CanvasCursorType.Selecting);
-                    this.ChartView.Invalidate(InvalidateViewLevels.ShapeLayers);
+                    this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
                     keyEventArgs.Handled = true;
                     return;
@@ -846,7 +856,7 @@ namespace Ixtador.Forms.Cad.Edit
             else
             {
                 // Keys other than Escape go to arrow-key hotspot moving.
-                this.MoveHotspotToArrowKeys(keyEventArgs, this.EditingSymmetricPolygon);
+                this.Nudge(keyEventArgs, this.EditingSymmetricPolygon);
             }
         }
 
@@ -870,10 +880,10 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             // Left mouse button down.
-            if (mouseEventArgs.MouseButton == MouseButtons.Left)
+            if (mouseEventArgs.Button == MouseButtons.Left)
             {
                 // In case that symmetric polyline is within the current visible layers.
-                if (this.IsPolylineInCurrentDrawlayer(this.editingPolygon))
+                if (this.IsShapeEditable(this.editingPolygon))
                 {
                     // Double click.
                     if (mouseEventArgs.Clicks == 2)
@@ -890,7 +900,7 @@ namespace Ixtador.Forms.Cad.Edit
                         if (this.editState == EditState.Idle)
                         {
                             // In case that symmetric polyline is within the current visible layers.
-                            if (this.IsPolylineInCurrentDrawlayer(this.editingPolygon))
+                            if (this.IsShapeEditable(this.editingPolygon))
                             {
                                 // Reset before hit-testing. −1 means no vertex or side was hit.
                                 this.editingIndex = -1;
@@ -906,7 +916,7 @@ namespace Ixtador.Forms.Cad.Edit
                                     dGapX = this.EditingSymmetricPolygon.Points[i].X + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.EditingSymmetricPolygon.Points.Count].X - this.editingPolygon.Points[i].X) / 2);
                                     dGapY = this.EditingSymmetricPolygon.Points[i].Y + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.EditingSymmetricPolygon.Points.Count].Y - this.editingPolygon.Points[i].Y) / 2);
 
-                                    if (this.IsGapContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY, dGapX, dGapY))
+                                    if (this.OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, dGapX, dGapY))
                                     {
                                         bStart = true;
                                         this.isGapHit = true;
@@ -918,7 +928,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 {
                                     for (int i = 0; i < this.EditingSymmetricPolygon.Points.Count; i++)
                                     {
-                                        if (this.IsHotSpotContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY, this.EditingSymmetricPolygon.Points[i]))
+                                        if (this.OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, this.EditingSymmetricPolygon.Points[i]))
                                         {
                                             bStart = true;
                                             this.editingIndex = i;
@@ -928,7 +938,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 }
 
                                 // Begin command for manual command using.
-                                if (this.BeginDragManualCommand(mouseEventArgs))
+                                if (this.CanRotate(mouseEventArgs))
                                 {
                                     this.editState = EditState.ManualCommandDragging;
 
@@ -937,8 +947,8 @@ namespace Ixtador.Forms.Cad.Edit
                                 else
                                 {
                                     // In case that a hot spot is hit outside of the front plane image.
-                                    if (this.IsHotSpotContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY)
-                                        && this.IsImageContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY) == false)
+                                    if (this.OnShape(mouseEventArgs.WorldX, mouseEventArgs.WorldY)
+                                        && this.OnHotspots(mouseEventArgs.WorldX, mouseEventArgs.WorldY) == false)
                                     {
                                         this.editState = EditState.MovingCenter;
                                         // Start and current points are separate instances, because
@@ -947,7 +957,7 @@ namespace Ixtador.Forms.Cad.Edit
                                         this.dragCurrentPoint = new IxtadorPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY);
 
                                         mouseEventArgs.Handled = true;
-                                        this.ChartView.Invalidate(InvalidateViewLevels.ShapeLayers);
+                                        this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                                     }
                                     // One of point of Regular Polygon is within hot spot area
                                     else if (bStart)
@@ -955,12 +965,12 @@ namespace Ixtador.Forms.Cad.Edit
                                         // A vertex or midpoint drag is completed by the point
                                         // getting action, not by MouseUp.
                                         this.editState = EditState.DraggingHotspot;
-                                        this.pointGettingAction = this.ChartView.MainPointGettingAction;
-                                        this.pointGettingAction.ActionCompletionSignal += new EventHandler<ActionResultEventArgs>(this.OnPointGettingCompleted);
+                                        this.pointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                                        this.pointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnPointGettingCompleted);
 
-                                        ActionTokenizer.Attach(this.ChartView, this.pointGettingAction);
-                                        IxtadorPoint ptStart = this.EditingSymmetricPolygon.Center;
-                                        this.pointGettingAction.PointGettingAid(this.ChartView, ptStart);
+                                        this.IActionReceiver.PushAction(this.pointGettingAction);
+                                        IxtadorPoint ptStart = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
+                                        this.pointGettingAction.Initialize(this.IActionReceiver, ptStart);
 
                                         // The pick is seeded with the mouse-down point so the
                                         // first preview does not jump.
@@ -970,25 +980,25 @@ namespace Ixtador.Forms.Cad.Edit
                                     else
                                     {
                                         // Whether the mouse down point is near the center of the polygon.
-                                        IxtadorPoint ptStart = this.EditingSymmetricPolygon.Center;
+                                        IxtadorPoint ptStart = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
                                         // A click near the center starts picking a new center
                                         // location.
-                                        if (this.IsGapContainPoint(ptStart.X, ptStart.Y, mouseEventArgs.WorldX, mouseEventArgs.WorldY))
+                                        if (this.OnHotspot(ptStart.X, ptStart.Y, mouseEventArgs.WorldX, mouseEventArgs.WorldY))
                                         {
                                             this.editState = EditState.MovingShape;
-                                            this.pointGettingAction = this.ChartView.MainPointGettingAction;
-                                            this.pointGettingAction.ActionCompletionSignal += new EventHandler<ActionResultEventArgs>(this.OnPointGettingCompleted);
+                                            this.pointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                                            this.pointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnPointGettingCompleted);
 
-                                            ActionTokenizer.Attach(this.ChartView, this.pointGettingAction);
+                                            this.IActionReceiver.PushAction(this.pointGettingAction);
 
-                                            this.pointGettingAction.PointGettingAid(this.ChartView, ptStart);
+                                            this.pointGettingAction.Initialize(this.IActionReceiver, ptStart);
                                             this.pointGettingAction.Point.SetValue(mouseEventArgs.WorldX, mouseEventArgs.WorldY);
                                             mouseEventArgs.Handled = true;
                                         }
                                         else
                                         {
                                             // Reset the cursor because no hotspot is selected. 
-                                            this.ChartView.Cursor = CursorState.CreateCursor(CanvasCursorType.Selecting);
+                                            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                                             this.editState = EditState.Idle;
                                         }
                                     }
@@ -1019,7 +1029,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             // Runs for every button and state so a manual command drag can always finish.
-            this.EndDragManualCommand(mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
 
         /// <summary>
@@ -1041,20 +1051,20 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The move cursor shows when hovering a hotspot outside the image in action mode, and
             // for the whole of a center drag.
-            if ((this.ChartView.DrawConfiguration.ActionMode
-                && (this.IsHotSpotContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY) == true)
-                && (this.IsImageContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY) == false))
+            if ((this.IActionReceiver.Environment.AllowEditing
+                && (this.OnShape(mouseEventArgs.WorldX, mouseEventArgs.WorldY) == true)
+                && (this.OnHotspots(mouseEventArgs.WorldX, mouseEventArgs.WorldY) == false))
                 || this.editState == EditState.MovingCenter)
             {
-                this.ChartView.Cursor = CursorState.CreateCursor(CanvasCursorType.Moving);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                this.ChartView.Cursor = CursorState.CreateCursor(CanvasCursorType.Selecting);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
             mouseEventArgs.Handled = true;
-            this.ChartView.Invalidate(InvalidateViewLevels.ActionLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -1081,24 +1091,24 @@ namespace Ixtador.Forms.Cad.Edit
 
                 // Clone before the token opens and before Move, so undo returns to the position
                 // before the drag.
-                IxtadorShape oldShape = ShapeState.CloneShape(this.editingPolygon);
-                ActionToken actionToken = this.ChartView.ActionTokenizer.Begin(this.ChartView.UndoRedoManager, StringID.CannotMove);
+                IxtadorShape oldShape = this.editingPolygon.Clone();
+                ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.CannotMove);
 
                 // Move to delta distances.
                 this.EditingSymmetricPolygon.Move(dXInterval, dYInterval);
 
                 // The undo memento is applied after the move and before the redo memento, to keep
                 // the order used by the other commit paths.
-                this.ApplyUndoMemento();
+                this.editingPolygon.InvalidateShape();
 
-                this.ChartView.ApplyRedoMemento(this.editingPolygon);
-                ICommand rICommand = this.CreateUndoRedoCommand(oldShape, this.editingPolygon);
+                this.IActionReceiver.ShapePropertyChanged(this.editingPolygon);
+                ICommand rICommand = this.CreateShapePropertyChangedCmd(oldShape, this.editingPolygon);
 
-                Undo.Push(actionToken, rICommand);
-                this.ChartView.ActionTokenizer.End(actionToken);
+                actionToken.AddCommand(rICommand);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
             }
             // Always redraw the action layer so any preview left over is cleared.
-            this.ChartView.Invalidate(InvalidateViewLevels.ActionLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -1124,13 +1134,13 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (this.editState == EditState.ShowingDialog)
             {
-                this.noOfSidesDialog.Terminate();
+                this.noOfSidesDialog.CloseForm();
             }
 
             this.editState = EditState.Idle;
-            this.ChartView.Cursor = CursorState.CreateCursor(CanvasCursorType.Selecting);
-            this.ChartView.Invalidate(InvalidateViewLevels.ShapeLayers);
-            this.SetAvailabilityOfFunctionCommand(true, false);
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            this.PerformActionCompleted(new ActionResultEventArgs(true, false));
         }
 
         /// <summary>
@@ -1141,13 +1151,13 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands">The list of undo/redo objects to track deltas for undo/redo data</param>
         public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
         {
-            IxtadorShape oldPolyline = ShapeState.CloneShape(this.editingPolygon);
+            IxtadorShape oldPolyline = this.editingPolygon.Clone();
 
             // An undo command is added only when the polygon was in the current layer.
             if (this.MoveMultipleEditSymmetricPolyline(dx, dy))
             {
-                ICommand rICommand = this.CreateUndoRedoCommand(oldPolyline, this.editingPolygon);
-                Undo.AddInPreviousCommands(undoCommands, rICommand);
+                ICommand rICommand = this.CreateShapePropertyChangedCmd(oldPolyline, this.editingPolygon);
+                undoCommands.Add(rICommand);
             }
         }
 
@@ -1173,10 +1183,10 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool ToggleHotspotsSelections(float x, float y)
         {
             bool bPointToggled = false;
-            IxtadorPoint ptCenter = this.EditingSymmetricPolygon.Center;
+            IxtadorPoint ptCenter = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
 
             // In case that symmetric polyline is within the current visible layers.
-            if (this.IsPolylineInCurrentDrawlayer(this.editingPolygon))
+            if (this.IsShapeEditable(this.editingPolygon))
             {
                 // With nothing selected, the first vertex or midpoint hit becomes selected. Within
                 // each side the vertex is checked before its midpoint.
@@ -1189,17 +1199,17 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         dGapX = this.EditingSymmetricPolygon.Points[i].X + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.editingPolygon.Points.Count].X - this.EditingSymmetricPolygon.Points[i].X) / 2);
                         dGapY = this.EditingSymmetricPolygon.Points[i].Y + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.editingPolygon.Points.Count].Y - this.EditingSymmetricPolygon.Points[i].Y) / 2);
-                        if (this.IsHotSpotContainPoint(x, y, this.EditingSymmetricPolygon.Points[i]) == true)
+                        if (this.OnHotspot(x, y, this.EditingSymmetricPolygon.Points[i]) == true)
                         {
-                            this.SetHotSpotDragState(i);
+                            this.ToggleHotspot(i);
                             bPointToggled = true;
                             break;
                         }
 
-                        if (this.IsGapContainPoint(x, y, dGapX, dGapY) == true)
+                        if (this.OnHotspot(x, y, dGapX, dGapY) == true)
                         {
                             bPointToggled = true;
-                            this.SetHotSpotDragState(this.EditingSymmetricPolygon.Points.Count + i);
+                            this.ToggleHotspot(this.EditingSymmetricPolygon.Points.Count + i);
                             break;
                         }
                     }
@@ -1207,9 +1217,9 @@ namespace Ixtador.Forms.Cad.Edit
                     // The center, index 2n, is checked only when no vertex or midpoint matched.
                     if (bPointToggled == false)
                     {
-                        if (this.IsHotSpotContainPoint(x, y, ptCenter) == true)
+                        if (this.OnHotspot(x, y, ptCenter) == true)
                         {
-                            this.SetHotSpotDragState(2 * this.EditingSymmetricPolygon.Points.Count);
+                            this.ToggleHotspot(2 * this.EditingSymmetricPolygon.Points.Count);
                             bPointToggled = true;
                         }
                     }
@@ -1223,25 +1233,25 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         dGapX = this.EditingSymmetricPolygon.Points[i].X + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.editingPolygon.Points.Count].X - this.EditingSymmetricPolygon.Points[i].X) / 2);
                         dGapY = this.EditingSymmetricPolygon.Points[i].Y + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.editingPolygon.Points.Count].Y - this.EditingSymmetricPolygon.Points[i].Y) / 2);
-                        if (this.IsHotSpotContainPoint(x, y, this.EditingSymmetricPolygon.Points[i]) == true)
+                        if (this.OnHotspot(x, y, this.EditingSymmetricPolygon.Points[i]) == true)
                         {
                             if (this.SelectedHotspots[0].Index != i)
                             {
                                 break;
                             }
 
-                            this.SetHotSpotDragState(i);
+                            this.ToggleHotspot(i);
                             bPointToggled = true;
                             break;
                         }
 
-                        if (this.IsGapContainPoint(x, y, dGapX, dGapY) == true)
+                        if (this.OnHotspot(x, y, dGapX, dGapY) == true)
                         {
                             if (this.SelectedHotspots[0].Index != this.EditingSymmetricPolygon.Points.Count + i)
                             {
                                 break;
                             }
-                            this.SetHotSpotDragState(this.EditingSymmetricPolygon.Points.Count + i);
+                            this.ToggleHotspot(this.EditingSymmetricPolygon.Points.Count + i);
                             bPointToggled = true;
                             break;
                         }
@@ -1249,11 +1259,11 @@ namespace Ixtador.Forms.Cad.Edit
 
                     if (bPointToggled == false)
                     {
-                        if (this.IsHotSpotContainPoint(x, y, ptCenter) == true)
+                        if (this.OnHotspot(x, y, ptCenter) == true)
                         {
                             if (this.SelectedHotspots[0].Index == 2 * this.EditingSymmetricPolygon.Points.Count)
                             {
-                                this.SetHotSpotDragState(2 * this.EditingSymmetricPolygon.Points.Count);
+                                this.ToggleHotspot(2 * this.EditingSymmetricPolygon.Points.Count);
                                 bPointToggled = true;
                             }
                         }
@@ -1279,10 +1289,10 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             bool bPointToggled = false;
-            IxtadorPoint ptCenter = this.EditingSymmetricPolygon.Center;
+            IxtadorPoint ptCenter = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
 
             // In case that symmetric polyline is within the current visible layers.
-            if (this.IsPolylineInCurrentDrawlayer(this.editingPolygon))
+            if (this.IsShapeEditable(this.editingPolygon))
             {
                 // Same hit order as ToggleHotspotsSelections, but the selection is added instead
                 // of toggled.
@@ -1296,17 +1306,17 @@ namespace Ixtador.Forms.Cad.Edit
                         dGapY = this.EditingSymmetricPolygon.Points[i].Y + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.editingPolygon.Points.Count].Y - this.EditingSymmetricPolygon.Points[i].Y) / 2);
                         if (this.isAddHotspotsEnabled)
                         {
-                            if (this.IsHotSpotContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY, this.EditingSymmetricPolygon.Points[i]) == true)
+                            if (this.OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, this.EditingSymmetricPolygon.Points[i]) == true)
                             {
                                 bPointToggled = true;
-                                this.SetAddHotSpotDragState(i);
+                                this.AddHotspot(i);
                                 break;
                             }
 
-                            if (this.IsGapContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY, dGapX, dGapY) == true)
+                            if (this.OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, dGapX, dGapY) == true)
                             {
                                 bPointToggled = true;
-                                this.SetAddHotSpotDragState(this.EditingSymmetricPolygon.Points.Count + i);
+                                this.AddHotspot(this.EditingSymmetricPolygon.Points.Count + i);
                                 break;
                             }
                         }
@@ -1314,10 +1324,10 @@ namespace Ixtador.Forms.Cad.Edit
 
                     if (this.isAddHotspotsEnabled && !bPointToggled)
                     {
-                        if (this.IsHotSpotContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY, ptCenter) == true)
+                        if (this.OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, ptCenter) == true)
                         {
                             bPointToggled = true;
-                            this.SetAddHotSpotDragState(2 * this.EditingSymmetricPolygon.Points.Count);
+                            this.AddHotspot(2 * this.EditingSymmetricPolygon.Points.Count);
                         }
                     }
                 }
@@ -1331,7 +1341,7 @@ namespace Ixtador.Forms.Cad.Edit
                         dGapY = this.EditingSymmetricPolygon.Points[i].Y + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.editingPolygon.Points.Count].Y - this.EditingSymmetricPolygon.Points[i].Y) / 2);
                         if (this.isAddHotspotsEnabled)
                         {
-                            if (this.IsHotSpotContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY, this.EditingSymmetricPolygon.Points[i]) == true)
+                            if (this.OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, this.EditingSymmetricPolygon.Points[i]) == true)
                             {
                                 if (this.SelectedHotspots[0].Index != i)
                                 {
@@ -1341,7 +1351,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 break;
                             }
 
-                            if (this.IsGapContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY, dGapX, dGapY) == true)
+                            if (this.OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, dGapX, dGapY) == true)
                             {
                                 if (this.SelectedHotspots[0].Index != this.EditingSymmetricPolygon.Points.Count + i)
                                 {
@@ -1355,7 +1365,7 @@ namespace Ixtador.Forms.Cad.Edit
 
                     if (this.isAddHotspotsEnabled && !bPointToggled)
                     {
-                        if (this.IsHotSpotContainPoint(mouseEventArgs.WorldX, mouseEventArgs.WorldY, ptCenter) == true)
+                        if (this.OnHotspot(mouseEventArgs.WorldX, mouseEventArgs.WorldY, ptCenter) == true)
                         {
                             if (this.SelectedHotspots[0].Index == 2 * this.EditingSymmetricPolygon.Points.Count)
                             {
@@ -1374,12 +1384,12 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawMultipleEditing(IShapeDraw graphics, float dx, float dy)
         {
-            int imgid = this.ChartView.DrawConfiguration.GetHotspotImgId();
-            float fHotspot = this.ChartView.ConvertPixelToWorldUnit(this.ChartView.DrawConfiguration.GetHotspotPixel());
+            int imgid = this.IActionReceiver.Environment.EditableHotspotColor;
+            float fHotspot = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
             // Drawing the shape.
-            graphics.SetLineStyle(this.ChartView.DrawConfiguration.GetPolylineHotspotLineStyle());
-            DrawController.DrawEditingMeasureShape(graphics, this.editingPolygon);
+            graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+            graphics.DrawShapes(this.editingPolygon);
 
             float fGapX, fGapY;
             // A copy of the points for drawing, so the stored polygon never changes during the
@@ -1389,8 +1399,8 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 fGapX = this.EditingSymmetricPolygon.Points[i].X + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.EditingSymmetricPolygon.Points.Count].X - this.editingPolygon.Points[i].X) / 2);
                 fGapY = this.EditingSymmetricPolygon.Points[i].Y + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.EditingSymmetricPolygon.Points.Count].Y - this.editingPolygon.Points[i].Y) / 2);
-                graphics.FillCircle(fGapX, fGapY, fHotspot, imgid);
-                DrawController.DrawHotspotImage(graphics, this.EditingSymmetricPolygon.Points[i], fHotspot, imgid);
+                graphics.DrawHotspot(fGapX, fGapY, fHotspot, imgid);
+                graphics.DrawHotspot(this.EditingSymmetricPolygon.Points[i], fHotspot, imgid);
                 ptsAux[i] = new IxtadorPoint(this.EditingSymmetricPolygon.Points[i].X, this.EditingSymmetricPolygon.Points[i].Y);
             }
 
@@ -1402,7 +1412,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint ptNew = new IxtadorPoint(0.0f, 0.0f);
 
             dDiffAngle = 2 * Math.PI / this.editingPolygon.Points.Count;
-            IxtadorPoint ptCenter = this.EditingSymmetricPolygon.Center;
+            IxtadorPoint ptCenter = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
 
             float fCenterAngle = 0.0f;
             float fMouseAngle = 0.0f;
@@ -1410,7 +1420,7 @@ namespace Ixtador.Forms.Cad.Edit
             // With nothing selected, only the unchanged outline is drawn.
             if (this.SelectedHotspots.Count == 0)
             {
-                graphics.SetLineStyle(this.ChartView.DrawConfiguration.GetPolylineHotspotLineStyle());
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawPolyline(ptsAux, this.EditingSymmetricPolygon.Closed);
                 return;
             }
@@ -1457,7 +1467,7 @@ namespace Ixtador.Forms.Cad.Edit
                     fMouseAngle = ptCenter.PointAngle(ptStartNewVertex);
                 }
 
-                graphics.DrawLine(ptCenter.X, ptCenter.Y, fDistReferencePoint);
+                graphics.DrawLine(ptCenter.X, ptCenter.Y, ptCenter.X + fDistReferencePoint * (float)Math.Cos(fMouseAngle), ptCenter.Y + fDistReferencePoint * (float)Math.Sin(fMouseAngle));
 
                 float fFirstX;
                 fFirstX = ptCenter.PointAngle(this.EditingSymmetricPolygon.Points[0]);
@@ -1481,10 +1491,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
-            int color = this.ChartView.DrawConfiguration.GetHotspotColor();
-            float fHotspot = this.ChartView.ConvertPixelToWorldUnit(this.ChartView.DrawConfiguration.GetHotspotPixel());
+            int color = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float fHotspot = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
-            IxtadorPoint ptCenter = this.EditingSymmetricPolygon.Center;
+            IxtadorPoint ptCenter = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
 
             int spindex;
             for (int i = 0; i < this.SelectedHotspots.Count; i++)
@@ -1493,7 +1503,7 @@ namespace Ixtador.Forms.Cad.Edit
                 // 0..n−1 are vertices.
                 if (this.SelectedHotspots[i].Index == 2 * this.EditingSymmetricPolygon.Points.Count)
                 {
-                    graphics.FillCircle(ptCenter.X, ptCenter.Y, fHotspot, color);
+                    graphics.DrawHotspot(ptCenter.X, ptCenter.Y, fHotspot, color);
                 }
                 else if (this.SelectedHotspots[i].Index > this.EditingSymmetricPolygon.Points.Count - 1)
                 {
@@ -1501,11 +1511,11 @@ namespace Ixtador.Forms.Cad.Edit
 
                     float fGapX = this.EditingSymmetricPolygon.Points[spindex].X + ((this.EditingSymmetricPolygon.Points[(spindex + 1) % this.EditingSymmetricPolygon.Points.Count].X - this.editingPolygon.Points[spindex].X) / 2);
                     float fGapY = this.EditingSymmetricPolygon.Points[spindex].Y + ((this.EditingSymmetricPolygon.Points[(spindex + 1) % this.EditingSymmetricPolygon.Points.Count].Y - this.editingPolygon.Points[spindex].Y) / 2);
-                    graphics.FillCircle(fGapX, fGapY, fHotspot, color);
+                    graphics.DrawHotspot(fGapX, fGapY, fHotspot, color);
                 }
                 else if (this.SelectedHotspots[i].Index < this.EditingSymmetricPolygon.Points.Count)
                 {
-                    graphics.FillCircle(this.EditingSymmetricPolygon.Points[this.SelectedHotspots[i].Index].X,
+                    graphics.DrawHotspot(this.EditingSymmetricPolygon.Points[this.SelectedHotspots[i].Index].X,
                                          this.EditingSymmetricPolygon.Points[this.SelectedHotspots[i].Index].Y, fHotspot, color);
                 }
             }
@@ -1522,7 +1532,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // A hit counts within half the command hotspot size, converted to world units, from
             // the outline.
-            return this.EditingSymmetricPolygon.CalculateDistanceToPoint(new IxtadorPoint(x, y)) <= this.ChartView.ConvertPixelToWorldUnit(this.ChartView.DrawConfiguration.GetCommandHotspotPixel()) / 2f;
+            return this.EditingSymmetricPolygon.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance) / 2f;
         }
 
         /// <summary>
@@ -1536,7 +1546,7 @@ namespace Ixtador.Forms.Cad.Edit
             // When it hits a hotspot corresponding to the points of the shape.
             for (int i = 0; i < this.EditingSymmetricPolygon.Points.Count; i++)
             {
-                if (this.IsHotSpotContainPoint(x, y, this.EditingSymmetricPolygon.Points[i]) == true)
+                if (this.OnHotspot(x, y, this.EditingSymmetricPolygon.Points[i]) == true)
                 {
                     return true;
                 }
@@ -1548,16 +1558,16 @@ namespace Ixtador.Forms.Cad.Edit
                 float dGapX, dGapY;
                 dGapX = this.EditingSymmetricPolygon.Points[i].X + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.EditingSymmetricPolygon.Points.Count].X - this.editingPolygon.Points[i].X) / 2);
                 dGapY = this.EditingSymmetricPolygon.Points[i].Y + ((this.EditingSymmetricPolygon.Points[(i + 1) % this.EditingSymmetricPolygon.Points.Count].Y - this.editingPolygon.Points[i].Y) / 2);
-                if (this.IsGapContainPoint(x, y, dGapX, dGapY) == true)
+                if (this.OnHotspot(x, y, dGapX, dGapY) == true)
                 {
                     return true;
                 }
             }
 
             // When it hits the center of the shape.
-            IxtadorPoint ptCenter = this.EditingSymmetricPolygon.Center;
+            IxtadorPoint ptCenter = SymmetricPolygonUtil.GetCenterPoint(this.EditingSymmetricPolygon);
             // The center uses the gap hit test, the same one MouseDown uses to start MovingShape.
-            if (this.IsGapContainPoint(x, y, ptCenter.X, ptCenter.Y) == true)
+            if (this.OnHotspot(x, y, ptCenter.X, ptCenter.Y) == true)
             {
                 return true;
             }
@@ -1574,14 +1584,14 @@ namespace Ixtador.Forms.Cad.Edit
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
             // Moves and undo apply only to a polygon in the current draw layer.
-            if (this.IsPolylineInCurrentDrawlayer(this.editingPolygon))
+            if (this.IsShapeEditable(this.editingPolygon))
             {
-                IxtadorShape oldShape = ShapeState.CloneShape(this.editingPolygon);
+                IxtadorShape oldShape = this.editingPolygon.Clone();
 
                 this.editingPolygon.Move(dx, dy);
 
-                ICommand rICommand = this.CreateUndoRedoCommand(oldShape, this.editingPolygon);
-                Undo.AddInPreviousCommands(undoCommands, rICommand);
+                ICommand rICommand = this.CreateShapePropertyChangedCmd(oldShape, this.editingPolygon);
+                undoCommands.Add(rICommand);
             }
         }
 
@@ -1593,7 +1603,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="dy">Vertical displacement, in world coordinates.</param>
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (this.IsPolylineInCurrentDrawlayer(this.editingPolygon))
+            if (this.IsShapeEditable(this.editingPolygon))
             {
                 IxtadorPoint[] ptCrossSets = new IxtadorPoint[this.EditingSymmetricPolygon.Points.Count];
                 for (int i = 0; i < ptCrossSets.Length; i++)
@@ -1601,7 +1611,7 @@ namespace Ixtador.Forms.Cad.Edit
                     ptCrossSets[i] = new IxtadorPoint(this.EditingSymmetricPolygon.Points[i].X + dx, this.editingPolygon.Points[i].Y + dy);
                 }
 
-                graphics.SetLineStyle(this.ChartView.DrawConfiguration.GetPolylineHotspotLineStyle());
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawPolyline(ptCrossSets, this.EditingSymmetricPolygon.Closed);
             }
         }
@@ -1615,23 +1625,23 @@ namespace Ixtador.Forms.Cad.Edit
             // Set to Completed before committing, so the next non-left click returns to Idle.
             this.editState = EditState.Completed;
 
-            ActionToken actionToken = this.ChartView.ActionTokenizer.Begin(this.ChartView.UndoRedoManager, StringID.CannotRotate);
+            ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.CannotRotate);
 
             // Clone inside the token and before Rotate, so undo returns to the angle before the
             // rotation.
-            IxtadorShape oldShape = ShapeState.CloneShape(this.editingPolygon);
+            IxtadorShape oldShape = this.editingPolygon.Clone();
             // The center comes from the base class, which uses RotationRefPoint, the polygon
             // center.
-            this.editingPolygon.Rotate(rotationAngle, base.GetRotationCenter());
-            this.ChartView.Invalidate(InvalidateViewLevels.ShapeLayers);
+            this.editingPolygon.Rotate(rotationAngle, this.RotationRefPoint);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
-            this.ApplyUndoMemento();
+            this.editingPolygon.InvalidateShape();
 
-            this.ChartView.ApplyRedoMemento(this.editingPolygon);
-            ICommand rICommand = this.CreateUndoRedoCommand(oldShape, this.editingPolygon);
+            this.IActionReceiver.ShapePropertyChanged(this.editingPolygon);
+            ICommand rICommand = this.CreateShapePropertyChangedCmd(oldShape, this.editingPolygon);
 
-            Undo.Push(actionToken, rICommand);
-            this.ChartView.ActionTokenizer.End(actionToken);
+            actionToken.AddCommand(rICommand);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
         }
 
         /// <summary>
@@ -1639,7 +1649,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int lineStyle = this.ChartView.DrawConfiguration.GetPolylineHotspotLineStyle();
+            int lineStyle = this.IActionReceiver.Environment.EditingShapeColor;
 
             // Rotate copies for the preview, so the stored points stay the same until
             // RotationCompleted.
@@ -1649,7 +1659,7 @@ namespace Ixtador.Forms.Cad.Edit
                 ptsPolyline[i].TurnPoint(rotationAngle, rotationRefPoint);
             }
 
-            graphics.SetLineStyle(lineStyle);
+            graphics.SetDrawingColor(lineStyle);
             graphics.DrawPolyline(ptsPolyline.ToArray(), this.editingPolygon.Closed);
         }
 
@@ -1661,13 +1671,13 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // Rotation is skipped for shapes outside the current layer or not rotatable, and no
             // undo command is added for them.
-            if (this.IsPolylineInCurrentDrawlayer(this.editingPolygon) && this.IsShapeRotatable())
+            if (this.IsShapeEditable(this.editingPolygon) && this.ShapeRotatable)
             {
-                IxtadorShape oldShape = ShapeState.CloneShape(this.editingPolygon);
+                IxtadorShape oldShape = this.editingPolygon.Clone();
                 this.editingPolygon.Rotate(rotationAngle, rotationRefPoint);
 
-                ICommand rICommand = this.CreateUndoRedoCommand(oldShape, this.editingPolygon);
-                Undo.AddInPreviousCommands(undoCommands, rICommand);
+                ICommand rICommand = this.CreateShapePropertyChangedCmd(oldShape, this.editingPolygon);
+                undoCommands.Add(rICommand);
             }
         }
         #endregion
