@@ -20,6 +20,11 @@ namespace Ixtador.Forms.Cad.Edit
             maintainAspectRatio = maintainTheAspectRatio;
         }
 
+        public TextEditingAction(IxtadorText text, bool maintainTheAspectRatio) : this(maintainTheAspectRatio)
+        {
+            EditingText = text;
+        }
+
         public IxtadorText EditingText
         {
             get
@@ -37,7 +42,9 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return IxtadorPoint.FromVertex(editingText.Center);
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                editingText.Boundary(bounds);
+                return bounds.Center;
             }
         }
 
@@ -45,7 +52,9 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return IxtadorPoint.FromVertex(editingText.Center);
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                editingText.Boundary(bounds);
+                return bounds.Center;
             }
         }
 
@@ -166,11 +175,11 @@ namespace Ixtador.Forms.Cad.Edit
                 // completes, in ResizeCorner0.
                 previewText.SetPosition(origin);
                 graphics.DrawShape(previewText);
-                graphics.BeginGroup();
+                graphics.EnableDashMode();
                 // The frame uses the snapped target as corner 0 and the untouched p2 as the
                 // anchor.
                 DrawPreviewFrame(graphics, target, p1, p2, p3);
-                graphics.EndGroup();
+                graphics.DisableDashMode();
             }
         }
 
@@ -248,11 +257,11 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(p1.X, p1.Y);
                 previewText.SetPosition(origin);
                 graphics.DrawShape(previewText);
-                graphics.BeginGroup();
+                graphics.EnableDashMode();
                 // The dragged corner is drawn at the snapped target; p3 has not moved and is drawn
                 // unchanged.
                 DrawPreviewFrame(graphics, p0, target, p2, p3);
-                graphics.EndGroup();
+                graphics.DisableDashMode();
             }
         }
 
@@ -327,10 +336,10 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(p2.X, p2.Y);
                 previewText.SetPosition(origin);
                 graphics.DrawShape(previewText);
-                graphics.BeginGroup();
+                graphics.EnableDashMode();
                 // The frame is drawn with the snapped target as corner 2.
                 DrawPreviewFrame(graphics, p0, p1, target, p3);
-                graphics.EndGroup();
+                graphics.DisableDashMode();
             }
         }
 
@@ -405,10 +414,10 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(p3.X, p3.Y);
                 previewText.SetPosition(origin);
                 graphics.DrawShape(previewText);
-                graphics.BeginGroup();
+                graphics.EnableDashMode();
                 // The frame is drawn with the snapped target as corner 3.
                 DrawPreviewFrame(graphics, p0, p1, p2, target);
-                graphics.EndGroup();
+                graphics.DisableDashMode();
             }
         }
 
@@ -814,9 +823,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(pivot.X, pivot.Y);
                 previewText.SetPosition(origin);
                 graphics.DrawShape(previewText);
-                graphics.BeginGroup();
+                graphics.EnableDashMode();
                 DrawPreviewFrame(graphics, p0, p1, p2, p3);
-                graphics.EndGroup();
+                graphics.DisableDashMode();
             }
         }
 
@@ -886,9 +895,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(pivot.X, pivot.Y);
                 previewText.SetPosition(origin);
                 graphics.DrawShape(previewText);
-                graphics.BeginGroup();
+                graphics.EnableDashMode();
                 DrawPreviewFrame(graphics, p0, p1, p2, p3);
-                graphics.EndGroup();
+                graphics.DisableDashMode();
             }
         }
 
@@ -957,9 +966,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(pivot.X, pivot.Y);
                 previewText.SetPosition(origin);
                 graphics.DrawShape(previewText);
-                graphics.BeginGroup();
+                graphics.EnableDashMode();
                 DrawPreviewFrame(graphics, p0, p1, p2, p3);
-                graphics.EndGroup();
+                graphics.DisableDashMode();
             }
         }
 
@@ -1028,9 +1037,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(pivot.X, pivot.Y);
                 previewText.SetPosition(origin);
                 graphics.DrawShape(previewText);
-                graphics.BeginGroup();
+                graphics.EnableDashMode();
                 DrawPreviewFrame(graphics, p0, p1, p2, p3);
-                graphics.EndGroup();
+                graphics.DisableDashMode();
             }
         }
 
@@ -1346,7 +1355,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // For each index the corner is tested before the middle of its edge, so a
                     // corner wins where the two hotspots overlap.
-                    if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, points[i]))
+                    if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, points[i]))
                     {
                         switch (i)
                         {
@@ -1376,7 +1385,7 @@ namespace Ixtador.Forms.Cad.Edit
                     // drags snap to the diagonal in any case.
                     if (!maintainAspectRatio)
                     {
-                        if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, midPoint))
+                        if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, midPoint))
                         {
                             switch (i)
                             {
@@ -1406,8 +1415,8 @@ namespace Ixtador.Forms.Cad.Edit
 
                 if (flag)
                 {
-                    pointGettingAction = new PointGettingAction(ActionReceiver);
-                    pointGettingAction.Completed += new EventHandler<ActionResultEventArgs>(OnPointGettingCompleted);
+                    pointGettingAction = IActionReceiver.CreatePointGettingAction();
+                    pointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnPointGettingCompleted);
                     // A fresh preview and the scale at drag start are captured here. Every preview
                     // frame and the final commit multiply their ratios onto these values, so the
                     // scale never compounds.
@@ -1417,10 +1426,10 @@ namespace Ixtador.Forms.Cad.Edit
                     // The sub-action has to be started before Initialize and before its point is
                     // seeded. The point and the cursor are placed exactly on the hotspot so that
                     // the drag begins with no offset.
-                    ActionReceiver.StartAction(pointGettingAction);
-                    pointGettingAction.Initialize(ActionReceiver);
+                    IActionReceiver.PushAction(pointGettingAction);
+                    pointGettingAction.Initialize(IActionReceiver);
                     pointGettingAction.Point.CopyFrom(hotspot);
-                    ActionReceiver.SetCursorPosition(hotspot.X, hotspot.Y);
+                    IActionReceiver.SetCursorPosition(hotspot.X, hotspot.Y);
                     mouseEventArgs.Handled = true;
                 }
             }
@@ -1433,7 +1442,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void OnPointGettingCompleted(object sender, ActionResultEventArgs e)
         {
-            ActionReceiver.EndAction(pointGettingAction);
+            IActionReceiver.RemoveAction(pointGettingAction);
             bool flag = false;
             // This snapshot has to be taken before any Resize* call, because those change
             // editingText in place.
@@ -1441,8 +1450,8 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (!e.Canceled)
             {
-                ActionToken actionToken = ActionReceiver.UndoManager.CreateToken(
-                    ActionReceiver.Document, StringTable.Get(36621));
+                ActionToken actionToken = IActionReceiver.UndoRedoStack.IssueNewToken(
+                    IActionReceiver.CanvasId, StringTable.Get(36621));
                 EditMode currentMode = mode;
                 if (currentMode == EditMode.ResizeCorner0)
                 {
@@ -1481,24 +1490,24 @@ namespace Ixtador.Forms.Cad.Edit
                 // started from the last point, so the user stays in the same resize mode.
                 if (!flag)
                 {
-                    ActionReceiver.UndoManager.Remove(actionToken);
+                    IActionReceiver.UndoRedoStack.DisposeToken(actionToken);
                     IxtadorPoint lastPoint = pointGettingAction.Point;
-                    pointGettingAction = new PointGettingAction(ActionReceiver);
-                    pointGettingAction.Completed += new EventHandler<ActionResultEventArgs>(OnPointGettingCompleted);
-                    ActionReceiver.StartAction(pointGettingAction);
-                    pointGettingAction.Initialize(ActionReceiver);
+                    pointGettingAction = IActionReceiver.CreatePointGettingAction();
+                    pointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnPointGettingCompleted);
+                    IActionReceiver.PushAction(pointGettingAction);
+                    pointGettingAction.Initialize(IActionReceiver);
                     pointGettingAction.Point.CopyFrom(lastPoint);
                     return;
                 }
                 // Completed makes the next left click only return to Ready, so that click does not
                 // start another edit.
                 mode = EditMode.Completed;
-                ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                RaiseEditingStateChanged(new EditingStateEventArgs(false, true));
-                ActionReceiver.NotifyShapeModified(editingText);
-                ICommand command = GetUndoCommand(oldShape, editingText);
-                actionToken.Add(command);
-                ActionReceiver.UndoManager.Append(actionToken);
+                IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                PerformActionCompleted(new ActionResultEventArgs(false, true));
+                IActionReceiver.ShapePropertyChanged(editingText);
+                ICommand command = CreateShapePropertyChangedCmd(oldShape, editingText);
+                actionToken.AddCommand(command);
+                IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
             }
         }
 
@@ -1510,9 +1519,9 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private static IxtadorPoint[] GetCorners(IxtadorText text)
         {
-            if (text.BoundsMin != null)
+            if (text.CbnLowerLeft != null)
             {
-                if (text.BoundsMax != null)
+                if (text.CbnUpperRight != null)
                 {
                     IxtadorPoint[] array = new IxtadorPoint[4];
                     Matrix matrix = new Matrix();
@@ -1521,10 +1530,10 @@ namespace Ixtador.Forms.Cad.Edit
                     matrix.Shear((float)Math.Tan(text.ObliqueAngle), 0f, MatrixOrder.Append);
                     matrix.Rotate(text.Rotation * 180f / 3.1415927f, MatrixOrder.Append);
                     matrix.Translate(text.Position.X, text.Position.Y, MatrixOrder.Append);
-                    array[0] = IxtadorPoint.FromVertex(text.BoundsMin);
-                    array[1] = new IxtadorPoint(text.BoundsMax.X, text.BoundsMin.Y);
-                    array[2] = IxtadorPoint.FromVertex(text.BoundsMax);
-                    array[3] = new IxtadorPoint(text.BoundsMin.X, text.BoundsMax.Y);
+                    array[0] = new IxtadorPoint(text.CbnLowerLeft);
+                    array[1] = new IxtadorPoint(text.CbnUpperRight.X, text.CbnLowerLeft.Y);
+                    array[2] = new IxtadorPoint(text.CbnUpperRight);
+                    array[3] = new IxtadorPoint(text.CbnLowerLeft.X, text.CbnUpperRight.Y);
                     IxtadorPoint.TransformPoints(matrix, array);
                     matrix.Dispose();
                     return array;
@@ -1558,10 +1567,10 @@ namespace Ixtador.Forms.Cad.Edit
         {
             mode = EditMode.InPlaceEditing;
             textBoxEditingAction = new TextBoxEditingAction();
-            textBoxEditingAction.Completed += new EventHandler<ActionResultEventArgs>(OnTextBoxEditingCompleted);
+            textBoxEditingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnTextBoxEditingCompleted);
             textBoxEditingAction.EditingText = editingText;
-            ActionReceiver.StartAction(textBoxEditingAction);
-            textBoxEditingAction.Initialize(ActionReceiver);
+            IActionReceiver.PushAction(textBoxEditingAction);
+            textBoxEditingAction.Initialize(IActionReceiver);
         }
 
         private void OnDialogEditClick(object sender, EventArgs e)
@@ -1575,14 +1584,14 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void OnTextBoxEditingCompleted(object sender, ActionResultEventArgs e)
         {
-            ActionReceiver.EndAction(textBoxEditingAction);
+            IActionReceiver.RemoveAction(textBoxEditingAction);
 
             if (!e.Canceled)
             {
-                UpdateRotationRefPoint();
+                editingText.Invalidate();
             }
             corners = GetCorners(editingText);
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             mode = EditMode.Ready;
         }
 
@@ -1595,22 +1604,22 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint p2 = points[2];
                 IxtadorPoint p3 = points[3];
 
-                int hotspotColor = ActionReceiver.Options.HotspotColor;
-                float hotspotRadius = ActionReceiver.ToWorldLength(ActionReceiver.Options.HotspotSize);
-                DrawHotspot(graphics, p0, hotspotRadius, hotspotColor);
-                DrawHotspot(graphics, p1, hotspotRadius, hotspotColor);
-                DrawHotspot(graphics, p2, hotspotRadius, hotspotColor);
-                DrawHotspot(graphics, p3, hotspotRadius, hotspotColor);
+                int hotspotColor = IActionReceiver.Environment.EditableHotspotColor;
+                float hotspotRadius = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
+                graphics.DrawHotspot(p0, hotspotRadius, hotspotColor);
+                graphics.DrawHotspot(p1, hotspotRadius, hotspotColor);
+                graphics.DrawHotspot(p2, hotspotRadius, hotspotColor);
+                graphics.DrawHotspot(p3, hotspotRadius, hotspotColor);
 
                 if (!maintainAspectRatio)
                 {
-                    graphics.DrawEdgeHotspot((p0.X + p1.X) / 2f, (p0.Y + p1.Y) / 2f,
+                    graphics.DrawHotspot((p0.X + p1.X) / 2f, (p0.Y + p1.Y) / 2f,
                         hotspotRadius, hotspotColor);
-                    graphics.DrawEdgeHotspot((p1.X + p2.X) / 2f, (p1.Y + p2.Y) / 2f,
+                    graphics.DrawHotspot((p1.X + p2.X) / 2f, (p1.Y + p2.Y) / 2f,
                         hotspotRadius, hotspotColor);
-                    graphics.DrawEdgeHotspot((p2.X + p3.X) / 2f, (p2.Y + p3.Y) / 2f,
+                    graphics.DrawHotspot((p2.X + p3.X) / 2f, (p2.Y + p3.Y) / 2f,
                         hotspotRadius, hotspotColor);
-                    graphics.DrawEdgeHotspot((p3.X + p0.X) / 2f, (p3.Y + p0.Y) / 2f,
+                    graphics.DrawHotspot((p3.X + p0.X) / 2f, (p3.Y + p0.Y) / 2f,
                         hotspotRadius, hotspotColor);
                 }
             }
@@ -1623,13 +1632,13 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void DrawTextBoundary(IShapeDraw graphics)
         {
-            int colorIndex = ActionReceiver.Options.BoundaryColor;
+            int colorIndex = IActionReceiver.Environment.ActionGuidesAndTextColor;
 
-            graphics.SetPen(colorIndex);
-            graphics.BeginGroup();
-            DrawLocalRectangle(graphics, 0f, 0f, editingText.UnitWidth * editingText.ScaleX,
-                -editingText.UnitHeight * editingText.ScaleY);
-            graphics.EndGroup();
+            graphics.SetDrawingColor(colorIndex);
+            graphics.EnableDashMode();
+            DrawLocalRectangle(graphics, 0f, 0f, editingText.TextBoxWidth,
+                -editingText.TextBoxHeight);
+            graphics.DisableDashMode();
         }
 
         /// <summary>
@@ -1639,33 +1648,33 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void ShowTextEditingDialog()
         {
-            textDialog = (ITextEditingDialog)actionReceiver.DialogProvider.GetDialog(CanvasDialogType.TextEditing);
+            textDialog = (ITextEditingDialog)actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.TextEditing);
             textDialog.Initialize(actionReceiver);
-            textDialog.EditingText = editingText;
+            textDialog.SetTextShape(editingText);
             mode = EditMode.DialogEditing;
-            if (textDialog.ShowDialog() == DialogResult.OK)
+            if (textDialog.ShowFormModal() == DialogResult.OK)
             {
                 mode = EditMode.Ready;
-                ActionToken actionToken = ActionReceiver.UndoManager.CreateToken(
-                    ActionReceiver.Document, StringTable.Get(36621));
+                ActionToken actionToken = IActionReceiver.UndoRedoStack.IssueNewToken(
+                    IActionReceiver.CanvasId, StringTable.Get(36621));
                 IxtadorText ixtadorText = (IxtadorText)editingText.Clone();
-                editingText.Contents = textDialog.Contents;
-                editingText.FontName = textDialog.FontName;
-                editingText.FontSize = textDialog.FontSize;
-                editingText.FontStyle = textDialog.FontStyle;
-                editingText.Alignment = textDialog.Alignment;
-                editingText.LineSpacing = textDialog.LineSpacing;
-                editingText.CharacterSpacing = textDialog.CharacterSpacing;
-                editingText.TextColor = textDialog.TextColor;
+                editingText.Text = textDialog.GenerateRtf();
+                editingText.TextBoxWidth = textDialog.TextBoxWidth;
+                editingText.TextBoxHeight = textDialog.TextBoxHeight;
+                editingText.VerticalAlign = textDialog.VerticalAlign;
+                editingText.HorizontalAlign = textDialog.HorizontalAlign;
+                editingText.LineSpace = textDialog.LineSpace;
+                editingText.LineSpaceStyle = textDialog.LineSpaceStyle;
+                editingText.WordWrap = textDialog.WordWrap;
                 // The bounds have to be refreshed before the view is redrawn and before the
                 // rotation reference point is updated, since both read the new extent.
-                editingText.UpdateBounds();
-                ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                ActionReceiver.NotifyShapeModified(editingText);
-                UpdateRotationRefPoint();
-                ICommand command = GetUndoCommand(ixtadorText, editingText);
-                actionToken.Add(command);
-                ActionReceiver.UndoManager.Append(actionToken);
+                editingText.Invalidate();
+                IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                IActionReceiver.ShapePropertyChanged(editingText);
+                editingText.Invalidate();
+                ICommand command = CreateShapePropertyChangedCmd(ixtadorText, editingText);
+                actionToken.AddCommand(command);
+                IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
                 return;
             }
             // When the dialog closes without OK, the mode that was set before showing it must
@@ -1673,7 +1682,7 @@ namespace Ixtador.Forms.Cad.Edit
             if (mode != EditMode.Ready)
             {
                 mode = EditMode.Ready;
-                UpdateRotationRefPoint();
+                editingText.Invalidate();
             }
         }
 
@@ -1715,13 +1724,13 @@ namespace Ixtador.Forms.Cad.Edit
             bool flag = false;
 
             IxtadorPoint[] array = GetCorners(editingText);
-            if (IsEditable(editingText) && array != null)
+            if (IsShapeEditable(editingText) && array != null)
             {
                 if (SelectedHotspots.Count == 0)
                 {
                     for (int i = 0; i < array.Length; i++)
                     {
-                        if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, array[i]))
+                        if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, array[i]))
                         {
                             switch (i)
                             {
@@ -1729,19 +1738,19 @@ namespace Ixtador.Forms.Cad.Edit
                                     // Hotspot ids are the EditMode values (0,1,2,4,8,16,32,64), so
                                     // casting Id to EditMode later gives the resize mode. That is
                                     // why corner 3 uses 4.
-                                    AddSelectedHotspot(0);
+                                    AddHotspot(0);
                                     anchorPoint = new IxtadorPoint(array[2]);
                                     break;
                                 case 1:
-                                    AddSelectedHotspot(1);
+                                    AddHotspot(1);
                                     anchorPoint = new IxtadorPoint(array[3]);
                                     break;
                                 case 2:
-                                    AddSelectedHotspot(2);
+                                    AddHotspot(2);
                                     anchorPoint = new IxtadorPoint(array[0]);
                                     break;
                                 case 3:
-                                    AddSelectedHotspot(4);
+                                    AddHotspot(4);
                                     anchorPoint = new IxtadorPoint(array[1]);
                                     break;
                             }
@@ -1751,24 +1760,24 @@ namespace Ixtador.Forms.Cad.Edit
                         IxtadorPoint point = IxtadorPoint.MidPoint(array[i], array[(i + 1) % array.Length]);
                         if (!maintainAspectRatio)
                         {
-                            if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, point))
+                            if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, point))
                             {
                                 switch (i)
                                 {
                                     case 0:
-                                        AddSelectedHotspot(8);
+                                        AddHotspot(8);
                                         anchorPoint = IxtadorPoint.MidPoint(array[2], array[3]);
                                         break;
                                     case 1:
-                                        AddSelectedHotspot(16);
+                                        AddHotspot(16);
                                         anchorPoint = IxtadorPoint.MidPoint(array[0], array[3]);
                                         break;
                                     case 2:
-                                        AddSelectedHotspot(32);
+                                        AddHotspot(32);
                                         anchorPoint = IxtadorPoint.MidPoint(array[0], array[1]);
                                         break;
                                     case 3:
-                                        AddSelectedHotspot(64);
+                                        AddHotspot(64);
                                         anchorPoint = IxtadorPoint.MidPoint(array[1], array[2]);
                                         break;
                                 }
@@ -1787,7 +1796,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     for (int j = 0; j < array.Length; j++)
                     {
-                        if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, array[j]))
+                        if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, array[j]))
                         {
                             switch (j)
                             {
@@ -1821,7 +1830,7 @@ namespace Ixtador.Forms.Cad.Edit
                         IxtadorPoint point = IxtadorPoint.MidPoint(array[j], array[(j + 1) % array.Length]);
                         if (!maintainAspectRatio)
                         {
-                            if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, point))
+                            if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, point))
                             {
                                 switch (j)
                                 {
@@ -1870,9 +1879,9 @@ namespace Ixtador.Forms.Cad.Edit
 
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (IsEditable(editingText))
+            if (IsShapeEditable(editingText))
             {
-                graphics.SetPen(ActionReceiver.Options.EditingColor);
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 previewText = (IxtadorText)editingText.Clone();
                 previewText.Move(dx, dy);
                 graphics.DrawShape(previewText);
@@ -1965,8 +1974,8 @@ namespace Ixtador.Forms.Cad.Edit
 
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
-            int hotspotColor = ActionReceiver.Options.SelectedHotspotColor;
-            float hotspotRadius = ActionReceiver.ToWorldLength(ActionReceiver.Options.HotspotSize);
+            int hotspotColor = IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float hotspotRadius = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
 
             IxtadorPoint[] array = GetCorners(editingText);
             if (array != null && array.Length >= 4)
@@ -1979,42 +1988,42 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 if (selectedMode == EditMode.ResizeCorner0)
                 {
-                    DrawHotspot(graphics, array[0], hotspotRadius, hotspotColor);
+                    graphics.DrawHotspot(array[0], hotspotRadius, hotspotColor);
                     return;
                 }
                 if (selectedMode == EditMode.ResizeCorner1)
                 {
-                    DrawHotspot(graphics, array[1], hotspotRadius, hotspotColor);
+                    graphics.DrawHotspot(array[1], hotspotRadius, hotspotColor);
                     return;
                 }
                 if (selectedMode == EditMode.ResizeCorner2)
                 {
-                    DrawHotspot(graphics, array[2], hotspotRadius, hotspotColor);
+                    graphics.DrawHotspot(array[2], hotspotRadius, hotspotColor);
                     return;
                 }
                 if (selectedMode == EditMode.ResizeCorner3)
                 {
-                    DrawHotspot(graphics, array[3], hotspotRadius, hotspotColor);
+                    graphics.DrawHotspot(array[3], hotspotRadius, hotspotColor);
                     return;
                 }
                 if (selectedMode == EditMode.ResizeEdge01)
                 {
-                    DrawHotspot(graphics, IxtadorPoint.MidPoint(array[0], array[1]), hotspotRadius, hotspotColor);
+                    graphics.DrawHotspot(IxtadorPoint.MidPoint(array[0], array[1]), hotspotRadius, hotspotColor);
                     return;
                 }
                 if (selectedMode == EditMode.ResizeEdge12)
                 {
-                    DrawHotspot(graphics, IxtadorPoint.MidPoint(array[1], array[2]), hotspotRadius, hotspotColor);
+                    graphics.DrawHotspot(IxtadorPoint.MidPoint(array[1], array[2]), hotspotRadius, hotspotColor);
                     return;
                 }
                 if (selectedMode == EditMode.ResizeEdge23)
                 {
-                    DrawHotspot(graphics, IxtadorPoint.MidPoint(array[2], array[3]), hotspotRadius, hotspotColor);
+                    graphics.DrawHotspot(IxtadorPoint.MidPoint(array[2], array[3]), hotspotRadius, hotspotColor);
                     return;
                 }
                 if (selectedMode == EditMode.ResizeEdge30)
                 {
-                    DrawHotspot(graphics, IxtadorPoint.MidPoint(array[3], array[0]), hotspotRadius, hotspotColor);
+                    graphics.DrawHotspot(IxtadorPoint.MidPoint(array[3], array[0]), hotspotRadius, hotspotColor);
                 }
             }
         }
@@ -2101,7 +2110,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if (flag)
             {
-                ICommand item = GetUndoCommand(ixtadorShape, editingText);
+                ICommand item = CreateShapePropertyChangedCmd(ixtadorShape, editingText);
                 undoCommands.Add(item);
             }
         }
@@ -2111,11 +2120,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (IsEditable(editingText))
+            if (IsShapeEditable(editingText))
             {
                 IxtadorShape ixtadorShape = editingText.Clone();
                 editingText.Move(dx, dy);
-                ICommand item = GetUndoCommand(ixtadorShape, editingText);
+                ICommand item = CreateShapePropertyChangedCmd(ixtadorShape, editingText);
                 undoCommands.Add(item);
             }
         }
@@ -2132,13 +2141,13 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 for (int i = 0; i < corners.Length; i++)
                 {
-                    if (IsOnHotspot(x, y, corners[i]))
+                    if (OnHotspot(x, y, corners[i]))
                     {
                         flag = true;
                         break;
                     }
                     IxtadorPoint point = IxtadorPoint.MidPoint(corners[i], corners[(i + 1) % corners.Length]);
-                    if (IsOnHotspot(x, y, point))
+                    if (OnHotspot(x, y, point))
                     {
                         flag = true;
                         break;
@@ -2153,10 +2162,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override bool OnShape(float x, float y)
         {
-            float num = editingText.DistanceTo(new IxtadorPoint(x, y));
+            float num = editingText.ShortestDistanceFromPoint(new IxtadorPoint(x, y));
             if (num > 0f)
             {
-                if (num <= ActionReceiver.ToWorldLength(ActionReceiver.Options.PickBoxSize) / 2f)
+                if (num <= IActionReceiver.DistanceToReal(IActionReceiver.Environment.SelectionPixelDistance) / 2f)
                 {
                     return true;
                 }
@@ -2172,30 +2181,30 @@ namespace Ixtador.Forms.Cad.Edit
         {
             bool flag = false;
             IxtadorPoint[] array = GetCorners(editingText);
-            if (IsEditable(editingText))
+            if (IsShapeEditable(editingText))
             {
                 if (array != null)
                 {
                     for (int i = 0; i < array.Length; i++)
                     {
-                        if (IsOnHotspot(x, y, array[i]))
+                        if (OnHotspot(x, y, array[i]))
                         {
                             switch (i)
                             {
                                 case 0:
-                                    ToggleSelectedHotspot(0);
+                                    ToggleHotspot(0);
                                     anchorPoint = new IxtadorPoint(array[2]);
                                     break;
                                 case 1:
-                                    ToggleSelectedHotspot(1);
+                                    ToggleHotspot(1);
                                     anchorPoint = new IxtadorPoint(array[3]);
                                     break;
                                 case 2:
-                                    ToggleSelectedHotspot(2);
+                                    ToggleHotspot(2);
                                     anchorPoint = new IxtadorPoint(array[0]);
                                     break;
                                 case 3:
-                                    ToggleSelectedHotspot(4);
+                                    ToggleHotspot(4);
                                     anchorPoint = new IxtadorPoint(array[1]);
                                     break;
                             }
@@ -2205,24 +2214,24 @@ namespace Ixtador.Forms.Cad.Edit
                         IxtadorPoint point = IxtadorPoint.MidPoint(array[i], array[(i + 1) % array.Length]);
                         if (!maintainAspectRatio)
                         {
-                            if (IsOnHotspot(x, y, point))
+                            if (OnHotspot(x, y, point))
                             {
                                 switch (i)
                                 {
                                     case 0:
-                                        ToggleSelectedHotspot(8);
+                                        ToggleHotspot(8);
                                         anchorPoint = IxtadorPoint.MidPoint(array[2], array[3]);
                                         break;
                                     case 1:
-                                        ToggleSelectedHotspot(16);
+                                        ToggleHotspot(16);
                                         anchorPoint = IxtadorPoint.MidPoint(array[0], array[3]);
                                         break;
                                     case 2:
-                                        ToggleSelectedHotspot(32);
+                                        ToggleHotspot(32);
                                         anchorPoint = IxtadorPoint.MidPoint(array[0], array[1]);
                                         break;
                                     case 3:
-                                        ToggleSelectedHotspot(64);
+                                        ToggleHotspot(64);
                                         anchorPoint = IxtadorPoint.MidPoint(array[1], array[2]);
                                         break;
                                 }
@@ -2253,16 +2262,16 @@ namespace Ixtador.Forms.Cad.Edit
         protected override void RotationCompleted(float rotationAngle)
         {
             mode = EditMode.Completed;
-            ActionToken actionToken = ActionReceiver.UndoManager.CreateToken(
-                ActionReceiver.Document, StringTable.Get(32205));
+            ActionToken actionToken = IActionReceiver.UndoRedoStack.IssueNewToken(
+                IActionReceiver.CanvasId, StringTable.Get(32205));
             IxtadorShape ixtadorShape = editingText.Clone();
             editingText.Rotate(rotationAngle, RotationRefPoint);
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-            UpdateRotationRefPoint();
-            ActionReceiver.NotifyShapeModified(editingText);
-            ICommand cmd = GetUndoCommand(ixtadorShape, editingText);
-            actionToken.Add(cmd);
-            ActionReceiver.UndoManager.Append(actionToken);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            editingText.Invalidate();
+            IActionReceiver.ShapePropertyChanged(editingText);
+            ICommand cmd = CreateShapePropertyChangedCmd(ixtadorShape, editingText);
+            actionToken.AddCommand(cmd);
+            IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
         }
 
         /// <summary>
@@ -2272,10 +2281,10 @@ namespace Ixtador.Forms.Cad.Edit
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle,
             IxtadorPoint rotationRefPoint)
         {
-            int colorIndex = ActionReceiver.Options.EditingColor;
+            int colorIndex = IActionReceiver.Environment.EditingShapeColor;
 
             previewText.Rotate(rotationAngle - lastRotationAngle, rotationRefPoint);
-            graphics.SetPen(colorIndex);
+            graphics.SetDrawingColor(colorIndex);
             graphics.DrawShape(previewText);
             lastRotationAngle = rotationAngle;
         }
@@ -2283,13 +2292,13 @@ namespace Ixtador.Forms.Cad.Edit
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint,
             IList<ICommand> undoCommands)
         {
-            if (IsEditable(editingText))
+            if (IsShapeEditable(editingText))
             {
-                if (IsRotationEnabled)
+                if (ShapeRotatable)
                 {
                     IxtadorShape ixtadorShape = editingText.Clone();
                     editingText.Rotate(rotationAngle, rotationRefPoint);
-                    ICommand cmd = GetUndoCommand(ixtadorShape, editingText);
+                    ICommand cmd = CreateShapePropertyChangedCmd(ixtadorShape, editingText);
                     undoCommands.Add(cmd);
                 }
             }
@@ -2320,7 +2329,7 @@ namespace Ixtador.Forms.Cad.Edit
             ///////////////////////////
             /// 이 객체가 마우스 수정이 가능하면
             ///////////////////////////
-            if (IsEditable(editingText))
+            if (IsShapeEditable(editingText))
             {
                 ///////////////////////////
                 /// 왼쪽 마우스 버튼 입력이 들어왔을 때만
@@ -2335,7 +2344,7 @@ namespace Ixtador.Forms.Cad.Edit
                         ///////////////////////////
                         /// 회전처리
                         ///////////////////////////
-                        if (IsOnRotationHotspot(mouseEventArgs))
+                        if (CanRotate(mouseEventArgs))
                         {
                             mode = EditMode.Rotating;
                             mouseEventArgs.Handled = true;
@@ -2372,7 +2381,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 moveCurrentPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                                 previewText = (IxtadorText)editingText.Clone();
                                 mouseEventArgs.Handled = true;
-                                ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                                IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                             }
                         }
                     }
@@ -2412,15 +2421,15 @@ namespace Ixtador.Forms.Cad.Edit
                 if (num != 0f || num2 != 0f)
                 {
                     IxtadorShape ixtadorShape = editingText.Clone();
-                    ActionToken actionToken = ActionReceiver.UndoManager.CreateToken(
-                        ActionReceiver.Document, StringTable.Get(36662));
+                    ActionToken actionToken = IActionReceiver.UndoRedoStack.IssueNewToken(
+                        IActionReceiver.CanvasId, StringTable.Get(36662));
                     editingText.Move(num, num2);
-                    ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    UpdateRotationRefPoint();
-                    ActionReceiver.NotifyShapeModified(editingText);
-                    ICommand command = GetUndoCommand(ixtadorShape, editingText);
-                    actionToken.Add(command);
-                    ActionReceiver.UndoManager.Append(actionToken);
+                    IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    editingText.Invalidate();
+                    IActionReceiver.ShapePropertyChanged(editingText);
+                    ICommand command = CreateShapePropertyChangedCmd(ixtadorShape, editingText);
+                    actionToken.AddCommand(command);
+                    IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
                 }
             }
         }
@@ -2431,7 +2440,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void Draw(IShapeDraw graphics)
         {
-            graphics.SetPen(ActionReceiver.Options.EditingColor);
+            graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
 
             switch (mode)
             {
@@ -2463,20 +2472,20 @@ namespace Ixtador.Forms.Cad.Edit
                     DrawMovingPreview(graphics);
                     return;
                 case EditMode.Rotating:
-                    DrawRotationHotspot(graphics, true);
+                    DrawRotationSupportedHotspots(graphics, true);
                     return;
                 case EditMode.Ready:
                     graphics.DrawShape(editingText);
                     if (corners != null)
                     {
-                        graphics.BeginGroup();
+                        graphics.EnableDashMode();
                         DrawFrame(graphics, corners[0], corners[1], corners[2], corners[3]);
-                        graphics.EndGroup();
+                        graphics.DisableDashMode();
                         DrawHotspots(graphics, corners);
                     }
                     DrawTextBoundary(graphics);
-                    DrawRotationHotspot(graphics, false);
-                    DrawSelectionMarks(graphics, editingText);
+                    DrawRotationSupportedHotspots(graphics, false);
+                    DrawEditingShapeBoundary(graphics, editingText);
                     return;
                 default:
                     return;
@@ -2499,18 +2508,18 @@ namespace Ixtador.Forms.Cad.Edit
             // The move cursor is shown while dragging, or in Ready when the mouse is over the text
             // body but not on a hotspot.
             if (mode == EditMode.Moving || mode == EditMode.Ready &&
-                ActionReceiver.Options.MouseEditingEnabled &&
+                IActionReceiver.Environment.AllowEditing &&
                 OnShape(mouseEventArgs.X, mouseEventArgs.Y) &&
                 !OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))
             {
-                ActionReceiver.SetCursor(CanvasCursors.GetCursor(CanvasCursorType.Moving));
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                ActionReceiver.SetCursor(CanvasCursors.GetCursor(CanvasCursorType.Selecting));
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
             mouseEventArgs.Handled = true;
-            ActionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         public override void KeyDown(CanvasKeyEventArgs keyEventArgs)
@@ -2518,7 +2527,7 @@ namespace Ixtador.Forms.Cad.Edit
             // Keys other than Escape go to the shared shape key handling.
             if (keyEventArgs.KeyCode != Keys.Escape)
             {
-                HandleShapeKeyDown(keyEventArgs, editingText);
+                Nudge(keyEventArgs, editingText);
                 return;
             }
             // Escape cancels whichever sub-action the current mode has started before going back
@@ -2527,24 +2536,24 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (mode == EditMode.InPlaceEditing)
                 {
-                    textBoxEditingAction.Cancel();
+                    textBoxEditingAction.Terminate();
                 }
                 else if (mode == EditMode.DialogEditing)
                 {
-                    textDialog.Close();
+                    textDialog.CloseForm();
                 }
                 else if (mode == EditMode.ResizeCorner0 || mode == EditMode.ResizeCorner1 ||
                     mode == EditMode.ResizeCorner3 || mode == EditMode.ResizeCorner2 ||
                     mode == EditMode.ResizeEdge01 || mode == EditMode.ResizeEdge23 ||
                     mode == EditMode.ResizeEdge30 || mode == EditMode.ResizeEdge12)
                 {
-                    pointGettingAction.Cancel();
+                    pointGettingAction.Terminate();
                 }
                 mode = EditMode.Ready;
-                RaiseEditingStateChanged(new EditingStateEventArgs(true));
+                PerformActionCompleted(new ActionResultEventArgs(true));
                 keyEventArgs.Handled = true;
-                ActionReceiver.SetCursor(CanvasCursors.GetCursor(CanvasCursorType.Selecting));
-                ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             }
         }
 
@@ -2556,23 +2565,23 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mode == EditMode.InPlaceEditing)
             {
-                textBoxEditingAction.Cancel();
+                textBoxEditingAction.Terminate();
             }
             else if (mode == EditMode.DialogEditing)
             {
-                textDialog.Close();
+                textDialog.CloseForm();
             }
             else if (mode == EditMode.ResizeCorner0 || mode == EditMode.ResizeCorner1 ||
                 mode == EditMode.ResizeCorner3 || mode == EditMode.ResizeCorner2 ||
                 mode == EditMode.ResizeEdge01 || mode == EditMode.ResizeEdge23 ||
                 mode == EditMode.ResizeEdge30 || mode == EditMode.ResizeEdge12)
             {
-                pointGettingAction.Cancel();
+                pointGettingAction.Terminate();
             }
             mode = EditMode.Ready;
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-            ActionReceiver.SetCursor(CanvasCursors.GetCursor(CanvasCursorType.Selecting));
-            RaiseEditingStateChanged(new EditingStateEventArgs(true, false));
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            PerformActionCompleted(new ActionResultEventArgs(true, false));
         }
 
         public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
@@ -2584,9 +2593,9 @@ namespace Ixtador.Forms.Cad.Edit
             }
             // The edit menu items are offered only in Ready and when not rotating. They are
             // created once and reused.
-            if (IsEditable(editingText) && mode != EditMode.Rotating)
+            if (IsShapeEditable(editingText) && mode != EditMode.Rotating)
             {
-                if (ActionReceiver.Options.MouseEditingEnabled && mode == EditMode.Ready)
+                if (IActionReceiver.Environment.AllowEditing && mode == EditMode.Ready)
                 {
                     if (inPlaceEditMenuItem == null)
                     {

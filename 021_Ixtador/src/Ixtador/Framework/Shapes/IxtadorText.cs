@@ -416,6 +416,8 @@ namespace Ixtador.Framework.Shapes
         public IxtadorPointReadOnly Position { get { return Location; } }
         public IxtadorPoint TextPosition { set { SetLocation(value); } }
         public float TextRotation { get { return TextAngle; } set { TextAngle = value; } }
+        public float Rotation { get { return TextAngle; } set { TextAngle = value; } }
+        public void SetPosition(IxtadorPoint textLocation) { SetLocation(textLocation); }
         public float RatioArc { get { return ItalicAngle; } set { ItalicAngle = value; } }
         public float TextCharHeight { get { return ScaleX; } set { ScaleX = value; } }
         public float TextCharWidth { get { return ScaleY; } set { ScaleY = value; } }
@@ -425,6 +427,12 @@ namespace Ixtador.Framework.Shapes
         /// Values the text manipulator scales that the text holds nowhere else (its font sizes
         /// are in the text itself): held as they are set.
         /// </summary>
+        /// <summary>
+        /// Font units per character height of the engine's outline data (the em square). The font
+        /// engine is not here and nothing fixes the value: 1000 units, the PostScript em.
+        /// </summary>
+        public const float FontUnitSize = 1000f;
+
         public float TextEmSize { get; set; }
         public FontSizeType FontSizeType { get; set; }
         public float CharacterHeightInViewPort { get; set; }
