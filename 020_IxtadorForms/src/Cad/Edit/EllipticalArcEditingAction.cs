@@ -1,5 +1,6 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 using Ixtador.Framework.UndoRedo;
 using System;
 using System.Collections.Generic;
@@ -79,7 +80,9 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return editingArc.GetBounds().Center.Clone();
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                editingArc.Boundary(bounds);
+                return bounds.Center.Clone();
             }
         }
 
@@ -87,7 +90,9 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return editingArc.GetBounds().Center.Clone();
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                editingArc.Boundary(bounds);
+                return bounds.Center.Clone();
             }
         }
 
@@ -96,6 +101,11 @@ namespace Ixtador.Forms.Cad.Edit
         public EllipticalArcEditingAction()
         {
             state = EditState.None;
+        }
+
+        public EllipticalArcEditingAction(IxtadorEllipticalArc arc) : this()
+        {
+            editingArc = arc;
         }
 
         /// <summary>
@@ -107,7 +117,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The finished sub-action is detached first, so a retry below can add a fresh one
             // without two being active.
-            Canvas.RemoveAction(lengthAction);
+            IActionReceiver.RemoveAction(lengthAction);
             // Cloned before any change, so the undo command can restore the pre-edit arc.
             IxtadorShape original = editingArc.Clone();
             if (!e.Cancelled)
@@ -125,54 +135,54 @@ namespace Ixtador.Forms.Cad.Edit
                     case EditState.MajorAxisEnd:
                         // Example: major 10 and ratio 0.5 give minor 5. A new major of 20 gives
                         // ratio 5 / 20 = 0.25, so the minor axis stays at 5.
-                        majorRadius = lengthAction.Length;
-                        ratio = minorRadius / lengthAction.Length;
+                        majorRadius = lengthAction.AcquiredLength;
+                        ratio = minorRadius / lengthAction.AcquiredLength;
                         // A zero length would make the ratio infinite or NaN. Both that and a
                         // non-positive ratio leave changed false, which leads to the retry prompt
                         // below.
                         if (majorRadius != 0f && ratio > 0f)
                         {
                             changed = true;
-                            token = Canvas.UndoRedoManager.BeginAction(Canvas.Document, StringTable.Get(33092));
+                            token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(33092));
                             editingArc.MajorRadius = majorRadius;
                             editingArc.Ratio = ratio;
-                            Canvas.UpdateShape(editingArc);
+                            IActionReceiver.ShapePropertyChanged(editingArc);
                         }
                         break;
                     case EditState.MinorAxisEnd:
                         // Only the ratio changes for a minor-axis edit. Example: major 10 and a
                         // typed length of 4 give ratio 0.4.
-                        ratio = lengthAction.Length / editingArc.MajorRadius;
+                        ratio = lengthAction.AcquiredLength / editingArc.MajorRadius;
                         if (ratio > 0f)
                         {
                             changed = true;
-                            token = Canvas.UndoRedoManager.BeginAction(Canvas.Document, StringTable.Get(33092));
+                            token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(33092));
                             editingArc.Ratio = ratio;
-                            Canvas.UpdateShape(editingArc);
+                            IActionReceiver.ShapePropertyChanged(editingArc);
                         }
                         break;
                     // The opposite major handle works exactly like MajorAxisEnd, because both
                     // radii are measured from the centre.
                     case EditState.MajorAxisStart:
-                        majorRadius = lengthAction.Length;
-                        ratio = minorRadius / lengthAction.Length;
+                        majorRadius = lengthAction.AcquiredLength;
+                        ratio = minorRadius / lengthAction.AcquiredLength;
                         if (majorRadius != 0f && ratio > 0f)
                         {
                             changed = true;
-                            token = Canvas.UndoRedoManager.BeginAction(Canvas.Document, StringTable.Get(33092));
+                            token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(33092));
                             editingArc.MajorRadius = majorRadius;
                             editingArc.Ratio = ratio;
-                            Canvas.UpdateShape(editingArc);
+                            IActionReceiver.ShapePropertyChanged(editingArc);
                         }
                         break;
                     case EditState.MinorAxisStart:
-                        ratio = lengthAction.Length / editingArc.MajorRadius;
+                        ratio = lengthAction.AcquiredLength / editingArc.MajorRadius;
                         if (ratio > 0f)
                         {
                             changed = true;
-                            token = Canvas.UndoRedoManager.BeginAction(Canvas.Document, StringTable.Get(33092));
+                            token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(33092));
                             editingArc.Ratio = ratio;
-                            Canvas.UpdateShape(editingArc);
+                            IActionReceiver.ShapePropertyChanged(editingArc);
                         }
                         break;
                 }
@@ -181,39 +191,39 @@ namespace Ixtador.Forms.Cad.Edit
                 if (changed && token != null)
                 {
                     state = EditState.Done;
-                    OnShapeChanged();
-                    Canvas.UpdateShape(editingArc);
-                    ICommand command = CreateShapeChangeCommand(original, editingArc);
+                    editingArc.InvalidateShape();
+                    IActionReceiver.ShapePropertyChanged(editingArc);
+                    ICommand command = CreateShapePropertyChangedCmd(original, editingArc);
                     token.AddCommand(command);
-                    Canvas.UndoRedoManager.EndAction(token);
-                    Canvas.Invalidate(InvalidateViewLevels.ShapeLayers);
+                    IActionReceiver.UndoRedoStack.ReturnToken(token);
+                    IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     return;
                 }
                 // Retry path. The prompt restarts from the centre along the same handle direction:
                 // 0, 90, 180 or 270 degrees past the arc rotation. These directions match the
                 // order of the Major/Minor End/Start handles.
                 float rotationAngle = editingArc.RotationAngle;
-                lengthAction = new LengthGettingAction(Canvas);
-                lengthAction.Completed += OnLengthActionCompleted;
+                lengthAction = IActionReceiver.CreateLengthGettingAction();
+                lengthAction.ActionCompleted += OnLengthActionCompleted;
                 // ValidateLength rejects lengths at or below one thousandth of the major radius
                 // before they reach this handler.
                 EventHandler<LengthValidationEventArgs> validationRoutine = ValidateLength;
-                Canvas.AddAction(lengthAction);
+                IActionReceiver.PushAction(lengthAction);
                 if (state == EditState.MajorAxisEnd)
                 {
-                    lengthAction.Start(Canvas, editingArc.Center, rotationAngle, true, validationRoutine);
+                    lengthAction.Initialize(IActionReceiver, editingArc.Center, rotationAngle, true, validationRoutine);
                 }
                 else if (state == EditState.MinorAxisEnd)
                 {
-                    lengthAction.Start(Canvas, editingArc.Center, rotationAngle + (float)System.Math.PI / 2f, true, validationRoutine);
+                    lengthAction.Initialize(IActionReceiver, editingArc.Center, rotationAngle + (float)System.Math.PI / 2f, true, validationRoutine);
                 }
                 else if (state == EditState.MajorAxisStart)
                 {
-                    lengthAction.Start(Canvas, editingArc.Center, rotationAngle + (float)System.Math.PI, true, validationRoutine);
+                    lengthAction.Initialize(IActionReceiver, editingArc.Center, rotationAngle + (float)System.Math.PI, true, validationRoutine);
                 }
                 else if (state == EditState.MinorAxisStart)
                 {
-                    lengthAction.Start(Canvas, editingArc.Center, rotationAngle + (float)System.Math.PI * 3f / 2f, true, validationRoutine);
+                    lengthAction.Initialize(IActionReceiver, editingArc.Center, rotationAngle + (float)System.Math.PI * 3f / 2f, true, validationRoutine);
                 }
             }
         }
@@ -225,7 +235,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void OnAngleActionCompleted(object sender, ActionResultEventArgs e)
         {
-            Canvas.RemoveAction(angleAction);
+            IActionReceiver.RemoveAction(angleAction);
             IxtadorShape original = editingArc.Clone();
             if (!e.Cancelled)
             {
@@ -238,7 +248,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // AdjustStartAngle keeps the end fixed at referenceEndPoint and returns false
                     // when the new start would give a zero sweep.
-                    changed = AdjustStartAngle(angleAction.Angle, ref startAngle, ref sweepAngle, ref rotationAngle);
+                    changed = AdjustStartAngle(angleAction.AcquiredAngle, ref startAngle, ref sweepAngle, ref rotationAngle);
                     if (changed)
                     {
                         // A zero ratio would send the conversion below to plus or minus 90 degrees
@@ -275,7 +285,7 @@ namespace Ixtador.Forms.Cad.Edit
                         // recorded and the prompt restarts.
                         if (newEnd - startAngle != 0f)
                         {
-                            token = Canvas.UndoRedoManager.BeginAction(Canvas.Document, StringTable.Get(33092));
+                            token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(33092));
                             changed = true;
                             editingArc.StartAngle = newStart;
                             editingArc.SweepAngle = newEnd - newStart;
@@ -290,7 +300,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // For the end handle only the sweep moves; the stored start angle is kept as
                     // it is.
-                    changed = AdjustEndAngle(angleAction.Angle, startAngle, ref sweepAngle, ref rotationAngle);
+                    changed = AdjustEndAngle(angleAction.AcquiredAngle, startAngle, ref sweepAngle, ref rotationAngle);
                     if (changed)
                     {
                         float ratio = editingArc.Ratio;
@@ -320,7 +330,7 @@ namespace Ixtador.Forms.Cad.Edit
                         float newSweep = newEnd - startAngle;
                         if (newSweep != 0f)
                         {
-                            token = Canvas.UndoRedoManager.BeginAction(Canvas.Document, StringTable.Get(33092));
+                            token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(33092));
                             changed = true;
                             editingArc.StartAngle = startAngle;
                             editingArc.SweepAngle = newSweep;
@@ -335,22 +345,22 @@ namespace Ixtador.Forms.Cad.Edit
                 // has ended. Either order commits the same change.
                 if (changed && token != null)
                 {
-                    OnShapeChanged();
-                    Canvas.UpdateShape(EditingShape);
-                    ICommand command = CreateShapeChangeCommand(original, editingArc);
+                    editingArc.InvalidateShape();
+                    IActionReceiver.ShapePropertyChanged(editingArc);
+                    ICommand command = CreateShapePropertyChangedCmd(original, editingArc);
                     token.AddCommand(command);
-                    Canvas.UndoRedoManager.EndAction(token);
+                    IActionReceiver.UndoRedoStack.ReturnToken(token);
                     state = EditState.Done;
-                    Canvas.Invalidate(InvalidateViewLevels.ShapeLayers);
+                    IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     return;
                 }
                 // Retry prompt. The reference point one unit along +X makes the angle measured
                 // from the positive X axis around the centre.
                 IxtadorPoint center = editingArc.Center;
-                angleAction = new AngleGettingAction(Canvas);
-                angleAction.Completed += OnAngleActionCompleted;
-                Canvas.AddAction(angleAction);
-                angleAction.Start(Canvas, center, new IxtadorPoint(center.X + 1f, center.Y));
+                angleAction = IActionReceiver.CreateAngleGettingAction();
+                angleAction.ActionCompleted += OnAngleActionCompleted;
+                IActionReceiver.PushAction(angleAction);
+                angleAction.Initialize(IActionReceiver, center, new IxtadorPoint(center.X + 1f, center.Y));
             }
         }
 
@@ -360,22 +370,22 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void OnPointActionCompleted(object sender, ActionResultEventArgs e)
         {
-            Canvas.RemoveAction(pointAction);
+            IActionReceiver.RemoveAction(pointAction);
             IxtadorShape original = editingArc.Clone();
             if (!e.Cancelled)
             {
                 // Because the centre always differs after a point pick, the undo action is opened
                 // without first checking for a change.
-                ActionToken token = Canvas.UndoRedoManager.BeginAction(Canvas.Document, StringTable.Get(33092));
+                ActionToken token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(33092));
                 editingArc.Center = pointAction.Point;
-                OnShapeChanged();
-                Canvas.UpdateShape(EditingShape);
-                ICommand command = CreateShapeChangeCommand(original, editingArc);
+                editingArc.InvalidateShape();
+                IActionReceiver.ShapePropertyChanged(editingArc);
+                ICommand command = CreateShapePropertyChangedCmd(original, editingArc);
                 token.AddCommand(command);
-                Canvas.UndoRedoManager.EndAction(token);
+                IActionReceiver.UndoRedoStack.ReturnToken(token);
             }
             state = EditState.Done;
-            Canvas.Invalidate(InvalidateViewLevels.ShapeLayers);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         /// <summary>
@@ -496,11 +506,11 @@ namespace Ixtador.Forms.Cad.Edit
         private void DrawHotspots(IShapeDraw graphics)
         {
             int color;
-            int selectedColor = Canvas.Settings.SelectedHotspotColor;
-            int normalColor = Canvas.Settings.HotspotColor;
+            int selectedColor = IActionReceiver.Environment.EditingSelectedHotspotColor;
+            int normalColor = IActionReceiver.Environment.EditableHotspotColor;
             // Hotspot size is set in pixels and converted to drawing units, so handles keep the
             // same screen size at any zoom.
-            float sizeInPixel = Canvas.PixelsToUnits(Canvas.Settings.HotspotSize);
+            float sizeInPixel = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
             float angle = 0f;
             float startAngle = editingArc.StartAngle;
             float sweepAngle = editingArc.SweepAngle;
@@ -541,18 +551,18 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 angle = (float)(System.Math.Atan2(minorRadius * System.Math.Cos(editingArc.StartAngle), -majorRadius * System.Math.Sin(editingArc.StartAngle)) + System.Math.PI);
                 color = (state == EditState.StartAngle) ? selectedColor : normalColor;
-                graphics.DrawArrowHotspot(startPoint, angle + rotationAngle, sizeInPixel, color);
+                graphics.DrawHotspotArrow(startPoint, angle + rotationAngle, sizeInPixel, color);
                 angle = (float)System.Math.Atan2(minorRadius * System.Math.Cos(editingArc.StartAngle + editingArc.SweepAngle), -majorRadius * System.Math.Sin(editingArc.StartAngle + editingArc.SweepAngle));
                 color = (state == EditState.EndAngle) ? selectedColor : normalColor;
-                graphics.DrawArrowHotspot(endPoint, angle + rotationAngle, sizeInPixel, color);
+                graphics.DrawHotspotArrow(endPoint, angle + rotationAngle, sizeInPixel, color);
                 return;
             }
             angle = (float)System.Math.Atan2(minorRadius * System.Math.Cos(editingArc.StartAngle), -majorRadius * System.Math.Sin(editingArc.StartAngle));
             color = (state == EditState.StartAngle) ? selectedColor : normalColor;
-            graphics.DrawArrowHotspot(startPoint, angle + rotationAngle, sizeInPixel, color);
+            graphics.DrawHotspotArrow(startPoint, angle + rotationAngle, sizeInPixel, color);
             angle = (float)(System.Math.Atan2(minorRadius * System.Math.Cos(editingArc.StartAngle + editingArc.SweepAngle), -majorRadius * System.Math.Sin(editingArc.StartAngle + editingArc.SweepAngle)) + System.Math.PI);
             color = (state == EditState.EndAngle) ? selectedColor : normalColor;
-            graphics.DrawArrowHotspot(endPoint, angle + rotationAngle, sizeInPixel, color);
+            graphics.DrawHotspotArrow(endPoint, angle + rotationAngle, sizeInPixel, color);
         }
 
         /// <summary>
@@ -564,12 +574,12 @@ namespace Ixtador.Forms.Cad.Edit
             float majorRadius = editingArc.MajorRadius;
             if (e.Length <= majorRadius / 1000f)
             {
-                e.IsValid = false;
-                e.Message = StringTable.Get(33153);
+                e.LengthIsValid = false;
+                e.ErrorMessage = StringTable.Get(33153);
             }
             else
             {
-                e.IsValid = true;
+                e.LengthIsValid = true;
             }
         }
 
@@ -580,7 +590,7 @@ namespace Ixtador.Forms.Cad.Edit
         private bool MoveHotspots(float dx, float dy)
         {
             bool result = false;
-            if (CanEdit(editingArc))
+            if (IsShapeEditable(editingArc))
             {
                 float startAngle = editingArc.StartAngle;
                 float sweepAngle = editingArc.SweepAngle;
@@ -729,7 +739,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorShape original = editingArc.Clone();
             if (MoveHotspots(dx, dy))
             {
-                ICommand command = CreateShapeChangeCommand(original, editingArc);
+                ICommand command = CreateShapePropertyChangedCmd(original, editingArc);
                 undoCommands.Add(command);
             }
         }
@@ -749,7 +759,7 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool ToggleHotspotsSelections(float x, float y)
         {
             bool result = false;
-            if (CanEdit(editingArc))
+            if (IsShapeEditable(editingArc))
             {
                 float startAngle = editingArc.StartAngle;
                 float sweepAngle = editingArc.SweepAngle;
@@ -767,39 +777,39 @@ namespace Ixtador.Forms.Cad.Edit
                 double endY = center.Y + majorRadius * System.Math.Cos(startAngle + sweepAngle) * System.Math.Sin(rotationAngle) + minorRadius * System.Math.Sin(startAngle + sweepAngle) * System.Math.Cos(rotationAngle);
                 IxtadorPoint startPoint = new IxtadorPoint((float)startX, (float)startY);
                 IxtadorPoint endPoint = new IxtadorPoint((float)endX, (float)endY);
-                if (IsOnHotspot(x, y, majorEnd))
+                if (OnHotspot(x, y, majorEnd))
                 {
-                    ToggleHotspotSelection(2);
+                    ToggleHotspot(2);
                     result = true;
                 }
-                if (IsOnHotspot(x, y, minorEnd))
+                if (OnHotspot(x, y, minorEnd))
                 {
-                    ToggleHotspotSelection(3);
+                    ToggleHotspot(3);
                     result = true;
                 }
-                if (IsOnHotspot(x, y, majorStart))
+                if (OnHotspot(x, y, majorStart))
                 {
-                    ToggleHotspotSelection(4);
+                    ToggleHotspot(4);
                     result = true;
                 }
-                if (IsOnHotspot(x, y, minorStart))
+                if (OnHotspot(x, y, minorStart))
                 {
-                    ToggleHotspotSelection(5);
+                    ToggleHotspot(5);
                     result = true;
                 }
-                if (IsOnHotspot(x, y, center))
+                if (OnHotspot(x, y, center))
                 {
-                    ToggleHotspotSelection(1);
+                    ToggleHotspot(1);
                     result = true;
                 }
-                if (IsOnHotspot(x, y, startPoint))
+                if (OnHotspot(x, y, startPoint))
                 {
-                    ToggleHotspotSelection(6);
+                    ToggleHotspot(6);
                     result = true;
                 }
-                if (IsOnHotspot(x, y, endPoint))
+                if (OnHotspot(x, y, endPoint))
                 {
-                    ToggleHotspotSelection(7);
+                    ToggleHotspot(7);
                     result = true;
                 }
                 // Keeping one selection is what lets the ORed index in MoveHotspots and the
@@ -824,7 +834,7 @@ namespace Ixtador.Forms.Cad.Edit
                 throw new ArgumentNullException(StringTable.Get(14097));
             }
             bool result = false;
-            if (CanEdit(editingArc))
+            if (IsShapeEditable(editingArc))
             {
                 float startAngle = editingArc.StartAngle;
                 float sweepAngle = editingArc.SweepAngle;
@@ -844,39 +854,39 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint endPoint = new IxtadorPoint((float)endX, (float)endY);
                 if (SelectedHotspots.Count == 0)
                 {
-                    if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, center))
+                    if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, center))
                     {
-                        AddHotspotSelection(1);
+                        AddHotspot(1);
                         result = true;
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorEnd))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorEnd))
                     {
-                        AddHotspotSelection(2);
+                        AddHotspot(2);
                         result = true;
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorEnd))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorEnd))
                     {
-                        AddHotspotSelection(3);
+                        AddHotspot(3);
                         result = true;
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorStart))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorStart))
                     {
-                        AddHotspotSelection(4);
+                        AddHotspot(4);
                         result = true;
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorStart))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorStart))
                     {
-                        AddHotspotSelection(5);
+                        AddHotspot(5);
                         result = true;
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, startPoint))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, startPoint))
                     {
-                        AddHotspotSelection(6);
+                        AddHotspot(6);
                         result = true;
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, endPoint))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, endPoint))
                     {
-                        AddHotspotSelection(7);
+                        AddHotspot(7);
                         result = true;
                     }
                     while (SelectedHotspotCount > 1)
@@ -886,49 +896,49 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (SelectedHotspots.Count == 1)
                 {
-                    if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, center))
+                    if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, center))
                     {
                         if (SelectedHotspots[0].Index == 1)
                         {
                             result = true;
                         }
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorEnd))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorEnd))
                     {
                         if (SelectedHotspots[0].Index == 2)
                         {
                             result = true;
                         }
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorEnd))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorEnd))
                     {
                         if (SelectedHotspots[0].Index == 3)
                         {
                             result = true;
                         }
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorStart))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorStart))
                     {
                         if (SelectedHotspots[0].Index == 4)
                         {
                             result = true;
                         }
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorStart))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorStart))
                     {
                         if (SelectedHotspots[0].Index == 5)
                         {
                             result = true;
                         }
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, startPoint))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, startPoint))
                     {
                         if (SelectedHotspots[0].Index == 6)
                         {
                             result = true;
                         }
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, endPoint))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, endPoint))
                     {
                         if (SelectedHotspots[0].Index == 7)
                         {
@@ -946,8 +956,8 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
-            int color = Canvas.Settings.SelectedHotspotColor;
-            float sizeInPixel = Canvas.PixelsToUnits(Canvas.Settings.HotspotSize);
+            int color = IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float sizeInPixel = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
             float startAngle = editingArc.StartAngle;
             float sweepAngle = editingArc.SweepAngle;
             float rotationAngle = editingArc.RotationAngle;
@@ -993,12 +1003,12 @@ namespace Ixtador.Forms.Cad.Edit
             if (selection == EditState.StartAngle)
             {
                 angle = (float)(System.Math.Atan2(minorRadius * System.Math.Cos(editingArc.StartAngle), -majorRadius * System.Math.Sin(editingArc.StartAngle)) + System.Math.PI);
-                graphics.DrawArrowHotspot(startPoint, angle + rotationAngle, sizeInPixel, color);
+                graphics.DrawHotspotArrow(startPoint, angle + rotationAngle, sizeInPixel, color);
             }
             if (selection == EditState.EndAngle)
             {
                 angle = (float)System.Math.Atan2(minorRadius * System.Math.Cos(editingArc.StartAngle + editingArc.SweepAngle), -majorRadius * System.Math.Sin(editingArc.StartAngle + editingArc.SweepAngle));
-                graphics.DrawArrowHotspot(endPoint, angle + rotationAngle, sizeInPixel, color);
+                graphics.DrawHotspotArrow(endPoint, angle + rotationAngle, sizeInPixel, color);
             }
         }
 
@@ -1008,8 +1018,8 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawMultipleEditing(IShapeDraw graphics, float dx, float dy)
         {
-            int color = Canvas.Settings.HotspotColor;
-            float sizeInPixel = Canvas.PixelsToUnits(Canvas.Settings.HotspotSize);
+            int color = IActionReceiver.Environment.EditableHotspotColor;
+            float sizeInPixel = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
             float rotationAngle = editingArc.RotationAngle;
             IxtadorPoint center = editingArc.Center;
             float majorRadius = editingArc.MajorRadius;
@@ -1036,7 +1046,7 @@ namespace Ixtador.Forms.Cad.Edit
             // With nothing selected, the arc and the plain handles are drawn without any offset.
             if (selection == EditState.None)
             {
-                graphics.LineColor = Canvas.Settings.EditingLineColor;
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawEllipticalArc(centerX, centerY, majorRadius, minorRadius / majorRadius, rotationAngle, startAngle, sweepAngle);
                 graphics.DrawHotspot(center, sizeInPixel, color);
                 graphics.DrawHotspot(majorEnd, sizeInPixel, color);
@@ -1112,7 +1122,7 @@ namespace Ixtador.Forms.Cad.Edit
                 sweepAngle = newEnd - newStart;
                 double lineEndX = center.X + majorRadius * System.Math.Cos(startAngle) * System.Math.Cos(rotationAngle) - minorRadius * System.Math.Sin(startAngle) * System.Math.Sin(rotationAngle);
                 double lineEndY = center.Y + majorRadius * System.Math.Cos(startAngle) * System.Math.Sin(rotationAngle) + minorRadius * System.Math.Sin(startAngle) * System.Math.Cos(rotationAngle);
-                graphics.LineColor = Canvas.Settings.EditingLineColor;
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawLine(centerX, centerY, (float)lineEndX, (float)lineEndY);
             }
             else if (selection == EditState.EndAngle)
@@ -1142,10 +1152,10 @@ namespace Ixtador.Forms.Cad.Edit
                 sweepAngle = newEnd - startAngle;
                 double lineEndX = center.X + majorRadius * System.Math.Cos(startAngle + sweepAngle) * System.Math.Cos(rotationAngle) - minorRadius * System.Math.Sin(startAngle + sweepAngle) * System.Math.Sin(rotationAngle);
                 double lineEndY = center.Y + majorRadius * System.Math.Cos(startAngle + sweepAngle) * System.Math.Sin(rotationAngle) + minorRadius * System.Math.Sin(startAngle + sweepAngle) * System.Math.Cos(rotationAngle);
-                graphics.LineColor = Canvas.Settings.EditingLineColor;
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawLine(centerX, centerY, (float)lineEndX, (float)lineEndY);
             }
-            graphics.LineColor = Canvas.Settings.EditingLineColor;
+            graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
             graphics.DrawEllipticalArc(centerX, centerY, majorRadius, minorRadius / majorRadius, rotationAngle, startAngle, sweepAngle);
             DrawHotspots(graphics);
         }
@@ -1154,7 +1164,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // A hit counts within half the pick tolerance on either side of the curve, converted
             // from pixels to drawing units.
-            if (editingArc.DistanceTo(new IxtadorPoint(x, y)) <= Canvas.PixelsToUnits(Canvas.Settings.PickTolerance / 2f))
+            if (editingArc.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= IActionReceiver.DistanceToReal(IActionReceiver.Environment.SelectionPixelDistance / 2f))
             {
                 return true;
             }
@@ -1183,31 +1193,31 @@ namespace Ixtador.Forms.Cad.Edit
             double endY = center.Y + majorRadius * System.Math.Cos(startAngle + sweepAngle) * System.Math.Sin(rotationAngle) + minorRadius * System.Math.Sin(startAngle + sweepAngle) * System.Math.Cos(rotationAngle);
             IxtadorPoint startPoint = new IxtadorPoint((float)startX, (float)startY);
             IxtadorPoint endPoint = new IxtadorPoint((float)endX, (float)endY);
-            if (IsOnHotspot(x, y, majorEnd))
+            if (OnHotspot(x, y, majorEnd))
             {
                 result = true;
             }
-            if (IsOnHotspot(x, y, minorEnd))
+            if (OnHotspot(x, y, minorEnd))
             {
                 result = true;
             }
-            if (IsOnHotspot(x, y, majorStart))
+            if (OnHotspot(x, y, majorStart))
             {
                 result = true;
             }
-            if (IsOnHotspot(x, y, minorStart))
+            if (OnHotspot(x, y, minorStart))
             {
                 result = true;
             }
-            if (IsOnHotspot(x, y, startPoint))
+            if (OnHotspot(x, y, startPoint))
             {
                 result = true;
             }
-            if (IsOnHotspot(x, y, endPoint))
+            if (OnHotspot(x, y, endPoint))
             {
                 result = true;
             }
-            if (IsOnHotspot(x, y, center))
+            if (OnHotspot(x, y, center))
             {
                 result = true;
             }
@@ -1220,20 +1230,20 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (CanEdit(editingArc))
+            if (IsShapeEditable(editingArc))
             {
                 IxtadorShape original = editingArc.Clone();
                 editingArc.Move(dx, dy);
-                ICommand command = CreateShapeChangeCommand(original, editingArc);
+                ICommand command = CreateShapePropertyChangedCmd(original, editingArc);
                 undoCommands.Add(command);
             }
         }
 
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (CanEdit(editingArc))
+            if (IsShapeEditable(editingArc))
             {
-                graphics.LineColor = Canvas.Settings.EditingLineColor;
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                 // Preview of a whole-shape move. Only the centre is offset.
                 graphics.DrawEllipticalArc(editingArc.Center.X + dx, editingArc.Center.Y + dy, editingArc.MajorRadius, editingArc.Ratio, editingArc.RotationAngle, editingArc.StartAngle, editingArc.SweepAngle);
             }
@@ -1246,15 +1256,15 @@ namespace Ixtador.Forms.Cad.Edit
         protected override void RotationCompleted(float rotationAngle)
         {
             state = EditState.Done;
-            ActionToken actionToken = Canvas.UndoRedoManager.BeginAction(Canvas.Document, StringTable.Get(32205));
+            ActionToken actionToken = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(32205));
             IxtadorShape original = editingArc.Clone();
             editingArc.Rotate(rotationAngle, RotationRefPoint);
-            Canvas.Invalidate(InvalidateViewLevels.ShapeLayers);
-            OnShapeChanged();
-            Canvas.UpdateShape(editingArc);
-            ICommand command = CreateShapeChangeCommand(original, editingArc);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            editingArc.InvalidateShape();
+            IActionReceiver.ShapePropertyChanged(editingArc);
+            ICommand command = CreateShapePropertyChangedCmd(original, editingArc);
             actionToken.AddCommand(command);
-            Canvas.UndoRedoManager.EndAction(actionToken);
+            IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
         }
 
         /// <summary>
@@ -1263,7 +1273,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int lineColor = Canvas.Settings.EditingLineColor;
+            int lineColor = IActionReceiver.Environment.EditingShapeColor;
             float cos = (float)System.Math.Cos(rotationAngle);
             float sin = (float)System.Math.Sin(rotationAngle);
             float centerX = editingArc.Center.X;
@@ -1272,19 +1282,19 @@ namespace Ixtador.Forms.Cad.Edit
             // about (0,0) gives (0,1).
             float rotatedX = centerX * cos - centerY * sin + rotationRefPoint.X * (1f - cos) + rotationRefPoint.Y * sin;
             float rotatedY = centerY * cos + centerX * sin + rotationRefPoint.Y * (1f - cos) - rotationRefPoint.X * sin;
-            graphics.LineColor = lineColor;
+            graphics.SetDrawingColor(lineColor);
             graphics.DrawEllipticalArc(rotatedX, rotatedY, editingArc.MajorRadius, editingArc.Ratio, editingArc.RotationAngle + rotationAngle, editingArc.StartAngle, editingArc.SweepAngle);
         }
 
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (!CanEdit(editingArc) || !ShapeRotatable)
+            if (!IsShapeEditable(editingArc) || !ShapeRotatable)
             {
                 return;
             }
             IxtadorShape original = editingArc.Clone();
             editingArc.Rotate(rotationAngle, rotationRefPoint);
-            ICommand command = CreateShapeChangeCommand(original, editingArc);
+            ICommand command = CreateShapePropertyChangedCmd(original, editingArc);
             undoCommands.Add(command);
         }
 
@@ -1304,19 +1314,19 @@ namespace Ixtador.Forms.Cad.Edit
             float centerY = center.Y;
             if (state == EditState.None || state == EditState.Done)
             {
-                graphics.LineColor = Canvas.Settings.EditingLineColor;
-                graphics.Draw(editingArc);
-                graphics.BeginDashedLine();
+                graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
+                graphics.DrawShapes(editingArc);
+                graphics.EnableDashMode();
                 graphics.DrawEllipticalArc(centerX, centerY, majorRadius, editingArc.Ratio, rotationAngle, 0f, (float)System.Math.PI * 2f);
-                graphics.EndDashedLine();
+                graphics.DisableDashMode();
                 DrawHotspots(graphics);
-                DrawRotationHandle(graphics, false);
-                DrawShapeInfo(graphics, editingArc);
+                DrawRotationSupportedHotspots(graphics, false);
+                DrawEditingShapeBoundary(graphics, editingArc);
                 return;
             }
             if (state == EditState.Rotating)
             {
-                DrawRotationHandle(graphics, true);
+                DrawRotationSupportedHotspots(graphics, true);
                 return;
             }
             switch (state)
@@ -1324,22 +1334,22 @@ namespace Ixtador.Forms.Cad.Edit
                 case EditState.MajorAxisEnd:
                     // The live value of the length prompt replaces the radius, so the preview
                     // follows the cursor before the length is committed.
-                    majorRadius = lengthAction.Length;
+                    majorRadius = lengthAction.AcquiredLength;
                     break;
                 case EditState.MinorAxisEnd:
-                    minorRadius = lengthAction.Length;
+                    minorRadius = lengthAction.AcquiredLength;
                     break;
                 case EditState.MajorAxisStart:
-                    majorRadius = lengthAction.Length;
+                    majorRadius = lengthAction.AcquiredLength;
                     break;
                 case EditState.MinorAxisStart:
-                    minorRadius = lengthAction.Length;
+                    minorRadius = lengthAction.AcquiredLength;
                     break;
                 case EditState.StartAngle:
                     {
                         // Same conversion as the commit path, so the preview matches what will be
                         // stored.
-                        AdjustStartAngle(angleAction.Angle, ref startAngle, ref sweepAngle, ref rotationAngle);
+                        AdjustStartAngle(angleAction.AcquiredAngle, ref startAngle, ref sweepAngle, ref rotationAngle);
                         float ratio = editingArc.Ratio;
                         if (ratio == 0f)
                         {
@@ -1365,13 +1375,13 @@ namespace Ixtador.Forms.Cad.Edit
                         sweepAngle = newEnd - newStart;
                         double lineEndX = center.X + majorRadius * System.Math.Cos(startAngle) * System.Math.Cos(rotationAngle) - minorRadius * System.Math.Sin(startAngle) * System.Math.Sin(rotationAngle);
                         double lineEndY = center.Y + majorRadius * System.Math.Cos(startAngle) * System.Math.Sin(rotationAngle) + minorRadius * System.Math.Sin(startAngle) * System.Math.Cos(rotationAngle);
-                        graphics.LineColor = Canvas.Settings.EditingLineColor;
+                        graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                         graphics.DrawLine(centerX, centerY, (float)lineEndX, (float)lineEndY);
                         break;
                     }
                 case EditState.EndAngle:
                     {
-                        AdjustEndAngle(angleAction.Angle, startAngle, ref sweepAngle, ref rotationAngle);
+                        AdjustEndAngle(angleAction.AcquiredAngle, startAngle, ref sweepAngle, ref rotationAngle);
                         float ratio = editingArc.Ratio;
                         if (ratio == 0f)
                         {
@@ -1395,7 +1405,7 @@ namespace Ixtador.Forms.Cad.Edit
                         sweepAngle = newEnd - startAngle;
                         double lineEndX = center.X + majorRadius * System.Math.Cos(startAngle + sweepAngle) * System.Math.Cos(rotationAngle) - minorRadius * System.Math.Sin(startAngle + sweepAngle) * System.Math.Sin(rotationAngle);
                         double lineEndY = center.Y + majorRadius * System.Math.Cos(startAngle + sweepAngle) * System.Math.Sin(rotationAngle) + minorRadius * System.Math.Sin(startAngle + sweepAngle) * System.Math.Cos(rotationAngle);
-                        graphics.LineColor = Canvas.Settings.EditingLineColor;
+                        graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                         graphics.DrawLine(centerX, centerY, (float)lineEndX, (float)lineEndY);
                         break;
                     }
@@ -1411,13 +1421,13 @@ namespace Ixtador.Forms.Cad.Edit
                         break;
                     }
             }
-            graphics.LineColor = Canvas.Settings.EditingLineColor;
+            graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
             // The ratio is rebuilt from the possibly previewed radii. A previewed minor length
             // therefore shows up here even though Ratio has not changed yet.
             graphics.DrawEllipticalArc(centerX, centerY, majorRadius, minorRadius / majorRadius, rotationAngle, startAngle, sweepAngle);
-            graphics.BeginDashedLine();
+            graphics.EnableDashMode();
             graphics.DrawEllipticalArc(centerX, centerY, majorRadius, minorRadius / majorRadius, rotationAngle, 0f, (float)System.Math.PI * 2f);
-            graphics.EndDashedLine();
+            graphics.DisableDashMode();
             DrawHotspots(graphics);
         }
 
@@ -1440,26 +1450,26 @@ namespace Ixtador.Forms.Cad.Edit
                     // action.
                     if (state == EditState.MajorAxisEnd || state == EditState.MinorAxisEnd || state == EditState.MajorAxisStart || state == EditState.MinorAxisStart)
                     {
-                        lengthAction.Cancel();
+                        lengthAction.Terminate();
                     }
                     else if (state == EditState.Center)
                     {
-                        pointAction.Cancel();
+                        pointAction.Terminate();
                     }
                     else if (state == EditState.StartAngle || state == EditState.EndAngle)
                     {
-                        angleAction.Cancel();
+                        angleAction.Terminate();
                     }
                     state = EditState.None;
-                    Canvas.Cursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
-                    Canvas.Invalidate(InvalidateViewLevels.ActionLayers);
-                    OnFinished(new ActionResultEventArgs(true));
+                    IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+                    PerformActionCompleted(new ActionResultEventArgs(true));
                     keyEventArgs.Handled = true;
                 }
             }
             else
             {
-                HandleKeyDown(keyEventArgs, editingArc);
+                Nudge(keyEventArgs, editingArc);
             }
         }
 
@@ -1486,7 +1496,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 mouseEventArgs.Handled = true;
             }
-            else if (CanEdit(editingArc) && mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left)
+            else if (IsShapeEditable(editingArc) && mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 if (state == EditState.None)
                 {
@@ -1507,82 +1517,82 @@ namespace Ixtador.Forms.Cad.Edit
                     IxtadorPoint startPoint = new IxtadorPoint((float)startX, (float)startY);
                     IxtadorPoint endPoint = new IxtadorPoint((float)endX, (float)endY);
                     referenceEndPoint = endPoint;
-                    if (IsOnRotationHandle(mouseEventArgs))
+                    if (CanRotate(mouseEventArgs))
                     {
                         state = EditState.Rotating;
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, startPoint))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, startPoint))
                     {
                         // The cursor snaps to the handle, so the prompt starts from the handle's
                         // exact position.
-                        Canvas.MoveCursorTo(startPoint.X, startPoint.Y);
+                        IActionReceiver.SetCursorPosition(startPoint.X, startPoint.Y);
                         state = EditState.StartAngle;
-                        angleAction = new AngleGettingAction(Canvas);
-                        angleAction.Completed += OnAngleActionCompleted;
-                        Canvas.AddAction(angleAction);
-                        angleAction.Start(Canvas, center, new IxtadorPoint(center.X + 1f, center.Y));
+                        angleAction = IActionReceiver.CreateAngleGettingAction();
+                        angleAction.ActionCompleted += OnAngleActionCompleted;
+                        IActionReceiver.PushAction(angleAction);
+                        angleAction.Initialize(IActionReceiver, center, new IxtadorPoint(center.X + 1f, center.Y));
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, endPoint))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, endPoint))
                     {
-                        Canvas.MoveCursorTo(endPoint.X, endPoint.Y);
+                        IActionReceiver.SetCursorPosition(endPoint.X, endPoint.Y);
                         state = EditState.EndAngle;
-                        angleAction = new AngleGettingAction(Canvas);
-                        angleAction.Completed += OnAngleActionCompleted;
-                        Canvas.AddAction(angleAction);
-                        angleAction.Start(Canvas, center, new IxtadorPoint(center.X + 1f, center.Y));
+                        angleAction = IActionReceiver.CreateAngleGettingAction();
+                        angleAction.ActionCompleted += OnAngleActionCompleted;
+                        IActionReceiver.PushAction(angleAction);
+                        angleAction.Initialize(IActionReceiver, center, new IxtadorPoint(center.X + 1f, center.Y));
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorEnd))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorEnd))
                     {
-                        Canvas.MoveCursorTo(majorEnd.X, majorEnd.Y);
+                        IActionReceiver.SetCursorPosition(majorEnd.X, majorEnd.Y);
                         state = EditState.MajorAxisEnd;
-                        lengthAction = new LengthGettingAction(Canvas);
-                        lengthAction.Completed += OnLengthActionCompleted;
+                        lengthAction = IActionReceiver.CreateLengthGettingAction();
+                        lengthAction.ActionCompleted += OnLengthActionCompleted;
                         EventHandler<LengthValidationEventArgs> validationRoutine = ValidateLength;
-                        Canvas.AddAction(lengthAction);
-                        lengthAction.Start(Canvas, editingArc.Center, rotationAngle, true, validationRoutine);
+                        IActionReceiver.PushAction(lengthAction);
+                        lengthAction.Initialize(IActionReceiver, editingArc.Center, rotationAngle, true, validationRoutine);
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorEnd))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorEnd))
                     {
-                        Canvas.MoveCursorTo(minorEnd.X, minorEnd.Y);
+                        IActionReceiver.SetCursorPosition(minorEnd.X, minorEnd.Y);
                         state = EditState.MinorAxisEnd;
-                        lengthAction = new LengthGettingAction(Canvas);
-                        lengthAction.Completed += OnLengthActionCompleted;
+                        lengthAction = IActionReceiver.CreateLengthGettingAction();
+                        lengthAction.ActionCompleted += OnLengthActionCompleted;
                         EventHandler<LengthValidationEventArgs> validationRoutine2 = ValidateLength;
-                        Canvas.AddAction(lengthAction);
-                        lengthAction.Start(Canvas, editingArc.Center, rotationAngle + (float)System.Math.PI / 2f, true, validationRoutine2);
+                        IActionReceiver.PushAction(lengthAction);
+                        lengthAction.Initialize(IActionReceiver, editingArc.Center, rotationAngle + (float)System.Math.PI / 2f, true, validationRoutine2);
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorStart))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, majorStart))
                     {
-                        Canvas.MoveCursorTo(majorStart.X, majorStart.Y);
+                        IActionReceiver.SetCursorPosition(majorStart.X, majorStart.Y);
                         state = EditState.MajorAxisStart;
-                        lengthAction = new LengthGettingAction(Canvas);
-                        lengthAction.Completed += OnLengthActionCompleted;
+                        lengthAction = IActionReceiver.CreateLengthGettingAction();
+                        lengthAction.ActionCompleted += OnLengthActionCompleted;
                         EventHandler<LengthValidationEventArgs> validationRoutine3 = ValidateLength;
-                        Canvas.AddAction(lengthAction);
-                        lengthAction.Start(Canvas, editingArc.Center, rotationAngle + (float)System.Math.PI, true, validationRoutine3);
+                        IActionReceiver.PushAction(lengthAction);
+                        lengthAction.Initialize(IActionReceiver, editingArc.Center, rotationAngle + (float)System.Math.PI, true, validationRoutine3);
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorStart))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, minorStart))
                     {
-                        Canvas.MoveCursorTo(minorStart.X, minorStart.Y);
+                        IActionReceiver.SetCursorPosition(minorStart.X, minorStart.Y);
                         state = EditState.MinorAxisStart;
-                        lengthAction = new LengthGettingAction(Canvas);
-                        lengthAction.Completed += OnLengthActionCompleted;
+                        lengthAction = IActionReceiver.CreateLengthGettingAction();
+                        lengthAction.ActionCompleted += OnLengthActionCompleted;
                         EventHandler<LengthValidationEventArgs> validationRoutine4 = ValidateLength;
-                        Canvas.AddAction(lengthAction);
-                        lengthAction.Start(Canvas, editingArc.Center, rotationAngle + (float)System.Math.PI * 3f / 2f, true, validationRoutine4);
+                        IActionReceiver.PushAction(lengthAction);
+                        lengthAction.Initialize(IActionReceiver, editingArc.Center, rotationAngle + (float)System.Math.PI * 3f / 2f, true, validationRoutine4);
                     }
-                    else if (IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, center))
+                    else if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, center))
                     {
                         // Both points start at the click, so the centre preview offset is zero
                         // until the mouse moves.
                         moveStartPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                         moveCurrentPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
-                        Canvas.MoveCursorTo(center.X, center.Y);
+                        IActionReceiver.SetCursorPosition(center.X, center.Y);
                         state = EditState.Center;
-                        pointAction = new PointGettingAction(Canvas);
-                        pointAction.Completed += OnPointActionCompleted;
-                        Canvas.AddAction(pointAction);
-                        pointAction.Start(Canvas, editingArc.Center.Clone());
+                        pointAction = IActionReceiver.CreatePointGettingAction();
+                        pointAction.ActionCompleted += OnPointActionCompleted;
+                        IActionReceiver.PushAction(pointAction);
+                        pointAction.Initialize(IActionReceiver, editingArc.Center.Clone());
                     }
                     else
                     {
@@ -1607,7 +1617,7 @@ namespace Ixtador.Forms.Cad.Edit
                 state = EditState.None;
                 mouseEventArgs.Handled = true;
             }
-            ProcessMouseDown(mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
 
         public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
@@ -1624,14 +1634,14 @@ namespace Ixtador.Forms.Cad.Edit
             // shape move is in progress.
             if (OnShape(mouseEventArgs.X, mouseEventArgs.Y) && (!OnHotspots(mouseEventArgs.X, mouseEventArgs.Y) && state == EditState.None) || state == EditState.MovingShape)
             {
-                Canvas.Cursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                Canvas.Cursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
             mouseEventArgs.Handled = true;
-            Canvas.Invalidate(InvalidateViewLevels.ActionLayers);
+            IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         public override void MouseUp(CanvasMouseEventArgs mouseEventArgs)
@@ -1653,14 +1663,14 @@ namespace Ixtador.Forms.Cad.Edit
             if (!(offsetX == 0f) || !(offsetY == 0f))
             {
                 IxtadorShape original = editingArc.Clone();
-                ActionToken actionToken = Canvas.UndoRedoManager.BeginAction(Canvas.Document, StringTable.Get(33240));
-                EditingShape.Move(offsetX, offsetY);
-                Canvas.Invalidate(InvalidateViewLevels.ShapeLayers);
-                OnShapeChanged();
-                Canvas.UpdateShape(editingArc);
-                ICommand command = CreateShapeChangeCommand(original, editingArc);
+                ActionToken actionToken = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(33240));
+                editingArc.Move(offsetX, offsetY);
+                IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                editingArc.InvalidateShape();
+                IActionReceiver.ShapePropertyChanged(editingArc);
+                ICommand command = CreateShapePropertyChangedCmd(original, editingArc);
                 actionToken.AddCommand(command);
-                Canvas.UndoRedoManager.EndAction(actionToken);
+                IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
             }
         }
 
@@ -1675,19 +1685,19 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (state == EditState.MajorAxisEnd || state == EditState.MinorAxisEnd || state == EditState.MajorAxisStart || state == EditState.MinorAxisStart)
             {
-                lengthAction.Cancel();
+                lengthAction.Terminate();
             }
             else if (state == EditState.Center)
             {
-                pointAction.Cancel();
+                pointAction.Terminate();
             }
             else if (state == EditState.StartAngle || state == EditState.EndAngle)
             {
-                angleAction.Cancel();
+                angleAction.Terminate();
             }
             state = EditState.None;
-            Canvas.Cursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
-            OnFinished(new ActionResultEventArgs(true, false));
+            IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            PerformActionCompleted(new ActionResultEventArgs(true, false));
         }
     }
 }

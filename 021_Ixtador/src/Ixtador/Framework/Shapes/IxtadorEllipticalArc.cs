@@ -83,6 +83,7 @@ namespace Ixtador.Framework.Shapes
         public float S2 { get { return SweepAngle; } set { SweepAngle = value; } }
         public float T1 { get { return AxisAngle; } set { AxisAngle = value; } }
         public float Radius { get { return MajorLength; } set { MajorLength = value; } }
+        public float MajorRadius { get { return MajorLength; } set { MajorLength = value; } }
         public float Ratio { get { return RatioMinorMajor; } set { RatioMinorMajor = value; } }
         public float EndAngle { get { return StartAngle + SweepAngle; } }
 

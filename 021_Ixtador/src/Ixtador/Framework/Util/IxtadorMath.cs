@@ -39,6 +39,20 @@ namespace Ixtador.Framework.Util
         /// Direction from the first point to the second, in radians.
         /// </summary>
         public static float LineAngle(IxtadorPoint from, IxtadorPoint to) { return from.AngleTo(to); }
+        public static float Angle(IxtadorPoint from, IxtadorPoint to) { return LineAngle(from, to); }
+        public static float Distance(IxtadorPoint point1, IxtadorPoint point2) { return PointDistance(point1, point2); }
+
+        /// <summary>
+        /// The foot of the perpendicular from point on the axis through origin at axisAngle
+        /// (radians).
+        /// </summary>
+        public static IxtadorPoint ProjectOnAxis(IxtadorPoint origin, float axisAngle, IxtadorPoint point)
+        {
+            float cos = (float)Math.Cos(axisAngle);
+            float sin = (float)Math.Sin(axisAngle);
+            float t = (point.X - origin.X) * cos + (point.Y - origin.Y) * sin;
+            return new IxtadorPoint(origin.X + t * cos, origin.Y + t * sin);
+        }
         /// <summary>
         /// Distance of the point from the line through start at the given angle.
         /// </summary>
