@@ -70,6 +70,8 @@ namespace Ixtador.Forms.Cad
 		/// </summary>
 		public bool SpecificEditingActionStartForcefully { get; set; }
 
+		public bool BoundaryEditingActionStartForcefully { get; set; }
+
 		public bool KeepSelectedShapes
 		{
 			get
@@ -273,6 +275,8 @@ namespace Ixtador.Forms.Cad
 		public float WorldY { get { return Y; } set { Y = value; } }
 
 		public bool IsHandled { get { return Handled; } set { Handled = value; } }
+
+		public bool Cancel { get { return Handled; } set { Handled = value; } }
 
 		/// <summary>
 		/// Where an action that hit a hotspot wants the tooltip shown (drawing units).
