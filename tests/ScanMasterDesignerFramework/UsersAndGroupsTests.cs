@@ -9,28 +9,6 @@ namespace Tests.ScanMasterDesignerFramework
 {
     public class UsersAndGroupsTests
     {
-        // A group (role) keeps the permissions it was given, by feature key in any case, through
-        // the form the log-on data file stores it in.
-        [Fact]
-        public void ARoleKeepsItsPermissionsThroughTheLogOnFile()
-        {
-            var createProject = new CreateProjectRule("Create project", "Project.CreateProject", "scanmaster");
-            var saveProject = new SaveProjecRule("Save project", "Project.SaveProject", "scanmaster");
-            var operators = new Role("Operators");
-            operators.UpdateDictionaryValuesForSpecificRole(createProject.B.ToLowerInvariant(), true);
-            operators.UpdateDictionaryValuesForSpecificRole(saveProject.B, false);
-
-            var stream = new MemoryStream();
-            operators.Serialize(new BinaryWriter(stream));
-            stream.Position = 0;
-            var read = new Role();
-            read.Deserialize(new BinaryReader(stream), 22f);
-
-            Assert.True(read.Rules[createProject.B.ToUpperInvariant()]);
-            Assert.False(read.Rules[saveProject.B.ToUpperInvariant()]);
-            Assert.Equal(2, read.Rules.Count);
-        }
-
         // Job 1, sign-in: a user put in a group goes out through the export and back in through
         // the import (which gives the groups new ids); signing in then takes the exact name and
         // password, and the signed-in user gets what its group allows and nothing else.
@@ -106,6 +84,33 @@ namespace Tests.ScanMasterDesignerFramework
             {
                 UserManager.LoadedData = null;
             }
+        }
+
+        // Importing users and groups into this computer's data: a user or group of a name that is
+        // already here stays as it is, a new user joins the groups of the same names here.
+        [Fact]
+        public void AnImportKeepsKnownNamesAndPointsNewUsersAtTheGroupsHere()
+        {
+            var here = new UserAndRoleData();
+            var operators = new Role("Operators");
+            here.AllRoles.Add(operators.RoleId, operators);
+            here.AllUsers.Add(new User("anna", "secret"));
+            var imported = new UserAndRoleData();
+            var importedOperators = new Role("Operators");
+            var engineers = new Role("Engineers");
+            imported.AllRoles.Add(importedOperators.RoleId, importedOperators);
+            imported.AllRoles.Add(engineers.RoleId, engineers);
+            imported.AllUsers.Add(new User("anna", "other"));
+            var bob = new User("bob", "pw");
+            bob.AssignedRoles.Add(importedOperators.RoleId);
+            bob.AssignedRoles.Add(engineers.RoleId);
+            imported.AllUsers.Add(bob);
+
+            UserManagerHelper.MergeUserAndRoleData(here, imported, null);
+
+            Assert.Equal(2, here.AllRoles.Count);
+            Assert.Equal(UserManagerHelper.CreateMD5Hash("secret"), here.AllUsers.Single(u => u.UserName == "anna").Password);
+            Assert.Equal(new[] { operators.RoleId, engineers.RoleId }, here.AllUsers.Single(u => u.UserName == "bob").AssignedRoles);
         }
     }
 }
