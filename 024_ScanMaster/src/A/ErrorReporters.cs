@@ -179,7 +179,7 @@ namespace ScanMaster
         internal static void LogException(Exception e, params object[] args) { QPK.Capture(e, args); }
     }
 
-    internal static class Logger
+    internal static partial class Logger
     {
         internal static void Log(Exception e, params object[] args) { QPK.Capture(e, args); }
 
@@ -310,4 +310,75 @@ namespace WelveVex.ScanDevice.Automation.Database
         internal static void Error(Exception e, params object[] args) { QPK.Capture(e, args); }
     }
 
+}
+
+namespace A
+{
+    /// <summary>
+    /// The error reporter as extension methods of the caught exception.
+    /// </summary>
+    internal static class ExceptionReportExtensions
+    {
+        internal static void HandleException(this Exception e, params object[] args) { QPK.Capture(e, args); }
+    }
+}
+
+namespace ScanMaster
+{
+    using System.Diagnostics;
+    using A;
+
+    /// <summary>
+    /// The error reporter as extension methods of the caught exception.
+    /// </summary>
+    internal static class ExceptionReportExtensions
+    {
+        internal static void Log(this Exception e, params object[] args) { QPK.Capture(e, args); }
+
+        internal static void AddDebugData(this Exception e, params object[] args) { QPK.Capture(e, args); }
+
+        /// <summary>
+        /// Keeps the values on the exception, as the other short names do, and gives the text the
+        /// caller writes to the trace log.
+        /// </summary>
+        internal static string TraceMessage(this Exception e, params object[] args)
+        {
+            QPK.Capture(e, args);
+            return e.ToString();
+        }
+    }
+
+    internal static partial class Logger
+    {
+        private static readonly TraceLog instance = new TraceLog();
+
+        /// <summary>
+        /// The trace log the designer writes its caught exceptions to.
+        /// </summary>
+        internal static TraceLog Instance
+        {
+            get { return instance; }
+        }
+
+        internal sealed class TraceLog
+        {
+            internal void TraceEvent(TraceEventType eventType, string message)
+            {
+                Trace.WriteLine(message, eventType.ToString());
+            }
+        }
+    }
+}
+
+namespace ScanMasterDesigner
+{
+    using A;
+
+    /// <summary>
+    /// The error reporter as an extension method of the caught exception.
+    /// </summary>
+    internal static class ExceptionReportExtensions
+    {
+        internal static void LogError(this Exception e, params object[] args) { QPK.Capture(e, args); }
+    }
 }

@@ -10,6 +10,7 @@ namespace A
     using Ixtador.Framework.Shapes.Manipulator;
     using Ixtador.Framework.Util;
     using ScanMaster.Data.Shapes;
+    using ScanMaster.Geom;
 
     /// <summary>
     /// Handles text items for the editor. Geometry queries work on the text broken into outline

@@ -21,5 +21,11 @@ namespace Ixtador.Framework
         /// preferences; readers fill texts with them when asked to.
         /// </summary>
         public static IList<HatchPattern> DefaultHatchPatterns { get; set; }
+
+        /// <summary>
+        /// The unit new documents and default patterns are made in, set by the designer from its
+        /// preferences.
+        /// </summary>
+        public static Unit ApplicationDefaultUnit { get; set; }
     }
 }

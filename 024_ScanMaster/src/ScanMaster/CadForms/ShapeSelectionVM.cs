@@ -201,7 +201,7 @@ namespace ScanMaster.CadForms
             // false at this point. The result is AddToExistingSelection = false and
             // EnableAddToExisting = false.
             FilterSelectionType = "All Shape Selection";
-            FilterApplyAs = FilterApplyAs.Selected;
+            FilterApplyAs = FilterApplyAs.Select;
             PropertyNames = arcp;
             OperatorTypes = lineType;
             AddToExistingSelection = false;
@@ -362,11 +362,11 @@ namespace ScanMaster.CadForms
                 // FilterApplyAs before the preview is requested, so the preview sees the new mode.
                 if (value)
                 {
-                    this.FilterApplyAs = FilterApplyAs.Selected;
+                    this.FilterApplyAs = FilterApplyAs.Select;
                 }
                 else
                 {
-                    this.FilterApplyAs = FilterApplyAs.Unselect;
+                    this.FilterApplyAs = FilterApplyAs.InverseSelect;
                 }
                     
                 UpdatePreview();

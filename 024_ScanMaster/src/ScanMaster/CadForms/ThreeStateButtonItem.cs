@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using DevComponents.DotNetBar;
+using Graphics = System.Drawing.Graphics;
 
 namespace ScanMaster.CadForms
 {

@@ -12,6 +12,24 @@ namespace ScanMaster.Geom
     internal static class RectangleUtil
     {
         /// <summary>
+        /// True when some point of the segment from (x1, y1) to (x2, y2) lies inside or on the
+        /// rectangle.
+        /// </summary>
+        public static bool CrossesRectangle(float x1, float y1, float x2, float y2, IxtadorRectangle rect)
+        {
+            return rect.IntersectsWithLineSegment(new IxtadorPoint(x1, y1), new IxtadorPoint(x2, y2));
+        }
+
+        /// <summary>
+        /// True when the whole segment lies inside or on the rectangle, which for a rectangle
+        /// means both its ends do.
+        /// </summary>
+        public static bool InsideRectangle(float x1, float y1, float x2, float y2, IxtadorRectangle rect)
+        {
+            return rect.Contains(x1, y1) && rect.Contains(x2, y2);
+        }
+
+        /// <summary>
         /// Returns the overlap area and puts the overlap rectangle in intersection. Rectangles that
         /// only touch give area 0 and a null intersection. Example: (0,0,4x4) and (2,1,4x4) overlap
         /// on x 2..4 and y 1..4, so the area is 6.

@@ -8,6 +8,11 @@ namespace ScanMaster.Data.Automation.Database
         SelectStatement,
         InsertStatement,
         UpdateStatement,
-        DeleteStatement
+        DeleteStatement,
+        // The names the designer's query generator uses for the same kinds.
+        Select = SelectStatement,
+        Insert = InsertStatement,
+        Update = UpdateStatement,
+        Delete = DeleteStatement
     }
 }

@@ -10,5 +10,6 @@ namespace Ixtador.Framework.Algorithms
         TopToBottom,
         BottomToTop,
         Auto,
+        None,
     }
 }

@@ -16,7 +16,7 @@ namespace ScanMaster.SerialNumber.ViewModel
         /// </summary>
         public NumberSerialItemVM()
         {
-            SerializeStyle = SerialItemDataStyle.NumerialSerialItem;
+            SerializeStyle = SerialItemDataStyle.SerialNumeber;
 
             Inilitalize();
         }
@@ -94,7 +94,7 @@ namespace ScanMaster.SerialNumber.ViewModel
             Increment = 1;
             IsCurrentNumberEnabled = false;
             IsEndNumberEnabled = false;
-            SelectedNumberSystem = NumberSystemStyle.TenNumberSystem;
+            SelectedNumberSystem = NumberSystemStyle.Decimal;
             RepeatCount = 1;
             FilterSectionVisible = true;
             ResetSectionVisible = true;
