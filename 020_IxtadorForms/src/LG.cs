@@ -6,7 +6,7 @@ using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.DataStructures;
 using Ixtador.Framework.Util;
 
-namespace Ixtador.Forms {
+namespace A {
     /// <summary>
     /// Static helpers that copy the parts of a polyline and a second shape lying inside the band
     /// bounded by two lines parallel to the stroke from fromPoint to toPoint, joining them into new
@@ -61,7 +61,7 @@ namespace Ixtador.Forms {
                         break;
 
                     case IxtadorShapeType.EllipticalArc:
-                        if (TF.A((IxtadorEllipticalArc)target, toPoint, pLineI, pLineL, out rangeStartL, out rangeEndL) == false) break;
+                        if (EllipticalArcBridge.TryGetBridgeAngles((IxtadorEllipticalArc)target, toPoint, pLineI, pLineL, out rangeStartL, out rangeEndL) == false) break;
                         modified = LG.A(polyline, (IxtadorEllipticalArc)target, selStart, selEnd, rangeStartL, rangeEndL, copiedShapes);
                         break;
 
@@ -84,7 +84,7 @@ namespace Ixtador.Forms {
             return modified;
         }
 
-        private static bool CopyWithPolyline(IxtadorPolyline polyline, IxtadorPolyline target, PolylineParameter polyStart, PolylineParameter polyEnd, PolylineParameter targetStart, PolylineParameter targetEnd, List<IxtadorShape> copiedShapes) {
+        internal static bool CopyWithPolyline(IxtadorPolyline polyline, IxtadorPolyline target, PolylineParameter polyStart, PolylineParameter polyEnd, PolylineParameter targetStart, PolylineParameter targetEnd, List<IxtadorShape> copiedShapes) {
             bool forceBegin = false;
             // When KJF.A reports polyStart as not after polyEnd, the "to" piece walks from index 0
             // and the "from" piece walks back toward index 0; otherwise both use the tail of the
@@ -629,7 +629,7 @@ namespace Ixtador.Forms {
                 }
 
                 if (polyline.IsClosed) {
-                    path0.IsClosed = true;
+                    path0.Closed = true;
                 }
 
                 copiedShapes.Add(path0);
@@ -1093,14 +1093,14 @@ namespace Ixtador.Forms {
                 for (int i = 0; i < subpaths2.Count; i++) {
                     newPath.Subpaths.Add(subpaths2[i]);
                 }
-                if (bezier.IsClosed) {
-                    newPath.IsClosed = true;
+                if (BezierUtil.IsBezierClosed(bezier)) {
+                    newPath.Closed = true;
                 }
                 copiedShapes.Add(newPath);
 
                 modified = true;
 
-            } else if (bezier.IsClosed) {
+            } else if (BezierUtil.IsBezierClosed(bezier)) {
                 modified = CopyWithClosedBezier(polyline, bezier, polyStart, polyEnd, bezierStart, bezierEnd, copiedShapes);
             } else {
                 IxtadorPath newPath = (IxtadorPath)KS.A(IxtadorShapeType.Path);
@@ -1161,10 +1161,10 @@ namespace Ixtador.Forms {
             bool forceBeginning = false;
             if (KJF.A(ref polyStart, polyEnd) <= 0) forceBeginning = true;
 
-            // Circles and capsules take the sweep branch; any other manipulator type uses the TF
+            // Circles and ellipses take the sweep branch; any other manipulator type uses the
             // arc-section helpers.
             if (HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Circle ||
-                HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Capsule) {
+                HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Ellipse) {
                 if (polyline.IsClosed) {
                     IxtadorPath newPath = (IxtadorPath)KS.A(IxtadorShapeType.Path);
                     var startPoint = KFE.A(arcStart, IKC.A(arc), SJC.A(arc), SJC.A(arc) * RJC.A(arc), QJC.A(arc));
@@ -1239,9 +1239,9 @@ namespace Ixtador.Forms {
                 }
             }
             else {
-                // The TF.B result picks which side of the arc is kept; it decides the start angle
+                // The IsInArcOrder result picks which side of the arc is kept; it decides the start angle
                 // and is passed on, negated or as is, to the piece builders.
-                var arc_section = TF.B(arcStart, arcEnd, arc);
+                var arc_section = EllipticalArcBridge.IsInArcOrder(arcStart, arcEnd, arc);
 
                 IxtadorPath p_1 = (IxtadorPath)KS.A(IxtadorShapeType.Path);
                 IxtadorPoint arc_portion = null;
@@ -1252,7 +1252,7 @@ namespace Ixtador.Forms {
                 }
 
                 p_1.StartPoint = arc_portion;
-                var s = TF.B(arcEnd, !arc_section, arc);
+                var s = EllipticalArcBridge.CreateArcToAngle(arcEnd, !arc_section, arc);
                 p_1.Subpaths.Add(s);
 
                 if (polyline.IsClosed) {
@@ -1272,7 +1272,7 @@ namespace Ixtador.Forms {
 
                     p_1.Subpaths.Add(XZD.A(ls));
 
-                    var closingArc = TF.A(arcStart, arc_section, arc);
+                    var closingArc = EllipticalArcBridge.CreateArcFromAngle(arcStart, arc_section, arc);
                     p_1.Subpaths.Add(closingArc);
 
                     copiedShapes.Add(p_1);
@@ -1302,7 +1302,7 @@ namespace Ixtador.Forms {
 
                     pip.Subpaths.Add(XZD.A(p1));
 
-                    var closingArc = TF.A(arcStart, arc_section, arc);
+                    var closingArc = EllipticalArcBridge.CreateArcFromAngle(arcStart, arc_section, arc);
                     pip.Subpaths.Add(closingArc);
 
                     copiedShapes.Add(p_1);
