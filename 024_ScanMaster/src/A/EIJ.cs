@@ -78,7 +78,7 @@ internal class EIJ
 			{
 				if ((File.GetAttributes(filePath) & System.IO.FileAttributes.ReadOnly) == System.IO.FileAttributes.ReadOnly)
 				{
-					ShowWarning(string.Format(System.Globalization.CultureInfo.CurrentCulture, KJJ.ErrorMsg_General_FileReadOnly, filePath));
+					ShowWarning(string.Format(System.Globalization.CultureInfo.CurrentCulture, MJJ.ErrorMsg_General_FileReadOnly, filePath));
 					if (forceOverwrite)
 					{
 						File.SetAttributes(filePath, File.GetAttributes(filePath) & ~System.IO.FileAttributes.ReadOnly);
@@ -100,7 +100,7 @@ internal class EIJ
 				}
 				catch (UnauthorizedAccessException)
 				{
-					ShowWarning(string.Format(System.Globalization.CultureInfo.CurrentCulture, KJJ.ErrorMsg_General_AccessExceptionOnFileSave, filePath));
+					ShowWarning(string.Format(System.Globalization.CultureInfo.CurrentCulture, MJJ.ErrorMsg_General_AccessExceptionOnFileSave, filePath));
 				}
 			}
 			else
@@ -149,7 +149,7 @@ internal class EIJ
 		try
 		{
 			saveFileDialog = new System.Windows.Forms.SaveFileDialog();
-			saveFileDialog.Filter = KJJ.ProjectFilesSaveFilter;
+			saveFileDialog.Filter = MJJ.ProjectFilesSaveFilter;
 			saveFileDialog.FileName = System.IO.Path.GetFileName(filePath);
 			saveFileDialog.OverwritePrompt = true;
 			saveFileDialog.ValidateNames = true;
@@ -166,7 +166,7 @@ internal class EIJ
 					// Names of 255 or more characters are refused before any write happens.
 					if (saveFileDialog.FileName.Length >= 255)
 					{
-						System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(string.Format("ファイル「{0}」の名前が長すぎます。\n255未満の文字でファイルを保存するフォルダからの相対パス指定にしてください。", saveFileDialog.FileName.Length), KJJ.ScanMasterDesignerApplicationName, System.Windows.Forms.MessageBoxButtons.OK);
+						System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(string.Format("ファイル「{0}」の名前が長すぎます。\n255未満の文字でファイルを保存するフォルダからの相対パス指定にしてください。", saveFileDialog.FileName.Length), MJJ.ScanMasterDesignerApplicationName, System.Windows.Forms.MessageBoxButtons.OK);
 						result = false;
 						return result;
 					}
@@ -174,14 +174,14 @@ internal class EIJ
 					// normally contains one, so this check ends the save in that case.
 					if (saveFileDialog.FileName.LastIndexOf('\\') >= 0)
 					{
-						System.Windows.Forms.MessageBox.Show(string.Format("ファイル「{0}」の名前が長すぎます。\nファイル名部分を20文字未満にしてください。", saveFileDialog.FileName.LastIndexOf('\\') + 1), KJJ.ScanMasterDesignerApplicationName, System.Windows.Forms.MessageBoxButtons.OK);
+						System.Windows.Forms.MessageBox.Show(string.Format("ファイル「{0}」の名前が長すぎます。\nファイル名部分を20文字未満にしてください。", saveFileDialog.FileName.LastIndexOf('\\') + 1), MJJ.ScanMasterDesignerApplicationName, System.Windows.Forms.MessageBoxButtons.OK);
 						result = false;
 						return result;
 					}
 				}
 				catch (Exception ex)
 				{
-					System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(ex.Message, KJJ.ScanMasterDesignerApplicationName, System.Windows.Forms.MessageBoxButtons.OK);
+					System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(ex.Message, MJJ.ScanMasterDesignerApplicationName, System.Windows.Forms.MessageBoxButtons.OK);
 					result = false;
 					return result;
 				}
@@ -271,7 +271,7 @@ internal class EIJ
 					}
 					catch (UnauthorizedAccessException ex)
 					{
-						System.Windows.Forms.MessageBox.Show(ex.Message, KJJ.ScanMasterDesignerApplicationName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1, messageBoxOptions);
+						System.Windows.Forms.MessageBox.Show(ex.Message, MJJ.ScanMasterDesignerApplicationName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1, messageBoxOptions);
 						result = false;
 						return result;
 					}

@@ -16,6 +16,9 @@ namespace A {
         private static global::System.Resources.ResourceManager resourceMan;
         
         private static global::System.Globalization.CultureInfo resourceCulture;
+
+        // The culture under the name the other pieces of this class read it by.
+        private static global::System.Globalization.CultureInfo eh { get { return resourceCulture; } }
         
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
         internal MJJ() {

@@ -90,14 +90,6 @@ namespace A
         internal static float Float(int offset) { return ConstantTable.Single(offset); }
     }
 
-    internal partial class XLK
-    {
-        /// <summary>
-        /// A hidden string, read through QOK.
-        /// </summary>
-        internal static string A(int offset) { return QOK.A(offset); }
-    }
-
     internal partial class FYJ
     {
         /// <summary>

@@ -2,7 +2,7 @@ namespace A {
     using System;
     
     
-    internal partial class Resources {
+    internal partial class MJJ {
         
         internal static string ErrorMsg_Editor_VariableNameAlreadyInUse {
             get {
