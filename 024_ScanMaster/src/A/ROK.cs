@@ -99,4 +99,18 @@ namespace A
 
         internal static float egw(int offset) { return ConstantTable.Single(offset); }
     }
+
+    internal static class EncryptedStrings
+    {
+        internal static string Get(int offset) { return QOK.A(offset); }
+    }
+
+    internal static class EncryptedNumbers
+    {
+        internal static int GetInt(int offset) { return ConstantTable.Int32(offset); }
+
+        internal static float GetFloat(int offset) { return ConstantTable.Single(offset); }
+
+        internal static double GetDouble(int offset) { return ConstantTable.esx(offset); }
+    }
 }

@@ -3,10 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using DevComponents.DotNetBar;
-using Graphics = System.Drawing.Graphics;
 
 namespace ScanMaster.CadForms
 {
+    using Graphics = System.Drawing.Graphics;
+
     /// <summary>
     /// Toolbar button that, when CheckStateEnable is on, covers itself with a hatch while
     /// unchecked.

@@ -1,3 +1,4 @@
+using A;
 namespace ScanMaster.Internal
 {
     /// <summary>

@@ -1,3 +1,4 @@
+using A;
 using ScanMaster.Internal;
 
 namespace ScanMaster.ViewModel.WinMarkProConverter.Variables
