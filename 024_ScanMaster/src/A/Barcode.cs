@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using System.Collections.Generic;
 using WelveVex.ScanDevice.Base;
 
@@ -67,7 +68,7 @@ namespace A
 
         public ScanMaster.ViewModel.WinMarkProConverter.Variables.MagicNumber CommandType { get { return (ScanMaster.ViewModel.WinMarkProConverter.Variables.MagicNumber)Common.RAW_2DBARCODE; } }
 
-        public void ReadEntity(ScanMaster.ViewModel.WinMarkProConverter.Archive ar, ScanMaster.ViewModel.WinMarkProConverter.ICommand _iCommand,
+        public void ReadEntity(Archive ar, ScanMaster.ViewModel.WinMarkProConverter.ICommand _iCommand,
             ref ScanMaster.ViewModel.WinMarkProConverter.Variables.GlobalLaserProperties commonProp)
         {
             int version = 0, count = 0, rotation;

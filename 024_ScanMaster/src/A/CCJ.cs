@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using System;
 using System.Linq;
 using System.Drawing;
@@ -639,7 +640,7 @@ namespace A
             }
         }
 
-        public void ReadEntity(ScanMaster.ViewModel.WinMarkProConverter.Archive ar, ICommand iC, ref ScanMaster.ViewModel.WinMarkProConverter.Variables.GlobalLaserProperties commonProp)
+        public void ReadEntity(Archive ar, ICommand iC, ref ScanMaster.ViewModel.WinMarkProConverter.Variables.GlobalLaserProperties commonProp)
         {
             int num = 0;
             int num2 = 0;

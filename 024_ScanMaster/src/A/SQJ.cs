@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using ScanMaster.ViewModel.WinMarkProConverter;

@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 namespace ScanMaster.WinMarkProConverter
 {
     using ScanMaster.ViewModel.WinMarkProConverter;

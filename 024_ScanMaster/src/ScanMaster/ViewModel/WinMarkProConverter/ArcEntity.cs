@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using WelveVex.ScanDevice.Base;
 using System.Collections.Generic;
 using ScanMaster.ViewModel.WinMarkProConverter;

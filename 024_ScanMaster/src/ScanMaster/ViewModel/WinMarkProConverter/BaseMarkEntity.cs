@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using WelveVex.ScanDevice.Base;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 using System;

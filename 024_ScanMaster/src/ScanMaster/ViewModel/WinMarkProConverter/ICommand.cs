@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 namespace ScanMaster.ViewModel.WinMarkProConverter
 {
     using ScanMaster.ViewModel.WinMarkProConverter.Variables;

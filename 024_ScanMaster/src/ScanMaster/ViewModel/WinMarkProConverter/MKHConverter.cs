@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
@@ -278,7 +279,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             fs = File.Open(MKHPathName, FileMode.Open, FileAccess.Read);  // Read Stream
             try
             {
-                arc = new Archive(fs, ArchiveOp.Load);       // WinMark Object Stream
+                arc = new Archive(fs, global::WinMarkProConverter.ArchiveOp.load);       // WinMark Object Stream
 
                 mVersionMajor = ReadSubVersion(arc, MagicNumber.WinmarkProject); // WinMark main Version.
                 // Each major version has its own layout after the version number. Version 17 adds

@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using System;
 using System.Collections.Generic;
@@ -166,7 +167,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     // mark entity and reflects the file most recently loaded.
                     BaseMarkEntity.MKHFullFillName = this.MKHPathName;
                     fileStream = File.Open(this.MKHPathName, FileMode.Open);
-                    archive = new Archive(fileStream, ArchiveOp.Extract);
+                    archive = new Archive(fileStream, global::WinMarkProConverter.ArchiveOp.load);
                     // The first sub-version decides the header layout; every accepted value reads
                     // the version next, and only the time-delay version reads an extra length
                     // before the header.

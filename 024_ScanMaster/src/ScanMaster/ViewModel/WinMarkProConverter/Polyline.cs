@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 using WelveVex.ScanDevice.Base;

@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using A;
 using WelveVex.ScanDevice.Base;
 using ScanMaster.ViewModel.WinMarkProConverter;

@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using A;
 namespace ScanMaster.ViewModel.WinMarkProConverter.Classes
 {

@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using A;
 #pragma warning disable 1571,1572,1573,1584,1658
 namespace ScanMaster.ViewModel.WinMarkProConverter.Classes

@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using A;
 using System;
 using ScanMaster.ViewModel.WinMarkProConverter;

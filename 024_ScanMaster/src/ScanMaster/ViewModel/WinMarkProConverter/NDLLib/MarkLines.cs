@@ -1,3 +1,4 @@
+using Archive = WinMarkProConverter.Archive;
 using System;
 using System.Collections.Generic;
 using WelveVex.ScanDevice.Base;
