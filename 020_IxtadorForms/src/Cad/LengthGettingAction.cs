@@ -73,6 +73,8 @@ namespace Ixtador.Forms.Cad
             set => m_tmpAcquiredLength = value;
         }
 
+        public float Length { get { return AcquiredLength; } }
+
         public string StartPointTooltip
         {
             get => m_startPointTooltip;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms.Cad.Edit
 {
@@ -37,6 +38,12 @@ namespace Ixtador.Forms.Cad.Edit
             this._radiumEditingState = RadiusEditingState.Idle;
         }
 
+        public EllipseEditingAction(IxtadorEllipticalArc ellipse)
+            : this()
+        {
+            this._editingEllipse = ellipse;
+        }
+
         /// <summary>
         /// 正在编辑的椭圆
         /// </summary>
@@ -57,7 +64,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return this._editingEllipse.GeometricShape.CenterPoint.Clone();
+                return this._editingEllipse.CenterPoint.Clone();
             }
         }
 
@@ -65,7 +72,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return this._editingEllipse.GeometricShape.CenterPoint.Clone();
+                return this._editingEllipse.CenterPoint.Clone();
             }
         }
 
@@ -82,8 +89,8 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The length prompt is stopped before its result is used. The else branch below
             // replaces it with a new prompt, and the old one must not stay active.
-            this.CadDoc.StopAction(this._lengthGettingAction);
-            if (!IsRunningCanceled(e))
+            this.IActionReceiver.RemoveAction(this._lengthGettingAction);
+            if (!e.IsCanceled)
             {
                 // A zero or negative length is never applied. Instead a new prompt starts along
                 // the same handle direction, so the user can type again.
@@ -92,8 +99,8 @@ namespace Ixtador.Forms.Cad.Edit
                     // The clone is taken before any radius is written, so the undo command holds
                     // the shape as it was before this edit.
                     IxtadorShape oldShape = this._editingEllipse.Clone();
-                    ActionToken actionToken = this.CadDoc.WorkingDatabase.BeginAction(
-                        this.CadDoc.ShapesTable,
+                    ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(
+                        this.IActionReceiver.CanvasId,
                         Strings.Modify_Draw_Command);
                     // MinorRadius holds the minor axis as a ratio of the major axis, so ratio
                     // times major gives the absolute minor length. Changing the major axis then
@@ -110,7 +117,7 @@ namespace Ixtador.Forms.Cad.Edit
                         this._editingEllipse.MinorRadius =
                             tempMinR / Convert.ToSingle(this._lengthGettingAction.Length);
                         
-                        this.CadDoc.RemoveGraph(this._editingEllipse);
+                        this.IActionReceiver.ShapePropertyChanged(this._editingEllipse);
                     }
                     else if (this._radiumEditingState ==
                         RadiusEditingState.MinorRadiusPositive)
@@ -122,7 +129,7 @@ namespace Ixtador.Forms.Cad.Edit
                             Convert.ToSingle(this._lengthGettingAction.Length) /
                             this._editingEllipse.MajorRadius;
                         
-                        this.CadDoc.RemoveGraph(this._editingEllipse);
+                        this.IActionReceiver.ShapePropertyChanged(this._editingEllipse);
                     }
                     else if (this._radiumEditingState ==
                         RadiusEditingState.MajorRadiusNegative)
@@ -132,7 +139,7 @@ namespace Ixtador.Forms.Cad.Edit
                         this._editingEllipse.MinorRadius =
                             tempMinR / Convert.ToSingle(this._lengthGettingAction.Length);
 
-                        this.CadDoc.RemoveGraph(this._editingEllipse);
+                        this.IActionReceiver.ShapePropertyChanged(this._editingEllipse);
                     }
                     else if (this._radiumEditingState ==
                         RadiusEditingState.MinorRadiusNegative)
@@ -141,32 +148,32 @@ namespace Ixtador.Forms.Cad.Edit
                             Convert.ToSingle(this._lengthGettingAction.Length) /
                             this._editingEllipse.MajorRadius;
 
-                        this.CadDoc.RemoveGraph(this._editingEllipse);
+                        this.IActionReceiver.ShapePropertyChanged(this._editingEllipse);
                     }
                     
-                    this.InvalidateSelectionTable();
+                    this._editingEllipse.InvalidateShape();
                     
-                    ICommand editCmd = this.GetModifyDrawCommand(
+                    ICommand editCmd = this.CreateShapePropertyChangedCmd(
                         oldShape, this._editingEllipse);
                     
-                    actionToken.Commit(editCmd);
+                    actionToken.AddCommand(editCmd);
                     
-                    this.CadDoc.WorkingDatabase.AddAction(actionToken);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
                     // Moved makes Draw show the plain shape with all hotspots. The next mouse
                     // click outside the hotspots turns it back to Idle.
                     this._radiumEditingState = RadiusEditingState.Moved;
 
-                    this.CadDoc.AppendDirtyRect(
+                    this.IActionReceiver.InvalidateView(
                         InvalidateViewLevels.ShapeLayers);
                 }
                 else
                 {
-                    this._lengthGettingAction = this.CadDoc.NewLengthGettingAction();
-                    this._lengthGettingAction.AfterActionRun += 
+                    this._lengthGettingAction = this.IActionReceiver.CreateLengthGettingAction();
+                    this._lengthGettingAction.ActionCompleted += 
                         new EventHandler<ActionResultEventArgs>(
                         this.LengthGettingAction_AfterActionRun);
-                    this.CadDoc.BeginAction(this._lengthGettingAction);
+                    this.IActionReceiver.PushAction(this._lengthGettingAction);
                     
                     // The track line points from the centre towards the chosen handle: +0 for the
                     // major handle, +π/2 for the minor handle, +π for the opposite major handle
@@ -176,28 +183,28 @@ namespace Ixtador.Forms.Cad.Edit
                     if (this._radiumEditingState ==
                         RadiusEditingState.MajorRadiusPositive)
                     {
-                        this._lengthGettingAction.ShowTrackLine(this.CadDoc,
+                        this._lengthGettingAction.Initialize(this.IActionReceiver,
                             this._editingEllipse.CenterPoint,
                             rotationAngle, true);
                     }
                     else if (this._radiumEditingState ==
                         RadiusEditingState.MinorRadiusPositive)
                     {
-                        this._lengthGettingAction.ShowTrackLine(this.CadDoc,
+                        this._lengthGettingAction.Initialize(this.IActionReceiver,
                             this._editingEllipse.CenterPoint,
                             rotationAngle + (float)Math.PI / 2f, true);
                     }
                     else if (this._radiumEditingState ==
                         RadiusEditingState.MajorRadiusNegative)
                     {
-                        this._lengthGettingAction.ShowTrackLine(this.CadDoc,
+                        this._lengthGettingAction.Initialize(this.IActionReceiver,
                             this._editingEllipse.CenterPoint,
                             rotationAngle + (float)Math.PI, true);
                     }
                     else if (this._radiumEditingState ==
                         RadiusEditingState.MinorRadiusNegative)
                     {
-                        this._lengthGettingAction.ShowTrackLine(this.CadDoc,
+                        this._lengthGettingAction.Initialize(this.IActionReceiver,
                             this._editingEllipse.CenterPoint,
                             rotationAngle + (float)Math.PI * 0.5f * 3f, true);
                     }
@@ -210,28 +217,28 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The clone happens before the cancel check, so it is also made when the prompt is
             // cancelled. Only the branch below uses it.
-            this.CadDoc.StopAction(this._pointGettingAction);
+            this.IActionReceiver.RemoveAction(this._pointGettingAction);
             IxtadorShape oldShape = this._editingEllipse.Clone();
-            if (!IsRunningCanceled(e))
+            if (!e.IsCanceled)
             {
-                ActionToken actionToken = this.CadDoc.WorkingDatabase.BeginAction(
-                    this.CadDoc.ShapesTable,
+                ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(
+                    this.IActionReceiver.CanvasId,
                     Strings.Modify_Draw_Command);
                 // The picked world point becomes the new centre. Radii and angles stay the same,
                 // so the whole shape moves.
                 this._editingEllipse.CenterPoint =
-                    this._pointGettingAction.WorldPoint;
+                    this._pointGettingAction.AcquiredPoint;
 
-                this.InvalidateSelectionTable();
-                this.CadDoc.RemoveGraph(this._editingEllipse);
+                this._editingEllipse.InvalidateShape();
+                this.IActionReceiver.ShapePropertyChanged(this._editingEllipse);
                 
-                ICommand editCmd = this.GetModifyDrawCommand(
+                ICommand editCmd = this.CreateShapePropertyChangedCmd(
                     oldShape, this._editingEllipse);
                 
-                actionToken.Commit(editCmd);
+                actionToken.AddCommand(editCmd);
 
-                this.CadDoc.WorkingDatabase.AddAction(actionToken);
-                this.CadDoc.AppendDirtyRect(
+                this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
+                this.IActionReceiver.InvalidateView(
                     InvalidateViewLevels.ShapeLayers);
             }
         }
@@ -242,45 +249,45 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void DrawDirectionArrow(IShapeDraw graphics)
         {
-            int colorIndex = this.CadDoc.AppConstants.HotspotsColorIndex;
+            int colorIndex = this.IActionReceiver.Environment.EditableHotspotColor;
             float startAngle = this._editingEllipse.StartAngle;
             float endAngle = this._editingEllipse.EndAngle;
             float rotAngle = this._editingEllipse.RotationAngle;
             IxtadorPoint cent = this._editingEllipse.CenterPoint;
             float majorR = this._editingEllipse.MajorRadius;
             float minorR = this._editingEllipse.MinorRadius * majorR;
-            float arrowSize = this.CadDoc.CalDistanceInModelSpace(
-                this.CadDoc.AppConstants.HotspotsSize);
+            float arrowSize = this.IActionReceiver.DistanceToReal(
+                this.IActionReceiver.Environment.HotspotPixelSize);
 
-            float arrowAngle = CalEllipseAngleByArcLength(arrowSize * 1.8f,
-                startAngle, endAngle, majorR, minorR);
-            IxtadorPoint arrowPoint = GetEllipsePoint(arrowAngle, rotAngle,
+            float arrowAngle = EllipseUtil.FindAngleForArcLength(arrowSize * 1.8f,
+                startAngle, endAngle - startAngle, majorR, minorR);
+            IxtadorPoint arrowPoint = new IxtadorPoint(arrowAngle, rotAngle,
                 majorR, minorR, cent);
             // The arc tangent at the arrow tip is estimated from two points at arrowAngle ±
             // endAngle/8. The arrow's orientation therefore depends on the size of EndAngle.
-            IxtadorPoint beforePoint = GetEllipsePoint(arrowAngle - endAngle / 8f,
+            IxtadorPoint beforePoint = new IxtadorPoint(arrowAngle - endAngle / 8f,
                 rotAngle, majorR, minorR, cent);
-            IxtadorPoint afterPoint = GetEllipsePoint(arrowAngle + endAngle / 8f,
+            IxtadorPoint afterPoint = new IxtadorPoint(arrowAngle + endAngle / 8f,
                 rotAngle, majorR, minorR, cent);
-            float tangentAngle = CalLineAngle(beforePoint.X, beforePoint.Y,
+            float tangentAngle = IxtadorMath.LineAngle(new IxtadorPoint(beforePoint.X, beforePoint.Y),
                 afterPoint);
 
             // The wings start one arrow size behind the tip and half a size to each side, laid out
             // as if the tangent lay along +X. They are then rotated about the tip by the tangent
             // angle.
-            IxtadorPoint upperWing = CreateByDis_Ang(arrowPoint.X - arrowSize,
+            IxtadorPoint upperWing = new IxtadorPoint(arrowPoint.X - arrowSize,
                 arrowPoint.Y + arrowSize / 2f);
             upperWing.Rotate(tangentAngle, arrowPoint);
-            IxtadorPoint lowerWing = CreateByDis_Ang(arrowPoint.X - arrowSize,
+            IxtadorPoint lowerWing = new IxtadorPoint(arrowPoint.X - arrowSize,
                 arrowPoint.Y - arrowSize / 2f);
             lowerWing.Rotate(tangentAngle, arrowPoint);
 
-            graphics.SetPen(colorIndex);
-            float lineWidth = this.CadDoc.CalDistanceInModelSpace(1f);
-            graphics.SetLineWidth(1f * lineWidth);
+            graphics.SetDrawingColor(colorIndex);
+            float lineWidth = this.IActionReceiver.DistanceToReal(1f);
+            graphics.SetLineThickness(1f * lineWidth);
             graphics.DrawLine(upperWing, arrowPoint);
             graphics.DrawLine(lowerWing, arrowPoint);
-            graphics.SetLineWidth(lineWidth);
+            graphics.SetLineThickness(lineWidth);
         }
 
         /// <summary>
@@ -301,20 +308,20 @@ namespace Ixtador.Forms.Cad.Edit
             // The handles sit on the rotated axes. With centre (0,0), angle 0, major 10 and minor
             // 5 they are at (10,0), (0,5), (-10,0) and (0,-5). The same four formulas appear in
             // every method that hit-tests or draws handles, so they must change together.
-            IxtadorPoint majorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint majorAxisHandle = new IxtadorPoint(
                 (float)(cent.X + majorR * Math.Cos(rotAngle)),
                 (float)(cent.Y + majorR * Math.Sin(rotAngle)));
-            IxtadorPoint minorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint minorAxisHandle = new IxtadorPoint(
                 (float)(cent.X - minorR * Math.Sin(rotAngle)),
                 (float)(cent.Y + minorR * Math.Cos(rotAngle)));
-            IxtadorPoint middleMajorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint middleMajorAxisHandle = new IxtadorPoint(
                 (float)(cent.X - majorR * Math.Cos(rotAngle)),
                 (float)(cent.Y - majorR * Math.Sin(rotAngle)));
-            IxtadorPoint middleMinorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint middleMinorAxisHandle = new IxtadorPoint(
                 (float)(cent.X + minorR * Math.Sin(rotAngle)),
                 (float)(cent.Y - minorR * Math.Cos(rotAngle)));
 
-            if (this.HotspotsVisible(this._editingEllipse))
+            if (this.IsShapeEditable(this._editingEllipse))
             {
                 bool moveCenter = false;
                 bool editMajorAxis = false;
@@ -322,11 +329,11 @@ namespace Ixtador.Forms.Cad.Edit
                 bool editMiddleMajor = false;
                 bool editMiddleMinor = false;
                 for (int i = 0;
-                    i < this.MultipleEditingStates.Count; i++)
+                    i < this.SelectedHotspots.Count; i++)
                 {
                     RadiusEditingState state =
                         (RadiusEditingState)Convert.ToInt32(
-                        this.MultipleEditingStates[i]);
+                        this.SelectedHotspots[i]);
                     if (state == RadiusEditingState.Selected)
                     {
                         moveCenter = true;
@@ -365,9 +372,9 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     if (editMajorAxis)
                     {
-                        JmPoint.Set(tempPoint,
+                        tempPoint.Set(
                             majorAxisHandle.X + dx, majorAxisHandle.Y + dy);
-                        IxtadorPoint point1 = TransPoint(cent, rotAngle,
+                        IxtadorPoint point1 = IxtadorMath.ProjectOnAxis(cent, rotAngle,
                             tempPoint);
                         // The new radius is the distance from the centre to the handle after it is
                         // moved by (dx, dy) and passed through TransPoint with the axis angle.
@@ -379,9 +386,9 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                     if (editMinorAxis)
                     {
-                        JmPoint.Set(tempPoint,
+                        tempPoint.Set(
                             minorAxisHandle.X + dx, minorAxisHandle.Y + dy);
-                        IxtadorPoint point1 = TransPoint(cent, (float)Math.PI * 0.5f + rotAngle,
+                        IxtadorPoint point1 = IxtadorMath.ProjectOnAxis(cent, (float)Math.PI * 0.5f + rotAngle,
                             tempPoint);
                         // This divides by the current MajorRadius. If a major handle was also
                         // selected, that is the value just written above, not the one from before
@@ -393,9 +400,9 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                     if (editMiddleMajor)
                     {
-                        JmPoint.Set(tempPoint,
+                        tempPoint.Set(
                             middleMajorAxisHandle.X + dx, middleMajorAxisHandle.Y + dy);
-                        IxtadorPoint point1 = TransPoint(cent, (float)Math.PI + rotAngle,
+                        IxtadorPoint point1 = IxtadorMath.ProjectOnAxis(cent, (float)Math.PI + rotAngle,
                             tempPoint);
                         this._editingEllipse.MajorRadius =
                             Convert.ToSingle(
@@ -405,9 +412,9 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                     if (editMiddleMinor)
                     {
-                        JmPoint.Set(tempPoint,
+                        tempPoint.Set(
                             middleMinorAxisHandle.X + dx, middleMinorAxisHandle.Y + dy);
-                        IxtadorPoint point1 = TransPoint(cent, (float)Math.PI * 1.5f + rotAngle,
+                        IxtadorPoint point1 = IxtadorMath.ProjectOnAxis(cent, (float)Math.PI * 1.5f + rotAngle,
                             tempPoint);
                         this._editingEllipse.MinorRadius =
                             Convert.ToSingle(
@@ -434,9 +441,9 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorShape oldShape = this._editingEllipse.Clone();
             if (this.EditingRadiusPoint(dx, dy))
             {
-                ICommand command = this.GetModifyDrawCommand(
+                ICommand command = this.CreateShapePropertyChangedCmd(
                     oldShape, this._editingEllipse);
-                AppendCommand(undoCommands, command);
+                undoCommands.Add(command);
             }
         }
 
@@ -455,58 +462,58 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool ToggleHotspotsSelections(float x, float y)
         {
             bool bSel = false;
-            if (this.HotspotsVisible(this._editingEllipse))
+            if (this.IsShapeEditable(this._editingEllipse))
             {
                 float rotAngle = this._editingEllipse.RotationAngle;
                 IxtadorPoint cent = this._editingEllipse.CenterPoint;
                 float majorR = this._editingEllipse.MajorRadius;
                 float minorR = this._editingEllipse.MinorRadius * majorR;
 
-                IxtadorPoint majorAxisHandle = CreateByDis_Ang(
+                IxtadorPoint majorAxisHandle = new IxtadorPoint(
                     (float)(cent.X + majorR * Math.Cos(rotAngle)),
                     (float)(cent.Y + majorR * Math.Sin(rotAngle)));
-                IxtadorPoint minorAxisHandle = CreateByDis_Ang(
+                IxtadorPoint minorAxisHandle = new IxtadorPoint(
                     (float)(cent.X - minorR * Math.Sin(rotAngle)),
                     (float)(cent.Y + minorR * Math.Cos(rotAngle)));
-                IxtadorPoint middleMajorAxisHandle = CreateByDis_Ang(
+                IxtadorPoint middleMajorAxisHandle = new IxtadorPoint(
                     (float)(cent.X - majorR * Math.Cos(rotAngle)),
                     (float)(cent.Y - majorR * Math.Sin(rotAngle)));
-                IxtadorPoint middleMinorAxisHandle = CreateByDis_Ang(
+                IxtadorPoint middleMinorAxisHandle = new IxtadorPoint(
                     (float)(cent.X + minorR * Math.Sin(rotAngle)),
                     (float)(cent.Y - minorR * Math.Cos(rotAngle)));
                 
-                if (this.HotspotPointIn(x, y, majorAxisHandle))
+                if (this.OnHotspot(x, y, majorAxisHandle))
                 {
-                    this.ToggleEditingState((int)RadiusEditingState.MajorRadiusPositive);
+                    this.ToggleHotspot((int)RadiusEditingState.MajorRadiusPositive);
                     bSel = true;
                 }
-                if (this.HotspotPointIn(x, y, minorAxisHandle))
+                if (this.OnHotspot(x, y, minorAxisHandle))
                 {
-                    this.ToggleEditingState((int)RadiusEditingState.MinorRadiusPositive);
+                    this.ToggleHotspot((int)RadiusEditingState.MinorRadiusPositive);
                     bSel = true;
                 }
-                if (this.HotspotPointIn(x, y, middleMajorAxisHandle))
+                if (this.OnHotspot(x, y, middleMajorAxisHandle))
                 {
-                    this.ToggleEditingState((int)RadiusEditingState.MajorRadiusNegative);
+                    this.ToggleHotspot((int)RadiusEditingState.MajorRadiusNegative);
                     bSel = true;
                 }
-                if (this.HotspotPointIn(x, y, middleMinorAxisHandle))
+                if (this.OnHotspot(x, y, middleMinorAxisHandle))
                 {
-                    this.ToggleEditingState((int)RadiusEditingState.MinorRadiusNegative);
+                    this.ToggleHotspot((int)RadiusEditingState.MinorRadiusNegative);
                     bSel = true;
                 }
-                if (this.HotspotPointIn(x, y, cent))
+                if (this.OnHotspot(x, y, cent))
                 {
-                    this.ToggleEditingState((int)RadiusEditingState.Selected);
+                    this.ToggleHotspot((int)RadiusEditingState.Selected);
                     bSel = true;
                 }
 
                 // At most one editing state may stay selected. Later entries are dropped from the
                 // end, and the earliest one is kept.
-                while (this.MultipleEditingCount > 1)
+                while (this.SelectedHotspotCount > 1)
                 {
-                    this.MultipleEditingStates.RemoveAt(
-                        this.MultipleEditingStates.Count - 1);
+                    this.SelectedHotspots.RemoveAt(
+                        this.SelectedHotspots.Count - 1);
                 }
             }
             
@@ -526,107 +533,107 @@ namespace Ixtador.Forms.Cad.Edit
             }
             
             bool bSel = false;
-            if (this.HotspotsVisible(this._editingEllipse))
+            if (this.IsShapeEditable(this._editingEllipse))
             {
                 float rotAngle = this._editingEllipse.RotationAngle;
                 IxtadorPoint cent = this._editingEllipse.CenterPoint;
                 float majorR = this._editingEllipse.MajorRadius;
                 float minorR = this._editingEllipse.MinorRadius * majorR;
 
-                IxtadorPoint majorAxisHandle = CreateByDis_Ang(
+                IxtadorPoint majorAxisHandle = new IxtadorPoint(
                     (float)(cent.X + majorR * Math.Cos(rotAngle)),
                     (float)(cent.Y + majorR * Math.Sin(rotAngle)));
-                IxtadorPoint minorAxisHandle = CreateByDis_Ang(
+                IxtadorPoint minorAxisHandle = new IxtadorPoint(
                     (float)(cent.X - minorR * Math.Sin(rotAngle)),
                     (float)(cent.Y + minorR * Math.Cos(rotAngle)));
-                IxtadorPoint middleMajorAxisHandle = CreateByDis_Ang(
+                IxtadorPoint middleMajorAxisHandle = new IxtadorPoint(
                     (float)(cent.X - majorR * Math.Cos(rotAngle)),
                     (float)(cent.Y - majorR * Math.Sin(rotAngle)));
-                IxtadorPoint middleMinorAxisHandle = CreateByDis_Ang(
+                IxtadorPoint middleMinorAxisHandle = new IxtadorPoint(
                     (float)(cent.X + minorR * Math.Sin(rotAngle)),
                     (float)(cent.Y - minorR * Math.Cos(rotAngle)));
 
-                if (this.MultipleEditingStates.Count == 0)
+                if (this.SelectedHotspots.Count == 0)
                 {
                     // The centre is tested first, so where the centre overlaps a handle, the click
                     // selects the centre.
-                    if (this.HotspotPointIn(mouseEventArgs.X, 
+                    if (this.OnHotspot(mouseEventArgs.X, 
                         mouseEventArgs.Y, cent))
                     {
-                        this.AddEditingState((int)RadiusEditingState.Selected);
+                        this.AddHotspot((int)RadiusEditingState.Selected);
                         bSel = true;
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X, 
+                    else if (this.OnHotspot(mouseEventArgs.X, 
                         mouseEventArgs.Y, majorAxisHandle))
                     {
-                        this.AddEditingState((int)RadiusEditingState.MajorRadiusPositive);
+                        this.AddHotspot((int)RadiusEditingState.MajorRadiusPositive);
                         bSel = true;
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X, 
+                    else if (this.OnHotspot(mouseEventArgs.X, 
                         mouseEventArgs.Y, minorAxisHandle))
                     {
-                        this.AddEditingState((int)RadiusEditingState.MinorRadiusPositive);
+                        this.AddHotspot((int)RadiusEditingState.MinorRadiusPositive);
                         bSel = true;
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X, 
+                    else if (this.OnHotspot(mouseEventArgs.X, 
                         mouseEventArgs.Y, middleMajorAxisHandle))
                     {
-                        this.AddEditingState((int)RadiusEditingState.MajorRadiusNegative);
+                        this.AddHotspot((int)RadiusEditingState.MajorRadiusNegative);
                         bSel = true;
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X, 
+                    else if (this.OnHotspot(mouseEventArgs.X, 
                         mouseEventArgs.Y, middleMinorAxisHandle))
                     {
-                        this.AddEditingState((int)RadiusEditingState.MinorRadiusNegative);
+                        this.AddHotspot((int)RadiusEditingState.MinorRadiusNegative);
                         bSel = true;
                     }
 
                     // AddEditingState may leave more than one entry, so the list is trimmed back
                     // to one, keeping the first.
-                    while (this.MultipleEditingCount > 1)
+                    while (this.SelectedHotspotCount > 1)
                     {
-                        this.MultipleEditingStates.RemoveAt(
-                            this.MultipleEditingStates.Count - 1);
+                        this.SelectedHotspots.RemoveAt(
+                            this.SelectedHotspots.Count - 1);
                     }
                 }
-                else if (this.MultipleEditingStates.Count == 1)
+                else if (this.SelectedHotspots.Count == 1)
                 {
-                    if (this.HotspotPointIn(mouseEventArgs.X, 
+                    if (this.OnHotspot(mouseEventArgs.X, 
                         mouseEventArgs.Y, cent))
                     {
-                        if (Convert.ToInt32(this.MultipleEditingStates[0]) == (int)RadiusEditingState.Selected)
+                        if (this.SelectedHotspots[0].HotspotId == (int)RadiusEditingState.Selected)
                         {
                             bSel = true;
                         }
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X, 
+                    else if (this.OnHotspot(mouseEventArgs.X, 
                         mouseEventArgs.Y, majorAxisHandle))
                     {
-                        if (Convert.ToInt32(this.MultipleEditingStates[0]) == (int)RadiusEditingState.MajorRadiusPositive)
+                        if (this.SelectedHotspots[0].HotspotId == (int)RadiusEditingState.MajorRadiusPositive)
                         {
                             bSel = true;
                         }
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X, 
+                    else if (this.OnHotspot(mouseEventArgs.X, 
                         mouseEventArgs.Y, minorAxisHandle))
                     {
-                        if (Convert.ToInt32(this.MultipleEditingStates[0]) == (int)RadiusEditingState.MinorRadiusPositive)
+                        if (this.SelectedHotspots[0].HotspotId == (int)RadiusEditingState.MinorRadiusPositive)
                         {
                             bSel = true;
                         }
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X, 
+                    else if (this.OnHotspot(mouseEventArgs.X, 
                         mouseEventArgs.Y, middleMajorAxisHandle))
                     {
-                        if (Convert.ToInt32(this.MultipleEditingStates[0]) == (int)RadiusEditingState.MajorRadiusNegative)
+                        if (this.SelectedHotspots[0].HotspotId == (int)RadiusEditingState.MajorRadiusNegative)
                         {
                             bSel = true;
                         }
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X, 
+                    else if (this.OnHotspot(mouseEventArgs.X, 
                         mouseEventArgs.Y, middleMinorAxisHandle))
                     {
-                        if (Convert.ToInt32(this.MultipleEditingStates[0]) == (int)RadiusEditingState.MinorRadiusNegative)
+                        if (this.SelectedHotspots[0].HotspotId == (int)RadiusEditingState.MinorRadiusNegative)
                         {
                             bSel = true;
                         }
@@ -643,64 +650,64 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
-            int colorIndex = this.CadDoc.AppConstants.SelectionColorIndex;
-            float halfHotspotsSize = this.CadDoc.CalDistanceInModelSpace(
-                this.CadDoc.AppConstants.HotspotsSize);
+            int colorIndex = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float halfHotspotsSize = this.IActionReceiver.DistanceToReal(
+                this.IActionReceiver.Environment.HotspotPixelSize);
             float rotAngle = this._editingEllipse.RotationAngle;
             IxtadorPoint cent = this._editingEllipse.CenterPoint;
             float majorR = this._editingEllipse.MajorRadius;
             float minorR = this._editingEllipse.MinorRadius * majorR;
 
-            IxtadorPoint majorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint majorAxisHandle = new IxtadorPoint(
                 (float)(cent.X + majorR * Math.Cos(rotAngle)),
                 (float)(cent.Y + majorR * Math.Sin(rotAngle)));
-            IxtadorPoint minorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint minorAxisHandle = new IxtadorPoint(
                 (float)(cent.X - minorR * Math.Sin(rotAngle)),
                 (float)(cent.Y + minorR * Math.Cos(rotAngle)));
-            IxtadorPoint middleMajorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint middleMajorAxisHandle = new IxtadorPoint(
                 (float)(cent.X - majorR * Math.Cos(rotAngle)),
                 (float)(cent.Y - majorR * Math.Sin(rotAngle)));
-            IxtadorPoint middleMinorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint middleMinorAxisHandle = new IxtadorPoint(
                 (float)(cent.X + minorR * Math.Sin(rotAngle)),
                 (float)(cent.Y - minorR * Math.Cos(rotAngle)));
 
             RadiusEditingState multipleState =
                 RadiusEditingState.Idle;
-            for (int i = 0; i < this.MultipleEditingStates.Count; i++)
+            for (int i = 0; i < this.SelectedHotspots.Count; i++)
             {
                 multipleState |=
                     (RadiusEditingState)Convert.ToInt32(
-                    this.MultipleEditingStates[i]);
+                    this.SelectedHotspots[i]);
             }
             // Each test uses the bit of one state. This works because the five hotspot states are
             // distinct powers of two.
             if (((int)multipleState & (int)RadiusEditingState.Selected) > 0)
             {
-                DrawEditingHotspot(graphics, cent,
+                graphics.DrawHotspot(cent,
                     halfHotspotsSize, colorIndex);
             }
             if (((int)multipleState &
                 (int)RadiusEditingState.MajorRadiusPositive) > 0)
             {
-                DrawEditingHotspot(graphics, majorAxisHandle,
+                graphics.DrawHotspot(majorAxisHandle,
                     halfHotspotsSize, colorIndex);
             }
             if (((int)multipleState &
                 (int)RadiusEditingState.MinorRadiusPositive) > 0)
             {
-                DrawEditingHotspot(graphics, minorAxisHandle,
+                graphics.DrawHotspot(minorAxisHandle,
                     halfHotspotsSize, colorIndex);
             }
             if (((int)multipleState &
                 (int)RadiusEditingState.MajorRadiusNegative) > 0)
             {
-                DrawEditingHotspot(graphics, middleMajorAxisHandle,
+                graphics.DrawHotspot(middleMajorAxisHandle,
                     halfHotspotsSize, colorIndex);
             }
             if (((int)multipleState &
                 (int)RadiusEditingState.MinorRadiusNegative) > 0)
             {
-                DrawEditingHotspot(graphics, middleMinorAxisHandle,
+                graphics.DrawHotspot(middleMinorAxisHandle,
                     halfHotspotsSize, colorIndex);
             }
         }
@@ -712,9 +719,9 @@ namespace Ixtador.Forms.Cad.Edit
         public override void DrawMultipleEditing(IShapeDraw graphics, float dx,
             float dy)
         {
-            int colorIndex = this.CadDoc.AppConstants.HotspotsColorIndex;
-            float halfHotspotsSize = this.CadDoc.CalDistanceInModelSpace(
-                this.CadDoc.AppConstants.HotspotsSize);
+            int colorIndex = this.IActionReceiver.Environment.EditableHotspotColor;
+            float halfHotspotsSize = this.IActionReceiver.DistanceToReal(
+                this.IActionReceiver.Environment.HotspotPixelSize);
             float rotAngle = this._editingEllipse.RotationAngle;
             IxtadorPoint cent = this._editingEllipse.CenterPoint;
             float majorR = this._editingEllipse.MajorRadius;
@@ -726,45 +733,45 @@ namespace Ixtador.Forms.Cad.Edit
             
             float centX = cent.X;
             float centY = cent.Y;
-            majorAxisHandle = CreateByDis_Ang(
+            majorAxisHandle = new IxtadorPoint(
                 (float)(cent.X + majorR * Math.Cos(rotAngle)),
                 (float)(cent.Y + majorR * Math.Sin(rotAngle)));
-            minorAxisHandle = CreateByDis_Ang(
+            minorAxisHandle = new IxtadorPoint(
                 (float)(cent.X - minorR * Math.Sin(rotAngle)),
                 (float)(cent.Y + minorR * Math.Cos(rotAngle)));
-            middleMajorAxisHandle = CreateByDis_Ang(
+            middleMajorAxisHandle = new IxtadorPoint(
                 (float)(cent.X - majorR * Math.Cos(rotAngle)),
                 (float)(cent.Y - majorR * Math.Sin(rotAngle)));
-            middleMinorAxisHandle = CreateByDis_Ang(
+            middleMinorAxisHandle = new IxtadorPoint(
                 (float)(cent.X + minorR * Math.Sin(rotAngle)),
                 (float)(cent.Y - minorR * Math.Cos(rotAngle)));
 
             RadiusEditingState multipleState =
                 RadiusEditingState.Idle;
-            for (int i = 0; i < this.MultipleEditingStates.Count; i++)
+            for (int i = 0; i < this.SelectedHotspots.Count; i++)
             {
                 multipleState |=
                     (RadiusEditingState)Convert.ToInt32(
-                    this.MultipleEditingStates[i]);
+                    this.SelectedHotspots[i]);
             }
             // With nothing selected, the unchanged shape is drawn with every hotspot.
             if ((int)multipleState == (int)RadiusEditingState.Idle)
             {
-                graphics.SetPen(this.CadDoc.AppConstants.ShapeColorIndex);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 // DrawArc takes the minor axis as a ratio, so the absolute minorR is divided by
                 // majorR again here.
-                graphics.DrawArc(centX, centY, majorR, minorR / majorR,
-                    rotAngle, startAng, endAng);
+                graphics.DrawEllipticalArc(centX, centY, majorR, minorR / majorR,
+                    rotAngle, startAng, endAng - startAng);
 
-                DrawEditingHotspot(graphics, cent,
+                graphics.DrawHotspot(cent,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, majorAxisHandle,
+                graphics.DrawHotspot(majorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, minorAxisHandle,
+                graphics.DrawHotspot(minorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, middleMajorAxisHandle,
+                graphics.DrawHotspot(middleMajorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, middleMinorAxisHandle,
+                graphics.DrawHotspot(middleMinorAxisHandle,
                     halfHotspotsSize, colorIndex);
                 return;
             }
@@ -780,17 +787,17 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else if (multipleState == RadiusEditingState.MajorRadiusPositive)
             {
-                JmPoint.Set(tempPoint,
+                tempPoint.Set(
                     majorAxisHandle.X + dx, majorAxisHandle.Y + dy);
-                tempPoint1 = TransPoint(cent, rotAngle, tempPoint);
+                tempPoint1 = IxtadorMath.ProjectOnAxis(cent, rotAngle, tempPoint);
                 majorR = Convert.ToSingle(
                     this._editingEllipse.CenterPoint.Distance(tempPoint1));
             }
             else if (multipleState == RadiusEditingState.MinorRadiusPositive)
             {
-                JmPoint.Set(tempPoint,
+                tempPoint.Set(
                     minorAxisHandle.X + dx, minorAxisHandle.Y + dy);
-                tempPoint1 = TransPoint(cent,
+                tempPoint1 = IxtadorMath.ProjectOnAxis(cent,
                     (float)Math.PI * 0.5f + rotAngle, tempPoint);
                 // The absolute minor length is replaced directly. Line 732 converts it to a ratio
                 // against majorR.
@@ -799,35 +806,35 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else if (multipleState == RadiusEditingState.MajorRadiusNegative)
             {
-                JmPoint.Set(tempPoint,
+                tempPoint.Set(
                     middleMajorAxisHandle.X + dx, middleMajorAxisHandle.Y + dy);
-                tempPoint1 = TransPoint(cent, (float)Math.PI + rotAngle,
+                tempPoint1 = IxtadorMath.ProjectOnAxis(cent, (float)Math.PI + rotAngle,
                     tempPoint);
                 majorR = Convert.ToSingle(
                     this._editingEllipse.CenterPoint.Distance(tempPoint1));
             }
             else if (multipleState == RadiusEditingState.MinorRadiusNegative)
             {
-                JmPoint.Set(tempPoint,
+                tempPoint.Set(
                     middleMinorAxisHandle.X + dx, middleMinorAxisHandle.Y + dy);
-                tempPoint1 = TransPoint(cent,
+                tempPoint1 = IxtadorMath.ProjectOnAxis(cent,
                     (float)Math.PI * 1.5f + rotAngle, tempPoint);
                 minorR = Convert.ToSingle(
                     this._editingEllipse.CenterPoint.Distance(tempPoint1));
             }
-            graphics.SetPen(this.CadDoc.AppConstants.ShapeColorIndex);
-            graphics.DrawArc(centX, centY, majorR, minorR / majorR,
-                rotAngle, startAng, endAng);
+            graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+            graphics.DrawEllipticalArc(centX, centY, majorR, minorR / majorR,
+                rotAngle, startAng, endAng - startAng);
 
-            DrawEditingHotspot(graphics, cent,
+            graphics.DrawHotspot(cent,
                 halfHotspotsSize, colorIndex);
-            DrawEditingHotspot(graphics, majorAxisHandle,
+            graphics.DrawHotspot(majorAxisHandle,
                 halfHotspotsSize, colorIndex);
-            DrawEditingHotspot(graphics, minorAxisHandle,
+            graphics.DrawHotspot(minorAxisHandle,
                 halfHotspotsSize, colorIndex);
-            DrawEditingHotspot(graphics, middleMajorAxisHandle,
+            graphics.DrawHotspot(middleMajorAxisHandle,
                 halfHotspotsSize, colorIndex);
-            DrawEditingHotspot(graphics, middleMinorAxisHandle,
+            graphics.DrawHotspot(middleMinorAxisHandle,
                 halfHotspotsSize, colorIndex);
         }
 
@@ -837,9 +844,9 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override bool OnShape(float x, float y)
         {
-            if (this._editingEllipse.Distance(CreateByDis_Ang(x, y)) <=
-                this.CadDoc.CalDistanceInModelSpace(
-                    this.CadDoc.AppConstants.Aperture / 2f))
+            if (this._editingEllipse.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <=
+                this.IActionReceiver.DistanceToReal(
+                    this.IActionReceiver.Environment.SelectionPixelDistance / 2f))
             {
                 return true;
             }
@@ -858,40 +865,40 @@ namespace Ixtador.Forms.Cad.Edit
             float majorR = this._editingEllipse.MajorRadius;
             float minorR = this._editingEllipse.MinorRadius * majorR;
 
-            IxtadorPoint majorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint majorAxisHandle = new IxtadorPoint(
                 (float)(cent.X + majorR * Math.Cos(rotAngle)),
                 (float)(cent.Y + majorR * Math.Sin(rotAngle)));
-            IxtadorPoint minorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint minorAxisHandle = new IxtadorPoint(
                 (float)(cent.X - minorR * Math.Sin(rotAngle)),
                 (float)(cent.Y + minorR * Math.Cos(rotAngle)));
-            IxtadorPoint middleMajorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint middleMajorAxisHandle = new IxtadorPoint(
                 (float)(cent.X - majorR * Math.Cos(rotAngle)),
                 (float)(cent.Y - majorR * Math.Sin(rotAngle)));
-            IxtadorPoint middleMinorAxisHandle = CreateByDis_Ang(
+            IxtadorPoint middleMinorAxisHandle = new IxtadorPoint(
                 (float)(cent.X + minorR * Math.Sin(rotAngle)),
                 (float)(cent.Y - minorR * Math.Cos(rotAngle)));
             
-            if (this.HotspotPointIn(x, y, majorAxisHandle))
+            if (this.OnHotspot(x, y, majorAxisHandle))
             {
                 onHotspots = true;
             }
             
-            if (this.HotspotPointIn(x, y, minorAxisHandle))
+            if (this.OnHotspot(x, y, minorAxisHandle))
             {
                 onHotspots = true;
             }
             
-            if (this.HotspotPointIn(x, y, middleMajorAxisHandle))
+            if (this.OnHotspot(x, y, middleMajorAxisHandle))
             {
                 onHotspots = true;
             }
             
-            if (this.HotspotPointIn(x, y, middleMinorAxisHandle))
+            if (this.OnHotspot(x, y, middleMinorAxisHandle))
             {
                 onHotspots = true;
             }
             
-            if (this.HotspotPointIn(x, y, cent))
+            if (this.OnHotspot(x, y, cent))
             {
                 onHotspots = true;
             }
@@ -906,26 +913,26 @@ namespace Ixtador.Forms.Cad.Edit
         public override void MoveShape(float dx, float dy,
             IList<ICommand> undoCommands)
         {
-            if (this.HotspotsVisible(this._editingEllipse))
+            if (this.IsShapeEditable(this._editingEllipse))
             {
                 IxtadorShape oldShape = this._editingEllipse.Clone();
-                this._editingEllipse.OffsetShape(dx, dy);
-                ICommand command = this.GetModifyDrawCommand(
+                this._editingEllipse.Move(dx, dy);
+                ICommand command = this.CreateShapePropertyChangedCmd(
                     oldShape, this._editingEllipse);
-                AppendCommand(undoCommands, command);
+                undoCommands.Add(command);
             }
         }
         
         public override void DrawMovingShapes(IShapeDraw graphics, float dx,
             float dy)
         {
-            if (this.HotspotsVisible(this._editingEllipse))
+            if (this.IsShapeEditable(this._editingEllipse))
             {
-                graphics.SetPen(this.CadDoc.AppConstants.ShapeColorIndex);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 
                 // MinorRadius is passed unchanged because it is already stored as the ratio that
                 // DrawArc expects.
-                graphics.DrawArc(this._editingEllipse.CenterPoint.X + dx,
+                graphics.DrawEllipticalArc(this._editingEllipse.CenterPoint.X + dx,
                     this._editingEllipse.CenterPoint.Y + dy,
                     this._editingEllipse.MajorRadius,
                     this._editingEllipse.MinorRadius,
@@ -942,33 +949,33 @@ namespace Ixtador.Forms.Cad.Edit
         protected override void RotationCompleted(float rotationAngle)
         {
             this._radiumEditingState = RadiusEditingState.Moved;
-            ActionToken actionToken = this.CadDoc.WorkingDatabase.BeginAction(
-                this.CadDoc.ShapesTable,
+            ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(
+                this.IActionReceiver.CanvasId,
                 Strings.Modify_Draw_Rotation_Command);
             // The clone is taken after the action begins but before Rotate, so undo restores the
             // unrotated shape.
             IxtadorShape oldShape = this._editingEllipse.Clone();
             this._editingEllipse.Rotate(rotationAngle,
                 this.RotationRefPoint);
-            this.CadDoc.AppendDirtyRect(
+            this.IActionReceiver.InvalidateView(
                 InvalidateViewLevels.ShapeLayers);
             
-            this.InvalidateSelectionTable();
-            this.CadDoc.RemoveGraph(this._editingEllipse);
+            this._editingEllipse.InvalidateShape();
+            this.IActionReceiver.ShapePropertyChanged(this._editingEllipse);
             
-            ICommand cmd = this.GetModifyDrawCommand(
+            ICommand cmd = this.CreateShapePropertyChangedCmd(
                 oldShape, this._editingEllipse);
             
-            actionToken.Commit(cmd);
+            actionToken.AddCommand(cmd);
             
-            this.CadDoc.WorkingDatabase.AddAction(actionToken);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
         }
 
         public override void DrawRotation(IShapeDraw graphics,
             float rotationAngle, IxtadorPoint rotationRefPoint)
         {
             int colorIndex =
-                this.CadDoc.AppConstants.ShapeColorIndex;
+                this.IActionReceiver.Environment.EditingShapeColor;
 
             // This rotates the centre about rotationRefPoint: x' = (x−rx)cosθ − (y−ry)sinθ + rx,
             // and likewise for y. For example, centre (10,0) rotated π/2 about (0,0) gives (0,10).
@@ -983,8 +990,8 @@ namespace Ixtador.Forms.Cad.Edit
                 this._editingEllipse.CenterPoint.X * sinAngle +
                 rotationRefPoint.Y * (1 - cosAngle) -
                 rotationRefPoint.X * sinAngle;
-            graphics.SetPen(colorIndex);
-            graphics.DrawArc(newX, newY, this._editingEllipse.MajorRadius,
+            graphics.SetDrawingColor(colorIndex);
+            graphics.DrawEllipticalArc(newX, newY, this._editingEllipse.MajorRadius,
                 this._editingEllipse.MinorRadius,
                 this._editingEllipse.RotationAngle + rotationAngle,
                 this._editingEllipse.StartAngle, this._editingEllipse.EndAngle);
@@ -993,18 +1000,18 @@ namespace Ixtador.Forms.Cad.Edit
         public override void RotateShape(float rotationAngle,
             IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (this.HotspotsVisible(this._editingEllipse))
+            if (this.IsShapeEditable(this._editingEllipse))
             {
                 // Both conditions must hold. Hidden hotspots or a shape that refuses rotation
                 // leave it unchanged and add no command.
-                if (this.ShapeCanRotate())
+                if (this.ShapeRotatable)
                 {
                     IxtadorShape oldGeoShape = this._editingEllipse.Clone();
                     this._editingEllipse.Rotate(rotationAngle,
                         rotationRefPoint);
-                    ICommand command = this.GetModifyDrawCommand(
+                    ICommand command = this.CreateShapePropertyChangedCmd(
                         oldGeoShape, this._editingEllipse);
-                    AppendCommand(undoCommands, command);
+                    undoCommands.Add(command);
                 }
             }
         }
@@ -1015,10 +1022,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">图层画布</param>
         public override void Draw(IShapeDraw graphics)
         {
-            int colorIndex = this.CadDoc.AppConstants.HotspotsColorIndex;
-            int highlightColor = this.CadDoc.AppConstants.SelectionColorIndex;
-            float halfHotspotsSize = this.CadDoc.CalDistanceInModelSpace(
-                this.CadDoc.AppConstants.HotspotsSize);
+            int colorIndex = this.IActionReceiver.Environment.EditableHotspotColor;
+            int highlightColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float halfHotspotsSize = this.IActionReceiver.DistanceToReal(
+                this.IActionReceiver.Environment.HotspotPixelSize);
             float rotAngle = this._editingEllipse.RotationAngle;
             IxtadorPoint cent = this._editingEllipse.CenterPoint;
             float majorR = this._editingEllipse.MajorRadius;
@@ -1028,16 +1035,16 @@ namespace Ixtador.Forms.Cad.Edit
             
             float centX = cent.X;
             float centY = cent.Y;
-            majorAxisHandle = CreateByDis_Ang(
+            majorAxisHandle = new IxtadorPoint(
                 (float)(cent.X + majorR * Math.Cos(rotAngle)),
                 (float)(cent.Y + majorR * Math.Sin(rotAngle)));
-            minorAxisHandle = CreateByDis_Ang(
+            minorAxisHandle = new IxtadorPoint(
                 (float)(cent.X - minorR * Math.Sin(rotAngle)),
                 (float)(cent.Y + minorR * Math.Cos(rotAngle)));
-            middleMajorAxisHandle = CreateByDis_Ang(
+            middleMajorAxisHandle = new IxtadorPoint(
                 (float)(cent.X - majorR * Math.Cos(rotAngle)),
                 (float)(cent.Y - majorR * Math.Sin(rotAngle)));
-            middleMinorAxisHandle = CreateByDis_Ang(
+            middleMinorAxisHandle = new IxtadorPoint(
                 (float)(cent.X + minorR * Math.Sin(rotAngle)),
                 (float)(cent.Y - minorR * Math.Cos(rotAngle)));
             
@@ -1046,23 +1053,23 @@ namespace Ixtador.Forms.Cad.Edit
             if (this._radiumEditingState == RadiusEditingState.Idle ||
                 this._radiumEditingState == RadiusEditingState.Moved)
             {
-                graphics.SetPen(this.CadDoc.AppConstants.ShapeColorIndex);
-                DrawGeometricShape(graphics,
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+                graphics.DrawShapes(
                     this._editingEllipse);
 
-                DrawEditingHotspot(graphics, majorAxisHandle,
+                graphics.DrawHotspot(majorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, minorAxisHandle,
+                graphics.DrawHotspot(minorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, middleMajorAxisHandle,
+                graphics.DrawHotspot(middleMajorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, middleMinorAxisHandle,
+                graphics.DrawHotspot(middleMinorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, cent,
+                graphics.DrawHotspot(cent,
                     halfHotspotsSize, colorIndex);
 
-                this.DrawMultipleEditingHotspots(graphics, false);
-                this.DrawChildShape(graphics,
+                this.DrawRotationSupportedHotspots(graphics, false);
+                this.DrawEditingShapeBoundary(graphics,
                     this._editingEllipse);
                 this.DrawDirectionArrow(graphics);
                 return;
@@ -1072,21 +1079,21 @@ namespace Ixtador.Forms.Cad.Edit
             // drawn.
             if (this._radiumEditingState == RadiusEditingState.MovingShape)
             {
-                this.DrawMultipleEditingHotspots(graphics, true);
+                this.DrawRotationSupportedHotspots(graphics, true);
                 return;
             }
             
             if (this._radiumEditingState == RadiusEditingState.MajorRadiusPositive)
             {
-                DrawEditingHotspot(graphics, majorAxisHandle,
+                graphics.DrawHotspot(majorAxisHandle,
                     halfHotspotsSize, highlightColor);
-                DrawEditingHotspot(graphics, minorAxisHandle,
+                graphics.DrawHotspot(minorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, middleMajorAxisHandle,
+                graphics.DrawHotspot(middleMajorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, middleMinorAxisHandle,
+                graphics.DrawHotspot(middleMinorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, cent,
+                graphics.DrawHotspot(cent,
                     halfHotspotsSize, colorIndex);
 
                 // During a length prompt the preview uses the length from the prompt as the major
@@ -1096,15 +1103,15 @@ namespace Ixtador.Forms.Cad.Edit
             else if (this._radiumEditingState ==
                 RadiusEditingState.MinorRadiusPositive)
             {
-                DrawEditingHotspot(graphics, majorAxisHandle,
+                graphics.DrawHotspot(majorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, minorAxisHandle,
+                graphics.DrawHotspot(minorAxisHandle,
                     halfHotspotsSize, highlightColor);
-                DrawEditingHotspot(graphics, middleMajorAxisHandle,
+                graphics.DrawHotspot(middleMajorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, middleMinorAxisHandle,
+                graphics.DrawHotspot(middleMinorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, cent,
+                graphics.DrawHotspot(cent,
                     halfHotspotsSize, colorIndex);
 
                 // Here the prompt length replaces the absolute minor length, and it becomes a
@@ -1115,15 +1122,15 @@ namespace Ixtador.Forms.Cad.Edit
             else if (this._radiumEditingState ==
                 RadiusEditingState.MajorRadiusNegative)
             {
-                DrawEditingHotspot(graphics, majorAxisHandle,
+                graphics.DrawHotspot(majorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, minorAxisHandle,
+                graphics.DrawHotspot(minorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, middleMajorAxisHandle,
+                graphics.DrawHotspot(middleMajorAxisHandle,
                     halfHotspotsSize, highlightColor);
-                DrawEditingHotspot(graphics, middleMinorAxisHandle,
+                graphics.DrawHotspot(middleMinorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, cent,
+                graphics.DrawHotspot(cent,
                     halfHotspotsSize, colorIndex);
 
                 majorR = Convert.ToSingle(this._lengthGettingAction.Length);
@@ -1131,15 +1138,15 @@ namespace Ixtador.Forms.Cad.Edit
             else if (this._radiumEditingState ==
                 RadiusEditingState.MinorRadiusNegative)
             {
-                DrawEditingHotspot(graphics, majorAxisHandle,
+                graphics.DrawHotspot(majorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, minorAxisHandle,
+                graphics.DrawHotspot(minorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, middleMajorAxisHandle,
+                graphics.DrawHotspot(middleMajorAxisHandle,
                     halfHotspotsSize, colorIndex);
-                DrawEditingHotspot(graphics, middleMinorAxisHandle,
+                graphics.DrawHotspot(middleMinorAxisHandle,
                     halfHotspotsSize, highlightColor);
-                DrawEditingHotspot(graphics, cent,
+                graphics.DrawHotspot(cent,
                     halfHotspotsSize, colorIndex);
 
                 minorR = Convert.ToSingle(this._lengthGettingAction.Length);
@@ -1158,10 +1165,10 @@ namespace Ixtador.Forms.Cad.Edit
                 centY += dy;
             }
             
-            graphics.SetPen(this.CadDoc.AppConstants.ShapeColorIndex);
+            graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
             // The final arc always divides minorR by majorR, because the earlier branches hold
             // minorR as an absolute length.
-            graphics.DrawArc(centX, centY, majorR, minorR / majorR,
+            graphics.DrawEllipticalArc(centX, centY, majorR, minorR / majorR,
                 rotAngle,
                 this._editingEllipse.StartAngle,
                 this._editingEllipse.EndAngle);
@@ -1194,7 +1201,7 @@ namespace Ixtador.Forms.Cad.Edit
                         RadiusEditingState.MinorRadiusNegative)
                     {
                         // 取消长度定制任务
-                        this._lengthGettingAction.Abort();
+                        this._lengthGettingAction.Terminate();
                     }
 
                     // 设置编辑状态为空闲
@@ -1204,17 +1211,17 @@ namespace Ixtador.Forms.Cad.Edit
                     keyEventArgs.Handled = true;
                     
                     // 恢复左箭头光标
-                    this.CadDoc.Cursor = GetCursorByType(CanvasCursorType.Selecting);
+                    this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                     // Passing true twice ends the exclusive action. Terminate passes false as the
                     // second value.
-                    this.CancelExclusiveAction(
-                        CadControl.CreateCompletedTaskResult(true, true));
+                    this.PerformActionCompleted(
+                        new ActionResultEventArgs(true, true));
                 }
             }
             else
             {
                 // All keys other than Escape go to the shared shape-editing key handling.
-                this.EditKeyDown(keyEventArgs, this._editingEllipse);
+                this.Nudge(keyEventArgs, this._editingEllipse);
             }
         }
 
@@ -1239,7 +1246,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             // A new edit can start only with the left button, visible hotspots and the Idle state.
             // A click while Moved only returns to Idle.
-            if (this.HotspotsVisible(this._editingEllipse) &&
+            if (this.IsShapeEditable(this._editingEllipse) &&
                 mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 if (this._radiumEditingState == RadiusEditingState.Idle)
@@ -1249,139 +1256,139 @@ namespace Ixtador.Forms.Cad.Edit
                     float majorR = this._editingEllipse.MajorRadius;
                     float minorR = this._editingEllipse.MinorRadius * majorR;
 
-                    IxtadorPoint majorAxisHandle = CreateByDis_Ang(
+                    IxtadorPoint majorAxisHandle = new IxtadorPoint(
                         (float)(cent.X + majorR * Math.Cos(rotAngle)),
                         (float)(cent.Y + majorR * Math.Sin(rotAngle)));
-                    IxtadorPoint minorAxisHandle = CreateByDis_Ang(
+                    IxtadorPoint minorAxisHandle = new IxtadorPoint(
                         (float)(cent.X - minorR * Math.Sin(rotAngle)),
                         (float)(cent.Y + minorR * Math.Cos(rotAngle)));
-                    IxtadorPoint middleMajorAxisHandle = CreateByDis_Ang(
+                    IxtadorPoint middleMajorAxisHandle = new IxtadorPoint(
                         (float)(cent.X - majorR * Math.Cos(rotAngle)),
                         (float)(cent.Y - majorR * Math.Sin(rotAngle)));
-                    IxtadorPoint middleMinorAxisHandle = CreateByDis_Ang(
+                    IxtadorPoint middleMinorAxisHandle = new IxtadorPoint(
                         (float)(cent.X + minorR * Math.Sin(rotAngle)),
                         (float)(cent.Y - minorR * Math.Cos(rotAngle)));
 
                     // The multiple-selection move handle is tested before the ellipse's own
                     // handles, so it wins where they overlap.
-                    if (this.MultipleEditingMovingPointIn(mouseEventArgs))
+                    if (this.CanRotate(mouseEventArgs))
                     {
                         this._radiumEditingState = RadiusEditingState.MovingShape;
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X,
+                    else if (this.OnHotspot(mouseEventArgs.X,
                         mouseEventArgs.Y, majorAxisHandle))
                     {
                         // Each handle starts a hotpoint move from its own position and a length
                         // prompt whose track line runs from the centre along that handle's axis.
                         // LengthGettingAction_AfterActionRun finishes the edit.
-                        this.CadDoc.StartHotpointMove(
+                        this.IActionReceiver.SetCursorPosition(
                             majorAxisHandle.X, majorAxisHandle.Y);
                         this._radiumEditingState =
                             RadiusEditingState.MajorRadiusPositive;
 
-                        this._lengthGettingAction = this.CadDoc.
-                            NewLengthGettingAction();
-                        this._lengthGettingAction.AfterActionRun += 
+                        this._lengthGettingAction = this.IActionReceiver.
+                            CreateLengthGettingAction();
+                        this._lengthGettingAction.ActionCompleted += 
                             new EventHandler<ActionResultEventArgs>(
                             this.LengthGettingAction_AfterActionRun);
-                        this.CadDoc.BeginAction(
+                        this.IActionReceiver.PushAction(
                             this._lengthGettingAction);
                         
-                        this._lengthGettingAction.ShowTrackLine(this.CadDoc,
+                        this._lengthGettingAction.Initialize(this.IActionReceiver,
                             cent, rotAngle, true);
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X,
+                    else if (this.OnHotspot(mouseEventArgs.X,
                         mouseEventArgs.Y, minorAxisHandle))
                     {
-                        this.CadDoc.StartHotpointMove(
+                        this.IActionReceiver.SetCursorPosition(
                             minorAxisHandle.X, minorAxisHandle.Y);
                         this._radiumEditingState =
                             RadiusEditingState.MinorRadiusPositive;
 
-                        this._lengthGettingAction = this.CadDoc.
-                            NewLengthGettingAction();
-                        this._lengthGettingAction.AfterActionRun += 
+                        this._lengthGettingAction = this.IActionReceiver.
+                            CreateLengthGettingAction();
+                        this._lengthGettingAction.ActionCompleted += 
                             new EventHandler<ActionResultEventArgs>(
                             this.LengthGettingAction_AfterActionRun);
-                        this.CadDoc.BeginAction(
+                        this.IActionReceiver.PushAction(
                             this._lengthGettingAction);
                         
-                        this._lengthGettingAction.ShowTrackLine(this.CadDoc,
+                        this._lengthGettingAction.Initialize(this.IActionReceiver,
                             cent, rotAngle + (float)Math.PI / 2.0f, true);
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X,
+                    else if (this.OnHotspot(mouseEventArgs.X,
                         mouseEventArgs.Y, middleMajorAxisHandle))
                     {
-                        this.CadDoc.StartHotpointMove(
+                        this.IActionReceiver.SetCursorPosition(
                             middleMajorAxisHandle.X, middleMajorAxisHandle.Y);
                         this._radiumEditingState =
                             RadiusEditingState.MajorRadiusNegative;
 
-                        this._lengthGettingAction = this.CadDoc.
-                            NewLengthGettingAction();
-                        this._lengthGettingAction.AfterActionRun += 
+                        this._lengthGettingAction = this.IActionReceiver.
+                            CreateLengthGettingAction();
+                        this._lengthGettingAction.ActionCompleted += 
                             new EventHandler<ActionResultEventArgs>(
                             this.LengthGettingAction_AfterActionRun);
-                        this.CadDoc.BeginAction(
+                        this.IActionReceiver.PushAction(
                             this._lengthGettingAction);
                         
-                        this._lengthGettingAction.ShowTrackLine(this.CadDoc,
+                        this._lengthGettingAction.Initialize(this.IActionReceiver,
                             cent, rotAngle + (float)Math.PI, true);
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X,
+                    else if (this.OnHotspot(mouseEventArgs.X,
                         mouseEventArgs.Y, middleMinorAxisHandle))
                     {
-                        this.CadDoc.StartHotpointMove(
+                        this.IActionReceiver.SetCursorPosition(
                             middleMinorAxisHandle.X, middleMinorAxisHandle.Y);
                         this._radiumEditingState =
                             RadiusEditingState.MinorRadiusNegative;
 
-                        this._lengthGettingAction = this.CadDoc.
-                            NewLengthGettingAction();
-                        this._lengthGettingAction.AfterActionRun += 
+                        this._lengthGettingAction = this.IActionReceiver.
+                            CreateLengthGettingAction();
+                        this._lengthGettingAction.ActionCompleted += 
                             new EventHandler<ActionResultEventArgs>(
                             this.LengthGettingAction_AfterActionRun);
-                        this.CadDoc.BeginAction(
+                        this.IActionReceiver.PushAction(
                             this._lengthGettingAction);
                         
-                        this._lengthGettingAction.ShowTrackLine(this.CadDoc,
+                        this._lengthGettingAction.Initialize(this.IActionReceiver,
                             cent, rotAngle + (float)Math.PI * 1.5f, true);
                     }
-                    else if (this.HotspotPointIn(mouseEventArgs.X,
+                    else if (this.OnHotspot(mouseEventArgs.X,
                         mouseEventArgs.Y, cent))
                     {
                         // Pressing on the centre opens a point prompt for the new centre. Both
                         // moving points start at the press position, so the preview offset starts
                         // at zero.
                         this._radiumEditingState = RadiusEditingState.Selected;
-                        this._pointGettingAction = this.CadDoc.NewPointGettingAction();
-                        this._pointGettingAction.AfterActionRun +=
+                        this._pointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                        this._pointGettingAction.ActionCompleted +=
                             new EventHandler<ActionResultEventArgs>(
                             this.PointGettingAction_AfterActionRun);
-                        this.CadDoc.BeginAction(this._pointGettingAction);
-                        this._pointGettingAction.DrawReferenceShape(this.CadDoc,
+                        this.IActionReceiver.PushAction(this._pointGettingAction);
+                        this._pointGettingAction.Initialize(this.IActionReceiver,
                             this._editingEllipse.CenterPoint.Clone());
 
                         this._shapeMovingStartPoint =
-                            CreateByDis_Ang(mouseEventArgs.X,
+                            new IxtadorPoint(mouseEventArgs.X,
                             mouseEventArgs.Y);
                         this._shapeMovingTempPoint =
-                            CreateByDis_Ang(mouseEventArgs.X,
+                            new IxtadorPoint(mouseEventArgs.X,
                             mouseEventArgs.Y);
                     }
                     else if ((Control.ModifierKeys & Keys.Shift) == 0)
                     {
-                        if (this.PointInsideShape(mouseEventArgs.X,
+                        if (this.OnShape(mouseEventArgs.X,
                             mouseEventArgs.Y))
                         {
                             this._radiumEditingState = RadiusEditingState.Rotating;
 
                             this._shapeMovingStartPoint =
-                                CreateByDis_Ang(
+                                new IxtadorPoint(
                                 mouseEventArgs.X,
                                 mouseEventArgs.Y);
                             this._shapeMovingTempPoint =
-                                CreateByDis_Ang(
+                                new IxtadorPoint(
                                 mouseEventArgs.X,
                                 mouseEventArgs.Y);
                         }
@@ -1409,7 +1416,7 @@ namespace Ixtador.Forms.Cad.Edit
             
             // Hotspot selection is updated on every mouse down, including clicks that started an
             // edit above.
-            this.ToggleHotspotsSelectionsBy(mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
 
         /// <summary>
@@ -1428,28 +1435,28 @@ namespace Ixtador.Forms.Cad.Edit
             if (this._radiumEditingState == RadiusEditingState.Rotating ||
                 this._radiumEditingState == RadiusEditingState.Selected)
             {
-                JmPoint.Set(this._shapeMovingTempPoint,
+                this._shapeMovingTempPoint.Set(
                     mouseEventArgs.X, mouseEventArgs.Y);
             }
 
             // The move cursor shows while selecting inside the shape but not over the
             // multiple-move handle, or at any time during a Rotating drag.
-            if (this.CadDoc.AppConstants.IsSelecting &&
-                (this.PointInsideShape(mouseEventArgs.X, mouseEventArgs.Y) &&
-                !this.MultipleEditingMovingPointIn(mouseEventArgs.X,
+            if (this.IActionReceiver.Environment.AllowEditing &&
+                (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) &&
+                !this.OnHotspots(mouseEventArgs.X,
                 mouseEventArgs.Y))
                 || this._radiumEditingState == RadiusEditingState.Rotating)
             {
-                this.CadDoc.Cursor = GetCursorByType(CanvasCursorType.Moving);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                this.CadDoc.Cursor = GetCursorByType(CanvasCursorType.Selecting);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
             
             mouseEventArgs.Handled = true;
             // The action layer is redrawn on every move so the preview follows the pointer.
-            this.CadDoc.AppendDirtyRect(InvalidateViewLevels.ActionLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
         
         /// <summary>
@@ -1483,24 +1490,24 @@ namespace Ixtador.Forms.Cad.Edit
                     IxtadorShape oldShape = this._editingEllipse.Clone();
 
                     ActionToken actionToken =
-                        this.CadDoc.WorkingDatabase.BeginAction(
-                        this.CadDoc.ShapesTable,
+                        this.IActionReceiver.UndoRedoStack.IssueNewToken(
+                        this.IActionReceiver.CanvasId,
                         Strings.Modify_Draw_Move_Command);
 
-                    this.EditingEllipse.OffsetShape(dx, dy);
+                    this.EditingEllipse.Move(dx, dy);
 
-                    this.CadDoc.AppendDirtyRect(
+                    this.IActionReceiver.InvalidateView(
                         InvalidateViewLevels.ShapeLayers);
                     
-                    this.InvalidateSelectionTable();
-                    this.CadDoc.RemoveGraph(this._editingEllipse);
+                    this._editingEllipse.InvalidateShape();
+                    this.IActionReceiver.ShapePropertyChanged(this._editingEllipse);
                     
-                    ICommand editCmd = this.GetModifyDrawCommand(
+                    ICommand editCmd = this.CreateShapePropertyChangedCmd(
                         oldShape, this._editingEllipse);
                     
-                    actionToken.Commit(editCmd);
+                    actionToken.AddCommand(editCmd);
                     
-                    this.CadDoc.WorkingDatabase.AddAction(actionToken);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
                 }
             }
         }
@@ -1530,15 +1537,15 @@ namespace Ixtador.Forms.Cad.Edit
                 this._radiumEditingState ==
                 RadiusEditingState.MinorRadiusNegative)
             {
-                this._lengthGettingAction.Abort();
+                this._lengthGettingAction.Terminate();
             }
 
             // The state is reset before the exclusive action is cancelled, so any Draw that
             // follows shows the plain shape.
             this._radiumEditingState = RadiusEditingState.Idle;
 
-            this.CadDoc.Cursor = GetCursorByType(CanvasCursorType.Selecting);
-            this.CancelExclusiveAction(CadControl.CreateCompletedTaskResult(
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            this.PerformActionCompleted(new ActionResultEventArgs(
                 true, false));
         }
     }

@@ -42,6 +42,16 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string KActionMissingParamater => "The key action is missing its parameter.";
 
+        internal static string Modify_Draw_Command => "Modify shape";
+
+        internal static string Modify_Draw_Move_Command => "Move shape";
+
+        internal static string Modify_Draw_Rotation_Command => "Rotate shape";
+
+        internal static string mouseEventArgs_IsNull => "The mouse event arguments are null.";
+
+        internal static string MouseEventArgs_IsNull => "The mouse event arguments are null.";
+
         internal static string MovePointOfShape => "Move point of shape";
 
         internal static string MoveShape => "Move shape";

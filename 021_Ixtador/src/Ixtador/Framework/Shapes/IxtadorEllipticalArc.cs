@@ -84,6 +84,10 @@ namespace Ixtador.Framework.Shapes
         public float T1 { get { return AxisAngle; } set { AxisAngle = value; } }
         public float Radius { get { return MajorLength; } set { MajorLength = value; } }
         public float MajorRadius { get { return MajorLength; } set { MajorLength = value; } }
+        /// <summary>
+        /// The minor axis as a ratio of the major axis, as the editing actions read it.
+        /// </summary>
+        public float MinorRadius { get { return RatioMinorMajor; } set { RatioMinorMajor = value; } }
         public float Ratio { get { return RatioMinorMajor; } set { RatioMinorMajor = value; } }
         public float EndAngle { get { return StartAngle + SweepAngle; } }
 
