@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms.Cad.Edit
 {
@@ -41,6 +42,11 @@ namespace Ixtador.Forms.Cad.Edit
 		public ArcEditingAction()
 		{
 			state = ArcEditingState.Normal;
+		}
+
+		public ArcEditingAction(IxtadorEllipticalArc arc) : this()
+		{
+			EditingArc = arc;
 		}
 
 		/// <summary>
@@ -89,7 +95,7 @@ namespace Ixtador.Forms.Cad.Edit
 					// The hit point lies one highlight threshold beyond the radius. DrawHotspots
 					// draws this handle 1.4 thresholds out, so the hit point and the drawn handle
 					// differ slightly.
-					float distance = HelpFunctionary.GetDistanceFromPixels(this.Source, HelpFunctionary.GetHighlightThresholdInPixels(this.Source.Context)) + this.editingArc.Radius;
+					float distance = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize) + this.editingArc.Radius;
 					alpha = this.editingArc.StartAngle + this.editingArc.Angle + this.editingArc.SweepAngle / 2.0f;
 					point.SetLocation((float)(this.editingArc.CenterPoint.X + distance * Math.Cos(alpha)), (float)(this.editingArc.CenterPoint.Y + distance * Math.Sin(alpha)));
 					break;
@@ -117,14 +123,14 @@ namespace Ixtador.Forms.Cad.Edit
 		{
 			get
 			{
-				return new IxtadorPoint(this.editingArc.Ellipse.Center);
+				return new IxtadorPoint(this.editingArc.CenterPoint);
 			}
 		}
 		public override IxtadorPoint RotationPoint
 		{
 			get
 			{
-				return new IxtadorPoint(this.editingArc.Ellipse.Center);
+				return new IxtadorPoint(this.editingArc.CenterPoint);
 			}
 		}
 
@@ -143,7 +149,7 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		private float GetAngularDisplacement()
 		{
-			float distance = HelpFunctionary.GetDistanceFromPixels(this.Source, HelpFunctionary.GetHighlightThresholdInPixels(this.Source.Context));
+			float distance = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 			return (distance / this.editingArc.Radius) * 1.4f;
 		}
 
@@ -153,10 +159,10 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		private void HandleAngleObtained(object sender, ActionResultEventArgs args)
 		{
-			this.Source.RevertToPreviousShapeGetter(this.angleGetter);
+			this.IActionReceiver.RemoveAction(this.angleGetter);
 			IxtadorShape oldShape = this.editingArc.Clone();
 
-			if (args.IsCancelled == false)
+			if (args.IsCanceled == false)
 			{
 				ActionToken actionToken = null;
 
@@ -172,10 +178,10 @@ namespace Ixtador.Forms.Cad.Edit
 				bool ok = false;
 				if (this.state == ArcEditingState.StartAngleHotspotDrag)
 				{
-					ok = this.SetStartAngle(this.angleGetter.Radians, ref startAngle, ref sweepAngle, ref angle);
+					ok = this.SetStartAngle(this.angleGetter.AcquiredAngle, ref startAngle, ref sweepAngle, ref angle);
 					if (ok)
 					{
-						actionToken = Globals.GetActionToken(this.Source.Document, this.Source.Worksheet, Global.Language.FindInDictionary(32166));
+						actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(32166));
 						// Flipping after the solve gives the same result the preview in Draw
 						// showed for the same Shift state.
 						if (this.flipAngleDirection)
@@ -197,10 +203,10 @@ namespace Ixtador.Forms.Cad.Edit
 				}
 				else
 				{
-					ok = ArcEditingAction.SetSweepAngle(this.angleGetter.Radians, startAngle, ref sweepAngle, ref angle);
+					ok = ArcEditingAction.SetSweepAngle(this.angleGetter.AcquiredAngle, startAngle, ref sweepAngle, ref angle);
 					if (ok)
 					{
-						actionToken = Globals.GetActionToken(this.Source.Document, this.Source.Worksheet, Global.Language.FindInDictionary(32166));
+						actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(32166));
 						if (this.flipAngleDirection)
 						{
 							if (sweepAngle >= 0)
@@ -221,24 +227,24 @@ namespace Ixtador.Forms.Cad.Edit
 				// falls through with nothing recorded.
 				if (ok && actionToken != null)
 				{
-					this.OnShapeAdded();
-					this.Source.UpdateShapeReferences(this.Shape);
+					this.editingArc.InvalidateShape();
+					this.IActionReceiver.ShapePropertyChanged(this.editingArc);
 
-					ICommand updateShape = this.CreateShapeUpdateCommand(oldShape, this.editingArc);
+					ICommand updateShape = this.CreateShapePropertyChangedCmd(oldShape, this.editingArc);
 					actionToken.AddCommand(updateShape);
-					this.Source.Document.AddActionToUndoStack(actionToken);
+					this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 					this.state = ArcEditingState.Landed;
-					this.Source.Refresh(InvalidateViewLevels.ShapeLayers);
+					this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 				}
 				else
 				{
 					IxtadorPoint lastPoint = new IxtadorPoint(this.editingArc.CenterPoint.X, this.editingArc.CenterPoint.Y);
-					this.angleGetter = this.Source.CreateAngleGettingAction();
-					this.angleGetter.AngleObtained += new System.EventHandler<ActionResultEventArgs>(this.HandleAngleObtained);
-					this.Source.AddExternalTask(this.angleGetter);
+					this.angleGetter = this.IActionReceiver.CreateAngleGettingAction();
+					this.angleGetter.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this.HandleAngleObtained);
+					this.IActionReceiver.PushAction(this.angleGetter);
 					// The second point, one unit along +X from the center, sets the angle getter's
 					// zero direction to the positive X axis, matching the arc's angle convention.
-					this.angleGetter.Subscribe(this.Source, lastPoint, new IxtadorPoint(lastPoint.X + 1, lastPoint.Y));
+					this.angleGetter.Initialize(this.IActionReceiver, lastPoint, new IxtadorPoint(lastPoint.X + 1, lastPoint.Y));
 				}
 			}
 		}
@@ -250,10 +256,10 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		private void HandleHotspotPointObtained(object sender, ActionResultEventArgs args)
 		{
-			this.Source.RevertToPreviousShapeGetter(this.pointGetter);
+			this.IActionReceiver.RemoveAction(this.pointGetter);
 			IxtadorShape oldShape = this.editingArc.Clone();
 
-			if (args.IsCancelled == false)
+			if (args.IsCanceled == false)
 			{
 				ActionToken actionToken = null;
 
@@ -276,7 +282,7 @@ namespace Ixtador.Forms.Cad.Edit
 					//dragging the center point
 					case ArcEditingState.CenterDrag:
 						{
-							actionToken = Globals.GetActionToken(this.Source.Document, this.Source.Worksheet, Global.Language.FindInDictionary(32166));
+							actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(32166));
 							editingArc.CenterPoint.SetLocation(this.pointGetter.Point.X, this.pointGetter.Point.Y);
 							ok = true;
 						}
@@ -290,7 +296,7 @@ namespace Ixtador.Forms.Cad.Edit
 							ok = SetThreePointArc(secondPoint, thirdPoint, this.pointGetter.Point, ref cx, ref cy, ref radius, ref startAngle, ref sweepAngle, ref angle);
 							if (ok)
 							{
-								actionToken = Globals.GetActionToken(this.Source.Document, this.Source.Worksheet, Global.Language.FindInDictionary(32166));
+								actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(32166));
 								editingArc.CenterPoint.SetLocation(cx, cy);
 								editingArc.Radius = radius;
 								editingArc.StartAngle = startAngle;
@@ -305,7 +311,7 @@ namespace Ixtador.Forms.Cad.Edit
 							ok = SetFirstPointArc(firstPoint, thirdPoint, this.pointGetter.Point, ref cx, ref cy, ref radius, ref startAngle, ref sweepAngle, ref angle);
 							if (ok)
 							{
-								actionToken = Globals.GetActionToken(this.Source.Document, this.Source.Worksheet, Global.Language.FindInDictionary(32166));
+								actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(32166));
 								editingArc.CenterPoint.SetLocation(cx, cy);
 								editingArc.Radius = radius;
 								editingArc.StartAngle = startAngle;
@@ -319,7 +325,7 @@ namespace Ixtador.Forms.Cad.Edit
 							ok = SetSecondPointArc(firstPoint, secondPoint, this.pointGetter.Point, ref cx, ref cy, ref radius, ref startAngle, ref sweepAngle, ref angle);
 							if (ok)
 							{
-								actionToken = Globals.GetActionToken(this.Source.Document, this.Source.Worksheet, Global.Language.FindInDictionary(32166));
+								actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(32166));
 								editingArc.CenterPoint.SetLocation(cx, cy);
 								editingArc.Radius = radius;
 								editingArc.StartAngle = startAngle;
@@ -330,14 +336,14 @@ namespace Ixtador.Forms.Cad.Edit
 
 					case ArcEditingState.RadiusHotspotDrag:
 						{
-							float newRadius = GetDistanceToXYPoint(editingArc.CenterPoint, pointGetter.Point);
+							float newRadius = IxtadorMath.PointDistance(editingArc.CenterPoint, pointGetter.Point);
 
 							// A zero radius is rejected, which also avoids a division by zero in
 							// GetAngularDisplacement. Any other distance is accepted as the new
 							// radius.
 							if (newRadius != 0)
 							{
-								actionToken = Globals.GetActionToken(this.Source.Document, this.Source.Worksheet, Global.Language.FindInDictionary(32166));
+								actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(32166));
 								editingArc.Radius = newRadius;
 								ok = true;
 							}
@@ -349,20 +355,20 @@ namespace Ixtador.Forms.Cad.Edit
 					// When the solve fails, as with collinear points or a zero result, a fresh
 					// point getter is started and the arc is left unchanged.
 					this.state = ArcEditingState.Landed;
-					this.OnShapeAdded();
-					this.Source.UpdateShapeReferences(this.Shape);
+					this.editingArc.InvalidateShape();
+					this.IActionReceiver.ShapePropertyChanged(this.editingArc);
 
-					ICommand updateShape = this.CreateShapeUpdateCommand(oldShape, this.editingArc);
+					ICommand updateShape = this.CreateShapePropertyChangedCmd(oldShape, this.editingArc);
 					actionToken.AddCommand(updateShape);
-					this.Source.Document.AddActionToUndoStack(actionToken);
-					this.Source.Refresh(InvalidateViewLevels.ShapeLayers);
+					this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
+					this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 				}
 				else
 				{
-					this.pointGetter = this.Source.CreatePointGettingAction();
-					this.pointGetter.PointObtained += new System.EventHandler<ActionResultEventArgs>(this.HandleHotspotPointObtained);
-					this.Source.AddExternalTask(this.pointGetter);
-					this.pointGetter.Subscribe(this.Source, new IxtadorPoint(this.editingArc.CenterPoint));
+					this.pointGetter = this.IActionReceiver.CreatePointGettingAction();
+					this.pointGetter.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this.HandleHotspotPointObtained);
+					this.IActionReceiver.PushAction(this.pointGetter);
+					this.pointGetter.Initialize(this.IActionReceiver, new IxtadorPoint(this.editingArc.CenterPoint));
 				}
 			}
 		}
@@ -378,38 +384,38 @@ namespace Ixtador.Forms.Cad.Edit
 			float alpha = 0.0f;
 			int penId;
 
-			int directionalPenId = this.Source.Context.GetBasicPenId(BasicPen.CenterDirectional);
-			int highlightedDirectionalPenId = this.Source.Context.GetBasicPenId(BasicPen.CenterDirectionalHighlighted);
-			int cornerPenId = this.Source.Context.GetBasicPenId(BasicPen.Shape2Corners);
+			int directionalPenId = this.IActionReceiver.Environment.EditableHotspotColor;
+			int highlightedDirectionalPenId = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+			int cornerPenId = this.IActionReceiver.Environment.NonEditableHotspotColor;
 			int hotspotsPenId = this.allEditsEnabled ? directionalPenId : cornerPenId;
 
-			float handleThickness = HelpFunctionary.GetDistanceFromPixels(this.Source, HelpFunctionary.GetHighlightThresholdInPixels(this.Source.Context));
+			float handleThickness = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 			float angularDisplacement = this.GetAngularDisplacement();
 
 			// center
 			centerX = this.editingArc.CenterPoint.X;
 			centerY = this.editingArc.CenterPoint.Y;
 			penId = this.state == ArcEditingState.CenterDrag ? highlightedDirectionalPenId : directionalPenId;
-			graphics.DrawCorners(centerX, centerY, handleThickness, penId);
+			graphics.DrawHotspot(centerX, centerY, handleThickness, penId);
 
 			// first end point
 			centerX = (float)(this.editingArc.CenterPoint.X + this.editingArc.Radius * Math.Cos(this.editingArc.StartAngle + this.editingArc.Angle));
 			centerY = (float)(this.editingArc.CenterPoint.Y + this.editingArc.Radius * Math.Sin(this.editingArc.StartAngle + this.editingArc.Angle));
 			penId = this.state == ArcEditingState.FirstPointDrag ? highlightedDirectionalPenId : hotspotsPenId;
-			graphics.DrawCorners(centerX, centerY, handleThickness, penId);
+			graphics.DrawHotspot(centerX, centerY, handleThickness, penId);
 
 			// last end point
 			centerX = (float)(this.editingArc.CenterPoint.X + this.editingArc.Radius * Math.Cos(this.editingArc.StartAngle + this.editingArc.Angle + this.editingArc.SweepAngle));
 			centerY = (float)(this.editingArc.CenterPoint.Y + this.editingArc.Radius * Math.Sin(this.editingArc.StartAngle + this.editingArc.Angle + this.editingArc.SweepAngle));
 			penId = this.state == ArcEditingState.LastPointDrag ? highlightedDirectionalPenId : hotspotsPenId;
-			graphics.DrawCorners(centerX, centerY, handleThickness, penId);
+			graphics.DrawHotspot(centerX, centerY, handleThickness, penId);
 
 			// middle point
 			alpha = this.editingArc.StartAngle + this.editingArc.Angle + this.editingArc.SweepAngle / 2f;
 			centerX = (float)(this.editingArc.CenterPoint.X + this.editingArc.Radius * Math.Cos(alpha));
 			centerY = (float)(this.editingArc.CenterPoint.Y + this.editingArc.Radius * Math.Sin(alpha));
 			penId = this.state == ArcEditingState.MidPointDrag ? highlightedDirectionalPenId : hotspotsPenId;
-			graphics.DrawCorners(centerX, centerY, handleThickness, penId);
+			graphics.DrawHotspot(centerX, centerY, handleThickness, penId);
 
 			// start angle handle
 			alpha = this.editingArc.SweepAngle < 0.0f ? this.editingArc.StartAngle + this.editingArc.Angle + angularDisplacement : this.editingArc.StartAngle + this.editingArc.Angle - angularDisplacement;
@@ -419,7 +425,7 @@ namespace Ixtador.Forms.Cad.Edit
 			// Turning by a quarter turn points the angle handle's marker along the tangent, away
 			// from the arc body.
 			alpha = this.editingArc.SweepAngle < 0.0f ? alpha + (float)(Math.PI / 2) : alpha - (float)(Math.PI / 2);
-			graphics.DrawPolar(centerX, centerY, alpha, handleThickness, penId);
+			graphics.DrawHotspotArrow(centerX, centerY, alpha, handleThickness, penId);
 
 			// end angle handle
 			alpha = this.editingArc.SweepAngle < 0.0f ? this.editingArc.StartAngle + this.editingArc.Angle + this.editingArc.SweepAngle - angularDisplacement : this.editingArc.StartAngle + this.editingArc.Angle + this.editingArc.SweepAngle + angularDisplacement;
@@ -427,15 +433,15 @@ namespace Ixtador.Forms.Cad.Edit
 			centerY = (float)(this.editingArc.CenterPoint.Y + this.editingArc.Radius * Math.Sin(alpha));
 			penId = this.state == ArcEditingState.EndAngleHotspotDrag ? highlightedDirectionalPenId : hotspotsPenId;
 			alpha = this.editingArc.SweepAngle < 0.0f ? alpha - (float)(Math.PI / 2) : alpha + (float)(Math.PI / 2);
-			graphics.DrawPolar(centerX, centerY, alpha, handleThickness, penId);
+			graphics.DrawHotspotArrow(centerX, centerY, alpha, handleThickness, penId);
 
 			// radius hotspot position handle
-			radius = HelpFunctionary.GetDistanceFromPixels(this.Source, HelpFunctionary.GetHighlightThresholdInPixels(this.Source.Context)) * 1.4f + this.editingArc.Radius;
+			radius = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize) * 1.4f + this.editingArc.Radius;
 			alpha = this.editingArc.StartAngle + this.editingArc.Angle + this.editingArc.SweepAngle / 2f;
 			centerX = (float)(this.editingArc.CenterPoint.X + radius * Math.Cos(alpha));
 			centerY = (float)(this.editingArc.CenterPoint.Y + radius * Math.Sin(alpha));
 			penId = this.state == ArcEditingState.RadiusHotspotDrag ? highlightedDirectionalPenId : directionalPenId;
-			graphics.DrawPolar(centerX, centerY, alpha, handleThickness, penId);
+			graphics.DrawHotspotArrow(centerX, centerY, alpha, handleThickness, penId);
 		}
 
 		/// <summary>
@@ -511,9 +517,9 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		private static float GetThreePointArcSpan(IxtadorPoint A, IxtadorPoint B, IxtadorPoint C)
 		{
-			float a = GetDistanceToXYPoint(B, C);
-			float b = GetDistanceToXYPoint(A, C);
-			float c = GetDistanceToXYPoint(A, B);
+			float a = IxtadorMath.PointDistance(B, C);
+			float b = IxtadorMath.PointDistance(A, C);
+			float c = IxtadorMath.PointDistance(A, B);
 			float span = 0.0f;
 
 			if (a != 0)
@@ -553,7 +559,7 @@ namespace Ixtador.Forms.Cad.Edit
 				float s = startAngle;
 				float sp = sweepAngle;
 
-				r = GetDistanceToXYPoint(circumCenter, C);
+				r = IxtadorMath.PointDistance(circumCenter, C);
 				s = (float)Math.Atan2(C.Y - circumCenter.Y, C.X - circumCenter.X);
 				// Atan2 gives −π to π. It is mapped to 0 to 2π, and then the ellipse rotation
 				// `angle` is subtracted because StartAngle is relative to Angle.
@@ -565,7 +571,7 @@ namespace Ixtador.Forms.Cad.Edit
 
 				// The sweep's sign comes from the turning direction of the three points, so the
 				// arc runs through the midpoint rather than the other way round.
-				sp = Helpers.GetSweepAngleFromThreePoints(C, B, A) < 0.0f ? -sp : sp;
+				sp = MathUtil.CrossProduct(C, B, A) < 0.0f ? -sp : sp;
 
 				// Zero radius or zero sweep counts as a failed solve, so degenerate arcs are never
 				// written back.
@@ -598,13 +604,13 @@ namespace Ixtador.Forms.Cad.Edit
 				float s = startAngle;
 				float sp = sweepAngle;
 
-				r = GetDistanceToXYPoint(circumCenter, C);
+				r = IxtadorMath.PointDistance(circumCenter, C);
 				s = (float)Math.Atan2(A.Y - circumCenter.Y, A.X - circumCenter.X);
 				s = s < 0.0f ? (float)(Math.PI * 2 + s) : s;
 				s = s - angle;
 				sp = (float)(2.0 * (Math.PI - GetThreePointArcSpan(A, B, C)));
 
-				sp = Helpers.GetSweepAngleFromThreePoints(A, B, C) < 0.0f ? -sp : sp;
+				sp = MathUtil.CrossProduct(A, B, C) < 0.0f ? -sp : sp;
 
 				if (r != 0.0f && sp != 0.0f)
 				{
@@ -635,13 +641,13 @@ namespace Ixtador.Forms.Cad.Edit
 				float s = startAngle;
 				float sp = sweepAngle;
 
-				r = GetDistanceToXYPoint(circumCenter, C);
+				r = IxtadorMath.PointDistance(circumCenter, C);
 				s = (float)Math.Atan2(A.Y - circumCenter.Y, A.X - circumCenter.X);
 				s = s < 0.0f ? (float)(Math.PI * 2 + s) : s;
 				s = s - angle;
 				sp = (float)(2.0 * (Math.PI - GetThreePointArcSpan(A, C, B)));
 
-				sp = Helpers.GetSweepAngleFromThreePoints(A, C, B) < 0.0f ? -sp : sp;
+				sp = MathUtil.CrossProduct(A, C, B) < 0.0f ? -sp : sp;
 
 				if (r != 0.0f && sp != 0.0f)
 				{
@@ -667,7 +673,7 @@ namespace Ixtador.Forms.Cad.Edit
 			bool ok = false;
 			float newStartAngle = startAngle;
 			float newSweepAngle = sweepAngle;
-			float lastAngle = Helpers.GetAngleFromTwoXYPoints(this.editingArc.CenterPoint, this.secondPoint);
+			float lastAngle = IxtadorMath.LineAngle(this.editingArc.CenterPoint, this.secondPoint);
 
 			// Only the upper bound is wrapped. This is enough if the angle helper returns values
 			// above −π.
@@ -744,7 +750,7 @@ namespace Ixtador.Forms.Cad.Edit
 			baseAngle += arcAngle;
 			// The base must be normalized before the winding loops. If it is not, an unbounded
 			// start angle can leave a sweep of several turns.
-			baseAngle = MathHelpers.NormalizeAngle(baseAngle);
+			baseAngle = IxtadorMath.NormalizeAngle(baseAngle);
 			if (newSweepAngle >= 0)
 			{
 				while (angle < baseAngle)
@@ -800,7 +806,7 @@ namespace Ixtador.Forms.Cad.Edit
 		private bool MoveHotspots(float dx, float dy)
 		{
 			bool result = false;
-			if (this.CanSetEditingArc(this.editingArc))
+			if (this.IsShapeEditable(this.editingArc))
 			{
 				float radius = this.editingArc.Radius;
 				float centerX = this.editingArc.CenterPoint.X;
@@ -814,9 +820,9 @@ namespace Ixtador.Forms.Cad.Edit
 				// XOR tests against single states.
 				ArcEditingState hotspotSelectionMask = ArcEditingState.Normal;
 				bool success;
-				for (int i = 0; i < this.HotspotsSelections.Count; i++)
+				for (int i = 0; i < this.SelectedHotspots.Count; i++)
 				{
-					hotspotSelectionMask |= (ArcEditingState)this.HotspotsSelections[i].Id;
+					hotspotSelectionMask |= (ArcEditingState)this.SelectedHotspots[i].Id;
 				}
 
 				success = false;
@@ -869,7 +875,7 @@ namespace Ixtador.Forms.Cad.Edit
 						thirdPoint.Offset(dx, dy);
 						// The radius is measured from the stored center, not from centerX/centerY.
 						// This matches the radius branch never changing the center.
-						radius = GetDistanceToXYPoint(this.editingArc.CenterPoint, thirdPoint);
+						radius = IxtadorMath.PointDistance(this.editingArc.CenterPoint, thirdPoint);
 						success = true;
 					}
 				}
@@ -899,7 +905,7 @@ namespace Ixtador.Forms.Cad.Edit
 			IxtadorShape oldShape = this.editingArc.Clone();
 			if (this.MoveHotspots(dx, dy))
 			{
-				ICommand updateShape = this.CreateShapeUpdateCommand(oldShape, this.editingArc);
+				ICommand updateShape = this.CreateShapePropertyChangedCmd(oldShape, this.editingArc);
 				undoCommands.Add(updateShape);
 			}
 		}
@@ -916,47 +922,47 @@ namespace Ixtador.Forms.Cad.Edit
 		public override bool ToggleHotspotsSelections(float x, float y)
 		{
 			bool success = false;
-			if (this.CanSetEditingArc(this.editingArc))
+			if (this.IsShapeEditable(this.editingArc))
 			{
-				if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.CenterDrag)))
+				if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.CenterDrag)))
 				{
-					this.SelectHotspot((int)ArcEditingState.CenterDrag);
+					this.ToggleHotspot((int)ArcEditingState.CenterDrag);
 					success = true;
 				}
-				else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.FirstPointDrag)) && this.allEditsEnabled)
+				else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.FirstPointDrag)) && this.allEditsEnabled)
 				{
-					this.SelectHotspot((int)ArcEditingState.FirstPointDrag);
+					this.ToggleHotspot((int)ArcEditingState.FirstPointDrag);
 					success = true;
 				}
-				else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.LastPointDrag)) && this.allEditsEnabled)
+				else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.LastPointDrag)) && this.allEditsEnabled)
 				{
-					this.SelectHotspot((int)ArcEditingState.LastPointDrag);
+					this.ToggleHotspot((int)ArcEditingState.LastPointDrag);
 					success = true;
 				}
-				else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.MidPointDrag)) && this.allEditsEnabled)
+				else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.MidPointDrag)) && this.allEditsEnabled)
 				{
-					this.SelectHotspot((int)ArcEditingState.MidPointDrag);
+					this.ToggleHotspot((int)ArcEditingState.MidPointDrag);
 					success = true;
 				}
-				else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.StartAngleHotspotDrag)) && this.allEditsEnabled)
+				else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.StartAngleHotspotDrag)) && this.allEditsEnabled)
 				{
-					this.SelectHotspot((int)ArcEditingState.StartAngleHotspotDrag);
+					this.ToggleHotspot((int)ArcEditingState.StartAngleHotspotDrag);
 					success = true;
 				}
-				else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.EndAngleHotspotDrag)) && this.allEditsEnabled)
+				else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.EndAngleHotspotDrag)) && this.allEditsEnabled)
 				{
-					this.SelectHotspot((int)ArcEditingState.EndAngleHotspotDrag);
+					this.ToggleHotspot((int)ArcEditingState.EndAngleHotspotDrag);
 					success = true;
 				}
-				else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.RadiusHotspotDrag)))
+				else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.RadiusHotspotDrag)))
 				{
-					this.SelectHotspot((int)ArcEditingState.RadiusHotspotDrag);
+					this.ToggleHotspot((int)ArcEditingState.RadiusHotspotDrag);
 					success = true;
 				}
 
-				while (this.HotspotSelectionCount > 1)
+				while (this.SelectedHotspotCount > 1)
 				{
-					this.HotspotsSelections.RemoveAt(this.HotspotsSelections.Count - 1);
+					this.SelectedHotspots.RemoveAt(this.SelectedHotspots.Count - 1);
 				}
 			}
 
@@ -971,89 +977,89 @@ namespace Ixtador.Forms.Cad.Edit
 			}
 
 			bool success = false;
-			if (this.CanSetEditingArc(this.editingArc))
+			if (this.IsShapeEditable(this.editingArc))
 			{
 				// With nothing selected this picks a handle. With one selected it only reports
 				// whether the click hit that same handle, so a drag can start without changing the
 				// selection.
-				if (this.HotspotsSelections.Count == 0)
+				if (this.SelectedHotspots.Count == 0)
 				{
-					if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.CenterDrag)))
+					if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.CenterDrag)))
 					{
-						this.AddHotspotSelection((int)ArcEditingState.CenterDrag);
+						this.AddHotspot((int)ArcEditingState.CenterDrag);
 						success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.FirstPointDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.FirstPointDrag)) && this.allEditsEnabled)
 					{
-						this.AddHotspotSelection((int)ArcEditingState.FirstPointDrag);
+						this.AddHotspot((int)ArcEditingState.FirstPointDrag);
 						success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.LastPointDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.LastPointDrag)) && this.allEditsEnabled)
 					{
-						this.AddHotspotSelection((int)ArcEditingState.LastPointDrag);
+						this.AddHotspot((int)ArcEditingState.LastPointDrag);
 						success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.MidPointDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.MidPointDrag)) && this.allEditsEnabled)
 					{
-						this.AddHotspotSelection((int)ArcEditingState.MidPointDrag);
+						this.AddHotspot((int)ArcEditingState.MidPointDrag);
 						success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.StartAngleHotspotDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.StartAngleHotspotDrag)) && this.allEditsEnabled)
 					{
-						this.AddHotspotSelection((int)ArcEditingState.StartAngleHotspotDrag);
+						this.AddHotspot((int)ArcEditingState.StartAngleHotspotDrag);
 						success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.EndAngleHotspotDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.EndAngleHotspotDrag)) && this.allEditsEnabled)
 					{
-						this.AddHotspotSelection((int)ArcEditingState.EndAngleHotspotDrag);
+						this.AddHotspot((int)ArcEditingState.EndAngleHotspotDrag);
 						success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.RadiusHotspotDrag)))
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.RadiusHotspotDrag)))
 					{
-						this.AddHotspotSelection((int)ArcEditingState.RadiusHotspotDrag);
+						this.AddHotspot((int)ArcEditingState.RadiusHotspotDrag);
 						success = true;
 					}
 
-					while (this.HotspotSelectionCount > 1)
+					while (this.SelectedHotspotCount > 1)
 					{
-						this.HotspotsSelections.RemoveAt(this.HotspotsSelections.Count - 1);
+						this.SelectedHotspots.RemoveAt(this.SelectedHotspots.Count - 1);
 					}
 				}
-				else if (this.HotspotsSelections.Count == 1)
+				else if (this.SelectedHotspots.Count == 1)
 				{
-					if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.CenterDrag)))
+					if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.CenterDrag)))
 					{
-						if (this.HotspotsSelections[0].Id == (int)ArcEditingState.CenterDrag)
+						if (this.SelectedHotspots[0].Id == (int)ArcEditingState.CenterDrag)
 							success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.FirstPointDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.FirstPointDrag)) && this.allEditsEnabled)
 					{
-						if (this.HotspotsSelections[0].Id == (int)ArcEditingState.FirstPointDrag)
+						if (this.SelectedHotspots[0].Id == (int)ArcEditingState.FirstPointDrag)
 							success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.LastPointDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.LastPointDrag)) && this.allEditsEnabled)
 					{
-						if (this.HotspotsSelections[0].Id == (int)ArcEditingState.LastPointDrag)
+						if (this.SelectedHotspots[0].Id == (int)ArcEditingState.LastPointDrag)
 							success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.MidPointDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.MidPointDrag)) && this.allEditsEnabled)
 					{
-						if (this.HotspotsSelections[0].Id == (int)ArcEditingState.MidPointDrag)
+						if (this.SelectedHotspots[0].Id == (int)ArcEditingState.MidPointDrag)
 							success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.StartAngleHotspotDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.StartAngleHotspotDrag)) && this.allEditsEnabled)
 					{
-						if (this.HotspotsSelections[0].Id == (int)ArcEditingState.StartAngleHotspotDrag)
+						if (this.SelectedHotspots[0].Id == (int)ArcEditingState.StartAngleHotspotDrag)
 							success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.EndAngleHotspotDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.EndAngleHotspotDrag)) && this.allEditsEnabled)
 					{
-						if (this.HotspotsSelections[0].Id == (int)ArcEditingState.EndAngleHotspotDrag)
+						if (this.SelectedHotspots[0].Id == (int)ArcEditingState.EndAngleHotspotDrag)
 							success = true;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.RadiusHotspotDrag)))
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.RadiusHotspotDrag)))
 					{
-						if (this.HotspotsSelections[0].Id == (int)ArcEditingState.RadiusHotspotDrag)
+						if (this.SelectedHotspots[0].Id == (int)ArcEditingState.RadiusHotspotDrag)
 							success = true;
 					}
 				}
@@ -1078,15 +1084,15 @@ namespace Ixtador.Forms.Cad.Edit
 			float angle = this.editingArc.Angle;
 
 			ArcEditingState hotspotSelectionMask = ArcEditingState.Normal;
-			for (int i = 0; i < this.HotspotsSelections.Count; i++)
+			for (int i = 0; i < this.SelectedHotspots.Count; i++)
 			{
-				hotspotSelectionMask |= (ArcEditingState)this.HotspotsSelections[i].Id;
+				hotspotSelectionMask |= (ArcEditingState)this.SelectedHotspots[i].Id;
 			}
 
 			if ((int)hotspotSelectionMask == 0)
 			{
-				graphics.ChangePen(this.Source.Context.GetBasicPenId(BasicPen.DragRect));
-				graphics.DrawSubtleLine(centerX, centerY, radius, 1f, angle, startAngle, sweepAngle);
+				graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+				graphics.DrawEllipticalArc(centerX, centerY, radius, 1f, angle, startAngle, sweepAngle);
 				this.DrawHotspots(graphics);
 				return;
 			}
@@ -1129,7 +1135,7 @@ namespace Ixtador.Forms.Cad.Edit
 					tempX = centerX + (float)(radius * Math.Cos(startAngle + angle));
 					tempY = centerY + (float)(radius * Math.Sin(startAngle + angle));
 
-					graphics.ChangePen(this.Source.Context.GetBasicPenId(BasicPen.DragRect));
+					graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 					graphics.DrawLine(centerX, centerY, tempX, tempY);
 				}
 				// drag end angle pivot
@@ -1139,26 +1145,26 @@ namespace Ixtador.Forms.Cad.Edit
 					tempX = centerX + (float)(radius * Math.Cos(startAngle + angle + sweepAngle));
 					tempY = centerY + (float)(radius * Math.Sin(startAngle + angle + sweepAngle));
 
-					graphics.ChangePen(this.Source.Context.GetBasicPenId(BasicPen.DragRect));
+					graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 					graphics.DrawLine(centerX, centerY, tempX, tempY);
 				}
 				else if ((int)(hotspotSelectionMask ^ ArcEditingState.RadiusHotspotDrag) == 0)
 				{
 					this.thirdPoint.Offset(dx, dy);
 
-					radius = GetDistanceToXYPoint(this.editingArc.CenterPoint, this.thirdPoint);
+					radius = IxtadorMath.PointDistance(this.editingArc.CenterPoint, this.thirdPoint);
 				}
 			}
 
-			graphics.ChangePen(this.Source.Context.GetBasicPenId(BasicPen.DragRect));
-			graphics.DrawSubtleLine(centerX, centerY, radius, 1f, angle, startAngle, sweepAngle);
+			graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+			graphics.DrawEllipticalArc(centerX, centerY, radius, 1f, angle, startAngle, sweepAngle);
 			this.DrawHotspots(graphics);
 		}
 
 		public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
 		{
-			int hotspotsPenId = this.Source.Context.GetBasicPenId(BasicPen.CenterDirectionalHighlighted);
-			float halfHotspotLength = HelpFunctionary.GetDistanceFromPixels(this.Source, HelpFunctionary.GetHighlightThresholdInPixels(this.Source.Context));
+			int hotspotsPenId = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+			float halfHotspotLength = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 			float angularDisplacement = this.GetAngularDisplacement();
 			float alpha, centerX, centerY;
 			// Each selected bit is drawn on its own, so a mask with several handles highlights all
@@ -1166,33 +1172,33 @@ namespace Ixtador.Forms.Cad.Edit
 			IxtadorPoint hotspot = null;
 
 			ArcEditingState hotspotSelectionMask = ArcEditingState.Normal;
-			for (int i = 0; i < this.HotspotsSelections.Count; i++)
+			for (int i = 0; i < this.SelectedHotspots.Count; i++)
 			{
-				hotspotSelectionMask |= (ArcEditingState)this.HotspotsSelections[i].Id;
+				hotspotSelectionMask |= (ArcEditingState)this.SelectedHotspots[i].Id;
 			}
 
 			if (((int)hotspotSelectionMask & (int)ArcEditingState.CenterDrag) > 0)
 			{
 				hotspot = this.GetHotspotLocation(ArcEditingState.CenterDrag);
-				graphics.DrawCorners(hotspot.X, hotspot.Y, halfHotspotLength, hotspotsPenId);
+				graphics.DrawHotspot(hotspot.X, hotspot.Y, halfHotspotLength, hotspotsPenId);
 			}
 
 			if (((int)hotspotSelectionMask & (int)ArcEditingState.FirstPointDrag) > 0)
 			{
 				hotspot = this.GetHotspotLocation(ArcEditingState.FirstPointDrag);
-				graphics.DrawCorners(hotspot.X, hotspot.Y, halfHotspotLength, hotspotsPenId);
+				graphics.DrawHotspot(hotspot.X, hotspot.Y, halfHotspotLength, hotspotsPenId);
 			}
 
 			if (((int)hotspotSelectionMask & (int)ArcEditingState.LastPointDrag) > 0)
 			{
 				hotspot = this.GetHotspotLocation(ArcEditingState.LastPointDrag);
-				graphics.DrawCorners(hotspot.X, hotspot.Y, halfHotspotLength, hotspotsPenId);
+				graphics.DrawHotspot(hotspot.X, hotspot.Y, halfHotspotLength, hotspotsPenId);
 			}
 
 			if (((int)hotspotSelectionMask & (int)ArcEditingState.MidPointDrag) > 0)
 			{
 				hotspot = this.GetHotspotLocation(ArcEditingState.MidPointDrag);
-				graphics.DrawCorners(hotspot.X, hotspot.Y, halfHotspotLength, hotspotsPenId);
+				graphics.DrawHotspot(hotspot.X, hotspot.Y, halfHotspotLength, hotspotsPenId);
 			}
 
 			// draw triangle shape for start angle handle
@@ -1203,7 +1209,7 @@ namespace Ixtador.Forms.Cad.Edit
 				centerY = (float)(this.editingArc.CenterPoint.Y + this.editingArc.Radius * Math.Sin(alpha));
 
 				alpha = this.editingArc.SweepAngle < 0.0f ? alpha + (float)(Math.PI / 2) : alpha - (float)(Math.PI / 2);
-				graphics.DrawPolar(centerX, centerY, alpha, halfHotspotLength, hotspotsPenId);
+				graphics.DrawHotspotArrow(centerX, centerY, alpha, halfHotspotLength, hotspotsPenId);
 			}
 
 			// draw triangle shape for end angle handle
@@ -1214,18 +1220,18 @@ namespace Ixtador.Forms.Cad.Edit
 				centerY = (float)(this.editingArc.CenterPoint.Y + this.editingArc.Radius * Math.Sin(alpha));
 
 				alpha = this.editingArc.SweepAngle < 0.0f ? alpha - (float)(Math.PI / 2) : alpha + (float)(Math.PI / 2);
-				graphics.DrawPolar(centerX, centerY, alpha, halfHotspotLength, hotspotsPenId);
+				graphics.DrawHotspotArrow(centerX, centerY, alpha, halfHotspotLength, hotspotsPenId);
 			}
 
 			// draw triangle shape for radius handle
 			if (((int)hotspotSelectionMask & (int)ArcEditingState.RadiusHotspotDrag) > 0)
 			{
-				float radius = HelpFunctionary.GetDistanceFromPixels(this.Source, HelpFunctionary.GetHighlightThresholdInPixels(this.Source.Context)) * 1.4f + this.editingArc.Radius;
+				float radius = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize) * 1.4f + this.editingArc.Radius;
 				alpha = this.editingArc.StartAngle + this.editingArc.Angle + this.editingArc.SweepAngle / 2;
 				centerX = (float)(this.editingArc.CenterPoint.X + radius * Math.Cos(alpha));
 				centerY = (float)(this.editingArc.CenterPoint.Y + radius * Math.Sin(alpha));
 
-				graphics.DrawPolar(centerX, centerY, alpha, halfHotspotLength, hotspotsPenId);
+				graphics.DrawHotspotArrow(centerX, centerY, alpha, halfHotspotLength, hotspotsPenId);
 			}
 		}
 
@@ -1235,37 +1241,37 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		public override bool OnShape(float x, float y)
 		{
-			return this.editingArc.GetMouseDistanceToPoint(new IxtadorPoint(x, y)) <= HelpFunctionary.GetDistanceFromPixels(this.Source, HelpFunctionary.GetSelectionThresholdInPixels(this.Source.Context));
+			return this.editingArc.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance);
 		}
 
 		public override bool OnHotspots(float x, float y)
 		{
 			bool onHotspot = false;
-			if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.CenterDrag)))
+			if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.CenterDrag)))
 			{
 				onHotspot = true;
 			}
-			else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.FirstPointDrag)))
+			else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.FirstPointDrag)))
 			{
 				onHotspot = true;
 			}
-			else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.LastPointDrag)))
+			else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.LastPointDrag)))
 			{
 				onHotspot = true;
 			}
-			else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.MidPointDrag)))
+			else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.MidPointDrag)))
 			{
 				onHotspot = true;
 			}
-			else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.StartAngleHotspotDrag)))
+			else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.StartAngleHotspotDrag)))
 			{
 				onHotspot = true;
 			}
-			else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.EndAngleHotspotDrag)))
+			else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.EndAngleHotspotDrag)))
 			{
 				onHotspot = true;
 			}
-			else if (this.IsHotspotWithinSelectionThreshold(x, y, this.GetHotspotLocation(ArcEditingState.RadiusHotspotDrag)))
+			else if (this.OnHotspot(x, y, this.GetHotspotLocation(ArcEditingState.RadiusHotspotDrag)))
 			{
 				onHotspot = true;
 			}
@@ -1276,22 +1282,22 @@ namespace Ixtador.Forms.Cad.Edit
 		public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
 		{
 			IxtadorShape oldShape;
-			if (this.CanSetEditingArc(this.editingArc))
+			if (this.IsShapeEditable(this.editingArc))
 			{
 				oldShape = this.editingArc.Clone();
-				this.editingArc.Translate(dx, dy);
+				this.editingArc.Move(dx, dy);
 
-				ICommand updateShape = this.CreateShapeUpdateCommand(oldShape, this.editingArc);
+				ICommand updateShape = this.CreateShapePropertyChangedCmd(oldShape, this.editingArc);
 				undoCommands.Add(updateShape);
 			}
 		}
 
 		public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
 		{
-			if (this.CanSetEditingArc(this.editingArc))
+			if (this.IsShapeEditable(this.editingArc))
 			{
-				graphics.ChangePen(this.Source.Context.GetBasicPenId(BasicPen.DragRect));
-				graphics.DrawSubtleLine((this.editingArc.CenterPoint.X + dx), (this.editingArc.CenterPoint.Y + dy), this.editingArc.Radius, this.editingArc.MinorRadius, this.editingArc.Angle, this.editingArc.StartAngle, this.editingArc.SweepAngle);
+				graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+				graphics.DrawEllipticalArc((this.editingArc.CenterPoint.X + dx), (this.editingArc.CenterPoint.Y + dy), this.editingArc.Radius, this.editingArc.MinorRadius, this.editingArc.Angle, this.editingArc.StartAngle, this.editingArc.SweepAngle);
 			}
 		}
 
@@ -1302,17 +1308,17 @@ namespace Ixtador.Forms.Cad.Edit
 		protected override void RotationCompleted(float rotationAngle)
 		{
 			state = ArcEditingState.Landed;
-			ActionToken actionToken = Globals.GetActionToken(this.Source.Document, this.Source.Worksheet, Global.Language.FindInDictionary(32205));
+			ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(32205));
 			IxtadorShape oldShape = this.editingArc.Clone();
 			this.editingArc.Rotate(rotationAngle, this.RotationRefPoint);
 
-			this.Source.Refresh(InvalidateViewLevels.ShapeLayers);
-			this.OnShapeAdded();
-			this.Source.UpdateShapeReferences(this.editingArc);
+			this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+			this.editingArc.InvalidateShape();
+			this.IActionReceiver.ShapePropertyChanged(this.editingArc);
 
-			ICommand updateShape = this.CreateShapeUpdateCommand(oldShape, this.editingArc);
+			ICommand updateShape = this.CreateShapePropertyChangedCmd(oldShape, this.editingArc);
 			actionToken.AddCommand(updateShape);
-			this.Source.Document.AddActionToUndoStack(actionToken);
+			this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 		}
 
 		/// <summary>
@@ -1322,7 +1328,7 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
 		{
-			int changedPenId = this.Source.Context.GetBasicPenId(BasicPen.DragRect);
+			int changedPenId = this.IActionReceiver.Environment.EditingShapeColor;
 			float cosAngle = (float)Math.Cos(rotationAngle);
 			float sinAngle = (float)Math.Sin(rotationAngle);
 			float x = this.editingArc.CenterPoint.X;
@@ -1332,20 +1338,20 @@ namespace Ixtador.Forms.Cad.Edit
 			float translationX = x * cosAngle - y * sinAngle + rotationRefPoint.X * (1 - cosAngle) + rotationRefPoint.Y * sinAngle;
 			float translationY = y * cosAngle + x * sinAngle + rotationRefPoint.Y * (1 - cosAngle) - rotationRefPoint.X * sinAngle;
 
-			graphics.ChangePen(changedPenId);
-			graphics.DrawSubtleLine(translationX, translationY, this.editingArc.Radius, this.editingArc.MinorRadius, this.editingArc.Angle + rotationAngle, this.editingArc.StartAngle, this.editingArc.SweepAngle);
+			graphics.SetDrawingColor(changedPenId);
+			graphics.DrawEllipticalArc(translationX, translationY, this.editingArc.Radius, this.editingArc.MinorRadius, this.editingArc.Angle + rotationAngle, this.editingArc.StartAngle, this.editingArc.SweepAngle);
 		}
 
 		public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
 		{
-			if (this.CanSetEditingArc(this.editingArc))
+			if (this.IsShapeEditable(this.editingArc))
 			{
-				if (this.CanShapeRotate())
+				if (this.ShapeRotatable)
 				{
 					IxtadorShape oldShape = this.editingArc.Clone();
 
 					this.editingArc.Rotate(rotationAngle, rotationRefPoint);
-					ICommand updateShape = this.CreateShapeUpdateCommand(oldShape, this.editingArc);
+					ICommand updateShape = this.CreateShapePropertyChangedCmd(oldShape, this.editingArc);
 					undoCommands.Add(updateShape);
 				}
 			}
@@ -1360,17 +1366,17 @@ namespace Ixtador.Forms.Cad.Edit
 		{
 			if (this.state == ArcEditingState.Normal || this.state == ArcEditingState.Landed)
 			{
-				graphics.ChangePen(this.Source.Context.GetBasicPenId(BasicPen.DragRect));
-				graphics.DrawArc(this.editingArc);
+				graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+				graphics.DrawEllipticalArc(this.editingArc);
 				this.DrawHotspots(graphics);
-				this.DrawHighlightableGluePointsIfAny(graphics, false);
-				this.DrawSelectedGluePointsIfAny(graphics, this.editingArc);
+				this.DrawRotationSupportedHotspots(graphics, false);
+				this.DrawEditingShapeBoundary(graphics, this.editingArc);
 				return;
 			}
 
 			if (this.state == ArcEditingState.GluePointSelected)
 			{
-				this.DrawHighlightableGluePointsIfAny(graphics, true);
+				this.DrawRotationSupportedHotspots(graphics, true);
 				return;
 			}
 
@@ -1408,7 +1414,7 @@ namespace Ixtador.Forms.Cad.Edit
 			}
 			else if (this.state == ArcEditingState.StartAngleHotspotDrag)
 			{
-				this.SetStartAngle(this.angleGetter.Radians, ref startAngle, ref sweepAngle, ref angle);
+				this.SetStartAngle(this.angleGetter.AcquiredAngle, ref startAngle, ref sweepAngle, ref angle);
 				if (this.flipAngleDirection)
 				{
 					if (sweepAngle >= 0)
@@ -1423,12 +1429,12 @@ namespace Ixtador.Forms.Cad.Edit
 
 				tempX = centerX + (float)(radius * Math.Cos(startAngle + angle));
 				tempY = centerY + (float)(radius * Math.Sin(startAngle + angle));
-				graphics.ChangePen(this.Source.Context.GetBasicPenId(BasicPen.DragRect));
+				graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 				graphics.DrawLine(centerX, centerY, tempX, tempY);
 			}
 			else if (this.state == ArcEditingState.EndAngleHotspotDrag)
 			{
-				ArcEditingAction.SetSweepAngle(this.angleGetter.Radians, startAngle, ref sweepAngle, ref angle);
+				ArcEditingAction.SetSweepAngle(this.angleGetter.AcquiredAngle, startAngle, ref sweepAngle, ref angle);
 				if (this.flipAngleDirection)
 				{
 					if (sweepAngle >= 0)
@@ -1443,12 +1449,12 @@ namespace Ixtador.Forms.Cad.Edit
 
 				tempX = centerX + (float)(radius * Math.Cos(startAngle + angle + sweepAngle));
 				tempY = centerY + (float)(radius * Math.Sin(startAngle + angle + sweepAngle));
-				graphics.ChangePen(this.Source.Context.GetBasicPenId(BasicPen.DragRect));
+				graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 				graphics.DrawLine(centerX, centerY, tempX, tempY);
 			}
 			else if (this.state == ArcEditingState.RadiusHotspotDrag)
 			{
-				radius = GetDistanceToXYPoint(this.editingArc.CenterPoint, this.pointGetter.Point);
+				radius = IxtadorMath.PointDistance(this.editingArc.CenterPoint, this.pointGetter.Point);
 			}
 			else if (this.state == ArcEditingState.DragDelta)
 			{
@@ -1456,16 +1462,16 @@ namespace Ixtador.Forms.Cad.Edit
 				centerY += this.dragCurrentPoint.Y - this.dragStartPoint.Y;
 			}
 
-			graphics.ChangePen(this.Source.Context.GetBasicPenId(BasicPen.DragRect));
+			graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 
-			graphics.DrawSubtleLine(centerX, centerY, radius, 1f, angle, startAngle, sweepAngle);
+			graphics.DrawEllipticalArc(centerX, centerY, radius, 1f, angle, startAngle, sweepAngle);
 
 			this.DrawHotspots(graphics);
 		}
 
 		public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
 		{
-			this.AppendToMenus(menus);
+			base.AppendToContextMenu(menus);
 		}
 
 		public override void KeyDown(CanvasKeyEventArgs keyEventArgs)
@@ -1481,37 +1487,37 @@ namespace Ixtador.Forms.Cad.Edit
 			{
 				if (this.state == ArcEditingState.StartAngleHotspotDrag || this.state == ArcEditingState.EndAngleHotspotDrag)
 				{
-					this.angleGetter.Cancel();
-					this.SetConvertedToLineIfAnyFlag(true);
+					this.angleGetter.Terminate();
+					this.PerformActionCompleted(new ActionResultEventArgs(true));
 					keyEventArgs.Handled = true;
 				}
 				else if (this.state == ArcEditingState.FirstPointDrag || this.state == ArcEditingState.LastPointDrag || this.state == ArcEditingState.CenterDrag || this.state == ArcEditingState.MidPointDrag || this.state == ArcEditingState.RadiusHotspotDrag)
 				{
-					this.pointGetter.Cancel();
-					this.SetConvertedToLineIfAnyFlag(true);
+					this.pointGetter.Terminate();
+					this.PerformActionCompleted(new ActionResultEventArgs(true));
 					keyEventArgs.Handled = true;
 				}
 				else if (this.state == ArcEditingState.DragDelta)
 				{
-					this.SetConvertedToLineIfAnyFlag(true);
+					this.PerformActionCompleted(new ActionResultEventArgs(true));
 					keyEventArgs.Handled = true;
 				}
 
 				this.state = ArcEditingState.Normal;
-				this.Source.SetCursor(Globals.GetCanvasCursor(CanvasCursorType.Selecting));
-				this.Source.Refresh(InvalidateViewLevels.ActionLayers);
+				this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+				this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 				return;
 			}
 			else if (keyEventArgs.KeyCode == Keys.ShiftKey)
 			{
 				this.flipAngleDirection = !this.flipAngleDirection;
-				this.Source.Refresh(InvalidateViewLevels.ActionLayers);
+				this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 				keyEventArgs.Handled = true;
 				return;
 			}
 
 			// Other keys may be typed radius input.
-			if (this.TryParseRadius(keyEventArgs, this.Shape) == true)
+			if (this.Nudge(keyEventArgs, this.editingArc) == true)
 			{
 				return;
 			}
@@ -1531,25 +1537,25 @@ namespace Ixtador.Forms.Cad.Edit
 
 			// Only a left click on an editable arc starts an edit. Any other click in Landed just
 			// clears that state.
-			if (this.CanSetEditingArc(this.editingArc) && mouseEventArgs.Button == MouseButtons.Left)
+			if (this.IsShapeEditable(this.editingArc) && mouseEventArgs.Button == MouseButtons.Left)
 			{
 				if (this.state == ArcEditingState.Normal)
 				{
-					if (this.IsWithinAnyGluePoint(mouseEventArgs))
+					if (this.CanRotate(mouseEventArgs))
 					{
 						this.state = ArcEditingState.GluePointSelected;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.CenterDrag)))
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.CenterDrag)))
 					{
 						this.state = ArcEditingState.CenterDrag;
 						startingGluePoint = this.GetHotspotLocation(ArcEditingState.CenterDrag);
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.FirstPointDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.FirstPointDrag)) && this.allEditsEnabled)
 					{
 						this.state = ArcEditingState.FirstPointDrag;
 						startingGluePoint = this.GetHotspotLocation(ArcEditingState.FirstPointDrag);
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.StartAngleHotspotDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.StartAngleHotspotDrag)) && this.allEditsEnabled)
 					{
 						this.state = ArcEditingState.StartAngleHotspotDrag;
 						// Angle drags anchor the cursor at the end point itself, not at the angle
@@ -1558,28 +1564,28 @@ namespace Ixtador.Forms.Cad.Edit
 						startingGluePoint = this.GetHotspotLocation(ArcEditingState.FirstPointDrag);
 						this.flipAngleDirection = false;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.LastPointDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.LastPointDrag)) && this.allEditsEnabled)
 					{
 						this.state = ArcEditingState.LastPointDrag;
 						startingGluePoint = this.GetHotspotLocation(ArcEditingState.LastPointDrag);
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.EndAngleHotspotDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.EndAngleHotspotDrag)) && this.allEditsEnabled)
 					{
 						this.state = ArcEditingState.EndAngleHotspotDrag;
 						startingGluePoint = this.GetHotspotLocation(ArcEditingState.LastPointDrag);
 						this.flipAngleDirection = false;
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.MidPointDrag)) && this.allEditsEnabled)
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.MidPointDrag)) && this.allEditsEnabled)
 					{
 						this.state = ArcEditingState.MidPointDrag;
 						startingGluePoint = this.GetHotspotLocation(ArcEditingState.MidPointDrag);
 					}
-					else if (this.IsHotspotWithinSelectionThreshold(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.RadiusHotspotDrag)))
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.GetHotspotLocation(ArcEditingState.RadiusHotspotDrag)))
 					{
 						this.state = ArcEditingState.RadiusHotspotDrag;
 						startingGluePoint = this.GetHotspotLocation(ArcEditingState.MidPointDrag);
 					}
-					else if (this.IsWithinShapePolygonBoundary(mouseEventArgs.X, mouseEventArgs.Y))
+					else if (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y))
 					{
 						this.state = ArcEditingState.DragDelta;
 						this.dragStartPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
@@ -1594,7 +1600,7 @@ namespace Ixtador.Forms.Cad.Edit
 					// selection are driven by mouse events.
 					if (this.state != ArcEditingState.Normal && this.state != ArcEditingState.DragDelta && this.state != ArcEditingState.GluePointSelected)
 					{
-						this.Source.SetLocationForNextCursorShowAt(startingGluePoint.X, startingGluePoint.Y);
+						this.IActionReceiver.SetCursorPosition(startingGluePoint.X, startingGluePoint.Y);
 
 						switch (this.state)
 						{
@@ -1602,10 +1608,10 @@ namespace Ixtador.Forms.Cad.Edit
 								{
 									IxtadorPoint lastPoint = new IxtadorPoint(this.editingArc.CenterPoint.X, this.editingArc.CenterPoint.Y);
 
-									this.angleGetter = this.Source.CreateAngleGettingAction();
-									this.angleGetter.AngleObtained += new System.EventHandler<ActionResultEventArgs>(this.HandleAngleObtained);
-									this.Source.AddExternalTask(this.angleGetter);
-									this.angleGetter.Subscribe(this.Source, lastPoint, new IxtadorPoint(lastPoint.X + 1, lastPoint.Y));
+									this.angleGetter = this.IActionReceiver.CreateAngleGettingAction();
+									this.angleGetter.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this.HandleAngleObtained);
+									this.IActionReceiver.PushAction(this.angleGetter);
+									this.angleGetter.Initialize(this.IActionReceiver, lastPoint, new IxtadorPoint(lastPoint.X + 1, lastPoint.Y));
 								}
 								break;
 
@@ -1613,18 +1619,18 @@ namespace Ixtador.Forms.Cad.Edit
 								{
 									IxtadorPoint lastPoint = new IxtadorPoint(this.editingArc.CenterPoint.X, this.editingArc.CenterPoint.Y);
 
-									this.angleGetter = this.Source.CreateAngleGettingAction();
-									this.angleGetter.AngleObtained += new System.EventHandler<ActionResultEventArgs>(this.HandleAngleObtained);
-									this.Source.AddExternalTask(this.angleGetter);
-									this.angleGetter.Subscribe(this.Source, lastPoint, new IxtadorPoint(lastPoint.X + 1, lastPoint.Y));
+									this.angleGetter = this.IActionReceiver.CreateAngleGettingAction();
+									this.angleGetter.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this.HandleAngleObtained);
+									this.IActionReceiver.PushAction(this.angleGetter);
+									this.angleGetter.Initialize(this.IActionReceiver, lastPoint, new IxtadorPoint(lastPoint.X + 1, lastPoint.Y));
 								}
 								break;
 
 							default:
-								this.pointGetter = this.Source.CreatePointGettingAction();
-								this.pointGetter.PointObtained += new System.EventHandler<ActionResultEventArgs>(this.HandleHotspotPointObtained);
-								this.Source.AddExternalTask(this.pointGetter);
-								this.pointGetter.Subscribe(this.Source, new IxtadorPoint(this.editingArc.CenterPoint));
+								this.pointGetter = this.IActionReceiver.CreatePointGettingAction();
+								this.pointGetter.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this.HandleHotspotPointObtained);
+								this.IActionReceiver.PushAction(this.pointGetter);
+								this.pointGetter.Initialize(this.IActionReceiver, new IxtadorPoint(this.editingArc.CenterPoint));
 								break;
 						}
 					}
@@ -1638,7 +1644,7 @@ namespace Ixtador.Forms.Cad.Edit
 				mouseEventArgs.Handled = true;
 			}
 
-			this.UpdateOnMouseDownGluePoints(mouseEventArgs);
+			base.MouseDown(mouseEventArgs);
 		}
 
 		public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
@@ -1655,18 +1661,18 @@ namespace Ixtador.Forms.Cad.Edit
 
 			// && binds tighter than ||. The move cursor shows while a whole-shape move is in
 			// progress, or when idle over the body of a movable shape away from glue points.
-			if (this.Source.Context.CanMoveShapes && this.state == ArcEditingState.Normal && (this.IsWithinShapePolygonBoundary(mouseEventArgs.X, mouseEventArgs.Y) && !this.IsWithinAnyGluePoint(mouseEventArgs.X, mouseEventArgs.Y)) || this.state == ArcEditingState.DragDelta)
+			if (this.IActionReceiver.Environment.AllowEditing && this.state == ArcEditingState.Normal && (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)) || this.state == ArcEditingState.DragDelta)
 			{
-				this.Source.SetCursor(Globals.GetCanvasCursor(CanvasCursorType.Moving));
+				this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
 			}
 			else
 			{
-				this.Source.SetCursor(Globals.GetCanvasCursor(CanvasCursorType.Selecting));
+				this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 			}
 
 			mouseEventArgs.Handled = true;
 
-			this.Source.Refresh(InvalidateViewLevels.ActionLayers);
+			this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 		}
 
 		public override void MouseUp(CanvasMouseEventArgs mouseEventArgs)
@@ -1685,17 +1691,17 @@ namespace Ixtador.Forms.Cad.Edit
 				float dy = mouseEventArgs.Y - this.dragStartPoint.Y;
 
 				IxtadorShape oldShape = this.editingArc.Clone();
-				ActionToken actionToken = Globals.GetActionToken(this.Source.Document, this.Source.Worksheet, Global.Language.FindInDictionary(32234));
+				ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(32234));
 
-				this.Shape.Translate(dx, dy);
+				this.editingArc.Move(dx, dy);
 
-				this.Source.Refresh(InvalidateViewLevels.ShapeLayers);
-				this.OnShapeAdded();
-				this.Source.UpdateShapeReferences(this.editingArc);
+				this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+				this.editingArc.InvalidateShape();
+				this.IActionReceiver.ShapePropertyChanged(this.editingArc);
 
-				ICommand updateShape = this.CreateShapeUpdateCommand(oldShape, this.editingArc);
+				ICommand updateShape = this.CreateShapePropertyChangedCmd(oldShape, this.editingArc);
 				actionToken.AddCommand(updateShape);
-				this.Source.Document.AddActionToUndoStack(actionToken);
+				this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 			}
 		}
 
@@ -1711,19 +1717,19 @@ namespace Ixtador.Forms.Cad.Edit
 		{
 			if (this.state == ArcEditingState.StartAngleHotspotDrag || this.state == ArcEditingState.EndAngleHotspotDrag)
 			{
-				this.angleGetter.Cancel();
+				this.angleGetter.Terminate();
 			}
 			else if (this.state == ArcEditingState.FirstPointDrag || this.state == ArcEditingState.LastPointDrag || this.state == ArcEditingState.CenterDrag || this.state == ArcEditingState.MidPointDrag || this.state == ArcEditingState.RadiusHotspotDrag)
 			{
-				this.pointGetter.Cancel();
+				this.pointGetter.Terminate();
 			}
 
 			this.state = ArcEditingState.Normal;
 
-			this.Source.SetCursor(Globals.GetCanvasCursor(CanvasCursorType.Selecting));
-			this.SetConvertedToLineIfAnyFlag(true, false);
-			this.Source.SetCursor(Globals.GetCanvasCursor(CanvasCursorType.Selecting));
-			this.Source.Refresh(InvalidateViewLevels.ShapeLayers);
+			this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+			this.PerformActionCompleted(new ActionResultEventArgs(true, false));
+			this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+			this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 		}
 
 		/// <summary>

@@ -84,6 +84,7 @@ namespace Ixtador.Framework.Shapes
         public float T1 { get { return AxisAngle; } set { AxisAngle = value; } }
         public float Radius { get { return MajorLength; } set { MajorLength = value; } }
         public float MajorRadius { get { return MajorLength; } set { MajorLength = value; } }
+        public float Angle { get { return AxisAngle; } set { AxisAngle = value; } }
         /// <summary>
         /// The minor axis as a ratio of the major axis, as the editing actions read it.
         /// </summary>
