@@ -42,6 +42,20 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string KActionMissingParamater => "The key action is missing its parameter.";
 
+        internal static string M20L24 => "The menu list is null.";
+
+        internal static string M20L35 => "The shape is not in the document.";
+
+        internal static string M20L36 => "aNewShape";
+
+        internal static string M20L37 => "The target point is null.";
+
+        internal static string M20L38 => "The mouse event arguments are null.";
+
+        internal static string M20L39 => "Edit text box";
+
+        internal static string M20L40 => "End text box editing";
+
         internal static string Modify_Draw_Command => "Modify shape";
 
         internal static string Modify_Draw_Move_Command => "Move shape";

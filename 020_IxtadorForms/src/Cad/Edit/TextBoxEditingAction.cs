@@ -1,6 +1,7 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -1051,7 +1052,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (aTarget == null)
                 throw new ArgumentNullException(Strings.M20L37);
-            float num = this.m_ActReceiver.PixelToWorld(this.m_ActReceiver.UsedDisplaySetting.PointSize) / 2f;
+            float num = this.m_ActReceiver.DistanceToReal(this.m_ActReceiver.Environment.HotspotPixelSize) / 2f;
             return Math.Abs(aX - aTarget.X) <= num && Math.Abs(aY - aTarget.Y) <= num;
         }
 
@@ -1070,7 +1071,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void BeginHandleDrag(CanvasMouseEventArgs mouseEventArgs)
         {
-            float num1 = this.m_ActReceiver.UsedDisplaySetting.PointSize;
+            float num1 = this.m_ActReceiver.Environment.HotspotPixelSize;
             bool flag = false;
             IxtadorPoint ixtadorPoint = new IxtadorPoint();
             // Width and height both zero: all four vertices coincide, so only a top-right drag is
@@ -1086,7 +1087,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else if (this.m_EditingText.Width == 0f)
             {
-                IxtadorPoint point = IxtadorPointMath.Midpoint(this.m_vertices[1], this.m_vertices[2]);
+                IxtadorPoint point = PointUtil.MidPoint(this.m_vertices[1], this.m_vertices[2]);
                 if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[1]))
                 {
                     this.m_EditResizingAction = TextBoxEditingAction.TE.FlatTopRight;
@@ -1108,7 +1109,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else if (this.m_EditingText.Height == 0f)
             {
-                IxtadorPoint point = IxtadorPointMath.Midpoint(this.m_vertices[2], this.m_vertices[3]);
+                IxtadorPoint point = PointUtil.MidPoint(this.m_vertices[2], this.m_vertices[3]);
                 if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[2]))
                 {
                     this.m_EditResizingAction = TextBoxEditingAction.TE.FlatBottomRight;
@@ -1128,12 +1129,12 @@ namespace Ixtador.Forms.Cad.Edit
                     ixtadorPoint.Set(point);
                 }
             }
-            else if (this.m_ActReceiver.WorldToPixel(this.m_EditingText.Height) <= 3f * (num1 - 2f))
+            else if (this.m_ActReceiver.DistanceToPixel(this.m_EditingText.Height) <= 3f * (num1 - 2f))
             {
-                IxtadorPoint point1 = IxtadorPointMath.Midpoint(this.m_vertices[2], this.m_vertices[3]);
-                IxtadorPoint point2 = IxtadorPointMath.Midpoint(this.m_vertices[0], this.m_vertices[1]);
-                IxtadorPoint point3 = IxtadorPointMath.Midpoint(this.m_vertices[0], this.m_vertices[3]);
-                IxtadorPoint point4 = IxtadorPointMath.Midpoint(this.m_vertices[1], this.m_vertices[2]);
+                IxtadorPoint point1 = PointUtil.MidPoint(this.m_vertices[2], this.m_vertices[3]);
+                IxtadorPoint point2 = PointUtil.MidPoint(this.m_vertices[0], this.m_vertices[1]);
+                IxtadorPoint point3 = PointUtil.MidPoint(this.m_vertices[0], this.m_vertices[3]);
+                IxtadorPoint point4 = PointUtil.MidPoint(this.m_vertices[1], this.m_vertices[2]);
                 if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[0]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[3]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point3))
                 {
                     this.m_EditResizingAction = TextBoxEditingAction.TE.LeftEdge;
@@ -1159,12 +1160,12 @@ namespace Ixtador.Forms.Cad.Edit
                     ixtadorPoint.Set(point1);
                 }
             }
-            else if (this.m_ActReceiver.WorldToPixel(this.m_EditingText.Width) <= 3f * (num1 - 2f))
+            else if (this.m_ActReceiver.DistanceToPixel(this.m_EditingText.Width) <= 3f * (num1 - 2f))
             {
-                IxtadorPoint point1 = IxtadorPointMath.Midpoint(this.m_vertices[0], this.m_vertices[3]);
-                IxtadorPoint point2 = IxtadorPointMath.Midpoint(this.m_vertices[1], this.m_vertices[2]);
-                IxtadorPoint point3 = IxtadorPointMath.Midpoint(this.m_vertices[2], this.m_vertices[3]);
-                IxtadorPoint point4 = IxtadorPointMath.Midpoint(this.m_vertices[0], this.m_vertices[1]);
+                IxtadorPoint point1 = PointUtil.MidPoint(this.m_vertices[0], this.m_vertices[3]);
+                IxtadorPoint point2 = PointUtil.MidPoint(this.m_vertices[1], this.m_vertices[2]);
+                IxtadorPoint point3 = PointUtil.MidPoint(this.m_vertices[2], this.m_vertices[3]);
+                IxtadorPoint point4 = PointUtil.MidPoint(this.m_vertices[0], this.m_vertices[1]);
                 if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[0]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[1]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point4))
                 {
                     this.m_EditResizingAction = TextBoxEditingAction.TE.TopEdge;
@@ -1218,7 +1219,7 @@ namespace Ixtador.Forms.Cad.Edit
                         ixtadorPoint.Set(this.m_vertices[index]);
                         break;
                     }
-                    IxtadorPoint midpoint = IxtadorPointMath.Midpoint(this.m_vertices[index], this.m_vertices[(index + 1) % this.m_vertices.Length]);
+                    IxtadorPoint midpoint = PointUtil.MidPoint(this.m_vertices[index], this.m_vertices[(index + 1) % this.m_vertices.Length]);
                     if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, midpoint))
                     {
                         switch (index)
@@ -1246,9 +1247,9 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // The drag is run by a separate point-getting action set as NextAction. Its
                 // completion callback applies the resize.
-                this.m_MovePointGettingAction = PointGettingAction.Create(this.m_ActReceiver);
+                this.m_MovePointGettingAction = this.m_ActReceiver.CreatePointGettingAction();
                 this.m_MovePointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.MovingActionCompleted);
-                this.m_ActReceiver.NextAction = this.m_MovePointGettingAction;
+                this.m_ActReceiver.PushAction(this.m_MovePointGettingAction);
                 this.m_MovePointGettingAction.Initialize(this.m_ActReceiver);
                 // The sub-action is seeded with the handle position, and the cursor is moved onto
                 // the handle, so the preview starts from the handle rather than from the click
@@ -1267,12 +1268,12 @@ namespace Ixtador.Forms.Cad.Edit
         private void MovingActionCompleted(object sender, ActionResultEventArgs e)
         {
             // The sub-action is detached before any edit so that it no longer receives input.
-            this.m_ActReceiver.RemoveNextAction(this.m_MovePointGettingAction);
+            this.m_ActReceiver.RemoveAction(this.m_MovePointGettingAction);
             // This copy is taken before any change and becomes the old shape in the undo command.
-            IxtadorShape shape = this.m_EditingText.Copy();
+            IxtadorShape shape = this.m_EditingText.Clone();
             if (!e.Canceled)
             {
-                ActionToken at = this.m_ActReceiver.UndoManager.BeginUndoRedoAction(this.m_ActReceiver.ActionName, Strings.M20L39);
+                ActionToken at = this.m_ActReceiver.UndoRedoStack.IssueNewToken(this.m_ActReceiver.CanvasId, Strings.M20L39);
                 switch (this.m_EditResizingAction)
                 {
                     case TextBoxEditingAction.TE.TopLeft:
@@ -1332,11 +1333,11 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 // The redraw flag and UpdateShape follow the edit so the stored shape and view
                 // show the new geometry before the command is recorded.
-                this.m_ActReceiver.NeedRedraw = InvalidateViewLevels.ShapeLayers;
-                this.m_ActReceiver.UpdateShape(this.m_EditingText);
+                this.m_ActReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                this.m_ActReceiver.ShapePropertyChanged(this.m_EditingText);
                 ICommand command = this.MakeModifyCommand(shape, this.m_EditingText);
-                at.Add(command);
-                this.m_ActReceiver.UndoManager.EndUndoRedoAction(at);
+                at.AddCommand(command);
+                this.m_ActReceiver.UndoRedoStack.ReturnToken(at);
             }
         }
 
@@ -1346,10 +1347,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private ICommand MakeModifyCommand(IxtadorShape aOldShape, IxtadorShape aNewShape)
         {
-            CompositeIndex compositeIndex = this.m_ActReceiver.IndexOf(aNewShape);
+            CompositeIndex compositeIndex = this.m_ActReceiver.FindShapeIndex(aNewShape);
             if (compositeIndex == null)
                 throw new ArgumentException(Strings.M20L35, Strings.M20L36);
-            return new EditCommand(this.m_ActReceiver.ShapeContainer, aNewShape, aOldShape, compositeIndex.LayerIndex, compositeIndex.ChildIndex);
+            return new ShapePropertyChangeCmd(this.m_ActReceiver.UndoRedoTargetDocumentId, aNewShape, aOldShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
         }
 
         /// <summary>
@@ -1361,7 +1362,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (this.DistanceCalc(aX, aY, this.m_vertices[index]))
                     return true;
-                if (this.DistanceCalc(aX, aY, IxtadorPointMath.Midpoint(this.m_vertices[index], this.m_vertices[(index + 1) % this.m_vertices.Length])))
+                if (this.DistanceCalc(aX, aY, PointUtil.MidPoint(this.m_vertices[index], this.m_vertices[(index + 1) % this.m_vertices.Length])))
                     return true;
             }
             return false;
@@ -1373,11 +1374,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private bool Inside(float aX, float aY)
         {
-            float num = this.m_ActReceiver.PixelToWorld(this.m_ActReceiver.UsedDisplaySetting.PickBoxSize) / 2f;
+            float num = this.m_ActReceiver.DistanceToReal(this.m_ActReceiver.Environment.SelectionPixelDistance) / 2f;
             IxtadorPoint aFirstPoint = new IxtadorPoint(aX, aY);
             for (int index = 0; index < this.m_vertices.Length; ++index)
             {
-                if (IxtadorPointMath.DistanceFromSegment(aFirstPoint, this.m_vertices[index], this.m_vertices[(index + 1) % this.m_vertices.Length]) < num)
+                if (aFirstPoint.DistanceToSegment(this.m_vertices[index], this.m_vertices[(index + 1) % this.m_vertices.Length]) < num)
                     return true;
             }
             return false;
@@ -1507,9 +1508,9 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public void Draw(IShapeDraw graphics)
         {
-            graphics.SetDrawMode(this.m_ActReceiver.UsedDisplaySetting.SelectedShapeDrawMode);
-            int pointStyle = this.m_ActReceiver.UsedDisplaySetting.PointStyle;
-            float num1 = this.m_ActReceiver.PixelToWorld(this.m_ActReceiver.UsedDisplaySetting.PointSize);
+            graphics.SetDrawingColor(this.m_ActReceiver.Environment.EditingShapeColor);
+            int pointStyle = this.m_ActReceiver.Environment.EditableHotspotColor;
+            float num1 = this.m_ActReceiver.DistanceToReal(this.m_ActReceiver.Environment.HotspotPixelSize);
             switch (this.m_EditResizingAction)
             {
                 case TextBoxEditingAction.TE.TopLeft:
@@ -1560,11 +1561,11 @@ namespace Ixtador.Forms.Cad.Edit
             // Markers are drawn at the stored, pre-drag vertices and at their edge midpoints.
             for (int index = 0; index < this.m_vertices.Length; ++index)
             {
-                graphics.DrawMarker(this.m_vertices[index], num1, pointStyle);
-                IxtadorPoint p2 = IxtadorPointMath.Midpoint(this.m_vertices[index], this.m_vertices[(index + 1) % this.m_vertices.Length]);
-                graphics.DrawMarker(p2, num1, pointStyle);
+                graphics.DrawHotspot(this.m_vertices[index], num1, pointStyle);
+                IxtadorPoint p2 = PointUtil.MidPoint(this.m_vertices[index], this.m_vertices[(index + 1) % this.m_vertices.Length]);
+                graphics.DrawHotspot(p2, num1, pointStyle);
             }
-            graphics.SetDrawMode(this.m_ActReceiver.UsedDisplaySetting.SelectedShapeDrawMode);
+            graphics.SetDrawingColor(this.m_ActReceiver.Environment.EditingShapeColor);
             // Height is negated because the text extends to negative local Y from InsertPt. The
             // sizes are multiplied by the factors to match the scaled outline.
             this.DrawFrame(graphics, 0.0f, 0.0f, this.m_EditingText.Width * this.m_EditingText.WidthFactor, -this.m_EditingText.Height * this.m_EditingText.HeightFactor);
@@ -1578,9 +1579,9 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
                 throw new ArgumentNullException(Strings.M20L38);
-            if (mouseEventArgs.MouseButtons != MouseButtons.Left)
+            if (mouseEventArgs.Button != MouseButtons.Left)
                 return;
-            if (!this.m_EditingText.IsLocked(this.m_ActReceiver.Layers))
+            if ((this.m_EditingText.ShapeFlag & IxtadorShapeFlags.Locked) == 0)
             {
                 if (this.m_EditResizingAction == TextBoxEditingAction.TE.None)
                 {
@@ -1598,7 +1599,7 @@ namespace Ixtador.Forms.Cad.Edit
                             this.m_DragStartPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             this.m_DragCurrPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             mouseEventArgs.Cancel = true;
-                            this.m_ActReceiver.NeedRedraw = InvalidateViewLevels.ShapeLayers;
+                            this.m_ActReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                         }
                     }
                 }
@@ -1619,12 +1620,12 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (this.m_EditResizingAction == TextBoxEditingAction.TE.Move)
                 this.m_DragCurrPoint.Set(mouseEventArgs.X, mouseEventArgs.Y);
-            if (this.m_ActReceiver.UsedDisplaySetting.SizingCursorMode && this.Inside(mouseEventArgs.X, mouseEventArgs.Y) && !this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y) || this.m_EditResizingAction == TextBoxEditingAction.TE.Move)
-                this.m_ActReceiver.Cursor = CursorList.GetCursor(CanvasCursorType.Moving);
+            if (this.m_ActReceiver.Environment.AllowEditing && this.Inside(mouseEventArgs.X, mouseEventArgs.Y) && !this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y) || this.m_EditResizingAction == TextBoxEditingAction.TE.Move)
+                this.m_ActReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             else
-                this.m_ActReceiver.Cursor = CursorList.GetCursor(CanvasCursorType.Selecting);
+                this.m_ActReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             mouseEventArgs.Cancel = true;
-            this.m_ActReceiver.NeedRedraw = InvalidateViewLevels.ActionLayers;
+            this.m_ActReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -1643,16 +1644,16 @@ namespace Ixtador.Forms.Cad.Edit
                 return;
             // The before copy must be taken before Move so that undo restores the original
             // position.
-            IxtadorShape shape = this.m_EditingText.Copy();
-            ActionToken at = this.m_ActReceiver.UndoManager.BeginUndoRedoAction(this.m_ActReceiver.ActionName, Strings.M20L39);
+            IxtadorShape shape = this.m_EditingText.Clone();
+            ActionToken at = this.m_ActReceiver.UndoRedoStack.IssueNewToken(this.m_ActReceiver.CanvasId, Strings.M20L39);
             this.m_EditingText.Move(aX, aY);
             // The text was moved directly, so the handles must be rebuilt to follow it.
             this.VertexCalc();
-            this.m_ActReceiver.NeedRedraw = InvalidateViewLevels.ShapeLayers;
-            this.m_ActReceiver.UpdateShape(this.m_EditingText);
+            this.m_ActReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            this.m_ActReceiver.ShapePropertyChanged(this.m_EditingText);
             ICommand command = this.MakeModifyCommand(shape, this.m_EditingText);
-            at.Add(command);
-            this.m_ActReceiver.UndoManager.EndUndoRedoAction(at);
+            at.AddCommand(command);
+            this.m_ActReceiver.UndoRedoStack.ReturnToken(at);
         }
 
         /// <summary>
@@ -1704,7 +1705,7 @@ namespace Ixtador.Forms.Cad.Edit
                 throw new ArgumentNullException(Strings.M20L24);
             // The menu item is created once and reused on later menu builds.
             if (this.m_ContextMenuItemInfo == null)
-                this.m_ContextMenuItemInfo = new ContextMenuItemInfo(Strings.M20L40, this.m_ActReceiver.ActionName, new EventHandler(this.MenuItemClick));
+                this.m_ContextMenuItemInfo = new ContextMenuItemInfo(Strings.M20L40, Strings.M20L40, new EventHandler(this.MenuItemClick));
             menus.Add(this.m_ContextMenuItemInfo);
         }
     }

@@ -418,6 +418,12 @@ namespace Ixtador.Framework.Shapes
         public float TextRotation { get { return TextAngle; } set { TextAngle = value; } }
         public float Rotation { get { return TextAngle; } set { TextAngle = value; } }
         public void SetPosition(IxtadorPoint textLocation) { SetLocation(textLocation); }
+        public float Width { get { return TextBoxWidth; } set { TextBoxWidth = value; } }
+        public float Height { get { return TextBoxHeight; } set { TextBoxHeight = value; } }
+        public IxtadorPoint InsertPt { get { return new IxtadorPoint(Location); } set { SetLocation(value); } }
+        public float WidthFactor { get { return ScaleX; } set { ScaleX = value; } }
+        public float HeightFactor { get { return ScaleY; } set { ScaleY = value; } }
+        public void MyBoundingBoxCalc() { InvalidateLoadedData(); }
         public float RatioArc { get { return ItalicAngle; } set { ItalicAngle = value; } }
         public float TextCharHeight { get { return ScaleX; } set { ScaleX = value; } }
         public float TextCharWidth { get { return ScaleY; } set { ScaleY = value; } }
