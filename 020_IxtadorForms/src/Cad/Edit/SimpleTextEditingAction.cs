@@ -52,6 +52,11 @@ namespace Ixtador.Forms.Cad.Edit
             keepAspectRatio = maintainTheAspectRatio;
         }
 
+        public SimpleTextEditingAction(IxtadorSimpleText simpleText, bool maintainTheAspectRatio) : this(maintainTheAspectRatio)
+        {
+            EditingText = simpleText;
+        }
+
         public IxtadorSimpleText EditingText
         {
             get { return text; }
@@ -95,11 +100,11 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint p3 = this.corners[3].Clone();
                 Matrix matrix = new Matrix();
                 // This chain maps text-local coordinates to the document. Scale by factor over
-                // BaseSize, shift by the alignment offset, rotate (radians turned to degrees for
+                // BaseSize, shift by the alignment offset (none: the simple text has no alignment), rotate (radians turned to degrees for
                 // Matrix.Rotate), then move to Position. It must match GetCorners, or origin and
                 // the corners drift apart.
                 matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-                matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+                matrix.Translate(0F, 0F, MatrixOrder.Append);
                 matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
                 matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
                 // Transforming (0,0) gives Position plus the alignment offset rotated by Angle.
@@ -173,11 +178,11 @@ namespace Ixtador.Forms.Cad.Edit
                 // are until the point is accepted.
                 this.previewText.Position = origin;
                 graphics.DrawShape(this.previewText);
-                graphics.PushState();
+                graphics.EnableDashMode();
                 // The frame is drawn between PushState and PopState so that its drawing state does
                 // not leak into the hotspots drawn later.
                 SimpleTextEditingAction.DrawFrame(graphics, target, p1, p2, p3);
-                graphics.PopState();
+                graphics.DisableDashMode();
             }
         }
 
@@ -195,7 +200,7 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint p3 = this.corners[3].Clone();
                 Matrix matrix = new Matrix();
                 matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-                matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+                matrix.Translate(0F, 0F, MatrixOrder.Append);
                 matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
                 matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
                 IxtadorPoint origin = new IxtadorPoint();
@@ -245,9 +250,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(p1.X, p1.Y);
                 this.previewText.Position = origin;
                 graphics.DrawShape(this.previewText);
-                graphics.PushState();
+                graphics.EnableDashMode();
                 SimpleTextEditingAction.DrawFrame(graphics, p0, target, p2, p3);
-                graphics.PopState();
+                graphics.DisableDashMode();
             }
         }
 
@@ -265,7 +270,7 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint p3 = this.corners[3].Clone();
                 Matrix matrix = new Matrix();
                 matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-                matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+                matrix.Translate(0F, 0F, MatrixOrder.Append);
                 matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
                 matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
                 IxtadorPoint origin = new IxtadorPoint();
@@ -313,9 +318,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(p2.X, p2.Y);
                 this.previewText.Position = origin;
                 graphics.DrawShape(this.previewText);
-                graphics.PushState();
+                graphics.EnableDashMode();
                 SimpleTextEditingAction.DrawFrame(graphics, p0, p1, target, p3);
-                graphics.PopState();
+                graphics.DisableDashMode();
             }
         }
 
@@ -333,7 +338,7 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint p3 = this.corners[3].Clone();
                 Matrix matrix = new Matrix();
                 matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-                matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+                matrix.Translate(0F, 0F, MatrixOrder.Append);
                 matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
                 matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
                 IxtadorPoint origin = new IxtadorPoint();
@@ -381,9 +386,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(p3.X, p3.Y);
                 this.previewText.Position = origin;
                 graphics.DrawShape(this.previewText);
-                graphics.PushState();
+                graphics.EnableDashMode();
                 SimpleTextEditingAction.DrawFrame(graphics, p0, p1, p2, target);
-                graphics.PopState();
+                graphics.DisableDashMode();
             }
         }
 
@@ -408,7 +413,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint p3 = this.corners[3].Clone();
             Matrix matrix = new Matrix();
             matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-            matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+            matrix.Translate(0F, 0F, MatrixOrder.Append);
             matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
             matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
             IxtadorPoint origin = new IxtadorPoint();
@@ -484,7 +489,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint p2 = this.corners[2].Clone();
             Matrix matrix = new Matrix();
             matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-            matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+            matrix.Translate(0F, 0F, MatrixOrder.Append);
             matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
             matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
             IxtadorPoint origin = new IxtadorPoint();
@@ -554,7 +559,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint p3 = this.corners[3].Clone();
             Matrix matrix = new Matrix();
             matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-            matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+            matrix.Translate(0F, 0F, MatrixOrder.Append);
             matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
             matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
             IxtadorPoint origin = new IxtadorPoint();
@@ -627,7 +632,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint target = point.Clone();
             Matrix matrix = new Matrix();
             matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-            matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+            matrix.Translate(0F, 0F, MatrixOrder.Append);
             matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
             matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
             IxtadorPoint origin = new IxtadorPoint();
@@ -694,7 +699,7 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint p3 = this.corners[3].Clone();
                 Matrix matrix = new Matrix();
                 matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-                matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+                matrix.Translate(0F, 0F, MatrixOrder.Append);
                 matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
                 matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
                 IxtadorPoint origin = new IxtadorPoint();
@@ -739,9 +744,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(center.X, center.Y);
                 this.previewText.Position = origin;
                 graphics.DrawShape(this.previewText);
-                graphics.PushState();
+                graphics.EnableDashMode();
                 SimpleTextEditingAction.DrawFrame(graphics, p0, p1, p2, p3);
-                graphics.PopState();
+                graphics.DisableDashMode();
             }
         }
 
@@ -759,7 +764,7 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint p3 = this.corners[3].Clone();
                 Matrix matrix = new Matrix();
                 matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-                matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+                matrix.Translate(0F, 0F, MatrixOrder.Append);
                 matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
                 matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
                 IxtadorPoint origin = new IxtadorPoint();
@@ -801,9 +806,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(center.X, center.Y);
                 this.previewText.Position = origin;
                 graphics.DrawShape(this.previewText);
-                graphics.PushState();
+                graphics.EnableDashMode();
                 SimpleTextEditingAction.DrawFrame(graphics, p0, p1, p2, p3);
-                graphics.PopState();
+                graphics.DisableDashMode();
             }
         }
 
@@ -821,7 +826,7 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint p3 = this.corners[3].Clone();
                 Matrix matrix = new Matrix();
                 matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-                matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+                matrix.Translate(0F, 0F, MatrixOrder.Append);
                 matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
                 matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
                 IxtadorPoint origin = new IxtadorPoint();
@@ -862,9 +867,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(center.X, center.Y);
                 this.previewText.Position = origin;
                 graphics.DrawShape(this.previewText);
-                graphics.PushState();
+                graphics.EnableDashMode();
                 SimpleTextEditingAction.DrawFrame(graphics, p0, p1, p2, p3);
-                graphics.PopState();
+                graphics.DisableDashMode();
             }
         }
 
@@ -882,7 +887,7 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint p3 = this.corners[3].Clone();
                 Matrix matrix = new Matrix();
                 matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-                matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+                matrix.Translate(0F, 0F, MatrixOrder.Append);
                 matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
                 matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
                 IxtadorPoint origin = new IxtadorPoint();
@@ -923,9 +928,9 @@ namespace Ixtador.Forms.Cad.Edit
                 origin.Offset(center.X, center.Y);
                 this.previewText.Position = origin;
                 graphics.DrawShape(this.previewText);
-                graphics.PushState();
+                graphics.EnableDashMode();
                 SimpleTextEditingAction.DrawFrame(graphics, p0, p1, p2, p3);
-                graphics.PopState();
+                graphics.DisableDashMode();
             }
         }
 
@@ -945,7 +950,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint target = point.Clone();
             Matrix matrix = new Matrix();
             matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-            matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+            matrix.Translate(0F, 0F, MatrixOrder.Append);
             matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
             matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
             IxtadorPoint origin = new IxtadorPoint();
@@ -1002,7 +1007,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint p2 = this.corners[2].Clone();
             Matrix matrix = new Matrix();
             matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-            matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+            matrix.Translate(0F, 0F, MatrixOrder.Append);
             matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
             matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
             IxtadorPoint origin = new IxtadorPoint();
@@ -1060,7 +1065,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint p3 = this.corners[3].Clone();
             Matrix matrix = new Matrix();
             matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-            matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+            matrix.Translate(0F, 0F, MatrixOrder.Append);
             matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
             matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
             IxtadorPoint origin = new IxtadorPoint();
@@ -1118,7 +1123,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint p3 = this.corners[3].Clone();
             Matrix matrix = new Matrix();
             matrix.Scale(this.text.WidthFactor / IxtadorSimpleText.BaseSize, this.text.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-            matrix.Translate((float)this.text.Alignment.OffsetX, 0F, MatrixOrder.Append);
+            matrix.Translate(0F, 0F, MatrixOrder.Append);
             matrix.Rotate(this.text.Angle * 180F / 3.1415927F, MatrixOrder.Append);
             matrix.Translate(this.text.Position.X, this.text.Position.Y, MatrixOrder.Append);
             IxtadorPoint origin = new IxtadorPoint();
@@ -1176,7 +1181,7 @@ namespace Ixtador.Forms.Cad.Edit
                     // Corner i is tested before the midpoint of edge i -> i+1, so when the two
                     // overlap at high zoom the corner wins. Edge i always runs from corner i to
                     // corner i+1.
-                    if (base.IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, points[i]))
+                    if (base.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, points[i]))
                     {
                         switch (i)
                         {
@@ -1209,7 +1214,7 @@ namespace Ixtador.Forms.Cad.Edit
                     // only the corners, which snap to the diagonal, can resize.
                     if (!this.keepAspectRatio)
                     {
-                        if (base.IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, middle))
+                        if (base.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, middle))
                         {
                             switch (i)
                             {
@@ -1241,20 +1246,20 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 if (found)
                 {
-                    this.pointGetter = base.ActionReceiver.CreatePointGettingAction();
-                    this.pointGetter.ResultArrived += new EventHandler<ActionResultEventArgs>(this.OnPointResultArrived);
+                    this.pointGetter = base.IActionReceiver.CreatePointGettingAction();
+                    this.pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnPointResultArrived);
                     // The preview and the start factors are captured here. Each later preview
                     // scales from these values, not from the previous frame.
                     this.previewText = (IxtadorSimpleText)this.text.Clone();
                     this.startWidthFactor = this.previewText.WidthFactor;
                     this.startHeightFactor = this.previewText.HeightFactor;
-                    base.ActionReceiver.PushAction(this.pointGetter);
-                    this.pointGetter.Initialize(base.ActionReceiver);
+                    base.IActionReceiver.PushAction(this.pointGetter);
+                    this.pointGetter.Initialize(base.IActionReceiver);
                     // The getter starts at the handle itself, and the cursor is moved there, so
                     // the first reported point equals the handle and the drag begins without a
                     // jump.
                     this.pointGetter.Point.CopyFrom(startPoint);
-                    base.ActionReceiver.SetCursorPosition(startPoint.X, startPoint.Y);
+                    base.IActionReceiver.SetCursorPosition(startPoint.X, startPoint.Y);
                     mouseEventArgs.Handled = true;
                 }
             }
@@ -1267,14 +1272,14 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void OnPointResultArrived(object sender, ActionResultEventArgs e)
         {
-            base.ActionReceiver.PopAction(this.pointGetter);
+            base.IActionReceiver.RemoveAction(this.pointGetter);
             bool flag = false;
             // This snapshot must be taken before any ResizeBy call changes the text, because it
             // becomes the undo state.
             IxtadorShape previousShape = this.text.Clone();
             if (!e.Cancel)
             {
-                ActionToken actionToken = base.ActionReceiver.Document.BeginAction(base.ActionReceiver.UndoRedoCategory, LanguageManager.GetString(36621));
+                ActionToken actionToken = base.IActionReceiver.UndoRedoStack.IssueNewToken(base.IActionReceiver.CanvasId, StringTable.Get(36621));
                 switch (this.state)
                 {
                     case EditState.Corner0:
@@ -1313,23 +1318,23 @@ namespace Ixtador.Forms.Cad.Edit
                 // Draw keeps previewing with the new getter.
                 if (!flag)
                 {
-                    base.ActionReceiver.Document.RollbackOperation(actionToken);
-                    this.pointGetter = base.ActionReceiver.CreatePointGettingAction();
-                    this.pointGetter.ResultArrived += new EventHandler<ActionResultEventArgs>(this.OnPointResultArrived);
-                    base.ActionReceiver.PushAction(this.pointGetter);
-                    this.pointGetter.Initialize(base.ActionReceiver);
+                    base.IActionReceiver.UndoRedoStack.DisposeToken(actionToken);
+                    this.pointGetter = base.IActionReceiver.CreatePointGettingAction();
+                    this.pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnPointResultArrived);
+                    base.IActionReceiver.PushAction(this.pointGetter);
+                    this.pointGetter.Initialize(base.IActionReceiver);
                     this.pointGetter.Point.CopyFrom(this.pointGetter.Point);
                     return;
                 }
                 // Completed makes Draw render nothing from this action until the next mouse down
                 // returns it to Idle.
                 this.state = EditState.Completed;
-                base.ActionReceiver.UpdateViewLayers(InvalidateViewLevels.ShapeLayers);
-                base.ClearHotspotsToggleStatus(new HotspotToggleOptions(false, true));
-                base.ActionReceiver.OnShapeChanged(this.text);
-                ICommand command = base.CommandForMovingShape(previousShape, this.text);
-                actionToken.PushCommand(command);
-                base.ActionReceiver.Document.EndAction(actionToken);
+                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                base.PerformActionCompleted(new ActionResultEventArgs(false, true));
+                base.IActionReceiver.ShapePropertyChanged(this.text);
+                ICommand command = base.CreateShapePropertyChangedCmd(previousShape, this.text);
+                actionToken.AddCommand(command);
+                base.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
             }
         }
 
@@ -1340,21 +1345,21 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private static IxtadorPoint[] GetCorners(IxtadorSimpleText simpleText)
         {
-            if (simpleText.LowerLeft != null)
+            if (simpleText.CbnLowerLeft != null)
             {
-                if (simpleText.UpperRight != null)
+                if (simpleText.CbnUpperRight != null)
                 {
                     IxtadorPoint[] array = new IxtadorPoint[4];
                     Matrix matrix = new Matrix();
                     matrix.Scale(simpleText.WidthFactor / IxtadorSimpleText.BaseSize, simpleText.HeightFactor / IxtadorSimpleText.BaseSize, MatrixOrder.Append);
-                    matrix.Translate((float)simpleText.Alignment.OffsetX, 0F, MatrixOrder.Append);
+                    matrix.Translate(0F, 0F, MatrixOrder.Append);
                     matrix.Rotate(simpleText.Angle * 180F / 3.1415927F, MatrixOrder.Append);
                     matrix.Translate(simpleText.Position.X, simpleText.Position.Y, MatrixOrder.Append);
-                    array[0] = simpleText.LowerLeft.ClonePoint();
-                    array[1] = new IxtadorPoint(simpleText.UpperRight.X, simpleText.LowerLeft.Y);
-                    array[2] = simpleText.UpperRight.ClonePoint();
-                    array[3] = new IxtadorPoint(simpleText.LowerLeft.X, simpleText.UpperRight.Y);
-                    matrix.TransformPoints(array);
+                    array[0] = new IxtadorPoint(simpleText.CbnLowerLeft);
+                    array[1] = new IxtadorPoint(simpleText.CbnUpperRight.X, simpleText.CbnLowerLeft.Y);
+                    array[2] = new IxtadorPoint(simpleText.CbnUpperRight);
+                    array[3] = new IxtadorPoint(simpleText.CbnLowerLeft.X, simpleText.CbnUpperRight.Y);
+                    IxtadorPoint.TransformPoints(matrix, array);
                     matrix.Dispose();
                     return array;
                 }
@@ -1375,10 +1380,10 @@ namespace Ixtador.Forms.Cad.Edit
             // The preview is rebuilt from the text's position each frame and offset by the total
             // drag. It must not be offset by the change since the last frame, or the offsets would
             // add up.
-            this.previewText.Position = this.text.Position.ClonePoint();
+            this.previewText.Position = this.text.Position.Clone();
             float num = this.moveCurrentPoint.X - this.moveStartPoint.X;
             float num2 = this.moveCurrentPoint.Y - this.moveStartPoint.Y;
-            this.previewText.TranslateXY(num, num2);
+            this.previewText.Move(num, num2);
             graphics.DrawShape(this.previewText);
         }
 
@@ -1395,18 +1400,18 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint p1 = points[1];
                 IxtadorPoint p2 = points[2];
                 IxtadorPoint p3 = points[3];
-                int color = base.ActionReceiver.CurrentDocumentData.HotspotColor;
-                float num = base.ActionReceiver.PixelToDocumentLength(base.ActionReceiver.CurrentDocumentData.HotspotSize);
-                DrawerExtension.DrawHotspot(graphics, p0, num, color);
-                DrawerExtension.DrawHotspot(graphics, p1, num, color);
-                DrawerExtension.DrawHotspot(graphics, p2, num, color);
-                DrawerExtension.DrawHotspot(graphics, p3, num, color);
+                int color = base.IActionReceiver.Environment.EditableHotspotColor;
+                float num = base.IActionReceiver.DistanceToReal(base.IActionReceiver.Environment.HotspotPixelSize);
+                graphics.DrawHotspot(p0, num, color);
+                graphics.DrawHotspot(p1, num, color);
+                graphics.DrawHotspot(p2, num, color);
+                graphics.DrawHotspot(p3, num, color);
                 if (!this.keepAspectRatio)
                 {
-                    DrawerExtension.DrawMidSquare(graphics, (p0.X + p1.X) / 2F, (p0.Y + p1.Y) / 2F, num, color);
-                    DrawerExtension.DrawMidSquare(graphics, (p1.X + p2.X) / 2F, (p1.Y + p2.Y) / 2F, num, color);
-                    DrawerExtension.DrawMidSquare(graphics, (p2.X + p3.X) / 2F, (p2.Y + p3.Y) / 2F, num, color);
-                    DrawerExtension.DrawMidSquare(graphics, (p3.X + p0.X) / 2F, (p3.Y + p0.Y) / 2F, num, color);
+                    graphics.DrawHotspot((p0.X + p1.X) / 2F, (p0.Y + p1.Y) / 2F, num, color);
+                    graphics.DrawHotspot((p1.X + p2.X) / 2F, (p1.Y + p2.Y) / 2F, num, color);
+                    graphics.DrawHotspot((p2.X + p3.X) / 2F, (p2.Y + p3.Y) / 2F, num, color);
+                    graphics.DrawHotspot((p3.X + p0.X) / 2F, (p3.Y + p0.Y) / 2F, num, color);
                 }
             }
         }
@@ -1419,35 +1424,35 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(LanguageManager.GetString(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             bool flag = false;
             IxtadorPoint[] points = SimpleTextEditingAction.GetCorners(this.text);
-            if (this.DoesDocumentContainShape(this.text) && points != null)
+            if (this.IsShapeEditable(this.text) && points != null)
             {
                 for (int i = 0; i < points.Length; i++)
                 {
-                    if (base.IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, points[i]))
+                    if (base.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, points[i]))
                     {
                         switch (i)
                         {
                             case 0:
-                                base.AddHotspotSelection(0);
+                                base.AddHotspot(0);
                                 this.anchorPoint = points[2].Clone();
                                 break;
 
                             case 1:
-                                base.AddHotspotSelection(1);
+                                base.AddHotspot(1);
                                 this.anchorPoint = points[3].Clone();
                                 break;
 
                             case 2:
-                                base.AddHotspotSelection(2);
+                                base.AddHotspot(2);
                                 this.anchorPoint = points[0].Clone();
                                 break;
 
                             case 3:
-                                base.AddHotspotSelection(4);
+                                base.AddHotspot(4);
                                 this.anchorPoint = points[1].Clone();
                                 break;
                         }
@@ -1457,27 +1462,27 @@ namespace Ixtador.Forms.Cad.Edit
                     IxtadorPoint middle = IxtadorPoint.MidPoint(points[i], points[(i + 1) % points.Length]);
                     if (!this.keepAspectRatio)
                     {
-                        if (base.IsOnHotspot(mouseEventArgs.X, mouseEventArgs.Y, middle))
+                        if (base.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, middle))
                         {
                             switch (i)
                             {
                                 case 0:
-                                    base.AddHotspotSelection(8);
+                                    base.AddHotspot(8);
                                     this.anchorPoint = IxtadorPoint.MidPoint(points[2], points[3]);
                                     break;
 
                                 case 1:
-                                    base.AddHotspotSelection(16);
+                                    base.AddHotspot(16);
                                     this.anchorPoint = IxtadorPoint.MidPoint(points[0], points[3]);
                                     break;
 
                                 case 2:
-                                    base.AddHotspotSelection(32);
+                                    base.AddHotspot(32);
                                     this.anchorPoint = IxtadorPoint.MidPoint(points[0], points[1]);
                                     break;
 
                                 case 3:
-                                    base.AddHotspotSelection(64);
+                                    base.AddHotspot(64);
                                     this.anchorPoint = IxtadorPoint.MidPoint(points[1], points[2]);
                                     break;
                             }
@@ -1509,11 +1514,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (this.DoesDocumentContainShape(this.text))
+            if (this.IsShapeEditable(this.text))
             {
-                graphics.SetDespread(base.ActionReceiver.CurrentDocumentData.ActiveShapeColor);
+                graphics.SetDrawingColor(base.IActionReceiver.Environment.EditingShapeColor);
                 this.previewText = (IxtadorSimpleText)this.text.Clone();
-                this.previewText.TranslateXY(dx, dy);
+                this.previewText.Move(dx, dy);
                 graphics.DrawShape(this.previewText);
             }
         }
@@ -1613,8 +1618,8 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
-            int hotspotColor = base.ActionReceiver.CurrentDocumentData.SelectedHotspotColor;
-            float num = base.ActionReceiver.PixelToDocumentLength(base.ActionReceiver.CurrentDocumentData.HotspotSize);
+            int hotspotColor = base.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float num = base.IActionReceiver.DistanceToReal(base.IActionReceiver.Environment.HotspotPixelSize);
             IxtadorPoint[] points = SimpleTextEditingAction.GetCorners(this.text);
             if (points != null)
             {
@@ -1628,42 +1633,42 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                     if (hotspot == EditState.Corner0)
                     {
-                        DrawerExtension.DrawHotspot(graphics, points[0], num, hotspotColor);
+                        graphics.DrawHotspot(points[0], num, hotspotColor);
                         return;
                     }
                     if (hotspot == EditState.Corner1)
                     {
-                        DrawerExtension.DrawHotspot(graphics, points[1], num, hotspotColor);
+                        graphics.DrawHotspot(points[1], num, hotspotColor);
                         return;
                     }
                     if (hotspot == EditState.Corner2)
                     {
-                        DrawerExtension.DrawHotspot(graphics, points[2], num, hotspotColor);
+                        graphics.DrawHotspot(points[2], num, hotspotColor);
                         return;
                     }
                     if (hotspot == EditState.Corner3)
                     {
-                        DrawerExtension.DrawHotspot(graphics, points[3], num, hotspotColor);
+                        graphics.DrawHotspot(points[3], num, hotspotColor);
                         return;
                     }
                     if (hotspot == EditState.Edge0)
                     {
-                        DrawerExtension.DrawHotspot(graphics, IxtadorPoint.MidPoint(points[0], points[1]), num, hotspotColor);
+                        graphics.DrawHotspot(IxtadorPoint.MidPoint(points[0], points[1]), num, hotspotColor);
                         return;
                     }
                     if (hotspot == EditState.Edge1)
                     {
-                        DrawerExtension.DrawHotspot(graphics, IxtadorPoint.MidPoint(points[1], points[2]), num, hotspotColor);
+                        graphics.DrawHotspot(IxtadorPoint.MidPoint(points[1], points[2]), num, hotspotColor);
                         return;
                     }
                     if (hotspot == EditState.Edge2)
                     {
-                        DrawerExtension.DrawHotspot(graphics, IxtadorPoint.MidPoint(points[2], points[3]), num, hotspotColor);
+                        graphics.DrawHotspot(IxtadorPoint.MidPoint(points[2], points[3]), num, hotspotColor);
                         return;
                     }
                     if (hotspot == EditState.Edge3)
                     {
-                        DrawerExtension.DrawHotspot(graphics, IxtadorPoint.MidPoint(points[3], points[0]), num, hotspotColor);
+                        graphics.DrawHotspot(IxtadorPoint.MidPoint(points[3], points[0]), num, hotspotColor);
                     }
                 }
             }
@@ -1747,7 +1752,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 if (flag)
                 {
-                    ICommand iCommand = base.CommandForMovingShape(previousShape, this.text);
+                    ICommand iCommand = base.CreateShapePropertyChangedCmd(previousShape, this.text);
                     undoCommands.Add(iCommand);
                 }
             }
@@ -1759,11 +1764,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (this.DoesDocumentContainShape(this.text))
+            if (this.IsShapeEditable(this.text))
             {
                 IxtadorShape clone = this.text.Clone();
-                this.text.TranslateXY(dx, dy);
-                ICommand value = base.CommandForMovingShape(clone, this.text);
+                this.text.Move(dx, dy);
+                ICommand value = base.CreateShapePropertyChangedCmd(clone, this.text);
                 undoCommands.Add(value);
             }
         }
@@ -1780,13 +1785,13 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 for (int i = 0; i < this.corners.Length; i++)
                 {
-                    if (base.IsOnHotspot(x, y, this.corners[i]))
+                    if (base.OnHotspot(x, y, this.corners[i]))
                     {
                         result = true;
                         break;
                     }
                     IxtadorPoint middle = IxtadorPoint.MidPoint(this.corners[i], this.corners[(i + 1) % this.corners.Length]);
-                    if (base.IsOnHotspot(x, y, middle))
+                    if (base.OnHotspot(x, y, middle))
                     {
                         result = true;
                         break;
@@ -1802,10 +1807,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override bool OnShape(float x, float y)
         {
-            float num = this.text.DistanceTo(new IxtadorPoint(x, y));
+            float num = this.text.ShortestDistanceFromPoint(new IxtadorPoint(x, y));
             if (num > 0F)
             {
-                if (num <= base.ActionReceiver.PixelToDocumentLength(base.ActionReceiver.CurrentDocumentData.SelectionTolerance) / 2F)
+                if (num <= base.IActionReceiver.DistanceToReal(base.IActionReceiver.Environment.SelectionPixelDistance) / 2F)
                 {
                     return true;
                 }
@@ -1821,33 +1826,33 @@ namespace Ixtador.Forms.Cad.Edit
         {
             bool result = false;
             IxtadorPoint[] points = SimpleTextEditingAction.GetCorners(this.text);
-            if (this.DoesDocumentContainShape(this.text))
+            if (this.IsShapeEditable(this.text))
             {
                 if (points != null)
                 {
                     for (int i = 0; i < points.Length; i++)
                     {
-                        if (base.IsOnHotspot(x, y, points[i]))
+                        if (base.OnHotspot(x, y, points[i]))
                         {
                             switch (i)
                             {
                                 case 0:
-                                    base.ToggleHotspotSelection(0);
+                                    base.ToggleHotspot(0);
                                     this.anchorPoint = points[2].Clone();
                                     break;
 
                                 case 1:
-                                    base.ToggleHotspotSelection(1);
+                                    base.ToggleHotspot(1);
                                     this.anchorPoint = points[3].Clone();
                                     break;
 
                                 case 2:
-                                    base.ToggleHotspotSelection(2);
+                                    base.ToggleHotspot(2);
                                     this.anchorPoint = points[0].Clone();
                                     break;
 
                                 case 3:
-                                    base.ToggleHotspotSelection(4);
+                                    base.ToggleHotspot(4);
                                     this.anchorPoint = points[1].Clone();
                                     break;
                             }
@@ -1857,27 +1862,27 @@ namespace Ixtador.Forms.Cad.Edit
                         IxtadorPoint middle = IxtadorPoint.MidPoint(points[i], points[(i + 1) % points.Length]);
                         if (!this.keepAspectRatio)
                         {
-                            if (base.IsOnHotspot(x, y, middle))
+                            if (base.OnHotspot(x, y, middle))
                             {
                                 switch (i)
                                 {
                                     case 0:
-                                        base.ToggleHotspotSelection(8);
+                                        base.ToggleHotspot(8);
                                         this.anchorPoint = IxtadorPoint.MidPoint(points[2], points[3]);
                                         break;
 
                                     case 1:
-                                        base.ToggleHotspotSelection(16);
+                                        base.ToggleHotspot(16);
                                         this.anchorPoint = IxtadorPoint.MidPoint(points[0], points[3]);
                                         break;
 
                                     case 2:
-                                        base.ToggleHotspotSelection(32);
+                                        base.ToggleHotspot(32);
                                         this.anchorPoint = IxtadorPoint.MidPoint(points[0], points[1]);
                                         break;
 
                                     case 3:
-                                        base.ToggleHotspotSelection(64);
+                                        base.ToggleHotspot(64);
                                         this.anchorPoint = IxtadorPoint.MidPoint(points[1], points[2]);
                                         break;
                                 }
@@ -1908,17 +1913,17 @@ namespace Ixtador.Forms.Cad.Edit
         protected override void RotationCompleted(float rotationAngle)
         {
             this.state = EditState.Completed;
-            ActionToken actionToken = base.ActionReceiver.Document.BeginAction(base.ActionReceiver.UndoRedoCategory, LanguageManager.GetString(32205));
+            ActionToken actionToken = base.IActionReceiver.UndoRedoStack.IssueNewToken(base.IActionReceiver.CanvasId, StringTable.Get(32205));
             // The snapshot is taken before ApplyRotate so the undo command holds the unrotated
             // text.
             IxtadorShape previousShape = this.text.Clone();
-            this.text.ApplyRotate(rotationAngle, this.RotationRefPoint);
-            base.ActionReceiver.UpdateViewLayers(InvalidateViewLevels.ShapeLayers);
-            base.ReactivateSelectedHotspot();
-            base.ActionReceiver.OnShapeChanged(this.text);
-            ICommand command = base.CommandForMovingShape(previousShape, this.text);
-            actionToken.PushCommand(command);
-            base.ActionReceiver.Document.EndAction(actionToken);
+            this.text.Rotate(rotationAngle, this.RotationRefPoint);
+            base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            base.ClearHotspotsSelections();
+            base.IActionReceiver.ShapePropertyChanged(this.text);
+            ICommand command = base.CreateShapePropertyChangedCmd(previousShape, this.text);
+            actionToken.AddCommand(command);
+            base.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
         }
 
         /// <summary>
@@ -1928,9 +1933,9 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int color = base.ActionReceiver.CurrentDocumentData.ActiveShapeColor;
-            this.previewText.ApplyRotate(rotationAngle - this.lastRotationAngle, rotationRefPoint);
-            graphics.SetDespread(color);
+            int color = base.IActionReceiver.Environment.EditingShapeColor;
+            this.previewText.Rotate(rotationAngle - this.lastRotationAngle, rotationRefPoint);
+            graphics.SetDrawingColor(color);
             graphics.DrawShape(this.previewText);
             this.lastRotationAngle = rotationAngle;
         }
@@ -1941,13 +1946,13 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (this.DoesDocumentContainShape(this.text))
+            if (this.IsShapeEditable(this.text))
             {
-                if (base.RotationUpdated)
+                if (this.ShapeRotatable)
                 {
                     IxtadorShape previousShape = this.text.Clone();
-                    this.text.ApplyRotate(rotationAngle, rotationRefPoint);
-                    ICommand value = base.CommandForMovingShape(previousShape, this.text);
+                    this.text.Rotate(rotationAngle, rotationRefPoint);
+                    ICommand value = base.CreateShapePropertyChangedCmd(previousShape, this.text);
                     undoCommands.Add(value);
                 }
             }
@@ -1968,15 +1973,15 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(LanguageManager.GetString(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             // Left clicks start editing in priority order: the rotation handle, then a resize
             // handle, then the body. Other buttons only clear a Completed state.
-            if (this.DoesDocumentContainShape(this.text) && mouseEventArgs.Button == MouseButtons.Left)
+            if (this.IsShapeEditable(this.text) && mouseEventArgs.Button == MouseButtons.Left)
             {
                 if (this.state == EditState.Idle)
                 {
-                    if (base.TryRotateByMouseDown(mouseEventArgs))
+                    if (base.CanRotate(mouseEventArgs))
                     {
                         this.state = EditState.Rotating;
                         mouseEventArgs.Handled = true;
@@ -1996,7 +2001,7 @@ namespace Ixtador.Forms.Cad.Edit
                         // base class.
                         if (mouseEventArgs.Clicks == 2)
                         {
-                            base.ReactivateSelectedHotspot();
+                            base.ClearHotspotsSelections();
                         }
                         else if ((Control.ModifierKeys & Keys.Shift) == 0)
                         {
@@ -2005,7 +2010,7 @@ namespace Ixtador.Forms.Cad.Edit
                             this.moveCurrentPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             this.previewText = (IxtadorSimpleText)this.text.Clone();
                             mouseEventArgs.Handled = true;
-                            this.ActionReceiver.UpdateViewLayers(InvalidateViewLevels.ShapeLayers);
+                            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                         }
                     }
                 }
@@ -2024,7 +2029,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(LanguageManager.GetString(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             // A move ends on release. An undo entry is made only if the pointer actually moved, so
             // a click without a drag leaves no entry.
@@ -2036,14 +2041,14 @@ namespace Ixtador.Forms.Cad.Edit
                 if (num != 0F || num2 != 0F)
                 {
                     IxtadorShape previousShape = this.text.Clone();
-                    ActionToken actionToken = base.ActionReceiver.Document.BeginAction(base.ActionReceiver.UndoRedoCategory, LanguageManager.GetString(36662));
-                    this.text.TranslateXY(num, num2);
-                    base.ActionReceiver.UpdateViewLayers(InvalidateViewLevels.ShapeLayers);
-                    base.ReactivateSelectedHotspot();
-                    base.ActionReceiver.OnShapeChanged(this.text);
-                    ICommand command = base.CommandForMovingShape(previousShape, this.text);
-                    actionToken.PushCommand(command);
-                    base.ActionReceiver.Document.EndAction(actionToken);
+                    ActionToken actionToken = base.IActionReceiver.UndoRedoStack.IssueNewToken(base.IActionReceiver.CanvasId, StringTable.Get(36662));
+                    this.text.Move(num, num2);
+                    base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    base.ClearHotspotsSelections();
+                    base.IActionReceiver.ShapePropertyChanged(this.text);
+                    ICommand command = base.CreateShapePropertyChangedCmd(previousShape, this.text);
+                    actionToken.AddCommand(command);
+                    base.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
                 }
             }
         }
@@ -2054,7 +2059,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void Draw(IShapeDraw graphics)
         {
-            graphics.SetDespread(base.ActionReceiver.CurrentDocumentData.ActiveShapeColor);
+            graphics.SetDrawingColor(base.IActionReceiver.Environment.EditingShapeColor);
             switch (this.state)
             {
                 case EditState.Corner0:
@@ -2096,7 +2101,7 @@ namespace Ixtador.Forms.Cad.Edit
                     return;
 
                 case EditState.Rotating:
-                    base.DrawRotationHandle(graphics, true);
+                    base.DrawRotationSupportedHotspots(graphics, true);
                     return;
 
                 case EditState.Idle:
@@ -2108,20 +2113,20 @@ namespace Ixtador.Forms.Cad.Edit
             graphics.DrawShape(this.text);
             if (this.corners != null)
             {
-                graphics.PushState();
+                graphics.EnableDashMode();
                 SimpleTextEditingAction.DrawOutline(graphics, this.corners[0], this.corners[1], this.corners[2], this.corners[3]);
-                graphics.PopState();
+                graphics.DisableDashMode();
                 this.DrawHotspots(graphics, this.corners);
             }
-            base.DrawRotationHandle(graphics, false);
-            base.DrawShapeMarkers(graphics, this.text);
+            base.DrawRotationSupportedHotspots(graphics, false);
+            base.DrawEditingShapeBoundary(graphics, this.text);
         }
 
         public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(LanguageManager.GetString(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             if (this.state == EditState.Moving)
             {
@@ -2129,18 +2134,18 @@ namespace Ixtador.Forms.Cad.Edit
             }
             // The move cursor is shown during a move, or in Idle over the body but not over a
             // handle, so that handles keep the selection cursor.
-            if (this.state == EditState.Moving || (this.state == EditState.Idle && base.ActionReceiver.CurrentDocumentData.DragMoveEnabled && this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)))
+            if (this.state == EditState.Moving || (this.state == EditState.Idle && base.IActionReceiver.Environment.AllowEditing && this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)))
             {
-                this.ActionReceiver.SetCursor(CanvasCursors.GetCursor(CanvasCursorType.Moving));
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                this.ActionReceiver.SetCursor(CanvasCursors.GetCursor(CanvasCursorType.Selecting));
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
             // The action layers are redrawn on every move, since a preview may depend on the
             // pointer.
             mouseEventArgs.Handled = true;
-            this.ActionReceiver.UpdateViewLayers(InvalidateViewLevels.ActionLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         public override void KeyDown(CanvasKeyEventArgs keyEventArgs)
@@ -2153,18 +2158,18 @@ namespace Ixtador.Forms.Cad.Edit
                     // and Rotating have no getter to abort.
                     if (this.state == EditState.Corner0 || this.state == EditState.Corner1 || this.state == EditState.Corner3 || this.state == EditState.Corner2 || this.state == EditState.Edge0 || this.state == EditState.Edge2 || this.state == EditState.Edge3 || this.state == EditState.Edge1)
                     {
-                        this.pointGetter.Abort();
+                        this.pointGetter.Terminate();
                     }
-                    base.ClearHotspotsToggleStatus(new HotspotToggleOptions(true));
+                    base.PerformActionCompleted(new ActionResultEventArgs(true));
                     keyEventArgs.Handled = true;
                     this.state = EditState.Idle;
-                    this.ActionReceiver.SetCursor(CanvasCursors.GetCursor(CanvasCursorType.Selecting));
+                    this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 }
             }
             else
             {
                 // Any key other than Escape is passed on to move the text by keys.
-                base.MoveShapeByKeys(keyEventArgs, this.text);
+                base.Nudge(keyEventArgs, this.text);
             }
         }
 
@@ -2173,12 +2178,12 @@ namespace Ixtador.Forms.Cad.Edit
             // The same guard as for Escape: only handle states hold a live point getter.
             if (this.state == EditState.Corner0 || this.state == EditState.Corner1 || this.state == EditState.Corner3 || this.state == EditState.Corner2 || this.state == EditState.Edge0 || this.state == EditState.Edge2 || this.state == EditState.Edge3 || this.state == EditState.Edge1)
             {
-                this.pointGetter.Abort();
+                this.pointGetter.Terminate();
             }
             this.state = EditState.Idle;
-            base.ClearHotspotsToggleStatus(new HotspotToggleOptions(true, false));
-            this.ActionReceiver.SetCursor(CanvasCursors.GetCursor(CanvasCursorType.Selecting));
-            this.ActionReceiver.UpdateViewLayers(InvalidateViewLevels.ShapeLayers);
+            base.PerformActionCompleted(new ActionResultEventArgs(true, false));
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
@@ -2186,7 +2191,7 @@ namespace Ixtador.Forms.Cad.Edit
             base.AppendToContextMenu(menus);
             if (menus == null)
             {
-                throw new ArgumentNullException(LanguageManager.GetString(27424));
+                throw new ArgumentNullException(StringTable.Get(27424));
             }
         }
     }

@@ -328,6 +328,11 @@ namespace Ixtador.Framework.Shapes
         public float Width { get { return ScaleX; } set { ScaleX = value; } }
         public float Height { get { return ScaleY; } set { ScaleY = value; } }
         public IxtadorBoundaryBox BoundingBox { get { return new IxtadorBoundaryBox(CbnLowerLeft, CbnUpperRight); } }
+        public const float BaseSize = UnitSize;
+        public IxtadorPoint Position { get { return Pivot; } set { Pivot = value; } }
+        public float WidthFactor { get { return ScaleX; } set { ScaleX = value; } }
+        public float HeightFactor { get { return ScaleY; } set { ScaleY = value; } }
+        public float Angle { get { return TextAngle; } set { TextAngle = value; } }
 
         public float TextAngle
         {
