@@ -51,5 +51,7 @@ public class HotspotDescription
 
 	public int Id { get => this.HotspotId; set => this.HotspotId = value; }
 
+	public int HotType { get => this.HotspotId; set => this.HotspotId = value; }
+
 	#endregion
 }

@@ -3,7 +3,7 @@ namespace Ixtador.Forms.Cad.Edit
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
-    using Ixtador.Forms.Properties;
+    using Ixtador.Framework.Util;
     using Ixtador.Framework;
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.UndoRedo;
@@ -92,6 +92,14 @@ namespace Ixtador.Forms.Cad.Edit
         }
 
         /// <summary>
+        /// Initializes the action for the given image.
+        /// </summary>
+        public ImageEditingAction(IxtadorImage image)
+        {
+            this.EditingImage = image;
+        }
+
+        /// <summary>
         /// Gets or sets the editing image.
         /// </summary>
         public IxtadorImage EditingImage
@@ -107,7 +115,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException(Resources.BackEndMsg_EntityIsNull);
+                    throw new ArgumentNullException(Strings.BackEndMsg_EntityIsNull);
                 }
 
                 // Corner order is fixed everywhere in this class: 0 top left, 1 top right, 2
@@ -117,16 +125,16 @@ namespace Ixtador.Forms.Cad.Edit
                 // TopLeft. For TopLeft (10, 10), width 4, height 2 and angle 0 they are (10, 10),
                 // (14, 10), (14, 12), (10, 12).
                 this.angles = new IxtadorPoint[4];
-                this.angles[0] = new IxtadorPoint(this.editingImage.TopLeft);
-                this.angles[1] = new IxtadorPoint(this.editingImage.TopLeft);
-                this.angles[2] = new IxtadorPoint(this.editingImage.TopLeft);
-                this.angles[3] = new IxtadorPoint(this.editingImage.TopLeft);
+                this.angles[0] = new IxtadorPoint(this.editingImage.Location);
+                this.angles[1] = new IxtadorPoint(this.editingImage.Location);
+                this.angles[2] = new IxtadorPoint(this.editingImage.Location);
+                this.angles[3] = new IxtadorPoint(this.editingImage.Location);
                 this.angles[1].Offset(this.editingImage.Width, 0f);
                 this.angles[2].Offset(this.editingImage.Width, this.editingImage.Height);
                 this.angles[3].Offset(0f, this.editingImage.Height);
                 foreach (IxtadorPoint angle in this.angles)
                 {
-                    IxtadorShape.Rotate(angle, this.editingImage.Angle, this.editingImage.TopLeft);
+                    angle.Rotate(this.editingImage.Angle, this.editingImage.Location);
                 }
             }
         }
@@ -134,13 +142,13 @@ namespace Ixtador.Forms.Cad.Edit
         /// <inheritdoc/>
         protected override IxtadorPoint RotationRefPoint
         {
-            get { return IxtadorUtiltyMethod.Copy(this.editingImage.Location); }
+            get { return IxtadorPoint.Clone(this.editingImage.Location); }
         }
 
         /// <inheritdoc/>
         public override IxtadorPoint RotationPoint
         {
-            get { return IxtadorUtiltyMethod.Copy(this.editingImage.Location); }
+            get { return IxtadorPoint.Clone(this.editingImage.Location); }
         }
 
         /// <inheritdoc/>
@@ -157,11 +165,11 @@ namespace Ixtador.Forms.Cad.Edit
         private void LeftFixEditing(IShapeDraw draw, IxtadorPoint currentLoc)
         {
             // Preview only: it works on copies and changes neither the corners nor the image.
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curPoint = IxtadorUtiltyMethod.Copy(currentLoc);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curPoint = IxtadorPoint.Clone(currentLoc);
 
             // The pivot is the midpoint of the dragged side. Moving there and rotating by minus
             // the image angle aligns the image with the axes, so the pointer's local X is the
@@ -200,11 +208,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // Same pattern as the left side preview, with the top edge midpoint as pivot and only
             // local Y changing.
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curPoint = IxtadorUtiltyMethod.Copy(currentLoc);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curPoint = IxtadorPoint.Clone(currentLoc);
 
             IxtadorPoint center = new IxtadorPoint((leftTop.X + rightTop.X) / 2, (leftTop.Y + rightTop.Y) / 2);
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
@@ -235,11 +243,11 @@ namespace Ixtador.Forms.Cad.Edit
         private void RightFixEditing(IShapeDraw draw, IxtadorPoint currentLoc)
         {
             // Same pattern as the left side preview, with the right edge midpoint as pivot.
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curPoint = IxtadorUtiltyMethod.Copy(currentLoc);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curPoint = IxtadorPoint.Clone(currentLoc);
 
             IxtadorPoint center = new IxtadorPoint((rightTop.X + rightBottom.X) / 2, (rightTop.Y + rightBottom.Y) / 2);
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
@@ -270,11 +278,11 @@ namespace Ixtador.Forms.Cad.Edit
         private void BottomFixEditing(IShapeDraw draw, IxtadorPoint currentLoc)
         {
             // Same pattern as the top side preview, with the bottom edge midpoint as pivot.
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curPoint = IxtadorUtiltyMethod.Copy(currentLoc);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curPoint = IxtadorPoint.Clone(currentLoc);
 
             IxtadorPoint center = new IxtadorPoint((rightBottom.X + leftBottom.X) / 2, (rightBottom.Y + leftBottom.Y) / 2);
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
@@ -308,10 +316,10 @@ namespace Ixtador.Forms.Cad.Edit
             // out as zero, so the caller can ask for another point.
             bool result = false;
             float height = this.editingImage.Height;
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curFixLocation = IxtadorUtiltyMethod.Copy(curPoint);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curFixLocation = IxtadorPoint.Clone(curPoint);
             // The pivot is the midpoint of the top edge, so in the local frame the top edge lies
             // on Y = 0 and the bottom edge at the height.
             IxtadorPoint center = new IxtadorPoint((leftTop.X + rightTop.X) / 2, (leftTop.Y + rightTop.Y) / 2);
@@ -344,9 +352,9 @@ namespace Ixtador.Forms.Cad.Edit
                 rightTop.Offset(center.X, center.Y);
                 curFixLocation.Rotate(angle);
                 curFixLocation.Offset(center.X, center.Y);
-                IxtadorUtiltyMethod.Assign(this.editingImage.TopLeft, leftTop);
-                IxtadorUtiltyMethod.Assign(this.angles[0], leftTop);
-                IxtadorUtiltyMethod.Assign(this.angles[1], rightTop);
+                IxtadorPoint.Assign(this.editingImage.Location, leftTop);
+                IxtadorPoint.Assign(this.angles[0], leftTop);
+                IxtadorPoint.Assign(this.angles[1], rightTop);
             }
 
             return result;
@@ -363,10 +371,10 @@ namespace Ixtador.Forms.Cad.Edit
             // Width is kept signed, so a mirrored image stays mirrored. The pointer's local X is
             // added to the magnitude: width 4 dragged 1 unit outward gives 5.
             float width = this.editingImage.Width;
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint curFixLocation = IxtadorUtiltyMethod.Copy(curPoint);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint curFixLocation = IxtadorPoint.Clone(curPoint);
             IxtadorPoint center = new IxtadorPoint((rightTop.X + rightBottom.X) / 2, (rightTop.Y + rightBottom.Y) / 2);
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
 
@@ -391,8 +399,8 @@ namespace Ixtador.Forms.Cad.Edit
                 rightBottom.Offset(center.X, center.Y);
                 curFixLocation.Rotate(angle);
                 curFixLocation.Offset(center.X, center.Y);
-                IxtadorUtiltyMethod.Assign(this.angles[1], rightTop);
-                IxtadorUtiltyMethod.Assign(this.angles[2], rightBottom);
+                IxtadorPoint.Assign(this.angles[1], rightTop);
+                IxtadorPoint.Assign(this.angles[2], rightBottom);
             }
 
             return result;
@@ -409,11 +417,11 @@ namespace Ixtador.Forms.Cad.Edit
             // The pivot is the bottom edge midpoint and the pointer's local Y is the growth of the
             // height; the top corners and TopLeft stay put.
             float height = this.editingImage.Height;
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curFixLocation = IxtadorUtiltyMethod.Copy(curPoint);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curFixLocation = IxtadorPoint.Clone(curPoint);
             IxtadorPoint center = new IxtadorPoint((rightBottom.X + leftBottom.X) / 2, (rightBottom.Y + leftBottom.Y) / 2);
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
 
@@ -437,8 +445,8 @@ namespace Ixtador.Forms.Cad.Edit
                 leftBottom.Offset(center.X, center.Y);
                 curFixLocation.Rotate(angle);
                 curFixLocation.Offset(center.X, center.Y);
-                IxtadorUtiltyMethod.Assign(this.angles[2], rightBottom);
-                IxtadorUtiltyMethod.Assign(this.angles[3], leftBottom);
+                IxtadorPoint.Assign(this.angles[2], rightBottom);
+                IxtadorPoint.Assign(this.angles[3], leftBottom);
             }
 
             return result;
@@ -455,10 +463,10 @@ namespace Ixtador.Forms.Cad.Edit
             // Moving the left edge outward gives a negative local X, hence the subtraction: width
             // 4 with the pointer at local X -1 becomes 5.
             float width = this.editingImage.Width;
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curFixLocation = IxtadorUtiltyMethod.Copy(curPoint);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curFixLocation = IxtadorPoint.Clone(curPoint);
             IxtadorPoint center = new IxtadorPoint((leftTop.X + leftBottom.X) / 2, (leftTop.Y + leftBottom.Y) / 2);
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
 
@@ -484,9 +492,9 @@ namespace Ixtador.Forms.Cad.Edit
                 curFixLocation.Offset(center.X, center.Y);
                 // The left edge carries the anchor, so TopLeft must be moved along with corners 0
                 // and 3.
-                IxtadorUtiltyMethod.Assign(this.editingImage.TopLeft, leftTop);
-                IxtadorUtiltyMethod.Assign(this.angles[0], leftTop);
-                IxtadorUtiltyMethod.Assign(this.angles[3], leftBottom);
+                IxtadorPoint.Assign(this.editingImage.Location, leftTop);
+                IxtadorPoint.Assign(this.angles[0], leftTop);
+                IxtadorPoint.Assign(this.angles[3], leftBottom);
             }
 
             return result;
@@ -504,10 +512,10 @@ namespace Ixtador.Forms.Cad.Edit
             bool result = false;
             float height = this.editingImage.Height;
             float width = this.editingImage.Width;
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curFixLocation = IxtadorUtiltyMethod.Copy(curPoint);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curFixLocation = IxtadorPoint.Clone(curPoint);
 
             // The local origin is the current top left corner, so top right sits at (width, 0) and
             // bottom left at (0, height) in the image-aligned frame.
@@ -557,10 +565,10 @@ namespace Ixtador.Forms.Cad.Edit
                 curFixLocation.Rotate(angle);
                 curFixLocation.Offset(leftTop.X, leftTop.Y);
                 // The snapped pointer becomes both the new corner 0 and the image anchor.
-                IxtadorUtiltyMethod.Assign(this.angles[0], curFixLocation);
-                IxtadorUtiltyMethod.Assign(this.editingImage.TopLeft, curFixLocation);
-                IxtadorUtiltyMethod.Assign(this.angles[3], leftBottom);
-                IxtadorUtiltyMethod.Assign(this.angles[1], rightTop);
+                IxtadorPoint.Assign(this.angles[0], curFixLocation);
+                IxtadorPoint.Assign(this.editingImage.Location, curFixLocation);
+                IxtadorPoint.Assign(this.angles[3], leftBottom);
+                IxtadorPoint.Assign(this.angles[1], rightTop);
             }
 
             return result;
@@ -578,10 +586,10 @@ namespace Ixtador.Forms.Cad.Edit
             bool result = false;
             float height = this.editingImage.Height;
             float width = this.editingImage.Width;
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint curFixLocation = IxtadorUtiltyMethod.Copy(curPoint);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint curFixLocation = IxtadorPoint.Clone(curPoint);
 
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
 
@@ -617,12 +625,12 @@ namespace Ixtador.Forms.Cad.Edit
                 rightBottom.X = rightBottom.X + curFixLocation.X;
                 leftTop.Rotate(angle);
                 leftTop.Offset(rightTop.X, rightTop.Y);
-                IxtadorUtiltyMethod.Assign(this.angles[0], leftTop);
-                IxtadorUtiltyMethod.Assign(this.editingImage.TopLeft, leftTop);
+                IxtadorPoint.Assign(this.angles[0], leftTop);
+                IxtadorPoint.Assign(this.editingImage.Location, leftTop);
                 rightBottom.Rotate(angle);
                 rightBottom.Offset(rightTop.X, rightTop.Y);
-                IxtadorUtiltyMethod.Assign(this.angles[2], rightBottom);
-                IxtadorUtiltyMethod.Assign(this.angles[0], leftTop);
+                IxtadorPoint.Assign(this.angles[2], rightBottom);
+                IxtadorPoint.Assign(this.angles[0], leftTop);
             }
 
             return result;
@@ -640,17 +648,17 @@ namespace Ixtador.Forms.Cad.Edit
             bool result = false;
             float height = this.editingImage.Height;
             float width = this.editingImage.Width;
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curFixLocation = IxtadorUtiltyMethod.Copy(curPoint);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curFixLocation = IxtadorPoint.Clone(curPoint);
 
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
 
             // Corner 2 takes the raw pointer before snapping, and this happens before the result
             // is checked.
-            IxtadorUtiltyMethod.Assign(this.angles[2], curFixLocation);
+            IxtadorPoint.Assign(this.angles[2], curFixLocation);
             rightTop.Offset(-rightBottom.X, -rightBottom.Y);
             rightTop.Rotate(-angle);
             leftBottom.Offset(-rightBottom.X, -rightBottom.Y);
@@ -683,8 +691,8 @@ namespace Ixtador.Forms.Cad.Edit
                 rightTop.Offset(rightBottom.X, rightBottom.Y);
                 leftBottom.Rotate(angle);
                 leftBottom.Offset(rightBottom.X, rightBottom.Y);
-                IxtadorUtiltyMethod.Assign(this.angles[3], leftBottom);
-                IxtadorUtiltyMethod.Assign(this.angles[1], rightTop);
+                IxtadorPoint.Assign(this.angles[3], leftBottom);
+                IxtadorPoint.Assign(this.angles[1], rightTop);
             }
 
             return result;
@@ -702,17 +710,17 @@ namespace Ixtador.Forms.Cad.Edit
             bool result = false;
             float height = this.editingImage.Height;
             float width = this.editingImage.Width;
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curFixLocation = IxtadorUtiltyMethod.Copy(curPoint);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curFixLocation = IxtadorPoint.Clone(curPoint);
 
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
 
             // Corner 3 takes the raw pointer before snapping, and this happens before the result
             // is checked.
-            IxtadorUtiltyMethod.Assign(this.angles[3], curFixLocation);
+            IxtadorPoint.Assign(this.angles[3], curFixLocation);
             leftTop.Offset(-leftBottom.X, -leftBottom.Y);
             leftTop.Rotate(-angle);
             rightBottom.Offset(-leftBottom.X, -leftBottom.Y);
@@ -742,12 +750,12 @@ namespace Ixtador.Forms.Cad.Edit
                 leftTop.X = leftTop.X + curFixLocation.X;
                 leftTop.Rotate(angle);
                 leftTop.Offset(leftBottom.X, leftBottom.Y);
-                IxtadorUtiltyMethod.Assign(this.angles[0], leftTop);
-                IxtadorUtiltyMethod.Assign(this.editingImage.TopLeft, leftTop);
+                IxtadorPoint.Assign(this.angles[0], leftTop);
+                IxtadorPoint.Assign(this.editingImage.Location, leftTop);
                 rightBottom.Rotate(angle);
                 rightBottom.Offset(leftBottom.X, leftBottom.Y);
-                IxtadorUtiltyMethod.Assign(this.angles[2], rightBottom);
-                IxtadorUtiltyMethod.Assign(this.angles[0], leftTop);
+                IxtadorPoint.Assign(this.angles[2], rightBottom);
+                IxtadorPoint.Assign(this.angles[0], leftTop);
             }
 
             return result;
@@ -762,11 +770,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // Preview twin of TopLeftFixTotalSizeChanging; it uses the same snapping on copies so
             // the outline drawn matches what a release would apply.
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curLoc = IxtadorUtiltyMethod.Copy(currentLoc);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curLoc = IxtadorPoint.Clone(currentLoc);
 
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
 
@@ -805,11 +813,11 @@ namespace Ixtador.Forms.Cad.Edit
         private void TopRightFixTotalEditing(IShapeDraw draw, IxtadorPoint currentLoc)
         {
             // Preview twin of TopRightFixTotalSizeChanging, drawn from copies only.
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curLoc = IxtadorUtiltyMethod.Copy(currentLoc);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curLoc = IxtadorPoint.Clone(currentLoc);
 
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
 
@@ -848,11 +856,11 @@ namespace Ixtador.Forms.Cad.Edit
         private void BottomRightFixTotalEditing(IShapeDraw draw, IxtadorPoint currentLoc)
         {
             // Preview twin of BottomRightFixTotalSizeChanging, drawn from copies only.
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curLoc = IxtadorUtiltyMethod.Copy(currentLoc);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curLoc = IxtadorPoint.Clone(currentLoc);
 
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
 
@@ -891,11 +899,11 @@ namespace Ixtador.Forms.Cad.Edit
         private void BottomLeftFixTotalEditing(IShapeDraw draw, IxtadorPoint currentLoc)
         {
             // Preview twin of BottomLeftFixTotalSizeChanging, drawn from copies only.
-            IxtadorPoint leftTop = IxtadorUtiltyMethod.Copy(this.angles[0]);
-            IxtadorPoint rightTop = IxtadorUtiltyMethod.Copy(this.angles[1]);
-            IxtadorPoint rightBottom = IxtadorUtiltyMethod.Copy(this.angles[2]);
-            IxtadorPoint leftBottom = IxtadorUtiltyMethod.Copy(this.angles[3]);
-            IxtadorPoint curLoc = IxtadorUtiltyMethod.Copy(currentLoc);
+            IxtadorPoint leftTop = IxtadorPoint.Clone(this.angles[0]);
+            IxtadorPoint rightTop = IxtadorPoint.Clone(this.angles[1]);
+            IxtadorPoint rightBottom = IxtadorPoint.Clone(this.angles[2]);
+            IxtadorPoint leftBottom = IxtadorPoint.Clone(this.angles[3]);
+            IxtadorPoint curLoc = IxtadorPoint.Clone(currentLoc);
 
             float angle = (float)System.Math.Atan2(rightTop.Y - leftTop.Y, rightTop.X - leftTop.X);
 
@@ -956,7 +964,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint controlPoint = new IxtadorPoint();
             for (int ind = 0; ind < this.angles.Length; ind++)
             {
-                if (this.PointOnHotspots(mouseEventArgs.X, mouseEventArgs.Y, this.angles[ind]))
+                if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.angles[ind]))
                 {
                     switch (ind)
                     {
@@ -977,14 +985,14 @@ namespace Ixtador.Forms.Cad.Edit
                     }
 
                     found = true;
-                    IxtadorUtiltyMethod.Assign(controlPoint, this.angles[ind]);
+                    IxtadorPoint.Assign(controlPoint, this.angles[ind]);
                     break;
                 }
 
                 // The midpoint of side i is hotspot 0 top, 1 right, 2 bottom, 3 left, following
                 // the corner order.
-                IxtadorPoint curPoint = ShapeDrawingDefinition.MidPoint(this.angles[ind], this.angles[(ind + 1) % this.angles.Length]);
-                if (this.PointOnHotspots(mouseEventArgs.X, mouseEventArgs.Y, curPoint))
+                IxtadorPoint curPoint = PointUtil.MidPoint(this.angles[ind], this.angles[(ind + 1) % this.angles.Length]);
+                if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, curPoint))
                 {
                     switch (ind)
                     {
@@ -1005,7 +1013,7 @@ namespace Ixtador.Forms.Cad.Edit
                     }
 
                     found = true;
-                    IxtadorUtiltyMethod.Assign(controlPoint, curPoint);
+                    IxtadorPoint.Assign(controlPoint, curPoint);
                     break;
                 }
             }
@@ -1014,17 +1022,17 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // A new point-getting action is created for every drag and only its finish handler
                 // is attached here.
-                this.pointGetting = new PointGettingAction(this.HostView);
-                this.pointGetting.PointGettingFinished += this.PointGettingFinished;
+                this.pointGetting = this.IActionReceiver.CreatePointGettingAction();
+                this.pointGetting.ActionCompleted += this.PointGettingFinished;
 
-                this.HostView.ExecuteAction(this.pointGetting);
+                this.IActionReceiver.PushAction(this.pointGetting);
                 // The start point is set after the action is executed. The point is then seeded
                 // with the exact hotspot and the cursor is moved there, so a click slightly off
                 // the handle does not shift the edge.
-                this.pointGetting.SetInitPoint(this.HostView);
+                this.pointGetting.Initialize(this.IActionReceiver);
 
-                IxtadorUtiltyMethod.Assign(this.pointGetting.Point, controlPoint);
-                this.HostView.MoveCursorTo(controlPoint.X, controlPoint.Y);
+                IxtadorPoint.Assign(this.pointGetting.Point, controlPoint);
+                this.IActionReceiver.SetCursorPosition(controlPoint.X, controlPoint.Y);
 
                 mouseEventArgs.IsHandled = true;
             }
@@ -1039,12 +1047,12 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The sub-action is popped first so this action is active again before the image is
             // changed.
-            this.HostView.PopAction(this.pointGetting);
+            this.IActionReceiver.RemoveAction(this.pointGetting);
             if (!args.IsCanceled)
             {
                 // The token and command are created before the resize so that the command captures
                 // the state before the change, which undo restores.
-                ActionToken token = this.HostView.UndoRedoManager.CreateActionToken(this.HostView.ActiveTransaction, Resources.ActionName_ImageResized);
+                ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.ActionName_ImageResized);
                 ICommand command = this.CreateImageWithoutRasterPropertyChangeCmd(this.editingImage);
 
                 // Editing for shape after getting final request point
@@ -1086,22 +1094,22 @@ namespace Ixtador.Forms.Cad.Edit
                     this.curEditingType = EditingType.FullImage;
                     // On success the editing ends and the command is filled with the changed image
                     // before it is pushed; a token is pushed only when something actually changed.
-                    this.HostView.Repaint(InvalidateViewLevels.ShapeLayers);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     this.CompleteEditing(new ActionResultEventArgs(false, true));
-                    this.HostView.RecordGraphicChanged(this.editingImage);
+                    this.IActionReceiver.ShapePropertyChanged(this.editingImage);
                     AddKeepCommand(this.editingImage, command);
-                    token.AddUndoCommand(command);
-                    this.HostView.UndoRedoManager.PushActionToken(token);
+                    token.AddCommand(command);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                     return;
                 }
 
                 // On failure, such as a drag that collapses a side to zero, nothing is recorded
                 // and a fresh point request is started so the user can pick again.
-                this.HostView.UndoRedoManager.CancelActionToken(token);
-                this.pointGetting = new PointGettingAction(this.HostView);
-                this.pointGetting.PointGettingFinished += this.PointGettingFinished;
-                this.HostView.ExecuteAction(this.pointGetting);
-                this.pointGetting.SetInitPoint(this.HostView);
+                this.IActionReceiver.UndoRedoStack.DisposeToken(token);
+                this.pointGetting = this.IActionReceiver.CreatePointGettingAction();
+                this.pointGetting.ActionCompleted += this.PointGettingFinished;
+                this.IActionReceiver.PushAction(this.pointGetting);
+                this.pointGetting.Initialize(this.IActionReceiver);
             }
         }
 
@@ -1123,15 +1131,15 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint leftBottom = new IxtadorPoint(left, bottom);
 
             leftTop.Rotate(this.editingImage.Angle);
-            leftTop.Offset(this.editingImage.TopLeft.X, this.editingImage.TopLeft.Y);
+            leftTop.Offset(this.editingImage.Location.X, this.editingImage.Location.Y);
             rightTop.Rotate(this.editingImage.Angle);
-            rightTop.Offset(this.editingImage.TopLeft.X, this.editingImage.TopLeft.Y);
+            rightTop.Offset(this.editingImage.Location.X, this.editingImage.Location.Y);
             rightBottom.Rotate(this.editingImage.Angle);
-            rightBottom.Offset(this.editingImage.TopLeft.X, this.editingImage.TopLeft.Y);
+            rightBottom.Offset(this.editingImage.Location.X, this.editingImage.Location.Y);
             leftBottom.Rotate(this.editingImage.Angle);
-            leftBottom.Offset(this.editingImage.TopLeft.X, this.editingImage.TopLeft.Y);
+            leftBottom.Offset(this.editingImage.Location.X, this.editingImage.Location.Y);
 
-            draw.DrawPolygon(true, leftTop, rightTop, rightBottom, leftBottom);
+            draw.DrawPolyline(true, leftTop, rightTop, rightBottom, leftBottom);
         }
 
         /// <summary>
@@ -1144,7 +1152,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // Half the pick box size converted to world units, so the hit band around each side
             // stays the same number of pixels at any zoom.
-            float tolerance = this.HostView.ScreenLengthToWorld(this.HostView.Settings.PickBoxSize) / 2f;
+            float tolerance = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance) / 2f;
             IxtadorPoint point = new IxtadorPoint(x, y);
             for (int i = 0; i < this.angles.Length; i++)
             {
@@ -1167,7 +1175,7 @@ namespace Ixtador.Forms.Cad.Edit
             EditingType type = EditingType.None;
             for (int i = 0; i < this.SelectedHotspots.Count; i++)
             {
-                type |= (EditingType)this.SelectedHotspots[i].HotType;
+                type |= (EditingType)this.SelectedHotspots[i].HotspotId;
             }
 
             // A hotspot can be toggled only when nothing is selected or its own bit is already in
@@ -1192,21 +1200,21 @@ namespace Ixtador.Forms.Cad.Edit
                 this.curEditingType == EditingType.TopFix || this.curEditingType == EditingType.BottomFix ||
                 this.curEditingType == EditingType.LeftFix || this.curEditingType == EditingType.RightFix)
             {
-                this.pointGetting.TerminateAction();
+                this.pointGetting.Terminate();
             }
 
             this.curEditingType = EditingType.None;
-            ActionToken token = this.HostView.UndoRedoManager.CreateActionToken(this.HostView.ActiveTransaction, Resources.ActionName_ImageResized);
+            ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.ActionName_ImageResized);
             ICommand imageCommand = this.CreateImageWithoutRasterPropertyChangeCmd(this.editingImage);
 
             float propertyHeight = 0f;
             float propertyWidth = 0f;
             // A missing raster leaves both raster sizes at 0, which takes the branches that set a
             // size to 0.
-            if (this.editingImage.RasterProperty != null)
+            if (this.editingImage.ImageMagickImageData != null)
             {
-                propertyHeight = this.editingImage.RasterProperty.Height;
-                propertyWidth = this.editingImage.RasterProperty.Width;
+                propertyHeight = this.editingImage.ImageMagickImageData.Height;
+                propertyWidth = this.editingImage.ImageMagickImageData.Width;
             }
 
             // The non-zero height is kept and the width is derived from the raster's ratio. If the
@@ -1254,13 +1262,13 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             this.CompleteEditing();
-            this.HostView.RecordGraphicChanged(this.editingImage);
+            this.IActionReceiver.ShapePropertyChanged(this.editingImage);
 
             // The command was created before the sizes were changed, so it holds the old state and
             // now receives the new one.
             AddKeepCommand(this.editingImage, imageCommand);
-            token.AddUndoCommand(imageCommand);
-            this.HostView.UndoRedoManager.PushActionToken(token);
+            token.AddCommand(imageCommand);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(token);
         }
 
         /// <summary>
@@ -1284,13 +1292,13 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The command needs the shape's layer and its index within the layer; an image that is
             // not in the shape list cannot be recorded and raises an error.
-            CompositeIndex ind = this.HostView.ShapeList.IndexOf(image);
+            CompositeIndex ind = this.IActionReceiver.FindShapeIndex(image);
             if (ind == null)
             {
-                throw new FileFormatNotSupportedException(Resources.ExceptionCaption_Error, Resources.ExceptionMsg_GraphicRecordFailed);
+                throw new FileFormatNotSupportedException(Strings.ExceptionCaption_Error, Strings.ExceptionMsg_GraphicRecordFailed);
             }
 
-            return this.HostView.CommandHelper.ImageWithoutRasterPropertyChangeCmd(image, ind.IndexInLayer, ind.LayerIndex);
+            return new ImageWithoutRasterPropertyChangeCmd(this.IActionReceiver.UndoRedoTargetDocumentId, image, ind.ShapeIndex, ind.LayerIndex);
         }
 
         /// <summary>
@@ -1304,7 +1312,7 @@ namespace Ixtador.Forms.Cad.Edit
             // passes through unchanged.
             if (command is ImageWithoutRasterPropertyChangeCmd imgCommand)
             {
-                imgCommand.SetImage(image);
+                imgCommand.UpdateCommandAfterImageChanged(image);
             }
         }
 
@@ -1331,7 +1339,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The backup exists only for previews, so it is released whenever editing ends.
             this.DisposeShape(this.backupImage);
-            this.TerminateAction();
+            this.PerformActionCompleted();
         }
 
         /// <summary>
@@ -1341,7 +1349,7 @@ namespace Ixtador.Forms.Cad.Edit
         private void CompleteEditing(ActionResultEventArgs args)
         {
             this.DisposeShape(this.backupImage);
-            this.TerminateAction(args);
+            this.PerformActionCompleted(args);
         }
 
         /// <inheritdoc/>
@@ -1361,25 +1369,25 @@ namespace Ixtador.Forms.Cad.Edit
             // The base call runs before this null check and receives the list first.
             if (menus == null)
             {
-                throw new ArgumentNullException(Resources.BackEndMsg_ArgumentIsEmpty);
+                throw new ArgumentNullException(Strings.BackEndMsg_ArgumentIsEmpty);
             }
 
             // No menu entry while the reference rule mask is active.
-            if (this.IsEditingShapeVisible(this.editingImage) && this.curEditingType != EditingType.MaskShape)
+            if (this.IsShapeEditable(this.editingImage) && this.curEditingType != EditingType.MaskShape)
             {
-                if (this.HostView.Settings.IsEditable)
+                if (this.IActionReceiver.Environment.AllowEditing)
                 {
                     // The entry is created once and reused so that the same handler instance is
                     // later detached in Dispose.
                     if (this.flipVerticallyMenuInfo == null)
                     {
                         this.flipVerticallyMenuInfo = new ContextMenuItemInfo(
-                            Resources.GdsEditMenu_FlipVerticallyText,
-                            Resources.GdsEditMenu_FlipVerticallyHint,
+                            Strings.GdsEditMenu_FlipVerticallyText,
+                            Strings.GdsEditMenu_FlipVerticallyHint,
                             this.OnMenuItemClick);
                     }
 
-                    menus.InsertOrDefer(this.flipVerticallyMenuInfo);
+                    menus.Add(this.flipVerticallyMenuInfo);
                 }
             }
         }
@@ -1387,14 +1395,14 @@ namespace Ixtador.Forms.Cad.Edit
         /// <inheritdoc/>
         public override void Draw(IShapeDraw graphics)
         {
-            graphics.SetLineColor(this.HostView.Settings.LocationHotspotsColor);
-            int width = this.HostView.Settings.HotspotsLineWidth;
-            float size = this.HostView.ScreenLengthToWorld(this.HostView.Settings.Hotspots);
+            graphics.SetDrawingColor(this.IActionReceiver.Environment.EditableHotspotColor);
+            int width = this.IActionReceiver.Environment.EditableHotspotColor;
+            float size = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
             // draw editing shape
             if (this.curEditingType == EditingType.MaskShape)
             {
-                this.LetOtherShapeStrongerDarker(graphics, true);
+                this.DrawRotationSupportedHotspots(graphics, true);
 
                 //// return directly
                 return;
@@ -1403,32 +1411,32 @@ namespace Ixtador.Forms.Cad.Edit
             switch (this.curEditingType)
             {
                 case EditingType.None:
-                    this.LetOtherShapeStrongerDarker(graphics, false);
-                    this.DrawEditingLines(graphics, this.editingImage);
+                    this.DrawRotationSupportedHotspots(graphics, false);
+                    this.DrawEditingShapeBoundary(graphics, this.editingImage);
                     break;
                 case EditingType.TopLeftFix:
-                    this.TopLeftFixTotalEditing(graphics, IxtadorUtiltyMethod.Copy(this.pointGetting.Point));
+                    this.TopLeftFixTotalEditing(graphics, IxtadorPoint.Clone(this.pointGetting.Point));
                     break;
                 case EditingType.BottomLeftFix:
-                    this.BottomLeftFixTotalEditing(graphics, IxtadorUtiltyMethod.Copy(this.pointGetting.Point));
+                    this.BottomLeftFixTotalEditing(graphics, IxtadorPoint.Clone(this.pointGetting.Point));
                     break;
                 case EditingType.BottomRightFix:
-                    this.BottomRightFixTotalEditing(graphics, IxtadorUtiltyMethod.Copy(this.pointGetting.Point));
+                    this.BottomRightFixTotalEditing(graphics, IxtadorPoint.Clone(this.pointGetting.Point));
                     break;
                 case EditingType.TopRightFix:
-                    this.TopRightFixTotalEditing(graphics, IxtadorUtiltyMethod.Copy(this.pointGetting.Point));
+                    this.TopRightFixTotalEditing(graphics, IxtadorPoint.Clone(this.pointGetting.Point));
                     break;
                 case EditingType.TopFix:
-                    this.TopFixEditing(graphics, IxtadorUtiltyMethod.Copy(this.pointGetting.Point));
+                    this.TopFixEditing(graphics, IxtadorPoint.Clone(this.pointGetting.Point));
                     break;
                 case EditingType.LeftFix:
-                    this.LeftFixEditing(graphics, IxtadorUtiltyMethod.Copy(this.pointGetting.Point));
+                    this.LeftFixEditing(graphics, IxtadorPoint.Clone(this.pointGetting.Point));
                     break;
                 case EditingType.BottomFix:
-                    this.BottomFixEditing(graphics, IxtadorUtiltyMethod.Copy(this.pointGetting.Point));
+                    this.BottomFixEditing(graphics, IxtadorPoint.Clone(this.pointGetting.Point));
                     break;
                 case EditingType.RightFix:
-                    this.RightFixEditing(graphics, IxtadorUtiltyMethod.Copy(this.pointGetting.Point));
+                    this.RightFixEditing(graphics, IxtadorPoint.Clone(this.pointGetting.Point));
                     break;
                 case EditingType.PickUp:
                     // While the image is being dragged by its border, the moving backup copy is
@@ -1442,13 +1450,13 @@ namespace Ixtador.Forms.Cad.Edit
             // draw the hotspots on the corners and the side midpoints
             for (int i = 0; i < this.angles.Length; i++)
             {
-                DrawHotspot(graphics, this.angles[i], size, width);
+                graphics.DrawHotspot(this.angles[i], size, width);
 
-                IxtadorPoint midPt = ShapeDrawingDefinition.MidPoint(this.angles[i], this.angles[(i + 1) % this.angles.Length]);
-                DrawHotspot(graphics, midPt, size, width);
+                IxtadorPoint midPt = PointUtil.MidPoint(this.angles[i], this.angles[(i + 1) % this.angles.Length]);
+                graphics.DrawHotspot(midPt, size, width);
             }
 
-            graphics.SetLineColor(this.HostView.Settings.LocationHotspotsColor);
+            graphics.SetDrawingColor(this.IActionReceiver.Environment.EditableHotspotColor);
             // The frame is drawn from the image's stored size, so it shows the committed shape
             // beside any preview.
             this.FourSideFixTotalEditing(graphics, 0, 0, this.editingImage.Width, this.editingImage.Height);
@@ -1459,7 +1467,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(Resources.BackEndMsg_ArgumentIsEmpty);
+                throw new ArgumentNullException(Strings.BackEndMsg_ArgumentIsEmpty);
             }
 
             if (keyEventArgs.KeyCode == Keys.Escape)
@@ -1473,7 +1481,7 @@ namespace Ixtador.Forms.Cad.Edit
                         this.curEditingType == EditingType.TopFix || this.curEditingType == EditingType.BottomFix ||
                         this.curEditingType == EditingType.LeftFix || this.curEditingType == EditingType.RightFix)
                     {
-                        this.pointGetting.TerminateAction();
+                        this.pointGetting.Terminate();
                     }
 
                     // Ending with a cancelled result discards the change; the point-getting action
@@ -1481,15 +1489,15 @@ namespace Ixtador.Forms.Cad.Edit
                     this.CompleteEditing(new ActionResultEventArgs(true));
                     this.curEditingType = EditingType.None;
                     this.pointGetting = null;
-                    this.HostView.CurrentCursor = CanvasCursor.GetPredefinedCursor(CanvasCursorType.Selecting);
-                    this.HostView.Repaint(InvalidateViewLevels.ShapeLayers);
-                    keyEventArgs.IsHandled = true;
+                    this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    keyEventArgs.Handled = true;
                 }
             }
             else
             {
                 // Any other key goes to the shared keyboard handler for the image.
-                this.ChangeImageByKeyDown(keyEventArgs, this.editingImage);
+                this.Nudge(keyEventArgs, this.editingImage);
             }
         }
 
@@ -1504,16 +1512,16 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Resources.BackEndMsg_ArgumentIsEmpty);
+                throw new ArgumentNullException(Strings.BackEndMsg_ArgumentIsEmpty);
             }
 
-            if (this.IsEditingShapeVisible(this.editingImage) && mouseEventArgs.Button == MouseButtons.Left)
+            if (this.IsShapeEditable(this.editingImage) && mouseEventArgs.Button == MouseButtons.Left)
             {
                 if (this.curEditingType == EditingType.None)
                 {
                     // The order of the checks sets priority: the reference rule first, then
                     // handles, then border picking.
-                    if (this.PointOnReferringRule(mouseEventArgs))
+                    if (this.CanRotate(mouseEventArgs))
                     {
                         this.curEditingType = EditingType.MaskShape;
                         mouseEventArgs.IsHandled = true;
@@ -1530,7 +1538,7 @@ namespace Ixtador.Forms.Cad.Edit
                             this.initPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             this.previousPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             mouseEventArgs.IsHandled = true;
-                            this.HostView.Repaint(InvalidateViewLevels.ShapeLayers);
+                            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                         }
                     }
                 }
@@ -1552,7 +1560,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Resources.BackEndMsg_ArgumentIsEmpty);
+                throw new ArgumentNullException(Strings.BackEndMsg_ArgumentIsEmpty);
             }
 
             if (this.curEditingType == EditingType.PickUp)
@@ -1562,19 +1570,19 @@ namespace Ixtador.Forms.Cad.Edit
                 float xMove = mouseEventArgs.X - this.previousPoint.X;
                 float yMove = mouseEventArgs.Y - this.previousPoint.Y;
                 this.previousPoint.MoveTo(mouseEventArgs.X, mouseEventArgs.Y);
-                this.backupImage.MoveTopLeftCornerBy(xMove, yMove);
+                this.backupImage.Move(xMove, yMove);
             }
-            else if ((this.HostView.Settings.IsEditable && (this.PointOnBorder(mouseEventArgs.X, mouseEventArgs.Y) && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))) || (this.curEditingType == EditingType.PickUp))
+            else if ((this.IActionReceiver.Environment.AllowEditing && (this.PointOnBorder(mouseEventArgs.X, mouseEventArgs.Y) && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))) || (this.curEditingType == EditingType.PickUp))
             {
-                this.HostView.CurrentCursor = CanvasCursor.GetPredefinedCursor(CanvasCursorType.Moving);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                this.HostView.CurrentCursor = CanvasCursor.GetPredefinedCursor(CanvasCursorType.Selecting);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
             mouseEventArgs.IsHandled = true;
-            this.HostView.Repaint(InvalidateViewLevels.ActionLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <inheritdoc/>
@@ -1582,7 +1590,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Resources.BackEndMsg_ArgumentIsEmpty);
+                throw new ArgumentNullException(Strings.BackEndMsg_ArgumentIsEmpty);
             }
 
             // The real image is moved by the total offset from the press point, so rounding in the
@@ -1595,15 +1603,15 @@ namespace Ixtador.Forms.Cad.Edit
                 // A click with no movement records nothing and leaves the action running.
                 if (displacementX != 0 || displacementY != 0)
                 {
-                    ActionToken token = this.HostView.UndoRedoManager.CreateActionToken(this.HostView.ActiveTransaction, Resources.ActionName_ImageDragged);
+                    ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.ActionName_ImageDragged);
                     ICommand command = this.CreateImageWithoutRasterPropertyChangeCmd(this.editingImage);
-                    this.editingImage.MoveTopLeftCornerBy(displacementX, displacementY);
-                    this.HostView.Repaint(InvalidateViewLevels.ShapeLayers);
+                    this.editingImage.Move(displacementX, displacementY);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     this.CompleteEditing();
-                    this.HostView.RecordGraphicChanged(this.editingImage);
+                    this.IActionReceiver.ShapePropertyChanged(this.editingImage);
                     AddKeepCommand(this.editingImage, command);
-                    token.AddUndoCommand(command);
-                    this.HostView.UndoRedoManager.PushActionToken(token);
+                    token.AddCommand(command);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                 }
             }
         }
@@ -1622,18 +1630,18 @@ namespace Ixtador.Forms.Cad.Edit
                 this.curEditingType == EditingType.TopFix || this.curEditingType == EditingType.BottomFix ||
                 this.curEditingType == EditingType.LeftFix || this.curEditingType == EditingType.RightFix)
             {
-                this.pointGetting.TerminateAction();
+                this.pointGetting.Terminate();
             }
 
             this.curEditingType = EditingType.None;
-            this.HostView.CurrentCursor = CanvasCursor.GetPredefinedCursor(CanvasCursorType.Selecting);
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             this.CompleteEditing(new ActionResultEventArgs(true, false));
         }
 
         /// <inheritdoc/>
         public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (this.IsEditingShapeVisible(this.editingImage))
+            if (this.IsShapeEditable(this.editingImage))
             {
                 EditingType type = EditingType.None;
                 // The command is created before any change so that it holds the old state; it is
@@ -1641,7 +1649,7 @@ namespace Ixtador.Forms.Cad.Edit
                 ICommand command = this.CreateImageWithoutRasterPropertyChangeCmd(this.editingImage);
                 for (int i = 0; i < this.SelectedHotspots.Count; i++)
                 {
-                    type |= (EditingType)this.SelectedHotspots[i].HotType;
+                    type |= (EditingType)this.SelectedHotspots[i].HotspotId;
                 }
 
                 IxtadorPoint curPoint = new IxtadorPoint();
@@ -1650,25 +1658,25 @@ namespace Ixtador.Forms.Cad.Edit
                 // nothing.
                 if (type == EditingType.TopLeftFix)
                 {
-                    curPoint = IxtadorUtiltyMethod.Copy(this.angles[0]);
+                    curPoint = IxtadorPoint.Clone(this.angles[0]);
                     curPoint.Offset(dx, dy);
                     result = this.TopLeftFixTotalSizeChanging(curPoint);
                 }
                 else if (type == EditingType.BottomLeftFix)
                 {
-                    curPoint = IxtadorUtiltyMethod.Copy(this.angles[3]);
+                    curPoint = IxtadorPoint.Clone(this.angles[3]);
                     curPoint.Offset(dx, dy);
                     result = this.BottomLeftFixTotalSizeChanging(curPoint);
                 }
                 else if (type == EditingType.BottomRightFix)
                 {
-                    curPoint = IxtadorUtiltyMethod.Copy(this.angles[2]);
+                    curPoint = IxtadorPoint.Clone(this.angles[2]);
                     curPoint.Offset(dx, dy);
                     result = this.BottomRightFixTotalSizeChanging(curPoint);
                 }
                 else if (type == EditingType.TopRightFix)
                 {
-                    curPoint = IxtadorUtiltyMethod.Copy(this.angles[1]);
+                    curPoint = IxtadorPoint.Clone(this.angles[1]);
                     curPoint.Offset(dx, dy);
                     result = this.TopRightFixTotalSizeChanging(curPoint);
                 }
@@ -1676,25 +1684,25 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // The side handle is taken as the midpoint of its two corners plus the offset,
                     // the same point a mouse drag would supply.
-                    curPoint = ShapeDrawingDefinition.MidPoint(this.angles[0], this.angles[3]);
+                    curPoint = PointUtil.MidPoint(this.angles[0], this.angles[3]);
                     curPoint.Offset(dx, dy);
                     result = this.LeftFixSizeChanging(curPoint);
                 }
                 else if (type == EditingType.BottomFix)
                 {
-                    curPoint = ShapeDrawingDefinition.MidPoint(this.angles[2], this.angles[3]);
+                    curPoint = PointUtil.MidPoint(this.angles[2], this.angles[3]);
                     curPoint.Offset(dx, dy);
                     result = this.BottomFixSizeChanging(curPoint);
                 }
                 else if (type == EditingType.RightFix)
                 {
-                    curPoint = ShapeDrawingDefinition.MidPoint(this.angles[1], this.angles[2]);
+                    curPoint = PointUtil.MidPoint(this.angles[1], this.angles[2]);
                     curPoint.Offset(dx, dy);
                     result = this.RightFixSizeChanging(curPoint);
                 }
                 else if (type == EditingType.TopFix)
                 {
-                    curPoint = ShapeDrawingDefinition.MidPoint(this.angles[0], this.angles[1]);
+                    curPoint = PointUtil.MidPoint(this.angles[0], this.angles[1]);
                     curPoint.Offset(dx, dy);
                     result = this.TopFixSizeChanging(curPoint);
                 }
@@ -1711,13 +1719,13 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool ToggleHotspotsSelections(float x, float y)
         {
             bool result = false;
-            if (this.IsEditingShapeVisible(this.editingImage))
+            if (this.IsShapeEditable(this.editingImage))
             {
                 // Corners are checked before the midpoint of the same index, as in the mouse-down
                 // hit test.
                 for (int ind = 0; ind < this.angles.Length; ind++)
                 {
-                    if (this.PointOnHotspots(x, y, this.angles[ind]))
+                    if (this.OnHotspot(x, y, this.angles[ind]))
                     {
                         switch (ind)
                         {
@@ -1739,8 +1747,8 @@ namespace Ixtador.Forms.Cad.Edit
                         break;
                     }
 
-                    IxtadorPoint curPoint = ShapeDrawingDefinition.MidPoint(this.angles[ind], this.angles[(ind + 1) % this.angles.Length]);
-                    if (this.PointOnHotspots(x, y, curPoint))
+                    IxtadorPoint curPoint = PointUtil.MidPoint(this.angles[ind], this.angles[(ind + 1) % this.angles.Length]);
+                    if (this.OnHotspot(x, y, curPoint))
                     {
                         switch (ind)
                         {
@@ -1772,11 +1780,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Resources.BackEndMsg_ArgumentIsEmpty);
+                throw new ArgumentNullException(Strings.BackEndMsg_ArgumentIsEmpty);
             }
 
             bool result = false;
-            if (this.IsEditingShapeVisible(this.editingImage))
+            if (this.IsShapeEditable(this.editingImage))
             {
                 // With nothing selected, the hit hotspot becomes the only selection and the mouse
                 // position is snapped to its exact point.
@@ -1784,7 +1792,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     for (int ind = 0; ind < this.angles.Length; ind++)
                     {
-                        if (this.PointOnHotspots(mouseEventArgs.X, mouseEventArgs.Y, this.angles[ind]))
+                        if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.angles[ind]))
                         {
                             this.SelectedHotspots.Clear();
                             switch (ind)
@@ -1809,8 +1817,8 @@ namespace Ixtador.Forms.Cad.Edit
                             break;
                         }
 
-                        IxtadorPoint curPoint = ShapeDrawingDefinition.MidPoint(this.angles[ind], this.angles[(ind + 1) % this.angles.Length]);
-                        if (this.PointOnHotspots(mouseEventArgs.X, mouseEventArgs.Y, curPoint))
+                        IxtadorPoint curPoint = PointUtil.MidPoint(this.angles[ind], this.angles[(ind + 1) % this.angles.Length]);
+                        if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, curPoint))
                         {
                             this.SelectedHotspots.Clear();
                             switch (ind)
@@ -1840,33 +1848,33 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     for (int ind = 0; ind < this.angles.Length; ind++)
                     {
-                        if (this.PointOnHotspots(mouseEventArgs.X, mouseEventArgs.Y, this.angles[ind]))
+                        if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, this.angles[ind]))
                         {
                             switch (ind)
                             {
                                 case 0:
-                                    if (this.SelectedHotspots[0].HotType == (int)EditingType.TopLeftFix)
+                                    if (this.SelectedHotspots[0].HotspotId == (int)EditingType.TopLeftFix)
                                     {
                                         result = true;
                                     }
 
                                     break;
                                 case 1:
-                                    if (this.SelectedHotspots[0].HotType == (int)EditingType.TopRightFix)
+                                    if (this.SelectedHotspots[0].HotspotId == (int)EditingType.TopRightFix)
                                     {
                                         result = true;
                                     }
 
                                     break;
                                 case 2:
-                                    if (this.SelectedHotspots[0].HotType == (int)EditingType.BottomRightFix)
+                                    if (this.SelectedHotspots[0].HotspotId == (int)EditingType.BottomRightFix)
                                     {
                                         result = true;
                                     }
 
                                     break;
                                 case 3:
-                                    if (this.SelectedHotspots[0].HotType == (int)EditingType.BottomLeftFix)
+                                    if (this.SelectedHotspots[0].HotspotId == (int)EditingType.BottomLeftFix)
                                     {
                                         result = true;
                                     }
@@ -1879,34 +1887,34 @@ namespace Ixtador.Forms.Cad.Edit
                             break;
                         }
 
-                        IxtadorPoint curPoint = ShapeDrawingDefinition.MidPoint(this.angles[ind], this.angles[(ind + 1) % this.angles.Length]);
-                        if (this.PointOnHotspots(mouseEventArgs.X, mouseEventArgs.Y, curPoint))
+                        IxtadorPoint curPoint = PointUtil.MidPoint(this.angles[ind], this.angles[(ind + 1) % this.angles.Length]);
+                        if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, curPoint))
                         {
                             switch (ind)
                             {
                                 case 0:
-                                    if (this.SelectedHotspots[0].HotType == (int)EditingType.TopFix)
+                                    if (this.SelectedHotspots[0].HotspotId == (int)EditingType.TopFix)
                                     {
                                         result = true;
                                     }
 
                                     break;
                                 case 1:
-                                    if (this.SelectedHotspots[0].HotType == (int)EditingType.RightFix)
+                                    if (this.SelectedHotspots[0].HotspotId == (int)EditingType.RightFix)
                                     {
                                         result = true;
                                     }
 
                                     break;
                                 case 2:
-                                    if (this.SelectedHotspots[0].HotType == (int)EditingType.BottomFix)
+                                    if (this.SelectedHotspots[0].HotspotId == (int)EditingType.BottomFix)
                                     {
                                         result = true;
                                     }
 
                                     break;
                                 case 3:
-                                    if (this.SelectedHotspots[0].HotType == (int)EditingType.LeftFix)
+                                    if (this.SelectedHotspots[0].HotspotId == (int)EditingType.LeftFix)
                                     {
                                         result = true;
                                     }
@@ -1924,30 +1932,30 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The cursor is moved even when nothing was hit, so it always follows the possibly
             // snapped event position.
-            this.HostView.MoveCursorTo(mouseEventArgs.X, mouseEventArgs.Y);
+            this.IActionReceiver.SetCursorPosition(mouseEventArgs.X, mouseEventArgs.Y);
             return result;
         }
 
         /// <inheritdoc/>
         public override void DrawMultipleEditing(IShapeDraw graphics, float dx, float dy)
         {
-            int hotspotsLineWidth = this.HostView.Settings.HotspotsLineWidth;
-            int highlightedLineWidth = this.HostView.Settings.HighlightedLineWidth;
-            float size = this.HostView.ScreenLengthToWorld(this.HostView.Settings.Hotspots);
+            int hotspotsLineWidth = this.IActionReceiver.Environment.EditableHotspotColor;
+            int highlightedLineWidth = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float size = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
             EditingType type = EditingType.None;
             IxtadorPoint curPoint;
             for (int i = 0; i < this.SelectedHotspots.Count; i++)
             {
-                type |= (EditingType)this.SelectedHotspots[i].HotType;
+                type |= (EditingType)this.SelectedHotspots[i].HotspotId;
             }
 
             for (int i = 0; i < this.angles.Length; i++)
             {
-                DrawHotspot(graphics, this.angles[i], size, hotspotsLineWidth);
+                graphics.DrawHotspot(this.angles[i], size, hotspotsLineWidth);
 
-                IxtadorPoint midPt = ShapeDrawingDefinition.MidPoint(this.angles[i], this.angles[(i + 1) % this.angles.Length]);
-                DrawHotspot(graphics, midPt, size, hotspotsLineWidth);
+                IxtadorPoint midPt = PointUtil.MidPoint(this.angles[i], this.angles[(i + 1) % this.angles.Length]);
+                graphics.DrawHotspot(midPt, size, hotspotsLineWidth);
             }
 
             // A preview is drawn only when the mask is a single handle type; any mix or empty
@@ -1955,52 +1963,52 @@ namespace Ixtador.Forms.Cad.Edit
             switch (type)
             {
                 case EditingType.TopLeftFix:
-                    curPoint = IxtadorUtiltyMethod.Copy(this.angles[0]);
-                    DrawHotspot(graphics, curPoint, size, highlightedLineWidth);
+                    curPoint = IxtadorPoint.Clone(this.angles[0]);
+                    graphics.DrawHotspot(curPoint, size, highlightedLineWidth);
                     // The highlight is drawn at the handle's current position before the offset is
                     // applied, so the old position stays marked under the preview.
                     curPoint.Offset(dx, dy);
                     this.TopLeftFixTotalEditing(graphics, curPoint);
                     break;
                 case EditingType.BottomLeftFix:
-                    curPoint = IxtadorUtiltyMethod.Copy(this.angles[3]);
-                    DrawHotspot(graphics, curPoint, size, highlightedLineWidth);
+                    curPoint = IxtadorPoint.Clone(this.angles[3]);
+                    graphics.DrawHotspot(curPoint, size, highlightedLineWidth);
                     curPoint.Offset(dx, dy);
                     this.BottomLeftFixTotalEditing(graphics, curPoint);
                     break;
                 case EditingType.BottomRightFix:
-                    curPoint = IxtadorUtiltyMethod.Copy(this.angles[2]);
-                    DrawHotspot(graphics, curPoint, size, highlightedLineWidth);
+                    curPoint = IxtadorPoint.Clone(this.angles[2]);
+                    graphics.DrawHotspot(curPoint, size, highlightedLineWidth);
                     curPoint.Offset(dx, dy);
                     this.BottomRightFixTotalEditing(graphics, curPoint);
                     break;
                 case EditingType.TopRightFix:
-                    curPoint = IxtadorUtiltyMethod.Copy(this.angles[1]);
-                    DrawHotspot(graphics, curPoint, size, highlightedLineWidth);
+                    curPoint = IxtadorPoint.Clone(this.angles[1]);
+                    graphics.DrawHotspot(curPoint, size, highlightedLineWidth);
                     curPoint.Offset(dx, dy);
                     this.TopRightFixTotalEditing(graphics, curPoint);
                     break;
                 case EditingType.LeftFix:
-                    curPoint = ShapeDrawingDefinition.MidPoint(this.angles[0], this.angles[3]);
-                    DrawHotspot(graphics, curPoint, size, highlightedLineWidth);
+                    curPoint = PointUtil.MidPoint(this.angles[0], this.angles[3]);
+                    graphics.DrawHotspot(curPoint, size, highlightedLineWidth);
                     curPoint.Offset(dx, dy);
                     this.LeftFixEditing(graphics, curPoint);
                     break;
                 case EditingType.BottomFix:
-                    curPoint = ShapeDrawingDefinition.MidPoint(this.angles[2], this.angles[3]);
-                    DrawHotspot(graphics, curPoint, size, highlightedLineWidth);
+                    curPoint = PointUtil.MidPoint(this.angles[2], this.angles[3]);
+                    graphics.DrawHotspot(curPoint, size, highlightedLineWidth);
                     curPoint.Offset(dx, dy);
                     this.BottomFixEditing(graphics, curPoint);
                     break;
                 case EditingType.RightFix:
-                    curPoint = ShapeDrawingDefinition.MidPoint(this.angles[1], this.angles[2]);
-                    DrawHotspot(graphics, curPoint, size, highlightedLineWidth);
+                    curPoint = PointUtil.MidPoint(this.angles[1], this.angles[2]);
+                    graphics.DrawHotspot(curPoint, size, highlightedLineWidth);
                     curPoint.Offset(dx, dy);
                     this.RightFixEditing(graphics, curPoint);
                     break;
                 case EditingType.TopFix:
-                    curPoint = ShapeDrawingDefinition.MidPoint(this.angles[0], this.angles[1]);
-                    DrawHotspot(graphics, curPoint, size, highlightedLineWidth);
+                    curPoint = PointUtil.MidPoint(this.angles[0], this.angles[1]);
+                    graphics.DrawHotspot(curPoint, size, highlightedLineWidth);
                     curPoint.Offset(dx, dy);
                     this.TopFixEditing(graphics, curPoint);
                     break;
@@ -2013,33 +2021,33 @@ namespace Ixtador.Forms.Cad.Edit
         /// <inheritdoc/>
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
-            int highlightedLineWidth = this.HostView.Settings.HighlightedLineWidth;
-            float size = this.HostView.ScreenLengthToWorld(this.HostView.Settings.Hotspots);
+            int highlightedLineWidth = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float size = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
             EditingType type = EditingType.None;
             for (int i = 0; i < this.SelectedHotspots.Count; i++)
             {
-                type |= (EditingType)this.SelectedHotspots[i].HotType;
+                type |= (EditingType)this.SelectedHotspots[i].HotspotId;
             }
 
             if ((type & EditingType.TopLeftFix) > 0)
             {
-                DrawHotspot(graphics, this.angles[0], size, highlightedLineWidth);
+                graphics.DrawHotspot(this.angles[0], size, highlightedLineWidth);
             }
 
             if ((type & EditingType.TopRightFix) > 0)
             {
-                DrawHotspot(graphics, this.angles[1], size, highlightedLineWidth);
+                graphics.DrawHotspot(this.angles[1], size, highlightedLineWidth);
             }
 
             if ((type & EditingType.BottomLeftFix) > 0)
             {
-                DrawHotspot(graphics, this.angles[3], size, highlightedLineWidth);
+                graphics.DrawHotspot(this.angles[3], size, highlightedLineWidth);
             }
 
             if ((type & EditingType.BottomRightFix) > 0)
             {
-                DrawHotspot(graphics, this.angles[2], size, highlightedLineWidth);
+                graphics.DrawHotspot(this.angles[2], size, highlightedLineWidth);
             }
 
             if ((type & EditingType.LeftFix) > 0)
@@ -2068,7 +2076,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <inheritdoc/>
         public override bool OnShape(float x, float y)
         {
-            return this.editingImage.ShapeContainsPoint(new IxtadorPoint(x, y)) == PointLocation.OnShape;
+            return this.editingImage.WhereThePointIs(new IxtadorPoint(x, y)) == PointLocation.OnTheShape;
         }
 
         /// <inheritdoc/>
@@ -2076,13 +2084,13 @@ namespace Ixtador.Forms.Cad.Edit
         {
             for (int i = 0; i < this.angles.Length; i++)
             {
-                if (this.PointOnHotspots(x, y, this.angles[i]))
+                if (this.OnHotspot(x, y, this.angles[i]))
                 {
                     return true;
                 }
 
-                IxtadorPoint middlePoint = ShapeDrawingDefinition.MidPoint(this.angles[i], this.angles[(i + 1) % this.angles.Length]);
-                if (this.PointOnHotspots(x, y, middlePoint))
+                IxtadorPoint middlePoint = PointUtil.MidPoint(this.angles[i], this.angles[(i + 1) % this.angles.Length]);
+                if (this.OnHotspot(x, y, middlePoint))
                 {
                     return true;
                 }
@@ -2094,10 +2102,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// <inheritdoc/>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (this.IsEditingShapeVisible(this.editingImage))
+            if (this.IsShapeEditable(this.editingImage))
             {
                 ICommand command = this.CreateImageWithoutRasterPropertyChangeCmd(this.editingImage);
-                this.editingImage.MoveTopLeftCornerBy(dx, dy);
+                this.editingImage.Move(dx, dy);
                 AddKeepCommand(this.editingImage, command);
                 undoCommands.Add(command);
             }
@@ -2106,12 +2114,12 @@ namespace Ixtador.Forms.Cad.Edit
         /// <inheritdoc/>
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (this.IsEditingShapeVisible(this.editingImage))
+            if (this.IsShapeEditable(this.editingImage))
             {
                 // The copy is reset to the real anchor before it is offset, so the preview offset
                 // does not add up over repeated draws.
-                IxtadorUtiltyMethod.Assign(this.backupImage.TopLeft, this.editingImage.TopLeft);
-                this.backupImage.MoveTopLeftCornerBy(dx, dy);
+                IxtadorPoint.Assign(this.backupImage.Location, this.editingImage.Location);
+                this.backupImage.Move(dx, dy);
                 graphics.DrawShape(this.backupImage);
             }
         }
@@ -2121,26 +2129,26 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The state is set before the token is created so the next stray click clears it.
             this.curEditingType = EditingType.FullImage;
-            ActionToken token = this.HostView.UndoRedoManager.CreateActionToken(this.HostView.ActiveTransaction, Resources.ActionName_ImageRotated);
+            ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.ActionName_ImageRotated);
             ICommand command = this.CreateImageWithoutRasterPropertyChangeCmd(this.editingImage);
 
             // The rotation is applied about the screen rotation centre. The command was created
             // just before, so it holds the unrotated state.
-            this.editingImage.RotateBy(rotationAngle, this.RotationCenterInScreen);
-            this.HostView.Repaint(InvalidateViewLevels.ShapeLayers);
+            this.editingImage.Rotate(rotationAngle, this.RotationRefPoint);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
             this.CompleteEditing();
-            this.HostView.RecordGraphicChanged(this.editingImage);
+            this.IActionReceiver.ShapePropertyChanged(this.editingImage);
 
             AddKeepCommand(this.editingImage, command);
-            token.AddUndoCommand(command);
-            this.HostView.UndoRedoManager.PushActionToken(token);
+            token.AddCommand(command);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(token);
         }
 
         /// <inheritdoc/>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int shapeLineColor = this.HostView.Settings.LocationHotspotsColor;
+            int shapeLineColor = this.IActionReceiver.Environment.EditableHotspotColor;
             // The outline is built in image-local coordinates, placed with the current angle, then
             // turned by the pending angle about the reference point, so it previews the result
             // without changing the image.
@@ -2153,21 +2161,21 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint bottomRight = new IxtadorPoint(width, height);
             IxtadorPoint bottomLeft = new IxtadorPoint(X1, height);
             topLeft.Rotate(this.editingImage.Angle);
-            topLeft.Offset(this.editingImage.TopLeft.X, this.editingImage.TopLeft.Y);
+            topLeft.Offset(this.editingImage.Location.X, this.editingImage.Location.Y);
             topRight.Rotate(this.editingImage.Angle);
-            topRight.Offset(this.editingImage.TopLeft.X, this.editingImage.TopLeft.Y);
+            topRight.Offset(this.editingImage.Location.X, this.editingImage.Location.Y);
             bottomRight.Rotate(this.editingImage.Angle);
-            bottomRight.Offset(this.editingImage.TopLeft.X, this.editingImage.TopLeft.Y);
+            bottomRight.Offset(this.editingImage.Location.X, this.editingImage.Location.Y);
             bottomLeft.Rotate(this.editingImage.Angle);
-            bottomLeft.Offset(this.editingImage.TopLeft.X, this.editingImage.TopLeft.Y);
+            bottomLeft.Offset(this.editingImage.Location.X, this.editingImage.Location.Y);
 
-            IxtadorShape.Rotate(topLeft, rotationAngle, rotationRefPoint);
-            IxtadorShape.Rotate(topRight, rotationAngle, rotationRefPoint);
-            IxtadorShape.Rotate(bottomRight, rotationAngle, rotationRefPoint);
-            IxtadorShape.Rotate(bottomLeft, rotationAngle, rotationRefPoint);
+            topLeft.Rotate(rotationAngle, rotationRefPoint);
+            topRight.Rotate(rotationAngle, rotationRefPoint);
+            bottomRight.Rotate(rotationAngle, rotationRefPoint);
+            bottomLeft.Rotate(rotationAngle, rotationRefPoint);
 
-            graphics.SetLineColor(shapeLineColor);
-            graphics.DrawPolygon(true, topLeft, topRight, bottomRight, bottomLeft);
+            graphics.SetDrawingColor(shapeLineColor);
+            graphics.DrawPolyline(true, topLeft, topRight, bottomRight, bottomLeft);
         }
 
         /// <inheritdoc/>
@@ -2175,10 +2183,10 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // Unlike RotationCompleted, this path changes the image only and adds the command to
             // the caller's list without pushing a token.
-            if (this.IsEditingShapeVisible(this.editingImage) && this.IsShapeRotatable())
+            if (this.IsShapeEditable(this.editingImage) && this.ShapeRotatable)
             {
                 ICommand command = this.CreateImageWithoutRasterPropertyChangeCmd(this.editingImage);
-                this.editingImage.RotateBy(rotationAngle, rotationRefPoint);
+                this.editingImage.Rotate(rotationAngle, rotationRefPoint);
                 AddKeepCommand(this.editingImage, command);
                 undoCommands.Add(command);
             }

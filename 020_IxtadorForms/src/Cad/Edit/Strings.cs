@@ -12,11 +12,21 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string AC_RECTANGLE_ROTATING_ACTION_NAME => "Rotate rectangle";
 
+        internal static string ActionName_ImageDragged => "Move image";
+
+        internal static string ActionName_ImageResized => "Resize image";
+
+        internal static string ActionName_ImageRotated => "Rotate image";
+
         internal static string ActionMissingParamater => "The action is missing its parameter.";
 
         internal static string ActionMissingReceiver => "The action is missing its receiver.";
 
         internal static string ArgumentIsNull => "Argument cannot be null.";
+
+        internal static string BackEndMsg_ArgumentIsEmpty => "The argument is empty.";
+
+        internal static string BackEndMsg_EntityIsNull => "The shape is null.";
 
         internal static string CannotChange => "Cannot change the shape.";
 
@@ -33,6 +43,14 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string Edit => "Edit";
 
         internal static string EventArgsShouldNotBeNull => "Event arguments should not be null.";
+
+        internal static string ExceptionCaption_Error => "Error";
+
+        internal static string ExceptionMsg_GraphicRecordFailed => "The image change cannot be recorded: the image is not in the document.";
+
+        internal static string GdsEditMenu_FlipVerticallyHint => "Flip the image vertically";
+
+        internal static string GdsEditMenu_FlipVerticallyText => "Flip vertically";
 
         internal static string InitReferencePoint => "Reference point";
 
