@@ -72,6 +72,11 @@ namespace Ixtador.Forms.Cad
 
 		public bool BoundaryEditingActionStartForcefully { get; set; }
 
+		/// <summary>
+		/// Set by an editing action whose result needs the view drawn again.
+		/// </summary>
+		public bool RefreshView { get; set; }
+
 		public bool KeepSelectedShapes
 		{
 			get

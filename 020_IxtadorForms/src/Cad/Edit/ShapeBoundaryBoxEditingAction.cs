@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 using SystemForms = System.Windows.Forms;
 
 namespace Ixtador.Forms.Cad.Edit
@@ -69,7 +71,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return IxtadorPoint.Copy(_centerPoint);
+                return IxtadorPoint.Clone(_centerPoint);
             }
         }
 
@@ -77,7 +79,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return IxtadorPoint.Copy(_centerPoint);
+                return IxtadorPoint.Clone(_centerPoint);
             }
         }
 
@@ -96,15 +98,15 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void Settle()
         {
-            _startingShape = IxtadorShapeUtil.Clone(_editingShape);
+            _startingShape = _editingShape.Clone();
             IxtadorRectangle rec = IxtadorRectangle.Create();
-            if (IxtadorShapeManipulate.GetBoundaryBox(_editingShape, rec))
+            if (_editingShape.Boundary(rec))
             {
                 _shapeBoundaryBox = rec;
             }
             // The anchor is stored as a copy, so later changes to the shape do not move the pivot
             // during a drag.
-            _centerPoint = IxtadorPoint.Copy(IxtadorShapeManipulate.GetCenterPoint(_editingShape.ShapeRefPosition, _editingShape));
+            _centerPoint = new IxtadorPoint(ShapeUtil.FindPointOfTheBoundary(_editingShape.ReferencePosition, rec));
         }
 
         /// <summary>
@@ -118,14 +120,14 @@ namespace Ixtador.Forms.Cad.Edit
                 if (_eventAction != EventAction.ShapeEdited && _eventAction != EventAction.ShapeMoving && _eventAction !=
                 EventAction.ShapeRotating)
                 {
-                    EditingCanceled(_pointGettingAction);
+                    _pointGettingAction.Terminate();
                 }
             }
             _eventAction = EventAction.None;
-            RefreshView(InvalidateViewLevels.ShapeLayers);
-            ActionResultEventArgs args = CreateActionResultEventArgs(true, true);
-            args.ActionEnded = true;
-            OnActionCompleted(args);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            ActionResultEventArgs args = new ActionResultEventArgs(true, true);
+            args.TerminationOccurred = true;
+            PerformActionCompleted(args);
         }
 
         /// <summary>
@@ -137,24 +139,24 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (shape != null)
             {
-                int fixedHotspotColor = FixedHotspotColor;
-                int shapeHotspotColor = ShapeHotspotColor;
-                float lineThickness = LineWidthByClientPointSize(SharedStrokeColorPointSize);
+                int fixedHotspotColor = this.IActionReceiver.Environment.NonEditableHotspotColor;
+                int shapeHotspotColor = this.IActionReceiver.Environment.EditableHotspotColor;
+                float lineThickness = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
                 if (_shapeBoundaryBox != null)
                 {
-                    graphics.Color = (shapeHotspotColor);
-                    graphics.BeginDottedLine();
+                    graphics.SetDrawingColor(shapeHotspotColor);
+                    graphics.EnableDashMode();
                     graphics.DrawRectangle(_shapeBoundaryBox);
-                    graphics.EndDottedLine();
+                    graphics.DisableDashMode();
                     float left = _shapeBoundaryBox.TopLeftPoint.X;
                     float top = _shapeBoundaryBox.TopLeftPoint.Y;
                     float right = _shapeBoundaryBox.BottomRightPoint.X;
                     float bottom = _shapeBoundaryBox.BottomRightPoint.Y;
                     float centerX = (left + right) / 2f;
                     float centerY = (top + bottom) / 2f;
-                    switch (_editingShape.ShapeRefPosition)
+                    switch (_editingShape.ReferencePosition)
                     {
-                        case ReferencePositionStyle.TopLeft:
+                        case ReferencePositionStyle.UpperLeft:
                             graphics.DrawHotspot(left, top, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(right, top, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(left, bottom, lineThickness, fixedHotspotColor);
@@ -180,7 +182,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                             graphics.DrawHotspot(right, top, lineThickness, shapeHotspotColor);
                             break;
-                        case ReferencePositionStyle.BottomRight:
+                        case ReferencePositionStyle.LowerRight:
                             graphics.DrawHotspot(right, top, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(right, bottom, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(left, bottom, lineThickness, fixedHotspotColor);
@@ -193,7 +195,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                             graphics.DrawHotspot(left, top, lineThickness, shapeHotspotColor);
                             break;
-                        case ReferencePositionStyle.TopRight:
+                        case ReferencePositionStyle.UpperRight:
                             graphics.DrawHotspot(left, top, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(right, top, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(right, bottom, lineThickness, fixedHotspotColor);
@@ -206,7 +208,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                             graphics.DrawHotspot(left, bottom, lineThickness, shapeHotspotColor);
                             break;
-                        case ReferencePositionStyle.BottomMiddle:
+                        case ReferencePositionStyle.LowerMiddle:
                             graphics.DrawHotspot(right, bottom, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(left, bottom, lineThickness, fixedHotspotColor);
                             if (!_isLinear)
@@ -219,7 +221,7 @@ namespace Ixtador.Forms.Cad.Edit
                             graphics.DrawHotspot(left, top, lineThickness, shapeHotspotColor);
                             graphics.DrawHotspot(right, top, lineThickness, shapeHotspotColor);
                             break;
-                        case ReferencePositionStyle.MiddleLeft:
+                        case ReferencePositionStyle.CenterLeft:
                             graphics.DrawHotspot(left, top, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(left, bottom, lineThickness, fixedHotspotColor);
                             if (!_isLinear)
@@ -232,7 +234,7 @@ namespace Ixtador.Forms.Cad.Edit
                             graphics.DrawHotspot(right, top, lineThickness, shapeHotspotColor);
                             graphics.DrawHotspot(right, bottom, lineThickness, shapeHotspotColor);
                             break;
-                        case ReferencePositionStyle.MiddleRight:
+                        case ReferencePositionStyle.CenterRight:
                             graphics.DrawHotspot(right, top, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(right, bottom, lineThickness, fixedHotspotColor);
                             if (!_isLinear)
@@ -245,7 +247,7 @@ namespace Ixtador.Forms.Cad.Edit
                             graphics.DrawHotspot(left, top, lineThickness, shapeHotspotColor);
                             graphics.DrawHotspot(left, bottom, lineThickness, shapeHotspotColor);
                             break;
-                        case ReferencePositionStyle.TopMiddle:
+                        case ReferencePositionStyle.UpperMiddle:
                             graphics.DrawHotspot(left, top, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(right, top, lineThickness, fixedHotspotColor);
                             graphics.DrawHotspot(left, bottom, lineThickness, shapeHotspotColor);
@@ -258,7 +260,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                             graphics.DrawHotspot(right, bottom, lineThickness, shapeHotspotColor);
                             break;
-                        case ReferencePositionStyle.MiddleCenter:
+                        case ReferencePositionStyle.CenterMiddle:
                             graphics.DrawHotspot(left, top, lineThickness, shapeHotspotColor);
                             graphics.DrawHotspot(right, top, lineThickness, shapeHotspotColor);
                             graphics.DrawHotspot(right, bottom, lineThickness, shapeHotspotColor);
@@ -296,10 +298,10 @@ namespace Ixtador.Forms.Cad.Edit
             float bottom = _shapeBoundaryBox.BottomRightPoint.Y;
             float centerX = (left + right) / 2f;
             float centerY = (top + bottom) / 2f;
-            ReferencePositionStyle refPosition = _editingShape.ShapeRefPosition;
-            if (IsPointHotspot(this, xCanvas, yCanvas, left, top))
+            ReferencePositionStyle refPosition = _editingShape.ReferencePosition;
+            if (OnHotspot(xCanvas, yCanvas, left, top))
             {
-                if (refPosition == ReferencePositionStyle.MiddleCenter || (refPosition == ReferencePositionStyle.BottomRight || (refPosition == ReferencePositionStyle.BottomMiddle || refPosition == ReferencePositionStyle.MiddleRight)))
+                if (refPosition == ReferencePositionStyle.CenterMiddle || (refPosition == ReferencePositionStyle.LowerRight || (refPosition == ReferencePositionStyle.LowerMiddle || refPosition == ReferencePositionStyle.CenterRight)))
                 {
                     isPointHotspots = true;
                     pointGettingPoint = IxtadorPoint.Create(left, top);
@@ -308,9 +310,9 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if (!isPointHotspots)
             {
-                if (IsPointHotspot(this, xCanvas, yCanvas, right, bottom))
+                if (OnHotspot(xCanvas, yCanvas, right, bottom))
                 {
-                    if (refPosition == ReferencePositionStyle.MiddleCenter || (refPosition == ReferencePositionStyle.TopLeft || (refPosition == ReferencePositionStyle.TopMiddle || refPosition == ReferencePositionStyle.MiddleLeft)))
+                    if (refPosition == ReferencePositionStyle.CenterMiddle || (refPosition == ReferencePositionStyle.UpperLeft || (refPosition == ReferencePositionStyle.UpperMiddle || refPosition == ReferencePositionStyle.CenterLeft)))
                     {
                         isPointHotspots = true;
                         pointGettingPoint = IxtadorPoint.Create(right, bottom);
@@ -320,9 +322,9 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if (!isPointHotspots)
             {
-                if (IsPointHotspot(this, xCanvas, yCanvas, left, bottom))
+                if (OnHotspot(xCanvas, yCanvas, left, bottom))
                 {
-                    if (refPosition == ReferencePositionStyle.MiddleCenter || (refPosition == ReferencePositionStyle.TopRight || (refPosition == ReferencePositionStyle.TopMiddle || refPosition == ReferencePositionStyle.MiddleRight)))
+                    if (refPosition == ReferencePositionStyle.CenterMiddle || (refPosition == ReferencePositionStyle.UpperRight || (refPosition == ReferencePositionStyle.UpperMiddle || refPosition == ReferencePositionStyle.CenterRight)))
                     {
                         isPointHotspots = true;
                         pointGettingPoint = IxtadorPoint.Create(left, bottom);
@@ -332,9 +334,9 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if (!isPointHotspots)
             {
-                if (IsPointHotspot(this, xCanvas, yCanvas, right, top))
+                if (OnHotspot(xCanvas, yCanvas, right, top))
                 {
-                    if (refPosition == ReferencePositionStyle.MiddleCenter || (refPosition == ReferencePositionStyle.BottomLeft || (refPosition == ReferencePositionStyle.BottomMiddle || refPosition == ReferencePositionStyle.MiddleLeft)))
+                    if (refPosition == ReferencePositionStyle.CenterMiddle || (refPosition == ReferencePositionStyle.BottomLeft || (refPosition == ReferencePositionStyle.LowerMiddle || refPosition == ReferencePositionStyle.CenterLeft)))
                     {
                         isPointHotspots = true;
                         pointGettingPoint = IxtadorPoint.Create(right, top);
@@ -344,9 +346,9 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if (!isPointHotspots)
             {
-                if (IsPointHotspot(this, xCanvas, yCanvas, centerX, top))
+                if (OnHotspot(xCanvas, yCanvas, centerX, top))
                 {
-                    if (refPosition == ReferencePositionStyle.MiddleCenter || (refPosition == ReferencePositionStyle.BottomRight || (refPosition == ReferencePositionStyle.BottomLeft || (refPosition == ReferencePositionStyle.BottomMiddle || (refPosition == ReferencePositionStyle.MiddleLeft || refPosition == ReferencePositionStyle.MiddleRight)))))
+                    if (refPosition == ReferencePositionStyle.CenterMiddle || (refPosition == ReferencePositionStyle.LowerRight || (refPosition == ReferencePositionStyle.BottomLeft || (refPosition == ReferencePositionStyle.LowerMiddle || (refPosition == ReferencePositionStyle.CenterLeft || refPosition == ReferencePositionStyle.CenterRight)))))
                     {
                         isPointHotspots = true;
                         pointGettingPoint = IxtadorPoint.Create(centerX, top);
@@ -356,9 +358,9 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if (!isPointHotspots)
             {
-                if (IsPointHotspot(this, xCanvas, yCanvas, right, centerY))
+                if (OnHotspot(xCanvas, yCanvas, right, centerY))
                 {
-                    if (refPosition == ReferencePositionStyle.MiddleCenter || (refPosition == ReferencePositionStyle.BottomLeft || refPosition == ReferencePositionStyle.TopLeft || (refPosition == ReferencePositionStyle.BottomMiddle || (refPosition == ReferencePositionStyle.TopMiddle || refPosition == ReferencePositionStyle.MiddleLeft))))
+                    if (refPosition == ReferencePositionStyle.CenterMiddle || (refPosition == ReferencePositionStyle.BottomLeft || refPosition == ReferencePositionStyle.UpperLeft || (refPosition == ReferencePositionStyle.LowerMiddle || (refPosition == ReferencePositionStyle.UpperMiddle || refPosition == ReferencePositionStyle.CenterLeft))))
                     {
                         isPointHotspots = true;
                         pointGettingPoint = IxtadorPoint.Create(right, centerY);
@@ -368,9 +370,9 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if (!isPointHotspots)
             {
-                if (IsPointHotspot(this, xCanvas, yCanvas, centerX, bottom))
+                if (OnHotspot(xCanvas, yCanvas, centerX, bottom))
                 {
-                    if (refPosition == ReferencePositionStyle.MiddleCenter || (refPosition == ReferencePositionStyle.TopLeft || (refPosition == ReferencePositionStyle.TopRight || (refPosition == ReferencePositionStyle.MiddleLeft || refPosition == ReferencePositionStyle.TopMiddle || refPosition == ReferencePositionStyle.MiddleRight))))
+                    if (refPosition == ReferencePositionStyle.CenterMiddle || (refPosition == ReferencePositionStyle.UpperLeft || (refPosition == ReferencePositionStyle.UpperRight || (refPosition == ReferencePositionStyle.CenterLeft || refPosition == ReferencePositionStyle.UpperMiddle || refPosition == ReferencePositionStyle.CenterRight))))
                     {
                         isPointHotspots = true;
                         pointGettingPoint = IxtadorPoint.Create(centerX, bottom);
@@ -380,9 +382,9 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if (!isPointHotspots)
             {
-                if (IsPointHotspot(this, xCanvas, yCanvas, left, centerY))
+                if (OnHotspot(xCanvas, yCanvas, left, centerY))
                 {
-                    if (refPosition == ReferencePositionStyle.MiddleCenter || (refPosition == ReferencePositionStyle.TopRight || (refPosition == ReferencePositionStyle.BottomRight || (refPosition == ReferencePositionStyle.BottomMiddle || (refPosition == ReferencePositionStyle.TopMiddle || refPosition == ReferencePositionStyle.MiddleRight)))))
+                    if (refPosition == ReferencePositionStyle.CenterMiddle || (refPosition == ReferencePositionStyle.UpperRight || (refPosition == ReferencePositionStyle.LowerRight || (refPosition == ReferencePositionStyle.LowerMiddle || (refPosition == ReferencePositionStyle.UpperMiddle || refPosition == ReferencePositionStyle.CenterRight)))))
                     {
                         isPointHotspots = true;
                         pointGettingPoint = IxtadorPoint.Create(left, centerY);
@@ -394,13 +396,13 @@ namespace Ixtador.Forms.Cad.Edit
             // point. Its result arrives in PointGettingAction_ActionCompleted.
             if (isPointHotspots)
             {
-                _pointGettingAction = new PointGettingAction(mapView);
-                _pointGettingAction.PointGotten += PointGettingAction_ActionCompleted;
-                RegisterAction(_pointGettingAction);
-                _pointGettingAction.Initialize(this.mapView, pointGettingPoint);
+                _pointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                _pointGettingAction.ActionCompleted += PointGettingAction_ActionCompleted;
+                this.IActionReceiver.PushAction(_pointGettingAction);
+                _pointGettingAction.Initialize(this.IActionReceiver, pointGettingPoint);
                 IxtadorPoint.Set(_pointGettingAction.Point, pointGettingPoint);
-                SetCoordinateBarPosition(pointGettingPoint.X, pointGettingPoint.Y);
-                mouseGettingArgs.Consumed = true;
+                this.IActionReceiver.SetCursorPosition(pointGettingPoint.X, pointGettingPoint.Y);
+                mouseGettingArgs.Handled = true;
             }
         }
 
@@ -410,31 +412,31 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void PointGettingAction_ActionCompleted(object sender, ActionResultEventArgs e)
         {
-            UnregisterAction(_pointGettingAction);
-            if (!IsActionAbandoned(e))
+            this.IActionReceiver.RemoveAction(_pointGettingAction);
+            if (!e.IsCanceled)
             {
                 if (_eventAction != EventAction.None)
                 {
-                    IxtadorShape undoShape = IxtadorShapeUtil.Clone(_editingShape);
-                    ActionToken token = ActionManager.CreateActionToken(this.mapView, this.undoManager, DORDALIA.Localization.LocalizationUtil.LocalizeApp(36147));
+                    IxtadorShape undoShape = _editingShape.Clone();
+                    ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(36147));
                     if (EditBoundingBox(_editingShape, _centerPoint, _eventAction, _pointGettingAction.Point.X, _pointGettingAction.Point.Y, _shapeBoundaryBox))
                     {
                         _eventAction = EventAction.ShapeEdited;
-                        PreprocessUndoRedoShape(_editingShape);
-                        ICommand shapeEditedCommand = new ShapeEditedCommand(this, undoShape, _editingShape);
-                        CommandCompoundUtil.Add(token, shapeEditedCommand);
-                        ActionCompoundUtil.AddCompletedAction(this.mapView, token);
+                        _editingShape.InvalidateShape();
+                        ICommand shapeEditedCommand = CreateShapePropertyChangedCmd(undoShape, _editingShape);
+                        token.AddCommand(shapeEditedCommand);
+                        this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                         // Re-baselines so that the next drag measures from the new box and anchor.
                         Settle();
-                        RefreshView(InvalidateViewLevels.ShapeLayers);
+                        this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     }
                     else
                     {
-                        UndoRedoManagerUtil.CancelAction(this.mapView, token);
-                        _pointGettingAction = new PointGettingAction(mapView);
-                        RegisterAction(_pointGettingAction);
-                        _pointGettingAction.PointGotten += PointGettingAction_ActionCompleted;
-                        _pointGettingAction.Initialize(this.mapView);
+                        this.IActionReceiver.UndoRedoStack.DisposeToken(token);
+                        _pointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                        this.IActionReceiver.PushAction(_pointGettingAction);
+                        _pointGettingAction.ActionCompleted += PointGettingAction_ActionCompleted;
+                        _pointGettingAction.Initialize(this.IActionReceiver);
                     }
                 }
             }
@@ -472,8 +474,8 @@ namespace Ixtador.Forms.Cad.Edit
             bool edited = false;
             float changeW = 1f;
             float changeH = 1f;
-            float xChange = ValueUtil.Abs(_centerPoint.X - dx);
-            float yChange = ValueUtil.Abs(_centerPoint.Y - dy);
+            float xChange = Math.Abs(_centerPoint.X - dx);
+            float yChange = Math.Abs(_centerPoint.Y - dy);
             // Both distances must be non-zero. A drag that ends level with the anchor on either
             // axis leaves the shape unchanged and returns false.
             if (xChange > 0 && yChange > 0)
@@ -523,7 +525,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 // With a centered anchor, the drag distance covers only half the
                                 // box, so the factor is doubled. Example: width 100, dragged 75
                                 // from the center, gives 0.75*2 = 1.5.
-                                if (_editingShape.ShapeRefPosition == ReferencePositionStyle.MiddleCenter)
+                                if (_editingShape.ReferencePosition == ReferencePositionStyle.CenterMiddle)
                                 {
                                     changeW *= 2f;
                                     changeH *= 2f;
@@ -542,7 +544,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 // Dragging past the anchor to the opposite side gives a negative
                                 // factor, which mirrors the shape on that axis. A side handle
                                 // moves only one axis, so the other factor is reset to 1.
-                                if (_editingShape.ShapeRefPosition == ReferencePositionStyle.TopLeft)
+                                if (_editingShape.ReferencePosition == ReferencePositionStyle.UpperLeft)
                                 {
                                     if (dx < _centerPoint.X)
                                     {
@@ -561,7 +563,7 @@ namespace Ixtador.Forms.Cad.Edit
                                         changeW = 1f;
                                     }
                                 }
-                                else if (_editingShape.ShapeRefPosition == ReferencePositionStyle.BottomRight)
+                                else if (_editingShape.ReferencePosition == ReferencePositionStyle.LowerRight)
                                 {
                                     if (dx > _centerPoint.X)
                                     {
@@ -580,7 +582,7 @@ namespace Ixtador.Forms.Cad.Edit
                                         changeW = 1f;
                                     }
                                 }
-                                else if (_editingShape.ShapeRefPosition == ReferencePositionStyle.TopRight)
+                                else if (_editingShape.ReferencePosition == ReferencePositionStyle.UpperRight)
                                 {
                                     if (dx > _centerPoint.X)
                                     {
@@ -599,7 +601,7 @@ namespace Ixtador.Forms.Cad.Edit
                                         changeW = 1f;
                                     }
                                 }
-                                else if (_editingShape.ShapeRefPosition == ReferencePositionStyle.BottomLeft)
+                                else if (_editingShape.ReferencePosition == ReferencePositionStyle.BottomLeft)
                                 {
                                     if (dx < _centerPoint.X)
                                     {
@@ -618,7 +620,7 @@ namespace Ixtador.Forms.Cad.Edit
                                         changeW = 1f;
                                     }
                                 }
-                                else if (_editingShape.ShapeRefPosition == ReferencePositionStyle.MiddleLeft)
+                                else if (_editingShape.ReferencePosition == ReferencePositionStyle.CenterLeft)
                                 {
                                     if (dx < _centerPoint.X)
                                     {
@@ -638,7 +640,7 @@ namespace Ixtador.Forms.Cad.Edit
                                         changeH = changeH * 2f;
                                     }
                                 }
-                                else if (_editingShape.ShapeRefPosition == ReferencePositionStyle.MiddleRight)
+                                else if (_editingShape.ReferencePosition == ReferencePositionStyle.CenterRight)
                                 {
                                     if (dx > _centerPoint.X)
                                     {
@@ -658,7 +660,7 @@ namespace Ixtador.Forms.Cad.Edit
                                         changeH = changeH * 2f;
                                     }
                                 }
-                                else if (_editingShape.ShapeRefPosition == ReferencePositionStyle.TopMiddle)
+                                else if (_editingShape.ReferencePosition == ReferencePositionStyle.UpperMiddle)
                                 {
                                     if (dy < _centerPoint.Y)
                                     {
@@ -678,7 +680,7 @@ namespace Ixtador.Forms.Cad.Edit
                                         changeW = changeW * 2f;
                                     }
                                 }
-                                else if (_editingShape.ShapeRefPosition == ReferencePositionStyle.BottomMiddle)
+                                else if (_editingShape.ReferencePosition == ReferencePositionStyle.LowerMiddle)
                                 {
                                     if (dy > _centerPoint.Y)
                                     {
@@ -698,7 +700,7 @@ namespace Ixtador.Forms.Cad.Edit
                                         changeW = changeW * 2f;
                                     }
                                 }
-                                else if (_editingShape.ShapeRefPosition == ReferencePositionStyle.MiddleCenter)
+                                else if (_editingShape.ReferencePosition == ReferencePositionStyle.CenterMiddle)
                                 {
                                     if (eventAction == EventAction.TopMiddlePointDrag || eventAction == EventAction.BottomMiddlePointDrag)
                                     {
@@ -724,7 +726,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // The scaling is applied about the anchor point and relative to the box
                     // captured before the drag, not the current box.
-                    ShapeManipulate.SizeScale(shape, changeW, changeH, boundingBox, point);
+                    shape.Scale(changeW, changeH, boundingBox, point);
                 }
             }
             return edited;
@@ -757,7 +759,7 @@ namespace Ixtador.Forms.Cad.Edit
                     // Anchor on the left. The endpoint with the larger X lies away from the
                     // anchor, so that is the endpoint that moves. A left or right middle handle
                     // keeps the endpoint's Y. A top or bottom middle handle keeps its X.
-                    if (shape.ShapeRefPosition == ReferencePositionStyle.TopLeft || shape.ShapeRefPosition == ReferencePositionStyle.MiddleLeft || shape.ShapeRefPosition == ReferencePositionStyle.BottomLeft)
+                    if (shape.ReferencePosition == ReferencePositionStyle.UpperLeft || shape.ReferencePosition == ReferencePositionStyle.CenterLeft || shape.ReferencePosition == ReferencePositionStyle.BottomLeft)
                     {
                         edited = true;
                         if (l.P1.X < l.P2.X)
@@ -783,7 +785,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                         }
                     }
-                    else if (shape.ShapeRefPosition == ReferencePositionStyle.TopRight || shape.ShapeRefPosition == ReferencePositionStyle.MiddleRight || shape.ShapeRefPosition == ReferencePositionStyle.BottomRight)
+                    else if (shape.ReferencePosition == ReferencePositionStyle.UpperRight || shape.ReferencePosition == ReferencePositionStyle.CenterRight || shape.ReferencePosition == ReferencePositionStyle.LowerRight)
                     {
                         edited = true;
                         if (l.P1.X < l.P2.X)
@@ -809,7 +811,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                         }
                     }
-                    else if (shape.ShapeRefPosition == ReferencePositionStyle.TopMiddle || shape.ShapeRefPosition == ReferencePositionStyle.MiddleCenter || shape.ShapeRefPosition == ReferencePositionStyle.BottomMiddle)
+                    else if (shape.ReferencePosition == ReferencePositionStyle.UpperMiddle || shape.ReferencePosition == ReferencePositionStyle.CenterMiddle || shape.ReferencePosition == ReferencePositionStyle.LowerMiddle)
                     {
                         edited = true;
                         bottomRightX = dx;
@@ -826,7 +828,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // Vertical line: the same rules as above, applied on the Y axis. A top anchor
                     // moves the endpoint with the larger Y.
-                    if (shape.ShapeRefPosition == ReferencePositionStyle.TopLeft || shape.ShapeRefPosition == ReferencePositionStyle.TopMiddle || shape.ShapeRefPosition == ReferencePositionStyle.TopRight)
+                    if (shape.ReferencePosition == ReferencePositionStyle.UpperLeft || shape.ReferencePosition == ReferencePositionStyle.UpperMiddle || shape.ReferencePosition == ReferencePositionStyle.UpperRight)
                     {
                         edited = true;
                         if (l.P1.Y < l.P2.Y)
@@ -852,7 +854,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                         }
                     }
-                    else if (shape.ShapeRefPosition == ReferencePositionStyle.BottomLeft || shape.ShapeRefPosition == ReferencePositionStyle.BottomMiddle || shape.ShapeRefPosition == ReferencePositionStyle.BottomRight)
+                    else if (shape.ReferencePosition == ReferencePositionStyle.BottomLeft || shape.ReferencePosition == ReferencePositionStyle.LowerMiddle || shape.ReferencePosition == ReferencePositionStyle.LowerRight)
                     {
                         edited = true;
                         if (l.P1.Y < l.P2.Y)
@@ -878,7 +880,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                         }
                     }
-                    else if (shape.ShapeRefPosition == ReferencePositionStyle.MiddleLeft || shape.ShapeRefPosition == ReferencePositionStyle.MiddleCenter || shape.ShapeRefPosition == ReferencePositionStyle.MiddleRight)
+                    else if (shape.ReferencePosition == ReferencePositionStyle.CenterLeft || shape.ReferencePosition == ReferencePositionStyle.CenterMiddle || shape.ReferencePosition == ReferencePositionStyle.CenterRight)
                     {
                         edited = true;
                         bottomRightX = dx;
@@ -905,12 +907,12 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void UpdateEditingShape()
         {
-            _startingShape = IxtadorShapeUtil.Clone(_editingShape);
+            _startingShape = _editingShape.Clone();
             if (_shapeBoundaryBox != null && _eventAction != EventAction.None)
             {
                 EditBoundingBox(_startingShape, _centerPoint, _eventAction, _pointGettingAction.Point.X, _pointGettingAction.Point.Y, _shapeBoundaryBox);
                 IxtadorRectangle changedShapeRectangle = IxtadorRectangle.Create();
-                if (IxtadorShapeManipulate.GetBoundaryBox(_startingShape, changedShapeRectangle))
+                if (_startingShape.Boundary(changedShapeRectangle))
                 {
                     IxtadorRectangle.Set(_changedShapeBoundaryBox, changedShapeRectangle);
                 }
@@ -924,14 +926,14 @@ namespace Ixtador.Forms.Cad.Edit
         {
             float dxTotal = _mouseLocation.X - _mouseDownLocation.X;
             float dyTotal = _mouseLocation.Y - _mouseDownLocation.Y;
-            IxtadorShape drawingShape = IxtadorShapeUtil.Clone(_startingShape);
-            ShapeManipulate.Move(drawingShape, dxTotal, dyTotal);
+            IxtadorShape drawingShape = _startingShape.Clone();
+            drawingShape.Move(dxTotal, dyTotal);
             graphics.DrawShape(drawingShape);
         }
 
-        private void OnActionCompleted(ActionResultEventArgs args)
+        private void PerformActionCompleted(ActionResultEventArgs args)
         {
-            RaiseActionCompleted(args);
+            PerformActionCompleted(args);
         }
 
         /// <summary>
@@ -941,22 +943,22 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void MoveSelectedHotspots(IxtadorShape shape, float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (HasEditingShape(_editingShape))
+            if (IsShapeEditable(_editingShape))
             {
-                if (ShapeRotatableExUtil.SelectedHotspotCount(this) > 0)
+                if (SelectedHotspotCount > 0)
                 {
                     float x = 0f;
                     float y = 0f;
-                    EventAction hotspot = (EventAction)ShapeRotatableExUtil.SelectedHotspotType(this, 0);
+                    EventAction hotspot = (EventAction)SelectedHotspots[0].HotspotId;
                     if (MultipleSelectedHotspot(shape, hotspot, ref x, ref y))
                     {
                         x += dx;
                         y += dy;
-                        IxtadorShape undoShape = IxtadorShapeUtil.Clone(shape);
+                        IxtadorShape undoShape = shape.Clone();
                         if (EditBoundingBox(shape, _centerPoint, hotspot, x, y, _shapeBoundaryBox) && undoCommands != null)
                         {
-                            ICommand shapeEditedCommand = new ShapeEditedCommand(this, undoShape, shape);
-                            CommandCompoundUtil.Add(undoCommands, shapeEditedCommand);
+                            ICommand shapeEditedCommand = CreateShapePropertyChangedCmd(undoShape, shape);
+                            undoCommands.Add(shapeEditedCommand);
                         }
                     }
                 }
@@ -973,7 +975,7 @@ namespace Ixtador.Forms.Cad.Edit
             x = 0f;
             y = 0f;
             IxtadorRectangle boundaryBox = IxtadorRectangle.Create();
-            if (IxtadorShapeManipulate.GetBoundaryBox(shape, boundaryBox))
+            if (shape.Boundary(boundaryBox))
             {
                 float left = boundaryBox.TopLeftPoint.X;
                 float top = boundaryBox.TopLeftPoint.Y;
@@ -1029,10 +1031,10 @@ namespace Ixtador.Forms.Cad.Edit
         ///<inheritdoc />
         public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
         {
-            if (HasEditingShape(this.mapView))
+            if (this.IActionReceiver.Environment.AllowEditing)
             {
-                _editContextMenu = ContextMenuItemUtil.Create(DORDALIA.Localization.LocalizationUtil.LocalizeApp(36190), DORDALIA.Localization.LocalizationUtil.LocalizeApp(36237), OnEditContextMenuClicked);
-                ContextMenuItemUtil.Add(menus, _editContextMenu);
+                _editContextMenu = new ContextMenuItemInfo(StringTable.Get(36190), StringTable.Get(36237), OnEditContextMenuClicked);
+                menus.Add(_editContextMenu);
             }
         }
 
@@ -1044,38 +1046,38 @@ namespace Ixtador.Forms.Cad.Edit
             // that images are drawn only as their box.
             if (_eventAction == EventAction.None)
             {
-                graphics.Color = (LineStrokeColor);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 DrawBoundaryBoxHotspots(graphics, _editingShape);
-                DrawMouseDragReason(graphics, false);
+                DrawRotationSupportedHotspots(graphics, false);
             }
             else if (_eventAction == EventAction.ShapeMoving)
             {
-                graphics.Color = (LineStrokeColor);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 DrawEditingHotspots(graphics);
             }
             else if (_eventAction == EventAction.ShapeRotating)
             {
-                DrawMouseDragReason(graphics, true);
+                DrawRotationSupportedHotspots(graphics, true);
             }
             else if ((_eventAction != EventAction.None) && (_eventAction != EventAction.ShapeEdited) && (_startingShape != null && _changedShapeBoundaryBox != null))
             {
-                graphics.Color = (LineStrokeColor);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 if (_startingShape.ShapeType != IxtadorShapeType.Image)
                 {
                     graphics.DrawShape(_startingShape);
                 }
-                graphics.Color = (ShapeBoundaryBoxColor);
-                graphics.BeginDottedLine();
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.ActionGuidesAndTextColor);
+                graphics.EnableDashMode();
                 graphics.DrawRectangle(_changedShapeBoundaryBox);
-                graphics.EndDottedLine();
+                graphics.DisableDashMode();
             }
         }
 
         ///<inheritdoc />
         public override void Initialize(IActionReceiver actReceiver)
         {
-            this.actionReceiver = actReceiver;
-            IList<IxtadorShape> editingShapes = EditingShapes(this.mapView);
+            base.Initialize(actReceiver);
+            IList<IxtadorShape> editingShapes = this.IActionReceiver.SelectedShapes;
             if (_editingShape == null)
             {
                 if (editingShapes.Count > 0)
@@ -1090,7 +1092,7 @@ namespace Ixtador.Forms.Cad.Edit
                 if (_editingShape.ShapeType == IxtadorShapeType.Barcode)
                 {
                     IxtadorBarcode barcodeShape = (IxtadorBarcode)_editingShape;
-                    if (BarcodeProperty.GetBarcodeType(BarcodeAttribute.GetBarcodeProperty(barcodeShape)) == BarcodeType.QRCodeME || (BarcodeProperty.GetBarcodeType(BarcodeAttribute.GetBarcodeProperty(barcodeShape)) == BarcodeType.QRCodeMN || BarcodeProperty.GetBarcodeType(BarcodeAttribute.GetBarcodeProperty(barcodeShape)) == BarcodeType.QRCodeMO))
+                    if (barcodeShape.BarcodeSettings.BarcodeType == BarcodeType.QRCodeME || (barcodeShape.BarcodeSettings.BarcodeType == BarcodeType.QRCodeMN || barcodeShape.BarcodeSettings.BarcodeType == BarcodeType.QRCodeMO))
                     {
                         _isLinear = true;
                     }
@@ -1098,8 +1100,8 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else
             {
-                RefreshView(InvalidateViewLevels.ActionLayers);
-                OnActionCompleted(CreateActionResultEventArgs(true, false));
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+                PerformActionCompleted(new ActionResultEventArgs(true, false));
             }
         }
 
@@ -1108,7 +1110,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (keyEventArgs == null)
             {
-                throw new System.ArgumentNullException(DORDALIA.Localization.LocalizationUtil.LocalizeApp(27359));
+                throw new System.ArgumentNullException(StringTable.Get(27359));
             }
             // Escape cancels any pending point pick, but not a finished edit, move or rotation,
             // and ends the action.
@@ -1117,12 +1119,12 @@ namespace Ixtador.Forms.Cad.Edit
                 if (_eventAction != EventAction.None && _eventAction != EventAction.ShapeEdited && _eventAction != EventAction.ShapeMoving && _eventAction !=
                 EventAction.ShapeRotating)
                 {
-                    EditingCanceled(_pointGettingAction);
+                    _pointGettingAction.Terminate();
                 }
                 _eventAction = EventAction.None;
-                OnActionCompleted(CreateActionResultEventArgs(true, false));
-                RefreshView(InvalidateViewLevels.ActionLayers);
-                keyEventArgs.Consumed = true;
+                PerformActionCompleted(new ActionResultEventArgs(true, false));
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+                keyEventArgs.Handled = true;
             }
         }
 
@@ -1138,18 +1140,18 @@ namespace Ixtador.Forms.Cad.Edit
             // handles are checked, then the shape body.
             if (mouseEventArgs == null)
             {
-                throw new System.ArgumentNullException(DORDALIA.Localization.LocalizationUtil.LocalizeApp(14097));
+                throw new System.ArgumentNullException(StringTable.Get(14097));
             }
-            if (HasEditingShape(_editingShape))
+            if (IsShapeEditable(_editingShape))
             {
                 if (mouseEventArgs.Button == SystemForms.MouseButtons.Left)
                 {
                     if (_eventAction == EventAction.None)
                     {
-                        if (ShapeHotspots(this, mouseEventArgs))
+                        if (CanRotate(mouseEventArgs))
                         {
                             _eventAction = EventAction.ShapeRotating;
-                            mouseEventArgs.Consumed = true;
+                            mouseEventArgs.Handled = true;
                         }
                         if (OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))
                         {
@@ -1159,37 +1161,37 @@ namespace Ixtador.Forms.Cad.Edit
                         {
                             // A double-click on the shape leaves this action and opens text
                             // editing.
-                            if (mouseEventArgs.ClickCount == 2)
+                            if (mouseEventArgs.Clicks == 2)
                             {
                                 if (_eventAction != EventAction.None && _eventAction != EventAction.ShapeEdited && _eventAction != EventAction.ShapeMoving && _eventAction !=
                                 EventAction.ShapeRotating)
                                 {
-                                    EditingCanceled(_pointGettingAction);
+                                    _pointGettingAction.Terminate();
                                 }
-                                mouseEventArgs.Consumed = true;
+                                mouseEventArgs.Handled = true;
                                 _eventAction = EventAction.None;
-                                TextDetecter.EditText(this.mapView);
+                                this.IActionReceiver.ShowShapeEditDialog();
                             }
                             else if ((SystemForms.Control.ModifierKeys & SystemForms.Keys.Shift) == 0)
                             {
                                 _eventAction = EventAction.ShapeMoving;
                                 _mouseDownLocation = IxtadorPoint.Create(mouseEventArgs.X, mouseEventArgs.Y);
                                 _mouseLocation = IxtadorPoint.Create(mouseEventArgs.X, mouseEventArgs.Y);
-                                mouseEventArgs.Consumed = true;
-                                RefreshView(InvalidateViewLevels.ShapeLayers);
+                                mouseEventArgs.Handled = true;
+                                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                             }
                         }
                     }
                     else if (_eventAction == EventAction.ShapeEdited)
                     {
                         _eventAction = EventAction.None;
-                        mouseEventArgs.Consumed = true;
+                        mouseEventArgs.Handled = true;
                     }
                     // In continuous mode, every left click is consumed so it does not reach other
                     // handlers.
                     if (_supportContinuousOperation)
                     {
-                        mouseEventArgs.Consumed = true;
+                        mouseEventArgs.Handled = true;
                     }
                 }
             }
@@ -1200,7 +1202,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new System.ArgumentNullException(DORDALIA.Localization.LocalizationUtil.LocalizeApp(14097));
+                throw new System.ArgumentNullException(StringTable.Get(14097));
             }
             // While moving, only the mouse position is tracked. The shape itself is moved once, on
             // mouse-up.
@@ -1212,20 +1214,20 @@ namespace Ixtador.Forms.Cad.Edit
             EventAction.ShapeRotating)
             {
                 UpdateEditingShape();
-                RefreshView(InvalidateViewLevels.ActionLayers);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
             // The move cursor shows over the shape body, but not over its handles, and during a
             // move.
-            if ((HasEditingShape(this.mapView) && (OnShape(mouseEventArgs.X, mouseEventArgs.Y) && !OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))) || _eventAction == EventAction.ShapeMoving)
+            if ((this.IActionReceiver.Environment.AllowEditing && (OnShape(mouseEventArgs.X, mouseEventArgs.Y) && !OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))) || _eventAction == EventAction.ShapeMoving)
             {
-                ActionCompoundUtil.SetCanvasCursor(this.mapView, CursorUtil.Create(CanvasCursorType.Moving));
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                ActionCompoundUtil.SetCanvasCursor(this.mapView, CursorUtil.Create(CanvasCursorType.Selecting));
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
-            RefreshView(InvalidateViewLevels.ActionLayers);
-            mouseEventArgs.Consumed = true;
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+            mouseEventArgs.Handled = true;
         }
 
         ///<inheritdoc />
@@ -1233,7 +1235,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new System.ArgumentNullException(DORDALIA.Localization.LocalizationUtil.LocalizeApp(14097));
+                throw new System.ArgumentNullException(StringTable.Get(14097));
             }
             // The move distance is measured from the mouse-down point and recorded as one undoable
             // edit.
@@ -1241,18 +1243,18 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 float dx = mouseEventArgs.X - _mouseDownLocation.X;
                 float dy = mouseEventArgs.Y - _mouseDownLocation.Y;
-                IxtadorShape undoShape = IxtadorShapeUtil.Clone(_editingShape);
-                ActionToken token = ActionManager.CreateActionToken(this.mapView, this.undoManager, DORDALIA.Localization.LocalizationUtil.LocalizeApp(36147));
-                ShapeManipulate.Move(_editingShape, dx, dy);
-                PreprocessUndoRedoShape(_editingShape);
-                ICommand shapeMovedCommand = new ShapeEditedCommand(this, undoShape, _editingShape);
-                CommandCompoundUtil.Add(token, shapeMovedCommand);
-                ActionCompoundUtil.AddCompletedAction(this.mapView, token);
+                IxtadorShape undoShape = _editingShape.Clone();
+                ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(36147));
+                _editingShape.Move(dx, dy);
+                _editingShape.InvalidateShape();
+                ICommand shapeMovedCommand = CreateShapePropertyChangedCmd(undoShape, _editingShape);
+                token.AddCommand(shapeMovedCommand);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                 _eventAction = EventAction.None;
                 Settle();
-                RefreshView(InvalidateViewLevels.ShapeLayers);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             }
-            mouseEventArgs.Consumed = true;
+            mouseEventArgs.Handled = true;
         }
 
         ///<inheritdoc />
@@ -1270,11 +1272,11 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (_eventAction != EventAction.ShapeMoving && _eventAction != EventAction.ShapeRotating)
                 {
-                    EditingCanceled(_pointGettingAction);
+                    _pointGettingAction.Terminate();
                 }
             }
-            OnActionCompleted(CreateActionResultEventArgs(true, false));
-            RefreshView(InvalidateViewLevels.ActionLayers);
+            PerformActionCompleted(new ActionResultEventArgs(true, false));
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
@@ -1296,10 +1298,10 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool ToggleHotspotsSelections(float x, float y)
         {
             bool handled = false;
-            if (HasEditingShape(_editingShape))
+            if (IsShapeEditable(_editingShape))
             {
                 IxtadorRectangle shapeBounds = IxtadorRectangle.Create();
-                bool sBounds = IxtadorShapeManipulate.GetBoundaryBox(_editingShape, shapeBounds);
+                bool sBounds = _editingShape.Boundary(shapeBounds);
                 if (sBounds)
                 {
                     float left = shapeBounds.TopLeftPoint.X;
@@ -1315,48 +1317,48 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         if (!_isLinear)
                         {
-                            if (IsPointHotspot(this, x, y, centerX, top))
+                            if (OnHotspot(x, y, centerX, top))
                             {
-                                ToggleHotspotsSelection(this, 8);
+                                ToggleHotspot(8);
                                 handled = true;
                             }
-                            if (IsPointHotspot(this, x, y, right, centerY))
+                            if (OnHotspot(x, y, right, centerY))
                             {
-                                ToggleHotspotsSelection(this, 7);
+                                ToggleHotspot(7);
                                 handled = true;
                             }
-                            if (IsPointHotspot(this, x, y, centerX, bottom))
+                            if (OnHotspot(x, y, centerX, bottom))
                             {
-                                ToggleHotspotsSelection(this, 5);
+                                ToggleHotspot(5);
                                 handled = true;
                             }
-                            if (IsPointHotspot(this, x, y, left, centerY))
+                            if (OnHotspot(x, y, left, centerY))
                             {
-                                ToggleHotspotsSelection(this, 6);
+                                ToggleHotspot(6);
                                 handled = true;
                             }
                         }
-                        if (IsPointHotspot(this, x, y, left, top))
+                        if (OnHotspot(x, y, left, top))
                         {
-                            ToggleHotspotsSelection(this, 1);
+                            ToggleHotspot(1);
                             handled = true;
                             break;
                         }
-                        if (IsPointHotspot(this, x, y, right, top))
+                        if (OnHotspot(x, y, right, top))
                         {
-                            ToggleHotspotsSelection(this, 4);
+                            ToggleHotspot(4);
                             handled = true;
                             break;
                         }
-                        if (IsPointHotspot(this, x, y, right, bottom))
+                        if (OnHotspot(x, y, right, bottom))
                         {
-                            ToggleHotspotsSelection(this, 3);
+                            ToggleHotspot(3);
                             handled = true;
                             break;
                         }
-                        if (IsPointHotspot(this, x, y, left, bottom))
+                        if (OnHotspot(x, y, left, bottom))
                         {
-                            ToggleHotspotsSelection(this, 2);
+                            ToggleHotspot(2);
                             handled = true;
                             break;
                         }
@@ -1364,9 +1366,9 @@ namespace Ixtador.Forms.Cad.Edit
                     while (false);
                     // At most one hotspot stays selected; any extra entries are removed from the
                     // end.
-                    while (ShapeRotatableExUtil.CountSelectedHotspots(this) > 1)
+                    while (SelectedHotspotCount > 1)
                     {
-                        ShapeRotatableExUtil.RemoveSelectedHotspotAt(this, ShapeRotatableExUtil.SelectedHotspotCount(this) - 1);
+                        SelectedHotspots.RemoveAt(SelectedHotspotCount - 1);
                     }
                 }
             }
@@ -1382,13 +1384,13 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new System.ArgumentNullException(DORDALIA.Localization.LocalizationUtil.LocalizeApp(14097));
+                throw new System.ArgumentNullException(StringTable.Get(14097));
             }
             bool handled = false;
-            if (HasEditingShape(_editingShape))
+            if (IsShapeEditable(_editingShape))
             {
                 IxtadorRectangle shapeBounds = IxtadorRectangle.Create();
-                bool sBounds = IxtadorShapeManipulate.GetBoundaryBox(_editingShape, shapeBounds);
+                bool sBounds = _editingShape.Boundary(shapeBounds);
                 float mouseX = mouseEventArgs.X;
                 float mouseY = mouseEventArgs.Y;
                 if (sBounds)
@@ -1399,116 +1401,116 @@ namespace Ixtador.Forms.Cad.Edit
                     float bottom = shapeBounds.BottomRightPoint.Y;
                     float centerX = (left + right) / 2f;
                     float centerY = (top + bottom) / 2f;
-                    if (ShapeRotatableExUtil.SelectedHotspotCount(this) == 0)
+                    if (SelectedHotspotCount == 0)
                     {
                         if (!_isLinear)
                         {
-                            if (IsPointHotspot(this, mouseX, mouseY, centerX, top))
+                            if (OnHotspot(mouseX, mouseY, centerX, top))
                             {
-                                ShapeRotatableExUtil.AddSelectedHotspotType(this, 8);
+                                AddHotspot(8);
                                 handled = true;
                             }
-                            else if (IsPointHotspot(this, mouseX, mouseY, right, centerY))
+                            else if (OnHotspot(mouseX, mouseY, right, centerY))
                             {
-                                ShapeRotatableExUtil.AddSelectedHotspotType(this, 7);
+                                AddHotspot(7);
                                 handled = true;
                             }
-                            else if (IsPointHotspot(this, mouseX, mouseY, centerX, bottom))
+                            else if (OnHotspot(mouseX, mouseY, centerX, bottom))
                             {
-                                ShapeRotatableExUtil.AddSelectedHotspotType(this, 5);
+                                AddHotspot(5);
                                 handled = true;
                             }
-                            else if (IsPointHotspot(this, mouseX, mouseY, left, centerY))
+                            else if (OnHotspot(mouseX, mouseY, left, centerY))
                             {
-                                ShapeRotatableExUtil.AddSelectedHotspotType(this, 6);
+                                AddHotspot(6);
                                 handled = true;
                             }
                         }
                         if (!handled)
                         {
-                            if (IsPointHotspot(this, mouseX, mouseY, left, top))
+                            if (OnHotspot(mouseX, mouseY, left, top))
                             {
-                                ShapeRotatableExUtil.AddSelectedHotspotType(this, 1);
+                                AddHotspot(1);
                                 handled = true;
                             }
-                            else if (IsPointHotspot(this, mouseX, mouseY, right, top))
+                            else if (OnHotspot(mouseX, mouseY, right, top))
                             {
-                                ShapeRotatableExUtil.AddSelectedHotspotType(this, 4);
+                                AddHotspot(4);
                                 handled = true;
                             }
-                            else if (IsPointHotspot(this, mouseX, mouseY, right, bottom))
+                            else if (OnHotspot(mouseX, mouseY, right, bottom))
                             {
-                                ShapeRotatableExUtil.AddSelectedHotspotType(this, 3);
+                                AddHotspot(3);
                                 handled = true;
                             }
-                            else if (IsPointHotspot(this, mouseX, mouseY, left, bottom))
+                            else if (OnHotspot(mouseX, mouseY, left, bottom))
                             {
-                                ShapeRotatableExUtil.AddSelectedHotspotType(this, 2);
+                                AddHotspot(2);
                                 handled = true;
                             }
                         }
-                        while (ShapeRotatableExUtil.CountSelectedHotspots(this) > 1)
+                        while (SelectedHotspotCount > 1)
                         {
-                            ShapeRotatableExUtil.RemoveSelectedHotspotAt(this, ShapeRotatableExUtil.SelectedHotspotCount(this) - 1);
+                            SelectedHotspots.RemoveAt(SelectedHotspotCount - 1);
                         }
                     }
-                    else if (ShapeRotatableExUtil.SelectedHotspotCount(this) == 1)
+                    else if (SelectedHotspotCount == 1)
                     {
                         if (!_isLinear)
                         {
-                            if (IsPointHotspot(this, mouseX, mouseY, centerX, top))
+                            if (OnHotspot(mouseX, mouseY, centerX, top))
                             {
-                                if (ShapeRotatableExUtil.SelectedHotspotType(this, 0) == 8)
+                                if (SelectedHotspots[0].HotspotId == 8)
                                 {
                                     handled = true;
                                 }
                             }
-                            if (IsPointHotspot(this, mouseX, mouseY, right, centerY))
+                            if (OnHotspot(mouseX, mouseY, right, centerY))
                             {
-                                if (ShapeRotatableExUtil.SelectedHotspotType(this, 0) == 7)
+                                if (SelectedHotspots[0].HotspotId == 7)
                                 {
                                     handled = true;
                                 }
                             }
-                            if (IsPointHotspot(this, mouseX, mouseY, centerX, bottom))
+                            if (OnHotspot(mouseX, mouseY, centerX, bottom))
                             {
-                                if (ShapeRotatableExUtil.SelectedHotspotType(this, 0) == 5)
+                                if (SelectedHotspots[0].HotspotId == 5)
                                 {
                                     handled = true;
                                 }
                             }
-                            if (IsPointHotspot(this, mouseX, mouseY, left, centerY))
+                            if (OnHotspot(mouseX, mouseY, left, centerY))
                             {
-                                if (ShapeRotatableExUtil.SelectedHotspotType(this, 0) == 6)
+                                if (SelectedHotspots[0].HotspotId == 6)
                                 {
                                     handled = true;
                                 }
                             }
                         }
-                        if (IsPointHotspot(this, mouseX, mouseY, left, top))
+                        if (OnHotspot(mouseX, mouseY, left, top))
                         {
-                            if (ShapeRotatableExUtil.SelectedHotspotType(this, 0) == 1)
+                            if (SelectedHotspots[0].HotspotId == 1)
                             {
                                 handled = true;
                             }
                         }
-                        if (IsPointHotspot(this, mouseX, mouseY, right, top))
+                        if (OnHotspot(mouseX, mouseY, right, top))
                         {
-                            if (ShapeRotatableExUtil.SelectedHotspotType(this, 0) == 4)
+                            if (SelectedHotspots[0].HotspotId == 4)
                             {
                                 handled = true;
                             }
                         }
-                        if (IsPointHotspot(this, mouseX, mouseY, right, bottom))
+                        if (OnHotspot(mouseX, mouseY, right, bottom))
                         {
-                            if (ShapeRotatableExUtil.SelectedHotspotType(this, 0) == 3)
+                            if (SelectedHotspots[0].HotspotId == 3)
                             {
                                 handled = true;
                             }
                         }
-                        if (IsPointHotspot(this, mouseX, mouseY, left, bottom))
+                        if (OnHotspot(mouseX, mouseY, left, bottom))
                         {
-                            if (ShapeRotatableExUtil.SelectedHotspotType(this, 0) == 2)
+                            if (SelectedHotspots[0].HotspotId == 2)
                             {
                                 handled = true;
                             }
@@ -1526,22 +1528,22 @@ namespace Ixtador.Forms.Cad.Edit
         public override void DrawMultipleEditing(IShapeDraw graphics, float dx, float dy)
         {
             IList<ICommand> undoCommands = null;
-            IxtadorShape movingShape = IxtadorShapeUtil.Clone(_editingShape);
+            IxtadorShape movingShape = _editingShape.Clone();
             MoveSelectedHotspots(movingShape, dx, dy, undoCommands);
-            graphics.Color = (LineStrokeColor);
+            graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
             graphics.DrawShape(movingShape);
             DrawBoundaryBoxHotspots(graphics, _editingShape);
         }
 
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
-            if (ShapeRotatableExUtil.SelectedHotspotCount(this) > 0)
+            if (SelectedHotspotCount > 0)
             {
-                int selectedHotspotColor = SelectedHotspotColor;
-                float lineThickness = LineWidthByClientPointSize(SharedStrokeColorPointSize);
+                int selectedHotspotColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+                float lineThickness = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
                 float x = 0;
                 float y = 0;
-                EventAction hotspot = (EventAction)ShapeRotatableExUtil.SelectedHotspotType(this, 0);
+                EventAction hotspot = (EventAction)SelectedHotspots[0].HotspotId;
                 if (MultipleSelectedHotspot(_editingShape, hotspot, ref x, ref y))
                 {
                     graphics.DrawHotspot(x, y, lineThickness, selectedHotspotColor);
@@ -1554,10 +1556,10 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // A negative distance means no distance was found and counts as a miss. Otherwise a
             // hit must fall within half the hotspot size.
-            float distance = ShapeSearching.GetDistanceToShape(_editingShape, IxtadorPoint.Create(x, y));
+            float distance = _editingShape.ShortestDistanceFromPoint(IxtadorPoint.Create(x, y));
             if (distance >= 0.0f)
             {
-                if (distance <= LineWidthByClientPointSize(ShapeHotspotPointSize) / 2.0f)
+                if (distance <= this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance) / 2.0f)
                 {
                     return true;
                 }
@@ -1572,7 +1574,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             bool handled = false;
             IxtadorRectangle boundaryBox = IxtadorRectangle.Create();
-            if (IxtadorShapeManipulate.GetBoundaryBox(_editingShape, boundaryBox))
+            if (_editingShape.Boundary(boundaryBox))
             {
                 if (_eventAction == EventAction.None)
                 {
@@ -1584,38 +1586,38 @@ namespace Ixtador.Forms.Cad.Edit
                     float centerY = (top + bottom) / 2f;
                     if (!_isLinear)
                     {
-                        if (IsPointHotspot(this, x, y, centerX, top))
+                        if (OnHotspot(x, y, centerX, top))
                         {
                             handled = true;
                         }
-                        else if (IsPointHotspot(this, x, y, right, centerY))
+                        else if (OnHotspot(x, y, right, centerY))
                         {
                             handled = true;
                         }
-                        else if (IsPointHotspot(this, x, y, centerX, bottom))
+                        else if (OnHotspot(x, y, centerX, bottom))
                         {
                             handled = true;
                         }
-                        else if (IsPointHotspot(this, x, y, left, centerY))
+                        else if (OnHotspot(x, y, left, centerY))
                         {
                             handled = true;
                         }
                     }
                     if (!handled)
                     {
-                        if (IsPointHotspot(this, x, y, left, top))
+                        if (OnHotspot(x, y, left, top))
                         {
                             handled = true;
                         }
-                        else if (IsPointHotspot(this, x, y, right, top))
+                        else if (OnHotspot(x, y, right, top))
                         {
                             handled = true;
                         }
-                        else if (IsPointHotspot(this, x, y, right, bottom))
+                        else if (OnHotspot(x, y, right, bottom))
                         {
                             handled = true;
                         }
-                        else if (IsPointHotspot(this, x, y, left, bottom))
+                        else if (OnHotspot(x, y, left, bottom))
                         {
                             handled = true;
                         }
@@ -1630,22 +1632,22 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (HasEditingShape(_editingShape))
+            if (IsShapeEditable(_editingShape))
             {
-                IxtadorShape undoShape = IxtadorShapeUtil.Clone(_editingShape);
-                ShapeManipulate.Move(_editingShape, dx, dy);
-                ICommand shapeMovedCommand = new ShapeEditedCommand(this, undoShape, _editingShape);
-                CommandCompoundUtil.Add(undoCommands, shapeMovedCommand);
+                IxtadorShape undoShape = _editingShape.Clone();
+                _editingShape.Move(dx, dy);
+                ICommand shapeMovedCommand = CreateShapePropertyChangedCmd(undoShape, _editingShape);
+                undoCommands.Add(shapeMovedCommand);
             }
         }
 
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (HasEditingShape(_editingShape))
+            if (IsShapeEditable(_editingShape))
             {
-                IxtadorShape movingShape = IxtadorShapeUtil.Clone(_editingShape);
-                ShapeManipulate.Move(movingShape, dx, dy);
-                graphics.Color = (LineStrokeColor);
+                IxtadorShape movingShape = _editingShape.Clone();
+                movingShape.Move(dx, dy);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawShape(movingShape);
             }
         }
@@ -1657,18 +1659,18 @@ namespace Ixtador.Forms.Cad.Edit
         protected override void RotationCompleted(float rotationAngle)
         {
             _eventAction = EventAction.ShapeEdited;
-            ActionToken token = ActionManager.CreateActionToken(this.mapView, this.undoManager, DORDALIA.Localization.LocalizationUtil.LocalizeApp(36258));
-            IxtadorShape startingShape = IxtadorShapeUtil.Clone(_editingShape);
-            ShapeManipulate.Rotate(_editingShape, rotationAngle, RotationRefPoint);
-            RefreshView(InvalidateViewLevels.ShapeLayers);
-            ActionResultEventArgs args = CreateActionResultEventArgs();
-            args.ActionEnded = false;
+            ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(36258));
+            IxtadorShape startingShape = _editingShape.Clone();
+            _editingShape.Rotate(rotationAngle, RotationRefPoint);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            ActionResultEventArgs args = new ActionResultEventArgs();
+            args.TerminationOccurred = false;
             args.RefreshView = true;
-            OnActionCompleted(args);
-            PreprocessUndoRedoShape(_editingShape);
-            ICommand shapeRotatedCommand = new ShapeEditedCommand(this, startingShape, _editingShape);
-            CommandCompoundUtil.Add(token, shapeRotatedCommand);
-            ActionCompoundUtil.AddCompletedAction(this.mapView, token);
+            PerformActionCompleted(args);
+            _editingShape.InvalidateShape();
+            ICommand shapeRotatedCommand = CreateShapePropertyChangedCmd(startingShape, _editingShape);
+            token.AddCommand(shapeRotatedCommand);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(token);
         }
 
         /// <summary>
@@ -1678,9 +1680,9 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int lineStrokeColor = LineStrokeColor;
-            ShapeManipulate.Rotate(_startingShape, rotationAngle - _baseAngle, rotationRefPoint);
-            graphics.Color = (lineStrokeColor);
+            int lineStrokeColor = this.IActionReceiver.Environment.EditingShapeColor;
+            _startingShape.Rotate(rotationAngle - _baseAngle, rotationRefPoint);
+            graphics.SetDrawingColor(lineStrokeColor);
             if (_startingShape.ShapeType != IxtadorShapeType.Image)
             {
                 graphics.DrawShape(_startingShape);
@@ -1688,7 +1690,7 @@ namespace Ixtador.Forms.Cad.Edit
             else
             {
                 IxtadorRectangle boundaryBox = IxtadorRectangle.Create();
-                if (IxtadorShapeManipulate.GetBoundaryBox(_startingShape, boundaryBox))
+                if (_startingShape.Boundary(boundaryBox))
                 {
                     graphics.DrawRectangle(boundaryBox);
                 }
@@ -1699,14 +1701,14 @@ namespace Ixtador.Forms.Cad.Edit
 
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (HasEditingShape(_editingShape))
+            if (IsShapeEditable(_editingShape))
             {
-                if (CanRotate(this))
+                if (ShapeRotatable)
                 {
-                    IxtadorShape undoShape = IxtadorShapeUtil.Clone(_editingShape);
-                    ShapeManipulate.Rotate(_editingShape, rotationAngle, rotationRefPoint);
-                    ICommand shapeRotatedCommand = new ShapeEditedCommand(this, undoShape, _editingShape);
-                    CommandCompoundUtil.Add(undoCommands, shapeRotatedCommand);
+                    IxtadorShape undoShape = _editingShape.Clone();
+                    _editingShape.Rotate(rotationAngle, rotationRefPoint);
+                    ICommand shapeRotatedCommand = CreateShapePropertyChangedCmd(undoShape, _editingShape);
+                    undoCommands.Add(shapeRotatedCommand);
                 }
             }
         }

@@ -41,5 +41,9 @@ namespace Ixtador.Framework.Barcode
 		Code2D,
 		MaxiCode,
 		GS1DataMatrix,
+		// the QR code kinds the boundary-box editor keeps square, after the stored values
+		QRCodeME,
+		QRCodeMN,
+		QRCodeMO,
 	}
 }
