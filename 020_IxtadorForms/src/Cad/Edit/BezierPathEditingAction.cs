@@ -2,6 +2,7 @@
 using System;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 using System.Collections.Generic;
 using System.Windows.Forms;
 #endregion
@@ -69,7 +70,17 @@ namespace Ixtador.Forms.Cad.Edit
             // craete tooltip 
             m_Tooltip = new CanvasTooltip();
             m_Tooltip.Visible = false;
-            m_Tooltip.Content = Res.GetString(Ids.ShapeEditing_PointOfInterest);
+            m_Tooltip.Tooltip = Strings.ShapeEditing_PointOfInterest;
+        }
+
+        /// <summary>
+        /// Creates the action for the given path, as the editing action factory does.
+        /// </summary>
+        /// <param name="bezierPath">the path to edit</param>
+        public BezierPathEditingAction(IxtadorBezierPath bezierPath)
+            : this()
+        {
+            EditingBezierPath = bezierPath;
         }
         #endregion
 
@@ -87,7 +98,7 @@ namespace Ixtador.Forms.Cad.Edit
                 m_EditingBezierPath = value;
                 // The preview copy is cloned here, so drags never touch the edited path before
                 // commit. A null value would fail at Clone.
-                m_EditingBezierPathCopy = (IxtadorBezierPath)(m_EditingBezierPath.Clone());
+                m_EditingBezierPathCopy = ClonePath(m_EditingBezierPath);
             }
         }
 
@@ -99,7 +110,9 @@ namespace Ixtador.Forms.Cad.Edit
             get
             {
                 // Rotation is about the centre of the path's bounds.
-                return m_EditingBezierPath.Bounds.Middle.PlainPoint;
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                m_EditingBezierPath.Boundary(bounds);
+                return bounds.Center;
             }
         }
 
@@ -110,7 +123,9 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return m_EditingBezierPath.Bounds.Middle.PlainPoint;
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                m_EditingBezierPath.Boundary(bounds);
+                return bounds.Center;
             }
         }
 
@@ -136,10 +151,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">Graphics context</param>
         private void DrawTcEclipse(int startIndex, int endIndex, IList<IxtadorPoint> pointList, IShapeDraw graphics)
         {
-            int pointColor = ActionReceiver.ActiveViewConfig.PointColor;
-            int hotPointColor = ActionReceiver.ActiveViewConfig.SelectionHotSpotColor;
-            float pointSize = ActionReceiver.ScaleToDocument(ActionReceiver.ActiveViewConfig.PointRadius);
-            int penColor = ActionReceiver.ActiveViewConfig.ShapePenColor;
+            int pointColor = this.IActionReceiver.Environment.EditableHotspotColor;
+            int hotPointColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float pointSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
+            int penColor = this.IActionReceiver.Environment.EditingShapeColor;
 
             // Both ends of the window are hot spots and are drawn in the point colour. Everything
             // in between is highlighted.
@@ -148,42 +163,40 @@ namespace Ixtador.Forms.Cad.Edit
                 // draw point
                 if (i == startIndex || i == endIndex)
                 {
-                    graphics.DrawEllipse(pointList[i], pointSize, pointColor);
+                    graphics.DrawHotspot(pointList[i], pointSize, pointColor);
                 }
                 else
                 {
-                    graphics.DrawEllipse(pointList[i], pointSize, hotPointColor);
+                    graphics.DrawHotspot(pointList[i], pointSize, hotPointColor);
                 }
             }
 
-            graphics.Color = penColor;
-            graphics.SetArrowCap();
+            graphics.SetDrawingColor(penColor);
 
             // draw tcline
             if ((startIndex == 0) && (endIndex == 3))
             {
-                graphics.DrawTcLine(pointList[startIndex], pointList[startIndex + 1]);
-                graphics.DrawTcLine(pointList[startIndex + 2], pointList[startIndex + 3]);
+                graphics.DrawLine(pointList[startIndex], pointList[startIndex + 1]);
+                graphics.DrawLine(pointList[startIndex + 2], pointList[startIndex + 3]);
             }
             else if (endIndex == 3)
             {
-                graphics.DrawTcLine(pointList[startIndex], pointList[startIndex + 1]);
-                graphics.DrawTcLine(pointList[startIndex + 2], pointList[startIndex + 3]);
+                graphics.DrawLine(pointList[startIndex], pointList[startIndex + 1]);
+                graphics.DrawLine(pointList[startIndex + 2], pointList[startIndex + 3]);
             }
             else if (startIndex == pointList.Count - 4)
             {
-                graphics.DrawTcLine(pointList[startIndex], pointList[startIndex + 1]);
-                graphics.DrawTcLine(pointList[startIndex + 2], pointList[startIndex + 3]);
+                graphics.DrawLine(pointList[startIndex], pointList[startIndex + 1]);
+                graphics.DrawLine(pointList[startIndex + 2], pointList[startIndex + 3]);
             }
             else
             {
-                graphics.DrawTcLine(pointList[startIndex], pointList[startIndex + 1]);
-                graphics.DrawTcLine(pointList[startIndex + 2], pointList[startIndex + 3]);
-                graphics.DrawTcLine(pointList[startIndex + 3], pointList[startIndex + 4]);
-                graphics.DrawTcLine(pointList[startIndex + 5], pointList[startIndex + 6]);
+                graphics.DrawLine(pointList[startIndex], pointList[startIndex + 1]);
+                graphics.DrawLine(pointList[startIndex + 2], pointList[startIndex + 3]);
+                graphics.DrawLine(pointList[startIndex + 3], pointList[startIndex + 4]);
+                graphics.DrawLine(pointList[startIndex + 5], pointList[startIndex + 6]);
             }
 
-            graphics.SetFlatCap();
         }
 
         /// <summary>
@@ -195,10 +208,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">graphics context</param>
         private void DrawHotSpotsAndTrailingPoints(int startIndex, int endIndex, IList<IxtadorPoint> pointList, IShapeDraw graphics)
         {
-            int pointColor = ActionReceiver.ActiveViewConfig.PointColor;
-            int hotPointColor = ActionReceiver.ActiveViewConfig.SelectionHotSpotColor;
-            float pointSize = ActionReceiver.ScaleToDocument(ActionReceiver.ActiveViewConfig.PointRadius);
-            int penColor = ActionReceiver.ActiveViewConfig.ShapePenColor;
+            int pointColor = this.IActionReceiver.Environment.EditableHotspotColor;
+            int hotPointColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float pointSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
+            int penColor = this.IActionReceiver.Environment.EditingShapeColor;
 
             int i = startIndex;
 
@@ -209,11 +222,11 @@ namespace Ixtador.Forms.Cad.Edit
                 // draw point
                 if ((i == startIndex) || (i == endIndex))
                 {
-                    graphics.DrawEllipse(pointList[i], pointSize, pointColor);
+                    graphics.DrawHotspot(pointList[i], pointSize, pointColor);
                 }
                 else
                 {
-                    graphics.DrawEllipse(pointList[i], pointSize, hotPointColor);
+                    graphics.DrawHotspot(pointList[i], pointSize, hotPointColor);
                 }
 
                 i++;
@@ -224,16 +237,15 @@ namespace Ixtador.Forms.Cad.Edit
                 // draw point
                 if ((j == startIndex) || (j == endIndex))
                 {
-                    graphics.DrawEllipse(pointList[j], pointSize, pointColor);
+                    graphics.DrawHotspot(pointList[j], pointSize, pointColor);
                 }
                 else
                 {
-                    graphics.DrawEllipse(pointList[j], pointSize, hotPointColor);
+                    graphics.DrawHotspot(pointList[j], pointSize, hotPointColor);
                 }
             }
 
-            graphics.Color = penColor;
-            graphics.SetArrowCap();
+            graphics.SetDrawingColor(penColor);
 
             i = startIndex;
 
@@ -241,16 +253,15 @@ namespace Ixtador.Forms.Cad.Edit
             // on the even offsets set by DrawTuningPoints.
             while (i < pointList.Count - 1)
             {
-                graphics.DrawTcLine(pointList[i], pointList[i + 1]);
+                graphics.DrawLine(pointList[i], pointList[i + 1]);
                 i += 2;
             }
 
             for (int j = 0; j < endIndex; j += 2)
             {
-                graphics.DrawTcLine(pointList[j], pointList[j + 1]);
+                graphics.DrawLine(pointList[j], pointList[j + 1]);
             }
 
-            graphics.SetFlatCap();
         }
 
         /// <summary>
@@ -260,7 +271,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="ixtadorBezierPath">bezier path to be drawn</param>
         private void DrawTuningPoints(IShapeDraw graphics, IxtadorBezierPath ixtadorBezierPath)
         {
-            IList<IxtadorPoint> pointList = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> pointList = ixtadorBezierPath.ControlPoints;
 
             // The tuned index is checked against the list because the list can shrink after a
             // removal.
@@ -268,7 +279,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (m_TunnedPointIndex == 0)
                 {
-                    if (EditingBezierPath.IsClosed)
+                    if (IsClosed(EditingBezierPath))
                     {
                         this.DrawHotSpotsAndTrailingPoints(pointList.Count - 4, m_TunnedPointIndex + 3, pointList, graphics);
                     }
@@ -279,7 +290,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (m_TunnedPointIndex == 1)
                 {
-                    if (EditingBezierPath.IsClosed)
+                    if (IsClosed(EditingBezierPath))
                     {
                         this.DrawHotSpotsAndTrailingPoints(pointList.Count - 4, m_TunnedPointIndex + 2, pointList, graphics);
                     }
@@ -290,7 +301,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (m_TunnedPointIndex == pointList.Count - 2)
                 {
-                    if (EditingBezierPath.IsClosed)
+                    if (IsClosed(EditingBezierPath))
                     {
                         this.DrawHotSpotsAndTrailingPoints(m_TunnedPointIndex - 2, 3, pointList, graphics);
                     }
@@ -301,7 +312,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (m_TunnedPointIndex == pointList.Count - 1)
                 {
-                    if (EditingBezierPath.IsClosed)
+                    if (IsClosed(EditingBezierPath))
                     {
                         this.DrawHotSpotsAndTrailingPoints(m_TunnedPointIndex - 3, 3, pointList, graphics);
                     }
@@ -339,58 +350,58 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="location">new location of the hot point</param>
         private void ApplyHotSpotMoving(IxtadorBezierPath ixtadorBezierPath, int pointIndex, IxtadorPoint location)
         {
-            IList<IxtadorPoint> pointList = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> pointList = ixtadorBezierPath.ControlPoints;
             IxtadorPoint hotPoint;
             IxtadorPoint otherPoint;
             float dx, dy;
 
             if (pointIndex == 0)
             {
-                if (EditingBezierPath.IsClosed)
+                if (IsClosed(EditingBezierPath))
                 {
                     // Offsets are measured from the committed path, while writes go to the given
                     // list. Repeated MouseMove calls on the preview copy therefore use the total
                     // offset and do not accumulate. Callers pass m_TunnedPointIndex as pointIndex.
-                    hotPoint = EditingBezierPath.Bezier[m_TunnedPointIndex];
+                    hotPoint = EditingBezierPath.ControlPoints[m_TunnedPointIndex];
                     dx = location.X - hotPoint.X;
                     dy = location.Y - hotPoint.Y;
-                    otherPoint = EditingBezierPath.Bezier[m_TunnedPointIndex + 1];
+                    otherPoint = EditingBezierPath.ControlPoints[m_TunnedPointIndex + 1];
                     pointList[m_TunnedPointIndex + 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                     pointList[m_TunnedPointIndex].SetLocation(location);
                     // In a closed path the duplicate end point and the handle at Count - 2 move
                     // with hot spot 0, keeping the path closed.
-                    pointList[EditingBezierPath.Bezier.Count - 1].SetLocation(location);
-                    otherPoint = EditingBezierPath.Bezier[EditingBezierPath.Bezier.Count - 2];
-                    pointList[EditingBezierPath.Bezier.Count - 2].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
+                    pointList[EditingBezierPath.ControlPoints.Count - 1].SetLocation(location);
+                    otherPoint = EditingBezierPath.ControlPoints[EditingBezierPath.ControlPoints.Count - 2];
+                    pointList[EditingBezierPath.ControlPoints.Count - 2].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                 }
                 else
                 {
-                    hotPoint = EditingBezierPath.Bezier[m_TunnedPointIndex];
+                    hotPoint = EditingBezierPath.ControlPoints[m_TunnedPointIndex];
                     dx = location.X - hotPoint.X;
                     dy = location.Y - hotPoint.Y;
-                    otherPoint = EditingBezierPath.Bezier[m_TunnedPointIndex + 1];
+                    otherPoint = EditingBezierPath.ControlPoints[m_TunnedPointIndex + 1];
                     pointList[m_TunnedPointIndex + 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                     pointList[m_TunnedPointIndex].SetLocation(location);
                 }
             }
             else if (pointIndex == pointList.Count - 1)
             {
-                hotPoint = EditingBezierPath.Bezier[m_TunnedPointIndex];
+                hotPoint = EditingBezierPath.ControlPoints[m_TunnedPointIndex];
                 dx = location.X - hotPoint.X;
                 dy = location.Y - hotPoint.Y;
-                otherPoint = EditingBezierPath.Bezier[m_TunnedPointIndex - 1];
+                otherPoint = EditingBezierPath.ControlPoints[m_TunnedPointIndex - 1];
                 pointList[m_TunnedPointIndex - 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                 pointList[m_TunnedPointIndex].SetLocation(location);
             }
             else if (pointIndex % 3 == 0)
             {
-                hotPoint = EditingBezierPath.Bezier[m_TunnedPointIndex];
+                hotPoint = EditingBezierPath.ControlPoints[m_TunnedPointIndex];
                 dx = location.X - hotPoint.X;
                 dy = location.Y - hotPoint.Y;
-                otherPoint = EditingBezierPath.Bezier[m_TunnedPointIndex - 1];
+                otherPoint = EditingBezierPath.ControlPoints[m_TunnedPointIndex - 1];
                 pointList[m_TunnedPointIndex - 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                 pointList[m_TunnedPointIndex].SetLocation(location);
-                otherPoint = EditingBezierPath.Bezier[m_TunnedPointIndex + 1];
+                otherPoint = EditingBezierPath.ControlPoints[m_TunnedPointIndex + 1];
                 pointList[m_TunnedPointIndex + 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
             }
         }
@@ -405,14 +416,14 @@ namespace Ixtador.Forms.Cad.Edit
         {
             int hotSpotIndex = 0;
             bool moved = false;
-            IList<IxtadorPoint> pointList = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> pointList = ixtadorBezierPath.ControlPoints;
 
             // In an open path the first and last handles belong to end hot spots that have no
             // partner handle, so they move freely. In a closed path they fall through to the mode
             // of hot spot 0.
             if (pointIndex == 1 || pointIndex == pointList.Count - 2)
             {
-                if (ixtadorBezierPath.IsClosed)
+                if (IsClosed(ixtadorBezierPath))
                 {
                     moved = false;
                 }
@@ -437,17 +448,17 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // hotSpotIndex stays 0 for handles 1 and Count - 2 of a closed path. Both belong
                 // to hot spot 0, which wraps.
-                switch (ixtadorBezierPath.BezierConnectionModes[hotSpotIndex / 3])
+                switch (ixtadorBezierPath.ConnectionModes[hotSpotIndex / 3])
                 {
-                    case BezierConnectionMode.Symmetric:
+                    case BezierConnectionMode.Symmetrical:
                         this.MoveSymmetricTrailingPoint(ixtadorBezierPath, pointIndex, location);
                         break;
 
-                    case BezierConnectionMode.AntiAligned:
+                    case BezierConnectionMode.Smooth:
                         this.MoveAntiAlignedTrailingPoint(ixtadorBezierPath, pointIndex, location);
                         break;
 
-                    case BezierConnectionMode.Isolated:
+                    case BezierConnectionMode.Cusp:
                         MoveIsolatedTrailingPoint(ixtadorBezierPath, pointIndex, location);
                         break;
                 }
@@ -462,7 +473,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="location">new location of the trailing point</param>
         private void MoveSymmetricTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, IxtadorPoint location)
         {
-            IList<IxtadorPoint> pointList = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> pointList = ixtadorBezierPath.ControlPoints;
             float angle, dist;
             IxtadorPoint hotPoint;
             IxtadorPoint oppositePoint;
@@ -471,13 +482,13 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // Handle 1 of a closed path mirrors into Count - 2, because the handle before hot
                 // spot 0 is stored at the end.
-                if (EditingBezierPath.IsClosed && pointIndex == 1)
+                if (IsClosed(EditingBezierPath) && pointIndex == 1)
                 {
                     hotPoint = pointList[0];
                     // The opposite handle is placed at the same distance from the hot spot, on the
                     // side given by the direction from the cursor to the hot spot.
-                    angle = MathUtility.CalcDirectionAngle(location, hotPoint);
-                    dist = MathUtility.CalcDistance(hotPoint, location);
+                    angle = IxtadorMath.LineAngle(location, hotPoint);
+                    dist = IxtadorMath.PointDistance(hotPoint, location);
                     oppositePoint = new IxtadorPoint();
                     oppositePoint.X = (float)(hotPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(hotPoint.Y + dist * Math.Sin(angle));
@@ -487,8 +498,8 @@ namespace Ixtador.Forms.Cad.Edit
                 else
                 {
                     hotPoint = pointList[pointIndex - 1];
-                    angle = MathUtility.CalcDirectionAngle(location, hotPoint);
-                    dist = MathUtility.CalcDistance(hotPoint, location);
+                    angle = IxtadorMath.LineAngle(location, hotPoint);
+                    dist = IxtadorMath.PointDistance(hotPoint, location);
                     oppositePoint = new IxtadorPoint();
                     oppositePoint.X = (float)(hotPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(hotPoint.Y + dist * Math.Sin(angle));
@@ -498,11 +509,11 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else if (pointIndex % 3 == 2)
             {
-                if (EditingBezierPath.IsClosed && pointIndex == pointList.Count - 2)
+                if (IsClosed(EditingBezierPath) && pointIndex == pointList.Count - 2)
                 {
                     hotPoint = pointList[0];
-                    angle = MathUtility.CalcDirectionAngle(location, hotPoint);
-                    dist = MathUtility.CalcDistance(hotPoint, location);
+                    angle = IxtadorMath.LineAngle(location, hotPoint);
+                    dist = IxtadorMath.PointDistance(hotPoint, location);
                     oppositePoint = new IxtadorPoint();
                     oppositePoint.X = (float)(hotPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(hotPoint.Y + dist * Math.Sin(angle));
@@ -512,8 +523,8 @@ namespace Ixtador.Forms.Cad.Edit
                 else
                 {
                     hotPoint = pointList[pointIndex + 1];
-                    angle = MathUtility.CalcDirectionAngle(location, hotPoint);
-                    dist = MathUtility.CalcDistance(hotPoint, location);
+                    angle = IxtadorMath.LineAngle(location, hotPoint);
+                    dist = IxtadorMath.PointDistance(hotPoint, location);
                     oppositePoint = new IxtadorPoint();
                     oppositePoint.X = (float)(hotPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(hotPoint.Y + dist * Math.Sin(angle));
@@ -531,7 +542,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="location">new location of the trailing point</param>
         private static void MoveIsolatedTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, IxtadorPoint location)
         {
-            ixtadorBezierPath.Bezier[pointIndex].SetLocation(location);
+            ixtadorBezierPath.ControlPoints[pointIndex].SetLocation(location);
         }
 
         /// <summary>
@@ -542,7 +553,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="location">new location of the trailing point</param>
         private void MoveAntiAlignedTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, IxtadorPoint location)
         {
-            IList<IxtadorPoint> pointList = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> pointList = ixtadorBezierPath.ControlPoints;
             float angle, dist;
             IxtadorPoint hotPoint;
             IxtadorPoint oldOppositePoint;
@@ -550,17 +561,17 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (pointIndex % 3 == 1)
             {
-                if (EditingBezierPath.IsClosed && pointIndex == 1)
+                if (IsClosed(EditingBezierPath) && pointIndex == 1)
                 {
                     hotPoint = pointList[0];
                     // The old position is copied first, because the opposite point is overwritten
                     // below.
                     oldOppositePoint = new IxtadorPoint();
                     oldOppositePoint.SetLocation(pointList[pointList.Count - 2]);
-                    angle = MathUtility.CalcDirectionAngle(location, hotPoint);
+                    angle = IxtadorMath.LineAngle(location, hotPoint);
                     // Anti-aligned uses the opposite handle's old length, so only its direction
                     // follows the dragged handle.
-                    dist = MathUtility.CalcDistance(hotPoint, oldOppositePoint);
+                    dist = IxtadorMath.PointDistance(hotPoint, oldOppositePoint);
                     oppositePoint = new IxtadorPoint();
                     oppositePoint.X = (float)(hotPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(hotPoint.Y + dist * Math.Sin(angle));
@@ -572,8 +583,8 @@ namespace Ixtador.Forms.Cad.Edit
                     hotPoint = pointList[pointIndex - 1];
                     oldOppositePoint = new IxtadorPoint();
                     oldOppositePoint.SetLocation(pointList[pointIndex - 2]);
-                    angle = MathUtility.CalcDirectionAngle(location, hotPoint);
-                    dist = MathUtility.CalcDistance(hotPoint, oldOppositePoint);
+                    angle = IxtadorMath.LineAngle(location, hotPoint);
+                    dist = IxtadorMath.PointDistance(hotPoint, oldOppositePoint);
                     oppositePoint = new IxtadorPoint();
                     oppositePoint.X = (float)(hotPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(hotPoint.Y + dist * Math.Sin(angle));
@@ -583,13 +594,13 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else if (pointIndex % 3 == 2)
             {
-                if (EditingBezierPath.IsClosed && pointIndex == pointList.Count - 2)
+                if (IsClosed(EditingBezierPath) && pointIndex == pointList.Count - 2)
                 {
                     hotPoint = pointList[0];
                     oldOppositePoint = new IxtadorPoint();
                     oldOppositePoint.SetLocation(pointList[1]);
-                    angle = MathUtility.CalcDirectionAngle(location, hotPoint);
-                    dist = MathUtility.CalcDistance(hotPoint, oldOppositePoint);
+                    angle = IxtadorMath.LineAngle(location, hotPoint);
+                    dist = IxtadorMath.PointDistance(hotPoint, oldOppositePoint);
                     oppositePoint = new IxtadorPoint();
                     oppositePoint.X = (float)(hotPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(hotPoint.Y + dist * Math.Sin(angle));
@@ -601,8 +612,8 @@ namespace Ixtador.Forms.Cad.Edit
                     hotPoint = pointList[pointIndex + 1];
                     oldOppositePoint = new IxtadorPoint();
                     oldOppositePoint.SetLocation(pointList[pointIndex + 2]);
-                    angle = MathUtility.CalcDirectionAngle(location, hotPoint);
-                    dist = MathUtility.CalcDistance(hotPoint, oldOppositePoint);
+                    angle = IxtadorMath.LineAngle(location, hotPoint);
+                    dist = IxtadorMath.PointDistance(hotPoint, oldOppositePoint);
                     oppositePoint = new IxtadorPoint();
                     oppositePoint.X = (float)(hotPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(hotPoint.Y + dist * Math.Sin(angle));
@@ -625,25 +636,25 @@ namespace Ixtador.Forms.Cad.Edit
             // corrections evaluate the same four points.
             int tuningPointIndex = pointIndex;
 
-            switch (ixtadorBezierPath.BezierConnectionModes[pointIndex / 3])
+            switch (ixtadorBezierPath.ConnectionModes[pointIndex / 3])
             {
-                case BezierConnectionMode.Symmetric:
+                case BezierConnectionMode.Symmetrical:
                     AdjustNextSymmetricTrailingPoint(ixtadorBezierPath, pointIndex, tuningPointIndex, parameter, closePoint);
                     break;
 
-                case BezierConnectionMode.AntiAligned:
+                case BezierConnectionMode.Smooth:
                     AdjustNextAntiAlignedTrailingPoint(ixtadorBezierPath, pointIndex, tuningPointIndex, parameter, closePoint);
                     break;
 
-                case BezierConnectionMode.Isolated:
+                case BezierConnectionMode.Cusp:
                     AdjustNextIsolatedTrailingPoint(ixtadorBezierPath, pointIndex, tuningPointIndex, parameter, closePoint);
                     break;
             }
 
             // adjust the hot spot ending the segment
-            if (EditingBezierPath.IsClosed)
+            if (IsClosed(EditingBezierPath))
             {
-                if (pointIndex == ixtadorBezierPath.Bezier.Count - 4)
+                if (pointIndex == ixtadorBezierPath.ControlPoints.Count - 4)
                 {
                     pointIndex = 0;
                 }
@@ -659,17 +670,17 @@ namespace Ixtador.Forms.Cad.Edit
 
             // pointIndex now names the hot spot that ends the segment. Its mode decides how the
             // handle before it moves.
-            switch (ixtadorBezierPath.BezierConnectionModes[pointIndex / 3])
+            switch (ixtadorBezierPath.ConnectionModes[pointIndex / 3])
             {
-                case BezierConnectionMode.Symmetric:
+                case BezierConnectionMode.Symmetrical:
                     AdjustPreviousSymmetricTrailingPoint(ixtadorBezierPath, pointIndex, tuningPointIndex, parameter, closePoint);
                     break;
 
-                case BezierConnectionMode.AntiAligned:
+                case BezierConnectionMode.Smooth:
                     AdjustPreviousAntiAlignedTrailingPoint(ixtadorBezierPath, pointIndex, tuningPointIndex, parameter, closePoint);
                     break;
 
-                case BezierConnectionMode.Isolated:
+                case BezierConnectionMode.Cusp:
                     AdjustPreviousIsolatedTrailingPoint(ixtadorBezierPath, pointIndex, tuningPointIndex, parameter, closePoint);
                     break;
             }
@@ -678,6 +689,53 @@ namespace Ixtador.Forms.Cad.Edit
 
         #region utilities
         /// <summary>
+        /// Whether the path is closed. The written path keeps no flag: a closed path repeats its
+        /// first point as its last (ClosePath appends it), the rule 024's ConvertToPathAction
+        /// reads as well.
+        /// </summary>
+        /// <param name="ixtadorBezierPath">ixtador bezier path</param>
+        /// <returns>whether the first and last control points coincide</returns>
+        private static bool IsClosed(IxtadorBezierPath ixtadorBezierPath)
+        {
+            IList<IxtadorPoint> points = ixtadorBezierPath.ControlPoints;
+            return points.Count > 0 && points[0].EqualXY(points[points.Count - 1]);
+        }
+
+        /// <summary>
+        /// Copies the path with copies of its points. Clone alone shares the point objects with
+        /// the source, and the edits here move points in place, so the undo snapshots and the
+        /// drag preview take their own points.
+        /// </summary>
+        /// <param name="ixtadorBezierPath">ixtador bezier path</param>
+        /// <returns>the copy</returns>
+        private static IxtadorBezierPath ClonePath(IxtadorBezierPath ixtadorBezierPath)
+        {
+            IxtadorBezierPath copy = (IxtadorBezierPath)ixtadorBezierPath.Clone();
+            AdjustLocation(copy, IxtadorPoint.ClonePoints(ixtadorBezierPath.ControlPoints));
+            return copy;
+        }
+
+        /// <summary>
+        /// Whether the press is on a hot spot that is already selected.
+        /// </summary>
+        /// <param name="mouseEventArgs">the mouse event args</param>
+        /// <returns>whether a selected hot spot is under the cursor</returns>
+        private bool OnSelectedHotspot(CanvasMouseEventArgs mouseEventArgs)
+        {
+            IList<IxtadorPoint> points = EditingBezierPath.ControlPoints;
+
+            foreach (HotspotDescription hotspot in SelectedHotspots)
+            {
+                if (hotspot.Index < points.Count && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, points[hotspot.Index]))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
         /// Adjusts global location of path coordinates.
         /// </summary>
         /// <param name="ixtadorBezierPath">ixtador bezier path</param>
@@ -685,11 +743,11 @@ namespace Ixtador.Forms.Cad.Edit
         private static void AdjustLocation(IxtadorBezierPath ixtadorBezierPath, IList<IxtadorPoint> pointList)
         {
             // adjust x value and y value to global value
-            ixtadorBezierPath.Bezier.Clear();
+            ixtadorBezierPath.ControlPoints.Clear();
 
             foreach (IxtadorPoint other in pointList)
             {
-                ixtadorBezierPath.Bezier.Add(other);
+                ixtadorBezierPath.ControlPoints.Add(other);
             }
         }
 
@@ -703,7 +761,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="closePoint">close point</param>
         private static void AdjustNextAntiAlignedTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, int tuningPointIndex, float parameter, IxtadorPoint closePoint)
         {
-            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.ControlPoints;
 
             IxtadorPoint middlePoint;
             float dx, dy;
@@ -734,7 +792,7 @@ namespace Ixtador.Forms.Cad.Edit
                         ixtadorBezierPathBezier[pointIndex + 1].SetLocation(oppositePoint.X + dx * a, oppositePoint.Y + dy * a);
                     }
                 }
-                else if (ixtadorBezierPath.IsClosed)
+                else if (IsClosed(ixtadorBezierPath))
                 {
                     // In a closed path the handle before hot spot 0 is stored at Count - 2. It is
                     // re-aligned through hot spot 0 in every pass, keeping its own length.
@@ -753,10 +811,10 @@ namespace Ixtador.Forms.Cad.Edit
                         IxtadorPoint farPoint = ixtadorBezierPathBezier[pointIndex + 1];
                         oppositePoint = ixtadorBezierPathBezier[ixtadorBezierPathBezier.Count - 2];
 
-                        angle = MathUtility.CalcDirectionAngle(farPoint, nearPoint);
+                        angle = IxtadorMath.LineAngle(farPoint, nearPoint);
                         // Anti-aligned keeps the opposite handle's current length and changes only
                         // its direction.
-                        dist = MathUtility.CalcDistance(nearPoint, oppositePoint);
+                        dist = IxtadorMath.PointDistance(nearPoint, oppositePoint);
 
                         oppositePoint.X = (float)(nearPoint.X + dist * Math.Cos(angle));
                         oppositePoint.Y = (float)(nearPoint.Y + dist * Math.Sin(angle));
@@ -797,8 +855,8 @@ namespace Ixtador.Forms.Cad.Edit
                     IxtadorPoint farPoint = ixtadorBezierPathBezier[pointIndex + 1];
                     oppositePoint = ixtadorBezierPathBezier[pointIndex - 1];
 
-                    angle = MathUtility.CalcDirectionAngle(farPoint, nearPoint);
-                    dist = MathUtility.CalcDistance(nearPoint, oppositePoint);
+                    angle = IxtadorMath.LineAngle(farPoint, nearPoint);
+                    dist = IxtadorMath.PointDistance(nearPoint, oppositePoint);
 
                     oppositePoint.X = (float)(nearPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(nearPoint.Y + dist * Math.Sin(angle));
@@ -817,7 +875,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="closePoint">close point</param>
         private static void AdjustNextSymmetricTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, int tuningPointIndex, float parameter, IxtadorPoint closePoint)
         {
-            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.ControlPoints;
 
             // The symmetric variants skip all work when the parameter is outside [0, 1]. The other
             // variants rely on the sampled parameter already being in range.
@@ -846,7 +904,7 @@ namespace Ixtador.Forms.Cad.Edit
                             ixtadorBezierPathBezier[pointIndex + 1].SetLocation(oppositePoint.X + dx * a, oppositePoint.Y + dy * a);
                         }
                     }
-                    else if (ixtadorBezierPath.IsClosed)
+                    else if (IsClosed(ixtadorBezierPath))
                     {
                         for (int i = 0; i < 5; i++)
                         {
@@ -863,10 +921,10 @@ namespace Ixtador.Forms.Cad.Edit
                             farPoint = ixtadorBezierPathBezier[pointIndex + 1];
                             oppositePoint = ixtadorBezierPathBezier[ixtadorBezierPathBezier.Count - 2];
 
-                            angle = MathUtility.CalcDirectionAngle(farPoint, nearPoint);
+                            angle = IxtadorMath.LineAngle(farPoint, nearPoint);
                             // Symmetric copies the adjusted handle's length onto the opposite
                             // handle, so both handles stay equal in length.
-                            dist = MathUtility.CalcDistance(nearPoint, farPoint);
+                            dist = IxtadorMath.PointDistance(nearPoint, farPoint);
 
                             oppositePoint.X = (float)(nearPoint.X + dist * Math.Cos(angle));
                             oppositePoint.Y = (float)(nearPoint.Y + dist * Math.Sin(angle));
@@ -905,8 +963,8 @@ namespace Ixtador.Forms.Cad.Edit
                         farPoint = ixtadorBezierPathBezier[pointIndex + 1];
                         oppositePoint = ixtadorBezierPathBezier[pointIndex - 1];
 
-                        angle = MathUtility.CalcDirectionAngle(farPoint, nearPoint);
-                        dist = MathUtility.CalcDistance(nearPoint, farPoint);
+                        angle = IxtadorMath.LineAngle(farPoint, nearPoint);
+                        dist = IxtadorMath.PointDistance(nearPoint, farPoint);
 
                         oppositePoint.X = (float)(nearPoint.X + dist * Math.Cos(angle));
                         oppositePoint.Y = (float)(nearPoint.Y + dist * Math.Sin(angle));
@@ -926,7 +984,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="closePoint">close point</param>
         private static void AdjustNextIsolatedTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, int tuningPointIndex, float parameter, IxtadorPoint closePoint)
         {
-            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.ControlPoints;
 
             IxtadorPoint middlePoint;
             float dx, dy;
@@ -957,7 +1015,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="closePoint">close point</param>
         private static void AdjustPreviousAntiAlignedTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, int tuningPointIndex, float parameter, IxtadorPoint closePoint)
         {
-            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.ControlPoints;
 
             IxtadorPoint middlePoint;
             float dx, dy;
@@ -1003,8 +1061,8 @@ namespace Ixtador.Forms.Cad.Edit
                     farPoint = ixtadorBezierPathBezier[ixtadorBezierPathBezier.Count - 2];
                     oppositePoint = ixtadorBezierPathBezier[pointIndex + 1];
 
-                    angle = MathUtility.CalcDirectionAngle(farPoint, nearPoint);
-                    dist = MathUtility.CalcDistance(nearPoint, oppositePoint);
+                    angle = IxtadorMath.LineAngle(farPoint, nearPoint);
+                    dist = IxtadorMath.PointDistance(nearPoint, oppositePoint);
 
                     oppositePoint.X = (float)(nearPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(nearPoint.Y + dist * Math.Sin(angle));
@@ -1042,8 +1100,8 @@ namespace Ixtador.Forms.Cad.Edit
                     farPoint = ixtadorBezierPathBezier[pointIndex - 1];
                     oppositePoint = ixtadorBezierPathBezier[pointIndex + 1];
 
-                    angle = MathUtility.CalcDirectionAngle(farPoint, nearPoint);
-                    dist = MathUtility.CalcDistance(nearPoint, oppositePoint);
+                    angle = IxtadorMath.LineAngle(farPoint, nearPoint);
+                    dist = IxtadorMath.PointDistance(nearPoint, oppositePoint);
 
                     oppositePoint.X = (float)(nearPoint.X + dist * Math.Cos(angle));
                     oppositePoint.Y = (float)(nearPoint.Y + dist * Math.Sin(angle));
@@ -1062,7 +1120,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="closePoint">close point</param>
         private static void AdjustPreviousSymmetricTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, int tuningPointIndex, float parameter, IxtadorPoint closePoint)
         {
-            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.ControlPoints;
 
             if (parameter >= 0 && parameter <= 1)
             {
@@ -1104,8 +1162,8 @@ namespace Ixtador.Forms.Cad.Edit
                         farPoint = ixtadorBezierPathBezier[ixtadorBezierPathBezier.Count - 2];
                         oppositePoint = ixtadorBezierPathBezier[pointIndex + 1];
 
-                        angle = MathUtility.CalcDirectionAngle(farPoint, nearPoint);
-                        dist = MathUtility.CalcDistance(nearPoint, farPoint);
+                        angle = IxtadorMath.LineAngle(farPoint, nearPoint);
+                        dist = IxtadorMath.PointDistance(nearPoint, farPoint);
 
                         oppositePoint.X = (float)(nearPoint.X + dist * Math.Cos(angle));
                         oppositePoint.Y = (float)(nearPoint.Y + dist * Math.Sin(angle));
@@ -1143,8 +1201,8 @@ namespace Ixtador.Forms.Cad.Edit
                         farPoint = ixtadorBezierPathBezier[pointIndex - 1];
                         oppositePoint = ixtadorBezierPathBezier[pointIndex + 1];
 
-                        angle = MathUtility.CalcDirectionAngle(farPoint, nearPoint);
-                        dist = MathUtility.CalcDistance(nearPoint, farPoint);
+                        angle = IxtadorMath.LineAngle(farPoint, nearPoint);
+                        dist = IxtadorMath.PointDistance(nearPoint, farPoint);
 
                         oppositePoint.X = (float)(nearPoint.X + dist * Math.Cos(angle));
                         oppositePoint.Y = (float)(nearPoint.Y + dist * Math.Sin(angle));
@@ -1164,7 +1222,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="closePoint">close point</param>
         private static void AdjustPreviousIsolatedTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, int tuningPointIndex, float parameter, IxtadorPoint closePoint)
         {
-            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.ControlPoints;
 
             IxtadorPoint middlePoint;
             float dx, dy;
@@ -1290,7 +1348,7 @@ namespace Ixtador.Forms.Cad.Edit
                 x = (1f - t) * (1f - t) * (1f - t) * point0.X + 3f * t * (1f - t) * (1f - t) * point1.X + 3f * t * t * (1f - t) * point2.X + t * t * t * point3.X;
                 y = (1f - t) * (1f - t) * (1f - t) * point0.Y + 3f * t * (1f - t) * (1f - t) * point1.Y + 3f * t * t * (1f - t) * point2.Y + t * t * t * point3.Y;
 
-                distance = MathUtility.CalcDistance(point, x, y);
+                distance = IxtadorMath.PointDistance(point.X, point.Y, x, y);
 
                 if (distance < minDistance)
                 {
@@ -1361,7 +1419,7 @@ namespace Ixtador.Forms.Cad.Edit
             for (int i = 0; i < count; i++)
             {
                 // Each removal shifts later points down, so the same index is removed count times.
-                ixtadorBezierPath.Bezier.RemoveAt(startIndex);
+                ixtadorBezierPath.ControlPoints.RemoveAt(startIndex);
             }
         }
 
@@ -1391,7 +1449,7 @@ namespace Ixtador.Forms.Cad.Edit
             bool pointFound = false;
             // In a closed path the last point duplicates index 0 and is excluded, so it cannot be
             // picked twice.
-            int innerPointCount = EditingBezierPath.IsClosed ? ixtadorBezierPathPointList.Count - 1 : ixtadorBezierPathPointList.Count;
+            int innerPointCount = IsClosed(EditingBezierPath) ? ixtadorBezierPathPointList.Count - 1 : ixtadorBezierPathPointList.Count;
 
             // Holding Shift tries the hot spot before its trailing points. Without Shift, trailing
             // points win, which lets a zero-length handle lying on its hot spot still be grabbed.
@@ -1415,7 +1473,7 @@ namespace Ixtador.Forms.Cad.Edit
                     // second press while it is the tuned one.
                     if (ShouldPointBeTunned(i, innerPointCount))
                     {
-                        if (ShapeEditingActionUtility.PickHotSpot(this, point.X, point.Y, ixtadorBezierPathPointList[i]))
+                        if (this.OnHotspot(point.X, point.Y, ixtadorBezierPathPointList[i]))
                         {
                             m_TunnedPointIndex = i;
                             pointFound = true;
@@ -1444,7 +1502,7 @@ namespace Ixtador.Forms.Cad.Edit
 
                     if (ShouldPointBeTunned(j, innerPointCount))
                     {
-                        if (ShapeEditingActionUtility.PickHotSpot(this, point.X, point.Y, ixtadorBezierPathPointList[j]))
+                        if (this.OnHotspot(point.X, point.Y, ixtadorBezierPathPointList[j]))
                         {
                             m_TunnedPointIndex = j;
                             pointFound = true;
@@ -1473,28 +1531,28 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The handle before the hot spot is tried first. When both handles lie under the
             // cursor, the previous one is picked.
-            if (ShouldPointBeTunned(hotSpotIndex - 1, innerPointCount) && ShapeEditingActionUtility.PickHotSpot(this, point.X, point.Y, ixtadorBezierPathPointList[hotSpotIndex - 1]))
+            if (ShouldPointBeTunned(hotSpotIndex - 1, innerPointCount) && this.OnHotspot(point.X, point.Y, ixtadorBezierPathPointList[hotSpotIndex - 1]))
             {
                 m_TunnedPointIndex = hotSpotIndex - 1;
                 m_EditMode = EditActionMode.TrailingPointMoving;
-                m_TuningPointGettingAction = new PointGettingAction();
-                m_TuningPointGettingAction.Completed += new EventHandler<ActionResultEventArgs>(TuningPointGettingAction_Completed);
-                m_TuningPointGettingAction.ActionReceiver = ActionReceiver;
+                m_TuningPointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                m_TuningPointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(TuningPointGettingAction_Completed);
+                m_TuningPointGettingAction.Initialize(this.IActionReceiver, ixtadorBezierPathPointList[m_TunnedPointIndex].Copy());
                 // The point getting action starts from the current handle position, so a cancelled
                 // or unmoved drag leaves it in place.
-                m_TuningPointGettingAction.Location.SetLocation(ixtadorBezierPathPointList[m_TunnedPointIndex]);
-                ActionReceiver.PushAction(m_TuningPointGettingAction);
+                m_TuningPointGettingAction.Point = ixtadorBezierPathPointList[m_TunnedPointIndex].Copy();
+                this.IActionReceiver.PushAction(m_TuningPointGettingAction);
                 pointFound = true;
             }
-            else if (ShouldPointBeTunned(hotSpotIndex + 1, innerPointCount) && ShapeEditingActionUtility.PickHotSpot(this, point.X, point.Y, ixtadorBezierPathPointList[hotSpotIndex + 1]))
+            else if (ShouldPointBeTunned(hotSpotIndex + 1, innerPointCount) && this.OnHotspot(point.X, point.Y, ixtadorBezierPathPointList[hotSpotIndex + 1]))
             {
                 m_TunnedPointIndex = hotSpotIndex + 1;
                 m_EditMode = EditActionMode.TrailingPointMoving;
-                m_TuningPointGettingAction = new PointGettingAction();
-                m_TuningPointGettingAction.Completed += new EventHandler<ActionResultEventArgs>(TuningPointGettingAction_Completed);
-                m_TuningPointGettingAction.ActionReceiver = ActionReceiver;
-                m_TuningPointGettingAction.Location.SetLocation(ixtadorBezierPathPointList[m_TunnedPointIndex]);
-                ActionReceiver.PushAction(m_TuningPointGettingAction);
+                m_TuningPointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                m_TuningPointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(TuningPointGettingAction_Completed);
+                m_TuningPointGettingAction.Initialize(this.IActionReceiver, ixtadorBezierPathPointList[m_TunnedPointIndex].Copy());
+                m_TuningPointGettingAction.Point = ixtadorBezierPathPointList[m_TunnedPointIndex].Copy();
+                this.IActionReceiver.PushAction(m_TuningPointGettingAction);
                 pointFound = true;
             }
 
@@ -1517,14 +1575,14 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // Moving starts only when the hit hot spot is already the tuned one. The first
                 // click selects it, and a later press drags it.
-                if (ShapeEditingActionUtility.PickHotSpot(this, point.X, point.Y, ixtadorBezierPathPointList[hotSpotIndex]) && m_TunnedPointIndex == hotSpotIndex)
+                if (this.OnHotspot(point.X, point.Y, ixtadorBezierPathPointList[hotSpotIndex]) && m_TunnedPointIndex == hotSpotIndex)
                 {
                     m_EditMode = EditActionMode.HotSpotMoving;
-                    m_TotalPointGettingAction = new PointGettingAction();
-                    m_TotalPointGettingAction.Completed += new EventHandler<ActionResultEventArgs>(TotalPointGettingAction_Completed);
-                    m_TotalPointGettingAction.ActionReceiver = ActionReceiver;
-                    m_TotalPointGettingAction.Location.SetLocation(ixtadorBezierPathPointList[m_TunnedPointIndex]);
-                    ActionReceiver.PushAction(m_TotalPointGettingAction);
+                    m_TotalPointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                    m_TotalPointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(TotalPointGettingAction_Completed);
+                    m_TotalPointGettingAction.Initialize(this.IActionReceiver, ixtadorBezierPathPointList[m_TunnedPointIndex].Copy());
+                    m_TotalPointGettingAction.Point = ixtadorBezierPathPointList[m_TunnedPointIndex].Copy();
+                    this.IActionReceiver.PushAction(m_TotalPointGettingAction);
                     pointFound = true;
                 }
             }
@@ -1541,29 +1599,29 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The action is popped first, so the canvas stops routing input to it whether or not
             // the result was cancelled.
-            ActionReceiver.PopAction(m_TuningPointGettingAction);
+            this.IActionReceiver.RemoveAction(m_TuningPointGettingAction);
             // The snapshot is taken before the move so the undo command can restore the previous
             // shape.
-            IxtadorShape oldData = EditingBezierPath.Clone();
+            IxtadorShape oldData = ClonePath(EditingBezierPath);
 
             if (!e.Cancelled)
             {
                 m_EditMode = EditActionMode.PointMoved;
-                ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_ModifyBezierPath));
+                ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_ModifyBezierPath);
 
-                IxtadorPoint location = m_TuningPointGettingAction.Location;
+                IxtadorPoint location = m_TuningPointGettingAction.Point;
                 this.ApplyTrailingPointMoving(EditingBezierPath, m_TunnedPointIndex, location);
 
-                ActionReceiver.UpdateShapeData(EditingBezierPath);
+                this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-                ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-                actionToken.Add(undoCommand);
-                ActionReceiver.ActionClient.Push(actionToken);
+                ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+                actionToken.AddCommand(undoCommand);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
                 // The drag preview copy is re-synced after each commit. Otherwise the next drag
                 // would start from stale points.
-                m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
-                ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             }
         }
 
@@ -1574,25 +1632,25 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="e">The event data.</param>
         private void TotalPointGettingAction_Completed(object sender, ActionResultEventArgs e)
         {
-            ActionReceiver.PopAction(m_TotalPointGettingAction);
-            IxtadorShape oldData = EditingBezierPath.Clone();
+            this.IActionReceiver.RemoveAction(m_TotalPointGettingAction);
+            IxtadorShape oldData = ClonePath(EditingBezierPath);
 
             if (!e.Cancelled)
             {
                 m_EditMode = EditActionMode.PointMoved;
-                ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_ModifyBezierPath));
+                ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_ModifyBezierPath);
 
-                IxtadorPoint location = m_TotalPointGettingAction.Location;
+                IxtadorPoint location = m_TotalPointGettingAction.Point;
                 this.ApplyHotSpotMoving(EditingBezierPath, m_TunnedPointIndex, location);
 
-                ActionReceiver.UpdateShapeData(EditingBezierPath);
+                this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-                ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-                actionToken.Add(undoCommand);
-                ActionReceiver.ActionClient.Push(actionToken);
+                ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+                actionToken.AddCommand(undoCommand);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-                m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
-                ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             }
         }
 
@@ -1609,7 +1667,7 @@ namespace Ixtador.Forms.Cad.Edit
             bool ptIsOnShape = false;
             // Only segments within half the picking box count. The closest one is kept along with
             // its parameter for the curve drag.
-            float minDistance = ActionReceiver.ScaleToDocument(ActionReceiver.ActiveViewConfig.PickingBoxSize / 2f);
+            float minDistance = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance / 2f);
             float parameter;
             int i = 0;
 
@@ -1640,55 +1698,55 @@ namespace Ixtador.Forms.Cad.Edit
         /// <returns>whether the move is applied</returns>
         private bool ApplySelectedHotSpotsMove(float dx, float dy)
         {
-            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.ControlPoints;
             IxtadorPoint middlePoint;
 
-            if (EditedShape.SelectedHotSpotCount > 0)
+            if (SelectedHotspotCount > 0)
             {
                 IxtadorPoint otherPoint;
                 int j = 0;
-                int hotSpotIndex = EditedShape.GetNthSelectedHotSpot(j).Index;
+                int hotSpotIndex = SelectedHotspots[j].Index;
 
                 if (hotSpotIndex % 3 == 0)
                 {
                     if (hotSpotIndex == 0)
                     {
-                        if (EditingBezierPath.IsClosed)
+                        if (IsClosed(EditingBezierPath))
                         {
                             // Offsets are added to the committed positions. The list is the
                             // committed path itself, so each call moves it again by dx, dy.
-                            middlePoint = EditingBezierPath.Bezier[hotSpotIndex];
-                            otherPoint = EditingBezierPath.Bezier[hotSpotIndex + 1];
+                            middlePoint = EditingBezierPath.ControlPoints[hotSpotIndex];
+                            otherPoint = EditingBezierPath.ControlPoints[hotSpotIndex + 1];
                             ixtadorBezierPathBezier[hotSpotIndex + 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                             ixtadorBezierPathBezier[hotSpotIndex].SetLocation(middlePoint.X + dx, middlePoint.Y + dy);
                             // The duplicate end point of a closed path is set after hot spot 0
                             // moves, so the two stay equal.
-                            ixtadorBezierPathBezier[EditingBezierPath.Bezier.Count - 1].SetLocation(ixtadorBezierPathBezier[hotSpotIndex]);
-                            otherPoint = EditingBezierPath.Bezier[EditingBezierPath.Bezier.Count - 2];
-                            ixtadorBezierPathBezier[EditingBezierPath.Bezier.Count - 2].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
+                            ixtadorBezierPathBezier[EditingBezierPath.ControlPoints.Count - 1].SetLocation(ixtadorBezierPathBezier[hotSpotIndex]);
+                            otherPoint = EditingBezierPath.ControlPoints[EditingBezierPath.ControlPoints.Count - 2];
+                            ixtadorBezierPathBezier[EditingBezierPath.ControlPoints.Count - 2].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                         }
                         else
                         {
-                            middlePoint = EditingBezierPath.Bezier[hotSpotIndex];
-                            otherPoint = EditingBezierPath.Bezier[hotSpotIndex + 1];
+                            middlePoint = EditingBezierPath.ControlPoints[hotSpotIndex];
+                            otherPoint = EditingBezierPath.ControlPoints[hotSpotIndex + 1];
                             ixtadorBezierPathBezier[hotSpotIndex + 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                             ixtadorBezierPathBezier[hotSpotIndex].SetLocation(middlePoint.X + dx, middlePoint.Y + dy);
                         }
                     }
                     else if (hotSpotIndex == ixtadorBezierPathBezier.Count - 1)
                     {
-                        middlePoint = EditingBezierPath.Bezier[hotSpotIndex];
-                        otherPoint = EditingBezierPath.Bezier[hotSpotIndex - 1];
+                        middlePoint = EditingBezierPath.ControlPoints[hotSpotIndex];
+                        otherPoint = EditingBezierPath.ControlPoints[hotSpotIndex - 1];
                         ixtadorBezierPathBezier[hotSpotIndex - 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                         ixtadorBezierPathBezier[hotSpotIndex].SetLocation(middlePoint.X + dx, middlePoint.Y + dy);
                     }
                     else if (hotSpotIndex % 3 == 0)
                     {
-                        middlePoint = EditingBezierPath.Bezier[hotSpotIndex];
-                        otherPoint = EditingBezierPath.Bezier[hotSpotIndex - 1];
+                        middlePoint = EditingBezierPath.ControlPoints[hotSpotIndex];
+                        otherPoint = EditingBezierPath.ControlPoints[hotSpotIndex - 1];
                         ixtadorBezierPathBezier[hotSpotIndex - 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                         ixtadorBezierPathBezier[hotSpotIndex].SetLocation(middlePoint.X + dx, middlePoint.Y + dy);
-                        otherPoint = EditingBezierPath.Bezier[hotSpotIndex + 1];
+                        otherPoint = EditingBezierPath.ControlPoints[hotSpotIndex + 1];
                         ixtadorBezierPathBezier[hotSpotIndex + 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                     }
                 }
@@ -1705,10 +1763,10 @@ namespace Ixtador.Forms.Cad.Edit
         private void UpdateTooltip(IxtadorPoint location)
         {
             m_Tooltip.Visible = false;
-            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.ControlPoints;
 
             // The tooltip shows only while the cursor is over the tuned hot spot.
-            if (ShapeEditingActionUtility.PickHotSpot(this, location.X, location.Y, ixtadorBezierPathBezier[m_TunnedPointIndex]))
+            if (this.OnHotspot(location.X, location.Y, ixtadorBezierPathBezier[m_TunnedPointIndex]))
             {
                 if (ShouldHighLightTrailingPoint(m_TunnedPointIndex))
                 {
@@ -1732,10 +1790,10 @@ namespace Ixtador.Forms.Cad.Edit
             // with the hot spot, meaning that handle sits under the hot spot and is hard to see.
             if ((pickedIndex % 3) == 0)
             {
-                IList<IxtadorPoint> ixtadorBezierPath = EditingBezierPath.Bezier;
+                IList<IxtadorPoint> ixtadorBezierPath = EditingBezierPath.ControlPoints;
                 IxtadorPoint pointToBeTuned = ixtadorBezierPath[pickedIndex];
 
-                if (EditingBezierPath.IsClosed)
+                if (IsClosed(EditingBezierPath))
                 {
                     // Hot spot 0 and its duplicate share handles 1 and Count - 2.
                     if (pickedIndex == 0 || pickedIndex == ixtadorBezierPath.Count - 1)
@@ -1813,32 +1871,32 @@ namespace Ixtador.Forms.Cad.Edit
             // the mode change.
             if (m_EditMode == EditActionMode.HotSpotMoving)
             {
-                GlobalUtility.StopTimer(m_TotalPointGettingAction);
+                m_TotalPointGettingAction.Terminate();
             }
 
             if (m_EditMode == EditActionMode.TrailingPointMoving)
             {
-                GlobalUtility.StopTimer(m_TuningPointGettingAction);
+                m_TuningPointGettingAction.Terminate();
             }
 
             m_EditMode = EditActionMode.Initial;
-            IxtadorShape oldData = EditingBezierPath.Clone();
+            IxtadorShape oldData = ClonePath(EditingBezierPath);
 
-            ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_ModifyBezierPath));
+            ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_ModifyBezierPath);
 
             // Switching to isolated only relabels the hot spot. No point moves.
-            EditingBezierPath.BezierConnectionModes[m_TunnedPointIndex / 3] = BezierConnectionMode.Isolated;
+            EditingBezierPath.ConnectionModes[m_TunnedPointIndex / 3] = BezierConnectionMode.Cusp;
 
-            NotifyShapeChanged();
+            EditingBezierPath.InvalidateShape();
 
-            ActionReceiver.UpdateShapeData(EditingBezierPath);
+            this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-            ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-            actionToken.Add(undoCommand);
-            ActionReceiver.ActionClient.Push(actionToken);
+            ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+            actionToken.AddCommand(undoCommand);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-            m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+            m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
             return;
         }
@@ -1852,24 +1910,24 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (m_EditMode == EditActionMode.HotSpotMoving)
             {
-                GlobalUtility.StopTimer(m_TotalPointGettingAction);
+                m_TotalPointGettingAction.Terminate();
             }
 
             if (m_EditMode == EditActionMode.TrailingPointMoving)
             {
-                GlobalUtility.StopTimer(m_TuningPointGettingAction);
+                m_TuningPointGettingAction.Terminate();
             }
 
             m_EditMode = EditActionMode.Initial;
-            IxtadorShape oldData = EditingBezierPath.Clone();
+            IxtadorShape oldData = ClonePath(EditingBezierPath);
 
-            ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_ModifyBezierPath));
+            ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_ModifyBezierPath);
 
             IxtadorPoint middlePoint;
             IxtadorPoint endPoint0;
             IxtadorPoint endPoint1;
             IList<IxtadorPoint> ixtadorBezierPathBezier;
-            ixtadorBezierPathBezier = EditingBezierPath.Bezier;
+            ixtadorBezierPathBezier = EditingBezierPath.ControlPoints;
             // Hot spot 0 takes its previous handle from Count - 2, which exists only in a closed
             // path. The context menu offers these options for index 0 only when the path is
             // closed.
@@ -1879,17 +1937,17 @@ namespace Ixtador.Forms.Cad.Edit
                 middlePoint = ixtadorBezierPathBezier[m_TunnedPointIndex].PlainPoint;
                 endPoint1 = ixtadorBezierPathBezier[m_TunnedPointIndex + 1].PlainPoint;
 
-                float angle = MathUtility.CalcDirectionAngle(endPoint0, middlePoint);
+                float angle = IxtadorMath.LineAngle(endPoint0, middlePoint);
                 // Anti-aligned keeps the next handle's own length and turns it to face away from
                 // the previous handle.
-                float dist = MathUtility.CalcDistance(endPoint1, middlePoint);
+                float dist = IxtadorMath.PointDistance(endPoint1, middlePoint);
 
                 endPoint1.X = (float)(middlePoint.X + dist * Math.Cos(angle));
                 endPoint1.Y = (float)(middlePoint.Y + dist * Math.Sin(angle));
                 // The computed point is stored as a new point object rather than moved in place.
                 ixtadorBezierPathBezier[m_TunnedPointIndex + 1] = endPoint1.PlainPoint;
 
-                EditingBezierPath.BezierConnectionModes[m_TunnedPointIndex / 3] = BezierConnectionMode.AntiAligned;
+                EditingBezierPath.ConnectionModes[m_TunnedPointIndex / 3] = BezierConnectionMode.Smooth;
             }
             else
             {
@@ -1897,25 +1955,25 @@ namespace Ixtador.Forms.Cad.Edit
                 middlePoint = ixtadorBezierPathBezier[m_TunnedPointIndex].PlainPoint;
                 endPoint1 = ixtadorBezierPathBezier[m_TunnedPointIndex + 1].PlainPoint;
 
-                float angle = MathUtility.CalcDirectionAngle(endPoint0, middlePoint);
-                float dist = MathUtility.CalcDistance(endPoint1, middlePoint);
+                float angle = IxtadorMath.LineAngle(endPoint0, middlePoint);
+                float dist = IxtadorMath.PointDistance(endPoint1, middlePoint);
 
                 endPoint1.X = (float)(middlePoint.X + dist * Math.Cos(angle));
                 endPoint1.Y = (float)(middlePoint.Y + dist * Math.Sin(angle));
                 ixtadorBezierPathBezier[m_TunnedPointIndex + 1] = endPoint1.PlainPoint;
 
-                EditingBezierPath.BezierConnectionModes[m_TunnedPointIndex / 3] = BezierConnectionMode.AntiAligned;
+                EditingBezierPath.ConnectionModes[m_TunnedPointIndex / 3] = BezierConnectionMode.Smooth;
             }
 
-            NotifyShapeChanged();
-            ActionReceiver.UpdateShapeData(EditingBezierPath);
+            EditingBezierPath.InvalidateShape();
+            this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-            ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-            actionToken.Add(undoCommand);
-            ActionReceiver.ActionClient.Push(actionToken);
+            ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+            actionToken.AddCommand(undoCommand);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-            m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+            m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
             return;
         }
@@ -1929,40 +1987,40 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (m_EditMode == EditActionMode.HotSpotMoving)
             {
-                GlobalUtility.StopTimer(m_TotalPointGettingAction);
+                m_TotalPointGettingAction.Terminate();
             }
 
             if (m_EditMode == EditActionMode.TrailingPointMoving)
             {
-                GlobalUtility.StopTimer(m_TuningPointGettingAction);
+                m_TuningPointGettingAction.Terminate();
             }
 
             m_EditMode = EditActionMode.Initial;
-            IxtadorShape oldData = EditingBezierPath.Clone();
+            IxtadorShape oldData = ClonePath(EditingBezierPath);
 
-            ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_ModifyBezierPath));
+            ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_ModifyBezierPath);
 
             IxtadorPoint middlePoint;
             IxtadorPoint endPoint0;
             IxtadorPoint endPoint1;
             IList<IxtadorPoint> ixtadorBezierPathBezier;
-            ixtadorBezierPathBezier = EditingBezierPath.Bezier;
+            ixtadorBezierPathBezier = EditingBezierPath.ControlPoints;
             if (m_TunnedPointIndex == 0)
             {
                 endPoint0 = ixtadorBezierPathBezier[ixtadorBezierPathBezier.Count - 2].PlainPoint;
                 middlePoint = ixtadorBezierPathBezier[m_TunnedPointIndex].PlainPoint;
                 endPoint1 = ixtadorBezierPathBezier[m_TunnedPointIndex + 1].PlainPoint;
 
-                float angle = MathUtility.CalcDirectionAngle(endPoint0, middlePoint);
+                float angle = IxtadorMath.LineAngle(endPoint0, middlePoint);
                 // Symmetric gives the next handle the previous handle's length as well as the
                 // opposite direction.
-                float dist = MathUtility.CalcDistance(endPoint0, middlePoint);
+                float dist = IxtadorMath.PointDistance(endPoint0, middlePoint);
 
                 endPoint1.X = (float)(middlePoint.X + dist * Math.Cos(angle));
                 endPoint1.Y = (float)(middlePoint.Y + dist * Math.Sin(angle));
                 ixtadorBezierPathBezier[m_TunnedPointIndex + 1] = endPoint1.PlainPoint;
 
-                EditingBezierPath.BezierConnectionModes[m_TunnedPointIndex / 3] = BezierConnectionMode.Symmetric;
+                EditingBezierPath.ConnectionModes[m_TunnedPointIndex / 3] = BezierConnectionMode.Symmetrical;
             }
             else
             {
@@ -1970,25 +2028,25 @@ namespace Ixtador.Forms.Cad.Edit
                 middlePoint = ixtadorBezierPathBezier[m_TunnedPointIndex].PlainPoint;
                 endPoint1 = ixtadorBezierPathBezier[m_TunnedPointIndex + 1].PlainPoint;
 
-                float angle = MathUtility.CalcDirectionAngle(endPoint0, middlePoint);
-                float dist = MathUtility.CalcDistance(endPoint0, middlePoint);
+                float angle = IxtadorMath.LineAngle(endPoint0, middlePoint);
+                float dist = IxtadorMath.PointDistance(endPoint0, middlePoint);
 
                 endPoint1.X = (float)(middlePoint.X + dist * Math.Cos(angle));
                 endPoint1.Y = (float)(middlePoint.Y + dist * Math.Sin(angle));
                 ixtadorBezierPathBezier[m_TunnedPointIndex + 1] = endPoint1.PlainPoint;
 
-                EditingBezierPath.BezierConnectionModes[m_TunnedPointIndex / 3] = BezierConnectionMode.Symmetric;
+                EditingBezierPath.ConnectionModes[m_TunnedPointIndex / 3] = BezierConnectionMode.Symmetrical;
             }
 
-            NotifyShapeChanged();
-            ActionReceiver.UpdateShapeData(EditingBezierPath);
+            EditingBezierPath.InvalidateShape();
+            this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-            ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-            actionToken.Add(undoCommand);
-            ActionReceiver.ActionClient.Push(actionToken);
+            ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+            actionToken.AddCommand(undoCommand);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-            m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+            m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
             return;
         }
@@ -2002,30 +2060,30 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (m_EditMode == EditActionMode.HotSpotMoving)
             {
-                GlobalUtility.StopTimer(m_TotalPointGettingAction);
+                m_TotalPointGettingAction.Terminate();
             }
 
             if (m_EditMode == EditActionMode.TrailingPointMoving)
             {
-                GlobalUtility.StopTimer(m_TuningPointGettingAction);
+                m_TuningPointGettingAction.Terminate();
             }
 
             m_EditMode = EditActionMode.Initial;
-            IxtadorShape oldData = EditingBezierPath.Clone();
+            IxtadorShape oldData = ClonePath(EditingBezierPath);
 
-            ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_ModifyBezierPath));
+            ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_ModifyBezierPath);
 
             this.ClosePath();
 
-            NotifyShapeChanged();
-            ActionReceiver.UpdateShapeData(EditingBezierPath);
+            EditingBezierPath.InvalidateShape();
+            this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-            ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-            actionToken.Add(undoCommand);
-            ActionReceiver.ActionClient.Push(actionToken);
+            ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+            actionToken.AddCommand(undoCommand);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-            m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+            m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         /// <summary>
@@ -2037,32 +2095,32 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (m_EditMode == EditActionMode.HotSpotMoving)
             {
-                GlobalUtility.StopTimer(m_TotalPointGettingAction);
+                m_TotalPointGettingAction.Terminate();
             }
 
             if (m_EditMode == EditActionMode.TrailingPointMoving)
             {
-                GlobalUtility.StopTimer(m_TuningPointGettingAction);
+                m_TuningPointGettingAction.Terminate();
             }
 
             m_EditMode = EditActionMode.Initial;
-            IxtadorShape oldData = EditingBezierPath.Clone();
+            IxtadorShape oldData = ClonePath(EditingBezierPath);
 
-            ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_ModifyBezierPath));
+            ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_ModifyBezierPath);
 
             // Dropping the last three points removes the closing segment, and the path becomes
             // open at hot spot 0.
-            RemoveBezierPoints(EditingBezierPath, EditingBezierPath.Bezier.Count - 3, 3);
+            RemoveBezierPoints(EditingBezierPath, EditingBezierPath.ControlPoints.Count - 3, 3);
 
-            NotifyShapeChanged();
-            ActionReceiver.UpdateShapeData(EditingBezierPath);
+            EditingBezierPath.InvalidateShape();
+            this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-            ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-            actionToken.Add(undoCommand);
-            ActionReceiver.ActionClient.Push(actionToken);
+            ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+            actionToken.AddCommand(undoCommand);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-            m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+            m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         /// <summary>
@@ -2070,31 +2128,31 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void ClosePath()
         {
-            IList<IxtadorPoint> ixtadorBezierPathPointList = EditingBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathPointList = EditingBezierPath.ControlPoints;
             IxtadorPoint insertedPoint0 = new IxtadorPoint();
             IxtadorPoint insertedPoint1 = new IxtadorPoint();
             IxtadorPoint firstPoint, lastPoint;
             float angle;
 
             // calculate the trailing point before the first hot spot
-            float dist = MathUtility.CalcDistance(ixtadorBezierPathPointList[0], ixtadorBezierPathPointList[1]);
-            angle = MathUtility.CalcDirectionAngle(ixtadorBezierPathPointList[1], ixtadorBezierPathPointList[0]);
+            float dist = IxtadorMath.PointDistance(ixtadorBezierPathPointList[0], ixtadorBezierPathPointList[1]);
+            angle = IxtadorMath.LineAngle(ixtadorBezierPathPointList[1], ixtadorBezierPathPointList[0]);
             firstPoint = ixtadorBezierPathPointList[0].PlainPoint;
             insertedPoint0.X = (float)(firstPoint.X + dist * Math.Cos(angle));
             insertedPoint0.Y = (float)(firstPoint.Y + dist * Math.Sin(angle));
 
             // calculate the trailing point after the last hot spot
-            dist = MathUtility.CalcDistance(ixtadorBezierPathPointList[ixtadorBezierPathPointList.Count - 1], ixtadorBezierPathPointList[ixtadorBezierPathPointList.Count - 2]);
-            angle = MathUtility.CalcDirectionAngle(ixtadorBezierPathPointList[ixtadorBezierPathPointList.Count - 2], ixtadorBezierPathPointList[ixtadorBezierPathPointList.Count - 1]);
+            dist = IxtadorMath.PointDistance(ixtadorBezierPathPointList[ixtadorBezierPathPointList.Count - 1], ixtadorBezierPathPointList[ixtadorBezierPathPointList.Count - 2]);
+            angle = IxtadorMath.LineAngle(ixtadorBezierPathPointList[ixtadorBezierPathPointList.Count - 2], ixtadorBezierPathPointList[ixtadorBezierPathPointList.Count - 1]);
             lastPoint = ixtadorBezierPathPointList[ixtadorBezierPathPointList.Count - 1].PlainPoint;
             insertedPoint1.X = (float)(lastPoint.X + dist * Math.Cos(angle));
             insertedPoint1.Y = (float)(lastPoint.Y + dist * Math.Sin(angle));
 
             // The order is handle after the last hot spot, handle before the first, then a repeat
             // of hot spot 0. This adds one segment. For example, 4 points become 7.
-            EditingBezierPath.Bezier.Add(insertedPoint1.PlainPoint);
-            EditingBezierPath.Bezier.Add(insertedPoint0.PlainPoint);
-            EditingBezierPath.Bezier.Add(firstPoint.PlainPoint);
+            EditingBezierPath.ControlPoints.Add(insertedPoint1.PlainPoint);
+            EditingBezierPath.ControlPoints.Add(insertedPoint0.PlainPoint);
+            EditingBezierPath.ControlPoints.Add(firstPoint.PlainPoint);
         }
 
         /// <summary>
@@ -2103,22 +2161,22 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="pointIndex">index of the hot spot</param>
         private void RemoveHotSpot(int pointIndex)
         {
-            IxtadorShape oldData = EditingBezierPath.Clone();
-            ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_ModifyBezierPath));
+            IxtadorShape oldData = ClonePath(EditingBezierPath);
+            ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_ModifyBezierPath);
 
-            if (EditingBezierPath.IsClosed)
+            if (IsClosed(EditingBezierPath))
             {
                 // A closed path must keep more than two segments, so anything with 9 or fewer
                 // points is left as is. An open path must keep more than one segment.
-                if (EditingBezierPath.Bezier.Count > 9)
+                if (EditingBezierPath.ControlPoints.Count > 9)
                 {
                     if (pointIndex == 0)
                     {
                         // Hot spot 0 and both closing trailers are removed. ClosePath then
                         // rebuilds the closing segment from the new first hot spot.
                         RemoveBezierPoints(EditingBezierPath, pointIndex, 3);
-                        RemoveBezierPoints(EditingBezierPath, EditingBezierPath.Bezier.Count - 3, 3);
-                        EditingBezierPath.BezierConnectionModes.RemoveAt(pointIndex / 3);
+                        RemoveBezierPoints(EditingBezierPath, EditingBezierPath.ControlPoints.Count - 3, 3);
+                        EditingBezierPath.ConnectionModes.RemoveAt(pointIndex / 3);
                         this.ClosePath();
                     }
                     else
@@ -2126,11 +2184,11 @@ namespace Ixtador.Forms.Cad.Edit
                         // Removing the hot spot and its two handles, starting at the previous
                         // handle, leaves the neighbouring segments joined.
                         RemoveBezierPoints(EditingBezierPath, pointIndex - 1, 3);
-                        EditingBezierPath.BezierConnectionModes.RemoveAt(pointIndex / 3);
+                        EditingBezierPath.ConnectionModes.RemoveAt(pointIndex / 3);
                     }
                 }
             }
-            else if (EditingBezierPath.Bezier.Count > 4)
+            else if (EditingBezierPath.ControlPoints.Count > 4)
             {
                 if (pointIndex == 0)
                 {
@@ -2138,7 +2196,7 @@ namespace Ixtador.Forms.Cad.Edit
                     // which makes the old index 3 the new start.
                     RemoveBezierPoints(EditingBezierPath, pointIndex, 3);
                 }
-                else if (pointIndex == EditingBezierPath.Bezier.Count - 1)
+                else if (pointIndex == EditingBezierPath.ControlPoints.Count - 1)
                 {
                     // The last hot spot drops itself and the two points before it.
                     RemoveBezierPoints(EditingBezierPath, pointIndex - 2, 3);
@@ -2148,18 +2206,18 @@ namespace Ixtador.Forms.Cad.Edit
                     RemoveBezierPoints(EditingBezierPath, pointIndex - 1, 3);
                 }
 
-                EditingBezierPath.BezierConnectionModes.RemoveAt(pointIndex / 3);
+                EditingBezierPath.ConnectionModes.RemoveAt(pointIndex / 3);
             }
 
-            ActionReceiver.UpdateShapeData(EditingBezierPath);
+            this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-            ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-            actionToken.Add(undoCommand);
-            ActionReceiver.ActionClient.Push(actionToken);
+            ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+            actionToken.AddCommand(undoCommand);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-            m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
+            m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
             m_EditMode = EditActionMode.Initial;
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         /// <summary>
@@ -2168,11 +2226,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="location">given location</param>
         private void InsertBezierAtPoint(IxtadorPoint location)
         {
-            IList<IxtadorPoint> ixtadorBezierPathPointList = EditingBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathPointList = EditingBezierPath.ControlPoints;
             bool segmentFound = false;
             // Same pick rule as PointOnShape. When no segment is within half the picking box,
             // nothing is inserted and no undo entry is pushed.
-            float minDistance = ActionReceiver.ScaleToDocument(ActionReceiver.ActiveViewConfig.PickingBoxSize / 2f);
+            float minDistance = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance / 2f);
             float parameter = 0f;
             int i = 0;
 
@@ -2193,8 +2251,8 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (segmentFound)
             {
-                IxtadorShape oldData = EditingBezierPath.Clone();
-                ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_ModifyBezierPath));
+                IxtadorShape oldData = ClonePath(EditingBezierPath);
+                ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_ModifyBezierPath);
 
                 List<IxtadorPoint> segmentPoints = new List<IxtadorPoint>();
                 // The segment is split using copies, so the removed points do not share identity
@@ -2213,24 +2271,24 @@ namespace Ixtador.Forms.Cad.Edit
 
                 foreach (IxtadorPoint splitPoint in splitPoints)
                 {
-                    EditingBezierPath.Bezier.Insert(insertIndex, splitPoint);
+                    EditingBezierPath.ControlPoints.Insert(insertIndex, splitPoint);
                     insertIndex++;
                 }
 
                 // The new hot spot's mode goes right after the split segment's start mode and
                 // always starts as symmetric.
-                EditingBezierPath.BezierConnectionModes.Insert(m_TunnedPointIndex / 3 + 1, BezierConnectionMode.Symmetric);
+                EditingBezierPath.ConnectionModes.Insert(m_TunnedPointIndex / 3 + 1, BezierConnectionMode.Symmetrical);
 
-                ActionReceiver.UpdateShapeData(EditingBezierPath);
+                this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-                ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-                actionToken.Add(undoCommand);
-                ActionReceiver.ActionClient.Push(actionToken);
+                ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+                actionToken.AddCommand(undoCommand);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-                m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
+                m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
                 // This moves the tuned index onto the newly inserted hot spot.
                 m_TunnedPointIndex += 3;
-                ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             }
         }
         #endregion
@@ -2247,12 +2305,12 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands">All undo commands current action has.</param>
         public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
         {
-            IxtadorShape oldData = EditingBezierPath.Clone();
+            IxtadorShape oldData = ClonePath(EditingBezierPath);
 
             if (ApplySelectedHotSpotsMove(dx, dy))
             {
-                ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-                CommonUtility.AppendToUndoCommands(undoCommands, undoCommand);
+                ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+                undoCommands.Add(undoCommand);
             }
         }
 
@@ -2277,36 +2335,36 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool ToggleHotspotsSelections(float x, float y)
         {
             bool captured = false;
-            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.ControlPoints;
 
             if (IsShapeEditable(EditingBezierPath))
             {
-                if (EditedShape.SelectedHotSpotCount == 0)
+                if (SelectedHotspotCount == 0)
                 {
                     for (int i = 0; i < ixtadorBezierPathBezier.Count; i += 3)
                     {
-                        if (ShapeEditingActionUtility.PickHotSpot(this, x, y, ixtadorBezierPathBezier[i]))
+                        if (this.OnHotspot(x, y, ixtadorBezierPathBezier[i]))
                         {
-                            SelectHotSpot(i);
+                            ToggleHotspot(i);
                             captured = true;
                             break;
                         }
                     }
                 }
-                else if (EditedShape.SelectedHotSpotCount == 1)
+                else if (SelectedHotspotCount == 1)
                 {
                     // With one hot spot selected, only a click on that same hot spot is captured.
                     // A click on another hot spot captures nothing.
                     for (int i = 0; i < ixtadorBezierPathBezier.Count; i += 3)
                     {
-                        if (ShapeEditingActionUtility.PickHotSpot(this, x, y, ixtadorBezierPathBezier[i]))
+                        if (this.OnHotspot(x, y, ixtadorBezierPathBezier[i]))
                         {
-                            if (EditedShape.GetNthSelectedHotSpot(0).Index != i)
+                            if (SelectedHotspots[0].Index != i)
                             {
                                 break;
                             }
 
-                            SelectHotSpot(i);
+                            ToggleHotspot(i);
                             captured = true;
                             break;
                         }
@@ -2328,23 +2386,23 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Res.GetString(Ids.Exception_Param_Null) + Res.GetString(Ids.General_Key_mouseEventArgs));
+                throw new ArgumentNullException(Strings.Exception_Param_Null + Strings.General_Key_mouseEventArgs);
             }
 
             bool captured = false;
-            IList<IxtadorPoint> ixtadorBezierPathPointList = EditingBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathPointList = EditingBezierPath.ControlPoints;
 
             if (IsShapeEditable(EditingBezierPath))
             {
-                if (EditedShape.SelectedHotSpotCount == 0)
+                if (SelectedHotspotCount == 0)
                 {
                     int i = 0;
 
                     while (i < ixtadorBezierPathPointList.Count)
                     {
-                        if (ShapeEditingActionUtility.PickHotSpot(this, mouseEventArgs.X, mouseEventArgs.Y, ixtadorBezierPathPointList[i]))
+                        if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, ixtadorBezierPathPointList[i]))
                         {
-                            AddHotSpot(i);
+                            AddHotspot(i);
                             captured = true;
                             break;
                         }
@@ -2352,15 +2410,15 @@ namespace Ixtador.Forms.Cad.Edit
                         i += 3;
                     }
                 }
-                else if (EditedShape.SelectedHotSpotCount == 1)
+                else if (SelectedHotspotCount == 1)
                 {
                     int i = 0;
 
                     while (i < ixtadorBezierPathPointList.Count)
                     {
-                        if (ShapeEditingActionUtility.PickHotSpot(this, mouseEventArgs.X, mouseEventArgs.Y, ixtadorBezierPathPointList[i]))
+                        if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, ixtadorBezierPathPointList[i]))
                         {
-                            if (EditedShape.GetNthSelectedHotSpot(0).Index != i)
+                            if (SelectedHotspots[0].Index != i)
                             {
                                 break;
                             }
@@ -2387,56 +2445,56 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="dy">Offset along Y axis</param>
         public override void DrawMultipleEditing(IShapeDraw graphics, float dx, float dy)
         {
-            IList<IxtadorPoint> ixtadorBezierPathBezier = m_EditingBezierPathCopy.Bezier;
-            int pointColor = ActionReceiver.ActiveViewConfig.PointColor;
-            float pointSize = ActionReceiver.ScaleToDocument(ActionReceiver.ActiveViewConfig.PointRadius);
+            IList<IxtadorPoint> ixtadorBezierPathBezier = m_EditingBezierPathCopy.ControlPoints;
+            int pointColor = this.IActionReceiver.Environment.EditableHotspotColor;
+            float pointSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
             IxtadorPoint middlePoint = new IxtadorPoint();
 
             #region draw trailing points first
             // The preview copy gets the committed positions plus the offset, so redraws do not
             // accumulate movement.
-            if (EditedShape.SelectedHotSpotCount > 0)
+            if (SelectedHotspotCount > 0)
             {
                 int j = 0;
-                int hotSpotIndex = EditedShape.GetNthSelectedHotSpot(j).Index;
+                int hotSpotIndex = SelectedHotspots[j].Index;
 
                 if (hotSpotIndex % 3 == 0)
                 {
                     if (hotSpotIndex == 0)
                     {
-                        if (EditingBezierPath.IsClosed)
+                        if (IsClosed(EditingBezierPath))
                         {
-                            middlePoint = EditingBezierPath.Bezier[hotSpotIndex];
-                            IxtadorPoint otherPoint = EditingBezierPath.Bezier[hotSpotIndex + 1];
+                            middlePoint = EditingBezierPath.ControlPoints[hotSpotIndex];
+                            IxtadorPoint otherPoint = EditingBezierPath.ControlPoints[hotSpotIndex + 1];
 
                             ixtadorBezierPathBezier[hotSpotIndex + 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                             ixtadorBezierPathBezier[hotSpotIndex].SetLocation(middlePoint.X + dx, middlePoint.Y + dy);
-                            ixtadorBezierPathBezier[EditingBezierPath.Bezier.Count - 1].SetLocation(ixtadorBezierPathBezier[hotSpotIndex]);
-                            otherPoint = EditingBezierPath.Bezier[EditingBezierPath.Bezier.Count - 2];
-                            ixtadorBezierPathBezier[EditingBezierPath.Bezier.Count - 2].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
+                            ixtadorBezierPathBezier[EditingBezierPath.ControlPoints.Count - 1].SetLocation(ixtadorBezierPathBezier[hotSpotIndex]);
+                            otherPoint = EditingBezierPath.ControlPoints[EditingBezierPath.ControlPoints.Count - 2];
+                            ixtadorBezierPathBezier[EditingBezierPath.ControlPoints.Count - 2].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                         }
                         else
                         {
-                            middlePoint = EditingBezierPath.Bezier[hotSpotIndex];
-                            IxtadorPoint otherPoint = EditingBezierPath.Bezier[hotSpotIndex + 1];
+                            middlePoint = EditingBezierPath.ControlPoints[hotSpotIndex];
+                            IxtadorPoint otherPoint = EditingBezierPath.ControlPoints[hotSpotIndex + 1];
                             ixtadorBezierPathBezier[hotSpotIndex + 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                             ixtadorBezierPathBezier[hotSpotIndex].SetLocation(middlePoint.X + dx, middlePoint.Y + dy);
                         }
                     }
                     else if (hotSpotIndex == ixtadorBezierPathBezier.Count - 1)
                     {
-                        middlePoint = EditingBezierPath.Bezier[hotSpotIndex];
-                        IxtadorPoint otherPoint = EditingBezierPath.Bezier[hotSpotIndex - 1];
+                        middlePoint = EditingBezierPath.ControlPoints[hotSpotIndex];
+                        IxtadorPoint otherPoint = EditingBezierPath.ControlPoints[hotSpotIndex - 1];
                         ixtadorBezierPathBezier[hotSpotIndex - 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                         ixtadorBezierPathBezier[hotSpotIndex].SetLocation(middlePoint.X + dx, middlePoint.Y + dy);
                     }
                     else if (hotSpotIndex % 3 == 0)
                     {
-                        middlePoint = EditingBezierPath.Bezier[hotSpotIndex];
-                        IxtadorPoint otherPoint = EditingBezierPath.Bezier[hotSpotIndex - 1];
+                        middlePoint = EditingBezierPath.ControlPoints[hotSpotIndex];
+                        IxtadorPoint otherPoint = EditingBezierPath.ControlPoints[hotSpotIndex - 1];
                         ixtadorBezierPathBezier[hotSpotIndex - 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                         ixtadorBezierPathBezier[hotSpotIndex].SetLocation(middlePoint.X + dx, middlePoint.Y + dy);
-                        otherPoint = EditingBezierPath.Bezier[hotSpotIndex + 1];
+                        otherPoint = EditingBezierPath.ControlPoints[hotSpotIndex + 1];
                         ixtadorBezierPathBezier[hotSpotIndex + 1].SetLocation(otherPoint.X + dx, otherPoint.Y + dy);
                     }
                 }
@@ -2444,14 +2502,14 @@ namespace Ixtador.Forms.Cad.Edit
             #endregion
 
             // The closing duplicate is skipped so hot spot 0 is drawn only once.
-            int innerPointCount = EditingBezierPath.IsClosed ? EditingBezierPath.Bezier.Count - 1 : EditingBezierPath.Bezier.Count;
+            int innerPointCount = IsClosed(EditingBezierPath) ? EditingBezierPath.ControlPoints.Count - 1 : EditingBezierPath.ControlPoints.Count;
 
             for (int i = 0; i < innerPointCount; i += 3)
             {
-                graphics.DrawEllipse(EditingBezierPath.Bezier[i], pointSize, pointColor);
+                graphics.DrawHotspot(EditingBezierPath.ControlPoints[i], pointSize, pointColor);
             }
 
-            graphics.Color = ActionReceiver.ActiveViewConfig.ShapePenColor;
+            graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
             // The preview copy is drawn while the committed points mark where the hot spots were.
             graphics.DrawBezierPath(m_EditingBezierPathCopy);
         }
@@ -2462,18 +2520,18 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">given graphics context.</param>
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
-            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.Bezier;
-            int hotPointColor = ActionReceiver.ActiveViewConfig.SelectionHotSpotColor;
-            float hotPointSize = ActionReceiver.ScaleToDocument(ActionReceiver.ActiveViewConfig.PointRadius);
+            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.ControlPoints;
+            int hotPointColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float hotPointSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
-            if (EditedShape.SelectedHotSpotCount > 0)
+            if (SelectedHotspotCount > 0)
             {
                 int j = 0;
-                int hotSpotIndex = EditedShape.GetNthSelectedHotSpot(j).Index;
+                int hotSpotIndex = SelectedHotspots[j].Index;
 
                 if (hotSpotIndex % 3 == 0)
                 {
-                    graphics.DrawEllipse(ixtadorBezierPathBezier[hotSpotIndex], hotPointSize, hotPointColor);
+                    graphics.DrawHotspot(ixtadorBezierPathBezier[hotSpotIndex], hotPointSize, hotPointColor);
                 }
             }
         }
@@ -2490,7 +2548,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </returns>
         public override bool OnShape(float x, float y)
         {
-            if (EditingBezierPath.CalcMinDist(new IxtadorPoint(x, y)) <= ActionReceiver.ScaleToDocument(ActionReceiver.ActiveViewConfig.PickingBoxSize / 2f))
+            if (EditingBezierPath.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance / 2f))
             {
                 return true;
             }
@@ -2507,14 +2565,14 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool OnHotspots(float x, float y)
         {
             bool found = false;
-            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.Bezier;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.ControlPoints;
 
             int i = 0;
 
             // Every point counts, handles included, not just hot spots.
             while (i < ixtadorBezierPathBezier.Count)
             {
-                if (ShapeEditingActionUtility.PickHotSpot(this, x, y, ixtadorBezierPathBezier[i]))
+                if (this.OnHotspot(x, y, ixtadorBezierPathBezier[i]))
                 {
                     found = true;
                     break;
@@ -2536,10 +2594,10 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (IsShapeEditable(EditingBezierPath))
             {
-                IxtadorShape oldData = EditingBezierPath.Clone();
+                IxtadorShape oldData = ClonePath(EditingBezierPath);
                 EditingBezierPath.Move(dx, dy);
-                ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-                CommonUtility.AppendToUndoCommands(undoCommands, undoCommand);
+                ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+                undoCommands.Add(undoCommand);
             }
         }
 
@@ -2553,8 +2611,8 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (IsShapeEditable(EditingBezierPath))
             {
-                graphics.Color = ActionReceiver.ActiveViewConfig.ShapePenColor;
-                m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+                m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
                 m_EditingBezierPathCopy.Move(dx, dy);
                 graphics.DrawBezierPath(m_EditingBezierPathCopy);
             }
@@ -2572,12 +2630,12 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (IsShapeEditable(EditingBezierPath))
             {
-                if (CanConfirmNewShape())
+                if (this.ShapeRotatable)
                 {
-                    IxtadorShape oldData = EditingBezierPath.Clone();
+                    IxtadorShape oldData = ClonePath(EditingBezierPath);
                     EditingBezierPath.Rotate(rotationAngle, rotationRefPoint);
-                    ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-                    CommonUtility.AppendToUndoCommands(undoCommands, undoCommand);
+                    ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+                    undoCommands.Add(undoCommand);
                 }
             }
         }
@@ -2590,17 +2648,17 @@ namespace Ixtador.Forms.Cad.Edit
         {
             m_EditMode = EditActionMode.Rotating;
 
-            ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.CadRotation_Caption));
-            IxtadorShape oldData = EditingBezierPath.Clone();
+            ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.CadRotation_Caption);
+            IxtadorShape oldData = ClonePath(EditingBezierPath);
 
             EditingBezierPath.Rotate(rotationAngle, RotationRefPoint);
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-            NotifyShapeChanged();
-            ActionReceiver.UpdateShapeData(EditingBezierPath);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            EditingBezierPath.InvalidateShape();
+            this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-            ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-            actionToken.Add(undoCommand);
-            ActionReceiver.ActionClient.Push(actionToken);
+            ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+            actionToken.AddCommand(undoCommand);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
         }
 
         /// <summary>
@@ -2611,11 +2669,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="rotationRefPoint">given rotation reference locations</param>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int penColor = ActionReceiver.ActiveViewConfig.ShapePenColor;
+            int penColor = this.IActionReceiver.Environment.EditingShapeColor;
             // The preview copy is rotated only by the change since the last draw, because earlier
             // rotations stay on the copy.
             m_EditingBezierPathCopy.Rotate((rotationAngle - m_LastRotateAngle), rotationRefPoint);
-            graphics.Color = penColor;
+            graphics.SetDrawingColor(penColor);
             graphics.DrawBezierPath(m_EditingBezierPathCopy);
             m_LastRotateAngle = rotationAngle;
         }
@@ -2627,29 +2685,29 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">given graphics context.</param>
         public override void Draw(IShapeDraw graphics)
         {
-            int pointColor = ActionReceiver.ActiveViewConfig.PointColor;
-            float hotPointSize = ActionReceiver.ScaleToDocument(ActionReceiver.ActiveViewConfig.PointRadius);
-            int penColor = ActionReceiver.ActiveViewConfig.ShapePenColor;
-            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.Bezier;
-            int pointsToIterate = EditingBezierPath.IsClosed ? ixtadorBezierPathBezier.Count - 1 : ixtadorBezierPathBezier.Count;
+            int pointColor = this.IActionReceiver.Environment.EditableHotspotColor;
+            float hotPointSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
+            int penColor = this.IActionReceiver.Environment.EditingShapeColor;
+            IList<IxtadorPoint> ixtadorBezierPathBezier = EditingBezierPath.ControlPoints;
+            int pointsToIterate = IsClosed(EditingBezierPath) ? ixtadorBezierPathBezier.Count - 1 : ixtadorBezierPathBezier.Count;
             for (int i = 0; i < pointsToIterate; i += 3)
             {
                 // draw points
-                graphics.DrawEllipse(ixtadorBezierPathBezier[i], hotPointSize, pointColor);
+                graphics.DrawHotspot(ixtadorBezierPathBezier[i], hotPointSize, pointColor);
             }
 
             switch (m_EditMode)
             {
                 case EditActionMode.Initial:
                 case EditActionMode.Rotating:
-                    graphics.Color = penColor;
+                    graphics.SetDrawingColor(penColor);
                     graphics.DrawBezierPath(m_EditingBezierPathCopy);
-                    this.DrawTuningArrows(graphics, false);
-                    this.DrawSelectedHotSpots(graphics, EditingBezierPath);
+                    this.DrawRotationSupportedHotspots(graphics, false);
+                    this.DrawMultipleSelectedHotspots(graphics);
                     break;
 
                 case EditActionMode.SelectedHotSpotsMoving:
-                    this.DrawTuningArrows(graphics, true);
+                    this.DrawRotationSupportedHotspots(graphics, true);
                     break;
 
                 case EditActionMode.ShapeMoving:                // used for redrawing moving shape
@@ -2661,30 +2719,30 @@ namespace Ixtador.Forms.Cad.Edit
                     if ((dx != 0) || (dy != 0))
                     {
                         m_EditingBezierPathCopy.Move(dx, dy);
-                        graphics.Color = penColor;
+                        graphics.SetDrawingColor(penColor);
                         graphics.DrawBezierPath(m_EditingBezierPathCopy);
                     }
 
                     for (int i = 0; i < ixtadorBezierPathBezier.Count; i += 3)
                     {
-                        graphics.DrawEllipse(ixtadorBezierPathBezier[i], hotPointSize, pointColor);
+                        graphics.DrawHotspot(ixtadorBezierPathBezier[i], hotPointSize, pointColor);
                     }
 
                     break;
 
                 case EditActionMode.HotSpotSelected:
                     this.DrawTuningPoints(graphics, m_EditingBezierPathCopy);
-                    graphics.Color = penColor;
+                    graphics.SetDrawingColor(penColor);
                     graphics.DrawBezierPath(m_EditingBezierPathCopy);
 
-                    m_Tooltip.Paint(graphics, m_LastMouseDragLocation);
+                    m_Tooltip.Show(graphics, m_LastMouseDragLocation);
 
                     break;
 
                 case EditActionMode.HotSpotMoving:
                 case EditActionMode.TrailingPointMoving:
                 case EditActionMode.InCurveDragging:            // for redrawing dragging curve
-                    graphics.Color = penColor;
+                    graphics.SetDrawingColor(penColor);
                     graphics.DrawBezierPath(m_EditingBezierPathCopy);
 
                     this.DrawTuningPoints(graphics, m_EditingBezierPathCopy);
@@ -2704,7 +2762,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (menus == null)
             {
-                throw new ArgumentNullException(Res.GetString(Ids.Exception_Param_Null) + Res.GetString(Ids.General_Key_menus));
+                throw new ArgumentNullException(Strings.Exception_Param_Null + Strings.General_Key_menus);
             }
 
             if (IsShapeEditable(EditingBezierPath) && m_EditMode != EditActionMode.SelectedHotSpotsMoving)
@@ -2712,27 +2770,27 @@ namespace Ixtador.Forms.Cad.Edit
                 // Menu items are built once and reused on every later menu request.
                 if (m_ShowIsolatedMenu == null)
                 {
-                    m_ShowIsolatedMenu = CommonUtility.MakeupContextMenuItem(Res.GetString(Ids.ShapeEditing_SwitchToIsolated), Res.GetString(Ids.ShapeEditing_SwitchToIsolated_Definition), new EventHandler(IsolatedMenuItem_Click));
+                    m_ShowIsolatedMenu = new ContextMenuItemInfo(Strings.ShapeEditing_SwitchToIsolated, Strings.ShapeEditing_SwitchToIsolated_Definition, new EventHandler(IsolatedMenuItem_Click));
                 }
 
                 if (m_ShowAntiAlignedMenu == null)
                 {
-                    m_ShowAntiAlignedMenu = CommonUtility.MakeupContextMenuItem(Res.GetString(Ids.ShapeEditing_SwitchToAntisymmetric), Res.GetString(Ids.ShapeEditing_SwitchToAntisymmetric_Definition), new EventHandler(AntiAlignedMenuItem_Click));
+                    m_ShowAntiAlignedMenu = new ContextMenuItemInfo(Strings.ShapeEditing_SwitchToAntisymmetric, Strings.ShapeEditing_SwitchToAntisymmetric_Definition, new EventHandler(AntiAlignedMenuItem_Click));
                 }
 
                 if (m_ShowSymmetricMenu == null)
                 {
-                    m_ShowSymmetricMenu = CommonUtility.MakeupContextMenuItem(Res.GetString(Ids.ShapeEditing_SwitchToSymmetric), Res.GetString(Ids.ShapeEditing_SwitchToSymmetric_Definition), new EventHandler(ShowSymmetricMenu_Click));
+                    m_ShowSymmetricMenu = new ContextMenuItemInfo(Strings.ShapeEditing_SwitchToSymmetric, Strings.ShapeEditing_SwitchToSymmetric_Definition, new EventHandler(ShowSymmetricMenu_Click));
                 }
 
                 if (m_ClosePathMenu == null)
                 {
-                    m_ClosePathMenu = CommonUtility.MakeupContextMenuItem(Res.GetString(Ids.ShapeEditing_AddRoundingPoint), Res.GetString(Ids.ShapeEditing_AddRoundingPoint_Definition), new EventHandler(ClosePathMenuItem_Click));
+                    m_ClosePathMenu = new ContextMenuItemInfo(Strings.ShapeEditing_AddRoundingPoint, Strings.ShapeEditing_AddRoundingPoint_Definition, new EventHandler(ClosePathMenuItem_Click));
                 }
 
                 if (m_OpenPathMenu == null)
                 {
-                    m_OpenPathMenu = CommonUtility.MakeupContextMenuItem(Res.GetString(Ids.ShapeEditing_SwitchToSmoothConnection), Res.GetString(Ids.ShapeEditing_SwitchToSmoothConnection_Definition), new EventHandler(OpenPathMenuItem_Click));
+                    m_OpenPathMenu = new ContextMenuItemInfo(Strings.ShapeEditing_SwitchToSmoothConnection, Strings.ShapeEditing_SwitchToSmoothConnection_Definition, new EventHandler(OpenPathMenuItem_Click));
                 }
 
                 if (showCorrespondingMenu)
@@ -2741,9 +2799,9 @@ namespace Ixtador.Forms.Cad.Edit
 
                     // End hot spots of an open path have one handle, so no connection-mode items
                     // are offered for them.
-                    if (m_TunnedPointIndex == 0 || m_TunnedPointIndex == m_EditingBezierPathCopy.Bezier.Count - 1)
+                    if (m_TunnedPointIndex == 0 || m_TunnedPointIndex == m_EditingBezierPathCopy.ControlPoints.Count - 1)
                     {
-                        if (EditingBezierPath.IsClosed)
+                        if (IsClosed(EditingBezierPath))
                         {
                             menuShouldShow = true;
                         }
@@ -2756,35 +2814,35 @@ namespace Ixtador.Forms.Cad.Edit
                     if (menuShouldShow)
                     {
                         // Only the two modes other than the current one are listed.
-                        if (m_EditingBezierPathCopy.BezierConnectionModes[m_TunnedPointIndex / 3] == BezierConnectionMode.Isolated)
+                        if (m_EditingBezierPathCopy.ConnectionModes[m_TunnedPointIndex / 3] == BezierConnectionMode.Cusp)
                         {
-                            CommonUtility.AddMenuItem(menus, m_ShowAntiAlignedMenu);
-                            CommonUtility.AddMenuItem(menus, m_ShowSymmetricMenu);
+                            menus.Add(m_ShowAntiAlignedMenu);
+                            menus.Add(m_ShowSymmetricMenu);
                         }
 
-                        if (m_EditingBezierPathCopy.BezierConnectionModes[m_TunnedPointIndex / 3] == BezierConnectionMode.AntiAligned)
+                        if (m_EditingBezierPathCopy.ConnectionModes[m_TunnedPointIndex / 3] == BezierConnectionMode.Smooth)
                         {
-                            CommonUtility.AddMenuItem(menus, m_ShowIsolatedMenu);
-                            CommonUtility.AddMenuItem(menus, m_ShowSymmetricMenu);
+                            menus.Add(m_ShowIsolatedMenu);
+                            menus.Add(m_ShowSymmetricMenu);
                         }
 
-                        if (m_EditingBezierPathCopy.BezierConnectionModes[m_TunnedPointIndex / 3] == BezierConnectionMode.Symmetric)
+                        if (m_EditingBezierPathCopy.ConnectionModes[m_TunnedPointIndex / 3] == BezierConnectionMode.Symmetrical)
                         {
-                            CommonUtility.AddMenuItem(menus, m_ShowIsolatedMenu);
-                            CommonUtility.AddMenuItem(menus, m_ShowAntiAlignedMenu);
+                            menus.Add(m_ShowIsolatedMenu);
+                            menus.Add(m_ShowAntiAlignedMenu);
                         }
                     }
                 }
 
                 // A closed path offers opening, and an open one offers closing. Exactly one of the
                 // two is always added.
-                if (EditingBezierPath.IsClosed)
+                if (IsClosed(EditingBezierPath))
                 {
-                    CommonUtility.AddMenuItem(menus, m_OpenPathMenu);
+                    menus.Add(m_OpenPathMenu);
                 }
                 else
                 {
-                    CommonUtility.AddMenuItem(menus, m_ClosePathMenu);
+                    menus.Add(m_ClosePathMenu);
                 }
             }
         }
@@ -2802,13 +2860,13 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The preview is rebuilt from the path given before Initialize, so EditingBezierPath
             // must already be set.
-            m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
+            m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
             m_LastMouseDragLocation = new IxtadorPoint();
             m_MouseDownLocation = new IxtadorPoint();
             m_TunnedPointIndex = 0;
 
             // initialize tooltip 
-            m_Tooltip.ActionClient = actReceiver;
+            m_Tooltip.Initialize(actReceiver);
         }
         #endregion
 
@@ -2821,7 +2879,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(Res.GetString(Ids.Exception_Param_Null) + Res.GetString(Ids.General_Key_keyEventArgs));
+                throw new ArgumentNullException(Strings.Exception_Param_Null + Strings.General_Key_keyEventArgs);
             }
 
             if (keyEventArgs.KeyCode == Keys.Escape)
@@ -2830,24 +2888,24 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     if (m_EditMode == EditActionMode.HotSpotMoving)
                     {
-                        GlobalUtility.StopTimer(m_TotalPointGettingAction);
+                        m_TotalPointGettingAction.Terminate();
                     }
                     else if (m_EditMode == EditActionMode.TrailingPointMoving)
                     {
-                        GlobalUtility.StopTimer(m_TuningPointGettingAction);
+                        m_TuningPointGettingAction.Terminate();
                     }
 
                     keyEventArgs.Handled = true;
                     // Escape drops any partial tuning and returns the canvas to its base action
                     // state.
-                    InitializeCanvasActionState(new ActionStateFlags(true, true));
-                    ActionReceiver.Cursor = GlobalUtility.MakeupCanvasCursor(CanvasCursorType.Selecting);
-                    ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                    this.PerformActionCompleted(new ActionResultEventArgs(true, true));
+                    this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 }
             }
             else
             {
-                bool btAppied = ApplyArrowKeyMoving(keyEventArgs, EditingBezierPath);
+                bool btAppied = this.Nudge(keyEventArgs, EditingBezierPath);
             }
         }
 
@@ -2867,7 +2925,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Res.GetString(Ids.Exception_Param_Null) + Res.GetString(Ids.General_Key_mouseEventArgs));
+                throw new ArgumentNullException(Strings.Exception_Param_Null + Strings.General_Key_mouseEventArgs);
             }
 
             IxtadorPoint mouseDownLocation = new IxtadorPoint();
@@ -2879,12 +2937,12 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (IsShapeEditable(EditingBezierPath))
             {
-                IList<IxtadorPoint> ixtadorBezierPathPointList = EditingBezierPath.Bezier;
-                int pointsCount = EditingBezierPath.IsClosed ? ixtadorBezierPathPointList.Count - 1 : ixtadorBezierPathPointList.Count;
+                IList<IxtadorPoint> ixtadorBezierPathPointList = EditingBezierPath.ControlPoints;
+                int pointsCount = IsClosed(EditingBezierPath) ? ixtadorBezierPathPointList.Count - 1 : ixtadorBezierPathPointList.Count;
 
                 for (int i = 0; i < pointsCount; i += 3)
                 {
-                    if (ShapeEditingActionUtility.PickHotSpot(this, mouseDownLocation.X, mouseDownLocation.Y, ixtadorBezierPathPointList[i]))
+                    if (this.OnHotspot(mouseDownLocation.X, mouseDownLocation.Y, ixtadorBezierPathPointList[i]))
                     {
                         hotPointFound = true;
                         pointFoundIndex = i;
@@ -2894,7 +2952,7 @@ namespace Ixtador.Forms.Cad.Edit
 
                 // A double click removes the hot spot under the cursor. Otherwise it splits the
                 // curve at the last mouse-move position.
-                if (mouseEventArgs.ClickCount == 2)
+                if (mouseEventArgs.Clicks == 2)
                 {
                     if (hotPointFound)
                     {
@@ -2916,7 +2974,7 @@ namespace Ixtador.Forms.Cad.Edit
                         {
                             // A press on an already selected hot spot starts a group move before
                             // single-point tuning is considered.
-                            if (ShapeEditingActionUtility.PickSelectedHotSpot(this, mouseEventArgs))
+                            if (this.OnSelectedHotspot(mouseEventArgs))
                             {
                                 m_EditMode = EditActionMode.SelectedHotSpotsMoving;
                                 mouseEventArgs.Handled = true;
@@ -2929,7 +2987,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                             else if ((Control.ModifierKeys & Keys.Shift) == 0)
                             {
-                                if (ShapeEditingActionUtility.PickShape(this, mouseEventArgs.X, mouseEventArgs.Y))
+                                if (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y))
                                 {
                                     m_EditMode = EditActionMode.ShapeMoving;
                                     m_MouseDownLocation.X = mouseEventArgs.X;
@@ -2994,7 +3052,7 @@ namespace Ixtador.Forms.Cad.Edit
                         {
                             showCorrespondingMenu = true;
                             m_TunnedPointIndex = pointFoundIndex;
-                            ActionReceiver.Invalidate(InvalidateViewLevels.ActionLayers, true);
+                            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, true);
                         }
                     }
                 }
@@ -3005,7 +3063,7 @@ namespace Ixtador.Forms.Cad.Edit
                 mouseEventArgs.Handled = true;
             }
 
-            ActiveTooltip(mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
 
         /// <summary>
@@ -3016,18 +3074,18 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Res.GetString(Ids.Exception_Param_Null) + Res.GetString(Ids.General_Key_mouseEventArgs));
+                throw new ArgumentNullException(Strings.Exception_Param_Null + Strings.General_Key_mouseEventArgs);
             }
 
             // With && binding tighter than ||, the moving cursor shows while already shape-moving
             // regardless of the view setting.
-            if (ActionReceiver.ActiveViewConfig.MovingShape && (ShapeEditingActionUtility.PickShape(this, mouseEventArgs.X, mouseEventArgs.Y) && !ShapeEditingActionUtility.PickHotSpots(this, mouseEventArgs.X, mouseEventArgs.Y)) || m_EditMode == EditActionMode.ShapeMoving)
+            if (this.IActionReceiver.Environment.AllowEditing && (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)) || m_EditMode == EditActionMode.ShapeMoving)
             {
-                ActionReceiver.Cursor = GlobalUtility.MakeupCanvasCursor(CanvasCursorType.Moving);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                ActionReceiver.Cursor = GlobalUtility.MakeupCanvasCursor(CanvasCursorType.Selecting);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
             m_LastMouseDragLocation.X = mouseEventArgs.X;
@@ -3045,7 +3103,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // The preview is reset to the committed points on every move. Draw then offsets it
                 // by the total drag, so offsets never stack.
-                AdjustLocation(m_EditingBezierPathCopy, CommonUtility.ClonePoints(EditingBezierPath.Bezier));
+                AdjustLocation(m_EditingBezierPathCopy, IxtadorPoint.ClonePoints(EditingBezierPath.ControlPoints));
             }
             else if (m_EditMode == EditActionMode.InCurveDragging)
             {
@@ -3059,7 +3117,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
 
             mouseEventArgs.Handled = true;
-            ActionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -3070,7 +3128,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Res.GetString(Ids.Exception_Param_Null) + Res.GetString(Ids.General_Key_mouseEventArgs));
+                throw new ArgumentNullException(Strings.Exception_Param_Null + Strings.General_Key_mouseEventArgs);
             }
 
             IxtadorPoint mouseLocation = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
@@ -3086,19 +3144,19 @@ namespace Ixtador.Forms.Cad.Edit
 
                 if ((dx != 0) || (dy != 0))
                 {
-                    IxtadorShape oldData = this.EditingBezierPath.Clone();
-                    ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_DragCurve));
+                    IxtadorShape oldData = ClonePath(EditingBezierPath);
+                    ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_DragCurve);
 
                     EditingBezierPath.Move(dx, dy);
-                    this.m_EditingBezierPathCopy = (IxtadorBezierPath)EditingBezierPath.Clone();
-                    ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                    this.m_EditingBezierPathCopy = ClonePath(EditingBezierPath);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
-                    NotifyShapeChanged();
-                    ActionReceiver.UpdateShapeData(EditingBezierPath);
+                    EditingBezierPath.InvalidateShape();
+                    this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-                    ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-                    actionToken.Add(undoCommand);
-                    ActionReceiver.ActionClient.Push(actionToken);
+                    ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+                    actionToken.AddCommand(undoCommand);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
                 }
 
                 mouseEventArgs.Handled = true;
@@ -3110,21 +3168,21 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 m_EditMode = EditActionMode.HotSpotSelected;
 
-                IxtadorShape oldData = this.EditingBezierPath.Clone();
-                ActionToken actionToken = new ActionToken(ActionReceiver.ActionClient, ActionReceiver.OwnerViewCanvas, Res.GetString(Ids.Commands_ModifyBezierPath));
+                IxtadorShape oldData = ClonePath(EditingBezierPath);
+                ActionToken actionToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.Commands_ModifyBezierPath);
 
                 // The adjust runs once more at the release point. The preview's points are then
                 // cloned into the real path, so the two do not share point objects.
                 this.AdjustCurve(m_EditingBezierPathCopy, m_TunnedPointIndex, m_ClosestParameter, mouseLocation);
-                AdjustLocation(EditingBezierPath, CommonUtility.ClonePoints(m_EditingBezierPathCopy.Bezier));
+                AdjustLocation(EditingBezierPath, IxtadorPoint.ClonePoints(m_EditingBezierPathCopy.ControlPoints));
 
-                ActionReceiver.UpdateShapeData(EditingBezierPath);
+                this.IActionReceiver.ShapePropertyChanged(EditingBezierPath);
 
-                ICommand undoCommand = new ModifyShapeCommand(this, oldData, EditingBezierPath);
-                actionToken.Add(undoCommand);
-                ActionReceiver.ActionClient.Push(actionToken);
+                ICommand undoCommand = this.CreateShapePropertyChangedCmd(oldData, EditingBezierPath);
+                actionToken.AddCommand(undoCommand);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-                ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 mouseEventArgs.Handled = true;
             }
         }
@@ -3146,18 +3204,18 @@ namespace Ixtador.Forms.Cad.Edit
             // A running point drag is stopped before the action ends so it cannot fire afterwards.
             if (m_EditMode == EditActionMode.HotSpotMoving)
             {
-                GlobalUtility.StopTimer(m_TotalPointGettingAction);
+                m_TotalPointGettingAction.Terminate();
             }
 
             if (m_EditMode == EditActionMode.TrailingPointMoving)
             {
-                GlobalUtility.StopTimer(m_TuningPointGettingAction);
+                m_TuningPointGettingAction.Terminate();
             }
 
-            ActionReceiver.Cursor = GlobalUtility.MakeupCanvasCursor(CanvasCursorType.Selecting);
-            InitializeCanvasActionState(new ActionStateFlags(true, false));
-            ActionReceiver.Cursor = GlobalUtility.MakeupCanvasCursor(CanvasCursorType.Selecting);
-            ActionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            this.PerformActionCompleted(new ActionResultEventArgs(true, false));
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         #region IDisposable members

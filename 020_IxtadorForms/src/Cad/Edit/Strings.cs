@@ -28,6 +28,8 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string BackEndMsg_EntityIsNull => "The shape is null.";
 
+        internal static string CadRotation_Caption => "Rotate";
+
         internal static string CannotChange => "Cannot change the shape.";
 
         internal static string CannotChangeNoOfSides => "Cannot change the number of sides.";
@@ -38,11 +40,17 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string ChangeNoOfSides => "Change the number of sides";
 
+        internal static string Commands_DragCurve => "Drag curve";
+
+        internal static string Commands_ModifyBezierPath => "Modify bezier path";
+
         internal static string ContextEdit => "Ungroup";
 
         internal static string Edit => "Edit";
 
         internal static string EventArgsShouldNotBeNull => "Event arguments should not be null.";
+
+        internal static string Exception_Param_Null => "Parameter is null: ";
 
         internal static string ExceptionCaption_Error => "Error";
 
@@ -51,6 +59,12 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string GdsEditMenu_FlipVerticallyHint => "Flip the image vertically";
 
         internal static string GdsEditMenu_FlipVerticallyText => "Flip vertically";
+
+        internal static string General_Key_keyEventArgs => "keyEventArgs";
+
+        internal static string General_Key_menus => "menus";
+
+        internal static string General_Key_mouseEventArgs => "mouseEventArgs";
 
         internal static string InitReferencePoint => "Reference point";
 
@@ -105,6 +119,28 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string PropertyText => "Properties";
 
         internal static string RotateShape => "Rotate shape";
+
+        internal static string ShapeEditing_AddRoundingPoint => "Close path";
+
+        internal static string ShapeEditing_AddRoundingPoint_Definition => "Adds a segment from the last point back to the first one.";
+
+        internal static string ShapeEditing_PointOfInterest => "A handle lies under this point";
+
+        internal static string ShapeEditing_SwitchToAntisymmetric => "Smooth connection";
+
+        internal static string ShapeEditing_SwitchToAntisymmetric_Definition => "Keeps both handles on one line, each with its own length.";
+
+        internal static string ShapeEditing_SwitchToIsolated => "Corner connection";
+
+        internal static string ShapeEditing_SwitchToIsolated_Definition => "Lets each handle move on its own.";
+
+        internal static string ShapeEditing_SwitchToSmoothConnection => "Open path";
+
+        internal static string ShapeEditing_SwitchToSmoothConnection_Definition => "Removes the segment that closes the path.";
+
+        internal static string ShapeEditing_SwitchToSymmetric => "Symmetrical connection";
+
+        internal static string ShapeEditing_SwitchToSymmetric_Definition => "Keeps both handles on one line with the same length.";
 
         internal static string ShapeNudge => "Nudge shape";
     }
