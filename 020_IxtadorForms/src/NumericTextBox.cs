@@ -250,6 +250,20 @@ namespace Ixtador.Forms
             }
         }
 
+        /// <summary>
+        /// The names the dialogs and actions give the value, the limits, the format and the
+        /// background colour.
+        /// </summary>
+        public float Value { get { return TextBoxValue; } set { TextBoxValue = value; } }
+
+        public float Maximum { get { return MaximumAllowed; } set { MaximumAllowed = value; } }
+
+        public float Minimum { get { return MinimumAllowed; } set { MinimumAllowed = value; } }
+
+        public string ValueFormat { get { return TextFormat; } set { TextFormat = value; } }
+
+        public Color ValidBackColor { get { return TextBoxBackgroundColor; } set { TextBoxBackgroundColor = value; } }
+
         public bool ShowErrorMessageAtTextChange
         {
             get { return showErrorMessageAtTextChange; }

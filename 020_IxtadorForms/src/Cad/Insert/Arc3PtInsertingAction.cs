@@ -270,7 +270,7 @@ namespace Ixtador.Forms.Cad.Insert
                         IxtadorPoint third = LQB.A(this.thirdPointAction);
                         IxtadorPoint center;
                         bool hasCenter = Arc3PtInsertingAction.TryGetCenter(first, second, third, out center);
-                        IxtadorEllipticalArc arc = (IxtadorEllipticalArc)KS.A(IxtadorShapeType.Arc);
+                        IxtadorEllipticalArc arc = (IxtadorEllipticalArc)KS.A(IxtadorShapeType.EllipticalArc);
                         // Without a center nothing is added, but the tool still ends below and
                         // raises ActionCompleted.
                         if (hasCenter)
@@ -285,7 +285,7 @@ namespace Ixtador.Forms.Cad.Insert
                             VSD.A(arc, sweepAngle);
                             WUD.A(arc, 0f);
                             WSD.A(arc, startAngle);
-                            VUD.A(arc, RSD.A(IxtadorManipulatorType.VertexAndCenter));
+                            VUD.A(arc, RSD.A(IxtadorManipulatorType.CircularArc));
                             // The token is taken before the arc is added and passed back after it,
                             // so adding the shape forms one undoable step.
                             ActionToken token = XW.A(EQB.A(this.receiver), GQB.A(this.receiver), VH.A(0x709A));

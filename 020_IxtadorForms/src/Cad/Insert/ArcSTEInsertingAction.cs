@@ -151,7 +151,7 @@ namespace Ixtador.Forms.Cad.Insert
 					global::A.MM.A(global::A.QJC.A(arc), center);
 					global::A.WSD.A(arc, startAngle);
 					global::A.VSD.A(arc, sweepAngle);
-					global::A.VUD.A(arc, global::A.RSD.A(global::Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.ArcRadius));
+					global::A.VUD.A(arc, global::A.RSD.A(global::Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.CircularArc));
 					// An infinite value from this arc property means the geometry is degenerate.
 					// Such an arc is not added to the document, but ActionCompleted still fires.
 					if (global::A.SJC.A(arc) != float.PositiveInfinity)
@@ -168,7 +168,7 @@ namespace Ixtador.Forms.Cad.Insert
 						}
 					}
 
-					global::A.HP.A(receiver, global::Ixtador.Forms.Controls.InvalidateViewLevels.ShapeLayers);
+					global::A.HP.A(receiver, global::Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
 					if (actionCompleted != null)
 					{
 						global::A.BQB.A(actionCompleted, this, global::A.CQB.A());
@@ -321,7 +321,7 @@ namespace Ixtador.Forms.Cad.Insert
 					global::A.BQB.A(actionCompleted, this, global::A.VQB.A(true));
 				}
 
-				global::A.HP.A(receiver, global::Ixtador.Forms.Controls.InvalidateViewLevels.ActionLayers);
+				global::A.HP.A(receiver, global::Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
 				global::A.AYC.A(keyEventArgs, true);
 			}
 		}
@@ -363,7 +363,7 @@ namespace Ixtador.Forms.Cad.Insert
 			}
 
 			global::A.UQB.A(mouseEventArgs, true);
-			global::A.HP.A(receiver, global::Ixtador.Forms.Controls.InvalidateViewLevels.ActionLayers);
+			global::A.HP.A(receiver, global::Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
 		}
 
 		/// <summary>
@@ -405,7 +405,7 @@ namespace Ixtador.Forms.Cad.Insert
 				global::A.BQB.A(actionCompleted, this, global::A.VQB.A(true));
 			}
 
-			global::A.HP.A(receiver, global::Ixtador.Forms.Controls.InvalidateViewLevels.ActionLayers);
+			global::A.HP.A(receiver, global::Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
 		}
 
 		private enum State

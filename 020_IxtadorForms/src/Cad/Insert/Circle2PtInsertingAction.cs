@@ -64,7 +64,7 @@ namespace Ixtador.Forms.Cad.Insert
 					global::A.VSD.A(circle, 6.2831855f);
 					global::A.WUD.A(circle, 0f);
 					global::A.WSD.A(circle, 0f);
-					global::A.VUD.A(circle, global::A.RSD.A(global::Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.ArcCenterRadius));
+					global::A.VUD.A(circle, global::A.RSD.A(global::Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Circle));
 					// The undo token is opened before the shape is added and closed right after.
 					// This makes the insertion a single undoable step.
 					global::Ixtador.Framework.UndoRedo.ActionToken token = global::A.XW.A(global::A.EQB.A(receiver), global::A.GQB.A(receiver), global::A.VH.A(31499));
@@ -73,7 +73,7 @@ namespace Ixtador.Forms.Cad.Insert
 					// The state is reset before completion is raised, so a Terminate that follows
 					// does not cancel a child action that has already finished.
 					state = global::Ixtador.Forms.Cad.Insert.Circle2PtInsertingAction.State.None;
-					global::A.HP.A(receiver, global::Ixtador.Forms.Controls.InvalidateViewLevels.ShapeLayers);
+					global::A.HP.A(receiver, global::Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
 					global::A.UW.A(receiver);
 					global::A.DQB.A(receiver, circle);
 					if (actionCompleted != null)
@@ -203,7 +203,7 @@ namespace Ixtador.Forms.Cad.Insert
 					global::A.BQB.A(actionCompleted, this, global::A.VQB.A(true));
 				}
 
-				global::A.HP.A(receiver, global::Ixtador.Forms.Controls.InvalidateViewLevels.ActionLayers);
+				global::A.HP.A(receiver, global::Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
 				global::A.AYC.A(keyEventArgs, true);
 			}
 		}
@@ -251,7 +251,7 @@ namespace Ixtador.Forms.Cad.Insert
 				throw global::A.TQB.A(global::A.VH.A(14097));
 			}
 
-			global::A.HP.A(receiver, global::Ixtador.Forms.Controls.InvalidateViewLevels.ActionLayers);
+			global::A.HP.A(receiver, global::Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
 			global::A.UQB.A(mouseEventArgs, true);
 		}
 
@@ -297,7 +297,7 @@ namespace Ixtador.Forms.Cad.Insert
 				global::A.BQB.A(actionCompleted, this, global::A.VQB.A(true));
 			}
 
-			global::A.HP.A(receiver, global::Ixtador.Forms.Controls.InvalidateViewLevels.ActionLayers);
+			global::A.HP.A(receiver, global::Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
 		}
 
 		private enum State

@@ -121,7 +121,7 @@ namespace Ixtador.Forms.Cad.Insert
             }
             // The inner action comes from the factory for the requested type. A missing entry
             // throws instead of leaving a null inner action.
-            m_shapeInsertAction = m_insertingActionFactory.FindInsertingAction(insertActionType);
+            m_shapeInsertAction = m_insertingActionFactory.CreateInsertingAction(insertActionType);
             if (m_shapeInsertAction == null)
             {
                 throw new InsertingActionDefaultException("插入动作类型" + insertActionType.ToString() + "不存在缺省值");

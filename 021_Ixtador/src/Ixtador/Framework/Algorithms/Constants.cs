@@ -3,7 +3,7 @@ namespace Ixtador.Framework.Algorithms
     /// <summary>
     /// Index values of the sequence editor's layer and shape lists.
     /// </summary>
-    internal static class Constants
+    public static class Constants
     {
         /// <summary>
         /// No layer or shape is selected.
