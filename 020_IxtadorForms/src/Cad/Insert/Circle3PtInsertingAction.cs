@@ -5,6 +5,7 @@ namespace Ixtador.Forms.Cad.Insert
     using Ixtador.Framework;
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.UndoRedo;
+    using Ixtador.Framework.Factory;
     using System;
     using System.Windows.Forms;
     using Ixtador.Framework.Shapes.Manipulator;
@@ -36,18 +37,18 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void _p1PointComp(object sender, ActionResultEventArgs args)
         {
-            this.m_Receiver.DisEnableAction(this.m_P1PointAction);
-            if (!ActionResultEventArgsHelper.Cancelled(args))
+            this.m_Receiver.RemoveAction(this.m_P1PointAction);
+            if (!args.Cancelled)
             {
                 this.m_P2PointAction = this.m_Receiver.CreatePointGettingAction();
-                PointGettingActionHelper.UsagePromptText(this.m_P2PointAction, this.m_Receiver.ResId(1853));
-                this.m_Receiver.RegisterAction(this.m_P2PointAction);
-                PointGettingActionHelper.SetActionReceiver(this.m_P2PointAction, this.m_Receiver);
+                this.m_P2PointAction.Tooltip = VH.A(1853);
+                this.m_Receiver.PushAction(this.m_P2PointAction);
+                this.m_P2PointAction.Initialize(this.m_Receiver);
                 // The second pick starts from a copy of the first point, so the preview line
                 // begins at P1 and later edits to the start point leave P1 untouched.
-                PointGettingActionHelper.SetStartingPoint(this.m_P2PointAction, IxtadorPointHelper.Clone(PointGettingActionHelper.Point(this.m_P1PointAction)));
+                this.m_P2PointAction.AcquiredPoint = this.m_P1PointAction.AcquiredPoint.Clone();
                 EventHandler<ActionResultEventArgs> eventHandler = new EventHandler<ActionResultEventArgs>(this._p2PointComp);
-                PointGettingActionHelper.ActionCompleted(this.m_P2PointAction, eventHandler);
+                this.m_P2PointAction.ActionCompleted += eventHandler;
                 this.m_State = States.P2Getting;
             }
         }
@@ -58,33 +59,33 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void _p2PointComp(object sender, ActionResultEventArgs args)
         {
-            this.m_Receiver.DisEnableAction(this.m_P2PointAction);
-            if (!ActionResultEventArgsHelper.Cancelled(args))
+            this.m_Receiver.RemoveAction(this.m_P2PointAction);
+            if (!args.Cancelled)
             {
-                if (IxtadorPointHelper.Equals(PointGettingActionHelper.Point(this.m_P1PointAction), PointGettingActionHelper.Point(this.m_P2PointAction)))
+                if (this.m_P1PointAction.AcquiredPoint.EqualXY(this.m_P2PointAction.AcquiredPoint))
                 {
                     // Replaces the finished action with a new one carrying the same prompt and
                     // handler, so the user simply picks P2 again.
                     this.m_P2PointAction = this.m_Receiver.CreatePointGettingAction();
-                    PointGettingActionHelper.UsagePromptText(this.m_P2PointAction, this.m_Receiver.ResId(1853));
-                    this.m_Receiver.RegisterAction(this.m_P2PointAction);
-                    PointGettingActionHelper.SetActionReceiver(this.m_P2PointAction, this.m_Receiver);
-                    PointGettingActionHelper.SetStartingPoint(this.m_P2PointAction, IxtadorPointHelper.Clone(PointGettingActionHelper.Point(this.m_P1PointAction)));
+                    this.m_P2PointAction.Tooltip = VH.A(1853);
+                    this.m_Receiver.PushAction(this.m_P2PointAction);
+                    this.m_P2PointAction.Initialize(this.m_Receiver);
+                    this.m_P2PointAction.AcquiredPoint = this.m_P1PointAction.AcquiredPoint.Clone();
                     EventHandler<ActionResultEventArgs> eventHandler = new EventHandler<ActionResultEventArgs>(this._p2PointComp);
-                    PointGettingActionHelper.ActionCompleted(this.m_P2PointAction, eventHandler);
+                    this.m_P2PointAction.ActionCompleted += eventHandler;
                     this.m_State = States.P2Getting;
                 }
                 else
                 {
                     this.m_P3PointAction = this.m_Receiver.CreatePointGettingAction();
-                    PointGettingActionHelper.UsagePromptText(this.m_P3PointAction, this.m_Receiver.ResId(1965));
-                    this.m_Receiver.RegisterAction(this.m_P3PointAction);
-                    PointGettingActionHelper.SetActionReceiver(this.m_P3PointAction, this.m_Receiver);
+                    this.m_P3PointAction.Tooltip = VH.A(1965);
+                    this.m_Receiver.PushAction(this.m_P3PointAction);
+                    this.m_P3PointAction.Initialize(this.m_Receiver);
                     // The third pick starts from P2, so the live preview begins at the last
                     // accepted point.
-                    PointGettingActionHelper.SetStartingPoint(this.m_P3PointAction, IxtadorPointHelper.Clone(PointGettingActionHelper.Point(this.m_P2PointAction)));
+                    this.m_P3PointAction.AcquiredPoint = this.m_P2PointAction.AcquiredPoint.Clone();
                     EventHandler<ActionResultEventArgs> eventHandler = new EventHandler<ActionResultEventArgs>(this._p3PointComp);
-                    PointGettingActionHelper.ActionCompleted(this.m_P3PointAction, eventHandler);
+                    this.m_P3PointAction.ActionCompleted += eventHandler;
                     this.m_State = States.P3Getting;
                 }
             }
@@ -96,56 +97,56 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void _p3PointComp(object sender, ActionResultEventArgs args)
         {
-            this.m_Receiver.DisEnableAction(this.m_P3PointAction);
-            if (!ActionResultEventArgsHelper.Cancelled(args))
+            this.m_Receiver.RemoveAction(this.m_P3PointAction);
+            if (!args.Cancelled)
             {
                 // P3 must differ from both earlier points; a repeat gets a fresh pick action, but
                 // unlike the P2 retry this one sets no prompt text.
-                if (IxtadorPointHelper.Equals(PointGettingActionHelper.Point(this.m_P3PointAction), PointGettingActionHelper.Point(this.m_P1PointAction)) || IxtadorPointHelper.Equals(PointGettingActionHelper.Point(this.m_P3PointAction), PointGettingActionHelper.Point(this.m_P2PointAction)))
+                if (this.m_P3PointAction.AcquiredPoint.EqualXY(this.m_P1PointAction.AcquiredPoint) || this.m_P3PointAction.AcquiredPoint.EqualXY(this.m_P2PointAction.AcquiredPoint))
                 {
                     this.m_P3PointAction = this.m_Receiver.CreatePointGettingAction();
-                    this.m_Receiver.RegisterAction(this.m_P3PointAction);
-                    PointGettingActionHelper.SetActionReceiver(this.m_P3PointAction, this.m_Receiver);
-                    PointGettingActionHelper.SetStartingPoint(this.m_P3PointAction, IxtadorPointHelper.Clone(PointGettingActionHelper.Point(this.m_P2PointAction)));
+                    this.m_Receiver.PushAction(this.m_P3PointAction);
+                    this.m_P3PointAction.Initialize(this.m_Receiver);
+                    this.m_P3PointAction.AcquiredPoint = this.m_P2PointAction.AcquiredPoint.Clone();
                     EventHandler<ActionResultEventArgs> eventHandler = new EventHandler<ActionResultEventArgs>(this._p3PointComp);
-                    PointGettingActionHelper.ActionCompleted(this.m_P3PointAction, eventHandler);
+                    this.m_P3PointAction.ActionCompleted += eventHandler;
                     this.m_State = States.P3Getting;
                 }
                 else
                 {
-                    IxtadorPoint point = PointGettingActionHelper.Point(this.m_P1PointAction);
-                    IxtadorPoint point2 = PointGettingActionHelper.Point(this.m_P2PointAction);
-                    IxtadorPoint point3 = PointGettingActionHelper.Point(this.m_P3PointAction);
+                    IxtadorPoint point = this.m_P1PointAction.AcquiredPoint;
+                    IxtadorPoint point2 = this.m_P2PointAction.AcquiredPoint;
+                    IxtadorPoint point3 = this.m_P3PointAction.AcquiredPoint;
                     IxtadorPoint point4 = Calculate3PointCircleCenter(point, point2, point3);
-                    IxtadorEllipticalArc shape = (IxtadorEllipticalArc) IxtadorShapeHelper.CreateShape(IxtadorShapeType.EllipticalArc);
+                    IxtadorEllipticalArc shape = (IxtadorEllipticalArc) ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
                     // A null centre means the points are collinear, so no shape is added, yet the
                     // state still resets and Finished is still raised below.
                     if (point4 != null)
                     {
-                        IxtadorEllipticalArcHelper.SetCenterPoint(IxtadorEllipticalArcHelper.GetGraphicPath(shape), point4);
+                        shape.CenterPoint = point4;
                         // All three points lie on the circle, so the distance from P1 to the
                         // centre is the radius.
-                        IxtadorEllipticalArcHelper.SetRadius(shape, IxtadorPointHelper.Distance(point, point4));
-                        IxtadorEllipticalArcHelper.SetRadiusRatio(shape, 1f);
+                        shape.MajorLength = point.DistanceTo(point4);
+                        shape.RatioMinorMajor = 1f;
                         // 6.2831855 is 2π as a float: a full sweep turns the arc into a closed
                         // circle.
-                        IxtadorEllipticalArcHelper.SetSweepAngle(shape, 6.2831855f);
-                        IxtadorEllipticalArcHelper.SetXRotate(shape, 0f);
-                        IxtadorEllipticalArcHelper.SetYRotate(shape, 0f);
-                        IxtadorEllipticalArcHelper.SetManipulatorType(shape, IxtadorManipulator.CreateManipulatorType(IxtadorManipulatorType.Center));
+                        shape.SweepAngle = 6.2831855f;
+                        shape.AxisAngle = 0f;
+                        shape.StartAngle = 0f;
+                        shape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                         // The undo token is created before the shape is added and registered
                         // after, so that the addition falls inside the recorded operation.
-                        ActionToken operationActionToken = this.m_Receiver.CreateOperationActionToken(this.m_Receiver.OperationActionRegister(), this.m_Receiver.UndoManager(), this.m_Receiver.ResId(0x7B0B));
-                        this.m_Receiver.ShapeLayer().AddShape(shape);
-                        this.m_Receiver.OperationActionRegister().AddOperation(operationActionToken);
-                        this.m_Receiver.UpdateHistory();
-                        this.m_Receiver.AddShapeToCadFile(shape);
+                        ActionToken operationActionToken = this.m_Receiver.UndoRedoStack.IssueNewToken(this.m_Receiver.CanvasId, VH.A(0x7B0B));
+                        this.m_Receiver.AddNewShapes(shape);
+                        this.m_Receiver.UndoRedoStack.ReturnToken(operationActionToken);
+                        this.m_Receiver.ClearSelectedShapes();
+                        this.m_Receiver.AddToSelectedShapes(shape);
                     }
                     this.m_State = States.Initialized;
-                    this.m_Receiver.UpdateDisPlay(InvalidateViewLevels.ShapeLayers);
+                    this.m_Receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     if (this.m_Completed != null)
                     {
-                        this.m_Completed(this, new ActionResultEventArgs(ActionState.NewActionState.Finished));
+                        this.m_Completed(this, new ActionResultEventArgs());
                     }
                 }
             }
@@ -169,12 +170,12 @@ namespace Ixtador.Forms.Cad.Insert
             double num7 = 0d;
             double num8 = 0d;
             double num9 = 0d;
-            xA = IxtadorPointHelper.X(p1);
-            yA = IxtadorPointHelper.Y(p1);
-            xB = IxtadorPointHelper.X(p2);
-            yB = IxtadorPointHelper.Y(p2);
-            xC = IxtadorPointHelper.X(p3);
-            yC = IxtadorPointHelper.Y(p3);
+            xA = p1.X;
+            yA = p1.Y;
+            xB = p2.X;
+            yB = p2.Y;
+            xC = p3.X;
+            yC = p3.Y;
             // All equal Y or all equal X means the points lie on one axis-aligned line with no
             // finite centre; this check also stops a bisector slope from dividing by zero in the
             // common case.
@@ -216,7 +217,7 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 return null;
             }
-            return IxtadorPointHelper.SetCoordinate((float) num10, (float) d);
+            return new IxtadorPoint((float) num10, (float) d);
         }
 
         public event EventHandler<ActionResultEventArgs> ActionCompleted
@@ -243,24 +244,24 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (this.m_State == States.P2Getting)
             {
-                GraphicsHelper.SetPen(graphics, PenHelper.CreateGdiPen(ColorHelper.ConvertColor(this.m_Receiver.CadDesigner())));
-                ShapeDrawHelper.DrawLine(graphics, PointGettingActionHelper.Point(this.m_P1PointAction), PointGettingActionHelper.Point(this.m_P2PointAction));
+                graphics.SetDrawingColor(this.m_Receiver.Environment.InsertingShapeColor);
+                graphics.DrawLine(this.m_P1PointAction.AcquiredPoint, this.m_P2PointAction.AcquiredPoint);
             }
             else if (this.m_State == States.P3Getting)
             {
-                IxtadorPoint point = PointGettingActionHelper.Point(this.m_P1PointAction);
-                IxtadorPoint point2 = PointGettingActionHelper.Point(this.m_P2PointAction);
-                IxtadorPoint point3 = PointGettingActionHelper.Point(this.m_P3PointAction);
+                IxtadorPoint point = this.m_P1PointAction.AcquiredPoint;
+                IxtadorPoint point2 = this.m_P2PointAction.AcquiredPoint;
+                IxtadorPoint point3 = this.m_P3PointAction.AcquiredPoint;
                 IxtadorPoint point4 = Calculate3PointCircleCenter(point, point2, point3);
                 if (point4 != null)
                 {
-                    GraphicsHelper.SetPen(graphics, PenHelper.CreateGdiPen(ColorHelper.ConvertColor(this.m_Receiver.CadDesigner())));
-                    ShapeDrawHelper.DrawCircle(graphics, IxtadorPointHelper.X(point4), IxtadorPointHelper.Y(point4), (float) IxtadorPointHelper.Distance(point, point4), 1f, 0f, 0f, 6.2831855f);
+                    graphics.SetDrawingColor(this.m_Receiver.Environment.InsertingShapeColor);
+                    graphics.DrawEllipticalArc(point4.X, point4.Y, (float) point.DistanceTo(point4), 1f, 0f, 0f, 6.2831855f);
                 }
                 else
                 {
-                    GraphicsHelper.SetPen(graphics, PenHelper.CreateGdiPen(ColorHelper.ConvertColor(this.m_Receiver.CadDesigner())));
-                    ShapeDrawHelper.DrawLine(graphics, point, point2);
+                    graphics.SetDrawingColor(this.m_Receiver.Environment.InsertingShapeColor);
+                    graphics.DrawLine(point, point2);
                 }
             }
         }
@@ -273,17 +274,15 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (actReceiver == null)
             {
-                // m_Receiver is still unset at this point, so building the message reads a null
-                // field.
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x36FA));
+                throw new ArgumentNullException(VH.A(0x36FA));
             }
             this.m_Receiver = actReceiver;
             this.m_P1PointAction = this.m_Receiver.CreatePointGettingAction();
-            PointGettingActionHelper.UsagePromptText(this.m_P1PointAction, this.m_Receiver.ResId(0x6AA));
-            this.m_Receiver.RegisterAction(this.m_P1PointAction);
-            PointGettingActionHelper.SetActionReceiver(this.m_P1PointAction, this.m_Receiver);
+            this.m_P1PointAction.Tooltip = VH.A(0x6AA);
+            this.m_Receiver.PushAction(this.m_P1PointAction);
+            this.m_P1PointAction.Initialize(this.m_Receiver);
             EventHandler<ActionResultEventArgs> eventHandler = new EventHandler<ActionResultEventArgs>(this._p1PointComp);
-            PointGettingActionHelper.ActionCompleted(this.m_P1PointAction, eventHandler);
+            this.m_P1PointAction.ActionCompleted += eventHandler;
             this.m_State = States.P1Getting;
         }
 
@@ -291,7 +290,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x6ADF));
+                throw new ArgumentNullException(VH.A(0x6ADF));
             }
             // Escape ends only the action for the current step, then reports the tool as cancelled
             // and clears the preview layer.
@@ -313,9 +312,9 @@ namespace Ixtador.Forms.Cad.Insert
                 {
                     this.m_Completed(this, new ActionResultEventArgs(true));
                 }
-                this.m_Receiver.UpdateDisPlay(InvalidateViewLevels.ActionLayers);
+                this.m_Receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                 // Cancel stops the key from reaching other handlers while this tool is active.
-                keyEventArgs.Cancel = true;
+                keyEventArgs.Handled = true;
             }
         }
 
@@ -323,16 +322,16 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x6ADF));
+                throw new ArgumentNullException(VH.A(0x6ADF));
             }
-            keyEventArgs.Cancel = true;
+            keyEventArgs.Handled = true;
         }
 
         public void MouseDown(CanvasMouseEventArgs mouseEventArgs)
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x3711));
+                throw new ArgumentNullException(VH.A(0x3711));
             }
             if (mouseEventArgs.Button == MouseButtons.Left)
             {
@@ -344,10 +343,10 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x3711));
+                throw new ArgumentNullException(VH.A(0x3711));
             }
             // Each move redraws only the action layer so the preview follows the cursor.
-            this.m_Receiver.UpdateDisPlay(InvalidateViewLevels.ActionLayers);
+            this.m_Receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             mouseEventArgs.Handled = true;
         }
 
@@ -355,7 +354,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x3711));
+                throw new ArgumentNullException(VH.A(0x3711));
             }
             mouseEventArgs.Handled = true;
         }
@@ -385,7 +384,7 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 this.m_Completed(this, new ActionResultEventArgs(true));
             }
-            this.m_Receiver.UpdateDisPlay(InvalidateViewLevels.ActionLayers);
+            this.m_Receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         private enum States

@@ -6,6 +6,7 @@ namespace Ixtador.Forms.Cad.Insert
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.Shapes.Manipulator;
     using Ixtador.Framework.UndoRedo;
+    using Ixtador.Framework.Factory;
     using System;
     using System.Windows.Forms;
 
@@ -29,64 +30,64 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void _centerPointComp(object sender, ActionResultEventArgs args)
         {
-            this.m_Receiver.DisEnableAction(this.m_PointAction);
-            if (!ActionResultEventArgsHelper.Cancelled(args))
+            this.m_Receiver.RemoveAction(this.m_PointAction);
+            if (!args.Cancelled)
             {
-                IxtadorPoint centerPoint = IxtadorPointHelper.Clone(PointGettingActionHelper.Point(this.m_PointAction));
+                IxtadorPoint centerPoint = this.m_PointAction.AcquiredPoint.Clone();
                 this.m_LengthAction = this.m_Receiver.CreateLengthGettingAction();
-                LengthGettingActionHelper.UsagePromptText(this.m_LengthAction, this.m_Receiver.ResId(0x67F));
-                this.m_Receiver.RegisterAction(this.m_LengthAction);
+                this.m_LengthAction.EndPointTooltip = VH.A(0x67F);
+                this.m_Receiver.PushAction(this.m_LengthAction);
                 // The length is measured from a copy of the centre, so the input works as distance
                 // from the centre point.
-                LengthGettingActionHelper.UseAutoCAD(this.m_LengthAction, this.m_Receiver, centerPoint, new EventHandler<LengthValidationEventArgs>(this._radiusValidation), true);
-                LengthGettingActionHelper.ActionCompleted(this.m_LengthAction, new EventHandler<ActionResultEventArgs>(this._radiusComp));
+                this.m_LengthAction.Initialize(this.m_Receiver, centerPoint, new EventHandler<LengthValidationEventArgs>(this._radiusValidation), true);
+                this.m_LengthAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this._radiusComp);
                 this.m_State = State.RadiusGetting;
             }
         }
 
         private void _radiusComp(object sender, ActionResultEventArgs args)
         {
-            this.m_Receiver.DisEnableAction(this.m_LengthAction);
-            if (!ActionResultEventArgsHelper.Cancelled(args))
+            this.m_Receiver.RemoveAction(this.m_LengthAction);
+            if (!args.Cancelled)
             {
                 // A zero diameter would make a degenerate circle, so the length is asked for again
                 // rather than creating a shape.
-                if (LengthGettingActionHelper.Length(this.m_LengthAction) != 0f)
+                if (this.m_LengthAction.AcquiredLength != 0f)
                 {
-                    IxtadorPoint centerPoint = PointGettingActionHelper.Point(this.m_PointAction);
+                    IxtadorPoint centerPoint = this.m_PointAction.AcquiredPoint;
                     // The entered value is a diameter; for example, 10 gives a radius of 5.
-                    this.m_Radius = LengthGettingActionHelper.Length(this.m_LengthAction) / 2f;
-                    IxtadorEllipticalArc shape = (IxtadorEllipticalArc) IxtadorShapeHelper.CreateShape(IxtadorShapeType.EllipticalArc);
-                    IxtadorEllipticalArcHelper.SetCenterPoint(IxtadorEllipticalArcHelper.GetGraphicPath(shape), centerPoint);
-                    IxtadorEllipticalArcHelper.SetRadius(shape, this.m_Radius);
-                    IxtadorEllipticalArcHelper.SetRadiusRatio(shape, 1f);
-                    IxtadorEllipticalArcHelper.SetSweepAngle(shape, 6.2831855f);
-                    IxtadorEllipticalArcHelper.SetXRotate(shape, 0f);
-                    IxtadorEllipticalArcHelper.SetYRotate(shape, 0f);
-                    IxtadorEllipticalArcHelper.SetManipulatorType(shape, IxtadorManipulator.CreateManipulatorType(IxtadorManipulatorType.Center));
+                    this.m_Radius = this.m_LengthAction.AcquiredLength / 2f;
+                    IxtadorEllipticalArc shape = (IxtadorEllipticalArc) ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+                    shape.CenterPoint = centerPoint;
+                    shape.MajorLength = this.m_Radius;
+                    shape.RatioMinorMajor = 1f;
+                    shape.SweepAngle = 6.2831855f;
+                    shape.AxisAngle = 0f;
+                    shape.StartAngle = 0f;
+                    shape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                     // The token wraps shape creation so that undo removes the added circle as a
                     // single step.
-                    ActionToken operationActionToken = this.m_Receiver.CreateOperationActionToken(this.m_Receiver.OperationActionRegister(), this.m_Receiver.UndoManager(), this.m_Receiver.ResId(0x7B0B));
-                    this.m_Receiver.ShapeLayer().AddShape(shape);
-                    this.m_Receiver.OperationActionRegister().AddOperation(operationActionToken);
-                    this.m_Receiver.UpdateHistory();
-                    this.m_Receiver.AddShapeToCadFile(shape);
+                    ActionToken operationActionToken = this.m_Receiver.UndoRedoStack.IssueNewToken(this.m_Receiver.CanvasId, VH.A(0x7B0B));
+                    this.m_Receiver.AddNewShapes(shape);
+                    this.m_Receiver.UndoRedoStack.ReturnToken(operationActionToken);
+                    this.m_Receiver.ClearSelectedShapes();
+                    this.m_Receiver.AddToSelectedShapes(shape);
                     this.m_State = State.Initialized;
-                    this.m_Receiver.UpdateDisPlay(InvalidateViewLevels.ShapeLayers);
+                    this.m_Receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     if (this.m_Completed != null)
                     {
-                        this.m_Completed(this, new ActionResultEventArgs(ActionState.NewActionState.Finished));
+                        this.m_Completed(this, new ActionResultEventArgs());
                     }
                 }
                 else
                 {
                     // The retry sets no prompt text and no minimum length, unlike the first length
                     // request.
-                    IxtadorPoint point2 = IxtadorPointHelper.Clone(PointGettingActionHelper.Point(this.m_PointAction));
+                    IxtadorPoint point2 = this.m_PointAction.AcquiredPoint.Clone();
                     this.m_LengthAction = this.m_Receiver.CreateLengthGettingAction();
-                    this.m_Receiver.RegisterAction(this.m_LengthAction);
-                    LengthGettingActionHelper.UseAutoCAD(this.m_LengthAction, this.m_Receiver, point2, new EventHandler<LengthValidationEventArgs>(this._radiusValidation), true);
-                    LengthGettingActionHelper.ActionCompleted(this.m_LengthAction, new EventHandler<ActionResultEventArgs>(this._radiusComp));
+                    this.m_Receiver.PushAction(this.m_LengthAction);
+                    this.m_LengthAction.Initialize(this.m_Receiver, point2, new EventHandler<LengthValidationEventArgs>(this._radiusValidation), true);
+                    this.m_LengthAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this._radiusComp);
                     this.m_State = State.RadiusGetting;
                 }
             }
@@ -98,14 +99,14 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void _radiusValidation(object sender, LengthValidationEventArgs args)
         {
-            if (LengthValidationEventArgsHelper.Length(args) < 0f)
+            if (args.Length < 0f)
             {
-                LengthValidationEventArgsHelper.Validate(args, false);
-                LengthValidationEventArgsHelper.SetErrorMessage(args, this.m_Receiver.ResId(0x7B26));
+                args.LengthIsValid = false;
+                args.ErrorMessage = VH.A(0x7B26);
             }
             else
             {
-                LengthValidationEventArgsHelper.Validate(args, true);
+                args.LengthIsValid = true;
             }
         }
 
@@ -131,14 +132,14 @@ namespace Ixtador.Forms.Cad.Insert
             // is being picked.
             if ((this.m_PointAction != null) && (this.m_LengthAction != null))
             {
-                IxtadorPoint point = PointGettingActionHelper.Point(this.m_PointAction);
+                IxtadorPoint point = this.m_PointAction.AcquiredPoint;
                 // The live value is halved the same way as on completion, so the preview matches
                 // the circle that will be made.
-                float num = LengthGettingActionHelper.Length(this.m_LengthAction) / 2f;
-                GraphicsHelper.SetPen(graphics, PenHelper.CreateGdiPen(ColorHelper.ConvertColor(this.m_Receiver.CadDesigner())));
+                float num = this.m_LengthAction.AcquiredLength / 2f;
+                graphics.SetDrawingColor(this.m_Receiver.Environment.InsertingShapeColor);
                 if (num >= 0f)
                 {
-                    ShapeDrawHelper.DrawCircle(graphics, IxtadorPointHelper.X(point), IxtadorPointHelper.Y(point), num, 1f, 0f, 0f, 6.2831855f);
+                    graphics.DrawEllipticalArc(point.X, point.Y, num, 1f, 0f, 0f, 6.2831855f);
                 }
             }
         }
@@ -147,15 +148,14 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (actReceiver == null)
             {
-                // m_Receiver is not yet assigned, so the message is read from a null field.
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x36FA));
+                throw new ArgumentNullException(VH.A(0x36FA));
             }
             this.m_Receiver = actReceiver;
             this.m_PointAction = this.m_Receiver.CreatePointGettingAction();
-            PointGettingActionHelper.UsagePromptText(this.m_PointAction, this.m_Receiver.ResId(0x5CE));
-            this.m_Receiver.RegisterAction(this.m_PointAction);
-            PointGettingActionHelper.SetActionReceiver(this.m_PointAction, this.m_Receiver);
-            PointGettingActionHelper.ActionCompleted(this.m_PointAction, new EventHandler<ActionResultEventArgs>(this._centerPointComp));
+            this.m_PointAction.Tooltip = VH.A(0x5CE);
+            this.m_Receiver.PushAction(this.m_PointAction);
+            this.m_PointAction.Initialize(this.m_Receiver);
+            this.m_PointAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this._centerPointComp);
             this.m_State = State.PointGetting;
         }
 
@@ -163,7 +163,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x6ADF));
+                throw new ArgumentNullException(VH.A(0x6ADF));
             }
             // Escape stops whichever sub-action is live, then reports cancellation to listeners.
             if (keyEventArgs.KeyCode == Keys.Escape)
@@ -180,8 +180,8 @@ namespace Ixtador.Forms.Cad.Insert
                 {
                     this.m_Completed(this, new ActionResultEventArgs(true));
                 }
-                this.m_Receiver.UpdateDisPlay(InvalidateViewLevels.ActionLayers);
-                keyEventArgs.Cancel = true;
+                this.m_Receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+                keyEventArgs.Handled = true;
             }
         }
 
@@ -189,16 +189,16 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x6ADF));
+                throw new ArgumentNullException(VH.A(0x6ADF));
             }
-            keyEventArgs.Cancel = true;
+            keyEventArgs.Handled = true;
         }
 
         public void MouseDown(CanvasMouseEventArgs mouseEventArgs)
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x3711));
+                throw new ArgumentNullException(VH.A(0x3711));
             }
             if (mouseEventArgs.Button == MouseButtons.Left)
             {
@@ -210,9 +210,9 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x3711));
+                throw new ArgumentNullException(VH.A(0x3711));
             }
-            this.m_Receiver.UpdateDisPlay(InvalidateViewLevels.ActionLayers);
+            this.m_Receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             mouseEventArgs.Handled = true;
         }
 
@@ -220,7 +220,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(this.m_Receiver.ResId(0x3711));
+                throw new ArgumentNullException(VH.A(0x3711));
             }
             mouseEventArgs.Handled = true;
         }
@@ -243,7 +243,7 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 this.m_Completed(this, new ActionResultEventArgs(true));
             }
-            this.m_Receiver.UpdateDisPlay(InvalidateViewLevels.ActionLayers);
+            this.m_Receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         private enum State

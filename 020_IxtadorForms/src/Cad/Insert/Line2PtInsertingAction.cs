@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Ixtador.Forms.Properties;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Forms.Cad.Insert
 {
@@ -19,8 +20,8 @@ namespace Ixtador.Forms.Cad.Insert
 		/// </summary>
 		private void FinishItem_Click(object? sender, EventArgs e)
 		{
-			_actionReceiver.ClearSelection();
-			_actionReceiver.SelectShapes(_insertedShapes);
+			_actionReceiver.ClearSelectedShapes();
+			_actionReceiver.AddToSelectedShapes(_insertedShapes);
 			Terminate();
 		}
 
@@ -47,13 +48,13 @@ namespace Ixtador.Forms.Cad.Insert
 		/// </summary>
 		private void FirstPointCompleted(object sender, ActionResultEventArgs eventArgs)
 		{
-			_actionReceiver.PopAction(movingPt1); // 前の action を終了させる
+			_actionReceiver.RemoveAction(movingPt1); // 前の action を終了させる
 			if (!eventArgs.Canceled)
 			{
 				// 取得できたら、2点目入力操作の準備
-				IxtadorPoint pt1 = new IxtadorPoint(movingPt1.SelectedPt);
+				IxtadorPoint pt1 = new IxtadorPoint(movingPt1.Point);
 				movingPt2 = _actionReceiver.CreatePointGettingAction();
-				movingPt2.Prompt = _actionReceiver.GetPromptText(Messages._3394);
+				movingPt2.Tooltip = _actionReceiver.GetLocalizeString(Messages._3394);
 				_actionReceiver.PushAction(movingPt2);
 				movingPt2.ActionCompleted += new EventHandler<ActionResultEventArgs>(SecondPointCompleted);
 				// The second point action receives the first point as its reference, so it can
@@ -63,7 +64,7 @@ namespace Ixtador.Forms.Cad.Insert
 				movingPt2.Initialize(_actionReceiver, pts);
 				// Starting the second point at the first keeps the rubber-band preview at zero
 				// length until the mouse moves.
-				movingPt2.SelectedPt = movingPt1.SelectedPt.Clone();
+				movingPt2.Point = movingPt1.Point.Clone();
 				stage = Stage.SecondPoint;
 			}
 		}
@@ -71,20 +72,20 @@ namespace Ixtador.Forms.Cad.Insert
 
 		private void SecondPointCompleted(object? sender, ActionResultEventArgs e)
 		{
-			_actionReceiver.PopAction(movingPt2);
+			_actionReceiver.RemoveAction(movingPt2);
 			if (!e.Canceled)
 			{
 				// 取得できたら、線を作図する操作の準備
-				if (!(movingPt1.SelectedPt == movingPt2.SelectedPt))
+				if (!(movingPt1.Point == movingPt2.Point))
 				{
-					IxtadorLine line = (IxtadorLine)IxtadorShape.Create(IxtadorShapeType.Line);
-					line.Start = movingPt1.SelectedPt;
-					line.End = movingPt2.SelectedPt;
+					IxtadorLine line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+					line.Start = movingPt1.Point;
+					line.End = movingPt2.Point;
 					// Begin/EndAction wrap AddShape so each line is one undoable step on the
 					// current layer.
-					ActionToken cmd = _actionReceiver.LayerManager.BeginAction(_actionReceiver.CurrentLayer, Messages._31656);
-					_actionReceiver.AddShape(line);
-					_actionReceiver.LayerManager.EndAction(cmd);
+					ActionToken cmd = _actionReceiver.UndoRedoStack.IssueNewToken(_actionReceiver.CanvasId, Messages._31656);
+					_actionReceiver.AddNewShapes(line);
+					_actionReceiver.UndoRedoStack.ReturnToken(cmd);
 					stage = Stage.None;
 					_insertedShapes.Add(line);
 					// 処理終了
@@ -98,8 +99,8 @@ namespace Ixtador.Forms.Cad.Insert
 					}
 					else
 					{
-						_actionReceiver.ClearSelection();
-						_actionReceiver.SelectShape(line); // 描画終了時点で選択状態にしておく
+						_actionReceiver.ClearSelectedShapes();
+						_actionReceiver.AddToSelectedShapes(line); // 描画終了時点で選択状態にしておく
 
 						// 作図が終了したら、action を終了させる
 						if (_actionCompleted != null)
@@ -120,18 +121,18 @@ namespace Ixtador.Forms.Cad.Insert
 		/// </summary>
 		public void InitializeNextLine()
 		{
-			movingPt1.SelectedPt = movingPt2.SelectedPt.Clone();
+			movingPt1.Point = movingPt2.Point.Clone();
 			movingPt2 = _actionReceiver.CreatePointGettingAction();
 			_actionReceiver.PushAction(movingPt2);
-			IxtadorPoint pt1 = new IxtadorPoint(movingPt1.SelectedPt);
+			IxtadorPoint pt1 = new IxtadorPoint(movingPt1.Point);
 			List<IxtadorPoint> pts = new List<IxtadorPoint>();
 			pts.Add(pt1);
-			movingPt2.Prompt = _actionReceiver.GetPromptText(Messages._3394);
+			movingPt2.Tooltip = _actionReceiver.GetLocalizeString(Messages._3394);
 			movingPt2.Initialize(_actionReceiver, pts);
 			movingPt2.ActionCompleted += new EventHandler<ActionResultEventArgs>(SecondPointCompleted);
 			// Copies into the new point rather than assigning, so the two actions do not share one
 			// point object.
-			movingPt2.SelectedPt.CopyFrom(movingPt1.SelectedPt);
+			movingPt2.Point.CopyFrom(movingPt1.Point);
 			stage = Stage.SecondPoint;
 		}
 
@@ -153,9 +154,9 @@ namespace Ixtador.Forms.Cad.Insert
 			// drawn before that.
 			if (movingPt1 != null && movingPt2 != null)
 			{
-				IxtadorPoint pt1 = movingPt1.SelectedPt;
-				IxtadorPoint pt2 = movingPt2.SelectedPt;
-				graphics.SetColor(ShapeColor.FromColor(_actionReceiver.ActionColor));
+				IxtadorPoint pt1 = movingPt1.Point;
+				IxtadorPoint pt2 = movingPt2.Point;
+				graphics.SetDrawingColor(_actionReceiver.Environment.InsertingShapeColor);
 
                 graphics.DrawLine(pt1.X, pt1.Y, pt2.X, pt2.Y);
 			}
@@ -184,7 +185,7 @@ namespace Ixtador.Forms.Cad.Insert
 			_actionReceiver.PushAction(movingPt1);
 
 			movingPt1.ActionCompleted += new EventHandler<ActionResultEventArgs>(FirstPointCompleted);
-			movingPt1.Prompt = _actionReceiver.GetPromptText(Messages._3484);
+			movingPt1.Tooltip = _actionReceiver.GetLocalizeString(Messages._3484);
 			movingPt1.Initialize(_actionReceiver);
 			stage = Stage.FirstPoint;
 		}
@@ -196,8 +197,8 @@ namespace Ixtador.Forms.Cad.Insert
 			// as canceled.
 			if (keyEventArgs.KeyCode == Keys.Escape)
 			{
-				_actionReceiver.ClearSelection();
-				_actionReceiver.SelectShapes(_insertedShapes);
+				_actionReceiver.ClearSelectedShapes();
+				_actionReceiver.AddToSelectedShapes(_insertedShapes);
 				Terminate();
 				keyEventArgs.Handled = true;
 			}
@@ -205,18 +206,18 @@ namespace Ixtador.Forms.Cad.Insert
 			{
 				if (stage == Stage.FirstPoint)
 				{
-					movingPt1.Cancel();
+					movingPt1.Terminate();
 				}
 				else if (stage == Stage.SecondPoint)
 				{
-					movingPt2.Cancel();
+					movingPt2.Terminate();
 				}
 				// Stage is reset so a later Terminate does not cancel a point action a second
 				// time.
 				stage = Stage.None;
 				_actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
-				_actionReceiver.ClearSelection();
-				_actionReceiver.SelectShapes(_insertedShapes);
+				_actionReceiver.ClearSelectedShapes();
+				_actionReceiver.AddToSelectedShapes(_insertedShapes);
 
 				// 作図が終了したら、action を終了させる
 				if (_actionCompleted != null)
@@ -269,11 +270,11 @@ namespace Ixtador.Forms.Cad.Insert
 		{
 			if (stage == Stage.FirstPoint)
 			{
-				movingPt1.Cancel();
+				movingPt1.Terminate();
 			}
 			else if (stage == Stage.SecondPoint)
 			{
-				movingPt2.Cancel();
+				movingPt2.Terminate();
 			}
 			if (_actionCompleted != null)
 			{

@@ -5,6 +5,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Forms.Cad.Snap;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Forms.Cad.Insert
 {
@@ -128,8 +129,8 @@ namespace Ixtador.Forms.Cad.Insert
         private void ContinuousMode(IxtadorPoint ptStart)
         {
             m_beginPoint = ptStart;
-            m_lenAngGetAction = new LengthAndAngleGettingAction(m_lisener);
-            m_lenAngGetAction.Cursor = m_lisener.GetCursor(IxtadorCursors.LineMove);
+            m_lenAngGetAction = m_lisener.CreateLengthAndAngleGettingAction();
+            m_lisener.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
             m_lisener.PushAction(m_lenAngGetAction);
             m_lenAngGetAction.ActionCompleted += TwoPointsMode_LengthAngGetCompleted;
 
@@ -148,15 +149,15 @@ namespace Ixtador.Forms.Cad.Insert
         {
             // The point action is popped on both success and cancel, so a cancelled pick never
             // leaves a stale action on the receiver's stack.
-            m_lisener.PopAction(m_beginPointGetAction);
-            if (!e.IsCancelled)
+            m_lisener.RemoveAction(m_beginPointGetAction);
+            if (!e.Cancelled)
             {
                 //执行Shape的绘制
                 m_beginPoint = m_beginPointGetAction.Point.Clone();
                 // This overload takes no receiver, unlike ContinuousMode; the receiver is only
                 // supplied later through Initialize.
-                m_lenAngGetAction = new LengthAndAngleGettingAction();
-                m_lenAngGetAction.Cursor = m_lisener.GetCursor(IxtadorCursors.LineMove);
+                m_lenAngGetAction = m_lisener.CreateLengthAndAngleGettingAction();
+                m_lisener.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
                 m_lisener.PushAction(m_lenAngGetAction);
                 m_lenAngGetAction.ActionCompleted += TwoPointsMode_LengthAngGetCompleted;
 
@@ -165,7 +166,7 @@ namespace Ixtador.Forms.Cad.Insert
                 m_lenAngGetAction.Initialize(m_lisener, m_beginPoint, shpPoints);
                 // The rubber-band point starts on the start point, so the first preview is a
                 // zero-length line until the mouse moves.
-                m_lenAngGetAction.CurrentPoint.CopyFrom(m_beginPoint);
+                m_lenAngGetAction.AcquiredPoint.CopyFrom(m_beginPoint);
 
                 //单线段绘制行为设置为长度和角度的获取状态
                 m_insertState = InsertState.LengthAngleGet;
@@ -177,13 +178,13 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         void TwoPointsMode_LengthAngGetCompleted(object sender, ActionResultEventArgs e)
         {
-            m_lisener.PopAction(m_lenAngGetAction);
-            if (!e.IsCancelled)
+            m_lisener.RemoveAction(m_lenAngGetAction);
+            if (!e.Cancelled)
             {
                 // The angle goes straight into Math.Cos/Sin, so it is in radians. Example: start
                 // (10,0), length 5, angle pi/2 gives end (10,5).
-                m_length = m_lenAngGetAction.Length;
-                m_angle = m_lenAngGetAction.Angle;
+                m_length = m_lenAngGetAction.AcquiredLength;
+                m_angle = m_lenAngGetAction.AcquiredAngle;
 
                 //计时终点坐标
                 IxtadorPoint ptEnd = new IxtadorPoint();
@@ -191,19 +192,19 @@ namespace Ixtador.Forms.Cad.Insert
                 ptEnd.Y = m_beginPoint.Y + (float)(m_length * Math.Sin(m_angle));
                 // A zero-length result, such as length 0, creates no shape. The action instead
                 // restarts length/angle input from the same start point.
-                if(!Util.IsEqual(m_beginPoint, ptEnd))
+                if(!m_beginPoint.IsEqual(ptEnd))
                 {
                     //设置直线的两个间端点，*根据命令进行参数
                     IxtadorLine shpLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);                 
-                    shpLine.BeginPoint.CopyFrom(m_beginPoint);
+                    shpLine.StartPoint.CopyFrom(m_beginPoint);
                     shpLine.EndPoint.X = ptEnd.X;
                     shpLine.EndPoint.Y = ptEnd.Y;
                     //添加Undo/Redo的会恢复令牌
-                    ActionToken undoRedoToken = new ActionToken(m_lisener.CommandSource, m_lisener.CommandName, IxtadorCommandNames.Undo_LineInsert);
+                    ActionToken undoRedoToken = m_lisener.UndoRedoStack.IssueNewToken(m_lisener.CanvasId, IxtadorCommandNames.Undo_LineInsert);
                     //添加Shape，修改Undo/Redo会恢复令牌，记录会恢复信息，最后该会退令牌
-                    m_lisener.AddShape(shpLine);
-                    CommandHelper.StartUndoRedoRecord(m_lisener.CommandSource, undoRedoToken);
-                    m_lisener.InvalidateTargetView(InvalidateViewLevels.ShapeLayers);
+                    m_lisener.AddNewShapes(shpLine);
+                    m_lisener.UndoRedoStack.ReturnToken(undoRedoToken);
+                    m_lisener.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     // The state is set to Ended before ContinuousMode runs, and ContinuousMode
                     // sets it back to LengthAngleGet. Reversing the two lines would leave the
                     // action stuck in Ended.
@@ -216,13 +217,13 @@ namespace Ixtador.Forms.Cad.Insert
                     }
                     else
                     {
-                        m_lisener.ClearHighlightedShapes();
-                        m_lisener.DrawShape(shpLine);
+                        m_lisener.ClearSelectedShapes();
+                        m_lisener.AddToSelectedShapes(shpLine);
                         if (m_insertCompElv != null)
                         {
                             // Only single-line mode reports success here. In continuous mode,
                             // completion comes from Enter, Escape or the context menu.
-                            m_insertCompElv(this, ActionResultEventArgs.SucceededResult);
+                            m_insertCompElv(this, new ActionResultEventArgs());
                         }
                     }
                 }
@@ -279,14 +280,14 @@ namespace Ixtador.Forms.Cad.Insert
         {
             // The preview uses the highlight colour of the target form, not the shape's final
             // colour.
-            graphics.SetShapeTemporaryColor(Configurations.HighlightedShapeColor(m_lisener.TargetForm));
+            graphics.SetDrawingColor(m_lisener.Environment.InsertingShapeColor);
 
             if (m_insertState == InsertState.LengthAngleGet)
             {
                 // Length and angle are read from the live action on every repaint, using the same
                 // end-point formula as the committed line.
-                m_length = m_lenAngGetAction.Length;
-                m_angle = m_lenAngGetAction.Angle;
+                m_length = m_lenAngGetAction.AcquiredLength;
+                m_angle = m_lenAngGetAction.AcquiredAngle;
                        
                 float nX = m_beginPoint.X + (float)(m_length * Math.Cos(m_angle));
                 float nY = m_beginPoint.Y + (float)(m_length * Math.Sin(m_angle));
@@ -314,17 +315,40 @@ namespace Ixtador.Forms.Cad.Insert
                     m_menuItem = new ContextMenuItemInfo("TwoPointsEnding", "结束折线绘制", Onm_menuItemClick);
                 }
 
-                ContextMenuUtil.Add(menus, m_menuItem);
+                menus.Add(m_menuItem);
             }
         }
 
         private void Onm_menuItemClick(object sender, EventArgs e)
         {
-            m_lisener.ClearHighlightedShapes();
+            m_lisener.ClearSelectedShapes();
             // Helper shapes are cancelled before EndInserting, so nothing temporary is left on the
             // canvas after the chain ends.
-            m_lisener.CancleAssistShapes(m_drawElemList);
             EndInserting();
+        }
+
+        /// <summary>
+        /// Ends the insert: the live sub-action is cancelled and the lines drawn so far stay.
+        /// </summary>
+        private void EndInserting()
+        {
+            switch (m_insertState)
+            {
+                case InsertState.BeginPointGet:
+                    m_beginPointGetAction.Terminate();
+                    break;
+                case InsertState.LengthAngleGet:
+                    m_lenAngGetAction.Terminate();
+                    break;
+                default:
+                    break;
+            }
+            m_insertState = InsertState.Ended;
+            if (m_insertCompElv != null)
+            {
+                m_insertCompElv(this, new ActionResultEventArgs());
+            }
+            m_lisener.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         /// <summary>
@@ -339,10 +363,10 @@ namespace Ixtador.Forms.Cad.Insert
             }
             m_lisener = actReceiver;
             m_insertState = InsertState.BeginPointGet;
-            m_beginPointGetAction = new PointGettingAction(m_lisener);
-            m_beginPointGetAction.Cursor = m_lisener.GetCursor(IxtadorCursors.LinePoint);
+            m_beginPointGetAction = m_lisener.CreatePointGettingAction();
+            m_lisener.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
             m_lisener.PushAction(m_beginPointGetAction);
-            m_beginPointGetAction.SnappingAgent = m_lisener;
+            m_beginPointGetAction.Initialize(m_lisener);
             m_beginPointGetAction.ActionCompleted += this.TwoPointsMode_ActionCompleted;
         }
         
@@ -359,8 +383,7 @@ namespace Ixtador.Forms.Cad.Insert
             // runs afterwards.
             if(keyEventArgs.KeyCode == Keys.Escape)
             {
-                m_lisener.ClearHighlightedShapes();
-                m_lisener.CancleAssistShapes(m_drawElemList);
+                m_lisener.ClearSelectedShapes();
                 EndInserting();
                 keyEventArgs.Handled = true;
 
@@ -376,15 +399,14 @@ namespace Ixtador.Forms.Cad.Insert
                 {
                     // Pressing Enter while a length is being entered cancels only the pending
                     // segment. Lines already added stay, and the action reports success.
-                    m_lenAngGetAction.Cancel();
+                    m_lenAngGetAction.Terminate();
                     //高亮线段集合清零
-                    m_lisener.ClearHighlightedShapes();
-                    m_lisener.CancleAssistShapes(m_drawElemList);
+                    m_lisener.ClearSelectedShapes();
                     if (m_insertCompElv != null)
                     {
-                        m_insertCompElv(this, ActionResultEventArgs.SucceededResult);
+                        m_insertCompElv(this, new ActionResultEventArgs());
                     }
-                    m_lisener.InvalidateTargetView(InvalidateViewLevels.ShapeLayers);
+                    m_lisener.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
                     m_insertState = InsertState.Ended;
                     keyEventArgs.Handled = true;
@@ -430,7 +452,7 @@ namespace Ixtador.Forms.Cad.Insert
             }
             // Every mouse move repaints only the action layers, which redraws the rubber-band
             // preview without redrawing the shapes.
-            m_lisener.InvalidateTargetView(InvalidateViewLevels.ActionLayers);
+            m_lisener.InvalidateView(InvalidateViewLevels.ActionLayers);
             mouseEventArgs.Handled = true;
         }
 
@@ -459,10 +481,10 @@ namespace Ixtador.Forms.Cad.Insert
             switch (m_insertState)
             {
                 case InsertState.BeginPointGet:
-                    m_beginPointGetAction.Cancel();
+                    m_beginPointGetAction.Terminate();
                     break;
                 case InsertState.LengthAngleGet:
-                    m_lenAngGetAction.Cancel();
+                    m_lenAngGetAction.Terminate();
                     break;
                 
                 default:
@@ -472,9 +494,9 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 // Terminate always reports a result made with Create(true), whatever state the
                 // action was in.
-                m_insertCompElv(this, ActionResultEventArgs.Create(true));
+                m_insertCompElv(this, new ActionResultEventArgs(true));
             }
-            m_lisener.InvalidateTargetView(InvalidateViewLevels.ShapeLayers);
+            m_lisener.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         /// <summary>
