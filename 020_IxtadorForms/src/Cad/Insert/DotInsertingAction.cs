@@ -2,6 +2,7 @@ namespace Ixtador.Forms.Cad.Insert
 {
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.UndoRedo;
+    using Ixtador.Framework.Factory;
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
@@ -74,20 +75,20 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void _getPoint_ActionCompleted(object sender, ActionResultEventArgs args)
         {
-            _actReceiver.RemoveReferenceAction(_getPoint);
-            if (!ActionResultEventArgs.IsCanceled(args))
+            _actReceiver.RemoveAction(_getPoint);
+            if (!args.IsCanceled)
             {
-                IxtadorDot tempDot = (IxtadorDot)Misc.New(IxtadorShapeType.Dot);
-                tempDot.X = _getPoint.ExactPickedPoint.X;
-                tempDot.Y = _getPoint.ExactPickedPoint.Y;
-                ActionToken undoToken = _actReceiver.UndoRedoService.BeginAction(_actReceiver.Resource, LocalHelper.GetString(29216));
-                _actReceiver.AppendUndoShape(tempDot);
-                _actReceiver.UndoRedoService.EndAction(undoToken);
-                _actReceiver.SaveShapeMask();
-                _actReceiver.AddSuppliedShape(tempDot);
+                IxtadorDot tempDot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
+                tempDot.X = _getPoint.AcquiredPoint.X;
+                tempDot.Y = _getPoint.AcquiredPoint.Y;
+                ActionToken undoToken = _actReceiver.UndoRedoStack.IssueNewToken(_actReceiver.CanvasId, global::A.VH.A(29216));
+                _actReceiver.AddNewShapes(tempDot);
+                _actReceiver.UndoRedoStack.ReturnToken(undoToken);
+                _actReceiver.ClearSelectedShapes();
+                _actReceiver.AddToSelectedShapes(tempDot);
                 if (_actionCompleted != null)
                 {
-                    this._actionCompleted(this, ActionResultEventArgs.FromCompletion());
+                    this._actionCompleted(this, new ActionResultEventArgs());
                 }
             }
         }
@@ -102,12 +103,12 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         public void Draw(IShapeDraw graphics)
         {
-            graphics.SetStroke(_actReceiver.View.PreviewStroke);
+            graphics.SetDrawingColor(_actReceiver.Environment.InsertingShapeColor);
             // A new dot is made for each frame and is only drawn. It is never added to the canvas.
-            IxtadorDot tempDot = (IxtadorDot)Misc.New(IxtadorShapeType.Dot);
-            tempDot.X = _getPoint.ExactPickedPoint.X;
-            tempDot.Y = _getPoint.ExactPickedPoint.Y;
-            graphics.FillDot(tempDot);
+            IxtadorDot tempDot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
+            tempDot.X = _getPoint.AcquiredPoint.X;
+            tempDot.Y = _getPoint.AcquiredPoint.Y;
+            graphics.DrawDot(tempDot);
         }
 
         public void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
@@ -121,14 +122,14 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(LocalHelper.GetString(14074));
+                throw new ArgumentNullException(global::A.VH.A(14074));
             }
             _actReceiver = actReceiver;
-            _getPoint = new PointGettingAction(_actReceiver);
-            _getPoint.Instruction = _actReceiver.GetInstructionText(LocalHelper.GetString(2012));
-            _actReceiver.AddReferenceAction(_getPoint);
+            _getPoint = _actReceiver.CreatePointGettingAction();
+            _getPoint.Tooltip = _actReceiver.GetLocalizeString(global::A.VH.A(2012));
+            _actReceiver.PushAction(_getPoint);
             _getPoint.ActionCompleted += new EventHandler<ActionResultEventArgs>(_getPoint_ActionCompleted);
-            _getPoint.ParentAction = _actReceiver;
+            _getPoint.Initialize(_actReceiver);
         }
 
         public void KeyDown(CanvasKeyEventArgs keyEventArgs)
@@ -143,7 +144,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(LocalHelper.GetString(14097));
+                throw new ArgumentNullException(global::A.VH.A(14097));
             }
             if (mouseEventArgs.Button == MouseButtons.Left)
             {
@@ -155,7 +156,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(LocalHelper.GetString(14097));
+                throw new ArgumentNullException(global::A.VH.A(14097));
             }
             _actReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
             mouseEventArgs.Handled = true;
@@ -174,7 +175,7 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         public void Terminate()
         {
-            _getPoint.Cancel();
+            _getPoint.Terminate();
             if (_actionCompleted != null)
             {
                 _actionCompleted(this, new ActionResultEventArgs(true));

@@ -5,6 +5,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Forms.Cad.Insert
 {
@@ -38,18 +39,18 @@ namespace Ixtador.Forms.Cad.Insert
 
         void pgAction0_ActionCompleted(object sender, ActionResultEventArgs args)
         {
-            this.actionReceiver.RemoveEntity(this.pgAction0);
+            this.actionReceiver.RemoveAction(this.pgAction0);
 
             if (!args.IsCanceled)
             {
-                this.pgAction1 = Ixtador.Forms.Cad.Factory.CreateAction<PointGettingAction>(this.actionReceiver);
-                this.pgAction1.Title = this.actionReceiver.Message("End");
-                this.actionReceiver.AddEntity(this.pgAction1);
-                this.pgAction1.ContextActionReceiver = this.actionReceiver;
+                this.pgAction1 = this.actionReceiver.CreatePointGettingAction();
+                this.pgAction1.Tooltip = this.actionReceiver.GetLocalizeString("End");
+                this.actionReceiver.PushAction(this.pgAction1);
+                this.pgAction1.Initialize(this.actionReceiver);
                 this.pgAction1.ActionCompleted += new EventHandler<ActionResultEventArgs>(pgAction1_ActionCompleted);
                 // The first corner is the dynamic start point, so the preview is drawn from it to
                 // the cursor.
-                this.pgAction1.DynamicStartPoint = this.pgAction0.GetPosition().ToIxtadorPoint(); ;
+                this.pgAction1.AcquiredPoint = this.pgAction0.AcquiredPoint.ToIxtadorPoint(); ;
 
                 this.state = ID.C;
             }
@@ -57,39 +58,39 @@ namespace Ixtador.Forms.Cad.Insert
 
         void pgAction1_ActionCompleted(object sender, ActionResultEventArgs args)
         {
-            this.actionReceiver.RemoveEntity(this.pgAction1);
+            this.actionReceiver.RemoveAction(this.pgAction1);
 
             if (!args.IsCanceled)
             {
-                float _sx = this.pgAction0.GetPosition().X;
-                float _sy = this.pgAction0.GetPosition().Y;
-                float _ex = this.pgAction1.GetPosition().X;
-                float _ey = this.pgAction1.GetPosition().Y;
+                float _sx = this.pgAction0.AcquiredPoint.X;
+                float _sy = this.pgAction0.AcquiredPoint.Y;
+                float _ex = this.pgAction1.AcquiredPoint.X;
+                float _ey = this.pgAction1.AcquiredPoint.Y;
 
                 // Both coordinates must differ; equal X or Y would give a zero-width or
                 // zero-height rectangle, so the second corner is asked for again.
                 if (_sx != _ex && _sy != _ey)
                 {
-                    IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
+                    IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                     // Normalising corners makes vertex order independent of drag direction; e.g.
                     // corners (5,8) and (2,3) give (2,3),(5,3),(5,8),(2,8).
                     float _minX = Math.Min(_sx, _ex);
                     float _maxX = Math.Max(_sx, _ex);
                     float _minY = Math.Min(_sy, _ey);
                     float _maxY = Math.Max(_sy, _ey);
-                    polyline.VertexList.Add(new IxtadorPoint(_minX, _minY));
-                    polyline.VertexList.Add(new IxtadorPoint(_maxX, _minY));
-                    polyline.VertexList.Add(new IxtadorPoint(_maxX, _maxY));
-                    polyline.VertexList.Add(new IxtadorPoint(_minX, _maxY));
-                    polyline.SetClose(true);
+                    polyline.Vertices.Add(new IxtadorPoint(_minX, _minY));
+                    polyline.Vertices.Add(new IxtadorPoint(_maxX, _minY));
+                    polyline.Vertices.Add(new IxtadorPoint(_maxX, _maxY));
+                    polyline.Vertices.Add(new IxtadorPoint(_minX, _maxY));
+                    polyline.Closed = true;
                     // The rectangle manipulator lets later edits keep the shape rectangular rather
                     // than editing it as a free polyline.
-                    polyline.Manipulator = ManipulatorFactory.Create(IxtadorManipulatorType.DefaultRectangle);
-                    ActionToken token = AppCommand.MultiTokenBegin(this.actionReceiver.Undoer, this.actionReceiver.Redoer, "Insert Rectangle");
-                    this.actionReceiver.AddShape(polyline);
-                    AppCommand.MultiTokenEnd(this.actionReceiver.Undoer, token);
-                    this.actionReceiver.AddUndoToken();
-                    this.actionReceiver.Selection(polyline);
+                    polyline.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Rectangle);
+                    ActionToken token = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, "Insert Rectangle");
+                    this.actionReceiver.AddNewShapes(polyline);
+                    this.actionReceiver.UndoRedoStack.ReturnToken(token);
+                    this.actionReceiver.ClearSelectedShapes();
+                    this.actionReceiver.AddToSelectedShapes(polyline);
 
                     this.state = ID.A;
 
@@ -102,11 +103,11 @@ namespace Ixtador.Forms.Cad.Insert
                 {
                     // The repeated prompt has no title set, unlike the first one for the second
                     // corner.
-                    this.pgAction1 = Ixtador.Forms.Cad.Factory.CreateAction<PointGettingAction>(this.actionReceiver);
-                    this.actionReceiver.AddEntity(this.pgAction1);
-                    this.pgAction1.ContextActionReceiver = this.actionReceiver;
+                    this.pgAction1 = this.actionReceiver.CreatePointGettingAction();
+                    this.actionReceiver.PushAction(this.pgAction1);
+                    this.pgAction1.Initialize(this.actionReceiver);
                     this.pgAction1.ActionCompleted += new EventHandler<ActionResultEventArgs>(pgAction1_ActionCompleted);
-                    this.pgAction1.DynamicStartPoint = this.pgAction0.GetPosition().ToIxtadorPoint(); ;
+                    this.pgAction1.AcquiredPoint = this.pgAction0.AcquiredPoint.ToIxtadorPoint(); ;
 
                     this.state = ID.C;
                 }
@@ -117,15 +118,15 @@ namespace Ixtador.Forms.Cad.Insert
         {
             // Chains a new rectangle: the previous second corner becomes the dynamic start of the
             // first point action.
-            this.pgAction0.DynamicStartPoint = this.pgAction1.GetPosition().ToIxtadorPoint();
+            this.pgAction0.AcquiredPoint = this.pgAction1.AcquiredPoint.ToIxtadorPoint();
 
-            this.pgAction1 = Ixtador.Forms.Cad.Factory.CreateAction<PointGettingAction>(this.actionReceiver);
-            this.actionReceiver.AddEntity(this.pgAction1);
-            this.pgAction1.ContextActionReceiver = this.actionReceiver;
+            this.pgAction1 = this.actionReceiver.CreatePointGettingAction();
+            this.actionReceiver.PushAction(this.pgAction1);
+            this.pgAction1.Initialize(this.actionReceiver);
             this.pgAction1.ActionCompleted += new System.EventHandler<Ixtador.Forms.Cad.ActionResultEventArgs>(pgAction1_ActionCompleted);
             // The new second-corner action starts at the first corner's position, so the preview
             // begins as an empty rectangle.
-            this.pgAction1.GetPosition().CopyFrom(this.pgAction0.GetPosition());
+            this.pgAction1.AcquiredPoint.CopyFrom(this.pgAction0.AcquiredPoint);
 
             this.state = ID.C;
         }
@@ -139,22 +140,22 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 if (this.pgAction1 != null)
                 {
-                    float _sx = this.pgAction0.GetPosition().X;
-                    float _sy = this.pgAction0.GetPosition().Y;
-                    float _ex = this.pgAction1.GetPosition().X;
-                    float _ey = this.pgAction1.GetPosition().Y;
+                    float _sx = this.pgAction0.AcquiredPoint.X;
+                    float _sy = this.pgAction0.AcquiredPoint.Y;
+                    float _ex = this.pgAction1.AcquiredPoint.X;
+                    float _ey = this.pgAction1.AcquiredPoint.Y;
 
-                    graphics.Color(this.actionReceiver.CanvasOption.ActionColor);
+                    graphics.SetDrawingColor(this.actionReceiver.Environment.InsertingShapeColor);
 
                     float _minX = Math.Min(_sx, _ex);
                     float _maxX = Math.Max(_sx, _ex);
                     float _minY = Math.Min(_sy, _ey);
                     float _maxY = Math.Max(_sy, _ey);
 
-                    graphics.Line(_minX, _minY, _maxX, _minY);
-                    graphics.Line(_maxX, _minY, _maxX, _maxY);
-                    graphics.Line(_maxX, _maxY, _minX, _maxY);
-                    graphics.Line(_minX, _maxY, _minX, _minY);
+                    graphics.DrawLine(_minX, _minY, _maxX, _minY);
+                    graphics.DrawLine(_maxX, _minY, _maxX, _maxY);
+                    graphics.DrawLine(_maxX, _maxY, _minX, _maxY);
+                    graphics.DrawLine(_minX, _maxY, _minX, _minY);
                 }
             }
         }
@@ -178,10 +179,10 @@ namespace Ixtador.Forms.Cad.Insert
 
             this.actionReceiver = actReceiver;
 
-            this.pgAction0 = Ixtador.Forms.Cad.Factory.CreateAction<PointGettingAction>(this.actionReceiver);
-            this.pgAction0.Title = this.actionReceiver.Message("Start");
-            this.actionReceiver.AddEntity(this.pgAction0);
-            this.pgAction0.ContextActionReceiver = this.actionReceiver;
+            this.pgAction0 = this.actionReceiver.CreatePointGettingAction();
+            this.pgAction0.Tooltip = this.actionReceiver.GetLocalizeString("Start");
+            this.actionReceiver.PushAction(this.pgAction0);
+            this.pgAction0.Initialize(this.actionReceiver);
             this.pgAction0.ActionCompleted += new EventHandler<ActionResultEventArgs>(pgAction0_ActionCompleted);
 
             this.state = ID.B;
@@ -197,20 +198,20 @@ namespace Ixtador.Forms.Cad.Insert
 
             // Escape terminates and reports a cancelled result; Enter stops input and reports a
             // normal completion without inserting anything.
-            if (keyEventArgs.Key == Keys.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 this.Terminate();
                 keyEventArgs.Handled = true;
             }
-            else if (keyEventArgs.Key == Keys.Enter)
+            else if (keyEventArgs.KeyCode == Keys.Enter)
             {
                 if(this.state == ID.B)
                 {
-                    this.pgAction0.Cancel();
+                    this.pgAction0.Terminate();
                 }
                 else if(this.state == ID.C)
                 {
-                    this.pgAction1.Cancel();
+                    this.pgAction1.Terminate();
                 }
 
                 this.state = ID.A;
@@ -285,11 +286,11 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (this.state == ID.B)
             {
-                this.pgAction0.Cancel();
+                this.pgAction0.Terminate();
             }
             else if (this.state == ID.C)
             {
-                this.pgAction1.Cancel();
+                this.pgAction1.Terminate();
             }
 
             // The completion event is raised before invalidating so listeners see the cancelled
