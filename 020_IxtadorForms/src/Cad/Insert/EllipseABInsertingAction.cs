@@ -4,6 +4,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 using System.Windows.Forms;
 
 namespace Ixtador.Forms.Cad.Insert
@@ -41,18 +42,18 @@ namespace Ixtador.Forms.Cad.Insert
 
 		public void Draw(IShapeDraw graphics)
 		{
-			int lineColor = this.receiver.Document.OverlapArgbColor;
+			int lineColor = this.receiver.Environment.InsertingShapeColor;
 			if (this.step == Step.SecondPoint)
 			{
-				graphics.SetLineColor(lineColor);
+				graphics.SetDrawingColor(lineColor);
 				IxtadorPoint firstPoint = new IxtadorPoint(this.pointGetting.Point);
-				IxtadorPoint endPoint = new IxtadorPoint(this.axisGetting.EndVertex);
+				IxtadorPoint endPoint = new IxtadorPoint(this.axisGetting.AcquiredPoint);
 				// The first axis is a full diameter, so its half is the radius of the preview
 				// circle around its midpoint.
-				float radius = this.axisGetting.Length / 2f;
+				float radius = this.axisGetting.AcquiredLength / 2f;
 				IxtadorPoint center = IxtadorPoint.MidPoint(firstPoint, endPoint);
 				graphics.DrawLine(firstPoint, endPoint);
-				graphics.DrawEllipse(center.x, center.y, radius);
+				graphics.DrawCircle(center.x, center.y, radius);
 			}
 			else
 			{
@@ -60,30 +61,30 @@ namespace Ixtador.Forms.Cad.Insert
 				{
 					return;
 				}
-				graphics.SetLineColor(lineColor);
+				graphics.SetDrawingColor(lineColor);
 				IxtadorPoint firstPoint = new IxtadorPoint(this.pointGetting.Point);
-				IxtadorPoint endPoint = new IxtadorPoint(this.axisGetting.EndVertex);
-				float radius = this.axisGetting.Length / 2f;
-				float angle = this.axisGetting.Angle;
-				float length = this.minorAxisGetting.Length;
+				IxtadorPoint endPoint = new IxtadorPoint(this.axisGetting.AcquiredPoint);
+				float radius = this.axisGetting.AcquiredLength / 2f;
+				float angle = this.axisGetting.AcquiredAngle;
+				float length = this.minorAxisGetting.AcquiredLength;
 				IxtadorPoint center = IxtadorPoint.MidPoint(firstPoint, endPoint);
 				// The preview ellipse is built only for a positive half-axis. A zero length would
 				// give a zero radius ratio.
 				if (length > 0f && length > 0f)
 				{
-					IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)Shape.Create(IxtadorShapeType.EllipticalArc);
+					IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
 					ellipse.RotationAngle = angle;
 					ellipse.StartAngle = 0f;
-					ellipse.EndAngle = 6.2831855f;
+					ellipse.SweepAngle = 6.2831855f;
 					ellipse.Center = center;
 					ellipse.Radius = radius;
 					// RadiusRatio is the second half-axis over the first. For example, an axis 10
 					// long gives radius 5, and a half-axis of 2 gives ratio 0.4.
-					ellipse.RadiusRatio = length / radius;
+					ellipse.RatioMinorMajor = length / radius;
 					graphics.DrawShape(ellipse);
 				}
 				// The guide line from the center is drawn even while no ellipse can be shown.
-				graphics.DrawLine(center, this.minorAxisGetting.EndVertex);
+				graphics.DrawLine(center, this.minorAxisGetting.EndPoint);
 			}
 		}
 
@@ -100,8 +101,8 @@ namespace Ixtador.Forms.Cad.Insert
 				throw new ArgumentNullException(global::A.VH.A(14074));
 			}
 			this.receiver = actReceiver;
-			this.pointGetting = new PointGettingAction(this.receiver);
-			this.pointGetting.ToolTipText = this.receiver.GetLocalizedText(global::A.VH.A(2157));
+			this.pointGetting = this.receiver.CreatePointGettingAction();
+			this.pointGetting.Tooltip = this.receiver.GetLocalizeString(global::A.VH.A(2157));
 			this.receiver.AddAction(this.pointGetting);
 			this.pointGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnPointGettingCompleted);
 			this.pointGetting.Initialize(this.receiver);
@@ -205,8 +206,8 @@ namespace Ixtador.Forms.Cad.Insert
 			// The point is copied here and later read back from pointGetting. That is why
 			// pointGetting is kept after removal.
 			IxtadorPoint firstPoint = new IxtadorPoint(this.pointGetting.Point);
-			this.axisGetting = new LengthAndAngleGettingAction(this.receiver);
-			this.axisGetting.ToolTipText = this.receiver.GetLocalizedText(global::A.VH.A(2100));
+			this.axisGetting = this.receiver.CreateLengthAndAngleGettingAction();
+			this.axisGetting.LengthAndAngleTooltip = this.receiver.GetLocalizeString(global::A.VH.A(2100));
 			this.receiver.AddAction(this.axisGetting);
 			this.axisGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnAxisGettingCompleted);
 			EventHandler<LengthValidationEventArgs> validation = this.ValidatePositiveLength;
@@ -223,14 +224,14 @@ namespace Ixtador.Forms.Cad.Insert
 			}
 			// A zero-length axis has no direction. The axis input is restarted from the same first
 			// point instead of moving on.
-			if (this.axisGetting.Length != 0f)
+			if (this.axisGetting.AcquiredLength != 0f)
 			{
-				float angle = this.axisGetting.Angle;
+				float angle = this.axisGetting.AcquiredAngle;
 				IxtadorPoint firstPoint = new IxtadorPoint(this.pointGetting.Point);
-				IxtadorPoint endPoint = new IxtadorPoint(this.axisGetting.EndVertex);
+				IxtadorPoint endPoint = new IxtadorPoint(this.axisGetting.AcquiredPoint);
 				IxtadorPoint center = IxtadorPoint.MidPoint(firstPoint, endPoint);
-				this.minorAxisGetting = new LengthGettingAction(this.receiver);
-				this.minorAxisGetting.ToolTipText = this.receiver.GetLocalizedText(global::A.VH.A(2293));
+				this.minorAxisGetting = this.receiver.CreateLengthGettingAction();
+				this.minorAxisGetting.EndPointTooltip = this.receiver.GetLocalizeString(global::A.VH.A(2293));
 				this.receiver.AddAction(this.minorAxisGetting);
 				this.minorAxisGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnMinorAxisGettingCompleted);
 				EventHandler<LengthValidationEventArgs> validation = this.ValidateMinorAxis;
@@ -241,8 +242,8 @@ namespace Ixtador.Forms.Cad.Insert
 				return;
 			}
 			IxtadorPoint startPoint = new IxtadorPoint(this.pointGetting.Point);
-			this.axisGetting = new LengthAndAngleGettingAction(this.receiver);
-			this.axisGetting.ToolTipText = this.receiver.GetLocalizedText(global::A.VH.A(2100));
+			this.axisGetting = this.receiver.CreateLengthAndAngleGettingAction();
+			this.axisGetting.LengthAndAngleTooltip = this.receiver.GetLocalizeString(global::A.VH.A(2100));
 			this.receiver.AddAction(this.axisGetting);
 			this.axisGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnAxisGettingCompleted);
 			EventHandler<LengthValidationEventArgs> positiveValidation = this.ValidatePositiveLength;
@@ -254,37 +255,37 @@ namespace Ixtador.Forms.Cad.Insert
 		{
 			this.receiver.RemoveAction(this.minorAxisGetting);
 			// The shape is created before the cancel check and dropped on cancel.
-			IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)Shape.Create(IxtadorShapeType.EllipticalArc);
+			IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
 			if (e.Cancelled)
 			{
 				return;
 			}
-			if (this.minorAxisGetting.Length != 0f)
+			if (this.minorAxisGetting.AcquiredLength != 0f)
 			{
 				IxtadorPoint firstPoint = new IxtadorPoint(this.pointGetting.Point);
-				IxtadorPoint endPoint = new IxtadorPoint(this.axisGetting.EndVertex);
+				IxtadorPoint endPoint = new IxtadorPoint(this.axisGetting.AcquiredPoint);
 				IxtadorPoint center = IxtadorPoint.MidPoint(firstPoint, endPoint);
 				// The major radius is half of the picked axis, measured between the two end
 				// points.
-				float radius = this.axisGetting.Length / 2f;
-				float length = this.minorAxisGetting.Length;
-				float angle = this.axisGetting.Angle;
+				float radius = this.axisGetting.AcquiredLength / 2f;
+				float length = this.minorAxisGetting.AcquiredLength;
+				float angle = this.axisGetting.AcquiredAngle;
 				ellipse.RotationAngle = angle;
 				ellipse.StartAngle = 0f;
-				ellipse.EndAngle = 6.2831855f;
+				ellipse.SweepAngle = 6.2831855f;
 				ellipse.Center = center;
 				ellipse.Radius = radius;
-				ellipse.RadiusRatio = length / radius;
-				ellipse.Manipulator = ManipulatorFactory.Create(IxtadorManipulatorType.Ellipse);
+				ellipse.RatioMinorMajor = length / radius;
+				ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
 				// Adding the shape between BeginAction and EndAction makes the insertion one
 				// undoable step.
-				ActionToken token = this.receiver.Document.BeginAction(this.receiver.Model, global::A.VH.A(29237));
-				this.receiver.AddShape(ellipse);
-				this.receiver.Document.EndAction(token);
-				this.receiver.UpdateView();
+				ActionToken token = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, global::A.VH.A(29237));
+				this.receiver.AddNewShapes(ellipse);
+				this.receiver.UndoRedoStack.ReturnToken(token);
+				this.receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 				// The step is set to Done before completion, so a later Terminate stops no
 				// sub-action.
-				this.receiver.SelectShape(ellipse);
+				this.receiver.AddToSelectedShapes(ellipse);
 				this.step = Step.Done;
 				if (this.ActionCompleted != null)
 				{
@@ -294,13 +295,13 @@ namespace Ixtador.Forms.Cad.Insert
 			}
 			else
 			{
-				float angle = this.axisGetting.Angle;
+				float angle = this.axisGetting.AcquiredAngle;
 				IxtadorPoint firstPoint = new IxtadorPoint(this.pointGetting.Point);
-				IxtadorPoint endPoint = new IxtadorPoint(this.axisGetting.EndVertex);
+				IxtadorPoint endPoint = new IxtadorPoint(this.axisGetting.AcquiredPoint);
 				IxtadorPoint center = IxtadorPoint.MidPoint(firstPoint, endPoint);
 				// A zero half-axis starts the input again from the same center and direction. The
 				// replacement picker gets no tool tip.
-				this.minorAxisGetting = new LengthGettingAction(this.receiver);
+				this.minorAxisGetting = this.receiver.CreateLengthGettingAction();
 				this.receiver.AddAction(this.minorAxisGetting);
 				this.minorAxisGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnMinorAxisGettingCompleted);
 				EventHandler<LengthValidationEventArgs> validation = this.ValidateMinorAxis;
@@ -315,19 +316,19 @@ namespace Ixtador.Forms.Cad.Insert
 		/// </summary>
 		private void ValidateMinorAxis(object sender, LengthValidationEventArgs e)
 		{
-			if (e.CurrentLength == 0f)
+			if (e.Length == 0f)
 			{
-				e.ValidationMessage = global::A.VH.A(29266);
-				e.ValidLengthFound = false;
+				e.ErrorMessage = global::A.VH.A(29266);
+				e.LengthIsValid = false;
 			}
-			else if (e.CurrentLength <= this.axisGetting.Length / 10000f)
+			else if (e.Length <= this.axisGetting.AcquiredLength / 10000f)
 			{
-				e.ValidationMessage = global::A.VH.A(29347);
-				e.ValidLengthFound = false;
+				e.ErrorMessage = global::A.VH.A(29347);
+				e.LengthIsValid = false;
 			}
 			else
 			{
-				e.ValidLengthFound = true;
+				e.LengthIsValid = true;
 			}
 		}
 
@@ -336,14 +337,14 @@ namespace Ixtador.Forms.Cad.Insert
 		/// </summary>
 		private void ValidatePositiveLength(object sender, LengthValidationEventArgs e)
 		{
-			if (e.CurrentLength <= 0f)
+			if (e.Length <= 0f)
 			{
-				e.ValidationMessage = global::A.VH.A(29446);
-				e.ValidLengthFound = false;
+				e.ErrorMessage = global::A.VH.A(29446);
+				e.LengthIsValid = false;
 			}
 			else
 			{
-				e.ValidLengthFound = true;
+				e.LengthIsValid = true;
 			}
 		}
 	}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 using System.Windows.Forms;
 using Ixtador.Framework;
 
@@ -41,25 +42,25 @@ namespace Ixtador.Forms.Cad.Insert
 
 		public void Draw(IShapeDraw graphics)
 		{
-			int lineColor = this.receiver.Document.OverlapArgbColor;
+			int lineColor = this.receiver.Environment.InsertingShapeColor;
 			if (this.step == Step.MajorRadius)
 			{
-				graphics.SetLineColor(lineColor);
+				graphics.SetDrawingColor(lineColor);
 				IxtadorPoint center = this.centerGetting.Point.Clone();
-				float length = this.majorRadiusGetting.Length;
+				float length = this.majorRadiusGetting.AcquiredLength;
 				// Here the picked length is itself the radius, not a diameter as in the two-point
 				// tool.
-				graphics.DrawEllipse(center.x, center.y, length);
-				graphics.DrawLine(center, this.majorRadiusGetting.EndVertex);
+				graphics.DrawCircle(center.x, center.y, length);
+				graphics.DrawLine(center, this.majorRadiusGetting.AcquiredPoint);
 			}
 			else if (this.step == Step.MinorRadius)
 			{
-				graphics.SetLineColor(lineColor);
-				IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)Shape.Create(IxtadorShapeType.EllipticalArc);
+				graphics.SetDrawingColor(lineColor);
+				IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
 				IxtadorPoint center = new IxtadorPoint(this.centerGetting.Point);
-				float majorLength = this.majorRadiusGetting.Length;
-				float angle = this.majorRadiusGetting.Angle;
-				float minorLength = this.minorRadiusGetting.Length;
+				float majorLength = this.majorRadiusGetting.AcquiredLength;
+				float angle = this.majorRadiusGetting.AcquiredAngle;
+				float minorLength = this.minorRadiusGetting.AcquiredLength;
 				// Both radii must be positive before a preview ellipse is built. Otherwise the
 				// ratio would be zero or the division would be by zero.
 				if (majorLength > 0f && minorLength > 0f)
@@ -68,14 +69,14 @@ namespace Ixtador.Forms.Cad.Insert
 					ellipse.Radius = majorLength;
 					// RadiusRatio is minor over major. For example, a major of 4 and a minor of 1
 					// give 0.25.
-					ellipse.RadiusRatio = minorLength / majorLength;
+					ellipse.RatioMinorMajor = minorLength / majorLength;
 					ellipse.RotationAngle = angle;
 					ellipse.StartAngle = 0f;
-					ellipse.EndAngle = 6.2831855f;
+					ellipse.SweepAngle = 6.2831855f;
 					graphics.DrawShape(ellipse);
 				}
 				// The guide line is drawn even when no ellipse preview can be shown.
-				graphics.DrawLine(center, this.minorRadiusGetting.EndVertex);
+				graphics.DrawLine(center, this.minorRadiusGetting.EndPoint);
 			}
 		}
 
@@ -90,8 +91,8 @@ namespace Ixtador.Forms.Cad.Insert
 				throw new ArgumentNullException(global::A.VH.A(14074));
 			}
 			this.receiver = actReceiver;
-			this.centerGetting = new PointGettingAction(this.receiver);
-			this.centerGetting.ToolTipText = this.receiver.GetLocalizedText(global::A.VH.A(2049));
+			this.centerGetting = this.receiver.CreatePointGettingAction();
+			this.centerGetting.Tooltip = this.receiver.GetLocalizeString(global::A.VH.A(2049));
 			this.receiver.AddAction(this.centerGetting);
 			this.centerGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnCenterGettingCompleted);
 			this.centerGetting.Initialize(this.receiver);
@@ -186,8 +187,8 @@ namespace Ixtador.Forms.Cad.Insert
 			if (!e.Cancelled)
 			{
 				IxtadorPoint center = new IxtadorPoint(this.centerGetting.Point);
-				this.majorRadiusGetting = new LengthAndAngleGettingAction(this.receiver);
-				this.majorRadiusGetting.ToolTipText = this.receiver.GetLocalizedText(global::A.VH.A(2100));
+				this.majorRadiusGetting = this.receiver.CreateLengthAndAngleGettingAction();
+				this.majorRadiusGetting.LengthAndAngleTooltip = this.receiver.GetLocalizeString(global::A.VH.A(2100));
 				this.receiver.AddAction(this.majorRadiusGetting);
 				this.majorRadiusGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnMajorRadiusGettingCompleted);
 				EventHandler<LengthValidationEventArgs> validation = this.ValidatePositiveLength;
@@ -205,21 +206,21 @@ namespace Ixtador.Forms.Cad.Insert
 			}
 			// A zero major radius has no direction, so the major radius input restarts from the
 			// same center.
-			if (this.majorRadiusGetting.Length != 0f)
+			if (this.majorRadiusGetting.AcquiredLength != 0f)
 			{
 				IxtadorPoint center = new IxtadorPoint(this.centerGetting.Point);
-				this.minorRadiusGetting = new LengthGettingAction(this.receiver);
-				this.minorRadiusGetting.ToolTipText = this.receiver.GetLocalizedText(global::A.VH.A(2293));
+				this.minorRadiusGetting = this.receiver.CreateLengthGettingAction();
+				this.minorRadiusGetting.EndPointTooltip = this.receiver.GetLocalizeString(global::A.VH.A(2293));
 				this.receiver.AddAction(this.minorRadiusGetting);
 				this.minorRadiusGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnMinorRadiusGettingCompleted);
 				EventHandler<LengthValidationEventArgs> validation = this.ValidateMinorRadius;
 				// The minor radius is measured at a right angle to the major radius direction.
-				this.minorRadiusGetting.Initialize(this.receiver, center, this.majorRadiusGetting.Angle + 1.5707964f, true, validation);
+				this.minorRadiusGetting.Initialize(this.receiver, center, this.majorRadiusGetting.AcquiredAngle + 1.5707964f, true, validation);
 				this.step = Step.MinorRadius;
 				return;
 			}
 			IxtadorPoint startPoint = new IxtadorPoint(this.centerGetting.Point);
-			this.majorRadiusGetting = new LengthAndAngleGettingAction(this.receiver);
+			this.majorRadiusGetting = this.receiver.CreateLengthAndAngleGettingAction();
 			this.receiver.AddAction(this.majorRadiusGetting);
 			this.majorRadiusGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnMajorRadiusGettingCompleted);
 			EventHandler<LengthValidationEventArgs> positiveValidation = this.ValidatePositiveLength;
@@ -232,34 +233,34 @@ namespace Ixtador.Forms.Cad.Insert
 		{
 			this.receiver.RemoveAction(this.minorRadiusGetting);
 			// The shape is created before the cancel check and dropped on cancel.
-			IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)Shape.Create(IxtadorShapeType.EllipticalArc);
+			IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
 			if (e.Cancelled)
 			{
 				return;
 			}
-			if (this.minorRadiusGetting.Length != 0f)
+			if (this.minorRadiusGetting.AcquiredLength != 0f)
 			{
 				this.step = Step.Done;
 				IxtadorPoint center = new IxtadorPoint(this.centerGetting.Point);
-				float majorLength = this.majorRadiusGetting.Length;
-				float minorLength = this.minorRadiusGetting.Length;
-				float angle = this.majorRadiusGetting.Angle;
+				float majorLength = this.majorRadiusGetting.AcquiredLength;
+				float minorLength = this.minorRadiusGetting.AcquiredLength;
+				float angle = this.majorRadiusGetting.AcquiredAngle;
 				ellipse.Center = center;
 				ellipse.Radius = majorLength;
 				// Math.Abs keeps the ratio non-negative even if the minor length comes back
 				// signed.
-				ellipse.RadiusRatio = Math.Abs(minorLength) / majorLength;
+				ellipse.RatioMinorMajor = Math.Abs(minorLength) / majorLength;
 				ellipse.RotationAngle = angle;
 				ellipse.StartAngle = 0f;
-				ellipse.EndAngle = 6.2831855f;
-				ellipse.Manipulator = ManipulatorFactory.Create(IxtadorManipulatorType.Ellipse);
+				ellipse.SweepAngle = 6.2831855f;
+				ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
 				// Adding the shape between BeginAction and EndAction makes the insertion one
 				// undoable step.
-				ActionToken token = this.receiver.Document.BeginAction(this.receiver.Model, global::A.VH.A(29237));
-				this.receiver.AddShape(ellipse);
-				this.receiver.Document.EndAction(token);
-				this.receiver.UpdateView();
-				this.receiver.SelectShape(ellipse);
+				ActionToken token = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, global::A.VH.A(29237));
+				this.receiver.AddNewShapes(ellipse);
+				this.receiver.UndoRedoStack.ReturnToken(token);
+				this.receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+				this.receiver.AddToSelectedShapes(ellipse);
 				if (this.ActionCompleted != null)
 				{
 					this.ActionCompleted(this, new ActionResultEventArgs());
@@ -268,11 +269,11 @@ namespace Ixtador.Forms.Cad.Insert
 			else
 			{
 				IxtadorPoint center = new IxtadorPoint(this.centerGetting.Point);
-				this.minorRadiusGetting = new LengthGettingAction(this.receiver);
+				this.minorRadiusGetting = this.receiver.CreateLengthGettingAction();
 				this.receiver.AddAction(this.minorRadiusGetting);
 				this.minorRadiusGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnMinorRadiusGettingCompleted);
 				EventHandler<LengthValidationEventArgs> validation = this.ValidateMinorRadius;
-				this.minorRadiusGetting.Initialize(this.receiver, center, this.majorRadiusGetting.Angle + 1.5707964f, true, validation);
+				this.minorRadiusGetting.Initialize(this.receiver, center, this.majorRadiusGetting.AcquiredAngle + 1.5707964f, true, validation);
 				this.step = Step.MinorRadius;
 			}
 		}
@@ -283,19 +284,19 @@ namespace Ixtador.Forms.Cad.Insert
 		/// </summary>
 		private void ValidateMinorRadius(object sender, LengthValidationEventArgs e)
 		{
-			if (e.CurrentLength == 0f)
+			if (e.Length == 0f)
 			{
-				e.ValidationMessage = global::A.VH.A(29266);
-				e.ValidLengthFound = false;
+				e.ErrorMessage = global::A.VH.A(29266);
+				e.LengthIsValid = false;
 			}
-			else if (e.CurrentLength <= this.majorRadiusGetting.Length / 10000f)
+			else if (e.Length <= this.majorRadiusGetting.AcquiredLength / 10000f)
 			{
-				e.ValidationMessage = global::A.VH.A(29347);
-				e.ValidLengthFound = false;
+				e.ErrorMessage = global::A.VH.A(29347);
+				e.LengthIsValid = false;
 			}
 			else
 			{
-				e.ValidLengthFound = true;
+				e.LengthIsValid = true;
 			}
 		}
 
@@ -304,14 +305,14 @@ namespace Ixtador.Forms.Cad.Insert
 		/// </summary>
 		private void ValidatePositiveLength(object sender, LengthValidationEventArgs e)
 		{
-			if (e.CurrentLength <= 0f)
+			if (e.Length <= 0f)
 			{
-				e.ValidationMessage = global::A.VH.A(29446);
-				e.ValidLengthFound = false;
+				e.ErrorMessage = global::A.VH.A(29446);
+				e.LengthIsValid = false;
 			}
 			else
 			{
-				e.ValidLengthFound = true;
+				e.LengthIsValid = true;
 			}
 		}
 	}
