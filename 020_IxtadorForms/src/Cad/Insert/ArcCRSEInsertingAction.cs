@@ -5,6 +5,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 using Ixtador.Forms;
 using System.Windows.Forms;
 
@@ -68,24 +69,24 @@ namespace Ixtador.Forms.Cad.Insert
         {
             // The child is detached before the result is read, so whether it completed or was
             // cancelled, it no longer receives canvas input.
-            this.receiver.RemoveChildAction(this.centerAction);
+            this.receiver.RemoveAction(this.centerAction);
 
             if (!e.Cancelled)
             {
                 // The center is copied so the length action measures from a value that later edits
                 // to the center action's point cannot move.
                 IxtadorPoint center = this.centerAction.Point.Copy();
-                this.radiusAction = new LengthGettingAction(this.receiver);
+                this.radiusAction = this.receiver.CreateLengthGettingAction();
 
-                this.radiusAction.Prompt = this.receiver.GetLocalizedString(StringTable.Get(132));
-                this.receiver.AddChildAction(this.radiusAction);
+                this.radiusAction.EndPointTooltip = this.receiver.GetLocalizeString(StringTable.Get(132));
+                this.receiver.PushAction(this.radiusAction);
                 this.radiusAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnRadiusCompleted);
 
-                this.radiusAction.StartInsertLength(this.receiver, center);
+                this.radiusAction.Initialize(this.receiver, center);
 
                 // The rubber-band point starts on the center, so the first preview line has zero
                 // length rather than running from a stale position.
-                this.radiusAction.Point.CopyFrom(this.centerAction.Point);
+                this.radiusAction.EndPoint.CopyFrom(this.centerAction.Point);
 
                 this.state = InsertState.Radius;
             }
@@ -93,24 +94,24 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void OnRadiusCompleted(Object sender, ActionResultEventArgs e)
         {
-            this.receiver.RemoveChildAction(this.radiusAction);
+            this.receiver.RemoveAction(this.radiusAction);
 
             if (!e.Cancelled)
             {
                 // A zero radius would give a degenerate arc, so the radius is asked for again
                 // instead of moving on to the angles.
-                if (this.radiusAction.Length != 0)
+                if (this.radiusAction.AcquiredLength != 0)
                 {
                     IxtadorPoint center = this.centerAction.Point.Copy();
-                    this.startAngleAction = new AngleGettingAction(this.receiver);
+                    this.startAngleAction = this.receiver.CreateAngleGettingAction();
 
-                    this.startAngleAction.Prompt = this.receiver.GetLocalizedString(StringTable.Get(208));
-                    this.receiver.AddChildAction(this.startAngleAction);
+                    this.startAngleAction.AngleTooltip = this.receiver.GetLocalizeString(StringTable.Get(208));
+                    this.receiver.PushAction(this.startAngleAction);
                     this.startAngleAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnStartAngleCompleted);
 
                     // The reference point one unit along +X makes angles measured from the
                     // positive X axis, which matches the StartAngle convention the arc uses.
-                    this.startAngleAction.StartInsertAngle(this.receiver, center, new IxtadorPoint(center.X + 1, center.Y));
+                    this.startAngleAction.Initialize(this.receiver, center, new IxtadorPoint(center.X + 1, center.Y));
                     this.state = InsertState.StartAngle;
                     return;
                 }
@@ -119,15 +120,15 @@ namespace Ixtador.Forms.Cad.Insert
                 // length action to this same handler, so it loops until a non-zero length is given
                 // or the input is cancelled.
                 IxtadorPoint basePoint = this.centerAction.Point.Copy();
-                this.radiusAction = new LengthGettingAction(this.receiver);
+                this.radiusAction = this.receiver.CreateLengthGettingAction();
 
-                this.radiusAction.Prompt = this.receiver.GetLocalizedString(StringTable.Get(132));
-                this.receiver.AddChildAction(this.radiusAction);
+                this.radiusAction.EndPointTooltip = this.receiver.GetLocalizeString(StringTable.Get(132));
+                this.receiver.PushAction(this.radiusAction);
                 this.radiusAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnRadiusCompleted);
 
-                this.radiusAction.StartInsertLength(this.receiver, basePoint);
+                this.radiusAction.Initialize(this.receiver, basePoint);
 
-                this.radiusAction.Point.CopyFrom(this.centerAction.Point);
+                this.radiusAction.EndPoint.CopyFrom(this.centerAction.Point);
 
                 this.state = InsertState.Radius;
             }
@@ -135,30 +136,30 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void OnStartAngleCompleted(Object sender, ActionResultEventArgs e)
         {
-            this.receiver.RemoveChildAction(this.startAngleAction);
+            this.receiver.RemoveAction(this.startAngleAction);
 
             if (!e.Cancelled)
             {
                 IxtadorPoint center = this.centerAction.Point.Copy();
-                this.endAngleAction = new AngleGettingAction(this.receiver);
+                this.endAngleAction = this.receiver.CreateAngleGettingAction();
 
-                this.endAngleAction.Prompt = this.receiver.GetLocalizedString(StringTable.Get(345));
+                this.endAngleAction.AngleTooltip = this.receiver.GetLocalizeString(StringTable.Get(345));
                 // The end angle starts at the start angle, so the first preview shows an arc of
                 // zero sweep.
-                this.endAngleAction.Angle = this.startAngleAction.Angle;
-                this.receiver.AddChildAction(this.endAngleAction);
+                this.endAngleAction.AcquiredAngle = this.startAngleAction.AcquiredAngle;
+                this.receiver.PushAction(this.endAngleAction);
                 this.endAngleAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnEndAngleCompleted);
 
                 // The limits of plus or minus 3.6E+07 leave the end angle effectively unbounded,
                 // so the end angle may lie more than one turn away from the start.
-                this.endAngleAction.StartInsertAngle(this.receiver, center, new IxtadorPoint(center.X + 1, center.Y), -3.6E+07f, 3.6E+07f);
+                this.endAngleAction.Initialize(this.receiver, center, new IxtadorPoint(center.X + 1, center.Y), -3.6E+07f, 3.6E+07f);
                 this.state = InsertState.EndAngle;
             }
         }
 
         private void OnEndAngleCompleted(Object sender, ActionResultEventArgs e)
         {
-            this.receiver.RemoveChildAction(this.endAngleAction);
+            this.receiver.RemoveAction(this.endAngleAction);
             if (!e.Cancelled)
             {
                 // The state is reset before the shape is added, so a redraw triggered by AddShape
@@ -167,11 +168,11 @@ namespace Ixtador.Forms.Cad.Insert
 
                 IxtadorPoint center = this.centerAction.Point;
 
-                float start = this.startAngleAction.Angle;
+                float start = this.startAngleAction.AcquiredAngle;
                 // The sweep is the signed difference between the end and start angles. For
                 // example, a start of 0.5 and an end of 2.0 give a sweep of 1.5, counter-clockwise
                 // in math orientation.
-                float sweep = this.endAngleAction.Angle - start;
+                float sweep = this.endAngleAction.AcquiredAngle - start;
 
                 // Holding Ctrl gives the complementary arc in the other direction, with the same
                 // endpoints: a sweep of 1.5 becomes 1.5 - 2π ≈ -4.78, and a sweep of -1.0 becomes
@@ -189,22 +190,22 @@ namespace Ixtador.Forms.Cad.Insert
 
                 arc.Center.CopyFrom(center);
                 arc.Ratio = 1;
-                arc.Rotation = 0;
+                arc.RotationAngle = 0;
                 arc.StartAngle = start;
                 arc.SweepAngle = sweep;
-                arc.Radius = this.radiusAction.Length;
-                arc.Manipulator = ManipulatorFactory.CreateManipulator(IxtadorManipulatorType.Point);
+                arc.Radius = this.radiusAction.AcquiredLength;
+                arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 
                 // Wrapping AddShape in Begin/EndAction records the insertion as a single undo
                 // step.
-                ActionToken token = this.receiver.UndoManager.BeginAction(this.receiver.Document, StringTable.Get(31476));
-                this.receiver.AddShape(arc);
-                this.receiver.UndoManager.EndAction(token);
+                ActionToken token = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, StringTable.Get(31476));
+                this.receiver.AddNewShapes(arc);
+                this.receiver.UndoRedoStack.ReturnToken(token);
                 this.receiver.Invalidate(InvalidateViewLevels.ShapeLayers);
 
-                this.receiver.ClearSelection();
+                this.receiver.ClearSelectedShapes();
 
-                this.receiver.Select(arc);
+                this.receiver.AddToSelectedShapes(arc);
                 // A successful result carries no cancel flag; the cancel paths pass true instead.
                 if (this.ActionCompleted != null)
                     this.ActionCompleted(this, new ActionResultEventArgs());
@@ -223,20 +224,20 @@ namespace Ixtador.Forms.Cad.Insert
         public void Draw(IShapeDraw graphics)
         {
             // Every preview line and arc is drawn with the view's mouse-trace pen.
-            graphics.SetPen(this.receiver.CadView.MouseTrace);
+            graphics.SetDrawingColor(this.receiver.Environment.InsertingShapeColor);
 
             if (this.state == InsertState.Radius)
             {
                 IxtadorPoint center = this.centerAction.Point;
-                IxtadorPoint radiusPoint = this.radiusAction.Point;
+                IxtadorPoint radiusPoint = this.radiusAction.EndPoint;
 
                 graphics.DrawLine(center.X, center.Y, radiusPoint.X, radiusPoint.Y);
             }
             else if (this.state == InsertState.StartAngle)
             {
                 IxtadorPoint center = this.centerAction.Point;
-                float angle = this.startAngleAction.Angle;
-                float radius = this.radiusAction.Length;
+                float angle = this.startAngleAction.AcquiredAngle;
+                float radius = this.radiusAction.AcquiredLength;
                 // The rubber-band point lies on the circle at the current angle: a radius of 10 at
                 // angle π/2 puts it at (cx, cy + 10).
                 float x = center.X + (float)(radius * Math.Cos(angle));
@@ -247,8 +248,8 @@ namespace Ixtador.Forms.Cad.Insert
             else if (this.state == InsertState.EndAngle)
             {
                 IxtadorPoint center = this.centerAction.Point;
-                float angle = this.endAngleAction.Angle;
-                float radius = this.radiusAction.Length;
+                float angle = this.endAngleAction.AcquiredAngle;
+                float radius = this.radiusAction.AcquiredLength;
                 float x = center.X + (float)(radius * Math.Cos(angle));
                 float y = center.Y + (float)(radius * Math.Sin(angle));
 
@@ -261,8 +262,8 @@ namespace Ixtador.Forms.Cad.Insert
             if ((this.startAngleAction != null) && (this.endAngleAction != null))
             {
                 IxtadorPoint center = this.centerAction.Point;
-                float start = this.startAngleAction.Angle;
-                float end = this.endAngleAction.Angle;
+                float start = this.startAngleAction.AcquiredAngle;
+                float end = this.endAngleAction.AcquiredAngle;
 
                 // Both angles are mapped into [0, 2π) for the preview only. This can give a
                 // different sweep from the one committed: a start of 3.0 and an end of -3.0 give a
@@ -282,7 +283,7 @@ namespace Ixtador.Forms.Cad.Insert
                         sweep += (float)(2 * Math.PI);
                 }
 
-                graphics.DrawEllipticalArc(center.X, center.Y, this.radiusAction.Length, 1, 0, start, sweep);
+                graphics.DrawEllipticalArc(center.X, center.Y, this.radiusAction.AcquiredLength, 1, 0, start, sweep);
             }
         }
 
@@ -307,15 +308,15 @@ namespace Ixtador.Forms.Cad.Insert
                 throw new ArgumentNullException(StringTable.Get(14074));
 
             this.receiver = actReceiver;
-            this.centerAction = new PointGettingAction(this.receiver);
+            this.centerAction = this.receiver.CreatePointGettingAction();
 
-            this.centerAction.Prompt = this.receiver.GetLocalizedString(StringTable.Get(52));
-            this.receiver.AddChildAction(this.centerAction);
+            this.centerAction.Tooltip = this.receiver.GetLocalizeString(StringTable.Get(52));
+            this.receiver.PushAction(this.centerAction);
 
             this.centerAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnCenterCompleted);
             // The center action is subscribed before it starts, so a completion raised during
             // StartInsertPoint is not missed.
-            this.centerAction.StartInsertPoint(this.receiver);
+            this.centerAction.Initialize(this.receiver);
 
             this.state = InsertState.Center;
         }

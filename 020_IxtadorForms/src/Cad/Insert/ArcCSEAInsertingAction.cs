@@ -5,6 +5,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 using Ixtador.Forms;
 using System.Windows.Forms;
 
@@ -58,15 +59,15 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void OnCenterCompleted(Object sender, ActionResultEventArgs e)
         {
-            this.receiver.RemoveChildAction(this.centerAction);
+            this.receiver.RemoveAction(this.centerAction);
 
             if (!e.Cancelled)
             {
-                this.startPointAction = new PointGettingAction(this.receiver);
-                this.startPointAction.Prompt = this.receiver.GetLocalizedString(StringTable.Get(304));
-                this.receiver.AddChildAction(this.startPointAction);
+                this.startPointAction = this.receiver.CreatePointGettingAction();
+                this.startPointAction.Tooltip = this.receiver.GetLocalizeString(StringTable.Get(304));
+                this.receiver.PushAction(this.startPointAction);
                 this.startPointAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnStartPointCompleted);
-                this.startPointAction.StartInsertPoint(this.receiver);
+                this.startPointAction.Initialize(this.receiver);
 
                 // The start-point preview line begins at zero length, from the center to itself.
                 this.startPointAction.Point.CopyFrom(this.centerAction.Point);
@@ -76,7 +77,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void OnStartPointCompleted(Object sender, ActionResultEventArgs e)
         {
-            this.receiver.RemoveChildAction(this.startPointAction);
+            this.receiver.RemoveAction(this.startPointAction);
 
             if (!e.Cancelled)
             {
@@ -90,30 +91,30 @@ namespace Ixtador.Forms.Cad.Insert
                 // again until it differs from the center.
                 if (this.radius != 0)
                 {
-                    this.sweepAngleAction = new AngleGettingAction(this.receiver);
+                    this.sweepAngleAction = this.receiver.CreateAngleGettingAction();
 
-                    this.sweepAngleAction.Prompt = this.receiver.GetLocalizedString(StringTable.Get(345));
+                    this.sweepAngleAction.AngleTooltip = this.receiver.GetLocalizeString(StringTable.Get(345));
                     // The sweep is measured relative to the start point, so it begins at 0 rather
                     // than at an absolute angle.
-                    this.sweepAngleAction.Angle = 0;
-                    this.receiver.AddChildAction(this.sweepAngleAction);
+                    this.sweepAngleAction.AcquiredAngle = 0;
+                    this.receiver.PushAction(this.sweepAngleAction);
                     this.sweepAngleAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnSweepAngleCompleted);
 
                     // The start point is the angle reference, so the returned Angle is the sweep
                     // itself. The validator rejects a zero sweep, and the wide limits allow sweeps
                     // larger than one turn.
-                    this.sweepAngleAction.StartInsertAngle(this.receiver, center, startPoint, new EventHandler<AngleValidationEventArgs>(this.OnValidateAngle), -3.6E+07f, 3.6E+07f);
+                    this.sweepAngleAction.Initialize(this.receiver, center, startPoint, new EventHandler<AngleValidationEventArgs>(this.OnValidateAngle), -3.6E+07f, 3.6E+07f);
                     this.state = InsertState.SweepAngle;
                 }
                 else
                 {
-                    this.startPointAction = new PointGettingAction(this.receiver);
+                    this.startPointAction = this.receiver.CreatePointGettingAction();
 
-                    this.startPointAction.Prompt = this.receiver.GetLocalizedString(StringTable.Get(304));
-                    this.receiver.AddChildAction(this.startPointAction);
+                    this.startPointAction.Tooltip = this.receiver.GetLocalizeString(StringTable.Get(304));
+                    this.receiver.PushAction(this.startPointAction);
 
                     this.startPointAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnStartPointCompleted);
-                    this.startPointAction.StartInsertPoint(this.receiver);
+                    this.startPointAction.Initialize(this.receiver);
 
                     this.startPointAction.Point.CopyFrom(this.centerAction.Point);
                     this.state = InsertState.StartPoint;
@@ -123,7 +124,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void OnSweepAngleCompleted(Object sender, ActionResultEventArgs e)
         {
-            this.receiver.RemoveChildAction(this.sweepAngleAction);
+            this.receiver.RemoveAction(this.sweepAngleAction);
 
             if (!e.Cancelled)
             {
@@ -134,7 +135,7 @@ namespace Ixtador.Forms.Cad.Insert
                 IxtadorPoint center = this.centerAction.Point;
                 IxtadorPoint startPoint = this.startPointAction.Point;
 
-                float sweep = this.sweepAngleAction.Angle;
+                float sweep = this.sweepAngleAction.AcquiredAngle;
 
                 // Ctrl swaps the arc for its complement in the opposite direction: a sweep of π/2
                 // becomes -3π/2.
@@ -153,22 +154,22 @@ namespace Ixtador.Forms.Cad.Insert
 
                 arc.Center.CopyFrom(center);
                 arc.Ratio = 1;
-                arc.Rotation = 0;
+                arc.RotationAngle = 0;
                 arc.StartAngle = start;
                 arc.SweepAngle = sweep;
                 // Recomputed from the points, so it equals the cached radius.
                 arc.Radius = center.DistanceTo(startPoint);
-                arc.Manipulator = ManipulatorFactory.CreateManipulator(IxtadorManipulatorType.Point);
+                arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 
                 // The insertion forms a single undoable step.
-                ActionToken token = this.receiver.UndoManager.BeginAction(this.receiver.Document, StringTable.Get(31476));
-                this.receiver.AddShape(arc);
-                this.receiver.UndoManager.EndAction(token);
+                ActionToken token = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, StringTable.Get(31476));
+                this.receiver.AddNewShapes(arc);
+                this.receiver.UndoRedoStack.ReturnToken(token);
                 this.receiver.Invalidate(InvalidateViewLevels.ShapeLayers);
 
-                this.receiver.ClearSelection();
+                this.receiver.ClearSelectedShapes();
 
-                this.receiver.Select(arc);
+                this.receiver.AddToSelectedShapes(arc);
                 if (this.ActionCompleted != null)
                     this.ActionCompleted(this, new ActionResultEventArgs());
             }
@@ -182,11 +183,11 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (e.Angle == 0)
             {
-                e.IsValid = false;
+                e.AngleIsValid = false;
             }
             else
             {
-                e.IsValid = true;
+                e.AngleIsValid = true;
             }
         }
 
@@ -201,7 +202,7 @@ namespace Ixtador.Forms.Cad.Insert
         /// <param name="graphics">Specifies which device content will be drawn.</param>
         public void Draw(IShapeDraw graphics)
         {
-            graphics.SetPen(this.receiver.CadView.MouseTrace);
+            graphics.SetDrawingColor(this.receiver.Environment.InsertingShapeColor);
 
             if (this.state == InsertState.StartPoint)
             {
@@ -215,7 +216,7 @@ namespace Ixtador.Forms.Cad.Insert
                 IxtadorPoint center = this.centerAction.Point;
                 // The rubber band points at the start angle plus the current sweep, which is where
                 // the arc will end.
-                float angle = center.AngleTo(this.startPointAction.Point) + this.sweepAngleAction.Angle;
+                float angle = center.AngleTo(this.startPointAction.Point) + this.sweepAngleAction.AcquiredAngle;
                 float x = center.X + (float)(this.radius * Math.Cos(angle));
                 float y = center.Y + (float)(this.radius * Math.Sin(angle));
 
@@ -228,7 +229,7 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 IxtadorPoint center = this.centerAction.Point;
                 IxtadorPoint startPoint = this.startPointAction.Point;
-                float sweep = this.sweepAngleAction.Angle;
+                float sweep = this.sweepAngleAction.AcquiredAngle;
 
                 float start = (float)Math.Atan2(startPoint.Y - center.Y, startPoint.X - center.X);
 
@@ -266,15 +267,15 @@ namespace Ixtador.Forms.Cad.Insert
                 throw new ArgumentNullException(StringTable.Get(14074));
 
             this.receiver = actReceiver;
-            this.centerAction = new PointGettingAction(this.receiver);
+            this.centerAction = this.receiver.CreatePointGettingAction();
 
-            this.centerAction.Prompt = this.receiver.GetLocalizedString(StringTable.Get(52));
-            this.receiver.AddChildAction(this.centerAction);
+            this.centerAction.Tooltip = this.receiver.GetLocalizeString(StringTable.Get(52));
+            this.receiver.PushAction(this.centerAction);
 
             this.centerAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnCenterCompleted);
             // The center action is subscribed before it starts, so its completion reaches
             // OnCenterCompleted.
-            this.centerAction.StartInsertPoint(this.receiver);
+            this.centerAction.Initialize(this.receiver);
 
             this.state = InsertState.Center;
         }
