@@ -2,6 +2,8 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -43,20 +45,20 @@ namespace Ixtador.Forms.Cad.Insert
     
         public void Draw(IShapeDraw graphics)
         {
-            graphics.SetDrawing(CADv7.GetCurrentProject(_iActReceiver).GetShapeDrawingAttribut());
+            graphics.SetDrawingColor(_iActReceiver.Environment.InsertingShapeColor);
 
             // While the second point is being picked, a rubber line joins it to the first point.
             if (_pd == PD.SELECT_S)
             {
-                IxtadorPoint c = _pointGettingActionS.IxtadorPoint;
-                IxtadorPoint s = _pointGettingActionC.IxtadorPoint;
+                IxtadorPoint c = _pointGettingActionS.AcquiredPoint;
+                IxtadorPoint s = _pointGettingActionC.AcquiredPoint;
                 graphics.DrawLine(s.X, s.Y, c.X, c.Y);
             }
 
             else if (_pd == PD.SELECT_E)
             {
-                IxtadorPoint c = _pointGettingActionS.IxtadorPoint;
-                float angle = c.AngleTo(_pointGettingActionC.IxtadorPoint) + _angleGettingActionAngle.Angle;
+                IxtadorPoint c = _pointGettingActionS.AcquiredPoint;
+                float angle = c.AngleTo(_pointGettingActionC.AcquiredPoint) + _angleGettingActionAngle.AcquiredAngle;
                 float endX = c.X + (float)(_r * System.Math.Cos(angle));
                 float endY = c.Y + (float)(_r * System.Math.Sin(angle));
                 graphics.DrawLine(c.X, c.Y, endX, endY);
@@ -65,22 +67,21 @@ namespace Ixtador.Forms.Cad.Insert
             // ARC
             if (_angleGettingActionAngle != null)
             {
-                IxtadorPoint c = _pointGettingActionS.IxtadorPoint;
-                IxtadorPoint s = _pointGettingActionC.IxtadorPoint;
-                float angle = _angleGettingActionAngle.Angle;
-                float swipAngle = (float)Ixtador.Framework.Shapes.Manipulator.Internal.Math.DirectionAngle(
-                    (s.Y - c.Y), (s.X - c.X));
+                IxtadorPoint c = _pointGettingActionS.AcquiredPoint;
+                IxtadorPoint s = _pointGettingActionC.AcquiredPoint;
+                float angle = _angleGettingActionAngle.AcquiredAngle;
+                float swipAngle = (float)Math.Atan2((s.Y - c.Y), (s.X - c.X));
 
                 // The inverse option swaps a sweep for its complement in the other direction, e.g.
                 // PI/2 becomes PI/2 - 2*PI = -3*PI/2. This must match GetEndPointHandler, or the
                 // preview and the stored arc differ.
-                if ((CADv7.GetInputOption() & InputOptions.ArcInverse) != 0)
+                if ((Control.ModifierKeys & Keys.Control) != 0)
                 {
                     if (angle >= 0) angle -= (float)(System.Math.PI * 2);
                     else angle += (float)(System.Math.PI * 2);
                 }
                 
-                graphics.DrawArc(c.X, c.Y, c.DistanceFrom(s), 1, 0, swipAngle, angle);
+                graphics.DrawEllipticalArc(c.X, c.Y, c.DistanceFrom(s), 1, 0, swipAngle, angle);
             }
         }
 
@@ -94,11 +95,10 @@ namespace Ixtador.Forms.Cad.Insert
             if (actReceiver == null) throw new ArgumentNullException(Dict.ActionReceiverObjectNotExist);
             _iActReceiver = actReceiver;
             // The first point is asked for first; its completion chains to the next step.
-            _pointGettingActionC = new PointGettingAction(actReceiver);
-            _pointGettingActionC.SetRubberBand(actReceiver.GetRubberBand(RubberBand.Types.Normal));
-            actReceiver.Actions.AppendCurrent(_pointGettingActionC);
-            _pointGettingActionC.Completed += GetCenterPointHandler;
-            _pointGettingActionC.SetMouseXYObservable(actReceiver);
+            _pointGettingActionC = actReceiver.CreatePointGettingAction();
+            actReceiver.PushAction(_pointGettingActionC);
+            _pointGettingActionC.ActionCompleted += GetCenterPointHandler;
+            _pointGettingActionC.Initialize(actReceiver);
             _pd = PD.SELECT_C;
         }
 
@@ -122,7 +122,7 @@ namespace Ixtador.Forms.Cad.Insert
                 _iActReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 
                 // Suppresses the key so Escape is not handled again further down.
-                keyEventArgs.SetSuppress(true);
+                keyEventArgs.Handled = true;
             }
         }
 
@@ -134,10 +134,10 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null) throw new ArgumentNullException(Dict.CanvaseMouseEventArgObjectNotExist);
                 
-            if (mouseEventArgs.Buttons == MouseButtons.Left)
+            if (mouseEventArgs.Button == MouseButtons.Left)
             {
                 // Lets the left click pass on to the point or angle sub-action that is current.
-                mouseEventArgs.SetGoNextActionDelegArg(true);
+                mouseEventArgs.Handled = true;
             }
         }
 
@@ -146,7 +146,7 @@ namespace Ixtador.Forms.Cad.Insert
             if (mouseEventArgs == null) throw new ArgumentNullException(Dict.CanvaseMouseEventArgObjectNotExist);
 
             _iActReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
-            mouseEventArgs.SetGoNextActionDelegArg(true);
+            mouseEventArgs.Handled = true;
         }
 
         public void MouseUp(CanvasMouseEventArgs mouseEventArgs)
@@ -177,54 +177,51 @@ namespace Ixtador.Forms.Cad.Insert
         {
             // The temporary sub-action is removed before the cancel check, so it never lingers,
             // even on cancel.
-            _iActReceiver.Actions.RemoveTmp(_pointGettingActionC); 
+            _iActReceiver.RemoveAction(_pointGettingActionC); 
             if (e.IsCanceled) return;
 
-            _pointGettingActionS = new PointGettingAction(_iActReceiver);
-            _pointGettingActionS.SetRubberBand(_iActReceiver.GetRubberBand(RubberBand.Types.Normal));
-            _iActReceiver.Actions.AppendCurrent(_pointGettingActionS);
-            _pointGettingActionS.Completed += GetStartPointHandler;
-            _pointGettingActionS.SetMouseXYObservable(_iActReceiver);
+            _pointGettingActionS = _iActReceiver.CreatePointGettingAction();
+            _iActReceiver.PushAction(_pointGettingActionS);
+            _pointGettingActionS.ActionCompleted += GetStartPointHandler;
+            _pointGettingActionS.Initialize(_iActReceiver);
             // Seeds the new point from the first point so the rubber band starts there and not at
             // a stale position.
-            _pointGettingActionS.IxtadorPoint.CopyFrom(_pointGettingActionC.IxtadorPoint);
+            _pointGettingActionS.AcquiredPoint.CopyFrom(_pointGettingActionC.AcquiredPoint);
 
             _pd = PD.SELECT_S;
         }
 
         private void GetStartPointHandler(object setter, ActionResultEventArgs e)
         {
-            _iActReceiver.Actions.RemoveTmp(_pointGettingActionS);
+            _iActReceiver.RemoveAction(_pointGettingActionS);
             if (e.IsCanceled) return;
 
             // The clones keep the radius and the angle reference fixed while later mouse moves
             // change the live points.
-            IxtadorPoint c = _pointGettingActionS.IxtadorPoint.Clone();
-            IxtadorPoint s = _pointGettingActionC.IxtadorPoint.Clone();
+            IxtadorPoint c = _pointGettingActionS.AcquiredPoint.Clone();
+            IxtadorPoint s = _pointGettingActionC.AcquiredPoint.Clone();
             _r = c.DistanceFrom(s);
 
             // A zero radius cannot form an arc, so the second point is asked for again instead of
             // the angle.
             if (_r != 0)
             {
-                _angleGettingActionAngle = new AngleGettingAction(_iActReceiver);
-                _angleGettingActionAngle.SetRubberBand(_iActReceiver.GetRubberBand(RubberBand.Types.Angle));
-                _iActReceiver.Actions.AppendCurrent(_angleGettingActionAngle);
-                _angleGettingActionAngle.Completed += GetEndPointHandler;
+                _angleGettingActionAngle = _iActReceiver.CreateAngleGettingAction();
+                _iActReceiver.PushAction(_angleGettingActionAngle);
+                _angleGettingActionAngle.ActionCompleted += GetEndPointHandler;
                 // The sweep is limited to +/-36000000. A zero angle is rejected by
                 // InsertAngleValidator.
-                _angleGettingActionAngle.SetRef(_iActReceiver, c, s, InsertAngleValidator, -36000000f, 36000000f);
+                _angleGettingActionAngle.Initialize(_iActReceiver, c, s, InsertAngleValidator, -36000000f, 36000000f);
                 _pd = PD.SELECT_E;
             }
 
             else
             {
-                _pointGettingActionS = new PointGettingAction(_iActReceiver);
-                _pointGettingActionS.SetRubberBand(_iActReceiver.GetRubberBand(RubberBand.Types.Normal));
-                _iActReceiver.Actions.AppendCurrent(_pointGettingActionS);
-                _pointGettingActionS.Completed += GetStartPointHandler;
-                _pointGettingActionS.SetMouseXYObservable(_iActReceiver);
-                _pointGettingActionS.IxtadorPoint.CopyFrom(_pointGettingActionC.IxtadorPoint);
+                _pointGettingActionS = _iActReceiver.CreatePointGettingAction();
+                _iActReceiver.PushAction(_pointGettingActionS);
+                _pointGettingActionS.ActionCompleted += GetStartPointHandler;
+                _pointGettingActionS.Initialize(_iActReceiver);
+                _pointGettingActionS.AcquiredPoint.CopyFrom(_pointGettingActionC.AcquiredPoint);
 
                 _pd = PD.SELECT_S;
             }
@@ -233,54 +230,54 @@ namespace Ixtador.Forms.Cad.Insert
         private void InsertAngleValidator(object sender, AngleValidationEventArgs args)
         {
             // A zero sweep would give an empty arc.
-            if (args.Angle == 0) args.IsValid = false;
-            else args.IsValid = true;
+            if (args.Angle == 0) args.AngleIsValid = false;
+            else args.AngleIsValid = true;
         }
         
         private void GetEndPointHandler(object setter, ActionResultEventArgs e)
         {
-            _iActReceiver.Actions.RemoveTmp(_angleGettingActionAngle);
+            _iActReceiver.RemoveAction(_angleGettingActionAngle);
             if (e.IsCanceled) return;
 
             // Reset before building the shape, so a later Terminate stops no sub-action.
             _pd = PD.NONE;
 
-            IxtadorPoint c = _pointGettingActionS.IxtadorPoint;
-            IxtadorPoint s = _pointGettingActionC.IxtadorPoint;
+            IxtadorPoint c = _pointGettingActionS.AcquiredPoint;
+            IxtadorPoint s = _pointGettingActionC.AcquiredPoint;
 
             // Same inverse adjustment as in Draw, so the committed arc matches the preview.
-            float curAngle = _angleGettingActionAngle.Angle;
-            if ((CADv7.GetInputOption() & InputOptions.ArcInverse) != 0)
+            float curAngle = _angleGettingActionAngle.AcquiredAngle;
+            if ((Control.ModifierKeys & Keys.Control) != 0)
             {
                 if (curAngle >= 0) curAngle -= (float)(System.Math.PI * 2);
                 else curAngle += (float)(System.Math.PI * 2);
             }
 
-            IxtadorEllipticalArc el = (IxtadorEllipticalArc)ShapeFactory.Create(IxtadorShapeType.EllipticalArc);
-            el.IxtadorPoint1.CopyFrom(c);
+            IxtadorEllipticalArc el = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            el.CenterPoint.CopyFrom(c);
             // E1 = 1 and E2 = 0 as in the previews' DrawArc calls; R2 is the radius, R3 the sweep
             // and SWCS the start direction.
-            el.E1 = 1;
-            el.E2 = 0; 
-            el.R2 = c.DistanceFrom(s);
-            el.R3 = curAngle;
-            el.SWCS = (float)Ixtador.Framework.Shapes.Manipulator.Internal.Math.DirectionAngle(s.Y - c.Y, s.X - c.X);
-            el.Manipulator = ManipulatorRepo.Create(IxtadorManipulatorType.EllipticalArc);
+            el.RatioMinorMajor = 1;
+            el.AxisAngle = 0; 
+            el.MajorLength = c.DistanceFrom(s);
+            el.SweepAngle = curAngle;
+            el.StartAngle = (float)Math.Atan2(s.Y - c.Y, s.X - c.X);
+            el.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 
             // The token is created before the insert and committed after it, so the insert forms
             // one undo step.
-            var actToken = new ActionToken(_iActReceiver.GetShapeDatabase(), _iActReceiver.GetShapeLayers(), Dict.InsertShape);
-            _iActReceiver.CreateInsertShapeActionUnit(el);
-            _iActReceiver.GetShapeDatabase().CommitActionToken(actToken);
+            var actToken = _iActReceiver.UndoRedoStack.IssueNewToken(_iActReceiver.CanvasId, Dict.InsertShape);
+            _iActReceiver.AddNewShapes(el);
+            _iActReceiver.UndoRedoStack.ReturnToken(actToken);
 
             _iActReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             // Removes this action from the receiver before committing and raising completion.
-            _iActReceiver.Actions.RemoveCurrent();
-            _iActReceiver.CommitChanges(el);
+            _iActReceiver.RemoveAction(this);
+            _iActReceiver.AddToSelectedShapes(el);
 
             if (_EventHandler_ActionCompleted != null)
             {
-                _EventHandler_ActionCompleted(this, CADv7.GetOkResult());
+                _EventHandler_ActionCompleted(this, new ActionResultEventArgs());
             }
         }
 

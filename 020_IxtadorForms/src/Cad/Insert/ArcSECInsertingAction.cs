@@ -2,6 +2,8 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -41,20 +43,20 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private IxtadorPoint GetArcCES(out float cs, out float start, out float swip)
         {
-            IxtadorPoint c = _pointGettingActionC.IxtadorPoint;
-            IxtadorPoint e = _pointGettingActionE.IxtadorPoint;
-            IxtadorPoint s = _pointGettingActionS.IxtadorPoint;
+            IxtadorPoint c = _pointGettingActionC.AcquiredPoint;
+            IxtadorPoint e = _pointGettingActionE.AcquiredPoint;
+            IxtadorPoint s = _pointGettingActionS.AcquiredPoint;
 
             // The bisector runs through the midpoint, perpendicular to the chord. OnPolarLine
             // places the centre on it relative to s.
-            IxtadorPoint center = Ixtador.Framework.Shapes.Manipulator.Internal.Math.OnPolarLine(
-                Ixtador.Framework.Shapes.Manipulator.Internal.Math.MidPoint(c, e),
+            IxtadorPoint center = IxtadorMath.ProjectOnAxis(
+                IxtadorPoint.MidPoint(c, e),
                 c.AngleTo(e) + (float)(System.Math.PI / 2), s);
             cs = center.DistanceFrom(c);
             start = center.AngleTo(c);
 
             float end = center.AngleTo(e);
-            if ((CADv7.GetInputOption() & InputOptions.ArcInverse) != 0)
+            if ((Control.ModifierKeys & Keys.Control) != 0)
             {
                 while (end > start) end -= (float)(System.Math.PI * 2);
             }
@@ -71,14 +73,13 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void GetCenterPointHandler(object setter, ActionResultEventArgs e)
         {
-            _iActReceiver.Actions.RemoveTmp(_pointGettingActionC);
+            _iActReceiver.RemoveAction(_pointGettingActionC);
             if (e.IsCanceled) return;
 
-            _pointGettingActionE = new PointGettingAction(_iActReceiver);
-            _pointGettingActionE.SetRubberBand(_iActReceiver.GetRubberBand(RubberBand.Types.Normal));
-            _iActReceiver.Actions.AppendCurrent(_pointGettingActionE);
-            _pointGettingActionE.Completed += GetEndPointHandler;
-            _pointGettingActionE.SetMouseXYObservable(_iActReceiver);
+            _pointGettingActionE = _iActReceiver.CreatePointGettingAction();
+            _iActReceiver.PushAction(_pointGettingActionE);
+            _pointGettingActionE.ActionCompleted += GetEndPointHandler;
+            _pointGettingActionE.Initialize(_iActReceiver);
 
             _qd = QD.SELECT_E;
         }
@@ -88,21 +89,20 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void GetEndPointHandler(object setter, ActionResultEventArgs e)
         {
-            _iActReceiver.Actions.RemoveTmp(_pointGettingActionE);
+            _iActReceiver.RemoveAction(_pointGettingActionE);
             if (e.IsCanceled) return;
 
-            _pointGettingActionS = new PointGettingAction(_iActReceiver);
-            _pointGettingActionS.SetRubberBand(_iActReceiver.GetRubberBand(RubberBand.Types.Normal));
-            _iActReceiver.Actions.AppendCurrent(_pointGettingActionS);
-            _pointGettingActionS.Completed += GetStartPointHandler;
-            _pointGettingActionS.SetMouseXYObservable(_iActReceiver);
+            _pointGettingActionS = _iActReceiver.CreatePointGettingAction();
+            _iActReceiver.PushAction(_pointGettingActionS);
+            _pointGettingActionS.ActionCompleted += GetStartPointHandler;
+            _pointGettingActionS.Initialize(_iActReceiver);
 
             _qd = QD.SELECT_S;
         }
 
         private void GetStartPointHandler(object setter, ActionResultEventArgs e)
         {
-            _iActReceiver.Actions.RemoveTmp(_pointGettingActionS);
+            _iActReceiver.RemoveAction(_pointGettingActionS);
             if (e.IsCanceled) return;
 
             // Cleared first, so a later Terminate stops no sub-action.
@@ -116,27 +116,27 @@ namespace Ixtador.Forms.Cad.Insert
             // A zero radius gives no arc; only the third point is asked for again.
             if (cs != 0)
             {
-                IxtadorEllipticalArc el = (IxtadorEllipticalArc)ShapeFactory.Create(IxtadorShapeType.EllipticalArc);
-                el.IxtadorPoint1.CopyFrom(center);
-                el.E1 = 1;
-                el.E2 = 0;
-                el.R2 = cs;
-                el.R3 = swip;
-                el.SWCS = start;
-                el.Manipulator = ManipulatorRepo.Create(IxtadorManipulatorType.EllipticalArc);
+                IxtadorEllipticalArc el = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+                el.CenterPoint.CopyFrom(center);
+                el.RatioMinorMajor = 1;
+                el.AxisAngle = 0;
+                el.MajorLength = cs;
+                el.SweepAngle = swip;
+                el.StartAngle = start;
+                el.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 
                 // Token before the insert, commit after, so the insert is a single undo step.
-                var actToken = new ActionToken(_iActReceiver.GetShapeDatabase(), _iActReceiver.GetShapeLayers(), Dict.InsertShape);
-                _iActReceiver.CreateInsertShapeActionUnit(el);
-                _iActReceiver.GetShapeDatabase().CommitActionToken(actToken);
+                var actToken = _iActReceiver.UndoRedoStack.IssueNewToken(_iActReceiver.CanvasId, Dict.InsertShape);
+                _iActReceiver.AddNewShapes(el);
+                _iActReceiver.UndoRedoStack.ReturnToken(actToken);
 
                 _iActReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                _iActReceiver.Actions.RemoveCurrent();
-                _iActReceiver.CommitChanges(el);
+                _iActReceiver.RemoveAction(this);
+                _iActReceiver.AddToSelectedShapes(el);
 
                 if (_EventHandler_ActionCompleted != null)
                 {
-                    _EventHandler_ActionCompleted(this, CADv7.GetOkResult());
+                    _EventHandler_ActionCompleted(this, new ActionResultEventArgs());
                 }
             }
 
@@ -144,10 +144,10 @@ namespace Ixtador.Forms.Cad.Insert
             else
             {
                 // No rubber band is set here, unlike the first request for this point.
-                _pointGettingActionS = new PointGettingAction(_iActReceiver);
-                _iActReceiver.Actions.AppendCurrent(_pointGettingActionS);
-                _pointGettingActionS.Completed += GetStartPointHandler;
-                _pointGettingActionS.SetMouseXYObservable(_iActReceiver);
+                _pointGettingActionS = _iActReceiver.CreatePointGettingAction();
+                _iActReceiver.PushAction(_pointGettingActionS);
+                _pointGettingActionS.ActionCompleted += GetStartPointHandler;
+                _pointGettingActionS.Initialize(_iActReceiver);
                 _qd = QD.SELECT_S;
             }
         }
@@ -156,15 +156,15 @@ namespace Ixtador.Forms.Cad.Insert
         {    
             if (_qd == QD.SELECT_E)
             {
-                graphics.SetDrawing(CADv7.GetCurrentProject(_iActReceiver).GetShapeDrawingAttribut());
+                graphics.SetDrawingColor(_iActReceiver.Environment.InsertingShapeColor);
 
                 // With only the chord known, the preview is the half circle on it: centre at the
                 // midpoint, radius half the chord, sweep PI.
-                IxtadorPoint c = Ixtador.Framework.Shapes.Manipulator.Internal.Math.MidPoint(_pointGettingActionC.IxtadorPoint, _pointGettingActionE.IxtadorPoint);
-                float r = _pointGettingActionC.IxtadorPoint.DistanceFrom(_pointGettingActionE.IxtadorPoint) / 2f;
-                float start = c.AngleTo(_pointGettingActionC.IxtadorPoint);
+                IxtadorPoint c = IxtadorPoint.MidPoint(_pointGettingActionC.AcquiredPoint, _pointGettingActionE.AcquiredPoint);
+                float r = _pointGettingActionC.AcquiredPoint.DistanceFrom(_pointGettingActionE.AcquiredPoint) / 2f;
+                float start = c.AngleTo(_pointGettingActionC.AcquiredPoint);
                 float swip = (float)System.Math.PI;
-                graphics.DrawArc(c.X, c.Y, r, 1, 0, start, swip);
+                graphics.DrawEllipticalArc(c.X, c.Y, r, 1, 0, start, swip);
             }
             else if (_qd == QD.SELECT_S)
             {
@@ -174,8 +174,8 @@ namespace Ixtador.Forms.Cad.Insert
                 // Here s holds the computed centre, not the third point.
                 IxtadorPoint s = GetArcCES(out cs, out start, out swip);
 
-                graphics.SetDrawing(CADv7.GetCurrentProject(_iActReceiver).GetShapeDrawingAttribut());
-                graphics.DrawArc(s.X, s.Y, cs, 1, 0, start, swip);
+                graphics.SetDrawingColor(_iActReceiver.Environment.InsertingShapeColor);
+                graphics.DrawEllipticalArc(s.X, s.Y, cs, 1, 0, start, swip);
 
                 // Draws a radius to the middle of the sweep as a visual cue for the centre.
                 float endX = s.X + cs * (float)System.Math.Cos(start + swip / 2f);
@@ -192,11 +192,10 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (actReceiver == null) throw new ArgumentNullException(Dict.ActionReceiverObjectNotExist);
             _iActReceiver = actReceiver;
-            _pointGettingActionC = new PointGettingAction(actReceiver);
-            _pointGettingActionC.SetRubberBand(actReceiver.GetRubberBand(RubberBand.Types.Normal));
-            actReceiver.Actions.AppendCurrent(_pointGettingActionC);
-            _pointGettingActionC.Completed += GetCenterPointHandler;
-            _pointGettingActionC.SetMouseXYObservable(actReceiver);
+            _pointGettingActionC = actReceiver.CreatePointGettingAction();
+            actReceiver.PushAction(_pointGettingActionC);
+            _pointGettingActionC.ActionCompleted += GetCenterPointHandler;
+            _pointGettingActionC.Initialize(actReceiver);
             _qd = QD.SELECT_C;
         }
 
@@ -218,7 +217,7 @@ namespace Ixtador.Forms.Cad.Insert
                     _EventHandler_ActionCompleted(this, new ActionResultEventArgs(true));
                 }
                 _iActReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
-                keyEventArgs.SetSuppress(true);
+                keyEventArgs.Handled = true;
             }
         }
 
@@ -230,9 +229,9 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null) throw new ArgumentNullException(Dict.CanvaseMouseEventArgObjectNotExist);
 
-            if (mouseEventArgs.Buttons == MouseButtons.Left)
+            if (mouseEventArgs.Button == MouseButtons.Left)
             {
-                mouseEventArgs.SetGoNextActionDelegArg(true);
+                mouseEventArgs.Handled = true;
             }
         }
 
@@ -241,7 +240,7 @@ namespace Ixtador.Forms.Cad.Insert
             if (mouseEventArgs == null) throw new ArgumentNullException(Dict.CanvaseMouseEventArgObjectNotExist);
 
             _iActReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
-            mouseEventArgs.SetGoNextActionDelegArg(true);
+            mouseEventArgs.Handled = true;
         }
 
         public void MouseUp(CanvasMouseEventArgs mouseEventArgs)
