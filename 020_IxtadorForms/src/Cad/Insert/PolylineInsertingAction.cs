@@ -6,6 +6,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Forms.Cad.Snap;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Forms.Cad.Insert
 {
@@ -84,25 +85,25 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 // The pending vertex pick is cancelled first, so the cursor point is not added to
                 // the finished shape.
-                m_pointGetAction.Cancel();// 取消顶点获取行为
+                m_pointGetAction.Terminate();// 取消顶点获取行为
                 IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-                polyline.SetMemberValue(m_pointList);
-                // IsCycle joins the last vertex back to the first, so the closing edge is not
+                polyline.Vertices.AddRange(m_pointList);
+                // Closed joins the last vertex back to the first, so the closing edge is not
                 // stored as an extra point.
-                polyline.IsCycle = true;
+                polyline.Closed = true;
                 //添加Undo/Redo的会恢复令牌
-                ActionToken undoRedoToken = new ActionToken(m_actionReceiver.CommandSource, m_actionReceiver.CommandName, IxtadorCommandNames.Undo_PolylineInsert);
+                ActionToken undoRedoToken = m_actionReceiver.UndoRedoStack.IssueNewToken(m_actionReceiver.CanvasId, IxtadorCommandNames.Undo_PolylineInsert);
                 //添加Shape，修改Undo/Redo会恢复令牌，记录会恢复信息，最后该会退令牌
-                m_actionReceiver.AddShape(polyline);
-                CommandHelper.StartUndoRedoRecord(m_actionReceiver.CommandSource, undoRedoToken);
-                m_actionReceiver.ClearHighlightedShapes();
+                m_actionReceiver.AddNewShapes(polyline);
+                m_actionReceiver.UndoRedoStack.ReturnToken(undoRedoToken);
+                m_actionReceiver.ClearSelectedShapes();
 
                 //发出插入线段事件消息
-                m_actionReceiver.DrawShape(polyline);
-                m_actionReceiver.InvalidateTargetView(InvalidateViewLevels.ShapeLayers);
+                m_actionReceiver.AddToSelectedShapes(polyline);
+                m_actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 if (m_actionComplete != null)
                 {
-                    m_actionComplete(this, ActionResultEventArgs.SucceededResult);
+                    m_actionComplete(this, new ActionResultEventArgs());
                 }
                 m_polylineState = PolyLineState.End;
             }
@@ -117,27 +118,27 @@ namespace Ixtador.Forms.Cad.Insert
             // nothing.
             if (m_polylineState == PolyLineState.PointGet)
             {
-                m_pointGetAction.Cancel();// 取消顶点获取行为
+                m_pointGetAction.Terminate();// 取消顶点获取行为
                 // With one or no vertices, no shape is made, but completion is still reported as
                 // success.
                 if (m_pointList.Count > 1)
                 {
                     IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-                    polyline.SetMemberValue(m_pointList);
+                    polyline.Vertices.AddRange(m_pointList);
                     //添加Undo/Redo的会恢复令牌
-                    ActionToken undoRedoToken = new ActionToken(m_actionReceiver.CommandSource, m_actionReceiver.CommandName, IxtadorCommandNames.Undo_PolylineInsert);
+                    ActionToken undoRedoToken = m_actionReceiver.UndoRedoStack.IssueNewToken(m_actionReceiver.CanvasId, IxtadorCommandNames.Undo_PolylineInsert);
                     //添加Shape，修改Undo/Redo会恢复令牌，记录会恢复信息，最后该会退令牌
-                    m_actionReceiver.AddShape(polyline);
-                    CommandHelper.StartUndoRedoRecord(m_actionReceiver.CommandSource, undoRedoToken);
-                    m_actionReceiver.ClearHighlightedShapes();
+                    m_actionReceiver.AddNewShapes(polyline);
+                    m_actionReceiver.UndoRedoStack.ReturnToken(undoRedoToken);
+                    m_actionReceiver.ClearSelectedShapes();
 
                     //发出插入线段事件消息
-                    m_actionReceiver.DrawShape(polyline);
-                    m_actionReceiver.InvalidateTargetView(InvalidateViewLevels.ShapeLayers);
+                    m_actionReceiver.AddToSelectedShapes(polyline);
+                    m_actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 }
                 if (m_actionComplete != null)
                 {
-                    m_actionComplete(this, ActionResultEventArgs.SucceededResult);
+                    m_actionComplete(this, new ActionResultEventArgs());
                 }
                 m_polylineState = PolyLineState.End;
             }
@@ -165,7 +166,7 @@ namespace Ixtador.Forms.Cad.Insert
                 if (m_pointList.Count > 0)
                 {
                     //设置过程绘制的颜色
-                    graphics.SetShapeTemporaryColor(Configurations.HighlightedShapeColor(m_actionReceiver.TargetForm));
+                    graphics.SetDrawingColor(m_actionReceiver.Environment.InsertingShapeColor);
 
                     //m_pointList里面的顶点，顶点与顶点之间绘制线段
                     for (int i = 0; i + 1 < m_pointList.Count; i++)
@@ -188,30 +189,27 @@ namespace Ixtador.Forms.Cad.Insert
                 throw new ArgumentNullException("menus");
             }
 
-            // Menu items are built once and reused, and each is placed before its named reference
-            // item.
+            // Menu items are built once and reused.
             if (m_UndoMenu == null)
             {
                 m_UndoMenu = new ContextMenuItemInfo("PolylineUndo", "取消上一点 ltUndo", OnUndoMenuClick);
-                m_UndoMenu.AddBefore(ContextMenuItemNames.ltUndo);
             }
 
             if (m_EndMenu == null)
             {
                 m_EndMenu = new ContextMenuItemInfo("PolylineEnd", "结束折线绘制 ltPolylineEnd", OnEndMenuClick);
-                m_EndMenu.AddBefore(ContextMenuItemNames.ltPolylineEnd);
             }
 
             // Items are shown only when the vertex count allows them: more than two to close, more
             // than one to end.
             if (m_pointList.Count > 2)
             {
-                ContextMenuUtil.Add(menus, m_UndoMenu);
+                menus.Add(m_UndoMenu);
             }
 
             if (m_pointList.Count > 1)
             {
-                ContextMenuUtil.Add(menus, m_EndMenu);
+                menus.Add(m_EndMenu);
             }
         }
 
@@ -227,9 +225,9 @@ namespace Ixtador.Forms.Cad.Insert
             }
             m_actionReceiver = actReceiver;
 
-            m_pointGetAction = new PointGettingAction(m_actionReceiver);
-            m_pointGetAction.Cursor = m_actionReceiver.GetCursor(IxtadorCursors.PolylinePoint);
-            m_pointGetAction.SnappingAgent = m_actionReceiver;
+            m_pointGetAction = m_actionReceiver.CreatePointGettingAction();
+            m_actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
+            m_pointGetAction.Initialize(m_actionReceiver);
             m_actionReceiver.PushAction(m_pointGetAction);
             m_pointGetAction.ActionCompleted += this.OnPointGetActionCompleted;
             m_polylineState = PolyLineState.PointGet;
@@ -252,27 +250,27 @@ namespace Ixtador.Forms.Cad.Insert
                 {
                     if (m_polylineState == PolyLineState.PointGet)
                     {
-                        m_pointGetAction.Cancel();// 取消顶点获取行为
+                        m_pointGetAction.Terminate();// 取消顶点获取行为
                     }
                     // The state is set away from PointGet, so Terminate will not cancel the point
                     // action a second time.
                     m_polylineState = PolyLineState.Beginning;
 
                     IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-                    polyline.SetMemberValue(m_pointList);
+                    polyline.Vertices.AddRange(m_pointList);
                     //添加Undo/Redo的会恢复令牌
-                    ActionToken undoRedoToken = new ActionToken(m_actionReceiver.CommandSource, m_actionReceiver.CommandName, IxtadorCommandNames.Undo_PolylineInsert);
+                    ActionToken undoRedoToken = m_actionReceiver.UndoRedoStack.IssueNewToken(m_actionReceiver.CanvasId, IxtadorCommandNames.Undo_PolylineInsert);
                     //添加Shape，修改Undo/Redo会恢复令牌，记录会恢复信息，最后该会退令牌
-                    m_actionReceiver.AddShape(polyline);
-                    CommandHelper.StartUndoRedoRecord(m_actionReceiver.CommandSource, undoRedoToken);
-                    m_actionReceiver.ClearHighlightedShapes();
+                    m_actionReceiver.AddNewShapes(polyline);
+                    m_actionReceiver.UndoRedoStack.ReturnToken(undoRedoToken);
+                    m_actionReceiver.ClearSelectedShapes();
 
                     //发出插入线段事件消息
-                    m_actionReceiver.DrawShape(polyline);
-                    m_actionReceiver.InvalidateTargetView(InvalidateViewLevels.ShapeLayers);
+                    m_actionReceiver.AddToSelectedShapes(polyline);
+                    m_actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     if (m_actionComplete != null)
                     {
-                        m_actionComplete(this, ActionResultEventArgs.SucceededResult);
+                        m_actionComplete(this, new ActionResultEventArgs());
                     }                    
                     keyEventArgs.Handled = true;
                 }
@@ -321,7 +319,7 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 throw new ArgumentNullException("mouseEventArgs");
             }
-            m_actionReceiver.InvalidateTargetView(InvalidateViewLevels.ActionLayers);
+            m_actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             mouseEventArgs.Handled = true;
         }
 
@@ -353,13 +351,31 @@ namespace Ixtador.Forms.Cad.Insert
             // PointGet.
             if (m_polylineState == PolyLineState.PointGet)
             {
-                m_pointGetAction.Cancel();// 取消顶点获取行为
+                m_pointGetAction.Terminate();// 取消顶点获取行为
             }
             if (m_actionComplete != null)
             {
-                m_actionComplete(this, ActionResultEventArgs.Create(true));
+                m_actionComplete(this, new ActionResultEventArgs(true));
             }
-            m_actionReceiver.InvalidateTargetView(InvalidateViewLevels.ActionLayers);
+            m_actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+        }
+
+        /// <summary>
+        /// Quits with fewer than two vertices: the pending vertex pick is cancelled and no shape
+        /// is made.
+        /// </summary>
+        private void QuitCommand()
+        {
+            if (m_polylineState == PolyLineState.PointGet)
+            {
+                m_pointGetAction.Terminate();
+            }
+            m_polylineState = PolyLineState.Beginning;
+            if (m_actionComplete != null)
+            {
+                m_actionComplete(this, new ActionResultEventArgs(true));
+            }
+            m_actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -367,14 +383,14 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void OnPointGetActionCompleted(object sender, ActionResultEventArgs e)
         {
-            m_actionReceiver.PopAction(m_pointGetAction);
-            if (!e.IsCancelled)
+            m_actionReceiver.RemoveAction(m_pointGetAction);
+            if (!e.Cancelled)
             {
                 // A click on the same spot as the last vertex is ignored, so a double click adds
                 // no zero-length segment.
                 if (m_pointList.Count > 0)// 存在图元点
                 {
-                    if (!Util.IsEqual(m_pointList[m_pointList.Count - 1], m_pointGetAction.Point))
+                    if (!m_pointList[m_pointList.Count - 1].IsEqual(m_pointGetAction.Point))
                     {
                         m_pointList.Add(m_pointGetAction.Point.Clone());
                     }
@@ -385,8 +401,8 @@ namespace Ixtador.Forms.Cad.Insert
                 }
                 // A fresh point action is created for each vertex. The previous one was popped
                 // above and is not reused.
-                m_pointGetAction = new PointGettingAction(m_actionReceiver);
-                m_pointGetAction.Cursor = m_actionReceiver.GetCursor(IxtadorCursors.PolylinePoint);
+                m_pointGetAction = m_actionReceiver.CreatePointGettingAction();
+                m_actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
                 m_pointGetAction.ActionCompleted += OnPointGetActionCompleted;
 
                 List<IxtadorPoint> assistPoints = new List<IxtadorPoint>();
