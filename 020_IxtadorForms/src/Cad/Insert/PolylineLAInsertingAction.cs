@@ -6,6 +6,7 @@ using Ixtador.Forms.Cad.Snap;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Forms.Cad.Insert
 {
@@ -46,7 +47,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         public void Draw(IShapeDraw graphics)
         {
-            graphics.Color(actionReceiver.CanvasOption.ActionColor);
+            graphics.SetDrawingColor(actionReceiver.Environment.InsertingShapeColor);
 
             // With fewer than two vertices there is no segment to draw, and the loop bound Count -
             // 1 would be zero anyway.
@@ -54,7 +55,7 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 for (int i = 0; i < this.vList.Count - 1; i++)
                 {
-                    graphics.Line(this.vList[i].X, this.vList[i].Y,
+                    graphics.DrawLine(this.vList[i].X, this.vList[i].Y,
                                   this.vList[i + 1].X, this.vList[i + 1].Y);
                 }
             }
@@ -63,11 +64,11 @@ namespace Ixtador.Forms.Cad.Insert
             // length-and-angle position; vList always holds at least one point by then.
             if(this.state == ID.C)
             {
-                graphics.Line(
+                graphics.DrawLine(
                     this.vList[this.vList.Count - 1].X, 
                     this.vList[this.vList.Count - 1].Y,
-                    this.lgAction.GetPosition().X,
-                    this.lgAction.GetPosition().Y);
+                    this.lgAction.AcquiredPoint.X,
+                    this.lgAction.AcquiredPoint.Y);
             }
         }
 
@@ -111,10 +112,10 @@ namespace Ixtador.Forms.Cad.Insert
 
             // The first point is taken by a PointGettingAction; its completion handler switches to
             // length-and-angle input.
-            this.pgAction = Ixtador.Forms.Cad.Factory.CreateAction<PointGettingAction>(this.actionReceiver);
-            this.pgAction.Title = this.actionReceiver.Message("End");
-            this.actionReceiver.AddEntity(this.pgAction);
-            this.pgAction.ContextActionReceiver = this.actionReceiver;
+            this.pgAction = this.actionReceiver.CreatePointGettingAction();
+            this.pgAction.Tooltip = this.actionReceiver.GetLocalizeString("End");
+            this.actionReceiver.PushAction(this.pgAction);
+            this.pgAction.Initialize(this.actionReceiver);
             this.pgAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(InnerAction_PointGettingCompleted);
 
             this.state = ID.B;
@@ -130,7 +131,7 @@ namespace Ixtador.Forms.Cad.Insert
 
             // Escape and Enter behave the same: in state B they abort, in state C they commit
             // whatever open polyline has been entered so far.
-            if (keyEventArgs.Key == Keys.Escape || keyEventArgs.Key == Keys.Enter)
+            if (keyEventArgs.KeyCode == Keys.Escape || keyEventArgs.KeyCode == Keys.Enter)
             {
                 if (this.state == ID.B)
                 {
@@ -140,22 +141,22 @@ namespace Ixtador.Forms.Cad.Insert
                 else if (this.state == ID.C)
                 {
                     // 길이 & 각도로 그리는 액션의 그리기를 중단한다.
-                    this.lgAction.Cancel();
+                    this.lgAction.Terminate();
 
                     // A single vertex makes no polyline, so nothing is added to the canvas but the
                     // command still completes.
                     if(this.vList.Count > 1)
                     {
                         // 입력 받은 새로운 폴리선을 생성하여 Canvas에 추가한다.
-                        IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
-                        polyline.SetVertices(this.vList);
+                        IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                        polyline.Vertices.AddRange(this.vList);
                         // The shape is added inside a multi-token so that one undo step removes
                         // the whole insertion.
-                        ActionToken token = AppCommand.MultiTokenBegin(this.actionReceiver.Undoer, this.actionReceiver.Redoer, "Insert Polyline");
-                        this.actionReceiver.AddShape(polyline);
-                        AppCommand.MultiTokenEnd(this.actionReceiver.Undoer, token);
-                        this.actionReceiver.AddUndoToken();
-                        this.actionReceiver.Selection(polyline);
+                        ActionToken token = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, "Insert Polyline");
+                        this.actionReceiver.AddNewShapes(polyline);
+                        this.actionReceiver.UndoRedoStack.ReturnToken(token);
+                        this.actionReceiver.ClearSelectedShapes();
+                        this.actionReceiver.AddToSelectedShapes(polyline);
                         this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     }
 
@@ -235,12 +236,12 @@ namespace Ixtador.Forms.Cad.Insert
             // event is raised as cancelled in every state.
             if (this.state == ID.B)
             {
-                this.pgAction.Cancel();
+                this.pgAction.Terminate();
             }
             else if (this.state == ID.C)
             {
                 // 길이 & 각도로 그리는 액션 취소
-                this.lgAction.Cancel();
+                this.lgAction.Terminate();
             }
 
             if (this.ActionCompleted != null)
@@ -252,19 +253,19 @@ namespace Ixtador.Forms.Cad.Insert
         private void InnerAction_PointGettingCompleted(object sender, ActionResultEventArgs args)
         {
             // The point action is removed from the canvas whether or not it was cancelled.
-            this.actionReceiver.RemoveEntity(this.pgAction);
+            this.actionReceiver.RemoveAction(this.pgAction);
 
             if (!args.IsCanceled)
             {
-                tempPoint = this.pgAction.GetPosition().ToIxtadorPoint();
+                tempPoint = this.pgAction.AcquiredPoint.ToIxtadorPoint();
 
                 this.vList.Add(tempPoint);
 
                 // Each segment uses a new LengthAndAngleGettingAction; LgAction_ActionCompleted
                 // then chains the next one.
-                this.lgAction = Ixtador.Forms.Cad.Factory.CreateAction<LengthAndAngleGettingAction>();
-                this.lgAction.Title = this.actionReceiver.Message("Length & Angle");
-                this.actionReceiver.AddEntity(this.lgAction);
+                this.lgAction = this.actionReceiver.CreateLengthAndAngleGettingAction();
+                this.lgAction.LengthAndAngleTooltip = this.actionReceiver.GetLocalizeString("Length & Angle");
+                this.actionReceiver.PushAction(this.lgAction);
                 this.lgAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(LgAction_ActionCompleted);
 
                 // Holds only the last vertex, which is the base point for the next segment.
@@ -274,15 +275,15 @@ namespace Ixtador.Forms.Cad.Insert
                 List<ObjectSnapPoint> OsList = new List<ObjectSnapPoint>();
                 // Snap points are built over all vertices gathered so far, here typed as Center;
                 // the later handler uses EndPoint.
-                IxtadorPolyline lineCenter = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
-                lineCenter.VertexList.AddRange(this.vList.ToArray());
+                IxtadorPolyline lineCenter = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                lineCenter.Vertices.AddRange(this.vList.ToArray());
                 
                 for (int i = 0; i < this.vList.Count; ++i)
                 {
                     OsList.Add(new ObjectSnapPoint(
                         this.vList[i].ToIxtadorPoint(), lineCenter, ObjectSnappingTypes.Center));
                 }
-                this.lgAction.RegisterPolylineParams(this.actionReceiver, this.tempPoint, ptUndoList, OsList);
+                this.lgAction.Initialize(this.actionReceiver, this.tempPoint, ptUndoList, OsList);
                 // A cancelled first point returns to A without raising ActionCompleted.
                 this.state = ID.C;
             }
@@ -292,11 +293,11 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void LgAction_ActionCompleted(object sender, ActionResultEventArgs args)
         {
-            this.actionReceiver.RemoveEntity(this.lgAction);
+            this.actionReceiver.RemoveAction(this.lgAction);
 
             if (!args.IsCanceled)
             {
-                this.tempPoint = this.lgAction.GetPosition().ToIxtadorPoint();
+                this.tempPoint = this.lgAction.AcquiredPoint.ToIxtadorPoint();
 
                 if (this.vList.Count > 0)
                 {
@@ -308,17 +309,17 @@ namespace Ixtador.Forms.Cad.Insert
                     }
                 }
 
-                this.lgAction = Ixtador.Forms.Cad.Factory.CreateAction<LengthAndAngleGettingAction>();
-                this.lgAction.Title = this.actionReceiver.Message("Length & Angle");
-                this.actionReceiver.AddEntity(this.lgAction);
+                this.lgAction = this.actionReceiver.CreateLengthAndAngleGettingAction();
+                this.lgAction.LengthAndAngleTooltip = this.actionReceiver.GetLocalizeString("Length & Angle");
+                this.actionReceiver.PushAction(this.lgAction);
                 this.lgAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(LgAction_ActionCompleted);
 
                 List<IxtadorPoint> ptUndoList = new List<IxtadorPoint>();
                 ptUndoList.Add(this.vList[(this.vList.Count - 1)].ToIxtadorPoint());
 
                 List<ObjectSnapPoint> OsList = new List<ObjectSnapPoint>();
-                IxtadorPolyline lineEnd = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
-                lineEnd.VertexList.AddRange(this.vList.ToArray());
+                IxtadorPolyline lineEnd = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                lineEnd.Vertices.AddRange(this.vList.ToArray());
                 for (int i = 0; i < this.vList.Count; ++i)
                 {
                     OsList.Add(new ObjectSnapPoint(
@@ -326,7 +327,7 @@ namespace Ixtador.Forms.Cad.Insert
                 }
                 // The same vertex becomes the base point again, so every segment is measured from
                 // the last accepted vertex.
-                this.lgAction.RegisterPolylineParams(this.actionReceiver, this.tempPoint, ptUndoList, OsList);
+                this.lgAction.Initialize(this.actionReceiver, this.tempPoint, ptUndoList, OsList);
                 this.state = ID.C;
             }
             else
@@ -346,18 +347,18 @@ namespace Ixtador.Forms.Cad.Insert
             else if (this.state == ID.C)
             {
                 // 길이 & 각도로 그리는 액션의 그리기를 중단한다.
-                this.lgAction.Cancel();
+                this.lgAction.Terminate();
 
                 if (this.vList.Count > 1)
                 {
                     // 지금까지 입력 받은 좌표로 열린 폴리선을 만들어 Canvas에 추가한다.
-                    IxtadorPolyline openPolyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
-                    openPolyline.SetVertices(this.vList);
-                    ActionToken undoToken = AppCommand.MultiTokenBegin(this.actionReceiver.Undoer, this.actionReceiver.Redoer, "Insert Polyline");
-                    this.actionReceiver.AddShape(openPolyline);
-                    AppCommand.MultiTokenEnd(this.actionReceiver.Undoer, undoToken);
-                    this.actionReceiver.AddUndoToken();
-                    this.actionReceiver.Selection(openPolyline);
+                    IxtadorPolyline openPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                    openPolyline.Vertices.AddRange(this.vList);
+                    ActionToken undoToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, "Insert Polyline");
+                    this.actionReceiver.AddNewShapes(openPolyline);
+                    this.actionReceiver.UndoRedoStack.ReturnToken(undoToken);
+                    this.actionReceiver.ClearSelectedShapes();
+                    this.actionReceiver.AddToSelectedShapes(openPolyline);
                     this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 }
 
@@ -377,19 +378,19 @@ namespace Ixtador.Forms.Cad.Insert
                 if (this.state == ID.C)
                 {
                     // 길이 & 각도로 그리는 액션의 그리기를 중단한다.
-                    this.lgAction.Cancel();
+                    this.lgAction.Terminate();
 
                     // 입력 받은 새로운 폴리선을 생성하여 Canvas에 추가한다.
-                    IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.Create(IxtadorShapeType.Polyline);
-                    polyline.SetVertices(this.vList);
+                    IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                    polyline.Vertices.AddRange(this.vList);
                     // SetClose joins the last vertex back to the first, so the closing edge is not
                     // added as an extra vertex.
-                    polyline.SetClose(true);
-                    ActionToken token = AppCommand.MultiTokenBegin(this.actionReceiver.Undoer, this.actionReceiver.Redoer, "Insert Polyline");
-                    this.actionReceiver.AddShape(polyline);
-                    AppCommand.MultiTokenEnd(this.actionReceiver.Undoer, token);
-                    this.actionReceiver.AddUndoToken();
-                    this.actionReceiver.Selection(polyline);
+                    polyline.Closed = true;
+                    ActionToken token = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, "Insert Polyline");
+                    this.actionReceiver.AddNewShapes(polyline);
+                    this.actionReceiver.UndoRedoStack.ReturnToken(token);
+                    this.actionReceiver.ClearSelectedShapes();
+                    this.actionReceiver.AddToSelectedShapes(polyline);
                     this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
                     // 폴리선 입력 완료 이벤트 발생시킴
