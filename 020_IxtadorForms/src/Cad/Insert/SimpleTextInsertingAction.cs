@@ -5,6 +5,7 @@ using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Forms.Cad.Insert
 {
@@ -34,16 +35,16 @@ namespace Ixtador.Forms.Cad.Insert
 
         void pgAction_ActionCompleted(object sender, ActionResultEventArgs args)
         {
-            this.actionReceiver.RemoveEntity(this.pgAction);
+            this.actionReceiver.RemoveAction(this.pgAction);
             if (!args.IsCanceled)
             {
                 this.state = ID.C;
 
-                IxtadorPoint vertex = this.pgAction.GetPosition();
+                IxtadorPoint vertex = this.pgAction.AcquiredPoint;
                 // Adding the text inside a multi-token makes the insertion a single undo step.
-                ActionToken token = AppCommand.MultiTokenBegin(this.actionReceiver.Undoer, this.actionReceiver.Redoer, "Insert Text");
-                this.actionReceiver.AddShape(this.simpleText);
-                AppCommand.MultiTokenEnd(this.actionReceiver.Undoer, token);
+                ActionToken token = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, "Insert Text");
+                this.actionReceiver.AddNewShapes(this.simpleText);
+                this.actionReceiver.UndoRedoStack.ReturnToken(token);
                 this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
                 if (this.ActionCompleted != null)
@@ -51,7 +52,7 @@ namespace Ixtador.Forms.Cad.Insert
 
                 // The move runs after the undo token is closed and after ActionCompleted is
                 // raised.
-                this.simpleText.Move(new IxtadorPoint(vertex.X, vertex.Y));
+                this.simpleText.SetLocation(new IxtadorPoint(vertex.X, vertex.Y));
             }
         }
         public void Draw(IShapeDraw graphics)
@@ -77,29 +78,28 @@ namespace Ixtador.Forms.Cad.Insert
                 throw new IxtadorException("actReceiver 가 null 입니다.");
 
             this.actionReceiver = actReceiver;
-            this.dialogSimpleText = (ISimpleTextDialog)this.actionReceiver.DialogFactory.CreateCanvasDialog(CanvasDialogType.SimpleText);
+            this.dialogSimpleText = (ISimpleTextDialog)this.actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.SimpleText);
             // State D is set before the modal dialog opens, so Escape or Terminate during it close
             // the dialog instead of a point action.
             this.state = ID.D;
 
-            if (this.dialogSimpleText.ShowDialog() == DialogResult.OK)
+            if (this.dialogSimpleText.ShowFormModal() == DialogResult.OK)
             {
                 this.state = ID.A;
 
                 // The text shape is built from the dialog values now and added only once a point
                 // is picked.
-                this.simpleText = (IxtadorSimpleText)ShapeFactory.Create(IxtadorShapeType.SimpleText);
-                this.simpleText.FontName = dialogSimpleText.FontName;
-                this.simpleText.FontSize = dialogSimpleText.FontSize;
-                this.simpleText.FontBold = dialogSimpleText.FontBold;
-                this.simpleText.FontItalic = dialogSimpleText.FontItalic;
-                this.simpleText.Text = dialogSimpleText.SimpleText;
+                this.simpleText = (IxtadorSimpleText)ShapeFactory.CreateShape(IxtadorShapeType.SimpleText);
+                this.simpleText.FontFaceName = dialogSimpleText.FontFace;
+                this.simpleText.TextHeight = dialogSimpleText.TextHeight;
+                this.simpleText.FontStyle = dialogSimpleText.FontStyle;
+                this.simpleText.TextString = dialogSimpleText.TextString;
 
-                this.pgAction = Ixtador.Forms.Cad.Factory.CreateAction<PointGettingAction>(this.actionReceiver);
-                this.pgAction.Title = this.actionReceiver.Message("Start");
-                this.actionReceiver.AddEntity(this.pgAction);
+                this.pgAction = this.actionReceiver.CreatePointGettingAction();
+                this.pgAction.Tooltip = this.actionReceiver.GetLocalizeString("Start");
+                this.actionReceiver.PushAction(this.pgAction);
                 this.pgAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(pgAction_ActionCompleted);
-                this.pgAction.ContextActionReceiver = this.actionReceiver;
+                this.pgAction.Initialize(this.actionReceiver);
 
                 this.state = ID.B;
             }
@@ -115,7 +115,7 @@ namespace Ixtador.Forms.Cad.Insert
                         this.ActionCompleted(this, new ActionResultEventArgs(true, false));
 
                     this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                    this.actionReceiver.Cursor(CanvasCursorType.Selecting);
+                    this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 
                     this.state = ID.A;
                 }
@@ -130,15 +130,15 @@ namespace Ixtador.Forms.Cad.Insert
             if (keyEventArgs == null)
                 throw new IxtadorException("keyEventArgs 가 null 입니다.");
 
-            if (keyEventArgs.Key == System.Windows.Forms.Keys.Escape)
+            if (keyEventArgs.KeyCode == System.Windows.Forms.Keys.Escape)
             {
                 if(this.state == ID.B)
                 {
-                    this.pgAction.Cancel();
+                    this.pgAction.Terminate();
                 }
                 else if(this.state == ID.D)
                 {
-                    this.dialogSimpleText.Cancel();
+                    this.dialogSimpleText.CloseForm();
                 }
 
                 this.state = ID.A;
@@ -212,11 +212,11 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (this.state == ID.B)
             {
-                this.pgAction.Cancel();
+                this.pgAction.Terminate();
             }
             else if(this.state == ID.D)
             {
-                this.dialogSimpleText.Cancel();
+                this.dialogSimpleText.CloseForm();
             }
 
             this.state = ID.A;
