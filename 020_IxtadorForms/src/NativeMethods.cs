@@ -11,5 +11,11 @@ namespace Ixtador.Forms
 	{
 		[DllImport("user32.dll")]
 		internal static extern IntPtr SendMessage(IntPtr hWnd, WindowMessage msg, int wParam, int lParam);
+
+		[DllImport("user32.dll", CharSet = CharSet.Unicode)]
+		internal static extern IntPtr FindWindow(IntPtr className, string windowName);
+
+		[DllImport("user32.dll")]
+		internal static extern IntPtr GetParent(IntPtr hWnd);
 	}
 }

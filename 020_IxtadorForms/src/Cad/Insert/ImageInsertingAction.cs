@@ -6,6 +6,8 @@ using Ixtador.Framework.Native;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.Factory;
+using ImageMagick;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
@@ -37,21 +39,21 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         void OnActionStateChange(object sender, ActionResultEventArgs e)
         {
-            actionReceiver.ClearAction(grAction);
+            actionReceiver.RemoveAction(grAction);
 
             if (e.Cancelled == false)
             {
                 if (mode == StateMode.WaitingFirstCorner)
                 {
-                    topLeft = IxtadorPointUtil.Clone(grAction.FirstPoint);
+                    topLeft = grAction.AcquiredPoint.Clone();
 
                     // Queue the getter before Initialize so it is already registered with the
                     // receiver when it starts prompting.
-                    grAction = ActionFactory.CreatePointGetter(actionReceiver);
-                    grAction.Prompt = actionReceiver.GetPromptMessage(StringResources.cst_Action_Point_OppositeCorner);
+                    grAction = actionReceiver.CreatePointGettingAction();
+                    grAction.Tooltip = actionReceiver.GetLocalizeString(StringResources.cst_Action_Point_OppositeCorner);
                     grAction.ActionCompleted += OnActionStateChange;
 
-                    actionReceiver.EnqueueAction(grAction);
+                    actionReceiver.PushAction(grAction);
                     grAction.Initialize(actionReceiver);
 
                     mode = StateMode.WaitingSecondCorner;
@@ -81,15 +83,15 @@ namespace Ixtador.Forms.Cad.Insert
 
                         // AddShape is bracketed by the logger start and end so the insert is
                         // recorded as a single undoable Add step.
-                        ActionToken token = actionReceiver.Logger.Start(actionReceiver.ActionHistory, StringResources.cst_Add);
+                        ActionToken token = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, StringResources.cst_Add);
 
-                        actionReceiver.AddShape(image);
-                        actionReceiver.Logger.End(token);
+                        actionReceiver.AddNewShapes(image);
+                        actionReceiver.UndoRedoStack.ReturnToken(token);
                         actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
-                        // ModifyShape runs after the undo record is closed, so it falls outside
+                        // ShapePropertyChanged runs after the undo record is closed, so it falls outside
                         // the Add step.
-                        actionReceiver.ModifyShape(image);
+                        actionReceiver.ShapePropertyChanged(image);
 
                         if (ActionCompleted != null)
                         {
@@ -101,13 +103,13 @@ namespace Ixtador.Forms.Cad.Insert
 
                     // After a degenerate box the latest click becomes the new first corner and the
                     // second-corner prompt is shown again.
-                    topLeft = IxtadorPointUtil.Clone(grAction.FirstPoint);
+                    topLeft = grAction.AcquiredPoint.Clone();
 
-                    grAction = ActionFactory.CreatePointGetter(actionReceiver);
-                    grAction.Prompt = actionReceiver.GetPromptMessage(StringResources.cst_Action_Point_OppositeCorner);
+                    grAction = actionReceiver.CreatePointGettingAction();
+                    grAction.Tooltip = actionReceiver.GetLocalizeString(StringResources.cst_Action_Point_OppositeCorner);
                     grAction.ActionCompleted += OnActionStateChange;
 
-                    actionReceiver.EnqueueAction(grAction);
+                    actionReceiver.PushAction(grAction);
                     grAction.Initialize(actionReceiver);
 
                     mode = StateMode.WaitingSecondCorner;
@@ -147,7 +149,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             // This copy is moved along one axis and returned; the cursor point itself is left
             // unchanged.
-            var topLeftPoint = new IxtadorPoint(grAction.FirstPoint);
+            var topLeftPoint = new IxtadorPoint(grAction.AcquiredPoint);
 
             IxtadorPoint referencePoint = new IxtadorPoint();
             IxtadorPoint comparisonPoint = new IxtadorPoint();
@@ -163,10 +165,10 @@ namespace Ixtador.Forms.Cad.Insert
 
             // With no bitmap both sizes stay zero, so the first branch below applies and the
             // cursor X is snapped onto the first corner.
-            if (image.Image != null)
+            if (image.ImageMagickImageData != null)
             {
-                imageWidth = image.Image.Width;
-                imageHeight = image.Image.Height;
+                imageWidth = image.ImageMagickImageData.Width;
+                imageHeight = image.ImageMagickImageData.Height;
             }
 
             if (imageWidth == 0)
@@ -219,7 +221,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mode == StateMode.WaitingSecondCorner)
             {
-                graphics.SetShapeColor(actionReceiver.CadEngine.RubberBandColor);
+                graphics.SetDrawingColor(actionReceiver.Environment.InsertingShapeColor);
 
                 var bottomRight = GetEncouragedBottomRight();
 
@@ -287,19 +289,19 @@ namespace Ixtador.Forms.Cad.Insert
                 {
                     try
                     {
-                        image = (IxtadorImage)ShapeBuilder.CreateShape(IxtadorShapeType.Image);
-                        // A file that is not a readable image makes the Bitmap constructor throw
-                        // ArgumentException, which is caught below with an error box.
-                        image.Image = new Bitmap(imagePath);
+                        image = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.Image);
+                        // A file that is not a readable image makes the MagickImage constructor
+                        // throw MagickException, which is caught below with an error box.
+                        image.ImageMagickImageData = new MagickImage(imagePath);
 
-                        grAction = ActionFactory.CreatePointGetter(actionReceiver);
-                        grAction.Prompt = actionReceiver.GetPromptMessage(StringResources.cst_Action_Point_FirstCorner);
+                        grAction = actionReceiver.CreatePointGettingAction();
+                        grAction.Tooltip = actionReceiver.GetLocalizeString(StringResources.cst_Action_Point_FirstCorner);
                         grAction.ActionCompleted += OnActionStateChange;
-                        actionReceiver.EnqueueAction(grAction);
+                        actionReceiver.PushAction(grAction);
                         grAction.Initialize(actionReceiver);
                         mode = StateMode.WaitingFirstCorner;
                     }
-                    catch (System.ArgumentException)
+                    catch (MagickException)
                     {
                         MessageBox.Show(StringResources.cst_IXTADOR_508, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, opt);
                         success = false;
@@ -316,7 +318,7 @@ namespace Ixtador.Forms.Cad.Insert
             // mode is WaitingFirstCorner and success is true, so nothing is done here.
             if (!success && mode != StateMode.None)
             {
-                actionReceiver.SetCursorType(new CanvasCursorInfo(CanvasCursorType.Selecting));
+                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 
                 if (ActionCompleted != null)
                 {
@@ -336,10 +338,10 @@ namespace Ixtador.Forms.Cad.Insert
                 throw new ArgumentNullException(StringResources.cse_Action_EventArgsCanNotBeNull);
             }
 
-            // Escape aborts through the receiver and also disposes this action.
-            if (keyEventArgs.KeyData == Keys.Escape)
+            // Escape aborts this action and also disposes it.
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
-                actionReceiver.AbortCurrentContinuousAction();
+                this.Terminate();
                 this.Dispose();
                 keyEventArgs.Handled = true;
             }
@@ -434,7 +436,7 @@ namespace Ixtador.Forms.Cad.Insert
             // The mode is reset before ActionCompleted is raised, so a handler that looks at this
             // action sees no pending step.
             mode = StateMode.None;
-            actionReceiver.SetCursorType(new CanvasCursorInfo(CanvasCursorType.Selecting));
+            actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 
             if (ActionCompleted != null)
             {
