@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 
 /// <summary>
 /// 문자를 그리는 액션
@@ -44,11 +45,11 @@ public class TextInsertingAction : IAction {
     /// </summary>
     public void Draw(IShapeDraw graphics) {
         if(this.insertingState == TextInsertingState.GettingSecondPoint) {
-            graphics.SetPenColor(this.actionReceiver.Canvas.TrackingPenColor);
-            var minX = Math.Min(this.corePoint.X, this.pointGettingAction.LastPoint.X);
-            var minY = Math.Min(this.corePoint.Y, this.pointGettingAction.LastPoint.Y);
-            var maxX = Math.Max(this.corePoint.X, this.pointGettingAction.LastPoint.X);
-            var maxY = Math.Max(this.corePoint.Y, this.pointGettingAction.LastPoint.Y);
+            graphics.SetDrawingColor(this.actionReceiver.Environment.InsertingShapeColor);
+            var minX = Math.Min(this.corePoint.X, this.pointGettingAction.AcquiredPoint.X);
+            var minY = Math.Min(this.corePoint.Y, this.pointGettingAction.AcquiredPoint.Y);
+            var maxX = Math.Max(this.corePoint.X, this.pointGettingAction.AcquiredPoint.X);
+            var maxY = Math.Max(this.corePoint.Y, this.pointGettingAction.AcquiredPoint.Y);
             graphics.DrawRectangle(minX, minY, maxX, maxY);
         }
     }
@@ -60,11 +61,11 @@ public class TextInsertingAction : IAction {
     public void Initialize(IActionReceiver actReceiver) {
         this.actionReceiver = actReceiver;
         this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
-        this.pointGettingAction.SetCursorType(this.actionReceiver.GetCursorType(CursorTypeCode.ASC_0104));
+        this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
         this.insertingState = TextInsertingState.GettingFirstPoint;
         this.pointGettingAction.ActionCompleted += this.OnFirstPointCompleted;
         this.actionReceiver.AddAction(this.pointGettingAction);
-        this.pointGettingAction.SetActionReceiver(this.actionReceiver);
+        this.pointGettingAction.Initialize(this.actionReceiver);
     }
 
     /// <summary>
@@ -81,7 +82,7 @@ public class TextInsertingAction : IAction {
     }
 
     public void MouseDown(CanvasMouseEventArgs mouseEventArgs) {
-        if(mouseEventArgs.MouseButton == MouseButtons.Left) {
+        if(mouseEventArgs.Button == MouseButtons.Left) {
             mouseEventArgs.Handled = true;
         }
     }
@@ -95,7 +96,7 @@ public class TextInsertingAction : IAction {
     }
 
     public void MouseUp(CanvasMouseEventArgs mouseEventArgs) {
-        if(mouseEventArgs.MouseButton == MouseButtons.Left) {
+        if(mouseEventArgs.Button == MouseButtons.Left) {
             mouseEventArgs.Handled = true;
         }
     }
@@ -113,13 +114,13 @@ public class TextInsertingAction : IAction {
             this.pointGettingAction.Terminate();
         }
         if(this.insertingState == TextInsertingState.ShowingDialog) {
-            this.textEditDlg.CancelDialog();
+            this.textEditDlg.CloseForm();
         }
         this.insertingState = TextInsertingState.None;
         this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         if (this.actionCompleted != null) {
             // Escape always reports a cancelled result, whatever step it interrupts.
-            this.actionCompleted(this, ActionResultEventArgs.CreateResult(true, false));
+            this.actionCompleted(this, new ActionResultEventArgs(true, false));
         }
     }
     #endregion IAction Members
@@ -127,39 +128,39 @@ public class TextInsertingAction : IAction {
     private void OnSecondPointCompleted(Object sender, ActionResultEventArgs e) {
         this.actionReceiver.RemoveAction(this.pointGettingAction);
         if(! e.IsCanceled) {
-            this.textEditDlg = (ITextEditingDialog)this.actionReceiver.DialogFactory.CreateCanvasDialog(CanvasDialogType.TextEditing);
+            this.textEditDlg = (ITextEditingDialog)this.actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.TextEditing);
             // The corners are normalised here as well. The dialog receives only the width and
             // height, not the position.
-            var minX = Math.Min(this.corePoint.X, this.pointGettingAction.LastPoint.X);
-            var minY = Math.Min(this.corePoint.Y, this.pointGettingAction.LastPoint.Y);
-            var maxX = Math.Max(this.corePoint.X, this.pointGettingAction.LastPoint.X);
-            var maxY = Math.Max(this.corePoint.Y, this.pointGettingAction.LastPoint.Y);
+            var minX = Math.Min(this.corePoint.X, this.pointGettingAction.AcquiredPoint.X);
+            var minY = Math.Min(this.corePoint.Y, this.pointGettingAction.AcquiredPoint.Y);
+            var maxX = Math.Max(this.corePoint.X, this.pointGettingAction.AcquiredPoint.X);
+            var maxY = Math.Max(this.corePoint.Y, this.pointGettingAction.AcquiredPoint.Y);
 
-            this.textEditDlg.CanvasAction = this.actionReceiver;
-            this.textEditDlg.SetPosition(maxX - minX, maxY - minY);
-            // The state is set before the blocking ShowDialog, so Terminate can call CancelDialog
+            this.textEditDlg.Initialize(this.actionReceiver);
+            this.textEditDlg.SetWidthAndHeight(maxX - minX, maxY - minY);
+            // The state is set before the blocking ShowFormModal, so Terminate can call CloseForm
             // while it is open.
             this.insertingState = TextInsertingState.ShowingDialog;
-            if (this.textEditDlg.ShowDialog() == DialogResult.OK) {
+            if (this.textEditDlg.ShowFormModal() == DialogResult.OK) {
                 this.insertingState = TextInsertingState.None;
                 // The undo token is taken before AddShape, so undo removes the new text.
-                ActionToken undoToken = CadUndoRedoGenerationCore.Create(this.actionReceiver.ManipulatorActionManager, this.actionReceiver.CurrentDatabase, GlobalizationStringsCore.String_9353);
-                var text = (IxtadorText)IxtadorEditor.Create(IxtadorShapeType.Text);
-                text.UnderLine = this.textEditDlg.Underline;
-                text.DrawType = this.textEditDlg.DrawType;
-                text.Italic = this.textEditDlg.Italic;
-                text.JustifyType = this.textEditDlg.Justify;
-                text.AngleD = this.textEditDlg.Angle;
-                text.Bold = this.textEditDlg.Bold;
-                text.Height = this.textEditDlg.FontSize;
-                text.Text = this.textEditDlg.InputText;
+                ActionToken undoToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, StringTable.Get(9353));
+                var text = (IxtadorText)ShapeFactory.CreateShape(IxtadorShapeType.Text);
+                text.Text = this.textEditDlg.GenerateRtf();
+                text.TextBoxWidth = this.textEditDlg.TextBoxWidth;
+                text.TextBoxHeight = this.textEditDlg.TextBoxHeight;
+                text.VerticalAlign = this.textEditDlg.VerticalAlign;
+                text.HorizontalAlign = this.textEditDlg.HorizontalAlign;
+                text.LineSpace = this.textEditDlg.LineSpace;
+                text.LineSpaceStyle = this.textEditDlg.LineSpaceStyle;
+                text.WordWrap = this.textEditDlg.WordWrap;
                 // The anchor is the rectangle's min-X, max-Y corner.
-                text.CorePoint = IxtadorPoint.CreateIxtadorPoint(minX, maxY);
-                this.actionReceiver.AddShape(text);
+                text.SetLocation(IxtadorPoint.CreateIxtadorPoint(minX, maxY));
+                this.actionReceiver.AddNewShapes(text);
                 this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                this.actionReceiver.ManipulatorActionManager.AddUndoRedoActionInfo(undoToken);
+                this.actionReceiver.UndoRedoStack.ReturnToken(undoToken);
                 if(this.actionCompleted != null) {
-                    this.actionCompleted(this, ActionResultEventArgs.CreateResult());
+                    this.actionCompleted(this, new ActionResultEventArgs());
                 }
                 return;
             } else {
@@ -168,7 +169,7 @@ public class TextInsertingAction : IAction {
                 if(this.insertingState != TextInsertingState.None) {
                     this.insertingState = TextInsertingState.None;
                     if(this.actionCompleted != null) {
-                        this.actionCompleted(this, ActionResultEventArgs.CreateResult());
+                        this.actionCompleted(this, new ActionResultEventArgs());
                     }
                 }
             }
@@ -181,13 +182,13 @@ public class TextInsertingAction : IAction {
         this.actionReceiver.RemoveAction(this.pointGettingAction);
         if(! e.IsCanceled) {
             // The corner is cloned, because the field is about to point to a new action.
-            this.corePoint = this.pointGettingAction.LastPoint.Clone();
+            this.corePoint = this.pointGettingAction.AcquiredPoint.Clone();
             this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
-            this.pointGettingAction.SetCursorType(this.actionReceiver.GetCursorType(CursorTypeCode.ASC_0049));
+            this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
             this.insertingState = TextInsertingState.GettingSecondPoint;
             this.pointGettingAction.ActionCompleted += this.OnSecondPointCompleted;
             this.actionReceiver.AddAction(this.pointGettingAction);
-            this.pointGettingAction.SetActionReceiver(this.actionReceiver);
+            this.pointGettingAction.Initialize(this.actionReceiver);
         }
     }
 
