@@ -3,6 +3,7 @@ namespace Ixtador.Forms.Cad.Insert
     using Ixtador.Framework;
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.UndoRedo;
+    using Ixtador.Framework.Factory;
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
@@ -37,8 +38,8 @@ namespace Ixtador.Forms.Cad.Insert
             if (!e.Cancelled)
             {
                 IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisStartAction.Point);
-                this.axisAction = new LengthAndAngleGettingAction(this.actionReceiver);
-                this.axisAction.Prompt = this.actionReceiver.GetLocalizedString(StringResources.Get(2504));
+                this.axisAction = this.actionReceiver.CreateLengthAndAngleGettingAction();
+                this.axisAction.LengthAndAngleTooltip = this.actionReceiver.GetLocalizeString(StringTable.Get(2504));
                 this.axisAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnAxisCompleted);
                 EventHandler<LengthValidationEventArgs> eventHandler = new EventHandler<LengthValidationEventArgs>(this.ValidateAxisLength);
                 this.actionReceiver.AddAction(this.axisAction);
@@ -52,14 +53,14 @@ namespace Ixtador.Forms.Cad.Insert
             this.actionReceiver.RemoveAction(this.axisAction);
             if (!e.Cancelled)
             {
-                if (this.axisAction.Length != 0f)
+                if (this.axisAction.AcquiredLength != 0f)
                 {
-                    float value = this.axisAction.Angle;
+                    float value = this.axisAction.AcquiredAngle;
                     IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisStartAction.Point);
-                    IxtadorPoint ixtadorPoint2 = new IxtadorPoint(this.axisAction.Point);
-                    IxtadorPoint ixtadorPoint3 = GeometryHelper.GetMidPoint(ixtadorPoint, ixtadorPoint2);
-                    this.minorAxisAction = new LengthGettingAction(this.actionReceiver);
-                    this.minorAxisAction.Prompt = this.actionReceiver.GetLocalizedString(StringResources.Get(2585));
+                    IxtadorPoint ixtadorPoint2 = new IxtadorPoint(this.axisAction.AcquiredPoint);
+                    IxtadorPoint ixtadorPoint3 = IxtadorPoint.MidPoint(ixtadorPoint, ixtadorPoint2);
+                    this.minorAxisAction = this.actionReceiver.CreateLengthGettingAction();
+                    this.minorAxisAction.EndPointTooltip = this.actionReceiver.GetLocalizeString(StringTable.Get(2585));
                     this.minorAxisAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnMinorAxisCompleted);
                     this.actionReceiver.AddAction(this.minorAxisAction);
                     EventHandler<LengthValidationEventArgs> eventHandler = new EventHandler<LengthValidationEventArgs>(this.ValidateMinorAxisLength);
@@ -71,8 +72,8 @@ namespace Ixtador.Forms.Cad.Insert
                 else
                 {
                     IxtadorPoint ixtadorPoint4 = new IxtadorPoint(this.axisStartAction.Point);
-                    this.axisAction = new LengthAndAngleGettingAction(this.actionReceiver);
-                    this.axisAction.Prompt = this.actionReceiver.GetLocalizedString(StringResources.Get(2504));
+                    this.axisAction = this.actionReceiver.CreateLengthAndAngleGettingAction();
+                    this.axisAction.LengthAndAngleTooltip = this.actionReceiver.GetLocalizeString(StringTable.Get(2504));
                     this.axisAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnAxisCompleted);
                     EventHandler<LengthValidationEventArgs> eventHandler = new EventHandler<LengthValidationEventArgs>(this.ValidateAxisLength);
                     this.actionReceiver.AddAction(this.axisAction);
@@ -87,13 +88,13 @@ namespace Ixtador.Forms.Cad.Insert
             this.actionReceiver.RemoveAction(this.minorAxisAction);
             if (!e.Cancelled)
             {
-                if (this.minorAxisAction.Length != 0f)
+                if (this.minorAxisAction.AcquiredLength != 0f)
                 {
                     IxtadorPoint value5 = new IxtadorPoint(this.axisStartAction.Point);
-                    IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisAction.Point);
-                    IxtadorPoint value6 = GeometryHelper.GetMidPoint(value5, ixtadorPoint);
-                    this.startAngleAction = new AngleGettingAction(this.actionReceiver);
-                    this.startAngleAction.Prompt = this.actionReceiver.GetLocalizedString(StringResources.Get(2666));
+                    IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisAction.AcquiredPoint);
+                    IxtadorPoint value6 = IxtadorPoint.MidPoint(value5, ixtadorPoint);
+                    this.startAngleAction = this.actionReceiver.CreateAngleGettingAction();
+                    this.startAngleAction.AngleTooltip = this.actionReceiver.GetLocalizeString(StringTable.Get(2666));
                     this.startAngleAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnStartAngleCompleted);
                     this.actionReceiver.AddAction(this.startAngleAction);
                     this.startAngleAction.Initialize(this.actionReceiver, value6, ixtadorPoint);
@@ -101,12 +102,12 @@ namespace Ixtador.Forms.Cad.Insert
                 }
                 else
                 {
-                    float value7 = this.axisAction.Angle;
+                    float value7 = this.axisAction.AcquiredAngle;
                     IxtadorPoint value8 = new IxtadorPoint(this.axisStartAction.Point);
-                    IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisAction.Point);
-                    IxtadorPoint ixtadorPoint2 = GeometryHelper.GetMidPoint(value8, ixtadorPoint);
-                    this.minorAxisAction = new LengthGettingAction(this.actionReceiver);
-                    this.minorAxisAction.Prompt = this.actionReceiver.GetLocalizedString(StringResources.Get(2585));
+                    IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisAction.AcquiredPoint);
+                    IxtadorPoint ixtadorPoint2 = IxtadorPoint.MidPoint(value8, ixtadorPoint);
+                    this.minorAxisAction = this.actionReceiver.CreateLengthGettingAction();
+                    this.minorAxisAction.EndPointTooltip = this.actionReceiver.GetLocalizeString(StringTable.Get(2585));
                     this.minorAxisAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnMinorAxisCompleted);
                     this.actionReceiver.AddAction(this.minorAxisAction);
                     EventHandler<LengthValidationEventArgs> eventHandler = new EventHandler<LengthValidationEventArgs>(this.ValidateMinorAxisLength);
@@ -122,18 +123,18 @@ namespace Ixtador.Forms.Cad.Insert
             if (!e.Cancelled)
             {
                 IxtadorPoint value7 = new IxtadorPoint(this.axisStartAction.Point);
-                IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisAction.Point);
-                IxtadorPoint ixtadorPoint2 = GeometryHelper.GetMidPoint(value7, ixtadorPoint);
-                float value9 = this.startAngleAction.Angle;
-                float value10 = this.axisAction.Angle;
+                IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisAction.AcquiredPoint);
+                IxtadorPoint ixtadorPoint2 = IxtadorPoint.MidPoint(value7, ixtadorPoint);
+                float value9 = this.startAngleAction.AcquiredAngle;
+                float value10 = this.axisAction.AcquiredAngle;
                 IxtadorPoint ixtadorPoint3 = new IxtadorPoint();
                 // This builds a point at unit distance from the centre, in the start direction
                 // plus the axis rotation. The sweep-angle step measures its angle from this ray,
                 // so the sweep is relative to where the arc begins.
                 ixtadorPoint3.X = ixtadorPoint2.X + (float)Math.Cos((double)(value9 + value10));
                 ixtadorPoint3.Y = ixtadorPoint2.Y + (float)Math.Sin((double)(value9 + value10));
-                this.sweepAngleAction = new AngleGettingAction(this.actionReceiver);
-                this.sweepAngleAction.Prompt = this.actionReceiver.GetLocalizedString(StringResources.Get(2727));
+                this.sweepAngleAction = this.actionReceiver.CreateAngleGettingAction();
+                this.sweepAngleAction.AngleTooltip = this.actionReceiver.GetLocalizeString(StringTable.Get(2727));
                 this.sweepAngleAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnSweepAngleCompleted);
                 this.actionReceiver.AddAction(this.sweepAngleAction);
                 this.sweepAngleAction.Initialize(this.actionReceiver, ixtadorPoint2, ixtadorPoint3, new EventHandler<AngleValidationEventArgs>(this.ValidateSweepAngle));
@@ -148,22 +149,22 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 IxtadorEllipticalArc arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
                 IxtadorPoint ixtadorPoint5 = new IxtadorPoint(this.axisStartAction.Point);
-                IxtadorPoint ixtadorPoint7 = new IxtadorPoint(this.axisAction.Point);
+                IxtadorPoint ixtadorPoint7 = new IxtadorPoint(this.axisAction.AcquiredPoint);
                 // The picked axis spans the whole ellipse, so the radius is half of it. The minor
                 // length is taken as-is because it is measured from the centre. For example, an
-                // axis of 10 and a minor length of 2 give radius 5 and y_scale 0.4.
-                float num = this.axisAction.Length / 2f;
-                float num2 = this.axisAction.Angle;
-                float num3 = this.minorAxisAction.Length;
-                float num4 = this.startAngleAction.Angle;
-                float num5 = this.sweepAngleAction.Angle;
-                IxtadorPoint ixtadorPoint = GeometryHelper.GetMidPoint(ixtadorPoint5, ixtadorPoint7);
-                arc.rotate = num2;
-                arc.central_point = ixtadorPoint;
-                arc.radius = num;
-                // y_scale is the ratio of the minor length to the radius. The shape has no
+                // axis of 10 and a minor length of 2 give radius 5 and RatioMinorMajor 0.4.
+                float num = this.axisAction.AcquiredLength / 2f;
+                float num2 = this.axisAction.AcquiredAngle;
+                float num3 = this.minorAxisAction.AcquiredLength;
+                float num4 = this.startAngleAction.AcquiredAngle;
+                float num5 = this.sweepAngleAction.AcquiredAngle;
+                IxtadorPoint ixtadorPoint = IxtadorPoint.MidPoint(ixtadorPoint5, ixtadorPoint7);
+                arc.AxisAngle = num2;
+                arc.CenterPoint = ixtadorPoint;
+                arc.MajorLength = num;
+                // RatioMinorMajor is the ratio of the minor length to the radius. The shape has no
                 // separate minor-radius field.
-                arc.y_scale = num3 / num;
+                arc.RatioMinorMajor = num3 / num;
                 float num7 = num3 / num;
                 // A zero ratio would send every converted angle to ±90°. Falling back to 1 leaves
                 // the picked angles unconverted instead. The minor-axis validator already rejects
@@ -181,10 +182,10 @@ namespace Ixtador.Forms.Cad.Insert
                 // The end angle is converted the same way from start + sweep. Converting the sweep
                 // alone would be wrong, because the mapping is not linear in the angle.
                 float endAngle = (float)Math.Atan2(Math.Sin((double)(num5 + num4)), Math.Cos((double)(num5 + num4)) * (double)num7);
-                arc.ang_st = value;
+                arc.StartAngle = value;
                 // Atan2 returns values in (-π, π], so the converted end can land on the wrong side
                 // of the start. For example, start 170° and sweep +30° give an end of -160°. One
-                // added turn makes it 200°, so ang_lim is +30°. The sign of ang_lim always follows
+                // added turn makes it 200°, so SweepAngle is +30°. The sign of SweepAngle always follows
                 // the sign of the sweep.
                 if (num5 > 0f)
                 {
@@ -195,7 +196,7 @@ namespace Ixtador.Forms.Cad.Insert
                 }
                 else
                 {
-                    // A negative sweep is unwrapped downward, so ang_lim comes out negative,
+                    // A negative sweep is unwrapped downward, so SweepAngle comes out negative,
                     // meaning clockwise. The sweep validator rejects exactly 0, but a sweep of a
                     // full turn or more still collapses to less than one turn here.
                     while (endAngle > value)
@@ -203,16 +204,16 @@ namespace Ixtador.Forms.Cad.Insert
                         endAngle -= 6.28318548f;
                     }
                 }
-                // ang_lim is the signed extent from ang_st, not an absolute end angle.
-                arc.ang_lim = endAngle - value;
+                // SweepAngle is the signed extent from StartAngle, not an absolute end angle.
+                arc.SweepAngle = endAngle - value;
                 // Only AddShape sits inside the undo bracket, so one undo removes exactly this
                 // arc. The notifications that follow are not part of the undo record.
-                ActionToken actionToken = this.actionReceiver.UndoRedoManager.BeginAction(this.actionReceiver.Document, StringResources.Get(29527));
-                this.actionReceiver.AddShape(arc);
-                this.actionReceiver.UndoRedoManager.EndAction(actionToken);
+                ActionToken actionToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, StringTable.Get(29527));
+                this.actionReceiver.AddNewShapes(arc);
+                this.actionReceiver.UndoRedoStack.ReturnToken(actionToken);
                 this.actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                this.actionReceiver.OnShapesChanged();
-                this.actionReceiver.OnShapeInserted(arc);
+                this.actionReceiver.ClearSelectedShapes();
+                this.actionReceiver.AddToSelectedShapes(arc);
                 // The completion handlers are called only after the shape is added and the views
                 // are told about it.
                 if (this.actionCompleted != null)
@@ -229,17 +230,17 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (e.Length == 0f)
             {
-                e.Message = StringResources.Get(29266);
-                e.IsValid = false;
+                e.ErrorMessage = StringTable.Get(29266);
+                e.LengthIsValid = false;
             }
-            else if (e.Length <= this.axisAction.Length / 10000f)
+            else if (e.Length <= this.axisAction.AcquiredLength / 10000f)
             {
-                e.Message = StringResources.Get(29347);
-                e.IsValid = false;
+                e.ErrorMessage = StringTable.Get(29347);
+                e.LengthIsValid = false;
             }
             else
             {
-                e.IsValid = true;
+                e.LengthIsValid = true;
             }
         }
 
@@ -249,12 +250,12 @@ namespace Ixtador.Forms.Cad.Insert
             // zero, because a completed action can carry a value this handler did not see.
             if (e.Length <= 0f)
             {
-                e.Message = StringResources.Get(29446);
-                e.IsValid = false;
+                e.ErrorMessage = StringTable.Get(29446);
+                e.LengthIsValid = false;
             }
             else
             {
-                e.IsValid = true;
+                e.LengthIsValid = true;
             }
         }
 
@@ -262,11 +263,11 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (e.Angle == 0f)
             {
-                e.IsValid = false;
+                e.AngleIsValid = false;
             }
             else
             {
-                e.IsValid = true;
+                e.AngleIsValid = true;
             }
         }
 
@@ -302,16 +303,16 @@ namespace Ixtador.Forms.Cad.Insert
 
         public void Draw(IShapeDraw graphics)
         {
-            int iElemColor = this.actionReceiver.Settings.ElementColor;
+            int iElemColor = this.actionReceiver.Environment.InsertingShapeColor;
             // Each state previews only what is known so far. Every branch reads only the child
             // actions that have already been created for that state.
             if (this.state == ActionState.WaitingAxisEnd)
             {
-                graphics.SetColor(iElemColor);
+                graphics.SetDrawingColor(iElemColor);
                 IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisStartAction.Point);
-                IxtadorPoint value = new IxtadorPoint(this.axisAction.Point);
-                float value2 = this.axisAction.Length / 2f;
-                IxtadorPoint value3 = GeometryHelper.GetMidPoint(ixtadorPoint, value);
+                IxtadorPoint value = new IxtadorPoint(this.axisAction.AcquiredPoint);
+                float value2 = this.axisAction.AcquiredLength / 2f;
+                IxtadorPoint value3 = IxtadorPoint.MidPoint(ixtadorPoint, value);
                 graphics.DrawLine(ixtadorPoint, value);
                 // Before the minor axis is known, the preview shows the circle with the axis as
                 // its diameter.
@@ -320,43 +321,43 @@ namespace Ixtador.Forms.Cad.Insert
             }
             if (this.state == ActionState.WaitingMinorAxis)
             {
-                graphics.SetColor(iElemColor);
+                graphics.SetDrawingColor(iElemColor);
                 IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
                 IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisStartAction.Point);
-                IxtadorPoint value = new IxtadorPoint(this.axisAction.Point);
-                float num = this.axisAction.Length / 2f;
-                float rotate = this.axisAction.Angle;
-                float num2 = this.minorAxisAction.Length;
-                IxtadorPoint value3 = GeometryHelper.GetMidPoint(ixtadorPoint, value);
-                // This skips the ellipse while either length is zero, because y_scale would divide
+                IxtadorPoint value = new IxtadorPoint(this.axisAction.AcquiredPoint);
+                float num = this.axisAction.AcquiredLength / 2f;
+                float rotate = this.axisAction.AcquiredAngle;
+                float num2 = this.minorAxisAction.AcquiredLength;
+                IxtadorPoint value3 = IxtadorPoint.MidPoint(ixtadorPoint, value);
+                // This skips the ellipse while either length is zero, because RatioMinorMajor would divide
                 // by zero or collapse. The guide line from the centre to the cursor is still
                 // drawn.
                 if (num > 0f && num2 > 0f)
                 {
-                    ixtadorEllipticalArc.rotate = rotate;
+                    ixtadorEllipticalArc.AxisAngle = rotate;
                     // The minor-axis preview shows the full ellipse: start 0 and one whole turn.
-                    ixtadorEllipticalArc.ang_st = 0f;
-                    ixtadorEllipticalArc.ang_lim = 6.28318548f;
-                    ixtadorEllipticalArc.central_point = value3;
-                    ixtadorEllipticalArc.radius = num;
-                    ixtadorEllipticalArc.y_scale = num2 / num;
+                    ixtadorEllipticalArc.StartAngle = 0f;
+                    ixtadorEllipticalArc.SweepAngle = 6.28318548f;
+                    ixtadorEllipticalArc.CenterPoint = value3;
+                    ixtadorEllipticalArc.MajorLength = num;
+                    ixtadorEllipticalArc.RatioMinorMajor = num2 / num;
                     graphics.DrawShape(ixtadorEllipticalArc);
                 }
-                graphics.DrawLine(value3, this.minorAxisAction.Point);
+                graphics.DrawLine(value3, this.minorAxisAction.EndPoint);
             }
             else
             {
                 if (this.state == ActionState.WaitingStartAngle)
                 {
-                    graphics.SetColor(iElemColor);
+                    graphics.SetDrawingColor(iElemColor);
                     IxtadorEllipticalArc ixtadorEllipticalArc2 = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
                     IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisStartAction.Point);
-                    IxtadorPoint value = new IxtadorPoint(this.axisAction.Point);
-                    float num = this.axisAction.Length / 2f;
-                    float rotate = this.axisAction.Angle;
-                    float num2 = this.minorAxisAction.Length;
-                    IxtadorPoint value3 = GeometryHelper.GetMidPoint(ixtadorPoint, value);
-                    float value4 = this.startAngleAction.Angle;
+                    IxtadorPoint value = new IxtadorPoint(this.axisAction.AcquiredPoint);
+                    float num = this.axisAction.AcquiredLength / 2f;
+                    float rotate = this.axisAction.AcquiredAngle;
+                    float num2 = this.minorAxisAction.AcquiredLength;
+                    IxtadorPoint value3 = IxtadorPoint.MidPoint(ixtadorPoint, value);
+                    float value4 = this.startAngleAction.AcquiredAngle;
                     // The same ratio fallback as the final insert is used, so the preview's start
                     // direction matches the arc that will be created.
                     float value5 = num2 / num;
@@ -365,12 +366,12 @@ namespace Ixtador.Forms.Cad.Insert
                         value5 = 1f;
                     }
                     float value6 = (float)Math.Atan2(Math.Sin((double)value4), Math.Cos((double)value4) * (double)value5);
-                    ixtadorEllipticalArc2.rotate = rotate;
-                    ixtadorEllipticalArc2.ang_st = value6;
-                    ixtadorEllipticalArc2.ang_lim = 6.28318548f;
-                    ixtadorEllipticalArc2.central_point = value3;
-                    ixtadorEllipticalArc2.radius = num;
-                    ixtadorEllipticalArc2.y_scale = num2 / num;
+                    ixtadorEllipticalArc2.AxisAngle = rotate;
+                    ixtadorEllipticalArc2.StartAngle = value6;
+                    ixtadorEllipticalArc2.SweepAngle = 6.28318548f;
+                    ixtadorEllipticalArc2.CenterPoint = value3;
+                    ixtadorEllipticalArc2.MajorLength = num;
+                    ixtadorEllipticalArc2.RatioMinorMajor = num2 / num;
                     graphics.DrawShape(ixtadorEllipticalArc2);
                     // This is a point on the rotated ellipse at parametric angle t: centre + a·cos
                     // t along the axis + b·sin t perpendicular to it. Here a is the radius and b
@@ -382,20 +383,20 @@ namespace Ixtador.Forms.Cad.Insert
                 }
                 if (this.state == ActionState.WaitingSweepAngle)
                 {
-                    graphics.SetColor(iElemColor);
+                    graphics.SetDrawingColor(iElemColor);
                     IxtadorEllipticalArc ixtadorEllipticalArc3 = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
                     IxtadorPoint ixtadorPoint = new IxtadorPoint(this.axisStartAction.Point);
-                    IxtadorPoint value = new IxtadorPoint(this.axisAction.Point);
-                    float num = this.axisAction.Length / 2f;
-                    float rotate = this.axisAction.Angle;
-                    float num2 = this.minorAxisAction.Length;
-                    float num5 = this.startAngleAction.Angle;
-                    float num6 = this.sweepAngleAction.Angle;
-                    IxtadorPoint value3 = GeometryHelper.GetMidPoint(ixtadorPoint, value);
-                    ixtadorEllipticalArc3.rotate = rotate;
-                    ixtadorEllipticalArc3.central_point = value3;
-                    ixtadorEllipticalArc3.radius = num;
-                    ixtadorEllipticalArc3.y_scale = num2 / num;
+                    IxtadorPoint value = new IxtadorPoint(this.axisAction.AcquiredPoint);
+                    float num = this.axisAction.AcquiredLength / 2f;
+                    float rotate = this.axisAction.AcquiredAngle;
+                    float num2 = this.minorAxisAction.AcquiredLength;
+                    float num5 = this.startAngleAction.AcquiredAngle;
+                    float num6 = this.sweepAngleAction.AcquiredAngle;
+                    IxtadorPoint value3 = IxtadorPoint.MidPoint(ixtadorPoint, value);
+                    ixtadorEllipticalArc3.AxisAngle = rotate;
+                    ixtadorEllipticalArc3.CenterPoint = value3;
+                    ixtadorEllipticalArc3.MajorLength = num;
+                    ixtadorEllipticalArc3.RatioMinorMajor = num2 / num;
                     float value7 = num2 / num;
                     if (value7 == 0f)
                     {
@@ -403,7 +404,7 @@ namespace Ixtador.Forms.Cad.Insert
                     }
                     float value8 = (float)Math.Atan2(Math.Sin((double)num5), Math.Cos((double)num5) * (double)value7);
                     float num7 = (float)Math.Atan2(Math.Sin((double)(num6 + num5)), Math.Cos((double)(num6 + num5)) * (double)value7);
-                    ixtadorEllipticalArc3.ang_st = value8;
+                    ixtadorEllipticalArc3.StartAngle = value8;
                     if (num6 > 0f)
                     {
                         while (num7 < value8)
@@ -420,7 +421,7 @@ namespace Ixtador.Forms.Cad.Insert
                     }
                     // The preview uses the same unwrapping as OnSweepAngleCompleted, so what is
                     // shown is the arc that gets inserted.
-                    ixtadorEllipticalArc3.ang_lim = num7 - value8;
+                    ixtadorEllipticalArc3.SweepAngle = num7 - value8;
                     graphics.DrawShape(ixtadorEllipticalArc3);
                     // The guide line goes to the arc's end point. num7 is the unwrapped parametric
                     // end, and the extra turns do not change its position.
@@ -443,11 +444,11 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(StringResources.Get(14074));
+                throw new ArgumentNullException(StringTable.Get(14074));
             }
             this.actionReceiver = actReceiver;
-            this.axisStartAction = new PointGettingAction(this.actionReceiver);
-            this.axisStartAction.Prompt = this.actionReceiver.GetLocalizedString(StringResources.Get(2425));
+            this.axisStartAction = this.actionReceiver.CreatePointGettingAction();
+            this.axisStartAction.Tooltip = this.actionReceiver.GetLocalizeString(StringTable.Get(2425));
             this.axisStartAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnAxisStartCompleted);
             this.actionReceiver.AddAction(this.axisStartAction);
             this.axisStartAction.Initialize(this.actionReceiver);
@@ -458,7 +459,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(StringResources.Get(27359));
+                throw new ArgumentNullException(StringTable.Get(27359));
             }
             // Escape ends the whole command, not just the current step. The active child is
             // terminated, then completion is reported with the cancelled flag.
@@ -503,7 +504,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(StringResources.Get(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             // Left presses are marked handled so the canvas does not act on them. The points
             // themselves come from the child actions.
@@ -517,7 +518,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(StringResources.Get(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             // Every move redraws the action layer, because the preview follows the cursor through
             // the active child's values.
