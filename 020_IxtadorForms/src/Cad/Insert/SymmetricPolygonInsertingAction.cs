@@ -7,6 +7,7 @@ using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 
 /// <summary>
 /// 다각형을 그린다.
@@ -40,15 +41,13 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
         this.actionReceiver.RemoveAction(this.pointGettingAction);
         if (! e.IsCanceled) {
             // The centre is cloned, so the radius step keeps its own copy of this point.
-            var corePoint = this.pointGettingAction.LastPoint.Clone(); // 기준 좌표
+            var corePoint = this.pointGettingAction.AcquiredPoint.Clone(); // 기준 좌표
             this.pointGettingAction2 = this.actionReceiver.CreatePointGettingAction();
-            this.pointGettingAction2.SetCursorType(this.actionReceiver.GetCursorType(CursorTypeCode.ASC_0031));
+            this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
             this.actionReceiver.AddAction(this.pointGettingAction2);
-            this.pointGettingAction2.SetUsePickBox(true);
             var Pts = new List<IxtadorPoint>();
             Pts.Add(corePoint);
-            this.pointGettingAction2.SetBasePointEnumerable(this.actionReceiver, Pts);
-            this.pointGettingAction2.SetPerpendicular(this.pointGettingAction.LastPoint.Clone());
+            this.pointGettingAction2.Initialize(this.actionReceiver, Pts);
             this.pointGettingAction2.ActionCompleted += this.OnRadiusPointCompleted;
             this.insertingState = InsertingState.GettingRadiusPoint;
         }
@@ -59,42 +58,40 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
         if (! e.IsCanceled) {
             // The polygon is only built when the radius point differs from the centre. A zero
             // radius falls through and starts a fresh radius pick instead.
-            if (!this.pointGettingAction.LastPoint.Compare(this.pointGettingAction2.LastPoint)) {
+            if (!this.pointGettingAction.AcquiredPoint.IsEqual(this.pointGettingAction2.AcquiredPoint)) {
                 this.CalculatePolygonPoints();
                 this.InsertPolygon();
                 return;
             }
             this.pointGettingAction2 = this.actionReceiver.CreatePointGettingAction();
             this.actionReceiver.AddAction(this.pointGettingAction2);
-            this.pointGettingAction2.SetUsePickBox(true);
-            this.pointGettingAction2.SetActionReceiver(this.actionReceiver);
-            this.pointGettingAction2.SetPerpendicular(this.pointGettingAction.LastPoint.Clone());
+            this.pointGettingAction2.Initialize(this.actionReceiver);
             this.pointGettingAction2.ActionCompleted += this.OnRadiusPointCompleted;
             this.insertingState = InsertingState.GettingRadiusPoint;
         }
     }
 
     private void InsertPolygon() {
-        var polyline = (IxtadorPolyline)IxtadorEditor.Create(IxtadorShapeType.Polyline);
-        polyline.ShapeArray.AddRange(this.polygonPoints);
+        var polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+        polyline.Vertices.AddRange(this.polygonPoints);
         polyline.IsClosed = true;
-        polyline.AddManipulator(IxtadorManipulatorCore.Create(IxtadorManipulatorType.Rectangle));
+        polyline.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.SymmetricPolygon);
         // The undo token is created before AddShape, so the captured state comes before the
-        // insert. AddUndoRedoActionInfo runs only after the shape has been added.
-        ActionToken undoToken = CadUndoRedoGenerationCore.Create(this.actionReceiver.ManipulatorActionManager, this.actionReceiver.CurrentDatabase, GlobalizationStringsCore.String_9100);
-        this.actionReceiver.AddShape(polyline);
-        this.actionReceiver.ManipulatorActionManager.AddUndoRedoActionInfo(undoToken);
-        this.actionReceiver.ClearSelectionShapes();
-        this.actionReceiver.AddSelectionShape(polyline);
-        // The state is reset before CancelEdit. That way, any focus or validation events raised by
+        // insert. ReturnToken runs only after the shape has been added.
+        ActionToken undoToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, StringTable.Get(9100));
+        this.actionReceiver.AddNewShapes(polyline);
+        this.actionReceiver.UndoRedoStack.ReturnToken(undoToken);
+        this.actionReceiver.ClearSelectedShapes();
+        this.actionReceiver.AddToSelectedShapes(polyline);
+        // The state is reset before the box is removed. That way, any focus or validation events raised by
         // the box no longer see GettingRadiusPoint.
         this.insertingState = InsertingState.None;
         if (this.distanceInputTextBox != null) {
-            this.distanceInputTextBox.CancelEdit();
+            this.actionReceiver.RemoveController(this.distanceInputTextBox);
         }
         this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         if (this.actionCompleted != null) {
-            this.actionCompleted(this, ActionResultEventArgs.CreateResult());
+            this.actionCompleted(this, new ActionResultEventArgs());
         }
     }
 
@@ -104,29 +101,25 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
     public void InitializeNewSymmetricPolygon() {
         // This reuses the previous radius point as the new perpendicular reference and seeds the
         // new second point at the centre. It needs both point actions to exist already.
-        this.pointGettingAction.SetPerpendicular(this.pointGettingAction2.LastPoint.Clone());
         this.pointGettingAction2 = this.actionReceiver.CreatePointGettingAction();
         this.actionReceiver.AddAction(this.pointGettingAction2);
         this.pointGettingAction2.ActionCompleted += this.OnRadiusPointCompleted;
-        this.pointGettingAction2.SetActionReceiver(this.actionReceiver);
-        this.pointGettingAction2.LastPoint.MoveTo(this.pointGettingAction.LastPoint);
+        this.pointGettingAction2.Initialize(this.actionReceiver);
+        this.pointGettingAction2.AcquiredPoint.MoveTo(this.pointGettingAction.AcquiredPoint);
         this.insertingState = InsertingState.GettingRadiusPoint;
     }
 
     private void CreateInputTextBox() {
         this.distanceInputTextBox = new NumericTextBox();
-        this.distanceInputTextBox.SetLabelWidth(43);
-        this.distanceInputTextBox.LabelText = GlobalizationStringsCore.String_9114;
+        this.distanceInputTextBox.Tooltip = StringTable.Get(9114);
         this.distanceInputTextBox.BorderStyle = BorderStyle.FixedSingle;
         this.distanceInputTextBox.TabStop = true;
         this.distanceInputTextBox.Enabled = true;
-        this.distanceInputTextBox.InputValue = 0.0f;
-        // The zoom rate is copied once, when the box is created.
-        this.distanceInputTextBox.ZoomRate = this.actionReceiver.Canvas.ZoomRate; // 스크린 좌표계 맞춤 줌 비율.
+        this.distanceInputTextBox.Value = 0.0f;
         this.distanceInputTextBox.LostFocus += this.OnInputTextBoxLostFocus;
         this.distanceInputTextBox.Validating += this.OnInputTextBoxValidating;
         this.distanceInputTextBox.Leave += this.OnInputTextBoxLeave;
-        this.actionReceiver.AddControl(this.distanceInputTextBox);
+        this.actionReceiver.AddController(this.distanceInputTextBox);
         // The box starts hidden. UpdateInputTextBoxVisibility shows it only while the radius point
         // is being picked.
         this.distanceInputTextBox.Visible = false;
@@ -135,14 +128,14 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
     private void UpdateInputTextBoxLocation() {
         if (this.pointGettingAction != null) {
             if (this.pointGettingAction2 != null) {
-                var Pt1 = this.pointGettingAction.LastPoint;
-                var Pt2 = this.pointGettingAction2.LastPoint;
-                var angle = Pt1.AngleFromPoint(Pt2);
+                var Pt1 = this.pointGettingAction.AcquiredPoint;
+                var Pt2 = this.pointGettingAction2.AcquiredPoint;
+                var angle = Pt1.AngleTo(Pt2);
                 // 40 screen pixels are converted to world units, so the label keeps the same
                 // on-screen gap at any zoom.
-                var offset = this.actionReceiver.GetDistanceFromScreenPixel(SymmetricPolygonInsertingAction.labelOffsetPixel);
+                var offset = this.actionReceiver.DistanceToReal(SymmetricPolygonInsertingAction.labelOffsetPixel);
                 var length = this.hypotenuse;
-                this.distanceInputTextBox.SetInputValue(length);
+                this.distanceInputTextBox.Value = length;
                 // The perpendicular offset flips with the sign of the angle, so the label stays on
                 // the same visual side of the radius line.
                 if (angle > 0) {
@@ -150,14 +143,14 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
                     // then centred on that spot by subtracting half its size.
                     var worldX = Pt1.X + length * (Single)Math.Cos(angle) / 2 - offset * (Single)Math.Sin(angle);
                     var worldY = Pt1.Y + length * (Single)Math.Sin(angle) / 2 + offset * (Single)Math.Cos(angle);
-                    var location = System.Drawing.Point.Round(this.actionReceiver.FromWorldToScreen(worldX, worldY));
+                    var location = System.Drawing.Point.Round(this.actionReceiver.ToPixel(worldX, worldY).ToPointF());
                     location.X = location.X - this.distanceInputTextBox.Width / 2;
                     location.Y = location.Y - this.distanceInputTextBox.Height / 2;
                     this.distanceInputTextBox.Location = location;
                 } else {
                     var worldX = Pt1.X + length * (Single)Math.Cos(angle) / 2 + offset * (Single)Math.Sin(angle);
                     var worldY = Pt1.Y + length * (Single)Math.Sin(angle) / 2 - offset * (Single)Math.Cos(angle);
-                    var location = System.Drawing.Point.Round(this.actionReceiver.FromWorldToScreen(worldX, worldY));
+                    var location = System.Drawing.Point.Round(this.actionReceiver.ToPixel(worldX, worldY).ToPointF());
                     location.X = location.X - this.distanceInputTextBox.Width / 2;
                     location.Y = location.Y - this.distanceInputTextBox.Height / 2;
                     this.distanceInputTextBox.Location = location;
@@ -190,8 +183,8 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
     private void OnInputTextBoxValidating(Object sender, CancelEventArgs e) {
         // A valid number inserts the polygon straight away. An invalid one just repositions the
         // box and keeps it shown.
-        if (NumericTextBox.ValidateInputValues(new NumericTextBox[] { this.distanceInputTextBox })) {
-            this.hypotenuse = this.distanceInputTextBox.InputValue;
+        if (NumericTextBox.ValidateTextBoxes(new NumericTextBox[] { this.distanceInputTextBox })) {
+            this.hypotenuse = this.distanceInputTextBox.Value;
             this.CalculatePolygonPointsFromLength();
             if (this.insertingState == InsertingState.GettingRadiusPoint) {
                 // The pending radius pick is ended first, so it doesn't complete on its own after
@@ -215,8 +208,8 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
     private void CalculatePolygonPoints() {
         if (this.pointGettingAction != null) {
             if (this.pointGettingAction2 != null) {
-                var Pt1 = this.pointGettingAction.LastPoint;
-                var Pt2 = this.pointGettingAction2.LastPoint;
+                var Pt1 = this.pointGettingAction.AcquiredPoint;
+                var Pt2 = this.pointGettingAction2.AcquiredPoint;
                 Double angleRange, angle, pointAngle;
                 var Point = IxtadorPoint.CreateIxtadorPoint(0.0f, 0.0f);
                 // Angle between neighbouring vertices, in radians. A count of 6 gives π/3, about
@@ -261,8 +254,8 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
     private void CalculatePolygonPointsFromLength() {
         if (this.pointGettingAction != null) {
             if (this.pointGettingAction2 != null) {
-                var Pt1 = this.pointGettingAction.LastPoint;
-                var Pt2 = this.pointGettingAction2.LastPoint;
+                var Pt1 = this.pointGettingAction.AcquiredPoint;
+                var Pt2 = this.pointGettingAction2.AcquiredPoint;
                 Double angleRange, angle, pointAngle;
                 var Point = IxtadorPoint.CreateIxtadorPoint(0.0f, 0.0f);
                 angleRange = 2.0 * Math.PI / this.polygonCount;
@@ -311,16 +304,15 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
     public void Draw(IShapeDraw graphics) {
         if (this.pointGettingAction != null) {
             if (this.pointGettingAction2 != null) {
-                var Pt1 = this.pointGettingAction.LastPoint;
-                var Pt2 = this.pointGettingAction2.LastPoint;
-                graphics.SetPenColor(this.actionReceiver.Canvas.TrackingPenColor);
-                graphics.Polyline(this.polygonPoints.ToArray(), true);
-                graphics.ResetPenWidth();
-                graphics.SetPenColor(this.actionReceiver.Canvas.HorzLineColor);
+                var Pt1 = this.pointGettingAction.AcquiredPoint;
+                var Pt2 = this.pointGettingAction2.AcquiredPoint;
+                graphics.SetDrawingColor(this.actionReceiver.Environment.InsertingShapeColor);
+                graphics.DrawPolyline(this.polygonPoints.ToArray(), true);
+                graphics.SetDrawingColor(this.actionReceiver.Environment.ActionGuidesAndTextColor);
                 // A guide circle of the picked distance is drawn around the centre.
                 graphics.DrawCircle(Pt1.X, Pt1.Y, this.hypotenuse);
-                var angle = Pt1.AngleFromPoint(Pt2);
-                var offset = this.actionReceiver.GetDistanceFromScreenPixel(SymmetricPolygonInsertingAction.labelOffsetPixel);
+                var angle = Pt1.AngleTo(Pt2);
+                var offset = this.actionReceiver.DistanceToReal(SymmetricPolygonInsertingAction.labelOffsetPixel);
                 var length = this.hypotenuse;
                 // These are three segments forming a dimension bracket, offset from the radius
                 // line to the same side the input box uses.
@@ -351,7 +343,6 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
                     graphics.DrawLine((Single)Pt_SecondX, (Single)Pt_SecondY, (Single)Pt_ThirdX, (Single)Pt_ThirdY);
                     graphics.DrawLine((Single)Pt_ThirdX, (Single)Pt_ThirdY, (Single)Pt_FourthX, (Single)Pt_FourthtY);
                 }
-                graphics.ResetPenColor();
             }
         }
     }
@@ -371,21 +362,20 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
         if (actReceiver == null)
             throw new ArgumentNullException("actReceiver");
         this.actionReceiver = actReceiver;
-        this.symmetricPolygonDialog = (ISymmetricPolygonInserting)this.actionReceiver.DialogFactory.CreateCanvasDialog(CanvasDialogType.SymmetricPolylineInserting);
+        this.symmetricPolygonDialog = (ISymmetricPolygonInserting)this.actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.SymmetricPolylineInserting);
         this.insertingState = InsertingState.ShowingDialog;
-        // ShowDialog blocks here. The state is ShowingDialog only while it is open, so Terminate
+        // ShowFormModal blocks here. The state is ShowingDialog only while it is open, so Terminate
         // can cancel it.
-        if (this.symmetricPolygonDialog.ShowDialog() == DialogResult.OK) {
+        if (this.symmetricPolygonDialog.ShowFormModal() == DialogResult.OK) {
             this.insertingState = InsertingState.GettingCorePoint;
             // [1] 코어 포인트 입력.
             this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.actionReceiver.AddAction(this.pointGettingAction);
             this.pointGettingAction.ActionCompleted += this.OnCorePointCompleted;
-            this.pointGettingAction.SetCursorType(
-                this.actionReceiver.GetCursorType(CursorTypeCode.ASC_0088));
-            this.pointGettingAction.SetActionReceiver(this.actionReceiver);
-            this.isCircumscribeCirclePolygon = this.symmetricPolygonDialog.IsCircumscribeCirclePolygon;
-            this.polygonCount = this.symmetricPolygonDialog.PolygonCount;
+            this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
+            this.pointGettingAction.Initialize(this.actionReceiver);
+            this.isCircumscribeCirclePolygon = !this.symmetricPolygonDialog.IsInscribePolygon;
+            this.polygonCount = this.symmetricPolygonDialog.NumberOfSides;
             this.CreateInputTextBox(); //입력박스 생성 및 설정.
             // The list is created after the dialog is accepted. Draw and the calculations need
             // both point actions to be set before they read it.
@@ -394,9 +384,9 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
             // On cancel, completion is raised as cancelled only once, guarded by the state.
             if (this.insertingState != InsertingState.None) {
                 this.insertingState = InsertingState.None;
-                this.actionReceiver.SetCursorType(CanvasCursor.FromType(CanvasCursorType.Selecting));
+                this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 if (this.actionCompleted != null) {
-                    this.actionCompleted(this, ActionResultEventArgs.CreateResult(true));
+                    this.actionCompleted(this, new ActionResultEventArgs(true));
                 }
                 this.actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
@@ -428,12 +418,12 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
             }
 
             if (this.distanceInputTextBox != null) {
-                this.distanceInputTextBox.CancelEdit();
+                this.actionReceiver.RemoveController(this.distanceInputTextBox);
             }
             this.insertingState = InsertingState.None;
             this.actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             if (this.actionCompleted != null) {
-                this.actionCompleted(this, ActionResultEventArgs.CreateResult());
+                this.actionCompleted(this, new ActionResultEventArgs());
             }
             keyEventArgs.Handled = true;
         }
@@ -449,7 +439,7 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
         if (mouseEventArgs == null) {
             throw new ArgumentNullException("mouseEventArgs");
         }
-        if (mouseEventArgs.MouseButton == MouseButtons.Left) {
+        if (mouseEventArgs.Button == MouseButtons.Left) {
             mouseEventArgs.Handled = true;
         }
     }
@@ -491,17 +481,17 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
                 this.pointGettingAction2.Terminate();
             } else {
                 if (this.insertingState == InsertingState.ShowingDialog) {
-                    this.symmetricPolygonDialog.CancelDialog();
+                    this.symmetricPolygonDialog.CloseForm();
                 }
             }
         }
 
         if (this.distanceInputTextBox != null) {
-            this.distanceInputTextBox.CancelEdit();
+            this.actionReceiver.RemoveController(this.distanceInputTextBox);
         }
         this.insertingState = InsertingState.None;
         if (this.actionCompleted != null) {
-            this.actionCompleted(this, ActionResultEventArgs.CreateResult(true));
+            this.actionCompleted(this, new ActionResultEventArgs(true));
         }
         this.actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
     }
@@ -518,11 +508,11 @@ public class SymmetricPolygonInsertingAction : IAction, IDisposable {
         if (!this.isDisposed) {
             if (disposing) {
                 if (this.distanceInputTextBox != null) {
-                    this.distanceInputTextBox.CancelEdit();
+                    this.actionReceiver.RemoveController(this.distanceInputTextBox);
                 }
             }
         }
-        // This is set even when disposing is false, so the control's edit is cancelled only on an
+        // This is set even when disposing is false, so the box is removed only on an
         // explicit Dispose.
         this.isDisposed = true;
     }
