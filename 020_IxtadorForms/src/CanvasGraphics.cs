@@ -31,6 +31,8 @@ namespace Ixtador.Forms
 
         private bool dashMode;
 
+        private readonly Stack<Tuple<Color, float, bool>> savedStyles = new Stack<Tuple<Color, float, bool>>();
+
         public CanvasGraphics(Canvas canvas, Graphics graphics)
         {
             this.canvas = canvas;
@@ -112,6 +114,22 @@ namespace Ixtador.Forms
         public void DisableDashMode()
         {
             dashMode = false;
+        }
+
+        public void SaveLineStyle()
+        {
+            savedStyles.Push(Tuple.Create(color, lineThickness, dashMode));
+        }
+
+        public void RestoreLineStyle()
+        {
+            if (savedStyles.Count > 0)
+            {
+                Tuple<Color, float, bool> style = savedStyles.Pop();
+                color = style.Item1;
+                lineThickness = style.Item2;
+                dashMode = style.Item3;
+            }
         }
 
         public void ChangeDotSize(float dotSizeInPixels)

@@ -95,6 +95,12 @@ namespace Ixtador.Forms.Cad
         void EnableDashMode();
         void DisableDashMode();
         /// <summary>
+        /// SaveLineStyle keeps the colour, thickness and dash mode; RestoreLineStyle puts back the
+        /// last saved ones.
+        /// </summary>
+        void SaveLineStyle();
+        void RestoreLineStyle();
+        /// <summary>
         /// Pair each AllocateResourceForRasterImage with a DeallocateResourceForRasterImage for the
         /// same image.
         /// </summary>

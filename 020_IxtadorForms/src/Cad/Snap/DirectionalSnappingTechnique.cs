@@ -44,10 +44,10 @@ namespace Ixtador.Forms.Cad.Snap
 			// Without base points there is nothing to measure a polar angle from, so false is
 			// returned and no candidate is added.
 			bool snapped = false;
-			float polarAngle = _actReceiver.Application.Options.PolarAngle;
+			float polarAngle = _actReceiver.Environment.SnapInfo.PolarSnappingStepSize;
 			if (_directionPoints.Count > 0)
 			{
-				float tolerance = _actReceiver.ToDrawingLength(_actReceiver.Application.Options.SnapSize);
+				float tolerance = _actReceiver.DistanceToReal(_actReceiver.Environment.SnapInfo.SnapMarkerPixelSize);
 				IxtadorPoint mousePoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
 				// The targeted list is cleared before each search because FindPolarSnapPoint
 				// appends the base points it matched into it.

@@ -1,5 +1,6 @@
 #region
 using Ixtador.Framework.Shapes;
+using System.Drawing;
 #endregion
 
 namespace Ixtador.Forms.Cad.Snap;
@@ -17,18 +18,18 @@ public class GridSnapPoint : BasicSnapPoint {
     #region Public Methods
     public override void Draw(IShapeDraw graphics) {
         // Nothing is drawn while no point is snapped.
-        if (_objectSnappedTo != null) {
-            float x       = _objectSnappedTo.X;
-            float y       = _objectSnappedTo.Y;
-            var   iactRec = _actReceiver;
-            graphics.SetLineWidth(iactRec.ResizeForWindowZoom(2.0f));
+        if (SnapPoint != null) {
+            float x       = SnapPoint.X;
+            float y       = SnapPoint.Y;
+            var   iactRec = IActReceiver;
+            graphics.SetLineThickness(2.0f);
             // Half of the zoom-scaled marker size is passed to DrawCircle.
-            float diam = iactRec.ResizeForWindowZoom(iactRec.ActionArgs.SnapSettings.SnapMarkerSize) / 2.0f;
-            graphics.SetLineColor(IxtadorBrushes.CornflowerBlue);
+            float diam = iactRec.DistanceToReal(iactRec.Environment.SnapInfo.SnapMarkerPixelSize) / 2.0f;
+            graphics.SetDrawingColor(Color.CornflowerBlue.ToArgb());
             graphics.DrawCircle(x, y, diam);
             // Put the line width back to one zoom-scaled unit so later shapes are not drawn with
             // the thicker marker stroke.
-            graphics.SetLineWidth(iactRec.ResizeForWindowZoom(1.0f));
+            graphics.SetLineThickness(1.0f);
         }
     }
 

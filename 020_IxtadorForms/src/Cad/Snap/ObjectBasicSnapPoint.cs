@@ -1,5 +1,6 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
+using System.Drawing;
 
 namespace Ixtador.Forms.Cad.Snap
 {
@@ -43,14 +44,14 @@ namespace Ixtador.Forms.Cad.Snap
 		{
 			// Half of SnapSize in drawing units, so every marker fits inside a square of SnapSize
 			// on each side.
-			var snapHotLength = iActReceiver.ToDrawingLength(iActReceiver.Application.Options.SnapSize) / 2f;
+			var snapHotLength = iActReceiver.DistanceToReal(iActReceiver.Environment.SnapInfo.SnapMarkerPixelSize) / 2f;
 			var gVertexPoints = new IxtadorPoint[3];
 			var gCenterCrossPoints = new IxtadorPoint[4];
 			// With a null point nothing is drawn, but the half size is still returned.
 			if (pos != null)
 			{
-				graphics.DrawPen = PenBasic.Green;
-				graphics.LineWeight = iActReceiver.ToDrawingLength(2f);
+				graphics.SetDrawingColor(Color.Green.ToArgb());
+				graphics.SetLineThickness(2f);
 
 				switch (objectSnapTypeSelected)
 				{
@@ -66,13 +67,13 @@ namespace Ixtador.Forms.Cad.Snap
 						gVertexPoints[0] = new IxtadorPoint(pos.X, pos.Y + snapHotLength);
 						gVertexPoints[1] = new IxtadorPoint(pos.X + snapHotLength, pos.Y - snapHotLength);
 						gVertexPoints[2] = new IxtadorPoint(pos.X - snapHotLength, pos.Y - snapHotLength);
-						graphics.DrawPolygonByOutline(gVertexPoints, true);
+						graphics.DrawPolyline(gVertexPoints, true);
 						break;
 
 					//도형의 중심 점
 					case ObjectSnappingTypes.Center:
 						graphics.DrawCircle(pos.X, pos.Y, snapHotLength);
-						graphics.DrawPoint(pos.X, pos.Y);
+						graphics.DrawDot(pos.X, pos.Y);
 						break;
 
 					//도형의 1/4 각도에 해당하는 점(0,90,180,270도)
@@ -83,7 +84,7 @@ namespace Ixtador.Forms.Cad.Snap
 						gCenterCrossPoints[1] = new IxtadorPoint(pos.X, pos.Y + snapHotLength);
 						gCenterCrossPoints[2] = new IxtadorPoint(pos.X - snapHotLength, pos.Y);
 						gCenterCrossPoints[3] = new IxtadorPoint(pos.X, pos.Y - snapHotLength);
-						graphics.DrawPolygonByOutline(gCenterCrossPoints, true);
+						graphics.DrawPolyline(gCenterCrossPoints, true);
 						break;
 
 					case ObjectSnappingTypes.Node:
@@ -102,7 +103,7 @@ namespace Ixtador.Forms.Cad.Snap
 				}
 				// The line weight goes back to 1 after any marker so later drawing is not
 				// thickened.
-				graphics.LineWeight = iActReceiver.ToDrawingLength(1f);
+				graphics.SetLineThickness(1f);
 			}
 
 			return snapHotLength;

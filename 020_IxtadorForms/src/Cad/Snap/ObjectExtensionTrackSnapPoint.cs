@@ -1,6 +1,7 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using System.Collections.Generic;
+using System.Drawing;
 
 namespace Ixtador.Forms.Cad.Snap
 {
@@ -36,7 +37,7 @@ namespace Ixtador.Forms.Cad.Snap
 			var iActrecv = IActReceiver;
 
 			var point = SnapPoint;
-			var radius = iActrecv.ToDrawingLength(iActrecv.Application.Options.SnapSize) / 2f;
+			var radius = iActrecv.DistanceToReal(iActrecv.Environment.SnapInfo.SnapMarkerPixelSize) / 2f;
 			// This is a bit test, so a combined flag value passes here, yet DrawTrackingPoint
 			// draws lines only for an exact Tracking or Extension value.
 			if (((int)snappingType & (int)(ObjectSnappingTypes.Tracking | ObjectSnappingTypes.Extension)) > 0)
@@ -56,14 +57,14 @@ namespace Ixtador.Forms.Cad.Snap
 					var shape = extendedTrackedShapes[i];
 					if (objectSnapTypeSelected == ObjectSnappingTypes.Tracking)
 					{
-						graphics.DrawPen = PenBasic.Green;
-						graphics.DrawTracking(shape);
+						graphics.SetDrawingColor(Color.Green.ToArgb()); graphics.DisableDashMode();
+						graphics.DrawShapes(shape);
 					}
 
 					if (objectSnapTypeSelected == ObjectSnappingTypes.Extension)
 					{
-						graphics.DrawPen = PenBasic.DottedGreen;
-						graphics.DrawTracking(shape);
+						graphics.SetDrawingColor(Color.Green.ToArgb()); graphics.EnableDashMode();
+						graphics.DrawShapes(shape);
 					}
 				}
 
@@ -72,7 +73,7 @@ namespace Ixtador.Forms.Cad.Snap
 				if (pos != null)
 				{
 					//추적선을 그린후 추적선의 끝점에 원을 그려준다.
-					graphics.DrawPen = PenBasic.DottedGreen;
+					graphics.SetDrawingColor(Color.Green.ToArgb()); graphics.EnableDashMode();
 					graphics.DrawCircle(pos.X, pos.Y, snapHotLength);
 				}
 

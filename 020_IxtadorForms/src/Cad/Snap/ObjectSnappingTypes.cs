@@ -22,5 +22,6 @@ namespace Ixtador.Forms.Cad.Snap
         Extension = 0x0040,
         Tracking = 0x0080,
         Nearest = 0x0100,
+        Parallel = 0x0200,
     }
 }

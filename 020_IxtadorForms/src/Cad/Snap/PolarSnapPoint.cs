@@ -1,5 +1,8 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
+using System.Drawing;
 using System;
 using System.Collections.Generic;
 
@@ -33,10 +36,10 @@ namespace Ixtador.Forms.Cad.Snap
 		{
 			var iActrecv = IActReceiver;
 			var point = SnapPoint;
-			var radius = iActrecv.ToDrawingLength(iActrecv.Application.Options.SnapSize) / 2f;
+			var radius = iActrecv.DistanceToReal(iActrecv.Environment.SnapInfo.SnapMarkerPixelSize) / 2f;
 			if (point != null)
 			{
-				graphics.DrawPen = PenBasic.Green;
+				graphics.SetDrawingColor(Color.Green.ToArgb());
 				DrawPolarPoint(graphics, point, radius, iActrecv);
 			}
 		}
@@ -56,19 +59,19 @@ namespace Ixtador.Forms.Cad.Snap
 				// as with &&.
 				if (pos != null & p != null)
 				{
-					IxtadorLine ixtadorLine = (IxtadorLine)IxtadorShapeFactory.GetShapeByType(IxtadorShapeType.Line);
+					IxtadorLine ixtadorLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 					ixtadorLine.StartPoint.Set(directionPointList[i]);
 					ixtadorLine.EndPoint.Set(pos.X, pos.Y);
 					float xEP1, yEP1, angle;
 					xEP1 = pos.X;
 					yEP1 = pos.Y;
-					angle = Convert.ToSingle(IxtadorShape.CalAngleBtwPoints(ixtadorLine.StartPoint, ixtadorLine.EndPoint));
+					angle = Convert.ToSingle(IxtadorMath.GetAngleFromCenter(ixtadorLine.StartPoint, ixtadorLine.EndPoint));
 					// The angle is in radians and split into four 90-degree sectors centred on the
 					// axes: 7π/4 through π/4 ends at the max X edge, π/4 to 3π/4 at max Y, 3π/4 to
 					// 5π/4 at min X, and 5π/4 to 7π/4 at min Y.
 					if ((angle >= 5.497787f) && (angle < 6.2831855f) || (angle >= 0f) && (angle < 0.7853982f))
 					{
-						xEP1 = iActReceiver.ApplicationVirtualMaxDrawingAreaX();
+						xEP1 = iActReceiver.ClippingRectangleRight;
 						// When the run is zero the slope is undefined, so the original Y is kept
 						// and the line stops at that height.
 						if ((ixtadorLine.EndPoint.X - ixtadorLine.StartPoint.X) != 0)
@@ -82,7 +85,7 @@ namespace Ixtador.Forms.Cad.Snap
 					}
 					else if ((angle >= 0.7853982f) && (angle < 2.3561945f))
 					{
-						yEP1 = iActReceiver.ApplicationVirtualMaxDrawingAreaY();
+						yEP1 = iActReceiver.ClippingRectangleTop;
 						if ((ixtadorLine.EndPoint.Y - ixtadorLine.StartPoint.Y) != 0)
 						{
 							xEP1 =
@@ -92,7 +95,7 @@ namespace Ixtador.Forms.Cad.Snap
 					}
 					else if ((angle >= 2.3561945f) && (angle < 3.9269907f))
 					{
-						xEP1 = iActReceiver.ApplicationVirtualMinDrawingAreaX();
+						xEP1 = iActReceiver.ClippingRectangleLeft;
 						if ((ixtadorLine.EndPoint.X - ixtadorLine.StartPoint.X) != 0)
 						{
 							yEP1 =
@@ -102,7 +105,7 @@ namespace Ixtador.Forms.Cad.Snap
 					}
 					else if ((angle >= 3.9269907f) && (angle < 5.497787f))
 					{
-						yEP1 = iActReceiver.ApplicationVirtualMinDrawingAreaY();
+						yEP1 = iActReceiver.ClippingRectangleBottom;
 						if ((ixtadorLine.EndPoint.Y - ixtadorLine.StartPoint.Y) != 0)
 						{
 							xEP1 =

@@ -1,6 +1,8 @@
 using Ixtador.Framework.Shapes;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using ObjectSnappingTechnique = A.JC;
 
 namespace Ixtador.Forms.Cad.Snap
 {
@@ -98,7 +100,7 @@ namespace Ixtador.Forms.Cad.Snap
 		{
 			_basicSnappingTechnique.Initialize();
 			_objectSnappingTechnique.Initialize();
-			((ObjectSnappingTechnique)_objectSnappingTechnique).Initialize(objectSnapPointList);
+			((ObjectSnappingTechnique)_objectSnappingTechnique).A(objectSnapPointList);
 			_directionalSnappingTechnique.Initialize();
 
 			_snappingProcessed = true;
@@ -113,7 +115,7 @@ namespace Ixtador.Forms.Cad.Snap
 		{
 			_basicSnappingTechnique.Initialize(snapDirectionPoints);
 			_objectSnappingTechnique.Initialize(snapDirectionPoints);
-			((ObjectSnappingTechnique)_objectSnappingTechnique).Initialize(objectSnapPointList);
+			((ObjectSnappingTechnique)_objectSnappingTechnique).A(objectSnapPointList);
 			_directionalSnappingTechnique.Initialize(snapDirectionPoints);
 
 			_snappingProcessed = true;
@@ -135,13 +137,13 @@ namespace Ixtador.Forms.Cad.Snap
 
 			// The checks are bit tests, so several snap types can be active together and each one
 			// adds its own candidates.
-			if ((_snappingEnableInformation.SnappingTypesEnabled & SnapTypes.Basic) > 0)
+			if ((_snappingEnableInformation.SnappingTypesEnabled & SnapTypes.Grid) > 0)
 				_basicSnappingTechnique.Snap(mouseEventArgs, snapPointsList);
 
 			if ((_snappingEnableInformation.SnappingTypesEnabled & SnapTypes.Object) > 0)
 				_objectSnappingTechnique.Snap(mouseEventArgs, snapPointsList);
 
-			if ((_snappingEnableInformation.SnappingTypesEnabled & SnapTypes.Directional) > 0)
+			if ((_snappingEnableInformation.SnappingTypesEnabled & SnapTypes.Polar) > 0)
 				_directionalSnappingTechnique.Snap(mouseEventArgs, snapPointsList);
 
 			//스냅 점 목록으로부터 Peek 아이템을 찾는 수순입니다.
@@ -195,7 +197,7 @@ namespace Ixtador.Forms.Cad.Snap
 			{
 				// SnapSize is turned into drawing units and halved, so it is the full width of a
 				// marker; a SnapSize of 10 gives a half-width of 5.
-				float radius = _actReceiver.ToDrawingLength(_actReceiver.Application.Options.SnapSize) / 2f;
+				float radius = _actReceiver.DistanceToReal(_actReceiver.Environment.SnapInfo.SnapMarkerPixelSize) / 2f;
 
 				//객체 스냅이 한개 이상 되어 있으면...
 				if (_objectSnapPointList.Count > 0)
@@ -203,8 +205,8 @@ namespace Ixtador.Forms.Cad.Snap
 					//스냅 객체에 놓은 점일 경우 추가 점만 그려준다.
 					if ((_snappingEnableInformation.ObjectSnappingTypesEnabled & (ObjectSnappingTypes.Extension | ObjectSnappingTypes.Tracking | ObjectSnappingTypes.Parallel)) > 0)
 					{
-						graphics.DrawPen = PenBasic.Green;
-						graphics.LineWeight = _actReceiver.ToDrawingLength(2f);
+						graphics.SetDrawingColor(Color.Green.ToArgb());
+						graphics.SetLineThickness(2f);
 
 						for (int i = 0; i < _objectSnapPointList.Count; i++)
 						{
@@ -214,7 +216,7 @@ namespace Ixtador.Forms.Cad.Snap
 						}
 						// The line weight is put back to 1 so later drawing does not inherit the
 						// marker weight.
-						graphics.LineWeight = _actReceiver.ToDrawingLength(1f);
+						graphics.SetLineThickness(1f);
 					}
 				}
 
