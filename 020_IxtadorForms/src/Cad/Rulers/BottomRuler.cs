@@ -80,11 +80,11 @@ namespace Ixtador.Forms.Cad.Rulers
 			// Get necessary information
 			//
 
-			double startX = actionReceiver.ViewDocumentLeft;
-			double endX = actionReceiver.ViewDocumentRight;
+			double startX = actionReceiver.ClippingRectangleLeft;
+			double endX = actionReceiver.ClippingRectangleRight;
 			double deltaX = endX - startX;
 
-			double actWidth = actionReceiver.GetPixelsLength((float)deltaX);
+			double actWidth = actionReceiver.DistanceToPixel((float)deltaX);
 			
 			double totalPixelsWidth;
 			// Ruler-sized corner squares are reserved on each side where the left or right ruler
@@ -284,7 +284,7 @@ namespace Ixtador.Forms.Cad.Rulers
 		{
 			// Only the position is stored here. The marker is drawn on the next redraw that the
 			// manager triggers.
-			positionX = (float)mouseEventArgs.DocumentX;
+			positionX = (float)mouseEventArgs.X;
 			rulerManager.SetRedrawInvalid(true);
 		}
 

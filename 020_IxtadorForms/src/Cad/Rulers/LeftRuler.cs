@@ -69,13 +69,13 @@ namespace Ixtador.Forms.Cad.Rulers
 			// Get necessary information
 			//
 
-			double startY = actionReceiver.ViewDocumentBottom;
-			double endY = actionReceiver.ViewDocumentTop;
+			double startY = actionReceiver.ClippingRectangleBottom;
+			double endY = actionReceiver.ClippingRectangleTop;
 			// deltaY is top minus bottom, so it is positive when the top has the larger document
 			// value.
 			double deltaY = endY - startY;
 
-			double actHeight = actionReceiver.GetPixelsLength((float)deltaY);
+			double actHeight = actionReceiver.DistanceToPixel((float)deltaY);
 
 			//
 			// Draw the side ruler with ticks
@@ -271,7 +271,7 @@ namespace Ixtador.Forms.Cad.Rulers
 				throw new ArgumentNullException("args");
 			}
 
-			this.positionY = (float)mouseEventArgs.DocumentY;
+			this.positionY = (float)mouseEventArgs.Y;
 			this.rulerManager.SetRedrawInvalid(true);
 		}
 

@@ -70,13 +70,13 @@ namespace Ixtador.Forms.Cad.Rulers
 			// Get necessary information
 			//
 
-			double startY = actionReceiver.ViewDocumentTop;
-			double endY = actionReceiver.ViewDocumentBottom;
+			double startY = actionReceiver.ClippingRectangleTop;
+			double endY = actionReceiver.ClippingRectangleBottom;
 			// startY is the top here, so deltaY is top minus bottom, the same sign as in the left
 			// ruler.
 			double deltaY = startY-endY;
 
-			double actHeight = actionReceiver.GetPixelsLength((float)deltaY);
+			double actHeight = actionReceiver.DistanceToPixel((float)deltaY);
 
 			double totalPixelsHeight = actHeight;
 			// topOffset stays 0 in both branches, so it never moves the fill, the labels or the
@@ -275,7 +275,7 @@ namespace Ixtador.Forms.Cad.Rulers
 		public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
 		{
 
-			this.positionY = (float)mouseEventArgs.DocumentY;
+			this.positionY = (float)mouseEventArgs.Y;
 			this.rulerManager.SetRedrawInvalid(true);
 		}
 
