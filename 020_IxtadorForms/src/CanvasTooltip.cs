@@ -56,6 +56,11 @@ namespace Ixtador.Forms
         }
 
         /// <summary>
+        /// The name the actions use for Tooltip.
+        /// </summary>
+        public string Text { get { return Tooltip; } set { Tooltip = value; } }
+
+        /// <summary>
         /// 需要重绘.
         /// </summary>
         private bool _NeedRedraw;
@@ -102,7 +107,7 @@ namespace Ixtador.Forms
         private void DrawBitmap()
         {
             // 未启用tooltip，或者不需要更新的时候，就不必绘图.
-            if (!_ActionReceiver.CanvasWindow.Renderer.Config.GetNonGeckoConfig().EnableTooltips || !_NeedRedraw) return;
+            if (!_ActionReceiver.Environment.CanvasTooltipInfo.TooltipsEnabled || !_NeedRedraw) return;
 
             // Null and empty text both drop the cached bitmap, so Show then draws nothing until
             // non-empty text is set.
@@ -119,9 +124,9 @@ namespace Ixtador.Forms
             }
 
             // 取得字体，前景色，背景色缓存起来.
-            Font drawFont = PublicMethods.FontAndColor.GetTooltipFont(_ActionReceiver.CanvasWindow.Renderer.Config.CapturedColorSys);
-            Color backColor = PublicMethods.FontAndColor.GetCanvasTooltipColor(_ActionReceiver.CanvasWindow.Renderer.Config.CapturedColorSys).ToGdiColor();
-            Color foreColor = PublicMethods.FontAndColor.GetContentTextColor(_ActionReceiver.CanvasWindow.Renderer.Config.CapturedColorSys).ToGdiColor();
+            Font drawFont = _ActionReceiver.Environment.CanvasTooltipInfo.TooltipFont;
+            Color backColor = Color.FromArgb(_ActionReceiver.Environment.CanvasTooltipInfo.BackgroundOuterColor);
+            Color foreColor = Color.FromArgb(_ActionReceiver.Environment.CanvasTooltipInfo.BackgroundCenterColor);
 
             // 需要计算文字的大小，但是最大的宽度为400(随意).
             Bitmap testBitmap = new Bitmap(1, 1, PixelFormat.Format32bppArgb);
@@ -175,7 +180,7 @@ namespace Ixtador.Forms
 
             // Radius 2 keeps the corners small, since the bitmap is only as large as the text.
             testGraphics.FillPath(backgroundBrush, GetRoundedRectPath(imageSize, 2));
-            Brush textColor = new SolidBrush(PublicMethods.FontAndColor.GetTooltipTextColor(_ActionReceiver.CanvasWindow.Renderer.Config.CapturedColorSys).ToGdiColor());
+            Brush textColor = new SolidBrush(Color.FromArgb(_ActionReceiver.Environment.CanvasTooltipInfo.TooltipTextColor));
 
             testGraphics.DrawString(_Text, drawFont, textColor, imageSize, drawFormat);
             textColor.Dispose();
@@ -208,7 +213,7 @@ namespace Ixtador.Forms
 
             // The handler only marks the tip dirty. The actual redraw waits for the next Show, so
             // font or colour changes cost nothing while hidden.
-            PublicMethods.Config.GetColorSys(actReceiver.CanvasWindow.Renderer.Config).NonGeckoConfigChanged += OnGetChanged;
+            actReceiver.Environment.CanvasTooltipInfo.CanvasTooltipInfoChanged += OnGetChanged;
         }
 
         /// <summary>
@@ -220,7 +225,7 @@ namespace Ixtador.Forms
         {
             _ActionReceiver = actReceiver;
 
-            PublicMethods.Config.GetColorSys(actReceiver.CanvasWindow.Renderer.Config).NonGeckoConfigChanged += OnGetChanged;
+            actReceiver.Environment.CanvasTooltipInfo.CanvasTooltipInfoChanged += OnGetChanged;
 
             // The field is set directly, so _NeedRedraw stays as it was. On a fresh instance it is
             // already true from the constructor.
@@ -246,7 +251,7 @@ namespace Ixtador.Forms
         public void Show(IShapeDraw graphics, float x, float y)
         {
             // 当是可见的时候，才会根据文字内容来绘图.
-            if (_ActionReceiver.CanvasWindow.Renderer.Config.GetNonGeckoConfig().EnableTooltips && Visible)
+            if (_ActionReceiver.Environment.CanvasTooltipInfo.TooltipsEnabled && Visible)
             {
                 // DrawBitmap returns at once when nothing has changed, so calling it on every Show
                 // reuses the cached bitmap.
@@ -269,6 +274,13 @@ namespace Ixtador.Forms
             Show(graphics, position.X, position.Y);
 #pragma warning restore CS0612 // 类型或成员已过时
         }
+
+        /// <summary>
+        /// The name the actions use for Show.
+        /// </summary>
+        public void Draw(IShapeDraw graphics, float x, float y) { Show(graphics, x, y); }
+
+        internal void Draw(IShapeDraw graphics, IxtadorPoint position) { Show(graphics, position); }
 
         /// <summary>
         /// 析构，实现IDisposable接口，实现资源的释放.
