@@ -99,7 +99,7 @@ namespace Ixtador.Forms.Cad
             _center = new IxtadorPoint();
             _ref = new IxtadorPoint();
             _end = new IxtadorPoint();
-            // Arc and label radius, in model units. It is passed through ViewScale before drawing.
+            // Arc and label radius, in pixels. DistanceToReal turns it into model units before drawing.
             _radius = 100.0f;
         }
 
@@ -142,7 +142,7 @@ namespace Ixtador.Forms.Cad
                 // stored text is used when that step's PointGettingAction is created.
                 if (_state == State.WAIT_POINT1)
                 {
-                    Tooltip.SetTooltipText(_getPoint1, value);
+                    _getPoint1.Tooltip = value;
                 }
             }
         }
@@ -159,7 +159,7 @@ namespace Ixtador.Forms.Cad
                 _angleTooltip = value;
                 if (_state == State.WAIT_POINT3)
                 {
-                    Tooltip.SetTooltipText(_getPoint3, value);
+                    _getPoint3.Tooltip = value;
                 }
             }
         }
@@ -176,7 +176,7 @@ namespace Ixtador.Forms.Cad
                 _referenceDirTooltip = value;
                 if (_state == State.WAIT_POINT2)
                 {
-                    Tooltip.SetTooltipText(_getPoint2, value);
+                    _getPoint2.Tooltip = value;
                 }
             }
         }
@@ -188,26 +188,26 @@ namespace Ixtador.Forms.Cad
         /// </summary>
         private void CreateTextBox()
         {
-            _textBox = NumericTextBox.GetInstance();
+            _textBox = new NumericTextBox();
             _textBox.Width = 39;
-            _textBox.Text = ResourceManager.GetString2(27073);
+            _textBox.Text = global::A.VH.A(27073);
 
             // The default range is ±1000 degrees. The Initialize overloads that take limits
             // replace it.
-            _textBox.MinValue = -1000.0f;
-            _textBox.MaxValue = 1000.0f;
+            _textBox.MinimumAllowed = -1000.0f;
+            _textBox.MaximumAllowed = 1000.0f;
 
             _textBox.Visible = false;
             _textBox.BorderStyle = BorderStyle.None;
             // The box is shown only in WAIT_POINT3 and only when a mouse is present or cursor
             // input was chosen from the menu.
-            _textBox.CanBeTabStop = false;
+            _textBox.TabStop = false;
 
             _textBox.KeyDown += textBox_KeyDown;
             _textBox.Validating += textBox_Validating;
             _textBox.Leave += textBox_Leave;
 
-            _actReceiver.AddActControl(_textBox);
+            _actReceiver.AddController(_textBox);
         }
 
         /// <summary>
@@ -217,9 +217,9 @@ namespace Ixtador.Forms.Cad
         {
             // The label sits on the bisector of the swept arc: the start angle plus half the
             // acquired angle. For example, a start of 0 and a sweep of π/2 puts it at π/4.
-            float midAngle = MathUtil.AngleFrom(_center, _ref);
+            float midAngle = _center.AngleTo(_ref);
 
-            float oldRadius = _actReceiver.ViewScale(_radius);
+            float oldRadius = _actReceiver.DistanceToReal(_radius);
 
             double mid = AcquiredAngle / 2.0 + midAngle;
 
@@ -232,7 +232,7 @@ namespace Ixtador.Forms.Cad
             float x1 = _center.X + oldRadius * (float)Math.Cos(mid);
             float y1 = _center.Y + oldRadius * (float)Math.Sin(mid);
 
-            Point screenPoint = Point.Round(_actReceiver.GetViewData(x1, y1));
+            Point screenPoint = Point.Round(_actReceiver.ToPixel(x1, y1).ToPointF());
 
             // center align
             screenPoint.X -= _textBox.Width / 2;
@@ -290,15 +290,15 @@ namespace Ixtador.Forms.Cad
 
             // The old box is disposed before CreateTextBox, because CreateTextBox reassigns
             // _textBox.
-            _actReceiver.RemoveActControl(_textBox);
+            _actReceiver.RemoveController(_textBox);
             _textBox.Dispose();
 
-            _getPoint1 = new PointGettingAction(_actReceiver);
+            _getPoint1 = _actReceiver.CreatePointGettingAction();
             _actReceiver.AddAction(_getPoint1);
 
             CreateTextBox();
 
-            Tooltip.SetTooltipText(_getPoint1, _referencePointTooltip);
+            _getPoint1.Tooltip = _referencePointTooltip;
 
             _getPoint1.Initialize(_actReceiver);
             _getPoint1.ActionCompleted += GetReferencePoint;
@@ -319,14 +319,14 @@ namespace Ixtador.Forms.Cad
                 return;
             }
 
-            _center.CopyFrom(_getPoint1.ReturnValue);
+            _center.CopyFrom(_getPoint1.AcquiredPoint);
 
-            _getPoint2 = new PointGettingAction(_actReceiver);
-            Tooltip.SetTooltipText(_getPoint2, _referenceDirTooltip);
+            _getPoint2 = _actReceiver.CreatePointGettingAction();
+            _getPoint2.Tooltip = _referenceDirTooltip;
 
             _actReceiver.AddAction(_getPoint2);
             // Point 2 is picked relative to the center, so a direction line can follow the cursor.
-            _getPoint2.SetReferencePoint(_actReceiver, _center);
+            _getPoint2.Initialize(_actReceiver, _center);
             _getPoint2.ActionCompleted += GetReferenceDirection;
 
             _state = State.WAIT_POINT2;
@@ -341,14 +341,12 @@ namespace Ixtador.Forms.Cad
                 return;
             }
 
-            _ref.CopyFrom(_getPoint2.ReturnValue);
+            _ref.CopyFrom(_getPoint2.AcquiredPoint);
 
-            _getPoint3 = new PointGettingAction(_actReceiver);
-            Tooltip.SetTooltipText(_getPoint3, _angleTooltip);
-
-            _getPoint3.ShowEndReferencePointDirection = true;
+            _getPoint3 = _actReceiver.CreatePointGettingAction();
+            _getPoint3.Tooltip = _angleTooltip;
             _actReceiver.AddAction(_getPoint3);
-            _getPoint3.SetReferencePoint(_actReceiver, _center);
+            _getPoint3.Initialize(_actReceiver, _center);
             _getPoint3.ActionCompleted += GetReferenceEnd;
 
             _state = State.WAIT_POINT3;
@@ -371,7 +369,7 @@ namespace Ixtador.Forms.Cad
             IxtadorPoint oldRef = _end.Copy();
             float oldAngle = _retAngle;
 
-            _end = (_getPoint3.ReturnValue);
+            _end = (_getPoint3.AcquiredPoint);
 
             double x1 = _ref.Y - _center.Y;
             double y1 = _ref.X - _center.X;
@@ -398,9 +396,9 @@ namespace Ixtador.Forms.Cad
             {
                 AngleValidationEventArgs evt = new AngleValidationEventArgs(_retAngle);
                 _validateAngle(this, evt);
-                if (evt.IsValid)
+                if (evt.AngleIsValid)
                 {
-                    _actReceiver.RemoveActControl(_textBox);
+                    _actReceiver.RemoveController(_textBox);
                     _textBox.Dispose();
                     ActionCompleted?.Invoke(this, new ActionResultEventArgs());
                 }
@@ -408,13 +406,12 @@ namespace Ixtador.Forms.Cad
                 {
                     // On a rejected angle a new end-point step starts from the previous valid end,
                     // so the preview does not jump.
-                    _getPoint3 = new PointGettingAction(_actReceiver);
-                    _getPoint3.ShowEndReferencePointDirection = true;
-                    _getPoint3.ReturnValue.CopyFrom(oldRef);
+                    _getPoint3 = _actReceiver.CreatePointGettingAction();
+                    _getPoint3.AcquiredPoint.CopyFrom(oldRef);
                     _retAngle = oldAngle;
 
                     _actReceiver.AddAction(_getPoint3);
-                    _getPoint3.SetReferencePoint(_actReceiver, _center);
+                    _getPoint3.Initialize(_actReceiver, _center);
                     _getPoint3.ActionCompleted += GetReferenceEnd;
 
                     _state = State.WAIT_POINT3;
@@ -422,7 +419,7 @@ namespace Ixtador.Forms.Cad
             }
             else
             {
-                _actReceiver.RemoveActControl(_textBox);
+                _actReceiver.RemoveController(_textBox);
                 _textBox.Dispose();
                 ActionCompleted?.Invoke(this, new ActionResultEventArgs());
             }
@@ -436,9 +433,9 @@ namespace Ixtador.Forms.Cad
         {
             if (_validateAngle != null)
             {
-                AngleValidationEventArgs evt = new AngleValidationEventArgs(_textBox.GetNumberRounded());
+                AngleValidationEventArgs evt = new AngleValidationEventArgs(_textBox.TextBoxValue);
                 _validateAngle(this, evt);
-                if (evt.IsValid == false)
+                if (evt.AngleIsValid == false)
                 {
                     e.Cancel = true;
 
@@ -448,7 +445,7 @@ namespace Ixtador.Forms.Cad
                     }
                     else
                     {
-                        SetTextBoxError(ResourceManager.GetString2(27078));
+                        SetTextBoxError(global::A.VH.A(27078));
                     }
                 }
             }
@@ -475,13 +472,13 @@ namespace Ixtador.Forms.Cad
             _textBoxFlag = TextBoxFlag.NEED_UPDATE;
             // The value is converted from degrees to radians before it is passed on. For example,
             // 90 becomes about 1.5708.
-            OnAngleEntered(_textBox.GetNumberRounded() * (float)Math.PI / 180f);
+            _retAngle = _textBox.TextBoxValue * (float)Math.PI / 180f;
 
             // Handlers are detached before disposal so no late KeyDown or Validating event reaches
             // a box that is already gone.
             _textBox.KeyDown -= textBox_KeyDown;
             _textBox.Validating -= textBox_Validating;
-            _actReceiver.RemoveActControl(_textBox);
+            _actReceiver.RemoveController(_textBox);
             _textBox.Dispose();
             ActionCompleted?.Invoke(this, new ActionResultEventArgs());
         }
@@ -492,7 +489,7 @@ namespace Ixtador.Forms.Cad
         /// <param name="error">The error.</param>
         public void SetTextBoxError(string error)
         {
-            _textBox.SetValidationErrorMessage(error);
+            _textBox.ShowError(error);
         }
 
         /// <summary>
@@ -509,7 +506,7 @@ namespace Ixtador.Forms.Cad
         private void UpdateTextBox()
         {
             if (_state == State.WAIT_POINT3 &&
-                (_actReceiver.Settings.HasMouse ||
+                (SystemInformation.MousePresent ||
                  _keyTabDown)
             )
             {
@@ -541,17 +538,15 @@ namespace Ixtador.Forms.Cad
         {
             // The arc preview uses the same visibility rule as the text box.
             if (_state == State.WAIT_POINT3 &&
-                (_actReceiver.Settings.HasMouse ||
+                (SystemInformation.MousePresent ||
                  _keyTabDown)
             )
             {
-                float oldRadius = _actReceiver.ViewScale(_radius);
+                float oldRadius = _actReceiver.DistanceToReal(_radius);
                 double sweepAngle = AcquiredAngle;
-                float startAngle = MathUtil.AngleFrom(_center, _ref);
+                float startAngle = _center.AngleTo(_ref);
 
-                graphics.WithColor(_actReceiver.Settings.AccentColor);
-
-                graphics.StartLocalCoordinate();
+                graphics.SetDrawingColor(_actReceiver.Environment.ActionGuidesAndTextColor);
 
                 double x2 = _center.X + oldRadius * Math.Cos(startAngle);
                 double y2 = _center.Y + oldRadius * Math.Sin(startAngle);
@@ -560,27 +555,22 @@ namespace Ixtador.Forms.Cad
 
                 // The sweep is the acquired angle in radians, measured from the reference
                 // direction.
-                graphics.DrawArc(_center.X, _center.Y, oldRadius, 1.0f, 0.0f, startAngle, (float)sweepAngle);
+                graphics.DrawEllipticalArc(_center.X, _center.Y, oldRadius, 1.0f, 0.0f, startAngle, (float)sweepAngle);
 
                 if (_showEndPointDirection == true)
                 {
                     graphics.DrawLine(_center.X, _center.Y, _end.X, _end.Y);
                 }
 
-                graphics.EndLocalCoordinate();
-
-                graphics.DrawControl(_textBox, Color.Black);
+                graphics.DrawBorder(_textBox, Color.Black.ToArgb());
             }
             else if (_state == State.WAIT_POINT2)
             {
-                graphics.WithColor(_actReceiver.Settings.AccentColor);
-                graphics.StartLocalCoordinate();
+                graphics.SetDrawingColor(_actReceiver.Environment.ActionGuidesAndTextColor);
                 if (_showEndPointDirection == true)
                 {
-                    graphics.DrawLine(_center.X, _center.Y, _getPoint2.ReturnValue.X, _getPoint2.ReturnValue.Y);
+                    graphics.DrawLine(_center.X, _center.Y, _getPoint2.AcquiredPoint.X, _getPoint2.AcquiredPoint.Y);
                 }
-
-                graphics.EndLocalCoordinate();
             }
         }
 
@@ -592,14 +582,14 @@ namespace Ixtador.Forms.Cad
         {
             // The cursor-input menu item is offered only when there is no mouse and cursor input
             // has not already been turned on.
-            if (_actReceiver.Settings.HasMouse == false &&
+            if (SystemInformation.MousePresent == false &&
                 _keyTabDown == false)
             {
                 if (_menuCursorInputAngle == null)
                 {
                     _menuCursorInputAngle = new ContextMenuItemInfo(
-                        ResourceManager.GetString2(27111),
-                        ResourceManager.GetString2(27170),
+                        global::A.VH.A(27111),
+                        global::A.VH.A(27170),
                         ClickCallbackCursorInputAngle);
                 }
                 menus.Add(_menuCursorInputAngle);
@@ -611,8 +601,8 @@ namespace Ixtador.Forms.Cad
                 if (_menuRestartAndInputAngle == null)
                 {
                     _menuRestartAndInputAngle = new ContextMenuItemInfo(
-                        ResourceManager.GetString2(27193),
-                        ResourceManager.GetString2(27252),
+                        global::A.VH.A(27193),
+                        global::A.VH.A(27252),
                         ClickCallbackRestartAndInputAngle);
                 }
 
@@ -630,16 +620,16 @@ namespace Ixtador.Forms.Cad
             // limits.
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(ResourceNames.actReceiver);
+                throw new ArgumentNullException("actReceiver");
             }
 
             _actReceiver = actReceiver;
-            _getPoint1 = new PointGettingAction(_actReceiver);
+            _getPoint1 = _actReceiver.CreatePointGettingAction();
             _actReceiver.AddAction(_getPoint1);
 
             CreateTextBox();
 
-            Tooltip.SetTooltipText(_getPoint1, _referencePointTooltip);
+            _getPoint1.Tooltip = _referencePointTooltip;
 
             _getPoint1.Initialize(_actReceiver);
             _getPoint1.ActionCompleted += GetReferencePoint;
@@ -657,7 +647,7 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(ResourceNames.actReceiver);
+                throw new ArgumentNullException("actReceiver");
             }
             if (referencePoint == null)
             {
@@ -668,14 +658,14 @@ namespace Ixtador.Forms.Cad
 
             // The given points are copied, so later changes to the caller's objects do not move
             // the center.
-            _center = MathUtil.From(referencePoint);
+            _center = referencePoint.Clone();
             CreateTextBox();
 
-            _getPoint2 = new PointGettingAction(_actReceiver);
-            Tooltip.SetTooltipText(_getPoint2, _referenceDirTooltip);
+            _getPoint2 = _actReceiver.CreatePointGettingAction();
+            _getPoint2.Tooltip = _referenceDirTooltip;
 
             _actReceiver.AddAction(_getPoint2);
-            _getPoint2.SetReferencePoint(_actReceiver, _center);
+            _getPoint2.Initialize(_actReceiver, _center);
             _getPoint2.ActionCompleted += GetReferenceDirection;
 
             _state = State.WAIT_POINT2;
@@ -696,7 +686,7 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(ResourceNames.actReceiver);
+                throw new ArgumentNullException("actReceiver");
             }
             if (referencePoint == null)
             {
@@ -709,16 +699,15 @@ namespace Ixtador.Forms.Cad
 
             _actReceiver = actReceiver;
 
-            _center = MathUtil.From(referencePoint);
-            _ref = MathUtil.From(angleStartingDirectionPoint);
+            _center = referencePoint.Clone();
+            _ref = angleStartingDirectionPoint.Clone();
             CreateTextBox();
 
-            _getPoint3 = new PointGettingAction(_actReceiver);
-            _getPoint3.ShowEndReferencePointDirection = true;
-            Tooltip.SetTooltipText(_getPoint3, _angleTooltip);
+            _getPoint3 = _actReceiver.CreatePointGettingAction();
+            _getPoint3.Tooltip = _angleTooltip;
 
             _actReceiver.AddAction(_getPoint3);
-            _getPoint3.SetReferencePoint(_actReceiver, _center);
+            _getPoint3.Initialize(_actReceiver, _center);
             _getPoint3.ActionCompleted += GetReferenceEnd;
 
             _state = State.WAIT_POINT3;
@@ -740,7 +729,7 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(ResourceNames.actReceiver);
+                throw new ArgumentNullException("actReceiver");
             }
             if (referencePoint == null)
             {
@@ -753,17 +742,16 @@ namespace Ixtador.Forms.Cad
 
             _actReceiver = actReceiver;
 
-            _center = MathUtil.From(referencePoint);
-            _ref = MathUtil.From(angleStartingDirectionPoint);
+            _center = referencePoint.Clone();
+            _ref = angleStartingDirectionPoint.Clone();
             _validateAngle = validateAngle;
             CreateTextBox();
 
-            _getPoint3 = new PointGettingAction(_actReceiver);
-            _getPoint3.ShowEndReferencePointDirection = true;
-            Tooltip.SetTooltipText(_getPoint3, _angleTooltip);
+            _getPoint3 = _actReceiver.CreatePointGettingAction();
+            _getPoint3.Tooltip = _angleTooltip;
 
             _actReceiver.AddAction(_getPoint3);
-            _getPoint3.SetReferencePoint(_actReceiver, _center);
+            _getPoint3.Initialize(_actReceiver, _center);
             _getPoint3.ActionCompleted += GetReferenceEnd;
 
             _state = State.WAIT_POINT3;
@@ -786,7 +774,7 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(ResourceNames.actReceiver);
+                throw new ArgumentNullException("actReceiver");
             }
             if (referencePoint == null)
             {
@@ -799,24 +787,23 @@ namespace Ixtador.Forms.Cad
 
             _actReceiver = actReceiver;
 
-            _center = MathUtil.From(referencePoint);
-            _ref = MathUtil.From(angleStartingDirectionPoint);
+            _center = referencePoint.Clone();
+            _ref = angleStartingDirectionPoint.Clone();
             _validateAngle = validateAngle;
 
             CreateTextBox();
 
-            _getPoint3 = new PointGettingAction(_actReceiver);
-            _getPoint3.ShowEndReferencePointDirection = true;
-            Tooltip.SetTooltipText(_getPoint3, _angleTooltip);
+            _getPoint3 = _actReceiver.CreatePointGettingAction();
+            _getPoint3.Tooltip = _angleTooltip;
 
             // The pre-set end point seeds both the point step's position and the initial angle, so
             // the first frame already shows a sweep.
-            _getPoint3.ReturnValue.CopyFrom(angleEndDirectionPoint);
-            _end = MathUtil.From(_getPoint3.ReturnValue);
+            _getPoint3.AcquiredPoint.CopyFrom(angleEndDirectionPoint);
+            _end = _getPoint3.AcquiredPoint.Clone();
             _retAngle = (AngleFrom(_center, _ref, _end));
 
             _actReceiver.AddAction(_getPoint3);
-            _getPoint3.SetReferencePoint(_actReceiver, _center);
+            _getPoint3.Initialize(_actReceiver, _center);
             _getPoint3.ActionCompleted += GetReferenceEnd;
 
             _state = State.WAIT_POINT3;
@@ -839,7 +826,7 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(ResourceNames.actReceiver);
+                throw new ArgumentNullException("actReceiver");
             }
             if (referencePoint == null)
             {
@@ -852,20 +839,19 @@ namespace Ixtador.Forms.Cad
 
             _actReceiver = actReceiver;
 
-            _center = MathUtil.From(referencePoint);
-            _ref = MathUtil.From(angleStartingDirectionPoint);
+            _center = referencePoint.Clone();
+            _ref = angleStartingDirectionPoint.Clone();
             CreateTextBox();
 
             // Limits are accepted in either order.
-            _textBox.MinValue = Math.Min(angleMinimumLimit, angleMaximumLimit);
-            _textBox.MaxValue = Math.Max(angleMinimumLimit, angleMaximumLimit);
+            _textBox.MinimumAllowed = Math.Min(angleMinimumLimit, angleMaximumLimit);
+            _textBox.MaximumAllowed = Math.Max(angleMinimumLimit, angleMaximumLimit);
 
-            _getPoint3 = new PointGettingAction(_actReceiver);
-            _getPoint3.ShowEndReferencePointDirection = true;
-            Tooltip.SetTooltipText(_getPoint3, _angleTooltip);
+            _getPoint3 = _actReceiver.CreatePointGettingAction();
+            _getPoint3.Tooltip = _angleTooltip;
 
             _actReceiver.AddAction(_getPoint3);
-            _getPoint3.SetReferencePoint(_actReceiver, _center);
+            _getPoint3.Initialize(_actReceiver, _center);
             _getPoint3.ActionCompleted += GetReferenceEnd;
 
             _state = State.WAIT_POINT3;
@@ -889,7 +875,7 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(ResourceNames.actReceiver);
+                throw new ArgumentNullException("actReceiver");
             }
             if (referencePoint == null)
             {
@@ -902,20 +888,19 @@ namespace Ixtador.Forms.Cad
 
             _actReceiver = actReceiver;
 
-            _center = MathUtil.From(referencePoint);
-            _ref = MathUtil.From(angleStartingDirectionPoint);
+            _center = referencePoint.Clone();
+            _ref = angleStartingDirectionPoint.Clone();
             _validateAngle = validateAngle;
             CreateTextBox();
 
-            _textBox.MinValue = Math.Min(angleMinimumLimit, angleMaximumLimit);
-            _textBox.MaxValue = Math.Max(angleMinimumLimit, angleMaximumLimit);
+            _textBox.MinimumAllowed = Math.Min(angleMinimumLimit, angleMaximumLimit);
+            _textBox.MaximumAllowed = Math.Max(angleMinimumLimit, angleMaximumLimit);
 
-            _getPoint3 = new PointGettingAction(_actReceiver);
-            _getPoint3.ShowEndReferencePointDirection = true;
-            Tooltip.SetTooltipText(_getPoint3, _angleTooltip);
+            _getPoint3 = _actReceiver.CreatePointGettingAction();
+            _getPoint3.Tooltip = _angleTooltip;
 
             _actReceiver.AddAction(_getPoint3);
-            _getPoint3.SetReferencePoint(_actReceiver, _center);
+            _getPoint3.Initialize(_actReceiver, _center);
             _getPoint3.ActionCompleted += GetReferenceEnd;
 
             _state = State.WAIT_POINT3;
@@ -954,7 +939,7 @@ namespace Ixtador.Forms.Cad
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(ResourceNames.mouseEventArgs);
+                throw new ArgumentNullException("mouseEventArgs");
             }
 
             // The angle follows the cursor only while the user is not typing. A rejected angle
@@ -963,14 +948,14 @@ namespace Ixtador.Forms.Cad
             {
                 float oldAngle = _retAngle;
                 IxtadorPoint old = _end.Copy();
-                _end = (_getPoint3.ReturnValue);
+                _end = (_getPoint3.AcquiredPoint);
 
                 _retAngle = (AngleFrom(_center, _ref, _end));
                 if (_validateAngle != null)
                 {
                     AngleValidationEventArgs evt = new AngleValidationEventArgs(_retAngle);
                     _validateAngle(this, evt);
-                    if (evt.IsValid == false)
+                    if (evt.AngleIsValid == false)
                     {
                         _retAngle = oldAngle;
                         _end = old;
@@ -978,7 +963,7 @@ namespace Ixtador.Forms.Cad
                 }
 
                 // The text box shows degrees. For example, π radians shows as 180.
-                _textBox.CurrentValue = _retAngle * 180f / (float)Math.PI;
+                _textBox.TextBoxValue = _retAngle * 180f / (float)Math.PI;
 
                 SyncTextBoxLocation();
             }
@@ -1027,7 +1012,7 @@ namespace Ixtador.Forms.Cad
                     break;
             }
 
-            _actReceiver.RemoveActControl(_textBox);
+            _actReceiver.RemoveController(_textBox);
             _textBox.Dispose();
 
             ActionCompleted?.Invoke(this, new ActionResultEventArgs(true));

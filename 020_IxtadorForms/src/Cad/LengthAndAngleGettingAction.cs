@@ -127,7 +127,7 @@ namespace Ixtador.Forms.Cad
         /// </summary>
         public LengthAndAngleGettingAction()
         {
-            // Offsets are world lengths, converted to screen lengths at each use. The length box
+            // Offsets are in pixels, converted to world lengths at each use. The length box
             // sits 40 units from the segment and the angle box 100 units from the reference point.
             acquiredPoint = new IxtadorPoint();
             lengthPixelOffset = 40f;
@@ -228,7 +228,7 @@ namespace Ixtador.Forms.Cad
         /// <param name="error">Message d'erreur.</param>
         public void SetTextBoxError(string error)
         {
-            lengthTextBox.SetError(error);
+            lengthTextBox.ShowError(error);
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace Ixtador.Forms.Cad
         /// </summary>
         private void UpdateTextBoxVisibility()
         {
-            bool isActionProgress = actionReceiver.Viewport.IsActionProgress;
+            bool isActionProgress = actionReceiver.Environment.ShowOnscreenValueBoxes;
             // The boxes are shown while the viewport reports an action in progress, or after the
             // context menu entry sets offsetChanged. The length box gets focus only when it first
             // becomes visible.
@@ -297,24 +297,24 @@ namespace Ixtador.Forms.Cad
             // Committing the angle mirrors the length path. The box value is in degrees and is
             // stored in radians; for example, 90 becomes π/2.
             angleEntryState = AngleEntryState.Typing;
-            AcquiredAngle = angleTextBox.Value * ((float)Math.PI )/ 180;
+            AcquiredAngle = angleTextBox.TextBoxValue * ((float)Math.PI )/ 180;
             UpdateTextBoxPosition();
             // Both values are now committed, so the mouse point is discarded and the action
             // completes with typed values only.
             if (lengthEntryState == LengthEntryState.Typing)
             {
                 this.pointGettingAction.Terminate();
-                this.angleTextBox.ValueChanged -= this.ABAngleEntryKeyPress;
-                this.angleTextBox.CancelEvent -= this.AngleEntryAbortingValidationHandler;
-                this.lengthTextBox.ValueChanged -= this.LengthEntryAAKeyPress;
-                this.lengthTextBox.CancelEvent -= this.LengthEntryAbortingValidationHandler;
-                actionReceiver.RemoveVisualControl(lengthTextBox);
+                this.angleTextBox.TextChanged -= this.ABAngleEntryKeyPress;
+                this.angleTextBox.Validating -= this.AngleEntryAAKeyPress;
+                this.lengthTextBox.TextChanged -= this.LengthEntryAAKeyPress;
+                this.lengthTextBox.Validating -= this.LengthEntryAbortingValidationHandler;
+                actionReceiver.RemoveController(lengthTextBox);
                 lengthTextBox.Dispose();
-                actionReceiver.RemoveVisualControl(angleTextBox);
+                actionReceiver.RemoveController(angleTextBox);
                 angleTextBox.Dispose();
                 if (this.actionCompleted != null)
                 {
-                    this.actionCompleted(this, ActionResultEventArgs.WithoutAbortion());
+                    this.actionCompleted(this, new ActionResultEventArgs());
                 }
             }
             else
@@ -359,23 +359,23 @@ namespace Ixtador.Forms.Cad
             // and the value is committed only if neither has set Cancel.
             if (this.lengthValidation)
             {
-                LengthValidationEventArgs e = LengthValidationEventArgs.From(this.lengthTextBox.Value);
+                LengthValidationEventArgs e = new LengthValidationEventArgs(this.lengthTextBox.TextBoxValue);
                 if (this.validateLength != null)
                 {
                     this.validateLength(this, e);
                 }
                 // A failed validation keeps the box open. When the caller gives no message, the
                 // error falls back to the generic invalid-number message.
-                if (!e.IsValid())
+                if (!e.LengthIsValid)
                 {
                     eventArgs.Cancel = true;
-                    if (!string.IsNullOrEmpty(e.Error))
+                    if (!string.IsNullOrEmpty(e.ErrorMessage))
                     {
-                        this.SetTextBoxError(e.Error);
+                        this.SetTextBoxError(e.ErrorMessage);
                     }
                     else
                     {
-                        this.SetTextBoxError(FullCircleMessageDef.ERROR_FLOAT16_INVALID);
+                        this.SetTextBoxError(Ixtador.Forms.Properties.Resources.ERR_CannotConvertToNumber);
                     }
                 }
             }
@@ -386,7 +386,7 @@ namespace Ixtador.Forms.Cad
                 // rejects zero as well as negatives.
                 if (this.lengthTextBox.Focused)
                 {
-                    if (this.lengthTextBox.Value <= 0.0f)
+                    if (this.lengthTextBox.TextBoxValue <= 0.0f)
                     {
                         eventArgs.Cancel = true;
                     }
@@ -396,7 +396,7 @@ namespace Ixtador.Forms.Cad
             {
                 // Committing the length marks it Typing, so later mouse moves stop overwriting it.
                 this.lengthEntryState = LengthEntryState.Typing;
-                AcquiredLength = lengthTextBox.Value;
+                AcquiredLength = lengthTextBox.TextBoxValue;
                 this.UpdateTextBoxPosition();
                 // The action completes once both length and angle are committed. Handlers are
                 // detached before the boxes are disposed, so disposal can't re-enter these
@@ -404,17 +404,17 @@ namespace Ixtador.Forms.Cad
                 if (this.angleEntryState == AngleEntryState.Typing)
                 {
                     this.pointGettingAction.Terminate();
-                    this.angleTextBox.ValueChanged -= this.ABAngleEntryKeyPress;
-                    this.angleTextBox.CancelEvent -= this.AngleEntryAbortingValidationHandler;
-                    this.lengthTextBox.ValueChanged -= this.LengthEntryAAKeyPress;
-                    this.lengthTextBox.CancelEvent -= this.LengthEntryAbortingValidationHandler;
-                    actionReceiver.RemoveVisualControl(lengthTextBox);
+                    this.angleTextBox.TextChanged -= this.ABAngleEntryKeyPress;
+                    this.angleTextBox.Validating -= this.AngleEntryAAKeyPress;
+                    this.lengthTextBox.TextChanged -= this.LengthEntryAAKeyPress;
+                    this.lengthTextBox.Validating -= this.LengthEntryAbortingValidationHandler;
+                    actionReceiver.RemoveController(lengthTextBox);
                     lengthTextBox.Dispose();
-                    actionReceiver.RemoveVisualControl(angleTextBox);
+                    actionReceiver.RemoveController(angleTextBox);
                     angleTextBox.Dispose();
                     if (this.actionCompleted != null)
                     {
-                        this.actionCompleted(this, ActionResultEventArgs.WithoutAbortion());
+                        this.actionCompleted(this, new ActionResultEventArgs());
                     }
                 }
                 else
@@ -432,7 +432,7 @@ namespace Ixtador.Forms.Cad
         private void UpdateTextBoxPosition()
         {
             float ang = AcquiredAngle;
-            float lengthAndAnglePixelOffset = (float)Ixtador.Framework.CoordinateSystem.ScreenLengthFromWorldLength(this.actionReceiver, this.lengthPixelOffset);
+            float lengthAndAnglePixelOffset = this.actionReceiver.DistanceToReal(this.lengthPixelOffset);
             float x1, y1;
 
             if (ang > 0)
@@ -442,7 +442,7 @@ namespace Ixtador.Forms.Cad
                 // left of the segment direction.
                 x1 = this.referencePoint.X + this.AcquiredLength * (float)Math.Cos(ang) / 2 - lengthAndAnglePixelOffset * (float)Math.Sin(ang);
                 y1 = this.referencePoint.Y + this.AcquiredLength * (float)Math.Sin(ang) / 2 + lengthAndAnglePixelOffset * (float)Math.Cos(ang);
-                SD.Point p = SD.Point.Round(CoordinateSystem.WorldPointToScreenPoint(this.actionReceiver, x1, y1));
+                SD.Point p = SD.Point.Round(this.actionReceiver.ToPixel(x1, y1).ToPointF());
                 // The world anchor is the box centre, so half the box size is subtracted to get
                 // its top-left screen location.
                 p.X -= this.lengthTextBox.Width / 2;
@@ -456,13 +456,13 @@ namespace Ixtador.Forms.Cad
                 // by the offset along negative Y.
                 x1 = this.referencePoint.X + this.AcquiredLength * (float)Math.Cos(ang) / 2 + lengthAndAnglePixelOffset * (float)Math.Sin(ang);
                 y1 = this.referencePoint.Y + this.AcquiredLength * (float)Math.Sin(ang) / 2 - lengthAndAnglePixelOffset * (float)Math.Cos(ang);
-                SD.Point p = SD.Point.Round(CoordinateSystem.WorldPointToScreenPoint(this.actionReceiver, x1, y1));
+                SD.Point p = SD.Point.Round(this.actionReceiver.ToPixel(x1, y1).ToPointF());
                 p.X -= this.lengthTextBox.Width / 2;
                 p.Y -= this.lengthTextBox.Height / 2;
                 MoveTextBox(this.lengthTextBox, p);
             }
             float da = 0.0f;
-            float angleAndAnglePixelOffset = (float)Ixtador.Framework.CoordinateSystem.ScreenLengthFromWorldLength(this.actionReceiver, this.anlgePixelOffset);
+            float angleAndAnglePixelOffset = this.actionReceiver.DistanceToReal(this.anlgePixelOffset);
             double angle = this.AcquiredAngle;
             // Angles above π are brought into (-π, π] so the bisector lands on the drawn arc.
             // Example: 3π/2 becomes -π/2.
@@ -485,7 +485,7 @@ namespace Ixtador.Forms.Cad
             }
             x1 = this.referencePoint.X + angleAndAnglePixelOffset * (float)Math.Cos(adjustmentAngleRad);
             y1 = this.referencePoint.Y + angleAndAnglePixelOffset * (float)Math.Sin(adjustmentAngleRad);
-            SD.Point p1 = SD.Point.Round(CoordinateSystem.WorldPointToScreenPoint(this.actionReceiver, x1, y1));
+            SD.Point p1 = SD.Point.Round(this.actionReceiver.ToPixel(x1, y1).ToPointF());
             p1.X -= this.angleTextBox.Width / 2;
             p1.Y -= this.angleTextBox.Height / 2;
             MoveTextBox(this.angleTextBox, p1);
@@ -510,32 +510,31 @@ namespace Ixtador.Forms.Cad
         /// <param name="eventArgs">Evènement à exécuter.</param>
         private void ActionCompletedHandler(object sender, ActionResultEventArgs eventArgs)
         {
-            this.actionReceiver.RemoveVisualControl(this.pointGettingAction);
-            if (!eventArgs.IsAborted)
+            this.actionReceiver.RemoveAction(this.pointGettingAction);
+            if (!eventArgs.TerminationOccurred)
             {
                 // After a mouse pick, a value is computed from the picked point only if it was not
                 // typed. The length is taken from the point only when neither value was typed.
                 if (this.lengthEntryState == LengthEntryState.NotEntered && this.angleEntryState == AngleEntryState.NotEntered)
                 {
-                    this.AcquiredLength = IxtadorPointExtention.GetDistance(this.referencePoint, this.pointGettingAction.AcquiredPoint);
+                    this.AcquiredLength = this.referencePoint.Distance(this.pointGettingAction.AcquiredPoint);
                 }
                 if (this.angleEntryState == AngleEntryState.NotEntered)
                 {
-                    this.AcquiredAngle = IxtadorPointExtention.GetAngleRadians(this.referencePoint, this.pointGettingAction.AcquiredPoint);
+                    this.AcquiredAngle = this.referencePoint.AngleTo(this.pointGettingAction.AcquiredPoint);
                 }
                 // When a validator is set and the resulting length fails, no completion is raised.
                 // A fresh point picker is created and wired in its place, and the user picks
                 // again.
                 if (this.validateLength != null && this.lengthValidation)
                 {
-                    LengthValidationEventArgs e = LengthValidationEventArgs.From(this.acquiredLength);
+                    LengthValidationEventArgs e = new LengthValidationEventArgs(this.acquiredLength);
                     this.validateLength(this, e);
-                    if (!e.IsValid())
+                    if (!e.LengthIsValid)
                     {
-                        this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+                        this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
                         this.pointGettingAction.Tooltip = this.referencePointTooltip;
-                        this.pointGettingAction.DraggingEnabled= true;
-                        this.actionReceiver.AddVisualControl(this.pointGettingAction);
+                        this.actionReceiver.PushAction(this.pointGettingAction);
                         // The replacement picker keeps direction snapping when this action was set
                         // up with snap direction points.
                         if (setDirecitonSnap)
@@ -548,28 +547,28 @@ namespace Ixtador.Forms.Cad
                         }
                         // The replacement picker starts from the last computed point, so the
                         // cursor state is not reset to the origin.
-                        Ixtador.Framework.MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, acquiredPoint);
+                        this.pointGettingAction.AcquiredPoint.CopyFrom(acquiredPoint);
                         this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
                         return;
                     }
                     
                     // On the validated path only the length box is removed here.
-                    this.actionReceiver.RemoveVisualControl(this.lengthTextBox);
+                    this.actionReceiver.RemoveController(this.lengthTextBox);
                     lengthTextBox.Dispose();
                     if (this.actionCompleted != null)
                     {
-                        this.actionCompleted(this, ActionResultEventArgs.WithoutAbortion());
+                        this.actionCompleted(this, new ActionResultEventArgs());
                     }
                 }
                 else
                 {
-                    this.actionReceiver.RemoveVisualControl(this.lengthTextBox);
+                    this.actionReceiver.RemoveController(this.lengthTextBox);
                     lengthTextBox.Dispose();
-                    this.actionReceiver.RemoveVisualControl(this.angleTextBox);
+                    this.actionReceiver.RemoveController(this.angleTextBox);
                     angleTextBox.Dispose();
                     if (this.actionCompleted != null)
                     {
-                        this.actionCompleted(this, ActionResultEventArgs.WithoutAbortion());
+                        this.actionCompleted(this, new ActionResultEventArgs());
                     }
                 }
             }
@@ -587,42 +586,40 @@ namespace Ixtador.Forms.Cad
             {
                 // With positive-only lengths the minimum is 0; otherwise the range is symmetric
                 // around zero, using the viewport scale maximum.
-                this.lengthTextBox.IsNegativeAllowed = true;
-                this.lengthTextBox.MinValue = 0f;
+                this.lengthTextBox.NegativeNotAllowed = true;
+                this.lengthTextBox.MinimumAllowed = 0f;
             }
             else
             {
-                this.lengthTextBox.MinValue = -IxtadorSystemScale.Maximum(this.actionReceiver.Viewport);
+                this.lengthTextBox.MinimumAllowed = -this.actionReceiver.Environment.OnscreenValueBoxesMaxValue;
             }
-            this.lengthTextBox.MaxValue = IxtadorSystemScale.Maximum(this.actionReceiver.Viewport);
+            this.lengthTextBox.MaximumAllowed = this.actionReceiver.Environment.OnscreenValueBoxesMaxValue;
             this.lengthTextBox.Visible = false;
             this.lengthTextBox.BorderStyle = BorderStyle.None;
-            this.lengthTextBox.ValueChanged += this.LengthEntryAAKeyPress;
-            this.lengthTextBox.CancelEvent += this.LengthEntryAbortingValidationHandler;
-            this.lengthTextBox.ReferencePointModeModified += this.ABLengthEntryKeyPress;
+            this.lengthTextBox.TextChanged += this.LengthEntryAAKeyPress;
+            this.lengthTextBox.Validating += this.LengthEntryAbortingValidationHandler;
+            this.lengthTextBox.Leave += this.ABLengthEntryKeyPress;
             this.angleTextBox = new NumericTextBox();
             this.angleTextBox.Width = 39;
             this.angleTextBox.Tooltip = "FullCircle.Cad.LengthAngle.Angle.Tooltip";
             // The angle box accepts degrees in [-1000, 1000], so values beyond one turn are
             // allowed.
-            this.angleTextBox.MinValue = -1000.0f;
-            this.angleTextBox.MaxValue = 1000.0f;
+            this.angleTextBox.MinimumAllowed = -1000.0f;
+            this.angleTextBox.MaximumAllowed = 1000.0f;
             this.angleTextBox.Visible = false;
             this.angleTextBox.BorderStyle = BorderStyle.None;
             // The two boxes are linked to each other for key input. Up/down keys are disabled in
             // both.
-            this.angleTextBox.KeyInputLinkedControl = this.lengthTextBox;
-            this.lengthTextBox.KeyInputLinkedControl = this.angleTextBox;
-            this.angleTextBox.IsInputKeyUpDownEnabled = false;
-            this.lengthTextBox.IsInputKeyUpDownEnabled = false;
-            this.angleTextBox.ValueChanged += this.ABAngleEntryKeyPress;
-            this.angleTextBox.CancelEvent += this.AngleEntryAbortingValidationHandler;
-            this.angleTextBox.ReferencePointModeModified += this.AngleEntryABKeyPress;
+            this.angleTextBox.ControlToFocusOnLeave = this.lengthTextBox;
+            this.lengthTextBox.ControlToFocusOnLeave = this.angleTextBox;
+            this.angleTextBox.TextChanged += this.ABAngleEntryKeyPress;
+            this.angleTextBox.Validating += this.AngleEntryAAKeyPress;
+            this.angleTextBox.Leave += this.AngleEntryABKeyPress;
             // The boxes are positioned before they are added, so they don't first appear at a
             // default location.
             this.UpdateTextBoxPosition();
-            this.actionReceiver.AddActionVisualControl(this.lengthTextBox);
-            this.actionReceiver.AddActionVisualControl(this.angleTextBox);
+            this.actionReceiver.AddController(this.lengthTextBox);
+            this.actionReceiver.AddController(this.angleTextBox);
         }
 
         public event EventHandler<ActionResultEventArgs> ActionCompleted
@@ -662,12 +659,12 @@ namespace Ixtador.Forms.Cad
         public void Draw(IShapeDraw graphics)
         {
             // Drawing follows the same visibility condition as the text boxes.
-            if (this.actionReceiver.Viewport.IsActionProgress || offsetChanged)
+            if (this.actionReceiver.Environment.ShowOnscreenValueBoxes || offsetChanged)
             {
                 if (this.keyPressed)
                 {
                     float da = 0.0f;
-                    float secondRadius = (float)Ixtador.Framework.CoordinateSystem.ScreenLengthFromWorldLength(this.actionReceiver, this.lengthPixelOffset);
+                    float secondRadius = this.actionReceiver.DistanceToReal(this.lengthPixelOffset);
                     float ang = this.AcquiredAngle;
                     double x, y;
                     double x1, y1;
@@ -687,13 +684,10 @@ namespace Ixtador.Forms.Cad
                         yy = y1 + this.AcquiredLength * Math.Sin(ang);
                         x2 = referencePoint.X + this.AcquiredLength * Math.Cos(ang);
                         y2 = referencePoint.Y + this.AcquiredLength * Math.Sin(ang);
-
-                        graphics.AbortGraphicPath();
-                        graphics.WithColor(this.actionReceiver.Viewport.RelationsLineColor);
-                        graphics.Line((float)x, (float)y, (float)x1, (float)y1);
-                        graphics.Line((float)x1, (float)y1, (float)xx, (float)yy);
-                        graphics.Line((float)xx, (float)yy, (float)x2, (float)y2);
-                        graphics.FillPath();
+                        graphics.SetDrawingColor(this.actionReceiver.Environment.ActionGuidesAndTextColor);
+                        graphics.DrawLine((float)x, (float)y, (float)x1, (float)y1);
+                        graphics.DrawLine((float)x1, (float)y1, (float)xx, (float)yy);
+                        graphics.DrawLine((float)xx, (float)yy, (float)x2, (float)y2);
                     }
                     else
                     {
@@ -705,16 +699,13 @@ namespace Ixtador.Forms.Cad
                         yy = y1 + this.AcquiredLength * Math.Sin(ang);
                         x2 = referencePoint.X + this.AcquiredLength * Math.Cos(ang);
                         y2 = referencePoint.Y + this.AcquiredLength * Math.Sin(ang);
-
-                        graphics.AbortGraphicPath();
-                        graphics.WithColor(this.actionReceiver.Viewport.RelationsLineColor);
-                        graphics.Line((float)x, (float)y, (float)x1, (float)y1);
-                        graphics.Line((float)x1, (float)y1, (float)xx, (float)yy);
-                        graphics.Line((float)xx, (float)yy, (float)x2, (float)y2);
-                        graphics.FillPath();
+                        graphics.SetDrawingColor(this.actionReceiver.Environment.ActionGuidesAndTextColor);
+                        graphics.DrawLine((float)x, (float)y, (float)x1, (float)y1);
+                        graphics.DrawLine((float)x1, (float)y1, (float)xx, (float)yy);
+                        graphics.DrawLine((float)xx, (float)yy, (float)x2, (float)y2);
                     }
                     da = 0.0f;
-                    float angleAndAnglePixelOffset = (float)Ixtador.Framework.CoordinateSystem.ScreenLengthFromWorldLength(this.actionReceiver, this.anlgePixelOffset);
+                    float angleAndAnglePixelOffset = this.actionReceiver.DistanceToReal(this.anlgePixelOffset);
                     double angle = this.AcquiredAngle;
                     // The same (-π, π] normalisation as in UpdateTextBoxPosition, so the arc and
                     // the angle box agree.
@@ -722,18 +713,16 @@ namespace Ixtador.Forms.Cad
                     {
                         angle = -2 * Math.PI + angle;
                     }
-                    graphics.WithColor(this.actionReceiver.Viewport.RelationsLineColor);
-                    graphics.AbortGraphicPath();
+                    graphics.SetDrawingColor(this.actionReceiver.Environment.ActionGuidesAndTextColor);
                     // The angle arc is drawn from direction 0 to the acquired angle, with a radial
                     // line along direction 0 as its baseline.
                     x = referencePoint.X + angleAndAnglePixelOffset * Math.Cos(da);
                     y = referencePoint.Y + angleAndAnglePixelOffset * Math.Sin(da);
-                    graphics.Line(this.referencePoint.X, this.referencePoint.Y, (float)x, (float)y);
-                    graphics.Arc(this.referencePoint.X, referencePoint.Y, angleAndAnglePixelOffset, 1.0f, 0.0f,
+                    graphics.DrawLine(this.referencePoint.X, this.referencePoint.Y, (float)x, (float)y);
+                    graphics.DrawEllipticalArc(this.referencePoint.X, referencePoint.Y, angleAndAnglePixelOffset, 1.0f, 0.0f,
                         da, (float)angle);
-                    graphics.FillPath();
-                    graphics.DrawText(this.lengthTextBox, T.CurrentLanguage);
-                    graphics.DrawText(this.angleTextBox, T.CurrentLanguage);
+                    graphics.DrawBorder(this.lengthTextBox, this.actionReceiver.Environment.ActionGuidesAndTextColor);
+                    graphics.DrawBorder(this.angleTextBox, this.actionReceiver.Environment.ActionGuidesAndTextColor);
                 }
             }
         }
@@ -750,7 +739,7 @@ namespace Ixtador.Forms.Cad
             }
             // The menu entry is offered only when the boxes are hidden. It is created once and
             // reused, and choosing it calls LengthEntryABKeyPress, which sets offsetChanged.
-            if (!this.actionReceiver.Viewport.IsActionProgress)
+            if (!this.actionReceiver.Environment.ShowOnscreenValueBoxes)
             {
                 if (!this.offsetChanged)
                 {
@@ -780,11 +769,10 @@ namespace Ixtador.Forms.Cad
             // With no reference point given, the reference starts as a new point. The picker's
             // acquired point is then assigned into it, so the reference tracks the picker.
             this.referencePoint = new IxtadorPoint();
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
+            this.actionReceiver.PushAction(this.pointGettingAction);
             this.pointGettingAction.Initialize(this.actionReceiver);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             this.CreateTextBoxes();
         }
@@ -804,12 +792,11 @@ namespace Ixtador.Forms.Cad
             this.positiveLengthOnly = positiveLengthOnly;
             this.actionReceiver = actReceiver;
             this.referencePoint = new IxtadorPoint();
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.pointGettingAction.Tooltip = this.ReferencePointTooltip;
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.actionReceiver.PushAction(this.pointGettingAction);
             this.pointGettingAction.Initialize(this.actionReceiver);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             // Changing mode: the picker is collecting the reference point, so the reference point
             // tooltip applies.
@@ -835,13 +822,12 @@ namespace Ixtador.Forms.Cad
             this.actionReceiver = actReceiver;
             // The reference point is cloned, so later changes to the caller's point don't move
             // this action's origin.
-            this.referencePoint = IxtadorPointExtention.Clone(referencePoint);
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+            this.referencePoint = referencePoint.Clone();
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.pointGettingAction.Tooltip = this.lengthAndAngleTooltip;
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.actionReceiver.PushAction(this.pointGettingAction);
             this.pointGettingAction.Initialize(this.actionReceiver, this.referencePoint);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             // Change mode: the reference is fixed and the picker collects the length and angle
             // point.
@@ -868,13 +854,12 @@ namespace Ixtador.Forms.Cad
             this.actionReceiver = actReceiver;
             this.validateLength = validateLength;
             this.lengthValidation = true;
-            this.referencePoint = IxtadorPointExtention.Clone(referencePoint);
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+            this.referencePoint = referencePoint.Clone();
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.pointGettingAction.Tooltip = this.lengthAndAngleTooltip;
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.actionReceiver.PushAction(this.pointGettingAction);
             this.pointGettingAction.Initialize(this.actionReceiver, this.referencePoint);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             this.referencePointMode = ReferencePointMode.Change;
             this.CreateTextBoxes();
@@ -898,13 +883,12 @@ namespace Ixtador.Forms.Cad
             }
             this.actionReceiver = actReceiver;
             this.positiveLengthOnly = positiveLengthOnly;
-            this.referencePoint = IxtadorPointExtention.Clone(referencePoint);
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+            this.referencePoint = referencePoint.Clone();
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.pointGettingAction.Tooltip = this.lengthAndAngleTooltip;
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.actionReceiver.PushAction(this.pointGettingAction);
             this.pointGettingAction.Initialize(this.actionReceiver, this.referencePoint);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             this.referencePointMode = ReferencePointMode.Change;
             this.CreateTextBoxes();
@@ -931,13 +915,12 @@ namespace Ixtador.Forms.Cad
             this.validateLength = validateLength;
             this.lengthValidation = true;
             this.positiveLengthOnly = positiveLengthOnly;
-            this.referencePoint = IxtadorPointExtention.Clone(referencePoint);
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+            this.referencePoint = referencePoint.Clone();
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.pointGettingAction.Tooltip = this.lengthAndAngleTooltip;
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.actionReceiver.PushAction(this.pointGettingAction);
             this.pointGettingAction.Initialize(this.actionReceiver, this.referencePoint);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             this.referencePointMode = ReferencePointMode.Change;
             this.CreateTextBoxes();
@@ -962,15 +945,14 @@ namespace Ixtador.Forms.Cad
             this.actionReceiver = actReceiver;
             this.snapDirectionPoints = snapDirectionPoints;
             this.setDirecitonSnap = true;
-            this.referencePoint = IxtadorPointExtention.Clone(referencePoint);
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+            this.referencePoint = referencePoint.Clone();
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.pointGettingAction.Tooltip = this.lengthAndAngleTooltip;
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.actionReceiver.PushAction(this.pointGettingAction);
             // The picker snaps along the given direction points instead of around the reference
             // point.
             this.pointGettingAction.Initialize(this.actionReceiver, snapDirectionPoints);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             this.referencePointMode = ReferencePointMode.Change;
             this.CreateTextBoxes();
@@ -996,13 +978,12 @@ namespace Ixtador.Forms.Cad
             this.actionReceiver = actReceiver;
             this.snapDirectionPoints = snapDirectionPoints;
             this.setDirecitonSnap = true;
-            this.referencePoint = IxtadorPointExtention.Clone(referencePoint);
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+            this.referencePoint = referencePoint.Clone();
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.pointGettingAction.Tooltip = this.lengthAndAngleTooltip;
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.actionReceiver.PushAction(this.pointGettingAction);
             this.pointGettingAction.Initialize(this.actionReceiver, snapDirectionPoints, objectSnapPoints);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             this.referencePointMode = ReferencePointMode.Change;
             this.CreateTextBoxes();
@@ -1032,13 +1013,12 @@ namespace Ixtador.Forms.Cad
             this.setDirecitonSnap = true;
             this.snapDirectionPoints = snapDirectionPoints;
             this.setDirecitonSnap = true;
-            this.referencePoint = IxtadorPointExtention.Clone(referencePoint);
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+            this.referencePoint = referencePoint.Clone();
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.pointGettingAction.Tooltip = this.lengthAndAngleTooltip;
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.actionReceiver.PushAction(this.pointGettingAction);
             this.pointGettingAction.Initialize(this.actionReceiver, snapDirectionPoints);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             this.referencePointMode = ReferencePointMode.Change;
             this.CreateTextBoxes();
@@ -1065,13 +1045,12 @@ namespace Ixtador.Forms.Cad
             this.snapDirectionPoints = snapDirectionPoints;
             this.setDirecitonSnap = true;
             this.positiveLengthOnly = positiveLengthOnly;
-            this.referencePoint = IxtadorPointExtention.Clone(referencePoint);
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+            this.referencePoint = referencePoint.Clone();
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.pointGettingAction.Tooltip = this.lengthAndAngleTooltip;
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.actionReceiver.PushAction(this.pointGettingAction);
             this.pointGettingAction.Initialize(this.actionReceiver, snapDirectionPoints);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             this.referencePointMode = ReferencePointMode.Change;
             this.CreateTextBoxes();
@@ -1101,13 +1080,12 @@ namespace Ixtador.Forms.Cad
             this.snapDirectionPoints = snapDirectionPoints;
             this.setDirecitonSnap = true;
             this.positiveLengthOnly = positiveLengthOnly;
-            this.referencePoint = IxtadorPointExtention.Clone(referencePoint);
-            this.pointGettingAction = new PointGettingAction(this.actionReceiver);
+            this.referencePoint = referencePoint.Clone();
+            this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
             this.pointGettingAction.Tooltip = this.lengthAndAngleTooltip;
-            this.pointGettingAction.DraggingEnabled = true;
-            this.actionReceiver.AddVisualControl(this.pointGettingAction);
+            this.actionReceiver.PushAction(this.pointGettingAction);
             this.pointGettingAction.Initialize(this.actionReceiver, snapDirectionPoints);
-            MIxtadorArithmetic.IxtadorPointAssignment(this.pointGettingAction.AcquiredPoint, referencePoint);
+            this.pointGettingAction.AcquiredPoint.CopyFrom(referencePoint);
             this.pointGettingAction.ActionCompleted += this.ActionCompletedHandler;
             this.referencePointMode = ReferencePointMode.Change;
             this.CreateTextBoxes();
@@ -1130,7 +1108,7 @@ namespace Ixtador.Forms.Cad
                 if (this.lengthEntryState == LengthEntryState.Entered || this.angleEntryState == AngleEntryState.Entered)
                 {
                     this.actionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
-                    keyEventArgs.ProcessKeyStroke = true;
+                    keyEventArgs.Handled = true;
                 }
             }
         }
@@ -1166,7 +1144,7 @@ namespace Ixtador.Forms.Cad
             // together with its angle, after this move.
             float aaa = this.acquiredLength;
             float bbb = this.acquiredAngle;
-            if (this.actionReceiver.Viewport.IsActionProgress || offsetChanged)
+            if (this.actionReceiver.Environment.ShowOnscreenValueBoxes || offsetChanged)
             {
                 // While either box holds unconfirmed typed text, mouse movement must not overwrite
                 // what the user is typing.
@@ -1180,14 +1158,14 @@ namespace Ixtador.Forms.Cad
                     // so the user can fix a length and sweep the angle.
                     if (this.lengthEntryState != LengthEntryState.Typing)
                     {
-                        AcquiredLength = IxtadorPointExtention.GetDistance(this.referencePoint, this.pointGettingAction.AcquiredPoint);
-                        this.lengthTextBox.Value = AcquiredLength;
+                        AcquiredLength = this.referencePoint.Distance(this.pointGettingAction.AcquiredPoint);
+                        this.lengthTextBox.TextBoxValue = AcquiredLength;
                     }
                     if (this.angleEntryState != AngleEntryState.Typing)
                     {
-                        AcquiredAngle = IxtadorPointExtention.GetAngleRadians(this.referencePoint, this.pointGettingAction.AcquiredPoint);
+                        AcquiredAngle = this.referencePoint.AngleTo(this.pointGettingAction.AcquiredPoint);
                         // The box shows degrees while the field holds radians.
-                        this.angleTextBox.Value = AcquiredAngle *180 / (float)Math.PI;
+                        this.angleTextBox.TextBoxValue = AcquiredAngle *180 / (float)Math.PI;
                     }
                 }
                 this.UpdateTextBoxPosition();
@@ -1196,16 +1174,16 @@ namespace Ixtador.Forms.Cad
             {
                 // With the boxes inactive, both values track the cursor, but the boxes are not
                 // updated.
-                AcquiredLength = IxtadorPointExtention.GetDistance(this.referencePoint, this.pointGettingAction.AcquiredPoint);
-                AcquiredAngle = IxtadorPointExtention.GetAngleRadians(this.referencePoint, this.pointGettingAction.AcquiredPoint);
+                AcquiredLength = this.referencePoint.Distance(this.pointGettingAction.AcquiredPoint);
+                AcquiredAngle = this.referencePoint.AngleTo(this.pointGettingAction.AcquiredPoint);
             }
             // The rollback applies whether the values came from the cursor or were left unchanged,
             // so an invalid length never stays displayed in the marker.
             if (this.validateLength != null && this.lengthValidation)
             {
-                LengthValidationEventArgs e = LengthValidationEventArgs.From(acquiredLength);
+                LengthValidationEventArgs e = new LengthValidationEventArgs(acquiredLength);
                 this.validateLength(this, e);
-                if (!e.IsValid())
+                if (!e.LengthIsValid)
                 {
                     acquiredLength = aaa;
                     acquiredAngle = bbb;
@@ -1241,8 +1219,8 @@ namespace Ixtador.Forms.Cad
             // Termination reports a result built with true, unlike the completion paths, which use
             // WithoutAbortion.
             this.pointGettingAction.Terminate();
-            this.actionReceiver.RemoveVisualControl(this.lengthTextBox);
-            this.actionReceiver.RemoveVisualControl(this.angleTextBox);
+            this.actionReceiver.RemoveController(this.lengthTextBox);
+            this.actionReceiver.RemoveController(this.angleTextBox);
             lengthTextBox.Dispose();
             angleTextBox.Dispose();
             if (this.actionCompleted != null)

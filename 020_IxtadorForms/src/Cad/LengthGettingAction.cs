@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using Ixtador.Forms.Properties;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms.Cad
 {
@@ -114,29 +115,29 @@ namespace Ixtador.Forms.Cad
 
         private void InitTextBox()
         {
-            m_textBox = NumericTextBox.Create();
+            m_textBox = new NumericTextBox();
             m_textBox.Width = 43;
-            m_textBox.ValueEditTooltip = Resource.Editor_Cad_LengthGettingAction_ValueCouldBeEdited;
+            m_textBox.Tooltip = Resource.Editor_Cad_LengthGettingAction_ValueCouldBeEdited;
             m_textBox.BorderStyle = BorderStyle.None;
 
             // Positive-only sets the lower limit to 0. Otherwise the range is symmetric, from
             // -Precision to +Precision.
             if (m_positiveLengthOnly)
             {
-                m_textBox.ValueOnlyPositive = true;
-                m_textBox.MinValue = 0;
+                m_textBox.NegativeNotAllowed = true;
+                m_textBox.MinimumAllowed = 0;
             }
             else
             {
-                m_textBox.MinValue = -(float)m_actionReceiver.Connector.Precision;
+                m_textBox.MinimumAllowed = -m_actionReceiver.Environment.OnscreenValueBoxesMaxValue;
             }
 
-            m_textBox.MaxValue = (float)m_actionReceiver.Connector.Precision;
+            m_textBox.MaximumAllowed = m_actionReceiver.Environment.OnscreenValueBoxesMaxValue;
 
             m_textBox.TextChanged += new EventHandler(m_textBox_TextChanged);
             m_textBox.Validating += new System.ComponentModel.CancelEventHandler(m_textBox_Validating);
             m_textBox.Leave += new EventHandler(m_textBox_Leave);
-            m_actionReceiver.AddControl(m_textBox);
+            m_actionReceiver.AddController(m_textBox);
             m_textBox.Visible = false;
             m_textBox.Enabled = false;
             // The Initialize overloads that start by picking a start point overwrite this state
@@ -146,11 +147,11 @@ namespace Ixtador.Forms.Cad
 
         private void UpdateEditBoxPosition()
         {
-            float w = IxtadorPoint.Calc(m_startPoint, m_endPoint);
+            float w = m_startPoint.AngleTo(m_endPoint);
             // The 40-pixel margin is converted through Magnify, so the gap stays the same on
             // screen at any zoom.
-            float m = m_actionReceiver.Magnify(m_margin);
-            float scale = (float)m_actionReceiver.ScaleFactor(this);
+            float m = m_actionReceiver.DistanceToReal(m_margin);
+            float scale = m_startPoint.Distance(m_endPoint);
 
             if (w > 0)
             {
@@ -159,7 +160,7 @@ namespace Ixtador.Forms.Cad
                 // (0,0), w = π/2, scale 10, m 40 gives xx = -40, yy = 5.
                 float xx = (float)m_startPoint.X + scale * (float)Math.Cos(w) / 2f - m * (float)Math.Sin(w);
                 float yy = (float)m_startPoint.Y + scale * (float)Math.Sin(w) / 2f + m * (float)Math.Cos(w);
-                Point o = m_actionReceiver.RealToView(m_actionReceiver.Transform(xx, yy));
+                Point o = Point.Round(m_actionReceiver.ToPixel(xx, yy).ToPointF());
                 // Location is the top-left corner, so half the box size is subtracted to centre
                 // the box on the computed point.
                 o.X = o.X - m_textBox.Width / 2;
@@ -172,7 +173,7 @@ namespace Ixtador.Forms.Cad
                 // branch Draw uses. The box then stays on the same side as the guide bracket.
                 float xx = (float)m_startPoint.X + scale * (float)Math.Cos(w) / 2f + m * (float)Math.Sin(w);
                 float yy = (float)m_startPoint.Y + scale * (float)Math.Sin(w) / 2f - m * (float)Math.Cos(w);
-                Point o = m_actionReceiver.RealToView(m_actionReceiver.Transform(xx, yy));
+                Point o = Point.Round(m_actionReceiver.ToPixel(xx, yy).ToPointF());
                 o.X = o.X - m_textBox.Width / 2;
                 o.Y = o.Y - m_textBox.Height / 2;
                 m_textBox.Location = o;
@@ -183,7 +184,7 @@ namespace Ixtador.Forms.Cad
         {
             // The guide and box appear only with the polar option or after the orthogonal menu
             // item was chosen. Draw uses the same condition.
-            if (m_actionReceiver.Connector.PolarOptionEnabled || m_featuresLimited)
+            if (m_actionReceiver.Environment.ShowOnscreenValueBoxes || m_featuresLimited)
             {
                 // The box is shown and focused only when it first becomes visible, never while the
                 // start point is still being picked. This keeps focus from being grabbed on every
@@ -211,7 +212,7 @@ namespace Ixtador.Forms.Cad
         {
             if (m_validateLength)
             {
-                var args = new LengthValidationEventArgs(m_textBox.NumericValue);
+                var args = new LengthValidationEventArgs(m_textBox.TextBoxValue);
 
                 if (m_validateLengthEvent != null)
                 {
@@ -220,13 +221,13 @@ namespace Ixtador.Forms.Cad
 
                 // An invalid value cancels validation, so focus stays in the box until the user
                 // corrects it.
-                if (!args.Valid)
+                if (!args.LengthIsValid)
                 {
                     e.Cancel = true;
 
                     // A message from the validator is preferred. Otherwise the generic failure
                     // text is shown.
-                    if (!StringUtility.IsNullOrEmpty(args.ErrorMessage))
+                    if (!string.IsNullOrEmpty(args.ErrorMessage))
                     {
                         SetTextBoxError(args.ErrorMessage);
                     }
@@ -239,9 +240,9 @@ namespace Ixtador.Forms.Cad
 
             // Positive-only rejects 0 as well as negatives, but only while the box has focus. The
             // caller's validator runs first and takes priority.
-            if (!e.Cancel && m_positiveLengthOnly && m_textBox.IsFocused)
+            if (!e.Cancel && m_positiveLengthOnly && m_textBox.Focused)
             {
-                if (m_textBox.NumericValue <= 0)
+                if (m_textBox.TextBoxValue <= 0)
                 {
                     e.Cancel = true;
                 }
@@ -252,8 +253,8 @@ namespace Ixtador.Forms.Cad
                 // The entered value wins over any mouse-derived length. It is stored before the
                 // box is disposed, then the getter is ended, then completion is raised.
                 m_enterState = LengthEnterState.LengthSetted;
-                AcquiredLength = m_textBox.NumericValue;
-                m_actionReceiver.RemoveControl(m_textBox);
+                AcquiredLength = m_textBox.TextBoxValue;
+                m_actionReceiver.RemoveController(m_textBox);
                 m_textBox.Dispose();
                 m_pointGetter.Terminate();
 
@@ -274,7 +275,7 @@ namespace Ixtador.Forms.Cad
         {
             // The finished point getter is removed before any replacement is added, so only one
             // getter is active at a time.
-            m_actionReceiver.RemoveDelegate(m_pointGetter);
+            m_actionReceiver.RemoveAction(m_pointGetter);
 
             if (!e.Cancelled)
             {
@@ -286,13 +287,11 @@ namespace Ixtador.Forms.Cad
 
                     // A fresh getter is taken for the end point and seeded with the start point,
                     // so its rubber band starts there.
-                    m_pointGetter = m_actionReceiver.PointCreator;
+                    m_pointGetter = m_actionReceiver.CreatePointGettingAction();
                     m_pointGetter.Tooltip = m_endPointTooltip;
                     m_pointGetter.Point.CopyFrom(m_startPoint);
-
-                    m_pointGetter.ShowRubberBand = true;
                     m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
-                    m_actionReceiver.AddDelegate(m_pointGetter);
+                    m_actionReceiver.PushAction(m_pointGetter);
                     m_pointGetter.Initialize(m_actionReceiver);
 
                     m_actionState = ActionState.EndPointGetting;
@@ -310,27 +309,27 @@ namespace Ixtador.Forms.Cad
                     // 지정된 각도로 제한이 걸려있다면 제한된 각도로 포인트를 조정합니다.
                     if (m_hasDirection)
                     {
-                        IxtadorPoint p = IxtadorPoint.Calc(m_startPoint, m_directionAngle, m_pointGetter.Point);
+                        IxtadorPoint p = PointUtil.ProjectedPointOnGivenLine(m_startPoint, m_directionAngle, m_pointGetter.Point);
                         m_endPoint.CopyFrom(p);
 
                         // 양수 길이만 입력받음을 지정한 경우 -> 직각인 옵션이 켜져있거나, 
                         // 그렇지 않을 경우 현재 두 점사이의 각도와 지정된 각도사이의 각도가 0.01이내일 경우만 양수 길이로 계산함
                         // 음수, 양수길이 모두 받은 경우 -> 각도를 돌렸을 경우 길이를 음수로 계산함
-                        if (m_positiveLengthOnly || IxtadorUtility.IsEqual(IxtadorPoint.Calc(m_startPoint, m_endPoint), m_directionAngle, 0.01f))
+                        if (m_positiveLengthOnly || MathUtil.AngleEq(m_startPoint.AngleTo(m_endPoint), m_directionAngle, 0.01f))
                         {
                             // With positive-only, the sign is dropped even when the projection
                             // falls behind the start point.
-                            m_tmpAcquiredLength = IxtadorPoint.Distance(m_startPoint, m_endPoint);
+                            m_tmpAcquiredLength = m_startPoint.Distance(m_endPoint);
                         }
                         else
                         {
-                            m_tmpAcquiredLength = -IxtadorPoint.Distance(m_startPoint, m_endPoint);
+                            m_tmpAcquiredLength = -m_startPoint.Distance(m_endPoint);
                         }
                     }
                     else
                     {
                         m_endPoint.CopyFrom(m_pointGetter.Point);
-                        m_tmpAcquiredLength = IxtadorPoint.Distance(m_startPoint, m_endPoint);
+                        m_tmpAcquiredLength = m_startPoint.Distance(m_endPoint);
                     }
 
                     // 길이 검증 델리게이트만 구독중인지 체크
@@ -341,15 +340,14 @@ namespace Ixtador.Forms.Cad
                         m_validateLengthEvent(this, args);
 
                         // 에러가 있다면
-                        if (!args.Valid)
+                        if (!args.LengthIsValid)
                         {
                             // 다시 한번 입력받을 수 있게 값 초기화
-                            m_pointGetter = m_actionReceiver.PointCreator;
+                            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
                             // A new getter is set up the same way as the first one so the user can
                             // click again.
-                            m_pointGetter.ShowRubberBand = true;
                             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
-                            m_actionReceiver.AddDelegate(m_pointGetter);
+                            m_actionReceiver.PushAction(m_pointGetter);
                             m_pointGetter.Initialize(m_actionReceiver);
                             // The seed point is copied after Initialize so the restored position
                             // is the last value set.
@@ -367,7 +365,7 @@ namespace Ixtador.Forms.Cad
                         {
                             // On success the box is removed and disposed before completion is
                             // reported. Listeners may then read AcquiredLength and EndPoint.
-                            m_actionReceiver.RemoveControl(m_textBox);
+                            m_actionReceiver.RemoveController(m_textBox);
                             m_textBox.Dispose();
 
                             if (ActionCompleted != null)
@@ -378,7 +376,7 @@ namespace Ixtador.Forms.Cad
                     }
                     else
                     {
-                        m_actionReceiver.RemoveControl(m_textBox);
+                        m_actionReceiver.RemoveController(m_textBox);
                         m_textBox.Dispose();
 
                         if (ActionCompleted != null)
@@ -403,7 +401,7 @@ namespace Ixtador.Forms.Cad
 
         public void SetTextBoxError(string error)
         {
-            m_textBox.Error = error;
+            m_textBox.ShowError(error);
         }
 
         /// <summary>
@@ -418,11 +416,11 @@ namespace Ixtador.Forms.Cad
         {
             if (m_actionState == ActionState.EndPointGetting)
             {
-                if (m_actionReceiver.Connector.PolarOptionEnabled || m_featuresLimited)
+                if (m_actionReceiver.Environment.ShowOnscreenValueBoxes || m_featuresLimited)
                 {
-                    float w = IxtadorPoint.Calc(m_startPoint, m_endPoint);
-                    float m = m_actionReceiver.Magnify(m_margin);
-                    float scale = (float)m_actionReceiver.ScaleFactor(this);
+                    float w = m_startPoint.AngleTo(m_endPoint);
+                    float m = m_actionReceiver.DistanceToReal(m_margin);
+                    float scale = m_startPoint.Distance(m_endPoint);
 
                     if (w > 0)
                     {
@@ -439,13 +437,10 @@ namespace Ixtador.Forms.Cad
 
                         double x4 = m_startPoint.X + scale * Math.Cos(w);
                         double y4 = m_startPoint.Y + scale * Math.Sin(w);
-
-                        graphics.BeginPath();
-                        graphics.SetStroke(m_actionReceiver.Connector.AuxDisplay);
+                        graphics.SetDrawingColor(m_actionReceiver.Environment.ActionGuidesAndTextColor);
                         graphics.DrawLine((float)x1, (float)y1, (float)x2, (float)y2);
                         graphics.DrawLine((float)x2, (float)y2, (float)x3, (float)y3);
                         graphics.DrawLine((float)x3, (float)y3, (float)x4, (float)y4);
-                        graphics.FinishPath();
                     }
                     else
                     {
@@ -459,18 +454,14 @@ namespace Ixtador.Forms.Cad
 
                         double x4 = m_startPoint.X + scale * Math.Cos(w);
                         double y4 = m_startPoint.Y + scale * Math.Sin(w);
-
-                        graphics.BeginPath();
-                        graphics.SetStroke(m_actionReceiver.Connector.AuxDisplay);
+                        graphics.SetDrawingColor(m_actionReceiver.Environment.ActionGuidesAndTextColor);
                         graphics.DrawLine((float)x1, (float)y1, (float)x2, (float)y2);
                         graphics.DrawLine((float)x2, (float)y2, (float)x3, (float)y3);
                         graphics.DrawLine((float)x3, (float)y3, (float)x4, (float)y4);
-                        graphics.FinishPath();
                     }
 
-                    // The dimension text is drawn from the text box, so it shows what the box
-                    // currently holds.
-                    m_actionReceiver.DrawDimension(graphics, m_textBox, m_actionReceiver.GetDefaultUnit());
+                    // The value box, which shows the current length, gets its border drawn.
+                    graphics.DrawBorder(m_textBox, m_actionReceiver.Environment.ActionGuidesAndTextColor);
                 }
             }
         }
@@ -482,7 +473,7 @@ namespace Ixtador.Forms.Cad
                 throw new ArgumentNullException(nameof(menus));
             }
 
-            bool polarOption = m_actionReceiver.Connector.PolarOptionEnabled;
+            bool polarOption = m_actionReceiver.Environment.ShowOnscreenValueBoxes;
 
             // margin으로 마우스 각도 제한을 해서 polar 옵션이 성립되지 않을 경우 polar옵션 버튼이 생기도록함
             if (!polarOption && !m_featuresLimited)
@@ -492,7 +483,7 @@ namespace Ixtador.Forms.Cad
                     m_orthogonalOption = new ContextMenuItemInfo(Resource.Cad_Common_Orthogonal, Resource.Cad_Common_Orthogonal_Tooltip, OrthogonalOption_Click);
                 }
 
-                ContextMenuItemInfo.AddFrontSeparatorIfNeeded(menus, m_orthogonalOption);
+                menus.Add(m_orthogonalOption);
             }
         }
 
@@ -510,10 +501,9 @@ namespace Ixtador.Forms.Cad
             // both are assigned.
             InitTextBox();
 
-            m_pointGetter = m_actionReceiver.PointCreator;
+            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
             m_pointGetter.Tooltip = m_startPointTooltip;
-            m_pointGetter.ShowRubberBand = true;
-            m_actionReceiver.AddDelegate(m_pointGetter);
+            m_actionReceiver.PushAction(m_pointGetter);
             m_pointGetter.Initialize(m_actionReceiver);
             // The completion handler drives the step from start point to end point.
             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
@@ -531,10 +521,9 @@ namespace Ixtador.Forms.Cad
             m_positiveLengthOnly = positiveLengthOnly;
             InitTextBox();
 
-            m_pointGetter = m_actionReceiver.PointCreator;
+            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
             m_pointGetter.Tooltip = m_startPointTooltip;
-            m_pointGetter.ShowRubberBand = true;
-            m_actionReceiver.AddDelegate(m_pointGetter);
+            m_actionReceiver.PushAction(m_pointGetter);
             m_pointGetter.Initialize(m_actionReceiver);
             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
             m_actionState = ActionState.StartPointGetting;
@@ -552,10 +541,9 @@ namespace Ixtador.Forms.Cad
             m_endPoint.CopyFrom(referencePoint);
             m_tmpAcquiredLength = 0;
 
-            m_pointGetter = m_actionReceiver.PointCreator;
+            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
             m_pointGetter.Tooltip = m_endPointTooltip;
-            m_pointGetter.ShowRubberBand = true;
-            m_actionReceiver.AddDelegate(m_pointGetter);
+            m_actionReceiver.PushAction(m_pointGetter);
             m_pointGetter.Initialize(m_actionReceiver);
             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
             m_pointGetter.Point.CopyFrom(referencePoint);
@@ -579,10 +567,9 @@ namespace Ixtador.Forms.Cad
             m_tmpAcquiredLength = 0;
 
             m_positiveLengthOnly = positiveLengthOnly;
-            m_pointGetter = m_actionReceiver.PointCreator;
+            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
             m_pointGetter.Tooltip = m_endPointTooltip;
-            m_pointGetter.ShowRubberBand = true;
-            m_actionReceiver.AddDelegate(m_pointGetter);
+            m_actionReceiver.PushAction(m_pointGetter);
             m_pointGetter.Initialize(m_actionReceiver);
             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
             m_pointGetter.Point.CopyFrom(referencePoint);
@@ -605,10 +592,9 @@ namespace Ixtador.Forms.Cad
 
             m_validateLengthEvent = validateLength;
             m_validateLength = true;
-            m_pointGetter = m_actionReceiver.PointCreator;
+            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
             m_pointGetter.Tooltip = m_endPointTooltip;
-            m_pointGetter.ShowRubberBand = true;
-            m_actionReceiver.AddDelegate(m_pointGetter);
+            m_actionReceiver.PushAction(m_pointGetter);
             m_pointGetter.Initialize(m_actionReceiver);
             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
             m_pointGetter.Point.CopyFrom(referencePoint);
@@ -632,10 +618,9 @@ namespace Ixtador.Forms.Cad
             m_positiveLengthOnly = positiveLengthOnly;
             m_validateLengthEvent = validateLength;
             m_validateLength = true;
-            m_pointGetter = m_actionReceiver.PointCreator;
+            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
             m_pointGetter.Tooltip = m_endPointTooltip;
-            m_pointGetter.ShowRubberBand = true;
-            m_actionReceiver.AddDelegate(m_pointGetter);
+            m_actionReceiver.PushAction(m_pointGetter);
             m_pointGetter.Initialize(m_actionReceiver);
             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
             m_pointGetter.Point.CopyFrom(referencePoint);
@@ -658,10 +643,9 @@ namespace Ixtador.Forms.Cad
 
             m_directionAngle = directionalAngle;
             m_hasDirection = true;
-            m_pointGetter = m_actionReceiver.PointCreator;
+            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
             m_pointGetter.Tooltip = m_endPointTooltip;
-            m_pointGetter.ShowRubberBand = true;
-            m_actionReceiver.AddDelegate(m_pointGetter);
+            m_actionReceiver.PushAction(m_pointGetter);
             m_pointGetter.Initialize(m_actionReceiver);
             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
             m_pointGetter.Point.CopyFrom(referencePoint);
@@ -684,10 +668,9 @@ namespace Ixtador.Forms.Cad
             m_directionAngle = directionalAngle;
             m_hasDirection = true;
             m_positiveLengthOnly = positiveLengthOnly;
-            m_pointGetter = m_actionReceiver.PointCreator;
+            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
             m_pointGetter.Tooltip = m_endPointTooltip;
-            m_pointGetter.ShowRubberBand = true;
-            m_actionReceiver.AddDelegate(m_pointGetter);
+            m_actionReceiver.PushAction(m_pointGetter);
             m_pointGetter.Initialize(m_actionReceiver);
             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
             m_pointGetter.Point.CopyFrom(referencePoint);
@@ -711,10 +694,9 @@ namespace Ixtador.Forms.Cad
             m_hasDirection = true;
             m_validateLengthEvent = validateLength;
             m_validateLength = true;
-            m_pointGetter = m_actionReceiver.PointCreator;
+            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
             m_pointGetter.Tooltip = m_endPointTooltip;
-            m_pointGetter.ShowRubberBand = true;
-            m_actionReceiver.AddDelegate(m_pointGetter);
+            m_actionReceiver.PushAction(m_pointGetter);
             m_pointGetter.Initialize(m_actionReceiver);
             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
             m_pointGetter.Point.CopyFrom(referencePoint);
@@ -740,10 +722,9 @@ namespace Ixtador.Forms.Cad
             m_positiveLengthOnly = positiveLengthOnly;
             m_validateLengthEvent = validateLength;
             m_validateLength = true;
-            m_pointGetter = m_actionReceiver.PointCreator;
+            m_pointGetter = m_actionReceiver.CreatePointGettingAction();
             m_pointGetter.Tooltip = m_endPointTooltip;
-            m_pointGetter.ShowRubberBand = true;
-            m_actionReceiver.AddDelegate(m_pointGetter);
+            m_actionReceiver.PushAction(m_pointGetter);
             m_pointGetter.Initialize(m_actionReceiver);
             m_pointGetter.ActionCompleted += new EventHandler<ActionResultEventArgs>(m_pointGetter_ActionCompleted);
             m_pointGetter.Point.CopyFrom(referencePoint);
@@ -783,25 +764,25 @@ namespace Ixtador.Forms.Cad
                 // 지정된 각도로 제한이 걸려있다면 제한된 각도로 포인트를 조정합니다.
                 if (m_hasDirection)
                 {
-                    IxtadorPoint p = IxtadorPoint.Calc(m_startPoint, m_directionAngle, m_pointGetter.Point);
+                    IxtadorPoint p = PointUtil.ProjectedPointOnGivenLine(m_startPoint, m_directionAngle, m_pointGetter.Point);
                     m_endPoint.CopyFrom(p);
 
                     // 양수 길이만 입력받음을 지정한 경우 -> 직각인 옵션이 켜져있거나, 
                     // 그렇지 않을 경우 현재 두 점사이의 각도와 지정된 각도사이의 각도가 0.01이내일 경우만 양수 길이로 계산함
                     // 음수, 양수길이 모두 받은 경우 -> 각도를 돌렸을 경우 길이를 음수로 계산함
-                    if (m_positiveLengthOnly || IxtadorUtility.IsEqual(IxtadorPoint.Calc(m_startPoint, m_endPoint), m_directionAngle, 0.01f))
+                    if (m_positiveLengthOnly || MathUtil.AngleEq(m_startPoint.AngleTo(m_endPoint), m_directionAngle, 0.01f))
                     {
-                        m_tmpAcquiredLength = IxtadorPoint.Distance(m_startPoint, m_endPoint);
+                        m_tmpAcquiredLength = m_startPoint.Distance(m_endPoint);
                     }
                     else
                     {
-                        m_tmpAcquiredLength = -IxtadorPoint.Distance(m_startPoint, m_endPoint);
+                        m_tmpAcquiredLength = -m_startPoint.Distance(m_endPoint);
                     }
                 }
                 else
                 {
                     m_endPoint.CopyFrom(m_pointGetter.Point);
-                    m_tmpAcquiredLength = IxtadorPoint.Distance(m_startPoint, m_endPoint);
+                    m_tmpAcquiredLength = m_startPoint.Distance(m_endPoint);
                 }
 
                 // 길이 검증 델리게이트만 구독중인지 체크
@@ -812,7 +793,7 @@ namespace Ixtador.Forms.Cad
                     m_validateLengthEvent(this, args);
 
                     // 에러가 있다면 오류가 있는 값을 지움
-                    if (!args.Valid)
+                    if (!args.LengthIsValid)
                     {
                         // Rolls back to the last accepted value, so the box never shows a length
                         // the validator rejected.
@@ -823,7 +804,7 @@ namespace Ixtador.Forms.Cad
 
                 // The box value comes from the mouse. This also fires TextChanged, which sets
                 // OnPosition until the box loses focus.
-                m_textBox.NumericValue = m_tmpAcquiredLength;
+                m_textBox.TextBoxValue = m_tmpAcquiredLength;
                 UpdateEditBoxPosition();
             }
 
@@ -850,7 +831,7 @@ namespace Ixtador.Forms.Cad
                 m_pointGetter.Terminate();
             }
 
-            m_actionReceiver.RemoveControl(m_textBox);
+            m_actionReceiver.RemoveController(m_textBox);
             m_textBox.Dispose();
 
             if (ActionCompleted != null)

@@ -135,16 +135,16 @@ namespace Ixtador.Forms.Cad
       {
         // The menu entry is offered only when the boxes are not already shown by settings or by an
         // earlier menu choice.
-        if (!GetTextboxesEnabled(this.canvas.ActionEnvironment) && !this.textBoxesEnabledFromMenu)
+        if (!this.canvas.Environment.ShowOnscreenValueBoxes && !this.textBoxesEnabledFromMenu)
         {
           // The menu item is created once and reused on later menu requests.
           if (this.menuItem == null)
           {
-            this.menuItem = CreateContextMenuItem(SRint.txtCartesianPolar_CommandName, SRint.txtCartesianPolar_CommandName,
+            this.menuItem = new ContextMenuItemInfo(SRint.txtCartesianPolar_CommandName, SRint.txtCartesianPolar_CommandName,
                 this.ShowTextBoxes);
           }
 
-          UtilContextMenu.AddContextMenu(menus, this.menuItem);
+          menus.Add(this.menuItem);
         }
       }
     }
@@ -175,8 +175,8 @@ namespace Ixtador.Forms.Cad
     /// </summary>
     public string Tooltip
     {
-      get { return this.tooltip.Text; }
-      set { this.tooltip.Text = value; }
+      get { return this.tooltip.Tooltip; }
+      set { this.tooltip.Tooltip = value; }
     }
     #endregion
 
@@ -197,29 +197,24 @@ namespace Ixtador.Forms.Cad
     private void InitializeTextBoxes()
     {
       this.textBoxX = new NumericTextBox();
-      this.textBoxX.MaximumLength = 43;
-      this.textBoxX.SeparatorChar = Ixtador.Framework.ValueConstants.DEFAULT_FIELD_SEPARATOR_CHAR;
-      // The allowed range is symmetric around zero, bounded by the distance the environment
-      // converts from pixels.
-      this.textBoxX.MinX = -CadCanvasUtil.GetDistanceFromPixels(this.canvas.ActionEnvironment);
-      this.textBoxX.MaxX = CadCanvasUtil.GetDistanceFromPixels(this.canvas.ActionEnvironment);
+      this.textBoxX.MaxLength = 43;
+      // The allowed range is symmetric around zero, bounded by the environment's largest
+      // on-screen value.
+      this.textBoxX.MinimumAllowed = -this.canvas.Environment.OnscreenValueBoxesMaxValue;
+      this.textBoxX.MaximumAllowed = this.canvas.Environment.OnscreenValueBoxesMaxValue;
       this.textBoxX.Visible = false;
       this.textBoxX.BorderStyle = BorderStyle.None;
 
       this.textBoxY = new NumericTextBox();
-      this.textBoxY.MaximumLength = 43;
-      this.textBoxY.SeparatorChar = Ixtador.Framework.ValueConstants.DEFAULT_FIELD_SEPARATOR_CHAR;
-      this.textBoxY.MinX = -CadCanvasUtil.GetDistanceFromPixels(this.canvas.ActionEnvironment);
-      this.textBoxY.MaxX = CadCanvasUtil.GetDistanceFromPixels(this.canvas.ActionEnvironment);
+      this.textBoxY.MaxLength = 43;
+      this.textBoxY.MinimumAllowed = -this.canvas.Environment.OnscreenValueBoxesMaxValue;
+      this.textBoxY.MaximumAllowed = this.canvas.Environment.OnscreenValueBoxesMaxValue;
       this.textBoxY.Visible = false;
       this.textBoxY.BorderStyle = BorderStyle.None;
 
       // Each box tabs to the other, so Tab alternates between X and Y.
-      this.textBoxX.TabControl = this.textBoxY;
-      this.textBoxY.TabControl = this.textBoxX;
-
-      this.textBoxX.AcquireModeChanged = false;
-      this.textBoxY.AcquireModeChanged = false;
+      this.textBoxX.ControlToFocusOnLeave = this.textBoxY;
+      this.textBoxY.ControlToFocusOnLeave = this.textBoxX;
 
       this.textBoxX.TextChanged += new EventHandler(this.OnXTextBoxModified);
       this.textBoxX.Enter += new EventHandler(this.OnXTextBoxEnter);
@@ -233,8 +228,8 @@ namespace Ixtador.Forms.Cad
       // the default location.
       this.PositionTextBoxes();
 
-      this.canvas.IActionAdd(this.textBoxX);
-      this.canvas.IActionAdd(this.textBoxY);
+      this.canvas.AddController(this.textBoxX);
+      this.canvas.AddController(this.textBoxY);
     }
 
     /// <summary>
@@ -244,8 +239,8 @@ namespace Ixtador.Forms.Cad
     /// <param name="e">The event arguments</param>
     private void OnYTextBoxLostFocus(object sender, System.ComponentModel.CancelEventArgs e)
     {
-      float x = UtilDistance.GetX(this.AcquiredPoint);
-      float y = this.textBoxY.GetValue();
+      float x = this.AcquiredPoint.X;
+      float y = this.textBoxY.TextBoxValue;
 
       PointValidationEventArgs points = new PointValidationEventArgs(x, y);
 
@@ -256,11 +251,11 @@ namespace Ixtador.Forms.Cad
 
       // Validation is consulted only when the action was initialized with a validating function;
       // otherwise the typed value is accepted unconditionally.
-      if (this.validatePoint == false || this.PointValidating == null || points.Validated)
+      if (this.validatePoint == false || this.PointValidating == null || points.PointIsValid)
       {
         this.acquiredYType = AcquiredYType.TextBoxLostFocus;
 
-        UtilPoint.SetY(this.AcquiredPoint, y);
+        this.AcquiredPoint.Y = y;
 
         this.PositionTextBoxes();
 
@@ -276,12 +271,12 @@ namespace Ixtador.Forms.Cad
           this.textBoxY.TextChanged -= new EventHandler(this.OnYTextBoxModified);
           this.textBoxY.Validating -= new System.ComponentModel.CancelEventHandler(this.OnYTextBoxLostFocus);
 
-          this.canvas.IActionDispose(this.textBoxY);
+          this.canvas.RemoveController(this.textBoxY);
           this.textBoxY.Dispose();
-          this.canvas.IActionDispose(this.textBoxX);
+          this.canvas.RemoveController(this.textBoxX);
           this.textBoxX.Dispose();
 
-          this.canvas.IClearAction();
+          this.canvas.Snapper.EndSnapping();
 
           if (this.ActionCompleted != null)
           {
@@ -294,10 +289,7 @@ namespace Ixtador.Forms.Cad
         // Cancelling the Validating event keeps focus in the box, so the user cannot leave it
         // until the value passes validation.
         e.Cancel = true;
-        if (points.CorrectedPoint.IsValid())
-        {
-          this.textBoxY.SetValue(points.CorrectedPoint);
-        }
+        this.textBoxY.TextBoxValue = points.YValueOfPoint;
       }
     }
 
@@ -312,7 +304,7 @@ namespace Ixtador.Forms.Cad
       // Re-running the move logic with the last stored mouse position puts the freshly reset Y
       // back to the live mouse value, so the box shows the current cursor coordinate on entry.
       IxtadorPoint mousePoint = new IxtadorPoint(this.mouseX, this.mouseY);
-      CanvasMouseEventArgs mouseEvent = CanvasEvents.CreateMouseEventArgs(MouseButtons.None, 0, 0, mousePoint, Keys.None);
+      CanvasMouseEventArgs mouseEvent = new CanvasMouseEventArgs(MouseButtons.None, 0, 0, mousePoint, Keys.None);
       this.OnMouseMove(mouseEvent);
     }
 
@@ -333,8 +325,8 @@ namespace Ixtador.Forms.Cad
     /// <param name="e">The event arguments</param>
     private void OnXTextBoxLostFocus(object sender, System.ComponentModel.CancelEventArgs e)
     {
-      float x = this.textBoxX.GetValue();
-      float y = UtilDistance.GetY(this.AcquiredPoint);
+      float x = this.textBoxX.TextBoxValue;
+      float y = this.AcquiredPoint.Y;
 
       PointValidationEventArgs points = new PointValidationEventArgs(x, y);
 
@@ -343,11 +335,11 @@ namespace Ixtador.Forms.Cad
         this.PointValidating(this, points);
       }
 
-      if (this.validatePoint == false || this.PointValidating == null || points.Validated)
+      if (this.validatePoint == false || this.PointValidating == null || points.PointIsValid)
       {
         this.acquiredXType = AcquiredXType.TextBoxLostFocus;
 
-        UtilPoint.SetX(this.AcquiredPoint, this.textBoxX.GetValue());
+        this.AcquiredPoint.X = this.textBoxX.TextBoxValue;
 
         this.PositionTextBoxes();
 
@@ -361,12 +353,12 @@ namespace Ixtador.Forms.Cad
           this.textBoxY.TextChanged -= new EventHandler(this.OnYTextBoxModified);
           this.textBoxY.Validating -= new System.ComponentModel.CancelEventHandler(this.OnYTextBoxLostFocus);
 
-          this.canvas.IActionDispose(this.textBoxY);
+          this.canvas.RemoveController(this.textBoxY);
           this.textBoxY.Dispose();
-          this.canvas.IActionDispose(this.textBoxX);
+          this.canvas.RemoveController(this.textBoxX);
           this.textBoxX.Dispose();
 
-          this.canvas.IClearAction();
+          this.canvas.Snapper.EndSnapping();
 
           if (this.ActionCompleted != null)
           {
@@ -377,10 +369,7 @@ namespace Ixtador.Forms.Cad
       else
       {
         e.Cancel = true;
-        if (points.CorrectedPoint.IsValid())
-        {
-          this.textBoxY.SetValue(points.CorrectedPoint);
-        }
+        this.textBoxY.TextBoxValue = points.YValueOfPoint;
       }
     }
 
@@ -395,7 +384,7 @@ namespace Ixtador.Forms.Cad
       // Re-running the move logic with the last stored mouse position puts the freshly reset X
       // back to the live mouse value, so the box shows the current cursor coordinate on entry.
       IxtadorPoint mousePoint = new IxtadorPoint(this.mouseX, this.mouseY);
-      CanvasMouseEventArgs mouseEvent = CanvasEvents.CreateMouseEventArgs(MouseButtons.None, 0, 0, mousePoint, Keys.None);
+      CanvasMouseEventArgs mouseEvent = new CanvasMouseEventArgs(MouseButtons.None, 0, 0, mousePoint, Keys.None);
       this.OnMouseMove(mouseEvent);
     }
 
@@ -422,7 +411,7 @@ namespace Ixtador.Forms.Cad
 
       // The acquired point is in world coordinates and is converted to pixels for control
       // placement.
-      p = System.Drawing.Point.Round(this.canvas.GetPoint(this.acquiredPoint));
+      p = System.Drawing.Point.Round(this.canvas.ToPixel(this.acquiredPoint).ToPointF());
 
       p.X += offset;
       p.Y += offset;
@@ -442,7 +431,7 @@ namespace Ixtador.Forms.Cad
       if (this.forceDisableTextBoxes == false)
       {
         // Only the X box takes focus when shown, so typing starts with X.
-        if (GetTextboxesEnabled(this.canvas.ActionEnvironment) || this.textBoxesEnabledFromMenu)
+        if (this.canvas.Environment.ShowOnscreenValueBoxes || this.textBoxesEnabledFromMenu)
         {
           if (!this.textBoxX.Visible)
           {
@@ -481,23 +470,23 @@ namespace Ixtador.Forms.Cad
     {
       // When both boxes are shown the tooltip sits to the right of the Y box; otherwise it is
       // drawn 10 pixels right and above the acquired point in world units.
-      if (GetTextboxesEnabled(canvas.ActionEnvironment) || this.textBoxesEnabledFromMenu)
+      if (canvas.Environment.ShowOnscreenValueBoxes || this.textBoxesEnabledFromMenu)
       {
         if (this.textBoxX.Visible)
         {
           if (this.textBoxY.Visible)
           {
-            graphics.Draw(this.textBoxX, UtilPen.LevelConnectorPen);
-            graphics.Draw(this.textBoxY, UtilPen.LevelConnectorPen);
+            graphics.DrawBorder(this.textBoxX, canvas.Environment.ActionGuidesAndTextColor);
+            graphics.DrawBorder(this.textBoxY, canvas.Environment.ActionGuidesAndTextColor);
             System.Drawing.Point p = this.textBoxY.Location;
-            this.tooltip.Draw(graphics, canvas.GetPoint(p.X + this.textBoxY.Width + 2, p.Y));
+            this.tooltip.Show(graphics, canvas.ToReal(p.X + this.textBoxY.Width + 2, p.Y));
             return;
           }
         }
       }
 
-      float deltaX = UtilCanvas.GetDistanceFromPixels(this.canvas, 10);
-      this.tooltip.Draw(graphics, UtilDistance.GetX(this.acquiredPoint) + deltaX, UtilDistance.GetY(this.acquiredPoint) - deltaX);
+      float deltaX = this.canvas.DistanceToReal(10);
+      this.tooltip.Show(graphics, this.acquiredPoint.X + deltaX, this.acquiredPoint.Y - deltaX);
     }
     #endregion
 
@@ -514,12 +503,12 @@ namespace Ixtador.Forms.Cad
       }
 
       this.canvas = actReceiver;
-      // The point starts invalid so that a point from a previous use is never reported before the
+      // The point starts afresh so that a point from a previous use is never reported before the
       // user moves or clicks.
-      this.acquiredPoint = UtilIxtadorPoint.Invalid;
+      this.acquiredPoint = new IxtadorPoint();
       // Clearing snap direction points prevents lines left by an earlier action from affecting
       // this one.
-      UtilEnvironmentCanvas.CleanSnapDirPoints(this.canvas.ActionEnvironment);
+      this.canvas.Snapper.Initialize();
       this.tooltip.Initialize(actReceiver);
       this.InitializeTextBoxes();
     }
@@ -537,7 +526,7 @@ namespace Ixtador.Forms.Cad
       }
 
       this.canvas = actReceiver;
-      UtilEnvironmentCanvas.AddSnapDirPoints(this.canvas.ActionEnvironment, snapDirectionPoints);
+      this.canvas.Snapper.Initialize(snapDirectionPoints);
       this.tooltip.Initialize(actReceiver);
       this.InitializeTextBoxes();
     }
@@ -555,7 +544,7 @@ namespace Ixtador.Forms.Cad
       }
 
       this.canvas = actReceiver;
-      UtilEnvironmentCanvas.RegisterObjectSnapPoints(this.canvas.ActionEnvironment, objectSnapPoints);
+      this.canvas.Snapper.Initialize(objectSnapPoints);
       this.tooltip.Initialize(actReceiver);
       this.InitializeTextBoxes();
     }
@@ -574,7 +563,7 @@ namespace Ixtador.Forms.Cad
       }
 
       this.canvas = actReceiver;
-      UtilEnvironmentCanvas.AddSnapObjectSnapPoints(this.canvas.ActionEnvironment, snapDirectionPoints, objectSnapPoints);
+      this.canvas.Snapper.Initialize(snapDirectionPoints, objectSnapPoints);
       this.tooltip.Initialize(actReceiver);
       this.InitializeTextBoxes();
     }
@@ -593,12 +582,12 @@ namespace Ixtador.Forms.Cad
       }
 
       this.canvas = actReceiver;
-      this.acquiredPoint = UtilIxtadorPoint.Invalid;
+      this.acquiredPoint = new IxtadorPoint();
       this.PointValidating = validatingFunction;
       // Validation is enabled only in overloads that receive a validating function.
       this.validatePoint = true;
 
-      UtilEnvironmentCanvas.AddSnapDirPoints(this.canvas.ActionEnvironment, snapDirectionPoints);
+      this.canvas.Snapper.Initialize(snapDirectionPoints);
       this.tooltip.Initialize(actReceiver);
       this.InitializeTextBoxes();
     }
@@ -618,11 +607,11 @@ namespace Ixtador.Forms.Cad
       }
 
       this.canvas = actReceiver;
-      this.acquiredPoint = UtilIxtadorPoint.Invalid;
+      this.acquiredPoint = new IxtadorPoint();
       this.PointValidating = validatingFunction;
       this.validatePoint = true;
 
-      UtilEnvironmentCanvas.AddSnapObjectSnapPoints(this.canvas.ActionEnvironment, snapDirectionPoints, objectSnapPoints);
+      this.canvas.Snapper.Initialize(snapDirectionPoints, objectSnapPoints);
       this.tooltip.Initialize(actReceiver);
       this.InitializeTextBoxes();
     }
@@ -640,11 +629,11 @@ namespace Ixtador.Forms.Cad
       }
 
       this.canvas = actReceiver;
-      this.acquiredPoint = UtilIxtadorPoint.Invalid;
+      this.acquiredPoint = new IxtadorPoint();
       this.PointValidating = validatingFunction;
       this.validatePoint = true;
 
-      UtilEnvironmentCanvas.CleanSnapDirPoints(this.canvas.ActionEnvironment);
+      this.canvas.Snapper.Initialize();
       this.tooltip.Initialize(actReceiver);
       this.InitializeTextBoxes();
     }
@@ -664,9 +653,9 @@ namespace Ixtador.Forms.Cad
       this.canvas = actReceiver;
       // The single point is wrapped in a list so the same registration path as the list overload
       // is used.
-      IList<IxtadorPoint> pointList = UtilSList.CreateSIxtadorPointList();
-      SnapDataUtil.SStoreSnapDirectionPoint(pointList, snapDirectionPoint);
-      UtilEnvironmentCanvas.AddSnapDirPoints(this.canvas.ActionEnvironment, pointList);
+      IList<IxtadorPoint> pointList = new List<IxtadorPoint>();
+      pointList.Add(snapDirectionPoint);
+      this.canvas.Snapper.Initialize(pointList);
       this.tooltip.Initialize(actReceiver);
       this.InitializeTextBoxes();
     }
@@ -682,14 +671,14 @@ namespace Ixtador.Forms.Cad
         throw new ArgumentNullException("keyEventArgs");
       }
 
-      if (CanvasEvents.GetKey(keyEventArgs) == Keys.Return)
+      if (keyEventArgs.KeyCode == Keys.Return)
       {
         // Return is consumed only while a box is being edited, so the key reaches the box instead
         // of the canvas.
         if ((this.acquiredXType == AcquiredXType.TextBox) || (this.acquiredYType == AcquiredYType.TextBox))
         {
           this.canvas.InvalidateView(InvalidateViewLevels.ActionLayers);
-          UtilKeyEventArgs.SetHandled(keyEventArgs, true);
+          keyEventArgs.Handled = true;
         }
       }
     }
@@ -713,25 +702,25 @@ namespace Ixtador.Forms.Cad
         throw new ArgumentNullException("mouseEventArgs");
       }
 
-      if (CanvasEvents.GetButton(mouseEventArgs) == MouseButtons.Left)
+      if (mouseEventArgs.Button == MouseButtons.Left)
       {
         bool validated = true;
 
-        this.canvas.ActionEnvironment.SnapCanvas(mouseEventArgs);
+        this.canvas.Snapper.Snap(mouseEventArgs);
 
-        float x = CanvasEvents.GetX(mouseEventArgs);
-        float y = CanvasEvents.GetY(mouseEventArgs);
+        float x = mouseEventArgs.X;
+        float y = mouseEventArgs.Y;
 
         // Committed box values take precedence over the clicked position, so a click after typing
         // one coordinate only supplies the other.
         if (this.acquiredXType == AcquiredXType.TextBoxLostFocus)
         {
-          x = this.textBoxX.GetValue();
+          x = this.textBoxX.TextBoxValue;
         }
 
         if (this.acquiredYType == AcquiredYType.TextBoxLostFocus)
         {
-          y = this.textBoxY.GetValue();
+          y = this.textBoxY.TextBoxValue;
         }
 
         if (this.validatePoint && this.PointValidating != null)
@@ -740,7 +729,7 @@ namespace Ixtador.Forms.Cad
 
           this.PointValidating(this, points);
 
-          validated = points.Validated;
+          validated = points.PointIsValid;
         }
 
         // If validation fails the previous acquired point is kept, but the action still completes.
@@ -749,12 +738,12 @@ namespace Ixtador.Forms.Cad
           this.AcquiredPoint = new IxtadorPoint(x, y);
         }
 
-        this.canvas.IActionDispose(this.textBoxX);
+        this.canvas.RemoveController(this.textBoxX);
         this.textBoxX.Dispose();
-        this.canvas.IActionDispose(this.textBoxY);
+        this.canvas.RemoveController(this.textBoxY);
         this.textBoxY.Dispose();
 
-        this.canvas.IClearAction();
+        this.canvas.Snapper.EndSnapping();
 
         if (this.ActionCompleted != null)
         {
@@ -774,8 +763,8 @@ namespace Ixtador.Forms.Cad
         throw new ArgumentNullException("mouseEventArgs");
       }
 
-      this.mouseX = CanvasEvents.GetX(mouseEventArgs);
-      this.mouseY = CanvasEvents.GetY(mouseEventArgs);
+      this.mouseX = mouseEventArgs.X;
+      this.mouseY = mouseEventArgs.Y;
       this.OnMouseMove(mouseEventArgs);
       // The tooltip stays hidden until the first mouse move, so it does not appear at an undefined
       // location.
@@ -793,7 +782,7 @@ namespace Ixtador.Forms.Cad
     /// </remarks>
     private void OnMouseMove(CanvasMouseEventArgs mouseEventArgs)
     {
-      if (GetTextboxesEnabled(canvas.ActionEnvironment) || textBoxesEnabledFromMenu)
+      if (canvas.Environment.ShowOnscreenValueBoxes || textBoxesEnabledFromMenu)
       {
         // While either box holds text the user is typing, mouse moves must not overwrite it, so
         // the acquired point and the boxes are left untouched.
@@ -804,21 +793,21 @@ namespace Ixtador.Forms.Cad
 
         // Snapping is applied to the event arguments before the coordinates are read, so the point
         // and the boxes show the snapped position.
-        this.canvas.ActionEnvironment.SnapCanvas(mouseEventArgs);
+        this.canvas.Snapper.Snap(mouseEventArgs);
 
-        float x = CanvasEvents.GetX(mouseEventArgs);
-        float y = CanvasEvents.GetY(mouseEventArgs);
+        float x = mouseEventArgs.X;
+        float y = mouseEventArgs.Y;
 
         // A coordinate already committed from its box stays fixed; only the other coordinate keeps
         // tracking the snapped mouse position.
         if (this.acquiredXType == AcquiredXType.TextBoxLostFocus)
         {
-          x = this.textBoxX.GetValue();
+          x = this.textBoxX.TextBoxValue;
         }
 
         if (this.acquiredYType == AcquiredYType.TextBoxLostFocus)
         {
-          y = this.textBoxY.GetValue();
+          y = this.textBoxY.TextBoxValue;
         }
 
         PointValidationEventArgs points = new PointValidationEventArgs(x, y);
@@ -829,19 +818,16 @@ namespace Ixtador.Forms.Cad
         }
 
         // A rejected point leaves the acquired point at its last accepted value.
-        if (this.validatePoint == false || this.PointValidating == null || points.Validated)
+        if (this.validatePoint == false || this.PointValidating == null || points.PointIsValid)
         {
-          UtilPoint.SetX(this.AcquiredPoint, x);
-          UtilPoint.SetY(this.AcquiredPoint, y);
-          this.textBoxX.SetValue(UtilDistance.GetX(this.AcquiredPoint));
-          this.textBoxY.SetValue(UtilDistance.GetY(this.AcquiredPoint));
+          this.AcquiredPoint.X = x;
+          this.AcquiredPoint.Y = y;
+          this.textBoxX.TextBoxValue = this.AcquiredPoint.X;
+          this.textBoxY.TextBoxValue = this.AcquiredPoint.Y;
         }
         else
         {
-          if (points.CorrectedPoint.IsValid())
-          {
-            this.textBoxY.SetValue(points.CorrectedPoint);
-          }
+          this.textBoxY.TextBoxValue = points.YValueOfPoint;
         }
 
         this.PositionTextBoxes();
@@ -850,22 +836,22 @@ namespace Ixtador.Forms.Cad
       {
         // Without the boxes the acquired point simply follows the snapped mouse position, subject
         // to validation.
-        this.canvas.ActionEnvironment.SnapCanvas(mouseEventArgs);
+        this.canvas.Snapper.Snap(mouseEventArgs);
 
         bool validated = true;
 
         if (this.validatePoint && this.PointValidating != null)
         {
-          PointValidationEventArgs points = new PointValidationEventArgs(CanvasEvents.GetX(mouseEventArgs), CanvasEvents.GetY(mouseEventArgs));
+          PointValidationEventArgs points = new PointValidationEventArgs(mouseEventArgs.X, mouseEventArgs.Y);
 
           this.PointValidating(this, points);
 
-          validated = points.Validated;
+          validated = points.PointIsValid;
         }
 
         if (validated)
         {
-          this.AcquiredPoint = new IxtadorPoint(CanvasEvents.GetX(mouseEventArgs), CanvasEvents.GetY(mouseEventArgs));
+          this.AcquiredPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
         }
       }
 
@@ -887,7 +873,7 @@ namespace Ixtador.Forms.Cad
 
       // The acquired point is overwritten with the raw mouse position, without snapping or
       // validation.
-      UtilPoint.Set(this.AcquiredPoint, CanvasEvents.GetX(mouseEventArgs), CanvasEvents.GetY(mouseEventArgs));
+      this.AcquiredPoint.Set(mouseEventArgs.X, mouseEventArgs.Y);
     }
 
     /// <summary>
@@ -905,7 +891,7 @@ namespace Ixtador.Forms.Cad
       // under the typed value.
       if (this.acquiredXType == AcquiredXType.TextBox || this.acquiredYType == AcquiredYType.TextBox)
       {
-        CanvasEvents.SetHandled(mouseEventArgs, true);
+        mouseEventArgs.Handled = true;
       }
     }
 
@@ -921,9 +907,9 @@ namespace Ixtador.Forms.Cad
       this.textBoxY.TextChanged -= new EventHandler(this.OnYTextBoxModified);
       this.textBoxY.Validating -= new System.ComponentModel.CancelEventHandler(this.OnYTextBoxLostFocus);
 
-      this.canvas.IActionDispose(this.textBoxY);
+      this.canvas.RemoveController(this.textBoxY);
       this.textBoxY.Dispose();
-      this.canvas.IActionDispose(this.textBoxX);
+      this.canvas.RemoveController(this.textBoxX);
       this.textBoxX.Dispose();
 
       // Passing true marks the result as a termination rather than a normal completion.
@@ -932,7 +918,7 @@ namespace Ixtador.Forms.Cad
         this.ActionCompleted(this, new ActionResultEventArgs(true));
       }
 
-      this.canvas.IClearAction();
+      this.canvas.Snapper.EndSnapping();
     }
     #endregion
 

@@ -61,7 +61,7 @@ namespace Ixtador.Forms.Cad
             selectionTypesEnabled = SelectionType.ShapesOnly;
             highlightShapesAtMouseMove = true;
             tooltip = new CanvasTooltip();
-            tooltip.Enabled = false;
+            tooltip.Visible = false;
         }
 
 
@@ -158,8 +158,8 @@ namespace Ixtador.Forms.Cad
         /// </summary>
         public string Tooltip
         {
-            get { return tooltip.Text; }
-            set { tooltip.Text = value; }
+            get { return tooltip.Tooltip; }
+            set { tooltip.Tooltip = value; }
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace Ixtador.Forms.Cad
             // so it no longer takes input even if validation later suppresses completion.
             actionReceiver.RemoveAction(selectionWindowAction);
             // エラーでなければ
-            if (!e.HasError)
+            if (!e.TerminationOccurred)
             {
                 bool enableCommandCompleted = true;
 
@@ -189,10 +189,10 @@ namespace Ixtador.Forms.Cad
                 //クロストレースを取得
                 //-------------------------------------------------
                 IxtadorRectangle crossingRectangle =
-                    new IxtadorRectangle(selectionWindowAction.StartPoint.X,
-                        selectionWindowAction.EndPoint.X,
-                        selectionWindowAction.StartPoint.Y,
-                        selectionWindowAction.EndPoint.Y);
+                    new IxtadorRectangle(selectionWindowAction.WindowPoint1.X,
+                        selectionWindowAction.WindowPoint2.X,
+                        selectionWindowAction.WindowPoint1.Y,
+                        selectionWindowAction.WindowPoint2.Y);
 
                 List<IxtadorShape> tempShapeCollector = new List<IxtadorShape>();
 
@@ -203,7 +203,7 @@ namespace Ixtador.Forms.Cad
                 selectionMethodInfo.SelectedMethod = SelectionMethods.CrossingWindow;
 
                 // 自動トレースの有無で取得方式を切り替える
-                if (selectionWindowAction.AutoTrace)
+                if (!selectionWindowAction.SelectOnlyInsideShapes)
                 {
                     // 表示中の図形を取得する
                     if (GetValidShapesContainedCrossingWindow(crossingRectangle, tempShapeCollector, true))
@@ -282,7 +282,7 @@ namespace Ixtador.Forms.Cad
             for (int i = 0; i < customShapes.Count; i++)
             {
                 Ixtador.Forms.Cad.CustomShape.ICustomShape customShape = customShapes[i];
-                if (customShape.IsHit(targetPoint))
+                if (customShape.SelectShape(targetPoint))
                 {
                     acquiredCustomShape = customShape;
                     result = true;
@@ -301,14 +301,14 @@ namespace Ixtador.Forms.Cad
         private bool SearchTargetFromShapes(IxtadorPoint targetPoint, IList<IxtadorShape> tempShapeCollector)
         {
             //吸着ピクセル数を世界座標に変換
-            float snapRange = actionReceiver.PixelToModel(actionReceiver.DrawingParameter.SnapRange);
-            ShapeDocument shapeDocument = actionReceiver.ShapeDocument;
+            float snapRange = actionReceiver.DistanceToReal(actionReceiver.Environment.SelectionPixelDistance);
+            ShapeDocument shapeDocument = actionReceiver.Document;
             bool returnValue = false;
 
             // Multi-pick needs the modifier keys to be exactly Control. Ctrl+Shift therefore falls
             // back to single selection.
             Boolean singleSelect = (multipleSelectionEnabled == false ||
-                (UncheckedKeys.ModifierKeys != Keys.Control));
+                (Control.ModifierKeys != Keys.Control));
 
             bool hit = false;
             IxtadorShape minTargetShape = null;
@@ -321,8 +321,8 @@ namespace Ixtador.Forms.Cad
             for (int i = 0; i < shapeDocument.Layers.Count; i++)
             {
                 IxtadorLayer layer = shapeDocument.Layers[i];
-                if (((layer.LayerFlags & LayerFlags.Invisible) == 0) &&
-                   ((layer.LayerFlags & LayerFlags.Locked) == 0))
+                if (((layer.LayerFlag & IxtadorLayerFlags.Hidden) == 0) &&
+                   ((layer.LayerFlag & IxtadorLayerFlags.Locked) == 0))
                 {
                     totalShapeCount += layer.Shapes.Count;
                 }
@@ -331,8 +331,8 @@ namespace Ixtador.Forms.Cad
             for (int i = 0; i < shapeDocument.Layers.Count; i++)
             {
                 IxtadorLayer layer = shapeDocument.Layers[i];
-                if (((layer.LayerFlags & LayerFlags.Invisible) == 0) &&
-                   ((layer.LayerFlags & LayerFlags.Locked) == 0))
+                if (((layer.LayerFlag & IxtadorLayerFlags.Hidden) == 0) &&
+                   ((layer.LayerFlag & IxtadorLayerFlags.Locked) == 0))
                 {
 
 
@@ -340,11 +340,11 @@ namespace Ixtador.Forms.Cad
                     foreach (IxtadorShape shape in shapes)
                     {
                         // ロックされていなければ
-                        if ((shape.ShapeFlags & ShapeFlags.Locked) == 0)
+                        if ((shape.ShapeFlag & IxtadorShapeFlags.Locked) == 0)
                         {
-                            if ((shape.ShapeFlags & ShapeFlags.Invisible) == 0)
+                            if ((shape.ShapeFlag & IxtadorShapeFlags.Hidden) == 0)
                             {
-                                float distance = shape.GetDistance(targetPoint);
+                                float distance = shape.ShortestDistanceFromPoint(targetPoint);
                                 // A negative distance is treated as no hit.
                                 if (distance >= 0 && distance < snapRange)
                                 {
@@ -418,24 +418,24 @@ namespace Ixtador.Forms.Cad
         private bool GetValidShapesContainedCompletelyCrossingWindow(
             IxtadorRectangle crossingWindow, IList<IxtadorShape> tempCollector)
         {
-            ShapeDocument shapeDocument = actionReceiver.ShapeDocument;
+            ShapeDocument shapeDocument = actionReceiver.Document;
             // This always returns true even when nothing is found, so callers must check the list
             // count to know whether anything was hit.
             bool returnValue = true;
             for (int i = 0; i < shapeDocument.Layers.Count; i++)
             {
                 IxtadorLayer layer = shapeDocument.Layers[i];
-                if ((layer.LayerFlags & LayerFlags.Invisible) == 0)
+                if ((layer.LayerFlag & IxtadorLayerFlags.Hidden) == 0)
                 {
-                    if ((layer.LayerFlags & LayerFlags.Locked) == 0)
+                    if ((layer.LayerFlag & IxtadorLayerFlags.Locked) == 0)
                     {
                         IList<IxtadorShape> shapes = layer.Shapes;
                         for (int j = 0; j < shapes.Count; j++)
                         {
                             IxtadorShape shape = shapes[j];
-                            if ((shape.ShapeFlags & ShapeFlags.Locked) == 0 &&
-                                (shape.ShapeFlags & ShapeFlags.Invisible) == 0 &&
-                                (crossingWindow.Contains(shape.EnclosingRectangle)))
+                            if ((shape.ShapeFlag & IxtadorShapeFlags.Locked) == 0 &&
+                                (shape.ShapeFlag & IxtadorShapeFlags.Hidden) == 0 &&
+                                (shape.InsideRectangle(crossingWindow)))
                             {
                                 tempCollector.Add(shape);
                                 returnValue = true;
@@ -461,24 +461,24 @@ namespace Ixtador.Forms.Cad
         private bool GetValidShapesContainedPartialCrossingWindow(
             IxtadorRectangle crossingWindow, IList<IxtadorShape> tempCollector)
         {
-            ShapeDocument shapeDocument = actionReceiver.ShapeDocument;
+            ShapeDocument shapeDocument = actionReceiver.Document;
             // This always returns true as well. Window callers therefore always run validation and
             // replace the result list.
             bool returnValue = true;
             for (int i = 0; i < shapeDocument.Layers.Count; i++)
             {
                 IxtadorLayer layer = shapeDocument.Layers[i];
-                if ((layer.LayerFlags & LayerFlags.Invisible) == 0)
+                if ((layer.LayerFlag & IxtadorLayerFlags.Hidden) == 0)
                 {
-                    if ((layer.LayerFlags & LayerFlags.Locked) == 0)
+                    if ((layer.LayerFlag & IxtadorLayerFlags.Locked) == 0)
                     {
                         IList<IxtadorShape> shapes = layer.Shapes;
                         for (int j = 0; j < shapes.Count; j++)
                         {
                             IxtadorShape shape = shapes[j];
-                            if ((shape.ShapeFlags & ShapeFlags.Locked) == 0 &&
-                                (shape.ShapeFlags & ShapeFlags.Invisible) == 0 &&
-                                (shape.CrossingTest(crossingWindow)))
+                            if ((shape.ShapeFlag & IxtadorShapeFlags.Locked) == 0 &&
+                                (shape.ShapeFlag & IxtadorShapeFlags.Hidden) == 0 &&
+                                (shape.CrossesOrInsideRectangle(crossingWindow)))
                             {
                                 tempCollector.Add(shape);
                                 returnValue = true;
@@ -502,7 +502,7 @@ namespace Ixtador.Forms.Cad
         private bool GetValidShapesContainingPoint(
             IxtadorPoint point, IList<IxtadorShape> tempCollector)
         {
-            ShapeDocument shapeDocument = actionReceiver.ShapeDocument;
+            ShapeDocument shapeDocument = actionReceiver.Document;
             bool returnValue = false;
             List<IxtadorShape> result = new List<IxtadorShape>();
             for (int i = 0; i < shapeDocument.Layers.Count; i++)
@@ -511,10 +511,10 @@ namespace Ixtador.Forms.Cad
                 for (int j = 0; j < shapes.Count; j++)
                 {
                     IxtadorShape shape = shapes[j];
-                    if ((shape.ShapeFlags & ShapeFlags.Locked) == 0 &&
-                        (shape.ShapeFlags & ShapeFlags.Invisible) == 0)
+                    if ((shape.ShapeFlag & IxtadorShapeFlags.Locked) == 0 &&
+                        (shape.ShapeFlag & IxtadorShapeFlags.Hidden) == 0)
                     {
-                        if (shape.GetPointLocation(point) == PointLocation.Inside)
+                        if (shape.WhereThePointIs(point) == PointLocation.Inside)
                         {
                             result.Add(shape);
                         }
@@ -522,14 +522,16 @@ namespace Ixtador.Forms.Cad
                 }
             }
 
-            // Among the shapes that contain the point, the one with the smallest area wins, so a
-            // click inside nested shapes picks the innermost. On equal areas the earlier shape in
-            // layer order is kept.
+            // Among the shapes that contain the point, the one with the smallest boundary area
+            // wins, so a click inside nested shapes picks the innermost. On equal areas the earlier
+            // shape in layer order is kept.
             float minDistance = float.PositiveInfinity;
             IxtadorShape minTargetShape = null;
             foreach (IxtadorShape shape in result)
             {
-                float tempDistance = shape.GetArea();
+                IxtadorRectangle boundary = new IxtadorRectangle();
+                shape.Boundary(boundary);
+                float tempDistance = boundary.Width * boundary.Height;
                 if (tempDistance < minDistance)
                 {
                     minDistance = tempDistance;
@@ -582,14 +584,14 @@ namespace Ixtador.Forms.Cad
                 if (hilightedCollector.Count > 0)
                 {
                     //吸着状態ならば
-                    if (actionReceiver.DrawingParameter.AutoTraceEnabled)
+                    if (actionReceiver.Environment.HighlightTheShapesSelecting)
                     {
-                        graphics.SetLineSize(actionReceiver.PixelToModel(2));
-                        graphics.SetColor(actionReceiver.DrawingParameter.SnapHighlightColor);
-                        graphics.DrawShapeList(acquiredShapesArray);
+                        graphics.SetLineThickness(2);
+                        graphics.SetDrawingColor(actionReceiver.Environment.ShapeHighlightingColor);
+                        graphics.DrawShapes(acquiredShapesArray);
                         // The line size is restored to 1 pixel afterward so later drawing on the
                         // same graphics is not left at 2 pixels.
-                        graphics.SetLineSize(actionReceiver.PixelToModel(1));
+                        graphics.SetLineThickness(1);
                     }
                 }
             }
@@ -597,8 +599,8 @@ namespace Ixtador.Forms.Cad
             //------------------------------------------------------
             // 相対座標を表示するツールチップ
             //------------------------------------------------------
-            float offset = actionReceiver.PixelToModel(10);
-            tooltip.Draw(graphics, actionReceiver.Cursor.X + offset, actionReceiver.Cursor.Y - offset);
+            float offset = actionReceiver.DistanceToReal(10);
+            tooltip.Show(graphics, actionReceiver.CurrentMousePointCoordinates.X + offset, actionReceiver.CurrentMousePointCoordinates.Y - offset);
         }
 
         /// <summary>
@@ -617,12 +619,12 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(Constants.ErrorMessage11);
+                throw new ArgumentNullException("actReceiver");
             }
             actionReceiver = actReceiver;
             hilightedCollector = new List<IxtadorShape>();
             selectionMethodInfo = new SelectionMethodInfo();
-            tooltip.TargetExtendable = actReceiver;
+            tooltip.Initialize(actReceiver);
         }
 
         /// <summary>
@@ -634,7 +636,7 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(Constants.ErrorMessage11);
+                throw new ArgumentNullException("actReceiver");
             }
 
             actionReceiver = actReceiver;
@@ -642,7 +644,7 @@ namespace Ixtador.Forms.Cad
             hilightedCollector = new List<IxtadorShape>();
             selectionMethodInfo = new SelectionMethodInfo();
 
-            tooltip.TargetExtendable = actReceiver;
+            tooltip.Initialize(actReceiver);
         }
 
         /// <summary>
@@ -655,7 +657,7 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(Constants.ErrorMessage11);
+                throw new ArgumentNullException("actReceiver");
             }
 
             actionReceiver = actReceiver;
@@ -663,7 +665,7 @@ namespace Ixtador.Forms.Cad
             hilightedCollector = new List<IxtadorShape>();
             this.validationHandler = validationHandler;
             selectionMethodInfo = new SelectionMethodInfo();
-            tooltip.TargetExtendable = actReceiver;
+            tooltip.Initialize(actReceiver);
         }
 
         /// <summary>
@@ -675,13 +677,13 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(Constants.ErrorMessage11);
+                throw new ArgumentNullException("actReceiver");
             }
             actionReceiver = actReceiver;
             hilightedCollector = new List<IxtadorShape>();
             this.validationHandler = validationHandler;
             selectionMethodInfo = new SelectionMethodInfo();
-            tooltip.TargetExtendable = actReceiver;
+            tooltip.Initialize(actReceiver);
         }
 
 
@@ -693,7 +695,7 @@ namespace Ixtador.Forms.Cad
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(Constants.ErrorMessage13);
+                throw new ArgumentNullException("keyEventArgs");
             }
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
@@ -713,7 +715,7 @@ namespace Ixtador.Forms.Cad
                     keyEventArgs.Handled = true;
                 }
             }
-            else if ((UncheckedKeys.ModifierKeys & Keys.Control) > 0)
+            else if ((Control.ModifierKeys & Keys.Control) > 0)
             {
                 //ctrl + A キーの場合
                 //現在複数選択モードをオンにしている場合
@@ -730,15 +732,15 @@ namespace Ixtador.Forms.Cad
                             selectedMechanism = SelectionMethods.PressSelectAllKey;
                             selectionMethodInfo.SelectedMethod = SelectionMethods.PressSelectAllKey;
                             // すべてのレイヤー、すべての図形
-                            foreach (IxtadorLayer layer in actionReceiver.ShapeDocument.Layers)
+                            foreach (IxtadorLayer layer in actionReceiver.Document.Layers)
                             {
                                 foreach (IxtadorShape shape in layer.Shapes)
                                 {
                                     // Select-all filters by the layer's invisible flag alone.
                                     // Locked layers and shapes with their own locked or invisible
                                     // flags are still included.
-                                    if ((shape.EnclosingLayer.LayerFlags &
-                                        LayerFlags.Invisible) == 0)
+                                    if ((layer.LayerFlag &
+                                        IxtadorLayerFlags.Hidden) == 0)
                                     {
                                         allShapes.Add(shape);
                                     }
@@ -788,7 +790,7 @@ namespace Ixtador.Forms.Cad
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Constants.ErrorMessage26);
+                throw new ArgumentNullException("mouseEventArgs");
             }
             //左ボタンの場合
             if (mouseEventArgs.Button == MouseButtons.Left)
@@ -803,7 +805,7 @@ namespace Ixtador.Forms.Cad
                 if (enumAction != EnumAction.ShapeSelectionWindow)
                 {
                     //クリックの場合はフラグをかえて処理完了
-                    if (result || (validSelectionMethod & SelectionMethods.ClickOnBlank) > 0)
+                    if (result || (validSelectionMethod & SelectionMethods.ClickOnNothingFiresSelected) > 0)
                     {
                         // イベントを流す
                         if (ActionCompleted != null)
@@ -907,8 +909,8 @@ namespace Ixtador.Forms.Cad
                 actionReceiver.AddAction(selectionWindowAction);
                 selectionWindowAction.Initialize(actionReceiver);
 
-                selectionWindowAction.StartPoint.Move(targetPoint.X, targetPoint.Y);
-                selectionWindowAction.EndPoint.Move(targetPoint.X, targetPoint.Y);
+                selectionWindowAction.WindowPoint1.Set(targetPoint.X, targetPoint.Y);
+                selectionWindowAction.WindowPoint2.Set(targetPoint.X, targetPoint.Y);
 
                 enumAction = EnumAction.ShapeSelectionWindow;
             }
@@ -937,14 +939,14 @@ namespace Ixtador.Forms.Cad
             if (enumAction == EnumAction.ShapeSelectionWindow)
             {
                 IxtadorRectangle crossingRectangle =
-                    new IxtadorRectangle(selectionWindowAction.StartPoint.X,
-                        selectionWindowAction.EndPoint.X,
-                        selectionWindowAction.StartPoint.Y,
-                        selectionWindowAction.EndPoint.Y);
-                bool temp = GetValidShapesContainedCrossingWindow(crossingRectangle, hilightedCollector, selectionWindowAction.AutoTrace);
+                    new IxtadorRectangle(selectionWindowAction.WindowPoint1.X,
+                        selectionWindowAction.WindowPoint2.X,
+                        selectionWindowAction.WindowPoint1.Y,
+                        selectionWindowAction.WindowPoint2.Y);
+                bool temp = GetValidShapesContainedCrossingWindow(crossingRectangle, hilightedCollector, !selectionWindowAction.SelectOnlyInsideShapes);
                 selectedMechanism = SelectionMethods.CrossingWindow;
                 args.SelectedMethod = SelectionMethods.CrossingWindow;
-                args.SelectionWindow = PolylineBuilder.IxtadorRectangleToIxtadorPointArray(crossingRectangle);
+                args.CrossWindow = crossingRectangle;
             }
             // 点選択
             else if (selectionTypesEnabled == SelectionType.ShapesOnly ||
@@ -954,7 +956,7 @@ namespace Ixtador.Forms.Cad
                 {
                     selectedMechanism = SelectionMethods.ClickOnTheShape;
                     args.SelectedMethod = SelectionMethods.ClickOnTheShape;
-                    args.SelectionPoint = new IxtadorPoint(targetPoint);
+                    args.ClickedPoint = new IxtadorPoint(targetPoint);
                 }
                 else if ((validSelectionMethod & SelectionMethods.ClickInsideTheShape) > 0)
                 {
@@ -965,7 +967,7 @@ namespace Ixtador.Forms.Cad
                     {
                         selectedMechanism = SelectionMethods.ClickInsideTheShape;
                         args.SelectedMethod = SelectionMethods.ClickInsideTheShape;
-                        args.SelectionPoint = new IxtadorPoint(targetPoint);
+                        args.ClickedPoint = new IxtadorPoint(targetPoint);
                     }
                 }
             }
@@ -979,7 +981,7 @@ namespace Ixtador.Forms.Cad
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Constants.ErrorMessage26);
+                throw new ArgumentNullException("mouseEventArgs");
             }
             if (highlightShapesAtMouseMove)
             {
@@ -999,7 +1001,7 @@ namespace Ixtador.Forms.Cad
                 actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
 
-            tooltip.Enabled = true;
+            tooltip.Visible = true;
         }
 
         /// <summary>

@@ -851,5 +851,9 @@ namespace Ixtador.Forms.Properties {
 		internal static string ERR_ZeroNotAllowed {
 			get { return ResourceManager.GetString("ERR_ZeroNotAllowed", resourceCulture); }
 		}
+		
+		internal static string txtCartesianPolar_CommandName {
+			get { return ResourceManager.GetString("txtCartesianPolar_CommandName", resourceCulture); }
+		}
 	}
 }

@@ -2,6 +2,7 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Forms.Cad.Operation;
+using Ixtador.Forms.Cad.Edit;
 using ScanMaster.Customize;
 
 namespace Ixtador.Forms.Cad.Factory
@@ -41,7 +42,7 @@ namespace Ixtador.Forms.Cad.Factory
                 switch (operationType)
                 {
                     case CanvasOperation.LineParallelAssociation:
-                        operationAction = new Drawing.LineParallelAssociationAction();
+                        operationAction = new LineParallelRelationAction();
                         break;
                     case CanvasOperation.Rotate:
                         operationAction = new RotatingAction();
@@ -50,31 +51,31 @@ namespace Ixtador.Forms.Cad.Factory
                         operationAction = new TrimmingAction();
                         break;
                     case CanvasOperation.Fillet:
-                        operationAction = new FilletAction();
+                        operationAction = new FilletingAction();
                         break;
                     case CanvasOperation.DistributeLeftEdgesHorizontally:
-                        operationAction = new DistributingAction(DistributeStyle.LeftEdges);
+                        operationAction = new DistributingAction(DistributeStyle.LeftEdgesHorizontally);
                         break;
                     case CanvasOperation.DistributeRightEdgesHorizontally:
-                        operationAction = new DistributingAction(DistributeStyle.RightEdges);
+                        operationAction = new DistributingAction(DistributeStyle.RightEdgesHorizontally);
                         break;
                     case CanvasOperation.DistributeCenterHorizontally:
-                        operationAction = new DistributingAction(DistributeStyle.CenterHorizontal);
+                        operationAction = new DistributingAction(DistributeStyle.CenterHorizontally);
                         break;
                     case CanvasOperation.DistributeHorizontally:
-                        operationAction = new DistributingAction(DistributeStyle.Horizontal);
+                        operationAction = new DistributingAction(DistributeStyle.Horizontally);
                         break;
                     case CanvasOperation.DistributeTopEdgesVertically:
-                        operationAction = new DistributingAction(DistributeStyle.TopEdges);
+                        operationAction = new DistributingAction(DistributeStyle.TopEdgesVertically);
                         break;
                     case CanvasOperation.DistributeBottomEdgesVertically:
-                        operationAction = new DistributingAction(DistributeStyle.BottomEdges);
+                        operationAction = new DistributingAction(DistributeStyle.BottomEdgesVertically);
                         break;
                     case CanvasOperation.DistributeCenterVertically:
-                        operationAction = new DistributingAction(DistributeStyle.CenterVertical);
+                        operationAction = new DistributingAction(DistributeStyle.CenterVertically);
                         break;
                     case CanvasOperation.DistributeVertically:
-                        operationAction = new DistributingAction(DistributeStyle.Vertical);
+                        operationAction = new DistributingAction(DistributeStyle.Vertically);
                         break;
                     case CanvasOperation.Move:
                         operationAction = new MovingAction();
@@ -106,19 +107,19 @@ namespace Ixtador.Forms.Cad.Factory
                         operationAction = new MirroringAction(MirrorStyle.FlipVertical);
                         break;
                     case CanvasOperation.Chamfer:
-                        operationAction = new ChamferAction();
+                        operationAction = new ChamferingAction();
                         break;
                     case CanvasOperation.MakeSameSize:
-                        operationAction = new MakeSameSizeAction(MakeSameSizeStyle.MakeWidthAndHeightSame);
+                        operationAction = new MakingSameAction(MakeSameSizeStyle.SameSize);
                         break;
                     case CanvasOperation.MakeSameHeight:
-                        operationAction = new MakeSameSizeAction(MakeSameSizeStyle.MakeHeightSame);
+                        operationAction = new MakingSameAction(MakeSameSizeStyle.SameHeight);
                         break;
                     case CanvasOperation.MakeSameWidth:
-                        operationAction = new MakeSameSizeAction(MakeSameSizeStyle.MakeWidthSame);
+                        operationAction = new MakingSameAction(MakeSameSizeStyle.SameWidth);
                         break;
                     case CanvasOperation.Divide:
-                        operationAction = new DividingAction();
+                        operationAction = new DivideAction();
                         break;
                     case CanvasOperation.Group:
                         operationAction = new GroupingAction();
@@ -129,77 +130,76 @@ namespace Ixtador.Forms.Cad.Factory
                         // hatch operations that follow.
                         break;
                     case CanvasOperation.HatchLine:
-                        operationAction = new HatchingAction(HatchingStyle.Lines);
+                        operationAction = new HatchingAction(HatchingStyle.Line);
                         break;
                     case CanvasOperation.HatchOffset:
-                        operationAction = new HatchingAction(HatchingStyle.OffsetLines);
+                        operationAction = new HatchingAction(HatchingStyle.Offset);
                         break;
                     case CanvasOperation.HatchOffsetInOut:
-                        operationAction = new HatchingAction(HatchingStyle.OffsetInOutLines);
+                        operationAction = new HatchingAction(HatchingStyle.OffsetInOut);
                         break;
                     case CanvasOperation.HatchHelix:
-                        operationAction = new HatchingAction(HatchingStyle.HelixLines);
+                        operationAction = new HatchingAction(HatchingStyle.Helix);
                         break;
                     case CanvasOperation.Pan:
                         operationAction = new PanningAction();
                         break;
                     case CanvasOperation.Scale:
-                        // Scale is configured so that a menu click does not open the dialog and
-                        // inapplicable menu entries are disabled rather than shown.
+                        // Scale starts in its default mode, waiting for a grip rather than opening
+                        // the dialog, and inapplicable menu entries are disabled rather than shown.
                         ScalingAction scaling = new ScalingAction();
-                        scaling.OpenDialogOnMenuClick(false);
-                        scaling.NotApplicableMenuShowingState(NotApplicableMenuShowingStateInScaling.Disable);
+                        scaling.NotApplicableMenuShowState = NotApplicableMenuShowingStateInScaling.Disable;
                         operationAction = scaling;
                         break;
                     case CanvasOperation.Paste:
-                        operationAction = new PastingAction();
+                        operationAction = new PasteAction();
                         break;
                     case CanvasOperation.MoveToOrigin:
                         operationAction = new MoveToOriginAction(MoveToOriginStyle.CenterMoveToOrigin, true);
                         break;
                     case CanvasOperation.LinearLengthMeasurement:
-                        operationAction = new LinearLengthMeasurementAction();
+                        operationAction = new LengthMeasuringAction();
                         break;
                     case CanvasOperation.AlignBottomEdge:
-                        operationAction = new Align.AlignAction(AlignStyle.BottomEdge);
+                        operationAction = new AlignmentingAction(AlignStyle.BottomEdge);
                         break;
                     case CanvasOperation.AlignTopEdge:
-                        operationAction = new Align.AlignAction(AlignStyle.TopEdge);
+                        operationAction = new AlignmentingAction(AlignStyle.TopEdge);
                         break;
                     case CanvasOperation.AlignLeftEdge:
-                        operationAction = new Align.AlignAction(AlignStyle.LeftEdge);
+                        operationAction = new AlignmentingAction(AlignStyle.LeftEdge);
                         break;
                     case CanvasOperation.AlignRightEdge:
-                        operationAction = new Align.AlignAction(AlignStyle.RightEdge);
+                        operationAction = new AlignmentingAction(AlignStyle.RightEdge);
                         break;
                     case CanvasOperation.AlignCentersHorizontal:
-                        operationAction = new Align.AlignAction(AlignStyle.CentersHorizontal);
+                        operationAction = new AlignmentingAction(AlignStyle.CentersHorizontal);
                         break;
                     case CanvasOperation.AlignCentersVertical:
-                        operationAction = new Align.AlignAction(AlignStyle.CentersVertical);
+                        operationAction = new AlignmentingAction(AlignStyle.CentersVertical);
                         break;
                     case CanvasOperation.AlignCentersHorizontalAndVertical:
-                        operationAction = new Align.AlignAction(AlignStyle.CentersHorizontalVertical);
+                        operationAction = new AlignmentingAction(AlignStyle.CentersHorizontalAndVertical);
                         break;
                     case CanvasOperation.RectangularArray:
                         // The flag selects the array kind: false here for rectangular, true below
                         // for polar.
-                        operationAction = new ArrayingAction(false);
+                        operationAction = new ArrayCreatingAction(false);
                         break;
                     case CanvasOperation.PolarArray:
-                        operationAction = new ArrayingAction(true);
+                        operationAction = new ArrayCreatingAction(true);
                         break;
                     case CanvasOperation.Explode:
                         operationAction = new ExplodingAction();
                         break;
                     case CanvasOperation.SimplifyPolylines:
-                        operationAction = new SimplifyingPolylinesAction();
+                        operationAction = new SimplifyPolylinesAction();
                         break;
                     case CanvasOperation.Join:
                         operationAction = new JoiningAction();
                         break;
                     case CanvasOperation.RemoveOverlaps:
-                        operationAction = new RemovingOverlapsAction();
+                        operationAction = new OverlapRemovingAction();
                         break;
                     case CanvasOperation.CurveFitting:
                         operationAction = new CurveFittingAction();
@@ -209,10 +209,10 @@ namespace Ixtador.Forms.Cad.Factory
                         operationAction = new CloningAction(0.1f, 0.1f);
                         break;
                     case CanvasOperation.Bridge:
-                        operationAction = new BridgingAction();
+                        operationAction = new BridgeAction();
                         break;
                     case CanvasOperation.Deform:
-                        operationAction = new DeformingAction();
+                        operationAction = new CurveBendingAction();
                         break;
                     case CanvasOperation.Union:
                         operationAction = new ClippingAction(ClipOperation.Union);
@@ -221,7 +221,7 @@ namespace Ixtador.Forms.Cad.Factory
                         operationAction = new ClippingAction(ClipOperation.Intersection);
                         break;
                     case CanvasOperation.Difference:
-                        operationAction = new ClippingAction(ClipOperation.Difference);
+                        operationAction = new ClippingAction(ClipOperation.DifferenceAB);
                         break;
                     case CanvasOperation.ShapeBoundaryBoxEdit:
                         operationAction = new ShapeBoundaryBoxEditingAction(true);

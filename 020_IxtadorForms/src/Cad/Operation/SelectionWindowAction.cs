@@ -94,7 +94,7 @@ namespace Ixtador.Forms.Cad.Operation
             bool result = false;
 
             // Angle of the drag from start point to end point, which sets the selection mode.
-            float anglie = Convert.ToSingle(CalculateAngle(this.windowPoint0.X, this.windowPoint0.Y, this.windowPoint2.X, this.windowPoint2.Y));
+            float anglie = Convert.ToSingle(Math.Atan2(this.windowPoint2.Y - this.windowPoint0.Y, this.windowPoint2.X - this.windowPoint0.X));
             //2개의 좌표점을 이용하여 창 사각형의 방향 계산
 
             if (anglie > (float)(Math.PI / 2 * -1) && anglie < (float)(Math.PI / 2))
@@ -152,11 +152,11 @@ namespace Ixtador.Forms.Cad.Operation
             // colours.
             if (this.selectOnlyInsideShapes == true)
             {
-                graphics.DrawRectangle(minX, minY, maxX, maxY, this.actionReceiver.ReadDefaultDrawingValue().SelectBoxColor, this.actionReceiver.ReadDefaultDrawingValue().SelectBoxFillColor);
+                graphics.DrawNonDashedRectangle(minX, minY, maxX, maxY, this.actionReceiver.Environment.SelectionWindowBorderColorInsideShapes, this.actionReceiver.Environment.SelectionWindowBackgroundColorInsideShapes);
             }
             else
             {
-                graphics.DrawDashedRectangle(minX, minY, maxX, maxY, this.actionReceiver.ReadDefaultDrawingValue().CrossingSelectBoxColor, this.actionReceiver.ReadDefaultDrawingValue().CrossingSelectBoxFillColor);
+                graphics.DrawDashedRectangle(minX, minY, maxX, maxY, this.actionReceiver.Environment.SelectionWindowBorderColorCrossesOrInsideShapes, this.actionReceiver.Environment.SelectionWindowBackgroundColorCrossesOrInsideShapes);
             }
         }
 
