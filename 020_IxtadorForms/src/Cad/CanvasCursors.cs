@@ -161,13 +161,13 @@ namespace Ixtador.Forms.Cad
         {
             // The hand cursors come from embedded icon resources instead of being drawn. The icon
             // is converted to a bitmap so that GetHicon can produce a cursor handle.
-            System.Drawing.Icon openHandIcon = Properties.Resources.OpenHand;
+            System.Drawing.Icon openHandIcon = Properties.Resources.panCurRelease;
             System.Drawing.Bitmap openHandBitmap = openHandIcon.ToBitmap();
             m_OpenHandCursor = new Cursor(openHandBitmap.GetHicon());
         }
         private static void CreateClosedHandCursor()
         {
-            System.Drawing.Icon closedHandIcon = Properties.Resources.ClosedHand;
+            System.Drawing.Icon closedHandIcon = Properties.Resources.panCurDrag;
             System.Drawing.Bitmap closedHandBitmap = closedHandIcon.ToBitmap();
             m_ClosedHandCursor = new Cursor(closedHandBitmap.GetHicon());
         }

@@ -7,6 +7,7 @@ namespace Ixtador.Forms.Cad
     using Ixtador.Framework.Shapes;
     using Ixtador.Forms.Cad.Dialog;
     using Ixtador.Framework.Text;
+    using Ixtador.Framework;
     
     /// <summary>
     /// This class exposes utility functions to check and filter shapes
@@ -54,29 +55,29 @@ namespace Ixtador.Forms.Cad
             // Locked flag.
             PagedList<IxtadorShape> unlockedShapes = new PagedList<IxtadorShape>();
             // One searcher is built per call and reused for every shape in the loop.
-            ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = ShapeCompositeIndexSearcher.Create(actReceiver.WorkSpace);
+            ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = new ShapeCompositeIndexSearcher(actReceiver.Document);
             foreach (var shape in shapeList)
             {
                 if ((shape.Flags & IxtadorShapeFlags.Locked) != IxtadorShapeFlags.Locked)
                 {
-                    var compositeIndex = ixtadorShapeCompositeSearcher.FindCompositeIndex(shape);
+                    var compositeIndex = ixtadorShapeCompositeSearcher.FindShapeIndex(shape);
                     // Unlike GetShapesNotLockedOrNotInLockedLayers, an unlocked shape with no
                     // composite index throws here instead of being skipped.
                     if (compositeIndex != null)
                     {
-                        IxtadorLayer layer = actReceiver.WorkSpace.Layers.FindLayer(compositeIndex.LayerNo);
+                        IxtadorLayer layer = actReceiver.Document.Layers[compositeIndex.LayerIndex];
                         if ((layer.LayerFlags & IxtadorLayerFlags.Locked) != IxtadorLayerFlags.Locked)
                             unlockedShapes.Add(shape);
                     }
                     else
-                        throw new IxtadorException(Strings.S_CANVASUTIL_ERROR_SHAPE_NO_EXIST);
+                        throw new IxtadorFrameworkException(ErrorCode.InvalidArguments, Strings.S_CANVASUTIL_ERROR_SHAPE_NO_EXIST);
                 }
             }
             return unlockedShapes;
         }
 
         /// <summary>
-        /// Returns list of Shape whose flags are not exactly the Enable flag
+        /// Returns list of Shape whose flags are not exactly the Disabled flag
         /// </summary>
         /// <param name="shapeList"></param>
         /// <returns></returns>
@@ -85,9 +86,9 @@ namespace Ixtador.Forms.Cad
             PagedList<IxtadorShape> enableShapes = new PagedList<IxtadorShape>();
             foreach (var shape in shapeList)
             {
-                // Keeps every shape whose flags differ from exactly Enable, so a shape with Enable
-                // plus any other flag is kept and one with only Enable is dropped.
-                if (shape.Flags != IxtadorShapeFlags.Enable)
+                // Keeps every shape whose flags differ from exactly Disabled, so a shape with
+                // Disabled plus any other flag is kept and one with only Disabled is dropped.
+                if (shape.Flags != IxtadorShapeFlags.Disabled)
                 {
                     enableShapes.Add(shape);
                 }
@@ -104,7 +105,7 @@ namespace Ixtador.Forms.Cad
         public static bool IsLockedShapeInShapeList(IEnumerable<IxtadorShape> shapeList, IActionReceiver actReceiver)
         {
             bool lockedShapeInShapeList = false;
-            ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = ShapeCompositeIndexSearcher.Create(actReceiver.WorkSpace);
+            ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = new ShapeCompositeIndexSearcher(actReceiver.Document);
             foreach (var shape in shapeList)
             {
                 // check if the shape has Locking flag
@@ -115,10 +116,10 @@ namespace Ixtador.Forms.Cad
                 }
 
                 // check if the Layer flag is Locked
-                var compositeIndex = ixtadorShapeCompositeSearcher.FindCompositeIndex(shape);
+                var compositeIndex = ixtadorShapeCompositeSearcher.FindShapeIndex(shape);
                 if (compositeIndex != null)
                 {
-                    IxtadorLayer layer = actReceiver.WorkSpace.Layers.FindLayer(compositeIndex.LayerNo);
+                    IxtadorLayer layer = actReceiver.Document.Layers[compositeIndex.LayerIndex];
                     if ((layer.LayerFlags & IxtadorLayerFlags.Locked) > 0)
                     {
                         lockedShapeInShapeList = true;
@@ -126,7 +127,7 @@ namespace Ixtador.Forms.Cad
                     }
                 }                
                 else
-                    throw new IxtadorException(Strings.S_CANVASUTIL_ERROR_SHAPE_NO_EXIST);
+                    throw new IxtadorFrameworkException(ErrorCode.InvalidArguments, Strings.S_CANVASUTIL_ERROR_SHAPE_NO_EXIST);
             }
             return lockedShapeInShapeList;
         }
@@ -142,7 +143,7 @@ namespace Ixtador.Forms.Cad
             bool lockedShapeInShapeList = false;
             // Same rules as the IActionReceiver overload, but layers are looked up in the given
             // document instead of the workspace.
-            ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = ShapeCompositeIndexSearcher.Create(shapeDocument);
+            ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = new ShapeCompositeIndexSearcher(shapeDocument);
             foreach (var shape in shapeList)
             {
                 // check if the shape has Locking flag
@@ -153,10 +154,10 @@ namespace Ixtador.Forms.Cad
                 }
 
                 // check if the Layer flag is Locked
-                var compositeIndex = ixtadorShapeCompositeSearcher.FindCompositeIndex(shape);
+                var compositeIndex = ixtadorShapeCompositeSearcher.FindShapeIndex(shape);
                 if (compositeIndex != null)
                 {
-                    IxtadorLayer layer = shapeDocument.Layers.FindLayer(compositeIndex.LayerNo);
+                    IxtadorLayer layer = shapeDocument.Layers[compositeIndex.LayerIndex];
                     if ((layer.LayerFlags & IxtadorLayerFlags.Locked) > 0)
                     {
                         lockedShapeInShapeList = true;
@@ -164,7 +165,7 @@ namespace Ixtador.Forms.Cad
                     }
                 }
                 else
-                    throw new IxtadorException(Strings.S_CANVASUTIL_ERROR_SHAPE_NO_EXIST);
+                    throw new IxtadorFrameworkException(ErrorCode.InvalidArguments, Strings.S_CANVASUTIL_ERROR_SHAPE_NO_EXIST);
             }
             return lockedShapeInShapeList;
         }
@@ -184,7 +185,7 @@ namespace Ixtador.Forms.Cad
                 {
                     IxtadorHatch hatch = (IxtadorHatch)shape;
                     // Non-hatch shapes always pass; only associated hatches are dropped.
-                    if (hatch.IsAssociated == false)
+                    if (hatch.Associativity == false)
                     {
                         shapes.Add(hatch);
                     }
@@ -211,13 +212,13 @@ namespace Ixtador.Forms.Cad
                 if (shape.ShapeType == IxtadorShapeType.PathText)
                 {
                     IxtadorPathText text = (IxtadorPathText)shape;
-                    if (text.IsAssociated == false)
+                    if (text.Associativity == false)
                         tempShapes.Add(text);
                 }
                 else if (shape.ShapeType == IxtadorShapeType.Hatch)
                 {
                     IxtadorHatch hatch = (IxtadorHatch)shape;
-                    if (hatch.IsAssociated == false)
+                    if (hatch.Associativity == false)
                         tempShapes.Add(hatch);
                 }
                 else
@@ -240,7 +241,7 @@ namespace Ixtador.Forms.Cad
                 if (shape.ShapeType == IxtadorShapeType.PathText)
                 {
                     IxtadorPathText text = (IxtadorPathText)shape;
-                    if (text.IsAssociated == false)
+                    if (text.Associativity == false)
                         shapes.Add(text);
                 }
                 else
@@ -260,7 +261,7 @@ namespace Ixtador.Forms.Cad
             bool isShapeListLockedorHidden = false;
 
             // preparation for shape composite index
-            ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = ShapeCompositeIndexSearcher.Create(actReceiver.WorkSpace);
+            ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = new ShapeCompositeIndexSearcher(actReceiver.Document);
             
             foreach (var shape in shapeList)
             {
@@ -273,10 +274,10 @@ namespace Ixtador.Forms.Cad
                 }
 
                 // check if the Layer flag is Locked or Hidden
-                var compositeIndex = ixtadorShapeCompositeSearcher.FindCompositeIndex(shape);
+                var compositeIndex = ixtadorShapeCompositeSearcher.FindShapeIndex(shape);
                 if (compositeIndex != null)
                 {
-                    IxtadorLayer layer = actReceiver.WorkSpace.Layers.FindLayer(compositeIndex.LayerNo);
+                    IxtadorLayer layer = actReceiver.Document.Layers[compositeIndex.LayerIndex];
                     if ((layer.LayerFlags & IxtadorLayerFlags.Locked) > 0 ||
                         (layer.LayerFlags & IxtadorLayerFlags.Hidden) > 0)
                     {
@@ -285,7 +286,7 @@ namespace Ixtador.Forms.Cad
                     }
                 }                
                 else
-                    throw new IxtadorException(Strings.S_CANVASUTIL_ERROR_SHAPE_NO_EXIST);
+                    throw new IxtadorFrameworkException(ErrorCode.InvalidArguments, Strings.S_CANVASUTIL_ERROR_SHAPE_NO_EXIST);
             }
             return isShapeListLockedorHidden;
         }
@@ -357,7 +358,7 @@ namespace Ixtador.Forms.Cad
 
             // shape composite index searcher is expensive to create
             // so we create this object outside the loop here
-            ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = ShapeCompositeIndexSearcher.Create(shapeDocument);
+            ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = new ShapeCompositeIndexSearcher(shapeDocument);
 
             IxtadorLayer layer;
             // container for the result of searching for existing shape composite
@@ -371,13 +372,13 @@ namespace Ixtador.Forms.Cad
                 {
                     // Shapes without a composite index are silently left out of the result rather
                     // than raising an error.
-                    containerOld = ixtadorShapeCompositeSearcher.FindCompositeIndex(s);
+                    containerOld = ixtadorShapeCompositeSearcher.FindShapeIndex(s);
 
                     // check if this shape is found in Layer list
                     if (containerOld != null)
                     {
-                        layerNo = containerOld.LayerNo;
-                        layer = shapeDocument.Layers.FindLayer(layerNo);
+                        layerNo = containerOld.LayerIndex;
+                        layer = shapeDocument.Layers[layerNo];
 
                         // add this shape in notLockedShapes, if it is not in a locked layer
                         if ((layer.LayerFlags & IxtadorLayerFlags.Locked) != IxtadorLayerFlags.Locked)
@@ -408,13 +409,13 @@ namespace Ixtador.Forms.Cad
             else
             {
                 bool isInLockedLayer = false;
-                ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = ShapeCompositeIndexSearcher.Create(shapeDocument);
-                var compositeIndex = ixtadorShapeCompositeSearcher.FindCompositeIndex(shape);
+                ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = new ShapeCompositeIndexSearcher(shapeDocument);
+                var compositeIndex = ixtadorShapeCompositeSearcher.FindShapeIndex(shape);
                 // A shape with no composite index counts as not in a locked layer.
                 if (null != compositeIndex)
                 {
-                    int layerNo = compositeIndex.LayerNo;
-                    IxtadorLayer layer = shapeDocument.Layers.FindLayer(layerNo);
+                    int layerNo = compositeIndex.LayerIndex;
+                    IxtadorLayer layer = shapeDocument.Layers[layerNo];
 
                     if ((layer.LayerFlags & IxtadorLayerFlags.Locked) == IxtadorLayerFlags.Locked)
                     {
@@ -439,11 +440,11 @@ namespace Ixtador.Forms.Cad
             else
             {
                 bool isInLockedLayer = false;
-                var compositeIndex = compositeSearcher.FindCompositeIndex(shape);
+                var compositeIndex = compositeSearcher.FindShapeIndex(shape);
                 if (null != compositeIndex)
                 {
-                    int layerNo = compositeIndex.LayerNo;
-                    IxtadorLayer layer = shapeDocument.Layers.FindLayer(layerNo);
+                    int layerNo = compositeIndex.LayerIndex;
+                    IxtadorLayer layer = shapeDocument.Layers[layerNo];
 
                     if ((layer.LayerFlags & IxtadorLayerFlags.Locked) == IxtadorLayerFlags.Locked)
                     {
@@ -464,21 +465,21 @@ namespace Ixtador.Forms.Cad
         public static bool IsShapeIsNonSelectableOrInNonSelectableLayer(IxtadorShape shape, ShapeDocument shapeDocument)
         {
             // The per-call searcher is only built when the shape itself is selectable.
-            if ((shape.Flags & IxtadorShapeFlags.NonSelectable) == IxtadorShapeFlags.NonSelectable)
+            if ((shape.Flags & IxtadorShapeFlags.NotSelectable) == IxtadorShapeFlags.NotSelectable)
             {
                 return true;
             }
             else
             {
                 bool isInNonSelectableLayer = false;
-                ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = ShapeCompositeIndexSearcher.Create(shapeDocument);
-                var compositeIndex = ixtadorShapeCompositeSearcher.FindCompositeIndex(shape);
+                ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = new ShapeCompositeIndexSearcher(shapeDocument);
+                var compositeIndex = ixtadorShapeCompositeSearcher.FindShapeIndex(shape);
                 if (null != compositeIndex)
                 {
-                    int layerNo = compositeIndex.LayerNo;
-                    IxtadorLayer layer = shapeDocument.Layers.FindLayer(layerNo);
+                    int layerNo = compositeIndex.LayerIndex;
+                    IxtadorLayer layer = shapeDocument.Layers[layerNo];
 
-                    if ((layer.LayerFlags & IxtadorLayerFlags.NonSelectable) == IxtadorLayerFlags.NonSelectable)
+                    if ((layer.LayerFlags & IxtadorLayerFlags.NotSelectable) == IxtadorLayerFlags.NotSelectable)
                     {
                         isInNonSelectableLayer = true;
                     }
@@ -493,20 +494,20 @@ namespace Ixtador.Forms.Cad
         /// </summary>
         public static bool IsShapeIsNonSelectableOrInNonSelectableLayer(IxtadorShape shape, ShapeDocument shapeDocument, ShapeCompositeIndexSearcher compositeSearcher)
         {
-            if ((shape.Flags & IxtadorShapeFlags.NonSelectable) == IxtadorShapeFlags.NonSelectable)
+            if ((shape.Flags & IxtadorShapeFlags.NotSelectable) == IxtadorShapeFlags.NotSelectable)
             {
                 return true;
             }
             else
             {
                 bool isInNonSelectableLayer = false;
-                var compositeIndex = compositeSearcher.FindCompositeIndex(shape);
+                var compositeIndex = compositeSearcher.FindShapeIndex(shape);
                 if (null != compositeIndex)
                 {
-                    int layerNo = compositeIndex.LayerNo;
-                    IxtadorLayer layer = shapeDocument.Layers.FindLayer(layerNo);
+                    int layerNo = compositeIndex.LayerIndex;
+                    IxtadorLayer layer = shapeDocument.Layers[layerNo];
 
-                    if ((layer.LayerFlags & IxtadorLayerFlags.NonSelectable) == IxtadorLayerFlags.NonSelectable)
+                    if ((layer.LayerFlags & IxtadorLayerFlags.NotSelectable) == IxtadorLayerFlags.NotSelectable)
                     {
                         isInNonSelectableLayer = true;
                     }
@@ -532,11 +533,11 @@ namespace Ixtador.Forms.Cad
             else
             {
                 bool isInHiddenLayer = false;
-                var compositeIndex = compositeSearcher.FindCompositeIndex(shape);
+                var compositeIndex = compositeSearcher.FindShapeIndex(shape);
                 if (null != compositeIndex)
                 {
-                    int layerNo = compositeIndex.LayerNo;
-                    IxtadorLayer layer = shapeDocument.Layers.FindLayer(layerNo);
+                    int layerNo = compositeIndex.LayerIndex;
+                    IxtadorLayer layer = shapeDocument.Layers[layerNo];
 
                     if ((layer.LayerFlags & IxtadorLayerFlags.Hidden) == IxtadorLayerFlags.Hidden)
                     {
@@ -558,7 +559,7 @@ namespace Ixtador.Forms.Cad
         {
             // If shape is hidden, then nothing to check
             if (((shape.Flags & IxtadorShapeFlags.Hidden) > 0) ||
-                ((shape.Flags & IxtadorShapeFlags.NonSelectable) > 0))
+                ((shape.Flags & IxtadorShapeFlags.NotSelectable) > 0))
             {
                 return true;
             }
@@ -571,7 +572,7 @@ namespace Ixtador.Forms.Cad
                 isInHiddenLayer = true;
             }
 
-            if ((layer.LayerFlags & IxtadorLayerFlags.NonSelectable) != 0)
+            if ((layer.LayerFlags & IxtadorLayerFlags.NotSelectable) != 0)
             {
                 isInNonSelectableLayer = true;
             }
@@ -594,7 +595,7 @@ namespace Ixtador.Forms.Cad
             {
                 // Only the application's own copy format counts; other clipboard content such as
                 // text is ignored.
-                if (clipboardData.GetDataPresent(SR.S_CopyPasteShapeDataFormat))
+                if (clipboardData.GetDataPresent(Ixtador.Framework.Properties.Resources.S_CopyPasteShapeDataFormat))
                     isShapVisibleToPaste = true;
             }
 
@@ -618,12 +619,12 @@ namespace Ixtador.Forms.Cad
             else
             {
                 bool isInLockedOrHiddenLayer = false;
-                ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = ShapeCompositeIndexSearcher.Create(shapeDocument);
-                var compositeIndex = ixtadorShapeCompositeSearcher.FindCompositeIndex(shape);
+                ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = new ShapeCompositeIndexSearcher(shapeDocument);
+                var compositeIndex = ixtadorShapeCompositeSearcher.FindShapeIndex(shape);
                 if (null != compositeIndex)
                 {
-                    int layerNo = compositeIndex.LayerNo;
-                    IxtadorLayer layer = shapeDocument.Layers.FindLayer(layerNo);
+                    int layerNo = compositeIndex.LayerIndex;
+                    IxtadorLayer layer = shapeDocument.Layers[layerNo];
 
                     if ((layer.LayerFlags & IxtadorLayerFlags.Locked) == IxtadorLayerFlags.Locked
                         || (layer.LayerFlags & IxtadorLayerFlags.Hidden) == IxtadorLayerFlags.Hidden)
@@ -648,12 +649,12 @@ namespace Ixtador.Forms.Cad
             // Layer flags are only inspected when the shape itself is neither locked nor hidden.
             if ((shape.Flags & IxtadorShapeFlags.Locked) != IxtadorShapeFlags.Locked && (shape.Flags & IxtadorShapeFlags.Hidden) != IxtadorShapeFlags.Hidden)
             {
-                var ixtadorShapeCompositeSearcher = ShapeCompositeIndexSearcher.Create(shapeDocument);
-                var compositeIndex = ixtadorShapeCompositeSearcher.FindCompositeIndex(shape);
+                var ixtadorShapeCompositeSearcher = new ShapeCompositeIndexSearcher(shapeDocument);
+                var compositeIndex = ixtadorShapeCompositeSearcher.FindShapeIndex(shape);
                 if (null != compositeIndex)
                 {
-                    int layerNo = compositeIndex.LayerNo;
-                    IxtadorLayer layer = shapeDocument.Layers.FindLayer(layerNo);
+                    int layerNo = compositeIndex.LayerIndex;
+                    IxtadorLayer layer = shapeDocument.Layers[layerNo];
 
                     if ((layer.LayerFlags & IxtadorLayerFlags.Locked) == IxtadorLayerFlags.Locked
                         || (layer.LayerFlags & IxtadorLayerFlags.Hidden) == IxtadorLayerFlags.Hidden)
@@ -681,13 +682,13 @@ namespace Ixtador.Forms.Cad
             //Fill the new layer properties
             IxtadorLayer newLayer = new IxtadorLayer();
             // A new layer starts with no flags: visible, unlocked and selectable.
-            newLayer.Name = newLayerName;
+            newLayer.LayerName = newLayerName;
             newLayer.LayerFlags = IxtadorLayerFlags.None;
 
             //Update Document.
-            ShapeDocument sDocument = Ixtador.Framework.Shapes.ShapeDocument.Create();
-            sDocument.Layers.AddLayer(newLayer);
-            iActReceiver.RefreshUI(sDocument);
+            ShapeDocument sDocument = new ShapeDocument();
+            sDocument.Layers.Add(newLayer);
+            iActReceiver.AddNewShapes(sDocument);
 
             return newLayer;
         }
@@ -704,7 +705,7 @@ namespace Ixtador.Forms.Cad
             // With one layer or fewer no lookups are made and false is returned.
             if (shapeDocument.Layers.Count > 1)
             {
-                ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = ShapeCompositeIndexSearcher.Create(shapeDocument);
+                ShapeCompositeIndexSearcher ixtadorShapeCompositeSearcher = new ShapeCompositeIndexSearcher(shapeDocument);
                 // int.MinValue marks "no layer seen yet"; the first shape's layer becomes the
                 // reference and later shapes are compared with it.
                 int layerNo = int.MinValue;
@@ -712,19 +713,19 @@ namespace Ixtador.Forms.Cad
                 {
                     // Every shape is expected to have a composite index; none here leads to a
                     // NullReferenceException on LayerNo.
-                    var compositeIndex = ixtadorShapeCompositeSearcher.FindCompositeIndex(shape);
+                    var compositeIndex = ixtadorShapeCompositeSearcher.FindShapeIndex(shape);
 
                     if (layerNo == int.MinValue)
                     {
-                        layerNo = compositeIndex.LayerNo;
+                        layerNo = compositeIndex.LayerIndex;
                         continue;
                     }//if (layerNo == int.MinValue)
 
-                    if (layerNo != compositeIndex.LayerNo)
+                    if (layerNo != compositeIndex.LayerIndex)
                     {
                         areMultipleLayers = true;
                         break;
-                    }//if (layerNo != compositeIndex.LayerNo)
+                    }//if (layerNo != compositeIndex.LayerIndex)
                 }
             }//if (shapeDocument.Layers.Count > 1)
             return areMultipleLayers;
@@ -762,7 +763,7 @@ namespace Ixtador.Forms.Cad
             // int.MinValue means no layer was chosen, so the active layer stays unchanged.
             if (layerNo > int.MinValue)
             {
-                ((Canvas)iActReceiver).ActivateLayer(iActReceiver.WorkSpace.Layers.FindLayer(layerNo));
+                ((Canvas)iActReceiver).SelectLayer(iActReceiver.Document.Layers[layerNo]);
             }//if (layerNo > int.MinValue)
         }
 
@@ -795,8 +796,8 @@ namespace Ixtador.Forms.Cad
         {
             // Throws if the shape has no composite index, since LayerNo is read from a null
             // result.
-            int layerNo = ShapeCompositeIndexSearcher.Create(iActReceiver.WorkSpace).FindCompositeIndex(shape).LayerNo;
-            ((Canvas)iActReceiver).ActivateLayer(iActReceiver.WorkSpace.Layers.FindLayer(layerNo));
+            int layerNo = new ShapeCompositeIndexSearcher(iActReceiver.Document).FindShapeIndex(shape).LayerIndex;
+            ((Canvas)iActReceiver).SelectLayer(iActReceiver.Document.Layers[layerNo]);
 
             return layerNo;
         }
@@ -812,36 +813,33 @@ namespace Ixtador.Forms.Cad
             // layer name matches.
             int layerNo = int.MinValue;
             // The dialog is shown only when the selection spans more than one layer.
-            if (AreTheaseShapesBelongsToMultipleLayers(iActReceiver.WorkSpace, selectedShapes))
+            if (AreTheaseShapesBelongsToMultipleLayers(iActReceiver.Document, selectedShapes))
             {
-                ILayerSelectDialog layerDlg = (ILayerSelectDialog)iActReceiver.CanvasDialogManager.GetDialog(CanvasDialogType.LayerSelect);                
-                layerDlg.FillLayers(iActReceiver);
+                ILayerSelectDialog layerDlg = (ILayerSelectDialog)iActReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.LayerSelect);                
+                layerDlg.Initialize(iActReceiver);
 
-                // Hide the selectable & hidden layers
-                layerDlg.ShowHidenLayers = false;
-
-                DialogResult result = layerDlg.ShowDialog();
+                DialogResult result = layerDlg.ShowFormModal();
 
                 if (result == DialogResult.OK)
                 {
                     string recentSelectedLayerName = string.Empty;
 
-                    if (layerDlg.IsExisting)
+                    if (layerDlg.ExistingLayerSelect)
                     {
-                        IxtadorLayer layer = iActReceiver.FindLayer(layerDlg.SelectedLayerName);
+                        IxtadorLayer layer = FindLayer(iActReceiver.Document, layerDlg.SelectedLayerName);
 
                         if (layer != null)
                         {
                             recentSelectedLayerName = layer.LayerName;
 
                             // Invalidate the Status bar
-                            iActReceiver.RefreshUI(InvalidateViewLevels.ActionLayers, true);
+                            iActReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, true);
                         }                        
-                    }//if (layerDlg.IsExisting)
-                    else if (layerDlg.IsNewLayer)
+                    }//if (layerDlg.ExistingLayerSelect)
+                    else if (layerDlg.NewLayerSelect)
                     {
-                        recentSelectedLayerName = layerDlg.NewLayerName;
-                    }//else if (layerDlg.IsNewLayer)
+                        recentSelectedLayerName = layerDlg.EnteredTextValue;
+                    }//else if (layerDlg.NewLayerSelect)
 
                     // An empty name means neither an existing layer was found nor a new name
                     // given, so no search is made.
@@ -852,23 +850,35 @@ namespace Ixtador.Forms.Cad
                         // Searches layer numbers 0..Count-1 for the first layer whose name matches
                         // exactly (case-sensitive), assuming layer numbers are contiguous from
                         // zero.
-                        while (currentLayerNo < iActReceiver.WorkSpace.Layers.Count)
+                        while (currentLayerNo < iActReceiver.Document.Layers.Count)
                         {
-                            if (iActReceiver.WorkSpace.Layers.FindLayer(currentLayerNo).LayerName.Equals(recentSelectedLayerName))
+                            if (iActReceiver.Document.Layers[currentLayerNo].LayerName.Equals(recentSelectedLayerName))
                             {                                
                                 layerNo = currentLayerNo;                                
                                 break;
                             }
 
                             ++currentLayerNo;
-                        }//while (currentLayerNo < iActReceiver.WorkSpace.Layers.Count)
+                        }//while (currentLayerNo < iActReceiver.Document.Layers.Count)
 
                     }//if (recentSelectedLayerName.Equals(string.Empty) == false)
                 }//if (result == DialogResult.OK)                
                 
                 
-            }//if (AreTheaseShapesBelongsToMultipleLayers(iActReceiver.WorkSpace, selectedShapes))
+            }//if (AreTheaseShapesBelongsToMultipleLayers(iActReceiver.Document, selectedShapes))
             return layerNo;
+        }
+
+        private static IxtadorLayer FindLayer(ShapeDocument shapeDocument, string layerName)
+        {
+            foreach (IxtadorLayer layer in shapeDocument.Layers)
+            {
+                if (layer.LayerName == layerName)
+                {
+                    return layer;
+                }
+            }
+            return null;
         }
     }
 }

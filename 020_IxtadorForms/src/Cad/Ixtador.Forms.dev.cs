@@ -180,7 +180,7 @@ namespace Ixtador.Forms.Cad
 
         public static void CopySelectedShapesToClipboard(IActionReceiver actReceiver)
         {
-            var lUnit = actReceiver.Unit;
+            var lUnit = actReceiver.Document.Units;
             var lSelectedShapes = actReceiver.SelectedShapes;
 
             var lMstream = new MemoryStream();
@@ -188,21 +188,21 @@ namespace Ixtador.Forms.Cad
             // The write order here (unit, shape count, then a type tag and body per shape) is the
             // clipboard format. FillShapesFromClipboardAndGetCopiedShapeUnit reads it back in
             // exactly this order, so both must change together.
-            FileUtilities.Write(ref lUnit, lBinWriter, FileUtilities.CurrentVersion);
+            lUnit.Serialize(lBinWriter, FileHeader.Version);
             lBinWriter.Write(lSelectedShapes.Count);
             foreach (var shpSelectShape in lSelectedShapes)
             {
                 // The type tag goes before each shape body because the reader must pick the
                 // concrete class through IxtadorShape.Create before it can read the body.
                 lBinWriter.Write((int)shpSelectShape.ShapeType);
-                FileUtilities.Write(shpSelectShape, lBinWriter, FileUtilities.CurrentVersion);
+                shpSelectShape.Serialize(lBinWriter, FileHeader.Version);
             }
             // Closing the writer also closes the MemoryStream. ToArray still works on a closed
             // MemoryStream, so the bytes can be taken afterwards.
             lBinWriter.Close();
 
             var lDataObj = new MyDataObject();
-            lDataObj.SetData(PropertiesUtilityViewModel.cMyDataFormat, lMstream.ToArray());
+            lDataObj.SetData(Ixtador.Framework.Properties.Resources.S_CopyPasteShapeDataFormat, lMstream.ToArray());
             Clipboard.SetDataObject(lDataObj);
         }
 
@@ -215,27 +215,24 @@ namespace Ixtador.Forms.Cad
         public static Unit FillShapesFromClipboardAndGetCopiedShapeUnit(List<IxtadorShape> shapeList)
         {
             var lDataObj = Clipboard.GetDataObject();
-            Unit lCopyShapesUnit = new Unit();
+            Unit lCopyShapesUnit = Unit.Millimeters;
             if (lDataObj != null)
             {
-                if (lDataObj.GetDataPresent(PropertiesUtilityViewModel.cMyDataFormat))
+                if (lDataObj.GetDataPresent(Ixtador.Framework.Properties.Resources.S_CopyPasteShapeDataFormat))
                 {
-                    var lMstreamClipData = new MemoryStream((byte[])lDataObj.GetData(PropertiesUtilityViewModel.cMyDataFormat));
+                    var lMstreamClipData = new MemoryStream((byte[])lDataObj.GetData(Ixtador.Framework.Properties.Resources.S_CopyPasteShapeDataFormat));
                     var lBinReaderClipData = new BinaryReader(lMstreamClipData);
                     // The data is read with the current version rather than a version stored in
                     // the data. This only works for clipboard data written by this same build of
                     // the format.
-                    FileUtilities.Read(ref lCopyShapesUnit, lBinReaderClipData, FileUtilities.CurrentVersion);
+                    lCopyShapesUnit.Deserialize(lBinReaderClipData, FileHeader.Version);
                     // Each shape read moves the stream forward. A count that does not match the
                     // bytes that follow makes ReadInt32 throw at the end of the stream.
                     var lCopyShapesCt = lBinReaderClipData.ReadInt32();
                     for (int i = 0; i < lCopyShapesCt; i++)
                     {
-                        IxtadorShape lRefShape = IxtadorShape.Create((IxtadorShapeType)lBinReaderClipData.ReadInt32());
-                        FileUtilities.Read(lRefShape, lBinReaderClipData, FileUtilities.CurrentVersion);
-                        // Pasted shapes start unselected, whatever their selection state was when
-                        // they were copied.
-                        lRefShape.SelectedStateFlag = false;
+                        IxtadorShape lRefShape = Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)lBinReaderClipData.ReadInt32());
+                        lRefShape.Deserialize(lBinReaderClipData, FileHeader.Version);
                         shapeList.Add(lRefShape);
                     }
                 }

@@ -21,5 +21,11 @@ namespace Ixtador.Framework
         /// preferences; readers fill texts with them when asked to.
         /// </summary>
         public static IList<HatchPattern> DefaultHatchPatterns { get; set; }
+
+        /// <summary>
+        /// The shapes' editing style the designer's preferences choose; the canvas's editing
+        /// factory reads it.
+        /// </summary>
+        public static Ixtador.Framework.Shapes.ShapeEditingStyle ShapeEditingMode { get; set; }
     }
 }

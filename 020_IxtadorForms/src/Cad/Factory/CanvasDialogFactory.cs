@@ -32,46 +32,46 @@ namespace Ixtador.Forms.Cad.Factory
             switch(dialogType)
             {
                 case CanvasDialogType.HatchingInserting:
-                    return new Dialog.HatchingInserting();
+                    return new Dialog.HatchInsertingDialog();
                 case CanvasDialogType.HatchingEditing:
-                    return new Dialog.HatchingEditing();
+                    return new Dialog.HatchEditingDialog();
                 case CanvasDialogType.ScaleFactor:
                     return new Dialog.ScaleFactor();
                 case CanvasDialogType.ArrayCreating:
-                    return new Dialog.ArrayCreating();
+                    return new Dialog.ArrayCreatingDialog();
                 case CanvasDialogType.RectangularArrayEditing:
-                    return new Dialog.RectangularArrayEditing();
+                    return new Dialog.RectangularArrayEditingDialog();
                 case CanvasDialogType.FilletRadius:
                     return new Dialog.FilletRadius();
                 case CanvasDialogType.SimpleText:
-                    return new Dialog.SimpleText();
+                    return new Dialog.SimpleTextDialog();
                 case CanvasDialogType.SimplifyPolylinesTolerance:
-                    return new Dialog.SimplifyPolylinesTolerance();
+                    return new Dialog.SimplifyPolylinesToleranceDialog();
                 case CanvasDialogType.JoiningTolerance:
-                    return new Dialog.JoiningTolerance();
+                    return new Dialog.JoiningToleranceDialog();
                 case CanvasDialogType.Mirroring:
-                    return new Dialog.Mirroring();
+                    return new Dialog.MirrorDialog();
                 case CanvasDialogType.OverlapRemoving:
-                    return new Dialog.OverlapRemoving();
+                    return new Dialog.OverlapRemovingDialog();
                 case CanvasDialogType.Divide:
-                    return new Dialog.Divide();
+                    return new Dialog.DivideDialog();
                 case CanvasDialogType.SymmetricPolylineInserting:
                     return new Dialog.SymmetricPolylineInserting();
                 case CanvasDialogType.SymmetricPolylineNoOfSides:
                     return new Dialog.SymmetricPolylineNoOfSides();
                 case CanvasDialogType.PolarArrayEditing:
-                    return new Dialog.PolarArrayEditing();
+                    return new Dialog.PolarArrayEditingDialog();
                 case CanvasDialogType.TextEditing:
                     return new Dialog.TextEditing();
                 // Path text reuses the plain text editing dialog.
                 case CanvasDialogType.PathTextEditing:
                     return new Dialog.TextEditing();
                 case CanvasDialogType.SequenceEdit:
-                    return new Dialog.SequenceEdit();
+                    return new Dialog.SequenceEditorDialog();
                 case CanvasDialogType.SpiralEditing:
-                    return new Dialog.SpiralEditing();
+                    return new Dialog.SpiralEditingDialog();
                 case CanvasDialogType.BezierPathFreehandSmoothness:
-                    return new Dialog.BezierPathFreehandSmoothness();
+                    return new Dialog.BezierPathSmoothnessDialog();
                 // Unlisted types yield null, so callers must check the result. Every call creates
                 // a new dialog instance.
                 default:

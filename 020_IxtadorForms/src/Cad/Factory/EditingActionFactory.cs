@@ -33,7 +33,7 @@ namespace Ixtador.Forms.Cad.Factory
                                              out ShapeEditingStyle shapeEditingStyle)
         {
             // Assigned before any return so the out value is defined even for an empty list.
-            shapeEditingStyle = ShapeEditingStyle.SpecialEditing;
+            shapeEditingStyle = ShapeEditingStyle.SpecificShapeEditing;
 
             // An empty selection gives no action; a null list throws here.
             if (shapeList.Count == 0)
@@ -48,13 +48,13 @@ namespace Ixtador.Forms.Cad.Factory
 
             // Example: not forced, not one-click and in shape editing mode gives SpecialEditing; a
             // one-click request outside forcing always gives BoundaryBoxEditing.
-            if (this._isBoundaryBoxEditingForced || (!oneClickBoundaryBoxEditingAction && (ActionManager.EditingMode == EditingMode.ShapeEditing)))
+            if (this._isBoundaryBoxEditingForced || (!oneClickBoundaryBoxEditingAction && (Ixtador.Framework.ApplicationInformation.ShapeEditingMode == ShapeEditingStyle.SpecificShapeEditing)))
             {
-                shapeEditingStyle = ShapeEditingStyle.SpecialEditing;
+                shapeEditingStyle = ShapeEditingStyle.SpecificShapeEditing;
             }
             else
             {
-                shapeEditingStyle = ShapeEditingStyle.BoundaryBoxEditing;
+                shapeEditingStyle = ShapeEditingStyle.BoundingBoxEditing;
             }
 
             if (shapeList.Count == 1)
@@ -76,7 +76,7 @@ namespace Ixtador.Forms.Cad.Factory
                 MultipleEditingAction multipleEditingAction = new MultipleEditingAction(this._isBoundaryBoxEditingForced, oneClickBoundaryBoxEditingAction, 
                                                                                         shapeEditingStyle);
 
-                multipleEditingAction.AddShapes(shapeList);
+                multipleEditingAction.EditingShapeList.AddRange(shapeList);
 
                 return multipleEditingAction;
             }
@@ -168,7 +168,7 @@ namespace Ixtador.Forms.Cad.Factory
                         return null;
                     }
                     
-                    if (editingStyle == ShapeEditingStyle.SpecialEditing)
+                    if (editingStyle == ShapeEditingStyle.SpecificShapeEditing)
                     {
                         IxtadorShapeType type = shape.ShapeType;
                         IxtadorManipulatorType manipulatorType;
@@ -190,7 +190,7 @@ namespace Ixtador.Forms.Cad.Factory
                                     // The manipulator type picks among polyline editors; an
                                     // unmatched type leaves the action null and the method returns
                                     // null.
-                                    manipulatorType = ManipulatorHelper.GetIxtadorManipulatorTypeByCopy(shape);
+                                    manipulatorType = shape.Manipulator.ManipulatorType;
 
                                     if (manipulatorType == IxtadorManipulatorType.Polyline)
                                     {
@@ -209,7 +209,7 @@ namespace Ixtador.Forms.Cad.Factory
                                 }
                             case IxtadorShapeType.EllipticalArc:
                                 {
-                                    manipulatorType = ManipulatorHelper.GetIxtadorManipulatorTypeByCopy(shape);
+                                    manipulatorType = shape.Manipulator.ManipulatorType;
 
                                     if (manipulatorType == IxtadorManipulatorType.EllipticalArc)
                                     {
@@ -219,7 +219,7 @@ namespace Ixtador.Forms.Cad.Factory
                                     {
                                         shapeEditingAction = new CircleEditingAction((IxtadorEllipticalArc)shape);
                                     }
-                                    else if (manipulatorType == IxtadorManipulatorType.Arc)
+                                    else if (manipulatorType == IxtadorManipulatorType.CircularArc)
                                     {
                                         shapeEditingAction = new ArcEditingAction((IxtadorEllipticalArc)shape);
                                     }
@@ -294,19 +294,19 @@ namespace Ixtador.Forms.Cad.Factory
                     else
                     {
                         // Boundary box editing uses the one-click flag stored by the selection
-                        // overload, and returns before FirstEdit is assigned.
+                        // overload, and returns before the forced start is assigned.
                         ShapeBoundaryBoxEditingAction boundaryBoxEditingAction = new ShapeBoundaryBoxEditingAction(_oneClickBoundaryBoxEditingAction);
-                        boundaryBoxEditingAction.Shape = shape;                        
+                        boundaryBoxEditingAction.EditingShape = shape;                        
                         
                         return boundaryBoxEditingAction;                      
                     }
                 }
             }
 
-            // FirstEdit follows the forced flag for both built-in and subclass-supplied actions.
+            // The forced start follows the forced flag for both built-in and subclass-supplied actions.
             if (shapeEditingAction != null)
             {
-                shapeEditingAction.FirstEdit = this._isBoundaryBoxEditingForced;
+                shapeEditingAction.SpecificEditingActionStartForcefully = this._isBoundaryBoxEditingForced;
             }
 
             return shapeEditingAction;

@@ -74,29 +74,29 @@ namespace Ixtador.Forms.Cad.Factory
                 case InsertingAction.Line2Pt:
                     // Line 2 Points action
                     Line2PtInsertingAction line2PtIns = new Line2PtInsertingAction();
-                    // Line2Pt and LineContinues2Pt share one class. ContinuesAction alone tells
+                    // Line2Pt and LineContinues2Pt share one class. ContinuousMode alone tells
                     // the single-segment mode from the continuing mode.
-                    line2PtIns.ContinuesAction = false;
+                    line2PtIns.ContinuousMode = false;
                     return line2PtIns;
 
                 case InsertingAction.LineContinues2Pt:
                     // Line Continues 2 Points action
                     Line2PtInsertingAction lineContinuesLine2PtIns = new Line2PtInsertingAction();
-                    lineContinuesLine2PtIns.ContinuesAction = true;
+                    lineContinuesLine2PtIns.ContinuousMode = true;
                     return lineContinuesLine2PtIns;
 
                 case InsertingAction.LineSLA:
                     // Line SLA action
                     LineSLAInsertingAction lineSlaIns = new LineSLAInsertingAction();
                     // LineSLA and LineContinuesSLA share one class the same way, and only the
-                    // ContinuesAction flag differs.
-                    lineSlaIns.ContinuesAction = false;
+                    // ContinuesMode flag differs.
+                    lineSlaIns.ContinuesMode = false;
                     return lineSlaIns;
 
                 case InsertingAction.LineContinuesSLA:
                     // Line continues SLA action
                     LineSLAInsertingAction lineContinuesSlaIns = new LineSLAInsertingAction();
-                    lineContinuesSlaIns.ContinuesAction = true;
+                    lineContinuesSlaIns.ContinuesMode = true;
                     return lineContinuesSlaIns;
 
                 //--------- CIRCLES --------
@@ -123,7 +123,7 @@ namespace Ixtador.Forms.Cad.Factory
                 //--------- POLYLINES --------
                 case InsertingAction.PolylinePoints:
                     // Polylines through points action
-                    return new PolylinePointsInsertingAction();
+                    return new PolylineInsertingAction();
 
                 case InsertingAction.PolylineLA:
                     // Polylines using length and angle
@@ -136,7 +136,7 @@ namespace Ixtador.Forms.Cad.Factory
 
                 case InsertingAction.ArcSCEA:
                     // Actions of arcs with Start, Center and End Angle
-                    return new ArcSCEAInsertingAction();
+                    return new ArcSCEInsertingAction();
 
                 case InsertingAction.ArcCSEA:
                     // Actions of arcs with Center, Start and End Angle
@@ -144,11 +144,11 @@ namespace Ixtador.Forms.Cad.Factory
 
                 case InsertingAction.ArcCRSAEA:
                     // Actions of arcs with Center, Radius, Start and End Angle
-                    return new ArcCRSAEAInsertingAction();
+                    return new ArcCRSEInsertingAction();
 
                 case InsertingAction.ArcSET:
                     // Actions of arcs with Start, End and Tangent toint
-                    return new ArcSETInsertingAction();
+                    return new ArcSTEInsertingAction();
 
                 case InsertingAction.Arc3Pt:
                     // Actions of arcs with 3 points
@@ -158,7 +158,7 @@ namespace Ixtador.Forms.Cad.Factory
 
                 case InsertingAction.Image:
                     // Actions of raster image
-                    return new RasterImageInsertingAction();
+                    return new ImageInsertingAction();
 
                 //---------- RECTANGLE -------
                 case InsertingAction.Rectangle2Pt:
@@ -195,16 +195,16 @@ namespace Ixtador.Forms.Cad.Factory
 
                 //--------- BezierPath-------------
                 case InsertingAction.BezierPath:
-                    return new BezierPathCreatingAction();
+                    return new BezierPathInsertingAction();
 
                 case InsertingAction.FreehandPath:
-                    return new FreehandCreatingAction();
+                    return new FreehandPathInsertingAction();
 
                 case InsertingAction.Path:
                     return new PathInsertingAction();
 
                 case InsertingAction.TextHorizontal:
-                    return new TextHorizontalInsertingAction();
+                    return new TextInsertingAction();
 
                 case InsertingAction.PathText:
                     return new PathTextInsertingAction();

@@ -82,6 +82,8 @@ namespace Ixtador.Framework.Shapes
             set { this.layerFlag = value; }
         }
 
+        public SflLayerFlag LayerFlags { get { return LayerFlag; } set { LayerFlag = value; } }
+
         /// <summary>
         /// 해당 레이어의 id를 가져옵니다.
         /// </summary>

@@ -124,6 +124,8 @@ namespace Ixtador.Framework.Shapes
 			}
 		}
 
+		public IxtadorShapeFlags Flags { get { return ShapeFlag; } set { ShapeFlag = value; } }
+
 		public IPropertyExtender Extender
 		{
 			get

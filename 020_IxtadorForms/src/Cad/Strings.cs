@@ -1,0 +1,10 @@
+namespace Ixtador.Forms.Cad
+{
+    /// <summary>
+    /// Texts of the canvas's shape helpers.
+    /// </summary>
+    internal static class Strings
+    {
+        internal static string S_CANVASUTIL_ERROR_SHAPE_NO_EXIST => "The shape does not exist in the document.";
+    }
+}
