@@ -1026,4 +1026,44 @@ namespace A
             return new BezierConnectionMode();
         }
     }
+
+    internal sealed class LOF
+    {
+        internal static void A(Matrix transformationMatrix, Matrix inverseTransformationMatrix, float x0, float y0, float x1, float y1)
+        {
+            TextUtil.UpdateMirrorMatrix(transformationMatrix, inverseTransformationMatrix, x0, y0, x1, y1);
+        }
+    }
+
+    internal sealed class NOF
+    {
+        internal static Matrix A(IxtadorText text)
+        {
+            return text.TransformationMatrix;
+        }
+    }
+
+    internal sealed class MOF
+    {
+        internal static Matrix A(IxtadorText text)
+        {
+            return text.InverseTransformationMatrix;
+        }
+    }
+
+    internal sealed class POF
+    {
+        internal static Matrix A(IxtadorPathText pathText)
+        {
+            return pathText.TransformationMatrix;
+        }
+    }
+
+    internal sealed class OOF
+    {
+        internal static Matrix A(IxtadorPathText pathText)
+        {
+            return pathText.InverseTransformationMatrix;
+        }
+    }
 }

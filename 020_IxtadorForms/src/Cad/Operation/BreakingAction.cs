@@ -9,6 +9,7 @@ using Ixtador.Framework.UndoRedo;
 using Ixtador.Forms;
 using Ixtador.Forms.Cad.Operation;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.Factory;
 
 
 namespace Ixtador.Forms.Cad.Operation
@@ -68,46 +69,39 @@ namespace Ixtador.Forms.Cad.Operation
             bool abort = false;
             if (!e.Canceled)
             {
-                List<IxtadorShape> selectedShapes = shapeGettingAction.GetShapes();
+                List<IxtadorShape> selectedShapes = shapeGettingAction.AcquiredShapes;
                 if (selectedShapes != null && selectedShapes.Count > 0)
                 {
-                    // A shape for which IsEffectedLayer returns true is rejected, as are types
+                    // A shape that is locked or in a locked layer is rejected, as are types
                     // other than line, polyline and elliptical arc.
-                    if (!selectedShapes[0].IsEffectedLayer(actionReceiver.GetProject()))
+                    if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(selectedShapes[0], actionReceiver.Document))
                     {
-                        if (selectedShapes[0].Type == IxtadorShapeType.ELLIPTICALARC
-                            || selectedShapes[0].Type == IxtadorShapeType.POLYLINE
-                            || selectedShapes[0].Type == IxtadorShapeType.LINE)
+                        if (selectedShapes[0].Type == IxtadorShapeType.EllipticalArc
+                            || selectedShapes[0].Type == IxtadorShapeType.Polyline
+                            || selectedShapes[0].Type == IxtadorShapeType.Line)
                         {
                             abort = true;
                             actionState = ActionState.FirstPointGettingState;
-                            firstPointGettingAction = actionReceiver.CreatePointGetter();
-                            firstPointGettingAction.PointGetCompleted += new EventHandler<ActionResultEventArgs>(firstPointGettingAction_PointGetCompleted);
-                            firstPointGettingAction.Name = Res.Localize(actionReceiver, MsgKeys.seletcConnect);
+                            firstPointGettingAction = actionReceiver.CreatePointGettingAction();
+                            firstPointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(firstPointGettingAction_PointGetCompleted);
+                            firstPointGettingAction.Tooltip = actionReceiver.GetLocalizeString(MsgKeys.seletcConnect);
                             actionReceiver.AddAction(firstPointGettingAction);
-                            firstPointGettingAction.SetEndlessState(actionReceiver);
-                            // The dragging helper is drawn each frame in Draw while points are
-                            // being picked.
-                            this.preDraggingAction = DraggingManipAction.Create(actionReceiver.GetModel(), selectedShapes);
-                            if (preDraggingAction != null)
-                            {
-                                preDraggingAction.Initialize(actionReceiver);
-                            }
+                            firstPointGettingAction.Initialize(actionReceiver);
                         }
                     }
                 }
                 if (!abort)
                 {
                     actionState = ActionState.ShapeGettingState;
-                    shapeGettingAction = new ShapeGettingAction(actionReceiver);
+                    shapeGettingAction = actionReceiver.CreateShapeGettingAction();
                     EventHandler<ShapeValidationEventArgs> shapeValidChecker = new EventHandler<ShapeValidationEventArgs>(target_ShapeValidChecker);
                     shapeGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(shapeGettingAction_ActionCompleted);
-                    shapeGettingAction.ShapeGetOption = SelectionType.ShapesOnly;
-                    shapeGettingAction.SelectionMethods = SelectionMethods.ClickOnTheShape | SelectionMethods.CrossingWindow;
-                    shapeGettingAction.MultiSelectable = false;
-                    shapeGettingAction.Name = Res.Localize(actionReceiver, MsgKeys.Str_Entity_Handling);
+                    shapeGettingAction.SelectionTypesEnabled = SelectionType.ShapesOnly;
+                    shapeGettingAction.ValidSelectionMethod = SelectionMethods.ClickOnTheShape | SelectionMethods.CrossingWindow;
+                    shapeGettingAction.MultipleSelectionEnabled = false;
+                    shapeGettingAction.Tooltip = actionReceiver.GetLocalizeString(MsgKeys.Str_Entity_Handling);
                     actionReceiver.AddAction(shapeGettingAction);
-                    shapeGettingAction.EnableShapeSelecting(actionReceiver, shapeValidChecker);
+                    shapeGettingAction.Initialize(actionReceiver, shapeValidChecker);
                 }
             }
         }
@@ -118,15 +112,15 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         void target_ShapeValidChecker(object sender, ShapeValidationEventArgs e)
         {
-            IList<IxtadorShape> selectedShape = e.Shapes;
+            IList<IxtadorShape> selectedShape = e.SelectedShapeList;
             bool able = false;
             if (selectedShape != null && selectedShape.Count > 0)
             {
-                if (!selectedShape[0].IsEffectedLayer(actionReceiver.GetProject()))
+                if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(selectedShape[0], actionReceiver.Document))
                 {
-                    if (selectedShape[0].Type == IxtadorShapeType.ELLIPTICALARC
-                        || selectedShape[0].Type == IxtadorShapeType.POLYLINE
-                        || selectedShape[0].Type == IxtadorShapeType.LINE)
+                    if (selectedShape[0].Type == IxtadorShapeType.EllipticalArc
+                        || selectedShape[0].Type == IxtadorShapeType.Polyline
+                        || selectedShape[0].Type == IxtadorShapeType.Line)
                     {
                         able = true;
                     }
@@ -154,22 +148,22 @@ namespace Ixtador.Forms.Cad.Operation
             actionReceiver.RemoveAction(firstPointGettingAction);
             if (!e.Canceled)
             {
-                List<IxtadorShape> pickedShapes = shapeGettingAction.GetShapes();
+                List<IxtadorShape> pickedShapes = shapeGettingAction.AcquiredShapes;
                 if (pickedShapes.Count > 0)
                 {
                     IxtadorShape pickedShape = pickedShapes[0];
-                    IxtadorPoint breakingPoint = firstPointGettingAction.GetResult();
-                    List<IxtadorShape> splitShapes = IxtadorShapeFactory.CreateShapeCollection();
+                    IxtadorPoint breakingPoint = firstPointGettingAction.AcquiredPoint;
+                    List<IxtadorShape> splitShapes = new List<IxtadorShape>();
                     IntersectResult result = SplitShapeAtPoint(pickedShape, breakingPoint, splitShapes);
                     if (result == IntersectResult.Undetermined)
                     {
                         actionState = ActionState.SecondPointGettingState;
-                        this.dragBoxReferencePoint = IxtadorShapeFactory.CreatePoint();
-                        secondPointGettingAction = actionReceiver.CreatePointGetter();
-                        secondPointGettingAction.PointGetCompleted += new EventHandler<ActionResultEventArgs>(secondPointGettingAction_PointGetCompleted);
-                        secondPointGettingAction.Name = Res.Localize(actionReceiver, MsgKeys.Str_Entity_SelectBreakingPoint);
+                        this.dragBoxReferencePoint = new IxtadorPoint();
+                        secondPointGettingAction = actionReceiver.CreatePointGettingAction();
+                        secondPointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(secondPointGettingAction_PointGetCompleted);
+                        secondPointGettingAction.Tooltip = actionReceiver.GetLocalizeString(MsgKeys.Str_Entity_SelectBreakingPoint);
                         actionReceiver.AddAction(secondPointGettingAction);
-                        secondPointGettingAction.SetEndlessState(actionReceiver);
+                        secondPointGettingAction.Initialize(actionReceiver);
                         return;
                     }
                     if (result == IntersectResult.PartialOut)
@@ -178,21 +172,21 @@ namespace Ixtador.Forms.Cad.Operation
                         // The undo token is opened before the snapshot and the shape changes and
                         // is completed after ActionCompleted is raised. Everything in between,
                         // removing the original and adding the pieces, forms one undoable step.
-                        var actToken = Act.CreateActionToken(Act.GetProject(actionReceiver),
-                                actionReceiver.GetModel(), MsgKeys.Str_Edit_Entity_Breaking);
-                        ActionSnapshot.AddActionSnapshot(actionReceiver, splitShapes);
+                        var actToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId,
+                                actionReceiver.GetLocalizeString(MsgKeys.Str_Edit_Entity_Breaking));
+                        actionReceiver.InsertShapes(pickedShape, splitShapes);
                         // The picked shape goes out before the pieces are added, and the selection
                         // is cleared so it no longer refers to the removed shape.
-                        actionReceiver.ReplaceShape(pickedShape);
-                        Act.ClearSelection(actionReceiver);
-                        actionReceiver.UpdateShapes(splitShapes);
+                        actionReceiver.DeleteShapes(pickedShape);
+                        actionReceiver.ClearSelectedShapes();
+                        actionReceiver.ShapePropertyChanged(splitShapes);
                         actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
 
                         if (ActionCompleted != null)
                         {
                             ActionCompleted(this, new ActionResultEventArgs(true, true));
                         }
-                        Act.CompleteActionCollection(Act.GetProject(actionReceiver), actToken);
+                        actionReceiver.UndoRedoStack.ReturnToken(actToken);
                         return;
                     }
                     if (result == IntersectResult.AllOut)
@@ -216,12 +210,12 @@ namespace Ixtador.Forms.Cad.Operation
         private IntersectResult SplitShapeAtPoint(IxtadorShape shape, IxtadorPoint breakingPoint, List<IxtadorShape> resultShapes)
         {
             IntersectResult result = IntersectResult.Undetermined;
-            float distance = shape.DistanceTo(breakingPoint);
-            float screenDistance = actionReceiver.ToScreenLength(distance);
+            float distance = shape.ShortestDistanceFromPoint(breakingPoint);
+            float screenDistance = actionReceiver.DistanceToPixel(distance);
 
-            if (shape.Type == IxtadorShapeType.LINE)
+            if (shape.Type == IxtadorShapeType.Line)
             {
-                if (AutoMathHelper.EqualF(screenDistance, 0f, Act.GetActiveLayer(actionReceiver).Tolerance))
+                if (MathUtil.FloatEq(screenDistance, 0f, actionReceiver.Environment.SelectionPixelDistance))
                 {
                     result = SplitLineAtPoint((IxtadorLine)shape, breakingPoint, resultShapes);
                 }
@@ -230,12 +224,12 @@ namespace Ixtador.Forms.Cad.Operation
                     result = IntersectResult.Undetermined;
                 }
             }
-            if (shape.Type == IxtadorShapeType.POLYLINE)
+            if (shape.Type == IxtadorShapeType.Polyline)
             {
                 IxtadorPolyline polyline = (IxtadorPolyline)shape;
                 if (polyline.IsClosed)
                 {
-                    if (AutoMathHelper.EqualF(screenDistance, 0f, Act.GetActiveLayer(actionReceiver).Tolerance))
+                    if (MathUtil.FloatEq(screenDistance, 0f, actionReceiver.Environment.SelectionPixelDistance))
                     {
                         result = SplitClosedPolylineAtPoint(polyline, breakingPoint, resultShapes);
                     }
@@ -244,7 +238,7 @@ namespace Ixtador.Forms.Cad.Operation
                         result = IntersectResult.Undetermined;
                     }
                 }
-                else if (AutoMathHelper.EqualF(screenDistance, 0f, Act.GetActiveLayer(actionReceiver).Tolerance))
+                else if (MathUtil.FloatEq(screenDistance, 0f, actionReceiver.Environment.SelectionPixelDistance))
                 {
                     result = SplitOpenPolylineAtPoint(polyline, breakingPoint, resultShapes);
                 }
@@ -253,9 +247,9 @@ namespace Ixtador.Forms.Cad.Operation
                     result = IntersectResult.Undetermined;
                 }
             }
-            if (shape.Type == IxtadorShapeType.ELLIPTICALARC)
+            if (shape.Type == IxtadorShapeType.EllipticalArc)
             {
-                if (AutoMathHelper.EqualF(screenDistance, 0f, Act.GetActiveLayer(actionReceiver).Tolerance))
+                if (MathUtil.FloatEq(screenDistance, 0f, actionReceiver.Environment.SelectionPixelDistance))
                 {
                     result = SplitArcAtPoint((IxtadorEllipticalArc)shape, breakingPoint, resultShapes);
                 }
@@ -275,9 +269,9 @@ namespace Ixtador.Forms.Cad.Operation
         private static IntersectResult SplitLineAtPoint(IxtadorLine container, IxtadorPoint breakingPoint, List<IxtadorShape> resultShapes)
         {
             IntersectResult result;
-            float angle = MathHelper.GetAngle(container.FirstPoint, container.LastPoint);
-            IxtadorPoint footPoint = MathHelper.GetFootPoint(container.FirstPoint, angle, breakingPoint);
-            float ratio = MathHelper.GetPointRatio(footPoint, container.FirstPoint, container.LastPoint);
+            float angle = container.FirstPoint.AngleTo(container.LastPoint);
+            IxtadorPoint footPoint = PointUtil.ProjectedPointOnGivenLine(container.FirstPoint, angle, breakingPoint);
+            float ratio = footPoint.GetParameter(container.FirstPoint, container.LastPoint);
             if (ratio >= 0f && ratio <= 1f)
             {
                 result = IntersectResult.PartialOut;
@@ -310,25 +304,25 @@ namespace Ixtador.Forms.Cad.Operation
             IntersectResult result;
             List<IxtadorPoint> containerPoints = container.Points;
             int index = SearchSubPolylineIndex(container, breakingPoint);
-            float angle = MathHelper.GetAngle(containerPoints[index], containerPoints[index + 1]);
-            IxtadorPoint footPoint = MathHelper.GetFootPoint(containerPoints[index], angle, breakingPoint);
-            float ratio = MathHelper.GetPointRatio(footPoint, containerPoints[index], containerPoints[index + 1]);
+            float angle = containerPoints[index].AngleTo(containerPoints[index + 1]);
+            IxtadorPoint footPoint = PointUtil.ProjectedPointOnGivenLine(containerPoints[index], angle, breakingPoint);
+            float ratio = footPoint.GetParameter(containerPoints[index], containerPoints[index + 1]);
             if (ratio >= 0f && ratio <= 1f)
             {
                 result = IntersectResult.PartialOut;
                 IxtadorPolyline firstPolyline = (IxtadorPolyline)container.Clone();
                 IxtadorPolyline secondPolyline = (IxtadorPolyline)container.Clone();
-                List<IxtadorPoint> firstPoints = IxtadorShapeFactory.CreatePointCollection();
-                List<IxtadorPoint> secondPoints = IxtadorShapeFactory.CreatePointCollection();
+                List<IxtadorPoint> firstPoints = new List<IxtadorPoint>();
+                List<IxtadorPoint> secondPoints = new List<IxtadorPoint>();
                 for (int i = 0; i <= index; i++)
                 {
-                    firstPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[i]));
+                    firstPoints.Add(new IxtadorPoint(containerPoints[i]));
                 }
-                firstPoints.Add(IxtadorShapeFactory.CreatePoint(footPoint));
-                secondPoints.Add(IxtadorShapeFactory.CreatePoint(footPoint));
+                firstPoints.Add(new IxtadorPoint(footPoint));
+                secondPoints.Add(new IxtadorPoint(footPoint));
                 for (int i = index + 1; i < containerPoints.Count; i++)
                 {
-                    secondPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[i]));
+                    secondPoints.Add(new IxtadorPoint(containerPoints[i]));
                 }
                 firstPolyline.Points = firstPoints;
                 secondPolyline.Points = secondPoints;
@@ -351,9 +345,8 @@ namespace Ixtador.Forms.Cad.Operation
             IntersectResult result;
             List<IxtadorPoint> containerPoints = container.Points;
             int index = SearchSubPolylineIndex(container, breakingPoint);
-            float angle = MathHelper.GetAngle(containerPoints[index], containerPoints[(index + 1) % containerPoints.Count]);
-            float ratio = MathHelper.GetPointRatio(
-                MathHelper.GetFootPoint(containerPoints[index], angle, breakingPoint),
+            float angle = containerPoints[index].AngleTo(containerPoints[(index + 1) % containerPoints.Count]);
+            float ratio = PointUtil.ProjectedPointOnGivenLine(containerPoints[index], angle, breakingPoint).GetParameter(
                 containerPoints[index],
                 containerPoints[(index + 1) % containerPoints.Count]);
             if (ratio >= 0f && ratio <= 1f)
@@ -379,17 +372,17 @@ namespace Ixtador.Forms.Cad.Operation
         {
             float radian = GetArcRadian(container, breakingPoint);
             List<float> aldT = new List<float>();
-            SortUtil(radian, container.StartRadian, container.ChunkRadian, aldT);
+            SortUtil(radian, container.StartAngle, container.SweepAngle, aldT);
             IntersectResult result = IntersectResult.AllOut;
             if (aldT.Count > 0)
             {
-                if (container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.MiddleMinor)
-                    || container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Middle))
+                if (container.Manipulator.ManipulatorType == IxtadorManipulatorType.EllipticalArc
+                    || container.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
                 {
                     result = SplitArcFromMultiMid(container, resultShapes, aldT);
                 }
-                else if (container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Begin)
-                    || container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.End))
+                else if (container.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse
+                    || container.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
                 {
                     result = SplitArcFromEnd(container, resultShapes, aldT);
                 }
@@ -408,7 +401,7 @@ namespace Ixtador.Forms.Cad.Operation
             float cosR = (float)Math.Cos(elliArc.RotationAngle);
             float rotatedY = -(point.X - elliArc.CenterPoint.X) * sinR + (point.Y - elliArc.CenterPoint.Y) * cosR;
             float rotatedX = (point.X - elliArc.CenterPoint.X) * cosR + (point.Y - elliArc.CenterPoint.Y) * sinR;
-            return (float)Math.Atan2(rotatedY, rotatedX * elliArc.SFactorCalc);
+            return (float)Math.Atan2(rotatedY, rotatedX * elliArc.RatioMinorMajor);
         }
 
         /// <summary>
@@ -420,23 +413,23 @@ namespace Ixtador.Forms.Cad.Operation
             actionReceiver.RemoveAction(secondPointGettingAction);
             if (!e.Canceled)
             {
-                IxtadorPoint referPoint = firstPointGettingAction.GetResult();
-                IxtadorPoint finalPoint = secondPointGettingAction.GetResult();
-                List<IxtadorShape> intersectShapes = IxtadorShapeFactory.CreateShapeCollection();
+                IxtadorPoint referPoint = firstPointGettingAction.AcquiredPoint;
+                IxtadorPoint finalPoint = secondPointGettingAction.AcquiredPoint;
+                List<IxtadorShape> intersectShapes = new List<IxtadorShape>();
 
-                List<IxtadorShape> pickedShapes = shapeGettingAction.GetShapes();
+                List<IxtadorShape> pickedShapes = shapeGettingAction.AcquiredShapes;
                 if (pickedShapes.Count > 0)
                 {
                     IxtadorShape pickedShape = pickedShapes[0];
                     if (DetectShapeInAreaAndSplit(pickedShape, referPoint, finalPoint, intersectShapes) == IntersectResult.PartialOut)
                     {
                         actionState = ActionState.CompletedState;
-                        var actToken = Act.CreateActionToken(Act.GetProject(actionReceiver),
-                                actionReceiver.GetModel(), MsgKeys.Str_Edit_Entity_Breaking);
-                        ActionSnapshot.AddActionSnapshot(actionReceiver, intersectShapes);
-                        actionReceiver.ReplaceShape(pickedShape);
-                        Act.ClearSelection(actionReceiver);
-                        actionReceiver.UpdateShapes(
+                        var actToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId,
+                                actionReceiver.GetLocalizeString(MsgKeys.Str_Edit_Entity_Breaking));
+                        actionReceiver.InsertShapes(pickedShape, intersectShapes);
+                        actionReceiver.DeleteShapes(pickedShape);
+                        actionReceiver.ClearSelectedShapes();
+                        actionReceiver.ShapePropertyChanged(
                                                     intersectShapes);
                         actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
 
@@ -444,7 +437,7 @@ namespace Ixtador.Forms.Cad.Operation
                         {
                             ActionCompleted(this, new ActionResultEventArgs(true, true));
                         }
-                        Act.CompleteActionCollection(Act.GetProject(actionReceiver), actToken);
+                        actionReceiver.UndoRedoStack.ReturnToken(actToken);
                         return;
                     }
                     actionState = ActionState.CompletedState;
@@ -463,19 +456,19 @@ namespace Ixtador.Forms.Cad.Operation
         private static IntersectResult DetectShapeInAreaAndSplit(IxtadorShape shape, IxtadorPoint referPoint, IxtadorPoint finalPoint, List<IxtadorShape> intersectShapes)
         {
             IntersectResult result = IntersectResult.AllOut;
-            IxtadorLine tryLine = (IxtadorLine)IxtadorShapeFactory.CreateShape(IxtadorShapeType.LINE);
+            IxtadorLine tryLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             tryLine.FirstPoint = referPoint;
             tryLine.LastPoint = finalPoint;
 
-            if (shape.Type == IxtadorShapeType.LINE)
+            if (shape.Type == IxtadorShapeType.Line)
             {
                 result = DetectLineInAreaAndSplit((IxtadorLine)shape, tryLine, intersectShapes);
             }
-            else if (shape.Type == IxtadorShapeType.POLYLINE)
+            else if (shape.Type == IxtadorShapeType.Polyline)
             {
                 result = DetectPolylineInAreaAndSplit((IxtadorPolyline)shape, tryLine, intersectShapes);
             }
-            else if (shape.Type == IxtadorShapeType.ELLIPTICALARC)
+            else if (shape.Type == IxtadorShapeType.EllipticalArc)
             {
                 result = DetectArcInAreaAndSplit((IxtadorEllipticalArc)shape, tryLine, intersectShapes);
             }
@@ -543,7 +536,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             List<IxtadorPoint> containerPoints = container.Points;
 
-            IxtadorLine tryLine = (IxtadorLine)IxtadorShapeFactory.CreateShape(IxtadorShapeType.LINE);
+            IxtadorLine tryLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             List<EachSplitData> allSplits = new List<EachSplitData>();
             // Check for redundancies. 
             // Maybe, a polyline has some points overlapped with each other
@@ -557,11 +550,10 @@ namespace Ixtador.Forms.Cad.Operation
                 // closing segment from the last point back to the first is tested too.
                 for (int i = 1; i <= containerPoints.Count; i++)
                 {
-                    if (!AutoMathHelper.IsSamePoint(containerPoints[i % containerPoints.Count],
-                                     containerPoints[i - 1]))
+                    if (!containerPoints[i % containerPoints.Count].Equals(containerPoints[i - 1]))
                     {
-                        tryLine.FirstPoint = IxtadorShapeFactory.CreatePoint(containerPoints[i - 1]);
-                        tryLine.LastPoint = IxtadorShapeFactory.CreatePoint(containerPoints[i % containerPoints.Count]);
+                        tryLine.FirstPoint = new IxtadorPoint(containerPoints[i - 1]);
+                        tryLine.LastPoint = new IxtadorPoint(containerPoints[i % containerPoints.Count]);
                         if (DetectLinesIntersect(tryLine, line, out ua1) == LineIntersectResult.Intersect)
                         {
                             EachSplitData current = new EachSplitData();
@@ -584,11 +576,10 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 for (int i = 1; i < containerPoints.Count; i++)
                 {
-                    if (!AutoMathHelper.IsSamePoint(containerPoints[i % containerPoints.Count],
-                                     containerPoints[i - 1]))
+                    if (!containerPoints[i % containerPoints.Count].Equals(containerPoints[i - 1]))
                     {
-                        tryLine.FirstPoint = IxtadorShapeFactory.CreatePoint(containerPoints[i - 1]);
-                        tryLine.LastPoint = IxtadorShapeFactory.CreatePoint(containerPoints[i % containerPoints.Count]);
+                        tryLine.FirstPoint = new IxtadorPoint(containerPoints[i - 1]);
+                        tryLine.LastPoint = new IxtadorPoint(containerPoints[i % containerPoints.Count]);
                         if (DetectLinesIntersect(tryLine, line, out ua1) == LineIntersectResult.Intersect)
                         {
                             EachSplitData current = new EachSplitData();
@@ -618,15 +609,15 @@ namespace Ixtador.Forms.Cad.Operation
             List<float> aldT = new List<float>();
             bool limitToLine = false;
 
-            if (container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.MiddleMinor)
-                || container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Middle))
+            if (container.Manipulator.ManipulatorType == IxtadorManipulatorType.EllipticalArc
+                || container.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
             {
                 limitToLine = true;
                 ArcLineIntersect(container, line, aldT, limitToLine);
                 result = SplitArcFromMultiMid(container, resultShapes, aldT);
             }
-            else if (container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Begin)
-                || container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.End))
+            else if (container.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse
+                || container.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
             {
                 limitToLine = true;
                 ArcLineIntersect(container, line, aldT, limitToLine);
@@ -642,7 +633,7 @@ namespace Ixtador.Forms.Cad.Operation
             // Cut angles must follow the sweep direction. Ascending order fits a positive sweep; a
             // negative sweep needs descending order, so the list is reversed.
             shapes.Sort();
-            if (container.ChunkRadian < 0)
+            if (container.SweepAngle < 0)
             {
                 shapes.Reverse();
             }
@@ -656,19 +647,19 @@ namespace Ixtador.Forms.Cad.Operation
                     var arc = (IxtadorEllipticalArc)container.Clone();
                     if (i == 0)
                     {
-                        arc.StartRadian = container.StartRadian;
-                        arc.ChunkRadian = shapes[0] - arc.StartRadian;
+                        arc.StartAngle = container.StartAngle;
+                        arc.SweepAngle = shapes[0] - arc.StartAngle;
                     }
                     else if (i == shapes.Count)
                     {
-                        arc.StartRadian = shapes[i - 1];
+                        arc.StartAngle = shapes[i - 1];
                         // The last piece ends where the original arc ended: start + sweep.
-                        arc.ChunkRadian = container.StartRadian + container.ChunkRadian - arc.StartRadian;
+                        arc.SweepAngle = container.StartAngle + container.SweepAngle - arc.StartAngle;
                     }
                     else
                     {
-                        arc.StartRadian = shapes[i - 1];
-                        arc.ChunkRadian = shapes[i] - arc.StartRadian;
+                        arc.StartAngle = shapes[i - 1];
+                        arc.SweepAngle = shapes[i] - arc.StartAngle;
                     }
                     resoutShapes.Add(arc);
                 }
@@ -682,7 +673,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IntersectResult result = IntersectResult.AllOut;
             shapes.Sort();
-            if (container.ChunkRadian < 0)
+            if (container.SweepAngle < 0)
             {
                 shapes.Reverse();
             }
@@ -692,50 +683,50 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 var arc2 = (IxtadorEllipticalArc)container.Clone();
                 // Begin maps to MiddleMinor and End maps to Middle for the resulting pieces.
-                if (container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Begin))
+                if (container.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
                 {
-                    arc2.MajorType = ManipulatorFactory.GetManipulator(IxtadorManipulatorType.MiddleMinor);
+                    arc2.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 }
-                else if (container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.End))
+                else if (container.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
                 {
-                    arc2.MajorType = ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Middle);
+                    arc2.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 }
-                arc2.StartRadian = shapes[0];
-                arc2.ChunkRadian = container.ChunkRadian;
+                arc2.StartAngle = shapes[0];
+                arc2.SweepAngle = container.SweepAngle;
                 resoutShapes.Add(arc2);
                 result = IntersectResult.PartialOut;
             }
             else if (shapes.Count > 1)
             {
                 var arc1 = (IxtadorEllipticalArc)container.Clone();
-                if (container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Begin))
+                if (container.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
                 {
-                    arc1.MajorType = ManipulatorFactory.GetManipulator(IxtadorManipulatorType.MiddleMinor);
+                    arc1.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 }
-                else if (container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.End))
+                else if (container.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
                 {
-                    arc1.MajorType = ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Middle);
+                    arc1.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 }
-                arc1.StartRadian = shapes[0];
-                arc1.ChunkRadian = shapes[1] - arc1.StartRadian;
+                arc1.StartAngle = shapes[0];
+                arc1.SweepAngle = shapes[1] - arc1.StartAngle;
                 resoutShapes.Add(arc1);
 
                 /*---------------------divider--------------------*/
                 var arc2 = (IxtadorEllipticalArc)container.Clone();
-                if (container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Begin))
+                if (container.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
                 {
-                    arc2.MajorType = ManipulatorFactory.GetManipulator(IxtadorManipulatorType.MiddleMinor);
+                    arc2.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 }
-                else if (container.MajorType == ManipulatorFactory.GetManipulator(IxtadorManipulatorType.End))
+                else if (container.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
                 {
-                    arc2.MajorType = ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Middle);
+                    arc2.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 }
-                arc2.StartRadian = shapes[1];
+                arc2.StartAngle = shapes[1];
                 // shapes[0] is moved forward or back by whole turns until it lies past shapes[1]
                 // in the sweep direction, so arc2 spans the remaining part of the turn. Example
                 // with a positive sweep and cuts 1 and 2: shapes[0] becomes 1 + 2π ≈ 7.283, so
                 // arc2 starts at 2 with a sweep of ≈ 5.283.
-                if (container.ChunkRadian > 0)
+                if (container.SweepAngle > 0)
                 {
                     while (shapes[0] < shapes[1])
                     {
@@ -749,7 +740,7 @@ namespace Ixtador.Forms.Cad.Operation
                         shapes[0] -= (float)(2 * Math.PI);
                     }
                 }
-                arc2.ChunkRadian = shapes[0] - arc2.StartRadian;
+                arc2.SweepAngle = shapes[0] - arc2.StartAngle;
                 resoutShapes.Add(arc2);
                 result = IntersectResult.PartialOut;
             }
@@ -769,7 +760,7 @@ namespace Ixtador.Forms.Cad.Operation
             // which the caller's loop provides.
             for (int i = 0; i <= resoutShapes.Count; i++)
             {
-                List<IxtadorPoint> currentPoints = IxtadorShapeFactory.CreatePointCollection();
+                List<IxtadorPoint> currentPoints = new List<IxtadorPoint>();
                 IxtadorPolyline resultPolyLine = (IxtadorPolyline)container.Clone();
                 if (i == 0)
                 {
@@ -780,7 +771,7 @@ namespace Ixtador.Forms.Cad.Operation
                     IxtadorPoint borderPoint = CalculatePointBetweenPoints(resoutShapes[i].cmd, containerPoints[end], containerPoints[end + 1]);
                     for (var j = 0; j <= end; j++)
                     {
-                        currentPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[j]));
+                        currentPoints.Add(new IxtadorPoint(containerPoints[j]));
                     }
                     currentPoints.Add(borderPoint);
                 }
@@ -794,7 +785,7 @@ namespace Ixtador.Forms.Cad.Operation
 
                     for (var j = start + 1; j <= end; j++)
                     {
-                        currentPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[j]));
+                        currentPoints.Add(new IxtadorPoint(containerPoints[j]));
                     }
 
                 }
@@ -808,7 +799,7 @@ namespace Ixtador.Forms.Cad.Operation
                     currentPoints.Add(startPoint);
                     for (var j = start + 1; j <= end; j++)
                     {
-                        currentPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[j]));
+                        currentPoints.Add(new IxtadorPoint(containerPoints[j]));
                     }
                     currentPoints.Add(endPoint);
                 }
@@ -858,11 +849,11 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 for (int i = 1; i <= resoutShapes.Count; i++)
                 {
-                    List<IxtadorPoint> currentPoints = IxtadorShapeFactory.CreatePointCollection();
+                    List<IxtadorPoint> currentPoints = new List<IxtadorPoint>();
                     var resultPolyLine = (IxtadorPolyline)container.Clone();
 
                     resultPolyLine.IsClosed = false;
-                    resultPolyLine.MajorType = ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Single);
+                    resultPolyLine.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                     // Wrap-around piece: points after the last cut's segment to the end of the
                     // list, then index 0 up to the first cut's segment start, closed off by the
                     // first cut point.
@@ -876,11 +867,11 @@ namespace Ixtador.Forms.Cad.Operation
                         currentPoints.Add(startPoint);
                         for (var j = start + 1; j < containerPoints.Count; j++)
                         {
-                            currentPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[j]));
+                            currentPoints.Add(new IxtadorPoint(containerPoints[j]));
                         }
                         for (var j = 0; j <= end; j++)
                         {
-                            currentPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[j]));
+                            currentPoints.Add(new IxtadorPoint(containerPoints[j]));
                         }
                         currentPoints.Add(endPoint);
                     }
@@ -894,7 +885,7 @@ namespace Ixtador.Forms.Cad.Operation
                         currentPoints.Add(startPoint);
                         for (int j = start + 1; j <= end; j++)
                         {
-                            currentPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[j]));
+                            currentPoints.Add(new IxtadorPoint(containerPoints[j]));
                         }
                         currentPoints.Add(endPoint);
                     }
@@ -913,13 +904,13 @@ namespace Ixtador.Forms.Cad.Operation
             float tolerance = 0.001f;
 
             List<IxtadorPoint> containerPoints = container.Points;
-            List<IxtadorPoint> currentPoints = IxtadorShapeFactory.CreatePointCollection();
+            List<IxtadorPoint> currentPoints = new List<IxtadorPoint>();
             var resultPolyLine = (IxtadorPolyline)container.Clone();
 
             // A closed polyline cut once becomes one open polyline, so the closed flag is cleared
             // and the major type is reset to Single.
             resultPolyLine.IsClosed = false;
-            resultPolyLine.MajorType = ManipulatorFactory.GetManipulator(IxtadorManipulatorType.Single);
+            resultPolyLine.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
 
             int start = 0;
             float mid = resoutShapes.cmd;
@@ -928,23 +919,23 @@ namespace Ixtador.Forms.Cad.Operation
             // index 0 back to the vertex, so that vertex is both the first and the last point of
             // the opened polyline. With four points and ratio 1 on segment 1, start is 2 and the
             // result is p2, p3, p0, p1, p2.
-            if (AutoMathHelper.EqualF(mid, 0, tolerance) || AutoMathHelper.EqualF(mid, 1, tolerance))
+            if (MathUtil.FloatEq(mid, 0, tolerance) || MathUtil.FloatEq(mid, 1, tolerance))
             {
-                if (AutoMathHelper.EqualF(mid, 0, tolerance))
+                if (MathUtil.FloatEq(mid, 0, tolerance))
                 {
                     start = resoutShapes.index;
                 }
-                else if (AutoMathHelper.EqualF(mid, 1, tolerance))
+                else if (MathUtil.FloatEq(mid, 1, tolerance))
                 {
                     start = (resoutShapes.index + 1) % containerPoints.Count;
                 }
                 for (int j = start; j < containerPoints.Count; j++)
                 {
-                    currentPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[j]));
+                    currentPoints.Add(new IxtadorPoint(containerPoints[j]));
                 }
                 for (int j = 0; j <= start; j++)
                 {
-                    currentPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[j]));
+                    currentPoints.Add(new IxtadorPoint(containerPoints[j]));
                 }
             }
             else
@@ -954,18 +945,18 @@ namespace Ixtador.Forms.Cad.Operation
                                                                 mid,
                                                                 containerPoints[start],
                                                                 containerPoints[(start + 1) % containerPoints.Count]);
-                currentPoints.Add(IxtadorShapeFactory.CreatePoint(removedJointPoint));
+                currentPoints.Add(new IxtadorPoint(removedJointPoint));
                 for (int j = start + 1; j < containerPoints.Count; j++)
                 {
-                    currentPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[j]));
+                    currentPoints.Add(new IxtadorPoint(containerPoints[j]));
                 }
 
                 for (int j = 0; j <= start; j++)
                 {
-                    currentPoints.Add(IxtadorShapeFactory.CreatePoint(containerPoints[j]));
+                    currentPoints.Add(new IxtadorPoint(containerPoints[j]));
                 }
 
-                currentPoints.Add(IxtadorShapeFactory.CreatePoint(removedJointPoint));
+                currentPoints.Add(new IxtadorPoint(removedJointPoint));
 
             }
             resultPolyLine.Points = currentPoints;
@@ -982,14 +973,14 @@ namespace Ixtador.Forms.Cad.Operation
         {
             List<IxtadorPoint> polylinePoints = shape.Points;
 
-            float minDistance = MathHelper.PointDistance(intersectPoint, polylinePoints[0], polylinePoints[1]);
+            float minDistance = intersectPoint.DistanceToSegment(polylinePoints[0], polylinePoints[1]);
             int minIndex = 0;
 
             int listSize = shape.IsClosed ? polylinePoints.Count + 1 : polylinePoints.Count;
 
             for (int i = 2; i < listSize; i++)
             {
-                float distance = MathHelper.PointDistance(intersectPoint, polylinePoints[(i - 1) % polylinePoints.Count], polylinePoints[i % polylinePoints.Count]);
+                float distance = intersectPoint.DistanceToSegment(polylinePoints[(i - 1) % polylinePoints.Count], polylinePoints[i % polylinePoints.Count]);
                 if (distance < minDistance)
                 {
                     minDistance = distance;
@@ -1067,13 +1058,13 @@ namespace Ixtador.Forms.Cad.Operation
             double a, b, c;
 
             var originCopyOfLine = (IxtadorLine)line.Clone();
-            AutoMathHelper.TransformIxtadorShape(originCopyOfLine, -elliArc.RotationAngle);
+            originCopyOfLine.Rotate(-elliArc.RotationAngle, elliArc.CenterPoint);
             var originCopyOfArc = (IxtadorEllipticalArc)elliArc.Clone();
-            AutoMathHelper.TransformIxtadorShape(originCopyOfArc, -elliArc.RotationAngle);
+            originCopyOfArc.Rotate(-elliArc.RotationAngle, elliArc.CenterPoint);
 
             //Δ:disparity
             m = originCopyOfArc.MajorRadius;
-            n = originCopyOfArc.SFactorCalc * m;
+            n = originCopyOfArc.RatioMinorMajor * m;
 
             deltaX = originCopyOfLine.LastPoint.X - originCopyOfLine.FirstPoint.X;
             deltaY = originCopyOfLine.LastPoint.Y - originCopyOfLine.FirstPoint.Y;
@@ -1092,12 +1083,12 @@ namespace Ixtador.Forms.Cad.Operation
             // solve then.
             if (!(a == 0 && b == 0))
             {
-                var rts = AutoMathHelper.QuadraticEquationOfOneUnknown(new float[] { (float)a, (float)b, (float)c });
+                var rts = MathUtil.FindRoot(new float[] { (float)a, (float)b, (float)c });
                 foreach (var ct in rts)
                 {
-                    if (ct.Imaginary == 0)
+                    if (ct.ImaginaryNumber == 0)
                     {
-                        float t = (float)ct.Real;
+                        float t = (float)ct.RealNumber;
                         // With limitToLine, only roots with t in [0, 1] count, so the intersection
                         // must lie on the drawn segment and not on its extension.
                         if (((t >= 0 && t <= 1) && limitToLine) || !limitToLine)
@@ -1109,13 +1100,13 @@ namespace Ixtador.Forms.Cad.Operation
 
                             // The on-arc test uses the rotated copy's start angle, but the angle
                             // is stored against the original arc's start and sweep.
-                            if (AutoMathHelper.IsPointInArc(radian
-                                                        , originCopyOfArc.StartRadian
-                                                        , originCopyOfArc.ChunkRadian
+                            if (MathUtil.AngleOnOrInsideRange(radian
+                                                        , originCopyOfArc.StartAngle
+                                                        , originCopyOfArc.SweepAngle
                                                         )
                             )
                             {
-                                SortUtil(radian, elliArc.StartRadian, elliArc.ChunkRadian, aldT);
+                                SortUtil(radian, elliArc.StartAngle, elliArc.SweepAngle, aldT);
                             }
                         }
                     }
@@ -1131,7 +1122,7 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         static private void SortUtil(float radian, float arcAngle, float arcHudu, List<float> aldT)
         {
-            if (AutoMathHelper.IsPointInArc(radian, arcAngle, arcHudu))
+            if (MathUtil.AngleOnOrInsideRange(radian, arcAngle, arcHudu))
             {
                 if (arcHudu > 0)
                 {
@@ -1156,7 +1147,7 @@ namespace Ixtador.Forms.Cad.Operation
         static private
         IxtadorPoint CalculatePointBetweenPoints(float u, IxtadorPoint startPoint, IxtadorPoint endPoint)
         {
-            IxtadorPoint result = IxtadorShapeFactory.CreatePoint();
+            IxtadorPoint result = new IxtadorPoint();
 
             result.X = (float)(u * (endPoint.X - startPoint.X) + startPoint.X);
             result.Y = (float)(u * (endPoint.Y - startPoint.Y) + startPoint.Y);
@@ -1179,17 +1170,17 @@ namespace Ixtador.Forms.Cad.Operation
 
             if (actionState == ActionState.FirstPointGettingState)
             {
-                List<IxtadorShape> selectedShapes = shapeGettingAction.GetShapes();
+                List<IxtadorShape> selectedShapes = shapeGettingAction.AcquiredShapes;
                 if (selectedShapes.Count > 0)
                 {
-                    graphics.SetColor(Act.GetActiveLayer(actionReceiver).Color);
-                    graphics.DrawEndPoints(selectedShapes[0]);
+                    graphics.SetDrawingColor(actionReceiver.Environment.EditingShapeColor);
+                    graphics.DrawShapes(selectedShapes[0]);
                 }
             }
             if (actionState == ActionState.SecondPointGettingState)
             {
-                IxtadorPoint intersectPoint = firstPointGettingAction.GetResult();
-                graphics.DrawDraggingLine(intersectPoint, dragBoxReferencePoint);
+                IxtadorPoint intersectPoint = firstPointGettingAction.AcquiredPoint;
+                graphics.DrawLine(intersectPoint, dragBoxReferencePoint);
             }
         }
 
@@ -1213,15 +1204,15 @@ namespace Ixtador.Forms.Cad.Operation
             actionReceiver = actReceiver;
 
             actionState = ActionState.ShapeGettingState;
-            shapeGettingAction = new ShapeGettingAction(actionReceiver);
+            shapeGettingAction = actionReceiver.CreateShapeGettingAction();
             EventHandler<ShapeValidationEventArgs> shapeValidChecker = new EventHandler<ShapeValidationEventArgs>(target_ShapeValidChecker);
             shapeGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(shapeGettingAction_ActionCompleted);
-            shapeGettingAction.ShapeGetOption = SelectionType.ShapesOnly;
-            shapeGettingAction.SelectionMethods = SelectionMethods.ClickOnTheShape | SelectionMethods.CrossingWindow;
-            shapeGettingAction.MultiSelectable = false;
-            shapeGettingAction.Name = Res.Localize(actionReceiver, MsgKeys.Str_Entity_Handling);
+            shapeGettingAction.SelectionTypesEnabled = SelectionType.ShapesOnly;
+            shapeGettingAction.ValidSelectionMethod = SelectionMethods.ClickOnTheShape | SelectionMethods.CrossingWindow;
+            shapeGettingAction.MultipleSelectionEnabled = false;
+            shapeGettingAction.Tooltip = actionReceiver.GetLocalizeString(MsgKeys.Str_Entity_Handling);
             actionReceiver.AddAction(shapeGettingAction);
-            shapeGettingAction.EnableShapeSelecting(actionReceiver, shapeValidChecker);
+            shapeGettingAction.Initialize(actionReceiver, shapeValidChecker);
         }
 
 
@@ -1236,18 +1227,18 @@ namespace Ixtador.Forms.Cad.Operation
                 throw new ArgumentNullException("keyEventArgs");
             }
 
-            if (keyEventArgs.KeyEvent == Keys.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 switch (actionState)
                 {
                     case ActionState.ShapeGettingState:
-                        shapeGettingAction.GiveUpShapeGetting();
+                        shapeGettingAction.Terminate();
                         break;
                     case ActionState.FirstPointGettingState:
-                        firstPointGettingAction.GiveUpPointGetting();
+                        firstPointGettingAction.Terminate();
                         break;
                     case ActionState.SecondPointGettingState:
-                        secondPointGettingAction.GiveUpPointGetting();
+                        secondPointGettingAction.Terminate();
                         break;
                 }
                 keyEventArgs.Handled = true;
@@ -1269,13 +1260,11 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 throw new ArgumentNullException("mouseEventArgs");
             }
-
-            mouseEventArgs.KeepShapeSelectStatus = true;
         }
 
         /// <summary>
         /// In second-point mode the rubber-line end follows the cursor. In shape mode the cursor
-        /// shows whether the hovered shape is one that IsEffectedLayer reports.
+        /// shows whether the hovered shape is locked or in a locked layer.
         /// </summary>
         public void MouseMove(CanvasMouseEventArgs mouseEventArgs)
         {
@@ -1292,28 +1281,23 @@ namespace Ixtador.Forms.Cad.Operation
 
             if (actionState == ActionState.ShapeGettingState)
             {
-                List<IxtadorShape> overedShapes = shapeGettingAction.GetShapes();
+                List<IxtadorShape> overedShapes = shapeGettingAction.AcquiredShapes;
                 canDegist = false;
                 if (overedShapes != null)
                 {
                     if (overedShapes.Count > 0)
                     {
-                        if (overedShapes[0].IsEffectedLayer(actionReceiver.GetProject()))
+                        if (CanvasUtil.IsShapeIsLockedOrInLockedLayer(overedShapes[0], actionReceiver.Document))
                         {
                             canDegist = true;
-                            actionReceiver.SetActionCursor(Cad3D.Cursor.GetActionCursor(CanvasCursorType.ClosedHand));
+                            actionReceiver.CanvasCursor = (CanvasCursors.GetCursor(CanvasCursorType.ClosedHand));
                         }
                     }
                 }
                 if (!canDegist)
-                    actionReceiver.SetActionCursor(Cad3D.Cursor.GetActionCursor(CanvasCursorType.Selecting));
+                    actionReceiver.CanvasCursor = (CanvasCursors.GetCursor(CanvasCursorType.Selecting));
             }
 
-            // Once a shape is chosen, mouse moves must not change the selection.
-            if (actionState != ActionState.ShapeGettingState)
-            {
-                mouseEventArgs.KeepShapeSelectStatus = true;
-            }
             actionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
         }
 
@@ -1337,13 +1321,13 @@ namespace Ixtador.Forms.Cad.Operation
             switch (actionState)
             {
                 case ActionState.ShapeGettingState:
-                    shapeGettingAction.GiveUpShapeGetting();
+                    shapeGettingAction.Terminate();
                     break;
                 case ActionState.FirstPointGettingState:
-                    firstPointGettingAction.GiveUpPointGetting();
+                    firstPointGettingAction.Terminate();
                     break;
                 case ActionState.SecondPointGettingState:
-                    secondPointGettingAction.GiveUpPointGetting();
+                    secondPointGettingAction.Terminate();
                     break;
             }
             if (ActionCompleted != null)

@@ -456,9 +456,9 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 return;
             }
-            if (global::A.XR.A(shape) == IxtadorShapeType.Hatch || global::A.XR.A(shape) == IxtadorShapeType.Ellipse || global::A.XR.A(shape) == IxtadorShapeType.Arc)
+            if (global::A.XR.A(shape) == IxtadorShapeType.Hatch || global::A.XR.A(shape) == IxtadorShapeType.EllipticalArc)
             {
-                using (IEnumerator<IxtadorShape> enumerator = global::A.AS.A(global::A.DGF.A(global::A.QOF.A(shape, ExplodeOption.Normal, true, 1f))))
+                using (IEnumerator<IxtadorShape> enumerator = global::A.AS.A(global::A.DGF.A(global::A.QOF.A(shape, ExplodeOption.DotsAndPolylines, true, 1f))))
                 {
                     while (enumerator.MoveNext())
                     {

@@ -70,6 +70,8 @@ namespace Ixtador.Framework.Shapes
         public IxtadorPoint X1Y1 { get { return EndPoint; } set { EndPoint = value; } }
         public IxtadorPoint P1 { get { return StartPoint; } set { StartPoint = value; } }
         public IxtadorPoint P2 { get { return EndPoint; } set { EndPoint = value; } }
+        public IxtadorPoint FirstPoint { get { return StartPoint; } set { StartPoint = value; } }
+        public IxtadorPoint LastPoint { get { return EndPoint; } set { EndPoint = value; } }
 
         public StrokeSettings LineStrokeSettings { get; set; }
 

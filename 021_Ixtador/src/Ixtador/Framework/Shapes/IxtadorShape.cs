@@ -30,6 +30,8 @@ namespace Ixtador.Framework.Shapes
 		#region abstracts
 
 		public abstract IxtadorShapeType ShapeType { get; }
+
+		public IxtadorShapeType Type { get { return ShapeType; } }
 		protected abstract void CopyShape (IxtadorShape sourceShape);
 
 		#endregion abstracts
