@@ -58,18 +58,18 @@ namespace Ixtador.Forms.Cad.Operation
 			}
 
 			// The undo token is created before the document changes so it captures the state to
-			// restore; it is registered only after the edit and the completion event.
-			var token = new ActionToken(m_receiver.UndoRedoTokenProvider, m_receiver.UndoableDocumentSet, "복사붙이기");
+			// restore; it is returned only after the edit and the completion event.
+			var token = m_receiver.UndoRedoStack.IssueNewToken(m_receiver.CanvasId, "복사붙이기");
 		
-			m_receiver.AddShapes(addedShapes);
-			m_receiver.RemoveUseLessMaterial();
+			m_receiver.AddNewShapes(addedShapes);
 			// Selection moves to the new copies, so repeating the action clones the copies and
 			// offsets keep accumulating.
-			m_receiver.SetSelectedShapes(addedShapes);
+			m_receiver.ClearSelectedShapes();
+			m_receiver.AddToSelectedShapes(addedShapes);
 			m_receiver.Invalidate(InvalidateViewLevels.ShapeLayers);
 			if (m_actionCompleted != null) m_actionCompleted(this, new ActionResultEventArgs());
 
-			UndoRedoService.AddToken(m_receiver.UndoRedoTokenProvider, token);
+			m_receiver.UndoRedoStack.ReturnToken(token);
 		}
 
 		#endregion
@@ -123,7 +123,7 @@ namespace Ixtador.Forms.Cad.Operation
 		public void MouseMove(CanvasMouseEventArgs mouseEventArgs)
 		{
 			if (mouseEventArgs is null) throw new ArgumentNullException("mouseEventArgs");
-			mouseEventArgs.ShouldUpdateView = true;
+			mouseEventArgs.Handled = true;
 		}
 
 		public void MouseUp(CanvasMouseEventArgs mouseEventArgs)

@@ -34,8 +34,8 @@ namespace Ixtador.Forms.Cad.Operation
                 for (int i = 0; i < YGF.A(arrangeDetails); i++)
                 {
                     ShapeArrangeDetails objInfo = DHF.A(arrangeDetails, i);
-                    // Only entries of the Shape type are moved. Other detail entries are skipped.
-                    if (CHF.A(objInfo) == ShapeDetailType.Shape)
+                    // Only move entries are moved. Other detail entries are skipped.
+                    if (CHF.A(objInfo) == ShapeDetailType.MoveDetail)
                     {
                         IxtadorShape shape = BHF.A(objInfo);
                         this.MoveShape(shape, AHF.A(objInfo), ZGF.A(objInfo), actionToken);

@@ -56,15 +56,15 @@ namespace Ixtador.Forms.Cad.Operation
             _actionReceiver = actReceiver;
 
             // 1. 먼저 선택된 도형을 폭발시킴
-            IList<IxtadorShape> selectedShapes = _actionReceiver.Shapes.GetSelectedShapes(_actionReceiver);
+            IList<IxtadorShape> selectedShapes = _actionReceiver.SelectedShapes;
 
             if (selectedShapes.Count > 0)
             {
                 // Every path inside this branch reaches End, so the removal and insertion below
                 // are grouped as one undo step named "Explode Shape".
-                ActionToken actionToken = _actionReceiver.UndoRedoManager.Begin(_actionReceiver.UndoRedoContext, "Explode Shape");
+                ActionToken actionToken = _actionReceiver.UndoRedoStack.IssueNewToken(_actionReceiver.CanvasId, "Explode Shape");
 
-                IxtadorRectangle cutReferenceRect = _actionReceiver.Canvas.GetVisibleRectangle();
+                IxtadorRectangle cutReferenceRect = new IxtadorRectangle(_actionReceiver.ClippingRectangleLeft, _actionReceiver.ClippingRectangleRight, _actionReceiver.ClippingRectangleBottom, _actionReceiver.ClippingRectangleTop);
                 // When there is no visible rectangle, nothing is exploded, but the undo token is
                 // still ended and completion is still raised.
                 if (cutReferenceRect != null)
@@ -78,17 +78,17 @@ namespace Ixtador.Forms.Cad.Operation
                     if (filter == 0.0f)
                         filter = 0.001f;
 
-                    ShapeExplodeResult explodeResult = ShapeExplodeFactory.Explode(selectedShapes, ExplodeOption.Line, false, filter);
+                    ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(selectedShapes, ExplodeOption.DotsAndLines, false, filter);
 
-                    // Removed goes out before Inserted comes in, so the receiver never holds both
+                    // The exploded shapes go out before the results come in, so the receiver never holds both
                     // the originals and their pieces at once.
-                    _actionReceiver.RemoveShapes(explodeResult.Removed);
+                    _actionReceiver.DeleteShapes(explodeResult.ExplodedShapes);
 
-                    _actionReceiver.AddShapes(explodeResult.Inserted);
+                    _actionReceiver.AddNewShapes(explodeResult.ResultShapes);
 
                     // The old selection referred to shapes that have just been removed, so it is
                     // dropped.
-                    _actionReceiver.ClearSelection();
+                    _actionReceiver.ClearSelectedShapes();
                 }
 
                 // Completion is raised before the repaint and before the undo group is closed.
@@ -96,7 +96,7 @@ namespace Ixtador.Forms.Cad.Operation
                     ActionCompleted(this, new ActionResultEventArgs());
 
                 _actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                _actionReceiver.UndoRedoManager.End(actionToken);
+                _actionReceiver.UndoRedoStack.ReturnToken(actionToken);
             }
             else
             {

@@ -3,6 +3,7 @@ using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
 
@@ -19,9 +20,9 @@ namespace Ixtador.Forms.Cad.Operation
 			GapCloserElevationInfo elevationInfo = new GapCloserElevationInfo();
 			// A fresh elevation info is made per call, so each preview is computed from the
 			// original selection.
-			GapCloseResult gapCloseResult = ShapeCommon.LinkSelected(this.selectedShapes, this.dialog.Tolerance, this.dialog.LinkIntersectingShapes, elevationInfo);
+			GapCloseResult gapCloseResult = GapCloser.JoinShapes(this.selectedShapes, this.dialog.JoiningTolerance, this.dialog.ClosingOption, elevationInfo);
 			this.linkedShapes.Clear();
-			foreach (IxtadorShape item in gapCloseResult.GetLinkedShapes())
+			foreach (IxtadorShape item in gapCloseResult.ResultShapes)
 			{
 				this.linkedShapes.Add(item);
 			}
@@ -31,14 +32,14 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			// Rebuilds the preview with the current dialog settings and repaints the action layer.
 			this.UpdatePreview();
-			this.receiver.InvalidateViews(InvalidateViewLevels.ActionLayers, true);
+			this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers, true);
 		}
 
 		private void OnCancelClick(object sender, global::System.EventArgs e)
 		{
 			this.state = JoiningAction.ActionState.Idle;
-			this.dialog.Close();
-			this.receiver.InvalidateViews(InvalidateViewLevels.ActionLayers, true);
+			this.dialog.CloseForm();
+			this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers, true);
 			bool flag = this.ActionCompleted != null;
 			if (flag)
 			{
@@ -51,28 +52,28 @@ namespace Ixtador.Forms.Cad.Operation
 			GapCloserElevationInfo elevationInfo = new GapCloserElevationInfo();
 			// Linking is recomputed here rather than reusing the preview, so the commit follows
 			// the dialog's latest tolerance and options.
-			GapCloseResult gapCloseResult = ShapeCommon.LinkSelected(this.selectedShapes, this.dialog.Tolerance, this.dialog.LinkIntersectingShapes, elevationInfo);
+			GapCloseResult gapCloseResult = GapCloser.JoinShapes(this.selectedShapes, this.dialog.JoiningTolerance, this.dialog.ClosingOption, elevationInfo);
 			this.linkedShapes.Clear();
-			foreach (IxtadorShape item in gapCloseResult.GetLinkedShapes())
+			foreach (IxtadorShape item in gapCloseResult.ResultShapes)
 			{
 				this.linkedShapes.Add(item);
 			}
 			List<IxtadorShape> list = new List<IxtadorShape>();
-			foreach (IxtadorShape item2 in gapCloseResult.GetRemovedShapes())
+			foreach (IxtadorShape item2 in gapCloseResult.RemovedShapes)
 			{
 				list.Add(item2);
 			}
 			// Selection is cleared before the replace and set to the joined shapes afterwards, so
 			// the new shapes end up selected.
-			this.receiver.ClearSelection();
+			this.receiver.ClearSelectedShapes();
 			// Removed shapes are replaced and linked shapes committed between the start and end
 			// records, giving one undo step.
-			ActionToken actionToken = UndoRedoProcessor.RecordStartUpdateShapes(this.receiver.DrawingCanvas, this.receiver.View, LocalizedStrings.Value(52219));
-			this.receiver.ReplaceShapes(list);
-			this.receiver.CommitReplace(this.linkedShapes);
-			UndoRedoProcessor.RecordEndUpdateShapes(this.receiver.DrawingCanvas, actionToken);
-			this.receiver.SelectShapes(this.linkedShapes);
-			this.receiver.InvalidateViews(InvalidateViewLevels.ShapeLayers);
+			ActionToken actionToken = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, global::A.VH.A(52219));
+			this.receiver.DeleteShapes(list);
+			this.receiver.AddNewShapes(this.linkedShapes);
+			this.receiver.UndoRedoStack.ReturnToken(actionToken);
+			this.receiver.AddToSelectedShapes(this.linkedShapes);
+			this.receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 			bool flag3 = this.ActionCompleted != null;
 			if (flag3)
 			{
@@ -81,13 +82,13 @@ namespace Ixtador.Forms.Cad.Operation
 			// State goes Idle before Close, so OnDialogLoad and OnActionDialogEvent ignore events
 			// raised while the dialog closes.
 			this.state = JoiningAction.ActionState.Idle;
-			this.dialog.Close();
+			this.dialog.CloseForm();
 		}
 
 		/// <summary>
-		/// Keeps only shapes with free ends: lines, and polylines, bezier paths and polygons that
-		/// are not closed; elliptical arcs are kept unless their manipulator is the arc-endpoint or
-		/// circle-endpoint one. Other types are dropped.
+		/// Keeps only shapes with free ends: lines, and polylines, bezier paths and paths that
+		/// are not closed; elliptical arcs are kept unless their manipulator is the ellipse or
+		/// circle one. Other types are dropped.
 		/// </summary>
 		private static IList<IxtadorShape> GetOpenShapes(IList<IxtadorShape> shapes)
 		{
@@ -104,7 +105,7 @@ namespace Ixtador.Forms.Cad.Operation
 					bool flag2 = operand.ShapeType == IxtadorShapeType.Polyline;
 					if (flag2)
 					{
-						bool flag3 = !ShapeCommon.IsClosed((IxtadorPolyline)operand);
+						bool flag3 = !((IxtadorPolyline)operand).Closed;
 						if (flag3)
 						{
 							pagedList.Add(operand);
@@ -116,10 +117,10 @@ namespace Ixtador.Forms.Cad.Operation
 						if (flag4)
 						{
 							IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)operand;
-							bool flag5 = ixtadorEllipticalArc.Manipulator != ManipulatorFactory.GetManipulator(IxtadorManipulatorType.ArcEndpoint);
+							bool flag5 = ixtadorEllipticalArc.Manipulator.ManipulatorType != IxtadorManipulatorType.Ellipse;
 							if (flag5)
 							{
-								bool flag6 = ixtadorEllipticalArc.Manipulator != ManipulatorFactory.GetManipulator(IxtadorManipulatorType.CircleEndpoint);
+								bool flag6 = ixtadorEllipticalArc.Manipulator.ManipulatorType != IxtadorManipulatorType.Circle;
 								if (flag6)
 								{
 									pagedList.Add(operand);
@@ -128,10 +129,10 @@ namespace Ixtador.Forms.Cad.Operation
 						}
 						else
 						{
-							bool flag7 = operand.ShapeType == IxtadorShapeType.PolyBezier;
+							bool flag7 = operand.ShapeType == IxtadorShapeType.BezierPath;
 							if (flag7)
 							{
-								bool flag8 = !ShapeCommon.IsClose((IxtadorBezierPath)operand);
+								bool flag8 = !BezierUtil.IsBezierClosed((IxtadorBezierPath)operand);
 								if (flag8)
 								{
 									pagedList.Add(operand);
@@ -139,10 +140,10 @@ namespace Ixtador.Forms.Cad.Operation
 							}
 							else
 							{
-								bool flag9 = operand.ShapeType == IxtadorShapeType.Polygon;
+								bool flag9 = operand.ShapeType == IxtadorShapeType.Path;
 								if (flag9)
 								{
-									bool flag10 = !ShapeCommon.ClosedShape((IxtadorPath)operand);
+									bool flag10 = !((IxtadorPath)operand).Closed;
 									if (flag10)
 									{
 										pagedList.Add(operand);
@@ -166,14 +167,14 @@ namespace Ixtador.Forms.Cad.Operation
 				{
 					// Shows or hides the dialog with the canvas, but only while the action is
 					// Active.
-					bool flag3 = e.Accept();
+					bool flag3 = e.ShowDialog;
 					if (flag3)
 					{
-						this.dialog.Show();
+						this.dialog.ShowForm();
 					}
 					else
 					{
-						this.dialog.Hide();
+						this.dialog.HideForm();
 					}
 				}
 			}
@@ -185,7 +186,7 @@ namespace Ixtador.Forms.Cad.Operation
 			if (flag)
 			{
 				this.state = JoiningAction.ActionState.Idle;
-				this.receiver.InvalidateViews(InvalidateViewLevels.ShapeLayers);
+				this.receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 				bool flag2 = this.ActionCompleted != null;
 				if (flag2)
 				{
@@ -202,11 +203,10 @@ namespace Ixtador.Forms.Cad.Operation
 			bool flag = this.state == JoiningAction.ActionState.Idle;
 			if (!flag)
 			{
-				graphics.Reset(UnitOfMeasure.Feet);
 				bool flag2 = this.linkedShapes != null;
 				if (flag2)
 				{
-					graphics.Draw(this.linkedShapes);
+					graphics.DrawShapes(this.linkedShapes);
 				}
 			}
 		}
@@ -214,10 +214,10 @@ namespace Ixtador.Forms.Cad.Operation
 		public void Initialize(IActionReceiver actReceiver)
 		{
 			this.receiver = actReceiver;
-			this.receiver.ActionDialogEvent += new EventHandler<ActionDialogEventArgs>(this.OnActionDialogEvent);
-			this.selectedShapes = JoiningAction.GetOpenShapes(this.receiver.Layout.GetAllSelectedShapes());
+			this.receiver.ShowAllActionDialogs += new EventHandler<ActionDialogEventArgs>(this.OnActionDialogEvent);
+			this.selectedShapes = JoiningAction.GetOpenShapes(this.receiver.SelectedShapes);
 			this.linkedShapes = new List<IxtadorShape>();
-			bool flag = ShapeCommon.LinkConstraintsSelected(this.selectedShapes, this.receiver);
+			bool flag = CanvasUtil.IsLockedShapeInShapeList(this.selectedShapes, this.receiver);
 			// With no open shapes, or when link constraints are selected, the action ends at once
 			// and no dialog is made.
 			if (this.selectedShapes.Count <= 0 || flag)
@@ -231,17 +231,17 @@ namespace Ixtador.Forms.Cad.Operation
 			else
 			{
 				this.state = JoiningAction.ActionState.Active;
-				this.dialog = (IJoiningToleranceDialog)this.receiver.Canvas.GetDialog(CanvasDialogType.JoiningTolerance);
+				this.dialog = (IJoiningToleranceDialog)this.receiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.JoiningTolerance);
 				this.dialog.Initialize(this.receiver);
-				this.dialog.CancelClick += new EventHandler(this.OnCancelClick);
-				this.dialog.HelpClick += new EventHandler(this.OnHelpClick);
-				this.dialog.CloseClick += new EventHandler(this.OnCloseClick);
-				this.dialog.Load += new EventHandler(this.OnDialogLoad);
-				this.dialog.Show();
+				this.dialog.Terminated += new EventHandler(this.OnCancelClick);
+				this.dialog.PreviewRequested += new EventHandler(this.OnHelpClick);
+				this.dialog.ValuesEntered += new EventHandler(this.OnCloseClick);
+				this.dialog.WindowClosed += new EventHandler(this.OnDialogLoad);
+				this.dialog.ShowForm();
 				// The preview is computed right after showing, so joined shapes appear before any
 				// dialog input.
 				this.UpdatePreview();
-				this.receiver.InvalidateViews(InvalidateViewLevels.ActionLayers, true);
+				this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers, true);
 			}
 		}
 
@@ -250,13 +250,13 @@ namespace Ixtador.Forms.Cad.Operation
 			bool flag = keyEventArgs == null;
 			if (flag)
 			{
-				throw new ArgumentNullException(LocalizedStrings.Value(27359));
+				throw new ArgumentNullException(global::A.VH.A(27359));
 			}
-			bool flag2 = keyEventArgs.KeyValue == global::System.Windows.Forms.Keys.Escape;
+			bool flag2 = keyEventArgs.KeyCode == global::System.Windows.Forms.Keys.Escape;
 			if (flag2)
 			{
 				this.Terminate();
-				keyEventArgs.Canceled = true;
+				keyEventArgs.Handled = true;
 			}
 		}
 
@@ -269,9 +269,9 @@ namespace Ixtador.Forms.Cad.Operation
 			bool flag = mouseEventArgs == null;
 			if (flag)
 			{
-				throw new ArgumentNullException(LocalizedStrings.Value(14097));
+				throw new ArgumentNullException(global::A.VH.A(14097));
 			}
-			mouseEventArgs.NotValidLocation = true;
+			mouseEventArgs.Handled = true;
 		}
 
 		public void MouseMove(CanvasMouseEventArgs mouseEventArgs)
@@ -279,9 +279,9 @@ namespace Ixtador.Forms.Cad.Operation
 			bool flag = mouseEventArgs == null;
 			if (flag)
 			{
-				throw new ArgumentNullException(LocalizedStrings.Value(14097));
+				throw new ArgumentNullException(global::A.VH.A(14097));
 			}
-			mouseEventArgs.NotValidLocation = true;
+			mouseEventArgs.Handled = true;
 		}
 
 		public void MouseUp(CanvasMouseEventArgs mouseEventArgs)
@@ -300,9 +300,9 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			// Assumes the dialog exists; it is created only when Initialize reaches the Active
 			// branch.
-			this.dialog.Close();
+			this.dialog.CloseForm();
 			this.state = JoiningAction.ActionState.Idle;
-			this.receiver.InvalidateViews(InvalidateViewLevels.ActionLayers, true);
+			this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers, true);
 			bool flag = this.ActionCompleted != null;
 			if (flag)
 			{

@@ -16,7 +16,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // A new list is made so later changes to the hatch's list do not alter this snapshot,
             // though the boundary shapes themselves are shared.
-            BeforeBoundaryList = new List<IxtadorShape>(hatch.Boundaries);
+            BeforeBoundaryList = new List<IxtadorShape>(hatch.BoundaryShapeList);
             Hatch = hatch;
         }
 

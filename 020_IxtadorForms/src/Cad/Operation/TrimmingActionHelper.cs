@@ -109,7 +109,7 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         public void Commit(IActionReceiver actionReceiver)
         {
-            ActionToken actionToken = actionReceiver.UndoRedoManager.ModificationStarting(actionReceiver.UndoRedoTarget, StringLookup.GetString(53856));
+            ActionToken actionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53856));
 
             List<IxtadorShape> addedShapes = new List<IxtadorShape>();
             List<IxtadorShape> deletedShape = new List<IxtadorShape>();
@@ -130,14 +130,14 @@ namespace Ixtador.Forms.Cad.Operation
 
             if (addedShapes.Count > 0)
             {
-                actionReceiver.Add(addedShapes);
+                actionReceiver.AddNewShapes(addedShapes);
             }
             if (deletedShape.Count > 0)
             {
-                actionReceiver.Delete(deletedShape);
+                actionReceiver.DeleteShapes(deletedShape);
             }
 
-            actionReceiver.UndoRedoManager.ModificationEnded(actionToken);
+            actionReceiver.UndoRedoStack.ReturnToken(actionToken);
         }
     }
 }
