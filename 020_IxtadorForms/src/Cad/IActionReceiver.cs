@@ -27,6 +27,7 @@ namespace Ixtador.Forms.Cad
         // For selection
         void AddToSelectedShapes(IxtadorShape shape);
         void AddToSelectedShapes(IList<IxtadorShape> shapes);
+        void SelectShapes(IEnumerable<IxtadorShape> shapeList);
         void ClearSelectedShapes();
 
         // The most important thing, creating other actions

@@ -51,17 +51,15 @@ namespace Ixtador.Forms.Cad
             }
             // Point 1 is copied so the reference list does not follow later changes to the child's
             // return value.
-            IxtadorPoint p1 = _getPoint1.ReturnValue.Copy();
+            IxtadorPoint p1 = _getPoint1.AcquiredPoint.Copy();
 
-            _getPoint2 = new PointGettingAction(_actReceiver);
-            _getPoint2.ShowEndReferencePointDirection = true;
-            Tooltip.SetTooltipText(_getPoint2, _actReceiver.GetTooltipText(ResourceManager.GetString2(3268)));
+            _getPoint2 = _actReceiver.CreatePointGettingAction();
+            _getPoint2.Tooltip = _actReceiver.GetLocalizeString(global::A.VH.A(3268));
 
             _actReceiver.AddAction(_getPoint2);
             List<IxtadorPoint> referencePoints = new List<IxtadorPoint>();
             referencePoints.Add(p1);
-            _getPoint2.SetReferencePoints(_actReceiver, referencePoints);
-            _getPoint2.SetReferencePoint(MathUtil.From(_getPoint1.ReturnValue));
+            _getPoint2.Initialize(_actReceiver, referencePoints);
             _getPoint2.ActionCompleted += GetReferencePoint2;
 
             _state = State.WAIT_POINT2;
@@ -95,16 +93,16 @@ namespace Ixtador.Forms.Cad
         {
             if (_state == State.WAIT_POINT2)
             {
-                IxtadorPoint p1 = _getPoint1.ReturnValue;
-                IxtadorPoint p2 = _getPoint2.ReturnValue;
+                IxtadorPoint p1 = _getPoint1.AcquiredPoint;
+                IxtadorPoint p2 = _getPoint2.AcquiredPoint;
                 IxtadorPoint mid = IxtadorPoint.MidPoint(p1, p2);
 
                 float len = IxtadorPoint.Distance(p1, p2);
                 // The measured angle is used to offset perpendicular to the segment: -sin and cos
                 // give the left-hand normal.
-                float angle = MathUtil.AngleFrom(p1, p2);
+                float angle = p1.AngleTo(p2);
 
-                float blockSize = _actReceiver.ViewScale(lineBlockSize);
+                float blockSize = _actReceiver.DistanceToReal(lineBlockSize);
 
                 double startx = p1.X;
                 double starty = p1.Y;
@@ -120,27 +118,23 @@ namespace Ixtador.Forms.Cad
                 double endx = p1.X + len * Math.Cos(angle);
                 double endy = p1.Y + len * Math.Sin(angle);
 
-                graphics.StartLocalCoordinate();
-
-                graphics.WithColor(_actReceiver.Settings.AccentColor);
+                graphics.SetDrawingColor(_actReceiver.Environment.ActionGuidesAndTextColor);
 
                 graphics.DrawLine((float)startx, (float)starty, (float)blockx, (float)blocky);
                 graphics.DrawLine((float)blockx, (float)blocky, (float)midx, (float)midy);
                 graphics.DrawLine((float)midx, (float)midy, (float)endx, (float)endy);
 
-                graphics.EndLocalCoordinate();
-
-                float fontSize = _actReceiver.ViewScale(14.0f);
+                float fontSize = _actReceiver.DistanceToReal(14.0f);
                 // The label is shifted left by this amount and centred vertically on the offset
                 // midpoint.
-                float offset = _actReceiver.ViewScale(25.0f);
+                float offset = _actReceiver.DistanceToReal(25.0f);
 
                 float left = (float)(mid.X - blockSize * Math.Sin(angle) - offset);
                 float top = (float)(mid.Y + blockSize * Math.Cos(angle) - (fontSize / 2.0f));
-                string lengthString = len.ToMetricString(ResourceManager.GetString2(13546), Language.CurrentLanguage);
+                string lengthString = len.ToString(global::A.VH.A(13546), System.Globalization.CultureInfo.CurrentCulture);
 
-                graphics.WithColor(Color.Black);
-                graphics.DrawText(ResourceManager.GetString2(6876), FontStyle.Regular, left, top, fontSize, 0.0F, lengthString);
+                graphics.SetDrawingColor(Color.Black.ToArgb());
+                graphics.DrawText(global::A.VH.A(6876), FontStyle.Regular, left, top, fontSize, 0.0F, lengthString);
             }
         }
 
@@ -160,14 +154,14 @@ namespace Ixtador.Forms.Cad
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(ResourceNames.actReceiver);
+                throw new ArgumentNullException("actReceiver");
             }
 
             _actReceiver = actReceiver;
             lineBlockSize = 40.0f;
 
-            _getPoint1 = new PointGettingAction(_actReceiver);
-            Tooltip.SetTooltipText(_getPoint1, _actReceiver.GetTooltipText(ResourceManager.GetString2(3329)));
+            _getPoint1 = _actReceiver.CreatePointGettingAction();
+            _getPoint1.Tooltip = _actReceiver.GetLocalizeString(global::A.VH.A(3329));
 
             _actReceiver.AddAction(_getPoint1);
             _getPoint1.ActionCompleted += GetReferencePoint;
@@ -190,7 +184,7 @@ namespace Ixtador.Forms.Cad
 
             // Escape ends the active step and reports cancellation. The key is marked handled so
             // it goes no further.
-            if (keyEventArgs.KeyData == Keys.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 keyEventArgs.Handled = true;
 

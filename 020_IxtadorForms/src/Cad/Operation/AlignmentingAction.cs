@@ -40,34 +40,34 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IList<ShapeArrangeDetails> c = new List<ShapeArrangeDetails>();
             // Here we create the arrange plan for the Align operation
-            ShapeArranger.CreateAlignPlan(shapes, alignStyle, c);
+            ShapeArrangeUtil.Align(shapes, alignStyle, c);
             int num = c.Count;
             if (num > 0)
             {
                 // All moves are grouped between BeginAction and EndAction, so a single undo
                 // reverts the whole alignment. If the plan is empty, no action is opened at all.
-                ActionToken actionToken = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.Canvas, EncryptedStrings.Get(50868));
+                ActionToken actionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(50868));
                 for (int i = 0; i < num; i++)
                 {
                     ShapeArrangeDetails shapeArrangeDetails2 = c[i];
-                    // The plan can hold entries that are not of type Shape. These are skipped
-                    // here, so only shape entries are moved.
-                    if (shapeArrangeDetails2.DetailType == ShapeDetailType.Shape)
+                    // The plan can hold entries that are not moves. These are skipped
+                    // here, so only move entries are moved.
+                    if (shapeArrangeDetails2.DetailType == ShapeDetailType.MoveDetail)
                     {
                         IxtadorShape shape = shapeArrangeDetails2.Shape;
-                        this.MoveShape(shape, shapeArrangeDetails2.OffsetX, shapeArrangeDetails2.OffsetY, actionToken);
+                        this.MoveShape(shape, shapeArrangeDetails2.Dx, shapeArrangeDetails2.Dy, actionToken);
                     }
                 }
                 // The shapes are selected again before the undo action is closed. The receiver may
                 // then show the aligned shapes as the current selection.
                 actionReceiver.SelectShapes(shapes);
-                actionReceiver.UndoRedoManager.EndAction(actionToken);
+                actionReceiver.UndoRedoStack.ReturnToken(actionToken);
             }
         }
 
         /// <summary>
         /// Image shapes get a command that records their state before the move and their state
-        /// after it, through SetAfterImage. Every other kind of shape is cloned before the move,
+        /// after it, through UpdateCommandAfterImageChanged. Every other kind of shape is cloned before the move,
         /// and the clone serves as the old state. Either way, one command per shape goes into the
         /// token, so undo can restore each shape.
         /// </summary>
@@ -87,7 +87,7 @@ namespace Ixtador.Forms.Cad.Operation
             }
             // The clone must be taken before Move. Otherwise the old and new shapes passed to the
             // command would hold the same position, and undoing would restore nothing.
-            IxtadorShape ixtadorShape = shape.CloneShape();
+            IxtadorShape ixtadorShape = shape.Clone();
             shape.Move(offsetX, offsetY);
             ICommand shapeCommand = this.CreateShapeCommand(ixtadorShape, shape);
             token.AddCommand(shapeCommand);
@@ -98,22 +98,22 @@ namespace Ixtador.Forms.Cad.Operation
             // The shape's layer and its position within that layer locate it for undo. A shape
             // that has no index cannot be recorded, so this throws instead of moving the shape
             // without an undo step.
-            CompositeIndex c = actionReceiver.GetCompositeIndex(newShape);
+            CompositeIndex c = actionReceiver.FindShapeIndex(newShape);
             if (c == null)
             {
-                throw new ArgumentException(EncryptedStrings.Get(36320), EncryptedStrings.Get(36498));
+                throw new ArgumentException(global::A.VH.A(36320), global::A.VH.A(36498));
             }
-            return new ShapePropertyChangeCmd(actionReceiver.CommandTarget, newShape, oldShape, c.LayerIndex, c.ShapeIndex);
+            return new ShapePropertyChangeCmd(actionReceiver.UndoRedoTargetDocumentId, newShape, oldShape, c.ShapeIndex, c.LayerIndex);
         }
 
         private ICommand CreateImageCommand(IxtadorImage image)
         {
-            CompositeIndex c = actionReceiver.ShapeLookup.GetCompositeIndex(image);
+            CompositeIndex c = actionReceiver.FindShapeIndex(image);
             if (c == null)
             {
-                throw new ArgumentException(EncryptedStrings.Get(33967), EncryptedStrings.Get(34155));
+                throw new ArgumentException(global::A.VH.A(33967), global::A.VH.A(34155));
             }
-            return new ImageWithoutRasterPropertyChangeCmd(actionReceiver.CommandTarget, image, c.LayerIndex, c.ShapeIndex);
+            return new ImageWithoutRasterPropertyChangeCmd(actionReceiver.UndoRedoTargetDocumentId, image, c.ShapeIndex, c.LayerIndex);
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace Ixtador.Forms.Cad.Operation
             ImageWithoutRasterPropertyChangeCmd imageCommand = command as ImageWithoutRasterPropertyChangeCmd;
             if (imageCommand != null)
             {
-                imageCommand.SetAfterImage(image);
+                imageCommand.UpdateCommandAfterImageChanged(image);
             }
         }
 
@@ -148,12 +148,12 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(EncryptedStrings.Get(14074));
+                throw new ArgumentNullException(global::A.VH.A(14074));
             }
             this.actionReceiver = actReceiver;
             // Only shapes that are both visible and selected take part. Alignment needs at least
             // two shapes, because a single shape has nothing to line up against.
-            IList<IxtadorShape> list = ShapeSelection.GetVisibleSelectedShapes(this.actionReceiver.Document, this.actionReceiver).ToList();
+            IList<IxtadorShape> list = this.actionReceiver.SelectedShapes.Where(s => !CanvasUtil.IsShapeIsHiddenOrInHiddenLayer(s, this.actionReceiver.Document, new ShapeCompositeIndexSearcher(this.actionReceiver.Document))).ToList();
             if (list.Count > 1)
             {
                 this.ArrangeShapes(list);
@@ -196,7 +196,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(EncryptedStrings.Get(14097));
+                throw new ArgumentNullException(global::A.VH.A(14097));
             }
             // Moves are marked as handled so the canvas does not act on them while this action is
             // active.

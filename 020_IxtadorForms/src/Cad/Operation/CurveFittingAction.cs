@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.UndoRedo;
@@ -85,20 +86,20 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         void OnSensitivityChanged(object sender, EventArgs e)
         {
-            m_TH = m_dlgCurveFitting.Sensitivity;
+            m_TH = m_dlgCurveFitting.CurrentError;
             int avrCnt = 0;
             // The cast assumes the fitter returns a List; another IList implementation would throw
             // InvalidCastException.
-            m_Shapes = (List<IxtadorShape>)m_BCF.PointsToBezierCurveFit(m_sourceShape, m_TH, out avrCnt);
-            m_dlgCurveFitting.SetPointsCount(avrCnt);
+            m_Shapes = (List<IxtadorShape>)m_BCF.GetFittedBezierShapes(m_sourceShape, m_TH, ref avrCnt);
+            m_dlgCurveFitting.UpdateResults(avrCnt);
             m_actReceiver.Invalidate(InvalidateViewLevels.ShapeLayers, true);
         }
         void OnOKPressed(object sender, EventArgs e)
         {
-            if (m_dlgCurveFitting.Visualization)
-                m_actReceiver.AddShapes(m_sourceShape);
+            if (!m_dlgCurveFitting.DeleteInitialShape)
+                m_actReceiver.ClearMaskedShapes();
             else
-                m_actReceiver.RemoveShapes();
+                m_actReceiver.AddToMaskedShapes(m_actReceiver.SelectedShapes);
             m_actReceiver.Invalidate(InvalidateViewLevels.ShapeLayers, true);
         }
 
@@ -108,19 +109,20 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private void Dlg_DlgClosed(object sender, EventArgs e)
         {
-            var token = new ActionToken(m_actReceiver.UndoRedoTokenProvider, m_actReceiver.UndoableDocumentSet, "커브피팅");
+            var token = m_actReceiver.UndoRedoStack.IssueNewToken(m_actReceiver.CanvasId, "커브피팅");
 
-            m_actReceiver.RemoveShapes();
-            m_actReceiver.AddShapes(m_Shapes);
-            // When visualization is on, the source shapes are kept in the document alongside the
-            // fitted curves.
-            if (m_dlgCurveFitting.Visualization)
-                m_actReceiver.AddShapes(m_sourceShape);
+            m_actReceiver.ClearMaskedShapes();
+            m_actReceiver.DeleteShapes(new List<IxtadorShape>(m_actReceiver.SelectedShapes));
+            m_actReceiver.AddNewShapes(m_Shapes);
+            // When the initial shapes are not to be deleted, the source shapes are kept in the
+            // document alongside the fitted curves.
+            if (!m_dlgCurveFitting.DeleteInitialShape)
+                m_actReceiver.AddNewShapes(m_sourceShape);
 
-            m_dlgCurveFitting.CloseDialog();
+            m_dlgCurveFitting.Close();
             m_CurveLifeState = LifeState.Idle;
 
-            UndoRedoService.AddToken(m_actReceiver.UndoRedoTokenProvider, token);
+            m_actReceiver.UndoRedoStack.ReturnToken(token);
             m_actReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
             m_actionCompleted?.Invoke(this, new ActionResultEventArgs(true));
         }
@@ -129,8 +131,8 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private void Dlg_DlgCanceled(object sender, EventArgs e)
         {
-            m_actReceiver.RemoveShapes();
-            m_dlgCurveFitting.CloseDialog();
+            m_actReceiver.ClearMaskedShapes();
+            m_dlgCurveFitting.Close();
             m_CurveLifeState = LifeState.Idle;
 
             m_actReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
@@ -148,7 +150,7 @@ namespace Ixtador.Forms.Cad.Operation
 
         public void Draw(IShapeDraw graphics)
         {
-            graphics.SetForeColor(m_actReceiver.DefaultActionShapeColor);
+            graphics.SetDrawingColor(m_actReceiver.Environment.InsertingShapeColor);
 
             if (m_Shapes.Count > 0)
             {
@@ -166,12 +168,12 @@ namespace Ixtador.Forms.Cad.Operation
             m_actReceiver = actReceiver;
             // Subscribed once per Initialize and never unsubscribed here, so repeated Initialize
             // calls on the same instance add duplicate handlers.
-            m_actReceiver.ActionDialogClosed += new EventHandler<ActionDialogEventArgs>(OnActionDialogClosed);
+            m_actReceiver.ShowAllActionDialogs += new EventHandler<ActionDialogEventArgs>(OnActionDialogClosed);
 
             IList<IxtadorShape> sourceShape = m_actReceiver.SelectedShapes;
 
             // Works on clones so preview fitting never touches the selected shapes directly.
-            m_sourceShape = sourceShape.Clone();
+            m_sourceShape = sourceShape.Select(s => s.Clone()).ToList();
             bool DetectShape = false;
             List<IxtadorShape> lstPolyLine = new List<IxtadorShape>();
             foreach (IxtadorShape sp in m_sourceShape)
@@ -199,22 +201,21 @@ namespace Ixtador.Forms.Cad.Operation
                 GatheringInfo(m_sourceShape, out pointCnt, out m_TH);
 
                 m_BCF = new BezierCurveFitting();
-                m_Shapes = (List<IxtadorShape>)m_BCF.PointsToBezierCurveFit(m_sourceShape, m_TH, out avrCnt);
+                m_Shapes = (List<IxtadorShape>)m_BCF.GetFittedBezierShapes(m_sourceShape, m_TH, ref avrCnt);
 
                 m_actReceiver.Invalidate(InvalidateViewLevels.ShapeLayers, true);
-                m_actReceiver.RemoveUseLessMaterial();
 
                 m_CurveLifeState = LifeState.Fitting;
                 m_dlgCurveFitting = new CurveFittingDialog();
-                m_dlgCurveFitting.SetInitVal(m_sourceShape, m_TH, pointCnt, avrCnt, m_actReceiver);
+                m_dlgCurveFitting.Initialize(m_sourceShape, m_TH, pointCnt, avrCnt, m_actReceiver);
 
-                m_dlgCurveFitting.SensitivyChanged += new EventHandler(OnSensitivityChanged);
-                m_dlgCurveFitting.OKPressed += new EventHandler(OnOKPressed);
-                m_dlgCurveFitting.DlgClosed += new EventHandler(Dlg_DlgClosed);
-                m_dlgCurveFitting.DlgCanceled += new EventHandler(Dlg_DlgCanceled);
+                m_dlgCurveFitting.ErrorValueChanged += new EventHandler(OnSensitivityChanged);
+                m_dlgCurveFitting.ShowORHide += new EventHandler(OnOKPressed);
+                m_dlgCurveFitting.PressedOk += new EventHandler(Dlg_DlgClosed);
+                m_dlgCurveFitting.PressedCancel += new EventHandler(Dlg_DlgCanceled);
                 // From here the action stays in the Fitting state until the dialog reports close
                 // or cancel.
-                m_actReceiver.AddActionDialog(m_dlgCurveFitting);
+                m_dlgCurveFitting.Show();
             }
             else
             {
@@ -230,13 +231,13 @@ namespace Ixtador.Forms.Cad.Operation
                 // other close shuts it.
                 if (m_CurveLifeState == LifeState.Fitting)
                 {
-                    if (e.ClosedToOK)
+                    if (e.ShowDialog)
                     {
-                        m_actReceiver.AddActionDialog(m_dlgCurveFitting);
+                        m_dlgCurveFitting.Show();
                     }
                     else
                     {
-                        m_dlgCurveFitting.CloseDialog();
+                        m_dlgCurveFitting.Close();
                     }
                 }
             }
@@ -255,7 +256,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             if (mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left)
             {
-                mouseEventArgs.ShouldUpdateView = true;
+                mouseEventArgs.Handled = true;
                 m_actReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
             }
         }
@@ -263,7 +264,7 @@ namespace Ixtador.Forms.Cad.Operation
         public void MouseMove(CanvasMouseEventArgs mouseEventArgs)
         {
             if (mouseEventArgs == null) throw new ArgumentNullException("mouseEventArgs");
-            mouseEventArgs.ShouldUpdateView = true;
+            mouseEventArgs.Handled = true;
             m_actReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
         }
 
@@ -284,7 +285,7 @@ namespace Ixtador.Forms.Cad.Operation
             if (m_actionCompleted != null)
             {
                 if (m_dlgCurveFitting != null)
-                    m_dlgCurveFitting.CloseDialog();
+                    m_dlgCurveFitting.Close();
                 m_CurveLifeState = LifeState.Idle;
 
                 m_actReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
@@ -317,6 +318,22 @@ namespace Ixtador.Forms.Cad.Operation
             }
         }
         #endregion Dispose
+
+        /// <summary>
+        /// A polyline with a point off the plane (Z not 0) is a 3D one, which fitting does not take.
+        /// </summary>
+        static bool Detect3DPolyline(IList<IxtadorShape> shapes, IActionReceiver actReceiver)
+        {
+            foreach (IxtadorShape shape in shapes)
+            {
+                IxtadorPolyline polyline = shape as IxtadorPolyline;
+                if (polyline != null && polyline.Points.Exists(p => p.Z != 0f))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
 
         enum LifeState
         {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Associations;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Forms.Cad.Operation
 {
@@ -42,62 +43,62 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (actReceiver == null)
 			{
-				throw ExceptionBuilder.ArgumentNullException(ExceptionDefines.ActionReceiver);
+				throw new ArgumentNullException("actReceiver");
 			}
 			this._actionReceiver = actReceiver;
-			this.shapeGettingAction = ActionFactory.CreateGetShapeAction(this._actionReceiver);
+			this.shapeGettingAction = this._actionReceiver.CreateShapeGettingAction();
 			shapeGettingAction.ActionCompleted += this.OnShapeSelected;
-			_actionReceiver.SetCurrentAction(shapeGettingAction);
-			this.shapeGettingAction.NotifyActionReceiverToTerminateWhenCompleted(this._actionReceiver, SelectionMethods.ClickOnTheShape);
+			_actionReceiver.PushAction(shapeGettingAction);
+			this.shapeGettingAction.Initialize(this._actionReceiver, SelectionMethods.ClickOnTheShape);
 		}
 
 		private void OnShapeSelected(object sender, ActionResultEventArgs e)
 		{
-			this._actionReceiver.ResetManipulator(this.shapeGettingAction);
-			if (!ActionResultEventArgs.IsAbortCommand(e))
+			this._actionReceiver.RemoveAction(this.shapeGettingAction);
+			if (!e.TerminationOccurred)
 			{
 				// The cast assumes the first pick is a IxtadorLine; any other shape type throws
 				// here.
-				this.lineOne = (IxtadorLine)this.shapeGettingAction.Shapes[0];
+				this.lineOne = (IxtadorLine)this.shapeGettingAction.AcquiredShapes[0];
 				// A second shape-getting action is chained to pick the line that the first one
 				// will be made parallel to.
-				shapeGettingAction = ActionFactory.CreateGetShapeAction(this._actionReceiver);
+				shapeGettingAction = this._actionReceiver.CreateShapeGettingAction();
 				shapeGettingAction.ActionCompleted += this.OnShapeSelected1;
-				_actionReceiver.SetCurrentAction(shapeGettingAction);
-				this.shapeGettingAction.NotifyActionReceiverToTerminateWhenCompleted(this._actionReceiver, SelectionMethods.ClickOnTheShape);
+				_actionReceiver.PushAction(shapeGettingAction);
+				this.shapeGettingAction.Initialize(this._actionReceiver, SelectionMethods.ClickOnTheShape);
 			}
 		}
 
 		private void OnShapeSelected1(object sender, ActionResultEventArgs e)
 		{
-			this._actionReceiver.ResetManipulator(this.shapeGettingAction);
-			if (!ActionResultEventArgs.IsAbortCommand(e))
+			this._actionReceiver.RemoveAction(this.shapeGettingAction);
+			if (!e.TerminationOccurred)
 			{
 				// The second pick is also cast to IxtadorLine.
-				this.lineTwo = (IxtadorLine)this.shapeGettingAction.Shapes[0];
-				float oneAngle = GeometryUtils.AngleOfTwoPoint(this.lineOne.StartPoint, this.lineOne.EndPoint);
-				float twoAngle = GeometryUtils.AngleOfTwoPoint(this.lineTwo.StartPoint, this.lineTwo.EndPoint);
+				this.lineTwo = (IxtadorLine)this.shapeGettingAction.AcquiredShapes[0];
+				float oneAngle = this.lineOne.StartPoint.AngleTo(this.lineOne.EndPoint);
+				float twoAngle = this.lineTwo.StartPoint.AngleTo(this.lineTwo.EndPoint);
 				// The angle between the two line directions is taken from the angle of each line
 				// from its start point to its end point.
-				float angle = GeometryUtils.AngleOfTwoLine(oneAngle, twoAngle);
+				float angle = twoAngle - oneAngle;
 				// Rotates only lineOne's end point about its start point, so lineOne keeps its
 				// start and length and takes lineTwo's direction.
-				CommonUtils.Rotate(this.lineOne.EndPoint, angle, this.lineOne.StartPoint);
-				GeometryUtils.UpdateShape(this._actionReceiver, this.lineOne);
-				IShapeAssociationHandler relationHandlerTwo = AssociationHandlerHelper
-					.CreateHandler(IxtadorAssociationHandlerType.LineAngle, _actionReceiver.GetCanvas());
+				this.lineOne.EndPoint.Rotate(angle, this.lineOne.StartPoint);
+				this._actionReceiver.ShapePropertyChanged(this.lineOne);
+				IShapeAssociationHandler relationHandlerTwo = ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.ParallelLine, _actionReceiver.Document);
 				// Handlers are set in both directions, so moving either line updates the other.
-				ShapeAssociationHandlerHelper.SetAssociateHandler(relationHandlerTwo, this.lineOne, this.lineTwo);
-				IShapeAssociationHandler relationHandlerOne = AssociationHandlerHelper
-					.CreateHandler(IxtadorAssociationHandlerType.LineAngle, _actionReceiver.GetCanvas());
-				ShapeAssociationHandlerHelper.SetAssociateHandler(relationHandlerOne, this.lineTwo, this.lineOne);
+				relationHandlerTwo.Initialize(this.lineOne, this.lineTwo);
+				this._actionReceiver.AddShapeAssociation(this.lineTwo, relationHandlerTwo);
+				IShapeAssociationHandler relationHandlerOne = ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.ParallelLine, _actionReceiver.Document);
+				relationHandlerOne.Initialize(this.lineTwo, this.lineOne);
+				this._actionReceiver.AddShapeAssociation(this.lineOne, relationHandlerOne);
 				// Both invokers run once now, so the new link is applied right after rotation.
-				GeometryUtils.UpdateShapeByInvoker(this._actionReceiver, this.lineTwo, relationHandlerTwo);
-				GeometryUtils.UpdateShapeByInvoker(this._actionReceiver, this.lineOne, relationHandlerOne);
+				this._actionReceiver.ShapePropertyChanged(this.lineTwo);
+				this._actionReceiver.ShapePropertyChanged(this.lineOne);
 				this._actionReceiver.InvalidateView((InvalidateViewLevels.ShapeLayers));
 				if (this.ActionCompleted != null)
 				{
-					ActionCompleted(this, ActionResultEventArgs.CreateInstance());
+					ActionCompleted(this, new ActionResultEventArgs());
 				}
 			}
 		}
@@ -112,9 +113,9 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (mouseEventArgs == null)
 			{
-				throw ExceptionBuilder.ArgumentNullException(ExceptionDefines.CanvasMouseEventArgs);
+				throw new ArgumentNullException("mouseEventArgs");
 			}
-			mouseEventArgs.EffectiveButton = true;
+			mouseEventArgs.Handled = true;
 		}
 
 		/// <summary>
@@ -125,9 +126,9 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (mouseEventArgs == null)
 			{
-				throw ExceptionBuilder.ArgumentNullException(ExceptionDefines.CanvasMouseEventArgs);
+				throw new ArgumentNullException("mouseEventArgs");
 			}
-			mouseEventArgs.EffectiveButton = true;
+			mouseEventArgs.Handled = true;
 			this._actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 		}
 

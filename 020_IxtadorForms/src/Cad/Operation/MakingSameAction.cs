@@ -20,14 +20,14 @@ namespace Ixtador.Forms.Cad.Operation
         private void ArrangeShapes(IList<IxtadorShape> shapes)
         {
             IList<ShapeArrangeDetails> detailsList = new List<ShapeArrangeDetails>();
-            ShapeArrangeDetailsList.FillSameSize(shapes, this.sizeStyle, detailsList);
+            ShapeArrangeUtil.MakeSameSize(shapes, this.sizeStyle, detailsList);
             // An empty list means no shape needs changing; no undo action is opened, so nothing
             // empty is recorded.
             if (detailsList.Count > 0)
             {
                 // Every resize below is recorded under this one token, so a single undo reverts
                 // all shapes at once.
-                ActionToken token = UndoRedoUtil.BeginAction(ViewGroupUtil.GetUndoManager(this.actionReceiver), ViewUtil.GetView(this.actionReceiver), AppResources.GetString(50868));
+                ActionToken token = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, global::A.VH.A(50868));
                 for (int index = 0; index < detailsList.Count; index++)
                 {
                     ShapeArrangeDetails details = detailsList[index];
@@ -36,41 +36,41 @@ namespace Ixtador.Forms.Cad.Operation
                 }
                 // Reselect before ending the undo action so the selection change is part of the
                 // same recorded step.
-                ViewUtil.SelectShapes(this.actionReceiver, shapes);
-                UndoRedoUtil.EndAction(ViewGroupUtil.GetUndoManager(this.actionReceiver), token);
+                this.actionReceiver.SelectShapes(shapes);
+                this.actionReceiver.UndoRedoStack.ReturnToken(token);
             }
         }
 
         private void ApplyDetails(IxtadorShape shape, ShapeArrangeDetails details, ActionToken token)
         {
-            if (details.DetailType == ShapeDetailType.Size)
+            if (details.DetailType == ShapeDetailType.ScaleDetail)
             {
-                // Size details without an anchor are skipped and leave the shape unchanged.
-                if (details.Anchor != null)
+                // Scale details without a reference point are skipped and leave the shape unchanged.
+                if (details.ReferencePoint != null)
                 {
-                    float width = details.Width;
-                    float height = details.Height;
-                    if (ShapeUtil.GetShapeType(shape) == IxtadorShapeType.Image)
+                    float width = details.ScaleX;
+                    float height = details.ScaleY;
+                    if (shape.ShapeType == IxtadorShapeType.Image)
                     {
                         IxtadorImage image = (IxtadorImage)shape;
                         // The image command must be created before the resize so it captures the
                         // pre-resize image; creating it afterwards would record the new size as
                         // the undo state.
                         ICommand imageCommand = this.CreateImageCommand(image);
-                        ShapeUtil.Resize(shape, width, height, details.Anchor);
+                        shape.Scale(width, height, details.ReferencePoint);
                         // After the resize the same command is given the new image, so undo and
                         // redo each have their own state.
                         MakingSameAction.UpdateImageCommand(image, imageCommand);
-                        UndoManagerAdapter.AddCommand(token, imageCommand);
+                        token.AddCommand(imageCommand);
                     }
                     else
                     {
                         // The clone keeps the pre-resize state that the change command restores on
                         // undo; it must be taken before Resize mutates the shape in place.
-                        IxtadorShape oldShape = ShapeUtil.Clone(shape);
-                        ShapeUtil.Resize(shape, width, height, details.Anchor);
+                        IxtadorShape oldShape = shape.Clone();
+                        shape.Scale(width, height, details.ReferencePoint);
                         ICommand shapeCommand = this.CreateShapeCommand(oldShape, shape);
-                        UndoManagerAdapter.AddCommand(token, shapeCommand);
+                        token.AddCommand(shapeCommand);
                     }
                 }
             }
@@ -78,26 +78,26 @@ namespace Ixtador.Forms.Cad.Operation
 
         private ICommand CreateImageCommand(IxtadorImage image)
         {
-            CompositeIndex index = ZList.FindIndex(ViewUtil.GetZList(this.actionReceiver), image);
+            CompositeIndex index = this.actionReceiver.FindShapeIndex(image);
             // The image must be in the view's z-list to get a layer and shape index for the undo
             // command; otherwise this throws before any resize happens.
             if (index == null)
             {
-                throw NotFound.Create(ExceptionMessageResources.GetString(33967), ExceptionMessageResources.GetString(34155));
+                throw new ArgumentException(global::A.VH.A(33967), global::A.VH.A(34155));
             }
-            return ShapeCommandFactory.CreateImageChangeCommand(ViewGroupUtil.GetDocument(this.actionReceiver), image, index.LayerIndex, index.ShapeIndex);
+            return new ImageWithoutRasterPropertyChangeCmd(this.actionReceiver.UndoRedoTargetDocumentId, image, index.ShapeIndex, index.LayerIndex);
         }
 
         private ICommand CreateShapeCommand(IxtadorShape oldShape, IxtadorShape newShape)
         {
-            CompositeIndex index = ViewLayerGroupUtil.FindIndex(this.actionReceiver, newShape);
+            CompositeIndex index = this.actionReceiver.FindShapeIndex(newShape);
             // Same rule as for images: the shape needs a layer and shape index, but here the
             // lookup runs after the resize, so a throw leaves the shape already resized.
             if (index == null)
             {
-                throw NotFound.Create(ExceptionMessageResources.GetString(36320), ExceptionMessageResources.GetString(36498));
+                throw new ArgumentException(global::A.VH.A(36320), global::A.VH.A(36498));
             }
-            return ShapeCommandFactory.CreateShapeChangeCommand(ViewGroupUtil.GetDocument(this.actionReceiver), newShape, oldShape, index.LayerIndex, index.ShapeIndex);
+            return new ShapePropertyChangeCmd(this.actionReceiver.UndoRedoTargetDocumentId, newShape, oldShape, index.ShapeIndex, index.LayerIndex);
         }
 
         private static void UpdateImageCommand(IxtadorImage image, ICommand command)
@@ -107,7 +107,7 @@ namespace Ixtador.Forms.Cad.Operation
             ImageWithoutRasterPropertyChangeCmd imageCommand = command as ImageWithoutRasterPropertyChangeCmd;
             if (imageCommand != null)
             {
-                imageCommand.SetNewImage(image);
+                imageCommand.UpdateCommandAfterImageChanged(image);
             }
         }
 
@@ -164,13 +164,13 @@ namespace Ixtador.Forms.Cad.Operation
                 throw new ArgumentNullException("actReceiver");
             }
             this.actionReceiver = actReceiver;
-            IList<IxtadorShape> shapes = ShapeVectorUtil.ToList(ViewGroupUtil.GetSelectedShapes(ViewUtil.GetSelection(this.actionReceiver), this.actionReceiver));
+            IList<IxtadorShape> shapes = new List<IxtadorShape>(this.actionReceiver.SelectedShapes);
             // At least two shapes are needed to make them the same size; with one or none,
             // listeners get the (true, true) result and nothing is changed.
             if (shapes.Count > 1)
             {
                 this.ArrangeShapes(shapes);
-                ViewUtil.Invalidate(this.actionReceiver, InvalidateViewLevels.ShapeLayers);
+                this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 if (this.actionCompleted != null)
                 {
                     this.actionCompleted(this, new ActionResultEventArgs(false, true));

@@ -137,8 +137,8 @@ namespace Ixtador.Forms.Cad.Operation
             this._receiver = actReceiver;
             // Read before SetCursor below, otherwise the saved cursor would already be the open
             // hand.
-            this._defaultCursor = this._receiver.Cursor;
-            this._receiver.SetCursor(CanvasCursorType.OpenHand);
+            this._defaultCursor = this._receiver.CanvasCursor;
+            this._receiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.OpenHand);
         }
 
         /// <summary>
@@ -160,7 +160,7 @@ namespace Ixtador.Forms.Cad.Operation
             }
 
             //키보드 입력 가능 상태
-            keyEventArgs.AllowKeyBoard = true;
+            keyEventArgs.Handled = false;
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace Ixtador.Forms.Cad.Operation
             }
 
             //키보드 입력 가능 상태
-            keyEventArgs.AllowKeyBoard = true;
+            keyEventArgs.Handled = false;
         }
 
         /// <summary>
@@ -194,16 +194,13 @@ namespace Ixtador.Forms.Cad.Operation
             if (mouseEventArgs.Button == MouseButtons.Left || mouseEventArgs.Button == MouseButtons.Middle)
             {
                 this._status = PanningSTATUS.Panning;
-                this._receiver.SetCursor(CanvasCursorType.ClosedHand);
+                this._receiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ClosedHand);
 
                 this._MouseDownPoint.Set(mouseEventArgs.X, mouseEventArgs.Y);
 
-                // The receiver stays disabled for the whole drag and is re-enabled only on MouseUp
-                // or Terminate.
-                this._receiver.IsEnabled = false;
 
-                this._startViewOffsetX = this._receiver.ViewOffsetX;
-                this._startViewOffsetY = this._receiver.ViewOffsetY;
+                this._startViewOffsetX = this._receiver.ViewOriginX;
+                this._startViewOffsetY = this._receiver.ViewOriginY;
 
                 mouseEventArgs.IsHandled = true;
             }
@@ -226,10 +223,10 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 // The offset moves opposite to the pointer: dragging right by 30 pixels lowers X
                 // by 30 relative to the current offset.
-                float panningX = this._receiver.ViewOffsetX - mouseEventArgs.X + this._MouseDownPoint.X;
-                float panningY = this._receiver.ViewOffsetY - mouseEventArgs.Y + this._MouseDownPoint.Y;
+                float panningX = this._receiver.ViewOriginX - mouseEventArgs.X + this._MouseDownPoint.X;
+                float panningY = this._receiver.ViewOriginY - mouseEventArgs.Y + this._MouseDownPoint.Y;
 
-                this._receiver.SetViewOffset(panningX, panningY, this._receiver.Zoom);
+                this._receiver.UpdateViewport(panningX, panningY, this._receiver.ZoomFactor);
                 this._receiver.InvalidateView(InvalidateViewLevels.ShapeLayers); 
             }
 
@@ -254,16 +251,15 @@ namespace Ixtador.Forms.Cad.Operation
                 // running.
                 if (mouseEventArgs.Button == MouseButtons.Left || mouseEventArgs.Button == MouseButtons.Middle)
                 {
-                    float panningX = this._receiver.ViewOffsetX - mouseEventArgs.X + this._MouseDownPoint.X;
-                    float panningY = this._receiver.ViewOffsetY - mouseEventArgs.Y + this._MouseDownPoint.Y;
+                    float panningX = this._receiver.ViewOriginX - mouseEventArgs.X + this._MouseDownPoint.X;
+                    float panningY = this._receiver.ViewOriginY - mouseEventArgs.Y + this._MouseDownPoint.Y;
 
-                    this._receiver.SetViewOffset(panningX, panningY, this._receiver.Zoom);
+                    this._receiver.UpdateViewport(panningX, panningY, this._receiver.ZoomFactor);
                     this._receiver.InvalidateView(InvalidateViewLevels.ShapeLayers); 
 
                     // Re-enable and restore the cursor before raising completion, so handlers see
                     // the receiver in its normal state.
-                    this._receiver.IsEnabled = true;
-                    this._receiver.SetCursor(this._defaultCursor);
+                    this._receiver.CanvasCursor = this._defaultCursor;
 
                     if (this.ActionCompleted_Event != null)
                     {
@@ -301,13 +297,12 @@ namespace Ixtador.Forms.Cad.Operation
             // MouseDown, discarding the partial pan.
             if (this._status == PanningSTATUS.Panning)
             {
-                this._receiver.SetViewOffset(this._startViewOffsetX, this._startViewOffsetY, this._receiver.Zoom);
+                this._receiver.UpdateViewport(this._startViewOffsetX, this._startViewOffsetY, this._receiver.ZoomFactor);
                 this._receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                this._receiver.IsEnabled = true;
                 this._status = PanningSTATUS.None;
             }
 
-            this._receiver.SetCursor(this._defaultCursor);
+            this._receiver.CanvasCursor = this._defaultCursor;
             
             if (this.ActionCompleted_Event != null)
             {

@@ -141,14 +141,13 @@ namespace Ixtador.Forms.Cad.Operation
                     top = firstPoint.Y;
                 }
 
-                Drawer.DrawRubberBand(
-                    graphics,
+                graphics.DrawDashedRectangle(
                     left,
                     bottom,
                     right,
                     top,
-                    this.actionReceiver.ActiveView.EditColor,
-                    this.actionReceiver.ActiveView.ReferenceColor);
+                    this.actionReceiver.Environment.SelectionWindowBorderColorCrossesOrInsideShapes,
+                    this.actionReceiver.Environment.SelectionWindowBackgroundColorCrossesOrInsideShapes);
             }
         }
 
@@ -160,7 +159,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(Language.Instance().TeldenoMessage(14074));
+                throw new ArgumentNullException(global::A.VH.A(14074));
             }
             else
             {
@@ -169,10 +168,10 @@ namespace Ixtador.Forms.Cad.Operation
                 this.actionReceiver = actReceiver;
 
                 // Save the current cursor value.
-                backupCursor = this.actionReceiver.Cursor;
+                backupCursor = this.actionReceiver.CanvasCursor;
 
                 // Replace the cursor with the cursor belonging to the instance of this class.
-                this.actionReceiver.Cursor = ConvertUtility.ToCadCanvasCursor(CanvasCursorType.Selecting);
+                this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
         }
 
@@ -184,7 +183,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(Language.Instance().TeldenoMessage(27359));
+                throw new ArgumentNullException(global::A.VH.A(27359));
             }
 
             // Escape resets the state and raises ActionCompleted with the argument true; every key
@@ -205,7 +204,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(Language.Instance().TeldenoMessage(27359));
+                throw new ArgumentNullException(global::A.VH.A(27359));
             }
 
             keyEventArgs.Handled = true;
@@ -219,7 +218,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Language.Instance().TeldenoMessage(14097));
+                throw new ArgumentNullException(global::A.VH.A(14097));
             }
 
             // Only a left press from Start begins a drag; a second press during a drag is ignored
@@ -240,7 +239,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Language.Instance().TeldenoMessage(14097));
+                throw new ArgumentNullException(global::A.VH.A(14097));
             }
 
             if (status == ZoomWindowActionStatus.Dragging)
@@ -248,7 +247,7 @@ namespace Ixtador.Forms.Cad.Operation
                 secondPoint.Set(mouseEventArgs.X, mouseEventArgs.Y);
                 // Only the action layers are redrawn while dragging, so the shapes are not
                 // repainted on every mouse move.
-                ViewInvalidator.Invalidate(this.actionReceiver, InvalidateViewLevels.ActionLayers);
+                this.actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
 
             // Moves are consumed even when not dragging, so the canvas underneath never handles
@@ -264,7 +263,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Language.Instance().TeldenoMessage(14097));
+                throw new ArgumentNullException(global::A.VH.A(14097));
             }
 
             if (status == ZoomWindowActionStatus.Dragging)
@@ -284,18 +283,18 @@ namespace Ixtador.Forms.Cad.Operation
                     if (magX != 0.0f && magY != 0.0f)
                     {
                         // The aspect ratio of the area being zoomed.
-                        if (((magX / magY) > ((this.actionReceiver.Right - this.actionReceiver.Left) / (this.actionReceiver.Top - this.actionReceiver.Bottom))))
+                        if (((magX / magY) > ((this.actionReceiver.ClippingRectangleRight - this.actionReceiver.ClippingRectangleLeft) / (this.actionReceiver.ClippingRectangleTop - this.actionReceiver.ClippingRectangleBottom))))
                         {
                             float centerX = (firstPoint.X + secondPoint.X) / 2;
                             float centerY = (firstPoint.Y + secondPoint.Y) / 2;
-                            // Width-bound case: scales by ViewPortHeight over the window width,
-                            // multiplied by the current view width. For example, a viewport height
-                            // of 600, a window width of 50 and a view width of 200 give 2400.
-                            float viewHeight = ((this.actionReceiver.ViewPortHeight / magX) * (this.actionReceiver.Right - this.actionReceiver.Left));
+                            // Width-bound case: the zoom factor over the window width, multiplied by
+                            // the current view width. For example, a zoom factor of 6, a window width
+                            // of 50 and a view width of 200 give 24.
+                            float viewHeight = ((this.actionReceiver.ZoomFactor / magX) * (this.actionReceiver.ClippingRectangleRight - this.actionReceiver.ClippingRectangleLeft));
 
-                            this.actionReceiver.FitView(centerX, centerY, viewHeight);
+                            this.actionReceiver.UpdateViewport(centerX, centerY, viewHeight);
 
-                            ViewInvalidator.Invalidate(this.actionReceiver, InvalidateViewLevels.ShapeLayers);
+                            this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                         }
                         else
                         {
@@ -303,16 +302,16 @@ namespace Ixtador.Forms.Cad.Operation
                             float centerY = (firstPoint.Y + secondPoint.Y) / 2;
                             // Height-bound case: the same formula using the window height and the
                             // current view height.
-                            float viewHeight = ((this.actionReceiver.ViewPortHeight / magY) * (this.actionReceiver.Top - this.actionReceiver.Bottom));
+                            float viewHeight = ((this.actionReceiver.ZoomFactor / magY) * (this.actionReceiver.ClippingRectangleTop - this.actionReceiver.ClippingRectangleBottom));
 
-                            this.actionReceiver.FitView(centerX, centerY, viewHeight);
+                            this.actionReceiver.UpdateViewport(centerX, centerY, viewHeight);
 
-                            ViewInvalidator.Invalidate(this.actionReceiver, InvalidateViewLevels.ShapeLayers);
+                            this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                         }
                     }
 
                     // Restore the cursor.
-                    this.actionReceiver.Cursor = backupCursor;
+                    this.actionReceiver.CanvasCursor = backupCursor;
 
                     // A normal finish raises ActionCompleted with default arguments, unlike
                     // Terminate, which passes true. Status is not reset here.
@@ -334,7 +333,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Language.Instance().TeldenoMessage(14097));
+                throw new ArgumentNullException(global::A.VH.A(14097));
             }
 
             mouseEventArgs.Handled = true;
