@@ -6,5 +6,9 @@ namespace Ixtador.Forms.Cad
     internal static class Strings
     {
         internal static string S_CANVASUTIL_ERROR_SHAPE_NO_EXIST => "The shape does not exist in the document.";
+
+        internal static string AskRemoveCutouts => "Grouping releases the hatches from the shapes they follow. Continue?";
+
+        internal static string AskUseOfCommonVariable => "Arrays and images are broken into their parts when grouped. Continue?";
     }
 }

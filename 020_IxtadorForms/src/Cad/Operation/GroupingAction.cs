@@ -2,6 +2,7 @@ using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Associations;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework;
 using System;
 using System.Collections.Generic;
@@ -34,7 +35,7 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         bool CheckCutOuts(IList<IxtadorShape> paramSelectedShape, List<ICommand> paramUndoableList)
         {
-            IList<IxtadorLayer> layerList = _actReceiver.Document.ShapeList;
+            IList<IxtadorLayer> layerList = _actReceiver.Document.Layers;
             bool exValueFlag = false;
             bool confirmDone = false;
 
@@ -44,7 +45,7 @@ namespace Ixtador.Forms.Cad.Operation
                 // The first pass checks selected hatches that cut out other shapes.
                 if (shape.ShapeType == IxtadorShapeType.Hatch)
                 {
-                    if (((IxtadorHatch)shape).IsConsiderCutOuts)
+                    if (((IxtadorHatch)shape).Associativity)
                     {
                         // The confirmDone flag stops the prompt from appearing more than once per
                         // grouping.
@@ -54,7 +55,7 @@ namespace Ixtador.Forms.Cad.Operation
                                 ? MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign
                                 : 0;
                             if (MessageBox.Show(
-                                Gstr.VI(GSTR.StrID.AskRemoveCutouts),
+                                Strings.AskRemoveCutouts,
                                 Application.ProductName,
                                 MessageBoxButtons.YesNo,
                                 MessageBoxIcon.Warning,
@@ -79,7 +80,7 @@ namespace Ixtador.Forms.Cad.Operation
                     if (curShapes[j].ShapeType == IxtadorShapeType.Hatch)
                     {
                         IxtadorHatch hatch = (IxtadorHatch)curShapes[j];
-                        foreach (IxtadorShape childItem in hatch.GetHatchCuttingLines())
+                        foreach (IxtadorShape childItem in hatch.BoundaryShapeList)
                         {
                             foreach (IxtadorShape curSelectedItem in paramSelectedShape)
                             {
@@ -87,13 +88,13 @@ namespace Ixtador.Forms.Cad.Operation
                                 {
                                     // Only a hatch that considers cut-outs needs a prompt; a match
                                     // on any other hatch is skipped without asking.
-                                    if (hatch.IsConsiderCutOuts && !confirmDone)
+                                    if (hatch.Associativity && !confirmDone)
                                     {
                                         MessageBoxOptions options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft
                                             ? MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign
                                             : 0;
                                         if (MessageBox.Show(
-                                            Gstr.VI(GSTR.StrID.AskRemoveCutouts),
+                                            Strings.AskRemoveCutouts,
                                             Application.ProductName,
                                             MessageBoxButtons.YesNo,
                                             MessageBoxIcon.Warning,
@@ -129,34 +130,30 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         void ReleaseCutOuts(IList<IxtadorShape> paramSelectedShape, List<ICommand> paramUndoableList)
         {
-            var mediator = _actReceiver.Document.Associations;
+            var mediator = _actReceiver.Document.ShapeAssociations;
             foreach (IxtadorShape selectedShape in paramSelectedShape)
             {
                 if (selectedShape.ShapeType == IxtadorShapeType.Hatch)
                 {
                     IxtadorHatch hatch = (IxtadorHatch)selectedShape;
-                    if (hatch.IsConsiderCutOuts)
+                    if (hatch.Associativity)
                     {
                         // Associativity is turned off before the release, so the hatch no longer
                         // follows its cutting lines.
-                        hatch.IsCutOutAssociative = false;
+                        hatch.Associativity = false;
                         // The cutting lines are captured before the release, giving the command
                         // both the state before and the state after.
-                        var lineList = hatch.GetHatchCuttingLines();
-
-                        hatch.ReleaseCutOuts();
-                        // The released lines are kept as a copy in CutInfo.
-                        hatch.CutInfo = new List<IxtadorShape>(lineList);
-                        ICommand cmd = new ChangeHatchCutOutCommand(
-                            _actReceiver.ActionSession,
+                        var lineList = hatch.BoundaryShapeList;
+                        ICommand cmd = new HatchAssociationRemoveCmd(
+                            _actReceiver.UndoRedoTargetDocumentId,
                             _actReceiver.Document,
                             hatch,
                             lineList,
-                            hatch.GetHatchCuttingLines());
+                            hatch.BoundaryShapeList);
                         paramUndoableList.Add(cmd);
                         // The association is rebuilt for the changed hatch, and its commands are
                         // recorded so undo can reverse it too.
-                        IList<ICommand> commandList = mediator.SetAssociation(hatch, _actReceiver.ActionSession);
+                        IList<ICommand> commandList = mediator.UnregisterAssociatedShape(hatch, _actReceiver.UndoRedoTargetDocumentId);
                         paramUndoableList.AddRange(commandList);
                     }
                 }
@@ -165,24 +162,22 @@ namespace Ixtador.Forms.Cad.Operation
                     // A shape that is not a hatch can be a cutting line for a hatch. ToList takes
                     // a snapshot, because SetAssociation below changes the associations while this
                     // loop runs.
-                    foreach (IShapeAssociationHandler item in mediator.GetSourceShapes(selectedShape).ToList())
+                    foreach (IShapeAssociationHandler item in mediator.GetHandlers(selectedShape).ToList())
                     {
-                        if (item.SourceShape.ShapeType == IxtadorShapeType.Hatch)
+                        if (item.AssociatedShape.ShapeType == IxtadorShapeType.Hatch)
                         {
-                            IxtadorHatch hatch = (IxtadorHatch)item.SourceShape;
-                            hatch.IsCutOutAssociative = false;
+                            IxtadorHatch hatch = (IxtadorHatch)item.AssociatedShape;
+                            hatch.Associativity = false;
 
-                            var olditems = hatch.GetHatchCuttingLines();
-                            hatch.ReleaseCutOuts();
-                            hatch.CutInfo = new List<IxtadorShape>(olditems);
+                            var olditems = hatch.BoundaryShapeList;
 
-                            IList<ICommand> commandList = mediator.SetAssociation(hatch, _actReceiver.ActionSession);
-                            ICommand cmd = new ChangeHatchCutOutCommand(
-                                _actReceiver.ActionSession,
+                            IList<ICommand> commandList = mediator.UnregisterAssociatedShape(hatch, _actReceiver.UndoRedoTargetDocumentId);
+                            ICommand cmd = new HatchAssociationRemoveCmd(
+                                _actReceiver.UndoRedoTargetDocumentId,
                                 _actReceiver.Document,
                                 hatch,
                                 olditems,
-                                hatch.GetHatchCuttingLines());
+                                hatch.BoundaryShapeList);
                             // The order here is association commands first, then the cut-out
                             // change, which is the reverse of the selected-hatch branch above.
                             paramUndoableList.AddRange(commandList);
@@ -203,7 +198,7 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 // Images are handled like arrays, since grouping breaks them into their parts as
                 // well.
-                if (item.ShapeType == IxtadorShapeType.PolarArray || item.ShapeType == IxtadorShapeType.RectArray || item.ShapeType == IxtadorShapeType.Image)
+                if (item.ShapeType == IxtadorShapeType.PolarArray || item.ShapeType == IxtadorShapeType.RectangularArray || item.ShapeType == IxtadorShapeType.Image)
                 {
                     hasArray = true;
                     break;
@@ -218,7 +213,7 @@ namespace Ixtador.Forms.Cad.Operation
                 // Only a No answer stops the grouping; closing the message box any other way lets
                 // it go on.
                 if (MessageBox.Show(
-                    Gstr.VI(GSTR.StrID.AskUseOfCommonVariable),
+                    Strings.AskUseOfCommonVariable,
                     Application.ProductName,
                     MessageBoxButtons.YesNo,
                     MessageBoxIcon.Warning,
@@ -254,12 +249,12 @@ namespace Ixtador.Forms.Cad.Operation
                 // Exploding is recursive, so an array nested inside an array, or inside an image,
                 // ends up as plain shapes.
                 if (paramSelectedShape.ShapeType == IxtadorShapeType.Image ||
-                    paramSelectedShape.ShapeType == IxtadorShapeType.RectArray ||
+                    paramSelectedShape.ShapeType == IxtadorShapeType.RectangularArray ||
                     paramSelectedShape.ShapeType == IxtadorShapeType.PolarArray)
                 {
-                    // The shapes are exploded with no option and a scale of 1.0, so their geometry
+                    // The shapes are exploded one level with a scale of 1.0, so their geometry
                     // stays at its current size.
-                    IEnumerable<IxtadorShape> explodeList = ParentShapeExploder.Explode(paramSelectedShape, ExplodeOption.None, true, 1.0f).Shapes;
+                    IEnumerable<IxtadorShape> explodeList = ShapeExploder.ExplodeShapes(paramSelectedShape, ExplodeOption.OneLevel, true, 1.0f).ResultShapes;
                     foreach (IxtadorShape item in explodeList)
                     {
                         ExtractGroupingCandidates(item, paramShapeList);
@@ -270,7 +265,7 @@ namespace Ixtador.Forms.Cad.Operation
                     // Each shape is added as an anonymous copy made from the original. This lets
                     // the selected originals be deleted later without harm to the group's
                     // contents.
-                    IxtadorShape anonymousShape = ShapeManager.MakeAnonymousShape(paramSelectedShape);
+                    IxtadorShape anonymousShape = paramSelectedShape.Clone();
                     paramShapeList.Add(anonymousShape);
                 }
             }
@@ -326,49 +321,47 @@ namespace Ixtador.Forms.Cad.Operation
 
             // This call returns the final selection, which is not necessarily the raw set of
             // selected shapes.
-            IList<IxtadorShape> paramSelectedShape = _actReceiver.ActiveView.GetFinalSelectedShapes(_actReceiver);
-            List<ICommand> tempUndoables = ListHelper.New<ICommand>();
+            IList<IxtadorShape> paramSelectedShape = new List<IxtadorShape>(_actReceiver.SelectedShapes);
+            List<ICommand> tempUndoables = new List<ICommand>();
             // CheckCutOuts may already have changed hatches and queued undo commands into
             // tempUndoables before the token exists.
             if (paramSelectedShape.Count > 0 && CheckCutOuts(paramSelectedShape, tempUndoables))
             {
-                var token = _actReceiver.UndoRedoManager.CreateActionToken(
-                    _actReceiver.Undoables,
-                    _actReceiver.Redoables,
+                var token = _actReceiver.UndoRedoStack.IssueNewToken(
+                    _actReceiver.CanvasId,
                     "DialogCreateGroup");
                 // The cut-out commands go to the front of the token, so undo reverses them
                 // together with the grouping.
-                token.AddRange(tempUndoables);
+                token.AddCommand(tempUndoables);
 
-                IxtadorGroup shape = (IxtadorGroup)ShapeManager.NewShape(IxtadorShapeType.Group);
+                IxtadorGroup shape = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
                 // The array prompt comes after the cut-out release. If the user declines here, the
                 // hatches have already been changed and their commands sit in the cancelled token.
                 if (ConfirmGroupAction(paramSelectedShape))
                 {
                     // The copies are extracted before the selected shapes are deleted.
-                    shape.AddItems(ExtractGroupingCandidates(paramSelectedShape));
+                    shape.AddShapes(ExtractGroupingCandidates(paramSelectedShape));
                     _actReceiver.DeleteShapes(paramSelectedShape);
-                    _actReceiver.AddShape(shape);
-                    _actReceiver.Redraw();
-                    _actReceiver.Select(shape);
+                    _actReceiver.AddNewShapes(shape);
+                    _actReceiver.AddToSelectedShapes(shape);
                     _actReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     if (actionCompleted != null)
-                        actionCompleted(this, ActionResultEventArgs.ToCompleted());
-                    _actReceiver.UndoRedoManager.AddAction(token);
+                        actionCompleted(this, new ActionResultEventArgs());
+                    _actReceiver.UndoRedoStack.ReturnToken(token);
                 }
                 else
                 {
                     // A declined grouping cancels the token, so no undo step is recorded.
-                    _actReceiver.UndoRedoManager.Cancel(token);
+                    _actReceiver.UndoRedoStack.DisposeToken(token);
                     _actReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     if (actionCompleted != null)
-                        actionCompleted(this, ActionResultEventArgs.ToCompleted());
+                        actionCompleted(this, new ActionResultEventArgs());
                 }
             }
             else
             {
                 if (actionCompleted != null)
-                    actionCompleted(this, ActionResultEventArgs.ToCompleted());
+                    actionCompleted(this, new ActionResultEventArgs());
             }
         }
 
@@ -408,7 +401,7 @@ namespace Ixtador.Forms.Cad.Operation
                 throw new ArgumentNullException("mouseEventArgs");
             }
 
-            mouseEventArgs.UpdateMouseData(true);
+            mouseEventArgs.Handled = true;
             // Only the action layers are redrawn when the mouse moves.
             _actReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
@@ -47,47 +48,47 @@ public class MovingAction : IAction, IDisposable
 
 	private void OnBasePointCompleted(object sender, ActionResultEventArgs e)
 	{
-		actionReceiver.RemoveSubAction(basePointAction);
+		actionReceiver.RemoveAction(basePointAction);
 		if (!e.Cancelled)
 		{
 			state = State.GettingTargetPoint;
-			IxtadorPoint basePoint = basePointAction.ProvidedPoint;
+			IxtadorPoint basePoint = basePointAction.AcquiredPoint;
 			// The preview starts at the base point, so each mouse move shifts the preview copies
 			// only by the change since the last event.
 			currentPoint = new IxtadorPoint(basePoint.X, basePoint.Y);
 			previousPoint = new IxtadorPoint(basePoint.X, basePoint.Y);
 			// The preview moves copies so the real shapes stay put until the target is confirmed.
-			previewShapes = ShapeListUtil.CloneShapes(shapes);
-			targetPointAction = new PointGettingAction(actionReceiver);
+			previewShapes = shapes.Select(s => s.Clone()).ToList();
+			targetPointAction = actionReceiver.CreatePointGettingAction();
 			targetPointAction.ActionCompleted += OnTargetPointCompleted;
-			targetPointAction.Prompt = actionReceiver.GetLocalizedString(EncryptedStrings.Get(3876));
-			actionReceiver.AddSubAction(targetPointAction);
+			targetPointAction.Tooltip = actionReceiver.GetLocalizeString(global::A.VH.A(3876));
+			actionReceiver.PushAction(targetPointAction);
 			targetPointAction.Initialize(actionReceiver);
 		}
 	}
 
 	private void OnTargetPointCompleted(object sender, ActionResultEventArgs e)
 	{
-		actionReceiver.RemoveSubAction(targetPointAction);
+		actionReceiver.RemoveAction(targetPointAction);
 		if (!e.Cancelled)
 		{
 			state = State.Finished;
-			IxtadorPoint basePoint = basePointAction.ProvidedPoint;
-			IxtadorPoint providedPoint = targetPointAction.ProvidedPoint;
+			IxtadorPoint basePoint = basePointAction.AcquiredPoint;
+			IxtadorPoint providedPoint = targetPointAction.AcquiredPoint;
 			// All moves go into one undo step. EndAction runs after Complete, so the step is
 			// closed only after completion listeners have run.
-			ActionToken actionToken = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.Document, EncryptedStrings.Get(52345));
+			ActionToken actionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(52345));
 			MoveShapes(shapes, basePoint, providedPoint, actionToken);
 			actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
-			actionReceiver.RaiseShapesModified(shapes);
+			actionReceiver.ShapePropertyChanged(shapes);
 			Complete(new ActionResultEventArgs(true, true));
-			actionReceiver.UndoRedoManager.EndAction(actionToken);
+			actionReceiver.UndoRedoStack.ReturnToken(actionToken);
 		}
 	}
 
 	private void MoveShapes(IList<IxtadorShape> targets, IxtadorPoint from, IxtadorPoint to, ActionToken token)
 	{
-		ShapeCompositeIndexSearcher searcher = new ShapeCompositeIndexSearcher(actionReceiver.Layers);
+		ShapeCompositeIndexSearcher searcher = new ShapeCompositeIndexSearcher(actionReceiver.Document);
 		for (int i = 0; i < targets.Count; i++)
 		{
 			IxtadorShape shape = targets[i];
@@ -124,29 +125,29 @@ public class MovingAction : IAction, IDisposable
 	{
 		// Each moved shape must still be found in a layer; otherwise the undo entry could not
 		// locate it.
-		CompositeIndex compositeIndex = searcher.Find(shape);
+		CompositeIndex compositeIndex = searcher.FindShapeIndex(shape);
 		if (compositeIndex == null)
 		{
-			throw new ArgumentException(EncryptedStrings.Get(36320), EncryptedStrings.Get(36498));
+			throw new ArgumentException(global::A.VH.A(36320), global::A.VH.A(36498));
 		}
-		return new ShapeChangeCmd(actionReceiver.LayerContainer, shape, original, compositeIndex.LayerIndex, compositeIndex.ShapeIndex);
+		return new ShapePropertyChangeCmd(actionReceiver.UndoRedoTargetDocumentId, shape, original, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 	}
 
 	private ICommand CreateImageCommand(IxtadorImage image, ShapeCompositeIndexSearcher searcher)
 	{
-		CompositeIndex compositeIndex = searcher.Find(image);
+		CompositeIndex compositeIndex = searcher.FindShapeIndex(image);
 		if (compositeIndex == null)
 		{
-			throw new ArgumentException(EncryptedStrings.Get(33967), EncryptedStrings.Get(34155));
+			throw new ArgumentException(global::A.VH.A(33967), global::A.VH.A(34155));
 		}
-		return new ImageWithoutRasterPropertyChangeCmd(actionReceiver.LayerContainer, image, compositeIndex.LayerIndex, compositeIndex.ShapeIndex);
+		return new ImageWithoutRasterPropertyChangeCmd(actionReceiver.UndoRedoTargetDocumentId, image, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 	}
 
 	private static void UpdateImageCommand(IxtadorImage image, ICommand cmd)
 	{
 		if (cmd is ImageWithoutRasterPropertyChangeCmd imageWithoutRasterPropertyChangeCmd)
 		{
-			imageWithoutRasterPropertyChangeCmd.UpdateNewValue(image);
+			imageWithoutRasterPropertyChangeCmd.UpdateCommandAfterImageChanged(image);
 		}
 	}
 
@@ -176,12 +177,12 @@ public class MovingAction : IAction, IDisposable
 	{
 		if (state == State.GettingBasePoint)
 		{
-			graphics.SetStyle(actionReceiver.Settings.PreviewStyle);
+			graphics.SetDrawingColor(actionReceiver.Environment.InsertingShapeColor);
 			graphics.DrawShapes(shapes);
 		}
 		else if (state == State.GettingTargetPoint)
 		{
-			graphics.SetStyle(actionReceiver.Settings.PreviewStyle);
+			graphics.SetDrawingColor(actionReceiver.Environment.InsertingShapeColor);
 			graphics.DrawShapes(previewShapes);
 		}
 	}
@@ -194,23 +195,23 @@ public class MovingAction : IAction, IDisposable
 	{
 		if (actReceiver == null)
 		{
-			throw new ArgumentNullException(EncryptedStrings.Get(14074));
+			throw new ArgumentNullException(global::A.VH.A(14074));
 		}
 		actionReceiver = actReceiver;
 		state = State.Idle;
-		IList<IxtadorShape> list = actionReceiver.Selection.GetSelectedShapes(actionReceiver);
+		IList<IxtadorShape> list = actionReceiver.SelectedShapes;
 		// Only movable shapes are kept; an empty result ends the action at once as cancelled.
-		shapes = ShapeListUtil.GetMovableShapes(list);
+		shapes = CanvasUtil.FilterLockedShapes(list, actionReceiver);
 		if (shapes.Count == 0)
 		{
 			Complete(new ActionResultEventArgs(true));
 			return;
 		}
 		state = State.GettingBasePoint;
-		basePointAction = new PointGettingAction(actionReceiver);
+		basePointAction = actionReceiver.CreatePointGettingAction();
 		basePointAction.ActionCompleted += OnBasePointCompleted;
-		basePointAction.Prompt = actionReceiver.GetLocalizedString(EncryptedStrings.Get(3919));
-		actionReceiver.AddSubAction(basePointAction);
+		basePointAction.Tooltip = actionReceiver.GetLocalizeString(global::A.VH.A(3919));
+		actionReceiver.PushAction(basePointAction);
 		basePointAction.Initialize(actionReceiver);
 	}
 
@@ -218,7 +219,7 @@ public class MovingAction : IAction, IDisposable
 	{
 		if (keyEventArgs == null)
 		{
-			throw new ArgumentNullException(EncryptedStrings.Get(27359));
+			throw new ArgumentNullException(global::A.VH.A(27359));
 		}
 		// Escape ends the active point prompt first, then finishes as cancelled and redraws the
 		// shape layers so the preview disappears.
@@ -246,7 +247,7 @@ public class MovingAction : IAction, IDisposable
 	{
 		if (mouseEventArgs == null)
 		{
-			throw new ArgumentNullException(EncryptedStrings.Get(14097));
+			throw new ArgumentNullException(global::A.VH.A(14097));
 		}
 		if (mouseEventArgs.Button == MouseButtons.Left)
 		{
@@ -258,7 +259,7 @@ public class MovingAction : IAction, IDisposable
 	{
 		if (mouseEventArgs == null)
 		{
-			throw new ArgumentNullException(EncryptedStrings.Get(14097));
+			throw new ArgumentNullException(global::A.VH.A(14097));
 		}
 		if (state == State.GettingTargetPoint)
 		{

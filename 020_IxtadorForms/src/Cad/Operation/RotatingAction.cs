@@ -4,6 +4,8 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Ixtador.Framework.Hatch;
 using System.Windows.Forms;
 
 namespace Ixtador.Forms.Cad.Operation
@@ -36,11 +38,11 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // The point action is popped whether or not it was cancelled; on cancel this action
             // stays in pointGetting state and Escape or Terminate still ends it.
-            actionReceiver.PopAction(pointGettingAction);
+            actionReceiver.RemoveAction(pointGettingAction);
             if (!e.Canceled)
             {
                 basePoint = new IxtadorPoint(pointGettingAction.Point);
-                angleGettingAction = new AngleGettingAction(actionReceiver);
+                angleGettingAction = actionReceiver.CreateAngleGettingAction();
                 actionReceiver.PushAction(angleGettingAction);
                 // The reference point lies one unit along +X from the base, so angles are measured
                 // from the horizontal.
@@ -48,10 +50,10 @@ namespace Ixtador.Forms.Cad.Operation
                 referencePoint.Offset(1f, 0f);
                 angleGettingAction.Initialize(actionReceiver, basePoint, referencePoint);
                 angleGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnAngleGot);
-                angleGettingAction.ShowReferenceLine = true;
-                angleGettingAction.Message = actionReceiver.GetMessage(RotationMessageKey);
-                angleGettingAction.BasePointMessage = actionReceiver.GetMessage(BasePointMessageKey);
-                angleGettingAction.InputMessage = actionReceiver.GetMessage(AngleInputMessageKey);
+                angleGettingAction.ShowEndPointDirection = true;
+                angleGettingAction.AngleTooltip = actionReceiver.GetLocalizeString(RotationMessageKey);
+                angleGettingAction.ReferencePointTooltip = actionReceiver.GetLocalizeString(BasePointMessageKey);
+                angleGettingAction.ReferenceDirectionTooltip = actionReceiver.GetLocalizeString(AngleInputMessageKey);
                 // Angles restart at zero so the first delta in MouseMove rotates the untouched
                 // preview clones by the full angle.
                 currentState = RotatingAction.state.figure;
@@ -62,12 +64,12 @@ namespace Ixtador.Forms.Cad.Operation
 
         void OnAngleGot(object sender, ActionResultEventArgs e)
         {
-            actionReceiver.PopAction(angleGettingAction);
+            actionReceiver.RemoveAction(angleGettingAction);
             if (!e.Canceled)
             {
-                ActionToken transactionToken = actionReceiver.UndoManager.BeginTransaction(actionReceiver.Document, RotateTransactionName);
-                currentAngle = angleGettingAction.Angle;
-                ShapeCompositeIndexSearcher searcher = new ShapeCompositeIndexSearcher(actionReceiver.Layers);
+                ActionToken transactionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, RotateTransactionName);
+                currentAngle = angleGettingAction.AcquiredAngle;
+                ShapeCompositeIndexSearcher searcher = new ShapeCompositeIndexSearcher(actionReceiver.Document);
                 int num = 0;
                 while (num < targetShapes.Count)
                 {
@@ -80,7 +82,7 @@ namespace Ixtador.Forms.Cad.Operation
                         ICommand command = CreateImageCommand(image, searcher);
                         ixtadorShape.Rotate(currentAngle, basePoint);
                         UpdateImageCommand(image, command);
-                        transactionToken.Add(command);
+                        transactionToken.AddCommand(command);
                     }
                     else
                     {
@@ -92,7 +94,7 @@ namespace Ixtador.Forms.Cad.Operation
                         // shape; a shape not found on any layer throws and leaves the transaction
                         // open.
                         ICommand command2 = CreateShapeCommand(ixtadorShape2, ixtadorShape, searcher);
-                        transactionToken.Add(command2);
+                        transactionToken.AddCommand(command2);
                     }
                     num++;
                 }
@@ -101,29 +103,29 @@ namespace Ixtador.Forms.Cad.Operation
                 // Completion runs before EndTransaction, so listeners see the result while the
                 // undo step is still open; all rotations end up as one undoable step.
                 Complete(new ActionResultEventArgs());
-                actionReceiver.NotifyShapesChanged(targetShapes);
-                actionReceiver.UndoManager.EndTransaction(transactionToken);
+                actionReceiver.ShapePropertyChanged(targetShapes);
+                actionReceiver.UndoRedoStack.ReturnToken(transactionToken);
             }
         }
 
         ICommand CreateShapeCommand(IxtadorShape before, IxtadorShape after, ShapeCompositeIndexSearcher searcher)
         {
-            CompositeIndex compositeIndex = searcher.Find(after);
+            CompositeIndex compositeIndex = searcher.FindShapeIndex(after);
             if (compositeIndex == null)
             {
-                throw new UnsupportedShapeException("RotatingAction", "ShapeRotateOperation Error");
+                throw new ArgumentException("ShapeRotateOperation Error", "RotatingAction");
             }
-            return new ShapeChangeCmd(actionReceiver.Document, after, before, compositeIndex.LayerIndex, compositeIndex.ShapeIndex);
+            return new ShapePropertyChangeCmd(actionReceiver.UndoRedoTargetDocumentId, after, before, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
         }
 
         ICommand CreateImageCommand(IxtadorImage image, ShapeCompositeIndexSearcher searcher)
         {
-            CompositeIndex compositeIndex = searcher.Find(image);
+            CompositeIndex compositeIndex = searcher.FindShapeIndex(image);
             if (compositeIndex == null)
             {
-                throw new UnsupportedShapeException("RotatingAction", "ShapeRotateOperation Error");
+                throw new ArgumentException("ShapeRotateOperation Error", "RotatingAction");
             }
-            return new ImageWithoutRasterPropertyChangeCmd(actionReceiver.Document, image, compositeIndex.LayerIndex, compositeIndex.ShapeIndex);
+            return new ImageWithoutRasterPropertyChangeCmd(actionReceiver.UndoRedoTargetDocumentId, image, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
         }
 
         static void UpdateImageCommand(IxtadorImage image, ICommand command)
@@ -131,7 +133,7 @@ namespace Ixtador.Forms.Cad.Operation
             ImageWithoutRasterPropertyChangeCmd imageWithoutRasterPropertyChangeCmd = command as ImageWithoutRasterPropertyChangeCmd;
             if (imageWithoutRasterPropertyChangeCmd != null)
             {
-                imageWithoutRasterPropertyChangeCmd.SetAfterState(image);
+                imageWithoutRasterPropertyChangeCmd.UpdateCommandAfterImageChanged(image);
             }
         }
 
@@ -170,7 +172,7 @@ namespace Ixtador.Forms.Cad.Operation
             // point exists the clones are unrotated.
             if (currentState == RotatingAction.state.figure)
             {
-                graphics.SetPen(actionReceiver.DrawingSettings.PreviewPen);
+                graphics.SetDrawingColor(actionReceiver.Environment.InsertingShapeColor);
                 graphics.DrawShapes(previewShapes);
             }
         }
@@ -182,8 +184,8 @@ namespace Ixtador.Forms.Cad.Operation
         public void Initialize(IActionReceiver actReceiver)
         {
             actionReceiver = actReceiver;
-            IList<IxtadorShape> list = SelectionHelper.GetSelectedShapes(actionReceiver.Selection, actionReceiver);
-            targetShapes = SelectionHelper.GetEditableShapes(list);
+            IList<IxtadorShape> list = actionReceiver.SelectedShapes;
+            targetShapes = CanvasUtil.FilterLockedShapes(list, actionReceiver);
             // With nothing editable selected the action finishes at once as cancelled, and
             // previewShapes stays null, so Complete and Dispose skip it.
             if (targetShapes.Count == 0)
@@ -199,19 +201,19 @@ namespace Ixtador.Forms.Cad.Operation
                 // path text add nothing to the preview.
                 if (targetShapes[i].ShapeType == IxtadorShapeType.Hatch)
                 {
-                    if (!((IxtadorHatch)targetShapes[i]).IsSolid)
+                    if (!((IxtadorHatch)targetShapes[i]).PatternList.OfType<HatchPatternLine>().Any(p => p.IsSolidFill))
                     {
-                        previewShapes.AddRange(ShapeUtility.CloneShapes(((IxtadorHatch)targetShapes[i]).Boundaries));
+                        previewShapes.AddRange(((IxtadorHatch)targetShapes[i]).BoundaryShapeList.Select(s => s.Clone()));
                     }
                 }
                 else if (targetShapes[i].ShapeType == IxtadorShapeType.PathText)
                 {
-                    if (!((IxtadorPathText)targetShapes[i]).IsEmpty)
+                    if (!string.IsNullOrEmpty(((IxtadorPathText)targetShapes[i]).Text))
                     {
                         // Path text is exploded into separate shapes for the preview so it can be
                         // drawn and rotated like ordinary geometry.
-                        ShapeExplodeResult result = ShapeExploder.Explode(targetShapes[i], ExplodeOption.BlockExplode, true, 1f);
-                        previewShapes.AddRange(result.Shapes);
+                        ShapeExplodeResult result = ShapeExploder.ExplodeShapes(targetShapes[i], ExplodeOption.OneLevel, true, 1f);
+                        previewShapes.AddRange(result.ResultShapes);
                     }
                 }
                 else
@@ -220,18 +222,13 @@ namespace Ixtador.Forms.Cad.Operation
                 }
                 i++;
             }
-            pointGettingAction = new PointGettingAction(actionReceiver);
-            pointGettingAction.Message = actionReceiver.GetMessage(BasePointMessageKey);
+            pointGettingAction = actionReceiver.CreatePointGettingAction();
+            pointGettingAction.Tooltip = actionReceiver.GetLocalizeString(BasePointMessageKey);
             // Pushed before Initialize and before the handler is attached, so the point action is
             // already on the receiver's stack when it starts.
             actionReceiver.PushAction(pointGettingAction);
             pointGettingAction.Initialize(actionReceiver);
             pointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnBasePointGot);
-            previewAction = actionReceiver.ActionFactory.CreatePreviewAction(targetShapes);
-            if (previewAction != null)
-            {
-                previewAction.Initialize(actionReceiver);
-            }
             currentState = RotatingAction.state.pointGetting;
         }
 
@@ -280,7 +277,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (currentState == RotatingAction.state.figure)
             {
-                currentAngle = angleGettingAction.Angle;
+                currentAngle = angleGettingAction.AcquiredAngle;
                 for (int i = 0; i < previewShapes.Count; i++)
                 {
                     // The angle source reports an absolute angle, so each move rotates the preview
