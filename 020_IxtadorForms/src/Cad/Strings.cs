@@ -9,6 +9,10 @@ namespace Ixtador.Forms.Cad
 
         internal static string AskRemoveCutouts => "Grouping releases the hatches from the shapes they follow. Continue?";
 
+        internal static string TipOfPickRegion => "Select a closed area to hatch, such as a closed polyline or shapes that close an area.";
+
+        internal static string CmdCreateShape => "Create shape";
+
         internal static string AskUseOfCommonVariable => "Arrays and images are broken into their parts when grouped. Continue?";
     }
 }

@@ -27,5 +27,16 @@ namespace Ixtador.Framework
         /// factory reads it.
         /// </summary>
         public static Ixtador.Framework.Shapes.ShapeEditingStyle ShapeEditingMode { get; set; }
+
+        /// <summary>
+        /// Whether hatching opens the pattern window first (the designer's preferences set it).
+        /// </summary>
+        public static bool ShowInitializeHatchWindow { get; set; }
+
+        /// <summary>
+        /// Whether hatching joins the picked shapes into closed areas first (set by the designer's
+        /// preferences; the hatching action then gives the hatch its closing tolerances).
+        /// </summary>
+        public static bool ExplodeandJoinShapeBeforeHatch { get; set; }
     }
 }

@@ -8,6 +8,8 @@ using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Associations;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework;
 
 namespace Ixtador.Forms.Cad.Operation
 {
@@ -47,15 +49,15 @@ namespace Ixtador.Forms.Cad.Operation
 			// ShowHatchForm ignores them until the state is WaitForDialogShow.
 			if (actReceiver == null)
 			{
-				throw ExceptionBuilder.ArgumentNullException(ExceptionDefines.ActionReceiver);
+				throw new ArgumentNullException("actReceiver");
 			}
 			_actionReceiver = actReceiver;
-			actReceiver.ShowHatchPatternsDialog += this.ShowHatchForm;
-			PagedList<IxtadorShape> selectedShapes = actReceiver.GetCanvasContext().GetSelectedShapes();
+			actReceiver.ShowAllActionDialogs += this.ShowHatchForm;
+			IList<IxtadorShape> selectedShapes = actReceiver.SelectedShapes;
 			bool needWait = false;
 			if (selectedShapes.Count > 0)
 			{
-				this._shapes = CollectionUtils.GetList<IxtadorShape>();
+				this._shapes = new List<IxtadorShape>();
 				// True only when the scan met no Polyline, Hatch or Picture at top level and no
 				// Hatch or Picture inside a group or array; every other shape, group or array is
 				// collected in _shapes.
@@ -73,10 +75,10 @@ namespace Ixtador.Forms.Cad.Operation
 							// the dialog as open.
 							this._state = HatchingState.WaitForDialogShow;
 							this.hatchingDialog = this.CreateHatchInsertingDialog(actReceiver);
-							IList<HatchPattern> selectedPatterns = CollectionUtils.GetList<HatchPattern>();
+							IList<HatchPattern> selectedPatterns = new List<HatchPattern>();
 							// Only the Standard style pre-fills the dialog with the default
 							// patterns; other styles open it with an empty list.
-							if (this.style == HatchingStyle.Standard)
+							if (this.style == HatchingStyle.None)
 							{
 								foreach (var oldPattern in this.GetDefaultHatchPatterns())
 								{
@@ -84,11 +86,11 @@ namespace Ixtador.Forms.Cad.Operation
 								}
 							}
 							this.hatchingDialog.Initialize(selectedPatterns, actReceiver);
-							this.hatchingDialog.SetSelectStyle(this.style);
-							this.hatchingDialog.ReadMoreProperties += this.ReadOptionProperties;
-							this.hatchingDialog.OkCommand += this.OkCommand;
-							this.hatchingDialog.CancelCommand += this.CancelCommand;
-							this.hatchingDialog.ShowDialog();
+							this.hatchingDialog.LoadInitialPattern(this.style);
+							this.hatchingDialog.ValuesEntered += this.ReadOptionProperties;
+							this.hatchingDialog.DialogClosed += this.OkCommand;
+							this.hatchingDialog.Terminated += this.CancelCommand;
+							this.hatchingDialog.ShowForm();
 						}
 						else
 						{
@@ -101,7 +103,7 @@ namespace Ixtador.Forms.Cad.Operation
 				// to pick a region and the action then aborts below.
 				this._state = HatchingState.WaitForComplete;
 				//Notify the user to select a concave area like a closed polyline with multi-entities
-				DialogResult result = AppHost.ShowMessageBox(ExceptionDefines.TipOfPickRegion, ResourceStrings.AppTitile
+				DialogResult result = MessageBox.Show(Strings.TipOfPickRegion, Application.ProductName
 					, MessageBoxButtons.OK
 					, MessageBoxIcon.Hand
 					, MessageBoxDefaultButton.Button1
@@ -113,7 +115,7 @@ namespace Ixtador.Forms.Cad.Operation
 			{
 				if (null != ActionCompleted)
 				{
-					ActionCompleted(this, ActionResultEventArgs.CreateInstanceOfAbortCommand(true));
+					ActionCompleted(this, new ActionResultEventArgs(true));
 				}
 				_actionReceiver.InvalidateView((InvalidateViewLevels.ShapeLayers));
 			}
@@ -129,9 +131,9 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (mouseEventArgs == null)
 			{
-				throw ExceptionBuilder.ArgumentNullException(ExceptionDefines.CanvasMouseEventArgs);
+				throw new ArgumentNullException("mouseEventArgs");
 			}
-			mouseEventArgs.EffectiveButton = true;
+			mouseEventArgs.Handled = true;
 		}
 
 		/// <summary>
@@ -142,9 +144,9 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (mouseEventArgs == null)
 			{
-				throw ExceptionBuilder.ArgumentNullException(ExceptionDefines.CanvasMouseEventArgs);
+				throw new ArgumentNullException("mouseEventArgs");
 			}
-			mouseEventArgs.EffectiveButton = true;
+			mouseEventArgs.Handled = true;
 		}
 
 		/// <summary>
@@ -155,9 +157,9 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (mouseEventArgs == null)
 			{
-				throw ExceptionBuilder.ArgumentNullException(ExceptionDefines.CanvasMouseEventArgs);
+				throw new ArgumentNullException("mouseEventArgs");
 			}
-			mouseEventArgs.EffectiveButton = true;
+			mouseEventArgs.Handled = true;
 		}
 
 		/// <summary>
@@ -200,7 +202,7 @@ namespace Ixtador.Forms.Cad.Operation
 			// Only a dialog that is still open is closed.
 			if (oldState == HatchingState.WaitForDialogShow)
 			{
-				CommonUtils.CloseModalDialog(this.hatchingDialog);
+				this.hatchingDialog.CloseForm();
 			}
 			if (null != ActionCompleted)
 			{
@@ -215,7 +217,7 @@ namespace Ixtador.Forms.Cad.Operation
 		/// <returns></returns>
 		protected virtual IHatchInsertingDialog CreateHatchInsertingDialog(IActionReceiver actReceiver)
 		{
-			return (IHatchInsertingDialog)AppHost.CreateDialog(actReceiver.HostCanvas, CanvasDialogType.HatchingInserting);
+			return (IHatchInsertingDialog)actReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.HatchingInserting);
 		}
 
 		/// <summary>
@@ -234,7 +236,7 @@ namespace Ixtador.Forms.Cad.Operation
 		/// <returns> A IxtadorHatchPositionAssociationHandler instance. </returns>
 		protected virtual IShapeAssociationHandler GetAssociationHandler(IActionReceiver actionReceiver)
 		{
-			return AssociationHandlerHelper.CreateHandler(IxtadorAssociationHandlerType.HatchPosition, actionReceiver.GetCanvas());
+			return ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.HatchAndShape, actionReceiver.Document);
 		}
 
 		#region Private members
@@ -281,17 +283,17 @@ namespace Ixtador.Forms.Cad.Operation
 					if (shape.ShapeType == IxtadorShapeType.Group)
 					{
 						var group = (Ixtador.Framework.Shapes.IxtadorGroup)shape;
-						result = HatchingAction.FilterSelectedShapes(group.GetShapes());
+						result = HatchingAction.FilterSelectedShapes(group.ShapeList);
 					}
 					else if (shape.ShapeType == IxtadorShapeType.PolarArray)
 					{
 						var polarArray = (Ixtador.Framework.Shapes.IxtadorPolarArray)shape;
-						result = HatchingAction.FilterSelectedShapes(polarArray.GetShapes());
+						result = HatchingAction.FilterSelectedShapes(polarArray.BasicShapeList);
 					}
 					else if (shape.ShapeType == IxtadorShapeType.RectangularArray)
 					{
 						var rectangularArray = (Ixtador.Framework.Shapes.IxtadorRectangularArray)shape;
-						result = HatchingAction.FilterSelectedShapes(rectangularArray.GetShapes());
+						result = HatchingAction.FilterSelectedShapes(rectangularArray.BasicShapeList);
 					}
 					if(result)
 					{
@@ -329,17 +331,17 @@ namespace Ixtador.Forms.Cad.Operation
 					if (shape.ShapeType == IxtadorShapeType.Group)
 					{
 						var group = (Ixtador.Framework.Shapes.IxtadorGroup)shape;
-						result = HatchingAction.FilterSelectedShapes(group.GetShapes());
+						result = HatchingAction.FilterSelectedShapes(group.ShapeList);
 					}
 					else if (shape.ShapeType == IxtadorShapeType.PolarArray)
 					{
 						var polarArray = (Ixtador.Framework.Shapes.IxtadorPolarArray)shape;
-						result = HatchingAction.FilterSelectedShapes(polarArray.GetShapes());
+						result = HatchingAction.FilterSelectedShapes(polarArray.BasicShapeList);
 					}
 					else if (shape.ShapeType == IxtadorShapeType.RectangularArray)
 					{
 						var rectangularArray = (Ixtador.Framework.Shapes.IxtadorRectangularArray)shape;
-						result = HatchingAction.FilterSelectedShapes(rectangularArray.GetShapes());
+						result = HatchingAction.FilterSelectedShapes(rectangularArray.BasicShapeList);
 					}
 					if(result)
 					{
@@ -347,7 +349,7 @@ namespace Ixtador.Forms.Cad.Operation
 					}
 				}
 				else if(shape.ShapeType == IxtadorShapeType.Hatch 
-					|| shape.ShapeType == IxtadorShapeType.Picture)
+					|| shape.ShapeType == IxtadorShapeType.Image)
 				{
 					result = true;
 					break;
@@ -365,7 +367,7 @@ namespace Ixtador.Forms.Cad.Operation
 			bool result = true;
 			if (shape.ShapeType != IxtadorShapeType.Polyline 
 				&& shape.ShapeType != IxtadorShapeType.Hatch 
-				&& shape.ShapeType != IxtadorShapeType.Picture)
+				&& shape.ShapeType != IxtadorShapeType.Image)
 			{
 				result = false;
 				targetList.Add(shape);
@@ -378,7 +380,7 @@ namespace Ixtador.Forms.Cad.Operation
 			// State is reset first so that the cancel event raised when the dialog closes is
 			// ignored.
 			this._state = HatchingState.WaitForComplete;
-			CommonUtils.CloseModalDialog(this.hatchingDialog);
+			this.hatchingDialog.CloseForm();
 			this._actionReceiver.InvalidateView((InvalidateViewLevels.ShapeLayers));
 			if (null != ActionCompleted)
 			{
@@ -387,48 +389,44 @@ namespace Ixtador.Forms.Cad.Operation
 		}
 		private void ReadOptionProperties(object sender, EventArgs e)
 		{
-			List<HatchPattern> list = this.hatchingDialog.GetHatchPatterns();
+			List<HatchPattern> list = this.hatchingDialog.PatternList;
 			// Patterns are read before closing, and the state is reset so that closing does not
 			// count as a cancel.
 			this._state = HatchingState.WaitForComplete;
-			CommonUtils.CloseModalDialog(this.hatchingDialog);
+			this.hatchingDialog.CloseForm();
 			this.DoHatch(list);
 		}
 
 		private void DoHatch(List<HatchPattern> patterns)
 		{
 			IxtadorHatch hatchShape = (IxtadorHatch)this.CreateHatchShape();
-			IxtadorHatchAccessor.EndDraw(hatchShape);
 			// Patterns are set on the new hatch before any region is added.
-			IxtadorHatchAccessor.SetPatterns(hatchShape, patterns);
-			IxtadorHatchAccessor.BeginDraw(hatchShape);
-			if (CommonUtils.IsAreaShape())
+			hatchShape.AddHatchPatterns(patterns);
+			if (ApplicationInformation.ExplodeandJoinShapeBeforeHatch)
 			{
-				IxtadorHatchAccessor.AddRegions(hatchShape, this._shapes, 0.1f, 0.1f);
+				hatchShape.AddBoundaryShapes(this._shapes, 0.1f, 0.1f);
 			}
 			else
 			{
-				IxtadorHatchAccessor.AddRegions(hatchShape, this._shapes);
+				hatchShape.AddBoundaryShapes(this._shapes);
 			}
-			IxtadorHatchAccessor.EndDrawWithoutInvalidate(hatchShape, true);
-
-			GeometryUtils.FillShapeFromCanvasContext(this._actionReceiver, this._shapes);
-			GraphicsUpdateUtils.ResetGrid(this._actionReceiver);
+			hatchShape.UpdateLoadedData();
 			// The token is opened before the shape is added, so the add and every association
 			// update below undo as one step.
-			ActionToken token = this._actionReceiver.GetUndoManager().GenerateActionToken(this._actionReceiver.GetReceiverId(), Strings.CmdCreateShape);
-			this._actionReceiver.AddShape(hatchShape);
-			foreach (var shape in IxtadorShapeUtil.GetAllSubShapes(hatchShape))
+			ActionToken token = this._actionReceiver.UndoRedoStack.IssueNewToken(this._actionReceiver.CanvasId, Strings.CmdCreateShape);
+			this._actionReceiver.AddNewShapes(hatchShape);
+			foreach (var shape in hatchShape.BoundaryShapeList)
 			{
 				// Each sub-shape gets its own handler instance tying it to the hatch position.
 				IShapeAssociationHandler hatchingPositionHandler = this.GetAssociationHandler(this._actionReceiver);
-				ShapeAssociationHandlerHelper.SetAssociateHandler(hatchingPositionHandler, hatchShape, shape);
-				GeometryUtils.UpdateShapeByInvoker(this._actionReceiver, shape, hatchingPositionHandler);
+				hatchingPositionHandler.Initialize(hatchShape, shape);
+				this._actionReceiver.AddShapeAssociation(shape, hatchingPositionHandler);
+				this._actionReceiver.ShapePropertyChanged(shape);
 			}
-			this._actionReceiver.GetUndoManager().SubmitTransaction(token);
+			this._actionReceiver.UndoRedoStack.ReturnToken(token);
 			if (this.ActionCompleted != null)
 			{
-				ActionCompleted(this, ActionResultEventArgs.CreateInstance());
+				ActionCompleted(this, new ActionResultEventArgs());
 			}
 			// The view is refreshed after the completion event has been raised.
 			this._actionReceiver.InvalidateView((InvalidateViewLevels.ShapeLayers), true);
@@ -443,20 +441,20 @@ namespace Ixtador.Forms.Cad.Operation
 				this._actionReceiver.InvalidateView((InvalidateViewLevels.ShapeLayers));
 				if (null != ActionCompleted)
 				{
-					ActionCompleted(this, ActionResultEventArgs.CreateInstanceOfAbortCommand(true));
+					ActionCompleted(this, new ActionResultEventArgs(true));
 				}
 			}
 		}
 
 		private List<HatchPattern> GetDefaultHatchPatterns()
 		{
-			var selectedPatterns = CollectionUtils.GetList<HatchPattern>();
-			foreach (var pattern in Constants.GetStandardHatchPatternTable())
+			var selectedPatterns = new List<HatchPattern>();
+			foreach (var pattern in ApplicationInformation.DefaultHatchPatterns)
 			{
-				var newPattern = this.CreatePattern(pattern);
+				var newPattern = pattern.Clone();
 				// Each pattern is rescaled to the current canvas scale, so the defaults follow the
 				// zoom at the time of creation.
-				newPattern.SetGapAndScale(ResourceStrings.DefaultHatchGap, this._actionReceiver.GetCanvas().Scale);
+				newPattern.Scale(1f / this._actionReceiver.ZoomFactor);
 				selectedPatterns.Add(newPattern);
 			}
 
@@ -467,27 +465,27 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if ((this.hatchingDialog != null) && (this._state == HatchingState.WaitForDialogShow))
 			{
-				if (e.KeepDialogVisible)
+				if (e.ShowDialog)
 				{
-					hatchingDialog.ShowDialog();
+					hatchingDialog.ShowForm();
 				}
 				else
 				{
-					this.hatchingDialog.Hide();
+					this.hatchingDialog.HideForm();
 				}
 			}
 		}
 		private void DoHatch()
 		{
 			List<HatchPattern> selectedPatterns = null;
-			if (this.style == HatchingStyle.Standard)
+			if (this.style == HatchingStyle.None)
 			{
 				selectedPatterns = this.GetDefaultHatchPatterns();
 			}
 			else
 			{
-				selectedPatterns = CollectionUtils.GetList<HatchPattern>();
-				var newPattern = HatchPattern.CreatePattern(this.style, ResourceStrings.DefaultHatchGap, _actionReceiver.GetCanvas().Scale);
+				selectedPatterns = new List<HatchPattern>();
+				var newPattern = HatchPattern.CreatePattern(this.style, ResourceStrings.DefaultHatchGap, 1f / _actionReceiver.ZoomFactor);
 				// A style that yields no pattern still hatches, with an empty pattern list.
 				if(null != newPattern)
 				{
@@ -503,7 +501,7 @@ namespace Ixtador.Forms.Cad.Operation
 		private bool IsEnableMultiHatchRegions()
 		{
 			bool isEnable = false;
-			if (AppHost.ApplicationMode || (Constants.GetStandardHatchPatternTable() == null || Constants.GetStandardHatchPatternTable().Count == 0))
+			if (ApplicationInformation.ShowInitializeHatchWindow || (ApplicationInformation.DefaultHatchPatterns == null || ApplicationInformation.DefaultHatchPatterns.Count == 0))
 			{
 				isEnable = true;
 			}

@@ -237,6 +237,34 @@ public abstract class HatchPattern : Ixtador.Framework.Serialize.IBinarySerializ
 
 	public abstract HatchPattern Clone();
 
+	/// <summary>
+	/// A new pattern of the given style whose gap is the given one, scaled by the factor; null
+	/// for a style that has no pattern of its own.
+	/// </summary>
+	public static HatchPattern CreatePattern(HatchingStyle style, float gap, float scaleFactor)
+	{
+		HatchPattern pattern;
+		switch (style)
+		{
+		case HatchingStyle.Line:
+			pattern = new HatchPatternLine { Spacing = gap };
+			break;
+		case HatchingStyle.OffsetFill:
+			pattern = new HatchPatternOffset { OffsetGap = gap };
+			break;
+		case HatchingStyle.OffsetInOut:
+			pattern = new HatchPatternOffsetInOut { InsideOffsetGap = gap, OutsideOffsetGap = gap };
+			break;
+		case HatchingStyle.Helix:
+			pattern = new HatchPatternHelix { HelixGap = gap };
+			break;
+		default:
+			return null;
+		}
+		pattern.Scale(scaleFactor);
+		return pattern;
+	}
+
 	public abstract bool IsPatternEqual(HatchPattern hatchPattern);
 
 	public abstract void Scale(float scaleFactor);
