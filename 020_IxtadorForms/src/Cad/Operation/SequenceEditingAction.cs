@@ -43,21 +43,21 @@ namespace Ixtador.Forms.Cad.Operation
             bool hasArrow = false;
             // The setting is in pixels and is converted to document units, so the arrow keeps the
             // same on-screen size at any zoom.
-            float arrowSize = this.receiver.PixelToDocument(this.receiver.Settings.SequenceArrowSize);
+            float arrowSize = this.receiver.DistanceToReal(this.receiver.Environment.HotspotPixelSize);
             float offset = 2f * arrowSize;
             switch (this.selectedShape.Type)
             {
-                case IxtadorShapeType.kBezierPath:
+                case IxtadorShapeType.BezierPath:
                     Ixtador.Framework.Shapes.IxtadorBezierPath bezierPath = (Ixtador.Framework.Shapes.IxtadorBezierPath)this.selectedShape;
                     if (bezierPath.Points.Count > 1)
                     {
                         hasArrow = true;
                         x = bezierPath.Points[0].X;
                         y = bezierPath.Points[0].Y;
-                        angle = MathHelper.GetAngle(bezierPath.Points[0], bezierPath.Points[1]);
+                        angle = bezierPath.Points[0].AngleTo(bezierPath.Points[1]);
                     }
                     break;
-                case IxtadorShapeType.kEllipticalArc:
+                case IxtadorShapeType.EllipticalArc:
                     {
                         Ixtador.Framework.Shapes.IxtadorEllipticalArc ellipticalArc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)this.selectedShape;
                         hasArrow = true;
@@ -75,17 +75,17 @@ namespace Ixtador.Forms.Cad.Operation
                         angle = ellipticalArc.SweepAngle < 0f ? angle - 1.5707964f : angle + 1.5707964f;
                         break;
                     }
-                case IxtadorShapeType.kLine:
+                case IxtadorShapeType.Line:
                     Ixtador.Framework.Shapes.IxtadorLine line = (Ixtador.Framework.Shapes.IxtadorLine)this.selectedShape;
                     hasArrow = true;
-                    angle = MathHelper.GetAngle(line.P1, line.P2);
+                    angle = line.P1.AngleTo(line.P2);
                     // For lines and polylines the arrow is pushed forward by twice the arrow size
                     // along the first segment. Example: arrowSize 0.5 puts it 1 unit past the
                     // start point. Bezier and path arrows sit exactly on the start point.
                     x = line.P1.X + (float)(offset * Math.Cos(angle));
                     y = line.P1.Y + (float)(offset * Math.Sin(angle));
                     break;
-                case IxtadorShapeType.kPath:
+                case IxtadorShapeType.Path:
                     Ixtador.Framework.Shapes.IxtadorPath path = (Ixtador.Framework.Shapes.IxtadorPath)this.selectedShape;
                     if (path.StartPoint != null)
                     {
@@ -99,12 +99,12 @@ namespace Ixtador.Forms.Cad.Operation
                         }
                     }
                     break;
-                case IxtadorShapeType.kPolyline:
+                case IxtadorShapeType.Polyline:
                     Ixtador.Framework.Shapes.IxtadorPolyline polyline = (Ixtador.Framework.Shapes.IxtadorPolyline)this.selectedShape;
                     if (polyline.Points.Count > 1)
                     {
                         hasArrow = true;
-                        angle = MathHelper.GetAngle(polyline.Points[0], polyline.Points[1]);
+                        angle = polyline.Points[0].AngleTo(polyline.Points[1]);
                         x = polyline.Points[0].X + (float)(offset * Math.Cos(angle));
                         y = polyline.Points[0].Y + (float)(offset * Math.Sin(angle));
                     }
@@ -112,8 +112,8 @@ namespace Ixtador.Forms.Cad.Operation
             }
             if (hasArrow)
             {
-                int arrowColor = this.receiver.Settings.SequenceArrowColor;
-                graphics.DrawArrowSegment(x, y, angle, arrowSize, arrowColor);
+                int arrowColor = this.receiver.Environment.ActionGuidesAndTextColor;
+                graphics.DrawHotspotArrow(x, y, angle, arrowSize, arrowColor);
             }
         }
 
@@ -135,23 +135,23 @@ namespace Ixtador.Forms.Cad.Operation
                     IxtadorPoint startPoint = path.StartPoint;
                     // The first subpath is turned into a standalone shape anchored at the path's
                     // start point. A null result gives no arrow.
-                    Ixtador.Framework.Shapes.IxtadorShape firstShape = path.Subpaths[0].ToShape(startPoint);
+                    Ixtador.Framework.Shapes.IxtadorShape firstShape = path.Subpaths[0].GetShape(startPoint);
                     if (firstShape != null)
                     {
-                        switch (path.Subpaths[0].Type)
+                        switch (path.Subpaths[0].SubpathType)
                         {
-                            case SubpathType.kBezierPathSubpath:
+                            case SubpathType.BezierPath:
                                 Ixtador.Framework.Shapes.IxtadorBezierPath bezierPath = (Ixtador.Framework.Shapes.IxtadorBezierPath)firstShape;
                                 if (bezierPath.Points.Count > 1)
                                 {
                                     result = true;
                                     x = bezierPath.Points[0].X;
                                     y = bezierPath.Points[0].Y;
-                                    angle = MathHelper.GetAngle(bezierPath.Points[0], bezierPath.Points[1]);
+                                    angle = bezierPath.Points[0].AngleTo(bezierPath.Points[1]);
                                 }
                                 break;
 
-                            case SubpathType.kEllipticalArcSubpath:
+                            case SubpathType.EllipticalArc:
                                 Ixtador.Framework.Shapes.IxtadorEllipticalArc ellipticalArc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)firstShape;
                                 result = true;
                                 float angleOffset = 0f;
@@ -163,14 +163,14 @@ namespace Ixtador.Forms.Cad.Operation
                                 angle = ellipticalArc.SweepAngle < 0f ? angle - 1.5707964f : angle + 1.5707964f;
                                 break;
 
-                            case SubpathType.kPolylineSubpath:
+                            case SubpathType.Polyline:
                                 Ixtador.Framework.Shapes.IxtadorPolyline polyline = (Ixtador.Framework.Shapes.IxtadorPolyline)firstShape;
                                 if (polyline.Points.Count > 1)
                                 {
                                     result = true;
                                     x = polyline.Points[0].X;
                                     y = polyline.Points[0].Y;
-                                    angle = MathHelper.GetAngle(polyline.Points[0], polyline.Points[1]);
+                                    angle = polyline.Points[0].AngleTo(polyline.Points[1]);
                                 }
                                 break;
                         }
@@ -190,7 +190,7 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (this.state == ActionState.Active)
                 {
-                    if (e.IsVisible)
+                    if (e.ShowDialog)
                     {
                         this.dialog.Show();
                         return;
@@ -215,40 +215,40 @@ namespace Ixtador.Forms.Cad.Operation
             int number = 0;
             // Dividing by the zoom keeps the label height constant on screen. Example: at zoom 2
             // the height is 0.15 document units.
-            float textHeight = (float)(0.3 / this.receiver.ZoomScale);
+            float textHeight = (float)(0.3 / this.receiver.ZoomFactor);
             if (this.editorLayers != null)
             {
-                graphics.SetLineColor(6591981);
+                graphics.SetDrawingColor(6591981);
                 foreach (SequenceEditorLayer layer in this.editorLayers)
                 {
-                    for (int i = 0; i < layer.Shapes.Count; i++)
+                    for (int i = 0; i < layer.ShapeList.Count; i++)
                     {
-                        Ixtador.Framework.Shapes.IxtadorShape shape = layer.Shapes[i].Shape;
+                        Ixtador.Framework.Shapes.IxtadorShape shape = layer.ShapeList[i].Shape;
                         IxtadorRectangle boundingBox = new IxtadorRectangle();
-                        shape.GetBoundingBox(boundingBox);
+                        shape.Boundary(boundingBox);
                         // The label sits up and left of the shape, offset by a quarter of the
                         // bounding box width and height.
-                        double x = boundingBox.Location.X - boundingBox.Width / 4.0;
-                        double y = boundingBox.Location.Y - boundingBox.Height / 4.0;
+                        double x = boundingBox.MinPoint.X - boundingBox.Width / 4.0;
+                        double y = boundingBox.MinPoint.Y - boundingBox.Height / 4.0;
                         // This is a reference comparison. Only the exact instance chosen in the
                         // editor is highlighted.
                         if (this.selectedShape == shape)
                         {
-                            graphics.SetLineColor(13047173);
+                            graphics.SetDrawingColor(13047173);
                             number++;
-                            graphics.DrawTextString(LabelFontName, FontStyle.Regular, (float)x, (float)y, textHeight, 0f, number.ToString(CultureInfo.CurrentCulture));
+                            graphics.DrawText(LabelFontName, FontStyle.Regular, (float)x, (float)y, textHeight, 0f, number.ToString(CultureInfo.CurrentCulture));
 
-                            int selectedColor = this.receiver.Settings.SequenceSelectedColor;
-                            graphics.SetLineColor(selectedColor);
+                            int selectedColor = this.receiver.Environment.ShapeHighlightingColor;
+                            graphics.SetDrawingColor(selectedColor);
                             graphics.DrawShape(this.selectedShape);
                             this.DrawStartArrow(graphics);
                             // Restores the label colour for the shapes that follow.
-                            graphics.SetLineColor(6591981);
+                            graphics.SetDrawingColor(6591981);
                         }
                         else
                         {
                             number++;
-                            graphics.DrawTextString(LabelFontName, FontStyle.Regular, (float)x, (float)y, textHeight, 0f, number.ToString(CultureInfo.CurrentCulture));
+                            graphics.DrawText(LabelFontName, FontStyle.Regular, (float)x, (float)y, textHeight, 0f, number.ToString(CultureInfo.CurrentCulture));
                         }
                     }
                 }
@@ -258,30 +258,30 @@ namespace Ixtador.Forms.Cad.Operation
         public void Initialize(IActionReceiver actReceiver)
         {
             this.receiver = actReceiver;
-            this.receiver.ActionDialog += this.OnActionDialog;
+            this.receiver.ShowAllActionDialogs += this.OnActionDialog;
             actReceiver.ClearSelectedShapes();
             this.sequenceManager = new SequenceManager();
             // Handlers are subscribed before SourceLayers is assigned, so any event raised during
             // that assignment is handled.
             this.sequenceManager.SelectedShapeChanged += this.OnSelectedShapeChanged;
-            this.sequenceManager.RegionSplitted += this.OnRegionSplitted;
-            this.sequenceManager.SelectionChanged += this.OnSelectionChanged;
-            this.sequenceManager.SequenceChanged += this.OnSequenceChanged;
-            this.sequenceManager.BacktrackExecuted += this.OnBacktrackExecuted;
+            this.sequenceManager.SequenceChanged += this.OnRegionSplitted;
+            this.sequenceManager.SelectedLayerChanged += this.OnSelectionChanged;
+            this.sequenceManager.SequenceChangeAccepted += this.OnSequenceChanged;
+            this.sequenceManager.Terminated += this.OnBacktrackExecuted;
             // The manager gets a new list holding the document's layers, not the document's own
             // collection.
             List<Ixtador.Framework.Shapes.IxtadorLayer> list = new List<Ixtador.Framework.Shapes.IxtadorLayer>();
             this.selectedShape = null;
-            foreach (var item in this.receiver.ShapeDocument.Layers)
+            foreach (var item in this.receiver.Document.Layers)
             {
                 list.Add(item);
             }
 
             this.state = ActionState.Active;
             // The cast throws if the canvas returns a dialog of another type for SequenceEdit.
-            this.dialog = (SequenceEditorDialog)this.receiver.Canvas.GetDialog(CanvasDialogType.SequenceEdit);
-            this.sequenceManager.Editor = this.dialog;
-            this.sequenceManager.SourceLayers = list;
+            this.dialog = (SequenceEditorDialog)this.receiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.SequenceEdit);
+            this.sequenceManager.SetUI(this.dialog);
+            this.sequenceManager.Initialize(list);
             this.dialog.ActionReceiver = this.receiver;
             this.dialog.Show();
         }
@@ -302,15 +302,15 @@ namespace Ixtador.Forms.Cad.Operation
         private void OnSequenceChanged(object sender, EventArgs e)
         {
             List<Ixtador.Framework.UndoRedo.ICommand> list = new List<Ixtador.Framework.UndoRedo.ICommand>();
-            IList<SequenceChangeDetail> details = this.sequenceManager.ChangeDetails;
+            IList<SequenceChangeDetail> details = this.sequenceManager.GetSequenceChangedDetailList();
             this.ApplyChangeDetails(details, list);
             // Every command from one dialog session goes into a single token, so one undo reverts
             // all reorders and reversals together. No token is added when nothing changed.
             if (list.Count > 0)
             {
-                ActionToken token = new ActionToken(this.receiver.Document, this.receiver.Framework, "Sequence Change");
-                token.AddCommands(list);
-                this.receiver.Document.AddToken(token);
+                ActionToken token = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, "Sequence Change");
+                token.AddCommand(list);
+                this.receiver.UndoRedoStack.ReturnToken(token);
             }
             // Selection is cleared because document indexes may have moved.
             this.receiver.ClearSelectedShapes();
@@ -324,7 +324,7 @@ namespace Ixtador.Forms.Cad.Operation
         }
         private void ApplyChangeDetails(IList<SequenceChangeDetail> details, List<Ixtador.Framework.UndoRedo.ICommand> commands)
         {
-            ShapeDocument shapeDocument = this.receiver.ShapeDocument;
+            ShapeDocument shapeDocument = this.receiver.Document;
             // Details are applied in list order. Each detail's indexes refer to the document as
             // the earlier details left it, so reordering this loop changes the result.
             for (int i = 0; i < details.Count; i++)
@@ -332,13 +332,13 @@ namespace Ixtador.Forms.Cad.Operation
                 SequenceChangeDetail sequenceChangeDetail = details[i];
                 switch (sequenceChangeDetail.ChangeType)
                 {
-                    case SequenceChangeType.LayerIndexChange:
+                    case SequenceChangeType.LayerIndex:
                         this.ApplyLayerIndexChange((LayerIndexChangeDetail)sequenceChangeDetail, shapeDocument, commands);
                         break;
-                    case SequenceChangeType.ShapeIndexChange:
+                    case SequenceChangeType.ShapeIndex:
                         this.ApplyShapeIndexChange((ShapeIndexChangeDetail)sequenceChangeDetail, shapeDocument, commands);
                         break;
-                    case SequenceChangeType.ShapeReverse:
+                    case SequenceChangeType.ReverseShape:
                         this.ApplyShapeReverseChange((ShapeReverseChangeDetail)sequenceChangeDetail, shapeDocument, commands);
                         break;
                 }
@@ -346,15 +346,15 @@ namespace Ixtador.Forms.Cad.Operation
         }
         private void ApplyLayerIndexChange(LayerIndexChangeDetail detail, ShapeDocument document, List<Ixtador.Framework.UndoRedo.ICommand> commands)
         {
-            int newIndex = detail.NewIndex;
-            int oldIndex = detail.OldIndex;
+            int newIndex = detail.LayerAfterIndex;
+            int oldIndex = detail.LayerBeforeIndex;
             // The layer is removed before it is inserted, so newIndex counts positions in the
             // shortened list. Example: [A,B,C] with old 0 and new 2 gives [B,C,A].
             IxtadorLayer ixtadorLayer = document.Layers[oldIndex];
             document.Layers.RemoveAt(oldIndex);
             document.Layers.Insert(newIndex, ixtadorLayer);
-            Ixtador.Framework.UndoRedo.ICommand command = new IxtadorLayerSwapCommand(this.receiver.CommandDocument, ixtadorLayer, oldIndex, newIndex);
-            ICommandExtend.AddCommand(commands, command);
+            Ixtador.Framework.UndoRedo.ICommand command = new LayerIndexChangedCmd(this.receiver.UndoRedoTargetDocumentId, ixtadorLayer, oldIndex, newIndex);
+            commands.Add(command);
             if (this.LayerIndexChanged != null)
             {
                 LayerIndexChangedEventArgs e = new LayerIndexChangedEventArgs(ixtadorLayer, oldIndex, newIndex);
@@ -363,17 +363,17 @@ namespace Ixtador.Forms.Cad.Operation
         }
         private void ApplyShapeIndexChange(ShapeIndexChangeDetail detail, ShapeDocument document, List<Ixtador.Framework.UndoRedo.ICommand> commands)
         {
-            int newLayerIndex = detail.NewLayerIndex;
-            int oldLayerIndex = detail.OldLayerIndex;
-            int newShapeIndex = detail.NewShapeIndex;
-            int oldShapeIndex = detail.OldShapeIndex;
+            int newLayerIndex = detail.LayerAfterIndex;
+            int oldLayerIndex = detail.LayerBeforeIndex;
+            int newShapeIndex = detail.ShapeAfterIndex;
+            int oldShapeIndex = detail.ShapeBeforeIndex;
             // The shape is removed before it is inserted. When both layer indexes are equal,
             // newShapeIndex counts positions after the removal, as with layers.
             Ixtador.Framework.Shapes.IxtadorShape shape = document.Layers[oldLayerIndex].Shapes[oldShapeIndex];
             document.Layers[oldLayerIndex].Shapes.RemoveAt(oldShapeIndex);
             document.Layers[newLayerIndex].Shapes.Insert(newShapeIndex, shape);
-            Ixtador.Framework.UndoRedo.ICommand command = new IxtadorShapeIndexChangeCommand(this.receiver.CommandDocument, shape, oldShapeIndex, newShapeIndex, oldLayerIndex, newLayerIndex);
-            ICommandExtend.AddCommand(commands, command);
+            Ixtador.Framework.UndoRedo.ICommand command = new ShapeIndexChangedCmd(this.receiver.UndoRedoTargetDocumentId, shape, oldShapeIndex, newShapeIndex, oldLayerIndex, newLayerIndex);
+            commands.Add(command);
             if (this.ShapeIndexChanged != null)
             {
                 ShapeIndexChangedEventArgs e = new ShapeIndexChangedEventArgs(document.Layers[oldLayerIndex], oldShapeIndex, newShapeIndex);
@@ -384,29 +384,29 @@ namespace Ixtador.Forms.Cad.Operation
         {
             int layerIndex = detail.LayerIndex;
             int shapeIndex = detail.ShapeIndex;
-            Ixtador.Framework.Shapes.IxtadorShape target = detail.ReversedShape;
+            Ixtador.Framework.Shapes.IxtadorShape target = detail.ShapeAfterReverse;
             // The geometry is computed from the shape that is still in the document, before that
             // slot is overwritten. It is passed to the command as the original shape and the shape
             // from the detail as the reversed one.
-            Ixtador.Framework.Shapes.IxtadorShape ixtadorShape = document.Layers[layerIndex].Shapes[shapeIndex].ReverseGeometry();
+            Ixtador.Framework.Shapes.IxtadorShape ixtadorShape = document.Layers[layerIndex].Shapes[shapeIndex].Clone();
             document.Layers[layerIndex].Shapes.RemoveAt(shapeIndex);
             document.Layers[layerIndex].Shapes.Insert(shapeIndex, target);
             Ixtador.Framework.UndoRedo.ICommand command = this.CreateReverseCommand(ixtadorShape, target);
-            ICommandExtend.AddCommand(commands, command);
+            commands.Add(command);
         }
         private Ixtador.Framework.UndoRedo.ICommand CreateReverseCommand(Ixtador.Framework.Shapes.IxtadorShape originalShape, Ixtador.Framework.Shapes.IxtadorShape reversedShape)
         {
             // This lookup has to run after the reversed shape has been inserted into its layer,
             // because the index is searched for that shape. Moving it before the Insert would find
             // nothing and throw.
-            CompositeIndex compositeIndex = this.receiver.GetSelectedShapeGlobalIndex(reversedShape);
+            CompositeIndex compositeIndex = this.receiver.FindShapeIndex(reversedShape);
             if (compositeIndex == null)
             {
                 // The exception leaves OnSequenceChanged before the token is added and before the
                 // dialog is closed.
                 throw new ArgumentException(ShapeIndexNotFoundMessage, ShapeIndexNotFoundDetail);
             }
-            return new IxtadorShapeReverseCommand(this.receiver.CommandDocument, reversedShape, originalShape, compositeIndex.LayerIndex, compositeIndex.ShapeIndex);
+            return new ShapePropertyChangeCmd(this.receiver.UndoRedoTargetDocumentId, reversedShape, originalShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
         }
 
         public void KeyDown(CanvasKeyEventArgs keyEventArgs)
@@ -417,7 +417,7 @@ namespace Ixtador.Forms.Cad.Operation
             }
             // Only Escape is handled. It ends the action and redraws just the action layers,
             // because the document is unchanged.
-            if (keyEventArgs.KeyData == Keys.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 keyEventArgs.Handled = true;
                 if (this.ActionCompleted != null)
@@ -489,7 +489,7 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			SequenceEditorEventArgs sequenceEditorEventArgs = (SequenceEditorEventArgs)e;
 			// The editor's layer snapshot replaces the one used for drawing numbers.
-			this.editorLayers = sequenceEditorEventArgs.Layers;
+			this.editorLayers = sequenceEditorEventArgs.LayerList;
 			this.selectedShape = sequenceEditorEventArgs.SelectedShape;
 			this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers, true);
 		}
@@ -507,9 +507,9 @@ namespace Ixtador.Forms.Cad.Operation
 			bool found = false;
 			// Indexes that are negative, or a shape index outside the layer, clear the selection,
 			// so no highlight or arrow is drawn.
-			if (this.editorLayers != null && selectionChangedEventArgs.LayerIndex >= 0 && selectionChangedEventArgs.ShapeIndex >= 0 && selectionChangedEventArgs.ShapeIndex < this.editorLayers[selectionChangedEventArgs.LayerIndex].Shapes.Count)
+			if (this.editorLayers != null && selectionChangedEventArgs.LayerIndex >= 0 && selectionChangedEventArgs.ShapeIndex >= 0 && selectionChangedEventArgs.ShapeIndex < this.editorLayers[selectionChangedEventArgs.LayerIndex].ShapeList.Count)
 			{
-				this.selectedShape = this.editorLayers[selectionChangedEventArgs.LayerIndex].Shapes[selectionChangedEventArgs.ShapeIndex].Shape;
+				this.selectedShape = this.editorLayers[selectionChangedEventArgs.LayerIndex].ShapeList[selectionChangedEventArgs.ShapeIndex].Shape;
 				found = true;
 			}
 			if (!found)
