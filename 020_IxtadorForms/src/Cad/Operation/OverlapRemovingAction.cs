@@ -5,6 +5,7 @@ using System.Threading;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms.Cad.Operation
 {
@@ -93,7 +94,7 @@ namespace Ixtador.Forms.Cad.Operation
 			if (!flag)
 			{
 				this.state = OverlapRemovingAction.ActionState.Idle;
-				this.receiver.InvalidateViews(InvalidateViewLevels.ShapeLayers);
+				this.receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 				bool flag2 = this.ActionCompleted != null;
 				if (flag2)
 				{
@@ -114,17 +115,16 @@ namespace Ixtador.Forms.Cad.Operation
 				{
 					// Start and end records bracket the replace, so undo restores the source
 					// shapes in one step.
-					ActionToken actionToken = UndoRedoProcessor.RecordStartUpdateShapes(this.receiver.DrawingCanvas, this.receiver.View, LocalizedStrings.Value(52129));
-					UndoRedoProcessor.RecordReplaceShapes(this.receiver, this.sourceShapes);
-					this.receiver.ReplaceShapes(this.sourceShapes);
-					this.receiver.CommitReplace(this.resultShapes);
-					UndoRedoProcessor.RecordEndUpdateShapes(this.receiver.DrawingCanvas, actionToken);
+					ActionToken actionToken = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, global::A.VH.A(52129));
+					this.receiver.DeleteShapes(this.sourceShapes);
+					this.receiver.AddNewShapes(this.resultShapes);
+					this.receiver.UndoRedoStack.ReturnToken(actionToken);
 				}
 			}
-			this.receiver.ClearSelection();
+			this.receiver.ClearSelectedShapes();
 			this.state = OverlapRemovingAction.ActionState.Idle;
-			this.dialog.Close();
-			this.receiver.InvalidateViews(InvalidateViewLevels.ShapeLayers);
+			this.dialog.CloseForm();
+			this.receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 			bool flag3 = this.ActionCompleted != null;
 			if (flag3)
 			{
@@ -141,8 +141,8 @@ namespace Ixtador.Forms.Cad.Operation
 			}
 			this.pollTimer.Stop();
 			this.state = OverlapRemovingAction.ActionState.Idle;
-			this.dialog.Close();
-			this.receiver.InvalidateViews(InvalidateViewLevels.ActionLayers);
+			this.dialog.CloseForm();
+			this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 			bool flag3 = this.ActionCompleted != null;
 			if (flag3)
 			{
@@ -155,16 +155,16 @@ namespace Ixtador.Forms.Cad.Operation
 			// Clearing the previous result keeps CommitResult from writing stale shapes if the new
 			// run does not finish.
 			this.resultShapes = null;
-			this.tolerance = (float)this.dialog.Tolerance;
-			this.includeSelectedShapes = this.dialog.IncludeSelectedShapes;
+			this.tolerance = (float)this.dialog.BeamWidth;
+			this.includeSelectedShapes = this.dialog.RemoveCornerIntersection;
 			// The worker fills overlapShapes while Draw reads it on the UI thread; both use the
 			// same list.
 			this.overlapShapes.Clear();
 			ThreadStart start = new ThreadStart(this.CalculateOverlaps);
 			this.workerThread = new Thread(start);
 			this.workerThread.IsBackground = false;
-			this.workerThread.Name = LocalizedStrings.Value(52168);
-			this.dialog.BeginCalculation();
+			this.workerThread.Name = global::A.VH.A(52168);
+			this.dialog.ShowProgressBar();
 			this.closeRequested = false;
 			// Flags are reset before the thread starts, so a tick cannot see the previous run's
 			// finished state.
@@ -182,7 +182,7 @@ namespace Ixtador.Forms.Cad.Operation
 			if (flag)
 			{
 				this.pollTimer.Stop();
-				this.dialog.EndCalculation();
+				this.dialog.StopProgressBarHundredPercentProgress();
 				this.workerFinished = true;
 				bool flag2 = this.closeRequested;
 				if (flag2)
@@ -192,7 +192,7 @@ namespace Ixtador.Forms.Cad.Operation
 			}
 			// Repaints on every tick, including while running, so the overlap preview grows as the
 			// worker adds shapes.
-			this.receiver.InvalidateViews(InvalidateViewLevels.ActionLayers, true);
+			this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers, true);
 		}
 
 		private void CalculateOverlaps()
@@ -207,7 +207,7 @@ namespace Ixtador.Forms.Cad.Operation
 			}
 			// Tolerance and the include flag are copied from the dialog in StartCalculation, so
 			// the worker never reads the dialog.
-			this.resultShapes = ShapeCommon.RemovingOverlaps(this.sourceShapes, this.tolerance, num, this.overlapShapes, this.includeSelectedShapes);
+			this.resultShapes = ShapeIntersectionRemoving.RemoveIntersection(this.sourceShapes, this.tolerance, num, this.overlapShapes, this.includeSelectedShapes);
 		}
 
 		private void OnActionDialogEvent(object sender, ActionDialogEventArgs e)
@@ -218,14 +218,14 @@ namespace Ixtador.Forms.Cad.Operation
 				bool flag2 = this.state != OverlapRemovingAction.ActionState.Active;
 				if (!flag2)
 				{
-					bool flag3 = e.Accept();
+					bool flag3 = e.ShowDialog;
 					if (flag3)
 					{
-						this.dialog.Show();
+						this.dialog.ShowForm();
 					}
 					else
 					{
-						this.dialog.Hide();
+						this.dialog.HideForm();
 					}
 				}
 			}
@@ -239,30 +239,29 @@ namespace Ixtador.Forms.Cad.Operation
 
 		public void Draw(IShapeDraw graphics)
 		{
-			graphics.Reset(UnitOfMeasure.Feet);
-			graphics.Thickness = this.receiver.GetDrawPixelSize(2f);
+			graphics.SetLineThickness(2f);
 			for (int i = 0; i < this.overlapShapes.Count; i++)
 			{
-				graphics.Draw(this.overlapShapes[i]);
+				graphics.DrawShapes(this.overlapShapes[i]);
 			}
-			graphics.Thickness = this.receiver.GetDrawPixelSize(1f);
+			graphics.SetLineThickness(1f);
 		}
 
 		public void Initialize(IActionReceiver actReceiver)
 		{
 			this.receiver = actReceiver;
-			this.receiver.ActionDialogEvent += new EventHandler<ActionDialogEventArgs>(this.OnActionDialogEvent);
+			this.receiver.ShowAllActionDialogs += new EventHandler<ActionDialogEventArgs>(this.OnActionDialogEvent);
 			this.includeSelectedShapes = false;
 			this.sourceShapes = new List<IxtadorShape>();
 			this.overlapShapes = new List<IxtadorShape>();
 			// Shapes are copied out of the layout into a separate list before filtering.
 			PagedList<IxtadorShape> allSelectedShapes = new PagedList<IxtadorShape>();
-			allSelectedShapes.AddRange(this.receiver.Layout);
+			allSelectedShapes.AddRange(this.receiver.SelectedShapes);
 			bool flag = allSelectedShapes.Count > 0;
 			if (flag)
 			{
 				this.CollectSourceShapes(allSelectedShapes);
-				bool constraintsSelected = ShapeCommon.LinkConstraintsSelected(this.sourceShapes, this.receiver);
+				bool constraintsSelected = CanvasUtil.IsLockedShapeInShapeList(this.sourceShapes, this.receiver);
 				// Ends at once with no dialog when no line, polyline or arc is selected, or when
 				// selected shapes carry link constraints.
 				bool flag2 = this.sourceShapes.Count <= 0 | constraintsSelected;
@@ -278,21 +277,21 @@ namespace Ixtador.Forms.Cad.Operation
 				{
 					this.state = OverlapRemovingAction.ActionState.Active;
 					IxtadorRectangle bbox = new IxtadorRectangle();
-					ShapeCommon.GetBoundingRectangle(this.sourceShapes, bbox);
+					ShapeUtil.Boundary(this.sourceShapes, bbox);
 					// Step scales with drawing size: a 300 by 200 bounding box gives (300 + 200) *
 					// 0.0001 = 0.05.
 					this.minimumStep = (float)(bbox.Width + bbox.Height) * 0.0001f;
 					this.pollTimer = new global::System.Windows.Forms.Timer();
 					this.pollTimer.Interval = 60;
 					this.pollTimer.Tick += new EventHandler(this.OnTimerTick);
-					this.dialog = (IOverlapRemoving)this.receiver.Canvas.GetDialog(CanvasDialogType.OverlapRemoving);
+					this.dialog = (IOverlapRemoving)this.receiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.OverlapRemoving);
 					this.dialog.Initialize(this.receiver);
-					this.dialog.CancelClick += new EventHandler(this.OnCancelClick);
-					this.dialog.CloseClick += new EventHandler(this.OnCloseClick);
-					this.dialog.HelpClick += new EventHandler(this.OnHelpClick);
-					this.dialog.Load += new EventHandler(this.OnDialogLoad);
-					this.dialog.StartClick += new EventHandler(this.OnStartClick);
-					this.dialog.Show();
+					this.dialog.PreviewRequested += new EventHandler(this.OnCancelClick);
+					this.dialog.ValuesEntered += new EventHandler(this.OnCloseClick);
+					this.dialog.Terminated += new EventHandler(this.OnHelpClick);
+					this.dialog.Abort += new EventHandler(this.OnDialogLoad);
+					this.dialog.DialogClosed += new EventHandler(this.OnStartClick);
+					this.dialog.ShowForm();
 					this.StartCalculation();
 				}
 			}
@@ -327,18 +326,18 @@ namespace Ixtador.Forms.Cad.Operation
 			bool flag = keyEventArgs == null;
 			if (flag)
 			{
-				throw new ArgumentNullException(LocalizedStrings.Value(27359));
+				throw new ArgumentNullException(global::A.VH.A(27359));
 			}
 			// Escape is marked handled so the canvas does not process it as well.
-			bool flag2 = keyEventArgs.KeyValue == global::System.Windows.Forms.Keys.Escape;
+			bool flag2 = keyEventArgs.KeyCode == global::System.Windows.Forms.Keys.Escape;
 			if (flag2)
 			{
-				keyEventArgs.Canceled = true;
+				keyEventArgs.Handled = true;
 				// The dialog exists only in the Active state, so it is closed only then.
 				bool flag3 = this.state == OverlapRemovingAction.ActionState.Active;
 				if (flag3)
 				{
-					this.dialog.Close();
+					this.dialog.CloseForm();
 				}
 				this.state = OverlapRemovingAction.ActionState.Idle;
 				bool flag4 = this.ActionCompleted != null;
@@ -346,7 +345,7 @@ namespace Ixtador.Forms.Cad.Operation
 				{
 					this.ActionCompleted(this, new ActionResultEventArgs(true));
 				}
-				this.receiver.InvalidateViews(InvalidateViewLevels.ActionLayers);
+				this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 			}
 		}
 
@@ -359,9 +358,9 @@ namespace Ixtador.Forms.Cad.Operation
 			bool flag = mouseEventArgs == null;
 			if (flag)
 			{
-				throw new ArgumentNullException(LocalizedStrings.Value(14097));
+				throw new ArgumentNullException(global::A.VH.A(14097));
 			}
-			mouseEventArgs.NotValidLocation = true;
+			mouseEventArgs.Handled = true;
 		}
 
 		public void MouseMove(CanvasMouseEventArgs mouseEventArgs)
@@ -369,9 +368,9 @@ namespace Ixtador.Forms.Cad.Operation
 			bool flag = mouseEventArgs == null;
 			if (flag)
 			{
-				throw new ArgumentNullException(LocalizedStrings.Value(14097));
+				throw new ArgumentNullException(global::A.VH.A(14097));
 			}
-			mouseEventArgs.NotValidLocation = true;
+			mouseEventArgs.Handled = true;
 		}
 
 		public void MouseUp(CanvasMouseEventArgs mouseEventArgs)
@@ -387,7 +386,7 @@ namespace Ixtador.Forms.Cad.Operation
 			bool flag = this.state == OverlapRemovingAction.ActionState.Active;
 			if (flag)
 			{
-				this.dialog.Close();
+				this.dialog.CloseForm();
 			}
 			this.state = OverlapRemovingAction.ActionState.Idle;
 			bool flag2 = this.ActionCompleted != null;
@@ -395,7 +394,7 @@ namespace Ixtador.Forms.Cad.Operation
 			{
 				this.ActionCompleted(this, new ActionResultEventArgs(true));
 			}
-			this.receiver.InvalidateViews(InvalidateViewLevels.ActionLayers);
+			this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 		}
 
 		public void Dispose()
