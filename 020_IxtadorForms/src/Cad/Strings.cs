@@ -13,6 +13,10 @@ namespace Ixtador.Forms.Cad
 
         internal static string CmdCreateShape => "Create shape";
 
+        internal static string DescMoveShape => "Move shape";
+
+        internal static string LayerMustExistCurretnly => "The shape must be in a layer of the document.";
+
         internal static string AskUseOfCommonVariable => "Arrays and images are broken into their parts when grouped. Continue?";
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms.Cad.Operation
 {
@@ -46,11 +47,11 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (selectedShapes.Count > 1)
 			{
-				Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher searcher = CommonUtils.GetShapeCompositeIndexSearcher(this._actionReceiver.GetCanvas());
-				IxtadorRectangle graphicBound = CommonUtils.GetTempRectangle();
-				if (SelectedShapesUtil.GetBoundingBox(selectedShapes, graphicBound))
+				Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher searcher = new Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher(this._actionReceiver.Document);
+				IxtadorRectangle graphicBound = new IxtadorRectangle();
+				if (ShapeUtil.Boundary(selectedShapes, graphicBound))
 				{
-					IxtadorPoint orignal = CommonUtils.IxtadorRectangleCenter(graphicBound);
+					IxtadorPoint orignal = graphicBound.Center;
 					for (int i = 0; i < selectedShapes.Count; i++)
 					{
 						this.DoMoveTo(selectedShapes[i], -orignal.X, -orignal.Y, token, searcher);
@@ -63,19 +64,19 @@ namespace Ixtador.Forms.Cad.Operation
 				// with no base point is left where it is.
 				if (MoveToOriginStyle.BaseMoveToOrigin == this.style)
 				{
-					Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher searcher = CommonUtils.GetShapeCompositeIndexSearcher(this._actionReceiver.GetCanvas());
+					Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher searcher = new Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher(this._actionReceiver.Document);
 					for (int i = 0; i < selectedShapes.Count; i++)
 					{
-						IxtadorPointReadOnly basePoint = ShapeUtil.GetBasePoint(selectedShapes[i]);
+						IxtadorPointReadOnly basePoint = selectedShapes[i].BasePoint;
 						if (null != basePoint)
 						{
 							this.DoMoveTo(selectedShapes[i], -basePoint.X, -basePoint.Y, token, searcher);
 						}
 					}
 				}
-				else if (MoveToOriginStyle.BoundingBoxCenter == this.style)
+				else if (MoveToOriginStyle.CenterMoveToOrigin == this.style)
 				{
-					Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher searcher = CommonUtils.GetShapeCompositeIndexSearcher(this._actionReceiver.GetCanvas());
+					Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher searcher = new Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher(this._actionReceiver.Document);
 					for (int i = 0; i < selectedShapes.Count; i++)
 					{
 						this.MoveToSelectedShapesBoundCenter(selectedShapes[i], token, searcher);
@@ -89,20 +90,20 @@ namespace Ixtador.Forms.Cad.Operation
 			IxtadorPoint localOrignal;
 			// Arc-like and center-edited shapes use the arc center instead of the box center; the
 			// cast assumes such shapes are IxtadorEllipticalArc.
-			if (IxtadorManipulatorType.EllipticArc == ixtadorShape.Manipulator.ManipulatorType
-				|| IxtadorManipulatorType.CenterEdit == ixtadorShape.Manipulator.ManipulatorType)
+			if (IxtadorManipulatorType.EllipticalArc == ixtadorShape.Manipulator.ManipulatorType
+				|| IxtadorManipulatorType.Circle == ixtadorShape.Manipulator.ManipulatorType)
 			{
-				localOrignal = GeometryUtils.GetArcCenter((IxtadorEllipticalArc)ixtadorShape);
+				localOrignal = ((IxtadorEllipticalArc)ixtadorShape).CenterPoint;
 				this.DoMoveTo(ixtadorShape, -localOrignal.X, -localOrignal.Y, token, searcher);
 				return;
 			}
 
-			IxtadorRectangle graphicBound = CommonUtils.GetTempRectangle();
+			IxtadorRectangle graphicBound = new IxtadorRectangle();
 
 			// A shape with no bounding box is not moved.
-			if (ShapeUtil.GetBoundingBox(ixtadorShape, graphicBound))
+			if (ixtadorShape.Boundary(graphicBound))
 			{
-				IxtadorPoint orignal = CommonUtils.IxtadorRectangleCenter(graphicBound);
+				IxtadorPoint orignal = graphicBound.Center;
 				this.DoMoveTo(ixtadorShape, -orignal.X, -orignal.Y, token, searcher);
 			}
 		}
@@ -111,52 +112,52 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			IxtadorImage image;
 			ICommand moveShapeCmd;
-			if (shape.ShapeType == IxtadorShapeType.Picture)
+			if (shape.ShapeType == IxtadorShapeType.Image)
 			{
 				image = (IxtadorImage)shape;
 				// For pictures the command is built before the move, and the image source is set
 				// on it after the move.
 				moveShapeCmd = this.GetCommand(image, searcher);
-				ShapeUtil.MoveTo(shape, offsetX, offsetY);
+				shape.Move(offsetX, offsetY);
 				SetImageSource(image, moveShapeCmd);
-				token.AddSubCommand(moveShapeCmd);
+				token.AddCommand(moveShapeCmd);
 
 				return;
 			}
 			// The clone taken before the move holds the old state that undo restores.
-			var cloneShape = ShapeUtil.CloneShape(shape);
-			ShapeUtil.MoveTo(shape, offsetX, offsetY);
+			var cloneShape = shape.Clone();
+			shape.Move(offsetX, offsetY);
 			var cmd = this.GetCommand(cloneShape, shape, searcher);
-			token.AddSubCommand(cmd);
+			token.AddCommand(cmd);
 		}
 		private ICommand GetCommand(IxtadorShape oldShape, IxtadorShape shape, Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher searcher)
 		{
-			CompositeIndex index = searcher.GetCompositeIndex(shape);
+			CompositeIndex index = searcher.FindShapeIndex(shape);
 			// A shape not found in any document layer cannot be recorded for undo, so an exception
 			// is thrown instead.
 			if (null == index)
 			{
-				throw ExceptionBuilder.ArgumentException(ExceptionDefines.Argument, Strings.LayerMustExistCurretnly);
+				throw new ArgumentException(Strings.LayerMustExistCurretnly, "shape");
 			}
-			return CommandFactory.GenerateChangeShapeCmd(this._actionReceiver.GetCommandContext(), shape, oldShape, index.Doc, index.ShapeLayer);
+			return new ShapePropertyChangeCmd(this._actionReceiver.UndoRedoTargetDocumentId, shape, oldShape, index.ShapeIndex, index.LayerIndex);
 
 		}
 		private ICommand GetCommand(IxtadorImage image, Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher searcher)
 		{
-			CompositeIndex index = searcher.GetCompositeIndex(image);
+			CompositeIndex index = searcher.FindShapeIndex(image);
 			if (null == index)
 			{
-				throw ExceptionBuilder.ArgumentException(ExceptionDefines.Argument, Strings.LayerMustExistCurretnly);
+				throw new ArgumentException(Strings.LayerMustExistCurretnly, "shape");
 			}
 
-			return CommandFactory.GenerateImageWithoutRasterPropertyChangeCmd(this._actionReceiver.GetCommandContext(), image, index.Doc, index.ShapeLayer);
+			return new ImageWithoutRasterPropertyChangeCmd(this._actionReceiver.UndoRedoTargetDocumentId, image, index.ShapeIndex, index.LayerIndex);
 		}
 		private static void SetImageSource(IxtadorImage image, ICommand moveShapeCmd)
 		{
 			ImageWithoutRasterPropertyChangeCmd cmd = moveShapeCmd as ImageWithoutRasterPropertyChangeCmd;
 			if (cmd != null)
 			{
-				cmd.SetImageSource(image);
+				cmd.UpdateCommandAfterImageChanged(image);
 			}
 		}
 
@@ -186,39 +187,39 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (actReceiver == null)
 			{
-				throw ExceptionBuilder.ArgumentNullException(ExceptionDefines.ActionReceiver);
+				throw new ArgumentNullException("actReceiver");
 			}
 			this._actionReceiver = actReceiver;
 			// Without a pre-picked selection the action aborts without opening an undo token.
-			if (this._actionReceiver.GetCanvasContext().PrePickupShapesCount() == 0)
+			if (this._actionReceiver.SelectedShapes.Count == 0)
 			{
 				if (null != ActionCompleted)
 				{
-					ActionCompleted(this, ActionResultEventArgs.CreateInstanceOfAbortCommand(true));
+					ActionCompleted(this, new ActionResultEventArgs(true));
 				}
 				return;
 			}
-			var shapes = this._actionReceiver.GetCanvasContext().GetSelectedShapesWithoutArrayMembers(this._actionReceiver).ToList();
+			var shapes = this._actionReceiver.SelectedShapes.ToList();
 			if (shapes.Count > 0)
 			{
-				ActionToken token = this._actionReceiver.GetUndoManager().GenerateActionToken(this._actionReceiver.GetReceiverId(), Strings.DescMoveShape);
+				ActionToken token = this._actionReceiver.UndoRedoStack.IssueNewToken(this._actionReceiver.CanvasId, Strings.DescMoveShape);
 				MoveToOrigin(shapes, token);
-				this._actionReceiver.NotifyShapesChanged(shapes);
+				this._actionReceiver.ShapePropertyChanged(shapes);
 				this._actionReceiver.InvalidateView((InvalidateViewLevels.ShapeLayers));
 				if (ActionCompleted != null)
 				{
 					// Completion is raised before the transaction is submitted, so the
 					// sub-commands are still pending while handlers run.
-					ActionCompleted(this, ActionResultEventArgs.CreateInstance());
+					ActionCompleted(this, new ActionResultEventArgs());
 				}
-				this._actionReceiver.GetUndoManager().SubmitTransaction(token);
+				this._actionReceiver.UndoRedoStack.ReturnToken(token);
 				return;
 			}
 			// A selection made only of array members ends as a normal completion with nothing
 			// moved.
 			if (ActionCompleted != null)
 			{
-				ActionCompleted(this, ActionResultEventArgs.CreateInstance());
+				ActionCompleted(this, new ActionResultEventArgs());
 			}
 		}
 
@@ -240,9 +241,9 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (mouseEventArgs == null)
 			{
-				throw ExceptionBuilder.ArgumentNullException(ExceptionDefines.CanvasMouseEventArgs);
+				throw new ArgumentNullException("mouseEventArgs");
 			}
-			mouseEventArgs.EffectiveButton = true;
+			mouseEventArgs.Handled = true;
 		}
 
 		/// <summary>
