@@ -38,5 +38,11 @@ namespace Ixtador.Framework
         /// preferences; the hatching action then gives the hatch its closing tolerances).
         /// </summary>
         public static bool ExplodeandJoinShapeBeforeHatch { get; set; }
+
+        /// <summary>
+        /// The unit new documents and default patterns are made in, set by the designer from its
+        /// preferences.
+        /// </summary>
+        public static Unit ApplicationDefaultUnit { get; set; }
     }
 }
