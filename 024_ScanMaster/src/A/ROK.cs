@@ -90,14 +90,6 @@ namespace A
         internal static float Float(int offset) { return ConstantTable.Single(offset); }
     }
 
-    internal partial class XLK
-    {
-        /// <summary>
-        /// A hidden string, read through QOK.
-        /// </summary>
-        internal static string A(int offset) { return QOK.A(offset); }
-    }
-
     internal partial class FYJ
     {
         /// <summary>
@@ -106,5 +98,19 @@ namespace A
         internal static int A(int offset) { return ConstantTable.Int32(offset); }
 
         internal static float egw(int offset) { return ConstantTable.Single(offset); }
+    }
+
+    internal static class EncryptedStrings
+    {
+        internal static string Get(int offset) { return QOK.A(offset); }
+    }
+
+    internal static class EncryptedNumbers
+    {
+        internal static int GetInt(int offset) { return ConstantTable.Int32(offset); }
+
+        internal static float GetFloat(int offset) { return ConstantTable.Single(offset); }
+
+        internal static double GetDouble(int offset) { return ConstantTable.esx(offset); }
     }
 }
