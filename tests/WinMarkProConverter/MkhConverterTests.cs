@@ -13,11 +13,16 @@ using Xunit;
 
 namespace Tests.WinMarkProConverter
 {
+    [CollectionDefinition("MkhConverter", DisableParallelization = true)]
+    public class MkhConverterCollection { }
+
     /// <summary>
     /// Job 11: a .mkh drawing in, the designer's JSON out, through ReadMKHFile.ReadDrawing as Main
     /// calls it. The drawing is built byte by byte the way Archive and the entity readers read it:
-    /// Int32 and Single values, strings as a length byte and their bytes.
+    /// Int32 and Single values, strings as a length byte and their bytes. Its message boxes must
+    /// not run beside another test's (Mono's WinForms then hangs), so the class runs on its own.
     /// </summary>
+    [Collection("MkhConverter")]
     public class MkhConverterTests
     {
         private static void Text(BinaryWriter w, string s)
