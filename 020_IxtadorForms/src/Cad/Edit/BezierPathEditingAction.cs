@@ -982,7 +982,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="tuningPointIndex">tuning point index</param>
         /// <param name="parameter">parameter</param>
         /// <param name="closePoint">close point</param>
-        private static void AdjustNextIsolatedTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, int tuningPointIndex, float parameter, IxtadorPoint closePoint)
+        internal static void AdjustNextIsolatedTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, int tuningPointIndex, float parameter, IxtadorPoint closePoint)
         {
             IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.ControlPoints;
 
@@ -1220,7 +1220,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="tuningPointIndex">tuning point index</param>
         /// <param name="parameter">parameter</param>
         /// <param name="closePoint">close point</param>
-        private static void AdjustPreviousIsolatedTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, int tuningPointIndex, float parameter, IxtadorPoint closePoint)
+        internal static void AdjustPreviousIsolatedTrailingPoint(IxtadorBezierPath ixtadorBezierPath, int pointIndex, int tuningPointIndex, float parameter, IxtadorPoint closePoint)
         {
             IList<IxtadorPoint> ixtadorBezierPathBezier = ixtadorBezierPath.ControlPoints;
 
@@ -1329,7 +1329,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="point">given point</param>
         /// <param name="parameter">parameter of the closest location on the segment</param>
         /// <returns>the minimum distance</returns>
-        private static float CalcPointToCurveDistance(IxtadorPoint point0, IxtadorPoint point1, IxtadorPoint point2, IxtadorPoint point3, IxtadorPoint point, out float parameter)
+        internal static float CalcPointToCurveDistance(IxtadorPoint point0, IxtadorPoint point1, IxtadorPoint point2, IxtadorPoint point3, IxtadorPoint point, out float parameter)
         {
             float x, y;
             // A step of 0.0005 gives about 2000 samples. t never reaches exactly 1, so the end hot

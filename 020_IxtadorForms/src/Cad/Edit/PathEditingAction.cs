@@ -6,6 +6,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Util;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Shapes.Manipulator;
+using Ixtador.Framework.Factory;
 using System.Windows.Forms;
 
 namespace Ixtador.Forms.Cad.Edit
@@ -66,6 +67,15 @@ namespace Ixtador.Forms.Cad.Edit
         {
             this.status = MoveStatus.None;
         }
+
+        /// <summary>
+        /// Creates the action for the given path, as the editing action factory does.
+        /// </summary>
+        public PathEditingAction(IxtadorPath path)
+            : this()
+        {
+            EditingPath = path;
+        }
         #endregion
         #region Properties
         public IxtadorPath EditingPath
@@ -79,7 +89,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
         }
 
-        protected override IxtadorPoint RotationRefPoint => editingPath.PathRectangle.Center;
+        protected override IxtadorPoint RotationRefPoint => PathCenter(editingPath);
 
         /// <summary>
         /// 回転の基準点
@@ -88,7 +98,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             get
             {
-                return editingPath.PathRectangle.Center;
+                return PathCenter(editingPath);
             }
         }
 
@@ -124,7 +134,7 @@ namespace Ixtador.Forms.Cad.Edit
                 for (int i = 0; i < subpaths.Count; i++)
                 {
                     startPoint = PathEditingAction.GetSubpathStartPoint(editingPath, i);
-                    var sub = subpaths[i].CreateShape(startPoint);
+                    var sub = subpaths[i].GetShape(startPoint);
                     IxtadorPolyline polyline;
                     IxtadorEllipticalArc arc;
                     List<IxtadorPoint> arcVertices;
@@ -140,7 +150,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 }
                                 break;
                             }
-                        case IxtadorShapeType.Arc:
+                        case IxtadorShapeType.EllipticalArc:
                             {
                                 arc = (IxtadorEllipticalArc)sub;
                                 arcVertices = GetArcVertices(arc);
@@ -153,9 +163,9 @@ namespace Ixtador.Forms.Cad.Edit
                         case IxtadorShapeType.BezierPath:
                             {
                                 bezierPath = (IxtadorBezierPath)sub;
-                                for (int j = 1; j < bezierPath.BezierPoints.Count; j++)
+                                for (int j = 1; j < bezierPath.ControlPoints.Count; j++)
                                 {
-                                    temPoints.Add(bezierPath.BezierPoints[j]);
+                                    temPoints.Add(bezierPath.ControlPoints[j]);
                                 }
                                 break;
                             }
@@ -180,19 +190,19 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint startPoint;
                 for (int i = 0; i < subpaths.Count; i++)
                 {
-                    if (subpaths[i].SubpathType == SubpathType.Bezier)
+                    if (subpaths[i].SubpathType == SubpathType.BezierPath)
                     {
                         startPoint = GetSubpathStartPoint(endEditingPath, i);
-                        IxtadorBezierPath bezierPath = (IxtadorBezierPath)subpaths[i].CreateShape(startPoint);
-                        if (bezierPath.BezierPoints.Count >= 4)
+                        IxtadorBezierPath bezierPath = (IxtadorBezierPath)subpaths[i].GetShape(startPoint);
+                        if (bezierPath.ControlPoints.Count >= 4)
                         {
-                            temLine = (IxtadorLine)IxtadorShape.NewShape(IxtadorShapeType.Line);
-                            temLine.P0.Set(bezierPath.BezierPoints[0]);
-                            temLine.P1.Set(bezierPath.BezierPoints[1]);
+                            temLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+                            temLine.StartPoint.Set(bezierPath.ControlPoints[0]);
+                            temLine.EndPoint.Set(bezierPath.ControlPoints[1]);
                             lines.Add(temLine);
-                            temLine1 = (IxtadorLine)IxtadorShape.NewShape(IxtadorShapeType.Line);
-                            temLine1.P0.Set(bezierPath.BezierPoints[2]);
-                            temLine1.P1.Set(bezierPath.BezierPoints[3]);
+                            temLine1 = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+                            temLine1.StartPoint.Set(bezierPath.ControlPoints[2]);
+                            temLine1.EndPoint.Set(bezierPath.ControlPoints[3]);
                             lines.Add(temLine1);
                         }
                     }
@@ -225,7 +235,7 @@ namespace Ixtador.Forms.Cad.Edit
                 for (int i = 0; i < subpaths.Count; i++)
                 {
                     startpoint = PathEditingAction.GetSubpathStartPoint(editingPath, i);
-                    IxtadorShape sub = subpaths[i].CreateShape(startpoint);
+                    IxtadorShape sub = subpaths[i].GetShape(startpoint);
                     IxtadorPolyline polyline;
                     List<IxtadorPoint> arcVertices;
                     IxtadorBezierPath bezierPath;
@@ -247,7 +257,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 }
                                 break;
                             }
-                        case IxtadorShapeType.Arc:
+                        case IxtadorShapeType.EllipticalArc:
                             {
                                 arcVertices = GetArcVertices((IxtadorEllipticalArc)sub);
                                 for (int j = 1; j < arcVertices.Count; j++)
@@ -266,9 +276,9 @@ namespace Ixtador.Forms.Cad.Edit
                         case IxtadorShapeType.BezierPath:
                             {
                                 bezierPath = (IxtadorBezierPath)sub;
-                                for (int j = 1; j < bezierPath.BezierPoints.Count; j++)
+                                for (int j = 1; j < bezierPath.ControlPoints.Count; j++)
                                 {
-                                    if (this.OnHotspot(hitPoint.X, hitPoint.Y, bezierPath.BezierPoints[j]))
+                                    if (this.OnHotspot(hitPoint.X, hitPoint.Y, bezierPath.ControlPoints[j]))
                                     {
                                         onHotspot = true;
                                         editingSubpathIndex = i;
@@ -291,14 +301,52 @@ namespace Ixtador.Forms.Cad.Edit
             //When get the can move point
             if (onHotspot)
             {
-                mviAction = new PointGettingAction(Editor);
-                mviAction.Completed += new EventHandler<ActionResultEventArgs>(this.mvi_Completed);
-                Editor.PushAction(mviAction);
+                mviAction = this.IActionReceiver.CreatePointGettingAction();
+                mviAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.mvi_Completed);
+                this.IActionReceiver.PushAction(mviAction);
                 // Initialize runs after the push and after Completed is hooked, so a completion
                 // during initialisation still reaches mvi_Completed.
-                mviAction.Initialize(Editor);
+                mviAction.Initialize(this.IActionReceiver);
             }
             return onHotspot;
+        }
+
+        /// <summary>
+        /// The centre of the path's bounding rectangle.
+        /// </summary>
+        private static IxtadorPoint PathCenter(IxtadorPath path)
+        {
+            IxtadorRectangle bounds = new IxtadorRectangle();
+            path.Boundary(bounds);
+            return bounds.Center;
+        }
+
+        /// <summary>
+        /// The circular arc from start through the middle point to end, found the way a midpoint
+        /// drag refits an arc (GetCircleCenter, then CreateArc, which turns the sweep to pass the
+        /// middle point); null when the three points have no circle.
+        /// </summary>
+        private static IxtadorEllipticalArc ArcThroughPoints(IxtadorPoint arcStartPoint, IxtadorPoint arcMidPoint, IxtadorPoint arcEndPoint)
+        {
+            IxtadorPoint circleCenterPoint = GetCircleCenter(arcStartPoint, arcEndPoint, arcMidPoint);
+            if (circleCenterPoint == null)
+            {
+                return null;
+            }
+            return CreateArc(arcStartPoint, arcMidPoint, arcEndPoint, circleCenterPoint, true);
+        }
+
+        /// <summary>
+        /// Bends a one-segment Bezier so that its point nearest clickPoint moves to currentPoint:
+        /// the curve drag of BezierPathEditingAction on a segment whose ends are corners.
+        /// </summary>
+        private static void DeformBezier(IxtadorBezierPath bezierPath, IxtadorPoint clickPoint, IxtadorPoint currentPoint)
+        {
+            IList<IxtadorPoint> points = bezierPath.ControlPoints;
+            float parameter;
+            BezierPathEditingAction.CalcPointToCurveDistance(points[0], points[1], points[2], points[3], clickPoint, out parameter);
+            BezierPathEditingAction.AdjustNextIsolatedTrailingPoint(bezierPath, 0, 0, parameter, currentPoint);
+            BezierPathEditingAction.AdjustPreviousIsolatedTrailingPoint(bezierPath, 3, 0, parameter, currentPoint);
         }
 
         /// <summary>
@@ -315,7 +363,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else
             {
-                point.Set(path.Subpaths[subpathIndex - 1].LastPoint);
+                point.Set(path.Subpaths[subpathIndex - 1].SubpathEndPoint);
             }
             return point;
         }
@@ -352,30 +400,30 @@ namespace Ixtador.Forms.Cad.Edit
             //Arc start point
             float deg = g.StartAngle;
 
-            v0.X = (float)(g.Center.X + g.SemiMajorLength * Math.Cos(deg) * Math.Cos(g.RotationAngle)
-                    - g.SemiMinorRatio * g.SemiMajorLength * Math.Sin(deg) * Math.Sin(g.RotationAngle));
-            v0.Y = (float)(g.Center.Y + g.SemiMajorLength * Math.Cos(deg) * Math.Sin(g.RotationAngle)
-                    + g.SemiMinorRatio * g.SemiMajorLength * Math.Sin(deg) * Math.Cos(g.RotationAngle));
+            v0.X = (float)(g.Center.X + g.MajorLength * Math.Cos(deg) * Math.Cos(g.RotationAngle)
+                    - g.RatioMinorMajor * g.MajorLength * Math.Sin(deg) * Math.Sin(g.RotationAngle));
+            v0.Y = (float)(g.Center.Y + g.MajorLength * Math.Cos(deg) * Math.Sin(g.RotationAngle)
+                    + g.RatioMinorMajor * g.MajorLength * Math.Sin(deg) * Math.Cos(g.RotationAngle));
 
             lst.Add(v0);
 
             //Arc midpoint
             deg = g.StartAngle + g.SweepAngle / 2f;
 
-            v2.X = (float)(g.Center.X + g.SemiMajorLength * Math.Cos(deg) * Math.Cos(g.RotationAngle)
-                    - g.SemiMinorRatio * g.SemiMajorLength * Math.Sin(deg) * Math.Sin(g.RotationAngle));
-            v2.Y = (float)(g.Center.Y + g.SemiMajorLength * Math.Cos(deg) * Math.Sin(g.RotationAngle)
-                    + g.SemiMinorRatio * g.SemiMajorLength * Math.Sin(deg) * Math.Cos(g.RotationAngle));
+            v2.X = (float)(g.Center.X + g.MajorLength * Math.Cos(deg) * Math.Cos(g.RotationAngle)
+                    - g.RatioMinorMajor * g.MajorLength * Math.Sin(deg) * Math.Sin(g.RotationAngle));
+            v2.Y = (float)(g.Center.Y + g.MajorLength * Math.Cos(deg) * Math.Sin(g.RotationAngle)
+                    + g.RatioMinorMajor * g.MajorLength * Math.Sin(deg) * Math.Cos(g.RotationAngle));
 
             lst.Add(v2);
 
             //Arc end point
             deg = g.StartAngle + g.SweepAngle;
 
-            v1.X = (float)(g.Center.X + g.SemiMajorLength * Math.Cos(deg) * Math.Cos(g.RotationAngle)
-                    - g.SemiMinorRatio * g.SemiMajorLength * Math.Sin(deg) * Math.Sin(g.RotationAngle));
-            v1.Y = (float)(g.Center.Y + g.SemiMajorLength * Math.Cos(deg) * Math.Sin(g.RotationAngle)
-                    + g.SemiMinorRatio * g.SemiMajorLength * Math.Sin(deg) * Math.Cos(g.RotationAngle));
+            v1.X = (float)(g.Center.X + g.MajorLength * Math.Cos(deg) * Math.Cos(g.RotationAngle)
+                    - g.RatioMinorMajor * g.MajorLength * Math.Sin(deg) * Math.Sin(g.RotationAngle));
+            v1.Y = (float)(g.Center.Y + g.MajorLength * Math.Cos(deg) * Math.Sin(g.RotationAngle)
+                    + g.RatioMinorMajor * g.MajorLength * Math.Sin(deg) * Math.Cos(g.RotationAngle));
 
             lst.Add(v1);
 
@@ -401,18 +449,18 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint startPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex);
                 // CreateShape builds a separate shape from the subpath, so the edited shape has to
                 // be written back with SetFrom for the change to stick.
-                IxtadorShape vertices = endEditingPath.Subpaths[editingSubpathIndex].CreateShape(startPoint);
+                IxtadorShape vertices = endEditingPath.Subpaths[editingSubpathIndex].GetShape(startPoint);
                 if (vertices.ShapeType == IxtadorShapeType.Polyline)
                 {
                     IxtadorPolyline polyline = (IxtadorPolyline)vertices;
                     polyline.Vertices[hotspotIndex].Set(point);
-                    endEditingPath.Subpaths[editingSubpathIndex].SetFrom(polyline);
+                    endEditingPath.Subpaths[editingSubpathIndex].SetShape(polyline);
                 }
             }
             else if (status == MoveStatus.MovingBezierPath)
             {
                 IxtadorPoint startPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex);
-                IxtadorShape vertices = endEditingPath.Subpaths[editingSubpathIndex].CreateShape(startPoint);
+                IxtadorShape vertices = endEditingPath.Subpaths[editingSubpathIndex].GetShape(startPoint);
                 if (vertices.ShapeType == IxtadorShapeType.BezierPath)
                 {
                     var bezierPath = (IxtadorBezierPath)vertices;
@@ -422,8 +470,8 @@ namespace Ixtador.Forms.Cad.Edit
             else if (status == MoveStatus.MovingArc)
             {
                 IxtadorPoint arcStartPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex);
-                IxtadorShape vertices = endEditingPath.Subpaths[editingSubpathIndex].CreateShape(arcStartPoint);
-                if (vertices.ShapeType == IxtadorShapeType.Arc)
+                IxtadorShape vertices = endEditingPath.Subpaths[editingSubpathIndex].GetShape(arcStartPoint);
+                if (vertices.ShapeType == IxtadorShapeType.EllipticalArc)
                 {
                     var arcSubpath = (EllipticalArcSubpath)endEditingPath.Subpaths[editingSubpathIndex];
                     // Dragging the midpoint (index 1) refits a circular arc through start, dragged
@@ -432,15 +480,15 @@ namespace Ixtador.Forms.Cad.Edit
                     // null.
                     if (hotspotIndex == 1)
                     {
-                        IxtadorPoint arcEndPoint = endEditingPath.Subpaths[editingSubpathIndex].LastPoint;
+                        IxtadorPoint arcEndPoint = endEditingPath.Subpaths[editingSubpathIndex].SubpathEndPoint;
                         IxtadorPoint newCenterPoint = GetCircleCenter(arcStartPoint, arcEndPoint, point);
                         if (newCenterPoint != null)
                         {
-                            bool swap = ((IxtadorEllipticalArc)endEditingPath.Subpaths[editingSubpathIndex].CreateShape(arcStartPoint)).SweepAngle > 0f;
+                            bool swap = ((IxtadorEllipticalArc)endEditingPath.Subpaths[editingSubpathIndex].GetShape(arcStartPoint)).SweepAngle > 0f;
                             IxtadorEllipticalArc newArc = CreateArc(arcStartPoint, point, arcEndPoint, newCenterPoint, swap);
                             if (newArc != null)
                             {
-                                endEditingPath.Subpaths[editingSubpathIndex].SetFrom(newArc);
+                                endEditingPath.Subpaths[editingSubpathIndex].SetShape(newArc);
                             }
                         }
                     }
@@ -490,7 +538,7 @@ namespace Ixtador.Forms.Cad.Edit
             // If the midpoint's angle is not inside the chosen sweep, the arc goes the other way
             // round by changing the sweep by 2π. For example, ds = 0, de = π/2 and swap give a
             // sweep of π/2; a midpoint at angle π is outside it, so the sweep becomes −3π/2.
-            if (!Angle.InBetween(m, da, da1))
+            if (!MathUtil.AngleInsideRange(m, da, da1))
             {
                 if (da1 > 0)
                     da1 -= 2 * (float)Math.PI;
@@ -498,14 +546,14 @@ namespace Ixtador.Forms.Cad.Edit
                     da1 += 2 * (float)Math.PI;
             }
 
-            IxtadorEllipticalArc ge = (IxtadorEllipticalArc)IxtadorShape.NewShape(IxtadorShapeType.Arc);
+            IxtadorEllipticalArc ge = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ge.Center.Set(circleCenterPoint);
-            ge.SemiMajorLength = IxtadorScalar.Distance(arcStartPoint.X, arcStartPoint.Y, circleCenterPoint.X, circleCenterPoint.Y);
-            ge.SemiMinorRatio = 1.0f;
+            ge.MajorLength = IxtadorMath.PointDistance(arcStartPoint.X, arcStartPoint.Y, circleCenterPoint.X, circleCenterPoint.Y);
+            ge.RatioMinorMajor = 1.0f;
             ge.SweepAngle = da1;
             ge.RotationAngle = 0.0f;
             ge.StartAngle = da;
-            ge.Manipulator = IxtadorManipulator.GetShared(IxtadorManipulatorType.Hotspot);
+            ge.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 
             return ge;
         }
@@ -585,11 +633,11 @@ namespace Ixtador.Forms.Cad.Edit
             for (int i = 0; i < subpaths.Count; i++)
             {
                 startpoint = PathEditingAction.GetSubpathStartPoint(editingPath, i);
-                IxtadorShape sub = subpaths[i].CreateShape(startpoint);
+                IxtadorShape sub = subpaths[i].GetShape(startpoint);
                 if (sub.ShapeType == IxtadorShapeType.BezierPath)
                 {
                     IxtadorBezierPath pathList = (IxtadorBezierPath)sub;
-                    if (OnHotspot(point.X, point.Y, pathList.BezierPoints[0]))
+                    if (OnHotspot(point.X, point.Y, pathList.ControlPoints[0]))
                     {
                         editingSubpathIndex = i;
                         hotspotIndex = 0;
@@ -597,7 +645,7 @@ namespace Ixtador.Forms.Cad.Edit
                         return;
                     }
                     // Index 3 assumes a cubic segment of exactly four points.
-                    if (OnHotspot(point.X, point.Y, pathList.BezierPoints[3]))
+                    if (OnHotspot(point.X, point.Y, pathList.ControlPoints[3]))
                     {
                         editingSubpathIndex = i;
                         hotspotIndex = 3;
@@ -621,7 +669,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The hit width is set in pixels; half of it converted to drawing units gives the
             // distance tolerance on either side of the shape.
-            if (GeometryInfo.ShortestDistance(shape, new IxtadorPoint(x, y)) <= Editor.ConvertPixelToLength(Editor.Settings.HitWidthInPixels / 2f))
+            if (shape.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance / 2f))
             {
                 return true;
             }
@@ -655,62 +703,62 @@ namespace Ixtador.Forms.Cad.Edit
                 // anchors are shared with a previous subpath.
                 if (editingSubpathIndex == 0)
                 {
-                    temPoint = bezierPath.BezierPoints[hotspotIndex];
+                    temPoint = bezierPath.ControlPoints[hotspotIndex];
                     float dx = hotspotPoint.X - temPoint.X;
                     float dy = hotspotPoint.Y - temPoint.Y;
-                    point1 = bezierPath.BezierPoints[hotspotIndex + 1];
-                    bezierPath.BezierPoints[hotspotIndex + 1].Set(point1.X + dx, point1.Y + dy);
-                    bezierPath.BezierPoints[hotspotIndex].Set(hotspotPoint);
-                    endEditingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
+                    point1 = bezierPath.ControlPoints[hotspotIndex + 1];
+                    bezierPath.ControlPoints[hotspotIndex + 1].Set(point1.X + dx, point1.Y + dy);
+                    bezierPath.ControlPoints[hotspotIndex].Set(hotspotPoint);
+                    endEditingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
                     return;
                 }
             }
-            if (hotspotIndex == bezierPath.BezierPoints.Count - 1)
+            if (hotspotIndex == bezierPath.ControlPoints.Count - 1)
             {
                 // This uses editingPath for the subpath count, while the changes go to
                 // endEditingPath. The two have the same count outside a conversion preview.
                 if (editingSubpathIndex == editingPath.Subpaths.Count - 1)
                 {
-                    temPoint = bezierPath.BezierPoints[hotspotIndex];
+                    temPoint = bezierPath.ControlPoints[hotspotIndex];
                     float dx = hotspotPoint.X - temPoint.X;
                     float dy = hotspotPoint.Y - temPoint.Y;
-                    point1 = bezierPath.BezierPoints[hotspotIndex - 1];
-                    bezierPath.BezierPoints[hotspotIndex - 1].Set(point1.X + dx, point1.Y + dy);
-                    bezierPath.BezierPoints[hotspotIndex].Set(hotspotPoint);
-                    endEditingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
+                    point1 = bezierPath.ControlPoints[hotspotIndex - 1];
+                    bezierPath.ControlPoints[hotspotIndex - 1].Set(point1.X + dx, point1.Y + dy);
+                    bezierPath.ControlPoints[hotspotIndex].Set(hotspotPoint);
+                    endEditingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
                     return;
                 }
             }
             if (hotspotIndex == 0 && editingSubpathIndex != 0)
             {
                 IxtadorPoint mTemPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex - 1);
-                IxtadorShape sub = endEditingPath.Subpaths[editingSubpathIndex - 1].CreateShape(mTemPoint);
+                IxtadorShape sub = endEditingPath.Subpaths[editingSubpathIndex - 1].GetShape(mTemPoint);
                 if (sub.ShapeType == IxtadorShapeType.BezierPath)
                 {
                     // The offset is measured from the anchor's position before the move, so both
                     // the anchor's own control and the neighbour's control shift by the same dx,
                     // dy.
-                    temPoint = bezierPath.BezierPoints[hotspotIndex];
+                    temPoint = bezierPath.ControlPoints[hotspotIndex];
                     float dx = hotspotPoint.X - temPoint.X;
                     float dy = hotspotPoint.Y - temPoint.Y;
-                    bezierPath.BezierPoints[hotspotIndex].Set(hotspotPoint);
-                    point1 = bezierPath.BezierPoints[hotspotIndex + 1];
-                    bezierPath.BezierPoints[hotspotIndex + 1].Set(point1.X + dx, point1.Y + dy);
-                    endEditingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
+                    bezierPath.ControlPoints[hotspotIndex].Set(hotspotPoint);
+                    point1 = bezierPath.ControlPoints[hotspotIndex + 1];
+                    bezierPath.ControlPoints[hotspotIndex + 1].Set(point1.X + dx, point1.Y + dy);
+                    endEditingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
                     IxtadorBezierPath subPath = (IxtadorBezierPath)sub;
                     // The neighbour's control is copied before the anchor is set, so its old
                     // position is what gets shifted.
-                    point1 = new IxtadorPoint(subPath.BezierPoints[2]);
-                    subPath.BezierPoints[3].Set(hotspotPoint);
-                    subPath.BezierPoints[2].Set(point1.X + dx, point1.Y + dy);
-                    endEditingPath.Subpaths[editingSubpathIndex - 1].SetFrom(subPath);
+                    point1 = new IxtadorPoint(subPath.ControlPoints[2]);
+                    subPath.ControlPoints[3].Set(hotspotPoint);
+                    subPath.ControlPoints[2].Set(point1.X + dx, point1.Y + dy);
+                    endEditingPath.Subpaths[editingSubpathIndex - 1].SetShape(subPath);
                     return;
                 }
                 // When the previous subpath is not a Bezier, only this anchor moves. The joint it
                 // shares is stored on the previous subpath, so the drawn result depends on how the
                 // path resolves that shared point.
-                bezierPath.BezierPoints[hotspotIndex].Set(hotspotPoint);
-                endEditingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
+                bezierPath.ControlPoints[hotspotIndex].Set(hotspotPoint);
+                endEditingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
                 return;
             }
             if (hotspotIndex == 3)
@@ -718,26 +766,26 @@ namespace Ixtador.Forms.Cad.Edit
                 if (editingSubpathIndex != editingPath.Subpaths.Count - 1)
                 {
                     IxtadorPoint mTemPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex + 1);
-                    IxtadorShape sub = endEditingPath.Subpaths[editingSubpathIndex + 1].CreateShape(mTemPoint);
+                    IxtadorShape sub = endEditingPath.Subpaths[editingSubpathIndex + 1].GetShape(mTemPoint);
                     if (sub.ShapeType == IxtadorShapeType.BezierPath)
                     {
                         // The anchor is copied here because point1 and the anchor below are live
                         // references into bezierPath that get overwritten.
-                        temPoint = new IxtadorPoint(bezierPath.BezierPoints[hotspotIndex]);
+                        temPoint = new IxtadorPoint(bezierPath.ControlPoints[hotspotIndex]);
                         float dx = hotspotPoint.X - temPoint.X;
                         float dy = hotspotPoint.Y - temPoint.Y;
-                        point1 = bezierPath.BezierPoints[hotspotIndex - 1];
-                        bezierPath.BezierPoints[hotspotIndex - 1].Set(point1.X + dx, point1.Y + dy);
-                        bezierPath.BezierPoints[hotspotIndex].Set(hotspotPoint);
-                        endEditingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
+                        point1 = bezierPath.ControlPoints[hotspotIndex - 1];
+                        bezierPath.ControlPoints[hotspotIndex - 1].Set(point1.X + dx, point1.Y + dy);
+                        bezierPath.ControlPoints[hotspotIndex].Set(hotspotPoint);
+                        endEditingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
                         IxtadorBezierPath subPath = (IxtadorBezierPath)sub;
-                        subPath.BezierPoints[0].Set(hotspotPoint);
-                        subPath.BezierPoints[1].Set(subPath.BezierPoints[1].X + dx, subPath.BezierPoints[1].Y + dy);
-                        endEditingPath.Subpaths[editingSubpathIndex + 1].SetFrom(subPath);
+                        subPath.ControlPoints[0].Set(hotspotPoint);
+                        subPath.ControlPoints[1].Set(subPath.ControlPoints[1].X + dx, subPath.ControlPoints[1].Y + dy);
+                        endEditingPath.Subpaths[editingSubpathIndex + 1].SetShape(subPath);
                         return;
                     }
-                    bezierPath.BezierPoints[hotspotIndex].Set(hotspotPoint);
-                    endEditingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
+                    bezierPath.ControlPoints[hotspotIndex].Set(hotspotPoint);
+                    endEditingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
                 }
             }
         }
@@ -750,45 +798,45 @@ namespace Ixtador.Forms.Cad.Edit
         private void ChangePath(IxtadorBezierPath bezierPath, IxtadorPoint hotspotPoint)
         {
             bool changed = false;
-            BezierConnectionMode mode = BezierConnectionMode.None;
+            BezierConnectionMode mode = BezierConnectionMode.Cusp;
             if (hotspotIndex == 1)
             {
                 if (editingSubpathIndex != 0)
                 {
                     IxtadorPoint mTemPoint = PathEditingAction.GetSubpathStartPoint(endEditingPath, editingSubpathIndex - 1);
-                    IxtadorShape sub = endEditingPath.Subpaths[editingSubpathIndex - 1].CreateShape(mTemPoint);
+                    IxtadorShape sub = endEditingPath.Subpaths[editingSubpathIndex - 1].GetShape(mTemPoint);
                     if (sub.ShapeType == IxtadorShapeType.BezierPath)
                     {
                         IxtadorBezierPath subpath = (IxtadorBezierPath)sub;
                         // For handle 1 the mode of the joint is read from the previous subpath;
                         // for handle 2 it is read from this subpath. So the mode is taken from the
                         // subpath that ends at the joint.
-                        mode = ((BezierSubpath)endEditingPath.Subpaths[editingSubpathIndex - 1]).ConnectionMode;
+                        mode = ((BezierSubpath)endEditingPath.Subpaths[editingSubpathIndex - 1]).EndConnectionMode;
                         switch (mode)
                         {
-                            case BezierConnectionMode.None:
+                            case BezierConnectionMode.Cusp:
                                 {
-                                    bezierPath.BezierPoints[hotspotIndex].Set(hotspotPoint);
+                                    bezierPath.ControlPoints[hotspotIndex].Set(hotspotPoint);
                                     break;
                                 }
-                            case BezierConnectionMode.C1:
+                            case BezierConnectionMode.Smooth:
                                 {
                                     ChangePointsWithC1(bezierPath, subpath, hotspotIndex, hotspotPoint);
-                                    endEditingPath.Subpaths[editingSubpathIndex - 1].SetFrom(subpath);
+                                    endEditingPath.Subpaths[editingSubpathIndex - 1].SetShape(subpath);
                                     break;
                                 }
-                            case BezierConnectionMode.C2:
+                            case BezierConnectionMode.Symmetrical:
                                 {
                                     ChangePointWithC2(bezierPath, subpath, hotspotIndex, hotspotPoint);
-                                    endEditingPath.Subpaths[editingSubpathIndex - 1].SetFrom(subpath);
+                                    endEditingPath.Subpaths[editingSubpathIndex - 1].SetShape(subpath);
                                     break;
                                 }
                         }
                         // Both subpaths are written back here, so the neighbour also ends up in
                         // endEditingPath when the mode is None.
                         changed = true;
-                        endEditingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
-                        endEditingPath.Subpaths[editingSubpathIndex - 1].SetFrom(subpath);
+                        endEditingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
+                        endEditingPath.Subpaths[editingSubpathIndex - 1].SetShape(subpath);
                     }
                 }
             }
@@ -797,34 +845,34 @@ namespace Ixtador.Forms.Cad.Edit
                 if (editingSubpathIndex != endEditingPath.Subpaths.Count - 1)
                 {
                     IxtadorPoint mTemPoint = PathEditingAction.GetSubpathStartPoint(endEditingPath, editingSubpathIndex + 1);
-                    IxtadorShape sub = endEditingPath.Subpaths[editingSubpathIndex + 1].CreateShape(mTemPoint);
+                    IxtadorShape sub = endEditingPath.Subpaths[editingSubpathIndex + 1].GetShape(mTemPoint);
                     if (sub.ShapeType == IxtadorShapeType.BezierPath)
                     {
                         IxtadorBezierPath subpath = (IxtadorBezierPath)sub;
-                        mode = ((BezierSubpath)endEditingPath.Subpaths[editingSubpathIndex]).ConnectionMode;
+                        mode = ((BezierSubpath)endEditingPath.Subpaths[editingSubpathIndex]).EndConnectionMode;
                         switch (mode)
                         {
-                            case BezierConnectionMode.None:
+                            case BezierConnectionMode.Cusp:
                                 {
-                                    bezierPath.BezierPoints[hotspotIndex].Set(hotspotPoint);
+                                    bezierPath.ControlPoints[hotspotIndex].Set(hotspotPoint);
                                     break;
                                 }
-                            case BezierConnectionMode.C1:
+                            case BezierConnectionMode.Smooth:
                                 {
                                     ChangePointsWithC1(bezierPath, subpath, hotspotIndex, hotspotPoint);
-                                    endEditingPath.Subpaths[editingSubpathIndex + 1].SetFrom(subpath);
+                                    endEditingPath.Subpaths[editingSubpathIndex + 1].SetShape(subpath);
                                     break;
                                 }
-                            case BezierConnectionMode.C2:
+                            case BezierConnectionMode.Symmetrical:
                                 {
                                     ChangePointWithC2(bezierPath, subpath, hotspotIndex, hotspotPoint);
-                                    endEditingPath.Subpaths[editingSubpathIndex + 1].SetFrom(subpath);
+                                    endEditingPath.Subpaths[editingSubpathIndex + 1].SetShape(subpath);
                                     break;
                                 }
                         }
                         changed = true;
-                        endEditingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
-                        endEditingPath.Subpaths[editingSubpathIndex + 1].SetFrom(subpath);
+                        endEditingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
+                        endEditingPath.Subpaths[editingSubpathIndex + 1].SetShape(subpath);
                     }
                 }
             }
@@ -832,8 +880,8 @@ namespace Ixtador.Forms.Cad.Edit
             // single handle.
             if (!changed)
             {
-                bezierPath.BezierPoints[hotspotIndex].Set(hotspotPoint);
-                endEditingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
+                bezierPath.ControlPoints[hotspotIndex].Set(hotspotPoint);
+                endEditingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
             }
         }
 
@@ -844,7 +892,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private static void ChangePointWithC2(IxtadorBezierPath current, IxtadorBezierPath subpath, int hotspotIndex, IxtadorPoint point)
         {
-            IList<IxtadorPoint> regionVertices = current.BezierPoints;
+            IList<IxtadorPoint> regionVertices = current.ControlPoints;
             float ang, r;
             IxtadorPoint curPoint;
             // Handle 1 pairs with handle 2 of the previous subpath, and handle 2 pairs with handle
@@ -860,7 +908,7 @@ namespace Ixtador.Forms.Cad.Edit
                 point1.X = (float)(curPoint.X + r * Math.Cos(ang));
                 point1.Y = (float)(curPoint.Y + r * Math.Sin(ang));
                 regionVertices[hotspotIndex].Set(point);
-                subpath.BezierPoints[2].Set(point1);
+                subpath.ControlPoints[2].Set(point1);
                 return;
             }
             if (hotspotIndex == 2)
@@ -872,7 +920,7 @@ namespace Ixtador.Forms.Cad.Edit
                 point1.X = (float)(curPoint.X + r * Math.Cos(ang));
                 point1.Y = (float)(curPoint.Y + r * Math.Sin(ang));
                 regionVertices[hotspotIndex].Set(point);
-                subpath.BezierPoints[1].Set(point1);
+                subpath.ControlPoints[1].Set(point1);
             }
         }
 
@@ -883,14 +931,14 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private static void ChangePointsWithC1(IxtadorBezierPath current, IxtadorBezierPath subpath, int hotspotIndex, IxtadorPoint point)
         {
-            IList<IxtadorPoint> regionVertices = current.BezierPoints;
+            IList<IxtadorPoint> regionVertices = current.ControlPoints;
             float ang, r;
             IxtadorPoint curPoint;
             if (hotspotIndex == 1)
             {
                 curPoint = regionVertices[hotspotIndex - 1];
                 IxtadorPoint point1 = new IxtadorPoint();
-                point1.Set(subpath.BezierPoints[2]);
+                point1.Set(subpath.ControlPoints[2]);
                 ang = IxtadorPoint.FindAngle(point, curPoint);
                 // The length is read from the neighbour's current handle before it is overwritten,
                 // so the drag changes only its direction.
@@ -899,21 +947,21 @@ namespace Ixtador.Forms.Cad.Edit
                 point2.X = (float)(curPoint.X + r * Math.Cos(ang));
                 point2.Y = (float)(curPoint.Y + r * Math.Sin(ang));
                 regionVertices[hotspotIndex].Set(point);
-                subpath.BezierPoints[2].Set(point2);
+                subpath.ControlPoints[2].Set(point2);
                 return;
             }
             if (hotspotIndex == 2)
             {
                 curPoint = regionVertices[hotspotIndex + 1];
                 IxtadorPoint point1 = new IxtadorPoint();
-                point1.Set(subpath.BezierPoints[1]);
+                point1.Set(subpath.ControlPoints[1]);
                 ang = IxtadorPoint.FindAngle(point, curPoint);
                 r = IxtadorPoint.Distance(curPoint, point1);
                 IxtadorPoint point2 = new IxtadorPoint();
                 point2.X = (float)(curPoint.X + r * Math.Cos(ang));
                 point2.Y = (float)(curPoint.Y + r * Math.Sin(ang));
                 regionVertices[hotspotIndex].Set(point);
-                subpath.BezierPoints[1].Set(point2);
+                subpath.ControlPoints[1].Set(point2);
             }
         }
 
@@ -943,7 +991,7 @@ namespace Ixtador.Forms.Cad.Edit
                 for (int i = 0; i < subpaths.Count; i++)
                 {
                     temPoint = PathEditingAction.GetSubpathStartPoint(editingPath, i);
-                    IxtadorShape temSubpath = subpaths[i].CreateShape(temPoint);
+                    IxtadorShape temSubpath = subpaths[i].GetShape(temPoint);
                     switch (temSubpath.ShapeType)
                     {
                         case IxtadorShapeType.Polyline:
@@ -961,7 +1009,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 }
                             }
                             break;
-                        case IxtadorShapeType.Arc:
+                        case IxtadorShapeType.EllipticalArc:
                             var arcVertices = GetArcVertices((IxtadorEllipticalArc)temSubpath);
                             for (int j = 1; j < arcVertices.Count; j++)
                             {
@@ -976,7 +1024,7 @@ namespace Ixtador.Forms.Cad.Edit
                             break;
                         case IxtadorShapeType.BezierPath:
                             var bezierPath = (IxtadorBezierPath)temSubpath;
-                            for (int j = 1; j < bezierPath.BezierPoints.Count; j++)
+                            for (int j = 1; j < bezierPath.ControlPoints.Count; j++)
                             {
                                 ctr++;
                                 if (ctr == index)
@@ -1007,8 +1055,8 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // The first two checks ensure that editingSubpathIndex−1 and +1 are valid
                     // here.
-                    if (hotspotIndex == 0 && endEditingPath.Subpaths[editingSubpathIndex - 1].SubpathType == SubpathType.Bezier
-                        || hotspotIndex == 3 && endEditingPath.Subpaths[editingSubpathIndex + 1].SubpathType == SubpathType.Bezier)
+                    if (hotspotIndex == 0 && endEditingPath.Subpaths[editingSubpathIndex - 1].SubpathType == SubpathType.BezierPath
+                        || hotspotIndex == 3 && endEditingPath.Subpaths[editingSubpathIndex + 1].SubpathType == SubpathType.BezierPath)
                     {
                         result = true;
                     }
@@ -1027,7 +1075,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPath path = (IxtadorPath)source.Clone();
             bool changed = false;
             IxtadorPoint startPoint = GetSubpathStartPoint(source, subpathIndex);
-            IxtadorShape shape = source.Subpaths[subpathIndex].CreateShape(startPoint);
+            IxtadorShape shape = source.Subpaths[subpathIndex].GetShape(startPoint);
             switch (shape.ShapeType)
             {
                 case IxtadorShapeType.Polyline:
@@ -1046,7 +1094,7 @@ namespace Ixtador.Forms.Cad.Edit
                         }
                         break;
                     }
-                case IxtadorShapeType.Arc:
+                case IxtadorShapeType.EllipticalArc:
                     {
                         Subpath replacement = ConvertArc((IxtadorEllipticalArc)shape, clickPoint, currentPoint, kind);
                         if (replacement != null)
@@ -1082,8 +1130,8 @@ namespace Ixtador.Forms.Cad.Edit
         private static Subpath ConvertArc(IxtadorEllipticalArc arc, IxtadorPoint clickPoint, IxtadorPoint currentPoint, ConversionKind kind)
         {
             Subpath result = null;
-            IxtadorPoint start = GeometryInfo.PointOnEllipse(arc.StartAngle, arc.RotationAngle, arc.SemiMajorLength, arc.SemiMajorLength * arc.SemiMinorRatio, arc.Center);
-            IxtadorPoint end = GeometryInfo.PointOnEllipse(arc.StartAngle + arc.SweepAngle, arc.RotationAngle, arc.SemiMajorLength, arc.SemiMajorLength * arc.SemiMinorRatio, arc.Center);
+            IxtadorPoint start = EllipseUtil.FindPointOnEllipticalArc(arc.StartAngle, arc.RotationAngle, arc.MajorLength, arc.MajorLength * arc.RatioMinorMajor, arc.Center);
+            IxtadorPoint end = EllipseUtil.FindPointOnEllipticalArc(arc.StartAngle + arc.SweepAngle, arc.RotationAngle, arc.MajorLength, arc.MajorLength * arc.RatioMinorMajor, arc.Center);
             if (kind == ConversionKind.Line)
             {
                 List<IxtadorPoint> points = new List<IxtadorPoint>();
@@ -1093,12 +1141,12 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else if (kind == ConversionKind.Bezier)
             {
-                IxtadorBezierPath bezierPath = (IxtadorBezierPath)IxtadorShape.NewShape(IxtadorShapeType.BezierPath);
-                bezierPath.BezierPoints.Add(new IxtadorPoint(start));
-                bezierPath.BezierPoints.Add(new IxtadorPoint(start));
-                bezierPath.BezierPoints.Add(new IxtadorPoint(end));
-                bezierPath.BezierPoints.Add(new IxtadorPoint(end));
-                GeometryInfo.DeformBezier(bezierPath, false, 0, clickPoint, currentPoint);
+                IxtadorBezierPath bezierPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
+                bezierPath.ControlPoints.Add(new IxtadorPoint(start));
+                bezierPath.ControlPoints.Add(new IxtadorPoint(start));
+                bezierPath.ControlPoints.Add(new IxtadorPoint(end));
+                bezierPath.ControlPoints.Add(new IxtadorPoint(end));
+                DeformBezier(bezierPath, clickPoint, currentPoint);
                 result = new BezierSubpath(bezierPath);
             }
             return result;
@@ -1112,7 +1160,7 @@ namespace Ixtador.Forms.Cad.Edit
         private static Subpath ConvertBezier(IxtadorBezierPath bezierPath, IxtadorPoint currentPoint, ConversionKind kind)
         {
             Subpath result = null;
-            IList<IxtadorPoint> points = bezierPath.BezierPoints;
+            IList<IxtadorPoint> points = bezierPath.ControlPoints;
             if (points.Count > 0)
             {
                 IxtadorPoint start = points[0];
@@ -1126,7 +1174,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (kind == ConversionKind.Arc)
                 {
-                    IxtadorEllipticalArc arc = GeometryInfo.ArcThroughPoints(start, currentPoint, end);
+                    IxtadorEllipticalArc arc = ArcThroughPoints(start, currentPoint, end);
                     if (arc != null)
                     {
                         result = new EllipticalArcSubpath(arc);
@@ -1149,10 +1197,10 @@ namespace Ixtador.Forms.Cad.Edit
             List<IxtadorPoint> vertices = polyline.Vertices;
             if (vertices.Count > 0)
             {
-                PolylineParameter parameter = GeometryInfo.NearestParameter(polyline, clickPoint);
-                int segment = parameter.SegmentIndex;
+                PolylineParameter parameter = PolylineUtil.FindPolylineParameterOfProjectedPointOnPolyline(polyline, clickPoint);
+                int segment = parameter.Segment;
                 List<IxtadorPoint> before = new List<IxtadorPoint>();
-                for (int l = 0; l <= parameter.SegmentIndex; l++)
+                for (int l = 0; l <= parameter.Segment; l++)
                 {
                     before.Add(new IxtadorPoint(vertices[l]));
                 }
@@ -1164,7 +1212,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // The modulo wraps the end vertex to vertex 0 when the clicked segment is the
                     // last one.
-                    IxtadorEllipticalArc arc = GeometryInfo.ArcThroughPoints(vertices[segment], currentPoint, vertices[(segment + 1) % vertices.Count]);
+                    IxtadorEllipticalArc arc = ArcThroughPoints(vertices[segment], currentPoint, vertices[(segment + 1) % vertices.Count]);
                     if (arc != null)
                     {
                         result.Add(new EllipticalArcSubpath(arc));
@@ -1173,19 +1221,19 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (kind == ConversionKind.Bezier)
                 {
-                    IxtadorBezierPath bezierPath = (IxtadorBezierPath)IxtadorShape.NewShape(IxtadorShapeType.BezierPath);
-                    bezierPath.BezierPoints.Add(new IxtadorPoint(vertices[segment]));
-                    bezierPath.BezierPoints.Add(new IxtadorPoint(vertices[segment]));
-                    bezierPath.BezierPoints.Add(new IxtadorPoint(vertices[(segment + 1) % vertices.Count]));
-                    bezierPath.BezierPoints.Add(new IxtadorPoint(vertices[(segment + 1) % vertices.Count]));
-                    GeometryInfo.DeformBezier(bezierPath, false, 0, clickPoint, currentPoint);
+                    IxtadorBezierPath bezierPath = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
+                    bezierPath.ControlPoints.Add(new IxtadorPoint(vertices[segment]));
+                    bezierPath.ControlPoints.Add(new IxtadorPoint(vertices[segment]));
+                    bezierPath.ControlPoints.Add(new IxtadorPoint(vertices[(segment + 1) % vertices.Count]));
+                    bezierPath.ControlPoints.Add(new IxtadorPoint(vertices[(segment + 1) % vertices.Count]));
+                    DeformBezier(bezierPath, clickPoint, currentPoint);
                     result.Add(new BezierSubpath(bezierPath));
                     converted = true;
                 }
                 if (converted)
                 {
                     List<IxtadorPoint> after = new List<IxtadorPoint>();
-                    for (int t = parameter.SegmentIndex + 1; t < vertices.Count; t++)
+                    for (int t = parameter.Segment + 1; t < vertices.Count; t++)
                     {
                         after.Add(new IxtadorPoint(vertices[t]));
                     }
@@ -1210,12 +1258,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void StartPointGetting()
         {
-            mviAction = new PointGettingAction(Editor);
-            mviAction.BasePoint = lastPoint;
-            mviAction.Message = Resource.Read(34465);
-            mviAction.Completed += new EventHandler<ActionResultEventArgs>(this.mvi_Completed);
-            Editor.PushAction(mviAction);
-            mviAction.Initialize(Editor);
+            mviAction = this.IActionReceiver.CreatePointGettingAction();
+            mviAction.Tooltip = StringTable.Get(34465);
+            mviAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.mvi_Completed);
+            this.IActionReceiver.PushAction(mviAction);
+            mviAction.Initialize(this.IActionReceiver, lastPoint.Copy());
         }
 
         /// <summary>
@@ -1227,7 +1274,7 @@ namespace Ixtador.Forms.Cad.Edit
             if (status == MoveStatus.MovingPoint || status == MoveStatus.MovingPolyline || status == MoveStatus.MovingArc
                 || status == MoveStatus.MovingBezierPath || status == MoveStatus.Converting)
             {
-                mviAction.Cancel();
+                mviAction.Terminate();
             }
         }
 
@@ -1255,7 +1302,7 @@ namespace Ixtador.Forms.Cad.Edit
                     else
                     {
                         IxtadorPoint startPoint = GetSubpathStartPoint(editingPath, subpathIndex);
-                        IxtadorShape sub = editingPath.Subpaths[subpathIndex].CreateShape(startPoint);
+                        IxtadorShape sub = editingPath.Subpaths[subpathIndex].GetShape(startPoint);
                         switch (sub.ShapeType)
                         {
                             case IxtadorShapeType.Polyline:
@@ -1264,10 +1311,10 @@ namespace Ixtador.Forms.Cad.Edit
                                     IxtadorPoint vertex = polyline.Vertices[pointIndex];
                                     vertex.X = vertex.X + dx;
                                     vertex.Y = vertex.Y + dy;
-                                    editingPath.Subpaths[subpathIndex].SetFrom(polyline);
+                                    editingPath.Subpaths[subpathIndex].SetShape(polyline);
                                     break;
                                 }
-                            case IxtadorShapeType.Arc:
+                            case IxtadorShapeType.EllipticalArc:
                                 {
                                     // The arc midpoint is recomputed from the committed arc,
                                     // offset by the move, and then used to refit a circular arc,
@@ -1276,13 +1323,13 @@ namespace Ixtador.Forms.Cad.Edit
                                     {
                                         EllipticalArcSubpath arcSubpath = (EllipticalArcSubpath)editingPath.Subpaths[subpathIndex];
                                         IxtadorPoint arcStartPoint = GetSubpathStartPoint(editingPath, subpathIndex);
-                                        IxtadorPoint arcEndPoint = arcSubpath.LastPoint;
-                                        IxtadorEllipticalArc arc = (IxtadorEllipticalArc)arcSubpath.CreateShape(arcStartPoint);
+                                        IxtadorPoint arcEndPoint = arcSubpath.SubpathEndPoint;
+                                        IxtadorEllipticalArc arc = (IxtadorEllipticalArc)arcSubpath.GetShape(arcStartPoint);
                                         float deg = arc.StartAngle + arc.SweepAngle / 2f;
-                                        float v0x = (float)(arc.Center.X + arc.SemiMajorLength * Math.Cos(deg) * Math.Cos(arc.RotationAngle)
-                                                - arc.SemiMinorRatio * arc.SemiMajorLength * Math.Sin(deg) * Math.Sin(arc.RotationAngle));
-                                        float v0y = (float)(arc.Center.Y + arc.SemiMajorLength * Math.Cos(deg) * Math.Sin(arc.RotationAngle)
-                                                + arc.SemiMinorRatio * arc.SemiMajorLength * Math.Sin(deg) * Math.Cos(arc.RotationAngle));
+                                        float v0x = (float)(arc.Center.X + arc.MajorLength * Math.Cos(deg) * Math.Cos(arc.RotationAngle)
+                                                - arc.RatioMinorMajor * arc.MajorLength * Math.Sin(deg) * Math.Sin(arc.RotationAngle));
+                                        float v0y = (float)(arc.Center.Y + arc.MajorLength * Math.Cos(deg) * Math.Sin(arc.RotationAngle)
+                                                + arc.RatioMinorMajor * arc.MajorLength * Math.Sin(deg) * Math.Cos(arc.RotationAngle));
                                         IxtadorPoint midPoint = new IxtadorPoint(v0x + dx, v0y + dy);
                                         IxtadorPoint newCenterPoint = GetCircleCenter(arcStartPoint, arcEndPoint, midPoint);
                                         if (newCenterPoint != null)
@@ -1291,7 +1338,7 @@ namespace Ixtador.Forms.Cad.Edit
                                             IxtadorEllipticalArc newArc = CreateArc(arcStartPoint, midPoint, arcEndPoint, newCenterPoint, swap);
                                             if (newArc != null)
                                             {
-                                                editingPath.Subpaths[subpathIndex].SetFrom(newArc);
+                                                editingPath.Subpaths[subpathIndex].SetShape(newArc);
                                             }
                                         }
                                     }
@@ -1306,10 +1353,10 @@ namespace Ixtador.Forms.Cad.Edit
                             case IxtadorShapeType.BezierPath:
                                 {
                                     IxtadorBezierPath bezierPath = (IxtadorBezierPath)sub;
-                                    IxtadorPoint bezierPoint = bezierPath.BezierPoints[pointIndex];
+                                    IxtadorPoint bezierPoint = bezierPath.ControlPoints[pointIndex];
                                     bezierPoint.X = bezierPoint.X + dx;
                                     bezierPoint.Y = bezierPoint.Y + dy;
-                                    editingPath.Subpaths[subpathIndex].SetFrom(bezierPath);
+                                    editingPath.Subpaths[subpathIndex].SetShape(bezierPath);
                                     break;
                                 }
                         }
@@ -1330,7 +1377,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void mvi_Completed(object sender, ActionResultEventArgs e)
         {
-            Editor.PopAction(mviAction);
+            this.IActionReceiver.RemoveAction(mviAction);
             if (e.Canceled)
             {
                 return;
@@ -1341,12 +1388,12 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // The final picked point is applied once more so the commit matches the confirmed
                 // position, not the last mouse move.
-                ChangePoint(mviAction.PointGotten);
+                ChangePoint(mviAction.AcquiredPoint);
                 status = MoveStatus.EditedFinish;
                 // The old shape is cloned before anything changes, so the undo command can restore
                 // it.
                 IxtadorShape oldShape = this.editingPath.Clone();
-                ActionToken mviToken = Editor.UndoManager.TrackAction(Editor.Drawing, Resource.Read(34424));
+                ActionToken mviToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(34424));
                 this.editingPath.StartPoint.Set(this.endEditingPath.StartPoint);
 
                 // Subpaths are replaced with clones of the preview's, not shared, so later preview
@@ -1354,17 +1401,17 @@ namespace Ixtador.Forms.Cad.Edit
                 this.editingPath.Subpaths.Clear();
                 this.editingPath.AddSubpaths(PathEditingAction.CopySubpath(endEditingPath.Subpaths));
 
-                InvalidateManipulator();
-                Editor.RefreshShape(editingPath);
-                ICommand command = CreateUndoCommand(oldShape, editingPath);
-                mviToken.Add(command);
-                Editor.UndoManager.EndTrackAction(mviToken);
+                editingPath.InvalidateShape();
+                this.IActionReceiver.ShapePropertyChanged(editingPath);
+                ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
+                mviToken.AddCommand(command);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(mviToken);
 
                 // The preview is rebuilt from the committed path so the next drag starts from the
                 // new geometry.
                 this.endEditingPath = (IxtadorPath)this.editingPath.Clone();
 
-                Editor.Invalidate(InvalidateViewLevels.ShapeLayers);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 return;
             }
             if (status == MoveStatus.Converting)
@@ -1381,13 +1428,13 @@ namespace Ixtador.Forms.Cad.Edit
             if (!editingPath.IsClosed)
             {
                 IxtadorShape oldShape = editingPath.Clone();
-                ActionToken token = Editor.UndoManager.TrackAction(Editor.Drawing, Resource.Read(34424));
-                editingPath.IsClosed = true;
-                InvalidateManipulator();
-                Editor.RefreshShape(editingPath);
-                ICommand command = CreateUndoCommand(oldShape, editingPath);
-                token.Add(command);
-                Editor.UndoManager.EndTrackAction(token);
+                ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(34424));
+                editingPath.Closed = true;
+                editingPath.InvalidateShape();
+                this.IActionReceiver.ShapePropertyChanged(editingPath);
+                ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
+                token.AddCommand(command);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(token);
             }
         }
 
@@ -1396,31 +1443,31 @@ namespace Ixtador.Forms.Cad.Edit
             if (editingPath.IsClosed)
             {
                 IxtadorShape oldShape = editingPath.Clone();
-                ActionToken token = Editor.UndoManager.TrackAction(Editor.Drawing, Resource.Read(34424));
-                editingPath.IsClosed = false;
-                InvalidateManipulator();
-                Editor.RefreshShape(editingPath);
-                ICommand command = CreateUndoCommand(oldShape, editingPath);
-                token.Add(command);
-                Editor.UndoManager.EndTrackAction(token);
+                ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(34424));
+                editingPath.Closed = false;
+                editingPath.InvalidateShape();
+                this.IActionReceiver.ShapePropertyChanged(editingPath);
+                ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
+                token.AddCommand(command);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(token);
             }
         }
 
         private void ConnectionModeNone_Click(object sender, EventArgs e)
         {
             IxtadorPoint startPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex);
-            if (endEditingPath.Subpaths[editingSubpathIndex].CreateShape(startPoint).ShapeType == IxtadorShapeType.BezierPath)
+            if (endEditingPath.Subpaths[editingSubpathIndex].GetShape(startPoint).ShapeType == IxtadorShapeType.BezierPath)
             {
                 if (hotspotIndex == 0 || hotspotIndex == 3)
                 {
                     IxtadorShape oldShape = editingPath.Clone();
-                    ActionToken token = Editor.UndoManager.TrackAction(Editor.Drawing, Resource.Read(34424));
-                    ((BezierSubpath)editingPath.Subpaths[editingSubpathIndex]).ConnectionMode = BezierConnectionMode.None;
-                    InvalidateManipulator();
-                    Editor.RefreshShape(editingPath);
-                    ICommand command = CreateUndoCommand(oldShape, editingPath);
-                    token.Add(command);
-                    Editor.UndoManager.EndTrackAction(token);
+                    ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(34424));
+                    ((BezierSubpath)editingPath.Subpaths[editingSubpathIndex]).EndConnectionMode = BezierConnectionMode.Cusp;
+                    editingPath.InvalidateShape();
+                    this.IActionReceiver.ShapePropertyChanged(editingPath);
+                    ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
+                    token.AddCommand(command);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                 }
             }
         }
@@ -1432,26 +1479,26 @@ namespace Ixtador.Forms.Cad.Edit
         private void ConnectionModeC1_Click(object sender, EventArgs e)
         {
             IxtadorPoint startPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex);
-            IxtadorShape shape = endEditingPath.Subpaths[editingSubpathIndex].CreateShape(startPoint);
+            IxtadorShape shape = endEditingPath.Subpaths[editingSubpathIndex].GetShape(startPoint);
             if (shape.ShapeType == IxtadorShapeType.BezierPath)
             {
                 IxtadorBezierPath bezierPath = (IxtadorBezierPath)shape;
                 if (hotspotIndex == 0 || hotspotIndex == 3)
                 {
                     IxtadorShape oldShape = editingPath.Clone();
-                    ActionToken token = Editor.UndoManager.TrackAction(Editor.Drawing, Resource.Read(34424));
-                    ((BezierSubpath)editingPath.Subpaths[editingSubpathIndex]).ConnectionMode = BezierConnectionMode.C1;
+                    ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(34424));
+                    ((BezierSubpath)editingPath.Subpaths[editingSubpathIndex]).EndConnectionMode = BezierConnectionMode.Smooth;
                     if (hotspotIndex == 0)
                     {
                         if (editingSubpathIndex != 0)
                         {
                             startPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex - 1);
-                            IxtadorShape previous = editingPath.Subpaths[editingSubpathIndex - 1].CreateShape(startPoint);
+                            IxtadorShape previous = editingPath.Subpaths[editingSubpathIndex - 1].GetShape(startPoint);
                             if (previous.ShapeType == IxtadorShapeType.BezierPath)
                             {
-                                IxtadorPoint previousControl = new IxtadorPoint(((IxtadorBezierPath)previous).BezierPoints[2]);
-                                IxtadorPoint joint = new IxtadorPoint(bezierPath.BezierPoints[hotspotIndex]);
-                                IxtadorPoint control = new IxtadorPoint(bezierPath.BezierPoints[hotspotIndex + 1]);
+                                IxtadorPoint previousControl = new IxtadorPoint(((IxtadorBezierPath)previous).ControlPoints[2]);
+                                IxtadorPoint joint = new IxtadorPoint(bezierPath.ControlPoints[hotspotIndex]);
+                                IxtadorPoint control = new IxtadorPoint(bezierPath.ControlPoints[hotspotIndex + 1]);
                                 // The angle from the previous control toward the joint gives the
                                 // direction on which this subpath's first control must lie for a
                                 // smooth joint.
@@ -1459,8 +1506,8 @@ namespace Ixtador.Forms.Cad.Edit
                                 float r = IxtadorPoint.Distance(control, joint);
                                 control.X = (float)(joint.X + r * Math.Cos(ang));
                                 control.Y = (float)(joint.Y + r * Math.Sin(ang));
-                                bezierPath.BezierPoints[hotspotIndex + 1] = new IxtadorPoint(control);
-                                editingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
+                                bezierPath.ControlPoints[hotspotIndex + 1] = new IxtadorPoint(control);
+                                editingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
                             }
                         }
                     }
@@ -1471,28 +1518,28 @@ namespace Ixtador.Forms.Cad.Edit
                         if (editingSubpathIndex != editingPath.Subpaths.Count - 1)
                         {
                             startPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex + 1);
-                            IxtadorShape next = editingPath.Subpaths[editingSubpathIndex + 1].CreateShape(startPoint);
+                            IxtadorShape next = editingPath.Subpaths[editingSubpathIndex + 1].GetShape(startPoint);
                             if (next.ShapeType == IxtadorShapeType.BezierPath)
                             {
                                 IxtadorBezierPath nextPath = (IxtadorBezierPath)next;
-                                IxtadorPoint control = new IxtadorPoint(bezierPath.BezierPoints[2]);
-                                IxtadorPoint joint = new IxtadorPoint(bezierPath.BezierPoints[hotspotIndex]);
-                                IxtadorPoint nextControl = new IxtadorPoint(nextPath.BezierPoints[1]);
+                                IxtadorPoint control = new IxtadorPoint(bezierPath.ControlPoints[2]);
+                                IxtadorPoint joint = new IxtadorPoint(bezierPath.ControlPoints[hotspotIndex]);
+                                IxtadorPoint nextControl = new IxtadorPoint(nextPath.ControlPoints[1]);
                                 float ang = IxtadorPoint.FindAngle(control, joint);
                                 float r = IxtadorPoint.Distance(nextControl, joint);
                                 nextControl.X = (float)(joint.X + r * Math.Cos(ang));
                                 nextControl.Y = (float)(joint.Y + r * Math.Sin(ang));
-                                nextPath.BezierPoints[1] = new IxtadorPoint(nextControl);
-                                editingPath.Subpaths[editingSubpathIndex + 1].SetFrom(nextPath);
+                                nextPath.ControlPoints[1] = new IxtadorPoint(nextControl);
+                                editingPath.Subpaths[editingSubpathIndex + 1].SetShape(nextPath);
                             }
                         }
                     }
-                    InvalidateManipulator();
-                    Editor.RefreshShape(editingPath);
-                    ICommand command = CreateUndoCommand(oldShape, editingPath);
-                    token.Add(command);
-                    Editor.UndoManager.EndTrackAction(token);
-                    Editor.Invalidate(InvalidateViewLevels.ShapeLayers);
+                    editingPath.InvalidateShape();
+                    this.IActionReceiver.ShapePropertyChanged(editingPath);
+                    ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
+                    token.AddCommand(command);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(token);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 }
             }
         }
@@ -1504,32 +1551,32 @@ namespace Ixtador.Forms.Cad.Edit
         private void ConnectionModeC2_Click(object sender, EventArgs e)
         {
             IxtadorPoint startPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex);
-            IxtadorShape shape = endEditingPath.Subpaths[editingSubpathIndex].CreateShape(startPoint);
+            IxtadorShape shape = endEditingPath.Subpaths[editingSubpathIndex].GetShape(startPoint);
             if (shape.ShapeType == IxtadorShapeType.BezierPath)
             {
                 IxtadorBezierPath bezierPath = (IxtadorBezierPath)shape;
                 if (hotspotIndex == 0 || hotspotIndex == 3)
                 {
                     IxtadorShape oldShape = editingPath.Clone();
-                    ActionToken token = Editor.UndoManager.TrackAction(Editor.Drawing, Resource.Read(34424));
-                    ((BezierSubpath)editingPath.Subpaths[editingSubpathIndex]).ConnectionMode = BezierConnectionMode.C2;
+                    ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(34424));
+                    ((BezierSubpath)editingPath.Subpaths[editingSubpathIndex]).EndConnectionMode = BezierConnectionMode.Symmetrical;
                     if (hotspotIndex == 0 && editingSubpathIndex != 0)
                     {
                         startPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex - 1);
-                        IxtadorShape previous = editingPath.Subpaths[editingSubpathIndex - 1].CreateShape(startPoint);
+                        IxtadorShape previous = editingPath.Subpaths[editingSubpathIndex - 1].GetShape(startPoint);
                         if (previous.ShapeType == IxtadorShapeType.BezierPath)
                         {
-                            IxtadorPoint previousControl = new IxtadorPoint(((IxtadorBezierPath)previous).BezierPoints[2]);
-                            IxtadorPoint joint = new IxtadorPoint(bezierPath.BezierPoints[hotspotIndex]);
-                            IxtadorPoint control = new IxtadorPoint(bezierPath.BezierPoints[hotspotIndex + 1]);
+                            IxtadorPoint previousControl = new IxtadorPoint(((IxtadorBezierPath)previous).ControlPoints[2]);
+                            IxtadorPoint joint = new IxtadorPoint(bezierPath.ControlPoints[hotspotIndex]);
+                            IxtadorPoint control = new IxtadorPoint(bezierPath.ControlPoints[hotspotIndex + 1]);
                             float ang = IxtadorPoint.FindAngle(previousControl, joint);
                             // C2 uses the distance of the existing handle, where C1 keeps the
                             // length of the handle being moved.
                             float r = IxtadorPoint.Distance(previousControl, joint);
                             control.X = (float)(joint.X + r * Math.Cos(ang));
                             control.Y = (float)(joint.Y + r * Math.Sin(ang));
-                            bezierPath.BezierPoints[hotspotIndex + 1] = new IxtadorPoint(control);
-                            editingPath.Subpaths[editingSubpathIndex].SetFrom(bezierPath);
+                            bezierPath.ControlPoints[hotspotIndex + 1] = new IxtadorPoint(control);
+                            editingPath.Subpaths[editingSubpathIndex].SetShape(bezierPath);
                         }
                     }
                     else if (hotspotIndex == 3)
@@ -1537,28 +1584,28 @@ namespace Ixtador.Forms.Cad.Edit
                         if (editingSubpathIndex != editingPath.Subpaths.Count - 1)
                         {
                             startPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex + 1);
-                            IxtadorShape next = editingPath.Subpaths[editingSubpathIndex + 1].CreateShape(startPoint);
+                            IxtadorShape next = editingPath.Subpaths[editingSubpathIndex + 1].GetShape(startPoint);
                             if (next.ShapeType == IxtadorShapeType.BezierPath)
                             {
                                 IxtadorBezierPath nextPath = (IxtadorBezierPath)next;
-                                IxtadorPoint control = new IxtadorPoint(bezierPath.BezierPoints[2]);
-                                IxtadorPoint joint = new IxtadorPoint(bezierPath.BezierPoints[hotspotIndex]);
-                                IxtadorPoint nextControl = new IxtadorPoint(nextPath.BezierPoints[1]);
+                                IxtadorPoint control = new IxtadorPoint(bezierPath.ControlPoints[2]);
+                                IxtadorPoint joint = new IxtadorPoint(bezierPath.ControlPoints[hotspotIndex]);
+                                IxtadorPoint nextControl = new IxtadorPoint(nextPath.ControlPoints[1]);
                                 float ang = IxtadorPoint.FindAngle(control, joint);
                                 float r = IxtadorPoint.Distance(control, joint);
                                 nextControl.X = (float)(joint.X + r * Math.Cos(ang));
                                 nextControl.Y = (float)(joint.Y + r * Math.Sin(ang));
-                                nextPath.BezierPoints[1] = new IxtadorPoint(nextControl);
-                                editingPath.Subpaths[editingSubpathIndex + 1].SetFrom(nextPath);
+                                nextPath.ControlPoints[1] = new IxtadorPoint(nextControl);
+                                editingPath.Subpaths[editingSubpathIndex + 1].SetShape(nextPath);
                             }
                         }
                     }
-                    InvalidateManipulator();
-                    Editor.RefreshShape(editingPath);
-                    ICommand command = CreateUndoCommand(oldShape, editingPath);
-                    token.Add(command);
-                    Editor.UndoManager.EndTrackAction(token);
-                    Editor.Invalidate(InvalidateViewLevels.ShapeLayers);
+                    editingPath.InvalidateShape();
+                    this.IActionReceiver.ShapePropertyChanged(editingPath);
+                    ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
+                    token.AddCommand(command);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(token);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 }
             }
         }
@@ -1628,20 +1675,20 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if (shape != null)
             {
-                ActionToken token = Editor.UndoManager.TrackAction(Editor.Drawing, Resource.Read(34424));
-                Editor.DeselectAll();
+                ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(34424));
+                this.IActionReceiver.ClearSelectedShapes();
                 // The old shape is removed before the new one is added and selected, so the undo
                 // token records both changes.
-                Editor.RemoveShape(editingPath);
-                Editor.AddShape(shape);
-                Editor.SelectShape(shape);
+                this.IActionReceiver.DeleteShapes(editingPath);
+                this.IActionReceiver.AddNewShapes(shape);
+                this.IActionReceiver.AddToSelectedShapes(shape);
                 // Setting EditingPath also rebuilds endEditingPath from the new shape.
                 EditingPath = (IxtadorPath)shape;
-                Editor.UndoManager.EndTrackAction(token);
-                SetObjectSnap(new ObjectSnapOption(false, true));
+                this.IActionReceiver.UndoRedoStack.ReturnToken(token);
+                this.PerformActionCompleted(new ActionResultEventArgs(false, true));
             }
             status = MoveStatus.ShapeChanged;
-            Editor.Invalidate(InvalidateViewLevels.ShapeLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         #endregion
@@ -1654,24 +1701,22 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void DrawEditingHandles(IShapeDraw graphics)
         {
-            int subpathIndicator = Editor.Settings.SubpathIndicatorColor;
-            float lineWidth = Editor.ConvertPixelToLength(Editor.Settings.SubpathIndicatorLineWidthInPixels);
-            int poly = Editor.Settings.PolylineControlLineColor;
+            int subpathIndicator = this.IActionReceiver.Environment.EditableHotspotColor;
+            float lineWidth = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
+            int poly = this.IActionReceiver.Environment.EditingShapeColor;
             List<IxtadorPoint> points = PathPoints;
             for (int i = 0; i < points.Count; i++)
             {
-                DrawCross(graphics, points[i], lineWidth, subpathIndicator);
+                graphics.DrawHotspot(points[i], lineWidth, subpathIndicator);
             }
             if (status != MoveStatus.Converting)
             {
                 List<IxtadorLine> lines = ControlPoints;
-                graphics.PaintBrush(poly);
-                graphics.PushState();
+                graphics.SetDrawingColor(poly);
                 for (int l = 0; l < lines.Count; l++)
                 {
                     graphics.DrawLine(lines[l]);
                 }
-                graphics.PopState();
             }
         }
 
@@ -1681,8 +1726,8 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void DrawControlLines(IShapeDraw graphics)
         {
-            int subpathIndicator = Editor.Settings.SubpathIndicatorColor;
-            float lineWidth = Editor.ConvertPixelToLength(Editor.Settings.SubpathIndicatorLineWidthInPixels);
+            int subpathIndicator = this.IActionReceiver.Environment.EditableHotspotColor;
+            float lineWidth = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
             var subpaths = editingPath.Subpaths;
             List<IxtadorPoint> temPoints = new List<IxtadorPoint>();
             temPoints.Add(editingPath.StartPoint);
@@ -1690,7 +1735,7 @@ namespace Ixtador.Forms.Cad.Edit
             for (int i = 0; i < subpaths.Count; i++)
             {
                 startPoint = PathEditingAction.GetSubpathStartPoint(editingPath, i);
-                IxtadorShape sub = subpaths[i].CreateShape(startPoint);
+                IxtadorShape sub = subpaths[i].GetShape(startPoint);
                 IxtadorPolyline polyline;
                 IxtadorEllipticalArc arc;
                 List<IxtadorPoint> arcVertices;
@@ -1706,7 +1751,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                             break;
                         }
-                    case IxtadorShapeType.Arc:
+                    case IxtadorShapeType.EllipticalArc:
                         {
                             arc = (IxtadorEllipticalArc)sub;
                             arcVertices = PathEditingAction.GetArcVertices(arc);
@@ -1721,9 +1766,9 @@ namespace Ixtador.Forms.Cad.Edit
                             bezierPath = (IxtadorBezierPath)sub;
                             // This checks for 3 points but reads index 3, so it relies on Bezier
                             // subpaths having four points.
-                            if (bezierPath.BezierPoints.Count >= 3)
+                            if (bezierPath.ControlPoints.Count >= 3)
                             {
-                                temPoints.Add(bezierPath.BezierPoints[3]);
+                                temPoints.Add(bezierPath.ControlPoints[3]);
                             }
                             break;
                         }
@@ -1731,7 +1776,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             for (int i = 0; i < temPoints.Count; i++)
             {
-                DrawCross(graphics, temPoints[i], lineWidth, subpathIndicator);
+                graphics.DrawHotspot(temPoints[i], lineWidth, subpathIndicator);
             }
         }
 
@@ -1741,13 +1786,13 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void DrawControlPoints(IShapeDraw graphics)
         {
-            int color = Editor.Settings.HighlightColor;
-            float halfWidth = Editor.ConvertPixelToLength(Editor.Settings.SubpathIndicatorLineWidthInPixels);
+            int color = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float halfWidth = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
             IxtadorPoint temPoint = PathEditingAction.GetSubpathStartPoint(editingPath, editingSubpathIndex);
-            IxtadorShape subpath = editingPath.Subpaths[editingSubpathIndex].CreateShape(temPoint);
+            IxtadorShape subpath = editingPath.Subpaths[editingSubpathIndex].GetShape(temPoint);
             if (status == MoveStatus.MovingPoint)
             {
-                DrawCross(graphics, editingPath.StartPoint, halfWidth, color);
+                graphics.DrawHotspot(editingPath.StartPoint, halfWidth, color);
                 return;
             }
             if (status == MoveStatus.MovingPolyline)
@@ -1755,7 +1800,7 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPolyline polyline = (IxtadorPolyline)subpath;
                 if (polyline.Vertices.Count > 0)
                 {
-                    DrawCross(graphics, polyline.Vertices[hotspotIndex], halfWidth, color);
+                    graphics.DrawHotspot(polyline.Vertices[hotspotIndex], halfWidth, color);
                 }
             }
             else if (status == MoveStatus.MovingBezierPath)
@@ -1763,19 +1808,19 @@ namespace Ixtador.Forms.Cad.Edit
                 if (hotspotIndex == 3)
                 {
                     IxtadorBezierPath bezierPath = (IxtadorBezierPath)subpath;
-                    if (bezierPath.BezierPoints.Count >= 4)
+                    if (bezierPath.ControlPoints.Count >= 4)
                     {
-                        DrawCross(graphics, bezierPath.BezierPoints[hotspotIndex], halfWidth, color);
+                        graphics.DrawHotspot(bezierPath.ControlPoints[hotspotIndex], halfWidth, color);
                     }
                 }
                 else
                 {
                     temPoint = PathEditingAction.GetSubpathStartPoint(endEditingPath, editingSubpathIndex);
-                    subpath = endEditingPath.Subpaths[editingSubpathIndex].CreateShape(temPoint);
+                    subpath = endEditingPath.Subpaths[editingSubpathIndex].GetShape(temPoint);
                     IxtadorBezierPath bezierPath = (IxtadorBezierPath)subpath;
-                    if (bezierPath.BezierPoints.Count >= 4)
+                    if (bezierPath.ControlPoints.Count >= 4)
                     {
-                        DrawCross(graphics, bezierPath.BezierPoints[hotspotIndex], halfWidth, color);
+                        graphics.DrawHotspot(bezierPath.ControlPoints[hotspotIndex], halfWidth, color);
                     }
                 }
                 DrawActions(graphics, endEditingPath, editingSubpathIndex);
@@ -1785,7 +1830,7 @@ namespace Ixtador.Forms.Cad.Edit
                 List<IxtadorPoint> arcVertices = GetArcVertices((IxtadorEllipticalArc)subpath);
                 if (arcVertices.Count > 0)
                 {
-                    DrawCross(graphics, arcVertices[hotspotIndex], halfWidth, color);
+                    graphics.DrawHotspot(arcVertices[hotspotIndex], halfWidth, color);
                 }
             }
         }
@@ -1797,15 +1842,15 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void DrawActions(IShapeDraw graphics, IxtadorPath path, int subpathIndex)
         {
-            float letterHeight = Editor.ConvertPixelToLength(Editor.Settings.SubpathIndicatorLineWidthInPixels);
-            int subpathIndicator = Editor.Settings.SubpathIndicatorColor;
-            int highlight = Editor.Settings.HighlightColor;
+            float letterHeight = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
+            int subpathIndicator = this.IActionReceiver.Environment.EditableHotspotColor;
+            int highlight = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
             IxtadorPoint temPoint = GetSubpathStartPoint(path, subpathIndex);
-            IxtadorShape subpath = path.Subpaths[subpathIndex].CreateShape(temPoint);
+            IxtadorShape subpath = path.Subpaths[subpathIndex].GetShape(temPoint);
 
             if (subpath.ShapeType == IxtadorShapeType.BezierPath)
             {
-                IList<IxtadorPoint> bezierPoints = ((IxtadorBezierPath)subpath).BezierPoints;
+                IList<IxtadorPoint> bezierPoints = ((IxtadorBezierPath)subpath).ControlPoints;
                 if (hotspotIndex == 1 || hotspotIndex == 2)
                 {
                     if (bezierPoints.Count >= 4)
@@ -1817,7 +1862,7 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         if (i != hotspotIndex)
                         {
-                            DrawCross(graphics, bezierPoints[i], letterHeight, highlight);
+                            graphics.DrawHotspot(bezierPoints[i], letterHeight, highlight);
                         }
                     }
                 }
@@ -1831,19 +1876,19 @@ namespace Ixtador.Forms.Cad.Edit
                     if (id > -1)
                     {
                         IxtadorPoint temPoint2 = GetSubpathStartPoint(endEditingPath, id);
-                        IxtadorShape sub2 = endEditingPath.Subpaths[id].CreateShape(temPoint2);
+                        IxtadorShape sub2 = endEditingPath.Subpaths[id].GetShape(temPoint2);
                         if (sub2.ShapeType == IxtadorShapeType.BezierPath)
                         {
-                            IList<IxtadorPoint> bezierPoints2 = ((IxtadorBezierPath)sub2).BezierPoints;
+                            IList<IxtadorPoint> bezierPoints2 = ((IxtadorBezierPath)sub2).ControlPoints;
                             if (bezierPoints2.Count >= 4)
                             {
                                 graphics.DrawLine(bezierPoints2[0], bezierPoints2[1]);
                                 graphics.DrawLine(bezierPoints2[2], bezierPoints2[3]);
-                                DrawCross(graphics, bezierPoints2[0], letterHeight, subpathIndicator);
+                                graphics.DrawHotspot(bezierPoints2[0], letterHeight, subpathIndicator);
                             }
                             for (int i = 1; i < bezierPoints2.Count; i++)
                             {
-                                DrawCross(graphics, bezierPoints2[i], letterHeight, highlight);
+                                graphics.DrawHotspot(bezierPoints2[i], letterHeight, highlight);
                             }
                             // The return skips nothing else; it only ends drawing once the
                             // previous neighbour is done.
@@ -1861,19 +1906,19 @@ namespace Ixtador.Forms.Cad.Edit
                     if (id > -1)
                     {
                         IxtadorPoint temPoint2 = GetSubpathStartPoint(endEditingPath, id);
-                        IxtadorShape sub2 = endEditingPath.Subpaths[id].CreateShape(temPoint2);
+                        IxtadorShape sub2 = endEditingPath.Subpaths[id].GetShape(temPoint2);
                         if (sub2.ShapeType == IxtadorShapeType.BezierPath)
                         {
-                            IList<IxtadorPoint> bezierPoints2 = ((IxtadorBezierPath)sub2).BezierPoints;
+                            IList<IxtadorPoint> bezierPoints2 = ((IxtadorBezierPath)sub2).ControlPoints;
                             if (bezierPoints2.Count >= 4)
                             {
                                 graphics.DrawLine(bezierPoints2[0], bezierPoints2[1]);
                                 graphics.DrawLine(bezierPoints2[2], bezierPoints2[3]);
-                                DrawCross(graphics, bezierPoints2[3], letterHeight, subpathIndicator);
+                                graphics.DrawHotspot(bezierPoints2[3], letterHeight, subpathIndicator);
                             }
                             for (int i = 0; i < bezierPoints2.Count - 1; i++)
                             {
-                                DrawCross(graphics, bezierPoints2[i], letterHeight, highlight);
+                                graphics.DrawHotspot(bezierPoints2[i], letterHeight, highlight);
                             }
                         }
                     }
@@ -1894,7 +1939,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorShape oldShape = editingPath.Clone();
             if (ChangeMultiplePoints(dx, dy))
             {
-                ICommand command = CreateUndoCommand(oldShape, editingPath);
+                ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
                 undoCommands.Add(command);
             }
         }
@@ -1912,7 +1957,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             bool toggled = false;
             List<IxtadorPoint> pathHotPoints = PathPoints;
-            if (IsShapeSelected(editingPath))
+            if (IsShapeEditable(editingPath))
             {
                 if (SelectedHotspots.Count == 0)
                 {
@@ -1952,11 +1997,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Resource.Read(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             bool added = false;
             List<IxtadorPoint> pathHotPoints = PathPoints;
-            if (IsShapeSelected(editingPath))
+            if (IsShapeEditable(editingPath))
             {
                 if (SelectedHotspots.Count == 0)
                 {
@@ -1964,7 +2009,7 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, pathHotPoints[i]))
                         {
-                            AddSelectedHotspot(i);
+                            AddHotspot(i);
                             added = true;
                             break;
                         }
@@ -2009,9 +2054,9 @@ namespace Ixtador.Forms.Cad.Edit
                     else
                     {
                         IxtadorPoint temPoint = GetSubpathStartPoint(endEditingPath, subpathIndex);
-                        IxtadorShape sub1 = endEditingPath.Subpaths[subpathIndex].CreateShape(temPoint);
+                        IxtadorShape sub1 = endEditingPath.Subpaths[subpathIndex].GetShape(temPoint);
                         IxtadorPoint temPoint2 = GetSubpathStartPoint(editingPath, subpathIndex);
-                        IxtadorShape sub2 = editingPath.Subpaths[subpathIndex].CreateShape(temPoint2);
+                        IxtadorShape sub2 = editingPath.Subpaths[subpathIndex].GetShape(temPoint2);
                         // After a conversion the two paths may hold different shape types at this
                         // index, and then the preview is not updated.
                         if (sub1.ShapeType == sub2.ShapeType)
@@ -2024,22 +2069,22 @@ namespace Ixtador.Forms.Cad.Edit
                                         IxtadorPolyline polyline1 = (IxtadorPolyline)sub2;
                                         polyline.Vertices[pointIndex].X = polyline1.Vertices[pointIndex].X + dx;
                                         polyline.Vertices[pointIndex].Y = polyline1.Vertices[pointIndex].Y + dy;
-                                        endEditingPath.Subpaths[subpathIndex].SetFrom(polyline);
+                                        endEditingPath.Subpaths[subpathIndex].SetShape(polyline);
                                         break;
                                     }
-                                case IxtadorShapeType.Arc:
+                                case IxtadorShapeType.EllipticalArc:
                                     {
                                         if (pointIndex == 1)
                                         {
                                             EllipticalArcSubpath arcSubpath = (EllipticalArcSubpath)endEditingPath.Subpaths[subpathIndex];
                                             IxtadorPoint arcStartPoint = GetSubpathStartPoint(endEditingPath, subpathIndex);
-                                            IxtadorPoint arcEndPoint = arcSubpath.LastPoint;
+                                            IxtadorPoint arcEndPoint = arcSubpath.SubpathEndPoint;
                                             IxtadorEllipticalArc arc = (IxtadorEllipticalArc)sub2;
                                             float deg = arc.StartAngle + arc.SweepAngle / 2f;
-                                            float v0x = (float)(arc.Center.X + arc.SemiMajorLength * Math.Cos(deg) * Math.Cos(arc.RotationAngle)
-                                                    - arc.SemiMinorRatio * arc.SemiMajorLength * Math.Sin(deg) * Math.Sin(arc.RotationAngle));
-                                            float v0y = (float)(arc.Center.Y + arc.SemiMajorLength * Math.Cos(deg) * Math.Sin(arc.RotationAngle)
-                                                    + arc.SemiMinorRatio * arc.SemiMajorLength * Math.Sin(deg) * Math.Cos(arc.RotationAngle));
+                                            float v0x = (float)(arc.Center.X + arc.MajorLength * Math.Cos(deg) * Math.Cos(arc.RotationAngle)
+                                                    - arc.RatioMinorMajor * arc.MajorLength * Math.Sin(deg) * Math.Sin(arc.RotationAngle));
+                                            float v0y = (float)(arc.Center.Y + arc.MajorLength * Math.Cos(deg) * Math.Sin(arc.RotationAngle)
+                                                    + arc.RatioMinorMajor * arc.MajorLength * Math.Sin(deg) * Math.Cos(arc.RotationAngle));
                                             IxtadorPoint centerPoint = new IxtadorPoint(v0x + dx, v0y + dy);
                                             IxtadorPoint newCenterPoint = GetCircleCenter(arcStartPoint, arcEndPoint, centerPoint);
                                             if (newCenterPoint != null)
@@ -2048,7 +2093,7 @@ namespace Ixtador.Forms.Cad.Edit
                                                 IxtadorEllipticalArc newArc = CreateArc(arcStartPoint, centerPoint, arcEndPoint, newCenterPoint, swap);
                                                 if (newArc != null)
                                                 {
-                                                    endEditingPath.Subpaths[subpathIndex].SetFrom(newArc);
+                                                    endEditingPath.Subpaths[subpathIndex].SetShape(newArc);
                                                 }
                                             }
                                         }
@@ -2065,9 +2110,9 @@ namespace Ixtador.Forms.Cad.Edit
                                     {
                                         IxtadorBezierPath bezierPath = (IxtadorBezierPath)sub1;
                                         IxtadorBezierPath bezierPath1 = (IxtadorBezierPath)sub2;
-                                        bezierPath.BezierPoints[pointIndex].X = bezierPath1.BezierPoints[pointIndex].X + dx;
-                                        bezierPath.BezierPoints[pointIndex].Y = bezierPath1.BezierPoints[pointIndex].Y + dy;
-                                        endEditingPath.Subpaths[subpathIndex].SetFrom(bezierPath);
+                                        bezierPath.ControlPoints[pointIndex].X = bezierPath1.ControlPoints[pointIndex].X + dx;
+                                        bezierPath.ControlPoints[pointIndex].Y = bezierPath1.ControlPoints[pointIndex].Y + dy;
+                                        endEditingPath.Subpaths[subpathIndex].SetShape(bezierPath);
                                         break;
                                     }
                             }
@@ -2077,7 +2122,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             DrawControlLines(graphics);
             DrawActions(graphics, editingPath, subpathIndex);
-            graphics.PaintBrush(Editor.Settings.PolylineControlLineColor);
+            graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
             graphics.DrawPath(endEditingPath);
             DrawActions(graphics, endEditingPath, subpathIndex);
         }
@@ -2085,22 +2130,22 @@ namespace Ixtador.Forms.Cad.Edit
         public override void DrawMultipleSelectedHotspots(IShapeDraw graphics)
         {
             List<IxtadorPoint> pathHotpoints = PathPoints;
-            int highlightColor = Editor.Settings.HighlightColor;
-            float crossSize = Editor.ConvertPixelToLength(Editor.Settings.SubpathIndicatorLineWidthInPixels);
+            int highlightColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+            float crossSize = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
             if (SelectedHotspots.Count > 0)
             {
                 int index = 0;
                 int item = SelectedHotspots[index].Index;
                 if (item < pathHotpoints.Count)
                 {
-                    DrawCross(graphics, pathHotpoints[item], crossSize, highlightColor);
+                    graphics.DrawHotspot(pathHotpoints[item], crossSize, highlightColor);
                 }
             }
         }
 
         public override bool OnShape(float x, float y)
         {
-            if (GeometryInfo.ShortestDistance(editingPath, new IxtadorPoint(x, y)) <= Editor.ConvertPixelToLength(Editor.Settings.HitWidthInPixels / 2f))
+            if (editingPath.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance / 2f))
             {
                 return true;
             }
@@ -2128,11 +2173,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (IsShapeSelected(editingPath))
+            if (IsShapeEditable(editingPath))
             {
                 IxtadorShape oldShape = editingPath.Clone();
-                editingPath.DisplaceShape(dx, dy);
-                ICommand command = CreateUndoCommand(oldShape, editingPath);
+                editingPath.Move(dx, dy);
+                ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
                 undoCommands.Add(command);
             }
         }
@@ -2143,11 +2188,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
         {
-            if (IsShapeSelected(editingPath))
+            if (IsShapeEditable(editingPath))
             {
-                graphics.PaintBrush(Editor.Settings.PolylineControlLineColor);
+                graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 endEditingPath = (IxtadorPath)editingPath.Clone();
-                endEditingPath.DisplaceShape(dx, dy);
+                endEditingPath.Move(dx, dy);
                 graphics.DrawPath(endEditingPath);
             }
         }
@@ -2159,15 +2204,15 @@ namespace Ixtador.Forms.Cad.Edit
         protected override void RotationCompleted(float rotationAngle)
         {
             status = MoveStatus.ShapeChanged;
-            ActionToken token = Editor.UndoManager.TrackAction(Editor.Drawing, Resource.Read(32205));
+            ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(32205));
             IxtadorShape oldShape = editingPath.Clone();
-            editingPath.RotateShape(rotationAngle, RotationRefPoint);
-            Editor.Invalidate(InvalidateViewLevels.ShapeLayers);
-            InvalidateManipulator();
-            Editor.RefreshShape(editingPath);
-            ICommand command = CreateUndoCommand(oldShape, editingPath);
-            token.Add(command);
-            Editor.UndoManager.EndTrackAction(token);
+            editingPath.Rotate(rotationAngle, RotationRefPoint);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            editingPath.InvalidateShape();
+            this.IActionReceiver.ShapePropertyChanged(editingPath);
+            ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
+            token.AddCommand(command);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(token);
         }
 
         /// <summary>
@@ -2176,22 +2221,22 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
         {
-            int paintBrushColor = Editor.Settings.PolylineControlLineColor;
-            endEditingPath.RotateShape(rotationAngle - rotationAngleAtMoment, rotationRefPoint);
-            graphics.PaintBrush(paintBrushColor);
+            int paintBrushColor = this.IActionReceiver.Environment.EditingShapeColor;
+            endEditingPath.Rotate(rotationAngle - rotationAngleAtMoment, rotationRefPoint);
+            graphics.SetDrawingColor(paintBrushColor);
             graphics.DrawShape(endEditingPath);
             rotationAngleAtMoment = rotationAngle;
         }
 
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
         {
-            if (IsShapeSelected(editingPath))
+            if (IsShapeEditable(editingPath))
             {
-                if (CanRotateShape)
+                if (ShapeRotatable)
                 {
                     IxtadorShape oldShape = editingPath.Clone();
-                    editingPath.RotateShape(rotationAngle, rotationRefPoint);
-                    ICommand command = CreateUndoCommand(oldShape, editingPath);
+                    editingPath.Rotate(rotationAngle, rotationRefPoint);
+                    ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
                     undoCommands.Add(command);
                 }
             }
@@ -2204,24 +2249,24 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void Draw(IShapeDraw graphics)
         {
-            int paintBrushColor = Editor.Settings.PolylineControlLineColor;
+            int paintBrushColor = this.IActionReceiver.Environment.EditingShapeColor;
             if (status == MoveStatus.None || status == MoveStatus.ShapeChanged || status == MoveStatus.Converting)
             {
-                graphics.PaintBrush(paintBrushColor);
+                graphics.SetDrawingColor(paintBrushColor);
                 graphics.DrawPath(endEditingPath);
                 DrawEditingHandles(graphics);
-                DrawHotspotSelection(graphics, false);
-                DrawHotspots(graphics, editingPath);
+                DrawRotationSupportedHotspots(graphics, false);
+                DrawMultipleSelectedHotspots(graphics);
                 return;
             }
             if (status == MoveStatus.SelectingHotspots)
             {
-                DrawHotspotSelection(graphics, true);
+                DrawRotationSupportedHotspots(graphics, true);
                 return;
             }
             if (status == MoveStatus.MovingPoint || status == MoveStatus.MovingPolyline || status == MoveStatus.MovingArc || status == MoveStatus.MovingBezierPath)
             {
-                graphics.PaintBrush(paintBrushColor);
+                graphics.SetDrawingColor(paintBrushColor);
                 graphics.DrawPath(endEditingPath);
                 DrawControlLines(graphics);
                 DrawControlPoints(graphics);
@@ -2229,7 +2274,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if (status == MoveStatus.Moving)
             {
-                graphics.PaintBrush(paintBrushColor);
+                graphics.SetDrawingColor(paintBrushColor);
                 graphics.DrawPath(endEditingPath);
             }
         }
@@ -2240,21 +2285,21 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
         {
-            AppendCommonContextMenu(menus);
+            base.AppendToContextMenu(menus);
             if (menus == null)
             {
-                throw new ArgumentNullException(Resource.Read(27424));
+                throw new ArgumentNullException(StringTable.Get(27424));
             }
-            if (IsShapeSelected(editingPath) && status != MoveStatus.SelectingHotspots)
+            if (IsShapeEditable(editingPath) && status != MoveStatus.SelectingHotspots)
             {
-                if (Editor.Settings.CurrentLayerWorkable)
+                if (this.IActionReceiver.Environment.AllowEditing)
                 {
                     if (editingPath.IsClosed)
                     {
                         if (breakPath == null)
                         {
-                            breakPath = new ContextMenuItemInfo(Resource.Read(34486), Resource.Read(34527), new EventHandler(this.BreakPath_Click));
-                            breakPath.Image = ToolImages.OpenPath;
+                            breakPath = new ContextMenuItemInfo(StringTable.Get(34486), StringTable.Get(34527), new EventHandler(this.BreakPath_Click));
+                            breakPath.Image = Properties.Resources.OpenPath;
                         }
                         menus.Add(breakPath);
                     }
@@ -2262,8 +2307,8 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         if (connectPath == null)
                         {
-                            connectPath = new ContextMenuItemInfo(Resource.Read(34546), Resource.Read(34589), new EventHandler(this.ConnectPath_Click));
-                            connectPath.Image = ToolImages.ClosePath;
+                            connectPath = new ContextMenuItemInfo(StringTable.Get(34546), StringTable.Get(34589), new EventHandler(this.ConnectPath_Click));
+                            connectPath.Image = Properties.Resources.ClosePath;
                         }
                         menus.Add(connectPath);
                     }
@@ -2273,33 +2318,33 @@ namespace Ixtador.Forms.Cad.Edit
                         status = MoveStatus.None;
                         if (modeNone == null)
                         {
-                            modeNone = new ContextMenuItemInfo(Resource.Read(32306), Resource.Read(32359), new EventHandler(this.ConnectionModeNone_Click));
+                            modeNone = new ContextMenuItemInfo(StringTable.Get(32306), StringTable.Get(32359), new EventHandler(this.ConnectionModeNone_Click));
                         }
                         if (modeC1 == null)
                         {
-                            modeC1 = new ContextMenuItemInfo(Resource.Read(32378), Resource.Read(32435), new EventHandler(this.ConnectionModeC1_Click));
+                            modeC1 = new ContextMenuItemInfo(StringTable.Get(32378), StringTable.Get(32435), new EventHandler(this.ConnectionModeC1_Click));
                         }
                         if (modeC2 == null)
                         {
-                            modeC2 = new ContextMenuItemInfo(Resource.Read(32458), Resource.Read(32521), new EventHandler(this.ConnectionModeC2_Click));
+                            modeC2 = new ContextMenuItemInfo(StringTable.Get(32458), StringTable.Get(32521), new EventHandler(this.ConnectionModeC2_Click));
                         }
                         IxtadorPoint temPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex);
-                        if (endEditingPath.Subpaths[editingSubpathIndex].CreateShape(temPoint).ShapeType == IxtadorShapeType.BezierPath
+                        if (endEditingPath.Subpaths[editingSubpathIndex].GetShape(temPoint).ShapeType == IxtadorShapeType.BezierPath
                             && CanChangeConnectionMode())
                         {
                             // Only the two modes other than the current one are offered.
-                            BezierConnectionMode bezierConnection = ((BezierSubpath)editingPath.Subpaths[editingSubpathIndex]).ConnectionMode;
+                            BezierConnectionMode bezierConnection = ((BezierSubpath)editingPath.Subpaths[editingSubpathIndex]).EndConnectionMode;
                             switch (bezierConnection)
                             {
-                                case BezierConnectionMode.None:
+                                case BezierConnectionMode.Cusp:
                                     menus.Add(modeC1);
                                     menus.Add(modeC2);
                                     return;
-                                case BezierConnectionMode.C1:
+                                case BezierConnectionMode.Smooth:
                                     menus.Add(modeNone);
                                     menus.Add(modeC2);
                                     return;
-                                case BezierConnectionMode.C2:
+                                case BezierConnectionMode.Symmetrical:
                                     menus.Add(modeNone);
                                     menus.Add(modeC1);
                                     return;
@@ -2310,35 +2355,35 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         status = MoveStatus.None;
                         IxtadorPoint temPoint = GetSubpathStartPoint(endEditingPath, editingSubpathIndex);
-                        switch (endEditingPath.Subpaths[editingSubpathIndex].CreateShape(temPoint).ShapeType)
+                        switch (endEditingPath.Subpaths[editingSubpathIndex].GetShape(temPoint).ShapeType)
                         {
                             case IxtadorShapeType.Polyline:
                                 {
                                     if (polylineToArc == null)
                                     {
-                                        polylineToArc = new ContextMenuItemInfo(Resource.Read(34610), Resource.Read(34653), new EventHandler(this.PolylineToArc_Click));
-                                        polylineToArc.Image = ToolImages.Arc;
+                                        polylineToArc = new ContextMenuItemInfo(StringTable.Get(34610), StringTable.Get(34653), new EventHandler(this.PolylineToArc_Click));
+                                        polylineToArc.Image = Properties.Resources.ArcIcon;
                                     }
                                     if (polylineToBezier == null)
                                     {
-                                        polylineToBezier = new ContextMenuItemInfo(Resource.Read(34666), Resource.Read(34715), new EventHandler(this.PolylineToBezier_Click));
-                                        polylineToBezier.Image = ToolImages.Bezier;
+                                        polylineToBezier = new ContextMenuItemInfo(StringTable.Get(34666), StringTable.Get(34715), new EventHandler(this.PolylineToBezier_Click));
+                                        polylineToBezier.Image = Properties.Resources.ToBezier;
                                     }
                                     menus.Add(polylineToArc);
                                     menus.Add(polylineToBezier);
                                     return;
                                 }
-                            case IxtadorShapeType.Arc:
+                            case IxtadorShapeType.EllipticalArc:
                                 {
                                     if (arcToLine == null)
                                     {
-                                        arcToLine = new ContextMenuItemInfo(Resource.Read(34610), Resource.Read(34734), new EventHandler(this.ArcToLine_Click));
-                                        arcToLine.Image = ToolImages.Line;
+                                        arcToLine = new ContextMenuItemInfo(StringTable.Get(34610), StringTable.Get(34734), new EventHandler(this.ArcToLine_Click));
+                                        arcToLine.Image = Properties.Resources.ToLine;
                                     }
                                     if (arcToBezier == null)
                                     {
-                                        arcToBezier = new ContextMenuItemInfo(Resource.Read(34666), Resource.Read(34715), new EventHandler(this.ArcToBezier_Click));
-                                        arcToBezier.Image = ToolImages.Bezier;
+                                        arcToBezier = new ContextMenuItemInfo(StringTable.Get(34666), StringTable.Get(34715), new EventHandler(this.ArcToBezier_Click));
+                                        arcToBezier.Image = Properties.Resources.ToBezier;
                                     }
                                     menus.Add(arcToLine);
                                     menus.Add(arcToBezier);
@@ -2348,13 +2393,13 @@ namespace Ixtador.Forms.Cad.Edit
                                 {
                                     if (bezierToLine == null)
                                     {
-                                        bezierToLine = new ContextMenuItemInfo(Resource.Read(34749), Resource.Read(34734), new EventHandler(this.BezierToLine_Click));
-                                        bezierToLine.Image = ToolImages.Line;
+                                        bezierToLine = new ContextMenuItemInfo(StringTable.Get(34749), StringTable.Get(34734), new EventHandler(this.BezierToLine_Click));
+                                        bezierToLine.Image = Properties.Resources.ToLine;
                                     }
                                     if (bezierToArc == null)
                                     {
-                                        bezierToArc = new ContextMenuItemInfo(Resource.Read(34798), Resource.Read(34653), new EventHandler(this.BezierToArc_Click));
-                                        bezierToArc.Image = ToolImages.Arc;
+                                        bezierToArc = new ContextMenuItemInfo(StringTable.Get(34798), StringTable.Get(34653), new EventHandler(this.BezierToArc_Click));
+                                        bezierToArc.Image = Properties.Resources.ArcIcon;
                                     }
                                     menus.Add(bezierToLine);
                                     menus.Add(bezierToArc);
@@ -2372,7 +2417,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void Initialize(IActionReceiver actReceiver)
         {
-            SetActionReceiver(actReceiver);
+            base.Initialize(actReceiver);
             endEditingPath = (IxtadorPath)editingPath.Clone();
             lastPoint = new IxtadorPoint();
             oldPoint = new IxtadorPoint();
@@ -2387,21 +2432,21 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(Resource.Read(27359));
+                throw new ArgumentNullException(StringTable.Get(27359));
             }
-            if (keyEventArgs.KeyData == Keys.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 if (status != MoveStatus.None)
                 {
                     CancelPointGetting();
-                    keyEventArgs.FinishDefaultProcessing = true;
-                    Editor.CanvasCursor = new CanvasCursor(CanvasCursorType.Selecting);
-                    SetObjectSnap(new ObjectSnapOption(true));
+                    keyEventArgs.Handled = true;
+                    this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    this.PerformActionCompleted(new ActionResultEventArgs(true));
                 }
             }
             else
             {
-                DeleteSelectedMultipleHotspots(keyEventArgs, editingPath);
+                Nudge(keyEventArgs, editingPath);
             }
         }
 
@@ -2418,10 +2463,10 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Resource.Read(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
 
-            if (IsShapeSelected(editingPath))
+            if (IsShapeEditable(editingPath))
             {
                 IxtadorPoint point = new IxtadorPoint();
                 point.X = mouseEventArgs.X;
@@ -2430,39 +2475,39 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     if (status == MoveStatus.None)
                     {
-                        if (OnClosedTab(mouseEventArgs))
+                        if (CanRotate(mouseEventArgs))
                         {
                             status = MoveStatus.SelectingHotspots;
-                            mouseEventArgs.FinishDefaultProcessing = true;
+                            mouseEventArgs.Handled = true;
                         }
                         else if (GetHotSpot(point))
                         {
-                            mouseEventArgs.FinishDefaultProcessing = true;
+                            mouseEventArgs.Handled = true;
                         }
                         else if ((Control.ModifierKeys & Keys.Shift) == 0)
                         {
-                            if (HitTestFirstVertex(mouseEventArgs.X, mouseEventArgs.Y))
+                            if (OnShape(mouseEventArgs.X, mouseEventArgs.Y))
                             {
                                 status = MoveStatus.Moving;
                                 oldPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                                 lastPoint.Set(mouseEventArgs.X, mouseEventArgs.Y);
-                                mouseEventArgs.FinishDefaultProcessing = true;
+                                mouseEventArgs.Handled = true;
                             }
                         }
                     }
                     else if (status == MoveStatus.MovingPoint || status == MoveStatus.MovingPolyline
                         || status == MoveStatus.MovingArc || status == MoveStatus.MovingBezierPath)
                     {
-                        mouseEventArgs.FinishDefaultProcessing = true;
+                        mouseEventArgs.Handled = true;
                     }
                     else if (status == MoveStatus.EditedFinish)
                     {
-                        mouseEventArgs.FinishDefaultProcessing = true;
+                        mouseEventArgs.Handled = true;
                         status = MoveStatus.None;
                     }
                     // This overwrites the flags set above, so default processing is skipped only
                     // while the action is in a non-idle state.
-                    mouseEventArgs.FinishDefaultProcessing = status != MoveStatus.None;
+                    mouseEventArgs.Handled = status != MoveStatus.None;
                 }
                 else if (mouseEventArgs.Button == MouseButtons.Right)
                 {
@@ -2475,10 +2520,10 @@ namespace Ixtador.Forms.Cad.Edit
             else if (status == MoveStatus.ShapeChanged)
             {
                 status = MoveStatus.None;
-                mouseEventArgs.FinishDefaultProcessing = true;
+                mouseEventArgs.Handled = true;
             }
 
-            OffObjectSnap(mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
 
         /// <summary>
@@ -2489,25 +2534,25 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(Resource.Read(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
 
             if (status == MoveStatus.None
-                && Editor.Settings.CurrentLayerWorkable
-                && HitTestFirstVertex(mouseEventArgs.X, mouseEventArgs.Y)
-                && !OnFinishedShape(mouseEventArgs.X, mouseEventArgs.Y)
+                && this.IActionReceiver.Environment.AllowEditing
+                && OnShape(mouseEventArgs.X, mouseEventArgs.Y)
+                && !OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)
                 || status == MoveStatus.Moving)
             {
-                Editor.CanvasCursor = new CanvasCursor(CanvasCursorType.Moving);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                Editor.CanvasCursor = new CanvasCursor(CanvasCursorType.Selecting);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
             lastPoint.X = mouseEventArgs.X;
             lastPoint.Y = mouseEventArgs.Y;
-            Editor.Invalidate(InvalidateViewLevels.ActionLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 
             // Updates the drag preview; it does nothing unless a point drag is in progress.
             ChangePoint(lastPoint);
@@ -2518,8 +2563,8 @@ namespace Ixtador.Forms.Cad.Edit
                 float dy = lastPoint.Y - oldPoint.Y;
                 // The preview is rebuilt from the committed path and moved by the total offset
                 // since mouse-down, so no error builds up across moves.
-                endEditingPath.CopyFrom(editingPath);
-                endEditingPath.DisplaceShape(dx, dy);
+                endEditingPath = (IxtadorPath)editingPath.Clone();
+                endEditingPath.Move(dx, dy);
             }
             else if (status == MoveStatus.Converting)
             {
@@ -2531,8 +2576,8 @@ namespace Ixtador.Forms.Cad.Edit
                     endEditingPath = tempPath;
                 }
             }
-            mouseEventArgs.FinishDefaultProcessing = true;
-            Editor.Invalidate(InvalidateViewLevels.ActionLayers);
+            mouseEventArgs.Handled = true;
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         public override void MouseUp(CanvasMouseEventArgs mouseEventArgs)
@@ -2547,15 +2592,15 @@ namespace Ixtador.Forms.Cad.Edit
                 if (dx != 0f || dy != 0f)
                 {
                     IxtadorShape oldShape = editingPath.Clone();
-                    ActionToken mviToken = Editor.UndoManager.TrackAction(Editor.Drawing, Resource.Read(34851));
-                    editingPath.DisplaceShape(dx, dy);
+                    ActionToken mviToken = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, StringTable.Get(34851));
+                    editingPath.Move(dx, dy);
                     endEditingPath = (IxtadorPath)editingPath.Clone();
-                    Editor.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    InvalidateManipulator();
-                    Editor.RefreshShape(editingPath);
-                    ICommand command = CreateUndoCommand(oldShape, editingPath);
-                    mviToken.Add(command);
-                    Editor.UndoManager.EndTrackAction(mviToken);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    editingPath.InvalidateShape();
+                    this.IActionReceiver.ShapePropertyChanged(editingPath);
+                    ICommand command = this.CreateShapePropertyChangedCmd(oldShape, editingPath);
+                    mviToken.AddCommand(command);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(mviToken);
                 }
             }
         }
@@ -2572,8 +2617,8 @@ namespace Ixtador.Forms.Cad.Edit
         {
             CancelPointGetting();
             status = MoveStatus.None;
-            Editor.CanvasCursor = new CanvasCursor(CanvasCursorType.Selecting);
-            SetObjectSnap(new ObjectSnapOption(true, false));
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            this.PerformActionCompleted(new ActionResultEventArgs(true, false));
         }
 
         #endregion
