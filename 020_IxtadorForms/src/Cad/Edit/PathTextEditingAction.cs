@@ -1,9 +1,11 @@
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework;
 using Ixtador.Framework.DataStructures;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Text;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -114,6 +116,15 @@ namespace Ixtador.Forms.Cad.Edit
 		}
 
 		/// <summary>
+		/// Creates the action for the given path text, as the editing action factory does.
+		/// </summary>
+		public PathTextEditingAction(IxtadorPathText pathText)
+			: this()
+		{
+			this.EditingPathText = pathText;
+		}
+
+		/// <summary>
 		/// 编辑的路径文本对象。
 		/// </summary>
 		public IxtadorPathText EditingPathText
@@ -125,8 +136,8 @@ namespace Ixtador.Forms.Cad.Edit
 			set
 			{
 				this.editingPathText = value;
-				this.basePath = TextUtil.GetPath(this.editingPathText.EditingSingleShape, this.editingPathText.IsClosedPath);
-				this.textPosition = TextUtil.GetTextPosition(this.basePath, this.editingPathText.PathOffsetX);
+				this.basePath = PathTextUtil.FindPolylineOfTheShapeAlongTextDirection(this.editingPathText.Path, this.editingPathText.TextDirection);
+				this.textPosition = PathTextUtil.FindLocationPointOnThePolyline(this.basePath, this.editingPathText.StartOffset);
 				// If no position on the path is found, a default point is used so the handle maths
 				// never runs on null.
 				if (this.textPosition == null)
@@ -139,7 +150,7 @@ namespace Ixtador.Forms.Cad.Edit
 				// committed text.
 				this.previewPathText = (IxtadorPathText)this.editingPathText.Clone();
 				// 获取对应的路径的长度。
-				this.pathLength = ShapeFinder.GetPathLength(this.basePath);
+				this.pathLength = PathTextUtil.FindLengthOfShape(this.basePath);
 			}
 		}   	
 		
@@ -159,22 +170,43 @@ namespace Ixtador.Forms.Cad.Edit
 			get
 			{
 				// The rotation centre is the centre of the text's minimum boundary.
-				return ShapeFinder.GetShapeCenter(this.editingPathText.MinimumBoundary);
+				return TextCenter(this.editingPathText);
 			}
 		}
 		public override IxtadorPoint RotationPoint
 		{
 			get
 			{
-				return ShapeFinder.GetShapeCenter(this.editingPathText.MinimumBoundary);
+				return TextCenter(this.editingPathText);
 			}
 		}
 		public override bool ShapeRotatable
 		{          
 			get
 			{ 
-				return !this.editingPathText.ShapeFixed; 
+				return !this.editingPathText.Associativity; 
 			}
+		}
+
+		/// <summary>
+		/// The centre of the text's bounding rectangle.
+		/// </summary>
+		private static IxtadorPoint TextCenter(IxtadorPathText pathText)
+		{
+			IxtadorRectangle bounds = new IxtadorRectangle();
+			pathText.Boundary(bounds);
+			return bounds.Center;
+		}
+
+		/// <summary>
+		/// Lays the text out again after a change: its layout is marked stale, the handles are
+		/// placed again from its path and offset, and the view is drawn again.
+		/// </summary>
+		private void InvalidateLayout()
+		{
+			this.editingPathText.InvalidateLoadedData();
+			this.EditingPathText = this.editingPathText;
+			this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 		}
 
 		/// <summary>
@@ -185,23 +217,23 @@ namespace Ixtador.Forms.Cad.Edit
 			// The clone is taken before the dialog can change anything, so the undo command holds
 			// the text as it was before editing.
 			IxtadorShape oldShape = this.editingPathText.Clone();
-			this.editingDialog = (ITextEditingDialog)this.EditingActionReceiver.DialogFactory.CreateDialog(CanvasDialogType.PathTextEditing);
-			this.editingDialog.SetArgument(this.EditingActionReceiver);
-			this.editingDialog.SetValues(this.editingPathText);
+			this.editingDialog = (ITextEditingDialog)this.IActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.PathTextEditing);
+			this.editingDialog.Initialize(this.IActionReceiver);
+			this.editingDialog.SetTextShape(this.editingPathText);
 			this.state = EditingState.DialogShowing;
-			if (this.editingDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			if (this.editingDialog.ShowFormModal() == System.Windows.Forms.DialogResult.OK)
 			{
 				this.state = EditingState.None;
-				ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.EditPathText));
-				this.editingPathText.Text = this.editingDialog.Text;
-				this.editingPathText.CompositeToSingle();
-				this.NotifyEditing(new EditingCompleteEventArgs(false, true));
-				this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
-				this.EditingActionReceiver.PublishToChild(this.editingPathText);
+				ActionToken at = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.EditPathText);
+				this.editingPathText.Text = this.editingDialog.GenerateRtf();
+				this.editingPathText.InvalidateLoadedData();
+				this.PerformActionCompleted(new ActionResultEventArgs(false, true));
+				this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+				this.IActionReceiver.ShapePropertyChanged(this.editingPathText);
 
 				ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
 				at.AddCommand(tempCommand);
-				this.EditingActionReceiver.Host.AddToHistory(at);
+				this.IActionReceiver.UndoRedoStack.ReturnToken(at);
 			}
 			else
 			{
@@ -219,17 +251,17 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		private float GetVerticalOffsetHotAngle(IxtadorPoint hotPointCoordinate, IxtadorPolyline basePath)
 		{
-			System.Collections.Generic.List<IxtadorPoint> pathPointList = TextUtil.GetPointList(basePath);
+			System.Collections.Generic.List<IxtadorPoint> pathPointList = basePath.Vertices;
 			int i = 0;
 			// With no position, node 0 is used, so the handles follow the first segment.
 			if (hotPointCoordinate != null)
 			{
-				i = TextUtil.GetPathNodeIndex(basePath, hotPointCoordinate);
+				i = PathTextUtil.FindProjectedPointSegment(basePath, hotPointCoordinate);
 			}
 			// The modulo takes the segment from node i to the next node and wraps the last node to
 			// the first. For example, with 4 points and i = 3 the segment runs from point 3 to
 			// point 0. Adding PI/2 turns the segment direction into its normal.
-			return (float)(MathUtil.GetAngle(pathPointList[i % pathPointList.Count], pathPointList[(i + 1) % pathPointList.Count]) + System.Math.PI / 2);
+			return (float)(IxtadorMath.LineAngle(pathPointList[i % pathPointList.Count], pathPointList[(i + 1) % pathPointList.Count]) + System.Math.PI / 2);
 		}
 
 		/// <summary>
@@ -237,13 +269,13 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		private float GetHorizontalOffsetHotAngle(IxtadorPoint hotPointCoordinate, IxtadorPolyline basePath)
 		{
-			System.Collections.Generic.List<IxtadorPoint> pathPointList = TextUtil.GetPointList(basePath);
+			System.Collections.Generic.List<IxtadorPoint> pathPointList = basePath.Vertices;
 			int i = 0;
 			if (hotPointCoordinate != null)
 			{
-				i = TextUtil.GetPathNodeIndex(basePath, hotPointCoordinate);
+				i = PathTextUtil.FindProjectedPointSegment(basePath, hotPointCoordinate);
 			}
-			return MathUtil.GetAngle(pathPointList[i % pathPointList.Count], pathPointList[(i + 1) % pathPointList.Count]);
+			return IxtadorMath.LineAngle(pathPointList[i % pathPointList.Count], pathPointList[(i + 1) % pathPointList.Count]);
 		}
 
 		private void InitLayCoincideLine(float angle)
@@ -251,21 +283,21 @@ namespace Ixtador.Forms.Cad.Edit
 			IxtadorPoint p = this.textPosition;
 			float dy = (float)System.Math.Sin(angle);
 			float dx = (float)System.Math.Cos(angle);
-			this.coincideLine = ShapeAllocator.Allocate(IxtadorShapeType.Line) as IxtadorLine;
+			this.coincideLine = ShapeFactory.CreateShape(IxtadorShapeType.Line) as IxtadorLine;
 			// The helper line is two units long and centred on textPosition. Only its direction
 			// matters, because foot points are projected onto its infinite extension.
-			ShapeFinder.SetX(ShapeFinder.GetStartPoint(this.coincideLine), ShapeFinder.GetX(p) - dx);
-			ShapeFinder.SetY(ShapeFinder.GetStartPoint(this.coincideLine), ShapeFinder.GetY(p) - dy);
-			ShapeFinder.SetX(ShapeFinder.GetEndPoint(this.coincideLine), ShapeFinder.GetX(p) + dx);
-			ShapeFinder.SetY(ShapeFinder.GetEndPoint(this.coincideLine), ShapeFinder.GetY(p) + dy);
+			this.coincideLine.StartPoint.X = p.X - dx;
+			this.coincideLine.StartPoint.Y = p.Y - dy;
+			this.coincideLine.EndPoint.X = p.X + dx;
+			this.coincideLine.EndPoint.Y = p.Y + dy;
 		}
 
 		private IxtadorPoint GetLaycCoincideLineTowardPoint(IxtadorPoint p)
 		{
-			float angle = MathUtil.GetAngle(ShapeFinder.GetStartPoint(this.coincideLine), ShapeFinder.GetEndPoint(this.coincideLine));
+			float angle = IxtadorMath.LineAngle(this.coincideLine.StartPoint, this.coincideLine.EndPoint);
 			// The mouse point is projected onto the helper line, so the vertical drag only follows
 			// motion along the handle direction.
-			return MathUtil.GetPerpendicularPoint(ShapeFinder.GetStartPoint(this.coincideLine), angle, p);
+			return IxtadorMath.ProjectOnAxis(this.coincideLine.StartPoint, angle, p);
 		}
 
 		private bool GetHorizontalOffsetHot(IxtadorPoint hotPoint, out float newOffset)
@@ -273,32 +305,32 @@ namespace Ixtador.Forms.Cad.Edit
 			bool b = false;
 			// If no foot point is found, newOffset keeps the current VerticalOffsetY and the
 			// method returns false.
-			newOffset = this.editingPathText.VerticalOffsetY;
+			newOffset = this.editingPathText.PathTextSpace;
 			this.perpendicularPoint = this.GetLaycCoincideLineTowardPoint(hotPoint);
 			if (this.perpendicularPoint != null)
 			{
 				b = true;
 
 				// 计算路径文本的垂直偏移值。
-				IxtadorLine baseLine = ShapeAllocator.Allocate(IxtadorShapeType.Line) as IxtadorLine;
+				IxtadorLine baseLine = ShapeFactory.CreateShape(IxtadorShapeType.Line) as IxtadorLine;
 				// baseLine passes through textPosition at right angles to the vertical handle, so
 				// it splits the plane into the handle's side and the opposite side.
-				ShapeFinder.SetX(ShapeFinder.GetStartPoint(baseLine), ShapeFinder.GetX(this.textPosition) + (float)Math.Cos(this.verticalOffsetAngle + Math.PI / 2));
-				ShapeFinder.SetY(ShapeFinder.GetStartPoint(baseLine), ShapeFinder.GetY(this.textPosition) + (float)Math.Sin(this.verticalOffsetAngle + Math.PI / 2));
-				ShapeFinder.SetX(ShapeFinder.GetEndPoint(baseLine), ShapeFinder.GetX(this.textPosition) - (float)Math.Cos(this.verticalOffsetAngle + Math.PI / 2));
-				ShapeFinder.SetY(ShapeFinder.GetEndPoint(baseLine), ShapeFinder.GetY(this.textPosition) - (float)Math.Sin(this.verticalOffsetAngle + Math.PI / 2));
-				LineEquation lineEquation = GeometryFinder.GetLineEquation(baseLine);
+				baseLine.StartPoint.X = this.textPosition.X + (float)Math.Cos(this.verticalOffsetAngle + Math.PI / 2);
+				baseLine.StartPoint.Y = this.textPosition.Y + (float)Math.Sin(this.verticalOffsetAngle + Math.PI / 2);
+				baseLine.EndPoint.X = this.textPosition.X - (float)Math.Cos(this.verticalOffsetAngle + Math.PI / 2);
+				baseLine.EndPoint.Y = this.textPosition.Y - (float)Math.Sin(this.verticalOffsetAngle + Math.PI / 2);
+				LineEquation lineEquation = new LineEquation(baseLine);
 				// Handle position is textPosition moved hotMarkLength along the angle. For
 				// example, (10,10) with length 8 and angle 0 gives (18,10). The same formula is
 				// repeated wherever handles are drawn or hit-tested, so all of these places must
 				// stay in step.
-				float dx = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
-				float dy = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+				float dx = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+				float dy = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
 				// preSide is the side of the line where the vertical handle is drawn; only its
 				// sign is used.
-				float preSide = (float)GeometryFinder.GetPointSideOfLine(lineEquation, dx, dy);
-				float currSide = (float)GeometryFinder.GetSignedDistance(lineEquation, this.perpendicularPoint);
-				float dis = GeometryFinder.GetPointToPointDistance(this.textPosition, this.perpendicularPoint);
+				float preSide = (float)lineEquation.SubstitutePoint(dx, dy);
+				float currSide = (float)lineEquation.SubstitutePoint(this.perpendicularPoint);
+				float dis = IxtadorMath.PointDistance(this.textPosition, this.perpendicularPoint);
 				// If the foot point is on the same side as the handle the offset is positive,
 				// otherwise negative. Its size is always the distance from textPosition to the
 				// foot point.
@@ -318,10 +350,10 @@ namespace Ixtador.Forms.Cad.Edit
 		private IxtadorPoint GetMoveVector()
 		{
 			IxtadorPoint moveVec = new IxtadorPoint();
-			float oldValue = this.editingPathText.VerticalOffsetY;
+			float oldValue = this.editingPathText.PathTextSpace;
 			//根据文本整体框架水平偏移点坐标获取出用来调整垂直偏移的点的坐标。
-			ShapeFinder.SetX(moveVec, ShapeFinder.GetX(this.textPosition) + oldValue * (float)Math.Cos(this.verticalOffsetAngle));
-			ShapeFinder.SetY(moveVec, ShapeFinder.GetY(this.textPosition) + oldValue * (float)Math.Sin(this.verticalOffsetAngle));
+			moveVec.X = this.textPosition.X + oldValue * (float)Math.Cos(this.verticalOffsetAngle);
+			moveVec.Y = this.textPosition.Y + oldValue * (float)Math.Sin(this.verticalOffsetAngle);
 
 			return moveVec;
 		}
@@ -331,33 +363,33 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		private static IxtadorPoint GetMovePoint(IxtadorPolyline line, IxtadorPoint p)
 		{
-			return GeometryFinder.GetPerpendicularPointFromPolyline(line, p);
+			return PolylineUtil.PointOnPolyline(line, PolylineUtil.FindPolylineParameterOfProjectedPointOnPolyline(line, p));
 		}
 
 		private void DrawVerticalOffsetMark(IShapeDraw graphics, int color)
 		{
-			float hotMarkBias = GraphicsConvertor.ConvertWorldSizeToGraphicsSize(this.EditingActionReceiver, this.EditingActionReceiver.Style.HotPointSize);
+			float hotMarkBias = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
-			graphics.SetColor(color);
+			graphics.SetDrawingColor(color);
 
-			float dx = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
-			float dy = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
-			graphics.DrawLine(ShapeFinder.GetX(this.textPosition), ShapeFinder.GetY(this.textPosition), dx, dy);
+			float dx = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+			float dy = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+			graphics.DrawLine(this.textPosition.X, this.textPosition.Y, dx, dy);
 
-			graphics.FillRotatedRectCenter(dx, dy, this.verticalOffsetAngle, hotMarkBias, color);
+			graphics.DrawHotspotArrow(dx, dy, this.verticalOffsetAngle, hotMarkBias, color);
 		}
 
 		private void DrawHorizontalOffsetMark(IShapeDraw graphics, int color)
 		{
-			float hotMarkBias = GraphicsConvertor.ConvertWorldSizeToGraphicsSize(this.EditingActionReceiver, this.EditingActionReceiver.Style.HotPointSize);
+			float hotMarkBias = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
-			graphics.SetColor(color);
+			graphics.SetDrawingColor(color);
 
-			float dx = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
-			float dy = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
-			graphics.DrawLine(ShapeFinder.GetX(this.textPosition), ShapeFinder.GetY(this.textPosition), dx, dy);
+			float dx = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
+			float dy = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
+			graphics.DrawLine(this.textPosition.X, this.textPosition.Y, dx, dy);
 
-			graphics.FillRotatedRectCenter(dx, dy, this.horizontalOffsetAngle, hotMarkBias, color);
+			graphics.DrawHotspotArrow(dx, dy, this.horizontalOffsetAngle, hotMarkBias, color);
 		}
 
 		/// <summary>
@@ -365,35 +397,37 @@ namespace Ixtador.Forms.Cad.Edit
 		/// </summary>
 		private void DrawPathOutline(IShapeDraw graphics)
 		{
-			if (!this.editingPathText.ShapeFixed)
+			if (!this.editingPathText.Associativity)
 			{
-				graphics.SetXorMode();
-				graphics.SetColor(this.EditingActionReceiver.Style.ShapeColor);
-				graphics.DrawShape(this.editingPathText.EditingSingleShape);
-				graphics.SetNormalMode();
+				graphics.EnableDashMode();
+				graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
+				graphics.DrawShape(this.editingPathText.Path);
+				graphics.DisableDashMode();
 			}
 		}
 
 		private void OnAddToLabelButtonClick(object sender, EventArgs e)
 		{
-			// The flag is changed before the commands are built, so they see the text as no longer
-			// movable on its own.
-			this.editingPathText.CanMoveIndependently = false;
-			ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.MoveAlignmentPointToTextBase));
-			IxtadorShape shape = this.editingPathText.EditingSingleShape;
-			// The text gets a clone as its shape, so the original object stays available as the
-			// old value for the update command.
-			this.editingPathText.EditingSingleShape = shape.Clone();
-			IList<ICommand> removeTicketCommands = this.EditingActionReceiver.Ticket.Labels.CreateRemoveCommands(this.editingPathText, this.EditingActionReceiver.Pen);
-			ICommand updateCommand = this.EditingActionReceiver.Pen.CreateUpdateShapeCommand(this.EditingActionReceiver.Ticket, this.editingPathText, shape, this.editingPathText.EditingSingleShape);
+			// The snapshot is taken first, so undo gives back the text bound to its path.
+			IxtadorPathText oldPathText = (IxtadorPathText)this.editingPathText.Clone();
+			// The text stops following the path before the commands are built, so they see it as
+			// a text of its own.
+			this.editingPathText.Associativity = false;
+			ActionToken at = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.MoveAlignmentPointToTextBase);
+			IxtadorShape shape = this.editingPathText.Path;
+			// The text gets a clone as its shape, so the original path shape stays with the
+			// drawing and in the snapshot.
+			this.editingPathText.Path = shape.Clone();
+			IList<ICommand> removeTicketCommands = this.IActionReceiver.Document.ShapeAssociations.UnregisterAssociatedShape(this.editingPathText, this.IActionReceiver.UndoRedoTargetDocumentId);
+			ICommand updateCommand = this.CreatePathShapeCommand(oldPathText, this.editingPathText);
 
-			at.AddCommands(removeTicketCommands);
+			at.AddCommand(removeTicketCommands);
 			at.AddCommand(updateCommand);
 
-			this.NotifyEditing(new EditingCompleteEventArgs(false, true));
-			this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
-			this.EditingActionReceiver.PublishToChild(this.editingPathText);
-			this.EditingActionReceiver.Host.AddToHistory(at);
+			this.PerformActionCompleted(new ActionResultEventArgs(false, true));
+			this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+			this.IActionReceiver.ShapePropertyChanged(this.editingPathText);
+			this.IActionReceiver.UndoRedoStack.ReturnToken(at);
 		}
 
 		private void OnMoveToLegendButtonClick(object sender, EventArgs e)
@@ -403,31 +437,31 @@ namespace Ixtador.Forms.Cad.Edit
 
 		private ICommand CreatePathShapeCommand(IxtadorPathText oldShape, IxtadorPathText newShape)
 		{
-			CompositeIndex index = this.EditingActionReceiver.GetCompositeIndex(newShape);
+			CompositeIndex index = this.IActionReceiver.FindShapeIndex(newShape);
 			// Without a composite index no update command can be built, so the edit throws instead
 			// of recording an incomplete undo entry.
 			if (index == null)
 			{
-				throw new ArgumentException(Resource.GetString(StringId.ShapeParentZeroErrorFormat), Resource.GetString(StringId.FindShapeFatherError));
+				throw new ArgumentException(Strings.ShapeParentZeroErrorFormat, Strings.FindShapeFatherError);
 			}
-			ICommand tempCommand = this.EditingActionReceiver.Pen.CreateUpdateShapeCommand(newShape, oldShape, index.ChildIndex, index.RedundentIndex);
+			ICommand tempCommand = new PathTextPropertyChangeCmd(this.IActionReceiver.UndoRedoTargetDocumentId, newShape, oldShape, index.ShapeIndex, index.LayerIndex);
 			return tempCommand;
 		}
 
 		public override void Initialize(IActionReceiver actReceiver)
 		{
-			float distance = GraphicsConvertor.ConvertWorldSizeToGraphicsSize(actReceiver, actReceiver.Style.HotPointSize);
+			float distance = actReceiver.DistanceToReal(actReceiver.Environment.HotspotPixelSize);
 			// Handles sit twice the hot point size away from the text start, converted from world
 			// size to graphics size.
 			this.hotMarkLength = 2 * distance;
-			this.InitializeEditingAction(actReceiver);
+			base.Initialize(actReceiver);
 		}
 
 		public override void Draw(IShapeDraw graphics)
 		{
-			int movingColor = this.EditingActionReceiver.Style.ActionActiveColor;
-			int actionColor = this.EditingActionReceiver.Style.EditingActionColor;
-			float distance = GraphicsConvertor.ConvertWorldSizeToGraphicsSize(this.EditingActionReceiver, this.EditingActionReceiver.Style.HotPointSize);
+			int movingColor = this.IActionReceiver.Environment.EditableHotspotColor;
+			int actionColor = this.IActionReceiver.Environment.EditingSelectedHotspotColor;
+			float distance = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 			// This is recomputed on every draw so the handle distance follows the current view
 			// scale.
 			this.hotMarkLength = 2 * distance;
@@ -442,14 +476,14 @@ namespace Ixtador.Forms.Cad.Edit
 						this.DrawVerticalOffsetMark(graphics, movingColor);
 					}
 					this.DrawHorizontalOffsetMark(graphics, movingColor);
-					if (!this.editingPathText.ShapeFixed)
+					if (!this.editingPathText.Associativity)
 					{
 						this.DrawPathOutline(graphics);
 					}
 				}
 			}
 
-			graphics.SetColor(this.EditingActionReceiver.Style.ShapeColor);
+			graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 			switch (this.state)
 			{
 				case EditingState.DraggingHorizontalOffset:
@@ -462,9 +496,9 @@ namespace Ixtador.Forms.Cad.Edit
 					{
 						graphics.DrawShape(this.previewPathText);
 						// The helper line is hatched in ClearColor.
-						graphics.SetColor(ClearColor);
+						graphics.SetDrawingColor(this.IActionReceiver.Environment.ActionGuidesAndTextColor);
 						if (this.coincideLine != null)
-							graphics.HatchLine(this.coincideLine);
+							graphics.DrawDashLine(this.coincideLine);
 						// The vertical handle is only drawn once a foot point has been found.
 						if (this.perpendicularPoint != null)
 						{
@@ -475,24 +509,24 @@ namespace Ixtador.Forms.Cad.Edit
 				case EditingState.MovingText:
 					{
 						graphics.DrawShape(this.previewPathText);
-						graphics.SetXorMode();
-						graphics.DrawShape(this.previewPathText.EditingSingleShape);
-						graphics.SetNormalMode();
+						graphics.EnableDashMode();
+						graphics.DrawShape(this.previewPathText.Path);
+						graphics.DisableDashMode();
 						break;
 					}
 				case EditingState.None:
 					{
 						graphics.DrawShape(this.editingPathText);
-						if (!this.editingPathText.ShapeFixed)
+						if (!this.editingPathText.Associativity)
 						{
-							base.DrawHotspots(graphics, false);
-							base.DrawMovingShapes(graphics, this.editingPathText);
+							this.DrawRotationSupportedHotspots(graphics, false);
+							this.DrawEditingShapeBoundary(graphics, this.editingPathText);
 						}
 						break;
 					}
 				case EditingState.Rotating:
 					{
-						base.DrawHotspots(graphics, true);
+						this.DrawRotationSupportedHotspots(graphics, true);
 						break;
 					}
 			}
@@ -503,24 +537,24 @@ namespace Ixtador.Forms.Cad.Edit
 			base.AppendToContextMenu(menus);
 			if (menus == null)
 			{
-				throw new ArgumentNullException(Resource.GetString(StringId.MenusIsNull));
+				throw new ArgumentNullException(Strings.MenusIsNull);
 			}
 			// Menu items are created once and reused each time the menu opens.
-			if (this.editingPathText.ShapeFixed && this.addToLabelMenuItem == null)
+			if (this.editingPathText.Associativity && this.addToLabelMenuItem == null)
 			{
-				this.addToLabelMenuItem = ContextMenuItemConstructorHelper.CreateFromResource(StringId.AddToLocalText,
-					StringId.AddToLocalTextToolTip, new EventHandler(this.OnAddToLabelButtonClick));
+				this.addToLabelMenuItem = new ContextMenuItemInfo(Strings.AddToLocalText,
+					Strings.AddToLocalTextToolTip, new EventHandler(this.OnAddToLabelButtonClick));
 			}
 			// No edit entries are offered during rotation.
-			if (this.IsShallSelected(this.editingPathText) && this.state != EditingState.Rotating)
+			if (this.IsShapeEditable(this.editingPathText) && this.state != EditingState.Rotating)
 			{
 				if (this.editMenuItem == null)
 				{
-					this.editMenuItem = ContextMenuItemConstructorHelper.CreateFromResource(StringId.EditPathText,
-						StringId.EditPathTextToolTip, new EventHandler(this.OnMoveToLegendButtonClick));
+					this.editMenuItem = new ContextMenuItemInfo(Strings.EditPathText,
+						Strings.EditPathTextToolTip, new EventHandler(this.OnMoveToLegendButtonClick));
 				}
 				menus.Add(this.editMenuItem);
-				if (this.editingPathText.ShapeFixed)
+				if (this.editingPathText.Associativity)
 				{
 					// The label entry is only offered for fixed texts, the same condition under
 					// which it is created.
@@ -533,7 +567,7 @@ namespace Ixtador.Forms.Cad.Edit
 		{
 			if (keyEventArgs == null)
 			{
-				throw new ArgumentNullException(Resource.GetString(StringId.KeyEventArgsIsNull));
+				throw new ArgumentNullException(Strings.KeyEventArgsIsNull);
 			}
 			if (keyEventArgs.KeyCode == Keys.Escape)
 			{
@@ -543,21 +577,21 @@ namespace Ixtador.Forms.Cad.Edit
 					{
 						// The dialog is force-closed before the state is reset, because the
 						// DialogShowing check needs the old state.
-						this.editingDialog.CloseForce();
+						this.editingDialog.CloseForm();
 					}
 					// Escape only cancels when some editing state is active. Other keys are passed
 					// on.
 					this.state = EditingState.None;
-					this.NotifyEditing(new EditingCancelingEventArgs(true));
-					this.EditingActionReceiver.Cursor = CanvasCursors.FromType(CanvasCursorType.Selecting);
-					this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+					this.PerformActionCompleted(new ActionResultEventArgs(true));
+					this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+					this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 					keyEventArgs.Handled = true;
 					return;
 				}
 			}
 			else
 			{
-				this.NotifyKeyDown(keyEventArgs, this.editingPathText);
+				this.Nudge(keyEventArgs, this.editingPathText);
 			}
 		}
 
@@ -568,10 +602,10 @@ namespace Ixtador.Forms.Cad.Edit
 		{
 			if (mouseEventArgs == null)
 			{
-				throw new ArgumentNullException(Resource.GetString(StringId.MouseEventArgsIsNull));
+				throw new ArgumentNullException(Strings.MouseEventArgsIsNull);
 			}
 
-			if (this.IsShallSelected(this.editingPathText))
+			if (this.IsShapeEditable(this.editingPathText))
 			{
 				if (mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left)
 				{
@@ -581,29 +615,28 @@ namespace Ixtador.Forms.Cad.Edit
 						{
 							//双击，打开属性对话框
 							IxtadorShape oldShape = this.editingPathText.Clone();
-							this.editingDialog = (ITextEditingDialog)this.EditingActionReceiver.DialogFactory.CreateDialog(CanvasDialogType.PathTextEditing);
-							this.editingDialog.SetArgument(this.EditingActionReceiver);
-							this.editingDialog.SetValues(this.editingPathText);
+							this.editingDialog = (ITextEditingDialog)this.IActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.PathTextEditing);
+							this.editingDialog.Initialize(this.IActionReceiver);
+							this.editingDialog.SetTextShape(this.editingPathText);
 							// The double-click dialog hides the legend button. Edit(), reached
 							// from the menu, leaves it as it is.
-							this.editingDialog.ApplyToLegendButton = false;
 							this.state = EditingState.DialogShowing;
 							// ShowDialog blocks, so the state stays DialogShowing until the dialog
 							// closes. Escape and Terminate use that state to force it closed.
-							if (this.editingDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+							if (this.editingDialog.ShowFormModal() == System.Windows.Forms.DialogResult.OK)
 							{
 								this.state = EditingState.None;
 
-								ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.EditPathText));
-								this.editingPathText.Text = this.editingDialog.Text;
-								this.editingPathText.CompositeToSingle();
-								this.NotifyEditing(new EditingCompleteEventArgs(false, true));
-								this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
-								this.EditingActionReceiver.PublishToChild(this.editingPathText);
+								ActionToken at = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.EditPathText);
+								this.editingPathText.Text = this.editingDialog.GenerateRtf();
+								this.editingPathText.InvalidateLoadedData();
+								this.PerformActionCompleted(new ActionResultEventArgs(false, true));
+								this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+								this.IActionReceiver.ShapePropertyChanged(this.editingPathText);
 
 								ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
 								at.AddCommand(tempCommand);
-								this.EditingActionReceiver.Host.AddToHistory(at);
+								this.IActionReceiver.UndoRedoStack.ReturnToken(at);
 							}
 							else
 							{
@@ -616,63 +649,63 @@ namespace Ixtador.Forms.Cad.Edit
 						}
 						else
 						{
-							float angle1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
-							float angle2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
-							float offset1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
-							float offset2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
+							float angle1 = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+							float angle2 = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+							float offset1 = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
+							float offset2 = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
 
 							// Rotation is checked first, then the vertical handle, then the
 							// horizontal one. Where these overlap, the earlier one wins.
-							if (!this.editingPathText.ShapeFixed && this.NotifyRotationStart(mouseEventArgs))
+							if (!this.editingPathText.Associativity && this.CanRotate(mouseEventArgs))
 							{
 								this.state = EditingState.Rotating;
 								mouseEventArgs.Handled = true;
 							}
-							else if (this.enableDistanceToPathShapeEditing && this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, angle1, angle2))
+							else if (this.enableDistanceToPathShapeEditing && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, angle1, angle2))
 							{
 								this.state = EditingState.DraggingVerticalOffset;
 								this.InitLayCoincideLine(this.verticalOffsetAngle);
 								IxtadorPoint tempPoint = this.GetMoveVector();
 								// The view is centred on the point at the current vertical offset
 								// along the handle direction.
-								this.EditingActionReceiver.CenterViewToWorld(ShapeFinder.GetX(tempPoint), ShapeFinder.GetY(tempPoint));
+								this.IActionReceiver.SetCursorPosition(tempPoint.X, tempPoint.Y);
 								mouseEventArgs.Handled = true;
 							}
-							else if (this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, offset1, offset2))
+							else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, offset1, offset2))
 							{
 								this.state = EditingState.DraggingHorizontalOffset;
-								IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+								IxtadorPoint refPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
 								IxtadorPoint p = PathTextEditingAction.GetMovePoint(this.basePath, refPoint);
 								if (p != null)
 								{
-									this.dragStartDistance = ShapeFinder.GetDistanceToStart(this.basePath, p);
+									this.dragStartDistance = PathTextUtil.FindOffsetOfTheGivenPointAlongThePolyline(this.basePath, p);
 								}
 								// The start distance is only updated when a foot point on the path
 								// is found; otherwise the value from an earlier drag remains.
 								mouseEventArgs.Handled = true;
-								this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+								this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 							}
 							else if ((Control.ModifierKeys & Keys.Shift) == 0)
 							{
-								if (this.IsPointOnShape(mouseEventArgs.X, mouseEventArgs.Y))
+								if (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y))
 								{
-									if (!this.editingPathText.ShapeFixed)
+									if (!this.editingPathText.Associativity)
 									{
 										this.state = EditingState.MovingText;
-										this.dragStartPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+										this.dragStartPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
 										mouseEventArgs.Handled = true;
 									}
 									else
 									{
 										this.state = EditingState.DraggingHorizontalOffset;
-										IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+										IxtadorPoint refPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
 										IxtadorPoint p = PathTextEditingAction.GetMovePoint(this.basePath, refPoint);
 										if (p != null)
 										{
-											this.dragStartDistance = ShapeFinder.GetDistanceToStart(this.basePath, p);
+											this.dragStartDistance = PathTextUtil.FindOffsetOfTheGivenPointAlongThePolyline(this.basePath, p);
 										}
 										mouseEventArgs.Handled = true;
-										this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+										this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 									}
 								}
 							}
@@ -690,11 +723,11 @@ namespace Ixtador.Forms.Cad.Edit
 		{
 			if (mouseEventArgs == null)
 			{
-				throw new ArgumentNullException(Resource.GetString(StringId.MouseEventArgsIsNull));
+				throw new ArgumentNullException(Strings.MouseEventArgsIsNull);
 			}
 			if (this.state == EditingState.DraggingHorizontalOffset)
 			{
-				IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+				IxtadorPoint refPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
 				IxtadorPoint p = PathTextEditingAction.GetMovePoint(this.basePath, refPoint);
 				if (p != null)
 				{
@@ -702,10 +735,10 @@ namespace Ixtador.Forms.Cad.Edit
 					// from dragStartDistance is applied to the original offset once and never adds
 					// up across moves.
 					this.previewPathText = (IxtadorPathText)this.editingPathText.Clone();
-					float distanceToStart = ShapeFinder.GetDistanceToStart(this.basePath, p);
+					float distanceToStart = PathTextUtil.FindOffsetOfTheGivenPointAlongThePolyline(this.basePath, p);
 					// The new offset is the stored offset plus how far the mouse's foot point has
 					// moved along the path since the drag began.
-					float old = this.previewPathText.PathOffsetX + distanceToStart - this.dragStartDistance;
+					float old = this.previewPathText.StartOffset + distanceToStart - this.dragStartDistance;
 					// Wrap an offset that runs past the end back onto the path, e.g. with
 					// pathLength 100 a raw offset of 250 becomes 50. The pathLength > 0 guard
 					// stops this loop from running forever on a zero-length path.
@@ -717,59 +750,59 @@ namespace Ixtador.Forms.Cad.Edit
 					// 0 instead of wrapping.
 					if (old >= 0)
 					{
-						this.previewPathText.PathOffsetX = old;
+						this.previewPathText.StartOffset = old;
 					}
 					else
 					{
-						this.previewPathText.PathOffsetX = 0;
+						this.previewPathText.StartOffset = 0;
 					}
 				}
 			}
 			else if (this.state == EditingState.DraggingVerticalOffset)
 			{
-				IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+				IxtadorPoint refPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
 				float temp;
 				if (this.GetHorizontalOffsetHot(refPoint, out temp))
 				{
-					this.previewPathText.VerticalOffsetY = temp;
+					this.previewPathText.PathTextSpace = temp;
 				}
 			}
 			else if (this.state == EditingState.MovingText)
 			{
-				float cx = mouseEventArgs.X - ShapeFinder.GetX(this.dragStartPoint);
-				float cy = mouseEventArgs.Y - ShapeFinder.GetY(this.dragStartPoint);
+				float cx = mouseEventArgs.X - this.dragStartPoint.X;
+				float cy = mouseEventArgs.Y - this.dragStartPoint.Y;
 				// A zero delta leaves the previous preview in place instead of recloning it.
 				if (cx != 0f || cy != 0f)
 				{
 					this.previewPathText = (IxtadorPathText)this.editingPathText.Clone();
-					ShapeEditor.MoveShape(this.previewPathText.EditingSingleShape, cx, cy);
+					this.previewPathText.Path.Move(cx, cy);
 				}
 
-				this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ActionLayers);
+				this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 			}
 
 			//设置鼠标指针是否为拖动形状的样子。
-			if ((this.EditingActionReceiver.Style.ShouldSelectCoveredSymbol && this.IsPointOnShape(mouseEventArgs.X, mouseEventArgs.Y) && !this.IsPointOnHandle(mouseEventArgs.X, mouseEventArgs.Y)) || this.state == EditingState.MovingText)
+			if ((this.IActionReceiver.Environment.AllowEditing && this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)) || this.state == EditingState.MovingText)
 			{
-				this.EditingActionReceiver.Cursor = CanvasCursors.FromType(CanvasCursorType.Moving);
+				this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
 			}
 			else
 			{
-				this.EditingActionReceiver.Cursor = CanvasCursors.FromType(CanvasCursorType.Selecting);
+				this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 			}
 			mouseEventArgs.Handled = true;
-			this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ActionLayers);
+			this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 		}
 
 		public override void MouseUp(CanvasMouseEventArgs mouseEventArgs)
 		{
 			if (mouseEventArgs == null)
 			{
-				throw new ArgumentNullException(Resource.GetString(StringId.MouseEventArgsIsNull));
+				throw new ArgumentNullException(Strings.MouseEventArgsIsNull);
 			}
 			if (this.state == EditingState.DraggingHorizontalOffset)
 			{
-				IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+				IxtadorPoint refPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
 				IxtadorPoint p = PathTextEditingAction.GetMovePoint(this.basePath, refPoint);
 				if (p != null)
 				{
@@ -778,30 +811,30 @@ namespace Ixtador.Forms.Cad.Edit
 					// old value.
 					IxtadorShape oldShape = this.editingPathText.Clone();
 
-					ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.EditPathTextTopic));
-					float distanceToStart = ShapeFinder.GetDistanceToStart(this.basePath, p);
+					ActionToken at = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.EditPathTextTopic);
+					float distanceToStart = PathTextUtil.FindOffsetOfTheGivenPointAlongThePolyline(this.basePath, p);
 					// The same wrap-and-clamp as the MouseMove preview, so the committed offset
 					// matches what was shown while dragging.
-					float old = this.editingPathText.PathOffsetX + distanceToStart - this.dragStartDistance;
+					float old = this.editingPathText.StartOffset + distanceToStart - this.dragStartDistance;
 					while (this.pathLength > 0 && old >= this.pathLength)
 					{
 						old = old - this.pathLength;
 					}
 					if (old >= 0)
 					{
-						this.editingPathText.PathOffsetX = old;
+						this.editingPathText.StartOffset = old;
 					}
 					else
 					{
-						this.editingPathText.PathOffsetX = 0;
+						this.editingPathText.StartOffset = 0;
 					}
 
 					this.InvalidateLayout();
-					this.EditingActionReceiver.PublishToChild(this.editingPathText);
+					this.IActionReceiver.ShapePropertyChanged(this.editingPathText);
 
 					ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
 					at.AddCommand(tempCommand);
-					this.EditingActionReceiver.Host.AddToHistory(at);
+					this.IActionReceiver.UndoRedoStack.ReturnToken(at);
 				}
 				else
 				{
@@ -812,23 +845,23 @@ namespace Ixtador.Forms.Cad.Edit
 			}
 			else if (this.state == EditingState.DraggingVerticalOffset)
 			{
-				IxtadorPoint refPoint = GeometryFinder.GetPoint(mouseEventArgs.X, mouseEventArgs.Y);
+				IxtadorPoint refPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
 				// The initial value is overwritten by the out parameter; the result is only used
 				// when the call returns true.
-				float temp = this.editingPathText.VerticalOffsetY;
+				float temp = this.editingPathText.PathTextSpace;
 				if (this.GetHorizontalOffsetHot(refPoint, out temp))
 				{
 					this.state = EditingState.None;
 					IxtadorShape oldShape = this.editingPathText.Clone();
 
-					ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.EditPathTextTopic));
-					this.editingPathText.VerticalOffsetY = temp;
+					ActionToken at = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.EditPathTextTopic);
+					this.editingPathText.PathTextSpace = temp;
 					this.InvalidateLayout();
-					this.EditingActionReceiver.PublishToChild(this.editingPathText);
+					this.IActionReceiver.ShapePropertyChanged(this.editingPathText);
 
 					ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
 					at.AddCommand(tempCommand);
-					this.EditingActionReceiver.Host.AddToHistory(at);
+					this.IActionReceiver.UndoRedoStack.ReturnToken(at);
 				}
 				else
 				{
@@ -840,32 +873,32 @@ namespace Ixtador.Forms.Cad.Edit
 			if (this.state == EditingState.MovingText)
 			{
 				this.state = EditingState.None;
-				float cx = mouseEventArgs.X - ShapeFinder.GetX(this.dragStartPoint);
-				float cy = mouseEventArgs.Y - ShapeFinder.GetY(this.dragStartPoint);
+				float cx = mouseEventArgs.X - this.dragStartPoint.X;
+				float cy = mouseEventArgs.Y - this.dragStartPoint.Y;
 				// A click with no movement adds no history entry.
 				if (cx != 0f || cy != 0f)
 				{
 					// The clone is taken before the move so undo can restore the position.
 					IxtadorShape oldShape = this.editingPathText.Clone();
 
-					ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.EditPathTextTopic));
-					ShapeEditor.MoveShape(this.editingPathText.EditingSingleShape, cx, cy);
+					ActionToken at = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.EditPathTextTopic);
+					this.editingPathText.Path.Move(cx, cy);
 					// CompositeToSingle follows the move of EditingSingleShape, as it does after
 					// dialog edits.
-					this.editingPathText.CompositeToSingle();
-					this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+					this.editingPathText.InvalidateLoadedData();
+					this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
 					this.InvalidateLayout();
-					this.EditingActionReceiver.PublishToChild(this.editingPathText);
+					this.IActionReceiver.ShapePropertyChanged(this.editingPathText);
 
 					ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
 					at.AddCommand(tempCommand);
-					this.EditingActionReceiver.Host.AddToHistory(at);
+					this.IActionReceiver.UndoRedoStack.ReturnToken(at);
 				}
 			}
 
 			mouseEventArgs.Handled = true;
-			this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ActionLayers);
+			this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 		}
 
 		public override void MouseWheel(CanvasMouseEventArgs mouseEventArgs)
@@ -875,13 +908,13 @@ namespace Ixtador.Forms.Cad.Edit
 		{
 			if (this.state == EditingState.DialogShowing)
 			{
-				this.editingDialog.CloseForce();
+				this.editingDialog.CloseForm();
 			}
 			this.state = EditingState.None;
-			this.EditingActionReceiver.Cursor = CanvasCursors.FromType(CanvasCursorType.Selecting);
+			this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 
-			this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
-			this.NotifyEditing(new EditingCompleteEventArgs(true, false));
+			this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+			this.PerformActionCompleted(new ActionResultEventArgs(true, false));
 		}
 
 		public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
@@ -891,42 +924,42 @@ namespace Ixtador.Forms.Cad.Edit
 		{
 			bool result = false;
 
-			float angle1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
-			float angle2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
-			float offset1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
-			float offset2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
-			if (this.IsShallSelected(this.editingPathText))
+			float angle1 = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+			float angle2 = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+			float offset1 = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
+			float offset2 = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
+			if (this.IsShapeEditable(this.editingPathText))
 			{
 				// Hotspot 0 is the vertical handle and 1 is the horizontal one. With one hotspot
 				// already selected, only a click on that same handle toggles it again.
-				if (this.SelectedHotspotsList.Count == 0)
+				if (this.SelectedHotspots.Count == 0)
 				{
-					if (this.IsPointEqualsHandle(x, y, angle1, angle2))
+					if (this.OnHotspot(x, y, angle1, angle2))
 					{
-						this.SelectHotspot(0);
+						this.ToggleHotspot(0);
 						result = true;
 					}
-					else if (this.IsPointEqualsHandle(x, y, offset1, offset2))
+					else if (this.OnHotspot(x, y, offset1, offset2))
 					{
-						this.SelectHotspot(1);
+						this.ToggleHotspot(1);
 						result = true;
 					}
 				}
-				else if (this.SelectedHotspotsList.Count == 1)
+				else if (this.SelectedHotspots.Count == 1)
 				{
-					if (this.IsPointEqualsHandle(x, y, angle1, angle2))
+					if (this.OnHotspot(x, y, angle1, angle2))
 					{
-						if (this.SelectedHotspotsList[0].HotspotIndex == 0)
+						if (this.SelectedHotspots[0].HotspotId == 0)
 						{
-							this.SelectHotspot(0);
+							this.ToggleHotspot(0);
 							result = true;
 						}
 					}
-					else if (this.IsPointEqualsHandle(x, y, offset1, offset2))
+					else if (this.OnHotspot(x, y, offset1, offset2))
 					{
-						if (this.SelectedHotspotsList[0].HotspotIndex == 1)
+						if (this.SelectedHotspots[0].HotspotId == 1)
 						{
-							this.SelectHotspot(1);
+							this.ToggleHotspot(1);
 							result = true;
 						}
 					}
@@ -939,42 +972,42 @@ namespace Ixtador.Forms.Cad.Edit
 		{
 			if (mouseEventArgs == null)
 			{
-				throw new ArgumentNullException(Resource.GetString(StringId.MouseEventArgsIsNull));
+				throw new ArgumentNullException(Strings.MouseEventArgsIsNull);
 			}
 			bool result = false;
-			if (this.IsShallSelected(this.editingPathText))
+			if (this.IsShapeEditable(this.editingPathText))
 			{
-				float angle1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
-				float angle2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
-				float offset1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
-				float offset2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
-				if (this.SelectedHotspotsList.Count == 0)
+				float angle1 = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+				float angle2 = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+				float offset1 = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
+				float offset2 = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
+				if (this.SelectedHotspots.Count == 0)
 				{
-					if (this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, angle1, angle2))
+					if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, angle1, angle2))
 					{
-						this.AddHotspotToSelection(0);
+						this.AddHotspot(0);
 						result = true;
 					}
-					else if (this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, offset1, offset2))
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, offset1, offset2))
 					{
-						this.AddHotspotToSelection(1);
+						this.AddHotspot(1);
 						result = true;
 					}
 				}
-				else if (this.SelectedHotspotsList.Count == 1)
+				else if (this.SelectedHotspots.Count == 1)
 				{
 					// With one hotspot already selected, a click on that same handle reports
 					// success but adds nothing.
-					if (this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, angle1, angle2))
+					if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, angle1, angle2))
 					{
-						if (this.SelectedHotspotsList[0].HotspotIndex == 0)
+						if (this.SelectedHotspots[0].HotspotId == 0)
 						{
 							result = true;
 						}
 					}
-					else if (this.IsPointEqualsHandle(mouseEventArgs.X, mouseEventArgs.Y, offset1, offset2))
+					else if (this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, offset1, offset2))
 					{
-						if (this.SelectedHotspotsList[0].HotspotIndex == 1)
+						if (this.SelectedHotspots[0].HotspotId == 1)
 						{
 							result = true;
 						}
@@ -992,13 +1025,13 @@ namespace Ixtador.Forms.Cad.Edit
 
 		public override bool OnShape(float x, float y)
 		{
-			float distance = ShapeFinder.GetDistanceToPoint(this.editingPathText, GeometryFinder.GetPoint(x, y));
+			float distance = this.editingPathText.ShortestDistanceFromPoint(new IxtadorPoint(x, y));
 
 			// A distance of exactly 0 counts as off the shape; any positive distance within half
 			// the cursor test size counts as on it.
 			if (distance > 0)
 			{
-				return (distance <= GraphicsConvertor.ConvertWorldSizeToGraphicsSize(this.EditingActionReceiver, this.EditingActionReceiver.Style.ShapeOnTestCursorSize) / 2);
+				return (distance <= this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance) / 2);
 			}
 			else
 			{
@@ -1008,15 +1041,15 @@ namespace Ixtador.Forms.Cad.Edit
 
 		public override bool OnHotspots(float x, float y)
 		{
-			float angle1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
-			float angle2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
-			float offset1 = ShapeFinder.GetX(this.textPosition) + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
-			float offset2 = ShapeFinder.GetY(this.textPosition) + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
-			if (this.IsPointEqualsHandle(x, y, angle1, angle2))
+			float angle1 = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.verticalOffsetAngle);
+			float angle2 = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.verticalOffsetAngle);
+			float offset1 = this.textPosition.X + this.hotMarkLength * (float)Math.Cos(this.horizontalOffsetAngle);
+			float offset2 = this.textPosition.Y + this.hotMarkLength * (float)Math.Sin(this.horizontalOffsetAngle);
+			if (this.OnHotspot(x, y, angle1, angle2))
 			{
 				return true;
 			}
-			if (this.IsPointEqualsHandle(x, y, offset1, offset2))
+			if (this.OnHotspot(x, y, offset1, offset2))
 			{
 				return true;
 			}
@@ -1025,30 +1058,30 @@ namespace Ixtador.Forms.Cad.Edit
 		}
 		public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
 		{
-			if (this.IsShallSelected(this.editingPathText))
+			if (this.IsShapeEditable(this.editingPathText))
 			{
-				if (!this.editingPathText.ShapeFixed)
+				if (!this.editingPathText.Associativity)
 				{
 					// The old state is cloned before the move so the command can undo it.
 					IxtadorShape oldShape = this.editingPathText.Clone();
-					ShapeEditor.MoveShape(this.editingPathText, dx, dy);
+					this.editingPathText.Move(dx, dy);
 					ICommand tempCommand = this.CreatePathShapeCommand(oldShape as IxtadorPathText, this.editingPathText);
-					this.AddCommandToList(undoCommands, tempCommand);
+					undoCommands.Add(tempCommand);
 				}
 			}
 		}
 
 		public override void DrawMovingShapes(IShapeDraw graphics, float dx, float dy)
 		{
-			if (this.IsShallSelected(this.editingPathText))
+			if (this.IsShapeEditable(this.editingPathText))
 			{
-				if (!this.editingPathText.ShapeFixed)
+				if (!this.editingPathText.Associativity)
 				{
-					graphics.SetColor(this.EditingActionReceiver.Style.ShapeColor);
+					graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 					// The moved copy is only for display; the text itself stays in place until
 					// MoveShape commits it.
 					IxtadorPathText offsetShape = (IxtadorPathText)this.editingPathText.Clone();
-					ShapeEditor.MoveShape(offsetShape, dx, dy);
+					offsetShape.Move(dx, dy);
 					graphics.DrawShape(offsetShape);
 				}
 			}
@@ -1059,35 +1092,35 @@ namespace Ixtador.Forms.Cad.Edit
 			// RotationCompleted is a separate state, so Draw's None branch does not draw handles
 			// right after a rotation.
 			this.state = EditingState.RotationCompleted;
-			ActionToken at = this.EditingActionReceiver.Host.CreateActionToken(this.EditingActionReceiver.DataCanvas, Resource.GetString(StringId.RotatePathText));
+			ActionToken at = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.RotatePathText);
 			IxtadorShape oldShape = this.editingPathText.Clone();
 			// The committed rotation uses RotationBoundsRefPoint, not the point passed to
 			// DrawRotation.
-			ShapeEditor.RotateShape(this.editingPathText, rotationAngle, this.RotationBoundsRefPoint);
-			this.EditingActionReceiver.InvalidateDrawing(InvalidateViewLevels.ShapeLayers);
+			this.editingPathText.Rotate(rotationAngle, this.RotationRefPoint);
+			this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 			this.InvalidateLayout();
-			this.EditingActionReceiver.PublishToChild(this.editingPathText);
+			this.IActionReceiver.ShapePropertyChanged(this.editingPathText);
 
-			ICommand tempCommand = this.CreateUpdateShapeCommand(oldShape, this.editingPathText);
+			ICommand tempCommand = this.CreateShapePropertyChangedCmd(oldShape, this.editingPathText);
 			at.AddCommand(tempCommand);
-			this.EditingActionReceiver.Host.AddToHistory(at);
+			this.IActionReceiver.UndoRedoStack.ReturnToken(at);
 		}
 
 		public override void DrawRotation(IShapeDraw graphics, float rotationAngle, IxtadorPoint rotationRefPoint)
 		{
-			if (!this.editingPathText.ShapeFixed)
+			if (!this.editingPathText.Associativity)
 			{
-				int shapeColor = this.EditingActionReceiver.Style.ShapeColor;
+				int shapeColor = this.IActionReceiver.Environment.EditingShapeColor;
 
 				// The preview is rotated only by the change since the last draw, because it keeps
 				// its earlier rotation between calls.
-				ShapeEditor.RotateShape(this.previewPathText, rotationAngle - this.lastRotationAngle, rotationRefPoint);
-				graphics.SetColor(shapeColor);
+				this.previewPathText.Rotate(rotationAngle - this.lastRotationAngle, rotationRefPoint);
+				graphics.SetDrawingColor(shapeColor);
 
 				graphics.DrawShape(this.previewPathText);
-				graphics.SetXorMode();
-				graphics.DrawShape(this.previewPathText.EditingSingleShape);
-				graphics.SetNormalMode();
+				graphics.EnableDashMode();
+				graphics.DrawShape(this.previewPathText.Path);
+				graphics.DisableDashMode();
 
 				this.lastRotationAngle = rotationAngle;
 			}
@@ -1095,18 +1128,18 @@ namespace Ixtador.Forms.Cad.Edit
 
 		public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint, IList<ICommand> undoCommands)
 		{
-			if (this.IsShallSelected(this.editingPathText))
+			if (this.IsShapeEditable(this.editingPathText))
 			{
 				// Rotation needs the text to be selected, rotation to be allowed and the text not
 				// fixed; otherwise no command is added.
-				if (this.CanRotateShape())
+				if (this.ShapeRotatable)
 				{
-					if (!this.editingPathText.ShapeFixed)
+					if (!this.editingPathText.Associativity)
 					{
 						IxtadorShape oldShape = this.editingPathText.Clone();
-						ShapeEditor.RotateShape(this.editingPathText, rotationAngle, rotationRefPoint);
-						ICommand tempCommand = this.CreateUpdateShapeCommand(oldShape, this.editingPathText);
-						this.AddCommandToList(undoCommands, tempCommand);
+						this.editingPathText.Rotate(rotationAngle, rotationRefPoint);
+						ICommand tempCommand = this.CreateShapePropertyChangedCmd(oldShape, this.editingPathText);
+						undoCommands.Add(tempCommand);
 					}
 				}
 			}

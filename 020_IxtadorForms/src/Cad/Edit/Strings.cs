@@ -22,6 +22,10 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string ActionMissingReceiver => "The action is missing its receiver.";
 
+        internal static string AddToLocalText => "Detach from path";
+
+        internal static string AddToLocalTextToolTip => "Gives the text its own copy of the path, so it no longer follows the path shape.";
+
         internal static string ArgumentIsNull => "Argument cannot be null.";
 
         internal static string BackEndMsg_ArgumentIsEmpty => "The argument is empty.";
@@ -48,6 +52,12 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string Edit => "Edit";
 
+        internal static string EditPathText => "Edit path text";
+
+        internal static string EditPathTextToolTip => "Opens the path text dialog.";
+
+        internal static string EditPathTextTopic => "Edit path text";
+
         internal static string EventArgsShouldNotBeNull => "Event arguments should not be null.";
 
         internal static string Exception_Param_Null => "Parameter is null: ";
@@ -55,6 +65,8 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string ExceptionCaption_Error => "Error";
 
         internal static string ExceptionMsg_GraphicRecordFailed => "The image change cannot be recorded: the image is not in the document.";
+
+        internal static string FindShapeFatherError => "shape";
 
         internal static string GdsEditMenu_FlipVerticallyHint => "Flip the image vertically";
 
@@ -74,6 +86,8 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string KActionMissingParamater => "The key action is missing its parameter.";
 
+        internal static string KeyEventArgsIsNull => "The key event arguments are null.";
+
         internal static string M20L24 => "The menu list is null.";
 
         internal static string M20L35 => "The shape is not in the document.";
@@ -88,6 +102,8 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string M20L40 => "End text box editing";
 
+        internal static string MenusIsNull => "The menu list is null.";
+
         internal static string Modify_Draw_Command => "Modify shape";
 
         internal static string Modify_Draw_Move_Command => "Move shape";
@@ -97,6 +113,10 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string mouseEventArgs_IsNull => "The mouse event arguments are null.";
 
         internal static string MouseEventArgs_IsNull => "The mouse event arguments are null.";
+
+        internal static string MouseEventArgsIsNull => "The mouse event arguments are null.";
+
+        internal static string MoveAlignmentPointToTextBase => "Detach path text from path";
 
         internal static string MovePointOfShape => "Move point of shape";
 
@@ -117,6 +137,8 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string PleaseInputXSpacingOrYSpacingNotZero => "Please input an X spacing or Y spacing other than zero.";
 
         internal static string PropertyText => "Properties";
+
+        internal static string RotatePathText => "Rotate path text";
 
         internal static string RotateShape => "Rotate shape";
 
@@ -143,5 +165,7 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string ShapeEditing_SwitchToSymmetric_Definition => "Keeps both handles on one line with the same length.";
 
         internal static string ShapeNudge => "Nudge shape";
+
+        internal static string ShapeParentZeroErrorFormat => "The path text is not in the document.";
     }
 }
