@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms.Cad.Edit
 {
@@ -64,6 +65,15 @@ namespace Ixtador.Forms.Cad.Edit
         }
 
         /// <summary>
+        /// Creates the action for the given logo, as the editing action factory does.
+        /// </summary>
+        public LogoEditingAction(IxtadorLogo logoToEdit, bool maintainTheAspectRatio)
+            : this(maintainTheAspectRatio)
+        {
+            EditingLogo = logoToEdit;
+        }
+
+        /// <summary>
         /// Gets or sets the IxtadorLogo being edited.
         /// </summary>
         public IxtadorLogo EditingLogo
@@ -75,19 +85,19 @@ namespace Ixtador.Forms.Cad.Edit
                 logo        = value;
                 // The preview copy is taken whenever the logo is set. Move and rotate previews
                 // then draw without touching the real shape. Setting null throws here.
-                previewLogo = (IxtadorLogo)logo.DeepCopy();
+                previewLogo = (IxtadorLogo)logo.Clone();
             }
         }
 
         /// <summary>
         /// Gets the reference point of the IxtadorLogo being rotated.
         /// </summary>
-        protected override IxtadorPoint RotationRefPoint => GeomConv.AsIxtadorPoint(logo.Position);
+        protected override IxtadorPoint RotationRefPoint => logo.BasePoint.ToIxtadorPoint();
 
         /// <summary>
         /// Gets the reference point of the IxtadorLogo being rotated.
         /// </summary>
-        public override IxtadorPoint RotationPoint => GeomConv.AsIxtadorPoint(logo.Position);
+        public override IxtadorPoint RotationPoint => logo.BasePoint.ToIxtadorPoint();
 
         /// <summary>
         /// Indicates whether the IxtadorLogo being edited is rotatable.
@@ -100,10 +110,10 @@ namespace Ixtador.Forms.Cad.Edit
         private static void DrawBoundingBox(IShapeDraw graphics, IxtadorPoint the_ptrot, IxtadorPoint the_pthr,
                                             IxtadorPoint the_ptvr, IxtadorPoint        the_pt)
         {
-            FigureDrawing.DrawLine(graphics, the_ptrot, the_pthr);
-            FigureDrawing.DrawLine(graphics, the_pthr,  the_ptvr);
-            FigureDrawing.DrawLine(graphics, the_ptvr,  the_pt);
-            FigureDrawing.DrawLine(graphics, the_pt,    the_ptrot);
+            graphics.DrawLine(the_ptrot, the_pthr);
+            graphics.DrawLine(the_pthr,  the_ptvr);
+            graphics.DrawLine(the_ptvr,  the_pt);
+            graphics.DrawLine(the_pt,    the_ptrot);
         }
 
         /// <summary>
@@ -112,11 +122,11 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void DrawCorner0Resizing(IShapeDraw graphics, IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -128,52 +138,50 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(pthr, -ptrot.X, -ptrot.Y);
-            PointFunc.Rotate(pthr, -theta);
-            PointFunc.Offset(pt, -ptrot.X, -ptrot.Y);
-            PointFunc.Rotate(pt, -theta);
-            PointFunc.Offset(ptpt, -ptrot.X, -ptrot.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            pthr.Offset(-ptrot.X, -ptrot.Y);
+            pthr.Rotate(-theta);
+            pt.Offset(-ptrot.X, -ptrot.Y);
+            pt.Rotate(-theta);
+            ptpt.Offset(-ptrot.X, -ptrot.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Height == 0)
             {
-                PointFunc.SetYOrdinate(ptpt, 0);
+                ptpt.Y = 0;
             }
             else if (logo.Width == 0)
             {
-                PointFunc.SetXOrdinate(ptpt, 0);
+                ptpt.X = 0;
             }
             else if (Math.Abs(pt.Y / pthr.X) > Math.Abs((pt.Y - ptpt.Y) / (pthr.X - ptpt.X)))
             {
-                PointFunc.SetYOrdinate(ptpt, -pt.Y / pthr.X * (pthr.X - ptpt.X) + pt.Y);
+                ptpt.Y = -pt.Y / pthr.X * (pthr.X - ptpt.X) + pt.Y;
             }
             else
             {
-                PointFunc.SetXOrdinate(ptpt, -pthr.X / pt.Y * (pt.Y - ptpt.Y) + pthr.X);
+                ptpt.X = -pthr.X / pt.Y * (pt.Y - ptpt.Y) + pthr.X;
             }
 
-            PointFunc.SetYOrdinate(pthr, pthr.Y + ptpt.Y);
-            PointFunc.SetXOrdinate(pt,   pt.X   + ptpt.X);
+            pthr.Y = pthr.Y + ptpt.Y;
+            pt.X = pt.X + ptpt.X;
 
-            PointFunc.Rotate(pthr, theta);
-            PointFunc.Offset(pthr, ptrot.X, ptrot.Y);
-            PointFunc.Rotate(pt,   theta);
-            PointFunc.Offset(pt,   ptrot.X, ptrot.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptrot.X, ptrot.Y);
+            pthr.Rotate(theta);
+            pthr.Offset(ptrot.X, ptrot.Y);
+            pt.Rotate(theta);
+            pt.Offset(ptrot.X, ptrot.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptrot.X, ptrot.Y);
 
-            graphics.SaveState();
             DrawBoundingBox(graphics, ptpt, pthr, ptvr, pt);
-            graphics.RestoreState();
         }
 
         private void DrawCorner1Resizing(IShapeDraw graphics, IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -185,57 +193,53 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(ptrot, -pthr.X, -pthr.Y);
-            PointFunc.Rotate(ptrot, -theta);
-            PointFunc.Offset(ptvr, -pthr.X, -pthr.Y);
-            PointFunc.Rotate(ptvr, -theta);
-            PointFunc.Offset(ptpt, -pthr.X, -pthr.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            ptrot.Offset(-pthr.X, -pthr.Y);
+            ptrot.Rotate(-theta);
+            ptvr.Offset(-pthr.X, -pthr.Y);
+            ptvr.Rotate(-theta);
+            ptpt.Offset(-pthr.X, -pthr.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Height == 0)
             {
-                PointFunc.SetYOrdinate(ptpt, 0);
+                ptpt.Y = 0;
             }
             else if (logo.Width == 0)
             {
-                PointFunc.SetXOrdinate(ptpt, 0);
+                ptpt.X = 0;
             }
             else if (Math.Abs((ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)) >
                      Math.Abs((ptpt.Y - ptvr.Y) / (ptpt.X - ptrot.X)))
             {
-                PointFunc.SetYOrdinate(ptpt,
-                                        -(ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)
-                                      * (ptpt.X - ptrot.X) + ptvr.Y);
+                ptpt.Y = -(ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)
+                    * (ptpt.X - ptrot.X) + ptvr.Y;
             }
             else
             {
-                PointFunc.SetXOrdinate(ptpt,
-                                        -(ptvr.X - ptrot.X) / (ptvr.Y - ptrot.Y)
-                                      * (ptpt.Y - ptvr.Y) + ptrot.X);
+                ptpt.X = -(ptvr.X - ptrot.X) / (ptvr.Y - ptrot.Y)
+                    * (ptpt.Y - ptvr.Y) + ptrot.X;
             }
 
-            PointFunc.SetYOrdinate(ptrot, ptrot.Y + ptpt.Y);
-            PointFunc.SetXOrdinate(ptvr,  ptvr.X  + ptpt.X);
+            ptrot.Y = ptrot.Y + ptpt.Y;
+            ptvr.X = ptvr.X + ptpt.X;
 
-            PointFunc.Rotate(ptrot, theta);
-            PointFunc.Offset(ptrot, pthr.X, pthr.Y);
-            PointFunc.Rotate(ptvr,  theta);
-            PointFunc.Offset(ptvr,  pthr.X, pthr.Y);
-            PointFunc.Rotate(ptpt,  theta);
-            PointFunc.Offset(ptpt,  pthr.X, pthr.Y);
+            ptrot.Rotate(theta);
+            ptrot.Offset(pthr.X, pthr.Y);
+            ptvr.Rotate(theta);
+            ptvr.Offset(pthr.X, pthr.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(pthr.X, pthr.Y);
 
-            graphics.SaveState();
             DrawBoundingBox(graphics, ptrot, ptpt, ptvr, pt);
-            graphics.RestoreState();
         }
 
         private void DrawCorner2Resizing(IShapeDraw graphics, IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -247,53 +251,51 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(pthr, -ptvr.X, -ptvr.Y);
-            PointFunc.Rotate(pthr, -theta);
-            PointFunc.Offset(pt, -ptvr.X, -ptvr.Y);
-            PointFunc.Rotate(pt, -theta);
-            PointFunc.Offset(ptpt, -ptvr.X, -ptvr.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            pthr.Offset(-ptvr.X, -ptvr.Y);
+            pthr.Rotate(-theta);
+            pt.Offset(-ptvr.X, -ptvr.Y);
+            pt.Rotate(-theta);
+            ptpt.Offset(-ptvr.X, -ptvr.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Height == 0)
             {
-                PointFunc.SetYOrdinate(ptpt, 0);
+                ptpt.Y = 0;
             }
             else if (logo.Width == 0)
             {
-                PointFunc.SetXOrdinate(ptpt, 0);
+                ptpt.X = 0;
             }
             else if (Math.Abs((pt.Y - pthr.Y) / (pthr.X - pt.X)) >
                      Math.Abs((ptpt.Y - pthr.Y) / (ptpt.X - pt.X)))
             {
-                PointFunc.SetYOrdinate(ptpt, (pt.Y - pthr.Y) / (pthr.X - pt.X) * (ptpt.X - pt.X) + pthr.Y);
+                ptpt.Y = (pt.Y - pthr.Y) / (pthr.X - pt.X) * (ptpt.X - pt.X) + pthr.Y;
             }
             else
             {
-                PointFunc.SetXOrdinate(ptpt, (pthr.X - pt.X) / (pt.Y - pthr.Y) * (ptpt.Y - pthr.Y) + pt.X);
+                ptpt.X = (pthr.X - pt.X) / (pt.Y - pthr.Y) * (ptpt.Y - pthr.Y) + pt.X;
             }
 
-            PointFunc.SetYOrdinate(pt,   pt.Y   + ptpt.Y);
-            PointFunc.SetXOrdinate(pthr, pthr.X + ptpt.X);
+            pt.Y = pt.Y + ptpt.Y;
+            pthr.X = pthr.X + ptpt.X;
 
-            PointFunc.Rotate(pthr, theta);
-            PointFunc.Offset(pthr, ptvr.X, ptvr.Y);
-            PointFunc.Rotate(pt,   theta);
-            PointFunc.Offset(pt,   ptvr.X, ptvr.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptvr.X, ptvr.Y);
+            pthr.Rotate(theta);
+            pthr.Offset(ptvr.X, ptvr.Y);
+            pt.Rotate(theta);
+            pt.Offset(ptvr.X, ptvr.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptvr.X, ptvr.Y);
 
-            graphics.SaveState();
             DrawBoundingBox(graphics, ptrot, pthr, ptpt, pt);
-            graphics.RestoreState();
         }
 
         private void DrawCorner3Resizing(IShapeDraw graphics, IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -305,48 +307,44 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(ptrot, -pt.X, -pt.Y);
-            PointFunc.Rotate(ptrot, -theta);
-            PointFunc.Offset(ptvr, -pt.X, -pt.Y);
-            PointFunc.Rotate(ptvr, -theta);
-            PointFunc.Offset(ptpt, -pt.X, -pt.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            ptrot.Offset(-pt.X, -pt.Y);
+            ptrot.Rotate(-theta);
+            ptvr.Offset(-pt.X, -pt.Y);
+            ptvr.Rotate(-theta);
+            ptpt.Offset(-pt.X, -pt.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Height == 0)
             {
-                PointFunc.SetYOrdinate(ptpt, 0);
+                ptpt.Y = 0;
             }
             else if (logo.Width == 0)
             {
-                PointFunc.SetXOrdinate(ptpt, 0);
+                ptpt.X = 0;
             }
             else if (Math.Abs((ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)) >
                      Math.Abs((ptpt.Y - ptrot.Y) / (ptpt.X - ptvr.X)))
             {
-                PointFunc.SetYOrdinate(ptpt,
-                                        -(ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)
-                                      * (ptpt.X - ptvr.X) + ptrot.Y);
+                ptpt.Y = -(ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)
+                    * (ptpt.X - ptvr.X) + ptrot.Y;
             }
             else
             {
-                PointFunc.SetXOrdinate(ptpt,
-                                        -(ptvr.X - ptrot.X) / (ptvr.Y - ptrot.Y)
-                                      * (ptpt.Y - ptrot.Y) + ptvr.X);
+                ptpt.X = -(ptvr.X - ptrot.X) / (ptvr.Y - ptrot.Y)
+                    * (ptpt.Y - ptrot.Y) + ptvr.X;
             }
 
-            PointFunc.SetYOrdinate(ptvr,  ptvr.Y  + ptpt.Y);
-            PointFunc.SetXOrdinate(ptrot, ptrot.X + ptpt.X);
+            ptvr.Y = ptvr.Y + ptpt.Y;
+            ptrot.X = ptrot.X + ptpt.X;
 
-            PointFunc.Rotate(ptrot, theta);
-            PointFunc.Offset(ptrot, pt.X, pt.Y);
-            PointFunc.Rotate(ptvr,  theta);
-            PointFunc.Offset(ptvr,  pt.X, pt.Y);
-            PointFunc.Rotate(ptpt,  theta);
-            PointFunc.Offset(ptpt,  pt.X, pt.Y);
+            ptrot.Rotate(theta);
+            ptrot.Offset(pt.X, pt.Y);
+            ptvr.Rotate(theta);
+            ptvr.Offset(pt.X, pt.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(pt.X, pt.Y);
 
-            graphics.SaveState();
             DrawBoundingBox(graphics, ptrot, pthr, ptvr, ptpt);
-            graphics.RestoreState();
         }
 
         private bool ResizeFromCorner0(IxtadorPoint point)
@@ -354,16 +352,16 @@ namespace Ixtador.Forms.Cad.Edit
             // Dropping the corner onto the fixed opposite corner would collapse the box to zero
             // size and make the next resize divide by zero. Returning false makes the caller ask
             // for another point.
-            if (PointFunc.AreClose(point, anchorPoint, PointTolerance))
+            if (point.EqualXY(anchorPoint, PointTolerance))
             {
                 return false;
             }
 
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
 
             float theta;
             // Theta is the direction of edge 0->1. When that edge has zero length (zero width),
@@ -381,20 +379,20 @@ namespace Ixtador.Forms.Cad.Edit
             // Translates to the dragged corner and rotates by -theta. In this local frame the box
             // is axis-aligned, pthr lies on the X axis and pt lies on the Y axis, so the slope
             // formulas below hold for a rotated logo too.
-            PointFunc.Offset(pthr, -ptrot.X, -ptrot.Y);
-            PointFunc.Rotate(pthr, -theta);
-            PointFunc.Offset(pt, -ptrot.X, -ptrot.Y);
-            PointFunc.Rotate(pt, -theta);
-            PointFunc.Offset(ptpt, -ptrot.X, -ptrot.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            pthr.Offset(-ptrot.X, -ptrot.Y);
+            pthr.Rotate(-theta);
+            pt.Offset(-ptrot.X, -ptrot.Y);
+            pt.Rotate(-theta);
+            ptpt.Offset(-ptrot.X, -ptrot.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Height == 0)
             {
-                PointFunc.SetYOrdinate(ptpt, 0);
+                ptpt.Y = 0;
             }
             else if (logo.Width == 0)
             {
-                PointFunc.SetXOrdinate(ptpt, 0);
+                ptpt.X = 0;
             }
             else if (Math.Abs(pt.Y / pthr.X) > Math.Abs((pt.Y - ptpt.Y) / (pthr.X - ptpt.X)))
             {
@@ -403,11 +401,11 @@ namespace Ixtador.Forms.Cad.Edit
                 // corner drag scales width and height by the same factor. Example with local pthr
                 // (100, 0), pt (0, 50) and a drag to x = 20: Y becomes -0.5 * 80 + 50 = 10, giving
                 // the point (20, 10), which lies on the line to the anchor (100, 50).
-                PointFunc.SetYOrdinate(ptpt, -pt.Y / pthr.X * (pthr.X - ptpt.X) + pt.Y);
+                ptpt.Y = -pt.Y / pthr.X * (pthr.X - ptpt.X) + pt.Y;
             }
             else
             {
-                PointFunc.SetXOrdinate(ptpt, -pthr.X / pt.Y * (pt.Y - ptpt.Y) + pthr.X);
+                ptpt.X = -pthr.X / pt.Y * (pt.Y - ptpt.Y) + pthr.X;
             }
 
             // A zero-height or zero-width logo is a line. Only its non-zero dimension is scaled,
@@ -432,39 +430,39 @@ namespace Ixtador.Forms.Cad.Edit
             // Moves the two neighbouring corners by the snapped offset so the box stays a
             // rectangle in the local frame. In the example, pthr becomes (100, 10) and pt becomes
             // (20, 50).
-            PointFunc.SetYOrdinate(pthr, pthr.Y + ptpt.Y);
-            PointFunc.SetXOrdinate(pt,   pt.X   + ptpt.X);
+            pthr.Y = pthr.Y + ptpt.Y;
+            pt.X = pt.X + ptpt.X;
 
             // Undoes the local transform in reverse order: rotate back first, then translate.
             // Offsetting first would rotate about the wrong origin.
-            PointFunc.Rotate(pthr, theta);
-            PointFunc.Offset(pthr, ptrot.X, ptrot.Y);
-            PointFunc.Rotate(pt,   theta);
-            PointFunc.Offset(pt,   ptrot.X, ptrot.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptrot.X, ptrot.Y);
+            pthr.Rotate(theta);
+            pthr.Offset(ptrot.X, ptrot.Y);
+            pt.Rotate(theta);
+            pt.Offset(ptrot.X, ptrot.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptrot.X, ptrot.Y);
 
             // Corner 0 is the logo's location, so resizing from it also moves the logo. Corner 2
             // is the anchor and is left unchanged.
-            PointFunc.Set(corners[0], ptpt);
-            logo.MoveTo(ptpt);
-            PointFunc.Set(corners[3], pt);
-            PointFunc.Set(corners[1], pthr);
+            corners[0].Set(ptpt);
+            logo.SetLocation(ptpt);
+            corners[3].Set(pt);
+            corners[1].Set(pthr);
 
             return true;
         }
 
         private bool ResizeFromCorner1(IxtadorPoint point)
         {
-            if (PointFunc.AreClose(point, anchorPoint, PointTolerance))
+            if (point.EqualXY(anchorPoint, PointTolerance))
             {
                 return false;
             }
 
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var ptpt  = PointFunc.Clone(point);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var ptpt  = point.Clone();
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -476,70 +474,68 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(ptrot, -pthr.X, -pthr.Y);
-            PointFunc.Rotate(ptrot, -theta);
-            PointFunc.Offset(ptvr, -pthr.X, -pthr.Y);
-            PointFunc.Rotate(ptvr, -theta);
-            PointFunc.Offset(ptpt, -pthr.X, -pthr.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            ptrot.Offset(-pthr.X, -pthr.Y);
+            ptrot.Rotate(-theta);
+            ptvr.Offset(-pthr.X, -pthr.Y);
+            ptvr.Rotate(-theta);
+            ptpt.Offset(-pthr.X, -pthr.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Height == 0)
             {
-                PointFunc.SetYOrdinate(ptpt, 0);
+                ptpt.Y = 0;
                 logo.Width = logo.Width * ((ptpt.X - ptrot.X) / (ptvr.X - ptrot.X));
             }
             else if (logo.Width == 0)
             {
-                PointFunc.SetXOrdinate(ptpt, 0);
+                ptpt.X = 0;
                 logo.Height = logo.Height * ((ptpt.Y - ptvr.Y) / (ptrot.Y - ptvr.Y));
             }
             else if (Math.Abs((ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)) >
                      Math.Abs((ptpt.Y - ptvr.Y) / (ptpt.X - ptrot.X)))
             {
-                PointFunc.SetYOrdinate(ptpt,
-                                        -(ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)
-                                      * (ptpt.X - ptrot.X) + ptvr.Y);
+                ptpt.Y = -(ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)
+                    * (ptpt.X - ptrot.X) + ptvr.Y;
                 logo.Width  = logo.Width  * ((ptpt.X - ptrot.X) / (ptvr.X  - ptrot.X));
                 logo.Height = logo.Height * ((ptpt.Y - ptvr.Y)  / (ptrot.Y - ptvr.Y));
             }
             else
             {
-                PointFunc.SetXOrdinate(ptpt,
-                                        -(ptvr.X - ptrot.X) / (ptvr.Y - ptrot.Y)
-                                      * (ptpt.Y - ptvr.Y) + ptrot.X);
+                ptpt.X = -(ptvr.X - ptrot.X) / (ptvr.Y - ptrot.Y)
+                    * (ptpt.Y - ptvr.Y) + ptrot.X;
                 logo.Width  = logo.Width  * ((ptpt.X - ptrot.X) / (ptvr.X  - ptrot.X));
                 logo.Height = logo.Height * ((ptpt.Y - ptvr.Y)  / (ptrot.Y - ptvr.Y));
             }
 
-            PointFunc.SetYOrdinate(ptrot, ptrot.Y + ptpt.Y);
-            PointFunc.SetXOrdinate(ptvr,  ptvr.X  + ptpt.X);
+            ptrot.Y = ptrot.Y + ptpt.Y;
+            ptvr.X = ptvr.X + ptpt.X;
 
-            PointFunc.Rotate(ptrot, theta);
-            PointFunc.Offset(ptrot, pthr.X, pthr.Y);
+            ptrot.Rotate(theta);
+            ptrot.Offset(pthr.X, pthr.Y);
             // Corner 0 is the logo's location, so a drag from corner 1 that changes the height
             // also moves the logo.
-            PointFunc.Set(corners[0], ptrot);
-            logo.MoveTo(ptrot);
-            PointFunc.Rotate(ptvr, theta);
-            PointFunc.Offset(ptvr, pthr.X, pthr.Y);
-            PointFunc.Set(corners[2], ptvr);
-            PointFunc.Set(corners[0], ptrot);
+            corners[0].Set(ptrot);
+            logo.SetLocation(ptrot);
+            ptvr.Rotate(theta);
+            ptvr.Offset(pthr.X, pthr.Y);
+            corners[2].Set(ptvr);
+            corners[0].Set(ptrot);
 
             return true;
         }
 
         private bool ResizeFromCorner2(IxtadorPoint point)
         {
-            if (PointFunc.AreClose(point, anchorPoint, PointTolerance))
+            if (point.EqualXY(anchorPoint, PointTolerance))
             {
                 return false;
             }
 
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -551,65 +547,65 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Set(corners[2], ptpt);
+            corners[2].Set(ptpt);
 
-            PointFunc.Offset(pthr, -ptvr.X, -ptvr.Y);
-            PointFunc.Rotate(pthr, -theta);
-            PointFunc.Offset(pt, -ptvr.X, -ptvr.Y);
-            PointFunc.Rotate(pt, -theta);
-            PointFunc.Offset(ptpt, -ptvr.X, -ptvr.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            pthr.Offset(-ptvr.X, -ptvr.Y);
+            pthr.Rotate(-theta);
+            pt.Offset(-ptvr.X, -ptvr.Y);
+            pt.Rotate(-theta);
+            ptpt.Offset(-ptvr.X, -ptvr.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Height == 0)
             {
-                PointFunc.SetYOrdinate(ptpt, 0);
+                ptpt.Y = 0;
                 logo.Width = logo.Width * ((ptpt.X - pt.X) / (pthr.X - pt.X));
             }
             else if (logo.Width == 0)
             {
-                PointFunc.SetXOrdinate(ptpt, 0);
+                ptpt.X = 0;
                 logo.Height = logo.Height * ((ptpt.Y - pthr.Y) / (pt.Y - pthr.Y));
             }
             else if (Math.Abs((pt.Y - pthr.Y) / (pthr.X - pt.X)) >
                      Math.Abs((ptpt.Y - pthr.Y) / (ptpt.X - pt.X)))
             {
-                PointFunc.SetYOrdinate(ptpt, (pt.Y - pthr.Y) / (pthr.X - pt.X) * (ptpt.X - pt.X) + pthr.Y);
+                ptpt.Y = (pt.Y - pthr.Y) / (pthr.X - pt.X) * (ptpt.X - pt.X) + pthr.Y;
                 logo.Width  = logo.Width  * ((ptpt.X - pt.X)   / (pthr.X - pt.X));
                 logo.Height = logo.Height * ((ptpt.Y - pthr.Y) / (pt.Y   - pthr.Y));
             }
             else
             {
-                PointFunc.SetXOrdinate(ptpt, (pthr.X - pt.X) / (pt.Y - pthr.Y) * (ptpt.Y - pthr.Y) + pt.X);
+                ptpt.X = (pthr.X - pt.X) / (pt.Y - pthr.Y) * (ptpt.Y - pthr.Y) + pt.X;
                 logo.Width  = logo.Width  * ((ptpt.X - pt.X)   / (pthr.X - pt.X));
                 logo.Height = logo.Height * ((ptpt.Y - pthr.Y) / (pt.Y   - pthr.Y));
             }
 
-            PointFunc.SetYOrdinate(pt,   pt.Y   + ptpt.Y);
-            PointFunc.SetXOrdinate(pthr, pthr.X + ptpt.X);
+            pt.Y = pt.Y + ptpt.Y;
+            pthr.X = pthr.X + ptpt.X;
 
-            PointFunc.Rotate(pthr, theta);
-            PointFunc.Offset(pthr, ptvr.X, ptvr.Y);
-            PointFunc.Rotate(pt,   theta);
-            PointFunc.Offset(pt,   ptvr.X, ptvr.Y);
+            pthr.Rotate(theta);
+            pthr.Offset(ptvr.X, ptvr.Y);
+            pt.Rotate(theta);
+            pt.Offset(ptvr.X, ptvr.Y);
 
-            PointFunc.Set(corners[3], pt);
-            PointFunc.Set(corners[1], pthr);
+            corners[3].Set(pt);
+            corners[1].Set(pthr);
 
             return true;
         }
 
         private bool ResizeFromCorner3(IxtadorPoint point)
         {
-            if (PointFunc.AreClose(point, anchorPoint, PointTolerance))
+            if (point.EqualXY(anchorPoint, PointTolerance))
             {
                 return false;
             }
 
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -621,64 +617,62 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Set(corners[3], ptpt);
+            corners[3].Set(ptpt);
 
-            PointFunc.Offset(ptrot, -pt.X, -pt.Y);
-            PointFunc.Rotate(ptrot, -theta);
-            PointFunc.Offset(ptvr, -pt.X, -pt.Y);
-            PointFunc.Rotate(ptvr, -theta);
-            PointFunc.Offset(ptpt, -pt.X, -pt.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            ptrot.Offset(-pt.X, -pt.Y);
+            ptrot.Rotate(-theta);
+            ptvr.Offset(-pt.X, -pt.Y);
+            ptvr.Rotate(-theta);
+            ptpt.Offset(-pt.X, -pt.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Height == 0)
             {
-                PointFunc.SetYOrdinate(ptpt, 0);
+                ptpt.Y = 0;
             }
             else if (logo.Width == 0)
             {
-                PointFunc.SetXOrdinate(ptpt, 0);
+                ptpt.X = 0;
             }
             else if (Math.Abs((ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)) >
                      Math.Abs((ptpt.Y - ptrot.Y) / (ptpt.X - ptvr.X)))
             {
-                PointFunc.SetYOrdinate(ptpt,
-                                        -(ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)
-                                      * (ptpt.X - ptvr.X) + ptrot.Y);
+                ptpt.Y = -(ptvr.Y - ptrot.Y) / (ptvr.X - ptrot.X)
+                    * (ptpt.X - ptvr.X) + ptrot.Y;
             }
             else
             {
-                PointFunc.SetXOrdinate(ptpt,
-                                        -(ptvr.X - ptrot.X) / (ptvr.Y - ptrot.Y)
-                                      * (ptpt.Y - ptrot.Y) + ptvr.X);
+                ptpt.X = -(ptvr.X - ptrot.X) / (ptvr.Y - ptrot.Y)
+                    * (ptpt.Y - ptrot.Y) + ptvr.X;
             }
 
             logo.Width  = logo.Width  * ((ptpt.X - ptvr.X)  / (ptrot.X - ptvr.X));
             logo.Height = logo.Height * ((ptpt.Y - ptrot.Y) / (ptvr.Y  - ptrot.Y));
 
-            PointFunc.SetYOrdinate(ptvr,  ptvr.Y  + ptpt.Y);
-            PointFunc.SetXOrdinate(ptrot, ptrot.X + ptpt.X);
+            ptvr.Y = ptvr.Y + ptpt.Y;
+            ptrot.X = ptrot.X + ptpt.X;
 
-            PointFunc.Rotate(ptrot, theta);
-            PointFunc.Offset(ptrot, pt.X, pt.Y);
-            PointFunc.Set(corners[0], ptrot);
+            ptrot.Rotate(theta);
+            ptrot.Offset(pt.X, pt.Y);
+            corners[0].Set(ptrot);
             // Corner 0 moves with this drag, so the logo is relocated to it.
-            logo.MoveTo(ptrot);
-            PointFunc.Rotate(ptvr, theta);
-            PointFunc.Offset(ptvr, pt.X, pt.Y);
-            PointFunc.Set(corners[2], ptvr);
-            PointFunc.Set(corners[0], ptrot);
+            logo.SetLocation(ptrot);
+            ptvr.Rotate(theta);
+            ptvr.Offset(pt.X, pt.Y);
+            corners[2].Set(ptvr);
+            corners[0].Set(ptrot);
 
             return true;
         }
 
         private void DrawSide30Resizing(IShapeDraw graphics, IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
-            var ptct  = PointFunc.Create((ptrot.X + pt.X) / 2, (ptrot.Y + pt.Y) / 2);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
+            var ptct  = new IxtadorPoint((ptrot.X + pt.X) / 2, (ptrot.Y + pt.Y) / 2);
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -690,41 +684,39 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(ptrot, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptrot, -theta);
-            PointFunc.Offset(pt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(pt, -theta);
-            PointFunc.Offset(ptpt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            ptrot.Offset(-ptct.X, -ptct.Y);
+            ptrot.Rotate(-theta);
+            pt.Offset(-ptct.X, -ptct.Y);
+            pt.Rotate(-theta);
+            ptpt.Offset(-ptct.X, -ptct.Y);
+            ptpt.Rotate(-theta);
 
             // Zero-size logos are drawn with their current box, matching the resize step, which
             // leaves them unchanged.
             if (logo.Width != 0 && logo.Height != 0)
             {
-                PointFunc.SetXOrdinate(ptrot, ptrot.X + ptpt.X);
-                PointFunc.SetXOrdinate(pt,    pt.X    + ptpt.X);
+                ptrot.X = ptrot.X + ptpt.X;
+                pt.X = pt.X + ptpt.X;
             }
 
-            PointFunc.Rotate(ptrot, theta);
-            PointFunc.Offset(ptrot, ptct.X, ptct.Y);
-            PointFunc.Rotate(pt, theta);
-            PointFunc.Offset(pt, ptct.X, ptct.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptct.X, ptct.Y);
+            ptrot.Rotate(theta);
+            ptrot.Offset(ptct.X, ptct.Y);
+            pt.Rotate(theta);
+            pt.Offset(ptct.X, ptct.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptct.X, ptct.Y);
 
-            graphics.SaveState();
             DrawBoundingBox(graphics, ptrot, pthr, ptvr, pt);
-            graphics.RestoreState();
         }
 
         private void DrawSide23Resizing(IShapeDraw graphics, IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
-            var ptct  = PointFunc.Create((ptvr.X + pt.X) / 2, (ptvr.Y + pt.Y) / 2);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
+            var ptct  = new IxtadorPoint((ptvr.X + pt.X) / 2, (ptvr.Y + pt.Y) / 2);
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -736,39 +728,37 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(ptvr, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptvr, -theta);
-            PointFunc.Offset(pt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(pt, -theta);
-            PointFunc.Offset(ptpt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            ptvr.Offset(-ptct.X, -ptct.Y);
+            ptvr.Rotate(-theta);
+            pt.Offset(-ptct.X, -ptct.Y);
+            pt.Rotate(-theta);
+            ptpt.Offset(-ptct.X, -ptct.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Width != 0 && logo.Height != 0)
             {
-                PointFunc.SetYOrdinate(ptvr, ptvr.Y + ptpt.Y);
-                PointFunc.SetYOrdinate(pt,   pt.Y   + ptpt.Y);
+                ptvr.Y = ptvr.Y + ptpt.Y;
+                pt.Y = pt.Y + ptpt.Y;
             }
 
-            PointFunc.Rotate(ptvr, theta);
-            PointFunc.Offset(ptvr, ptct.X, ptct.Y);
-            PointFunc.Rotate(pt, theta);
-            PointFunc.Offset(pt, ptct.X, ptct.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptct.X, ptct.Y);
+            ptvr.Rotate(theta);
+            ptvr.Offset(ptct.X, ptct.Y);
+            pt.Rotate(theta);
+            pt.Offset(ptct.X, ptct.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptct.X, ptct.Y);
 
-            graphics.SaveState();
             DrawBoundingBox(graphics, ptrot, pthr, ptvr, pt);
-            graphics.RestoreState();
         }
 
         private void DrawSide12Resizing(IShapeDraw graphics, IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
-            var ptct  = PointFunc.Create((pthr.X + ptvr.X) / 2, (pthr.Y + ptvr.Y) / 2);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
+            var ptct  = new IxtadorPoint((pthr.X + ptvr.X) / 2, (pthr.Y + ptvr.Y) / 2);
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -780,39 +770,37 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(pthr, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(pthr, -theta);
-            PointFunc.Offset(ptvr, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptvr, -theta);
-            PointFunc.Offset(ptpt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            pthr.Offset(-ptct.X, -ptct.Y);
+            pthr.Rotate(-theta);
+            ptvr.Offset(-ptct.X, -ptct.Y);
+            ptvr.Rotate(-theta);
+            ptpt.Offset(-ptct.X, -ptct.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Width != 0 && logo.Height != 0)
             {
-                PointFunc.SetXOrdinate(pthr, pthr.X + ptpt.X);
-                PointFunc.SetXOrdinate(ptvr, ptvr.X + ptpt.X);
+                pthr.X = pthr.X + ptpt.X;
+                ptvr.X = ptvr.X + ptpt.X;
             }
 
-            PointFunc.Rotate(pthr, theta);
-            PointFunc.Offset(pthr, ptct.X, ptct.Y);
-            PointFunc.Rotate(ptvr, theta);
-            PointFunc.Offset(ptvr, ptct.X, ptct.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptct.X, ptct.Y);
+            pthr.Rotate(theta);
+            pthr.Offset(ptct.X, ptct.Y);
+            ptvr.Rotate(theta);
+            ptvr.Offset(ptct.X, ptct.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptct.X, ptct.Y);
 
-            graphics.SaveState();
             DrawBoundingBox(graphics, ptrot, pthr, ptvr, pt);
-            graphics.RestoreState();
         }
 
         private void DrawSide01Resizing(IShapeDraw graphics, IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
-            var ptct  = PointFunc.Create((ptrot.X + pthr.X) / 2, (ptrot.Y + pthr.Y) / 2);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
+            var ptct  = new IxtadorPoint((ptrot.X + pthr.X) / 2, (ptrot.Y + pthr.Y) / 2);
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -824,39 +812,37 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(ptrot, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptrot, -theta);
-            PointFunc.Offset(pthr, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(pthr, -theta);
-            PointFunc.Offset(ptpt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            ptrot.Offset(-ptct.X, -ptct.Y);
+            ptrot.Rotate(-theta);
+            pthr.Offset(-ptct.X, -ptct.Y);
+            pthr.Rotate(-theta);
+            ptpt.Offset(-ptct.X, -ptct.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Width != 0 && logo.Height != 0)
             {
-                PointFunc.SetYOrdinate(ptrot, ptrot.Y + ptpt.Y);
-                PointFunc.SetYOrdinate(pthr,  pthr.Y  + ptpt.Y);
+                ptrot.Y = ptrot.Y + ptpt.Y;
+                pthr.Y = pthr.Y + ptpt.Y;
             }
 
-            PointFunc.Rotate(ptrot, theta);
-            PointFunc.Offset(ptrot, ptct.X, ptct.Y);
-            PointFunc.Rotate(pthr, theta);
-            PointFunc.Offset(pthr, ptct.X, ptct.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptct.X, ptct.Y);
+            ptrot.Rotate(theta);
+            ptrot.Offset(ptct.X, ptct.Y);
+            pthr.Rotate(theta);
+            pthr.Offset(ptct.X, ptct.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptct.X, ptct.Y);
 
-            graphics.SaveState();
             DrawBoundingBox(graphics, ptrot, pthr, ptvr, pt);
-            graphics.RestoreState();
         }
 
         private bool ResizeFromSide01(IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
-            var ptct  = PointFunc.Create((ptrot.X + pthr.X) / 2, (ptrot.Y + pthr.Y) / 2);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
+            var ptct  = new IxtadorPoint((ptrot.X + pthr.X) / 2, (ptrot.Y + pthr.Y) / 2);
 
             float theta;
 
@@ -869,20 +855,20 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(ptrot, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptrot, -theta);
-            PointFunc.Offset(pthr, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(pthr, -theta);
-            PointFunc.Offset(pt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(pt, -theta);
-            PointFunc.Offset(ptpt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            ptrot.Offset(-ptct.X, -ptct.Y);
+            ptrot.Rotate(-theta);
+            pthr.Offset(-ptct.X, -ptct.Y);
+            pthr.Rotate(-theta);
+            pt.Offset(-ptct.X, -ptct.Y);
+            pt.Rotate(-theta);
+            ptpt.Offset(-ptct.X, -ptct.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Width != 0 && logo.Height != 0)
             {
                 // Dragging this side onto the opposite side would give zero height. The resize is
                 // refused so the logo keeps a finite, non-zero size.
-                if (MathUtils.IsApproxEqual(pt.Y, ptpt.Y, 0.0001f))
+                if (MathUtil.FloatEq(pt.Y, ptpt.Y, 0.0001f))
                 {
                     return false;
                 }
@@ -892,32 +878,32 @@ namespace Ixtador.Forms.Cad.Edit
                 // old side at local Y 0, corner 3 at local Y 50 and a drag to Y = 10, height
                 // becomes h * 40 / 50.
                 logo.Height = logo.Height * ((pt.Y - ptpt.Y) / (pt.Y - ptrot.Y));
-                PointFunc.SetYOrdinate(ptrot, ptrot.Y + ptpt.Y);
-                PointFunc.SetYOrdinate(pthr,  pthr.Y  + ptpt.Y);
+                ptrot.Y = ptrot.Y + ptpt.Y;
+                pthr.Y = pthr.Y + ptpt.Y;
             }
 
-            PointFunc.Rotate(ptrot, theta);
-            PointFunc.Offset(ptrot, ptct.X, ptct.Y);
-            PointFunc.Rotate(pthr, theta);
-            PointFunc.Offset(pthr, ptct.X, ptct.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptct.X, ptct.Y);
+            ptrot.Rotate(theta);
+            ptrot.Offset(ptct.X, ptct.Y);
+            pthr.Rotate(theta);
+            pthr.Offset(ptct.X, ptct.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptct.X, ptct.Y);
 
             // Side 0-1 holds corner 0, so the logo is moved to the new corner 0 as well as
             // resized.
-            logo.MoveTo(ptrot);
-            PointFunc.Set(corners[0], ptrot);
-            PointFunc.Set(corners[1], pthr);
+            logo.SetLocation(ptrot);
+            corners[0].Set(ptrot);
+            corners[1].Set(pthr);
             return true;
         }
 
         private bool ResizeFromSide12(IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var ptpt  = PointFunc.Clone(point);
-            var ptct  = PointFunc.Create((pthr.X + ptvr.X) / 2, (pthr.Y + ptvr.Y) / 2);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var ptpt  = point.Clone();
+            var ptct  = new IxtadorPoint((pthr.X + ptvr.X) / 2, (pthr.Y + ptvr.Y) / 2);
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -929,50 +915,50 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(pthr, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(pthr, -theta);
-            PointFunc.Offset(ptvr, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptvr, -theta);
-            PointFunc.Offset(ptpt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            pthr.Offset(-ptct.X, -ptct.Y);
+            pthr.Rotate(-theta);
+            ptvr.Offset(-ptct.X, -ptct.Y);
+            ptvr.Rotate(-theta);
+            ptpt.Offset(-ptct.X, -ptct.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Width != 0 && logo.Height != 0)
             {
                 // Refuses a drag that would bring the new width to zero. Sign(Width) keeps the
                 // comparison correct for a negative (mirrored) width.
-                if (MathUtils.IsApproxEqual(Math.Sign(logo.Width) * ptpt.X, -logo.Width, 0.0001f))
+                if (MathUtil.FloatEq(Math.Sign(logo.Width) * ptpt.X, -logo.Width, 0.0001f))
                 {
                     return false;
                 }
 
-                PointFunc.SetXOrdinate(pthr, pthr.X + ptpt.X);
-                PointFunc.SetXOrdinate(ptvr, ptvr.X + ptpt.X);
+                pthr.X = pthr.X + ptpt.X;
+                ptvr.X = ptvr.X + ptpt.X;
                 // The local X offset of the dragged point is added to the magnitude of the width.
                 // Example: width 100 dragged by +20 gives 120, and width -100 dragged by +20 gives
                 // -120.
                 logo.Width = logo.Width + Math.Sign(logo.Width) * ptpt.X;
             }
 
-            PointFunc.Rotate(pthr, theta);
-            PointFunc.Offset(pthr, ptct.X, ptct.Y);
-            PointFunc.Rotate(ptvr, theta);
-            PointFunc.Offset(ptvr, ptct.X, ptct.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptct.X, ptct.Y);
+            pthr.Rotate(theta);
+            pthr.Offset(ptct.X, ptct.Y);
+            ptvr.Rotate(theta);
+            ptvr.Offset(ptct.X, ptct.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptct.X, ptct.Y);
 
-            PointFunc.Set(corners[1], pthr);
-            PointFunc.Set(corners[2], ptvr);
+            corners[1].Set(pthr);
+            corners[2].Set(ptvr);
             return true;
         }
 
         private bool ResizeFromSide23(IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
-            var ptct  = PointFunc.Create((ptvr.X + pt.X) / 2, (ptvr.Y + pt.Y) / 2);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
+            var ptct  = new IxtadorPoint((ptvr.X + pt.X) / 2, (ptvr.Y + pt.Y) / 2);
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -984,49 +970,49 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(ptvr, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptvr, -theta);
-            PointFunc.Offset(pt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(pt, -theta);
-            PointFunc.Offset(ptpt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            ptvr.Offset(-ptct.X, -ptct.Y);
+            ptvr.Rotate(-theta);
+            pt.Offset(-ptct.X, -ptct.Y);
+            pt.Rotate(-theta);
+            ptpt.Offset(-ptct.X, -ptct.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Width != 0 && logo.Height != 0)
             {
                 // Refuses a drag that would bring the new height to zero.
-                if (MathUtils.IsApproxEqual(Math.Sign(logo.Width) * ptpt.Y, -logo.Height, 0.0001f))
+                if (MathUtil.FloatEq(Math.Sign(logo.Width) * ptpt.Y, -logo.Height, 0.0001f))
                 {
                     return false;
                 }
 
-                PointFunc.SetYOrdinate(ptvr, ptvr.Y + ptpt.Y);
-                PointFunc.SetYOrdinate(pt,   pt.Y   + ptpt.Y);
+                ptvr.Y = ptvr.Y + ptpt.Y;
+                pt.Y = pt.Y + ptpt.Y;
                 // Grows or shrinks the height by the local Y offset. Corner 0, the location, stays
                 // where it is.
                 logo.Height = logo.Height + Math.Sign(logo.Width) * ptpt.Y;
             }
 
-            PointFunc.Rotate(ptvr, theta);
-            PointFunc.Offset(ptvr, ptct.X, ptct.Y);
-            PointFunc.Rotate(pt, theta);
-            PointFunc.Offset(pt, ptct.X, ptct.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptct.X, ptct.Y);
+            ptvr.Rotate(theta);
+            ptvr.Offset(ptct.X, ptct.Y);
+            pt.Rotate(theta);
+            pt.Offset(ptct.X, ptct.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptct.X, ptct.Y);
 
-            PointFunc.Set(corners[2], ptvr);
-            PointFunc.Set(corners[3], pt);
+            corners[2].Set(ptvr);
+            corners[3].Set(pt);
 
             return true;
         }
 
         private bool ResizeFromSide30(IxtadorPoint point)
         {
-            var ptrot = PointFunc.Clone(corners[0]);
-            var pthr  = PointFunc.Clone(corners[1]);
-            var ptvr  = PointFunc.Clone(corners[2]);
-            var pt    = PointFunc.Clone(corners[3]);
-            var ptpt  = PointFunc.Clone(point);
-            var ptct  = PointFunc.Create((ptrot.X + pt.X) / 2, (ptrot.Y + pt.Y) / 2);
+            var ptrot = corners[0].Clone();
+            var pthr  = corners[1].Clone();
+            var ptvr  = corners[2].Clone();
+            var pt    = corners[3].Clone();
+            var ptpt  = point.Clone();
+            var ptct  = new IxtadorPoint((ptrot.X + pt.X) / 2, (ptrot.Y + pt.Y) / 2);
 
             float theta;
             if (pthr.Y - ptrot.Y == 0 && pthr.X - ptrot.X == 0)
@@ -1038,39 +1024,39 @@ namespace Ixtador.Forms.Cad.Edit
                 theta = (float)Math.Atan2(pthr.Y - ptrot.Y, pthr.X - ptrot.X);
             }
 
-            PointFunc.Offset(ptrot, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptrot, -theta);
-            PointFunc.Offset(pt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(pt, -theta);
-            PointFunc.Offset(ptpt, -ptct.X, -ptct.Y);
-            PointFunc.Rotate(ptpt, -theta);
+            ptrot.Offset(-ptct.X, -ptct.Y);
+            ptrot.Rotate(-theta);
+            pt.Offset(-ptct.X, -ptct.Y);
+            pt.Rotate(-theta);
+            ptpt.Offset(-ptct.X, -ptct.Y);
+            ptpt.Rotate(-theta);
 
             if (logo.Width != 0 && logo.Height != 0)
             {
                 // Refuses a drag that would bring the new width to zero.
-                if (MathUtils.IsApproxEqual(Math.Sign(logo.Width) * ptpt.X, logo.Width, 0.0001f))
+                if (MathUtil.FloatEq(Math.Sign(logo.Width) * ptpt.X, logo.Width, 0.0001f))
                 {
                     return false;
                 }
 
-                PointFunc.SetXOrdinate(ptrot, ptrot.X + ptpt.X);
-                PointFunc.SetXOrdinate(pt,    pt.X    + ptpt.X);
+                ptrot.X = ptrot.X + ptpt.X;
+                pt.X = pt.X + ptpt.X;
                 // Moving the left side right by ptpt.X shrinks the width by that amount. The
                 // location then moves with the side below.
                 logo.Width = logo.Width - Math.Sign(logo.Width) * ptpt.X;
             }
 
-            PointFunc.Rotate(ptrot, theta);
-            PointFunc.Offset(ptrot, ptct.X, ptct.Y);
-            PointFunc.Rotate(pt, theta);
-            PointFunc.Offset(pt, ptct.X, ptct.Y);
-            PointFunc.Rotate(ptpt, theta);
-            PointFunc.Offset(ptpt, ptct.X, ptct.Y);
+            ptrot.Rotate(theta);
+            ptrot.Offset(ptct.X, ptct.Y);
+            pt.Rotate(theta);
+            pt.Offset(ptct.X, ptct.Y);
+            ptpt.Rotate(theta);
+            ptpt.Offset(ptct.X, ptct.Y);
 
             // Side 3-0 holds corner 0, so the logo's position follows the moved side.
-            logo.MoveTo(ptrot);
-            PointFunc.Set(corners[0], ptrot);
-            PointFunc.Set(corners[3], pt);
+            logo.SetLocation(ptrot);
+            corners[0].Set(ptrot);
+            corners[3].Set(pt);
 
             return true;
         }
@@ -1083,75 +1069,75 @@ namespace Ixtador.Forms.Cad.Edit
         private void StartResizing(CanvasMouseEventArgs mouseEventArgs, IxtadorPoint[] the_pt)
         {
             var flag  = false;
-            var ptct  = PointFunc.Create();
+            var ptct  = new IxtadorPoint();
             for (var i = 0; i < the_pt.Length; i++)
             {
-                if (IsOnHotspot(mouseEventArgs.XPosInDrawingRefFromView, mouseEventArgs.YPosInDrawingRefFromView,
+                if (OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                 the_pt[i]))
                 {
                     switch (i)
                     {
                         case 0:
                             editMode    = EditMode.Corner0;
-                            anchorPoint = PointFunc.Copy(the_pt[2]);
+                            anchorPoint = the_pt[2].Clone();
                             break;
 
                         case 1:
                             editMode    = EditMode.Corner1;
-                            anchorPoint = PointFunc.Copy(the_pt[3]);
+                            anchorPoint = the_pt[3].Clone();
                             break;
 
                         case 2:
                             editMode    = EditMode.Corner2;
-                            anchorPoint = PointFunc.Copy(the_pt[0]);
+                            anchorPoint = the_pt[0].Clone();
                             break;
 
                         case 3:
                             editMode    = EditMode.Corner3;
-                            anchorPoint = PointFunc.Copy(the_pt[1]);
+                            anchorPoint = the_pt[1].Clone();
                             break;
                     }
 
                     flag = true;
-                    PointFunc.Set(ptct, the_pt[i]);
+                    ptct.Set(the_pt[i]);
                     break;
                 }
 
                 // The midpoint of side i joins corner i and the next corner, wrapping from 3 back
                 // to 0.
-                var ptmid = PointFunc.GetMidpoint(the_pt[i], the_pt[(i + 1) % the_pt.Length]);
+                var ptmid = IxtadorPoint.MidPoint(the_pt[i], the_pt[(i + 1) % the_pt.Length]);
                 // Side handles exist only when the aspect ratio is free, matching
                 // DrawResizeHotspots. With a fixed ratio, only the corners, which always keep
                 // proportions, can be dragged.
                 if (!maintainAspectRatio
-                 && IsOnHotspot(mouseEventArgs.XPosInDrawingRefFromView, mouseEventArgs.YPosInDrawingRefFromView,
+                 && OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                 ptmid))
                 {
                     switch (i)
                     {
                         case 0:
                             editMode    = EditMode.Side01;
-                            anchorPoint = PointFunc.GetMidpoint(the_pt[2], the_pt[3]);
+                            anchorPoint = IxtadorPoint.MidPoint(the_pt[2], the_pt[3]);
                             break;
 
                         case 1:
                             editMode    = EditMode.Side12;
-                            anchorPoint = PointFunc.GetMidpoint(the_pt[0], the_pt[3]);
+                            anchorPoint = IxtadorPoint.MidPoint(the_pt[0], the_pt[3]);
                             break;
 
                         case 2:
                             editMode    = EditMode.Side23;
-                            anchorPoint = PointFunc.GetMidpoint(the_pt[0], the_pt[1]);
+                            anchorPoint = IxtadorPoint.MidPoint(the_pt[0], the_pt[1]);
                             break;
 
                         case 3:
                             editMode    = EditMode.Side30;
-                            anchorPoint = PointFunc.GetMidpoint(the_pt[1], the_pt[2]);
+                            anchorPoint = IxtadorPoint.MidPoint(the_pt[1], the_pt[2]);
                             break;
                     }
 
                     flag = true;
-                    PointFunc.Set(ptct, ptmid);
+                    ptct.Set(ptmid);
                     break;
                 }
             }
@@ -1160,15 +1146,15 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // Subscribes before pushing, so no point delivered by the new action can be
                 // missed.
-                pointGettingAction = ActionReceiver.CreatePointGettingAction();
-                pointGettingAction.PointObtained += OnPointObtained;
-                ActionReceiver.PushAction(pointGettingAction);
-                pointGettingAction.Initialize(ActionReceiver);
+                pointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                pointGettingAction.ActionCompleted += OnPointObtained;
+                this.IActionReceiver.PushAction(pointGettingAction);
+                pointGettingAction.Initialize(this.IActionReceiver);
                 // Seeds the point getter and moves the cursor onto the exact hotspot. The drag
                 // then starts from the handle's true position rather than from wherever inside the
                 // hotspot the click landed.
-                PointFunc.Set(pointGettingAction.PointInfo, ptct);
-                ActionReceiver.SetCursorPosition(ptct.X, ptct.Y);
+                pointGettingAction.AcquiredPoint = ptct.Clone();
+                this.IActionReceiver.SetCursorPosition(ptct.X, ptct.Y);
                 mouseEventArgs.Handled = true;
             }
         }
@@ -1177,63 +1163,63 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The point getter is removed first. When the resize is refused, a fresh one is pushed
             // below so the user can pick again.
-            ActionReceiver.RemoveAction(pointGettingAction);
+            this.IActionReceiver.RemoveAction(pointGettingAction);
             var flag   = false;
             // The snapshot must be taken before any Resize method mutates logo, because it is the
             // undo state.
-            var shape  = logo.DeepCopy();
+            var shape  = logo.Clone();
             if (!the_raea.Cancelled)
             {
                 // Opened only for a confirmed point. A cancelled pick leaves the undo history
                 // untouched.
-                var token = ActionReceiver.UndoManager.StartNewAction(ActionReceiver.MaxUndoableCommandNumForEachShape,
-                                                                      CommRes.String_Edit);
+                var token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId,
+                                                                      Strings.String_Edit);
 
                 switch (editMode)
                 {
                     case EditMode.Corner0:
-                        flag = ResizeFromCorner0(pointGettingAction.PointInfo);
+                        flag = ResizeFromCorner0(pointGettingAction.AcquiredPoint);
                         break;
 
                     case EditMode.Corner3:
-                        flag = ResizeFromCorner3(pointGettingAction.PointInfo);
+                        flag = ResizeFromCorner3(pointGettingAction.AcquiredPoint);
                         break;
 
                     case EditMode.Corner2:
-                        flag = ResizeFromCorner2(pointGettingAction.PointInfo);
+                        flag = ResizeFromCorner2(pointGettingAction.AcquiredPoint);
                         break;
 
                     case EditMode.Corner1:
-                        flag = ResizeFromCorner1(pointGettingAction.PointInfo);
+                        flag = ResizeFromCorner1(pointGettingAction.AcquiredPoint);
                         break;
 
                     case EditMode.Side30:
-                        flag = ResizeFromSide30(pointGettingAction.PointInfo);
+                        flag = ResizeFromSide30(pointGettingAction.AcquiredPoint);
                         break;
 
                     case EditMode.Side23:
-                        flag = ResizeFromSide23(pointGettingAction.PointInfo);
+                        flag = ResizeFromSide23(pointGettingAction.AcquiredPoint);
                         break;
 
                     case EditMode.Side12:
-                        flag = ResizeFromSide12(pointGettingAction.PointInfo);
+                        flag = ResizeFromSide12(pointGettingAction.AcquiredPoint);
                         break;
 
                     case EditMode.Side01:
-                        flag = ResizeFromSide01(pointGettingAction.PointInfo);
+                        flag = ResizeFromSide01(pointGettingAction.AcquiredPoint);
                         break;
                 }
 
                 if (!flag)
                 {
                     var previousAction = pointGettingAction;
-                    pointGettingAction = ActionReceiver.CreatePointGettingAction();
-                    pointGettingAction.PointObtained += OnPointObtained;
-                    ActionReceiver.PushAction(pointGettingAction);
-                    pointGettingAction.Initialize(ActionReceiver);
+                    pointGettingAction = this.IActionReceiver.CreatePointGettingAction();
+                    pointGettingAction.ActionCompleted += OnPointObtained;
+                    this.IActionReceiver.PushAction(pointGettingAction);
+                    pointGettingAction.Initialize(this.IActionReceiver);
                     // The new getter starts at the rejected point, so the preview does not jump
                     // back to the handle.
-                    PointFunc.Set(pointGettingAction.PointInfo, previousAction.PointInfo);
+                    pointGettingAction.AcquiredPoint = previousAction.AcquiredPoint.Clone();
                 }
                 else
                 {
@@ -1241,16 +1227,16 @@ namespace Ixtador.Forms.Cad.Edit
                     // None (see MouseDown). Behaviors change so the canvas redraws the edited
                     // shape.
                     editMode = EditMode.Completed;
-                    ActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                    Behaviors = CanvasUtils.AsCanvasBehaviors(false, true);
-                    ActionReceiver.RefreshView(logo);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    this.PerformActionCompleted(new ActionResultEventArgs(false, true));
+                    this.IActionReceiver.ShapePropertyChanged(logo);
                 }
 
                 // The command group is staged on both paths, including when the resize was refused
                 // and the logo is unchanged.
-                var acommod = CreateCommandOnShapeModifying(shape, logo);
-                token.AddCommands(acommod);
-                ActionReceiver.UndoManager.AddCommandGroupToStaging(token);
+                var acommod = CreateShapePropertyChangedCmd(shape, logo);
+                token.AddCommand(acommod);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(token);
             }
         }
 
@@ -1267,7 +1253,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The mirror maps x to Width - x, so a flipped logo still occupies [0, Width] before
             // shear and rotation are applied.
-            if (the_logo.IsFlippedL2R)
+            if (the_logo.FlippedHorizontally)
             {
                 matWrdTrans.Scale(-1f, 1f, MatrixOrder.Append);
                 matWrdTrans.Translate(the_logo.Width, 0f, MatrixOrder.Append);
@@ -1276,17 +1262,20 @@ namespace Ixtador.Forms.Cad.Edit
             // Appended order matters: flip, then slant, then rotate about the origin, then
             // translate to Location. The rotation angle is stored in radians, while Matrix.Rotate
             // takes degrees.
-            matWrdTrans.Shear((float)Math.Tan(the_logo.SlantAngle), 0f, MatrixOrder.Append);
-            matWrdTrans.Rotate(the_logo.RotationAngle * 180f / (float)Math.PI, MatrixOrder.Append);
+            matWrdTrans.Shear((float)Math.Tan(the_logo.ItalicAngle), 0f, MatrixOrder.Append);
+            matWrdTrans.Rotate(the_logo.LogoAngle * 180f / (float)Math.PI, MatrixOrder.Append);
             matWrdTrans.Translate(the_logo.Location.XOrdinate, the_logo.Location.YOrdinate,
                                   MatrixOrder.Append);
 
-            aptlocation[0] = PointFunc.Create(0f, 0f);
-            aptlocation[1] = PointFunc.Create(the_logo.Width, 0f);
-            aptlocation[2] = PointFunc.Create(the_logo.Width, the_logo.Height);
-            aptlocation[3] = PointFunc.Create(0f, the_logo.Height);
+            aptlocation[0] = new IxtadorPoint(0f, 0f);
+            aptlocation[1] = new IxtadorPoint(the_logo.Width, 0f);
+            aptlocation[2] = new IxtadorPoint(the_logo.Width, the_logo.Height);
+            aptlocation[3] = new IxtadorPoint(0f, the_logo.Height);
 
-            PointsUtils.TransformPoints(matWrdTrans, aptlocation);
+            foreach (var point in aptlocation)
+            {
+                point.Transform(matWrdTrans);
+            }
 
             // Matrix wraps a GDI+ object, so it is disposed here rather than left to the
             // finalizer.
@@ -1306,22 +1295,22 @@ namespace Ixtador.Forms.Cad.Edit
             var ptvr  = the_pt[2];
             var pt    = the_pt[3];
 
-            var color = ActionReceiver.Settings.HotspotColor;
+            var color = this.IActionReceiver.Environment.EditableHotspotColor;
             // The hotspot size is a view setting, converted so it stays the same on screen at any
             // zoom.
-            var size  = ActionReceiver.ScaleConvert(ActionReceiver.Settings.HotspotSize);
+            var size  = this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.HotspotPixelSize);
 
-            FigureDrawing.DrawHotspot(graphics, ptrot, size, color);
-            FigureDrawing.DrawHotspot(graphics, pthr,  size, color);
-            FigureDrawing.DrawHotspot(graphics, ptvr,  size, color);
-            FigureDrawing.DrawHotspot(graphics, pt,    size, color);
+            graphics.DrawHotspot(ptrot, size, color);
+            graphics.DrawHotspot(pthr,  size, color);
+            graphics.DrawHotspot(ptvr,  size, color);
+            graphics.DrawHotspot(pt,    size, color);
 
             if (!maintainAspectRatio)
             {
-                FigureDrawing.DrawHotspot(graphics, (ptrot.X + pthr.X) / 2f, (ptrot.Y + pthr.Y) / 2f, size, color);
-                FigureDrawing.DrawHotspot(graphics, (pthr.X + ptvr.X) / 2f,  (pthr.Y + ptvr.Y) / 2f,  size, color);
-                FigureDrawing.DrawHotspot(graphics, (ptvr.X + pt.X) / 2f,    (ptvr.Y + pt.Y) / 2f,    size, color);
-                FigureDrawing.DrawHotspot(graphics, (pt.X + ptrot.X) / 2f,   (pt.Y + ptrot.Y) / 2f,   size, color);
+                graphics.DrawHotspot((ptrot.X + pthr.X) / 2f, (ptrot.Y + pthr.Y) / 2f, size, color);
+                graphics.DrawHotspot((pthr.X + ptvr.X) / 2f,  (pthr.Y + ptvr.Y) / 2f,  size, color);
+                graphics.DrawHotspot((ptvr.X + pt.X) / 2f,    (ptvr.Y + pt.Y) / 2f,    size, color);
+                graphics.DrawHotspot((pt.X + ptrot.X) / 2f,   (pt.Y + ptrot.Y) / 2f,   size, color);
             }
         }
 
@@ -1329,10 +1318,10 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // The preview is re-based on the real location each frame, so the drag offset is
             // applied once, not accumulated.
-            previewLogo.Location = logo.Location;
+            previewLogo.SetLocation(logo.Location);
             var dx = dragCurrentPoint.X - dragStartPoint.X;
             var dy = dragCurrentPoint.Y - dragStartPoint.Y;
-            LinearTransformations.Move(previewLogo, dx, dy);
+            previewLogo.Move(dx, dy);
             graphics.DrawShape(previewLogo);
         }
 
@@ -1344,7 +1333,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (EditMode.Moving != editMode && EditMode.Completed != editMode)
                 {
-                    pointGettingAction.Cancel();
+                    pointGettingAction.Terminate();
                 }
             }
 
@@ -1352,16 +1341,16 @@ namespace Ixtador.Forms.Cad.Edit
 
             // Without both original points there is no ratio to restore, so only the box is
             // rebuilt and no undo entry is made.
-            if (null != logo.OriginalStartPoint && null != logo.OriginalEndPoint)
+            if (null != logo.CbnLowerLeftCorner && null != logo.CbnUpperRightCorner)
             {
-                var shape = logo.DeepCopy();
-                var token = ActionReceiver.UndoManager.StartNewAction(ActionReceiver.MaxUndoableCommandNumForEachShape,
-                                                                      CommRes.String_Edit);
+                var shape = logo.Clone();
+                var token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId,
+                                                                      Strings.String_Edit);
 
                 // The original extents define the default aspect ratio. Example: an original size
                 // of 200 by 100 with a current height of 40 gives a width of 200 / 100 * 40 = 80.
-                var fRatioY = logo.OriginalEndPoint.YOrdinate - logo.OriginalStartPoint.YOrdinate;
-                var fRatioX = logo.OriginalEndPoint.XOrdinate - logo.OriginalStartPoint.XOrdinate;
+                var fRatioY = logo.CbnUpperRightCorner.YOrdinate - logo.CbnLowerLeftCorner.YOrdinate;
+                var fRatioX = logo.CbnUpperRightCorner.XOrdinate - logo.CbnLowerLeftCorner.XOrdinate;
 
                 // Height is kept and width derived when possible. Only a zero-height logo derives
                 // its height from the width instead.
@@ -1407,17 +1396,17 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                 }
 
-                RedefineBoundingBox();
-                ActionReceiver.RefreshView(logo);
+                corners = GetCorners(logo);
+                this.IActionReceiver.ShapePropertyChanged(logo);
 
-                var acommod = CreateCommandOnShapeModifying(shape, logo);
-                token.AddCommands(acommod);
-                ActionReceiver.UndoManager.AddCommandGroupToStaging(token);
+                var acommod = CreateShapePropertyChangedCmd(shape, logo);
+                token.AddCommand(acommod);
+                this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                 return;
             }
 
-            RedefineBoundingBox();
-            ActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+            corners = GetCorners(logo);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -1491,16 +1480,16 @@ namespace Ixtador.Forms.Cad.Edit
         /// </returns>
         public override bool OnShape(float x, float y)
         {
-            var settings = ActionReceiver.Settings;
+            var settings = this.IActionReceiver.Environment;
             // When no multiline fill is used, or the vertex count is small, the logo is hit-tested
             // like an icon: a point within half the scaled icon size of the shape counts.
             // Otherwise the point must lie inside the corner polygon.
-            if (MltLineFillMode.None == settings.MultilineFillMode
-             || ((settings.MultilineFillMode & MltLineFillMode.EvenVertices) > 0
-              && logo.Vertices.Length < settings.MaxVerticesForIcon))
+            if (LogoViewOptions.None == settings.LogoView
+             || ((settings.LogoView & LogoViewOptions.ShowAllWhenLogoIsSmall) > 0
+              && logo.CbnData.Length < settings.LogoCbnLengthLargeLimit))
             {
-                if (ShapeUtils.DistanceBetween(logo, PointFunc.Create(x, y))
-                        <= ActionReceiver.ScaleConvert(settings.IconSize) / 2f)
+                if (logo.ShortestDistanceFromPoint(new IxtadorPoint(x, y))
+                        <= this.IActionReceiver.DistanceToReal(settings.SelectionPixelDistance) / 2f)
                 {
                     return true;
                 }
@@ -1509,7 +1498,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 // Relies on corners being current. It is rebuilt in Initialize, OnHotspots and
                 // MouseDown.
-                return PointOps.Contains(corners, PointFunc.Create(x, y));
+                return PolylineUtil.IsPointInsidePolyline(corners, new IxtadorPoint(x, y));
             }
 
             return false;
@@ -1533,16 +1522,16 @@ namespace Ixtador.Forms.Cad.Edit
             var flag = false;
             for (var i = 0; i < corners.Length; i++)
             {
-                if (IsOnHotspot(x, y, corners[i]))
+                if (OnHotspot(x, y, corners[i]))
                 {
                     flag = true;
                     break;
                 }
 
-                var ptmid = PointFunc.GetMidpoint(corners[i], corners[(i + 1) % corners.Length]);
+                var ptmid = IxtadorPoint.MidPoint(corners[i], corners[(i + 1) % corners.Length]);
                 // Unlike StartResizing, midpoints are tested here even when the aspect ratio is
                 // kept.
-                if (IsOnHotspot(x, y, ptmid))
+                if (OnHotspot(x, y, ptmid))
                 {
                     flag = true;
                     break;
@@ -1564,13 +1553,13 @@ namespace Ixtador.Forms.Cad.Edit
         /// </param>
         public override void MoveShape(float dx, float dy, IList<ICommand> undoCommands)
         {
-            if (CanAlterShape(logo))
+            if (IsShapeEditable(logo))
             {
                 // The undo command is recorded only when the shape may be altered, so undoCommands
                 // stays empty for a locked logo.
-                var shape = logo.DeepCopy();
-                LinearTransformations.Move(logo, dx, dy);
-                var undocommand = CreateCommandOnShapeModifying(shape, logo);
+                var shape = logo.Clone();
+                logo.Move(dx, dy);
+                var undocommand = CreateShapePropertyChangedCmd(shape, logo);
                 undoCommands.Add(undocommand);
             }
         }
@@ -1586,9 +1575,8 @@ namespace Ixtador.Forms.Cad.Edit
         {
             // Same re-basing as in DrawDragMoving: dx and dy are the total drag, not per-frame
             // steps.
-            previewLogo.Location = logo.Location;
-            LinearTransformations.Move(previewLogo, dx, dy);
-            graphics.FillMode = ActionReceiver.Settings.FillMode;
+            previewLogo.SetLocation(logo.Location);
+            previewLogo.Move(dx, dy);
             graphics.DrawShape(previewLogo);
         }
 
@@ -1602,21 +1590,21 @@ namespace Ixtador.Forms.Cad.Edit
             // refreshes does not restart an edit.
             editMode = EditMode.Completed;
 
-            var token = ActionReceiver.UndoManager.StartNewAction(ActionReceiver.MaxUndoableCommandNumForEachShape,
-                                                                  CommRes.String_Rotate);
+            var token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId,
+                                                                  Strings.String_Rotate);
 
             // Taken before RotateAbout for the undo command.
-            var shape = logo.DeepCopy();
+            var shape = logo.Clone();
 
-            LinearTransformations.RotateAbout(logo, rotationAngle, RotationRefPoint);
+            logo.Rotate(rotationAngle, RotationRefPoint);
 
-            ActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
-            RedefineBoundingBox();
-            ActionReceiver.RefreshView(logo);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+            corners = GetCorners(logo);
+            this.IActionReceiver.ShapePropertyChanged(logo);
 
-            var acommod = CreateCommandOnShapeModifying(shape, logo);
-            token.AddCommands(acommod);
-            ActionReceiver.UndoManager.AddCommandGroupToStaging(token);
+            var acommod = CreateShapePropertyChangedCmd(shape, logo);
+            token.AddCommand(acommod);
+            this.IActionReceiver.UndoRedoStack.ReturnToken(token);
         }
 
         /// <summary>
@@ -1628,13 +1616,12 @@ namespace Ixtador.Forms.Cad.Edit
         public override void DrawRotation(IShapeDraw graphics, float rotationAngle,
                                           IxtadorPoint       rotationRefPoint)
         {
-            var fillMode = ActionReceiver.Settings.FillMode;
+            
             // previewLogo keeps every earlier preview rotation, so only the change since the last
             // frame is applied. Example: frames at 0.3 and then 0.5 radians rotate the preview by
             // 0.2 the second time.
-            LinearTransformations.RotateAbout(previewLogo, rotationAngle - lastRotationAngle, rotationRefPoint);
+            previewLogo.Rotate(rotationAngle - lastRotationAngle, rotationRefPoint);
 
-            graphics.FillMode = fillMode;
             graphics.DrawShape(previewLogo);
             // Must be updated after drawing, or the next frame would apply the full angle again.
             lastRotationAngle = rotationAngle;
@@ -1652,17 +1639,17 @@ namespace Ixtador.Forms.Cad.Edit
         public override void RotateShape(float rotationAngle, IxtadorPoint rotationRefPoint,
                                          IList<ICommand> undoCommands)
         {
-            if (CanAlterShape(logo))
+            if (IsShapeEditable(logo))
             {
                 // The shape is rotated only while constraints are being applied; otherwise the
                 // call makes no change and adds no command.
-                if (KeepsApplyingConstraints)
+                if (ShapeRotatable)
                 {
-                    var shape = logo.DeepCopy();
+                    var shape = logo.Clone();
 
-                    LinearTransformations.RotateAbout(logo, rotationAngle, rotationRefPoint);
+                    logo.Rotate(rotationAngle, rotationRefPoint);
 
-                    var undocommand = CreateCommandOnShapeModifying(shape, logo);
+                    var undocommand = CreateShapePropertyChangedCmd(shape, logo);
                     undoCommands.Add(undocommand);
                 }
             }
@@ -1671,10 +1658,10 @@ namespace Ixtador.Forms.Cad.Edit
         /// <summary>
         /// Initializes this ShapeEditingAction.
         /// </summary>
-        /// <param name="actReceiver">the ActionReceiver.</param>
+        /// <param name="actReceiver">the this.IActionReceiver.</param>
         public override void Initialize(IActionReceiver actReceiver)
         {
-            AssignActionReceiver(actReceiver);
+            base.Initialize(actReceiver);
 
             // Corners must exist before the first Draw, which reads them in None mode.
             corners = GetCorners(logo);
@@ -1686,55 +1673,52 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="graphics">the this ShapeEditingAction to draw.</param>
         public override void Draw(IShapeDraw graphics)
         {
-            graphics.FillMode = ActionReceiver.Settings.FillMode;
 
             switch (editMode)
             {
                 case EditMode.None:
                     graphics.DrawShape(logo);
 
-                    graphics.SaveState();
                     DrawBoundingBox(graphics, corners[0], corners[1], corners[2], corners[3]);
-                    graphics.RestoreState();
 
                     DrawResizeHotspots(graphics, corners);
-                    DrawRotationControl(graphics, false);
-                    DrawRotationHotspot(graphics, logo);
+                    DrawRotationSupportedHotspots(graphics, false);
+                    DrawEditingShapeBoundary(graphics, logo);
 
                     break;
 
                 case EditMode.Corner0:
                     // Each resize mode previews from a clone of the live pick point, so the
                     // drawing code cannot move it.
-                    DrawCorner0Resizing(graphics, PointFunc.Clone(pointGettingAction.PointInfo));
+                    DrawCorner0Resizing(graphics, pointGettingAction.AcquiredPoint.Clone());
                     break;
 
                 case EditMode.Corner3:
-                    DrawCorner3Resizing(graphics, PointFunc.Clone(pointGettingAction.PointInfo));
+                    DrawCorner3Resizing(graphics, pointGettingAction.AcquiredPoint.Clone());
                     break;
 
                 case EditMode.Corner2:
-                    DrawCorner2Resizing(graphics, PointFunc.Clone(pointGettingAction.PointInfo));
+                    DrawCorner2Resizing(graphics, pointGettingAction.AcquiredPoint.Clone());
                     break;
 
                 case EditMode.Corner1:
-                    DrawCorner1Resizing(graphics, PointFunc.Clone(pointGettingAction.PointInfo));
+                    DrawCorner1Resizing(graphics, pointGettingAction.AcquiredPoint.Clone());
                     break;
 
                 case EditMode.Side30:
-                    DrawSide30Resizing(graphics, PointFunc.Clone(pointGettingAction.PointInfo));
+                    DrawSide30Resizing(graphics, pointGettingAction.AcquiredPoint.Clone());
                     break;
 
                 case EditMode.Side23:
-                    DrawSide23Resizing(graphics, PointFunc.Clone(pointGettingAction.PointInfo));
+                    DrawSide23Resizing(graphics, pointGettingAction.AcquiredPoint.Clone());
                     break;
 
                 case EditMode.Side12:
-                    DrawSide12Resizing(graphics, PointFunc.Clone(pointGettingAction.PointInfo));
+                    DrawSide12Resizing(graphics, pointGettingAction.AcquiredPoint.Clone());
                     break;
 
                 case EditMode.Side01:
-                    DrawSide01Resizing(graphics, PointFunc.Clone(pointGettingAction.PointInfo));
+                    DrawSide01Resizing(graphics, pointGettingAction.AcquiredPoint.Clone());
                     break;
 
                 case EditMode.Moving:
@@ -1742,7 +1726,7 @@ namespace Ixtador.Forms.Cad.Edit
                     break;
 
                 case EditMode.Rotating:
-                    DrawRotationControl(graphics, true);
+                    DrawRotationSupportedHotspots(graphics, true);
                     break;
             }
         }
@@ -1760,24 +1744,24 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (null == menus)
             {
-                throw new ArgumentNullException(CommRes.ParameterName_Menus);
+                throw new ArgumentNullException(Strings.ParameterName_Menus);
             }
 
             // The default-size item is not offered while a rotation is in progress or when the
             // logo cannot be altered.
-            if (CanAlterShape(logo) && EditMode.Rotating != editMode)
+            if (IsShapeEditable(logo) && EditMode.Rotating != editMode)
             {
-                if (ActionReceiver.Settings.AllowsDirectMultilineShapeEdit)
+                if (this.IActionReceiver.Environment.AllowEditing)
                 {
                     // Created once and reused, so the handler is attached only once.
                     if (null == defaultSizeMenuItem)
                     {
-                        defaultSizeMenuItem = ContextMenuItemInfo.Create(CommRes.ContextMenuItem_ItemTag_DefaultSize,
-                                                                         CommRes.ContextMenuItem_ItemLabel_DefaultSize,
+                        defaultSizeMenuItem = new ContextMenuItemInfo(Strings.ContextMenuItem_ItemTag_DefaultSize,
+                                                                         Strings.ContextMenuItem_ItemLabel_DefaultSize,
                                                                          OnDefaultSizeClicked);
                     }
 
-                    if (null != logo.OriginalStartPoint && null != logo.OriginalEndPoint)
+                    if (null != logo.CbnLowerLeftCorner && null != logo.CbnUpperRightCorner)
                     {
                         defaultSizeMenuItem.Enabled = true;
                     }
@@ -1803,10 +1787,10 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (null == keyEventArgs)
             {
-                throw new ArgumentNullException(CommRes.ParameterName_KeyEventArgs);
+                throw new ArgumentNullException(Strings.ParameterName_KeyEventArgs);
             }
 
-            if (Keys.Escape == keyEventArgs.KeyData)
+            if (Keys.Escape == keyEventArgs.KeyCode)
             {
                 if (EditMode.None != editMode)
                 {
@@ -1816,23 +1800,23 @@ namespace Ixtador.Forms.Cad.Edit
                      || EditMode.Corner2 == editMode || EditMode.Side01 == editMode || EditMode.Side23 == editMode
                      || EditMode.Side30 == editMode || EditMode.Side12 == editMode)
                     {
-                        pointGettingAction.Cancel();
+                        pointGettingAction.Terminate();
                     }
 
-                    Behaviors = CanvasUtils.AsCanvasBehaviors(true);
+                    this.PerformActionCompleted(new ActionResultEventArgs(true));
                     editMode  = EditMode.None;
 
                     // Dropped so a later Draw cannot use the cancelled getter's point.
                     pointGettingAction = null;
-                    ActionReceiver.CanvasCursor = CursorUtils.AsCanvasCursorType(CanvasCursorType.Selecting);
-                    ActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
                     keyEventArgs.Handled = true;
                 }
             }
             else
             {
-                HandleKeyDown(keyEventArgs, logo);
+                Nudge(keyEventArgs, logo);
             }
         }
 
@@ -1852,38 +1836,38 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (null == mouseEventArgs)
             {
-                throw new ArgumentNullException(CommRes.ParameterName_MouseEventArgs);
+                throw new ArgumentNullException(Strings.ParameterName_MouseEventArgs);
             }
 
-            if (CanAlterShape(logo) && MouseButtons.Left == mouseEventArgs.Button)
+            if (IsShapeEditable(logo) && MouseButtons.Left == mouseEventArgs.Button)
             {
                 if (EditMode.None == editMode)
                 {
                     // The rotation handle is checked before the resize handles, so it wins where
                     // they overlap.
-                    if (IsMouseDownOnShapeRotationHotspot(mouseEventArgs))
+                    if (CanRotate(mouseEventArgs))
                     {
                         editMode = EditMode.Rotating;
                         mouseEventArgs.Handled = true;
                     }
-                    else if (IsCursorOnShapeTransformationHotspot(mouseEventArgs.XPosInDrawingRefFromView,
-                                                                   mouseEventArgs.YPosInDrawingRefFromView))
+                    else if (OnHotspots(mouseEventArgs.X,
+                                                                   mouseEventArgs.Y))
                     {
                         corners = GetCorners(logo);
                         StartResizing(mouseEventArgs, corners);
                     }
                     else if ((Control.ModifierKeys & Keys.Shift) == 0)
                     {
-                        if (IsCursorOnShapeMultilineShape(mouseEventArgs.XPosInDrawingRefFromView,
-                                                          mouseEventArgs.YPosInDrawingRefFromView))
+                        if (OnShape(mouseEventArgs.X,
+                                                          mouseEventArgs.Y))
                         {
                             editMode = EditMode.Moving;
-                            dragStartPoint = PointFunc.Create(mouseEventArgs.XPosInDrawingRefFromView,
-                                                              mouseEventArgs.YPosInDrawingRefFromView);
-                            dragCurrentPoint = PointFunc.Create(mouseEventArgs.XPosInDrawingRefFromView,
-                                                                mouseEventArgs.YPosInDrawingRefFromView);
+                            dragStartPoint = new IxtadorPoint(mouseEventArgs.X,
+                                                              mouseEventArgs.Y);
+                            dragCurrentPoint = new IxtadorPoint(mouseEventArgs.X,
+                                                                mouseEventArgs.Y);
                             mouseEventArgs.Handled = true;
-                            ActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                         }
                     }
                 }
@@ -1898,7 +1882,7 @@ namespace Ixtador.Forms.Cad.Edit
                 mouseEventArgs.Handled = true;
             }
 
-            OnMouseDown(mouseEventArgs);
+            base.MouseDown(mouseEventArgs);
         }
 
         /// <summary>
@@ -1909,35 +1893,35 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (null == mouseEventArgs)
             {
-                throw new ArgumentNullException(CommRes.ParameterName_MouseEventArgs);
+                throw new ArgumentNullException(Strings.ParameterName_MouseEventArgs);
             }
 
             if (EditMode.Moving == editMode)
             {
-                PointFunc.Set(dragCurrentPoint, mouseEventArgs.XPosInDrawingRefFromView,
-                              mouseEventArgs.YPosInDrawingRefFromView);
+                dragCurrentPoint.Set(mouseEventArgs.X,
+                              mouseEventArgs.Y);
             }
 
             // The move cursor is shown during a drag, or over the body of the logo when direct
             // editing is allowed. A hotspot under the cursor takes precedence.
             if (EditMode.Moving == editMode
              || (EditMode.None == editMode
-              && ActionReceiver.Settings.AllowsDirectMultilineShapeEdit
-              && IsCursorOnShapeMultilineShape(mouseEventArgs.XPosInDrawingRefFromView,
-                                               mouseEventArgs.YPosInDrawingRefFromView)
-              && !IsCursorOnShapeTransformationHotspot(mouseEventArgs.XPosInDrawingRefFromView,
-                                                       mouseEventArgs.YPosInDrawingRefFromView)))
+              && this.IActionReceiver.Environment.AllowEditing
+              && OnShape(mouseEventArgs.X,
+                                               mouseEventArgs.Y)
+              && !OnHotspots(mouseEventArgs.X,
+                                                       mouseEventArgs.Y)))
             {
-                ActionReceiver.CanvasCursor = CursorUtils.AsCanvasCursorType(CanvasCursorType.Moving);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                ActionReceiver.CanvasCursor = CursorUtils.AsCanvasCursorType(CanvasCursorType.Selecting);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
             mouseEventArgs.Handled = true;
 
-            ActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -1948,7 +1932,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (null == mouseEventArgs)
             {
-                throw new ArgumentNullException(CommRes.ParameterName_MouseEventArgs);
+                throw new ArgumentNullException(Strings.ParameterName_MouseEventArgs);
             }
 
             if (EditMode.Moving == editMode)
@@ -1957,26 +1941,26 @@ namespace Ixtador.Forms.Cad.Edit
 
                 // Measured from the drag start to the release point, not from the last MouseMove,
                 // so a missed move event does not lose distance.
-                var dx = mouseEventArgs.XPosInDrawingRefFromView - dragStartPoint.X;
-                var dy = mouseEventArgs.YPosInDrawingRefFromView - dragStartPoint.Y;
+                var dx = mouseEventArgs.X - dragStartPoint.X;
+                var dy = mouseEventArgs.Y - dragStartPoint.Y;
 
                 // A click without movement adds no undo entry.
                 if (dx != 0 || dy != 0)
                 {
-                    var shape = logo.DeepCopy();
-                    var token = ActionReceiver.UndoManager.StartNewAction(ActionReceiver.MaxUndoableCommandNumForEachShape,
-                                                                          CommRes.String_Move);
+                    var shape = logo.Clone();
+                    var token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId,
+                                                                          Strings.String_Move);
 
-                    LinearTransformations.Move(logo, dx, dy);
+                    logo.Move(dx, dy);
 
-                    ActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                    RedefineBoundingBox();
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    corners = GetCorners(logo);
 
-                    ActionReceiver.RefreshView(logo);
+                    this.IActionReceiver.ShapePropertyChanged(logo);
 
-                    var acommod = CreateCommandOnShapeModifying(shape, logo);
-                    token.AddCommands(acommod);
-                    ActionReceiver.UndoManager.AddCommandGroupToStaging(token);
+                    var acommod = CreateShapePropertyChangedCmd(shape, logo);
+                    token.AddCommand(acommod);
+                    this.IActionReceiver.UndoRedoStack.ReturnToken(token);
                 }
             }
         }
@@ -1999,11 +1983,11 @@ namespace Ixtador.Forms.Cad.Edit
              || EditMode.Corner2 == editMode || EditMode.Side01 == editMode || EditMode.Side23 == editMode
              || EditMode.Side30 == editMode || EditMode.Side12 == editMode)
             {
-                pointGettingAction.Cancel();
+                pointGettingAction.Terminate();
             }
 
-            ActionReceiver.CanvasCursor = CursorUtils.AsCanvasCursorType(CanvasCursorType.Selecting);
-            Behaviors = CanvasUtils.AsCanvasBehaviors(true, false);
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            this.PerformActionCompleted(new ActionResultEventArgs(true, false));
         }
 
         #endregion Actions

@@ -50,6 +50,10 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string ContextEdit => "Ungroup";
 
+        internal static string ContextMenuItem_ItemLabel_DefaultSize => "Default size";
+
+        internal static string ContextMenuItem_ItemTag_DefaultSize => "DefaultSize";
+
         internal static string Edit => "Edit";
 
         internal static string EditPathText => "Edit path text";
@@ -132,6 +136,12 @@ namespace Ixtador.Forms.Cad.Edit
 
         internal static string OperationRotate => "Rotate group";
 
+        internal static string ParameterName_KeyEventArgs => "keyEventArgs";
+
+        internal static string ParameterName_Menus => "menus";
+
+        internal static string ParameterName_MouseEventArgs => "mouseEventArgs";
+
         internal static string ParameterShouldNotBeNull => "Parameter should not be null.";
 
         internal static string PleaseInputXSpacingOrYSpacingNotZero => "Please input an X spacing or Y spacing other than zero.";
@@ -167,5 +177,11 @@ namespace Ixtador.Forms.Cad.Edit
         internal static string ShapeNudge => "Nudge shape";
 
         internal static string ShapeParentZeroErrorFormat => "The path text is not in the document.";
+
+        internal static string String_Edit => "Edit logo";
+
+        internal static string String_Move => "Move logo";
+
+        internal static string String_Rotate => "Rotate logo";
     }
 }
