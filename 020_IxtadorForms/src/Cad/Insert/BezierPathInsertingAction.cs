@@ -3,6 +3,7 @@ namespace Ixtador.Forms.Cad.Insert
     using Ixtador.Framework;
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.UndoRedo;
+    using Ixtador.Framework.Factory;
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
@@ -55,16 +56,15 @@ namespace Ixtador.Forms.Cad.Insert
 
         public void Draw(IShapeDraw graphics)
         {
-            int penColor = m_actReceiver.PenManager.ActivePenColor;
-            float penWidth = m_actReceiver.LengthFromScreenToAbsolute(m_actReceiver.PenManager.ActivePenWidth);
-            int penStyle = m_actReceiver.PenManager.ActivePenStyle;
+            int penColor = m_actReceiver.Environment.InsertingShapeColor;
+            float penWidth = m_actReceiver.DistanceToReal(m_actReceiver.Environment.HotspotPixelSize);
 
             List<IxtadorPoint> src = new List<IxtadorPoint>();
             // m_points holds the anchor first, then three points per segment (handle, handle,
             // anchor), so a step of 3 visits only anchors.
             for (int i = 0; i < m_points.Count; i += 3)
             {
-                graphics.DrawPoint(m_points[i].X, m_points[i].Y, penWidth, penColor);
+                graphics.DrawHotspot(m_points[i].X, m_points[i].Y, penWidth, penColor);
             }
 
             // m_pts is only filled with live points after the first anchor is placed. Before that,
@@ -91,24 +91,23 @@ namespace Ixtador.Forms.Cad.Insert
                 }
 
                 //计算出pt2点关于pt3的对称点pt4
-                float fArc = pt2.AngleInRadian(pt3);
+                float fArc = pt2.AngleTo(pt3);
                 float fDist = pt3.DistanceTo(pt2);
                 pt4.X = (float)(pt3.X + fDist * Math.Cos(fArc));
                 pt4.Y = (float)(pt3.Y + fDist * Math.Sin(fArc));
                 //开始绘制
-                graphics.DrawPoint(pt2.X, pt2.Y, penWidth, penColor);//绘制pt2
-                graphics.DrawPoint(pt1.X, pt1.Y, penWidth, penColor);//绘制pt1
-                graphics.DrawPoint(pt4.X, pt4.Y, penWidth, penColor);//绘制pt4
-                graphics.DrawPoint(pt0.X, pt0.Y, penWidth, penColor);//绘制pt0
+                graphics.DrawHotspot(pt2.X, pt2.Y, penWidth, penColor);//绘制pt2
+                graphics.DrawHotspot(pt1.X, pt1.Y, penWidth, penColor);//绘制pt1
+                graphics.DrawHotspot(pt4.X, pt4.Y, penWidth, penColor);//绘制pt4
+                graphics.DrawHotspot(pt0.X, pt0.Y, penWidth, penColor);//绘制pt0
 
                 //绘制控制线
-                graphics.SetPenStyle(penStyle);
-                // The dashed handle lines are drawn with the no-process pen mode, then copy mode
-                // is restored so the curve itself draws normally.
-                graphics.SetNoProcessMode();
-                graphics.DrawDashLine(pt0, pt1);                      
-                graphics.DrawDashLine(pt2, pt4);                      
-                graphics.SetCopyPenMode();
+                // The handle lines are drawn in dash mode, then dash mode is turned off so the
+                // curve itself draws normally.
+                graphics.EnableDashMode();
+                graphics.DrawLine(pt0, pt1);                      
+                graphics.DrawLine(pt2, pt4);                      
+                graphics.DisableDashMode();
                 // 拷贝原来的点，包括起点
                 src.AddRange(m_points.ToArray());
                 // 加上正在访问的点
@@ -136,8 +135,8 @@ namespace Ixtador.Forms.Cad.Insert
                     {
                         // An offset of 10 screen units, converted to document units, keeps the
                         // tooltip beside the handle at any zoom level.
-                        float fHintOffset = m_actReceiver.LengthFromScreenToAbsolute(10);
-                        ctToolTip.Draw(graphics, pt.X + fHintOffset, pt.Y - fHintOffset);
+                        float fHintOffset = m_actReceiver.DistanceToReal(10);
+                        ctToolTip.Show(graphics, pt.X + fHintOffset, pt.Y - fHintOffset);
                     }
                 }
             }
@@ -156,7 +155,6 @@ namespace Ixtador.Forms.Cad.Insert
                     Ixtador.Framework.CommandNames.BezierPath,
                     ContextMenuForCad.ContextMenuText_BezierPath,
                     new EventHandler(OnInsertBezierPath));
-                m_ContextMenu.ImageIndex = (int)ImageFormIndexes.BezierPath;
             }
 
             menus.Add(m_ContextMenu);
@@ -178,12 +176,12 @@ namespace Ixtador.Forms.Cad.Insert
             m_operationCase = OperationCase.GetFirstPoint;
             m_zeroPointGetting = new PointGettingAction();
             m_actReceiver.PushAction(m_zeroPointGetting);
-            m_zeroPointGetting.Prompt = m_actReceiver.GetLocalizedText(CommandNames.BezierPath);
+            m_zeroPointGetting.Tooltip = m_actReceiver.GetLocalizeString(CommandNames.BezierPath);
             m_zeroPointGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnZeroPointGot);
             m_zeroPointGetting.Initialize(m_actReceiver);
 
             this.ctToolTip = new CanvasTooltip();
-            this.ctToolTip.Text = m_actReceiver.GetLocalizedText(CommandNames.BezierPath);
+            this.ctToolTip.Tooltip = m_actReceiver.GetLocalizeString(CommandNames.BezierPath);
             this.ctToolTip.Initialize(actReceiver);
         }
 
@@ -198,9 +196,6 @@ namespace Ixtador.Forms.Cad.Insert
             // and an active sub-action is closed based on the current state.
             if (keyEventArgs.KeyCode == Keys.Escape || keyEventArgs.KeyCode == Keys.Return)
             {
-                // Temporary preview changes are rolled back before the path is saved, so they
-                // never end up in the undo step.
-                m_actReceiver.UndoTemporaryModification();
                 // One point is only a start anchor, so a path needs more than that before it is
                 // saved.
                 if (m_points.Count > 1)
@@ -262,15 +257,15 @@ namespace Ixtador.Forms.Cad.Insert
                     {
                         m_operationCase = OperationCase.TuneFirstPoint;
                         m_pts[1] = pt;
-                        this.ctToolTip.Text = m_actReceiver.GetLocalizedText("BezierPath.FirstControlPoint");
-                        this.ctToolTip.SetVisibility(true);
+                        this.ctToolTip.Tooltip = m_actReceiver.GetLocalizeString("BezierPath.FirstControlPoint");
+                        this.ctToolTip.Visible = true;
                     }
                     else if (m_operationCase == OperationCase.GetThirdPoint)
                     {
                         m_operationCase = OperationCase.GetSecondPoint;
                         m_pts[2] = pt;
-                        this.ctToolTip.Text = m_actReceiver.GetLocalizedText("BezierPath.SecondControlPoint");
-                        this.ctToolTip.SetVisibility(true);
+                        this.ctToolTip.Tooltip = m_actReceiver.GetLocalizeString("BezierPath.SecondControlPoint");
+                        this.ctToolTip.Visible = true;
                     }
                 }
                 mouseEventArgs.Handled = true;
@@ -330,7 +325,7 @@ namespace Ixtador.Forms.Cad.Insert
                     // its mirror through the end anchor pt3. This keeps the joint smooth.
                     IxtadorPoint mouthPoint = new IxtadorPoint();
                     IxtadorPoint pt3 = m_pts[3];
-                    float fAngle = pt.AngleInRadian(pt3);
+                    float fAngle = pt.AngleTo(pt3);
                     float fDist = pt3.DistanceTo(pt);
                     mouthPoint.X = (float)(pt3.X + fDist * Math.Cos(fAngle));
                     mouthPoint.Y = (float)(pt3.Y + fDist * Math.Sin(fAngle));
@@ -370,11 +365,11 @@ namespace Ixtador.Forms.Cad.Insert
                     m_pointsModes.Add(BezierConnectionMode.Smooth);
 
                     m_secondPointGetting = new PointGettingAction();
-                    m_secondPointGetting.Prompt = m_actReceiver.GetLocalizedText("BezierPath.NextPoint");
+                    m_secondPointGetting.Tooltip = m_actReceiver.GetLocalizeString("BezierPath.NextPoint");
                     m_actReceiver.PushAction(m_secondPointGetting);
                     m_secondPointGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnSecondPointGot);
                     m_secondPointGetting.Initialize(m_actReceiver);
-                    this.ctToolTip.SetVisibility(false);
+                    this.ctToolTip.Visible = false;
                     return;
                 }
 
@@ -416,7 +411,7 @@ namespace Ixtador.Forms.Cad.Insert
                     }
 
                     IxtadorPoint ptZeroRkey = new IxtadorPoint();
-                    float arcRKey = ptZeroLkey.AngleInRadian(ptZero);
+                    float arcRKey = ptZeroLkey.AngleTo(ptZero);
                     float lenRKey = ptZero.DistanceTo(ptZeroLkey);
 
                     ptZeroRkey.X = (float)(ptZero.X + lenRKey * Math.Cos(arcRKey));
@@ -429,12 +424,12 @@ namespace Ixtador.Forms.Cad.Insert
                     this.m_pts[3] = pt;
 
                     this.m_secondPointGetting = new PointGettingAction();
-                    this.m_secondPointGetting.Prompt = this.m_actReceiver.GetLocalizedText("BezierPath.NextPointOrFinish");
+                    this.m_secondPointGetting.Tooltip = this.m_actReceiver.GetLocalizeString("BezierPath.NextPointOrFinish");
                     this.m_actReceiver.PushAction(this.m_secondPointGetting);
                     this.m_secondPointGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnSecondPointGot);
                     this.m_secondPointGetting.Initialize(this.m_actReceiver);
 
-                    this.ctToolTip.SetVisibility(false);
+                    this.ctToolTip.Visible = false;
                 }
             }
         }
@@ -474,26 +469,26 @@ namespace Ixtador.Forms.Cad.Insert
         private static void InsertPoints(IxtadorBezierPath bezierPath, IList<IxtadorPoint> pts)
         {
             System.Diagnostics.Debug.Assert(bezierPath != null);
-            bezierPath.BezierPoints.Clear();
+            bezierPath.ControlPoints.Clear();
             foreach (IxtadorPoint pt in pts)
             {
-                bezierPath.BezierPoints.Add(pt);
+                bezierPath.ControlPoints.Add(pt);
             }
         }
 
         private static void InsertModes(IxtadorBezierPath bezierPath, IList<BezierConnectionMode> modes)
         {
             System.Diagnostics.Debug.Assert(bezierPath != null);
-            bezierPath.BezierPointModes.Clear();
+            bezierPath.ConnectionModes.Clear();
             foreach (BezierConnectionMode mode in modes)
             {
-                bezierPath.BezierPointModes.Add(mode);
+                bezierPath.ConnectionModes.Add(mode);
             }
         }
 
         private static IxtadorBezierPath GetBezierPath(List<IxtadorPoint> points, List<BezierConnectionMode> modes)
         {
-            IxtadorBezierPath path = (IxtadorBezierPath)IxtadorShape.NewShape(IxtadorShapeType.BezierPath);
+            IxtadorBezierPath path = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
             InsertPoints(path, points);
             InsertModes(path, modes);
 
@@ -510,12 +505,11 @@ namespace Ixtador.Forms.Cad.Insert
             IxtadorBezierPath lineShape = GetBezierPath(m_points, m_pointsModes);
 
             // 加入正式拓扑空间
-            ActionToken token = m_actReceiver.ShapeDocument.BeginAction(m_actReceiver.DocumentToken, CommandNames.BezierPath);
-            m_actReceiver.AddShape(lineShape);
-            m_actReceiver.ShapeDocument.EndAction(token);
-            m_actReceiver.UndoTemporaryModification();
+            ActionToken token = m_actReceiver.UndoRedoStack.IssueNewToken(m_actReceiver.CanvasId, CommandNames.BezierPath);
+            m_actReceiver.AddNewShapes(lineShape);
+            m_actReceiver.UndoRedoStack.ReturnToken(token);
 
-            m_actReceiver.InfoShapeCreated(lineShape);
+            m_actReceiver.AddToSelectedShapes(lineShape);
         }
 
         void OnInsertBezierPath(object sender, EventArgs e)
@@ -529,7 +523,6 @@ namespace Ixtador.Forms.Cad.Insert
                 m_secondPointGetting.Terminate();
             }
 
-            m_actReceiver.UndoTemporaryModification();
             // Saving from the context menu needs at least a full segment (anchor plus three
             // points). Keyboard finish only needs more than one point.
             if (m_points.Count > 3)
@@ -549,12 +542,12 @@ namespace Ixtador.Forms.Cad.Insert
 
         /// <summary>
         /// The first anchor was clicked. All four m_pts start at it, and a tracking action is
-        /// pushed for the first handle, with FreePoint anchoring its rubber band at the click.
+        /// pushed for the first handle, with AcquiredPoint starting its rubber band at the click.
         /// </summary>
         private void OnZeroPointGot(object sender, ActionResultEventArgs e)
         {
             m_actReceiver.RemoveAction(m_zeroPointGetting);
-            if (!e.Terminated)
+            if (!e.TerminationOccurred)
             {
                 IxtadorPoint pt = m_zeroPointGetting.Point;
 
@@ -567,11 +560,11 @@ namespace Ixtador.Forms.Cad.Insert
 
                 //开始动态点一的画笔
                 m_firstPointGetting = new PointGettingAction();
-                m_firstPointGetting.Prompt = m_actReceiver.GetLocalizedText("BezierPath.FirstControlPoint");
+                m_firstPointGetting.Tooltip = m_actReceiver.GetLocalizeString("BezierPath.FirstControlPoint");
                 m_actReceiver.PushAction(m_firstPointGetting);
                 m_firstPointGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnFirstPointGot);
                 m_firstPointGetting.Initialize(m_actReceiver);
-                m_firstPointGetting.FreePoint = new IxtadorPoint(pt);
+                m_firstPointGetting.AcquiredPoint = new IxtadorPoint(pt);
                 m_operationCase = OperationCase.TuneSecondPoint;
                 bProcessingState = true;
             }
@@ -584,7 +577,7 @@ namespace Ixtador.Forms.Cad.Insert
         private void OnFirstPointGot(object sender, ActionResultEventArgs e)
         {
             m_actReceiver.RemoveAction(m_firstPointGetting);
-            if (!e.Terminated)
+            if (!e.TerminationOccurred)
             {
                 if (m_operationCase == OperationCase.TuneFirstPoint || m_operationCase == OperationCase.TuneSecondPoint)
                 {
@@ -598,7 +591,7 @@ namespace Ixtador.Forms.Cad.Insert
                     m_pointsModes.Add(BezierConnectionMode.Smooth);
 
                     m_secondPointGetting = new PointGettingAction();
-                    m_secondPointGetting.Prompt = m_actReceiver.GetLocalizedText("BezierPath.NextPoint");
+                    m_secondPointGetting.Tooltip = m_actReceiver.GetLocalizeString("BezierPath.NextPoint");
                     m_actReceiver.PushAction(m_secondPointGetting);
                     m_secondPointGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnSecondPointGot);
                     m_secondPointGetting.Initialize(m_actReceiver);
@@ -637,7 +630,7 @@ namespace Ixtador.Forms.Cad.Insert
                     }
 
                     IxtadorPoint ptZeroRkey = new IxtadorPoint();
-                    float arcRKey = ptZeroLkey.AngleInRadian(ptZero);
+                    float arcRKey = ptZeroLkey.AngleTo(ptZero);
                     float lenRKey = ptZero.DistanceTo(ptZeroLkey);
 
                     ptZeroRkey.X = (float)(ptZero.X + lenRKey * Math.Cos(arcRKey));
@@ -664,17 +657,17 @@ namespace Ixtador.Forms.Cad.Insert
         private void OnSecondPointGot(object sender, ActionResultEventArgs e)
         {
             m_actReceiver.RemoveAction(m_secondPointGetting);
-            if (!e.Terminated)
+            if (!e.TerminationOccurred)
             {
                 IxtadorPoint pt = m_secondPointGetting.Point;
                 m_pts[3] = pt;
 
                 m_firstPointGetting = new PointGettingAction();
-                m_firstPointGetting.Prompt = m_actReceiver.GetLocalizedText("BezierPath.SecondControlPoint");
+                m_firstPointGetting.Tooltip = m_actReceiver.GetLocalizeString("BezierPath.SecondControlPoint");
                 m_actReceiver.PushAction(m_firstPointGetting);
                 m_firstPointGetting.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnFirstPointGot);
                 m_firstPointGetting.Initialize(m_actReceiver);
-                m_firstPointGetting.FreePoint = new IxtadorPoint(pt);
+                m_firstPointGetting.AcquiredPoint = new IxtadorPoint(pt);
 
                 m_operationCase = OperationCase.GetThirdPoint;
                 bProcessingState = true;
