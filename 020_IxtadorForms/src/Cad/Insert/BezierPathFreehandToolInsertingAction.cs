@@ -5,6 +5,7 @@ using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework.Shapes;
 using System.Windows.Forms;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Forms.Cad.Insert
 {
@@ -48,7 +49,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             var result = false;
 
-            var minDistance = _actionReceiver.ScaleToCurrentView(_actionReceiver.GetActionSettings().GetMinDistance());
+            var minDistance = _actionReceiver.DistanceToReal(_actionReceiver.Environment.SelectionPixelDistance);
 
             if (point1.GetDistanceTo(point2) < minDistance)
                 result = true;
@@ -227,7 +228,7 @@ namespace Ixtador.Forms.Cad.Insert
 
             if (size > 1)
             {
-                path = (IxtadorBezierPath) ShapeFactory.Create(IxtadorShapeType.BezierPath);
+                path = (IxtadorBezierPath) ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
             }
 
             // path is non-null here, because the loop only runs when size > 1, the same condition
@@ -240,8 +241,8 @@ namespace Ixtador.Forms.Cad.Insert
 
                 if (i == 0)
                 {
-                    path.PathPoints.Add(current);
-                    path.ConnectionMode.Add( BezierConnectionMode.Jagged);
+                    path.ControlPoints.Add(current);
+                    path.ConnectionModes.Add( BezierConnectionMode.Cusp);
                 }
 
                 endIndex = _outputCoords[i + 1];
@@ -421,20 +422,20 @@ namespace Ixtador.Forms.Cad.Insert
                     second = otherSecond;
                 }
 
-                path.PathPoints.Add(first);
-                path.PathPoints.Add(second);
-                path.PathPoints.Add(next);
-                path.ConnectionMode.Add(BezierConnectionMode.Jagged);
+                path.ControlPoints.Add(first);
+                path.ControlPoints.Add(second);
+                path.ControlPoints.Add(next);
+                path.ConnectionModes.Add(BezierConnectionMode.Cusp);
             }
 
             // Closing the path overwrites the final anchor with a copy of the first, so the shape
             // ends exactly where it began instead of merely near it.
             if (_needConnect)
             {
-                if (path.PathPoints.Count > 0)
+                if (path.ControlPoints.Count > 0)
                 {
                     // Если путь замкнут, то последней точкой этого пути является копия начальной точки данного пути.
-                    path.PathPoints[path.PathPoints.Count - 1] = path.PathPoints[0].Clone();
+                    path.ControlPoints[path.ControlPoints.Count - 1] = path.ControlPoints[0].Clone();
                 }
             }
 
@@ -512,7 +513,7 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void ApplyBezierPath()
         {
-            var smoothnessValue = _bezierPathSmoothnessDialog.GetSmoothnessValue();
+            var smoothnessValue = _bezierPathSmoothnessDialog.Tolerance;
 
             if (_points.Count > 0)
             {
@@ -522,27 +523,27 @@ namespace Ixtador.Forms.Cad.Insert
                 // undoable step.
                 if (_path != null)
                 {
-                    ActionToken token = _actionReceiver.UndoRedoManager.BeginAction(_actionReceiver.Document, "InsertFreehandBezierPath");
-                    _actionReceiver.AddShape(_path);
-                    _actionReceiver.UndoRedoManager.EndAction(token);
-                    _actionReceiver.ClearSelection();
-                    _actionReceiver.SelectShape(_path);
+                    ActionToken token = _actionReceiver.UndoRedoStack.IssueNewToken(_actionReceiver.CanvasId, "InsertFreehandBezierPath");
+                    _actionReceiver.AddNewShapes(_path);
+                    _actionReceiver.UndoRedoStack.ReturnToken(token);
+                    _actionReceiver.ClearSelectedShapes();
+                    _actionReceiver.AddToSelectedShapes(_path);
                 }
             }
 
-            // The state is reset before CloseDialog, so any close event the dialog raises finds
+            // The state is reset before CloseForm, so any close event the dialog raises finds
             // State.None and does not report completion a second time.
             if (_currentState == State.DialogCanvasState)
             {
                 _currentState = State.None;
-                _bezierPathSmoothnessDialog.CloseDialog();
+                _bezierPathSmoothnessDialog.CloseForm();
             }
 
             _currentState = State.None;
 
             if (_actionCompleted != null)
             {
-                _actionCompleted(this, new ActionResultEventArgs(isComplete: true));
+                _actionCompleted(this, new ActionResultEventArgs());
             }
 
             _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
@@ -562,7 +563,7 @@ namespace Ixtador.Forms.Cad.Insert
             if (_currentState == State.DialogCanvasState)
             {
                 _currentState = State.None;
-                _bezierPathSmoothnessDialog.CloseDialog();
+                _bezierPathSmoothnessDialog.CloseForm();
             }
 
             _currentState = State.None;
@@ -572,7 +573,7 @@ namespace Ixtador.Forms.Cad.Insert
             // Сообщаем о завершении действия.
             if (_actionCompleted != null)
             {
-                _actionCompleted(this, new ActionResultEventArgs(isComplete: true));
+                _actionCompleted(this, new ActionResultEventArgs());
             }
         }
 
@@ -583,7 +584,7 @@ namespace Ixtador.Forms.Cad.Insert
         private void _bezierPathSmoothnessDialog_ValueChanged(object sender, EventArgs e)
         {
             // При изменении значения сглаживания перестраиваем путь.
-            var smoothnessValue = _bezierPathSmoothnessDialog.GetSmoothnessValue();
+            var smoothnessValue = _bezierPathSmoothnessDialog.Tolerance;
 
             SetBezierPath(_points, smoothnessValue);
 
@@ -604,7 +605,7 @@ namespace Ixtador.Forms.Cad.Insert
                 // Сообщаем о завершении действия.
                 if (_actionCompleted != null)
                 {
-                    _actionCompleted(this, new ActionResultEventArgs(isComplete: true));
+                    _actionCompleted(this, new ActionResultEventArgs());
                 }
             }
         }
@@ -615,13 +616,13 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 if (_currentState == State.DialogCanvasState)
                 {
-                    if (e.UpdateState)
+                    if (e.ShowDialog)
                     {
-                        _bezierPathSmoothnessDialog.SetDialogShowedState();
+                        _bezierPathSmoothnessDialog.ShowForm();
                     }
                     else
                     {
-                        _bezierPathSmoothnessDialog.SetDialogHiddenState();
+                        _bezierPathSmoothnessDialog.HideForm();
                     }
                 }
             }
@@ -636,23 +637,23 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         public void Draw(IShapeDraw graphics)
         {
-            graphics.SetPenWidth(_actionReceiver.ScaleToCurrentView(1f));
+            graphics.SetLineThickness(_actionReceiver.DistanceToReal(1f));
 
             if (_currentState == State.SketchingPoints)
             {
                 // Устанавливаем цвет.
-                graphics.SetColor(IxtadorColors.White);
+                graphics.SetDrawingColor(System.Drawing.Color.White.ToArgb());
 
-                graphics.DrawCurve(false, _points.ToArray());
+                graphics.DrawPolyline(_points.ToArray(), false);
 
                 if (_needConnect && _points.Count > 0)
                 {
                     // Отображаем круг на начальной точке, если есть необходимость соединить путь.
-                    var min = _actionReceiver.ScaleToCurrentView(_actionReceiver.GetActionSettings().GetMinDistance()) / 2;
+                    var min = _actionReceiver.DistanceToReal(_actionReceiver.Environment.SelectionPixelDistance) / 2;
 
-                    graphics.SetColor(IxtadorColors.Red);
+                    graphics.SetDrawingColor(System.Drawing.Color.Red.ToArgb());
                     var firstPoint = _points[0];
-                    graphics.DrawEllipse(firstPoint.X - min, firstPoint.Y - min, firstPoint.X + min, firstPoint.Y + min);
+                    graphics.DrawCircle(firstPoint.X, firstPoint.Y, min);
                 }
             }
             else if (_currentState == State.DialogCanvasState)
@@ -660,31 +661,29 @@ namespace Ixtador.Forms.Cad.Insert
                 if (_path != null)
                 {
                     // Отображаем построенный путь.
-                    graphics.SetColor(IxtadorColors.LightBlue);
-                    IxtadorGraphic.DrawIxtadorBezierPath(graphics, _path);
+                    graphics.SetDrawingColor(System.Drawing.Color.LightBlue.ToArgb());
+                    graphics.DrawBezierPath(_path);
 
                     // Отображаем опорные точки пути.
-                    var pointColor = _actionReceiver.GetActionSettings().GetPathPointColor();
-                    graphics.SetColor(pointColor);
-                    var count = _path.PathPoints.Count;
+                    var pointColor = _actionReceiver.Environment.EditableHotspotColor;
+                    graphics.SetDrawingColor(pointColor);
+                    var count = _path.ControlPoints.Count;
                     // Step of 3 visits only the anchors, skipping the two control points of each
                     // segment.
                     for (var i = 0; i < count; i = i + 3)
                     {
-                        var pathPoint = _path.PathPoints[i];
-                        graphics.DrawPoint(pathPoint.X, pathPoint.Y);
+                        var pathPoint = _path.ControlPoints[i];
+                        graphics.DrawDot(pathPoint.X, pathPoint.Y);
                     }
                 }
 
-                var freehandColor = _actionReceiver.GetActionSettings().GetFreehandColor();
+                var freehandColor = _actionReceiver.Environment.InsertingShapeColor;
 
-                graphics.SetFillPaintScale(1);
-
-                graphics.SetColor(freehandColor);
+                graphics.SetDrawingColor(freehandColor);
 
                 foreach (var graphicsPoint in _points)
                 {
-                    graphics.SetPixel(graphicsPoint.X, graphicsPoint.Y);
+                    graphics.DrawDotWithoutStyle(graphicsPoint.X, graphicsPoint.Y);
                 }
             }
         }
@@ -713,7 +712,7 @@ namespace Ixtador.Forms.Cad.Insert
                 throw new ArgumentNullException(nameof(actReceiver));
 
             _actionReceiver = actReceiver;
-            _actionReceiver.ActionDialogClosed += _actionReceiver_ActionDialogClosed;
+            _actionReceiver.ShowAllActionDialogs += _actionReceiver_ActionDialogClosed;
         }
 
         /// <summary>
@@ -723,11 +722,11 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (keyEventArgs == null)
                 throw new ArgumentNullException(nameof(keyEventArgs));
-            var escape = keyEventArgs.KeyData == Keys.Escape;
+            var escape = keyEventArgs.KeyCode == Keys.Escape;
             if (escape)
             {
                 // Снимаем выделение, пользователь прервал действие.
-                _actionReceiver.ClearSelection();
+                _actionReceiver.ClearSelectedShapes();
 
                 if (_currentState != State.None)
                 {
@@ -737,7 +736,7 @@ namespace Ixtador.Forms.Cad.Insert
                     // Закрываем диалог, если он был открыт.
                     if (_bezierPathSmoothnessDialog != null)
                     {
-                        _bezierPathSmoothnessDialog.CloseDialog();
+                        _bezierPathSmoothnessDialog.CloseForm();
                     }
                 }
 
@@ -746,7 +745,7 @@ namespace Ixtador.Forms.Cad.Insert
                 _actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
 
-            var enter = (keyEventArgs.KeyData == Keys.Enter);
+            var enter = (keyEventArgs.KeyCode == Keys.Enter);
 
             if (enter == true && _currentState == State.DialogCanvasState)
             {
@@ -827,17 +826,17 @@ namespace Ixtador.Forms.Cad.Insert
                         _currentState = State.DialogCanvasState;
 
                         // Отображаем диалог сглаживания для вершин Безье.
-                        var dialog = _actionReceiver.GetParent().Create(CanvasDialogType.BezierPathFreehandSmoothness);
+                        var dialog = _actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.BezierPathFreehandSmoothness);
                         _bezierPathSmoothnessDialog = (IBezierPathSmoothnessDialog)dialog;
-                        _bezierPathSmoothnessDialog.SetOwner(_actionReceiver);
+                        _bezierPathSmoothnessDialog.Initialize(_actionReceiver);
                         _bezierPathSmoothnessDialog.DialogClosed += _bezierPathSmoothnessDialog_DialogClosed;
-                        _bezierPathSmoothnessDialog.ValueChanged += _bezierPathSmoothnessDialog_ValueChanged;
-                        _bezierPathSmoothnessDialog.BezierPathSmoothnessDialogCancelled += _bezierPathSmoothnessDialog_BezierPathSmoothnessDialogCancelled;
-                        _bezierPathSmoothnessDialog.BezierPathSmoothnessDialogClosed += dialog_BezierPathSmoothnessDialogClosed;
+                        _bezierPathSmoothnessDialog.PreviewRequested += _bezierPathSmoothnessDialog_ValueChanged;
+                        _bezierPathSmoothnessDialog.Terminated += _bezierPathSmoothnessDialog_BezierPathSmoothnessDialogCancelled;
+                        _bezierPathSmoothnessDialog.ValueEntered += dialog_BezierPathSmoothnessDialogClosed;
 
-                        _bezierPathSmoothnessDialog.SetDialogShowedState();
+                        _bezierPathSmoothnessDialog.ShowForm();
 
-                        var value = _bezierPathSmoothnessDialog.GetSmoothnessValue();
+                        var value = _bezierPathSmoothnessDialog.Tolerance;
 
                         // Closing is judged at the release point. The fit runs after this, so
                         // CreatePath sees the final value.
@@ -869,14 +868,14 @@ namespace Ixtador.Forms.Cad.Insert
                 _currentState = State.None;
                 if (_bezierPathSmoothnessDialog != null)
                 {
-                    _bezierPathSmoothnessDialog.CloseDialog();
+                    _bezierPathSmoothnessDialog.CloseForm();
                 }
             }
 
             // Вызвали событие, говорим владельцу, что мы закончили действие.
             if (_actionCompleted != null)
             {
-                _actionCompleted(this, new ActionResultEventArgs(isComplete: true));
+                _actionCompleted(this, new ActionResultEventArgs());
             }
 
             _actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
