@@ -1,6 +1,5 @@
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.View;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using System;
 
@@ -25,7 +24,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             {
                 if (!this.IsT7())
                 {
-                    return DynamicUIData.PropertyEditor_ShapeType_DataMatrix;
+                    return A.VPK.DynamicUIData_PropertyEditor_ShapeType_DataMatrix;
                 }
                 // When the SEMI T7 flag is set, this fixed literal is shown instead of the
                 // DynamicUIData name.
