@@ -107,7 +107,7 @@ namespace Ixtador.Forms.Cad.Dialog
             checkBox_eraseOriginalRect.Name = "checkBox_eraseOriginalRect";
             checkBox_eraseOriginalRect.Size = new System.Drawing.Size(103, 17);
             checkBox_eraseOriginalRect.TabIndex = 2;
-            checkBox_eraseOriginalRect.Text = VariMaster.Translate(39635);
+            checkBox_eraseOriginalRect.Text = StringTable.Get(39635);
             checkBox_eraseOriginalRect.UseVisualStyleBackColor = true;
             // 
             // labelColumns
@@ -117,7 +117,7 @@ namespace Ixtador.Forms.Cad.Dialog
             labelColumns.Name = "labelColumns";
             labelColumns.Size = new System.Drawing.Size(50, 13);
             labelColumns.TabIndex = 1;
-            labelColumns.Text = VariMaster.Translate(39662);
+            labelColumns.Text = StringTable.Get(39662);
             // 
             // labelColumnSpacing
             // 
@@ -126,7 +126,7 @@ namespace Ixtador.Forms.Cad.Dialog
             labelColumnSpacing.Name = "labelColumnSpacing";
             labelColumnSpacing.Size = new System.Drawing.Size(76, 13);
             labelColumnSpacing.TabIndex = 1;
-            labelColumnSpacing.Text = VariMaster.Translate(39679);
+            labelColumnSpacing.Text = StringTable.Get(39679);
             // 
             // labelArrayAngle
             // 
@@ -135,7 +135,7 @@ namespace Ixtador.Forms.Cad.Dialog
             labelArrayAngle.Name = "labelArrayAngle";
             labelArrayAngle.Size = new System.Drawing.Size(64, 13);
             labelArrayAngle.TabIndex = 1;
-            labelArrayAngle.Text = VariMaster.Translate(39708);
+            labelArrayAngle.Text = StringTable.Get(39708);
             // 
             // labelRowSpacing
             // 
@@ -144,7 +144,7 @@ namespace Ixtador.Forms.Cad.Dialog
             labelRowSpacing.Name = "labelRowSpacing";
             labelRowSpacing.Size = new System.Drawing.Size(63, 13);
             labelRowSpacing.TabIndex = 1;
-            labelRowSpacing.Text = VariMaster.Translate(39733);
+            labelRowSpacing.Text = StringTable.Get(39733);
             // 
             // labelRows
             // 
@@ -153,112 +153,102 @@ namespace Ixtador.Forms.Cad.Dialog
             labelRows.Name = "labelRows";
             labelRows.Size = new System.Drawing.Size(37, 13);
             labelRows.TabIndex = 1;
-            labelRows.Text = VariMaster.Translate(39756);
+            labelRows.Text = StringTable.Get(39756);
             // 
             // ntxtRectArrayAngle
             // 
-            this.ntxtRectArrayAngle.HideDecimalControls = false;
             this.ntxtRectArrayAngle.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtRectArrayAngle.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.ntxtRectArrayAngle.ErrorTooltipDuration = 1000;
+            this.ntxtRectArrayAngle.ErrorMessageShowingDelay = 1000;
             this.ntxtRectArrayAngle.Location = new System.Drawing.Point(116, 79);
             this.ntxtRectArrayAngle.Maximum = 360F;
             this.ntxtRectArrayAngle.MaxLength = 8;
             this.ntxtRectArrayAngle.Minimum = -360F;
             this.ntxtRectArrayAngle.Name = "ntxtRectArrayAngle";
-            this.ntxtRectArrayAngle.OnlyIntegers = false;
-            this.ntxtRectArrayAngle.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtRectArrayAngle.AllowIntegersOnly = false;
             this.ntxtRectArrayAngle.Size = new System.Drawing.Size(60, 20);
             this.ntxtRectArrayAngle.TabIndex = 0;
-            this.ntxtRectArrayAngle.Text = VariMaster.Translate(8580);
+            this.ntxtRectArrayAngle.Text = StringTable.Get(8580);
             this.ntxtRectArrayAngle.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtRectArrayAngle.Value = 0F;
-            this.ntxtRectArrayAngle.ValueFormat = VariMaster.Translate(18425);
-            this.ntxtRectArrayAngle.WarnOnInvalidValue = false;
+            this.ntxtRectArrayAngle.ValueFormat = StringTable.Get(18425);
+            this.ntxtRectArrayAngle.ShowErrorMessageAtTextChange = false;
             // 
             // ntxtRectSpacingColumns
             // 
-            this.ntxtRectSpacingColumns.HideDecimalControls = false;
             this.ntxtRectSpacingColumns.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtRectSpacingColumns.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.ntxtRectSpacingColumns.ErrorTooltipDuration = 1000;
+            this.ntxtRectSpacingColumns.ErrorMessageShowingDelay = 1000;
             this.ntxtRectSpacingColumns.Location = new System.Drawing.Point(306, 53);
             this.ntxtRectSpacingColumns.Maximum = 100000F;
             this.ntxtRectSpacingColumns.MaxLength = 8;
             this.ntxtRectSpacingColumns.Minimum = -100000F;
             this.ntxtRectSpacingColumns.Name = "ntxtRectSpacingColumns";
-            this.ntxtRectSpacingColumns.OnlyIntegers = false;
-            this.ntxtRectSpacingColumns.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtRectSpacingColumns.AllowIntegersOnly = false;
             this.ntxtRectSpacingColumns.Size = new System.Drawing.Size(60, 20);
             this.ntxtRectSpacingColumns.TabIndex = 0;
-            this.ntxtRectSpacingColumns.Text = VariMaster.Translate(39819);
+            this.ntxtRectSpacingColumns.Text = StringTable.Get(39819);
             this.ntxtRectSpacingColumns.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtRectSpacingColumns.Value = 0.5F;
-            this.ntxtRectSpacingColumns.ValueFormat = VariMaster.Translate(18425);
-            this.ntxtRectSpacingColumns.WarnOnInvalidValue = false;
+            this.ntxtRectSpacingColumns.ValueFormat = StringTable.Get(18425);
+            this.ntxtRectSpacingColumns.ShowErrorMessageAtTextChange = false;
             // 
             // ntxtRectSpacingRows
             // 
-            this.ntxtRectSpacingRows.HideDecimalControls = false;
             this.ntxtRectSpacingRows.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtRectSpacingRows.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.ntxtRectSpacingRows.ErrorTooltipDuration = 1000;
+            this.ntxtRectSpacingRows.ErrorMessageShowingDelay = 1000;
             this.ntxtRectSpacingRows.Location = new System.Drawing.Point(116, 53);
             this.ntxtRectSpacingRows.Maximum = 100000F;
             this.ntxtRectSpacingRows.MaxLength = 8;
             this.ntxtRectSpacingRows.Minimum = -100000F;
             this.ntxtRectSpacingRows.Name = "ntxtRectSpacingRows";
-            this.ntxtRectSpacingRows.OnlyIntegers = false;
-            this.ntxtRectSpacingRows.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtRectSpacingRows.AllowIntegersOnly = false;
             this.ntxtRectSpacingRows.Size = new System.Drawing.Size(60, 20);
             this.ntxtRectSpacingRows.TabIndex = 0;
-            this.ntxtRectSpacingRows.Text = VariMaster.Translate(39819);
+            this.ntxtRectSpacingRows.Text = StringTable.Get(39819);
             this.ntxtRectSpacingRows.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtRectSpacingRows.Value = 0.5F;
-            this.ntxtRectSpacingRows.ValueFormat = VariMaster.Translate(18425);
-            this.ntxtRectSpacingRows.WarnOnInvalidValue = false;
+            this.ntxtRectSpacingRows.ValueFormat = StringTable.Get(18425);
+            this.ntxtRectSpacingRows.ShowErrorMessageAtTextChange = false;
             // 
             // ntxtRectCountColumns
             // 
-            this.ntxtRectCountColumns.HideDecimalControls = true;
             this.ntxtRectCountColumns.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtRectCountColumns.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.ntxtRectCountColumns.ErrorTooltipDuration = 1000;
+            this.ntxtRectCountColumns.ErrorMessageShowingDelay = 1000;
             this.ntxtRectCountColumns.Location = new System.Drawing.Point(306, 27);
             this.ntxtRectCountColumns.Maximum = 100F;
             this.ntxtRectCountColumns.MaxLength = 8;
             this.ntxtRectCountColumns.Minimum = 1F;
             this.ntxtRectCountColumns.Name = "ntxtRectCountColumns";
-            this.ntxtRectCountColumns.OnlyIntegers = true;
-            this.ntxtRectCountColumns.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtRectCountColumns.AllowIntegersOnly = true;
             this.ntxtRectCountColumns.Size = new System.Drawing.Size(60, 20);
             this.ntxtRectCountColumns.TabIndex = 0;
-            this.ntxtRectCountColumns.Text = VariMaster.Translate(39874);
+            this.ntxtRectCountColumns.Text = StringTable.Get(39874);
             this.ntxtRectCountColumns.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtRectCountColumns.Value = 4F;
-            this.ntxtRectCountColumns.ValueFormat = VariMaster.Translate(8688);
-            this.ntxtRectCountColumns.WarnOnInvalidValue = false;
+            this.ntxtRectCountColumns.ValueFormat = StringTable.Get(8688);
+            this.ntxtRectCountColumns.ShowErrorMessageAtTextChange = false;
             // 
             // ntxtRectCountRows
             // 
-            this.ntxtRectCountRows.HideDecimalControls = true;
             this.ntxtRectCountRows.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtRectCountRows.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.ntxtRectCountRows.ErrorTooltipDuration = 1000;
+            this.ntxtRectCountRows.ErrorMessageShowingDelay = 1000;
             this.ntxtRectCountRows.Location = new System.Drawing.Point(116, 27);
             this.ntxtRectCountRows.Maximum = 100F;
             this.ntxtRectCountRows.MaxLength = 8;
             this.ntxtRectCountRows.Minimum = 1F;
             this.ntxtRectCountRows.Name = "ntxtRectCountRows";
-            this.ntxtRectCountRows.OnlyIntegers = true;
-            this.ntxtRectCountRows.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtRectCountRows.AllowIntegersOnly = true;
             this.ntxtRectCountRows.Size = new System.Drawing.Size(60, 20);
             this.ntxtRectCountRows.TabIndex = 0;
-            this.ntxtRectCountRows.Text = VariMaster.Translate(39874);
+            this.ntxtRectCountRows.Text = StringTable.Get(39874);
             this.ntxtRectCountRows.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtRectCountRows.Value = 4F;
-            this.ntxtRectCountRows.ValueFormat = VariMaster.Translate(8688);
-            this.ntxtRectCountRows.WarnOnInvalidValue = false;
+            this.ntxtRectCountRows.ValueFormat = StringTable.Get(8688);
+            this.ntxtRectCountRows.ShowErrorMessageAtTextChange = false;
             // 
             // radio_rect
             // 
@@ -269,7 +259,7 @@ namespace Ixtador.Forms.Cad.Dialog
             radio_rect.Size = new System.Drawing.Size(110, 17);
             radio_rect.TabIndex = 1;
             radio_rect.TabStop = true;
-            radio_rect.Text = VariMaster.Translate(39929);
+            radio_rect.Text = StringTable.Get(39929);
             radio_rect.UseVisualStyleBackColor = true;
             radio_rect.CheckedChanged += new System.EventHandler(this.radio_rect_CheckedChanged);
             // 
@@ -280,7 +270,7 @@ namespace Ixtador.Forms.Cad.Dialog
             radio_polar.Name = "radio_polar";
             radio_polar.Size = new System.Drawing.Size(76, 17);
             radio_polar.TabIndex = 1;
-            radio_polar.Text = VariMaster.Translate(13887);
+            radio_polar.Text = StringTable.Get(13887);
             radio_polar.UseVisualStyleBackColor = true;
             radio_polar.CheckedChanged += new System.EventHandler(this.radio_rect_CheckedChanged);
             // 
@@ -338,7 +328,7 @@ namespace Ixtador.Forms.Cad.Dialog
             labelCenterX.Name = "labelCenterX";
             labelCenterX.Size = new System.Drawing.Size(17, 13);
             labelCenterX.TabIndex = 7;
-            labelCenterX.Text = VariMaster.Translate(40065);
+            labelCenterX.Text = StringTable.Get(40065);
             // 
             // checkBox_eraseOriginalPolar
             // 
@@ -349,7 +339,7 @@ namespace Ixtador.Forms.Cad.Dialog
             checkBox_eraseOriginalPolar.Name = "checkBox_eraseOriginalPolar";
             checkBox_eraseOriginalPolar.Size = new System.Drawing.Size(103, 17);
             checkBox_eraseOriginalPolar.TabIndex = 6;
-            checkBox_eraseOriginalPolar.Text = VariMaster.Translate(39635);
+            checkBox_eraseOriginalPolar.Text = StringTable.Get(39635);
             checkBox_eraseOriginalPolar.UseVisualStyleBackColor = true;
             // 
             // groupBoxBasePoint
@@ -369,7 +359,7 @@ namespace Ixtador.Forms.Cad.Dialog
             groupBoxBasePoint.Size = new System.Drawing.Size(127, 113);
             groupBoxBasePoint.TabIndex = 4;
             groupBoxBasePoint.TabStop = false;
-            groupBoxBasePoint.Text = VariMaster.Translate(40111);
+            groupBoxBasePoint.Text = StringTable.Get(40111);
             // 
             // radioBaseBottomLeft
             // 
@@ -471,13 +461,13 @@ namespace Ixtador.Forms.Cad.Dialog
             checkBoxRotateItems.Name = "checkBoxRotateItems";
             checkBoxRotateItems.Size = new System.Drawing.Size(86, 17);
             checkBoxRotateItems.TabIndex = 3;
-            checkBoxRotateItems.Text = VariMaster.Translate(40449);
+            checkBoxRotateItems.Text = StringTable.Get(40449);
             checkBoxRotateItems.UseVisualStyleBackColor = true;
             // 
             // radioComputeItemCount
             // 
             radioComputeItemCount.Appearance = System.Windows.Forms.Appearance.Button;
-            radioComputeItemCount.BackColor = VariMaster.Colors.ButtonNormal();
+            radioComputeItemCount.BackColor = System.Drawing.SystemColors.Control;
             radioComputeItemCount.Location = new System.Drawing.Point(197, 68);
             radioComputeItemCount.Name = "radioComputeItemCount";
             radioComputeItemCount.Size = new System.Drawing.Size(18, 20);
@@ -489,7 +479,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             radioComputeAngleBetween.Appearance = System.Windows.Forms.Appearance.Button;
             radioComputeAngleBetween.Checked = true;
-            radioComputeAngleBetween.BackColor = VariMaster.Colors.ButtonDarken();
+            radioComputeAngleBetween.BackColor = System.Drawing.SystemColors.ControlDark;
             radioComputeAngleBetween.Location = new System.Drawing.Point(197, 95);
             radioComputeAngleBetween.Name = "radioComputeAngleBetween";
             radioComputeAngleBetween.Size = new System.Drawing.Size(18, 20);
@@ -501,7 +491,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // radioComputeTotalAngle
             // 
             radioComputeTotalAngle.Appearance = System.Windows.Forms.Appearance.Button;
-            radioComputeTotalAngle.BackColor = VariMaster.Colors.ButtonNormal();
+            radioComputeTotalAngle.BackColor = System.Drawing.SystemColors.Control;
             radioComputeTotalAngle.Location = new System.Drawing.Point(197, 121);
             radioComputeTotalAngle.Name = "radioComputeTotalAngle";
             radioComputeTotalAngle.Size = new System.Drawing.Size(18, 20);
@@ -516,94 +506,86 @@ namespace Ixtador.Forms.Cad.Dialog
             labelCenterY.Name = "labelCenterY";
             labelCenterY.Size = new System.Drawing.Size(17, 13);
             labelCenterY.TabIndex = 1;
-            labelCenterY.Text = VariMaster.Translate(40608);
+            labelCenterY.Text = StringTable.Get(40608);
             // 
             // ntxtPolarItemCount
             // 
-            this.ntxtPolarItemCount.HideDecimalControls = true;
             this.ntxtPolarItemCount.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarItemCount.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.ntxtPolarItemCount.ErrorTooltipDuration = 1000;
+            this.ntxtPolarItemCount.ErrorMessageShowingDelay = 1000;
             this.ntxtPolarItemCount.Location = new System.Drawing.Point(116, 68);
             this.ntxtPolarItemCount.Maximum = 1000F;
             this.ntxtPolarItemCount.MaxLength = 8;
             this.ntxtPolarItemCount.Minimum = 1F;
             this.ntxtPolarItemCount.Name = "ntxtPolarItemCount";
-            this.ntxtPolarItemCount.OnlyIntegers = true;
-            this.ntxtPolarItemCount.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtPolarItemCount.AllowIntegersOnly = true;
             this.ntxtPolarItemCount.Size = new System.Drawing.Size(60, 20);
             this.ntxtPolarItemCount.TabIndex = 0;
-            this.ntxtPolarItemCount.Text = VariMaster.Translate(39874);
+            this.ntxtPolarItemCount.Text = StringTable.Get(39874);
             this.ntxtPolarItemCount.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarItemCount.Value = 4F;
-            this.ntxtPolarItemCount.ValueFormat = VariMaster.Translate(8688);
-            this.ntxtPolarItemCount.WarnOnInvalidValue = true;
+            this.ntxtPolarItemCount.ValueFormat = StringTable.Get(8688);
+            this.ntxtPolarItemCount.ShowErrorMessageAtTextChange = true;
             this.ntxtPolarItemCount.TextChanged += new System.EventHandler(this.PolarItemCount_OnTextChanged);
             // 
             // nnPolarRadius
             // 
-            this.nnPolarRadius.HideDecimalControls = false;
             this.nnPolarRadius.BackColor = System.Drawing.SystemColors.Window;
             this.nnPolarRadius.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.nnPolarRadius.Enabled = false;
-            this.nnPolarRadius.ErrorTooltipDuration = 1000;
+            this.nnPolarRadius.ErrorMessageShowingDelay = 1000;
             this.nnPolarRadius.Location = new System.Drawing.Point(116, 193);
             this.nnPolarRadius.Maximum = 100000F;
             this.nnPolarRadius.MaxLength = 8;
             this.nnPolarRadius.Minimum = -100000F;
             this.nnPolarRadius.Name = "nnPolarRadius";
-            this.nnPolarRadius.OnlyIntegers = false;
-            this.nnPolarRadius.ShowAllowedValuesInErrorTooltip = true;
+            this.nnPolarRadius.AllowIntegersOnly = false;
             this.nnPolarRadius.Size = new System.Drawing.Size(60, 20);
             this.nnPolarRadius.TabIndex = 0;
-            this.nnPolarRadius.Text = VariMaster.Translate(40665);
+            this.nnPolarRadius.Text = StringTable.Get(40665);
             this.nnPolarRadius.ValidBackColor = System.Drawing.SystemColors.Window;
             this.nnPolarRadius.Value = 0F;
-            this.nnPolarRadius.ValueFormat = VariMaster.Translate(8701);
-            this.nnPolarRadius.WarnOnInvalidValue = false;
+            this.nnPolarRadius.ValueFormat = StringTable.Get(8701);
+            this.nnPolarRadius.ShowErrorMessageAtTextChange = false;
             // 
             // ntxtPolarStartAngle
             // 
-            this.ntxtPolarStartAngle.HideDecimalControls = false;
             this.ntxtPolarStartAngle.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarStartAngle.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.ntxtPolarStartAngle.Enabled = false;
-            this.ntxtPolarStartAngle.ErrorTooltipDuration = 1000;
+            this.ntxtPolarStartAngle.ErrorMessageShowingDelay = 1000;
             this.ntxtPolarStartAngle.Location = new System.Drawing.Point(116, 163);
             this.ntxtPolarStartAngle.Maximum = 360F;
             this.ntxtPolarStartAngle.MaxLength = 8;
             this.ntxtPolarStartAngle.Minimum = -360F;
             this.ntxtPolarStartAngle.Name = "ntxtPolarStartAngle";
-            this.ntxtPolarStartAngle.OnlyIntegers = false;
-            this.ntxtPolarStartAngle.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtPolarStartAngle.AllowIntegersOnly = false;
             this.ntxtPolarStartAngle.Size = new System.Drawing.Size(60, 20);
             this.ntxtPolarStartAngle.TabIndex = 0;
-            this.ntxtPolarStartAngle.Text = VariMaster.Translate(40665);
+            this.ntxtPolarStartAngle.Text = StringTable.Get(40665);
             this.ntxtPolarStartAngle.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarStartAngle.Value = 0F;
-            this.ntxtPolarStartAngle.ValueFormat = VariMaster.Translate(8701);
-            this.ntxtPolarStartAngle.WarnOnInvalidValue = false;
+            this.ntxtPolarStartAngle.ValueFormat = StringTable.Get(8701);
+            this.ntxtPolarStartAngle.ShowErrorMessageAtTextChange = false;
             // 
             // ntxtPolarCenterX
             // 
-            this.ntxtPolarCenterX.HideDecimalControls = false;
             this.ntxtPolarCenterX.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarCenterX.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.ntxtPolarCenterX.ErrorTooltipDuration = 1000;
+            this.ntxtPolarCenterX.ErrorMessageShowingDelay = 1000;
             this.ntxtPolarCenterX.Location = new System.Drawing.Point(116, 26);
             this.ntxtPolarCenterX.Maximum = 3.402823E+38F;
             this.ntxtPolarCenterX.MaxLength = 8;
             this.ntxtPolarCenterX.Minimum = -3.402823E+38F;
             this.ntxtPolarCenterX.Name = "ntxtPolarCenterX";
-            this.ntxtPolarCenterX.OnlyIntegers = false;
-            this.ntxtPolarCenterX.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtPolarCenterX.AllowIntegersOnly = false;
             this.ntxtPolarCenterX.Size = new System.Drawing.Size(60, 20);
             this.ntxtPolarCenterX.TabIndex = 0;
-            this.ntxtPolarCenterX.Text = VariMaster.Translate(40665);
+            this.ntxtPolarCenterX.Text = StringTable.Get(40665);
             this.ntxtPolarCenterX.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarCenterX.Value = 0F;
-            this.ntxtPolarCenterX.ValueFormat = VariMaster.Translate(8701);
-            this.ntxtPolarCenterX.WarnOnInvalidValue = false;
+            this.ntxtPolarCenterX.ValueFormat = StringTable.Get(8701);
+            this.ntxtPolarCenterX.ShowErrorMessageAtTextChange = false;
             this.ntxtPolarCenterX.TextChanged += new System.EventHandler(this.OnInputsChanged);
             // 
             // labelTotalAngle
@@ -613,7 +595,7 @@ namespace Ixtador.Forms.Cad.Dialog
             labelTotalAngle.Name = "labelTotalAngle";
             labelTotalAngle.Size = new System.Drawing.Size(87, 13);
             labelTotalAngle.TabIndex = 1;
-            labelTotalAngle.Text = VariMaster.Translate(40773);
+            labelTotalAngle.Text = StringTable.Get(40773);
             // 
             // labelAngleBetween
             // 
@@ -622,28 +604,26 @@ namespace Ixtador.Forms.Cad.Dialog
             labelAngleBetween.Name = "labelAngleBetween";
             labelAngleBetween.Size = new System.Drawing.Size(103, 13);
             labelAngleBetween.TabIndex = 1;
-            labelAngleBetween.Text = VariMaster.Translate(40855);
+            labelAngleBetween.Text = StringTable.Get(40855);
             // 
             // ntxtPolarCenterY
             // 
-            this.ntxtPolarCenterY.HideDecimalControls = false;
             this.ntxtPolarCenterY.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarCenterY.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.ntxtPolarCenterY.ErrorTooltipDuration = 1000;
+            this.ntxtPolarCenterY.ErrorMessageShowingDelay = 1000;
             this.ntxtPolarCenterY.Location = new System.Drawing.Point(236, 26);
             this.ntxtPolarCenterY.Maximum = 3.402823E+38F;
             this.ntxtPolarCenterY.MaxLength = 8;
             this.ntxtPolarCenterY.Minimum = -3.402823E+38F;
             this.ntxtPolarCenterY.Name = "ntxtPolarCenterY";
-            this.ntxtPolarCenterY.OnlyIntegers = false;
-            this.ntxtPolarCenterY.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtPolarCenterY.AllowIntegersOnly = false;
             this.ntxtPolarCenterY.Size = new System.Drawing.Size(60, 20);
             this.ntxtPolarCenterY.TabIndex = 0;
-            this.ntxtPolarCenterY.Text = VariMaster.Translate(40665);
+            this.ntxtPolarCenterY.Text = StringTable.Get(40665);
             this.ntxtPolarCenterY.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarCenterY.Value = 0F;
-            this.ntxtPolarCenterY.ValueFormat = VariMaster.Translate(8701);
-            this.ntxtPolarCenterY.WarnOnInvalidValue = false;
+            this.ntxtPolarCenterY.ValueFormat = StringTable.Get(8701);
+            this.ntxtPolarCenterY.ShowErrorMessageAtTextChange = false;
             this.ntxtPolarCenterY.TextChanged += new System.EventHandler(this.OnInputsChanged);
             // 
             // labelItemCount
@@ -653,7 +633,7 @@ namespace Ixtador.Forms.Cad.Dialog
             labelItemCount.Name = "labelItemCount";
             labelItemCount.Size = new System.Drawing.Size(86, 13);
             labelItemCount.TabIndex = 1;
-            labelItemCount.Text = VariMaster.Translate(40948);
+            labelItemCount.Text = StringTable.Get(40948);
             // 
             // labelRadius
             // 
@@ -662,7 +642,7 @@ namespace Ixtador.Forms.Cad.Dialog
             labelRadius.Name = "labelRadius";
             labelRadius.Size = new System.Drawing.Size(43, 13);
             labelRadius.TabIndex = 1;
-            labelRadius.Text = VariMaster.Translate(41000);
+            labelRadius.Text = StringTable.Get(41000);
             // 
             // labelStartAngle
             // 
@@ -671,7 +651,7 @@ namespace Ixtador.Forms.Cad.Dialog
             labelStartAngle.Name = "labelStartAngle";
             labelStartAngle.Size = new System.Drawing.Size(75, 13);
             labelStartAngle.TabIndex = 1;
-            labelStartAngle.Text = VariMaster.Translate(41015);
+            labelStartAngle.Text = StringTable.Get(41015);
             // 
             // labelCenter
             // 
@@ -680,51 +660,47 @@ namespace Ixtador.Forms.Cad.Dialog
             labelCenter.Name = "labelCenter";
             labelCenter.Size = new System.Drawing.Size(65, 13);
             labelCenter.TabIndex = 1;
-            labelCenter.Text = VariMaster.Translate(41065);
+            labelCenter.Text = StringTable.Get(41065);
             // 
             // ntxtPolarTotalAngle
             // 
-            this.ntxtPolarTotalAngle.HideDecimalControls = false;
             this.ntxtPolarTotalAngle.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarTotalAngle.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.ntxtPolarTotalAngle.ErrorTooltipDuration = 1000;
+            this.ntxtPolarTotalAngle.ErrorMessageShowingDelay = 1000;
             this.ntxtPolarTotalAngle.Location = new System.Drawing.Point(116, 121);
             this.ntxtPolarTotalAngle.Maximum = 360F;
             this.ntxtPolarTotalAngle.MaxLength = 8;
             this.ntxtPolarTotalAngle.Minimum = -360F;
             this.ntxtPolarTotalAngle.Name = "ntxtPolarTotalAngle";
-            this.ntxtPolarTotalAngle.OnlyIntegers = false;
-            this.ntxtPolarTotalAngle.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtPolarTotalAngle.AllowIntegersOnly = false;
             this.ntxtPolarTotalAngle.Size = new System.Drawing.Size(60, 20);
             this.ntxtPolarTotalAngle.TabIndex = 0;
-            this.ntxtPolarTotalAngle.Text = VariMaster.Translate(41129);
+            this.ntxtPolarTotalAngle.Text = StringTable.Get(41129);
             this.ntxtPolarTotalAngle.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarTotalAngle.Value = 360F;
-            this.ntxtPolarTotalAngle.ValueFormat = VariMaster.Translate(13546);
-            this.ntxtPolarTotalAngle.WarnOnInvalidValue = true;
+            this.ntxtPolarTotalAngle.ValueFormat = StringTable.Get(13546);
+            this.ntxtPolarTotalAngle.ShowErrorMessageAtTextChange = true;
             this.ntxtPolarTotalAngle.TextChanged += new System.EventHandler(this.PolarTotalAngle_OnTextChanged);
             // 
             // ntxtPolarAngleBetween
             // 
-            this.ntxtPolarAngleBetween.HideDecimalControls = false;
             this.ntxtPolarAngleBetween.BackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarAngleBetween.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.ntxtPolarAngleBetween.Enabled = false;
-            this.ntxtPolarAngleBetween.ErrorTooltipDuration = 1000;
+            this.ntxtPolarAngleBetween.ErrorMessageShowingDelay = 1000;
             this.ntxtPolarAngleBetween.Location = new System.Drawing.Point(116, 95);
             this.ntxtPolarAngleBetween.Maximum = 360F;
             this.ntxtPolarAngleBetween.MaxLength = 8;
             this.ntxtPolarAngleBetween.Minimum = -360F;
             this.ntxtPolarAngleBetween.Name = "ntxtPolarAngleBetween";
-            this.ntxtPolarAngleBetween.OnlyIntegers = false;
-            this.ntxtPolarAngleBetween.ShowAllowedValuesInErrorTooltip = true;
+            this.ntxtPolarAngleBetween.AllowIntegersOnly = false;
             this.ntxtPolarAngleBetween.Size = new System.Drawing.Size(60, 20);
             this.ntxtPolarAngleBetween.TabIndex = 0;
-            this.ntxtPolarAngleBetween.Text = VariMaster.Translate(41177);
+            this.ntxtPolarAngleBetween.Text = StringTable.Get(41177);
             this.ntxtPolarAngleBetween.ValidBackColor = System.Drawing.SystemColors.Window;
             this.ntxtPolarAngleBetween.Value = 60F;
-            this.ntxtPolarAngleBetween.ValueFormat = VariMaster.Translate(22033);
-            this.ntxtPolarAngleBetween.WarnOnInvalidValue = true;
+            this.ntxtPolarAngleBetween.ValueFormat = StringTable.Get(22033);
+            this.ntxtPolarAngleBetween.ShowErrorMessageAtTextChange = true;
             this.ntxtPolarAngleBetween.TextChanged += new System.EventHandler(this.PolarAngleBetween_OnTextChanged);
             // 
             // CMND_CREATEARRAY_OK
@@ -735,7 +711,7 @@ namespace Ixtador.Forms.Cad.Dialog
             this.CMND_CREATEARRAY_OK.Name = "CMND_CREATEARRAY_OK";
             this.CMND_CREATEARRAY_OK.Size = new System.Drawing.Size(75, 23);
             this.CMND_CREATEARRAY_OK.TabIndex = 4;
-            this.CMND_CREATEARRAY_OK.Text = VariMaster.Translate(17055);
+            this.CMND_CREATEARRAY_OK.Text = StringTable.Get(17055);
             this.CMND_CREATEARRAY_OK.UseVisualStyleBackColor = true;
             this.CMND_CREATEARRAY_OK.Click += new System.EventHandler(this.CMND_CREATEARRAY_OK_Click);
             // 
@@ -746,7 +722,7 @@ namespace Ixtador.Forms.Cad.Dialog
             this.CMND_CREATEARRAY_CANCEL.Name = "CMND_CREATEARRAY_CANCEL";
             this.CMND_CREATEARRAY_CANCEL.Size = new System.Drawing.Size(75, 23);
             this.CMND_CREATEARRAY_CANCEL.TabIndex = 5;
-            this.CMND_CREATEARRAY_CANCEL.Text = VariMaster.Translate(17079);
+            this.CMND_CREATEARRAY_CANCEL.Text = StringTable.Get(17079);
             this.CMND_CREATEARRAY_CANCEL.UseVisualStyleBackColor = true;
             this.CMND_CREATEARRAY_CANCEL.Click += new System.EventHandler(this.CMND_CREATEARRAY_CANCEL_Click);
             // 
@@ -767,10 +743,10 @@ namespace Ixtador.Forms.Cad.Dialog
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = VariMaster.Translate(41182);
+            this.Name = StringTable.Get(41182);
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = VariMaster.Translate(41221);
+            this.Text = StringTable.Get(41221);
             groupBoxRectProperties.ResumeLayout(false);
             groupBoxRectProperties.PerformLayout();
             panelRectangularArray.ResumeLayout(false);

@@ -115,27 +115,27 @@ namespace Ixtador.Forms.Cad.Dialog
             // editable as inputs.
             if (radioComputeAngleBetween.Checked)
             {
-                radioComputeAngleBetween.BackColor = VariMaster.Colors.ButtonDarken();
-                radioComputeItemCount.BackColor = VariMaster.Colors.ButtonNormal();
-                radioComputeTotalAngle.BackColor = VariMaster.Colors.ButtonNormal();
+                radioComputeAngleBetween.BackColor = System.Drawing.SystemColors.ControlDark;
+                radioComputeItemCount.BackColor = System.Drawing.SystemColors.Control;
+                radioComputeTotalAngle.BackColor = System.Drawing.SystemColors.Control;
                 ntxtPolarAngleBetween.Enabled = false;
                 ntxtPolarItemCount.Enabled = true;
                 ntxtPolarTotalAngle.Enabled = true;
             }
             else if (radioComputeItemCount.Checked)
             {
-                radioComputeAngleBetween.BackColor = VariMaster.Colors.ButtonNormal();
-                radioComputeItemCount.BackColor = VariMaster.Colors.ButtonDarken();
-                radioComputeTotalAngle.BackColor = VariMaster.Colors.ButtonNormal();
+                radioComputeAngleBetween.BackColor = System.Drawing.SystemColors.Control;
+                radioComputeItemCount.BackColor = System.Drawing.SystemColors.ControlDark;
+                radioComputeTotalAngle.BackColor = System.Drawing.SystemColors.Control;
                 ntxtPolarAngleBetween.Enabled = true;
                 ntxtPolarItemCount.Enabled = false;
                 ntxtPolarTotalAngle.Enabled = true;
             }
             else if (radioComputeTotalAngle.Checked)
             {
-                radioComputeAngleBetween.BackColor = VariMaster.Colors.ButtonNormal();
-                radioComputeItemCount.BackColor = VariMaster.Colors.ButtonNormal();
-                radioComputeTotalAngle.BackColor = VariMaster.Colors.ButtonDarken();
+                radioComputeAngleBetween.BackColor = System.Drawing.SystemColors.Control;
+                radioComputeItemCount.BackColor = System.Drawing.SystemColors.Control;
+                radioComputeTotalAngle.BackColor = System.Drawing.SystemColors.ControlDark;
                 ntxtPolarAngleBetween.Enabled = true;
                 ntxtPolarItemCount.Enabled = true;
                 ntxtPolarTotalAngle.Enabled = false;
@@ -300,7 +300,7 @@ namespace Ixtador.Forms.Cad.Dialog
                     }
                     else
                     {
-                        GuiUtils.ShowIgnorableWarning(changedTextBox, string.Format(CultureInfo.CurrentCulture, VariMaster.Translate(39309), (object)ntxtPolarTotalAngle.Minimum, (object)ntxtPolarTotalAngle.Maximum));
+                        GuiUtils.ShowIgnorableWarning(changedTextBox, string.Format(CultureInfo.CurrentCulture, StringTable.Get(39309), (object)ntxtPolarTotalAngle.Minimum, (object)ntxtPolarTotalAngle.Maximum));
                     }
                 }
             }

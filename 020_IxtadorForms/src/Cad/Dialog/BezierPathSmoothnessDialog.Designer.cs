@@ -47,29 +47,20 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _tolLength
             // 
-            this._tolLength.AcceptsNegative = false;
+            this._tolLength.NegativeNotAllowed = true;
             this._tolLength.AllowDrop = true;
-            this._tolLength.AutoFormat = true;
-            this._tolLength.AutoSelect = false;
             this._tolLength.BackColor = System.Drawing.SystemColors.Window;
             this._tolLength.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._tolLength.ChangeDelay = 1000;
             resources.ApplyResources(this._tolLength, "_tolLength");
             this._tolLength.Maximum = 1000F;
             this._tolLength.Minimum = 0F;
             this._tolLength.Name = "_tolLength";
-            this._tolLength.RoundToPrecision = true;
-            this._tolLength.SelectAllOnFocus = true;
-            this._tolLength.ShowErrorIcon = false;
-            this._tolLength.UseCulture = true;
             this._tolLength.ValidBackColor = System.Drawing.SystemColors.Window;
             this._tolLength.Value = 0.0001F;
             this._tolLength.ValueFormat = "FORMAT";
-            this._tolLength.ValuePrefix = "";
-            this._tolLength.ValueRequired = true;
-            this._tolLength.ValueSuffix = "";
-            this._tolLength.WarnOnInvalid = true;
-            this._tolLength.ValueChanged += new System.EventHandler(this._tolLengthValueChanged);
+            this._tolLength.AllowEmptyText = false;
+            this._tolLength.ShowErrorMessageAtTextChange = true;
+            this._tolLength.TextChanged += new System.EventHandler(this._tolLengthValueChanged);
             // 
             // BezierPathSmoothnessDialog
             // 

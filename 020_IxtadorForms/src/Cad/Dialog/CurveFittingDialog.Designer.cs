@@ -100,19 +100,15 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _errorValueTextBox
             // 
-            this._errorValueTextBox.AutoSelect = false;
             this._errorValueTextBox.BackColor = System.Drawing.SystemColors.Window;
-            this._errorValueTextBox.ChangeDelay = 1000;
             resources.ApplyResources(this._errorValueTextBox, "_errorValueTextBox");
             this._errorValueTextBox.Maximum = 3.402823E+38F;
             this._errorValueTextBox.Minimum = 0F;
             this._errorValueTextBox.Name = "_errorValueTextBox";
-            this._errorValueTextBox.RoundToPrecision = true;
-            this._errorValueTextBox.SelectAllOnFocus = true;
             this._errorValueTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
             this._errorValueTextBox.Value = 0.01F;
             this._errorValueTextBox.ValueFormat = "FORMAT";
-            this._errorValueTextBox.WarnOnInvalid = true;
+            this._errorValueTextBox.ShowErrorMessageAtTextChange = true;
             this._errorValueTextBox.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.OnMouseDoubleClick);
             // 
             // _originalPointsLabel

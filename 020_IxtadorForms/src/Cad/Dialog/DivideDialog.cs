@@ -96,8 +96,8 @@ namespace Ixtador.Forms.Cad.Dialog
         private void SetIncrementAndSmallIncrement()
         {
             // Repeats the designer range so the limits hold again each time Initialize runs.
-            m_nudNumberOfSubparts.MinValue = 2F;
-            m_nudNumberOfSubparts.MaxValue = 500F;
+            m_nudNumberOfSubparts.Minimum = 2F;
+            m_nudNumberOfSubparts.Maximum = 500F;
         }
 
         private void InitializeComponent()
@@ -160,29 +160,15 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // m_nudNumberOfSubparts
             // 
-            this.m_nudNumberOfSubparts.AlwaysShowValueInTextBox = false;
-            this.m_nudNumberOfSubparts.AutoUpdateOnValueChanged = true;
-            this.m_nudNumberOfSubparts.AutoValidateAndUpdate = true;
-            this.m_nudNumberOfSubparts.AutoValidateOnLeave = true;
             this.m_nudNumberOfSubparts.BackColor = System.Drawing.SystemColors.Window;
             this.m_nudNumberOfSubparts.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.m_nudNumberOfSubparts.ChangeDelay = 1000;
             resources.ApplyResources(this.m_nudNumberOfSubparts, "m_nudNumberOfSubparts");
-            this.m_nudNumberOfSubparts.MaxValue = 500F;
-            this.m_nudNumberOfSubparts.MinValue = 2F;
+            this.m_nudNumberOfSubparts.Maximum = 500F;
+            this.m_nudNumberOfSubparts.Minimum = 2F;
             this.m_nudNumberOfSubparts.Name = "m_nudNumberOfSubparts";
-            this.m_nudNumberOfSubparts.FormatAfterLosingFocus = true;
-            this.m_nudNumberOfSubparts.SelectOnEntry = true;
-            this.m_nudNumberOfSubparts.ShowIsInitialized = false;
-            this.m_nudNumberOfSubparts.DrawRoundingMark = true;
             this.m_nudNumberOfSubparts.ValidBackColor = System.Drawing.SystemColors.Window;
-            this.m_nudNumberOfSubparts.Increment = 2F;
-            this.m_nudNumberOfSubparts.FormatStringSingle = "NDMC";
-            this.m_nudNumberOfSubparts.TextValue = "";
-            this.m_nudNumberOfSubparts.ShowTextWhenNoValue = true;
-            this.m_nudNumberOfSubparts.TextWhenNoValue = "";
-            this.m_nudNumberOfSubparts.UseDefaultValueIfInvalid = false;
-            this.m_nudNumberOfSubparts.ValueChanged += new System.EventHandler(this.OnNumberOfSubpartsChanged);
+            this.m_nudNumberOfSubparts.TextFormat = "NDMC";
+            this.m_nudNumberOfSubparts.TextChanged += new System.EventHandler(this.OnNumberOfSubpartsChanged);
             // 
             // DivideDialog
             // 

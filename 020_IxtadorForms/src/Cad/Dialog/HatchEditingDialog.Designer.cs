@@ -209,24 +209,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _lineLengthTextBox
             // 
-            this._lineLengthTextBox.IntegerOnly = false;
+            this._lineLengthTextBox.AllowIntegersOnly = false;
             this._lineLengthTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._lineLengthTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._lineLengthTextBox.ErrorShowDuration = 1000;
+            this._lineLengthTextBox.ErrorMessageShowingDelay = 1000;
             this._lineLengthTextBox.Location = new System.Drawing.Point(177, 10);
-            this._lineLengthTextBox.MaxValue = 10000F;
+            this._lineLengthTextBox.Maximum = 10000F;
             this._lineLengthTextBox.MaxLength = 8;
-            this._lineLengthTextBox.MinValue = 0F;
+            this._lineLengthTextBox.Minimum = 0F;
             this._lineLengthTextBox.Name = "_lineLengthTextBox";
-            this._lineLengthTextBox.PositiveOnly = true;
-            this._lineLengthTextBox.CheckRange = true;
+            this._lineLengthTextBox.NegativeNotAllowed = true;
             this._lineLengthTextBox.Size = new System.Drawing.Size(48, 20);
             this._lineLengthTextBox.TabIndex = 24;
             this._lineLengthTextBox.Text = "0.1";
             this._lineLengthTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._lineLengthTextBox.i_Value = 0.1F;
-            this._lineLengthTextBox.ErrorMessage = "Введите положительное число";
-            this._lineLengthTextBox.ShowErrorToolTip = false;
+            this._lineLengthTextBox.Value = 0.1F;
+            this._lineLengthTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_lineOffsetLabel
             // 
@@ -265,24 +263,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _lineOffsetTextBox
             // 
-            this._lineOffsetTextBox.IntegerOnly = false;
+            this._lineOffsetTextBox.AllowIntegersOnly = false;
             this._lineOffsetTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._lineOffsetTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._lineOffsetTextBox.ErrorShowDuration = 1000;
+            this._lineOffsetTextBox.ErrorMessageShowingDelay = 1000;
             this._lineOffsetTextBox.Location = new System.Drawing.Point(177, 174);
-            this._lineOffsetTextBox.MaxValue = 10000F;
+            this._lineOffsetTextBox.Maximum = 10000F;
             this._lineOffsetTextBox.MaxLength = 8;
-            this._lineOffsetTextBox.MinValue = 0F;
+            this._lineOffsetTextBox.Minimum = 0F;
             this._lineOffsetTextBox.Name = "_lineOffsetTextBox";
-            this._lineOffsetTextBox.PositiveOnly = true;
-            this._lineOffsetTextBox.CheckRange = true;
+            this._lineOffsetTextBox.NegativeNotAllowed = true;
             this._lineOffsetTextBox.Size = new System.Drawing.Size(48, 20);
             this._lineOffsetTextBox.TabIndex = 19;
             this._lineOffsetTextBox.Text = "0";
             this._lineOffsetTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._lineOffsetTextBox.i_Value = 0F;
-            this._lineOffsetTextBox.ErrorMessage = "Введите положительное число";
-            this._lineOffsetTextBox.ShowErrorToolTip = false;
+            this._lineOffsetTextBox.Value = 0F;
+            this._lineOffsetTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // _lineIsReversedCheckbox
             // 
@@ -329,24 +325,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _lineEndRadiusTextBox
             // 
-            this._lineEndRadiusTextBox.IntegerOnly = false;
+            this._lineEndRadiusTextBox.AllowIntegersOnly = false;
             this._lineEndRadiusTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._lineEndRadiusTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._lineEndRadiusTextBox.ErrorShowDuration = 1000;
+            this._lineEndRadiusTextBox.ErrorMessageShowingDelay = 1000;
             this._lineEndRadiusTextBox.Location = new System.Drawing.Point(177, 122);
-            this._lineEndRadiusTextBox.MaxValue = 10000F;
+            this._lineEndRadiusTextBox.Maximum = 10000F;
             this._lineEndRadiusTextBox.MaxLength = 8;
-            this._lineEndRadiusTextBox.MinValue = -10000F;
+            this._lineEndRadiusTextBox.Minimum = -10000F;
             this._lineEndRadiusTextBox.Name = "_lineEndRadiusTextBox";
-            this._lineEndRadiusTextBox.PositiveOnly = false;
-            this._lineEndRadiusTextBox.CheckRange = true;
+            this._lineEndRadiusTextBox.NegativeNotAllowed = false;
             this._lineEndRadiusTextBox.Size = new System.Drawing.Size(48, 20);
             this._lineEndRadiusTextBox.TabIndex = 10;
             this._lineEndRadiusTextBox.Text = "0";
             this._lineEndRadiusTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._lineEndRadiusTextBox.i_Value = 0F;
-            this._lineEndRadiusTextBox.ErrorMessage = "Введите число";
-            this._lineEndRadiusTextBox.ShowErrorToolTip = false;
+            this._lineEndRadiusTextBox.Value = 0F;
+            this._lineEndRadiusTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_lineStartRadiusLabel
             // 
@@ -358,24 +352,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _lineStartRadiusTextBox
             // 
-            this._lineStartRadiusTextBox.IntegerOnly = false;
+            this._lineStartRadiusTextBox.AllowIntegersOnly = false;
             this._lineStartRadiusTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._lineStartRadiusTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._lineStartRadiusTextBox.ErrorShowDuration = 1000;
+            this._lineStartRadiusTextBox.ErrorMessageShowingDelay = 1000;
             this._lineStartRadiusTextBox.Location = new System.Drawing.Point(177, 94);
-            this._lineStartRadiusTextBox.MaxValue = 10000F;
+            this._lineStartRadiusTextBox.Maximum = 10000F;
             this._lineStartRadiusTextBox.MaxLength = 8;
-            this._lineStartRadiusTextBox.MinValue = -10000F;
+            this._lineStartRadiusTextBox.Minimum = -10000F;
             this._lineStartRadiusTextBox.Name = "_lineStartRadiusTextBox";
-            this._lineStartRadiusTextBox.PositiveOnly = false;
-            this._lineStartRadiusTextBox.CheckRange = true;
+            this._lineStartRadiusTextBox.NegativeNotAllowed = false;
             this._lineStartRadiusTextBox.Size = new System.Drawing.Size(48, 20);
             this._lineStartRadiusTextBox.TabIndex = 8;
             this._lineStartRadiusTextBox.Text = "0";
             this._lineStartRadiusTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._lineStartRadiusTextBox.i_Value = 0F;
-            this._lineStartRadiusTextBox.ErrorMessage = "Введите число";
-            this._lineStartRadiusTextBox.ShowErrorToolTip = false;
+            this._lineStartRadiusTextBox.Value = 0F;
+            this._lineStartRadiusTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_lineAngleLabel
             // 
@@ -387,24 +379,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _lineAngleTextBox
             // 
-            this._lineAngleTextBox.IntegerOnly = false;
+            this._lineAngleTextBox.AllowIntegersOnly = false;
             this._lineAngleTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._lineAngleTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._lineAngleTextBox.ErrorShowDuration = 1000;
+            this._lineAngleTextBox.ErrorMessageShowingDelay = 1000;
             this._lineAngleTextBox.Location = new System.Drawing.Point(177, 38);
-            this._lineAngleTextBox.MaxValue = 1000F;
+            this._lineAngleTextBox.Maximum = 1000F;
             this._lineAngleTextBox.MaxLength = 8;
-            this._lineAngleTextBox.MinValue = -1000F;
+            this._lineAngleTextBox.Minimum = -1000F;
             this._lineAngleTextBox.Name = "_lineAngleTextBox";
-            this._lineAngleTextBox.PositiveOnly = false;
-            this._lineAngleTextBox.CheckRange = true;
+            this._lineAngleTextBox.NegativeNotAllowed = false;
             this._lineAngleTextBox.Size = new System.Drawing.Size(48, 20);
             this._lineAngleTextBox.TabIndex = 6;
             this._lineAngleTextBox.Text = "0";
             this._lineAngleTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._lineAngleTextBox.i_Value = 0F;
-            this._lineAngleTextBox.ErrorMessage = "Введите число";
-            this._lineAngleTextBox.ShowErrorToolTip = false;
+            this._lineAngleTextBox.Value = 0F;
+            this._lineAngleTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_lineBorderGapDirectionLabel
             // 
@@ -425,25 +415,23 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // m_lineHiddenTextBox
             // 
-            this.m_lineHiddenTextBox.IntegerOnly = false;
+            this.m_lineHiddenTextBox.AllowIntegersOnly = false;
             this.m_lineHiddenTextBox.BackColor = System.Drawing.SystemColors.Window;
             this.m_lineHiddenTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.m_lineHiddenTextBox.ErrorShowDuration = 1000;
+            this.m_lineHiddenTextBox.ErrorMessageShowingDelay = 1000;
             this.m_lineHiddenTextBox.Location = new System.Drawing.Point(192, -28);
-            this.m_lineHiddenTextBox.MaxValue = 3.402823E+38F;
+            this.m_lineHiddenTextBox.Maximum = 3.402823E+38F;
             this.m_lineHiddenTextBox.MaxLength = 8;
-            this.m_lineHiddenTextBox.MinValue = -3.402823E+38F;
+            this.m_lineHiddenTextBox.Minimum = -3.402823E+38F;
             this.m_lineHiddenTextBox.Name = "m_lineHiddenTextBox";
-            this.m_lineHiddenTextBox.PositiveOnly = false;
-            this.m_lineHiddenTextBox.CheckRange = true;
+            this.m_lineHiddenTextBox.NegativeNotAllowed = false;
             this.m_lineHiddenTextBox.Size = new System.Drawing.Size(48, 20);
             this.m_lineHiddenTextBox.TabIndex = 0;
             this.m_lineHiddenTextBox.Text = "0";
             this.m_lineHiddenTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this.m_lineHiddenTextBox.i_Value = 0F;
-            this.m_lineHiddenTextBox.ErrorMessage = "Недопустимое значение";
+            this.m_lineHiddenTextBox.Value = 0F;
             this.m_lineHiddenTextBox.Visible = false;
-            this.m_lineHiddenTextBox.ShowErrorToolTip = false;
+            this.m_lineHiddenTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_lineLengthLabel
             // 
@@ -501,24 +489,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _inOutOuterCountTextBox
             // 
-            this._inOutOuterCountTextBox.IntegerOnly = true;
+            this._inOutOuterCountTextBox.AllowIntegersOnly = true;
             this._inOutOuterCountTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._inOutOuterCountTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._inOutOuterCountTextBox.ErrorShowDuration = 1000;
+            this._inOutOuterCountTextBox.ErrorMessageShowingDelay = 1000;
             this._inOutOuterCountTextBox.Location = new System.Drawing.Point(177, 94);
-            this._inOutOuterCountTextBox.MaxValue = 1000F;
+            this._inOutOuterCountTextBox.Maximum = 1000F;
             this._inOutOuterCountTextBox.MaxLength = 8;
-            this._inOutOuterCountTextBox.MinValue = 0F;
+            this._inOutOuterCountTextBox.Minimum = 0F;
             this._inOutOuterCountTextBox.Name = "_inOutOuterCountTextBox";
-            this._inOutOuterCountTextBox.PositiveOnly = true;
-            this._inOutOuterCountTextBox.CheckRange = true;
+            this._inOutOuterCountTextBox.NegativeNotAllowed = true;
             this._inOutOuterCountTextBox.Size = new System.Drawing.Size(48, 20);
             this._inOutOuterCountTextBox.TabIndex = 26;
             this._inOutOuterCountTextBox.Text = "0";
             this._inOutOuterCountTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._inOutOuterCountTextBox.i_Value = 0F;
-            this._inOutOuterCountTextBox.ErrorMessage = "Введите целое положительное число";
-            this._inOutOuterCountTextBox.ShowErrorToolTip = false;
+            this._inOutOuterCountTextBox.Value = 0F;
+            this._inOutOuterCountTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_inOutOuterOffsetLabel
             // 
@@ -530,24 +516,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _inOutOuterOffsetTextBox
             // 
-            this._inOutOuterOffsetTextBox.IntegerOnly = false;
+            this._inOutOuterOffsetTextBox.AllowIntegersOnly = false;
             this._inOutOuterOffsetTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._inOutOuterOffsetTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._inOutOuterOffsetTextBox.ErrorShowDuration = 1000;
+            this._inOutOuterOffsetTextBox.ErrorMessageShowingDelay = 1000;
             this._inOutOuterOffsetTextBox.Location = new System.Drawing.Point(177, 66);
-            this._inOutOuterOffsetTextBox.MaxValue = 10000F;
+            this._inOutOuterOffsetTextBox.Maximum = 10000F;
             this._inOutOuterOffsetTextBox.MaxLength = 8;
-            this._inOutOuterOffsetTextBox.MinValue = 0F;
+            this._inOutOuterOffsetTextBox.Minimum = 0F;
             this._inOutOuterOffsetTextBox.Name = "_inOutOuterOffsetTextBox";
-            this._inOutOuterOffsetTextBox.PositiveOnly = true;
-            this._inOutOuterOffsetTextBox.CheckRange = true;
+            this._inOutOuterOffsetTextBox.NegativeNotAllowed = true;
             this._inOutOuterOffsetTextBox.Size = new System.Drawing.Size(48, 20);
             this._inOutOuterOffsetTextBox.TabIndex = 24;
             this._inOutOuterOffsetTextBox.Text = "0.01";
             this._inOutOuterOffsetTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._inOutOuterOffsetTextBox.i_Value = 0.01F;
-            this._inOutOuterOffsetTextBox.ErrorMessage = "Введите положительное число";
-            this._inOutOuterOffsetTextBox.ShowErrorToolTip = false;
+            this._inOutOuterOffsetTextBox.Value = 0.01F;
+            this._inOutOuterOffsetTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_inOutInnerCountLabel
             // 
@@ -559,24 +543,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _inOutInnerCountTextBox
             // 
-            this._inOutInnerCountTextBox.IntegerOnly = true;
+            this._inOutInnerCountTextBox.AllowIntegersOnly = true;
             this._inOutInnerCountTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._inOutInnerCountTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._inOutInnerCountTextBox.ErrorShowDuration = 1000;
+            this._inOutInnerCountTextBox.ErrorMessageShowingDelay = 1000;
             this._inOutInnerCountTextBox.Location = new System.Drawing.Point(177, 38);
-            this._inOutInnerCountTextBox.MaxValue = 1000F;
+            this._inOutInnerCountTextBox.Maximum = 1000F;
             this._inOutInnerCountTextBox.MaxLength = 8;
-            this._inOutInnerCountTextBox.MinValue = 0F;
+            this._inOutInnerCountTextBox.Minimum = 0F;
             this._inOutInnerCountTextBox.Name = "_inOutInnerCountTextBox";
-            this._inOutInnerCountTextBox.PositiveOnly = true;
-            this._inOutInnerCountTextBox.CheckRange = true;
+            this._inOutInnerCountTextBox.NegativeNotAllowed = true;
             this._inOutInnerCountTextBox.Size = new System.Drawing.Size(48, 20);
             this._inOutInnerCountTextBox.TabIndex = 22;
             this._inOutInnerCountTextBox.Text = "0";
             this._inOutInnerCountTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._inOutInnerCountTextBox.i_Value = 0F;
-            this._inOutInnerCountTextBox.ErrorMessage = "Введите целое положительное число";
-            this._inOutInnerCountTextBox.ShowErrorToolTip = false;
+            this._inOutInnerCountTextBox.Value = 0F;
+            this._inOutInnerCountTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_inOutInnerOffsetLabel
             // 
@@ -588,24 +570,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _inOutInnerOffsetTextBox
             // 
-            this._inOutInnerOffsetTextBox.IntegerOnly = false;
+            this._inOutInnerOffsetTextBox.AllowIntegersOnly = false;
             this._inOutInnerOffsetTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._inOutInnerOffsetTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._inOutInnerOffsetTextBox.ErrorShowDuration = 1000;
+            this._inOutInnerOffsetTextBox.ErrorMessageShowingDelay = 1000;
             this._inOutInnerOffsetTextBox.Location = new System.Drawing.Point(177, 10);
-            this._inOutInnerOffsetTextBox.MaxValue = 10000F;
+            this._inOutInnerOffsetTextBox.Maximum = 10000F;
             this._inOutInnerOffsetTextBox.MaxLength = 8;
-            this._inOutInnerOffsetTextBox.MinValue = 0F;
+            this._inOutInnerOffsetTextBox.Minimum = 0F;
             this._inOutInnerOffsetTextBox.Name = "_inOutInnerOffsetTextBox";
-            this._inOutInnerOffsetTextBox.PositiveOnly = true;
-            this._inOutInnerOffsetTextBox.CheckRange = true;
+            this._inOutInnerOffsetTextBox.NegativeNotAllowed = true;
             this._inOutInnerOffsetTextBox.Size = new System.Drawing.Size(48, 20);
             this._inOutInnerOffsetTextBox.TabIndex = 19;
             this._inOutInnerOffsetTextBox.Text = "0.01";
             this._inOutInnerOffsetTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._inOutInnerOffsetTextBox.i_Value = 0.01F;
-            this._inOutInnerOffsetTextBox.ErrorMessage = "Введите положительное число";
-            this._inOutInnerOffsetTextBox.ShowErrorToolTip = false;
+            this._inOutInnerOffsetTextBox.Value = 0.01F;
+            this._inOutInnerOffsetTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_helicalPatternPanel
             // 
@@ -671,24 +651,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _helicalStepTextBox
             // 
-            this._helicalStepTextBox.IntegerOnly = false;
+            this._helicalStepTextBox.AllowIntegersOnly = false;
             this._helicalStepTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._helicalStepTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._helicalStepTextBox.ErrorShowDuration = 1000;
+            this._helicalStepTextBox.ErrorMessageShowingDelay = 1000;
             this._helicalStepTextBox.Location = new System.Drawing.Point(177, 10);
-            this._helicalStepTextBox.MaxValue = 10000F;
+            this._helicalStepTextBox.Maximum = 10000F;
             this._helicalStepTextBox.MaxLength = 8;
-            this._helicalStepTextBox.MinValue = 0F;
+            this._helicalStepTextBox.Minimum = 0F;
             this._helicalStepTextBox.Name = "_helicalStepTextBox";
-            this._helicalStepTextBox.PositiveOnly = true;
-            this._helicalStepTextBox.CheckRange = true;
+            this._helicalStepTextBox.NegativeNotAllowed = true;
             this._helicalStepTextBox.Size = new System.Drawing.Size(48, 20);
             this._helicalStepTextBox.TabIndex = 1;
             this._helicalStepTextBox.Text = "0.01";
             this._helicalStepTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._helicalStepTextBox.i_Value = 0.01F;
-            this._helicalStepTextBox.ErrorMessage = "Введите положительное число";
-            this._helicalStepTextBox.ShowErrorToolTip = false;
+            this._helicalStepTextBox.Value = 0.01F;
+            this._helicalStepTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_offsetPatternPanel
             // 
@@ -754,24 +732,22 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // _offsetValueTextBox
             // 
-            this._offsetValueTextBox.IntegerOnly = false;
+            this._offsetValueTextBox.AllowIntegersOnly = false;
             this._offsetValueTextBox.BackColor = System.Drawing.SystemColors.Window;
             this._offsetValueTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this._offsetValueTextBox.ErrorShowDuration = 1000;
+            this._offsetValueTextBox.ErrorMessageShowingDelay = 1000;
             this._offsetValueTextBox.Location = new System.Drawing.Point(177, 10);
-            this._offsetValueTextBox.MaxValue = 10000F;
+            this._offsetValueTextBox.Maximum = 10000F;
             this._offsetValueTextBox.MaxLength = 8;
-            this._offsetValueTextBox.MinValue = 0F;
+            this._offsetValueTextBox.Minimum = 0F;
             this._offsetValueTextBox.Name = "_offsetValueTextBox";
-            this._offsetValueTextBox.PositiveOnly = true;
-            this._offsetValueTextBox.CheckRange = true;
+            this._offsetValueTextBox.NegativeNotAllowed = true;
             this._offsetValueTextBox.Size = new System.Drawing.Size(48, 20);
             this._offsetValueTextBox.TabIndex = 1;
             this._offsetValueTextBox.Text = "0.01";
             this._offsetValueTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
-            this._offsetValueTextBox.i_Value = 0.01F;
-            this._offsetValueTextBox.ErrorMessage = "Введите положительное число";
-            this._offsetValueTextBox.ShowErrorToolTip = false;
+            this._offsetValueTextBox.Value = 0.01F;
+            this._offsetValueTextBox.ShowErrorMessageAtTextChange = false;
             // 
             // m_toolStrip
             // 
@@ -790,7 +766,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // m_lineToolStripButton
             // 
             this.m_lineToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_lineToolStripButton.Image = global::Ixtador.Forms.Properties.Resources.HatchLine;
+            this.m_lineToolStripButton.Image = global::Ixtador.Forms.Properties.Resources.hatch;
             this.m_lineToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.m_lineToolStripButton.Name = "m_lineToolStripButton";
             this.m_lineToolStripButton.Size = new System.Drawing.Size(23, 22);
@@ -800,7 +776,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // m_offsetToolStripButton
             // 
             this.m_offsetToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_offsetToolStripButton.Image = global::Ixtador.Forms.Properties.Resources.HatchOffset;
+            this.m_offsetToolStripButton.Image = global::Ixtador.Forms.Properties.Resources.Offset_Hatch;
             this.m_offsetToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.m_offsetToolStripButton.Name = "m_offsetToolStripButton";
             this.m_offsetToolStripButton.Size = new System.Drawing.Size(23, 22);
@@ -810,7 +786,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // m_inOutToolStripButton
             // 
             this.m_inOutToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_inOutToolStripButton.Image = global::Ixtador.Forms.Properties.Resources.HatchInOut;
+            this.m_inOutToolStripButton.Image = global::Ixtador.Forms.Properties.Resources.Offset_Hatch_in_n_out;
             this.m_inOutToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.m_inOutToolStripButton.Name = "m_inOutToolStripButton";
             this.m_inOutToolStripButton.Size = new System.Drawing.Size(23, 22);
@@ -820,7 +796,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // m_helixToolStripButton
             // 
             this.m_helixToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_helixToolStripButton.Image = global::Ixtador.Forms.Properties.Resources.HatchHelix;
+            this.m_helixToolStripButton.Image = global::Ixtador.Forms.Properties.Resources.Hatch_Helix;
             this.m_helixToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.m_helixToolStripButton.Name = "m_helixToolStripButton";
             this.m_helixToolStripButton.Size = new System.Drawing.Size(23, 22);
@@ -830,7 +806,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // m_deleteToolStripButton
             // 
             this.m_deleteToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_deleteToolStripButton.Image = global::Ixtador.Forms.Properties.Resources.Delete;
+            this.m_deleteToolStripButton.Image = global::Ixtador.Forms.Properties.Resources.delete;
             this.m_deleteToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.m_deleteToolStripButton.Name = "m_deleteToolStripButton";
             this.m_deleteToolStripButton.Size = new System.Drawing.Size(23, 22);

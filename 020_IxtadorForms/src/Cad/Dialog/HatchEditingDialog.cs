@@ -196,16 +196,16 @@ namespace Ixtador.Forms.Cad.Dialog
 
                     // The pattern keeps its angle in radians and the field edits degrees, so the
                     // value is converted here. A stored 0.7854 shows as about 45.
-                    _lineAngleTextBox.i_Value = patternLine.i_LineAngle * (180 / (float)Math.PI);
+                    _lineAngleTextBox.Value = patternLine.i_LineAngle * (180 / (float)Math.PI);
                     // Combobox indexes are read and written as the integer values of the enums, so
                     // the item order in each combobox must match the enum member order. Reordering
                     // either side silently maps selections to the wrong style.
                     m_lineBorderGapDirectionCombobox.SelectedIndex = (int)patternLine.e_LineBorderGapDirection;
-                    _lineStartRadiusTextBox.i_Value = patternLine.i_LineStartRadius;
-                    _lineLengthTextBox.i_Value = patternLine.i_LineLength;
+                    _lineStartRadiusTextBox.Value = patternLine.i_LineStartRadius;
+                    _lineLengthTextBox.Value = patternLine.i_LineLength;
                     m_lineStyleCombobox.SelectedIndex = (int)patternLine.e_LineStyle;
-                    _lineEndRadiusTextBox.i_Value = patternLine.i_LineEndRadius;
-                    _lineOffsetTextBox.i_Value = patternLine.i_LineOffset;
+                    _lineEndRadiusTextBox.Value = patternLine.i_LineEndRadius;
+                    _lineOffsetTextBox.Value = patternLine.i_LineOffset;
                     m_lineCornerStyleCombobox.SelectedIndex = (int)patternLine.e_CornerStyle;
                     _lineIsReversedCheckbox.Checked = patternLine.b_LineIsReversed;
                 }
@@ -218,7 +218,7 @@ namespace Ixtador.Forms.Cad.Dialog
                     m_offsetPatternPanel.Visible = true;
                     m_helicalPatternPanel.Visible = false;
 
-                    _offsetValueTextBox.i_Value = patternOffset.i_Offset;
+                    _offsetValueTextBox.Value = patternOffset.i_Offset;
                     m_offsetValueCombobox.SelectedIndex = (int)patternOffset.e_OffsetStyle;
                     m_offsetCornerStyleCombobox.SelectedIndex = (int)patternOffset.e_CornerStyle;
                 }
@@ -231,10 +231,10 @@ namespace Ixtador.Forms.Cad.Dialog
                     m_offsetPatternPanel.Visible = false;
                     m_helicalPatternPanel.Visible = false;
 
-                    _inOutOuterOffsetTextBox.i_Value = patternInOut.i_OutStart;
-                    _inOutInnerOffsetTextBox.i_Value = patternInOut.i_InStart;
-                    _inOutInnerCountTextBox.i_Value = patternInOut.i_InAddCount;
-                    _inOutOuterCountTextBox.i_Value = patternInOut.i_OutAddCount;
+                    _inOutOuterOffsetTextBox.Value = patternInOut.i_OutStart;
+                    _inOutInnerOffsetTextBox.Value = patternInOut.i_InStart;
+                    _inOutInnerCountTextBox.Value = patternInOut.i_InAddCount;
+                    _inOutOuterCountTextBox.Value = patternInOut.i_OutAddCount;
                     m_inOutCornerStyleCombobox.SelectedIndex = (int)patternInOut.e_CornerStyle;
                 }
                 else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Spiral)
@@ -246,7 +246,7 @@ namespace Ixtador.Forms.Cad.Dialog
                     m_offsetPatternPanel.Visible = false;
                     m_helicalPatternPanel.Visible = true;
 
-                    _helicalStepTextBox.i_Value = patternHelix.i_Offset;
+                    _helicalStepTextBox.Value = patternHelix.i_Offset;
                     m_helicalStyleComboBox.SelectedIndex = (int)patternHelix.e_HelixStyle;
                     m_helicalCornerStyleComboBox.SelectedIndex = (int)patternHelix.e_CornerStyle;
                 }
@@ -327,15 +327,15 @@ namespace Ixtador.Forms.Cad.Dialog
                 {
                     HatchPatternLine patternLine = (HatchPatternLine)m_showingPattern;
 
-                    patternLine.i_LineStartRadius = _lineStartRadiusTextBox.f_Value;
-                    patternLine.i_LineEndRadius = _lineEndRadiusTextBox.f_Value;
+                    patternLine.i_LineStartRadius = _lineStartRadiusTextBox.Value;
+                    patternLine.i_LineEndRadius = _lineEndRadiusTextBox.Value;
                     patternLine.e_LineBorderGapDirection = (HatchLineBorderGapDirection)m_lineBorderGapDirectionCombobox.SelectedIndex;
-                    patternLine.i_LineOffset = _lineOffsetTextBox.f_Value;
+                    patternLine.i_LineOffset = _lineOffsetTextBox.Value;
                     // Stored angle is in radians while the field shows degrees;
                     // InitUIPatternParams converts back. An entry of 90 stores about 1.5708, and
                     // reading it back shows 90 again up to float rounding.
-                    patternLine.i_LineAngle = (float)(_lineAngleTextBox.f_Value * (Math.PI / 180));
-                    patternLine.i_LineLength = _lineLengthTextBox.f_Value;
+                    patternLine.i_LineAngle = (float)(_lineAngleTextBox.Value * (Math.PI / 180));
+                    patternLine.i_LineLength = _lineLengthTextBox.Value;
                     patternLine.e_LineStyle = (HatchLineStyle)m_lineStyleCombobox.SelectedIndex;
                     patternLine.b_LineIsReversed = _lineIsReversedCheckbox.Checked;
                     patternLine.e_CornerStyle = (HatchCornerStyle)m_lineCornerStyleCombobox.SelectedIndex;
@@ -344,7 +344,7 @@ namespace Ixtador.Forms.Cad.Dialog
                 {
                     HatchPatternOffset patternOffset = (HatchPatternOffset)m_showingPattern;
 
-                    patternOffset.i_Offset = _offsetValueTextBox.f_Value;
+                    patternOffset.i_Offset = _offsetValueTextBox.Value;
                     patternOffset.e_OffsetStyle = (HatchOffsetStyle)m_offsetValueCombobox.SelectedIndex;
                     patternOffset.e_CornerStyle = (HatchCornerStyle)m_offsetCornerStyleCombobox.SelectedIndex;
                 }
@@ -352,10 +352,10 @@ namespace Ixtador.Forms.Cad.Dialog
                 {
                     HatchPatternOffsetInOut patternInOut = (HatchPatternOffsetInOut)m_showingPattern;
 
-                    patternInOut.i_OutStart = _inOutOuterOffsetTextBox.f_Value;
-                    patternInOut.i_OutAddCount = (int)_inOutOuterCountTextBox.f_Value;
-                    patternInOut.i_InStart = _inOutInnerOffsetTextBox.f_Value;
-                    patternInOut.i_InAddCount = (int)_inOutInnerCountTextBox.f_Value;
+                    patternInOut.i_OutStart = _inOutOuterOffsetTextBox.Value;
+                    patternInOut.i_OutAddCount = (int)_inOutOuterCountTextBox.Value;
+                    patternInOut.i_InStart = _inOutInnerOffsetTextBox.Value;
+                    patternInOut.i_InAddCount = (int)_inOutInnerCountTextBox.Value;
                     patternInOut.e_CornerStyle = (HatchCornerStyle)m_inOutCornerStyleCombobox.SelectedIndex;
 
                 }
@@ -363,7 +363,7 @@ namespace Ixtador.Forms.Cad.Dialog
                 {
                     HatchPatternHelix patternHelix = (HatchPatternHelix)m_showingPattern;
 
-                    patternHelix.i_Offset = _helicalStepTextBox.f_Value;
+                    patternHelix.i_Offset = _helicalStepTextBox.Value;
                     patternHelix.e_HelixStyle = (HelixStyle)m_helicalStyleComboBox.SelectedIndex;
                     patternHelix.e_CornerStyle = (HatchCornerStyle)m_helicalCornerStyleComboBox.SelectedIndex;
                 }
@@ -485,31 +485,31 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             float maxValue = actReceiver.RespectLevel.MaxValue;
 
-            _lineLengthTextBox.MinValue = 0f;
-            _lineLengthTextBox.MaxValue = maxValue;
-            _lineAngleTextBox.MinValue = -360f;
-            _lineAngleTextBox.MaxValue = 360f;
-            _lineStartRadiusTextBox.MinValue = -maxValue;
-            _lineStartRadiusTextBox.MaxValue = maxValue;
-            _lineEndRadiusTextBox.MinValue = -maxValue;
-            _lineEndRadiusTextBox.MaxValue = maxValue;
-            _lineOffsetTextBox.MinValue = 0f;
-            _lineOffsetTextBox.MaxValue = maxValue;
+            _lineLengthTextBox.Minimum = 0f;
+            _lineLengthTextBox.Maximum = maxValue;
+            _lineAngleTextBox.Minimum = -360f;
+            _lineAngleTextBox.Maximum = 360f;
+            _lineStartRadiusTextBox.Minimum = -maxValue;
+            _lineStartRadiusTextBox.Maximum = maxValue;
+            _lineEndRadiusTextBox.Minimum = -maxValue;
+            _lineEndRadiusTextBox.Maximum = maxValue;
+            _lineOffsetTextBox.Minimum = 0f;
+            _lineOffsetTextBox.Maximum = maxValue;
 
-            _inOutInnerOffsetTextBox.MinValue = 0f;
-            _inOutInnerOffsetTextBox.MaxValue = maxValue;
-            _inOutInnerCountTextBox.MinValue = 0f;
-            _inOutInnerCountTextBox.MaxValue = 50000f;
-            _inOutOuterOffsetTextBox.MinValue = 0f;
-            _inOutOuterOffsetTextBox.MaxValue = maxValue;
-            _inOutOuterCountTextBox.MinValue = 0f;
-            _inOutOuterCountTextBox.MaxValue = 50000f;
+            _inOutInnerOffsetTextBox.Minimum = 0f;
+            _inOutInnerOffsetTextBox.Maximum = maxValue;
+            _inOutInnerCountTextBox.Minimum = 0f;
+            _inOutInnerCountTextBox.Maximum = 50000f;
+            _inOutOuterOffsetTextBox.Minimum = 0f;
+            _inOutOuterOffsetTextBox.Maximum = maxValue;
+            _inOutOuterCountTextBox.Minimum = 0f;
+            _inOutOuterCountTextBox.Maximum = 50000f;
 
-            _helicalStepTextBox.MinValue = 0f;
-            _helicalStepTextBox.MaxValue = maxValue;
+            _helicalStepTextBox.Minimum = 0f;
+            _helicalStepTextBox.Maximum = maxValue;
 
-            _offsetValueTextBox.MinValue = 0f;
-            _offsetValueTextBox.MaxValue = maxValue;
+            _offsetValueTextBox.Minimum = 0f;
+            _offsetValueTextBox.Maximum = maxValue;
         }
 
         private void InitializeCombobox()

@@ -840,21 +840,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_OffsetX
             // 
-            this.hatchAttrNumericUpDown_OffsetX.AsInteger = false;
+            this.hatchAttrNumericUpDown_OffsetX.AllowIntegersOnly = false;
             this.hatchAttrNumericUpDown_OffsetX.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OffsetX.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_OffsetX.Interval = 1000;
             this.hatchAttrNumericUpDown_OffsetX.Location = new System.Drawing.Point(177, 10);
             this.hatchAttrNumericUpDown_OffsetX.Maximum = 10000F;
             this.hatchAttrNumericUpDown_OffsetX.MaxLength = 8;
             this.hatchAttrNumericUpDown_OffsetX.Minimum = 0F;
             this.hatchAttrNumericUpDown_OffsetX.Name = "hatchAttrNumericUpDown_OffsetX";
-            this.hatchAttrNumericUpDown_OffsetX.PositiveOnly = true;
-            this.hatchAttrNumericUpDown_OffsetX.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_OffsetX.NegativeNotAllowed = true;
             this.hatchAttrNumericUpDown_OffsetX.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_OffsetX.TabIndex = 24;
             this.hatchAttrNumericUpDown_OffsetX.Text = "0.1";
-            this.hatchAttrNumericUpDown_OffsetX.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OffsetX.Value = 0.1F;
             this.hatchAttrNumericUpDown_OffsetX.ValueFormat = "0.000";
             this.hatchAttrNumericUpDown_OffsetX.WordWrap = false;
@@ -896,21 +893,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_OffsetY
             // 
-            this.hatchAttrNumericUpDown_OffsetY.AsInteger = false;
+            this.hatchAttrNumericUpDown_OffsetY.AllowIntegersOnly = false;
             this.hatchAttrNumericUpDown_OffsetY.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OffsetY.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_OffsetY.Interval = 1000;
             this.hatchAttrNumericUpDown_OffsetY.Location = new System.Drawing.Point(177, 174);
             this.hatchAttrNumericUpDown_OffsetY.Maximum = 10000F;
             this.hatchAttrNumericUpDown_OffsetY.MaxLength = 8;
             this.hatchAttrNumericUpDown_OffsetY.Minimum = 0F;
             this.hatchAttrNumericUpDown_OffsetY.Name = "hatchAttrNumericUpDown_OffsetY";
-            this.hatchAttrNumericUpDown_OffsetY.PositiveOnly = true;
-            this.hatchAttrNumericUpDown_OffsetY.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_OffsetY.NegativeNotAllowed = true;
             this.hatchAttrNumericUpDown_OffsetY.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_OffsetY.TabIndex = 19;
             this.hatchAttrNumericUpDown_OffsetY.Text = "0";
-            this.hatchAttrNumericUpDown_OffsetY.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OffsetY.Value = 0F;
             this.hatchAttrNumericUpDown_OffsetY.ValueFormat = "0.000";
             this.hatchAttrNumericUpDown_OffsetY.WordWrap = false;
@@ -960,21 +954,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_OriginY
             // 
-            this.hatchAttrNumericUpDown_OriginY.AsInteger = false;
+            this.hatchAttrNumericUpDown_OriginY.AllowIntegersOnly = false;
             this.hatchAttrNumericUpDown_OriginY.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OriginY.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_OriginY.Interval = 1000;
             this.hatchAttrNumericUpDown_OriginY.Location = new System.Drawing.Point(177, 122);
             this.hatchAttrNumericUpDown_OriginY.Maximum = 10000F;
             this.hatchAttrNumericUpDown_OriginY.MaxLength = 8;
             this.hatchAttrNumericUpDown_OriginY.Minimum = -10000F;
             this.hatchAttrNumericUpDown_OriginY.Name = "hatchAttrNumericUpDown_OriginY";
-            this.hatchAttrNumericUpDown_OriginY.PositiveOnly = false;
-            this.hatchAttrNumericUpDown_OriginY.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_OriginY.NegativeNotAllowed = false;
             this.hatchAttrNumericUpDown_OriginY.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_OriginY.TabIndex = 10;
             this.hatchAttrNumericUpDown_OriginY.Text = "0";
-            this.hatchAttrNumericUpDown_OriginY.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OriginY.Value = 0F;
             this.hatchAttrNumericUpDown_OriginY.ValueFormat = "0.00";
             this.hatchAttrNumericUpDown_OriginY.WordWrap = false;
@@ -989,21 +980,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_OriginX
             // 
-            this.hatchAttrNumericUpDown_OriginX.AsInteger = false;
+            this.hatchAttrNumericUpDown_OriginX.AllowIntegersOnly = false;
             this.hatchAttrNumericUpDown_OriginX.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OriginX.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_OriginX.Interval = 1000;
             this.hatchAttrNumericUpDown_OriginX.Location = new System.Drawing.Point(177, 94);
             this.hatchAttrNumericUpDown_OriginX.Maximum = 10000F;
             this.hatchAttrNumericUpDown_OriginX.MaxLength = 8;
             this.hatchAttrNumericUpDown_OriginX.Minimum = -10000F;
             this.hatchAttrNumericUpDown_OriginX.Name = "hatchAttrNumericUpDown_OriginX";
-            this.hatchAttrNumericUpDown_OriginX.PositiveOnly = false;
-            this.hatchAttrNumericUpDown_OriginX.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_OriginX.NegativeNotAllowed = false;
             this.hatchAttrNumericUpDown_OriginX.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_OriginX.TabIndex = 8;
             this.hatchAttrNumericUpDown_OriginX.Text = "0";
-            this.hatchAttrNumericUpDown_OriginX.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OriginX.Value = 0F;
             this.hatchAttrNumericUpDown_OriginX.ValueFormat = "0.00";
             this.hatchAttrNumericUpDown_OriginX.WordWrap = false;
@@ -1018,21 +1006,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_Angle
             // 
-            this.hatchAttrNumericUpDown_Angle.AsInteger = false;
+            this.hatchAttrNumericUpDown_Angle.AllowIntegersOnly = false;
             this.hatchAttrNumericUpDown_Angle.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_Angle.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_Angle.Interval = 1000;
             this.hatchAttrNumericUpDown_Angle.Location = new System.Drawing.Point(177, 38);
             this.hatchAttrNumericUpDown_Angle.Maximum = 1000F;
             this.hatchAttrNumericUpDown_Angle.MaxLength = 8;
             this.hatchAttrNumericUpDown_Angle.Minimum = -1000F;
             this.hatchAttrNumericUpDown_Angle.Name = "hatchAttrNumericUpDown_Angle";
-            this.hatchAttrNumericUpDown_Angle.PositiveOnly = false;
-            this.hatchAttrNumericUpDown_Angle.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_Angle.NegativeNotAllowed = false;
             this.hatchAttrNumericUpDown_Angle.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_Angle.TabIndex = 6;
             this.hatchAttrNumericUpDown_Angle.Text = "0";
-            this.hatchAttrNumericUpDown_Angle.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_Angle.Value = 0F;
             this.hatchAttrNumericUpDown_Angle.ValueFormat = "0.00";
             this.hatchAttrNumericUpDown_Angle.WordWrap = false;
@@ -1056,21 +1041,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_Spacing
             // 
-            this.hatchAttrNumericUpDown_Spacing.AsInteger = false;
+            this.hatchAttrNumericUpDown_Spacing.AllowIntegersOnly = false;
             this.hatchAttrNumericUpDown_Spacing.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_Spacing.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_Spacing.Interval = 1000;
             this.hatchAttrNumericUpDown_Spacing.Location = new System.Drawing.Point(192, -28);
             this.hatchAttrNumericUpDown_Spacing.Maximum = 3.402823E+38F;
             this.hatchAttrNumericUpDown_Spacing.MaxLength = 8;
             this.hatchAttrNumericUpDown_Spacing.Minimum = -3.402823E+38F;
             this.hatchAttrNumericUpDown_Spacing.Name = "hatchAttrNumericUpDown_Spacing";
-            this.hatchAttrNumericUpDown_Spacing.PositiveOnly = false;
-            this.hatchAttrNumericUpDown_Spacing.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_Spacing.NegativeNotAllowed = false;
             this.hatchAttrNumericUpDown_Spacing.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_Spacing.TabIndex = 0;
             this.hatchAttrNumericUpDown_Spacing.Text = "0";
-            this.hatchAttrNumericUpDown_Spacing.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_Spacing.Value = 0F;
             this.hatchAttrNumericUpDown_Spacing.ValueFormat = "0.0";
             this.hatchAttrNumericUpDown_Spacing.Visible = false;
@@ -1132,21 +1114,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_InsideCount
             // 
-            this.hatchAttrNumericUpDown_InsideCount.AsInteger = true;
+            this.hatchAttrNumericUpDown_InsideCount.AllowIntegersOnly = true;
             this.hatchAttrNumericUpDown_InsideCount.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_InsideCount.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_InsideCount.Interval = 1000;
             this.hatchAttrNumericUpDown_InsideCount.Location = new System.Drawing.Point(177, 94);
             this.hatchAttrNumericUpDown_InsideCount.Maximum = 3.402823E+38F;
             this.hatchAttrNumericUpDown_InsideCount.MaxLength = 8;
             this.hatchAttrNumericUpDown_InsideCount.Minimum = -3.402823E+38F;
             this.hatchAttrNumericUpDown_InsideCount.Name = "hatchAttrNumericUpDown_InsideCount";
-            this.hatchAttrNumericUpDown_InsideCount.PositiveOnly = true;
-            this.hatchAttrNumericUpDown_InsideCount.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_InsideCount.NegativeNotAllowed = true;
             this.hatchAttrNumericUpDown_InsideCount.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_InsideCount.TabIndex = 26;
             this.hatchAttrNumericUpDown_InsideCount.Text = "0";
-            this.hatchAttrNumericUpDown_InsideCount.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_InsideCount.Value = 0F;
             this.hatchAttrNumericUpDown_InsideCount.ValueFormat = "0";
             this.hatchAttrNumericUpDown_InsideCount.WordWrap = false;
@@ -1161,21 +1140,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_InsideOffset
             // 
-            this.hatchAttrNumericUpDown_InsideOffset.AsInteger = false;
+            this.hatchAttrNumericUpDown_InsideOffset.AllowIntegersOnly = false;
             this.hatchAttrNumericUpDown_InsideOffset.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_InsideOffset.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_InsideOffset.Interval = 1000;
             this.hatchAttrNumericUpDown_InsideOffset.Location = new System.Drawing.Point(177, 66);
             this.hatchAttrNumericUpDown_InsideOffset.Maximum = 3.402823E+38F;
             this.hatchAttrNumericUpDown_InsideOffset.MaxLength = 8;
             this.hatchAttrNumericUpDown_InsideOffset.Minimum = -3.402823E+38F;
             this.hatchAttrNumericUpDown_InsideOffset.Name = "hatchAttrNumericUpDown_InsideOffset";
-            this.hatchAttrNumericUpDown_InsideOffset.PositiveOnly = true;
-            this.hatchAttrNumericUpDown_InsideOffset.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_InsideOffset.NegativeNotAllowed = true;
             this.hatchAttrNumericUpDown_InsideOffset.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_InsideOffset.TabIndex = 24;
             this.hatchAttrNumericUpDown_InsideOffset.Text = "0.01";
-            this.hatchAttrNumericUpDown_InsideOffset.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_InsideOffset.Value = 0.01F;
             this.hatchAttrNumericUpDown_InsideOffset.ValueFormat = "0.000";
             this.hatchAttrNumericUpDown_InsideOffset.WordWrap = false;
@@ -1190,21 +1166,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_OutsideCount
             // 
-            this.hatchAttrNumericUpDown_OutsideCount.AsInteger = true;
+            this.hatchAttrNumericUpDown_OutsideCount.AllowIntegersOnly = true;
             this.hatchAttrNumericUpDown_OutsideCount.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OutsideCount.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_OutsideCount.Interval = 1000;
             this.hatchAttrNumericUpDown_OutsideCount.Location = new System.Drawing.Point(177, 38);
             this.hatchAttrNumericUpDown_OutsideCount.Maximum = 3.402823E+38F;
             this.hatchAttrNumericUpDown_OutsideCount.MaxLength = 8;
             this.hatchAttrNumericUpDown_OutsideCount.Minimum = -3.402823E+38F;
             this.hatchAttrNumericUpDown_OutsideCount.Name = "hatchAttrNumericUpDown_OutsideCount";
-            this.hatchAttrNumericUpDown_OutsideCount.PositiveOnly = true;
-            this.hatchAttrNumericUpDown_OutsideCount.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_OutsideCount.NegativeNotAllowed = true;
             this.hatchAttrNumericUpDown_OutsideCount.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_OutsideCount.TabIndex = 22;
             this.hatchAttrNumericUpDown_OutsideCount.Text = "0";
-            this.hatchAttrNumericUpDown_OutsideCount.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OutsideCount.Value = 0F;
             this.hatchAttrNumericUpDown_OutsideCount.ValueFormat = "0";
             this.hatchAttrNumericUpDown_OutsideCount.WordWrap = false;
@@ -1219,21 +1192,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_OutsideOffset
             // 
-            this.hatchAttrNumericUpDown_OutsideOffset.AsInteger = false;
+            this.hatchAttrNumericUpDown_OutsideOffset.AllowIntegersOnly = false;
             this.hatchAttrNumericUpDown_OutsideOffset.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OutsideOffset.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_OutsideOffset.Interval = 1000;
             this.hatchAttrNumericUpDown_OutsideOffset.Location = new System.Drawing.Point(177, 10);
             this.hatchAttrNumericUpDown_OutsideOffset.Maximum = 3.402823E+38F;
             this.hatchAttrNumericUpDown_OutsideOffset.MaxLength = 8;
             this.hatchAttrNumericUpDown_OutsideOffset.Minimum = -3.402823E+38F;
             this.hatchAttrNumericUpDown_OutsideOffset.Name = "hatchAttrNumericUpDown_OutsideOffset";
-            this.hatchAttrNumericUpDown_OutsideOffset.PositiveOnly = true;
-            this.hatchAttrNumericUpDown_OutsideOffset.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_OutsideOffset.NegativeNotAllowed = true;
             this.hatchAttrNumericUpDown_OutsideOffset.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_OutsideOffset.TabIndex = 19;
             this.hatchAttrNumericUpDown_OutsideOffset.Text = "0.01";
-            this.hatchAttrNumericUpDown_OutsideOffset.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_OutsideOffset.Value = 0.01F;
             this.hatchAttrNumericUpDown_OutsideOffset.ValueFormat = "0.000";
             this.hatchAttrNumericUpDown_OutsideOffset.WordWrap = false;
@@ -1302,21 +1272,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown1
             // 
-            this.hatchAttrNumericUpDown1.AsInteger = false;
+            this.hatchAttrNumericUpDown1.AllowIntegersOnly = false;
             this.hatchAttrNumericUpDown1.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown1.Interval = 1000;
             this.hatchAttrNumericUpDown1.Location = new System.Drawing.Point(177, 10);
             this.hatchAttrNumericUpDown1.Maximum = 10000F;
             this.hatchAttrNumericUpDown1.MaxLength = 8;
             this.hatchAttrNumericUpDown1.Minimum = 0F;
             this.hatchAttrNumericUpDown1.Name = "hatchAttrNumericUpDown1";
-            this.hatchAttrNumericUpDown1.PositiveOnly = true;
-            this.hatchAttrNumericUpDown1.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown1.NegativeNotAllowed = true;
             this.hatchAttrNumericUpDown1.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown1.TabIndex = 1;
             this.hatchAttrNumericUpDown1.Text = "0.01";
-            this.hatchAttrNumericUpDown1.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown1.Value = 0.01F;
             this.hatchAttrNumericUpDown1.ValueFormat = "0.000";
             this.hatchAttrNumericUpDown1.WordWrap = false;
@@ -1386,21 +1353,18 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // hatchAttrNumericUpDown_Distance
             // 
-            this.hatchAttrNumericUpDown_Distance.AsInteger = false;
+            this.hatchAttrNumericUpDown_Distance.AllowIntegersOnly = false;
             this.hatchAttrNumericUpDown_Distance.BackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_Distance.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.hatchAttrNumericUpDown_Distance.Interval = 1000;
             this.hatchAttrNumericUpDown_Distance.Location = new System.Drawing.Point(177, 10);
             this.hatchAttrNumericUpDown_Distance.Maximum = 10000F;
             this.hatchAttrNumericUpDown_Distance.MaxLength = 8;
             this.hatchAttrNumericUpDown_Distance.Minimum = 0F;
             this.hatchAttrNumericUpDown_Distance.Name = "hatchAttrNumericUpDown_Distance";
-            this.hatchAttrNumericUpDown_Distance.PositiveOnly = true;
-            this.hatchAttrNumericUpDown_Distance.SelectAllOnFocus = true;
+            this.hatchAttrNumericUpDown_Distance.NegativeNotAllowed = true;
             this.hatchAttrNumericUpDown_Distance.Size = new System.Drawing.Size(48, 20);
             this.hatchAttrNumericUpDown_Distance.TabIndex = 1;
             this.hatchAttrNumericUpDown_Distance.Text = "0.01";
-            this.hatchAttrNumericUpDown_Distance.UnfocusedBackColor = System.Drawing.SystemColors.Window;
             this.hatchAttrNumericUpDown_Distance.Value = 0.01F;
             this.hatchAttrNumericUpDown_Distance.ValueFormat = "0.000";
             this.hatchAttrNumericUpDown_Distance.WordWrap = false;

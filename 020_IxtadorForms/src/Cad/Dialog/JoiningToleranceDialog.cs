@@ -88,9 +88,8 @@ namespace Ixtador.Forms.Cad.Dialog
             // The limits scale with the drawing's bounding-box diagonal and replace the designer
             // range of 0 to 10000. For a diagonal of 2000 the minimum is 2e-05, the maximum 2 and
             // the step 0.0002.
-            m_nudJoinTolerance.MinValue = RoundToFormat(actReceiver.BoundingBox.Diagonal / 1e+08f);
-            m_nudJoinTolerance.MaxValue = RoundToFormat(actReceiver.BoundingBox.Diagonal / 1000f);
-            m_nudJoinTolerance.Increment = RoundToFormat(actReceiver.BoundingBox.Diagonal / 1e+07f);
+            m_nudJoinTolerance.Minimum = RoundToFormat(actReceiver.BoundingBox.Diagonal / 1e+08f);
+            m_nudJoinTolerance.Maximum = RoundToFormat(actReceiver.BoundingBox.Diagonal / 1000f);
             // Takes the current value after the range change, since the new limits may have
             // clamped it.
             this.jointolerance = m_nudJoinTolerance.Value;
@@ -317,29 +316,15 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // m_nudJoinTolerance
             // 
-            this.m_nudJoinTolerance.AlwaysShowValueInTextBox = false;
-            this.m_nudJoinTolerance.AutoUpdateOnValueChanged = true;
-            this.m_nudJoinTolerance.AutoValidateAndUpdate = true;
-            this.m_nudJoinTolerance.AutoValidateOnLeave = false;
             this.m_nudJoinTolerance.BackColor = System.Drawing.SystemColors.Window;
             this.m_nudJoinTolerance.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.m_nudJoinTolerance.ChangeDelay = 1000;
             resources.ApplyResources(this.m_nudJoinTolerance, "m_nudJoinTolerance");
-            this.m_nudJoinTolerance.MaxValue = 10000F;
-            this.m_nudJoinTolerance.MinValue = 0F;
+            this.m_nudJoinTolerance.Maximum = 10000F;
+            this.m_nudJoinTolerance.Minimum = 0F;
             this.m_nudJoinTolerance.Name = "m_nudJoinTolerance";
-            this.m_nudJoinTolerance.FormatAfterLosingFocus = true;
-            this.m_nudJoinTolerance.SelectOnEntry = true;
-            this.m_nudJoinTolerance.ShowIsInitialized = false;
-            this.m_nudJoinTolerance.DrawRoundingMark = true;
             this.m_nudJoinTolerance.ValidBackColor = System.Drawing.SystemColors.Window;
-            this.m_nudJoinTolerance.Increment = 0.001F;
-            this.m_nudJoinTolerance.FormatStringSingle = "NJTC";
-            this.m_nudJoinTolerance.TextValue = "";
-            this.m_nudJoinTolerance.ShowTextWhenNoValue = true;
-            this.m_nudJoinTolerance.TextWhenNoValue = "";
-            this.m_nudJoinTolerance.UseDefaultValueIfInvalid = true;
-            this.m_nudJoinTolerance.ValueChanged += new System.EventHandler(this.OnJoiningToleranceChanged);
+            this.m_nudJoinTolerance.TextFormat = "NJTC";
+            this.m_nudJoinTolerance.TextChanged += new System.EventHandler(this.OnJoiningToleranceChanged);
             // 
             // JoiningToleranceDialog
             // 

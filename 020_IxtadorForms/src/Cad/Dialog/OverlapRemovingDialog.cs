@@ -123,14 +123,13 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // BeamWidthTextBox
             // 
-            this.BeamWidthTextBox.AllowEmptyValue = false;
-            this.BeamWidthTextBox.AllowUserInput = true;
+            this.BeamWidthTextBox.AllowEmptyText = false;
             this.BeamWidthTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             resources.ApplyResources(this.BeamWidthTextBox, "BeamWidthTextBox");
             this.BeamWidthTextBox.Maximum = 1000F;
             this.BeamWidthTextBox.Minimum = 0.00001F;
             this.BeamWidthTextBox.Name = "BeamWidthTextBox";
-            this.BeamWidthTextBox.ValueChanged += new System.EventHandler(this.BeamWidthTextBox_ValueChanged);
+            this.BeamWidthTextBox.TextChanged += new System.EventHandler(this.BeamWidthTextBox_ValueChanged);
             // 
             // progressBar1
             // 

@@ -296,82 +296,70 @@ namespace Ixtador.Forms.Cad.Dialog
       // 
       // _NTextBox
       // 
-      this._NTextBox.AllowOnlyInteger = true;
+      this._NTextBox.AllowIntegersOnly = true;
       this._NTextBox.BackColor = System.Drawing.SystemColors.Window;
       this._NTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-      this._NTextBox.Interval = 1000;
       this._NTextBox.Location = new System.Drawing.Point(116, 78);
       this._NTextBox.Maximum = float.MaxValue;
       this._NTextBox.MaxLength = 8;
       this._NTextBox.Minimum = -float.MaxValue;
       this._NTextBox.Name = "_NTextBox";
-      this._NTextBox.PercentFormat = false;
-      this._NTextBox.SelectAllOnFocus = true;
       this._NTextBox.Size = new System.Drawing.Size(60, 20);
       this._NTextBox.TabIndex = 0;
       this._NTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
       this._NTextBox.Value = 4F;
-      this._NTextBox.WarnOnInvalid = false;
+      this._NTextBox.ShowErrorMessageAtTextChange = false;
       this._NTextBox.TextChanged += new System.EventHandler(this.ScaleTextBox_TextChanged);
       // 
       // DistanceTextBox
       // 
-      this.DistanceTextBox.AllowOnlyInteger = false;
+      this.DistanceTextBox.AllowIntegersOnly = false;
       this.DistanceTextBox.BackColor = System.Drawing.SystemColors.Window;
       this.DistanceTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
       this.DistanceTextBox.Enabled = false;
-      this.DistanceTextBox.Interval = 1000;
       this.DistanceTextBox.Location = new System.Drawing.Point(116, 203);
       this.DistanceTextBox.Maximum = float.MaxValue;
       this.DistanceTextBox.MaxLength = 8;
       this.DistanceTextBox.Minimum = -float.MaxValue;
       this.DistanceTextBox.Name = "DistanceTextBox";
-      this.DistanceTextBox.PercentFormat = false;
-      this.DistanceTextBox.SelectAllOnFocus = true;
       this.DistanceTextBox.Size = new System.Drawing.Size(60, 20);
       this.DistanceTextBox.TabIndex = 0;
       this.DistanceTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
       this.DistanceTextBox.Value = 0F;
-      this.DistanceTextBox.WarnOnInvalid = false;
+      this.DistanceTextBox.ShowErrorMessageAtTextChange = false;
       // 
       // AngleTextBox2
       // 
-      this.AngleTextBox2.AllowOnlyInteger = false;
+      this.AngleTextBox2.AllowIntegersOnly = false;
       this.AngleTextBox2.BackColor = System.Drawing.SystemColors.Window;
       this.AngleTextBox2.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
       this.AngleTextBox2.Enabled = false;
-      this.AngleTextBox2.Interval = 1000;
       this.AngleTextBox2.Location = new System.Drawing.Point(116, 173);
       this.AngleTextBox2.Maximum = float.MaxValue;
       this.AngleTextBox2.MaxLength = 8;
       this.AngleTextBox2.Minimum = -float.MaxValue;
       this.AngleTextBox2.Name = "AngleTextBox2";
-      this.AngleTextBox2.PercentFormat = false;
-      this.AngleTextBox2.SelectAllOnFocus = true;
       this.AngleTextBox2.Size = new System.Drawing.Size(60, 20);
       this.AngleTextBox2.TabIndex = 0;
       this.AngleTextBox2.ValidBackColor = System.Drawing.SystemColors.Window;
       this.AngleTextBox2.Value = 0F;
-      this.AngleTextBox2.WarnOnInvalid = false;
+      this.AngleTextBox2.ShowErrorMessageAtTextChange = false;
       // 
       // XTextBox
       // 
-      this.XTextBox.AllowOnlyInteger = false;
+      this.XTextBox.AllowIntegersOnly = false;
       this.XTextBox.BackColor = System.Drawing.SystemColors.Window;
       this.XTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-      this.XTextBox.Interval = 1000;
       this.XTextBox.Location = new System.Drawing.Point(116, 36);
       this.XTextBox.Maximum = float.MaxValue;
       this.XTextBox.MaxLength = 8;
       this.XTextBox.Minimum = -float.MaxValue;
       this.XTextBox.Name = "XTextBox";
-      this.XTextBox.PercentFormat = false;
-      this.XTextBox.SelectAllOnFocus = true;
       this.XTextBox.Size = new System.Drawing.Size(60, 20);
       this.XTextBox.TabIndex = 0;
       this.XTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
       this.XTextBox.Value = 0F;
-      this.XTextBox.WarnOnInvalid = false;
+      this.XTextBox.ShowErrorMessageAtTextChange = false;
       this.XTextBox.TextChanged += new System.EventHandler(this.XTextBox_TextChanged);
       // 
       // ScaleLabel
@@ -392,22 +380,19 @@ namespace Ixtador.Forms.Cad.Dialog
       // 
       // YTextBox
       // 
-      this.YTextBox.AllowOnlyInteger = false;
+      this.YTextBox.AllowIntegersOnly = false;
       this.YTextBox.BackColor = System.Drawing.SystemColors.Window;
       this.YTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-      this.YTextBox.Interval = 1000;
       this.YTextBox.Location = new System.Drawing.Point(307, 36);
       this.YTextBox.Maximum = float.MaxValue;
       this.YTextBox.MaxLength = 8;
       this.YTextBox.Minimum = -float.MaxValue;
       this.YTextBox.Name = "YTextBox";
-      this.YTextBox.PercentFormat = false;
-      this.YTextBox.SelectAllOnFocus = true;
       this.YTextBox.Size = new System.Drawing.Size(60, 20);
       this.YTextBox.TabIndex = 0;
       this.YTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
       this.YTextBox.Value = 0F;
-      this.YTextBox.WarnOnInvalid = false;
+      this.YTextBox.ShowErrorMessageAtTextChange = false;
       this.YTextBox.TextChanged += new System.EventHandler(this.XTextBox_TextChanged);
       // 
       // NumberLabel
@@ -444,43 +429,37 @@ namespace Ixtador.Forms.Cad.Dialog
       // 
       // ScaleTextBox
       // 
-      this.ScaleTextBox.AllowOnlyInteger = false;
+      this.ScaleTextBox.AllowIntegersOnly = false;
       this.ScaleTextBox.BackColor = System.Drawing.SystemColors.Window;
       this.ScaleTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-      this.ScaleTextBox.Interval = 1000;
       this.ScaleTextBox.Location = new System.Drawing.Point(116, 131);
       this.ScaleTextBox.Maximum = float.MaxValue;
       this.ScaleTextBox.MaxLength = 8;
       this.ScaleTextBox.Minimum = -float.MaxValue;
       this.ScaleTextBox.Name = "ScaleTextBox";
-      this.ScaleTextBox.PercentFormat = false;
-      this.ScaleTextBox.SelectAllOnFocus = true;
       this.ScaleTextBox.Size = new System.Drawing.Size(60, 20);
       this.ScaleTextBox.TabIndex = 0;
       this.ScaleTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
       this.ScaleTextBox.Value = 360F;
-      this.ScaleTextBox.WarnOnInvalid = false;
+      this.ScaleTextBox.ShowErrorMessageAtTextChange = false;
       this.ScaleTextBox.TextChanged += new System.EventHandler(this.ScaleTextBox_TextChanged);
       // 
       // AngleTextBox
       // 
-      this.AngleTextBox.AllowOnlyInteger = false;
+      this.AngleTextBox.AllowIntegersOnly = false;
       this.AngleTextBox.BackColor = System.Drawing.SystemColors.Window;
       this.AngleTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
       this.AngleTextBox.Enabled = false;
-      this.AngleTextBox.Interval = 1000;
       this.AngleTextBox.Location = new System.Drawing.Point(116, 105);
       this.AngleTextBox.Maximum = float.MaxValue;
       this.AngleTextBox.MaxLength = 8;
       this.AngleTextBox.Minimum = -float.MaxValue;
       this.AngleTextBox.Name = "AngleTextBox";
-      this.AngleTextBox.PercentFormat = false;
-      this.AngleTextBox.SelectAllOnFocus = true;
       this.AngleTextBox.Size = new System.Drawing.Size(60, 20);
       this.AngleTextBox.TabIndex = 0;
       this.AngleTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
       this.AngleTextBox.Value = 90F;
-      this.AngleTextBox.WarnOnInvalid = false;
+      this.AngleTextBox.ShowErrorMessageAtTextChange = false;
       this.AngleTextBox.TextChanged += new System.EventHandler(this.ScaleTextBox_TextChanged);
       // 
       // CancelDialogButton

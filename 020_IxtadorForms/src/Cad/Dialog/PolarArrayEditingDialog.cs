@@ -152,25 +152,25 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             // The centre is bounded by the receiver's coordinate limit in both signs. This
             // overrides the designer's full float range.
-            centerXTB.MinValue = -actReceiver.Settings.MaxCoordinate;
-            centerXTB.MaxValue = actReceiver.Settings.MaxCoordinate;
-            centerYTB.MinValue = -actReceiver.Settings.MaxCoordinate;
-            centerYTB.MaxValue = actReceiver.Settings.MaxCoordinate;
-            radiusTB.MinValue = -actReceiver.Settings.MaxCoordinate;
-            radiusTB.MaxValue = actReceiver.Settings.MaxCoordinate;
+            centerXTB.Minimum = -actReceiver.Settings.MaxCoordinate;
+            centerXTB.Maximum = actReceiver.Settings.MaxCoordinate;
+            centerYTB.Minimum = -actReceiver.Settings.MaxCoordinate;
+            centerYTB.Maximum = actReceiver.Settings.MaxCoordinate;
+            radiusTB.Minimum = -actReceiver.Settings.MaxCoordinate;
+            radiusTB.Maximum = actReceiver.Settings.MaxCoordinate;
 
             // A count of at least 1 keeps the total/items division defined.
-            numberOfItemsTB.MinValue = 1.0f;
-            numberOfItemsTB.MaxValue = 1000.0f;
+            numberOfItemsTB.Minimum = 1.0f;
+            numberOfItemsTB.Maximum = 1000.0f;
 
-            angleBetweenTB.MinValue = -360f;
-            angleBetweenTB.MaxValue = 360f;
+            angleBetweenTB.Minimum = -360f;
+            angleBetweenTB.Maximum = 360f;
 
-            totalAngleTB.MinValue = -360f;
-            totalAngleTB.MaxValue = 360f;
+            totalAngleTB.Minimum = -360f;
+            totalAngleTB.Maximum = 360f;
 
-            rotationAngleTB.MinValue = -360f;
-            rotationAngleTB.MaxValue = 360f;
+            rotationAngleTB.Minimum = -360f;
+            rotationAngleTB.Maximum = 360f;
         }
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace Ixtador.Forms.Cad.Dialog
                 {
                     var val = angleBetweenTB.Value * numberOfItemsTB.Value;
 
-                    if (val >= totalAngleTB.MinValue && val <= totalAngleTB.MaxValue)
+                    if (val >= totalAngleTB.Minimum && val <= totalAngleTB.Maximum)
                     {
                         totalAngleTB.Value = val;
                     }
@@ -280,14 +280,14 @@ namespace Ixtador.Forms.Cad.Dialog
 
                     // Outside the total-angle range the total keeps its old value. The error is
                     // shown on the box the user edited, not on the total.
-                    if (val >= totalAngleTB.MinValue && val <= totalAngleTB.MaxValue)
+                    if (val >= totalAngleTB.Minimum && val <= totalAngleTB.Maximum)
                     {
                         result = true;
                         totalAngleTB.Value = val;
                     }
                     else
                     {
-                        sender.ShowFormatError(string.Format(CultureInfo.CurrentCulture, "BetweenRange", totalAngleTB.MinValue, totalAngleTB.MaxValue));
+                        sender.ShowFormatError(string.Format(CultureInfo.CurrentCulture, "BetweenRange", totalAngleTB.Minimum, totalAngleTB.Maximum));
                     }
                 }
             }
@@ -764,87 +764,59 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // numberOfItemsTB
             // 
-            this.numberOfItemsTB.AutoComplete = true;
             this.numberOfItemsTB.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.numberOfItemsTB.IntegerOnly = true;
+            this.numberOfItemsTB.AllowIntegersOnly = true;
             this.numberOfItemsTB.Location = new System.Drawing.Point(116, 78);
-            this.numberOfItemsTB.MaxValue = 1000F;
-            this.numberOfItemsTB.MaxValueError = "";
-            this.numberOfItemsTB.MinValue = 1F;
-            this.numberOfItemsTB.MinValueError = "";
+            this.numberOfItemsTB.Maximum = 1000F;
+            this.numberOfItemsTB.Minimum = 1F;
             this.numberOfItemsTB.Name = "numberOfItemsTB";
-            this.numberOfItemsTB.NumberFormat = "N0";
-            this.numberOfItemsTB.NumberScale = 1000;
-            this.numberOfItemsTB.Precision = 8;
-            this.numberOfItemsTB.SelectAllOnFocus = true;
+            this.numberOfItemsTB.TextFormat = "N0";
             this.numberOfItemsTB.Size = new System.Drawing.Size(60, 20);
             this.numberOfItemsTB.TabIndex = 0;
-            this.numberOfItemsTB.TruncateOutsideRange = true;
             this.numberOfItemsTB.Value = 4F;
-            this.numberOfItemsTB.ValueChanged += new System.EventHandler(this.OnNumberOfItemsChanged);
+            this.numberOfItemsTB.TextChanged += new System.EventHandler(this.OnNumberOfItemsChanged);
             // 
             // radiusTB
             // 
-            this.radiusTB.AutoComplete = false;
             this.radiusTB.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.radiusTB.Enabled = false;
-            this.radiusTB.IntegerOnly = false;
+            this.radiusTB.AllowIntegersOnly = false;
             this.radiusTB.Location = new System.Drawing.Point(116, 203);
-            this.radiusTB.MaxValue = 3.402823E+38F;
-            this.radiusTB.MaxValueError = "";
-            this.radiusTB.MinValue = -3.402823E+38F;
-            this.radiusTB.MinValueError = "";
+            this.radiusTB.Maximum = 3.402823E+38F;
+            this.radiusTB.Minimum = -3.402823E+38F;
             this.radiusTB.Name = "radiusTB";
-            this.radiusTB.NumberFormat = "N8";
-            this.radiusTB.NumberScale = 1000;
-            this.radiusTB.Precision = 8;
-            this.radiusTB.SelectAllOnFocus = true;
+            this.radiusTB.TextFormat = "N8";
             this.radiusTB.Size = new System.Drawing.Size(60, 20);
             this.radiusTB.TabIndex = 0;
-            this.radiusTB.TruncateOutsideRange = false;
             this.radiusTB.Value = 0F;
             // 
             // rotationAngleTB
             // 
-            this.rotationAngleTB.AutoComplete = false;
             this.rotationAngleTB.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.rotationAngleTB.Enabled = false;
-            this.rotationAngleTB.IntegerOnly = false;
+            this.rotationAngleTB.AllowIntegersOnly = false;
             this.rotationAngleTB.Location = new System.Drawing.Point(116, 173);
-            this.rotationAngleTB.MaxValue = 3.402823E+38F;
-            this.rotationAngleTB.MaxValueError = "";
-            this.rotationAngleTB.MinValue = -3.402823E+38F;
-            this.rotationAngleTB.MinValueError = "";
+            this.rotationAngleTB.Maximum = 3.402823E+38F;
+            this.rotationAngleTB.Minimum = -3.402823E+38F;
             this.rotationAngleTB.Name = "rotationAngleTB";
-            this.rotationAngleTB.NumberFormat = "N8";
-            this.rotationAngleTB.NumberScale = 1000;
-            this.rotationAngleTB.Precision = 8;
-            this.rotationAngleTB.SelectAllOnFocus = true;
+            this.rotationAngleTB.TextFormat = "N8";
             this.rotationAngleTB.Size = new System.Drawing.Size(60, 20);
             this.rotationAngleTB.TabIndex = 0;
-            this.rotationAngleTB.TruncateOutsideRange = false;
             this.rotationAngleTB.Value = 0F;
             // 
             // centerXTB
             // 
-            this.centerXTB.AutoComplete = false;
             this.centerXTB.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.centerXTB.IntegerOnly = false;
+            this.centerXTB.AllowIntegersOnly = false;
             this.centerXTB.Location = new System.Drawing.Point(116, 36);
-            this.centerXTB.MaxValue = 3.402823E+38F;
-            this.centerXTB.MaxValueError = "";
-            this.centerXTB.MinValue = -3.402823E+38F;
-            this.centerXTB.MinValueError = "";
+            this.centerXTB.Maximum = 3.402823E+38F;
+            this.centerXTB.Minimum = -3.402823E+38F;
             this.centerXTB.Name = "centerXTB";
-            this.centerXTB.NumberFormat = "N8";
-            this.centerXTB.NumberScale = 1000;
-            this.centerXTB.Precision = 8;
-            this.centerXTB.SelectAllOnFocus = true;
+            this.centerXTB.TextFormat = "N8";
             this.centerXTB.Size = new System.Drawing.Size(60, 20);
             this.centerXTB.TabIndex = 0;
-            this.centerXTB.TruncateOutsideRange = false;
             this.centerXTB.Value = 0F;
-            this.centerXTB.ValueChanged += new System.EventHandler(this.OnCenterChanged);
+            this.centerXTB.TextChanged += new System.EventHandler(this.OnCenterChanged);
             // 
             // label12
             // 
@@ -857,24 +829,17 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // centerYTB
             // 
-            this.centerYTB.AutoComplete = false;
             this.centerYTB.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.centerYTB.IntegerOnly = false;
+            this.centerYTB.AllowIntegersOnly = false;
             this.centerYTB.Location = new System.Drawing.Point(236, 37);
-            this.centerYTB.MaxValue = 3.402823E+38F;
-            this.centerYTB.MaxValueError = "";
-            this.centerYTB.MinValue = -3.402823E+38F;
-            this.centerYTB.MinValueError = "";
+            this.centerYTB.Maximum = 3.402823E+38F;
+            this.centerYTB.Minimum = -3.402823E+38F;
             this.centerYTB.Name = "centerYTB";
-            this.centerYTB.NumberFormat = "N8";
-            this.centerYTB.NumberScale = 1000;
-            this.centerYTB.Precision = 8;
-            this.centerYTB.SelectAllOnFocus = true;
+            this.centerYTB.TextFormat = "N8";
             this.centerYTB.Size = new System.Drawing.Size(60, 20);
             this.centerYTB.TabIndex = 0;
-            this.centerYTB.TruncateOutsideRange = false;
             this.centerYTB.Value = 0F;
-            this.centerYTB.ValueChanged += new System.EventHandler(this.OnCenterChanged);
+            this.centerYTB.TextChanged += new System.EventHandler(this.OnCenterChanged);
             // 
             // label13
             // 
@@ -914,46 +879,32 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // angleBetweenTB
             // 
-            this.angleBetweenTB.AutoComplete = true;
             this.angleBetweenTB.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.angleBetweenTB.Enabled = false;
-            this.angleBetweenTB.IntegerOnly = false;
+            this.angleBetweenTB.AllowIntegersOnly = false;
             this.angleBetweenTB.Location = new System.Drawing.Point(116, 105);
-            this.angleBetweenTB.MaxValue = 360F;
-            this.angleBetweenTB.MaxValueError = "";
-            this.angleBetweenTB.MinValue = -360F;
-            this.angleBetweenTB.MinValueError = "";
+            this.angleBetweenTB.Maximum = 360F;
+            this.angleBetweenTB.Minimum = -360F;
             this.angleBetweenTB.Name = "angleBetweenTB";
-            this.angleBetweenTB.NumberFormat = "N8";
-            this.angleBetweenTB.NumberScale = 1000;
-            this.angleBetweenTB.Precision = 8;
-            this.angleBetweenTB.SelectAllOnFocus = true;
+            this.angleBetweenTB.TextFormat = "N8";
             this.angleBetweenTB.Size = new System.Drawing.Size(60, 20);
             this.angleBetweenTB.TabIndex = 0;
-            this.angleBetweenTB.TruncateOutsideRange = false;
             this.angleBetweenTB.Value = 90F;
-            this.angleBetweenTB.ValueChanged += new System.EventHandler(this.OnAngleBetweenChanged);
+            this.angleBetweenTB.TextChanged += new System.EventHandler(this.OnAngleBetweenChanged);
             // 
             // totalAngleTB
             // 
-            this.totalAngleTB.AutoComplete = true;
             this.totalAngleTB.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.totalAngleTB.IntegerOnly = false;
+            this.totalAngleTB.AllowIntegersOnly = false;
             this.totalAngleTB.Location = new System.Drawing.Point(116, 131);
-            this.totalAngleTB.MaxValue = 360F;
-            this.totalAngleTB.MaxValueError = "";
-            this.totalAngleTB.MinValue = -360F;
-            this.totalAngleTB.MinValueError = "";
+            this.totalAngleTB.Maximum = 360F;
+            this.totalAngleTB.Minimum = -360F;
             this.totalAngleTB.Name = "totalAngleTB";
-            this.totalAngleTB.NumberFormat = "N8";
-            this.totalAngleTB.NumberScale = 1000;
-            this.totalAngleTB.Precision = 8;
-            this.totalAngleTB.SelectAllOnFocus = true;
+            this.totalAngleTB.TextFormat = "N8";
             this.totalAngleTB.Size = new System.Drawing.Size(60, 20);
             this.totalAngleTB.TabIndex = 0;
-            this.totalAngleTB.TruncateOutsideRange = false;
             this.totalAngleTB.Value = 360F;
-            this.totalAngleTB.ValueChanged += new System.EventHandler(this.OnTotalAngleChanged);
+            this.totalAngleTB.TextChanged += new System.EventHandler(this.OnTotalAngleChanged);
             // 
             // buttonCancel
             // 

@@ -38,11 +38,11 @@ public partial class RectangularArrayEditingDialog
         this.xOffsetLabel = new System.Windows.Forms.Label();
         this.rowCountLabel = new System.Windows.Forms.Label();
         this.columnCountLabel = new System.Windows.Forms.Label();
-        this.angleTextBox = new Ixtador.Forms.Controls.NumericTextBox();
-        this.columnCountTextBox = new Ixtador.Forms.Controls.NumericTextBox();
-        this.yOffsetTextBox = new Ixtador.Forms.Controls.NumericTextBox();
-        this.rowCountTextBox = new Ixtador.Forms.Controls.NumericTextBox();
-        this.numericTextBox4 = new Ixtador.Forms.Controls.NumericTextBox();
+        this.angleTextBox = new Ixtador.Forms.NumericTextBox();
+        this.columnCountTextBox = new Ixtador.Forms.NumericTextBox();
+        this.yOffsetTextBox = new Ixtador.Forms.NumericTextBox();
+        this.rowCountTextBox = new Ixtador.Forms.NumericTextBox();
+        this.numericTextBox4 = new Ixtador.Forms.NumericTextBox();
         this.cancelButton = new System.Windows.Forms.Button();
         this.OKButton = new System.Windows.Forms.Button();
         this.groupBox.SuspendLayout();
@@ -114,107 +114,92 @@ public partial class RectangularArrayEditingDialog
         // 
         // angleTextBox
         // 
-        this.angleTextBox.AllowDecimal = false;
+        this.angleTextBox.AllowIntegersOnly = true;
         this.angleTextBox.BackColor = System.Drawing.SystemColors.Window;
         this.angleTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-        this.angleTextBox.ErrorDisplayTime = 1000;
+        this.angleTextBox.ErrorMessageShowingDelay = 1000;
         this.angleTextBox.Location = new System.Drawing.Point(116, 79);
         this.angleTextBox.Maximum = 360F;
         this.angleTextBox.MaxLength = 8;
         this.angleTextBox.Minimum = -360F;
         this.angleTextBox.Name = "angleTextBox";
-        this.angleTextBox.RejectLossyValue = false;
-        this.angleTextBox.SaveValueToRegistry = true;
         this.angleTextBox.Size = new System.Drawing.Size(60, 20);
         this.angleTextBox.TabIndex = 0;
         this.angleTextBox.Text = "0";
         this.angleTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
         this.angleTextBox.Value = 0F;
-        this.angleTextBox.ValueErrorMessage = "Enter number";
         this.angleTextBox.WordWrap = false;
         // 
         // columnCountTextBox
         // 
-        this.columnCountTextBox.AllowDecimal = false;
+        this.columnCountTextBox.AllowIntegersOnly = true;
         this.columnCountTextBox.BackColor = System.Drawing.SystemColors.Window;
         this.columnCountTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-        this.columnCountTextBox.ErrorDisplayTime = 1000;
+        this.columnCountTextBox.ErrorMessageShowingDelay = 1000;
         this.columnCountTextBox.Location = new System.Drawing.Point(306, 53);
         this.columnCountTextBox.Maximum = 100000F;
         this.columnCountTextBox.MaxLength = 8;
         this.columnCountTextBox.Minimum = -100000F;
         this.columnCountTextBox.Name = "columnCountTextBox";
-        this.columnCountTextBox.RejectLossyValue = false;
-        this.columnCountTextBox.SaveValueToRegistry = true;
         this.columnCountTextBox.Size = new System.Drawing.Size(60, 20);
         this.columnCountTextBox.TabIndex = 0;
         this.columnCountTextBox.Text = "0.5";
         this.columnCountTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
         this.columnCountTextBox.Value = 0.5F;
-        this.columnCountTextBox.ValueErrorMessage = "Enter number";
         this.columnCountTextBox.WordWrap = false;
         // 
         // yOffsetTextBox
         // 
-        this.yOffsetTextBox.AllowDecimal = false;
+        this.yOffsetTextBox.AllowIntegersOnly = true;
         this.yOffsetTextBox.BackColor = System.Drawing.SystemColors.Window;
         this.yOffsetTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-        this.yOffsetTextBox.ErrorDisplayTime = 1000;
+        this.yOffsetTextBox.ErrorMessageShowingDelay = 1000;
         this.yOffsetTextBox.Location = new System.Drawing.Point(116, 53);
         this.yOffsetTextBox.Maximum = 100000F;
         this.yOffsetTextBox.MaxLength = 8;
         this.yOffsetTextBox.Minimum = -100000F;
         this.yOffsetTextBox.Name = "yOffsetTextBox";
-        this.yOffsetTextBox.RejectLossyValue = false;
-        this.yOffsetTextBox.SaveValueToRegistry = true;
         this.yOffsetTextBox.Size = new System.Drawing.Size(60, 20);
         this.yOffsetTextBox.TabIndex = 0;
         this.yOffsetTextBox.Text = "0.5";
         this.yOffsetTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
         this.yOffsetTextBox.Value = 0.5F;
-        this.yOffsetTextBox.ValueErrorMessage = "Enter number";
         this.yOffsetTextBox.WordWrap = false;
         // 
         // rowCountTextBox
         // 
-        this.rowCountTextBox.AllowDecimal = true;
+        this.rowCountTextBox.AllowIntegersOnly = false;
         this.rowCountTextBox.BackColor = System.Drawing.SystemColors.Window;
         this.rowCountTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-        this.rowCountTextBox.ErrorDisplayTime = 1000;
+        this.rowCountTextBox.ErrorMessageShowingDelay = 1000;
         this.rowCountTextBox.Location = new System.Drawing.Point(306, 27);
         this.rowCountTextBox.Maximum = 100F;
         this.rowCountTextBox.MaxLength = 8;
         this.rowCountTextBox.Minimum = 1F;
         this.rowCountTextBox.Name = "rowCountTextBox";
-        this.rowCountTextBox.RejectLossyValue = true;
-        this.rowCountTextBox.SaveValueToRegistry = true;
         this.rowCountTextBox.Size = new System.Drawing.Size(60, 20);
         this.rowCountTextBox.TabIndex = 0;
         this.rowCountTextBox.Text = "4";
         this.rowCountTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
         this.rowCountTextBox.Value = 4F;
-        this.rowCountTextBox.ValueErrorMessage = "Enter number";
         this.rowCountTextBox.WordWrap = false;
         // 
         // numericTextBox4
         // 
-        this.numericTextBox4.AllowDecimal = true;
+        this.numericTextBox4.AllowIntegersOnly = false;
         this.numericTextBox4.BackColor = System.Drawing.SystemColors.Window;
         this.numericTextBox4.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-        this.numericTextBox4.ErrorDisplayTime = 1000;
+        this.numericTextBox4.ErrorMessageShowingDelay = 1000;
         this.numericTextBox4.Location = new System.Drawing.Point(116, 27);
         this.numericTextBox4.Maximum = 100F;
         this.numericTextBox4.MaxLength = 8;
         this.numericTextBox4.Minimum = 1F;
         this.numericTextBox4.Name = "numericTextBox4";
-        this.numericTextBox4.RejectLossyValue = true;
-        this.numericTextBox4.SaveValueToRegistry = true;
         this.numericTextBox4.Size = new System.Drawing.Size(60, 20);
         this.numericTextBox4.TabIndex = 0;
         this.numericTextBox4.Text = "4";
         this.numericTextBox4.ValidBackColor = System.Drawing.SystemColors.Window;
         this.numericTextBox4.Value = 4F;
-        this.numericTextBox4.ValueErrorMessage = "Enter number";
         this.numericTextBox4.WordWrap = false;
         // 
         // cancelButton

@@ -142,7 +142,7 @@ namespace Ixtador.Forms.Cad.Dialog
 			// Each bound goes through an invariant-culture string round trip, so a locale that
 			// uses a comma decimal separator cannot break the parse.
 			float minValue = Settings.GetMinLength(actRcvr.UnitsSystem) / 1000f;
-			this.toleranceValueTextBox.SIValue = float.Parse(minValue.ToString("", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+			this.toleranceValueTextBox.Value = float.Parse(minValue.ToString("", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
 			// The field is reseeded from the box so that the first edit is compared against the
 			// unit-specific default rather than the designer value.
 			this.tolerance = this.toleranceValueTextBox.SIConvertedValue;
@@ -150,9 +150,9 @@ namespace Ixtador.Forms.Cad.Dialog
 			// default and the upper bound is 100 times it. For a minimum length of 1000 that gives
 			// a default of 1, a range of 0.005 to 100.
 			minValue = Settings.GetMinLength(actRcvr.UnitsSystem) / 200000f;
-			this.toleranceValueTextBox.MinValue = float.Parse(minValue.ToString("", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+			this.toleranceValueTextBox.Minimum = float.Parse(minValue.ToString("", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
 			minValue = Settings.GetMinLength(actRcvr.UnitsSystem) / 10f;
-			this.toleranceValueTextBox.MaxValue = float.Parse(minValue.ToString("", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+			this.toleranceValueTextBox.Maximum = float.Parse(minValue.ToString("", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
 		}
 
 		public void ShowForm()
@@ -227,28 +227,18 @@ namespace Ixtador.Forms.Cad.Dialog
 			this.segmentAddRadioButton.Name = "segmentAddRadioButton";
 			this.segmentAddRadioButton.UseVisualStyleBackColor = true;
 			this.segmentAddRadioButton.CheckedChanged += new EventHandler(this.SegmentAddButton_CheckedChanged);
-			this.toleranceValueTextBox.AllowEmpty = false;
-			this.toleranceValueTextBox.AllowNegative = true;
-			this.toleranceValueTextBox.AllowZero = true;
-			this.toleranceValueTextBox.AutoRound = false;
+			this.toleranceValueTextBox.AllowEmptyText = false;
+			this.toleranceValueTextBox.NegativeNotAllowed = false;
 			this.toleranceValueTextBox.BackColor = SystemColors.Window;
 			this.toleranceValueTextBox.BorderStyle = BorderStyle.FixedSingle;
-			this.toleranceValueTextBox.InputDelay = 1000;
 			resources.ApplyResources(this.toleranceValueTextBox, "toleranceValueTextBox");
-			this.toleranceValueTextBox.MaxValue = 10000f;
-			this.toleranceValueTextBox.MinValue = 0f;
+			this.toleranceValueTextBox.Maximum = 10000f;
+			this.toleranceValueTextBox.Minimum = 0f;
 			this.toleranceValueTextBox.Name = "toleranceValueTextBox";
-			this.toleranceValueTextBox.SelectAllOnEnter = true;
-			this.toleranceValueTextBox.ShowErrors = true;
-			this.toleranceValueTextBox.ShowSign = false;
-			this.toleranceValueTextBox.ShowUnits = true;
-			this.toleranceValueTextBox.SIBackColor = SystemColors.Window;
-			this.toleranceValueTextBox.SIValue = 0.001f;
-			this.toleranceValueTextBox.Units = "";
-			this.toleranceValueTextBox.ValidationMessage = "";
-			this.toleranceValueTextBox.ValidateOnLeave = true;
-			this.toleranceValueTextBox.WarningMessage = "";
-			this.toleranceValueTextBox.WarnOnInvalid = true;
+			this.toleranceValueTextBox.ShowErrorMessageAtTextChange = true;
+			this.toleranceValueTextBox.TextBoxBackgroundColor = SystemColors.Window;
+			this.toleranceValueTextBox.Value = 0.001f;
+			this.toleranceValueTextBox.ShowErrorMessageAtTextChange = true;
 			this.toleranceValueTextBox.SIValueChanged += new EventHandler(this.handleToleranceValueTextBoxSIValueChanged);
 			this.AcceptButton = this.okButton;
 			resources.ApplyResources(this, "$this");

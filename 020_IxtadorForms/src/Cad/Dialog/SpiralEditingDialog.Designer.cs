@@ -122,107 +122,97 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // Amplitude_End_Numeric_TextBox
             // 
-            this.Amplitude_End_Numeric_TextBox.AllowEmpty = false;
+            this.Amplitude_End_Numeric_TextBox.AllowEmptyText = false;
             this.Amplitude_End_Numeric_TextBox.BackColor = System.Drawing.SystemColors.Window;
-            this.Amplitude_End_Numeric_TextBox.Interval = 1000;
             this.Amplitude_End_Numeric_TextBox.Location = new System.Drawing.Point(95, 10);
             this.Amplitude_End_Numeric_TextBox.Maximum = 10F;
             this.Amplitude_End_Numeric_TextBox.MaxLength = 8;
             this.Amplitude_End_Numeric_TextBox.Minimum = 1E-06F;
             this.Amplitude_End_Numeric_TextBox.Name = "Amplitude_End_Numeric_TextBox";
-            this.Amplitude_End_Numeric_TextBox.RealNumbers = true;
-            this.Amplitude_End_Numeric_TextBox.SelectOnFocus = true;
+            this.Amplitude_End_Numeric_TextBox.AllowIntegersOnly = false;
             this.Amplitude_End_Numeric_TextBox.Size = new System.Drawing.Size(55, 20);
             this.Amplitude_End_Numeric_TextBox.TabIndex = 10;
             this.Amplitude_End_Numeric_TextBox.Text = "0.1";
             this.Amplitude_End_Numeric_TextBox.ValidBackColor = System.Drawing.SystemColors.Window;
             this.Amplitude_End_Numeric_TextBox.Value = 0.1F;
             this.Amplitude_End_Numeric_TextBox.ValueFormat = "0.###";
-            this.Amplitude_End_Numeric_TextBox.ValueRequired = true;
+            this.Amplitude_End_Numeric_TextBox.AllowEmptyText = false;
             this.Amplitude_End_Numeric_TextBox.TextChanged += new System.EventHandler(this.Amplitude_Final_Numeric_TextBox_TextChanged);
             // 
             // Arc_Numeric_TextBox
             // 
-            this.Arc_Numeric_TextBox.AllowEmpty = false;
+            this.Arc_Numeric_TextBox.AllowEmptyText = false;
             this.Arc_Numeric_TextBox.BackColor = System.Drawing.SystemColors.Window;
-            this.Arc_Numeric_TextBox.Interval = 1000;
             this.Arc_Numeric_TextBox.Location = new System.Drawing.Point(95, 82);
             this.Arc_Numeric_TextBox.Maximum = 180F;
             this.Arc_Numeric_TextBox.MaxLength = 8;
             this.Arc_Numeric_TextBox.Minimum = -180F;
             this.Arc_Numeric_TextBox.Name = "Arc_Numeric_TextBox";
-            this.Arc_Numeric_TextBox.RealNumbers = false;
-            this.Arc_Numeric_TextBox.SelectOnFocus = true;
+            this.Arc_Numeric_TextBox.AllowIntegersOnly = true;
             this.Arc_Numeric_TextBox.Size = new System.Drawing.Size(55, 20);
             this.Arc_Numeric_TextBox.TabIndex = 11;
             this.Arc_Numeric_TextBox.Text = "0";
             this.Arc_Numeric_TextBox.ValidBackColor = System.Drawing.SystemColors.Window;
             this.Arc_Numeric_TextBox.Value = 0F;
             this.Arc_Numeric_TextBox.ValueFormat = "0.###";
-            this.Arc_Numeric_TextBox.ValueRequired = false;
+            this.Arc_Numeric_TextBox.AllowEmptyText = true;
             this.Arc_Numeric_TextBox.TextChanged += new System.EventHandler(this.Rotation_Numeric_TextBox_TextChanged);
             // 
             // Control_Steps_Between_Points_Numeric_TextBox
             // 
-            this.Control_Steps_Between_Points_Numeric_TextBox.AllowEmpty = false;
+            this.Control_Steps_Between_Points_Numeric_TextBox.AllowEmptyText = false;
             this.Control_Steps_Between_Points_Numeric_TextBox.BackColor = System.Drawing.SystemColors.Window;
-            this.Control_Steps_Between_Points_Numeric_TextBox.Interval = 1000;
             this.Control_Steps_Between_Points_Numeric_TextBox.Location = new System.Drawing.Point(95, 106);
             this.Control_Steps_Between_Points_Numeric_TextBox.Maximum = 999F;
             this.Control_Steps_Between_Points_Numeric_TextBox.MaxLength = 8;
             this.Control_Steps_Between_Points_Numeric_TextBox.Minimum = 0F;
             this.Control_Steps_Between_Points_Numeric_TextBox.Name = "Control_Steps_Between_Points_Numeric_TextBox";
-            this.Control_Steps_Between_Points_Numeric_TextBox.RealNumbers = false;
-            this.Control_Steps_Between_Points_Numeric_TextBox.SelectOnFocus = true;
+            this.Control_Steps_Between_Points_Numeric_TextBox.AllowIntegersOnly = true;
             this.Control_Steps_Between_Points_Numeric_TextBox.Size = new System.Drawing.Size(55, 20);
             this.Control_Steps_Between_Points_Numeric_TextBox.TabIndex = 12;
             this.Control_Steps_Between_Points_Numeric_TextBox.Text = "5";
             this.Control_Steps_Between_Points_Numeric_TextBox.ValidBackColor = System.Drawing.SystemColors.Window;
             this.Control_Steps_Between_Points_Numeric_TextBox.Value = 5F;
             this.Control_Steps_Between_Points_Numeric_TextBox.ValueFormat = "0";
-            this.Control_Steps_Between_Points_Numeric_TextBox.ValueRequired = false;
+            this.Control_Steps_Between_Points_Numeric_TextBox.AllowEmptyText = true;
             this.Control_Steps_Between_Points_Numeric_TextBox.TextChanged += new System.EventHandler(this.Number_Of_Steps_Between_Control_Points_Numeric_TextBox_TextChanged);
             // 
             // Banking_Max_Numeric_TextBox
             // 
-            this.Banking_Max_Numeric_TextBox.AllowEmpty = false;
+            this.Banking_Max_Numeric_TextBox.AllowEmptyText = false;
             this.Banking_Max_Numeric_TextBox.BackColor = System.Drawing.SystemColors.Window;
-            this.Banking_Max_Numeric_TextBox.Interval = 1000;
             this.Banking_Max_Numeric_TextBox.Location = new System.Drawing.Point(95, 34);
             this.Banking_Max_Numeric_TextBox.Maximum = 10F;
             this.Banking_Max_Numeric_TextBox.MaxLength = 8;
             this.Banking_Max_Numeric_TextBox.Minimum = 0F;
             this.Banking_Max_Numeric_TextBox.Name = "Banking_Max_Numeric_TextBox";
-            this.Banking_Max_Numeric_TextBox.RealNumbers = true;
-            this.Banking_Max_Numeric_TextBox.SelectOnFocus = true;
+            this.Banking_Max_Numeric_TextBox.AllowIntegersOnly = false;
             this.Banking_Max_Numeric_TextBox.Size = new System.Drawing.Size(55, 20);
             this.Banking_Max_Numeric_TextBox.TabIndex = 13;
             this.Banking_Max_Numeric_TextBox.Text = "0";
             this.Banking_Max_Numeric_TextBox.ValidBackColor = System.Drawing.SystemColors.Window;
             this.Banking_Max_Numeric_TextBox.Value = 0F;
             this.Banking_Max_Numeric_TextBox.ValueFormat = "0.###";
-            this.Banking_Max_Numeric_TextBox.ValueRequired = false;
+            this.Banking_Max_Numeric_TextBox.AllowEmptyText = true;
             this.Banking_Max_Numeric_TextBox.TextChanged += new System.EventHandler(this.Banking_Max_Numeric_TextBox_TextChanged);
             // 
             // Amplitude_Start_Numeric_TextBox
             // 
-            this.Amplitude_Start_Numeric_TextBox.AllowEmpty = false;
+            this.Amplitude_Start_Numeric_TextBox.AllowEmptyText = false;
             this.Amplitude_Start_Numeric_TextBox.BackColor = System.Drawing.SystemColors.Window;
-            this.Amplitude_Start_Numeric_TextBox.Interval = 1000;
             this.Amplitude_Start_Numeric_TextBox.Location = new System.Drawing.Point(95, 58);
             this.Amplitude_Start_Numeric_TextBox.Maximum = 10F;
             this.Amplitude_Start_Numeric_TextBox.MaxLength = 8;
             this.Amplitude_Start_Numeric_TextBox.Minimum = 1E-05F;
             this.Amplitude_Start_Numeric_TextBox.Name = "Amplitude_Start_Numeric_TextBox";
-            this.Amplitude_Start_Numeric_TextBox.RealNumbers = true;
-            this.Amplitude_Start_Numeric_TextBox.SelectOnFocus = true;
+            this.Amplitude_Start_Numeric_TextBox.AllowIntegersOnly = false;
             this.Amplitude_Start_Numeric_TextBox.Size = new System.Drawing.Size(55, 20);
             this.Amplitude_Start_Numeric_TextBox.TabIndex = 14;
             this.Amplitude_Start_Numeric_TextBox.Text = "1";
             this.Amplitude_Start_Numeric_TextBox.ValidBackColor = System.Drawing.SystemColors.Window;
             this.Amplitude_Start_Numeric_TextBox.Value = 1F;
             this.Amplitude_Start_Numeric_TextBox.ValueFormat = "0.###";
-            this.Amplitude_Start_Numeric_TextBox.ValueRequired = true;
+            this.Amplitude_Start_Numeric_TextBox.AllowEmptyText = false;
             this.Amplitude_Start_Numeric_TextBox.TextChanged += new System.EventHandler(this.Amplitude_Start_Numeric_TextBox_TextChanged);
             // 
             // Spiral_Group_Box
@@ -260,23 +250,21 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // Control_Points_Lap_Numeric_TextBox
             // 
-            this.Control_Points_Lap_Numeric_TextBox.AllowEmpty = false;
+            this.Control_Points_Lap_Numeric_TextBox.AllowEmptyText = false;
             this.Control_Points_Lap_Numeric_TextBox.BackColor = System.Drawing.SystemColors.Window;
-            this.Control_Points_Lap_Numeric_TextBox.Interval = 1000;
             this.Control_Points_Lap_Numeric_TextBox.Location = new System.Drawing.Point(95, 130);
             this.Control_Points_Lap_Numeric_TextBox.Maximum = 999F;
             this.Control_Points_Lap_Numeric_TextBox.MaxLength = 8;
             this.Control_Points_Lap_Numeric_TextBox.Minimum = 0F;
             this.Control_Points_Lap_Numeric_TextBox.Name = "Control_Points_Lap_Numeric_TextBox";
-            this.Control_Points_Lap_Numeric_TextBox.RealNumbers = false;
-            this.Control_Points_Lap_Numeric_TextBox.SelectOnFocus = true;
+            this.Control_Points_Lap_Numeric_TextBox.AllowIntegersOnly = true;
             this.Control_Points_Lap_Numeric_TextBox.Size = new System.Drawing.Size(55, 20);
             this.Control_Points_Lap_Numeric_TextBox.TabIndex = 18;
             this.Control_Points_Lap_Numeric_TextBox.Text = "5";
             this.Control_Points_Lap_Numeric_TextBox.ValidBackColor = System.Drawing.SystemColors.Window;
             this.Control_Points_Lap_Numeric_TextBox.Value = 5F;
             this.Control_Points_Lap_Numeric_TextBox.ValueFormat = "0";
-            this.Control_Points_Lap_Numeric_TextBox.ValueRequired = false;
+            this.Control_Points_Lap_Numeric_TextBox.AllowEmptyText = true;
             this.Control_Points_Lap_Numeric_TextBox.TextChanged += new System.EventHandler(this.Number_Control_Points_Per_Lap_Numeric_TextBox_TextChanged);
             // 
             // Control_Points_Lap_Label

@@ -88,8 +88,8 @@ namespace Ixtador.Forms.Cad.Dialog
         private void SetControlDefaults()
         {
             // The limit is 3 to 100 sides, matching the designer values.
-            NumericTextBox1.Min = 3f;
-            NumericTextBox1.Max = 100f;
+            NumericTextBox1.Minimum = 3f;
+            NumericTextBox1.Maximum = 100f;
         }
         
         private void OnDialog_MouseDown(object sender, MouseEventArgs e)
@@ -203,21 +203,19 @@ namespace Ixtador.Forms.Cad.Dialog
             this.NumericTextBox1.AcceptsReturn = true;
             this.NumericTextBox1.BackColor = System.Drawing.SystemColors.Window;
             this.NumericTextBox1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.NumericTextBox1.ErrorDisplayTime = 1000;
+            this.NumericTextBox1.ErrorMessageShowingDelay = 1000;
             this.NumericTextBox1.Location = new System.Drawing.Point(131, 15);
-            this.NumericTextBox1.Max = 100F;
+            this.NumericTextBox1.Maximum = 100F;
             this.NumericTextBox1.MaxLength = 8;
-            this.NumericTextBox1.Min = 3F;
+            this.NumericTextBox1.Minimum = 3F;
             this.NumericTextBox1.Name = "NumericTextBox1";
             this.NumericTextBox1.CausesValidation = true;
-            this.NumericTextBox1.OnlyPositive = true;
+            this.NumericTextBox1.NegativeNotAllowed = true;
             this.NumericTextBox1.Size = new System.Drawing.Size(55, 20);
             this.NumericTextBox1.TabIndex = 0;
             this.NumericTextBox1.Text = "6";
             this.NumericTextBox1.ValidBackColor = System.Drawing.SystemColors.Window;
             this.NumericTextBox1.Value = 6F;
-            this.NumericTextBox1.Validation_Text = "Please enter a valid field";
-            this.NumericTextBox1.IsValidationActive = false;
             this.NumericTextBox1.TextChanged += new System.EventHandler(this.OnNoOfSideTextChanged);
             //
             // setLabel

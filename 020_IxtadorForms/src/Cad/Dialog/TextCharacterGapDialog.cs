@@ -67,8 +67,8 @@ public class TextCharacterGapDialog : Form
 
     private void InitializeComponentCustomPoint()
     {
-        tb_CharacterGap.MinimumValue = -500F;
-        tb_CharacterGap.MaximumValue = 500F;
+        tb_CharacterGap.Minimum = -500F;
+        tb_CharacterGap.Maximum = 500F;
     }
 
     protected override void Dispose(bool disposing)
@@ -119,20 +119,15 @@ public class TextCharacterGapDialog : Form
         //
         // tb_CharacterGap
         //
-        tb_CharacterGap.Buffer = false;
         tb_CharacterGap.Cursor = Cursors.IBeam;
-        tb_CharacterGap.Decimals = 1000;
         tb_CharacterGap.Location = new Point(114, 9);
-        tb_CharacterGap.MaximumValue = 500F;
+        tb_CharacterGap.Maximum = 500F;
         tb_CharacterGap.MaxLength = 8;
-        tb_CharacterGap.MinimumValue = -500F;
+        tb_CharacterGap.Minimum = -500F;
         tb_CharacterGap.Name = "tb_CharacterGap";
-        tb_CharacterGap.SelectionIndicator = false;
-        tb_CharacterGap.SelectOnEnter = true;
         tb_CharacterGap.Size = new Size(56, 20);
         tb_CharacterGap.TabIndex = 8;
         tb_CharacterGap.Text = "0.0";
-        tb_CharacterGap.TextCursor = Cursors.IBeam;
         tb_CharacterGap.Value = 0F;
         tb_CharacterGap.ValueFormat = "";
         tb_CharacterGap.WordWrap = false;

@@ -123,82 +123,74 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             this.editSubscriptOffset.AcceptsReturn = true;
             this.editSubscriptOffset.BackColor = System.Drawing.SystemColors.Window;
-            this.editSubscriptOffset.ErrorDisplayTime = 1000;
+            this.editSubscriptOffset.ErrorMessageShowingDelay = 1000;
             this.editSubscriptOffset.Location = new System.Drawing.Point(132, 51);
             this.editSubscriptOffset.MaxLength = 8;
-            this.editSubscriptOffset.Max = 200F;
-            this.editSubscriptOffset.Min = 25F;
+            this.editSubscriptOffset.Maximum = 200F;
+            this.editSubscriptOffset.Minimum = 25F;
             this.editSubscriptOffset.Name = "editSubscriptOffset";
             this.editSubscriptOffset.CausesValidation = false;
-            this.editSubscriptOffset.OnlyPositive = true;
+            this.editSubscriptOffset.NegativeNotAllowed = true;
             this.editSubscriptOffset.Size = new System.Drawing.Size(43, 20);
             this.editSubscriptOffset.TabIndex = 13;
             this.editSubscriptOffset.Text = "100";
             this.editSubscriptOffset.ValidBackColor = System.Drawing.SystemColors.Window;
             this.editSubscriptOffset.Value = 100F;
-            this.editSubscriptOffset.Validation_Text = "Please enter a valid field";
-            this.editSubscriptOffset.IsValidationActive = true;
             // 
             // editSuperscriptOffset
             // 
             this.editSuperscriptOffset.AcceptsReturn = true;
             this.editSuperscriptOffset.BackColor = System.Drawing.SystemColors.Window;
-            this.editSuperscriptOffset.ErrorDisplayTime = 1000;
+            this.editSuperscriptOffset.ErrorMessageShowingDelay = 1000;
             this.editSuperscriptOffset.Location = new System.Drawing.Point(132, 49);
             this.editSuperscriptOffset.MaxLength = 8;
-            this.editSuperscriptOffset.Max = 200F;
-            this.editSuperscriptOffset.Min = 25F;
+            this.editSuperscriptOffset.Maximum = 200F;
+            this.editSuperscriptOffset.Minimum = 25F;
             this.editSuperscriptOffset.Name = "editSuperscriptOffset";
             this.editSuperscriptOffset.CausesValidation = false;
-            this.editSuperscriptOffset.OnlyPositive = true;
+            this.editSuperscriptOffset.NegativeNotAllowed = true;
             this.editSuperscriptOffset.Size = new System.Drawing.Size(43, 20);
             this.editSuperscriptOffset.TabIndex = 12;
             this.editSuperscriptOffset.Text = "100";
             this.editSuperscriptOffset.ValidBackColor = System.Drawing.SystemColors.Window;
             this.editSuperscriptOffset.Value = 100F;
-            this.editSuperscriptOffset.Validation_Text = "Please enter a valid field";
-            this.editSuperscriptOffset.IsValidationActive = true;
             // 
             // editSubscriptScaleFactor
             // 
             this.editSubscriptScaleFactor.AcceptsReturn = true;
             this.editSubscriptScaleFactor.BackColor = System.Drawing.SystemColors.Window;
-            this.editSubscriptScaleFactor.ErrorDisplayTime = 1000;
+            this.editSubscriptScaleFactor.ErrorMessageShowingDelay = 1000;
             this.editSubscriptScaleFactor.Location = new System.Drawing.Point(132, 22);
             this.editSubscriptScaleFactor.MaxLength = 8;
-            this.editSubscriptScaleFactor.Max = 200F;
-            this.editSubscriptScaleFactor.Min = 25F;
+            this.editSubscriptScaleFactor.Maximum = 200F;
+            this.editSubscriptScaleFactor.Minimum = 25F;
             this.editSubscriptScaleFactor.Name = "editSubscriptScaleFactor";
             this.editSubscriptScaleFactor.CausesValidation = false;
-            this.editSubscriptScaleFactor.OnlyPositive = true;
+            this.editSubscriptScaleFactor.NegativeNotAllowed = true;
             this.editSubscriptScaleFactor.Size = new System.Drawing.Size(43, 20);
             this.editSubscriptScaleFactor.TabIndex = 9;
             this.editSubscriptScaleFactor.Text = "100";
             this.editSubscriptScaleFactor.ValidBackColor = System.Drawing.SystemColors.Window;
             this.editSubscriptScaleFactor.Value = 100F;
-            this.editSubscriptScaleFactor.Validation_Text = "Please enter a valid field";
-            this.editSubscriptScaleFactor.IsValidationActive = true;
             this.editSubscriptScaleFactor.TextChanged += new System.EventHandler(this.OnDimStyleInfo_FieldTextChanged);
             // 
             // editSuperscriptScaleFactor
             // 
             this.editSuperscriptScaleFactor.AcceptsReturn = true;
             this.editSuperscriptScaleFactor.BackColor = System.Drawing.SystemColors.Window;
-            this.editSuperscriptScaleFactor.ErrorDisplayTime = 1000;
+            this.editSuperscriptScaleFactor.ErrorMessageShowingDelay = 1000;
             this.editSuperscriptScaleFactor.Location = new System.Drawing.Point(132, 20);
             this.editSuperscriptScaleFactor.MaxLength = 8;
-            this.editSuperscriptScaleFactor.Max = 200F;
-            this.editSuperscriptScaleFactor.Min = 25F;
+            this.editSuperscriptScaleFactor.Maximum = 200F;
+            this.editSuperscriptScaleFactor.Minimum = 25F;
             this.editSuperscriptScaleFactor.Name = "editSuperscriptScaleFactor";
             this.editSuperscriptScaleFactor.CausesValidation = false;
-            this.editSuperscriptScaleFactor.OnlyPositive = true;
+            this.editSuperscriptScaleFactor.NegativeNotAllowed = true;
             this.editSuperscriptScaleFactor.Size = new System.Drawing.Size(43, 20);
             this.editSuperscriptScaleFactor.TabIndex = 8;
             this.editSuperscriptScaleFactor.Text = "100";
             this.editSuperscriptScaleFactor.ValidBackColor = System.Drawing.SystemColors.Window;
             this.editSuperscriptScaleFactor.Value = 100F;
-            this.editSuperscriptScaleFactor.Validation_Text = "Please enter a valid field";
-            this.editSuperscriptScaleFactor.IsValidationActive = true;
             this.editSuperscriptScaleFactor.TextChanged += new System.EventHandler(this.OnDimStyleInfo_FieldTextKeyPress);
             // 
             // labelSuperscriptsTitle

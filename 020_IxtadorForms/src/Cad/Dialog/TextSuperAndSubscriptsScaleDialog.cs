@@ -110,17 +110,17 @@ public partial class TextSuperAndSubscriptsScaleDialog : Form
     private void SetScaleFactorsMinMax()
     {
         // superscript scale factor
-        editSuperscriptScaleFactor.Min = 25f;
-        editSuperscriptScaleFactor.Max = 200f;
+        editSuperscriptScaleFactor.Minimum = 25f;
+        editSuperscriptScaleFactor.Maximum = 200f;
         // superscript scale offset
-        editSuperscriptOffset.Min = 25f;
-        editSuperscriptOffset.Max = 200f;
+        editSuperscriptOffset.Minimum = 25f;
+        editSuperscriptOffset.Maximum = 200f;
         // subscript scale factor
-        editSubscriptScaleFactor.Min = 25f;
-        editSubscriptScaleFactor.Max = 200f;
+        editSubscriptScaleFactor.Minimum = 25f;
+        editSubscriptScaleFactor.Maximum = 200f;
         // subscript scale offset
-        editSubscriptOffset.Min = 25f;
-        editSubscriptOffset.Max = 200f;
+        editSubscriptOffset.Minimum = 25f;
+        editSubscriptOffset.Maximum = 200f;
     } // end SetScaleFactorsMinMax()
 
     private void OnAcceptButtonClick(object sender, System.EventArgs e)
