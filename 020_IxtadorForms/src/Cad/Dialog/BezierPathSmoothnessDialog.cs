@@ -118,12 +118,12 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         private void _tolLengthValueChanged(object sender, EventArgs e)
         {
-            if (MathUtils.IsNumber(_tolLength))
+            if (_tolLength.ValueIsValid)
             {
-                _tolerance = MathUtils.GetNumberFromTextBox(_tolLength);
+                _tolerance = _tolLength.Value;
                 // The preview event is optional, so a dialog with no subscriber still accepts
                 // edits.
-                _previewRequestedHandler?.Invoke(this, DummyEventArgs.Create());
+                _previewRequestedHandler?.Invoke(this, EventArgs.Empty);
             }
         }
         /// <summary>
@@ -133,10 +133,10 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         private void key_entered(object sender, EventArgs e)
         {
-            if (MathUtils.IsNumber(_tolLength))
+            if (_tolLength.ValueIsValid)
             {
-                _tolerance = MathUtils.GetNumberFromTextBox(_tolLength);
-                _valueEntered(this, DummyEventArgs.Create());
+                _tolerance = _tolLength.Value;
+                _valueEntered(this, EventArgs.Empty);
             }
         }
         /// <summary>
@@ -145,7 +145,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         private void _termination(object sender, EventArgs e)
         {
-            _terminated(this, DummyEventArgs.Create());
+            _terminated(this, EventArgs.Empty);
         }
 
         #endregion
@@ -161,7 +161,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public void ShowForm()
         {
-            _actReceiver.ShowModelessDialog(this);
+            _actReceiver.ShowDialog(this);
         }
 
         public void CloseForm()

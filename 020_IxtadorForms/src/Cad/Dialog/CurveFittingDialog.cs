@@ -200,7 +200,7 @@ namespace Ixtador.Forms.Cad.Dialog
 
         private void _okPressedHandler(object sender, EventArgs e)
         {
-            if (MathUtils.IsNumber(_errorValueTextBox))
+            if (_errorValueTextBox.ValueIsValid)
             {
                 if (_deleteInitialCheckBox.Checked)
                 {
@@ -215,7 +215,7 @@ namespace Ixtador.Forms.Cad.Dialog
 
                 // The delete flag is taken from the checkbox before PressedOk is raised, so
                 // handlers see the final choice.
-                _pressedOk(this, DummyEventArgs.Create());
+                _pressedOk(this, EventArgs.Empty);
             }
             else
             {
@@ -227,7 +227,7 @@ namespace Ixtador.Forms.Cad.Dialog
         private void _cancelPressedHandler(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.Cancel;
-            _pressedCancel(this, DummyEventArgs.Create());
+            _pressedCancel(this, EventArgs.Empty);
         }
         /// <summary>
         /// The slider is relative. Each scroll adds the change in slider position times _step to
@@ -261,7 +261,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // values from triggering a refit.
             if (_internalError > 1e-05)
             {
-                _errorValueChanged(this, DummyEventArgs.Create());
+                _errorValueChanged(this, EventArgs.Empty);
             }
         }
         /// <summary>
@@ -276,7 +276,7 @@ namespace Ixtador.Forms.Cad.Dialog
             _errorValueTrackBar.Value = 0;
             _lastErrorValue = 0.0f;
 
-            _errorValueChanged(this, DummyEventArgs.Create());
+            _errorValueChanged(this, EventArgs.Empty);
 
             SetStep(CurrentError);
         }
@@ -291,7 +291,7 @@ namespace Ixtador.Forms.Cad.Dialog
                 _deleteInitialShape = false;
             }
 
-            _showOrHide(this, DummyEventArgs.Create());
+            _showOrHide(this, EventArgs.Empty);
         }
         /// <summary>
         /// A double-click commits the typed value as the new base and rescales the slider step to
@@ -307,7 +307,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             _errorValueTextBox.Minimum = 0;
             _errorValueTextBox.Maximum = 
-                ((float)actReceiver.ScriptingEngine.TypeConverter.MaximumInteger());
+                ((float)int.MaxValue);
         }
 
         #endregion

@@ -49,7 +49,7 @@ namespace Ixtador.Forms.Cad.Dialog
         private void OnOkBtnClick(object sender, EventArgs args)
         {
             // An invalid or empty entry leaves the fields as they were and raises no event.
-            if (NumericTextBox.AreAllWithValidValues(m_nudNumberOfSubparts))
+            if (NumericTextBox.ValidateTextBoxes(m_nudNumberOfSubparts))
             {
                 this.numberOfSubparts = (int)m_nudNumberOfSubparts.Value;
                 breakOriginalShapes = m_rbBreakOriginalShapes.Checked;
@@ -71,7 +71,7 @@ namespace Ixtador.Forms.Cad.Dialog
         private void OnNumberOfSubpartsChanged(object sender, EventArgs args)
         {
             // Fires for each valid change so the caller can refresh; invalid text raises nothing.
-            if (NumericTextBox.AreAllWithValidValues(m_nudNumberOfSubparts))
+            if (NumericTextBox.ValidateTextBoxes(m_nudNumberOfSubparts))
             {
                 this.numberOfSubparts = (int)m_nudNumberOfSubparts.Value;
                 breakOriginalShapes = m_rbBreakOriginalShapes.Checked;
@@ -268,7 +268,7 @@ namespace Ixtador.Forms.Cad.Dialog
         public void ShowForm()
         {
             // Requires Initialize to have run first; otherwise mActionReceiver is null.
-            mActionReceiver.ShowForm(this);
+            mActionReceiver.ShowDialog(this);
         }
 
         public void CloseDialog()

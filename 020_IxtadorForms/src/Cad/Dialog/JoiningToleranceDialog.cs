@@ -30,7 +30,7 @@ namespace Ixtador.Forms.Cad.Dialog
 
         private void OnJoiningToleranceChanged(object sender, EventArgs args)
         {
-            if (NumericTextBox.AreAllWithValidValues(m_nudJoinTolerance) == true)
+            if (NumericTextBox.ValidateTextBoxes(m_nudJoinTolerance) == true)
             {
                 // Skips the preview when the value has not really changed, for example after
                 // reformatting on focus loss.
@@ -47,7 +47,7 @@ namespace Ixtador.Forms.Cad.Dialog
 
         private void OnOkBtnClick(object sender, EventArgs args)
         {
-            if (NumericTextBox.AreAllWithValidValues(m_nudJoinTolerance) == true)
+            if (NumericTextBox.ValidateTextBoxes(m_nudJoinTolerance) == true)
             {
                 this.jointolerance = m_nudJoinTolerance.Value;
 
@@ -88,8 +88,8 @@ namespace Ixtador.Forms.Cad.Dialog
             // The limits scale with the drawing's bounding-box diagonal and replace the designer
             // range of 0 to 10000. For a diagonal of 2000 the minimum is 2e-05, the maximum 2 and
             // the step 0.0002.
-            m_nudJoinTolerance.Minimum = RoundToFormat(actReceiver.BoundingBox.Diagonal / 1e+08f);
-            m_nudJoinTolerance.Maximum = RoundToFormat(actReceiver.BoundingBox.Diagonal / 1000f);
+            m_nudJoinTolerance.Minimum = RoundToFormat(actReceiver.Document.DocumentBoundingBox.Diagonal / 1e+08f);
+            m_nudJoinTolerance.Maximum = RoundToFormat(actReceiver.Document.DocumentBoundingBox.Diagonal / 1000f);
             // Takes the current value after the range change, since the new limits may have
             // clamped it.
             this.jointolerance = m_nudJoinTolerance.Value;
@@ -130,7 +130,7 @@ namespace Ixtador.Forms.Cad.Dialog
 
         public void ShowForm() 
         { 
-            mActionReceiver.ShowForm(this);
+            mActionReceiver.ShowDialog(this);
         }
 
         public void CloseForm() 
@@ -166,7 +166,7 @@ namespace Ixtador.Forms.Cad.Dialog
             }
 
             // Gives an initial preview with the starting tolerance and closing method.
-            if ( NumericTextBox.AreAllWithValidValues(m_nudJoinTolerance) == true )
+            if ( NumericTextBox.ValidateTextBoxes(m_nudJoinTolerance) == true )
             {
                 this.jointolerance =  m_nudJoinTolerance.Value;
                 if ( PreviewRequested != null )
@@ -217,7 +217,7 @@ namespace Ixtador.Forms.Cad.Dialog
                 m_closingOption = ClosingOption.NUMERIC_QUICK;
             }
 
-            if (NumericTextBox.AreAllWithValidValues(m_nudJoinTolerance) == true)
+            if (NumericTextBox.ValidateTextBoxes(m_nudJoinTolerance) == true)
             {
                 this.jointolerance = m_nudJoinTolerance.Value;
                 if (PreviewRequested != null)

@@ -73,7 +73,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             // The dialog is shown through the canvas helper with the receiver given in Initialize,
             // not through Form.Show.
-            CanvasFormHelper.ShowCanvasDialog(myActReceiver, this);
+            myActReceiver.ShowDialog(this);
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public void CloseForm()
         {
-            FormHelper.CloseSafely(this);
+            this.Close();
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public void HideForm()
         {
-            CanvasFormHelper.HideCanvasDialog(this);
+            this.Hide();
         }
 
         /// <summary>
@@ -309,9 +309,6 @@ namespace Ixtador.Forms.Cad.Dialog
         private void HorizonalLineRadioButton_CheckedChanged(object sender, EventArgs e)
         {
             myMirrorType = MirroringType.OnXAxis;
-            // The dependent controls are refreshed from the copy checkbox each time the type
-            // changes, so their enabled state never lags behind a type switch.
-            ControlHelper.ToggleSubCheckBoxEnabled(this, MirrorCopiedCheckBox.Checked);
 
             if (PreviewRequested != null)
             {
@@ -322,7 +319,6 @@ namespace Ixtador.Forms.Cad.Dialog
         private void VerticalLineRadioButton_CheckedChanged(object sender, EventArgs e)
         {
             myMirrorType = MirroringType.OnYAxis;
-            ControlHelper.ToggleSubCheckBoxEnabled(this,MirrorCopiedCheckBox.Checked);
 
             if (PreviewRequested != null)
             {
@@ -333,7 +329,6 @@ namespace Ixtador.Forms.Cad.Dialog
         private void LeftLinedRadioButton_CheckedChanged(object sender, EventArgs e)
         {
             myMirrorType = MirroringType.OnLeft;
-            ControlHelper.ToggleSubCheckBoxEnabled(this,MirrorCopiedCheckBox.Checked);
 
             if (PreviewRequested != null)
             {
@@ -344,7 +339,6 @@ namespace Ixtador.Forms.Cad.Dialog
         private void RightLinedRadioButton_CheckedChanged(object sender, EventArgs e)
         {
             myMirrorType = MirroringType.OnRight;
-            ControlHelper.ToggleSubCheckBoxEnabled(this,MirrorCopiedCheckBox.Checked);
 
             if (PreviewRequested != null)
             {
@@ -355,7 +349,6 @@ namespace Ixtador.Forms.Cad.Dialog
         private void TopLinedRadioButton_CheckedChanged(object sender, EventArgs e)
         {
             myMirrorType = MirroringType.OnTop;
-            ControlHelper.ToggleSubCheckBoxEnabled(this,MirrorCopiedCheckBox.Checked);
 
             if (PreviewRequested != null)
             {
@@ -366,7 +359,6 @@ namespace Ixtador.Forms.Cad.Dialog
         private void BottomLinedRadioButton_CheckedChanged(object sender, EventArgs e)
         {
             myMirrorType = MirroringType.OnBottom;
-            ControlHelper.ToggleSubCheckBoxEnabled(this,MirrorCopiedCheckBox.Checked);
 
             if (PreviewRequested != null)
             {
@@ -382,7 +374,6 @@ namespace Ixtador.Forms.Cad.Dialog
         private void SelectLineButton_Click(object sender, EventArgs e)
         {
             myMirrorType = MirroringType.OnSelectedLine;
-            ControlHelper.ToggleSubCheckBoxEnabled(this,MirrorCopiedCheckBox.Checked);
 
             if (ValueEntered != null)
             {
@@ -397,7 +388,6 @@ namespace Ixtador.Forms.Cad.Dialog
         private void TwoPointDesignatingLineButton_Click(object sender, EventArgs e)
         {
             myMirrorType = MirroringType.OnTwoEndsOfLine;
-            ControlHelper.ToggleSubCheckBoxEnabled(this,MirrorCopiedCheckBox.Checked);
 
             if (ValueEntered != null)
             {
@@ -411,7 +401,6 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         private void MirrorCopiedCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            ControlHelper.ToggleSubCheckBoxEnabled(this, MirrorCopiedCheckBox.Checked);
         }
 
 

@@ -172,9 +172,9 @@ namespace Ixtador.Forms.Cad.Dialog
             // Values are stored and ValuesEntered is raised only when the text box passes
             // validation. Otherwise the result is reset to None so the dialog stays open and the
             // last accepted values are kept.
-            if (NumericTextBox.ValidateAll(BeamWidthTextBox))
+            if (NumericTextBox.ValidateTextBoxes(BeamWidthTextBox))
             {
-                FormHelper.SetUserDialogResult(this, DialogResult.OK);
+                this.DialogResult = DialogResult.OK;
                 // OK stays disabled after a valid confirm, so further clicks or Enter presses do
                 // not raise ValuesEntered again while processing runs. Nothing in this class
                 // enables it again.
@@ -192,7 +192,7 @@ namespace Ixtador.Forms.Cad.Dialog
             }
             else
             {
-                FormHelper.SetUserDialogResult(this, DialogResult.None);
+                this.DialogResult = DialogResult.None;
             }
         }
 
@@ -201,7 +201,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         private void CancelButton_Click(object sender, EventArgs e)
         {
-            FormHelper.SetUserDialogResult(this, DialogResult.Cancel);
+            this.DialogResult = DialogResult.Cancel;
 
             // アボートイベントを通知する
             if (Terminated != null)
@@ -217,7 +217,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             // Invalid or partial input is ignored here. The previous width stays cached and no
             // preview is requested until the text validates.
-            if (NumericTextBox.ValidateAll(BeamWidthTextBox))
+            if (NumericTextBox.ValidateTextBoxes(BeamWidthTextBox))
             {
                 myBeamWidth = BeamWidthTextBox.Value;
                 
@@ -270,7 +270,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public void ShowForm()
         {
-            CanvasFormHelper.ShowCanvasDialog(myActReceiver, this);
+            myActReceiver.ShowDialog(this);
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public void CloseForm()
         {
-            FormHelper.CloseSafely(this);
+            this.Close();
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public void HideForm()
         {
-            CanvasFormHelper.HideCanvasDialog(this);
+            this.Hide();
         }
 
         /// <summary>
@@ -357,7 +357,7 @@ namespace Ixtador.Forms.Cad.Dialog
             BeamWidthTextBox.Minimum = range;
             
             // ビーム幅選択範囲の最大値を設定
-            BeamWidthTextBox.Maximum = Convert.ToSingle(actReceiver.GetXYLimitMaximum());
+            BeamWidthTextBox.Maximum = Convert.ToSingle(actReceiver.Environment.OnscreenValueBoxesMaxValue);
         }
 
         #endregion

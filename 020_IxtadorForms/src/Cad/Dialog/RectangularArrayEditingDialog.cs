@@ -15,7 +15,7 @@ public partial class RectangularArrayEditingDialog : Form, IRectangularArrayEdit
     {
         // The OK button's DialogResult of OK would close the form, so setting None here keeps the
         // dialog open until every listed box validates.
-        if (NumericTextBox.ValidateChildren(new NumericTextBox[]{angleTextBox, rowCountTextBox, columnCountTextBox, numericTextBox4, yOffsetTextBox}))
+        if (NumericTextBox.ValidateTextBoxes(new NumericTextBox[]{angleTextBox, rowCountTextBox, columnCountTextBox, numericTextBox4, yOffsetTextBox}))
         {
             DialogResult = DialogResult.OK;
         }
@@ -43,11 +43,11 @@ public partial class RectangularArrayEditingDialog : Form, IRectangularArrayEdit
         rowCountTextBox.Maximum = 500.0f;
 
         // The offset range follows the view width, for example a width of 2000 gives -0.2 to 2000.
-        yOffsetTextBox.Minimum = -actReceiver.Viewport.Width / 10000.0f;
-        yOffsetTextBox.Maximum = actReceiver.Viewport.Width;
+        yOffsetTextBox.Minimum = -(actReceiver.ClippingRectangleRight - actReceiver.ClippingRectangleLeft) / 10000.0f;
+        yOffsetTextBox.Maximum = (actReceiver.ClippingRectangleRight - actReceiver.ClippingRectangleLeft);
 
-        columnCountTextBox.Minimum = -actReceiver.Viewport.Width / 10000.0f;
-        columnCountTextBox.Maximum = actReceiver.Viewport.Width;
+        columnCountTextBox.Minimum = -(actReceiver.ClippingRectangleRight - actReceiver.ClippingRectangleLeft) / 10000.0f;
+        columnCountTextBox.Maximum = (actReceiver.ClippingRectangleRight - actReceiver.ClippingRectangleLeft);
     }
 
     public void Initialize(IxtadorRectangularArray array, IActionReceiver actReceiver)
@@ -133,7 +133,7 @@ public partial class RectangularArrayEditingDialog : Form, IRectangularArrayEdit
     {
         get
         {
-            return RectangularArrayScanningDirection.ColumnInsideRow;
+            return RectangularArrayScanningDirection.RowWiseBottomToTop;
         }
     }
 
@@ -141,7 +141,7 @@ public partial class RectangularArrayEditingDialog : Form, IRectangularArrayEdit
     {
         get
         {
-            return RectangularArrayCellScanningDirection.BottomToTop;
+            return RectangularArrayCellScanningDirection.Forward;
         }
     }
 }

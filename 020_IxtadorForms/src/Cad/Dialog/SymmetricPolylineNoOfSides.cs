@@ -30,7 +30,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         void OnAcceptButtonClick(System.Object sender, System.EventArgs e)
         {
-            if (!NumericTextBox.AreValid(NumericTextBox1))
+            if (!NumericTextBox.ValidateTextBoxes(NumericTextBox1))
             {
                 // _buttonOK carries DialogResult.OK, so the dialog would close on any click.
                 // Resetting the result to None keeps it open while the input is invalid.

@@ -44,14 +44,14 @@ public class TextCharacterGapDialog : Form
     {
         // Invalid text while typing leaves the last valid gap in place, so Cancel or an abandoned
         // entry still returns a value within range.
-        if (IsValidValueInputWhenCheckTextBox(tb_CharacterGap))
+        if (tb_CharacterGap.ValueIsValid)
             _characterGap = (float)tb_CharacterGap.Value;
     }
 
 
     private void btnOk_Click(object sender, EventArgs e)
     {
-        if (IsValidValueInputWhenCheckTextBox(tb_CharacterGap))
+        if (tb_CharacterGap.ValueIsValid)
         {
             // Setting DialogResult is what closes a modal dialog. If the input is invalid the
             // dialog stays open and the previous gap is kept.

@@ -88,22 +88,22 @@ public partial class TextSuperAndSubscriptsScaleDialog : Form
     #region Private Methods
     private void OnDimStyleInfo_FieldTextKeyPress(object sender, System.EventArgs e)
     {
-        if (NumericTextBox.AreValid(editSubscriptScaleFactor, editSuperscriptScaleFactor))
+        if (NumericTextBox.ValidateTextBoxes(editSubscriptScaleFactor, editSuperscriptScaleFactor))
         {
             // Wired to the superscript scale box's TextChanged. Only the two scale factors are
             // refreshed while typing; the offsets are read only on OK.
-            this.SuperscriptScaleFactor = editSuperscriptScaleFactor.GetValue();
-            this.SubscriptScaleFactor = editSubscriptScaleFactor.GetValue();
+            this.SuperscriptScaleFactor = editSuperscriptScaleFactor.Value;
+            this.SubscriptScaleFactor = editSubscriptScaleFactor.Value;
         }
     }
     private void OnDimStyleInfo_FieldTextChanged(object sender, System.EventArgs e)
     {
-        if (NumericTextBox.AreValid(editSubscriptScaleFactor, editSuperscriptScaleFactor))
+        if (NumericTextBox.ValidateTextBoxes(editSubscriptScaleFactor, editSuperscriptScaleFactor))
         {
             // Wired to the subscript scale box's TextChanged. It also refreshes both scale
             // factors, and only when both boxes hold valid input.
-            this.SuperscriptScaleFactor = editSuperscriptScaleFactor.GetValue();
-            this.SubscriptScaleFactor = editSubscriptScaleFactor.GetValue();
+            this.SuperscriptScaleFactor = editSuperscriptScaleFactor.Value;
+            this.SubscriptScaleFactor = editSubscriptScaleFactor.Value;
         }
     } // end OnDimStyleInfo_FieldTextChanged()
 
@@ -125,17 +125,17 @@ public partial class TextSuperAndSubscriptsScaleDialog : Form
 
     private void OnAcceptButtonClick(object sender, System.EventArgs e)
     {
-        if (NumericTextBox.AreValid(editSubscriptScaleFactor, editSuperscriptScaleFactor,
+        if (NumericTextBox.ValidateTextBoxes(editSubscriptScaleFactor, editSuperscriptScaleFactor,
             editSubscriptOffset, editSuperscriptOffset))
         {
             // buttonOK has no DialogResult of its own, so the form closes only when all four boxes
             // are valid. The form closes after this handler returns, so the properties below are
             // set in time for the caller.
             this.DialogResult = DialogResult.OK;
-            this.SuperscriptScaleFactor = editSuperscriptScaleFactor.GetValue();
-            this.SuperscriptOffset = editSuperscriptOffset.GetValue();
-            this.SubscriptScaleFactor = editSubscriptScaleFactor.GetValue();
-            this.SubscriptOffset = editSubscriptOffset.GetValue();
+            this.SuperscriptScaleFactor = editSuperscriptScaleFactor.Value;
+            this.SuperscriptOffset = editSuperscriptOffset.Value;
+            this.SubscriptScaleFactor = editSubscriptScaleFactor.Value;
+            this.SubscriptOffset = editSubscriptOffset.Value;
         }
     } // end OnAcceptButtonClick()
 

@@ -33,5 +33,8 @@ namespace Ixtador.Framework.Algorithms
         ExtendAndTrim,
         MakeItDiscontinuous,
         MakeItContinuous,
+        NUMERIC_ROBUST,
+        GEOMETRIC_ROBUST,
+        NUMERIC_QUICK,
     }
 }

@@ -137,6 +137,11 @@ namespace Ixtador.Framework.Shapes
         public float height { get { return Height; } }
 
         /// <summary>
+        /// The length of the diagonal between the corners.
+        /// </summary>
+        public float Diagonal { get { return (float)Math.Sqrt(Width * Width + Height * Height); } }
+
+        /// <summary>
         /// A new point halfway between the corners.
         /// </summary>
         public IxtadorPoint Center
