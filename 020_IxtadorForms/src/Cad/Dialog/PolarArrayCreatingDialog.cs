@@ -1,4 +1,5 @@
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 using Ixtador.Forms;
 using System;
 using System.Collections.Generic;
@@ -38,12 +39,12 @@ namespace Ixtador.Forms.Cad.Dialog
     /// <summary>
     /// X value of base point
     /// </summary>
-    public float BasePointX => GetBasePoint().X();
+    public float BasePointX => GetBasePoint().X;
 
     /// <summary>
     /// Y value of base point
     /// </summary>
-    public float BasePointY => GetBasePoint().Y();
+    public float BasePointY => GetBasePoint().Y;
 
     /// <summary>
     /// Rotate each item
@@ -63,47 +64,47 @@ namespace Ixtador.Forms.Cad.Dialog
       IxtadorPoint result = null;
       if (BasePointRightBottomRadioButton.Checked)
       {
-        result = new IxtadorPoint(_boundingBox.RightTop().X(), _boundingBox.LeftBottom().Y());
+        result = new IxtadorPoint(_boundingBox.RightTop.X, _boundingBox.LeftBottom.Y);
       }
       else if (BasePointCenterBottomRadioButton.Checked)
       {
-        result = new IxtadorPoint(_boundingBox.Center().X(), _boundingBox.LeftBottom().Y());
+        result = new IxtadorPoint(_boundingBox.Center.X, _boundingBox.LeftBottom.Y);
       }
       else if (BasePointLeftBottomRadioButton.Checked)
       {
-        result = new IxtadorPoint(_boundingBox.LeftBottom().X(), _boundingBox.LeftBottom().Y());
+        result = new IxtadorPoint(_boundingBox.LeftBottom.X, _boundingBox.LeftBottom.Y);
       }
       else if (BasePointRightCenterRadioButton.Checked)
       {
-        result = new IxtadorPoint(_boundingBox.RightTop().X(), _boundingBox.Center().Y());
+        result = new IxtadorPoint(_boundingBox.RightTop.X, _boundingBox.Center.Y);
       }
       else if (BasePointCenterCenterRadioButton.Checked)
       {
         // Each copy is placed relative to this base point, so changing the chosen corner or side
         // changes where the copies land around the centre.
-        result = _boundingBox.Center();
+        result = _boundingBox.Center;
       }
       else if (BasePointLeftCenterRadioButton.Checked)
       {
-        result = new IxtadorPoint(_boundingBox.LeftBottom().X(), _boundingBox.Center().Y());
+        result = new IxtadorPoint(_boundingBox.LeftBottom.X, _boundingBox.Center.Y);
       }
       else if (BasePointRightTopRadioButton.Checked)
       {
-        result = new IxtadorPoint(_boundingBox.RightTop().X(), _boundingBox.RightTop().Y());
+        result = new IxtadorPoint(_boundingBox.RightTop.X, _boundingBox.RightTop.Y);
       }
       else if (BasePointCenterTopRadioButton.Checked)
       {
-        result = new IxtadorPoint(_boundingBox.Center().X(), _boundingBox.RightTop().Y());
+        result = new IxtadorPoint(_boundingBox.Center.X, _boundingBox.RightTop.Y);
       }
       else if (BasePointLeftTopRadioButton.Checked)
       {
-        result = new IxtadorPoint(_boundingBox.LeftBottom().X(), _boundingBox.RightTop().Y());
+        result = new IxtadorPoint(_boundingBox.LeftBottom.X, _boundingBox.RightTop.Y);
       }
       else
       {
         // With no base-point button checked, the centre of the bounding box is used, the same as
         // the centre-centre option.
-        result = _boundingBox.Center();
+        result = _boundingBox.Center;
       }
       return result;
     }
@@ -117,7 +118,7 @@ namespace Ixtador.Forms.Cad.Dialog
       // AngleOrNRadioButton_CheckedChanged so the user cannot overwrite it.
       if (RadioButtonUseScale.Checked)
       {
-        if (MandatoryTextBoxes.Check(_NTextBox, ScaleTextBox))
+        if (NumericTextBox.ValidateTextBoxes(_NTextBox, ScaleTextBox))
         {
           // The total angle is split evenly between the items, e.g. 360 / 4 gives 90 degrees
           // between items.
@@ -126,7 +127,7 @@ namespace Ixtador.Forms.Cad.Dialog
       }
       else if (RadioButtonUseAngle.Checked)
       {
-        if (MandatoryTextBoxes.Check(AngleTextBox, ScaleTextBox))
+        if (NumericTextBox.ValidateTextBoxes(AngleTextBox, ScaleTextBox))
         {
           // The count is truncated toward zero, e.g. 360 / 100 gives 3 items, not 4.
           _NTextBox.Value = (int)(ScaleTextBox.Value / AngleTextBox.Value);
@@ -134,7 +135,7 @@ namespace Ixtador.Forms.Cad.Dialog
       }
       else if (RadioButtonUseDistance.Checked)
       {
-        if (MandatoryTextBoxes.Check(AngleTextBox, _NTextBox))
+        if (NumericTextBox.ValidateTextBoxes(AngleTextBox, _NTextBox))
         {
           // The total angle is the angle between items times the count, e.g. 90 * 4 gives 360.
           ScaleTextBox.Value = AngleTextBox.Value * _NTextBox.Value;
@@ -184,7 +185,7 @@ namespace Ixtador.Forms.Cad.Dialog
     {
       // DialogResult None keeps the dialog open when a required box fails the check, even though
       // the button's own result is OK.
-      if (MandatoryTextBoxes.Check(_NTextBox, AngleTextBox, ScaleTextBox, XTextBox, YTextBox))
+      if (NumericTextBox.ValidateTextBoxes(_NTextBox, AngleTextBox, ScaleTextBox, XTextBox, YTextBox))
       {
         DialogResult = DialogResult.OK;
       }
@@ -225,10 +226,10 @@ namespace Ixtador.Forms.Cad.Dialog
       _boundingBox = new IxtadorRectangle();
       // The bounding box must be filled before any base point is read, because GetBasePoint reads
       // it.
-      ShapeHelper.SetMaximumRectangle(shapeList, _boundingBox);
+      ShapeUtil.Boundary(shapeList, _boundingBox);
       // The centre starts at the middle of the shapes' bounding box.
-      XTextBox.Value = _boundingBox.Center().X();
-      YTextBox.Value = _boundingBox.Center().Y();
+      XTextBox.Value = _boundingBox.Center.X;
+      YTextBox.Value = _boundingBox.Center.Y;
 
       CalculateBasePointAngle();
     }

@@ -1,4 +1,5 @@
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -119,27 +120,27 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             if (rbLimitItems.Checked)
             {
-                rbLimitAngle.Image = Properties.Resources.Unlocked;
-                rbLimitBetween.Image = Properties.Resources.Unlocked;
-                rbLimitItems.Image = Properties.Resources.Locked;
+                rbLimitAngle.Image = Properties.Resources.Unlock;
+                rbLimitBetween.Image = Properties.Resources.Unlock;
+                rbLimitItems.Image = Properties.Resources.Lock;
                 angleBetweenTB.Enabled = true;
                 numberOfItemsTB.Enabled = true;
                 totalAngleTB.Enabled = false;
             }
             else if (rbLimitAngle.Checked)
             {
-                rbLimitAngle.Image = Properties.Resources.Locked;
-                rbLimitBetween.Image = Properties.Resources.Unlocked;
-                rbLimitItems.Image = Properties.Resources.Unlocked;
+                rbLimitAngle.Image = Properties.Resources.Lock;
+                rbLimitBetween.Image = Properties.Resources.Unlock;
+                rbLimitItems.Image = Properties.Resources.Unlock;
                 angleBetweenTB.Enabled = false;
                 numberOfItemsTB.Enabled = true;
                 totalAngleTB.Enabled = true;
             }
             else if (rbLimitBetween.Checked)
             {
-                rbLimitAngle.Image = Properties.Resources.Unlocked;
-                rbLimitBetween.Image = Properties.Resources.Locked;
-                rbLimitItems.Image = Properties.Resources.Unlocked;
+                rbLimitAngle.Image = Properties.Resources.Unlock;
+                rbLimitBetween.Image = Properties.Resources.Lock;
+                rbLimitItems.Image = Properties.Resources.Unlock;
                 angleBetweenTB.Enabled = true;
                 numberOfItemsTB.Enabled = false;
                 totalAngleTB.Enabled = true;
@@ -152,12 +153,12 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             // The centre is bounded by the receiver's coordinate limit in both signs. This
             // overrides the designer's full float range.
-            centerXTB.Minimum = -actReceiver.Settings.MaxCoordinate;
-            centerXTB.Maximum = actReceiver.Settings.MaxCoordinate;
-            centerYTB.Minimum = -actReceiver.Settings.MaxCoordinate;
-            centerYTB.Maximum = actReceiver.Settings.MaxCoordinate;
-            radiusTB.Minimum = -actReceiver.Settings.MaxCoordinate;
-            radiusTB.Maximum = actReceiver.Settings.MaxCoordinate;
+            centerXTB.Minimum = -actReceiver.Environment.OnscreenValueBoxesMaxValue;
+            centerXTB.Maximum = actReceiver.Environment.OnscreenValueBoxesMaxValue;
+            centerYTB.Minimum = -actReceiver.Environment.OnscreenValueBoxesMaxValue;
+            centerYTB.Maximum = actReceiver.Environment.OnscreenValueBoxesMaxValue;
+            radiusTB.Minimum = -actReceiver.Environment.OnscreenValueBoxesMaxValue;
+            radiusTB.Maximum = actReceiver.Environment.OnscreenValueBoxesMaxValue;
 
             // A count of at least 1 keeps the total/items division defined.
             numberOfItemsTB.Minimum = 1.0f;
@@ -199,7 +200,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             // The OK button carries DialogResult.OK. Resetting it to None keeps the dialog open
             // while any input is invalid.
-            if (NumericTextBox.HasValidValues(numberOfItemsTB, angleBetweenTB, totalAngleTB, centerXTB, centerYTB))
+            if (NumericTextBox.ValidateTextBoxes(numberOfItemsTB, angleBetweenTB, totalAngleTB, centerXTB, centerYTB))
             {
                 DialogResult = DialogResult.OK;
                 return;
@@ -216,21 +217,21 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             if (rbLimitAngle.Checked)
             {
-                if (NumericTextBox.HasValidValues(numberOfItemsTB, totalAngleTB))
+                if (NumericTextBox.ValidateTextBoxes(numberOfItemsTB, totalAngleTB))
                 {
                     angleBetweenTB.Value = totalAngleTB.Value / numberOfItemsTB.Value;
                 }
             }
             else if (rbLimitBetween.Checked)
             {
-                if (NumericTextBox.HasValidValues(angleBetweenTB, totalAngleTB))
+                if (NumericTextBox.ValidateTextBoxes(angleBetweenTB, totalAngleTB))
                 {
                     numberOfItemsTB.Value = Convert.ToSingle((int)(totalAngleTB.Value / angleBetweenTB.Value));
                 }
             }
             else if (rbLimitItems.Checked)
             {
-                if (NumericTextBox.HasValidValues(angleBetweenTB, numberOfItemsTB))
+                if (NumericTextBox.ValidateTextBoxes(angleBetweenTB, numberOfItemsTB))
                 {
                     var val = angleBetweenTB.Value * numberOfItemsTB.Value;
 
@@ -249,14 +250,14 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         private bool OnLimitItemsCanChange(NumericTextBox sender)
         {
-            numberOfItemsTB.ClearFormatError();
-            totalAngleTB.ClearFormatError();
-            angleBetweenTB.ClearFormatError();
+            numberOfItemsTB.ClearError();
+            totalAngleTB.ClearError();
+            angleBetweenTB.ClearError();
             var result = false;
 
             if (rbLimitAngle.Checked)
             {
-                if (NumericTextBox.HasValidValues(numberOfItemsTB, totalAngleTB))
+                if (NumericTextBox.ValidateTextBoxes(numberOfItemsTB, totalAngleTB))
                 {
                     result = true;
                     angleBetweenTB.Value = totalAngleTB.Value / numberOfItemsTB.Value;
@@ -264,7 +265,7 @@ namespace Ixtador.Forms.Cad.Dialog
             }
             else if (rbLimitBetween.Checked)
             {
-                if (NumericTextBox.HasValidValues(angleBetweenTB, totalAngleTB))
+                if (NumericTextBox.ValidateTextBoxes(angleBetweenTB, totalAngleTB))
                 {
                     result = true;
                     // Item count is truncated, not rounded: 350 / 45 = 7.77 gives 7 items.
@@ -273,7 +274,7 @@ namespace Ixtador.Forms.Cad.Dialog
             }
             else if (rbLimitItems.Checked)
             {
-                if (NumericTextBox.HasValidValues(angleBetweenTB, numberOfItemsTB))
+                if (NumericTextBox.ValidateTextBoxes(angleBetweenTB, numberOfItemsTB))
                 {
                     // Product of the two editable values, e.g. 100 between times 4 items = 400.
                     var val = angleBetweenTB.Value * numberOfItemsTB.Value;
@@ -287,7 +288,7 @@ namespace Ixtador.Forms.Cad.Dialog
                     }
                     else
                     {
-                        sender.ShowFormatError(string.Format(CultureInfo.CurrentCulture, "BetweenRange", totalAngleTB.Minimum, totalAngleTB.Maximum));
+                        sender.ShowError(string.Format(CultureInfo.CurrentCulture, "BetweenRange", totalAngleTB.Minimum, totalAngleTB.Maximum));
                     }
                 }
             }
@@ -412,8 +413,8 @@ namespace Ixtador.Forms.Cad.Dialog
 
         private static bool IsOnThatPoint(IxtadorPoint pt, float X, float Y, float precision)
         {
-            if (FloatHandler.Equals(pt.X, X, precision))
-                if (FloatHandler.Equals(pt.Y, Y, precision))
+            if (MathUtil.FloatEq(pt.X, X, precision))
+                if (MathUtil.FloatEq(pt.Y, Y, precision))
                     return true;
 
             return false;
@@ -425,15 +426,15 @@ namespace Ixtador.Forms.Cad.Dialog
             // each assignment would re-derive the locked field from a half-filled form.
             _preventValueChanged = true;
             UpdateLimits(actReceiver);
-            Layer = polarArray.Shapes;
+            Layer = polarArray.BasicShapeList;
             Selection = new IxtadorRectangle();
-            this.Layer.GetBoundingRect(Selection);
+            ShapeUtil.Boundary(this.Layer, Selection);
             this.polarArray = polarArray;
-            centerXTB.Value = polarArray.CenterPoint.X;
-            centerYTB.Value = polarArray.CenterPoint.Y;
-            // FillingAngle is in radians per item, so the total in degrees is items times
-            // FillingAngle times 180/pi. For example, 4 items at pi/2 give 360.
-            totalAngleTB.Value = polarArray.NumberOfItems * polarArray.FillingAngle * 180f / (float) Math.PI;
+            centerXTB.Value = polarArray.Center.X;
+            centerYTB.Value = polarArray.Center.Y;
+            // AngleBetweenItems is in radians per item, so the total in degrees is items times
+            // AngleBetweenItems times 180/pi. For example, 4 items at pi/2 give 360.
+            totalAngleTB.Value = polarArray.NumberOfItems * polarArray.AngleBetweenItems * 180f / (float) Math.PI;
             numberOfItemsTB.Value = polarArray.NumberOfItems;
             checkRotateEachItem.Checked = polarArray.RotateEachItem;
             // Must run before Recalculate, because GetBasePoint reads the base-point radio buttons
@@ -712,7 +713,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // rbLimitBetween
             // 
             this.rbLimitBetween.Appearance = System.Windows.Forms.Appearance.Button;
-            this.rbLimitBetween.Image = Properties.Resources.Unlocked;
+            this.rbLimitBetween.Image = Properties.Resources.Unlock;
             this.rbLimitBetween.Location = new System.Drawing.Point(197, 78);
             this.rbLimitBetween.Name = "rbLimitBetween";
             this.rbLimitBetween.Size = new System.Drawing.Size(18, 20);
@@ -724,7 +725,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             this.rbLimitAngle.Appearance = System.Windows.Forms.Appearance.Button;
             this.rbLimitAngle.Checked = true;
-            this.rbLimitAngle.Image = Properties.Resources.Locked;
+            this.rbLimitAngle.Image = Properties.Resources.Lock;
             this.rbLimitAngle.Location = new System.Drawing.Point(197, 105);
             this.rbLimitAngle.Name = "rbLimitAngle";
             this.rbLimitAngle.Size = new System.Drawing.Size(18, 20);
@@ -736,7 +737,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // rbLimitItems
             // 
             this.rbLimitItems.Appearance = System.Windows.Forms.Appearance.Button;
-            this.rbLimitItems.Image = Properties.Resources.Unlocked;
+            this.rbLimitItems.Image = Properties.Resources.Unlock;
             this.rbLimitItems.Location = new System.Drawing.Point(197, 131);
             this.rbLimitItems.Name = "rbLimitItems";
             this.rbLimitItems.Size = new System.Drawing.Size(18, 20);

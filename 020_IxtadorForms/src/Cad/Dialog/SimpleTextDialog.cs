@@ -58,19 +58,19 @@ namespace Ixtador.Forms.Cad.Dialog
 		{
 			// Both checks run before any error is shown, so a blank text and an invalid height are
 			// each flagged in the same click.
-			if (!NumericTextBox.AreValid(new NumericTextBox[] { heightTextBox }) || string.IsNullOrWhiteSpace(textTextBox.Text))
+			if (!NumericTextBox.ValidateTextBoxes(new NumericTextBox[] { heightTextBox }) || string.IsNullOrWhiteSpace(textTextBox.Text))
 			{
 				// Setting DialogResult to None cancels the close that okButton's own DialogResult
 				// of OK would otherwise trigger, so the dialog stays open for the user to correct
 				// the input.
 				base.DialogResult = DialogResult.None;
-				if (!NumericTextBox.AreValid(new NumericTextBox[] { heightTextBox }))
+				if (!NumericTextBox.ValidateTextBoxes(new NumericTextBox[] { heightTextBox }))
 				{
-					NumericTextBox.HighlightInvalid(new NumericTextBox[] { heightTextBox });
+					NumericTextBox.ValidateTextBoxesAndShowError(new NumericTextBox[] { heightTextBox });
 				}
 				if (string.IsNullOrWhiteSpace(textTextBox.Text))
 				{
-					errorProvider.SetError(textTextBox, IxtadorCanvas.C(39016));
+					errorProvider.SetError(textTextBox, StringTable.Get(39016));
 				}
 			}
 			else
@@ -90,9 +90,9 @@ namespace Ixtador.Forms.Cad.Dialog
 			fontComboBox.Items.AddRange(array);
 			// The default face is applied only if it is installed, because the list cannot hold a
 			// name that is not one of its items.
-			if (fontComboBox.Items.IndexOf(IxtadorCanvas.C(6876)) >= 0)
+			if (fontComboBox.Items.IndexOf(StringTable.Get(6876)) >= 0)
 			{
-				fontComboBox.Text = IxtadorCanvas.C(6876);
+				fontComboBox.Text = StringTable.Get(6876);
 			}
 			styleComboBox.Items.AddRange(new object[4]
 			{
@@ -119,7 +119,7 @@ namespace Ixtador.Forms.Cad.Dialog
 		private void SetHeightLimits(IActionReceiver receiver)
 		{
 			heightTextBox.Minimum = 0f;
-			heightTextBox.Maximum = Convert.ToSingle(receiver.MaximumTextHeight);
+			heightTextBox.Maximum = Convert.ToSingle(receiver.Environment.OnscreenValueBoxesMaxValue);
 		}
 
 		/// <summary>
@@ -133,10 +133,10 @@ namespace Ixtador.Forms.Cad.Dialog
 			// The limits are set before TextHeight so that the preset height is checked against
 			// the receiver's maximum instead of the designer's full float range.
 			SetHeightLimits(actReceiver);
-			FontFace = simpleText.FontFace;
+			FontFace = simpleText.FontFaceName;
 			FontStyle = simpleText.FontStyle;
-			TextHeight = (float)simpleText.GetTextHeight;
-			TextString = simpleText.EntityString;
+			TextHeight = (float)simpleText.TextHeight;
+			TextString = simpleText.TextString;
 		}
 
 		/// <summary>
@@ -276,61 +276,61 @@ namespace Ixtador.Forms.Cad.Dialog
 			SuspendLayout();
 			fontLabel.AutoSize = true;
 			fontLabel.Location = new Point(6, 16);
-			fontLabel.Name = IxtadorCanvas.C(39057);
+			fontLabel.Name = StringTable.Get(39057);
 			fontLabel.Size = new Size(31, 13);
 			fontLabel.TabIndex = 0;
-			fontLabel.Text = IxtadorCanvas.C(39080);
+			fontLabel.Text = StringTable.Get(39080);
 			styleLabel.AutoSize = true;
 			styleLabel.Location = new Point(6, 43);
-			styleLabel.Name = IxtadorCanvas.C(39091);
+			styleLabel.Name = StringTable.Get(39091);
 			styleLabel.Size = new Size(33, 13);
 			styleLabel.TabIndex = 1;
-			styleLabel.Text = IxtadorCanvas.C(39116);
+			styleLabel.Text = StringTable.Get(39116);
 			heightLabel.AutoSize = true;
 			heightLabel.Location = new Point(6, 69);
-			heightLabel.Name = IxtadorCanvas.C(39129);
+			heightLabel.Name = StringTable.Get(39129);
 			heightLabel.Size = new Size(41, 13);
 			heightLabel.TabIndex = 2;
-			heightLabel.Text = IxtadorCanvas.C(39156);
+			heightLabel.Text = StringTable.Get(39156);
 			okButton.DialogResult = DialogResult.OK;
 			okButton.Location = new Point(57, 136);
-			okButton.Name = IxtadorCanvas.C(17044);
+			okButton.Name = StringTable.Get(17044);
 			okButton.Size = new Size(75, 23);
 			okButton.TabIndex = 5;
-			okButton.Text = IxtadorCanvas.C(17055);
+			okButton.Text = StringTable.Get(17055);
 			okButton.UseVisualStyleBackColor = true;
 			okButton.Click += new EventHandler(okButton_Click);
 			cancelButton.DialogResult = DialogResult.Cancel;
 			cancelButton.Location = new Point(132, 136);
-			cancelButton.Name = IxtadorCanvas.C(17060);
+			cancelButton.Name = StringTable.Get(17060);
 			cancelButton.Size = new Size(75, 23);
 			cancelButton.TabIndex = 6;
-			cancelButton.Text = IxtadorCanvas.C(17079);
+			cancelButton.Text = StringTable.Get(17079);
 			cancelButton.UseVisualStyleBackColor = true;
 			cancelButton.Click += new EventHandler(cancelButton_Click);
 			fontComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			fontComboBox.FormattingEnabled = true;
 			fontComboBox.Location = new Point(53, 13);
-			fontComboBox.Name = IxtadorCanvas.C(39171);
+			fontComboBox.Name = StringTable.Get(39171);
 			fontComboBox.Size = new Size(140, 21);
 			fontComboBox.TabIndex = 1;
 			styleComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			styleComboBox.FormattingEnabled = true;
 			styleComboBox.Location = new Point(53, 40);
-			styleComboBox.Name = IxtadorCanvas.C(39194);
+			styleComboBox.Name = StringTable.Get(39194);
 			styleComboBox.Size = new Size(92, 21);
 			styleComboBox.TabIndex = 2;
 			textTextBox.Location = new Point(53, 93);
-			textTextBox.Name = IxtadorCanvas.C(39219);
+			textTextBox.Name = StringTable.Get(39219);
 			textTextBox.Size = new Size(123, 20);
 			textTextBox.TabIndex = 4;
 			textTextBox.TextChanged += new EventHandler(textTextBox_TextChanged);
 			textLabel.AutoSize = true;
 			textLabel.Location = new Point(6, 96);
-			textLabel.Name = IxtadorCanvas.C(39234);
+			textLabel.Name = StringTable.Get(39234);
 			textLabel.Size = new Size(28, 13);
 			textLabel.TabIndex = 12;
-			textLabel.Text = IxtadorCanvas.C(12721);
+			textLabel.Text = StringTable.Get(12721);
 			errorProvider.ContainerControl = this;
 			groupBox.Controls.Add(styleLabel);
 			groupBox.Controls.Add(textTextBox);
@@ -341,7 +341,7 @@ namespace Ixtador.Forms.Cad.Dialog
 			groupBox.Controls.Add(heightTextBox);
 			groupBox.Controls.Add(fontComboBox);
 			groupBox.Location = new Point(4, 4);
-			groupBox.Name = IxtadorCanvas.C(19334);
+			groupBox.Name = StringTable.Get(19334);
 			groupBox.Size = new Size(201, 126);
 			groupBox.TabIndex = 14;
 			groupBox.TabStop = false;
@@ -352,13 +352,13 @@ namespace Ixtador.Forms.Cad.Dialog
 			heightTextBox.Maximum = 3.402823e+38f;
 			heightTextBox.MaxLength = 8;
 			heightTextBox.Minimum = -3.402823e+38f;
-			heightTextBox.Name = IxtadorCanvas.C(39249);
+			heightTextBox.Name = StringTable.Get(39249);
 			heightTextBox.Size = new Size(92, 20);
 			heightTextBox.TabIndex = 3;
-			heightTextBox.Text = IxtadorCanvas.C(21486);
+			heightTextBox.Text = StringTable.Get(21486);
 			heightTextBox.ValidBackColor = SystemColors.Window;
 			heightTextBox.Value = 1f;
-			heightTextBox.ValueFormat = IxtadorCanvas.C(13546);
+			heightTextBox.ValueFormat = StringTable.Get(13546);
 			heightTextBox.AllowEmptyText = false;
 			AcceptButton = okButton;
 			AutoScaleDimensions = new SizeF(6f, 13f);
@@ -372,10 +372,10 @@ namespace Ixtador.Forms.Cad.Dialog
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = false;
 			MinimizeBox = false;
-			Name = IxtadorCanvas.C(39276);
+			Name = StringTable.Get(39276);
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterParent;
-			Text = IxtadorCanvas.C(12721);
+			Text = StringTable.Get(12721);
 			((ISupportInitialize)errorProvider).EndInit();
 			groupBox.ResumeLayout(false);
 			groupBox.PerformLayout();
