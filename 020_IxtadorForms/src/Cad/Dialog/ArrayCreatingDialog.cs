@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms.Cad.Dialog
 {
@@ -64,43 +65,43 @@ namespace Ixtador.Forms.Cad.Dialog
 			// described by only these two corners and its centre.
 			if (radioBaseTopLeft.Checked)
 			{
-				basePoint = new IxtadorPoint(_shapeListBoundingBox.BottomLeft().X, _shapeListBoundingBox.TopRight().Y);
+				basePoint = new IxtadorPoint(_shapeListBoundingBox.BottomLeft.X, _shapeListBoundingBox.TopRight.Y);
 			}
 			else if (radioBaseTopCenter.Checked)
 			{
-				basePoint = new IxtadorPoint(_shapeListBoundingBox.Center().X, _shapeListBoundingBox.TopRight().Y);
+				basePoint = new IxtadorPoint(_shapeListBoundingBox.Center.X, _shapeListBoundingBox.TopRight.Y);
 			}
 			else if (radioBaseTopRight.Checked)
 			{
-				basePoint = new IxtadorPoint(_shapeListBoundingBox.TopRight().X, _shapeListBoundingBox.TopRight().Y);
+				basePoint = new IxtadorPoint(_shapeListBoundingBox.TopRight.X, _shapeListBoundingBox.TopRight.Y);
 			}
 			else if (radioBaseMiddleLeft.Checked)
 			{
-				basePoint = new IxtadorPoint(_shapeListBoundingBox.BottomLeft().X, _shapeListBoundingBox.Center().Y);
+				basePoint = new IxtadorPoint(_shapeListBoundingBox.BottomLeft.X, _shapeListBoundingBox.Center.Y);
 			}
 			else if (radioBaseCenter.Checked)
 			{
-				basePoint = _shapeListBoundingBox.Center();
+				basePoint = _shapeListBoundingBox.Center;
 			}
 			else if (radioBaseMiddleRight.Checked)
 			{
-				basePoint = new IxtadorPoint(_shapeListBoundingBox.TopRight().X, _shapeListBoundingBox.Center().Y);
+				basePoint = new IxtadorPoint(_shapeListBoundingBox.TopRight.X, _shapeListBoundingBox.Center.Y);
 			}
 			else if (radioBaseBottomLeft.Checked)
 			{
-				basePoint = new IxtadorPoint(_shapeListBoundingBox.BottomLeft().X, _shapeListBoundingBox.BottomLeft().Y);
+				basePoint = new IxtadorPoint(_shapeListBoundingBox.BottomLeft.X, _shapeListBoundingBox.BottomLeft.Y);
 			}
 			else if (radioBaseBottomCenter.Checked)
 			{
-				basePoint = new IxtadorPoint(_shapeListBoundingBox.Center().X, _shapeListBoundingBox.BottomLeft().Y);
+				basePoint = new IxtadorPoint(_shapeListBoundingBox.Center.X, _shapeListBoundingBox.BottomLeft.Y);
 			}
 			else if (radioBaseBottomRight.Checked)
 			{
-				basePoint = new IxtadorPoint(_shapeListBoundingBox.TopRight().X, _shapeListBoundingBox.BottomLeft().Y);
+				basePoint = new IxtadorPoint(_shapeListBoundingBox.TopRight.X, _shapeListBoundingBox.BottomLeft.Y);
 			}
 			else
 			{
-				basePoint = _shapeListBoundingBox.Center();
+				basePoint = _shapeListBoundingBox.Center;
 			}
 
 			return basePoint;
@@ -177,7 +178,7 @@ namespace Ixtador.Forms.Cad.Dialog
 			{
 				// Only the boxes of the visible array type are checked. The start angle and radius
 				// are not part of this check.
-				if (NumericTextBox.AllAreValidValues(ntxtPolarItemCount, ntxtPolarAngleBetween, ntxtPolarTotalAngle, ntxtPolarCenterX, ntxtPolarCenterY))
+				if (NumericTextBox.ValidateTextBoxes(ntxtPolarItemCount, ntxtPolarAngleBetween, ntxtPolarTotalAngle, ntxtPolarCenterX, ntxtPolarCenterY))
 				{
 					DialogResult = DialogResult.OK;
 					_valuesEnteredEventHandler?.Invoke(this, EventArgs.Empty);
@@ -191,7 +192,7 @@ namespace Ixtador.Forms.Cad.Dialog
 			}
 			else
 			{
-				if (NumericTextBox.AllAreValidValues(ntxtRectCountColumns, ntxtRectCountRows, ntxtRectSpacingColumns, ntxtRectSpacingRows, ntxtRectArrayAngle))
+				if (NumericTextBox.ValidateTextBoxes(ntxtRectCountColumns, ntxtRectCountRows, ntxtRectSpacingColumns, ntxtRectSpacingRows, ntxtRectArrayAngle))
 				{
 					DialogResult = DialogResult.OK;
 					_valuesEnteredEventHandler?.Invoke(this, EventArgs.Empty);
@@ -226,7 +227,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             if (radioComputeAngleBetween.Checked)
             {
-                if (NumericTextBox.AllAreValidValues(ntxtPolarItemCount, ntxtPolarTotalAngle))
+                if (NumericTextBox.ValidateTextBoxes(ntxtPolarItemCount, ntxtPolarTotalAngle))
                 {
                     // Total angle divided by count, for example 360 / 5 = 72 degrees between
                     // items. The item count box has a minimum of 1, so a valid count is never zero
@@ -238,7 +239,7 @@ namespace Ixtador.Forms.Cad.Dialog
             {
                 // A zero angle between items would divide by zero, so the item count keeps its old
                 // value until a non-zero angle is entered.
-                if (NumericTextBox.AllAreValidValues(ntxtPolarAngleBetween, ntxtPolarTotalAngle) && ntxtPolarAngleBetween.Value != 0)
+                if (NumericTextBox.ValidateTextBoxes(ntxtPolarAngleBetween, ntxtPolarTotalAngle) && ntxtPolarAngleBetween.Value != 0)
                 {
                     // Truncates toward zero before taking the absolute value, so 360 / 70 = 5.14
                     // gives 5 items and -360 / 70 gives 5 too. The sign is dropped here, and the
@@ -250,7 +251,7 @@ namespace Ixtador.Forms.Cad.Dialog
             }
             else if (radioComputeTotalAngle.Checked)
             {
-                if (NumericTextBox.AllAreValidValues(ntxtPolarAngleBetween, ntxtPolarItemCount))
+                if (NumericTextBox.ValidateTextBoxes(ntxtPolarAngleBetween, ntxtPolarItemCount))
                 {
                     ntxtPolarTotalAngle.Value = ntxtPolarAngleBetween.Value * ntxtPolarItemCount.Value;
                 }
@@ -262,15 +263,10 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         private bool FinalizePolarValues(NumericTextBox changedTextBox)
         {
-            // Limits are adjusted before the validity checks below so that those checks see the
-            // current minimum and maximum of each box.
-            NumericTextBox.AdjustValueMinsAndMaxes(ntxtPolarItemCount);
-            NumericTextBox.AdjustValueMinsAndMaxes(ntxtPolarTotalAngle);
-            NumericTextBox.AdjustValueMinsAndMaxes(ntxtPolarAngleBetween);
             bool hasUpdated = false;
             if (radioComputeAngleBetween.Checked)
             {
-                if (NumericTextBox.AllAreValidValues(ntxtPolarItemCount, ntxtPolarTotalAngle))
+                if (NumericTextBox.ValidateTextBoxes(ntxtPolarItemCount, ntxtPolarTotalAngle))
                 {
                     hasUpdated = true;
                     ntxtPolarAngleBetween.Value = ntxtPolarTotalAngle.Value / ntxtPolarItemCount.Value;
@@ -278,7 +274,7 @@ namespace Ixtador.Forms.Cad.Dialog
             }
             else if (radioComputeItemCount.Checked)
             {
-                if (NumericTextBox.AllAreValidValues(ntxtPolarAngleBetween, ntxtPolarTotalAngle) && ntxtPolarAngleBetween.Value != 0)
+                if (NumericTextBox.ValidateTextBoxes(ntxtPolarAngleBetween, ntxtPolarTotalAngle) && ntxtPolarAngleBetween.Value != 0)
                 {            
                     hasUpdated = true;
                     ntxtPolarItemCount.Value =
@@ -287,7 +283,7 @@ namespace Ixtador.Forms.Cad.Dialog
             }
             else if (radioComputeTotalAngle.Checked)
             {
-                if (NumericTextBox.AllAreValidValues(ntxtPolarAngleBetween, ntxtPolarItemCount))
+                if (NumericTextBox.ValidateTextBoxes(ntxtPolarAngleBetween, ntxtPolarItemCount))
                 {
                     // The product can leave the ±360 range of the total angle box, for example 72
                     // * 6 = 432. In that case the box keeps its old value and a warning is shown
@@ -300,7 +296,7 @@ namespace Ixtador.Forms.Cad.Dialog
                     }
                     else
                     {
-                        GuiUtils.ShowIgnorableWarning(changedTextBox, string.Format(CultureInfo.CurrentCulture, StringTable.Get(39309), (object)ntxtPolarTotalAngle.Minimum, (object)ntxtPolarTotalAngle.Maximum));
+                        changedTextBox.ShowError(string.Format(CultureInfo.CurrentCulture, StringTable.Get(39309), (object)ntxtPolarTotalAngle.Minimum, (object)ntxtPolarTotalAngle.Maximum));
                     }
                 }
             }
@@ -467,7 +463,7 @@ namespace Ixtador.Forms.Cad.Dialog
 		private float GetPolarAngle()
         {
             IxtadorPoint basePoint = GetBasePoint();
-            return Maths.GetAngle(ntxtPolarCenterX.Value, ntxtPolarCenterY.Value, basePoint.X, basePoint.Y);
+            return PointUtil.DirectionAngleTo(ntxtPolarCenterX.Value, ntxtPolarCenterY.Value, basePoint.X, basePoint.Y);
         }
 
         /// <summary>
@@ -480,16 +476,16 @@ namespace Ixtador.Forms.Cad.Dialog
 
         private void SetLowerUpperBounds(IActionReceiver actReceiver)
         {
-            // Centre and radius limits follow the paper scale factor, which replaces the
+            // Centre and radius limits follow the value boxes' maximum, which replaces the
             // float-wide limits set in the designer.
-            ntxtPolarCenterX.Minimum = -actReceiver.CoordinateTransformer.PaperScaleFactor;
-            ntxtPolarCenterX.Maximum = actReceiver.CoordinateTransformer.PaperScaleFactor;
+            ntxtPolarCenterX.Minimum = -actReceiver.Environment.OnscreenValueBoxesMaxValue;
+            ntxtPolarCenterX.Maximum = actReceiver.Environment.OnscreenValueBoxesMaxValue;
 
-            ntxtPolarCenterY.Minimum = -actReceiver.CoordinateTransformer.PaperScaleFactor;
-            ntxtPolarCenterY.Maximum = actReceiver.CoordinateTransformer.PaperScaleFactor;
+            ntxtPolarCenterY.Minimum = -actReceiver.Environment.OnscreenValueBoxesMaxValue;
+            ntxtPolarCenterY.Maximum = actReceiver.Environment.OnscreenValueBoxesMaxValue;
 
-            nnPolarRadius.Minimum = -actReceiver.CoordinateTransformer.PaperScaleFactor;
-            nnPolarRadius.Maximum = actReceiver.CoordinateTransformer.PaperScaleFactor;
+            nnPolarRadius.Minimum = -actReceiver.Environment.OnscreenValueBoxesMaxValue;
+            nnPolarRadius.Maximum = actReceiver.Environment.OnscreenValueBoxesMaxValue;
 
             ntxtPolarItemCount.Minimum = 1f;
             ntxtPolarItemCount.Maximum = 1000f;
@@ -515,11 +511,11 @@ namespace Ixtador.Forms.Cad.Dialog
 
             // The negative limit for spacing is ten thousand times smaller than the positive
             // limit, so spacing can only be slightly negative.
-            ntxtRectSpacingRows.Minimum = -actReceiver.CoordinateTransformer.PaperScaleFactor / 10000f;
-            ntxtRectSpacingRows.Maximum = actReceiver.CoordinateTransformer.PaperScaleFactor;
+            ntxtRectSpacingRows.Minimum = -actReceiver.Environment.OnscreenValueBoxesMaxValue / 10000f;
+            ntxtRectSpacingRows.Maximum = actReceiver.Environment.OnscreenValueBoxesMaxValue;
 
-            ntxtRectSpacingColumns.Minimum = -actReceiver.CoordinateTransformer.PaperScaleFactor / 10000f;
-            ntxtRectSpacingColumns.Maximum = actReceiver.CoordinateTransformer.PaperScaleFactor;
+            ntxtRectSpacingColumns.Minimum = -actReceiver.Environment.OnscreenValueBoxesMaxValue / 10000f;
+            ntxtRectSpacingColumns.Maximum = actReceiver.Environment.OnscreenValueBoxesMaxValue;
         }
 
 
@@ -549,7 +545,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // The bounding box must be built before any call to GetBasePoint, because every base
             // point option reads from it.
             _shapeListBoundingBox = new IxtadorRectangle();
-            GeometryTools.DetermineListBoundingBox(shapeList, _shapeListBoundingBox);
+            ShapeUtil.Boundary(shapeList, _shapeListBoundingBox);
 
             IxtadorPoint basePoint = GetBasePoint();
             // The circle centre starts on the base point, so the radius starts at 0 and the start
@@ -688,7 +684,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public void ShowForm()
         {
-            _actReceiver.ShowCanvasDialog(this);
+            _actReceiver.ShowDialog(this);
         }
 
         /// <summary>
