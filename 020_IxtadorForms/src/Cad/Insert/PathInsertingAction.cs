@@ -2,6 +2,7 @@ using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.Factory;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -100,9 +101,9 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void HdInputFirstComplete(Object sender, ActionResultEventArgs e)
         {
-            actionReceiver.RemoveInputField(inputStart);
+            actionReceiver.RemoveAction(inputStart);
 
-            if (!e.IsCancelEvent())
+            if (!e.Cancelled)
             {
                 currentPhase = Phase.KeepLine;
                 ptnext = new List<IxtadorPoint>();
@@ -111,19 +112,19 @@ namespace Ixtador.Forms.Cad.Insert
                 ptnext.Add(inputStart.Point.Clone());
 
                 //次の入力受付を初期化（右クリックは含まない）
-                inputNext = new PointGettingAction(actionReceiver);
-                inputNext.Message = actionReceiver.GetText(GetText(4361));
-                inputNext.InputCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
-                actionReceiver.AddInputField(inputNext);
-                inputNext.Attach(actionReceiver);
+                inputNext = actionReceiver.CreatePointGettingAction();
+                inputNext.Tooltip = actionReceiver.GetLocalizeString(StringTable.Get(4361));
+                inputNext.ActionCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
+                actionReceiver.PushAction(inputNext);
+                inputNext.Initialize(actionReceiver);
             }
         }
 
         private void HdInputNextComplete(Object sender, ActionResultEventArgs e)
         {
-            actionReceiver.RemoveInputField(inputNext);
+            actionReceiver.RemoveAction(inputNext);
 
-            if (!e.IsCancelEvent())
+            if (!e.Cancelled)
             {
                 var pt = inputNext.Point;
                 if (currentPhase == Phase.KeepLine)
@@ -139,11 +140,11 @@ namespace Ixtador.Forms.Cad.Insert
                     }
 
                     //次の入力受付を初期化（右クリックは含まない）
-                    inputNext = new PointGettingAction(actionReceiver);
-                    inputNext.Message = actionReceiver.GetText(GetText(4361));
-                    inputNext.InputCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
-                    actionReceiver.AddInputField(inputNext);
-                    inputNext.Attach(actionReceiver);
+                    inputNext = actionReceiver.CreatePointGettingAction();
+                    inputNext.Tooltip = actionReceiver.GetLocalizeString(StringTable.Get(4361));
+                    inputNext.ActionCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
+                    actionReceiver.PushAction(inputNext);
+                    inputNext.Initialize(actionReceiver);
                     return;
                 }
 
@@ -162,7 +163,7 @@ namespace Ixtador.Forms.Cad.Insert
                         IxtadorPoint refpoint = null;
                         if (dispSubpaths.Count > 0)
                         {
-                            refpoint = dispSubpaths[dispSubpaths.Count - 1].GetLastPoint();
+                            refpoint = dispSubpaths[dispSubpaths.Count - 1].SubpathEndPoint;
                         }
                         else
                         {
@@ -182,19 +183,19 @@ namespace Ixtador.Forms.Cad.Insert
 
                                 // The new incoming tangent is taken at the arc's end, so a
                                 // following arc continues smoothly from it.
-                                inputNoSubPath.Gradient = ellipticalArc.GetBackwardDirectionOnStartPoint(inputNoSubPath.Point1);
-                                inputNoSubPath.Point1.UpdatePoint(ellipticalArc.GetLastPoint());
-                                inputNoSubPath.Point2.UpdatePoint(ellipticalArc.GetLastPoint());
+                                inputNoSubPath.Gradient = ellipticalArc.GetTangentDirectionAtEndPoint(inputNoSubPath.Point1);
+                                inputNoSubPath.Point1.UpdatePoint(ellipticalArc.SubpathEndPoint);
+                                inputNoSubPath.Point2.UpdatePoint(ellipticalArc.SubpathEndPoint);
                             }
                         }
                     }
 
                     //入力受付を初期化（右クリックは含まない）
-                    inputNext = new PointGettingAction(actionReceiver);
-                    inputNext.InputCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
-                    inputNext.Message = actionReceiver.GetText(GetText(4011));
-                    inputNext.Attach(actionReceiver);
-                    actionReceiver.AddInputField(inputNext);
+                    inputNext = actionReceiver.CreatePointGettingAction();
+                    inputNext.ActionCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
+                    inputNext.Tooltip = actionReceiver.GetLocalizeString(StringTable.Get(4011));
+                    inputNext.Initialize(actionReceiver);
+                    actionReceiver.PushAction(inputNext);
                     return;
                 }
 
@@ -211,11 +212,11 @@ namespace Ixtador.Forms.Cad.Insert
                         inputPolyCurve.Point4.UpdatePoint(point);
 
                         //入力受付を初期化（右クリックは含まない）
-                        inputNext = new PointGettingAction(actionReceiver);
-                        inputNext.InputCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
-                        inputNext.Message = actionReceiver.GetText(GetText(4167));
-                        inputNext.Attach(actionReceiver);
-                        actionReceiver.AddInputField(inputNext);
+                        inputNext = actionReceiver.CreatePointGettingAction();
+                        inputNext.ActionCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
+                        inputNext.Tooltip = actionReceiver.GetLocalizeString(StringTable.Get(4167));
+                        inputNext.Initialize(actionReceiver);
+                        actionReceiver.PushAction(inputNext);
                         return;
                     }
 
@@ -241,7 +242,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (currentPhase == Phase.KeepLine || currentPhase == Phase.FirstCurve)
             {
-                inputNext.Detach();
+                inputNext.Terminate();
             }
             else if (currentPhase == Phase.FirstCurveKeepP)
             {
@@ -249,12 +250,12 @@ namespace Ixtador.Forms.Cad.Insert
                 // nothing to detach.
                 if (inputPolyCurve.EditMode == EditMode.None || inputPolyCurve.EditMode == EditMode.Start)
                 {
-                    inputNext.Detach();
+                    inputNext.Terminate();
                 }
             }
             else if (currentPhase == Phase.Start)
             {
-                inputStart.Detach();
+                inputStart.Terminate();
             }
 
             EndAction();
@@ -268,12 +269,12 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void OnContextMenu1(Object sender, EventArgs e)
         {
-            inputNext.Detach();
+            inputNext.Terminate();
             // Restarting line mode begins a new polyline at the current end of the path.
             ptnext = new List<IxtadorPoint>();
             if (dispSubpaths.Count > 0)
             {
-                ptnext.Add(dispSubpaths[dispSubpaths.Count - 1].GetLastPoint().Clone());
+                ptnext.Add(dispSubpaths[dispSubpaths.Count - 1].SubpathEndPoint.Clone());
             }
             else
             {
@@ -282,16 +283,16 @@ namespace Ixtador.Forms.Cad.Insert
 
             currentPhase = Phase.KeepLine;
 
-            inputNext = new PointGettingAction();
-            inputNext.InputCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
-            inputNext.Message = actionReceiver.GetText(GetText(4361));
-            inputNext.Attach(actionReceiver);
-            actionReceiver.AddInputField(inputNext);
+            inputNext = actionReceiver.CreatePointGettingAction();
+            inputNext.ActionCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
+            inputNext.Tooltip = actionReceiver.GetLocalizeString(StringTable.Get(4361));
+            inputNext.Initialize(actionReceiver);
+            actionReceiver.PushAction(inputNext);
         }
 
         private void OnContextMenu2(Object sender, EventArgs e)
         {
-            inputNext.Detach();
+            inputNext.Terminate();
 
             //現在のLineをdispSubpathsの最後に登録
             if (currentPhase == Phase.KeepLine)
@@ -314,41 +315,41 @@ namespace Ixtador.Forms.Cad.Insert
             // the tangent defaults to 0.
             if (dispSubpaths.Count > 1)
             {
-                inputNoSubPath.Gradient = dispSubpaths[dispSubpaths.Count - 1].GetBackwardDirectionOnStartPoint(
-                    dispSubpaths[dispSubpaths.Count - 2].GetLastPoint());
-                inputNoSubPath.Point1 = IxtadorObjectUtil.CreatePoint();
-                inputNoSubPath.Point2 = IxtadorObjectUtil.CreatePoint();
-                inputNoSubPath.Point1.UpdatePoint(dispSubpaths[dispSubpaths.Count - 1].GetLastPoint());
+                inputNoSubPath.Gradient = dispSubpaths[dispSubpaths.Count - 1].GetTangentDirectionAtEndPoint(
+                    dispSubpaths[dispSubpaths.Count - 2].SubpathEndPoint);
+                inputNoSubPath.Point1 = new IxtadorPoint();
+                inputNoSubPath.Point2 = new IxtadorPoint();
+                inputNoSubPath.Point1.UpdatePoint(dispSubpaths[dispSubpaths.Count - 1].SubpathEndPoint);
                 inputNoSubPath.Point2.UpdatePoint(mousePoint);
             }
             else if (dispSubpaths.Count == 1)
             {
-                inputNoSubPath.Gradient = dispSubpaths[dispSubpaths.Count - 1].GetBackwardDirectionOnStartPoint(
+                inputNoSubPath.Gradient = dispSubpaths[dispSubpaths.Count - 1].GetTangentDirectionAtEndPoint(
                     inputStart.Point);
-                inputNoSubPath.Point1 = IxtadorObjectUtil.CreatePoint();
-                inputNoSubPath.Point2 = IxtadorObjectUtil.CreatePoint();
-                inputNoSubPath.Point1.UpdatePoint(dispSubpaths[dispSubpaths.Count - 1].GetLastPoint());
+                inputNoSubPath.Point1 = new IxtadorPoint();
+                inputNoSubPath.Point2 = new IxtadorPoint();
+                inputNoSubPath.Point1.UpdatePoint(dispSubpaths[dispSubpaths.Count - 1].SubpathEndPoint);
                 inputNoSubPath.Point2.UpdatePoint(mousePoint);
             }
             else
             {
                 inputNoSubPath.Gradient = 0;
-                inputNoSubPath.Point1 = IxtadorObjectUtil.CreatePoint();
-                inputNoSubPath.Point2 = IxtadorObjectUtil.CreatePoint();
+                inputNoSubPath.Point1 = new IxtadorPoint();
+                inputNoSubPath.Point2 = new IxtadorPoint();
                 inputNoSubPath.Point1.UpdatePoint(inputStart.Point);
                 inputNoSubPath.Point2.UpdatePoint(mousePoint);
             }
 
-            inputNext = new PointGettingAction(actionReceiver);
-            inputNext.InputCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
-            inputNext.Message = actionReceiver.GetText(GetText(4011));
-            inputNext.Attach(actionReceiver);
-            actionReceiver.AddInputField(inputNext);
+            inputNext = actionReceiver.CreatePointGettingAction();
+            inputNext.ActionCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
+            inputNext.Tooltip = actionReceiver.GetLocalizeString(StringTable.Get(4011));
+            inputNext.Initialize(actionReceiver);
+            actionReceiver.PushAction(inputNext);
         }
 
         private void OnContextMenu3(Object sender, EventArgs e)
         {
-            inputNext.Detach();
+            inputNext.Terminate();
 
             //現在のLineをdispSubpathsの最後に登録
             if (currentPhase == Phase.KeepLine)
@@ -366,15 +367,15 @@ namespace Ixtador.Forms.Cad.Insert
 
             if (dispSubpaths.Count > 1)
             {
-                inputPolyCurve.Gradient = dispSubpaths[dispSubpaths.Count - 1].GetBackwardDirectionOnStartPoint(
-                    dispSubpaths[dispSubpaths.Count - 2].GetLastPoint());
-                inputPolyCurve.Point1 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point2 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point3 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point4 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point5 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point6 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point1.UpdatePoint(dispSubpaths[dispSubpaths.Count - 1].GetLastPoint());
+                inputPolyCurve.Gradient = dispSubpaths[dispSubpaths.Count - 1].GetTangentDirectionAtEndPoint(
+                    dispSubpaths[dispSubpaths.Count - 2].SubpathEndPoint);
+                inputPolyCurve.Point1 = new IxtadorPoint();
+                inputPolyCurve.Point2 = new IxtadorPoint();
+                inputPolyCurve.Point3 = new IxtadorPoint();
+                inputPolyCurve.Point4 = new IxtadorPoint();
+                inputPolyCurve.Point5 = new IxtadorPoint();
+                inputPolyCurve.Point6 = new IxtadorPoint();
+                inputPolyCurve.Point1.UpdatePoint(dispSubpaths[dispSubpaths.Count - 1].SubpathEndPoint);
                 inputPolyCurve.Point3.UpdatePoint(mousePoint);
                 inputPolyCurve.Point2.UpdatePoint(mousePoint);
                 inputPolyCurve.Point4.UpdatePoint(mousePoint);
@@ -384,15 +385,15 @@ namespace Ixtador.Forms.Cad.Insert
             }
             else if (dispSubpaths.Count == 1)
             {
-                inputPolyCurve.Gradient = dispSubpaths[dispSubpaths.Count - 1].GetBackwardDirectionOnStartPoint(
+                inputPolyCurve.Gradient = dispSubpaths[dispSubpaths.Count - 1].GetTangentDirectionAtEndPoint(
                     inputStart.Point);
-                inputPolyCurve.Point1 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point2 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point3 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point4 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point5 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point6 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point1.UpdatePoint(dispSubpaths[dispSubpaths.Count - 1].GetLastPoint());
+                inputPolyCurve.Point1 = new IxtadorPoint();
+                inputPolyCurve.Point2 = new IxtadorPoint();
+                inputPolyCurve.Point3 = new IxtadorPoint();
+                inputPolyCurve.Point4 = new IxtadorPoint();
+                inputPolyCurve.Point5 = new IxtadorPoint();
+                inputPolyCurve.Point6 = new IxtadorPoint();
+                inputPolyCurve.Point1.UpdatePoint(dispSubpaths[dispSubpaths.Count - 1].SubpathEndPoint);
                 inputPolyCurve.Point3.UpdatePoint(mousePoint);
                 inputPolyCurve.Point2.UpdatePoint(mousePoint);
                 inputPolyCurve.Point4.UpdatePoint(mousePoint);
@@ -403,12 +404,12 @@ namespace Ixtador.Forms.Cad.Insert
             else
             {
                 inputPolyCurve.Gradient = 0;
-                inputPolyCurve.Point1 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point2 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point3 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point4 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point5 = IxtadorObjectUtil.CreatePoint();
-                inputPolyCurve.Point6 = IxtadorObjectUtil.CreatePoint();
+                inputPolyCurve.Point1 = new IxtadorPoint();
+                inputPolyCurve.Point2 = new IxtadorPoint();
+                inputPolyCurve.Point3 = new IxtadorPoint();
+                inputPolyCurve.Point4 = new IxtadorPoint();
+                inputPolyCurve.Point5 = new IxtadorPoint();
+                inputPolyCurve.Point6 = new IxtadorPoint();
                 inputPolyCurve.Point1.UpdatePoint(inputStart.Point);
                 inputPolyCurve.Point3.UpdatePoint(mousePoint);
                 inputPolyCurve.Point2.UpdatePoint(mousePoint);
@@ -418,17 +419,17 @@ namespace Ixtador.Forms.Cad.Insert
                 inputPolyCurve.EditMode = EditMode.None;
             }
 
-            inputNext = new PointGettingAction();
-            inputNext.InputCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
-            inputNext.Message = actionReceiver.GetText(GetText(4072));
-            inputNext.Attach(actionReceiver);
-            actionReceiver.AddInputField(inputNext);
+            inputNext = actionReceiver.CreatePointGettingAction();
+            inputNext.ActionCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
+            inputNext.Tooltip = actionReceiver.GetLocalizeString(StringTable.Get(4072));
+            inputNext.Initialize(actionReceiver);
+            actionReceiver.PushAction(inputNext);
         }
 
         private void OnDrawing(IShapeDraw graphics)
         {
-            int actionColorKey = actionReceiver.GetViewInformation().ActionKeyLightingColorId;
-            float penWidth = actionReceiver.GetPenWidth(actionReceiver.GetViewInformation().EffectiveScale);
+            int actionColorKey = actionReceiver.Environment.EditableHotspotColor;
+            float penWidth = actionReceiver.DistanceToReal(actionReceiver.Environment.HotspotPixelSize);
             if (currentPhase == Phase.KeepLine)
             {
                 //前回のマウスポインタまで確定した線を引いておく
@@ -437,7 +438,7 @@ namespace Ixtador.Forms.Cad.Insert
                     var points = new IxtadorPoint[ptnext.Count + 2];
                     if (dispSubpaths.Count > 0)
                     {
-                        points[0] = dispSubpaths[dispSubpaths.Count - 1].GetLastPoint();
+                        points[0] = dispSubpaths[dispSubpaths.Count - 1].SubpathEndPoint;
                     }
                     else
                     {
@@ -474,20 +475,18 @@ namespace Ixtador.Forms.Cad.Insert
                     inputPolyCurve.Point4, inputPolyCurve.Point2);
 
                 //制御線
-                graphics.BeginFigure();
                 graphics.DrawLine(inputPolyCurve.Point5, inputPolyCurve.Point3);
                 graphics.DrawLine(inputPolyCurve.Point4, inputPolyCurve.Point6);
-                graphics.CloseFigure();
 
-                graphics.DrawMarker(inputPolyCurve.Point1.X, inputPolyCurve.Point1.Y, penWidth, actionColorKey);
-                graphics.DrawMarker(inputPolyCurve.Point3.X, inputPolyCurve.Point3.Y, penWidth, actionColorKey);
+                graphics.DrawHotspot(inputPolyCurve.Point1.X, inputPolyCurve.Point1.Y, penWidth, actionColorKey);
+                graphics.DrawHotspot(inputPolyCurve.Point3.X, inputPolyCurve.Point3.Y, penWidth, actionColorKey);
                 if (inputPolyCurve.EditMode == EditMode.Start)
                 {
-                    graphics.DrawMarker(inputPolyCurve.Point2.X, inputPolyCurve.Point2.Y, penWidth, actionColorKey);
+                    graphics.DrawHotspot(inputPolyCurve.Point2.X, inputPolyCurve.Point2.Y, penWidth, actionColorKey);
                 }
-                graphics.DrawMarker(inputPolyCurve.Point4.X, inputPolyCurve.Point4.Y, penWidth, actionColorKey);
-                graphics.DrawMarker(inputPolyCurve.Point5.X, inputPolyCurve.Point5.Y, penWidth, actionColorKey);
-                graphics.DrawMarker(inputPolyCurve.Point6.X, inputPolyCurve.Point6.Y, penWidth, actionColorKey);
+                graphics.DrawHotspot(inputPolyCurve.Point4.X, inputPolyCurve.Point4.Y, penWidth, actionColorKey);
+                graphics.DrawHotspot(inputPolyCurve.Point5.X, inputPolyCurve.Point5.Y, penWidth, actionColorKey);
+                graphics.DrawHotspot(inputPolyCurve.Point6.X, inputPolyCurve.Point6.Y, penWidth, actionColorKey);
             }
         }
 
@@ -512,25 +511,25 @@ namespace Ixtador.Forms.Cad.Insert
             // calls.
             if ((Control.ModifierKeys & Keys.Shift) == Keys.Shift)
             {
-                direction = IxtadorMathUtil.Normalize(gradient + (float)Math.PI);
+                direction = MathUtil.GetAngleInZeroTo2PI(gradient + (float)Math.PI);
             }
 
             if (!startPoint.EqualPoint(endPoint))
             {
-                float forward = startPoint.GetDirection(endPoint);
-                float backward = endPoint.GetDirection(startPoint);
+                float forward = startPoint.AngleTo(endPoint);
+                float backward = endPoint.AngleTo(startPoint);
                 // The tolerance is 0.02 degrees, converted to radians.
-                float tolerance = (float)IxtadorMathUtil.ToRadian(0.02f);
+                float tolerance = (float)MathUtil.ToRadians(0.02f);
                 // There is no arc when the tangent points straight along the chord, in either
                 // direction. The center would be at infinity, so both cases return false and leave
                 // the out values at zero with center null.
-                if (!IxtadorMathUtil.IsEqualAngle(direction, backward, tolerance))
+                if (!MathUtil.AngleEq(direction, backward, tolerance))
                 {
-                    if (!IxtadorMathUtil.IsEqualAngle(direction, forward, tolerance))
+                    if (!MathUtil.AngleEq(direction, forward, tolerance))
                     {
                         result = true;
                         float halfAngle = -direction;
-                        float halfChord = startPoint.GetDistance(endPoint) / 2f;
+                        float halfChord = startPoint.DistanceTo(endPoint) / 2f;
                         float chordAngle = (float)Math.Atan2(endPoint.Y - startPoint.Y, endPoint.X - startPoint.X);
                         float tangent = direction;
                         // The tangent is brought into [-π, π) so that it can be compared with the
@@ -585,8 +584,8 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         public void Draw(IShapeDraw graphics)
         {
-            int colorKey = actionReceiver.GetViewInformation().ActionLightingColorId;
-            graphics.SetLight(colorKey);
+            int colorKey = actionReceiver.Environment.InsertingShapeColor;
+            graphics.SetDrawingColor(colorKey);
 
             int index = 0;
             while (index < dispSubpaths.Count)
@@ -596,11 +595,11 @@ namespace Ixtador.Forms.Cad.Insert
                 // previous subpath's end, and the first from the path start.
                 if (index == 0)
                 {
-                    shape = dispSubpaths[index].CreateShape(inputStart.Point);
+                    shape = dispSubpaths[index].GetShape(inputStart.Point);
                 }
                 else
                 {
-                    shape = dispSubpaths[index].CreateShape(dispSubpaths[index - 1].GetLastPoint());
+                    shape = dispSubpaths[index].GetShape(dispSubpaths[index - 1].SubpathEndPoint);
                 }
                 graphics.DrawShape(shape);
                 index++;
@@ -612,8 +611,8 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 if (inputPolyCurve.EditMode == EditMode.End)
                 {
-                    float offset = actionReceiver.GetPenWidth(10f);
-                    canvasTooltip.DrawCanvasTooltip(graphics, inputPolyCurve.Point4.X + offset, inputPolyCurve.Point4.Y - offset);
+                    float offset = actionReceiver.DistanceToReal(10f);
+                    canvasTooltip.Show(graphics, inputPolyCurve.Point4.X + offset, inputPolyCurve.Point4.Y - offset);
                 }
             }
         }
@@ -625,39 +624,39 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (menus == null)
             {
-                throw new ArgumentNullException(GetText(27424));
+                throw new ArgumentNullException(StringTable.Get(27424));
             }
 
             if (contextMenuRoot == null)
             {
-                contextMenuRoot = ContextMenuItemInfo.CreateToolButtonMenuInfo(GetText(30935),
-                    GetText(30978),
+                contextMenuRoot = new ContextMenuItemInfo(StringTable.Get(30935),
+                    StringTable.Get(30978),
                     OnContextMenuEnd);
-                contextMenuRoot.Icon = ExchangeIcons.TubeInPutting;
+                contextMenuRoot.Image = Properties.Resources.EndPolyline;
             }
 
             if (contextMenuPlo == null)
             {
-                contextMenuPlo = ContextMenuItemInfo.CreateToolButtonMenuInfo(GetText(30995),
-                    GetText(13770),
+                contextMenuPlo = new ContextMenuItemInfo(StringTable.Get(30995),
+                    StringTable.Get(13770),
                     OnContextMenu1);
-                contextMenuPlo.Icon = ExchangeIcons.PolylineCurvePlod;
+                contextMenuPlo.Image = Properties.Resources.PolylineIcon;
             }
 
             if (contextMenuBes == null)
             {
-                contextMenuBes = ContextMenuItemInfo.CreateToolButtonMenuInfo(GetText(31040),
-                    GetText(31075),
+                contextMenuBes = new ContextMenuItemInfo(StringTable.Get(31040),
+                    StringTable.Get(31075),
                     OnContextMenu2);
-                contextMenuBes.Icon = ExchangeIcons.PolylineCurveCres;
+                contextMenuBes.Image = Properties.Resources.ArcIcon;
             }
 
             if (contextMenuPer == null)
             {
-                contextMenuPer = ContextMenuItemInfo.CreateToolButtonMenuInfo(GetText(31082),
-                    GetText(31123),
+                contextMenuPer = new ContextMenuItemInfo(StringTable.Get(31082),
+                    StringTable.Get(31123),
                     OnContextMenu3);
-                contextMenuPer.Icon = ExchangeIcons.CalculationPoint;
+                contextMenuPer.Image = Properties.Resources.BezierPathIcon;
             }
 
             // The menu lists only the modes other than the current one, plus the finish item.
@@ -687,24 +686,24 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(GetText(14074));
+                throw new ArgumentNullException(StringTable.Get(14074));
             }
 
             actionReceiver = actReceiver;
             dispSubpaths = new List<Subpath>();
-            mousePoint = IxtadorObjectUtil.CreatePoint();
+            mousePoint = new IxtadorPoint();
 
             currentPhase = Phase.Start;
 
-            inputStart = new PointGettingAction(actionReceiver);
-            inputStart.Message = actionReceiver.GetText(GetText(4432));
-            inputStart.InputCompleted += new EventHandler<ActionResultEventArgs>(HdInputFirstComplete);
-            actionReceiver.AddInputField(inputStart);
-            inputStart.Attach(actionReceiver);
+            inputStart = actionReceiver.CreatePointGettingAction();
+            inputStart.Tooltip = actionReceiver.GetLocalizeString(StringTable.Get(4432));
+            inputStart.ActionCompleted += new EventHandler<ActionResultEventArgs>(HdInputFirstComplete);
+            actionReceiver.PushAction(inputStart);
+            inputStart.Initialize(actionReceiver);
 
-            canvasTooltip = ShapeCommonUtil.CreateCanvasTooltip();
-            canvasTooltip.Text = actionReceiver.GetText(GetText(4264));
-            canvasTooltip.CanvasTooltipAttach(actReceiver);
+            canvasTooltip = new CanvasTooltip();
+            canvasTooltip.Tooltip = actionReceiver.GetLocalizeString(StringTable.Get(4264));
+            canvasTooltip.Initialize(actReceiver);
         }
 
         /// <summary>
@@ -714,25 +713,25 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(GetText(27359));
+                throw new ArgumentNullException(StringTable.Get(27359));
             }
 
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 if (currentPhase == Phase.KeepLine || currentPhase == Phase.FirstCurve)
                 {
-                    inputNext.Detach();
+                    inputNext.Terminate();
                 }
                 else if (currentPhase == Phase.FirstCurveKeepP)
                 {
                     if (inputPolyCurve.EditMode == EditMode.None || inputPolyCurve.EditMode == EditMode.Start)
                     {
-                        inputNext.Detach();
+                        inputNext.Terminate();
                     }
                 }
                 else if (currentPhase == Phase.Start)
                 {
-                    inputStart.Detach();
+                    inputStart.Terminate();
                 }
 
                 EndAction();
@@ -757,7 +756,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(GetText(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
 
             mousePoint.X = mouseEventArgs.X;
@@ -765,7 +764,7 @@ namespace Ixtador.Forms.Cad.Insert
 
             if (mouseEventArgs.Button == MouseButtons.Left)
             {
-                mouseEventArgs.AdditionalInputMouseDone = true;
+                mouseEventArgs.Handled = true;
             }
         }
 
@@ -776,7 +775,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(GetText(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
 
             mousePoint.X = mouseEventArgs.X;
@@ -812,17 +811,17 @@ namespace Ixtador.Forms.Cad.Insert
                     var rp1 = inputPolyCurve.Point2;
                     var rp2 = inputPolyCurve.Point4;
 
-                    var angle = rp2.GetDirection(rp1);
-                    var dist = rp1.GetDistance(rp2);
+                    var angle = rp2.AngleTo(rp1);
+                    var dist = rp1.DistanceTo(rp2);
 
                     inputPolyCurve.Point6.X = (float)(rp1.X + dist * Math.Cos(angle));
                     inputPolyCurve.Point6.Y = (float)(rp1.Y + dist * Math.Sin(angle));
 
-                    canvasTooltip.UpdateCanvasTooltip = true;
+                    canvasTooltip.Visible = true;
                 }
             }
 
-            mouseEventArgs.AdditionalInputMouseDone = true;
+            mouseEventArgs.Handled = true;
 
             //描画処理
             actionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
@@ -835,14 +834,14 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(GetText(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
 
             // Only in End mode does releasing the mouse commit a Bezier segment. The drag between
             // the second click and the release sets the end handle.
             if (currentPhase == Phase.FirstCurveKeepP && inputPolyCurve.EditMode == EditMode.End)
             {
-                canvasTooltip.UpdateCanvasTooltip = false;
+                canvasTooltip.Visible = false;
 
                 mousePoint.X = mouseEventArgs.X;
                 mousePoint.Y = mouseEventArgs.Y;
@@ -854,7 +853,7 @@ namespace Ixtador.Forms.Cad.Insert
                     var polycurve = new BezierSubpath(inputPolyCurve.Point1, inputPolyCurve.Point3,
                         inputPolyCurve.Point4, inputPolyCurve.Point2);
 
-                    polycurve.CurveConnection = BezierConnectionMode.FirstPoint;
+                    polycurve.EndConnectionMode = BezierConnectionMode.Smooth;
 
                     dispSubpaths.Add(polycurve);
                 }
@@ -865,9 +864,9 @@ namespace Ixtador.Forms.Cad.Insert
                 inputPolyCurve.EditMode = EditMode.Start;
                 var rp1 = inputPolyCurve.Point2;
                 var rp2 = inputPolyCurve.Point4;
-                var rp3 = IxtadorObjectUtil.CreatePoint();
-                var angle = rp2.GetDirection(rp1);
-                var dist = rp1.GetDistance(rp2);
+                var rp3 = new IxtadorPoint();
+                var angle = rp2.AngleTo(rp1);
+                var dist = rp1.DistanceTo(rp2);
                 rp3.X = (float)(rp1.X + dist * Math.Cos(angle));
                 rp3.Y = (float)(rp1.Y + dist * Math.Sin(angle));
 
@@ -878,14 +877,14 @@ namespace Ixtador.Forms.Cad.Insert
                 inputPolyCurve.Point4.UpdatePoint(mousePoint);
                 inputPolyCurve.Point6.UpdatePoint(rp1);
 
-                inputNext = new PointGettingAction();
-                inputNext.InputCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
-                inputNext.Message = actionReceiver.GetText(GetText(4167));
-                inputNext.Attach(actionReceiver);
-                actionReceiver.AddInputField(inputNext);
+                inputNext = actionReceiver.CreatePointGettingAction();
+                inputNext.ActionCompleted += new EventHandler<ActionResultEventArgs>(HdInputNextComplete);
+                inputNext.Tooltip = actionReceiver.GetLocalizeString(StringTable.Get(4167));
+                inputNext.Initialize(actionReceiver);
+                actionReceiver.PushAction(inputNext);
             }
 
-            mouseEventArgs.AdditionalInputMouseDone = true;
+            mouseEventArgs.Handled = true;
         }
 
         /// <summary>
@@ -897,12 +896,12 @@ namespace Ixtador.Forms.Cad.Insert
             // The parameters s and a are not used for the foot point. The mouse is always
             // projected onto the tangent line through Point1 along Gradient. s and a are used only
             // for the direction check below.
-            var result = IxtadorMathUtil.GetFootPoint(inputPolyCurve.Point1, inputPolyCurve.Gradient, mousePoint);
+            var result = IxtadorMath.ProjectOnAxis(inputPolyCurve.Point1, inputPolyCurve.Gradient, mousePoint);
 
             // A foot point behind the start, or off the tangent direction by more than 0.1, snaps
             // back to s. The first handle can therefore only move forward along the incoming
             // tangent.
-            if (!IxtadorMathUtil.IsEqual(s.GetDirection(result), a, 0.1f))
+            if (!MathUtil.FloatEq(s.AngleTo(result), a, 0.1f))
             {
                 result.UpdatePoint(s);
             }
@@ -925,11 +924,11 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (currentPhase == Phase.KeepLine || currentPhase == Phase.FirstCurve || currentPhase == Phase.FirstCurveKeepP)
             {
-                inputNext.Detach();
+                inputNext.Terminate();
             }
             if (currentPhase == Phase.Start)
             {
-                inputStart.Detach();
+                inputStart.Terminate();
             }
 
             if (ActionCompleted != null)
@@ -975,7 +974,7 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void EndAction()
         {
-            // The path keeps the start point and the subpath list as they are, with no copy. A
+            // The path keeps the start point and the subpaths as they are, with no copy. A
             // path with no subpaths is not added.
             var startPoint = inputStart.Point;
 
@@ -993,15 +992,14 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 // The shape is added between creating the token and appending it, so that undo and
                 // redo capture this insertion as one step.
-                var path = (IxtadorPath)IxtadorObjectUtil.CreateShape(IxtadorShapeType.Path);
+                var path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                 path.StartPoint = startPoint.Clone();
-                path.Subpaths = dispSubpaths;
-                var at = new ActionToken(actionReceiver.CreateActionRedo(),
-                    actionReceiver.CreateActionUndo(), GetText(30912));
-                actionReceiver.AddShape(path);
-                actionReceiver.CreateActionRedo().AppendUndoredoProcess(at);
-                OutputEntryCommon.TruncateOutputEntry(actionReceiver);
-                actionReceiver.AppendAreaCandidateShape(path);
+                path.AddSubpaths(dispSubpaths);
+                var at = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, StringTable.Get(30912));
+                actionReceiver.AddNewShapes(path);
+                actionReceiver.UndoRedoStack.ReturnToken(at);
+                actionReceiver.ClearSelectedShapes();
+                actionReceiver.AddToSelectedShapes(path);
                 actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
             }
         }
