@@ -1,6 +1,7 @@
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -48,8 +49,8 @@ namespace Ixtador.Forms.Cad.Insert
                 if (state == InsertState.FirstCorner)
                 {
                     firstCorner = new IxtadorPoint(pointGettingAction.Point);
-                    pointGettingAction = new PointGettingAction(receiver);
-                    pointGettingAction.Prompt = receiver.GetPrompt(3586);
+                    pointGettingAction = receiver.CreatePointGettingAction();
+                    pointGettingAction.Tooltip = StringTable.Get(3586);
                     pointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnPointGot);
                     pointGettingAction.Initialize(receiver);
                     receiver.AddAction(pointGettingAction);
@@ -73,17 +74,17 @@ namespace Ixtador.Forms.Cad.Insert
                             float z = Math.Min(firstCorner.Z, corner.Z);
                             // Position and size are set before the undo scope opens, so the
                             // recorded AddShape already holds the final geometry.
-                            logo.SetPosition(left, top, z);
+                            logo.SetLocation(left, top, z);
                             logo.Width = right - left;
                             logo.Height = bottom - top;
                             // Only AddShape sits inside the undo scope, so one undo removes the
                             // whole logo.
-                            ActionToken token = receiver.UndoRedoManager.BeginAction(receiver.Document, 30731);
-                            receiver.AddShape(logo);
-                            receiver.UndoRedoManager.EndAction(token);
+                            ActionToken token = receiver.UndoRedoStack.IssueNewToken(receiver.CanvasId, StringTable.Get(30731));
+                            receiver.AddNewShapes(logo);
+                            receiver.UndoRedoStack.ReturnToken(token);
                             receiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                            receiver.UpdateView();
-                            receiver.SelectShape(logo);
+                            receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                            receiver.AddToSelectedShapes(logo);
                             state = InsertState.None;
                             if (ActionCompleted != null)
                             {
@@ -95,8 +96,8 @@ namespace Ixtador.Forms.Cad.Insert
                     // A zero-width or zero-height box is not placed. The clicked point becomes the
                     // new first corner and a second corner is requested again.
                     firstCorner = new IxtadorPoint(pointGettingAction.Point);
-                    pointGettingAction = new PointGettingAction(receiver);
-                    pointGettingAction.Prompt = receiver.GetPrompt(3586);
+                    pointGettingAction = receiver.CreatePointGettingAction();
+                    pointGettingAction.Tooltip = StringTable.Get(3586);
                     pointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnPointGot);
                     pointGettingAction.Initialize(receiver);
                     receiver.AddAction(pointGettingAction);
@@ -107,7 +108,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         /// <summary>
         /// Moves the cursor point so the box from firstCorner has the image's width-to-height
-        /// ratio, taken from logo.p2 minus logo.p1. For a 200x100 image and a cursor box of 100x80
+        /// ratio, taken from logo.CbnUpperRightCorner minus logo.CbnLowerLeftCorner. For a 200x100 image and a cursor box of 100x80
         /// (ratio 1.25), the image ratio 2 is not below 1.25, so the height 80 is kept and the
         /// width becomes 80*2 = 160.
         /// </summary>
@@ -122,10 +123,10 @@ namespace Ixtador.Forms.Cad.Insert
             ixtadorPoint3.Y = Math.Max(firstCorner.Y, ixtadorPoint.Y);
             float num = 0f;
             float num2 = 0f;
-            if (logo.p2 != null && logo.p1 != null)
+            if (logo.CbnUpperRightCorner != null && logo.CbnLowerLeftCorner != null)
             {
-                num = logo.p2.X - logo.p1.X;
-                num2 = logo.p2.Y - logo.p1.Y;
+                num = logo.CbnUpperRightCorner.X - logo.CbnLowerLeftCorner.X;
+                num2 = logo.CbnUpperRightCorner.Y - logo.CbnLowerLeftCorner.Y;
             }
             // A zero image width pins X to the first corner. The box then has zero width, so
             // OnPointGot rejects it and asks for the second corner again.
@@ -166,7 +167,7 @@ namespace Ixtador.Forms.Cad.Insert
             // A preview exists only once the first corner is known.
             if (state == InsertState.SecondCorner)
             {
-                graphics.SetPen(receiver.Settings.TrackingPen);
+                graphics.SetDrawingColor(receiver.Environment.InsertingShapeColor);
                 IxtadorPoint ixtadorPoint = GetConstrainedCorner();
                 float num = Math.Min(firstCorner.X, ixtadorPoint.X);
                 float num2 = Math.Min(firstCorner.Y, ixtadorPoint.Y);
@@ -202,14 +203,14 @@ namespace Ixtador.Forms.Cad.Insert
                     if (RWUtilities.LoadImageFromPng(fileName, ref array, rect))
                     {
                         logo = (IxtadorLogo)ShapeFactory.CreateShape(IxtadorShapeType.Logo);
-                        logo.SetImageData(array);
-                        // When SetImageData leaves p1 or p2 null, the logo has no usable extent.
+                        logo.SetCbnData(array);
+                        // When SetCbnData leaves the CBN corners null, the logo has no usable extent.
                         // This is reported as a zero scale and placement does not start.
-                        if (logo.p1 != null && logo.p2 != null)
+                        if (logo.CbnLowerLeftCorner != null && logo.CbnUpperRightCorner != null)
                         {
-                            logo.FileName = fileName;
-                            pointGettingAction = new PointGettingAction(receiver);
-                            pointGettingAction.Prompt = receiver.GetPrompt(3527);
+                            logo.OriginalFileName = fileName;
+                            pointGettingAction = receiver.CreatePointGettingAction();
+                            pointGettingAction.Tooltip = StringTable.Get(3527);
                             pointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(OnPointGot);
                             pointGettingAction.Initialize(receiver);
                             receiver.AddAction(pointGettingAction);
@@ -233,7 +234,7 @@ namespace Ixtador.Forms.Cad.Insert
             // action ends at once as cancelled and the selecting cursor is restored.
             if (!flag)
             {
-                receiver.Cursor = new CanvasCursor(CanvasCursorType.Selecting);
+                receiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 if (ActionCompleted != null)
                 {
                     ActionCompleted(this, new ActionResultEventArgs(true, false));
@@ -295,7 +296,7 @@ namespace Ixtador.Forms.Cad.Insert
             // not exist or may already be finished.
             if (state == InsertState.FirstCorner || state == InsertState.SecondCorner)
             {
-                pointGettingAction.Abort();
+                pointGettingAction.Terminate();
             }
             if (ActionCompleted != null)
             {
