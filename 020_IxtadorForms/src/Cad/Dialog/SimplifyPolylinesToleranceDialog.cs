@@ -53,12 +53,12 @@ namespace Ixtador.Forms.Cad.Dialog
 
 		private void okButton_Click(object sender, EventArgs e)
 		{
-			if (NumericTextBoxUtils.Validate(new NumericTextBox[]
+			if (NumericTextBox.ValidateTextBoxes(new NumericTextBox[]
 			{
 				this.toleranceValueTextBox
 			}))
 			{
-				this.tolerance = this.toleranceValueTextBox.SIConvertedValue;
+				this.tolerance = this.toleranceValueTextBox.Value;
 				this.DialogResult = DialogResult.OK;
 				if (this.ValuesEntered != null)
 				{
@@ -88,12 +88,12 @@ namespace Ixtador.Forms.Cad.Dialog
 
 		private void handleToleranceValueTextBoxSIValueChanged(object sender, EventArgs e)
 		{
-			if (NumericTextBoxUtils.Validate(new NumericTextBox[]
+			if (NumericTextBox.ValidateTextBoxes(new NumericTextBox[]
 			{
 				this.toleranceValueTextBox
-			}) && this.tolerance != this.toleranceValueTextBox.SIConvertedValue)
+			}) && this.tolerance != this.toleranceValueTextBox.Value)
 			{
-				this.tolerance = this.toleranceValueTextBox.SIConvertedValue;
+				this.tolerance = this.toleranceValueTextBox.Value;
 				if (this.PreviewRequested != null)
 				{
 					this.PreviewRequested(this, EventArgs.Empty);
@@ -141,33 +141,33 @@ namespace Ixtador.Forms.Cad.Dialog
 		{
 			// Each bound goes through an invariant-culture string round trip, so a locale that
 			// uses a comma decimal separator cannot break the parse.
-			float minValue = Settings.GetMinLength(actRcvr.UnitsSystem) / 1000f;
+			float minValue = actRcvr.Environment.OnscreenValueBoxesMaxValue / 1000f;
 			this.toleranceValueTextBox.Value = float.Parse(minValue.ToString("", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
 			// The field is reseeded from the box so that the first edit is compared against the
 			// unit-specific default rather than the designer value.
-			this.tolerance = this.toleranceValueTextBox.SIConvertedValue;
-			// Derived from the same minimum length as the default: the lower bound is 1/200 of the
-			// default and the upper bound is 100 times it. For a minimum length of 1000 that gives
+			this.tolerance = this.toleranceValueTextBox.Value;
+			// Derived from the same length as the default: the lower bound is 1/200 of the
+			// default and the upper bound is 100 times it. For a length of 1000 that gives
 			// a default of 1, a range of 0.005 to 100.
-			minValue = Settings.GetMinLength(actRcvr.UnitsSystem) / 200000f;
+			minValue = actRcvr.Environment.OnscreenValueBoxesMaxValue / 200000f;
 			this.toleranceValueTextBox.Minimum = float.Parse(minValue.ToString("", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-			minValue = Settings.GetMinLength(actRcvr.UnitsSystem) / 10f;
+			minValue = actRcvr.Environment.OnscreenValueBoxesMaxValue / 10f;
 			this.toleranceValueTextBox.Maximum = float.Parse(minValue.ToString("", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
 		}
 
 		public void ShowForm()
 		{
-			DialogUtil.ShowModeless(this.actReceiver, this);
+			this.actReceiver.ShowDialog(this);
 		}
 
 		public void CloseForm()
 		{
-			FormUtils.CloseForm(this);
+			this.Close();
 		}
 
 		public void HideForm()
 		{
-			DialogUtil.Hide(this);
+			this.Hide();
 		}
 
 		public CanvasDialogType DialogType
@@ -239,7 +239,7 @@ namespace Ixtador.Forms.Cad.Dialog
 			this.toleranceValueTextBox.TextBoxBackgroundColor = SystemColors.Window;
 			this.toleranceValueTextBox.Value = 0.001f;
 			this.toleranceValueTextBox.ShowErrorMessageAtTextChange = true;
-			this.toleranceValueTextBox.SIValueChanged += new EventHandler(this.handleToleranceValueTextBoxSIValueChanged);
+			this.toleranceValueTextBox.TextChanged += new EventHandler(this.handleToleranceValueTextBoxSIValueChanged);
 			this.AcceptButton = this.okButton;
 			resources.ApplyResources(this, "$this");
 			this.AutoScaleMode = AutoScaleMode.Font;
