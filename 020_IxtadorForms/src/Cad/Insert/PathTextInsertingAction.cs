@@ -7,6 +7,7 @@ using Ixtador.Framework.Shapes.Associations;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Forms.Cad.Insert
 {
@@ -80,11 +81,11 @@ namespace Ixtador.Forms.Cad.Insert
 
         private static IxtadorPoint GetClosestPoint(IxtadorLine line, IxtadorPoint point)
         {
-            float angle = PointUtil.GetAngle(line.Start, line.End);
-            IxtadorPoint closestPoint = PointUtil.GetFootPoint(line.Start, angle, point);
+            float angle = line.Start.AngleTo(line.End);
+            IxtadorPoint closestPoint = IxtadorMath.ProjectOnAxis(line.Start, angle, point);
             // The parameter is the foot point's position along the segment: 0 at Start, 1 at End.
             // Values outside [0, 1] are clamped to the nearer end point below.
-            float parameter = PointUtil.GetParameter(closestPoint, line.Start, line.End);
+            float parameter = PointUtil.FindParametricTOfAPointOnLine(closestPoint, line.Start, line.End);
             if (parameter < 0f)
             {
                 closestPoint = line.Start.Copy();
@@ -98,13 +99,13 @@ namespace Ixtador.Forms.Cad.Insert
 
         private static IxtadorPoint GetClosestPoint(IxtadorPolyline polyline, IxtadorPoint point)
         {
-            int segmentIndex = polyline.GetClosestSegmentIndex(point);
+            int segmentIndex = PathTextUtil.FindProjectedPointSegment(polyline, point);
             List<IxtadorPoint> points = polyline.Points;
             // The modulo lets a segment index on a closed polyline wrap from the last point to the
             // first.
-            float angle = PointUtil.GetAngle(points[segmentIndex % points.Count], points[(segmentIndex + 1) % points.Count]);
-            IxtadorPoint closestPoint = PointUtil.GetFootPoint(points[segmentIndex % points.Count], angle, point);
-            float parameter = PointUtil.GetParameter(closestPoint, points[segmentIndex % points.Count], points[(segmentIndex + 1) % points.Count]);
+            float angle = points[segmentIndex % points.Count].AngleTo(points[(segmentIndex + 1) % points.Count]);
+            IxtadorPoint closestPoint = IxtadorMath.ProjectOnAxis(points[segmentIndex % points.Count], angle, point);
+            float parameter = PointUtil.FindParametricTOfAPointOnLine(closestPoint, points[segmentIndex % points.Count], points[(segmentIndex + 1) % points.Count]);
             if (parameter < 0f)
             {
                 closestPoint = points[segmentIndex % points.Count].Copy();
@@ -118,25 +119,25 @@ namespace Ixtador.Forms.Cad.Insert
 
         private static IxtadorPoint GetClosestPoint(IxtadorEllipticalArc arc, IxtadorPoint point)
         {
-            IxtadorPoint result = arc.GetClosestPoint(point);
+            IxtadorPoint result = EllipseUtil.ClosestProjectedPointOnEllipse(arc, point);
             // The arc's own closest point is only clamped to the nearer end point while its
             // manipulator is StartMoving or EndMoving. In every other state the result is returned
             // exactly as the arc computes it.
-            if (arc.Manipulator == IxtadorManipulator.FromType(IxtadorManipulatorType.StartMoving) || arc.Manipulator == IxtadorManipulator.FromType(IxtadorManipulatorType.EndMoving))
+            if (arc.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.StartMoving) || arc.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.EndMoving))
             {
                 IxtadorPoint localPoint = point.Copy();
                 // Rotates the point back by the arc's rotation and moves it to the centre, so the
                 // ellipse parameter is measured in the arc's unrotated local frame.
-                localPoint.Rotate(-arc.RotatedAngle, arc.Center);
+                localPoint.Rotate(-arc.AxisAngle, arc.Center);
                 localPoint.Offset(-arc.Center.X, -arc.Center.Y);
-                if (!GeometryMethod.IsAngleInArc((float)GeometryMethod.GetEllipseAngle(localPoint, arc.MajorRadius, arc.MajorRadius * arc.AxisRatio), arc.StartAngle, arc.SweepAngle))
+                if (!MathUtil.AngleOnOrInsideRange((float)EllipseUtil.ParametricAngleOfPointOnEllipticalArc(localPoint, arc.MajorRadius, arc.MajorRadius * arc.AxisRatio), arc.StartAngle, arc.SweepAngle))
                 {
                     float startX = PathTextInsertingAction.GetArcX(arc, arc.StartAngle);
                     float startY = PathTextInsertingAction.GetArcY(arc, arc.StartAngle);
                     float endX = PathTextInsertingAction.GetArcX(arc, arc.StartAngle + arc.SweepAngle);
                     float endY = PathTextInsertingAction.GetArcY(arc, arc.StartAngle + arc.SweepAngle);
-                    float startDistance = PointUtil.Distance(point, startX, startY);
-                    float endDistance = PointUtil.Distance(point, endX, endY);
+                    float startDistance = point.Distance(startX, startY);
+                    float endDistance = point.Distance(endX, endY);
                     if (startDistance < endDistance)
                     {
                         result.SetLocation(startX, startY);
@@ -186,7 +187,7 @@ namespace Ixtador.Forms.Cad.Insert
                 }
                 if (segmentPoint != null)
                 {
-                    distance = PointUtil.Distance(point, segmentPoint);
+                    distance = point.DistanceTo(segmentPoint);
                     if (distance < minDistance)
                     {
                         minDistance = distance;
@@ -256,7 +257,7 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 x = (1f - t) * (1f - t) * (1f - t) * p0.X + 3f * t * (1f - t) * (1f - t) * p1.X + 3f * t * t * (1f - t) * p2.X + t * t * t * p3.X;
                 y = (1f - t) * (1f - t) * (1f - t) * p0.Y + 3f * t * (1f - t) * (1f - t) * p1.Y + 3f * t * t * (1f - t) * p2.Y + t * t * t * p3.Y;
-                float distance = PointUtil.Distance(point, x, y);
+                float distance = point.Distance(x, y);
                 if (distance < minDistance)
                 {
                     minDistance = distance;
@@ -273,10 +274,10 @@ namespace Ixtador.Forms.Cad.Insert
                 // The nearest marker to the cursor becomes the selection. With an empty list the
                 // previous index is kept.
                 this.selectedDirectionIndex = 0;
-                float minDistance = PointUtil.Distance(point, this.directionPoints[0].X, this.directionPoints[0].Y);
+                float minDistance = point.Distance(this.directionPoints[0].PointX, this.directionPoints[0].PointY);
                 for (int i = 1; i < this.directionPoints.Count; i++)
                 {
-                    float distance = PointUtil.Distance(point, this.directionPoints[i].X, this.directionPoints[i].Y);
+                    float distance = point.Distance(this.directionPoints[i].PointX, this.directionPoints[i].PointY);
                     if (distance < minDistance)
                     {
                         minDistance = distance;
@@ -293,7 +294,7 @@ namespace Ixtador.Forms.Cad.Insert
             this.directionPoints.Clear();
             // Direction markers sit two aperture lengths from the base point, scaled to the window
             // so their screen spacing stays the same at any zoom.
-            float apertureLength = this.actionReceiver.ScaleLengthToWindow(this.actionReceiver.ActiveView.ApertureLength);
+            float apertureLength = this.actionReceiver.DistanceToReal(this.actionReceiver.Environment.SelectionPixelDistance);
             float distance = 2f * apertureLength;
             switch (shape.ShapeType)
             {
@@ -323,33 +324,33 @@ namespace Ixtador.Forms.Cad.Insert
 
         private static void AddDirectionPoints(IxtadorLine line, List<DirectionPoint> directionPoints, IxtadorPoint point, float distance)
         {
-            if (PointUtil.IsNear(point, line.Start))
+            if (point.EqualXY(line.Start))
             {
-                float angle = PointUtil.GetAngle(line.Start, line.End);
+                float angle = line.Start.AngleTo(line.End);
                 float x = line.Start.X + (float)(distance * Math.Cos(angle));
                 float y = line.Start.Y + (float)(distance * Math.Sin(angle));
-                DirectionPoint item = new DirectionPoint(x, y, angle, PathTextDirection.Anticlockwise);
+                DirectionPoint item = new DirectionPoint(x, y, angle, PathTextDirection.StartToEnd);
                 directionPoints.Add(item);
                 return;
             }
-            if (PointUtil.IsNear(point, line.End))
+            if (point.EqualXY(line.End))
             {
-                float angle = PointUtil.GetAngle(line.End, line.Start);
+                float angle = line.End.AngleTo(line.Start);
                 float x = line.End.X + (float)(distance * Math.Cos(angle));
                 float y = line.End.Y + (float)(distance * Math.Sin(angle));
-                DirectionPoint item = new DirectionPoint(x, y, angle, PathTextDirection.Clockwise);
+                DirectionPoint item = new DirectionPoint(x, y, angle, PathTextDirection.EndToStart);
                 directionPoints.Add(item);
                 return;
             }
-            float startAngle = PointUtil.GetAngle(point, line.Start);
+            float startAngle = point.AngleTo(line.Start);
             float startX = point.X + (float)(distance * Math.Cos(startAngle));
             float startY = point.Y + (float)(distance * Math.Sin(startAngle));
-            DirectionPoint startItem = new DirectionPoint(startX, startY, startAngle, PathTextDirection.Clockwise);
+            DirectionPoint startItem = new DirectionPoint(startX, startY, startAngle, PathTextDirection.EndToStart);
             directionPoints.Add(startItem);
-            float endAngle = PointUtil.GetAngle(point, line.End);
+            float endAngle = point.AngleTo(line.End);
             float endX = point.X + (float)(distance * Math.Cos(endAngle));
             float endY = point.Y + (float)(distance * Math.Sin(endAngle));
-            DirectionPoint endItem = new DirectionPoint(endX, endY, endAngle, PathTextDirection.Anticlockwise);
+            DirectionPoint endItem = new DirectionPoint(endX, endY, endAngle, PathTextDirection.StartToEnd);
             directionPoints.Add(endItem);
         }
 
@@ -365,21 +366,21 @@ namespace Ixtador.Forms.Cad.Insert
                 // closed one treats every vertex as interior and gives two choices.
                 if (!polyline.IsClosed)
                 {
-                    if (PointUtil.IsNear(point, polyline.Points[0]))
+                    if (point.EqualXY(polyline.Points[0]))
                     {
-                        float angle = PointUtil.GetAngle(points[0], points[1]);
+                        float angle = points[0].AngleTo(points[1]);
                         float x = point.X + (float)(distance * Math.Cos(angle));
                         float y = point.Y + (float)(distance * Math.Sin(angle));
-                        DirectionPoint item = new DirectionPoint(x, y, angle, PathTextDirection.Anticlockwise);
+                        DirectionPoint item = new DirectionPoint(x, y, angle, PathTextDirection.StartToEnd);
                         directionPoints.Add(item);
                         added = true;
                     }
-                    else if (PointUtil.IsNear(point, polyline.Points[polyline.Points.Count - 1]))
+                    else if (point.EqualXY(polyline.Points[polyline.Points.Count - 1]))
                     {
-                        float angle = PointUtil.GetAngle(points[points.Count - 1], points[points.Count - 2]);
+                        float angle = points[points.Count - 1].AngleTo(points[points.Count - 2]);
                         float x = point.X + (float)(distance * Math.Cos(angle));
                         float y = point.Y + (float)(distance * Math.Sin(angle));
-                        DirectionPoint item = new DirectionPoint(x, y, angle, PathTextDirection.Clockwise);
+                        DirectionPoint item = new DirectionPoint(x, y, angle, PathTextDirection.EndToStart);
                         directionPoints.Add(item);
                         added = true;
                     }
@@ -391,18 +392,18 @@ namespace Ixtador.Forms.Cad.Insert
                     // each side.
                     for (int i = 1; i <= polyline.Points.Count; i++)
                     {
-                        if (PointUtil.IsNear(point, polyline.Points[i % points.Count]))
+                        if (point.EqualXY(polyline.Points[i % points.Count]))
                         {
                             added = true;
-                            float angle = PointUtil.GetAngle(point, points[(i - 1) % points.Count]);
+                            float angle = point.AngleTo(points[(i - 1) % points.Count]);
                             float x = point.X + (float)(distance * Math.Cos(angle));
                             float y = point.Y + (float)(distance * Math.Sin(angle));
-                            DirectionPoint previousItem = new DirectionPoint(x, y, angle, PathTextDirection.Clockwise);
+                            DirectionPoint previousItem = new DirectionPoint(x, y, angle, PathTextDirection.EndToStart);
                             directionPoints.Add(previousItem);
-                            angle = PointUtil.GetAngle(point, points[(i + 1) % points.Count]);
+                            angle = point.AngleTo(points[(i + 1) % points.Count]);
                             x = point.X + (float)(distance * Math.Cos(angle));
                             y = point.Y + (float)(distance * Math.Sin(angle));
-                            DirectionPoint nextItem = new DirectionPoint(x, y, angle, PathTextDirection.Anticlockwise);
+                            DirectionPoint nextItem = new DirectionPoint(x, y, angle, PathTextDirection.StartToEnd);
                             directionPoints.Add(nextItem);
                             break;
                         }
@@ -416,10 +417,10 @@ namespace Ixtador.Forms.Cad.Insert
                         int segmentCount = polyline.IsClosed ? points.Count : (points.Count - 1);
                         for (int j = 0; j < segmentCount; j++)
                         {
-                            float segmentAngle = PointUtil.GetAngle(points[j % points.Count], points[(j + 1) % points.Count]);
+                            float segmentAngle = points[j % points.Count].AngleTo(points[(j + 1) % points.Count]);
                             // The first point is indexed without modulo. Only j + 1 can reach
                             // Count, which happens on the closing segment.
-                            float segmentDistance = PointUtil.Distance(PointUtil.GetFootPoint(points[j], segmentAngle, point), point);
+                            float segmentDistance = (IxtadorMath.ProjectOnAxis(points[j], segmentAngle, point)).DistanceTo(point);
                             if (segmentDistance < minDistance)
                             {
                                 minDistance = segmentDistance;
@@ -428,15 +429,15 @@ namespace Ixtador.Forms.Cad.Insert
                         }
                         if (closestIndex >= 0)
                         {
-                            float angle = PointUtil.GetAngle(point, points[closestIndex % points.Count]);
+                            float angle = point.AngleTo(points[closestIndex % points.Count]);
                             float x = point.X + (float)(distance * Math.Cos(angle));
                             float y = point.Y + (float)(distance * Math.Sin(angle));
-                            DirectionPoint previousItem = new DirectionPoint(x, y, angle, PathTextDirection.Clockwise);
+                            DirectionPoint previousItem = new DirectionPoint(x, y, angle, PathTextDirection.EndToStart);
                             directionPoints.Add(previousItem);
-                            angle = PointUtil.GetAngle(point, points[(closestIndex + 1) % points.Count]);
+                            angle = point.AngleTo(points[(closestIndex + 1) % points.Count]);
                             x = point.X + (float)(distance * Math.Cos(angle));
                             y = point.Y + (float)(distance * Math.Sin(angle));
-                            DirectionPoint nextItem = new DirectionPoint(x, y, angle, PathTextDirection.Anticlockwise);
+                            DirectionPoint nextItem = new DirectionPoint(x, y, angle, PathTextDirection.StartToEnd);
                             directionPoints.Add(nextItem);
                         }
                     }
@@ -465,7 +466,7 @@ namespace Ixtador.Forms.Cad.Insert
             // for a circle and approximate for a flattened ellipse. Example: distance 20 on radius
             // 100 gives 0.2 rad.
             float angleStep = distance / arc.MajorRadius;
-            float rotatedAngle = arc.RotatedAngle;
+            float rotatedAngle = arc.AxisAngle;
             IxtadorPoint center = arc.Center;
             float radiusX = arc.MajorRadius;
             float radiusY = arc.AxisRatio * radiusX;
@@ -477,7 +478,7 @@ namespace Ixtador.Forms.Cad.Insert
             // sweep is zero or positive.
             if (arc.SweepAngle < 0f)
             {
-                if (PointUtil.IsNear(point, startX, startY))
+                if (point.EqualXY(startX, startY))
                 {
                     float parameter = arc.StartAngle;
                     // The tangent of an ellipse at parameter p is (-rx sin p, ry cos p). Adding PI
@@ -486,25 +487,25 @@ namespace Ixtador.Forms.Cad.Insert
                     float angle = (float)(Math.Atan2(radiusY * Math.Cos(parameter), -radiusX * Math.Sin(parameter)) + Math.PI);
                     float x = PathTextInsertingAction.GetArcX(arc, arc.StartAngle - angleStep);
                     float y = PathTextInsertingAction.GetArcY(arc, arc.StartAngle - angleStep);
-                    DirectionPoint item = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.Anticlockwise);
+                    DirectionPoint item = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.StartToEnd);
                     directionPoints.Add(item);
                     return;
                 }
-                if (PointUtil.IsNear(point, endX, endY))
+                if (point.EqualXY(endX, endY))
                 {
                     float parameter = arc.StartAngle + arc.SweepAngle;
                     float angle = (float)Math.Atan2(radiusY * Math.Cos(parameter), -radiusX * Math.Sin(parameter));
                     float x = PathTextInsertingAction.GetArcX(arc, arc.StartAngle + arc.SweepAngle + angleStep);
                     float y = PathTextInsertingAction.GetArcY(arc, arc.StartAngle + arc.SweepAngle + angleStep);
-                    DirectionPoint item = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.Clockwise);
+                    DirectionPoint item = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.EndToStart);
                     directionPoints.Add(item);
                     return;
                 }
                 IxtadorPoint localPoint = point.Copy();
                 localPoint.Rotate(-rotatedAngle, center);
                 localPoint.Offset(-center.X, -center.Y);
-                float pointParameter = (float)GeometryMethod.GetEllipseAngle(localPoint, radiusX, radiusY);
-                if (GeometryMethod.IsAngleInArc(pointParameter, arc.StartAngle, arc.SweepAngle))
+                float pointParameter = (float)EllipseUtil.ParametricAngleOfPointOnEllipticalArc(localPoint, radiusX, radiusY);
+                if (MathUtil.AngleOnOrInsideRange(pointParameter, arc.StartAngle, arc.SweepAngle))
                 {
                     float angle = (float)Math.Atan2(radiusY * Math.Cos(pointParameter), -radiusX * Math.Sin(pointParameter));
                     // With a negative sweep, increasing the parameter moves back toward the start.
@@ -512,12 +513,12 @@ namespace Ixtador.Forms.Cad.Insert
                     // of the positive-sweep case.
                     float x = PathTextInsertingAction.GetArcX(arc, pointParameter + angleStep);
                     float y = PathTextInsertingAction.GetArcY(arc, pointParameter + angleStep);
-                    DirectionPoint forwardItem = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.Clockwise);
+                    DirectionPoint forwardItem = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.EndToStart);
                     directionPoints.Add(forwardItem);
                     angle = (float)(Math.Atan2(radiusY * Math.Cos(pointParameter), -radiusX * Math.Sin(pointParameter)) + Math.PI);
                     x = PathTextInsertingAction.GetArcX(arc, pointParameter - angleStep);
                     y = PathTextInsertingAction.GetArcY(arc, pointParameter - angleStep);
-                    DirectionPoint backwardItem = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.Anticlockwise);
+                    DirectionPoint backwardItem = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.StartToEnd);
                     directionPoints.Add(backwardItem);
                 }
             }
@@ -526,7 +527,7 @@ namespace Ixtador.Forms.Cad.Insert
         private static void AddPositiveArcDirectionPoints(IxtadorEllipticalArc arc, List<DirectionPoint> directionPoints, IxtadorPoint point, float distance)
         {
             float angleStep = distance / arc.MajorRadius;
-            float rotatedAngle = arc.RotatedAngle;
+            float rotatedAngle = arc.AxisAngle;
             IxtadorPoint center = arc.Center;
             float radiusX = arc.MajorRadius;
             float radiusY = arc.AxisRatio * radiusX;
@@ -536,41 +537,41 @@ namespace Ixtador.Forms.Cad.Insert
             float endY = PathTextInsertingAction.GetArcY(arc, arc.StartAngle + arc.SweepAngle);
             if (arc.SweepAngle > 0f)
             {
-                if (PointUtil.IsNear(point, startX, startY))
+                if (point.EqualXY(startX, startY))
                 {
                     float parameter = arc.StartAngle;
                     float angle = (float)Math.Atan2(radiusY * Math.Cos(parameter), -radiusX * Math.Sin(parameter));
                     float x = PathTextInsertingAction.GetArcX(arc, arc.StartAngle + angleStep);
                     float y = PathTextInsertingAction.GetArcY(arc, arc.StartAngle + angleStep);
-                    DirectionPoint item = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.Anticlockwise);
+                    DirectionPoint item = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.StartToEnd);
                     directionPoints.Add(item);
                     return;
                 }
-                if (PointUtil.IsNear(point, endX, endY))
+                if (point.EqualXY(endX, endY))
                 {
                     float parameter = arc.StartAngle + arc.SweepAngle;
                     float angle = (float)(Math.Atan2(radiusY * Math.Cos(parameter), -radiusX * Math.Sin(parameter)) + Math.PI);
                     float x = PathTextInsertingAction.GetArcX(arc, arc.StartAngle + arc.SweepAngle - angleStep);
                     float y = PathTextInsertingAction.GetArcY(arc, arc.StartAngle + arc.SweepAngle - angleStep);
-                    DirectionPoint item = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.Clockwise);
+                    DirectionPoint item = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.EndToStart);
                     directionPoints.Add(item);
                     return;
                 }
                 IxtadorPoint localPoint = point.Copy();
                 localPoint.Rotate(-rotatedAngle, center);
                 localPoint.Offset(-center.X, -center.Y);
-                float pointParameter = (float)GeometryMethod.GetEllipseAngle(localPoint, radiusX, radiusY);
-                if (GeometryMethod.IsAngleInArc(pointParameter, arc.StartAngle, arc.SweepAngle))
+                float pointParameter = (float)EllipseUtil.ParametricAngleOfPointOnEllipticalArc(localPoint, radiusX, radiusY);
+                if (MathUtil.AngleOnOrInsideRange(pointParameter, arc.StartAngle, arc.SweepAngle))
                 {
                     float angle = (float)(Math.Atan2(radiusY * Math.Cos(pointParameter), -radiusX * Math.Sin(pointParameter)) + Math.PI);
                     float x = PathTextInsertingAction.GetArcX(arc, pointParameter - angleStep);
                     float y = PathTextInsertingAction.GetArcY(arc, pointParameter - angleStep);
-                    DirectionPoint backwardItem = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.Clockwise);
+                    DirectionPoint backwardItem = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.EndToStart);
                     directionPoints.Add(backwardItem);
                     angle = (float)Math.Atan2(radiusY * Math.Cos(pointParameter), -radiusX * Math.Sin(pointParameter));
                     x = PathTextInsertingAction.GetArcX(arc, pointParameter + angleStep);
                     y = PathTextInsertingAction.GetArcY(arc, pointParameter + angleStep);
-                    DirectionPoint forwardItem = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.Anticlockwise);
+                    DirectionPoint forwardItem = new DirectionPoint(x, y, angle + rotatedAngle, PathTextDirection.StartToEnd);
                     directionPoints.Add(forwardItem);
                 }
             }
@@ -607,7 +608,7 @@ namespace Ixtador.Forms.Cad.Insert
             float angle = (float)Math.Atan2(dy0 + dy1 + dy2 + dy3, dx0 + dx1 + dx2 + dx3);
             float x = (1f - t) * (1f - t) * (1f - t) * p0.X + 3f * t * (1f - t) * (1f - t) * p1.X + 3f * t * t * (1f - t) * p2.X + t * t * t * p3.X;
             float y = (1f - t) * (1f - t) * (1f - t) * p0.Y + 3f * t * (1f - t) * (1f - t) * p1.Y + 3f * t * t * (1f - t) * p2.Y + t * t * t * p3.Y;
-            DirectionPoint forwardItem = new DirectionPoint(x, y, angle, PathTextDirection.Anticlockwise);
+            DirectionPoint forwardItem = new DirectionPoint(x, y, angle, PathTextDirection.StartToEnd);
             directionPoints.Add(forwardItem);
             t = parameter - distance / 10f;
             if (t < 0f)
@@ -627,7 +628,7 @@ namespace Ixtador.Forms.Cad.Insert
             angle = (float)((float)Math.Atan2(dy0 + dy1 + dy2 + dy3, dx0 + dx1 + dx2 + dx3) + Math.PI);
             x = (1f - t) * (1f - t) * (1f - t) * p0.X + 3f * t * (1f - t) * (1f - t) * p1.X + 3f * t * t * (1f - t) * p2.X + t * t * t * p3.X;
             y = (1f - t) * (1f - t) * (1f - t) * p0.Y + 3f * t * (1f - t) * (1f - t) * p1.Y + 3f * t * t * (1f - t) * p2.Y + t * t * t * p3.Y;
-            DirectionPoint backwardItem = new DirectionPoint(x, y, angle, PathTextDirection.Clockwise);
+            DirectionPoint backwardItem = new DirectionPoint(x, y, angle, PathTextDirection.EndToStart);
             directionPoints.Add(backwardItem);
         }
 
@@ -660,7 +661,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         private static float GetArcX(IxtadorEllipticalArc arc, float parameter)
         {
-            float rotatedAngle = arc.RotatedAngle;
+            float rotatedAngle = arc.AxisAngle;
             IxtadorPoint center = arc.Center;
             float radiusX = arc.MajorRadius;
             float radiusY = arc.AxisRatio * radiusX;
@@ -669,7 +670,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         private static float GetArcY(IxtadorEllipticalArc arc, float parameter)
         {
-            float rotatedAngle = arc.RotatedAngle;
+            float rotatedAngle = arc.AxisAngle;
             IxtadorPoint center = arc.Center;
             float radiusX = arc.MajorRadius;
             float radiusY = arc.AxisRatio * radiusX;
@@ -688,8 +689,8 @@ namespace Ixtador.Forms.Cad.Insert
             // closing edge can also carry text.
             if (path.IsClosed)
             {
-                IxtadorPolyline closingLine = (IxtadorPolyline)IxtadorShape.Create(IxtadorShapeType.Polyline);
-                closingLine.Points.Add(path.Subpaths[path.Subpaths.Count - 1].EndPoint.Copy());
+                IxtadorPolyline closingLine = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                closingLine.Points.Add(path.Subpaths[path.Subpaths.Count - 1].SubpathEndPoint.Copy());
                 closingLine.Points.Add(path.StartPoint.Copy());
                 segments.Add(closingLine);
             }
@@ -705,12 +706,12 @@ namespace Ixtador.Forms.Cad.Insert
             // the result is null.
             if (index < subpaths.Count)
             {
-                result = subpaths[index].ToShape(startPoint);
+                result = subpaths[index].GetShape(startPoint);
             }
             else if (index == subpaths.Count && path.IsClosed)
             {
-                IxtadorPolyline closingLine = (IxtadorPolyline)IxtadorShape.Create(IxtadorShapeType.Polyline);
-                closingLine.Points.Add(path.Subpaths[path.Subpaths.Count - 1].EndPoint.Copy());
+                IxtadorPolyline closingLine = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                closingLine.Points.Add(path.Subpaths[path.Subpaths.Count - 1].SubpathEndPoint.Copy());
                 closingLine.Points.Add(path.StartPoint.Copy());
                 result = closingLine;
             }
@@ -728,7 +729,7 @@ namespace Ixtador.Forms.Cad.Insert
             }
             else
             {
-                startPoint.CopyFrom(path.Subpaths[index - 1].EndPoint);
+                startPoint.CopyFrom(path.Subpaths[index - 1].SubpathEndPoint);
             }
             return startPoint;
         }
@@ -741,47 +742,45 @@ namespace Ixtador.Forms.Cad.Insert
         private void OnShapeGettingCompleted(object sender, ActionResultEventArgs e)
         {
             this.actionReceiver.RemoveAction(this.shapeGettingAction);
-            if (!e.HasError)
+            if (!e.Cancelled)
             {
                 this.baseShape = null;
-                List<IxtadorShape> shapes = this.shapeGettingAction.Shapes;
+                List<IxtadorShape> shapes = this.shapeGettingAction.AcquiredShapes;
                 if (shapes.Count > 0)
                 {
                     if (PathTextInsertingAction.IsSupportedShape(shapes[0]))
                     {
                         this.baseShape = shapes[0];
-                        this.pointGettingAction = new PointGettingAction(this.actionReceiver);
-                        this.pointGettingAction.CharacterPoint = this.actionReceiver.GetFormattedString(4583);
+                        this.pointGettingAction = this.actionReceiver.CreatePointGettingAction();
+                        this.pointGettingAction.Tooltip = StringTable.Get(4583);
                         this.state = ActionState.GettingPoint;
                         this.pointGettingAction.ActionCompleted += this.OnPointGettingCompleted;
                         this.actionReceiver.AddAction(this.pointGettingAction);
                         // The point picker starts at the spot clicked during selection. The
                         // default is set after AddAction and before Initialize, so Initialize sees
                         // it.
-                        this.pointGettingAction.DefaultValue = this.shapeGettingAction.PickedPoint;
+                        this.pointGettingAction.AcquiredPoint = this.shapeGettingAction.ClickedPoint;
                         this.pointGettingAction.Initialize(this.actionReceiver);
                         // Computes the base point at once from the picked default, so the marker
                         // is drawn before the mouse moves.
-                        this.UpdateBasePoint(this.pointGettingAction.PointResult);
+                        this.UpdateBasePoint(this.pointGettingAction.AcquiredPoint);
                         return;
                     }
                     // An unsupported pick starts a new shape prompt rather than ending the action.
-                    this.shapeGettingAction = new ShapeGettingAction(this.actionReceiver);
-                    this.shapeGettingAction.CharacterPoint = this.actionReceiver.GetFormattedString(4534);
+                    this.shapeGettingAction = this.actionReceiver.CreateShapeGettingAction();
+                    this.shapeGettingAction.Tooltip = StringTable.Get(4534);
                     EventHandler<ShapeValidationEventArgs> validationHandler = new EventHandler<ShapeValidationEventArgs>(this.OnShapeValidating);
                     this.state = ActionState.GettingShape;
                     this.shapeGettingAction.ActionCompleted += this.OnShapeGettingCompleted;
                     this.actionReceiver.AddAction(this.shapeGettingAction);
-                    this.shapeGettingAction.Visible = true;
-                    this.shapeGettingAction.SelectionAllowed = false;
-                    this.shapeGettingAction.ValidateApertureShape(this.actionReceiver, SelectionMethods.ClickOnTheShape, validationHandler);
+                    this.shapeGettingAction.Initialize(this.actionReceiver, SelectionMethods.ClickOnTheShape, validationHandler);
                 }
             }
         }
 
         private void OnShapeValidating(object sender, ShapeValidationEventArgs e)
         {
-            IList<IxtadorShape> shapes = e.Shapes;
+            IList<IxtadorShape> shapes = e.SelectedShapeList;
             bool isValid = false;
             if (shapes != null)
             {
@@ -809,9 +808,9 @@ namespace Ixtador.Forms.Cad.Insert
         private void OnPointGettingCompleted(object sender, ActionResultEventArgs e)
         {
             this.actionReceiver.RemoveAction(this.pointGettingAction);
-            if (!e.HasError)
+            if (!e.Cancelled)
             {
-                this.UpdateBasePoint(this.pointGettingAction.PointResult);
+                this.UpdateBasePoint(this.pointGettingAction.AcquiredPoint);
                 if (this.basePoint != null)
                 {
                     this.UpdateDirectionPoints(this.baseShape, this.basePoint);
@@ -826,18 +825,18 @@ namespace Ixtador.Forms.Cad.Insert
                     }
                     if (this.directionPoints.Count == 2)
                     {
-                        this.directionGettingAction = new PointGettingAction(this.actionReceiver);
-                        this.directionGettingAction.CharacterPoint = this.actionReceiver.GetFormattedString(4475);
+                        this.directionGettingAction = this.actionReceiver.CreatePointGettingAction();
+                        this.directionGettingAction.Tooltip = StringTable.Get(4475);
                         this.state = ActionState.GettingDirection;
                         this.directionGettingAction.ActionCompleted += this.OnDirectionGettingCompleted;
                         this.actionReceiver.AddAction(this.directionGettingAction);
                         // The first direction marker is the default, so accepting it without
                         // moving picks that direction.
-                        this.directionGettingAction.DefaultValue = new IxtadorPoint(this.directionPoints[0].X, this.directionPoints[0].Y);
+                        this.directionGettingAction.AcquiredPoint = new IxtadorPoint(this.directionPoints[0].PointX, this.directionPoints[0].PointY);
                         this.directionGettingAction.Initialize(this.actionReceiver);
                         // Sets the initial selection before the first mouse move, so Draw has a
                         // valid highlighted marker.
-                        this.UpdateSelectedDirection(this.directionGettingAction.PointResult);
+                        this.UpdateSelectedDirection(this.directionGettingAction.AcquiredPoint);
                         return;
                     }
                     if (this.ActionCompleted != null)
@@ -856,28 +855,28 @@ namespace Ixtador.Forms.Cad.Insert
         private void OnDirectionGettingCompleted(object sender, ActionResultEventArgs e)
         {
             this.actionReceiver.RemoveAction(this.directionGettingAction);
-            if (!e.HasError)
+            if (!e.Cancelled)
             {
                 this.state = ActionState.EditingText;
-                this.UpdateSelectedDirection(this.directionGettingAction.PointResult);
+                this.UpdateSelectedDirection(this.directionGettingAction.AcquiredPoint);
                 this.ShowTextDialog();
             }
         }
 
         private void ShowTextDialog()
         {
-            this.textDialog = (ITextEditingDialog)this.actionReceiver.CurrentView.OpenDialog(CanvasDialogType.PathTextEditing);
+            this.textDialog = (ITextEditingDialog)this.actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.PathTextEditing);
             float left = this.basePoint.X;
             float top = this.basePoint.Y;
             // Gives the dialog a 1×1 text box at the base point. The box only anchors the dialog,
             // since the text is laid out along the curve.
             float right = this.basePoint.X + 1f;
             float bottom = this.basePoint.Y + 1f;
-            this.textDialog.View = this.actionReceiver;
-            this.textDialog.SetTextBoxSize(right - left, bottom - top);
-            this.textDialog.Multiline = false;
+            this.textDialog.Initialize(this.actionReceiver);
+            this.textDialog.SetWidthAndHeight(right - left, bottom - top);
+            this.textDialog.EnableMultilineSupport = false;
             this.state = ActionState.EditingText;
-            if (this.textDialog.ShowDialog() == DialogResult.OK)
+            if (this.textDialog.ShowFormModal() == DialogResult.OK)
             {
                 if (this.baseShape != null)
                 {
@@ -886,23 +885,22 @@ namespace Ixtador.Forms.Cad.Insert
                     this.state = ActionState.None;
                     // Creating the shape, adding it and linking it to the curve all happen between
                     // Begin and End. One undo then removes them together.
-                    ActionToken actionToken = this.actionReceiver.Model.BeginUndoRedoAction(this.actionReceiver.Selection, this.actionReceiver.GetFormattedString(31136));
-                    IxtadorPathText pathText = (IxtadorPathText)IxtadorShape.Create(IxtadorShapeType.PathText);
-                    pathText.TextElements = this.textDialog.TextElements;
-                    pathText.BaseShape = this.baseShape;
-                    pathText.TextFormat = this.directionPoints[this.selectedDirectionIndex].PathTextFormat;
+                    ActionToken actionToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, StringTable.Get(31136));
+                    IxtadorPathText pathText = (IxtadorPathText)ShapeFactory.CreateShape(IxtadorShapeType.PathText);
+                    pathText.Text = this.textDialog.GenerateRtf();
+                    pathText.Path = this.baseShape;
+                    pathText.TextDirection = this.directionPoints[this.selectedDirectionIndex].TextDirection;
                     // The start offset is measured along the base shape using the chosen format,
                     // because the direction changes where the offset is counted from.
-                    pathText.StartOffset = this.baseShape.GetOffsetAtPoint(pathText.TextFormat, new IxtadorPoint(this.basePoint.X, this.basePoint.Y));
-                    pathText.IsShapeValideted = true;
-                    this.actionReceiver.AddShape(pathText);
+                    pathText.StartOffset = PathTextUtil.FindOffsetOfTheGivenPointOnTheShapeAlongDirectionGiven(this.baseShape, pathText.TextDirection, new IxtadorPoint(this.basePoint.X, this.basePoint.Y));
+                    this.actionReceiver.AddNewShapes(pathText);
                     // Links the text to its curve, so later edits to the curve can reposition the
                     // text.
-                    IShapeAssociationHandler shapeAssociationHandler = ShapeAssociationHandlerFactory.Create(IxtadorAssociationHandlerType.PathText, this.actionReceiver.View);
-                    shapeAssociationHandler.VerifyAssociation(pathText, this.baseShape);
-                    this.actionReceiver.UpdateShapeAssociation(this.baseShape, shapeAssociationHandler);
+                    IShapeAssociationHandler shapeAssociationHandler = ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.PathTextAndShape, this.actionReceiver.Document);
+                    shapeAssociationHandler.Initialize(pathText, this.baseShape);
+                    this.actionReceiver.AddShapeAssociation(this.baseShape, shapeAssociationHandler);
                     this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                    this.actionReceiver.Model.EndUndoRedoAction(actionToken);
+                    this.actionReceiver.UndoRedoStack.ReturnToken(actionToken);
                     if (this.ActionCompleted != null)
                     {
                         this.ActionCompleted(this, new ActionResultEventArgs());
@@ -924,22 +922,22 @@ namespace Ixtador.Forms.Cad.Insert
 
         public void Draw(IShapeDraw graphics)
         {
-            int trackingColor = this.actionReceiver.ActiveView.TrackingHighlightingShapeSpotColor;
-            int selectedColor = this.actionReceiver.ActiveView.SourceHighlightingSpotColor;
-            float apertureLength = this.actionReceiver.ScaleLengthToWindow(this.actionReceiver.ActiveView.ApertureLength);
+            int trackingColor = this.actionReceiver.Environment.ShapeHighlightingColor;
+            int selectedColor = this.actionReceiver.Environment.EditingSelectedHotspotColor;
+            float apertureLength = this.actionReceiver.DistanceToReal(this.actionReceiver.Environment.SelectionPixelDistance);
             if (this.state == ActionState.GettingPoint || this.state == ActionState.GettingDirection)
             {
-                graphics.Color = IxtadorTrackingColor.Track;
+                graphics.SetDrawingColor(trackingColor);
                 graphics.DrawShape(this.baseShape);
                 if (this.state == ActionState.GettingPoint && this.basePoint != null)
                 {
-                    graphics.Color = this.actionReceiver.ActiveView.BasePointColor;
-                    float markerSize = this.actionReceiver.ScaleLengthToWindow(10f);
-                    graphics.LineWidth = this.actionReceiver.ScaleLengthToWindow(2f);
+                    graphics.SetDrawingColor(this.actionReceiver.Environment.EditableHotspotColor);
+                    float markerSize = this.actionReceiver.DistanceToReal(10f);
+                    graphics.SetLineThickness(this.actionReceiver.DistanceToReal(2f));
                     // The marker ellipse is drawn from the base point toward +x and +y, so the
                     // point is at its corner, not its centre.
-                    graphics.DrawWorldEllipse(this.basePoint.X, this.basePoint.Y, this.basePoint.X + markerSize, this.basePoint.Y + markerSize);
-                    graphics.LineWidth = this.actionReceiver.ScaleLengthToWindow(1f);
+                    graphics.DrawCircle(this.basePoint.X + markerSize / 2f, this.basePoint.Y + markerSize / 2f, markerSize / 2f);
+                    graphics.SetLineThickness(this.actionReceiver.DistanceToReal(1f));
                 }
             }
             if (this.state == ActionState.GettingDirection)
@@ -951,12 +949,12 @@ namespace Ixtador.Forms.Cad.Insert
                 for (int i = 0; i < this.directionPoints.Count; i++)
                 {
                     DirectionPoint directionPoint = this.directionPoints[i];
-                    graphics.DrawPathTextSamplePoint(directionPoint.X, directionPoint.Y, directionPoint.Angle, apertureLength, trackingColor);
+                    graphics.DrawHotspotArrow(directionPoint.PointX, directionPoint.PointY, directionPoint.Direction, apertureLength, trackingColor);
                 }
                 // The selected marker is drawn a second time in the selection colour over its
                 // tracking-colour copy.
                 DirectionPoint selectedPoint = this.directionPoints[this.selectedDirectionIndex];
-                graphics.DrawPathTextSamplePoint(selectedPoint.X, selectedPoint.Y, selectedPoint.Angle, apertureLength, selectedColor);
+                graphics.DrawHotspotArrow(selectedPoint.PointX, selectedPoint.PointY, selectedPoint.Direction, apertureLength, selectedColor);
             }
         }
 
@@ -973,20 +971,18 @@ namespace Ixtador.Forms.Cad.Insert
                 throw new ArgumentNullException();
             }
             this.actionReceiver = actReceiver;
-            this.shapeGettingAction = new ShapeGettingAction(this.actionReceiver);
+            this.shapeGettingAction = this.actionReceiver.CreateShapeGettingAction();
             EventHandler<ShapeValidationEventArgs> validationHandler = new EventHandler<ShapeValidationEventArgs>(this.OnShapeValidating);
             this.state = ActionState.GettingShape;
             this.shapeGettingAction.ActionCompleted += this.OnShapeGettingCompleted;
-            this.shapeGettingAction.CharacterPoint = this.actionReceiver.GetFormattedString(4534);
+            this.shapeGettingAction.Tooltip = StringTable.Get(4534);
             this.actionReceiver.AddAction(this.shapeGettingAction);
-            this.shapeGettingAction.Visible = true;
-            this.shapeGettingAction.SelectionAllowed = false;
-            this.shapeGettingAction.ValidateApertureShape(this.actionReceiver, SelectionMethods.ClickOnTheShape, validationHandler);
+            this.shapeGettingAction.Initialize(this.actionReceiver, SelectionMethods.ClickOnTheShape, validationHandler);
         }
 
         public void KeyDown(CanvasKeyEventArgs keyEventArgs)
         {
-            if (keyEventArgs.KeyInfo == Keys.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 // Escape in GettingDirection stops no sub-action here. Only the state reset and
                 // completion event below apply.
@@ -1000,7 +996,7 @@ namespace Ixtador.Forms.Cad.Insert
                 }
                 if (this.state == ActionState.EditingText)
                 {
-                    this.textDialog.Terminate();
+                    this.textDialog.CloseForm();
                 }
                 this.state = ActionState.None;
                 if (this.ActionCompleted != null)
@@ -1018,7 +1014,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         public void MouseDown(CanvasMouseEventArgs mouseEventArgs)
         {
-            if (mouseEventArgs.MouseButtons == MouseButtons.Left)
+            if (mouseEventArgs.Button == MouseButtons.Left)
             {
                 // Left clicks are consumed so the canvas does not handle them while this action
                 // runs. The sub-actions receive the points.
@@ -1041,18 +1037,18 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 // Re-snaps the base point on each move so the marker follows the cursor along the
                 // curve.
-                this.UpdateBasePoint(this.pointGettingAction.PointResult);
+                this.UpdateBasePoint(this.pointGettingAction.AcquiredPoint);
             }
             else if (this.state == ActionState.GettingDirection)
             {
-                this.UpdateSelectedDirection(this.directionGettingAction.PointResult);
+                this.UpdateSelectedDirection(this.directionGettingAction.AcquiredPoint);
             }
             if (this.state == ActionState.GettingShape)
             {
-                this.actionReceiver.CurrentViewMousePointer = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 return;
             }
-            this.actionReceiver.CurrentViewMousePointer = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
+            this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
         }
 
         public void MouseUp(CanvasMouseEventArgs mouseEventArgs)
@@ -1075,7 +1071,7 @@ namespace Ixtador.Forms.Cad.Insert
             }
             if (this.state == ActionState.EditingText)
             {
-                this.textDialog.Terminate();
+                this.textDialog.CloseForm();
             }
             this.state = ActionState.None;
             this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);

@@ -47,5 +47,6 @@ namespace Ixtador.Framework.Shapes
 		Raster,
 		Rectangle,
 		SuperEllipse,
+		Region,
 	}
 }

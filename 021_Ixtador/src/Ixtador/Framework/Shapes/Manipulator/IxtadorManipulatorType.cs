@@ -45,6 +45,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// The polylines the object snapper offers a centre point for; no manipulator here
 		/// reports it.
 		/// </summary>
-		GroundManipulator
+		GroundManipulator,
+		/// <summary>
+		/// The arc states the path text tool clamps a picked point to the arc's ends in; no
+		/// manipulator here reports them.
+		/// </summary>
+		StartMoving,
+		EndMoving
 	}
 }
