@@ -110,36 +110,35 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void GetLineL_ActionCompleted(object sender, ActionResultEventArgs args)
         {
-            _actReceiver.RemoveReferenceAction(_getLineL);
-            if (!ActionResultEventArgs.IsCanceled(args))
+            _actReceiver.RemoveAction(_getLineL);
+            if (!args.IsCanceled)
             {
-                this._getLineR = new ShapeGettingAction(_actReceiver);
-                _getLineR.Instruction = _actReceiver.GetInstructionText(LocalHelper.GetString(1902));
+                this._getLineR = _actReceiver.CreateShapeGettingAction();
+                _getLineR.Tooltip = _actReceiver.GetLocalizeString(StringTable.Get(1902));
                 System.EventHandler<ShapeValidationEventArgs> shapeValidationEventHandler;
                 shapeValidationEventHandler = new System.EventHandler<ShapeValidationEventArgs>(this._getLineR_ShapeValidation);
                 _getLineR.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this._getLineR_ActionCompleted);
-                _actReceiver.AddReferenceAction(_getLineR);
-                _getLineR.AddAccepter(_actReceiver, SelectionMethods.ClickOnTheShape, shapeValidationEventHandler);
+                _actReceiver.PushAction(_getLineR);
+                _getLineR.Initialize(_actReceiver, SelectionMethods.ClickOnTheShape, shapeValidationEventHandler);
                 _curPhase = PC.C;
             }
         }
 
         private void _getLineR_ActionCompleted(object sender, ActionResultEventArgs args)
         {
-            _actReceiver.RemoveReferenceAction(_getLineR);
-            if (!ActionResultEventArgs.IsCanceled(args))
+            _actReceiver.RemoveAction(_getLineR);
+            if (!args.IsCanceled)
             {
-                _getCenter = new PointGettingAction(_actReceiver);
-                _getCenter.Instruction = _actReceiver.GetInstructionText(LocalHelper.GetString(1486));
-                _getCenter.MouseDownUpState = true;
+                _getCenter = _actReceiver.CreatePointGettingAction();
+                _getCenter.Tooltip = _actReceiver.GetLocalizeString(StringTable.Get(1486));
                 _getCenter.ActionCompleted += new EventHandler<ActionResultEventArgs>(_getCenter_ActionCompleted);
-                _actReceiver.AddReferenceAction(_getCenter);
-                _getCenter.ParentAction = _actReceiver;
-                _actReceiver.SetCurrentCanvasCursor(LocalHelper.GetCanvasCursor(CanvasCursorType.Inserting));
+                _actReceiver.PushAction(_getCenter);
+                _getCenter.Initialize(_actReceiver);
+                _actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
                 _curPhase = PC.D;
                 // Recompute the preview right away at the second pick point, so a circle is shown
                 // before the mouse moves.
-                this._getCenter_PointValidation(this._getLineR.ExactPickedPoint);
+                this._getCenter_PointValidation(this._getLineR.ClickedPoint);
             }
         }
 
@@ -149,18 +148,18 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void _getCenter_ActionCompleted(object sender, ActionResultEventArgs args)
         {
-            _actReceiver.RemoveReferenceAction(_getCenter);
-            if (!ActionResultEventArgs.IsCanceled(args))
+            _actReceiver.RemoveAction(_getCenter);
+            if (!args.IsCanceled)
             {
                 if (this._undoCircle != null)
                 {
-                    if (this._undoCircle.LengthSquared() != 0)
+                    if (2f * this._undoCircle.MajorLength != 0)
                     {
-                        ActionToken undoToken = _actReceiver.UndoRedoService.BeginAction(_actReceiver.Resource, LocalHelper.GetString(29000));
-                        _actReceiver.AppendUndoShape(_undoCircle);
-                        _actReceiver.UndoRedoService.EndAction(undoToken);
-                        _actReceiver.Invalidate_Mask();
-                        _actReceiver.AddSuppliedShape(_undoCircle);
+                        ActionToken undoToken = _actReceiver.UndoRedoStack.IssueNewToken(_actReceiver.CanvasId, StringTable.Get(29000));
+                        _actReceiver.AddNewShapes(_undoCircle);
+                        _actReceiver.UndoRedoStack.ReturnToken(undoToken);
+                        _actReceiver.ClearSelectedShapes();
+                        _actReceiver.AddToSelectedShapes(_undoCircle);
                     }
                 }
                 // Handlers come off before disposal so a late focus or validation event cannot
@@ -168,12 +167,12 @@ namespace Ixtador.Forms.Cad.Insert
                 _diaInput.TextChanged -= new EventHandler(_diaInput_TextChanged);
                 _diaInput.Validating -= new CancelEventHandler(_diaInput_Validating);
                 _diaInput.LostFocus -= new EventHandler(_diaInput_LostFocus);
-                _actReceiver.RemoveControl(_diaInput);
+                _actReceiver.RemoveController(_diaInput);
                 _diaInput.Dispose();
                 _actReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
                 if (this._actionCompleted != null)
                 {
-                    this._actionCompleted(this, ActionResultEventArgs.FromCompletion());
+                    this._actionCompleted(this, new ActionResultEventArgs());
                 }
             }
             this._curPhase = PC.A;
@@ -192,17 +191,17 @@ namespace Ixtador.Forms.Cad.Insert
         {
             IxtadorShape shapeL = null;
             IxtadorEllipticalArc undoShape = null;
-            List<IxtadorShape> shapesForL = _getLineL.GetShapes();
-            List<IxtadorShape> shapesForR = _getLineR.GetShapes();
-            IxtadorPoint pointForL = _getLineL.ExactPickedPoint;
-            IxtadorPoint pointForR = _getLineR.ExactPickedPoint;
+            List<IxtadorShape> shapesForL = _getLineL.AcquiredShapes;
+            List<IxtadorShape> shapesForR = _getLineR.AcquiredShapes;
+            IxtadorPoint pointForL = _getLineL.ClickedPoint;
+            IxtadorPoint pointForR = _getLineR.ClickedPoint;
             List<float> clipDistances = new List<float>();
             // The order is line, polybezier, polychain, polygon. TireTipRadius gets these values
             // by position.
-            clipDistances.Add(_actReceiver.LineClipDistance);
-            clipDistances.Add(_actReceiver.PolybezierClipDistance);
-            clipDistances.Add(_actReceiver.PolychainClipDistance);
-            clipDistances.Add(_actReceiver.PolygonClipDistance);
+            clipDistances.Add(_actReceiver.DistanceToReal(_actReceiver.Environment.SelectionPixelDistance));
+            clipDistances.Add(_actReceiver.DistanceToReal(_actReceiver.Environment.SelectionPixelDistance));
+            clipDistances.Add(_actReceiver.DistanceToReal(_actReceiver.Environment.SelectionPixelDistance));
+            clipDistances.Add(_actReceiver.DistanceToReal(_actReceiver.Environment.SelectionPixelDistance));
             if (shapesForL.Count > 0)
             {
                 if (shapesForR.Count > 0)
@@ -228,10 +227,10 @@ namespace Ixtador.Forms.Cad.Insert
         private bool ValidateCenter(float diameter)
         {
             bool valid = false;
-            List<IxtadorShape> shapesForL = _getLineL.GetShapes();
-            List<IxtadorShape> shapesForR = _getLineR.GetShapes();
-            IxtadorPoint pointForL = _getLineL.ExactPickedPoint;
-            IxtadorPoint pointForR = _getLineR.ExactPickedPoint;
+            List<IxtadorShape> shapesForL = _getLineL.AcquiredShapes;
+            List<IxtadorShape> shapesForR = _getLineR.AcquiredShapes;
+            IxtadorPoint pointForL = _getLineL.ClickedPoint;
+            IxtadorPoint pointForR = _getLineR.ClickedPoint;
             IxtadorEllipticalArc undoShape = null;
             if (shapesForL.Count > 0)
             {
@@ -244,23 +243,23 @@ namespace Ixtador.Forms.Cad.Insert
                         {
                             // The point pick is canceled before commit. Its completion handler
                             // then gets a canceled result and skips its own commit.
-                            _getCenter.Cancel();
+                            _getCenter.Terminate();
                             if (undoShape != null)
                             {
-                                ActionToken undoToken = _actReceiver.UndoRedoService.BeginAction(_actReceiver.Resource, LocalHelper.GetString(29000));
-                                _actReceiver.AppendUndoShape(undoShape);
-                                _actReceiver.UndoRedoService.EndAction(undoToken);
-                                _actReceiver.Invalidate_Mask();
-                                _actReceiver.AddSuppliedShape(undoShape);
+                                ActionToken undoToken = _actReceiver.UndoRedoStack.IssueNewToken(_actReceiver.CanvasId, StringTable.Get(29000));
+                                _actReceiver.AddNewShapes(undoShape);
+                                _actReceiver.UndoRedoStack.ReturnToken(undoToken);
+                                _actReceiver.ClearSelectedShapes();
+                                _actReceiver.AddToSelectedShapes(undoShape);
                             }
                             _diaInput.TextChanged -= new EventHandler(_diaInput_TextChanged);
                             _diaInput.Validating -= new CancelEventHandler(_diaInput_Validating);
-                            _actReceiver.RemoveControl(_diaInput);
+                            _actReceiver.RemoveController(_diaInput);
                             _diaInput.Dispose();
                             _actReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
                             if (this._actionCompleted != null)
                             {
-                                this._actionCompleted(this, ActionResultEventArgs.FromCompletion());
+                                this._actionCompleted(this, new ActionResultEventArgs());
                             }
                         }
                         else
@@ -271,34 +270,34 @@ namespace Ixtador.Forms.Cad.Insert
                             IxtadorPoint intersectPoint = null;
                             if (_circleShape.ShapeType == IxtadorShapeType.Line)
                             {
-                                intersectPoint = ((IxtadorLine)_circleShape).BeginPoint;
+                                intersectPoint = ((IxtadorLine)_circleShape).StartPoint;
                             }
                             else if (_circleShape.ShapeType == IxtadorShapeType.Polyline)
                             {
                                 IxtadorPolyline regidPolyline = ((IxtadorPolyline)_circleShape);
-                                intersectPoint = Framework.MathExtension.GetPoints(regidPolyline)[Framework.MathExtension.GetPoints(regidPolyline).Count - 1];
+                                intersectPoint = regidPolyline.Points[regidPolyline.Points.Count - 1];
                             }
                             if (intersectPoint != null)
                             {
                                 List<float> clipDistances = new List<float>();
-                                clipDistances.Add(_actReceiver.LineClipDistance);
-                                clipDistances.Add(_actReceiver.PolybezierClipDistance);
-                                clipDistances.Add(_actReceiver.PolychainClipDistance);
-                                clipDistances.Add(_actReceiver.PolygonClipDistance);
+                                clipDistances.Add(_actReceiver.DistanceToReal(_actReceiver.Environment.SelectionPixelDistance));
+                                clipDistances.Add(_actReceiver.DistanceToReal(_actReceiver.Environment.SelectionPixelDistance));
+                                clipDistances.Add(_actReceiver.DistanceToReal(_actReceiver.Environment.SelectionPixelDistance));
+                                clipDistances.Add(_actReceiver.DistanceToReal(_actReceiver.Environment.SelectionPixelDistance));
                                 IxtadorShape shapeL = Framework.MathExtension.TireTipRadius(shapesForL[0], shapesForR[0], pointForL, pointForR, intersectPoint, clipDistances, out undoShape);
                                 if (undoShape != null)
                                 {
-                                    float radius = undoShape.LengthSquared();
-                                    this._diaInput.Text = string.Format(LocalHelper.GetString(29027), radius.ToString());
+                                    float radius = 2f * undoShape.MajorLength;
+                                    this._diaInput.Text = string.Format(StringTable.Get(29027), radius.ToString());
                                 }
                                 else
                                 {
-                                    this._diaInput.Text = LocalHelper.GetString(29148);
+                                    this._diaInput.Text = StringTable.Get(29148);
                                 }
                             }
                             else
                             {
-                                this._diaInput.Text = LocalHelper.GetString(29148);
+                                this._diaInput.Text = StringTable.Get(29148);
                             }
                         }
                     }
@@ -315,11 +314,8 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (!_updateInput)
             {
-                // Regeneration is suspended so the recompute does not redraw partway through.
-                GeomScreen.SuspendRegeneration();
                 this.ValidateLines(point);
-                GeomScreen.ResumeRegeneration();
-                GeomScreen.SetStatusText(LocalHelper.GetString(29187));
+                _getCenter.Tooltip = StringTable.Get(29187);
                 if (this._circleShape != null)
                 {
                     this._setTopContorl();
@@ -334,19 +330,17 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void _eventInputInit()
         {
-            _diaInput = KeyboardHelper.CreateTextInputControl();
-            _diaInput.Precision = 50;
-            _diaInput.Format = LocalHelper.GetString(27419);
+            _diaInput = new NumericTextBox();
+            _diaInput.TextFormat = StringTable.Get(27419);
             _diaInput.TabStop = false;
             _diaInput.Multiline = true;
-            _diaInput.MinimumValue = 0.0f;
-            _diaInput.Radix = _actReceiver.View.Radix;
+            _diaInput.Minimum = 0.0f;
             _diaInput.BorderStyle = BorderStyle.FixedSingle;
             _diaInput.Value = _diameter;
             _diaInput.TextChanged += new EventHandler(_diaInput_TextChanged);
             _diaInput.Validating += new CancelEventHandler(_diaInput_Validating);
             _diaInput.LostFocus += new System.EventHandler(_diaInput_LostFocus);
-            _actReceiver.AddControl(_diaInput);
+            _actReceiver.AddController(_diaInput);
         }
 
         /// <summary>
@@ -357,7 +351,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (_curPhase == PC.D)
             {
-                if (!Utility.IsFocused(_diaInput))
+                if (!_diaInput.Focused)
                 {
                     _diaInput.TabStop = true;
                     bool result = _diaInput.Focus();
@@ -365,7 +359,7 @@ namespace Ixtador.Forms.Cad.Insert
             }
             else
             {
-                if (Utility.IsFocused(_diaInput))
+                if (_diaInput.Focused)
                 {
                     _diaInput.TabStop = false;
                 }
@@ -381,7 +375,7 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 Point diameterInputPosition = new Point();
                 diameterInputPosition = Point.Round(
-                    this._actReceiver.ConvertPoint(_undoCircle.CenterPoint.X, _undoCircle.CenterPoint.Y));
+                    this._actReceiver.ToPixel(_undoCircle.CenterPoint.X, _undoCircle.CenterPoint.Y).ToPointF());
                 diameterInputPosition.X -= (int)(_diaInput.Width * 1.25);
                 diameterInputPosition.Y -= (int)(_diaInput.Height * 1.25);
                 _diaInput.Location = diameterInputPosition;
@@ -403,7 +397,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             // Setting e.Cancel keeps focus in the box until a diameter fits or the action ends
             // another way.
-            float tempDiameter = Utility.GetNumericValue(_diaInput);
+            float tempDiameter = _diaInput.Value;
             if (this.ValidateCenter(tempDiameter))
             {
                 _updateInput = false;
@@ -429,9 +423,9 @@ namespace Ixtador.Forms.Cad.Insert
         {
             float nearestDistance;
             int nearestIndex;
-            List<IxtadorPoint> allpoints = Framework.MathExtension.GetPoints(regidPolyline);
+            List<IxtadorPoint> allpoints = regidPolyline.Points;
             float distance = point.DistanceFrom(allpoints[0], allpoints[1]);
-            int vertexCount = Framework.MathExtension.IsClosed(regidPolyline) ? allpoints.Count + 1 : allpoints.Count;
+            int vertexCount = regidPolyline.IsClosed ? allpoints.Count + 1 : allpoints.Count;
             nearestIndex = 0;
             for (int n = 2; n < vertexCount; n++)
             {
@@ -451,7 +445,7 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void _getLineR_ShapeValidation(object sender, ShapeValidationEventArgs args)
         {
-            IList<IxtadorShape> results = ShapeValidationEventArgs.GetResults(args);
+            IList<IxtadorShape> results = args.SelectedShapeList;
             bool checkLineL = false;
             if (results != null)
             {
@@ -463,7 +457,7 @@ namespace Ixtador.Forms.Cad.Insert
                     }
                     if (!checkLineL)
                     {
-                        ShapeValidationEventArgs.Reject(results);
+                        results.Clear();
                     }
                     else
                     {
@@ -480,7 +474,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         private static bool ValidateShapeType(IxtadorShape shape)
         {
-            if (shape.ShapeType == IxtadorShapeType.Line || shape.ShapeType == IxtadorShapeType.Polyline || shape.ShapeType == IxtadorShapeType.Arc)
+            if (shape.ShapeType == IxtadorShapeType.Line || shape.ShapeType == IxtadorShapeType.Polyline || shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
                 return true;
             }
@@ -498,19 +492,18 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         public void Draw(IShapeDraw graphics)
         {
-            int idx = _actReceiver.View.CurrentPresentationIndex;
-            float scale = _actReceiver.CalcScaleByPresentation(this._actReceiver.View.CurrentPresentation);
-            graphics.SetStroke(_actReceiver.View.ActionLayerStroke);
+            float scale = _actReceiver.DistanceToReal(_actReceiver.Environment.HotspotPixelSize);
+            graphics.SetDrawingColor(_actReceiver.Environment.InsertingShapeColor);
             if (this._curPhase == PC.C)
             {
-                List<IxtadorShape> regidShapesL = _getLineL.GetShapes();
-                IxtadorPoint regidCenter = _getLineL.ExactPickedPoint;
+                List<IxtadorShape> regidShapesL = _getLineL.AcquiredShapes;
+                IxtadorPoint regidCenter = _getLineL.ClickedPoint;
                 if (regidShapesL.Count > 0)
                 {
                     if (regidShapesL[0].ShapeType == IxtadorShapeType.Polyline)
                     {
                         IxtadorPolyline regidPLine = ((IxtadorPolyline)regidShapesL[0]);
-                        List<IxtadorPoint> allpoints = Framework.MathExtension.GetPoints(regidPLine);
+                        List<IxtadorPoint> allpoints = regidPLine.Points;
                         int index = CircleTTRInsertingAction.NearestIndex(regidPLine, regidCenter);
                         if (index >= 0)
                         {
@@ -527,14 +520,14 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 if (this._circleShape != null)
                 {
-                    graphics.PushOpacity();
+                    graphics.EnableDashMode();
                     graphics.DrawShape(this._circleShape);
-                    graphics.PopOpacity();
+                    graphics.DisableDashMode();
                     if (this._undoCircle != null)
                     {
                         graphics.DrawShape(this._undoCircle);
-                        graphics.DrawMarkerAsCrosshair(this._undoCircle.CenterPoint.X, this._undoCircle.CenterPoint.Y, scale, idx);
-                        _diameter = this._undoCircle.LengthSquared();
+                        graphics.DrawNonEditableHotspot(this._undoCircle.CenterPoint.X, this._undoCircle.CenterPoint.Y, scale, _actReceiver.Environment.NonEditableHotspotColor);
+                        _diameter = 2f * this._undoCircle.MajorLength;
                     }
                 }
             }
@@ -551,21 +544,21 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(LocalHelper.GetString(14074));
+                throw new ArgumentNullException(StringTable.Get(14074));
             }
             _actReceiver = actReceiver;
-            this._getLineL = new ShapeGettingAction(_actReceiver);
-            _getLineL.Instruction = _actReceiver.GetInstructionText(LocalHelper.GetString(1753));
+            this._getLineL = _actReceiver.CreateShapeGettingAction();
+            _getLineL.Tooltip = _actReceiver.GetLocalizeString(StringTable.Get(1753));
             System.EventHandler<ShapeValidationEventArgs> shapeValidationEventHandler;
             shapeValidationEventHandler = new System.EventHandler<ShapeValidationEventArgs>(this._getLineR_ShapeValidation);
 
             _getLineL.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.GetLineL_ActionCompleted);
 
             // The shape mask is saved before picking starts.
-            _actReceiver.SaveShapeMask();
-            _actReceiver.AddReferenceAction(_getLineL);
-            _getLineL.AddAccepter(_actReceiver, SelectionMethods.ClickOnTheShape, shapeValidationEventHandler);
-            _actReceiver.SetCurrentCanvasCursor(LocalHelper.GetCanvasCursor(CanvasCursorType.Selecting));
+            _actReceiver.ClearSelectedShapes();
+            _actReceiver.PushAction(_getLineL);
+            _getLineL.Initialize(_actReceiver, SelectionMethods.ClickOnTheShape, shapeValidationEventHandler);
+            _actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             _curPhase = PC.B;
             this._eventInputInit();
         }
@@ -578,23 +571,23 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(LocalHelper.GetString(27359));
+                throw new ArgumentNullException(StringTable.Get(27359));
             }
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 if (_curPhase == PC.B)
                 {
-                    _getLineL.Cancel();
+                    _getLineL.Terminate();
                 }
                 else if (_curPhase == PC.C)
                 {
-                    _getLineR.Cancel();
+                    _getLineR.Terminate();
                 }
                 else if (_curPhase == PC.D)
                 {
-                    _getCenter.Cancel();
+                    _getCenter.Terminate();
                 }
-                _actReceiver.RemoveControl(_diaInput);
+                _actReceiver.RemoveController(_diaInput);
                 _diaInput.Dispose();
                 if (_actionCompleted != null)
                 {
@@ -613,7 +606,7 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(LocalHelper.GetString(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             if (mouseEventArgs.Button == MouseButtons.Left)
             {
@@ -625,15 +618,15 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(LocalHelper.GetString(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             if (this._curPhase == PC.B || this._curPhase == PC.C)
             {
-                this._actReceiver.SetCurrentCanvasCursor(LocalHelper.GetCanvasCursor(CanvasCursorType.Selecting));
+                this._actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
             if (_curPhase == PC.D)
             {
-                IxtadorPoint point = Misc.New<IxtadorPoint>();
+                IxtadorPoint point = new IxtadorPoint();
                 point.X = mouseEventArgs.X;
                 point.Y = mouseEventArgs.Y;
                 _getCenter_PointValidation(point);
@@ -657,23 +650,23 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (_curPhase == PC.B)
             {
-                _getLineL.Cancel();
+                _getLineL.Terminate();
             }
             else if (_curPhase == PC.C)
             {
-                _getLineR.Cancel();
+                _getLineR.Terminate();
             }
             else if (_curPhase == PC.D)
             {
-                _getCenter.Cancel();
+                _getCenter.Terminate();
             }
-            _actReceiver.RemoveControl(_diaInput);
+            _actReceiver.RemoveController(_diaInput);
             _diaInput.Dispose();
             if (_actionCompleted != null)
             {
                 _actionCompleted(this, new ActionResultEventArgs(true));
             }
-            _actReceiver.SetCurrentCanvasCursor(LocalHelper.GetCanvasCursor(CanvasCursorType.Selecting));
+            _actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             _actReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
 
         }
