@@ -123,14 +123,13 @@ namespace Ixtador.Forms.Cad.Dialog
             // 
             // BeamWidthTextBox
             // 
-            this.BeamWidthTextBox.AllowEmptyValue = false;
-            this.BeamWidthTextBox.AllowUserInput = true;
+            this.BeamWidthTextBox.AllowEmptyText = false;
             this.BeamWidthTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             resources.ApplyResources(this.BeamWidthTextBox, "BeamWidthTextBox");
             this.BeamWidthTextBox.Maximum = 1000F;
             this.BeamWidthTextBox.Minimum = 0.00001F;
             this.BeamWidthTextBox.Name = "BeamWidthTextBox";
-            this.BeamWidthTextBox.ValueChanged += new System.EventHandler(this.BeamWidthTextBox_ValueChanged);
+            this.BeamWidthTextBox.TextChanged += new System.EventHandler(this.BeamWidthTextBox_ValueChanged);
             // 
             // progressBar1
             // 
@@ -173,9 +172,9 @@ namespace Ixtador.Forms.Cad.Dialog
             // Values are stored and ValuesEntered is raised only when the text box passes
             // validation. Otherwise the result is reset to None so the dialog stays open and the
             // last accepted values are kept.
-            if (NumericTextBox.ValidateAll(BeamWidthTextBox))
+            if (NumericTextBox.ValidateTextBoxes(BeamWidthTextBox))
             {
-                FormHelper.SetUserDialogResult(this, DialogResult.OK);
+                this.DialogResult = DialogResult.OK;
                 // OK stays disabled after a valid confirm, so further clicks or Enter presses do
                 // not raise ValuesEntered again while processing runs. Nothing in this class
                 // enables it again.
@@ -193,7 +192,7 @@ namespace Ixtador.Forms.Cad.Dialog
             }
             else
             {
-                FormHelper.SetUserDialogResult(this, DialogResult.None);
+                this.DialogResult = DialogResult.None;
             }
         }
 
@@ -202,7 +201,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         private void CancelButton_Click(object sender, EventArgs e)
         {
-            FormHelper.SetUserDialogResult(this, DialogResult.Cancel);
+            this.DialogResult = DialogResult.Cancel;
 
             // アボートイベントを通知する
             if (Terminated != null)
@@ -218,7 +217,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             // Invalid or partial input is ignored here. The previous width stays cached and no
             // preview is requested until the text validates.
-            if (NumericTextBox.ValidateAll(BeamWidthTextBox))
+            if (NumericTextBox.ValidateTextBoxes(BeamWidthTextBox))
             {
                 myBeamWidth = BeamWidthTextBox.Value;
                 
@@ -271,7 +270,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public void ShowForm()
         {
-            CanvasFormHelper.ShowCanvasDialog(myActReceiver, this);
+            myActReceiver.ShowDialog(this);
         }
 
         /// <summary>
@@ -279,7 +278,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public void CloseForm()
         {
-            FormHelper.CloseSafely(this);
+            this.Close();
         }
 
         /// <summary>
@@ -287,7 +286,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public void HideForm()
         {
-            CanvasFormHelper.HideCanvasDialog(this);
+            this.Hide();
         }
 
         /// <summary>
@@ -358,7 +357,7 @@ namespace Ixtador.Forms.Cad.Dialog
             BeamWidthTextBox.Minimum = range;
             
             // ビーム幅選択範囲の最大値を設定
-            BeamWidthTextBox.Maximum = Convert.ToSingle(actReceiver.GetXYLimitMaximum());
+            BeamWidthTextBox.Maximum = Convert.ToSingle(actReceiver.Environment.OnscreenValueBoxesMaxValue);
         }
 
         #endregion
