@@ -34,5 +34,6 @@ namespace Ixtador.Framework
 		ByLayer,
 		FillBorder,
 		FillBorderBorder,
+		None,
 	}
 }

@@ -413,8 +413,8 @@ namespace Ixtador.Framework.Text
         public TtfFontStyle TtfFontStyle { get { return (TtfFontStyle)(fontStyle & (FontStyle.Bold | FontStyle.Italic)); } }
 
         /// <summary>
-        /// Values the rtf parser keeps for each group; they start at their defaults on a new or
-        /// cloned setting.
+        /// Values the rtf parser keeps for each group; they start at their defaults on a new
+        /// setting, and a clone keeps LineSpacing and Underline, which the text editor sets.
         /// </summary>
         public string FontColor { get; set; }
         public string BackColor { get; set; }
@@ -428,6 +428,57 @@ namespace Ixtador.Framework.Text
         public TextHorizontalAlign HorizontalAlign { get; set; }
         public TextVerticalAlign LocalVerticalAlign { get; set; }
         public bool Underline { get; set; }
+
+        /// <summary>
+        /// The text editor's names for these settings. TypingSetting is the setting typing takes
+        /// after this character (NextCharacterSetting).
+        /// </summary>
+        public string FontName { get { return FontFaceName; } set { FontFaceName = value; } }
+        public float Pitch { get { return HorizontalCharGap; } set { HorizontalCharGap = value; } }
+        public float WidthFactor { get { return CharacterScaleX; } set { CharacterScaleX = value; } }
+        public float Slant { get { return CharacterObliqueAngle; } set { CharacterObliqueAngle = value; } }
+        public float Rotation { get { return CharacterRotation; } set { CharacterRotation = value; } }
+        public TextScript Script { get { return ScriptMode; } set { ScriptMode = value; } }
+        public float SuperScriptHeightFactor { get { return SuperscriptScale; } set { SuperscriptScale = value; } }
+        public float SuperScriptLengthFactor { get { return SuperscriptOffsetScale; } set { SuperscriptOffsetScale = value; } }
+        public float SubScriptHeightFactor { get { return SubscriptScale; } set { SubscriptScale = value; } }
+        public float SubScriptLengthFactor { get { return SubscriptOffsetScale; } set { SubscriptOffsetScale = value; } }
+        public bool IsMirrored { get { return BackwardCharacter; } set { BackwardCharacter = value; } }
+        public bool IsUnderscored { get { return Underline; } set { Underline = value; } }
+        public float LineSpaceFactor { get { return LineSpacing; } set { LineSpacing = value; } }
+        public IPropertyExtender PropertyExtender { get { return Extender; } set { Extender = value; } }
+        public string VariableId { get { return VariableName; } set { VariableName = value; } }
+        public CharacterSetting TypingSetting { get { return NextCharacterSetting; } set { NextCharacterSetting = value; } }
+
+        /// <summary>
+        /// Vertical writing of the character, set by the text editor.
+        /// </summary>
+        public bool IsVertical { get; set; }
+
+        public static CharacterSetting CreateDefault() { return new CharacterSetting(); }
+
+        /// <summary>
+        /// The text editor's setter: the settings UpdateCharacterProperty applies, and the editor's
+        /// own (underline, line spacing, vertical writing).
+        /// </summary>
+        public void SetValue(TextStateProperty propertyType, object propertyValue)
+        {
+            switch (propertyType)
+            {
+                case TextStateProperty.Underline:
+                    Underline = (bool)propertyValue;
+                    break;
+                case TextStateProperty.TextCurrentLineSpaceFactor:
+                    LineSpacing = (float)propertyValue;
+                    break;
+                case TextStateProperty.TextCurrentIsVertical:
+                    IsVertical = (bool)propertyValue;
+                    break;
+                default:
+                    UpdateCharacterProperty(propertyType, propertyValue);
+                    break;
+            }
+        }
 
         public CharacterSetting NextCharacterSetting
         {
@@ -474,6 +525,9 @@ namespace Ixtador.Framework.Text
             {
                 YHD.A(clone, ZHD.A(AID.A(this)));
             }
+            clone.LineSpacing = LineSpacing;
+            clone.Underline = Underline;
+            clone.IsVertical = IsVertical;
             return clone;
         }
         /// <summary>

@@ -29,6 +29,10 @@ namespace Ixtador.Framework.Text
         public List<float> IndentPositions{get{ return this.indentPositions;}set{ this.indentPositions = value;}}
         public List<float> IndentPosition{get{ return this.IndentPositions;}set{ this.IndentPositions = value;}}
         public static RtfGenerator CreateInstance() { return new RtfGenerator(); }
+        /// <summary>
+        /// False leaves the hatch patterns out of the rtf (no hatch table, no references).
+        /// </summary>
+        public bool IncludeHatch { get; set; } = true;
         public string Generate(IEnumerable<CharacterSetting> characterList) { return GenerateRtf(characterList); }
 
         private void OpenGroup()
@@ -648,6 +652,10 @@ namespace Ixtador.Framework.Text
         private void CollectHatchPatterns()
         {
             this.hatchPatterns.Clear();
+            if (!this.IncludeHatch)
+            {
+                return;
+            }
             foreach (var character in this.characters)
             {
                 for (int i = 0; i < character.HatchPatternIndices.Count; i++)

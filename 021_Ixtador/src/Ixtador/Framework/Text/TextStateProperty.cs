@@ -60,6 +60,41 @@ namespace Ixtador.Framework.Text
 		LineSpacing = LineSpace,
 		ScriptSize = ScriptMode,
 		Indent = IndentPosition,
-		MarkingOrderStateProps = MarkingOrder
+		MarkingOrderStateProps = MarkingOrder,
+		/// <summary>
+		/// The text editor's names. TextCurrent... are the typing character's settings, TextInit...
+		/// the text box's; TabStops and TextInitTabPosition carry the whole tab list in undo steps.
+		/// </summary>
+		TextCurrentFont = FontFace,
+		TextCurrentFontStyle = FontStyle,
+		TextCurrentHeight = TextHeight,
+		TextCurrentIsUnderscored = Underline,
+		TextCurrentMarkingOrder = MarkingOrder,
+		TextCurrentPitch = HorizontalCharGap,
+		TextCurrentWidthFactor = CharacterScaleX,
+		TextCurrentSlant = CharacterObliqueAngle,
+		TextCurrentRotation = CharacterRotation,
+		TextCurrentScript = ScriptMode,
+		TextCurrentSuperScriptHeightFactor = SuperscriptScale,
+		TextCurrentSuperScriptLengthFactor = SuperscriptOffsetScale,
+		TextCurrentSubScriptHeightFactor = SubscriptScale,
+		TextCurrentSubScriptLengthFactor = SubscriptOffsetScale,
+		TextCurrentIsMirrored = BackwardCharacter,
+		TextCurrentHatch = HatchPatterns,
+		TextCurrentHatchClear = HatchPatternClear,
+		TextCurrentPropertyExtender = Extender,
+		TextInitTabPosition = IndentPosition,
+		TextInitTabPositionClear = IndentPositionsClear,
+		TextInitHorizontalAlign = HorizontalAlignment,
+		TextInitVerticalAlign = VerticalAlignment,
+		TextInitWordWrap = WordWrapping,
+		TextInitWidth = TextBoxWidth,
+		TextInitHeight = TextBoxHeight,
+		TextInitLineSpaceStyle = LineSpaceStyle,
+		TextInitLineSpaceFactor = LineSpace,
+		TabStops = IndentPosition,
+		TextCurrentIsVertical = MarkingOrderIdProps + 1,
+		TextCurrentIsLightWeight,
+		TextCurrentLineSpaceFactor
 	}
 }

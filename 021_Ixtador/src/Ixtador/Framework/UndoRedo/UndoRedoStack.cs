@@ -218,6 +218,16 @@ namespace Ixtador.Framework.UndoRedo
       return m_currActionToken;
     }
 
+    /// <summary>
+    /// The text editor's names: an action is a token (IssueNewToken, ReturnToken), a named
+    /// action without a component a grouping (StartUndoRedoGrouping, StopUndoRedoGrouping).
+    /// </summary>
+    public ActionToken BeginChangeAction(int componentId, string actionName) { return IssueNewToken(componentId, actionName); }
+    public ActionToken BeginAction(int componentId, string actionName) { return IssueNewToken(componentId, actionName); }
+    public void BeginAction(string actionName) { StartUndoRedoGrouping(actionName); }
+    public void EndAction(ActionToken token) { ReturnToken(token); }
+    public void EndAction() { StopUndoRedoGrouping(); }
+
     // 작업 item 반환
     public void ReturnToken(ActionToken token)
     {

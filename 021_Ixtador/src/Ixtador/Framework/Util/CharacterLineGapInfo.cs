@@ -30,6 +30,8 @@ namespace Ixtador.Framework.Util
             set { decent = value; }
         }
 
+        public float Descent { get { return decent; } set { decent = value; } }
+
         /// <summary>
         /// Returns line gap
         /// </summary>

@@ -70,6 +70,17 @@ namespace Ixtador.Framework.Util
 		}
 
 		/// <summary>
+		/// The text editor's names: the caret runs from (X1, Y1) at its top to (X2, Y2) at its
+		/// bottom.
+		/// </summary>
+		public float X1 { get { return StartX; } set { StartX = value; } }
+		public float Y1 { get { return StartY; } set { StartY = value; } }
+		public float X2 { get { return EndX; } set { EndX = value; } }
+		public float Y2 { get { return EndY; } set { EndY = value; } }
+		public bool IsLineStart { get { return StartOfNewLine; } set { StartOfNewLine = value; } }
+		public float Baseline { get { return BaselineY; } set { BaselineY = value; } }
+
+		/// <summary>
 		/// If true, cursor is at the start of the new line.
 		/// </summary>
 		public bool StartOfNewLine

@@ -7,6 +7,9 @@ namespace Ixtador.Framework.Util
         /// </summary>
         NoScript,
         Subscript,
-        Superscript
+        Superscript,
+        Normal = NoScript,
+        SubScript = Subscript,
+        SuperScript = Superscript
     }
 }
