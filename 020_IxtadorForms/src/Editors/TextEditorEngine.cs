@@ -330,10 +330,10 @@ namespace Ixtador.Forms.Editors
 			scrollTimer.Interval = 100;
 			scrollTimer.Tick += OnScrollTimerTick;
 			undoStack = new UndoRedoStack();
-			undoStack.Limit = 10000;
-			undoStack.UndoDone += OnUndoDone;
-			undoStack.RedoDone += OnRedoDone;
-			actionId = ActionIdProvider.NextId();
+			undoStack.MaximumUndoEntriesInMemory = 10000;
+			undoStack.AfterUndoAction += OnUndoDone;
+			undoStack.AfterRedoAction += OnRedoDone;
+			actionId = UndoRedoManager.GenerateId();
 			targetId = undoStack.RegisterTarget(this);
 			showFrame = true;
 			variableStart = -1;
@@ -695,7 +695,7 @@ namespace Ixtador.Forms.Editors
 			{
 				List<HatchPattern> appliedPatterns = applied.HatchPatterns;
 				List<HatchPattern> patterns = setting.HatchPatterns;
-				if (!HatchUtil.AreEqual(appliedPatterns, patterns))
+				if (!HatchUtil.IsPatternListsEqual(appliedPatterns, patterns))
 				{
 					FlushText(layout, pending);
 					NativeTextLayout.ClearHatchPatterns(layout);
@@ -1196,27 +1196,27 @@ namespace Ixtador.Forms.Editors
 
 		private static void FillCursorSetting(CursorSetting cursorSetting, CharacterSetting setting)
 		{
-			cursorSetting.FontName = new CursorSettingItem<string>(setting.FontName);
-			cursorSetting.IsUnderscored = new CursorSettingItem<bool>(setting.IsUnderscored);
-			cursorSetting.IsVertical = new CursorSettingItem<bool>(setting.IsVertical);
-			cursorSetting.Pitch = new CursorSettingItem<float>(setting.Pitch);
-			cursorSetting.WidthFactor = new CursorSettingItem<float>(setting.WidthFactor);
-			cursorSetting.Slant = new CursorSettingItem<float>(setting.Slant);
-			cursorSetting.Rotation = new CursorSettingItem<float>(setting.Rotation);
-			cursorSetting.LineSpaceFactor = new CursorSettingItem<float>(setting.LineSpaceFactor);
-			cursorSetting.SuperScriptLengthFactor = new CursorSettingItem<float>(setting.SuperScriptLengthFactor);
-			cursorSetting.SuperScriptHeightFactor = new CursorSettingItem<float>(setting.SuperScriptHeightFactor);
-			cursorSetting.SubScriptLengthFactor = new CursorSettingItem<float>(setting.SubScriptLengthFactor);
-			cursorSetting.SubScriptHeightFactor = new CursorSettingItem<float>(setting.SubScriptHeightFactor);
-			cursorSetting.Height = new CursorSettingItem<float>(setting.Height);
-			cursorSetting.IsMirrored = new CursorSettingItem<bool>(setting.IsMirrored);
-			cursorSetting.MarkingOrder = new CursorSettingItem<MarkingOrder>(setting.MarkingOrder);
-			cursorSetting.HatchPatterns = new CursorSettingItem<List<HatchPattern>>(setting.HatchPatterns.ToList());
-			cursorSetting.PropertyExtender = new CursorSettingItem<IPropertyExtender>(setting.PropertyExtender);
-			cursorSetting.IsBold = new CursorSettingItem<bool>((setting.FontStyle & FontStyle.Bold) != 0);
-			cursorSetting.IsItalic = new CursorSettingItem<bool>((setting.FontStyle & FontStyle.Italic) != 0);
-			cursorSetting.IsSubScript = new CursorSettingItem<bool>((setting.Script & TextScript.SubScript) != 0);
-			cursorSetting.IsSuperScript = new CursorSettingItem<bool>((setting.Script & TextScript.SuperScript) != 0);
+			cursorSetting.FontFace = new CursorSettingFontFaceProperty(setting.FontName);
+			cursorSetting.IsUnderscored = new CursorSettingProperty<bool>(setting.IsUnderscored);
+			cursorSetting.IsVertical = new CursorSettingProperty<bool>(setting.IsVertical);
+			cursorSetting.HorizontalCharGap = new CursorSettingProperty<float>(setting.Pitch);
+			cursorSetting.CharacterScaleX = new CursorSettingProperty<float>(setting.WidthFactor);
+			cursorSetting.CharacterObliqueAngle = new CursorSettingProperty<float>(setting.Slant);
+			cursorSetting.CharacterRotation = new CursorSettingProperty<float>(setting.Rotation);
+			cursorSetting.LineSpaceFactor = new CursorSettingProperty<float>(setting.LineSpaceFactor);
+			cursorSetting.SuperscriptOffsetScale = new CursorSettingProperty<float>(setting.SuperScriptLengthFactor);
+			cursorSetting.SuperscriptScale = new CursorSettingProperty<float>(setting.SuperScriptHeightFactor);
+			cursorSetting.SubscriptOffsetScale = new CursorSettingProperty<float>(setting.SubScriptLengthFactor);
+			cursorSetting.SubscriptScale = new CursorSettingProperty<float>(setting.SubScriptHeightFactor);
+			cursorSetting.TextHeight = new CursorSettingProperty<float>(setting.Height);
+			cursorSetting.BackwardCharacter = new CursorSettingProperty<bool>(setting.IsMirrored);
+			cursorSetting.MarkingOrder = new CursorSettingProperty<MarkingOrder>(setting.MarkingOrder);
+			cursorSetting.HatchPatternList = new CursorHatchSettingProperty(setting.HatchPatterns.ToList());
+			cursorSetting.Extender = new CursorExtendedProperty(setting.PropertyExtender);
+			cursorSetting.BoldCharacter = new CursorSettingProperty<bool>((setting.FontStyle & FontStyle.Bold) != 0);
+			cursorSetting.ItalicCharacter = new CursorSettingProperty<bool>((setting.FontStyle & FontStyle.Italic) != 0);
+			cursorSetting.SubscriptMode = new CursorSettingProperty<bool>((setting.Script & TextScript.SubScript) != 0);
+			cursorSetting.SuperscriptMode = new CursorSettingProperty<bool>((setting.Script & TextScript.SuperScript) != 0);
 		}
 
 		/// <summary>
@@ -1511,7 +1511,7 @@ namespace Ixtador.Forms.Editors
 		/// </summary>
 		private void OnVariableAppended(object sender, VariableAppendEventArgs e)
 		{
-			string text = e.VariableId;
+			string text = e.VariableName;
 			int num = 0;
 			if (caretIndex != 0)
 			{
@@ -1904,7 +1904,7 @@ namespace Ixtador.Forms.Editors
 					line++;
 				}
 				GetLineExtent(line, cursorPositions[position].Baseline, out top, out bottom);
-				if (MathUtil.IsBetween(args.Y, ToView(top), ToView(bottom)) && Math.Abs(x1 - args.X) < num3)
+				if (MathUtil.ValueInsideRange(args.Y, ToView(top), ToView(bottom)) && Math.Abs(x1 - args.X) < num3)
 				{
 					num3 = Math.Abs(x1 - args.X);
 					target = position;
@@ -1926,7 +1926,7 @@ namespace Ixtador.Forms.Editors
 				line++;
 			}
 			GetLineExtent(line, cursorPositions[position].Baseline, out top, out bottom);
-			if (MathUtil.IsBetween(args.Y, ToView(bottom), ToView(top)) && Math.Abs(x1 - args.X) < num3)
+			if (MathUtil.ValueInsideRange(args.Y, ToView(bottom), ToView(top)) && Math.Abs(x1 - args.X) < num3)
 			{
 				num3 = Math.Abs(x1 - args.X);
 				target = position;
@@ -1968,7 +1968,7 @@ namespace Ixtador.Forms.Editors
 					line++;
 				}
 				GetLineExtent(line, cursorPositions[position].Baseline, out top, out bottom);
-				if (MathUtil.IsBetween(args.Y, ToView(top), ToView(bottom)) && Math.Abs(x1 - dragStart.X) < num)
+				if (MathUtil.ValueInsideRange(args.Y, ToView(top), ToView(bottom)) && Math.Abs(x1 - dragStart.X) < num)
 				{
 					num = Math.Abs(x1 - dragStart.X);
 					target = position;
@@ -1988,7 +1988,7 @@ namespace Ixtador.Forms.Editors
 				line++;
 			}
 			GetLineExtent(line, cursorPositions[position].Baseline, out top, out bottom);
-			if (MathUtil.IsBetween(args.Y, ToView(top), ToView(bottom)) && Math.Abs(x1 - dragStart.X) < num)
+			if (MathUtil.ValueInsideRange(args.Y, ToView(top), ToView(bottom)) && Math.Abs(x1 - dragStart.X) < num)
 			{
 				num = Math.Abs(x1 - dragStart.X);
 				target = position;
@@ -2143,7 +2143,7 @@ namespace Ixtador.Forms.Editors
 			}
 			else if (args.KeyCode == Keys.B && args.Control)
 			{
-				if (GetCursorSetting().IsBold.Value)
+				if (GetCursorSetting().BoldCharacter.PropertyValue)
 				{
 					ClearBold();
 				}
@@ -2156,7 +2156,7 @@ namespace Ixtador.Forms.Editors
 			}
 			else if (args.KeyCode == Keys.I && args.Control)
 			{
-				if (GetCursorSetting().IsItalic.Value)
+				if (GetCursorSetting().ItalicCharacter.PropertyValue)
 				{
 					ClearItalic();
 				}
@@ -2241,18 +2241,18 @@ namespace Ixtador.Forms.Editors
 		{
 			characters.Clear();
 			tabPositions.Clear();
-			frameWidth = text.Width;
-			frameHeight = text.Height;
+			frameWidth = text.TextBoxWidth;
+			frameHeight = text.TextBoxHeight;
 			horizontalAlign = text.HorizontalAlign;
 			verticalAlign = text.VerticalAlign;
 			wordWrap = text.WordWrap;
 			LineSpaceStyle = text.LineSpaceStyle;
-			LineSpaceFactor = text.LineSpaceFactor;
+			LineSpaceFactor = text.LineSpace;
 			RtfParser rtfParser = new RtfParser();
 			rtfParser.TextAppended += OnTextAppended;
 			rtfParser.TextStateChanged += OnTextStateChanged;
 			rtfParser.VariableAppended += OnVariableAppended;
-			rtfParser.Parse(text.Rtf);
+			rtfParser.Parse(text.Text);
 			UpdateLayout();
 			caretIndex = 0;
 			selectionAnchor = 0;
@@ -2274,12 +2274,12 @@ namespace Ixtador.Forms.Editors
 			horizontalAlign = text.HorizontalAlign;
 			wordWrap = false;
 			LineSpaceStyle = text.LineSpaceStyle;
-			LineSpaceFactor = text.LineSpaceFactor;
+			LineSpaceFactor = text.LineSpace;
 			RtfParser rtfParser = new RtfParser();
 			rtfParser.TextAppended += OnTextAppended;
 			rtfParser.TextStateChanged += OnTextStateChanged;
 			rtfParser.VariableAppended += OnVariableAppended;
-			rtfParser.Parse(text.Rtf);
+			rtfParser.Parse(text.Text);
 			UpdateLayout();
 			caretIndex = 0;
 			selectionAnchor = 0;
@@ -2387,7 +2387,7 @@ namespace Ixtador.Forms.Editors
 				string text4 = text3;
 				if (host.UnitScale != 0f)
 				{
-					text4 = RtfScaler.Scale(text3, ScaleToUnits(1f), false);
+					text4 = TextUtil.ScaleRtfText(text3, ScaleToUnits(1f), false);
 				}
 				DataObject dataObject = new DataObject();
 				dataObject.SetText(text, TextDataFormat.Text);
@@ -2432,7 +2432,7 @@ namespace Ixtador.Forms.Editors
 			string text4 = text3;
 			if (host.UnitScale != 0f)
 			{
-				text4 = RtfScaler.Scale(text3, ScaleToUnits(1f), false);
+				text4 = TextUtil.ScaleRtfText(text3, ScaleToUnits(1f), false);
 			}
 			DataObject dataObject = new DataObject();
 			dataObject.SetText(text, TextDataFormat.Text);
@@ -2787,27 +2787,27 @@ namespace Ixtador.Forms.Editors
 				for (int i = num + 1; i <= num2; i++)
 				{
 					CharacterSetting characterSetting2 = characters[i];
-					cursorSetting.FontName.Merge(characterSetting2.FontName);
-					cursorSetting.Height.Merge(characterSetting2.Height);
-					cursorSetting.MarkingOrder.Merge(characterSetting2.MarkingOrder);
-					cursorSetting.IsUnderscored.Merge(characterSetting2.IsUnderscored);
-					cursorSetting.IsVertical.Merge(characterSetting2.IsVertical);
-					cursorSetting.Pitch.Merge(characterSetting2.Pitch);
-					cursorSetting.WidthFactor.Merge(characterSetting2.WidthFactor);
-					cursorSetting.Slant.Merge(characterSetting2.Slant);
-					cursorSetting.Rotation.Merge(characterSetting2.Rotation);
-					cursorSetting.LineSpaceFactor.Merge(characterSetting2.LineSpaceFactor);
-					cursorSetting.SuperScriptLengthFactor.Merge(characterSetting2.SuperScriptLengthFactor);
-					cursorSetting.SuperScriptHeightFactor.Merge(characterSetting2.SuperScriptHeightFactor);
-					cursorSetting.SubScriptLengthFactor.Merge(characterSetting2.SubScriptLengthFactor);
-					cursorSetting.SubScriptHeightFactor.Merge(characterSetting2.SubScriptHeightFactor);
-					cursorSetting.IsMirrored.Merge(characterSetting2.IsMirrored);
-					cursorSetting.HatchPatterns.Merge(characterSetting2.HatchPatterns);
-					cursorSetting.PropertyExtender.Merge(characterSetting2.PropertyExtender);
-					cursorSetting.IsBold.Merge((characterSetting2.FontStyle & FontStyle.Bold) != 0);
-					cursorSetting.IsItalic.Merge((characterSetting2.FontStyle & FontStyle.Italic) != 0);
-					cursorSetting.IsSubScript.Merge((characterSetting2.Script & TextScript.SubScript) != 0);
-					cursorSetting.IsSuperScript.Merge((characterSetting2.Script & TextScript.SuperScript) != 0);
+					cursorSetting.FontFace.CheckPropertyForCommon(characterSetting2.FontName);
+					cursorSetting.TextHeight.CheckPropertyForCommon(characterSetting2.Height);
+					cursorSetting.MarkingOrder.CheckPropertyForCommon(characterSetting2.MarkingOrder);
+					cursorSetting.IsUnderscored.CheckPropertyForCommon(characterSetting2.IsUnderscored);
+					cursorSetting.IsVertical.CheckPropertyForCommon(characterSetting2.IsVertical);
+					cursorSetting.HorizontalCharGap.CheckPropertyForCommon(characterSetting2.Pitch);
+					cursorSetting.CharacterScaleX.CheckPropertyForCommon(characterSetting2.WidthFactor);
+					cursorSetting.CharacterObliqueAngle.CheckPropertyForCommon(characterSetting2.Slant);
+					cursorSetting.CharacterRotation.CheckPropertyForCommon(characterSetting2.Rotation);
+					cursorSetting.LineSpaceFactor.CheckPropertyForCommon(characterSetting2.LineSpaceFactor);
+					cursorSetting.SuperscriptOffsetScale.CheckPropertyForCommon(characterSetting2.SuperScriptLengthFactor);
+					cursorSetting.SuperscriptScale.CheckPropertyForCommon(characterSetting2.SuperScriptHeightFactor);
+					cursorSetting.SubscriptOffsetScale.CheckPropertyForCommon(characterSetting2.SubScriptLengthFactor);
+					cursorSetting.SubscriptScale.CheckPropertyForCommon(characterSetting2.SubScriptHeightFactor);
+					cursorSetting.BackwardCharacter.CheckPropertyForCommon(characterSetting2.IsMirrored);
+					cursorSetting.HatchPatternList.CheckPropertyForCommon(characterSetting2.HatchPatterns);
+					cursorSetting.Extender.CheckPropertyForCommon(characterSetting2.PropertyExtender);
+					cursorSetting.BoldCharacter.CheckPropertyForCommon((characterSetting2.FontStyle & FontStyle.Bold) != 0);
+					cursorSetting.ItalicCharacter.CheckPropertyForCommon((characterSetting2.FontStyle & FontStyle.Italic) != 0);
+					cursorSetting.SubscriptMode.CheckPropertyForCommon((characterSetting2.Script & TextScript.SubScript) != 0);
+					cursorSetting.SuperscriptMode.CheckPropertyForCommon((characterSetting2.Script & TextScript.SuperScript) != 0);
 				}
 			}
 			return cursorSetting;
@@ -3281,43 +3281,43 @@ namespace Ixtador.Forms.Editors
 				num2 = GetCharacterIndex(num2) + 1;
 				for (int i = num; i < num2; i++)
 				{
-					if (characters[i].PropertyExtender.ContainsKey(key))
+					if (characters[i].PropertyExtender.IsPropertyRegistered(key))
 					{
-						characters[i].PropertyExtender[key] = value;
+						characters[i].PropertyExtender.SetProperty(key, value);
 					}
 					else
 					{
-						characters[i].PropertyExtender.Add(key, value);
+						characters[i].PropertyExtender.RegisterProperty(key, value);
 					}
 					if (characters[i].TypingSetting == null)
 					{
 						characters[i].TypingSetting = characters[i].Clone();
 					}
-					if (characters[i].TypingSetting.PropertyExtender.ContainsKey(key))
+					if (characters[i].TypingSetting.PropertyExtender.IsPropertyRegistered(key))
 					{
-						characters[i].TypingSetting.PropertyExtender[key] = value;
+						characters[i].TypingSetting.PropertyExtender.SetProperty(key, value);
 					}
 					else
 					{
-						characters[i].TypingSetting.PropertyExtender.Add(key, value);
+						characters[i].TypingSetting.PropertyExtender.RegisterProperty(key, value);
 					}
 				}
 			}
 			else
 			{
 				CharacterSetting characterSetting2 = GetCurrentSetting();
-				if (characterSetting2.PropertyExtender.ContainsKey(key))
+				if (characterSetting2.PropertyExtender.IsPropertyRegistered(key))
 				{
-					characterSetting2.PropertyExtender[key] = value;
+					characterSetting2.PropertyExtender.SetProperty(key, value);
 				}
 				else
 				{
-					characterSetting2.PropertyExtender.Add(key, value);
+					characterSetting2.PropertyExtender.RegisterProperty(key, value);
 				}
 			}
 			if (selectionAnchor == 0 && caretIndex == 0)
 			{
-				defaultSetting.PropertyExtender.Add(key, value);
+				defaultSetting.PropertyExtender.RegisterProperty(key, value);
 				command = new DefaultSettingCommand(characterSetting, defaultSetting.Clone(), targetId);
 			}
 			else

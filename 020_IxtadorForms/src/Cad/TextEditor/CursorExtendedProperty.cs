@@ -23,7 +23,7 @@ namespace Ixtador.Forms.Cad.TextEditor
             _propertyExtenderList = new List<IPropertyExtender>();
 
             // A clone is stored so edits elsewhere do not alter the reference used for comparison.
-            _commonPropertyExtender = propertyExtender.CloneIPropertyExtender();
+            _commonPropertyExtender = propertyExtender.Clone();
             _propertyExtenderList.Add(_commonPropertyExtender);
         }
 
@@ -51,11 +51,11 @@ namespace Ixtador.Forms.Cad.TextEditor
 		/// </summary>
 		public void CheckPropertyForCommon(IPropertyExtender propertyExtenderToCheck)
 		{
-			if (!propertyExtenderToCheck.IsSameExtender(_commonPropertyExtender))
+			if (!propertyExtenderToCheck.IsExtenderEqual(_commonPropertyExtender))
 			{
 				_notCommon = true;
 			}
-            _propertyExtenderList.Add( _commonPropertyExtender.CloneIPropertyExtender());
+            _propertyExtenderList.Add( _commonPropertyExtender.Clone());
 		}
     }
 }

@@ -87,7 +87,7 @@ namespace Ixtador.Forms.Cad.TextEditor
                     if (!_hatchPatternList[i].Equals(patternListToCheck[i]))
                     {
                         _notCommon = true;
-                        _hatchPatternList.Add(new HatchPattern(patternListToCheck[i]));
+                        _hatchPatternList.Add(patternListToCheck[i].Clone());
                     }
                 }
             }

@@ -433,6 +433,15 @@ namespace Ixtador.Forms.Cad.TextEditor
                 extender = value;
             }
         }
+
+        /// <summary>
+        /// The text editor's underscore, vertical writing and character line spacing.
+        /// </summary>
+        public CursorSettingProperty<bool> IsUnderscored { get; set; }
+
+        public CursorSettingProperty<bool> IsVertical { get; set; }
+
+        public CursorSettingProperty<float> LineSpaceFactor { get; set; }
     }
 
 }
