@@ -68,6 +68,17 @@ namespace Ixtador.Forms
 
         private event EventHandler<CursorSettingChangedEventArgs> CursorSettingChanged;
 
+        /// <summary>
+        /// Builds the ruler, scroll bars and drawing surface, and the editor that this control hosts.
+        /// The last mouse move starts as a move to the origin with no button.
+        /// </summary>
+        public IxtadorRichTextBox()
+        {
+            InitializeComponent();
+            editor = new TextEditorEngine(this);
+            lastMouseMoveArgs = new TextEditorMouseEventArgs(MouseButtons.None, 0, 0, new IxtadorPoint());
+        }
+
         private void OnControlKeyPress(object sender, KeyPressEventArgs e)
         {
             if (loggingEnabled)
@@ -101,7 +112,7 @@ namespace Ixtador.Forms
             if (e.KeyChar != '\r' || multilineEnabled)
             {
                 TextEditorKeyPressEventArgs args = new TextEditorKeyPressEventArgs(e.KeyChar);
-                editor.I(args);
+                editor.OnKeyPress(args);
                 e.Handled = args.Handled;
             }
             // The full text is logged after every key press, even when the editor ignored the key,
@@ -130,7 +141,7 @@ namespace Ixtador.Forms
                 }
             }
             TextEditorKeyEventArgs args = new TextEditorKeyEventArgs(e.KeyCode, e.Alt, e.Control, e.Shift);
-            editor.I(args);
+            editor.OnKeyDown(args);
             // The editor decides both flags. Setting SuppressKeyPress also keeps the matching
             // KeyPress from reaching OnControlKeyPress.
             e.SuppressKeyPress = args.SuppressKeyPress;
@@ -147,11 +158,25 @@ namespace Ixtador.Forms
         {
             if (loggingEnabled)
             {
-                string text = editor.izq();
+                string text = editor.GetText();
                 text = text.Replace("{", "{{");
                 text = text.Replace("^", "{^}");
                 text = text.Replace("~", "{~}");
                 logWriter.WriteLine("TextBox.SendKeys(\"{0}\");", text);
+                logWriter.Flush();
+            }
+        }
+
+        /// <summary>
+        /// Logs a navigation or edit key as its SendKeys token; other keys reach the log through
+        /// the key press.
+        /// </summary>
+        private void LE(KeyEventArgs e)
+        {
+            string token = GetSendKeysToken(e.KeyCode);
+            if (loggingEnabled && token.Length > 0)
+            {
+                logWriter.WriteLine("TextBox.SendKeys(\"{0}\");", token);
                 logWriter.Flush();
             }
         }
@@ -228,13 +253,13 @@ namespace Ixtador.Forms
 
         private void OnControlEnter(object sender, EventArgs e)
         {
-            editor.M(true);
+            editor.SetCaretVisible(true);
             canvas.Refresh();
         }
 
         private void OnControlLeave(object sender, EventArgs e)
         {
-            editor.M(false);
+            editor.SetCaretVisible(false);
             canvas.Refresh();
         }
 
@@ -371,7 +396,7 @@ namespace Ixtador.Forms
         /// </summary>
         private void OnRulerPaint(object sender, PaintEventArgs e)
         {
-            float textBoxWidth = editor.J;
+            float textBoxWidth = editor.FrameWidth;
             Pen pen = new Pen(Color.Black, 0f);
             Pen thickPen = new Pen(Color.Black, 2f);
             Graphics graphics = e.Graphics;
@@ -381,9 +406,9 @@ namespace Ixtador.Forms
             // Screen x of world x = 0. Tabs and the width marker are drawn relative to the current
             // horizontal scroll.
             float origin = UnitsToPixels(-canvas.L);
-            for (int i = 0; i < editor.I.Count; i++)
+            for (int i = 0; i < editor.TabPositions.Count; i++)
             {
-                float tabX = origin + UnitsToPixels(editor.I[i]);
+                float tabX = origin + UnitsToPixels(editor.TabPositions[i]);
                 graphics.DrawLine(thickPen, tabX, ruler.Height - 4, tabX, ruler.Height - 10);
                 graphics.DrawLine(thickPen, tabX, ruler.Height - 5, tabX + 4f, ruler.Height - 5);
             }
@@ -404,7 +429,7 @@ namespace Ixtador.Forms
         {
             VB surface = canvas;
             surface.D(Color.White);
-            editor.L(surface);
+            editor.Draw(surface);
             surface.E();
         }
 
@@ -418,7 +443,7 @@ namespace Ixtador.Forms
             if (e.Button == MouseButtons.Left && IsOverWidthMarker(e.X, e.Y))
             {
                 isDraggingWidthMarker = true;
-                dragStartWidth = editor.J;
+                dragStartWidth = editor.FrameWidth;
                 return;
             }
             isDraggingWidthMarker = false;
@@ -426,21 +451,21 @@ namespace Ixtador.Forms
             float tolerance = PixelsToUnits(4);
             // BinarySearch depends on the tab stop list being kept sorted. Every place here that
             // changes it sorts again afterwards.
-            int index = editor.I.BinarySearch(position);
+            int index = editor.TabPositions.BinarySearch(position);
             draggedTabIndex = -1;
             if (index < 0)
             {
                 // The complement of a negative result is the insertion point. The stops on either
                 // side of it are tested for a near hit.
                 index = ~index;
-                if (index > 0 && Math.Abs((float)(editor.I[index - 1] - position)) < tolerance)
+                if (index > 0 && Math.Abs((float)(editor.TabPositions[index - 1] - position)) < tolerance)
                 {
                     isDraggingTab = true;
                     draggedTabIndex = index - 1;
                 }
                 // Only index + 1 is tested, although the stop just right of the click is at the
                 // insertion index itself. The check also needs index < Count - 1.
-                if (index < editor.I.Count - 1 && Math.Abs((float)(editor.I[index + 1] - position)) < tolerance)
+                if (index < editor.TabPositions.Count - 1 && Math.Abs((float)(editor.TabPositions[index + 1] - position)) < tolerance)
                 {
                     isDraggingTab = true;
                     draggedTabIndex = index + 1;
@@ -456,23 +481,23 @@ namespace Ixtador.Forms
             if (e.Button == MouseButtons.Right && isDraggingTab)
             {
                 previousTabStops = new List<float>();
-                previousTabStops.AddRange(editor.I);
-                editor.I.RemoveAt(draggedTabIndex);
+                previousTabStops.AddRange(editor.TabPositions);
+                editor.TabPositions.RemoveAt(draggedTabIndex);
                 isDraggingTab = false;
-                editor.Z();
+                editor.RefreshLayout();
                 ruler.Refresh();
                 canvas.Refresh();
             }
             else if (e.Button == MouseButtons.Left && !isDraggingTab)
             {
                 previousTabStops = new List<float>();
-                previousTabStops.AddRange(editor.I);
+                previousTabStops.AddRange(editor.TabPositions);
                 // The new tab is added at the raw click position, with no snapping to ruler ticks.
-                editor.I.Add(position);
-                editor.I.Sort();
+                editor.TabPositions.Add(position);
+                editor.TabPositions.Sort();
                 isDraggingTab = true;
-                draggedTabIndex = editor.I.BinarySearch(position);
-                editor.Z();
+                draggedTabIndex = editor.TabPositions.BinarySearch(position);
+                editor.RefreshLayout();
                 ruler.Refresh();
                 canvas.Refresh();
             }
@@ -487,21 +512,21 @@ namespace Ixtador.Forms
         {
             if (isDraggingWidthMarker)
             {
-                ActionToken token = editor.I.BeginAction(editor.I, "change text box size");
+                ActionToken token = editor.UndoStack.BeginAction(editor.ActionId, "change text box size");
                 // The action records the width at drag start and the width now.
-                ICommand command = new YB(editor.J, TextStateProperty.TextBoxWidth, dragStartWidth, editor.J);
+                ICommand command = new TextStateCommand(editor.TargetId, TextStateProperty.TextBoxWidth, dragStartWidth, editor.FrameWidth);
                 token.AddCommand(command);
-                editor.I.EndAction(token);
+                editor.UndoStack.EndAction(token);
                 isDraggingWidthMarker = false;
             }
             if (isDraggingTab)
             {
-                ActionToken token = editor.I.BeginAction(editor.I, "change tick");
+                ActionToken token = editor.UndoStack.BeginAction(editor.ActionId, "change tick");
                 List<float> tabStops = new List<float>();
-                tabStops.AddRange(editor.I);
-                ICommand command = new YB(editor.J, TextStateProperty.TabStops, previousTabStops, tabStops);
+                tabStops.AddRange(editor.TabPositions);
+                ICommand command = new TextStateCommand(editor.TargetId, TextStateProperty.TabStops, previousTabStops, tabStops);
                 token.AddCommand(command);
-                editor.I.EndAction(token);
+                editor.UndoStack.EndAction(token);
                 // Resets the width flag as well. A drag never sets both flags, since a
                 // width-marker hit returns early on mouse down.
                 isDraggingWidthMarker = false;
@@ -514,7 +539,7 @@ namespace Ixtador.Forms
         /// </summary>
         private bool IsOverWidthMarker(int x, int y)
         {
-            return Math.Abs(x - UnitsToPixels(editor.J - canvas.L) + 1f) < 3f;
+            return Math.Abs(x - UnitsToPixels(editor.FrameWidth - canvas.L) + 1f) < 3f;
         }
 
         private void OnRulerMouseMove(object sender, MouseEventArgs e)
@@ -524,30 +549,30 @@ namespace Ixtador.Forms
             {
                 float position = PixelsToUnits(e.X) + canvas.L;
                 // Widths of zero or less are rejected, so the box always keeps a positive width.
-                if (position > 0f && editor.J != position)
+                if (position > 0f && editor.FrameWidth != position)
                 {
-                    editor.J = position;
-                    editor.Z();
+                    editor.FrameWidth = position;
+                    editor.RefreshLayout();
                     // If the new edge is past the visible right side, the view scrolls so the edge
                     // sits at the right border. The bar value is scaled from world units to the
                     // bar range.
-                    if (editor.J > canvas.L + PixelsToUnits(canvas.Width))
+                    if (editor.FrameWidth > canvas.L + PixelsToUnits(canvas.Width))
                     {
-                        float left = editor.J - PixelsToUnits(canvas.Width);
+                        float left = editor.FrameWidth - PixelsToUnits(canvas.Width);
                         // Divides by the scrollable width, contentWidth minus the view width. If
                         // they are equal, the result is infinite or NaN before the clamp.
                         float value = left * (hScrollBar.Maximum - hScrollBar.LargeChange) / (contentWidth - PixelsToUnits(canvas.Width));
                         hScrollBar.Value = (int)Math.Min(Math.Max(value, hScrollBar.Minimum), hScrollBar.Maximum);
                         canvas.O(canvas.N, left, canvas.M);
                     }
-                    else if (editor.J > PixelsToUnits(canvas.Width))
+                    else if (editor.FrameWidth > PixelsToUnits(canvas.Width))
                     {
-                        float left = editor.J - PixelsToUnits(canvas.Width);
+                        float left = editor.FrameWidth - PixelsToUnits(canvas.Width);
                         float value = left * (hScrollBar.Maximum - hScrollBar.LargeChange) / (contentWidth - PixelsToUnits(canvas.Width));
                         hScrollBar.Value = (int)Math.Min(Math.Max(value, hScrollBar.Minimum), hScrollBar.Maximum);
                         canvas.O(canvas.N, left, canvas.M);
                     }
-                    else if (editor.J < PixelsToUnits(canvas.Width))
+                    else if (editor.FrameWidth < PixelsToUnits(canvas.Width))
                     {
                         float left = 0f;
                         float value = left * (hScrollBar.Maximum - hScrollBar.LargeChange) / (contentWidth - PixelsToUnits(canvas.Width));
@@ -564,10 +589,10 @@ namespace Ixtador.Forms
                 // The dragged stop is moved, then the list is sorted again and its new index is
                 // found. Dragging past a neighbour swaps their order without losing track of the
                 // stop.
-                editor.I[draggedTabIndex] = position;
-                editor.I.Sort();
-                draggedTabIndex = editor.I.BinarySearch(position);
-                editor.Z();
+                editor.TabPositions[draggedTabIndex] = position;
+                editor.TabPositions.Sort();
+                draggedTabIndex = editor.TabPositions.BinarySearch(position);
+                editor.RefreshLayout();
                 ruler.Refresh();
                 canvas.Refresh();
             }
@@ -596,23 +621,23 @@ namespace Ixtador.Forms
             // subtracted from the top.
             float x = canvas.L + PixelsToUnits(e.X);
             float y = canvas.M - PixelsToUnits(e.Y);
-            editor.K(new TextEditorMouseEventArgs(e.Button, e.Clicks, e.Delta, new PointF(x, y)));
+            editor.OnMouseUp(new TextEditorMouseEventArgs(e.Button, e.Clicks, e.Delta, new IxtadorPoint(x, y)));
         }
 
         private void OnCanvasMouseMove(object sender, MouseEventArgs e)
         {
             float x = canvas.L + PixelsToUnits(e.X);
             float y = canvas.M - PixelsToUnits(e.Y);
-            TextEditorMouseEventArgs args = new TextEditorMouseEventArgs(e.Button, e.Clicks, e.Delta, new PointF(x, y));
+            TextEditorMouseEventArgs args = new TextEditorMouseEventArgs(e.Button, e.Clicks, e.Delta, new IxtadorPoint(x, y));
             // A repeated move with identical arguments is dropped, so the editor sees only real
             // changes.
-            if (lastMouseMoveArgs.IsEqualTo(args))
+            if (lastMouseMoveArgs.IsMouseEventInformationSame(args))
             {
                 lastMouseMoveArgs = args;
                 return;
             }
             lastMouseMoveArgs = args;
-            editor.I(args);
+            editor.OnMouseMove(args);
         }
 
         private void OnCanvasMouseDown(object sender, MouseEventArgs e)
@@ -628,7 +653,7 @@ namespace Ixtador.Forms
             {
                 float x = canvas.L + PixelsToUnits(e.X);
                 float y = canvas.M - PixelsToUnits(e.Y);
-                editor.J(new TextEditorMouseEventArgs(e.Button, e.Clicks, e.Delta, new PointF(x, y)));
+                editor.OnMouseDown(new TextEditorMouseEventArgs(e.Button, e.Clicks, e.Delta, new IxtadorPoint(x, y)));
             }
         }
 
@@ -712,7 +737,7 @@ namespace Ixtador.Forms
         {
             if (((ScrollBar)sender).Visible)
             {
-                editor.Z();
+                editor.RefreshLayout();
             }
         }
 
@@ -723,8 +748,8 @@ namespace Ixtador.Forms
         private void UpdateScrollBars(float left, float top, float width, float height)
         {
             originTop = top;
-            float textBoxWidth = editor.J;
-            float textBoxHeight = editor.K;
+            float textBoxWidth = editor.FrameWidth;
+            float textBoxHeight = editor.FrameHeight;
             contentWidth = Math.Max(width, textBoxWidth);
             contentHeight = Math.Max(height, textBoxHeight);
             float newLeft = 0f;
@@ -860,7 +885,7 @@ namespace Ixtador.Forms
 
         private void SynchronizeEditor()
         {
-            editor.IB();
+            editor.ResetTypingSettings();
         }
 
         /// <summary>
@@ -875,9 +900,9 @@ namespace Ixtador.Forms
             {
                 ContextMenuRequestedEventHandler(this, args);
             }
-            if (items != null && items.Count > 0 && !args.CancelAction)
+            if (items != null && items.Count > 0 && !args.Handled)
             {
-                List<System.Windows.Forms.MenuItem> menuItems = CreateMenuItems(args.Items);
+                List<System.Windows.Forms.MenuItem> menuItems = CreateMenuItems(args.Menus);
                 ContextMenu contextMenu = new ContextMenu();
                 contextMenu.MenuItems.AddRange(menuItems.ToArray());
                 contextMenu.Show(this, new Point(e.X, e.Y));
@@ -898,9 +923,9 @@ namespace Ixtador.Forms
                 menuItem.RadioCheck = contextMenuItemInfo.RadioCheck;
                 menuItem.Checked = contextMenuItemInfo.Checked;
                 menuItem.Click += OnMenuItemClick;
-                if (contextMenuItemInfo.SubItems != null)
+                if (contextMenuItemInfo.SubMenuItems != null)
                 {
-                    List<System.Windows.Forms.MenuItem> subItems = CreateMenuItems(contextMenuItemInfo.SubItems);
+                    List<System.Windows.Forms.MenuItem> subItems = CreateMenuItems(contextMenuItemInfo.SubMenuItems);
                     menuItem.MenuItems.AddRange(subItems.ToArray());
                 }
                 menuItem.Tag = contextMenuItemInfo;
@@ -936,8 +961,8 @@ namespace Ixtador.Forms
 
         private void OnLayoutRequest(object sender, SB e)
         {
-            // Layout uses a new Graphics from the canvas. It is not disposed here.
-            editor.I(e.A, e.A, canvas.CreateGraphics());
+            // The composition window is kept inside the canvas.
+            editor.UpdateImeCompositionWindow(e.A, e.B, canvas.ClientRectangle);
         }
 
         private void OnTextInserted(object sender, TB e)
@@ -951,15 +976,15 @@ namespace Ixtador.Forms
                 if (key != '\r' || multilineEnabled)
                 {
                     TextEditorKeyPressEventArgs args = new TextEditorKeyPressEventArgs(key);
-                    editor.I(args);
+                    editor.OnKeyPress(args);
                 }
             }
         }
 
         private void OnVariableFound(object sender, RB e)
         {
-            editor.M(e.A.ToString());
-            editor.I(e.B, e.A, e.A, e.A);
+            editor.SetFontName(e.C.Name);
+            editor.UpdateImeFont(e.B, e.A, e.C, e.D);
         }
 
         private void OnCanvasKeyDown(object sender, KeyEventArgs e)
@@ -1000,10 +1025,10 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.GetCurrentCursorSetting();");
             }
-            return editor.izn();
+            return editor.GetCursorSetting();
         }
 
-        UndoRedoStack ITextEditor.UndoRedoStack => editor.I;
+        UndoRedoStack ITextEditor.UndoRedoStack => editor.UndoStack;
 
         void ITextEditor.SetFontStyleBold()
         {
@@ -1011,7 +1036,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetFontStyleBold();");
             }
-            editor.MB();
+            editor.SetBold();
         }
 
         void ITextEditor.SetFontStyleItalic()
@@ -1020,7 +1045,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetFontStyleItalic();");
             }
-            editor.NB();
+            editor.SetItalic();
         }
 
         void ITextEditor.ClearFontStyleBold()
@@ -1029,7 +1054,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.ClearFontStyleBold();");
             }
-            editor.OB();
+            editor.ClearBold();
         }
 
         void ITextEditor.ClearFontStyleItalic()
@@ -1038,7 +1063,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.ClearFontStyleItalic();");
             }
-            editor.PB();
+            editor.ClearItalic();
         }
 
         void ITextEditor.SetFontFaceName(string faceName)
@@ -1047,7 +1072,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetFontFaceName(\"{0}\");", faceName);
             }
-            editor.M(faceName);
+            editor.SetFontName(faceName);
         }
 
         void ITextEditor.SetTextHeight(float height)
@@ -1056,7 +1081,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetTextHeight({0});", height);
             }
-            editor.L(height);
+            editor.SetHeight(height);
         }
 
         void ITextEditor.SetScriptMode(TextScript script)
@@ -1065,7 +1090,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetScriptMode(SubscriptScale.{0});", script.ToString());
             }
-            editor.I(script);
+            editor.SetScript(script);
         }
 
         void ITextEditor.SetSuperscriptScale(float scale)
@@ -1074,7 +1099,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetSuperscriptScale({0});", scale);
             }
-            editor.M(scale);
+            editor.SetSuperScriptHeightFactor(scale);
         }
 
         void ITextEditor.SetSuperscriptOffsetScale(float scale)
@@ -1083,7 +1108,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetSuperscriptOffsetScale({0});", scale);
             }
-            editor.izv(scale);
+            editor.SetSuperScriptLengthFactor(scale);
         }
 
         void ITextEditor.SetSubscriptScale(float scale)
@@ -1092,7 +1117,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetSubscriptScale({0});", scale);
             }
-            editor.izw(scale);
+            editor.SetSubScriptHeightFactor(scale);
         }
 
         void ITextEditor.SetSubscriptOffsetScale(float scale)
@@ -1101,7 +1126,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetSubscriptOffsetScale({0});", scale);
             }
-            editor.izx(scale);
+            editor.SetSubScriptLengthFactor(scale);
         }
 
         void ITextEditor.SetCharacterRotation(float rotation)
@@ -1110,7 +1135,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetCharacterRotation({0});", rotation);
             }
-            editor.Q(rotation);
+            editor.SetRotation(rotation);
         }
 
         void ITextEditor.SetCharacterScaleX(float scale)
@@ -1119,7 +1144,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetCharacterScaleX({0});", scale);
             }
-            editor.R(scale);
+            editor.SetWidthFactor(scale);
         }
 
         void ITextEditor.SetCharacterScaleY(float scale)
@@ -1128,7 +1153,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetCharacterScaleY({0});", scale);
             }
-            editor.S(scale);
+            editor.SetScaleY(scale);
         }
 
         void ITextEditor.SetCharacterObliqueAngle(float angle)
@@ -1137,7 +1162,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetCharacterObliqueAngle({0});", angle);
             }
-            editor.T(angle);
+            editor.SetSlant(angle);
         }
 
         void ITextEditor.SetHorizontalCharGap(float gap)
@@ -1146,7 +1171,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetHorizontalCharGap({0});", gap);
             }
-            editor.U(gap);
+            editor.SetPitch(gap);
             RefreshScrollLayout();
         }
 
@@ -1156,7 +1181,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetBackwardCharacter(String.{0}());", enabled.ToString().ToLower(CultureInfo.InvariantCulture));
             }
-            editor.N(enabled);
+            editor.SetMirrored(enabled);
         }
 
         void ITextEditor.SetUpsideDownCharacter(bool enabled)
@@ -1165,7 +1190,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetUpsideDownCharacter(String.{0}());", enabled.ToString().ToLower(CultureInfo.InvariantCulture));
             }
-            editor.O(enabled);
+            editor.SetUpsideDown(enabled);
         }
 
         void ITextEditor.SetAutoKerning(bool enabled)
@@ -1174,7 +1199,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetAutoKerning(String.{0}());", enabled.ToString().ToLower(CultureInfo.InvariantCulture));
             }
-            editor.P(enabled);
+            editor.SetAutoKerning(enabled);
         }
 
         void ITextEditor.SetIncludeBorder(bool enabled)
@@ -1183,7 +1208,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetIncludeBorder(String.{0}());", enabled.ToString().ToLower(CultureInfo.InvariantCulture));
             }
-            editor.Q(enabled);
+            editor.SetIncludeBorder(enabled);
         }
 
         void ITextEditor.SetMarkingOrder(MarkingOrder order)
@@ -1192,7 +1217,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetMarkingOrder({0});", (int)order);
             }
-            editor.I(order);
+            editor.SetMarkingOrder(order);
         }
 
         float ITextEditor.ZoomFactor
@@ -1225,7 +1250,7 @@ namespace Ixtador.Forms
         {
             get
             {
-                return editor.J;
+                return editor.FrameWidth;
             }
             set
             {
@@ -1233,7 +1258,7 @@ namespace Ixtador.Forms
                 {
                     logWriter.WriteLine("TextBox.TextBoxWidth= {0}F;", value);
                 }
-                editor.J = value;
+                editor.FrameWidth = value;
                 RefreshScrollLayout();
             }
         }
@@ -1242,7 +1267,7 @@ namespace Ixtador.Forms
         {
             get
             {
-                return editor.K;
+                return editor.FrameHeight;
             }
             set
             {
@@ -1250,7 +1275,7 @@ namespace Ixtador.Forms
                 {
                     logWriter.WriteLine("TextBox.TextBoxHeight= {0}F;", value);
                 }
-                editor.K = value;
+                editor.FrameHeight = value;
                 RefreshScrollLayout();
             }
         }
@@ -1259,7 +1284,7 @@ namespace Ixtador.Forms
         {
             get
             {
-                return editor.J;
+                return editor.WordWrap;
             }
             set
             {
@@ -1267,7 +1292,7 @@ namespace Ixtador.Forms
                 {
                     logWriter.WriteLine("TextBox.WordWrappingState= String.{0}();", value.ToString().ToLower(CultureInfo.InvariantCulture));
                 }
-                editor.J = value;
+                editor.WordWrap = value;
                 RefreshScrollLayout();
             }
         }
@@ -1276,7 +1301,7 @@ namespace Ixtador.Forms
         {
             get
             {
-                return editor.I;
+                return editor.LineSpaceStyle;
             }
             set
             {
@@ -1284,7 +1309,7 @@ namespace Ixtador.Forms
                 {
                     logWriter.WriteLine("TextBox.LineSpaceStyle= String.{0}();", value.ToString().ToLower(CultureInfo.InvariantCulture));
                 }
-                editor.I = value;
+                editor.LineSpaceStyle = value;
             }
         }
 
@@ -1292,7 +1317,7 @@ namespace Ixtador.Forms
         {
             get
             {
-                return editor.I;
+                return editor.LineSpaceFactor;
             }
             set
             {
@@ -1302,7 +1327,7 @@ namespace Ixtador.Forms
                     // as the bool ones.
                     logWriter.WriteLine("TextBox.LineSpace= String.{0}();", value.ToString(CultureInfo.InvariantCulture).ToLower(CultureInfo.InvariantCulture));
                 }
-                editor.I = value;
+                editor.LineSpaceFactor = value;
             }
         }
 
@@ -1310,7 +1335,7 @@ namespace Ixtador.Forms
         {
             get
             {
-                return editor.I;
+                return editor.IncludeHatch;
             }
             set
             {
@@ -1318,7 +1343,7 @@ namespace Ixtador.Forms
                 {
                     logWriter.WriteLine("TextBox.ShowHatch= String.{0}();", value.ToString().ToLower(CultureInfo.InvariantCulture));
                 }
-                editor.I = value;
+                editor.IncludeHatch = value;
             }
         }
 
@@ -1326,7 +1351,7 @@ namespace Ixtador.Forms
         {
             get
             {
-                return editor.K;
+                return editor.HighlightColor;
             }
             set
             {
@@ -1334,19 +1359,19 @@ namespace Ixtador.Forms
                 {
                     logWriter.WriteLine("TextBox.VariableHighlightColor= String.{0}();", value.ToString(CultureInfo.InvariantCulture).ToLower(CultureInfo.InvariantCulture));
                 }
-                editor.K = value;
+                editor.HighlightColor = value;
             }
         }
 
-        int ITextEditor.SelectionStart => editor.L;
+        int ITextEditor.SelectionStart => editor.SelectionAnchor;
 
-        int ITextEditor.SelectionEnd => editor.M;
+        int ITextEditor.SelectionEnd => editor.CaretIndex;
 
         TextHorizontalAlign ITextEditor.TextHorizontalAlign
         {
             get
             {
-                return editor.I;
+                return editor.HorizontalAlign;
             }
             set
             {
@@ -1354,7 +1379,7 @@ namespace Ixtador.Forms
                 {
                     logWriter.WriteLine("TextBox.TextHorizontalAlign= {0};", value);
                 }
-                editor.I = value;
+                editor.HorizontalAlign = value;
             }
         }
 
@@ -1362,7 +1387,7 @@ namespace Ixtador.Forms
         {
             get
             {
-                return editor.I;
+                return editor.VerticalAlign;
             }
             set
             {
@@ -1370,7 +1395,7 @@ namespace Ixtador.Forms
                 {
                     logWriter.WriteLine("TextBox.TextVerticalAlign= {0};", value);
                 }
-                editor.I = value;
+                editor.VerticalAlign = value;
             }
         }
 
@@ -1380,7 +1405,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetHatchPatterns();");
             }
-            editor.I(patterns);
+            editor.SetHatchPatterns(patterns);
         }
 
         void ITextEditor.AddHatchPatterns(IEnumerable<HatchPattern> patterns)
@@ -1389,45 +1414,45 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.AddHatchPatterns();");
             }
-            editor.J(patterns);
+            editor.AddHatchPatterns(patterns);
         }
 
         string ITextEditor.GenerateRtf()
         {
-            return editor.izp();
+            return editor.GetRtf();
         }
 
         void ITextEditor.SetTextShape(IxtadorText text)
         {
-            editor.I(text);
+            editor.Load(text);
             SynchronizeEditor();
         }
 
         void ITextEditor.SetTextShape(IxtadorPathText text)
         {
-            editor.I(text);
+            editor.Load(text);
             SynchronizeEditor();
         }
 
         void ITextEditor.CopyToClipboard()
         {
-            editor.AB();
+            editor.Copy();
         }
 
         void ITextEditor.CutToClipboard()
         {
-            editor.BB();
+            editor.Cut();
         }
 
         void ITextEditor.PasteFromClipboard()
         {
-            editor.CB();
+            editor.Paste();
             SynchronizeEditor();
         }
 
         void ITextEditor.DeleteSelectedText()
         {
-            editor.DB();
+            editor.DeleteSelectedText();
         }
 
         void ITextEditor.InsertText(string text)
@@ -1436,7 +1461,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("WindowsFormsApplication1.SendKeys(\"{0}\");", text);
             }
-            editor.izu(text);
+            editor.InsertText(text);
             SynchronizeEditor();
         }
 
@@ -1446,7 +1471,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.InsertRtfText(\"{0}\");", rtf);
             }
-            editor.J(rtf);
+            editor.InsertRtf(rtf);
             SynchronizeEditor();
         }
 
@@ -1456,7 +1481,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.InsertVariable(\"{0}\");", name);
             }
-            editor.K(name);
+            editor.InsertVariable(name);
         }
 
         void ITextEditor.ClearAll()
@@ -1465,12 +1490,12 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.ClearAll();");
             }
-            editor.FB();
+            editor.Clear();
         }
 
         string ITextEditor.GetText()
         {
-            return editor.izq();
+            return editor.GetText();
         }
 
         void ITextEditor.SetExtendedProperty(string name, object value)
@@ -1479,17 +1504,17 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SetExtendedProperty({0},{1});", name, value);
             }
-            editor.I(name, value);
+            editor.SetExtendedProperty(name, value);
         }
 
         void ITextEditor.Undo()
         {
-            editor.JB();
+            editor.Undo();
         }
 
         void ITextEditor.Redo()
         {
-            editor.KB();
+            editor.Redo();
         }
 
         bool ITextEditor.EnableMultilineSupport
@@ -1501,7 +1526,7 @@ namespace Ixtador.Forms
             set
             {
                 multilineEnabled = value;
-                editor.L = multilineEnabled;
+                editor.Multiline = multilineEnabled;
             }
         }
 
@@ -1559,7 +1584,7 @@ namespace Ixtador.Forms
             set
             {
                 showTextBoxBoundary = value;
-                editor.K = showTextBoxBoundary;
+                editor.ShowFrame = showTextBoxBoundary;
             }
         }
 
@@ -1574,7 +1599,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.SelectAll();");
             }
-            editor.GB();
+            editor.SelectAll();
         }
 
         void ITextEditor.DeselectAll()
@@ -1583,7 +1608,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.DeselectAll();");
             }
-            editor.HB();
+            editor.MoveToStart();
         }
 
         /// <summary>
@@ -1593,12 +1618,12 @@ namespace Ixtador.Forms
         void ITextEditor.ClearUndoRedoStackAndNextCharacterSettings()
         {
             SynchronizeEditor();
-            editor.I.Clear();
+            editor.UndoStack.ClearUndoRedoStack();
         }
 
         void ITextEditor.SetLastFoundVariableAsVariable()
         {
-            editor.EB();
+            editor.ConvertToVariable();
         }
 
         string ITextEditor.GetSelectedText()
@@ -1607,7 +1632,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.GetSelectedText();");
             }
-            return editor.izs();
+            return editor.GetSelectedText();
         }
 
         ReadOnlyCollection<CharacterSetting> ITextEditor.GetCharacterList()
@@ -1616,7 +1641,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.GetCharacterList();");
             }
-            return editor.izo();
+            return editor.GetCharacters();
         }
 
         void ITextEditor.StartUndoRedoGrouping(string name)
@@ -1625,7 +1650,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.StartUndoRedoGrouping();");
             }
-            editor.L(name);
+            editor.BeginStyleAction(name);
         }
 
         void ITextEditor.StopUndoRedoGrouping()
@@ -1634,7 +1659,7 @@ namespace Ixtador.Forms
             {
                 logWriter.WriteLine("TextBox.StopUndoRedoGrouping();");
             }
-            editor.LB();
+            editor.EndStyleAction();
         }
 
         void ITextEditorHost.Redraw()

@@ -109,6 +109,13 @@ namespace Ixtador.Forms.Cad
             }
         }
 
+        /// <summary>
+        /// The check mark of the item, drawn as a radio dot when RadioCheck is set.
+        /// </summary>
+        public bool Checked { get; set; }
+
+        public bool RadioCheck { get; set; }
+
         public bool Visible
         {
             get

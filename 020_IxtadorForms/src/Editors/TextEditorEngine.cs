@@ -3203,6 +3203,26 @@ namespace Ixtador.Forms.Editors
 			ApplyProperty(TextStateProperty.TextCurrentIsLightWeight, lightWeight);
 		}
 
+		public void SetScaleY(float scale)
+		{
+			ApplyProperty(TextStateProperty.CharacterScaleY, scale);
+		}
+
+		public void SetUpsideDown(bool upsideDown)
+		{
+			ApplyProperty(TextStateProperty.UpsideDownCharacter, upsideDown);
+		}
+
+		public void SetAutoKerning(bool autoKerning)
+		{
+			ApplyProperty(TextStateProperty.AutoKerning, autoKerning);
+		}
+
+		public void SetIncludeBorder(bool includeBorder)
+		{
+			ApplyProperty(TextStateProperty.IncludeBorder, includeBorder);
+		}
+
 		public void SetMarkingOrder(MarkingOrder markingOrder)
 		{
 			ApplyProperty(TextStateProperty.TextCurrentMarkingOrder, markingOrder);
