@@ -21,5 +21,28 @@ namespace Ixtador.Framework
         /// preferences; readers fill texts with them when asked to.
         /// </summary>
         public static IList<HatchPattern> DefaultHatchPatterns { get; set; }
+
+        /// <summary>
+        /// The shapes' editing style the designer's preferences choose; the canvas's editing
+        /// factory reads it.
+        /// </summary>
+        public static Ixtador.Framework.Shapes.ShapeEditingStyle ShapeEditingMode { get; set; }
+
+        /// <summary>
+        /// Whether hatching opens the pattern window first (the designer's preferences set it).
+        /// </summary>
+        public static bool ShowInitializeHatchWindow { get; set; }
+
+        /// <summary>
+        /// Whether hatching joins the picked shapes into closed areas first (set by the designer's
+        /// preferences; the hatching action then gives the hatch its closing tolerances).
+        /// </summary>
+        public static bool ExplodeandJoinShapeBeforeHatch { get; set; }
+
+        /// <summary>
+        /// The unit new documents and default patterns are made in, set by the designer from its
+        /// preferences.
+        /// </summary>
+        public static Unit ApplicationDefaultUnit { get; set; }
     }
 }
