@@ -12,6 +12,9 @@ namespace Ixtador.Forms
 		[DllImport("user32.dll")]
 		internal static extern IntPtr SendMessage(IntPtr hWnd, WindowMessage msg, int wParam, int lParam);
 
+		[DllImport("kernel32.dll", EntryPoint = "RtlMoveMemory")]
+		internal static extern void CopyMemory(IntPtr destination, IntPtr source, int length);
+
 		[DllImport("user32.dll", CharSet = CharSet.Unicode)]
 		internal static extern IntPtr FindWindow(IntPtr className, string windowName);
 

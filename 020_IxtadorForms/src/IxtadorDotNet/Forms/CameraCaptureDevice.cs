@@ -84,7 +84,7 @@ namespace IxtadorDotNet.Forms
 			try
 			{
 				int hr;
-				hr = _graphCaptureBuilder.SetFiltergraph(_graphBuilder);
+				hr = _graphCaptureBuilder.SetFilterGraph(_graphBuilder);
 				if (hr < 0)
 				{
 					Marshal.ThrowExceptionForHR(hr);
@@ -97,10 +97,10 @@ namespace IxtadorDotNet.Forms
 				AMMediaType mediaType = new AMMediaType();
 				_videoFormatIndex = formatIndex;
 				object commonObject = null;
-				Guid streamConfigId = NetUtility.GetGUIDAttribute(typeof(IAMStreamConfig));
+				Guid streamConfigId = typeof(IAMStreamConfig).GUID;
 				Guid category = MediaType.Video;
 				hr = _graphCaptureBuilder.FindInterface(ref pinCategoryCapture, ref category, _videoSource, ref streamConfigId, out commonObject);
-				IntPtr capsBuffer = Marshal.AllocCoTaskMem(Marshal.SizeOf(classType: typeof(VideoStreamConfigCaps)));
+				IntPtr capsBuffer = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(VideoStreamConfigCaps)));
 				IAMStreamConfig snapshotStreamConfig = commonObject as IAMStreamConfig;
 				int capabilityCount, capabilitySize;
 				hr = snapshotStreamConfig.GetNumberOfCapabilities(out capabilityCount, out capabilitySize);
@@ -117,7 +117,7 @@ namespace IxtadorDotNet.Forms
 				}
 				// This first read of the caps format is replaced after RenderStream by the format
 				// actually connected to the grabber, which is the one frame sizes are taken from.
-				_videoInfo = (VideoInfoHeader)Marshal.PtrToStructure(mediaType.FormatPtr, classType: typeof(VideoInfoHeader));
+				_videoInfo = (VideoInfoHeader)Marshal.PtrToStructure(mediaType.FormatPtr, typeof(VideoInfoHeader));
 				// sets the video resolution and frame rates
 				hr = snapshotStreamConfig.SetFormat(mediaType);
 				if (hr < 0)
@@ -162,7 +162,7 @@ namespace IxtadorDotNet.Forms
 					throw new NotSupportedException(Ixtador.Forms.Cad.CustomShape.Camera.Strings.InvalidFormatType());
 				}
 				//Copy the video infomation into the member variable
-				_videoInfo = (VideoInfoHeader)Marshal.PtrToStructure(mediaType.FormatPtr, classType: typeof(VideoInfoHeader));
+				_videoInfo = (VideoInfoHeader)Marshal.PtrToStructure(mediaType.FormatPtr, typeof(VideoInfoHeader));
 				Marshal.FreeCoTaskMem(mediaType.FormatPtr);
 				// Clearing the pointer after freeing it keeps a later free of the same media type
 				// from releasing the block twice.
@@ -230,7 +230,7 @@ namespace IxtadorDotNet.Forms
 			var filterObj = (object)null;
 			try
 			{
-				Guid id = NetUtility.GetGUIDAttribute(typeof(IBaseFilter));
+				Guid id = typeof(IBaseFilter).GUID;
 				// Bind Moniker to a filter object
 				device.Mon.BindToObject(null, null, ref id, out filterObj);
 				_videoSource = (IBaseFilter)filterObj;
@@ -272,7 +272,7 @@ namespace IxtadorDotNet.Forms
 			}
 			catch (Exception ex)
 			{
-				throw new DirectXException(Ixtador.Resources.Strings.MethodCallFailed() + ex.TryGetMessage());
+				throw new CameraException(Strings.MethodCallFailed() + ex.TryGetMessage());
 			}
 		}
 		#endregion
@@ -300,8 +300,8 @@ namespace IxtadorDotNet.Forms
 				}
 				if (_videoWindow != null)
 				{
-					int val = _videoWindow.put_Visible(OABool.False);
-					int val2 = _videoWindow.put_Owner(IntPtr.Zero);
+					int val = _videoWindow.PutVisible(OABool.False);
+					int val2 = _videoWindow.PutOwner(IntPtr.Zero);
 					_videoWindow = null;
 				}
 				if (_videoSource != null)
@@ -377,36 +377,36 @@ namespace IxtadorDotNet.Forms
 			// The buffer is reallocated only when the incoming length differs from the last frame,
 			// so a format change that keeps the same byte count reuses the old buffer and keeps
 			// the old width, height and stride values.
-			if (_data.Size != bufferLen)
+			if (_data.BufferSize != bufferLen)
 			{
 				// Listeners may read _data while the next frame arrives, so the copy and any
 				// reallocation happen under a lock on _data; NotifyLinks runs after the lock is
 				// released.
 				lock (_data)
 				{
-					if (_data.Pointer != IntPtr.Zero)
+					if (_data.Buffer != IntPtr.Zero)
 					{
-						Marshal.FreeCoTaskMem(_data.Pointer);
+						Marshal.FreeCoTaskMem(_data.Buffer);
 					}
-					_data.Size = bufferLen;
-					_data.Pointer = Marshal.AllocCoTaskMem(bufferLen);
-					NativeMethods.CopyMemory(_data.Pointer, buffer, bufferLen);
-					_data.Width = _videoInfo.BmiHeader.Width;
-					_data.Height = _videoInfo.BmiHeader.Height;
-					// Stride here receives the bit count per pixel from the connected format, for
-					// example 24 for RGB24, not a byte row length.
-					_data.Stride = _videoInfo.BmiHeader.BitCount;
+					_data.BufferSize = bufferLen;
+					_data.Buffer = Marshal.AllocCoTaskMem(bufferLen);
+					NativeMethods.CopyMemory(_data.Buffer, buffer, bufferLen);
+					_data.Stride = _videoInfo.BmiHeader.Width;
+					_data.FrameHeight = _videoInfo.BmiHeader.Height;
+					// BitCount receives the bits per pixel of the connected format, for example 24
+					// for RGB24.
+					_data.BitCount = _videoInfo.BmiHeader.BitCount;
 				}
 			}
 			else
 			{
 				lock (_data)
 				{
-					NativeMethods.CopyMemory(_data.Pointer, buffer, bufferLen);
+					NativeMethods.CopyMemory(_data.Buffer, buffer, bufferLen);
 				}
 			}
 			// Listeners are called on the sample grabber's callback thread, once per frame, and an
-			// exception from any of them is rethrown as a DirectXException back into the grabber.
+			// exception from any of them is rethrown as a CameraException back into the grabber.
 			NotifyLinks();
 			return 0;
 		}
@@ -422,7 +422,7 @@ namespace IxtadorDotNet.Forms
 		{
 			VideoFormatInfo[] result = new VideoFormatInfo[0];
 			object commonObject = null;
-			Guid id = NetUtility.GetGUIDAttribute(typeof(IAMStreamConfig));
+			Guid id = typeof(IAMStreamConfig).GUID;
 			Guid category = MediaType.Video;
 			nint scc = IntPtr.Zero;
 			Guid pinCategoryCapture = new Guid(0xfb6c4281, 0x0353, 0x11d1, 0x90, 0x5f, 0x00, 0x00, 0xc0, 0xcc, 0x16, 0xba);
@@ -450,12 +450,12 @@ namespace IxtadorDotNet.Forms
 				{
 					throw new ApplicationException(Strings.NoFormatsFoundForCamera());
 				}
-				if (size > Marshal.SizeOf(classType: typeof(VideoStreamConfigCaps)))
+				if (size > Marshal.SizeOf(typeof(VideoStreamConfigCaps)))
 				{
 					throw new ApplicationException(Strings.InvalidVideoCapabilitiesStructure());
 				}
 				//Allocate the caps buffer to store data into.
-				scc = Marshal.AllocCoTaskMem(Marshal.SizeOf(classType: typeof(VideoStreamConfigCaps)));
+				scc = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(VideoStreamConfigCaps)));
 				hr = snapshotStreamConfig.GetNumberOfCapabilities(out cnt, out size);
 				VideoInfoHeader vi = new VideoInfoHeader();
 				result = new VideoFormatInfo[cnt];
@@ -470,13 +470,13 @@ namespace IxtadorDotNet.Forms
 					// overwrites all fields that are read.
 					Marshal.PtrToStructure(mediaType.FormatPtr, vi);
 					result[i] = new VideoFormatInfo();
-					result[i].FrameWidth = vi.BmiHeader.Width;
-					result[i].FrameHeight = vi.BmiHeader.Height;
+					result[i].Width = vi.BmiHeader.Width;
+					result[i].Height = vi.BmiHeader.Height;
 					// Bytes per pixel is the bit count divided by 8 with integer division, so 24
 					// bits gives 3, 16 gives 2 and 12 gives 1.
 					result[i].BytesPerPixel = vi.BmiHeader.BitCount / 8;
-					result[i].Index = i;
-					result[i].Name = GetTypeName(mediaType.SubType);
+					result[i].iIndex = i;
+					result[i].SubFormat = GetTypeName(mediaType.SubType);
 					// Each format block is freed inside the loop and the pointer cleared, so the
 					// finally block only frees what the last failing iteration left.
 					if (mediaType.FormatPtr != IntPtr.Zero)
@@ -575,7 +575,7 @@ namespace IxtadorDotNet.Forms
 		internal double GetValidRate()
 		{
 			object commonObject = null;
-			Guid id = NetUtility.GetGUIDAttribute(typeof(IAMStreamConfig));
+			Guid id = typeof(IAMStreamConfig).GUID;
 			Guid category = MediaType.Video;
 			Guid pinCategoryCapture = new Guid(0xfb6c4281, 0x0353, 0x11d1, 0x90, 0x5f, 0x00, 0x00, 0xc0, 0xcc, 0x16, 0xba);
 			int hr = _graphCaptureBuilder.FindInterface(ref pinCategoryCapture, ref category, _videoSource, ref id, out commonObject);
@@ -606,7 +606,7 @@ namespace IxtadorDotNet.Forms
 			}
 			catch (Exception ex)
 			{
-				throw new DirectXException(ex.TryGetMessage());
+				throw new CameraException(ex.TryGetMessage());
 			}
 			finally
 			{
@@ -620,7 +620,7 @@ namespace IxtadorDotNet.Forms
 		internal bool SetRate(double fps)
 		{
 			object commonObject = null;
-			Guid id = NetUtility.GetGUIDAttribute(typeof(IAMStreamConfig));
+			Guid id = typeof(IAMStreamConfig).GUID;
 			Guid category = MediaType.Video;
 			Guid pinCategoryCapture = new Guid(0xfb6c4281, 0x0353, 0x11d1, 0x90, 0x5f, 0x00, 0x00, 0xc0, 0xcc, 0x16, 0xba);
 			int hr = _graphCaptureBuilder.FindInterface(ref pinCategoryCapture, ref category, _videoSource, ref id, out commonObject);
@@ -677,7 +677,7 @@ namespace IxtadorDotNet.Forms
 		internal bool GetFps(int formatIndex, out double min, out double max)
 		{
 			object commonObject = null;
-			Guid id = NetUtility.GetGUIDAttribute(typeof(IAMStreamConfig));
+			Guid id = typeof(IAMStreamConfig).GUID;
 			Guid category = MediaType.Video;
 			VideoStreamConfigCaps config = null;
 			IntPtr scc = IntPtr.Zero;
@@ -705,18 +705,18 @@ namespace IxtadorDotNet.Forms
 				{
 					throw new ApplicationException(Strings.NoFormatsFoundForCamera());
 				}
-				if (size > Marshal.SizeOf(classType: typeof(VideoStreamConfigCaps)))
+				if (size > Marshal.SizeOf(typeof(VideoStreamConfigCaps)))
 				{
 					throw new ApplicationException(Strings.InvalidVideoCapabilitiesStructure());
 				}
 				//Allocate the caps buffer to store data into.
-				scc = Marshal.AllocCoTaskMem(Marshal.SizeOf(classType: typeof(VideoStreamConfigCaps)));
+				scc = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(VideoStreamConfigCaps)));
 				hr = snapshotStreamConfig.GetStreamCaps(formatIndex, out mediaType, scc);
 				if (hr != 0)
 				{
 					Marshal.ThrowExceptionForHR(hr);
 				}
-				config = (VideoStreamConfigCaps)Marshal.PtrToStructure(scc, classType: typeof(VideoStreamConfigCaps));
+				config = (VideoStreamConfigCaps)Marshal.PtrToStructure(scc, typeof(VideoStreamConfigCaps));
 				// The longest frame interval gives the lowest rate: a MaxFrameInterval of 2000000
 				// yields 5 fps, and a MinFrameInterval of 333333 yields about 30 fps.
 				min = 10000000.0 / (double)config.MaxFrameInterval;
@@ -783,7 +783,7 @@ namespace IxtadorDotNet.Forms
 				}
 				catch (Exception ex)
 				{
-					throw new DirectXException(ex.TryGetMessage(), ex);
+					throw new CameraException(ex.TryGetMessage(), ex);
 				}
 			}
 			return true;
@@ -1015,6 +1015,73 @@ namespace IxtadorDotNet.Forms
 				_cameraList.Remove(this);
 			}
 		}
+		#endregion
+
+		#region Camera On Canvas
+
+		//------------------------------------------------------------
+		// The names the camera on the canvas uses: a device is created by its friendly name, a
+		// receiver (ICamera) gets frames through a link, and the format, rate and picture settings
+		// go to the methods above.
+
+		/// <summary>Opens the video input device with the given friendly name</summary>
+		/// <param name="cameraName">The device name</param>
+		/// <returns>Returns the device, or null when no such device is present</returns>
+		internal static CameraCaptureDevice Create(string cameraName)
+		{
+			CameraCaptureDevice result = null;
+			if (GetAvailableCaptureDevices(FilterCategory.VideoInputDevice, out List<DSDevice> devices))
+			{
+				foreach (DSDevice item in devices)
+				{
+					if (result == null && string.Equals(item.Name, cameraName, StringComparison.Ordinal))
+					{
+						result = Open(item.DevicePath);
+					}
+				}
+			}
+			return result;
+		}
+
+		internal static bool GetAvailableCaptureDevices(Guid category, out List<DSDevice> devices) => CameraCaptureDevices.GetDevicesOfCategory(category, out devices);
+
+		internal static IList<System.Drawing.Point> ReadCalibrationData(System.Xml.XmlDocument calibrationData, out string deviceName, out VideoFormatInfo format, out float zoomFactor, out int pointsHorizontal, out int pointsVertical) =>
+			ImageCalibration.ReadFromXmlFile(calibrationData, out deviceName, out format, out zoomFactor, out pointsHorizontal, out pointsVertical);
+
+		internal void AddFrameReceiver(ICamera receiver) => Link(new CameraCaptureDeviceLink(receiver));
+
+		internal void RemoveFrameReceiver(ICamera receiver) => Unlink(new CameraCaptureDeviceLink(receiver));
+
+		internal bool SetVideoFormat(int formatIndex) => StartVideoCapture(formatIndex);
+
+		internal double GetFrameRate() => GetValidRate();
+
+		internal bool SetFrameRate(double fps) => SetRate(fps);
+
+		internal bool GetFrameRange(int formatIndex, out double min, out double max) => GetFps(formatIndex, out min, out max);
+
+		internal bool GetFormatFrameRange(int formatIndex, out double min, out double max) => TryGetFps(formatIndex, out min, out max);
+
+		internal VideoFormatInfo[] GetSupportedCaptureFormats() => GetResolutions();
+
+		internal void GetProcAmpPropertyItems(VideoProcAmpProperty property, out int minimumValue, out int maximumValue, out int stepSize, out int defaultValue) =>
+			GetVideoProperty(property, out minimumValue, out maximumValue, out stepSize, out defaultValue);
+
+		internal int GetProcAmpPropertyValue(VideoProcAmpProperty property) => GetVideoProperty(property);
+
+		internal void SetProcAmpPropertyValue(VideoProcAmpProperty property, int value) => SetVideoProperty(property, value);
+
+		/// <summary>Releases a device no receiver is linked to, as the last Unlink does</summary>
+		internal void Dispose()
+		{
+			if (_linkList.Count == 0)
+			{
+				FreeResources();
+				_device.Dispose();
+				_cameraList.Remove(this);
+			}
+		}
+
 		#endregion
 	}
 }

@@ -10,6 +10,10 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
         public CameraException(string message) : base(message)
         {
         }
+
+        public CameraException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
     }
 
     /// <summary>

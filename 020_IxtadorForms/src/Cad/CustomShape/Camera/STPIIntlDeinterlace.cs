@@ -112,6 +112,15 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
         internal int G;
         internal int H;
         internal int I;
+
+        /// <summary>
+        /// biWidth, biHeight and biBitCount of BITMAPINFOHEADER.
+        /// </summary>
+        internal int Width => B;
+
+        internal int Height => C;
+
+        internal short BitCount => cit;
     }
 
     /// <summary>

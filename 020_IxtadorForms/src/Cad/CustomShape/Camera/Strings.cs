@@ -44,6 +44,8 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
 
         internal static string NoPermissions() => "No permission to use the camera.";
 
+        internal static string MethodCallFailed() => "Method call failed: ";
+
         internal static string DirectXNotInstalled() => "DirectX is not installed.";
 
         internal static string NoVideoCapturingDevicesFound() => "No video capturing devices found.";

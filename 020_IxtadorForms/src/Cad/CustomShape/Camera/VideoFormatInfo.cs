@@ -19,5 +19,7 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
         public int AllocLimitBase { get; set; }
 
         public string MD5 { get; set; }
+
+        public int BytesPerPixel { get; set; }
     }
 }
