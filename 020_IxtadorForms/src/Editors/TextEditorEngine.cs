@@ -324,7 +324,7 @@ namespace Ixtador.Forms.Editors
 			frameHeight = 1.5f;
 			tabPositions = new List<float>();
 			wordWrap = true;
-			lineSpaceStyle = TextLineSpaceStyle.FactorFormula;
+			lineSpaceStyle = TextLineSpaceStyle.Factor;
 			lineSpaceFactor = 1f;
 			dragStart = new IxtadorPoint();
 			scrollTimer.Interval = 100;
@@ -501,15 +501,15 @@ namespace Ixtador.Forms.Editors
 			NativeTextLayout.SetWidthFactor(layout, characterSetting.WidthFactor);
 			NativeTextLayout.SetSlantRotation(layout, characterSetting.Slant, characterSetting.Rotation);
 			NativeTextLayout.SetLineSpaceFactor(layout, characterSetting.LineSpaceFactor);
-			if (characterSetting.Script == TextScript.Normal)
+			if (characterSetting.Script == TextScript.NoScript)
 			{
 				NativeTextLayout.SetNormalScript(layout);
 			}
-			else if (characterSetting.Script == TextScript.SuperScript)
+			else if (characterSetting.Script == TextScript.Superscript)
 			{
 				NativeTextLayout.SetSuperScript(layout);
 			}
-			else if (characterSetting.Script == TextScript.SubScript)
+			else if (characterSetting.Script == TextScript.Subscript)
 			{
 				NativeTextLayout.SetSubScript(layout);
 			}
@@ -632,15 +632,15 @@ namespace Ixtador.Forms.Editors
 			if (applied.Script != setting.Script)
 			{
 				FlushText(layout, pending);
-				if (setting.Script == TextScript.Normal)
+				if (setting.Script == TextScript.NoScript)
 				{
 					NativeTextLayout.SetNormalScript(layout);
 				}
-				else if (setting.Script == TextScript.SuperScript)
+				else if (setting.Script == TextScript.Superscript)
 				{
 					NativeTextLayout.SetSuperScript(layout);
 				}
-				else if (setting.Script == TextScript.SubScript)
+				else if (setting.Script == TextScript.Subscript)
 				{
 					NativeTextLayout.SetSubScript(layout);
 				}
@@ -1215,8 +1215,8 @@ namespace Ixtador.Forms.Editors
 			cursorSetting.Extender = new CursorExtendedProperty(setting.PropertyExtender);
 			cursorSetting.BoldCharacter = new CursorSettingProperty<bool>((setting.FontStyle & FontStyle.Bold) != 0);
 			cursorSetting.ItalicCharacter = new CursorSettingProperty<bool>((setting.FontStyle & FontStyle.Italic) != 0);
-			cursorSetting.SubscriptMode = new CursorSettingProperty<bool>((setting.Script & TextScript.SubScript) != 0);
-			cursorSetting.SuperscriptMode = new CursorSettingProperty<bool>((setting.Script & TextScript.SuperScript) != 0);
+			cursorSetting.SubscriptMode = new CursorSettingProperty<bool>((setting.Script & TextScript.Subscript) != 0);
+			cursorSetting.SuperscriptMode = new CursorSettingProperty<bool>((setting.Script & TextScript.Superscript) != 0);
 		}
 
 		/// <summary>
@@ -1309,14 +1309,14 @@ namespace Ixtador.Forms.Editors
 
 		/// <summary>
 		/// Finds the top and bottom of a line around its baseline for hit testing and selection.
-		/// With FactorFormula, the bottom blends the next line's ascent and this line's descent by
+		/// With Factor, the bottom blends the next line's ascent and this line's descent by
 		/// lineSpaceFactor. For example, with factor 1 the bottom is baseline + Descent. With
-		/// FontScaledFactorFormula, the bottom is the baseline minus the zoomed factor plus the
+		/// Exactly (a fixed distance), the bottom is the baseline minus the zoomed factor plus the
 		/// next line's ascent. Any other style gives a zero extent, so no hit can match.
 		/// </summary>
 		private void GetLineExtent(int line, float baseline, out float top, out float bottom)
 		{
-			if (lineSpaceStyle == TextLineSpaceStyle.FactorFormula)
+			if (lineSpaceStyle == TextLineSpaceStyle.Factor)
 			{
 				top = baseline + lineGaps[line].Ascent;
 				if (line < lineGaps.Length - 1)
@@ -1328,7 +1328,7 @@ namespace Ixtador.Forms.Editors
 					bottom = baseline + lineGaps[line].Descent * lineSpaceFactor;
 				}
 			}
-			else if (lineSpaceStyle == TextLineSpaceStyle.FontScaledFactorFormula)
+			else if (lineSpaceStyle == TextLineSpaceStyle.Exactly)
 			{
 				top = baseline + lineGaps[line].Ascent;
 				if (line < lineGaps.Length - 1)
@@ -2806,8 +2806,8 @@ namespace Ixtador.Forms.Editors
 					cursorSetting.Extender.CheckPropertyForCommon(characterSetting2.PropertyExtender);
 					cursorSetting.BoldCharacter.CheckPropertyForCommon((characterSetting2.FontStyle & FontStyle.Bold) != 0);
 					cursorSetting.ItalicCharacter.CheckPropertyForCommon((characterSetting2.FontStyle & FontStyle.Italic) != 0);
-					cursorSetting.SubscriptMode.CheckPropertyForCommon((characterSetting2.Script & TextScript.SubScript) != 0);
-					cursorSetting.SuperscriptMode.CheckPropertyForCommon((characterSetting2.Script & TextScript.SuperScript) != 0);
+					cursorSetting.SubscriptMode.CheckPropertyForCommon((characterSetting2.Script & TextScript.Subscript) != 0);
+					cursorSetting.SuperscriptMode.CheckPropertyForCommon((characterSetting2.Script & TextScript.Superscript) != 0);
 				}
 			}
 			return cursorSetting;

@@ -13,12 +13,6 @@ namespace Ixtador.Framework.Util
         Factor,
         Exactly,
         AbsoluteToBaseline,
-        HalfSpace,
-        /// <summary>
-        /// The text editor's names: the factor blends the lines' ascents and descents, the font
-        /// scaled one is a fixed distance.
-        /// </summary>
-        FactorFormula = Factor,
-        FontScaledFactorFormula = Exactly
+        HalfSpace
     }
 }

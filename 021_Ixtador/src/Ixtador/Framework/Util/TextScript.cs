@@ -7,9 +7,6 @@ namespace Ixtador.Framework.Util
         /// </summary>
         NoScript,
         Subscript,
-        Superscript,
-        Normal = NoScript,
-        SubScript = Subscript,
-        SuperScript = Superscript
+        Superscript
     }
 }
