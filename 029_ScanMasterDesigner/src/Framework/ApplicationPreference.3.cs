@@ -13,6 +13,7 @@ using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data;
 using WelveVex.ScanDevice.Base;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
 using System.Xml;
 using System.Diagnostics;
 
@@ -333,7 +334,7 @@ namespace ScanMasterDesigner.Framework
                                         // The profile takes the unit currently set as the
                                         // application default. The pattern values themselves are
                                         // not converted.
-                                        profile.DistanceUnit = this.unitManager.ApplicationDefaultUnit.UnitType;
+                                        profile.DistanceUnit = this.ApplicationDefaultUnit.UnitType;
                                         profile.ProfileName = DefaultHatchProfileName;
                                         foreach (HatchPattern p in pList)
                                         {
@@ -420,6 +421,43 @@ namespace ScanMasterDesigner.Framework
                                    
                                 case "DefaultHatchProfileName":
                                     this.DefaultHatchProfileName = (System.String)node.InnerText;
+                                    break;
+                                case XmlStringRes.PreferenceUnitElemName:
+                                    this.ApplicationDefaultUnit = LoadUnitPreferenceFromXML(node);
+                                    break;
+                                case XmlStringRes.EditorPreferencesTagName:
+                                    this.LoadXmlForScriptAssistanceApplication(node);
+                                    break;
+                                case XmlStringRes.MarkingPreferenceTagName:
+                                case XmlStringRes.ShapePreferenceTagName:
+                                    this.LoadXmlForMarkingPreference(node);
+                                    break;
+                                case XmlStringRes.ReopenItemListTagName:
+                                case XmlStringRes.RecentDocumentsTagName:
+                                case XmlStringRes.AutoSavedDocumentsTagName:
+                                case XmlStringRes.ShortcutCommandsTagName:
+                                    this.LoadXmlForFileList(node);
+                                    break;
+                                case XmlStringRes.WindowLayoutTagName:
+                                    this.LoadXmlForUserWind(node);
+                                    break;
+                                case XmlStringRes.ExternalToolsTagName:
+                                    this.LoadXmlForExternalTools(node);
+                                    break;
+                                case XmlStringRes.AutoConnectDeviceListTagName:
+                                    this.LoadXmlForScanningDeviceAutoConnectPreference(node);
+                                    break;
+                                case XmlStringRes.DefaultSelectedDeviceTagName:
+                                    this.LoadXmlForDefaultSelectedDevice(node);
+                                    break;
+                                case XmlStringRes.HatchAutoConnectInfoTagName:
+                                    this.LoadXmlForHatchAutoConnectApplication(node);
+                                    break;
+                                case nameof(PreferenceType.Laser):
+                                    LoadPreference(node, PreferenceType.Laser);
+                                    break;
+                                case nameof(PreferenceType.Hotkeys):
+                                    LoadPreference(node, PreferenceType.Hotkeys);
                                     break;
                                 default:
                                     // An unknown element is ignored in normal runs. Only when a

@@ -11,6 +11,19 @@ using ScanMaster.Data.Util;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Properties;
 using Unit = Ixtador.Framework.Unit;
+using Resources = ScanMasterDesigner.Framework.Properties.Resources;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+using HatchPatternLine = Ixtador.Framework.Hatch.HatchPatternLine;
+using HatchPatternRectLine = Ixtador.Framework.Hatch.HatchPatternRectLine;
+using HatchPatternOffset = Ixtador.Framework.Hatch.HatchPatternOffset;
+using HatchPatternHelix = Ixtador.Framework.Hatch.HatchPatternHelix;
+using HatchPatternOffsetInOut = Ixtador.Framework.Hatch.HatchPatternOffsetInOut;
+using HatchLineStyle = Ixtador.Framework.Hatch.HatchLineStyle;
+using HatchCornerStyle = Ixtador.Framework.Hatch.HatchCornerStyle;
+using HatchLineBorderGapDirection = Ixtador.Framework.Hatch.HatchLineBorderGapDirection;
+using HatchOffsetStyle = Ixtador.Framework.Hatch.HatchOffsetStyle;
+using HatchOffsetAlgorithm = Ixtador.Framework.Hatch.HatchOffsetAlgorithm;
+using HelixStyle = Ixtador.Framework.Hatch.HelixStyle;
 namespace ScanMasterDesigner.Framework
 {
     public partial class ApplicationPreference
@@ -23,10 +36,10 @@ namespace ScanMasterDesigner.Framework
             // The three files load in a fixed order: application, then user, then operator layout.
             // Where one load sets a value that an earlier load also set, the later load wins.
             string appPref = Path.Combine(ApplicationFolders.ApplicationPreferencesFolder, Resources.FileName_ApplicationPreferences);
-            LoadPreferences(appPref, PreferenceType.ApplicationPreference);
+            LoadPreferences(appPref, PreferenceType.ApplicationPreferences);
 
             string userPref = Path.Combine(ApplicationFolders.UserPreferencesFolder, Resources.FileName_UserPreferences);
-            LoadPreferences(userPref, PreferenceType.UserPreference);
+            LoadPreferences(userPref, PreferenceType.UserPreferences);
 
             string operatorPreference = System.IO.Path.Combine(ApplicationFolders.UserPreferencesFolder, Resources.FileName_OperatorUserPreferences);
             LoadPreferences(operatorPreference, PreferenceType.OperatorUserPreference);
@@ -284,8 +297,8 @@ namespace ScanMasterDesigner.Framework
         /// <param name="property">New changes value of that property.</param>
         public void OnApplicationPreferencesChanged(string changedPropertyName, object property)
         {
-            // If ff has no subscribers, Invoke throws NullReferenceException. Every property
-            // setter that reports a change goes through here.
+            // ff starts with an empty handler, so this runs with no subscribers too. Every
+            // property setter that reports a change goes through here.
             this.ff.Invoke(this, new ApplicationPreferenceChangedEventArgs(changedPropertyName, property));
         }
 
@@ -295,7 +308,7 @@ namespace ScanMasterDesigner.Framework
         /// <param name="externalTools">External tools</param>
         public void SetExternalTools(Collection<ExternalTool> externalTools)
         {
-            this.eo = externalTools;
+            this.externalTools = externalTools;
             // The collection is stored as given, not copied, so later changes to it are not
             // reported.
             OnApplicationPreferencesChanged("ExternalTools", externalTools);

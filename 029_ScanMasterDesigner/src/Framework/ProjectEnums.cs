@@ -7,7 +7,16 @@ public enum PreferenceType
 {
 	UserPreferences = 0,
 
-	ApplicationPreferences = 1
+	ApplicationPreferences = 1,
+
+	/// <summary>
+	/// The operator's layout file, and the laser and hotkey preferences of the project types.
+	/// </summary>
+	OperatorUserPreference = 2,
+
+	Laser = 3,
+
+	Hotkeys = 4
 }
 
 /// <summary>

@@ -21,5 +21,23 @@ namespace Ixtador.Framework
         /// preferences; readers fill texts with them when asked to.
         /// </summary>
         public static IList<HatchPattern> DefaultHatchPatterns { get; set; }
+
+        // The designer's preferences that the libraries read, copied in when they are loaded or
+        // changed.
+        public static string FontsDefaultLocation { get; set; }
+
+        public static Unit ApplicationDefaultUnit { get; set; }
+
+        public static string DefaultFontName { get; set; }
+
+        public static bool ShowInitializeHatchWindow { get; set; }
+
+        public static IList<HatchPattern> DefaultHatchPatternProperties { get; set; }
+
+        public static bool ExplodeandJoinShapeBeforeHatch { get; set; }
+
+        public static Shapes.ReferencePositionStyle ShapeReferencePosition { get; set; }
+
+        public static Shapes.ShapeEditingStyle ShapeEditingMode { get; set; }
     }
 }

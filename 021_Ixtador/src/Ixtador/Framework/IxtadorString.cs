@@ -7,6 +7,11 @@ namespace Ixtador.Framework
     /// </summary>
     public static class IxtadorString
     {
+        /// <summary>
+        /// The size a unit has when nothing gives it one: one unit per inch, as Unit starts.
+        /// </summary>
+        public const float DefaultUnitsPerInch = 1f;
+
         public static string ToString(ActionToken token)
         {
             return token.ActionName;

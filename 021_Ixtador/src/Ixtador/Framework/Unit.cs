@@ -13,6 +13,10 @@ namespace Ixtador.Framework
 		private float unitsPerInch = 1f;
 		private string unitName;
 
+		public Unit()
+		{
+		}
+
 		public Unit(UnitType unitType)
 		{
 			this.unitType = unitType;
@@ -42,6 +46,7 @@ namespace Ixtador.Framework
 		public string UnitName
 		{
 			get { return unitName; }
+			set { unitName = value; }
 		}
 
 		public static Unit Inches

@@ -17,5 +17,9 @@ namespace Ixtador.Framework
 		USStandard,
 		Linear,
 		Unitless,
+		// The kinds the designer's preference file gives a unit: the inch system itself, or so
+		// many sub-units per inch.
+		UnitSystem,
+		SubUnitsPerInch,
 	}
 }

@@ -286,5 +286,36 @@ namespace ScanMasterDesigner.Framework.Properties
         internal static string ErrorMsg_EntityRenameDlg_ProvideAValid0Name => ResourceManager.GetString("ErrorMsg_EntityRenameDlg_ProvideAValid0Name", Culture);
 
         internal static string DynamicUiData_PremissionEditor_Root => ResourceManager.GetString("DynamicUiData_PremissionEditor_Root", Culture);
+
+        internal static string FileName_ApplicationPreferences => ResourceManager.GetString("FileName_ApplicationPreferences", Culture);
+
+        internal static string FileName_UserPreferences => ResourceManager.GetString("FileName_UserPreferences", Culture);
+
+        internal static string FileName_OperatorUserPreferences => ResourceManager.GetString("FileName_OperatorUserPreferences", Culture);
+
+        internal static string ErrorMsg_ApplicationPreference_CouldNotBeSaved => ResourceManager.GetString("ErrorMsg_ApplicationPreference_CouldNotBeSaved", Culture);
+
+        internal static string ErrorMsg_OperatorUserPreference_CouldNotBeSaved => ResourceManager.GetString("ErrorMsg_OperatorUserPreference_CouldNotBeSaved", Culture);
+
+        internal static string Filter_AllKnownFormats => ResourceManager.GetString("Filter_AllKnownFormats", Culture);
+
+        internal static string XmlElementName_CameraName => ResourceManager.GetString("XmlElementName_CameraName", Culture);
+
+        internal static string XmlElementName_VideoRefreshRate => ResourceManager.GetString("XmlElementName_VideoRefreshRate", Culture);
+
+        internal static string XmlElementName_CameraCapabilityIndex => ResourceManager.GetString("XmlElementName_CameraCapabilityIndex", Culture);
+
+        internal static string XmlElementName_VideoBoundaryRectangleLowerLeftX => ResourceManager.GetString("XmlElementName_VideoBoundaryRectangleLowerLeftX", Culture);
+
+        internal static string XmlElementName_VideoBoundaryRectangleLowerLeftY => ResourceManager.GetString("XmlElementName_VideoBoundaryRectangleLowerLeftY", Culture);
+
+        internal static string XmlElementName_VideoBoundaryRectangleUpperRightX => ResourceManager.GetString("XmlElementName_VideoBoundaryRectangleUpperRightX", Culture);
+
+        internal static string XmlElementName_VideoBoundaryRectangleUpperRightY => ResourceManager.GetString("XmlElementName_VideoBoundaryRectangleUpperRightY", Culture);
+
+        internal static string XmlElementName_ShowVideo => ResourceManager.GetString("XmlElementName_ShowVideo", Culture);
+
+        // Frames per second the camera preview starts with.
+        internal static int DefaultVideoRefreshRate => int.Parse(ResourceManager.GetString("DefaultVideoRefreshRate", Culture), global::System.Globalization.CultureInfo.InvariantCulture);
     }
 }

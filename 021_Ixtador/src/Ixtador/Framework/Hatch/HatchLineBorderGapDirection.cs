@@ -9,5 +9,6 @@ namespace Ixtador.Framework.Hatch
         Outward,
         Vertical,
         Default,
+        Both,
     }
 }

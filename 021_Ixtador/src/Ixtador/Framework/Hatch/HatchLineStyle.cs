@@ -12,5 +12,6 @@ namespace Ixtador.Framework.Hatch
         Hatch2Times,
         Hatch3Times,
         OnlyTrack,
+        ZigZag,
     }
 }

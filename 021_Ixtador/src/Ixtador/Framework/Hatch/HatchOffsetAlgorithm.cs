@@ -12,5 +12,6 @@ namespace Ixtador.Framework.Hatch
         Type_3,
         INSIDE_OUT,
         Parallel,
+        ClipperV6,
     }
 }

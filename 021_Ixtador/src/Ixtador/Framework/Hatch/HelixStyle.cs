@@ -8,5 +8,6 @@ namespace Ixtador.Framework.Hatch
         OutToInward,
         InwardToOut,
         Centered,
+        Helix,
     }
 }
