@@ -24,6 +24,10 @@ namespace WelveVex.ScanDevice
         /// </summary>
         [Base.SmapiCppIncludedAttribute]
         Paused = 2,
+        /// <summary>
+        /// The name the designer gives the not scanning status.
+        /// </summary>
+        Stopped = NotScanning,
     }
 
     /// <summary>
@@ -95,6 +99,10 @@ namespace WelveVex.ScanDevice
         /// </summary>
         [Base.SmapiCppIncludedAttribute]
         NotConnectedInError = 4,
+        /// <summary>
+        /// The name the designer gives the not connected status.
+        /// </summary>
+        Disconnected = NotConnected,
     }
 
     /// <summary>

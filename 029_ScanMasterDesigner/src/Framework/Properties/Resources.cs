@@ -317,5 +317,13 @@ namespace ScanMasterDesigner.Framework.Properties
 
         // Frames per second the camera preview starts with.
         internal static int DefaultVideoRefreshRate => int.Parse(ResourceManager.GetString("DefaultVideoRefreshRate", Culture), global::System.Globalization.CultureInfo.InvariantCulture);
+
+        internal static string ErrorMsg_UserFileBrowser_LoggedInAsName => ResourceManager.GetString("ErrorMsg_UserFileBrowser_LoggedInAsName", Culture);
+
+        internal static string DynamicUiData_UserFIleBrowser_FileNameString => ResourceManager.GetString("DynamicUiData_UserFIleBrowser_FileNameString", Culture);
+
+        internal static string DynamicUiData_UserFIleBrowser_FileSizeString => ResourceManager.GetString("DynamicUiData_UserFIleBrowser_FileSizeString", Culture);
+
+        internal static string ErrorMsg_FileBrowser_FileNotFound => ResourceManager.GetString("ErrorMsg_FileBrowser_FileNotFound", Culture);
     }
 }

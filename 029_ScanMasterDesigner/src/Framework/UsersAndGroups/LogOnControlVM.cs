@@ -145,7 +145,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     else
                         _applicationService.ApplicationPreference.Load();
 
-                    UserLogger.WriteLogOnStatistics(UserManager.CurrentUser, LogOnActionType.LOGON);
+                    UserLogger.WriteLogOnStatistics(UserManager.CurrentUser, LogOnActionType.LogOn);
 
                     HandleRememberUserLogOn(RememberUser);
 

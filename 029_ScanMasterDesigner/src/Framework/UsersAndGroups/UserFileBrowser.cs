@@ -116,7 +116,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 
                 internalUpdate = true;
 
-                labelXLoggedInAs.Text = string.Format(CultureInfo.InvariantCulture, ScanMaster.My.Resources.ErrorMsg_UserFileBrowser_LoggedInAsName, userName);
+                labelXLoggedInAs.Text = string.Format(CultureInfo.InvariantCulture, Properties.Resources.ErrorMsg_UserFileBrowser_LoggedInAsName, userName);
                 listViewEx.Items.Clear();
 
                 // Each item's ImageIndex is its position in imageList, so images and items must be
@@ -215,15 +215,15 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                             pictureBoxProjectThumbnail.Image = image;
 
                             fi = new FileInfo(fileName);
-                            labelXFileName.Text = string.Format(CultureInfo.InvariantCulture, ScanMaster.My.Resources.DynamicUiData_UserFIleBrowser_FileNameString);
+                            labelXFileName.Text = string.Format(CultureInfo.InvariantCulture, Properties.Resources.DynamicUiData_UserFIleBrowser_FileNameString);
                             labelSelectedFile.Text = fileName;
                             // fi.Length is the size in bytes.
-                            labelXFileSize.Text = string.Format(CultureInfo.InvariantCulture, ScanMaster.My.Resources.DynamicUiData_UserFIleBrowser_FileSizeString, fi.Length);
+                            labelXFileSize.Text = string.Format(CultureInfo.InvariantCulture, Properties.Resources.DynamicUiData_UserFIleBrowser_FileSizeString, fi.Length);
                         }
                         else
                         {
                             pictureBoxProjectThumbnail.Image = null;
-                            labelSelectedFile.Text = ScanMaster.My.Resources.ErrorMsg_FileBrowser_FileNotFound;
+                            labelSelectedFile.Text = Properties.Resources.ErrorMsg_FileBrowser_FileNotFound;
                         }
                     }
                 }
