@@ -6,6 +6,8 @@ using DevComponents.DotNetBar;
 
 namespace ScanMaster.CadForms
 {
+    using Graphics = System.Drawing.Graphics;
+
     /// <summary>
     /// Toolbar button that, when CheckStateEnable is on, covers itself with a hatch while
     /// unchecked.

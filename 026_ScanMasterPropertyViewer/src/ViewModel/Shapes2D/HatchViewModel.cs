@@ -1,5 +1,4 @@
 using Ixtador.Framework.Shapes;
-using Ixtador.Framework.Shapes.View;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using System;
 
@@ -18,7 +17,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         {
             get
             {
-                return DynamicUIData.PropertyEditor_ShapeType_Hatch;
+                return A.VPK.DynamicUIData_PropertyEditor_ShapeType_Hatch;
             }
         }
 

@@ -13,7 +13,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         }
         public override string ShapeTypeName
         {
-            get { return DynamicUIData.PropertyEditor_ShapeType_Spiral; }
+            get { return A.VPK.DynamicUIData_PropertyEditor_ShapeType_Spiral; }
         }
        public override Uri ImageUri
         {
@@ -24,11 +24,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                 return new Uri("/ScanMaster.PropertyViewer;component/Images/Shape2D_Spiral.bmp", UriKind.Relative);
             }
         }
-        internal override ViewModelType ShapeVMType
+        internal override ShapeViewModelType ShapeVMType
         {
             get
             {
-                return ViewModelType.Spiral;
+                return ShapeViewModelType.Spiral;
             }
         }
     }
