@@ -47,14 +47,13 @@ namespace ScanMasterDesigner.Framework
 		private readonly ExtendedSettings extendedSettings = new ExtendedSettings();
 		private A.RecentItemList recentDocuments;
 		private TilingPreference tilingPreferences;
+		private WindowLayout windowLayout;
 		private CameraPreferences cameraDeviceSettings;
 		private Unit eUnit;
 
 		private ApplicationPreference()
 		{
-			// The unit comes first: the default hatch patterns are converted into it.
 			eUnit = Unit.Millimeters;
-			ApplyDefaultPreference();
 			TwoDCanvasPreferences = new TwoDCanvasPreferences(this);
 			cameraDeviceSettings = new CameraPreferences(this);
 		}
@@ -434,7 +433,13 @@ namespace ScanMasterDesigner.Framework
 
 		private Dictionary<string, CustomKeyGesture> HotkeyCustomCommands => ShortcutCommands;
 
-		public WindowLayout WindowLayout { get; } = new WindowLayout();
+		/// <summary>
+		/// Made on first use: only the WPF main window reads it, and its state is a WPF type.
+		/// </summary>
+		public WindowLayout WindowLayout
+		{
+			get { return windowLayout ?? (windowLayout = new WindowLayout()); }
+		}
 
 		public TwoDCanvasPreferences TwoDCanvasPreferences { get; set; }
 

@@ -244,11 +244,7 @@ namespace ScanMasterDesigner.Framework
 					break;
 
 				case XmlStringRes.RecentDocumentsTagName:
-					RecentDocuments.Clear();
-					foreach (XmlNode child in node.ChildNodes)
-					{
-						RecentDocuments.Add(RecentItem.Deserialize(child.InnerXml));
-					}
+					LoadXmlForRecentDocuments(node);
 					break;
 
 				case XmlStringRes.AutoSavedDocumentsTagName:
@@ -263,6 +259,16 @@ namespace ScanMasterDesigner.Framework
 					ShortcutCommands.Clear();
 					LoadHotkeyCustomCommandsFromXml(node);
 					break;
+			}
+		}
+
+		// Apart from the other lists: a recent item holds a WPF thumbnail.
+		private void LoadXmlForRecentDocuments(XmlNode node)
+		{
+			RecentDocuments.Clear();
+			foreach (XmlNode child in node.ChildNodes)
+			{
+				RecentDocuments.Add(RecentItem.Deserialize(child.InnerXml));
 			}
 		}
 
