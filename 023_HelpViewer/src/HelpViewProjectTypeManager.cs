@@ -205,7 +205,7 @@ namespace HelpViewer
         public ProjectFileOpenStatus TryOpenProject(string fileName)
         {
             // Always refuses, so no project of this type is ever opened from a file.
-            return ProjectFileOpenStatus.NotSupportedExtension;
+            return ProjectFileOpenStatus.NotSupported;
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace HelpViewer
         public ProjectFileOpenStatus TryRecoverProject(string fileName, RecoveryOption option)
         {
             // Recovery is refused for the same reason as opening.
-            return ProjectFileOpenStatus.NotSupportedExtension;
+            return ProjectFileOpenStatus.NotSupported;
         }
 
         /// <summary>

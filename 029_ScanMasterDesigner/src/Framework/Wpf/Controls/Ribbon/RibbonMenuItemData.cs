@@ -14,5 +14,12 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls.Ribbon
         /// </summary>
         [PropertyStore("UseLargeImage")]
         public bool UseLargeImage { get { return GetFromStore(() => this.UseLargeImage); } set { SetToStore(() => this.UseLargeImage, value); } }
+
+        /// <summary>
+        /// The small image as a bitmap, for entries whose icon is taken from a file (an external
+        /// tool's program) rather than from a resource.
+        /// </summary>
+        [PropertyStore("SmallBitmapImage")]
+        public System.Drawing.Bitmap SmallBitmapImage { get { return GetFromStore(() => this.SmallBitmapImage); } set { SetToStore(() => this.SmallBitmapImage, value); } }
     }
 }
