@@ -44,5 +44,15 @@ namespace Ixtador.Framework
         /// preferences.
         /// </summary>
         public static Unit ApplicationDefaultUnit { get; set; }
+
+        // The designer's preferences that the libraries read, copied in when they are loaded or
+        // changed.
+        public static string FontsDefaultLocation { get; set; }
+
+        public static string DefaultFontName { get; set; }
+
+        public static IList<HatchPattern> DefaultHatchPatternProperties { get; set; }
+
+        public static Shapes.ReferencePositionStyle ShapeReferencePosition { get; set; }
     }
 }
