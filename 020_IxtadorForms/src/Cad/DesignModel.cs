@@ -209,7 +209,13 @@ namespace Ixtador.Forms.Cad
 
         Intersection,
 
-        ShapeBoundaryBoxEdit                    // 形状｜境界形状編集
+        ShapeBoundaryBoxEdit,                    // 形状｜境界形状編集
+
+        Selection,
+
+        Select,
+
+        ZoomSelection
     }
       
     /// <summary>

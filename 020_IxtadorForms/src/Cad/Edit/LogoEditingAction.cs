@@ -63,6 +63,11 @@ namespace Ixtador.Forms.Cad.Edit
             maintainAspectRatio = maintainTheAspectRatio;
         }
 
+        public LogoEditingAction(IxtadorLogo logo, bool maintainTheAspectRatio) : this(maintainTheAspectRatio)
+        {
+            EditingLogo = logo;
+        }
+
         /// <summary>
         /// Gets or sets the IxtadorLogo being edited.
         /// </summary>

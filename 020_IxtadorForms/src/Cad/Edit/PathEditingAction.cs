@@ -66,6 +66,11 @@ namespace Ixtador.Forms.Cad.Edit
         {
             this.status = MoveStatus.None;
         }
+
+        public PathEditingAction(IxtadorPath path) : this()
+        {
+            EditingPath = path;
+        }
         #endregion
         #region Properties
         public IxtadorPath EditingPath

@@ -113,6 +113,11 @@ namespace Ixtador.Forms.Cad.Edit
 			this.enableDistanceToPathShapeEditing = enableDistanceToPathShapeEditing;
 		}
 
+		public PathTextEditingAction(IxtadorPathText pathText) : this()
+		{
+			this.EditingPathText = pathText;
+		}
+
 		/// <summary>
 		/// 编辑的路径文本对象。
 		/// </summary>
