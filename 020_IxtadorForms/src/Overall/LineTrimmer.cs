@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.DataStructures;
 namespace Ixtador.Forms.Overall;
 /// <summary>
 /// Cuts a picked line back to its nearest crossings with other shapes, working in the line's own
@@ -160,13 +161,13 @@ internal sealed class LineTrimmer
 		{
 			return;
 		}
-		IxtadorPoint intersection = GeometryUtil.GetIntersection(line.P1, line.P2, other.P1, other.P2);
+		IxtadorPoint intersection = LineEquation.Intersection(line.P1, line.P2, other.P1, other.P2);
 		if (intersection == null)
 		{
 			return;
 		}
-		double lineParameter = GeometryUtil.GetParameter(intersection, line.P1, line.P2);
-		double otherParameter = GeometryUtil.GetParameter(intersection, other.P1, other.P2);
+		double lineParameter = intersection.GetParameter(line.P1, line.P2);
+		double otherParameter = intersection.GetParameter(other.P1, other.P2);
 		// Both segments must contain the crossing within tolerance; a crossing of the infinite
 		// lines outside either segment is ignored.
 		if (lineParameter >= 0f - tolerance && lineParameter <= 1f + tolerance && otherParameter >= 0f - tolerance && otherParameter <= 1f + tolerance)
@@ -183,13 +184,13 @@ internal sealed class LineTrimmer
 	private static void AddIntersections(IxtadorLine line, IxtadorEllipticalArc arc, List<float> parameters)
 	{
 		IxtadorLine rotatedLine = (IxtadorLine)line.Clone();
-		rotatedLine.Rotate(0f - arc.RotationAngleDeg);
+		rotatedLine.Rotate(0f - arc.AxisAngle);
 		IxtadorEllipticalArc rotatedArc = (IxtadorEllipticalArc)arc.Clone();
-		rotatedArc.Rotate(0f - arc.RotationAngleDeg);
+		rotatedArc.Rotate(0f - arc.AxisAngle);
 		float radiusX = rotatedArc.MajorRadius;
 		float radiusY = rotatedArc.AxisRatio * radiusX;
 		IxtadorPoint center = rotatedArc.Center.Clone();
-		center.Rotate(0f - rotatedArc.RotationAngleDeg);
+		center.Rotate(0f - rotatedArc.AxisAngle);
 		double squareY = Math.Pow(radiusX * (rotatedLine.P2.Y - rotatedLine.P1.Y), 2.0);
 		double squareX = Math.Pow(radiusY * (rotatedLine.P2.X - rotatedLine.P1.X), 2.0);
 		double linearY = 2.0 * Math.Pow(radiusX, 2.0) * (rotatedLine.P2.Y - rotatedLine.P1.Y) * (rotatedLine.P1.Y - center.Y);
@@ -206,26 +207,26 @@ internal sealed class LineTrimmer
 			(float)linear,
 			(float)constant
 		};
-		ComplexNumber[] roots = GeometryUtil.SolveQuadratic(coefficients);
+		ComplexNumber[] roots = MathUtil.FindRoot(coefficients);
 		// The roots are solved again only when the equation is not degenerate; the result is the
 		// same as the first call.
 		if (quadratic != 0.0 || linear != 0.0)
 		{
-			roots = GeometryUtil.SolveQuadratic(coefficients);
+			roots = MathUtil.FindRoot(coefficients);
 		}
 		for (int i = 0; i < roots.Length; i++)
 		{
-			if (roots[i].Imaginary != 0.0)
+			if (roots[i].ImaginaryNumber != 0.0)
 			{
 				continue;
 			}
 			// The bounds are the float tolerance around 0 and 1 held as doubles, so roots just
 			// outside the segment are still kept.
-			if (roots[i].Real < -9.999999974752427E-07 || roots[i].Real > 1.0000009536743164)
+			if (roots[i].RealNumber < -9.999999974752427E-07 || roots[i].RealNumber > 1.0000009536743164)
 			{
 				continue;
 			}
-			float t = (float)roots[i].Real;
+			float t = (float)roots[i].RealNumber;
 			t = SnapToEnds(t, parameters);
 			// The quadratic counts the whole ellipse, so each root is then checked against the
 			// arc's angle span.
@@ -243,11 +244,11 @@ internal sealed class LineTrimmer
 	/// </summary>
 	private static float SnapToEnds(float value, List<float> parameters)
 	{
-		if (GeometryUtil.AreClose(value, parameters[0], tolerance))
+		if (MathUtil.FloatEq(value, parameters[0], tolerance))
 		{
 			value = parameters[0];
 		}
-		else if (GeometryUtil.AreClose(value, parameters[1], tolerance))
+		else if (MathUtil.FloatEq(value, parameters[1], tolerance))
 		{
 			value = parameters[1];
 		}
@@ -263,7 +264,7 @@ internal sealed class LineTrimmer
 		// Atan2.
 		double x = (t * (line.P2.X - line.P1.X) + (line.P1.X - center.X)) / radiusX;
 		float angle = (float)Math.Atan2((t * (line.P2.Y - line.P1.Y) + (line.P1.Y - center.Y)) / radiusY, x);
-		if (GeometryUtil.IsAngleOnArc(angle, arc.StartAngleRad, arc.EffectiveEndAngleRad, 1E-06f))
+		if (MathUtil.AngleOnOrInsideRange(angle, arc.StartAngle, arc.SweepAngle, 1E-06f))
 		{
 			AddParameter(parameters, (double)t);
 		}
@@ -327,15 +328,15 @@ internal sealed class LineTrimmer
 			{
 				// Zero-length segments are skipped because they have no direction to intersect
 				// with.
-				if (GeometryUtil.EqualTwoPoints(points[i], points[i - 1]))
+				if (points[i].IsEqual(points[i - 1]))
 				{
 					continue;
 				}
-				IxtadorPoint intersection = GeometryUtil.GetIntersection(line.P1, line.P2, points[i - 1], points[i]);
+				IxtadorPoint intersection = LineEquation.Intersection(line.P1, line.P2, points[i - 1], points[i]);
 				if (intersection != null)
 				{
-					double lineParameter = GeometryUtil.GetParameter(intersection, line.P1, line.P2);
-					double segmentParameter = GeometryUtil.GetParameter(intersection, points[i - 1], points[i]);
+					double lineParameter = intersection.GetParameter(line.P1, line.P2);
+					double segmentParameter = intersection.GetParameter(points[i - 1], points[i]);
 					if (lineParameter >= 0f - tolerance && lineParameter <= 1f + tolerance && segmentParameter >= 0f - tolerance && segmentParameter <= 1f + tolerance)
 					{
 						lineParameter = SnapToEnds((float)lineParameter, parameters);
@@ -348,13 +349,13 @@ internal sealed class LineTrimmer
 			if (polyline.IsClosed)
 			{
 				int count = points.Count;
-				if (!GeometryUtil.EqualTwoPoints(points[0], points[count - 1]))
+				if (!points[0].IsEqual(points[count - 1]))
 				{
-					IxtadorPoint closingIntersection = GeometryUtil.GetIntersection(line.P1, line.P2, points[count - 1], points[0]);
+					IxtadorPoint closingIntersection = LineEquation.Intersection(line.P1, line.P2, points[count - 1], points[0]);
 					if (closingIntersection != null)
 					{
-						double lineParameter = GeometryUtil.GetParameter(closingIntersection, line.P1, line.P2);
-						double segmentParameter = GeometryUtil.GetParameter(closingIntersection, points[count - 1], points[0]);
+						double lineParameter = closingIntersection.GetParameter(line.P1, line.P2);
+						double segmentParameter = closingIntersection.GetParameter(points[count - 1], points[0]);
 						if (lineParameter >= 0f - tolerance && lineParameter <= 1f + tolerance && segmentParameter >= 0f - tolerance && segmentParameter <= 1f + tolerance)
 						{
 							lineParameter = SnapToEnds((float)lineParameter, parameters);
@@ -374,13 +375,13 @@ internal sealed class LineTrimmer
 		int last = (path.IsClosed ? subpaths.Count : (subpaths.Count - 1));
 		for (int i = 0; i <= last; i++)
 		{
-			IxtadorShape segment = path.GetSegment(i);
+			IxtadorShape segment = i < subpaths.Count ? path.GetSubpath(i) : new IxtadorLine { StartPoint = subpaths[subpaths.Count - 1].SubpathEndPoint, EndPoint = path.StartPoint };
 			switch (segment.ShapeType)
 			{
 			case IxtadorShapeType.Line:
 			{
 				IxtadorLine segmentLine = (IxtadorLine)segment;
-				if (!GeometryUtil.EqualTwoPoints(segmentLine.P1, segmentLine.P2))
+				if (!segmentLine.P1.IsEqual(segmentLine.P2))
 				{
 					AddIntersections(line, segmentLine, parameters);
 				}
@@ -389,8 +390,8 @@ internal sealed class LineTrimmer
 			case IxtadorShapeType.EllipticalArc:
 			{
 				IxtadorEllipticalArc segmentArc = (IxtadorEllipticalArc)segment;
-				float startAngle = segmentArc.StartAngleRad;
-				if (!startAngle.Approx(segmentArc.EffectiveEndAngleRad))
+				float startAngle = segmentArc.StartAngle;
+				if (!MathUtil.FloatEq(startAngle, segmentArc.EndAngle, tolerance))
 				{
 					AddIntersections(line, segmentArc, parameters);
 				}
@@ -435,7 +436,7 @@ internal sealed class LineTrimmer
 		float deltaY = lineEnd.Y - startY;
 		float deltaX = endX - startX;
 		List<float> curveParameters = new List<float>();
-		GeometryUtil.FindLineBezierIntersections(lineStart, lineEnd, p0, p1, p2, p3, curveParameters);
+		BezierUtil.FindBezierLineIntersection(lineStart, lineEnd, p0, p1, p2, p3, curveParameters);
 		for (int i = 0; i < curveParameters.Count; i++)
 		{
 			float u = curveParameters[i];
@@ -473,7 +474,7 @@ internal sealed class LineTrimmer
 			case IxtadorShapeType.Line:
 			{
 				IxtadorLine boundaryLine = (IxtadorLine)boundaries[i];
-				if (!GeometryUtil.EqualTwoPoints(boundaryLine.P1, boundaryLine.P2))
+				if (!boundaryLine.P1.IsEqual(boundaryLine.P2))
 				{
 					AddIntersections(line, boundaryLine, parameters);
 				}
@@ -482,8 +483,8 @@ internal sealed class LineTrimmer
 			case IxtadorShapeType.EllipticalArc:
 			{
 				IxtadorEllipticalArc boundaryArc = (IxtadorEllipticalArc)boundaries[i];
-				float startAngle = boundaryArc.StartAngleRad;
-				if (!startAngle.Approx(boundaryArc.EffectiveEndAngleRad))
+				float startAngle = boundaryArc.StartAngle;
+				if (!MathUtil.FloatEq(startAngle, boundaryArc.EndAngle, tolerance))
 				{
 					AddIntersections(line, boundaryArc, parameters);
 				}
@@ -511,10 +512,9 @@ internal sealed class LineTrimmer
 		}
 		// TrimLine relies on sorted order for its end checks and for BinarySearch.
 		parameters.Sort();
-		float angle = GeometryUtil.GetAngle(line.P1, line.P2);
-		// The pick is projected onto the line first, so a click beside the line still maps to a t
-		// value.
-		float pickParameter = GeometryUtil.GetParameter(GeometryUtil.ProjectPoint(line.P1, angle, pickPoint), line.P1, line.P2);
+		// The pick's parameter is that of its projection onto the line, so a click beside the line
+		// still maps to a t value.
+		float pickParameter = pickPoint.GetParameter(line.P1, line.P2);
 		bool result = TrimLine(line, parameters, pickParameter, out var firstLine, out var secondLine);
 		trimmed = result;
 		first = firstLine;

@@ -6,6 +6,8 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
+using Ixtador.Forms.Overall;
+using IxtadorForms.Drawing.Editing;
 
 namespace Ixtador.Forms.Cad.Operation
 {
@@ -67,12 +69,12 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // The picking sub-action is stopped first in all cases, so every branch below that
             // wants more input has to start a new sub-action itself.
-            _actionReceiver.StopActionAndGoBackToNeutralState(_boundarySelectingAction);
+            _actionReceiver.RemoveAction(_boundarySelectingAction);
 
             if (!e.IsCanceled)
             {
-                IxtadorPoint selectedPoint = _boundarySelectingAction.SelectedPoint;
-                List<IxtadorShape> selectedShapes = _boundarySelectingAction.SelectedShapes;
+                IxtadorPoint selectedPoint = _boundarySelectingAction.ClickedPoint;
+                List<IxtadorShape> selectedShapes = _boundarySelectingAction.AcquiredShapes;
                 if (selectedShapes != null && selectedPoint != null)
                 {
                     // A hit on a shape trims it at the clicked point; an empty selection with a
@@ -86,16 +88,16 @@ namespace Ixtador.Forms.Cad.Operation
                         // recorded only by the document undo manager and not by the Undo and Redo
                         // context menu items.
                         TrimStep trimList = new TrimStep();
-                        ActionToken actionToken = _actionReceiver.UndoRedoManager.ModificationStarting(_actionReceiver.UndoRedoTarget, StringLookup.GetString(53856));
+                        ActionToken actionToken = _actionReceiver.UndoRedoStack.IssueNewToken(_actionReceiver.CanvasId, global::A.VH.A(53856));
                         if (TrimShape(shape, selectedPoint, trimList))
                         {
-                            _actionReceiver.UndoRedoManager.ModificationEnded(actionToken);
+                            _actionReceiver.UndoRedoStack.ReturnToken(actionToken);
                         }
                         else
                         {
                             // The token is cancelled when nothing was cut, so a click that trims
                             // nothing leaves no empty undo entry.
-                            _actionReceiver.UndoRedoManager.ModificationCanceled(actionToken);
+                            _actionReceiver.UndoRedoStack.DisposeToken(actionToken);
                         }
 
                         // Picking restarts after each click, so the user can keep trimming until
@@ -115,7 +117,7 @@ namespace Ixtador.Forms.Cad.Operation
             object sender,
             ActionResultEventArgs e)
         {
-            _actionReceiver.StopActionAndGoBackToNeutralState(_polylineToCutSelectingAction);
+            _actionReceiver.RemoveAction(_polylineToCutSelectingAction);
 
             if (!e.IsCanceled)
             {
@@ -151,44 +153,30 @@ namespace Ixtador.Forms.Cad.Operation
                         // is never cut.
                         if (line.StartPoint != line.EndPoint)
                         {
-                            Manipulation.Trim(line, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
+                            LineTrimmer.Trim(line, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
                         }
                         break;
                     case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)shape;
-                        if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.RadialTrim)
+                        // A whole circle or ellipse is cut between two crossings; an open arc
+                        // is cut back to the crossings around the picked point.
+                        if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle || ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
                         {
-                            Manipulation.Trim(ellipticalArc, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
+                            EllipticalArcCutter.Cut(ellipticalArc, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
                         }
-                        else if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.BulgeTrim)
+                        else
                         {
-                            Manipulation.Trim(ellipticalArc, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
-                        }
-                        else if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.LeftBrimPlacingChange)
-                        {
-                            // Brim trimming is attempted only when a trim radius is set; with a
-                            // radius of zero the arc is left as it is and false is returned.
-                            if (ellipticalArc.TrimRadius != 0)
-                            {
-                                Manipulation.TrimBrim(ellipticalArc, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
-                            }
-                        }
-                        else if (ellipticalArc.Manipulator.ManipulatorType == IxtadorManipulatorType.RightBrimPlacingChange)
-                        {
-                            if (ellipticalArc.TrimRadius != 0)
-                            {
-                                Manipulation.TrimBrim(ellipticalArc, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
-                            }
+                            EllipticalArcTrim.Contains_WithinBounds(ellipticalArc, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
                         }
                         break;
                     case IxtadorShapeType.Polyline:
-                        Manipulation.Trim((IxtadorPolyline)shape, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
+                        IxtadorRemoveBoundaries.Trim((IxtadorPolyline)shape, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
                         break;
-                    case IxtadorShapeType.BezierCurve:
-                        Manipulation.Trim((IxtadorBezierPath)shape, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
+                    case IxtadorShapeType.BezierPath:
+                        BezierTrimming.BezierPathIntersection((IxtadorBezierPath)shape, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
                         break;
                     case IxtadorShapeType.Path:
-                        Manipulation.Trim((IxtadorPath)shape, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
+                        PathTrimming.PathIntersection((IxtadorPath)shape, _cuttingShapes, selectedPoint, out ret, out newShape1, out newShape2);
                         break;
                 }
 
@@ -211,20 +199,20 @@ namespace Ixtador.Forms.Cad.Operation
                         }
                     }
 
-                    _actionReceiver.Delete(shape);
+                    _actionReceiver.DeleteShapes(shape);
                     if (newShape1 != null)
                     {
-                        _actionReceiver.Add(newShape1);
+                        _actionReceiver.AddNewShapes(newShape1);
                     }
                     if (newShape2 != null)
                     {
-                        _actionReceiver.Add(newShape2);
+                        _actionReceiver.AddNewShapes(newShape2);
                     }
                 }
             }
 
             // Redraws after every call, even when nothing was cut.
-            _actionReceiver.Render();
+            _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, true);
             _actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
 
             return ret;
@@ -238,7 +226,7 @@ namespace Ixtador.Forms.Cad.Operation
             object sender,
             ShapeValidationEventArgs e)
         {
-            IList<IxtadorShape> shapes = e.Shapes;
+            IList<IxtadorShape> shapes = e.SelectedShapeList;
             bool validated = false;
             if (shapes != null)
             {
@@ -288,7 +276,7 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (_polylineToCutSelectingAction != null)
                 {
-                    _polylineToCutSelectingAction.Interrupt();
+                    _polylineToCutSelectingAction.Terminate();
                 }
 
                 TrimByFence();
@@ -305,7 +293,7 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (_boundarySelectingAction != null)
                 {
-                    _boundarySelectingAction.Interrupt();
+                    _boundarySelectingAction.Terminate();
                 }
             }
 
@@ -315,7 +303,7 @@ namespace Ixtador.Forms.Cad.Operation
         #region Private Function
         private List<IxtadorShape> CollectCuttingShapes()
         {
-            ReadOnlyCollection<IxtadorShape> shapeList = _actionReceiver.ShapeList;
+            IEnumerable<IxtadorShape> shapeList = _actionReceiver.Document;
             // Replaces the field as a side effect as well as returning the new list, so both refer
             // to the same list.
             _cuttingShapes = new List<IxtadorShape>();
@@ -324,7 +312,7 @@ namespace Ixtador.Forms.Cad.Operation
                 if (tmpShape.ShapeType == IxtadorShapeType.Line ||
                     tmpShape.ShapeType == IxtadorShapeType.Polyline ||
                     tmpShape.ShapeType == IxtadorShapeType.EllipticalArc ||
-                    tmpShape.ShapeType == IxtadorShapeType.BezierCurve ||
+                    tmpShape.ShapeType == IxtadorShapeType.BezierPath ||
                     tmpShape.ShapeType == IxtadorShapeType.Path)
                 {
                     _cuttingShapes.Add(tmpShape);
@@ -338,7 +326,7 @@ namespace Ixtador.Forms.Cad.Operation
             bool ret = false;
             // Locked shapes are never trimmed and never used as the shape being cut, whatever
             // their type.
-            if (!ShapeUtilities.IsShapeLocked(shape, this._actionReceiver.ActiveDocument))
+            if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(shape, this._actionReceiver.Document))
             {
                 ret = CheckShapeTypeForTrim(shape);
             }
@@ -351,7 +339,7 @@ namespace Ixtador.Forms.Cad.Operation
             if (shape.ShapeType == IxtadorShapeType.Line ||
                 shape.ShapeType == IxtadorShapeType.Polyline ||
                 shape.ShapeType == IxtadorShapeType.EllipticalArc ||
-                shape.ShapeType == IxtadorShapeType.BezierCurve ||
+                shape.ShapeType == IxtadorShapeType.BezierPath ||
                 shape.ShapeType == IxtadorShapeType.Path)
             {
                 ret = true;
@@ -362,25 +350,23 @@ namespace Ixtador.Forms.Cad.Operation
         private void GetCuttingShape()
         {
             this._trimmingState = TrimmingState.SelectingBoundary;
-            _boundarySelectingAction = _actionReceiver.ShapeGettingAction();
+            _boundarySelectingAction = _actionReceiver.CreateShapeGettingAction();
             EventHandler<ShapeValidationEventArgs> validating = OnCuttingShapesValidating;
-            _boundarySelectingAction.ActionStateChanged += OnCuttingShapesSelectingAction_ActionStateChanged;
-            _boundarySelectingAction.StatusMessage = _actionReceiver.GetResourceString(StringLookup.GetString(5931));
-            _actionReceiver.StartNewAction(_boundarySelectingAction);
+            _boundarySelectingAction.ActionCompleted += OnCuttingShapesSelectingAction_ActionStateChanged;
+            _boundarySelectingAction.Tooltip = _actionReceiver.GetLocalizeString(global::A.VH.A(5931));
+            _actionReceiver.PushAction(_boundarySelectingAction);
             // ClickOnNothingFiresSelected lets a click on empty canvas end the pick with no
             // shapes, which the handler turns into the first corner of a rectangle.
             _boundarySelectingAction.Initialize(_actionReceiver, SelectionMethods.ClickOnTheShape | SelectionMethods.ClickOnNothingFiresSelected, validating);
-            _boundarySelectingAction.NeedLayerHighlight = false;
         }
 
         private void BeginFenceTrim()
         {
             this._trimmingState = TrimmingState.DrawingFence;
-            _polylineToCutSelectingAction = _actionReceiver.PointGettingAction();
-            _polylineToCutSelectingAction.ActionStateChanged += OnPolylineToCutSelectingAction_ActionStateChanged;
-            _polylineToCutSelectingAction.StatusMessage = _actionReceiver.GetResourceString(StringLookup.GetString(5880));
-            _actionReceiver.StartNewAction(_polylineToCutSelectingAction);
-            _polylineToCutSelectingAction.AllowDrag = true;
+            _polylineToCutSelectingAction = _actionReceiver.CreatePointGettingAction();
+            _polylineToCutSelectingAction.ActionCompleted += OnPolylineToCutSelectingAction_ActionStateChanged;
+            _polylineToCutSelectingAction.Tooltip = _actionReceiver.GetLocalizeString(global::A.VH.A(5880));
+            _actionReceiver.PushAction(_polylineToCutSelectingAction);
             _polylineToCutSelectingAction.Initialize(_actionReceiver);
         }
 
@@ -391,9 +377,9 @@ namespace Ixtador.Forms.Cad.Operation
             if (this._undoStack.Count > 0)
             {
                 TrimStep trimList = this._undoStack.Pop();
-                trimList.Undo(_cuttingShapes, _actionReceiver.ActiveDocument);
+                trimList.Undo(_cuttingShapes, _actionReceiver.Document);
                 this._redoStack.Push(trimList);
-                _actionReceiver.Render();
+                _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, true);
                 _actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
             }
         }
@@ -403,9 +389,9 @@ namespace Ixtador.Forms.Cad.Operation
             if (this._redoStack.Count > 0)
             {
                 TrimStep trimList = this._redoStack.Pop();
-                trimList.Redo(_cuttingShapes, _actionReceiver.ActiveDocument);
+                trimList.Redo(_cuttingShapes, _actionReceiver.Document);
                 this._undoStack.Push(trimList);
-                _actionReceiver.Render();
+                _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, true);
                 _actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
             }
         }
@@ -420,14 +406,14 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (_boundarySelectingAction != null)
                 {
-                    _boundarySelectingAction.Interrupt();
+                    _boundarySelectingAction.Terminate();
                 }
             }
             else if (this._trimmingState == TrimmingState.DrawingFence)
             {
                 if (_polylineToCutSelectingAction != null)
                 {
-                    _polylineToCutSelectingAction.Interrupt();
+                    _polylineToCutSelectingAction.Terminate();
                 }
             }
 
@@ -437,7 +423,7 @@ namespace Ixtador.Forms.Cad.Operation
             // highlight is cleared.
             if (RebuildResult())
             {
-                _actionReceiver.Render();
+                _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, true);
             }
 
             _actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
@@ -454,14 +440,14 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (_boundarySelectingAction != null)
                 {
-                    _boundarySelectingAction.Interrupt();
+                    _boundarySelectingAction.Terminate();
                 }
             }
             else if (this._trimmingState == TrimmingState.DrawingFence)
             {
                 if (_polylineToCutSelectingAction != null)
                 {
-                    _polylineToCutSelectingAction.Interrupt();
+                    _polylineToCutSelectingAction.Terminate();
                 }
 
                 // Apply the fence drawn so far before finishing
@@ -472,7 +458,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             if (RebuildResult())
             {
-                _actionReceiver.Render();
+                _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, true);
             }
 
             _actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
@@ -497,7 +483,7 @@ namespace Ixtador.Forms.Cad.Operation
                 while (this._undoStack.Count > 0)
                 {
                     TrimStep trimList = this._undoStack.Pop();
-                    trimList.Undo(_cuttingShapes, _actionReceiver.ActiveDocument);
+                    trimList.Undo(_cuttingShapes, _actionReceiver.Document);
                     tmpStack.Add(trimList);
                 }
 
@@ -529,10 +515,10 @@ namespace Ixtador.Forms.Cad.Operation
             List<IxtadorPoint> polyline = new List<IxtadorPoint>();
             // Corners are named as if the start point were bottom-left; the loop below closes the
             // outline whatever direction the user dragged in.
-            IxtadorPoint leftBottom = ShapeUtilities.CreatePoint(this._rectangleStartPoint.X, this._rectangleStartPoint.Y);
-            IxtadorPoint leftTop = ShapeUtilities.CreatePoint(this._rectangleStartPoint.X, this._rectangleEndPoint.Y);
-            IxtadorPoint rightTop = ShapeUtilities.CreatePoint(this._rectangleEndPoint.X, this._rectangleEndPoint.Y);
-            IxtadorPoint rightBottom = ShapeUtilities.CreatePoint(this._rectangleEndPoint.X, this._rectangleStartPoint.Y);
+            IxtadorPoint leftBottom = new IxtadorPoint(this._rectangleStartPoint.X, this._rectangleStartPoint.Y);
+            IxtadorPoint leftTop = new IxtadorPoint(this._rectangleStartPoint.X, this._rectangleEndPoint.Y);
+            IxtadorPoint rightTop = new IxtadorPoint(this._rectangleEndPoint.X, this._rectangleEndPoint.Y);
+            IxtadorPoint rightBottom = new IxtadorPoint(this._rectangleEndPoint.X, this._rectangleStartPoint.Y);
             polyline.Add(leftBottom);
             polyline.Add(leftTop);
             polyline.Add(rightTop);
@@ -549,7 +535,7 @@ namespace Ixtador.Forms.Cad.Operation
         private void CutPolylineBoundaryShapes(List<IxtadorPoint> points)
         {
             // Get undo information
-            ActionToken actionToken = _actionReceiver.UndoRedoManager.ModificationStarting(_actionReceiver.UndoRedoTarget, StringLookup.GetString(53856));
+            ActionToken actionToken = _actionReceiver.UndoRedoStack.IssueNewToken(_actionReceiver.CanvasId, global::A.VH.A(53856));
 
             bool trimmed = false;
             bool recordUndo = false;
@@ -558,7 +544,7 @@ namespace Ixtador.Forms.Cad.Operation
             TrimStep trimList = new TrimStep();
 
             // Find shapes to trim.
-            IList<IxtadorLayer> layers = _actionReceiver.ActiveDocument.Layers;
+            IList<IxtadorLayer> layers = _actionReceiver.Document.Layers;
             for (int _layerListIdx = 0; _layerListIdx < layers.Count; _layerListIdx++)
             {
                 IxtadorLayer layer = layers[_layerListIdx];
@@ -567,12 +553,12 @@ namespace Ixtador.Forms.Cad.Operation
                 int i = 1;
                 while (i < points.Count)
                 {
-                    IxtadorLine poly = (IxtadorLine)ShapeUtilities.CopyShape(IxtadorShapeType.Line);
+                    IxtadorLine poly = new IxtadorLine();
                     poly.StartPoint = points[i - 1];
                     poly.EndPoint = points[i];
                     // The rectangle around the segment is a quick check that skips shapes far from
                     // the segment before looking for intersections.
-                    IxtadorRectangle PolyRect = GeometryUtilities.Create(points[i - 1].X, points[i].X, points[i - 1].Y, points[i].Y);
+                    IxtadorRectangle PolyRect = new IxtadorRectangle(Math.Min(points[i - 1].X, points[i].X), Math.Max(points[i - 1].X, points[i].X), Math.Min(points[i - 1].Y, points[i].Y), Math.Max(points[i - 1].Y, points[i].Y));
                     int index = 0;
                     while (index < layer.Shapes.Count)
                     {
@@ -582,18 +568,18 @@ namespace Ixtador.Forms.Cad.Operation
                         {
                             // Only the first intersection is used as the trim point, so a segment
                             // that crosses a shape twice trims one part per pass.
-                            if (GeometryUtilities.CheckIxtadorRectangleInRange(ixtadorShape, PolyRect))
+                            if (ixtadorShape.CrossesOrInsideRectangle(PolyRect))
                             {
                                 foundIntersections.Clear();
 
                                 // Find intersection points
-                                GeometryUtilities.AddIntersections(poly, ixtadorShape, foundIntersections);
+                                IntersectionUtil.FindLineIntersectionsWithShapeIntersectsOnlyOnBothShapes(poly, ixtadorShape, foundIntersections);
 
                                 // If the number of found intersections is above zero
                                 if (foundIntersections.Count > 0)
                                 {
                                     // Get intersection point selected first
-                                    IxtadorPoint selectedPoint = ShapeUtilities.GetPoint(ixtadorShape, foundIntersections[0]);
+                                    IxtadorPoint selectedPoint = IntersectionUtil.FindPointOnShape(ixtadorShape, foundIntersections[0]);
                                     if (selectedPoint != null)
                                     {
                                         trimmed = TrimShape(ixtadorShape, selectedPoint, trimList);
@@ -621,11 +607,11 @@ namespace Ixtador.Forms.Cad.Operation
 
             if (recordUndo)
             {
-                _actionReceiver.UndoRedoManager.ModificationEnded(actionToken);
+                _actionReceiver.UndoRedoStack.ReturnToken(actionToken);
             }
             else
             {
-                _actionReceiver.UndoRedoManager.ModificationCanceled(actionToken);
+                _actionReceiver.UndoRedoStack.DisposeToken(actionToken);
             }
 
             // A step is pushed only when it holds commands; otherwise there would be an empty undo
@@ -644,10 +630,10 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="graphics">The converter for shape drawing.</param>
         public void Draw(IShapeDraw graphics)
         {
-            RendererManager.Draw(graphics, ShapeUtilities.GetHighlight());
+            graphics.SetDrawingColor(_actionReceiver.Environment.ShapeHighlightingColor);
             // The cutting shapes are drawn over the highlight so the user can see the current
             // edges.
-            ShapeListRenderer.Draw(graphics, _cuttingShapes);
+            graphics.DrawShapes(_cuttingShapes);
 
             if (this._trimmingState == TrimmingState.SelectingRectangle)
             {
@@ -660,24 +646,24 @@ namespace Ixtador.Forms.Cad.Operation
                     float ymin = Math.Min(_rectangleStartPoint.Y, _rectangleEndPoint.Y);
                     float ymax = Math.Max(_rectangleStartPoint.Y, _rectangleEndPoint.Y);
                     // Draw Dashed Rectangle As Selecting Range
-                    ShapeRendering.DrawDashedRectangle(graphics, xmin, ymin, xmax, ymax, this._actionReceiver.ActiveSettingValue.SelectionRectangleLineColor, this._actionReceiver.ActiveSettingValue.SelectionRectangleFillColor);
+                    graphics.DrawDashedRectangle(xmin, ymin, xmax, ymax, this._actionReceiver.Environment.SelectionWindowBorderColorCrossesOrInsideShapes, this._actionReceiver.Environment.SelectionWindowBackgroundColorCrossesOrInsideShapes);
                 }
             }
             else if (this._trimmingState == TrimmingState.DrawingFence)
             {
                 if (this._polylineToCut.Count > 0)
                 {
-                    RendererManager.Draw(graphics, StyleManager.CreateSettingStyle(this._actionReceiver.ActiveSettingValue));
-                    DrawingStyleManager.BeginDashedMode(graphics);
+                    graphics.SetDrawingColor(this._actionReceiver.Environment.ActionGuidesAndTextColor);
+                    graphics.EnableDashMode();
                     int i = 1;
                     for (i = 1; i < this._polylineToCut.Count; i++)
                     {
-                        ShapeRendering.DrawLine(graphics, this._polylineToCut[i - 1], this._polylineToCut[i]);
+                        graphics.DrawLine(this._polylineToCut[i - 1], this._polylineToCut[i]);
                     }
                     // The last segment leads from the final fixed point to the cursor, which
                     // MouseMove keeps in _trimFenceStartPoint.
-                    ShapeRendering.DrawLine(graphics, this._polylineToCut[i - 1], _trimFenceStartPoint);
-                    DrawingStyleManager.EndDashedMode(graphics);
+                    graphics.DrawLine(this._polylineToCut[i - 1], _trimFenceStartPoint);
+                    graphics.DisableDashMode();
                 }
             }
         }
@@ -686,7 +672,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (actReceiver == null)
             {
-                throw new ArgumentException(StringLookup.GetString(14074));
+                throw new ArgumentException(global::A.VH.A(14074));
             }
             this._actionReceiver = actReceiver;
 
@@ -719,12 +705,12 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentException(StringLookup.GetString(27359));
+                throw new ArgumentException(global::A.VH.A(27359));
             }
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 this.EndOperation();
-                keyEventArgs.IsHandled = true;
+                keyEventArgs.Handled = true;
             }
             else if (keyEventArgs.KeyCode == Keys.Back)
             {
@@ -737,13 +723,13 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     if (_polylineToCutSelectingAction != null)
                     {
-                        _polylineToCutSelectingAction.Interrupt();
+                        _polylineToCutSelectingAction.Terminate();
                     }
 
                     // Return applies the fence and starts a new one at once, so several fences can
                     // be cut in a row.
                     TrimByFence();
-                    keyEventArgs.IsHandled = true;
+                    keyEventArgs.Handled = true;
                     BeginFenceTrim();
                 }
             }
@@ -757,7 +743,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentException(StringLookup.GetString(14097));
+                throw new ArgumentException(global::A.VH.A(14097));
             }
 
             if (mouseEventArgs.Button == MouseButtons.Left)
@@ -787,7 +773,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentException(StringLookup.GetString(14097));
+                throw new ArgumentException(global::A.VH.A(14097));
             }
             // Cleared on every move, so a stale highlight never outlives the hover.
             _highlightedShape = null;
@@ -796,7 +782,7 @@ namespace Ixtador.Forms.Cad.Operation
                 if (this._boundarySelectingAction != null)
                 {
                     bool hit = false;
-                    List<IxtadorShape> selectedShapes = _boundarySelectingAction.SelectedShapes;
+                    List<IxtadorShape> selectedShapes = _boundarySelectingAction.AcquiredShapes;
                     if (selectedShapes != null)
                     {
                         if (selectedShapes.Count > 0)
@@ -804,17 +790,17 @@ namespace Ixtador.Forms.Cad.Operation
                             _highlightedShape = selectedShapes[0];
                             // Only editable shapes give the grab cursor; any other hover shows the
                             // selecting cursor.
-                            if (ShapeUtilities.IsShapeEditable(_highlightedShape, this._actionReceiver.ActiveDocument))
+                            if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(_highlightedShape, this._actionReceiver.Document))
                             {
                                 hit = true;
-                                this._actionReceiver.HotSpotType = CanvasCursorType.ClosedHand;
+                                this._actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ClosedHand);
                             }
                         }
                     }
 
                     if (!hit)
                     {
-                        this._actionReceiver.HotSpotType = CanvasCursorType.Selecting;
+                        this._actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                     }
                 }
                 _actionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
@@ -871,33 +857,33 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (menus == null)
             {
-                throw new ArgumentException(StringLookup.GetString(27424));
+                throw new ArgumentException(global::A.VH.A(27424));
             }
 
             // Menu items are made once and reused on later menu builds.
             if (this._buttonTrim == null)
             {
-                this._buttonTrim = ContextMenuUtilities.CreateItem(StringLookup.GetString(53877), StringLookup.GetString(53918), OnButtonTrim_Clicked);
+                this._buttonTrim = new ContextMenuItemInfo(global::A.VH.A(53877), global::A.VH.A(53918), OnButtonTrim_Clicked);
             }
 
             if (this._buttonUndo == null)
             {
-                this._buttonUndo = ContextMenuUtilities.CreateItem(StringLookup.GetString(53943), StringLookup.GetString(53988), OnButtonUndo_Clicked);
+                this._buttonUndo = new ContextMenuItemInfo(global::A.VH.A(53943), global::A.VH.A(53988), OnButtonUndo_Clicked);
             }
 
             if (this._buttonRedo == null)
             {
-                this._buttonRedo = ContextMenuUtilities.CreateItem(StringLookup.GetString(54035), StringLookup.GetString(54078), OnButtonRedo_Clicked);
+                this._buttonRedo = new ContextMenuItemInfo(global::A.VH.A(54035), global::A.VH.A(54078), OnButtonRedo_Clicked);
             }
 
             if (this._buttonBackSpace == null)
             {
-                this._buttonBackSpace = ContextMenuUtilities.CreateItem(StringLookup.GetString(54103), StringLookup.GetString(54150), OnButtonBackSpace_Clicked);
+                this._buttonBackSpace = new ContextMenuItemInfo(global::A.VH.A(54103), global::A.VH.A(54150), OnButtonBackSpace_Clicked);
             }
 
             if (this._buttonReturn == null)
             {
-                this._buttonReturn = ContextMenuUtilities.CreateItem(StringLookup.GetString(54171), StringLookup.GetString(54212), OnButtonReturn_Clicked);
+                this._buttonReturn = new ContextMenuItemInfo(global::A.VH.A(54171), global::A.VH.A(54212), OnButtonReturn_Clicked);
             }
 
             if (this._trimmingState == TrimmingState.DrawingFence)
@@ -914,7 +900,7 @@ namespace Ixtador.Forms.Cad.Operation
             // The divider appears only when undo or redo has something to offer.
             if (this._undoStack.Count > 0 || this._redoStack.Count > 0)
             {
-                ContextMenuItemInfo line = ContextMenuUtilities.CreateLine(StringLookup.GetString(54235), StringLookup.GetString(8608));
+                ContextMenuItemInfo line = new ContextMenuItemInfo(global::A.VH.A(54235), global::A.VH.A(8608));
                 menus.Add(line);
 
                 if (this._undoStack.Count > 0)
