@@ -4,6 +4,8 @@ using System.Globalization;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.DataStructures;
+using Ixtador.Framework.Factory;
 
 namespace IxtadorForms.Drawing.Editing
 {
@@ -65,14 +67,14 @@ namespace IxtadorForms.Drawing.Editing
                 double theParameter;
 
 
-                var iPoint = IxtadorGeometryMath.GetIntersection(vect[i - 1], vect[i], pShape.P0, pShape.P1);
+                var iPoint = LineEquation.Intersection(vect[i - 1], vect[i], pShape.StartPoint, pShape.EndPoint);
 
                 if(iPoint == null) {
                     continue;
 
                 }
-                interpolationValue = IxtadorGeometryMath.GetInterpolationValue(iPoint, vect[i - 1], vect[i]);
-                theParameter = IxtadorGeometryMath.GetInterpolationValue(iPoint, pShape.P0, pShape.P1);
+                interpolationValue = iPoint.GetParameter(vect[i - 1], vect[i]);
+                theParameter = iPoint.GetParameter(pShape.StartPoint, pShape.EndPoint);
                 // The crossing must lie on both segments: its value on each must be inside [0, 1],
                 // widened by Tolerance at both ends.
                 if(!(interpolationValue >= -Tolerance)
@@ -88,12 +90,12 @@ namespace IxtadorForms.Drawing.Editing
 
             // The closing segment from the last point back to point 0 is tested only for closed
             // polylines. Its entries use index Count - 1.
-            if(polyline.CloseState) {
+            if(polyline.Closed) {
                 int length = vect.Count;
                 if(vect[0].Equals(vect[length - 1])) {
                     return;
                 }
-                var iPoint = IxtadorGeometryMath.GetIntersection(vect[length - 1], vect[0], pShape.P0, pShape.P1);
+                var iPoint = LineEquation.Intersection(vect[length - 1], vect[0], pShape.StartPoint, pShape.EndPoint);
 
                 if(iPoint == null) {
                     return;
@@ -101,8 +103,8 @@ namespace IxtadorForms.Drawing.Editing
 
                 double interpolationValue;
                 double theParameter;
-                interpolationValue = IxtadorGeometryMath.GetInterpolationValue(iPoint, vect[length - 1], vect[0]);
-                theParameter = IxtadorGeometryMath.GetInterpolationValue(iPoint, pShape.P0, pShape.P1);
+                interpolationValue = iPoint.GetParameter(vect[length - 1], vect[0]);
+                theParameter = iPoint.GetParameter(pShape.StartPoint, pShape.EndPoint);
                 if(!(interpolationValue >= -Tolerance)
                     || !(interpolationValue <= 1 + Tolerance)
                     || !(theParameter >= -Tolerance)
@@ -141,7 +143,7 @@ namespace IxtadorForms.Drawing.Editing
 
             // When the other polyline is the one being trimmed, it must not report crossings with
             // itself at shared vertices.
-            var sameShape = pTrim == trimPolyline.Index;
+            var sameShape = pTrim == trimPolyline.Id;
 
             for(var j = 1; j < trimPoints.Count; j++) {
                 if(points.Count > 1) {
@@ -164,13 +166,13 @@ namespace IxtadorForms.Drawing.Editing
                             continue;
                         }
 
-                        var iPoint = IxtadorGeometryMath.GetIntersection(points[i - 1], points[i], trimPoints[j - 1], trimPoints[j]);
+                        var iPoint = LineEquation.Intersection(points[i - 1], points[i], trimPoints[j - 1], trimPoints[j]);
                         if(iPoint == null) {
                             continue;
                         }
 
-                        var interpolationValue1 = IxtadorGeometryMath.GetInterpolationValue(iPoint, points[i - 1], points[i]);
-                        var interpolationValue2 = IxtadorGeometryMath.GetInterpolationValue(iPoint, trimPoints[j - 1], trimPoints[j]);
+                        var interpolationValue1 = iPoint.GetParameter(points[i - 1], points[i]);
+                        var interpolationValue2 = iPoint.GetParameter(trimPoints[j - 1], trimPoints[j]);
                         if(interpolationValue1 < -Tolerance
                             || interpolationValue1 > 1 + Tolerance
                             || interpolationValue2 < -Tolerance
@@ -181,23 +183,23 @@ namespace IxtadorForms.Drawing.Editing
 
                         AddInterpolationValue(iInterpolationValues, (float)interpolationValue1, i - 1, points);
                     }
-                    if(polyline.CloseState) {
+                    if(polyline.Closed) {
                         var iCount = points.Count;
 
                         var skip = sameShape && (j == 1 || j == trimPoints.Count - 1
                             || points[0].Equals(trimPoints[j - 1]) || trimPoints[j].Equals(points[iCount - 1]));
 
                         if(!skip && !points[0].Equals(points[iCount - 1]) && !trimPoints[j].Equals(trimPoints[j - 1])) {
-                            t1 = IxtadorGeometryMath.GetAngle(points[iCount - 1], points[0]);
-                            t2 = IxtadorGeometryMath.GetAngle(trimPoints[j - 1], trimPoints[j]);
+                            t1 = points[iCount - 1].AngleTo(points[0]);
+                            t2 = trimPoints[j - 1].AngleTo(trimPoints[j]);
                             // The closing segment is tested only when it is not parallel or
                             // anti-parallel to the other segment, within iD radians. Parallel
                             // lines have no single crossing point.
-                            if(!IxtadorMathUtil.EqualAngle(t1, t2, iD) && !IxtadorMathUtil.EqualAngle(t1 + (float)Math.PI, t2, iD)) {
-                                var iPoint = IxtadorGeometryMath.GetIntersection(points[iCount - 1], points[0], trimPoints[j - 1], trimPoints[j]);
+                            if(!MathUtil.AngleEq(t1, t2, iD) && !MathUtil.AngleEq(t1 + (float)Math.PI, t2, iD)) {
+                                var iPoint = LineEquation.Intersection(points[iCount - 1], points[0], trimPoints[j - 1], trimPoints[j]);
                                 if(iPoint != null) {
-                                    var interpolationValue1 = IxtadorGeometryMath.GetInterpolationValue(iPoint, points[iCount - 1], points[0]);
-                                    var interpolationValue2 = IxtadorGeometryMath.GetInterpolationValue(iPoint, trimPoints[j - 1], trimPoints[j]);
+                                    var interpolationValue1 = iPoint.GetParameter(points[iCount - 1], points[0]);
+                                    var interpolationValue2 = iPoint.GetParameter(trimPoints[j - 1], trimPoints[j]);
                                     if(!(interpolationValue1 < -Tolerance)
                                         && !(interpolationValue1 > 1 + Tolerance)
                                         && !(interpolationValue2 < -Tolerance)
@@ -212,7 +214,7 @@ namespace IxtadorForms.Drawing.Editing
                 }
             }
 
-            if(trimPolyline.CloseState) {
+            if(trimPolyline.Closed) {
                 int trimCount = trimPoints.Count;
                 if(points.Count > 1) {
                     for(var i = 1; i < points.Count; i++) {
@@ -235,14 +237,14 @@ namespace IxtadorForms.Drawing.Editing
                             continue;
                         }
 
-                        var iPoint = IxtadorGeometryMath.GetIntersection(points[i - 1], points[i], trimPoints[trimCount - 1], trimPoints[0]);
+                        var iPoint = LineEquation.Intersection(points[i - 1], points[i], trimPoints[trimCount - 1], trimPoints[0]);
 
                         if(iPoint == null) {
                             continue;
 
                         }
-                        var interpolationValue1 = IxtadorGeometryMath.GetInterpolationValue(iPoint, points[i - 1], points[i]);
-                        var interpolationValue2 = IxtadorGeometryMath.GetInterpolationValue(iPoint, trimPoints[trimCount - 1], trimPoints[0]);
+                        var interpolationValue1 = iPoint.GetParameter(points[i - 1], points[i]);
+                        var interpolationValue2 = iPoint.GetParameter(trimPoints[trimCount - 1], trimPoints[0]);
                         if(interpolationValue1 < -Tolerance || interpolationValue1 > 1 + Tolerance
                             || interpolationValue2 < -Tolerance
                             || interpolationValue2 > 1 + Tolerance) {
@@ -253,7 +255,7 @@ namespace IxtadorForms.Drawing.Editing
                         AddInterpolationValue(iInterpolationValues, (float)interpolationValue1, i - 1, points);
                     }
 
-                    if(polyline.CloseState) {
+                    if(polyline.Closed) {
                         var iCount = points.Count;
 
                         // Self-test: when both lists have the same point count, the two closing
@@ -262,14 +264,14 @@ namespace IxtadorForms.Drawing.Editing
                             || points[0].Equals(trimPoints[trimCount - 1]) || trimPoints[0].Equals(points[iCount - 1]));
 
                         if(!skip && !points[0].Equals(points[iCount - 1]) && !trimPoints[0].Equals(trimPoints[trimCount - 1])) {
-                            t1 = IxtadorGeometryMath.GetAngle(points[iCount - 1], points[0]);
-                            t2 = IxtadorGeometryMath.GetAngle(trimPoints[trimCount - 1], trimPoints[0]);
-                            if(!IxtadorMathUtil.EqualAngle(t1, t2, iD) && !IxtadorMathUtil.EqualAngle(t1 + (float)Math.PI, t2, iD)) {
-                                var iPoint = IxtadorGeometryMath.GetIntersection(points[iCount - 1], points[0], trimPoints[trimCount - 1], trimPoints[0]);
+                            t1 = points[iCount - 1].AngleTo(points[0]);
+                            t2 = trimPoints[trimCount - 1].AngleTo(trimPoints[0]);
+                            if(!MathUtil.AngleEq(t1, t2, iD) && !MathUtil.AngleEq(t1 + (float)Math.PI, t2, iD)) {
+                                var iPoint = LineEquation.Intersection(points[iCount - 1], points[0], trimPoints[trimCount - 1], trimPoints[0]);
 
                                 if(iPoint != null) {
-                                    var interpolationValue1 = IxtadorGeometryMath.GetInterpolationValue(iPoint, points[iCount - 1], points[0]);
-                                    var interpolationValue2 = IxtadorGeometryMath.GetInterpolationValue(iPoint, trimPoints[trimCount - 1], trimPoints[0]);
+                                    var interpolationValue1 = iPoint.GetParameter(points[iCount - 1], points[0]);
+                                    var interpolationValue2 = iPoint.GetParameter(trimPoints[trimCount - 1], trimPoints[0]);
                                     if(!(interpolationValue1 < -Tolerance) && !(interpolationValue1 > 1 + Tolerance)
                                         && !(interpolationValue2 < -Tolerance)
                                         && !(interpolationValue2 > 1 + Tolerance)) {
@@ -306,10 +308,10 @@ namespace IxtadorForms.Drawing.Editing
             pt1.Rotate(-pShape.RotationAngle);
             var pe = (IxtadorEllipticalArc)pShape.Clone();
             pe.Rotate(-pShape.RotationAngle);
-            radiusX = pe.RadiusX;
+            radiusX = pe.MajorLength;
             // The Y radius is derived from ExtentY as a ratio of the X radius; for example,
             // RadiusX 10 and ExtentY 0.5 give RadiusY 5.
-            radiusY = pe.ExtentY * radiusX;
+            radiusY = pe.RatioMinorMajor * radiusX;
 
             var vect = pt1.Points;
 
@@ -342,17 +344,17 @@ namespace IxtadorForms.Drawing.Editing
                     // If all three coefficients are zero, every t satisfies the equation, so no
                     // single crossing exists and the solver is not called.
                     if(s3 != 0 || s4 != 0 || c1 != 0) {
-                        var iSolve = IxtadorMathUtil.QuadraticSolve(forSolve);
+                        var iSolve = MathUtil.FindRoot(forSolve);
 
                         for(var k = 0; k < iSolve.Length; k++) {
 
 
                             // Complex roots mean the segment's line misses the ellipse.
-                            if(iSolve[k].Imaginary != 0) {
+                            if(iSolve[k].ImaginaryNumber != 0) {
                                 continue;
                             }
 
-                            var tBo = (float)iSolve[k].Real;
+                            var tBo = (float)iSolve[k].RealNumber;
 
 
                             if(tBo < -Tolerance || tBo > 1 + Tolerance) {
@@ -363,7 +365,7 @@ namespace IxtadorForms.Drawing.Editing
                             // if this angle lies inside the arc's sweep, from StartAngle across
                             // TotalSweepAngle.
                             var t = (float)Math.Atan2((tBo * b1 + s2) / radiusY, xt);
-                            if(!IxtadorMathUtil.EqualWithPrec(t, (float)pe.StartAngle, (float)pe.TotalSweepAngle, Tolerance)) {
+                            if(!MathUtil.AngleOnOrInsideRange(t, (float)pe.StartAngle, (float)pe.SweepAngle, Tolerance)) {
                                 continue;
                             }
 
@@ -373,7 +375,7 @@ namespace IxtadorForms.Drawing.Editing
                     }
                 }
 
-                if(pt1.CloseState) {
+                if(pt1.Closed) {
                     double a1;
                     double b1;
                     double c1;
@@ -397,21 +399,21 @@ namespace IxtadorForms.Drawing.Editing
 
                     // Unlike the loop above, this check leaves out c1.
                     if(s3 != 0 || s4 != 0) {
-                        var iSolve = IxtadorMathUtil.QuadraticSolve(forSolve);
+                        var iSolve = MathUtil.FindRoot(forSolve);
 
                         for(var k = 0; k < iSolve.Length; k++) {
-                            if(iSolve[k].Imaginary != 0) {
+                            if(iSolve[k].ImaginaryNumber != 0) {
                                 continue;
                             }
 
-                            var tBo = (float)iSolve[k].Real;
+                            var tBo = (float)iSolve[k].RealNumber;
 
                             if(tBo < -Tolerance || tBo > 1 + Tolerance) {
                                 continue;
                             }
                             var xt = (tBo * a1 + s1) / radiusX;
                             var t = (float)Math.Atan2((tBo * b1 + s2) / radiusY, xt);
-                            if(!IxtadorMathUtil.EqualWithPrec(t, (float)pe.StartAngle, (float)pe.TotalSweepAngle, Tolerance)) {
+                            if(!MathUtil.AngleOnOrInsideRange(t, (float)pe.StartAngle, (float)pe.SweepAngle, Tolerance)) {
                                 continue;
                             }
                             tBo = SnapToBounds(tBo);
@@ -436,9 +438,9 @@ namespace IxtadorForms.Drawing.Editing
         private static void FindIntersections(IxtadorPolyline polyline, int pTrim, IxtadorPath pShape, List<SegmentInterpolationValue> iInterpolationValues) {
             var subPaths = pShape.Subpaths;
             // For a closed path the loop also visits one index past the last subpath.
-            var rang = pShape.PathClosed ? subPaths.Count : subPaths.Count - 1;
+            var rang = pShape.Closed ? subPaths.Count : subPaths.Count - 1;
             for(var subPathItr = 0; subPathItr <= rang; ++subPathItr) {
-                var pathItr = pShape[subPathItr];
+                var pathItr = subPathItr < subPaths.Count ? pShape.GetSubpath(subPathItr) : new IxtadorLine { StartPoint = subPaths[subPaths.Count - 1].SubpathEndPoint, EndPoint = pShape.StartPoint };
 
                 switch(pathItr.ShapeType) {
 
@@ -446,7 +448,7 @@ namespace IxtadorForms.Drawing.Editing
                         var ellipticalArc = (IxtadorEllipticalArc)pathItr;
                         // Zero-sweep arcs and zero-length lines are degenerate and give no usable
                         // crossings.
-                        if(ellipticalArc.TotalSweepAngle == 0) {
+                        if(ellipticalArc.SweepAngle == 0) {
                             continue;
                         }
                         FindIntersections(polyline, ellipticalArc, iInterpolationValues);
@@ -454,7 +456,7 @@ namespace IxtadorForms.Drawing.Editing
 
                     case IxtadorShapeType.Line:
                         var iLine = (IxtadorLine)pathItr;
-                        if(iLine.P0.Equals(iLine.P1)) {
+                        if(iLine.StartPoint.Equals(iLine.EndPoint)) {
                             continue;
                         }
                         FindIntersections(polyline, iLine, iInterpolationValues);
@@ -465,7 +467,7 @@ namespace IxtadorForms.Drawing.Editing
                         FindIntersections(polyline, pTrim, polyLine, iInterpolationValues);
                         continue;
 
-                    case IxtadorShapeType.Bezier:
+                    case IxtadorShapeType.BezierPath:
                         var bezier = (IxtadorBezierPath)pathItr;
                         FindIntersections(polyline, bezier, iInterpolationValues);
                         break;
@@ -483,10 +485,10 @@ namespace IxtadorForms.Drawing.Editing
             // Values within Tolerance of 0 or 1 are forced onto exactly 0 or 1.
             // AddInterpolationValue compares with exact equality, so unsnapped values near a
             // vertex would slip past its duplicate check.
-            if(IxtadorMathUtil.Equal(value, 0, Tolerance)) {
+            if(MathUtil.FloatEq(value, 0, Tolerance)) {
                 value = 0;
             }
-            else if(IxtadorMathUtil.Equal(value, 1, Tolerance)) {
+            else if(MathUtil.FloatEq(value, 1, Tolerance)) {
                 value = 1;
             }
             return value;
@@ -581,7 +583,7 @@ namespace IxtadorForms.Drawing.Editing
 
             bool result = false;
             if(iInterpolationValues.Count >= 3) {
-                if(polyline.CloseState == false) {
+                if(polyline.Closed == false) {
                     SplitOpen(polyline, iInterpolationValues, interpolationValue, out result, out division, out division2);
 
                 }
@@ -676,8 +678,8 @@ namespace IxtadorForms.Drawing.Editing
                     list.Add(Interpolate(seg3.InterpolationValue, vect[j], vect[k]));
 
                     division.Points = list;
-                    division.CloseState = false;
-                    division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                    division.Closed = false;
+                    division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                     confir = true;
                     division2 = null;
 
@@ -719,8 +721,8 @@ namespace IxtadorForms.Drawing.Editing
                     }
                     list.Add(Interpolate(iInterpolationValues[iInterpolationValues.Count - 2].InterpolationValue, vect[q], vect[r]));
                     division.Points = list;
-                    division.CloseState = false;
-                    division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                    division.Closed = false;
+                    division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                     confir = true;
                     division2 = null;
 
@@ -772,8 +774,8 @@ namespace IxtadorForms.Drawing.Editing
                             list.Add(Interpolate(seg.InterpolationValue, vect[u], vect[x]));
 
                             division.Points = list;
-                            division.CloseState = false;
-                            division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                            division.Closed = false;
+                            division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                             confir = true;
                             division2 = null;
 
@@ -813,8 +815,8 @@ namespace IxtadorForms.Drawing.Editing
                     seg6 = iInterpolationValues[position];
                     list.Add(Interpolate(seg6.InterpolationValue, vect[iEnd], vect[e1]));
                     division.Points = list;
-                    division.CloseState = false;
-                    division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                    division.Closed = false;
+                    division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                     confir = true;
                     division2 = null;
 
@@ -881,8 +883,8 @@ namespace IxtadorForms.Drawing.Editing
                         list.Add(vect[i]);
                     }
                     division.Points = list;
-                    division.CloseState = false;
-                    division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                    division.Closed = false;
+                    division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                     division2 = null;
                     confir = true;
                     isOpen = false;
@@ -917,8 +919,8 @@ namespace IxtadorForms.Drawing.Editing
                     ch = iInterpolationValues[iInterpolationValues.Count - 3];
                     list.Add(Interpolate(ch.InterpolationValue, vect[n], vect[n + 1]));
                     division.Points = list;
-                    division.CloseState = false;
-                    division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                    division.Closed = false;
+                    division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                     division2 = null;
                     confir = true;
                     isOpen = false;
@@ -937,8 +939,8 @@ namespace IxtadorForms.Drawing.Editing
                     list.Add(vect[i]);
                 }
                 division.Points = list;
-                division.CloseState = false;
-                division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                division.Closed = false;
+                division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                 division2 = null;
                 confir = true;
                 isOpen = false;
@@ -955,8 +957,8 @@ namespace IxtadorForms.Drawing.Editing
                     seg = iInterpolationValues[iInterpolationValues.Count - 2];
                     list.Add(Interpolate(seg.InterpolationValue, vect[n], vect[n + 1]));
                     division.Points = list;
-                    division.CloseState = false;
-                    division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                    division.Closed = false;
+                    division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                     division2 = null;
                     confir = true;
                     isOpen = false;
@@ -978,8 +980,8 @@ namespace IxtadorForms.Drawing.Editing
                                 list.Add(vect[i]);
                             }
                             division.Points = list;
-                            division.CloseState = false;
-                            division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                            division.Closed = false;
+                            division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
 
                         } else if(position == 2) {
                             division = (IxtadorPolyline)iPolyline.Clone();
@@ -989,8 +991,8 @@ namespace IxtadorForms.Drawing.Editing
                             }
                             list.Add(Interpolate(iInterpolationValues[position - 1].InterpolationValue, vect[n], vect[n + 1]));
                             division.Points = list;
-                            division.CloseState = false;
-                            division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                            division.Closed = false;
+                            division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                         }
                         division2 = null;
                         confir = true;
@@ -1009,8 +1011,8 @@ namespace IxtadorForms.Drawing.Editing
                             }
                             list.Add(Interpolate(iInterpolationValues[position - 1].InterpolationValue, vect[n], vect[n + 1]));
                             division.Points = list;
-                            division.CloseState = false;
-                            division.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                            division.Closed = false;
+                            division.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
 
 
                             division2 = (IxtadorPolyline)iPolyline.Clone();
@@ -1020,8 +1022,8 @@ namespace IxtadorForms.Drawing.Editing
                                 list2.Add(vect[i]);
                             }
                             division2.Points = list2;
-                            division2.CloseState = false;
-                            division2.ManipulatorType = IxtadorManipulatorTypeReg.GetType(IxtadorManipulatorType.PolylineWithModifier);
+                            division2.Closed = false;
+                            division2.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
                             confir = true;
                             isOpen = false;
                         }
@@ -1049,7 +1051,7 @@ namespace IxtadorForms.Drawing.Editing
                     }
                 }
 
-                if(polyline.CloseState) {
+                if(polyline.Closed) {
                     int n = vect.Count;
                     if(!vect[0].Equals(vect[n - 1])) {
                         FindIntersections(vect[n - 1], vect[0], pShape, n - 1, vect, iInterpolationValues);
@@ -1109,7 +1111,7 @@ namespace IxtadorForms.Drawing.Editing
             var vr = new List<float>();
             // The roots in vr are parameters v on the Bézier curve, not on the segment. Each one
             // is mapped onto the segment below.
-            IxtadorMathUtil.SolveCubic(start, end, b0, b1, b2, b3, vr);
+            BezierUtil.FindBezierLineIntersection(start, end, b0, b1, b2, b3, vr);
             for(int i = 0; i < vr.Count; i++) {
                 float v = vr[i];
 
@@ -1172,7 +1174,7 @@ namespace IxtadorForms.Drawing.Editing
                     // The first and last point may match only when the polyline is closed. On an
                     // open polyline that match is a real end point and is kept.
                     if(i == 0 && j == trimmed.Points.Count - 1) { // closing point only on closed polylines
-                        if(!trimmed.CloseState) {
+                        if(!trimmed.Closed) {
                             continue;
                         }
                     } else if(j != i + 1) {
@@ -1201,7 +1203,7 @@ namespace IxtadorForms.Drawing.Editing
             // Sentinel at the very end. A closed polyline has one more segment, the closing one
             // from the last point back to the first, so its final index is Count - 1 rather than
             // Count - 2.
-            if(trimmed.CloseState) {
+            if(trimmed.Closed) {
                 confirm.Index = vect.Count - 1;
             }
             else {
@@ -1219,7 +1221,7 @@ namespace IxtadorForms.Drawing.Editing
                 switch(iShapes[i].ShapeType) {
                     case IxtadorShapeType.EllipticalArc:
                         ell = (IxtadorEllipticalArc)iShapes[i];
-                        if(ell.TotalSweepAngle == 0) {
+                        if(ell.SweepAngle == 0) {
                             continue;
                         }
                         FindIntersections(trimmed, ell, iInterpolationValues);
@@ -1227,7 +1229,7 @@ namespace IxtadorForms.Drawing.Editing
 
                     case IxtadorShapeType.Line:
                         line = (IxtadorLine)iShapes[i];
-                        if(line.P0.Equals(line.P1)) {
+                        if(line.StartPoint.Equals(line.EndPoint)) {
                             continue;
                         }
                         FindIntersections(trimmed, line, iInterpolationValues);
@@ -1238,17 +1240,17 @@ namespace IxtadorForms.Drawing.Editing
                         // The index of the caller's polyline is passed so the polyline overload
                         // can tell when the other shape is the polyline itself and skip its own
                         // adjacent segments.
-                        FindIntersections(trimmed, polyline.Index, pInput, iInterpolationValues);
+                        FindIntersections(trimmed, polyline.Id, pInput, iInterpolationValues);
                         continue;
 
-                    case IxtadorShapeType.Bezier:
+                    case IxtadorShapeType.BezierPath:
                         ban = (IxtadorBezierPath)iShapes[i];
                         FindIntersections(trimmed, ban, iInterpolationValues);
                         continue;
 
                     case IxtadorShapeType.Path:
                         var path = (IxtadorPath)iShapes[i];
-                        FindIntersections(trimmed, polyline.Index, path, iInterpolationValues);
+                        FindIntersections(trimmed, polyline.Id, path, iInterpolationValues);
                         break;
                 }
             }
@@ -1256,21 +1258,21 @@ namespace IxtadorForms.Drawing.Editing
             // Sorting is required before splitting: the split code uses BinarySearch and neighbour
             // lookups, which assume order by segment index, then by value within the segment.
             iInterpolationValues.Sort();
-            var segmentLine = (IxtadorLine)IxtadorShape.New(IxtadorShapeType.Line);
+            var segmentLine = new IxtadorLine();
 
             if(vect.Count > 1) {
-                segmentLine.P0 = vect[0];
-                segmentLine.P1 = vect[1];
-                var dd = segmentLine.DistanceTo(location);
+                segmentLine.StartPoint = vect[0];
+                segmentLine.EndPoint = vect[1];
+                var dd = segmentLine.ShortestDistanceFromPoint(location);
                 int locat = 0;
                 float st1;
 
                 // Finds the segment nearest the picked location. A tie keeps the earlier segment,
                 // because the comparison is strict.
                 for(var i = 2; i < vect.Count; i++) {
-                    segmentLine.P0 = vect[i - 1];
-                    segmentLine.P1 = vect[i];
-                    var distance = segmentLine.DistanceTo(location);
+                    segmentLine.StartPoint = vect[i - 1];
+                    segmentLine.EndPoint = vect[i];
+                    var distance = segmentLine.ShortestDistanceFromPoint(location);
                     if(distance < dd) {
                         dd = distance;
                         locat = i - 1;
@@ -1280,10 +1282,10 @@ namespace IxtadorForms.Drawing.Editing
 
                 // For a closed polyline the closing segment is a candidate too, and its end wraps
                 // to point 0.
-                if(trimmed.CloseState) {
-                    segmentLine.P0 = vect[vect.Count - 1];
-                    segmentLine.P1 = vect[0];
-                    var distance = segmentLine.DistanceTo(location);
+                if(trimmed.Closed) {
+                    segmentLine.StartPoint = vect[vect.Count - 1];
+                    segmentLine.EndPoint = vect[0];
+                    var distance = segmentLine.ShortestDistanceFromPoint(location);
                     if(distance < dd) {
                         dd = distance;
                         locat = vect.Count - 1;
@@ -1297,16 +1299,12 @@ namespace IxtadorForms.Drawing.Editing
                     else {
                         locat1 = locat + 1;
                     }
-                    float angleLine = IxtadorGeometryMath.GetAngle(vect[locat], vect[locat1]);
-                    var sec = IxtadorGeometryMath.GetSecant(vect[locat], angleLine, location);
                     // The picked location is projected onto the chosen segment and turned into a
                     // value on that segment, so it can be ordered against the crossings.
-                    st1 = (float)IxtadorGeometryMath.GetInterpolationValue(sec, vect[locat], vect[locat1]);
+                    st1 = (float)location.GetParameter(vect[locat], vect[locat1]);
                 }
                 else {
-                    float angleLine = IxtadorGeometryMath.GetAngle(vect[locat], vect[locat + 1]);
-                    var sec = IxtadorGeometryMath.GetSecant(vect[locat], angleLine, location);
-                    st1 = (float)IxtadorGeometryMath.GetInterpolationValue(sec, vect[locat], vect[locat + 1]);
+                    st1 = (float)location.GetParameter(vect[locat], vect[locat + 1]);
                 }
 
                 var s1 = new SegmentInterpolationValue();
