@@ -1,6 +1,7 @@
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.Factory;
 using System;
 using System.Collections.Generic;
 
@@ -26,18 +27,18 @@ namespace Ixtador.Forms
 				IxtadorEllipticalArc ixtadorEllipticalArc2 = (IxtadorEllipticalArc)arc.Clone();
 				// Both shapes are turned by minus the arc's rotation so the arc's axes line up
 				// with x and y, which keeps the arc's own equation free of cross terms.
-				ixtadorEllipticalArc2.Rotate(-arc.Rotation);
-				ixtadorEllipticalArc.Rotate(-arc.Rotation);
+				ixtadorEllipticalArc2.Rotate(-arc.AxisAngle);
+				ixtadorEllipticalArc.Rotate(-arc.AxisAngle);
 				float num = ixtadorEllipticalArc2.MajorRadius;
 				float num2 = ixtadorEllipticalArc2.Ratio * num;
 				float num3 = ixtadorEllipticalArc.MajorRadius;
 				float num5 = ixtadorEllipticalArc.Ratio * num3;
-				double x = Math.Cos(ixtadorEllipticalArc.Rotation);
-				double y = Math.Sin(ixtadorEllipticalArc.Rotation);
-				double x2 = ixtadorEllipticalArc2.localPosition.X;
-				double y2 = ixtadorEllipticalArc2.localPosition.Y;
-				double x3 = ixtadorEllipticalArc.localPosition.X;
-				double y3 = ixtadorEllipticalArc.localPosition.Y;
+				double x = Math.Cos(ixtadorEllipticalArc.AxisAngle);
+				double y = Math.Sin(ixtadorEllipticalArc.AxisAngle);
+				double x2 = ixtadorEllipticalArc2.CenterPoint.X;
+				double y2 = ixtadorEllipticalArc2.CenterPoint.Y;
+				double x3 = ixtadorEllipticalArc.CenterPoint.X;
+				double y3 = ixtadorEllipticalArc.CenterPoint.Y;
 				double num6 = 0.0;
 				double num7 = 0.0;
 				double num4 = 0.0;
@@ -88,19 +89,19 @@ namespace Ixtador.Forms
 				// roots and solving is skipped.
 				if (num17 != 0.0 || num18 != 0.0 || num19 != 0.0 || num20 != 0.0)
 				{
-					ComplexNumber[] array2 = IxtadorMath.SolvePolynomial(array);
+					ComplexNumber[] array2 = MathUtil.FindRoot(array);
 					for (int i = 0; i < array2.Length; i++)
 					{
-						if (array2[i].Imaginary == 0.0)
+						if (array2[i].ImaginaryNumber == 0.0)
 						{
 							// Each real root u gives t = 2*atan(u). atan returns values in (-pi/2,
 							// pi/2), so t lies in (-pi, pi) and is normalized. For example, u = 1
 							// gives t = pi/2.
-							double num23 = 2.0 * Math.Atan(array2[i].Real);
+							double num23 = 2.0 * Math.Atan(array2[i].RealNumber);
 							num23 = IxtadorMath.NormalizeAngle((float)num23);
 							// Adding pi gives the alternative candidate. It is tried only when the
 							// first point does not lie on the other ellipse.
-							double num24 = 2.0 * Math.Atan(array2[i].Real) + 3.141592653589793;
+							double num24 = 2.0 * Math.Atan(array2[i].RealNumber) + 3.141592653589793;
 							num24 = IxtadorMath.NormalizeAngle((float)num24);
 							IxtadorPoint point = new IxtadorPoint();
 							double num25 = 0.0;
@@ -123,23 +124,23 @@ namespace Ixtador.Forms
 							// A root counts only if the point on this arc and the point rebuilt on
 							// the other ellipse agree within 1e-5 on both axes. This throws out
 							// spurious roots introduced by the float coefficients.
-							flag = IxtadorMath.AreEqual(point.X, point2.X, num27);
-							flag2 = IxtadorMath.AreEqual(point.Y, point2.Y, num27);
+							flag = MathUtil.FloatEq(point.X, point2.X, num27);
+							flag2 = MathUtil.FloatEq(point.Y, point2.Y, num27);
 							if (flag && flag2)
 							{
 								// The crossing must lie inside both sweeps: this arc's sweep
 								// tested by num23 and the other arc's sweep tested by num28.
-								if (IxtadorMath.IsAngleInSweep((float)num23, ixtadorEllipticalArc2.StartAngle, ixtadorEllipticalArc2.SweepAngle, num27))
+								if (MathUtil.AngleOnOrInsideRange((float)num23, ixtadorEllipticalArc2.StartAngle, ixtadorEllipticalArc2.SweepAngle, num27))
 								{
-									if (IxtadorMath.IsAngleInSweep((float)num28, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, num27))
+									if (MathUtil.AngleOnOrInsideRange((float)num28, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, num27))
 									{
 										EllipticalArcCutter.AddAngle(angles, (float)num23, ixtadorEllipticalArc2);
 									}
 								}
 							}
-							else if (IxtadorMath.IsAngleInSweep((float)num24, ixtadorEllipticalArc2.StartAngle, ixtadorEllipticalArc2.SweepAngle, num27))
+							else if (MathUtil.AngleOnOrInsideRange((float)num24, ixtadorEllipticalArc2.StartAngle, ixtadorEllipticalArc2.SweepAngle, num27))
 							{
-								if (IxtadorMath.IsAngleInSweep((float)num28, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, num27))
+								if (MathUtil.AngleOnOrInsideRange((float)num28, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, num27))
 								{
 									point.X = (float)(x2 + num * Math.Cos(num24));
 									point.Y = (float)(y2 + num2 * Math.Sin(num24));
@@ -147,8 +148,8 @@ namespace Ixtador.Forms
 									num26 = (num5 * x * (num13 + num * Math.Cos(num24)) + num5 * y * (num14 + num2 * Math.Sin(num24))) / (num5 * num3 * (y * y + x * x));
 									point2.X = (float)(x3 + num3 * x * num26 - num5 * y * num25);
 									point2.Y = (float)(y3 + num3 * y * num26 + num5 * x * num25);
-									flag = IxtadorMath.AreEqual(point.X, point2.X, num27);
-									flag2 = IxtadorMath.AreEqual(point.Y, point2.Y, num27);
+									flag = MathUtil.FloatEq(point.X, point2.X, num27);
+									flag2 = MathUtil.FloatEq(point.Y, point2.Y, num27);
 									if (flag && flag2)
 									{
 										EllipticalArcCutter.AddAngle(angles, (float)num24, ixtadorEllipticalArc2);
@@ -177,14 +178,14 @@ namespace Ixtador.Forms
 			// Once rotated, the arc is axis-aligned, and a line point P(s) = Start + s*(End -
 			// Start) satisfies x^2/a^2 + y^2/b^2 = 1. Multiplying through by a^2*b^2 gives the
 			// quadratic num5*s^2 + num6*s + num7 = 0.
-			ixtadorEllipticalArc.Rotate(-arc.Rotation);
-			ixtadorLine.Rotate(-arc.Rotation);
+			ixtadorEllipticalArc.Rotate(-arc.AxisAngle);
+			ixtadorLine.Rotate(-arc.AxisAngle);
 			num8 = ixtadorEllipticalArc.MajorRadius;
 			num9 = ixtadorEllipticalArc.Ratio * num8;
 			num = ixtadorLine.EndPoint.X - ixtadorLine.StartPoint.X;
 			num2 = ixtadorLine.EndPoint.Y - ixtadorLine.StartPoint.Y;
-			num3 = ixtadorLine.StartPoint.X - ixtadorEllipticalArc.localPosition.X;
-			num4 = ixtadorLine.StartPoint.Y - ixtadorEllipticalArc.localPosition.Y;
+			num3 = ixtadorLine.StartPoint.X - ixtadorEllipticalArc.CenterPoint.X;
+			num4 = ixtadorLine.StartPoint.Y - ixtadorEllipticalArc.CenterPoint.Y;
 			num5 = num9 * num9 * num * num + num8 * num8 * num2 * num2;
 			num6 = num9 * num9 * 2.0 * num * num3 + num8 * num8 * 2.0 * num2 * num4;
 			num7 = num9 * num9 * num3 * num3 + num8 * num8 * num4 * num4 - num8 * num8 * num9 * num9;
@@ -198,12 +199,12 @@ namespace Ixtador.Forms
 			// input produces no roots.
 			if (num5 != 0.0 || num6 != 0.0)
 			{
-				ComplexNumber[] array2 = IxtadorMath.SolvePolynomial(array);
+				ComplexNumber[] array2 = MathUtil.FindRoot(array);
 				for (int i = 0; i < array2.Length; i++)
 				{
-					if (array2[i].Imaginary == 0.0)
+					if (array2[i].ImaginaryNumber == 0.0)
 					{
-						float num10 = (float)array2[i].Real;
+						float num10 = (float)array2[i].RealNumber;
 						// s must lie in [0, 1] so the crossing falls on the segment itself. The
 						// tolerance lets hits at the endpoints through.
 						if (num10 >= 0f - EllipticalArcCutter.tolerance && num10 <= 1f + EllipticalArcCutter.tolerance)
@@ -212,7 +213,7 @@ namespace Ixtador.Forms
 							// x/a). This is the parametric angle, not the polar angle.
 							double num11 = ((double)num10 * num + num3) / num8;
 							double num12 = Math.Atan2(((double)num10 * num2 + num4) / num9, num11);
-							if (IxtadorMath.IsAngleInSweep((float)num12, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, EllipticalArcCutter.tolerance))
+							if (MathUtil.AngleOnOrInsideRange((float)num12, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, EllipticalArcCutter.tolerance))
 							{
 								EllipticalArcCutter.AddAngle(angles, (float)num12, ixtadorEllipticalArc);
 							}
@@ -232,11 +233,11 @@ namespace Ixtador.Forms
 			double num2 = 0.0;
 			IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)polyline.Clone();
 			IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)arc.Clone();
-			ixtadorEllipticalArc.Rotate(-arc.Rotation);
-			ixtadorPolyline.Rotate(-arc.Rotation);
+			ixtadorEllipticalArc.Rotate(-arc.AxisAngle);
+			ixtadorPolyline.Rotate(-arc.AxisAngle);
 			num = ixtadorEllipticalArc.MajorRadius;
 			num2 = ixtadorEllipticalArc.Ratio * num;
-			List<IxtadorPoint> list = ixtadorPolyline.vertices;
+			List<IxtadorPoint> list = ixtadorPolyline.Points;
 			if (list.Count > 1)
 			{
 				for (int i = 1; i < list.Count; i++)
@@ -250,8 +251,8 @@ namespace Ixtador.Forms
 					double num9 = 0.0;
 					num3 = list[i].X - list[i - 1].X;
 					num4 = list[i].Y - list[i - 1].Y;
-					num5 = list[i - 1].X - ixtadorEllipticalArc.localPosition.X;
-					num6 = list[i - 1].Y - ixtadorEllipticalArc.localPosition.Y;
+					num5 = list[i - 1].X - ixtadorEllipticalArc.CenterPoint.X;
+					num6 = list[i - 1].Y - ixtadorEllipticalArc.CenterPoint.Y;
 					num7 = num2 * num2 * num3 * num3 + num * num * num4 * num4;
 					num8 = num2 * num2 * 2.0 * num3 * num5 + num * num * 2.0 * num4 * num6;
 					num9 = num2 * num2 * num5 * num5 + num * num * num6 * num6 - num * num * num2 * num2;
@@ -263,17 +264,17 @@ namespace Ixtador.Forms
 					};
 					if (num7 != 0.0 || num8 != 0.0)
 					{
-						ComplexNumber[] array2 = IxtadorMath.SolvePolynomial(array);
+						ComplexNumber[] array2 = MathUtil.FindRoot(array);
 						for (int j = 0; j < array2.Length; j++)
 						{
-							if (array2[j].Imaginary == 0.0)
+							if (array2[j].ImaginaryNumber == 0.0)
 							{
-								float num10 = (float)array2[j].Real;
+								float num10 = (float)array2[j].RealNumber;
 								if (num10 >= 0f - EllipticalArcCutter.tolerance && num10 <= 1f + EllipticalArcCutter.tolerance)
 								{
 									double num11 = ((double)num10 * num3 + num5) / num;
 									float num12 = (float)Math.Atan2(((double)num10 * num4 + num6) / num2, num11);
-									if (IxtadorMath.IsAngleInSweep(num12, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, EllipticalArcCutter.tolerance))
+									if (MathUtil.AngleOnOrInsideRange(num12, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, EllipticalArcCutter.tolerance))
 									{
 										EllipticalArcCutter.AddAngle(angles, (float)num12, ixtadorEllipticalArc);
 									}
@@ -284,7 +285,7 @@ namespace Ixtador.Forms
 				}
 				// A closed polyline adds the edge from the last vertex back to the first. A hit at
 				// a shared vertex can be found on two edges; AddAngle takes in the duplicate.
-				if (ixtadorPolyline.isClosed)
+				if (ixtadorPolyline.Closed)
 				{
 					double num13 = 0.0;
 					double num14 = 0.0;
@@ -296,8 +297,8 @@ namespace Ixtador.Forms
 					int count = list.Count;
 					num13 = list[0].X - list[count - 1].X;
 					num14 = list[0].Y - list[count - 1].Y;
-					num15 = list[count - 1].X - ixtadorEllipticalArc.localPosition.X;
-					num16 = list[count - 1].Y - ixtadorEllipticalArc.localPosition.Y;
+					num15 = list[count - 1].X - ixtadorEllipticalArc.CenterPoint.X;
+					num16 = list[count - 1].Y - ixtadorEllipticalArc.CenterPoint.Y;
 					num17 = num2 * num2 * num13 * num13 + num * num * num14 * num14;
 					num18 = num2 * num2 * 2.0 * num13 * num15 + num * num * 2.0 * num14 * num16;
 					num19 = num2 * num2 * num15 * num15 + num * num * num16 * num16 - num * num * num2 * num2;
@@ -309,17 +310,17 @@ namespace Ixtador.Forms
 					};
 					if (num17 != 0.0 || num18 != 0.0 || num19 != 0.0)
 					{
-						ComplexNumber[] array4 = IxtadorMath.SolvePolynomial(array3);
+						ComplexNumber[] array4 = MathUtil.FindRoot(array3);
 						for (int k = 0; k < array4.Length; k++)
 						{
-							if (array4[k].Imaginary == 0.0)
+							if (array4[k].ImaginaryNumber == 0.0)
 							{
-								float num20 = (float)array4[k].Real;
+								float num20 = (float)array4[k].RealNumber;
 								if (num20 >= 0f - EllipticalArcCutter.tolerance && num20 <= 1f + EllipticalArcCutter.tolerance)
 								{
 									double num21 = ((double)num20 * num13 + num15) / num;
 									float num22 = (float)Math.Atan2(((double)num20 * num14 + num16) / num2, num21);
-									if (IxtadorMath.IsAngleInSweep(num22, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, EllipticalArcCutter.tolerance))
+									if (MathUtil.AngleOnOrInsideRange(num22, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, EllipticalArcCutter.tolerance))
 									{
 										EllipticalArcCutter.AddAngle(angles, (float)num22, ixtadorEllipticalArc);
 									}
@@ -333,14 +334,14 @@ namespace Ixtador.Forms
 
 		private static void AddIntersections(IxtadorEllipticalArc arc, IxtadorPath path, List<float> angles)
 		{
-			IList<Subpath> ixtadorSubpaths = path.IxtadorSubpaths;
+			IList<Subpath> ixtadorSubpaths = path.Subpaths;
 			// A closed path visits one extra index, presumably the closing shape. The loop bound
 			// is inclusive, so an open path visits Count entries and a closed one Count + 1.
-			int num = path.isClosed ? ixtadorSubpaths.Count : (ixtadorSubpaths.Count - 1);
+			int num = path.Closed ? ixtadorSubpaths.Count : (ixtadorSubpaths.Count - 1);
 			for (int i = 0; i <= num; i++)
 			{
-				IxtadorShape ixtadorShapeByIndex = path.IxtadorShapeByIndex(i);
-				if (ixtadorShapeByIndex.TypeMap == IxtadorShapeType.ellipticalArc)
+				IxtadorShape ixtadorShapeByIndex = i < ixtadorSubpaths.Count ? path.GetSubpath(i) : new IxtadorLine { StartPoint = ixtadorSubpaths[ixtadorSubpaths.Count - 1].SubpathEndPoint, EndPoint = path.StartPoint };
+				if (ixtadorShapeByIndex.ShapeType == IxtadorShapeType.EllipticalArc)
 				{
 					IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)ixtadorShapeByIndex;
 					// Zero-sweep arcs and zero-length lines are skipped, which matches the
@@ -351,7 +352,7 @@ namespace Ixtador.Forms
 					}
 					EllipticalArcCutter.AddIntersections(arc, ixtadorEllipticalArc, angles);
 				}
-				else if (ixtadorShapeByIndex.TypeMap == IxtadorShapeType.line)
+				else if (ixtadorShapeByIndex.ShapeType == IxtadorShapeType.Line)
 				{
 					IxtadorLine ixtadorLine = (IxtadorLine)ixtadorShapeByIndex;
 					if (ixtadorLine.StartPoint.IsEqual(ixtadorLine.EndPoint))
@@ -360,12 +361,12 @@ namespace Ixtador.Forms
 					}
 					EllipticalArcCutter.AddIntersections(arc, ixtadorLine, angles);
 				}
-				else if (ixtadorShapeByIndex.TypeMap == IxtadorShapeType.polyline)
+				else if (ixtadorShapeByIndex.ShapeType == IxtadorShapeType.Polyline)
 				{
 					IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)ixtadorShapeByIndex;
 					EllipticalArcCutter.AddIntersections(arc, ixtadorPolyline, angles);
 				}
-				else if (ixtadorShapeByIndex.TypeMap == IxtadorShapeType.bezier)
+				else if (ixtadorShapeByIndex.ShapeType == IxtadorShapeType.BezierPath)
 				{
 					IxtadorBezierPath ixtadorBezierPath = (IxtadorBezierPath)ixtadorShapeByIndex;
 					EllipticalArcCutter.AddIntersections(arc, ixtadorBezierPath, angles);
@@ -398,7 +399,7 @@ namespace Ixtador.Forms
 			{
 				flag = true;
 			}
-			if (IxtadorMath.AreEqual(angle, angles[0], EllipticalArcCutter.tolerance))
+			if (MathUtil.FloatEq(angle, angles[0], EllipticalArcCutter.tolerance))
 			{
 				if (flag)
 				{
@@ -408,7 +409,7 @@ namespace Ixtador.Forms
 			}
 			// An angle at 2*pi is the same point as angle 0 and is handled like a hit at the
 			// start. This assumes the start angle is 0, the full-ellipse case.
-			if (IxtadorMath.AreEqual(angle, 6.2831855f, EllipticalArcCutter.tolerance))
+			if (MathUtil.FloatEq(angle, 6.2831855f, EllipticalArcCutter.tolerance))
 			{
 				if (flag)
 				{
@@ -467,13 +468,13 @@ namespace Ixtador.Forms
 						remaining.SweepAngle = num2 - remaining.StartAngle;
 						// The result is now an open arc, so a full ellipse or circle gets the
 						// matching arc handle set. Any other handle type is kept from the clone.
-						if (arc.Manipulator.Type == IxtadorManipulatorType.ellipse)
+						if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 						{
-							remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.ellipticalPoint3);
+							remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 						}
-						else if (arc.Manipulator.Type == IxtadorManipulatorType.circle)
+						else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 						{
-							remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.arcPoint2);
+							remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 						}
 						result = true;
 						flag = false;
@@ -483,13 +484,13 @@ namespace Ixtador.Forms
 						remaining = (IxtadorEllipticalArc)arc.Clone();
 						remaining.StartAngle = angles[0];
 						remaining.SweepAngle = angles[angles.Count - 1] - remaining.StartAngle;
-						if (arc.Manipulator.Type == IxtadorManipulatorType.ellipse)
+						if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 						{
-							remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.ellipticalPoint3);
+							remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 						}
-						else if (arc.Manipulator.Type == IxtadorManipulatorType.circle)
+						else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 						{
-							remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.arcPoint2);
+							remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 						}
 						result = true;
 						flag = false;
@@ -521,13 +522,13 @@ namespace Ixtador.Forms
 								// remainder runs from the second crossing to 2*pi, which assumes
 								// the start is 0.
 								remaining.SweepAngle = 6.2831855f - remaining.StartAngle;
-								if (arc.Manipulator.Type == IxtadorManipulatorType.ellipse)
+								if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 								{
-									remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.ellipticalPoint3);
+									remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 								}
-								else if (arc.Manipulator.Type == IxtadorManipulatorType.circle)
+								else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 								{
-									remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.arcPoint2);
+									remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 								}
 								result = true;
 								flag = false;
@@ -537,13 +538,13 @@ namespace Ixtador.Forms
 								remaining = (IxtadorEllipticalArc)arc.Clone();
 								remaining.StartAngle = angles[0];
 								remaining.SweepAngle = angles[1] - remaining.StartAngle;
-								if (arc.Manipulator.Type == IxtadorManipulatorType.ellipse)
+								if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 								{
-									remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.ellipticalPoint3);
+									remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 								}
-								else if (arc.Manipulator.Type == IxtadorManipulatorType.circle)
+								else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 								{
-									remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.arcPoint2);
+									remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 								}
 								result = true;
 								flag = false;
@@ -558,13 +559,13 @@ namespace Ixtador.Forms
 									remaining = (IxtadorEllipticalArc)arc.Clone();
 									remaining.StartAngle = angles[1];
 									remaining.SweepAngle = angles[num3 - 1] - remaining.StartAngle;
-									if (arc.Manipulator.Type == IxtadorManipulatorType.ellipse)
+									if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 									{
-										remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.ellipticalPoint3);
+										remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 									}
-									else if (arc.Manipulator.Type == IxtadorManipulatorType.circle)
+									else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 									{
-										remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.arcPoint2);
+										remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 									}
 									result = true;
 									flag = false;
@@ -577,13 +578,13 @@ namespace Ixtador.Forms
 									remaining = (IxtadorEllipticalArc)arc.Clone();
 									remaining.StartAngle = angles[1];
 									remaining.SweepAngle = angles[num3 - 1] - remaining.StartAngle;
-									if (arc.Manipulator.Type == IxtadorManipulatorType.ellipse)
+									if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 									{
-										remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.ellipticalPoint3);
+										remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 									}
-									else if (arc.Manipulator.Type == IxtadorManipulatorType.circle)
+									else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 									{
-										remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.arcPoint2);
+										remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 									}
 									result = true;
 									flag = false;
@@ -597,13 +598,13 @@ namespace Ixtador.Forms
 								remaining = (IxtadorEllipticalArc)arc.Clone();
 								remaining.StartAngle = angles[1];
 								remaining.SweepAngle = angles[angles.Count - 1] - remaining.StartAngle;
-								if (arc.Manipulator.Type == IxtadorManipulatorType.ellipse)
+								if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 								{
-									remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.ellipticalPoint3);
+									remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 								}
-								else if (arc.Manipulator.Type == IxtadorManipulatorType.circle)
+								else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 								{
-									remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.arcPoint2);
+									remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 								}
 								result = true;
 								flag = false;
@@ -622,13 +623,13 @@ namespace Ixtador.Forms
 									// lower one. Example: with crossings at 1 and 4, the sweep is
 									// 2*pi - 4 + 1.
 									remaining.SweepAngle = 6.2831855f - angles[num3] + angles[num3 - 1];
-									if (arc.Manipulator.Type == IxtadorManipulatorType.ellipse)
+									if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 									{
-										remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.ellipticalPoint3);
+										remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 									}
-									else if (arc.Manipulator.Type == IxtadorManipulatorType.circle)
+									else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 									{
-										remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.arcPoint2);
+										remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 									}
 									result = true;
 									flag = false;
@@ -641,13 +642,13 @@ namespace Ixtador.Forms
 									remaining = (IxtadorEllipticalArc)arc.Clone();
 									remaining.StartAngle = angles[num3 - 1];
 									remaining.SweepAngle = angles[num3] - remaining.StartAngle;
-									if (arc.Manipulator.Type == IxtadorManipulatorType.ellipse)
+									if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 									{
-										remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.ellipticalPoint3);
+										remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 									}
-									else if (arc.Manipulator.Type == IxtadorManipulatorType.circle)
+									else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 									{
-										remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.arcPoint2);
+										remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 									}
 									result = true;
 									flag = false;
@@ -660,13 +661,13 @@ namespace Ixtador.Forms
 									remaining = (IxtadorEllipticalArc)arc.Clone();
 									remaining.StartAngle = angles[num3 - 1];
 									remaining.SweepAngle = angles[num3] - remaining.StartAngle;
-									if (arc.Manipulator.Type == IxtadorManipulatorType.ellipse)
+									if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Ellipse)
 									{
-										remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.ellipticalPoint3);
+										remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
 									}
-									else if (arc.Manipulator.Type == IxtadorManipulatorType.circle)
+									else if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle)
 									{
-										remaining.Manipulator = IxtadorManipulatorFactory.Create(IxtadorManipulatorType.arcPoint2);
+										remaining.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 									}
 									result = true;
 									flag = false;
@@ -690,10 +691,10 @@ namespace Ixtador.Forms
 			// The arc is rotated about its own centre and then moved to the origin, which gives
 			// the frame IntersectBezierWithEllipse works in. The Bézier path is moved the same
 			// way.
-			ixtadorEllipticalArc.Rotate(-arc.Rotation, arc.localPosition);
-			ixtadorEllipticalArc.Translate(-arc.localPosition.X, -arc.localPosition.Y);
-			ixtadorBezierPath.Rotate(-arc.Rotation, arc.localPosition);
-			ixtadorBezierPath.Translate(-arc.localPosition.X, -arc.localPosition.Y);
+			ixtadorEllipticalArc.Rotate(-arc.AxisAngle, arc.CenterPoint);
+			ixtadorEllipticalArc.Move(-arc.CenterPoint.X, -arc.CenterPoint.Y);
+			ixtadorBezierPath.Rotate(-arc.AxisAngle, arc.CenterPoint);
+			ixtadorBezierPath.Move(-arc.CenterPoint.X, -arc.CenterPoint.Y);
 			IList<IxtadorPoint> points = ixtadorBezierPath.Points;
 			// The points are read as cubic segments that share endpoints: indices 0 to 3, then 3
 			// to 6, and so on. Trailing points that do not fill a whole segment are ignored.
@@ -712,7 +713,7 @@ namespace Ixtador.Forms
 			float num2 = arc.Ratio * num;
 			float num3 = 1E-06f;
 			List<float> list = new List<float>();
-			IxtadorMath.IntersectBezierWithEllipse(p0, p1, p2, p3, arc, list);
+			BezierUtil.FindBezierArcIntersection(p0, p1, p2, p3, arc, list);
 			for (int i = 0; i < list.Count; i++)
 			{
 				float num4 = list[i];
@@ -726,7 +727,7 @@ namespace Ixtador.Forms
 						// x/a).
 						float x = num5 * num5 * num5 * p0.X + 3f * num4 * num5 * num5 * p1.X + 3f * num4 * num4 * num5 * p2.X + num4 * num4 * num4 * p3.X;
 						float y = (float)Math.Atan2((double)((num5 * num5 * num5 * p0.Y + 3f * num4 * num5 * num5 * p1.Y + 3f * num4 * num4 * num5 * p2.Y + num4 * num4 * num4 * p3.Y) * num), (double)(x * num2));
-						if (IxtadorMath.IsAngleInSweep(y, arc.StartAngle, arc.SweepAngle, num3))
+						if (MathUtil.AngleOnOrInsideRange(y, arc.StartAngle, arc.SweepAngle, num3))
 						{
 							float item = IxtadorMath.NormalizeAngle(y);
 							EllipticalArcCutter.AddAngle(angles, item, arc);
@@ -760,15 +761,15 @@ namespace Ixtador.Forms
 			list.Add((float)a);
 			for (int i = 0; i < cuttingShapes.Count; i++)
 			{
-				switch (cuttingShapes[i].TypeMap)
+				switch (cuttingShapes[i].ShapeType)
 				{
-				case IxtadorShapeType.ellipticalArc:
+				case IxtadorShapeType.EllipticalArc:
 					if (((IxtadorEllipticalArc)cuttingShapes[i]).SweepAngle != 0f)
 					{
 						EllipticalArcCutter.AddIntersections(arc, (IxtadorEllipticalArc)cuttingShapes[i], list);
 					}
 					break;
-				case IxtadorShapeType.line:
+				case IxtadorShapeType.Line:
 				{
 					IxtadorLine ixtadorLine = (IxtadorLine)cuttingShapes[i];
 					if (!ixtadorLine.StartPoint.IsEqual(ixtadorLine.EndPoint))
@@ -777,19 +778,19 @@ namespace Ixtador.Forms
 					}
 					break;
 				}
-				case IxtadorShapeType.polyline:
+				case IxtadorShapeType.Polyline:
 				{
 					IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)cuttingShapes[i];
 					EllipticalArcCutter.AddIntersections(arc, ixtadorPolyline, list);
 					break;
 				}
-				case IxtadorShapeType.bezier:
+				case IxtadorShapeType.BezierPath:
 				{
 					IxtadorBezierPath ixtadorBezierPath = (IxtadorBezierPath)cuttingShapes[i];
 					EllipticalArcCutter.AddIntersections(arc, ixtadorBezierPath, list);
 					break;
 				}
-				case IxtadorShapeType.path:
+				case IxtadorShapeType.Path:
 				{
 					IxtadorPath ixtadorPath = (IxtadorPath)cuttingShapes[i];
 					EllipticalArcCutter.AddIntersections(arc, ixtadorPath, list);
@@ -805,11 +806,11 @@ namespace Ixtador.Forms
 				IxtadorPoint a2 = new IxtadorPoint(pickPoint.X, pickPoint.Y);
 				// The picked point is moved into the arc's unrotated, centred frame so its ellipse
 				// parameter can be compared with the crossing angles.
-				a2.Rotate(-arc.Rotation, arc.localPosition);
-				a2.Translate(-arc.localPosition.X, -arc.localPosition.Y);
+				a2.Rotate(-arc.AxisAngle, arc.CenterPoint);
+				a2.Translate(-arc.CenterPoint.X, -arc.CenterPoint.Y);
 				float major = arc.MajorRadius;
 				float num = arc.Ratio * arc.MajorRadius;
-				double num2 = IxtadorMath.GetEllipseAngle(a2, major, num);
+				double num2 = a2.GetEllipticAngle(major, num);
 				num2 = IxtadorMath.NormalizeAngle((float)num2);
 				while (num2 < 0.0)
 				{
