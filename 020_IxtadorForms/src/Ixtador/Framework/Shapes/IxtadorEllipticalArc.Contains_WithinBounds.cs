@@ -24,19 +24,19 @@ namespace Ixtador.Framework.Shapes
             if (!object.ReferenceEquals(arc, other))
             {
                 IxtadorEllipticalArc otherArc = (IxtadorEllipticalArc)other.Clone();
-                otherArc.Rotate(-arc.ArcRotation());
+                otherArc.Rotate(-arc.AxisAngle);
                 IxtadorEllipticalArc thisArc = (IxtadorEllipticalArc)arc.Clone();
-                thisArc.Rotate(-arc.ArcRotation());
-                float radiusX = thisArc.SinArcRotation();
-                float radiusY = thisArc.RadiiRatio() * radiusX;
-                float otherRadiusX = otherArc.SinArcRotation();
-                float otherRadiusY = otherArc.RadiiRatio() * otherRadiusX;
-                double cos = Math.Cos(otherArc.ArcRotation());
-                double sin = Math.Sin(otherArc.ArcRotation());
-                double centerX = thisArc.GetCenter().GetX();
-                double centerY = thisArc.GetCenter().GetY();
-                double otherCenterX = otherArc.GetCenter().GetX();
-                double otherCenterY = otherArc.GetCenter().GetY();
+                thisArc.Rotate(-arc.AxisAngle);
+                float radiusX = thisArc.MajorLength;
+                float radiusY = thisArc.RatioMinorMajor * radiusX;
+                float otherRadiusX = otherArc.MajorLength;
+                float otherRadiusY = otherArc.RatioMinorMajor * otherRadiusX;
+                double cos = Math.Cos(otherArc.AxisAngle);
+                double sin = Math.Sin(otherArc.AxisAngle);
+                double centerX = thisArc.CenterPoint.X;
+                double centerY = thisArc.CenterPoint.Y;
+                double otherCenterX = otherArc.CenterPoint.X;
+                double otherCenterY = otherArc.CenterPoint.Y;
                 double termX = 0;
                 double linearX = 0;
                 double linearY = 0;
@@ -81,19 +81,19 @@ namespace Ixtador.Framework.Shapes
                 // solver is skipped.
                 if (c0 != 0d || c1 != 0d || c2 != 0d || c3 != 0d)
                 {
-                    ComplexNumber[] roots = PolynomialSolver.Solve(coefficients);
+                    ComplexNumber[] roots = MathUtil.FindRoot(coefficients);
                     for (int i = 0; i < roots.Length; i++)
                     {
                         // Only real roots, with an exact zero imaginary part, can give an angle.
-                        if (roots[i].Y == 0d)
+                        if (roots[i].ImaginaryNumber == 0d)
                         {
                             // The substitution is undone with θ = 2·atan(t). The angle θ+π is kept
                             // as a second candidate, tested when the first does not land on the
                             // other ellipse.
-                            double angle = 2d * Math.Atan((double)roots[i].X);
+                            double angle = 2d * Math.Atan((double)roots[i].RealNumber);
                             double oppositeAngle = angle + Math.PI;
-                            angle = Angle.Reduce((float)angle);
-                            oppositeAngle = Angle.Reduce((float)oppositeAngle);
+                            angle = MathUtil.GetAngleInZeroTo2PI((float)angle);
+                            oppositeAngle = MathUtil.GetAngleInZeroTo2PI((float)oppositeAngle);
                             IxtadorPoint pointOnArc = new IxtadorPoint();
                             double sinOther = 0;
                             double cosOther = 0;
@@ -107,7 +107,7 @@ namespace Ixtador.Framework.Shapes
                             // span.
                             sinOther = (-otherRadiusX * sin * (deltaX + radiusX * Math.Cos(angle)) + otherRadiusX * cos * (deltaY + radiusY * Math.Sin(angle))) / (otherRadiusY * otherRadiusX * (sin * sin + cos * cos));
                             cosOther = (otherRadiusY * cos * (deltaX + radiusX * Math.Cos(angle)) + otherRadiusY * sin * (deltaY + radiusY * Math.Sin(angle))) / (otherRadiusY * otherRadiusX * (sin * sin + cos * cos));
-                            double otherAngle = Trigonometry.GetAngle(sinOther, cosOther);
+                            double otherAngle = Math.Atan2(sinOther, cosOther);
                             pointOnArc.SetX((float)(centerX + radiusX * Math.Cos(angle)));
                             pointOnArc.SetY((float)(centerY + radiusY * Math.Sin(angle)));
                             pointOnOther.SetX((float)(otherCenterX + otherRadiusX * cos * cosOther - otherRadiusY * sin * sinOther));
@@ -115,24 +115,24 @@ namespace Ixtador.Framework.Shapes
                             // The candidate is accepted only if the point rebuilt from each
                             // ellipse agrees within 1e-5 on both axes. This rejects roots made
                             // false by float rounding of the coefficients.
-                            sameX = Maths.IsPrecisionEqual(pointOnArc.GetX(), pointOnOther.GetX(), tolerance);
-                            sameY = Maths.IsPrecisionEqual(pointOnArc.GetY(), pointOnOther.GetY(), tolerance);
+                            sameX = MathUtil.FloatEq(pointOnArc.X, pointOnOther.X, tolerance);
+                            sameY = MathUtil.FloatEq(pointOnArc.Y, pointOnOther.Y, tolerance);
                             if (sameX & sameY)
                             {
                                 // Each angle must fall inside this arc's sweep and also inside the
                                 // other arc's sweep. Crossings of the full ellipses outside either
                                 // arc are dropped.
-                                if (Angle.OnSamePolarSpan((float)angle, thisArc.StartAngle(), thisArc.ArcAngle(), tolerance))
+                                if (MathUtil.AngleOnOrInsideRange((float)angle, thisArc.StartAngle, thisArc.SweepAngle, tolerance))
                                 {
-                                    if (Angle.OnSamePolarSpan((float)otherAngle, otherArc.StartAngle(), otherArc.ArcAngle(), tolerance))
+                                    if (MathUtil.AngleOnOrInsideRange((float)otherAngle, otherArc.StartAngle, otherArc.SweepAngle, tolerance))
                                     {
                                         AddAngle(angles, (float)angle, thisArc);
                                     }
                                 }
                             }
-                            else if (Angle.OnSamePolarSpan((float)oppositeAngle, thisArc.StartAngle(), thisArc.ArcAngle(), tolerance))
+                            else if (MathUtil.AngleOnOrInsideRange((float)oppositeAngle, thisArc.StartAngle, thisArc.SweepAngle, tolerance))
                             {
-                                if (Angle.OnSamePolarSpan((float)otherAngle, otherArc.StartAngle(), otherArc.ArcAngle(), tolerance))
+                                if (MathUtil.AngleOnOrInsideRange((float)otherAngle, otherArc.StartAngle, otherArc.SweepAngle, tolerance))
                                 {
                                     // The other-arc angle tested above was derived from the first
                                     // candidate, not from the opposite one. The point is
@@ -143,8 +143,8 @@ namespace Ixtador.Framework.Shapes
                                     cosOther = (otherRadiusY * cos * (deltaX + radiusX * Math.Cos(oppositeAngle)) + otherRadiusY * sin * (deltaY + radiusY * Math.Sin(oppositeAngle))) / (otherRadiusY * otherRadiusX * (sin * sin + cos * cos));
                                     pointOnOther.SetX((float)(otherCenterX + otherRadiusX * cos * cosOther - otherRadiusY * sin * sinOther));
                                     pointOnOther.SetY((float)(otherCenterY + otherRadiusX * sin * cosOther + otherRadiusY * cos * sinOther));
-                                    sameX = Maths.IsPrecisionEqual(pointOnArc.GetX(), pointOnOther.GetX(), tolerance);
-                                    sameY = Maths.IsPrecisionEqual(pointOnArc.GetY(), pointOnOther.GetY(), tolerance);
+                                    sameX = MathUtil.FloatEq(pointOnArc.X, pointOnOther.X, tolerance);
+                                    sameY = MathUtil.FloatEq(pointOnArc.Y, pointOnOther.Y, tolerance);
                                     if (sameX & sameY)
                                     {
                                         AddAngle(angles, (float)oppositeAngle, thisArc);
@@ -173,15 +173,15 @@ namespace Ixtador.Framework.Shapes
             double radiusX = 0;
             double radiusY = 0;
             IxtadorLine ixtadorLine = (IxtadorLine)other.Clone();
-            ixtadorLine.Rotate(-arc.ArcRotation());
+            ixtadorLine.Rotate(-arc.AxisAngle);
             IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)arc.Clone();
-            ixtadorEllipticalArc.Rotate(-arc.ArcRotation());
-            radiusX = ixtadorEllipticalArc.SinArcRotation();
-            radiusY = ixtadorEllipticalArc.RadiiRatio() * radiusX;
-            dirX = ixtadorLine.GetEnd().GetX() - ixtadorLine.GetStart().GetX();
-            dirY = ixtadorLine.GetEnd().GetY() - ixtadorLine.GetStart().GetY();
-            offsetX = ixtadorLine.GetStart().GetX() - ixtadorEllipticalArc.GetCenter().GetX();
-            offsetY = ixtadorLine.GetStart().GetY() - ixtadorEllipticalArc.GetCenter().GetY();
+            ixtadorEllipticalArc.Rotate(-arc.AxisAngle);
+            radiusX = ixtadorEllipticalArc.MajorLength;
+            radiusY = ixtadorEllipticalArc.RatioMinorMajor * radiusX;
+            dirX = ixtadorLine.EndPoint.X - ixtadorLine.StartPoint.X;
+            dirY = ixtadorLine.EndPoint.Y - ixtadorLine.StartPoint.Y;
+            offsetX = ixtadorLine.StartPoint.X - ixtadorEllipticalArc.CenterPoint.X;
+            offsetY = ixtadorLine.StartPoint.Y - ixtadorEllipticalArc.CenterPoint.Y;
             // Putting the segment's point into x²/rx² + y²/ry² = 1 and multiplying by rx²·ry²
             // gives quadA·t² + quadB·t + quadC = 0.
             quadA = radiusY * radiusY * dirX * dirX + radiusX * radiusX * dirY * dirY;
@@ -192,12 +192,12 @@ namespace Ixtador.Framework.Shapes
             // to solve. A zero-length segment is excluded before this call.
             if (quadA != 0d || quadB != 0d)
             {
-                ComplexNumber[] roots = PolynomialSolver.Solve(coefficients);
+                ComplexNumber[] roots = MathUtil.FindRoot(coefficients);
                 for (int i = 0; i < roots.Length; i++)
                 {
-                    if (roots[i].Y == 0d)
+                    if (roots[i].ImaginaryNumber == 0d)
                     {
-                        float t = (float)roots[i].X;
+                        float t = (float)roots[i].RealNumber;
                         // The Tolerance slack keeps hits that fall exactly on a segment end but
                         // round slightly outside 0 to 1.
                         if (t >= 0f - Tolerance && t <= 1f + Tolerance)
@@ -205,10 +205,10 @@ namespace Ixtador.Framework.Shapes
                             // The intersection angle comes from sin = y/ry and cos = x/rx at the
                             // hit point.
                             double cosValue = (t * dirX + offsetX) / radiusX;
-                            float angle = (float)Trigonometry.GetAngle((t * dirY + offsetY) / radiusY, cosValue);
-                            if (Angle.OnSamePolarSpan(angle, ixtadorEllipticalArc.StartAngle(), ixtadorEllipticalArc.ArcAngle(), Tolerance))
+                            float angle = (float)Math.Atan2((t * dirY + offsetY) / radiusY, cosValue);
+                            if (MathUtil.AngleOnOrInsideRange(angle, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, Tolerance))
                             {
-                                angle = Angle.Reduce(angle);
+                                angle = MathUtil.GetAngleInZeroTo2PI(angle);
                                 AddAngle(angles, (float)angle, ixtadorEllipticalArc);
                             }
                         }
@@ -227,12 +227,12 @@ namespace Ixtador.Framework.Shapes
             double radiusX = 0;
             double radiusY = 0;
             IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)other.Clone();
-            ixtadorPolyline.Rotate(-arc.ArcRotation());
+            ixtadorPolyline.Rotate(-arc.AxisAngle);
             IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)arc.Clone();
-            ixtadorEllipticalArc.Rotate(-arc.ArcRotation());
-            radiusX = ixtadorEllipticalArc.SinArcRotation();
-            radiusY = ixtadorEllipticalArc.RadiiRatio() * radiusX;
-            List<IxtadorPoint> list = ixtadorPolyline.GetPoints();
+            ixtadorEllipticalArc.Rotate(-arc.AxisAngle);
+            radiusX = ixtadorEllipticalArc.MajorLength;
+            radiusY = ixtadorEllipticalArc.RatioMinorMajor * radiusX;
+            List<IxtadorPoint> list = ixtadorPolyline.Points;
             if (list.Count > 1)
             {
                 for (int i = 1; i < list.Count; i++)
@@ -244,29 +244,29 @@ namespace Ixtador.Framework.Shapes
                     double quadA = 0;
                     double quadB = 0;
                     double quadC = 0;
-                    dirX = list[i].GetX() - list[i - 1].GetX();
-                    dirY = list[i].GetY() - list[i - 1].GetY();
-                    offsetX = list[i - 1].GetX() - ixtadorEllipticalArc.GetCenter().GetX();
-                    offsetY = list[i - 1].GetY() - ixtadorEllipticalArc.GetCenter().GetY();
+                    dirX = list[i].X - list[i - 1].X;
+                    dirY = list[i].Y - list[i - 1].Y;
+                    offsetX = list[i - 1].X - ixtadorEllipticalArc.CenterPoint.X;
+                    offsetY = list[i - 1].Y - ixtadorEllipticalArc.CenterPoint.Y;
                     quadA = radiusY * radiusY * dirX * dirX + radiusX * radiusX * dirY * dirY;
                     quadB = radiusY * radiusY * 2d * dirX * offsetX + radiusX * radiusX * 2d * dirY * offsetY;
                     quadC = radiusY * radiusY * offsetX * offsetX + radiusX * radiusX * offsetY * offsetY - radiusX * radiusX * radiusY * radiusY;
                     float[] coefficients = new float[] { (float)quadA, (float)quadB, (float)quadC };
                     if (quadA != 0d || quadB != 0d)
                     {
-                        ComplexNumber[] roots = PolynomialSolver.Solve(coefficients);
+                        ComplexNumber[] roots = MathUtil.FindRoot(coefficients);
                         for (int j = 0; j < roots.Length; j++)
                         {
-                            if (roots[j].Y == 0d)
+                            if (roots[j].ImaginaryNumber == 0d)
                             {
-                                float t = (float)roots[j].X;
+                                float t = (float)roots[j].RealNumber;
                                 if (t >= 0f - Tolerance && t <= 1f + Tolerance)
                                 {
                                     double cosValue = (t * dirX + offsetX) / radiusX;
-                                    float angle = (float)Trigonometry.GetAngle((t * dirY + offsetY) / radiusY, cosValue);
-                                    if (Angle.OnSamePolarSpan(angle, ixtadorEllipticalArc.StartAngle(), ixtadorEllipticalArc.ArcAngle(), Tolerance))
+                                    float angle = (float)Math.Atan2((t * dirY + offsetY) / radiusY, cosValue);
+                                    if (MathUtil.AngleOnOrInsideRange(angle, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, Tolerance))
                                     {
-                                        angle = Angle.Reduce(angle);
+                                        angle = MathUtil.GetAngleInZeroTo2PI(angle);
                                         AddAngle(angles, (float)angle, ixtadorEllipticalArc);
                                     }
                                 }
@@ -274,7 +274,7 @@ namespace Ixtador.Framework.Shapes
                         }
                     }
                 }
-                if (ixtadorPolyline.IsClosed())
+                if (ixtadorPolyline.Closed)
                 {
                     double dirX = 0;
                     double dirY = 0;
@@ -285,29 +285,29 @@ namespace Ixtador.Framework.Shapes
                     double quadC = 0;
                     int count = list.Count;
                     // The closing segment starts at the last point and ends at the first point.
-                    dirX = list[0].GetX() - list[count - 1].GetX();
-                    dirY = list[0].GetY() - list[count - 1].GetY();
-                    offsetX = list[count - 1].GetX() - ixtadorEllipticalArc.GetCenter().GetX();
-                    offsetY = list[count - 1].GetY() - ixtadorEllipticalArc.GetCenter().GetY();
+                    dirX = list[0].X - list[count - 1].X;
+                    dirY = list[0].Y - list[count - 1].Y;
+                    offsetX = list[count - 1].X - ixtadorEllipticalArc.CenterPoint.X;
+                    offsetY = list[count - 1].Y - ixtadorEllipticalArc.CenterPoint.Y;
                     quadA = radiusY * radiusY * dirX * dirX + radiusX * radiusX * dirY * dirY;
                     quadB = radiusY * radiusY * 2d * dirX * offsetX + radiusX * radiusX * 2d * dirY * offsetY;
                     quadC = radiusY * radiusY * offsetX * offsetX + radiusX * radiusX * offsetY * offsetY - radiusX * radiusX * radiusY * radiusY;
                     float[] coefficients2 = new float[] { (float)quadA, (float)quadB, (float)quadC };
                     if (quadA != 0d || quadB != 0d || quadC != 0d)
                     {
-                        ComplexNumber[] roots2 = PolynomialSolver.Solve(coefficients2);
+                        ComplexNumber[] roots2 = MathUtil.FindRoot(coefficients2);
                         for (int k = 0; k < roots2.Length; k++)
                         {
-                            if (roots2[k].Y == 0d)
+                            if (roots2[k].ImaginaryNumber == 0d)
                             {
-                                float t2 = (float)roots2[k].X;
+                                float t2 = (float)roots2[k].RealNumber;
                                 if (t2 >= 0f - Tolerance && t2 <= 1f + Tolerance)
                                 {
                                     double cosValue2 = (t2 * dirX + offsetX) / radiusX;
-                                    float angle2 = (float)Trigonometry.GetAngle((t2 * dirY + offsetY) / radiusY, cosValue2);
-                                    if (Angle.OnSamePolarSpan(angle2, ixtadorEllipticalArc.StartAngle(), ixtadorEllipticalArc.ArcAngle(), Tolerance))
+                                    float angle2 = (float)Math.Atan2((t2 * dirY + offsetY) / radiusY, cosValue2);
+                                    if (MathUtil.AngleOnOrInsideRange(angle2, ixtadorEllipticalArc.StartAngle, ixtadorEllipticalArc.SweepAngle, Tolerance))
                                     {
-                                        angle2 = Angle.Reduce(angle2);
+                                        angle2 = MathUtil.GetAngleInZeroTo2PI(angle2);
                                         AddAngle(angles, (float)angle2, ixtadorEllipticalArc);
                                     }
                                 }
@@ -325,24 +325,24 @@ namespace Ixtador.Framework.Shapes
         /// </summary>
         private static void AddIntersections(IxtadorEllipticalArc arc, IxtadorPath other, List<float> angles)
         {
-            IList<Subpath> subpaths = other.GetSubpaths();
+            IList<Subpath> subpaths = other.Subpaths;
             // The upper bound is inclusive. A closed path therefore visits one more index than an
             // open one.
-            for (int last = (other.IsClosed() ? subpaths.Count : subpaths.Count - 1), index = 0; index <= last; index++)
+            for (int last = (other.Closed ? subpaths.Count : subpaths.Count - 1), index = 0; index <= last; index++)
             {
-                IxtadorShape ixtadorShape = other.GetSubpath(index);
-                switch (ixtadorShape.GetShapeType())
+                IxtadorShape ixtadorShape = index < subpaths.Count ? other.GetSubpath(index) : new IxtadorLine { StartPoint = subpaths[subpaths.Count - 1].SubpathEndPoint, EndPoint = other.StartPoint };
+                switch (ixtadorShape.ShapeType)
                 {
                     case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)ixtadorShape;
-                        if (ixtadorEllipticalArc.ArcAngle() != 0f)
+                        if (ixtadorEllipticalArc.SweepAngle != 0f)
                         {
                             AddIntersections(arc, ixtadorEllipticalArc, angles);
                         }
                         break;
                     case IxtadorShapeType.Line:
                         IxtadorLine ixtadorLine = (IxtadorLine)ixtadorShape;
-                        if (!ixtadorLine.GetStart().Equals(ixtadorLine.GetEnd()))
+                        if (!ixtadorLine.StartPoint.Equals(ixtadorLine.EndPoint))
                         {
                             AddIntersections(arc, ixtadorLine, angles);
                         }
@@ -368,11 +368,11 @@ namespace Ixtador.Framework.Shapes
         {
             IxtadorBezierPath ixtadorBezierPath = (IxtadorBezierPath)other.Clone();
             IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)arc.Clone();
-            ixtadorEllipticalArc.Rotate(-arc.ArcRotation(), arc.GetCenter());
-            ixtadorEllipticalArc.Translate(-arc.GetCenter().GetX(), -arc.GetCenter().GetY());
-            ixtadorBezierPath.Rotate(-arc.ArcRotation(), arc.GetCenter());
-            ixtadorBezierPath.Translate(-arc.GetCenter().GetX(), -arc.GetCenter().GetY());
-            IList<IxtadorPoint> controlPoints = ixtadorBezierPath.GetControlPoints();
+            ixtadorEllipticalArc.Rotate(-arc.AxisAngle, arc.CenterPoint);
+            ixtadorEllipticalArc.Move(-arc.CenterPoint.X, -arc.CenterPoint.Y);
+            ixtadorBezierPath.Rotate(-arc.AxisAngle, arc.CenterPoint);
+            ixtadorBezierPath.Move(-arc.CenterPoint.X, -arc.CenterPoint.Y);
+            IList<IxtadorPoint> controlPoints = ixtadorBezierPath.Points;
             if (controlPoints.Count > 3)
             {
                 // Cubic segments share their end points. Segment k uses control points 3k to 3k+3,
@@ -391,11 +391,11 @@ namespace Ixtador.Framework.Shapes
         /// </summary>
         private static void AddBezierSegmentIntersections(IxtadorPoint p0, IxtadorPoint p1, IxtadorPoint p2, IxtadorPoint p3, IxtadorEllipticalArc arc, List<float> angles)
         {
-            float radiusX = arc.SinArcRotation();
-            float radiusY = arc.RadiiRatio() * radiusX;
+            float radiusX = arc.MajorLength;
+            float radiusY = arc.RatioMinorMajor * radiusX;
             float tol = 1E-06f;
             List<float> list = new List<float>();
-            BezierSolver.FindEllipseParameters(p0, p1, p2, p3, arc, list);
+            BezierUtil.FindBezierArcIntersection(p0, p1, p2, p3, arc, list);
             for (int i = 0; i < list.Count; i++)
             {
                 float t = list[i];
@@ -404,13 +404,13 @@ namespace Ixtador.Framework.Shapes
                     if (t <= 1f)
                     {
                         float u = 1f - t;
-                        float x = u * u * u * p0.GetX() + 3f * t * u * u * p1.GetX() + 3f * t * t * u * p2.GetX() + t * t * t * p3.GetX();
+                        float x = u * u * u * p0.X + 3f * t * u * u * p1.X + 3f * t * t * u * p2.X + t * t * t * p3.X;
                         // The arguments are y·rx and x·ry. They are sin and cos both scaled by
                         // rx·ry, so the angle is the same as with y/ry and x/rx.
-                        float angle = (float)Trigonometry.GetAngle((u * u * u * p0.GetY() + 3f * t * u * u * p1.GetY() + 3f * t * t * u * p2.GetY() + t * t * t * p3.GetY()) * radiusX, x * radiusY);
-                        if (Angle.OnSamePolarSpan(angle, arc.StartAngle(), arc.ArcAngle(), tol))
+                        float angle = (float)Math.Atan2((u * u * u * p0.Y + 3f * t * u * u * p1.Y + 3f * t * t * u * p2.Y + t * t * t * p3.Y) * radiusX, x * radiusY);
+                        if (MathUtil.AngleOnOrInsideRange(angle, arc.StartAngle, arc.SweepAngle, tol))
                         {
-                            float angle2 = Angle.Reduce(angle);
+                            float angle2 = MathUtil.GetAngleInZeroTo2PI(angle);
                             AddAngle(angles, angle2, arc);
                         }
                     }
@@ -431,7 +431,7 @@ namespace Ixtador.Framework.Shapes
             bool endSingle = false;
             int endCount = 0;
             int startCount = 0;
-            double value = Angle.Reduce(angle);
+            double value = MathUtil.GetAngleInZeroTo2PI(angle);
             // This counts how many entries equal the start and the end. It runs before the new
             // value is added, while indices 0 and 1 still hold the endpoints.
             for (int i = 0; i < angles.Count; i++)
@@ -453,7 +453,7 @@ namespace Ixtador.Framework.Shapes
             {
                 startSingle = true;
             }
-            if (arc.ArcAngle() >= 0f)
+            if (arc.SweepAngle >= 0f)
             {
                 while (value < angles[0])
                 {
@@ -467,7 +467,7 @@ namespace Ixtador.Framework.Shapes
                     value -= 6.2831853071795862;
                 }
             }
-            if (Maths.IsPrecisionEqual((float)value, angles[0], Tolerance))
+            if (MathUtil.FloatEq((float)value, angles[0], Tolerance))
             {
                 if (startSingle)
                 {
@@ -475,7 +475,7 @@ namespace Ixtador.Framework.Shapes
                     return;
                 }
             }
-            else if (Maths.IsPrecisionEqual((float)value, angles[1], Tolerance))
+            else if (MathUtil.FloatEq((float)value, angles[1], Tolerance))
             {
                 if (endSingle)
                 {
@@ -498,8 +498,8 @@ namespace Ixtador.Framework.Shapes
         {
             bool found = false;
             bool pending = true;
-            float num = Angle.Reduce(pointAngle);
-            if (arc.ArcAngle() >= 0f)
+            float num = MathUtil.GetAngleInZeroTo2PI(pointAngle);
+            if (arc.SweepAngle >= 0f)
             {
                 // The point angle is shifted onto the same turn as the list, so it can be compared
                 // with the sorted angles.
@@ -539,8 +539,8 @@ namespace Ixtador.Framework.Shapes
                     else if (num >= angles[0] && num < angles[2] & pending)
                     {
                         first = (IxtadorEllipticalArc)arc.Clone();
-                        first.SetStartAngle(angles[2]);
-                        first.SetArcAngle(angles[angles.Count - 1] - first.StartAngle());
+                        first.StartAngle = angles[2];
+                        first.SweepAngle = angles[angles.Count - 1] - first.StartAngle;
                         second = null;
                         found = true;
                         pending = false;
@@ -568,8 +568,8 @@ namespace Ixtador.Framework.Shapes
                     else if (num <= angles[angles.Count - 1] && num > angles[angles.Count - 3])
                     {
                         first = (IxtadorEllipticalArc)arc.Clone();
-                        first.SetStartAngle(angles[0]);
-                        first.SetArcAngle(angles[angles.Count - 3] - first.StartAngle());
+                        first.StartAngle = angles[0];
+                        first.SweepAngle = angles[angles.Count - 3] - first.StartAngle;
                         found = true;
                         pending = false;
                         second = null;
@@ -586,8 +586,8 @@ namespace Ixtador.Framework.Shapes
                 if (num >= angles[0] && num < angles[1] & pending)
                 {
                     first = (IxtadorEllipticalArc)arc.Clone();
-                    first.SetStartAngle(angles[1]);
-                    first.SetArcAngle(angles[angles.Count - 1] - first.StartAngle());
+                    first.StartAngle = angles[1];
+                    first.SweepAngle = angles[angles.Count - 1] - first.StartAngle;
                     second = null;
                     found = true;
                     pending = false;
@@ -595,8 +595,8 @@ namespace Ixtador.Framework.Shapes
                 if (num <= angles[angles.Count - 1] && num > angles[angles.Count - 2] & pending)
                 {
                     first = (IxtadorEllipticalArc)arc.Clone();
-                    first.SetStartAngle(angles[0]);
-                    first.SetArcAngle(angles[angles.Count - 2] - first.StartAngle());
+                    first.StartAngle = angles[0];
+                    first.SweepAngle = angles[angles.Count - 2] - first.StartAngle;
                     second = null;
                     found = true;
                     pending = false;
@@ -617,11 +617,11 @@ namespace Ixtador.Framework.Shapes
                             {
                                 index = ~index;
                                 first = (IxtadorEllipticalArc)arc.Clone();
-                                first.SetStartAngle(angles[0]);
-                                first.SetArcAngle(angles[index - 1] - first.StartAngle());
+                                first.StartAngle = angles[0];
+                                first.SweepAngle = angles[index - 1] - first.StartAngle;
                                 second = (IxtadorEllipticalArc)arc.Clone();
-                                second.SetStartAngle(angles[index]);
-                                second.SetArcAngle(angles[angles.Count - 1] - second.StartAngle());
+                                second.StartAngle = angles[index];
+                                second.SweepAngle = angles[angles.Count - 1] - second.StartAngle;
                                 found = true;
                                 pending = false;
                             }
@@ -646,7 +646,7 @@ namespace Ixtador.Framework.Shapes
         {
             bool found = false;
             bool pending = true;
-            float num = Angle.Reduce(pointAngle);
+            float num = MathUtil.GetAngleInZeroTo2PI(pointAngle);
             while (num > angles[0])
             {
                 num -= 6.2831855f;
@@ -672,8 +672,8 @@ namespace Ixtador.Framework.Shapes
                     else if (num <= angles[0] && num > angles[2] & pending)
                     {
                         first = (IxtadorEllipticalArc)arc.Clone();
-                        first.SetStartAngle(angles[2]);
-                        first.SetArcAngle(angles[angles.Count - 1] - first.StartAngle());
+                        first.StartAngle = angles[2];
+                        first.SweepAngle = angles[angles.Count - 1] - first.StartAngle;
                         second = null;
                         found = true;
                         pending = false;
@@ -701,8 +701,8 @@ namespace Ixtador.Framework.Shapes
                     else if (num >= angles[angles.Count - 1] && num < angles[angles.Count - 3])
                     {
                         first = (IxtadorEllipticalArc)arc.Clone();
-                        first.SetStartAngle(angles[0]);
-                        first.SetArcAngle(angles[angles.Count - 3] - first.StartAngle());
+                        first.StartAngle = angles[0];
+                        first.SweepAngle = angles[angles.Count - 3] - first.StartAngle;
                         found = true;
                         pending = false;
                         second = null;
@@ -716,8 +716,8 @@ namespace Ixtador.Framework.Shapes
                 if (num <= angles[0] && num > angles[1] & pending)
                 {
                     first = (IxtadorEllipticalArc)arc.Clone();
-                    first.SetStartAngle(angles[1]);
-                    first.SetArcAngle(angles[angles.Count - 1] - first.StartAngle());
+                    first.StartAngle = angles[1];
+                    first.SweepAngle = angles[angles.Count - 1] - first.StartAngle;
                     second = null;
                     found = true;
                     pending = false;
@@ -725,8 +725,8 @@ namespace Ixtador.Framework.Shapes
                 if (num >= angles[angles.Count - 1] && num < angles[angles.Count - 2] & pending)
                 {
                     first = (IxtadorEllipticalArc)arc.Clone();
-                    first.SetStartAngle(angles[0]);
-                    first.SetArcAngle(angles[angles.Count - 2] - first.StartAngle());
+                    first.StartAngle = angles[0];
+                    first.SweepAngle = angles[angles.Count - 2] - first.StartAngle;
                     second = null;
                     found = true;
                     pending = false;
@@ -744,11 +744,11 @@ namespace Ixtador.Framework.Shapes
                             {
                                 index = ~index;
                                 first = (IxtadorEllipticalArc)arc.Clone();
-                                first.SetStartAngle(angles[0]);
-                                first.SetArcAngle(angles[index - 1] - first.StartAngle());
+                                first.StartAngle = angles[0];
+                                first.SweepAngle = angles[index - 1] - first.StartAngle;
                                 second = (IxtadorEllipticalArc)arc.Clone();
-                                second.SetStartAngle(angles[index]);
-                                second.SetArcAngle(angles[angles.Count - 1] - second.StartAngle());
+                                second.StartAngle = angles[index];
+                                second.SweepAngle = angles[angles.Count - 1] - second.StartAngle;
                                 found = true;
                                 pending = false;
                             }
@@ -777,16 +777,16 @@ namespace Ixtador.Framework.Shapes
             float start = 0f;
             float end = 0f;
             bool found = false;
-            start = Angle.Reduce(arc.StartAngle());
+            start = MathUtil.GetAngleInZeroTo2PI(arc.StartAngle);
             // The end is built from the reduced start so that both stay in one continuous angle
             // range. For example, a reduced start of 5.5 and an arc angle of 1.5 give an end of
             // 7.0. The end is not reduced back past 2π, so the sorted list stays monotonic along
             // the arc.
-            end = start + arc.ArcAngle();
+            end = start + arc.SweepAngle;
             List<float> list = new List<float>();
             // These loops make end - start take the sign of the sweep. The list's order then
             // follows the direction of travel along the arc.
-            if (arc.ArcAngle() > 0f)
+            if (arc.SweepAngle > 0f)
             {
                 while (end < start)
                 {
@@ -812,18 +812,18 @@ namespace Ixtador.Framework.Shapes
             int index = 0;
             while (index < shapes.Count)
             {
-                switch (shapes[index].GetShapeType())
+                switch (shapes[index].ShapeType)
                 {
                     case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)shapes[index];
-                        if (ixtadorEllipticalArc.ArcAngle() != 0f)
+                        if (ixtadorEllipticalArc.SweepAngle != 0f)
                         {
                             AddIntersections(arc, ixtadorEllipticalArc, list);
                         }
                         break;
                     case IxtadorShapeType.Line:
                         IxtadorLine ixtadorLine = (IxtadorLine)shapes[index];
-                        if (!ixtadorLine.GetStart().Equals(ixtadorLine.GetEnd()))
+                        if (!ixtadorLine.StartPoint.Equals(ixtadorLine.EndPoint))
                         {
                             AddIntersections(arc, ixtadorLine, list);
                         }
@@ -846,16 +846,16 @@ namespace Ixtador.Framework.Shapes
             // Sorting comes only after every intersection is added. Until this point AddAngle
             // relies on indices 0 and 1 being the start and end.
             list.Sort();
-            IxtadorPoint localPoint = new IxtadorPoint(point.GetX(), point.GetY());
+            IxtadorPoint localPoint = new IxtadorPoint(point.X, point.Y);
             // The point is moved into the arc's unrotated frame, centred at the origin. It must
             // then be measured there with the same radii the intersection angles were computed
             // against.
-            localPoint.Rotate(-arc.ArcRotation(), arc.GetCenter());
-            localPoint.Translate(-arc.GetCenter().GetX(), -arc.GetCenter().GetY());
-            radiusX = arc.SinArcRotation();
-            radiusY = arc.RadiiRatio() * arc.SinArcRotation();
+            localPoint.Rotate(-arc.AxisAngle, arc.CenterPoint);
+            localPoint.Move(-arc.CenterPoint.X, -arc.CenterPoint.Y);
+            radiusX = arc.MajorLength;
+            radiusY = arc.RatioMinorMajor * arc.MajorLength;
             pointAngle = localPoint.GetEllipticAngle(radiusX, radiusY);
-            if (arc.ArcAngle() >= 0f)
+            if (arc.SweepAngle >= 0f)
             {
                 found = SplitForward(arc, list, (float)pointAngle, out firstArc, out secondArc);
             }
