@@ -340,7 +340,7 @@ namespace Ixtador.Forms
 			int num = path.Closed ? ixtadorSubpaths.Count : (ixtadorSubpaths.Count - 1);
 			for (int i = 0; i <= num; i++)
 			{
-				IxtadorShape ixtadorShapeByIndex = i < ixtadorSubpaths.Count ? path.GetSubpath(i) : new IxtadorLine { StartPoint = ixtadorSubpaths[ixtadorSubpaths.Count - 1].SubpathEndPoint, EndPoint = path.StartPoint };
+				IxtadorShape ixtadorShapeByIndex = PathUtil.FindSubShapeOfPath(path, i);
 				if (ixtadorShapeByIndex.ShapeType == IxtadorShapeType.EllipticalArc)
 				{
 					IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)ixtadorShapeByIndex;

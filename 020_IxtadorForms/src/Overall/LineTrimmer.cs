@@ -375,7 +375,7 @@ internal sealed class LineTrimmer
 		int last = (path.IsClosed ? subpaths.Count : (subpaths.Count - 1));
 		for (int i = 0; i <= last; i++)
 		{
-			IxtadorShape segment = i < subpaths.Count ? path.GetSubpath(i) : new IxtadorLine { StartPoint = subpaths[subpaths.Count - 1].SubpathEndPoint, EndPoint = path.StartPoint };
+			IxtadorShape segment = PathUtil.FindSubShapeOfPath(path, i);
 			switch (segment.ShapeType)
 			{
 			case IxtadorShapeType.Line:

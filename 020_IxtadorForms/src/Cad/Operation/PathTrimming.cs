@@ -337,9 +337,9 @@ namespace Ixtador.Forms.Cad.Operation
         static bool IsOnStartPoint(PathParameter pathParameter, IxtadorPath pathIntersectionOfSelection, bool negativePointGreaterThanZero, bool firstPointIsIntersection)
         {
             bool result = false;
-            if (pathParameter.Subpath == SubpathType.Arc)
+            if (pathParameter.SubpathType == SubpathType.EllipticalArc)
             {
-                IxtadorShape shape = pathIntersectionOfSelection.GetShape(pathParameter.Path);
+                IxtadorShape shape = PathUtil.FindSubShapeOfPath(pathIntersectionOfSelection, pathParameter.Path);
                 if (shape is IxtadorEllipticalArc arc)
                 {
                     if (negativePointGreaterThanZero)
@@ -446,7 +446,7 @@ namespace Ixtador.Forms.Cad.Operation
         private static List<Subpath> CycloidSubpath(PathParameter pathParameter, int idx, IxtadorPath original, ref IxtadorPoint thirdPointOnSubpath1, bool needLeftMove)
         {
             List<Subpath> subpaths = new List<Subpath>();
-            IxtadorShape shape = original.GetShape(idx);
+            IxtadorShape shape = PathUtil.FindSubShapeOfPath(original, idx);
 
             switch (shape.ShapeType)
             {
@@ -538,7 +538,7 @@ namespace Ixtador.Forms.Cad.Operation
                     }
                     break;
 
-                case IxtadorShapeType.Arc:
+                case IxtadorShapeType.EllipticalArc:
                     IxtadorEllipticalArc faultArc = (IxtadorEllipticalArc)shape;
 
                     float cutAngle = (float)pathParameter.Value;
@@ -587,15 +587,15 @@ namespace Ixtador.Forms.Cad.Operation
                     // then supplies a start point.
                     if ((actualSweepAngle > -IxtadorMath.TwoPI) && (actualSweepAngle < IxtadorMath.TwoPI) && (actualSweepAngle != 0))
                     {
-                        EllipticalArcSubpath newCutSubpath = new EllipticalArcSubpath(actualStartAngle, actualSweepAngle, faultArc.RadiusX, faultArc.RadiusY, faultArc.Rotation, faultArc.Transformation);
+                        EllipticalArcSubpath newCutSubpath = new EllipticalArcSubpath(actualStartAngle, actualSweepAngle, faultArc.CenterPoint, faultArc.AxisAngle, faultArc.MajorLength, faultArc.RatioMinorMajor);
                         subpaths.Add(newCutSubpath);
 
-                        IxtadorPoint endPoint = EllipticalArcFacility.ComputeEndPoint(actualStartAngle, faultArc.RadiusY, faultArc.Rotation, faultArc.Rotation * faultArc.Transformation, faultArc.RadiusX);
+                        IxtadorPoint endPoint = new IxtadorPoint(actualStartAngle, faultArc.AxisAngle, faultArc.MajorLength, faultArc.MajorLength * faultArc.RatioMinorMajor, faultArc.CenterPoint);
                         thirdPointOnSubpath1.Allocate(endPoint);
                     }
                     break;
 
-                case IxtadorShapeType.Bezier:
+                case IxtadorShapeType.BezierPath:
                     IList<IxtadorPoint> points = ((IxtadorBezierPath)shape).Points;
 
                     float location = (float)pathParameter.Value;
@@ -620,7 +620,7 @@ namespace Ixtador.Forms.Cad.Operation
             // idx, so a later start point is never left stale.
             if (subpaths.Count == 0)
             {
-                thirdPointOnSubpath1.Allocate(original.GetPoint(idx));
+                thirdPointOnSubpath1.Allocate(idx == 0 ? original.StartPoint : original.Subpaths[idx - 1].SubpathEndPoint);
             }
             return subpaths;
         }
@@ -725,12 +725,12 @@ namespace Ixtador.Forms.Cad.Operation
 
             // When startSubpath equals the boundary count, the index passed to the intersection
             // routine follows the current subpath; otherwise it stays -1.
-            bool searchStart = startSubpath == boundary.Count;
+            bool searchStart = startSubpath == boundary.Id;
             int i = -1;
 
             for (int si = 0; si <= lastIndex; si++)
             {
-                IxtadorShape trimSub = trimPath.GetShape(si);
+                IxtadorShape trimSub = PathUtil.FindSubShapeOfPath(trimPath, si);
                 if (searchStart)
                     i = si;
 
@@ -751,7 +751,7 @@ namespace Ixtador.Forms.Cad.Operation
                             pathIntersection.Add(new PathParameter(SubpathType.Polyline, si, 0, params1[k]));
                         break;
 
-                    case IxtadorShapeType.Arc:
+                    case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)trimSub;
                         List<float> parameters = new List<float>();
                         float startAngle = arc.StartAngle;
@@ -763,25 +763,25 @@ namespace Ixtador.Forms.Cad.Operation
 
                         bool isPositive = arc.SweepAngle > 0;
                         for (int k = 0; k < parameters.Count; k++)
-                            pathIntersection.Add(new PathParameter(SubpathType.Arc, si, 0, parameters[k], isPositive));
+                            pathIntersection.Add(new PathParameter(SubpathType.EllipticalArc, si, 0, parameters[k], isPositive));
                         break;
 
                     case IxtadorShapeType.Polyline:
                         IxtadorPolyline polyline = (IxtadorPolyline)trimSub;
                         List<PolylineParameter> ppParams = new List<PolylineParameter>();
-                        TrimShape.IntersectTwoShapes(polyline, trimPath.Count, boundary, i, ppParams);
+                        TrimShape.IntersectTwoShapes(polyline, trimPath.Id, boundary, i, ppParams);
 
                         for (int k = 0; k < ppParams.Count; k++)
                             pathIntersection.Add(new PathParameter(SubpathType.Polyline, si, ppParams[k].Index, ppParams[k].Location));
                         break;
 
-                    case IxtadorShapeType.Bezier:
+                    case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath bezier = (IxtadorBezierPath)trimSub;
                         List<BezierParameter> bezierParams = new List<BezierParameter>();
                         TrimShape.IntersectTwoShapes(bezier, boundary, i, bezierParams);
 
                         for (int k = 0; k < bezierParams.Count; k++)
-                            pathIntersection.Add(new PathParameter(SubpathType.Bezier, si, bezierParams[k].Segment, bezierParams[k].Location));
+                            pathIntersection.Add(new PathParameter(SubpathType.BezierPath, si, bezierParams[k].Segment, bezierParams[k].Location));
                         break;
                     default:
                         continue;
@@ -803,7 +803,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             for (int i = 0; i <= lastIndex; i++) // 자를 대상 ( 최외곽 Path ) 의 SubPath 별로 ( Subpath 가 하나인 경우에도 Path 로서 취급 )
             {
-                IxtadorShape trimSub = trimPath.GetShape(i);
+                IxtadorShape trimSub = PathUtil.FindSubShapeOfPath(trimPath, i);
                 switch (trimSub.ShapeType)
                 {
                     case IxtadorShapeType.Line:
@@ -816,7 +816,7 @@ namespace Ixtador.Forms.Cad.Operation
                         for (int k = 0; k < params1.Count; k++)
                             pathIntersection.Add(new PathParameter(SubpathType.Polyline, i, 0, params1[k]));
                         break;
-                    case IxtadorShapeType.Arc:
+                    case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)trimSub;
                         List<float> parameters = new List<float>();
                         float startAngle = arc.StartAngle;
@@ -837,7 +837,7 @@ namespace Ixtador.Forms.Cad.Operation
                         for (int k = 0; k < polylineParameters.Count; k++)
                             pathIntersection.Add(new PathParameter(SubpathType.Polyline, i, polylineParameters[k].Index, polylineParameters[k].Location));
                         break;
-                    case IxtadorShapeType.Bezier:
+                    case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath bezier = (IxtadorBezierPath)trimSub;
                         List<BezierParameter> bezierParams = new List<BezierParameter>();
                         TrimShape.IntersectTwoShapes(bezier, boundary, bezierParams);
@@ -864,7 +864,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             for (int i = 0; i <= lastIndex; i++) // 자를 대상 ( 최외곽 Path ) 의 SubPath 별로 ( Subpath 가 하나인 경우에도 Path 로서 취급 )
             {
-                IxtadorShape trimSub = trimPath.GetShape(i);
+                IxtadorShape trimSub = PathUtil.FindSubShapeOfPath(trimPath, i);
                 switch (trimSub.ShapeType)
                 {
                     case IxtadorShapeType.Line:
@@ -877,7 +877,7 @@ namespace Ixtador.Forms.Cad.Operation
                         for (int k = 0; k < params1.Count; k++)
                             main.Add(new PathParameter(SubpathType.Polyline, i, 0, params1[k]));
                         break;
-                    case IxtadorShapeType.Arc:
+                    case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)trimSub;
                         List<float> parameters = new List<float>();
                         float startAngle = arc.StartAngle;
@@ -888,23 +888,23 @@ namespace Ixtador.Forms.Cad.Operation
 
                         bool isPositive = arc.SweepAngle > 0;
                         for (int k = 0; k < parameters.Count; k++)
-                            main.Add(new PathParameter(SubpathType.Arc, i, 0, parameters[k], isPositive));
+                            main.Add(new PathParameter(SubpathType.EllipticalArc, i, 0, parameters[k], isPositive));
                         break;
                     case IxtadorShapeType.Polyline:
                         IxtadorPolyline polyline = (IxtadorPolyline)trimSub;
                         List<PolylineParameter> ppParams = new List<PolylineParameter>();
-                        TrimShape.IntersectTwoShapes(polyline, polyline.Count, boundary, ppParams);
+                        TrimShape.IntersectTwoShapes(polyline, polyline.Id, boundary, ppParams);
 
                         for (int k = 0; k < ppParams.Count; k++)
                             main.Add(new PathParameter(SubpathType.Polyline, i, ppParams[k].Index, ppParams[k].Location));
                         break;
-                    case IxtadorShapeType.Bezier:
+                    case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath bezier = (IxtadorBezierPath)trimSub;
                         List<BezierParameter> bezierParams = new List<BezierParameter>();
                         TrimShape.IntersectTwoShapes(bezier, boundary, bezierParams);
 
                         for (int k = 0; k < bezierParams.Count; k++)
-                            main.Add(new PathParameter(SubpathType.Bezier, i, bezierParams[k].Segment, bezierParams[k].Location));
+                            main.Add(new PathParameter(SubpathType.BezierPath, i, bezierParams[k].Segment, bezierParams[k].Location));
                         break;
                     default:
                         continue;
@@ -925,7 +925,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             for (int i = 0; i <= lastIndex; i++) // 자를 대상 ( 최외곽 Path ) 의 SubPath 별로 ( Subpath 가 하나인 경우에도 Path 로서 취급 )
             {
-                IxtadorShape trimSub = trimPath.GetShape(i);
+                IxtadorShape trimSub = PathUtil.FindSubShapeOfPath(trimPath, i);
                 switch (trimSub.ShapeType)
                 {
                     case IxtadorShapeType.Line:
@@ -938,7 +938,7 @@ namespace Ixtador.Forms.Cad.Operation
                         for (int k = 0; k < params1.Count; k++)
                             pathParameters.Add(new PathParameter(SubpathType.Polyline, i, 0, params1[k]));
                         break;
-                    case IxtadorShapeType.Arc:
+                    case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)trimSub;
 
                         float startAngle = arc.StartAngle;
@@ -951,7 +951,7 @@ namespace Ixtador.Forms.Cad.Operation
 
                         bool isPositive = arc.SweepAngle > 0;
                         for (int k = 0; k < parameters.Count; k++)
-                            pathParameters.Add(new PathParameter(SubpathType.Arc, i, 0, parameters[k], isPositive));
+                            pathParameters.Add(new PathParameter(SubpathType.EllipticalArc, i, 0, parameters[k], isPositive));
                         break;
                     case IxtadorShapeType.Polyline:
                         IxtadorPolyline polyline = (IxtadorPolyline)trimSub;
@@ -962,14 +962,14 @@ namespace Ixtador.Forms.Cad.Operation
                         for (int k = 0; k < polylineParameters.Count; k++)
                             pathParameters.Add(new PathParameter(SubpathType.Polyline, i, polylineParameters[k].Index, polylineParameters[k].Location));
                         break;
-                    case IxtadorShapeType.Bezier:
+                    case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath bezier = (IxtadorBezierPath)trimSub;
                         List<BezierParameter> bezierParams = new List<BezierParameter>();
 
                         TrimShape.IntersectTwoShapes(bezier, boundary, bezierParams);
 
                         for (int k = 0; k < bezierParams.Count; k++)
-                            pathParameters.Add(new PathParameter(SubpathType.Bezier, i, bezierParams[k].Segment, bezierParams[k].Location));
+                            pathParameters.Add(new PathParameter(SubpathType.BezierPath, i, bezierParams[k].Segment, bezierParams[k].Location));
                         break;
                     default:
                         continue;
@@ -990,7 +990,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             for (int i = 0; i <= lastIndex; i++) // 자를 대상 ( 최외곽 Path ) 의 SubPath 별로 ( Subpath 가 하나인 경우에도 Path 로서 취급 )
             {
-                IxtadorShape trimSub = trimPath.GetShape(i);
+                IxtadorShape trimSub = PathUtil.FindSubShapeOfPath(trimPath, i);
                 switch (trimSub.ShapeType)
                 {
                     case IxtadorShapeType.Line:
@@ -1003,7 +1003,7 @@ namespace Ixtador.Forms.Cad.Operation
                         for (int k = 0; k < params1.Count; k++)
                             pathParameters.Add(new PathParameter(SubpathType.Polyline, i, 0, params1[k]));
                         break;
-                    case IxtadorShapeType.Arc:
+                    case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc arc = (IxtadorEllipticalArc)trimSub;
 
                         float startAngle = arc.StartAngle;
@@ -1016,7 +1016,7 @@ namespace Ixtador.Forms.Cad.Operation
 
                         bool isPositive = arc.SweepAngle > 0;
                         for (int k = 0; k < parameters.Count; k++)
-                            pathParameters.Add(new PathParameter(SubpathType.Arc, i, 0, parameters[k], isPositive));
+                            pathParameters.Add(new PathParameter(SubpathType.EllipticalArc, i, 0, parameters[k], isPositive));
                         break;
                     case IxtadorShapeType.Polyline:
                         IxtadorPolyline polyline = (IxtadorPolyline)trimSub;
@@ -1027,14 +1027,14 @@ namespace Ixtador.Forms.Cad.Operation
                         for (int k = 0; k < polylineParameters.Count; k++)
                             pathParameters.Add(new PathParameter(SubpathType.Polyline, i, polylineParameters[k].Index, polylineParameters[k].Location));
                         break;
-                    case IxtadorShapeType.Bezier:
+                    case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath bezier = (IxtadorBezierPath)trimSub;
                         List<BezierParameter> bezierParams = new List<BezierParameter>();
 
                         TrimShape.IntersectTwoShapes(bezier, boundary, bezierParams);
 
                         for (int k = 0; k < bezierParams.Count; k++)
-                            pathParameters.Add(new PathParameter(SubpathType.Bezier, i, bezierParams[k].Segment, bezierParams[k].Location));
+                            pathParameters.Add(new PathParameter(SubpathType.BezierPath, i, bezierParams[k].Segment, bezierParams[k].Location));
                         break;
                     default:
                         continue;
@@ -1055,13 +1055,13 @@ namespace Ixtador.Forms.Cad.Operation
             PathParameter last = new PathParameter();
 
             int index = 0;
-            IxtadorShape shape = trimPath.GetShape(index);
+            IxtadorShape shape = PathUtil.FindSubShapeOfPath(trimPath, index);
             switch (shape.ShapeType)
             {
                 case IxtadorShapeType.Line:
                     first.Set(SubpathType.Polyline, index, 0, 0);
                     break;
-                case IxtadorShapeType.Arc:
+                case IxtadorShapeType.EllipticalArc:
 
                     IxtadorEllipticalArc faultyArc = (IxtadorEllipticalArc)shape;
                     float startAngle = IxtadorMath.NormalizeAngle(faultyArc.StartAngle);
@@ -1069,13 +1069,13 @@ namespace Ixtador.Forms.Cad.Operation
 
                     // An arc start is stored as a normalized angle so it compares on the same
                     // scale as arc crossing values.
-                    first.Set(SubpathType.Arc, index, 0, startAngle, isPositive);
+                    first.Set(SubpathType.EllipticalArc, index, 0, startAngle, isPositive);
                     break;
                 case IxtadorShapeType.Polyline:
                     first.Set(SubpathType.Polyline, index, 0, 0);
                     break;
-                case IxtadorShapeType.Bezier:
-                    first.Set(SubpathType.Bezier, index, 0, 0);
+                case IxtadorShapeType.BezierPath:
+                    first.Set(SubpathType.BezierPath, index, 0, 0);
                     break;
                 default:
                     break;
@@ -1083,14 +1083,14 @@ namespace Ixtador.Forms.Cad.Operation
             // The last shape index matches the one used by the intersection loops, which includes
             // the closing shape on closed paths.
             index = trimPath.IsClosed ? trimPath.Subpaths.Count : trimPath.Subpaths.Count - 1;
-            shape = trimPath.GetShape(index);
+            shape = PathUtil.FindSubShapeOfPath(trimPath, index);
 
             switch (shape.ShapeType)
             {
                 case IxtadorShapeType.Line:
                     last.Set(SubpathType.Polyline, index, 0, 1);
                     break;
-                case IxtadorShapeType.Arc:
+                case IxtadorShapeType.EllipticalArc:
                     IxtadorEllipticalArc arc = (IxtadorEllipticalArc)shape;
                     float startAngle = IxtadorMath.NormalizeAngle(arc.StartAngle);
                     float endAngle = startAngle + arc.SweepAngle;
@@ -1106,7 +1106,7 @@ namespace Ixtador.Forms.Cad.Operation
                     // every crossing on that shape.
                     last.Set(SubpathType.Polyline, index, polyline.Points.Count - 1, 1);
                     break;
-                case IxtadorShapeType.Bezier:
+                case IxtadorShapeType.BezierPath:
                     IxtadorBezierPath bezier = (IxtadorBezierPath)shape;
                     // With three points per cubic segment after the first point, Count / 3 - 1 is
                     // the last segment; for example, 7 points give segment 1.
@@ -1156,7 +1156,7 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 switch (boundaryList[idx1].ShapeType)
                 {
-                    case IxtadorShapeType.Arc:
+                    case IxtadorShapeType.EllipticalArc:
                         IxtadorEllipticalArc boundaryShapeAsIxtadorEAF_01 = (IxtadorEllipticalArc)boundaryList[idx1];
                         // Arcs with no sweep and zero-length lines add no crossings.
                         if (boundaryShapeAsIxtadorEAF_01.SweepAngle != 0)
@@ -1176,7 +1176,7 @@ namespace Ixtador.Forms.Cad.Operation
                         IxtadorPolyline boundaryShapeAsIxtadorPolyline_01 = (IxtadorPolyline)boundaryList[idx1];
                         ComputePathIntersection(trimPath, boundaryShapeAsIxtadorPolyline_01, pathIntersection);
                         break;
-                    case IxtadorShapeType.Bezier:
+                    case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath boundaryShapeAsIxtadorBezierPath_01 = (IxtadorBezierPath)boundaryList[idx1];
                         ComputePathIntersection(trimPath, boundaryShapeAsIxtadorBezierPath_01, pathIntersection);
                         break;
@@ -1184,7 +1184,7 @@ namespace Ixtador.Forms.Cad.Operation
                         IxtadorPath boundaryShapeAsIxtadorPath_01 = (IxtadorPath)boundaryList[idx1];
                         // Path boundaries are intersected against the original rather than the
                         // copy, passing its count as the start index.
-                        ComputePathIntersection(trimPathOriginal, trimPathOriginal.Count, boundaryShapeAsIxtadorPath_01, pathIntersection);
+                        ComputePathIntersection(trimPathOriginal, trimPathOriginal.Id, boundaryShapeAsIxtadorPath_01, pathIntersection);
                         break;
                 }
                 idx1++;
@@ -1198,7 +1198,7 @@ namespace Ixtador.Forms.Cad.Operation
             //나온 교차점들에 대하여 계산
             if (subpaths.Count > 0)
             {
-                PathParameter culledPath = TrimShape.PickPath(clickPoint, trimPathOriginal);
+                PathParameter culledPath = PathUtil.FindParameterOfPointOnPath(clickPoint, trimPathOriginal);
 
                 // The trim works on the clone while the click is picked on the original, so the
                 // original shape stays untouched whatever the result; the caller decides from the

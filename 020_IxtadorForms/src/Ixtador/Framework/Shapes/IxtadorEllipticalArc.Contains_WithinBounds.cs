@@ -330,7 +330,7 @@ namespace Ixtador.Framework.Shapes
             // open one.
             for (int last = (other.Closed ? subpaths.Count : subpaths.Count - 1), index = 0; index <= last; index++)
             {
-                IxtadorShape ixtadorShape = index < subpaths.Count ? other.GetSubpath(index) : new IxtadorLine { StartPoint = subpaths[subpaths.Count - 1].SubpathEndPoint, EndPoint = other.StartPoint };
+                IxtadorShape ixtadorShape = PathUtil.FindSubShapeOfPath(other, index);
                 switch (ixtadorShape.ShapeType)
                 {
                     case IxtadorShapeType.EllipticalArc:

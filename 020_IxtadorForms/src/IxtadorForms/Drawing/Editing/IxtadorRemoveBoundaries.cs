@@ -440,7 +440,7 @@ namespace IxtadorForms.Drawing.Editing
             // For a closed path the loop also visits one index past the last subpath.
             var rang = pShape.Closed ? subPaths.Count : subPaths.Count - 1;
             for(var subPathItr = 0; subPathItr <= rang; ++subPathItr) {
-                var pathItr = subPathItr < subPaths.Count ? pShape.GetSubpath(subPathItr) : new IxtadorLine { StartPoint = subPaths[subPaths.Count - 1].SubpathEndPoint, EndPoint = pShape.StartPoint };
+                var pathItr = PathUtil.FindSubShapeOfPath(pShape, subPathItr);
 
                 switch(pathItr.ShapeType) {
 

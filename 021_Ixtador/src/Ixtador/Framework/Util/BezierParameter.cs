@@ -55,6 +55,7 @@ namespace Ixtador.Framework.Util
         public double BezierSegmentParameter { get { return U; } set { U = value; } }
         public int PointIndex { get { return Segment; } set { Segment = value; } }
         public double Proportion { get { return U; } set { U = value; } }
+        public double Location { get { return U; } set { U = value; } }
         #endregion
 
         #region Methods

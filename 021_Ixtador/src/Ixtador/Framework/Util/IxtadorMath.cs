@@ -11,6 +11,7 @@ namespace Ixtador.Framework.Util
     {
         public const float PI = (float)Math.PI;
         public const float TWO_PI = (float)(2 * Math.PI);
+        public const float TwoPI = TWO_PI;
         public const float PI_OVER_TWO = (float)(Math.PI / 2);
         /// <summary>
         /// Relative error allowed in float calculations.

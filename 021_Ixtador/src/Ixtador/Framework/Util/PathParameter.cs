@@ -88,6 +88,10 @@ namespace Ixtador.Framework.Util
 		/// </summary>
 		public int PointIndex { get { return SubpathIndex; } set { SubpathIndex = value; } }
 
+		public int Path { get { return SubpathIndex; } set { SubpathIndex = value; } }
+
+		public void Set(SubpathType subpathType, int subpathIndex, int segmentIndex, double parameter, bool positiveSweep = false) { this = new PathParameter(subpathType, subpathIndex, segmentIndex, parameter, positiveSweep); }
+
 		/// <summary>
 		/// Whether the elliptical arc the parameter lies on sweeps counterclockwise.
 		/// </summary>

@@ -46,6 +46,7 @@ namespace Ixtador.Framework.Util
 		public double Parameter { get { return T; } set { T = value; } }
 		public int PointIndex { get { return Segment; } set { Segment = value; } }
 		public double Proportion { get { return T; } set { T = value; } }
+		public double Location { get { return T; } set { T = value; } }
 
 		/// <summary>
 		/// String representation of the parameter
