@@ -43,7 +43,7 @@ namespace Ixtador.Forms.Cad.Operation
 
 		private static void BezierPathPolylineIntersection(IxtadorBezierPath bezier, IxtadorPolyline polyline, List<PolylineParameter> polylineParameterList)
 		{
-			List<IxtadorPoint> polylinePointList = NonSpaceAlgorithm.GetPolylinePointList(polyline);
+			List<IxtadorPoint> polylinePointList = polyline.Points;
 
 			IList<IxtadorPoint> bezierPointList = bezier.Points;
 
@@ -82,11 +82,11 @@ namespace Ixtador.Forms.Cad.Operation
 
             // Rotates by the negative angle and moves the base point to the origin, so the ellipse
             // is axis-aligned around the origin for the root search.
-            currentBezierPath.Rotate(-ellipticalArc.RotateAngle, ellipticalArc.RotateBasePoint);
-            center.Rotate(-ellipticalArc.RotateAngle, ellipticalArc.RotateBasePoint);
+            currentBezierPath.Rotate(-ellipticalArc.AxisAngle, ellipticalArc.CenterPoint);
+            center.Rotate(-ellipticalArc.AxisAngle, ellipticalArc.CenterPoint);
 
-            currentBezierPath.Move(-ellipticalArc.RotateBasePoint.X, -ellipticalArc.RotateBasePoint.Y);
-            center.Move(-ellipticalArc.RotateBasePoint.X, -ellipticalArc.RotateBasePoint.Y);
+            currentBezierPath.Move(-ellipticalArc.CenterPoint.X, -ellipticalArc.CenterPoint.Y);
+            center.Move(-ellipticalArc.CenterPoint.X, -ellipticalArc.CenterPoint.Y);
 
 			IList<IxtadorPoint> pointList = currentBezierPath.Points;
 
@@ -106,13 +106,13 @@ namespace Ixtador.Forms.Cad.Operation
 
 		private static void BezierEllipseIntersection(IxtadorPoint P0, IxtadorPoint P1, IxtadorPoint P2, IxtadorPoint P3, int cubicNumber, int cubicCount, IxtadorEllipticalArc ellipticalArc, List<PolylineParameter> polylineParameterList)
         {
-			float axis = ellipticalArc.AxisRatio;
-			float b = ellipticalArc.MinorAxis * axis;
+			float axis = ellipticalArc.MajorLength;
+			float b = ellipticalArc.RatioMinorMajor * axis;
             float rad = 0.000001F;
 
 			List<float> tList = new List<float>();
 
-			BezierPathExtension.GetDerivateRootList(P0, P1, P2, P3, ellipticalArc, tList);
+			BezierUtil.FindBezierArcIntersection(P0, P1, P2, P3, ellipticalArc, tList);
 
 			for (int i = 0; i < tList.Count; ++i)
             {
@@ -130,7 +130,7 @@ namespace Ixtador.Forms.Cad.Operation
                 // The angle is taken in the ellipse's parameter space, with x scaled by the axis
                 // ratio and y by the minor axis times the ratio. The point is kept only when it
                 // lies on the arc's angular span.
-                if (BezierPathExtension.IsAngleInArc((float)Math.Atan2(ey * b, ex * axis), ellipticalArc.StartAngle, ellipticalArc.Area, rad))
+                if (MathUtil.AngleOnOrInsideRange((float)Math.Atan2(ey * b, ex * axis), ellipticalArc.StartAngle, ellipticalArc.SweepAngle, rad))
 					AddPolylinePointParameter(polylineParameterList, t, cubicNumber, cubicCount);
             }
         }
@@ -238,16 +238,16 @@ namespace Ixtador.Forms.Cad.Operation
 			if (c8 == 0 && c7 == 0 && c6 == 0 && c5 == 0 && c4 == 0 && c3 == 0 && c2 == 0 && c1 == 0 && c0 == 0)
 				return;
 
-			ComplexNumber[] roots = PolynomialSolver.Solve(coefficients);
+			ComplexNumber[] roots = MathUtil.FindRoot(coefficients);
 
 			for (int i = 0; i < roots.Length; i++)
 			{
 				// Only roots that are exactly real are kept; a root with any imaginary part is
 				// skipped.
-				if (roots[i].Imaginary != 0)
+				if (roots[i].ImaginaryNumber != 0)
 					continue;
 
-				float position = (float)roots[i].Real;
+				float position = (float)roots[i].RealNumber;
 				float value = r * position * position * position + s * position * position + t * position + w;
 				// Solves the quadratic for the second curve's parameter at this t. The crossing
 				// counts when either root lies in [0, 1] within the tolerance.
@@ -274,7 +274,7 @@ namespace Ixtador.Forms.Cad.Operation
 
 			for (int i = 0; i <= lastIndex; i++)
 			{
-				IxtadorShape shape = path.GetSubpathShape(i);
+				IxtadorShape shape = PathUtil.FindSubShapeOfPath(path, i);
 
 				switch (shape.Type)
 				{
@@ -282,7 +282,7 @@ namespace Ixtador.Forms.Cad.Operation
 						var ellipseBoundary = (IxtadorEllipticalArc)shape;
 						// Degenerate boundaries are skipped, either an arc with zero span or a
 						// line with coincident ends.
-						if (ellipseBoundary.Area == 0)
+						if (ellipseBoundary.SweepAngle == 0)
 							continue;
 
 						BezierPathEllipseIntersection(bezier, ellipseBoundary, polylineParameterList);
@@ -314,7 +314,7 @@ namespace Ixtador.Forms.Cad.Operation
 
 			List<float> tList = new List<float>();
 
-			BezierPathExtension.GetDerivateRootList(lineStartPoint, lineEndPoint, P0, P1, P2, P3, tList);
+			BezierUtil.FindBezierLineIntersection(lineStartPoint, lineEndPoint, P0, P1, P2, P3, tList);
 
 			for (int i = 0; i < tList.Count; ++i)
 			{
@@ -942,7 +942,7 @@ namespace Ixtador.Forms.Cad.Operation
                         List<IxtadorPoint> tmpList = resultPointList.ToList();
                         resultPointList.Clear();
 
-                        IxtadorPoint newPoint = BezierPathExtension.ParameterPoint(
+                        IxtadorPoint newPoint = BezierUtil.FindPointOnABezier(
                             bezierPointList[startCubicNumber * 3],
                             bezierPointList[startCubicNumber * 3 + 1],
                             bezierPointList[startCubicNumber * 3 + 2],
@@ -1243,7 +1243,7 @@ namespace Ixtador.Forms.Cad.Operation
 				{
 					case IxtadorShapeType.EllipticalArc:
 						var ellipseBoundary = (IxtadorEllipticalArc)boundaryList[i];
-						if (ellipseBoundary.Area == 0)
+						if (ellipseBoundary.SweepAngle == 0)
 							continue;
 
 						BezierPathEllipseIntersection(trimBezier, ellipseBoundary, polylineParameterList);

@@ -64,6 +64,8 @@ namespace Ixtador.Framework.Shapes
             get { return _connectionModes; }
         }
 
+        public IList<BezierConnectionMode> BezierModeList { get { return ConnectionModes; } }
+
         public override IxtadorShapeType ShapeType
         {
             get { return IxtadorShapeType.BezierPath; }

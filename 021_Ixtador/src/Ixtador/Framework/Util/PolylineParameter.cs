@@ -47,6 +47,8 @@ namespace Ixtador.Framework.Util
 		public int PointIndex { get { return Segment; } set { Segment = value; } }
 		public double Proportion { get { return T; } set { T = value; } }
 		public double Location { get { return T; } set { T = value; } }
+		public int CubicNumber { get { return Segment; } set { Segment = value; } }
+		public double Position { get { return T; } set { T = value; } }
 
 		/// <summary>
 		/// String representation of the parameter
