@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
+using Ixtador.Framework.DataStructures;
 #endregion using
 
 namespace Ixtador.Forms.Cad
@@ -161,14 +162,14 @@ namespace Ixtador.Forms.Cad
             for (int i = 0; i < parametricList.Count; i++)
             {
                 // Only entries on the same segment as polylineIndex are counted.
-                if (polylineIndex == parametricList[i].PolylineIndex)
+                if (polylineIndex == parametricList[i].Index)
                 {
-                    if (parametricList[i].TParameter == 0.0)
+                    if (parametricList[i].T == 0.0)
                     {
                         countAlmostZero++;
                     }
 
-                    if (parametricList[i].TParameter == 1.0)
+                    if (parametricList[i].T == 1.0)
                     {
                         countAlmostOne++;
                     }
@@ -204,9 +205,9 @@ namespace Ixtador.Forms.Cad
                 if (tIsAlmost0)
                 {
                     PolylineParameter input = new PolylineParameter();
-                    input.TParameter = t;
+                    input.T = t;
 
-                    input.PolylineIndex = polylineIndex;
+                    input.Index = polylineIndex;
                     parametricList.Add(input);
                 }
             }
@@ -217,18 +218,18 @@ namespace Ixtador.Forms.Cad
                 if (tIsAlmost1)
                 {
                     PolylineParameter input = new PolylineParameter();
-                    input.TParameter = t;
+                    input.T = t;
 
-                    input.PolylineIndex = polylineIndex;
+                    input.Index = polylineIndex;
                     parametricList.Add(input);
                 }
             }
             else if (t > 0.0f && t < 1.0f)
             {
                 PolylineParameter input = new PolylineParameter();
-                input.TParameter = t;
+                input.T = t;
 
-                input.PolylineIndex = polylineIndex;
+                input.Index = polylineIndex;
                 parametricList.Add(input);
             }
         }
@@ -249,13 +250,13 @@ namespace Ixtador.Forms.Cad
             int countAlmostZero = 0;
             int countAlmostOne = 0;
 
-            double theta = LinearMath.AdjustAngleTo0To2Pi(t);
+            double theta = MathUtil.GetAngleInZeroTo2PI(t);
 
             // thetaStart is normalized to [0, 2π). thetaEnd is then moved by whole turns until it
             // lies on the sweep side of thetaStart: above it for a positive sweep, and at or below
             // it for a negative one. For example, a start of 5.5 rad with a sweep of 1.0 gives an
             // end of 6.5, which is left as it is because it already lies above the start.
-            float thetaStart = (float)LinearMath.AdjustAngleTo0To2Pi(arc.StartAngle);
+            float thetaStart = (float)MathUtil.GetAngleInZeroTo2PI(arc.StartAngle);
             float thetaEnd = thetaStart + arc.SweepAngle;
 
             // Sweep angle is bigger than 0
@@ -369,14 +370,14 @@ namespace Ixtador.Forms.Cad
 
             for (int i = 0; i < parametricList.Count; i++)
             {
-                if (segmentIndex == parametricList[i].SegmentIndex)
+                if (segmentIndex == parametricList[i].Segment)
                 {
-                    if (parametricList[i].T == 0.0)
+                    if (parametricList[i].U == 0.0)
                     {
                         countAlmostZero++;
                     }
 
-                    if (parametricList[i].T == 1.0)
+                    if (parametricList[i].U == 1.0)
                     {
                         countAlmostOne++;
                     }
@@ -408,8 +409,8 @@ namespace Ixtador.Forms.Cad
             {
                 if (tIsAlmost0)
                 {
-                    temp.T = 0.0;
-                    temp.SegmentIndex = segmentIndex;
+                    temp.U = 0.0;
+                    temp.Segment = segmentIndex;
                     parametricList.Add(temp);
                 }
             }
@@ -417,15 +418,15 @@ namespace Ixtador.Forms.Cad
             {
                 if (tIsAlmost1)
                 {
-                    temp.T = 1.0;
-                    temp.SegmentIndex = segmentIndex;
+                    temp.U = 1.0;
+                    temp.Segment = segmentIndex;
                     parametricList.Add(temp);
                 }
             }
             else if (t > 0 && t < 1)
             {
-                temp.T = t;
-                temp.SegmentIndex = segmentIndex;
+                temp.U = t;
+                temp.Segment = segmentIndex;
                 parametricList.Add(temp);
             }
         }
@@ -445,7 +446,7 @@ namespace Ixtador.Forms.Cad
             // coordinates by dividing the x offset by radiusA and the y offset by radiusB. Its
             // angle is then checked against StartAngle and SweepAngle. The arc is expected to be
             // unrotated already, because the mapping uses no rotation.
-            float radiusA = boundaryArcOriginal.RadiusA;
+            float radiusA = boundaryArcOriginal.MajorLength;
             // radiusB is derived from the ratio. For example, RadiusA = 10 with Ratio = 0.5 gives
             // radiusB = 5.
             float radiusB = boundaryArcOriginal.Ratio * radiusA;
@@ -503,7 +504,7 @@ namespace Ixtador.Forms.Cad
 
             List<float> intersectionCandidates = new List<float>();
 
-            IxtadorMath.FindUvaluesOfIntersePtsOfCubicBezierXXX(
+            BezierUtil.FindBezierLineIntersection(
                 lineStart, lineEnd, p0, p1, p2, p3, intersectionCandidates);
 
             for (int count = 0; count < intersectionCandidates.Count; count++)
@@ -571,13 +572,13 @@ namespace Ixtador.Forms.Cad
             // Stores Bezier parameters where a trim segment meets a boundary arc. The arc must
             // already be centered at the origin and unrotated, because the angle below is read
             // straight from the curve point without any offset.
-            float radiusA = arc.RadiusA;
+            float radiusA = arc.MajorLength;
             float radiusB = arc.Ratio * radiusA;
             float tol = 1.0E-06f;
 
             List<float> intersectionCandidates = new List<float>();
 
-            IxtadorMath.FindUvaluesOfIntersePtsOfCubicBezierAndEllipse(p0, p1, p2, p3, arc, intersectionCandidates);
+            BezierUtil.FindBezierArcIntersection(p0, p1, p2, p3, arc, intersectionCandidates);
 
             for (int count = 0; count < intersectionCandidates.Count; count++)
             {
@@ -633,13 +634,13 @@ namespace Ixtador.Forms.Cad
             // This is the arc-side counterpart of the method above: the trim arc is at the origin
             // and unrotated, and each hit is stored as an angle on the arc instead of a Bezier
             // parameter.
-            float radiusA = arc.RadiusA;
+            float radiusA = arc.MajorLength;
             float radiusB = arc.Ratio * radiusA;
             float tol = 1.0E-06f;
 
             List<float> intersectionCandidates = new List<float>();
 
-            IxtadorMath.FindUvaluesOfIntersePtsOfCubicBezierAndEllipse(p0, p1, p2, p3, arc, intersectionCandidates);
+            BezierUtil.FindBezierArcIntersection(p0, p1, p2, p3, arc, intersectionCandidates);
 
             for (int count = 0; count < intersectionCandidates.Count; count++)
             {
@@ -665,7 +666,7 @@ namespace Ixtador.Forms.Cad
                     // normalized to [0, 2π) before AddParameter unwraps it into the sweep range.
                     if (IxtadorMath.EqualsFloat(theta, arc.StartAngle, arc.SweepAngle, tol))
                     {
-                        float adjustedTheta = LinearMath.AdjustAngleTo0To2Pi(theta);
+                        float adjustedTheta = MathUtil.GetAngleInZeroTo2PI(theta);
                         AddParameter(thetaList, adjustedTheta, arc);
                     }
                 }
@@ -703,7 +704,7 @@ namespace Ixtador.Forms.Cad
 
             List<float> intersectionCandidates = new List<float>();
 
-            IxtadorMath.FindUvaluesOfIntersePtsOfCubicBezierXXX(
+            BezierUtil.FindBezierLineIntersection(
                 lineStart, lineEnd, p0, p1, p2, p3, intersectionCandidates);
 
             for (int count = 0; count < intersectionCandidates.Count; count++)
@@ -889,7 +890,7 @@ namespace Ixtador.Forms.Cad
             if (c8 != 0f || c7 != 0f || c6 != 0f || c5 != 0f || c4 != 0f
                 || c3 != 0f || c2 != 0f || c1 != 0f || c0 != 0f)
             {
-                ComplexNumber[] roots = LinearMath.SolveQuadratic(coefficientsArray);
+                ComplexNumber[] roots = MathUtil.FindRoot(coefficientsArray);
 
                 for (int i = 0; i < roots.Length; i++)
                 {
@@ -903,7 +904,7 @@ namespace Ixtador.Forms.Cad
                         // The negative of the square root of (qb² - 4 qa cubic(t)) below is never
                         // taken. A negative discriminant produces whatever SquareRoot returns for
                         // it.
-                        float discriminantRoot = (float)IxtadorMath.SquareRoot(qb * qb - 4f * qa * cubicValue);
+                        float discriminantRoot = (float)Math.Sqrt(qb * qb - 4f * qa * cubicValue);
 
                         if (valve >= (0 - _ppp) && valve <= (1 + _ppp))
                         {
@@ -1007,7 +1008,7 @@ namespace Ixtador.Forms.Cad
 
             List<float> intersectionCandidates = new List<float>();
 
-            IxtadorMath.FindUvaluesOfIntersePtsOfCubicBezierXXX(lineStart, lineEnd, p0, p1, p2, p3, intersectionCandidates);
+            BezierUtil.FindBezierLineIntersection(lineStart, lineEnd, p0, p1, p2, p3, intersectionCandidates);
 
             for (int count = 0; count < intersectionCandidates.Count; count++)
             {
@@ -1073,7 +1074,7 @@ namespace Ixtador.Forms.Cad
                 float t1Value = 0;
                 float t2Value = 0;
 
-                IxtadorPoint intersectPoint = LinearMath.IntersectionPointOf2Infinite2DLines(
+                IxtadorPoint intersectPoint = LineEquation.Intersection(
                     trimLine.StartPoint,
                     trimLine.EndPoint,
                     boundaryLine.StartPoint,
@@ -1132,7 +1133,7 @@ namespace Ixtador.Forms.Cad
                         double t1Value = 0;
                         double t2Value = 0;
 
-                        IxtadorPoint intersectPoint = LinearMath.IntersectionPointOf2Infinite2DLines(
+                        IxtadorPoint intersectPoint = LineEquation.Intersection(
                             trimLine.StartPoint,
                             trimLine.EndPoint,
                             polylinePointsList[count - 1],
@@ -1174,7 +1175,7 @@ namespace Ixtador.Forms.Cad
 
                     if (polylinePointsList[0].EqualPoint(polylinePointsList[count - 1]) == false)
                     {
-                        IxtadorPoint intersectPoint = LinearMath.IntersectionPointOf2Infinite2DLines(
+                        IxtadorPoint intersectPoint = LineEquation.Intersection(
                             trimLine.StartPoint,
                             trimLine.EndPoint,
                             polylinePointsList[count - 1],
@@ -1223,13 +1224,13 @@ namespace Ixtador.Forms.Cad
             // Both shapes are cloned and rotated by minus the arc's rotation, so that the ellipse
             // equation below needs no xy term. The caller's shapes are never changed. The clones
             // are turned about the same reference, so their relative position is kept.
-            IxtadorLine trimLine = (IxtadorLine)IxtadorShape.Clone(trimLineOriginal);
-            IxtadorShape.Rotate(trimLine, -boundaryArcOriginal.RotationAngle);
+            IxtadorLine trimLine = (IxtadorLine)trimLineOriginal.Clone();
+            trimLine.Rotate(-boundaryArcOriginal.RotationAngle);
 
-            IxtadorEllipticalArc boundaryArc = (IxtadorEllipticalArc)IxtadorShape.Clone(boundaryArcOriginal);
-            IxtadorShape.Rotate(boundaryArc, -boundaryArcOriginal.RotationAngle);
+            IxtadorEllipticalArc boundaryArc = (IxtadorEllipticalArc)boundaryArcOriginal.Clone();
+            boundaryArc.Rotate(-boundaryArcOriginal.RotationAngle);
 
-            float radiusA = boundaryArc.RadiusA;
+            float radiusA = boundaryArc.MajorLength;
             float radiusB = boundaryArc.Ratio * radiusA;
             IxtadorPoint center = IxtadorPoint.Clone(boundaryArc.CenterPoint);
             IxtadorPoint.Add(center, -boundaryArc.RotationAngle);
@@ -1285,13 +1286,13 @@ namespace Ixtador.Forms.Cad
 
             float[] coefficientsArray = new float[] { (float)a3, (float)b3, (float)c3 };
 
-            ComplexNumber[] roots = LinearMath.SolveQuadratic(coefficientsArray);
+            ComplexNumber[] roots = MathUtil.FindRoot(coefficientsArray);
 
             // The result of the solve does not depend on this test: roots is already assigned
             // above whether or not the test holds.
             if (a3 != 0.0 || b3 != 0.0)
             {
-                roots = LinearMath.SolveQuadratic(coefficientsArray);
+                roots = MathUtil.FindRoot(coefficientsArray);
             }
 
             for (int count = 0; count < roots.Length; count++)
@@ -1393,9 +1394,9 @@ namespace Ixtador.Forms.Cad
 
             for (int i = 0; i <= subpathCount; i++)
             {
-                IxtadorShape subpath = boundaryPath.GetSubpathShape(i);
+                IxtadorShape subpath = PathUtil.FindSubShapeOfPath(boundaryPath, i);
 
-                if (subpath.Type == IxtadorShapeType.LINE)
+                if (subpath.Type == IxtadorShapeType.Line)
                 {
                     IxtadorLine subpathLine = (IxtadorLine)subpath;
 
@@ -1408,7 +1409,7 @@ namespace Ixtador.Forms.Cad
 
                     LineLineIntersection(trimLine, subpathLine, tList);
                 }
-                else if (subpath.Type == IxtadorShapeType.ELLIPTICALARC)
+                else if (subpath.Type == IxtadorShapeType.EllipticalArc)
                 {
                     IxtadorEllipticalArc subpathEllipticalArc = (IxtadorEllipticalArc)subpath;
 
@@ -1420,13 +1421,13 @@ namespace Ixtador.Forms.Cad
 
                     LineEllipticArcIntersection(trimLine, subpathEllipticalArc, tList);
                 }
-                else if (subpath.Type == IxtadorShapeType.POLYLINE)
+                else if (subpath.Type == IxtadorShapeType.Polyline)
                 {
                     IxtadorPolyline subpathPolyline = (IxtadorPolyline)subpath;
 
                     LinePolylineIntersection(trimLine, subpathPolyline, tList);
                 }
-                else if (subpath.Type == IxtadorShapeType.BEZIERPATH)
+                else if (subpath.Type == IxtadorShapeType.BezierPath)
                 {
                     IxtadorBezierPath subpathBezierPath = (IxtadorBezierPath)subpath;
 
@@ -1465,7 +1466,7 @@ namespace Ixtador.Forms.Cad
                         double t1Value = 0;
                         double t2Value = 0;
 
-                        IxtadorPoint intersectPoint = LinearMath.IntersectionPointOf2Infinite2DLines(
+                        IxtadorPoint intersectPoint = LineEquation.Intersection(
                             polylinePointsList[count - 1],
                             polylinePointsList[count],
                             boundaryLine.StartPoint,
@@ -1505,7 +1506,7 @@ namespace Ixtador.Forms.Cad
 
                     if (polylinePointsList[0].EqualPoint(polylinePointsList[count - 1]) == false)
                     {
-                        IxtadorPoint intersectPoint = LinearMath.IntersectionPointOf2Infinite2DLines(
+                        IxtadorPoint intersectPoint = LineEquation.Intersection(
                             polylinePointsList[count - 1],
                             polylinePointsList[0],
                             boundaryLine.StartPoint,
@@ -1558,7 +1559,7 @@ namespace Ixtador.Forms.Cad
         {
             // A uid match means the trim and boundary are the same polyline. This enables the
             // self-intersection filtering in the overload.
-            bool trimPolylineAndBoundaryPolyLineAreSame = trimUid == boundaryPolyline.Uid;
+            bool trimPolylineAndBoundaryPolyLineAreSame = trimUid == boundaryPolyline.Id;
 
             PolylinePolylineIntersection(
                 trimPolyline,
@@ -1628,7 +1629,7 @@ namespace Ixtador.Forms.Cad
                                         if (boundaryPolylineList[count].EqualPoint(
                                             boundaryPolylineList[count - 1]) == false)
                                         {
-                                            IxtadorPoint intersectPoint = LinearMath.IntersectionPointOf2Infinite2DLines(
+                                            IxtadorPoint intersectPoint = LineEquation.Intersection(
                                             trimPolylineList[innerCount - 1],
                                             trimPolylineList[innerCount],
                                             boundaryPolylineList[count - 1],
@@ -1684,23 +1685,23 @@ namespace Ixtador.Forms.Cad
                                         if (boundaryPolylineList[count].EqualPoint(boundaryPolylineList[count - 1]) ==
                                             false)
                                         {
-                                            internalCal = LinearMath.DirectionAngle(
+                                            internalCal = IxtadorMath.LineAngle(
                                                 trimPolylineList[innerCount - 1], trimPolylineList[0]);
 
-                                            directionalCal = LinearMath.DirectionAngle(
+                                            directionalCal = IxtadorMath.LineAngle(
                                                 boundaryPolylineList[count - 1], boundaryPolylineList[count]);
 
                                             // Pairs that are parallel or anti-parallel within tol
                                             // are skipped before any intersection is computed.
                                             // internalCal + π is the reversed direction.
-                                            if ((!LinearMath.EqualAngleWithinTolerance(
+                                            if ((!MathUtil.AngleEq(
                                                 internalCal, directionalCal, tol))
                                                 &&
-                                                (!LinearMath.EqualAngleWithinTolerance(
+                                                (!MathUtil.AngleEq(
                                                 internalCal + 3.1415927f, directionalCal, tol)))
                                             {
                                                 IxtadorPoint intersectPoint
-                                                    = LinearMath.IntersectionPointOf2Infinite2DLines(
+                                                    = LineEquation.Intersection(
                                                     trimPolylineList[innerCount - 1],
                                                     trimPolylineList[0],
                                                     boundaryPolylineList[count - 1],
@@ -1766,7 +1767,7 @@ namespace Ixtador.Forms.Cad
                                         double t1Value = 0;
                                         double t2Value = 0;
 
-                                        IxtadorPoint intersectPoint = LinearMath.IntersectionPointOf2Infinite2DLines(
+                                        IxtadorPoint intersectPoint = LineEquation.Intersection(
                                             trimPolylineList[innerCount - 1],
                                             trimPolylineList[innerCount],
                                             boundaryPolylineList[countPlus1 - 1],
@@ -1821,21 +1822,21 @@ namespace Ixtador.Forms.Cad
                                         &&
                                         !boundaryPolylineList[0].EqualPoint(boundaryPolylineList[countPlus1 - 1]))
                                     {
-                                        internalCal = LinearMath.DirectionAngle(
+                                        internalCal = IxtadorMath.LineAngle(
                                             trimPolylineList[innerCount - 1], trimPolylineList[0]);
 
-                                        directionalCal = LinearMath.DirectionAngle(
+                                        directionalCal = IxtadorMath.LineAngle(
                                             boundaryPolylineList[countPlus1 - 1],
                                             boundaryPolylineList[0]);
 
-                                        if (!LinearMath.EqualAngleWithinTolerance(
+                                        if (!MathUtil.AngleEq(
                                             internalCal, directionalCal, tol))
                                         {
-                                            if (!LinearMath.EqualAngleWithinTolerance(
+                                            if (!MathUtil.AngleEq(
                                                 internalCal + 3.1415927f, directionalCal, tol))
                                             {
                                                 IxtadorPoint intersectPoint
-                                                    = LinearMath.IntersectionPointOf2Infinite2DLines(
+                                                    = LineEquation.Intersection(
                                                     trimPolylineList[innerCount - 1],
                                                     trimPolylineList[0],
                                                     boundaryPolylineList[countPlus1 - 1],
@@ -1891,13 +1892,13 @@ namespace Ixtador.Forms.Cad
         {
             // The polyline and the arc are cloned and unrotated, so that the ellipse is
             // axis-aligned. The caller's shapes stay unchanged.
-            IxtadorPolyline trimPolyline = (IxtadorPolyline)IxtadorShape.Clone(trimPolylineOriginal);
-            IxtadorShape.Rotate(trimPolyline, -boundaryArcOriginal.RotationAngle);
+            IxtadorPolyline trimPolyline = (IxtadorPolyline)trimPolylineOriginal.Clone();
+            trimPolyline.Rotate(-boundaryArcOriginal.RotationAngle);
 
-            IxtadorEllipticalArc boundaryArc = (IxtadorEllipticalArc)IxtadorShape.Clone(boundaryArcOriginal);
-            IxtadorShape.Rotate(boundaryArc, -boundaryArcOriginal.RotationAngle);
+            IxtadorEllipticalArc boundaryArc = (IxtadorEllipticalArc)boundaryArcOriginal.Clone();
+            boundaryArc.Rotate(-boundaryArcOriginal.RotationAngle);
 
-            double radiusA = boundaryArc.RadiusA;
+            double radiusA = boundaryArc.MajorLength;
             double radiusB = boundaryArc.Ratio * radiusA;
             List<IxtadorPoint> polylinePointsList = trimPolyline.Points;
 
@@ -1925,7 +1926,7 @@ namespace Ixtador.Forms.Cad
 
                     if ((a3 != 0.0) || (b3 != 0.0) || (c3 != 0.0))
                     {
-                        roots = LinearMath.SolveQuadratic(coefficientsArray);
+                        roots = MathUtil.FindRoot(coefficientsArray);
 
                         for (int i = 0; i < roots.Length; i++)
                         {
@@ -1978,7 +1979,7 @@ namespace Ixtador.Forms.Cad
                     // is left out of the test.
                     if (a3 != 0.0 || b3 != 0.0)
                     {
-                        roots = LinearMath.SolveQuadratic(coefficientsArray);
+                        roots = MathUtil.FindRoot(coefficientsArray);
 
                         for (int i = 0; i < roots.Length; i++)
                         {
@@ -2101,13 +2102,13 @@ namespace Ixtador.Forms.Cad
             // A match means the boundary path is the path that holds the trim polyline. Only
             // polyline subpaths use this, to filter self-intersections.
             bool trimPolylineAndBoundaryPolyLineAreSame
-                = pathUidOfTheTrimPolyline == boundaryPath.Uid;
+                = pathUidOfTheTrimPolyline == boundaryPath.Id;
 
             for (int i = 0; i <= subpathCount; i++)
             {
-                IxtadorShape subpath = boundaryPath.GetSubpathShape(i);
+                IxtadorShape subpath = PathUtil.FindSubShapeOfPath(boundaryPath, i);
 
-                if (subpath.Type == IxtadorShapeType.ELLIPTICALARC)
+                if (subpath.Type == IxtadorShapeType.EllipticalArc)
                 {
                     IxtadorEllipticalArc subpathEllipticalArc = (IxtadorEllipticalArc)subpath;
 
@@ -2122,7 +2123,7 @@ namespace Ixtador.Forms.Cad
                         subpathEllipticalArc,
                         parametricList);
                 }
-                else if (subpath.Type == IxtadorShapeType.LINE)
+                else if (subpath.Type == IxtadorShapeType.Line)
                 {
                     IxtadorLine subpathLine = (IxtadorLine)subpath;
 
@@ -2137,7 +2138,7 @@ namespace Ixtador.Forms.Cad
                         parametricList);
                     }
                 }
-                else if (subpath.Type == IxtadorShapeType.POLYLINE)
+                else if (subpath.Type == IxtadorShapeType.Polyline)
                 {
                     IxtadorPolyline subpathPolyline = (IxtadorPolyline)subpath;
 
@@ -2158,7 +2159,7 @@ namespace Ixtador.Forms.Cad
                         trimPolylineSubpathIndexAndSubpathIndexAreSame,
                         parametricList);
                 }
-                else if (subpath.Type == IxtadorShapeType.BEZIERPATH)
+                else if (subpath.Type == IxtadorShapeType.BezierPath)
                 {
                     IxtadorBezierPath subpathBezierPath = (IxtadorBezierPath)subpath;
 
@@ -2194,13 +2195,13 @@ namespace Ixtador.Forms.Cad
             double radiusA = 0;
             double radiusB = 0;
 
-            IxtadorLine boundaryLine = (IxtadorLine)IxtadorShape.Clone(boundaryLineOriginal);
-            IxtadorShape.Rotate(boundaryLine, -trimArcOriginal.RotationAngle);
+            IxtadorLine boundaryLine = (IxtadorLine)boundaryLineOriginal.Clone();
+            boundaryLine.Rotate(-trimArcOriginal.RotationAngle);
 
-            IxtadorEllipticalArc trimArc = (IxtadorEllipticalArc)IxtadorShape.Clone(trimArcOriginal);
-            IxtadorShape.Rotate(trimArc, -trimArcOriginal.RotationAngle);
+            IxtadorEllipticalArc trimArc = (IxtadorEllipticalArc)trimArcOriginal.Clone();
+            trimArc.Rotate(-trimArcOriginal.RotationAngle);
 
-            radiusA = trimArc.RadiusA;
+            radiusA = trimArc.MajorLength;
             radiusB = trimArc.Ratio * radiusA;
 
             n1 = boundaryLine.EndPoint.X - boundaryLine.StartPoint.X;
@@ -2219,7 +2220,7 @@ namespace Ixtador.Forms.Cad
             // only for a zero-length line.
             if (a3 != 0.0 || b3 != 0.0)
             {
-                ComplexNumber[] roots = LinearMath.SolveQuadratic(coefficientsArray);
+                ComplexNumber[] roots = MathUtil.FindRoot(coefficientsArray);
 
                 for (int i = 0; i < roots.Length; i++)
                 {
@@ -2238,7 +2239,7 @@ namespace Ixtador.Forms.Cad
                             {
                                 // The angle is normalized to [0, 2π) and then unwrapped by
                                 // AddParameter into the sweep range of the arc.
-                                ys = LinearMath.AdjustAngleTo0To2Pi(ys);
+                                ys = MathUtil.GetAngleInZeroTo2PI(ys);
 
                                 // Add Parameter
                                 AddParameter(thetaList, ys, trimArc);
@@ -2266,13 +2267,13 @@ namespace Ixtador.Forms.Cad
             double radiusA = 0;
             double radiusB = 0;
 
-            IxtadorPolyline boundaryPolyline = (IxtadorPolyline)IxtadorShape.Clone(boundaryPolylineOriginal);
-            IxtadorShape.Rotate(boundaryPolyline, -trimArcOriginal.RotationAngle);
+            IxtadorPolyline boundaryPolyline = (IxtadorPolyline)boundaryPolylineOriginal.Clone();
+            boundaryPolyline.Rotate(-trimArcOriginal.RotationAngle);
 
-            IxtadorEllipticalArc trimArc = (IxtadorEllipticalArc)IxtadorShape.Clone(trimArcOriginal);
-            IxtadorShape.Rotate(trimArc, -trimArcOriginal.RotationAngle);
+            IxtadorEllipticalArc trimArc = (IxtadorEllipticalArc)trimArcOriginal.Clone();
+            trimArc.Rotate(-trimArcOriginal.RotationAngle);
 
-            radiusA = trimArc.RadiusA;
+            radiusA = trimArc.MajorLength;
             radiusB = trimArc.Ratio * radiusA;
 
             List<IxtadorPoint> polylinePointsList = boundaryPolyline.Points;
@@ -2293,7 +2294,7 @@ namespace Ixtador.Forms.Cad
 
                     if (a3 != 0.0 || b3 != 0.0)
                     {
-                        ComplexNumber[] roots = LinearMath.SolveQuadratic(coefficientsArray);
+                        ComplexNumber[] roots = MathUtil.FindRoot(coefficientsArray);
 
                         for (int i = 0; i < roots.Length; i++)
                         {
@@ -2310,7 +2311,7 @@ namespace Ixtador.Forms.Cad
 
                                     if (IxtadorMath.EqualsFloat(ys, trimArc.StartAngle, trimArc.SweepAngle, _ppp))
                                     {
-                                        ys = LinearMath.AdjustAngleTo0To2Pi(ys);
+                                        ys = MathUtil.GetAngleInZeroTo2PI(ys);
 
                                         // Add Parameter
                                         AddParameter(thetaList, ys, trimArc);
@@ -2339,7 +2340,7 @@ namespace Ixtador.Forms.Cad
                     // is included in the test.
                     if (lastA3 != 0.0 || lastB3 != 0.0 || lastC3 != 0.0)
                     {
-                        ComplexNumber[] roots = LinearMath.SolveQuadratic(coefficientsArray);
+                        ComplexNumber[] roots = MathUtil.FindRoot(coefficientsArray);
 
                         for (int i = 0; i < roots.Length; i++)
                         {
@@ -2356,7 +2357,7 @@ namespace Ixtador.Forms.Cad
 
                                     if (IxtadorMath.EqualsFloat(ys, trimArc.StartAngle, trimArc.SweepAngle, _ppp))
                                     {
-                                        ys = LinearMath.AdjustAngleTo0To2Pi(ys);
+                                        ys = MathUtil.GetAngleInZeroTo2PI(ys);
 
                                         // Add Parameter
                                         AddParameter(thetaList, ys, trimArc);
@@ -2385,22 +2386,22 @@ namespace Ixtador.Forms.Cad
             if (!ReferenceEquals(trimArcOriginal, boundaryArcOriginal))
             {
                 IxtadorEllipticalArc boundaryArc
-                    = (IxtadorEllipticalArc)IxtadorShape.Clone(boundaryArcOriginal);
+                    = (IxtadorEllipticalArc)boundaryArcOriginal.Clone();
 
                 // Both arcs are unrotated by the trim arc's rotation. The trim arc becomes
                 // axis-aligned, while the boundary keeps its relative rotation, read back from
                 // boundaryArc.RotationAngle.
-                IxtadorShape.Rotate(boundaryArc, -trimArcOriginal.RotationAngle);
+                boundaryArc.Rotate(-trimArcOriginal.RotationAngle);
 
                 IxtadorEllipticalArc trimArc
-                    = (IxtadorEllipticalArc)IxtadorShape.Clone(trimArcOriginal);
+                    = (IxtadorEllipticalArc)trimArcOriginal.Clone();
 
-                IxtadorShape.Rotate(trimArc, -trimArcOriginal.RotationAngle);
+                trimArc.Rotate(-trimArcOriginal.RotationAngle);
 
-                float trimRadiusA = trimArc.RadiusA;
+                float trimRadiusA = trimArc.MajorLength;
                 float trimRadiusB = trimArc.Ratio * trimRadiusA;
 
-                float boundaryRadiusA = boundaryArc.RadiusA;
+                float boundaryRadiusA = boundaryArc.MajorLength;
                 float boundaryRadiusB = boundaryArc.Ratio * boundaryRadiusA;
 
                 double cosRotation = Math.Cos(boundaryArc.RotationAngle);
@@ -2454,7 +2455,7 @@ namespace Ixtador.Forms.Cad
                 // sought.
                 if (a4 != 0.0 || b4 != 0.0 || c4 != 0.0 || d4 != 0.0)
                 {
-                    ComplexNumber[] roots = LinearMath.SolveQuadratic(coefficientsArray);
+                    ComplexNumber[] roots = MathUtil.FindRoot(coefficientsArray);
 
                     for (int j1 = 0; j1 < roots.Length; j1++)
                     {
@@ -2465,8 +2466,8 @@ namespace Ixtador.Forms.Cad
                             double root1 = 2 * Math.Atan(ComplexNumber.GetRe(ref roots[j1]));
                             double root2 = root1 + Math.PI;
 
-                            root1 = LinearMath.AdjustAngleTo0To2Pi((float)root1);
-                            root2 = LinearMath.AdjustAngleTo0To2Pi((float)root2);
+                            root1 = MathUtil.GetAngleInZeroTo2PI((float)root1);
+                            root2 = MathUtil.GetAngleInZeroTo2PI((float)root2);
 
                             IxtadorPoint trimPoint = new IxtadorPoint();
 
@@ -2568,14 +2569,14 @@ namespace Ixtador.Forms.Cad
             // The clones are rotated about the trim arc's center and then translated so that this
             // center is at the origin. The trim arc becomes origin-centered and unrotated, which
             // is the frame the Bezier-ellipse finder works in.
-            IxtadorBezierPath boundaryBezierPath = (IxtadorBezierPath)IxtadorShape.Clone(boundaryBezierPathOriginal);
-            IxtadorEllipticalArc trimArc = (IxtadorEllipticalArc)IxtadorShape.Clone(trimArcOriginal);
+            IxtadorBezierPath boundaryBezierPath = (IxtadorBezierPath)boundaryBezierPathOriginal.Clone();
+            IxtadorEllipticalArc trimArc = (IxtadorEllipticalArc)trimArcOriginal.Clone();
 
-            IxtadorShape.Rotate(trimArc, -trimArcOriginal.RotationAngle, trimArcOriginal.CenterPoint);
-            IxtadorShape.Translate(trimArc, -trimArcOriginal.CenterPoint.X, -trimArcOriginal.CenterPoint.Y);
+            trimArc.Rotate(-trimArcOriginal.RotationAngle, trimArcOriginal.CenterPoint);
+            trimArc.Move(-trimArcOriginal.CenterPoint.X, -trimArcOriginal.CenterPoint.Y);
 
-            IxtadorShape.Rotate(boundaryBezierPath, -trimArcOriginal.RotationAngle, trimArcOriginal.CenterPoint);
-            IxtadorShape.Translate(boundaryBezierPath, -trimArcOriginal.CenterPoint.X, -trimArcOriginal.CenterPoint.Y);
+            boundaryBezierPath.Rotate(-trimArcOriginal.RotationAngle, trimArcOriginal.CenterPoint);
+            boundaryBezierPath.Move(-trimArcOriginal.CenterPoint.X, -trimArcOriginal.CenterPoint.Y);
 
             IList<IxtadorPoint> bezierPointsList = boundaryBezierPath.Points;
 
@@ -2621,9 +2622,9 @@ namespace Ixtador.Forms.Cad
 
             for (int i = 0; i <= subpathCount; i++)
             {
-                IxtadorShape subpath = boundaryPath.GetSubpathShape(i);
+                IxtadorShape subpath = PathUtil.FindSubShapeOfPath(boundaryPath, i);
 
-                if (subpath.Type == IxtadorShapeType.ELLIPTICALARC)
+                if (subpath.Type == IxtadorShapeType.EllipticalArc)
                 {
                     IxtadorEllipticalArc subpathEllipticalArc = (IxtadorEllipticalArc)subpath;
 
@@ -2638,7 +2639,7 @@ namespace Ixtador.Forms.Cad
                         subpathEllipticalArc,
                         thetaList);
                 }
-                else if (subpath.Type == IxtadorShapeType.LINE)
+                else if (subpath.Type == IxtadorShapeType.Line)
                 {
                     IxtadorLine subpathLine = (IxtadorLine)subpath;
 
@@ -2652,14 +2653,14 @@ namespace Ixtador.Forms.Cad
                             thetaList);
                     }
                 }
-                else if (subpath.Type == IxtadorShapeType.POLYLINE)
+                else if (subpath.Type == IxtadorShapeType.Polyline)
                 {
                     IxtadorPolyline subpathPolyline = (IxtadorPolyline)subpath;
 
                     EllipticalArcPolylineIntersection(trimArcOriginal, subpathPolyline,
                         thetaList);
                 }
-                else if (subpath.Type == IxtadorShapeType.BEZIERPATH)
+                else if (subpath.Type == IxtadorShapeType.BezierPath)
                 {
                     IxtadorBezierPath subpathBezierPath = (IxtadorBezierPath)subpath;
 
@@ -2790,25 +2791,21 @@ namespace Ixtador.Forms.Cad
             // (unrotated, center at the origin). The stored parameters u do not change under this
             // move.
             IxtadorBezierPath transformedTrimBezier
-                = (IxtadorBezierPath)IxtadorShape.Clone(originalTrimBezier);
+                = (IxtadorBezierPath)originalTrimBezier.Clone();
 
             IxtadorEllipticalArc transformedBoundaryArc
-                = (IxtadorEllipticalArc)IxtadorShape.Clone(originalBoundaryArc);
+                = (IxtadorEllipticalArc)originalBoundaryArc.Clone();
 
-            IxtadorShape.Rotate(transformedBoundaryArc,
-                -originalBoundaryArc.RotationAngle,
+            transformedBoundaryArc.Rotate(-originalBoundaryArc.RotationAngle,
                 originalBoundaryArc.CenterPoint);
 
-            IxtadorShape.Translate(transformedBoundaryArc,
-                -originalBoundaryArc.CenterPoint.X,
+            transformedBoundaryArc.Move(-originalBoundaryArc.CenterPoint.X,
                 -originalBoundaryArc.CenterPoint.Y);
 
-            IxtadorShape.Rotate(transformedTrimBezier,
-                -originalBoundaryArc.RotationAngle,
+            transformedTrimBezier.Rotate(-originalBoundaryArc.RotationAngle,
                 originalBoundaryArc.CenterPoint);
 
-            IxtadorShape.Translate(transformedTrimBezier,
-                -originalBoundaryArc.CenterPoint.X,
+            transformedTrimBezier.Move(-originalBoundaryArc.CenterPoint.X,
                 -originalBoundaryArc.CenterPoint.Y);
 
             IList<IxtadorPoint> bezierPointsList = transformedTrimBezier.Points;
@@ -2839,7 +2836,7 @@ namespace Ixtador.Forms.Cad
         /// 
         /// The return value c.T means the parametric position
         /// of one end point of trim line and 
-        /// c.SegmentIndex is key to differentiate 
+        /// c.Segment is key to differentiate 
         /// the interegtesection point with t.
         /// </summary>
         /// <param name="trimBezier">This is trimeed Bezier.</param>
@@ -2891,7 +2888,7 @@ namespace Ixtador.Forms.Cad
                             // control point (0, 3, 6, ...), not count / 3. BezierParameter is
                             // copied in and out of the list here, since it is set on a local
                             // before Add.
-                            inputParamterToList.SegmentIndex = count;
+                            inputParamterToList.Segment = count;
                             parametricList.Add(inputParamterToList);
                         }
                     }
@@ -2905,7 +2902,7 @@ namespace Ixtador.Forms.Cad
         /// 
         /// The return value c.T means the parametric position
         /// of one end point of trim line and 
-        /// c.SegmentIndex is key to differentiate 
+        /// c.Segment is key to differentiate 
         /// the interegtesection point with t.
         /// </summary>
         /// <param name="trimBezierPath">This is trimeed Bezier.</param>
@@ -2932,9 +2929,9 @@ namespace Ixtador.Forms.Cad
 
             for (int i = 0; i <= subpathCount; i++)
             {
-                IxtadorShape subpath = boundaryPath.GetSubpathShape(i);
+                IxtadorShape subpath = PathUtil.FindSubShapeOfPath(boundaryPath, i);
 
-                if (subpath.Type == IxtadorShapeType.ELLIPTICALARC)
+                if (subpath.Type == IxtadorShapeType.EllipticalArc)
                 {
                     IxtadorEllipticalArc subpathEllipticalArc = (IxtadorEllipticalArc)subpath;
 
@@ -2947,7 +2944,7 @@ namespace Ixtador.Forms.Cad
                         subpathEllipticalArc,
                         parameterList);
                 }
-                else if (subpath.Type == IxtadorShapeType.LINE)
+                else if (subpath.Type == IxtadorShapeType.Line)
                 {
                     IxtadorLine subpathLine = (IxtadorLine)subpath;
 
@@ -2962,7 +2959,7 @@ namespace Ixtador.Forms.Cad
                             parameterList);
                     }
                 }
-                else if (subpath.Type == IxtadorShapeType.POLYLINE)
+                else if (subpath.Type == IxtadorShapeType.Polyline)
                 {
                     IxtadorPolyline subpathPolyline = (IxtadorPolyline)subpath;
 
@@ -2970,7 +2967,7 @@ namespace Ixtador.Forms.Cad
                         subpathPolyline,
                         parameterList);
                 }
-                else if (subpath.Type == IxtadorShapeType.BEZIERPATH)
+                else if (subpath.Type == IxtadorShapeType.BezierPath)
                 {
                     IxtadorBezierPath subpathBezierPath = (IxtadorBezierPath)subpath;
 

@@ -36,6 +36,10 @@ namespace Ixtador.Framework.Util
 				this.imaginaryNumber = value;
 			}
 		}
+
+		public static double GetRe(ref ComplexNumber number) { return number.RealNumber; }
+
+		public static double GetIm(ref ComplexNumber number) { return number.ImaginaryNumber; }
 	}
 }
 namespace A

@@ -102,6 +102,12 @@ namespace Ixtador.Framework.Util
         /// </summary>
         public static double RoundNum(float value) { return Math.Round(value, 3); }
         public static float NormalizeAngle(float angle) { return MathUtil.GetAngleInZeroTo2PI(angle); }
+        public static bool EqualsFloat(float value1, float value2, float tolerance) { return MathUtil.FloatEq(value1, value2, tolerance); }
+        /// <summary>
+        /// The trim helpers' form with four values: true when the angle lies on the sweep from the start angle, within the tolerance.
+        /// </summary>
+        public static bool EqualsFloat(float angle, float startAngle, float sweepAngle, float tolerance) { return MathUtil.AngleOnOrInsideRange(angle, startAngle, sweepAngle, tolerance); }
+        public static double StandardizeAngle(double y, double x) { return Math.Atan2(y, x); }
         public static void TransformPointCollection(System.Drawing.Drawing2D.Matrix matrix, IxtadorPoint[] points) { PointUtil.TransformPoints(matrix, points); }
         /// <summary>
         /// Segment tests against a rectangle, borders included: some point of the segment lies in
