@@ -187,9 +187,9 @@ namespace ScanMaster
                 case ".gcd":
                     return new GCodeReader();
                 case "n":
-                case "ncd":
-                case "ndf":
-                case "drl":
+                case ".ncd":
+                case ".ndf":
+                case ".drl":
                     return new DrillFileReader { DrillFileDataFormat = dataFormatInfo };
                 case ".svg":
                     return new SvgReader();
