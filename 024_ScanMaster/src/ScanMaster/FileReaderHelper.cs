@@ -186,7 +186,7 @@ namespace ScanMaster
                     return new PltReader();
                 case ".gcd":
                     return new GCodeReader();
-                case "n":
+                case ".n":
                 case ".ncd":
                 case ".ndf":
                 case ".drl":
