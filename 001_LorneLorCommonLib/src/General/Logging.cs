@@ -104,6 +104,8 @@ namespace LorneLor.CommonLib.General
         public const int FINE = LogLevel.Detail;
         public const int LOG_DEBUG = LogLevel.DEBUG;
         public const int LOG_VERBOSE = LogLevel.Trace;
+        /// <summary>The same levels as an enum (callers cast them to int).</summary>
+        public enum TYPES { LOG_ERROR = LogLevel.ERROR, LOG_DEBUG = LogLevel.DEBUG }
 
         #region Constructors
 

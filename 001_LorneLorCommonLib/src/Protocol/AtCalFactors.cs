@@ -12,7 +12,7 @@ namespace LorneLor.CommonLib.Protocol
 	public class AtCalFactors
 	{
 		/// <summary>Message ID for Get/Set calibration factors are 1137 and 1138 respectively</summary>
-		public int ID;
+		public uint ID;
 		/// <summary>
 		/// Parsing uses a fixed en-US culture so the decimal point is read the same whatever the
 		/// thread culture is.

@@ -31,6 +31,15 @@ namespace LorneLor.CommonLib.Protocol
         bits24,
         fieldFraction,
         radians,
+        Millimeters,
+
+        // The session's names for the bit widths.
+        BITS16 = bits16,
+        BITS20 = bits20,
+        BITS24 = bits24,
+        SMC_HEAD_BITS_16 = bits16,
+        SMC_HEAD_BITS_20 = bits20,
+        SMC_HEAD_BITS_24 = bits24,
     }
 
     public enum AdjustType
@@ -75,7 +84,22 @@ namespace LorneLor.CommonLib.Protocol
     {
         EC1000,
         EC1000_20Bit,
-        SMC
+        SMC,
+        ControllerType_MT918,
+        RTC5,
+        RTC6,
+        XY2_100,
+        XY2_100_IR,
+        XY2_100_D,
+        dmc,
+        eFm3000,
+        eFm4000,
+
+        // The job encoder's names: the EC10K is the SMC (24-bit samples), the EC1000 PLUS the
+        // 20-bit EC1000 (32-bit points).
+        SMC_CONTROLLER_TYPE_EC10K = SMC,
+        SMC_CONTROLLER_TYPE_EC1000 = EC1000,
+        SMC_CONTROLLER_TYPE_EC1000_PLUS = EC1000_20Bit,
     }
 
     /// <summary>The priorities for communication messages.</summary>
@@ -121,6 +145,15 @@ namespace LorneLor.CommonLib.Protocol
         PowerScale = 1144,
         WriteDigital = 1145,
         SetSMCTime = 1146,
+
+        // The session's names for the same priorities (requests and the replies they wait for).
+        License = Licenses,
+        Cal_Factors = GetCalFactors,
+        LII_Message = LIIMessage,
+        LIIMessageReader = LIIMessage,
+        SetInterlocksPolarity = InterlocksPolarity,
+        SetAllDigitalInputsToEstop = DigitalInputs,
+        DataRequestResult = DataRequest,
     }
 
     public interface IBaseXmlReader
@@ -437,6 +470,11 @@ namespace LorneLor.CommonLib.Protocol
         ConstantFluence = 0,    //CONST_FLUENCE - Constant Fluence with respect to marking distance
         ConstantLinearSpeed,    //CONST_LINSPEED - Constant Linear Speed with respect to marking distance
         ConstantPeriod,         //CONST_PERIOD - Constant Period with respect to marking distance
+        WOBBLE_OFF,
+
+        SMC_OBSOLETE_WOBBLE_MODE_CONSTANT_FLUENCE = ConstantFluence,
+        SMC_WOBBLE_MODE_CONSTANT_LINEAR_SPEED = ConstantLinearSpeed,
+        SMC_WOBBLE_MODE_CONSTANT_PERIOD = ConstantPeriod,
     }
 
     public enum WobblePattern
@@ -447,6 +485,7 @@ namespace LorneLor.CommonLib.Protocol
         Circle = 0, /* Circular Wobble with uniform transition */
         Triangle,   /* Triangular Wobble with uniform transition */
         Sine,       /* Sine Wave Wobble with uniform transition */
+        LssLin,
     }
     public enum XY2AddressingMode
     {

@@ -113,7 +113,7 @@ namespace LorneLor.SessionMain
 			} 
 			catch( Exception ex )
 			{
-				Logging.Instance.Log( Logging.LogLevel.Error, "SMCEvent.InitializeWorkThread() - ERROR while Attempting to connect to SMC\n" + ex.Message + "\n" );
+				Logging.Instance.Log( LogLevel.Error, "SMCEvent.InitializeWorkThread() - ERROR while Attempting to connect to SMC\n" + ex.Message + "\n" );
 				Dispose();
 				return false;
 			}
@@ -129,7 +129,7 @@ namespace LorneLor.SessionMain
 		{
 			try
 			{
-				Logging.Instance.Log( Logging.LogLevel.Verbose, "SMCEvent.ExecuteWorkThread() - Start Executing Work.\n" );
+				Logging.Instance.Log( LogLevel.Verbose, "SMCEvent.ExecuteWorkThread() - Start Executing Work.\n" );
 				if (tcpEventStream == null)
 				{
 					return false;
@@ -154,7 +154,7 @@ namespace LorneLor.SessionMain
 
 				// read transmit packet.....
 				int size = tcpEventStream.Read(tcpPacketBytes, 0, tcpPacketBytes.Length);
-				Logging.Instance.Log( Logging.LogLevel.Trace, "SMCEvent.ExecuteWorkThread() - Read {0} bytes.\n", tcpPacketBytes.Length );
+				Logging.Instance.Log( LogLevel.Trace, "SMCEvent.ExecuteWorkThread() - Read {0} bytes.\n", tcpPacketBytes.Length );
 
 				LorneLor.CommonLib.Protocol.TransmitPacket tcpPacket = new LorneLor.CommonLib.Protocol.TransmitPacket(tcpPacketBytes);
 				if (tcpPacket.Opcode <= 0)
@@ -172,7 +172,7 @@ namespace LorneLor.SessionMain
 				while (bytesRead != tcpPacket.DataSize)
 				{
 					size = tcpEventStream.Read(dataBytes, bytesRead, dataBytes.Length - bytesRead);
-					Logging.Instance.Log( Logging.LogLevel.Trace, "SMCEvent.ExecuteWorkThread() - Read {0} bytes.\n", size );
+					Logging.Instance.Log( LogLevel.Trace, "SMCEvent.ExecuteWorkThread() - Read {0} bytes.\n", size );
 					if (size == 0)
 					{
 						return false;
@@ -185,7 +185,7 @@ namespace LorneLor.SessionMain
 					return false;
 				}
 
-				Logging.Instance.Log( Logging.LogLevel.Trace, "SMCEvent.ExecuteWorkThread() - Detected a controller event.\n");
+				Logging.Instance.Log( LogLevel.Trace, "SMCEvent.ExecuteWorkThread() - Detected a controller event.\n");
 
 				// convert payload into pair of uints, stripping off the opcode and length
 				byte[] eventBytes = new byte[LorneLor.CommonLib.Protocol.EventData.ToBytesSize];
@@ -366,20 +366,20 @@ namespace LorneLor.SessionMain
 						}
 
 						OnDataNotify(eventData.PayloadHigh, eventData.PayloadLow, m_strRequestedData);
-						Logging.Instance.Log( Logging.LogLevel.Trace, "SMCEvent.ExecuteWorkThread() - Data Event: ID: 0x"
+						Logging.Instance.Log( LogLevel.Trace, "SMCEvent.ExecuteWorkThread() - Data Event: ID: 0x"
 							+ (eventData.PayloadHigh & 0xffff).ToString("X") + ", Arg: " + ((int)eventData.PayloadHigh >> 16) + 
 							", Payload Low: " + (int)eventData.PayloadLow + "\n"); 
 					}
 					else
 					{
 						OnEventNotify(eventData.PayloadHigh, eventData.PayloadLow);
-						Logging.Instance.Log( Logging.LogLevel.Detail, "SMCEvent.ExecuteWorkThread() - Notification Event: ID: 0x"
+						Logging.Instance.Log( LogLevel.Detail, "SMCEvent.ExecuteWorkThread() - Notification Event: ID: 0x"
 							+ (eventData.PayloadHigh & 0xffff).ToString("X") + ", Arg: " + ((int)eventData.PayloadHigh >> 16) + 
 							", Payload Low: " + (int)eventData.PayloadLow + "\n"); 
 					}
 				}
 
-				Logging.Instance.Log( Logging.LogLevel.Verbose, "SMCEvent.ExecuteWorkThread() - End Executing Work.\n");
+				Logging.Instance.Log( LogLevel.Verbose, "SMCEvent.ExecuteWorkThread() - End Executing Work.\n");
 				return true;
 			} 
 			catch( Exception ex )

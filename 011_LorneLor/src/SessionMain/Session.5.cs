@@ -299,7 +299,7 @@ namespace LorneLor.SessionMain
             // takes no opcode.
             byte[] byteDataWithSegment = oJob.WrapDataToSegment(segmentId, byteTempData);
 
-            uiStatus = sendStreamData((uint)Protocol.OPCodes.ScriptJobData, byteDataWithSegment, TransmitTimeout);
+            uiStatus = sendStreamData((uint)DataTypes.ScriptJobData, byteDataWithSegment, TransmitTimeout);
             if (bLogXmlJobs)
             {
                 string xmlString = CreateJumpAndFireList3DSegment_XML(numPoints, xCoord, yCoord, zCoord, laserValue, outputMode, laserOnDelay, laserOnTime, segmentId);
@@ -460,7 +460,7 @@ namespace LorneLor.SessionMain
             // and sent as ScriptJobData.
             byte[] byteDataWithSegment = oJob.WrapDataToSegment(segmentId, byteTempData);
 
-            uiStatus = sendStreamData((uint)Protocol.OPCodes.ScriptJobData, byteDataWithSegment, TransmitTimeout);
+            uiStatus = sendStreamData((uint)DataTypes.ScriptJobData, byteDataWithSegment, TransmitTimeout);
             if (bLogXmlJobs)
             {
                 string xmlString = CreateJumpAndDrillListSegment_XML(numPoints, xCoord, yCoord, laserOnTime, laserFireMode, extSyncPin, extSyncPinState, segmentId);
@@ -494,13 +494,13 @@ namespace LorneLor.SessionMain
             if (totalSleptMs > (timeoutInSec * 1000))
             {
                 // we timed out so close
-                uiStatus = (uint)Protocol.ErrorCodes.EventTimedOut;
+                uiStatus = ErrorCodes.Error_Timeout;
             }
             else
             {
                 string strLogMessage;
                 strLogMessage = "\nSMCSession.waitForAbortEvent() - got Abort event after " + totalSleptMs.ToString() + "msec.\n";
-                Logging.Instance.Log(Logging.LogLevel.INFO_LOG, strLogMessage);
+                Logging.Instance.Log(LogLevel.INFO_LOG, strLogMessage);
 
             }
             return (uiStatus);

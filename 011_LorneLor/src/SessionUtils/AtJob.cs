@@ -3839,7 +3839,7 @@ namespace LorneLor.SessionUtils
 			byte[] buffer = new byte[8 + numPoints * pointSize];
 			int position = 0;
 
-			AppendBytes(BitConverter.GetBytes((short)SMCOpcodes.ecFullJumpAndFireList), buffer, ref position);
+			AppendBytes(BitConverter.GetBytes((ushort)SMCOpcodes.ecFullJumpAndFireList), buffer, ref position);
 			AppendBytes(BitConverter.GetBytes(numPoints), buffer, ref position);
 			// Output mode in bits 29–31, on-delay in bits 16–28, on-time in bits 0–15.
 			uint laserSettings = ((outputMode & 7u) << 29) | ((laserOnDelay & 0x1fffu) << 16) | (laserOnTime & 0xffffu);
@@ -3882,7 +3882,7 @@ namespace LorneLor.SessionUtils
 			byte[] buffer = new byte[8 + (int)numPoints * 8];
 			int position = 0;
 
-			AppendBytes(BitConverter.GetBytes((short)SMCOpcodes.ecJumpAndDrillList), buffer, ref position);
+			AppendBytes(BitConverter.GetBytes((ushort)SMCOpcodes.ecJumpAndDrillList), buffer, ref position);
 			AppendBytes(BitConverter.GetBytes(laserOnTime), buffer, ref position);
 			// Pin in bits 28–29, pin state in 26–27, mode bits 0–1 in 24–25, mode bit 2 in bit 23,
 			// and the point count in the low 23 bits.
