@@ -1,6 +1,7 @@
 // Stand-in for the EC1000/SMC marking controller (a device): it advertises itself on UDP, serves
 // its file system over FTP and gives a telnet shell, on this machine, as far as the controller
-// stack (LorneLor.BroadcastMain, LorneLor.FTP, Renbetix.FirmwareLoader) talks to it.
+// stack (LorneLor.BroadcastMain, LorneLor.FTP, Renbetix.FirmwareLoader) talks to it. It answers
+// the channels of a session (LorneLor.SessionMain) too, in SessionChannel.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,6 +25,8 @@ namespace ControllerStandIn
         public string Mac = "00-1B-2C-3D-4E-5F";
         public int FtpPort = 2121;
         public int TelnetPort = 2323;
+        /// <summary>A session's data channel; priority, event and alive are the next three ports.</summary>
+        public int SessionPort = 5000;
         /// <summary>Where the adverts go (UDP), e.g. 127.0.0.1:11000.</summary>
         public IPEndPoint AdvertTarget = new IPEndPoint(IPAddress.Loopback, 11000);
         public int AdvertPeriodMs = 500;
@@ -31,6 +34,8 @@ namespace ControllerStandIn
         public readonly List<string> Processes = new List<string> { "SMCServer.elf", "LxServer.elf" };
         private readonly List<TcpListener> m_lstListeners = new List<TcpListener>();
         private volatile bool m_bRunning;
+        /// <summary>The event channel of the session last opened (null when it closed).</summary>
+        internal volatile NetworkStream EventStream;
 
         public void Start()
         {
@@ -39,6 +44,8 @@ namespace ControllerStandIn
             m_bRunning = true;
             Listen(FtpPort, oClient => new FtpSession(this, oClient).Run());
             Listen(TelnetPort, oClient => new TelnetSession(this, oClient).Run());
+            foreach (ChannelKind eKind in new[] { ChannelKind.Data, ChannelKind.Priority, ChannelKind.Event, ChannelKind.Alive })
+                Listen(SessionPort + (int)eKind, oClient => new SessionChannel(this, oClient, eKind).Run());
             StartThread(Advertise);
         }
 
@@ -144,7 +151,7 @@ namespace ControllerStandIn
 
         /// <summary>
         /// ControllerStandIn [--root DIR] [--name NAME] [--ftp-port N] [--telnet-port N]
-        /// [--advert HOST:PORT]. Runs until Enter is pressed (without a console, until killed).
+        /// [--session-port N] [--advert HOST:PORT]. Runs until Enter is pressed (without a console, until killed).
         /// </summary>
         public static void Main(string[] args)
         {
@@ -159,6 +166,7 @@ namespace ControllerStandIn
                     case "--name": oController.Name = strValue; break;
                     case "--ftp-port": oController.FtpPort = int.Parse(strValue, CultureInfo.InvariantCulture); break;
                     case "--telnet-port": oController.TelnetPort = int.Parse(strValue, CultureInfo.InvariantCulture); break;
+                    case "--session-port": oController.SessionPort = int.Parse(strValue, CultureInfo.InvariantCulture); break;
                     case "--advert":
                         string[] arParts = strValue.Split(':');
                         oController.AdvertTarget = new IPEndPoint(IPAddress.Parse(arParts[0]), int.Parse(arParts[1], CultureInfo.InvariantCulture));
@@ -168,7 +176,7 @@ namespace ControllerStandIn
             }
             oController.Start();
             oController.Log("controller '" + oController.Name + "' root " + oController.Root + ", FTP 127.0.0.1:" + oController.FtpPort
-                + ", telnet 127.0.0.1:" + oController.TelnetPort + ", adverts to " + oController.AdvertTarget + ". Enter stops it.");
+                + ", telnet 127.0.0.1:" + oController.TelnetPort + ", sessions 127.0.0.1:" + oController.SessionPort + "-" + (oController.SessionPort + 3) + ", adverts to " + oController.AdvertTarget + ". Enter stops it.");
             if (Console.ReadLine() == null)
                 Thread.Sleep(Timeout.Infinite);     // no console: runs until killed
             oController.Stop();
