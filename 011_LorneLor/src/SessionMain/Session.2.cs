@@ -17,6 +17,15 @@ namespace LorneLor.SessionMain
     public sealed partial class Session : IRenbetixSession
     {
         #region sendFixedData
+        /// <summary>
+        /// Stores the fixed data as strStorageName's base name + ".xml" in the controller's config
+        /// folder. There is no config object here to name it from, so a null name fails with 23.
+        /// </summary>
+        public uint sendFixedData(string strData, string strStorageName, uint uiTimeout)
+        {
+            return WriteQueuedXmlLogOnError(internalSendFixedData(null, strData, strStorageName, false, uiTimeout), false);
+        }
+
         #region internalSendFixedData
         private uint internalSendFixedData(BaseConfig poData,
                                            string     strData,
@@ -914,6 +923,16 @@ namespace LorneLor.SessionMain
             }
         }
         #endregion
+        #region copyJobData
+        /// <summary>
+        /// Fetches the job strStorageName from the location into the local file of that name, the
+        /// one sendJobData sends.
+        /// </summary>
+        public uint copyJobData(int iTargetLocation, string strStorageName, uint uiTimeout)
+        {
+            return WriteQueuedXmlLogOnError(moveFile(iTargetLocation, strStorageName, Path.GetFileName(strStorageName), FileTransferDirection.FromDevice, true), false);
+        }
+        #endregion
         #region isPlainFileName
         /// <summary>
         /// Only a bare file name passes. "a/b.job" fails because Path.GetFileName returns "b.job",
@@ -998,6 +1017,13 @@ namespace LorneLor.SessionMain
                 Logging.Instance.Log(0, "SMCSession.ManageUserData() - Error_Exception= \n" + ex.Message + "\n");
                 return WriteQueuedXmlLogOnError(23u, false);
             }
+        }
+        #endregion
+        #region copyUserDataFile
+        public uint copyUserDataFile(int iRemoteLocation, string strLocalStoragePath, string strRemoteStorageName, bool bToController, uint uiTimeout)
+        {
+            return WriteQueuedXmlLogOnError(moveFile(iRemoteLocation, strLocalStoragePath, strRemoteStorageName,
+                bToController ? FileTransferDirection.ToDevice : FileTransferDirection.FromDevice, true), false);
         }
         #endregion
         #region requestUserDataFile

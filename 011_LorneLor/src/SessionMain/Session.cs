@@ -622,6 +622,102 @@ namespace LorneLor.SessionMain
       eventArg.Set();
     }
 
+    /// <summary>
+    /// Connects the data channel on the remote port and the priority channel on the port + 1 (the
+    /// ports the sends reconnect to), then starts the event thread (port + 2) and the alive thread
+    /// (port + 3), in the reverse of Dispose's order. An empty address, user or password, or a
+    /// port below 1, keeps the previous one. Returns 2 when a channel does not connect, 16 when a
+    /// thread does not start, 23 on an exception.
+    /// </summary>
+    private UInt32 internalLoginSession(string localAddress, string remoteAddress, int remotePortNumber, string strUsername, string strPassword, UInt32 uiTimeout, bool bRestartButKeepJobs)
+    {
+      Logging.Instance.Log(2, "SMCSession.internalLoginSession() called.\n");
+      try
+      {
+        LocalIPAddress = localAddress;
+        WaitForAbort = false;
+        if (!String.IsNullOrEmpty(remoteAddress))
+          RemoteIPAddress = remoteAddress;
+        if (remotePortNumber > 0)
+          RemoteIPPort = remotePortNumber;
+        if (!String.IsNullOrEmpty(strUsername))
+          m_strUsername = strUsername;
+        if (!String.IsNullOrEmpty(strPassword))
+          m_strPassword = strPassword;
+
+        if (!TryConnect(ref tcpDataChannel, ref tcpDataStream, LocalIPAddress, RemoteIPAddress, RemoteIPPort) ||
+            !TryConnect(ref tcpPriorityChannel, ref tcpPriorityStream, LocalIPAddress, RemoteIPAddress, RemoteIPPort + 1))
+        {
+          Logging.Instance.Log(0, "SMCSession.internalLoginSession() - TCP connection FAILED.\n");
+          Dispose();
+          return (2);
+        }
+
+        // A thread that did not start is dropped before Dispose, which would wait for it to stop.
+        m_oEventThread = new RenbetixEventThread(LocalIPAddress, RemoteIPAddress, RemoteIPPort + 2, oMarkJumpParams.ControllerType);
+        m_oEventThread.OnEventNotify += new RenbetixEventThread.EventNotify(EventHandler_OnEventNotify);
+        m_oEventThread.OnDataNotify += new RenbetixEventThread.DataNotify(EventHandler_OnDataNotify);
+        if (!m_oEventThread.StartThread())
+        {
+          m_oEventThread = null;
+          Dispose();
+          return (16);
+        }
+
+        // The alive thread reports its connection through the broadcast list as it starts.
+        broadcastMgr = LorneLor.BroadcastMain.Broadcast.Instance;
+        m_oAliveThread = new RenbetixAliveThread(LocalIPAddress, RemoteIPAddress, RemoteIPPort + 3, KeepAliveTimeout, KeepAlivePeriod);
+        m_oAliveThread.OnConnectionNotify += new ConnectionNotify(AliveHandler_OnConnectionNotify);
+        if (!m_oAliveThread.StartThread())
+        {
+          m_oAliveThread = null;
+          Dispose();
+          return (16);
+        }
+        m_bSessionActive = true;
+
+        // Tell the controller whether to keep its jobs (attachSession) or not (loginSession).
+        AtAbort oAbort = new AtAbort();
+        oAbort.Reason = bRestartButKeepJobs ? AbortReason.RestartButKeepJobs : AbortReason.DontKeepJobs;
+        sendPriorityData(oAbort, uiTimeout);
+        return (0);
+      }
+      catch (Exception exp)
+      {
+        Logging.Instance.Log(0, "SMCSession.internalLoginSession() - Error_Exception= \n" + exp.Message + "\n");
+        return (23);
+      }
+    }
+
+    /// <summary>
+    /// Tells the controller the session ends, then closes the channels and stops the threads.
+    /// Without an open session it does nothing and returns OK.
+    /// </summary>
+    public UInt32 logoutSession(UInt32 uiTimeout)
+    {
+      Logging.Instance.Log(2, "SMCSession.logoutSession() called.\n");
+      try
+      {
+        if (!m_bSessionActive)
+          return (0);
+
+        WaitForAbort = false;
+        AtAbort oAbort = new AtAbort();
+        oAbort.Reason = AbortReason.Logout;
+        sendPriorityData(oAbort, uiTimeout);
+
+        // Cleared first, so the alive thread's disconnect notice does not log out again.
+        m_bSessionActive = false;
+        Dispose();
+        return (WriteQueuedXmlLogOnError(0, true));
+      }
+      catch (Exception exp)
+      {
+        Logging.Instance.Log(0, "SMCSession.logoutSession() - Error_Exception= \n" + exp.Message + "\n");
+        return (WriteQueuedXmlLogOnError(23, true));
+      }
+    }
+
     #endregion
   }
 }
