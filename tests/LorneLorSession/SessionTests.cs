@@ -1,0 +1,71 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using LorneLor.CommonLib.Protocol;
+using LorneLor.SessionMain;
+using Xunit;
+
+namespace Tests.LorneLorSession
+{
+    [Collection("Controller")]
+    public class SessionTests
+    {
+        private const int Data = (int)Session.FileDestination.Data;
+        private readonly ControllerFixture m_oFixture;
+
+        public SessionTests(ControllerFixture oFixture)
+        {
+            m_oFixture = oFixture;
+        }
+
+        [Fact]
+        public void LogsInAbortsAJobMovesAFileAndLogsOut()
+        {
+            Session oSession = new Session();
+            bool bAlive = false;
+            uint uiEvent = 0;
+            oSession.OnConnectionEvent += (strName, bConnected) => bAlive = bConnected;
+            oSession.OnMessageEvent += (uiHigh, uiLow) => uiEvent = uiHigh;
+            Assert.Equal(0u, oSession.loginSession("", "127.0.0.1", m_oFixture.Controller.SessionPort, "user", "secret", 10));
+            Assert.True(oSession.SessionActive);
+            Assert.True(bAlive);
+
+            // Priority channel (acked), then the data channel; the wait ends with the controller's event.
+            Assert.Equal(0u, oSession.sendPriorityData("<Data type=\"ServiceData\"><Msg id=\"Abort\" reason=\"Job\"/></Data>", 10));
+            Assert.Equal(0x5040u | (9001u << 16), uiEvent);
+
+            string strLocal = Path.GetTempFileName(), strBack = Path.GetTempFileName();
+            File.WriteAllText(strLocal, "marking data");
+            Assert.Equal(0u, oSession.copyUserDataFile(Data, strLocal, "data.txt", true, 10));
+            Assert.Equal(0u, oSession.copyUserDataFile(Data, strBack, "data.txt", false, 10));
+            Assert.Equal("marking data", File.ReadAllText(strBack));
+
+            Assert.Equal(0u, oSession.logoutSession(10));
+            Assert.False(oSession.SessionActive);
+            Assert.False(bAlive);
+        }
+
+        [Fact]
+        public void RefusesWhatItCannotReach()
+        {
+            // Only the data channel listens: 2. Data and priority channels, no event channel: 16.
+            TcpListener oData = new TcpListener(IPAddress.Loopback, 0);
+            oData.Start();
+            int iPort = ((IPEndPoint)oData.LocalEndpoint).Port;
+            Session oSession = new Session();
+            Assert.Equal(2u, oSession.loginSession("", "127.0.0.1", iPort, "", "", 10));
+            TcpListener oPriority = new TcpListener(IPAddress.Loopback, iPort + 1);
+            oPriority.Start();
+            Assert.Equal(16u, oSession.loginSession("", "127.0.0.1", iPort, "", "", 10));
+            oData.Stop();
+            oPriority.Stop();
+            Assert.False(oSession.SessionActive);
+            Assert.Equal(0u, oSession.logoutSession(10));
+
+            // A file the controller does not hold.
+            Directory.CreateDirectory(m_oFixture.DeviceFile("/Disk/Temp"));
+            oSession.RemoteIPAddress = "127.0.0.1";
+            Assert.Equal((uint)RenbetixGeneralStatus.ERR_FileInvalidPath, oSession.copyUserDataFile(Data, Path.GetTempFileName(), "none.txt", false, 10));
+        }
+    }
+}
