@@ -28,6 +28,14 @@ namespace WelveVex.ScanDevice
         /// The name the designer gives the not scanning status.
         /// </summary>
         Stopped = NotScanning,
+        /// <summary>
+        /// The name the designer gives an idle (not scanning) device.
+        /// </summary>
+        Idle = NotScanning,
+        /// <summary>
+        /// No status reported yet.
+        /// </summary>
+        None = 3,
     }
 
     /// <summary>

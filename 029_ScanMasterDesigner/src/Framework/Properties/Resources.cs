@@ -4,7 +4,7 @@ namespace ScanMasterDesigner.Framework.Properties
     /// The display texts of the users and groups screens: the names of the permissions in the rule
     /// matrix and the message shown when a user's rights do not allow an action.
     /// </summary>
-    internal class Resources
+    internal partial class Resources
     {
         private static global::System.Resources.ResourceManager resourceMan;
 

@@ -220,10 +220,10 @@ namespace ScanMasterDesigner.Framework.Scanning
                 if (elapsedTime.Days > 0)
                 {
                     days = elapsedTime.Days;
-                    output += days.ToString() + ScanMasterDesigner.Framework.Resources.ScanningHelper.DaysLabelText;
+                    output += days.ToString() + ScanMasterDesigner.Framework.Properties.Resources.ScanningHelper.DaysLabelText;
                 }
                 return output + string.Format(CultureInfo.CurrentCulture,
-                    ScanMasterDesigner.Framework.Resources.ScanningHelper.TimeFormatExample,
+                    ScanMasterDesigner.Framework.Properties.Resources.ScanningHelper.TimeFormatExample,
                     elapsedTime.Hours, elapsedTime.Minutes, elapsedTime.Seconds, elapsedTime.Milliseconds);
             }
             catch (Exception ex)
@@ -281,7 +281,7 @@ namespace ScanMasterDesigner.Framework.Scanning
                             else
                             {
                                 ReleaseDevice();
-                                MessageBox.Show(ScanMasterDesigner.Framework.Resources.Mainframe.ErrorMsg_Mainframe_DeviceBusy, ApplicationInformation.ApplicationName, MessageBoxButtons.OK,
+                                MessageBox.Show(ScanMasterDesigner.Framework.Properties.Resources.Mainframe.ErrorMsg_Mainframe_DeviceBusy, ApplicationInformation.ApplicationName, MessageBoxButtons.OK,
                                     MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, options);
                             }
                         }
@@ -293,13 +293,13 @@ namespace ScanMasterDesigner.Framework.Scanning
                         // device.
                         Debug.WriteLine(ex.ToString());
 
-                        DialogResult result = MessageBox.Show(ScanMasterDesigner.Framework.Resources.Mainframe.ErrorMsg_Mainframe_DeviceBusy, ApplicationInformation.ApplicationName, MessageBoxButtons.OK,
+                        DialogResult result = MessageBox.Show(ScanMasterDesigner.Framework.Properties.Resources.Mainframe.ErrorMsg_Mainframe_DeviceBusy, ApplicationInformation.ApplicationName, MessageBoxButtons.OK,
                                                               MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, options);
                     }
                 }
                 else
                 {
-                    MessageBox.Show(ScanMasterDesigner.Framework.Resources.Mainframe.ErrorMsg_Mainframe_SelectDeviceBeforeScanning, ApplicationInformation.ApplicationName, MessageBoxButtons.OK,
+                    MessageBox.Show(ScanMasterDesigner.Framework.Properties.Resources.Mainframe.ErrorMsg_Mainframe_SelectDeviceBeforeScanning, ApplicationInformation.ApplicationName, MessageBoxButtons.OK,
                         MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, options);
                 }
                 return null;
@@ -443,14 +443,14 @@ namespace ScanMasterDesigner.Framework.Scanning
                     }
                     catch (DeviceNotConnectedException)
                     {
-                        DialogResult diagResult = MessageBox.Show(ScanMasterDesigner.Framework.Resources.Mainframe.ErrorMsg_ScanProjectEditor_DeviceNotConnected, ApplicationInformation.ApplicationName,
+                        DialogResult diagResult = MessageBox.Show(ScanMasterDesigner.Framework.Properties.Resources.Mainframe.ErrorMsg_ScanProjectEditor_DeviceNotConnected, ApplicationInformation.ApplicationName,
                                                                     MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, options);
                     }
                     catch (DeviceCommunicationFailureException ex)
                     {
                         communicationEx = ex;
 #pragma warning disable CA1303 // Do not pass literals as localized parameters
-                        MessageBox.Show(string.Format(CultureInfo.CurrentCulture, ScanMasterDesigner.Framework.Resources.Mainframe.ErrorMsg_ScanProjectEditor_CommunicationFailed, communicationEx.DeviceMessage),
+                        MessageBox.Show(string.Format(CultureInfo.CurrentCulture, ScanMasterDesigner.Framework.Properties.Resources.Mainframe.ErrorMsg_ScanProjectEditor_CommunicationFailed, communicationEx.DeviceMessage),
 #pragma warning restore CA1303 // Do not pass literals as localized parameters
                                                         ApplicationInformation.ApplicationName,
                                                         MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, options);
@@ -459,7 +459,7 @@ namespace ScanMasterDesigner.Framework.Scanning
                     {
                         ex1 = ex;
 #pragma warning disable CA1303 // Do not pass literals as localized parameters
-                        DialogResult diagResult = MessageBox.Show(string.Format(CultureInfo.CurrentCulture, ScanMasterDesigner.Framework.Resources.Mainframe.ErrorMsg_ScanProjectEditor_FailedToStartMarking, ex1.DeviceMessage),
+                        DialogResult diagResult = MessageBox.Show(string.Format(CultureInfo.CurrentCulture, ScanMasterDesigner.Framework.Properties.Resources.Mainframe.ErrorMsg_ScanProjectEditor_FailedToStartMarking, ex1.DeviceMessage),
 #pragma warning restore CA1303 // Do not pass literals as localized parameters
                                                                     ApplicationInformation.ApplicationName,
                                                                     MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, options);
