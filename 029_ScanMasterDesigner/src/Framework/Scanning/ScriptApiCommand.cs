@@ -251,7 +251,7 @@ namespace ScanMasterDesigner.Framework.Scanning
                 result = MessageBox.Show(commandArgs[3], title, buttonOption, iconOption, MessageBoxDefaultButton.Button1, options);
 
                 // report the result of the message box
-                scanDocument.SendCommand(MessageBoxResultCommandId, result.ToString());
+                scanDocument.SendCommand(MessageBoxResultCommandId, new[] { result.ToString() });
             }
             catch (Exception ex)
             {
