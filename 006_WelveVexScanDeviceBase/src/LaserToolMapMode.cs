@@ -18,5 +18,15 @@ namespace WelveVex.ScanDevice.Base
         [SmapiCppIncluded]
         LayerName,
 
+        /// <summary>
+        /// The designer's names for mapping by CAD color.
+        /// </summary>
+        Color = LayerColor,
+        BYCOLOR = LayerColor,
+
+        /// <summary>
+        /// Maps a laser recipe name to laser tool; new mapping files start in this mode.
+        /// </summary>
+        LaserRecipe = 2,
     }
 }

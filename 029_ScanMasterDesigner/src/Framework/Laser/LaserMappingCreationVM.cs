@@ -127,10 +127,10 @@ namespace ScanMasterDesigner.Framework.Laser
         {
             get
             {
-                string toolNameText = HardwareBaseLocalizableStrings.LaserMapping_Name;
+                string toolNameText = Properties.Resources.LaserMapping_Name;
                 if (this.laserMappingDataVM.FirstColomnMapMode == LaserToolMapMode.Color)
                 {
-                    toolNameText = HardwareBaseLocalizableStrings.LaserMapping_Color;
+                    toolNameText = Properties.Resources.LaserMapping_Color;
                 }
 
                 return toolNameText;

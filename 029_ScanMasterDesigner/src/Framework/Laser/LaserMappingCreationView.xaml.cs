@@ -17,5 +17,13 @@ namespace ScanMasterDesigner.Framework.Laser
             InitializeComponent();
             this.DataContext = drillMappingCreationVM;
         }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the caller reads the view model only then.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

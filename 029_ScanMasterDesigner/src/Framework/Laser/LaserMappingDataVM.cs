@@ -173,10 +173,10 @@ namespace ScanMasterDesigner.Framework.Laser
             get
             {
                 // Returns the layer-name header unless the mode is BYCOLOR.
-                string _toolName = Resources.LaserMapping_Name;
+                string _toolName = Properties.Resources.LaserMapping_Name;
                 if(FirstColomnMapMode == LaserToolMapMode.BYCOLOR)
                 {
-                    _toolName = Resources.LaserMapping_Color;
+                    _toolName = Properties.Resources.LaserMapping_Color;
                 }
 
                 return _toolName;
@@ -205,7 +205,7 @@ namespace ScanMasterDesigner.Framework.Laser
                 string _hatchRecipeName = string.Empty;
                 // Recipe names are taken through GetCorrectedRecipeNames, not read straight from
                 // the dialog's fields, so the stored mapping holds the corrected values.
-                _laserMappingCreationVM.GetCorrectedRecipeNames(out _laserRecipeName, out _hatchRecipeName);
+                _laserMappingCreationVM.GetCorrectedRecipeNames(ref _laserRecipeName, ref _hatchRecipeName);
 
                 LaserToolMapDetails _laserMapping = new LaserToolMapDetails(_laserRecipeName, _hatchRecipeName);
                 LaserMappingVM _newMappingData = new LaserMappingVM(_laserMappingCreationVM.ToolName, _laserMapping, this);
@@ -302,7 +302,7 @@ namespace ScanMasterDesigner.Framework.Laser
 
                         string _laserRecipeName = string.Empty;
                         string _hatchRecipeName = string.Empty;
-                        _laserMappingCreationVM.GetCorrectedRecipeNames(out _laserRecipeName, out _hatchRecipeName);
+                        _laserMappingCreationVM.GetCorrectedRecipeNames(ref _laserRecipeName, ref _hatchRecipeName);
 
                         LaserToolMapDetails _laserMapping = new LaserToolMapDetails(_laserRecipeName, _hatchRecipeName);
                         LaserMappingVM _newMappingData = new LaserMappingVM(_laserMappingCreationVM.ToolName, _laserMapping, this);
@@ -380,7 +380,7 @@ namespace ScanMasterDesigner.Framework.Laser
 
                             #region NEW CHANGES ON 07-09-23                         
 
-                            if (MessageBoxUtil.ShowQuestion(Resources.ErrorMsg_LaserMappingDataVM_RemoveExistingLayers) == DialogResult.Yes)
+                            if (MessageBoxUtil.ShowQuestion(Properties.Resources.ErrorMsg_LaserMappingDataVM_RemoveExistingLayers, MessageBoxButtons.YesNo) == DialogResult.Yes)
                             {
                                 //Separaed selected items to make sure Clear() doesnt affect...
                                 List<LaserMappingVM> _selectedLaserMap = new List<LaserMappingVM>();

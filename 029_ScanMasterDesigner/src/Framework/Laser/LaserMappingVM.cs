@@ -113,7 +113,7 @@ namespace ScanMasterDesigner.Framework.Laser
         {
             get
             {
-                return HBL.LaserMapping_Color;
+                return Properties.Resources.LaserMapping_Color;
             }
         }
 
@@ -121,7 +121,7 @@ namespace ScanMasterDesigner.Framework.Laser
         {
             get
             {
-                return HBL.LaserMapping_Name;
+                return Properties.Resources.LaserMapping_Name;
             }
         }
         public bool IsHatchRecipeMappingUsed

@@ -299,6 +299,12 @@ namespace ScanMasterDesigner.Framework.Properties
 
         internal static string Filter_AllKnownFormats => ResourceManager.GetString("Filter_AllKnownFormats", Culture);
 
+        internal static string LaserMapping_Name => ResourceManager.GetString("LaserMapping_Name", Culture);
+
+        internal static string LaserMapping_Color => ResourceManager.GetString("LaserMapping_Color", Culture);
+
+        internal static string ErrorMsg_LaserMappingDataVM_RemoveExistingLayers => ResourceManager.GetString("ErrorMsg_LaserMappingDataVM_RemoveExistingLayers", Culture);
+
         internal static string XmlElementName_CameraName => ResourceManager.GetString("XmlElementName_CameraName", Culture);
 
         internal static string XmlElementName_VideoRefreshRate => ResourceManager.GetString("XmlElementName_VideoRefreshRate", Culture);
