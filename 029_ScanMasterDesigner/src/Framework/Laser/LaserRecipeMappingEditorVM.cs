@@ -81,7 +81,7 @@ namespace ScanMasterDesigner.Framework.Laser
             // Only files with the mapping extension count. Directory.GetFiles throws
             // DirectoryNotFoundException if the folder is missing, and that exception escapes the
             // constructor.
-            var laserMapFiles = Directory.GetFiles(laserMapFolder, "*" + RenbetixGlobals.Laser_MappingFileExtension);
+            var laserMapFiles = Directory.GetFiles(laserMapFolder, "*" + global::A.Resources.Laser_MappingFileExtension);
 
             // The recipe lists are rebuilt before any mapping VM is created, because each VM
             // receives them in its constructor.
@@ -312,7 +312,7 @@ namespace ScanMasterDesigner.Framework.Laser
                 // get all the file names currently used
                 var tempExistingFileList = new List<string>();
                 var tempPreviousMappingFileList = new List<string>();
-                string[] laserMapFiles = Directory.GetFiles(laserMapFolder, "*" + RenbetixGlobals.Laser_MappingFileExtension);
+                string[] laserMapFiles = Directory.GetFiles(laserMapFolder, "*" + global::A.Resources.Laser_MappingFileExtension);
 
                 foreach (var file in laserMapFiles)
                 {
@@ -329,7 +329,7 @@ namespace ScanMasterDesigner.Framework.Laser
                     {
                         // The path is rebuilt from the name plus the extension instead of reusing
                         // the path that Directory.GetFiles returned.
-                        var fileNameWithExt = mapFileWithoutFileName + RenbetixGlobals.Laser_MappingFileExtension;
+                        var fileNameWithExt = mapFileWithoutFileName + global::A.Resources.Laser_MappingFileExtension;
                         File.Delete(Path.Combine(laserMapFolder, fileNameWithExt));
                     }
                 }
@@ -347,7 +347,7 @@ namespace ScanMasterDesigner.Framework.Laser
                         // is never just the extension.
                         if (!string.IsNullOrEmpty(mappingFileName))
                         {
-                            var tempFileName = mappingFileName + RenbetixGlobals.Laser_MappingFileExtension;
+                            var tempFileName = mappingFileName + global::A.Resources.Laser_MappingFileExtension;
                             var fileToSavePath = Path.Combine(laserMapFolder, tempFileName);
 
                             // create a laser tool mapping from the mappingDataVM

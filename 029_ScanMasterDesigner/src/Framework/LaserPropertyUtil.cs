@@ -1,0 +1,35 @@
+using System.IO;
+using WelveVex.ScanDevice.Base;
+
+namespace ScanMasterDesigner.Framework
+{
+    /// <summary>
+    /// Laser property helpers: the recipe files the mapping editor offers.
+    /// </summary>
+    public static partial class LaserPropertyUtil
+    {
+        /// <summary>
+        /// The laser recipe files of the profile folder (full paths), as the laser profile list
+        /// reads them; none when the folder is missing.
+        /// </summary>
+        public static string[] GetLaserRecipeNameList()
+        {
+            return GetProfileFiles("LaserProfiles", "*.*");
+        }
+
+        /// <summary>
+        /// The hatch recipe files (full paths), saved as ProfileFolder\HatchProfile\name.xml; none
+        /// when the folder is missing.
+        /// </summary>
+        public static string[] GetHatchRecipeNameList()
+        {
+            return GetProfileFiles("HatchProfile", "*.xml");
+        }
+
+        private static string[] GetProfileFiles(string folderName, string searchPattern)
+        {
+            string folder = Path.Combine(ApplicationFolders.ProfileFolder, folderName);
+            return Directory.Exists(folder) ? Directory.GetFiles(folder, searchPattern) : new string[0];
+        }
+    }
+}
