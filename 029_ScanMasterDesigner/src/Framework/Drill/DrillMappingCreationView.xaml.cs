@@ -13,5 +13,13 @@ namespace ScanMasterDesigner.Framework.Drill
             InitializeComponent();
             this.DataContext = drillRecipeMappingEditorVM;
         }
+
+        /// <summary>
+        /// OK closes the editor once its command has saved the changed mapping files.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }
