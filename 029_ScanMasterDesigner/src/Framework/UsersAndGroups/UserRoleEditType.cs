@@ -7,6 +7,11 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
     {
         UserEditMode, RoleEditMode,
         User = UserEditMode,
-        Role = RoleEditMode
+        Role = RoleEditMode,
+        EditUser = UserEditMode,
+        /// <summary>
+        /// Adding a new role, the one mode in which the permission tree can be edited.
+        /// </summary>
+        NewRoleWizard = 2
     }
 }

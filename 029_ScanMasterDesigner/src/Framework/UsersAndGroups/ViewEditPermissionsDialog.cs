@@ -48,7 +48,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             // Set before Initialize so the editor already knows whether editing is disabled when
             // it is filled with the team roles.
             m_PermissionEditor.DisablePermissionEditing = viewOnly;
-            m_PermissionEditor.Initialize(teamRoles);
+            m_PermissionEditor.UpdateDisplay(teamRoles);
         }
 
         /// <summary> A dictionary of app permission name and whether it is permitted, designating the Team Roles Selected</summary>
@@ -56,7 +56,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         {
             // Reads the editor's current state on every call, so the result reflects edits made up
             // to that moment, not a snapshot taken on OK.
-            get { return m_PermissionEditor.GetPermissions(); }
+            get { return m_PermissionEditor.GetRuleStateDictionary(); }
         }
 
         #region Event Handlers
