@@ -305,6 +305,32 @@ namespace ScanMasterDesigner.Framework.Properties
 
         internal static string ErrorMsg_LaserMappingDataVM_RemoveExistingLayers => ResourceManager.GetString("ErrorMsg_LaserMappingDataVM_RemoveExistingLayers", Culture);
 
+        internal static string DynamicUiData_AddNewUserRoleDialog_AddNewRole => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_AddNewRole", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_AddNewUser => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_AddNewUser", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_AssignedRoles => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_AssignedRoles", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_PasswordAndPasswordConfirmationDoesNotMatch => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_PasswordAndPasswordConfirmationDoesNotMatch", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_PleaseConfirmThePasswordEnteredAbove => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_PleaseConfirmThePasswordEnteredAbove", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_PleaseProvideAValidPassword => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_PleaseProvideAValidPassword", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_ProvidedGroupNameAlreadyExisting => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_ProvidedGroupNameAlreadyExisting", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_ProvidedUsernameAlreadyExisting => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_ProvidedUsernameAlreadyExisting", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_RoleAssignedUsers => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_RoleAssignedUsers", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_RoleName => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_RoleName", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_RoleNameCannotBeEmptyOrContainWhiteSpacesOnly => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_RoleNameCannotBeEmptyOrContainWhiteSpacesOnly", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_UserName => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_UserName", Culture);
+
+        internal static string DynamicUiData_AddNewUserRoleDialog_UsernameCannotBeEmptyOrContainWhiteSpacesOnly => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_UsernameCannotBeEmptyOrContainWhiteSpacesOnly", Culture);
+
         internal static string XmlElementName_CameraName => ResourceManager.GetString("XmlElementName_CameraName", Culture);
 
         internal static string XmlElementName_VideoRefreshRate => ResourceManager.GetString("XmlElementName_VideoRefreshRate", Culture);

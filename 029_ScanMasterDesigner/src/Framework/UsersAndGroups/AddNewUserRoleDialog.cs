@@ -236,7 +236,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 {
                     // Get and set new role properties.
                     string newRoleName = this.textBoxNewName.Text.Trim(' ');
-                    Dictionary<string, bool> actualPermissions = this.permissionEditor.GetPermissions();
+                    Dictionary<string, bool> actualPermissions = this.permissionEditor.GetRuleStateDictionary();
 
                     Role createdRole = new Role(newRoleName, actualPermissions);
 
@@ -288,7 +288,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 
                 if ((this.editType == UserRoleEditType.User) && (name.IndexOfAny(characters) >= ConstantValues.ZeroIndex))
                 {
-                    this.errorProvider.SetError(this.textBoxNewName, string.Format(CultureInfo.CurrentCulture, ErrorMsg.AddNewUser_NameWithSpaceCharacter, UserManagerHelper.GetUserOrRoleText(this.editType)));
+                    this.errorProvider.SetError(this.textBoxNewName, string.Format(CultureInfo.CurrentCulture, Properties.Resources.ErrorMsg_AddNewUser_NameWithSpaceCharacter, UserManagerHelper.GetUserOrRoleText(this.editType)));
                     return ConstantValues.ReturnFalse;
                 }
 
@@ -354,7 +354,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 {
                     Role targetRole = this.comboBoxExListBoxAvailableRoles.SelectedItem as Role;
                     availableRoles.Add(targetRole);
-                    this.permissionEditor.SetPermissions(availableRoles);
+                    this.permissionEditor.UpdateDisplay(availableRoles);
                 }
             }
 
@@ -386,7 +386,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                         }
                     }
 
-                    this.permissionEditor.SetPermissions(availableRoles);
+                    this.permissionEditor.UpdateDisplay(availableRoles);
                 }
             }
 
