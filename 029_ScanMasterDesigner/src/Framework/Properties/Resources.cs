@@ -331,6 +331,8 @@ namespace ScanMasterDesigner.Framework.Properties
 
         internal static string DynamicUiData_AddNewUserRoleDialog_UsernameCannotBeEmptyOrContainWhiteSpacesOnly => ResourceManager.GetString("DynamicUiData_AddNewUserRoleDialog_UsernameCannotBeEmptyOrContainWhiteSpacesOnly", Culture);
 
+        internal static string DynamicUiData_RuleMatrix_RootPermission => ResourceManager.GetString("DynamicUiData_RuleMatrix_RootPermission", Culture);
+
         internal static string XmlElementName_CameraName => ResourceManager.GetString("XmlElementName_CameraName", Culture);
 
         internal static string XmlElementName_VideoRefreshRate => ResourceManager.GetString("XmlElementName_VideoRefreshRate", Culture);

@@ -105,6 +105,12 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         internal string ParentNamespace => this.mParentFeatureNamespace;
 
         /// <summary>
+        /// The key the feature's rule is kept under in a role's rules (compared upper-cased), as
+        /// the rule matrix sets it.
+        /// </summary>
+        internal string ParentRule => this.B;
+
+        /// <summary>
         /// The feature's display text.
         /// </summary>
         internal string Name => this.TextProperty;

@@ -178,7 +178,7 @@ public partial class RowItem : PropertyStoreViewModelBase
         bool combined = true;
         if (state.HasValue)
         {
-            ChildFeatureItem parentItem = this.ParentItem as ChildFeatureItem;
+            ChildFeatureItem parentItem = this.RowParentItem;
             if (parentItem is not null)
             {
                 // For true, combined is the AND of all rows. For false, it is the OR of all rows.
