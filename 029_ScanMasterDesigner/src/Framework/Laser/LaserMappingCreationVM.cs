@@ -239,7 +239,7 @@ namespace ScanMasterDesigner.Framework.Laser
         /// <summary>
         /// The name must be non-empty and unused, unless it equals the name being edited. In color
         /// mode it must also be a number from 0 to 255, or "Automation", after mapping a color name
-        /// back from its code.
+        /// to its code.
         /// </summary>
         private bool ValidateData()
         {
@@ -266,10 +266,9 @@ namespace ScanMasterDesigner.Framework.Laser
             {
                 if (this.MapMode == LaserToolMapMode.Color)
                 {
-                    // A code such as "255" maps to "Red", which fails the parse; only codes with
-                    // no color name, for example "42", parse here, and "300" is rejected by the
-                    // range.
-                    string colorName = GetColorNameFrom(this.ToolName);
+                    // A color name maps to its code, for example "Red" to "255"; the code must lie
+                    // in the range, so "300" is rejected.
+                    string colorName = GetToolNameFrom(this.ToolName);
                     int number = 0;
                     bool isNumber = false;
                     if (Int32.TryParse(colorName, out number) && (number >= 0 && number <= 255))

@@ -198,6 +198,7 @@ public partial class RowItem : PropertyStoreViewModelBase
                 else
                 {
                     // any row selected
+                    combined = false;
                     foreach (RowItem rowItem in parentItem.RowItems)
                     {
                         if (!rowItem.IsSelected.HasValue)
