@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 using Ixtador.Framework;
 using Ixtador.Forms.Cad;
@@ -35,10 +36,10 @@ namespace Ixtador.Forms.Cad.Dialog
             // Tag, and to m_patternList. The two must stay in step, since deletion goes through
             // the node Tag and PatternList returns the list.
             HatchPatternOffset newPatternOffset = new HatchPatternOffset();
-            newPatternOffset.i_Offset = 0.01f;
-            newPatternOffset.e_OffsetStyle = HatchOffsetStyle.TwoSides;
-            newPatternOffset.e_CornerStyle = HatchCornerStyle.Smooth;
-            newPatternOffset.e_OffsetAlgorithm = HatchOffsetAlgorithm.MaJian;
+            newPatternOffset.OffsetGap = 0.01f;
+            newPatternOffset.OffsetStyle = HatchOffsetStyle.TwoSides;
+            newPatternOffset.CornerStyle = HatchCornerStyle.Smooth;
+            newPatternOffset.OffsetAlgorithm = HatchOffsetAlgorithm.MaJian;
             TreeNode offsetNode = new TreeNode();
             offsetNode.Text = "Смещение";
             offsetNode.Tag = newPatternOffset;
@@ -67,12 +68,12 @@ namespace Ixtador.Forms.Cad.Dialog
             m_linePatternPanel.Visible = false;
             m_helicalPatternPanel.Visible = false;
             HatchPatternOffsetInOut newPatternInOut = new HatchPatternOffsetInOut();
-            newPatternInOut.i_InStart = 0.01f;
-            newPatternInOut.i_InAddCount = 2;
-            newPatternInOut.i_OutStart = 0.01f;
-            newPatternInOut.i_OutAddCount = 2;
-            newPatternInOut.e_CornerStyle = HatchCornerStyle.Smooth;
-            newPatternInOut.e_OffsetAlgorithm = HatchOffsetAlgorithm.MaJian;
+            newPatternInOut.InsideOffsetGap = 0.01f;
+            newPatternInOut.InsideOffsetCount = 2;
+            newPatternInOut.OutsideOffsetGap = 0.01f;
+            newPatternInOut.OutsideOffsetCount = 2;
+            newPatternInOut.CornerStyle = HatchCornerStyle.Smooth;
+            newPatternInOut.OffsetAlgorithm = HatchOffsetAlgorithm.MaJian;
             TreeNode inOutNode = new TreeNode();
             inOutNode.Text = "Внутрь-наружу"; 
             inOutNode.Tag = newPatternInOut;
@@ -97,14 +98,14 @@ namespace Ixtador.Forms.Cad.Dialog
             m_linePatternPanel.Visible = true;
             m_helicalPatternPanel.Visible = false;
             HatchPatternLine newPatternLine = new HatchPatternLine();
-            newPatternLine.i_LineStartRadius = 0.0f;
-            newPatternLine.i_LineEndRadius = 0.0f;
-            newPatternLine.i_LineAngle = 0.0f;
-            newPatternLine.i_LineLength = 0.1f;
-            newPatternLine.i_LineOffset = 0.0f;
-            newPatternLine.e_LineStyle = HatchLineStyle.NoLine;
-            newPatternLine.e_CornerStyle = HatchCornerStyle.None;
-            newPatternLine.e_LineBorderGapDirection = HatchLineBorderGapDirection.Horizontal;
+            newPatternLine.LineStartRadius = 0.0f;
+            newPatternLine.LineEndRadius = 0.0f;
+            newPatternLine.Angle = 0.0f;
+            newPatternLine.LineLength = 0.1f;
+            newPatternLine.LineOffset = 0.0f;
+            newPatternLine.LineStyle = HatchLineStyle.NoLine;
+            newPatternLine.CornerStyle = HatchCornerStyle.Sharp;
+            newPatternLine.BorderGapDirection = HatchLineBorderGapDirection.Horizontal;
             TreeNode lineNode = new TreeNode();
             lineNode.Text = "Линия";
             lineNode.Tag = newPatternLine;
@@ -129,10 +130,10 @@ namespace Ixtador.Forms.Cad.Dialog
             m_linePatternPanel.Visible = false;
             m_helicalPatternPanel.Visible = true;
             HatchPatternHelix newPatternHelix = new HatchPatternHelix();
-            newPatternHelix.i_Offset = 0.01f;
-            newPatternHelix.e_HelixStyle = HelixStyle.TwoSides;
-            newPatternHelix.e_CornerStyle = HatchCornerStyle.Smooth;
-            newPatternHelix.e_OffsetAlgorithm = HatchOffsetAlgorithm.MaJian;
+            newPatternHelix.HelixGap = 0.01f;
+            newPatternHelix.HelixStyle = HelixStyle.TwoSides;
+            newPatternHelix.CornerStyle = HatchCornerStyle.Smooth;
+            newPatternHelix.OffsetAlgorithm = HatchOffsetAlgorithm.MaJian;
             TreeNode helixNode = new TreeNode();
             helixNode.Text = "Спираль";
             helixNode.Tag = newPatternHelix;
@@ -156,19 +157,19 @@ namespace Ixtador.Forms.Cad.Dialog
         private void AddHatch(HatchPattern hatchPattern) 
         {
             TreeNode hatchNode = new TreeNode();
-            if (HatchPatternFactory.GetPatternType(hatchPattern) == HatchingStyle.Line)
+            if (hatchPattern.Style == HatchingStyle.Line)
             {
                 hatchNode.Text = "Линия";
             }
-            else if (HatchPatternFactory.GetPatternType(hatchPattern) == HatchingStyle.Offset)
+            else if (hatchPattern.Style == HatchingStyle.Offset)
             {
                 hatchNode.Text = "Смещение";
             }
-            else if (HatchPatternFactory.GetPatternType(hatchPattern) == HatchingStyle.InOut)
+            else if (hatchPattern.Style == HatchingStyle.OffsetInOut)
             {
                 hatchNode.Text = "Внутрь-наружу";
             }
-            else if (HatchPatternFactory.GetPatternType(hatchPattern) == HatchingStyle.Spiral)
+            else if (hatchPattern.Style == HatchingStyle.Helix)
             {
                 hatchNode.Text = "Спираль";
             }
@@ -185,7 +186,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             if (m_showingPattern != null)
             {
-                if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Line)
+                if (m_showingPattern.Style == HatchingStyle.Line)
                 {
                     HatchPatternLine patternLine = (HatchPatternLine)m_showingPattern;
 
@@ -196,20 +197,20 @@ namespace Ixtador.Forms.Cad.Dialog
 
                     // The pattern keeps its angle in radians and the field edits degrees, so the
                     // value is converted here. A stored 0.7854 shows as about 45.
-                    _lineAngleTextBox.Value = patternLine.i_LineAngle * (180 / (float)Math.PI);
+                    _lineAngleTextBox.Value = patternLine.Angle * (180 / (float)Math.PI);
                     // Combobox indexes are read and written as the integer values of the enums, so
                     // the item order in each combobox must match the enum member order. Reordering
                     // either side silently maps selections to the wrong style.
-                    m_lineBorderGapDirectionCombobox.SelectedIndex = (int)patternLine.e_LineBorderGapDirection;
-                    _lineStartRadiusTextBox.Value = patternLine.i_LineStartRadius;
-                    _lineLengthTextBox.Value = patternLine.i_LineLength;
-                    m_lineStyleCombobox.SelectedIndex = (int)patternLine.e_LineStyle;
-                    _lineEndRadiusTextBox.Value = patternLine.i_LineEndRadius;
-                    _lineOffsetTextBox.Value = patternLine.i_LineOffset;
-                    m_lineCornerStyleCombobox.SelectedIndex = (int)patternLine.e_CornerStyle;
-                    _lineIsReversedCheckbox.Checked = patternLine.b_LineIsReversed;
+                    m_lineBorderGapDirectionCombobox.SelectedIndex = (int)patternLine.BorderGapDirection;
+                    _lineStartRadiusTextBox.Value = patternLine.LineStartRadius;
+                    _lineLengthTextBox.Value = patternLine.LineLength;
+                    m_lineStyleCombobox.SelectedIndex = (int)patternLine.LineStyle;
+                    _lineEndRadiusTextBox.Value = patternLine.LineEndRadius;
+                    _lineOffsetTextBox.Value = patternLine.LineOffset;
+                    m_lineCornerStyleCombobox.SelectedIndex = (int)patternLine.CornerStyle;
+                    _lineIsReversedCheckbox.Checked = patternLine.LineIsReversed;
                 }
-                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Offset)
+                else if (m_showingPattern.Style == HatchingStyle.Offset)
                 {
                     HatchPatternOffset patternOffset = (HatchPatternOffset)m_showingPattern;
 
@@ -218,11 +219,11 @@ namespace Ixtador.Forms.Cad.Dialog
                     m_offsetPatternPanel.Visible = true;
                     m_helicalPatternPanel.Visible = false;
 
-                    _offsetValueTextBox.Value = patternOffset.i_Offset;
-                    m_offsetValueCombobox.SelectedIndex = (int)patternOffset.e_OffsetStyle;
-                    m_offsetCornerStyleCombobox.SelectedIndex = (int)patternOffset.e_CornerStyle;
+                    _offsetValueTextBox.Value = patternOffset.OffsetGap;
+                    m_offsetValueCombobox.SelectedIndex = (int)patternOffset.OffsetStyle;
+                    m_offsetCornerStyleCombobox.SelectedIndex = (int)patternOffset.CornerStyle;
                 }
-                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.InOut)
+                else if (m_showingPattern.Style == HatchingStyle.OffsetInOut)
                 {
                     HatchPatternOffsetInOut patternInOut = (HatchPatternOffsetInOut)m_showingPattern;
 
@@ -231,13 +232,13 @@ namespace Ixtador.Forms.Cad.Dialog
                     m_offsetPatternPanel.Visible = false;
                     m_helicalPatternPanel.Visible = false;
 
-                    _inOutOuterOffsetTextBox.Value = patternInOut.i_OutStart;
-                    _inOutInnerOffsetTextBox.Value = patternInOut.i_InStart;
-                    _inOutInnerCountTextBox.Value = patternInOut.i_InAddCount;
-                    _inOutOuterCountTextBox.Value = patternInOut.i_OutAddCount;
-                    m_inOutCornerStyleCombobox.SelectedIndex = (int)patternInOut.e_CornerStyle;
+                    _inOutOuterOffsetTextBox.Value = patternInOut.OutsideOffsetGap;
+                    _inOutInnerOffsetTextBox.Value = patternInOut.InsideOffsetGap;
+                    _inOutInnerCountTextBox.Value = patternInOut.InsideOffsetCount;
+                    _inOutOuterCountTextBox.Value = patternInOut.OutsideOffsetCount;
+                    m_inOutCornerStyleCombobox.SelectedIndex = (int)patternInOut.CornerStyle;
                 }
-                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Spiral)
+                else if (m_showingPattern.Style == HatchingStyle.Helix)
                 {
                     HatchPatternHelix patternHelix = (HatchPatternHelix)m_showingPattern;
 
@@ -246,9 +247,9 @@ namespace Ixtador.Forms.Cad.Dialog
                     m_offsetPatternPanel.Visible = false;
                     m_helicalPatternPanel.Visible = true;
 
-                    _helicalStepTextBox.Value = patternHelix.i_Offset;
-                    m_helicalStyleComboBox.SelectedIndex = (int)patternHelix.e_HelixStyle;
-                    m_helicalCornerStyleComboBox.SelectedIndex = (int)patternHelix.e_CornerStyle;
+                    _helicalStepTextBox.Value = patternHelix.HelixGap;
+                    m_helicalStyleComboBox.SelectedIndex = (int)patternHelix.HelixStyle;
+                    m_helicalCornerStyleComboBox.SelectedIndex = (int)patternHelix.CornerStyle;
                 }
             }
         }
@@ -279,9 +280,9 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             if (m_showingPattern != null)
             {
-                if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Line)
+                if (m_showingPattern.Style == HatchingStyle.Line)
                 {
-                    if (!ControlUtils.CheckNumericTextBoxesEntry(_lineStartRadiusTextBox,
+                    if (!NumericTextBox.ValidateTextBoxes(_lineStartRadiusTextBox,
                                                     _lineEndRadiusTextBox,
                                                     _lineAngleTextBox,
                                                     _lineOffsetTextBox,
@@ -290,16 +291,16 @@ namespace Ixtador.Forms.Cad.Dialog
                         return false;
                     }
                 }
-                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Offset)
+                else if (m_showingPattern.Style == HatchingStyle.Offset)
                 {
-                    if (!ControlUtils.CheckNumericTextBoxesEntry(_offsetValueTextBox))
+                    if (!NumericTextBox.ValidateTextBoxes(_offsetValueTextBox))
                     {
                         return false;
                     }
                 }
-                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.InOut)
+                else if (m_showingPattern.Style == HatchingStyle.OffsetInOut)
                 {
-                    if (!ControlUtils.CheckNumericTextBoxesEntry(_inOutInnerOffsetTextBox,
+                    if (!NumericTextBox.ValidateTextBoxes(_inOutInnerOffsetTextBox,
                                                     _inOutOuterOffsetTextBox,
                                                     _inOutInnerCountTextBox,
                                                     _inOutOuterCountTextBox))
@@ -307,9 +308,9 @@ namespace Ixtador.Forms.Cad.Dialog
                         return false;
                     }
                 }
-                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Spiral)
+                else if (m_showingPattern.Style == HatchingStyle.Helix)
                 {
-                    if (!ControlUtils.CheckNumericTextBoxesEntry(_helicalStepTextBox))
+                    if (!NumericTextBox.ValidateTextBoxes(_helicalStepTextBox))
                     {
                         return false;
                     }
@@ -323,49 +324,49 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             if (m_showingPattern != null)
             {
-                if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Line)
+                if (m_showingPattern.Style == HatchingStyle.Line)
                 {
                     HatchPatternLine patternLine = (HatchPatternLine)m_showingPattern;
 
-                    patternLine.i_LineStartRadius = _lineStartRadiusTextBox.Value;
-                    patternLine.i_LineEndRadius = _lineEndRadiusTextBox.Value;
-                    patternLine.e_LineBorderGapDirection = (HatchLineBorderGapDirection)m_lineBorderGapDirectionCombobox.SelectedIndex;
-                    patternLine.i_LineOffset = _lineOffsetTextBox.Value;
+                    patternLine.LineStartRadius = _lineStartRadiusTextBox.Value;
+                    patternLine.LineEndRadius = _lineEndRadiusTextBox.Value;
+                    patternLine.BorderGapDirection = (HatchLineBorderGapDirection)m_lineBorderGapDirectionCombobox.SelectedIndex;
+                    patternLine.LineOffset = _lineOffsetTextBox.Value;
                     // Stored angle is in radians while the field shows degrees;
                     // InitUIPatternParams converts back. An entry of 90 stores about 1.5708, and
                     // reading it back shows 90 again up to float rounding.
-                    patternLine.i_LineAngle = (float)(_lineAngleTextBox.Value * (Math.PI / 180));
-                    patternLine.i_LineLength = _lineLengthTextBox.Value;
-                    patternLine.e_LineStyle = (HatchLineStyle)m_lineStyleCombobox.SelectedIndex;
-                    patternLine.b_LineIsReversed = _lineIsReversedCheckbox.Checked;
-                    patternLine.e_CornerStyle = (HatchCornerStyle)m_lineCornerStyleCombobox.SelectedIndex;
+                    patternLine.Angle = (float)(_lineAngleTextBox.Value * (Math.PI / 180));
+                    patternLine.LineLength = _lineLengthTextBox.Value;
+                    patternLine.LineStyle = (HatchLineStyle)m_lineStyleCombobox.SelectedIndex;
+                    patternLine.LineIsReversed = _lineIsReversedCheckbox.Checked;
+                    patternLine.CornerStyle = (HatchCornerStyle)m_lineCornerStyleCombobox.SelectedIndex;
                 }
-                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Offset)
+                else if (m_showingPattern.Style == HatchingStyle.Offset)
                 {
                     HatchPatternOffset patternOffset = (HatchPatternOffset)m_showingPattern;
 
-                    patternOffset.i_Offset = _offsetValueTextBox.Value;
-                    patternOffset.e_OffsetStyle = (HatchOffsetStyle)m_offsetValueCombobox.SelectedIndex;
-                    patternOffset.e_CornerStyle = (HatchCornerStyle)m_offsetCornerStyleCombobox.SelectedIndex;
+                    patternOffset.OffsetGap = _offsetValueTextBox.Value;
+                    patternOffset.OffsetStyle = (HatchOffsetStyle)m_offsetValueCombobox.SelectedIndex;
+                    patternOffset.CornerStyle = (HatchCornerStyle)m_offsetCornerStyleCombobox.SelectedIndex;
                 }
-                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.InOut)
+                else if (m_showingPattern.Style == HatchingStyle.OffsetInOut)
                 {
                     HatchPatternOffsetInOut patternInOut = (HatchPatternOffsetInOut)m_showingPattern;
 
-                    patternInOut.i_OutStart = _inOutOuterOffsetTextBox.Value;
-                    patternInOut.i_OutAddCount = (int)_inOutOuterCountTextBox.Value;
-                    patternInOut.i_InStart = _inOutInnerOffsetTextBox.Value;
-                    patternInOut.i_InAddCount = (int)_inOutInnerCountTextBox.Value;
-                    patternInOut.e_CornerStyle = (HatchCornerStyle)m_inOutCornerStyleCombobox.SelectedIndex;
+                    patternInOut.OutsideOffsetGap = _inOutOuterOffsetTextBox.Value;
+                    patternInOut.OutsideOffsetCount = (int)_inOutOuterCountTextBox.Value;
+                    patternInOut.InsideOffsetGap = _inOutInnerOffsetTextBox.Value;
+                    patternInOut.InsideOffsetCount = (int)_inOutInnerCountTextBox.Value;
+                    patternInOut.CornerStyle = (HatchCornerStyle)m_inOutCornerStyleCombobox.SelectedIndex;
 
                 }
-                else if (HatchPatternFactory.GetPatternType(m_showingPattern) == HatchingStyle.Spiral)
+                else if (m_showingPattern.Style == HatchingStyle.Helix)
                 {
                     HatchPatternHelix patternHelix = (HatchPatternHelix)m_showingPattern;
 
-                    patternHelix.i_Offset = _helicalStepTextBox.Value;
-                    patternHelix.e_HelixStyle = (HelixStyle)m_helicalStyleComboBox.SelectedIndex;
-                    patternHelix.e_CornerStyle = (HatchCornerStyle)m_helicalCornerStyleComboBox.SelectedIndex;
+                    patternHelix.HelixGap = _helicalStepTextBox.Value;
+                    patternHelix.HelixStyle = (HelixStyle)m_helicalStyleComboBox.SelectedIndex;
+                    patternHelix.CornerStyle = (HatchCornerStyle)m_helicalCornerStyleComboBox.SelectedIndex;
                 }
             }
         }
@@ -483,7 +484,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         private void InitializeRespectLevelIxtadorDialog(IActionReceiver actReceiver)
         {
-            float maxValue = actReceiver.RespectLevel.MaxValue;
+            float maxValue = actReceiver.Environment.OnscreenValueBoxesMaxValue;
 
             _lineLengthTextBox.Minimum = 0f;
             _lineLengthTextBox.Maximum = maxValue;
@@ -549,8 +550,8 @@ namespace Ixtador.Forms.Cad.Dialog
         public void Initialize(IxtadorHatch hatch, IActionReceiver actReceiver)
         {
             InitializeRespectLevelIxtadorDialog(actReceiver);
-            // Deep copy, so a cancelled dialog leaves hatch.HatchPatternList untouched.
-            m_patternList = MySetsUtils.CloneDeep<HatchPattern>(hatch.HatchPatternList);
+            // Deep copy, so a cancelled dialog leaves hatch.PatternList untouched.
+            m_patternList = hatch.PatternList.Select(pattern => pattern.Clone()).ToList();
             foreach (HatchPattern hatchPattern in this.m_patternList)
             {
                 AddHatch(hatchPattern);
@@ -569,7 +570,7 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         public DialogResult ShowFormModal()
         {
-            if (HandleDialogHelper.ShowDialog(this, this.Owner) == DialogResult.OK)
+            if (this.ShowDialog(this.Owner) == DialogResult.OK)
             {
                 return DialogResult.OK;
             }
@@ -579,7 +580,7 @@ namespace Ixtador.Forms.Cad.Dialog
 
         public void CloseForm()
         {
-            ControlUtils.CloseForm(this);
+            this.Close();
         }
         #endregion
 

@@ -120,9 +120,9 @@ namespace Ixtador.Forms.Cad.Dialog
 
             //Create Hatch Pattern Inf0.
             HatchPatternOffset hatch = new HatchPatternOffset();
-            hatch.Distance = 0.01f;
+            hatch.OffsetGap = 0.01f;
             hatch.OffsetStyle = HatchOffsetStyle.Vertical;
-            hatch.CornerStyle = HatchCornerStyle.Round;
+            hatch.CornerStyle = HatchCornerStyle.SmoothWithArcs;
             hatch.OffsetAlgorithm = HatchOffsetAlgorithm.Average;
 
             //List에 추가.
@@ -158,11 +158,11 @@ namespace Ixtador.Forms.Cad.Dialog
 
             //Create Hatch Pattern Inf0.
             HatchPatternOffsetInOut hatch = new HatchPatternOffsetInOut();
-            hatch.OutsideOffset = 0.01f;
-            hatch.OutsideCount = 2;
-            hatch.InsideOffset = 0.01f;
-            hatch.InsideCount = 2;
-            hatch.CornerStyle = HatchCornerStyle.Round;
+            hatch.OutsideOffsetGap = 0.01f;
+            hatch.OutsideOffsetCount = 2;
+            hatch.InsideOffsetGap = 0.01f;
+            hatch.InsideOffsetCount = 2;
+            hatch.CornerStyle = HatchCornerStyle.SmoothWithArcs;
             hatch.OffsetAlgorithm = HatchOffsetAlgorithm.Average;
 
             //List에 추가.
@@ -197,12 +197,12 @@ namespace Ixtador.Forms.Cad.Dialog
             //Create Hatch Pattern Inf0.
             HatchPatternLine hatch = new HatchPatternLine();
             hatch.Angle = 0;
-            hatch.OriginX = 0;
-            hatch.OriginY = 0;
+            hatch.BaseX = 0;
+            hatch.BaseY = 0;
             hatch.OffsetX = 0.1f;
             hatch.OffsetY = 0;
-            hatch.Style = HatchLineStyle.Single;
-            hatch.CornerStyle = HatchCornerStyle.Miter;
+            hatch.LineStyle = HatchLineStyle.Unidirectional;
+            hatch.CornerStyle = HatchCornerStyle.Sharp;
             hatch.BorderGapDirection = HatchLineBorderGapDirection.None;
 
             //List에 추가.
@@ -235,9 +235,9 @@ namespace Ixtador.Forms.Cad.Dialog
 
             //Create Hatch Pattern Inf0.
             HatchPatternHelix fatch = new HatchPatternHelix();
-            fatch.HelixSpacing = 0.01f;
-            fatch.HelixStyle = HelixStyle.Medium;
-            fatch.CornerStyle = HatchCornerStyle.Round;
+            fatch.HelixGap = 0.01f;
+            fatch.HelixStyle = HelixStyle.Centered;
+            fatch.CornerStyle = HatchCornerStyle.SmoothWithArcs;
             fatch.OffsetAlgorithm = HatchOffsetAlgorithm.Average;
 
             //List에 추가.
@@ -266,11 +266,11 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             if(mhHatchPattern != null)
             {
-                // HatchStyle decides which concrete type the pattern is cast to; a pattern whose
-                // HatchStyle does not match its class would fail at the cast.
-                switch(mhHatchPattern.HatchStyle)
+                // Style decides which concrete type the pattern is cast to; a pattern whose
+                // Style does not match its class would fail at the cast.
+                switch(mhHatchPattern.Style)
                 {
-                    case HatchingStyle.Pattern:
+                    case HatchingStyle.Line:
                          HatchPatternLine fatch = (HatchPatternLine)mhHatchPattern;
                         
                         panel_OffsetInOutAttribute.Visible = false;
@@ -285,9 +285,9 @@ namespace Ixtador.Forms.Cad.Dialog
                         // Combo indexes are cast straight to and from the enums, so each combo's
                         // item order must match its enum's value order.
                         cmbBorderGapDirection.SelectedIndex = ((int)fatch.BorderGapDirection);
-                        hatchAttrNumericUpDown_OriginX.Value = ((float)fatch.OriginX);
-                        cmbHatchStyle.SelectedIndex = ((int)fatch.Style);
-                        hatchAttrNumericUpDown_OriginY.Value = ((float)fatch.OriginY);
+                        hatchAttrNumericUpDown_OriginX.Value = ((float)fatch.BaseX);
+                        cmbHatchStyle.SelectedIndex = ((int)fatch.LineStyle);
+                        hatchAttrNumericUpDown_OriginY.Value = ((float)fatch.BaseY);
                         hatchAttrNumericUpDown_OffsetY.Value = ((float)fatch.OffsetY);
                         cmbHatchCornerStyle.SelectedIndex = ((int)fatch.CornerStyle);
                         checkBox_Relative.Checked = ((bool)fatch.Relative);
@@ -301,7 +301,7 @@ namespace Ixtador.Forms.Cad.Dialog
                         panel_OffsetInOutAttribute.Visible = false;
                         panel_Helix.Visible = false;
 
-                        hatchAttrNumericUpDown_Distance.Value = ((float)foffset.Distance);
+                        hatchAttrNumericUpDown_Distance.Value = ((float)foffset.OffsetGap);
                         cmbBoxOffsetStyle.SelectedIndex = ((int)foffset.OffsetStyle);
                         comboBoxOffsetCornerStyle.SelectedIndex = ((int)foffset.CornerStyle);
                         break;
@@ -314,10 +314,10 @@ namespace Ixtador.Forms.Cad.Dialog
                         panel_OffsetInOutAttribute.Visible = true;
                         panel_Helix.Visible = false;
 
-                        hatchAttrNumericUpDown_OutsideOffset.Value = ((float)foffsetinout.OutsideOffset);
-                        hatchAttrNumericUpDown_OutsideCount.Value = ((float)foffsetinout.OutsideCount);
-                        hatchAttrNumericUpDown_InsideOffset.Value = ((float)foffsetinout.InsideOffset);
-                        hatchAttrNumericUpDown_InsideCount.Value = ((float)foffsetinout.InsideCount);
+                        hatchAttrNumericUpDown_OutsideOffset.Value = ((float)foffsetinout.OutsideOffsetGap);
+                        hatchAttrNumericUpDown_OutsideCount.Value = ((float)foffsetinout.OutsideOffsetCount);
+                        hatchAttrNumericUpDown_InsideOffset.Value = ((float)foffsetinout.InsideOffsetGap);
+                        hatchAttrNumericUpDown_InsideCount.Value = ((float)foffsetinout.InsideOffsetCount);
                         comboBox_HatchCornerStyle.SelectedIndex = ((int)foffsetinout.CornerStyle);
                         break;
 
@@ -329,7 +329,7 @@ namespace Ixtador.Forms.Cad.Dialog
                         panel_OffsetInOutAttribute.Visible = false;
                         panel_Helix.Visible = true;
 
-                        hatchAttrNumericUpDown1.Value = ((float)fhelix.HelixSpacing);
+                        hatchAttrNumericUpDown1.Value = ((float)fhelix.HelixGap);
                         comboBox_Helix.SelectedIndex = ((int)fhelix.HelixStyle);
                         comboBox_HelixCornerStyle.SelectedIndex = ((int)fhelix.CornerStyle);
                         break;
@@ -360,7 +360,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             if(mhHatchPattern != null)
             {
-                if(mhHatchPattern.HatchStyle == HatchingStyle.Pattern)
+                if(mhHatchPattern.Style == HatchingStyle.Line)
                 {
                     //line value is nothing.
                     NumericTextBox[] fatchings = new NumericTextBox[] 
@@ -372,26 +372,26 @@ namespace Ixtador.Forms.Cad.Dialog
                         hatchAttrNumericUpDown_OffsetX 
                     };
 
-                    if(fatchings.isneednothing() == false)
+                    if(NumericTextBox.ValidateTextBoxes(fatchings) == false)
                     {
                         return false;
                     }
 
                 }
-                else if(mhHatchPattern.HatchStyle == HatchingStyle.Offset)
+                else if(mhHatchPattern.Style == HatchingStyle.Offset)
                 {
                     NumericTextBox[] foffsettings = new NumericTextBox[] 
                     {
                         hatchAttrNumericUpDown_Distance 
                     };
 
-                    if(foffsettings.isneednothing() == false)
+                    if(NumericTextBox.ValidateTextBoxes(foffsettings) == false)
                     {
                         return false;
                     }
 
                 }
-                else if(mhHatchPattern.HatchStyle == HatchingStyle.OffsetInOut)
+                else if(mhHatchPattern.Style == HatchingStyle.OffsetInOut)
                 {
                     NumericTextBox[] foffsetinout = new NumericTextBox [] 
                     {
@@ -401,20 +401,20 @@ namespace Ixtador.Forms.Cad.Dialog
                         hatchAttrNumericUpDown_InsideCount 
                     };
 
-                    if(foffsetinout.isneednothing() == false)
+                    if(NumericTextBox.ValidateTextBoxes(foffsetinout) == false)
                     {
                         return false;
                     }
 
                 }
-                else if(mhHatchPattern.HatchStyle == HatchingStyle.Helix)
+                else if(mhHatchPattern.Style == HatchingStyle.Helix)
                 {
                     NumericTextBox[] fhelixs = new NumericTextBox[] 
                     { 
                         hatchAttrNumericUpDown1
                     };
 
-                    if(fhelixs.isneednothing() == false)
+                    if(NumericTextBox.ValidateTextBoxes(fhelixs) == false)
                     {
                         return false;
                     }
@@ -433,7 +433,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             if(mhHatchPattern != null)
             {
-                if(mhHatchPattern.HatchStyle == HatchingStyle.Pattern)
+                if(mhHatchPattern.Style == HatchingStyle.Line)
                 {
                     HatchPatternLine fHpatternline = (HatchPatternLine)mhHatchPattern;
                     fHpatternline.OffsetX = ((float)hatchAttrNumericUpDown_OffsetX.Value);
@@ -442,34 +442,34 @@ namespace Ixtador.Forms.Cad.Dialog
                     // Degrees from the box are turned back to radians before storing; for example
                     // 90 becomes about 1.5707964.
                     fHpatternline.Angle = ((float)((double)hatchAttrNumericUpDown_Angle.Value * 3.1415926535897931 / 180.0));
-                    fHpatternline.OriginX = ((float)hatchAttrNumericUpDown_OriginX.Value);
-                    fHpatternline.Style = ((HatchLineStyle)cmbHatchStyle.SelectedIndex);
+                    fHpatternline.BaseX = ((float)hatchAttrNumericUpDown_OriginX.Value);
+                    fHpatternline.LineStyle = ((HatchLineStyle)cmbHatchStyle.SelectedIndex);
                     fHpatternline.Relative = (bool)checkBox_Relative.Checked;
-                    fHpatternline.OriginY = ((float)hatchAttrNumericUpDown_OriginY.Value);
+                    fHpatternline.BaseY = ((float)hatchAttrNumericUpDown_OriginY.Value);
                     fHpatternline.CornerStyle = ((HatchCornerStyle)cmbHatchCornerStyle.SelectedIndex);
                 }
-                else if(mhHatchPattern.HatchStyle == HatchingStyle.Offset)
+                else if(mhHatchPattern.Style == HatchingStyle.Offset)
                 {
                     HatchPatternOffset fHpatternoffset = (HatchPatternOffset)mhHatchPattern;
-                    fHpatternoffset.Distance = ((float)hatchAttrNumericUpDown_Distance.Value);
+                    fHpatternoffset.OffsetGap = ((float)hatchAttrNumericUpDown_Distance.Value);
                     fHpatternoffset.OffsetStyle = ((HatchOffsetStyle)cmbBoxOffsetStyle.SelectedIndex);
                     fHpatternoffset.CornerStyle = ((HatchCornerStyle)comboBoxOffsetCornerStyle.SelectedIndex);
                 }
-                else if(mhHatchPattern.HatchStyle == HatchingStyle.OffsetInOut)
+                else if(mhHatchPattern.Style == HatchingStyle.OffsetInOut)
                 {
                     HatchPatternOffsetInOut fHpatternoffsetinout = (HatchPatternOffsetInOut)mhHatchPattern;
-                    fHpatternoffsetinout.OutsideOffset = ((float)hatchAttrNumericUpDown_OutsideOffset.Value);
-                    fHpatternoffsetinout.InsideOffset = ((float)hatchAttrNumericUpDown_InsideOffset.Value);
+                    fHpatternoffsetinout.OutsideOffsetGap = ((float)hatchAttrNumericUpDown_OutsideOffset.Value);
+                    fHpatternoffsetinout.InsideOffsetGap = ((float)hatchAttrNumericUpDown_InsideOffset.Value);
                     // Counts are stored as int, so any fractional part in the box is truncated by
                     // the cast.
-                    fHpatternoffsetinout.InsideCount = ((int)hatchAttrNumericUpDown_InsideCount.Value);
-                    fHpatternoffsetinout.OutsideCount = ((int)hatchAttrNumericUpDown_OutsideCount.Value);
+                    fHpatternoffsetinout.InsideOffsetCount = ((int)hatchAttrNumericUpDown_InsideCount.Value);
+                    fHpatternoffsetinout.OutsideOffsetCount = ((int)hatchAttrNumericUpDown_OutsideCount.Value);
                     fHpatternoffsetinout.CornerStyle = ((HatchCornerStyle)comboBox_HatchCornerStyle.SelectedIndex);
                 }
-                else if(mhHatchPattern.HatchStyle == HatchingStyle.Helix)
+                else if(mhHatchPattern.Style == HatchingStyle.Helix)
                 {
                     HatchPatternHelix fHpatternhelix = (HatchPatternHelix)mhHatchPattern;
-                    fHpatternhelix.HelixSpacing = ((float)hatchAttrNumericUpDown1.Value);
+                    fHpatternhelix.HelixGap = ((float)hatchAttrNumericUpDown1.Value);
                     fHpatternhelix.HelixStyle = ((HelixStyle)comboBox_Helix.SelectedIndex);
                     fHpatternhelix.CornerStyle = ((HatchCornerStyle)comboBox_HelixCornerStyle.SelectedIndex);
                 }
@@ -614,27 +614,27 @@ namespace Ixtador.Forms.Cad.Dialog
         private void ApplyDefaultRangeOfNumericUpDownCtrl(IActionReceiver actReceiver)
         {
             hatchAttrNumericUpDown_Distance.Minimum = (0.0f);
-            hatchAttrNumericUpDown_Distance.Maximum = (actReceiver.Application.ModelSpace.Height);
+            hatchAttrNumericUpDown_Distance.Maximum = (actReceiver.Environment.OnscreenValueBoxesMaxValue);
             hatchAttrNumericUpDown_Angle.Minimum = (-360.0f);
             hatchAttrNumericUpDown_Angle.Maximum = (360.0f);
-            hatchAttrNumericUpDown_OriginX.Minimum = ((-actReceiver.Application.ModelSpace.Height));
-            hatchAttrNumericUpDown_OriginX.Maximum = (actReceiver.Application.ModelSpace.Height);
-            hatchAttrNumericUpDown_OriginY.Minimum = ((-actReceiver.Application.ModelSpace.Height));
-            hatchAttrNumericUpDown_OriginY.Maximum = (actReceiver.Application.ModelSpace.Height);
+            hatchAttrNumericUpDown_OriginX.Minimum = ((-actReceiver.Environment.OnscreenValueBoxesMaxValue));
+            hatchAttrNumericUpDown_OriginX.Maximum = (actReceiver.Environment.OnscreenValueBoxesMaxValue);
+            hatchAttrNumericUpDown_OriginY.Minimum = ((-actReceiver.Environment.OnscreenValueBoxesMaxValue));
+            hatchAttrNumericUpDown_OriginY.Maximum = (actReceiver.Environment.OnscreenValueBoxesMaxValue);
             hatchAttrNumericUpDown_OffsetX.Minimum = (0.0f);
-            hatchAttrNumericUpDown_OffsetX.Maximum = (actReceiver.Application.ModelSpace.Height);
+            hatchAttrNumericUpDown_OffsetX.Maximum = (actReceiver.Environment.OnscreenValueBoxesMaxValue);
             hatchAttrNumericUpDown_OffsetY.Minimum = (0.0f);
-            hatchAttrNumericUpDown_OffsetY.Maximum = (actReceiver.Application.ModelSpace.Height);
+            hatchAttrNumericUpDown_OffsetY.Maximum = (actReceiver.Environment.OnscreenValueBoxesMaxValue);
             hatchAttrNumericUpDown_OutsideOffset.Minimum = (0.0f);
-            hatchAttrNumericUpDown_OutsideOffset.Maximum = (actReceiver.Application.ModelSpace.Height);
+            hatchAttrNumericUpDown_OutsideOffset.Maximum = (actReceiver.Environment.OnscreenValueBoxesMaxValue);
             hatchAttrNumericUpDown_OutsideCount.Minimum = (0.0f);
             hatchAttrNumericUpDown_OutsideCount.Maximum = (50000.0f);
             hatchAttrNumericUpDown_InsideOffset.Minimum = (0.0f);
-            hatchAttrNumericUpDown_InsideOffset.Maximum = (actReceiver.Application.ModelSpace.Height);
+            hatchAttrNumericUpDown_InsideOffset.Maximum = (actReceiver.Environment.OnscreenValueBoxesMaxValue);
             hatchAttrNumericUpDown_InsideCount.Minimum = (0.0f);
             hatchAttrNumericUpDown_InsideCount.Maximum = (50000.0f);
             hatchAttrNumericUpDown1.Minimum = (0.0f);
-            hatchAttrNumericUpDown1.Maximum = (actReceiver.Application.ModelSpace.Height);
+            hatchAttrNumericUpDown1.Maximum = (actReceiver.Environment.OnscreenValueBoxesMaxValue);
         }
 
         private void InitializeComponent()
@@ -1386,7 +1386,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // toolStripButton_Line
             // 
             this.toolStripButton_Line.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButton_Line.Image = Properties.Resources.HatchLine;
+            this.toolStripButton_Line.Image = Properties.Resources.hatch;
             this.toolStripButton_Line.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButton_Line.Name = "toolStripButton_Line";
             this.toolStripButton_Line.Size = new System.Drawing.Size(23, 22);
@@ -1396,7 +1396,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // toolStripButton_Offset
             // 
             this.toolStripButton_Offset.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButton_Offset.Image = Properties.Resources.HatchOffset;
+            this.toolStripButton_Offset.Image = Properties.Resources.Offset_Hatch;
             this.toolStripButton_Offset.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButton_Offset.Name = "toolStripButton_Offset";
             this.toolStripButton_Offset.Size = new System.Drawing.Size(23, 22);
@@ -1406,7 +1406,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // toolStripButton_OffsetInOut
             // 
             this.toolStripButton_OffsetInOut.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButton_OffsetInOut.Image = Properties.Resources.HatchOffsetInOut;
+            this.toolStripButton_OffsetInOut.Image = Properties.Resources.Offset_Hatch_in_n_out;
             this.toolStripButton_OffsetInOut.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButton_OffsetInOut.Name = "toolStripButton_OffsetInOut";
             this.toolStripButton_OffsetInOut.Size = new System.Drawing.Size(23, 22);
@@ -1416,7 +1416,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // toolStripButton_Helix
             // 
             this.toolStripButton_Helix.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButton_Helix.Image = Properties.Resources.HatchHelix;
+            this.toolStripButton_Helix.Image = Properties.Resources.Hatch_Helix;
             this.toolStripButton_Helix.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButton_Helix.Name = "toolStripButton_Helix";
             this.toolStripButton_Helix.Size = new System.Drawing.Size(23, 22);
@@ -1426,7 +1426,7 @@ namespace Ixtador.Forms.Cad.Dialog
             // toolStripButton_Delete
             // 
             this.toolStripButton_Delete.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButton_Delete.Image = Properties.Resources.Delete;
+            this.toolStripButton_Delete.Image = Properties.Resources.delete;
             this.toolStripButton_Delete.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButton_Delete.Name = "toolStripButton_Delete";
             this.toolStripButton_Delete.Size = new System.Drawing.Size(23, 22);
@@ -1476,7 +1476,7 @@ namespace Ixtador.Forms.Cad.Dialog
             cmbHatchStyle.Items.Clear();
             // Items are added in HatchLineStyle order so that SelectedIndex maps directly onto the
             // enum value.
-            cmbHatchStyle.Items.AddRange(new object[] { HatchLineStyle.Single.ToString(), HatchLineStyle.Double.ToString(), HatchLineStyle.Concrete.ToString(), HatchLineStyle.Footing.ToString(), HatchLineStyle.Setback.ToString(), HatchLineStyle.Steel.ToString() });
+            cmbHatchStyle.Items.AddRange(new object[] { HatchLineStyle.Unidirectional.ToString(), HatchLineStyle.DoubleFill.ToString(), HatchLineStyle.Concrete.ToString(), HatchLineStyle.Footing.ToString(), HatchLineStyle.Setback.ToString(), HatchLineStyle.Steel.ToString() });
         }
 
         protected override void Dispose(bool disposing)
@@ -1554,7 +1554,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             switch(hatchStyle)
             {
-                case HatchingStyle.Pattern:
+                case HatchingStyle.Line:
                     LineHatchPatternMaker();
                 break;
 

@@ -10,5 +10,7 @@ namespace Ixtador.Framework.Hatch
         Vertical,
         Default,
         Both,
+        Horizontal,
+        None,
     }
 }

@@ -13,5 +13,15 @@ namespace Ixtador.Framework.Hatch
         Hatch3Times,
         OnlyTrack,
         ZigZag,
+        NoLine,
+        Straight,
+        Arc,
+        SemiCircle,
+        FullCircle,
+        Diamond,
+        Concrete,
+        Footing,
+        Setback,
+        Steel,
     }
 }

@@ -13,5 +13,7 @@ namespace Ixtador.Framework.Hatch
         INSIDE_OUT,
         Parallel,
         ClipperV6,
+        MaJian,
+        Average,
     }
 }

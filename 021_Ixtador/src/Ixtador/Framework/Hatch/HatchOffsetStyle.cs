@@ -9,5 +9,7 @@ namespace Ixtador.Framework.Hatch
         InwardToOut,
         Free,
         Smooth,
+        TwoSides,
+        Vertical,
     }
 }

@@ -197,6 +197,22 @@ namespace Ixtador.Framework.Hatch
         public float BaseY { get; set; }
 
         /// <summary>
+        /// Values the hatch dialogs edit and show; the engine does not read them and they are not
+        /// saved.
+        /// </summary>
+        public bool Relative { get; set; }
+
+        public float LineStartRadius { get; set; }
+
+        public float LineEndRadius { get; set; }
+
+        public float LineLength { get; set; }
+
+        public float LineOffset { get; set; }
+
+        public bool LineIsReversed { get; set; }
+
+        /// <summary>
         /// Only 1 is accepted under Type_2 or Type_3. The check reads OffsetAlgorithm as it is at
         /// assignment time, so OffsetAlgorithm must be set first. JSON does not carry
         /// OffsetAlgorithm, so JSON loading checks against the current value.

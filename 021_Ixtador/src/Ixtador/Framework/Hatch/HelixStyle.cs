@@ -9,5 +9,6 @@ namespace Ixtador.Framework.Hatch
         InwardToOut,
         Centered,
         Helix,
+        TwoSides,
     }
 }
