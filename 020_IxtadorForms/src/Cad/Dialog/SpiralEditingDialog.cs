@@ -37,7 +37,7 @@ namespace Ixtador.Forms.Cad.Dialog
                 // correctly.
                 MessageBoxOptions option = ClientLanguages.Instance.CurrentLanguage.IsRightToLeft ?
                     MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading : 0;
-                DialogResult dlgResult = MessageBox.Show(error, Visualizer.ApplicationName,
+                DialogResult dlgResult = MessageBox.Show(error, ApplicationInformation.ApplicationName,
                     MessageBoxButtons.OK, MessageBoxIcon.Error,
                     MessageBoxDefaultButton.Button1, option);
 
@@ -84,17 +84,17 @@ namespace Ixtador.Forms.Cad.Dialog
             // The final amplitude must be above zero and strictly below the stored AmplitudeInner.
             // It is compared with m_tmpConfigs, not with the initial amplitude box, so an
             // unapplied edit of that box does not count here.
-            if (Text_Validator.IsNullOrEmpty(Amplitude_End_Numeric_TextBox.Text) || (Amplitude_End_Numeric_TextBox.Value <= 0 || Amplitude_End_Numeric_TextBox.Value >= m_tmpConfigs.AmplitudeInner))
+            if (string.IsNullOrEmpty(Amplitude_End_Numeric_TextBox.Text) || (Amplitude_End_Numeric_TextBox.Value <= 0 || Amplitude_End_Numeric_TextBox.Value >= m_tmpConfigs.AmplitudeInner))
             {
                 failedConditions = true;
                 errorString = "Invalid final amplitude.";
             }
 
-            if (Text_Validator.IsNullOrEmpty(Banking_Max_Numeric_TextBox.Text)
+            if (string.IsNullOrEmpty(Banking_Max_Numeric_TextBox.Text)
                 || Banking_Max_Numeric_TextBox.Value < 0)
             {
                 failedConditions = true;
-                errorString = "Invalid maximum banking, the maximum value is: " + (MaxMeters * Conversions.To_Meter_Multipler_By_Metric_Enum(this.m_drawingSettings.MetricSystem)).ToString();
+                errorString = "Invalid maximum banking, the maximum value is: " + (MaxMeters * Unit.ConvertToUnits(Unit.Millimeters, this.m_drawingSettings, 1000f)).ToString();
             }
             else
             {
@@ -120,13 +120,13 @@ namespace Ixtador.Forms.Cad.Dialog
             }
 
             //Spirale
-            if (Text_Validator.IsNullOrEmpty(Control_Points_Lap_Numeric_TextBox.Text) || (Control_Points_Lap_Numeric_TextBox.Value < 0 || Control_Points_Lap_Numeric_TextBox.Value > 1000))
+            if (string.IsNullOrEmpty(Control_Points_Lap_Numeric_TextBox.Text) || (Control_Points_Lap_Numeric_TextBox.Value < 0 || Control_Points_Lap_Numeric_TextBox.Value > 1000))
             {
                 failedConditions = true;
                 errorString = "Invalid number of control points per lap.";
             }
 
-            if (Text_Validator.IsNullOrEmpty(Control_Steps_Between_Points_Numeric_TextBox.Text) || (Control_Steps_Between_Points_Numeric_TextBox.Value < 0 || Control_Steps_Between_Points_Numeric_TextBox.Value > 1000))
+            if (string.IsNullOrEmpty(Control_Steps_Between_Points_Numeric_TextBox.Text) || (Control_Steps_Between_Points_Numeric_TextBox.Value < 0 || Control_Steps_Between_Points_Numeric_TextBox.Value > 1000))
             {
                 failedConditions = true;
                 errorString = "Invalid number of steps between control points.";
@@ -139,10 +139,10 @@ namespace Ixtador.Forms.Cad.Dialog
             {
                 // The upper limit is MaxMeters in drawing units. For example, with a factor of 100
                 // the limit is 10 * 100 = 1000.
-                if (Text_Validator.IsNullOrEmpty(Amplitude_Start_Numeric_TextBox.Text) || (Amplitude_Start_Numeric_TextBox.Value <= 0 || Amplitude_Start_Numeric_TextBox.Value > MaxMeters * Conversions.To_Meter_Multipler_By_Metric_Enum(this.m_drawingSettings.MetricSystem)))
+                if (string.IsNullOrEmpty(Amplitude_Start_Numeric_TextBox.Text) || (Amplitude_Start_Numeric_TextBox.Value <= 0 || Amplitude_Start_Numeric_TextBox.Value > MaxMeters * Unit.ConvertToUnits(Unit.Millimeters, this.m_drawingSettings, 1000f)))
                 {
                     failedConditions = true;
-                    errorString = "Invalid initial amplitude, the maximum value is: " + (MaxMeters * Conversions.To_Meter_Multipler_By_Metric_Enum(this.m_drawingSettings.MetricSystem)).ToString();
+                    errorString = "Invalid initial amplitude, the maximum value is: " + (MaxMeters * Unit.ConvertToUnits(Unit.Millimeters, this.m_drawingSettings, 1000f)).ToString();
                 }
                 else if (Amplitude_Start_Numeric_TextBox.Value <= Banking_Max_Numeric_TextBox.Value)
                 {
@@ -270,13 +270,13 @@ namespace Ixtador.Forms.Cad.Dialog
             // Setting this before any control value is assigned stops the TextChanged and
             // CheckedChanged handlers from marking the dialog as changed during loading.
             m_isLoading = true;
-            this.m_drawingSettings = insertActReceiver.ExecutionData.DrawingSettings;
+            this.m_drawingSettings = insertActReceiver.Document.Units;
             this.m_isEditingDialog = isEditingDialog;
             m_tmpConfigs = spiralConfigurations;
 
             // The designer Maximum values are in meters. Multiplying by the factor expresses them
             // in drawing units; for example, 10 with a factor of 1000 becomes 10000.
-            float factor = Framework.Conversions.To_Meter_Multipler_By_Metric_Enum(this.m_drawingSettings.MetricSystem);
+            float factor = Unit.ConvertToUnits(Unit.Millimeters, this.m_drawingSettings, 1000f);
             this.Amplitude_Start_Numeric_TextBox.Maximum *= factor;
             this.Amplitude_End_Numeric_TextBox.Maximum *= factor;
             this.Banking_Max_Numeric_TextBox.Maximum *= factor;

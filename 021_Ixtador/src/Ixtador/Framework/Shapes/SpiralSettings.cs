@@ -184,6 +184,28 @@ public class SpiralSettings
 		}
 	}
 
+	/// <summary>
+	/// Values the spiral editing dialog edits and shows (amplitudes and banking in drawing units);
+	/// the spiral's points do not read them and they are not saved.
+	/// </summary>
+	public float AmplitudeInner { get; set; }
+
+	public float AmplitudeOuter { get; set; }
+
+	public float BankingMax { get; set; }
+
+	public float RotationArc { get; set; }
+
+	public int NodesPerLap { get; set; }
+
+	public int ControlStepsBetweenPoints { get; set; }
+
+	public bool DrawControlLines { get; set; }
+
+	public bool ConstantInsertPoint { get; set; }
+
+	public bool PreviewShape { get; set; }
+
 	public SpiralSettings()
 	{
 		centerPoint = new IxtadorPoint();
