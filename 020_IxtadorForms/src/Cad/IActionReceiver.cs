@@ -95,6 +95,7 @@ namespace Ixtador.Forms.Cad
         void UpdateViewport(float viewOriginX, float viewOriginY, float zoomFactor);
         
         bool UseLayerBitmap { get; set; }
+        bool AntiAliasEnabled { get; set; }
         Cursor CanvasCursor { get; set; }
 
         IList<CustomShape.ICustomShape> CustomShapes { get; }

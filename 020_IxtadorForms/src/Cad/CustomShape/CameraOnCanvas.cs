@@ -328,6 +328,12 @@ namespace Ixtador.Forms.Cad.CustomShape
         /// Gets the id of the video source (camera).
         /// </summary>
         public int VideoSourceId { get; private set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the camera element draws the frame at its own
+        /// size (96 pixels per inch, centred on the origin) instead of between the view corners.
+        /// </summary>
+        public bool UseFrameSize { get; set; }
         #endregion
 
         #region Private Methods
@@ -448,7 +454,7 @@ namespace Ixtador.Forms.Cad.CustomShape
             // onto the canvas.
             foreach (CameraElement element in this.listOfCameraComponents)
             {
-                element.UpdateView();
+                element.RefreshVideo();
             }
         }
 

@@ -147,7 +147,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
             float rezSubPixel;
             int ncolumns;
             int nrows;
-            IList<System.Drawing.Point> mapPointList = CalibratedCameraElementUtility.GetCalibrationFromResource(res, out cam, out vid, out rezSubPixel, out ncolumns, out nrows);
+            IList<System.Drawing.Point> mapPointList = IxtadorDotNet.Forms.CameraCaptureDevice.ReadCalibrationData(res, out cam, out vid, out rezSubPixel, out ncolumns, out nrows);
 
             this.CameraName = cam;
             // The image is centred on the origin. Example: rezSubPixel 0.5 with 11 columns gives
@@ -156,7 +156,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
             this.LowerLeftPointY =  - 1 * rezSubPixel * (nrows - 1) / 2;
             this.UpperRightPointX = rezSubPixel * (ncolumns - 1) / 2;
             this.UpperRightPointY = rezSubPixel * (nrows - 1) / 2;
-            this.CameraCapabilityIndex = CalibratedCameraElementUtility.VideoFormatId(vid);
+            this.CameraCapabilityIndex = vid.iIndex;
             // Calibration data supplies no frame rate, so a fixed 15 is used.
             this.FrameRate = 15;
 
@@ -206,7 +206,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
 
             // The camera is opened and video shown straight away; AddCameraElement depends on
             // ShowVideo being true.
-            Camera.Open();
+            Camera.StartCamera();
             Camera.ShowVideo = true;
         }
 
@@ -354,7 +354,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
 
             // Nothing changes, not even the stored settings, when the frame-rate range for this
             // camera and capability cannot be read.
-            if (CameraOnCanvas.GetFrameRateRange(cameraName, cameraCapabilityIndex, ref lowerFramerate, ref higherFramerate))
+            if (CameraOnCanvas.GetVideoFormatFrameRanges(cameraName, cameraCapabilityIndex, ref lowerFramerate, ref higherFramerate))
             {
                 // An out-of-range rate falls back to the highest supported rate. Example: range
                 // 5–30 with 60 requested gives 30.
@@ -371,7 +371,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
                 if (Camera != null)
                 {
                     // Pass local settings to the camera
-                    Camera.SetDigitizerProperties(cameraCapabilityIndex, thisFrameRate);
+                    Camera.UpdateProperties(cameraCapabilityIndex, thisFrameRate);
                 }
 
                 // Recreate the camera and /or the camera view elements
@@ -381,11 +381,11 @@ namespace Ixtador.Forms.CustomShapes.Camera
                     {
                         // The surface is released before CreateCamera so the new camera does not
                         // compete with the old surface.
-                        Camera.ReleaseSurface();
+                        Camera.StopCamera();
                     }
                     if (Camera != null)
                     {
-                        Camera.CreateCamera();
+                        Camera.StartCamera();
                     }
                 }
 

@@ -211,12 +211,12 @@ namespace Ixtador.Forms.CustomShapes.Camera
             {
                 if (Camera != null)
                 {
-                    if (Camera.CurrentFrame != null)
+                    if (Camera.FrameData != null)
                     {
                         // Smoothing is turned off so scaled video pixels are not blurred.
-                        icr.SmoothingEnabled = false;
-                        Unit pixelUnit = Unit.InPixel;
-                        Unit viewUnit = icr.ShapeSettings.LinearUnit;
+                        icr.AntiAliasEnabled = false;
+                        Unit pixelUnit = new Unit(UnitType.Pixel);
+                        Unit viewUnit = icr.Document.Units;
 
                         float llX = CameraDevice.LowerLeftPointX;
                         float llY = CameraDevice.LowerLeftPointY;
@@ -226,13 +226,13 @@ namespace Ixtador.Forms.CustomShapes.Camera
                         // Use the size of the video frame itself
                         if (Camera.UseFrameSize)
                         {
-                            VideoFrameData frame = Camera.CurrentFrame;
+                            VideoFrameData frame = Camera.FrameData;
                             // Frame pixels are treated as 96 per inch. Example: a 960-pixel-wide
                             // frame is 10 inches before conversion to the view unit.
-                            float frameHeight = frame.Height / 96f;
-                            float frameWidth = frame.Width / 96f;
-                            float height = Unit.ConvertFromInches(frameHeight, icr.ShapeSettings.LinearUnit);
-                            float width = Unit.ConvertFromInches(frameWidth, icr.ShapeSettings.LinearUnit);
+                            float frameHeight = frame.FrameHeight / 96f;
+                            float frameWidth = frame.Stride / 96f;
+                            float height = Unit.ConvertToUnits(Unit.Inches, icr.Document.Units, frameHeight);
+                            float width = Unit.ConvertToUnits(Unit.Inches, icr.Document.Units, frameWidth);
                             // The frame-sized rectangle is centred on the origin, matching how the
                             // calibrated corners are laid out.
                             llX = -width / 2f;
@@ -243,12 +243,12 @@ namespace Ixtador.Forms.CustomShapes.Camera
 
                         // The corner values are converted from pixel units to the canvas linear
                         // unit.
-                        llX = Unit.ConvertByPixelDepth(pixelUnit, viewUnit, llX);
-                        llY = Unit.ConvertByPixelDepth(pixelUnit, viewUnit, llY);
-                        urX = Unit.ConvertByPixelDepth(pixelUnit, viewUnit, urX);
-                        urY = Unit.ConvertByPixelDepth(pixelUnit, viewUnit, urY);
+                        llX = Unit.ConvertToUnits(pixelUnit, viewUnit, llX);
+                        llY = Unit.ConvertToUnits(pixelUnit, viewUnit, llY);
+                        urX = Unit.ConvertToUnits(pixelUnit, viewUnit, urX);
+                        urY = Unit.ConvertToUnits(pixelUnit, viewUnit, urY);
 
-                        (sd as ActiveOverlay).DrawVideoFrame(Camera.ResourceId, Camera.CurrentFrame, new IxtadorPoint(llX, llY), new IxtadorPoint(urX, urY));
+                        (sd as ActiveOverlay).DrawVideoFrame(Camera.VideoSourceId, Camera.FrameData, new IxtadorPoint(llX, llY), new IxtadorPoint(urX, urY));
                     }
                 }
             }

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Ixtador.Forms.Cad.CustomShape.Camera;
-using CameraSource = Ixtador.Forms.Cad.CustomShape.CameraOnCanvas;
+using CameraSource = Ixtador.Forms.CustomShapes.Camera.CameraDevice;
 
 namespace Ixtador.Forms.CustomShapes.Camera
 {
@@ -46,7 +46,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
         {
             // Name comparison is ordinal and case-sensitive, so "Cam1" and "cam1" become two
             // separate sources.
-            return _CameraElementList.Where(elem => elem.Name == cameraName).FirstOrDefault();
+            return _CameraElementList.Where(elem => elem.CameraName == cameraName).FirstOrDefault();
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
             {
                 if (!string.IsNullOrWhiteSpace(cameraName))
                 {
-                    cameraElement.UpdateProperties(cameraName, cameraCapabilityIndex, frameRate, lowerLeftPointX, lowerLeftPointY, upperRightPointX, upperRightPointY, restartCamera);
+                    cameraElement.Build(cameraName, cameraCapabilityIndex, frameRate, lowerLeftPointX, lowerLeftPointY, upperRightPointX, upperRightPointY, restartCamera);
                 }
             }
         }
@@ -101,7 +101,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
         {
             foreach (CameraSource cameraElement in _CameraElementList)
             {
-                cameraElement.Stop();
+                cameraElement.CloseCamera();
             }
             _CameraElementList.Clear();
         }
@@ -113,7 +113,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
 
             foreach (CameraSource cameraElement in _CameraElementList)
             {
-                if (!cameraElement.Start())
+                if (!cameraElement.StartCamera())
                 {
                     cameraElementList.Add(cameraElement);
                 }
@@ -131,7 +131,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
             {
                 // A source that fails to start is dropped from the registry, so later lookups by
                 // its name create a fresh one.
-                if (!cameraElement.Start())
+                if (!cameraElement.StartCamera())
                 {
                     bool isRemoved = _CameraElementList.Remove(cameraElement);
                 }
@@ -149,7 +149,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
                 CameraSource cameraElement = FindCamera(cameraName);
                 if (cameraElement != null)
                 {
-                    if (!cameraElement.HasProperties(cameraName, cameraCapabilityIndex, frameRate, lowerLeftPointX, lowerLeftPointY, upperRightPointX, upperRightPointY))
+                    if (!cameraElement.IsCurrentSizeAndCameraType(cameraName, cameraCapabilityIndex, frameRate, lowerLeftPointX, lowerLeftPointY, upperRightPointX, upperRightPointY))
                     {
                         UpdateCamera(cameraElement, cameraName, cameraCapabilityIndex, frameRate, lowerLeftPointX, lowerLeftPointY, upperRightPointX, upperRightPointY, true);
                     }
@@ -159,7 +159,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
                     cameraElement = new CameraSource(cameraName, cameraCapabilityIndex, frameRate, lowerLeftPointX, lowerLeftPointY, upperRightPointX, upperRightPointY);
                     _CameraElementList.Add(cameraElement);
                 }
-                alias = cameraElement.CreateAlias(owner);
+                alias = cameraElement.AddCameraElement(owner);
             }
             return alias;
         }
@@ -173,7 +173,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
 
             if (cameraElement != null)
             {
-                alias = cameraElement.CreateAlias(owner);
+                alias = cameraElement.AddCameraElement(owner);
             }
             return alias;
         }
@@ -192,7 +192,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
                 float frameRate;
                 int cameraCapabilityIndex;
                 int formatIndex;
-                IList<Point> calibrationPoints = CameraCalibrationReader.Read(calibrationFileName, out cameraName, out videoFormatInfo, out frameRate, out cameraCapabilityIndex, out formatIndex);
+                IList<Point> calibrationPoints = ImageCalibration.ReadFromXmlFile(calibrationFileName, out cameraName, out videoFormatInfo, out frameRate, out cameraCapabilityIndex, out formatIndex);
             }
             catch (CameraCalibrationException ex)
             {
@@ -227,7 +227,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
                         _CameraElementList.Add(cameraElement);
                     }
                 }
-                alias = cameraElement.CreateAlias(owner);
+                alias = cameraElement.AddCameraElement(owner);
             }
             return alias;
         }
@@ -236,15 +236,15 @@ namespace Ixtador.Forms.CustomShapes.Camera
         /// </summary>
         public void DisposeCameraElement(CameraElement camera)
         {
-            CameraSource cameraElement = _CameraElementList.Where((CameraSource elem) => elem == camera.Source).FirstOrDefault();
+            CameraSource cameraElement = _CameraElementList.Where((CameraSource elem) => elem == camera.CameraDevice).FirstOrDefault();
             if (cameraElement != null)
             {
-                CameraElement alias = cameraElement.Aliases.Where(cam => cam == camera).FirstOrDefault();
+                CameraElement alias = cameraElement.CameraElements.Where(cam => cam == camera).FirstOrDefault();
                 if (alias != null)
                 {
-                    cameraElement.RemoveAlias(alias);
+                    cameraElement.RemoveCameraElement(alias);
                 }
-                if (cameraElement.Aliases.Count == 0)
+                if (cameraElement.CameraElements.Count == 0)
                 {
                     bool isRemoved = _CameraElementList.Remove(cameraElement);
                 }
@@ -254,9 +254,9 @@ namespace Ixtador.Forms.CustomShapes.Camera
         {
             if (camera != null)
             {
-                if (camera.Device != null)
+                if (camera.Camera != null)
                 {
-                    return camera.Device.IsInitialized;
+                    return camera.Camera.CameraInitializedSuccessfully;
                 }
                 return false;
             }
@@ -272,11 +272,11 @@ namespace Ixtador.Forms.CustomShapes.Camera
         /// </summary>
         public void UpdateCameraViewBoundary(CameraElement camera, float lowerLeftPointX, float lowerLeftPointY, float upperRightPointX, float upperRightPointY, bool restartCamera)
         {
-            CameraSource cameraElement = camera.Source;
-            if (!cameraElement.HasViewBoundary(lowerLeftPointX, lowerLeftPointY, upperRightPointX, upperRightPointY))
+            CameraSource cameraElement = camera.CameraDevice;
+            if (!cameraElement.IsCurrentSize(lowerLeftPointX, lowerLeftPointY, upperRightPointX, upperRightPointY))
             {
-                string cameraName = cameraElement.Name;
-                int cameraCapabilityIndex = cameraElement.CapabilityIndex;
+                string cameraName = cameraElement.CameraName;
+                int cameraCapabilityIndex = cameraElement.CameraCapabilityIndex;
                 float frameRate = cameraElement.FrameRate;
 
                 UpdateCamera(cameraElement, cameraName, cameraCapabilityIndex, frameRate, lowerLeftPointX, lowerLeftPointY, upperRightPointX, upperRightPointY, restartCamera);
@@ -285,11 +285,11 @@ namespace Ixtador.Forms.CustomShapes.Camera
 
         public void ChangeCameraCapabilityIndex(CameraElement camera, int cameraCapabilityIndex, bool restartCamera)
         {
-            CameraSource cameraElement = camera.Source;
+            CameraSource cameraElement = camera.CameraDevice;
             // Keeps the name, frame rate and view corners, and changes only the capability index.
-            if (cameraElement.CapabilityIndex != cameraCapabilityIndex)
+            if (cameraElement.CameraCapabilityIndex != cameraCapabilityIndex)
             {
-                string cameraName = cameraElement.Name;
+                string cameraName = cameraElement.CameraName;
                 float lowerLeftPointX = cameraElement.LowerLeftPointX;
                 float lowerLeftPointY = cameraElement.LowerLeftPointY;
                 float upperRightPointX = cameraElement.UpperRightPointX;
@@ -302,13 +302,13 @@ namespace Ixtador.Forms.CustomShapes.Camera
 
         public void ChangeCameraFrameRate(CameraElement camera, float frameRate, bool restartCamera)
         {
-            CameraSource cameraElement = camera.Source;
+            CameraSource cameraElement = camera.CameraDevice;
             // Exact float comparison; any difference in frame rate triggers an update that keeps
             // all other settings.
             if (cameraElement.FrameRate != frameRate)
             {
-                string cameraName = cameraElement.Name;
-                int cameraCapabilityIndex = cameraElement.CapabilityIndex;
+                string cameraName = cameraElement.CameraName;
+                int cameraCapabilityIndex = cameraElement.CameraCapabilityIndex;
                 float lowerLeftPointX = cameraElement.LowerLeftPointX;
                 float lowerLeftPointY = cameraElement.LowerLeftPointY;
                 float upperRightPointX = cameraElement.UpperRightPointX;
@@ -322,13 +322,13 @@ namespace Ixtador.Forms.CustomShapes.Camera
         {
             if (camera != null)
             {
-                CameraSource cameraElement = camera.Source;
+                CameraSource cameraElement = camera.CameraDevice;
 
                 // Renaming in place does not check for another source with the same name, so two
                 // sources can end up sharing one name.
-                if (cameraElement.Name != cameraName && !string.IsNullOrWhiteSpace(cameraName))
+                if (cameraElement.CameraName != cameraName && !string.IsNullOrWhiteSpace(cameraName))
                 {
-                    cameraElement.Name = cameraName;
+                    cameraElement.CameraName = cameraName;
                 }
             }
         }
@@ -349,7 +349,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
         public static IList<DSDevice> GetAvailableCameras()
         {
             List<DSDevice> result;
-            if (DeviceEnumerator.TryGetDevices(FilterCategory.VideoInputDevice, out result))
+            if (IxtadorDotNet.Forms.CameraCaptureDevice.GetAvailableCaptureDevices(FilterCategory.VideoInputDevice, out result))
             {
                 return result;
             }
@@ -364,9 +364,9 @@ namespace Ixtador.Forms.CustomShapes.Camera
             bool result = false;
             if (camera != null)
             {
-                if (camera.Source != null)
+                if (camera.CameraDevice != null)
                 {
-                    string cameraName = camera.Source.Name;
+                    string cameraName = camera.CameraDevice.CameraName;
                     if (!string.IsNullOrEmpty(cameraName))
                     {
                         // Re-enumerates devices on every call and matches names exactly.
