@@ -57,5 +57,32 @@ namespace Ixtador.Forms.CustomShapes.Camera
                 statusDescriptionMessage = value;
             }
         }
+    
+
+        /// <summary>
+        /// Sets whether the calibration step succeeded.
+        /// </summary>
+        public void Assign(bool isSuccessful)
+        {
+            success = isSuccessful;
+        }
+
+        public bool IsSuccessful()
+        {
+            return success;
+        }
+
+        /// <summary>
+        /// Adds a line to the status description.
+        /// </summary>
+        public void Append(string message)
+        {
+            statusDescriptionMessage = string.IsNullOrEmpty(statusDescriptionMessage) ? message : statusDescriptionMessage + System.Environment.NewLine + message;
+        }
+
+        public string GetMessage()
+        {
+            return statusDescriptionMessage;
+        }
     }
 }

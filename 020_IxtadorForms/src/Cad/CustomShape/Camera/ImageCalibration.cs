@@ -978,7 +978,7 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
 
 							writer.WriteStartElement(Utils.Strings.__VideoFormatInfo);
 								writer.WriteStartElement(Utils.Strings.__Format);
-									writer.WriteString(Convert.ToString(videoFormat.FormatIndex, Utils.NumberFormats.GenericInvariant));
+									writer.WriteString(Convert.ToString(videoFormat.iIndex, Utils.NumberFormats.GenericInvariant));
 								writer.WriteEndElement();
 								writer.WriteStartElement(Utils.Strings.__Name);
 									writer.WriteString(videoFormat.FormatName);
@@ -1132,7 +1132,7 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
 								{
 									if (string.Equals(nodePreset.LocalName, Utils.Strings.__Format))
 									{
-										videoFormat.FormatIndex = Utils.Convert.ToInt32(nodePreset.InnerText, Utils.NumberFormats.GenericInvariant);
+										videoFormat.iIndex = Utils.Convert.ToInt32(nodePreset.InnerText, Utils.NumberFormats.GenericInvariant);
 									}
 									else if (string.Equals(nodePreset.LocalName, Utils.Strings.__Name))
 									{

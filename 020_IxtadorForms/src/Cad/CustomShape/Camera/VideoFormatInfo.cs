@@ -21,5 +21,17 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
         public string MD5 { get; set; }
 
         public int BytesPerPixel { get; set; }
+
+        /// <summary>
+        /// Format name, device index, image origin and capture index as the calibration file
+        /// stores them beside the format index.
+        /// </summary>
+        public string FormatName { get; set; }
+
+        public int DeviceIndex { get; set; }
+
+        public int IplOriginLocation { get; set; }
+
+        public int OpenCVCameraIndex { get; set; }
     }
 }
