@@ -204,7 +204,7 @@ namespace Ixtador.Forms.Cad.Dialog
                     m_lineBorderGapDirectionCombobox.SelectedIndex = (int)patternLine.BorderGapDirection;
                     _lineStartRadiusTextBox.Value = patternLine.LineStartRadius;
                     _lineLengthTextBox.Value = patternLine.LineLength;
-                    m_lineStyleCombobox.SelectedIndex = (int)patternLine.LineStyle;
+                    m_lineStyleCombobox.SelectedItem = patternLine.LineStyle.ToString();
                     _lineEndRadiusTextBox.Value = patternLine.LineEndRadius;
                     _lineOffsetTextBox.Value = patternLine.LineOffset;
                     m_lineCornerStyleCombobox.SelectedIndex = (int)patternLine.CornerStyle;
@@ -337,7 +337,7 @@ namespace Ixtador.Forms.Cad.Dialog
                     // reading it back shows 90 again up to float rounding.
                     patternLine.Angle = (float)(_lineAngleTextBox.Value * (Math.PI / 180));
                     patternLine.LineLength = _lineLengthTextBox.Value;
-                    patternLine.LineStyle = (HatchLineStyle)m_lineStyleCombobox.SelectedIndex;
+                    patternLine.LineStyle = (HatchLineStyle)Enum.Parse(typeof(HatchLineStyle), (string)m_lineStyleCombobox.SelectedItem);
                     patternLine.LineIsReversed = _lineIsReversedCheckbox.Checked;
                     patternLine.CornerStyle = (HatchCornerStyle)m_lineCornerStyleCombobox.SelectedIndex;
                 }
@@ -515,8 +515,8 @@ namespace Ixtador.Forms.Cad.Dialog
 
         private void InitializeCombobox()
         {
-            // The line style items are built from enum names in enum order, because the selected
-            // index is cast straight to HatchLineStyle.
+            // The line style items are enum names; the selected name is parsed back to
+            // HatchLineStyle, since these members do not start at 0.
             this.m_lineStyleCombobox.Items.Clear();
             this.m_lineStyleCombobox.Items.AddRange(new object[] { HatchLineStyle.NoLine.ToString(),
                                                                              HatchLineStyle.Straight.ToString(),

@@ -286,7 +286,7 @@ namespace Ixtador.Forms.Cad.Dialog
                         // item order must match its enum's value order.
                         cmbBorderGapDirection.SelectedIndex = ((int)fatch.BorderGapDirection);
                         hatchAttrNumericUpDown_OriginX.Value = ((float)fatch.BaseX);
-                        cmbHatchStyle.SelectedIndex = ((int)fatch.LineStyle);
+                        cmbHatchStyle.SelectedItem = fatch.LineStyle.ToString();
                         hatchAttrNumericUpDown_OriginY.Value = ((float)fatch.BaseY);
                         hatchAttrNumericUpDown_OffsetY.Value = ((float)fatch.OffsetY);
                         cmbHatchCornerStyle.SelectedIndex = ((int)fatch.CornerStyle);
@@ -443,7 +443,7 @@ namespace Ixtador.Forms.Cad.Dialog
                     // 90 becomes about 1.5707964.
                     fHpatternline.Angle = ((float)((double)hatchAttrNumericUpDown_Angle.Value * 3.1415926535897931 / 180.0));
                     fHpatternline.BaseX = ((float)hatchAttrNumericUpDown_OriginX.Value);
-                    fHpatternline.LineStyle = ((HatchLineStyle)cmbHatchStyle.SelectedIndex);
+                    fHpatternline.LineStyle = (HatchLineStyle)Enum.Parse(typeof(HatchLineStyle), (string)cmbHatchStyle.SelectedItem);
                     fHpatternline.Relative = (bool)checkBox_Relative.Checked;
                     fHpatternline.BaseY = ((float)hatchAttrNumericUpDown_OriginY.Value);
                     fHpatternline.CornerStyle = ((HatchCornerStyle)cmbHatchCornerStyle.SelectedIndex);
@@ -1474,8 +1474,8 @@ namespace Ixtador.Forms.Cad.Dialog
         private void InitializeUIValue()
         {
             cmbHatchStyle.Items.Clear();
-            // Items are added in HatchLineStyle order so that SelectedIndex maps directly onto the
-            // enum value.
+            // Items are HatchLineStyle names; the selected name is parsed back to the enum value,
+            // since these members are not the first ones of the enum.
             cmbHatchStyle.Items.AddRange(new object[] { HatchLineStyle.Unidirectional.ToString(), HatchLineStyle.DoubleFill.ToString(), HatchLineStyle.Concrete.ToString(), HatchLineStyle.Footing.ToString(), HatchLineStyle.Setback.ToString(), HatchLineStyle.Steel.ToString() });
         }
 
