@@ -133,9 +133,9 @@ namespace ScanMaster.PropertyViewer.ShapeTree
         /// These are evaluated on each read against the current user's permissions and never raise
         /// PropertyChanged, so a permission change shows only after re-binding.
         /// </summary>
-        public bool IsMarkableEnable => UserManager.IsFeatureAllowed((Feature)DesignCanvasRule.AllowChangeMarking);
+        public bool IsMarkableEnable => UserManager.IsFeatureAllowed((Feature)RuleMatrix.DesignCanvasRule.AllowChangeMarking);
 
-        public bool IsHiddenEnable => UserManager.IsFeatureAllowed((Feature)DesignCanvasRule.ChangeVisibility);
+        public bool IsHiddenEnable => UserManager.IsFeatureAllowed((Feature)RuleMatrix.DesignCanvasRule.ChangeVisibility);
 
         public TreeItemViewModel Parent
         {
@@ -255,8 +255,6 @@ namespace ScanMaster.PropertyViewer.ShapeTree
 
         protected override void Initialize()
         {
-            base.Initialize();
-
             MultiSelectShapeTreeVM multiSelectShapeTreeVM = AssociatedObject.DataContext as MultiSelectShapeTreeVM;
             // The subscription happens only if the DataContext is already set when the behavior
             // initializes. A DataContext assigned later is not picked up.
@@ -268,8 +266,6 @@ namespace ScanMaster.PropertyViewer.ShapeTree
 
         protected override void Uninitialize()
         {
-            base.Uninitialize();
-
             MultiSelectShapeTreeVM multiSelectShapeTreeVM = AssociatedObject.DataContext as MultiSelectShapeTreeVM;
             if (multiSelectShapeTreeVM is not null)
             {
