@@ -12,5 +12,10 @@ namespace ScanMaster.PropertyViewer
         {
             Trace.TraceError(values == null ? exception.ToString() : exception + " (" + values + ")");
         }
+
+        internal static void Log(Exception exception, params object[] values)
+        {
+            ErrorLog(exception, string.Join(", ", values));
+        }
     }
 }

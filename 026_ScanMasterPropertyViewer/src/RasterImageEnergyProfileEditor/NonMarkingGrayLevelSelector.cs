@@ -8,6 +8,7 @@ using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Data.Util;
+using PropertyViewerProperties = A.VPK;
 
 namespace ScanMaster.PropertyViewer.RasterImageEnergyProfileEditor
 {

@@ -137,9 +137,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             // rows leave it out.
             this.vButtonStatusImages.Add( WritePinStatus.NoMode, urilow );
          }
-         // Low is shown with the no-change image, and NoChange itself has no entry.
-         this.vButtonStatusImages.Add( WritePinStatus.Low, urinochange );
-         this.vButtonStatusImages.Add( WritePinStatus.High, urihigh );
+         // Clear (low) is shown with the no-change image, and NoChange itself has no entry.
+         this.vButtonStatusImages.Add( WritePinStatus.Clear, urinochange );
+         this.vButtonStatusImages.Add( WritePinStatus.Set, urihigh );
 
       }
       #endregion methods
