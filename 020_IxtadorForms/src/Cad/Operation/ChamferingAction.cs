@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 
@@ -205,11 +206,11 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // The finished picking sub-action is removed from the receiver first. A new one is
             // added below if the pick has to be retried.
-            mActionReceiver.CancelUserAction(mFirstGetShapeAction);
+            mActionReceiver.RemoveAction(mFirstGetShapeAction);
 
             if (!e.IsCanceled)
             {
-                List<IxtadorShape> shapes = mFirstGetShapeAction.GettingShapes;
+                List<IxtadorShape> shapes = mFirstGetShapeAction.AcquiredShapes;
 
                 if (shapes != null)
                 {
@@ -217,16 +218,16 @@ namespace Ixtador.Forms.Cad.Operation
                     {
                         // A locked shape starts a fresh first-pick action with the same validator.
                         // A rejected click keeps the tool waiting instead of moving on.
-                        if (!IxtadorShapeMethods.IsShapeLock(shapes[0], mActionReceiver.CoordinateSystem))
+                        if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(shapes[0], mActionReceiver.Document))
                         {
                             if (mNextDoingFirst == FirstType.NotGotten)
                             {
-                                mSecondGetShapeAction = new ShapeGettingAction(mActionReceiver);
+                                mSecondGetShapeAction = mActionReceiver.CreateShapeGettingAction();
                                 EventHandler<ShapeValidationEventArgs> validator = GetShapesAction_ShapeValidation;
                                 mSecondGetShapeAction.ActionCompleted += SecondGetShapesAction_ActionCompleted;
-                                mSecondGetShapeAction.GuidanceMessage = LanguageManagerConnection.LanguageManager(mActionReceiver).GetString(1411);
+                                mSecondGetShapeAction.Tooltip = mActionReceiver.GetLocalizeString(StringTable.Get(1411));
                                 mActionReceiver.AddAction(mSecondGetShapeAction);
-                                mSecondGetShapeAction.GetShapes(mActionReceiver, SelectionMethods.ClickOnTheShape, validator);
+                                mSecondGetShapeAction.Initialize(mActionReceiver, SelectionMethods.ClickOnTheShape, validator);
                                 mNextDoingFirst = FirstType.GotFirst;
                             }
                             else if (mNextDoingFirst == FirstType.PolylineGetting)
@@ -244,24 +245,24 @@ namespace Ixtador.Forms.Cad.Operation
 
                                     // A non-polyline pick in polyline mode starts the polyline
                                     // pick again and keeps the state at PolylineGetting.
-                                    mFirstGetShapeAction = new ShapeGettingAction(mActionReceiver);
+                                    mFirstGetShapeAction = mActionReceiver.CreateShapeGettingAction();
                                     EventHandler<ShapeValidationEventArgs> validator = GetShapesAction_ShapeValidation;
                                     mFirstGetShapeAction.ActionCompleted += FirstGetShapesAction_ActionCompleted;
-                                    mFirstGetShapeAction.GuidanceMessage = LanguageManagerConnection.LanguageManager(mActionReceiver).GetString(1332);
+                                    mFirstGetShapeAction.Tooltip = mActionReceiver.GetLocalizeString(StringTable.Get(1332));
                                     mActionReceiver.AddAction(mFirstGetShapeAction);
-                                    mFirstGetShapeAction.GetShapes(mActionReceiver, SelectionMethods.ClickOnTheShape, validator);
+                                    mFirstGetShapeAction.Initialize(mActionReceiver, SelectionMethods.ClickOnTheShape, validator);
                                     mNextDoingFirst = FirstType.PolylineGetting;
                                 }
                             }
                         }
                         else
                         {
-                            mFirstGetShapeAction = new ShapeGettingAction(mActionReceiver);
+                            mFirstGetShapeAction = mActionReceiver.CreateShapeGettingAction();
                             EventHandler<ShapeValidationEventArgs> validator = GetShapesAction_ShapeValidation;
                             mFirstGetShapeAction.ActionCompleted += FirstGetShapesAction_ActionCompleted;
-                            mFirstGetShapeAction.GuidanceMessage = LanguageManagerConnection.LanguageManager(mActionReceiver).GetString(1259);
+                            mFirstGetShapeAction.Tooltip = mActionReceiver.GetLocalizeString(StringTable.Get(1259));
                             mActionReceiver.AddAction(mFirstGetShapeAction);
-                            mFirstGetShapeAction.GetShapes(mActionReceiver, SelectionMethods.ClickOnTheShape, validator);
+                            mFirstGetShapeAction.Initialize(mActionReceiver, SelectionMethods.ClickOnTheShape, validator);
                         }
                     }
                 }
@@ -275,11 +276,11 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="e"></param>
         private void SecondGetShapesAction_ActionCompleted(object sender, ActionResultEventArgs e)
         {
-            mActionReceiver.CancelUserAction(mSecondGetShapeAction);
+            mActionReceiver.RemoveAction(mSecondGetShapeAction);
 
             if (!e.IsCanceled)
             {
-                List<IxtadorShape> shapes = mSecondGetShapeAction.GettingShapes;
+                List<IxtadorShape> shapes = mSecondGetShapeAction.AcquiredShapes;
 
                 if (shapes != null)
                 {
@@ -287,18 +288,18 @@ namespace Ixtador.Forms.Cad.Operation
                     {
                         // An unlocked second pick moves to GotSecond. A locked one is asked for
                         // again with the same guidance message.
-                        if (!IxtadorShapeMethods.IsShapeLock(shapes[0], mActionReceiver.CoordinateSystem))
+                        if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(shapes[0], mActionReceiver.Document))
                         {
                             mNextDoingFirst = FirstType.GotSecond;
                         }
                         else
                         {
-                            mSecondGetShapeAction = new ShapeGettingAction(mActionReceiver);
+                            mSecondGetShapeAction = mActionReceiver.CreateShapeGettingAction();
                             EventHandler<ShapeValidationEventArgs> validator = GetShapesAction_ShapeValidation;
                             mSecondGetShapeAction.ActionCompleted += SecondGetShapesAction_ActionCompleted;
-                            mSecondGetShapeAction.GuidanceMessage = LanguageManagerConnection.LanguageManager(mActionReceiver).GetString(1411);
+                            mSecondGetShapeAction.Tooltip = mActionReceiver.GetLocalizeString(StringTable.Get(1411));
                             mActionReceiver.AddAction(mSecondGetShapeAction);
-                            mSecondGetShapeAction.GetShapes(mActionReceiver, SelectionMethods.ClickOnTheShape, validator);
+                            mSecondGetShapeAction.Initialize(mActionReceiver, SelectionMethods.ClickOnTheShape, validator);
                         }
                     }
                 }
@@ -312,7 +313,7 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="e"></param>
         private void GetShapesAction_ShapeValidation(object sender, ShapeValidationEventArgs e)
         {
-            IList<IxtadorShape> selectedShapes = e.SelectedShapes;
+            IList<IxtadorShape> selectedShapes = e.SelectedShapeList;
 
             bool validity = false;
 
@@ -320,7 +321,7 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (selectedShapes.Count > 0)
                 {
-                    if (!IxtadorShapeMethods.IsShapeLock(selectedShapes[0], mActionReceiver.CoordinateSystem))
+                    if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(selectedShapes[0], mActionReceiver.Document))
                     {
                         // The first pick accepts lines and polylines. After the context menu
                         // switches to PolylineGetting, only polylines are accepted.
@@ -496,11 +497,11 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IxtadorLine chamferShape = null;
             parameters = null;
-            List<IxtadorShape> firstGettingShapes = mFirstGetShapeAction.GettingShapes;
-            List<IxtadorShape> secondGettingShapes = mSecondGetShapeAction.GettingShapes;
+            List<IxtadorShape> firstGettingShapes = mFirstGetShapeAction.AcquiredShapes;
+            List<IxtadorShape> secondGettingShapes = mSecondGetShapeAction.AcquiredShapes;
 
-            IxtadorPoint firstPosition = mFirstGetShapeAction.MouseOnCanvasCoordinate;
-            IxtadorPoint secondPosition = mSecondGetShapeAction.MouseOnCanvasCoordinate;
+            IxtadorPoint firstPosition = mFirstGetShapeAction.ClickedPoint;
+            IxtadorPoint secondPosition = mSecondGetShapeAction.ClickedPoint;
 
             if (firstGettingShapes.Count > 0)
             {
@@ -569,7 +570,7 @@ namespace Ixtador.Forms.Cad.Operation
                                     {
                                         // The points are cloned, so the temporary line does not
                                         // share point objects with the drawing's polyline.
-                                        IxtadorLine secondLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                        IxtadorLine secondLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                         secondLine.Start = secondPolyline.Points[0].Clone();
                                         secondLine.End = secondPolyline.Points[1].Clone();
 
@@ -605,7 +606,7 @@ namespace Ixtador.Forms.Cad.Operation
                             }
                             else if (firstPolyline.Points.Count == 2)
                             {
-                                IxtadorLine firstLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                IxtadorLine firstLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                 firstLine.Start = firstPolyline.Points[0].Clone();
                                 firstLine.End = firstPolyline.Points[1].Clone();
 
@@ -631,7 +632,7 @@ namespace Ixtador.Forms.Cad.Operation
                                     }
                                     else if (secondPolyline.Points.Count == 2)
                                     {
-                                        IxtadorLine secondLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                        IxtadorLine secondLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                         secondLine.Start = secondPolyline.Points[0].Clone();
                                         secondLine.End = secondPolyline.Points[1].Clone();
 
@@ -658,11 +659,11 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IxtadorLine chamferShape = null;
             parameters = null;
-            List<IxtadorShape> firstGettingShapes = mFirstGetShapeAction.GettingShapes;
-            List<IxtadorShape> secondGettingShapes = mSecondGetShapeAction.GettingShapes;
+            List<IxtadorShape> firstGettingShapes = mFirstGetShapeAction.AcquiredShapes;
+            List<IxtadorShape> secondGettingShapes = mSecondGetShapeAction.AcquiredShapes;
 
-            IxtadorPoint firstPosition = mFirstGetShapeAction.MouseOnCanvasCoordinate;
-            IxtadorPoint secondPosition = mSecondGetShapeAction.MouseOnCanvasCoordinate;
+            IxtadorPoint firstPosition = mFirstGetShapeAction.ClickedPoint;
+            IxtadorPoint secondPosition = mSecondGetShapeAction.ClickedPoint;
 
             if (firstGettingShapes.Count > 0)
             {
@@ -698,7 +699,7 @@ namespace Ixtador.Forms.Cad.Operation
                                     }
                                     else if (secondPolyline.Points.Count == 2)
                                     {
-                                        IxtadorLine secondLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                        IxtadorLine secondLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                         secondLine.Start = secondPolyline.Points[0].Clone();
                                         secondLine.End = secondPolyline.Points[1].Clone();
 
@@ -709,7 +710,7 @@ namespace Ixtador.Forms.Cad.Operation
                             }
                             else if (firstPolyline.Points.Count == 2)
                             {
-                                IxtadorLine firstLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                IxtadorLine firstLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                 firstLine.Start = firstPolyline.Points[0].Clone();
                                 firstLine.End = firstPolyline.Points[1].Clone();
 
@@ -733,7 +734,7 @@ namespace Ixtador.Forms.Cad.Operation
                                     }
                                     else if (secondPolyline.Points.Count == 2)
                                     {
-                                        IxtadorLine secondLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                        IxtadorLine secondLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                         secondLine.Start = secondPolyline.Points[0].Clone();
                                         secondLine.End = secondPolyline.Points[1].Clone();
 
@@ -756,11 +757,11 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IxtadorLine chamferShape = null;
             parameters = null;
-            List<IxtadorShape> firstGettingShapes = mFirstGetShapeAction.GettingShapes;
-            List<IxtadorShape> secondGettingShapes = mSecondGetShapeAction.GettingShapes;
+            List<IxtadorShape> firstGettingShapes = mFirstGetShapeAction.AcquiredShapes;
+            List<IxtadorShape> secondGettingShapes = mSecondGetShapeAction.AcquiredShapes;
 
-            IxtadorPoint firstPosition = mFirstGetShapeAction.MouseOnCanvasCoordinate;
-            IxtadorPoint secondPosition = mSecondGetShapeAction.MouseOnCanvasCoordinate;
+            IxtadorPoint firstPosition = mFirstGetShapeAction.ClickedPoint;
+            IxtadorPoint secondPosition = mSecondGetShapeAction.ClickedPoint;
 
             if (firstGettingShapes.Count > 0)
             {
@@ -796,7 +797,7 @@ namespace Ixtador.Forms.Cad.Operation
                                     }
                                     else if (firstPolyline.Points.Count == 2)
                                     {
-                                        IxtadorLine firstLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                        IxtadorLine firstLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                         firstLine.Start = firstPolyline.Points[0].Clone();
                                         firstLine.End = firstPolyline.Points[1].Clone();
 
@@ -807,7 +808,7 @@ namespace Ixtador.Forms.Cad.Operation
                             }
                             else if (secondPolyline.Points.Count == 2)
                             {
-                                IxtadorLine secondLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                IxtadorLine secondLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                 secondLine.Start = secondPolyline.Points[0].Clone();
                                 secondLine.End = secondPolyline.Points[1].Clone();
 
@@ -831,7 +832,7 @@ namespace Ixtador.Forms.Cad.Operation
                                     }
                                     else if (firstPolyline.Points.Count == 2)
                                     {
-                                        IxtadorLine firstLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                        IxtadorLine firstLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                         firstLine.Start = firstPolyline.Points[0].Clone();
                                         firstLine.End = firstPolyline.Points[1].Clone();
 
@@ -878,11 +879,11 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IxtadorLine chamferShape = null;
             parameters = null;
-            List<IxtadorShape> firstGettingShapes = mFirstGetShapeAction.GettingShapes;
-            List<IxtadorShape> secondGettingShapes = mSecondGetShapeAction.GettingShapes;
+            List<IxtadorShape> firstGettingShapes = mFirstGetShapeAction.AcquiredShapes;
+            List<IxtadorShape> secondGettingShapes = mSecondGetShapeAction.AcquiredShapes;
 
-            IxtadorPoint firstPosition = mFirstGetShapeAction.MouseOnCanvasCoordinate;
-            IxtadorPoint secondPosition = mSecondGetShapeAction.MouseOnCanvasCoordinate;
+            IxtadorPoint firstPosition = mFirstGetShapeAction.ClickedPoint;
+            IxtadorPoint secondPosition = mSecondGetShapeAction.ClickedPoint;
 
             IxtadorPoint endPoint = null;
             // The end of the previous preview chamfer line is used as the reference point instead
@@ -950,7 +951,7 @@ namespace Ixtador.Forms.Cad.Operation
                                     }
                                     else if (secondPolyline.Points.Count == 2)
                                     {
-                                        IxtadorLine secondLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                        IxtadorLine secondLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                         secondLine.Start = secondPolyline.Points[0].Clone();
                                         secondLine.End = secondPolyline.Points[1].Clone();
 
@@ -984,7 +985,7 @@ namespace Ixtador.Forms.Cad.Operation
                             }
                             else if (firstPolyline.Points.Count == 2)
                             {
-                                IxtadorLine firstLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                IxtadorLine firstLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                 firstLine.Start = firstPolyline.Points[0].Clone();
                                 firstLine.End = firstPolyline.Points[1].Clone();
 
@@ -1006,7 +1007,7 @@ namespace Ixtador.Forms.Cad.Operation
                                     }
                                     else if (secondPolyline.Points.Count == 2)
                                     {
-                                        IxtadorLine secondLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                                        IxtadorLine secondLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                                         secondLine.Start = secondPolyline.Points[0].Clone();
                                         secondLine.End = secondPolyline.Points[1].Clone();
 
@@ -1100,8 +1101,8 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IxtadorLine chamferShape = null;
             parameters = null;
-            List<IxtadorShape> gettingShapes = mFirstGetShapeAction.GettingShapes;
-            IxtadorPoint position = mFirstGetShapeAction.MouseOnCanvasCoordinate;
+            List<IxtadorShape> gettingShapes = mFirstGetShapeAction.AcquiredShapes;
+            IxtadorPoint position = mFirstGetShapeAction.ClickedPoint;
 
             if (gettingShapes.Count > 0)
             {
@@ -1119,8 +1120,8 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IxtadorLine chamferShape = null;
             parameters = null;
-            List<IxtadorShape> gettingShapes = mFirstGetShapeAction.GettingShapes;
-            IxtadorPoint position = mFirstGetShapeAction.MouseOnCanvasCoordinate;
+            List<IxtadorShape> gettingShapes = mFirstGetShapeAction.AcquiredShapes;
+            IxtadorPoint position = mFirstGetShapeAction.ClickedPoint;
 
             if (gettingShapes.Count > 0)
             {
@@ -1138,8 +1139,8 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IxtadorLine chamferShape = null;
             parameters = null;
-            List<IxtadorShape> gettingShapes = mFirstGetShapeAction.GettingShapes;
-            IxtadorPoint position = mFirstGetShapeAction.MouseOnCanvasCoordinate;
+            List<IxtadorShape> gettingShapes = mFirstGetShapeAction.AcquiredShapes;
+            IxtadorPoint position = mFirstGetShapeAction.ClickedPoint;
 
             if (gettingShapes.Count > 0)
             {
@@ -1157,8 +1158,8 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IxtadorLine chamferShape = null;
             parameters = null;
-            List<IxtadorShape> gettingShapes = mFirstGetShapeAction.GettingShapes;
-            IxtadorPoint position = mFirstGetShapeAction.MouseOnCanvasCoordinate;
+            List<IxtadorShape> gettingShapes = mFirstGetShapeAction.AcquiredShapes;
+            IxtadorPoint position = mFirstGetShapeAction.ClickedPoint;
 
             if (gettingShapes.Count > 0)
             {
@@ -1177,7 +1178,7 @@ namespace Ixtador.Forms.Cad.Operation
             // 40 screen pixels are converted to canvas units, so the box offset from the segments
             // stays the same on screen at any zoom.
             float width = 40;
-            float distance = mActionReceiver.ConvertDistanceUnitFromScreenToCanvas(width);
+            float distance = mActionReceiver.DistanceToReal(width);
 
             IxtadorPoint firstLocation = new IxtadorPoint();
             IxtadorPoint secondLocation = new IxtadorPoint();
@@ -1200,8 +1201,8 @@ namespace Ixtador.Forms.Cad.Operation
 
                 float cross = t * w - v * u;
 
-                IxtadorLine firstLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
-                IxtadorLine secondLine = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                IxtadorLine firstLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+                IxtadorLine secondLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
                 firstLine.Start.CopyFrom(firstPoint);
                 firstLine.End.CopyFrom(intersectionPoint);
@@ -1209,8 +1210,8 @@ namespace Ixtador.Forms.Cad.Operation
                 secondLine.Start.CopyFrom(intersectionPoint);
                 secondLine.End.CopyFrom(secondPoint);
 
-                double firstAngle = GU.SlopeAngle(firstLine.Start, firstLine.End);
-                double secondAngle = GU.SlopeAngle(secondLine.Start, secondLine.End);
+                double firstAngle = GU.DirectionAngleTo(firstLine.Start.X, firstLine.Start.Y, firstLine.End);
+                double secondAngle = GU.DirectionAngleTo(secondLine.Start.X, secondLine.Start.Y, secondLine.End);
 
                 double firstSin = distance * Math.Sin(firstAngle);
                 double firstCos = distance * Math.Cos(firstAngle);
@@ -1220,8 +1221,8 @@ namespace Ixtador.Forms.Cad.Operation
 
                 if (cross > 0)
                 {
-                    IxtadorLine iUp = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
-                    IxtadorLine iDown = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                    IxtadorLine iUp = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+                    IxtadorLine iDown = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
                     // Each segment is shifted by (d·cos, −d·sin) of its slope angle, and the box
                     // sits at the middle of the shifted segment. Example: slope 90° and d = 2
@@ -1243,8 +1244,8 @@ namespace Ixtador.Forms.Cad.Operation
                 }
                 else
                 {
-                    IxtadorLine iUp = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
-                    IxtadorLine iDown = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+                    IxtadorLine iUp = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+                    IxtadorLine iDown = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
                     iUp.Start.X = firstLine.Start.X - (float)firstCos;
                     iUp.Start.Y = firstLine.Start.Y + (float)firstSin;
@@ -1262,8 +1263,8 @@ namespace Ixtador.Forms.Cad.Operation
                     secondLocation.CopyFrom(GU.MidPoint(iDown.Start, iDown.End));
                 }
 
-                Point firstTextLocation = IxtadorPointObjectConverter.ConvertToPoint(mActionReceiver.ConvertFromMathCoordinateToWindowsFormCoordinate(firstLocation));
-                Point secondTextLocation = IxtadorPointObjectConverter.ConvertToPoint(mActionReceiver.ConvertFromMathCoordinateToWindowsFormCoordinate(secondLocation));
+                Point firstTextLocation = Point.Round(mActionReceiver.ToPixel(firstLocation).ToPointF());
+                Point secondTextLocation = Point.Round(mActionReceiver.ToPixel(secondLocation).ToPointF());
 
                 // テキストボックスの中心に合わせる
                 firstTextLocation.X = firstTextLocation.X - mFirstInputText.Width / 2;
@@ -1275,9 +1276,9 @@ namespace Ixtador.Forms.Cad.Operation
                 mFirstInputText.Location = firstTextLocation;
                 // The boxes are filled with the current segment lengths, so an untouched box shows
                 // the length under the mouse.
-                mFirstInputText.MathCoordinateLength = mIntersectionParameters.FirstPolylineSegmentLength;
+                mFirstInputText.Value = mIntersectionParameters.FirstPolylineSegmentLength;
                 mSecondInputText.Location = secondTextLocation;
-                mSecondInputText.MathCoordinateLength = mIntersectionParameters.SecondPolylineSegmentLength;
+                mSecondInputText.Value = mIntersectionParameters.SecondPolylineSegmentLength;
             }
         }
 
@@ -1285,7 +1286,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // With numeric input turned off in the configuration, both boxes are hidden, and the
             // user commits by clicking.
-            if (mActionReceiver.Configuration.UseNumericInput)
+            if (mActionReceiver.Environment.ShowOnscreenValueBoxes)
             {
                 // Focus is given to the first box only when it becomes visible. This keeps the
                 // user's focus from being taken on every mouse move.
@@ -1324,38 +1325,32 @@ namespace Ixtador.Forms.Cad.Operation
             // input, so Enter-validation moves between the two. TabStop is off so the boxes stay
             // out of the form's tab order.
             mFirstInputText = new NumericTextBox();
-            mFirstInputText.Name = LanguageManagerConnection.GetString(51311);
+            mFirstInputText.Name = StringTable.Get(51311);
             mFirstInputText.Width = 43;
-            mFirstInputText.FormatString = LanguageManagerConnection.GetString(27419);
-            mFirstInputText.MinimumValue = 0f;
-            mFirstInputText.LengthUnit = mActionReceiver.Configuration.LengthUnit;
+            mFirstInputText.TextFormat = StringTable.Get(27419);
+            mFirstInputText.Minimum = 0f;
             mFirstInputText.Visible = false;
             mFirstInputText.BorderStyle = BorderStyle.FixedSingle;
-            mFirstInputText.SelectAllOnFocus = true;
-            mFirstInputText.ValidateOnEnterKey = true;
             mFirstInputText.TextChanged += FirstInputText_TextChanged;
             mFirstInputText.Validating += FirstInputText_Validating;
             mFirstInputText.LostFocus += FirstInputText_LostFocus;
 
             mSecondInputText = new NumericTextBox();
-            mSecondInputText.Name = LanguageManagerConnection.GetString(51370);
+            mSecondInputText.Name = StringTable.Get(51370);
             mSecondInputText.Width = 43;
-            mSecondInputText.FormatString = LanguageManagerConnection.GetString(27419);
-            mSecondInputText.MinimumValue = 0f;
-            mSecondInputText.LengthUnit = mActionReceiver.Configuration.LengthUnit;
+            mSecondInputText.TextFormat = StringTable.Get(27419);
+            mSecondInputText.Minimum = 0f;
             mSecondInputText.Visible = false;
             mSecondInputText.BorderStyle = BorderStyle.FixedSingle;
-            mSecondInputText.SelectAllOnFocus = true;
-            mSecondInputText.ValidateOnEnterKey = true;
             mSecondInputText.TextChanged += SecondInputText_TextChanged;
             mSecondInputText.Validating += SecondInputText_Validating;
             mSecondInputText.LostFocus += SecondInputText_LostFocus;
 
-            mActionReceiver.AddControl(mFirstInputText);
-            mActionReceiver.AddControl(mSecondInputText);
+            mActionReceiver.AddController(mFirstInputText);
+            mActionReceiver.AddController(mSecondInputText);
 
-            mFirstInputText.NextInputControl = mSecondInputText;
-            mSecondInputText.NextInputControl = mFirstInputText;
+            mFirstInputText.ControlToFocusOnLeave = mSecondInputText;
+            mSecondInputText.ControlToFocusOnLeave = mFirstInputText;
 
             mFirstInputText.TabStop = false;
             mSecondInputText.TabStop = false;
@@ -1380,7 +1375,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             mInputSecondState = InputSecondState.Entered;
 
-            mSecondValue = mSecondInputText.MathCoordinateLength;
+            mSecondValue = mSecondInputText.Value;
 
             if (mNextDoingFirst == FirstType.TwoShapesNotEntered)
             {
@@ -1418,27 +1413,26 @@ namespace Ixtador.Forms.Cad.Operation
                                 // after them. The trimmed shapes and the chamfer line therefore
                                 // form one undo step. Committing between the two calls would split
                                 // them.
-                                ActionToken token = new ActionToken(mActionReceiver.UndoRedoManager,
-                                    mActionReceiver.ActionIdGenerator, LanguageManagerConnection.GetString(51431));
+                                ActionToken token = mActionReceiver.UndoRedoStack.IssueNewToken(mActionReceiver.CanvasId, StringTable.Get(51431));
                                 // The duplicate-point cleanup runs on the trimmed shapes before
                                 // they go into the undo step. This way the stored polylines have
                                 // no repeated vertices.
                                 RemovePointsOfDuplicateEndsForShapes(mFirstShapes);
-                                ChamferingUndoRedoActionFactory.AddChamferedShapes(mActionReceiver, mFirstShapes);
-                                ChamferingUndoRedoActionFactory.AddChamferShapes(mActionReceiver, mSecondShapes);
+                                mActionReceiver.AddNewShapes(mFirstShapes);
+                                mActionReceiver.DeleteShapes(mSecondShapes);
                                 // The lists are replaced before Commit. A later mouse click or
                                 // validation then finds them empty and cannot add the same shapes
                                 // a second time.
                                 mFirstShapes = new List<IxtadorShape>();
                                 mSecondShapes = new List<IxtadorShape>();
-                                mActionReceiver.UndoRedoManager.Commit(token);
+                                mActionReceiver.UndoRedoStack.ReturnToken(token);
                             }
                         }
                     }
 
                     // 入力フォームの削除
-                    mActionReceiver.RemoveControl(mFirstInputText);
-                    mActionReceiver.RemoveControl(mSecondInputText);
+                    mActionReceiver.RemoveController(mFirstInputText);
+                    mActionReceiver.RemoveController(mSecondInputText);
                     mFirstInputText.Dispose();
                     mSecondInputText.Dispose();
 
@@ -1458,7 +1452,7 @@ namespace Ixtador.Forms.Cad.Operation
             // the box and the error is shown. This also applies after both values were entered.
             if (!mIsChamfering)
             {
-                mSecondInputText.ShowErrorMessage(LanguageManagerConnection.GetString(51458));
+                mSecondInputText.ShowError(StringTable.Get(51458));
                 e.Cancel = true;
                 return;
             }
@@ -1467,9 +1461,9 @@ namespace Ixtador.Forms.Cad.Operation
             // value is confirmed, the boxes stay so the first can still be typed.
             if (mInputFirstState == InputFirstState.Entered)
             {
-                mActionReceiver.RemoveControl(mFirstInputText);
+                mActionReceiver.RemoveController(mFirstInputText);
                 mFirstInputText.Dispose();
-                mActionReceiver.RemoveControl(mSecondInputText);
+                mActionReceiver.RemoveController(mSecondInputText);
                 mSecondInputText.Dispose();
 
                 if (ActionCompleted != null)
@@ -1492,7 +1486,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             mInputFirstState = InputFirstState.Entered;
 
-            mFirstValue = mFirstInputText.MathCoordinateLength;
+            mFirstValue = mFirstInputText.Value;
 
             if (mNextDoingFirst == FirstType.TwoShapesNotEntered)
             {
@@ -1523,20 +1517,19 @@ namespace Ixtador.Forms.Cad.Operation
                     {
                         if (mSecondShapes.Count > 0)
                         {
-                            ActionToken token = new ActionToken(mActionReceiver.UndoRedoManager,
-                                mActionReceiver.ActionIdGenerator, LanguageManagerConnection.GetString(51431));
+                            ActionToken token = mActionReceiver.UndoRedoStack.IssueNewToken(mActionReceiver.CanvasId, StringTable.Get(51431));
                             RemovePointsOfDuplicateEndsForShapes(mFirstShapes);
-                            ChamferingUndoRedoActionFactory.AddChamferedShapes(mActionReceiver, mFirstShapes);
-                            ChamferingUndoRedoActionFactory.AddChamferShapes(mActionReceiver, mSecondShapes);
+                            mActionReceiver.AddNewShapes(mFirstShapes);
+                            mActionReceiver.DeleteShapes(mSecondShapes);
                             mFirstShapes = new List<IxtadorShape>();
                             mSecondShapes = new List<IxtadorShape>();
-                            mActionReceiver.UndoRedoManager.Commit(token);
+                            mActionReceiver.UndoRedoStack.ReturnToken(token);
                         }
                     }
 
                     // コントロールの削除
-                    mActionReceiver.RemoveControl(mFirstInputText);
-                    mActionReceiver.RemoveControl(mSecondInputText);
+                    mActionReceiver.RemoveController(mFirstInputText);
+                    mActionReceiver.RemoveController(mSecondInputText);
                     mFirstInputText.Dispose();
                     mSecondInputText.Dispose();
 
@@ -1554,7 +1547,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             if (!mIsChamfering)
             {
-                mFirstInputText.ShowErrorMessage(LanguageManagerConnection.GetString(51458));
+                mFirstInputText.ShowError(StringTable.Get(51458));
                 e.Cancel = true;
                 return;
             }
@@ -1563,9 +1556,9 @@ namespace Ixtador.Forms.Cad.Operation
             // first box then leads straight to the second value.
             if (mInputSecondState == InputSecondState.Entered)
             {
-                mActionReceiver.RemoveControl(mFirstInputText);
+                mActionReceiver.RemoveController(mFirstInputText);
                 mFirstInputText.Dispose();
-                mActionReceiver.RemoveControl(mSecondInputText);
+                mActionReceiver.RemoveController(mSecondInputText);
                 mSecondInputText.Dispose();
 
                 if (ActionCompleted != null)
@@ -1608,7 +1601,7 @@ namespace Ixtador.Forms.Cad.Operation
             if (mNextDoingFirst == FirstType.NotGotten)
             {
                 mNextDoingFirst = FirstType.PolylineGetting;
-                mFirstGetShapeAction.GuidanceMessage = LanguageManagerConnection.LanguageManager(mActionReceiver).GetString(1332);
+                mFirstGetShapeAction.Tooltip = mActionReceiver.GetLocalizeString(StringTable.Get(1332));
                 return;
             }
 
@@ -1617,8 +1610,8 @@ namespace Ixtador.Forms.Cad.Operation
             // the second pick is still cancelled but the state stays GotFirst.
             if (mNextDoingFirst == FirstType.GotFirst)
             {
-                mSecondGetShapeAction.CancelState();
-                List<IxtadorShape> shapeArray = mFirstGetShapeAction.GettingShapes;
+                mSecondGetShapeAction.Terminate();
+                List<IxtadorShape> shapeArray = mFirstGetShapeAction.AcquiredShapes;
 
                 if (shapeArray.Count > 0)
                 {
@@ -1627,7 +1620,7 @@ namespace Ixtador.Forms.Cad.Operation
                         mNextDoingFirst = FirstType.SinglePolylineNotEntered;
                     }
                 }
-                mSecondGetShapeAction.CancelState();
+                mSecondGetShapeAction.Terminate();
             }
         }
 
@@ -1635,15 +1628,15 @@ namespace Ixtador.Forms.Cad.Operation
         {
             List<IxtadorShape> shapelist = new List<IxtadorShape>();
             float width = 40;
-            float distance = mActionReceiver.ConvertDistanceUnitFromScreenToCanvas(width);
+            float distance = mActionReceiver.DistanceToReal(width);
 
-            IxtadorLine iUp = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
-            IxtadorLine iDown = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
-            IxtadorLine iLeft = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
-            IxtadorLine iRight = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+            IxtadorLine iUp = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            IxtadorLine iDown = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            IxtadorLine iLeft = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            IxtadorLine iRight = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
-            IxtadorLine jLeft = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
-            IxtadorLine jRight = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+            IxtadorLine jLeft = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            IxtadorLine jRight = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
             // FirstPoint is cloned, but SecondPoint is only read. None of the three points is
             // changed below.
@@ -1659,8 +1652,8 @@ namespace Ixtador.Forms.Cad.Operation
 
             float cross = t * w - v * u;
 
-            IxtadorLine nx = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
-            IxtadorLine ny = (IxtadorLine)IxtadorShape.CreateNewShape(IxtadorShapeType.Line);
+            IxtadorLine nx = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            IxtadorLine ny = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
             nx.Start.CopyFrom(mIntersectionParameters.FirstPoint);
             nx.End.CopyFrom(mIntersectionParameters.IntersectionPoint);
@@ -1668,8 +1661,8 @@ namespace Ixtador.Forms.Cad.Operation
             ny.Start.CopyFrom(mIntersectionParameters.IntersectionPoint);
             ny.End.CopyFrom(mIntersectionParameters.SecondPoint);
 
-            double p = GU.SlopeAngle(nx.Start, nx.End);
-            double q = GU.SlopeAngle(ny.Start, ny.End);
+            double p = GU.DirectionAngleTo(nx.Start.X, nx.Start.Y, nx.End);
+            double q = GU.DirectionAngleTo(ny.Start.X, ny.Start.Y, ny.End);
 
             double cx = distance * Math.Sin(p);
             double cy = distance * Math.Cos(p);
@@ -1732,9 +1725,9 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="graphics">図形の描画に使用するオブジェクトを指定します</param>
         public void Draw(IShapeDraw graphics)
         {
-            List<IxtadorShape> shapeArray = mFirstGetShapeAction.GettingShapes;
+            List<IxtadorShape> shapeArray = mFirstGetShapeAction.AcquiredShapes;
 
-            graphics.SetColor(mActionReceiver.Configuration.ColorCreateNewShape);
+            graphics.SetDrawingColor(mActionReceiver.Environment.InsertingShapeColor);
 
             // While the second pick is pending, the first picked shape stays highlighted.
             if (mNextDoingFirst == FirstType.GotFirst)
@@ -1747,7 +1740,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             if (mNextDoingFirst == FirstType.TwoShapesNotEntered || mNextDoingFirst == FirstType.TwoShapesFirstEntered || mNextDoingFirst == FirstType.TwoShapesSecondEntered)
             {
-                graphics.SetColor(mActionReceiver.Configuration.ColorCreateNewShape);
+                graphics.SetDrawingColor(mActionReceiver.Environment.InsertingShapeColor);
                 if (mFirstShapes != null)
                 {
                     if (mChamferShape != null)
@@ -1760,25 +1753,25 @@ namespace Ixtador.Forms.Cad.Operation
                                 // indicator-line calls. They only need mIntersectionParameters,
                                 // which is checked here.
                                 List<IxtadorShape> chamferMeshes = ChamferingShapeDrawing();
-                                graphics.DrawHelperIndicatorLine();
-                                graphics.SetColor(mActionReceiver.Configuration.ColorHighlightingShapes);
+                                graphics.EnableDashMode();
+                                graphics.SetDrawingColor(mActionReceiver.Environment.ShapeHighlightingColor);
                                 graphics.DrawShapes(chamferMeshes);
-                                graphics.DrawHelperIndicatorLineEnd();
+                                graphics.DisableDashMode();
                             }
                         }
 
-                        graphics.SetColor(mActionReceiver.Configuration.ColorCreateNewShape);
+                        graphics.SetDrawingColor(mActionReceiver.Environment.InsertingShapeColor);
 
                         graphics.DrawShapes(mFirstShapes);
 
-                        graphics.DrawHelperIndicatorLine();
-                        CreatingShape.Chamfering(graphics, mChamferShape);
-                        graphics.DrawHelperIndicatorLineEnd();
+                        graphics.EnableDashMode();
+                        graphics.DrawLine(mChamferShape);
+                        graphics.DisableDashMode();
                     }
                 }
                 else
                 {
-                    List<IxtadorShape> secondShapeArray = mSecondGetShapeAction.GettingShapes;
+                    List<IxtadorShape> secondShapeArray = mSecondGetShapeAction.AcquiredShapes;
 
                     if (shapeArray.Count > 0)
                     {
@@ -1793,7 +1786,7 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else if (mNextDoingFirst == FirstType.SinglePolylineNotEntered || mNextDoingFirst == FirstType.SinglePolylineFirstEntered || mNextDoingFirst == FirstType.SinglePolylineSecondEntered)
             {
-                graphics.SetColor(mActionReceiver.Configuration.ColorCreateNewShape);
+                graphics.SetDrawingColor(mActionReceiver.Environment.InsertingShapeColor);
                 if (mFirstShapes != null)
                 {
                     if (mChamferShape != null)
@@ -1801,19 +1794,19 @@ namespace Ixtador.Forms.Cad.Operation
                         if (mIntersectionParameters != null && mIntersectionParameters.HasIntersectionPoint)
                         {
                             List<IxtadorShape> chamferMeshes = ChamferingShapeDrawing();
-                            graphics.DrawHelperIndicatorLine();
-                            graphics.SetColor(mActionReceiver.Configuration.ColorHighlightingShapes);
+                            graphics.EnableDashMode();
+                            graphics.SetDrawingColor(mActionReceiver.Environment.ShapeHighlightingColor);
                             graphics.DrawShapes(chamferMeshes);
-                            graphics.DrawHelperIndicatorLineEnd();
+                            graphics.DisableDashMode();
                         }
 
-                        graphics.SetColor(mActionReceiver.Configuration.ColorCreateNewShape);
+                        graphics.SetDrawingColor(mActionReceiver.Environment.InsertingShapeColor);
 
                         graphics.DrawShapes(mFirstShapes);
 
-                        graphics.DrawHelperIndicatorLine();
-                        CreatingShape.Chamfering(graphics, mChamferShape);
-                        graphics.DrawHelperIndicatorLineEnd();
+                        graphics.EnableDashMode();
+                        graphics.DrawLine(mChamferShape);
+                        graphics.DisableDashMode();
                     }
                 }
                 else
@@ -1831,9 +1824,9 @@ namespace Ixtador.Forms.Cad.Operation
             if (mNextDoingFirst == FirstType.TwoShapesNotEntered || mNextDoingFirst == FirstType.SinglePolylineNotEntered)
             {
                 float width = 10;
-                float distance = mActionReceiver.ConvertDistanceUnitFromScreenToCanvas(width);
+                float distance = mActionReceiver.DistanceToReal(width);
 
-                mTooltip.DrawToolTipOnTheCanvas(graphics, mMouseEventPosition.X + distance, mMouseEventPosition.Y - distance);
+                mTooltip.Show(graphics, mMouseEventPosition.X + distance, mMouseEventPosition.Y - distance);
             }
         }
 
@@ -1841,14 +1834,14 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (menus == null)
             {
-                throw new ArgumentNullException(LanguageManagerConnection.GetString(27424));
+                throw new ArgumentNullException(StringTable.Get(27424));
             }
 
             // The menu item is created once and reused for every menu that opens.
             if (mContextMenuItemInfo == null)
             {
-                mContextMenuItemInfo = new ContextMenuItemInfo(LanguageManagerConnection.GetString(51491),
-                    LanguageManagerConnection.GetString(51544), ContextMenuItem_Click);
+                mContextMenuItemInfo = new ContextMenuItemInfo(StringTable.Get(51491),
+                    StringTable.Get(51544), ContextMenuItem_Click);
             }
 
             // The single-polyline item is offered before any pick, or after a first pick that is a
@@ -1859,7 +1852,7 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else if (mNextDoingFirst == FirstType.GotFirst)
             {
-                List<IxtadorShape> shapeArray = mFirstGetShapeAction.GettingShapes;
+                List<IxtadorShape> shapeArray = mFirstGetShapeAction.AcquiredShapes;
 
                 if (shapeArray.Count > 0)
                 {
@@ -1881,20 +1874,20 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (actReceiver == null)
             {
-                throw new ArgumentNullException(LanguageManagerConnection.GetString(14074));
+                throw new ArgumentNullException(StringTable.Get(14074));
             }
 
             mActionReceiver = actReceiver;
 
-            mFirstGetShapeAction = new ShapeGettingAction(mActionReceiver);
+            mFirstGetShapeAction = mActionReceiver.CreateShapeGettingAction();
             EventHandler<ShapeValidationEventArgs> validator = GetShapesAction_ShapeValidation;
 
             mFirstGetShapeAction.ActionCompleted += FirstGetShapesAction_ActionCompleted;
             // UndoFileWrite is called before any picking starts.
-            mActionReceiver.UndoFileWrite();
-            mFirstGetShapeAction.GuidanceMessage = LanguageManagerConnection.LanguageManager(mActionReceiver).GetString(1259);
+            mActionReceiver.ClearSelectedShapes();
+            mFirstGetShapeAction.Tooltip = mActionReceiver.GetLocalizeString(StringTable.Get(1259));
             mActionReceiver.AddAction(mFirstGetShapeAction);
-            mFirstGetShapeAction.GetShapes(mActionReceiver, SelectionMethods.ClickOnTheShape, validator);
+            mFirstGetShapeAction.Initialize(mActionReceiver, SelectionMethods.ClickOnTheShape, validator);
 
             // The state is set after GetShapes. Validation callbacks during picking compare
             // against NotGotten.
@@ -1905,8 +1898,8 @@ namespace Ixtador.Forms.Cad.Operation
             InputTextBoxInitialize();
 
             mTooltip = new CanvasTooltip();
-            mTooltip.Tooltip = LanguageManagerConnection.LanguageManager(mActionReceiver).GetString(1208);
-            mTooltip.SetCanvasView(actReceiver);
+            mTooltip.Tooltip = mActionReceiver.GetLocalizeString(StringTable.Get(1208));
+            mTooltip.Initialize(actReceiver);
         }
 
         /// <summary>
@@ -1917,7 +1910,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (keyEventArgs == null)
             {
-                throw new ArgumentNullException(LanguageManagerConnection.GetString(27359));
+                throw new ArgumentNullException(StringTable.Get(27359));
             }
 
             // Escape cancels only the picking sub-action that is still waiting. In any state, it
@@ -1926,16 +1919,16 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (mNextDoingFirst == FirstType.NotGotten)
                 {
-                    mFirstGetShapeAction.CancelState();
+                    mFirstGetShapeAction.Terminate();
                 }
                 else if (mNextDoingFirst == FirstType.GotFirst)
                 {
-                    mSecondGetShapeAction.CancelState();
+                    mSecondGetShapeAction.Terminate();
                 }
 
                 // 入力用コントロールの削除
-                mActionReceiver.RemoveControl(mFirstInputText);
-                mActionReceiver.RemoveControl(mSecondInputText);
+                mActionReceiver.RemoveController(mFirstInputText);
+                mActionReceiver.RemoveController(mSecondInputText);
                 mFirstInputText.Dispose();
                 mSecondInputText.Dispose();
 
@@ -1964,7 +1957,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(LanguageManagerConnection.GetString(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
 
             if (mouseEventArgs.Button == MouseButtons.Left)
@@ -1984,11 +1977,11 @@ namespace Ixtador.Forms.Cad.Operation
 
                     mouseEventArgs.Handled = true;
 
-                    mTooltip.IsCanvasToolTipVisibleDuringMouseEvent = true;
+                    mTooltip.Visible = true;
 
                     IxtadorPoint position = new IxtadorPoint();
-                    position.X = mouseEventArgs.CanvasX;
-                    position.Y = mouseEventArgs.CanvasY;
+                    position.X = mouseEventArgs.X;
+                    position.Y = mouseEventArgs.Y;
 
                     mMouseEventPosition = position;
                     mActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
@@ -1999,11 +1992,11 @@ namespace Ixtador.Forms.Cad.Operation
 
                     mouseEventArgs.Handled = true;
 
-                    mTooltip.IsCanvasToolTipVisibleDuringMouseEvent = true;
+                    mTooltip.Visible = true;
 
                     IxtadorPoint position = new IxtadorPoint();
-                    position.X = mouseEventArgs.CanvasX;
-                    position.Y = mouseEventArgs.CanvasY;
+                    position.X = mouseEventArgs.X;
+                    position.Y = mouseEventArgs.Y;
 
                     mMouseEventPosition = position;
 
@@ -2024,21 +2017,20 @@ namespace Ixtador.Forms.Cad.Operation
                             if (mSecondShapes.Count > 0)
                             {
                                 ActionToken token =
-                                    new ActionToken(mActionReceiver.UndoRedoManager,
-                                            mActionReceiver.ActionIdGenerator, LanguageManagerConnection.GetString(51431));
+                                    mActionReceiver.UndoRedoStack.IssueNewToken(mActionReceiver.CanvasId, StringTable.Get(51431));
                                 RemovePointsOfDuplicateEndsForShapes(mFirstShapes);
-                                ChamferingUndoRedoActionFactory.AddChamferedShapes(mActionReceiver, mFirstShapes);
-                                ChamferingUndoRedoActionFactory.AddChamferShapes(mActionReceiver, mSecondShapes);
+                                mActionReceiver.AddNewShapes(mFirstShapes);
+                                mActionReceiver.DeleteShapes(mSecondShapes);
                                 mFirstShapes = new List<IxtadorShape>();
                                 mSecondShapes = new List<IxtadorShape>();
-                                mActionReceiver.UndoRedoManager.Commit(token);
+                                mActionReceiver.UndoRedoStack.ReturnToken(token);
                             }
                         }
                     }
 
                     // コントロールの削除
-                    mActionReceiver.RemoveControl(mFirstInputText);
-                    mActionReceiver.RemoveControl(mSecondInputText);
+                    mActionReceiver.RemoveController(mFirstInputText);
+                    mActionReceiver.RemoveController(mSecondInputText);
                     mFirstInputText.Dispose();
                     mSecondInputText.Dispose();
 
@@ -2064,11 +2056,11 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw new ArgumentNullException(LanguageManagerConnection.GetString(14097));
+                throw new ArgumentNullException(StringTable.Get(14097));
             }
             IxtadorPoint point = new IxtadorPoint();
-            point.X = mouseEventArgs.CanvasX;
-            point.Y = mouseEventArgs.CanvasY;
+            point.X = mouseEventArgs.X;
+            point.Y = mouseEventArgs.Y;
 
             if (mNextDoingFirst == FirstType.NotGotten || mNextDoingFirst == FirstType.GotFirst || mNextDoingFirst == FirstType.PolylineGetting)
             {
@@ -2077,14 +2069,14 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     if (mFirstGetShapeAction != null)
                     {
-                        shapeArray = mFirstGetShapeAction.GettingShapes;
+                        shapeArray = mFirstGetShapeAction.AcquiredShapes;
                     }
                 }
                 else if (mNextDoingFirst == FirstType.GotFirst)
                 {
                     if (mSecondGetShapeAction != null)
                     {
-                        shapeArray = mSecondGetShapeAction.GettingShapes;
+                        shapeArray = mSecondGetShapeAction.AcquiredShapes;
                     }
                 }
 
@@ -2096,17 +2088,17 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     if (shapeArray.Count > 0)
                     {
-                        if (IxtadorShapeMethods.IsShapeLock(shapeArray[0], mActionReceiver.CoordinateSystem))
+                        if (CanvasUtil.IsShapeIsLockedOrInLockedLayer(shapeArray[0], mActionReceiver.Document))
                         {
                             mIsShapeSelectableBool = true;
-                            mActionReceiver.SetCursor(new CursorObject(CanvasCursorType.ClosedHand));
+                            mActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ClosedHand);
                         }
                     }
                 }
 
                 if (!mIsShapeSelectableBool)
                 {
-                    mActionReceiver.SetCursor(new CursorObject(CanvasCursorType.Selecting));
+                    mActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 }
             }
 
@@ -2152,16 +2144,16 @@ namespace Ixtador.Forms.Cad.Operation
             // raises ActionCompleted as cancelled.
             if (mNextDoingFirst == FirstType.NotGotten)
             {
-                mFirstGetShapeAction.CancelState();
+                mFirstGetShapeAction.Terminate();
             }
             else if (mNextDoingFirst == FirstType.GotFirst)
             {
-                mSecondGetShapeAction.CancelState();
+                mSecondGetShapeAction.Terminate();
             }
 
             // 入力用コントロールの削除
-            mActionReceiver.RemoveControl(mFirstInputText);
-            mActionReceiver.RemoveControl(mSecondInputText);
+            mActionReceiver.RemoveController(mFirstInputText);
+            mActionReceiver.RemoveController(mSecondInputText);
             mFirstInputText.Dispose();
             mSecondInputText.Dispose();
 

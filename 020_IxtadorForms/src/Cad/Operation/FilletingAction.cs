@@ -1,7 +1,9 @@
 using Ixtador.Framework;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Util;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -123,20 +125,20 @@ namespace Ixtador.Forms.Cad.Operation
             actionReceiver.RemoveAction(firstShapeGetter);
             if (!e.Cancelled)
             {
-                List<IxtadorShape> shapes = firstShapeGetter.Shapes;
+                List<IxtadorShape> shapes = firstShapeGetter.AcquiredShapes;
                 if (shapes != null && shapes.Count > 0)
                 {
-                    if (!shapes[0].IsLocked(actionReceiver.Document))
+                    if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(shapes[0], actionReceiver.Document))
                     {
                         // Normal path: start picking the second shape, using the same validator.
                         if (state == FilletState.SelectingFirstShape)
                         {
-                            secondShapeGetter = new ShapeGettingAction(actionReceiver);
+                            secondShapeGetter = actionReceiver.CreateShapeGettingAction();
                             EventHandler<ShapeValidationEventArgs> validator = ValidateShape;
                             secondShapeGetter.ActionCompleted += OnSecondShapeGot;
-                            secondShapeGetter.HelpString = actionReceiver.LocalizedHelpString("str_3036");
+                            secondShapeGetter.Tooltip = actionReceiver.GetLocalizeString("str_3036");
                             actionReceiver.AddAction(secondShapeGetter);
-                            secondShapeGetter.Begin(actionReceiver, SelectionMethods.ClickOnTheShape, validator);
+                            secondShapeGetter.Initialize(actionReceiver, SelectionMethods.ClickOnTheShape, validator);
                             // The state changes only after the second getter has begun, because
                             // ValidateShape reads the state while that getter is running.
                             if (state == FilletState.SelectingFirstShape)
@@ -150,24 +152,23 @@ namespace Ixtador.Forms.Cad.Operation
                             // straight to point picking on its corners.
                             if (shapes[0].Type == IxtadorShapeType.Polyline)
                             {
-                                pointGetter = new PointGettingAction(actionReceiver);
-                                pointGetter.OutlineShape = true;
+                                pointGetter = actionReceiver.CreatePointGettingAction();
                                 pointGetter.ActionCompleted += OnPointGot;
-                                pointGetter.HelpString = actionReceiver.LocalizedHelpString("str_2991");
+                                pointGetter.Tooltip = actionReceiver.GetLocalizeString("str_2991");
                                 actionReceiver.AddAction(pointGetter);
-                                pointGetter.Begin(actionReceiver);
+                                pointGetter.Initialize(actionReceiver);
                                 state = FilletState.PickingPolylineFillet;
                             }
                             else
                             {
                                 // Any other shape restarts the polyline-only pick, and the state
                                 // stays SelectingPolyline.
-                                firstShapeGetter = new ShapeGettingAction(actionReceiver);
+                                firstShapeGetter = actionReceiver.CreateShapeGettingAction();
                                 EventHandler<ShapeValidationEventArgs> validator = ValidateShape;
                                 firstShapeGetter.ActionCompleted += OnFirstShapeGot;
-                                firstShapeGetter.HelpString = actionReceiver.LocalizedHelpString("str_2914");
+                                firstShapeGetter.Tooltip = actionReceiver.GetLocalizeString("str_2914");
                                 actionReceiver.AddAction(firstShapeGetter);
-                                firstShapeGetter.Begin(actionReceiver, SelectionMethods.ClickOnTheShape, validator);
+                                firstShapeGetter.Initialize(actionReceiver, SelectionMethods.ClickOnTheShape, validator);
                                 state = FilletState.SelectingPolyline;
                             }
                         }
@@ -176,12 +177,12 @@ namespace Ixtador.Forms.Cad.Operation
                     {
                         // A locked shape restarts the first pick with the initial help text. The
                         // state does not change.
-                        firstShapeGetter = new ShapeGettingAction(actionReceiver);
+                        firstShapeGetter = actionReceiver.CreateShapeGettingAction();
                         EventHandler<ShapeValidationEventArgs> validator = ValidateShape;
                         firstShapeGetter.ActionCompleted += OnFirstShapeGot;
-                        firstShapeGetter.HelpString = actionReceiver.LocalizedHelpString("str_2843");
+                        firstShapeGetter.Tooltip = actionReceiver.GetLocalizeString("str_2843");
                         actionReceiver.AddAction(firstShapeGetter);
-                        firstShapeGetter.Begin(actionReceiver, SelectionMethods.ClickOnTheShape, validator);
+                        firstShapeGetter.Initialize(actionReceiver, SelectionMethods.ClickOnTheShape, validator);
                     }
                 }
             }
@@ -196,27 +197,26 @@ namespace Ixtador.Forms.Cad.Operation
             actionReceiver.RemoveAction(secondShapeGetter);
             if (!e.Cancelled)
             {
-                List<IxtadorShape> shapes = secondShapeGetter.Shapes;
+                List<IxtadorShape> shapes = secondShapeGetter.AcquiredShapes;
                 if (shapes != null && shapes.Count > 0)
                 {
-                    if (!shapes[0].IsLocked(actionReceiver.Document))
+                    if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(shapes[0], actionReceiver.Document))
                     {
-                        pointGetter = new PointGettingAction(actionReceiver);
-                        pointGetter.OutlineShape = true;
+                        pointGetter = actionReceiver.CreatePointGettingAction();
                         pointGetter.ActionCompleted += OnPointGot;
-                        pointGetter.HelpString = actionReceiver.LocalizedHelpString("str_2991");
+                        pointGetter.Tooltip = actionReceiver.GetLocalizeString("str_2991");
                         actionReceiver.AddAction(pointGetter);
-                        pointGetter.Begin(actionReceiver);
+                        pointGetter.Initialize(actionReceiver);
                         state = FilletState.PickingTwoShapeFillet;
                     }
                     else
                     {
-                        secondShapeGetter = new ShapeGettingAction(actionReceiver);
+                        secondShapeGetter = actionReceiver.CreateShapeGettingAction();
                         EventHandler<ShapeValidationEventArgs> validator = ValidateShape;
                         secondShapeGetter.ActionCompleted += OnSecondShapeGot;
-                        secondShapeGetter.HelpString = actionReceiver.LocalizedHelpString("str_3036");
+                        secondShapeGetter.Tooltip = actionReceiver.GetLocalizeString("str_3036");
                         actionReceiver.AddAction(secondShapeGetter);
-                        secondShapeGetter.Begin(actionReceiver, SelectionMethods.ClickOnTheShape, validator);
+                        secondShapeGetter.Initialize(actionReceiver, SelectionMethods.ClickOnTheShape, validator);
                     }
                 }
             }
@@ -235,10 +235,10 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     // Adding the new pieces and removing the old shapes share one token, so a
                     // single undo restores the original shapes.
-                    ActionToken token = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.Document, "str_51971");
+                    ActionToken token = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, "str_51971");
                     AddResultShapes(newShapes);
-                    actionReceiver.RemoveShapes(oldShapes);
-                    actionReceiver.UndoRedoManager.EndAction(token);
+                    actionReceiver.DeleteShapes(oldShapes);
+                    actionReceiver.UndoRedoStack.ReturnToken(token);
                     // New lists are assigned so a later click cannot commit the same pieces a
                     // second time.
                     newShapes = new List<IxtadorShape>();
@@ -261,11 +261,11 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private void ValidateShape(object sender, ShapeValidationEventArgs e)
         {
-            IList<IxtadorShape> shapes = e.Shapes;
+            IList<IxtadorShape> shapes = e.SelectedShapeList;
             bool isValid = false;
             if (shapes != null && shapes.Count > 0)
             {
-                if (!shapes[0].IsLocked(actionReceiver.Document))
+                if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(shapes[0], actionReceiver.Document))
                 {
                     // The first and second picks accept lines, polylines, and elliptical arcs
                     // whose manipulator is the plain elliptical-arc one or the fillet-arc one.
@@ -278,7 +278,7 @@ namespace Ixtador.Forms.Cad.Operation
                         }
                         else if (shapes[0].Type == IxtadorShapeType.EllipticalArc)
                         {
-                            if (shapes[0].Manipulator == ManipulatorRegistry.GetManipulator(IxtadorManipulatorType.EllipticalArc) || shapes[0].Manipulator == ManipulatorRegistry.GetManipulator(IxtadorManipulatorType.FilletArc))
+                            if (shapes[0].Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc) || shapes[0].Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc))
                             {
                                 isValid = true;
                             }
@@ -299,7 +299,7 @@ namespace Ixtador.Forms.Cad.Operation
                         }
                         else if (shapes[0].Type == IxtadorShapeType.EllipticalArc)
                         {
-                            if (shapes[0].Manipulator == ManipulatorRegistry.GetManipulator(IxtadorManipulatorType.EllipticalArc) || shapes[0].Manipulator == ManipulatorRegistry.GetManipulator(IxtadorManipulatorType.FilletArc))
+                            if (shapes[0].Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc) || shapes[0].Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc))
                             {
                                 isValid = true;
                             }
@@ -334,24 +334,23 @@ namespace Ixtador.Forms.Cad.Operation
             if (state == FilletState.SelectingFirstShape)
             {
                 state = FilletState.SelectingPolyline;
-                firstShapeGetter.HelpString = actionReceiver.LocalizedHelpString("str_2914");
+                firstShapeGetter.Tooltip = actionReceiver.GetLocalizeString("str_2914");
             }
             else if (state == FilletState.SelectingSecondShape)
             {
-                secondShapeGetter.Cancel();
-                List<IxtadorShape> shapes = firstShapeGetter.Shapes;
+                secondShapeGetter.Terminate();
+                List<IxtadorShape> shapes = firstShapeGetter.AcquiredShapes;
                 // If the first shape is not a polyline, the second getter has already been
                 // cancelled and no new getter starts here.
                 if (shapes.Count > 0)
                 {
                     if (shapes[0].Type == IxtadorShapeType.Polyline)
                     {
-                        pointGetter = new PointGettingAction(actionReceiver);
-                        pointGetter.OutlineShape = true;
+                        pointGetter = actionReceiver.CreatePointGettingAction();
                         pointGetter.ActionCompleted += OnPointGot;
-                        pointGetter.HelpString = actionReceiver.LocalizedHelpString("str_2991");
+                        pointGetter.Tooltip = actionReceiver.GetLocalizeString("str_2991");
                         actionReceiver.AddAction(pointGetter);
-                        pointGetter.Begin(actionReceiver);
+                        pointGetter.Initialize(actionReceiver);
                         state = FilletState.PickingPolylineFillet;
                     }
                 }
@@ -366,10 +365,10 @@ namespace Ixtador.Forms.Cad.Operation
         private void UpdateFilletPreview(IxtadorPoint point)
         {
             IxtadorShape fillet = null;
-            List<IxtadorShape> firstShapes = firstShapeGetter.Shapes;
-            List<IxtadorShape> secondShapes = secondShapeGetter.Shapes;
-            IxtadorPoint firstPickPoint = firstShapeGetter.PickPoint;
-            IxtadorPoint secondPickPoint = secondShapeGetter.PickPoint;
+            List<IxtadorShape> firstShapes = firstShapeGetter.AcquiredShapes;
+            List<IxtadorShape> secondShapes = secondShapeGetter.AcquiredShapes;
+            IxtadorPoint firstPickPoint = firstShapeGetter.ClickedPoint;
+            IxtadorPoint secondPickPoint = secondShapeGetter.ClickedPoint;
             bool result = false;
             List<IxtadorShape> createdShapes = new List<IxtadorShape>();
             List<IxtadorShape> replacedShapes = new List<IxtadorShape>();
@@ -386,16 +385,16 @@ namespace Ixtador.Forms.Cad.Operation
                             {
                                 // An arc with any other manipulator leaves fillet null, so the
                                 // previous preview stays as it was.
-                                if (secondShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.EllipticalArc && secondShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.FilletArc)
+                                if (secondShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.EllipticalArc && secondShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.CircularArc)
                                 {
                                     break;
                                 }
                                 IxtadorEllipticalArc secondArc = (IxtadorEllipticalArc)secondShapes[0];
                                 List<float> viewBounds = new List<float>();
-                                viewBounds.Add(actionReceiver.VisibleLeft);
-                                viewBounds.Add(actionReceiver.VisibleTop);
-                                viewBounds.Add(actionReceiver.VisibleRight);
-                                viewBounds.Add(actionReceiver.VisibleBottom);
+                                viewBounds.Add(actionReceiver.ClippingRectangleLeft);
+                                viewBounds.Add(actionReceiver.ClippingRectangleTop);
+                                viewBounds.Add(actionReceiver.ClippingRectangleRight);
+                                viewBounds.Add(actionReceiver.ClippingRectangleBottom);
                                 fillet = FilletGeometry.FilletWithArc(secondArc, firstLine, point, firstPickPoint, viewBounds, createdShapes, replacedShapes, out arc, out result);
                             }
                             else
@@ -414,19 +413,19 @@ namespace Ixtador.Forms.Cad.Operation
                             }
                             else if (secondShapes[0].Type == IxtadorShapeType.EllipticalArc)
                             {
-                                if (secondShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.EllipticalArc && secondShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.FilletArc)
+                                if (secondShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.EllipticalArc && secondShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.CircularArc)
                                 {
                                     break;
                                 }
                                 IxtadorEllipticalArc secondArc = (IxtadorEllipticalArc)secondShapes[0];
                                 List<float> viewBounds = new List<float>();
-                                viewBounds.Add(actionReceiver.VisibleLeft);
-                                viewBounds.Add(actionReceiver.VisibleTop);
-                                viewBounds.Add(actionReceiver.VisibleRight);
-                                viewBounds.Add(actionReceiver.VisibleBottom);
+                                viewBounds.Add(actionReceiver.ClippingRectangleLeft);
+                                viewBounds.Add(actionReceiver.ClippingRectangleTop);
+                                viewBounds.Add(actionReceiver.ClippingRectangleRight);
+                                viewBounds.Add(actionReceiver.ClippingRectangleBottom);
                                 fillet = FilletGeometry.FilletWithArc(secondArc, polylineShape, point, firstPickPoint, viewBounds, createdShapes, replacedShapes, out arc, out result);
                             }
-                            else if (polyline.PointList.Count == 2)
+                            else if (polyline.Points.Count == 2)
                             {
                                 // The same polyline picked twice cannot be filleted against
                                 // itself.
@@ -436,9 +435,9 @@ namespace Ixtador.Forms.Cad.Operation
                                 }
                                 // A two-point polyline is handled as a temporary line so the
                                 // line-line fillet can be reused.
-                                IxtadorLine segment = (IxtadorLine)IxtadorShapeFactory.Create(IxtadorShapeType.Line);
-                                segment.Origin.Assign(polyline.PointList[0]);
-                                segment.Target.Assign(polyline.PointList[1]);
+                                IxtadorLine segment = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+                                segment.StartPoint.Assign(polyline.Points[0]);
+                                segment.EndPoint.Assign(polyline.Points[1]);
                                 fillet = FilletGeometry.FilletWithLine(segment, secondShape, point, secondPickPoint, createdShapes, replacedShapes, out arc, out result);
                                 if (fillet == null || createdShapes.Count <= 0 || replacedShapes.Count <= 0)
                                 {
@@ -455,7 +454,7 @@ namespace Ixtador.Forms.Cad.Operation
                                     }
                                 }
                             }
-                            else if (polyline.PointList.Count > 2)
+                            else if (polyline.Points.Count > 2)
                             {
                                 fillet = FilletGeometry.FilletPolylineWithShape(polyline, secondShape, point, firstPickPoint, secondPickPoint, createdShapes, replacedShapes, out arc, out result);
                             }
@@ -463,16 +462,16 @@ namespace Ixtador.Forms.Cad.Operation
                         }
                     case IxtadorShapeType.EllipticalArc:
                         {
-                            if (firstShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.EllipticalArc && firstShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.FilletArc)
+                            if (firstShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.EllipticalArc && firstShapes[0].Manipulator.ManipulatorType != IxtadorManipulatorType.CircularArc)
                             {
                                 break;
                             }
                             IxtadorEllipticalArc firstArc = (IxtadorEllipticalArc)firstShapes[0];
                             List<float> viewBounds = new List<float>();
-                            viewBounds.Add(actionReceiver.VisibleLeft);
-                            viewBounds.Add(actionReceiver.VisibleTop);
-                            viewBounds.Add(actionReceiver.VisibleRight);
-                            viewBounds.Add(actionReceiver.VisibleBottom);
+                            viewBounds.Add(actionReceiver.ClippingRectangleLeft);
+                            viewBounds.Add(actionReceiver.ClippingRectangleTop);
+                            viewBounds.Add(actionReceiver.ClippingRectangleRight);
+                            viewBounds.Add(actionReceiver.ClippingRectangleBottom);
                             fillet = FilletGeometry.FilletWithArc(firstArc, secondShape, point, secondPickPoint, viewBounds, createdShapes, replacedShapes, out arc, out result);
                             break;
                         }
@@ -502,7 +501,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (outputMode == OutputMode.Shapes)
             {
-                actionReceiver.AddShapes(shapes);
+                actionReceiver.AddNewShapes(shapes);
             }
             else
             {
@@ -518,12 +517,12 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     return;
                 }
-                IxtadorPath path = (IxtadorPath)IxtadorShapeFactory.Create(IxtadorShapeType.Path);
+                IxtadorPath path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
                 switch (shapes[0].Type)
                 {
                     case IxtadorShapeType.Polyline:
                         {
-                            List<IxtadorPoint> pointList = ((IxtadorPolyline)shapes[0]).PointList;
+                            List<IxtadorPoint> pointList = ((IxtadorPolyline)shapes[0]).Points;
                             if (pointList.Count > 0)
                             {
                                 startPoint.Assign(pointList[0]);
@@ -533,13 +532,13 @@ namespace Ixtador.Forms.Cad.Operation
                     case IxtadorShapeType.Line:
                         {
                             IxtadorLine line = (IxtadorLine)shapes[0];
-                            startPoint.Assign(line.Origin);
+                            startPoint.Assign(line.StartPoint);
                             break;
                         }
                     case IxtadorShapeType.EllipticalArc:
                         {
                             IxtadorEllipticalArc arc = (IxtadorEllipticalArc)shapes[0];
-                            float rotation = arc.Rotation;
+                            float rotation = arc.AxisAngle;
                             float majorRadius = arc.MajorRadius;
                             float minorRadius = arc.AxisRatio * majorRadius;
                             float startAngle = arc.StartAngle;
@@ -550,10 +549,10 @@ namespace Ixtador.Forms.Cad.Operation
                             break;
                         }
                 }
-                path.OriginControlPoint = startPoint.Clone();
+                path.StartPointOfPath = startPoint.Clone();
                 AssignSubpaths(path, shapes);
                 HandleCurveClosure(path);
-                actionReceiver.AddShape(path);
+                actionReceiver.AddNewShapes(path);
             }
         }
 
@@ -564,12 +563,12 @@ namespace Ixtador.Forms.Cad.Operation
         private static void HandleCurveClosure(IxtadorPath path)
         {
             IList<Subpath> list = path.SubpathList;
-            IxtadorPoint originControlPoint = path.OriginControlPoint;
-            IxtadorPoint targetControlPoint = list[list.Count - 1].TargetControlPoint;
+            IxtadorPoint originControlPoint = path.StartPointOfPath;
+            IxtadorPoint targetControlPoint = list[list.Count - 1].SubpathEndPoint;
             float tolerance = 0.00001f;
-            if (NumericUtility.NearlyEqual(originControlPoint.X, targetControlPoint.X, tolerance) && NumericUtility.NearlyEqual(originControlPoint.Y, targetControlPoint.Y, tolerance))
+            if (IxtadorMath.EqualsFloat(originControlPoint.X, targetControlPoint.X, tolerance) && IxtadorMath.EqualsFloat(originControlPoint.Y, targetControlPoint.Y, tolerance))
             {
-                path.IsClosed = true;
+                path.Closed = true;
             }
         }
 
@@ -585,7 +584,7 @@ namespace Ixtador.Forms.Cad.Operation
                 if (shapes[i].Type == IxtadorShapeType.Polyline)
                 {
                     PolylineSubpath polylineSubpath = new PolylineSubpath();
-                    polylineSubpath.Assign(shapes[i]);
+                    polylineSubpath.SetShape(shapes[i]);
                     list.Add(polylineSubpath);
                 }
                 // Not an else branch. A polyline fails the checks below, so it is still added only
@@ -593,24 +592,24 @@ namespace Ixtador.Forms.Cad.Operation
                 if (shapes[i].Type == IxtadorShapeType.Line)
                 {
                     PolylineSubpath polylineSubpath2 = new PolylineSubpath();
-                    polylineSubpath2.Assign(shapes[i]);
+                    polylineSubpath2.SetShape(shapes[i]);
                     list.Add(polylineSubpath2);
                 }
                 else if (shapes[i].Type == IxtadorShapeType.EllipticalArc)
                 {
                     EllipticalArcSubpath ellipticalArcSubpath = new EllipticalArcSubpath();
-                    ellipticalArcSubpath.Assign(shapes[i]);
+                    ellipticalArcSubpath.SetShape(shapes[i]);
                     list.Add(ellipticalArcSubpath);
                 }
-                else if (shapes[i].Type == IxtadorShapeType.Bezier)
+                else if (shapes[i].Type == IxtadorShapeType.BezierPath)
                 {
                     BezierSubpath bezierSubpath = new BezierSubpath();
-                    bezierSubpath.Assign(shapes[i]);
+                    bezierSubpath.SetShape(shapes[i]);
                     list.Add(bezierSubpath);
                 }
             }
             path.SubpathList.Clear();
-            path.AssignSubpathList(list);
+            path.AddSubpaths(list);
         }
 
         /// <summary>
@@ -621,17 +620,16 @@ namespace Ixtador.Forms.Cad.Operation
         {
             radiusTextBox = new NumericTextBox();
             radiusTextBox.MaxLength = 50;
-            radiusTextBox.PromptText = "str_27419";
-            radiusTextBox.Minimum = -actionReceiver.Settings.MaximumValue;
-            radiusTextBox.Maximum = actionReceiver.Settings.MaximumValue;
+            radiusTextBox.TextFormat = "str_27419";
+            radiusTextBox.Minimum = -actionReceiver.Environment.OnscreenValueBoxesMaxValue;
+            radiusTextBox.Maximum = actionReceiver.Environment.OnscreenValueBoxesMaxValue;
             radiusTextBox.Visible = false;
             radiusTextBox.BorderStyle = BorderStyle.FixedSingle;
-            radiusTextBox.Expression = false;
             radiusTextBox.Value = radius;
             radiusTextBox.Enter += OnRadiusEditStarted;
             radiusTextBox.Validating += OnRadiusAccepted;
             radiusTextBox.Leave += OnRadiusEditLeft;
-            actionReceiver.AddElement(radiusTextBox);
+            actionReceiver.AddController(radiusTextBox);
         }
 
         private void UpdateRadiusTextBoxVisibility()
@@ -661,7 +659,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (filletArc != null)
             {
-                Point location = Point.Round(actionReceiver.WorldToClient(filletArc.Center.X, filletArc.Center.Y));
+                Point location = Point.Round(actionReceiver.ToPixel(filletArc.Center.X, filletArc.Center.Y).ToPointF());
                 location.X = location.X - (int)(radiusTextBox.Width * 1.25);
                 location.Y = location.Y - (int)(radiusTextBox.Height * 1.25);
                 radiusTextBox.Location = location;
@@ -688,11 +686,11 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 // Cancelling the pending point pick keeps the finished click path from acting on
                 // this fillet.
-                pointGetter.Cancel();
+                pointGetter.Terminate();
                 radiusTextBox.Enter -= OnRadiusEditStarted;
                 radiusTextBox.Validating -= OnRadiusAccepted;
-                actionReceiver.RemoveElement(radiusTextBox);
-                radiusTextBox.Close();
+                actionReceiver.RemoveController(radiusTextBox);
+                radiusTextBox.Dispose();
                 if (ActionCompleted != null)
                 {
                     ActionCompleted(this, new ActionResultEventArgs());
@@ -701,7 +699,7 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else
             {
-                radiusTextBox.ShowErrorMessage("str_51996");
+                radiusTextBox.ShowError("str_51996");
             }
             isEditingRadius = false;
         }
@@ -730,10 +728,10 @@ namespace Ixtador.Forms.Cad.Operation
 
         private bool ApplyRadiusToShapes(float value)
         {
-            List<IxtadorShape> firstShapes = firstShapeGetter.Shapes;
-            List<IxtadorShape> secondShapes = secondShapeGetter.Shapes;
-            IxtadorPoint firstPickPoint = firstShapeGetter.PickPoint;
-            IxtadorPoint secondPickPoint = secondShapeGetter.PickPoint;
+            List<IxtadorShape> firstShapes = firstShapeGetter.AcquiredShapes;
+            List<IxtadorShape> secondShapes = secondShapeGetter.AcquiredShapes;
+            IxtadorPoint firstPickPoint = firstShapeGetter.ClickedPoint;
+            IxtadorPoint secondPickPoint = secondShapeGetter.ClickedPoint;
             bool flag = false;
             if (firstShapes.Count > 0 && secondShapes.Count > 0)
             {
@@ -750,18 +748,18 @@ namespace Ixtador.Forms.Cad.Operation
                     // mouse preview are committed instead.
                     if (list.Count > 0 && list2.Count > 0)
                     {
-                        ActionToken token = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.Document, "str_51971");
+                        ActionToken token = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, "str_51971");
                         // Removal and addition form one undo step here as well.
-                        actionReceiver.RemoveShapes(list2);
+                        actionReceiver.DeleteShapes(list2);
                         AddResultShapes(list);
-                        actionReceiver.UndoRedoManager.EndAction(token);
+                        actionReceiver.UndoRedoStack.ReturnToken(token);
                     }
                     else
                     {
-                        ActionToken token2 = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.Document, "str_51971");
-                        actionReceiver.RemoveShapes(oldShapes);
+                        ActionToken token2 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, "str_51971");
+                        actionReceiver.DeleteShapes(oldShapes);
                         AddResultShapes(newShapes);
-                        actionReceiver.UndoRedoManager.EndAction(token2);
+                        actionReceiver.UndoRedoStack.ReturnToken(token2);
                     }
                 }
             }
@@ -776,19 +774,19 @@ namespace Ixtador.Forms.Cad.Operation
         {
             bool result = false;
             List<IxtadorShape> list;
-            IxtadorPoint pickPoint = firstShapeGetter.PickPoint;
+            IxtadorPoint pickPoint = firstShapeGetter.ClickedPoint;
             List<IxtadorShape> list2 = new List<IxtadorShape>();
             List<IxtadorShape> list3 = new List<IxtadorShape>();
-            list = firstShapeGetter.Shapes;
+            list = firstShapeGetter.AcquiredShapes;
             if (list.Count > 0 && list[0].Type == IxtadorShapeType.Polyline)
             {
                 FilletGeometry.ApplyRadius((IxtadorPolyline)list[0], pickPoint, value, previewShape, list2, list3);
                 if (list2.Count > 0 && list3.Count > 0)
                 {
-                    ActionToken token = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.Document, "str_51971");
-                    actionReceiver.RemoveShapes(list3);
+                    ActionToken token = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, "str_51971");
+                    actionReceiver.DeleteShapes(list3);
                     AddResultShapes(list2);
-                    actionReceiver.UndoRedoManager.EndAction(token);
+                    actionReceiver.UndoRedoStack.ReturnToken(token);
                     result = true;
                 }
             }
@@ -803,12 +801,11 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // The marker size is converted from screen units to world units, so it looks the same
             // at any zoom.
-            int thickness = actionReceiver.Settings.SelectionThickness;
-            float markerSize = actionReceiver.ToWorldLength(actionReceiver.Settings.MarkerSize);
+            float markerSize = actionReceiver.DistanceToReal(actionReceiver.Environment.HotspotPixelSize);
 
-            List<IxtadorShape> list = firstShapeGetter.Shapes;
+            List<IxtadorShape> list = firstShapeGetter.AcquiredShapes;
 
-            graphics.StrokeColor = actionReceiver.Settings.InnerSelectionColor;
+            graphics.SetDrawingColor(actionReceiver.Environment.ShapeHighlightingColor);
 
             // The first picked shape stays highlighted while the next input is awaited.
             if (state == FilletState.SelectingSecondShape || state == FilletState.PickingPolylineFillet)
@@ -820,18 +817,18 @@ namespace Ixtador.Forms.Cad.Operation
             }
             if (state == FilletState.PickingTwoShapeFillet || state == FilletState.PickingPolylineFillet)
             {
-                graphics.StrokeColor = actionReceiver.Settings.InnerSelectionColor;
+                graphics.SetDrawingColor(actionReceiver.Environment.ShapeHighlightingColor);
                 if (newShapes != null)
                 {
                     if (newShapes.Count > 0 && previewShape != null)
                     {
                         graphics.DrawShapes(newShapes);
-                        graphics.BeginDashedLines();
+                        graphics.EnableDashMode();
                         graphics.DrawShape(previewShape);
-                        graphics.EndDashedLines();
+                        graphics.DisableDashMode();
                         if (filletArc != null)
                         {
-                            graphics.DrawMarker(filletArc.Center.X, filletArc.Center.Y, markerSize, thickness);
+                            graphics.DrawNonEditableHotspot(filletArc.Center.X, filletArc.Center.Y, markerSize, actionReceiver.Environment.NonEditableHotspotColor);
                             // The radius follows the drawn arc, so reopening the box shows the
                             // preview value.
                             radius = filletArc.MajorRadius;
@@ -853,14 +850,14 @@ namespace Ixtador.Forms.Cad.Operation
             }
             // Everything here starts the first pick. Output always begins as separate shapes.
             actionReceiver = actReceiver;
-            firstShapeGetter = new ShapeGettingAction(actionReceiver);
+            firstShapeGetter = actionReceiver.CreateShapeGettingAction();
             EventHandler<ShapeValidationEventArgs> validator = ValidateShape;
             firstShapeGetter.ActionCompleted += OnFirstShapeGot;
             // The selection is cleared so the earlier selection does not mix with the pick.
-            actionReceiver.ClearSelection();
-            firstShapeGetter.HelpString = actionReceiver.LocalizedHelpString("str_2843");
+            actionReceiver.ClearSelectedShapes();
+            firstShapeGetter.Tooltip = actionReceiver.GetLocalizeString("str_2843");
             actionReceiver.AddAction(firstShapeGetter);
-            firstShapeGetter.Begin(actionReceiver, SelectionMethods.ClickOnTheShape, validator);
+            firstShapeGetter.Initialize(actionReceiver, SelectionMethods.ClickOnTheShape, validator);
             state = FilletState.SelectingFirstShape;
             outputMode = OutputMode.Shapes;
             CreateRadiusTextBox();
@@ -884,29 +881,29 @@ namespace Ixtador.Forms.Cad.Operation
             }
             if (state == FilletState.SelectingFirstShape)
             {
-                firstShapeGetter.Cancel();
+                firstShapeGetter.Terminate();
             }
             else if (state == FilletState.SelectingPolyline)
             {
-                firstShapeGetter.Cancel();
+                firstShapeGetter.Terminate();
             }
             else if (state == FilletState.SelectingSecondShape)
             {
-                secondShapeGetter.Cancel();
+                secondShapeGetter.Terminate();
             }
             else if (state == FilletState.PickingPolylineFillet)
             {
-                pointGetter.Cancel();
+                pointGetter.Terminate();
             }
             else if (state == FilletState.PickingTwoShapeFillet)
             {
-                pointGetter.Cancel();
+                pointGetter.Terminate();
             }
             state = FilletState.None;
             if (radiusTextBox != null)
             {
-                actionReceiver.RemoveElement(radiusTextBox);
-                radiusTextBox.Close();
+                actionReceiver.RemoveController(radiusTextBox);
+                radiusTextBox.Dispose();
             }
             if (ActionCompleted != null)
             {
@@ -955,8 +952,8 @@ namespace Ixtador.Forms.Cad.Operation
                 throw new ArgumentNullException("mouseEventArgs");
             }
             IxtadorPoint mousePoint = new IxtadorPoint();
-            mousePoint.X = mouseEventArgs.RawX;
-            mousePoint.Y = mouseEventArgs.RawY;
+            mousePoint.X = mouseEventArgs.X;
+            mousePoint.Y = mouseEventArgs.Y;
             // While picking, the cursor signals whether the shape under the pointer is locked.
             if (state == FilletState.SelectingFirstShape || state == FilletState.SelectingSecondShape || state == FilletState.SelectingPolyline)
             {
@@ -965,25 +962,25 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     if (firstShapeGetter != null)
                     {
-                        shapes = firstShapeGetter.Shapes;
+                        shapes = firstShapeGetter.AcquiredShapes;
                     }
                 }
                 else if (state == FilletState.SelectingSecondShape)
                 {
                     if (secondShapeGetter != null)
                     {
-                        shapes = secondShapeGetter.Shapes;
+                        shapes = secondShapeGetter.AcquiredShapes;
                     }
                 }
                 isOverLockedShape = false;
-                if (shapes != null && shapes.Count > 0 && shapes[0].IsLocked(actionReceiver.Document))
+                if (shapes != null && shapes.Count > 0 && CanvasUtil.IsShapeIsLockedOrInLockedLayer(shapes[0], actionReceiver.Document))
                 {
                     isOverLockedShape = true;
-                    actionReceiver.Cursor = CanvasCursors.GetCursor(CanvasCursorType.ClosedHand);
+                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ClosedHand);
                 }
                 if (!isOverLockedShape)
                 {
-                    actionReceiver.Cursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 }
             }
             // While the radius is being typed, neither preview is recomputed, so the typed value
@@ -1001,13 +998,13 @@ namespace Ixtador.Forms.Cad.Operation
                     List<IxtadorShape> newShapeList = new List<IxtadorShape>();
                     List<IxtadorShape> oldShapeList = new List<IxtadorShape>();
                     IxtadorEllipticalArc el = null;
-                    List<IxtadorShape> list = firstShapeGetter.Shapes;
+                    List<IxtadorShape> list = firstShapeGetter.AcquiredShapes;
                     if (list.Count > 0)
                     {
                         // Polyline corner preview. The corner comes from the original pick point,
                         // and the mouse position decides the fillet.
                         IxtadorPolyline pl = (IxtadorPolyline)list[0];
-                        IxtadorPoint pt = firstShapeGetter.PickPoint;
+                        IxtadorPoint pt = firstShapeGetter.ClickedPoint;
                         ixtadorLine = FilletGeometry.FilletPolylineCorner(pl, pt, mousePoint, newShapeList, oldShapeList, out el, out res);
                         actionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
                     }
@@ -1084,7 +1081,7 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     return;
                 }
-                List<IxtadorShape> list = firstShapeGetter.Shapes;
+                List<IxtadorShape> list = firstShapeGetter.AcquiredShapes;
                 if (list.Count > 0 && list[0].Type == IxtadorShapeType.Polyline)
                 {
                     menus.Add(selectPolylineMenuItem);
@@ -1099,28 +1096,28 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (state == FilletState.SelectingFirstShape)
             {
-                firstShapeGetter.Cancel();
+                firstShapeGetter.Terminate();
             }
             else if (state == FilletState.SelectingPolyline)
             {
-                firstShapeGetter.Cancel();
+                firstShapeGetter.Terminate();
             }
             else if (state == FilletState.SelectingSecondShape)
             {
-                secondShapeGetter.Cancel();
+                secondShapeGetter.Terminate();
             }
             else if (state == FilletState.PickingPolylineFillet)
             {
-                pointGetter.Cancel();
+                pointGetter.Terminate();
             }
             else if (state == FilletState.PickingTwoShapeFillet)
             {
-                pointGetter.Cancel();
+                pointGetter.Terminate();
             }
             if (radiusTextBox != null)
             {
-                actionReceiver.RemoveElement(radiusTextBox);
-                radiusTextBox.Close();
+                actionReceiver.RemoveController(radiusTextBox);
+                radiusTextBox.Dispose();
             }
             if (ActionCompleted != null)
             {
@@ -1142,7 +1139,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (!disposed && disposing && radiusTextBox != null)
             {
-                radiusTextBox.Close();
+                radiusTextBox.Dispose();
             }
             disposed = true;
         }
