@@ -4,6 +4,7 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
+using Ixtador.Forms.Shapes;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -395,7 +396,7 @@ namespace Ixtador.Forms.Cad.Operation
                                 viewBounds.Add(actionReceiver.ClippingRectangleTop);
                                 viewBounds.Add(actionReceiver.ClippingRectangleRight);
                                 viewBounds.Add(actionReceiver.ClippingRectangleBottom);
-                                fillet = FilletGeometry.FilletWithArc(secondArc, firstLine, point, firstPickPoint, viewBounds, createdShapes, replacedShapes, out arc, out result);
+                                fillet = CircleFilletBuilder.CreateFillet(secondArc, firstLine, point, firstPickPoint, viewBounds, createdShapes, replacedShapes, out arc, out result);
                             }
                             else
                             {
@@ -423,7 +424,7 @@ namespace Ixtador.Forms.Cad.Operation
                                 viewBounds.Add(actionReceiver.ClippingRectangleTop);
                                 viewBounds.Add(actionReceiver.ClippingRectangleRight);
                                 viewBounds.Add(actionReceiver.ClippingRectangleBottom);
-                                fillet = FilletGeometry.FilletWithArc(secondArc, polylineShape, point, firstPickPoint, viewBounds, createdShapes, replacedShapes, out arc, out result);
+                                fillet = CircleFilletBuilder.CreateFillet(secondArc, polylineShape, point, firstPickPoint, viewBounds, createdShapes, replacedShapes, out arc, out result);
                             }
                             else if (polyline.Points.Count == 2)
                             {
@@ -472,7 +473,7 @@ namespace Ixtador.Forms.Cad.Operation
                             viewBounds.Add(actionReceiver.ClippingRectangleTop);
                             viewBounds.Add(actionReceiver.ClippingRectangleRight);
                             viewBounds.Add(actionReceiver.ClippingRectangleBottom);
-                            fillet = FilletGeometry.FilletWithArc(firstArc, secondShape, point, secondPickPoint, viewBounds, createdShapes, replacedShapes, out arc, out result);
+                            fillet = CircleFilletBuilder.CreateFillet(firstArc, secondShape, point, secondPickPoint, viewBounds, createdShapes, replacedShapes, out arc, out result);
                             break;
                         }
                 }
