@@ -3,6 +3,7 @@ namespace Ixtador.Forms.Cad.Operation
 	using Ixtador.Forms;
 	using Ixtador.Framework;
 	using Ixtador.Framework.Algorithms;
+	using Ixtador.Framework.Factory;
 	using Ixtador.Framework.Shapes;
 	using Ixtador.Framework.Shapes.Manipulator;
 	using Ixtador.Framework.UndoRedo;
@@ -120,8 +121,8 @@ namespace Ixtador.Forms.Cad.Operation
 		private void Dialog_SelectEvent(object sender, EventArgs e)
 		{
 			_mode = Mode.Select;
-			_canvasTooltip.Text = _canvas.GetLocalizedString(Look.ls(5547));
-			_canvasTooltip.IsVisible = true;
+			_canvasTooltip.Text = _canvas.GetLocalizeString(global::A.VH.A(5547));
+			_canvasTooltip.Visible = true;
 		}
 
 		/// <summary>
@@ -132,8 +133,8 @@ namespace Ixtador.Forms.Cad.Operation
 		private void Dialog_DeselectEvent(object sender, EventArgs e)
 		{
 			_mode = Mode.Deselect;
-			_canvasTooltip.Text = _canvas.GetLocalizedString(Look.ls(5468));
-			_canvasTooltip.IsVisible = true;
+			_canvasTooltip.Text = _canvas.GetLocalizeString(global::A.VH.A(5468));
+			_canvasTooltip.Visible = true;
 		}
 
 		/// <summary>
@@ -144,7 +145,7 @@ namespace Ixtador.Forms.Cad.Operation
 		private void Dialog_Cancelled(object sender, EventArgs e)
 		{
 			// The original shapes are restored before the dialog closes, because
-			// RestoreOriginalShapes reads _dialog.LineWidth.
+			// RestoreOriginalShapes reads _dialog.SimplifyTolerance.
 			RestoreOriginalShapes();
 			if (ActionCompleted != null)
 			{
@@ -153,7 +154,7 @@ namespace Ixtador.Forms.Cad.Operation
 				ActionCompleted(this, new ActionResultEventArgs(false, true));
 			}
 			_mode = Mode.Normal;
-			_dialog.Close();
+			_dialog.CloseForm();
 			_canvas.InvalidateView(InvalidateViewLevels.ActionLayers);
 		}
 
@@ -163,7 +164,7 @@ namespace Ixtador.Forms.Cad.Operation
 		private void RestoreOriginalShapes()
 		{
 			// Restore original shapes
-			_canvas.BeginUndoableAction();
+			_canvas.ClearSelectedShapes();
 
 			// Builds one replacement per original polyline and collects both lists, so the canvas
 			// change goes through as a single undoable step.
@@ -190,12 +191,12 @@ namespace Ixtador.Forms.Cad.Operation
 						int index = _originalPolylineStatus[j];
 						if (index != beginIndex)
 						{
-							IxtadorPolyline glSegment = (IxtadorPolyline)Shape.New(IxtadorShapeType.Polyline);
+							IxtadorPolyline glSegment = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 							for (int k = beginIndex; k < index; k++)
 							{
 								glSegment.Points.Add(_originalPolyline.Points[k].Clone());
 							}
-							glSegment.LineWidth = _dialog.LineWidth;
+							PolylineSimplifier.SimplifyPolyline(glSegment, _dialog.SimplifyTolerance);
 							_newPolyline.Points.AddRange(glSegment.Points);
 							// beginIndex is set again at line 194 in every iteration, so this
 							// assignment has no separate effect on the result.
@@ -206,21 +207,21 @@ namespace Ixtador.Forms.Cad.Operation
 					}
 					// Appends the points after the last marked index, up to the end of the
 					// original polyline.
-					IxtadorPolyline finalSegment = (IxtadorPolyline)Shape.New(IxtadorShapeType.Polyline);
+					IxtadorPolyline finalSegment = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 					for (int k = beginIndex; k < _originalPolyline.Points.Count; k++)
 					{
 						finalSegment.Points.Add(_originalPolyline.Points[k].Clone());
 					}
-					finalSegment.LineWidth = _dialog.LineWidth;
+					PolylineSimplifier.SimplifyPolyline(finalSegment, _dialog.SimplifyTolerance);
 					_newPolyline.Points.AddRange(finalSegment.Points);
 
-					// Dimension-style and distance-style polylines get a user-data manipulator
-					// only when their point count differs from the original.
-					if (ShapeStyle.GetManipulator(_newPolyline.Style) == IxtadorManipulatorType.SingleLineDimension || ShapeStyle.GetManipulator(_newPolyline.Style) == IxtadorManipulatorType.EstimateDistance)
+					// Rectangles and regular polygons get a plain polyline manipulator only when
+					// their point count differs from the original.
+					if (_newPolyline.Manipulator.ManipulatorType == IxtadorManipulatorType.Rectangle || _newPolyline.Manipulator.ManipulatorType == IxtadorManipulatorType.SymmetricPolygon)
 					{
 						if (_newPolyline.Points.Count != _originalPolyline.Points.Count)
 						{
-							_newPolyline.UpdateManipulator(ManipulatorType.New(IxtadorManipulatorType.UserData));
+							_newPolyline.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
 						}
 					}
 					_oldShapes.Add(_originalPolyline);
@@ -229,12 +230,12 @@ namespace Ixtador.Forms.Cad.Operation
 				else
 				{
 					IxtadorPolyline _newPolyline = (IxtadorPolyline)_originalPolyline.Clone();
-					_newPolyline.LineWidth = _dialog.LineWidth;
-					if (ShapeStyle.GetManipulator(_newPolyline.Style) == IxtadorManipulatorType.SingleLineDimension || ShapeStyle.GetManipulator(_newPolyline.Style) == IxtadorManipulatorType.EstimateDistance)
+					PolylineSimplifier.SimplifyPolyline(_newPolyline, _dialog.SimplifyTolerance);
+					if (_newPolyline.Manipulator.ManipulatorType == IxtadorManipulatorType.Rectangle || _newPolyline.Manipulator.ManipulatorType == IxtadorManipulatorType.SymmetricPolygon)
 					{
 						if (_newPolyline.Points.Count != _originalPolyline.Points.Count)
 						{
-							_newPolyline.UpdateManipulator(ManipulatorType.New(IxtadorManipulatorType.UserData));
+							_newPolyline.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
 						}
 					}
 					_oldShapes.Add(_originalPolyline);
@@ -245,14 +246,14 @@ namespace Ixtador.Forms.Cad.Operation
 			// replace shapes
 			if (_newShapes.Count > 0 || _oldShapes.Count > 0)
 			{
-				// Everything between the token and EndUndoableAction is recorded as one undo step
+				// Everything between issuing and returning the token is recorded as one undo step
 				// named "Replace shapes".
-				ActionToken undo = new ActionToken(_canvas.Context, _canvas.Selection, "Replace shapes");
-				_canvas.Add(_oldShapes);
-				_canvas.Remove(_newShapes);
+				ActionToken undo = _canvas.UndoRedoStack.IssueNewToken(_canvas.CanvasId, "Replace shapes");
+				_canvas.DeleteShapes(_oldShapes);
+				_canvas.AddNewShapes(_newShapes);
 				_canvas.SelectShapes(_newShapes);
 
-				_canvas.Context.EndUndoableAction(undo);
+				_canvas.UndoRedoStack.ReturnToken(undo);
 			}
 		}
 
@@ -264,7 +265,7 @@ namespace Ixtador.Forms.Cad.Operation
 		private void Dialog_Clicked(object sender, EventArgs e)
 		{
 			_mode = Mode.Normal;
-			_dialog.Close();
+			_dialog.CloseForm();
 			if (ActionCompleted != null)
 			{
 				ActionCompleted(this, new ActionResultEventArgs(true, true));
@@ -309,7 +310,7 @@ namespace Ixtador.Forms.Cad.Operation
 					// them. beginIndex just moves past each one.
 					if (index != beginIndex)
 					{
-						IxtadorPolyline glSegment = (IxtadorPolyline)Shape.New(IxtadorShapeType.Polyline);
+						IxtadorPolyline glSegment = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 						for (int k = beginIndex; k < index; k++)
 						{
 							// Preview segments hold the original point objects rather than clones.
@@ -330,7 +331,7 @@ namespace Ixtador.Forms.Cad.Operation
 					// that edge is dropped with it.
 					if (!_originalPolylineStatus.Contains(0) && !_originalPolylineStatus.Contains(_originalPolyline.Points.Count - 1))
 					{
-						IxtadorPolyline glSegment = (IxtadorPolyline)Shape.New(IxtadorShapeType.Polyline);
+						IxtadorPolyline glSegment = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 						glSegment.Points.Add(_originalPolyline.Points[0]);
 						glSegment.Points.Add(_originalPolyline.Points[_originalPolyline.Points.Count - 1]);
 						_results.Add(glSegment);
@@ -341,7 +342,7 @@ namespace Ixtador.Forms.Cad.Operation
 				// marked, beginIndex equals Count and no tail is added.
 				if (beginIndex != _originalPolyline.Points.Count)
 				{
-					IxtadorPolyline glSegment = (IxtadorPolyline)Shape.New(IxtadorShapeType.Polyline);
+					IxtadorPolyline glSegment = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 					for (int k = beginIndex; k < _originalPolyline.Points.Count; k++)
 					{
 						glSegment.Points.Add(_originalPolyline.Points[k]);
@@ -350,23 +351,23 @@ namespace Ixtador.Forms.Cad.Operation
 				}
 			}
 
-			// The line width is taken from the dialog each time, so a width change shows on the
+			// The tolerance is taken from the dialog each time, so a tolerance change shows on the
 			// next rebuild of the preview.
-			SetLineWidth(_results, _dialog.LineWidth);
+			SetLineWidth(_results, _dialog.SimplifyTolerance);
 			_result = _results;
 			_canvas.InvalidateView(InvalidateViewLevels.ActionLayers, true);
 		}
 
 		/// <summary>
-		/// Sets the width of the line.
+		/// Simplifies each line with the tolerance.
 		/// </summary>
 		/// <param name="glLines">The gl lines.</param>
-		/// <param name="width">The width.</param>
+		/// <param name="width">The tolerance.</param>
 		private static void SetLineWidth(List<IxtadorPolyline> glLines, float width)
 		{
 			foreach (var line in glLines)
 			{
-				line.LineWidth = width;
+				PolylineSimplifier.SimplifyPolyline(line, width);
 			}
 		}
 
@@ -378,7 +379,7 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			// The tolerance is converted from screen pixels to drawing units on each call, so the
 			// pick radius stays 15 pixels at any zoom.
-			float tolerance = _canvas.ConvertPixelToLengthUnits(_toleranceInPixels);
+			float tolerance = _canvas.DistanceToReal(_toleranceInPixels);
 			bool foundAny = false;
 			for (int i = 0; i < _originalPolylineLines.Count; i++)
 			{
@@ -413,7 +414,7 @@ namespace Ixtador.Forms.Cad.Operation
 		/// <param name="p">The point.</param>
 		private void Select(IxtadorPoint p)
 		{
-			float tolerance = _canvas.ConvertPixelToLengthUnits(_toleranceInPixels);
+			float tolerance = _canvas.DistanceToReal(_toleranceInPixels);
 			bool foundAny = false;
 			for (int i = 0; i < _originalPolylineLines.Count; i++)
 			{
@@ -457,13 +458,13 @@ namespace Ixtador.Forms.Cad.Operation
 				// dialog again, and any other change re-enables tolerance updates.
 				if (_mode == Mode.Select || _mode == Mode.Deselect)
 				{
-					if (e.MovedOnly)
+					if (e.ShowDialog)
 					{
-						_dialog.Show();
+						_dialog.ShowForm();
 					}
 					else
 					{
-						_dialog.EnableToleranceUpdate();
+						_dialog.HideForm();
 					}
 				}
 			}
@@ -499,15 +500,15 @@ namespace Ixtador.Forms.Cad.Operation
 		/// <param name="graphics">The graphics</param>
 		public void Draw(IShapeDraw graphics)
 		{
-			graphics.ActiveShader = ShaderCollection.SilouetteShader;
+			graphics.SetDrawingColor(IxtadorColor.Red);
 			// The manipulator width is given in pixels and converted to drawing units, so the
 			// vertex markers keep the same screen size at any zoom.
-			float manipulatorLineWidth = _canvas.ConvertPixelToLengthUnits(_canvas.License.GetManipulatorLineWidth());
+			float manipulatorLineWidth = _canvas.DistanceToReal(_canvas.Environment.HotspotPixelSize);
 			if (_result != null)
 			{
 				foreach (IxtadorPolyline _line in _result)
 				{
-					graphics.DrawWithPoints(_line);
+					graphics.DrawPolyline(_line);
 				}
 
 				foreach (IxtadorPolyline _modifiedPolygon in _result)
@@ -516,22 +517,22 @@ namespace Ixtador.Forms.Cad.Operation
 					{
 						// A marker is drawn on every point of the preview. Marked vertices are not
 						// part of the preview, so they get no marker.
-						graphics.Render(_ixtadorPoint.X, _ixtadorPoint.Y, manipulatorLineWidth, ManipulatorType.Rectangle);
+						graphics.DrawNonEditableHotspot(_ixtadorPoint.X, _ixtadorPoint.Y, manipulatorLineWidth, _canvas.Environment.NonEditableHotspotColor);
 					}
 				}
 			}
 
 			if (_mouseCurrentPosition != null)
 			{
-				float tolerance = _canvas.ConvertPixelToLengthUnits(_toleranceInPixels);
+				float tolerance = _canvas.DistanceToReal(_toleranceInPixels);
 				// The filled circle has the pick radius, so it shows exactly which vertices a
 				// click would reach.
-				graphics.RenderFilledCircle(_mouseCurrentPosition.X, _mouseCurrentPosition.Y, tolerance);
+				graphics.DrawCircle(_mouseCurrentPosition.X, _mouseCurrentPosition.Y, tolerance);
 				if (_mode == Mode.Select || _mode == Mode.Deselect)
 				{
 					// A single offset of 10 pixels puts the tooltip to the right of the cursor and
 					// up by the same amount.
-					float yOffset = _canvas.ConvertPixelToLengthUnits(10);
+					float yOffset = _canvas.DistanceToReal(10);
 					_canvasTooltip.Draw(
 						graphics,
 						_mouseCurrentPosition.X + yOffset,
@@ -557,23 +558,23 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (actReceiver == null)
 			{
-				throw new ArgumentNullException(Look.ls(14074));
+				throw new ArgumentNullException(global::A.VH.A(14074));
 			}
 
 			_canvas = actReceiver;
-			_canvas.ToleranceChanged += new EventHandler<ActionDialogEventArgs>(this._dialog_ToleranceChanged);
+			_canvas.ShowAllActionDialogs += new EventHandler<ActionDialogEventArgs>(this._dialog_ToleranceChanged);
 
 			_originalPolylineLines = new List<IxtadorPolyline>();
 			_originalVertexStatus = new List<List<int>>();
 
 			_canvasTooltip = new CanvasTooltip();
-			_canvasTooltip.Text = _canvas.GetLocalizedString(Look.ls(5547));
-			_canvasTooltip.InitializeContextMenu(actReceiver);
+			_canvasTooltip.Text = _canvas.GetLocalizeString(global::A.VH.A(5547));
+			_canvasTooltip.Initialize(actReceiver);
 
-			// Only polylines are collected. Every other shape type on the canvas is ignored by
+			// Only selected polylines are collected. Every other shape type is ignored by
 			// this action.
 			PagedList<IxtadorShape> _originalShapeList = new PagedList<IxtadorShape>();
-			foreach (IxtadorShape _shape in _canvas.GetShapes())
+			foreach (IxtadorShape _shape in _canvas.SelectedShapes)
 			{
 				if (_shape.ShapeType == IxtadorShapeType.Polyline)
 				{
@@ -584,10 +585,10 @@ namespace Ixtador.Forms.Cad.Operation
 
 			if (_originalShapeList.Count > 0)
 			{
-				// The action only runs when Exist returns false for the collected list. In every
-				// other case, including a canvas with no polylines, _nothingSelected stays false
+				// The action only runs when none of the collected shapes is locked. In every
+				// other case, including a selection with no polylines, _nothingSelected stays false
 				// and the action completes at once.
-				if (!_originalShapeList.Exist(_canvas))
+				if (!CanvasUtil.IsLockedShapeInShapeList(_originalShapeList, _canvas))
 				{
 					_nothingSelected = true;
 					foreach (IxtadorShape _polyline in _originalShapeList)
@@ -600,17 +601,17 @@ namespace Ixtador.Forms.Cad.Operation
 					}
 					_mode = Mode.Select;
 
-					_dialog = (ISimplifyPolylinesDialog)CanvasUserInterfaceHelper.ShowCanvasDialog(_canvas.CanvasForm, CanvasDialogType.SimplifyPolylinesTolerance);
-					_dialog.SetCanvasAction(_canvas);
-					_dialog.ActionCompleted += new EventHandler(this.Dialog_Clicked);
-					_dialog.SetSelectEvent += new EventHandler(this.Dialog_SelectEvent);
-					_dialog.SetDeselectEvent += new EventHandler(this.Dialog_DeselectEvent);
-					_dialog.Cancelled += new EventHandler(this.Dialog_Cancelled);
-					_dialog.Ok += new EventHandler(this.Ok_Clicked);
-					_dialog.ShowOriginalChangedCLicked += new EventHandler(this._dialog_ShowOriginalChangedCLicked);
+					_dialog = (ISimplifyPolylinesDialog)_canvas.CanvasDialogFactory.CreateDialog(CanvasDialogType.SimplifyPolylinesTolerance);
+					_dialog.Initialize(_canvas);
+					_dialog.ValuesEntered += new EventHandler(this.Dialog_Clicked);
+					_dialog.SegmentAddBrushSelected += new EventHandler(this.Dialog_SelectEvent);
+					_dialog.SegmentRemoveBrushSelected += new EventHandler(this.Dialog_DeselectEvent);
+					_dialog.Terminated += new EventHandler(this.Dialog_Cancelled);
+					_dialog.DialogClosed += new EventHandler(this.Ok_Clicked);
+					_dialog.PreviewRequested += new EventHandler(this._dialog_ShowOriginalChangedCLicked);
 					// The dialog must exist before the first preview is built, because
-					// ToggleDisplayOfOriginalLineSegments reads _dialog.LineWidth.
-					_dialog.Show();
+					// ToggleDisplayOfOriginalLineSegments reads _dialog.SimplifyTolerance.
+					_dialog.ShowForm();
 
 					ToggleDisplayOfOriginalLineSegments();
 				}
@@ -636,7 +637,7 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (keyEventArgs == null)
 			{
-				throw new ArgumentNullException(Look.ls(27359));
+				throw new ArgumentNullException(global::A.VH.A(27359));
 			}
 
 			if (keyEventArgs.KeyCode == Keys.Escape)
@@ -645,7 +646,7 @@ namespace Ixtador.Forms.Cad.Operation
 				// Escape does not restore the original shapes.
 				if (_mode == Mode.Select || _mode == Mode.Deselect)
 				{
-					_dialog.Close();
+					_dialog.CloseForm();
 				}
 				_mode = Mode.Normal;
 
@@ -679,7 +680,7 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (mouseEventArgs == null)
 			{
-				throw new ArgumentNullException(Look.ls(14097));
+				throw new ArgumentNullException(global::A.VH.A(14097));
 			}
 
 			if (mouseEventArgs.Button == MouseButtons.Left)
@@ -716,7 +717,7 @@ namespace Ixtador.Forms.Cad.Operation
 		{
 			if (mouseEventArgs == null)
 			{
-				throw new ArgumentNullException(Look.ls(14097));
+				throw new ArgumentNullException(global::A.VH.A(14097));
 			}
 
 			if (_mouseCurrentPosition == null)
@@ -773,7 +774,7 @@ namespace Ixtador.Forms.Cad.Operation
 			// restore the originals.
 			if (_mode == Mode.Select || _mode == Mode.Deselect)
 			{
-				_dialog.Close();
+				_dialog.CloseForm();
 			}
 			_mode = Mode.Normal;
 			if (ActionCompleted != null)
