@@ -6,6 +6,8 @@ using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Util;
 #pragma warning disable CS1591
 #pragma warning disable CS1573
 
@@ -25,8 +27,8 @@ namespace Ixtador.Forms.Cad.Operation
         private void DivideDialog_ClickPreviewDivideBtn(object sender, EventArgs e)
         {
             // 获取数量和是否保留原图
-            m_divideSegmentCount = m_divideDialog.DivideSegmentCount;
-            m_doIsNeedKeepOldShape = m_divideDialog.IsNeedKeepOldShape;
+            m_divideSegmentCount = m_divideDialog.NumberOfSubparts;
+            m_doIsNeedKeepOldShape = m_divideDialog.BreakOriginalShapes;
 
             // Cleared first because DoDividePath appends to the list. Without this, the previews
             // would accumulate.
@@ -46,8 +48,8 @@ namespace Ixtador.Forms.Cad.Operation
         private void DivideDialog_ClickDivideBtn(object sender, EventArgs e)
         {
             // 获取数量和是否保留原图
-            m_divideSegmentCount = m_divideDialog.DivideSegmentCount;
-            m_doIsNeedKeepOldShape = m_divideDialog.IsNeedKeepOldShape;
+            m_divideSegmentCount = m_divideDialog.NumberOfSubparts;
+            m_doIsNeedKeepOldShape = m_divideDialog.BreakOriginalShapes;
 
             m_divideShapePointList.Clear();
 
@@ -64,15 +66,15 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="e">事件参数</param>
         private void DivideDialog_ClickRedivideBtn(object sender, EventArgs e)
         {
-            m_divideSegmentCount = m_divideDialog.DivideSegmentCount;
-            m_doIsNeedKeepOldShape = m_divideDialog.IsNeedKeepOldShape;
+            m_divideSegmentCount = m_divideDialog.NumberOfSubparts;
+            m_doIsNeedKeepOldShape = m_divideDialog.BreakOriginalShapes;
 
             // Leaving the first-divide state is signalled to the dialog only once. The state is
             // then set to INITIAL in either case.
             if (m_actionState == STATUS.REFERENCE_SPECIFIED)
             {
                 m_actionState = STATUS.INITIAL;
-                m_divideDialog.ExitFirstDivide();
+                m_divideDialog.CloseDialog();
             }
 
             m_actionState = STATUS.INITIAL;
@@ -84,24 +86,21 @@ namespace Ixtador.Forms.Cad.Operation
                 // Nothing is recorded when the count is below 2, so no empty undo step is created.
                 if (DoDividePathSplit(m_divideSegmentCount, m_divideShapes, newShapeList))
                 {
-                    ActionToken token = m_actReceiver.Repository.CreateToken(m_actReceiver.CurrentActionName, IxtadorCanvasResource.Instance.GetString(51832));
+                    ActionToken token = m_actReceiver.UndoRedoStack.IssueNewToken(m_actReceiver.CanvasId, global::A.VH.A(51832));
 
-                    m_actReceiver.AddShapes(newShapeList);
-                    m_actReceiver.BindShapes(m_divideShapes);
-                    m_actReceiver.UpdateShapeIndex();
-                    m_actReceiver.UpdateBoundary(newShapeList);
+                    m_actReceiver.AddNewShapes(newShapeList);
+                    m_actReceiver.DeleteShapes(m_divideShapes);
 
-                    m_actReceiver.Repository.CloseToken(token);
+                    m_actReceiver.UndoRedoStack.ReturnToken(token);
                 }
             }
             else
             {
                 List<IxtadorShape> newShapeList = new List<IxtadorShape>();
                 DoDividePathDots(m_divideSegmentCount, m_divideShapes, newShapeList);
-                ActionToken token = m_actReceiver.Repository.CreateToken(m_actReceiver.CurrentActionName, IxtadorCanvasResource.Instance.GetString(51832));
-                m_actReceiver.AddShapes(newShapeList);
-                m_actReceiver.UpdateBoundary(newShapeList);
-                m_actReceiver.Repository.CloseToken(token);
+                ActionToken token = m_actReceiver.UndoRedoStack.IssueNewToken(m_actReceiver.CanvasId, global::A.VH.A(51832));
+                m_actReceiver.AddNewShapes(newShapeList);
+                m_actReceiver.UndoRedoStack.ReturnToken(token);
             }
 
             // Shape layers are redrawn because the document changed. The preview buttons only
@@ -124,7 +123,7 @@ namespace Ixtador.Forms.Cad.Operation
             if (m_actionState == STATUS.REFERENCE_SPECIFIED)
             {
                 m_actionState = STATUS.INITIAL;
-                m_divideDialog.ExitFirstDivide();
+                m_divideDialog.CloseDialog();
             }
 
             m_actionState = STATUS.INITIAL;
@@ -171,7 +170,7 @@ namespace Ixtador.Forms.Cad.Operation
                         case IxtadorShapeType.Line:
                             DividePath((IxtadorLine)shape, dividedCount, dividedPoints);
                             break;
-                        case IxtadorShapeType.EllipseArc:
+                        case IxtadorShapeType.EllipticalArc:
                             DividePath((IxtadorEllipticalArc)shape, dividedCount, dividedPoints);
                             break;
                         case IxtadorShapeType.Polyline:
@@ -214,29 +213,29 @@ namespace Ixtador.Forms.Cad.Operation
 
         private static void DividePath(IxtadorEllipticalArc shape, int dividedCount, List<IxtadorPoint> dividedPoints)
         {
-            // Arc length per part, not an angle despite the name. DividedAngle turns each multiple
+            // Arc length per part, not an angle despite the name. FindAngleForArcLength turns each multiple
             // of it back into a parametric angle, so the points are equal in length, not in angle.
-            float divideAngle = IxtadorUtility.GetEllipseArcLength(shape.StartAngle, shape.EndAngle + shape.StartAngle, shape.Cycle, shape.CosAngle * shape.Cycle) / dividedCount;
-            float rotateAngle = shape.XRotateAngle;
+            float divideAngle = EllipseUtil.FindLengthOfEllipticalArc(shape.StartAngle, shape.SweepAngle + shape.StartAngle, shape.MajorLength, shape.RatioMinorMajor * shape.MajorLength) / dividedCount;
+            float rotateAngle = shape.AxisAngle;
             double cosf = Math.Cos(rotateAngle);
             double sinFai = Math.Sin(rotateAngle);
             double tempi;
             double sinf;
             IxtadorPoint tempPoint = new IxtadorPoint();
-            float a = shape.Centre.X;
-            float b = shape.Centre.Y;
-            float n = shape.Centre.Z;
-            float s = shape.Cycle;
-            float m = shape.CosAngle * s;
+            float a = shape.CenterPoint.X;
+            float b = shape.CenterPoint.Y;
+            float n = shape.CenterPoint.Z;
+            float s = shape.MajorLength;
+            float m = shape.RatioMinorMajor * s;
             // Only arrow-type arcs get an explicit start point. Other manipulator types emit just
             // the dividedCount points from the loop below.
-            if (shape.Manipulator == IxtadorManipulatorFactory.GetManipulator(IxtadorManipulatorType.ArcArrow) || shape.Manipulator == IxtadorManipulatorFactory.GetManipulator(IxtadorManipulatorType.EllipseArrow))
+            if (shape.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc) || shape.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc))
             {
                 float k = shape.StartAngle;
                 tempi = Math.Cos(k);
                 sinf = Math.Sin(k);
-                // Parametric ellipse point (s·cos t, m·sin t), rotated by XRotateAngle and shifted
-                // to the centre. Here s is the major radius and m = CosAngle·s is the minor
+                // Parametric ellipse point (s·cos t, m·sin t), rotated by AxisAngle and shifted
+                // to the centre. Here s is the major radius and m = RatioMinorMajor·s is the minor
                 // radius.
                 tempPoint.X = (float)(a + s * tempi * cosf - m * sinf * sinFai);
                 tempPoint.Y = (float)(b + s * tempi * sinFai + m * sinf * cosf);
@@ -247,7 +246,7 @@ namespace Ixtador.Forms.Cad.Operation
             // Runs to i == dividedCount inclusive, so the arc end point is emitted as well.
             for (int i = 1; i <= dividedCount; i++)
             {
-                float angle = IxtadorUtility.DividedAngle(divideAngle * i, shape.StartAngle, shape.EndAngle, shape.Cycle, shape.CosAngle * shape.Cycle);
+                float angle = EllipseUtil.FindAngleForArcLength(divideAngle * i, shape.StartAngle, shape.SweepAngle, shape.MajorLength, shape.RatioMinorMajor * shape.MajorLength);
                 tempi = Math.Cos(angle);
                 sinf = Math.Sin(angle);
                 tempPoint.X = (float)(a + s * tempi * cosf - m * sinf * sinFai);
@@ -260,7 +259,7 @@ namespace Ixtador.Forms.Cad.Operation
 
         private void DividePath(IxtadorPolyline shape, int dividedCount, List<IxtadorPoint> dividedPoints)
         {
-            List<IxtadorPoint> vertexsList = shape.GetVertex();
+            List<IxtadorPoint> vertexsList = shape.Vertices;
             List<DividedPointInfo> dividedPointsInfo = new List<DividedPointInfo>();
             int itemp = 0;
             IxtadorPoint dividedPoint = new IxtadorPoint();
@@ -271,7 +270,7 @@ namespace Ixtador.Forms.Cad.Operation
 
                 // On a closed loop the last entry is back at the start point, which is already
                 // emitted as point 0. Skipping it avoids a duplicate dot.
-                int dividedPointsCount = shape.CloseLoop ? dividedPointsInfo.Count - 1 : dividedPointsInfo.Count;
+                int dividedPointsCount = shape.Closed ? dividedPointsInfo.Count - 1 : dividedPointsInfo.Count;
 
                 for (int i = 0; i < dividedPointsCount; i++)
                 {
@@ -303,7 +302,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             for (int i = 0; i < dividedPoints.Count; i++)
             {
-                IxtadorDot dot = (IxtadorDot)IxtadorShapeFactory.CreateShape(IxtadorShapeType.Dot);
+                IxtadorDot dot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
                 dot.X = dividedPoints[i].X;
                 dot.Y = dividedPoints[i].Y;
                 dot.Z = dividedPoints[i].Z;
@@ -319,14 +318,14 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private void DividePath(IxtadorPolyline shape, int dividedCount, List<DividedPointInfo> dividedPointTemp)
         {
-            List<IxtadorPoint> vertexs = shape.GetVertex();
+            List<IxtadorPoint> vertexs = shape.Vertices;
             float totalLength = 0f;
 
             // 求总长度
-            int vertexsCount = shape.CloseLoop ? vertexs.Count : vertexs.Count - 1;
+            int vertexsCount = shape.Closed ? vertexs.Count : vertexs.Count - 1;
             for (int i = 0; i < vertexsCount; i++)
             {
-                totalLength += IxtadorUtility.GetLengthBetween2Points(vertexs[i], vertexs[(i + 1) % vertexs.Count]);
+                totalLength += IxtadorMath.PointDistance(vertexs[i], vertexs[(i + 1) % vertexs.Count]);
             }
             // 求等分长度
             float dividedLength = totalLength / dividedCount;
@@ -352,7 +351,7 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     break;
                 }
-                templength = IxtadorUtility.GetLengthBetween2Points(vertexs[i], vertexs[(i + 1) % vertexs.Count]);
+                templength = IxtadorMath.PointDistance(vertexs[i], vertexs[(i + 1) % vertexs.Count]);
                 if (sumlength + templength >= dividedLength * inum)
                 {
                     float orginalX = dividedLength * inum - sumlength;
@@ -383,7 +382,7 @@ namespace Ixtador.Forms.Cad.Operation
             point1.Percent = 1;
             // For a closed loop the last segment runs from the last vertex back to vertex 0. For
             // an open polyline the last segment starts at the second-to-last vertex.
-            point1.Index = shape.CloseLoop ? vertexs.Count - 1 : vertexs.Count - 2;
+            point1.Index = shape.Closed ? vertexs.Count - 1 : vertexs.Count - 2;
             dividedPointTemp.Add(point1);
         }
 
@@ -394,7 +393,7 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private static void DoDividePath(IxtadorLine shape, int dividedCount, List<float> resultList)
         {
-            float totalLength = IxtadorUtility.GetLengthBetween2Points(shape.StartPoint, shape.EndPoint);
+            float totalLength = IxtadorMath.PointDistance(shape.StartPoint, shape.EndPoint);
             float dividedLength = totalLength / dividedCount;
 
             resultList.Add(0);
@@ -444,7 +443,7 @@ namespace Ixtador.Forms.Cad.Operation
                             DividePathSplit((IxtadorLine)shape, dividedCount, resultList);
                             isHandled = true;
                             break;
-                        case IxtadorShapeType.EllipseArc:
+                        case IxtadorShapeType.EllipticalArc:
                             DividePathSplit((IxtadorEllipticalArc)shape, dividedCount, resultList);
                             isHandled = true;
                             break;
@@ -507,27 +506,27 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // Each piece starts where the previous one ended, so the pieces tile the arc with no
             // gaps.
-            float divideAngle = IxtadorUtility.GetEllipseArcLength(shape.StartAngle, shape.EndAngle + shape.StartAngle, shape.Cycle, shape.CosAngle * shape.Cycle) / dividedCount;
+            float divideAngle = EllipseUtil.FindLengthOfEllipticalArc(shape.StartAngle, shape.SweepAngle + shape.StartAngle, shape.MajorLength, shape.RatioMinorMajor * shape.MajorLength) / dividedCount;
             float tempStartAngle = shape.StartAngle;
             float tempEndEngle = 0;
             for (int i = 1; i <= dividedCount; i++)
             {
-                tempEndEngle = IxtadorUtility.DividedAngle(divideAngle * i, shape.StartAngle, shape.EndAngle, shape.Cycle, shape.CosAngle * shape.Cycle);
+                tempEndEngle = EllipseUtil.FindAngleForArcLength(divideAngle * i, shape.StartAngle, shape.SweepAngle, shape.MajorLength, shape.RatioMinorMajor * shape.MajorLength);
                 IxtadorEllipticalArc tempEllipseArc = (IxtadorEllipticalArc)shape.Clone();
                 // Centred arc manipulators are switched to their arrow counterparts on the pieces.
-                if (shape.Manipulator == IxtadorManipulatorFactory.GetManipulator(IxtadorManipulatorType.ArcCentered))
+                if (shape.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle))
                 {
-                    tempEllipseArc.Manipulator = IxtadorManipulatorFactory.GetManipulator(IxtadorManipulatorType.ArcArrow);
+                    tempEllipseArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 }
-                else if (shape.Manipulator == IxtadorManipulatorFactory.GetManipulator(IxtadorManipulatorType.EllipseCentered))
+                else if (shape.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse))
                 {
-                    tempEllipseArc.Manipulator = IxtadorManipulatorFactory.GetManipulator(IxtadorManipulatorType.EllipseArrow);
+                    tempEllipseArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 }
 
                 tempEllipseArc.StartAngle = tempStartAngle;
                 // Sweep is stored, not the end angle, so each piece spans from the previous cut to
                 // this one.
-                tempEllipseArc.SweeepAngle = tempEndEngle - tempStartAngle;
+                tempEllipseArc.SweepAngle = tempEndEngle - tempStartAngle;
                 resultList.Add(tempEllipseArc);
                 tempStartAngle = tempEndEngle;
             }
@@ -536,7 +535,7 @@ namespace Ixtador.Forms.Cad.Operation
         private void DividePathSplit(IxtadorPolyline shape, int dividedCount, List<IxtadorShape> resultList)
         {
             float dividedError = 0.000001f;
-            List<IxtadorPoint> vertexsList = shape.GetVertex();
+            List<IxtadorPoint> vertexsList = shape.Vertices;
             List<DividedPointInfo> dividedPointsInfo = new List<DividedPointInfo>();
             int startIndex = 0;
             int endIndex = 0;
@@ -560,7 +559,7 @@ namespace Ixtador.Forms.Cad.Operation
                     // A piece whose start sits at fraction 1 of its segment already begins at the
                     // next vertex, which the vertex loop below adds. Skipping it avoids a
                     // zero-length first edge.
-                    if (IxtadorUtility.IsFuzzyEqual(dividedPointsInfo[i - 1].Percent, 1.0F, dividedError) == false)
+                    if (IxtadorMath.EqualsFloat(dividedPointsInfo[i - 1].Percent, 1.0F, dividedError) == false)
                     {
                         dividedPoint = DoPointMerge(dividedPointsInfo[i - 1].Percent, vertexsList[startIndex], vertexsList[(startIndex + 1) % vertexsList.Count]);
                         points.Add(dividedPoint);
@@ -573,7 +572,7 @@ namespace Ixtador.Forms.Cad.Operation
 
                     // An end at fraction 0 falls exactly on vertex endIndex, which was just added.
                     // Skipping it avoids a repeated vertex.
-                    if (IxtadorUtility.IsFuzzyEqual(dividedPointsInfo[i].Percent, 0f, dividedError) == false)
+                    if (IxtadorMath.EqualsFloat(dividedPointsInfo[i].Percent, 0f, dividedError) == false)
                     {
                         dividedPoint = DoPointMerge(dividedPointsInfo[i].Percent, vertexsList[endIndex], vertexsList[(endIndex + 1) % vertexsList.Count]);
                         points.Add(dividedPoint);
@@ -582,9 +581,9 @@ namespace Ixtador.Forms.Cad.Operation
                     IxtadorPolyline tempPolyLine = (IxtadorPolyline)shape.Clone();
                     // Every piece is an open path, even when cut from a closed loop, so the loop
                     // flag is cleared and the open-path manipulator is set.
-                    tempPolyLine.Manipulator = IxtadorManipulatorFactory.GetManipulator(IxtadorManipulatorType.PolylineOpenedArrow);
-                    tempPolyLine.CloseLoop = false;
-                    tempPolyLine.SetVertex(points);
+                    tempPolyLine.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
+                    tempPolyLine.Closed = false;
+                    tempPolyLine.Vertices = points;
 
                     resultList.Add(tempPolyLine);
                 }
@@ -642,16 +641,15 @@ namespace Ixtador.Forms.Cad.Operation
             if (m_divideDialog != null)
             {
                 // The dialog is closed only while the action is still in its first state. A
-                // continue request just detaches the dialog from the canvas and keeps it open.
+                // show request keeps it open.
                 if (m_actionState == STATUS.REFERENCE_SPECIFIED)
                 {
-                    if (e.IsContinue == true)
+                    if (e.ShowDialog == true)
                     {
-                        m_actReceiver.UntieDialogLinkage((System.Windows.Forms.Form)m_divideDialog);
                         return;
                     }
 
-                    m_divideDialog.Close();
+                    m_divideDialog.CloseDialog();
                 }
             }
         }
@@ -680,12 +678,12 @@ namespace Ixtador.Forms.Cad.Operation
 	    {
 	        if (m_divideShapePointList != null)
 	        {
-	            graphics.DrawStyle = m_actReceiver.DrawingDocument.DrawStyle;
+	            graphics.SetDrawingColor(m_actReceiver.Environment.EditingShapeColor);
 	            for (int i = 0; i < m_divideShapePointList.Count; i++)
 	            {
 	                graphics.DrawDot(m_divideShapePointList[i].X, m_divideShapePointList[i].Y);
 	            }
-	            graphics.DrawShapeList(m_divideShapes);
+	            graphics.DrawShapes(m_divideShapes);
 	        }
 	    }
 
@@ -698,35 +696,35 @@ namespace Ixtador.Forms.Cad.Operation
 	        if (actReceiver == null)
 	        {
 	            // Throws because every later step calls through the receiver.
-	            throw new ArgumentNullException(IxtadorCanvasResource.Instance.GetString(14074));
+	            throw new ArgumentNullException(global::A.VH.A(14074));
 	        }
 	        m_actReceiver = actReceiver;
-	        m_actReceiver.EventActionDialogClosed += new EventHandler<ActionDialogEventArgs>(this.DivideDialog_DialogClosed);
+	        m_actReceiver.ShowAllActionDialogs += new EventHandler<ActionDialogEventArgs>(this.DivideDialog_DialogClosed);
 	        PagedList<IxtadorShape> selectShapes = new PagedList<IxtadorShape>();
 	        m_divideShapePointList = new List<IxtadorPoint>();
 
 	        selectShapes.AddRange(m_actReceiver.SelectedShapes);
 
-	        m_divideShapes = selectShapes.GetList();
+	        m_divideShapes = selectShapes;
 	        // With an empty selection the action finishes at once and opens no dialog.
 	        if (m_divideShapes.Count > 0)
 	        {
-	            // The move-distance option is shown only when no cursor was set for the selection.
-	            bool isCursorSet = IxtadorUtility.SetCursorForDifferentSelected(m_divideShapes, actReceiver);
+	            // Breaking the original shapes is offered only when none of them is locked.
+	            bool isCursorSet = CanvasUtil.IsLockedShapeInShapeList(m_divideShapes, actReceiver);
 	            m_actionState = STATUS.REFERENCE_SPECIFIED;
 
-	            m_divideDialog = (IDivideDialog)m_actReceiver.DialogManager.Create(CanvasDialogType.Divide);
-	            m_divideDialog.CanShowMoveDistance(!isCursorSet, m_actReceiver);
-	            m_divideDialog.ClickPreviewDivideBtnEvent += new EventHandler(this.DivideDialog_ClickPreviewDivideBtn);
-	            m_divideDialog.ClickDivideBtnEvent += new EventHandler(this.DivideDialog_ClickDivideBtn);
-	            m_divideDialog.ClickRedivideBtnEvent += new EventHandler(this.DivideDialog_ClickRedivideBtn);
-	            m_divideDialog.ClickCloseBtnEvent += new EventHandler(this.DivideDialog_ClickCloseBtn);
-	            m_divideDialog.ClickRebeginSelectBtnEvent += new EventHandler(this.DivideDialog_ClickBeginSelectBtn);
+	            m_divideDialog = (IDivideDialog)m_actReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.Divide);
+	            m_divideDialog.Initialize(!isCursorSet, m_actReceiver);
+	            m_divideDialog.ValueEntered += new EventHandler(this.DivideDialog_ClickPreviewDivideBtn);
+	            m_divideDialog.RadioButtonListChanged += new EventHandler(this.DivideDialog_ClickDivideBtn);
+	            m_divideDialog.DivideAccepted += new EventHandler(this.DivideDialog_ClickRedivideBtn);
+	            m_divideDialog.Terminated += new EventHandler(this.DivideDialog_ClickCloseBtn);
+	            m_divideDialog.DialogClosed += new EventHandler(this.DivideDialog_ClickBeginSelectBtn);
 
-	            m_divideDialog.Show();
+	            m_divideDialog.ShowForm();
 
-	            m_divideSegmentCount = m_divideDialog.DivideSegmentCount;
-	            m_doIsNeedKeepOldShape = m_divideDialog.IsNeedKeepOldShape;
+	            m_divideSegmentCount = m_divideDialog.NumberOfSubparts;
+	            m_doIsNeedKeepOldShape = m_divideDialog.BreakOriginalShapes;
 
 	            m_divideShapePointList.Clear();
 
@@ -751,7 +749,7 @@ namespace Ixtador.Forms.Cad.Operation
 	    {
 	        if (keyEventArgs == null)
 	        {
-	            throw new ArgumentNullException(IxtadorCanvasResource.Instance.GetString(27359));
+	            throw new ArgumentNullException(global::A.VH.A(27359));
 	        }
 
 	        if (keyEventArgs.KeyCode == Keys.Escape)
@@ -759,16 +757,16 @@ namespace Ixtador.Forms.Cad.Operation
 	            // Escape ends the action with terminate arguments and marks the key as handled, so
 	            // the canvas does not process it again.
 	            m_actionState = STATUS.INITIAL;
-	            m_divideDialog.ExitFirstDivide();
+	            m_divideDialog.CloseDialog();
 
 	            if (m_eventActionCompleted != null)
 	            {
-	                m_eventActionCompleted(this, ActionResultEventArgs.TerminateArgs);
+	                m_eventActionCompleted(this, new ActionResultEventArgs(true, false));
 	            }
 
 	            m_actReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
 
-	            keyEventArgs.IsHandled = true;
+	            keyEventArgs.Handled = true;
 	        }
 	    }
 
@@ -786,7 +784,7 @@ namespace Ixtador.Forms.Cad.Operation
 	    {
 	        if (mouseEventArgs == null)
 	        {
-	            throw new ArgumentNullException(IxtadorCanvasResource.Instance.GetString(14097));
+	            throw new ArgumentNullException(global::A.VH.A(14097));
 	        }
 
 	        mouseEventArgs.IsHandled = true;
@@ -806,7 +804,7 @@ namespace Ixtador.Forms.Cad.Operation
 	    {
 	        // Assumes the dialog exists, which holds only when Initialize found a selection.
 	        m_actionState = STATUS.INITIAL;
-	        m_divideDialog.ExitFirstDivide();
+	        m_divideDialog.CloseDialog();
 
 	        if (m_eventActionCompleted != null)
 	        {
