@@ -227,7 +227,7 @@ namespace Ixtador.Forms.Cad.Operation
             float n = shape.CenterPoint.Z;
             float s = shape.MajorLength;
             float m = shape.RatioMinorMajor * s;
-            // Only arrow-type arcs get an explicit start point. Other manipulator types emit just
+            // Only open arcs get an explicit start point. Other manipulator types emit just
             // the dividedCount points from the loop below.
             if (shape.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc) || shape.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc))
             {
@@ -513,7 +513,7 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 tempEndEngle = EllipseUtil.FindAngleForArcLength(divideAngle * i, shape.StartAngle, shape.SweepAngle, shape.MajorLength, shape.RatioMinorMajor * shape.MajorLength);
                 IxtadorEllipticalArc tempEllipseArc = (IxtadorEllipticalArc)shape.Clone();
-                // Centred arc manipulators are switched to their arrow counterparts on the pieces.
+                // Circle and ellipse manipulators are switched to their open-arc counterparts on the pieces.
                 if (shape.Manipulator == ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle))
                 {
                     tempEllipseArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
