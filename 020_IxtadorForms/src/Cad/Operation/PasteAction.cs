@@ -100,14 +100,14 @@ namespace Ixtador.Forms.Cad.Operation
                 //모양을 붙여넣을 만큼 이동합니다.
                 for (int i = 0; i < this._Clipboard.Count; i++)
                 {
-                    this._Clipboard[i].Translate(translateX, translateY);
+                    this._Clipboard[i].Move(translateX, translateY);
                 }
 
                 //붙여넣기 작업에 대한 명령을 추가합니다.
-                ActionToken action = this._receiver.ActionChain.Begin(this._receiver.ShapeContainer, Properties.Resources.STRING249);
+                ActionToken action = this._receiver.UndoRedoStack.IssueNewToken(this._receiver.CanvasId, "Paste");
 
-                this._receiver.AddShapes(this._Clipboard);
-                this._receiver.ActionChain.Commit(action);
+                this._receiver.AddNewShapes(this._Clipboard);
+                this._receiver.UndoRedoStack.ReturnToken(action);
 
                 // The pasted shapes replace the prior selection, leaving them ready to move or
                 // edit straight away.
@@ -134,7 +134,7 @@ namespace Ixtador.Forms.Cad.Operation
             TransModeToLine();
 
             // Scales from the unit the shapes were copied in to the drawing's unit.
-            InputScaleFactor(this._Clipboard, this._receiver.Document.Unit, this._copyScale);
+            InputScaleFactor(this._Clipboard, this._receiver.Document.Units, this._copyScale);
         }
 
         /// <summary>
@@ -146,28 +146,20 @@ namespace Ixtador.Forms.Cad.Operation
             for (int i = 0; i < this._Clipboard.Count; i++)
             {
                 IxtadorShape shape = this._Clipboard[i];
-                IxtadorShape line;
-                IList<IxtadorShape> childShapes;
 
-                switch (shape.Type)
+                switch (shape.ShapeType)
                 {
                     case IxtadorShapeType.PathText:
                         IxtadorPathText pathText = (IxtadorPathText)shape;
-                        pathText.Editing = false;
-                        // Editing is switched off first so the text is rendered in its final form
-                        // before being stored as its shape.
-                        line = pathText.TextShape.RenderToGroup();
-                        pathText.SetRenderedShape(line);
+                        // The text is rendered again from its path, so the scaling below acts on
+                        // its final form.
+                        pathText.ReCompute();
                         break;
                     case IxtadorShapeType.Hatch:
 
                         IxtadorHatch hatch = (IxtadorHatch)shape;
-                        hatch.Selected = false;
-                        // Rendered children are copied before the old children are removed,
-                        // because removal happens before the copy is assigned.
-                        childShapes = hatch.RenderShapes().CopyFrom();
-                        hatch.RemoveChildShapes();
-                        hatch.ChildShapes = childShapes;
+                        // The hatch's fill lines are generated again from its boundaries.
+                        hatch.InvalidateLoadedData();
                         break;
                 }
             }
@@ -183,18 +175,18 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // Nothing happens when the scales match, or when the ratios match even if the scales
             // differ.
-            if (toUnit.Scale != fromUnit.Scale)
+            if (toUnit.UnitType != fromUnit.UnitType)
             {
-                if (toUnit.Ratio != fromUnit.Ratio)
+                if (toUnit.CustomUnitsPerInch != fromUnit.CustomUnitsPerInch)
                 {
-                    // Worked example: a target ratio of 10 and a source ratio of 2 give a factor
-                    // of 5.
-                    float scaleFactor = (toUnit.Ratio / fromUnit.Ratio);
+                    // Worked example: inches (1 per inch) pasted into millimetres (25.4 per inch)
+                    // give a factor of 25.4.
+                    float scaleFactor = (toUnit.CustomUnitsPerInch / fromUnit.CustomUnitsPerInch);
 
                     for (int i = 0; i < shapes.Count; i++)
                     {
                         IxtadorShape shape = shapes[i];
-                        shape.ScaleFactorBy(scaleFactor);
+                        shape.Scale(scaleFactor);
                         //도면에 해치 모양이 포함되어 있을 경우
                         PasteAction.ScaleFactorHatchNestedShapes(shape, scaleFactor);
                     }
@@ -211,15 +203,15 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // Only hatches directly inside a group are reached; deeper groups and non-hatch
             // children are skipped here.
-            switch (shape.Type)
+            switch (shape.ShapeType)
             {
                 case IxtadorShapeType.Group:
                     IxtadorGroup group = (IxtadorGroup)shape;
-                    for (int i = 0; i < group.Shapes.Count; i++)
+                    for (int i = 0; i < group.ShapeList.Count; i++)
                     {
-                        if (group.Shapes[i].Type == IxtadorShapeType.Hatch)
+                        if (group.ShapeList[i].ShapeType == IxtadorShapeType.Hatch)
                         {
-                            PasteAction.ScaleFactorHatchNestedShapes((IxtadorHatch)group.Shapes[i], factor);
+                            PasteAction.ScaleFactorHatchNestedShapes((IxtadorHatch)group.ShapeList[i], factor);
                         }
                     }
                     break;
@@ -236,12 +228,9 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="factor">배율</param>
         private static void ScaleFactorHatchNestedShapes(IxtadorHatch hatch, float factor)
         {
-            for (int i = 0; i < hatch.Paths.Count; i++)
-            {
-                // Hatch paths take the factor after Unit.ConvertUnit1to0, not the raw factor used
-                // for the shape itself.
-                hatch.Paths[i].ScaleFactorBy(Unit.ConvertUnit1to0(factor));
-            }
+            // The hatch's boundaries were scaled with the hatch itself; its fill lines are
+            // generated again from them.
+            hatch.InvalidateLoadedData();
         }
 
         /// <summary>
@@ -253,13 +242,13 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // Cancels the point sub-action, then adds the shapes at their current position without
             // applying the pointer translation.
-            this._action.ForceCancel();
+            this._action.Terminate();
 
             //Undo/Redo option 추가. Undo/Redo Block 지정.
-            ActionToken action = this._receiver.ActionChain.Begin(this._receiver.ShapeContainer, Properties.Resources.STRING249);
+            ActionToken action = this._receiver.UndoRedoStack.IssueNewToken(this._receiver.CanvasId, "Paste");
 
             //클립보드 모델을 추가합니다.
-            this._receiver.AddShapes(this._Clipboard);
+            this._receiver.AddNewShapes(this._Clipboard);
 
             //모양을 프레임에 선택한 형태로 만들고 뷰에 보여줍니다.
             this._receiver.ClearSelectedShapes();
@@ -273,7 +262,7 @@ namespace Ixtador.Forms.Cad.Operation
             }
 
             //Undo/Redo Block 종료.
-            this._receiver.ActionChain.Commit(action);
+            this._receiver.UndoRedoStack.ReturnToken(action);
         }
         #endregion
 
@@ -287,8 +276,8 @@ namespace Ixtador.Forms.Cad.Operation
         {
             for (int i = 0; i < this._Clipboard.Count; i++)
             {
-                this._MovedClipboards[i].CopyFrom(this._Clipboard[i]);
-                this._MovedClipboards[i].Translate(x, y);
+                this._MovedClipboards[i].Copy(this._Clipboard[i]);
+                this._MovedClipboards[i].Move(x, y);
             }
         }
         #endregion
@@ -336,9 +325,9 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (this._status == PasteSTATUS.Paste)
             {
-                graphics.LineWidth = this._receiver.Parameters.LineWidth;
+                graphics.SetLineThickness(this._receiver.Environment.DefaultLineThicknessInPixels);
 
-                graphics.ShapeDraw(this._MovedClipboards);
+                graphics.DrawShapes(this._MovedClipboards);
             }
         }
 
@@ -359,7 +348,7 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     // Ties the menu item to _receiver_Stateless, which ends the paste without
                     // waiting for a clicked point.
-                    this._terminateCommand = new ContextMenuItemInfo(Properties.Resources.STRING251, Properties.Resources.STRING252, new System.EventHandler(this._receiver_Stateless));
+                    this._terminateCommand = new ContextMenuItemInfo("PasteInPlace", "Paste in place", new System.EventHandler(this._receiver_Stateless));
                 }
                 menus.Add(this._terminateCommand);
             }
@@ -380,16 +369,16 @@ namespace Ixtador.Forms.Cad.Operation
             
             this._receiver = actReceiver;
             this._status = PasteSTATUS.None;
-            this._Clipboard = IxtadorApp.Clipboard();
+            this._Clipboard = new List<IxtadorShape>();
 
             //그림 크기
-            this._copyScale = this._Clipboard.CopyScale();
+            this._copyScale = CopyDataManager.FillShapesFromClipboardAndGetCopiedShapeUnit(this._Clipboard);
 
             //표면가져오기
             this._PutClipboardToShapeContainer();
 
             //Clipboard의 사각영역을 limit로 둡니다.
-            if (!this._Clipboard.Bound(this._ClipboardRect))
+            if (!Ixtador.Framework.Util.ShapeUtil.Boundary(this._Clipboard, this._ClipboardRect))
             {
                 if (this.ActionCompleted_Event != null)
                 {
@@ -400,23 +389,23 @@ namespace Ixtador.Forms.Cad.Operation
             }
 
             //이벤트연결
-            this._action = this._receiver.ToPointGettingAction();
+            this._action = this._receiver.CreatePointGettingAction();
             // The completion handler is attached before AddAction so that a completion raised
             // right after registration is not missed.
             this._action.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this._MouseCmd_ActionCompleted);
-            this._action.Caption = this._receiver.GetLang(IxtadorLangCode.UI249);
+            this._action.Tooltip = this._receiver.GetLocalizeString("Paste");
             this._receiver.AddAction(this._action);
-            this._action.SetDefaultOsnap(this._receiver);
+            this._action.Initialize(this._receiver);
 
             //이동되는 Clipboard 배열 복사본
-            this._MovedClipboards = this._Clipboard.CopyFrom();
+            this._MovedClipboards = this._Clipboard.ConvertAll(shape => shape.Clone());
             // Status is set only after the preview copies exist, because Draw and MouseMove read
             // them once status is Paste.
             this._status = PasteSTATUS.Paste;
 
             // Places the preview at the current pointer straight away, so it shows before the
             // first mouse move.
-            this._location(this._receiver.MousePoint.X - this._ClipboardRect.Location.X, this._receiver.MousePoint.Y - this._ClipboardRect.Location.Y);
+            this._location(this._receiver.CurrentMousePointCoordinates.X - this._ClipboardRect.Location.X, this._receiver.CurrentMousePointCoordinates.Y - this._ClipboardRect.Location.Y);
 
             this._receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
@@ -438,10 +427,10 @@ namespace Ixtador.Forms.Cad.Operation
                 if (this._status == PasteSTATUS.Paste)
                 {
                     //좌표 입력 작업을 취소합니다.
-                    this._action.ForceCancel();
+                    this._action.Terminate();
 
                     //작업이 취소 되었으므로 취소를 받았다고 표시를 해줍니다.
-                    keyEventArgs.AllowKeyBoard = true;
+                    keyEventArgs.Handled = true;
 
                     if (this.ActionCompleted_Event != null)
                     {
@@ -537,7 +526,7 @@ namespace Ixtador.Forms.Cad.Operation
             // The sub-action exists only in Paste; in None it may never have been created.
             if (this._status == PasteSTATUS.Paste)
             {
-                this._action.ForceCancel();
+                this._action.Terminate();
             }
 
             if (this.ActionCompleted_Event != null)
