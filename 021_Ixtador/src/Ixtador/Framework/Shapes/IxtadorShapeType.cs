@@ -48,5 +48,7 @@ namespace Ixtador.Framework.Shapes
 		Rectangle,
 		SuperEllipse,
 		Region,
+		Dimension,
+		Leader,
 	}
 }
