@@ -5,6 +5,8 @@ namespace Ixtador.Forms.Cad.Operation
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.Shapes.Associations;
     using Ixtador.Framework.UndoRedo;
+    using Ixtador.Framework.Util;
+    using Ixtador.Framework.Factory;
     using Ixtador.Forms.Cad;
     using Ixtador.Forms.Cad.Dialog;
     using System;
@@ -23,7 +25,6 @@ namespace Ixtador.Forms.Cad.Operation
         private IActionReceiver actionReceiver;
         private IList<IxtadorShape> targetShapes;
         private List<IxtadorShape> previewShapes;
-        private IAction highlightAction;
         private ScalingState state = ScalingState.Idle;
         private PointGettingAction cornerPointAction;
         private PointGettingAction rectanglePointAction;
@@ -97,13 +98,13 @@ namespace Ixtador.Forms.Cad.Operation
             }
             // Dimensions, leaders, fixed-size barcodes and locked shapes are dropped before
             // anything else is done. If nothing remains, the action completes at once.
-            IList<IxtadorShape> list = ShapeLockHelper.ExcludeLockedShapes(FilterScalableShapes(actionReceiver.SelectedShapes), actionReceiver);
+            IList<IxtadorShape> list = FilterScalableShapes(actionReceiver.SelectedShapes).Where(shape => !CanvasUtil.IsShapeIsLockedOrInLockedLayer(shape, actionReceiver.Document)).ToList();
             foreach (IxtadorShape shape in list)
             {
                 // Associative hatches are snapshotted before any change. ApplyRectangleScaling
                 // uses these original boundaries to build the undo command after it rewrites them.
                 IxtadorHatch val = shape as IxtadorHatch;
-                if (val != null && val.IsAssociative)
+                if (val != null && val.Associativity)
                 {
                     hatchSnapshots.Add(new HatchBoundarySnapshot(val));
                 }
@@ -133,7 +134,7 @@ namespace Ixtador.Forms.Cad.Operation
                     break;
                 case ScalingMode.All:
                     // The All mode waits in Idle for a grip press in MouseDown.
-                    actionReceiver.Cursor = CanvasCursors.Get(CanvasCursorType.Selecting);
+                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                     break;
             }
         }
@@ -146,25 +147,25 @@ namespace Ixtador.Forms.Cad.Operation
             var rect = new IxtadorRectangle();
             if (state == ScalingState.Idle)
             {
-                if (IxtadorShapeHelper.GetBoundingRectangle(previewShapes, rect))
+                if (ShapeUtil.Boundary(previewShapes, rect))
                 {
-                    graphics.SetPen(actionReceiver.Settings.PreviewPen);
+                    graphics.SetDrawingColor(actionReceiver.Environment.EditingShapeColor);
                     graphics.DrawShapes(previewShapes);
-                    graphics.SetPen(actionReceiver.Settings.SelectionPen);
-                    graphics.BeginDashLine();
+                    graphics.SetDrawingColor(actionReceiver.Environment.ActionGuidesAndTextColor);
+                    graphics.EnableDashMode();
                     graphics.DrawRectangle(rect);
-                    graphics.EndDashLine();
+                    graphics.DisableDashMode();
                     DrawGrips(graphics, rect);
                 }
             }
-            else if (IxtadorShapeHelper.GetBoundingRectangle(previewShapes, rect))
+            else if (ShapeUtil.Boundary(previewShapes, rect))
             {
-                graphics.SetPen(actionReceiver.Settings.PreviewPen);
+                graphics.SetDrawingColor(actionReceiver.Environment.EditingShapeColor);
                 graphics.DrawShapes(previewShapes);
-                graphics.SetPen(actionReceiver.Settings.SelectionPen);
-                graphics.BeginDashLine();
+                graphics.SetDrawingColor(actionReceiver.Environment.ActionGuidesAndTextColor);
+                graphics.EnableDashMode();
                 graphics.DrawRectangle(rect);
-                graphics.EndDashLine();
+                graphics.DisableDashMode();
             }
         }
 
@@ -308,12 +309,12 @@ namespace Ixtador.Forms.Cad.Operation
             }
             if (state == ScalingState.ScalingByValue)
             {
-                scaleFactorDialog.Close();
+                scaleFactorDialog.CloseForm();
             }
             // The preview clones are disposed in OnActionCompleted before the cursor and view are
             // reset.
             this.OnActionCompleted(new ActionResultEventArgs(true, false));
-            actionReceiver.Cursor = CanvasCursors.Get(CanvasCursorType.Selecting);
+            actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             actionReceiver.Invalidate(InvalidateViewLevels.ActionLayers);
         }
 
@@ -390,7 +391,7 @@ namespace Ixtador.Forms.Cad.Operation
             var result = false;
             if (shape.ShapeType == IxtadorShapeType.Barcode)
             {
-                if (((IxtadorBarcode)shape).BarcodeData.Type == BarcodeType.MaxiCode)
+                if (((IxtadorBarcode)shape).BarcodeSettings.BarcodeType == BarcodeType.MaxiCode)
                 {
                     result = true;
                 }
@@ -422,7 +423,7 @@ namespace Ixtador.Forms.Cad.Operation
             var list = new List<IxtadorShape>();
             var list2 = new List<IxtadorShape>();
             var list3 = new List<IxtadorShape>();
-            var searcher = new ShapeCompositeIndexSearcher(actionReceiver.ShapeComposite);
+            var searcher = new ShapeCompositeIndexSearcher(actionReceiver.Document);
             for (var i = 0; i < targetShapes.Count; i++)
             {
                 if (targetShapes[i].ShapeType == IxtadorShapeType.PathText)
@@ -439,8 +440,9 @@ namespace Ixtador.Forms.Cad.Operation
                         // old state and the new one.
                         var ixtadorShape = targetShapes[i].Clone();
                         targetShapes[i].Scale(ratioX, ratioY, pivot);
-                        var command = new PathTextScaleCmd((IxtadorPathText)ixtadorShape, (IxtadorPathText)targetShapes[i], actionReceiver.ShapeComposite, actionReceiver.History);
-                        token.Add(command);
+                        var compositeIndex = searcher.FindShapeIndex(targetShapes[i]);
+                        var command = new PathTextPropertyChangeCmd(actionReceiver.UndoRedoTargetDocumentId, (IxtadorPathText)targetShapes[i], (IxtadorPathText)ixtadorShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+                        token.AddCommand(command);
                         list.Add(targetShapes[i]);
                     }
                     else
@@ -463,7 +465,7 @@ namespace Ixtador.Forms.Cad.Operation
                     var command2 = this.CreateImageChangeCommand(ixtadorImage, searcher);
                     ixtadorImage.Scale(ratioX, ratioY, pivot);
                     UpdateImageCommand(ixtadorImage, command2);
-                    token.Add(command2);
+                    token.AddCommand(command2);
                     list.Add(targetShapes[i]);
                 }
                 else
@@ -471,18 +473,18 @@ namespace Ixtador.Forms.Cad.Operation
                     var ixtadorShape = targetShapes[i].Clone();
                     targetShapes[i].Scale(ratioX, ratioY, rect, pivot);
                     var command3 = this.CreateShapeChangeCommand(ixtadorShape, targetShapes[i], searcher);
-                    token.Add(command3);
+                    token.AddCommand(command3);
                     list.Add(targetShapes[i]);
                 }
             }
-            actionReceiver.NotifyShapesChanged(list);
+            actionReceiver.ShapePropertyChanged(list);
             // Removal and addition come after the change notification. The exploded shapes replace
             // the originals in both the document and the selection.
-            actionReceiver.RemoveShapes(list2);
-            actionReceiver.AddShapes(list3);
-            actionReceiver.ClearSelection();
-            actionReceiver.AddToSelection(list);
-            actionReceiver.AddToSelection(list3);
+            actionReceiver.DeleteShapes(list2);
+            actionReceiver.AddNewShapes(list3);
+            actionReceiver.ClearSelectedShapes();
+            actionReceiver.AddToSelectedShapes(list);
+            actionReceiver.AddToSelectedShapes(list3);
         }
 
         /// <summary>
@@ -491,15 +493,15 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private void DetachPathTextPath(IxtadorPathText pathText, ActionToken token)
         {
-            if (pathText.IsPathLinked)
+            if (pathText.Associativity)
             {
-                pathText.IsPathLinked = false;
+                pathText.Associativity = false;
                 var shape = pathText.Path;
                 pathText.Path = shape.Clone();
-                var collection = actionReceiver.ShapeComposite.Mediator.RemoveAssociations(pathText, actionReceiver.History);
-                var command = new PathTextPathChangeCmd(actionReceiver.History, actionReceiver.ShapeComposite, pathText, shape, pathText.Path);
-                token.Add(command);
-                token.AddRange(collection);
+                var collection = actionReceiver.Document.ShapeAssociations.UnregisterAssociatedShape(pathText, actionReceiver.UndoRedoTargetDocumentId);
+                var command = new PathTextAssociationRemoveCmd(actionReceiver.UndoRedoTargetDocumentId, actionReceiver.Document, pathText, shape, pathText.Path);
+                token.AddCommand(command);
+                token.AddCommand(collection);
             }
         }
 
@@ -516,7 +518,7 @@ namespace Ixtador.Forms.Cad.Operation
             if (ratioX == ratioY)
             {
                 var list = new List<IxtadorShape>();
-                var searcher = new ShapeCompositeIndexSearcher(actionReceiver.ShapeComposite);
+                var searcher = new ShapeCompositeIndexSearcher(actionReceiver.Document);
                 for (var i = 0; i < targetShapes.Count; i++)
                 {
                     if (targetShapes[i].ShapeType == IxtadorShapeType.Image)
@@ -526,7 +528,7 @@ namespace Ixtador.Forms.Cad.Operation
                         ixtadorImage.Move(offsetX, offsetY);
                         ixtadorImage.Scale(ratioX, ratioY, pivot);
                         UpdateImageCommand(ixtadorImage, command);
-                        token.Add(command);
+                        token.AddCommand(command);
                     }
                     else
                     {
@@ -534,19 +536,19 @@ namespace Ixtador.Forms.Cad.Operation
                         targetShapes[i].Move(offsetX, offsetY);
                         targetShapes[i].Scale(ratioX, ratioY, pivot);
                         var command2 = this.CreateShapeChangeCommand(ixtadorShape, targetShapes[i], searcher);
-                        token.Add(command2);
+                        token.AddCommand(command2);
                     }
                     list.Add(targetShapes[i]);
                 }
-                actionReceiver.NotifyShapesChanged(list);
-                actionReceiver.ClearSelection();
-                actionReceiver.AddToSelection(list);
+                actionReceiver.ShapePropertyChanged(list);
+                actionReceiver.ClearSelectedShapes();
+                actionReceiver.AddToSelectedShapes(list);
                 return;
             }
             var list4 = new List<IxtadorShape>();
             var list5 = new List<IxtadorShape>();
             var list6 = new List<IxtadorShape>();
-            var searcher2 = new ShapeCompositeIndexSearcher(actionReceiver.ShapeComposite);
+            var searcher2 = new ShapeCompositeIndexSearcher(actionReceiver.Document);
             var list7 = new List<IxtadorHatch>();
             var list8 = new List<ICommand>();
             for (var j = 0; j < targetShapes.Count; j++)
@@ -577,7 +579,7 @@ namespace Ixtador.Forms.Cad.Operation
                             ixtadorImage2.Move(offsetX, offsetY);
                             ixtadorImage2.Scale(ratioX, ratioY, pivot);
                             UpdateImageCommand(ixtadorImage2, command3);
-                            token.Add(command3);
+                            token.AddCommand(command3);
                             list4.Add(targetShapes[j]);
                             break;
                         }
@@ -587,7 +589,7 @@ namespace Ixtador.Forms.Cad.Operation
                             targetShapes[j].Move(offsetX, offsetY);
                             targetShapes[j].Scale(ratioX, ratioY, rect, pivot);
                             var command4 = this.CreateShapeChangeCommand(ixtadorShape2, targetShapes[j], searcher2);
-                            token.Add(command4);
+                            token.AddCommand(command4);
                             list4.Add(targetShapes[j]);
                             break;
                         }
@@ -600,21 +602,21 @@ namespace Ixtador.Forms.Cad.Operation
                 var hatch = hatchSnapshots[l].Hatch;
                 if (list7.Contains(hatch))
                 {
-                    var shapes = hatchSnapshots[l].Boundaries;
-                    var command5 = new HatchBoundaryChangeCmd(actionReceiver.History, actionReceiver.ShapeComposite, hatch, shapes, hatch.Boundaries);
+                    var shapes = hatchSnapshots[l].BeforeBoundaryList;
+                    var command5 = new HatchAssociationRemoveCmd(actionReceiver.UndoRedoTargetDocumentId, actionReceiver.Document, hatch, shapes, hatch.BoundaryShapeList);
                     list8.Add(command5);
                 }
             }
-            token.AddRange(list8);
-            actionReceiver.NotifyShapesChanged(list4);
-            actionReceiver.RemoveShapes(list5);
-            actionReceiver.AddShapes(list6);
+            token.AddCommand(list8);
+            actionReceiver.ShapePropertyChanged(list4);
+            actionReceiver.DeleteShapes(list5);
+            actionReceiver.AddNewShapes(list6);
             // Re-association must follow AddShapes, so the exploded boundary shapes are in the
             // document when handlers are attached.
             ReassociateHatches(list7, token);
-            actionReceiver.ClearSelection();
-            actionReceiver.AddToSelection(list4);
-            actionReceiver.AddToSelection(list6);
+            actionReceiver.ClearSelectedShapes();
+            actionReceiver.AddToSelectedShapes(list4);
+            actionReceiver.AddToSelectedShapes(list6);
         }
 
         /// <summary>
@@ -624,27 +626,27 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private void ReassociateHatches(IList<IxtadorHatch> hatches, ActionToken token)
         {
-            var mediator = actionReceiver.ShapeComposite.Mediator;
+            var mediator = actionReceiver.Document.ShapeAssociations;
             foreach (var ixtadorHatch in hatches)
             {
                 if (ixtadorHatch != null)
                 {
                     // The hatch fill is marked stale because its boundaries changed.
-                    ixtadorHatch.NeedsRegenerate = true;
-                    foreach (var ixtadorShape in ixtadorHatch.Boundaries)
+                    ixtadorHatch.InvalidateLoadedData();
+                    foreach (var ixtadorShape in ixtadorHatch.BoundaryShapeList)
                     {
-                        foreach (var handler in mediator.GetAssociationHandlers(ixtadorShape).ToList())
+                        foreach (var handler in mediator.GetHandlers(ixtadorShape).ToList())
                         {
-                            if ((object)handler.Owner == ixtadorHatch)
+                            if ((object)handler.AssociatedShape == ixtadorHatch)
                             {
-                                var collection = mediator.RemoveAssociation(ixtadorHatch, ixtadorShape, actionReceiver.History);
-                                token.AddRange(collection);
+                                mediator.Unregister(handler);
+                                token.AddCommand(new ShapeAssociationDeletionCmd(actionReceiver.UndoRedoTargetDocumentId, handler));
                                 break;
                             }
                         }
-                        var shapeAssociationHandler = ShapeAssociationHandlerFactory.Create(IxtadorAssociationHandlerType.Ordinary, actionReceiver.ShapeComposite);
-                        shapeAssociationHandler.Associate(ixtadorHatch, ixtadorShape);
-                        actionReceiver.AddAssociationHandler(ixtadorShape, shapeAssociationHandler);
+                        var shapeAssociationHandler = ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.HatchAndShape, actionReceiver.Document);
+                        shapeAssociationHandler.Initialize(ixtadorHatch, ixtadorShape);
+                        actionReceiver.AddShapeAssociation(ixtadorShape, shapeAssociationHandler);
                     }
                 }
             }
@@ -652,24 +654,24 @@ namespace Ixtador.Forms.Cad.Operation
 
         private void ReplaceHatchBoundary(IxtadorShape pathText, IList<IxtadorShape> explodedShapes, IList<IxtadorHatch> changedHatches, List<ICommand> commands)
         {
-            var mediator = actionReceiver.ShapeComposite.Mediator;
+            var mediator = actionReceiver.Document.ShapeAssociations;
             // ToList copies the handlers because the loop removes associations while iterating.
-            foreach (var shapeAssociationHandler in mediator.GetAssociationHandlers(pathText).ToList())
+            foreach (var shapeAssociationHandler in mediator.GetHandlers(pathText).ToList())
             {
-                if (shapeAssociationHandler.Owner.ShapeType == IxtadorShapeType.Hatch)
+                if (shapeAssociationHandler.AssociatedShape.ShapeType == IxtadorShapeType.Hatch)
                 {
-                    var ixtadorHatch = (IxtadorHatch)shapeAssociationHandler.Owner;
-                    if (ixtadorHatch.IsAssociative)
+                    var ixtadorHatch = (IxtadorHatch)shapeAssociationHandler.AssociatedShape;
+                    if (ixtadorHatch.Associativity)
                     {
-                        // The boundaries are copied before ClearBoundaries so the list can be
+                        // The boundaries are copied before ClearBoundaryShapes so the list can be
                         // edited and set back.
-                        var list2 = new List<IxtadorShape>(ixtadorHatch.Boundaries);
-                        ixtadorHatch.ClearBoundaries();
+                        var list2 = new List<IxtadorShape>(ixtadorHatch.BoundaryShapeList);
+                        ixtadorHatch.ClearBoundaryShapes();
                         list2.Remove(pathText);
                         list2.AddRange(explodedShapes);
-                        ixtadorHatch.SetBoundaries(list2);
-                        var collection = mediator.RemoveAssociation(ixtadorHatch, pathText, actionReceiver.History);
-                        commands.AddRange(collection);
+                        ixtadorHatch.AddBoundaryShapes(list2);
+                        mediator.Unregister(shapeAssociationHandler);
+                        commands.Add(new ShapeAssociationDeletionCmd(actionReceiver.UndoRedoTargetDocumentId, shapeAssociationHandler));
                         changedHatches.Add(ixtadorHatch);
                     }
                 }
@@ -684,7 +686,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             RebuildPreviewShapes();
             var rect = new IxtadorRectangle();
-            var flag = IxtadorShapeHelper.GetBoundingRectangle(previewShapes, rect);
+            var flag = ShapeUtil.Boundary(previewShapes, rect);
             var yv = rectanglePointAction.Point.X - anchorPoint.X;
             var yv2 = rectanglePointAction.Point.Y - anchorPoint.Y;
             // A zero-width or zero-height drag or box would give a zero ratio or a division by
@@ -718,7 +720,7 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (shape.ShapeType == IxtadorShapeType.PathText)
                 {
-                    foreach (var ixtadorShape in shape.Explode(ExplodeOption.IgnoreBlock, true, 1f).Shapes)
+                    foreach (var ixtadorShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.OneLevel, true, 1f).ResultShapes)
                     {
                         this.CollectPreviewShapes(ixtadorShape, shapes);
                     }
@@ -734,13 +736,13 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private bool IsNearPoint(float x, float y, IxtadorPoint point)
         {
-            var num = actionReceiver.PixelToLength(actionReceiver.Settings.GripSize) / 2f;
+            var num = actionReceiver.DistanceToReal(actionReceiver.Environment.HotspotPixelSize) / 2f;
             return Math.Abs(x - point.X) <= num && Math.Abs(y - point.Y) <= num;
         }
 
         private bool IsNearPosition(float x, float y, float targetX, float targetY)
         {
-            var num = actionReceiver.PixelToLength(actionReceiver.Settings.GripSize) / 2f;
+            var num = actionReceiver.DistanceToReal(actionReceiver.Environment.HotspotPixelSize) / 2f;
             return Math.Abs(x - targetX) < num && Math.Abs(y - targetY) < num;
         }
 
@@ -752,7 +754,7 @@ namespace Ixtador.Forms.Cad.Operation
         private void BeginGripDrag(IxtadorPoint point)
         {
             var rect = new IxtadorRectangle();
-            if (IxtadorShapeHelper.GetBoundingRectangle(previewShapes, rect))
+            if (ShapeUtil.Boundary(previewShapes, rect))
             {
                 if (state == ScalingState.Idle)
                 {
@@ -830,35 +832,34 @@ namespace Ixtador.Forms.Cad.Operation
         private void ScaleByValue()
         {
             var rect = new IxtadorRectangle();
-            if (IxtadorShapeHelper.GetBoundingRectangle(targetShapes, rect))
+            if (ShapeUtil.Boundary(targetShapes, rect))
             {
                 state = ScalingState.ScalingByValue;
                 // ShowDialog is modal. The Changed handlers update the preview while it is open,
                 // and the commit happens only on OK.
-                scaleFactorDialog = (IScaleFactorDialog)actionReceiver.DialogProvider.GetDialog(CanvasDialogType.ScaleFactor);
-                scaleFactorDialog.PreviewEnabled = true;
-                scaleFactorDialog.ReferencePosition = ReferencePositionStyle.MiddleCenter;
+                scaleFactorDialog = (IScaleFactorDialog)actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.ScaleFactor);
+                scaleFactorDialog.ReferencePositionPositionType = ReferencePositionStyle.CenterMiddle;
                 scaleFactorDialog.Initialize(actionReceiver, rect.Width, rect.Height, alwaysMaintainAspectRatio);
                 scaleFactorDialog.ScaleFactorChanged += OnScaleFactorChanged;
-                scaleFactorDialog.ReferencePositionChanged += OnReferencePositionChanged;
-                // The dialog opens centered on the box, which matches MiddleCenter.
-                scaleFactorDialog.CenterX = (rect.MinPoint.X + rect.MaxPoint.X) / 2f;
-                scaleFactorDialog.CenterY = (rect.MinPoint.Y + rect.MaxPoint.Y) / 2f;
-                var dialogResult = scaleFactorDialog.ShowDialog();
+                scaleFactorDialog.ReferanceLocationChanged += OnReferencePositionChanged;
+                // The dialog opens centered on the box, which matches CenterMiddle.
+                scaleFactorDialog.BoundingBoxStartLocationX = (rect.MinPoint.X + rect.MaxPoint.X) / 2f;
+                scaleFactorDialog.BoundingBoxStartLocationY = (rect.MinPoint.Y + rect.MaxPoint.Y) / 2f;
+                var dialogResult = scaleFactorDialog.ShowFormModal();
                 if (dialogResult == DialogResult.OK)
                 {
-                    var center = new IxtadorPoint(scaleFactorDialog.CenterX, scaleFactorDialog.CenterY);
+                    var center = new IxtadorPoint(scaleFactorDialog.BoundingBoxStartLocationX, scaleFactorDialog.BoundingBoxStartLocationY);
                     if (center != null)
                     {
                         var factorX = scaleFactorDialog.ScaleX;
                         var factorY = scaleFactorDialog.ScaleY;
                         // The commit and completion happen inside the undo action, which is closed
                         // after the view refresh.
-                        var token = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                        var token = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                         ApplyScaling(factorX, factorY, rect, center, token);
                         OnActionCompleted(new ActionResultEventArgs());
                         actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                        actionReceiver.UndoRedoManager.EndAction(token);
+                        actionReceiver.UndoRedoStack.ReturnToken(token);
                     }
                     state = ScalingState.Completed;
                 }
@@ -886,11 +887,11 @@ namespace Ixtador.Forms.Cad.Operation
             this.RebuildPreviewShapes();
             var factorX = scaleFactorDialog.ScaleX;
             var factorY = scaleFactorDialog.ScaleY;
-            var ixtadorPoint = GetReferencePoint(targetShapes, scaleFactorDialog.ReferencePosition);
-            scaleFactorDialog.CenterX = ixtadorPoint.X;
-            scaleFactorDialog.CenterY = ixtadorPoint.Y;
+            var ixtadorPoint = GetReferencePoint(targetShapes, scaleFactorDialog.ReferencePositionPositionType);
+            scaleFactorDialog.BoundingBoxStartLocationX = ixtadorPoint.X;
+            scaleFactorDialog.BoundingBoxStartLocationY = ixtadorPoint.Y;
             var rect = new IxtadorRectangle();
-            var flag = IxtadorShapeHelper.GetBoundingRectangle(targetShapes, rect);
+            var flag = ShapeUtil.Boundary(targetShapes, rect);
             if (ixtadorPoint != null)
             {
                 for (var i = 0; i < previewShapes.Count; i++)
@@ -915,9 +916,9 @@ namespace Ixtador.Forms.Cad.Operation
             this.RebuildPreviewShapes();
             var factorX = scaleFactorDialog.ScaleX;
             var factorY = scaleFactorDialog.ScaleY;
-            var ixtadorPoint = GetReferencePoint(targetShapes, scaleFactorDialog.ReferencePosition);
+            var ixtadorPoint = GetReferencePoint(targetShapes, scaleFactorDialog.ReferencePositionPositionType);
             var rect = new IxtadorRectangle();
-            var flag = IxtadorShapeHelper.GetBoundingRectangle(targetShapes, rect);
+            var flag = ShapeUtil.Boundary(targetShapes, rect);
             if (ixtadorPoint != null)
             {
                 for (var i = 0; i < previewShapes.Count; i++)
@@ -943,7 +944,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             StartLengthGetting();
             boundingRect = new IxtadorRectangle();
-            var flag = IxtadorShapeHelper.GetBoundingRectangle(previewShapes, boundingRect);
+            var flag = ShapeUtil.Boundary(previewShapes, boundingRect);
             anchorPoint = new IxtadorPoint(boundingRect.MinPoint.X, boundingRect.CenterPoint.Y);
             centerPoint = new IxtadorPoint(boundingRect.CenterPoint.X, boundingRect.CenterPoint.Y);
             currentRatioX = 1f;
@@ -955,7 +956,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             StartLengthGetting();
             boundingRect = new IxtadorRectangle();
-            var flag = IxtadorShapeHelper.GetBoundingRectangle(previewShapes, boundingRect);
+            var flag = ShapeUtil.Boundary(previewShapes, boundingRect);
             anchorPoint = new IxtadorPoint(boundingRect.CenterPoint.X, boundingRect.MinPoint.Y);
             centerPoint = new IxtadorPoint(boundingRect.CenterPoint.X, boundingRect.CenterPoint.Y);
             currentRatioX = 1f;
@@ -966,8 +967,8 @@ namespace Ixtador.Forms.Cad.Operation
         private void BeginRectangleScaling()
         {
             RebuildPreviewShapes();
-            rectanglePointAction = new PointGettingAction(actionReceiver);
-            rectanglePointAction.Prompt = actionReceiver.GetString(global::A.VH.A(5275));
+            rectanglePointAction = actionReceiver.CreatePointGettingAction();
+            rectanglePointAction.Tooltip = actionReceiver.GetLocalizeString(global::A.VH.A(5275));
             actionReceiver.PushAction(rectanglePointAction);
             rectanglePointAction.Initialize(actionReceiver);
             rectanglePointAction.ActionCompleted += OnRectanglePointGot;
@@ -979,11 +980,11 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private void StartLengthGetting()
         {
-            lengthAction = new LengthGettingAction(actionReceiver);
-            lengthAction.Prompt = actionReceiver.GetString(global::A.VH.A(5214));
-            lengthAction.InputLabel = actionReceiver.GetString(global::A.VH.A(5157));
+            lengthAction = actionReceiver.CreateLengthGettingAction();
+            lengthAction.StartPointTooltip = actionReceiver.GetLocalizeString(global::A.VH.A(5214));
+            lengthAction.EndPointTooltip = actionReceiver.GetLocalizeString(global::A.VH.A(5157));
             actionReceiver.PushAction(lengthAction);
-            lengthAction.Length = 0f;
+            lengthAction.AcquiredLength = 0f;
             lengthAction.Initialize(actionReceiver);
             lengthAction.ActionCompleted += OnLengthGot;
         }
@@ -994,14 +995,14 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private void OnRectanglePointGot(object sender, ActionResultEventArgs e)
         {
-            actionReceiver.PopAction(rectanglePointAction);
+            actionReceiver.RemoveAction(rectanglePointAction);
             if (!e.Canceled)
             {
                 if (state == ScalingState.RectangleFirstPoint)
                 {
                     anchorPoint = new IxtadorPoint(rectanglePointAction.Point);
-                    rectanglePointAction = new PointGettingAction(actionReceiver);
-                    rectanglePointAction.Prompt = actionReceiver.GetString(global::A.VH.A(5342));
+                    rectanglePointAction = actionReceiver.CreatePointGettingAction();
+                    rectanglePointAction.Tooltip = actionReceiver.GetLocalizeString(global::A.VH.A(5342));
                     actionReceiver.PushAction(rectanglePointAction);
                     rectanglePointAction.Initialize(actionReceiver);
                     rectanglePointAction.ActionCompleted += OnRectanglePointGot;
@@ -1013,7 +1014,7 @@ namespace Ixtador.Forms.Cad.Operation
                     var rect = new IxtadorRectangle();
                     // The ratios use the real target box. The preview may have been measured with
                     // exploded path text instead.
-                    if (IxtadorShapeHelper.GetBoundingRectangle(targetShapes, rect))
+                    if (ShapeUtil.Boundary(targetShapes, rect))
                     {
                         var yv = rectanglePointAction.Point.X - anchorPoint.X;
                         var yv2 = rectanglePointAction.Point.Y - anchorPoint.Y;
@@ -1023,11 +1024,11 @@ namespace Ixtador.Forms.Cad.Operation
                             var yv4 = anchorPoint.Y - rect.MinPoint.Y;
                             var ratioX = yv / rect.Width;
                             var ratioY = yv2 / rect.Height;
-                            var token = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                            var token = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                             var scaleBoundingRect = new IxtadorRectangle(anchorPoint, rectanglePointAction.Point);
                             ApplyRectangleScaling(yv3, yv4, ratioX, ratioY, anchorPoint, scaleBoundingRect, token, rect);
                             actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                            actionReceiver.UndoRedoManager.EndAction(token);
+                            actionReceiver.UndoRedoStack.ReturnToken(token);
                         }
                     }
                     state = ScalingState.Completed;
@@ -1041,7 +1042,7 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private void OnLengthGot(object sender, ActionResultEventArgs e)
         {
-            actionReceiver.PopAction(lengthAction);
+            actionReceiver.RemoveAction(lengthAction);
             if (!e.Canceled)
             {
                 if (state == ScalingState.ScalingWidth || state == ScalingState.ScalingHeight)
@@ -1052,7 +1053,7 @@ namespace Ixtador.Forms.Cad.Operation
                     var pivot = GetLengthPivot();
                     if (pivot != null)
                     {
-                        var command = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                        var command = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                         if (state == ScalingState.ScalingWidth)
                         {
                             var val = Math.Abs(num);
@@ -1081,7 +1082,7 @@ namespace Ixtador.Forms.Cad.Operation
                         }
                         ApplyScaling(factorX, factorY, boundingRect, pivot, command);
                         actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                        actionReceiver.UndoRedoManager.EndAction(command);
+                        actionReceiver.UndoRedoStack.ReturnToken(command);
                     }
                 }
                 state = ScalingState.Completed;
@@ -1098,14 +1099,12 @@ namespace Ixtador.Forms.Cad.Operation
             currentRatioX = 1f;
             currentRatioY = 1f;
             boundingRect = new IxtadorRectangle();
-            var flag = IxtadorShapeHelper.GetBoundingRectangle(previewShapes, boundingRect);
-            cornerPointAction = new PointGettingAction(actionReceiver);
-            cornerPointAction.Prompt = actionReceiver.GetString(global::A.VH.A(5098));
+            var flag = ShapeUtil.Boundary(previewShapes, boundingRect);
+            cornerPointAction = actionReceiver.CreatePointGettingAction();
+            cornerPointAction.Tooltip = actionReceiver.GetLocalizeString(global::A.VH.A(5098));
             actionReceiver.PushAction(cornerPointAction);
             cornerPointAction.Initialize(actionReceiver);
             cornerPointAction.ActionCompleted += OnCornerPointGot;
-            highlightAction = actionReceiver.ActionFactory.CreateSelectionAction(targetShapes);
-            highlightAction.Initialize(actionReceiver);
         }
 
         /// <summary>
@@ -1268,7 +1267,7 @@ namespace Ixtador.Forms.Cad.Operation
 
         private void OnCornerPointGot(object sender, ActionResultEventArgs e)
         {
-            actionReceiver.PopAction(cornerPointAction);
+            actionReceiver.RemoveAction(cornerPointAction);
             if (e.Canceled)
             {
                 return;
@@ -1276,7 +1275,7 @@ namespace Ixtador.Forms.Cad.Operation
             currentPoint = new IxtadorPoint(cornerPointAction.Point);
             // The commit recomputes the box from the real target shapes rather than from the
             // scaled preview clones. boundingRect is overwritten here.
-            if (!IxtadorShapeHelper.GetBoundingRectangle(targetShapes, boundingRect))
+            if (!ShapeUtil.Boundary(targetShapes, boundingRect))
             {
                 return;
             }
@@ -1290,10 +1289,10 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (this.TryGetProportionalRatios(boundingRect.MaxPoint, boundingRect, out ratioX, out ratioY))
                 {
-                    var token = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                    var token = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     ApplyScaling(ratioX, ratioY, boundingRect, pivot, token);
                     actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    actionReceiver.UndoRedoManager.EndAction(token);
+                    actionReceiver.UndoRedoStack.ReturnToken(token);
                 }
             }
             else if (state == ScalingState.EdgeMinY)
@@ -1304,10 +1303,10 @@ namespace Ixtador.Forms.Cad.Operation
                     yv = (flag ? ApplyCenterOffset(yv, boundingRect.Height) : yv);
                     ratioY = yv / boundingRect.Height;
                     ratioX = 1f;
-                    var token2 = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                    var token2 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     ApplyScaling(ratioX, ratioY, boundingRect, pivot, token2);
                     actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    actionReceiver.UndoRedoManager.EndAction(token2);
+                    actionReceiver.UndoRedoStack.ReturnToken(token2);
                 }
             }
             else if (state == ScalingState.CornerMaxMin)
@@ -1315,13 +1314,13 @@ namespace Ixtador.Forms.Cad.Operation
                 var ixtadorPoint = new IxtadorPoint(boundingRect.MinPoint.X, boundingRect.MaxPoint.Y);
                 if (this.TryGetProportionalRatios(ixtadorPoint, boundingRect, out ratioX, out ratioY))
                 {
-                    var token3 = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                    var token3 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     // The opposite corner lies at MinX, so the X offset is inverted relative to
                     // the growth direction. Negating X turns an outward drag into a positive
                     // scale.
                     ApplyScaling(0f - ratioX, ratioY, boundingRect, pivot, token3);
                     actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    actionReceiver.UndoRedoManager.EndAction(token3);
+                    actionReceiver.UndoRedoStack.ReturnToken(token3);
                 }
             }
             else if (state == ScalingState.EdgeMaxX)
@@ -1334,22 +1333,22 @@ namespace Ixtador.Forms.Cad.Operation
                     // for an outward drag, so it is negated.
                     ratioX = (0f - yv) / boundingRect.Width;
                     ratioY = 1f;
-                    var token4 = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                    var token4 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     ApplyScaling(ratioX, ratioY, boundingRect, pivot, token4);
                     actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    actionReceiver.UndoRedoManager.EndAction(token4);
+                    actionReceiver.UndoRedoStack.ReturnToken(token4);
                 }
             }
             else if (state == ScalingState.CornerMaxMax)
             {
                 if (this.TryGetProportionalRatios(boundingRect.MinPoint, boundingRect, out ratioX, out ratioY))
                 {
-                    var token5 = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                    var token5 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     // Both offsets are measured back toward the MinPoint, so both ratios are
                     // negated to make an outward drag grow the shapes.
                     ApplyScaling(0f - ratioX, 0f - ratioY, boundingRect, pivot, token5);
                     actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    actionReceiver.UndoRedoManager.EndAction(token5);
+                    actionReceiver.UndoRedoStack.ReturnToken(token5);
                 }
             }
             else if (state == ScalingState.EdgeMaxY)
@@ -1360,10 +1359,10 @@ namespace Ixtador.Forms.Cad.Operation
                     yv = (flag ? ApplyCenterOffset(yv, boundingRect.Height) : yv);
                     ratioY = (0f - yv) / boundingRect.Height;
                     ratioX = 1f;
-                    var token6 = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                    var token6 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     ApplyScaling(ratioX, ratioY, boundingRect, pivot, token6);
                     actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    actionReceiver.UndoRedoManager.EndAction(token6);
+                    actionReceiver.UndoRedoStack.ReturnToken(token6);
                 }
             }
             else if (state == ScalingState.CornerMinMax)
@@ -1371,10 +1370,10 @@ namespace Ixtador.Forms.Cad.Operation
                 var ixtadorPoint = new IxtadorPoint(boundingRect.MaxPoint.X, boundingRect.MinPoint.Y);
                 if (this.TryGetProportionalRatios(ixtadorPoint, boundingRect, out ratioX, out ratioY))
                 {
-                    var token7 = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                    var token7 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     ApplyScaling(ratioX, 0f - ratioY, boundingRect, pivot, token7);
                     actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    actionReceiver.UndoRedoManager.EndAction(token7);
+                    actionReceiver.UndoRedoStack.ReturnToken(token7);
                 }
             }
             else if (state == ScalingState.EdgeMinX)
@@ -1385,10 +1384,10 @@ namespace Ixtador.Forms.Cad.Operation
                     yv = (flag ? ApplyCenterOffset(yv, boundingRect.Width) : yv);
                     ratioX = yv / boundingRect.Width;
                     ratioY = 1f;
-                    var token8 = actionReceiver.UndoRedoManager.BeginAction(actionReceiver.ActiveDocument, global::A.VH.A(53623));
+                    var token8 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     ApplyScaling(ratioX, ratioY, boundingRect, pivot, token8);
                     actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
-                    actionReceiver.UndoRedoManager.EndAction(token8);
+                    actionReceiver.UndoRedoStack.ReturnToken(token8);
                 }
             }
             // Completion is raised even when no branch committed a change, so a zero-distance
@@ -1544,18 +1543,18 @@ namespace Ixtador.Forms.Cad.Operation
 
         private void DrawGrips(IShapeDraw graphics, IxtadorRectangle rect)
         {
-            var num = actionReceiver.Settings.GripColor;
-            var num2 = actionReceiver.PixelToLength(actionReceiver.Settings.GripSize);
-            graphics.DrawGrip(rect.MinPoint.X, rect.MinPoint.Y, num2, num);
-            graphics.DrawGrip(rect.MinPoint.X, rect.MaxPoint.Y, num2, num);
-            graphics.DrawGrip(rect.MaxPoint.X, rect.MinPoint.Y, num2, num);
-            graphics.DrawGrip(rect.MaxPoint.X, rect.MaxPoint.Y, num2, num);
+            var num = actionReceiver.Environment.EditableHotspotColor;
+            var num2 = actionReceiver.DistanceToReal(actionReceiver.Environment.HotspotPixelSize);
+            graphics.DrawEditableHotspot(rect.MinPoint.X, rect.MinPoint.Y, num2, num);
+            graphics.DrawEditableHotspot(rect.MinPoint.X, rect.MaxPoint.Y, num2, num);
+            graphics.DrawEditableHotspot(rect.MaxPoint.X, rect.MinPoint.Y, num2, num);
+            graphics.DrawEditableHotspot(rect.MaxPoint.X, rect.MaxPoint.Y, num2, num);
             if (!alwaysMaintainAspectRatio)
             {
-                graphics.DrawGrip((rect.MinPoint.X + rect.MaxPoint.X) / 2f, rect.MinPoint.Y, num2, num);
-                graphics.DrawGrip((rect.MinPoint.X + rect.MaxPoint.X) / 2f, rect.MaxPoint.Y, num2, num);
-                graphics.DrawGrip(rect.MinPoint.X, (rect.MinPoint.Y + rect.MaxPoint.Y) / 2f, num2, num);
-                graphics.DrawGrip(rect.MaxPoint.X, (rect.MinPoint.Y + rect.MaxPoint.Y) / 2f, num2, num);
+                graphics.DrawEditableHotspot((rect.MinPoint.X + rect.MaxPoint.X) / 2f, rect.MinPoint.Y, num2, num);
+                graphics.DrawEditableHotspot((rect.MinPoint.X + rect.MaxPoint.X) / 2f, rect.MaxPoint.Y, num2, num);
+                graphics.DrawEditableHotspot(rect.MinPoint.X, (rect.MinPoint.Y + rect.MaxPoint.Y) / 2f, num2, num);
+                graphics.DrawEditableHotspot(rect.MaxPoint.X, (rect.MinPoint.Y + rect.MaxPoint.Y) / 2f, num2, num);
             }
         }
 
@@ -1565,29 +1564,29 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private ICommand CreateShapeChangeCommand(IxtadorShape oldShape, IxtadorShape newShape, ShapeCompositeIndexSearcher searcher)
         {
-            CompositeIndex val = searcher.Find(newShape);
+            CompositeIndex val = searcher.FindShapeIndex(newShape);
             if (val == null)
             {
                 throw new ArgumentException(global::A.VH.A(36320), global::A.VH.A(36498));
             }
-            return new ShapeChangeCmd(actionReceiver.History, newShape, oldShape, val.Composite, val.Index);
+            return new ShapePropertyChangeCmd(actionReceiver.UndoRedoTargetDocumentId, newShape, oldShape, val.ShapeIndex, val.LayerIndex);
         }
 
         private ICommand CreateImageChangeCommand(IxtadorImage image, ShapeCompositeIndexSearcher searcher)
         {
-            CompositeIndex val = searcher.Find(image);
+            CompositeIndex val = searcher.FindShapeIndex(image);
             if (val == null)
             {
                 throw new ArgumentException(global::A.VH.A(33967), global::A.VH.A(34155));
             }
-            return new ImageWithoutRasterPropertyChangeCmd(actionReceiver.History, image, val.Composite, val.Index);
+            return new ImageWithoutRasterPropertyChangeCmd(actionReceiver.UndoRedoTargetDocumentId, image, val.ShapeIndex, val.LayerIndex);
         }
 
         private static void UpdateImageCommand(IxtadorImage image, ICommand command)
         {
             if (command is ImageWithoutRasterPropertyChangeCmd imageWithoutRasterPropertyChangeCmd)
             {
-                imageWithoutRasterPropertyChangeCmd.SetNewImage(image);
+                imageWithoutRasterPropertyChangeCmd.UpdateCommandAfterImageChanged(image);
             }
         }
 
@@ -1602,7 +1601,7 @@ namespace Ixtador.Forms.Cad.Operation
             if (targetShapes.Count == 1)
             {
                 var shape = targetShapes[0];
-                ixtadorPoint = new IxtadorPoint(ReferencePositionHelper.GetPosition(shape.ReferencePosition, shape));
+                ixtadorPoint = new IxtadorPoint(ReferencePositionStyleExtender.GetReferencePointOfShape(shape.ReferencePosition, shape));
             }
             if (!num)
             {
@@ -1621,13 +1620,13 @@ namespace Ixtador.Forms.Cad.Operation
             if (shapes.Count == 1)
             {
                 var shape = shapes[0];
-                val = new IxtadorPoint(ReferencePositionHelper.GetPosition(style, shape));
+                val = new IxtadorPoint(ReferencePositionStyleExtender.GetReferencePointOfShape(style, shape));
             }
             else
             {
                 var rect = new IxtadorRectangle();
-                var flag = IxtadorShapeHelper.GetBoundingRectangle(shapes, rect);
-                val = ReferencePositionHelper.GetPosition(style, rect);
+                var flag = ShapeUtil.Boundary(shapes, rect);
+                val = new IxtadorPoint(rect.GetReferencePoint(style));
             }
             return val;
         }
