@@ -5,6 +5,7 @@ using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Algorithms;
 using System.Windows.Forms;
 using Ixtador.Framework.Shapes.Manipulator;
+using Ixtador.Framework.Factory;
 
 namespace Ixtador.Forms.Cad.Operation
 {
@@ -53,8 +54,8 @@ namespace Ixtador.Forms.Cad.Operation
             if (!e.Cancelled)
             {
                 // 도형 클릭 지점
-                IxtadorPoint pickPoint = _selectionAction.MouseDownPoint;
-                List<IxtadorShape> pickShape = _selectionAction.SelectedShapes;
+                IxtadorPoint pickPoint = _selectionAction.ClickedPoint;
+                List<IxtadorShape> pickShape = _selectionAction.AcquiredShapes;
 
                 IxtadorShape newShape = null;
 
@@ -91,7 +92,7 @@ namespace Ixtador.Forms.Cad.Operation
                                             // polyline, so the result keeps the polyline type.
                                             // Polylines with fewer than two vertices leave
                                             // newShape null.
-                                            IxtadorLine tempLine = (IxtadorLine)IxtadorShapeFactory.CreateShape(IxtadorShapeType.Line);
+                                            IxtadorLine tempLine = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
                                             tempLine.StartPoint.Copy(polyline.Vertices[0]);
                                             tempLine.EndPoint.Copy(polyline.Vertices[1]);
@@ -101,7 +102,7 @@ namespace Ixtador.Forms.Cad.Operation
                                             if (newShape != null && newShape.ShapeType == IxtadorShapeType.Line)
                                             {
                                                 IxtadorLine extendLine = (IxtadorLine)newShape;
-                                                IxtadorPolyline returnPolyline = (IxtadorPolyline)IxtadorShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                                                IxtadorPolyline returnPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
                                                 returnPolyline.Vertices.Add(extendLine.StartPoint);
                                                 returnPolyline.Vertices.Add(extendLine.EndPoint);
@@ -117,11 +118,11 @@ namespace Ixtador.Forms.Cad.Operation
 
                                     // Both manipulator cases make the same call. Any other
                                     // manipulator leaves newShape null, and nothing changes.
-                                    if (extendArc.SelectedManipulator == IxtadorManipulator.GetManipulator(IxtadorManipulatorType.Center))
+                                    if (extendArc.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
                                     {
                                         newShape = ExtendAlgorithm.ArcIntersection(extendArc, _shapes, pickPoint);
                                     }
-                                    else if (extendArc.SelectedManipulator == IxtadorManipulator.GetManipulator(IxtadorManipulatorType.Points))
+                                    else if (extendArc.Manipulator.ManipulatorType == IxtadorManipulatorType.EllipticalArc)
                                     {
                                         newShape = ExtendAlgorithm.ArcIntersection(extendArc, _shapes, pickPoint);
                                     }
@@ -131,30 +132,30 @@ namespace Ixtador.Forms.Cad.Operation
 
                         if (newShape != null)
                         {
-                            ActionToken actionToken = _actionReceiver.UndoRedoManager.Begin(
-                                _actionReceiver.UndoRedoContext,
+                            ActionToken actionToken = _actionReceiver.UndoRedoStack.IssueNewToken(
+                                _actionReceiver.CanvasId,
                                 "Update Shape");
 
                             // When the manipulator types match, the picked shape is edited in
                             // place and a replace command is recorded, which makes the edit
                             // undoable. The clone holds the pre-edit state for that command.
-                            if (newShape.SelectedManipulator.ManipulatorType == pickShape[0].SelectedManipulator.ManipulatorType)
+                            if (newShape.Manipulator.ManipulatorType == pickShape[0].Manipulator.ManipulatorType)
                             {
                                 IxtadorShape shapeClone = pickShape[0].Clone() as IxtadorShape;
 
                                 pickShape[0].Copy(newShape);
-                                _actionReceiver.UpdateShape(pickShape[0]);
+                                _actionReceiver.ShapePropertyChanged(pickShape[0]);
 
                                 ICommand command = CreateReplaceCommand(shapeClone, pickShape[0]);
-                                actionToken.Do(command);
+                                actionToken.AddCommand(command);
                             }
                             else
                             {
                                 // On a manipulator mismatch the shape is swapped out rather than
                                 // edited. No command is passed to the token here. _shapes is
                                 // patched at the same index so later extensions see the new shape.
-                                _actionReceiver.AddShape(newShape);
-                                _actionReceiver.RemoveShapes(pickShape);
+                                _actionReceiver.AddNewShapes(newShape);
+                                _actionReceiver.DeleteShapes(pickShape);
 
                                 int nIndex = _shapes.IndexOf(pickShape[0]);
 
@@ -165,7 +166,7 @@ namespace Ixtador.Forms.Cad.Operation
                                 }
                             }
 
-                            _actionReceiver.UndoRedoManager.End(actionToken);
+                            _actionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
                             _actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
                         }
@@ -174,7 +175,7 @@ namespace Ixtador.Forms.Cad.Operation
 
                 // This runs even when the pick was rejected or nothing changed, so every click
                 // clears the selection and restarts picking.
-                _actionReceiver.ClearSelection();
+                _actionReceiver.ClearSelectedShapes();
 
                 _actionReceiver.Invalidate(InvalidateViewLevels.ShapeLayers);
 
@@ -184,11 +185,8 @@ namespace Ixtador.Forms.Cad.Operation
                 EventHandler<ShapeValidationEventArgs> RequestShapeValidation = new EventHandler<ShapeValidationEventArgs>(_selectionAction_RequestShapeValidation);
                 _selectionAction.ActionCompleted += _selectionAction_ActionCompleted;
 
-                _selectionAction.CursorTypeWhenMouseFree = CanvasCursorType.Selecting;
                 _actionReceiver.AddAction(_selectionAction);
                 _selectionAction.Initialize(_actionReceiver, SelectionMethods.ClickOnTheShape, RequestShapeValidation);
-                // Set after Initialize and after AddAction, the same order as in Initialize.
-                _selectionAction.AutoSearchChild = false;
             }
         }
 
@@ -200,7 +198,7 @@ namespace Ixtador.Forms.Cad.Operation
         private void _selectionAction_RequestShapeValidation(object sender, ShapeValidationEventArgs e)
         {
             // The list is filtered in place, and the selection action sees the result.
-            IList<IxtadorShape> shapes = e.MouseDownShapes;
+            IList<IxtadorShape> shapes = e.SelectedShapeList;
 
             bool check = false;
 
@@ -239,7 +237,7 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="e">이벤트 인자</param>
         private void _contextMenu_MenuItemExecuted(object sender, EventArgs e)
         {
-            ContextMenuUtil.RunAction(this);
+            _actionReceiver.StartOperation(CanvasOperation.Extend);
         }
 
         /// <summary>
@@ -249,7 +247,7 @@ namespace Ixtador.Forms.Cad.Operation
         private IList<IxtadorShape> getShapes()
         {
             // The list is rebuilt on every call, and _shapes is reassigned as a side effect.
-            var originalShapes = _actionReceiver.Shapes;
+            IEnumerable<IxtadorShape> originalShapes = _actionReceiver.Document;
 
             _shapes = new List<IxtadorShape>();
 
@@ -276,7 +274,7 @@ namespace Ixtador.Forms.Cad.Operation
             bool result = false;
 
             // A shape for which IsProtected returns true is never extensible, whatever its type.
-            if (!FindAlgorithm.IsProtected(shape, _actionReceiver.Canvas))
+            if (!CanvasUtil.IsShapeIsLockedOrInLockedLayer(shape, _actionReceiver.Document))
             {
                 result = Extensible(shape);
             }
@@ -292,7 +290,7 @@ namespace Ixtador.Forms.Cad.Operation
         private static bool Extensible(IxtadorShape shape)
         {
             // Closed polylines have no free end to extend. Arcs qualify only while their selected
-            // manipulator is Center or Points.
+            // manipulator is CircularArc or EllipticalArc (an open arc).
             bool result = false;
 
             if (shape.ShapeType == IxtadorShapeType.Line)
@@ -312,8 +310,8 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 var arc = (IxtadorEllipticalArc)shape;
 
-                if (arc.SelectedManipulator == IxtadorManipulator.GetManipulator(IxtadorManipulatorType.Center)
-                    || arc.SelectedManipulator == IxtadorManipulator.GetManipulator(IxtadorManipulatorType.Points))
+                if (arc.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc
+                    || arc.Manipulator.ManipulatorType == IxtadorManipulatorType.EllipticalArc)
                 {
                     result = true;
                 }
@@ -330,16 +328,16 @@ namespace Ixtador.Forms.Cad.Operation
         /// <returns>교체 명령</returns>
         private ICommand CreateReplaceCommand(IxtadorShape newShape, IxtadorShape oldShape)
         {
-            CompositeIndex layerIndex = _actionReceiver.GetCompositeIndex(oldShape);
+            CompositeIndex layerIndex = _actionReceiver.FindShapeIndex(oldShape);
             // A null index is treated as a shape on an invisible layer, and that case throws.
             if (layerIndex == null)
             {
                 throw new ArgumentException("Invisible layer shape cannot be passed as an argument", "oldShape");
             }
 
-            // The argument order is swapped here: the method's newShape parameter is passed where
-            // ReplaceCommand takes the new shape, and oldShape where it takes the old.
-            return new ReplaceCommand(_actionReceiver.Layers, oldShape, newShape, layerIndex.LayerIndex, layerIndex.ShapeIndex);
+            // The edited shape (oldShape) is the command's shape after the change, and the clone
+            // taken before the edit (newShape) is its state before.
+            return new ShapePropertyChangeCmd(_actionReceiver.UndoRedoTargetDocumentId, oldShape, newShape, layerIndex.ShapeIndex, layerIndex.LayerIndex);
         }
 
         /// <summary>
@@ -348,7 +346,7 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="graphics">화면 그리기에 사용할 <see cref="IShapeDraw"/> 인터페이스의 인스턴스</param>
         public void Draw(IShapeDraw graphics)
         {
-            graphics.SetSketchSetting(Sketch.HighlightSketchSetting);
+            graphics.SetDrawingColor(_actionReceiver.Environment.ShapeHighlightingColor);
             graphics.DrawShapes(_shapes);
         }
 
@@ -364,9 +362,9 @@ namespace Ixtador.Forms.Cad.Operation
             // The menu item is created lazily once and reused, so repeated menu builds do not
             // allocate new handlers.
             if (_contextMenu == null)
-                _contextMenu = new ContextMenuItemInfo(ActionMenu.ShapeExtending, "Extending lines", new EventHandler(_contextMenu_MenuItemExecuted));
+                _contextMenu = new ContextMenuItemInfo("ShapeExtending", "Extending lines", new EventHandler(_contextMenu_MenuItemExecuted));
 
-            ContextMenuUtil.AppendMenu(menus, _contextMenu);
+            menus.Add(_contextMenu);
         }
 
         /// <summary>
@@ -389,10 +387,8 @@ namespace Ixtador.Forms.Cad.Operation
                 EventHandler<ShapeValidationEventArgs> RequestShapeValidation = new EventHandler<ShapeValidationEventArgs>(_selectionAction_RequestShapeValidation);
                 _selectionAction.ActionCompleted += _selectionAction_ActionCompleted;
 
-                _selectionAction.CursorTypeWhenMouseFree = CanvasCursorType.Selecting;
                 _actionReceiver.AddAction(_selectionAction);
                 _selectionAction.Initialize(_actionReceiver, SelectionMethods.ClickOnTheShape, RequestShapeValidation);
-                _selectionAction.AutoSearchChild = false;
             }
             else
             {
@@ -412,11 +408,11 @@ namespace Ixtador.Forms.Cad.Operation
             if (keyEventArgs == null)
                 throw new ArgumentNullException("keyEventArgs");
 
-            if (keyEventArgs.KeyEvent == Keys.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 // Escape cancels the inner picker first, then reports this action as cancelled.
                 if (_selectionAction != null)
-                    _selectionAction.CancelAction();
+                    _selectionAction.Terminate();
 
                 if (ActionCompleted != null)
                     ActionCompleted(this, new ActionResultEventArgs(true, true));
@@ -445,7 +441,7 @@ namespace Ixtador.Forms.Cad.Operation
                 throw new ArgumentNullException("mouseEventArgs");
 
             // Only left-button down is marked handled. Other buttons pass through.
-            if (mouseEventArgs.MouseEvent == MouseButtons.Left) 
+            if (mouseEventArgs.Button == MouseButtons.Left) 
             {
                 mouseEventArgs.Handled = true;
             }
@@ -467,17 +463,17 @@ namespace Ixtador.Forms.Cad.Operation
             if (_selectionAction != null)
             {
                 bool check = false;
-                IList<IxtadorShape> sel = _selectionAction.SelectedShapes;
+                IList<IxtadorShape> sel = _selectionAction.AcquiredShapes;
 
                 if (sel != null)
                 {
                     if (sel.Count > 0)
                     {
                         _highlightShape = sel[0];
-                        if (FindAlgorithm.IsHighlightAvailable(_highlightShape, _actionReceiver.Canvas))
+                        if (!CanvasUtil.IsShapeIsLockedOrInLockedLayerOrHiddenOrInHiddenLayer(_highlightShape, _actionReceiver.Document))
                         {
                             check = true;
-                            _actionReceiver.SetCursor(CanvasCursorTypeUtil.Ref(CanvasCursorType.ClosedHand));
+                            _actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ClosedHand);
                         }
                     }
                 }
@@ -485,7 +481,7 @@ namespace Ixtador.Forms.Cad.Operation
                 // cannot be highlighted.
                 if (!check)
                 {
-                    _actionReceiver.SetCursor(CanvasCursorTypeUtil.Ref(CanvasCursorType.Selecting));
+                    _actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 }
             }
 
@@ -519,7 +515,7 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 // Terminate raises completion with (true, false), unlike the (true, true) used by
                 // Escape and the empty-canvas path.
-                _selectionAction.CancelAction();
+                _selectionAction.Terminate();
             }
 
             if (ActionCompleted != null)
