@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
 
@@ -133,7 +134,7 @@ namespace Ixtador.Forms.Cad.Operation
 
             // Long enough to leave the boundaries' extent from wherever the end is.
             float reach = extent.Width + extent.Height + end.Distance(extent.CenterPoint) + 1f;
-            IxtadorLine probe = new IxtadorLine();
+            IxtadorLine probe = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             probe.StartPoint = new IxtadorPoint(end.X, end.Y);
             probe.EndPoint = new IxtadorPoint(end.X + (end.X - other.X) / length * reach, end.Y + (end.Y - other.Y) / length * reach);
 
