@@ -8,6 +8,7 @@ using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.DataStructures;
 using Ixtador.Framework.Util;
+using Ixtador.Forms.Cad.Insert;
 
 
 namespace Ixtador.Forms.Cad.Operation
@@ -122,8 +123,8 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // The finished pick sub-action is removed first so the receiver no longer sends it
             // input; a cancelled pick then leaves the action in its current stage.
-            ActionTokenHelper.CancelLastAction(this._actReceiver, this._Shape1);
-            if (CommandResult.IsCancelledValue(e))
+            this._actReceiver.RemoveAction(this._Shape1);
+            if (e.IsCanceled)
             {
                 return;
             }
@@ -131,16 +132,16 @@ namespace Ixtador.Forms.Cad.Operation
             // A pick needs both a shape and the clicked point on it, because the guide line starts
             // from that point.
             if (_Shape1 != null
-                && _Shape1.GetSelectedShapes().Count > 0 && _Shape1.GetPoint() != null)
+                && _Shape1.AcquiredShapes.Count > 0 && _Shape1.ClickedPoint != null)
             {
                 EventHandler<ShapeValidationEventArgs> handler = new EventHandler<ShapeValidationEventArgs>(ValidateSelectedShape);
-                this._Shape2 = ShapeGettingAction.NewCadViewElement(this._actReceiver);
+                this._Shape2 = this._actReceiver.CreateShapeGettingAction();
                 this._Shape2.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.Shape2SelectedHandler);
-                this._Shape2.CursorType = CursorTypes.GetCursor(this._actReceiver, CanvasCursorType.PickBox);
-                ActionTokenHelper.SetAction(this._actReceiver, this._Shape2);
+                this._actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                this._actReceiver.PushAction(this._Shape2);
                 // The second pick uses the same visibility check as the first, so hidden shapes
                 // cannot become either end.
-                ShapeGettingAction.ReadShape(this._Shape2, this._actReceiver, SelectionMethods.ClickOnTheShape, handler);
+                this._Shape2.Initialize(this._actReceiver, SelectionMethods.ClickOnTheShape, handler);
 
                 _state = ActionState.SelectRange;
             }
@@ -148,9 +149,9 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (this._ActionCompleted != null)
                 {
-                    this._ActionCompleted(this, ActionResultEventArgs.Cancelled(true));
+                    this._ActionCompleted(this, new ActionResultEventArgs(true));
                 }
-                this._actReceiver.PerformRefresh(InvalidateViewLevels.ActionLayers);
+                this._actReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                 this._state = ActionState.Update;
             }
         }
@@ -162,8 +163,8 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="e"></param>事件参数
         private void Shape2SelectedHandler(object sender, ActionResultEventArgs e)
         {
-            ActionTokenHelper.CancelLastAction(this._actReceiver, this._Shape2);
-            if (CommandResult.IsCancelledValue(e))
+            this._actReceiver.RemoveAction(this._Shape2);
+            if (e.IsCanceled)
             {
                 return;
             }
@@ -174,57 +175,57 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 this._PointA = null;
                 this._PointB = null;
-                IList<IxtadorShape> tmpSelectedShape1 = this._Shape1.GetSelectedShapes();
-                IList<IxtadorShape> tmpSelectedShape2 = this._Shape2.GetSelectedShapes();
+                IList<IxtadorShape> tmpSelectedShape1 = this._Shape1.AcquiredShapes;
+                IList<IxtadorShape> tmpSelectedShape2 = this._Shape2.AcquiredShapes;
                 if (tmpSelectedShape1 != null && tmpSelectedShape1.Count > 0 && tmpSelectedShape2 != null)
                 {
                     if (tmpSelectedShape2.Count > 0)
                     {
-                        if (this._Shape1.GetPoint() != null)
+                        if (this._Shape1.ClickedPoint != null)
                         {
-                            if (this._Shape2.GetPoint() != null)
+                            if (this._Shape2.ClickedPoint != null)
                             {
                                 // The guide points need both shapes and both click points; if any
                                 // is missing the points stay null and the else branch ends the
                                 // action.
-                                InternalCalculate(tmpSelectedShape1[0], tmpSelectedShape2[0], this._Shape1.GetPoint(), this._Shape2.GetPoint());
+                                InternalCalculate(tmpSelectedShape1[0], tmpSelectedShape2[0], this._Shape1.ClickedPoint, this._Shape2.ClickedPoint);
                             }
                         }
                     }
                 }
                 if (this._PointA != null && this._PointB != null)
                 {
-                    IxtadorPoint tmpMidPoint = PipeDesignManager.Instance.GetMidPoint(this._PointA, this._PointB);
+                    IxtadorPoint tmpMidPoint = IxtadorPoint.MidPoint(this._PointA, this._PointB);
                     //两点连线的角度
-                    float tmpRotate = PipeDesignManager.Instance.GetAngle(this._PointA, this._PointB);
-                    this._Length = LengthGettingAction.NewCadViewElement(this._actReceiver);
-                    this._Length.RegisterHoverPoint(this._actReceiver.Translator.GetPrompt(48));
-                    this._Length.RegisterInputPrompt(this._actReceiver.Translator.GetPrompt(28));
-                    ActionTokenHelper.SetAction(this._actReceiver, this._Length);
+                    float tmpRotate = IxtadorMath.LineAngle(this._PointA, this._PointB);
+                    this._Length = this._actReceiver.CreateLengthGettingAction();
+                    this._Length.EndPointTooltip = this._actReceiver.GetLocalizeString(global::A.VH.A(48));
+                    this._Length.StartPointTooltip = this._actReceiver.GetLocalizeString(global::A.VH.A(28));
+                    this._actReceiver.PushAction(this._Length);
                     this._Length.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.LengtgetActionCompletedHandler);
                     EventHandler<LengthValidationEventArgs> tmpValidator = new EventHandler<LengthValidationEventArgs>(this.ValidateSelectedLength);
                     // The width prompt is anchored at the midpoint of the guide line and measured
                     // along its perpendicular, so dragging away from the guide sets the width on
                     // either side of it.
-                    this._Length.ValidateGettingLength(this._actReceiver, tmpMidPoint, tmpRotate + (float)System.Math.PI / 2, true, tmpValidator);
+                    this._Length.Initialize(this._actReceiver, tmpMidPoint, tmpRotate + (float)System.Math.PI / 2, true, tmpValidator);
                     this._state = ActionState.EditThickness;
                     float _Thickness = this._Origin_Thickness;
                     // The cursor is placed at the current width from the midpoint so the preview
                     // starts at that width. With a width of 0.1 and a guide angle of zero, the
                     // cursor lands at (mid.X, mid.Y + 0.1).
-                    this._actReceiver.SetMouseLocation(tmpMidPoint.X + _Thickness * (float)System.Math.Sin(tmpRotate), tmpMidPoint.Y + _Thickness * (float)System.Math.Cos(tmpRotate));
+                    this._actReceiver.SetCursorPosition(tmpMidPoint.X + _Thickness * (float)System.Math.Sin(tmpRotate), tmpMidPoint.Y + _Thickness * (float)System.Math.Cos(tmpRotate));
                     // This fills the preview list before the first redraw so the width stage has
                     // shapes to draw at once. Its result is not used; a failed build simply leaves
                     // the previous list in place.
                     bool isOK = CalParallelShape();
-                    this._actReceiver.PerformRefresh(InvalidateViewLevels.ActionLayers);
+                    this._actReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                     return;
                 }
                 else
                 {
                     if (this._ActionCompleted != null)
-                        this._ActionCompleted(this, ActionResultEventArgs.Cancelled(true));
-                    this._actReceiver.PerformRefresh(InvalidateViewLevels.ActionLayers);
+                        this._ActionCompleted(this, new ActionResultEventArgs(true));
+                    this._actReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                     this._state = ActionState.Update;
                     return;
                 }
@@ -241,28 +242,23 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="e"></param>验证的结果
         private void ValidateSelectedShape(object sender, ShapeValidationEventArgs e)
         {
-            IList<IxtadorShape> tmp = e.SelectedShapes;
+            IList<IxtadorShape> tmp = e.SelectedShapeList;
             bool flag = false;
             if (tmp != null)
             {
                 if (tmp.Count > 0)
                 {
-                    // The pick is refused when its first shape is not visible in the current 3D
-                    // context; the later shapes are dropped and the first one is not marked valid.
-                    if (!tmp[0].IsVisible(this._actReceiver.Context3D))
+                    // The pick is refused when its first shape is hidden or on a hidden layer.
+                    if (CanvasUtil.IsShapeIsHiddenOrInHiddenLayer(tmp[0], this._actReceiver.Document, new ShapeCompositeIndexSearcher(this._actReceiver.Document)))
                     {
                         flag = true;
                     }
                 }
             }
-            if (!flag)
+            if (flag)
             {
-                ShapeValidationEventArgs.ShapeIsValid(tmp);
-            }
-            else
-            {
-                // The loop stops above index 0, so only the entries after the first are removed.
-                for (int i = tmp.Count - 1; i > 0; i--)
+                // A refused pick is emptied, so it counts as a click on nothing.
+                for (int i = tmp.Count - 1; i >= 0; i--)
                 {
                     tmp.RemoveAt(i);
                 }
@@ -276,12 +272,12 @@ namespace Ixtador.Forms.Cad.Operation
         /// <param name="e"></param>事件参数
         private void LengtgetActionCompletedHandler(object sender, ActionResultEventArgs e)
         {
-            ActionTokenHelper.CancelLastAction(this._actReceiver, this._Length);
-            if (CommandResult.IsCancelledValue(e) == false)
+            this._actReceiver.RemoveAction(this._Length);
+            if (!e.IsCanceled)
             {             
                 // A confirmed width prompt commits the typed value straight away, the same way a
                 // left click commits a dragged width.
-                this._Origin_Thickness = this._Length.GetLength();
+                this._Origin_Thickness = this._Length.Length;
                 UpdateParallelShape();         
             }
         }
@@ -298,8 +294,8 @@ namespace Ixtador.Forms.Cad.Operation
             // sees a positive width.
             if (tmpThickness <= 0)
             {
-                e.ErrorMessage = Ixtador.MessageResourceMapper.GetPrompt(51014);
-                e.Valid = false;
+                e.ErrorMessage = global::A.VH.A(51014);
+                e.LengthIsValid = false;
                 return;
             }
             // The candidate width is stored before it is checked, so a value that fails the bridge
@@ -309,13 +305,13 @@ namespace Ixtador.Forms.Cad.Operation
             // width, and a width that cannot produce a bridge is refused while typing.
             if (!CalParallelShape())
             {
-                e.ErrorMessage = Ixtador.MessageResourceMapper.GetPrompt(51091);
-                e.Valid = false;
+                e.ErrorMessage = global::A.VH.A(51091);
+                e.LengthIsValid = false;
                 return;
             }
             else
             {
-                e.Valid = true;
+                e.LengthIsValid = true;
             }
         }
 
@@ -330,8 +326,8 @@ namespace Ixtador.Forms.Cad.Operation
             // any width was read.
             if (this._Origin_Thickness != 0)
             {
-                IList<IxtadorShape> tmpSelectedShape1 = this._Shape1.GetSelectedShapes();
-                IList<IxtadorShape> tmpSelectedShape2 = this._Shape2.GetSelectedShapes();
+                IList<IxtadorShape> tmpSelectedShape1 = this._Shape1.AcquiredShapes;
+                IList<IxtadorShape> tmpSelectedShape2 = this._Shape2.AcquiredShapes;
                 List<IxtadorShape> tmpShapes = new List<IxtadorShape>();
                 if (tmpSelectedShape1 != null && tmpSelectedShape1.Count > 0
                     && tmpSelectedShape2 != null && tmpSelectedShape2.Count > 0)
@@ -361,47 +357,45 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (this._ParallelShape.Count > 0)
                 {
-                    // Everything between BeginAction and EndAction becomes one undo step. The
-                    // picked shapes are recorded before the bridge shapes are added, so undo
+                    // Everything between issuing and returning the token becomes one undo step.
+                    // The picked shapes are deleted before the bridge shapes are added, so undo
                     // restores them together.
-                    ActionToken token = ActionToken.BeginAction(this._actReceiver.UndoHandler, this._actReceiver.UndoSource, ToolMenuResourceMapper.GetPrompt(51206));
-                    UndoRedoShapeListUtility.RegisterReadShape(this._actReceiver, this._Shape1.GetSelectedShapes());
-                    if (this._Shape1.GetSelectedShapes().Count > 0)
+                    ActionToken token = this._actReceiver.UndoRedoStack.IssueNewToken(this._actReceiver.CanvasId, global::A.VH.A(51206));
+                    this._actReceiver.DeleteShapes(this._Shape1.AcquiredShapes);
+                    if (this._Shape1.AcquiredShapes.Count > 0)
                     {
-                        if (this._Shape2.GetSelectedShapes().Count > 0)
+                        if (this._Shape2.AcquiredShapes.Count > 0)
                         {
-                            // When both picks hit the same shape it is recorded only once, so undo
+                            // When both picks hit the same shape it is deleted only once, so undo
                             // does not restore it twice.
-                            if (this._Shape1.GetSelectedShapes()[0] != this._Shape2.GetSelectedShapes()[0])
+                            if (this._Shape1.AcquiredShapes[0] != this._Shape2.AcquiredShapes[0])
                             {
-                                UndoRedoShapeListUtility.RegisterReadShape(this._actReceiver, this._Shape2.GetSelectedShapes());
+                                this._actReceiver.DeleteShapes(this._Shape2.AcquiredShapes);
                             }
                         }
                     }
-                    UndoRedoShapeListUtility.RegisterModifyShape(this._actReceiver, this._ParallelShape);
-                    // The shapes are added without their own undo entry because the surrounding
-                    // token already records them. Calling this outside the token would add shapes
-                    // that undo cannot remove.
-                    UndoRedoShapeListUtility.NoUndo_AddShapes(this._actReceiver, this._ParallelShape);
+                    // The shapes are added inside the open token, so they undo in the same step
+                    // as the deletions.
+                    this._actReceiver.AddNewShapes(this._ParallelShape);
                     // Completion is raised as cancelled even after a successful add; the result
                     // lives in the undo step, not in the event argument.
                     if (this._ActionCompleted != null)
-                        this._ActionCompleted(this, ActionResultEventArgs.Cancelled(true));
-                    this._actReceiver.PerformRefresh(InvalidateViewLevels.ShapeLayers);
-                    ActionToken.EndAction(this._actReceiver.UndoHandler, token);
+                        this._ActionCompleted(this, new ActionResultEventArgs(true));
+                    this._actReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    this._actReceiver.UndoRedoStack.ReturnToken(token);
                 }
                 else
                 {
                     if (this._ActionCompleted != null)
-                        this._ActionCompleted(this, ActionResultEventArgs.Cancelled(true));
-                    this._actReceiver.PerformRefresh(InvalidateViewLevels.ActionLayers);
+                        this._ActionCompleted(this, new ActionResultEventArgs(true));
+                    this._actReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                 }
             }
             else
             {
                 if (this._ActionCompleted != null)
-                    this._ActionCompleted(this, ActionResultEventArgs.Cancelled(true));
-                this._actReceiver.PerformRefresh(InvalidateViewLevels.ActionLayers);
+                    this._ActionCompleted(this, new ActionResultEventArgs(true));
+                this._actReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
             // Every path through here ends the action, so later mouse and key events no longer act
             // on an earlier stage.
@@ -420,10 +414,10 @@ namespace Ixtador.Forms.Cad.Operation
             // Shapes on different layers, or a first shape that is not a straight line, get a
             // guide line. Two lines on the same layer leave both points null, and the pick then
             // ends as cancelled.
-            bool AreSameLayerId = (shapeA.LayerId == shapeB.LayerId);
+            bool AreSameLayerId = (this._actReceiver.FindShapeIndex(shapeA).LayerIndex == this._actReceiver.FindShapeIndex(shapeB).LayerIndex);
             if (!AreSameLayerId || IsNotLine(shapeA))
             {          
-                LineEquation AB = LineEquation.GetEquation(A, B);
+                LineEquation AB = new LineEquation(A, B);
                 _PointA = Intersection(AB, shapeA, A);
                 _PointB = Intersection(AB, shapeB, B);
                 if (_PointA != null && _PointB != null)
@@ -466,8 +460,8 @@ namespace Ixtador.Forms.Cad.Operation
             IxtadorPoint footPoint = Intersection(shapeB, AP1, targetAP2);
             if (normalPoint != null && footPoint != null)
             {
-                float normalDistance = PipeDesignManager.Instance.GetDistance(normalPoint, targetAP2);
-                float footDistance = PipeDesignManager.Instance.GetDistance(footPoint, targetAP2);
+                float normalDistance = IxtadorMath.PointDistance(normalPoint, targetAP2);
+                float footDistance = IxtadorMath.PointDistance(footPoint, targetAP2);
                 if (normalDistance < footDistance)
                 {
                     result = normalPoint;
@@ -498,16 +492,16 @@ namespace Ixtador.Forms.Cad.Operation
             switch (shapeA.ShapeType)
             {
                 case IxtadorShapeType.Line:
-                    normalLine = LineEquation.GetPerpendicular((IxtadorLine)shapeA, point);
+                    normalLine = LineEquation.FindPerpendicularLineEquation((IxtadorLine)shapeA, point);
                     break;
                 case IxtadorShapeType.Polyline:
                     IxtadorPolyline polyline = (IxtadorPolyline)shapeA;
-                    PolylineParameter parameter = polyline.GetNearestParameter(point);
-                    List<IxtadorPoint> pointList = polyline.GetAllPoints();
+                    PolylineParameter parameter = PolylineUtil.FindPolylineParameterOfProjectedPointOnPolyline(polyline, point);
+                    List<IxtadorPoint> pointList = polyline.Vertices;
                     // The segment normal uses the vertex at the nearest parameter and the next
                     // vertex. The modulo wraps the last segment of a closed polyline back to its
                     // first vertex.
-                    normalLine = LineEquation.GetPerpendicular(pointList[parameter.Parameter], pointList[(parameter.Parameter + 1) % pointList.Count], point);
+                    normalLine = LineEquation.FindPerpendicularLineEquation(pointList[parameter.Segment], pointList[(parameter.Segment + 1) % pointList.Count], point);
                     break;
                 case IxtadorShapeType.EllipticalArc:
                     normalLine = GetNormalLine((IxtadorEllipticalArc)shapeA, point);
@@ -522,13 +516,13 @@ namespace Ixtador.Forms.Cad.Operation
             if (normalLine != null)
             {
                 List<IxtadorPoint> points = new List<IxtadorPoint>();
-                normalLine.GetIntersectionPoints(shapeB, points);
+                IntersectionUtil.FindIntersectionWithLine(normalLine, shapeB, points);
                 float minDist = float.MaxValue;
                 float dist = 0;
                 for (int i = 0; i < points.Count; i++)
                 {
                     IxtadorPoint tmpPoint = points[i];
-                    dist = PipeDesignManager.Instance.GetDistance(tmpPoint, near);
+                    dist = IxtadorMath.PointDistance(tmpPoint, near);
                     if (dist < minDist)
                     {
                         result = tmpPoint;
@@ -548,22 +542,22 @@ namespace Ixtador.Forms.Cad.Operation
             if (shape.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle
                 || shape.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
             {
-                result = LineEquation.GetEquation(shape.Center, B);
+                result = new LineEquation(shape.Center, B);
             }
             else
             {
                 float a = shape.SemiMajorAxis;
                 // The minor semi-axis comes from the major one times the ratio. For example, a =
                 // 10 and a ratio of 0.5 give b = 5.
-                float b = a * shape.EccentricRatio;
-                float rotate = shape.Rotate;
+                float b = a * shape.RatioMinorMajor;
+                float rotate = shape.AxisAngle;
                 IxtadorPoint tmpP = IxtadorPoint.Clone(B);
                 // The point is rotated back by the arc's rotation so its ellipse parameter is
                 // measured in the ellipse's own axes.
                 tmpP.Rotate(-rotate, shape.Center);
                 float numX = tmpP.X - shape.Center.X;
                 float numY = tmpP.Y - shape.Center.Y;
-                float param = (float)MathExtension.GetEllipseParameter(numX, numY, shape.SemiMajorAxis, shape.SemiMajorAxis * shape.EccentricRatio);
+                float param = (float)EllipseUtil.ParametricAngleOfPointOnEllipticalArc(numX, numY, shape.SemiMajorAxis, shape.SemiMajorAxis * shape.RatioMinorMajor);
                 float cos = (float)Math.Cos(rotate);
                 float sin = (float)Math.Sin(rotate);
                 float d1 = -a * cos;
@@ -586,12 +580,12 @@ namespace Ixtador.Forms.Cad.Operation
         /// </summary>
         private static LineEquation GetNormalLine(IxtadorBezierPath shape, IxtadorPoint B)
         {
-            BezierParameter parameter = shape.GetNearestParameter(B);
-            IList<IxtadorPoint> pList = shape.GetAllControlPoints();
+            BezierParameter parameter = BezierUtil.FindParameterOfPointOnBezierPath(B, shape);
+            IList<IxtadorPoint> pList = shape.ControlPoints;
             // Each cubic segment starts three control points after the one before, so segment k
             // begins at index 3k and uses four points.
-            int index = parameter.CtrlParam * 3;
-            double t = parameter.LocalParam;
+            int index = parameter.Segment * 3;
+            double t = parameter.U;
             IxtadorPoint a = pList[index];
             IxtadorPoint b = pList[index + 1];
             IxtadorPoint c = pList[index + 2];
@@ -614,18 +608,18 @@ namespace Ixtador.Forms.Cad.Operation
         private static LineEquation GetNormalLine(IxtadorPath shape, IxtadorPoint B)
         {
             LineEquation result = null;
-            PathParameter parameter = shape.GetNearestParameter(B);
-            IxtadorShape subShape = shape.GetSubpath(parameter.Parameter);
+            PathParameter parameter = PathUtil.FindParameterOfPointOnPath(B, shape);
+            IxtadorShape subShape = shape.GetSubpath(parameter.SubpathIndex);
             switch (subShape.ShapeType)
             {
                 case IxtadorShapeType.Line:
-                    result = LineEquation.GetPerpendicular((IxtadorLine)subShape, B);
+                    result = LineEquation.FindPerpendicularLineEquation((IxtadorLine)subShape, B);
                     break;
                 case IxtadorShapeType.Polyline:
                     IxtadorPolyline polyline = (IxtadorPolyline)subShape;
-                    PolylineParameter polylineParameter = polyline.GetNearestParameter(B);
-                    List<IxtadorPoint> pointList = polyline.GetAllPoints();
-                    result = LineEquation.GetPerpendicular(pointList[polylineParameter.Parameter], pointList[(polylineParameter.Parameter + 1) % pointList.Count], B);
+                    PolylineParameter polylineParameter = PolylineUtil.FindPolylineParameterOfProjectedPointOnPolyline(polyline, B);
+                    List<IxtadorPoint> pointList = polyline.Vertices;
+                    result = LineEquation.FindPerpendicularLineEquation(pointList[polylineParameter.Segment], pointList[(polylineParameter.Segment + 1) % pointList.Count], B);
                     break;
                 case IxtadorShapeType.EllipticalArc:
                     result = GetNormalLine((IxtadorEllipticalArc)subShape, B);
@@ -651,8 +645,8 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 case IxtadorShapeType.Line:
                     IxtadorLine lineShape = (IxtadorLine)shape;
-                    float angle = PipeDesignManager.Instance.GetAngle(lineShape.Start, lineShape.End);
-                    result = PipeDesignManager.Instance.GetPerpendicularIntersection(lineShape.Start, angle, point);
+                    float angle = IxtadorMath.LineAngle(lineShape.Start, lineShape.End);
+                    result = IxtadorMath.ProjectOnAxis(lineShape.Start, angle, point);
                     break;
                 case IxtadorShapeType.Polyline:
                     result = Intersection((IxtadorPolyline)shape, near, point);
@@ -672,19 +666,19 @@ namespace Ixtador.Forms.Cad.Operation
 
         private static IxtadorPoint Intersection(IxtadorPolyline shape, IxtadorPoint near, IxtadorPoint point)
         {
-            IList<IxtadorPoint> pList = shape.GetAllPoints();
+            IList<IxtadorPoint> pList = shape.Vertices;
             IxtadorPoint result = null;
-            PolylineParameter paramA = shape.GetNearestParameter(near);
-            double num2 = paramA.RatioParameter;
+            PolylineParameter paramA = PolylineUtil.FindPolylineParameterOfProjectedPointOnPolyline(shape, near);
+            double num2 = paramA.T;
             // A foot point is only taken when the nearest position on the polyline lies inside a
             // segment, with a ratio between 0 and 1.
             if (num2 >= 0)
             {
                 if (num2 <= 1)
                 {
-                    int param = paramA.Parameter;
-                    float num3 = PipeDesignManager.Instance.GetAngle(pList[param], pList[(param + 1) % pList.Count]);
-                    result = PipeDesignManager.Instance.GetPerpendicularIntersection(pList[param], num3, point);
+                    int param = paramA.Segment;
+                    float num3 = IxtadorMath.LineAngle(pList[param], pList[(param + 1) % pList.Count]);
+                    result = IxtadorMath.ProjectOnAxis(pList[param], num3, point);
                 }
             }
             return result;
@@ -694,8 +688,8 @@ namespace Ixtador.Forms.Cad.Operation
         {
             IxtadorPoint result = null;
             float a = shape.SemiMajorAxis;
-            float b = a * shape.EccentricRatio;
-            float rotate = shape.Rotate;
+            float b = a * shape.RatioMinorMajor;
+            float rotate = shape.AxisAngle;
 
             // The tolerance allows roots that fall just outside the arc's sweep to still count, so
             // arc end points are not lost to rounding.
@@ -721,17 +715,17 @@ namespace Ixtador.Forms.Cad.Operation
 
             // The real roots of this quartic give the candidate angles where the line from the
             // point is perpendicular to the ellipse. Complex roots are skipped below.
-            ComplexNumber[] compNumArr = GSMath.Roots(new float[] { sinI, sinII, cos0, cos4, cos4II });
+            ComplexNumber[] compNumArr = MathUtil.FindRoot(new float[] { sinI, sinII, cos0, cos4, cos4II });
 
             float prevDist = 0;
             float minDist = System.Single.MaxValue;
 
             foreach (ComplexNumber comp in compNumArr)
             {
-                if (comp.ImgPart == 0)
+                if (comp.ImaginaryNumber == 0)
                 {
                     //存放弧上与点最近的点的参数
-                    double valueX = (float)PipeDesignManager.Instance.Angle360Validating(comp.RealPart);
+                    double valueX = (float)MathUtil.GetAngleInZeroTo2PI(comp.RealNumber);
 
                     // Each root gives two possible angles, the value and its mirror 2π − value.
                     // The one with the smaller residual in the perpendicular condition is kept.
@@ -739,12 +733,12 @@ namespace Ixtador.Forms.Cad.Operation
                     double sinIm = Math.Sin(valueX) - (-cosIs * Math.Cos(valueX) - cosII * (2 * Math.Cos(valueX) * Math.Cos(valueX) - 1)) / (co + cos2I * Math.Cos(valueX));
                     double strightSlope = Math.Sin(sinRe) - (-cosIs * Math.Cos(sinRe) - cosII * (2 * Math.Cos(sinRe) * Math.Cos(sinRe) - 1)) / (co + cos2I * Math.Cos(sinRe));
                     float param = Math.Abs(sinIm) < Math.Abs(strightSlope) ? (float)valueX : (float)sinRe;
-                    if (GSMath.TestValueInRange(param, shape.Degree360Stary, shape.Degree360End, num4))
+                    if (MathUtil.AngleOnOrInsideRange(param, shape.StartAngle, shape.SweepAngle, num4))
                     {
-                        IxtadorPoint tmpPoint = PipeDesignManager.Instance.PolToRectCoord(param,
-                            shape.Rotate, a, b,
+                        IxtadorPoint tmpPoint = EllipseUtil.FindPointOnEllipticalArc(param,
+                            shape.AxisAngle, a, b,
                             shape.Center);
-                        prevDist = PipeDesignManager.Instance.GetDistance(tmpPoint, near);
+                        prevDist = IxtadorMath.PointDistance(tmpPoint, near);
                         if (prevDist < minDist)
                         {
                             result = tmpPoint;
@@ -759,7 +753,7 @@ namespace Ixtador.Forms.Cad.Operation
         private static IxtadorPoint Intersection(IxtadorBezierPath shape, IxtadorPoint near, IxtadorPoint point)
         {
             IxtadorPoint result = null;
-            IList<IxtadorPoint> pList = shape.GetAllControlPoints();
+            IList<IxtadorPoint> pList = shape.ControlPoints;
             float dist = 0;
             float minDist = float.MaxValue;
             // The stop at Count − 3 keeps index i + 3 inside the list for the last full cubic
@@ -773,7 +767,7 @@ namespace Ixtador.Forms.Cad.Operation
                 IxtadorPoint j = Intersection(a, b, c, d, near, point);
                 if (j != null)
                 {
-                    dist = PipeDesignManager.Instance.GetDistance(j, near);
+                    dist = IxtadorMath.PointDistance(j, near);
                     if (dist < minDist)
                     {
                         result = j;
@@ -800,7 +794,7 @@ namespace Ixtador.Forms.Cad.Operation
                 IxtadorPoint tmpP = Intersection(shape.GetSubpath(i), point, near);
                 if (tmpP != null)
                 {
-                    dist = PipeDesignManager.Instance.GetDistance(tmpP, near);
+                    dist = IxtadorMath.PointDistance(tmpP, near);
                     if (dist < minDist)
                     {
                         result = tmpP;
@@ -838,18 +832,18 @@ namespace Ixtador.Forms.Cad.Operation
             float coef6 = firstB * zeroB - firstB * endToTarY + firstA * zeroA - firstA * endToTarX;
             float dist = 0;
             float minDist = float.MaxValue;
-            ComplexNumber[] complexNumberList = GSMath.Roots(new float[] { coef1, coef2, coef3, coef4, coef5, coef6 });
+            ComplexNumber[] complexNumberList = MathUtil.FindRoot(new float[] { coef1, coef2, coef3, coef4, coef5, coef6 });
             for (int k = 0; k < complexNumberList.Length; k++)
             {
-                if (complexNumberList[k].ImgPart == 0)
+                if (complexNumberList[k].ImaginaryNumber == 0)
                 {
-                    double t = complexNumberList[k].RealPart;
+                    double t = complexNumberList[k].RealNumber;
                     // Roots outside [0, 1] fall on the curve's extension beyond the segment, so
                     // they are ignored.
                     if ((t >= 0) && (t <= 1))
                     {
-                        IxtadorPoint tmpPoint = PipeDesignManager.Instance.GetPoint(a, b, c, d, (float)t);
-                        dist = PipeDesignManager.Instance.GetDistance(tmpPoint, target);
+                        IxtadorPoint tmpPoint = BezierUtil.FindPointOnABezier(a, b, c, d, (float)t);
+                        dist = IxtadorMath.PointDistance(tmpPoint, target);
                         // 记录距离值最小对应的点
                         if (dist < minDist)
                         {
@@ -866,12 +860,12 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // The catch radius is set in screen pixels and converted to drawing units, so snapping
             // feels the same at any zoom.
-            float mouseCatchDir = this._actReceiver.PixelToLength(this._actReceiver.CurrentView.Settings.MouseCatchRadius);
+            float mouseCatchDir = this._actReceiver.DistanceToReal(this._actReceiver.Environment.SelectionPixelDistance);
             IxtadorPoint target = Intersection(shapeA, shapeB, AP1, targetAP2);
             if (target != null)
             {
                 //如果候选点与终点的距离小于鼠标捕捉半径，则把终点移到候选点
-                if (PipeDesignManager.Instance.GetDistance(targetAP2, target) < mouseCatchDir) 
+                if (IxtadorMath.PointDistance(targetAP2, target) < mouseCatchDir) 
                 {                   
                     // The end point is moved in place, so anything already holding the _PointB
                     // reference sees the snapped position.
@@ -895,7 +889,7 @@ namespace Ixtador.Forms.Cad.Operation
                 case IxtadorShapeType.Line:
                     IxtadorLine lineShape = (IxtadorLine)shape;
                     List<float> lineParameters = new List<float>();
-                    line.GetIntersectionParameters(lineShape, true, lineParameters);
+                    IntersectionUtil.FindLineIntersectionsWithLine(line, lineShape, true, lineParameters);
                     if (lineParameters.Count > 0)
                     {
                         result = IxtadorPoint.Interpolate(lineParameters[0], lineShape.Start, lineShape.End);
@@ -903,24 +897,24 @@ namespace Ixtador.Forms.Cad.Operation
                     break;
                 case IxtadorShapeType.Polyline:
                     IxtadorPolyline polylineA = (IxtadorPolyline)shape;
-                    List<IxtadorPoint> pList = polylineA.GetAllPoints();
+                    List<IxtadorPoint> pList = polylineA.Vertices;
                     // A closed polyline has one more segment, the closing one, than an open
                     // polyline with the same number of points.
                     int maxParameter = polylineA.IsClosed ? pList.Count - 1 : pList.Count - 2;
-                    PolylineParameter resultParameter = polylineA.GetNearestParameter(point);
-                    if (resultParameter.Parameter <= maxParameter)
+                    PolylineParameter resultParameter = PolylineUtil.FindPolylineParameterOfProjectedPointOnPolyline(polylineA, point);
+                    if (resultParameter.Segment <= maxParameter)
                     {
-                        if (resultParameter.RatioParameter >= 0 && resultParameter.RatioParameter <= 1)
+                        if (resultParameter.T >= 0 && resultParameter.T <= 1)
                         {
                             List<PolylineParameter> paramList = new List<PolylineParameter>();
-                            line.GetIntersectionParameters(polylineA, true, paramList);
+                            IntersectionUtil.FindLineIntersectionsWithPolyline(line, polylineA, true, paramList);
                             // The sort makes the first hit on the picked segment the one with the
                             // lowest parameter, because the loop stops at the first match.
-                            PolylineParameter.SortByPolylineParameter(paramList);
+                            paramList.Sort();
                             for (int i = 0; i < paramList.Count; i++)
                             {
                                 PolylineParameter tmpParam = paramList[i];
-                                if (tmpParam.Parameter == resultParameter.Parameter)
+                                if (tmpParam.Segment == resultParameter.Segment)
                                 {
                                     result = polylineA.GetPoint(paramList[i]);
                                     break;
@@ -932,19 +926,19 @@ namespace Ixtador.Forms.Cad.Operation
                 case IxtadorShapeType.EllipticalArc:
                     IxtadorEllipticalArc arcA =(IxtadorEllipticalArc)shape;
                     IxtadorPoint tmpP = IxtadorPoint.Clone(point);
-                    tmpP.Rotate(-arcA.Rotate, arcA.Center);
+                    tmpP.Rotate(-arcA.AxisAngle, arcA.Center);
                     tmpP.Move(-arcA.Center.X, -arcA.Center.Y);
-                    float arcPara = (float)tmpP.AngleDegree(arcA.SemiMajorAxis, arcA.SemiMajorAxis * arcA.EccentricRatio);
+                    float arcPara = (float)tmpP.GetEllipticAngle(arcA.SemiMajorAxis, arcA.SemiMajorAxis * arcA.RatioMinorMajor);
                     // The arc's intersections are searched only when the reference point's angle
                     // lies within the arc's sweep.
-                    if (MathExtension.IsGreater(arcPara, arcA.Degree360Stary, arcA.Degree360End))
+                    if (MathUtil.AngleOnOrInsideRange(arcPara, arcA.StartAngle, arcA.SweepAngle))
                     {
                         List<float> selectedParameter = new List<float>();
-                        line.GetIntersectionParameters(arcA, true, selectedParameter);
+                        IntersectionUtil.FindLineIntersectionsWithEllipticalArc(line, arcA, true, selectedParameter);
                         if (selectedParameter.Count > 0)
                         {
-                            float arcPar = MathExtension.Degree360Validating(arcPara);
-                            PipeDesignManager.Instance.SortByArc(selectedParameter);
+                            float arcPar = MathUtil.GetAngleInZeroTo2PI(arcPara);
+                            selectedParameter.Sort();
                             int index = -1;
                             float distance = float.MaxValue;
                             float residue = 0;
@@ -961,8 +955,8 @@ namespace Ixtador.Forms.Cad.Operation
                             }
                             if (index >= 0)
                             {
-                                result = PipeDesignManager.Instance.PolToRectCoord(selectedParameter[index],
-                                    arcA.Rotate, arcA.SemiMajorAxis, arcA.SemiMajorAxis * arcA.EccentricRatio,
+                                result = EllipseUtil.FindPointOnEllipticalArc(selectedParameter[index],
+                                    arcA.AxisAngle, arcA.SemiMajorAxis, arcA.SemiMajorAxis * arcA.RatioMinorMajor,
                                     arcA.Center);
                             }
                         }
@@ -970,20 +964,20 @@ namespace Ixtador.Forms.Cad.Operation
                     break;
                 case IxtadorShapeType.BezierPath:
                     IxtadorBezierPath bezierPathA =(IxtadorBezierPath)shape;
-                    IList<IxtadorPoint> pList2 = bezierPathA.GetAllControlPoints();
+                    IList<IxtadorPoint> pList2 = bezierPathA.ControlPoints;
                     // The last valid segment index is Count − 4. A nearest parameter beyond that
                     // has no four control points to evaluate.
                     int maxParameter2 = pList2.Count - 4;
-                    BezierParameter paramBezier = bezierPathA.GetNearestParameter(point);
-                    if (paramBezier.CtrlParam <= maxParameter2)
+                    BezierParameter paramBezier = BezierUtil.FindParameterOfPointOnBezierPath(point, bezierPathA);
+                    if (paramBezier.Segment <= maxParameter2)
                     {
-                        if (paramBezier.LocalParam >= 0)
+                        if (paramBezier.U >= 0)
                         {
-                            if (paramBezier.LocalParam <= 1)
+                            if (paramBezier.U <= 1)
                             {
                                 List<BezierParameter> paramList2 = new List<BezierParameter>();
-                                line.GetIntersectionParameters(bezierPathA, true, paramList2);
-                                BezierParameter.SortByStartParameter(paramList2);
+                                IntersectionUtil.FindLineIntersectionsWithBezierPath(line, bezierPathA, true, paramList2);
+                                paramList2.Sort();
                                 double distance2 = double.MaxValue;
                                 int target = -1;
                                 for(int j=0;j<paramList2.Count;j++)
@@ -991,10 +985,10 @@ namespace Ixtador.Forms.Cad.Operation
                                     BezierParameter paras = paramList2[j];
                                     // Only hits on the same cubic segment as the reference point
                                     // count, and among them the nearest in local parameter wins.
-                                    if(paras.CtrlParam == paramBezier.CtrlParam)
+                                    if(paras.Segment == paramBezier.Segment)
                                     {
                                         paras =  paramList2[j];
-                                        double sum = paras.LocalParam - paramBezier.LocalParam;
+                                        double sum = paras.U - paramBezier.U;
                                         if (Math.Abs(sum) < distance2)
                                         {
                                             distance2 = Math.Abs(sum);
@@ -1005,16 +999,16 @@ namespace Ixtador.Forms.Cad.Operation
                                 if (target >= 0)
                                 {
                                     BezierParameter targets = paramList2[target];
-                                    if (targets.CtrlParam + 3 < pList2.Count)
+                                    if (targets.Segment + 3 < pList2.Count)
                                     {
                                         targets = paramList2[target];
-                                        int index = targets.CtrlParam * 3;
+                                        int index = targets.Segment * 3;
                                         IxtadorPoint A2 = pList2[index];
                                         IxtadorPoint B2 = pList2[index + 1];
                                         IxtadorPoint C2 = pList2[index + 2];
                                         IxtadorPoint D2 = pList2[index + 3];
                                         targets = paramList2[target];
-                                        result = PipeDesignManager.Instance.GetPoint(A2, B2, C2, D2, (float)targets.LocalParam);                                        
+                                        result = BezierUtil.FindPointOnABezier(A2, B2, C2, D2, (float)targets.U);                                        
                                     }
                                 }
                             }
@@ -1025,46 +1019,46 @@ namespace Ixtador.Forms.Cad.Operation
                     IxtadorPath pathA = (IxtadorPath)shape;
                     IList<Subpath> spList = pathA.Subpaths;
                     int maxParameter3 = pathA.IsClosed ? spList.Count : spList.Count - 1;
-                    PathParameter resultParameter2 = pathA.GetNearestParameter(point);
-                    if (resultParameter2.Parameter <= maxParameter3)
+                    PathParameter resultParameter2 = PathUtil.FindParameterOfPointOnPath(point, pathA);
+                    if (resultParameter2.SubpathIndex <= maxParameter3)
                     {
                         // Polyline subpaths skip the ratio check. Line and arc subpaths must have
                         // a ratio within [0, 1], and every other subpath type gives no result.
-                        if (resultParameter2.Type != SubpathType.Polyline)
+                        if (resultParameter2.SubpathType != SubpathType.Polyline)
                         {
-                            if (resultParameter2.Type != SubpathType.Line && resultParameter2.Type != SubpathType.Arc)
+                            if (resultParameter2.SubpathType != SubpathType.Polyline && resultParameter2.SubpathType != SubpathType.EllipticalArc)
                                 break;
-                            else if (!(resultParameter2.RatioParameter >= 0))
+                            else if (!(resultParameter2.Parameter >= 0))
                                 break;
-                            else if (!(resultParameter2.RatioParameter <= 1))
+                            else if (!(resultParameter2.Parameter <= 1))
                                 break;
                         }
                         List<PathParameter> paramList3 = new List<PathParameter>();
-                        line.GetIntersectionParameters(pathA, true, paramList3);
+                        IntersectionUtil.FindLineIntersectionsWithPath(line, pathA, true, paramList3);
                         int target2 = -1;
                         double distance3 = float.MaxValue;
                         bool sameType = false;
                         for (int i = 0; i < paramList3.Count; i++)
                         {
                             PathParameter tmpParam = paramList3[i];
-                            if (tmpParam.Parameter == resultParameter2.Parameter)
+                            if (tmpParam.SubpathIndex == resultParameter2.SubpathIndex)
                             {
                                 tmpParam = paramList3[i];
                                 // A hit must match both the subpath index and the subtype of the
                                 // reference point before its ratio distance is compared.
-                                if (tmpParam.SubType == resultParameter2.SubType)
+                                if (tmpParam.SegmentIndex == resultParameter2.SegmentIndex)
                                 {
                                     if (sameType == false)
                                     {
                                         sameType = true;
                                         target2 = i;
                                         tmpParam = paramList3[i];
-                                        distance3 = Math.Abs(tmpParam.RatioParameter - resultParameter2.RatioParameter);
+                                        distance3 = Math.Abs(tmpParam.Parameter - resultParameter2.Parameter);
                                     }
                                     else
                                     {
                                         tmpParam = paramList3[i];
-                                        double currentDistance = Math.Abs(tmpParam.RatioParameter - resultParameter2.RatioParameter);
+                                        double currentDistance = Math.Abs(tmpParam.Parameter - resultParameter2.Parameter);
                                         if (currentDistance < distance3)
                                         {
                                             target2 = i;
@@ -1102,19 +1096,19 @@ namespace Ixtador.Forms.Cad.Operation
                 switch (A.ShapeType)
                 {
                     case IxtadorShapeType.Line:
-                        returnFlag = LineBridge.Parallelogram((IxtadorLine)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.CG.B((IxtadorLine)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.Polyline:
-                        returnFlag = PolylineBridge.Parallelogram((IxtadorPolyline)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.LG.B((IxtadorPolyline)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.EllipticalArc:
-                        returnFlag = EllipticalArcBridge.Parallelogram((IxtadorEllipticalArc)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.EllipticalArcBridge.CreateBridge((IxtadorEllipticalArc)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.BezierPath:
-                        returnFlag = BezierPathBridge.Parallelogram((IxtadorBezierPath)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.BF.B((IxtadorBezierPath)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.Path:
-                        returnFlag = PathBridge.Parallelogram((IxtadorPath)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.KG.B((IxtadorPath)A, B, CO, DT, E, shapes);
                         break;
                     default:
                         break;
@@ -1140,8 +1134,8 @@ namespace Ixtador.Forms.Cad.Operation
             {
                 if (this._PointB != null)
                 {
-                    graphics.Pen = DefaultPens.GetAuxiliaryPen(this._actReceiver.CurrentView);
-                    ShapeDrawingHelper.DrawLine(graphics, this._PointA, this._PointB);
+                    graphics.SetDrawingColor(this._actReceiver.Environment.ActionGuidesAndTextColor);
+                    graphics.DrawLine(this._PointA, this._PointB);
                 }
             }
         }
@@ -1197,16 +1191,16 @@ namespace Ixtador.Forms.Cad.Operation
             // is being picked, the guide line is drawn again with the normal pen.
             if (this._state == ActionState.EditThickness)
             {
-                graphics.Pen = DefaultPens.GetPen(this._actReceiver.CurrentView);
-                ShapeDrawingHelper.DrawShapes(graphics, this._ParallelShape);
+                graphics.SetDrawingColor(this._actReceiver.Environment.InsertingShapeColor);
+                graphics.DrawShapes(this._ParallelShape);
                 return;
             }
             else if (this._state == ActionState.SelectRange)
             {
                 if (this._PointA != null && this._PointB != null)
                 {
-                    graphics.Pen = DefaultPens.GetPen(this._actReceiver.CurrentView);
-                    ShapeDrawingHelper.DrawLine(graphics, this._PointA, this._PointB);
+                    graphics.SetDrawingColor(this._actReceiver.Environment.InsertingShapeColor);
+                    graphics.DrawLine(this._PointA, this._PointB);
                 }
             }
         }
@@ -1219,16 +1213,16 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (menus == null)
             {
-                throw ExceptionUtility.ArgumentNull("menus");
+                throw new ArgumentNullException("menus");
             }
             if (this._MenuItemInfo == null)
             {
-                this._MenuItemInfo = new ContextMenuItemInfo(ToolMenuResourceMapper.GetPrompt(51233), ToolMenuResourceMapper.GetPrompt(51280), new EventHandler(this.MenuItemClickHandler));
+                this._MenuItemInfo = new ContextMenuItemInfo(global::A.VH.A(51233), global::A.VH.A(51280), new EventHandler(this.MenuItemClickHandler));
             }
             // The menu item is always created but is only shown in the default-width mode.
             if (this._IsParallel)
             {
-                ContextMenuItemInfo.AppendToContextMenu(menus, this._MenuItemInfo);
+                menus.Add(this._MenuItemInfo);
             }
         }
 
@@ -1240,19 +1234,16 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (actReceiver == null)
             {
-                throw ExceptionUtility.ArgumentNull("actReceiver");
+                throw new ArgumentNullException("actReceiver");
             }
             this._actReceiver = actReceiver;
             this._ParallelShape = new List<IxtadorShape>();
-            this._Shape1 = ShapeGettingAction.NewCadViewElement(this._actReceiver);
+            this._Shape1 = this._actReceiver.CreateShapeGettingAction();
             EventHandler<ShapeValidationEventArgs> handler = new EventHandler<ShapeValidationEventArgs>(ValidateSelectedShape);
             this._Shape1.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.Shape1SelectedHandler);
-            // Any running action is cancelled before the first pick starts, so two pick actions
-            // never share the receiver.
-            ActionTokenHelper.CancelLastAction(this._actReceiver);
-            this._Shape1.CursorType = CursorTypes.GetCursor(this._actReceiver, CanvasCursorType.PickBox);
-            ActionTokenHelper.SetAction(this._actReceiver, this._Shape1);
-            ShapeGettingAction.ReadShape(this._Shape1, this._actReceiver, SelectionMethods.ClickOnTheShape, handler);
+            this._actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+            this._actReceiver.PushAction(this._Shape1);
+            this._Shape1.Initialize(this._actReceiver, SelectionMethods.ClickOnTheShape, handler);
             this._state = ActionState.SelectObjects;
         }
 
@@ -1264,31 +1255,31 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (keyEventArgs == null)
             {
-                throw ExceptionUtility.ArgumentNull("keyEventArgs");
+                throw new ArgumentNullException("keyEventArgs");
             }
-            if (CgKeyCode.GetKeyCode(keyEventArgs) == Keys.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 // Only the sub-action of the current stage is cancelled. After Update nothing is
                 // pending, and the completion is still raised.
                 if (this._state == ActionState.SelectObjects)
                 {
-                    ActionTokenHelper.CancelAction(this._Shape1);
+                    this._Shape1.Terminate();
                 }
                 else if (this._state == ActionState.SelectRange)
                 {
-                    ActionTokenHelper.CancelAction(this._Shape2);
+                    this._Shape2.Terminate();
                 }
                 else if (this._state == ActionState.EditThickness)
                 {
-                    ActionTokenHelper.CancelAction(this._Length);
+                    this._Length.Terminate();
                 }
                 if (this._ActionCompleted != null)
                 {
-                    this._ActionCompleted(this, ActionResultEventArgs.Cancelled(true));
+                    this._ActionCompleted(this, new ActionResultEventArgs(true));
                 }
                 // Shape layers are refreshed, not only action layers, so the preview and guide
                 // line go away with the cancel.
-                this._actReceiver.PerformRefresh(InvalidateViewLevels.ShapeLayers);
+                this._actReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 keyEventArgs.Handled = true;
             }
         }
@@ -1305,7 +1296,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw ExceptionUtility.ArgumentNull("mouseEventArgs");
+                throw new ArgumentNullException("mouseEventArgs");
             }
             if (mouseEventArgs.Button == MouseButtons.Left)
             {
@@ -1313,15 +1304,15 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     // A zero length means no width was read yet, so the click is swallowed and the
                     // width stage goes on.
-                    if (this._Length.GetLength() != 0)
+                    if (this._Length.Length != 0)
                     {
-                        ActionTokenHelper.CancelAction(this._Length);
-                        this._Origin_Thickness = this._Length.GetLength();
+                        this._Length.Terminate();
+                        this._Origin_Thickness = this._Length.Length;
                         // A left click commits whatever width the length prompt currently reports;
                         // a zero reading leaves the action in the width stage so a stray click
                         // before any drag adds nothing.
                         UpdateParallelShape();
-                        this._actReceiver.PerformRefresh(InvalidateViewLevels.ShapeLayers);
+                        this._actReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                         this._state = ActionState.Update;
                     }
                     mouseEventArgs.Handled = true;
@@ -1340,39 +1331,39 @@ namespace Ixtador.Forms.Cad.Operation
         {
             if (mouseEventArgs == null)
             {
-                throw ExceptionUtility.ArgumentNull("mouseEventArgs");
+                throw new ArgumentNullException("mouseEventArgs");
             }
             if (this._state == ActionState.SelectObjects || this._state == ActionState.SelectRange)
             {
                 IList<IxtadorShape> shapeList = null;
                 if (this._state == ActionState.SelectObjects)
                 {
-                    shapeList = this._Shape1.GetSelectedShapes();
+                    shapeList = this._Shape1.AcquiredShapes;
                 }
                 else if (this._state == ActionState.SelectRange)
                 {
-                    shapeList = this._Shape2.GetSelectedShapes();
+                    shapeList = this._Shape2.AcquiredShapes;
                 }
                 this._IsShape = false;
                 if (shapeList != null && shapeList.Count > 0)
                 {
                     // The closed-hand cursor shows when the pointer is over the shape already
                     // picked in this stage; otherwise the selecting cursor is shown.
-                    if (ShapeMouseCatching.MouseIsNearShape(shapeList[0], this._actReceiver.Context3D))
+                    if (GeometryMethod.GetClosestPoint(shapeList[0], new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y)).DistanceTo(mouseEventArgs.X, mouseEventArgs.Y) < this._actReceiver.DistanceToReal(this._actReceiver.Environment.SelectionPixelDistance))
                     {
                         this._IsShape = true;
-                        this._actReceiver.CurrentCursor = CursorTypes.GetCursor(CanvasCursorType.ClosedHand);
+                        this._actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ClosedHand);
                     }
                 }
                 if (!this._IsShape)
                 {
-                    this._actReceiver.CurrentCursor = CursorTypes.GetCursor(CanvasCursorType.Selecting);
+                    this._actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 }
             }
             if (this._state == ActionState.SelectRange)
             {
-                IList<IxtadorShape> shapeList1 = this._Shape1.GetSelectedShapes();
-                IList<IxtadorShape> shapeList2 = this._Shape2.GetSelectedShapes();
+                IList<IxtadorShape> shapeList1 = this._Shape1.AcquiredShapes;
+                IList<IxtadorShape> shapeList2 = this._Shape2.AcquiredShapes;
                 // Both points are cleared on every move, so a failed calculation hides the guide
                 // line instead of leaving a stale one.
                 this._PointA = null;
@@ -1381,14 +1372,14 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     if (shapeList2.Count > 0)
                     {
-                        if (this._Shape1.GetPoint() != null)
+                        if (this._Shape1.ClickedPoint != null)
                         {
                             IxtadorShape ss1 = shapeList1[0];
                             IxtadorShape ss2 = shapeList2[0];
                             IxtadorPoint targetPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             // The mouse position stands in for the second pick point, so the guide
                             // line follows the cursor before the second click.
-                            InternalCalculate(ss1, ss2, this._Shape1.GetPoint(), targetPoint);
+                            InternalCalculate(ss1, ss2, this._Shape1.ClickedPoint, targetPoint);
                             if (this._PointA != null && this._PointB !=null)
                             {
                                 // The event's position is rewritten to the snapped end point, so
@@ -1400,7 +1391,7 @@ namespace Ixtador.Forms.Cad.Operation
                     }
                 }
             }
-            this._actReceiver.PerformRefresh(InvalidateViewLevels.ActionLayers);
+            this._actReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             mouseEventArgs.Handled = true;
         }
 
@@ -1421,21 +1412,21 @@ namespace Ixtador.Forms.Cad.Operation
             // registered with the receiver.
             if (this._state == ActionState.SelectObjects)
             {
-                ActionTokenHelper.CancelAction(this._Shape1);
+                this._Shape1.Terminate();
             }
             else if (this._state == ActionState.SelectRange)
             {
-                ActionTokenHelper.CancelAction(this._Shape2);
+                this._Shape2.Terminate();
             }
             else if (this._state == ActionState.EditThickness)
             {
-                ActionTokenHelper.CancelAction(this._Length);
+                this._Length.Terminate();
             }
             if (this._ActionCompleted != null)
             {
-                this._ActionCompleted(this, ActionResultEventArgs.Cancelled(true));
+                this._ActionCompleted(this, new ActionResultEventArgs(true));
             }
-            this._actReceiver.PerformRefresh(InvalidateViewLevels.ActionLayers);
+            this._actReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         #endregion
