@@ -1,7 +1,6 @@
 using ScanMasterDesigner;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
-using ScanMasterDesigner.Monitoring;
 using System;
 using System.Diagnostics;
 using System.IO;

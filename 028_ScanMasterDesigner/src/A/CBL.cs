@@ -71,10 +71,10 @@ namespace A
 
 		static Dictionary<string, string> ShortTypenameReferences;
 
-		private static PAL unhandledExceptionOccurred;
-		private static RAL uploadRequestCreated;
-		private static TAL uploadCompleted;
-		private static VAL environmentInfoGenerated;
+		private static AKKEventHandler unhandledExceptionOccurred;
+		private static CKKEventHandler uploadRequestCreated;
+		private static EKKEventHandler uploadCompleted;
+		private static GKKEventHandler environmentInfoGenerated;
 
 		internal static string appName = String.Empty;
 		internal static string productName = String.Empty;
@@ -144,7 +144,7 @@ namespace A
 		/// Synchronized static accessors lock on the type, so adding and removing handlers are
 		/// serialized.
 		/// </summary>
-		public static event PAL UnhandledExceptionOccurred
+		public static event AKKEventHandler UnhandledExceptionOccurred
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { unhandledExceptionOccurred += value; }
@@ -152,7 +152,7 @@ namespace A
 			remove { unhandledExceptionOccurred -= value; }
 		}
 
-		public static event RAL UploadRequestCreated
+		public static event CKKEventHandler UploadRequestCreated
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { uploadRequestCreated += value; }
@@ -160,7 +160,7 @@ namespace A
 			remove { uploadRequestCreated -= value; }
 		}
 
-		public static event TAL UploadCompleted
+		public static event EKKEventHandler UploadCompleted
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { uploadCompleted += value; }
@@ -168,7 +168,7 @@ namespace A
 			remove { uploadCompleted -= value; }
 		}
 
-		public static event VAL EnvironmentInfoGenerated
+		public static event GKKEventHandler EnvironmentInfoGenerated
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { environmentInfoGenerated += value; }
@@ -238,7 +238,7 @@ namespace A
 			}
 		}
 
-		public static void ShowException(OAL report)
+		public static void ShowException(AKK report)
 		{
 			try
 			{
@@ -405,7 +405,7 @@ namespace A
 			{
 				try
 				{
-					OAL args = new OAL();
+					AKK args = new AKK();
 					args.aw = ex;
 					args.at = DAL.A(11312) != 0;
 					args.D = FilteredExceptionUnhandled;
@@ -460,7 +460,7 @@ namespace A
 			// Raised on both success and failure; on failure args carries the caught exception.
 			if (uploadCompleted != null)
 			{
-				SAL args = new SAL(handled, returnValue);
+				EKK args = new EKK(handled, returnValue);
 				uploadCompleted(null, args);
 			}
 
@@ -500,7 +500,7 @@ namespace A
 			{
 				try
 				{
-					OAL args = new OAL();
+					AKK args = new AKK();
 					args.aw = ex;
 					args.at = UnhandledException;
 					args.D = FilteredExceptionUnhandled;
@@ -678,7 +678,7 @@ namespace A
 		/// <summary>
 		/// Shows the dialog or uploads, never both.
 		/// </summary>
-		internal static void HandleReport(OAL report)
+		internal static void HandleReport(AKK report)
 		{
 			if (ShowExceptionDialog)
 			{
@@ -779,11 +779,11 @@ namespace A
 			StackTrace currentTrace = new StackTrace(DAL.A(11676) != 0);
 			// On .NET Framework, Exception.Data rejects values whose type is not serializable, so
 			// anything stored under these keys has to keep a serializable type.
-			List<NAL> frames = ex.Data[CAL.A(23388)] as List<NAL>;
+			List<ZJK> frames = ex.Data[CAL.A(23388)] as List<ZJK>;
 
 			if (frames == null)
 			{
-				frames = new List<NAL>();
+				frames = new List<ZJK>();
 				ex.Data[CAL.A(23388)] = frames;
 
 				StackTrace exceptionTrace = new StackTrace(ex, DAL.A(11680) != 0);
@@ -811,7 +811,7 @@ namespace A
 						}
 					}
 
-					frames.Add(new NAL(frame, DAL.A(11688) != 0));
+					frames.Add(new ZJK(frame, DAL.A(11688) != 0));
 				}
 
 				for (index = DAL.A(11696); index < currentTrace.FrameCount; index += DAL.A(11708))
@@ -861,7 +861,7 @@ namespace A
 						continue;
 					}
 
-					frames.Add(new NAL(frame, DAL.A(11716) != 0));
+					frames.Add(new ZJK(frame, DAL.A(11716) != 0));
 				}
 
 				// The inner exception is captured against the same current stack, and only if it
@@ -1033,7 +1033,7 @@ namespace A
 				// must be valid XML names, or writing stops at that key.
 				if (environmentInfoGenerated != null)
 				{
-					UAL args = new UAL(info, ex);
+					GKK args = new GKK(info, ex);
 					environmentInfoGenerated(null, args);
 				}
 
@@ -1207,10 +1207,10 @@ namespace A
 			{
 				using (XmlElementWrapper.Wrapper(xtw, CAL.A(33362)))
 				{
-					List<NAL> frames = ex.Data[CAL.A(23388)] as List<NAL>;
+					List<ZJK> frames = ex.Data[CAL.A(23388)] as List<ZJK>;
 					if (frames != null)
 					{
-						foreach (NAL item in frames)
+						foreach (ZJK item in frames)
 						{
 							// Frames whose method object is of the special type are left out of
 							// the report.
@@ -2046,7 +2046,7 @@ namespace A
 			// overwritten afterwards. Other settings they make are kept.
 			if (uploadRequestCreated != null)
 			{
-				QAL args = new QAL(responseData, sourceEx);
+				CKK args = new CKK(responseData, sourceEx);
 
 				uploadRequestCreated(null, args);
 			}
@@ -2103,9 +2103,9 @@ namespace A
 			private CompressionFlags flags;
 		}
 
-		internal class StackFrameComparer : IEqualityComparer<NAL>, IEqualityComparer<StackFrame>
+		internal class StackFrameComparer : IEqualityComparer<ZJK>, IEqualityComparer<StackFrame>
 		{
-			bool IEqualityComparer<NAL>.Equals(NAL x, NAL y)
+			bool IEqualityComparer<ZJK>.Equals(ZJK x, ZJK y)
 			{
 				return AreEqual(x, y);
 			}
@@ -2114,7 +2114,7 @@ namespace A
 			/// Must agree with AreEqual: any change to what makes two frames equal needs the same
 			/// change here.
 			/// </summary>
-			int IEqualityComparer<NAL>.GetHashCode(NAL item)
+			int IEqualityComparer<ZJK>.GetHashCode(ZJK item)
 			{
 				return item.A.GetMethod().MetadataToken ^ item.A.GetMethod().DeclaringType.GetHashCode();
 			}
@@ -2129,7 +2129,7 @@ namespace A
 				return frame.GetMethod().MetadataToken ^ frame.GetMethod().DeclaringType.GetHashCode();
 			}
 
-			internal static bool AreEqual(NAL x, NAL y)
+			internal static bool AreEqual(ZJK x, ZJK y)
 			{
 				return AreEqual(x.A, y.A);
 			}

@@ -10,7 +10,6 @@ using System.Windows.Threading;
 using WelveVex.ScanDevice.Base;
 using ScanMasterDesigner.Diagnostic;
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Main;
 
 namespace A
 {

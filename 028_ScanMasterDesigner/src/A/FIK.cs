@@ -5,7 +5,6 @@ using System.Threading;
 using System.Windows.Threading;
 using System.Drawing;
 using ScanMasterDesigner;
-using ScanMasterDesigner.Monitoring;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;

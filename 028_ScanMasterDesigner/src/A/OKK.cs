@@ -37,10 +37,10 @@ namespace A
 		internal static Dictionary<string, bool> obfuscatedAssemblies;
 		internal static string serviceUrl;
 
-		public static event BKK ExceptionReporting;
-		public static event DKK RequestCreating;
-		public static event FKK ReportSent;
-		public static event HKK SystemInfoCollecting;
+		public static event AKKEventHandler ExceptionReporting;
+		public static event CKKEventHandler RequestCreating;
+		public static event EKKEventHandler ReportSent;
+		public static event GKKEventHandler SystemInfoCollecting;
 
 		[DllImport("kernel32.dll", EntryPoint = "GetCurrentProcess")]
 		private static extern IntPtr GetCurrentProcess();

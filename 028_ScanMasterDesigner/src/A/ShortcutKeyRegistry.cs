@@ -1,9 +1,5 @@
 namespace A {
-    using ScanMaster.Act.Data;
-    using ScanMaster.Act.Model;
-    using ScanMaster.Communication;
     using ScanMaster.Data;
-    using ScanMaster.Diagnostics;
     using System;
     using System.Collections.Generic;
     using System.Windows;

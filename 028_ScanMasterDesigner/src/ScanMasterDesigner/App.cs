@@ -14,7 +14,7 @@ namespace ScanMasterDesigner
 {
     public partial class App : Application
     {
-        private static Model.ApplicationViewModel applicationViewModel;
+        private static MainframeApplication applicationViewModel;
         private static View.MainWindow mainView;
 
         static App()
@@ -44,10 +44,10 @@ namespace ScanMasterDesigner
                 {
                     InitializeApplication();
 
-                    if (SingleInstanceManager.RegisterInstance(new EventHandler<InstanceCallbackEventArgs>(SingleInstanceCallback), e.Args)
+                    if (InstanceWatcher.EnsureSignleInstance(new EventHandler<InstanceCallbackEventArgs>(SingleInstanceCallback), e.Args)
                         && AuthenticateUser())
                     {
-                        applicationViewModel = Model.ApplicationViewModel.Instance;
+                        applicationViewModel = MainframeApplication.Instance;
                         mainView = new View.MainWindow();
                         mainView.DataContext = applicationViewModel;
                         applicationViewModel.MainWindow = mainView;
@@ -80,7 +80,7 @@ namespace ScanMasterDesigner
             {
                 if (args != null && applicationViewModel != null)
                 {
-                    SingleInstanceManager.CallbackReceived(args, mainView, applicationViewModel);
+                    InstanceWatcher.BringToFront(args, mainView, applicationViewModel);
                 }
             }
             catch (Exception exc)

@@ -4,12 +4,10 @@ namespace ScanMasterDesigner
     using System.Diagnostics;
     using System.Threading;
     using System.Windows.Threading;
-    using ScanMasterDesigner.Monitoring;
     using ScanMasterDesigner.Framework;
     using ScanMasterDesigner.Framework.Wpf;
     using System.Drawing;
     using System.IO;
-    using static ScanMasterDesigner.CrashReporter;
 
     internal class ApplicationActivityMonitor: PropertyStoreViewModelBase, IDisposable
     {

@@ -197,7 +197,7 @@ namespace ScanMasterDesigner
         /// ms), then until no window of this process has the blocking style (polled every 100 ms).
         /// Activation and file opening are posted to the main thread.
         /// </summary>
-        public static void BringToFront(InstanceCallbackEventArgs args, MainWindow window, MainWindowViewModel mainViewModel)
+        public static void BringToFront(InstanceCallbackEventArgs args, MainWindow window, MainframeApplication mainViewModel)
         {
             var completed = false;
             IEnumerable<IntPtr> windowHandles = null;

@@ -26,7 +26,6 @@ using ScanMaster.Data.Drill;
 using ScanMaster.Data.Laser;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Extender;
-using ScanMaster.ResourceData;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Hardware;
@@ -41,7 +40,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
 {
   private List<HardwareProfile> availableHardware;
   private Hashtable laserTypes;
-  private THK scanningService;
+  private ScanningService scanningService;
   private List<IProjectTypeManager> projectTypeManagers;
   private ServiceCatalog serviceCatalog;
   private List<ISmdExtension> smdExtensions;
@@ -62,7 +61,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     this.serviceCatalog = new ServiceCatalog();
     this.UserAccountManager = new UserAccountManager(this);
     FeatureManager.Initialize();
-    this.scanningService = new THK(this);
+    this.scanningService = new ScanningService(this);
     this.ProjectEditorManager = new ProjectEditorManager(this);
     // Project-type managers must exist before InitializePreferences, which registers their
     // preferences before the preference file is loaded.
@@ -71,7 +70,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     // below see the migrated files. ThemeHelper at the end also depends on the preferences loaded
     // here.
     this.InitializePreferences();
-    this.scanningService.A((IApplicationService) this);
+    this.scanningService.InjectApplicationServiceForStartUp((IApplicationService) this);
     this.LoadExtensions();
     this.InitializeProjectTypeManagers();
     this.LoadAvailableHardware();
@@ -81,7 +80,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     FIK.Instance.WE();
     this.RibbonManager = new OHK(this);
     this.DeviceExplorerView = this.scanningService.CreateDeviceExplorerView();
-    this.AutoSaveManager = this.scanningService.ut();
+    this.AutoSaveManager = this.scanningService.InitializeAutoSave();
     ThemeHelper.UpdateNumericTextBoxFormat(ApplicationPreference.Instance.NumericTextBoxDecimalPlacesToShow);
   }
 

@@ -5,7 +5,6 @@ using ScanMasterDesigner.ApplicationPreferenceControls.View;
 using ScanMasterDesigner.ApplicationPreferenceControls.ViewModel;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.UsersAndGroups;
-using ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix;
 using ScanMasterDesigner.Framework.Wpf;
 
 namespace ScanMasterDesigner.ApplicationPreferenceControls

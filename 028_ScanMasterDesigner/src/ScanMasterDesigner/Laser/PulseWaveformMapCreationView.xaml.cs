@@ -7,7 +7,6 @@ namespace ScanMasterDesigner.Laser
     using System.Windows;
     using System.Windows.Markup;
     using Ixtador.Forms.Wpf.Controls;
-    using static ScanMasterDesigner.CrashReporter;
 
     
     public class PulseWaveformMapCreationView : Window, IComponentConnector

@@ -1,4 +1,3 @@
-using ScanMasterDesigner.Framework.ControlLoader.Interface;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -3,7 +3,6 @@ using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wpf;
-using ScanMasterDesigner.Model;
 using System;
 using System.Globalization;
 using System.Windows.Forms;

@@ -1,13 +1,9 @@
 namespace ScanMasterDesigner.ViewModel {
     using A;
     using ScanMaster.Data;
-    using ScanMaster.ResourceData;
     using ScanMasterDesigner.Framework;
     using ScanMasterDesigner.Framework.Wpf;
-    using ScanMasterDesigner.LanguageResources;
-    using ScanMasterDesigner.Service;
     using ScanMasterDesigner.View;
-    using ScanMasterDesigner.ViewModel.CustomControl;
     using System;
     using System.Reflection;
     using System.Threading;

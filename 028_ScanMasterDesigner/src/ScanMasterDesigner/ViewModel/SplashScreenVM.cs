@@ -1,8 +1,6 @@
 namespace ScanMasterDesigner.ViewModel {
     using A;
     using ScanMaster.Data;
-    using ScanMaster.ResourceData;
-    using ScanMasterDesigner.LanguageResources;
     using System;
     using System.Globalization;
     using System.Reflection;

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Input;
 using WelveVex.ScanDevice;
-using Ixtador.ScanMaster.Windows.WpfViewModels;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.UsersAndGroups;

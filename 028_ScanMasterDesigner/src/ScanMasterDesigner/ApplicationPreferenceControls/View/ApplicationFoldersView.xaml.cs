@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ScanMasterDesigner.Wpf;
 using ScanMasterDesigner.ApplicationPreferenceControls.ViewModel;
 
 namespace ScanMasterDesigner.ApplicationPreferenceControls.View

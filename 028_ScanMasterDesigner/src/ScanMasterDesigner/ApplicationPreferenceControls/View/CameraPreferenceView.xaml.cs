@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ScanMasterDesigner.Wpf;
 using ScanMasterDesigner.ApplicationPreferenceControls.ViewModel;
 
 namespace ScanMasterDesigner.ApplicationPreferenceControls.View

@@ -1,7 +1,5 @@
 using ScanMasterDesigner.ApplicationPreferenceControls.ViewModel;
 using ScanMasterDesigner.Framework.Hardware;
-using ScanMasterDesigner.Presentation.Laser;
-using ScanMasterDesigner.Services;
 using System.Windows.Controls;
 
 namespace ScanMasterDesigner.ApplicationPreferenceControls.View

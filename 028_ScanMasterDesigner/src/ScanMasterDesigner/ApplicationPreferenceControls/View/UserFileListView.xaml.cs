@@ -1,5 +1,4 @@
 using ScanMasterDesigner.ApplicationPreferenceControls.ViewModel;
-using ScanMasterDesigner.Wpf.ViewModels;
 using System.Windows.Controls;
 
 namespace ScanMasterDesigner.ApplicationPreferenceControls.View

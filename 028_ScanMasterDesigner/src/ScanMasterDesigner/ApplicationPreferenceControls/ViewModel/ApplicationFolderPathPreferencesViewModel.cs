@@ -1,5 +1,4 @@
 using WelveVex.ScanDevice.Base;
-using ScanMaster.Data.NativeDbMgd;
 using ScanMasterDesigner;
 using System;
 using System.IO;
@@ -11,9 +10,6 @@ using ScanMasterDesigner.ApplicationPreferenceControls.View;
 using System.Windows.Shell;
 using System.Windows.Interop;
 using ScanMasterDesigner.Framework;
-using ScanMasterDesigner.Framework.DataManagement;
-using ScanMasterDesigner.Framework.InfoMessageManager;
-using ScanMasterDesigner.Framework.MaterialLibrary.ServiceClient;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;
 namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel

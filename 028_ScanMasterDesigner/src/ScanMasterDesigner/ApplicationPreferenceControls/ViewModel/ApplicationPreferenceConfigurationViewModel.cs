@@ -1,5 +1,3 @@
-using CBL = ScanMasterDesigner.ExecutionLogger;
-using CAL = ScanMaster.CTranslationWinForm;
 
 using System;
 using System.Collections.Generic;

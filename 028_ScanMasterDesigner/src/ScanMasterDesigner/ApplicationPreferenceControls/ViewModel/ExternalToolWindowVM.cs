@@ -1,4 +1,3 @@
-using Ixtador.Utility.ExceptionLog;
 
 namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
 {

@@ -6,7 +6,6 @@ using Ixtador.Framework;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.UsersAndGroups;
-using ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix;
 using ScanMasterDesigner.Framework.Wpf;
 
 namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel

@@ -3,7 +3,6 @@ using ScanMaster.Data;
 using ScanMasterDesigner.Framework.Wpf;
 using System.Windows;
 using ScanMasterDesigner.Framework.UsersAndGroups;
-using ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix;
 using ScanMasterDesigner.ApplicationPreferenceControls.View;
 
 namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel

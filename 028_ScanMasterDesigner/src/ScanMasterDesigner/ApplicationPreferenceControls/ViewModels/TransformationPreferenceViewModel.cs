@@ -9,7 +9,6 @@ using ScanMasterDesigner;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.UsersAndGroups;
-using ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix;
 namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
 {
     /// <summary>

@@ -11,7 +11,6 @@ using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
-using ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix;
 
 using A = ScanMasterDesigner.LocalizingResources;
 using ScanMasterDesigner.ApplicationPreferenceControls.View;

@@ -9,7 +9,6 @@ using WelveVex.ScanDevice;
 using DevComponents.DotNetBar.Controls;
 using Ixtador.Framework;
 using Ixtador.Forms.CustomShapes.Camera;
-using ScanMaster.ResourceData;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Hardware;

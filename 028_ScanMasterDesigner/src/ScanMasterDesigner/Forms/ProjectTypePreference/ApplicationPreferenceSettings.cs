@@ -14,7 +14,6 @@ using ScanMasterDesigner.Framework.Hardware;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.ApplicationPreferenceControls.ViewModel;
-using AdaptiveRadiks = ScanMasterDesigner.ApplicationPreferenceControls.ViewModel.AdaptiveRadiks;
 
 
 namespace ScanMasterDesigner.Forms.ProjectTypePreference

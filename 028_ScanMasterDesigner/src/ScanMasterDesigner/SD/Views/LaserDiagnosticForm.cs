@@ -9,7 +9,6 @@ using WelveVex.ScanDevice.Base;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using ScanMaster.Data.Laser;
-using ScanMasterDesigner.GA.Files;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using Ixtador.Framework;

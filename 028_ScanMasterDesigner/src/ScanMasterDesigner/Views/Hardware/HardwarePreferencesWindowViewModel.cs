@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
-using Ixtador.Framework.PathMgr;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Hardware;

@@ -7,14 +7,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using ScanMasterDesigner.Designer.UserControls.Device;
-using Ixtador.Framework.LoadControls;
 using WelveVex.ScanDevice;
-using ScanMaster.Data.Utility;
-using ScanMasterDesigner.Designer.Dialogs.Device;
 using Renbetix.Language;
 using Renbetix.Language.Resources;
-using ScanMasterDesigner.Framework.ProjectDesign;
 
 namespace ScanMasterDesigner.Designer.ViewModels.ScanningDevice
 {
