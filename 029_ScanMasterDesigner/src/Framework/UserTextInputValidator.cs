@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 
 namespace ScanMasterDesigner.Framework
 {
@@ -20,6 +21,67 @@ namespace ScanMasterDesigner.Framework
             }
 
             return name;
+        }
+
+        /// <summary>
+        /// A name can be a file name when it is not empty and holds no character a file name cannot
+        /// have; otherwise errorMessage says why.
+        /// </summary>
+        public static bool IsValidFileName(string name, out string errorMessage)
+        {
+            errorMessage = string.Empty;
+            if (string.IsNullOrWhiteSpace(name))
+            {
+                errorMessage = "Enter a name.";
+            }
+            else if (name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+            {
+                errorMessage = string.Format("The name {0} holds a character a file name cannot have.", name);
+            }
+            return errorMessage.Length == 0;
+        }
+
+        /// <summary>
+        /// A variable name starts with a letter or an underscore and holds only letters, digits
+        /// and underscores; otherwise errorMessage says why.
+        /// </summary>
+        public static bool IsValidVariableName(string name, out string errorMessage)
+        {
+            errorMessage = string.Empty;
+            if (string.IsNullOrEmpty(name))
+            {
+                errorMessage = "Enter a variable name.";
+            }
+            else if (!(char.IsLetter(name[0]) || name[0] == '_'))
+            {
+                errorMessage = string.Format("The variable name {0} must start with a letter or an underscore.", name);
+            }
+            else
+            {
+                foreach (char character in name)
+                {
+                    if (!(char.IsLetterOrDigit(character) || character == '_'))
+                    {
+                        errorMessage = string.Format("The variable name {0} may hold only letters, digits and underscores.", name);
+                        break;
+                    }
+                }
+            }
+            return errorMessage.Length == 0;
+        }
+
+        /// <summary>
+        /// A shape or layer name must hold more than blanks; entityName names the kind of entity
+        /// in errorMessage.
+        /// </summary>
+        public static bool IsValidShapeOrLayerEntityName(string name, string entityName, out string errorMessage)
+        {
+            errorMessage = string.Empty;
+            if (string.IsNullOrWhiteSpace(name))
+            {
+                errorMessage = string.Format("Enter a name for the {0}.", entityName);
+            }
+            return errorMessage.Length == 0;
         }
     }
 }

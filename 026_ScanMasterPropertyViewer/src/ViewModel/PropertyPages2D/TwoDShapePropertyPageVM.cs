@@ -630,8 +630,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     var parentShape = shapeVM.ParentShape;
                     if (parentShape != null)
                     {
-                        if ((parentShape.ShapeType == ShapeTypes.CutterComensatedShape) ||
-                            (parentShape.ShapeType == ShapeTypes.LeadInLeadOutShape))
+                        if ((parentShape.ShapeType == CutterCompensatedShape.CutterCompensatedShapeType) ||
+                            (parentShape.ShapeType == LeadInLeadOutShape.LeadInLeadOutShapeType))
                         {
                             return true;
                         }
@@ -920,7 +920,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     return string.Empty;
                 }
-                return Resources.ErrorMsg_General_VariableNameAlreadyUsed;
+                return A.VPK.ErrorMsg_General_VariableNameAlreadyUsed;
             }
             return string.Empty;
         }
@@ -1031,7 +1031,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             if (serializationVariable != null)
             {
                 var text = SerializationUtil.GetSerializedText(true, serializationVariable, isIgnoreNewLineInSerailizationText, Shape2DPropertyPageService.SerialNumberServices);
-                if (ShapePropertyUtil.FindTextIsEmptyOrWithOnlyWhiteSpaces(text) == false)
+                if (string.IsNullOrWhiteSpace(text) == false)
                 {
                     isValid = true;
                 }
@@ -1050,12 +1050,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         private static void InvalidateResultedData(Shape2DViewModel shapeVM)
         {
             var parentShape = shapeVM.ParentShape;
-            if (parentShape.ShapeType == ShapeTypes.CutterComensatedShape)
+            if (parentShape.ShapeType == CutterCompensatedShape.CutterCompensatedShapeType)
             {
                 ((CutterCompensatedShape)parentShape).InvalidateResultedData();
                 return;
             }
-            if (parentShape.ShapeType == ShapeTypes.LeadInLeadOutShape)
+            if (parentShape.ShapeType == LeadInLeadOutShape.LeadInLeadOutShapeType)
             {
                 ((LeadInLeadOutShape)parentShape).InvalidateResultedData();
             }
@@ -1113,7 +1113,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         /// </summary>
         private void SetShapePropertyValue<T>(Action<IxtadorShape, T> setProperty, IxtadorShape shape, T value, bool preserveReferencePosition)
         {
-            if (preserveReferencePosition && (Shape2DPropertyPageService.ShapeEditingMode == ShapeEditingMode.Normal))
+            if (preserveReferencePosition && (Shape2DPropertyPageService.ShapeEditingMode == ShapeEditingStyle.SpecificShapeEditing))
             {
                 var oldBasePoint = shape.BasePoint;
                 setProperty(shape, value);

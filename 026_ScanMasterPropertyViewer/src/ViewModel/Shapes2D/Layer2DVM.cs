@@ -457,7 +457,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                 {
                     // The layer change comes before the per-shape updates, as in IsHidden, so the
                     // shapes follow the layer's new Markable flag.
-                    this.SetLayerFlag(this.Layer.LayerFlag.SetFlag(IxtadorLayerFlags.Markable, value == true));
+                    this.SetLayerFlag(this.Layer.LayerFlag.SetFlag(IxtadorLayerFlags.NotMarkable, value == false));
                     this.ShowMarkableProperty(value);
 
                     if (!this.SuppressUndoRedo && !this.AddToExistingUndoRedoToken)
@@ -476,7 +476,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             {
                 try
                 {
-                    return (((int)this.Layer.LayerFlag & (int)IxtadorLayerFlags.Markable) > 0) ? true : false;
+                    return (((int)this.Layer.LayerFlag & (int)IxtadorLayerFlags.NotMarkable) == 0) ? true : false;
                 }
                 catch (Exception exception)
                 {
@@ -498,7 +498,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                     // open undo step rather than starting its own. It is cleared right after, so
                     // later edits to that shape record normally.
                     shape.AddToExistingUndoRedoToken = true;
-                    shape.SetShapeFlag(shape.Shape.ShapeFlag.SetFlag(IxtadorShapeFlags.Markable, value == true));
+                    shape.SetShapeFlag(shape.Shape.ShapeFlag.SetFlag(IxtadorShapeFlags.NotMarkable, value == false));
                     shape.AddToExistingUndoRedoToken = false;
                 }
             }
