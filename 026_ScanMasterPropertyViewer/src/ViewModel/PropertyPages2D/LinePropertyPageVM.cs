@@ -344,9 +344,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 bool IsAllDashLine = true;
                 foreach (Shapes2D.Shape2DViewModel ShapeVM in ShapeList)
                 {
-                    // The loop stops at the first line whose pattern is not Dot. A single such
+                    // The loop stops at the first line whose pattern is not Dash. A single such
                     // line makes the whole selection report false.
-                    IsAllDashLine = (ShapeVM.Shape as IxtadorLine).PatternType == IxtadorStrokeDashPatternType.Dot;
+                    IsAllDashLine = (ShapeVM.Shape as IxtadorLine).PatternType == StrokePatternType.Dash;
                     if (!IsAllDashLine)
                         break;
                 }

@@ -18,6 +18,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
     {
         private const int _minimumNumberOfSides = 3;
         private const int _maximumNumberOfSides = 100;
+        // Passed as preserveReferencePosition: the page's edits move the shape's base point.
+        private const bool _clearPreviousSelection = false;
 
         public PolygonPropertyPageVM(ObservableCollection<Shape2DViewModel> selectedShapesViewModels, IShape2DPropertyPageService shape2DPropertyPageService)
             : base(selectedShapesViewModels, shape2DPropertyPageService)

@@ -543,7 +543,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             }
         }
 
-        protected internal bool SetFloatPropertyValue(Action<IxtadorShape, float> setFloatProperty, float value, bool preserveReferencePosition)
+        protected internal bool SetFloatPropertyValue(Action<IxtadorShape, float> setFloatProperty, float value, bool preserveReferencePosition = false)
         {
             if (ShapeList.Count > 0)
             {
@@ -615,6 +615,40 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 }
                 return value;
             }
+        }
+
+        /// <summary>
+        /// The bool setter of the same rule as the other set helpers; a null value changes nothing
+        /// and gives false.
+        /// </summary>
+        protected internal bool SetBoolPropertyValue(Action<IxtadorShape, bool> setBoolProperty, bool? value, bool preserveReferencePosition = false)
+        {
+            if (value == null)
+            {
+                return false;
+            }
+            if (ShapeList.Count > 0)
+            {
+                foreach (var shapeVM in ShapeList)
+                {
+                    if (shapeVM.ParentShape == null)
+                    {
+                        Shape2DPropertyPageService.OnEachShapePropertyChanging(shapeVM.Shape);
+                        SetShapePropertyValue(setBoolProperty, shapeVM.Shape, value.Value, preserveReferencePosition);
+                        Shape2DPropertyPageService.OnEachShapePropertyChanged(shapeVM.Shape);
+                    }
+                    else
+                    {
+                        Shape2DPropertyPageService.OnEachShapePropertyChanging(shapeVM.ParentShape);
+                        SetShapePropertyValue(setBoolProperty, shapeVM.Shape, value.Value, preserveReferencePosition);
+                        InvalidateResultedData(shapeVM);
+                        Shape2DPropertyPageService.OnEachShapePropertyChanged(shapeVM.ParentShape);
+                    }
+                }
+                Shape2DPropertyPageService.OnAllShapePropertyChanged();
+            }
+            Shape2DPropertyPageService.UpdateCanvas();
+            return true;
         }
 
         /// <summary>
