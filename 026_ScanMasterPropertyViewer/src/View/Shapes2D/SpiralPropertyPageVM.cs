@@ -10,6 +10,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows.Forms;
+using A;
 
 namespace ScanMaster.PropertyViewer.View.Shapes2D
 {

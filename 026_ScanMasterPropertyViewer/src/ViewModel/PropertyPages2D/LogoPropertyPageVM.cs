@@ -340,6 +340,19 @@ internal partial class LogoPropertyPageVM : TwoDShapePropertyPageVM
 		}
 	}
 
+	/// <summary>
+	/// The logo's size without the sign that holds its flip.
+	/// </summary>
+	private float GetLogoHeight(IxtadorShape shape)
+	{
+		return Math.Abs((shape as IxtadorLogo).Height);
+	}
+
+	private float GetLogoWidth(IxtadorShape shape)
+	{
+		return Math.Abs((shape as IxtadorLogo).Width);
+	}
+
 	private void SetDotDuration(IxtadorShape shape, float duration)
 	{
 		(shape as IxtadorLogo).Extender.SetProperty(TwoDShapePropertyPageVM.DotDurationMSName, (int)duration);
