@@ -7,6 +7,7 @@ using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
+using A;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {

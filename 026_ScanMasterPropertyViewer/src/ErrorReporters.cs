@@ -1,0 +1,12 @@
+// Other short names by which this part's pages pass a caught exception and the caller's values
+// to the error reporter ZWK (the caller rethrows).
+using System;
+using A;
+
+namespace ScanMaster.PropertyViewer
+{
+    internal static class App
+    {
+        internal static void DefaultExceptionHandler(Exception e, params object[] args) { ZWK.A(e, args); }
+    }
+}
