@@ -10,3 +10,13 @@ namespace ScanMaster.PropertyViewer
         internal static void DefaultExceptionHandler(Exception e, params object[] args) { ZWK.A(e, args); }
     }
 }
+
+namespace ScanMaster.PropertyViewer
+{
+    using A;
+
+    internal static class ErrorDataExtensions
+    {
+        internal static void AddErrorData(this Exception e, params object[] args) { ZWK.A(e, args); }
+    }
+}

@@ -297,7 +297,7 @@ public bool IsLevelLow
             {
                 mIsLevelLow = value;
             }
-            OnPropertyChanged("IsLevelLow");
+            RaisePropertyChanged("IsLevelLow");
         }
         catch (Exception z)
         {
@@ -337,7 +337,7 @@ public bool IsLevelHigh
             {
                 mIsLevelHigh = value;
             }
-            OnPropertyChanged("IsLevelHigh");
+            RaisePropertyChanged("IsLevelHigh");
         }
         catch (Exception z)
         {
@@ -377,7 +377,7 @@ public bool IsEdgeRising
             {
                 mIsEdgeRising = value;
             }
-            OnPropertyChanged("IsEdgeRising");
+            RaisePropertyChanged("IsEdgeRising");
         }
         catch (Exception z)
         {
@@ -417,7 +417,7 @@ public bool IsEdgeFalling
             {
                 mIsEdgeFalling = value;
             }
-            OnPropertyChanged("IsEdgeFalling");
+            RaisePropertyChanged("IsEdgeFalling");
         }
         catch (Exception z)
         {
