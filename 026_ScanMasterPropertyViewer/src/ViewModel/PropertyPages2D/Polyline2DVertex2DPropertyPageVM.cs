@@ -19,6 +19,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         private Action updateShapePropertyPageVM;
         private IxtadorShape parentShape;
 
+        // Passes a caught exception and the caller's values to the part's error reporter (the caller rethrows).
+        private static void Catch(Exception exc, params object[] values) { A.ZWK.A(exc, values); }
+
         #region Initalization
         /// <summary>
         /// Initializes a new instance of the <see cref="Polyline2DVertex2DPropertyPageVM"/> class.
@@ -592,11 +595,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 // Only these two parent types keep derived result data; other parent types are
                 // left as they are.
-                if (shape.ShapeType == ShapeType.CutterCompensatedShape)
+                if (shape.ShapeType == CutterCompensatedShape.CutterCompensatedShapeType)
                 {
                     (shape as CutterCompensatedShape).InvalidateResultedData();
                 }
-                else if (shape.ShapeType == ShapeType.LeadInLeadOutShape)
+                else if (shape.ShapeType == LeadInLeadOutShape.LeadInLeadOutShapeType)
                 {
                     (shape as LeadInLeadOutShape).InvalidateResultedData();
                 }
