@@ -13,7 +13,7 @@ namespace A {
   /// View model for text laid along a path; accessors assume each selected shape is a IxtadorPathText.
   /// </summary>
   [DataTemplateView(typeof(PathTextPropertyPage))]
-  internal class PathTextPropertyPageVM : VSK {
+  internal class PathTextPropertyPageVM : TextShape2DPropertyPageVM {
     public PathTextPropertyPageVM(ObservableCollection<Shape2DViewModel> shapes, 
                ScanMaster.PropertyViewer.ViewModel.IShape2DPropertyPageService service) : base(shapes, service) {
       // Computed once from the selection given here, so the reverse option does not follow later
