@@ -9,6 +9,7 @@ using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
+using A;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {
@@ -87,17 +88,17 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 			}
 		}
 
-		public List<PathPointInformationViewModel> ControlPoints
+		public List<Polyline2DVertex2DPropertyPageVM> ControlPoints
 		{
 			get
 			{
-				List<PathPointInformationViewModel> points = default(List<PathPointInformationViewModel>);
+				List<Polyline2DVertex2DPropertyPageVM> points = default(List<Polyline2DVertex2DPropertyPageVM>);
 				IxtadorBezierPath bezierPath = default(IxtadorBezierPath);
 				int index = default(int);
 				IxtadorPoint point = default(IxtadorPoint);
 				try
 				{
-					points = new List<PathPointInformationViewModel>();
+					points = new List<Polyline2DVertex2DPropertyPageVM>();
 					// The getter itself resets CanShowProperties on every read, so the visibility
 					// flag follows whatever the last refresh of ControlPoints found.
 					CanShowProperties = true;
@@ -128,7 +129,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 								for (index = 2; index < bezierPath.ControlPoints.Count; index += 3)
 								{
 									point = bezierPath.ControlPoints[index];
-									points.Add(new PathPointInformationViewModel
+									points.Add(new Polyline2DVertex2DPropertyPageVM
 									{
 										Model2DServices = Shape2DPropertyPageService,
 										UpdateShapePropertyPageVM = RefreshControlPointProperties,
