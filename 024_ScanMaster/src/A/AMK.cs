@@ -30,6 +30,7 @@ using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Hardware;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
+using DrillShape = ScanMaster.Data.Shapes.DrillShape;
 
 namespace A {
 internal class AMK

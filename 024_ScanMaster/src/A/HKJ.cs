@@ -5,6 +5,7 @@ namespace A
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.UndoRedo;
     using ScanMaster.Data.Project;
+    using ScanMaster.AutoBuild;
 
 
     /// <summary>

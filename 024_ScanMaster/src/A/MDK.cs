@@ -26,6 +26,8 @@ using Ixtador.Framework.Util;
 using Ixtador.Forms.Cad;
 using Ixtador.Forms.Wpf.Controls;
 using System.Windows.Forms;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+using HatchingStyle = Ixtador.Framework.Hatch.HatchingStyle;
 
 namespace A
 {

@@ -16,6 +16,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using ThreeDCore;
+using ScanMaster.AutoBuild;
 
 #nullable enable
 

@@ -25,6 +25,7 @@ using ScanMaster.PropertyViewer.ViewModel.SerialNumber;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.UsersAndGroups;
+using DrillPattern = ScanMaster.Data.Drill.DrillPattern;
 
 namespace A
 {

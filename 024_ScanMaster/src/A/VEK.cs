@@ -20,6 +20,7 @@ using ScanMaster.Data.SerialNumber;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Extender;
 using ScanMasterDesigner.Framework.Wpf.Controls;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
 
 namespace A
 {

@@ -1,3 +1,11 @@
 namespace A
 {
+	/// <summary>
+	/// A barcode hatch pattern of the 2D output models, known by its pattern name (the layer
+	/// markers implement it).
+	/// </summary>
+	internal interface YRJ
+	{
+		string Pattern { get; }
+	}
 }

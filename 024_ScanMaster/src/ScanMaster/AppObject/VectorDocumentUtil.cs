@@ -27,6 +27,8 @@ using ScanMaster.PropertyViewer;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.UsersAndGroups;
+using DrillShape = ScanMaster.Data.Shapes.DrillShape;
+using DrillPattern = ScanMaster.Data.Drill.DrillPattern;
 
 namespace ScanMaster.AppObject {
 	/// <summary>

@@ -12,6 +12,7 @@ using ScanMaster.Data.Shapes;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data;
 using RALVELIO;
+using Unit = ThreeDCore.Unit;
 
 namespace ScanMaster.UndoRedo
 {

@@ -9,6 +9,8 @@ using Ixtador.Framework.Factory;
 using Ixtador.Framework.Hatch;
 using ScanMaster.Data.Shapes;
 using ScanMasterDesigner.Framework;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+using BarcodeHatchPattern = Ixtador.Framework.Barcode.BarcodeHatchPattern;
 
 namespace ScanMasterDesigner.Core
 {

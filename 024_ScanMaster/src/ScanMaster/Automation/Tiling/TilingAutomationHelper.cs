@@ -30,6 +30,7 @@ using ScanMaster.Data.Util;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Hardware;
+using DrillShape = ScanMaster.Data.Shapes.DrillShape;
 using DrillPoint = ScanMaster.Data.Shapes.DrillPoint;
 using ScanDocument = WelveVex.ScanDevice.ScanDocument;
 using ShapeLaserProperties = ScanMaster.PropertyViewer.LaserPropertiesUtilityFunctions;
