@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Windows.Documents;
 using System.Windows.Markup;
+using ScanMaster.ViewModel;
 
 namespace A
 {
@@ -2819,7 +2820,7 @@ namespace A
         {
             Ixtador.Framework.Shapes.IxtadorText copy = null;
             ActionToken token = null;
-            ROJ editor = null;
+            ScanImageVM editor = null;
             ICommand cmd = null;
 
             try
@@ -2868,7 +2869,7 @@ namespace A
                                             base.IActionReceiver.InvalidateView((InvalidateViewLevels)ROK.A(87935));
                                             base.IActionReceiver.ShapePropertyChanged(_text);
                                             base.PerformActionCompleted();
-                                            editor = _host.S.ActiveEditor as ROJ;
+                                            editor = _host.S.ActiveEditor as ScanImageVM;
                                             if (editor != null)
                                             {
                                                 editor.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();

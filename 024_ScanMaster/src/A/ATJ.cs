@@ -22,6 +22,7 @@ namespace A
 	using System.Linq;
 	using System.Text;
 	using ThreeDCore;
+	using ScanMaster.ViewModel;
 	using Forms = System.Windows.Forms;
 
 	/// <summary>
@@ -34,7 +35,7 @@ namespace A
 	{
 		private IxtadorRectangle boundary;
 
-		private ROJ associatedScanImageVM;
+		private ScanImageVM associatedScanImageVM;
 
 		private int modificationCount;
 
@@ -263,12 +264,12 @@ namespace A
 		/// then cached. If no image matches, this returns null, the lookup repeats on the next
 		/// access, and members that dereference it throw.
 		/// </summary>
-		public ROJ AssociatedScanImageVM
+		public ScanImageVM AssociatedScanImageVM
 		{
 			get
 			{
-				IEnumerator<ROJ> enumerator = null;
-				ROJ scanImageVM = null;
+				IEnumerator<ScanImageVM> enumerator = null;
+				ScanImageVM scanImageVM = null;
 				try
 				{
 					if (this.associatedScanImageVM == null)

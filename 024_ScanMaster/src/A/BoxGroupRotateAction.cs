@@ -10,6 +10,8 @@ using ScanMaster.Automation.TrayMarking.CellViewer;
 
 using Ixtador.Forms.Cad;
 using Ixtador.Framework.Util;
+using ScanMaster.Service;
+using ScanMaster.Service.ControllersAndCommands;
 
 namespace A
 {
@@ -101,7 +103,7 @@ namespace A
             int index = default(int);
             BoxGroupShape shape = default(BoxGroupShape);
             int imageIndex = default(int);
-            POJ change = default(POJ);
+            ImageExtensionParams change = default(ImageExtensionParams);
 
             ScanMaster.Automation.TrayMarking.CellViewer.CellEditorChangedCmd command = default(ScanMaster.Automation.TrayMarking.CellViewer.CellEditorChangedCmd);
             try
@@ -123,9 +125,9 @@ namespace A
 
                     imageIndex = shape.ImageIndex;
 
-                    change = new POJ();
+                    change = new ImageExtensionParams();
                     change.ImageIndex = imageIndex;
-                    change.Action = (OOJ)ROK.A(134234);
+                    change.Action = (ImageExtensionAction)ROK.A(134234);
                     change.RotationAngle = angle;
                     // The pivot is cloned so later pivot moves do not change the recorded
                     // reference point.

@@ -1,6 +1,7 @@
 using System;
 using Ixtador.Forms.Cad;
 using Ixtador.Forms.Cad.Factory;
+using ScanMaster.ViewModel;
 
 namespace A
 {
@@ -12,9 +13,9 @@ namespace A
     {
         private object userSetting;
         private HKJ context;
-        private ROJ owner;
+        private ScanImageVM owner;
 
-        public CustomInsertingActionFactory(ROJ A, HKJ B)
+        public CustomInsertingActionFactory(ScanImageVM A, HKJ B)
         {
             this.context = B;
             this.owner = A;

@@ -12,6 +12,8 @@ namespace A
     using Ixtador.Framework.UndoRedo;
 
     using ScanMaster.UndoRedo;
+    using ScanMaster.Service;
+    using ScanMaster.Service.ControllersAndCommands;
 
     internal class EDK : ShapeEditingAction
     {
@@ -65,7 +67,7 @@ namespace A
         {
             IxtadorPoint referencePoint;
             Int32 imageIndex;
-            POJ change;
+            ImageExtensionParams change;
             ActionToken token;
             CompositeImageShapeChangedCmd undoCommand;
 
@@ -97,9 +99,9 @@ namespace A
                     referencePoint.Copy(boundary.UpperRightPoint.X, boundary.LowerLeftPoint.Y);
                 }
                 imageIndex = shape.A;
-                change = new POJ();
+                change = new ImageExtensionParams();
                 change.ImageIndex = imageIndex;
-                change.Action = OOJ.A;
+                change.Action = ImageExtensionAction.A;
                 change.ScaleX = currentScaleX;
                 change.ScaleY = currentScaleY;
                 change.ReferencePoint = referencePoint.Clone();
@@ -422,7 +424,7 @@ namespace A
             EditState hotspot;
             Boolean valid;
             Int32 imageIndex;
-            POJ change;
+            ImageExtensionParams change;
             ScanMaster.UndoRedo.CompositeImageShapeChangedCmd undoCommand;
 
             movedPoint = new IxtadorPoint();
@@ -476,9 +478,9 @@ namespace A
                     // the unscaled shape receive the full factor.
                     this.ScaleByHotspot(previewShape, movedPoint, hotspot);
                     imageIndex = shape.A;
-                    change = new POJ();
+                    change = new ImageExtensionParams();
                     change.ImageIndex = imageIndex;
-                    change.Action = OOJ.A;
+                    change.Action = ImageExtensionAction.A;
                     change.ScaleX = currentScaleX;
                     change.ScaleY = currentScaleY;
                     change.ReferencePoint = referencePoint.Clone();
@@ -818,15 +820,15 @@ namespace A
         )
         {
             Int32 imageIndex;
-            POJ change;
+            ImageExtensionParams change;
             ScanMaster.UndoRedo.CompositeImageShapeChangedCmd undoCommand;
 
             if (base.IsShapeEditable(shape))
             {
                 imageIndex = shape.A;
-                change = new POJ();
+                change = new ImageExtensionParams();
                 change.ImageIndex = imageIndex;
-                change.Action = OOJ.B;
+                change.Action = ImageExtensionAction.B;
                 change.XOffset = dx;
                 change.YOffset = dy;
                 undoCommand = new ScanMaster.UndoRedo.CompositeImageShapeChangedCmd(editor.UndoRedoTargetDocumentId, imageIndex);
@@ -959,7 +961,7 @@ namespace A
             Single dy;
             Single distance;
             Int32 imageIndex;
-            POJ change;
+            ImageExtensionParams change;
             ActionToken token;
             ScanMaster.UndoRedo.CompositeImageShapeChangedCmd undoCommand;
 
@@ -986,9 +988,9 @@ namespace A
                 dy = -distance;
             }
             imageIndex = shape.A;
-            change = new POJ();
+            change = new ImageExtensionParams();
             change.ImageIndex = imageIndex;
-            change.Action = OOJ.B;
+            change.Action = ImageExtensionAction.B;
             change.XOffset = dx;
             change.YOffset = dy;
             token = base.IActionReceiver.UndoRedoStack.IssueNewToken
@@ -1205,7 +1207,7 @@ namespace A
         public override void MouseUp(CanvasMouseEventArgs mouseEventArgs)
         {
             Int32 imageIndex;
-            POJ change;
+            ImageExtensionParams change;
             ActionToken token;
             ScanMaster.UndoRedo.CompositeImageShapeChangedCmd undoCommand;
 
@@ -1217,9 +1219,9 @@ namespace A
             if (state == EditState.Moving)
             {
                 imageIndex = shape.A;
-                change = new POJ();
+                change = new ImageExtensionParams();
                 change.ImageIndex = imageIndex;
-                change.Action = OOJ.B;
+                change.Action = ImageExtensionAction.B;
                 change.XOffset = mouseEventArgs.X - moveStartPoint.X;
                 change.YOffset = mouseEventArgs.Y - moveStartPoint.Y;
                 token = base.IActionReceiver.UndoRedoStack.IssueNewToken

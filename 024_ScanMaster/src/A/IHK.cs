@@ -8,6 +8,8 @@ namespace A
     using WelveVex.ScanDevice;
     using WelveVex.ScanDevice.Base;
     using ScanMaster.Data.Laser;
+    using ScanMaster.Service;
+    using ScanMaster.ViewModel;
 
     /// <summary>
     /// Computes bounds and units for a 2D project and exports or previews it into a scan document.
@@ -59,7 +61,7 @@ namespace A
      /// </summary>
      internal interface IShapeEditorPanels
      {
-         ROJ ScanImageVM { get; }
+         ScanImageVM ScanImageVM { get; }
 
          ScanMaster.PropertyViewer.ShapeTree.MultiSelectShapeTreeVM Shape2DTreeVM { get; }
 
@@ -113,7 +115,7 @@ namespace A
      /// </summary>
      internal interface IScanProjectServices
      {
-         void AttachDocument(POJ document);
+         void AttachDocument(ImageExtensionParams document);
 
          void CommitChanges();
 
@@ -234,7 +236,7 @@ namespace A
     internal interface IThreeDServices
     {
 
-        void AttachDocument(POJ document);
+        void AttachDocument(ImageExtensionParams document);
 
         void Undo(int documentId);
 

@@ -2,6 +2,7 @@ namespace A
 {
     using Ixtador.Framework.Shapes;
     using ScanMaster.Data.Image3D.SurfaceMarking;
+    using ScanMaster.ViewModel;
 
     
     
@@ -19,7 +20,7 @@ namespace A
 
         IScanProjectServices ScanProjectServices { get; }
 
-        ROJ AssociatedScanImageVM { get; }
+        ScanImageVM AssociatedScanImageVM { get; }
 
         SurfaceMarkingModelData SurfaceMarkingModelData { get; }
     }

@@ -6,7 +6,7 @@ namespace A
     internal interface IUndoRedoHost
     {
         int DocumentId { get; }
-        void AttachDocument(POJ document);
+        void AttachDocument(ScanMaster.Service.ImageExtensionParams document);
         void Refresh();
         /// <summary>
         /// The id passed in is compared against DocumentId by implementers; a mismatched id targets

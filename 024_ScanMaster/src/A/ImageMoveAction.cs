@@ -8,6 +8,8 @@ using ScanMaster;
 using ScanMaster.CadForms;
 using ScanMaster.UndoRedo;
 using ScanMasterDesigner.Framework.Wpf;
+using ScanMaster.Service;
+using ScanMaster.Service.ControllersAndCommands;
 
 namespace A;
 
@@ -194,9 +196,9 @@ internal class ImageMoveAction : IAction
 			foreach (FDK image in selectedImages)
 			{
 				int imageIndex = image.A;
-				POJ changeInfo = new POJ();
+				ImageExtensionParams changeInfo = new ImageExtensionParams();
 				changeInfo.ImageIndex = imageIndex;
-				changeInfo.Action = (OOJ)ROK.A(95903);
+				changeInfo.Action = (ImageExtensionAction)ROK.A(95903);
 				changeInfo.XOffset = offsetX;
 				changeInfo.YOffset = offsetY;
 				changeInfo.ReferencePoint = lowerLeftPoint.Clone();

@@ -7,6 +7,8 @@ using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
 using ScanMaster;
 using ScanMaster.UndoRedo;
+using ScanMaster.Service;
+using ScanMaster.Service.ControllersAndCommands;
 
 namespace A;
 
@@ -173,9 +175,9 @@ internal class ImageScaleAction : IAction
 			foreach (FDK image in selectedImages)
 			{
 				int imageIndex = image.A;
-				POJ changeInfo = new POJ();
+				ImageExtensionParams changeInfo = new ImageExtensionParams();
 				changeInfo.ImageIndex = imageIndex;
-				changeInfo.Action = (OOJ)ROK.A(96035);
+				changeInfo.Action = (ImageExtensionAction)ROK.A(96035);
 				changeInfo.ScaleX = scaleX;
 				changeInfo.ScaleY = scaleY;
 				// The reference point is recomputed from the dialog's final choice, so the

@@ -6,7 +6,7 @@ namespace A
 /// </summary>
 internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 {
-	public JumpPathOverlay(ROJ mainView, NWJ mainForm)
+	public JumpPathOverlay(ScanMaster.ViewModel.ScanImageVM mainView, NWJ mainForm)
 	{
 		this.mainView = mainView;
 		this.mainForm = mainForm;
@@ -1089,7 +1089,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 		return result;
 	}
 
-	private global::A.ROJ mainView;
+	private ScanMaster.ViewModel.ScanImageVM mainView;
 
 	private global::System.Collections.Generic.List<global::System.Drawing.PointF> jumpPoints;
 

@@ -9,6 +9,7 @@ using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMaster.Scan3D.Util;
+using ScanMaster.ViewModel;
 
 /// <summary>
 /// View model for the project's general settings; edits are held in its property store and only
@@ -193,7 +194,7 @@ catch(Exception E){QPK.A(E, this);throw;}
     ThreeDCore.Unit scanUnit = default(ThreeDCore.Unit);
         try {
         for(i = ROK.A(49019); i < projectProperties.ScanImageVMCollection.Count; i += ROK.A(49023)) {
-            ROJ n = projectProperties.ScanImageVMCollection[i];
+            ScanImageVM n = projectProperties.ScanImageVMCollection[i];
             
             Unit dataunit = n.Canvas.Document.Units;
             // TwoDEditors is indexed in step with ScanImageVMCollection, so both must hold the

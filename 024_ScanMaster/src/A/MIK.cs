@@ -14,6 +14,8 @@ using ScanMaster.Data.Project;
 using ScanMaster.Data.Shapes;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
+using ScanMaster.Service;
+using ScanMaster.Service.ControllersAndCommands;
 
 namespace A
 {
@@ -1268,7 +1270,7 @@ namespace A
             }
         }
 
-        public void L(POJ request)
+        public void L(ImageExtensionParams request)
         {
             try
             {
@@ -1300,11 +1302,11 @@ namespace A
         /// </summary>
         public void N(int imageIndex)
         {
-            POJ request = default(POJ);
+            ImageExtensionParams request = default(ImageExtensionParams);
             try
             {
-                request = new POJ();
-                request.Action = (OOJ)ROK.A(133870);
+                request = new ImageExtensionParams();
+                request.Action = (ImageExtensionAction)ROK.A(133870);
                 request.ImageIndex = imageIndex;
                 projectContext.A(request);
             }
@@ -1317,11 +1319,11 @@ namespace A
 
         public void O(int imageIndex)
         {
-            POJ request = default(POJ);
+            ImageExtensionParams request = default(ImageExtensionParams);
             try
             {
-                request = new POJ();
-                request.Action = (OOJ)ROK.A(133874);
+                request = new ImageExtensionParams();
+                request.Action = (ImageExtensionAction)ROK.A(133874);
                 request.ImageIndex = imageIndex;
                 projectContext.A(request);
             }

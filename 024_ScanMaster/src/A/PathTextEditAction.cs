@@ -13,6 +13,7 @@ using Ixtador.Framework.UndoRedo;
 using Ixtador.Forms.Cad;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Forms.Cad.Edit;
+using ScanMaster.ViewModel;
 
 namespace A
 {
@@ -500,18 +501,18 @@ namespace A
 		}
 		/// <summary>
 		/// Builds the undo command that swaps oldPathText for newPathText. It throws when the shape
-		/// is not in the document or when the active editor is not an ROJ. Serial-number variable
+		/// is not in the document or when the active editor is not an ScanImageVM. Serial-number variable
 		/// states are refreshed first.
 		/// </summary>
 		private ICommand CreateTextChangeCmds(IxtadorPathText oldPathText, IxtadorPathText newPathText)
 		{
-			ROJ editor = default(ROJ);
+			ScanImageVM editor = default(ScanImageVM);
 
 			if (base.IActionReceiver.FindShapeIndex(newPathText) == null)
 			{
 				throw new ArgumentException("$StringTable|InvalidType", "$StringTable|TargetShapeDoesNotNeedUpdateYet1text");
 			}
-			editor = (this.host.S.ActiveEditor as ROJ);
+			editor = (this.host.S.ActiveEditor as ScanImageVM);
 			if (editor != null)
 			{
 				editor.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();

@@ -7,6 +7,8 @@ namespace A
     using ScanMaster.UndoRedo;
     using System;
     using System.Collections.Generic;
+    using ScanMaster.Service;
+    using ScanMaster.Service.ControllersAndCommands;
 
     /// <summary>
     /// スケーリングアクション
@@ -1041,13 +1043,13 @@ namespace A
                 int imageIndex = shapeObject.A;
 
                 //移動前後のシェイプを渡す
-                POJ ShapeChangedArgs = new POJ();
+                ImageExtensionParams ShapeChangedArgs = new ImageExtensionParams();
 
                 // The image index is the shape's A value; it links the change notice and the undo
                 // command to the same image.
                 ShapeChangedArgs.ImageIndex = imageIndex;
 
-                ShapeChangedArgs.Action = OOJ.ChangeByScale;
+                ShapeChangedArgs.Action = ImageExtensionAction.ChangeByScale;
 
                 ShapeChangedArgs.ScaleX = scaleX;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using ScanMaster.Data.Shapes;
 using ScanMasterDesigner.Framework.Extensions;
+using ScanMaster.ViewModel;
 
 namespace A
 {
@@ -820,7 +821,7 @@ namespace A
 		/// <summary>
 		/// Nothing in the selection is looked at unless the 2D ribbon manager flag is set.
 		/// </summary>
-		public static bool A(ROJ owner, ICanvas canvas)
+		public static bool A(ScanImageVM owner, ICanvas canvas)
 		{
 			bool result = ROK.A(22023) != 0;
 			if (owner.ScanProjectVM.TwoDScanProjectService.Ribbon2DManager.A)

@@ -380,7 +380,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
         case YNJ.A: {
             // The image case puts the end test first and falls back to CompositeImageVM instead of
             // scanning other lists. This is unlike the other cases.
-            index = projectVM.ScanImageVMCollection.IndexOf(editor as ROJ);
+            index = projectVM.ScanImageVMCollection.IndexOf(editor as ScanImageVM);
 
             // if at end of collection, go to end of collection - 1, else next
             count = projectVM.ScanImageVMCollection.Count;
@@ -510,7 +510,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   private void moveActiveEditorUp() {
     XNJ xvm = null;
     ScanMaster.Data.Project.ScanProject scanProject = null;
-    ROJ ivm = null;
+    ScanImageVM ivm = null;
     var imageIndex = 0;
     SPJ svm = null;
     var scriptIndex = 0;
@@ -524,8 +524,8 @@ internal partial class SOJ : PropertyStoreViewModelBase {
       scanProject = projectVM.ScanProject;
 
       // image
-      if (xvm is ROJ) {
-        ivm = xvm as ROJ;
+      if (xvm is ScanImageVM) {
+        ivm = xvm as ScanImageVM;
         // The index comes from the project data list, not from the view-model collection. Moving
         // the data item relies on the view-model collection following that change. Marking
         // processes and 3D models have no branch here, so for them only
@@ -576,7 +576,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   private void moveActiveEditorDown() {
     XNJ xvm = null;
     ScanMaster.Data.Project.ScanProject scanProject = null;
-    ROJ ivm = null;
+    ScanImageVM ivm = null;
     var imageIndex = 0;
     SPJ svm = null;
     var scriptIndex = 0;
@@ -590,8 +590,8 @@ internal partial class SOJ : PropertyStoreViewModelBase {
       scanProject = projectVM.ScanProject;
 
       // image
-      if (xvm is ROJ) {
-        ivm = xvm as ROJ;
+      if (xvm is ScanImageVM) {
+        ivm = xvm as ScanImageVM;
         imageIndex = projectVM.ScanProject.ScanImageList.IndexOf(ivm.ScanImage);
         // The bounds check for this target is done in canMoveActiveEditorDown, through exb().
         projectVM.ScanProject.ScanImageList.Move(imageIndex, imageIndex + ROK.A(25487));
@@ -743,8 +743,8 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   private void selectEditor(XNJ editor, bool toggle, bool multiSelect) {
     var selecting = false;
     VNJ projectEditorVM = null;
-    ROJ imageItem = null;
-    ROJ imageVM = null;
+    ScanImageVM imageItem = null;
+    ScanImageVM imageVM = null;
     try {
       if (multiSelect) projectVM.MultiEditorSelectionModeEnabled = ROK.A(25703) != 0;
       // In toggle mode, selecting is derived from the editor's current IsSelected compared with a
@@ -778,7 +778,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
 
       // when selecting a scan image
       else if (editor.EditorType == YNJ.A) {
-        imageVM = (ROJ)editor;
+        imageVM = (ScanImageVM)editor;
 
         setEditorSelected(editor, selecting);
 
@@ -1088,7 +1088,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
           // The first boundary test applies only to images, scripts, hardware and automation
           // objects. 3D models and marking processes fall to the default below, so they can never
           // be moved.
-          case YNJ.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ROJ) > ROK.A(25983);
+          case YNJ.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ScanImageVM) > ROK.A(25983);
           case YNJ.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as SPJ) > ROK.A(25987);
           case YNJ.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as FXJ) > ROK.A(25991);
           case YNJ.E:
@@ -1114,7 +1114,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
         switch (p) {
           // Each case compares the position with the collection count minus a configured value. An
           // editor that is not found returns IndexOf -1.
-          case YNJ.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ROJ) < projectVM.ScanImageVMCollection.Count - ROK.A(26003);
+          case YNJ.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ScanImageVM) < projectVM.ScanImageVMCollection.Count - ROK.A(26003);
           case YNJ.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as SPJ) < projectVM.ScriptEditorVMCollection.Count - ROK.A(26007);
           case YNJ.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as FXJ) < projectVM.HardwareProfileIdentityVMCollection.Count - ROK.A(26011);
           case YNJ.E:

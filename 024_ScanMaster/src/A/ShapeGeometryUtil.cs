@@ -18,6 +18,7 @@ using ScanMaster.Data.Shapes;
 using ScanMaster.Data.Util;
 using ScanMaster.PropertyViewer;
 using ScanMasterDesigner.License;
+using ScanMaster.ViewModel;
 using PixelScanningDirection = WelveVex.ScanDevice.Base.PixelScanningDirection;
 using RasterScanningDirection = WelveVex.ScanDevice.Base.RasterScanningDirection;
 
@@ -1710,7 +1711,7 @@ namespace A
 			}
 		}
 
-		public static IList<IxtadorShape> CloneShapesWithLaserProperties(IList<IxtadorShape> shapes, ROJ context)
+		public static IList<IxtadorShape> CloneShapesWithLaserProperties(IList<IxtadorShape> shapes, ScanImageVM context)
 		{
 			IList<IxtadorShape> result = default(IList<IxtadorShape>);
 			LaserProperties laserProperties = default(LaserProperties);

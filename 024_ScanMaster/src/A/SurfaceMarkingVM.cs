@@ -8,6 +8,7 @@ using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
 using ThreeDCore;
 using RALVELIO;
+using ScanMaster.ViewModel;
 
 namespace A
 {
@@ -47,7 +48,7 @@ namespace A
 			}
 		}
 
-		public ObservableCollection<ROJ> ScanImageVMCollection
+		public ObservableCollection<ScanImageVM> ScanImageVMCollection
 		{
 			get
 			{
@@ -55,7 +56,7 @@ namespace A
 			}
 		}
 
-		public ROJ SelectedScanImageVM
+		public ScanImageVM SelectedScanImageVM
 		{
 			get
 			{
@@ -202,7 +203,7 @@ namespace A
 			OnCancelled();
 		}
 
-		private ROJ selectedScanImageVM;
+		private ScanImageVM selectedScanImageVM;
 
 		private SurfaceMarkingMethod method;
 

@@ -12,6 +12,7 @@ using ScanMaster.Customize;
 using Ixtador.Framework;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Design;
+using ScanMaster.ViewModel;
 namespace A {
   /// <summary>
   /// Maps canvas commands to editing actions. Returning null appears to leave creation to the base
@@ -19,13 +20,13 @@ namespace A {
   /// selection.
   /// </summary>
   internal class TJJ : CanvasOperationActionFactory {
-    private ROJ document;
+    private ScanImageVM document;
     private HKJ controller;
     /// <summary>
     /// Created empty here and not used anywhere else in this class.
     /// </summary>
     private Dictionary<IxtadorPolyline, IxtadorPolyline> polylineMap;
-    public TJJ(ROJ document, HKJ controller) {
+    public TJJ(ScanImageVM document, HKJ controller) {
       this.document = document;
       this.controller = controller;
       this.polylineMap = new Dictionary<IxtadorPolyline, IxtadorPolyline>();

@@ -12,6 +12,7 @@ using ScanMaster.Data.Laser;
 using ScanMaster.Data.Shapes;
 
 using ScanMasterDesigner.Framework;
+using ScanMaster.ViewModel;
 
 namespace A
 	{
@@ -297,13 +298,13 @@ namespace A
 			)
 			{
 			LaserProperties     property;
-			ROJ                 scanProject;
+			ScanImageVM                 scanProject;
 			System.Drawing.Color   color;
 			LaserVariable       laserVariable2;
 			string              name;
 			System.Drawing.Color   color2;
 			LaserVariable       laserVariable4;
-			ROJ                 scanProject5;
+			ScanImageVM                 scanProject5;
 			LaserVariable       laserVariable6;
 
 			// Shapes that use their parent's settings are skipped entirely.
@@ -334,7 +335,7 @@ namespace A
 					laserVariable4          = new LaserVariable(property , color2);
 					laserVariable4.LaserProperties.VariableName = name;
 					owner.ScanProject.LaserVariables.Add(name, laserVariable4);
-					scanProject5            = owner.S.ActiveEditor as ROJ;
+					scanProject5            = owner.S.ActiveEditor as ScanImageVM;
 					if (scanProject5 != null)
 						{
 						property.SetLaserVariable(laserVariable4 , scanProject5);
@@ -346,7 +347,7 @@ namespace A
 					laserVariable6          = owner.ScanProject.LaserVariables[property.VariableName];
 					shape.Color             = IxtadorColor.FromRgb(laserVariable6.Color.R, laserVariable6.Color.G, laserVariable6.Color.B);
 					}
-				scanProject             = owner.S.ActiveEditor as ROJ;
+				scanProject             = owner.S.ActiveEditor as ScanImageVM;
 				if (scanProject != null)
 					{
 					property.UpdateLaserVariableReference(scanProject);

@@ -7,6 +7,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
+using ScanMaster.Service;
+using ScanMaster.Service.ControllersAndCommands;
 namespace A {
     internal class WIK : IAction {
         private enum EditState {
@@ -520,9 +522,9 @@ namespace A {
             for (int i = 0; i < this.shapes.Count; i++) {
                 QIK shape = (QIK)this.shapes[i];
                 int imageIndex = shape.A;
-                POJ change = new POJ();
+                ImageExtensionParams change = new ImageExtensionParams();
                 change.ImageIndex = imageIndex;
-                change.Action = OOJ.B;
+                change.Action = ImageExtensionAction.B;
                 change.ScaleX = factorX;
                 change.ScaleY = factorY;
                 // The point is cloned so that a later drag, which replaces referencePoint, cannot

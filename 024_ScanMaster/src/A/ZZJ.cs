@@ -12,6 +12,7 @@ using ScanMasterDesigner.Framework.Wpf;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using ScanMaster.ViewModel;
 
 namespace A
 {
@@ -2732,7 +2733,7 @@ namespace A
 			IxtadorBarcode original = default(IxtadorBarcode);
 			BarcodeSettings settings = default(BarcodeSettings);
 			BarcodeProperties properties = default(BarcodeProperties);
-			ROJ editor = default(ROJ);
+			ScanImageVM editor = default(ScanImageVM);
 			ICommand cmd = default(ICommand);
 			try
 			{
@@ -2822,8 +2823,8 @@ namespace A
 										IActionReceiver.ShapePropertyChanged(barcode);
 										PerformActionCompleted();
 										// The undo command is added only when the active editor is
-										// a ROJ. The token is returned in either case.
-										editor = host.S.ActiveEditor as ROJ;
+										// a ScanImageVM. The token is returned in either case.
+										editor = host.S.ActiveEditor as ScanImageVM;
 										if (editor != null)
 										{
 											editor.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();

@@ -12,6 +12,8 @@ using Ixtador.Framework.UndoRedo;
 
 
 using ScanMaster.UndoRedo;
+using ScanMaster.Service;
+using ScanMaster.Service.ControllersAndCommands;
 
 namespace ScanMaster.CompositeImage {
 /// <summary>
@@ -123,7 +125,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 
 	private void ApplyArrangement(A.FDK shape, ShapeArrangeDetails details, Ixtador.Framework.UndoRedo.ActionToken token) {
 		int num = 0;
-		A.POJ imageChange = null;
+		A.ImageExtensionParams imageChange = null;
 		CompositeImageShapeChangedCmd cmd = null;
 		bool changed = false;
 		float Dx = 0f;
@@ -138,7 +140,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 			
 			// Image ID 를 설정한다.
 
-			imageChange = new A.POJ();
+			imageChange = new A.ImageExtensionParams();
 			imageChange.ImageIndex = num;
 			
 			// Image ID 및 Shape Detail 을 구해서 Command 를 등록한다.
@@ -153,7 +155,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 				Dx = details.Dx;
 				Dy = details.Dy;
 				
-				imageChange.Action = A.OOJ.B;
+				imageChange.Action = ImageExtensionAction.B;
 				imageChange.XOffset = Dx;
 				imageChange.YOffset = Dy;
 				
@@ -170,7 +172,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 				// A scale detail with no reference point is skipped. Without one, the scale has no
 				// origin and no command is built.
 				if ((object)ReferencePoint != null) {
-					imageChange.Action = A.OOJ.C;
+					imageChange.Action = ImageExtensionAction.C;
 					imageChange.ScaleX = ScaleX;
 					imageChange.ScaleY = ScaleY;
 					// The reference point is cloned so that the recorded change does not share its

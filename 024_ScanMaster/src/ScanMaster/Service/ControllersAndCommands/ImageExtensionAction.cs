@@ -1,0 +1,15 @@
+namespace ScanMaster.Service.ControllersAndCommands
+{
+    /// <summary>
+    /// The change an ImageExtensionParams record asks for on one image of a composite image. The
+    /// member names are those its callers use; the editing actions also cast stored action codes
+    /// to it.
+    /// </summary>
+    internal enum ImageExtensionAction
+    {
+        A,
+        B,
+        C,
+        ChangeByScale
+    }
+}
