@@ -6,6 +6,8 @@ using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+using HatchLineStyle = Ixtador.Framework.Hatch.HatchLineStyle;
 
 namespace A
 {

@@ -29,6 +29,7 @@ using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
 using RALVELIO;
 using ScanMaster.AutoBuild;
+using Unit = Ixtador.Framework.Unit;
 using Model3D = ScanMaster.Data.Image3D.Model3D;
 using Point3D = WelveVex.ScanDevice.Base.Point3D;
 using SurfaceMarkingOperation = ScanMaster.Scan3D.Misc.SurfaceMarkingOperation;

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Shapes;
+using DataMatrixSize = WelveVex.ScanDevice.Base.DataMatrixSize;
+using DataMatrixFormat = WelveVex.ScanDevice.Base.DataMatrixFormat;
 namespace A
 {
     /// <summary>

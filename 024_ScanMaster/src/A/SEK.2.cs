@@ -5,6 +5,9 @@ using Ixtador.Forms.Cad;
 using Ixtador.Framework;
 using Ixtador.Framework.Barcode;
 using ScanMasterDesigner.Framework.Wpf;
+using DataMatrixSize = WelveVex.ScanDevice.Base.DataMatrixSize;
+using MicroQRCodeSize = WelveVex.ScanDevice.Base.MicroQRCodeSize;
+using MicroQRCodeMaskPattern = WelveVex.ScanDevice.Base.MicroQRCodeMaskPattern;
 
 namespace A
 {

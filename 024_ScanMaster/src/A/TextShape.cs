@@ -4,6 +4,8 @@ using Ixtador.Framework.Shapes;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+using HatchLineStyle = Ixtador.Framework.Hatch.HatchLineStyle;
 
 #nullable disable
 

@@ -7,6 +7,8 @@ using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMasterDesigner.Framework;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+using HatchLineStyle = Ixtador.Framework.Hatch.HatchLineStyle;
 
 
 namespace WinmarkProConvert.WM_Shape {

@@ -20,6 +20,7 @@ using System.Drawing.Drawing2D;
 using ScanMaster.Data.Image2D;
 using Ixtador.Framework.Algorithms;
 using ScanMaster.Data.Shapes;
+using DrillShape = ScanMaster.Data.Shapes.DrillShape;
 
 #endregion
 

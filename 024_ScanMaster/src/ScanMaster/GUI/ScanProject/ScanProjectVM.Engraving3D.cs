@@ -37,6 +37,7 @@ using ScanMaster.Scan3D.ViewModel.Engraving;
 using ScriptEditor.ViewModel;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMaster.Scan3D.Misc;
+using Unit = Ixtador.Framework.Unit;
 
 namespace ScanMaster.GUI.ScanProject
 {

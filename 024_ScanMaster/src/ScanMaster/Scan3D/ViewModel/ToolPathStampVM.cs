@@ -21,6 +21,7 @@ using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using System.Xml.Serialization;
 using System.Globalization;
+using Unit = Ixtador.Framework.Unit;
 
 namespace ScanMaster.Scan3D.ViewModel
 {

@@ -19,6 +19,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+using BarcodeHatchPattern = Ixtador.Framework.Barcode.BarcodeHatchPattern;
 
 namespace ScanMaster.ViewModel.WinMarkProConverter
 {

@@ -17,6 +17,7 @@ using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Native;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Wpf.Controls;
+using MarkingOrder = WelveVex.ScanDevice.Base.MarkingOrder;
 using UnicodeRange = WelveVex.ScanDevice.Base.UnicodeRange;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;

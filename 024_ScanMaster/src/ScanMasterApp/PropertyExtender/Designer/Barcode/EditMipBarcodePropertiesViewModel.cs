@@ -6,6 +6,8 @@ using System.ComponentModel;
 using ScanMaster.PropertyViewer;
 using Ixtador.Forms.Cad;
 using ScanMaster.Design;
+using DataMatrixSize = WelveVex.ScanDevice.Base.DataMatrixSize;
+using DataMatrixFormat = WelveVex.ScanDevice.Base.DataMatrixFormat;
 
 namespace ScanMasterApp.PropertyExtender.Designer.Barcode
 {
