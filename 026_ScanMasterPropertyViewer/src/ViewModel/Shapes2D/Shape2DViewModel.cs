@@ -49,7 +49,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             get { return GetFromStore(() => Parent); }
             set { SetToStore(() => Parent, value); }
         }
-            /// <summary>
+
+        /// <summary>
         /// The shape this one is nested in (the original shape of a cutter-compensated or
         /// lead-in/lead-out shape); null for a shape of its own.
         /// </summary>
