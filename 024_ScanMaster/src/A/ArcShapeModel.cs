@@ -17,7 +17,7 @@ namespace A
 	/// </summary>
 	internal class ArcShapeModel : IShape
 	{
-		private LQJ arcData;
+		private ScanMaster.ViewModel.WinMarkProConverter.ArcEntity arcData;
 
 		public KQJ LaserProperties
 		{
@@ -416,7 +416,7 @@ namespace A
 			}
 		}
 
-		public ArcShapeModel(LQJ arcData)
+		public ArcShapeModel(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity arcData)
 		{
 			this.arcData = arcData;
 		}

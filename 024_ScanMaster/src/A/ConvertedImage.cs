@@ -15,7 +15,7 @@ namespace A
 		/// Set only in the constructor, without a null check. A null source makes every property
 		/// throw NullReferenceException.
 		/// </summary>
-		private XBJ source;
+		private ScanMaster.ViewModel.WinMarkProConverter.Entities.EmbeddedBitmapEntity source;
 		public string Shape
 		{
 			get
@@ -199,7 +199,7 @@ namespace A
 			}
 		}
 
-		public ConvertedImage(XBJ source)
+		public ConvertedImage(ScanMaster.ViewModel.WinMarkProConverter.Entities.EmbeddedBitmapEntity source)
 		{
 			this.source = source;
 		}

@@ -13,7 +13,7 @@ namespace A
 	/// </summary>
 	internal class ConvertedPolyline : IShape
 	{
-		private ZBJ source;
+		private ScanMaster.Model.Entity.TargetDLL.PolylineMarkEntity source;
 
 		private List<List<float>> points;
 
@@ -103,7 +103,7 @@ namespace A
 			}
 		}
 
-		public ConvertedPolyline(ZBJ source)
+		public ConvertedPolyline(ScanMaster.Model.Entity.TargetDLL.PolylineMarkEntity source)
 		{
 			this.source = source;
 			// The list reference is kept, not copied, so later changes to the source's points show

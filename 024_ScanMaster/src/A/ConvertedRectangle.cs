@@ -17,7 +17,7 @@ namespace A
 		/// The hatch and outline properties below read this source directly and are not used when
 		/// the shape is built.
 		/// </summary>
-		private ZBJ source;
+		private ScanMaster.Model.Entity.TargetDLL.PolylineMarkEntity source;
 
 		public string Shape
 		{
@@ -275,7 +275,7 @@ namespace A
 			}
 		}
 
-		public ConvertedRectangle(ZBJ source)
+		public ConvertedRectangle(ScanMaster.Model.Entity.TargetDLL.PolylineMarkEntity source)
 		{
 			this.source = source;
 		}

@@ -15,7 +15,7 @@ namespace A
 	/// </summary>
 	internal class DataMatrixShapeModel : IShape, PRJ
 	{
-		private TQJ barcodeData;
+		private Barcode barcodeData;
 
 		private bool isAutoExpand;
 
@@ -438,7 +438,7 @@ namespace A
 			}
 		}
 
-		public DataMatrixShapeModel(TQJ barcodeData)
+		public DataMatrixShapeModel(Barcode barcodeData)
 		{
 			this.barcodeData = barcodeData;
 			// This constructor changes the shared hatch pattern object held by the record, not a

@@ -76,4 +76,39 @@ namespace A
 
         void UpdateLaserPropertiesOnUI();
     }
+
+    /// <summary>
+    /// Services the surface marking process gives its models (ATJ): the 3D viewer, the view type,
+    /// the laser variables and the break length; JD runs an action against a model and tells
+    /// whether it ran (the surface marking editor BTJ implements it).
+    /// </summary>
+    internal interface YSJ
+    {
+        bool IsModel3DModified { get; }
+
+        RALVELIO.ThreeDViewer ThreeDViewerControl { get; }
+
+        RALVELIO.SurfaceMarkingViewType SurfaceMarkingViewType { get; }
+
+        double MarkingProceeBreakLength { get; }
+
+        ScanMaster.Data.Laser.ILaserVariableService LaserVariableService { get; }
+
+        bool JD(Action change, ATJ dataVM);
+    }
+
+    /// <summary>
+    /// What a surface marking shape view model reads from the model that holds it (ATJ): the
+    /// model's data, the process and project services and the scan image it is associated with.
+    /// </summary>
+    internal interface VSJ
+    {
+        ScanMaster.Data.Image3D.SurfaceMarking.SurfaceMarkingModelData SurfaceMarkingModelData { get; }
+
+        YSJ SurfaceMarkingProcessServices { get; }
+
+        HKJ ScanProjectServices { get; }
+
+        ScanMaster.ViewModel.ScanImageVM AssociatedScanImageVM { get; }
+    }
 }

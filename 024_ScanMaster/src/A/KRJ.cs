@@ -9,8 +9,8 @@ namespace A
 {
     class KRJ : IShape
     {
-        private LQJ circle;
-        public KRJ(LQJ circle)
+        private ScanMaster.ViewModel.WinMarkProConverter.ArcEntity circle;
+        public KRJ(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity circle)
         {
             this.circle = circle;
         }

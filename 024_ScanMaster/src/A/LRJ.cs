@@ -7,8 +7,8 @@ namespace A
 {
     class LRJ : IShape
     {
-        private QQJ line;
-        public LRJ(QQJ line)
+        private ScanMaster.ViewModel.WinMarkProConverter.Classes.VertexShapeEntity line;
+        public LRJ(ScanMaster.ViewModel.WinMarkProConverter.Classes.VertexShapeEntity line)
         {
             this.line = line;
         }

@@ -9,9 +9,9 @@ namespace A
 {
     class MRJ : IShape
     {
-        private LQJ ellipse;
+        private ScanMaster.ViewModel.WinMarkProConverter.ArcEntity ellipse;
         public MRJ(){}
-        public MRJ(LQJ ellipse)
+        public MRJ(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity ellipse)
         {
             this.ellipse = ellipse;
         }

@@ -9,8 +9,8 @@ namespace A
 {
     class NRJ : IShape
     {
-        private LQJ arc;
-        public NRJ(LQJ arc)
+        private ScanMaster.ViewModel.WinMarkProConverter.ArcEntity arc;
+        public NRJ(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity arc)
         {
             this.arc = arc;
         }

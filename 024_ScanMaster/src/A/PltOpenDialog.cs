@@ -9,6 +9,7 @@ using WelveVex.ScanDevice.Base;
 using Ixtador.Conversion.Files.Readers;
 using Ixtador.Framework;
 using ScanMasterDesigner.Framework;
+using Ixtador.Framework.BYD;
 
 namespace A;
 

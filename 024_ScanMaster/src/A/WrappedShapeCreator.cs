@@ -12,7 +12,7 @@ namespace A
 {
     static class WrappedShapeCreator
     {
-        public static IList<IxtadorShape> A(XRJ textData, HKJ context)
+        public static IList<IxtadorShape> A(TextShape textData, HKJ context)
         {
             // A TextRadius above this threshold bends the text along an arc. Otherwise the text is
             // fitted into the rotated box given by the four corner points.
@@ -23,7 +23,7 @@ namespace A
             return CreateRectangleText(textData, context);
         }
 
-        private static IList<IxtadorShape> CreateRectangleText(XRJ textData, HKJ context)
+        private static IList<IxtadorShape> CreateRectangleText(TextShape textData, HKJ context)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             // Point3Dlist must hold at least the four corners indexed here, or the indexer throws.
@@ -184,7 +184,7 @@ namespace A
         /// Fills the text with a hatch. It returns the text and its hatch, or one array holding
         /// both.
         /// </summary>
-        private static IList<IxtadorShape> CreateFilledText(IxtadorText text, XRJ textData)
+        private static IList<IxtadorShape> CreateFilledText(IxtadorText text, TextShape textData)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             IxtadorHatch ixtadorHatch = (IxtadorHatch)ShapeFactory.CreateShape((IxtadorShapeType) ROK.A(31791));
@@ -237,7 +237,7 @@ namespace A
         /// Inverted fill: the hatch covers a frame around the text, bounded by both the frame and
         /// the text outline. This leaves the letters unmarked.
         /// </summary>
-        private static IList<IxtadorShape> CreateInvertedFilledText(IxtadorText text, XRJ textData)
+        private static IList<IxtadorShape> CreateInvertedFilledText(IxtadorText text, TextShape textData)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             float invertedTextBorder = textData.InvertedTextBorder;
@@ -302,7 +302,7 @@ namespace A
         /// <summary>
         /// The arc form is chosen by FontType. One FontType value goes to the scaled variant.
         /// </summary>
-        private static IList<IxtadorShape> CreateArcText(XRJ textData, HKJ context)
+        private static IList<IxtadorShape> CreateArcText(TextShape textData, HKJ context)
         {
             string text = textData.Text;
             if (textData.FontType == ROK.A(31903))
@@ -316,7 +316,7 @@ namespace A
         /// Lays the text along an elliptical arc. The arc is built near the box, then the whole
         /// text is moved and rotated onto the box like the rectangle form.
         /// </summary>
-        private static IList<IxtadorShape> CreateCurvedText(string text, XRJ textData, HKJ context)
+        private static IList<IxtadorShape> CreateCurvedText(string text, TextShape textData, HKJ context)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             IxtadorPathText ixtadorPathText = (IxtadorPathText) ShapeFactory.CreateShape((IxtadorShapeType) ROK.A(31907));
@@ -446,7 +446,7 @@ namespace A
         /// Arc text where glyph proportions follow TextWidth/TextHeight. Only the unfilled case
         /// produces shapes; any other TextFilled value returns an empty list.
         /// </summary>
-        private static IList<IxtadorShape> CreateScaledCurvedText(string text, XRJ textData, HKJ context)
+        private static IList<IxtadorShape> CreateScaledCurvedText(string text, TextShape textData, HKJ context)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             IxtadorPathText ixtadorPathText = (IxtadorPathText) ShapeFactory.CreateShape((IxtadorShapeType) ROK.A(32195));
@@ -552,7 +552,7 @@ namespace A
         /// Hatch fill for arc text. It mirrors the rectangle version, including the spacing written
         /// into textData's pattern.
         /// </summary>
-        private static IList<IxtadorShape> CreateFilledPathText(IxtadorPathText pathText, XRJ textData, HKJ context)
+        private static IList<IxtadorShape> CreateFilledPathText(IxtadorPathText pathText, TextShape textData, HKJ context)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             IxtadorHatch ixtadorHatch = (IxtadorHatch)ShapeFactory.CreateShape((IxtadorShapeType) ROK.A(32459));
@@ -601,7 +601,7 @@ namespace A
         /// Inverted fill for arc text. The frame is the text's bounds grown by the border on every
         /// side.
         /// </summary>
-        private static IList<IxtadorShape> CreateInvertedFilledPathText(IxtadorPathText pathText, XRJ textData, HKJ context)
+        private static IList<IxtadorShape> CreateInvertedFilledPathText(IxtadorPathText pathText, TextShape textData, HKJ context)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             float invertedTextBorder = textData.InvertedTextBorder;
@@ -661,13 +661,13 @@ namespace A
         /// The start offset is TextRadius times a fixed factor, so an angle in radians becomes an
         /// arc length. pathText is not read.
         /// </summary>
-        private static float GetStartOffset(XRJ textData, IxtadorPathText pathText)
+        private static float GetStartOffset(TextShape textData, IxtadorPathText pathText)
         {
             float num = System.Convert.ToSingle(ROK.esx(32575));
             return textData.TextRadius * num;
         }
 
-        private static float GetCenteredStartOffset(XRJ textData, IxtadorPathText pathText)
+        private static float GetCenteredStartOffset(TextShape textData, IxtadorPathText pathText)
         {
             // Angle taken up by the text, as length divided by radius. Length 40 on radius 50
             // gives 0.8 rad.
@@ -677,7 +677,7 @@ namespace A
             return textData.TextRadius * num2;
         }
 
-        private static float GetCenteredStartOffset(XRJ textData, IxtadorPathText pathText, int lineIndex)
+        private static float GetCenteredStartOffset(TextShape textData, IxtadorPathText pathText, int lineIndex)
         {
             float lengthOfPathText = TextUtil.GetLengthOfPathText(pathText);
             // Each further line sits one LineSpace further in. Line 2 at radius 50 with spacing 5
@@ -716,7 +716,7 @@ namespace A
         /// <summary>
         /// Same as the overload above, with the counts, offsets and angle read from textData.
         /// </summary>
-        internal static IxtadorRectangularArray CreateRectangularArray(IxtadorShape shape, XRJ textData, IxtadorShapeFlags shapeFlag, IxtadorHatch hatch)
+        internal static IxtadorRectangularArray CreateRectangularArray(IxtadorShape shape, TextShape textData, IxtadorShapeFlags shapeFlag, IxtadorHatch hatch)
         {
             IxtadorRectangularArray result = null;
             int rowCount = textData.RowCount;
@@ -788,7 +788,7 @@ namespace A
             }
         }
 
-        private static RectangularArrayScanningDirection GetScanDirection(XRJ textData)
+        private static RectangularArrayScanningDirection GetScanDirection(TextShape textData)
         {
             // Any RasterScanDir other than the two handled values keeps this default.
             RectangularArrayScanningDirection result = (RectangularArrayScanningDirection) ROK.A(32647);
@@ -807,7 +807,7 @@ namespace A
         /// For one FontType, some font names are replaced by other face names. Any other name or
         /// type passes through with its original casing.
         /// </summary>
-        static string GetFontFaceName(XRJ textData)
+        static string GetFontFaceName(TextShape textData)
         {
             if (textData.FontType == ROK.A(32663))
             {

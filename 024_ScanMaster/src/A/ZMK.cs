@@ -224,10 +224,10 @@ namespace A
             IEnumerator<ClassNamespace> enumerator = default;
             ClassNamespace classNamespace = null;
             QMK namespaceVM = null;
-            ObservableCollection<LMK> classVMs = null;
+            ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> classVMs = null;
             IEnumerator<DllClass> enumerator1 = default;
             DllClass dllClass = null;
-            LMK classVM = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classVM = null;
             this.ClassNamespaceVMListWithSelectedMembers = new ObservableCollection<QMK>();
             enumerator = this.NamespaceList.GetEnumerator();
             try
@@ -243,14 +243,14 @@ namespace A
                     }
                     namespaceVM = new QMK();
                     namespaceVM.Name = classNamespace.Name;
-                    classVMs = new ObservableCollection<LMK>();
+                    classVMs = new ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel>();
                     enumerator1 = classNamespace.ClassList.GetEnumerator();
                     try
                     {
                         while (enumerator1.MoveNext())
                         {
                             dllClass = enumerator1.Current;
-                            classVM = new LMK();
+                            classVM = new ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel();
                             classVM.ClassName = dllClass.ClassName;
                             classVM.SelectedConstructors = YE(dllClass);
                             classVM.SelectedMethods = GetSelectedMethods(dllClass);
@@ -398,7 +398,7 @@ namespace A
         /// the instance members, for one selected class. The class is added to the library object's
         /// ClassSet, and the object to the data block.
         /// </summary>
-        private void AddClassIntellisense(LMK classVM, IntellisenseDataBlock dataBlock, ScanScriptObject dllObject)
+        private void AddClassIntellisense(ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classVM, IntellisenseDataBlock dataBlock, ScanScriptObject dllObject)
         {
             ScanScriptClass scriptClass = null;
             string objectName = null;
@@ -887,8 +887,8 @@ namespace A
             ScanScriptFunctionOverload loadOverload = null;
             ScanScriptProperty filePathProperty = null;
             IEnumerator<QMK> enumerator = default;
-            IEnumerator<LMK> enumerator1 = default;
-            LMK classVM = null;
+            IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = default;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classVM = null;
             dataBlock = new IntellisenseDataBlock();
             variable = new ScanScriptVariable(this.DllManipulationObject.VariableName, Scope.local, 9, 6, false, this.DllManipulationObject.VariableName, "Automation Object - DLL");
             dataBlock.VariableSet.Add(variable);

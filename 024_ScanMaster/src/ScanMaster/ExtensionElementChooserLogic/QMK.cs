@@ -55,7 +55,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
             }
         }
 
-        public System.Collections.ObjectModel.ObservableCollection<LMK> SelectedClassList
+        public System.Collections.ObjectModel.ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> SelectedClassList
         {
             get
             {
@@ -63,10 +63,10 @@ namespace ScanMaster.ExtensionElementChooserLogic
                 {
                     // Expression tree used as the store key for the selected class list, in the
                     // same way as Name.
-                    var expression = ((Expression<Func<System.Collections.ObjectModel.ObservableCollection<LMK>>>)(()
+                    var expression = ((Expression<Func<System.Collections.ObjectModel.ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel>>>)(()
                                                                                                                  => this
                                                                                                                     .SelectedClassList));
-                    return base.GetFromStore<System.Collections.ObjectModel.ObservableCollection<LMK>>(expression);
+                    return base.GetFromStore<System.Collections.ObjectModel.ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel>>(expression);
                 }
                 catch (Exception e)
                 {
@@ -79,11 +79,11 @@ namespace ScanMaster.ExtensionElementChooserLogic
             {
                 try
                 {
-                    var expression = ((Expression<Func<System.Collections.ObjectModel.ObservableCollection<LMK>>>)(()
+                    var expression = ((Expression<Func<System.Collections.ObjectModel.ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel>>>)(()
                                                                                                                  => this
                                                                                                                     .SelectedClassList));
                     base.SetToStore<System.Collections.ObjectModel
-                        .ObservableCollection<LMK>>(expression, value);
+                        .ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel>>(expression, value);
                 }
                 catch (Exception e)
                 {
@@ -98,16 +98,16 @@ namespace ScanMaster.ExtensionElementChooserLogic
         /// binding raises no collection-change events; only replacing the whole list through the
         /// setter does.
         /// </summary>
-        public System.Collections.ObjectModel.Collection<LMK> ClassList
+        public System.Collections.ObjectModel.Collection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> ClassList
         {
             get
             {
                 try
                 {
-                    var expression = ((Expression<Func<System.Collections.ObjectModel.Collection<LMK>>>)(()
+                    var expression = ((Expression<Func<System.Collections.ObjectModel.Collection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel>>>)(()
                                                                                                           => this
                                                                                                              .ClassList));
-                    return base.GetFromStore<System.Collections.ObjectModel.Collection<LMK>>(expression);
+                    return base.GetFromStore<System.Collections.ObjectModel.Collection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel>>(expression);
                 }
                 catch (Exception e)
                 {
@@ -120,11 +120,11 @@ namespace ScanMaster.ExtensionElementChooserLogic
             {
                 try
                 {
-                    var expression = ((Expression<Func<System.Collections.ObjectModel.Collection<LMK>>>)(()
+                    var expression = ((Expression<Func<System.Collections.ObjectModel.Collection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel>>>)(()
                                                                                                           => this
                                                                                                              .ClassList));
                     base.SetToStore<System.Collections.ObjectModel
-                        .Collection<LMK>>(expression, value);
+                        .Collection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel>>(expression, value);
                 }
                 catch (Exception e)
                 {

@@ -162,8 +162,8 @@ namespace ScanMaster.ExtensionElementChooserLogic
         {
             System.Collections.Generic.IEnumerator<QMK> enumerator0 = null;
             QMK namespaceItem = null;
-            System.Collections.Generic.IEnumerator<LMK> enumerator1 = null;
-            LMK classItem = null;
+            System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;
             try
             {
                 if (this.reference != null)
@@ -238,7 +238,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
         /// whether an equal saved member exists. If no saved namespace or class matches, the
         /// members keep their current flags.
         /// </summary>
-        private void SetSelectedMembers(LMK classItem, QMK namespaceItem)
+        private void SetSelectedMembers(ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem, QMK namespaceItem)
         {
             ScanMaster.Data.Automation.DllAutomation.ClassNamespace matchingNamespace = null;
             ScanMaster.Data.Automation.DllAutomation.DllClass matchingClass = null;
@@ -345,8 +345,8 @@ namespace ScanMaster.ExtensionElementChooserLogic
         public void SelectAll()
         {
             System.Collections.Generic.IEnumerator<QMK> enumerator0 = null;
-            System.Collections.Generic.IEnumerator<LMK> enumerator1 = null;
-            LMK classItem = null;
+            System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;
             System.Collections.Generic.IEnumerator<NMK> enumerator2 = null;
             HMK method = null;
             JMK property = null;
@@ -466,8 +466,8 @@ namespace ScanMaster.ExtensionElementChooserLogic
         public void UnselectAll()
         {
             System.Collections.Generic.IEnumerator<QMK> enumerator0 = null;
-            System.Collections.Generic.IEnumerator<LMK> enumerator1 = null;
-            LMK classItem = null;
+            System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;
             System.Collections.Generic.IEnumerator<NMK> enumerator2 = null;
             try
             {
@@ -565,8 +565,8 @@ namespace ScanMaster.ExtensionElementChooserLogic
             var enumerator0 = default(System.Collections.Generic.IEnumerator<QMK>);
             var namespaceElement = default(QMK);
             ScanMaster.Data.Automation.DllAutomation.ClassNamespace classNamespace = null;
-            System.Collections.Generic.IEnumerator<LMK> enumerator1 = null;
-            LMK classItem = null;
+            System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;
             ScanMaster.Data.Automation.DllAutomation.DllClass dllClass = null;
             System.Collections.Generic.IEnumerator<NMK> enumerator2 = null;
             HMK method = null;

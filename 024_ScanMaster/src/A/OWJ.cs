@@ -1,0 +1,40 @@
+namespace A
+{
+    /// <summary>
+    /// The commands an editor is asked whether it supports (IC) and to run (JC), and that the
+    /// shortcut table registers. The members are those the editors name; the shortcut table casts
+    /// stored command codes to it.
+    /// </summary>
+    internal enum OWJ
+    {
+        Undo,
+        Redo,
+        Cut,
+        Copy,
+        Paste,
+        Delete,
+        Find,
+        GoTo,
+        GoToLine,
+        ShowField,
+        ZoomIn,
+        ZoomOut,
+        ZoomWindow,
+        ZoomFit,
+        FitToScreen,
+        PanView,
+        RotateView,
+        RedrawCmd,
+        ReImageCmd,
+        Import3DModel,
+        Add3DShape,
+        Shape3DSelectAll,
+        Shape3DDelete,
+        Shape3DExport,
+        Shape3DLighting,
+        Shape3DPanViewport,
+        Shape3DRotateViewport,
+        Shape3DCanvasOperation,
+        SurfaceMarkingToolbar
+    }
+}

@@ -1,0 +1,25 @@
+namespace A
+{
+    /// <summary>
+    /// The kind of an editor of the project (its EditorType). The members are those the editors
+    /// and the project tree name.
+    /// </summary>
+    internal enum YNJ
+    {
+        A,
+        C,
+        D,
+        E,
+        F,
+        G,
+        H,
+        I,
+        J,
+        K,
+        M,
+        QUJ,
+        Dll,
+        Model3D,
+        SurfaceMarkingEditor
+    }
+}
