@@ -6,6 +6,8 @@ using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+using HatchLineStyle = Ixtador.Framework.Hatch.HatchLineStyle;
 
 namespace A
 {
@@ -15,7 +17,7 @@ namespace A
 	/// </summary>
 	internal class ArcShapeModel : IShape
 	{
-		private LQJ arcData;
+		private ScanMaster.ViewModel.WinMarkProConverter.ArcEntity arcData;
 
 		public KQJ LaserProperties
 		{
@@ -414,7 +416,7 @@ namespace A
 			}
 		}
 
-		public ArcShapeModel(LQJ arcData)
+		public ArcShapeModel(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity arcData)
 		{
 			this.arcData = arcData;
 		}

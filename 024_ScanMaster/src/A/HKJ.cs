@@ -5,6 +5,7 @@ namespace A
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.UndoRedo;
     using ScanMaster.Data.Project;
+    using ScanMaster.AutoBuild;
 
 
     /// <summary>
@@ -46,5 +47,68 @@ namespace A
         bool RunWithModel(Action action, ATJ model);
 
         ScanMaster.Data.Laser.ILaserVariableService LaserVariableService { get; }
+    }
+
+    /// <summary>
+    /// The services a scan project gives its editors and actions: the session (ISessionContext)
+    /// and the project's view model, with the requests the editors send to it.
+    /// </summary>
+    internal interface HKJ : ISessionContext
+    {
+        /// <summary>
+        /// The project's view model (editors, images, models, marking processes).
+        /// </summary>
+        QPJ S { get; }
+
+        /// <summary>
+        /// Hands an image change of the composite image to the project.
+        /// </summary>
+        void A(ScanMaster.Service.ImageExtensionParams request);
+
+        /// <summary>
+        /// Opens a document in the project under the given name for the given devices.
+        /// </summary>
+        void Z(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys);
+
+        void AB();
+
+        void Y();
+
+        void UpdateLaserPropertiesOnUI();
+    }
+
+    /// <summary>
+    /// Services the surface marking process gives its models (ATJ): the 3D viewer, the view type,
+    /// the laser variables and the break length; JD runs an action against a model and tells
+    /// whether it ran (the surface marking editor BTJ implements it).
+    /// </summary>
+    internal interface YSJ
+    {
+        bool IsModel3DModified { get; }
+
+        RALVELIO.ThreeDViewer ThreeDViewerControl { get; }
+
+        RALVELIO.SurfaceMarkingViewType SurfaceMarkingViewType { get; }
+
+        double MarkingProceeBreakLength { get; }
+
+        ScanMaster.Data.Laser.ILaserVariableService LaserVariableService { get; }
+
+        bool JD(Action change, ATJ dataVM);
+    }
+
+    /// <summary>
+    /// What a surface marking shape view model reads from the model that holds it (ATJ): the
+    /// model's data, the process and project services and the scan image it is associated with.
+    /// </summary>
+    internal interface VSJ
+    {
+        ScanMaster.Data.Image3D.SurfaceMarking.SurfaceMarkingModelData SurfaceMarkingModelData { get; }
+
+        YSJ SurfaceMarkingProcessServices { get; }
+
+        HKJ ScanProjectServices { get; }
+
+        ScanMaster.ViewModel.ScanImageVM AssociatedScanImageVM { get; }
     }
 }

@@ -35,6 +35,7 @@ using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
 using ScanMasterDesigner.License;
 using ScanMasterDesigner.View;
+using A;
 
 internal partial class MainframeApplication : PropertyStoreViewModelBase, IApplicationService
 {
@@ -380,7 +381,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
             // application.
             ConstructorInfo constructor = projectTypeManagerType.GetConstructors(BindingFlags.Instance | BindingFlags.Public).Where<ConstructorInfo>(c => c.GetParameters().Length == 0).FirstOrDefault<ConstructorInfo>();
             if (constructor == null)
-              throw new InvalidOperationException(StringExtensions.FormatCulture(OJK.A(2220), projectTypeManagerType.Name));
+              throw new InvalidOperationException(ScanMasterDesigner.Framework.Extensions.StringExtensions.FormatCulture(OJK.A(2220), projectTypeManagerType.Name));
             // The cast through "as" yields null for a type not implementing IProjectTypeManager,
             // and such a type is skipped.
             projectTypeManager = constructor.Invoke(new object[0]) as IProjectTypeManager;
@@ -928,7 +929,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   {
     // The first profile matching both name and hardware type is returned, or null when none
     // matches.
-    return this.availableHardware.Where<HardwareProfile>(profile => StringExtensions.IsEqual(profile.Name, hardwareProfileIdentity.Name, true) && profile.HardwareType == hardwareProfileIdentity.HardwareType).FirstOrDefault<HardwareProfile>();
+    return this.availableHardware.Where<HardwareProfile>(profile => ScanMasterDesigner.Framework.Extensions.StringExtensions.IsEqual(profile.Name, hardwareProfileIdentity.Name, true) && profile.HardwareType == hardwareProfileIdentity.HardwareType).FirstOrDefault<HardwareProfile>();
   }
 
   public LaserSettings GetLaserSettingOfLaserType(string laserTypeName)
