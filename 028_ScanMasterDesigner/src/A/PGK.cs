@@ -14,7 +14,7 @@ namespace A
 {
 	internal class PGK : PropertyStoreViewModelBase
 	{
-		private THK materialMarker;
+		private ScanningService materialMarker;
 
 		private ScanningDevice device;
 
@@ -134,7 +134,7 @@ namespace A
 			}
 		}
 
-		public PGK(THK materialMarker, ScanningDevice device)
+		public PGK(ScanningService materialMarker, ScanningDevice device)
 		{
 			this.materialMarker = materialMarker;
 			this.device = device;

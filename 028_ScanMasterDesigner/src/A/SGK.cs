@@ -20,7 +20,7 @@ namespace A
 	/// </summary>
 	internal class SGK : PropertyStoreViewModelBase, IDisposable
 	{
-		private THK deviceManager;
+		private ScanningService deviceManager;
 
 		private ScanningDevice selectedDevice;
 
@@ -32,7 +32,7 @@ namespace A
 
 		private bool disposed;
 
-		public SGK(THK deviceManager)
+		public SGK(ScanningService deviceManager)
 		{
 			this.refreshRateMinimumValue = 500f;
 			this.disposed = false;

@@ -15,6 +15,7 @@ using ScanMaster.Data.Laser;
 using System.Windows.Controls;
 using ScanMasterDesigner.Framework.Laser;
 using ScanMasterDesigner.Framework.Wpf;
+using ScanMasterDesigner.Framework;
 using ScanMaster.Data.Util;
 using ScanMasterDesigner.Framework.Drill;
 using ScanMasterDesigner.Framework.Extensions;

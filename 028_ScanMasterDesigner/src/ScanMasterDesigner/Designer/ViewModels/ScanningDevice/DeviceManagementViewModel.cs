@@ -8,8 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using WelveVex.ScanDevice;
-using Renbetix.Language;
-using Renbetix.Language.Resources;
 
 namespace ScanMasterDesigner.Designer.ViewModels.ScanningDevice
 {
