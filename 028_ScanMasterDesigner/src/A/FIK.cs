@@ -6,6 +6,7 @@ using System.Windows.Threading;
 using System.Drawing;
 using ScanMasterDesigner;
 using ScanMasterDesigner.Framework;
+using ScanMasterDesigner.Resources;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
 using System.Windows.Forms;

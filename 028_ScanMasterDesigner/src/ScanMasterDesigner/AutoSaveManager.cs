@@ -120,7 +120,7 @@ namespace ScanMasterDesigner
                 // The first provider that opens or cancels ends the search; a cancel counts as
                 // handled, so no error is shown.
                 ProjectFileOpenStatus openStatus = provider.TryRecoverProject(fileName, recoveryOption);
-                if (openStatus == ProjectFileOpenStatus.Opened || openStatus == ProjectFileOpenStatus.Cancelled)
+                if (openStatus == ProjectFileOpenStatus.Open || openStatus == ProjectFileOpenStatus.Cancelled)
                 {
                     isSupported = true;
                     break;
@@ -236,12 +236,12 @@ namespace ScanMasterDesigner
         #region Handle AutoSaved File OpenRequested
         void HandleAutoSavedFileOpenRequested(object sender, AutoSaveFileEventArgs e)
         {
-            RecoverFile(e.FilePath, RecoveryOption.NewFileTab);
+            RecoverFile(e.FilePath, RecoveryOption.Open);
         }
 
         void HandleAutoSavedFileSaveAsRequested(object sender, AutoSaveFileEventArgs e)
         {
-            RecoverFile(e.FilePath, RecoveryOption.SaveAsExistingFile);
+            RecoverFile(e.FilePath, RecoveryOption.SaveAs);
         } 
 
         #endregion

@@ -27,6 +27,7 @@ using ScanMaster.Data.Laser;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Extender;
 using ScanMasterDesigner.Framework;
+using ScanMasterDesigner.Resources;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Hardware;
 using ScanMasterDesigner.Framework.Laser;

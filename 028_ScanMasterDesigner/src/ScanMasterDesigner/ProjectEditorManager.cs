@@ -421,7 +421,7 @@ namespace ScanMasterDesigner
                 }
                 if (!opened)
                 {
-                    string message = ResourceData.LocalizingResources.ProjectEditor_NotSupportedFile;
+                    string message = LocalizingResources.ProjectEditor_NotSupportedFile;
                     object[] args = new object[global::A.DAL.A(4040)];
                     args[global::A.DAL.A(4044)] = fileName;
                     MessageBoxUtil.ShowError(message, args);
@@ -703,7 +703,7 @@ namespace ScanMasterDesigner
             string prefix = default(string);
             try
             {
-                prefix = ResourceData.LocalizingResources.ProjectEditorManager_ProjectName;
+                prefix = LocalizingResources.ProjectEditorManager_ProjectName;
 
                 return GetNextAvailableProjectName(prefix);
             }

@@ -45,7 +45,13 @@ public enum ProjectFileOpenStatus
 
 	Failed = 1,
 
-	NotSupported = 2
+	NotSupported = 2,
+
+	Cancelled = 3,
+
+	Open = 4,
+
+	None = 5
 }
 
 /// <summary>
