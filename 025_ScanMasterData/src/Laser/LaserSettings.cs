@@ -1,3 +1,7 @@
+using System.IO;
+using System.Xml;
+using Ixtador.Framework.Serialize;
+
 namespace ScanMaster.Data.Laser
 {
     /// <summary>
@@ -17,6 +21,30 @@ namespace ScanMaster.Data.Laser
         public LaserConfiguration Config { get; set; }
 
         /// <summary>
+        /// Writes these settings to the file as XML, in the form the laser type files are read.
+        /// </summary>
+        public void Serialize(string path)
+        {
+            using (XmlTextWriter writer = new XmlTextWriter(path, null))
+            {
+                writer.Formatting = Formatting.Indented;
+                FastXmlSerializer.Serialize<LaserSettings>(writer, this);
+            }
+        }
+
+        /// <summary>
+        /// Reads the settings of a laser type file written by Serialize.
+        /// </summary>
+        public static LaserSettings Deserialize(string path)
+        {
+            using (XmlTextReader reader = new XmlTextReader(File.OpenText(path)))
+            {
+                reader.XmlResolver = null;
+                return FastXmlSerializer.Deserialize<LaserSettings>(reader);
+            }
+        }
+
+        /// <summary>
         /// Names the laser type.
         /// </summary>
         public class LaserIdentity
@@ -32,12 +60,44 @@ namespace ScanMaster.Data.Laser
             public LaserConfiguration()
             {
                 this.MinMax = new MinMaxInfo();
+                this.Default = new DefaultValues();
+                this.Display = new DisplayOptions();
             }
+
+            /// <summary>
+            /// The values a new laser property starts with.
+            /// </summary>
+            public DefaultValues Default { get; set; }
+
+            /// <summary>
+            /// Which laser controls are shown, and how the modulation is shown.
+            /// </summary>
+            public DisplayOptions Display { get; set; }
 
             /// <summary>
             /// The smallest and largest value of each laser property.
             /// </summary>
             public MinMaxInfo MinMax { get; set; }
+        }
+
+        public class DefaultValues
+        {
+            public double DutyCycleDefault { get; set; }
+
+            public double ModulationFrequencyDefault { get; set; }
+        }
+
+        public class DisplayOptions
+        {
+            public bool ShowAsFrequencyAndDutyCycle { get; set; }
+
+            public bool DutyCycleOneVisibility { get; set; }
+
+            public bool DutyCycleTwoVisibility { get; set; }
+
+            public bool CWModeVisibility { get; set; }
+
+            public bool TraditionalModeControlsVisibility { get; set; }
         }
     }
 }

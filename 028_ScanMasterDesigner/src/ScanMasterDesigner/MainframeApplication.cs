@@ -80,7 +80,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     this.laserTypes = MainframeApplication.LoadLaserTypes();
     FIK.Instance.ApplicationService = this;
     FIK.Instance.WE();
-    this.RibbonManager = new OHK(this);
+    this.RibbonManager = new ViewModel.RibbonManager(this);
     this.DeviceExplorerView = this.scanningService.CreateDeviceExplorerView();
     this.AutoSaveManager = this.scanningService.InitializeAutoSave();
     ThemeHelper.UpdateNumericTextBoxFormat(ApplicationPreference.Instance.NumericTextBoxDecimalPlacesToShow);
@@ -679,7 +679,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
 
   private static void SaveLaserProfile(LaserProfile profile, string path)
   {
-    profile.SaveLaserProfile(path, ProfileSaveOption.DefaultValue);
+    profile.SaveLaserProfile(path, default(ScanMaster.Data.Laser.ProfileSaveOption));
   }
 
   private static DrillingRecipe LoadDrillingRecipe(string path)

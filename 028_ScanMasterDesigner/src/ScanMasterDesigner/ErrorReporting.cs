@@ -1,0 +1,48 @@
+// The error reporter under the names the designer's own files call it by. Each name keeps the
+// caller's values with the caught exception through OKK, as the reporter's short names do.
+namespace ScanMasterDesigner.Framework
+{
+    using System;
+    using A;
+
+    internal static class ExceptionUtility
+    {
+        /// <summary>
+        /// Whether a failure while starting is thrown on instead of reported; nothing sets it, so
+        /// it is reported.
+        /// </summary>
+        internal static bool RethrowExceptions;
+
+        internal static void Log(Exception e, params object[] args)
+        {
+            OKK.A(e, args);
+        }
+
+        internal static void Log(IApplicationService applicationService, Exception e)
+        {
+            OKK.A(e, applicationService);
+        }
+    }
+}
+
+namespace ScanMasterDesigner
+{
+    using System;
+    using A;
+
+    internal static class ExceptionLogging
+    {
+        internal static void TraceExceptionAndSave(Exception e, params object[] args)
+        {
+            OKK.A(e, args);
+        }
+    }
+
+    internal static class ExceptionLogExtensions
+    {
+        internal static void Log(this Exception e, params object[] args)
+        {
+            OKK.A(e, args);
+        }
+    }
+}
