@@ -16,7 +16,7 @@ namespace WelveVex.ScanDevice.Base
     None = 0,
     /// <summary>
     /// Each member is a single bit, so categories can be OR-combined. A new member needs the next
-    /// free bit, 0x8000.
+    /// free bit, 0x20000.
     /// </summary>
     ConnectionStatus = 1,
     ScanningStatus = 2,
@@ -33,5 +33,7 @@ namespace WelveVex.ScanDevice.Base
     GSBGalvoStatus = 0x1000,
     MOTF0Position = 0x2000,
     MOTF1Position = 0x4000,
+    DeviceStatus = 0x8000,
+    MotionStatus = 0x10000,
   }
 }

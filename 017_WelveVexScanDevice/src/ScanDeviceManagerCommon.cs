@@ -111,6 +111,14 @@ namespace WelveVex.ScanDevice
         /// The name the designer gives the not connected status.
         /// </summary>
         Disconnected = NotConnected,
+        /// <summary>
+        /// The connection to the scan device is being made.
+        /// </summary>
+        Connecting = 5,
+        /// <summary>
+        /// The connection to the scan device was lost.
+        /// </summary>
+        ConnectionLost = 6,
     }
 
     /// <summary>

@@ -1187,4 +1187,20 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   {
     this.ProjectEditorManager.ActiveProjectEditor.RequestClose(true);
   }
+
+  /// <summary>
+  /// Where the window goes when its stored bounds meet no screen's working area (a screen
+  /// removed since): the top left of the primary screen's working area. Null while they meet one.
+  /// </summary>
+  private static Point? RE(int left, int top, int width, int height)
+  {
+    System.Drawing.Rectangle bounds = new System.Drawing.Rectangle(left, top, width, height);
+    foreach (System.Windows.Forms.Screen screen in System.Windows.Forms.Screen.AllScreens)
+    {
+      if (screen.WorkingArea.IntersectsWith(bounds))
+        return null;
+    }
+    System.Drawing.Rectangle area = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea;
+    return new Point(area.Left, area.Top);
+  }
 }

@@ -11,10 +11,7 @@ namespace Ixtador.Framework
         /// <summary>
         /// The name shown in message box captions and written into the files the application makes.
         /// </summary>
-        public static string ApplicationName
-        {
-            get { return "ScanMaster Designer"; }
-        }
+        public static string ApplicationName { get; set; } = "ScanMaster Designer";
 
         /// <summary>
         /// The hatch patterns of the default hatch profile, set by the designer from its

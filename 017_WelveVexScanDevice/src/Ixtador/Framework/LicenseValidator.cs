@@ -12,5 +12,14 @@ namespace Ixtador.Framework
         {
             throw new LicenseException(typeof(LicenseValidator), null, "The module licence could not be verified.");
         }
+
+        /// <summary>
+        /// The external validation mode the designer asks for while debugging its extensions. It
+        /// is not available here: it is refused like every licence.
+        /// </summary>
+        public static void ActivateExternalLicenseValidationMode()
+        {
+            throw new LicenseException(typeof(LicenseValidator), null, "External licence validation is not available.");
+        }
     }
 }

@@ -1,6 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Ixtador.Framework.Native;
 
 namespace ScanMasterDesigner.Framework.Wpf
 {
@@ -34,6 +37,20 @@ namespace ScanMasterDesigner.Framework.Wpf
             {
                 textBox.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
             }
+        }
+
+        /// <summary>
+        /// The handles of the parent's child windows; with IntPtr.Zero, of all top-level windows.
+        /// </summary>
+        public static IEnumerable<IntPtr> GetChildWindows(IntPtr parent)
+        {
+            List<IntPtr> handles = new List<IntPtr>();
+            User32NativeMethods.EnumChildWindows(parent, (hWnd, lParam) =>
+            {
+                handles.Add(hWnd);
+                return true;
+            }, IntPtr.Zero);
+            return handles;
         }
     }
 }
