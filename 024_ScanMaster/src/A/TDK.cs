@@ -1,0 +1,11 @@
+namespace A
+{
+    /// <summary>
+    /// An array dialog whose OK is allowed or refused by the array view model it hosts (GEK/CEK):
+    /// the view model sets CanCommitChanges from its error state.
+    /// </summary>
+    internal interface TDK
+    {
+        bool CanCommitChanges { get; set; }
+    }
+}

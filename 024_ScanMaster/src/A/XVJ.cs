@@ -1,0 +1,16 @@
+namespace A
+{
+    /// <summary>
+    /// The length units the plot open dialog offers for a file (its unit list and the unit read
+    /// from the file); the members are those the dialog names.
+    /// </summary>
+    internal enum XVJ
+    {
+        A,
+        B,
+        C,
+        D,
+        E,
+        F
+    }
+}
