@@ -543,7 +543,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             }
         }
 
-        protected internal bool SetFloatPropertyValue(Action<IxtadorShape, float> setFloatProperty, float value, bool preserveReferencePosition)
+        protected internal bool SetFloatPropertyValue(Action<IxtadorShape, float> setFloatProperty, float value, bool preserveReferencePosition = false)
         {
             if (ShapeList.Count > 0)
             {
@@ -618,6 +618,40 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         }
 
         /// <summary>
+        /// The bool setter of the same rule as the other set helpers; a null value changes nothing
+        /// and gives false.
+        /// </summary>
+        protected internal bool SetBoolPropertyValue(Action<IxtadorShape, bool> setBoolProperty, bool? value, bool preserveReferencePosition = false)
+        {
+            if (value == null)
+            {
+                return false;
+            }
+            if (ShapeList.Count > 0)
+            {
+                foreach (var shapeVM in ShapeList)
+                {
+                    if (shapeVM.ParentShape == null)
+                    {
+                        Shape2DPropertyPageService.OnEachShapePropertyChanging(shapeVM.Shape);
+                        SetShapePropertyValue(setBoolProperty, shapeVM.Shape, value.Value, preserveReferencePosition);
+                        Shape2DPropertyPageService.OnEachShapePropertyChanged(shapeVM.Shape);
+                    }
+                    else
+                    {
+                        Shape2DPropertyPageService.OnEachShapePropertyChanging(shapeVM.ParentShape);
+                        SetShapePropertyValue(setBoolProperty, shapeVM.Shape, value.Value, preserveReferencePosition);
+                        InvalidateResultedData(shapeVM);
+                        Shape2DPropertyPageService.OnEachShapePropertyChanged(shapeVM.ParentShape);
+                    }
+                }
+                Shape2DPropertyPageService.OnAllShapePropertyChanged();
+            }
+            Shape2DPropertyPageService.UpdateCanvas();
+            return true;
+        }
+
+        /// <summary>
         /// True when any selected shape is nested in a cutter-compensated or lead-in/lead-out
         /// shape. Such a selection is not editable through IsPropertyEditableAccodingToParentShape.
         /// </summary>
@@ -630,8 +664,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     var parentShape = shapeVM.ParentShape;
                     if (parentShape != null)
                     {
-                        if ((parentShape.ShapeType == ShapeTypes.CutterComensatedShape) ||
-                            (parentShape.ShapeType == ShapeTypes.LeadInLeadOutShape))
+                        if ((parentShape.ShapeType == CutterCompensatedShape.CutterCompensatedShapeType) ||
+                            (parentShape.ShapeType == LeadInLeadOutShape.LeadInLeadOutShapeType))
                         {
                             return true;
                         }
@@ -920,7 +954,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     return string.Empty;
                 }
-                return Resources.ErrorMsg_General_VariableNameAlreadyUsed;
+                return A.VPK.ErrorMsg_General_VariableNameAlreadyUsed;
             }
             return string.Empty;
         }
@@ -1031,7 +1065,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             if (serializationVariable != null)
             {
                 var text = SerializationUtil.GetSerializedText(true, serializationVariable, isIgnoreNewLineInSerailizationText, Shape2DPropertyPageService.SerialNumberServices);
-                if (ShapePropertyUtil.FindTextIsEmptyOrWithOnlyWhiteSpaces(text) == false)
+                if (string.IsNullOrWhiteSpace(text) == false)
                 {
                     isValid = true;
                 }
@@ -1050,12 +1084,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         private static void InvalidateResultedData(Shape2DViewModel shapeVM)
         {
             var parentShape = shapeVM.ParentShape;
-            if (parentShape.ShapeType == ShapeTypes.CutterComensatedShape)
+            if (parentShape.ShapeType == CutterCompensatedShape.CutterCompensatedShapeType)
             {
                 ((CutterCompensatedShape)parentShape).InvalidateResultedData();
                 return;
             }
-            if (parentShape.ShapeType == ShapeTypes.LeadInLeadOutShape)
+            if (parentShape.ShapeType == LeadInLeadOutShape.LeadInLeadOutShapeType)
             {
                 ((LeadInLeadOutShape)parentShape).InvalidateResultedData();
             }
@@ -1113,7 +1147,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         /// </summary>
         private void SetShapePropertyValue<T>(Action<IxtadorShape, T> setProperty, IxtadorShape shape, T value, bool preserveReferencePosition)
         {
-            if (preserveReferencePosition && (Shape2DPropertyPageService.ShapeEditingMode == ShapeEditingMode.Normal))
+            if (preserveReferencePosition && (Shape2DPropertyPageService.ShapeEditingMode == ShapeEditingStyle.SpecificShapeEditing))
             {
                 var oldBasePoint = shape.BasePoint;
                 setProperty(shape, value);

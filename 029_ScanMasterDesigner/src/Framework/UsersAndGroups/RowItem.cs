@@ -178,7 +178,7 @@ public partial class RowItem : PropertyStoreViewModelBase
         bool combined = true;
         if (state.HasValue)
         {
-            ChildFeatureItem parentItem = this.ParentItem as ChildFeatureItem;
+            ChildFeatureItem parentItem = this.RowParentItem;
             if (parentItem is not null)
             {
                 // For true, combined is the AND of all rows. For false, it is the OR of all rows.
@@ -198,6 +198,7 @@ public partial class RowItem : PropertyStoreViewModelBase
                 else
                 {
                     // any row selected
+                    combined = false;
                     foreach (RowItem rowItem in parentItem.RowItems)
                     {
                         if (!rowItem.IsSelected.HasValue)
