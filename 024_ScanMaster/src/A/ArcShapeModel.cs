@@ -19,13 +19,13 @@ namespace A
 	{
 		private ScanMaster.ViewModel.WinMarkProConverter.ArcEntity arcData;
 
-		public KQJ LaserProperties
+		public LaserMarkParameters LaserProperties
 		{
 			get
 			{
 				try
 				{
-					return new KQJ(arcData.LaserPropertyHolder, arcData.ArcOutlinePower);
+					return new LaserMarkParameters(arcData.LaserPropertyHolder, arcData.ArcOutlinePower);
 				}
 				catch (Exception ex)
 				{

@@ -21,7 +21,7 @@ namespace A
 
 		private DataMatrixSize dataMatrixSize;
 
-		public KQJ LaserProperties
+		public LaserMarkParameters LaserProperties
 		{
 			get
 			{
@@ -29,7 +29,7 @@ namespace A
 				{
 					// The power passed here is a fixed value, not one taken from the barcode
 					// record.
-					return new KQJ(barcodeData.LaserPropertyHolder, (float)ROK.esw(38251));
+					return new LaserMarkParameters(barcodeData.LaserPropertyHolder, (float)ROK.esw(38251));
 				}
 				catch (Exception ex)
 				{

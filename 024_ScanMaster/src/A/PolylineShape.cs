@@ -18,15 +18,15 @@ internal class PolylineShape : ScanMaster.ViewModel.WinMarkProConverter.IShape
       this._polyline = polyline;
     }
 
-    public KQJ LaserProperties
+    public LaserMarkParameters LaserProperties
     {
       get
       {
         try
         {
-          // A new KQJ is built on every read from the layer's laser settings and the outline
+          // A new LaserMarkParameters is built on every read from the layer's laser settings and the outline
           // power, so callers that keep it will not see later changes.
-          return new KQJ(this._polyline.LaserPropertyHolder, this._polyline.PolylineOutlinePower);
+          return new LaserMarkParameters(this._polyline.LaserPropertyHolder, this._polyline.PolylineOutlinePower);
         }
         catch (Exception ex)
         {

@@ -24,14 +24,14 @@ internal class TextShape : ScanMaster.ViewModel.WinMarkProConverter.IShape
       this._text = text;
     }
 
-    public KQJ LaserProperties
+    public LaserMarkParameters LaserProperties
     {
       get
       {
         try
         {
-          // A new KQJ is built on every read from the text's laser settings and outline power.
-          return new KQJ(this._text.LaserPropertyHolder, this._text.TextOutlinePower);
+          // A new LaserMarkParameters is built on every read from the text's laser settings and outline power.
+          return new LaserMarkParameters(this._text.LaserPropertyHolder, this._text.TextOutlinePower);
         }
         catch (Exception ex)
         {

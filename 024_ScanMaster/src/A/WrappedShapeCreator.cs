@@ -127,7 +127,7 @@ namespace A
             float num11 = ixtadorRectangle.Center.Y - ixtadorRectangle3.Center.Y;
             ixtadorText2.Move(num10, num11);
             ixtadorText2.Rotate(-num, ixtadorRectangle.Center);
-            KQJ laserProperties = textData.LaserProperties;
+            LaserMarkParameters laserProperties = textData.LaserProperties;
             // Laser properties are applied to the final text, not to the measuring one.
             JQJ.A(context, laserProperties, ixtadorText2, ROK.A(31615) != 0);
             ixtadorText = ixtadorText2;
@@ -397,7 +397,7 @@ namespace A
             ixtadorPathText.Move(num7, num8);
             ixtadorPathText.Rotate(-num, ixtadorRectangle.Center);
             ixtadorPathText.Associativity = (ROK.A(32027) != 0);
-            KQJ laserProperties = textData.LaserProperties;
+            LaserMarkParameters laserProperties = textData.LaserProperties;
             JQJ.A(context, laserProperties, ixtadorPathText, ROK.A(32031) != 0);
             // For outline text, curve detail is applied here. The filled branches apply it inside
             // their helpers.
@@ -523,7 +523,7 @@ namespace A
             ixtadorPathText.Move(num10, num11);
             ixtadorPathText.Rotate(-num7, ixtadorRectangle.Center);
             ixtadorPathText.Associativity = (ROK.A(32315) != 0);
-            KQJ laserProperties = textData.LaserProperties;
+            LaserMarkParameters laserProperties = textData.LaserProperties;
             JQJ.A(context, laserProperties, ixtadorPathText, ROK.A(32319) != 0);
             if (textData.TextFilled == 0)
             {

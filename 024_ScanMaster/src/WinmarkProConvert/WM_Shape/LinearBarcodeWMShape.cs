@@ -35,7 +35,7 @@ namespace WinmarkProConvert.WM_Shape
             ((BarcodeLineHatchPatternWM)BarcodeHatchPattern).IsSerpentine = true;
         }
 
-        public LaserPropertiesWM LaserProperties => new LaserPropertiesWM(Barcode.LaserPropertyHolder, -1);
+        public global::A.LaserMarkParameters LaserProperties => new global::A.LaserMarkParameters(Barcode.LaserPropertyHolder, -1);
         public string Shape => "";
         public string Name => "";
 

@@ -18,7 +18,7 @@ namespace WinmarkProConvert.WM_Shape {
         /// <summary>
         /// Passes -1 as the outline power because a reference mark has no outline setting.
         /// </summary>
-        public LaserPropertiesWM LaserProperties => new LaserPropertiesWM(this.oprWm.LaserPropertyHolder, -1);
+        public global::A.LaserMarkParameters LaserProperties => new global::A.LaserMarkParameters(this.oprWm.LaserPropertyHolder, -1);
         public string Shape => "MarkOpticalReferenceShape";
 
         public List<IShape> GroupIShapeList { get; set; }

@@ -26,7 +26,7 @@ namespace WinmarkProConvert.WM_Shape {
         /// Passes the outline power alongside the holder, unlike the barcode and reference shapes
         /// which pass -1.
         /// </summary>
-        public LaserPropertiesWM LaserProperties => new LaserPropertiesWM(Polyline.LaserPropertyHolder, Polyline.PolylineOutlinePower);
+        public global::A.LaserMarkParameters LaserProperties => new global::A.LaserMarkParameters(Polyline.LaserPropertyHolder, Polyline.PolylineOutlinePower);
 
         /// <summary>
         /// Returns a fresh list on every call with Y negated, so a null vertex list yields an empty

@@ -1,0 +1,17 @@
+namespace A
+{
+    using System;
+
+    /// <summary>
+    /// The project settings view model (WVJ) as its setting pages see it: they follow its KD
+    /// event and read the marking area's scale factors.
+    /// </summary>
+    internal interface MVJ
+    {
+        event EventHandler<QVJ> KD;
+
+        float XFactor { get; }
+
+        float YFactor { get; }
+    }
+}

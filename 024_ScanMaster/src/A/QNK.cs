@@ -1,0 +1,11 @@
+namespace A
+{
+    /// <summary>
+    /// The owner of the query editors: it gives the next free query name (IQueryNameProvider) and
+    /// PE tells whether a query of that name already exists.
+    /// </summary>
+    internal interface QNK : IQueryNameProvider
+    {
+        bool PE(string name);
+    }
+}
