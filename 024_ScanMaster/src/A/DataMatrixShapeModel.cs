@@ -449,24 +449,24 @@ namespace A
 			}
 			else
 			{
-				// Every other style treats the pattern as ASJ, a line raster, and sets its
+				// Every other style treats the pattern as RasterLayerMarker, a line raster, and sets its
 				// direction, gap and serpentine order.
 				if ((int)barcodeData.RasterScanDir == 0)
 				{
-					((ASJ)(object)BarcodeHatchPattern).Is_Vertical = ROK.A(38319) != 0;
+					((RasterLayerMarker)(object)BarcodeHatchPattern).Is_Vertical = ROK.A(38319) != 0;
 				}
 				else
 				{
-					((ASJ)(object)BarcodeHatchPattern).Is_Vertical = ROK.A(38323) != 0;
+					((RasterLayerMarker)(object)BarcodeHatchPattern).Is_Vertical = ROK.A(38323) != 0;
 				}
-				((ASJ)(object)BarcodeHatchPattern).Line_Gap = ROK.esw(38327) / barcodeData.Resolution;
+				((RasterLayerMarker)(object)BarcodeHatchPattern).Line_Gap = ROK.esw(38327) / barcodeData.Resolution;
 				if ((int)barcodeData.BiDirectionalRaster == 0)
 				{
-					((ASJ)(object)BarcodeHatchPattern).IsSerpentine = ROK.A(38331) != 0;
+					((RasterLayerMarker)(object)BarcodeHatchPattern).IsSerpentine = ROK.A(38331) != 0;
 				}
 				else
 				{
-					((ASJ)(object)BarcodeHatchPattern).IsSerpentine = ROK.A(38335) != 0;
+					((RasterLayerMarker)(object)BarcodeHatchPattern).IsSerpentine = ROK.A(38335) != 0;
 				}
 			}
 			// The size is chosen only when the style is zero and the shape matches; every other

@@ -17,9 +17,9 @@ namespace A
 
 		private List<WelveVex.ScanDevice.Base.Point3D> points;
 
-		private ARJ humanReadableText;
+		private WinMarkProConverter.Tools.HumanReadableTextInfo humanReadableText;
 
-		private ASJ textSettings;
+		private RasterLayerMarker textSettings;
 
 		private YRJ hatchPattern;
 
@@ -437,7 +437,7 @@ namespace A
 			}
 		}
 
-		public ARJ Human_Readable_Text
+		public WinMarkProConverter.Tools.HumanReadableTextInfo Human_Readable_Text
 		{
 			get
 			{
@@ -990,7 +990,7 @@ namespace A
 
 		/// <summary>
 		/// The constructor sets the flip, quiet-zone and invert defaults, which later reads may
-		/// overwrite. The hatch pattern starts as an ASJ instance distinct from textSettings.
+		/// overwrite. The hatch pattern starts as an RasterLayerMarker instance distinct from textSettings.
 		/// </summary>
 		public MQJ()
 		{
@@ -999,8 +999,8 @@ namespace A
 			Is_Flip_Vertically = (ROK.A(35343) != 0);
 			Is_Invert = (ROK.A(35347) != 0);
 			points = new List<WelveVex.ScanDevice.Base.Point3D>();
-			textSettings = new ASJ();
-			hatchPattern = new ASJ();
+			textSettings = new RasterLayerMarker();
+			hatchPattern = new RasterLayerMarker();
 			laserProperties = new LaserProperties();
 		}
 
@@ -1098,7 +1098,7 @@ namespace A
 					// because they are guarded by a null check.
 					if (Convert.ToInt16(strValue) == ROK.A(34983))
 					{
-						humanReadableText = new ARJ();
+						humanReadableText = new WinMarkProConverter.Tools.HumanReadableTextInfo();
 						humanReadableText.Is_Justify_Text = (ROK.A(34987) != 0);
 						OnMessageReceived(QOK.A(181517));
 					}
@@ -1204,7 +1204,7 @@ namespace A
 				{
 					if (Convert.ToInt16(strValue) == ROK.A(35207))
 					{
-						humanReadableText = new ARJ();
+						humanReadableText = new WinMarkProConverter.Tools.HumanReadableTextInfo();
 						humanReadableText.Is_Justify_Text = (ROK.A(35211) != 0);
 						OnMessageReceived(QOK.A(181517));
 					}

@@ -6,7 +6,7 @@ namespace WinMarkProConverter.Tools
     /// <summary>
     /// Defaults for human-readable text. Margins is left null until set.
     /// </summary>
-    class HumanReadableTextInfo
+    public class HumanReadableTextInfo
     {
         #region:- Constructors
         public HumanReadableTextInfo()

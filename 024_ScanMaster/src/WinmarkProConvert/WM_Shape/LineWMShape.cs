@@ -15,8 +15,8 @@ namespace WinmarkProConvert.WM_Shape
         // <Element word="wo_line_param" type="structure">
         LaserProperties LaserProperty;
         List<float> Starttt;
-        PolylineWM Lineee;
-        public LineWMShape(PolylineWM line) {
+        ScanMaster.ViewModel.WinMarkProConverter.Polyline Lineee;
+        public LineWMShape(ScanMaster.ViewModel.WinMarkProConverter.Polyline line) {
             this.Lineee = line;
         }
         /// <summary>

@@ -13,9 +13,9 @@ namespace WinmarkProConvert.WM_Shape
     /// Adapts a legacy linear barcode, copying its raster settings into the hatch pattern when
     /// constructed.
     /// </summary>
-    internal class LinearBarcodeWMShape : IShape, IBarcodeShapeWM {
-        private LinearBarcodeWM Barcode;
-        public LinearBarcodeWMShape(LinearBarcodeWM barcode) {
+    internal class LinearBarcodeWMShape : IShape, ScanMaster.ViewModel.WinMarkProConverter.Variables.IBarcodeShape {
+        private global::A.MQJ Barcode;
+        public LinearBarcodeWMShape(global::A.MQJ barcode) {
             this.Barcode = barcode;
             // The casts assume BarcodeHatchPattern is a line pattern and is not null; any other
             // type throws at construction.
@@ -45,14 +45,14 @@ namespace WinmarkProConvert.WM_Shape
         public bool Is_Flip_Vertically => Barcode.Is_Flip_Vertically;
         public float Width => Barcode.Width;
         public float Print_Ratio => Barcode.Print_Ratio;
-        public HumanReadableTextWM Human_Readable_Text => Barcode.Human_Readable_Text;
+        public WinMarkProConverter.Tools.HumanReadableTextInfo Human_Readable_Text => Barcode.Human_Readable_Text;
         public string Type => Barcode.BarcodeStyle.ToString();
         public string Text => Barcode.Text;
         public float Height => Barcode.Height;
         public bool Is_Invert => Barcode.Is_Invert;
         public bool Is_Enable_Quiet_Zone => Barcode.Is_Enable_Quiet_Zone;
         public MarkingOrder Marking_Order => Barcode.Marking_Order;
-        public BarcodeHatchPatternWM BarcodeHatchPattern => Barcode.BarcodeHatchPattern;
+        public global::A.YRJ BarcodeHatchPattern => Barcode.BarcodeHatchPattern;
         public LaserProperties Laser_Properties => Barcode.Laser_Properties;
 
         public int RowCount => Barcode.ArrayRows;

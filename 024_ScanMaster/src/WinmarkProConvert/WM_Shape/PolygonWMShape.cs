@@ -14,11 +14,11 @@ using HatchLineStyle = Ixtador.Framework.Hatch.HatchLineStyle;
 namespace WinmarkProConvert.WM_Shape {
     /// <summary>
     /// Wraps one legacy polyline as a filled polygon shape; every property reads through to the
-    /// wrapped PolylineWM on each access, so values are never cached.
+    /// wrapped ScanMaster.ViewModel.WinMarkProConverter.Polyline on each access, so values are never cached.
     /// </summary>
     internal class PolygonWMShape : IShape/*얘는 polygon 말하는듯.*/ {
-        PolylineWM Polyline;
-        public PolygonWMShape(PolylineWM polyline) {
+        ScanMaster.ViewModel.WinMarkProConverter.Polyline Polyline;
+        public PolygonWMShape(ScanMaster.ViewModel.WinMarkProConverter.Polyline polyline) {
             this.Polyline = polyline;
         }
 
