@@ -410,42 +410,42 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         if (shapeType == "bpline")
                         {
                             // bpline :            Polyline of BMT
-                            BPLine bline = (BPLine)it_Shape;
+                            global::A.ConvertedPolyline bline = (global::A.ConvertedPolyline)it_Shape;
                             IxtadorPolyline pline = ConvertPolyline(bline, presenter);
                             doc.LayerList[0].ShapeList.Add(pline);
                         }
                         else if (shapeType == "rect")
                         {
                             // rect                rect of BMT
-                            Rect rect = (Rect)it_Shape;
+                            global::A.ConvertedRectangle rect = (global::A.ConvertedRectangle)it_Shape;
                             IList<IxtadorShape> shape = ConvertRectangle(rect, presenter);
                             AddShapeRectangle(shape, doc);
                         }
                         else if (shapeType == "dot")
                         {
                             // dot                 dot of BMT
-                            Dot dot = (Dot)it_Shape;
+                            global::A.LRJ dot = (global::A.LRJ)it_Shape;
                             IxtadorDot ixtadorDot = ConvertDot(dot, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorDot);
                         }
                         else if (shapeType == "rellipse")
                         {
                             // rellipse          RadialEllipse(Circle) of BMT
-                            RadialEllipse radialEllipse = (RadialEllipse)it_Shape;
+                            global::A.KRJ radialEllipse = (global::A.KRJ)it_Shape;
                             IxtadorEllipticalArc ixtadorEllipse = ConvertRadialEllipse(radialEllipse, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorEllipse);
                         }
                         else if (shapeType == "ellipse")
                         {
                             //  ellips             Ellipse of BMT
-                            Ellipse ellipse = (Ellipse)it_Shape;
+                            global::A.MRJ ellipse = (global::A.MRJ)it_Shape;
                             IxtadorEllipticalArc ixtadorEllipse = ConvertEllipse(ellipse, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorEllipse);
                         }
                         else if (shapeType == "arc")
                         {
                             // arc                   arc of BMT
-                            Arc arcShape = (Arc)it_Shape;
+                            global::A.ArcShapeModel arcShape = (global::A.ArcShapeModel)it_Shape;
                             IxtadorEllipticalArc ixtadorArc = ConvertArc(arcShape, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorArc);
                         }
@@ -466,7 +466,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         else if (shapeType == "ellipticalarc")
                         {
                             // Elliptical arc     Elliptical arc of BMT
-                            EllipticalArc ellipticalArc = (EllipticalArc)it_Shape;
+                            global::A.NRJ ellipticalArc = (global::A.NRJ)it_Shape;
                             IxtadorEllipticalArc ixtadorEllipticalArc = ConvertEllipticalArc(ellipticalArc, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorEllipticalArc);
                         }
@@ -717,7 +717,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return result;
         }
 
-        private IxtadorPolyline ConvertPolyline(BPLine bline, IScanProjectPresenter presenter)
+        private IxtadorPolyline ConvertPolyline(global::A.ConvertedPolyline bline, IScanProjectPresenter presenter)
         {
             IxtadorPolyline pline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             pline.Closed = bline.Is_Closed;
@@ -741,7 +741,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return pline;
         }
 
-        private IList<IxtadorShape> ConvertRectangle(Rect rect, IScanProjectPresenter presenter)
+        private IList<IxtadorShape> ConvertRectangle(global::A.ConvertedRectangle rect, IScanProjectPresenter presenter)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             IxtadorPolyline pline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
@@ -878,7 +878,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return hatch;
         }
 
-        private IxtadorHatch CreateFillHatch(Rect rect, float baseX, float baseY, IxtadorShape boundary)
+        private IxtadorHatch CreateFillHatch(global::A.ConvertedRectangle rect, float baseX, float baseY, IxtadorShape boundary)
         {
             IxtadorHatch hatch = null;
             IList<HatchPattern> patterns = null;
@@ -932,7 +932,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return result;
         }
 
-        private IxtadorDot ConvertDot(Dot dot, IScanProjectPresenter presenter)
+        private IxtadorDot ConvertDot(global::A.LRJ dot, IScanProjectPresenter presenter)
         {
             IxtadorDot ixtadorDot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
             float x = 0f;
@@ -951,7 +951,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return ixtadorDot;
         }
 
-        private IxtadorEllipticalArc ConvertEllipse(Ellipse ellipse, IScanProjectPresenter presenter)
+        private IxtadorEllipticalArc ConvertEllipse(global::A.MRJ ellipse, IScanProjectPresenter presenter)
         {
             IxtadorEllipticalArc ixtadorEllipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ixtadorEllipse.StartAngle = 0f;
@@ -979,7 +979,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return ixtadorEllipse;
         }
 
-        private IxtadorEllipticalArc ConvertEllipticalArc(EllipticalArc ellipticalArc, IScanProjectPresenter presenter)
+        private IxtadorEllipticalArc ConvertEllipticalArc(global::A.NRJ ellipticalArc, IScanProjectPresenter presenter)
         {
             IxtadorEllipticalArc ixtadorEllipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ixtadorEllipse.StartAngle = 0f;
@@ -1007,7 +1007,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return ixtadorEllipse;
         }
 
-        private IxtadorEllipticalArc ConvertRadialEllipse(RadialEllipse radialEllipse, IScanProjectPresenter presenter)
+        private IxtadorEllipticalArc ConvertRadialEllipse(global::A.KRJ radialEllipse, IScanProjectPresenter presenter)
         {
             IxtadorEllipticalArc ixtadorEllipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ixtadorEllipse.StartAngle = 0f;
@@ -1032,7 +1032,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return ixtadorEllipse;
         }
 
-        private IxtadorEllipticalArc ConvertArc(Arc arcShape, IScanProjectPresenter presenter)
+        private IxtadorEllipticalArc ConvertArc(global::A.ArcShapeModel arcShape, IScanProjectPresenter presenter)
         {
             IxtadorEllipticalArc ixtadorArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ixtadorArc.StartAngle = 0f;

@@ -256,27 +256,27 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                             string shapeName = iShape.Shape.ToLower();
                             if (shapeName == "rectangle")
                             {
-                                IList<IxtadorShape> polylineShapes = this.CreateSMDPolyline((ShapePolyline)iShape, localServices);
+                                IList<IxtadorShape> polylineShapes = this.CreateSMDPolyline((WinmarkProConvert.WM_Shape.PolygonWMShape)iShape, localServices);
                                 this.AddShapeToLayerList(polylineShapes, shapeDocument);
                             }
                             else if (shapeName == "ellipse")
                             {
-                                IList<IxtadorShape> ellipseShapes = this.CreateSMDEllipse((ShapeEllipse)iShape, localServices);
+                                IList<IxtadorShape> ellipseShapes = this.CreateSMDEllipse((global::A.MRJ)iShape, localServices);
                                 this.AddShapeToLayerList(ellipseShapes, shapeDocument);
                             }
                             else if (shapeName == "arc")
                             {
-                                IList<IxtadorShape> arcShapes = this.CreateSMDArc((ShapeArc)iShape, localServices);
+                                IList<IxtadorShape> arcShapes = this.CreateSMDArc((global::A.ArcShapeModel)iShape, localServices);
                                 this.AddShapeToLayerList(arcShapes, shapeDocument);
                             }
                             else if (shapeName == "circle")
                             {
-                                IList<IxtadorShape> circleShapes = this.CreateSMDCircle((ShapeCircle)iShape, localServices);
+                                IList<IxtadorShape> circleShapes = this.CreateSMDCircle((global::A.KRJ)iShape, localServices);
                                 this.AddShapeToLayerList(circleShapes, shapeDocument);
                             }
                             else if (shapeName == "ellipticalarc")
                             {
-                                IList<IxtadorShape> ellipticalArcShapes = this.CreateSMDEllipticalArc((ShapeEllipticalArc)iShape, localServices);
+                                IList<IxtadorShape> ellipticalArcShapes = this.CreateSMDEllipticalArc((global::A.NRJ)iShape, localServices);
                                 this.AddShapeToLayerList(ellipticalArcShapes, shapeDocument);
                             }
                             else if (shapeName == "group")
@@ -314,7 +314,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                             }
                             else if (shapeName == "spot")
                             {
-                                IList<IxtadorShape> dotShapes = this.CreateSMDDot((ShapeDot)iShape, localServices);
+                                IList<IxtadorShape> dotShapes = this.CreateSMDDot((global::A.LRJ)iShape, localServices);
                                 this.AddShapeToLayerList(dotShapes, shapeDocument);
                             }
                             else if (shapeName == "tricolourpalette")
@@ -718,7 +718,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
         /// Converts a rectangle or polyline record into an array, or into an optional hatch plus
         /// the shape.
         /// </summary>
-        private IList<IxtadorShape> CreateSMDPolyline(ShapePolyline smd1Polyline, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDPolyline(WinmarkProConvert.WM_Shape.PolygonWMShape smd1Polyline, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             List<IxtadorPoint> vertices = null;
@@ -793,7 +793,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
         /// Converts an ellipse record into a full 360-degree elliptical arc in the document's
         /// units.
         /// </summary>
-        private IList<IxtadorShape> CreateSMDEllipse(ShapeEllipse smd1EllipseShapePort, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDEllipse(global::A.MRJ smd1EllipseShapePort, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorEllipticalArc ellipticalArc = null;
@@ -910,7 +910,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             }
         }
 
-        private IList<IxtadorShape> CreateSMDArc(ShapeArc smd1ArcShape, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDArc(global::A.ArcShapeModel smd1ArcShape, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorEllipticalArc ellipticalArc = null;
@@ -967,7 +967,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             }
         }
 
-        private IList<IxtadorShape> CreateSMDCircle(ShapeCircle smd1CircleShape, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDCircle(global::A.KRJ smd1CircleShape, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorEllipticalArc ellipticalArc = null;
@@ -1034,7 +1034,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             }
         }
 
-        private IList<IxtadorShape> CreateSMDEllipticalArc(ShapeEllipticalArc smd1EllipticalArcShape, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDEllipticalArc(global::A.NRJ smd1EllipticalArcShape, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorEllipticalArc ellipticalArc = null;
@@ -1120,7 +1120,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     {
                         if (iShape.Shape.ToLower() == "rectangle")
                         {
-                            ShapePolyline smd1RectShape = (ShapePolyline)iShape;
+                            WinmarkProConvert.WM_Shape.PolygonWMShape smd1RectShape = (WinmarkProConvert.WM_Shape.PolygonWMShape)iShape;
                             IxtadorPolyline gsRectangle = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
                             for (int iP = 0; iP < smd1RectShape.VertexList.Count; iP++)
@@ -1160,7 +1160,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         }
                         else if (iShape.Shape.ToLower() == "ellipse")
                         {
-                            ShapeEllipse smd1EllipseShapePort = (ShapeEllipse)iShape;
+                            global::A.MRJ smd1EllipseShapePort = (global::A.MRJ)iShape;
                             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.Ellipse);
                             ellipticalArc.StartAngle = 0;
                             ellipticalArc.SweepAngle = 360;
@@ -1192,7 +1192,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         }
                         else if (iShape.Shape.ToLower() == "circle")
                         {
-                            ShapeCircle smd1CircleShape = (ShapeCircle)iShape;
+                            global::A.KRJ smd1CircleShape = (global::A.KRJ)iShape;
                             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.Ellipse);
 
                             ellipticalArc.StartAngle = 0;
@@ -1262,7 +1262,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
         /// Converts a spot record into a dot carrying its dwell time in the "DotDuration" property;
         /// dots are never hatched.
         /// </summary>
-        private IList<IxtadorShape> CreateSMDDot(ShapeDot smd1DotShape, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDDot(global::A.LRJ smd1DotShape, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorDot dot = null;
