@@ -22,6 +22,10 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+using BarcodeHatchPattern = Ixtador.Framework.Barcode.BarcodeHatchPattern;
+using WaitForIOPin = Ixtador.Framework.Shapes.WaitForIOPin;
+using WaitForIOTrigger = Ixtador.Framework.Shapes.WaitForIOTrigger;
 
 namespace ScanMaster
 {

@@ -1,0 +1,15 @@
+namespace A
+{
+    using ScanMaster.Service;
+
+    /// <summary>
+    /// The composite image editor as its image editing actions see it: the id of its undo/redo
+    /// target document, and A, which takes the change made to one image.
+    /// </summary>
+    internal interface QJJ
+    {
+        int UndoRedoTargetDocumentId { get; }
+
+        void A(ImageExtensionParams change);
+    }
+}
