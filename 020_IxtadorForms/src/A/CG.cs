@@ -66,6 +66,8 @@ namespace A
             IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             polyline.Vertices.Add(new IxtadorPoint(line.StartPoint));
             polyline.Vertices.Add(new IxtadorPoint(line.EndPoint));
+            // A new polyline starts closed; a line is open.
+            polyline.IsClosed = false;
             return polyline;
         }
 

@@ -403,7 +403,10 @@ namespace Ixtador.Framework.Shapes
             return PointUtil.ShortestDistance(this, start, end);
         }
 
-        public float DistanceFromPoint(IxtadorPoint start, IxtadorPoint end) { return DistanceToSegment(start, end); }
+        /// <summary>
+        /// Where this point lies along start-end (0 at start, 1 at end), as IntersectionUtil's callers read it.
+        /// </summary>
+        public float DistanceFromPoint(IxtadorPoint start, IxtadorPoint end) { return GetParameter(start, end); }
         public float DistanceFrom(IxtadorPoint start, IxtadorPoint end) { return DistanceToSegment(start, end); }
         public float DistanceTo(IxtadorPoint start, IxtadorPoint end) { return DistanceToSegment(start, end); }
         public float DistanceToEdge(float x1, float y1, float x2, float y2) { return PointUtil.ShortestDistance(this, x1, y1, x2, y2); }
