@@ -26,7 +26,6 @@ using ScanMaster.Data.Drill;
 using ScanMaster.Data.Laser;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Extender;
-using ScanMaster.ResourceData;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Hardware;
@@ -36,12 +35,13 @@ using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
 using ScanMasterDesigner.License;
 using ScanMasterDesigner.View;
+using A;
 
 internal partial class MainframeApplication : PropertyStoreViewModelBase, IApplicationService
 {
   private List<HardwareProfile> availableHardware;
   private Hashtable laserTypes;
-  private THK scanningService;
+  private ScanningService scanningService;
   private List<IProjectTypeManager> projectTypeManagers;
   private ServiceCatalog serviceCatalog;
   private List<ISmdExtension> smdExtensions;
@@ -62,7 +62,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     this.serviceCatalog = new ServiceCatalog();
     this.UserAccountManager = new UserAccountManager(this);
     FeatureManager.Initialize();
-    this.scanningService = new THK(this);
+    this.scanningService = new ScanningService(this);
     this.ProjectEditorManager = new ProjectEditorManager(this);
     // Project-type managers must exist before InitializePreferences, which registers their
     // preferences before the preference file is loaded.
@@ -71,7 +71,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     // below see the migrated files. ThemeHelper at the end also depends on the preferences loaded
     // here.
     this.InitializePreferences();
-    this.scanningService.A((IApplicationService) this);
+    this.scanningService.InjectApplicationServiceForStartUp((IApplicationService) this);
     this.LoadExtensions();
     this.InitializeProjectTypeManagers();
     this.LoadAvailableHardware();
@@ -81,7 +81,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     FIK.Instance.WE();
     this.RibbonManager = new OHK(this);
     this.DeviceExplorerView = this.scanningService.CreateDeviceExplorerView();
-    this.AutoSaveManager = this.scanningService.ut();
+    this.AutoSaveManager = this.scanningService.InitializeAutoSave();
     ThemeHelper.UpdateNumericTextBoxFormat(ApplicationPreference.Instance.NumericTextBoxDecimalPlacesToShow);
   }
 
@@ -381,7 +381,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
             // application.
             ConstructorInfo constructor = projectTypeManagerType.GetConstructors(BindingFlags.Instance | BindingFlags.Public).Where<ConstructorInfo>(c => c.GetParameters().Length == 0).FirstOrDefault<ConstructorInfo>();
             if (constructor == null)
-              throw new InvalidOperationException(StringExtensions.FormatCulture(OJK.A(2220), projectTypeManagerType.Name));
+              throw new InvalidOperationException(ScanMasterDesigner.Framework.Extensions.StringExtensions.FormatCulture(OJK.A(2220), projectTypeManagerType.Name));
             // The cast through "as" yields null for a type not implementing IProjectTypeManager,
             // and such a type is skipped.
             projectTypeManager = constructor.Invoke(new object[0]) as IProjectTypeManager;
@@ -929,7 +929,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   {
     // The first profile matching both name and hardware type is returned, or null when none
     // matches.
-    return this.availableHardware.Where<HardwareProfile>(profile => StringExtensions.IsEqual(profile.Name, hardwareProfileIdentity.Name, true) && profile.HardwareType == hardwareProfileIdentity.HardwareType).FirstOrDefault<HardwareProfile>();
+    return this.availableHardware.Where<HardwareProfile>(profile => ScanMasterDesigner.Framework.Extensions.StringExtensions.IsEqual(profile.Name, hardwareProfileIdentity.Name, true) && profile.HardwareType == hardwareProfileIdentity.HardwareType).FirstOrDefault<HardwareProfile>();
   }
 
   public LaserSettings GetLaserSettingOfLaserType(string laserTypeName)
