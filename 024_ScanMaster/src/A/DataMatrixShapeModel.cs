@@ -21,7 +21,7 @@ namespace A
 
 		private DataMatrixSize dataMatrixSize;
 
-		public KQJ LaserProperties
+		public LaserMarkParameters LaserProperties
 		{
 			get
 			{
@@ -29,7 +29,7 @@ namespace A
 				{
 					// The power passed here is a fixed value, not one taken from the barcode
 					// record.
-					return new KQJ(barcodeData.LaserPropertyHolder, (float)ROK.esw(38251));
+					return new LaserMarkParameters(barcodeData.LaserPropertyHolder, (float)ROK.esw(38251));
 				}
 				catch (Exception ex)
 				{
@@ -449,24 +449,24 @@ namespace A
 			}
 			else
 			{
-				// Every other style treats the pattern as ASJ, a line raster, and sets its
+				// Every other style treats the pattern as RasterLayerMarker, a line raster, and sets its
 				// direction, gap and serpentine order.
 				if ((int)barcodeData.RasterScanDir == 0)
 				{
-					((ASJ)(object)BarcodeHatchPattern).Is_Vertical = ROK.A(38319) != 0;
+					((RasterLayerMarker)(object)BarcodeHatchPattern).Is_Vertical = ROK.A(38319) != 0;
 				}
 				else
 				{
-					((ASJ)(object)BarcodeHatchPattern).Is_Vertical = ROK.A(38323) != 0;
+					((RasterLayerMarker)(object)BarcodeHatchPattern).Is_Vertical = ROK.A(38323) != 0;
 				}
-				((ASJ)(object)BarcodeHatchPattern).Line_Gap = ROK.esw(38327) / barcodeData.Resolution;
+				((RasterLayerMarker)(object)BarcodeHatchPattern).Line_Gap = ROK.esw(38327) / barcodeData.Resolution;
 				if ((int)barcodeData.BiDirectionalRaster == 0)
 				{
-					((ASJ)(object)BarcodeHatchPattern).IsSerpentine = ROK.A(38331) != 0;
+					((RasterLayerMarker)(object)BarcodeHatchPattern).IsSerpentine = ROK.A(38331) != 0;
 				}
 				else
 				{
-					((ASJ)(object)BarcodeHatchPattern).IsSerpentine = ROK.A(38335) != 0;
+					((RasterLayerMarker)(object)BarcodeHatchPattern).IsSerpentine = ROK.A(38335) != 0;
 				}
 			}
 			// The size is chosen only when the style is zero and the shape matches; every other

@@ -14,11 +14,11 @@ using HatchLineStyle = Ixtador.Framework.Hatch.HatchLineStyle;
 namespace WinmarkProConvert.WM_Shape {
     /// <summary>
     /// Wraps one legacy polyline as a filled polygon shape; every property reads through to the
-    /// wrapped PolylineWM on each access, so values are never cached.
+    /// wrapped ScanMaster.ViewModel.WinMarkProConverter.Polyline on each access, so values are never cached.
     /// </summary>
     internal class PolygonWMShape : IShape/*얘는 polygon 말하는듯.*/ {
-        PolylineWM Polyline;
-        public PolygonWMShape(PolylineWM polyline) {
+        ScanMaster.ViewModel.WinMarkProConverter.Polyline Polyline;
+        public PolygonWMShape(ScanMaster.ViewModel.WinMarkProConverter.Polyline polyline) {
             this.Polyline = polyline;
         }
 
@@ -26,7 +26,7 @@ namespace WinmarkProConvert.WM_Shape {
         /// Passes the outline power alongside the holder, unlike the barcode and reference shapes
         /// which pass -1.
         /// </summary>
-        public LaserPropertiesWM LaserProperties => new LaserPropertiesWM(Polyline.LaserPropertyHolder, Polyline.PolylineOutlinePower);
+        public global::A.LaserMarkParameters LaserProperties => new global::A.LaserMarkParameters(Polyline.LaserPropertyHolder, Polyline.PolylineOutlinePower);
 
         /// <summary>
         /// Returns a fresh list on every call with Y negated, so a null vertex list yields an empty
