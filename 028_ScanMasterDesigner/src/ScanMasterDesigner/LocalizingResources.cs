@@ -2067,5 +2067,86 @@ namespace ScanMasterDesigner {
                 }
             }
         }
+        
+        /// <summary>
+        /// The scanning service's messages below are read under their own names from the same
+        /// resource.
+        /// </summary>
+        public static string Framework_ScanningService_OwnershipRequesterIsNull {
+            get {
+                try {
+                    return ResourceManager.GetString("Framework_ScanningService_OwnershipRequesterIsNull", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
+
+        public static string Framework_ScanningService_ScanningDeviceAlreadyAcquired {
+            get {
+                try {
+                    return ResourceManager.GetString("Framework_ScanningService_ScanningDeviceAlreadyAcquired", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
+
+        public static string Framework_ScanningService_ScanningDeviceAlreadyUsed {
+            get {
+                try {
+                    return ResourceManager.GetString("Framework_ScanningService_ScanningDeviceAlreadyUsed", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
+
+        public static string Framework_ScanningService_ScanningDeviceNotAcquired {
+            get {
+                try {
+                    return ResourceManager.GetString("Framework_ScanningService_ScanningDeviceNotAcquired", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
+
+        public static string ScanningService_AutoConnectFailed {
+            get {
+                try {
+                    return ResourceManager.GetString("ScanningService_AutoConnectFailed", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
+
+        public static string ScanningService_AutoConnectFailed_ConnectionNotEstablished {
+            get {
+                try {
+                    return ResourceManager.GetString("ScanningService_AutoConnectFailed_ConnectionNotEstablished", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
+
+        public static string ScanningService_AutoConnectFailed_DeviceNotPresent {
+            get {
+                try {
+                    return ResourceManager.GetString("ScanningService_AutoConnectFailed_DeviceNotPresent", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
     }
 }

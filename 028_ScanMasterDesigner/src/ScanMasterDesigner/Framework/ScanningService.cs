@@ -5,6 +5,7 @@ using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;
+using ScanMasterDesigner.Resources;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -335,7 +336,7 @@ namespace ScanMasterDesigner.Framework
         foreach (ScanningDeviceAutoConnectInfo autoConnectDevice in m_ApplicationService.ApplicationPreference.AutoConnectDeviceList)
         {
           Thread thread = new Thread(AutoconnectDevice);
-          thread.Name = InternalResources.ThreadName_ScanningDevice_StartAutoConnectThread;
+          thread.Name = MHK.ThreadName_ScanningDevice_StartAutoConnectThread;
           thread.IsBackground = true;
           thread.Start(autoConnectDevice);
         }
@@ -471,7 +472,7 @@ namespace ScanMasterDesigner.Framework
     public void ConnectToDeviceTrying(string deviceUniqueName)
     {
       Thread thread = new Thread(ConnectToDevice);
-      thread.Name = InternalResources.ThreadName_ScanningDevice_ConnectToDeviceTryingThread;
+      thread.Name = MHK.ThreadName_ScanningDevice_ConnectToDeviceTryingThread;
       thread.Start(deviceUniqueName);
     }
 
@@ -548,7 +549,7 @@ namespace ScanMasterDesigner.Framework
         DeviceStatusSnapshot deviceStatusSnapshot = m_ScanningManager.GetDeviceStatusSnapshot(m_SelectedDevice.DeviceUniqueName);
         // The status dialog opens only for a device that is Connected and Idle; a null snapshot
         // gets the same "not connected" message.
-        if (deviceStatusSnapshot == null || deviceStatusSnapshot.ConnectionStatus != ConnectionStatus.Connected || deviceStatusSnapshot.ScanningStatus != ScanningStatus.Idle)
+        if (deviceStatusSnapshot == null || deviceStatusSnapshot.ConnectionStatus != ConnectionStatus.Connected || deviceStatusSnapshot.ScanningStatus != DocumentScanningStatus.Idle)
         {
           MessageBoxOptions options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RightAlign : 0;
           System.Windows.Forms.MessageBox.Show(LocalizingResources.ErrorMsg_General_DeviceIsNotConected, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
@@ -575,7 +576,7 @@ namespace ScanMasterDesigner.Framework
       if (m_SelectedDevice != null)
       {
         DeviceStatusSnapshot deviceStatusSnapshot = m_ScanningManager.GetDeviceStatusSnapshot(m_SelectedDevice.DeviceUniqueName);
-        if (deviceStatusSnapshot == null || deviceStatusSnapshot.ConnectionStatus != ConnectionStatus.Connected || deviceStatusSnapshot.ScanningStatus != ScanningStatus.Idle)
+        if (deviceStatusSnapshot == null || deviceStatusSnapshot.ConnectionStatus != ConnectionStatus.Connected || deviceStatusSnapshot.ScanningStatus != DocumentScanningStatus.Idle)
         {
           MessageBoxOptions options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RightAlign : 0;
           System.Windows.Forms.MessageBox.Show(LocalizingResources.ErrorMsg_General_DeviceIsNotConected, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
@@ -605,7 +606,7 @@ namespace ScanMasterDesigner.Framework
       if (m_SelectedDevice != null)
       {
         Thread thread = new Thread(LoadConfigurationFromDevice);
-        thread.Name = InternalResources.ThreadName_ScanningDevice_LoadConfigurationFromDeviceTryingThread;
+        thread.Name = MHK.ThreadName_ScanningDevice_LoadConfigurationFromDeviceTryingThread;
         thread.Start();
       }
     }
