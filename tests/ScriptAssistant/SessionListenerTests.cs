@@ -84,18 +84,26 @@ namespace Tests.ScriptAssistant
         [Fact]
         public void MessageBoxRequestIsAnsweredWithTheButtonPressed()
         {
+            // OK is pressed until the reply comes: a press before the box's modal loop runs is lost,
+            // and the list of open forms may change while this thread reads it.
+            bool answered = false;
             new Thread(() =>
             {
-                Form box = null;
-                while (box == null)
+                while (!answered)
                 {
                     Thread.Sleep(100);
-                    box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Script asks");
+                    try
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Script asks" && f.Visible);
+                        box?.Invoke(new MethodInvoker(() => box.AcceptButton.PerformClick()));
+                    }
+                    catch (Exception) { }
                 }
-                box.Invoke(new MethodInvoker(() => box.AcceptButton.PerformClick()));
             }) { IsBackground = true }.Start();
 
-            Assert.Equal(new object[] { (int)DialogResult.OK }, Call(0, "ShowMessageBox", "Go on?", "Script asks", (int)MessageBoxButtons.OKCancel));
+            var reply = Call(0, "ShowMessageBox", "Go on?", "Script asks", (int)MessageBoxButtons.OKCancel);
+            answered = true;
+            Assert.Equal(new object[] { (int)DialogResult.OK }, reply);
         }
 
         [Fact]

@@ -101,23 +101,31 @@ namespace Tests.WinMarkProConverter
         }
 
         // The converter reports a failed read only in its "Warning" box: close it and give its
-        // message (Mono's message box keeps the text in msgbox_text).
+        // message (Mono's message box keeps the text in msgbox_text). It is closed until the read
+        // returns: a close before the box's modal loop runs is lost, and the list of open forms may
+        // change while this thread reads it.
         private static string Warning(Action read)
         {
             string message = null;
+            bool done = false;
             var watcher = new Thread(() =>
             {
-                Form box = null;
-                while (box == null)
+                while (!done)
                 {
                     Thread.Sleep(100);
-                    box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Warning");
+                    try
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Warning" && f.Visible);
+                        if (box == null) continue;
+                        message = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                        box.Invoke(new MethodInvoker(box.Close));
+                    }
+                    catch (Exception) { }
                 }
-                message = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                box.Invoke(new MethodInvoker(box.Close));
             }) { IsBackground = true };
             watcher.Start();
             read();
+            done = true;
             watcher.Join();
             return message;
         }
