@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using EC1000ScriptAssistant;
+using EC1000ScriptAssistant.Logging;
 using Xunit;
 
 namespace Tests.ScriptAssistant
@@ -26,6 +27,17 @@ namespace Tests.ScriptAssistant
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             new Thread(() => new SessionListener().Listen(port)) { IsBackground = true }.Start();
+
+            // Auto scroll is unchecked in the log window, as a user may: under Mono its scrolling
+            // on the window's thread can deadlock with a message box painting on the session's.
+            LoggerView view = null;
+            while (view == null || !view.IsHandleCreated)
+            {
+                Thread.Sleep(10);
+                try { view = LogManager.LoggerView; }
+                catch (NullReferenceException) { }   // before the listener's first log
+            }
+            view.Invoke(new MethodInvoker(() => ((CheckBox)view.Controls.Find("chkAutoScroll", true)[0]).Checked = false));
             return port;
         }
 
