@@ -15,6 +15,7 @@ using Ixtador.Framework.Shapes;
 using ScanMaster.Data;
 using ScanMaster.Data.Laser;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
+using BarcodeType = Ixtador.Framework.Barcode.BarcodeType;
 
 namespace ScanMaster.PropertyViewer
 {
@@ -77,10 +78,10 @@ namespace ScanMaster.PropertyViewer
                     }
                     else
                     {
-                        errorMessage = Resources.ShapeProperty_ErrorMsg_NumberOfItemsCannotBeZero;
+                        errorMessage = global::A.VPK.ShapeProperty_ErrorMsg_NumberOfItemsCannotBeZero;
                     }
                         break;
-                case PolarArrayItemState.PositionAngle:
+                case PolarArrayItemState.AngleBetweenItems:
                     // A zero gap angle is rejected before CalculateNumberOfItems divides by it.
                     if (angleBetweenItems != 0.0f)
                     {
@@ -91,7 +92,7 @@ namespace ScanMaster.PropertyViewer
                     }
                     else
                     {
-                        errorMessage = Resources.ShapeProperty_ErrorMsg_AngleCannotBeZero;
+                        errorMessage = global::A.VPK.ShapeProperty_ErrorMsg_AngleCannotBeZero;
                     }
                     break;
 
@@ -116,7 +117,7 @@ namespace ScanMaster.PropertyViewer
                     else
                     {
                         errorMessage = string.Format(CultureInfo.CurrentCulture,
-                                       Resources.ShapeProperty_TotalAngleLimits, AngleMinimumValue, AngleMaximumValue);
+                                       global::A.VPK.ShapeProperty_TotalAngleLimits, AngleMinimumValue, AngleMaximumValue);
                     }
                     break;
             }
@@ -125,7 +126,7 @@ namespace ScanMaster.PropertyViewer
         }
 
         /// <summary>
-        /// Makes the two values share one sign. With PositionAngle the second argument is flipped,
+        /// Makes the two values share one sign. With AngleBetweenItems the second argument is flipped,
         /// and with TotalAngle the first. Callers pass the locked item as the state, so when
         /// TotalAngle is locked the first argument (totalAngle) is the one negated.
         /// </summary>
@@ -133,7 +134,7 @@ namespace ScanMaster.PropertyViewer
         {
             switch (childPropertyState)
             {
-                case PolarArrayItemState.PositionAngle:
+                case PolarArrayItemState.AngleBetweenItems:
                     if ((parent * child) < 0.0)
                     {
                         child = -child;
@@ -207,7 +208,7 @@ namespace ScanMaster.PropertyViewer
             {
                 switch (changingItem)
                 {
-                    case PolarArrayItemState.PositionAngle:
+                    case PolarArrayItemState.AngleBetweenItems:
                         ValidatePostionAngles(ref angleBetweenItems, totalAngle, numberOfItems);
                         _ValidateFeedDirection(lockedItem, ref totalAngle, ref angleBetweenItems);
                         break;
@@ -217,7 +218,7 @@ namespace ScanMaster.PropertyViewer
                         break;
                 }
             }
-            else if (lockedItem == PolarArrayItemState.PositionAngle)
+            else if (lockedItem == PolarArrayItemState.AngleBetweenItems)
             {
                 switch (changingItem)
                 {
@@ -235,7 +236,7 @@ namespace ScanMaster.PropertyViewer
             {
                 switch (changingItem)
                 {
-                    case PolarArrayItemState.PositionAngle:
+                    case PolarArrayItemState.AngleBetweenItems:
                         CalculateTotalAngle(numberOfItems, angleBetweenItems, ref totalAngle);
                         CalculateNumberOfItems(ref numberOfItems, angleBetweenItems, totalAngle);
                         break;
@@ -263,10 +264,10 @@ namespace ScanMaster.PropertyViewer
 
                 // UPCA, UPCE, QR and Datamatrix types count as 1D here, and only the other types
                 // take the special-character branch below.
-                bool is1DBarcode = (newBarcodeSettings.BarcodeType == BarCodeType.UPCA_Barcode ||
-                                    newBarcodeSettings.BarcodeType == BarCodeType.UPCE_Barcode ||
-                                    newBarcodeSettings.BarcodeType == BarCodeType.QR_Barcode ||
-                                    newBarcodeSettings.BarcodeType == BarCodeType.Datamatrix_Barcode);
+                bool is1DBarcode = (newBarcodeSettings.BarcodeType == BarcodeType.Upca ||
+                                    newBarcodeSettings.BarcodeType == BarcodeType.Upce ||
+                                    newBarcodeSettings.BarcodeType == BarcodeType.QRCode ||
+                                    newBarcodeSettings.BarcodeType == BarcodeType.DataMatrix);
 
                 string errorText = string.Empty;
                 int errorMode = BarcodeErrorSupport.VALID;
@@ -346,15 +347,15 @@ namespace ScanMaster.PropertyViewer
         /// </summary>
         public static DistanceUnit GetDistanceUnit(UnitType unitType)
         {
-            DistanceUnit distanceUnit = DistanceUnit.Millimeter;
+            DistanceUnit distanceUnit = DistanceUnit.Millimeters;
             
             switch (unitType)
             { 
-                case UnitType.SI:
-                    distanceUnit = DistanceUnit.Millimeter;
+                case UnitType.Metric:
+                    distanceUnit = DistanceUnit.Millimeters;
                     break;
-                case UnitType.English:
-                    distanceUnit = DistanceUnit.Inch;
+                case UnitType.USStandard:
+                    distanceUnit = DistanceUnit.Inches;
                     break;
             }
             
@@ -376,7 +377,7 @@ namespace ScanMaster.PropertyViewer
                     dpiToRasterUnitOffset = resolutionValue;
                     break;
 
-                case RasterResolutionUnitStyle.InchPerDot:
+                case RasterResolutionUnitStyle.InchesPerDot:
                     dpiToRasterUnitOffset = 1 / resolutionValue;
                     break;
 
@@ -388,7 +389,7 @@ namespace ScanMaster.PropertyViewer
                     dpiToRasterUnitOffset = (1 / resolutionValue) * ResourceConstants.ReadSingle(764);
                     break;
 
-                case RasterResolutionUnitStyle.DotsPerMil:
+                case RasterResolutionUnitStyle.MicronsPerDot:
                     dpiToRasterUnitOffset = (1 / resolutionValue) * ResourceConstants.ReadSingle(772);
                     break;
 
@@ -411,7 +412,7 @@ namespace ScanMaster.PropertyViewer
                     rasterunitTodpiOffset = resolutionValue;
                     break;
 
-                case RasterResolutionUnitStyle.InchPerDot:
+                case RasterResolutionUnitStyle.InchesPerDot:
                     rasterunitTodpiOffset = (1 / resolutionValue);
                     break;
 
@@ -423,7 +424,7 @@ namespace ScanMaster.PropertyViewer
                     rasterunitTodpiOffset = (1 / resolutionValue) * ResourceConstants.ReadSingle(788);
                     break;
 
-                case RasterResolutionUnitStyle.DotsPerMil:
+                case RasterResolutionUnitStyle.MicronsPerDot:
                     rasterunitTodpiOffset = (1 / resolutionValue) * ResourceConstants.ReadSingle(796);
                     break;
 
@@ -450,7 +451,7 @@ namespace ScanMaster.PropertyViewer
                     dpiOffset = defaultOffset;
                     break;
 
-                case RasterResolutionUnitStyle.InchPerDot:
+                case RasterResolutionUnitStyle.InchesPerDot:
                     dpiOffset = ResourceConstants.ReadSingle(808) / divisor;
                     break;
 
@@ -461,7 +462,7 @@ namespace ScanMaster.PropertyViewer
                     dpiOffset = ResourceConstants.ReadSingle(816) / divisor * ResourceConstants.ReadSingle(820);
                     break;
 
-                case RasterResolutionUnitStyle.DotsPerMil:
+                case RasterResolutionUnitStyle.MicronsPerDot:
                     dpiOffset = ResourceConstants.ReadSingle(824) / divisor * ResourceConstants.ReadSingle(828);
                     break;
 
@@ -485,7 +486,7 @@ namespace ScanMaster.PropertyViewer
                     dpiOffset = defaultOffset;
                     break;
 
-                case RasterResolutionUnitStyle.InchPerDot:
+                case RasterResolutionUnitStyle.InchesPerDot:
                     dpiOffset = ResourceConstants.ReadSingle(840) / divisor;
                     break;
 
@@ -497,7 +498,7 @@ namespace ScanMaster.PropertyViewer
                     dpiOffset = ResourceConstants.ReadSingle(848) / divisor * ResourceConstants.ReadSingle(852);
                     break;
 
-                case RasterResolutionUnitStyle.DotsPerMil:
+                case RasterResolutionUnitStyle.MicronsPerDot:
                     dpiOffset = ResourceConstants.ReadSingle(856) / divisor * ResourceConstants.ReadSingle(860);
                     break;
 

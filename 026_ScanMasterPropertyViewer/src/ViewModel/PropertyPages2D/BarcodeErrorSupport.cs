@@ -7,6 +7,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 	public static class BarcodeErrorSupport
 	{
 		/// <summary>
+		/// The error index a barcode's data generation reports when it has no error
+		/// (BarcodeSettings.GetBarcodeData leaves it at -1).
+		/// </summary>
+		public const int VALID = -1;
+
+		/// <summary>
 		/// Looks up a resource named by appending the index; for example, 3 gives "ErrorMessage3".
 		/// </summary>
 		public static string GetBarcodeErrorText(int errorIndex)

@@ -1065,7 +1065,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             if (serializationVariable != null)
             {
                 var text = SerializationUtil.GetSerializedText(true, serializationVariable, isIgnoreNewLineInSerailizationText, Shape2DPropertyPageService.SerialNumberServices);
-                if (string.IsNullOrWhiteSpace(text) == false)
+                if (ShapePropertyUtil.FindTextIsEmptyOrWithOnlyWhiteSpaces(text) == false)
                 {
                     isValid = true;
                 }
