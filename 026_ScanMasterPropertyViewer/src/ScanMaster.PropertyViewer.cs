@@ -151,12 +151,12 @@ namespace ScanMaster.PropertyViewer
         }
 
         /// <summary>
-        /// A negative total with other than two items is split over n - 1 gaps, otherwise over n.
-        /// For example, -120 over 5 items gives -30, while 120 over 4 items gives 30.
+        /// The inverse of CalculateTotalAngle: a non-zero total with other than two items is split
+        /// over n - 1 gaps, otherwise over n. For example, 120 or -120 over 5 items gives 30 or -30.
         /// </summary>
         private static void ValidatePostionAngles(ref float angleBetweenItems, float totalAngle, int numberOfItems)
         {
-            if (numberOfItems != 2 && Math.Abs(totalAngle) != totalAngle)
+            if (numberOfItems != 2 && totalAngle != 0.0f)
             {
                 angleBetweenItems = totalAngle / (numberOfItems - 1);
             }
