@@ -21,7 +21,7 @@ namespace A
 	/// The per-shape getters and setters cast each shape to IxtadorText, so every shape must be one.
 	/// </summary>
 	[DataTemplateView(typeof(DynamicTextPropertyPage))]
-	internal class JTK : WSK
+	internal class JTK : ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.TextShapePropertyPageVM
 	{
 		public JTK(ObservableCollection<Shape2DViewModel> shapes, IShape2DPropertyPageService propertyPageService)
 			: base(shapes, propertyPageService)
@@ -640,7 +640,7 @@ namespace A
 				flag2 = AWK.A(12272) != 0;
 				// The text is built from the page-level values, not from the shape passed in. This
 				// is why callers set the shape's properties first.
-				text = SerializationUtil.A(enabled, selectedVariable, flag.GetValueOrDefault() == flag2 && flag.HasValue, Shape2DPropertyPageService.SerialNumberServices);
+				text = SerializationUtil.GetSerializedText(enabled, selectedVariable, flag.GetValueOrDefault() == flag2 && flag.HasValue, Shape2DPropertyPageService.SerialNumberServices);
 				flag = IsSerializationEnabled;
 				flag2 = AWK.A(12276) != 0;
 				// The text is written only when serialization is on and the generated text passes

@@ -1,3 +1,6 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using ScanMaster.Data.Project;
 using ScanMaster.Data.SerialNumber;
 
 namespace ScanMaster.PropertyViewer.ViewModel.SerialNumber
@@ -19,6 +22,23 @@ namespace ScanMaster.PropertyViewer.ViewModel.SerialNumber
                 text = text.Replace("\r", string.Empty).Replace("\n", string.Empty);
             }
             return text;
+        }
+
+        /// <summary>
+        /// Refills the list with the project's serial number variables, the project's own objects
+        /// (so a variable looked up by id is the same item); empty without a project.
+        /// </summary>
+        public static void UpdateSerializationNameList(ObservableCollection<SerialNumberVariableSettings> serializationVariableList, ISerialNumberServices serialNumberServices)
+        {
+            serializationVariableList.Clear();
+            ScanProject scanProject = serialNumberServices.ScanProject;
+            if (scanProject != null)
+            {
+                foreach (SerialNumberVariableSettings variable in scanProject.VariableList.OfType<SerialNumberVariableSettings>())
+                {
+                    serializationVariableList.Add(variable);
+                }
+            }
         }
     }
 }
