@@ -9,7 +9,7 @@ using System.Linq;
 namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 {
     [DataTemplateView(typeof(View.Shapes2D.TextPropertyPage))]
-    internal class TextPropertyPage : Shape2DPropertyPage
+    internal class TextPropertyPage : ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.TextShapePropertyPageVM
     {
         #region [ Constructor ]
 
@@ -215,7 +215,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         /// Only the slant is re-raised, since a change of the shape's scale alters its displayed
         /// value.
         /// </summary>
-        protected override void RaiseShapeDataChangedEvent()
+        protected override void ScaleFactorN8()
         {
             RaisePropertyChanged(() => ObliqueAngle);
         }
