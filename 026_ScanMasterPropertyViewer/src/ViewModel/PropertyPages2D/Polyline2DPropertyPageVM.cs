@@ -19,6 +19,15 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
     [DataTemplateView(typeof(PolylinePropertyPage))]
     class Polyline2DPropertyPageVM : TwoDShapePropertyPageVM
     {
+        // Passes a caught exception and the caller's values to the part's error reporter (the caller rethrows).
+        private static void Catch(Exception exc, params object[] values) { A.ZWK.A(exc, values); }
+
+        private const int Zero = 0;
+        private const int One = 1;
+        // Above this many vertices the rows are not shown: the limit the page's message (VPK's
+        // PolylineProperty_NumberOfVerticesTooMuch) names.
+        private const int MaxLimitOfVerticesCountToShow = 600;
+
         #region Initialization
         /// <summary>
         /// Initializes a new instance of the <see cref="Polyline2DPropertyPageVM"/> class.
@@ -30,7 +39,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             // Default text for the hidden-vertex state; Vertices swaps it for the
             // too-many-vertices text when that limit is hit.
-            PolylineVerticesVisibleMessage = Resources.PolylineProperty_VerticeInformationAreHidden;
+            PolylineVerticesVisibleMessage = global::A.VPK.PolylineProperty_VerticeInformationAreHidden;
         }
         #endregion
         #region Public Properties
@@ -165,7 +174,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 CanShowProperties = false;
                                 // After this text is set, nothing in this class resets it to the
                                 // default message, even when a later read builds the rows again.
-                                PolylineVerticesVisibleMessage = Resources.PolylineProperty_NumberOfVerticesTooMuch;
+                                PolylineVerticesVisibleMessage = global::A.VPK.PolylineProperty_NumberOfVerticesTooMuch;
                             }
                             else
                             {
