@@ -1758,6 +1758,14 @@ namespace A
             }
         }
 
+        internal static string DeviceClass_EC1000DeviceGateway
+        {
+            get
+            {
+                return ResourceManager.GetString("DeviceClass_EC1000DeviceGateway", resourceCulture);
+            }
+        }
+
         internal static string ErrorMsg_EC1000DeviceGateway_UnknownError
         {
             get

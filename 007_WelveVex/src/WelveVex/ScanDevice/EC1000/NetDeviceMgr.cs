@@ -127,9 +127,8 @@ namespace WelveVex.ScanDevice.EC1000
                     {
                         NetDevice device = new NetDevice();
                         device.LecDevice = devs[i];
-                        // Status info is fetched only to check that it arrived; it is not stored
-                        // on the device.
                         device.BroadcastSystemInfo = BroadcastSystemInfo.Deserialize(sBroadcastSystemInfo);
+                        device.BroadcastStatusInfo = BroadcastStatusInfo.Deserialize(sBroadcastStatusInfo);
                         devices.Add(device);
                     }
                 }

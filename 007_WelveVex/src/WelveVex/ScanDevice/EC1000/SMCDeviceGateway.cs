@@ -1,11 +1,13 @@
 namespace WelveVex.ScanDevice.EC1000
 {
     using System;
+    using System.Collections;
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.Globalization;
     using System.Linq;
     using WelveVex.ScanDevice.ScanInterface;
+    using ErrorMsg = A.WEJ;
 
     /// <summary>
     /// Defines the <see cref="SMCDeviceGateway" />.
@@ -42,7 +44,7 @@ namespace WelveVex.ScanDevice.EC1000
         /// <summary>
         /// Defines the mDeviceManager.
         /// </summary>
-        private ECDeviceManager mDeviceManager;
+        private NetDeviceMgr mDeviceManager;
 
         /// <summary>
         /// Defines the mDeviceList.
@@ -180,7 +182,7 @@ namespace WelveVex.ScanDevice.EC1000
             get
             {
                 // Throws if Initialize has not run, because mDeviceManager is only assigned there.
-                lock (this.mDeviceManager.ConnectedNetDeviceList.SyncRoot)
+                lock (((ICollection)this.mDeviceManager.ConnectedNetDeviceList).SyncRoot)
                 {
                     // Only entries whose broadcast info has arrived and whose Msn starts with the
                     // vendor code, case-insensitively, are listed, and each is listed by MAC.
@@ -211,12 +213,12 @@ namespace WelveVex.ScanDevice.EC1000
             // Handlers are attached before Initial() so that no list change or broadcast refresh
             // raised during start-up is missed. Calling Initialize twice subscribes the handlers
             // twice.
-            this.mDeviceManager = ECDeviceManager.Instance;
+            this.mDeviceManager = NetDeviceMgr.Instance;
 
-            this.mDeviceManager.CBDevListChanged += this.OnDeviceListChanged;
-            this.mDeviceManager.CBNetDevicesBroadcastPingRefreshed += this.OnNetDeviceBroadcastPingRefreshed;
+            this.mDeviceManager.DeviceListChanged += this.OnDeviceListChanged;
+            this.mDeviceManager.BroadcastInfoUpdate += this.OnNetDeviceBroadcastPingRefreshed;
 
-            uint result = this.mDeviceManager.Initial();
+            uint result = this.mDeviceManager.Init();
             // Any nonzero code from Initial() is a failure. GetErrorMessage maps only 3 and 21–23
             // to specific texts and reports everything else as unknown.
             if (result != 0)
@@ -311,7 +313,7 @@ namespace WelveVex.ScanDevice.EC1000
             {
                 // Terminate runs before the marks are stopped. The devices in mDeviceList are
                 // still asked to stop afterwards.
-                this.mDeviceManager.Terminate();
+                this.mDeviceManager.StopReadingNetworkInfo();
             }
 
             this.ClearMarkStatus();
@@ -324,7 +326,7 @@ namespace WelveVex.ScanDevice.EC1000
         {
             // Only requests new broadcast data. The device list is updated later through the
             // manager's callbacks.
-            this.mDeviceManager.RecvAllNetDevBroadcastData();
+            this.mDeviceManager.RescanDevices();
         }
 
         /// <summary>
@@ -362,17 +364,17 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="e">The e<see cref="EventArgs"/>.</param>
         private void OnNetDeviceBroadcastPingRefreshed(object sender, EventArgs e)
         {
-            List<EC1000.Architectures.NetDevice.ECDevInfo> netDevCopy;
-            lock (this.mDeviceManager.ConnectedNetDeviceList.SyncRoot)
+            List<NetDevice> netDevCopy;
+            lock (((ICollection)this.mDeviceManager.ConnectedNetDeviceList).SyncRoot)
             {
                 // Snapshot under the lock, so the per-device updates below run without holding the
                 // manager's list lock.
-                netDevCopy = new List<EC1000.Architectures.NetDevice.ECDevInfo>(this.mDeviceManager.ConnectedNetDeviceList);
+                netDevCopy = new List<NetDevice>(this.mDeviceManager.ConnectedNetDeviceList);
             }
 
             for (int i = 0; i < netDevCopy.Count; i++)
             {
-                EC1000.Architectures.NetDevice.ECDevInfo curNetDevice = netDevCopy[i];
+                NetDevice curNetDevice = netDevCopy[i];
                 // Only devices already in mDeviceList are refreshed. Newly broadcast devices get
                 // added by OnDeviceListChanged, not here.
                 SMCDevice ecDevice = this.FindDevice(curNetDevice.BroadcastSystemInfo.MAC);
@@ -437,20 +439,38 @@ namespace WelveVex.ScanDevice.EC1000
         /// <returns>The <see cref="SMCDevice"/>.</returns>
         private SMCDevice CreateDevice(string MAC)
         {
-            EC1000.Architectures.NetDevice.ECDevInfo ecShared = this.FindRawDevice(MAC);
-            // Passes the raw entry to the ECDevInfo overload of FindDevice. A null entry comes
+            NetDevice ecShared = this.FindRawDevice(MAC);
+            // Passes the raw entry to the NetDevice overload of FindDevice. A null entry comes
             // from an unknown MAC.
             return this.FindDevice(ecShared);
+        }
+
+        /// <summary>
+        /// The device for a connected entry, its status changes raised through the gateway's
+        /// event; null for no entry, or one whose adverts have not arrived.
+        /// </summary>
+        /// <param name="netDevice">The netDevice<see cref="NetDevice"/>.</param>
+        /// <returns>The <see cref="SMCDevice"/>.</returns>
+        private SMCDevice FindDevice(NetDevice netDevice)
+        {
+            if (netDevice == null || netDevice.BroadcastSystemInfo == null)
+            {
+                return null;
+            }
+
+            SMCDevice ecDevice = new SMCDevice(netDevice);
+            ecDevice.StatusChanged += this.OnDeviceStatusChanged;
+            return ecDevice;
         }
 
         /// <summary>
         /// The FindRawDevice.
         /// </summary>
         /// <param name="MAC">The MAC<see cref="string"/>.</param>
-        /// <returns>The <see cref="EC1000.Architectures.NetDevice.ECDevInfo"/>.</returns>
-        private EC1000.Architectures.NetDevice.ECDevInfo FindRawDevice(string MAC)
+        /// <returns>The <see cref="NetDevice"/>.</returns>
+        private NetDevice FindRawDevice(string MAC)
         {
-            lock (this.mDeviceManager.ConnectedNetDeviceList.SyncRoot)
+            lock (((ICollection)this.mDeviceManager.ConnectedNetDeviceList).SyncRoot)
             {
                 for (int i = 0; i < this.mDeviceManager.ConnectedNetDeviceList.Count; i++)
                 {
@@ -517,7 +537,7 @@ namespace WelveVex.ScanDevice.EC1000
         /// </summary>
         private void OnDeviceListChanged()
         {
-            lock (this.mDeviceManager.ConnectedNetDeviceList.SyncRoot)
+            lock (((ICollection)this.mDeviceManager.ConnectedNetDeviceList).SyncRoot)
             {
                 // Adds a device wrapper for every connected entry that is not yet tracked,
                 // matching by MAC ignoring case.
@@ -562,9 +582,9 @@ namespace WelveVex.ScanDevice.EC1000
         /// <summary>
         /// The HasNetDevice.
         /// </summary>
-        /// <param name="netDev">The netDev<see cref="EC1000.Architectures.NetDevice.ECDevInfo"/>.</param>
+        /// <param name="netDev">The netDev<see cref="NetDevice"/>.</param>
         /// <returns>The <see cref="bool"/>.</returns>
-        private bool HasNetDevice(EC1000.Architectures.NetDevice.ECDevInfo netDev)
+        private bool HasNetDevice(NetDevice netDev)
         {
             var dev = mDeviceList.Where(ii => ii != null && string.Compare(ii.UniqueName, netDev.LecDevice.MAC, StringComparison.OrdinalIgnoreCase) == 0).FirstOrDefault();
             return dev != null;
@@ -574,8 +594,8 @@ namespace WelveVex.ScanDevice.EC1000
         /// The FindNetDevice.
         /// </summary>
         /// <param name="ecDev">The ecDev<see cref="SMCDevice"/>.</param>
-        /// <returns>The <see cref="EC1000.Architectures.NetDevice.ECDevInfo"/>.</returns>
-        private EC1000.Architectures.NetDevice.ECDevInfo FindNetDevice(SMCDevice ecDev)
+        /// <returns>The <see cref="NetDevice"/>.</returns>
+        private NetDevice FindNetDevice(SMCDevice ecDev)
         {
             if (ecDev != null)
             {

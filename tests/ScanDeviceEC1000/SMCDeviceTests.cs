@@ -1,0 +1,60 @@
+using System.Threading;
+using LorneLor.BroadcastMain;
+using Tests.LorneLorSession;
+using WelveVex.ScanDevice.EC1000;
+using WelveVex.ScanDevice.ScanInterface;
+using Xunit;
+
+namespace Tests.ScanDeviceEC1000
+{
+    /// <summary>
+    /// The SMC device made from the controller stand-in's adverts (as the device manager's
+    /// discovery records it) opens a session on it, aborts its job and logs out.
+    /// </summary>
+    [Collection("Controller")]
+    public class SMCDeviceTests
+    {
+        private readonly ControllerFixture m_oFixture;
+
+        public SMCDeviceTests(ControllerFixture oFixture)
+        {
+            m_oFixture = oFixture;
+        }
+
+        [Fact]
+        public void ConnectsToTheAdvertisedControllerAndAbortsItsJob()
+        {
+            Broadcast broadcast = Broadcast.Instance;
+            int client = -1;
+            Assert.Equal(0u, broadcast.clientAttachBroadcast("127.0.0.1", "127.0.0.1", m_oFixture.Controller.AdvertTarget.Port, ref client));
+            try
+            {
+                string info = null;
+                for (int i = 0; i < 50 && broadcast.getBroadcastData(client, "SMC-StandIn", 1, out info) != 0; i++)
+                    Thread.Sleep(100);
+                NetDevice netDevice = new NetDevice { LecDevice = new LEC { MAC = "00-1B-2C-3D-4E-5F" }, BroadcastSystemInfo = BroadcastSystemInfo.Deserialize(info) };
+
+                SMCDevice device = new SMCDevice(netDevice) { SessionPort = m_oFixture.Controller.SessionPort };
+                Assert.Equal("00-1B-2C-3D-4E-5F", device.UniqueName);
+                Assert.Equal("SMC-StandIn (127.0.0.1)", device.FriendlyName);
+                DeviceScanningStatusChangeReason reason = DeviceScanningStatusChangeReason.None;
+                device.ScanningStatusChanged += (sender, e) => reason = e.ScanningStatusChangeReason;
+                Assert.Equal(0u, device.StopScanning());
+
+                Assert.Equal(ConnectCallStatus.Success, device.Connect().ConnectionStatus);
+                Assert.Equal(DeviceConnectionStatus.Connected, device.ConnectionStatus);
+                Assert.Equal(ConnectCallStatus.DeviceAlreadyInUse, device.Connect().ConnectionStatus);
+                Assert.Equal(0u, device.StopScanning());
+                for (int i = 0; i < 50 && reason == DeviceScanningStatusChangeReason.None; i++)
+                    Thread.Sleep(100);
+                Assert.Equal(DeviceScanningStatusChangeReason.Aborted, reason);
+                device.Disconnect();
+                Assert.Equal(DeviceConnectionStatus.NotConnected, device.ConnectionStatus);
+            }
+            finally
+            {
+                broadcast.clientDetachBroadcast(client);
+            }
+        }
+    }
+}
