@@ -625,9 +625,9 @@ namespace WelveVex.ScanDevice.EC1000
             // is thrown here, before anything is written to filePath.
             xDoc.InnerXml = admin.Serialize(m_AdminEditorServices.DeviceType);
 
-            // Writing and any file errors are left to EC1000Settings.Save. No exception is caught
+            // Writing and any file errors are left to WriteXmlDocToFile. No exception is caught
             // here.
-            EC1000Settings.Save(filePath, xDoc);
+            TextFieldValidator.WriteXmlDocToFile(filePath, xDoc);
         }
         #endregion
     }

@@ -1,6 +1,4 @@
 using WelveVex.ScanDevice.Base;
-using WelveVex.ScanDevice.Base.DevicePropertyPageDefinition;
-using WelveVex.ScanDevice.EC1000.ScanHead;
 
 namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
 {

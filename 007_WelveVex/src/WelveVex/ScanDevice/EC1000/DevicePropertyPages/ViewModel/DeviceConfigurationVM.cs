@@ -60,6 +60,16 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             // Do nothing.
         }
 
+        internal virtual void ExportConfig(string filePath)
+        {
+            // Do nothing.
+        }
+
+        internal virtual void ImportConfig(string filePath)
+        {
+            // Do nothing.
+        }
+
         internal virtual void SaveToDisk(string fileName)
         {
             // Do nothing.
