@@ -16,5 +16,9 @@ namespace WelveVex.ScanDevice.Base
         /// </summary>
         [SmapiCppIncluded]
         Millimeters = 2,
+        /// <summary>
+        /// Centimetres (read by SMAPI's MathUtil unit conversion).
+        /// </summary>
+        Centimeter,
     }
 }

@@ -27,6 +27,10 @@ namespace WelveVex.ScanDevice
     /// <remarks>For most implementations using this class, this property is not used.  Use MaximumX and MaximumY instead.</remarks>
     public Point3D UpperRightPoint { get; set; }
 
+    /// <summary>The minimum and maximum corners (the lower left and upper right points), as SMAPI's RectangleUtil names them.</summary>
+    public Point3D MinimumPoint => LowerLeftPoint;
+    public Point3D MaximumPoint => UpperRightPoint;
+
     /// <summary>
     /// Gets the width of this rectangle as defined by a perpendicular line from the upper right point and the lower left point to the y axis.
     /// </summary>

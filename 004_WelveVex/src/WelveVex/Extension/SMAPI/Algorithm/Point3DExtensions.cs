@@ -180,8 +180,7 @@ public static class Point3DExtensions
 
     internal static IxtadorPoint ToIxtadorPoint(this Point3D point)
     {
-        // Widening float to double loses nothing; ToPoint3D narrows back and can lose precision.
-        return new IxtadorPoint((double)point.X, (double)point.Y, (double)point.Z);
+        return new IxtadorPoint(point.X, point.Y, point.Z);
     }
 
     internal static Point3D ToPoint3D(this IxtadorPoint point)

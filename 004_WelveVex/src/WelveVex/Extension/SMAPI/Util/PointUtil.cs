@@ -5,6 +5,7 @@ namespace WelveVex.Extension.SMAPI.Util
     using System.Drawing;
     using System.Drawing.Drawing2D;
     using WelveVex.ScanDevice.Base;
+    using WelveVex.Extension.SMAPI.Algorithm;
 
     /// <summary>
     /// Point utility.
@@ -21,9 +22,9 @@ namespace WelveVex.Extension.SMAPI.Util
             List<Point3D> copyList = new List<Point3D>();
             foreach (Point3D pt in pointList)
             {
-                // Each point is copied through the Point3D copy constructor, so later edits to the
+                // Each point is copied through Clone, so later edits to the
                 // copies leave the source points unchanged.
-                copyList.Add(new Point3D(pt));
+                copyList.Add(pt.Clone());
             }
 
             return copyList;
@@ -59,7 +60,7 @@ namespace WelveVex.Extension.SMAPI.Util
             if (dotProduct <= 0.0)
             {
                 // P(0) = pt1 is closest point on line segment to pt.
-                return pt.Distance(pt1);
+                return pt.DistanceTo(pt1);
             }
 
             var lengthSquared = dx * dx + dy * dy;
@@ -70,7 +71,7 @@ namespace WelveVex.Extension.SMAPI.Util
             if (lengthSquared <= dotProduct)
             {
                 // P(1) = pt2 is closest point on line segment to pt.
-                return pt.Distance(pt2);
+                return pt.DistanceTo(pt2);
             }
 
             // t lies strictly inside (0, 1). Example: pt1 (0,0), pt2 (4,0), pt (1,3) gives t = 4 /
@@ -78,7 +79,7 @@ namespace WelveVex.Extension.SMAPI.Util
             var t = dotProduct / lengthSquared;
 
             // P(t) is closest point on line segment to pt.
-            return (pt.Distance(t * dx + pt1.X, t * dy + pt1.Y));
+            return (pt.DistanceTo(t * dx + pt1.X, t * dy + pt1.Y));
         }
 
         /// <summary>
@@ -105,7 +106,7 @@ namespace WelveVex.Extension.SMAPI.Util
             if (dotProduct <= 0.0)
             {
                 // P(0) = pt1 is closest point on line segment to pt.
-                return pt.Distance(x1, y1);
+                return pt.DistanceTo(x1, y1);
             }
 
             var lengthSquared = dx * dx + dy * dy;
@@ -113,13 +114,13 @@ namespace WelveVex.Extension.SMAPI.Util
             if (lengthSquared <= dotProduct)
             {
                 // P(1) = pt2 is closest point on line segment to pt.
-                return pt.Distance(x2, y2);
+                return pt.DistanceTo(x2, y2);
             }
 
             var t = dotProduct / lengthSquared;
 
             // P(t) is closest point on line segment to pt.
-            return (pt.Distance(t * dx + x1, t * dy + y1));
+            return (pt.DistanceTo(t * dx + x1, t * dy + y1));
         }
 
         /// <summary>
