@@ -210,7 +210,7 @@ namespace WelveVex.ScanDevice.EC1000
         /// <returns>The <see cref="ScanDeviceManagerInitializeStatus"/>.</returns>
         public ScanDeviceManagerInitializeStatus Initialize(string hardwareConfigurationPath)
         {
-            // Handlers are attached before Initial() so that no list change or broadcast refresh
+            // Handlers are attached before Init() so that no list change or broadcast refresh
             // raised during start-up is missed. Calling Initialize twice subscribes the handlers
             // twice.
             this.mDeviceManager = NetDeviceMgr.Instance;
@@ -219,7 +219,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.mDeviceManager.BroadcastInfoUpdate += this.OnNetDeviceBroadcastPingRefreshed;
 
             uint result = this.mDeviceManager.Init();
-            // Any nonzero code from Initial() is a failure. GetErrorMessage maps only 3 and 21–23
+            // Any nonzero code from Init() is a failure. GetErrorMessage maps only 3 and 21–23
             // to specific texts and reports everything else as unknown.
             if (result != 0)
             {
@@ -233,7 +233,7 @@ namespace WelveVex.ScanDevice.EC1000
             }
 
             // Builds the device list once from whatever is already connected, because the
-            // manager's change callback may not fire for devices found during Initial().
+            // manager's change callback may not fire for devices found during Init().
             this.OnDeviceListChanged();
 
             return ScanDeviceManagerInitializeStatus.Success;
@@ -311,7 +311,7 @@ namespace WelveVex.ScanDevice.EC1000
         {
             if (this.mDeviceManager != null)
             {
-                // Terminate runs before the marks are stopped. The devices in mDeviceList are
+                // StopReadingNetworkInfo runs before the marks are stopped. The devices in mDeviceList are
                 // still asked to stop afterwards.
                 this.mDeviceManager.StopReadingNetworkInfo();
             }
