@@ -2,6 +2,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 
 using ScanMaster.Data;
+using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Laser;
 using ScanMaster.Data.Util;
 
@@ -10,10 +11,92 @@ namespace ScanMaster.PropertyViewer
     /// <summary>
     /// The laser values that follow a shape's modulation frequency. A raster image takes them from
     /// the raster and polygon scanning head rules of RasterShapeSupportiveUtil; any other shape
-    /// keeps the values of its laser properties.
+    /// keeps the values of its laser properties. The laser properties a shape or a layer holds are
+    /// read and set here too.
     /// </summary>
     public static class LaserPropertiesUtilityFunctions
     {
+        /// <summary>
+        /// The shape's own laser properties; null when it has none.
+        /// </summary>
+        public static LaserProperties GetShapeLaserProperties(IxtadorShape shape)
+        {
+            return GetOwnLaserProperties(shape.Extender);
+        }
+
+        /// <summary>
+        /// The shape's own laser properties, else its layer's, else the scan image's.
+        /// </summary>
+        public static LaserProperties GetShapeLaserProperties(IxtadorShape shape, IxtadorLayer layer, ScanImage scanImage)
+        {
+            return GetShapeLaserProperties(shape) ?? GetLayerLaserProperties(layer, scanImage);
+        }
+
+        /// <summary>
+        /// The layer's own laser properties; null when it has none.
+        /// </summary>
+        public static LaserProperties GetLayerLaserProperties(IxtadorLayer layer)
+        {
+            return GetOwnLaserProperties(layer.Extender);
+        }
+
+        public static LaserProperties GetLayerLaserProperties(IxtadorLayer layer, ScanImage scanImage)
+        {
+            return JoiningAlgorithm.GetLayerLaserProperties(layer, scanImage);
+        }
+
+        /// <summary>
+        /// Gives the shape its own laser properties; null takes them away, so it follows its layer.
+        /// </summary>
+        public static void SetShapeLaserProperties(IxtadorShape shape, LaserProperties laserProperties)
+        {
+            if (shape.Extender == null && laserProperties != null)
+            {
+                shape.Extender = new PropertyExtender();
+            }
+            SetOwnLaserProperties(shape.Extender, laserProperties);
+        }
+
+        public static void SetLayerLaserProperties(IxtadorLayer layer, LaserProperties laserProperties)
+        {
+            if (layer.Extender == null && laserProperties != null)
+            {
+                layer.Extender = new PropertyExtender();
+            }
+            SetOwnLaserProperties(layer.Extender, laserProperties);
+        }
+
+        private static LaserProperties GetOwnLaserProperties(IPropertyExtender extender)
+        {
+            return extender != null && extender.IsPropertyRegistered(LaserProperties.LaserPropertiesPropertyName)
+                ? extender.GetProperty<LaserProperties>(LaserProperties.LaserPropertiesPropertyName)
+                : null;
+        }
+
+        private static void SetOwnLaserProperties(IPropertyExtender extender, LaserProperties laserProperties)
+        {
+            if (extender == null)
+            {
+                return;
+            }
+            bool registered = extender.IsPropertyRegistered(LaserProperties.LaserPropertiesPropertyName);
+            if (laserProperties == null)
+            {
+                if (registered)
+                {
+                    extender.UnregisterProperty(LaserProperties.LaserPropertiesPropertyName);
+                }
+            }
+            else if (registered)
+            {
+                extender.SetProperty(LaserProperties.LaserPropertiesPropertyName, laserProperties);
+            }
+            else
+            {
+                extender.RegisterProperty(LaserProperties.LaserPropertiesPropertyName, laserProperties);
+            }
+        }
+
         public static float CalculateMarkingSpeeed(IxtadorShape shape, LaserProperties laserProperties,
                                                    PolygonScanningHeadSettings polygonScanningHeadData, Unit units)
         {
