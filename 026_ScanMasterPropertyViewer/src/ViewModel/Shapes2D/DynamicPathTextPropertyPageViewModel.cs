@@ -15,7 +15,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
     using System.Linq;
 
     [DataTemplateView(typeof(DynamicPathTextPropertyPage))]
-    class DynamicPathTextPropertyPageViewModel : Shape2DPropertyPageViewModelBase
+    class DynamicPathTextPropertyPageViewModel : ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.TextShape2DPropertyPageVM
     {
         public DynamicPathTextPropertyPageViewModel(ObservableCollection<ScanMaster.PropertyViewer.ViewModel.Shapes2D.Shape2DViewModel> selectedFigures, ScanMaster.PropertyViewer.ViewModel.IShape2DPropertyPageService shape2DPropertyPageService) : base(selectedFigures, shape2DPropertyPageService)
         {
@@ -95,7 +95,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                     }
                     else
                     {
-                        MessageBoxUtil.ShowError(string.Format(Shape2DResources.Message_TextIsTooLongError, value.VariableName));
+                        MessageBoxUtil.ShowError(string.Format(global::A.ZVK.A(58145), value.VariableName));
                         // On rejection, every property and the canvas are refreshed so the view
                         // falls back to the value the shapes still hold.
                         this.Shape2DPropertyPageService.OnAllShapePropertyChanged();
@@ -230,8 +230,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             // The dialog is opened in add mode with no existing setting. Nothing changes unless
             // the user confirms it.
             if (this.Shape2DPropertyPageService.ShowSerializationVaraibleEditDialog(true, this.SerializationVariableList,
-                added: null,
-                isIgnoreNewLineInText: this.IsIgnoreNewLineInSerailizationText == false))
+                selectedSerializationVariable: null,
+                isIgnoreNewLineInSerailizationText: this.IsIgnoreNewLineInSerailizationText == false))
             {
                 // The list is rebuilt from the serial number services, and the last entry is taken
                 // as the newly added one. That selection still has to pass the length check in
@@ -253,8 +253,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                 SerialNumberVariableSettings oldSetting = this.SelectedSerializationVariable;
                 var index = this.SerializationVariableList.IndexOf(oldSetting);
                 if (this.Shape2DPropertyPageService.ShowSerializationVaraibleEditDialog(false, this.SerializationVariableList,
-                    added: this.SelectedSerializationVariable,
-                    isIgnoreNewLineInText: this.IsIgnoreNewLineInSerailizationText == false))
+                    selectedSerializationVariable: this.SelectedSerializationVariable,
+                    isIgnoreNewLineInSerailizationText: this.IsIgnoreNewLineInSerailizationText == false))
                 {
                     SerializationUtil.UpdateSerializationNameList(this.SerializationVariableList, this.Shape2DPropertyPageService.SerialNumberServices);
                     // Clamps the old position into the refreshed list, because the dialog may have
@@ -286,7 +286,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             // selected, a mixed (null) state counts as disabled, or as not wanting line breaks.
             var serializationSupport = this.IsSerializationEnabled == true;
             var newLineWanted = this.IsIgnoreNewLineInSerailizationText == false;
-            var text = SerializationUtil.GetSerializationText(serializationSupport, this.SelectedSerializationVariable,
+            var text = SerializationUtil.GetSerializedText(serializationSupport, this.SelectedSerializationVariable,
                 newLineWanted, this.Shape2DPropertyPageService.SerialNumberServices);
             // When serialization is off, the shape's text is left unchanged. Text that fails
             // ValidateTextShapeText is also dropped without any message.
@@ -304,11 +304,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         {
             var nameValue = string.Empty;
             var nameIndex = 1;
-            // Tries 1, 2, 3 and so on in VariablePrefixIndex until the service reports the name as
+            // Tries 1, 2, 3 and so on in the variable name pattern until the service reports the name as
             // free. The loop ends because only a finite number of names can already exist.
             while (true)
             {
-                nameValue = string.Format(CultureInfo.InvariantCulture, VariablePrefixIndex, nameIndex);
+                nameValue = string.Format(CultureInfo.InvariantCulture, global::A.ZVK.A(58831), nameIndex);
                 if (this.IsVariableNameExisting(nameValue))
                 {
                     nameIndex++;
@@ -340,7 +340,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             string variableName = value as string;
             // Returns an empty string for a valid name and the error text otherwise, which is the
             // contract the bound validator expects.
-            return this.CanSetStringPropertyValue(CanSetVariableName, variableName) ? (string.Empty) : (VisualDesignerRes.ErroMsg_VariableNameNotValid);
+            return this.CanSetStringPropertyValue(CanSetVariableName, variableName) ? (string.Empty) : (global::A.VPK.ErroMsg_VariableNameNotValid);
         }
 
         private void OnAddSerializationVariable()
