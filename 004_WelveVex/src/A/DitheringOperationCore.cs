@@ -9,13 +9,13 @@ using Ixtador.Framework.Shapes;
 namespace A;
 
 [SmapiCppIgnored]
-internal class DitheringOperationCore : BaseOperation, IOperation, BLE
+internal class DitheringOperationCore : BaseOperation, IOperation, IOperationInternal
 {
     private IList<ScanLayer> inputLayers;
 
     private IList<IxtadorLayer> outputLayers;
 
-    private YKE context;
+    private OperationCompleteEventHandler context;
 
     public override OperationType OpeartionType
     {
@@ -25,7 +25,7 @@ internal class DitheringOperationCore : BaseOperation, IOperation, BLE
         }
     }
 
-    YKE BLE.C
+    OperationCompleteEventHandler IOperationInternal.CompleteEventHandler
     {
         set
         {
@@ -38,7 +38,7 @@ internal class DitheringOperationCore : BaseOperation, IOperation, BLE
         outputLayers = new List<IxtadorLayer>();
     }
 
-    IList<IxtadorLayer> BLE.Execute(IList<IxtadorLayer> layers)
+    IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layers)
     {
         D();
         outputLayers.Clear();
@@ -86,7 +86,7 @@ internal class DitheringOperationCore : BaseOperation, IOperation, BLE
 
     public IList<ScanLayer> GetOutput()
     {
-        return ALE.A(this, inputLayers);
+        return OperationHelper.GetOutputList(this, inputLayers);
     }
 
     public void SetInput(IList<ScanLayer> layerList)

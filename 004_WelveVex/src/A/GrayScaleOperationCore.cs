@@ -9,13 +9,13 @@ using Ixtador.Framework.Shapes;
 namespace A;
 
 [SmapiCppIgnored]
-internal class GrayScaleOperationCore : BaseOperation, IOperation, BLE
+internal class GrayScaleOperationCore : BaseOperation, IOperation, IOperationInternal
 {
     private IList<ScanLayer> inputLayers;
 
     private IList<IxtadorLayer> outputLayers;
 
-    private YKE context;
+    private OperationCompleteEventHandler context;
 
     private int colors;
 
@@ -27,7 +27,7 @@ internal class GrayScaleOperationCore : BaseOperation, IOperation, BLE
         }
     }
 
-    YKE BLE.C
+    OperationCompleteEventHandler IOperationInternal.CompleteEventHandler
     {
         set
         {
@@ -49,7 +49,7 @@ internal class GrayScaleOperationCore : BaseOperation, IOperation, BLE
         this.colors = colors;
     }
 
-    IList<IxtadorLayer> BLE.Execute(IList<IxtadorLayer> layers)
+    IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layers)
     {
         D();
         outputLayers.Clear();
@@ -103,7 +103,7 @@ internal class GrayScaleOperationCore : BaseOperation, IOperation, BLE
 
     public IList<ScanLayer> GetOutput()
     {
-        return ALE.A(this, inputLayers);
+        return OperationHelper.GetOutputList(this, inputLayers);
     }
 
     public void SetInput(IList<ScanLayer> layerList)

@@ -9,13 +9,13 @@ using Ixtador.Framework.Shapes;
 namespace A;
 
 [SmapiCppIgnored]
-internal class ImageResamplingOperationCore : BaseOperation, IOperation, BLE
+internal class ImageResamplingOperationCore : BaseOperation, IOperation, IOperationInternal
 {
     private IList<ScanLayer> inputLayers;
 
     private IList<IxtadorLayer> outputLayers;
 
-    private YKE context;
+    private OperationCompleteEventHandler context;
 
     private PixelInterpolateMethod interpolateMethod;
 
@@ -31,7 +31,7 @@ internal class ImageResamplingOperationCore : BaseOperation, IOperation, BLE
         }
     }
 
-    YKE BLE.C
+    OperationCompleteEventHandler IOperationInternal.CompleteEventHandler
     {
         set
         {
@@ -56,7 +56,7 @@ internal class ImageResamplingOperationCore : BaseOperation, IOperation, BLE
         outputLayers = new List<IxtadorLayer>();
     }
 
-    IList<IxtadorLayer> BLE.Execute(IList<IxtadorLayer> layers)
+    IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layers)
     {
         D();
         outputLayers.Clear();
@@ -100,7 +100,7 @@ internal class ImageResamplingOperationCore : BaseOperation, IOperation, BLE
 
     public IList<ScanLayer> GetOutput()
     {
-        return ALE.A(this, inputLayers);
+        return OperationHelper.GetOutputList(this, inputLayers);
     }
 
     public void SetInput(IList<ScanLayer> layerList)

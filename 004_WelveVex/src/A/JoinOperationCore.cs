@@ -5,13 +5,13 @@ using Ixtador.Framework.Shapes;
 
 namespace A;
 
-internal class JoinOperationCore : BaseOperation, IOperation, BLE
+internal class JoinOperationCore : BaseOperation, IOperation, IOperationInternal
 {
     private IList<ScanLayer> inputLayers;
 
     private IList<IxtadorLayer> outputLayers;
 
-    private YKE context;
+    private OperationCompleteEventHandler context;
 
     private float tolerance;
 
@@ -23,7 +23,7 @@ internal class JoinOperationCore : BaseOperation, IOperation, BLE
         }
     }
 
-    YKE BLE.C
+    OperationCompleteEventHandler IOperationInternal.CompleteEventHandler
     {
         set
         {
@@ -51,7 +51,7 @@ internal class JoinOperationCore : BaseOperation, IOperation, BLE
 
     public IList<ScanLayer> GetOutput()
     {
-        return ALE.A(this, inputLayers);
+        return OperationHelper.GetOutputList(this, inputLayers);
     }
 
     public void SetInput(IList<ScanLayer> layerList)
@@ -59,7 +59,7 @@ internal class JoinOperationCore : BaseOperation, IOperation, BLE
         inputLayers = layerList;
     }
 
-    IList<IxtadorLayer> BLE.Execute(IList<IxtadorLayer> layers)
+    IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layers)
     {
         D();
         if (layers != null)

@@ -13,6 +13,7 @@ using System.IO;
 using System.Linq;
 using BarcodeHatchPattern = WelveVex.ScanDevice.BarcodeHatchPattern;
 using HatchPattern = WelveVex.ScanDevice.Base.HatchPattern;
+using ImageProperties = ScanMaster.Data.Shapes.ImageProperties;
 
 
 namespace WelveVex.Extension.SMAPI

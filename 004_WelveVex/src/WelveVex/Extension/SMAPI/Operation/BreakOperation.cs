@@ -6,7 +6,7 @@ using WelveVex.ScanDevice.Base;
 namespace WelveVex.Extension.SMAPI.Operation;
 
 [SmapiCppIgnored]
-public class BreakOperation : BaseOperation, IOperation, BLE
+public class BreakOperation : BaseOperation, IOperation, IOperationInternal
 {
     /// <summary>
     /// Holds only the list reference. The caller's list is not copied, so later changes to it are
@@ -16,7 +16,7 @@ public class BreakOperation : BaseOperation, IOperation, BLE
 
     private System.Collections.Generic.IList<IxtadorLayer> outputLayers;
 
-    private YKE context;
+    private OperationCompleteEventHandler context;
 
     private ExplodeMode explodeMode;
 
@@ -54,7 +54,7 @@ public class BreakOperation : BaseOperation, IOperation, BLE
         }
     }
 
-    YKE BLE.C
+    OperationCompleteEventHandler IOperationInternal.CompleteEventHandler
     {
         set
         {
@@ -82,7 +82,7 @@ public class BreakOperation : BaseOperation, IOperation, BLE
     /// </summary>
     public System.Collections.Generic.IList<ScanLayer> GetOutput()
     {
-        return ALE.A(this, inputLayers);
+        return OperationHelper.GetOutputList(this, inputLayers);
     }
 
     public void SetInput(System.Collections.Generic.IList<ScanLayer> layerList)
@@ -90,7 +90,7 @@ public class BreakOperation : BaseOperation, IOperation, BLE
         inputLayers = layerList;
     }
 
-    System.Collections.Generic.IList<IxtadorLayer> BLE.Execute(System.Collections.Generic.IList<IxtadorLayer> layers)
+    System.Collections.Generic.IList<IxtadorLayer> IOperationInternal.Execute(System.Collections.Generic.IList<IxtadorLayer> layers)
     {
         D();
         // Clearing reuses the same list instance, so a list returned from an earlier call is

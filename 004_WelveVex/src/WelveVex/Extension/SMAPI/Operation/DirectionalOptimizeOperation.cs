@@ -14,12 +14,12 @@ namespace WelveVex.Extension.SMAPI.Operation
     /// provides the direction optimizer functionality
     /// </summary>
     [SmapiCppIgnored]
-    public class DirectionalOptimizeOperation : BaseOperation, IOperation, IInternalOperation
+    public class DirectionalOptimizeOperation : BaseOperation, IOperation, IOperationInternal
     {
         #region Private Fields
         private IList<ScanLayer> _inputLayerList;
         private IList<IxtadorLayer> _output;
-        private IExecutionParameters _param;
+        private OperationCompleteEventHandler _param;
         private float _tolerancePercentage;
         private bool _explodeComplexShapes;
         private SortDirectionType _sortDirectionType;
@@ -200,7 +200,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             set { _sortDirectionType = value; }
         }
 
-        IExecutionParameters IInternalOperation.ExecutionParameters
+        OperationCompleteEventHandler IOperationInternal.CompleteEventHandler
         {
             set { _param = value; }
         }
@@ -210,7 +210,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// </summary>
         /// <param name="layers">List of IxtadorLayers</param>
         /// <returns>Optimized IxtadorLayers output</returns>
-        IList<IxtadorLayer> IInternalOperation.Execute(IList<IxtadorLayer> layers)
+        IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layers)
         {
             this.LogHelper();
             if (layers != null)

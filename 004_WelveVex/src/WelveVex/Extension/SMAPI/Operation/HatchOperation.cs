@@ -16,7 +16,7 @@ namespace WelveVex.Extension.SMAPI.Operation
     /// CPP Export에서 불필요한 독자 UI에서 쓰이는 클래스는 제외시킴. Java에서 쓰이지 않는 클래스는 빌드가능
     /// </summary>
     [SmapiCppIgnoredAttribute]
-    public class HatchOperation : BaseOperation, IOperation, IExtension
+    public class HatchOperation : BaseOperation, IOperation, IOperationInternal
     {
         #region << Private Value's >>
 
@@ -26,7 +26,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         private IList<HatchPatternInfomation> hatchPatternInfoList;
 
-        private ExtensionContext context;
+        private OperationCompleteEventHandler context;
 
         private MarkingOrder markingOrder;
 
@@ -158,7 +158,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             }
         }
 
-        ExtensionContext IExtension.Context
+        OperationCompleteEventHandler IOperationInternal.CompleteEventHandler
         {
             set
             {
@@ -695,7 +695,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         #region << IExtension Interface Method's >>
 
-        IList<IxtadorLayer> IExtension.Execute(IList<IxtadorLayer> layerList)
+        IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layerList)
         {
             // Whichever path runs, the returned list is the resultList field itself, so the next
             // Execute clears the list held by an earlier caller.

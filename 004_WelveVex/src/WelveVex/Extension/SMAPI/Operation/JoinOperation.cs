@@ -13,7 +13,7 @@ namespace WelveVex.Extension.SMAPI.Operation
     /// CPP Export에서 불필요한 독자 UI에서 쓰이는 클래스는 제외시킴. Java에서 쓰이지 않는 클래스는 빌드가능
     /// </summary>
     [SmapiCppIgnoredAttribute]
-    public class JoinOperation : BaseOperation, IOperation, IExtension
+    public class JoinOperation : BaseOperation, IOperation, IOperationInternal
     {
         #region << Private Value's >>
 
@@ -23,7 +23,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         private ClosingOption option;
 
-        private ExtensionContext context;
+        private OperationCompleteEventHandler context;
 
         private float joiningTolerance;
 
@@ -81,7 +81,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             }
         }
 
-        ExtensionContext IExtension.Context
+        OperationCompleteEventHandler IOperationInternal.CompleteEventHandler
         {
             set
             {
@@ -143,7 +143,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// returns resultList without adding anything. This method does not clear resultList
         /// itself.
         /// </summary>
-        IList<IxtadorLayer> IExtension.Execute(IList<IxtadorLayer> layerList)
+        IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layerList)
         {
             base.__Init();
 

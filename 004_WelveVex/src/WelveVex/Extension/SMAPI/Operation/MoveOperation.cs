@@ -94,7 +94,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             this.locationX = locationX;
             this.locationY = locationY;
             this.locationZ = locationZ;
-            this.referencePositionStyle = UtilHelper.ConvertToReferencePositionStyle(referencePositionType);
+            this.referencePositionStyle = ModelExtensions.ToReferencePositionStyle(referencePositionType);
             // In absolute mode the deltas stay at zero and the shift is worked out in Execute from
             // the current reference point.
             this.referenceToCurrentShapeSet = true;
@@ -107,7 +107,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             get
             {
-                return OperationType.MoveOperation;
+                return OperationType.Move;
             }
         }
 

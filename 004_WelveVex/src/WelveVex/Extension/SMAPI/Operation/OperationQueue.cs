@@ -378,10 +378,10 @@ namespace WelveVex.Extension.SMAPI.Operation
 				// move.
 				foreach (IOperation operation in this.operations)
 				{					
-					// The cast requires every queued operation to derive from OperationBase;
+					// The cast requires every queued operation to implement IOperationInternal;
 					// AddOperation casts the same way, so an operation of another type fails there
 					// first with an InvalidCastException.
-					this.outputLayers = ((OperationBase)operation).PerformTransformation(this.ixtadorLayers);
+					this.outputLayers = ((IOperationInternal)operation).Execute(this.ixtadorLayers);
 
 					// Copying the delegate to a local before the null check means a listener that
 					// unsubscribes on another thread between the check and the call cannot cause a
@@ -393,7 +393,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 						// the step has finished and before its result becomes the next step's
 						// input, so OutputLayers already holds this step's result here. A listener
 						// that throws stops the remaining steps.
-						handler(this, new OperationCompleteEventArgs(operation.Name));
+						handler(this, new OperationCompleteEventArgs(operation.OpeartionType));
 					}
 				    // The input is replaced by each step's result. After Perform returns, the
 				    // original input is gone, so calling Perform again without a new SetInput
@@ -415,7 +415,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		/// <param name="operation">The operation to be added.</param>
 		public void AddOperation(IOperation operation)
 		{
-            ((OperationBase)operation).OperationQueue = this;
+            ((BaseOperation)operation).OperationQueue = this;
 
 			// The back-reference is set before the operation is queued, so the operation can reach
 			// this queue from the moment it is added. An operation added to two queues keeps a
@@ -1007,7 +1007,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void AddDitheringOperation()
 		{
 			// Uses the default colour count of DitheringOperation.
-			AddOperation(new DitheringOperation());
+			AddOperation(new A.DitheringOperationCore());
 		}
 
 		/// <summary>
@@ -1028,7 +1028,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void AddGrayScaleOperation()
 		{
 			// Queued like the other steps, so its place in the queue decides which image it sees.
-			AddOperation(new GrayScaleOperation());
+			AddOperation(new A.GrayScaleOperationCore());
 		}
 			
 		/// <summary>
@@ -1040,7 +1040,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void AddImageResamplingOperation(int pixelWidth, int pixelHeight)
 		{
 			// Width and height are in pixels and are not checked here.
-			AddOperation(new ImageResamplingOperation(pixelWidth, pixelHeight));
+			AddOperation(new A.ImageResamplingOperationCore(pixelWidth, pixelHeight));
 		}
 
 		/// <summary>
@@ -1054,7 +1054,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 			ImageMagick.PixelInterpolateMethod interpolationAlgorithm)
 		{
 			// The interpolation method is the Magick.NET enum, passed through unchanged.
-			AddOperation(new ImageResamplingOperation(pixelWidth, pixelHeight, interpolationAlgorithm));
+			AddOperation(new A.ImageResamplingOperationCore(pixelWidth, pixelHeight, interpolationAlgorithm));
 		}
 		
 		/// <summary>

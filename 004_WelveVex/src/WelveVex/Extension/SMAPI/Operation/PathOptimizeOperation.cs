@@ -12,7 +12,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
     /// layer.
     /// </summary>
     [SmapiCppIgnored]
-    public class PathOptimizeOperation : BaseOperation, IOperation, IExecuteOperation {
+    public class PathOptimizeOperation : BaseOperation, IOperation, IOperationInternal {
 
         #region Private Fields
 
@@ -23,7 +23,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
         /// </summary>
         IList<IxtadorLayer> outputIxtadorLayerList = new List<IxtadorLayer>();
 
-        OperationContext operationContext;
+        OperationCompleteEventHandler operationContext;
         SortDirection sortDirection;
         IxtadorPoint startLocationPoint;
         float tolerancePercentage;
@@ -114,7 +114,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
 
             // Runs after the chained constructor, so this style overrides the default that the
             // parameterless constructor set.
-            this.referencePositionStyle = HelperUtilities.ToReferencePositionStyle(startLocationType);
+            this.referencePositionStyle = ModelExtensions.ToReferencePositionStyle(startLocationType);
         }
 
         #endregion
@@ -149,7 +149,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
             }
         }
 
-        OperationContext IExecuteOperation.Context {
+        OperationCompleteEventHandler IOperationInternal.CompleteEventHandler {
             set {
                 operationContext = value;
             }
@@ -236,7 +236,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
         #region Output/Input Processing Members
 
         public IList<ScanLayer> GetOutput() {
-            return DispatchHelper.GetOutput(this, inputScanLayerList);
+            return OperationHelper.GetOutputList(this, inputScanLayerList);
         }
 
         public void SetInput(IList<ScanLayer> layerList) {
@@ -247,11 +247,11 @@ namespace WelveVex.Extension.SMAPI.Operation {
 
         #region IExecuteOperation Members
 
-        IList<IxtadorLayer> IExecuteOperation.Execute(IList<IxtadorLayer> ixtadorLayerList) {
+        IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> ixtadorLayerList) {
 
             // Runs before the null check, so the operation is consumed even when there are no
             // layers.
-            this.Consume();
+            this.InitializeAfterAddInFeatureMachine();
 
             if (ixtadorLayerList != null) {
 

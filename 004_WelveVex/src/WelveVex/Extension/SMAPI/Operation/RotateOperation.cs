@@ -11,14 +11,14 @@ namespace WelveVex.Extension.SMAPI.Operation
     /// corner polygon rotated so the outline follows the content.
     /// </summary>
     [SmapiCppIgnored]
-    public class RotateOperation : BaseOperation, IOperation, IExecuteOperation {
+    public class RotateOperation : BaseOperation, IOperation, IOperationInternal {
         IList<ScanLayer> inputScanLayerList;
         IList<IxtadorLayer> outputIxtadorLayerList = new List<IxtadorLayer>();
 
         float angle;
         ReferencePositionStyle referencePositionStyle = DefaultValue.RotateOperation_ReferencePositionStyle;
         Point3D referencePoint;
-        OperationContext operationContext;
+        OperationCompleteEventHandler operationContext;
 
         public RotateOperation(float angle) {
             // The incoming angle is converted by the ratio Divider / Multiplier, computed in
@@ -30,7 +30,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         }
 
         public RotateOperation(float angle, ReferencePositionType referencePositionType): this(angle) {
-            this.referencePositionStyle = HelperUtilities.ToReferencePositionStyle(referencePositionType);
+            this.referencePositionStyle = ModelExtensions.ToReferencePositionStyle(referencePositionType);
         }
 
         public RotateOperation(float angle, Point3D referencePoint) : this(angle) {
@@ -48,7 +48,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             }
         }
 
-        OperationContext IExecuteOperation.Context {
+        OperationCompleteEventHandler IOperationInternal.CompleteEventHandler {
             set {
                 operationContext = value;
             }
@@ -57,7 +57,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         #region Output/Input Processing Members
 
         public IList<ScanLayer> GetOutput() {
-            return DispatchHelper.GetOutput(this, inputScanLayerList);
+            return OperationHelper.GetOutputList(this, inputScanLayerList);
         }
 
 
@@ -70,12 +70,12 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         #region IOperation Members
 
-        IList<IxtadorLayer> IExecuteOperation.Execute(IList<IxtadorLayer> ixtadorLayerList) {
+        IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> ixtadorLayerList) {
 
-            Consume();
+            InitializeAfterAddInFeatureMachine();
 
             if (ixtadorLayerList != null) {
-                IxtadorPoint centerPoint = DispatchHelper.GetReferencePoint(referencePositionStyle, ixtadorLayerList, referencePoint);
+                IxtadorPoint centerPoint = OperationHelper.GetReferenceIxtadorPoint(referencePositionStyle, ixtadorLayerList, referencePoint);
                 // If no center can be found, nothing is rotated or emitted, and the result is the
                 // empty list.
                 if (centerPoint != null) {
@@ -92,7 +92,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                                         // The reference point is recomputed for every image, after
                                         // the shapes of this layer and of earlier layers have
                                         // already been rotated.
-                                        IxtadorPoint ixtadorReferencePoint = HelperUtilities.GetReferencePoint(referencePositionStyle, ixtadorLayerList);
+                                        IxtadorPoint ixtadorReferencePoint = OperationHelper.GetReferenceIxtadorPoint(referencePositionStyle, ixtadorLayerList);
                                         tempPoint = new Point3D(ixtadorReferencePoint.X, ixtadorReferencePoint.Y, ixtadorReferencePoint.Z);
                                     }
 

@@ -12,7 +12,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
     /// target rectangle and then moves the result into it.
     /// </summary>
     [SmapiCppIgnored]
-    public class ScaleOperation : BaseOperation, IOperation, IExecuteOperation {
+    public class ScaleOperation : BaseOperation, IOperation, IOperationInternal {
         IList<ScanLayer> inputScanLayerList;
         IList<IxtadorLayer> outputIxtadorLayerList = new List<IxtadorLayer>();
 
@@ -22,7 +22,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
         bool enableBoundingRectangle;
         ReferencePositionStyle referencePositionStyle;
         bool maintainAspectRatio;
-        OperationContext operationContext;
+        OperationCompleteEventHandler operationContext;
 
         public ScaleOperation(float scaleX, float scaleY) {
             this.referencePositionStyle = DefaultValue.ScaleOperation_ReferencePositionStyle;
@@ -33,7 +33,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
         }
 
         public ScaleOperation(float scaleX, float scaleY, ReferencePositionType referencePositionType): this(scaleX, scaleY) {
-            this.referencePositionStyle = HelperUtilities.ToReferencePositionStyle(referencePositionType);
+            this.referencePositionStyle = ModelExtensions.ToReferencePositionStyle(referencePositionType);
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
             }
         }
 
-        OperationContext IExecuteOperation.Context {
+        OperationCompleteEventHandler IOperationInternal.CompleteEventHandler {
             set {
                 operationContext = value;
             }
@@ -62,7 +62,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
         #region Output/Input Processing Members
 
         public IList<ScanLayer> GetOutput() {
-            return DispatchHelper.GetOutput(this, inputScanLayerList);
+            return OperationHelper.GetOutputList(this, inputScanLayerList);
         }
 
 
@@ -75,9 +75,9 @@ namespace WelveVex.Extension.SMAPI.Operation {
 
         #region IOperation Members
 
-        IList<IxtadorLayer> IExecuteOperation.Execute(IList<IxtadorLayer> ixtadorLayerList) {
+        IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> ixtadorLayerList) {
 
-            Consume();
+            InitializeAfterAddInFeatureMachine();
             // Cleared on every run, so repeated execution does not pile up layers.
             outputIxtadorLayerList.Clear();
 
@@ -90,7 +90,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
                 if (enableBoundingRectangle) {
 
                     IxtadorRectangle rectangle = IxtadorRectangle.Empty;
-                    bool success = DispatchHelper.GetBoundingBox(ixtadorLayerList, rectangle);
+                    bool success = OperationHelper.GetBoundingBox(ixtadorLayerList, rectangle);
 
                     // If no bounding box is found, fit mode leaves the layers untouched but still
                     // returns them.
@@ -107,11 +107,11 @@ namespace WelveVex.Extension.SMAPI.Operation {
                             scaleY = scaleX = Math.Min(scaleY, scaleX);
                         }
 
-                        DispatchHelper.Scale(ixtadorLayerList, scaleX, scaleY, rectangle);
+                        OperationHelper.Scale(ixtadorLayerList, scaleX, scaleY, rectangle);
 
                         // The reference point is taken after scaling, so the move is based on the
                         // scaled bounds.
-                        scalingCenterPoint = DispatchHelper.GetReferencePoint(DefaultValue.ScaleOperation_ReferencePositionStyle, ixtadorLayerList);
+                        scalingCenterPoint = OperationHelper.GetReferenceIxtadorPoint(DefaultValue.ScaleOperation_ReferencePositionStyle, ixtadorLayerList);
 
                         if (scalingCenterPoint != null) {
 
@@ -120,12 +120,12 @@ namespace WelveVex.Extension.SMAPI.Operation {
                             // using rows. For example, X = 0, width = 100 and 2 columns gives 50.
                             float moveX = boundingRectangle.X + boundingRectangle.Width / DefaultValue.ScaleOperation_ReferencePositionColumns - scalingCenterPoint.X; 
                             float moveY = boundingRectangle.Y + boundingRectangle.Height / DefaultValue.ScaleOperation_ReferencePositionRows - scalingCenterPoint.Y; 
-                            DispatchHelper.Move(ixtadorLayerList, moveX, moveY);
+                            OperationHelper.Move(ixtadorLayerList, moveX, moveY);
                         }
                     }
 
                 } else {
-                    DispatchHelper.Scale(ixtadorLayerList, scaleX, scaleY, referencePositionStyle);
+                    OperationHelper.Scale(ixtadorLayerList, scaleX, scaleY, referencePositionStyle);
                 }
 
                 // Layers are scaled in place and the same instances are returned.

@@ -10,13 +10,13 @@ using Ixtador.Framework.Shapes;
 namespace WelveVex.Extension.SMAPI.Operation
 {
     [SmapiCppIgnored]
-    public class SimplifyPolylineOperation : BaseOperation, IOperation, A.BLE
+    public class SimplifyPolylineOperation : BaseOperation, IOperation, IOperationInternal
     {
         private IList<ScanLayer> inputLayers;
 
         private IList<IxtadorLayer> outputLayers;
 
-        private A.YKE executionContext;
+        private OperationCompleteEventHandler executionContext;
 
         private float simplifyTolerance;
 
@@ -28,7 +28,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             set { simplifyTolerance = value; }
         }
 
-        A.YKE A.BLE.C
+        OperationCompleteEventHandler IOperationInternal.CompleteEventHandler
         {
             set { executionContext = value; }
         }
@@ -48,7 +48,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         public IList<ScanLayer> GetOutput()
         {
-            return ALE.A(this, inputLayers);
+            return OperationHelper.GetOutputList(this, inputLayers);
         }
 
         public void SetInput(IList<ScanLayer> layerList)
@@ -56,7 +56,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             inputLayers = layerList;
         }
 
-        IList<IxtadorLayer> A.BLE.Execute(IList<IxtadorLayer> layerList)
+        IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layerList)
         {
             // Runs before the null check, so it happens even when there is no input.
             D();
