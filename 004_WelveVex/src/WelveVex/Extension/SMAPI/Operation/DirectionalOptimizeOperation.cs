@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using WelveVex.ScanDevice.Base;
 using WelveVex.ScanDevice;
-using ShapeFactory = Ixtador.Framework.Shapes.ShapeFactory;
+using ShapeFactory = Ixtador.Framework.Factory.ShapeFactory;
 
 namespace WelveVex.Extension.SMAPI.Operation
 {

@@ -8,6 +8,7 @@ using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 
 using Ixtador.Framework.Algorithms;
+using MarkingOrder = WelveVex.ScanDevice.Base.MarkingOrder;
 
 namespace WelveVex.Extension.SMAPI.Operation
 {
