@@ -22,7 +22,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             IsChild = false;
             // Only polyline shapes can be stored. Any other shape makes the cast give null, and
             // reading Area then throws.
-            Area = (shape as IxtadorPolyline).Area;
+            Area = Ixtador.Framework.Algorithms.AreaCalculator.AreaOfShape(shape as IxtadorPolyline);
         }
     }
 }
