@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Shapes;
+using BarcodeHatchPattern = WelveVex.ScanDevice.BarcodeHatchPattern;
 
 namespace WelveVex.Extension.SMAPI
 {
