@@ -48,7 +48,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// <param name="dx">delta x</param>
         /// <param name="dy">delta y</param>
         public MoveOperation(float dx, float dy)
-            : this(dx, dy, 0)
+            : this(dx, dy, 0f)
         {
 
         }
@@ -62,7 +62,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         public MoveOperation(float dx, float dy, float dz)
         {
             mLayerListOutput = new List<IxtadorLayer>();
-            this.referencePositionStyle = ReferencePositionStyle.RectangleLeftTopCorner;
+            this.referencePositionStyle = ReferencePositionStyle.LowerLeft;
             this.deltaX = dx;
             this.deltaY = dy;
             this.deltaZ = dz;
@@ -89,7 +89,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// <param name="locationZ">locaiton z</param>
         /// <param name="referencePositionType">reference position,it's must be layer or shape</param>
         public MoveOperation(float locationX, float locationY, float? locationZ, ReferencePositionType referencePositionType)
-            : this(0, 0, 0)
+            : this(0, 0, 0f)
         {
             this.locationX = locationX;
             this.locationY = locationY;
@@ -166,7 +166,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
                 foreach (IxtadorLayer layer in layerList)
                 {
-                    ScanShapeUtil.Move(layer.Shapes, docX, docY);
+                    Ixtador.Framework.Util.ShapeUtil.Move(layer.Shapes, docX, docY);
                     if (!this.referenceToCurrentShapeSet)
                     {
                         // In relative mode a zero dz skips the height pass.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using WelveVex.Extension.SMAPI.Util;
+using WelveVex.Extension.SMAPI.Algorithm;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Algorithms;
@@ -128,13 +129,13 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             // Starts as an empty list so callers never get null when Execute returns null.
             IList<ScanLayer> outputScanLayerList = new List<ScanLayer>();
-            IList<IxtadorLayer> inputIxtadorLayerList = UtilHelper.ConvertToIxtadorLayers(layerList);
+            IList<IxtadorLayer> inputIxtadorLayerList = ModelExtensions.ToIxtadorShapeLayer(layerList);
             // Every shown operation implements IOperationInternal. Any other IOperation would
             // throw InvalidCastException here.
             IList<IxtadorLayer> outputIxtadorLayerList = ((IOperationInternal)operation).Execute(inputIxtadorLayerList);
             if (outputIxtadorLayerList != null)
             {
-                outputScanLayerList = ScanUtil.ConvertIxtadorLayersToScanLayers(outputIxtadorLayerList);
+                outputScanLayerList = IxtadorExtensionMethods.ContructLayers(outputIxtadorLayerList);
             }
 
             return outputScanLayerList;
@@ -225,7 +226,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             IxtadorRectangle boundingBox = new IxtadorRectangle();
             IxtadorPoint point = new IxtadorPoint();
-            if (shape.GetBoundingBox(boundingBox))
+            if (shape.Boundary(boundingBox))
             {
                 IxtadorPointReadOnly referencePoint = IxtadorRectangle.GetReferencePoint(referencePositionStyle, boundingBox);
                 if (referencePoint != null)
@@ -257,7 +258,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 for (int j = 0; j < shapes.Count; j++)
                 {
                     IxtadorShape shape = shapes[j];
-                    if (ScanShapeUtil.GetLeftTopPoint(shape, leftTop))
+                    if (shape.BoundaryLowerLeftCorner(leftTop))
                     {
                         if (leftTop.X < minX)
                         {
@@ -270,7 +271,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                         }
                     }
 
-                    if (ScanShapeUtil.GetRightBottomPoint(shape, rightBottom))
+                    if (shape.BoundaryUpperRightCorner(rightBottom))
                     {
                         if (rightBottom.X > maxX)
                         {
@@ -318,7 +319,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             {
                 // Shapes are scaled about the box's left-top, but image corners are scaled about
                 // the origin.
-                ScanShapeUtil.Scale(layer.Shapes, scaleX, scaleY, boundingBox, boundingBox.LeftTop);
+                Ixtador.Framework.Util.ShapeUtil.Scale(layer.Shapes, scaleX, scaleY, boundingBox, boundingBox.LeftTop);
                 foreach (IxtadorShape shape in layer.Shapes)
                 {
                     if (shape.ShapeType == IxtadorShapeType.Image)
@@ -350,7 +351,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             // boundingBox and point are not used, so scaling is about the origin.
             foreach (IxtadorLayer layer in layerList)
             {
-                ScanShapeUtil.Scale(layer.Shapes, scaleX, scaleY);
+                Ixtador.Framework.Util.ShapeUtil.Scale(layer.Shapes, scaleX, scaleY);
                 foreach (IxtadorShape shape in layer.Shapes)
                 {
                     if (shape.ShapeType == IxtadorShapeType.Image)
@@ -380,7 +381,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             foreach (IxtadorLayer layer in layerList)
             {
-                ScanShapeUtil.Scale(layer.Shapes, scaleX, scaleY, center);
+                Ixtador.Framework.Util.ShapeUtil.Scale(layer.Shapes, scaleX, scaleY, center);
                 foreach (IxtadorShape shape in layer.Shapes)
                 {
                     if (shape.ShapeType == IxtadorShapeType.Image)
@@ -394,9 +395,9 @@ namespace WelveVex.Extension.SMAPI.Operation
                             for (int i = 0; i < corners.Length; i++)
                             {
                                 Point3D corner = corners[i];
-                                corner.Offset(-center.X, -center.Y);
+                                corner.Move(-center.X, -center.Y);
                                 corner.Scale(scaleX, scaleY);
-                                corner.Offset(center.X, center.Y);
+                                corner.Move(center.X, center.Y);
                             }
                         }
                     }
@@ -414,7 +415,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             foreach (IxtadorLayer layer in layerList)
             {
-                ScanShapeUtil.Move(layer.Shapes, dx, dy);
+                Ixtador.Framework.Util.ShapeUtil.Move(layer.Shapes, dx, dy);
                 foreach (IxtadorShape shape in layer.Shapes)
                 {
                     if (shape.ShapeType == IxtadorShapeType.Image)
@@ -423,10 +424,10 @@ namespace WelveVex.Extension.SMAPI.Operation
                         if (imageInfo != null)
                         {
                             Point3D[] corners = imageInfo.Corners;
-                            corners[0].Offset(dx, dy);
-                            corners[1].Offset(dx, dy);
-                            corners[2].Offset(dx, dy);
-                            corners[3].Offset(dx, dy);
+                            corners[0].Move(dx, dy);
+                            corners[1].Move(dx, dy);
+                            corners[2].Move(dx, dy);
+                            corners[3].Move(dx, dy);
                         }
                     }
                 }
@@ -457,7 +458,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                     {
                         IxtadorPoint shapeReferencePoint = GetReferenceIxtadorPoint(referencePositionStyle, shape);
                         shapeReferencePoint.Scale(scaleX, scaleY, referencePoint);
-                        ScanShapeUtil.Scale(shape, scaleX, scaleY, referencePoint);
+                        shape.Scale(scaleX, scaleY, referencePoint);
                         IxtadorPoint scaledReferencePoint = GetReferenceIxtadorPoint(referencePositionStyle, shape);
                         float offsetX = shapeReferencePoint.X - scaledReferencePoint.X;
                         float offsetY = shapeReferencePoint.Y - scaledReferencePoint.Y;
@@ -465,7 +466,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                     }
                     else
                     {
-                        ScanShapeUtil.Scale(shape, scaleX, scaleY, referencePoint);
+                        shape.Scale(scaleX, scaleY, referencePoint);
                     }
                 }
             }

@@ -80,7 +80,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             // rather than the unprocessed input.
             if (this.outputLayers != null)
             {
-                result = IxtadorSmapiHelper.ConvertIxtadorToScanLayers(this.outputLayers);
+                result = IxtadorExtensionMethods.ContructLayers(this.outputLayers);
             }
 
             return result;
@@ -100,7 +100,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             {
                 // The layer grouping is flattened away here; callers that need layers should use
                 // GetOutput.
-                result = IxtadorSmapiHelper.ConvertIxtadorToScanShapes(this.outputLayers);
+                result = IxtadorExtensionMethods.ContructShapesFromLayers(this.outputLayers);
             }
 
             return result;
@@ -114,7 +114,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		{
             // Replaces any earlier input; the operation queue itself is kept, so the same
             // operations can be applied to new input.
-            this.ixtadorLayers = IxtadorSmapiHelper.ConvertScanToIxtadorLayers(layerList);
+            this.ixtadorLayers = ModelExtensions.ToIxtadorShapeLayer(layerList);
 		}
 
         /// <summary>
@@ -125,11 +125,11 @@ namespace WelveVex.Extension.SMAPI.Operation
 		/// <param name="laserToolMapping">An LaserToolMapping structure which contain all the laser parameters for each of the tool indexes.</param>
 		public void SetInput(IList<ScanLayer> layerList, LaserToolMapping laserToolMapping)
 		{
-            this.ixtadorLayers = IxtadorSmapiHelper.ConvertScanToIxtadorLayers(layerList);
+            this.ixtadorLayers = ModelExtensions.ToIxtadorShapeLayer(layerList);
 
             // The tool mapping is applied after conversion because it acts on the converted
             // layers, not on the scan layers passed in.
-            IxtadorSmapiHelper.SetLaserToolMapping(this.ixtadorLayers, laserToolMapping);
+            IxtadorExtensionMethods.SetLasertoolMappingForLayerList(this.ixtadorLayers, laserToolMapping);
         }
 
 		/// <summary>
@@ -140,7 +140,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void SetInput(ScanShape shape)
 		{
 			// A single shape becomes one new layer, and any earlier input is discarded.
-			IxtadorShape ixtadorShape = IxtadorSmapiHelper.ConvertScanToIxtadorShape(shape);
+			IxtadorShape ixtadorShape = ModelExtensions.ToIxtadorShape(shape);
 			
 			IxtadorLayer ixtadorLayer = new IxtadorLayer();
 			ixtadorLayer.AddShape(ixtadorShape);
@@ -161,7 +161,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
 			foreach (ScanShape shape in shapeList)
 			{
-				IxtadorShape ixtadorShape = IxtadorSmapiHelper.ConvertScanToIxtadorShape(shape);
+				IxtadorShape ixtadorShape = ModelExtensions.ToIxtadorShape(shape);
 				ixtadorLayer.AddShape(ixtadorShape);
 			}
 
@@ -215,7 +215,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 				
                 // Laser parameters are set only when a layer list was read; on a failed read the
                 // earlier input keeps its own parameters.
-                IxtadorSmapiHelper.SetLaserParameter(this.ixtadorLayers, laserParameters);
+                IxtadorExtensionMethods.SetLaserPropertiesForAllLayers(this.ixtadorLayers, laserParameters);
 			}
 		}
 
@@ -238,7 +238,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
 
                 // As above, the tool mapping is applied only after a successful read.
-                IxtadorSmapiHelper.SetLaserToolMapping(this.ixtadorLayers, laserToolMapping);
+                IxtadorExtensionMethods.SetLasertoolMappingForLayerList(this.ixtadorLayers, laserToolMapping);
 			}
 		}
 
@@ -304,7 +304,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
 
                 // Parameters are applied only on a successful read, as in the file-path overloads.
-                IxtadorSmapiHelper.SetLaserParameter(this.ixtadorLayers, laserParameters);
+                IxtadorExtensionMethods.SetLaserPropertiesForAllLayers(this.ixtadorLayers, laserParameters);
 			}
 		}
 
@@ -327,7 +327,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
 
                 // Tool mapping is applied only on a successful read.
-                IxtadorSmapiHelper.SetLaserToolMapping(this.ixtadorLayers, laserToolMapping);
+                IxtadorExtensionMethods.SetLasertoolMappingForLayerList(this.ixtadorLayers, laserToolMapping);
 			}
 		}
 

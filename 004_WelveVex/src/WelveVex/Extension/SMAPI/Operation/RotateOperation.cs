@@ -80,9 +80,9 @@ namespace WelveVex.Extension.SMAPI.Operation
                 // empty list.
                 if (centerPoint != null) {
                     foreach (IxtadorLayer ixtadorLayer in ixtadorLayerList) {
-                        IxtadorShapeProvider.RotateShapes(ixtadorLayer.Shapes, angle, centerPoint);
+                        Ixtador.Framework.Util.ShapeUtil.Rotate(ixtadorLayer.Shapes, angle, centerPoint);
                         foreach (IxtadorShape shape in ixtadorLayer.Shapes) {
-                            if (shape is IxtadorImage &&  shape.ShapeType == IxtadorShapeType.IMAGE) {
+                            if (shape is IxtadorImage &&  shape.ShapeType == IxtadorShapeType.Image) {
                                 var polygon = ((IxtadorImage)shape).GetPolygon();
                                 if (polygon != null) {
                                     Point3D tempPoint = null;
