@@ -1,9 +1,11 @@
+using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
+
 namespace WelveVex.ScanDevice.LightningII.HardwareConfiguration
 {
     /// <summary>
     /// Circle Parameters
     /// </summary>
-    internal struct CircleParameters
+    internal partial class CircleParameters
     {
         /// <summary>
         /// Update rate in Hz used while running circles.

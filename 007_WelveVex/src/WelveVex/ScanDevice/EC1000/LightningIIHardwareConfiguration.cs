@@ -4,6 +4,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.Models;
+using WelveVex.ScanDevice.LightningII.HardwareConfiguration;
 
 namespace WelveVex.ScanDevice.EC1000
 {

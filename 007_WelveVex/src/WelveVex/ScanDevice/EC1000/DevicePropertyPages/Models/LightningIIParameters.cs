@@ -1,6 +1,9 @@
 using System;
 using System.Globalization;
 using System.Xml;
+using WelveVex.ScanDevice.EC1000;
+using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
+using WelveVex.ScanDevice.EC1000.DevicePropertyPages.Models;
 
 namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.Models
 {
@@ -136,82 +139,6 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.Models
             SectionXml.Add(doc, section, "AckEvent", (int)AckEvent);
             SectionXml.Add(doc, section, "LaserOnAdjust", LaserOnAdjust);
             SectionXml.Add(doc, section, "LaserOffAdjust", LaserOffAdjust);
-        }
-    }
-
-    internal class CircleParameters
-    {
-        public double CircleLinkRate { get; set; }
-        public double CircleSettleTC { get; set; }
-        public double LinkRate { get; set; }
-        public double MaxRadius { get; set; }
-        public double MinRadius { get; set; }
-        public double DeltaRadius { get; set; }
-        public double MaxVelocity { get; set; }
-        public CircleMode Mode { get; set; }
-        public double MaxAccelerationRatio { get; set; }
-        public double MaxFreqRatio { get; set; }
-        public int RevsPerCircle { get; set; }
-        public double LinkError { get; set; }
-        public double LinkSettleTC { get; set; }
-        public AcknowledgeType Acknowledge { get; set; }
-        public AcknowledgeEvent AckEvent { get; set; }
-        public double DeltaZ { get; set; }
-        public double StartAngle { get; set; }
-        public double FRevPerCircle { get; set; }
-
-        internal static CircleParameters Deserialize(XmlNode node, out DeserializationState state)
-        {
-            state = new DeserializationState();
-            var parameters = new CircleParameters();
-            foreach (XmlNode child in node.ChildNodes)
-            {
-                switch (child.Name)
-                {
-                    case "CircleLinkRate": parameters.CircleLinkRate = SectionXml.Double(child); break;
-                    case "CircleSettleTc": parameters.CircleSettleTC = SectionXml.Double(child); break;
-                    case "LinkRate": parameters.LinkRate = SectionXml.Double(child); break;
-                    case "MaxRadius": parameters.MaxRadius = SectionXml.Double(child); break;
-                    case "MinRadius": parameters.MinRadius = SectionXml.Double(child); break;
-                    case "DeltaRadius": parameters.DeltaRadius = SectionXml.Double(child); break;
-                    case "MaxVelocity": parameters.MaxVelocity = SectionXml.Double(child); break;
-                    case "Mode": parameters.Mode = (CircleMode)SectionXml.Int(child); break;
-                    case "MaxAccelRatio": parameters.MaxAccelerationRatio = SectionXml.Double(child); break;
-                    case "MaxFreqRatio": parameters.MaxFreqRatio = SectionXml.Double(child); break;
-                    case "RevsPerCircle": parameters.RevsPerCircle = SectionXml.Int(child); break;
-                    case "LinkError": parameters.LinkError = SectionXml.Double(child); break;
-                    case "LinkSettleTc": parameters.LinkSettleTC = SectionXml.Double(child); break;
-                    case "Acknowledge": parameters.Acknowledge = (AcknowledgeType)SectionXml.Int(child); break;
-                    case "AckEvent": parameters.AckEvent = (AcknowledgeEvent)SectionXml.Int(child); break;
-                    case "DeltaZ": parameters.DeltaZ = SectionXml.Double(child); break;
-                    case "StartAngle": parameters.StartAngle = SectionXml.Double(child); break;
-                    case "FRevPerCircle": parameters.FRevPerCircle = SectionXml.Double(child); break;
-                }
-            }
-            return parameters;
-        }
-
-        internal void Serialize(XmlDocument doc, XmlElement root)
-        {
-            XmlElement section = (XmlElement)root.AppendChild(doc.CreateElement("CircleParameters"));
-            SectionXml.Add(doc, section, "CircleLinkRate", CircleLinkRate);
-            SectionXml.Add(doc, section, "CircleSettleTc", CircleSettleTC);
-            SectionXml.Add(doc, section, "LinkRate", LinkRate);
-            SectionXml.Add(doc, section, "MaxRadius", MaxRadius);
-            SectionXml.Add(doc, section, "MinRadius", MinRadius);
-            SectionXml.Add(doc, section, "DeltaRadius", DeltaRadius);
-            SectionXml.Add(doc, section, "MaxVelocity", MaxVelocity);
-            SectionXml.Add(doc, section, "Mode", (int)Mode);
-            SectionXml.Add(doc, section, "MaxAccelRatio", MaxAccelerationRatio);
-            SectionXml.Add(doc, section, "MaxFreqRatio", MaxFreqRatio);
-            SectionXml.Add(doc, section, "RevsPerCircle", RevsPerCircle);
-            SectionXml.Add(doc, section, "LinkError", LinkError);
-            SectionXml.Add(doc, section, "LinkSettleTc", LinkSettleTC);
-            SectionXml.Add(doc, section, "Acknowledge", (int)Acknowledge);
-            SectionXml.Add(doc, section, "AckEvent", (int)AckEvent);
-            SectionXml.Add(doc, section, "DeltaZ", DeltaZ);
-            SectionXml.Add(doc, section, "StartAngle", StartAngle);
-            SectionXml.Add(doc, section, "FRevPerCircle", FRevPerCircle);
         }
     }
 
@@ -353,6 +280,70 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.Models
             SectionXml.Add(doc, off, "PWMFrequency", OffPwmFrequency);
             SectionXml.Add(doc, off, "PWMWidth", OffPwmWidth);
             SectionXml.Add(doc, off, "Power", OffPower);
+        }
+    }
+}
+
+namespace WelveVex.ScanDevice.LightningII.HardwareConfiguration
+{
+    /// <summary>
+    /// The circle section's reading and writing for the EC1000 configuration pages, in the layout
+    /// of the other sections above.
+    /// </summary>
+    internal partial class CircleParameters
+    {
+        internal static CircleParameters Deserialize(XmlNode node, out DeserializationState state)
+        {
+            state = new DeserializationState();
+            var parameters = new CircleParameters();
+            foreach (XmlNode child in node.ChildNodes)
+            {
+                switch (child.Name)
+                {
+                    case "CircleLinkRate": parameters.CircleLinkRate = SectionXml.Double(child); break;
+                    case "CircleSettleTc": parameters.CircleSettleTc = SectionXml.Double(child); break;
+                    case "LinkRate": parameters.LinkRate = SectionXml.Double(child); break;
+                    case "MaxRadius": parameters.MaxRadius = SectionXml.Double(child); break;
+                    case "MinRadius": parameters.MinRadius = SectionXml.Double(child); break;
+                    case "DeltaRadius": parameters.DeltaRadius = SectionXml.Double(child); break;
+                    case "MaxVelocity": parameters.MaxVelocity = SectionXml.Double(child); break;
+                    case "Mode": parameters.Mode = (CircleMode)SectionXml.Int(child); break;
+                    case "MaxAccelRatio": parameters.MaxAccelRatio = SectionXml.Double(child); break;
+                    case "MaxFreqRatio": parameters.MaxFreqRatio = SectionXml.Double(child); break;
+                    case "RevsPerCircle": parameters.RevsPerCircle = SectionXml.Int(child); break;
+                    case "LinkError": parameters.LinkError = SectionXml.Double(child); break;
+                    case "LinkSettleTc": parameters.LinkSettleTc = SectionXml.Double(child); break;
+                    case "Acknowledge": parameters.Acknowledge = (AcknowledgeType)SectionXml.Int(child); break;
+                    case "AckEvent": parameters.AckEvent = (AcknowledgeEvent)SectionXml.Int(child); break;
+                    case "DeltaZ": parameters.DeltaZ = SectionXml.Double(child); break;
+                    case "StartAngle": parameters.StartAngle = SectionXml.Double(child); break;
+                    case "FRevPerCircle": parameters.FRevPerCircle = SectionXml.Double(child); break;
+                }
+            }
+            return parameters;
+        }
+
+        internal void Serialize(XmlDocument doc, XmlElement root)
+        {
+            XmlElement section = (XmlElement)root.AppendChild(doc.CreateElement("CircleParameters"));
+            SectionXml.Add(doc, section, "CircleLinkRate", CircleLinkRate);
+            SectionXml.Add(doc, section, "CircleSettleTc", CircleSettleTc);
+            SectionXml.Add(doc, section, "LinkRate", LinkRate);
+            SectionXml.Add(doc, section, "MaxRadius", MaxRadius);
+            SectionXml.Add(doc, section, "MinRadius", MinRadius);
+            SectionXml.Add(doc, section, "DeltaRadius", DeltaRadius);
+            SectionXml.Add(doc, section, "MaxVelocity", MaxVelocity);
+            SectionXml.Add(doc, section, "Mode", (int)Mode);
+            SectionXml.Add(doc, section, "MaxAccelRatio", MaxAccelRatio);
+            SectionXml.Add(doc, section, "MaxFreqRatio", MaxFreqRatio);
+            SectionXml.Add(doc, section, "RevsPerCircle", RevsPerCircle);
+            SectionXml.Add(doc, section, "LinkError", LinkError);
+            SectionXml.Add(doc, section, "LinkSettleTc", LinkSettleTc);
+            SectionXml.Add(doc, section, "Acknowledge", (int)Acknowledge);
+            SectionXml.Add(doc, section, "AckEvent", (int)AckEvent);
+            SectionXml.Add(doc, section, "DeltaZ", DeltaZ);
+            SectionXml.Add(doc, section, "StartAngle", StartAngle);
+            SectionXml.Add(doc, section, "FRevPerCircle", FRevPerCircle);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.Models;
 using System.Xml;
+using WelveVex.ScanDevice.LightningII.HardwareConfiguration;
 
 namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
 {
@@ -139,7 +140,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             CircleParams = new CircleParametersVM();
 
             CircleParams.CircleLinkRate = lightnignIIConfiguration.CircleParams.CircleLinkRate;
-            CircleParams.CircleSettleTC = lightnignIIConfiguration.CircleParams.CircleSettleTC;
+            CircleParams.CircleSettleTC = lightnignIIConfiguration.CircleParams.CircleSettleTc;
             CircleParams.LinkRate = lightnignIIConfiguration.CircleParams.LinkRate;
             // Radii, velocity, link error and DeltaZ are scaled by 1000. Angles, revolution counts
             // and rates pass through unchanged.
@@ -148,11 +149,11 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             CircleParams.DeltaRadius = lightnignIIConfiguration.CircleParams.DeltaRadius * 1000;
             CircleParams.MaxVelocity = lightnignIIConfiguration.CircleParams.MaxVelocity * 1000;
             CircleParams.Mode = lightnignIIConfiguration.CircleParams.Mode;
-            CircleParams.MaxAccelerationRatio = lightnignIIConfiguration.CircleParams.MaxAccelerationRatio*100;
+            CircleParams.MaxAccelerationRatio = lightnignIIConfiguration.CircleParams.MaxAccelRatio*100;
             CircleParams.MaxFreqRatio = lightnignIIConfiguration.CircleParams.MaxFreqRatio*100;
             CircleParams.RevsPerCircle = lightnignIIConfiguration.CircleParams.RevsPerCircle;
             CircleParams.LinkError = lightnignIIConfiguration.CircleParams.LinkError * 1000;
-            CircleParams.LinkSettleTC = lightnignIIConfiguration.CircleParams.LinkSettleTC;
+            CircleParams.LinkSettleTC = lightnignIIConfiguration.CircleParams.LinkSettleTc;
             CircleParams.Acknowledge = lightnignIIConfiguration.CircleParams.Acknowledge;
             CircleParams.AckEvent = lightnignIIConfiguration.CircleParams.AckEvent;
             CircleParams.DeltaZ = lightnignIIConfiguration.CircleParams.DeltaZ * 1000;
@@ -380,18 +381,18 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             lightningIIHardwareConfiguration.CircleParams = new CircleParameters();
 
             lightningIIHardwareConfiguration.CircleParams.CircleLinkRate = CircleParams.CircleLinkRate;
-            lightningIIHardwareConfiguration.CircleParams.CircleSettleTC = CircleParams.CircleSettleTC;
+            lightningIIHardwareConfiguration.CircleParams.CircleSettleTc = CircleParams.CircleSettleTC;
             lightningIIHardwareConfiguration.CircleParams.LinkRate = CircleParams.LinkRate;
             lightningIIHardwareConfiguration.CircleParams.MaxRadius = CircleParams.MaxRadius/1000;
             lightningIIHardwareConfiguration.CircleParams.MinRadius = CircleParams.MinRadius/1000;
             lightningIIHardwareConfiguration.CircleParams.DeltaRadius = CircleParams.DeltaRadius/1000;
             lightningIIHardwareConfiguration.CircleParams.MaxVelocity = CircleParams.MaxVelocity/1000;
             lightningIIHardwareConfiguration.CircleParams.Mode = CircleParams.Mode;
-            lightningIIHardwareConfiguration.CircleParams.MaxAccelerationRatio = CircleParams.MaxAccelerationRatio/100;
+            lightningIIHardwareConfiguration.CircleParams.MaxAccelRatio = CircleParams.MaxAccelerationRatio/100;
             lightningIIHardwareConfiguration.CircleParams.MaxFreqRatio = CircleParams.MaxFreqRatio/100;
             lightningIIHardwareConfiguration.CircleParams.RevsPerCircle = CircleParams.RevsPerCircle;
             lightningIIHardwareConfiguration.CircleParams.LinkError = CircleParams.LinkError/1000;
-            lightningIIHardwareConfiguration.CircleParams.LinkSettleTC = CircleParams.LinkSettleTC;            
+            lightningIIHardwareConfiguration.CircleParams.LinkSettleTc = CircleParams.LinkSettleTC;            
             lightningIIHardwareConfiguration.CircleParams.Acknowledge = CircleParams.Acknowledge;
             lightningIIHardwareConfiguration.CircleParams.AckEvent = CircleParams.AckEvent;
             lightningIIHardwareConfiguration.CircleParams.DeltaZ = CircleParams.DeltaZ/1000;
