@@ -102,6 +102,17 @@ namespace LorneLor.CommonLib.Protocol
         /// <param name="puiTabIndent">Amount to tab indent.</param>
         public void ToXML(XmlTextWriter poWrite, uint puiTabIndent)
         {
+            // One Language element per definition, as InterlockConfigReader.FromXML reads them.
+            foreach (InterlockDefinition definition in this.InterlockDefinitions)
+            {
+                poWrite.WriteStartElement("Language");
+                poWrite.WriteAttributeString("languageName", definition.LanguageName);
+                poWrite.WriteElementString("Interlock1", definition.InterlockOneDescription);
+                poWrite.WriteElementString("Interlock2", definition.InterlockTwoDescription);
+                poWrite.WriteElementString("Interlock3", definition.InterlockThreeDescription);
+                poWrite.WriteElementString("Interlock4", definition.InterlockFourDescription);
+                poWrite.WriteEndElement();
+            }
         }
 
         /// <summary>

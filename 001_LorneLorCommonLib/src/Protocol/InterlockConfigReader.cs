@@ -61,7 +61,7 @@ namespace LorneLor.CommonLib.Protocol
         /// <summary>
         /// Gets a list of interlock definitions.
         /// </summary>
-        internal IList<InterlockDefinition> InterlockDefinitions
+        public IList<InterlockDefinition> InterlockDefinitions
         {
             get { return this.interlockDefinitions; }
         }

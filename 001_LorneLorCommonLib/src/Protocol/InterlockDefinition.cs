@@ -7,7 +7,7 @@ namespace LorneLor.CommonLib.Protocol
     /// <summary>
     /// Represents an interlock definition read from the configuration file.
     /// </summary>
-    internal class InterlockDefinition
+    public class InterlockDefinition
     {
         /// <summary>
         /// Backing store for the language name.

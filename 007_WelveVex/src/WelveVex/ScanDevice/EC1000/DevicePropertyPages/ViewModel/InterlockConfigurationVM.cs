@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Xml;
+using LorneLor.CommonLib.Protocol;
 using WelveVex.ScanDevice.ScanInterface;
 
 
@@ -41,7 +42,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
     /// </summary>
     internal class InterlockConfigurationVM : DeviceConfigurationVM
     {
-        private InterlockConfiguration interlockConfigurationData;
+        private InterlockConfigData interlockConfigurationData;
 
         /// <summary>
         /// Null until InitializeVM() runs. UpdateData(), SaveCopyToDisk() and Clone() enumerate
@@ -67,7 +68,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         {
             get
             {
-                return this.interlockConfigurationData.Serialize();
+                return this.interlockConfigurationData.ToXML();
             }
         }
 
@@ -116,7 +117,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             // Writing into a fresh configuration keeps the wrapped one untouched while saving
             // pending edits. Only the definitions are filled; any other setting keeps the new
             // object's default.
-            InterlockConfiguration savingInterlockConfiguration = new InterlockConfiguration();
+            InterlockConfigData savingInterlockConfiguration = new InterlockConfigData();
             this.UpdateData(savingInterlockConfiguration);
             SaveToDisk(fileName, savingInterlockConfiguration);
         }
@@ -164,7 +165,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         ///     Initializes a new instance of the view model for the given interlock configuration.
         /// </summary>
         /// <param name="interlockConfiguration">The interlock configuration data.</param>
-        public InterlockConfigurationVM(InterlockConfiguration interlockConfiguration)
+        public InterlockConfigurationVM(InterlockConfigData interlockConfiguration)
         {
             this.interlockConfigurationData = interlockConfiguration;
         }
@@ -173,7 +174,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         ///     Replaces the interlock definitions of the target with the edited ones.
         /// </summary>
         /// <param name="targetConfiguration">The interlock configuration to fill.</param>
-        private void UpdateData(InterlockConfiguration targetConfiguration)
+        private void UpdateData(InterlockConfigData targetConfiguration)
         {
             // Clearing first makes the target mirror the edited list exactly. An empty list leaves
             // no definitions, and a removed language is dropped.
@@ -199,12 +200,12 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         /// </summary>
         /// <param name="fileName">The name of the file to write.</param>
         /// <param name="savingInterlockConfiguration">The interlock configuration to save.</param>
-        private static void SaveToDisk(string fileName, InterlockConfiguration savingInterlockConfiguration)
+        private static void SaveToDisk(string fileName, InterlockConfigData savingInterlockConfiguration)
         {
             XmlDocument xmlDocument = new XmlDocument();
             // Parsing through InnerXml rejects malformed serialized text before the file is
             // written.
-            xmlDocument.InnerXml = savingInterlockConfiguration.Serialize();
+            xmlDocument.InnerXml = savingInterlockConfiguration.ToXML();
             TextFieldValidator.WriteXmlDocToFile(fileName, xmlDocument);
         }
     }
