@@ -80,7 +80,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             // rather than the unprocessed input.
             if (this.outputLayers != null)
             {
-                result = IxtadorSmapiHelper.ConvertIxtadorToScanLayers(this.outputLayers);
+                result = IxtadorExtensionMethods.ContructLayers(this.outputLayers);
             }
 
             return result;
@@ -100,7 +100,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             {
                 // The layer grouping is flattened away here; callers that need layers should use
                 // GetOutput.
-                result = IxtadorSmapiHelper.ConvertIxtadorToScanShapes(this.outputLayers);
+                result = IxtadorExtensionMethods.ContructShapesFromLayers(this.outputLayers);
             }
 
             return result;
@@ -114,7 +114,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		{
             // Replaces any earlier input; the operation queue itself is kept, so the same
             // operations can be applied to new input.
-            this.ixtadorLayers = IxtadorSmapiHelper.ConvertScanToIxtadorLayers(layerList);
+            this.ixtadorLayers = ModelExtensions.ToIxtadorShapeLayer(layerList);
 		}
 
         /// <summary>
@@ -125,11 +125,11 @@ namespace WelveVex.Extension.SMAPI.Operation
 		/// <param name="laserToolMapping">An LaserToolMapping structure which contain all the laser parameters for each of the tool indexes.</param>
 		public void SetInput(IList<ScanLayer> layerList, LaserToolMapping laserToolMapping)
 		{
-            this.ixtadorLayers = IxtadorSmapiHelper.ConvertScanToIxtadorLayers(layerList);
+            this.ixtadorLayers = ModelExtensions.ToIxtadorShapeLayer(layerList);
 
             // The tool mapping is applied after conversion because it acts on the converted
             // layers, not on the scan layers passed in.
-            IxtadorSmapiHelper.SetLaserToolMapping(this.ixtadorLayers, laserToolMapping);
+            IxtadorExtensionMethods.SetLasertoolMappingForLayerList(this.ixtadorLayers, laserToolMapping);
         }
 
 		/// <summary>
@@ -140,7 +140,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void SetInput(ScanShape shape)
 		{
 			// A single shape becomes one new layer, and any earlier input is discarded.
-			IxtadorShape ixtadorShape = IxtadorSmapiHelper.ConvertScanToIxtadorShape(shape);
+			IxtadorShape ixtadorShape = ModelExtensions.ToIxtadorShape(shape);
 			
 			IxtadorLayer ixtadorLayer = new IxtadorLayer();
 			ixtadorLayer.AddShape(ixtadorShape);
@@ -161,7 +161,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
 			foreach (ScanShape shape in shapeList)
 			{
-				IxtadorShape ixtadorShape = IxtadorSmapiHelper.ConvertScanToIxtadorShape(shape);
+				IxtadorShape ixtadorShape = ModelExtensions.ToIxtadorShape(shape);
 				ixtadorLayer.AddShape(ixtadorShape);
 			}
 
@@ -215,7 +215,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 				
                 // Laser parameters are set only when a layer list was read; on a failed read the
                 // earlier input keeps its own parameters.
-                IxtadorSmapiHelper.SetLaserParameter(this.ixtadorLayers, laserParameters);
+                IxtadorExtensionMethods.SetLaserPropertiesForAllLayers(this.ixtadorLayers, laserParameters);
 			}
 		}
 
@@ -238,7 +238,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
 
                 // As above, the tool mapping is applied only after a successful read.
-                IxtadorSmapiHelper.SetLaserToolMapping(this.ixtadorLayers, laserToolMapping);
+                IxtadorExtensionMethods.SetLasertoolMappingForLayerList(this.ixtadorLayers, laserToolMapping);
 			}
 		}
 
@@ -304,7 +304,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
 
                 // Parameters are applied only on a successful read, as in the file-path overloads.
-                IxtadorSmapiHelper.SetLaserParameter(this.ixtadorLayers, laserParameters);
+                IxtadorExtensionMethods.SetLaserPropertiesForAllLayers(this.ixtadorLayers, laserParameters);
 			}
 		}
 
@@ -327,7 +327,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
 
                 // Tool mapping is applied only on a successful read.
-                IxtadorSmapiHelper.SetLaserToolMapping(this.ixtadorLayers, laserToolMapping);
+                IxtadorExtensionMethods.SetLasertoolMappingForLayerList(this.ixtadorLayers, laserToolMapping);
 			}
 		}
 
@@ -378,10 +378,10 @@ namespace WelveVex.Extension.SMAPI.Operation
 				// move.
 				foreach (IOperation operation in this.operations)
 				{					
-					// The cast requires every queued operation to derive from OperationBase;
+					// The cast requires every queued operation to implement IOperationInternal;
 					// AddOperation casts the same way, so an operation of another type fails there
 					// first with an InvalidCastException.
-					this.outputLayers = ((OperationBase)operation).PerformTransformation(this.ixtadorLayers);
+					this.outputLayers = ((IOperationInternal)operation).Execute(this.ixtadorLayers);
 
 					// Copying the delegate to a local before the null check means a listener that
 					// unsubscribes on another thread between the check and the call cannot cause a
@@ -393,7 +393,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 						// the step has finished and before its result becomes the next step's
 						// input, so OutputLayers already holds this step's result here. A listener
 						// that throws stops the remaining steps.
-						handler(this, new OperationCompleteEventArgs(operation.Name));
+						handler(this, new OperationCompleteEventArgs(operation.OpeartionType));
 					}
 				    // The input is replaced by each step's result. After Perform returns, the
 				    // original input is gone, so calling Perform again without a new SetInput
@@ -415,7 +415,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		/// <param name="operation">The operation to be added.</param>
 		public void AddOperation(IOperation operation)
 		{
-            ((OperationBase)operation).OperationQueue = this;
+            ((BaseOperation)operation).OperationQueue = this;
 
 			// The back-reference is set before the operation is queued, so the operation can reach
 			// this queue from the moment it is added. An operation added to two queues keeps a
@@ -1007,7 +1007,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void AddDitheringOperation()
 		{
 			// Uses the default colour count of DitheringOperation.
-			AddOperation(new DitheringOperation());
+			AddOperation(new A.DitheringOperationCore());
 		}
 
 		/// <summary>
@@ -1028,7 +1028,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void AddGrayScaleOperation()
 		{
 			// Queued like the other steps, so its place in the queue decides which image it sees.
-			AddOperation(new GrayScaleOperation());
+			AddOperation(new A.GrayScaleOperationCore());
 		}
 			
 		/// <summary>
@@ -1040,7 +1040,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void AddImageResamplingOperation(int pixelWidth, int pixelHeight)
 		{
 			// Width and height are in pixels and are not checked here.
-			AddOperation(new ImageResamplingOperation(pixelWidth, pixelHeight));
+			AddOperation(new A.ImageResamplingOperationCore(pixelWidth, pixelHeight));
 		}
 
 		/// <summary>
@@ -1054,7 +1054,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 			ImageMagick.PixelInterpolateMethod interpolationAlgorithm)
 		{
 			// The interpolation method is the Magick.NET enum, passed through unchanged.
-			AddOperation(new ImageResamplingOperation(pixelWidth, pixelHeight, interpolationAlgorithm));
+			AddOperation(new A.ImageResamplingOperationCore(pixelWidth, pixelHeight, interpolationAlgorithm));
 		}
 		
 		/// <summary>
