@@ -13,6 +13,8 @@ namespace ScanMaster.PropertyViewer
         [Description("Number of Items")]
         NumberOfItems,
         [Description("Angle between Items")]
-        AngleBetweenItems
+        AngleBetweenItems,
+        // Nothing locked, as the polar array page starts.
+        LockNone
     }
 }

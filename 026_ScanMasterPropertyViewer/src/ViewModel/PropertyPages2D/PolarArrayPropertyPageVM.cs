@@ -10,6 +10,10 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 	[ScanMasterDesigner.Framework.Wpf.Controls.Docking.DataTemplateView(typeof(ScanMaster.PropertyViewer.View.Shapes2D.PolarArrayPropertyPage))]
 	internal class PolarArrayPropertyPageVM : ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.TwoDShapePropertyPageVM
 	{
+		// Passed where the setters take preserveReferencePosition: off, as the other pages set
+		// these values.
+		private const bool UseInterpolateTransition = false;
+
 		#region Data Members
 		/// <summary>
 		/// The lock state is kept only in this view model and is never written to the shape. It is
@@ -578,14 +582,14 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 				{
 					// The message is built from the angle limits, not from the ErrorMessage
 					// returned by the utility.
-					System.Windows.Forms.DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(string.Format(CultureInfo.CurrentCulture, Research.ScanMasterDesigner.Resources.StringResources.PoloarArray_EnterValidValues, AngleMinimumValue, AngleMaximumValue));
+					System.Windows.Forms.DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(string.Format(CultureInfo.CurrentCulture, global::A.VPK.PoloarArray_EnterValidValues, AngleMinimumValue, AngleMaximumValue));
 				}
 				else
 				{
 					polarArray.NumberOfItems = newNumberOfItems;
 					// The page works in degrees, but the shape stores the spacing in radians. For
 					// example, 90 degrees is stored as about 1.5708.
-					polarArray.AngleBetweenItems = (float)(angleBetweenItems * IxtadorShape.DegreesToRadiansFactor);
+					polarArray.AngleBetweenItems = Ixtador.Framework.Util.MathUtil.ToRadians(angleBetweenItems);
 				}
 				polarArray.InvalidateShape();
 			}
@@ -631,12 +635,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 				// adjusted the count as well as accepting the new spacing.
 				if (!ValidAnglesAndNumberOfItems(PolarArrayItemState.AngleBetweenItems, ref numberOfItems, ref newAngleBetweenItems, ref totalAngle, ref ErrorMessage))
 				{
-					System.Windows.Forms.DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(string.Format(CultureInfo.CurrentCulture, Research.ScanMasterDesigner.Resources.StringResources.PoloarArray_EnterValidValues, AngleMinimumValue, AngleMaximumValue));
+					System.Windows.Forms.DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(string.Format(CultureInfo.CurrentCulture, global::A.VPK.PoloarArray_EnterValidValues, AngleMinimumValue, AngleMaximumValue));
 				}
 				else
 				{
 					polarArray.NumberOfItems = numberOfItems;
-					polarArray.AngleBetweenItems = (float)(newAngleBetweenItems * IxtadorShape.DegreesToRadiansFactor);
+					polarArray.AngleBetweenItems = Ixtador.Framework.Util.MathUtil.ToRadians(newAngleBetweenItems);
 				}
 				polarArray.InvalidateShape();
 			}
@@ -655,7 +659,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 			try
 			{
 				// The radian value on the shape is converted to degrees for display.
-				double value = (shape as IxtadorPolarArray).AngleBetweenItems * IxtadorShape.RadiansToDegreesFactor;
+				double value = Ixtador.Framework.Util.MathUtil.ToDegrees((shape as IxtadorPolarArray).AngleBetweenItems);
 				return (float)value;
 			}
 			catch (Exception exception)
@@ -684,12 +688,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 				// the adjusted count and spacing, never stored directly.
 				if (!ValidAnglesAndNumberOfItems(PolarArrayItemState.TotalAngle, ref numberOfItems, ref angleBetweenItems, ref newtotalAngle, ref ErrorMessage))
 				{
-					ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(string.Format(CultureInfo.CurrentCulture, Research.ScanMasterDesigner.Resources.StringResources.PoloarArray_EnterValidValues, AngleMinimumValue, AngleMaximumValue));
+					ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(string.Format(CultureInfo.CurrentCulture, global::A.VPK.PoloarArray_EnterValidValues, AngleMinimumValue, AngleMaximumValue));
 				}
 				else
 				{
 					polarArray.NumberOfItems = numberOfItems;
-					polarArray.AngleBetweenItems = (float)(angleBetweenItems * IxtadorShape.DegreesToRadiansFactor);
+					polarArray.AngleBetweenItems = Ixtador.Framework.Util.MathUtil.ToRadians(angleBetweenItems);
 				}
 				polarArray.InvalidateShape();
 			}
@@ -712,7 +716,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 				// example, 6 items at 60 degrees gives 360. Otherwise the total covers the gaps
 				// between the first and last item: 5 items at 30 degrees gives 30 × 4 = 120. A
 				// single item returns its spacing unchanged.
-				float angleBetweenItems = (float)(xy.AngleBetweenItems * IxtadorShape.RadiansToDegreesFactor);
+				float angleBetweenItems = Ixtador.Framework.Util.MathUtil.ToDegrees(xy.AngleBetweenItems);
 				float retValue = angleBetweenItems * xy.NumberOfItems;
 				if (xy.NumberOfItems != 1)
 				{
