@@ -178,7 +178,7 @@ namespace A
             set;
         }
 
-        public List<LCJ> Hatch_Patterns
+        public List<WinMarkProConverter.Tools.LinePattern> Hatch_Patterns
         {
             get;
             set;
@@ -882,8 +882,8 @@ namespace A
                     {
                         // When hatching is on, one default hatch pattern is created. When it is
                         // off, Hatch_Patterns is left as it was.
-                        this.Hatch_Patterns = new List<LCJ>();
-                        this.Hatch_Patterns.Add(new LCJ());
+                        this.Hatch_Patterns = new List<WinMarkProConverter.Tools.LinePattern>();
+                        this.Hatch_Patterns.Add(new WinMarkProConverter.Tools.LinePattern());
                     }
                 }
                 else if (strProp == EYJ.A(176373))

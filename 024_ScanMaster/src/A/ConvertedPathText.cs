@@ -292,7 +292,7 @@ namespace A
 			}
 		}
 
-		public List<LCJ> Hatch_Patterns
+		public List<WinMarkProConverter.Tools.LinePattern> Hatch_Patterns
 		{
 			get
 			{

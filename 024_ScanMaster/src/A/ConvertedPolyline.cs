@@ -19,7 +19,7 @@ namespace A
 
 		private bool isClosed;
 
-		private List<LCJ> hatchPatterns;
+		private List<WinMarkProConverter.Tools.LinePattern> hatchPatterns;
 
 		private LaserProperties laserProperties;
 
@@ -87,7 +87,7 @@ namespace A
 			}
 		}
 
-		public List<LCJ> Hatch_Patterns
+		public List<WinMarkProConverter.Tools.LinePattern> Hatch_Patterns
 		{
 			get
 			{

@@ -17,8 +17,8 @@ namespace A
 
     internal class EDK : ShapeEditingAction
     {
-        private FDK shape;
-        private FDK previewShape;
+        private BoxGroupShape shape;
+        private BoxGroupShape previewShape;
         private EditState state;
         private PointGettingAction pointGettingAction;
         private IxtadorPoint moveStartPoint;
@@ -40,7 +40,7 @@ namespace A
             currentScaleY = 1.0f;
         }
 
-        public FDK  A
+        public BoxGroupShape  A
         {
             get
             {
@@ -51,7 +51,7 @@ namespace A
                 // Setting the shape also replaces the preview with a fresh clone, so a non-null
                 // value is expected here.
                 shape = value;
-                previewShape = (FDK)shape.Clone();
+                previewShape = (BoxGroupShape)shape.Clone();
             }
         }
 
@@ -183,7 +183,7 @@ namespace A
         /// Resizing is offered only when every part of the composite passes SNJ.B. An empty
         /// composite counts as resizable.
         /// </summary>
-        private static Boolean CanResize(FDK composite)
+        private static Boolean CanResize(BoxGroupShape composite)
         {
             foreach (IxtadorShape part in composite.A)
             {
@@ -243,7 +243,7 @@ namespace A
             if (shape.Boundary(boundary))
             {
                 moveStartPoint = new IxtadorPoint(x, y);
-                previewShape = (FDK)shape.Clone();
+                previewShape = (BoxGroupShape)shape.Clone();
                 pointGettingAction = base.IActionReceiver.CreatePointGettingAction();
                 // The action is pushed before the handler is attached and before Initialize. The
                 // handler removes the action again when a point is acquired or the pick is
@@ -254,7 +254,7 @@ namespace A
             }
         }
 
-        private void ScaleByHotspot(FDK target, IxtadorPoint point, EditState hotspot)
+        private void ScaleByHotspot(BoxGroupShape target, IxtadorPoint point, EditState hotspot)
         {
             switch (hotspot)
             {
@@ -281,7 +281,7 @@ namespace A
         /// with boundary (0,0)-(10,5), a lower-left drag to (-10,-2) and reference (10,5): ratioX =
         /// (-10-10)/(0-10) = 2 and ratioY = (-2-5)/(0-5) = 1.4, so both scales become 2.
         /// </summary>
-        private void ScaleShape(FDK target, IxtadorPoint newPoint, IxtadorPoint oldPoint, IxtadorPoint referencePoint)
+        private void ScaleShape(BoxGroupShape target, IxtadorPoint newPoint, IxtadorPoint oldPoint, IxtadorPoint referencePoint)
         {
             Single scaleY;
             Single scaleX;
@@ -353,7 +353,7 @@ namespace A
             }
         }
 
-        private void ScaleFromLowerLeft(FDK target, IxtadorPoint point)
+        private void ScaleFromLowerLeft(BoxGroupShape target, IxtadorPoint point)
         {
             IxtadorPoint oldPoint;
             IxtadorPoint referencePoint;
@@ -363,7 +363,7 @@ namespace A
             this.ScaleShape(target, point, oldPoint, referencePoint);
         }
 
-        private void ScaleFromUpperLeft(FDK target, IxtadorPoint point)
+        private void ScaleFromUpperLeft(BoxGroupShape target, IxtadorPoint point)
         {
             IxtadorPoint oldPoint;
             IxtadorPoint referencePoint;
@@ -373,7 +373,7 @@ namespace A
             this.ScaleShape(target, point, oldPoint, referencePoint);
         }
 
-        private void ScaleFromUpperRight(FDK target, IxtadorPoint point)
+        private void ScaleFromUpperRight(BoxGroupShape target, IxtadorPoint point)
         {
             IxtadorPoint oldPoint;
             IxtadorPoint referencePoint;
@@ -383,7 +383,7 @@ namespace A
             this.ScaleShape(target, point, oldPoint, referencePoint);
         }
 
-        private void ScaleFromLowerRight(FDK target, IxtadorPoint point)
+        private void ScaleFromLowerRight(BoxGroupShape target, IxtadorPoint point)
         {
             IxtadorPoint oldPoint;
             IxtadorPoint referencePoint;
@@ -847,13 +847,13 @@ namespace A
             Single dy
         )
         {
-            FDK movedShape;
+            BoxGroupShape movedShape;
 
             if (base.IsShapeEditable(shape))
             {
                 // A clone is moved so that the committed shape stays unchanged during the drag
                 // preview.
-                movedShape = (FDK)shape.Clone();
+                movedShape = (BoxGroupShape)shape.Clone();
                 movedShape.Move(dx, dy);
                 graphics.SetDrawingColor(base.IActionReceiver.Environment.EditingShapeColor);
                 graphics.DrawShapes(movedShape.A);
@@ -1118,7 +1118,7 @@ namespace A
                         )
                         {
                             state = EditState.Moving;
-                            previewShape = (FDK)shape.Clone();
+                            previewShape = (BoxGroupShape)shape.Clone();
                             moveStartPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             lastMovePoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             mouseEventArgs.Handled = true;

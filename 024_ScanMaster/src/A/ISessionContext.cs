@@ -46,7 +46,7 @@ namespace A
         /// <summary>
         /// 프로젝트 변수 정보.
         /// </summary>
-        Collection<CVI> ProjectVariableList { get; }
+        Collection<OJJ> ProjectVariableList { get; }
 
         /// <summary>
         /// 현재 스캔 프로젝트.

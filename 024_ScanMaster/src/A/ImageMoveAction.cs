@@ -27,7 +27,7 @@ internal class ImageMoveAction : IAction
 
 	private List<IxtadorShape> selectedImages;
 
-	private List<FDK> images;
+	private List<BoxGroupShape> images;
 
 	public event EventHandler<ActionResultEventArgs> ActionCompleted;
 
@@ -36,7 +36,7 @@ internal class ImageMoveAction : IAction
 		editor = imageEditor;
 		boundary = new IxtadorRectangle();
 		selectedImages = new List<IxtadorShape>();
-		images = new List<FDK>();
+		images = new List<BoxGroupShape>();
 	}
 
 	public void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
@@ -61,9 +61,9 @@ internal class ImageMoveAction : IAction
 			{
 				foreach (IxtadorShape selectedShape in actReceiver.SelectedShapes)
 				{
-					// The cast assumes every selected shape is an FDK; any other shape type throws
+					// The cast assumes every selected shape is a BoxGroupShape; any other shape type throws
 					// InvalidCastException here.
-					FDK item = (FDK)selectedShape;
+					BoxGroupShape item = (BoxGroupShape)selectedShape;
 					selectedImages.Add(item);
 				}
 				MoveImages(ixtadorRectangle);
@@ -193,7 +193,7 @@ internal class ImageMoveAction : IAction
 		{
 			// One token groups the per-image commands, so a single undo reverts the whole move.
 			ActionToken actionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, MJJ.DynamicUIData_ScanImageEditor_ImageMoveCmd);
-			foreach (FDK image in selectedImages)
+			foreach (BoxGroupShape image in selectedImages)
 			{
 				int imageIndex = image.A;
 				ImageExtensionParams changeInfo = new ImageExtensionParams();

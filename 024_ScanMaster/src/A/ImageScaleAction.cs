@@ -43,7 +43,7 @@ internal class ImageScaleAction : IAction
 
 	private List<IxtadorShape> selectedImages;
 
-	private List<FDK> images;
+	private List<BoxGroupShape> images;
 
 	private float scaleFactorX;
 
@@ -61,7 +61,7 @@ internal class ImageScaleAction : IAction
 		state = (ActionState)ROK.A(96131);
 		boundary = new IxtadorRectangle();
 		selectedImages = new List<IxtadorShape>();
-		images = new List<FDK>();
+		images = new List<BoxGroupShape>();
 		scaleFactorX = ROK.esw(96135);
 		scaleFactorY = ROK.esw(96139);
 	}
@@ -95,9 +95,9 @@ internal class ImageScaleAction : IAction
 			{
 				foreach (IxtadorShape selectedShape in actReceiver.SelectedShapes)
 				{
-					// The cast assumes every selected shape is an FDK; any other shape type throws
+					// The cast assumes every selected shape is a BoxGroupShape; any other shape type throws
 					// InvalidCastException.
-					FDK item = (FDK)selectedShape;
+					BoxGroupShape item = (BoxGroupShape)selectedShape;
 					selectedImages.Add(item);
 				}
 				ScaleImages(boundary);
@@ -172,7 +172,7 @@ internal class ImageScaleAction : IAction
 			float scaleY = scaleDialog.ScaleY;
 			ActionToken actionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, MJJ.DynamicUIData_ScanImageEditor_ImageScaleCmd);
 			IxtadorPoint referenceLocation = boundaryRectangle.LowerLeftPoint;
-			foreach (FDK image in selectedImages)
+			foreach (BoxGroupShape image in selectedImages)
 			{
 				int imageIndex = image.A;
 				ImageExtensionParams changeInfo = new ImageExtensionParams();
@@ -227,12 +227,12 @@ internal class ImageScaleAction : IAction
 
 	private static IxtadorRectangle GetBoundary(List<IxtadorShape> shapes)
 	{
-		// Images whose Boundary returns false are skipped. The cast uses as, so a non-FDK item
+		// Images whose Boundary returns false are skipped. The cast uses as, so a non-BoxGroupShape item
 		// gives null and throws on the call below.
 		List<IxtadorRectangle> list = new List<IxtadorRectangle>();
 		foreach (object item in shapes)
 		{
-			FDK image = item as FDK;
+			BoxGroupShape image = item as BoxGroupShape;
 			IxtadorRectangle ixtadorRectangle = new IxtadorRectangle();
 			if (image.Boundary(ixtadorRectangle))
 			{

@@ -96,7 +96,7 @@ namespace A
             get { return circle.Laser_Properties; }
         }
 
-        public List<Hatch_Pattern> Hatch_Patterns
+        public List<WinMarkProConverter.Tools.LinePattern> Hatch_Patterns
         {
             get { return circle.Hatch_Patterns; }
         }

@@ -102,7 +102,7 @@ namespace A
             get { return ellipse.Is_Clockwise; }
         }
 
-        public List<Hatch_Pattern> Hatch_Patterns
+        public List<WinMarkProConverter.Tools.LinePattern> Hatch_Patterns
         {
             get { return ellipse.Hatch_Patterns; }
         }

@@ -112,7 +112,7 @@ namespace A
             get { return arc.Laser_Properties; }
         }
 
-        public List<Hatch_Pattern> Hatch_Patterns
+        public List<WinMarkProConverter.Tools.LinePattern> Hatch_Patterns
         {
             get { return arc.Hatch_Patterns; }
         }

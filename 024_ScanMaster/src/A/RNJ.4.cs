@@ -604,7 +604,7 @@ namespace A {
         /// each layer, and each shape in a layer. Shapes nested in groups are not visited.
         /// </summary>
         public void IF() {
-            ScanProjectVM projectVM = null;
+            QPJ projectVM = null;
             Boolean modified = false;
             Int32 index = 0;
             ScanImageVM imageVM = null;
@@ -713,7 +713,7 @@ namespace A {
         /// A null or empty name returns null without a lookup. Otherwise the result is whatever the
         /// project's variable collection returns for that name.
         /// </summary>
-        private static LaserVariable FindLaserVariable(String variableName, ScanProjectVM projectVM) {
+        private static LaserVariable FindLaserVariable(String variableName, QPJ projectVM) {
             LaserVariable variable = null;
             try {
                 variable = null;

@@ -50,7 +50,7 @@ namespace A
         /// <summary>
         /// 編集対象シェイプのコピー配列
         /// </summary>
-        private List<FDK> copiedShapes = new List<FDK>();
+        private List<BoxGroupShape> copiedShapes = new List<BoxGroupShape>();
 
         /// <summary>
         /// 移動時のスケール率X
@@ -173,7 +173,7 @@ namespace A
 
                 if (ShapeUtil.Boundary(actReceiver.SelectedShapes, boundary))
                 {
-                    foreach (FDK shape in actReceiver.SelectedShapes)
+                    foreach (BoxGroupShape shape in actReceiver.SelectedShapes)
                     {
                         this.targetShapes.Add(shape);
                     }
@@ -338,7 +338,7 @@ namespace A
                 //シェイプにスケーリング
                 for (int i = 0; i < this.copiedShapes.Count; i++)
                 {
-                    FDK shape = this.copiedShapes[i];
+                    BoxGroupShape shape = this.copiedShapes[i];
 
                     // Uniform scaling keeps currentScaleX equal to currentScaleY, so one factor
                     // covers both axes.
@@ -419,7 +419,7 @@ namespace A
             {
                 // The loop bound comes from targetShapes, so the list passed in is expected to be
                 // that same list.
-                FDK shape = shapes[i] as FDK;
+                BoxGroupShape shape = shapes[i] as BoxGroupShape;
 
                 IxtadorRectangle rect = new IxtadorRectangle();
 
@@ -458,7 +458,7 @@ namespace A
             List<IxtadorRectangle> rectangles = new List<IxtadorRectangle>();//描画シェイプ配列
 
             //描画対象シェイプ描画
-            foreach (FDK shape in shapes)
+            foreach (BoxGroupShape shape in shapes)
             {
                 IxtadorRectangle rect = new IxtadorRectangle();
 
@@ -529,7 +529,7 @@ namespace A
         /// </summary>
         /// <param name="graphics">グラフィックス</param>
         /// <param name="shapes">編集対象シェイプ配列</param>
-        private void DrawCopiedShapes(IShapeDraw graphics, List<FDK> shapes)
+        private void DrawCopiedShapes(IShapeDraw graphics, List<BoxGroupShape> shapes)
         {
             List<IxtadorRectangle> rectangles = new List<IxtadorRectangle>();//描画シェイプ配列
 
@@ -538,7 +538,7 @@ namespace A
             {
                 IxtadorRectangle rect = new IxtadorRectangle();
 
-                FDK shape = shapes[i];
+                BoxGroupShape shape = shapes[i];
 
                 if (shape.Boundary(rect))
                 {
@@ -691,7 +691,7 @@ namespace A
             {
                 // Clones are what the drag mutates. The originals change only when
                 // ExecuteScaleWithUndo commits the result.
-                this.copiedShapes.Add((FDK)this.targetShapes[i].Clone());
+                this.copiedShapes.Add((BoxGroupShape)this.targetShapes[i].Clone());
             }
         }
 
@@ -702,7 +702,7 @@ namespace A
         /// <param name="mousePoint">ターゲットポイント</param>
         /// <param name="positionState">現在移動中のスケール点</param>
         /// <param name="scale">スケール率</param>
-        private void ScaleShape(FDK shape, IxtadorPoint mousePoint, ScalingState positionState, float scale)
+        private void ScaleShape(BoxGroupShape shape, IxtadorPoint mousePoint, ScalingState positionState, float scale)
         {
             // The corner states and the ScaleBy methods are paired by position, not by name. The
             // lower-right hotspot sets MovingLeftUpperPoint, which routes to
@@ -733,7 +733,7 @@ namespace A
         /// <param name="referencePoint">基準点</param>
         /// <param name="originalPoint">対角点</param>
         /// <param name="scale">取得大きさ</param>
-        private void ScaleShapeCore(FDK shape, IxtadorPoint targetPoint, IxtadorPoint referencePoint, IxtadorPoint originalPoint, float scale)
+        private void ScaleShapeCore(BoxGroupShape shape, IxtadorPoint targetPoint, IxtadorPoint referencePoint, IxtadorPoint originalPoint, float scale)
         {
             float sx;
             float sy;
@@ -818,7 +818,7 @@ namespace A
         /// <param name="shape">対象シェイプ</param>
         /// <param name="mousePoint">ターゲットポイント</param>
         /// <param name="scale">スケール率</param>
-        private void ScaleByLeftLowerPoint(FDK shape, IxtadorPoint mousePoint, float scale)
+        private void ScaleByLeftLowerPoint(BoxGroupShape shape, IxtadorPoint mousePoint, float scale)
         {
             // The dragged corner is the reference; the fixed corner is its diagonal opposite.
             IxtadorPoint referencePoint = new IxtadorPoint(this.controlBoundary.LowerLeftPoint.X, this.controlBoundary.LowerLeftPoint.Y);
@@ -834,7 +834,7 @@ namespace A
         /// <param name="shape">対象シェイプ</param>
         /// <param name="mousePoint">ターゲットポイント</param>
         /// <param name="scale">スケール率</param>
-        private void ScaleByLeftUpperPoint(FDK shape, IxtadorPoint mousePoint, float scale)
+        private void ScaleByLeftUpperPoint(BoxGroupShape shape, IxtadorPoint mousePoint, float scale)
         {
             IxtadorPoint referencePoint = new IxtadorPoint(this.controlBoundary.LowerLeftPoint.X, this.controlBoundary.UpperRightPoint.Y);
 
@@ -849,7 +849,7 @@ namespace A
         /// <param name="shape">対象シェイプ</param>
         /// <param name="mousePoint">ターゲットポイント</param>
         /// <param name="scale">スケール率</param>
-        private void ScaleByRightUpperPoint(FDK shape, IxtadorPoint mousePoint, float scale)
+        private void ScaleByRightUpperPoint(BoxGroupShape shape, IxtadorPoint mousePoint, float scale)
         {
             IxtadorPoint referencePoint = new IxtadorPoint(this.controlBoundary.UpperRightPoint.X, this.controlBoundary.UpperRightPoint.Y);
 
@@ -864,7 +864,7 @@ namespace A
         /// <param name="shape">対象シェイプ</param>
         /// <param name="mousePoint">ターゲットポイント</param>
         /// <param name="scale">スケール率</param>
-        private void ScaleByRightLowerPoint(FDK shape, IxtadorPoint mousePoint, float scale)
+        private void ScaleByRightLowerPoint(BoxGroupShape shape, IxtadorPoint mousePoint, float scale)
         {
             IxtadorPoint referencePoint = new IxtadorPoint(this.controlBoundary.UpperRightPoint.X, this.controlBoundary.LowerLeftPoint.Y);
 
@@ -1037,7 +1037,7 @@ namespace A
             for (int i = 0; i < this.targetShapes.Count; i++)
             {
                 //編集対象シェイプ取得
-                FDK shapeObject = (FDK)this.targetShapes[i];
+                BoxGroupShape shapeObject = (BoxGroupShape)this.targetShapes[i];
 
                 //イメージ配列インデックスを取得
                 int imageIndex = shapeObject.A;

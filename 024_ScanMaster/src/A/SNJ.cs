@@ -495,14 +495,14 @@ namespace A
 		}
 
 		/// <summary>
-		/// Only selected shapes of type FDK are examined. Each of their inner shapes must pass
+		/// Only selected shapes of type BoxGroupShape are examined. Each of their inner shapes must pass
 		/// B(IxtadorShape).
 		/// </summary>
 		public static bool H(ICanvas canvas)
 		{
 			foreach (IxtadorShape ixtadorShape in canvas.SelectedShapes)
 			{
-				FDK pixelShape = ixtadorShape as FDK;
+				BoxGroupShape pixelShape = ixtadorShape as BoxGroupShape;
 				if (pixelShape != null)
 				{
 					foreach (IxtadorShape innerShape in pixelShape.A)

@@ -88,7 +88,7 @@ namespace A
             }
         }
 
-        public override EditorType EditorType
+        public override YNJ EditorType
         {
             get { return EditorType.ScriptEditor; }
         }

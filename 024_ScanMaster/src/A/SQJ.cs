@@ -61,7 +61,7 @@ namespace A
         private float angle;
         private List<float> scale;
         private float characterGap;
-        private List<BRJ> hatchPatterns;
+        private List<WinMarkProConverter.Tools.LinePattern> hatchPatterns;
         private bool mirrored;
         private float m11;
         private float m12;
@@ -674,7 +674,7 @@ namespace A
                 }
             }
         }
-        public List<BRJ> Hatch_Patterns
+        public List<WinMarkProConverter.Tools.LinePattern> Hatch_Patterns
         {
             get
             {
@@ -1172,8 +1172,8 @@ namespace A
                     // default pattern.
                     if (!this.isFilled)
                         return;
-                    this.Hatch_Patterns = new List<BRJ>();
-                    this.Hatch_Patterns.Add(new BRJ());
+                    this.Hatch_Patterns = new List<WinMarkProConverter.Tools.LinePattern>();
+                    this.Hatch_Patterns.Add(new WinMarkProConverter.Tools.LinePattern());
                 }
                 else if (strProp == QOK.A(183165))
                     this.TextOutlinePower = float.Parse(strValue);

@@ -6,7 +6,7 @@ namespace WinMarkProConverter.Tools
     /// Fixed line-hatch settings used for filled text: 45 degree lines, a base point at (0,0), and
     /// border and line gaps of 0.0003937008 (0.01 / 25.4).
     /// </summary>
-    class LinePattern
+    public class LinePattern
     {
 
         #region:- Global Variables

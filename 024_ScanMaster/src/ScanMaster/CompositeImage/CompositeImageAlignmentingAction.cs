@@ -81,7 +81,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 		ArrangeType type = default(ArrangeType);
 		int i = 0;
 		ShapeArrangeDetails shapeArrangeDetails = default(ShapeArrangeDetails);
-		A.FDK arrangedShape = default(A.FDK);
+		A.BoxGroupShape arrangedShape = default(A.BoxGroupShape);
 		try {
 			// A token is issued before arranging so that every per-shape change joins one undo
 			// step. It is returned only when something changed and disposed otherwise, so an empty
@@ -109,7 +109,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 					
 					// Shape Arrangement 전의 Shape 의 상태를 Backup 한다.
 					
-					arrangedShape = (A.FDK)shapeArrangeDetails.Shape;
+					arrangedShape = (A.BoxGroupShape)shapeArrangeDetails.Shape;
 					ApplyArrangement(arrangedShape, shapeArrangeDetails, token);
 				}
 				actionReceiver.InvalidateView((InvalidateViewLevels)A.ROK.A(95267));
@@ -123,7 +123,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 		}
 	}
 
-	private void ApplyArrangement(A.FDK shape, ShapeArrangeDetails details, Ixtador.Framework.UndoRedo.ActionToken token) {
+	private void ApplyArrangement(A.BoxGroupShape shape, ShapeArrangeDetails details, Ixtador.Framework.UndoRedo.ActionToken token) {
 		int num = 0;
 		A.ImageExtensionParams imageChange = null;
 		CompositeImageShapeChangedCmd cmd = null;
@@ -210,7 +210,7 @@ public void Draw(Ixtador.Forms.Cad.IShapeDraw graphics) {
 public void Initialize(Ixtador.Forms.Cad.IActionReceiver actReceiver) {
 	Ixtador.Framework.Shapes.IxtadorRectangle boundary = default(Ixtador.Framework.Shapes.IxtadorRectangle);
 	IEnumerator<IxtadorShape> enumerator = default(IEnumerator<IxtadorShape>);
-	A.FDK item = default(A.FDK);
+	A.BoxGroupShape item = default(A.BoxGroupShape);
 	try {
 		if ((object)actReceiver == null) {
 			throw new System.ArgumentNullException(A.QOK.A(206892));
@@ -228,7 +228,7 @@ public void Initialize(Ixtador.Forms.Cad.IActionReceiver actReceiver) {
 				enumerator = actReceiver.SelectedShapes.GetEnumerator();
 				try {
 					while (enumerator.MoveNext()) {
-						item = (A.FDK)enumerator.Current;
+						item = (A.BoxGroupShape)enumerator.Current;
 						shapes.Add(item);
 					}
 				} finally {

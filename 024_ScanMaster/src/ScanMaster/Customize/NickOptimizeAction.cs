@@ -26,7 +26,7 @@ namespace ScanMaster.Customize
         /// <summary>
         /// The scan project view model.
         /// </summary>
-        private ScanMaster.ViewModel.ScanProjectVM scanProjectVM;
+        private A.QPJ scanProjectVM;
 
         /// <summary>
         /// The PreProcessing Optimizer  View Model.
@@ -47,7 +47,7 @@ namespace ScanMaster.Customize
         /// Initializes a new instance of the <see cref="NickOptimizeAction"/> class.
         /// </summary>
         /// <param name="scanProjectVM">The scan project view model.</param>
-        internal NickOptimizeAction(ScanMaster.ViewModel.ScanProjectVM scanProjectVM)
+        internal NickOptimizeAction(A.QPJ scanProjectVM)
         {
             this.scanProjectVM = scanProjectVM;
             this.selectedShapes = new List<Ixtador.Framework.Shapes.IxtadorShape>();

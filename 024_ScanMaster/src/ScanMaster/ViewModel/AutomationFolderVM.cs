@@ -12,7 +12,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     class AutomationFolderVM : TreeItemVMBase
     {
-        public AutomationFolderVM(ScanProjectVM scanProjectVM,
+        public AutomationFolderVM(QPJ scanProjectVM,
             SyncedCollection<AutomationBase, AutomationObjectEditorVM> automationObjectEditorVMCollection) : base(scanProjectVM)
         {
             this.AutomationObjectEditorVMCollection = automationObjectEditorVMCollection;

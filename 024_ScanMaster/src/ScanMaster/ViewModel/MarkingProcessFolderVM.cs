@@ -10,7 +10,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     class MarkingProcessFolderVM : TreeItemVMBase
     {
-        public MarkingProcessFolderVM(ScanProjectVM scanProjectVM,
+        public MarkingProcessFolderVM(QPJ scanProjectVM,
             SyncedCollection<MarkingProcess, MarkingProcessVM> markingProcessVMCollection) : base(scanProjectVM)
         {
             this.MarkingProcessVMCollection = markingProcessVMCollection;

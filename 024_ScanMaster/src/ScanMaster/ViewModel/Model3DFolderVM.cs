@@ -10,7 +10,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     class Model3DFolderVM : TreeItemVMBase
     {
-        public Model3DFolderVM(ScanProjectVM scanProjectVM,
+        public Model3DFolderVM(QPJ scanProjectVM,
             SyncedCollection<Model3D, Model3DVM> model3DVMCollection) : base(scanProjectVM)
         {
             this.Model3DVMCollection = model3DVMCollection;

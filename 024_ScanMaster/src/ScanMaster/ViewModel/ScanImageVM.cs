@@ -1,3 +1,4 @@
+using A;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -51,7 +52,7 @@ namespace ScanMaster.ViewModel
         private PropertyPageTwoDViewModel m_shapePropertyPages;
 
         #region Constructor
-        public ScanImageVM(ScanImage scanImage, ScanProjectVM scanProjectVM)
+        public ScanImageVM(ScanImage scanImage, QPJ scanProjectVM)
             : base(scanProjectVM)
         {
             ScanImage = scanImage;

@@ -10,7 +10,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     class ScannerHardwareFolderVM : TreeItemVMBase
     {
-        public ScannerHardwareFolderVM(ScanProjectVM scanProjectVM,
+        public ScannerHardwareFolderVM(QPJ scanProjectVM,
             SyncedCollection<HardwareProfileIdentity, HardwareProfileIdentityVM> hardwareProfileIdentityVMCollection) : base(scanProjectVM)
         {
             this.HardwareProfileIdentityVMCollection = hardwareProfileIdentityVMCollection;

@@ -10,7 +10,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     class ScriptEditorFolderVM : TreeItemVMBase
     {
-        public ScriptEditorFolderVM(ScanProjectVM scanProjectVM,
+        public ScriptEditorFolderVM(QPJ scanProjectVM,
             SyncedCollection<ScriptChunk, ScriptEditorVM> scriptEditorVMCollection) : base(scanProjectVM)
         {
             this.ScriptEditorVMCollection = scriptEditorVMCollection;

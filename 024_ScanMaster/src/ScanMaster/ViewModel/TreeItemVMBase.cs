@@ -1,3 +1,4 @@
+using A;
 using ScanMasterDesigner.Framework.Wpf;
 
 namespace ScanMaster.ViewModel
@@ -10,9 +11,9 @@ namespace ScanMaster.ViewModel
 	{
 		public abstract string Name { get; }
 
-		private ScanProjectVM scanProjectVM;
+		private QPJ scanProjectVM;
 
-		public TreeItemVMBase(ScanProjectVM scanProjectVM)
+		public TreeItemVMBase(QPJ scanProjectVM)
 		{
 			this.scanProjectVM = scanProjectVM;
 		}

@@ -1,3 +1,4 @@
+using A;
 using ScanMaster.Data.Image2D;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;
@@ -16,7 +17,7 @@ namespace ScanMasterDesigner.Framework
     {
         private ScanMaster.Data.Automation.AutomationBase _automationBase;
 
-        public AutomationEditorVM(ScanMaster.Data.Automation.AutomationBase automationBase, ScanProjectVM scanProjectVM) : base(scanProjectVM)
+        public AutomationEditorVM(ScanMaster.Data.Automation.AutomationBase automationBase, QPJ scanProjectVM) : base(scanProjectVM)
         {
             AutomationBase = automationBase;
         }

@@ -1,3 +1,4 @@
+using A;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -366,7 +367,7 @@ using ScriptEditor;
         /// the project's default unit. Returns false, with both points at default, when no drawing
         /// has a bounding box.
         /// </summary>
-        private static bool TryGetLowerLeftAndUpperRight(TilingAutomationObject tilingAutomationObject, out IxtadorPoint lowerLeft, out IxtadorPoint upperRight, ScanProjectVM scanProject)
+        private static bool TryGetLowerLeftAndUpperRight(TilingAutomationObject tilingAutomationObject, out IxtadorPoint lowerLeft, out IxtadorPoint upperRight, QPJ scanProject)
         {
             bool retVal;
             IxtadorRectangle ixtadorRectangle;
@@ -412,7 +413,7 @@ using ScriptEditor;
         /// each cell is instead the scan field divided by the axis factor and the count, converted
         /// from millimetres.
         /// </summary>
-        private static void SetDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, int cellColumns, int cellRows, ScanProjectVM scanProject)
+        private static void SetDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, int cellColumns, int cellRows, QPJ scanProject)
         {
             IxtadorPoint pntLowerLeft = default;
             IxtadorPoint pntUpperRight = default;
@@ -449,7 +450,7 @@ using ScriptEditor;
         /// <summary>
         /// Use this method to update automation object
         /// </summary>
-        private static void SetDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, float cellWidth, float cellHeight, ScanProjectVM scanProject, CellArrangeMode cellArrangeMode)
+        private static void SetDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, float cellWidth, float cellHeight, QPJ scanProject, CellArrangeMode cellArrangeMode)
         {
             IxtadorPoint pntLowerLeft = default;
             IxtadorPoint pntUpperRight = default;
@@ -521,7 +522,7 @@ using ScriptEditor;
         /// <summary>
         /// Use this method to update 3D automation object. The unit is mm.
         /// </summary>
-        private static void Set3DDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, float cellWidth, float cellHeight, ScanProjectVM scanProject, CellArrangeMode cellArrangeMode)
+        private static void Set3DDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, float cellWidth, float cellHeight, QPJ scanProject, CellArrangeMode cellArrangeMode)
         {
             ProjectSettings projectSettings = default;
             float width = default;
@@ -635,7 +636,7 @@ using ScriptEditor;
         /// only leaves the shape loop of the current layer, so several such groups can raise
         /// several warnings.
         /// </summary>
-        internal static void CheckIsTilingGridLoadedFromAnotherProject(ScanProjectVM project)
+        internal static void CheckIsTilingGridLoadedFromAnotherProject(QPJ project)
         {
             foreach (var scanImage in project.ScanProject.ScanImageList)
             {

@@ -1,3 +1,4 @@
+using A;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,7 +63,7 @@ namespace ScanMaster.GUI.ScanProject
         private ScanMaster.Data.Image3D.Engraving.EngravingProcess _engravingProcess;
         private EngravingLayerTreeVM _engravingLayerTree;
         private bool _isModel3DModified;
-        public Engraving3DVM( ScanMaster.Data.Image3D.Engraving.EngravingProcess engravingProcess, ScanProjectVM scanProjectVM ) : base( engravingProcess, scanProjectVM )
+        public Engraving3DVM( ScanMaster.Data.Image3D.Engraving.EngravingProcess engravingProcess, QPJ scanProjectVM ) : base( engravingProcess, scanProjectVM )
         {
             this.laserPropertyPageVM = new LaserPropertyPageVM( this, ApplicationPreference.Instance.EnableReverseMappingFromFrequencyToWaveform );
             this.Units = scanProjectVM.ScanProject.ProjectSettings.DefaultUnit;
@@ -1680,12 +1681,12 @@ namespace ScanMaster.GUI.ScanProject
         #endregion
         #region Command stuff
 
-        public override Unit GetDefaultDistanceUnit( ClassificationType classificationType, ScanProjectVM items )
+        public override Unit GetDefaultDistanceUnit( ClassificationType classificationType, QPJ items )
         {
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
 
-        public override Ixtador.Framework.Shapes.IxtadorRectangle GetBoundaryRectangle( ClassificationType classificationType, ScanProjectVM items )
+        public override Ixtador.Framework.Shapes.IxtadorRectangle GetBoundaryRectangle( ClassificationType classificationType, QPJ items )
         {
             IxtadorRectangle retRect = null;
 
@@ -1726,12 +1727,12 @@ namespace ScanMaster.GUI.ScanProject
             return retRect;
         }
 
-        public override IxtadorRectangle GetBoundaryRectangle( ClassificationType classificationType, ScanProjectVM items, IxtadorShapeFlags flags )
+        public override IxtadorRectangle GetBoundaryRectangle( ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
         {
             return this.GetBoundaryRectangle( classificationType, items );
         }
 
-        public override Ixtador.Framework.Shapes.IxtadorRectangle GetActiveItemBoundary( ClassificationType classificationType, ScanProjectVM items )
+        public override Ixtador.Framework.Shapes.IxtadorRectangle GetActiveItemBoundary( ClassificationType classificationType, QPJ items )
         {
             IxtadorRectangle retRect = null;
             if( this.PropertyPage is EngravingSectionVM )
@@ -1756,17 +1757,17 @@ namespace ScanMaster.GUI.ScanProject
             return retRect;
         }
 
-        public override IxtadorRectangle GetActiveItemBoundaryRectangle( ClassificationType classificationType, ScanProjectVM items, IxtadorShapeFlags flags )
+        public override IxtadorRectangle GetActiveItemBoundaryRectangle( ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
         {
             return this.GetActiveItemBoundary( classificationType, items );
         }
 
-        public override Unit GetBoundaryUnit( ClassificationType classificationType, ScanProjectVM items )
+        public override Unit GetBoundaryUnit( ClassificationType classificationType, QPJ items )
         {
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
 
-        public override void ProcessOutput( ScanDocument scanDocument, ClassificationType classificationType, ScanProjectVM items )
+        public override void ProcessOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
         {
             DistanceUnit distanceUnit;
             string script;
@@ -1798,14 +1799,14 @@ namespace ScanMaster.GUI.ScanProject
             script = GenerateScript();
             scanDocument.Scripts.Add( new ScanningScriptChunk( this.Name + Resources.Strings_Script.ScriptFileExtension, script ) );
         }
-        public override void DryRunOutput( ScanDocument scanDocument, ClassificationType classificationType, ScanProjectVM items )
+        public override void DryRunOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
         {
             this.ProcessOutput( scanDocument, classificationType, items );
             scanDocument.Scripts.Add( new ScanningScriptChunk( Resources.Strings_Script.Main,
                     string.Format( System.Globalization.CultureInfo.InvariantCulture, Resources.Strings_Script.RunInvokationFormat, this.Name ) ) );
         }
 
-        public override void ProcessOnlySelectedOutput( ScanDocument scanDocument, ClassificationType classificationType, ScanProjectVM items )
+        public override void ProcessOnlySelectedOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
         {
             DistanceUnit distanceUnit;
             Unit currentUnit = this.GetDefaultDistanceUnit( classificationType, items );
@@ -1829,12 +1830,12 @@ namespace ScanMaster.GUI.ScanProject
             alignV.AddPolyline( pl );
         }
 
-        public override void ProcessSelectedItemOutput( ScanDocument scanDocument, ClassificationType classificationType, ScanProjectVM items, IxtadorShapeFlags flags )
+        public override void ProcessSelectedItemOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
         {
             this.ProcessOnlySelectedOutput( scanDocument, classificationType, items );
         }
 
-        public override void DryRunOutputSelected( ScanDocument scanDocument, ClassificationType classificationType, ScanProjectVM items )
+        public override void DryRunOutputSelected( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
         {
             DistanceUnit distanceUnit;
             string script;
@@ -1916,7 +1917,7 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void DryRunOnlySelectedOutput( ScanDocument scanDocument, ClassificationType classificationType, ScanProjectVM items )
+        public override void DryRunOnlySelectedOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
         {
             DistanceUnit distanceUnit;
             Unit currentUnit = this.GetDefaultDistanceUnit( classificationType, items );
@@ -1937,7 +1938,7 @@ namespace ScanMaster.GUI.ScanProject
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             alignV.AddPolyline( pl );
         }
-        public override void DryRunSelectedItemOutput( ScanDocument scanDocument, ClassificationType classificationType, ScanProjectVM items, IxtadorShapeFlags flags )
+        public override void DryRunSelectedItemOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
         {
             DryRunOnlySelectedOutput( scanDocument, classificationType, items );
         }

@@ -840,14 +840,14 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             }
         }
 
-        private IxtadorHatch CreateHatch(List<HatchProperties> hatchProperties, IxtadorShape boundary)
+        private IxtadorHatch CreateHatch(List<WinMarkProConverter.Tools.LinePattern> hatchProperties, IxtadorShape boundary)
         {
             IxtadorHatch hatch = null;
             IList<HatchPattern> patterns = null;
             if (hatchProperties != null)
             {
                 patterns = new List<HatchPattern>();
-                foreach (HatchProperties item in hatchProperties)
+                foreach (WinMarkProConverter.Tools.LinePattern item in hatchProperties)
                 {
                     HatchPatternLine line = new HatchPatternLine();
                     float x = 0f;
@@ -1120,7 +1120,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             if (text.Hatch_Patterns != null)
             {
                 patterns = new List<HatchPattern>();
-                foreach (HatchProperties item in text.Hatch_Patterns)
+                foreach (WinMarkProConverter.Tools.LinePattern item in text.Hatch_Patterns)
                 {
                     HatchPatternLine line = new HatchPatternLine();
                     float x = 0f;

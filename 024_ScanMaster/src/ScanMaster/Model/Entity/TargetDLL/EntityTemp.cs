@@ -6,6 +6,7 @@ using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using HatchPattern = WinMarkProConverter.Tools.LinePattern;
 
 namespace ScanMaster.Model.Entity.TargetDLL
 {

@@ -1,3 +1,4 @@
+using A;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using System;
@@ -14,7 +15,7 @@ internal sealed class LayersPropertiesVM : ToolWindowVM
         this.Name = R.ToolWindow_Name_EngravedLayers;
         this.ContentId = L.A(158997);
     }
-    public ScanProjectVM ScanProjectVM
+    public QPJ ScanProjectVM
     {
         // Failures reading or writing the store are logged with this view model, plus the assigned
         // value on set, then rethrown, so callers still see the original exception.

@@ -1,0 +1,10 @@
+namespace A
+{
+    /// <summary>
+    /// The correction object (bean) a 2D project uses; the session hands it out and the 2D project
+    /// service applies its z offset to it. No member of it is read in these files.
+    /// </summary>
+    internal class CBJ
+    {
+    }
+}

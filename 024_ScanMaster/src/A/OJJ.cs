@@ -1,0 +1,18 @@
+namespace A
+{
+    /// <summary>
+    /// A variable of the project, known by its name (the dynamic shapes' variables).
+    /// </summary>
+    internal class OJJ
+    {
+        public OJJ(string name)
+        {
+            A = name;
+        }
+
+        /// <summary>
+        /// The variable's name.
+        /// </summary>
+        public string A { get; }
+    }
+}

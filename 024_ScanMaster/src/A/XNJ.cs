@@ -1,0 +1,107 @@
+namespace A
+{
+    using ScanMasterDesigner.Framework.Wpf;
+    using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
+    using Ixtador.Framework;
+
+    /// <summary>
+    /// Base of the editors a scan project opens (images, models, scripts, wizards, automation
+    /// steps): the project's services, the editor's name and selection, and the hooks the project
+    /// calls when the editor is activated, deleted, renamed, closed or sent a command.
+    /// </summary>
+    internal abstract class XNJ : PropertyStoreViewModelBase
+    {
+        private readonly HKJ scanProjectServices;
+
+        protected XNJ(HKJ scanProjectServices)
+        {
+            this.scanProjectServices = scanProjectServices;
+        }
+
+        public HKJ ScanProjectServices => scanProjectServices;
+
+        public QPJ ScanProjectVM => scanProjectServices.S;
+
+        public virtual string Name
+        {
+            get { return GetFromStore(() => Name); }
+            set { SetToStore(() => Name, value); }
+        }
+
+        public abstract YNJ EditorType { get; }
+
+        public virtual bool IsSelected
+        {
+            get { return GetFromStore(() => IsSelected); }
+            set { SetToStore(() => IsSelected, value); }
+        }
+
+        public abstract bool CodeViewSelected { get; set; }
+
+        /// <summary>
+        /// Editors without an undo history show none.
+        /// </summary>
+        public virtual UndoRedoHistoryVM UndoHistoryData => null;
+
+        public virtual UndoRedoHistoryVM RedoHistoryData => null;
+
+        public virtual Ixtador.Forms.Cad.ICanvas Canvas => null;
+
+        /// <summary>
+        /// The editor became the active one.
+        /// </summary>
+        public abstract void KC();
+
+        /// <summary>
+        /// The editor is deleted from the project.
+        /// </summary>
+        public abstract void LC();
+
+        /// <summary>
+        /// Renames the editor.
+        /// </summary>
+        protected abstract void CC();
+
+        public abstract bool IC(OWJ command, object parameter);
+
+        public abstract void JC(OWJ command, object parameter);
+
+        /// <summary>
+        /// The project's unit changed.
+        /// </summary>
+        public virtual void YC(Unit unit)
+        {
+        }
+
+        /// <summary>
+        /// Closes the editor: it is no longer selected and is released through OC.
+        /// </summary>
+        public virtual void PC()
+        {
+            IsSelected = false;
+            OC();
+        }
+
+        /// <summary>
+        /// Releases what the editor holds when it closes.
+        /// </summary>
+        public virtual void OC()
+        {
+        }
+
+        /// <summary>
+        /// Zoom typed into the status bar.
+        /// </summary>
+        public virtual void NC(string zoomText)
+        {
+        }
+
+        /// <summary>
+        /// Rules every editor name follows; editors add their own after these. Null means valid.
+        /// </summary>
+        protected virtual string NameValidationRules(string name)
+        {
+            return null;
+        }
+    }
+}
