@@ -98,7 +98,7 @@ namespace A
                 {
                     referencePoint.Copy(boundary.UpperRightPoint.X, boundary.LowerLeftPoint.Y);
                 }
-                imageIndex = shape.A;
+                imageIndex = shape.ImageIndex;
                 change = new ImageExtensionParams();
                 change.ImageIndex = imageIndex;
                 change.Action = ImageExtensionAction.A;
@@ -185,7 +185,7 @@ namespace A
         /// </summary>
         private static Boolean CanResize(BoxGroupShape composite)
         {
-            foreach (IxtadorShape part in composite.A)
+            foreach (IxtadorShape part in composite.Shapes)
             {
                 if (!SNJ.B(part))
                 {
@@ -477,7 +477,7 @@ namespace A
                     // preview pass fixes currentScale for the recorded change, and the reset lets
                     // the unscaled shape receive the full factor.
                     this.ScaleByHotspot(previewShape, movedPoint, hotspot);
-                    imageIndex = shape.A;
+                    imageIndex = shape.ImageIndex;
                     change = new ImageExtensionParams();
                     change.ImageIndex = imageIndex;
                     change.Action = ImageExtensionAction.A;
@@ -695,7 +695,7 @@ namespace A
                 if (previewShape.Boundary(rectangle))
                 {
                     graphics.SetDrawingColor(base.IActionReceiver.Environment.EditingShapeColor);
-                    graphics.DrawShapes(previewShape.A);
+                    graphics.DrawShapes(previewShape.Shapes);
                     graphics.SetDrawingColor(base.IActionReceiver.Environment.ActionGuidesAndTextColor);
                     graphics.EnableDashMode();
                     graphics.DrawRectangle(rectangle);
@@ -825,7 +825,7 @@ namespace A
 
             if (base.IsShapeEditable(shape))
             {
-                imageIndex = shape.A;
+                imageIndex = shape.ImageIndex;
                 change = new ImageExtensionParams();
                 change.ImageIndex = imageIndex;
                 change.Action = ImageExtensionAction.B;
@@ -856,7 +856,7 @@ namespace A
                 movedShape = (BoxGroupShape)shape.Clone();
                 movedShape.Move(dx, dy);
                 graphics.SetDrawingColor(base.IActionReceiver.Environment.EditingShapeColor);
-                graphics.DrawShapes(movedShape.A);
+                graphics.DrawShapes(movedShape.Shapes);
             }
         }
 
@@ -890,7 +890,7 @@ namespace A
                 if (previewShape.Boundary(rectangle))
                 {
                     graphics.SetDrawingColor(base.IActionReceiver.Environment.EditingShapeColor);
-                    graphics.DrawShapes(previewShape.A);
+                    graphics.DrawShapes(previewShape.Shapes);
                     graphics.SetDrawingColor(base.IActionReceiver.Environment.ActionGuidesAndTextColor);
                     graphics.EnableDashMode();
                     graphics.DrawRectangle(rectangle);
@@ -903,7 +903,7 @@ namespace A
             if (shape.Boundary(rectangle))
             {
                 graphics.SetDrawingColor(base.IActionReceiver.Environment.EditingShapeColor);
-                graphics.DrawShapes(shape.A);
+                graphics.DrawShapes(shape.Shapes);
                 graphics.SetDrawingColor(base.IActionReceiver.Environment.ActionGuidesAndTextColor);
                 graphics.EnableDashMode();
                 graphics.DrawRectangle(rectangle);
@@ -987,7 +987,7 @@ namespace A
             {
                 dy = -distance;
             }
-            imageIndex = shape.A;
+            imageIndex = shape.ImageIndex;
             change = new ImageExtensionParams();
             change.ImageIndex = imageIndex;
             change.Action = ImageExtensionAction.B;
@@ -1218,7 +1218,7 @@ namespace A
 
             if (state == EditState.Moving)
             {
-                imageIndex = shape.A;
+                imageIndex = shape.ImageIndex;
                 change = new ImageExtensionParams();
                 change.ImageIndex = imageIndex;
                 change.Action = ImageExtensionAction.B;

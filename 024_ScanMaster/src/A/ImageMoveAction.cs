@@ -195,7 +195,7 @@ internal class ImageMoveAction : IAction
 			ActionToken actionToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, MJJ.DynamicUIData_ScanImageEditor_ImageMoveCmd);
 			foreach (BoxGroupShape image in selectedImages)
 			{
-				int imageIndex = image.A;
+				int imageIndex = image.ImageIndex;
 				ImageExtensionParams changeInfo = new ImageExtensionParams();
 				changeInfo.ImageIndex = imageIndex;
 				changeInfo.Action = (ImageExtensionAction)ROK.A(95903);

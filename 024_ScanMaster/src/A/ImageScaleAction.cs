@@ -174,7 +174,7 @@ internal class ImageScaleAction : IAction
 			IxtadorPoint referenceLocation = boundaryRectangle.LowerLeftPoint;
 			foreach (BoxGroupShape image in selectedImages)
 			{
-				int imageIndex = image.A;
+				int imageIndex = image.ImageIndex;
 				ImageExtensionParams changeInfo = new ImageExtensionParams();
 				changeInfo.ImageIndex = imageIndex;
 				changeInfo.Action = (ImageExtensionAction)ROK.A(96035);

@@ -427,7 +427,7 @@ namespace A
                 {
                     rectangles.Add(rect);
                     graphics.SetDrawingColor(this.actionReceiver.Environment.EditingShapeColor);
-                    graphics.DrawShapes(shape.A);
+                    graphics.DrawShapes(shape.Shapes);
                 }
             }
 
@@ -544,7 +544,7 @@ namespace A
                 {
                     rectangles.Add(rect);
                     graphics.SetDrawingColor(this.actionReceiver.Environment.EditingShapeColor);
-                    graphics.DrawShapes(shape.A);
+                    graphics.DrawShapes(shape.Shapes);
                 }
             }
 
@@ -1040,7 +1040,7 @@ namespace A
                 BoxGroupShape shapeObject = (BoxGroupShape)this.targetShapes[i];
 
                 //イメージ配列インデックスを取得
-                int imageIndex = shapeObject.A;
+                int imageIndex = shapeObject.ImageIndex;
 
                 //移動前後のシェイプを渡す
                 ImageExtensionParams ShapeChangedArgs = new ImageExtensionParams();

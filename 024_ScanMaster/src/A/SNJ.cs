@@ -505,7 +505,7 @@ namespace A
 				BoxGroupShape pixelShape = ixtadorShape as BoxGroupShape;
 				if (pixelShape != null)
 				{
-					foreach (IxtadorShape innerShape in pixelShape.A)
+					foreach (IxtadorShape innerShape in pixelShape.Shapes)
 					{
 						if (!SNJ.B(innerShape))
 						{

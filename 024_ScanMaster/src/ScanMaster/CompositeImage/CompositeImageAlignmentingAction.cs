@@ -136,7 +136,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 		try {
 			// Shape 의 index 를 구한다.
 			
-			num = shape.A;
+			num = shape.ImageIndex;
 			
 			// Image ID 를 설정한다.
 
