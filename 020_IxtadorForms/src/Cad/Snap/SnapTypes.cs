@@ -12,6 +12,8 @@ namespace Ixtador.Forms.Cad.Snap
         /// None is zero and is listed last. The other three are bits that combine; for example,
         /// Grid | Object is 0x05.
         /// </summary>
-        None   = 0x00  // 00000000
+        None   = 0x00, // 00000000
+        Disabled = None,
+        All    = Grid | Polar | Object
     }
 }

@@ -3,6 +3,7 @@ namespace ScanMaster.NewStructure
     using System.Diagnostics.CodeAnalysis;
     using System.Xml.Serialization;
     using Ixtador.Forms.Cad;
+    using Ixtador.Forms.Cad.Snap;
 
     /// <summary>
     /// Snap settings for the 2D designer; enum values are stored in XML as integer attributes
