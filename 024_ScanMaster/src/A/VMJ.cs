@@ -1,5 +1,4 @@
 namespace A {
-    using QOK;
     using System;
     using System.Diagnostics;
     using System.CodeDom.Compiler;

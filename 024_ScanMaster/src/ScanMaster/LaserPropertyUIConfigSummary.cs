@@ -6,7 +6,7 @@ namespace ScanMaster {
     /// <summary>
     /// Combines the UI settings of several laser property entries into one summary.
     /// </summary>
-    internal class LaserPropertyUIConfigSummary<T> {
+    internal class LaserPropertyUIConfigSummary<T> where T : struct {
         private bool isVisible;
 
         private bool isEnabled;
