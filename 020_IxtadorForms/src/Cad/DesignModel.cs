@@ -98,7 +98,9 @@ namespace Ixtador.Forms.Cad
 
         BezierPathFreehandSmoothness,
 
-        LayerSelect
+        LayerSelect,
+        MoveToLayer,
+        PointLocation
     }
 
     /// <summary>

@@ -70,6 +70,11 @@ namespace A
         internal static float esw(int offset) { return ConstantTable.Single(offset); }
     }
 
+    internal static class Constants
+    {
+        internal static int GetInt(int offset) { return ConstantTable.Int32(offset); }
+    }
+
     internal static class ValueTable
     {
         internal static int Get(int offset) { return ConstantTable.Int32(offset); }

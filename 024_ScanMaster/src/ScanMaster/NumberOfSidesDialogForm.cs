@@ -1,4 +1,5 @@
 namespace ScanMaster {
+    using A;
     using System;
     using System.Globalization;
     using System.Windows.Forms;
@@ -20,7 +21,7 @@ namespace ScanMaster {
             this.numberOfSidesTextBox.ControlToFocusOnLeave = this.okButton;
 
             //setting the structure to show only certain amount of numeric number
-            this.numberOfSidesTextBox.TextFormat = StringExtensions.GenerateNumericTextBoxTextFormat(ApplicationPreference.Instance.NumericTextBoxDecimalPlacesToShow);
+            this.numberOfSidesTextBox.TextFormat = ScanMasterDesigner.Framework.Extensions.StringExtensions.GenerateNumericTextBoxTextFormat(ApplicationPreference.Instance.NumericTextBoxDecimalPlacesToShow);
         }
 
         private void OkButton_Click(object sender, EventArgs e) {
@@ -76,7 +77,7 @@ namespace ScanMaster {
                 catch (FormatException) {
                     // Clearing the text raises TextChanged again. The empty text then takes the
                     // else branch, so OK ends up disabled.
-                    MessageBox.Show(Resource_Strings.ErrorMsg_SymmetricPolylineNumberOfSides_ValueNotValid, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, 0);
+                    MessageBox.Show(MJJ.ErrorMsg_SymmetricPolylineNumberOfSides_ValueNotValid, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, 0);
                     this.numberOfSidesTextBox.Text = "";
                 }
             }
@@ -161,7 +162,7 @@ namespace ScanMaster {
         public CanvasDialogType DialogType {
             get {
                 try {
-                    return CanvasDialogType.SymmetricPolylineSidesDialog;
+                    return CanvasDialogType.SymmetricPolylineNoOfSides;
                 }
                 catch (Exception exception) {
                     Logger.Log(exception, this);

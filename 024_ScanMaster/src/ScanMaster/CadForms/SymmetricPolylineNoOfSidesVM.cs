@@ -93,6 +93,6 @@ namespace ScanMaster.CadForms
 			};
 		}
 
-		public CanvasDialogType DialogType => CanvasDialogType.SymmetricPolylineConversion;
+		public CanvasDialogType DialogType => CanvasDialogType.SymmetricPolylineNoOfSides;
 	}
 }

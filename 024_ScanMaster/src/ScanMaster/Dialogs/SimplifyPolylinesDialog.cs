@@ -269,7 +269,7 @@ namespace ScanMaster.Dialogs
         {
             get
             {
-                return Ixtador.Forms.Cad.CanvasDialogType.SimplifyPolylinesDialog;
+                return Ixtador.Forms.Cad.CanvasDialogType.SimplifyPolylinesTolerance;
             }
         }
 

@@ -580,7 +580,7 @@ namespace ScanMaster.Sheets.UserInterface.Actions
                         defaultTolerance = gridExtents.LowerLeftPoint.DistanceTo(gridExtents.UpperRightPoint) * (float)0.05;
                     }
                     this._state = ActionState.Idle;
-                    this._simplifyPolyDlg = (ISimplifyPolylinesDialog)_actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.SimplifyPolylinesDialog);
+                    this._simplifyPolyDlg = (ISimplifyPolylinesDialog)_actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.SimplifyPolylinesTolerance);
                     this._simplifyPolyDlg.Initialize(this._actionReceiver);
                     // The default tolerance is passed to the dialog only when it is positive, for
                     // example so that a zero-sized extent does not set a tolerance of 0.

@@ -1,3 +1,4 @@
+using A;
 using System.Windows;
 using System.Linq.Expressions;
 using ScanMasterDesigner.Framework;
