@@ -176,6 +176,11 @@ namespace DevComponents.DotNetBar
         /// The caption drawn in the form's title bar.
         /// </summary>
         public string TitleText { get; set; }
+
+        /// <summary>
+        /// The tooltip of the form's icon.
+        /// </summary>
+        public string IconTooltip { get; set; }
     }
 
     /// <summary>The panel that a TabItem shows when it is selected.</summary>

@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
@@ -824,8 +825,8 @@ internal class UTJ : PropertyStoreViewModelBase
             // to an existing document.
             if (!AddToExistingDocument)
             {
-                filesFilter += OLJ.S3mAllFiles;
-                separatorFilter += OLJ.S3mAllFiles;
+                filesFilter += ScanMasterDesignerMessage.S3mAllFiles;
+                separatorFilter += ScanMasterDesignerMessage.S3mAllFiles;
                 stepIgesFilter += MJJ.Open3DFilter_3DModelFiles;
             }
             openFileDialog.Filter = filesFilter + separatorFilter + stepIgesFilter;

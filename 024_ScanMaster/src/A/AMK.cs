@@ -670,7 +670,7 @@ internal class AMK
                 AMK.AddSectionResult(originalCells, originalResult);
             }
 
-            List<IxtadorRectangle> cellBounds = DJK.fhe(this.cellStructure);
+            List<IxtadorRectangle> cellBounds = HalfEdgeTools.GetBoundingRectangles(this.cellStructure);
 
             for (int index = 0; index < cutterCells.Count; index++)
             {
@@ -1373,8 +1373,8 @@ internal class AMK
         {
             MosaicCellTilingGrid mosaicGrid = automation.TilingGrid as MosaicCellTilingGrid;
 
-            xPositions = DJK.A(mosaicGrid.HalfEdgeStructure);
-            yPositions = DJK.B(mosaicGrid.HalfEdgeStructure);
+            xPositions = HalfEdgeTools.GetFaceCentroidsX(mosaicGrid.HalfEdgeStructure);
+            yPositions = HalfEdgeTools.GetFaceCentroidsY(mosaicGrid.HalfEdgeStructure);
             cellNames = mosaicGrid.CellFriendlyNames.ToList();
 
             IList<string> orderedNames = mosaicGrid.CellFriendlyNames.ToList();
@@ -1873,8 +1873,8 @@ internal class AMK
         {
             MosaicCellTilingGrid mosaicGrid = automation.TilingGrid as MosaicCellTilingGrid;
 
-            xPositions = DJK.A(mosaicGrid.HalfEdgeStructure);
-            yPositions = DJK.B(mosaicGrid.HalfEdgeStructure);
+            xPositions = HalfEdgeTools.GetFaceCentroidsX(mosaicGrid.HalfEdgeStructure);
+            yPositions = HalfEdgeTools.GetFaceCentroidsY(mosaicGrid.HalfEdgeStructure);
         }
 
         foreach (IxtadorShape shape in TilingUtil.GetMakableShapeList(cellDocument))

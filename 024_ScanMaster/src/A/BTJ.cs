@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -1508,7 +1509,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	{
 		Unit unit = K(scanMode, services);
 		DistanceUnit distanceUnit = ILJ.A(unit.UnitType);
-		VectorImage alignImage = document.CreateVectorImage(OLJ.AlignImageName, distanceUnit);
+		VectorImage alignImage = document.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
 		alignImage.VariablePolyDelayEnabled = services.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
 		alignImage.SkyWritingEnabled = services.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
 		alignImage.SetMarkSpeed(ILJ.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
@@ -1551,7 +1552,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	{
 		Unit unit = K(scanMode, services);
 		DistanceUnit distanceUnit = ILJ.A(unit.UnitType);
-		VectorImage alignImage = document.CreateVectorImage(OLJ.AlignImageName, distanceUnit);
+		VectorImage alignImage = document.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
 		alignImage.VariablePolyDelayEnabled = services.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
 		alignImage.SkyWritingEnabled = services.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
 		alignImage.SetMarkSpeed(ILJ.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));

@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -527,19 +528,19 @@ namespace A
                         }
                         catch (DeviceNotConnectedException)
                         {
-                            Console.WriteLine(OLJ.TillingAutomation_DeviceIsNotConnected);
+                            Console.WriteLine(ScanMasterDesignerMessage.TillingAutomation_DeviceIsNotConnected);
                             rKK.epe.ReleaseDevice(rKK.epf);
                             return;
                         }
                         catch (DeviceCommunicationFailureException ex)
                         {
-                            Console.WriteLine(OLJ.TillingAutomation_ComFailure + ex.DeviceMessage);
+                            Console.WriteLine(ScanMasterDesignerMessage.TillingAutomation_ComFailure + ex.DeviceMessage);
                             rKK.epe.ReleaseDevice(rKK.epf);
                             return;
                         }
                         catch (DeviceFailureException ex2)
                         {
-                            Console.WriteLine(OLJ.TillingAutomation_DeviceFailed + ex2.DeviceMessage);
+                            Console.WriteLine(ScanMasterDesignerMessage.TillingAutomation_DeviceFailed + ex2.DeviceMessage);
                             rKK.epe.ReleaseDevice(rKK.epf);
                             return;
                         }
@@ -712,7 +713,7 @@ namespace A
                         return RJK.fhy(this.TilingAutomationObject.TilingGrid as RectangularCellTilingGrid);
                 }
                 // Any other grid type is read as a mosaic grid through its half-edge structure.
-                return DJK.fhd((this.TilingAutomationObject.TilingGrid as MosaicCellTilingGrid).HalfEdgeStructure);
+                return HalfEdgeTools.GetLowerLeftPoint((this.TilingAutomationObject.TilingGrid as MosaicCellTilingGrid).HalfEdgeStructure);
             }
             catch
             {

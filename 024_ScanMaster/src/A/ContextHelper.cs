@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -139,25 +140,25 @@ namespace A
 			try
 			{
 				codes = new string[] {
-					OLJ.CustomDateTimeCode_D,
-					OLJ.CustomDateTimeCode_DD,
-					OLJ.CustomDateTimeCode_DDD,
-					OLJ.CustomDateTimeCode_DDDD,
-					OLJ.CustomDateTimeCode_M,
-					OLJ.CustomDateTimeCode_MM,
-					OLJ.CustomDateTimeCode_MMM,
-					OLJ.CustomDateTimeCode_MMMM,
-					OLJ.CustomDateTimeCode_YY,
-					OLJ.CustomDateTimeCode_YYYY,
-					OLJ.CustomDateTimeCode_h,
-					OLJ.CustomDateTimeCode_hh,
-					OLJ.CustomDateTimeCode_Hour,
-					OLJ.CustomDateTimeCode_HHour,
-					OLJ.CustomDateTimeCode_month,
-					OLJ.CustomDateTimeCode_Mmonth,
-					OLJ.CustomDateTimeCode_s,
-					OLJ.CustomDateTimeCode_ss,
-					OLJ.CustomDateTimeCode_tt
+					ScanMasterDesignerMessage.CustomDateTimeCode_D,
+					ScanMasterDesignerMessage.CustomDateTimeCode_DD,
+					ScanMasterDesignerMessage.CustomDateTimeCode_DDD,
+					ScanMasterDesignerMessage.CustomDateTimeCode_DDDD,
+					ScanMasterDesignerMessage.CustomDateTimeCode_M,
+					ScanMasterDesignerMessage.CustomDateTimeCode_MM,
+					ScanMasterDesignerMessage.CustomDateTimeCode_MMM,
+					ScanMasterDesignerMessage.CustomDateTimeCode_MMMM,
+					ScanMasterDesignerMessage.CustomDateTimeCode_YY,
+					ScanMasterDesignerMessage.CustomDateTimeCode_YYYY,
+					ScanMasterDesignerMessage.CustomDateTimeCode_h,
+					ScanMasterDesignerMessage.CustomDateTimeCode_hh,
+					ScanMasterDesignerMessage.CustomDateTimeCode_Hour,
+					ScanMasterDesignerMessage.CustomDateTimeCode_HHour,
+					ScanMasterDesignerMessage.CustomDateTimeCode_month,
+					ScanMasterDesignerMessage.CustomDateTimeCode_Mmonth,
+					ScanMasterDesignerMessage.CustomDateTimeCode_s,
+					ScanMasterDesignerMessage.CustomDateTimeCode_ss,
+					ScanMasterDesignerMessage.CustomDateTimeCode_tt
 				};
 
 				// Compares against the codes in the list case-insensitively, so "dd" and "DD" both

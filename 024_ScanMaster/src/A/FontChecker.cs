@@ -269,7 +269,7 @@ namespace A
                 // Only font-face changes are remapped. The replacement is written back into the
                 // event arguments before the setting is updated, so the stored setting holds the
                 // replacement value.
-                if (e.TextProperty == TextProperty.FontFaceName)
+                if (e.TextProperty == TextStateProperty.FontFace)
                 {
                     fileName = Path.GetFileName((string)e.PropertyValueObject);
                     // A file name with no entry in the dictionary is kept as it is.

@@ -509,7 +509,7 @@ namespace A
         public static Ixtador.Framework.Shapes.IxtadorRectangle GetBoundingRectangle(this Ixtador.Framework.DataStructures.HEFace face)
         {
             try {
-                return JXJ.A(ToPolyline(face));
+                return ScanMaster.Geom.RectangleUtil.GetBounds(ToPolyline(face));
             }
             catch (System.Exception ex) {
                 QPK.A(ex, (object)face);

@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -752,7 +753,7 @@ namespace A
                             imageIndex++;
                         }
 
-                        alignImage = this.scanDocument.CreateVectorImage(OLJ.AlignImageName, distanceUnit);
+                        alignImage = this.scanDocument.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
                         alignImage.VariablePolyDelayEnabled = this.scanProject.ProjectSettings.VariablePolyDelayEnabled;
                         alignImage.SkyWritingEnabled = this.scanProject.ProjectSettings.SimulatedSkyWritingEnabled;
                         if (!this.scanProject.ProjectSettings.UseTraceAlignApplicationSettings)
@@ -867,7 +868,7 @@ namespace A
                             imageIndex++;
                         }
 
-                        alignImage = this.scanDocument.CreateVectorImage(OLJ.AlignImageName, distanceUnit);
+                        alignImage = this.scanDocument.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
                         alignImage.VariablePolyDelayEnabled = this.scanProject.ProjectSettings.VariablePolyDelayEnabled;
                         alignImage.SkyWritingEnabled = this.scanProject.ProjectSettings.SimulatedSkyWritingEnabled;
                         // Use trace settings

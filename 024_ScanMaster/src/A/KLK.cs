@@ -139,7 +139,7 @@ namespace A
                 // numbering and face numbering are not the same. An index that falls outside the
                 // face list throws here and is logged before it is rethrown.
                 faceIndex = dlk.SelectedCellData.CellIndex + ROK.A(147938);
-                ixtadorRectangle = DJK.fhf(mosaicCellTilingGrid.HalfEdgeStructure.FaceList[faceIndex]);
+                ixtadorRectangle = HalfEdgeTools.GetBoundingRectangle(mosaicCellTilingGrid.HalfEdgeStructure.FaceList[faceIndex]);
               }
             }
           }

@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -587,7 +588,7 @@ internal partial class PltOpenDialog : ZVJ
 			// Only files with the mapping extension in the profile's Drill folder are listed, and
 			// names are shown without the extension. An empty folder leaves the list empty and
 			// MappingFileName unset.
-			files = Directory.GetFiles(Path.Combine(ApplicationFolders.ProfileFolder, "Drill"), "*" + OLJ.DrillShape_MappingFileExtension);
+			files = Directory.GetFiles(Path.Combine(ApplicationFolders.ProfileFolder, "Drill"), "*" + ScanMasterDesignerMessage.DrillShape_MappingFileExtension);
 			drillMappingComboBox.Items.Clear();
 			if (files.Length != 0)
 			{
@@ -619,7 +620,7 @@ internal partial class PltOpenDialog : ZVJ
 		{
 			// This returns early when no vector profiles exist, so no selection or MappingFileName
 			// is set.
-			files = Directory.GetFiles(Path.Combine(ApplicationFolders.ProfileFolder, "Vector"), "*" + OLJ.Laser_MappingFileExtension);
+			files = Directory.GetFiles(Path.Combine(ApplicationFolders.ProfileFolder, "Vector"), "*" + ScanMasterDesignerMessage.Laser_MappingFileExtension);
 			vectorMappingComboBox.Items.Clear();
 			if (files.Length == 0)
 			{

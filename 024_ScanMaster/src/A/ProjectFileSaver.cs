@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Globalization;
 using System.IO;
@@ -234,9 +235,9 @@ namespace A
         {
             try
             {
-                if (string.Compare(Path.GetExtension(path), OLJ.ProjectFileExtension, StringComparison.OrdinalIgnoreCase) != 0)
+                if (string.Compare(Path.GetExtension(path), ScanMasterDesignerMessage.ProjectFileExtension, StringComparison.OrdinalIgnoreCase) != 0)
                 {
-                    return path + OLJ.ProjectFileExtension;
+                    return path + ScanMasterDesignerMessage.ProjectFileExtension;
                 }
                 return path;
             }

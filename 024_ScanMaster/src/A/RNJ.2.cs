@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 namespace A;
 
 using System;
@@ -680,7 +681,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
       menuItem = sender as ContextMenuItemInfo;
       // Cloning needs a selection and a licensed feature. The method returns in both cases, so a
       // clone tag never reaches the generic operation branches below.
-      if (menuItem.Tag.ToString() == OLJ.UITagName_ScanImageEditor_CloningAction && Canvas.SelectedShapes.Count > ROK.A(19471))
+      if (menuItem.Tag.ToString() == ScanMasterDesignerMessage.UITagName_ScanImageEditor_CloningAction && Canvas.SelectedShapes.Count > ROK.A(19471))
       {
         // PopupLicense decides whether the operation starts. When the feature is not licensed,
         // nothing is started.

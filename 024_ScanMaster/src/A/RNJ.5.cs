@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System.Collections.Generic;
 using ScanMaster.Data.Project;
 using ScanMasterDesigner.Framework.Wpf;
@@ -106,7 +107,7 @@ namespace A
             {
                 index = this.qp.FindShapeIndex((IxtadorShape) newHatch);
                 if (index == null)
-                    throw new ArgumentException(OLJ.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, OLJ.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
+                    throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, ScanMasterDesignerMessage.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
                 // Throws when the hatch is not in the document, so the returned command is never
                 // null.
                 return (ICommand) new HatchShapePropertyChangeCmd(this.qd, newHatch, oldHatch, index.ShapeIndex, index.LayerIndex);
@@ -132,7 +133,7 @@ namespace A
                 // A shape that is not in the document gets no command and causes an exception
                 // instead of a null return.
                 if (index == null)
-                    throw new ArgumentException(OLJ.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, OLJ.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
+                    throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, ScanMasterDesignerMessage.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
                 command = (ICommand) null;
                 // The command type is chosen from the old shape's type. For PathText both shapes
                 // are cast, so both must be IxtadorPathText.
@@ -163,7 +164,7 @@ namespace A
             {
                 index = this.qp.FindShapeIndex((IxtadorShape) image);
                 if (index == null)
-                    throw new ArgumentException(OLJ.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, QOK.A(158489));
+                    throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, QOK.A(158489));
                 return (ICommand) new ImageWithRasterPropertyChangeCmd(this.qd, image, index.ShapeIndex, index.LayerIndex);
             }
             catch (Exception ex)
@@ -180,7 +181,7 @@ namespace A
             {
                 index = this.qp.FindShapeIndex((IxtadorShape) image);
                 if (index == null)
-                    throw new ArgumentException(OLJ.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, QOK.A(158489));
+                    throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, QOK.A(158489));
                 return (ICommand) new ImageWithoutRasterPropertyChangeCmd(this.qd, image, index.ShapeIndex, index.LayerIndex);
             }
             catch (Exception ex)
@@ -201,7 +202,7 @@ namespace A
             {
                 index = this.qp.FindShapeIndex((IxtadorShape) drillShape);
                 if (index == null)
-                    throw new ArgumentException(OLJ.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, QOK.A(158524));
+                    throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, QOK.A(158524));
                 return (ICommand) new DrillShapeWithoutDrillPointsChangeCmd(this.qd, drillShape, index.ShapeIndex, index.LayerIndex);
             }
             catch (Exception ex)
@@ -281,7 +282,7 @@ namespace A
                 commands = new List<ICommand>();
                 index = this.qp.FindShapeIndex((IxtadorShape) newHatch);
                 if (index == null)
-                    throw new ArgumentException(OLJ.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, OLJ.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
+                    throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, ScanMasterDesignerMessage.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
                 // The association is removed only when it goes from on to off. The unregister
                 // commands are placed before the removal command; all other changes become one
                 // property-change command.
@@ -321,7 +322,7 @@ namespace A
                 index = this.qp.FindShapeIndex((IxtadorShape) newPathText);
                 commands = new List<ICommand>();
                 if (index == null)
-                    throw new ArgumentException(OLJ.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, OLJ.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
+                    throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, ScanMasterDesignerMessage.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
                 // Same rule as for hatches: the association is removed only when it is switched
                 // off. Otherwise a single change command is built.
                 if (oldPathText.Associativity && !newPathText.Associativity)

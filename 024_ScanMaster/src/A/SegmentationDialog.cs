@@ -100,7 +100,7 @@ namespace A
         /// The maximum is stored in inches and converted on each call. For example, a unit with
         /// 25.4 custom units per inch gives about 0.4524 × 25.4 ≈ 11.49.
         /// </summary>
-        private void ApplyUnit(Unit unit){try { this.ntbNumericTextBox.MaximumAllowed = this.maximumInches * unit.CustomUnitsPerInch;this.ntbNumericTextBox.TextFormat = ApplicationPreference.Instance.NumericTextBoxDecimalPlacesToShow.GenerateNumericTextBoxTextFormat();}catch (Exception ex) { QPK.D(ex,this,unit); throw; }}
+        private void ApplyUnit(Unit unit){try { this.ntbNumericTextBox.MaximumAllowed = this.maximumInches * unit.CustomUnitsPerInch;this.ntbNumericTextBox.TextFormat = ScanMasterDesigner.Framework.Extensions.StringExtensions.GenerateNumericTextBoxTextFormat(ApplicationPreference.Instance.NumericTextBoxDecimalPlacesToShow);}catch (Exception ex) { QPK.D(ex,this,unit); throw; }}
         private  void chkApplyChangesToThisDialogPreference_CheckedChanged(object sender,EventArgs e){try { if (applyToPreferenceChanged != null) { applyToPreferenceChanged(this, new EventArgs()); } }catch (Exception ex) { QPK.B(ex,this,sender,e); throw; }}
 
         /// <summary>

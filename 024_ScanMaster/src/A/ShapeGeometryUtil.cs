@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -1817,60 +1818,60 @@ namespace A
 			try
 			{
 				text = string.Empty;
-				allSupportedFilesOpenFilter = OLJ.AllSupportedFilesOpenFilterName;
+				allSupportedFilesOpenFilter = ScanMasterDesignerMessage.AllSupportedFilesOpenFilterName;
 				dynamicUIData_General_FilesNameForFilter = MJJ.DynamicUIData_General_FilesNameForFilter;
 				if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ImportDxf))
 				{
-					text += string.Format(CultureInfo.CurrentCulture, OLJ.DxfFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
-					allSupportedFilesOpenFilter += OLJ.DxfFilesOpenFilter;
-					text += string.Format(CultureInfo.CurrentCulture, OLJ.NCFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
-					allSupportedFilesOpenFilter += OLJ.NCFilesOpenFilter;
-					text += string.Format(CultureInfo.CurrentCulture, OLJ.TPFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
-					allSupportedFilesOpenFilter += OLJ.TPFilesOpenFilter;
+					text += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.DxfFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
+					allSupportedFilesOpenFilter += ScanMasterDesignerMessage.DxfFilesOpenFilter;
+					text += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.NCFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
+					allSupportedFilesOpenFilter += ScanMasterDesignerMessage.NCFilesOpenFilter;
+					text += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.TPFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
+					allSupportedFilesOpenFilter += ScanMasterDesignerMessage.TPFilesOpenFilter;
 				}
 				if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ImportAi))
 				{
-					text += string.Format(CultureInfo.CurrentCulture, OLJ.IllustratorFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
-					allSupportedFilesOpenFilter += OLJ.IllustratorFilesOpenFilter;
+					text += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.IllustratorFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
+					allSupportedFilesOpenFilter += ScanMasterDesignerMessage.IllustratorFilesOpenFilter;
 				}
 				// PDF and EPS entries are gated by the same feature flag as Illustrator import.
 				if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ImportAi))
 				{
-					text += string.Format(CultureInfo.CurrentCulture, OLJ.PdfFileOpenFilterName, dynamicUIData_General_FilesNameForFilter);
-					allSupportedFilesOpenFilter += OLJ.PdfFileOpenFilter;
+					text += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.PdfFileOpenFilterName, dynamicUIData_General_FilesNameForFilter);
+					allSupportedFilesOpenFilter += ScanMasterDesignerMessage.PdfFileOpenFilter;
 				}
 				if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ImportPlt))
 				{
-					text += string.Format(CultureInfo.CurrentCulture, OLJ.PlotterFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
-					allSupportedFilesOpenFilter += OLJ.PlotterFilesOpenFilter;
+					text += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.PlotterFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
+					allSupportedFilesOpenFilter += ScanMasterDesignerMessage.PlotterFilesOpenFilter;
 				}
 				if (includeSviFiles)
 				{
 					if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ImportSvi))
 					{
-						text += OLJ.SviFileFilterName;
-						allSupportedFilesOpenFilter += OLJ.SviAllFiles;
+						text += ScanMasterDesignerMessage.SviFileFilterName;
+						allSupportedFilesOpenFilter += ScanMasterDesignerMessage.SviAllFiles;
 					}
 				}
 				if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ImportAi))
 				{
-					text += string.Format(CultureInfo.CurrentCulture, OLJ.EPSOpenFilterName, dynamicUIData_General_FilesNameForFilter);
-					allSupportedFilesOpenFilter += OLJ.EPSFilesOpenFilter;
+					text += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.EPSOpenFilterName, dynamicUIData_General_FilesNameForFilter);
+					allSupportedFilesOpenFilter += ScanMasterDesignerMessage.EPSFilesOpenFilter;
 				}
 				if (includeSviFiles)
 				{
 					if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ImportSvi))
 					{
-						text += OLJ.JsonFileFilterName;
-						allSupportedFilesOpenFilter += OLJ.JsonAllFiles;
+						text += ScanMasterDesignerMessage.JsonFileFilterName;
+						allSupportedFilesOpenFilter += ScanMasterDesignerMessage.JsonAllFiles;
 					}
 				}
 				if (includeMkhFiles)
 				{
 					if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ImportSvi))
 					{
-						text += string.Format(CultureInfo.CurrentCulture, OLJ.MkhFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
-						allSupportedFilesOpenFilter += OLJ.MkhFilesOpenFilter;
+						text += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.MkhFilesOpenFilterName, dynamicUIData_General_FilesNameForFilter);
+						allSupportedFilesOpenFilter += ScanMasterDesignerMessage.MkhFilesOpenFilter;
 					}
 				}
 				char[] nameSeparators = new char[ROK.A(75439)];

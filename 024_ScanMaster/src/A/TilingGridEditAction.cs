@@ -265,7 +265,7 @@ namespace A
             // index + 1 against the faces.
             while (index < editingGrid.HalfEdgeStructure.FaceList.Count - 1)
             {
-                IxtadorPoint center = DJK.A(editingGrid.HalfEdgeStructure.FaceList[index + 1]);
+                IxtadorPoint center = HalfEdgeTools.GetCentroid(editingGrid.HalfEdgeStructure.FaceList[index + 1]);
                 if (IsNear(x, y, center.X, center.Y))
                 {
                     // No break, so when several centres are near the point the last matching face
@@ -556,7 +556,7 @@ namespace A
             float realSelectionPixelDistance = actionReceiver.DistanceToReal(selectionPixelDistance);
             // The handle sits at the centre of face 0, the outer face, and accepts a square of
             // twice the selection distance on each side.
-            IxtadorPoint center = DJK.A(editingGrid.HalfEdgeStructure.FaceList[0]);
+            IxtadorPoint center = HalfEdgeTools.GetCentroid(editingGrid.HalfEdgeStructure.FaceList[0]);
 
             if (new IxtadorRectangle(center.X - realSelectionPixelDistance, center.X + realSelectionPixelDistance, center.Y - realSelectionPixelDistance, center.Y + realSelectionPixelDistance).PointIsInside(point))
             {
@@ -588,8 +588,8 @@ namespace A
         {
             // The table target is the centre of the cell at selectedCellNumber, taken from the X
             // and Y lists built from the structure.
-            float x = DJK.A(editingGrid.HalfEdgeStructure)[selectedCellNumber];
-            float y = DJK.B(editingGrid.HalfEdgeStructure)[selectedCellNumber];
+            float x = HalfEdgeTools.GetFaceCentroidsX(editingGrid.HalfEdgeStructure)[selectedCellNumber];
+            float y = HalfEdgeTools.GetFaceCentroidsY(editingGrid.HalfEdgeStructure)[selectedCellNumber];
             XYTableProfile profile = projectEditor.TwoDScanProjectService.ApplicationService.GetHardwareProfile(tilingAutomationObject.XYTableIdentity) as XYTableProfile;
 
             // Invariant culture keeps a dot as the decimal separator in the G0 move, for example
@@ -1576,7 +1576,7 @@ namespace A
             // Handle for moving the whole grid
             if (structure.FaceList.Count > 0)
             {
-                IxtadorPoint center = DJK.A(structure.FaceList[0]);
+                IxtadorPoint center = HalfEdgeTools.GetCentroid(structure.FaceList[0]);
                 graphics.DrawNonEditableHotspot(center.X, center.Y, hotspotSize, IxtadorColor.Black);
                 graphics.SetDrawingColor(IxtadorColor.Black);
                 graphics.DrawDot(center.X, center.Y);
@@ -1614,14 +1614,14 @@ namespace A
                 }
 
                 string text = cellNumber.ToString(CultureInfo.CurrentCulture);
-                IxtadorPoint center = DJK.A(structure.FaceList[faceIndex]);
+                IxtadorPoint center = HalfEdgeTools.GetCentroid(structure.FaceList[faceIndex]);
                 if (editMode == EditMode.CellOrderEdit)
                 {
                     // While dragging a cell number, the dragged number follows the cursor and the
                     // target's number is drawn at the dragged cell's centre to preview the swap.
                     if (dragCurrentPoint == null)
                     {
-                        dragCurrentPoint = DJK.A(structure.FaceList[draggedFaceNumber]);
+                        dragCurrentPoint = HalfEdgeTools.GetCentroid(structure.FaceList[draggedFaceNumber]);
                     }
 
                     int targetFace = FindFaceContainingPoint(dragCurrentPoint.X, dragCurrentPoint.Y);
@@ -1632,7 +1632,7 @@ namespace A
                     }
                     else if (faceIndex == targetFace)
                     {
-                        IxtadorPoint draggedCenter = DJK.A(structure.FaceList[draggedFaceNumber]);
+                        IxtadorPoint draggedCenter = HalfEdgeTools.GetCentroid(structure.FaceList[draggedFaceNumber]);
                         graphics.DrawText("Tahoma", FontStyle.Italic, draggedCenter.X - textSize / 2.0f, draggedCenter.Y - textSize / 2.0f, textSize, 0.0f, text);
                         graphics.DrawCircle(draggedCenter.X, draggedCenter.Y, textSize);
                     }
@@ -1744,7 +1744,7 @@ namespace A
                     if (editingGrid.ScanningOrder[orderIndex] == cellNumber)
                     {
                         int faceNumber = orderIndex + 1;
-                        IxtadorPolyline polygon = DJK.fhg(editingGrid.HalfEdgeStructure.FaceList[faceNumber]);
+                        IxtadorPolyline polygon = HalfEdgeTools.ToPolyline(editingGrid.HalfEdgeStructure.FaceList[faceNumber]);
                         // Alpha 150 makes the green fill see-through so the grid and numbers stay
                         // visible.
                         int fillColor = IxtadorColor.GetIxtadorColor(Color.FromArgb(150, Color.Green));

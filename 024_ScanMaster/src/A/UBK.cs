@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -443,7 +444,7 @@ namespace A
 			if (this.imageFileName != null)
 			{
 				// The extension comparison is an exact, case-sensitive string match.
-				if (Path.GetExtension(this.imageFileName) == OLJ.SynradWinMakProDrawingsFileExtension)
+				if (Path.GetExtension(this.imageFileName) == ScanMasterDesignerMessage.SynradWinMakProDrawingsFileExtension)
 				{
 					this.AddPathTextAssociations(document);
 				}

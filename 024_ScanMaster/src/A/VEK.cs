@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -813,7 +814,7 @@ namespace A
         text = string.Empty;
         // OVF and Hershey font names are resolved to files in the application's font folder. Any
         // other name is passed through unchanged as a face name.
-        if (Path.GetExtension(fontFace).Equals(OLJ.OvfFontExtension) || Path.GetExtension(fontFace).Equals(OLJ.HersheyFontExtension))
+        if (Path.GetExtension(fontFace).Equals(ScanMasterDesignerMessage.OvfFontExtension) || Path.GetExtension(fontFace).Equals(ScanMasterDesignerMessage.HersheyFontExtension))
         {
           text = Path.Combine(ApplicationFolders.Fonts, fontFace);
         }

@@ -119,7 +119,7 @@ namespace A
                 boundaryCopy = (IxtadorPolyline)boundary.Clone();
                 parameters = new List<PolylineParameter>();
                 tolerance = ROK.esw(150414);
-                DJK.A(boundary, shapeLine, ROK.A(150418) != 0, parameters);
+                HalfEdgeTools.FindIntersections(boundary, shapeLine, ROK.A(150418) != 0, parameters);
                 if (parameters.Count > ROK.A(150422))
                 {
                     // Sorting must come before duplicate removal, because that pass only compares
@@ -485,7 +485,7 @@ namespace A
                 {
                     // `faceBoundaries` is filled in the order of `D.FaceList`. `cellIndex` and
                     // `sectionIndex` below rely on that order matching `B`.
-                    faceBoundary = DJK.fhg(D.FaceList[faceIndex]);
+                    faceBoundary = HalfEdgeTools.ToPolyline(D.FaceList[faceIndex]);
                     faceBoundaries.Add(faceBoundary);
                 }
                 minSweepAngle = ROK.esw(150662);
@@ -649,7 +649,7 @@ namespace A
                             facePolylines = new List<IxtadorPolyline>();
                             for (regionFaceIndex = ROK.A(150754); regionFaceIndex < halfEdges.FaceList.Count; regionFaceIndex += ROK.A(150766))
                             {
-                                regionBoundary = DJK.fhg(halfEdges.FaceList[regionFaceIndex]);
+                                regionBoundary = HalfEdgeTools.ToPolyline(halfEdges.FaceList[regionFaceIndex]);
                                 // Each face is copied into a new closed polyline, so the result
                                 // does not share vertex lists with the half-edge structure.
                                 region = (IxtadorPolyline)ShapeFactory.CreateShape((IxtadorShapeType)ROK.A(150758));

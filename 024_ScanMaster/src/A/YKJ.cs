@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
@@ -534,10 +535,10 @@ namespace A
 
         private static void ShowPipelineDelayHelp()
         {
-            string str = System.IO.Path.Combine(ApplicationFolders.InstalledPath, OLJ.ScanMasterDesignerManualFileName);
+            string str = System.IO.Path.Combine(ApplicationFolders.InstalledPath, ScanMasterDesignerMessage.ScanMasterDesignerManualFileName);
             if (File.Exists(str))
             {
-                System.Windows.Forms.Help.ShowHelp(null, str, (System.Windows.Forms.HelpNavigator)ROK.A(3320), OLJ.ScanMasterLaserPipelineDelayHelpPage);
+                System.Windows.Forms.Help.ShowHelp(null, str, (System.Windows.Forms.HelpNavigator)ROK.A(3320), ScanMasterDesignerMessage.ScanMasterLaserPipelineDelayHelpPage);
             }
         }
 
@@ -1428,10 +1429,10 @@ namespace A
 
         private static void ShowVelocityCompensationHelp()
         {
-            string str = System.IO.Path.Combine(ApplicationFolders.InstalledPath, OLJ.ScanMasterDesignerManualFileName);
+            string str = System.IO.Path.Combine(ApplicationFolders.InstalledPath, ScanMasterDesignerMessage.ScanMasterDesignerManualFileName);
             if (File.Exists(str))
             {
-                System.Windows.Forms.Help.ShowHelp(null, str, (System.Windows.Forms.HelpNavigator)ROK.A(3848), OLJ.ScanMasterVelocityCompensationHelpPage);
+                System.Windows.Forms.Help.ShowHelp(null, str, (System.Windows.Forms.HelpNavigator)ROK.A(3848), ScanMasterDesignerMessage.ScanMasterVelocityCompensationHelpPage);
             }
         }
 
@@ -1552,7 +1553,7 @@ namespace A
         public void WE(string path, MaterialLibraryFolderVM folder)
         {
             string[] directories = Directory.GetDirectories(path);
-            string[] files = Directory.GetFiles(path, QOK.A(83632) + OLJ.MaterialLibray_ProfileFileExtension);
+            string[] files = Directory.GetFiles(path, QOK.A(83632) + ScanMasterDesignerMessage.MaterialLibray_ProfileFileExtension);
             foreach (string directory in directories)
             {
                 MaterialLibraryFolderVM materialLibraryFolderVM = new MaterialLibraryFolderVM(directory, this);
@@ -1734,7 +1735,7 @@ namespace A
             bool result = ROK.A(3968) != 0;
             foreach (string text in directories)
             {
-                if (System.IO.Directory.GetFiles(text, OLJ.FileName_DirConfigXml).Length != 0)
+                if (System.IO.Directory.GetFiles(text, ScanMasterDesignerMessage.FileName_DirConfigXml).Length != 0)
                 {
                     if (this.CheckConfiguredFolders(Directory.GetDirectories(text)))
                     {
@@ -1757,7 +1758,7 @@ namespace A
                 MaterialLibraryFolderVM materialLibraryFolderVM = new MaterialLibraryFolderVM(text, this);
                 this.AddSubFolders(text, materialLibraryFolderVM);
                 this.AddProfiles(materialLibraryFolderVM.FilePath, materialLibraryFolderVM);
-                if (System.IO.Directory.GetFiles(text, OLJ.FileName_DirConfigXml).Length != 0)
+                if (System.IO.Directory.GetFiles(text, ScanMasterDesignerMessage.FileName_DirConfigXml).Length != 0)
                 {
                     this.FolderItems.Add(materialLibraryFolderVM);
                 }
@@ -1767,7 +1768,7 @@ namespace A
 
         private void AddProfiles(string path, MaterialLibraryFolderVM folder)
         {
-            string[] files = Directory.GetFiles(path, QOK.A(83632) + OLJ.MaterialLibray_ProfileFileExtension);
+            string[] files = Directory.GetFiles(path, QOK.A(83632) + ScanMasterDesignerMessage.MaterialLibray_ProfileFileExtension);
             foreach (string filePath in files)
             {
                 DelegateCommand<MaterialLibraryMenuItemVM> selectionCommand = new DelegateCommand<MaterialLibraryMenuItemVM>(this.OnLibraryProfileSelected);

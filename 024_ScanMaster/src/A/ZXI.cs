@@ -193,7 +193,7 @@ namespace A
             string fontName;
 
             // check font name
-            if (e.TextProperty == TextProperty.FontFaceName)
+            if (e.TextProperty == TextStateProperty.FontFace)
             {
                 // Only the file name is looked up, so a font stored under any directory matches a
                 // dictionary key of that bare name.

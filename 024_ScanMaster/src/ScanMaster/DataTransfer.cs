@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -177,7 +178,7 @@ namespace ScanMaster
 				var dataObj = new MyDataObject();
 				// The byte array is stored under the application's own format name, which is the
 				// only name the paste side checks.
-				dataObj.SetData(OLJ.ScanMaster, mem.ToArray());
+				dataObj.SetData(ScanMasterDesignerMessage.ScanMaster, mem.ToArray());
 				Clipboard.SetDataObject(dataObj);
 			}
 			catch (Exception e)
@@ -217,12 +218,12 @@ namespace ScanMaster
 				units = default(Ixtador.Framework.Unit);
 				if (dataObj != null)
 				{
-					if (dataObj.GetDataPresent(OLJ.ScanMaster))
+					if (dataObj.GetDataPresent(ScanMasterDesignerMessage.ScanMaster))
 					{
 						// A cast to byte[] fails if other data sits under this format name; a
 						// count larger than the stream holds ends in an end-of-stream error after
 						// some shapes were already added.
-						inStream = new BinaryReader(new MemoryStream((byte[])dataObj.GetData(OLJ.ScanMaster)));
+						inStream = new BinaryReader(new MemoryStream((byte[])dataObj.GetData(ScanMasterDesignerMessage.ScanMaster)));
 						units.Deserialize(inStream, IxtadorVersion.LatestVersion);
 						count = inStream.ReadInt32();
 						i = 0;
@@ -277,7 +278,7 @@ namespace ScanMaster
 				}
 				outStream.Flush();
 				var dataObj = new MyDataObject();
-				dataObj.SetData(OLJ.ScanMaster3D, mem.ToArray());
+				dataObj.SetData(ScanMasterDesignerMessage.ScanMaster3D, mem.ToArray());
 				Clipboard.SetDataObject(dataObj);
 			}
 			catch (Exception e)
@@ -306,9 +307,9 @@ namespace ScanMaster
 				shapes.Clear();
 				if (dataObj != null)
 				{
-					if (dataObj.GetDataPresent(OLJ.ScanMaster3D))
+					if (dataObj.GetDataPresent(ScanMasterDesignerMessage.ScanMaster3D))
 					{
-						inStream = new BinaryReader(new MemoryStream((byte[])dataObj.GetData(OLJ.ScanMaster3D)));
+						inStream = new BinaryReader(new MemoryStream((byte[])dataObj.GetData(ScanMasterDesignerMessage.ScanMaster3D)));
 						units = (ThreeDCore.Unit)inStream.ReadInt32();
 						count = inStream.ReadInt32();
 						i = 0;

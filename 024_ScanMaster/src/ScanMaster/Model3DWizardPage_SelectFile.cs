@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using Microsoft.Win32;
 using ScanMaster.Data.Image3D;
 using ScanMasterDesigner.Framework;
@@ -276,8 +277,8 @@ namespace ScanMaster
             string stepFilter = MJJ.Open3DFilter_StepIgesFiles;
             if (!AddToExistingDocument)
             {
-                filter3dFile += OLJ.S3mAllFiles;
-                igesFilter += OLJ.S3mAllFiles;
+                filter3dFile += ScanMasterDesignerMessage.S3mAllFiles;
+                igesFilter += ScanMasterDesignerMessage.S3mAllFiles;
                 stepFilter += MJJ.Open3DFilter_3DModelFiles;
             }
             // The three filter strings are joined into one pattern list. When adding to a new

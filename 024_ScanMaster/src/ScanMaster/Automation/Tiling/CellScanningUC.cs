@@ -84,7 +84,7 @@ namespace ScanMaster.Automation.Tiling
             //The indices in the half-edge structure follows the order we created it initially. Now we
             //need to reorder it so that the indices will follow its scanning order.
 
-            var list = DJK.fhe(mosaicCellTilingGrid.HalfEdgeStructure);
+            var list = HalfEdgeTools.GetBoundingRectangles(mosaicCellTilingGrid.HalfEdgeStructure);
             int startingIndex = 1;
             List<int> originalScanningOrder = new List<int>();
 
@@ -115,7 +115,7 @@ namespace ScanMaster.Automation.Tiling
         {
             #region Initialization
             var scanningOrder = mosaicCellTilingGrid.ScanningOrder;
-            var centerXList = DJK.A(mosaicCellTilingGrid.HalfEdgeStructure);
+            var centerXList = HalfEdgeTools.GetFaceCentroidsX(mosaicCellTilingGrid.HalfEdgeStructure);
             var orderedCenterXList = new List<float>(centerXList);
             #endregion
             #region Reset X order
@@ -135,7 +135,7 @@ namespace ScanMaster.Automation.Tiling
         {
             #region Initialization
             var scanningOrder = mosaicCellTilingGrid.ScanningOrder;
-            var centerYList = DJK.B(mosaicCellTilingGrid.HalfEdgeStructure);
+            var centerYList = HalfEdgeTools.GetFaceCentroidsY(mosaicCellTilingGrid.HalfEdgeStructure);
             var orderedCenterYList = new List<float>(centerYList);
             #endregion
             #region Reset Y order
@@ -184,7 +184,7 @@ namespace ScanMaster.Automation.Tiling
             var counter = 0;
             foreach (var newRectangle in orderedRectangles)
             {
-                var currentCoverage = JXJ.A(rectangle, newRectangle, out expectedRectangle);
+                var currentCoverage = ScanMaster.Geom.RectangleUtil.IntersectArea(rectangle, newRectangle, out expectedRectangle);
                 if (currentCoverage > maxCoverage)
                 {
                     maxCoverage = currentCoverage;

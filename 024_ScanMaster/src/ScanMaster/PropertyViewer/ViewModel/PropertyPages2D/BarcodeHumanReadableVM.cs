@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -537,7 +538,7 @@ internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 		{
 			try
 			{
-				return OLJ.OvfFontExtension;
+				return ScanMasterDesignerMessage.OvfFontExtension;
 			}
 			catch (Exception ex)
 			{
@@ -1032,19 +1033,19 @@ internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 					result = System.IO.Path
 										.GetFileNameWithoutExtension(
 											existingFontName)
-					   + OLJ.OvfFontExtension;
+					   + ScanMasterDesignerMessage.OvfFontExtension;
 				}
 				else if (System.IO
 								.Path
 								.GetExtension(
 									existingFontName)
 								.Equals(
-									OLJ.HersheyFontExtension))
+									ScanMasterDesignerMessage.HersheyFontExtension))
 				{
 					result = System.IO.Path
 										.GetFileNameWithoutExtension(
 											existingFontName)
-					   + OLJ.HersheyFontExtension;
+					   + ScanMasterDesignerMessage.HersheyFontExtension;
 				}
 				else
 				{

@@ -50,7 +50,7 @@ namespace ScanMaster.Controls.ThreeDTab.Automation.ViewModel
         public override bool EqualMember(ClassMember member)
         {
             // The member type is checked first, so the cast below yields a ClassMethod.
-            if (member.MemberType != ClassMemberType.Method) return false;
+            if (member.MemberType != System.Reflection.MemberTypes.Method) return false;
 
             ClassMethod classMethod = member as ClassMethod;
 

@@ -37,7 +37,7 @@ namespace ScanMaster.Controls.ThreeDTab.Automation.ViewModel
         {
             // The member type is checked before the cast, so classProperty is a ClassProperty
             // below.
-            if (member.MemberType != ClassMemberType.Property) return false;
+            if (member.MemberType != System.Reflection.MemberTypes.Property) return false;
 
             ClassProperty classProperty = member as ClassProperty;
 
