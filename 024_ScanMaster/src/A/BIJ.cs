@@ -58,7 +58,7 @@ internal static class BIJ
 				// Forward text begins at the arc start, moving with the sweep. Reverse text begins
 				// at the sweep end and moves back by the offset. The direction flag follows the
 				// sign of the sweep.
-				if (ixtadorPathText.TextDirection == PathTextDirection.Forward)
+				if (ixtadorPathText.TextDirection == PathTextDirection.StartToEnd)
 				{
 					if (ixtadorEllipticalArc.SweepAngle >= 0f)
 					{

@@ -197,7 +197,7 @@ namespace A
 			{
 				// The checks are separate ifs rather than else-ifs. Each shape adds at most one
 				// variable, because ShapeType has a single value.
-				if (shape.ShapeType == ShapeTypes.Barcode)
+				if (shape.ShapeType == IxtadorShapeType.Barcode)
 				{
 					// Get the properties from the extender
 					barcodeProperties = ((IxtadorBarcode)shape).Extender.GetProperty< BarcodeProperties >(BarcodeProperties.PropertyName);
@@ -208,7 +208,7 @@ namespace A
 					}
 				}
 
-				if (shape.ShapeType == ShapeTypes.Image)
+				if (shape.ShapeType == IxtadorShapeType.Image)
 				{
 					// Get the properties from the extender
 					imageProperties = (shape as IxtadorImage).Extender.GetProperty<ImageProperties>(QOK.A(81792));
@@ -218,7 +218,7 @@ namespace A
 					}
 				}
 
-				if (shape.ShapeType == ShapeTypes.AsciiText)
+				if (shape.ShapeType == IxtadorShapeType.Text)
 				{
 					text = (IxtadorText)shape;
 					// Text shapes are only read when they have an Extender. The barcode and image
@@ -233,7 +233,7 @@ namespace A
 					}
 				}
 
-				if (shape.ShapeType == ShapeTypes.PathText)
+				if (shape.ShapeType == IxtadorShapeType.PathText)
 				{
 					pathText = (IxtadorPathText)shape;
 					if (pathText.Extender != null)

@@ -56,7 +56,7 @@ namespace ScanMaster.Actions
                 IxtadorRectangle ixtadorRectangle = new IxtadorRectangle();
                 if (ShapeUtil.Boundary(selectedShapes, ixtadorRectangle))
                 {
-                    IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)(object)ShapeFactory.CreateShape(IxtadorShapeType.SHAPE_POLYLINE);
+                    IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)(object)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                     // Corners are added counter-clockwise from the lower left. The two built
                     // corners use Z = 0 while the cloned corners keep their own Z.
                     ixtadorPolyline.Vertices.Add(ixtadorRectangle.LowerLeftPoint.Clone());

@@ -14,6 +14,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
         /// <summary>
         /// An entry that names no font, which gets no preview.
         /// </summary>
-        None
+        None,
+        Embedded
     }
 }

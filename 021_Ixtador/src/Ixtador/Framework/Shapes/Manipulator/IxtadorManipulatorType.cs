@@ -51,6 +51,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		/// manipulator here reports them.
 		/// </summary>
 		StartMoving,
-		EndMoving
+		EndMoving,
+		DrillShape,
+		CuttererCompensatedShape
 	}
 }
