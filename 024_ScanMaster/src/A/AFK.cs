@@ -49,7 +49,7 @@ internal sealed class AFK : Office2007Form, IOverlapRemoving, ICanvasDialog
 		beamWidth = (float)textBoxBeamWidth.TextBoxValue;
 		removeCornerIntersection = checkBoxRemoveCornerIntersection.Checked;
 		textBoxBeamWidth.ControlToFocusOnLeave = checkBoxRemoveCornerIntersection;
-		textBoxBeamWidth.TextFormat = ApplicationPreference.Instance.NumericTextBoxDecimalPlacesToShow.GenerateNumericTextBoxTextFormat();
+		textBoxBeamWidth.TextFormat = ScanMasterDesigner.Framework.Extensions.StringExtensions.GenerateNumericTextBoxTextFormat(ApplicationPreference.Instance.NumericTextBoxDecimalPlacesToShow);
 	}
 
 	private void OkButton_Click(object sender, EventArgs e)
@@ -117,7 +117,7 @@ internal sealed class AFK : Office2007Form, IOverlapRemoving, ICanvasDialog
 	/// </summary>
 	private void ApplyLimits(IActionReceiver receiver)
 	{
-		textBoxBeamWidth.MinimumAllowed = Unit.ConvertToUnits(Unit.Inches, receiver.Document.Units, 0.001);
+		textBoxBeamWidth.MinimumAllowed = Unit.ConvertToUnits(Unit.Inches, receiver.Document.Units, 0.001F);
 		textBoxBeamWidth.MaximumAllowed = receiver.Environment.OnscreenValueBoxesMaxValue;
 	}
 
@@ -185,7 +185,7 @@ internal sealed class AFK : Office2007Form, IOverlapRemoving, ICanvasDialog
 		}
 	}
 
-	public CanvasDialogType DialogType => CanvasDialogType.OverlapRemovingReceiver;
+	public CanvasDialogType DialogType => CanvasDialogType.OverlapRemoving;
 
 	public float BeamWidth => beamWidth;
 
@@ -249,15 +249,15 @@ internal sealed class AFK : Office2007Form, IOverlapRemoving, ICanvasDialog
 		((System.Windows.Forms.TextBoxBase)this.textBoxBeamWidth).BorderStyle = BorderStyle.FixedSingle;
 		this.textBoxBeamWidth.ErrorMessageShowingDelay = 10;
 		componentResourceManager.ApplyResources(this.textBoxBeamWidth, "opvlavDialogTextboxBeamWidth");
-		this.textBoxBeamWidth.MaximumAllowed = 0.10000000149011612;
-		this.textBoxBeamWidth.MinimumAllowed = 0.0010000000474974513;
+		this.textBoxBeamWidth.MaximumAllowed = 0.10000000149011612F;
+		this.textBoxBeamWidth.MinimumAllowed = 0.0010000000474974513F;
 		((System.Windows.Forms.Control)this.textBoxBeamWidth).Name = "opvlavDialogTextboxBeamWidth";
 		this.textBoxBeamWidth.NegativeNotAllowed = false;
 		this.textBoxBeamWidth.ShowErrorMessageAtTextChange = true;
 		this.textBoxBeamWidth.ShowScientificNotations = false;
 		this.textBoxBeamWidth.ShowWatermarkText = false;
 		this.textBoxBeamWidth.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
-		this.textBoxBeamWidth.TextBoxValue = 0.0;
+		this.textBoxBeamWidth.TextBoxValue = 0.0F;
 		this.textBoxBeamWidth.TextFormat = "0.000";
 		this.textBoxBeamWidth.Tooltip = "";
 		this.textBoxBeamWidth.UseDefaultTabOrder = false;

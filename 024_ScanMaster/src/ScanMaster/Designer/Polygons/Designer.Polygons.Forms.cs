@@ -289,7 +289,7 @@ namespace ScanMaster.Designer.Polygons
                 {
                     // The canvas uses this value to identify the dialog as the polygon insert
                     // dialog.
-                    return Ixtador.Forms.Cad.CanvasDialogType.PolygonInsertDialog;
+                    return Ixtador.Forms.Cad.CanvasDialogType.SymmetricPolylineInserting;
                 }
                 catch (Exception exception)
                 {
@@ -409,15 +409,15 @@ namespace ScanMaster.Designer.Polygons
             this.numericTextBoxSides.BackgroundImage = null;
             this.numericTextBoxSides.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.numericTextBoxSides.ErrorMessageShowingDelay = 1000;
-            this.numericTextBoxSides.MaximumAllowed = 360D;
-            this.numericTextBoxSides.MinimumAllowed = 0D;
+            this.numericTextBoxSides.MaximumAllowed = 360F;
+            this.numericTextBoxSides.MinimumAllowed = 0F;
             this.numericTextBoxSides.Name = "numericTextBoxSides";
             this.numericTextBoxSides.NegativeNotAllowed = true;
             this.numericTextBoxSides.ShowErrorMessageAtTextChange = false;
             this.numericTextBoxSides.ShowScientificNotations = false;
             this.numericTextBoxSides.ShowWatermarkText = false;
             this.numericTextBoxSides.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
-            this.numericTextBoxSides.TextBoxValue = 0D;
+            this.numericTextBoxSides.TextBoxValue = 0F;
             this.numericTextBoxSides.Tooltip = "";
             this.numericTextBoxSides.WatermarkText = "";
             this.numericTextBoxSides.ZeroNotAllowed = true;
