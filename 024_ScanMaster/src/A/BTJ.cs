@@ -1402,7 +1402,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	/// <summary>
 	/// Union of all image bounds in X and Y; null when no image has bounds.
 	/// </summary>
-	public override IxtadorRectangle G(NWJ scanMode, HKJ services)
+	public override IxtadorRectangle G(ITwoDScanProjectService scanMode, HKJ services)
 	{
 		IxtadorRectangle bounds = null;
 		foreach (ATJ item in SurfaceMarkingModelDataCollection)
@@ -1440,12 +1440,12 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		return bounds;
 	}
 
-	public override IxtadorRectangle H(NWJ scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override IxtadorRectangle H(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
 	{
 		return G(scanMode, services);
 	}
 
-	public override IxtadorRectangle I(NWJ scanMode, HKJ services)
+	public override IxtadorRectangle I(ITwoDScanProjectService scanMode, HKJ services)
 	{
 		if (SelectedViewModel is ATJ)
 		{
@@ -1458,22 +1458,22 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		return null;
 	}
 
-	public override IxtadorRectangle J(NWJ scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override IxtadorRectangle J(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
 	{
 		return I(scanMode, services);
 	}
 
-	public override Unit K(NWJ scanMode, HKJ services)
+	public override Unit K(ITwoDScanProjectService scanMode, HKJ services)
 	{
 		return Units;
 	}
 
-	public override Unit L(NWJ scanMode, HKJ services)
+	public override Unit L(ITwoDScanProjectService scanMode, HKJ services)
 	{
 		return Units;
 	}
 
-	public override void FD(ScanDocument document, NWJ scanMode, HKJ services)
+	public override void FD(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		// SetRepeatCount is looked up and called by name with a count of 1.
 		MethodInfo method = document.GetType().GetMethod("SetRepeatCount", BindingFlags.Instance | BindingFlags.Public);
@@ -1494,7 +1494,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		document.Scripts.Add(new ScanningScriptChunk(Name + "_MSoS", script));
 	}
 
-	public override void M(ScanDocument document, NWJ scanMode, HKJ services)
+	public override void M(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		FD(document, scanMode, services);
 		// Adds a chunk that runs the "<Name>_MOS" script through ImageControl.ExecuteScript.
@@ -1505,7 +1505,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	/// Writes the alignment outline of all images as a closed rectangle using the project's dry-run
 	/// repeat count and mark speed.
 	/// </summary>
-	public override void N(ScanDocument document, NWJ scanMode, HKJ services)
+	public override void N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit unit = K(scanMode, services);
 		DistanceUnit distanceUnit = ILJ.A(unit.UnitType);
@@ -1526,12 +1526,12 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		((VectorBase)alignImage).AddPolyline(list);
 	}
 
-	public override void O(ScanDocument document, NWJ scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override void O(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
 	{
 		N(document, scanMode, services);
 	}
 
-	public override void P(ScanDocument document, NWJ scanMode, HKJ services)
+	public override void P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit units = Units;
 		DistanceUnit distanceUnit = ILJ.A(units.UnitType);
@@ -1548,7 +1548,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		document.Scripts.Add(new ScanningScriptChunk("SurfaceMarkingTestImageCommands", script));
 	}
 
-	public override void Q(ScanDocument document, NWJ scanMode, HKJ services)
+	public override void Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit unit = K(scanMode, services);
 		DistanceUnit distanceUnit = ILJ.A(unit.UnitType);
@@ -1568,7 +1568,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		((VectorBase)alignImage).AddPolyline(list);
 	}
 
-	public override void R(ScanDocument document, NWJ scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override void R(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
 	{
 		Q(document, scanMode, services);
 	}

@@ -15,13 +15,13 @@ namespace A
 {
     internal class CQJ : PropertyStoreViewModelBase
     {
-        private NWJ projectService;
+        private ITwoDScanProjectService projectService;
         private bool layoutLoaded;
         private bool isRepeatMarking;
 
         private DockingManager dockingManager;
         private FrameworkElement view;
-        internal NWJ TwoDScanProjectService
+        internal ITwoDScanProjectService TwoDScanProjectService
         {
             get
             {

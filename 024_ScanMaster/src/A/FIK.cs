@@ -32,7 +32,7 @@ namespace A
         // 트레이 마킹 객체 속성 뷰 모델
         private HKJ viewModel;
         // 아이템 뷰모델
-        private IHK itemViewModel;
+        private ITrayMarkingEditorServices itemViewModel;
         // 액션 리시버
         private IActionReceiver actionReceiver;
         // 현재 액션 상태
@@ -56,7 +56,7 @@ namespace A
         /// <param name="viewModel">트레이 마킹 객체 속성 뷰 모델</param>
         /// <param name="undoStack">실행 취소/ 다시 실행 스택</param>
         /// <param name="index">인덱스</param>
-        public FIK(TrayMarkingAutomationObject automationObject, IHK itemViewModel, HKJ viewModel, UndoRedoStack undoStack, int index)
+        public FIK(TrayMarkingAutomationObject automationObject, ITrayMarkingEditorServices itemViewModel, HKJ viewModel, UndoRedoStack undoStack, int index)
         {
             this.automationObject = automationObject;
             this.viewModel = viewModel;

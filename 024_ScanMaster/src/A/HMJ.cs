@@ -31,7 +31,7 @@ namespace A
 
 internal partial class HMJ
 {
-    private NWJ mainViewModel;
+    private ITwoDScanProjectService mainViewModel;
 
     private RibbonRadioButtonData projectTypeRadioA;
 
@@ -2159,7 +2159,7 @@ internal partial class HMJ
     /// <summary>
     /// Must run before BuildRibbon and before any command is run.
     /// </summary>
-    internal void SetMainViewModel(NWJ viewModel)
+    internal void SetMainViewModel(ITwoDScanProjectService viewModel)
     {
         mainViewModel = viewModel;
     }

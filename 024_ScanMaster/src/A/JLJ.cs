@@ -40,7 +40,7 @@ namespace A
 
         private readonly ScanningHelper scanningHelper;
 
-        private readonly NWJ mainViewModel;
+        private readonly ITwoDScanProjectService mainViewModel;
 
         private readonly GKJ alignViewModel;
 
@@ -50,7 +50,7 @@ namespace A
 
         #region Constructors
 
-        public JLJ(NWJ mainViewModel, ScanProject scanProject, GKJ alignViewModel, ScanningHelper scanningHelper, HKJ markingViewModel)
+        public JLJ(ITwoDScanProjectService mainViewModel, ScanProject scanProject, GKJ alignViewModel, ScanningHelper scanningHelper, HKJ markingViewModel)
         {
             this.mainViewModel = mainViewModel;
 

@@ -6,7 +6,7 @@ namespace A
 /// </summary>
 internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 {
-	public JumpPathOverlay(ScanMaster.ViewModel.ScanImageVM mainView, NWJ mainForm)
+	public JumpPathOverlay(ScanMaster.ViewModel.ScanImageVM mainView, ITwoDScanProjectService mainForm)
 	{
 		this.mainView = mainView;
 		this.mainForm = mainForm;
@@ -1097,6 +1097,6 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 
 	private global::Ixtador.Forms.Cad.IActionReceiver actionReceiver;
 
-	private global::A.NWJ mainForm;
+	private global::A.ITwoDScanProjectService mainForm;
 }
 }

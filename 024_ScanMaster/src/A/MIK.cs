@@ -38,7 +38,7 @@ namespace A
 
         private TrayMarkingAutomationObject trayMarking;
 
-        private IHK host;
+        private ITrayMarkingEditorServices host;
 
         private bool fitViewPending;
 
@@ -92,7 +92,7 @@ namespace A
             }
         }
 
-        public MIK(HKJ project, TrayMarkingAutomationObject trayMarkingObject, IHK editorHost)
+        public MIK(HKJ project, TrayMarkingAutomationObject trayMarkingObject, ITrayMarkingEditorServices editorHost)
         {
             // Fields are assigned before InitializeComponent because the event handlers and
             // helpers called later in this constructor read projectContext, trayMarking and host.

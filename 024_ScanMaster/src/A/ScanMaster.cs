@@ -121,7 +121,7 @@ namespace A
 		/// Loads the help tree at most once. Once ScriptHelpView is set, later calls do nothing, so
 		/// a second owner never replaces the view built for the first.
 		/// </summary>
-		internal void LoadScriptHelpView(NWJ owner)
+		internal void LoadScriptHelpView(ITwoDScanProjectService owner)
 		{
 			// Both locals are declared outside the try so the catch block can pass them along with
 			// the exception.

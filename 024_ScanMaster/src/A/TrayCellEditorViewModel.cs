@@ -13,7 +13,7 @@ namespace A
 {
 	internal class TrayCellEditorViewModel : PropertyStoreViewModelBase, YHK
 	{
-		public TrayCellEditorViewModel(IHK editorServices, HKJ projectServices)
+		public TrayCellEditorViewModel(ITrayMarkingEditorServices editorServices, HKJ projectServices)
 		{
 			this.TrayMarkingEditorServices = editorServices;
 			this.projectServices = projectServices;
@@ -441,7 +441,7 @@ namespace A
 			}
 		}
 
-		public IHK TrayMarkingEditorServices
+		public ITrayMarkingEditorServices TrayMarkingEditorServices
 		{
 			get
 			{
@@ -1528,6 +1528,6 @@ namespace A
 
 		private bool suspendObjectUpdate;
 
-		private IHK trayMarkingEditorServices;
+		private ITrayMarkingEditorServices trayMarkingEditorServices;
 	}
 }

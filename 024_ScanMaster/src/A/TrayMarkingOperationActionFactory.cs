@@ -19,13 +19,13 @@ namespace A
 
         private int index;
 
-        private IHK listener;
+        private ITrayMarkingEditorServices listener;
 
         /// <summary>
         /// All arguments are stored as given without null checks and are handed unchanged to each
         /// FIK created.
         /// </summary>
-        public TrayMarkingOperationActionFactory(TrayMarkingAutomationObject trayMarking, HKJ editor, UndoRedoStack undoRedoStack, int index, IHK listener)
+        public TrayMarkingOperationActionFactory(TrayMarkingAutomationObject trayMarking, HKJ editor, UndoRedoStack undoRedoStack, int index, ITrayMarkingEditorServices listener)
         {
             this.trayMarking = trayMarking;
             this.editor = editor;
