@@ -1377,11 +1377,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		}
 	}
 
-	public override GLJ D()
+	public override ItemNameMap D()
 	{
-		return new GLJ
+		return new ItemNameMap
 		{
-			A = 
+			Names = 
 			{
 				{
 					PWJ.ProjectScanningMode,

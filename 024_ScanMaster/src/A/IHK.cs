@@ -46,7 +46,7 @@ namespace A
 
         void PreviewDocument(WelveVex.ScanDevice.ScanDocument scanDocument, ITwoDScanProjectService projectService, IScanProjectServices projectServices, Ixtador.Framework.Shapes.IxtadorShapeFlags flags);
 
-        GLJ CreateOptions();
+        ItemNameMap CreateOptions();
 
         bool CanExport(ITwoDScanProjectService projectService, IScanProjectServices projectServices);
 

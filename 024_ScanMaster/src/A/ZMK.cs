@@ -862,11 +862,11 @@ namespace A
         /// The menu header and the property name are set to empty strings, and the scanning mode is
         /// fixed to scan-project mode.
         /// </summary>
-        public override GLJ D()
+        public override ItemNameMap D()
         {
-            return new GLJ()
+            return new ItemNameMap()
             {
-                A = { { PWJ.ScanningMode, MJJ.ScanningMode_ScanProject }, { PWJ.MenuHeader, string.Empty }, { PWJ.AutomationObjectPropertyName, string.Empty } }
+                Names = { { PWJ.ScanningMode, MJJ.ScanningMode_ScanProject }, { PWJ.MenuHeader, string.Empty }, { PWJ.AutomationObjectPropertyName, string.Empty } }
             };
         }
 
