@@ -151,7 +151,7 @@ namespace A
         private void ValidateModelName(string name)
         {
             string m_ = null;
-            if (ScanMasterDesigner.Framework.UserTextInputValidator.IsValidEntityName(name, MJJ.Entity_Model, out m_))
+            if (ScanMasterDesigner.Framework.UserTextInputValidator.IsValidShapeOrLayerEntityName(name, MJJ.Entity_Model, out m_))
             {
                 // Runs only when the name passes the entity-name rules, so a format error is never
                 // replaced by the duplicate message. The comparison passes true to IsEqual, so

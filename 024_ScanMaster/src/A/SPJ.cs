@@ -355,7 +355,7 @@ namespace A
         private String ValidateScriptName(String value)
         {
             string errorMessage;
-            if (UserTextInputValidator.IsValidEntityName(value, MJJ.Entity_Script, out errorMessage))
+            if (UserTextInputValidator.IsValidShapeOrLayerEntityName(value, MJJ.Entity_Script, out errorMessage))
             {
                 // The name is checked for duplicates only after the general name rules pass.
                 // Keeping the current name is allowed: a match is ignored when the value equals

@@ -166,7 +166,7 @@ namespace A
                     this.errorProvider.SetError(this.queryNameTextBox, MJJ.QueryEditForm_CannotEmpty);
                     return false;
                 }
-                if (!UserTextInputValidator.IsValidEntityName(this.queryNameTextBox.Text, MJJ.Entity_Query, out errorMessage))
+                if (!UserTextInputValidator.IsValidShapeOrLayerEntityName(this.queryNameTextBox.Text, MJJ.Entity_Query, out errorMessage))
                 {
                     this.errorProvider.SetError(this.queryNameTextBox, errorMessage);
                     return false;

@@ -372,7 +372,7 @@ namespace ScanMaster
             
             // The duplicate check runs only when the name passes the entity-name rules. It
             // compares names ignoring case.
-            if (UserTextInputValidator.IsValidEntityName(newName, MJJ.Entity_Model,out string error))
+            if (UserTextInputValidator.IsValidShapeOrLayerEntityName(newName, MJJ.Entity_Model,out string error))
                 if (this.vm.S.ScanProject.Model3DList.Any(m => m.Name.IsEqual(newName, true)))
                             error = MJJ.ErrorMsg_ScanProjectExplorer_Model3DNameDuplicated;
             this.ModelNameError = error;

@@ -2837,7 +2837,7 @@ namespace ScanMaster.AutoBuild
             string result = default(string);
             try
             {
-                if (UserTextInputValidator.IsValidEntityName(name, MJJ.Entity_Model, out result))
+                if (UserTextInputValidator.IsValidShapeOrLayerEntityName(name, MJJ.Entity_Model, out result))
                 {
                     // A name held by another model is rejected, without case. The current name
                     // itself is allowed.

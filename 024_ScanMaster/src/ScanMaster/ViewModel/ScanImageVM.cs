@@ -2162,7 +2162,7 @@ namespace ScanMaster.ViewModel
         private string ValidateImageName(string imageName)
         {
             string errorMessage;
-            if (UserTextInputValidator.IsValidEntityName(imageName, Localization.Entity_Image, out errorMessage))
+            if (UserTextInputValidator.IsValidShapeOrLayerEntityName(imageName, Localization.Entity_Image, out errorMessage))
             {
                 if (ScanProjectVM.ScanProject.ScanImageList.Any(image =>
                     image.DocumentName.IsEqual(imageName, true) && !ScanImage.DocumentName.IsEqual(imageName, true)))

@@ -18,6 +18,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
 
         public bool IsEnabled { get; set; } = true;
 
+        public bool IsVisible { get; set; } = true;
+
         public void Limits(T min, T max)
         {
             this.Min = min;
