@@ -95,9 +95,9 @@ namespace ScanMaster.SerialNumber.ViewModel
 			var formatCaption = default(string);
 			var resultPreview = default(string);
 			{
-				var item = new SerialNumberUtilities();
+				var item = new DateTimeFormatManager();
 				var serialItems = new List<DateSerialItemData>();
-				dateFormats = item.DateFormats.GetEnumerator();
+				dateFormats = item.DateFormatList.GetEnumerator();
 				try
 				{
 					// Formats whose preview comes back empty are left out, so the list shows only
@@ -130,9 +130,9 @@ namespace ScanMaster.SerialNumber.ViewModel
 			string formatCaption = default(string);
 			string resultPreview = default(string);
 			{
-				var item = new SerialNumberUtilities();
+				var item = new DateTimeFormatManager();
 				var serialItems = new List<DateSerialItemData>();
-				timeFormats = item.TimeFormats.GetEnumerator();
+				timeFormats = item.TimeFormatList.GetEnumerator();
 				try
 				{
 					// Same filtering as the date list: an empty preview drops the format.
