@@ -117,7 +117,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 	}
 
 	/// <summary>
-	/// UZJ.D fills the two fresh points with the shape's start and end. When it returns false, the
+	/// ShapeGeometryUtil.GetShapeEndPoints fills the two fresh points with the shape's start and end. When it returns false, the
 	/// shape adds no jump and lastPoint is left unchanged.
 	/// </summary>
 	private void CollectShapeJump(global::Ixtador.Framework.Shapes.IxtadorShape shape, global::Ixtador.Framework.Shapes.IxtadorPoint lastPoint, global::Ixtador.Framework.Unit unit)
@@ -128,7 +128,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 		{
 			ixtadorPoint = new global::Ixtador.Framework.Shapes.IxtadorPoint();
 			ixtadorPoint2 = new global::Ixtador.Framework.Shapes.IxtadorPoint();
-			if (global::A.UZJ.D(shape, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
+			if (ShapeGeometryUtil.GetShapeEndPoints(shape, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
 			{
 				this.AddJump(ixtadorPoint, ixtadorPoint2, lastPoint);
 			}
@@ -595,7 +595,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 			ixtadorSpiral.Outwards = pattern.Outwards;
 			ixtadorSpiral.ReturnToStart = pattern.ReturnToStart;
 			ixtadorSpiral.Angle = pattern.Angle;
-			// These two points are overwritten by UZJ.D on every iteration, so clones are stored
+			// These two points are overwritten by ShapeGeometryUtil.GetShapeEndPoints on every iteration, so clones are stored
 			// instead of the objects themselves.
 			ixtadorPoint = new global::Ixtador.Framework.Shapes.IxtadorPoint();
 			ixtadorPoint2 = new global::Ixtador.Framework.Shapes.IxtadorPoint();
@@ -609,7 +609,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 					num8 = num3 * ((global::Ixtador.Framework.Shapes.IxtadorPoint)drillPoint).X + num4 * ((global::Ixtador.Framework.Shapes.IxtadorPoint)drillPoint).Y + num6;
 					ixtadorSpiral.CenterPoint.X = num7;
 					ixtadorSpiral.CenterPoint.Y = num8;
-					if (global::A.UZJ.D(ixtadorSpiral, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
+					if (ShapeGeometryUtil.GetShapeEndPoints(ixtadorSpiral, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
 					{
 						points.Add(ixtadorPoint.Clone());
 						points.Add(ixtadorPoint2.Clone());
@@ -683,7 +683,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 					{
 						while (enumerator.MoveNext())
 						{
-							if (global::A.UZJ.D(enumerator.Current, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
+							if (ShapeGeometryUtil.GetShapeEndPoints(enumerator.Current, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
 							{
 								this.AddJump(ixtadorPoint, ixtadorPoint2, lastPoint);
 							}
@@ -721,7 +721,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 					{
 						while (enumerator.MoveNext())
 						{
-							if (global::A.UZJ.D((global::Ixtador.Framework.Shapes.IxtadorPolyline)enumerator.Current, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
+							if (ShapeGeometryUtil.GetShapeEndPoints((global::Ixtador.Framework.Shapes.IxtadorPolyline)enumerator.Current, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
 							{
 								this.AddJump(ixtadorPoint, ixtadorPoint2, lastPoint);
 							}
@@ -741,7 +741,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 					{
 						while (enumerator.MoveNext())
 						{
-							if (global::A.UZJ.D(enumerator.Current, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
+							if (ShapeGeometryUtil.GetShapeEndPoints(enumerator.Current, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
 							{
 								this.AddJump(ixtadorPoint, ixtadorPoint2, lastPoint);
 							}
@@ -761,7 +761,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 					{
 						while (enumerator.MoveNext())
 						{
-							if (global::A.UZJ.D(enumerator.Current, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
+							if (ShapeGeometryUtil.GetShapeEndPoints(enumerator.Current, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
 							{
 								this.AddJump(ixtadorPoint, ixtadorPoint2, lastPoint);
 							}
@@ -789,7 +789,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 					}
 					break;
 				}
-				if (collectWholeShape && global::A.UZJ.D(shape, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
+				if (collectWholeShape && ShapeGeometryUtil.GetShapeEndPoints(shape, this.actionReceiver.Document.Units, ixtadorPoint, ixtadorPoint2))
 				{
 					this.AddJump(ixtadorPoint, ixtadorPoint2, lastPoint);
 				}

@@ -74,10 +74,10 @@ namespace A {
                             WE(shape as IxtadorPolarArray, scale);
                             break;
                         case IxtadorShapeType.Text:
-                            UZJ.A(shape as IxtadorText, scale);
+                            ShapeGeometryUtil.ScaleText(shape as IxtadorText, scale);
                             break;
                         case IxtadorShapeType.PathText:
-                            UZJ.A(shape as IxtadorPathText, scale);
+                            ShapeGeometryUtil.ScalePathText(shape as IxtadorPathText, scale);
                             break;
                         default:
                             shape.Scale(scale);

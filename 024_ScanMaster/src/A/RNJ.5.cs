@@ -632,7 +632,7 @@ namespace A
                                         shapeType = scaledShape.ShapeType;
                                         if (shapeType == IxtadorShapeType.Text)
                                         {
-                                            UZJ.A((IxtadorText)scaledShape, factor);
+                                            ShapeGeometryUtil.ScaleText((IxtadorText)scaledShape, factor);
                                             RXJ.B(scaledShape, factor);
                                             RXJ.D(scaledShape, factor);
                                             // Only this call uses the secondary factor. The other
@@ -655,7 +655,7 @@ namespace A
                                             originalPathText.Associativity = pathText.Associativity;
                                             if (pathText.Associativity)
                                                 originalPathText.Path = pathText.Path;
-                                            UZJ.A((IxtadorPathText)scaledShape, factor);
+                                            ShapeGeometryUtil.ScalePathText((IxtadorPathText)scaledShape, factor);
                                             RXJ.B(scaledShape, factor);
                                             RXJ.D(scaledShape, factor);
                                             RXJ.A(scaledShape, secondaryFactor);
@@ -814,10 +814,10 @@ namespace A
                     switch (memberType)
                     {
                         case IxtadorShapeType.Text:
-                            UZJ.A((IxtadorText)member, factor);
+                            ShapeGeometryUtil.ScaleText((IxtadorText)member, factor);
                             break;
                         case IxtadorShapeType.PathText:
-                            UZJ.A((IxtadorPathText)member, factor);
+                            ShapeGeometryUtil.ScalePathText((IxtadorPathText)member, factor);
                             break;
                         case IxtadorShapeType.Group:
                             this.ScaleGroup((IxtadorGroup)member, factor);
@@ -854,10 +854,10 @@ namespace A
                         switch (memberType)
                         {
                             case IxtadorShapeType.Text:
-                                UZJ.A((IxtadorText)member, factor);
+                                ShapeGeometryUtil.ScaleText((IxtadorText)member, factor);
                                 break;
                             case IxtadorShapeType.PathText:
-                                UZJ.A((IxtadorPathText)member, factor);
+                                ShapeGeometryUtil.ScalePathText((IxtadorPathText)member, factor);
                                 break;
                             case IxtadorShapeType.Group:
                                 this.ScaleGroup((IxtadorGroup)member, factor);

@@ -138,7 +138,7 @@ internal class TLK : ICustomShape
                         child = children.Current;
                         // Fills start and end in place; no jump is recorded when this returns
                         // false.
-                        if (UZJ.D(child, actionReceiver.Document.Units, start, end))
+                        if (ShapeGeometryUtil.GetShapeEndPoints(child, actionReceiver.Document.Units, start, end))
                         {
                             AddJump(start, end, lastEnd);
                         }
@@ -165,7 +165,7 @@ internal class TLK : ICustomShape
                 {
                     while (children.MoveNext())
                     {
-                        if (UZJ.D(children.Current, actionReceiver.Document.Units, start, end))
+                        if (ShapeGeometryUtil.GetShapeEndPoints(children.Current, actionReceiver.Document.Units, start, end))
                         {
                             AddJump(start, end, lastEnd);
                         }
@@ -181,7 +181,7 @@ internal class TLK : ICustomShape
             }
             else
             {
-                if (UZJ.D(shape, actionReceiver.Document.Units, start, end))
+                if (ShapeGeometryUtil.GetShapeEndPoints(shape, actionReceiver.Document.Units, start, end))
                 {
                     AddJump(start, end, lastEnd);
                 }

@@ -557,7 +557,7 @@ namespace A
 					path.Scale(scale);
 				}
 
-				UZJ.A((IxtadorPathText)shape, scale);
+				ShapeGeometryUtil.ScalePathText((IxtadorPathText)shape, scale);
 				RXJ.B(shape, scale);
 				((IxtadorPathText)shape).StartOffset = ((IxtadorPathText)shape).StartOffset*scale;
 			}
@@ -590,7 +590,7 @@ namespace A
 					path.Scale(scaleX, scaleY, basePoint);
 				}
 
-				UZJ.A((IxtadorPathText)shape, scaleX);
+				ShapeGeometryUtil.ScalePathText((IxtadorPathText)shape, scaleX);
 				((IxtadorPathText)shape).StartOffset = ((IxtadorPathText)shape).StartOffset*scaleX;
 			}
 			else
@@ -775,7 +775,7 @@ namespace A
 			EWJ dialog = new EWJ(MyFileOpenType.Logo_SIN, this.actionReceiver.Document.Units);
 			
 			#region Show open file dialog and get selected file name.
-			((ZVJ)dialog).C = UZJ.A(true, false);
+			((ZVJ)dialog).C = ShapeGeometryUtil.GetImportFileFilter(true, false);
 			((ZVJ)dialog).E = 1;
 			
 			bool skipsCompletion = false;

@@ -232,10 +232,10 @@ namespace A
 						IxtadorPoint endPoint = new IxtadorPoint();
 
 
-						// Only the first shape for which UZJ.D returns true gets the start circle.
+						// Only the first shape for which ShapeGeometryUtil.GetShapeEndPoints returns true gets the start circle.
 						// The break stops the search there, so a list never gets more than one
 						// circle.
-						if (UZJ.D(shapeList[i], _actionReceiver.Document.Units, startPoint, endPoint))
+						if (ShapeGeometryUtil.GetShapeEndPoints(shapeList[i], _actionReceiver.Document.Units, startPoint, endPoint))
 						{
 
 							float arrowSize = _actionReceiver.DistanceToReal(_actionReceiver.Environment.HotspotPixelSize);

@@ -14,7 +14,7 @@ using Ixtador.Framework.Util;
 
 namespace Ixtador.Framework.BYD {
     /// <summary>
-    /// Preview that loads an image file directly through UZJ. The device width, height and reverse
+    /// Preview that loads an image file directly through ShapeGeometryUtil. The device width, height and reverse
     /// arguments are not used for the image.
     /// </summary>
     internal class HWJ : BWJ {
@@ -63,9 +63,9 @@ namespace Ixtador.Framework.BYD {
             String message;
 
             message = String.Empty;
-            // The message from UZJ.A goes into a local variable only. ErrorMessage is never
+            // The message from ShapeGeometryUtil.LoadBitmap goes into a local variable only. ErrorMessage is never
             // updated here.
-            A = UZJ.A(filePath, out message);
+            A = ShapeGeometryUtil.LoadBitmap(filePath, out message);
         }
         public void D() {
         }

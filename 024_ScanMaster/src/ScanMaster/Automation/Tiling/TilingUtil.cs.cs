@@ -17,7 +17,7 @@ using ScanMaster.PropertyViewer;
 using EncodedValues = global::A.ROK;
 using EncodedStrings = global::A.QOK;
 using ErrorReporter = global::A.QPK;
-using ShapePathHelper = global::A.UZJ;
+using ShapePathHelper = global::A.ShapeGeometryUtil;
 using TilingCellDocumentBuilder = global::A.FMK;
 using TilingEditContext = global::A.CLK;
 using TilingCellSettings = global::A.HKJ;
