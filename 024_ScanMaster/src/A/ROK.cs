@@ -75,6 +75,13 @@ namespace A
         internal static int GetInt(int offset) { return ConstantTable.Int32(offset); }
     }
 
+    internal static class ProtectedConstants
+    {
+        internal static int GetInt32(int offset) { return ConstantTable.Int32(offset); }
+
+        internal static float GetSingle(int offset) { return ConstantTable.Single(offset); }
+    }
+
     internal static class ValueTable
     {
         internal static int Get(int offset) { return ConstantTable.Int32(offset); }
