@@ -1,0 +1,29 @@
+namespace Ixtador.Framework.Barcode
+{
+    /// <summary>
+    /// The barcode families the barcode editor offers, each holding its BarcodeType kinds
+    /// (TwoDCode stands for the 2D codes together); the members are those the editor names, in the
+    /// order it lists them.
+    /// </summary>
+    internal enum BarcodeBaseType
+    {
+        Codabar,
+        SemiT195,
+        Code11,
+        Code128,
+        Code2of5IATA,
+        Code39,
+        Code93,
+        DataMatrix,
+        EAN13,
+        MSI,
+        QRCode,
+        MicroQRCode,
+        PDF417,
+        MacroPDF417,
+        UPCA,
+        UPCE,
+        SemiT70516,
+        TwoDCode
+    }
+}
