@@ -1,0 +1,15 @@
+namespace A
+{
+    using System.Collections.Generic;
+    using Ixtador.Framework.Shapes;
+
+    /// <summary>
+    /// One glyph of a text to extrude in 3D: its outlines, extruded together or only the first.
+    /// </summary>
+    internal class AZJ
+    {
+        public List<IxtadorPolyline> A { get; } = new List<IxtadorPolyline>();
+
+        public bool ExtrudeAsSingleUnit { get; set; }
+    }
+}
