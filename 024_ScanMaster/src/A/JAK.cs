@@ -49,7 +49,7 @@ namespace A
                     VEK vm2 = new VEK((IxtadorShapeType)ROK.A(81819), controller);
                     return vm2;
                 case CanvasDialogType.Flags:
-                    return new JDK(controller);
+                    return new ScanMaster.PropertyViewer.ArrayCreatingDlgVM(controller);
                 // Bezier path and spline open the same dialog; each call returns a new instance,
                 // so no state is shared between them.
                 case CanvasDialogType.BezierPath:

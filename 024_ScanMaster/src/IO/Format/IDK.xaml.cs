@@ -5,9 +5,9 @@ namespace IO.Format
     internal partial class IDK : System.Windows.Window
     {
         /// <summary>
-        /// The window binds to the given JDK instance as its DataContext.
+        /// The window binds to the given ArrayCreatingDlgVM instance as its DataContext.
         /// </summary>
-        public IDK(JDK dataContext)
+        public IDK(ScanMaster.PropertyViewer.ArrayCreatingDlgVM dataContext)
         {
             InitializeComponent();
             this.DataContext = dataContext;
