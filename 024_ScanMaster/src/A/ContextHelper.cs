@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -139,25 +140,25 @@ namespace A
 			try
 			{
 				codes = new string[] {
-					OLJ.CustomDateTimeCode_D,
-					OLJ.CustomDateTimeCode_DD,
-					OLJ.CustomDateTimeCode_DDD,
-					OLJ.CustomDateTimeCode_DDDD,
-					OLJ.CustomDateTimeCode_M,
-					OLJ.CustomDateTimeCode_MM,
-					OLJ.CustomDateTimeCode_MMM,
-					OLJ.CustomDateTimeCode_MMMM,
-					OLJ.CustomDateTimeCode_YY,
-					OLJ.CustomDateTimeCode_YYYY,
-					OLJ.CustomDateTimeCode_h,
-					OLJ.CustomDateTimeCode_hh,
-					OLJ.CustomDateTimeCode_Hour,
-					OLJ.CustomDateTimeCode_HHour,
-					OLJ.CustomDateTimeCode_month,
-					OLJ.CustomDateTimeCode_Mmonth,
-					OLJ.CustomDateTimeCode_s,
-					OLJ.CustomDateTimeCode_ss,
-					OLJ.CustomDateTimeCode_tt
+					ScanMasterDesignerMessage.CustomDateTimeCode_D,
+					ScanMasterDesignerMessage.CustomDateTimeCode_DD,
+					ScanMasterDesignerMessage.CustomDateTimeCode_DDD,
+					ScanMasterDesignerMessage.CustomDateTimeCode_DDDD,
+					ScanMasterDesignerMessage.CustomDateTimeCode_M,
+					ScanMasterDesignerMessage.CustomDateTimeCode_MM,
+					ScanMasterDesignerMessage.CustomDateTimeCode_MMM,
+					ScanMasterDesignerMessage.CustomDateTimeCode_MMMM,
+					ScanMasterDesignerMessage.CustomDateTimeCode_YY,
+					ScanMasterDesignerMessage.CustomDateTimeCode_YYYY,
+					ScanMasterDesignerMessage.CustomDateTimeCode_h,
+					ScanMasterDesignerMessage.CustomDateTimeCode_hh,
+					ScanMasterDesignerMessage.CustomDateTimeCode_Hour,
+					ScanMasterDesignerMessage.CustomDateTimeCode_HHour,
+					ScanMasterDesignerMessage.CustomDateTimeCode_month,
+					ScanMasterDesignerMessage.CustomDateTimeCode_Mmonth,
+					ScanMasterDesignerMessage.CustomDateTimeCode_s,
+					ScanMasterDesignerMessage.CustomDateTimeCode_ss,
+					ScanMasterDesignerMessage.CustomDateTimeCode_tt
 				};
 
 				// Compares against the codes in the list case-insensitively, so "dd" and "DD" both
@@ -196,7 +197,7 @@ namespace A
 			{
 				// The checks are separate ifs rather than else-ifs. Each shape adds at most one
 				// variable, because ShapeType has a single value.
-				if (shape.ShapeType == ShapeTypes.Barcode)
+				if (shape.ShapeType == IxtadorShapeType.Barcode)
 				{
 					// Get the properties from the extender
 					barcodeProperties = ((IxtadorBarcode)shape).Extender.GetProperty< BarcodeProperties >(BarcodeProperties.PropertyName);
@@ -207,7 +208,7 @@ namespace A
 					}
 				}
 
-				if (shape.ShapeType == ShapeTypes.Image)
+				if (shape.ShapeType == IxtadorShapeType.Image)
 				{
 					// Get the properties from the extender
 					imageProperties = (shape as IxtadorImage).Extender.GetProperty<ImageProperties>(QOK.A(81792));
@@ -217,7 +218,7 @@ namespace A
 					}
 				}
 
-				if (shape.ShapeType == ShapeTypes.AsciiText)
+				if (shape.ShapeType == IxtadorShapeType.Text)
 				{
 					text = (IxtadorText)shape;
 					// Text shapes are only read when they have an Extender. The barcode and image
@@ -232,7 +233,7 @@ namespace A
 					}
 				}
 
-				if (shape.ShapeType == ShapeTypes.PathText)
+				if (shape.ShapeType == IxtadorShapeType.PathText)
 				{
 					pathText = (IxtadorPathText)shape;
 					if (pathText.Extender != null)

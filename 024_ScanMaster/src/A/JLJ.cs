@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -39,7 +40,7 @@ namespace A
 
         private readonly ScanningHelper scanningHelper;
 
-        private readonly NWJ mainViewModel;
+        private readonly ITwoDScanProjectService mainViewModel;
 
         private readonly GKJ alignViewModel;
 
@@ -49,7 +50,7 @@ namespace A
 
         #region Constructors
 
-        public JLJ(NWJ mainViewModel, ScanProject scanProject, GKJ alignViewModel, ScanningHelper scanningHelper, HKJ markingViewModel)
+        public JLJ(ITwoDScanProjectService mainViewModel, ScanProject scanProject, GKJ alignViewModel, ScanningHelper scanningHelper, HKJ markingViewModel)
         {
             this.mainViewModel = mainViewModel;
 
@@ -752,7 +753,7 @@ namespace A
                             imageIndex++;
                         }
 
-                        alignImage = this.scanDocument.CreateVectorImage(OLJ.AlignImageName, distanceUnit);
+                        alignImage = this.scanDocument.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
                         alignImage.VariablePolyDelayEnabled = this.scanProject.ProjectSettings.VariablePolyDelayEnabled;
                         alignImage.SkyWritingEnabled = this.scanProject.ProjectSettings.SimulatedSkyWritingEnabled;
                         if (!this.scanProject.ProjectSettings.UseTraceAlignApplicationSettings)
@@ -867,7 +868,7 @@ namespace A
                             imageIndex++;
                         }
 
-                        alignImage = this.scanDocument.CreateVectorImage(OLJ.AlignImageName, distanceUnit);
+                        alignImage = this.scanDocument.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
                         alignImage.VariablePolyDelayEnabled = this.scanProject.ProjectSettings.VariablePolyDelayEnabled;
                         alignImage.SkyWritingEnabled = this.scanProject.ProjectSettings.SimulatedSkyWritingEnabled;
                         // Use trace settings

@@ -1,3 +1,4 @@
+using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -443,7 +444,7 @@ namespace A
 			if (this.imageFileName != null)
 			{
 				// The extension comparison is an exact, case-sensitive string match.
-				if (Path.GetExtension(this.imageFileName) == OLJ.SynradWinMakProDrawingsFileExtension)
+				if (Path.GetExtension(this.imageFileName) == ScanMasterDesignerMessage.SynradWinMakProDrawingsFileExtension)
 				{
 					this.AddPathTextAssociations(document);
 				}
@@ -556,7 +557,7 @@ namespace A
 					path.Scale(scale);
 				}
 
-				UZJ.A((IxtadorPathText)shape, scale);
+				ShapeGeometryUtil.ScalePathText((IxtadorPathText)shape, scale);
 				RXJ.B(shape, scale);
 				((IxtadorPathText)shape).StartOffset = ((IxtadorPathText)shape).StartOffset*scale;
 			}
@@ -589,7 +590,7 @@ namespace A
 					path.Scale(scaleX, scaleY, basePoint);
 				}
 
-				UZJ.A((IxtadorPathText)shape, scaleX);
+				ShapeGeometryUtil.ScalePathText((IxtadorPathText)shape, scaleX);
 				((IxtadorPathText)shape).StartOffset = ((IxtadorPathText)shape).StartOffset*scaleX;
 			}
 			else
@@ -774,7 +775,7 @@ namespace A
 			EWJ dialog = new EWJ(MyFileOpenType.Logo_SIN, this.actionReceiver.Document.Units);
 			
 			#region Show open file dialog and get selected file name.
-			((ZVJ)dialog).C = UZJ.A(true, false);
+			((ZVJ)dialog).C = ShapeGeometryUtil.GetImportFileFilter(true, false);
 			((ZVJ)dialog).E = 1;
 			
 			bool skipsCompletion = false;

@@ -1,3 +1,4 @@
+using A;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -51,7 +52,7 @@ namespace ScanMaster.ViewModel
         private PropertyPageTwoDViewModel m_shapePropertyPages;
 
         #region Constructor
-        public ScanImageVM(ScanImage scanImage, ScanProjectVM scanProjectVM)
+        public ScanImageVM(ScanImage scanImage, QPJ scanProjectVM)
             : base(scanProjectVM)
         {
             ScanImage = scanImage;
@@ -2161,7 +2162,7 @@ namespace ScanMaster.ViewModel
         private string ValidateImageName(string imageName)
         {
             string errorMessage;
-            if (UserTextInputValidator.IsValidEntityName(imageName, Localization.Entity_Image, out errorMessage))
+            if (UserTextInputValidator.IsValidShapeOrLayerEntityName(imageName, Localization.Entity_Image, out errorMessage))
             {
                 if (ScanProjectVM.ScanProject.ScanImageList.Any(image =>
                     image.DocumentName.IsEqual(imageName, true) && !ScanImage.DocumentName.IsEqual(imageName, true)))
