@@ -44,7 +44,7 @@ namespace A
 					DataContext = splashScreenVM
 				};
 				splashScreenView.Show();
-				EXK.A();
+				JUK.A();
 			}
 			catch (Exception ex)
 			{

@@ -1008,7 +1008,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     ApplicationPreference.Instance.Save();
     FIK.Instance.XE();
     this.ScanningService.Close();
-    PHK.A.B();
+    DeviceConnectionMonitor.Instance.Stop();
     return true;
   }
 

@@ -130,7 +130,7 @@ namespace ScanMasterDesigner.View {
                     MainWindow.InitializeApplicationMenu(this.ribbonApplicationMenu);
                 }
                 this.Ribbon_Sizechanged();
-                DYK.A.B();
+                SplashScreenManager.Instance.CloseSplashScreen();
                 bool activated = this.Activate();
             } catch (Exception ex) {
                 CBL.B(ex, this, sender, (object)e);

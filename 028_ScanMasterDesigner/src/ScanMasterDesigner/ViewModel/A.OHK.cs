@@ -15,6 +15,7 @@ using System.Diagnostics;
 using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
 using System.Drawing;
 using ScanMasterDesigner.Framework.UsersAndGroups;
+using ScanMasterDesigner.License;
 using System.Globalization;
 using System.Collections;
 using System.Threading;
@@ -564,7 +565,7 @@ partial class RibbonManager : PropertyStoreViewModelBase, IRibbonManager {
 				kvE.Dispose();
 			}
 			// Defaults fill only the gestures the user has not assigned.
-			loopTo = ShortcutKeyDefaults.ShortcutKeys.Values.GetEnumerator();
+			loopTo = global::A.ShortcutKeyRegistry.ShortcutKeys.Values.GetEnumerator();
 			try {
 				while (loopTo.MoveNext()) {
 					sKey = loopTo.Current;
@@ -1028,7 +1029,7 @@ partial class RibbonManager : PropertyStoreViewModelBase, IRibbonManager {
 				// Preferences are saved, the close is logged and the helper is closed, all before
 				// Shutdown ends the application.
 				ApplicationPreference.Instance.Save();
-				FileLogger.Instance.LogApplicationClose();
+				UserLogger.WriteLogOnStatistics(UserManager.CurrentUser, LogOnActionType.Terminate);
 				helperClassAboutProblemTest = new HelperClassAboutProblemTest(ApplicationService);
 				helperClassAboutProblemTest.Close();
 				Application.Current.Shutdown();

@@ -6,6 +6,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
     public enum LogOnActionType
     {
         LogOn = 0,
-        LogOff = 1
+        LogOff = 1,
+        Terminate = 2
     }
 }

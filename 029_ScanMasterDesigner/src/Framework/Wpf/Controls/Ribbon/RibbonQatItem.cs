@@ -9,5 +9,10 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls.Ribbon
         public RibbonQatItem()
         {
         }
+
+        /// <summary>
+        /// The command name of the ribbon item the toolbar entry stands for.
+        /// </summary>
+        public string CommandName { get; set; }
     }
 }
