@@ -1,0 +1,11 @@
+namespace A
+{
+	/// <summary>
+	/// Reads this part's hidden strings at byte offsets from its string table (see StringTable,
+	/// whose resource is not shipped here).
+	/// </summary>
+	internal static class HXK
+	{
+		internal static string A(int offset) => StringTable.GetString(offset);
+	}
+}
