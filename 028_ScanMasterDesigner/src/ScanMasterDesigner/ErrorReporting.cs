@@ -38,6 +38,19 @@ namespace ScanMasterDesigner
         }
     }
 
+    internal static class ExceptionData
+    {
+        internal static void AddInstanceData(Exception e, params object[] args)
+        {
+            OKK.A(e, args);
+        }
+
+        internal static void AddValues(Exception e, params object[] args)
+        {
+            OKK.A(e, args);
+        }
+    }
+
     internal static class ExceptionLogExtensions
     {
         internal static void Log(this Exception e, params object[] args)

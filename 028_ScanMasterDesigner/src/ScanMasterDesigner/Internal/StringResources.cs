@@ -17,7 +17,7 @@ namespace ScanMasterDesigner.Internal
 				byte[] bytes = Convert.FromBase64String(resourceName);
 				resourceName = System.Text.Encoding.UTF8.GetString(bytes, 0, bytes.Length);
 				Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
-				StringResources.data = ResourceDecryptor.Decrypt(0, stream);
+				StringResources.data = global::A.BAL.A(0, stream);
 			}
 		}
 		#endregion _data
