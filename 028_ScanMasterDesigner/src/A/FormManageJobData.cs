@@ -75,7 +75,7 @@ namespace A
 				while (index < entries.Length)
 				{
 					storedScanDocumentEntry = entries[index];
-					if (storedScanDocumentEntry.StorageLocation == FileStorageLocation.Flash)
+					if (storedScanDocumentEntry.StorageLocation == StorageLocation.Flash)
 					{
 						flashItem = new System.Windows.Forms.ListViewItem(new string[]
 						{
@@ -89,7 +89,7 @@ namespace A
 						};
 						listViewExJobOnMachine.Items.Add(flashItem);
 					}
-					else if (storedScanDocumentEntry.StorageLocation != FileStorageLocation.Temporary)
+					else if (storedScanDocumentEntry.StorageLocation != StorageLocation.TempOnDevice)
 					{
 						usbItem = new System.Windows.Forms.ListViewItem(new string[]
 						{
@@ -170,14 +170,14 @@ namespace A
 		}
 
 		/// <summary>
-		/// Renames the selected file to the name entered in the YUK dialog, then reloads the list.
+		/// Renames the selected file to the name entered in the TXK dialog, then reloads the list.
 		/// </summary>
 		private void buttonXRenameSelectedRecipieOnMachine_Click(object sender, EventArgs e)
 		{
 		System.Windows.Forms.MessageBoxOptions messageBoxOptions = default(System.Windows.Forms.MessageBoxOptions);
 		DeviceStatusSnapshot deviceStatusSnapshot = default(DeviceStatusSnapshot);
 		StoredScanDocumentEntry storedScanDocumentEntry = default(StoredScanDocumentEntry);
-		YUK renameDialog = default(YUK);
+		TXK renameDialog = default(TXK);
 		string text = default(string);
 			try
 			{
@@ -195,7 +195,7 @@ namespace A
 						if (listViewExJobOnMachine.SelectedItems != null && listViewExJobOnMachine.SelectedItems.Count > 0)
 						{
 							storedScanDocumentEntry = (StoredScanDocumentEntry)listViewExJobOnMachine.SelectedItems[0].Tag;
-							renameDialog = new YUK(storedScanDocumentEntry.FileName);
+							renameDialog = new TXK(storedScanDocumentEntry.FileName);
 							// The rename is attempted only when the dialog returns OK.
 							if (renameDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 							{

@@ -59,7 +59,7 @@ namespace A
 			{
 				entry = entries[index];
 				// Any location other than FlashMemory is listed as USB.
-				isFlash = entry.StorageLocation == ScanDocumentStorageLocation.FlashMemory;
+				isFlash = entry.StorageLocation == StorageLocation.Flash;
 				if (isFlash)
 				{
 					// The location column is the localized prefix followed by the device class, so
@@ -90,7 +90,7 @@ namespace A
 			// are kept.
 			if ( hasSnapshot ) 
 			{
-				isDisconnected = snapshot.ConnectionStatus == DeviceConnectionStatus.Disconnected;
+				isDisconnected = snapshot.ConnectionStatus == ConnectionStatus.NotConnected;
 				if ( isDisconnected )
 				{
 					// Right-to-left UI cultures get mirrored message text. Other cultures use
@@ -102,7 +102,7 @@ namespace A
 				{
 					// A status that is neither Disconnected nor Connected leaves the list as it
 					// was, without a message.
-					isConnected = snapshot.ConnectionStatus == DeviceConnectionStatus.Connected;
+					isConnected = snapshot.ConnectionStatus == ConnectionStatus.Connected;
 					if ( isConnected )
 					{
 						this.LoadFileList();
@@ -122,7 +122,7 @@ namespace A
 			DeviceStatusSnapshot snapshot ;
 			bool hasSnapshot ;
 			StoredScanDocumentEntry entry ;
-			FHK renameDialog ;
+			TXK renameDialog ;
 			bool confirmed ;
 			string newFileName ;
 			StoredScanDocumentOperationFailedException failure ;
@@ -137,14 +137,14 @@ namespace A
 			{
 				return;
 			}
-			bool flag = snapshot.ConnectionStatus == DeviceConnectionStatus.Disconnected;				
+			bool flag = snapshot.ConnectionStatus == ConnectionStatus.NotConnected;				
 			if ( flag )
 			{
 				System.Windows.Forms.DialogResult result = MessageBox.Show( LocalizingResources.ErrorMsg_General_DeviceIsNotConected, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options );
 			}
 			else 
 			{
-				bool flag2 = snapshot.ConnectionStatus == DeviceConnectionStatus.Connected;
+				bool flag2 = snapshot.ConnectionStatus == ConnectionStatus.Connected;
 				if ( flag2 )
 				{
 					// A null SelectedItems collection counts as zero selected items.
@@ -159,7 +159,7 @@ namespace A
 						// MultiSelect is off, so index 0 is the only selection. Its Tag holds the
 						// StoredScanDocumentEntry that LoadFileList attached to the row.
 						entry = (StoredScanDocumentEntry)fileListView.SelectedItems[ 0 ].Tag;
-						renameDialog = new FHK( entry.FileName );
+						renameDialog = new TXK( entry.FileName );
 						confirmed = renameDialog.ShowDialog() == DialogResult.OK;
 						if ( confirmed )
 						{
@@ -197,14 +197,14 @@ namespace A
 			{
 				return;
 			}
-			bool flag = snapshot.ConnectionStatus == DeviceConnectionStatus.Disconnected;
+			bool flag = snapshot.ConnectionStatus == ConnectionStatus.NotConnected;
 			if (flag)
 			{
 				System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(LocalizingResources.ErrorMsg_General_DeviceIsNotConected, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
 			}
 			else
 			{
-				bool flag2 = snapshot.ConnectionStatus == DeviceConnectionStatus.Connected;
+				bool flag2 = snapshot.ConnectionStatus == ConnectionStatus.Connected;
 				if (flag2)
 				{
 					bool flag3 = ((fileListView.SelectedItems == null) ? 0 : fileListView.SelectedItems.Count) <= 0;
