@@ -220,7 +220,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         /// </summary>
         public void CommitValues()
         {
-            MessageBoxOptions msgBoxStyle = MessageBoxOptions.None;
+            MessageBoxOptions msgBoxStyle = 0;
             // Right-to-left UI cultures get right-aligned, RTL-reading message boxes.
             if (Thread.CurrentThread.CurrentUICulture.TextInfo.IsRightToLeft)
             {
