@@ -119,6 +119,10 @@ namespace WelveVex.ScanDevice
         /// The connection to the scan device was lost.
         /// </summary>
         ConnectionLost = 6,
+        /// <summary>
+        /// The scan device is connected and locked by a user of it.
+        /// </summary>
+        Locked = 7,
     }
 
     /// <summary>
