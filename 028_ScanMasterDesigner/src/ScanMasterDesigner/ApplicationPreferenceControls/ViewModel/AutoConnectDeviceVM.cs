@@ -9,7 +9,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
     {
         private bool _autoConnect;
         private ScanningDeviceAutoConnectInfo _deviceInfo;
-        private PreferenceVM _PreferenceVM;
+        private AutoConnectPreferenceVM _PreferenceVM;
 
         public AutoConnectDeviceVM()
         {
@@ -33,6 +33,22 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         public AutoConnectDeviceVM(ScanningDeviceAutoConnectInfo deviceInfo)
         {
             _deviceInfo = deviceInfo;
+        }
+
+        /// <summary>
+        /// Whether the preferences list this entry's device for auto-connection; an entry without
+        /// device information is not listed.
+        /// </summary>
+        private bool ShouldAutoConnectDevice()
+        {
+            if (_deviceInfo == null)
+                return false;
+            foreach (var item in ApplicationPreference.Instance.AutoConnectDeviceList)
+            {
+                if (item.UniqueName == _deviceInfo.UniqueName)
+                    return true;
+            }
+            return false;
         }
 
         public ScanningDeviceAutoConnectInfo DeviceInfo
@@ -79,7 +95,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             }
         }
 
-        internal PreferenceVM PreferenceVM
+        internal AutoConnectPreferenceVM PreferenceVM
         {
             get
             {
