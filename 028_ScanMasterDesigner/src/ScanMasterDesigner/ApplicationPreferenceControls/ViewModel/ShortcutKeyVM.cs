@@ -3,6 +3,7 @@ using System.Windows.Input;
 
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wpf;
+using A;
 
 
 namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
