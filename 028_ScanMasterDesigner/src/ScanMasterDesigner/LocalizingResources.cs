@@ -2138,6 +2138,17 @@ namespace ScanMasterDesigner {
             }
         }
 
+        public static string ApplicationPreferences_KeyboardShortcutAlreadyInUse_Msg {
+            get {
+                try {
+                    return ResourceManager.GetString("ApplicationPreferences_KeyboardShortcutAlreadyInUse_Msg", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
+
         public static string ScanningService_AutoConnectFailed_DeviceNotPresent {
             get {
                 try {

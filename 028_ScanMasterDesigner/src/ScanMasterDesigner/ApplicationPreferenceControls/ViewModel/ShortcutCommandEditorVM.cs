@@ -140,7 +140,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                         {
                             // Format arguments are the owning command name, then the key text.
                             string validationMessage = string.Format(System.Globalization.CultureInfo.InvariantCulture,
-                                ResourceData.LocalizingResources.ApplicationPreferences_KeyboardShortcutAlreadyInUse_Msg,
+                                LocalizingResources.ApplicationPreferences_KeyboardShortcutAlreadyInUse_Msg,
                                 assignedShortcutKey, ShortcutKey.KeysToString(SelectedKeyGesture));
 
                             return validationMessage;
@@ -205,7 +205,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             get
             {
-                return ResourceData.LocalizingResources.ApplicationPreferences_KeyboardShortcuts;
+                return LocalizingResources.ApplicationPreferences_KeyboardShortcuts;
             }
         }
 
@@ -213,7 +213,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             get
             {
-                return ResourceData.LocalizingResources.ApplicationPreferences_Application;
+                return LocalizingResources.ApplicationPreferences_Application;
             }
         }
 
@@ -246,7 +246,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             }
 
             //Add keyboard shortcut assigned with each commands in application preference setting
-            foreach (var shortcutKey in ShortcutKey.Commands.Values)
+            foreach (var shortcutKey in global::A.ShortcutKeyRegistry.ShortcutKeys.Values)
             {
                 items.Add(new ShortcutKeyVM(this, shortcutKey));
             }
