@@ -48,7 +48,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// <param name="dx">delta x</param>
         /// <param name="dy">delta y</param>
         public MoveOperation(float dx, float dy)
-            : this(dx, dy, 0)
+            : this(dx, dy, 0f)
         {
 
         }
@@ -62,7 +62,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         public MoveOperation(float dx, float dy, float dz)
         {
             mLayerListOutput = new List<IxtadorLayer>();
-            this.referencePositionStyle = ReferencePositionStyle.RectangleLeftTopCorner;
+            this.referencePositionStyle = ReferencePositionStyle.LowerLeft;
             this.deltaX = dx;
             this.deltaY = dy;
             this.deltaZ = dz;
@@ -89,12 +89,12 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// <param name="locationZ">locaiton z</param>
         /// <param name="referencePositionType">reference position,it's must be layer or shape</param>
         public MoveOperation(float locationX, float locationY, float? locationZ, ReferencePositionType referencePositionType)
-            : this(0, 0, 0)
+            : this(0, 0, 0f)
         {
             this.locationX = locationX;
             this.locationY = locationY;
             this.locationZ = locationZ;
-            this.referencePositionStyle = UtilHelper.ConvertToReferencePositionStyle(referencePositionType);
+            this.referencePositionStyle = ModelExtensions.ToReferencePositionStyle(referencePositionType);
             // In absolute mode the deltas stay at zero and the shift is worked out in Execute from
             // the current reference point.
             this.referenceToCurrentShapeSet = true;
@@ -107,7 +107,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             get
             {
-                return OperationType.MoveOperation;
+                return OperationType.Move;
             }
         }
 
@@ -166,7 +166,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
                 foreach (IxtadorLayer layer in layerList)
                 {
-                    ScanShapeUtil.Move(layer.Shapes, docX, docY);
+                    Ixtador.Framework.Util.ShapeUtil.Move(layer.Shapes, docX, docY);
                     if (!this.referenceToCurrentShapeSet)
                     {
                         // In relative mode a zero dz skips the height pass.
