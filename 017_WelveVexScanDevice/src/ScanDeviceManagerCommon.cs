@@ -123,6 +123,10 @@ namespace WelveVex.ScanDevice
         /// The scan device is connected and locked by a user of it.
         /// </summary>
         Locked = 7,
+        /// <summary>
+        /// The scan device is connected and reports no fault; the designer counts it as available.
+        /// </summary>
+        ConnectedAndGood = 8,
     }
 
     /// <summary>

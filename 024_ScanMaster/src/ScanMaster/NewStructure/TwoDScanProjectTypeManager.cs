@@ -271,7 +271,7 @@ namespace ScanMaster.NewStructure
 
             foreach (IProjectEditor projectEditor in ProjectEditors)
             {
-                TwoDScanProjectEditor scanProjectEditor = projectEditor as TwoDScanProjectEditor;
+                QPJ scanProjectEditor = projectEditor as QPJ;
                 if (scanProjectEditor != null)
                 {
                     if (scanProjectEditor.ProjectName == projectName)
@@ -334,7 +334,7 @@ namespace ScanMaster.NewStructure
         /// open new project
         /// </summary>
         /// <param name="projectEditor">new project editor</param>
-        private void AddNew2DProject(TwoDScanProjectEditor projectEditor)
+        private void AddNew2DProject(QPJ projectEditor)
         {
             projectEditor.TwoDScanProjectService = this;
             this.applicationService.ProjectEditorManager.AddNewProjectEditor(projectEditor);
@@ -357,7 +357,7 @@ namespace ScanMaster.NewStructure
                 image.LaserProperties = LaserPropertyUtil.GetLaserProperties(laserProperty, scanProject.ProjectSettings.DefaultUnit);
                 image.DocumentName = "Image (1)";
                 scanProject.ScanImageList.Add(image);
-                TwoDScanProjectEditor projectEditor = new TwoDScanProjectEditor(scanProject, this, true);
+                QPJ projectEditor = new QPJ(scanProject, this, true);
                 projectEditor.ProjectEditorDirty = false;
                 projectEditor.ProjectName = applicationService.ProjectEditorManager.GetNameForNewProject();
                 projectEditor.IsRepeatMarking = this.automateScanning;
@@ -487,7 +487,7 @@ namespace ScanMaster.NewStructure
             {
                 // Editors are selected by type name and cast with "as"; an editor that is not a
                 // TwoDScanProjectEditor would be null here.
-                TwoDScanProjectEditor tsoe = projectEditor as TwoDScanProjectEditor;
+                QPJ tsoe = projectEditor as QPJ;
                 if (!string.IsNullOrEmpty(tsoe.Scan2DProjectFileManager.LastSavedFileName))
                 {
                     var savedPath = Path.GetFullPath(tsoe.Scan2DProjectFileManager.LastSavedFileName);
@@ -807,7 +807,7 @@ namespace ScanMaster.NewStructure
         /// Calls post load for scan image if n206 scan file is loaded.
         /// </summary>
         /// <param name="TwoDScanProjectEditor">The scan editor.</param>
-        private static void CallScanImagePostLoad(TwoDScanProjectEditor TwoDScanProjectEditor)
+        private static void CallScanImagePostLoad(QPJ TwoDScanProjectEditor)
         {
             for (int i = 0; i < TwoDScanProjectEditor.ScanImageVMCollection.Count; i++)
             {
@@ -855,7 +855,7 @@ namespace ScanMaster.NewStructure
         /// <param name="laserVariableName">Name of the laser variable.</param>
         /// <param name="editor">The N206 editor.</param>
         /// <returns>Laser variable.</returns>
-        private static LaserVariable GetLaserVariable(string laserVariableName, TwoDScanProjectEditor editor)
+        private static LaserVariable GetLaserVariable(string laserVariableName, QPJ editor)
         {
             LaserVariable laserVariable = null;
             if (!string.IsNullOrEmpty(laserVariableName))
@@ -918,7 +918,7 @@ namespace ScanMaster.NewStructure
                 return ProjectFileOpenStatus.Cancelled;
             }
 
-            TwoDScanProjectEditor n206ProjectEditor;
+            QPJ n206ProjectEditor;
             ScanMasterDesigner.Framework.RecentItem recentItem;
 
 
@@ -979,7 +979,7 @@ namespace ScanMaster.NewStructure
         /// <param name="updateLastSavedFileInformation">Update last saved file information.</param>
         /// <param name="twoDProjectEditor">Output project editor.</param>
         /// <returns>Open result.</returns>
-        public ProjectFileOpenStatus PerformProjectOpen(string fileName, bool updateLastSavedFileInformation, out TwoDScanProjectEditor twoDProjectEditor)
+        public ProjectFileOpenStatus PerformProjectOpen(string fileName, bool updateLastSavedFileInformation, out QPJ twoDProjectEditor)
         {
             FileInfo fileInfo = new FileInfo(fileName);
             twoDProjectEditor = null;
@@ -1020,7 +1020,7 @@ namespace ScanMaster.NewStructure
                 // The editor is built before any content is read so that imports and
                 // deserialization can write straight into its ScanProject and ThreeDCoreProject;
                 // on every failure path the caller gets Cancelled and the editor is discarded.
-                twoDProjectEditor = new TwoDScanProjectEditor(scanProject, this, false);
+                twoDProjectEditor = new QPJ(scanProject, this, false);
 
                 FileStream fileStream = null;
                 BinaryReader binaryReader = null;
@@ -1161,7 +1161,7 @@ namespace ScanMaster.NewStructure
         /// Post load operations
         /// </summary>
         /// <param name="editor">2D Editor</param>
-        private static void PostLoadUpdate(TwoDScanProjectEditor editor)
+        private static void PostLoadUpdate(QPJ editor)
         {
             // Mark the project as not dirty.
             editor.InitializeEditorForNewlyCreatedProject();
@@ -1414,7 +1414,7 @@ namespace ScanMaster.NewStructure
             //Update the ribbon for the selected project.
             foreach (IProjectEditor projectEditor in this.ProjectEditors)
             {
-                TwoDScanProjectEditor n206Editor = projectEditor as TwoDScanProjectEditor;
+                QPJ n206Editor = projectEditor as QPJ;
                 if (n206Editor != null)
                 {
                     n206Editor.OnPropertiesChanged();
@@ -1439,7 +1439,7 @@ namespace ScanMaster.NewStructure
             Collection<string> laserTypesInUse = new Collection<string>();
             // The foreach casts each editor to TwoDScanProjectEditor, so another editor type here
             // throws an InvalidCastException.
-            foreach (TwoDScanProjectEditor n206Editor in this.ProjectEditors)
+            foreach (QPJ n206Editor in this.ProjectEditors)
             {
                 laserTypesInUse.Add(n206Editor.ScanProject.ProjectSettings.LaserType);
             }
@@ -1484,7 +1484,7 @@ namespace ScanMaster.NewStructure
         public Collection<HardwareProfileIdentity> GetHardwareInUse()
         {
             Collection<HardwareProfileIdentity> unique = new Collection<HardwareProfileIdentity>();
-            foreach (TwoDScanProjectEditor editor in this.ProjectEditors)
+            foreach (QPJ editor in this.ProjectEditors)
             {
                 // Hardware profiles are deduplicated with IsEqual, giving one entry per distinct
                 // profile across all open 2D projects.
@@ -1833,7 +1833,7 @@ namespace ScanMaster.NewStructure
                             return;
                         }
 
-                        TwoDScanProjectEditor projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as TwoDScanProjectEditor;
+                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
                         projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.HardwareConnect, twoDPreference);
                         return;
                     }
@@ -1848,7 +1848,7 @@ namespace ScanMaster.NewStructure
 
                         if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
                         {
-                            TwoDScanProjectEditor projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as TwoDScanProjectEditor;
+                            QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
                             projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.HardwareDisconnect, null);
                             return;
                         }
@@ -1861,7 +1861,7 @@ namespace ScanMaster.NewStructure
                             return;
                         }
 
-                        TwoDScanProjectEditor projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as TwoDScanProjectEditor;
+                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
                         projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.Disarm, twoDPreference);
                         return;
                     }
@@ -1875,7 +1875,7 @@ namespace ScanMaster.NewStructure
                         }
 
                         //Always abort the project editor which is scanning...
-                        TwoDScanProjectEditor projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as TwoDScanProjectEditor;
+                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
                         projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.AbortAll, twoDPreference);
                         return;
                     }
@@ -1883,7 +1883,7 @@ namespace ScanMaster.NewStructure
                     {
                         if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.BusyBuffering)
                         {
-                            TwoDScanProjectEditor projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as TwoDScanProjectEditor;
+                            QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
                             if (projectEditor != null)
                             {
                                 projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.ScanProject, twoDPreference);
@@ -1930,7 +1930,7 @@ namespace ScanMaster.NewStructure
         /// Removes the specified editor.
         /// </summary>
         /// <param name="editor">The editor.</param>
-        public void Remove(TwoDScanProjectEditor editor)
+        public void Remove(QPJ editor)
         {
             this.applicationService.ProjectEditorManager.ProjectEditors.Remove(editor);
         }

@@ -1,3 +1,4 @@
+using A;
 using System;
 using System.Globalization;
 using System.IO;
@@ -33,7 +34,7 @@ namespace ScanMaster.ViewModel
         /// </summary>
         private Boolean IsRTTracingEnabled = false;
 
-        private ScanProjectEditor project;
+        private QPJ project;
 
         private RunningJobContext runningJobContext;
         private BiLookup<ScanDocument, ScanningDevice> deviceLookup;
@@ -54,7 +55,7 @@ namespace ScanMaster.ViewModel
         /// </summary>
         private OffsetVector RTTracingOffset = new OffsetVector(0f, 0f, 0f);
 
-        public ScanProjectEditorViewModel(ScanProjectEditor project)
+        public ScanProjectEditorViewModel(QPJ project)
         {
             this.project = project;
             this.scanHelper = new ScanningHelper(project);
