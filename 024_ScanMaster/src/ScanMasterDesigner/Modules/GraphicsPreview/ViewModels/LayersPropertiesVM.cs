@@ -12,8 +12,8 @@ internal sealed class LayersPropertiesVM : ToolWindowVM
 {
     public LayersPropertiesVM()
     {
-        this.Name = R.ToolWindow_Name_EngravedLayers;
-        this.ContentId = L.A(158997);
+        this.Name = MJJ.ToolWindow_Name_EngravedLayers;
+        this.ContentId = QOK.A(158997);
     }
     public QPJ ScanProjectVM
     {
