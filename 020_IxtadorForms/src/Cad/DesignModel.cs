@@ -100,7 +100,9 @@ namespace Ixtador.Forms.Cad
 
         LayerSelect,
         MoveToLayer,
-        PointLocation
+        PointLocation,
+        CutterCompensation,
+        LILOPropertyEditor
     }
 
     /// <summary>

@@ -413,7 +413,7 @@ internal class JoiningToleranceViewModel : PropertyStoreViewModelBase, ICanvasDi
         {
             try
             {
-                return CanvasDialogType.JoinShapes;
+                return CanvasDialogType.JoiningTolerance;
             }
             catch (Exception ex) { QPK.A(ex, this); throw; }
         }
@@ -665,15 +665,15 @@ internal class JoiningToleranceViewModel : PropertyStoreViewModelBase, ICanvasDi
             // mutually exclusive.
             if (this.ExtendOrTrim)
             {
-                this.closingOption = ClosingOption.ExtendTrim;
+                this.closingOption = ClosingOption.ExtendAndTrim;
             }
             else if (this.InsertLines)
             {
-                this.closingOption = ClosingOption.JoinWithLine;
+                this.closingOption = ClosingOption.MakeItDiscontinuous;
             }
             else if (this.ShiftOneEnd)
             {
-                this.closingOption = ClosingOption.ShiftOneEnd;
+                this.closingOption = ClosingOption.MakeItContinuous;
             }
             // The preview is requested only while the stored tolerance is within range. An
             // out-of-range tolerance still updates closingOption but does not refresh.

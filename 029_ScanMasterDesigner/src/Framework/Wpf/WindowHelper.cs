@@ -28,6 +28,21 @@ namespace ScanMasterDesigner.Framework.Wpf
         }
 
         /// <summary>
+        /// Shows the window modelessly, owned by the application's main window on the same terms
+        /// as ShowDialog.
+        /// </summary>
+        public static void Show(Window window)
+        {
+            Window mainWindow = Application.Current != null ? Application.Current.MainWindow : null;
+            if (mainWindow != null && mainWindow != window && mainWindow.IsVisible)
+            {
+                window.Owner = mainWindow;
+            }
+
+            window.Show();
+        }
+
+        /// <summary>
         /// Writes the text box that has the keyboard focus back to its binding source, so a value
         /// still being typed is applied before a command acts on the data.
         /// </summary>

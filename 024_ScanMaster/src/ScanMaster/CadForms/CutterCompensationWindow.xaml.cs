@@ -1,0 +1,24 @@
+using System.Windows;
+
+namespace ScanMaster.CadForms
+{
+    /// <summary>
+    /// The window of CutterCompensationVM (its XAML was not shipped: the plain form).
+    /// </summary>
+    public partial class CutterCompensationWindow : Window
+    {
+        public CutterCompensationWindow()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The view model becomes the data context, so the XAML bindings resolve against it.
+        /// </summary>
+        public CutterCompensationWindow(CutterCompensationVM viewModel)
+        {
+            InitializeComponent();
+            this.DataContext = viewModel;
+        }
+    }
+}
