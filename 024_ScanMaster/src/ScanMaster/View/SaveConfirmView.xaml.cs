@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace ScanMaster.View
+{
+    /// <summary>
+    /// The save confirmation window of a modified file (A.JOJ is its DataContext) (its XAML was not shipped: the plain form).
+    /// </summary>
+    public partial class SaveConfirmView : Window
+    {
+        public SaveConfirmView()
+        {
+            InitializeComponent();
+        }
+    }
+}
