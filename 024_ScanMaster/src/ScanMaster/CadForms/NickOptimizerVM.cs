@@ -286,10 +286,10 @@ namespace ScanMaster.CadForms
             ActiveUnits = actReceiver.Document.Units;
 
         //Convert values to View Units (from mm)
-            MaximinmJumpLength = Unit.ConvertToUnits(Unit.Millimeters, ActiveUnits, NR.MaximinmJumpLength);
-            MaxSegmentationError = Unit.ConvertToUnits(Unit.Millimeters, ActiveUnits, NR.MaxSegmentationError);
-            JoiningTolerance = Unit.ConvertToUnits(Unit.Millimeters, ActiveUnits, NR.JoiningTolerance);
-            SimplifyTolerance = Unit.ConvertToUnits(Unit.Millimeters, ActiveUnits, NR.SimplifyTolerance);
+            MaximinmJumpLength = Unit.ConvertToUnits(Unit.Millimeters, ActiveUnits, this.MaximinmJumpLength);
+            MaxSegmentationError = Unit.ConvertToUnits(Unit.Millimeters, ActiveUnits, this.MaxSegmentationError);
+            JoiningTolerance = Unit.ConvertToUnits(Unit.Millimeters, ActiveUnits, this.JoiningTolerance);
+            SimplifyTolerance = Unit.ConvertToUnits(Unit.Millimeters, ActiveUnits, this.SimplifyTolerance);
             // One more notification after all four conversions, so listeners can treat this as the
             // point where the values are consistent.
             raise_ValueChanged();

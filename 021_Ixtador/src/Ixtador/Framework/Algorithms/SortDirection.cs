@@ -11,5 +11,9 @@ namespace Ixtador.Framework.Algorithms
         BottomToTop,
         Auto,
         None,
+        /// <summary>
+        /// Clockwise, starting upward (the nick optimizer's default order).
+        /// </summary>
+        ClockwiseUp,
     }
 }
