@@ -14,9 +14,9 @@ namespace A
         }
         #region IShape Members
 
-        public LaserProperties LaserProperties
+        public LaserMarkParameters LaserProperties
         {
-            get { return new LaserProperties(line.LaserPropertyHolder, line.LaserPropertyHolder.Power); }
+            get { return new LaserMarkParameters(line.LaserPropertyHolder, line.LaserPropertyHolder.Power); }
         }
 
         public IxtadorPoint LocationPoint

@@ -10,7 +10,7 @@ namespace ScanMaster.Actions
     using Ixtador.Forms.Cad;
     using Ixtador.Framework.Factory;
     using ScanMasterDesigner.Framework.Wpf;
-    using Strings = ScanMaster.Resources.Properties.Resources;
+    using A;
 
     /// <summary>
     /// The action for spiral inserting
@@ -81,7 +81,7 @@ namespace ScanMaster.Actions
                     {
 
                         // Start Undo
-                        undoToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, Strings.UndoRedoToken_SpirelINsertingAction_SpiralInsert);
+                        undoToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, EMJ.UndoRedoToken_SpirelINsertingAction_SpiralInsert);
 
                         // add new shape
                         this.actionReceiver.AddNewShapes(this.spiral);
@@ -116,7 +116,7 @@ namespace ScanMaster.Actions
                         // acquire outer radius
                         lengthGettingAction = actionReceiver.CreateLengthGettingAction();
                         // acquiring mark
-                        lengthGettingAction.EndPointTooltip = Strings.SpiralInsertingAction_OuterRadius;
+                        lengthGettingAction.EndPointTooltip = MJJ.SpiralInsertingAction_OuterRadius;
                         // The handler is added to a field delegate, so each pass through this
                         // branch on the same instance adds one more subscription.
                         lengthValidation += new EventHandler<LengthValidationEventArgs>(this.OnOuterRadiusValidating);
@@ -165,7 +165,7 @@ namespace ScanMaster.Actions
                     this.spiral.OuterRadius = this.lengthGettingAction.AcquiredLength;
 
                     // Start Undo
-                    undoToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, Strings.UndoRedoToken_SpirelINsertingAction_SpiralInsert);
+                    undoToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, EMJ.UndoRedoToken_SpirelINsertingAction_SpiralInsert);
 
                     // add new shape
                     this.actionReceiver.AddNewShapes(this.spiral);
@@ -396,7 +396,7 @@ namespace ScanMaster.Actions
 
                     this.pointGettingAction = actionReceiver.CreatePointGettingAction();
                     // acquiring mark
-                    this.pointGettingAction.Tooltip = Strings.SpiralInsertingAction_CenterPoint;
+                    this.pointGettingAction.Tooltip = MJJ.SpiralInsertingAction_CenterPoint;
                     this.actionReceiver.PushAction(pointGettingAction);
                     // The point action is pushed before it is initialized, the same order the
                     // length action uses.

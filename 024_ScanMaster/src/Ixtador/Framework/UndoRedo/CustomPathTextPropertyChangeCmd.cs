@@ -9,6 +9,7 @@ using Ixtador.Framework.Factory;
 using ScanMaster.Data.Shapes;
 using Ixtador.Framework.Shapes;
 using ScanMaster;
+using ScanMaster.Data.Project;
 
 namespace Ixtador.Framework.UndoRedo
 {

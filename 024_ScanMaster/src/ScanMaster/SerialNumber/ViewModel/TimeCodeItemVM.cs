@@ -8,7 +8,6 @@ namespace ScanMaster.SerialNumber.ViewModel
 {
     using ScanMaster.Data.SerialNumber;
     using global::ScanMasterDesigner.Framework.Wpf.Controls.Docking;
-    using global::ScanMasterDesigner.Framework.Wpf.Views;
     using View;
 
     /// <summary>
