@@ -27,6 +27,14 @@ namespace A
 
         public IProjectTypeManager ProjectTypeManager { get; }
 
+        /// <summary>
+        /// The laser settings of the project's laser type, as the application holds them.
+        /// </summary>
+        public ScanMaster.Data.Laser.LaserSettings LaserSettings
+        {
+            get { return ProjectTypeManager.ApplicationService.GetLaserSettingOfLaserType(ScanProject.ProjectSettings.LaserType); }
+        }
+
         public string ProjectName
         {
             get { return GetFromStore(() => ProjectName); }
