@@ -2,7 +2,6 @@ using ScanMaster.Automation.Tiling;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
-using static ScanMaster.Automation.Tiling.TilingItem;
 
 #nullable enable
 
