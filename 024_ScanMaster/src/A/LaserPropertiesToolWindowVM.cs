@@ -19,7 +19,7 @@ namespace A
             {
                 try
                 {
-                    return ((ToolWindowVM)this).GetFromStore<QPJ>(() => ScanProjectVM);
+                    return this.GetFromStore<QPJ>(() => ScanProjectVM);
                 }
                 catch (global::System.Exception _exception_)
                 {
@@ -33,7 +33,7 @@ namespace A
                 {
                     // The store call's result is kept in a local, but nothing reads it, so the
                     // setter behaves the same whatever it returns.
-                    bool result = ((ToolWindowVM)this).SetToStore<QPJ>(() => ScanProjectVM, value);
+                    bool result = this.SetToStore<QPJ>(() => ScanProjectVM, value);
                 }
                 catch (global::System.Exception _exception_)
                 {

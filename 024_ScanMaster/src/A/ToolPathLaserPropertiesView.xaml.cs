@@ -1,0 +1,13 @@
+namespace A
+{
+    /// <summary>
+    /// The laser properties tool window's view (LaserPropertiesToolWindowVM names it as its data template) (its XAML was not shipped: the plain form).
+    /// </summary>
+    internal partial class ToolPathLaserPropertiesView : System.Windows.Controls.UserControl
+    {
+        public ToolPathLaserPropertiesView()
+        {
+            InitializeComponent();
+        }
+    }
+}

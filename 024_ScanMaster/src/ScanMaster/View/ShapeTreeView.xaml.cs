@@ -1,0 +1,13 @@
+namespace ScanMaster.View
+{
+    /// <summary>
+    /// The shape tree tool window's view (A.ZPJ names it as its data template) (its XAML was not shipped: the plain form).
+    /// </summary>
+    internal partial class ShapeTreeView : System.Windows.Controls.UserControl
+    {
+        public ShapeTreeView()
+        {
+            InitializeComponent();
+        }
+    }
+}
