@@ -40,7 +40,7 @@ namespace A
 
         public EngravingSectionLaserPropertiesVM()
         {
-            this.Name = Resources.ToolWindow_Name_LaserProperties;
+            this.Name = MJJ.ToolWindow_Name_LaserProperties;
             // The content id is fixed, so every instance of this panel gets the same docking id.
             base.ContentId = StringTable.Get(154529);
         }

@@ -1,3 +1,4 @@
+using A;
 using System.Collections.Generic;
 
 using Ixtador.Framework.Shapes;
