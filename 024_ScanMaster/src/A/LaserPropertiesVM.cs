@@ -14,14 +14,14 @@ namespace A
     /// </summary>
     internal class IKJ<T0>
     {
-        public IKJ(Func<ALJ, bool> condition, T0 trueValue, T0 falseValue)
+        public IKJ(Func<LaserPropertiesVM, bool> condition, T0 trueValue, T0 falseValue)
         {
             Condition = condition;
             TrueValue = trueValue;
             FalseValue = falseValue;
         }
 
-        public Func<ALJ, bool> Condition { get; private set; }
+        public Func<LaserPropertiesVM, bool> Condition { get; private set; }
 
         public T0 TrueValue { get; private set; }
 
@@ -54,7 +54,7 @@ namespace A
 
         internal abstract void CB();
 
-        internal abstract void EB(ALJ source);
+        internal abstract void EB(LaserPropertiesVM source);
     }
 
     internal abstract class KKJ<T0> : JKJ
@@ -64,7 +64,7 @@ namespace A
         /// a shape's laser properties. DataProperty holds the loaded state that the bound
         /// properties read from.
         /// </summary>
-        public KKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, GJJ<T0> dataProperty)
+        public KKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, GJJ<T0> dataProperty)
         {
             LaserPropertiesVM = laserPropertiesVM;
             Name = name;
@@ -73,7 +73,7 @@ namespace A
             DataProperty = dataProperty;
         }
 
-        protected Func<ALJ, LaserPropertyUIConfig<T0>> Getter { get; private set; }
+        protected Func<LaserPropertiesVM, LaserPropertyUIConfig<T0>> Getter { get; private set; }
 
         protected Action<IxtadorShape, LaserProperties, T0> Setter { get; private set; }
 
@@ -119,7 +119,7 @@ namespace A
         /// <summary>
         /// Only loads the data. The view sees the change once BB raises the notifications.
         /// </summary>
-        internal override void EB(ALJ source)
+        internal override void EB(LaserPropertiesVM source)
         {
             this.DataProperty.A(this.Getter(source));
         }
@@ -141,7 +141,7 @@ namespace A
     /// </summary>
     internal class LKJ : KKJ<bool>
     {
-        public LKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new JJJ())
+        public LKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new JJJ())
         {
             this.boolPropertyData = (DataProperty as JJJ);
         }
@@ -169,7 +169,7 @@ namespace A
     /// </summary>
     internal class MKJ : KKJ<float>
     {
-        public MKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new HJJ())
+        public MKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new HJJ())
         {
             this.floatPropertyData = (DataProperty as HJJ);
         }
@@ -245,12 +245,12 @@ namespace A
     /// </summary>
     internal class NKJ : MKJ
     {
-        public NKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter, IKJ<string> nameCondition) : base(laserPropertiesVM, name, getter, setter)
+        public NKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter, IKJ<string> nameCondition) : base(laserPropertiesVM, name, getter, setter)
         {
             this.nameCondition = nameCondition;
         }
 
-        internal override void EB(ALJ source)
+        internal override void EB(LaserPropertiesVM source)
         {
             // The label is chosen before the base load, so the name and the data both come from
             // the same source.
@@ -276,7 +276,7 @@ namespace A
 
     internal class OKJ : KKJ<int>
     {
-        public OKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IJJ())
+        public OKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IJJ())
         {
             this.IntPropertyData = (DataProperty as IJJ);
         }
@@ -348,7 +348,7 @@ namespace A
     /// </summary>
     internal class PKJ : KKJ<int>
     {
-        public PKJ(YKJ laserPropertiesVM, string name, Func<ALJ, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IJJ())
+        public PKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IJJ())
         {
             this.IntPropertyData = (DataProperty as IJJ);
         }
@@ -411,7 +411,7 @@ namespace A
         /// Base load first, then Value is overwritten with the source's PulseWaveform. Reversing
         /// the order would let the base load replace the waveform value.
         /// </summary>
-        internal override void EB(ALJ source)
+        internal override void EB(LaserPropertiesVM source)
         {
             base.EB(source);
             this.IntPropertyData.Value = new int?(source.LaserPropertiesUIConfig.PulseWaveform.Value);

@@ -395,57 +395,57 @@ namespace A
             }
         }
 
-        private void AddGeneralFloatProperty(string name, Func<ALJ, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
+        private void AddGeneralFloatProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
             GeneralLaserProperties.Add(new MKJ(this, name, config, setter));
         }
 
-        private void AddLissajousWobbleProperty(string name, Func<ALJ, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
+        private void AddLissajousWobbleProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
             LissajousWobbleLaserProperties.Add(new MKJ(this, name, config, setter));
         }
 
-        private void AddCircularWobbleProperty(string name, Func<ALJ, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
+        private void AddCircularWobbleProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
             CircularWobbleLaserProperties.Add(new MKJ(this, name, config, setter));
         }
 
-        private void AddTableWobbleProperty(string name, Func<ALJ, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
+        private void AddTableWobbleProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
             TableWobbleLaserProperties.Add(new MKJ(this, name, config, setter));
         }
 
-        private void AddGeneralIntProperty(string name, Func<ALJ, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter)
+        private void AddGeneralIntProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter)
         {
             GeneralLaserProperties.Add(new OKJ(this, name, config, setter));
         }
 
-        private void AddPulseWaveformProperty(string name, Func<ALJ, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter)
+        private void AddPulseWaveformProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter)
         {
             GeneralLaserProperties.Add(new PKJ(this, name, config, setter));
         }
 
-        private void AddGeneralBoolProperty(string name, Func<ALJ, LaserPropertyUIConfig<bool>> config, Action<IxtadorShape, LaserProperties, bool> setter)
+        private void AddGeneralBoolProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> config, Action<IxtadorShape, LaserProperties, bool> setter)
         {
             GeneralLaserProperties.Add(new LKJ(this, name, config, setter));
         }
 
-        private void AddGeneralSwitchableProperty(string name, Func<ALJ, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter, IKJ<string> nameSwitcher)
+        private void AddGeneralSwitchableProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter, IKJ<string> nameSwitcher)
         {
             GeneralLaserProperties.Add(new NKJ(this, name, config, setter, nameSwitcher));
         }
 
-        private void AddDelayIntProperty(string name, Func<ALJ, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter)
+        private void AddDelayIntProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter)
         {
             DelayLaserProperties.Add(new OKJ(this, name, config, setter));
         }
 
-        private void AddDelayFloatProperty(string name, Func<ALJ, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter, DelegateCommand helpCommand)
+        private void AddDelayFloatProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter, DelegateCommand helpCommand)
         {
             DelayLaserProperties.Add(new MKJ(this, name, config, setter));
         }
 
-        private void AddDelayIntProperty(string name, Func<ALJ, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter, DelegateCommand helpCommand)
+        private void AddDelayIntProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter, DelegateCommand helpCommand)
         {
             DelayLaserProperties.Add(new OKJ(this, name, config, setter)
             {
@@ -453,7 +453,7 @@ namespace A
             });
         }
 
-        private void AddWobbleTypeProperty(string name, Func<ALJ, LaserPropertyUIConfig<WobblePatternType>> config, Action<IxtadorShape, LaserProperties, WobblePatternType> setter, DelegateCommand editCommand)
+        private void AddWobbleTypeProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> config, Action<IxtadorShape, LaserProperties, WobblePatternType> setter, DelegateCommand editCommand)
         {
             WobbleSelectionLaserProperties.Add(new SKJ(this, name, config, setter)
             {
@@ -461,12 +461,12 @@ namespace A
             });
         }
 
-        private void AddWobbleSelectionBoolProperty(string name, Func<ALJ, LaserPropertyUIConfig<bool>> config, Action<IxtadorShape, LaserProperties, bool> setter)
+        private void AddWobbleSelectionBoolProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> config, Action<IxtadorShape, LaserProperties, bool> setter)
         {
             WobbleSelectionLaserProperties.Add(new LKJ(this, name, config, setter));
         }
 
-        private void AddEnableWobbleProperty(string name, Func<ALJ, LaserPropertyUIConfig<bool>> config, Action<IxtadorShape, LaserProperties, bool> setter, DelegateCommand showPatternsCommand)
+        private void AddEnableWobbleProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> config, Action<IxtadorShape, LaserProperties, bool> setter, DelegateCommand showPatternsCommand)
         {
             WobbleSelectionLaserProperties.Add(new TKJ(this, name, config, setter)
             {
@@ -474,12 +474,12 @@ namespace A
             });
         }
 
-        private void AddCircularWobbleSubTypeProperty(string name, Func<ALJ, LaserPropertyUIConfig<CircularWobbleSubType>> config, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter)
+        private void AddCircularWobbleSubTypeProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> config, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter)
         {
             CircularWobbleLaserProperties.Add(new UKJ(this, name, config, setter));
         }
 
-        private void AddVelocityCompensationModeProperty(string name, Func<ALJ, LaserPropertyUIConfig<VelocityCompensationMode>> config, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter, DelegateCommand helpCommand)
+        private void AddVelocityCompensationModeProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> config, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter, DelegateCommand helpCommand)
         {
             VelocityCompensationLaserProperties.Add(new RKJ(this, name, config, setter)
             {
@@ -487,12 +487,12 @@ namespace A
             });
         }
 
-        private void AddVelocityCompensationProperty(string name, Func<ALJ, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
+        private void AddVelocityCompensationProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
             VelocityCompensationLaserProperties.Add(new MKJ(this, name, config, setter));
         }
 
-        private void AddAccuracyProperty(string name, Func<ALJ, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
+        private void AddAccuracyProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
             AccuracyLaserProperties.Add(new MKJ(this, name, config, setter));
         }
@@ -1587,7 +1587,7 @@ namespace A
             this.TableWobbleLaserProperties.Clear();
             this.WobbleSelectionLaserProperties.Clear();
             string markSpeedText = LaserPropertyUtil.GetMarkSpeedText(this.LaserPropertyBinderService.ShapeDocument.Units);
-            Func<ALJ, LaserPropertyUIConfig<float>> markSpeedConfig = item => item.LaserPropertiesUIConfig.MarkSpeed;
+            Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> markSpeedConfig = item => item.LaserPropertiesUIConfig.MarkSpeed;
             this.AddGeneralFloatProperty(markSpeedText, markSpeedConfig, this.SetMarkSpeed);
             this.AddGeneralFloatProperty(LaserPropertyUtil.GetJumpSpeedText(this.LaserPropertyBinderService.ShapeDocument.Units), item => item.LaserPropertiesUIConfig.JumpSpeed, (shape, properties, value) => properties.JumpSpeed = value);
             this.AddGeneralFloatProperty(MJJ.LaserProperties_Power, item => item.LaserPropertiesUIConfig.Power, this.SetPower);
@@ -1879,7 +1879,7 @@ namespace A
         /// Folds one item into every row, then the header states. A variable counts as used when
         /// its name is not empty.
         /// </summary>
-        private void LoadPropertyValues(ALJ aggregate)
+        private void LoadPropertyValues(LaserPropertiesVM aggregate)
         {
             foreach (JKJ property in this.GeneralLaserProperties)
             {
@@ -1982,7 +1982,7 @@ namespace A
         public void LF()
         {
             this.ResetPropertyValues();
-            ALJ aggregate = new ALJ(this);
+            LaserPropertiesVM aggregate = new LaserPropertiesVM(this);
             if (this.SelectedShapes != null)
             {
                 ShapeCompositeIndexSearcher shapeCompositeIndexSearcher = new ShapeCompositeIndexSearcher(this.LaserPropertyBinderService.ShapeDocument);
@@ -1992,7 +1992,7 @@ namespace A
                     // The aggregate is reused across shapes; LoadPropertyValues runs after each
                     // one so every shape contributes to the combined state.
                     aggregate.Shape = shape;
-                    aggregate.A(shapeCompositeIndexSearcher, laserSettings);
+                    aggregate.Bind(shapeCompositeIndexSearcher, laserSettings);
                     this.LoadPropertyValues(aggregate);
                 }
             }
@@ -2000,13 +2000,13 @@ namespace A
             {
                 aggregate.Layer = this.SelectedLayer;
                 LaserSettings laserSettings = this.LaserPropertyBinderService.GB;
-                aggregate.A(null, laserSettings);
+                aggregate.Bind(null, laserSettings);
                 this.LoadPropertyValues(aggregate);
             }
             else
             {
                 LaserSettings laserSettings = this.LaserPropertyBinderService.GB;
-                aggregate.A(null, laserSettings);
+                aggregate.Bind(null, laserSettings);
                 this.LoadPropertyValues(aggregate);
             }
             this.RefreshAllProperties();

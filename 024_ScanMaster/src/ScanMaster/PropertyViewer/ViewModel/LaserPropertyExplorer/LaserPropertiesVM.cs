@@ -1,3 +1,4 @@
+using A;
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
@@ -19,7 +20,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         /// </summary>
         private readonly IEnumerable<int> _filterValues = new[] { (int)GalvoScanFilter.Off, (int)GalvoScanFilter.Lag7, (int)GalvoScanFilter.Lag8 };
         private readonly IEnumerable<int> _waveformValues = LaserPropertyUtil.GetPulseWaveforms();
-        private LaserMaterialViewModel _laserMaterialVM;
+        private YKJ _laserMaterialVM;
         private IxtadorShape _shape;
         private IxtadorLayer _layer;
         private bool _useParentSettings;
@@ -30,7 +31,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         /// The material view model supplies the binder service, so it must be set before Bind is
         /// called.
         /// </summary>
-        public LaserPropertiesVM(LaserMaterialViewModel laserMaterialVM)
+        public LaserPropertiesVM(YKJ laserMaterialVM)
         {
             this._laserMaterialVM = laserMaterialVM;
             this._laserPropertiesUIConfig = new LaserPropertiesUIConfig();
