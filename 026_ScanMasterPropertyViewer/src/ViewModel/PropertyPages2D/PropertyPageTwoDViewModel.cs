@@ -144,20 +144,20 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     case IxtadorShapeType.Rectangle:
                         rectangleList.Add(shapeVM);
                         break;
-                    case IxtadorShapeType.Ellipse:
+                    case IxtadorShapeType.EllipticalArc:
                         symbolList.Add(shapeVM); 
                         break;
-                    case IxtadorShapeType.Triangle:
+                    case IxtadorShapeType.Polygon:
                         symbolList.Add(shapeVM);
                         break;
-                    case IxtadorShapeType.PolyLine:
+                    case IxtadorShapeType.Polyline:
                         symbolList.Add(shapeVM);
                         break;
                     case IxtadorShapeType.Group:
                         var manipulatorTypeA = shapeVM.Shape.Manipulator.ManipulatorType;
                         switch(manipulatorTypeA)
                         {
-                            case IxtadorManipulatorType.Drill:
+                            case IxtadorManipulatorType.DrillShape:
                                 drillList.Add(shapeVM);
                                 break;
                             case IxtadorManipulatorType.Profile:
@@ -216,7 +216,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         if ((shapeVM.Shape as IxtadorBarcode).BarcodeSettings is QRCodeSettings)
                             qrBarcodeList.Add(shapeVM); 
                         break;
-                    case IxtadorShapeType.Bitmap:
+                    case IxtadorShapeType.Image:
                         picList.Add(shapeVM);
                         break;
                     case IxtadorShapeType.ExecCmdText:
@@ -349,19 +349,19 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             switch(shape.ShapeType)
             {
                 case IxtadorShapeType.Rectangle:
-                    result = new RectangleShapePropertyPageVM(shapeVMList, service);
+                    result = new A.RectanglePropertyPageVM(shapeVMList, service);
                     break;
-                case IxtadorShapeType.Ellipse:
-                    result = new EllipseShapePropertyPageVM(shapeVMList, service);
+                case IxtadorShapeType.EllipticalArc:
+                    result = new Shapes2D.EllipsePropertyPageVM(shapeVMList, service);
                     break;
-                case IxtadorShapeType.Triangle:
-                    result = new RoundShapePropertyPageVM(shapeVMList, service);
+                case IxtadorShapeType.Polygon:
+                    result = new PolygonPropertyPageVM(shapeVMList, service);
                     break;
                 case IxtadorShapeType.Group:
                     var manipulatorType = shape.Manipulator.ManipulatorType;
                     switch(manipulatorType)
                     {
-                        case IxtadorManipulatorType.Drill:
+                        case IxtadorManipulatorType.DrillShape:
                             result = new DrillShapePropertyPageVM(shapeVMList, service);
                             break;
                         case IxtadorManipulatorType.Profile:
@@ -396,11 +396,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 case IxtadorShapeType.Text:
                     if (shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic == true)
                     {
-                        result = new Shapes2D.DynamicTextShapePropertyPageVM(shapeVMList, service);
+                        result = new A.JTK(shapeVMList, service);
                     }
                     else
                     {
-                        result = new Shapes2D.TextShapePropertyPageVM(shapeVMList, service);
+                        result = new TextShapePropertyPageVM(shapeVMList, service);
 
                     }
                     break;
@@ -427,22 +427,22 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // tests are independent is-checks, so the order matters only for a settings
                     // type that passes more than one of them.
                     if (bar.BarcodeSettings is LinearBarcodeSettings)
-                        result = new Shapes2D.LinearBarcodeShapePropertyPageVM(shapeVMList, service);
+                        result = new Shapes2D.LinearBarcodePropertyViewModel(shapeVMList, service);
                     else if (bar.BarcodeSettings is DataMatrixSettings)
                         if (((DataMatrixSettings)(bar.BarcodeSettings)).IsSEMI_T7_0516)
-                            result = new Shapes2D.DataMatrixBarcodeShapePropertyPageVM(shapeVMList, service, true);
+                            result = new DataMatrixPropertyPageVM(shapeVMList, service, true);
                         else
-                            result = new Shapes2D.DataMatrixBarcodeShapePropertyPageVM(shapeVMList, service, false);
+                            result = new DataMatrixPropertyPageVM(shapeVMList, service, false);
                     else if (bar.BarcodeSettings is MacroPDF417BarcodeSetting)
-                        result = new Shapes2D.MacroPDF417BarcodeShapePropertyPageVM(shapeVMList, service);
+                        result = new View.Shapes2D.MacroPDF417BarcodePropertyPage(shapeVMList, service);
                     else if (bar.BarcodeSettings is MicroQRCodeSettings)
-                        result = new Shapes2D.MicroQRBarcodeShapePropertyPageVM(shapeVMList, service);
+                        result = new A.VTK(shapeVMList, service);
                     else if (bar.BarcodeSettings is PDF417BarcodeSetting)
-                        result = new Shapes2D.PDF417BarcodeShapePropertyPageVM(shapeVMList, service);
+                        result = new A.PDF417BarcodePropertyPageVM(shapeVMList, service);
                     else if (bar.BarcodeSettings is QRCodeSettings)
-                        result = new Shapes2D.QRBarcodeShapePropertyPageVM(shapeVMList, service);
+                        result = new View.Shapes2D.QRBarcodePropertyPageViewModel(shapeVMList, service);
                     break;
-                case IxtadorShapeType.Bitmap:
+                case IxtadorShapeType.Image:
                     result = new ImagePropertyPageVM(shapeVMList, service);
                     break;
 
@@ -496,7 +496,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // Barcode settings are compared through ToString, so two barcodes match only
                     // when their settings give the same text.
                     if (IxtadorManipulatorType.Barcode == manip)
-                        settings = SelectedShapeList.First().Shape.As<IxtadorBarcode>().BarcodeSettings.ToString();
+                        settings = (SelectedShapeList.First().Shape as IxtadorBarcode).BarcodeSettings.ToString();
                     else if ((IxtadorManipulatorType.DynamicText == manip) || (IxtadorManipulatorType.DynamicDmText == manip))
                         dyn = SelectedShapeList.First().Shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic;
 
@@ -514,7 +514,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         {
                             if (IxtadorManipulatorType.Barcode != item.Shape.Manipulator.ManipulatorType)
                                 continue;
-                            var s_ = item.Shape.As<IxtadorBarcode>().BarcodeSettings.ToString();
+                            var s_ = (item.Shape as IxtadorBarcode).BarcodeSettings.ToString();
                             if (settings == s_)
                                 continue;
                             bMatch = false;
@@ -543,7 +543,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         }
                     }
                     if (bMatch == false)
-                        result = new Shapes2D.MixedTypedShapeListPropertyPageVM(SelectedShapeList, Shape2DPropertyPageService);
+                        result = new View.Shapes2D.AllShapesPropertyPageVM(SelectedShapeList, Shape2DPropertyPageService);
                     else
                         result = GetViewModel(SelectedShapeList.Last().Shape, SelectedShapeList, Shape2DPropertyPageService);
                 }
