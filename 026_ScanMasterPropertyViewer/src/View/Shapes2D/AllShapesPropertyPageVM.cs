@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Shapes.Manipulator;
 using ScanMaster.Data.Shapes;
 using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
@@ -116,7 +117,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
                 // This starting value is returned unchanged for any shape type the switch does not
                 // list, and for a Bezier path or polyline with zero or one point, since those
                 // loops only assign from the second point onward.
-                elevation = shape.Location.Z;
+                elevation = shape.BasePoint.Z;
 
                 shapeTypeEnum = shape.ShapeType;
                 switch (shapeTypeEnum)
@@ -203,7 +204,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
                         polyline = (IxtadorPolyline)shape;
                         // A symmetric polygon reports the Z of its computed center rather than
                         // checking each vertex. The setter below still writes every vertex.
-                        if (polyline.Manipulator.ManipulatorType == IxtadorManipulatorType.IxtadorManipulatorTypeSymmetricPolygon)
+                        if (polyline.Manipulator.ManipulatorType == IxtadorManipulatorType.SymmetricPolygon)
                         {
                             elevationCenter = Ixtador.Framework.Util.SymmetricPolygonUtil.GetCenterPoint(polyline).Z;
                             elevation = elevationCenter;
@@ -247,7 +248,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
                     case IxtadorShapeType.PolarArray:
                         elevation = ((IxtadorPolarArray)shape).Center.Z;
                         break;
-                    case IxtadorShapeType.Drill:
+                    case DrillShape.DrillShapeType:
                         elevation = ((DrillShape)shape).Location.Z;
                         break;
                 }
@@ -353,7 +354,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
                     case IxtadorShapeType.PolarArray:
                         ((IxtadorPolarArray)shape).Center.Z = value;
                         break;
-                    case IxtadorShapeType.Drill:
+                    case DrillShape.DrillShapeType:
                         DrillShape drillShape = (DrillShape)shape;
                         location_2 = drillShape.Location;
                         drillShape.SetLocation(new IxtadorPoint(location_2.X, location_2.Y, value));
