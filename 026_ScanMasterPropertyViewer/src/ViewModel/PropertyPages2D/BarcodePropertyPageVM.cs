@@ -37,7 +37,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             get
             {
-                return base.GetFloatPropertyValue(shape => (shape as IxtadorBarcode).Location.X, nameof(LocationX));
+                return base.GetFloatPropertyValue(shape => (shape as IxtadorBarcode).Location.X);
             }
 
             set
@@ -60,7 +60,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             get
             {
-                return base.GetFloatPropertyValue(shape => (shape as IxtadorBarcode).Location.Y, nameof(LocationY));
+                return base.GetFloatPropertyValue(shape => (shape as IxtadorBarcode).Location.Y);
             }
 
             set
@@ -79,7 +79,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             get
             {
-                return base.GetFloatPropertyValue(shape => (shape as IxtadorBarcode).Location.Z, nameof(LocationZ));
+                return base.GetFloatPropertyValue(shape => (shape as IxtadorBarcode).Location.Z);
             }
 
             set
@@ -100,7 +100,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     var barcodeShape = shape as IxtadorBarcode;
                     return barcodeShape.BarcodeSettings.Text;
-                }, nameof(Text));
+                });
             }
 
             set
@@ -115,7 +115,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     if (!CheckIfBarcodeShapeCanHoldText(shape, text))
                         return;
                     (shape as IxtadorBarcode).BarcodeSettings.Text = text;
-                }, value))
+                }, value, false))
                     return;
                 base.SetToStore(() => Text, value);
                 UpdateReferencePositionUI();
@@ -127,8 +127,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             get
             {
                 return this.GetFloatPropertyValue(shape =>
-                    BarcodePropertyUtil.GetBarcodeBarHeight((shape as IxtadorBarcode).BarcodeSettings),
-                    nameof(Height));
+                    BarcodePropertyUtil.GetBarcodeBarHeight((shape as IxtadorBarcode).BarcodeSettings));
             }
 
             set
@@ -169,8 +168,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             get
             {
                 return this.GetFloatPropertyValue(shape =>
-                    (float)(((shape as IxtadorBarcode).Angle / Math.PI * 180) % 360),
-                    nameof(Angle));
+                    (float)(((shape as IxtadorBarcode).Angle / Math.PI * 180) % 360));
             }
 
             set
@@ -196,7 +194,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             get
             {
                 return this.GetBoolPropertyValue(shape =>
-                        (shape as IxtadorBarcode).BarcodeSettings.InvertImage, nameof(Invert));
+                        (shape as IxtadorBarcode).BarcodeSettings.InvertImage);
             }
 
             set
@@ -223,7 +221,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         public bool? QuietZone
         {
             get { return this.GetBoolPropertyValue(shape =>
-                    (shape as IxtadorBarcode).BarcodeSettings.QuietZone, nameof(QuietZone)); }
+                    (shape as IxtadorBarcode).BarcodeSettings.QuietZone); }
 
             set
             {
@@ -254,7 +252,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     if (this.Invert == true)
                     {
-                        return UserManager.IsFeatureAllowed((Feature)DesignCanvasRule.ModifyProperties.GemetricProperty) && this.IsLockedShapes != true;
+                        return UserManager.IsFeatureAllowed((Feature)RuleMatrix.DesignCanvasRule.ModifyProperties.GemetricProperty) && this.IsLockedShapes != true;
                     }
                 }
                 return false;
@@ -266,8 +264,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             get
             {
                 return this.GetEnumPropertyValue<MarkingOrder>(shape =>
-                        (shape as IxtadorBarcode).BarcodeSettings.MarkingOrder,
-                    nameof(SelectedMarkingOrder));
+                        (shape as IxtadorBarcode).BarcodeSettings.MarkingOrder);
             }
 
             set
@@ -276,7 +273,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     var barcodeShape = shape as IxtadorBarcode;
                     barcodeShape.BarcodeSettings.MarkingOrder = i;
-                }, value.Value))
+                }, value.Value, false))
                 {
                     this.SetToStore(() => this.SelectedMarkingOrder, value);
                 }
@@ -297,7 +294,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     var barcodeShape = shape as IxtadorBarcode;
                     return barcodeShape.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName).IsDynamic;
-                }, nameof(IsDynamic));
+                });
             }
 
             set
@@ -389,13 +386,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     var barcodeShape = shape as IxtadorBarcode;
                     var barcodeProps = barcodeShape.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
                     return barcodeProps.VariableName;
-                }, nameof(VariableName));
+                });
                 // A null path means the selected shapes have different names. The watermark then
                 // shows the "varies" text in place of a value.
                 if (path == null)
                 {
                     this.IsVariableNameNull = true;
-                    this.WatermarkText = VariableShapePropertyResource.Watermark_Varies;
+                    this.WatermarkText = global::A.VPK.Watermark_Varies;
                 }
                 else
                 {
@@ -426,7 +423,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         return;
                     if (oldVarName != text)
                         barcodeProps.VariableName = text;
-                }, value))
+                }, value, false))
                     return;
                 this.SetToStore(() => this.VariableName, value);
             }
@@ -449,7 +446,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                      // A dynamic barcode always reports itself as not flipped, whatever flags are
                      // stored on it.
                      return barcodeProps.IsDynamic ? false : barcodeShape.FlipHorizontally;
-                 }, nameof(IsFlippedHorizontal));
+                 });
             }
             set 
             {
@@ -474,7 +471,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     var barcodeShape = shape as IxtadorBarcode;
                     var barcodeProps = barcodeShape.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
                     return barcodeProps.IsDynamic ? false : barcodeShape.FlipVertically;
-                }, nameof(IsFlippedVertical));
+                });
             }
             set
             {
@@ -493,7 +490,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             get
             {
-                if (UserManager.IsFeatureAllowed((Feature)DesignCanvasRule.ModifyProperties.BarcodeShapeTextProperty))
+                if (UserManager.IsFeatureAllowed((Feature)RuleMatrix.DesignCanvasRule.ModifyProperties.BarcodeShapeTextProperty))
                 {
                     return this.IsLockedShapes != true;
                 }
@@ -529,8 +526,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 if (this.HatchPattern != null)
                 {
-                    return (this.HatchPattern == BarcodeHatchPatternType.SmoothLine)
-                        || (this.HatchPattern == BarcodeHatchPatternType.Spiral);
+                    return (this.HatchPattern == BarcodeHatchPatternType.Dot)
+                        || (this.HatchPattern == BarcodeHatchPatternType.DotCircle);
                 }
                 return false;
             }
@@ -550,8 +547,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         }
 
         /// <summary>
-        /// If <see cref="HatchPattern"/> is <see cref="BarcodeHatchPatternType.ConcentricCircleGroup"/>
-        /// or <see cref="BarcodeHatchPatternType.Spiral"/>
+        /// If <see cref="HatchPattern"/> is <see cref="BarcodeHatchPatternType.Circle"/>
+        /// or <see cref="BarcodeHatchPatternType.DotCircle"/>
         /// </summary>
         public bool IsCircleHatchSelected
         {
@@ -559,8 +556,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 if (this.HatchPattern != null)
                 {
-                    return ((this.HatchPattern == BarcodeHatchPatternType.ConcentricCircleGroup)
-                        || (this.HatchPattern == BarcodeHatchPatternType.Spiral));
+                    return ((this.HatchPattern == BarcodeHatchPatternType.Circle)
+                        || (this.HatchPattern == BarcodeHatchPatternType.DotCircle));
                 }
                 return false;
             }
@@ -572,7 +569,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 if (this.HatchPattern != null)
                 {
-                    return (this.HatchPattern == BarcodeHatchPatternType.Spiral);
+                    return (this.HatchPattern == BarcodeHatchPatternType.DotCircle);
                 }
                 return false;
             }
@@ -582,12 +579,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             get
             {
-                return GetEnumPropertyValue(shape => (shape as IxtadorBarcode).BarcodeSettings.HatchPattern.BarcodeHatchPatternType, nameof(HatchPattern));
+                return GetEnumPropertyValue(shape => (shape as IxtadorBarcode).BarcodeSettings.HatchPattern.BarcodeHatchPatternType);
             }
             set
             {
                 if (value == null) return;
-                if (this.SetEnumPropertyValue<BarcodeHatchPatternType>(this.SetHatchPattern, value.Value))
+                if (this.SetEnumPropertyValue<BarcodeHatchPatternType>(this.SetHatchPattern, value.Value, false))
                     if (this.SetToStore(() => this.HatchPattern, value))
                     {
                         this.RaisePropertyChanged(() => this.IsLineHatchSelected);
@@ -618,14 +615,14 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     var result = 61 / 60f;
                     if (hatchPattern == BarcodeHatchPatternType.Line)
                     {
-                        result = ((LineBarcodeHatchPattern)barcodeSettings.HatchPattern).LineSpace;
+                        result = ((LineBarcodeHatchPattern)barcodeSettings.HatchPattern).Spacing;
                     }
                     else if (hatchPattern == BarcodeHatchPatternType.Helix)
                     {
-                        result = ((HelixBarcodeHatchPattern)barcodeSettings.HatchPattern).LineSpace;
+                        result = ((HelixBarcodeHatchPattern)barcodeSettings.HatchPattern).Pitch;
                     }
                     return result;
-                }, nameof(HatchPatternLineSpace));
+                });
             }
 
             set
@@ -639,11 +636,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // still runs if the base setter reports success.
                     if (hatchPattern == BarcodeHatchPatternType.Line)
                     {
-                        ((LineBarcodeHatchPattern)barcodeSettings.HatchPattern).LineSpace = i;
+                        ((LineBarcodeHatchPattern)barcodeSettings.HatchPattern).Spacing = i;
                     }
                     else if (hatchPattern == BarcodeHatchPatternType.Helix)
                     {
-                        ((HelixBarcodeHatchPattern)barcodeSettings.HatchPattern).LineSpace = i;
+                        ((HelixBarcodeHatchPattern)barcodeSettings.HatchPattern).Pitch = i;
                     }
                 }, value.Value))
                     this.SetToStore(() => this.HatchPatternLineSpace, value);
@@ -670,7 +667,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         result = ((LineBarcodeHatchPattern)barcodeSettings.HatchPattern).Vertical;
                     }
                     return result;
-                }, nameof(HatchPatternVertical));
+                });
             }
             set
             {
@@ -701,7 +698,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         result = ((LineBarcodeHatchPattern)barcodeSettings.HatchPattern).Serpentine;
                     }
                     return result;
-                }, nameof(HatchPatternSerpentine));
+                });
             }
             set
             {
@@ -737,7 +734,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         result = ((LineBarcodeHatchPattern)barcodeSettings.HatchPattern).MergeCells;
                     }
                     return result;
-                }, nameof(HatchPatternMergeCells));
+                });
 
             }
             set
@@ -771,12 +768,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     int result = 61;
                     var barcodeSettings = barcodeShape.BarcodeSettings;
                     var hatchPattern = barcodeSettings.HatchPattern.BarcodeHatchPatternType;
-                    if (hatchPattern == BarcodeHatchPatternType.SmoothLine || hatchPattern == BarcodeHatchPatternType.Spiral)
+                    if (hatchPattern == BarcodeHatchPatternType.Dot || hatchPattern == BarcodeHatchPatternType.DotCircle)
                     {
                         result = barcodeProps.DotDuration;
                     }
                     return result;
-                }, nameof(HatchDotDuration));
+                });
             }
             set
             {
@@ -787,11 +784,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     var barcodeShape = shape as IxtadorBarcode;
                     var barcodeSettings = barcodeShape.BarcodeSettings;
                     var hatchPattern = barcodeSettings.HatchPattern.BarcodeHatchPatternType;
-                    if (hatchPattern == BarcodeHatchPatternType.SmoothLine || hatchPattern == BarcodeHatchPatternType.Spiral)
+                    if (hatchPattern == BarcodeHatchPatternType.Dot || hatchPattern == BarcodeHatchPatternType.DotCircle)
                     {
                         barcodeShape.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName).DotDuration = i;
                     }
-                }, value.Value))
+                }, value.Value, false))
                     this.SetToStore(() => this.HatchDotDuration, value);
             }
         }
@@ -805,12 +802,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     int result = 61;
                     var barcodeSettings = (shape as IxtadorBarcode).BarcodeSettings;
                     var hatchPattern = barcodeSettings.HatchPattern.BarcodeHatchPatternType;
-                    if (hatchPattern == BarcodeHatchPatternType.Spiral)
+                    if (hatchPattern == BarcodeHatchPatternType.DotCircle)
                     {
                         result = ((DotCircleBarcodeHatchPattern)barcodeSettings.HatchPattern).DotsPerCircle;
                     }
                     return result;
-                }, nameof(HatchDotsPerCircle));
+                });
             }
             set
             {
@@ -818,18 +815,18 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     var barcodeSettings = (shape as IxtadorBarcode).BarcodeSettings;
                     var hatchPattern = barcodeSettings.HatchPattern.BarcodeHatchPatternType;
-                    if (hatchPattern == BarcodeHatchPatternType.Spiral)
+                    if (hatchPattern == BarcodeHatchPatternType.DotCircle)
                     {
                         ((DotCircleBarcodeHatchPattern)barcodeSettings.HatchPattern).DotsPerCircle = i;
                     }
-                }, value.Value))
+                }, value.Value, false))
                     this.SetToStore(() => this.HatchDotsPerCircle, value);
             }
         }
 
         /// <summary>
-        /// Only used for <see cref="BarcodeHatchPatternType.ConcentricCircleGroup"/>
-        /// and <see cref="BarcodeHatchPatternType.Spiral"/>.
+        /// Only used for <see cref="BarcodeHatchPatternType.Circle"/>
+        /// and <see cref="BarcodeHatchPatternType.DotCircle"/>.
         /// </summary>
         public float? HatchPatternCircleRadius
         {
@@ -842,17 +839,17 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     var ixtadorBarcode = shape as IxtadorBarcode;
                     var barcodeSettings = ixtadorBarcode.BarcodeSettings;
                     var hatchPattern = barcodeSettings.HatchPattern.BarcodeHatchPatternType;
-                    if (hatchPattern == BarcodeHatchPatternType.ConcentricCircleGroup)
+                    if (hatchPattern == BarcodeHatchPatternType.Circle)
                     {
                         result = ((CircleBarcodeHatchPattern)barcodeSettings.HatchPattern).CircleRadius;
                     }
-                    else if (hatchPattern == BarcodeHatchPatternType.Spiral)
+                    else if (hatchPattern == BarcodeHatchPatternType.DotCircle)
                     {
                         result = ((DotCircleBarcodeHatchPattern)barcodeSettings.HatchPattern).CircleRadius;
                     }
                     return result;
 
-                }, nameof(HatchPatternCircleRadius));
+                });
             }
             set
             {
@@ -861,11 +858,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     var barcodeSettings = (shape as IxtadorBarcode).BarcodeSettings;
                     var hatchPattern = barcodeSettings.HatchPattern.BarcodeHatchPatternType;
-                    if (hatchPattern == BarcodeHatchPatternType.ConcentricCircleGroup)
+                    if (hatchPattern == BarcodeHatchPatternType.Circle)
                     {
                         ((CircleBarcodeHatchPattern)barcodeSettings.HatchPattern).CircleRadius = i;
                     }
-                    else if (hatchPattern == BarcodeHatchPatternType.Spiral)
+                    else if (hatchPattern == BarcodeHatchPatternType.DotCircle)
                     {
                         ((DotCircleBarcodeHatchPattern)barcodeSettings.HatchPattern).CircleRadius = i;
                     }
@@ -880,7 +877,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             get
             {
-                return GetBoolPropertyValue(shape => (shape as IxtadorBarcode).Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName).IsSerializationSupport, nameof(IsSerializationEnabled));
+                return GetBoolPropertyValue(shape => (shape as IxtadorBarcode).Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName).IsSerializationSupport);
             }
             set
             {
@@ -935,7 +932,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             get
             {
-                return GetBoolPropertyValue(shape => (shape as IxtadorBarcode).Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName).IsIgnoreNewLineInSerailizationText, nameof(IsIgnoreNewLineInSerailizationText));
+                return GetBoolPropertyValue(shape => (shape as IxtadorBarcode).Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName).IsIgnoreNewLineInSerailizationText);
             }
             set
             {
@@ -986,7 +983,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         }
                     }
                     return variableSettings;
-                }, nameof(SelectedSerializationVariable));
+                });
             }
             set 
             {
@@ -1003,12 +1000,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         if (variable != null)
                             barcodeProps.SerializationVariableId = variable.VariableId;
                         this.ApplySerializationVariableToDisplayAndMark(barcodeShape);
-                    }, value))
+                    }, value, false))
                         this.SetToStore(() => this.SelectedSerializationVariable, value);
                 }
                 else
                 {
-                    var result = MessageBoxUtil.ShowError(string.Format(VariableShapePropertyResource.VariableValueInvalidAlertBeforParsing, value.VariableName));
+                    var result = MessageBoxUtil.ShowError(string.Format(global::A.ZVK.A(58145), value.VariableName));
                     // Refreshing every property and the canvas pushes the rejected choice back out
                     // of the combo box.
                     Shape2DPropertyPageService.OnAllShapePropertyChanged();
@@ -1093,18 +1090,18 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             switch (hatchPattern)
             {
                 case BarcodeHatchPatternType.Helix:
-                    lineSpace = ((HelixBarcodeHatchPattern)barcodeShape.BarcodeSettings.HatchPattern).LineSpace;
+                    lineSpace = ((HelixBarcodeHatchPattern)barcodeShape.BarcodeSettings.HatchPattern).Pitch;
                     break;
                 case BarcodeHatchPatternType.Line:
-                    lineSpace = ((LineBarcodeHatchPattern)barcodeShape.BarcodeSettings.HatchPattern).LineSpace;
+                    lineSpace = ((LineBarcodeHatchPattern)barcodeShape.BarcodeSettings.HatchPattern).Spacing;
                     break;
-                case BarcodeHatchPatternType.SmoothLine:
+                case BarcodeHatchPatternType.Dot:
                     resolution = barcodeProps.DotDuration;
                     break;
-                case BarcodeHatchPatternType.ConcentricCircleGroup:
+                case BarcodeHatchPatternType.Circle:
                     unit2 = ((CircleBarcodeHatchPattern)barcodeShape.BarcodeSettings.HatchPattern).CircleRadius;
                     break;
-                case BarcodeHatchPatternType.Spiral:
+                case BarcodeHatchPatternType.DotCircle:
                     unit2 = ((DotCircleBarcodeHatchPattern)barcodeShape.BarcodeSettings.HatchPattern).CircleRadius;
                     dotsPerCircle = ((DotCircleBarcodeHatchPattern)barcodeShape.BarcodeSettings.HatchPattern).DotsPerCircle;
                     break;
@@ -1118,13 +1115,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 case BarcodeHatchPatternType.Helix:
                     newPattern = new HelixBarcodeHatchPattern()
                     {
-                        LineSpace = lineSpace,
+                        Pitch = lineSpace,
                     };
                     break;
                 case BarcodeHatchPatternType.Line:
                     newPattern = new LineBarcodeHatchPattern
                     {
-                        LineSpace = lineSpace,
+                        Spacing = lineSpace,
                         Serpentine = true,
                         Vertical = true
                     };
@@ -1133,19 +1130,19 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     this.OnChangingEncodeDirection(barcodeShape.BarcodeSettings, BarcodeScanDirection.Btc);
                     this.OnChangingStartingPoints(barcodeShape.BarcodeSettings, BarcodeScanDirection.Ctb);
                     break;
-                case BarcodeHatchPatternType.SmoothLine:
+                case BarcodeHatchPatternType.Dot:
                     newPattern = new DotBarcodeHatchPattern();
-                    // SmoothLine keeps its dot duration on the shape extender, not on the pattern
+                    // The dot pattern keeps its dot duration on the shape extender, not on the pattern
                     // object.
                     barcodeProps.DotDuration = resolution;
                     break;
-                case BarcodeHatchPatternType.ConcentricCircleGroup:
+                case BarcodeHatchPatternType.Circle:
                     newPattern = new CircleBarcodeHatchPattern
                     {
                         CircleRadius = unit2,
                     };
                     break;
-                case BarcodeHatchPatternType.Spiral:
+                case BarcodeHatchPatternType.DotCircle:
                     newPattern = new DotCircleBarcodeHatchPattern()
                     {
                         CircleRadius = unit2,
@@ -1173,7 +1170,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 }
                 else
                 {
-                    OnChangingEncodeDirection(((IxtadorBarcode)shape).BarcodeSettings, BarcodeScanDirection.Ltr);
+                    OnChangingEncodeDirection(((IxtadorBarcode)shape).BarcodeSettings, BarcodeScanDirection.LeftToRight);
                     OnChangingStartingPoints(((IxtadorBarcode)shape).BarcodeSettings, BarcodeScanDirection.Cbt);
                 }
             }
@@ -1183,10 +1180,10 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             MarkingOrders = new Dictionary<MarkingOrder, string>()
             {
-                {MarkingOrder.HatchOutlineHatch, VariableShapePropertyResource.DynamicUIData_BarcodePropertyGrid_HatchBeforeOutline},
-                {MarkingOrder.HatchOnly, VariableShapePropertyResource.DynamicUIData_BarcodePropertyGrid_HatchOnly},
-                {MarkingOrder.OutlineHatchOutline, VariableShapePropertyResource.DynamicUIData_BarcodePropertyGrid_OutlineBeforeHatch},
-                {MarkingOrder.OutlineOnly, VariableShapePropertyResource.DynamicUIData_BarcodePropertyGrid_OutlineOnly},
+                {MarkingOrder.HatchBeforeOutline, global::A.VPK.DynamicUIData_BarcodePropertyGrid_HatchBeforeOutline},
+                {MarkingOrder.HatchOnly, global::A.VPK.DynamicUIData_BarcodePropertyGrid_HatchOnly},
+                {MarkingOrder.OutlineBeforeHatch, global::A.VPK.DynamicUIData_BarcodePropertyGrid_OutlineBeforeHatch},
+                {MarkingOrder.OutlineOnly, global::A.VPK.DynamicUIData_BarcodePropertyGrid_OutlineOnly},
             };
         }
 
@@ -1213,7 +1210,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             // loop ends only when the service reports a free name.
             while (true)
             {
-                variableName = string.Format(CultureInfo.InvariantCulture, VariableShapePropertyResource.VirableShapeNamePattern, lastIndexer);
+                variableName = string.Format(CultureInfo.InvariantCulture, global::A.ZVK.A(58831), lastIndexer);
                 if (!this.IsVariableNameAlreadyExisting(variableName))
                     break;
                 lastIndexer++;
@@ -1265,7 +1262,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             // The value is computed from the current selection, not from the shape passed in. The
             // text is updated only when serialization is on and the value is valid for this
             // barcode.
-            var variableValue = SerializationUtil.GetVariableValue(IsSerializationEnabled == true, SelectedSerializationVariable
+            var variableValue = SerializationUtil.GetSerializedText(IsSerializationEnabled == true, SelectedSerializationVariable
                 , IsIgnoreNewLineInSerailizationText == true, Shape2DPropertyPageService.SerialNumberServices);
             if (IsSerializationEnabled == true)
             {
@@ -1280,7 +1277,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             var result = false;
             if (variable != null)
             {
-                var variableValue = SerializationUtil.GetVariableValue(IsSerializationEnabled == true, variable, ignoreNewLine, Shape2DPropertyPageService.SerialNumberServices);
+                var variableValue = SerializationUtil.GetSerializedText(IsSerializationEnabled == true, variable, ignoreNewLine, Shape2DPropertyPageService.SerialNumberServices);
                 // Validation runs only for a single selected shape. With several shapes selected,
                 // this returns false.
                 if (ShapeList.Count == 1)//Single selcet
@@ -1326,7 +1323,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             // Used by the text box validator. Any result other than true, including a mixed null,
             // counts as invalid.
             if (!(CanSetStringPropertyValue(this.CheckIfBarcodeShapeCanHoldText, value) == true))
-                return VariableShapePropertyResource.ErroMsg_TextIsNotValid;
+                return global::A.VPK.ErroMsg_TextIsNotValid;
             return string.Empty;
         }
 
@@ -1334,7 +1331,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             var value = valueToValidate as string;
             if (!(CanSetStringPropertyValue(this.IsVariableNameValid, value) == true))
-                return VariableShapePropertyResource.ErroMsg_VariableNameNotValid;
+                return global::A.VPK.ErroMsg_VariableNameNotValid;
             return string.Empty;
         }
 

@@ -9,5 +9,10 @@ namespace Ixtador.Framework.Barcode
 		BottomToTop,
 		RightToLeft,
 		LeftToRight,
+		// The line hatch's encode and start directions the barcode property page hands to its
+		// direction hooks; nothing in this version reads them.
+		Btc,
+		Ctb,
+		Cbt,
 	}
 }
