@@ -32,5 +32,9 @@ namespace WelveVex.ScanDevice.Base
         HeadToTail,
         Raster,
         Follow,
+        /// <summary>
+        /// The linear barcode page's human-readable text order whose line hatch settings apply.
+        /// </summary>
+        FrameType,
     }
 }

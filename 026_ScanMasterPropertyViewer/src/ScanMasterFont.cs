@@ -9,5 +9,9 @@ namespace ScanMaster.PropertyViewer
         public const string OvfFontExtension = ".OVF";
 
         public const string HersheyFontExtension = ".HOF";
+
+        public const string OvfFontsFileSearchPattern = "*" + OvfFontExtension;
+
+        public const string HersheyFontsFileSearchPattern = "*" + HersheyFontExtension;
     }
 }

@@ -19,7 +19,7 @@ using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 using Ixtador.Framework.Barcode;
 using System.Windows.Threading;
 using System.Windows.Forms;
-using MarkingOrder = Ixtador.Framework.MarkingOrder;
+using MarkingOrder = WelveVex.ScanDevice.Base.MarkingOrder;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 {
@@ -27,7 +27,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
     /// View model of the linear barcode property page
     /// </summary>
     [DataTemplateViewAttribute(typeof(LinearBarcodePropertyPage))]
-    internal class LinearBarcodePropertyViewModel : Shape2DPropertyPageViewModel
+    internal class LinearBarcodePropertyViewModel : BarcodePropertyPageVM
     {
         /// <summary>
         /// This variable is used initialize the font. As Selection changed will get invoked if fetching the current from linearbarcode settings.
@@ -665,15 +665,15 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             // A missing font folder is not an error; only the system fonts are listed.
             if (Directory.Exists(fontDirectory) == true)
             {
-                string[] files = Directory.GetFiles(fontDirectory, FontFileConstants.OvfFontsFileSearchPattern);
+                string[] files = Directory.GetFiles(fontDirectory, ScanMasterFont.OvfFontsFileSearchPattern);
                 for (int count = 0; count < files.Length; count++)
                 {
-                    fontNames.Add(Path.GetFileNameWithoutExtension(files[count]) + FontFileConstants.OvfFontExtension);
+                    fontNames.Add(Path.GetFileNameWithoutExtension(files[count]) + ScanMasterFont.OvfFontExtension);
                 }
-                string[] hashFiles = Directory.GetFiles(fontDirectory, FontFileConstants.HersheyFontsFileSearchPattern);
+                string[] hashFiles = Directory.GetFiles(fontDirectory, ScanMasterFont.HersheyFontsFileSearchPattern);
                 for (int count2 = 0; count2 < hashFiles.Length; count2++)
                 {
-                    fontNames.Add(Path.GetFileNameWithoutExtension(hashFiles[count2]) + FontFileConstants.HersheyFontExtension);
+                    fontNames.Add(Path.GetFileNameWithoutExtension(hashFiles[count2]) + ScanMasterFont.HersheyFontExtension);
                 }
             }
             fontNames.Sort();
@@ -1158,7 +1158,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                                         // because this method returns false and the caller
                                         // restores the earlier font. The default button is No, so
                                         // pressing Enter keeps the new font.
-                                        if (MessageBox.Show(LingualConstants.ErrorMsg_LinearBarcode_LooseEmbedFonts, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, messageBoxOption) == DialogResult.No)
+                                        if (MessageBox.Show(global::A.VPK.ErrorMsg_LinearBarcode_LooseEmbedFonts, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, messageBoxOption) == DialogResult.No)
                                         {
                                             return true;
                                         }
@@ -1472,7 +1472,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                     // non-barcode shape throws here.
                     if (((IxtadorBarcode)shape.Shape).BarcodeSettings != null)
                     {
-                        if (((IxtadorBarcode)shape.Shape).BarcodeSettings.BarcodeType == Ixtador.Framework.BarcodeType.LinearBarcode)
+                        if (((IxtadorBarcode)shape.Shape).BarcodeSettings is LinearBarcodeSettings)
                         {
                             // The panel becomes visible as soon as one selected shape is a linear
                             // barcode. Otherwise the field stays null.
