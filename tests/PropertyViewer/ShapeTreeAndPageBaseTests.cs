@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Ixtador.Framework;
+using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Project;
 using ScanMaster.Data.SerialNumber;
+using ScanMaster.Data.Shapes;
 using ScanMaster.PropertyViewer.ShapeTree;
 using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
@@ -37,7 +39,7 @@ namespace Tests.PropertyViewer
             public ShapeEditingStyle ShapeEditingMode { get { return EditingMode; } }
             public float CanvasMaximumLimit { get { return 1000f; } }
 
-            public Unit CanvasDocumentUnit { get { throw new NotImplementedException(); } }
+            public Unit CanvasDocumentUnit { get { return new Unit(); } }
             public float DeviceScaleFactor { get { throw new NotImplementedException(); } }
             public IxtadorLayer CanvasCurrentLayer { get { throw new NotImplementedException(); } }
             public void OnSelectedShapeChanged(ObservableCollection<IxtadorShape> selectedShapes) { throw new NotImplementedException(); }
@@ -47,12 +49,25 @@ namespace Tests.PropertyViewer
             public ILaserPropertyEditingHelperService LaserPropertyEditingHelperService { get { throw new NotImplementedException(); } }
             public ScanImage ScanImage { get { throw new NotImplementedException(); } }
             public ScanProject ScanProject { get { throw new NotImplementedException(); } }
-            public ISerialNumberServices SerialNumberServices { get { throw new NotImplementedException(); } }
+            public ISerialNumberServices SerialNumberServices { get { return new NoProjectSerialNumbers(); } }
             public float LaserModulationDelay { get { throw new NotImplementedException(); } }
             public float LaserPulseSkew { get { throw new NotImplementedException(); } }
             public float LaserOffLag { get { throw new NotImplementedException(); } }
             public bool ShowSerializationVaraibleEditDialog(bool addNewVaraible, ObservableCollection<SerialNumberVariableSettings> list, SerialNumberVariableSettings selected, bool ignoreNewLine) { throw new NotImplementedException(); }
             public SerialNumberVariableSettings DeleteSerializationVariableAndGetNextVariable(ObservableCollection<SerialNumberVariableSettings> list, SerialNumberVariableSettings selected) { throw new NotImplementedException(); }
+        }
+
+        /// <summary>Serial number services without a project: no variables.</summary>
+        private class NoProjectSerialNumbers : ISerialNumberServices
+        {
+            public string GetState(SerialNumberVariableSettings variable, bool ignoreControlChars) { return null; }
+            public string GetState(int variableId, bool ignoreControlChars) { return null; }
+            public bool AddVariable(SerialNumberVariableSettings variable) { return false; }
+            public void MoveNextState(int variableId) { }
+            public void ResetState(int variableId) { }
+            public ScanProject ScanProject { get { return null; } }
+            public ScanImage ScanImage { get { return null; } }
+            public void UpdateSerializationVariableStates() { }
         }
 
         private static IxtadorLine Line(float x0, float x1)
@@ -150,6 +165,22 @@ namespace Tests.PropertyViewer
             before = line2.BasePoint.X;
             PageOf(service, line2).SetFloatPropertyValue(setEndX, 30f, true);
             Assert.NotEqual(before, line2.BasePoint.X);
+        }
+
+        [Fact]
+        public void ABarcodesHatchPatternSwitchKeepsItsLineSpacing()
+        {
+            var service = new RecordingService();
+            var barcode = new IxtadorBarcode { Extender = new PropertyExtender() };
+            barcode.Extender.RegisterProperty(BarcodeProperties.PropertyName, new BarcodeProperties());
+            barcode.BarcodeSettings.HatchPattern = new LineBarcodeHatchPattern { Spacing = 0.02f };
+            var page = new BarcodePropertyPageVM(new ObservableCollection<Shape2DViewModel> { Shape2DViewModel.Create(barcode, service) }, service);
+
+            page.HatchPattern = BarcodeHatchPatternType.Helix;
+            Assert.Equal(0.02f, ((HelixBarcodeHatchPattern)barcode.BarcodeSettings.HatchPattern).Pitch);
+            page.HatchPattern = BarcodeHatchPatternType.Line;
+            Assert.Equal(0.02f, page.HatchPatternLineSpace);
+            Assert.True(((LineBarcodeHatchPattern)barcode.BarcodeSettings.HatchPattern).Vertical);
         }
 
         [Fact]
