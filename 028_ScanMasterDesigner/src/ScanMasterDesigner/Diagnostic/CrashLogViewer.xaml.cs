@@ -95,7 +95,7 @@ namespace ScanMasterDesigner.Diagnostic {
         public Uri ApplicationIconUri {
             get {
                 try {
-                    return ScanMaster.ResourceData.BrandSpecificData.ApplicationIcon;
+                    return BrandSpecificData.ApplicationIcon;
                 } catch (Exception ex) {
                     CBL.A(ex, (object)this);
                     throw;
