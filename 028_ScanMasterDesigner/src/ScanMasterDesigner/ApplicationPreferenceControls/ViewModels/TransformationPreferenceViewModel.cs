@@ -90,7 +90,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
             {
                 bool returnValue;
                 // Checked against the current user's rights on every read and not cached.
-                returnValue = UserManager.IsFeatureAllowed((Feature)ApplicationRule.ModifyApplicationPreference.Transformation);
+                returnValue = UserManager.IsFeatureAllowed((Feature)RuleMatrix.ApplicationRule.ModifyApplicationPreference.Transformation);
                 return returnValue;
             }
         }
@@ -363,7 +363,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
             RotationReferenceY = ApplicationServices.ApplicationPreference.RotationReferenceY;
             InvertX = ApplicationServices.ApplicationPreference.InvertX;
             InvertY = ApplicationServices.ApplicationPreference.InvertY;
-            mmUnit = new Ixtador.Framework.Unit(UnitType.Millimeters);
+            mmUnit = new Ixtador.Framework.Unit(UnitType.Millimeter);
             // The X limit is 200 mm divided by the field factor, then converted to the application
             // unit. With XFactor 2 the limit is 100 mm, or about 3.94 in inches. A factor of zero
             // makes the quotient infinite.
@@ -386,7 +386,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
             float height = default(float);
             // Names are matched ordinally against resource strings, so the match is exact and case
             // sensitive.
-            isChangedPropertyWidth = string.Compare(e.ChangedPropertyName, _LocalizableResources.PropertyDefault_PropertyChangedUnitType, StringComparison.Ordinal) == 0;
+            isChangedPropertyWidth = string.Compare(e.ChangedPropertyName, ApplicationPreference.ApplicationDefaultUnitPropertyName, StringComparison.Ordinal) == 0;
             if (isChangedPropertyWidth == true)
             {
                 // The cast throws InvalidCastException if ChangedProperty does not hold a Unit.
@@ -412,14 +412,14 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
                     MinimumOffsetY = MaximumOffsetY * ((float)(-1));
                     // Z limits are rebuilt from the millimetre margins in the new unit rather than
                     // converted from their previous values.
-                    MaximumOffsetZ = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeters), unit, ApplicationServices.ApplicationPreference.ZPlusMarginMM);
-                    MinimumOffsetZ = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeters), unit, ApplicationServices.ApplicationPreference.ZMinusMarginMM);
+                    MaximumOffsetZ = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeter), unit, ApplicationServices.ApplicationPreference.ZPlusMarginMM);
+                    MinimumOffsetZ = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeter), unit, ApplicationServices.ApplicationPreference.ZMinusMarginMM);
                 }
                 ApplicationUnit = ((Ixtador.Framework.Unit)(e.ChangedProperty));
             }
             else
             {
-                isChangedPropertyHeight = string.Compare(e.ChangedPropertyName, _LocalizableResources.PropertyScanningField_PropertyChangedXFactor, StringComparison.Ordinal) == 0;
+                isChangedPropertyHeight = string.Compare(e.ChangedPropertyName, ApplicationPreference.XFactorPropertyName, StringComparison.Ordinal) == 0;
                 if (isChangedPropertyHeight == true)
                 {
                     // Unboxing needs a boxed float; a boxed double or int here throws
@@ -427,18 +427,18 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
                     height = ((float)(e.ChangedProperty));
                     // Only the X limits depend on XFactor. Offsets already entered are not
                     // rechecked or clamped here; ValidateValues catches them later.
-                    MaximumOffsetX = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeters), ApplicationUnit, ((float)(200)) / height);
+                    MaximumOffsetX = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeter), ApplicationUnit, ((float)(200)) / height);
                     MinimumOffsetX = MaximumOffsetX * ((float)(-1));
                 }
                 else
                 {
-                    isChangedPropertyHeight = string.Compare(e.ChangedPropertyName, _LocalizableResources.PropertyScanningField_PropertyChangedYFactor, StringComparison.Ordinal) == 0;
+                    isChangedPropertyHeight = string.Compare(e.ChangedPropertyName, nameof(ApplicationPreference.YFactor), StringComparison.Ordinal) == 0;
                     if (isChangedPropertyHeight == true)
                     {
                         height = ((float)(e.ChangedProperty));
                         // Same rule as for XFactor: 200 mm divided by YFactor, expressed in the
                         // current unit, with the minimum mirrored.
-                        MaximumOffsetY = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeters), ApplicationUnit, ((float)(200)) / height);
+                        MaximumOffsetY = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeter), ApplicationUnit, ((float)(200)) / height);
                         MinimumOffsetY = MaximumOffsetY * ((float)(-1));
                     }
                 }
@@ -457,12 +457,12 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
             inUnitType = tempVariable;
             switch (inUnitType)
             {
-                case UnitType.Inches:
+                case UnitType.Inch:
                     {
                         returnString = LocalizingResources.GeneralUnitType_Inches;
                     }
                     break;
-                case UnitType.Millimeters:
+                case UnitType.Millimeter:
                     {
                         returnString = LocalizingResources.GeneralUnitType_mm;
                     }
