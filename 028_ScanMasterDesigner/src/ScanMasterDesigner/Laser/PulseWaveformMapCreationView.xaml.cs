@@ -43,7 +43,7 @@ namespace ScanMasterDesigner.Laser
             }
             catch(Exception exception)
             {
-                WriteCrash(exception, this, uri);
+                global::A.CBL.A(exception, this, uri);
                 throw;
             }
         }
@@ -65,7 +65,7 @@ namespace ScanMasterDesigner.Laser
             }
             catch(Exception exception)
             {
-                WriteCrash(exception, this, connectionId, target);
+                global::A.CBL.A(exception, this, connectionId, target);
                 throw;
             }
         }

@@ -1,4 +1,3 @@
-using ScanMasterDesigner.Controls;
 using System;
 using System.Windows;
 using System.Windows.Controls;
