@@ -20,7 +20,6 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
     using ScanMasterDesigner.Framework.Wpf.Controls;
     using ScanMasterDesigner.Framework.UsersAndGroups;
     using System.Windows.Forms;
-    using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
 
     /// <summary>
     /// View model of the general application preferences page. Most values live in the property
