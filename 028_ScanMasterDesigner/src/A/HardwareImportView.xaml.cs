@@ -22,7 +22,7 @@ namespace A
         private ScanMasterDesigner.Framework.IApplicationService applicationService;
         private System.Collections.ObjectModel.Collection<ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity> hardwareInUse;
         private System.Collections.ObjectModel.ObservableCollection<KIK> hardwareCategories;
-        private System.Collections.ObjectModel.ObservableCollection<SIK> removedHardwareProfileVMItems;
+        private System.Collections.ObjectModel.ObservableCollection<HardwareProfileViewModel> removedHardwareProfileVMItems;
         /// <summary>
         /// Order matters here. The application service must be set before loading, because loading
         /// reads its AvailableHardware. The removed-items list must exist first, because every
@@ -32,7 +32,7 @@ namespace A
         {
             this.HardwareInUse = hardwareInUse;
             this.ApplicationService = applicationService;
-            this.RemovedHardwareProfileVMItems = new System.Collections.ObjectModel.ObservableCollection<SIK>();
+            this.RemovedHardwareProfileVMItems = new System.Collections.ObjectModel.ObservableCollection<HardwareProfileViewModel>();
             this.LoadHardwareCategories();
         }
         private ScanMasterDesigner.Framework.IApplicationService ApplicationService
@@ -116,7 +116,7 @@ namespace A
                 }
             }
         }
-        public System.Collections.ObjectModel.ObservableCollection<SIK> RemovedHardwareProfileVMItems
+        public System.Collections.ObjectModel.ObservableCollection<HardwareProfileViewModel> RemovedHardwareProfileVMItems
         {
             get
             {
@@ -203,11 +203,11 @@ namespace A
                 }
             }
         }
-        public SIK SelectedHardwareProfile
+        public HardwareProfileViewModel SelectedHardwareProfile
         {
             get
             {
-                SIK ex = default;
+                HardwareProfileViewModel ex = default;
                 try
                 {
                     ex = GetFromStore(() => SelectedHardwareProfile);
@@ -370,7 +370,7 @@ namespace A
         private void AddHardwareProfile(ScanMasterDesigner.Framework.Hardware.HardwareProfile profile)
         {
             KIK category = default(KIK);
-            SIK hardwareItem = default(SIK);
+            HardwareProfileViewModel hardwareItem = default(HardwareProfileViewModel);
             bool isNewCategory = default(bool);
 
             try
@@ -386,7 +386,7 @@ namespace A
                     category.PropertyChanged += this.OnCategoryPropertyChanged;
                     category.HardwareItems.CollectionChanged += this.OnHardwareItemsCollectionChanged;
                 }
-                hardwareItem = SIK.RE(profile, this);
+                hardwareItem = HardwareProfileViewModel.Create(profile, this);
                 // The handler is attached before the item enters the collection, so selection
                 // changes raised after insertion are seen.
                 hardwareItem.PropertyChanged += this.OnHardwareItemPropertyChanged;
@@ -413,7 +413,7 @@ namespace A
                 isRemove = (int)e.Action == PJK.A(10492);
                 if (isRemove)
                 {
-                    e.OldItems.Cast<SIK>().ForEach(this.AddRemovedHardwareProfile);
+                    e.OldItems.Cast<HardwareProfileViewModel>().ForEach(this.AddRemovedHardwareProfile);
                 }
             }
             catch (System.Exception exception)
@@ -522,7 +522,7 @@ namespace A
         /// </summary>
         private void OnHardwareItemPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            bool isSelectionChange = default(bool); SIK hardwareItem = default(SIK);
+            bool isSelectionChange = default(bool); HardwareProfileViewModel hardwareItem = default(HardwareProfileViewModel);
             bool isSelected = default(bool);
 
             try
@@ -530,7 +530,7 @@ namespace A
                 isSelectionChange = e.PropertyName == OJK.A(25317);
                 if (isSelectionChange)
                 {
-                    hardwareItem = sender as SIK;
+                    hardwareItem = sender as HardwareProfileViewModel;
                     isSelected = hardwareItem.IsSelected;
                     if (isSelected)
                     {
@@ -577,13 +577,13 @@ namespace A
         /// every category. errorMessage carries either the validator's message or the same-name
         /// message.
         /// </summary>
-        public bool ValidateHardwareName(SIK hardwareItem, string name, out string errorMessage)
+        public bool ValidateHardwareName(HardwareProfileViewModel hardwareItem, string name, out string errorMessage)
         {
             bool isInvalid = default(bool); bool result = default(bool);
             IEnumerator<KIK> categoryEnumerator = default(IEnumerator<KIK>);
             KIK category = default(KIK);
-            IEnumerator<SIK> itemEnumerator = default(IEnumerator<SIK>);
-            SIK otherItem = default(SIK);
+            IEnumerator<HardwareProfileViewModel> itemEnumerator = default(IEnumerator<HardwareProfileViewModel>);
+            HardwareProfileViewModel otherItem = default(HardwareProfileViewModel);
             bool isDuplicate = default(bool);
             errorMessage = null;
 
@@ -675,10 +675,10 @@ namespace A
         /// </summary>
         public void CommitValues()
         {
-            System.Collections.Generic.IEnumerator<SIK> removedEnumerator = default(System.Collections.Generic.IEnumerator<SIK>);
-            SIK removedItem = default(SIK); IEnumerator<KIK> categoryEnumerator = default(IEnumerator<KIK>);
-            KIK category = default(KIK); IEnumerator<SIK> itemEnumerator = default(IEnumerator<SIK>);
-            SIK hardwareItem = default(SIK); bool isDirty = default(bool); string filePath = default(string);
+            System.Collections.Generic.IEnumerator<HardwareProfileViewModel> removedEnumerator = default(System.Collections.Generic.IEnumerator<HardwareProfileViewModel>);
+            HardwareProfileViewModel removedItem = default(HardwareProfileViewModel); IEnumerator<KIK> categoryEnumerator = default(IEnumerator<KIK>);
+            KIK category = default(KIK); IEnumerator<HardwareProfileViewModel> itemEnumerator = default(IEnumerator<HardwareProfileViewModel>);
+            HardwareProfileViewModel hardwareItem = default(HardwareProfileViewModel); bool isDirty = default(bool); string filePath = default(string);
 
             try
             {
@@ -723,7 +723,7 @@ namespace A
                                     // item's name plus a fixed suffix. For an item named X, the
                                     // file is X with that suffix, in the hardware folder.
                                     filePath = Path.Combine(ApplicationFolders.Hardware, hardwareItem.Name + OJK.A(25847));
-                                    hardwareItem.QE();
+                                    hardwareItem.ApplyChanges();
                                     ScanMasterDesigner.Framework.Hardware.HardwareProfile.SaveHardwareProfile(hardwareItem.HardwareProfile, filePath);
                                 }
                             }
@@ -884,7 +884,7 @@ namespace A
             }
         }
 
-        private void AddRemovedHardwareProfile(SIK hardwareItem)
+        private void AddRemovedHardwareProfile(HardwareProfileViewModel hardwareItem)
         {
             try
             {

@@ -24,13 +24,13 @@ namespace A
         private HardwareProfile hardwareProfile;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private RIK hardwarePreferencesVM;
+        private HardwarePreferencesViewModel hardwarePreferencesVM;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool isDirty;
         #endregion
 
-        public HardwareProfileViewModel(HardwareProfile profile, RIK preferencesVM)
+        public HardwareProfileViewModel(HardwareProfile profile, HardwarePreferencesViewModel preferencesVM)
         {
             HardwarePreferencesVM = preferencesVM;
             HardwareProfile = profile;
@@ -81,7 +81,7 @@ namespace A
             }
         }
 
-        public RIK HardwarePreferencesVM
+        public HardwarePreferencesViewModel HardwarePreferencesVM
         {
             get
             {
@@ -185,7 +185,7 @@ namespace A
                 {
                     // When this returns false, the out text is shown as an error and the stored
                     // name stays as it was.
-                    flag = HardwarePreferencesVM.RE(this, value, out aentity);
+                    flag = HardwarePreferencesVM.ValidateHardwareName(this, value, out aentity);
                     if (flag)
                     {
                         // The default button is No (Button2), so pressing Enter keeps the old
@@ -292,7 +292,7 @@ namespace A
         #endregion
 
 
-        public static HardwareProfileViewModel Create(HardwareProfile profile, RIK preferencesVM)
+        public static HardwareProfileViewModel Create(HardwareProfile profile, HardwarePreferencesViewModel preferencesVM)
         {
             HardwareProfileViewModel result = null;
             try

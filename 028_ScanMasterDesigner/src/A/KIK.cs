@@ -20,12 +20,12 @@ namespace A
         /// <summary>
         /// Subitems of one of the top levels of the tree.
         /// </summary>
-        private ObservableCollection<SIK> _hardwareItems;
+        private ObservableCollection<HardwareProfileViewModel> _hardwareItems;
 
         public KIK(HardwareType hardwareType)
         {
             this.HardwareType = hardwareType;
-            this.HardwareItems = new ObservableCollection<SIK>();
+            this.HardwareItems = new ObservableCollection<HardwareProfileViewModel>();
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace A
                             name = LocalizingResources.HardwareType_General;
                             break;
 
-                        case HardwareType.XYTables:
+                        case HardwareType.XYTable:
                             name = LocalizingResources.HardwareType_XYTables;
                             break;
 
@@ -149,7 +149,7 @@ namespace A
         /// <summary>
         /// Subitems of one of the top levels of the tree.
         /// </summary>
-        public ObservableCollection<SIK> HardwareItems
+        public ObservableCollection<HardwareProfileViewModel> HardwareItems
         {
             get 
             { 
