@@ -92,6 +92,36 @@ namespace Tests.ScanDevice
             Assert.Equal(0.22f, document.GetEstimatedCycleTime(), 4);
         }
 
+        private static float CycleTime(params ScanLayer[] layers)
+        {
+            ScanDocument document = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
+            document.CreateVectorImage("Plate", layers.ToList(), DistanceUnit.Millimeters);
+            return document.GetEstimatedCycleTime();
+        }
+
+        [Fact]
+        public void CycleTimeMarksAnArcOpenAndJumpsOnFromItsEnd()
+        {
+            var fast = new ScanLayer { LaserParameters = new LaserParameters { MarkingSpeed = 800, JumpSpeed = 2500 } };
+            fast.AddToShapeList(new LineShape { StartPoint = new Point3D(5, 5, 0), EndPoint = new Point3D(65, 5, 0) });
+            var polyline = new PolylineShape();
+            polyline.AddVertex(new Point3D(65, 5, 0));
+            polyline.AddVertex(new Point3D(65, 35, 0));
+            polyline.AddVertex(new Point3D(5, 35, 0));
+            fast.AddToShapeList(polyline);
+            var slow = new ScanLayer { LaserParameters = new LaserParameters { MarkingSpeed = 250, JumpSpeed = 2500 } };
+            slow.AddToShapeList(new ArcShape { CenterPoint = new Point3D(35, 20, 0), Radius = 12, SweepAngle = (float)(Math.PI / 2) });
+            slow.AddToShapeList(new LineShape { StartPoint = new Point3D(10, 10, 0), EndPoint = new Point3D(10, 30, 0) });
+            Assert.InRange(CycleTime(fast, slow), 0.3801f, 0.3811f);
+
+            // No delays: a 10 mm jump to (10, 0) at 1000 mm/s, a half circle of radius 10 and then,
+            // from its end (-10, 0) with no jump, a 10 mm line, both marked at 100 mm/s.
+            var half = new ScanLayer { LaserParameters = new LaserParameters { MarkingSpeed = 100, JumpSpeed = 1000, JumpDelay = 0, MarkDelay = 0, PolyDelay = 0 } };
+            half.AddToShapeList(new ArcShape { CenterPoint = new Point3D(0, 0, 0), Radius = 10, SweepAngle = (float)Math.PI });
+            half.AddToShapeList(new LineShape { StartPoint = new Point3D(-10, 0, 0), EndPoint = new Point3D(-10, 10, 0) });
+            Assert.Equal(0.01f + (float)Math.PI * 0.1f + 0.1f, CycleTime(half), 3);
+        }
+
         [Fact]
         public void ConfigurationWithNoDeviceEnabledIsRefused()
         {

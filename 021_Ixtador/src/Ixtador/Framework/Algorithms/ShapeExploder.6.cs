@@ -284,6 +284,7 @@ namespace Ixtador.Framework.Algorithms
         private static IxtadorPolyline CreatePolyline(List<IxtadorPoint> points)
         {
             IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            polyline.Closed = false;
             polyline.Vertices.AddRange(points);
             return polyline;
         }
