@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
+using System.Linq;
 using Ixtador.Framework.DataStructures;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
@@ -44,6 +45,29 @@ namespace Tests.Ixtador
             Assert.Equal(2, points[1].X, 4);
             Assert.Equal(5, points[2].X, 4);
             Assert.Equal(0, points[2].Y, 4);
+        }
+
+        // Both crossings of a line through a circle, by the crossing of a line equation and by
+        // EllipseUtil's angles on the arc.
+        [Theory]
+        [InlineData(2, 1, -10, 1, 10, 1, "-3,1 7,1")]
+        [InlineData(0, 0, 3, -10, 3, 10, "3,-4 3,4")]
+        public void ALineCrossesACircleAtBothItsPoints(float cx, float cy, float x0, float y0, float x1, float y1, string expected)
+        {
+            var circle = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            circle.CenterPoint = new IxtadorPoint(cx, cy);
+            circle.MajorLength = 5;
+            circle.RatioMinorMajor = 1;
+            circle.SweepAngle = (float)(2 * Math.PI);
+            var points = new List<IxtadorPoint>();
+
+            IntersectionUtil.FindIntersectionWithLine(new LineEquation(new IxtadorPoint(x0, y0), new IxtadorPoint(x1, y1)), circle, points);
+            EllipticalArcLineIntersectionInfo[] crossings = EllipseUtil.IntersectionsOfEllipticalArcAndLine(circle, x0, y0, x1, y1);
+
+            Func<IEnumerable<IxtadorPoint>, string> text = list => string.Join(" ", list.Select(p => Math.Round(p.X, 3) + "," + Math.Round(p.Y, 3)).OrderBy(t => t, StringComparer.Ordinal));
+            Assert.Equal(expected, text(points));
+            Assert.Equal(4, crossings.Length);
+            Assert.Equal(expected, text(new[] { crossings[0].Theta, crossings[2].Theta }.Select(t => new IxtadorPoint(cx + 5 * (float)Math.Cos(t), cy + 5 * (float)Math.Sin(t)))));
         }
 
         [Fact]

@@ -901,7 +901,7 @@ namespace Ixtador.Framework.Util
 				double num3 = FP.A(cosCoefficient, sinCoefficient);
 				double num4 = BW.A(-constant / num2);
 				theta1 = (float)(-num3 + num4);
-				theta2 = (float)(-num3 + 6.283185307179586 - num4);
+				theta2 = (float)(-num3 + 3.141592653589793 - num4);
 				return true;
 			}
 			theta1 = 0f;
@@ -918,7 +918,7 @@ namespace Ixtador.Framework.Util
 				double num3 = FP.A(cosCoefficient, sinCoefficient);
 				double num4 = BW.A(-constant / num2);
 				theta1 = -num3 + num4;
-				theta2 = -num3 - num4 + 6.283185307179586;
+				theta2 = -num3 - num4 + 3.141592653589793;
 				return true;
 			}
 			theta1 = 0.0;
