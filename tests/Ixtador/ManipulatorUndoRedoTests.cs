@@ -61,6 +61,25 @@ namespace Tests.Ixtador
             Assert.Equal(1f / 3f, arc.RatioMinorMajor, 3);
             Assert.Equal(0, arc.AxisAngle, 3);
         }
+
+        [Theory]
+        [InlineData(10, 5, 20, 9)]
+        [InlineData(-8, -3, -2, -1)]
+        public void GroupBoundaryIsTheSpanOfItsShapes(float x0, float y0, float x1, float y1)
+        {
+            var group = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
+            group.ShapeList.Add(Line(x0, y1, (x0 + x1) / 2, y0));
+            group.ShapeList.Add(Line((x0 + x1) / 2, (y0 + y1) / 2, x1, y1));
+            var boundary = new IxtadorRectangle();
+            float width = 0, height = 0;
+
+            Assert.True(group.Boundary(boundary));
+            Assert.True(group.BoundaryWidth(ref width));
+            Assert.True(group.BoundaryHeight(ref height));
+            Assert.Equal(new[] { x0, y0, x1, y1 }, new[] { boundary.LowerLeftCorner.X, boundary.LowerLeftCorner.Y, boundary.UpperRightCorner.X, boundary.UpperRightCorner.Y });
+            Assert.Equal(x1 - x0, width, 4);
+            Assert.Equal(y1 - y0, height, 4);
+        }
     }
 
     public class UndoRedoTests

@@ -404,12 +404,12 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // Scratch points are reused for every member. Each member overwrites them, and
                 // only the running extremes are kept.
                 IxtadorPoint tempMinBoundaryPoint = IxtadorPoint.CreateIxtadorPoint(0, 0);
-                float tempMinX = 0;
-                float tempMinY = 0;
+                float tempMinX = float.MaxValue;
+                float tempMinY = float.MaxValue;
 
                 IxtadorPoint tempMaxBoundaryPoint = IxtadorPoint.CreateIxtadorPoint(0, 0);
-                float tempMaxX = 0;
-                float tempMaxY = 0;
+                float tempMaxX = float.MinValue;
+                float tempMaxY = float.MinValue;
 
                 for (int i = 0; i < group.IxtadorShapeList.Count; i += 1)
                 {
@@ -443,7 +443,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 }
 
                 // At least one of the regions had a boundary.
-                if (tempMinX != 0 && tempMinY != 0 && tempMaxX != 0 && tempMaxY != 0)
+                if (tempMinX != float.MaxValue && tempMinY != float.MaxValue && tempMaxX != float.MinValue && tempMaxY != float.MinValue)
                 {
                     // The caller's rectangle is updated in place. It is not touched when false is
                     // returned.
@@ -469,10 +469,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             if (group.IxtadorShapeList.Count > 0)
             {
                 IxtadorPoint tempMinBoundaryPoint = IxtadorPoint.CreateIxtadorPoint(0, 0);
-                float tempMinX = 0;
+                float tempMinX = float.MaxValue;
 
                 IxtadorPoint tempMaxBoundaryPoint = IxtadorPoint.CreateIxtadorPoint(0, 0);
-                float tempMaxX = 0;
+                float tempMaxX = float.MinValue;
 
                 for (int i = 0; i < group.IxtadorShapeList.Count; i += 1)
                 {
@@ -496,7 +496,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 }
 
                 // At least one of the regions had a boundary.
-                if (tempMinX != 0 && tempMaxX != 0)
+                if (tempMinX != float.MaxValue && tempMaxX != float.MinValue)
                 {
                     // Width is the span between the running extremes. For example, a minimum of -2
                     // and a maximum of 5 give 7.
@@ -519,10 +519,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             if (group.IxtadorShapeList.Count > 0)
             {
                 IxtadorPoint tempMinBoundaryPoint = IxtadorPoint.CreateIxtadorPoint(0, 0);
-                float tempMinY = 0;
+                float tempMinY = float.MaxValue;
 
                 IxtadorPoint tempMaxBoundaryPoint = IxtadorPoint.CreateIxtadorPoint(0, 0);
-                float tempMaxY = 0;
+                float tempMaxY = float.MinValue;
 
                 for (int i = 0; i < group.IxtadorShapeList.Count; i += 1)
                 {
@@ -546,7 +546,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 }
 
                 // At least one of the regions had a boundary.
-                if (tempMinY != 0 && tempMaxY != 0)
+                if (tempMinY != float.MaxValue && tempMaxY != float.MinValue)
                 {
                     // Height is the span between the running extremes. For example, a minimum of
                     // -4 and a maximum of 6 give 10.
