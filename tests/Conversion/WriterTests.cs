@@ -75,5 +75,26 @@ namespace Tests.Conversion
             Assert.Equal("10", (string)line.Attribute("x2"));
             Assert.NotNull(line.Attribute("style"));
         }
+
+        // The viewBox starts at the drawing's left edge and the flip puts its top edge at y 0; the
+        // style holds its declarations one after the other.
+        [Theory]
+        [InlineData(5, 3, 15, 8, "5, 0, 10, 5")]
+        [InlineData(-6, -4, -2, 0, "-6, 0, 4, 4")]
+        public void SvgWriterPlacesTheDrawingInItsViewBoxWithItsStyle(float x0, float y0, float x1, float y1, string viewBox)
+        {
+            IxtadorLine drawn = Line(x0, y0, x1, y1);
+            drawn.Color = System.Drawing.Color.Red.ToArgb();
+            string svg = Write(new SvgWriter(), new IxtadorShape[] { drawn, Circle(x0 + 1, y0 + 1, 1) });
+            XDocument document = XDocument.Parse(svg.TrimStart('\uFEFF'));
+
+            Assert.Equal(viewBox, (string)document.Root.Attribute("viewBox"));
+            XElement line = document.Descendants().Single(e => e.Name.LocalName == "line");
+            Assert.Equal(new[] { x0, y1 - y0, x1, 0 }, new[] { "x1", "y1", "x2", "y2" }.Select(name => (float)line.Attribute(name)));
+            Assert.Matches("^stroke:#FF0000;stroke-width:[0-9.]+$", (string)line.Attribute("style"));
+            XElement circle = document.Descendants().Single(e => e.Name.LocalName == "circle");
+            Assert.Equal(y1 - y0 - 1, (float)circle.Attribute("cy"));
+            Assert.Matches("^fill:none;stroke:#[0-9A-F]{6};stroke-width:[0-9.]+$", (string)circle.Attribute("style"));
+        }
     }
 }

@@ -774,14 +774,11 @@ namespace Ixtador.Conversion.Files.Writers
     {
       SvgAttribute retAttribute = new SvgAttribute(SvgStrings.CommonAttributeNameStyle);
       // Only closed or area shapes pass true and get fill:none. Lines are written with stroke
-      // only.
-      if (isWithFill)
-      {
-        retAttribute.Values.Add(new ValueInfo(SvgStrings.StyleAttributeValueFillNone));
-      }
+      // only. The declarations make one value, as an attribute's values are joined with ", ".
+      String fill = isWithFill ? SvgStrings.StyleAttributeValueFillNone : String.Empty;
       // The color is written as an HTML color string built from the shape's ARGB integer.
-      retAttribute.Values.Add(new ValueInfo(SvgStrings.StyleAttributeValueStroke + ColorTranslator.ToHtml(Color.FromArgb(shape.Color)) + SvgStrings.StyleAttributeValueSemiColon));
-      retAttribute.Values.Add(new ValueInfo(SvgStrings.StyleAttributeValueStrokeWidth + m_StrokeWidth.ToString(CultureInfo.CurrentCulture)));
+      retAttribute.Values.Add(new ValueInfo(fill + SvgStrings.StyleAttributeValueStroke + ColorTranslator.ToHtml(Color.FromArgb(shape.Color)) + SvgStrings.StyleAttributeValueSemiColon
+        + SvgStrings.StyleAttributeValueStrokeWidth + m_StrokeWidth.ToString(CultureInfo.CurrentCulture)));
       return retAttribute;
     }
 
@@ -873,15 +870,14 @@ namespace Ixtador.Conversion.Files.Writers
       // Width and height are written unscaled and get a unit suffix taken from the document's unit
       // type. The viewBox uses the scaled size.
       this.ConvertToValueInfoForWritingUnits(strWidthTemp, strHeightTemp, out valWidth, out valHeight);
-      // This has to be assigned before any AdjustYCoordinate call, including the two just below
-      // and every shape writer. Until then the flip would subtract from 0 and simply negate Y.
-      m_DocumentHeight = boundingBox.Height * this.m_Scale;      // SVG Y axis Transform
+      // This has to be assigned before any AdjustYCoordinate call, including the one just below
+      // and every shape writer. The flip takes the drawing's scaled top edge to y 0 and its
+      // bottom edge to the scaled height.
+      m_DocumentHeight = boundingBox.UpperRightPoint.Y * this.m_Scale;      // SVG Y axis Transform
 
-      IxtadorPoint originPoint = new IxtadorPoint(0.0f, 0.0f);
-      // The origin is flipped, scaled, then flipped again. With a height of 100, m_Scale 2 and so
-      // m_DocumentHeight 200: (0,0) becomes (0,200), then (0,400), then (0,-200). The result
-      // becomes the viewBox min-x/min-y.
-      this.AdjustYCoordinateOfPoint(originPoint);
+      // The viewBox min-x/min-y is the drawing's upper left corner, scaled, then flipped: with a
+      // drawing from (5,3) to (15,8) and m_Scale 1 it is (5,0).
+      IxtadorPoint originPoint = new IxtadorPoint(boundingBox.LowerLeftPoint.X, boundingBox.UpperRightPoint.Y);
       originPoint.Scale(m_Scale);
       this.AdjustYCoordinateOfPoint(originPoint);
 
@@ -900,7 +896,7 @@ namespace Ixtador.Conversion.Files.Writers
       element.Name = SvgStrings.DocumentAttributeViewBox;
       element.Values.Add(new ValueInfo(originPoint.X.ToString(CultureInfo.CurrentCulture)));
       element.Values.Add(new ValueInfo(originPoint.Y.ToString(CultureInfo.CurrentCulture)));
-      // The viewBox is made of four values: the flipped and scaled origin, then width × m_Scale
+      // The viewBox is made of four values: the scaled and flipped corner, then width × m_Scale
       // and height × m_Scale.
       element.Values.Add(new ValueInfo((boundingBox.Width * m_Scale).ToString(CultureInfo.CurrentCulture)));
       element.Values.Add(new ValueInfo((boundingBox.Height * m_Scale).ToString(CultureInfo.CurrentCulture)));
@@ -1393,10 +1389,9 @@ namespace Ixtador.Conversion.Files.Writers
     private void AdjustYCoordinateOfPoint(IxtadorPoint point)
     {
       // This maps a drawing Y (upward) into SVG space (downward) as y' = m_DocumentHeight - y. For
-      // example, with a height of 200, y = 50 becomes 150. Applying it twice returns the original
-      // value, and WriteSvgDocumentAttributes relies on that. It must run only after
-      // m_DocumentHeight is set and only on points that are already scaled, because
-      // m_DocumentHeight is itself a scaled height.
+      // example, with a top edge of 200, y = 50 becomes 150. Applying it twice returns the
+      // original value. It must run only after m_DocumentHeight is set and only on points that
+      // are already scaled, because m_DocumentHeight is itself a scaled top edge.
       point.Y = m_DocumentHeight - point.Y;
     }
 
