@@ -865,31 +865,31 @@ namespace Ixtador.Sectioning
                         numberholesBetween = (int)Math.Ceiling((afterPointY - currentPointY) / spaceBetween);
                     }
                     
-                    for (int i = 0; i < numberholesBetween; i++)
+                    for (int i = 0; i < numberholesBetween - 1; i++)
                     {
                         //Cuts are just added, the point indicies do not necessarily written into array (they will be set in next iteration, but will need to account for adding them correctly)
-                        if (spaceBetween < minimumWidth)
+                        if (spaceBetween > minimumWidth)
                         {
                             //Check to see if we are crossing through any lines or not
-                            int el = columns.BinarySearch(gridX[0]);
-                            gridX.Insert(0, currentPointY + ((i + 1) * spaceBetween));
+                            int el = rows.BinarySearch(gridY[0]);
+                            gridY.Insert(0, currentPointY + ((i + 1) * spaceBetween));
                             if (el >= 0)// if el is < 0 it is in between 2 grids, not lines, so no need to update the indicies
                             {
                                 //For every cut, if you intersect a line, your grid width crosses a line
                                 //At that point, you need to reevaluate the number of lines crossed.
 
-                                k += (int)columnDensity[el];
+                                k += (int)rowDensity[el];
                             }
 
                             //More/less than all the actual galy points (ex, if a point is outside the first point, array returns -1)
                             else if (el == -1)
                             {
-                                k += (int)columnMidDensity[0];
+                                k += (int)rowMidDendity[0];
                             }
 
                             else
                             {
-                                k += (int)columnMidDensity[~el - 1];
+                                k += (int)rowMidDendity[~el - 1];
                             }
                                 
                         }

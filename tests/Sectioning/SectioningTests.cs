@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Sectioning;
@@ -30,6 +31,27 @@ namespace Tests.Sectioning
             optimizer.RecalculateOptimizedGrid();
             Assert.NotEmpty(optimizer.GridX);
             Assert.NotEmpty(optimizer.GridY);
+        }
+
+        // A plate wider and taller than the section sizes is cut evenly in X and in Y.
+        [Theory]
+        [InlineData(100, 40, 60, 60, 15, "100 120 140 160", "40 55 70 85 100")]
+        [InlineData(0, 0, 30, 45, 10, "0 15 30", "0 9 18 27 36 45")]
+        public void APlateIsCutEvenlyInBothDirections(float x, float y, float width, float height, float maximumHeight, string gridX, string gridY)
+        {
+            var plate = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            plate.Vertices.Add(new IxtadorPoint(x, y));
+            plate.Vertices.Add(new IxtadorPoint(x + width, y));
+            plate.Vertices.Add(new IxtadorPoint(x + width, y + height));
+            plate.Vertices.Add(new IxtadorPoint(x, y + height));
+            plate.Closed = true;
+
+            var optimizer = new VariableGridOptimizer(new List<IxtadorShape> { plate }, 20f, 5f, maximumHeight);
+            optimizer.UpdateData();
+            optimizer.RecalculateOptimizedGrid();
+
+            Assert.Equal(gridX, string.Join(" ", optimizer.GridX.Select(v => System.Math.Round(v, 3))));
+            Assert.Equal(gridY, string.Join(" ", optimizer.GridY.Select(v => System.Math.Round(v, 3))));
         }
 
         [Fact]
