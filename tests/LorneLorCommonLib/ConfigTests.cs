@@ -26,6 +26,21 @@ namespace Tests.LorneLorCommonLib
             Assert.Equal(-40, fromBytes.Table2XOffset);
         }
 
+        [Theory]
+        [InlineData(1023.75f, 990.5f, 640.25f, 1)]
+        [InlineData(812f, 790.125f, 500f, 0)]
+        public void LensFileReadsBackItsKFactorsAnd3DMode(float k, float yk, float zk, int zMode)
+        {
+            string path = System.IO.Path.GetTempFileName();
+            new LensConfigData { LensName = "F-Theta 254", KFactor = k, YKFactor = yk, ZKFactor = zk, ZMode = (short)zMode, FocalLength = 254 }.ToFile(path);
+
+            var back = new LensConfigData(path);
+            System.IO.File.Delete(path);
+            Assert.Equal(new[] { k, yk, zk }, new[] { back.KFactor, back.YKFactor, back.ZKFactor });
+            Assert.Equal(zMode, (int)back.ZMode);
+            Assert.Equal(254, back.FocalLength);
+        }
+
         [Fact]
         public void ControlConfigPacketKeepsAsciiFileNames()
         {

@@ -437,11 +437,11 @@ namespace LorneLor.CommonLib.Protocol
 						// offsets, gains and rotations are never read from the text file, so they
 						// keep their current values.
 						if (strKey.CompareTo(@"calfactor")==0)
-							KFactor=Convert.ToInt32(strValue);
+							KFactor=Convert.ToSingle(strValue);
 						else if (strKey.CompareTo(@"ycalfactor")==0)
-							YKFactor=Convert.ToInt32(strValue);
+							YKFactor=Convert.ToSingle(strValue);
 						else if (strKey.CompareTo(@"zcalfactor")==0)
-							ZKFactor=Convert.ToInt32(strValue);
+							ZKFactor=Convert.ToSingle(strValue);
 						else if (strKey.CompareTo(@"name")==0)
 							LensName=strValue;
 						else if(strKey.CompareTo(@"focallength")==0 )
