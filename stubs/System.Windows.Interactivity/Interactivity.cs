@@ -1,6 +1,6 @@
 // Stand-in for System.Windows.Interactivity (Blend behaviours; not served by NuGet here): only the
 // members that 026, 028, 029 and 030 call. A behaviour added to an object's collection is attached
-// to it.
+// to it; an event trigger added to an object's triggers runs its actions on that event.
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Markup;
@@ -85,11 +85,81 @@ namespace System.Windows.Interactivity
             }
             return behaviors;
         }
+
+        private static readonly DependencyProperty TriggersProperty = DependencyProperty.RegisterAttached(
+            "ShadowTriggers", typeof(TriggerCollection), typeof(Interaction), new FrameworkPropertyMetadata(null));
+
+        /// <summary>The object's event triggers; the collection is made on first use.</summary>
+        public static TriggerCollection GetTriggers(DependencyObject obj)
+        {
+            if (obj == null)
+            {
+                throw new ArgumentNullException(nameof(obj));
+            }
+            TriggerCollection triggers = (TriggerCollection)obj.GetValue(TriggersProperty);
+            if (triggers == null)
+            {
+                triggers = new TriggerCollection(obj);
+                obj.SetValue(TriggersProperty, triggers);
+            }
+            return triggers;
+        }
     }
 
     /// <summary>An action that a trigger runs, with the trigger's event argument.</summary>
-    public abstract class TriggerAction<T> : DependencyObject where T : DependencyObject
+    public abstract class TriggerAction : DependencyObject
+    {
+        internal abstract void CallInvoke(object parameter);
+    }
+
+    /// <summary>An action for objects of type T.</summary>
+    public abstract class TriggerAction<T> : TriggerAction where T : DependencyObject
     {
         protected abstract void Invoke(object parameter);
+
+        internal override void CallInvoke(object parameter)
+        {
+            Invoke(parameter);
+        }
+    }
+
+    /// <summary>Runs its actions, with the event's argument, each time the named event of its object is raised.</summary>
+    [ContentProperty("Actions")]
+    public class EventTrigger : DependencyObject
+    {
+        public string EventName { get; set; }
+
+        public Collection<TriggerAction> Actions { get; } = new Collection<TriggerAction>();
+
+        internal void Attach(DependencyObject associatedObject)
+        {
+            Reflection.EventInfo eventInfo = associatedObject.GetType().GetEvent(EventName);
+            eventInfo.AddEventHandler(associatedObject, Delegate.CreateDelegate(eventInfo.EventHandlerType, this, nameof(OnEvent)));
+        }
+
+        private void OnEvent(object sender, EventArgs e)
+        {
+            foreach (TriggerAction action in Actions)
+            {
+                action.CallInvoke(e);
+            }
+        }
+    }
+
+    /// <summary>The triggers of one object: adding one attaches it.</summary>
+    public sealed class TriggerCollection : Collection<EventTrigger>
+    {
+        private readonly DependencyObject owner;
+
+        internal TriggerCollection(DependencyObject owner)
+        {
+            this.owner = owner;
+        }
+
+        protected override void InsertItem(int index, EventTrigger item)
+        {
+            base.InsertItem(index, item);
+            item.Attach(owner);
+        }
     }
 }
