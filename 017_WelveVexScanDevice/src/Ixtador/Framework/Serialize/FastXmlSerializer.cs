@@ -45,5 +45,22 @@ namespace Ixtador.Framework.Serialize
         {
             new XmlSerializer(o.GetType()).Serialize(writer, o);
         }
+
+        /// <summary>
+        /// Writes the object's properties that the callback accepts; the others are left out.
+        /// </summary>
+        public static void Serialize<T>(TextWriter writer, T o, PropertySerializationCallback callback)
+        {
+            Type type = o.GetType();
+            XmlAttributeOverrides overrides = new XmlAttributeOverrides();
+            foreach (System.Reflection.PropertyInfo property in type.GetProperties())
+            {
+                if (!callback(property))
+                {
+                    overrides.Add(type, property.Name, new XmlAttributes { XmlIgnore = true });
+                }
+            }
+            new XmlSerializer(type, overrides).Serialize(writer, o);
+        }
     }
 }

@@ -14,5 +14,13 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls.Ribbon
         /// The command name of the ribbon item the toolbar entry stands for.
         /// </summary>
         public string CommandName { get; set; }
+
+        /// <summary>
+        /// A copy of the item, so a loaded preference shares no items with the one it was read from.
+        /// </summary>
+        public RibbonQatItem Clone()
+        {
+            return (RibbonQatItem)MemberwiseClone();
+        }
     }
 }
