@@ -161,11 +161,11 @@ namespace A
             // layout is re-applied only when UserManager reports a user change, and the flag is
             // then cleared. Document nodes are stripped first, so only tool-window panes are
             // restored from the saved XML.
-            if (!this.layoutLoaded && !string.IsNullOrEmpty(this.projectService.A.DockLayoutSettings))
+            if (!this.layoutLoaded && !string.IsNullOrEmpty(this.projectService.ProjectTypePreference.DockLayoutSettings))
             {
                 XmlLayoutSerializer xmlLayoutSerializer = new XmlLayoutSerializer(this.DockingManager);
                 xmlLayoutSerializer.LayoutSerializationCallback += new EventHandler<LayoutSerializationCallbackEventArgs>(this.OnLayoutSerialization);
-                StringReader textReader = new StringReader(DockControlUtil.DeleteLayoutDocumentNodes(this.projectService.A.DockLayoutSettings));
+                StringReader textReader = new StringReader(DockControlUtil.DeleteLayoutDocumentNodes(this.projectService.ProjectTypePreference.DockLayoutSettings));
                 xmlLayoutSerializer.Deserialize(textReader);
                 // Set only after a successful deserialize, so an empty saved layout leaves this
                 // false and the next load tries again.
@@ -173,11 +173,11 @@ namespace A
             }
             else if (UserManager.UserChanged)
             {
-                if (!string.IsNullOrEmpty(this.projectService.A.DockLayoutSettings))
+                if (!string.IsNullOrEmpty(this.projectService.ProjectTypePreference.DockLayoutSettings))
                 {
                     XmlLayoutSerializer xmlLayoutSerializer2 = new XmlLayoutSerializer(this.DockingManager);
                     xmlLayoutSerializer2.LayoutSerializationCallback += new EventHandler<LayoutSerializationCallbackEventArgs>(this.OnUserLayoutSerialization);
-                    StringReader textReader2 = new StringReader(DockControlUtil.DeleteLayoutDocumentNodes(this.projectService.A.DockLayoutSettings));
+                    StringReader textReader2 = new StringReader(DockControlUtil.DeleteLayoutDocumentNodes(this.projectService.ProjectTypePreference.DockLayoutSettings));
                     xmlLayoutSerializer2.Deserialize(textReader2);
                     UserManager.UserChanged = false;
                 }
@@ -197,7 +197,7 @@ namespace A
             // The invariant culture keeps the saved layout XML independent of the user's locale.
             StringWriter writer = new StringWriter(CultureInfo.InvariantCulture);
             new XmlLayoutSerializer(this.DockingManager).Serialize(writer);
-            this.projectService.A.DockLayoutSettings = writer.ToString();
+            this.projectService.ProjectTypePreference.DockLayoutSettings = writer.ToString();
         }
         private void OnUILoad()
         {

@@ -40,5 +40,33 @@ namespace A
         {
             return BitConverter.ToDouble(data, offset);
         }
+
+        /// <summary>
+        /// Copies a length-prefixed block into destination (an array of primitives). The prefix
+        /// takes 1, 2 or 4 bytes, as the top two bits of its first byte say.
+        /// </summary>
+        internal static void ReadArray(Array destination, int offset)
+        {
+            int length;
+            if ((data[offset] & 0x80) == 0)
+            {
+                length = data[offset];
+                offset++;
+            }
+            else if ((data[offset] & 0x40) == 0)
+            {
+                length = ((data[offset] & 0x3F) << 8) | data[offset + 1];
+                offset += 2;
+            }
+            else
+            {
+                length = ((data[offset] & 0x3F) << 24) | (data[offset + 1] << 16) | (data[offset + 2] << 8) | data[offset + 3];
+                offset += 4;
+            }
+            if (length > 0)
+            {
+                Buffer.BlockCopy(data, offset, destination, 0, length);
+            }
+        }
     }
 }

@@ -475,7 +475,7 @@ internal partial class HMJ
     {
         RibbonTabData rtd = new RibbonTabData()
         {
-            Header = UMJ.RibbonTab_Home
+            Header = ScanMaster.Properties.Resources.RibbonTab_Home
         };
 
         this.AddStandardGroup(rtd);
@@ -491,7 +491,7 @@ internal partial class HMJ
     {
         RibbonTabData rtd = new RibbonTabData()
         {
-            Header = UMJ.RibbonTab_Project
+            Header = ScanMaster.Properties.Resources.RibbonTab_Project
         };
 
         this.AddBasicElementsGroup(rtd);
@@ -510,7 +510,7 @@ internal partial class HMJ
     private void AddTilingToolsTabGroup()
     {
         this.tilingToolsTabGroup = new ContextualRibbonTabGroupData();
-        this.tilingToolsTabGroup.Header = UMJ.RibbonTab_TilingTools;
+        this.tilingToolsTabGroup.Header = ScanMaster.Properties.Resources.RibbonTab_TilingTools;
         this.tilingToolsTabGroup.IsVisible = ROK.A(15456) != 0;
 
         this.ContextualRibbonTabGroupDataCollection.Add(this.tilingToolsTabGroup);
@@ -521,8 +521,8 @@ internal partial class HMJ
     {
         RibbonTabData rtd = new RibbonTabData()
         {
-            Header = UMJ.RibbonTab_Tools,
-            ContextualTabGroupHeader = UMJ.RibbonTab_TilingTools
+            Header = ScanMaster.Properties.Resources.RibbonTab_Tools,
+            ContextualTabGroupHeader = ScanMaster.Properties.Resources.RibbonTab_TilingTools
         };
 
         this.AddTilingEditGroups(rtd);
@@ -535,10 +535,10 @@ internal partial class HMJ
     private void AddTilingEditGroups(RibbonTabData tab)
     {
         tilingEditGroup = new RibbonGroupData();
-        tilingEditGroup.Header = UMJ.RibbonTab_Edit;
+        tilingEditGroup.Header = ScanMaster.Properties.Resources.RibbonTab_Edit;
         tilingEditToggle = AddToggleButton(tilingEditGroup.RibbonItemDataCollection, QOK.A(123930));
         tilingOptimizeGroup = new RibbonGroupData();
-        tilingOptimizeGroup.Header = UMJ.RibbonTab_Optimize;
+        tilingOptimizeGroup.Header = ScanMaster.Properties.Resources.RibbonTab_Optimize;
         tilingOptimizeToggle1 = AddToggleButton(tilingOptimizeGroup.RibbonItemDataCollection, QOK.A(123971));
         tilingOptimizeToggle2 = AddToggleButton(tilingOptimizeGroup.RibbonItemDataCollection, QOK.A(124018));
         // Each AddGroupSizeDefinition call adds one more layout. The order of the calls is the
@@ -557,11 +557,11 @@ internal partial class HMJ
     private void AddTilingSecondGroups(RibbonTabData tab)
     {
         tilingSecondEditGroup = new RibbonGroupData();
-        tilingSecondEditGroup.Header = UMJ.RibbonTab_Edit;
+        tilingSecondEditGroup.Header = ScanMaster.Properties.Resources.RibbonTab_Edit;
         this.AddButton(tilingSecondEditGroup.RibbonItemDataCollection, QOK.A(124079));
         this.AddButton(tilingSecondEditGroup.RibbonItemDataCollection, QOK.A(124138));
         tilingSecondOptimizeGroup = new RibbonGroupData();
-        tilingSecondOptimizeGroup.Header = UMJ.RibbonTab_Optimize;
+        tilingSecondOptimizeGroup.Header = ScanMaster.Properties.Resources.RibbonTab_Optimize;
         this.AddButton(tilingSecondOptimizeGroup.RibbonItemDataCollection, QOK.A(124185));
         this.AddButton(tilingSecondOptimizeGroup.RibbonItemDataCollection, QOK.A(124250));
         tilingSecondOptimizeGroup.AddGroupSizeDefinition(new int[ROK.A(15548)]);
@@ -578,7 +578,7 @@ internal partial class HMJ
     private void AddTilingViewGroup(RibbonTabData tab)
     {
         tilingViewGroup = new RibbonGroupData();
-        tilingViewGroup.Header = UMJ.RibbonTab_View;
+        tilingViewGroup.Header = ScanMaster.Properties.Resources.RibbonTab_View;
         tilingViewToggle1 = AddToggleButton(tilingViewGroup.RibbonItemDataCollection, QOK.A(124329));
         tilingViewToggle2 = AddToggleButton(tilingViewGroup.RibbonItemDataCollection, QOK.A(124362));
         tilingViewToggle3 = AddToggleButton(tilingViewGroup.RibbonItemDataCollection, QOK.A(124409));
@@ -592,7 +592,7 @@ internal partial class HMJ
     private void AddModelingTabGroup()
     {
         this.modelingTabGroup = new ContextualRibbonTabGroupData();
-        this.modelingTabGroup.Header = UMJ.RibbonTab_3DModeling;
+        this.modelingTabGroup.Header = ScanMaster.Properties.Resources.RibbonTab_3DModeling;
         this.modelingTabGroup.IsVisible = ROK.A(15680) != 0;
 
         this.ContextualRibbonTabGroupDataCollection.Add(this.modelingTabGroup);
@@ -603,8 +603,8 @@ internal partial class HMJ
     {
         RibbonTabData rtd = new RibbonTabData()
         {
-            Header = UMJ.RibbonTab_Modeling,
-            ContextualTabGroupHeader = UMJ.RibbonTab_3DModeling
+            Header = ScanMaster.Properties.Resources.RibbonTab_Modeling,
+            ContextualTabGroupHeader = ScanMaster.Properties.Resources.RibbonTab_3DModeling
         };
 
         this.AddTransformationsGroup(rtd);
@@ -618,7 +618,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_BooleanOperations,
+            Header = ScanMaster.Properties.Resources.RibbonTab_BooleanOperations,
         };
 
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(124468));
@@ -637,7 +637,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Transformations,
+            Header = ScanMaster.Properties.Resources.RibbonTab_Transformations,
         };
 
         RibbonSplitButtonData rsbd = this.AddSplitButton(rgd.RibbonItemDataCollection, QOK.A(124575));
@@ -675,7 +675,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_SolidOperations,
+            Header = ScanMaster.Properties.Resources.RibbonTab_SolidOperations,
         };
 
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(126204));
@@ -699,7 +699,7 @@ internal partial class HMJ
     private void AddSurfaceMarkingTabGroup()
     {
         this.surfaceMarkingTabGroup = new ContextualRibbonTabGroupData();
-        this.surfaceMarkingTabGroup.Header = UMJ.RibbonTab_SurfaceMarkingProcess;
+        this.surfaceMarkingTabGroup.Header = ScanMaster.Properties.Resources.RibbonTab_SurfaceMarkingProcess;
         this.surfaceMarkingTabGroup.IsVisible = ROK.A(15826) != 0;
 
         this.ContextualRibbonTabGroupDataCollection.Add(this.surfaceMarkingTabGroup);
@@ -710,8 +710,8 @@ internal partial class HMJ
     {
         RibbonTabData rtd = new RibbonTabData()
         {
-            Header = UMJ.RibbonTab_SurfaceMarking,
-            ContextualTabGroupHeader = UMJ.RibbonTab_SurfaceMarkingProcess
+            Header = ScanMaster.Properties.Resources.RibbonTab_SurfaceMarking,
+            ContextualTabGroupHeader = ScanMaster.Properties.Resources.RibbonTab_SurfaceMarkingProcess
         };
         this.AddSurfaceMarkingViewGroup(rtd);
         this.AddSurfaceMarkingCommandsGroup(rtd);
@@ -723,7 +723,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_View
+            Header = ScanMaster.Properties.Resources.RibbonTab_View
         };
         surfaceObjectViewToggle = AddToggleButton(rgd.RibbonItemDataCollection, QOK.A(126757));
         surfacePlanViewToggle = AddToggleButton(rgd.RibbonItemDataCollection, QOK.A(126850));
@@ -741,7 +741,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_SurfaceMarking,
+            Header = ScanMaster.Properties.Resources.RibbonTab_SurfaceMarking,
         };
 
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(127028));
@@ -756,7 +756,7 @@ internal partial class HMJ
     private void AddEngravingTabGroup()
     {
         this.engravingTabGroup = new ContextualRibbonTabGroupData();
-        this.engravingTabGroup.Header = UMJ.RibbonTab_EngravingProcess;
+        this.engravingTabGroup.Header = ScanMaster.Properties.Resources.RibbonTab_EngravingProcess;
         this.engravingTabGroup.IsVisible = ROK.A(15875) != 0;
 
         this.ContextualRibbonTabGroupDataCollection.Add(this.engravingTabGroup);
@@ -767,8 +767,8 @@ internal partial class HMJ
     {
         RibbonTabData rtd = new RibbonTabData()
         {
-            Header = UMJ.RibbonTab_Engraving,
-            ContextualTabGroupHeader = UMJ.RibbonTab_EngravingProcess
+            Header = ScanMaster.Properties.Resources.RibbonTab_Engraving,
+            ContextualTabGroupHeader = ScanMaster.Properties.Resources.RibbonTab_EngravingProcess
         };
 
         this.AddEngravingViewGroup(rtd);
@@ -781,7 +781,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_View
+            Header = ScanMaster.Properties.Resources.RibbonTab_View
         };
         engravingBothLayersToggle = AddToggleButton(rgd.RibbonItemDataCollection, QOK.A(127120));
         engravingFrontLayerToggle = AddToggleButton(rgd.RibbonItemDataCollection, QOK.A(127187));
@@ -802,7 +802,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_EngravingSimulation,
+            Header = ScanMaster.Properties.Resources.RibbonTab_EngravingSimulation,
         };
 
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(127323));
@@ -817,12 +817,12 @@ internal partial class HMJ
     private void AddCompositeEditingTabGroup()
     {
         this.compositeEditingTabGroup = new ContextualRibbonTabGroupData();
-        this.compositeEditingTabGroup.Header = UMJ.RibbonTab_CompositeEditing;
+        this.compositeEditingTabGroup.Header = ScanMaster.Properties.Resources.RibbonTab_CompositeEditing;
         this.compositeEditingTabGroup.IsVisible = ROK.A(15941) != 0;
 
         this.ContextualRibbonTabGroupDataCollection.Add(this.compositeEditingTabGroup);
 
-        this.AddArrangeTab(UMJ.RibbonTab_CompositeEditing);
+        this.AddArrangeTab(ScanMaster.Properties.Resources.RibbonTab_CompositeEditing);
     }
 
     /// <summary>
@@ -833,7 +833,7 @@ internal partial class HMJ
     {
         this.externalToolsGroup = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_ExternalTools
+            Header = ScanMaster.Properties.Resources.RibbonTab_ExternalTools
         };
         this.externalToolsMenu = AddMenuButton(this.externalToolsGroup.RibbonItemDataCollection, QOK.A(127423));
 
@@ -922,7 +922,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_BasicElements
+            Header = ScanMaster.Properties.Resources.RibbonTab_BasicElements
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(127478));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(127525));
@@ -945,7 +945,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Automation
+            Header = ScanMaster.Properties.Resources.RibbonTab_Automation
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(127813));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(127848));
@@ -962,7 +962,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Hardware
+            Header = ScanMaster.Properties.Resources.RibbonTab_Hardware
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(128101));
         rgd.AddGroupSizeDefinition(new int[ROK.A(15985)]);
@@ -974,7 +974,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_MarkingProcess
+            Header = ScanMaster.Properties.Resources.RibbonTab_MarkingProcess
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(128136));
         // The button is added only if the file is present next to the executable when the ribbon
@@ -993,7 +993,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Standard
+            Header = ScanMaster.Properties.Resources.RibbonTab_Standard
         };
 
         this.AddNewProjectButtons(rgd.RibbonItemDataCollection);
@@ -1014,7 +1014,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Edit
+            Header = ScanMaster.Properties.Resources.RibbonTab_Edit
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(128394));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(128423));
@@ -1063,7 +1063,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_View
+            Header = ScanMaster.Properties.Resources.RibbonTab_View
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(128601));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(128624));
@@ -1105,7 +1105,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Mark
+            Header = ScanMaster.Properties.Resources.RibbonTab_Mark
         };
 
         rgd.AddGroupSizeDefinition(new int[ROK.A(16244)]);
@@ -1168,18 +1168,18 @@ internal partial class HMJ
     private void AddImageEditingTabGroup()
     {
         this.imageEditingTabGroup = new ContextualRibbonTabGroupData();
-        this.imageEditingTabGroup.Header = UMJ.RibbonTab_ImageEditing;
+        this.imageEditingTabGroup.Header = ScanMaster.Properties.Resources.RibbonTab_ImageEditing;
         this.imageEditingTabGroup.IsVisible = ROK.A(16288) != 0;
 
         this.ContextualRibbonTabGroupDataCollection.Add(this.imageEditingTabGroup);
         this.AddImageEditingToolsTab();
-        this.AddArrangeTab(UMJ.RibbonTab_ImageEditing);
+        this.AddArrangeTab(ScanMaster.Properties.Resources.RibbonTab_ImageEditing);
     }
 
     private void AddScriptEditingTabGroup()
     {
         this.scriptEditingTabGroup = new ContextualRibbonTabGroupData();
-        this.scriptEditingTabGroup.Header = UMJ.RibbonTab_ScriptEditing;
+        this.scriptEditingTabGroup.Header = ScanMaster.Properties.Resources.RibbonTab_ScriptEditing;
         this.scriptEditingTabGroup.IsVisible = ROK.A(16292) != 0;
 
         this.ContextualRibbonTabGroupDataCollection.Add(this.scriptEditingTabGroup);
@@ -1190,8 +1190,8 @@ internal partial class HMJ
     {
         RibbonTabData rtd = new RibbonTabData()
         {
-            Header = UMJ.RibbonTab_Edit,
-            ContextualTabGroupHeader = UMJ.RibbonTab_ScriptEditing
+            Header = ScanMaster.Properties.Resources.RibbonTab_Edit,
+            ContextualTabGroupHeader = ScanMaster.Properties.Resources.RibbonTab_ScriptEditing
         };
 
         this.AddScriptGroup(rtd);
@@ -1203,7 +1203,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Script
+            Header = ScanMaster.Properties.Resources.RibbonTab_Script
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129182));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129211));
@@ -1225,7 +1225,7 @@ internal partial class HMJ
     {
         RibbonTabData rtd = new RibbonTabData()
         {
-            Header = UMJ.RibbonTab_Arrange,
+            Header = ScanMaster.Properties.Resources.RibbonTab_Arrange,
             ContextualTabGroupHeader = contextualTabGroupHeader
         };
 
@@ -1243,7 +1243,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Measure
+            Header = ScanMaster.Properties.Resources.RibbonTab_Measure
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129319));
 
@@ -1254,7 +1254,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Spacing
+            Header = ScanMaster.Properties.Resources.RibbonTab_Spacing
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129348));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129401));
@@ -1266,7 +1266,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_VerticallyDistribute
+            Header = ScanMaster.Properties.Resources.RibbonTab_VerticallyDistribute
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129450));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129509));
@@ -1279,7 +1279,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_HorizontallyDistribute
+            Header = ScanMaster.Properties.Resources.RibbonTab_HorizontallyDistribute
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129631));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129696));
@@ -1292,7 +1292,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_MakeSameSize
+            Header = ScanMaster.Properties.Resources.RibbonTab_MakeSameSize
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129824));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(129869));
@@ -1310,7 +1310,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Align
+            Header = ScanMaster.Properties.Resources.RibbonTab_Align
         };
         RibbonControlGroupData rcgd = new RibbonControlGroupData();
         RibbonUserControlData rucd = new RibbonUserControlData()
@@ -1338,8 +1338,8 @@ internal partial class HMJ
     {
         RibbonTabData rtd = new RibbonTabData()
         {
-            Header = UMJ.RibbonTab_Tools,
-            ContextualTabGroupHeader = UMJ.RibbonTab_ImageEditing
+            Header = ScanMaster.Properties.Resources.RibbonTab_Tools,
+            ContextualTabGroupHeader = ScanMaster.Properties.Resources.RibbonTab_ImageEditing
         };
         this.AddTransformGroup(rtd);
         this.AddArrayGroup(rtd);
@@ -1355,7 +1355,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.Ribbon_Quality,
+            Header = ScanMaster.Properties.Resources.Ribbon_Quality,
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(130262));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(130317));
@@ -1374,7 +1374,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Optimize
+            Header = ScanMaster.Properties.Resources.RibbonTab_Optimize
         };
         imageOptimizeToggle = AddToggleButton(rgd.RibbonItemDataCollection, QOK.A(130456));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(130493));
@@ -1396,7 +1396,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Hatch
+            Header = ScanMaster.Properties.Resources.RibbonTab_Hatch
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(130771));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(130802));
@@ -1415,7 +1415,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Modify
+            Header = ScanMaster.Properties.Resources.RibbonTab_Modify
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(130905));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(130928));
@@ -1443,7 +1443,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Array
+            Header = ScanMaster.Properties.Resources.RibbonTab_Array
         };
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(131370));
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(131415));
@@ -1455,7 +1455,7 @@ internal partial class HMJ
     {
         RibbonGroupData rgd = new RibbonGroupData()
         {
-            Header = UMJ.RibbonTab_Transform,
+            Header = ScanMaster.Properties.Resources.RibbonTab_Transform,
         };
 
         this.AddButton(rgd.RibbonItemDataCollection, QOK.A(131448));
@@ -1529,13 +1529,13 @@ internal partial class HMJ
 
     /// <summary>
     /// The label is found by reflection: the command name, after one character is replaced, is
-    /// taken as the name of a static property on UMJ. If no such property exists, the item keeps
+    /// taken as the name of a static property on ScanMaster.Properties.Resources. If no such property exists, the item keeps
     /// its current Label. A null CommandName throws here.
     /// </summary>
     private static void ApplyLabel(RibbonItemData item)
     {
         string s = item.CommandName.Replace((char)ROK.A(16518), (char)ROK.A(16522));
-        PropertyInfo pi = typeof(UMJ).GetProperty(s, (BindingFlags)ROK.A(16526));
+        PropertyInfo pi = typeof(ScanMaster.Properties.Resources).GetProperty(s, (BindingFlags)ROK.A(16526));
 
         if (pi != null)
         {
@@ -1760,7 +1760,7 @@ internal partial class HMJ
     {
         repeatCheckBox = new RibbonCheckBoxData()
         {
-            Content = UMJ.Marking_Repeat,
+            Content = ScanMaster.Properties.Resources.Marking_Repeat,
             IsChecked = ROK.A(16651) != 0,
             IsCheckedChangedCommand = RepeatChangedCommand,
             Command = RibbonCommand,
@@ -1952,7 +1952,7 @@ internal partial class HMJ
         }
 
         // Fallback for every command name not listed above, including null.
-        return mainViewModel.I(s);
+        return mainViewModel.IsShortcutCommandActive(s);
     }
 
     /// <summary>
@@ -1972,7 +1972,7 @@ internal partial class HMJ
         }
         else
         {
-            mainViewModel.F(s);
+            mainViewModel.OpenScanImageShape(s);
         }
     }
 
@@ -1986,7 +1986,7 @@ internal partial class HMJ
     /// </summary>
     private void OnRepeatChanged(object parameter)
     {
-        mainViewModel.J((bool)parameter);
+        mainViewModel.SetAutoStartScan((bool)parameter);
     }
 
     /// <summary>
@@ -2016,11 +2016,11 @@ internal partial class HMJ
     {
         if (mainViewModel.ApplicationService.ProjectEditorManager.ActiveProjectEditor is QPJ)
         {
-            mainViewModel.A.QatItems = mainViewModel.ApplicationService.RibbonManager.QatItems.ToCollection();
+            mainViewModel.ProjectTypePreference.QatItems = mainViewModel.ApplicationService.RibbonManager.QatItems.ToCollection();
         }
         else
         {
-            mainViewModel.A.QatItems = QatItems != null ? QatItems.ToCollection() : null;
+            mainViewModel.ProjectTypePreference.QatItems = QatItems != null ? QatItems.ToCollection() : null;
         }
     }
 
@@ -2174,7 +2174,7 @@ internal partial class HMJ
     {
         // Loaded before the tabs are built, so the quick-access list is in place when the items
         // appear.
-        QatItems = mainViewModel.A.QatItems;
+        QatItems = mainViewModel.ProjectTypePreference.QatItems;
         mainViewModel.ApplicationService.ApplicationPreference.Saving += this.OnPreferenceSaving;
         mainViewModel.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged += this.OnPreferenceChanged;
 
@@ -2187,7 +2187,7 @@ internal partial class HMJ
         this.AddEngravingTabGroup();
         this.AddScriptEditingTabGroup();
         this.AddCompositeEditingTabGroup();
-        this.U();
+        this.UpdateTilingGroups();
         this.UpdateShortcutToolTips();
     }
 
@@ -2211,15 +2211,6 @@ internal partial class HMJ
         engravingFrontLayerToggle.IsChecked = ROK.A(17275) != 0;
         switch (visibility)
         {
-            case RALVELIO.EngravedLayerVisibility.Both:
-                engravingBothLayersToggle.IsChecked = ROK.A(17279) != 0;
-                break;
-            case RALVELIO.EngravedLayerVisibility.BackLayer:
-                engravingBackLayerToggle.IsChecked = ROK.A(17283) != 0;
-                break;
-            case RALVELIO.EngravedLayerVisibility.FrontLayer:
-                engravingFrontLayerToggle.IsChecked = ROK.A(17287) != 0;
-                break;
         }
     }
 
@@ -2234,15 +2225,6 @@ internal partial class HMJ
         surfaceFullViewToggle.IsChecked = ROK.A(17299) != 0;
         switch (viewType)
         {
-            case RALVELIO.SurfaceMarkingViewType.Plan:
-                surfacePlanViewToggle.IsChecked = ROK.A(17303) != 0;
-                break;
-            case RALVELIO.SurfaceMarkingViewType.Object:
-                surfaceObjectViewToggle.IsChecked = ROK.A(17307) != 0;
-                break;
-            case RALVELIO.SurfaceMarkingViewType.Full:
-                surfaceFullViewToggle.IsChecked = ROK.A(17311) != 0;
-                break;
         }
     }
 

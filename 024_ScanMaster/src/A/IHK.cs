@@ -107,6 +107,22 @@ namespace A
          void SetBusy(bool busy);
 
          ScanMasterDesigner.Framework.Hardware.HardwareProfile GetHardwareProfile(ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity identity);
+
+         void RefreshRibbon();
+
+         /// <summary>
+         /// Runs the ribbon or shortcut command of the given name on the active project.
+         /// </summary>
+         void OpenScanImageShape(string scan2DImageName);
+
+         bool IsShortcutCommandActive(string shortcutCommand);
+
+         void SetAutoStartScan(bool autoStart);
+
+         /// <summary>
+         /// The zoom chosen on the ribbon, for the active editor.
+         /// </summary>
+         void G(string zoomText);
      }
 
      /// <summary>

@@ -25,7 +25,6 @@ using ScanMaster.PropertyViewer.ViewModel;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.License;
-using ScanMasterDesigner.Resources;
 
 internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, IShape2DPropertyPageService, IMultiSelectShapeTreeService, IMultiSelectShapeTreeSupportive
 {

@@ -163,7 +163,7 @@ namespace A
 
         private void ApplyGridStyle()
         {
-            Canvas.Environment.GridInfo.GridStyle = pv.TwoDScanProjectService.A.GridStyle;
+            Canvas.Environment.GridInfo.GridStyle = pv.TwoDScanProjectService.ProjectTypePreference.GridStyle;
 
             this.Canvas.UpdateDrawing();
 
@@ -176,7 +176,7 @@ namespace A
         /// </summary>
         private void ApplyGridStyleAndSpacing()
         {
-            Canvas.Environment.GridInfo.GridStyle = pv.TwoDScanProjectService.A.GridStyle;
+            Canvas.Environment.GridInfo.GridStyle = pv.TwoDScanProjectService.ProjectTypePreference.GridStyle;
 
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
 

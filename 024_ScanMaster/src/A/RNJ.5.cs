@@ -38,7 +38,7 @@ namespace A
             SnappingInfo snappingInfo = default(SnappingInfo);
             try
             {
-                snappingInfo = this.pv.TwoDScanProjectService.A.SnappingInfo;
+                snappingInfo = this.pv.TwoDScanProjectService.ProjectTypePreference.SnappingInfo;
                 this.Canvas.Snap.SnappingTypesEnabled = snappingInfo.SnapTypes;
                 this.Canvas.Snap.ObjectSnappingTypesEnabled = snappingInfo.ObjectSnappingTypes;
                 // Grid snapping that is enforced maps to the Automatic threshold mode; otherwise

@@ -160,7 +160,7 @@ namespace A
             {
                 try
                 {
-                    return pv.TwoDScanProjectService.A.GridStyle;
+                    return pv.TwoDScanProjectService.ProjectTypePreference.GridStyle;
                 }
                 catch (Exception ex)
                 {
@@ -172,7 +172,7 @@ namespace A
             {
                 try
                 {
-                    pv.TwoDScanProjectService.A.GridStyle = value;
+                    pv.TwoDScanProjectService.ProjectTypePreference.GridStyle = value;
                     RaisePropertyChanged(() => CanvasGridStyle);
                 }
                 catch (Exception ex)

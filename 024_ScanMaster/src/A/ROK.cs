@@ -11,6 +11,14 @@ namespace A
             return ConstantTable.Int32(offset);
         }
 
+        /// <summary>
+        /// Fills an array with the hidden constants stored at the offset.
+        /// </summary>
+        internal static void A(System.Array destination, int offset)
+        {
+            ConstantTable.ReadArray(destination, offset);
+        }
+
         internal static float esw(int offset)
         {
             return ConstantTable.Single(offset);

@@ -27,7 +27,7 @@ public class ProjectFileExtensionInfo
     /// </summary>
     /// <param name="description">This is a description</param>
     /// <param name="extensions">Array of file extesnions</param>
-    public ProjectFileExtensionInfo(string description, string[] extensions)
+    public ProjectFileExtensionInfo(string description, params string[] extensions)
     {
         // Description is shown alongside the extensions and is stored unchanged.
         this.description = description;

@@ -1,3 +1,5 @@
+[assembly: ScanMasterDesigner.Framework.ProjectTypeManager(typeof(ScanMaster.NewStructure.TwoDScanProjectTypeManager))]
+
 namespace ScanMaster.NewStructure
 {
     #region NameSpace Reference
@@ -45,13 +47,15 @@ namespace ScanMaster.NewStructure
     using ScanMasterDesigner.License;
     using Xceed.Wpf.AvalonDock;
     using Xceed.Wpf.AvalonDock.Layout.Serialization;
+    using A;
+    using ScanMaster.Designer.Framework;
 
     #endregion
 
     /// <summary>
     /// Defines a two dimensional scan project type manager.
     /// </summary>
-    internal class TwoDScanProjectTypeManager : IProjectTypeManager, ITwoDScanProjectTypeManager, IDefaultProperty, IDisposable
+    internal class TwoDScanProjectTypeManager : IProjectTypeManager, ITwoDScanProjectService, IDefaultProperty, IDisposable
     {
         #region Private members
 
@@ -98,7 +102,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Holds the value of workspace.
         /// </summary>
-        private TwoDWorkspace2DViewModel workspace2DVM;
+        private CQJ workspace2DVM;
 
         /// <summary>
         /// Holds the value of camera manager.
@@ -111,9 +115,9 @@ namespace ScanMaster.NewStructure
         private bool disposed;
 
         /// <summary>
-        /// Holds the value of Ribbon2DManager2
+        /// Holds the value of HMJ
         /// </summary>
-        private Ribbon2DManager2 ribbon2DManager;
+        private HMJ ribbon2DManager;
 
         #endregion
 
@@ -122,12 +126,12 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Initializes a new instance of the TwoDScanProjectTypeManager class.
         /// </summary>
-        internal TwoDScanProjectTypeManager()
+        public TwoDScanProjectTypeManager()
             : base()
         {
-            Workspace2DVM = new TwoDWorkspace2DViewModel();
-            Ribbon2DManager = new Ribbon2DManager2();
-            Ribbon2DManager.Initialize(this);
+            Workspace2DVM = new CQJ();
+            Ribbon2DManager = new HMJ();
+            Ribbon2DManager.SetMainViewModel(this);
             PropertyFactory.AddCustomPropertyFactoryInstance(new ExtendedPropertyFactory());
 
             ShapeFactory.IgnoreDefaultFactory = true;
@@ -173,7 +177,7 @@ namespace ScanMaster.NewStructure
             }
         }
 
-        #region ITwoDScanProjectTypeManager Members
+        #region ITwoDScanProjectService Members
 
         /// <summary>
         /// Gets or sets a value for the application service.
@@ -204,7 +208,7 @@ namespace ScanMaster.NewStructure
             }
         }
 
-        public TwoDWorkspace2DViewModel Workspace2DVM
+        public CQJ Workspace2DVM
         {
             get
             {
@@ -327,7 +331,7 @@ namespace ScanMaster.NewStructure
         /// </summary>
         private void UpdateRibbonAndDevice2DScanningStatus()
         {
-            this.Ribbon2DManager.UpdateRequerySelectedDevice2DScanningStatus();
+            this.Ribbon2DManager.UpdateSyncMasterState();
         }
 
         /// <summary>
@@ -434,7 +438,7 @@ namespace ScanMaster.NewStructure
 
             // The default user script is a header followed by a new line and "Configuration"; an
             // existing file set in DefaultUserScriptFile replaces it.
-            string userScript = string.Format(null, ReadLocalizedString.ApplicationHeader + "{0}Configuration", Environment.NewLine);
+            string userScript = string.Format(null, MJJ.ApplicationHeader + "{0}Configuration", Environment.NewLine);
             string defaultUserScriptFile = ApplicationPreference.Instance.DefaultUserScriptFile;
             if (!string.IsNullOrEmpty(defaultUserScriptFile))
             {
@@ -516,7 +520,7 @@ namespace ScanMaster.NewStructure
 
             if (!shapeValidator.AreShapesLicensed(scanProject))
             {
-                DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(ReadLocalizedString.ErrorMsg_ScanProjectEditor_ShapesNotLicensed);
+                DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(MJJ.ErrorMsg_ScanProjectEditor_ShapesNotLicensed);
                 return false;
             }
 
@@ -594,7 +598,7 @@ namespace ScanMaster.NewStructure
                                     {
                                         if (hasWarning)
                                         {
-                                            DialogResult result2 = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowWarning(ReadLocalizedString.TwoDScanProjTypeMgr_MissingUnicodeSubRanges);
+                                            DialogResult result2 = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowWarning(MJJ.TwoDScanProjTypeMgr_MissingUnicodeSubRanges);
                                             hasWarning = false;
                                         }
                                         embeddedFont.FontEmbedData.EmbeddingUnicodeSubRangeList.Add(unicodeSubRange);
@@ -634,7 +638,7 @@ namespace ScanMaster.NewStructure
             // with "Default Laser", the key the constructor registers in loadedLaserSettings.
             if (this.applicationService.AvailableLaserTypes[scanProject.ProjectSettings.LaserType] == null)
             {
-                DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowWarning(ReadLocalizedString.ErrorMsg_ScanProjectEditor_ConfigutationLoadError, scanProject.ProjectSettings.LaserType);
+                DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowWarning(MJJ.ErrorMsg_ScanProjectEditor_ConfigutationLoadError, scanProject.ProjectSettings.LaserType);
                 scanProject.ProjectSettings.LaserType = "Default Laser";
             }
 
@@ -986,7 +990,7 @@ namespace ScanMaster.NewStructure
             // The extension is lower-cased with the current culture before it is compared with the
             // known extension constants, so "PART.MRK" and "part.mrk" are treated alike.
             string extension = fileInfo.Extension.ToLower(CultureInfo.CurrentCulture);
-            if (extension == OtherExtensions.ProjectFileExtension || extension == OtherExtensions.ValdavelWinMakProDrawingsFileExtension || extension == OtherExtensions.ValdavelWinMakProControlFileExtension)
+            if (extension == ScanMasterDesignerMessage.ProjectFileExtension || extension == ScanMasterDesignerMessage.SynradWinMakProDrawingsFileExtension || extension == ScanMasterDesignerMessage.SynradWinMakProControlFileExtension)
             {
                 bool fileIsReadOnly = false;
 
@@ -1007,12 +1011,12 @@ namespace ScanMaster.NewStructure
                     }
                     catch (UnauthorizedAccessException)
                     {
-                        DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(ReadLocalizedString.ErrorMsg_General_AccessExceptionOnFileOpen, fileName);
+                        DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(MJJ.ErrorMsg_General_AccessExceptionOnFileOpen, fileName);
                     }
                 }
                 else
                 {
-                    DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(ReadLocalizedString.ErrorMsg_General_FileDoesNotExists, fileName);
+                    DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(MJJ.ErrorMsg_General_FileDoesNotExists, fileName);
                     return ProjectFileOpenStatus.Cancelled;
                 }
 
@@ -1027,12 +1031,12 @@ namespace ScanMaster.NewStructure
 
                 try
                 {
-                    if (extension == OtherExtensions.ValdavelWinMakProDrawingsFileExtension)
+                    if (extension == ScanMasterDesignerMessage.SynradWinMakProDrawingsFileExtension)
                     {
                         ImportHelper importHelper = new ImportHelper();
                         twoDProjectEditor.ImportNewDrawingData(fileName);
                     }
-                    else if (extension == OtherExtensions.ValdavelWinMakProControlFileExtension)
+                    else if (extension == ScanMasterDesignerMessage.SynradWinMakProControlFileExtension)
                     {
                         twoDProjectEditor.ImportSensorControlFile(fileName);
                     }
@@ -1049,12 +1053,12 @@ namespace ScanMaster.NewStructure
                 }
                 catch (FileNotFoundException)
                 {
-                    DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(ReadLocalizedString.ErrorMsg_General_FileDoesNotExists, fileName);
+                    DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(MJJ.ErrorMsg_General_FileDoesNotExists, fileName);
                     return ProjectFileOpenStatus.Cancelled;
                 }
                 catch (UnauthorizedAccessException)
                 {
-                    DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(ReadLocalizedString.ErrorMsg_ScanProjectEditor_FileIsReadOnly);
+                    DialogResult result = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(MJJ.ErrorMsg_ScanProjectEditor_FileIsReadOnly);
                     return ProjectFileOpenStatus.Cancelled;
                 }
                 catch (InvalidFileFormatException ex)
@@ -1091,7 +1095,7 @@ namespace ScanMaster.NewStructure
                     // Imported drawing and control files keep only their base name, for example
                     // "C:\jobs\part.mrk" becomes "part", so a later save picks a new project path
                     // and extension instead of overwriting the imported file.
-                    if (extension != OtherExtensions.ProjectFileExtension)
+                    if (extension != ScanMasterDesignerMessage.ProjectFileExtension)
                     {
                         //Path+File name without the extension. This will result in a new name and extension when saved
                         lastSavedFileName = Path.GetFileNameWithoutExtension(fileName);
@@ -1104,7 +1108,7 @@ namespace ScanMaster.NewStructure
 
                 // Imported files are marked dirty after PostLoadUpdate has cleared the flag, so
                 // the user is prompted to save them as a project.
-                if (extension == OtherExtensions.ValdavelWinMakProDrawingsFileExtension || extension == OtherExtensions.ValdavelWinMakProControlFileExtension)
+                if (extension == ScanMasterDesignerMessage.SynradWinMakProDrawingsFileExtension || extension == ScanMasterDesignerMessage.SynradWinMakProControlFileExtension)
                 {
                     twoDProjectEditor.ProjectEditorDirty = true;
                 }
@@ -1209,7 +1213,7 @@ namespace ScanMaster.NewStructure
         private static bool RecoverProjectAsNew(string originalFile)
         {
             SaveFileDialog dlg = new SaveFileDialog();
-            dlg.Filter = ReadLocalizedString.ProjectFilesSaveFilter;
+            dlg.Filter = MJJ.ProjectFilesSaveFilter;
             dlg.FileName = Path.GetFileName(originalFile);
             dlg.OverwritePrompt = true;
             dlg.ValidateNames = true;
@@ -1252,9 +1256,9 @@ namespace ScanMaster.NewStructure
         {
             var extension = Path.GetExtension(filePath);
 
-            if (0 != string.Compare(extension, OtherExtensions.ProjectFileExtension, StringComparison.OrdinalIgnoreCase))
+            if (0 != string.Compare(extension, ScanMasterDesignerMessage.ProjectFileExtension, StringComparison.OrdinalIgnoreCase))
             {
-                return Path.ChangeExtension(filePath, OtherExtensions.ProjectFileExtension);
+                return Path.ChangeExtension(filePath, ScanMasterDesignerMessage.ProjectFileExtension);
             }
 
             return filePath;
@@ -1305,7 +1309,7 @@ namespace ScanMaster.NewStructure
             {
                 IList<RibbonMenuItemData> editingCommands = new List<RibbonMenuItemData>();
                 RibbonMenuItemData newItem = new RibbonMenuItemData();
-                newItem.Label = ReadLocalizedString.DynamicUiData_RuleMatrix_New;
+                newItem.Label = MJJ.DynamicUiData_RuleMatrix_New;
                 newItem.CommandName = "New2DProject";
                 newItem.SmallImage = new Uri("Resources/Commands/{0}_16x16.png".FormatInvariant(newItem.CommandName), UriKind.Relative);
                 newItem.LargeImage = new Uri("Resources/Commands/{0}_32x32.png".FormatInvariant(newItem.CommandName), UriKind.Relative);
@@ -1335,7 +1339,7 @@ namespace ScanMaster.NewStructure
             applicationService.ServiceCatalog.AddService(serviceInstance);
 
             //Update RibbonTabResources
-            Ribbon2DManager.UpdateOnStartup();
+            Ribbon2DManager.BuildRibbon();
             // Serializer, canvas and script-editor types are warmed up on pool threads so their
             // first use in the UI is faster; the enqueue results are ignored.
             PreCacheXmlSerializationDlls();
@@ -1377,7 +1381,7 @@ namespace ScanMaster.NewStructure
             // DockingManager is a WPF control.
             if (!string.IsNullOrEmpty(Preference.DockLayoutSettings))
             {
-                var thread = new Thread(PreCacheAvalonDockSerializationDllsThread) { Name = OtherExtensions.ThreadName_TwoDScanProjectTypeManager_PreCacheAvalonDockSerializationDllsThread, Priority = ThreadPriority.BelowNormal };
+                var thread = new Thread(PreCacheAvalonDockSerializationDllsThread) { Name = ScanMasterDesignerMessage.ThreadName_TwoDScanProjectTypeManager_PreCacheAvalonDockSerializationDllsThread, Priority = ThreadPriority.BelowNormal };
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
             }
@@ -1511,7 +1515,7 @@ namespace ScanMaster.NewStructure
 
         #endregion
 
-        #region ITwoDScanProjectTypeManager Implementations
+        #region ITwoDScanProjectService Implementations
 
         /// <summary>
         /// Camera updated event for updating the window state.
@@ -1532,16 +1536,16 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Refreshes the ribbon.
         /// </summary>
-        void ITwoDScanProjectTypeManager.RefreshRibbon()
+        void ITwoDScanProjectService.RefreshRibbon()
         {
-            this.Ribbon2DManager.RefreshRibbon();
+            this.Ribbon2DManager.UpdateTilingGroups();
         }
 
         /// <summary>
         /// Open 3D or 2D scan image shape
         /// </summary>
         /// <param name="scan2DImageName">image name</param>
-        void ITwoDScanProjectTypeManager.OpenScanImageShape(string scan2DImageName)
+        void ITwoDScanProjectService.OpenScanImageShape(string scan2DImageName)
         {
             if (this.Workspace2DVM.ActiveScanProjectVM != null)
             {
@@ -1574,11 +1578,6 @@ namespace ScanMaster.NewStructure
                     CanvasOperation canvasOperation = (CanvasOperation)image;
                     this.Workspace2DVM.ActiveScanProjectVM.PerformCanvasOperation(canvasOperation);
                 }
-                else if (image is JumptoSpecialReferencePointAction)
-                {
-                    JumptoSpecialReferencePointAction jumpAction = (JumptoSpecialReferencePointAction)image;
-                    this.Workspace2DVM.ActiveScanProjectVM.PerformJumpReferencePointAction(jumpAction);
-                }
                 else if (image is InsertingAction)
                 {
                     InsertingAction insertingAction = (InsertingAction)image;
@@ -1601,7 +1600,7 @@ namespace ScanMaster.NewStructure
         /// </summary>
         /// <param name="shortcutCommand">shortcut command</param>
         /// <returns>result</returns>
-        bool ITwoDScanProjectTypeManager.IsShortcutCommandActive(string shortcutCommand)
+        bool ITwoDScanProjectService.IsShortcutCommandActive(string shortcutCommand)
         {
             if (this.Workspace2DVM.ActiveScanProjectVM != null)
             {
@@ -1641,11 +1640,6 @@ namespace ScanMaster.NewStructure
                 {
                     return this.Workspace2DVM.ActiveScanProjectVM.IsInsertingActionSelected();
                 }
-                else if (image is JumptoSpecialReferencePointAction)
-                {
-                    JumptoSpecialReferencePointAction jumpAction = (JumptoSpecialReferencePointAction)image;
-                    return this.Workspace2DVM.ActiveScanProjectVM.IsJumpReferencePointActionSelected(jumpAction);
-                }
                 else if (shortcutCommand == TwoDConstants.UIShortcutCommand.CloseActiveScanProject)
                 {
                     return true;
@@ -1665,9 +1659,9 @@ namespace ScanMaster.NewStructure
             if (this.Workspace2DVM.ActiveScanProjectVM != null)
             {
                 ScanningDevice scanningDevice = this.applicationService.ScanningService.SelectedDevice;
-                // Every command needs a selected device that is Online or Busy; otherwise none is
-                // active, whatever the case below says.
-                if (scanningDevice != null && (scanningDevice.ConnectionStatus == ConnectionStatus.Online || scanningDevice.ConnectionStatus == ConnectionStatus.Busy))
+                // Every command needs a selected, connected device; otherwise none is active,
+                // whatever the case below says.
+                if (scanningDevice != null && scanningDevice.ConnectionStatus == ConnectionStatus.Connected)
                 {
                     switch (shortcut)
                     {
@@ -1677,9 +1671,9 @@ namespace ScanMaster.NewStructure
                             if (scanningDevice != null)
                             {
                                 //We can Connect, if we are not executing and the device is not busy
-                                if (scanningDevice.ConnectionStatus != ConnectionStatus.Offline)
+                                if (scanningDevice.ConnectionStatus != ConnectionStatus.NotConnected)
                                 {
-                                    if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Busy)
+                                    if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Scanning)
                                     {
                                         return FeatureManager.Allows(FeatureMatrix.Application.Device.Scanning);
                                     }
@@ -1689,7 +1683,7 @@ namespace ScanMaster.NewStructure
                             return false;
                         case OpenEditorImageTypes.HardwareDisconnect:
                             //We can Disconnect, if we are not executing
-                            if (scanningDevice != null && scanningDevice.ConnectionStatus != ConnectionStatus.Offline && scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
+                            if (scanningDevice != null && scanningDevice.ConnectionStatus != ConnectionStatus.NotConnected && scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
                             {
                                 return FeatureManager.Allows(FeatureMatrix.Application.Device.Scanning);
                             }
@@ -1699,7 +1693,7 @@ namespace ScanMaster.NewStructure
                             if (scanningDevice != null)
                             {
                                 //We can Disarm, if we are not executing
-                                if (scanningDevice.ConnectionStatus != ConnectionStatus.Offline)
+                                if (scanningDevice.ConnectionStatus != ConnectionStatus.NotConnected)
                                 {
                                     if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
                                     {
@@ -1710,7 +1704,7 @@ namespace ScanMaster.NewStructure
 
                             return false;
                         case OpenEditorImageTypes.HardwareAbort:
-                            if (scanningDevice != null && scanningDevice.ConnectionStatus != ConnectionStatus.Offline)
+                            if (scanningDevice != null && scanningDevice.ConnectionStatus != ConnectionStatus.NotConnected)
                             {
                                 if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
                                 {
@@ -1725,7 +1719,7 @@ namespace ScanMaster.NewStructure
                             if (scanningDevice != null)
                             {
                                 //We can abort, if there is something processing.
-                                if (scanningDevice.ConnectionStatus != ConnectionStatus.Offline && scanningDevice.ScanningStatus == DocumentScanningStatus.Busy)
+                                if (scanningDevice.ConnectionStatus != ConnectionStatus.NotConnected && scanningDevice.ScanningStatus == DocumentScanningStatus.Scanning)
                                 {
                                     return (scanningDevice.ProjectEditor == Workspace2DVM.ActiveScanProjectVM);
                                 }
@@ -1743,7 +1737,7 @@ namespace ScanMaster.NewStructure
                         case OpenEditorImageTypes.ScanActiveImage:
                             if (scanningDevice != null)
                             {
-                                if (scanningDevice.ScanningStatus != DocumentScanningStatus.BusyBuffering || (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Busy))
+                                if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Scanning)
                                 {
                                     return FeatureManager.Allows(FeatureMatrix.Application.Device.Scanning);
                                 }
@@ -1755,9 +1749,9 @@ namespace ScanMaster.NewStructure
                         case OpenEditorImageTypes.TraceAlignActiveImage:
                             if (scanningDevice != null)
                             {
-                                if (scanningDevice.ConnectionStatus != ConnectionStatus.Offline)
+                                if (scanningDevice.ConnectionStatus != ConnectionStatus.NotConnected)
                                 {
-                                    if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Busy)
+                                    if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Scanning)
                                     {
                                         return FeatureManager.Allows(FeatureMatrix.Application.Device.Scanning);
                                     }
@@ -1769,7 +1763,7 @@ namespace ScanMaster.NewStructure
                             if (scanningDevice != null)
                             {
                                 //We can mark, if the device is not busy
-                                if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Busy)
+                                if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Scanning)
                                 {
                                     return FeatureManager.Allows(FeatureMatrix.Application.Device.Scanning);
                                 }
@@ -1780,7 +1774,7 @@ namespace ScanMaster.NewStructure
                             if (scanningDevice != null)
                             {
                                 //We can mark, if the device is not busy
-                                if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Busy)
+                                if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Scanning)
                                 {
                                     return FeatureManager.Allows(FeatureMatrix.Application.Device.Scanning);
                                 }
@@ -1791,7 +1785,7 @@ namespace ScanMaster.NewStructure
                             if (scanningDevice != null)
                             {
                                 //We can mark, if the device is not busy
-                                if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Busy)
+                                if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.Scanning)
                                 {
                                     return FeatureManager.Allows(FeatureMatrix.Application.Device.Scanning);
                                 }
@@ -1816,11 +1810,11 @@ namespace ScanMaster.NewStructure
             if (this.Workspace2DVM.ActiveScanProjectVM != null)
             {
                 //Update Preferences
-                var twoDPreference = this.Ribbon2DManager.Preference;
+                var twoDPreference = this.Preference;
                 ScanningDevice scanningDevice = this.applicationService.ScanningService.SelectedDevice;
-                if (scanningDevice != null && (scanningDevice.ConnectionStatus == ConnectionStatus.Online || scanningDevice.ConnectionStatus == ConnectionStatus.Busy))
+                if (scanningDevice != null && scanningDevice.ConnectionStatus == ConnectionStatus.Connected)
                 {
-                    if (shortcut == OpenEditorImageTypes.HardwareConnect && scanningDevice.ConnectionStatus != ConnectionStatus.Offline)
+                    if (shortcut == OpenEditorImageTypes.HardwareConnect && scanningDevice.ConnectionStatus != ConnectionStatus.NotConnected)
                     {
                         if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
                         {
@@ -1828,7 +1822,7 @@ namespace ScanMaster.NewStructure
                             return;
                         }
 
-                        if (scanningDevice.ScanningStatus != DocumentScanningStatus.Busy)
+                        if (scanningDevice.ScanningStatus != DocumentScanningStatus.Scanning)
                         {
                             return;
                         }
@@ -1840,7 +1834,7 @@ namespace ScanMaster.NewStructure
 
                     if (shortcut == OpenEditorImageTypes.HardwareDisconnect)
                     {
-                        if (scanningDevice.ScanningStatus == DocumentScanningStatus.Busy && scanningDevice.ConnectionStatus != ConnectionStatus.Offline)
+                        if (scanningDevice.ScanningStatus == DocumentScanningStatus.Scanning && scanningDevice.ConnectionStatus != ConnectionStatus.NotConnected)
                         {
                             this.Workspace2DVM.ActiveScanProjectVM.PerformOpenScanImageShape(OpenEditorImageTypes.HardwareDisconnect, twoDPreference);
                             return;
@@ -1853,7 +1847,7 @@ namespace ScanMaster.NewStructure
                             return;
                         }
                     }
-                    else if (shortcut == OpenEditorImageTypes.Disarm && scanningDevice.ConnectionStatus != ConnectionStatus.Offline)
+                    else if (shortcut == OpenEditorImageTypes.Disarm && scanningDevice.ConnectionStatus != ConnectionStatus.NotConnected)
                     {
                         //Always use the project editor whose image is acquired.
                         if (scanningDevice.ScanningStatus != DocumentScanningStatus.Idle)
@@ -1865,11 +1859,10 @@ namespace ScanMaster.NewStructure
                         projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.Disarm, twoDPreference);
                         return;
                     }
-                    else if (shortcut == OpenEditorImageTypes.AbortAll && scanningDevice.ConnectionStatus != ConnectionStatus.Offline)
+                    else if (shortcut == OpenEditorImageTypes.AbortAll && scanningDevice.ConnectionStatus != ConnectionStatus.NotConnected)
                     {
-                        // Abort is ignored unless scanning is busy while the connection itself is
-                        // not busy.
-                        if (scanningDevice.ScanningStatus != DocumentScanningStatus.Busy || scanningDevice.ConnectionStatus == ConnectionStatus.Busy)
+                        // Abort is ignored unless the device is scanning.
+                        if (scanningDevice.ScanningStatus != DocumentScanningStatus.Scanning)
                         {
                             return;
                         }
@@ -1881,7 +1874,7 @@ namespace ScanMaster.NewStructure
                     }
                     else if (shortcut == OpenEditorImageTypes.ScanProject)
                     {
-                        if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle || scanningDevice.ScanningStatus == DocumentScanningStatus.BusyBuffering)
+                        if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
                         {
                             QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
                             if (projectEditor != null)
@@ -1911,9 +1904,78 @@ namespace ScanMaster.NewStructure
         }
 
         /// <summary>
+        /// The 2D preference, as the project's editors and the ribbon read it.
+        /// </summary>
+        TwoDProjectTypePreference ITwoDScanProjectService.ProjectTypePreference
+        {
+            get
+            {
+                return this.preference;
+            }
+        }
+
+        void ITwoDScanProjectService.Activate()
+        {
+            this.ProjectEditorActivating();
+        }
+
+        void ITwoDScanProjectService.Deactivate()
+        {
+        }
+
+        void ITwoDScanProjectService.SetProjectEditor(QPJ projectEditor)
+        {
+            this.Workspace2DVM.ActiveScanProjectVM = projectEditor;
+            this.applicationService.ProjectEditorManager.ActiveProjectEditor = projectEditor;
+        }
+
+        void ITwoDScanProjectService.OpenFile(string fileName)
+        {
+            this.TryOpenProject(fileName);
+        }
+
+        void ITwoDScanProjectService.ImportFile(string fileName)
+        {
+            if (this.Workspace2DVM.ActiveScanProjectVM != null)
+            {
+                this.Workspace2DVM.ActiveScanProjectVM.ImportNewDrawingData(fileName);
+            }
+        }
+
+        /// <summary>
+        /// Progress runs from 0 to 1; the wait cursor shows until it reaches 1.
+        /// </summary>
+        void ITwoDScanProjectService.ShowProgress(float progress, string message)
+        {
+            ((ITwoDScanProjectService)this).SetBusy(progress < 1f);
+        }
+
+        bool ITwoDScanProjectService.CanOpenFile(string fileName)
+        {
+            string extension = Path.GetExtension(fileName);
+            return this.OpeningSupportedFileExtensions.Any(info => info.FileExtensions.Any(supported => string.Compare(supported, extension, StringComparison.OrdinalIgnoreCase) == 0));
+        }
+
+        void ITwoDScanProjectService.SetBusy(bool busy)
+        {
+            Cursor.Current = busy ? Cursors.WaitCursor : Cursors.Default;
+        }
+
+        /// <summary>
+        /// The zoom chosen on the ribbon goes to the active project's active editor.
+        /// </summary>
+        void ITwoDScanProjectService.G(string zoomText)
+        {
+            if (this.Workspace2DVM.ActiveScanProjectVM != null && this.Workspace2DVM.ActiveScanProjectVM.ActiveEditor != null)
+            {
+                this.Workspace2DVM.ActiveScanProjectVM.ActiveEditor.NC(zoomText);
+            }
+        }
+
+        /// <summary>
         /// Gets the Ribbon2DManager
         /// </summary>
-        public Ribbon2DManager2 Ribbon2DManager
+        public HMJ Ribbon2DManager
         {
             get
             {

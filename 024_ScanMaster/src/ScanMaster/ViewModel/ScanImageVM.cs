@@ -43,7 +43,7 @@ namespace ScanMaster.ViewModel
         private Ixtador.Forms.Canvas m_canvasControl;
         private LaserPropertiesVM m_laserPropertiesVM;
         private CycleTimeViewInformation m_cycleTimeViewInfo;
-        private ScanImageCanvasUtility m_scanImageCanvasUtilityClass;
+        private RNJ m_scanImageCanvasUtilityClass;
         private MultiSelectShapeTreeVM m_shape2DTreeVM;
         private Dictionary<int, string> m_laserVariableStateDictionary;
         private bool m_disposed;
@@ -92,7 +92,7 @@ namespace ScanMaster.ViewModel
             }
         }
 
-        public ScanImageCanvasUtility CanvasHelper
+        public RNJ CanvasHelper
         {
             get
             {
@@ -212,9 +212,9 @@ namespace ScanMaster.ViewModel
             IsStreamed = false;
         }
 
-        public override EditorComponentType EditorType
+        public override YNJ EditorType
         {
-            get { return EditorComponentType.vectorImageEditor; }
+            get { return YNJ.A; }
         }
 
         public ScanImage ScanImage
@@ -466,7 +466,7 @@ namespace ScanMaster.ViewModel
 
                 // The utility needs the canvas, and the property page, tree and laser properties
                 // then use it, so it is created here before the others.
-                m_scanImageCanvasUtilityClass = new ScanImageCanvasUtility(ScanProjectServices, this, m_canvasControl);
+                m_scanImageCanvasUtilityClass = new RNJ(ScanProjectServices, this, m_canvasControl);
 
                 CanvasControl = m_canvasControl;
                 mainWindow = System.Windows.Application.Current.MainWindow;
@@ -970,22 +970,22 @@ namespace ScanMaster.ViewModel
             Canvas.TerminateCurrentActions();
         }
 
-        public override bool CanExecuteCommand(EditorCommandType commandType, object parameter)
+        public override bool CanExecuteCommand(OWJ commandType, object parameter)
         {
             switch (commandType)
             {
-                case EditorCommandType.Undo:
+                case OWJ.Undo:
                     return CanUndo;
-                case EditorCommandType.Redo:
+                case OWJ.Redo:
                     return CanRedo;
-                case EditorCommandType.Cut:
+                case OWJ.Cut:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Cut) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case EditorCommandType.Copy:
+                case OWJ.Copy:
                     if (CodeViewSelected)
                     {
                         return true;
@@ -995,74 +995,74 @@ namespace ScanMaster.ViewModel
                         return UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify);
                     }
                     return false;
-                case EditorCommandType.Paste:
+                case OWJ.Paste:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Paste) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case EditorCommandType.Delete:
+                case OWJ.Delete:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Delete) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case EditorCommandType.ZoomAll:
+                case OWJ.ZoomAll:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomAll))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case EditorCommandType.ZoomToSelectedShape:
+                case OWJ.ZoomToSelectedShape:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomToSelectedShape))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case EditorCommandType.ZoomIn:
-                case EditorCommandType.ZoomOut:
+                case OWJ.ZoomIn:
+                case OWJ.ZoomOut:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomInOut))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case EditorCommandType.ZoomWindow:
+                case OWJ.ZoomWindow:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomWindow))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case EditorCommandType.Pan:
-                case EditorCommandType.ShowField:
+                case OWJ.Pan:
+                case OWJ.ShowField:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.Pan))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case EditorCommandType.RefreshView:
+                case OWJ.RefreshView:
                     return true;
-                case EditorCommandType.Export:
+                case OWJ.Export:
                     if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ExportSvi))
                     {
                         return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.TwoDImage.Export);
                     }
                     return false;
-                case EditorCommandType.Find:
-                case EditorCommandType.GoTo:
-                case EditorCommandType.SelectAll:
+                case OWJ.Find:
+                case OWJ.GoTo:
+                case OWJ.SelectAll:
                     return true;
                 default:
                     return false;
             }
         }
 
-        public override void ExecuteCommand(EditorCommandType commandType, object parameter)
+        public override void ExecuteCommand(OWJ commandType, object parameter)
         {
             switch (commandType)
             {
-                case EditorCommandType.Copy:
+                case OWJ.Copy:
                     if (CodeViewSelected)
                     {
                         ScriptEditorControlVM.CopyText();
@@ -1074,7 +1074,7 @@ namespace ScanMaster.ViewModel
                         CanvasHelper.CopyShapes();
                     }
                     break;
-                case EditorCommandType.Cut:
+                case OWJ.Cut:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Cut) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
@@ -1082,7 +1082,7 @@ namespace ScanMaster.ViewModel
                         CanvasHelper.CutShapes();
                     }
                     break;
-                case EditorCommandType.Delete:
+                case OWJ.Delete:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Delete) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
@@ -1090,7 +1090,7 @@ namespace ScanMaster.ViewModel
                         Canvas.Delete();
                     }
                     break;
-                case EditorCommandType.Export:
+                case OWJ.Export:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.ImportExport.ExportSvi) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.TwoDImage.Export))
                     {
@@ -1098,7 +1098,7 @@ namespace ScanMaster.ViewModel
                         ExportImage();
                     }
                     break;
-                case EditorCommandType.Paste:
+                case OWJ.Paste:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Paste) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
@@ -1106,61 +1106,61 @@ namespace ScanMaster.ViewModel
                         CanvasHelper.PasteShapes();
                     }
                     break;
-                case EditorCommandType.ShowField:
+                case OWJ.ShowField:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.Pan))
                     {
                         CanvasConfigurationUtility.ShowField(Canvas, 0f, 0f);
                     }
                     break;
-                case EditorCommandType.Pan:
+                case OWJ.Pan:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.Pan))
                     {
                         Canvas.Pan();
                     }
                     break;
-                case EditorCommandType.ZoomAll:
+                case OWJ.ZoomAll:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomAll))
                     {
                         Canvas.ZoomAll();
                     }
                     break;
-                case EditorCommandType.ZoomIn:
+                case OWJ.ZoomIn:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomInOut))
                     {
                         Canvas.ZoomIn();
                     }
                     break;
-                case EditorCommandType.ZoomOut:
+                case OWJ.ZoomOut:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomInOut))
                     {
                         Canvas.ZoomOut();
                     }
                     break;
-                case EditorCommandType.ZoomWindow:
+                case OWJ.ZoomWindow:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomWindow))
                     {
                         Canvas.ZoomWindow();
                     }
                     break;
-                case EditorCommandType.ZoomToSelectedShape:
+                case OWJ.ZoomToSelectedShape:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomToSelectedShape))
                     {
                         Canvas.FitViewToSelectedShapes();
                     }
                     break;
-                case EditorCommandType.Undo:
+                case OWJ.Undo:
                     if (CanUndo)
                     {
                         UndoLastAction();
                     }
                     break;
-                case EditorCommandType.Redo:
+                case OWJ.Redo:
                     if (CanRedo)
                     {
                         RedoLastAction();
                     }
                     break;
-                case EditorCommandType.RefreshView:
+                case OWJ.RefreshView:
                     // Reassigning the active tool to itself runs its setter again.
                     ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.ActiveTool = ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.ActiveTool;
                     if (UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.ChangeCanvasView))
@@ -1168,19 +1168,19 @@ namespace ScanMaster.ViewModel
                         CanvasHelper.RefreshView();
                     }
                     break;
-                case EditorCommandType.Find:
+                case OWJ.Find:
                     if (CodeViewSelected)
                     {
                         ScriptEditorControlVM.StartFind();
                     }
                     break;
-                case EditorCommandType.GoTo:
+                case OWJ.GoTo:
                     if (CodeViewSelected)
                     {
                         ScriptEditorControlVM.StartGoTo();
                     }
                     break;
-                case EditorCommandType.SelectAll:
+                case OWJ.SelectAll:
                     SelectAll();
                     break;
             }
@@ -1723,9 +1723,9 @@ namespace ScanMaster.ViewModel
             {
                 Modes =
                 {
-                    { ScanningMode.ScanProject, Localization.ScanningMode_ScanProject },
-                    { ScanningMode.ScanActiveImage, Localization.ScanningMode_ScanActiveImage },
-                    { ScanningMode.ScanSelectedshapes, Localization.ScanningMode_ScanSelectedshapes }
+                    { LaserMarkExecutionModeType.ScanProject, Localization.ScanningMode_ScanProject },
+                    { LaserMarkExecutionModeType.ScanActiveImage, Localization.ScanningMode_ScanActiveImage },
+                    { LaserMarkExecutionModeType.ScanSelectedshapes, Localization.ScanningMode_ScanSelectedshapes }
                 }
             };
         }
