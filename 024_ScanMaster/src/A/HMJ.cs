@@ -2357,5 +2357,19 @@ internal partial class HMJ
     {
         this.OnRepeatChanged(parameter);
     }
+
+    /// <summary>
+    /// The hatch profile last chosen for the 2D project (its name and contour offset), as the type
+    /// manager hands it on.
+    /// </summary>
+    public string HatchProfileName { get; private set; }
+
+    public float HatchContourOffset { get; private set; }
+
+    public void SetHatchProfile(float contourOffset, string newHatchProfileName)
+    {
+        HatchContourOffset = contourOffset;
+        HatchProfileName = newHatchProfileName;
+    }
 }
 }

@@ -2174,3 +2174,154 @@ namespace ScanMaster.ViewModel
         }
     }
 }
+
+// Written from ScanImageVM's overrides and the editors' base XNJ: the image editors' base and the
+// marking types their members name.
+namespace ScanMaster.ViewModel
+{
+    /// <summary>
+    /// Base of the project's image editors (the 2D scan image): the editor's hooks under the names
+    /// the images use, and what marking asks of an image (its modes, areas, bounds, units and the
+    /// marking script it writes into a scan document).
+    /// </summary>
+    internal abstract class ImageVM : XNJ
+    {
+        protected ImageVM(QPJ scanProjectVM)
+            : base(scanProjectVM)
+        {
+        }
+
+        public abstract bool CanUndo { get; }
+
+        public abstract bool CanRedo { get; }
+
+        public abstract bool CanExecuteDelete { get; }
+
+        /// <summary>
+        /// Set when the image is deleted without asking the user first.
+        /// </summary>
+        public bool SuppressDeleteMessageShowToUser { get; set; }
+
+        public abstract void UpdateLinkDataInformation();
+
+        public abstract void RefreshCanvas();
+
+        public abstract void RefreshShapes();
+
+        public abstract void RefreshLayers();
+
+        public abstract void Delete();
+
+        protected abstract void Rename();
+
+        public abstract void TerminateCurrentActions();
+
+        public abstract bool CanExecuteCommand(OWJ commandType, object parameter);
+
+        public abstract void ExecuteCommand(OWJ commandType, object parameter);
+
+        public abstract void UpdateCanvas();
+
+        public abstract void OnRemoving();
+
+        public abstract void DisplayLinkData(string linkDataFilePathname);
+
+        public abstract void RefreshSettings();
+
+        public abstract LaserMarkExecutionModeCapable GetLaserMarkingExecutionModeTypeCapability();
+
+        public abstract bool IsLaserMarkingExecutionModeTypeEnabled(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+
+        public abstract bool AreShapesSelectedForLaserMarkingExecutionType(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+
+        public abstract IxtadorRectangle RetrieveMarkingArea(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+
+        public abstract IxtadorRectangle RetrieveMarkingArea(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
+
+        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+
+        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlags);
+
+        public abstract Unit RetrieveShapeDocumentUnit(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+
+        public abstract Unit RetrieveLaserMarkingBoundingBoxUnit(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+
+        public abstract void WriteMarkScripting(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+
+        public abstract void WriteMarkScriptingForSelectedShapes(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+
+        public abstract void WriteArrowMarkScripting(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+
+        public abstract void WriteArrowMarkScripting(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
+
+        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+
+        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
+
+        /// <summary>
+        /// The editor became the active one: it reads the settings that may have changed meanwhile.
+        /// </summary>
+        public override void KC()
+        {
+            RefreshSettings();
+        }
+
+        public override void LC()
+        {
+            Delete();
+        }
+
+        protected override void CC()
+        {
+            Rename();
+        }
+
+        public override bool IC(OWJ command, object parameter)
+        {
+            return CanExecuteCommand(command, parameter);
+        }
+
+        public override void JC(OWJ command, object parameter)
+        {
+            ExecuteCommand(command, parameter);
+        }
+
+        public override void OC()
+        {
+            OnRemoving();
+        }
+    }
+
+    /// <summary>
+    /// An editor that stands for a scan image.
+    /// </summary>
+    internal interface IScanImageVM
+    {
+        ScanImageVM ScanImageVM { get; }
+    }
+
+    /// <summary>
+    /// The marking modes an image offers, with the names shown for them.
+    /// </summary>
+    internal class LaserMarkExecutionModeCapable
+    {
+        public System.Collections.Generic.Dictionary<LaserMarkExecutionModeType, string> Modes { get; } = new System.Collections.Generic.Dictionary<LaserMarkExecutionModeType, string>();
+    }
+
+    /// <summary>
+    /// What a marking run marks.
+    /// </summary>
+    internal enum LaserMarkExecutionModeType
+    {
+        ScanProject,
+        ScanActiveImage,
+        ScanSelectedshapes
+    }
+
+    /// <summary>
+    /// Which bounds a marking run asks an image for.
+    /// </summary>
+    internal enum ShapeBoundaryInformationType
+    {
+    }
+}

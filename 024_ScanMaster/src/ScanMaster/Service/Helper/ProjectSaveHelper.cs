@@ -9,6 +9,7 @@ using WelveVex.ScanDevice.Base;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.License;
+using A;
 
 namespace ScanMaster.Service.Helper
 {
@@ -28,14 +29,14 @@ namespace ScanMaster.Service.Helper
         /// save.
         /// </summary>
         string autoSavedFile;
-        ScanProjectService projectService;
+        QPJ projectService;
         /// <summary>
         /// Set only by SaveProjectWithPermission just before it calls SaveProject, so that
         /// SaveProject skips its own version warning; SaveProject always clears it again.
         /// </summary>
         bool isSavedWithNewFileVersionWithPermission;
 
-        public ProjectSaveHelper(ScanProjectService scanProjectService)
+        public ProjectSaveHelper(QPJ scanProjectService)
         {
             this.projectService = scanProjectService;
 
