@@ -839,6 +839,186 @@ namespace ScanMaster.PropertyViewer {
             }
         }
         
+        public static string DataMatrixSizeSquare8x18 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare8x18", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare8x32 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare8x32", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare10 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare10", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare12 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare12", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare12x26 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare12x26", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare12x36 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare12x36", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare14 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare14", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare16 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare16", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare16x36 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare16x36", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare16x48 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare16x48", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare18 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare18", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare20 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare20", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare22 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare22", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare24 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare24", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare26 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare26", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare32 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare32", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare36 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare36", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare40 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare40", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare44 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare44", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare48 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare48", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare52 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare52", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare64 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare64", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare72 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare72", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare80 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare80", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare88 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare88", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare96 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare96", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare104 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare104", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare120 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare120", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare132 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare132", resourceCulture);
+            }
+        }
+        
+        public static string DataMatrixSizeSquare144 {
+            get {
+                return ResourceManager.GetString("DataMatrixSizeSquare144", resourceCulture);
+            }
+        }
+        
         public static string HersheyExtension {
             get {
                 return ResourceManager.GetString("HersheyExtension", resourceCulture);

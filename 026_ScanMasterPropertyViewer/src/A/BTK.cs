@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
+using ScanMaster.PropertyViewer.ChildClasses;
 
 using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
@@ -50,7 +51,7 @@ namespace A
                     }
                     // A false result stops here, so the store and the reference position are not
                     // updated.
-                    if(!SetIntPropertyValue(SetRows, value.Value))
+                    if(!SetIntPropertyValue(SetRows, value.Value, false))
                     {
                         return;
                     }
@@ -83,7 +84,7 @@ namespace A
                         var MyResult = MessageBoxUtil.ShowError(errorMessage + VPK.BarcodeCommonProperty_ResetNumberOfColumns);
                         return;
                     }
-                    if(!SetIntPropertyValue(SetColumns, value.Value))
+                    if(!SetIntPropertyValue(SetColumns, value.Value, false))
                     {
                         return;
                     }
@@ -283,14 +284,14 @@ namespace A
         {
             // Only PDF417 and Macro PDF417 settings are changed. Any other barcode type is left as
             // it is.
-            if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417)
+            if(barcodeSetting.BarcodeType == BarcodeType.PDF417)
             {
-                (barcodeSetting as PDF417BarcodeSetting).NumberOfRows = value;
+                (barcodeSetting as PDF417BarcodeSetting).Rows = value;
                 return;
             }
-            if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417Macro)
+            if(barcodeSetting.BarcodeType == BarcodeType.MacroPDF417)
             {
-                (barcodeSetting as MacroPDF417BarcodeSetting).NumberOfRows = value;
+                (barcodeSetting as MacroPDF417BarcodeSetting).Rows = value;
                 return;
             }
         }
@@ -298,42 +299,42 @@ namespace A
         static void SetColumns(BarcodeSettings barcodeSetting, int value)
         {
             // Other barcode types are ignored, as in SetRows.
-            if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417)
+            if(barcodeSetting.BarcodeType == BarcodeType.PDF417)
             {
-                (barcodeSetting as PDF417BarcodeSetting).NumberOfColomns = value;
+                (barcodeSetting as PDF417BarcodeSetting).Columns = value;
                 return;
             }
-            if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417Macro)
+            if(barcodeSetting.BarcodeType == BarcodeType.MacroPDF417)
             {
-                (barcodeSetting as MacroPDF417BarcodeSetting).NumberOfColomns = value;
+                (barcodeSetting as MacroPDF417BarcodeSetting).Columns = value;
                 return;
             }
         }
 
         static void SetCompactMode(BarcodeSettings barcodeSetting, PDF417CompactionMode value)
         {
-            if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417)
+            if(barcodeSetting.BarcodeType == BarcodeType.PDF417)
             {
-                (barcodeSetting as PDF417BarcodeSetting).CompactMode = value;
+                (barcodeSetting as PDF417BarcodeSetting).CompactMode = (int)value;
                 return;
             }
-            if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417Macro)
+            if(barcodeSetting.BarcodeType == BarcodeType.MacroPDF417)
             {
-                (barcodeSetting as MacroPDF417BarcodeSetting).CompactMode = value;
+                (barcodeSetting as MacroPDF417BarcodeSetting).CompactMode = (int)value;
                 return;
             }
         }
 
         static void SetErrorCorrectionLevel(BarcodeSettings barcodeSetting, PDF417ErrorCorrectionLevel value)
         {
-            if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417)
+            if(barcodeSetting.BarcodeType == BarcodeType.PDF417)
             {
-                (barcodeSetting as PDF417BarcodeSetting).ErrorCorrectionLevel = value;
+                (barcodeSetting as PDF417BarcodeSetting).ErrorCorrectionLevel = (int)value;
                 return;
             }
-            if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417Macro)
+            if(barcodeSetting.BarcodeType == BarcodeType.MacroPDF417)
             {
-                (barcodeSetting as MacroPDF417BarcodeSetting).ErrorCorrectionLevel = value;
+                (barcodeSetting as MacroPDF417BarcodeSetting).ErrorCorrectionLevel = (int)value;
                 return;
             }
         }
@@ -342,13 +343,13 @@ namespace A
         {
             int value = 0;
             // Barcode types other than the two PDF417 kinds read as 0.
-            if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417)
+            if(barcodeSetting.BarcodeType == BarcodeType.PDF417)
             {
-                value = (barcodeSetting as PDF417BarcodeSetting).NumberOfColomns;
+                value = (barcodeSetting as PDF417BarcodeSetting).Columns;
             }
-            else if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417Macro)
+            else if(barcodeSetting.BarcodeType == BarcodeType.MacroPDF417)
             {
-                value = (barcodeSetting as MacroPDF417BarcodeSetting).NumberOfColomns;
+                value = (barcodeSetting as MacroPDF417BarcodeSetting).Columns;
             }
             return value;
         }
@@ -357,13 +358,13 @@ namespace A
         {
             int value = 0;
             // Barcode types other than the two PDF417 kinds read as 0.
-            if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417)
+            if(barcodeSetting.BarcodeType == BarcodeType.PDF417)
             {
-                value = (barcodeSetting as PDF417BarcodeSetting).NumberOfRows;
+                value = (barcodeSetting as PDF417BarcodeSetting).Rows;
             }
-            else if(barcodeSetting.BarcodeType == QRBarcodeTypes.PDF417Macro)
+            else if(barcodeSetting.BarcodeType == BarcodeType.MacroPDF417)
             {
-                value = (barcodeSetting as MacroPDF417BarcodeSetting).NumberOfRows;
+                value = (barcodeSetting as MacroPDF417BarcodeSetting).Rows;
             }
             return value;
         }

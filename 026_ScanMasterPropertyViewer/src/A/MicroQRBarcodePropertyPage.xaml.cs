@@ -10,6 +10,9 @@ using System;
 using System.Globalization;
 using System.Windows.Threading;
 using ScanMaster.PropertyViewer.ViewModel;
+using ScanMaster.PropertyViewer.ChildClasses;
+using MicroQRCodeSize = WelveVex.ScanDevice.Base.MicroQRCodeSize;
+using MicroQRCodeMaskPattern = WelveVex.ScanDevice.Base.MicroQRCodeMaskPattern;
 
 namespace A
 {
@@ -46,7 +49,7 @@ namespace A
                     // Storing and refreshing happen only when the per-shape setter reports
                     // success, so a rejected choice leaves both the cache and the reference
                     // position as they were.
-                    if (this.SetEnumPropertyValue<QRCodeEncodingMode>(this.SetToIxtadorMicroQRCodeEncodingMode, value.Value) == true)
+                    if (this.SetEnumPropertyValue<QRCodeEncodingMode>(this.SetToIxtadorMicroQRCodeEncodingMode, value.Value, false) == true)
                     {
                         this.SetToStore(() => this.SelectedQRMode, value);
                         this.UpdateReferencePositionUI();
@@ -62,7 +65,7 @@ namespace A
             {
                 if (value.HasValue == true)
                 {
-                    if (this.SetEnumPropertyValue<QRCodeErrorCorrectionLevel>(this.SetToIxtadorErrorCorrectionLevel, value.Value) == true)
+                    if (this.SetEnumPropertyValue<QRCodeErrorCorrectionLevel>(this.SetToIxtadorErrorCorrectionLevel, value.Value, false) == true)
                     {
                         this.SetToStore(() => this.SelectedQRErrorCorrectionLevel, value);
                         this.UpdateReferencePositionUI();
@@ -78,7 +81,7 @@ namespace A
             {
                 if (value.HasValue == true)
                 {
-                    if (this.SetEnumPropertyValue<MicroQRCodeSize>(this.SetToIxtadorQRCodeSize, value.Value) == true)
+                    if (this.SetEnumPropertyValue<MicroQRCodeSize>(this.SetToIxtadorQRCodeSize, value.Value, false) == true)
                     {
                         this.SetToStore(() => this.SelectedQRCodeSize, value);
                         // Changing size can enable or disable the error-correction selector, so
@@ -97,7 +100,7 @@ namespace A
             {
                 if (value.HasValue == true)
                 {
-                    if (this.SetEnumPropertyValue<MicroQRCodeMaskPattern>(this.SetToIxtadorQRCodeMask, value.Value) == true)
+                    if (this.SetEnumPropertyValue<MicroQRCodeMaskPattern>(this.SetToIxtadorQRCodeMask, value.Value, false) == true)
                     {
                         this.SetToStore(() => this.SelectedQRCodeMask, value);
                         this.UpdateReferencePositionUI();
@@ -143,7 +146,7 @@ namespace A
                 {
                     // M1 is the only size for which the level can be edited off; with no single
                     // size selected across the shapes the level stays disabled.
-                    result = (this.SelectedQRCodeSize.Value != MicroQRCodeSize.M1);
+                    result = (this.SelectedQRCodeSize.Value != MicroQRCodeSize.S11x11);
                 }
                 return result;
             }
@@ -170,7 +173,7 @@ namespace A
         {
             IxtadorBarcode barcodeShape = shape as IxtadorBarcode;
             MicroQRCodeSettings microQRCodeSettings = barcodeShape.BarcodeSettings as MicroQRCodeSettings;
-            return microQRCodeSettings.EncodingMode;
+            return (QRCodeEncodingMode)microQRCodeSettings.EncodeMode;
         }
 
         private void SetToIxtadorMicroQRCodeEncodingMode(IxtadorShape shape, QRCodeEncodingMode encodingMode)
@@ -186,7 +189,7 @@ namespace A
                 // Temporary BarcodeSettings for getting the data
                 MicroQRCodeSettings barcodeSettingsTemp = barcodeShape.BarcodeSettings.Clone() as MicroQRCodeSettings;
                 // Set to new QRCodeEncodingMode
-                barcodeSettingsTemp.EncodingMode = encodingMode;
+                barcodeSettingsTemp.EncodeMode = (int)encodingMode;
 
                 int dataCapacityBits;
                 BarcodeData data = barcodeSettingsTemp.GetBarcodeData(out dataCapacityBits);
@@ -202,7 +205,7 @@ namespace A
                 {
                     // After set to new QRCodeEncodingMode
                     // If the whole data is filled properly.
-                    ((barcodeShape.BarcodeSettings as MicroQRCodeSettings)).EncodingMode = encodingMode;
+                    ((barcodeShape.BarcodeSettings as MicroQRCodeSettings)).EncodeMode = (int)encodingMode;
                 }
                 else
                 {
@@ -230,10 +233,10 @@ namespace A
             {
                 switch (encodingMode)
                 {
-                    case QRCodeEncodingMode.Default:
+                    case QRCodeEncodingMode.DefaultEncodingMode:
                         return VPK.Barcode_ErrorMsgDefaultNotSupport;
 
-                    case QRCodeEncodingMode.Special:
+                    case QRCodeEncodingMode.Alphanumeric:
                         return VPK.Barcode_ErrorMsgSpecialCharacters;
 
                     case QRCodeEncodingMode.Numeric:
@@ -260,9 +263,9 @@ namespace A
             // Only M1 and M2 restrict modes here: M1 allows Default and Numeric, M2 adds Special.
             // Every other size returns false, so for M3 and M4 the not-supported message is always
             // chosen.
-            if (qrCodeSize == MicroQRCodeSize.M1)
+            if (qrCodeSize == MicroQRCodeSize.S11x11)
             {
-                if (encodingMode == QRCodeEncodingMode.Default
+                if (encodingMode == QRCodeEncodingMode.DefaultEncodingMode
                     || encodingMode == QRCodeEncodingMode.Numeric)
                 {
                     return true;
@@ -272,11 +275,11 @@ namespace A
                     return false;
                 }
             }
-            else if (qrCodeSize == MicroQRCodeSize.M2)
+            else if (qrCodeSize == MicroQRCodeSize.S13x13)
             {
-                if (encodingMode == QRCodeEncodingMode.Default
+                if (encodingMode == QRCodeEncodingMode.DefaultEncodingMode
                     || encodingMode == QRCodeEncodingMode.Numeric
-                    || encodingMode == QRCodeEncodingMode.Special)
+                    || encodingMode == QRCodeEncodingMode.Alphanumeric)
                 {
                     return true;
                 }
@@ -342,14 +345,14 @@ namespace A
             // Unlike the mode and level setters, this assumes the settings are Micro QR; for any
             // other settings type the clone cast gives null and the next line throws.
             MicroQRCodeSettings tempMicroQRCodeSettings = barcode.BarcodeSettings.Clone() as MicroQRCodeSettings;
-            tempMicroQRCodeSettings.QRCodeSize = microQRCodeSize;
+            tempMicroQRCodeSettings.Version = (int)microQRCodeSize;
 
             int dataCapacityBits;
             BarcodeData data = tempMicroQRCodeSettings.GetBarcodeData(out dataCapacityBits);
 
             if (data != null && data.FilledData.Length > 0)
             {
-                (barcode.BarcodeSettings as MicroQRCodeSettings).QRCodeSize = microQRCodeSize;
+                (barcode.BarcodeSettings as MicroQRCodeSettings).Version = (int)microQRCodeSize;
             }
             else
             {
@@ -365,7 +368,7 @@ namespace A
         {
             IxtadorBarcode barcode = shape as IxtadorBarcode;
             MicroQRCodeSettings barcodeSettings = barcode.BarcodeSettings as MicroQRCodeSettings;
-            return barcodeSettings.QRCodeSize;
+            return (MicroQRCodeSize)barcodeSettings.Version;
         }
 
         #region QR Code Masks
@@ -374,14 +377,14 @@ namespace A
         {
             IxtadorBarcode barcode = shape as IxtadorBarcode;
             MicroQRCodeSettings tempMicroQRCodeSettings = barcode.BarcodeSettings.Clone() as MicroQRCodeSettings;
-            tempMicroQRCodeSettings.MaskPattern = microQRMask;
+            tempMicroQRCodeSettings.Mask = (int)microQRMask;
 
             int dataCapacityBits;
             BarcodeData barcodeData = tempMicroQRCodeSettings.GetBarcodeData(out dataCapacityBits);
 
             if (barcodeData != null && barcodeData.FilledData.Length > 0)
             {
-                (barcode.BarcodeSettings as MicroQRCodeSettings).MaskPattern = microQRMask;
+                (barcode.BarcodeSettings as MicroQRCodeSettings).Mask = (int)microQRMask;
             }
             else
             {
@@ -397,7 +400,7 @@ namespace A
         {
             IxtadorBarcode barcode = shape as IxtadorBarcode;
             MicroQRCodeSettings barcodeSettings = barcode.BarcodeSettings as MicroQRCodeSettings;
-            return barcodeSettings.MaskPattern;
+            return (MicroQRCodeMaskPattern)barcodeSettings.Mask;
         }
         #endregion
 
@@ -407,14 +410,14 @@ namespace A
             this.QRCodeEncodingModes = new Dictionary<QRCodeEncodingMode, string>();
             foreach (QRCodeEncodingMode encondingMode in Enum.GetValues(typeof(QRCodeEncodingMode)))
             {
-                if (encondingMode == QRCodeEncodingMode.Default)
+                if (encondingMode == QRCodeEncodingMode.DefaultEncodingMode)
                 {
                     // Default is shown by two characters taken from position 5 of its enum name
                     // rather than the full name; this needs the name to have at least seven
                     // characters or Substring throws.
                     this.QRCodeEncodingModes.Add(encondingMode, encondingMode.ToString().Substring(5, 2));
                 }
-                else if (encondingMode != QRCodeEncodingMode.Special)
+                else if (encondingMode != QRCodeEncodingMode.Alphanumeric)
                 {
                     this.QRCodeEncodingModes.Add(encondingMode, encondingMode.ToString());
                 }
@@ -435,10 +438,10 @@ namespace A
         {
             this.MicroQRCodeSizes = new Dictionary<MicroQRCodeSize, String>()
                                         {
-                                            { MicroQRCodeSize.M1, ZVK.A(59351) },
-                                            { MicroQRCodeSize.M2, ZVK.A(59362) },
-                                            { MicroQRCodeSize.M3, ZVK.A(59373) },
-                                            { MicroQRCodeSize.M4, ZVK.A(59384) }
+                                            { MicroQRCodeSize.S11x11, ZVK.A(59351) },
+                                            { MicroQRCodeSize.S13x13, ZVK.A(59362) },
+                                            { MicroQRCodeSize.S15x15, ZVK.A(59373) },
+                                            { MicroQRCodeSize.S17x17, ZVK.A(59384) }
                                         };
         }
 
@@ -446,11 +449,11 @@ namespace A
         {
             this.MicroQRCodeMasks = new Dictionary<MicroQRCodeMaskPattern, string>()
                                         {
-                                            { MicroQRCodeMaskPattern.None, VPK.QrCodeMaskDefault },
-                                            { MicroQRCodeMaskPattern.Mask00, VPK.QrCodeMask0 },
-                                            { MicroQRCodeMaskPattern.Mask01, VPK.QrCodeMask1 },
-                                            { MicroQRCodeMaskPattern.Mask10, VPK.QrCodeMask2 },
-                                            { MicroQRCodeMaskPattern.Mask11, VPK.QrCodeMask3 }
+                                            { MicroQRCodeMaskPattern.Default, VPK.QrCodeMaskDefault },
+                                            { MicroQRCodeMaskPattern.Mask0, VPK.QrCodeMask0 },
+                                            { MicroQRCodeMaskPattern.Mask1, VPK.QrCodeMask1 },
+                                            { MicroQRCodeMaskPattern.Mask2, VPK.QrCodeMask2 },
+                                            { MicroQRCodeMaskPattern.Mask3, VPK.QrCodeMask3 }
                                         };
         }
         #endregion

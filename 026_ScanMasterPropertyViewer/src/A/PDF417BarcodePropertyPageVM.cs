@@ -64,9 +64,9 @@ namespace A {
       set {
         try {
           if(value.HasValue) {
-          // Both enum setters go through the same WE delegate and return early on null; a mixed
-          // selection cannot be pushed through as null.
-          if(SetEnumPropertyValue(WE, value.Value, false)) {
+          // Both enum setters go through BTK's SetValue overloads and return early on null; a
+          // mixed selection cannot be pushed through as null.
+          if(SetEnumPropertyValue<BTK.CompactionModes>(SetValue, value.Value, false)) {
             SetToStore(() => CompactionMode, value);
             UpdateReferencePositionUI();
           }
@@ -92,7 +92,7 @@ namespace A {
       set {
         try {
           if(value.HasValue) {
-          if(SetEnumPropertyValue(WE, value.Value, false)) {
+          if(SetEnumPropertyValue<PDF417ErrorCorrectionLevel>(SetValue, value.Value, false)) {
             SetToStore(() => ErrorCorrectionLevel, value);
             UpdateReferencePositionUI();
           }
@@ -125,7 +125,7 @@ namespace A {
     }
     private BTK.CompactionModes GetCompactionMode(IxtadorShape shape) {
       try {
-        return ((shape as IxtadorBarcode).BarcodeSettings as PDF417BarcodeSetting).CompactMode;
+        return (BTK.CompactionModes)((shape as IxtadorBarcode).BarcodeSettings as PDF417BarcodeSetting).CompactMode;
       } catch (Exception ex)
 { 
   ZWK.D(ex, (object) this, (object) shape);
@@ -134,7 +134,7 @@ namespace A {
     }
     private PDF417ErrorCorrectionLevel GetErrorCorrectionLevel(IxtadorShape shape) {
       try {
-        return ((shape as IxtadorBarcode).BarcodeSettings as PDF417BarcodeSetting).ErrorCorrectionLevel;
+        return (PDF417ErrorCorrectionLevel)((shape as IxtadorBarcode).BarcodeSettings as PDF417BarcodeSetting).ErrorCorrectionLevel;
       } catch (Exception ex)
 { 
   ZWK.D(ex, (object) this, (object) shape);

@@ -14,7 +14,7 @@ namespace ScanMaster.PropertyViewer.ChildClasses
 	/// <summary>
 	/// Parent class of all Data Matrix properties
 	/// </summary>
-	internal class CTK : ScanMaster.PropertyViewer.ParentClasses.ATK
+	internal class CTK : ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.BarcodePropertyPageVM
 	{
 		/// <summary>
 		/// Creates a new instance of CTK.
@@ -58,7 +58,7 @@ namespace ScanMaster.PropertyViewer.ChildClasses
                 // Extends the base list with the dot pattern, which only this page offers.
                 Dictionary<BarcodeHatchPatternType, string> items = base.HatchPatterns;
                 // Add throws if the base dictionary already holds Dots.
-                items.Add(BarcodeHatchPatternType.Dots, BarcodeResources.BarcodeHatchPatternNameDot);
+                items.Add(BarcodeHatchPatternType.Dot, BarcodeResources.BarcodeHatchPatternNameDot);
                 return items;
             }
         }
@@ -265,7 +265,7 @@ namespace ScanMaster.PropertyViewer.ChildClasses
             SetAutoExpand(clonedSettings, value);
 
             //check if the user has set the size of the barcode too small
-            int errorCode = (int)BarcodeErrorCode.NoError;
+            int errorCode = ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.BarcodeErrorSupport.VALID;
             // Regenerates the barcode data with the trial value; the error code is not consulted,
             // only the returned data.
             BarcodeData barcodeData = clonedSettings.GetBarcodeData(out errorCode);
@@ -276,7 +276,7 @@ namespace ScanMaster.PropertyViewer.ChildClasses
                 // Right-to-left UI cultures get RTL reading order in the message box.
                 MessageBoxOptions opt = System.Globalization.CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RtlReading : MessageBoxOptions.None;
 
-				MessageBoxResult res = MessageBox.Show(PropertyResources.BarcodeProperty_ErrorMsgBarcodeSizeIsNotEnough, Ixtador.Framework.ApplicationInformation.ApplicationName,
+				MessageBoxResult res = MessageBox.Show(global::A.VPK.BarcodeProperty_ErrorMsgBarcodeSizeIsNotEnough, Ixtador.Framework.ApplicationInformation.ApplicationName,
 					MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes, opt);
 
                 // Queued on the dispatcher, so the size-in-bytes notification runs after the
@@ -445,7 +445,7 @@ namespace ScanMaster.PropertyViewer.ChildClasses
         /// <summary>
         /// Selects the settings subclass by BarcodeType; other barcode types are left unchanged.
         /// </summary>
-        protected override void SetHorizontalHatchingDirection(BarcodeSettings barcodeSettings, BarcodeScanDirection value)
+        protected void SetHorizontalHatchingDirection(BarcodeSettings barcodeSettings, BarcodeScanDirection value)
         {
             if (barcodeSettings.BarcodeType == BarcodeType.DataMatrix)
             {
@@ -477,7 +477,7 @@ namespace ScanMaster.PropertyViewer.ChildClasses
         /// <summary>
         /// Selects the settings subclass by BarcodeType; other barcode types are left unchanged.
         /// </summary>
-        protected override void SetHorizontalHatchLineDirection(BarcodeSettings barcodeSettings, BarcodeScanDirection value)
+        protected void SetHorizontalHatchLineDirection(BarcodeSettings barcodeSettings, BarcodeScanDirection value)
         {
             if (barcodeSettings.BarcodeType == BarcodeType.DataMatrix)
             {
@@ -577,7 +577,7 @@ namespace ScanMaster.PropertyViewer.ChildClasses
         /// The enable flags come first, so bindings see the new enabled state before the direction
         /// getters, which return null while their group is disabled.
         /// </summary>
-        protected override void RaiseScanDirectionPropertyChanged()
+        protected override void OnHatchPatternSelectionChanged()
         {
             this.RaisePropertyChanged(() => this.IsScanDirectionEnabled);
             this.RaisePropertyChanged(() => this.IsVerticalScanDirectionEnabled);

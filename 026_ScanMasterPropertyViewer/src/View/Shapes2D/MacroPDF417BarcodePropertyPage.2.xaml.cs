@@ -5,13 +5,15 @@ using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
+using CompactionModes = A.BTK.CompactionModes;
+using PDF417ErrorCorrectionLevel = WelveVex.ScanDevice.Base.Pdf417ErrorCorrectionLevel;
 
 namespace ScanMaster.PropertyViewer.View.Shapes2D
 {
     [DataTemplateView(typeof(MacroPDF417BarcodePropertyPage))]
-    internal class MacroPDF417BarcodePropertyPage : Barcode2DPropertyPage
+    internal class MacroPDF417BarcodePropertyPageVM : global::A.BTK
     {
-        public MacroPDF417BarcodePropertyPage(
+        public MacroPDF417BarcodePropertyPageVM(
             ObservableCollection<Shape2DViewModel> inShapes,
             IShape2DPropertyPageService inService)
             : base(inShapes, inService)
@@ -49,7 +51,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             {
                 if (value != null)
                 {
-                    if (SetEnumPropertyValue<CompactionModes>(SetCompactionMode, value.Value))
+                    if (SetEnumPropertyValue<CompactionModes>(SetValue, value.Value, false))
                     {
                         // As with width, store and refresh only after the set succeeds, since a
                         // new compaction mode can change the barcode's size.
@@ -66,7 +68,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             {
                 if (value != null)
                 {
-                    if (SetEnumPropertyValue<PDF417ErrorCorrectionLevel>(SetECLevel, value.Value))
+                    if (SetEnumPropertyValue<PDF417ErrorCorrectionLevel>(SetValue, value.Value, false))
                     {
                         // A higher correction level can add rows, so the position fields are
                         // refreshed after each accepted change.
@@ -99,13 +101,13 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
         {
             var MPDF417 = inShape as IxtadorBarcode;
             var Setting = MPDF417.BarcodeSettings as MacroPDF417BarcodeSetting;
-            return Setting.CompactMode;
+            return (CompactionModes)Setting.CompactMode;
         }
         PDF417ErrorCorrectionLevel GetECLevel(IxtadorShape inShape)
         {
             var MPDF417 = inShape as IxtadorBarcode;
             var Setting = MPDF417.BarcodeSettings as MacroPDF417BarcodeSetting;
-            return Setting.ErrorCorrectionLevel;
+            return (PDF417ErrorCorrectionLevel)Setting.ErrorCorrectionLevel;
         }
         #endregion
 

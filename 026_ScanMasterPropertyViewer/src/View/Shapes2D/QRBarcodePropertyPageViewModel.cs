@@ -16,7 +16,7 @@ using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 namespace ScanMaster.PropertyViewer.View.Shapes2D
 {
     [DataTemplateView(typeof(QRBarcodePropertyPage))]
-    internal class QRBarcodePropertyPageViewModel : BarcodePropertyPage
+    internal class QRBarcodePropertyPageViewModel : ChildClasses.CTK
     {
         public QRBarcodePropertyPageViewModel(ObservableCollection<Shape2DViewModel> selectedShapes, IShape2DPropertyPageService service)
             : base(selectedShapes, service)
@@ -44,7 +44,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
                 {
                     // The new value is cached and the UI refreshed only when SetEnumPropertyValue
                     // returns true. A refused change leaves the store untouched.
-                    if (SetEnumPropertyValue<QRCodeEncodingMode>(UpdateQRModeEncodingMode, value.Value))
+                    if (SetEnumPropertyValue<QRCodeEncodingMode>(UpdateQRModeEncodingMode, value.Value, false))
                     {
                         (this).SetToStore(() => (this).SelectedQRMode, value);
                         // Changing the mode can change the symbol's extent, so the
@@ -65,7 +65,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             {
                 if (value.HasValue)
                 {
-                    if (SetEnumPropertyValue<QRCodeErrorCorrectionLevel>(UpdateQRCodeErrorCorrectionLevel, value.Value))
+                    if (SetEnumPropertyValue<QRCodeErrorCorrectionLevel>(UpdateQRCodeErrorCorrectionLevel, value.Value, false))
                     {
                         (this).SetToStore(() => (this).SelectedQRErrorCorrectionLevel, value);
                         UpdateReferencePositionUI();
@@ -84,7 +84,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             {
                 if (value.HasValue)
                 {
-                    if (SetEnumPropertyValue<QRCodeSize>(UpdateQRCodeSize, value.Value))
+                    if (SetEnumPropertyValue<QRCodeSize>(UpdateQRCodeSize, value.Value, false))
                     {
                         (this).SetToStore(() => (this).SelectedQRCodeSize, value);
                         UpdateReferencePositionUI();
@@ -103,7 +103,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             {
                 if (value.HasValue)
                 {
-                    if (SetEnumPropertyValue<QRCodeMaskPattern>(UpdateQRCodeMask, value.Value))
+                    if (SetEnumPropertyValue<QRCodeMaskPattern>(UpdateQRCodeMask, value.Value, false))
                     {
                         (this).SetToStore(() => (this).SelectedQRCodeMask, value);
                         UpdateReferencePositionUI();
@@ -250,7 +250,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             {
                 // Every refused level shows the size-not-enough message, whichever level was asked
                 // for.
-                MessageBoxUtil.ShowError(Resources.QRCodeSizeNotEnoughToFitDataString);
+                MessageBoxUtil.ShowError(global::A.VPK.QRCodeSizeNotEnoughToFitDataString);
                 // Deferred so the combo box reverts to the stored level once the current binding
                 // update completes.
                 Dispatcher.CurrentDispatcher.BeginInvoke(new Action(RaiseQRErrorCorrectionLevelChanged));
@@ -276,7 +276,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             }
             else
             {
-                MessageBoxUtil.ShowError(Resources.QRCodeSizeNotEnoughToFitDataString);
+                MessageBoxUtil.ShowError(global::A.VPK.QRCodeSizeNotEnoughToFitDataString);
                 // Posted after the current set finishes, so the shown size snaps back to the one
                 // actually stored.
                 Dispatcher.CurrentDispatcher.BeginInvoke(new Action(RaiseQRCodeSizeChanged));
@@ -306,7 +306,7 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             }
             else
             {
-                MessageBoxUtil.ShowError(Resources.QRCodeSizeNotEnoughToFitDataString);
+                MessageBoxUtil.ShowError(global::A.VPK.QRCodeSizeNotEnoughToFitDataString);
                 // Deferred re-read so the combo box shows the mask that was actually kept.
                 Dispatcher.CurrentDispatcher.BeginInvoke(new Action(RaiseQRCodeMaskChanged));
             }
@@ -340,10 +340,10 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
         {
             QRCodeErrorCorrectionLevels = new Dictionary<QRCodeErrorCorrectionLevel, string>()
             {
-                { QRCodeErrorCorrectionLevel.L, Resources.QRCodePropertyGrid_QRCodeErrorCorrectionLevel_L},
-                { QRCodeErrorCorrectionLevel.M, Resources.QRCodePropertyGrid_QRCodeErrorCorrectionLevel_M},
-                { QRCodeErrorCorrectionLevel.Q, Resources.QRCodePropertyGrid_QRCodeErrorCorrectionLevel_Q},
-                { QRCodeErrorCorrectionLevel.H, Resources.QRCodePropertyGrid_QRCodeErrorCorrectionLevel_H},
+                { QRCodeErrorCorrectionLevel.L, global::A.VPK.QRCodePropertyGrid_QRCodeErrorCorrectionLevel_L},
+                { QRCodeErrorCorrectionLevel.M, global::A.VPK.QRCodePropertyGrid_QRCodeErrorCorrectionLevel_M},
+                { QRCodeErrorCorrectionLevel.Q, global::A.VPK.QRCodePropertyGrid_QRCodeErrorCorrectionLevel_Q},
+                { QRCodeErrorCorrectionLevel.H, global::A.VPK.QRCodePropertyGrid_QRCodeErrorCorrectionLevel_H},
             };
 
         }
@@ -354,15 +354,15 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             // 21 + 4 × 39 = 177.
             QRCodeSizes = new Dictionary<QRCodeSize, string>()
             {
-                { QRCodeSize.Version1, "Version1 - 21x21"},
-                { QRCodeSize.Version2, "Version2 - 25x25"},
-                { QRCodeSize.Version3, "Version3 - 29x29"},
-                { QRCodeSize.Version4, "Version4 - 33x33"},
-                { QRCodeSize.Version5, "Version5 - 37x37"},
-                { QRCodeSize.Version6, "Version6 - 41x41"},
-                { QRCodeSize.Version7, "Version7 - 45x45"},
-                { QRCodeSize.Version8, "Version8 - 49x49"},
-                { QRCodeSize.Version9, "Version9 - 53x53"},
+                { QRCodeSize.Version01, "Version1 - 21x21"},
+                { QRCodeSize.Version02, "Version2 - 25x25"},
+                { QRCodeSize.Version03, "Version3 - 29x29"},
+                { QRCodeSize.Version04, "Version4 - 33x33"},
+                { QRCodeSize.Version05, "Version5 - 37x37"},
+                { QRCodeSize.Version06, "Version6 - 41x41"},
+                { QRCodeSize.Version07, "Version7 - 45x45"},
+                { QRCodeSize.Version08, "Version8 - 49x49"},
+                { QRCodeSize.Version09, "Version9 - 53x53"},
                 { QRCodeSize.Version10, "Version10 - 57x57"},
                 { QRCodeSize.Version11, "Version11 - 61x61"},
                 { QRCodeSize.Version12, "Version12 - 65x65"},
@@ -403,15 +403,15 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             // the list.
             QRCodeMasks = new Dictionary<QRCodeMaskPattern, string>()
             {
-                { QRCodeMaskPattern.Default, Resources.QrCodeMaskDefault},
-                { QRCodeMaskPattern.Mask0, Resources.QrCodeMask0},
-                { QRCodeMaskPattern.Mask1, Resources.QrCodeMask1},
-                { QRCodeMaskPattern.Mask2, Resources.QrCodeMask2},
-                { QRCodeMaskPattern.Mask3, Resources.QrCodeMask3},
-                { QRCodeMaskPattern.Mask4, Resources.QrCodeMask4},
-                { QRCodeMaskPattern.Mask5, Resources.QrCodeMask5},
-                { QRCodeMaskPattern.Mask6, Resources.QrCodeMask6},
-                { QRCodeMaskPattern.Mask7, Resources.QrCodeMask7},
+                { QRCodeMaskPattern.DefaultMaskPattern, global::A.VPK.QrCodeMaskDefault},
+                { QRCodeMaskPattern.Mask0, global::A.VPK.QrCodeMask0},
+                { QRCodeMaskPattern.Mask1, global::A.VPK.QrCodeMask1},
+                { QRCodeMaskPattern.Mask2, global::A.VPK.QrCodeMask2},
+                { QRCodeMaskPattern.Mask3, global::A.VPK.QrCodeMask3},
+                { QRCodeMaskPattern.Mask4, global::A.VPK.QrCodeMask4},
+                { QRCodeMaskPattern.Mask5, global::A.VPK.QrCodeMask5},
+                { QRCodeMaskPattern.Mask6, global::A.VPK.QrCodeMask6},
+                { QRCodeMaskPattern.Mask7, global::A.VPK.QrCodeMask7},
             };
         }
 
@@ -422,17 +422,15 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             switch (mode)
             {
                 case QRCodeEncodingMode.Numeric:
-                    return Resources.Barcode_ErrorMsgDefaultNotSupport;
+                    return global::A.VPK.Barcode_ErrorMsgDefaultNotSupport;
                 case QRCodeEncodingMode.Alphanumeric:
-                    return Resources.Barcode_ErrorMsgSpecialCharacters;
+                    return global::A.VPK.Barcode_ErrorMsgSpecialCharacters;
                 case QRCodeEncodingMode.Byte:
-                    return Resources.MicroQRBarcode_ErrorMsgNumericCharactors;
-                case QRCodeEncodingMode.SJIS:
-                    return Resources.MicroQRBarcode_ErrorMsgByteModeSupport;
+                    return global::A.VPK.MicroQRBarcode_ErrorMsgNumericCharactors;
                 case QRCodeEncodingMode.Kanji:
-                    return Resources.MicroQRBarcode_ErrorMsgKanjiModeSupports;
+                    return global::A.VPK.MicroQRBarcode_ErrorMsgKanjiModeSupports;
                 default:
-                    return Resources.MicroQRBarcode_ErrorOccured;
+                    return global::A.VPK.MicroQRBarcode_ErrorOccured;
             }
         }
 

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows;
+using BarcodeHatchPatternType = Ixtador.Framework.Barcode.BarcodeHatchPatternType;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {
@@ -20,7 +21,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
     /// wafer marking.
     /// </summary>
     [DataTemplateView(typeof(View.Shapes2D.DataMatrixPropertyPage))]
-    class DataMatrixPropertyPageVM : GS1DataBarExpandedPropertyPageVM
+    class DataMatrixPropertyPageVM : ChildClasses.CTK
     {
         #region Construcors
         /// <summary>
@@ -114,7 +115,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetEnumPropertyValue(shape => ((shape as IxtadorBarcode).BarcodeSettings as DataMatrixSettings).DataMatrixSize);
+                    return this.GetEnumPropertyValue(shape => (DataMatrixSize)((shape as IxtadorBarcode).BarcodeSettings as DataMatrixSettings).Size);
                 }
                 catch (Exception e)
                 {
@@ -138,7 +139,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             // is touched only once the data is known to fit.
                             var barcode = shape as IxtadorBarcode;
                             var setting = barcode.BarcodeSettings.Clone() as DataMatrixSettings;
-                            setting.DataMatrixSize = state;
+                            setting.Size = (int)state;
 
                             int error;
                             var barcodeData = setting.GetBarcodeData(out error);
@@ -152,7 +153,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 // selected shapes that do not fit, the message can appear once per
                                 // shape.
                                 var rs = System.Windows.MessageBox.Show(
-                                    ScanMaster.PropertyViewer.BarcodeResources.DataMatrixPropertyPage_SizeIsNotEnough,
+                                    global::A.VPK.DataMatrixPropertyPage_SizeIsNotEnough,
                                     ApplicationInformation.ApplicationName,
                                     System.Windows.MessageBoxButton.OK,
                                     System.Windows.MessageBoxImage.Information,
@@ -170,9 +171,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 return;
                             }
 
-                            ((shape as IxtadorBarcode).BarcodeSettings as DataMatrixSettings).DataMatrixSize = state;
+                            ((shape as IxtadorBarcode).BarcodeSettings as DataMatrixSettings).Size = (int)state;
 
-                        }, value.Value);
+                        }, value.Value, false);
                     if (changed)
                     {
                         // The store is written only if some shape accepted the new size. A fully
@@ -235,7 +236,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     // This hard cast assumes every selected shape is a IxtadorBarcode with
                     // DataMatrixSettings. Any other shape type throws here.
-                    return this.GetEnumPropertyValue(shape => ((shape as IxtadorBarcode).BarcodeSettings as DataMatrixSettings).DataMatrixFormat);
+                    return this.GetEnumPropertyValue(shape => (DataMatrixFormat)((shape as IxtadorBarcode).BarcodeSettings as DataMatrixSettings).DataFormat);
                 }
                 catch (Exception e)
                 {
@@ -260,7 +261,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             // The format is validated on a clone, in the same way as the size:
                             // data that no longer fits under the new format is rejected per shape.
                             var setting = barcode.BarcodeSettings.Clone() as DataMatrixSettings;
-                            setting.DataMatrixFormat = state;
+                            setting.DataFormat = (int)state;
                             int error;
                             var barcodeData = setting.GetBarcodeData(out error);
                             if (barcodeData == null || barcodeData.FilledData.Length == 0)
@@ -270,7 +271,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 // The same "size is not enough" message is reused here, because a
                                 // new format can enlarge the encoded data beyond the current size.
                                 var rs = System.Windows.MessageBox.Show(
-                                    ScanMaster.PropertyViewer.BarcodeResources.DataMatrixPropertyPage_SizeIsNotEnough,
+                                    global::A.VPK.DataMatrixPropertyPage_SizeIsNotEnough,
                                     ApplicationInformation.ApplicationName,
                                     System.Windows.MessageBoxButton.OK,
                                     System.Windows.MessageBoxImage.Information,
@@ -287,8 +288,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 return;
                             }
 
-                            ((shape as IxtadorBarcode).BarcodeSettings as DataMatrixSettings).DataMatrixFormat = state;
-                        }, value.Value);
+                            ((shape as IxtadorBarcode).BarcodeSettings as DataMatrixSettings).DataFormat = (int)state;
+                        }, value.Value, false);
                     if (changed)
                     {
                         SetToStore(() => this.SelectedDataMatrixFormat, value);
@@ -438,72 +439,72 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     this.DataMatrixSizes = new Dictionary<DataMatrixSize, string>()
                     {
-                        {DataMatrixSize.Square8x32, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare8x32},
+                        {DataMatrixSize.S8x32, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare8x32},
                     };
                 }
                 else
                 {
                     this.DataMatrixSizes = new Dictionary<DataMatrixSize, string>()
                     {
-                        {DataMatrixSize.Square10, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare10},
+                        {DataMatrixSize.S10x10, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare10},
 
-                        {DataMatrixSize.Square12, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare12},
+                        {DataMatrixSize.S12x12, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare12},
 
-                        {DataMatrixSize.Square14, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare14},
+                        {DataMatrixSize.S14x14, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare14},
 
-                        {DataMatrixSize.Square16, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare16},
+                        {DataMatrixSize.S16x16, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare16},
 
-                        {DataMatrixSize.Square18, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare18},
+                        {DataMatrixSize.S18x18, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare18},
 
-                        {DataMatrixSize.Square20, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare20},
+                        {DataMatrixSize.S20x20, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare20},
 
-                        {DataMatrixSize.Square22, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare22},
+                        {DataMatrixSize.S22x22, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare22},
 
-                        {DataMatrixSize.Square24, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare24},
+                        {DataMatrixSize.S24x24, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare24},
 
-                        {DataMatrixSize.Square26, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare26},
+                        {DataMatrixSize.S26x26, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare26},
 
-                        {DataMatrixSize.Square32, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare32},
+                        {DataMatrixSize.S32x32, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare32},
 
-                        {DataMatrixSize.Square36, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare36},
+                        {DataMatrixSize.S36x36, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare36},
 
-                        {DataMatrixSize.Square40, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare40},
+                        {DataMatrixSize.S40x40, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare40},
 
-                        {DataMatrixSize.Square44, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare44},
+                        {DataMatrixSize.S44x44, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare44},
 
-                        {DataMatrixSize.Square48, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare48},
+                        {DataMatrixSize.S48x48, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare48},
 
-                        {DataMatrixSize.Square52, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare52},
+                        {DataMatrixSize.S52x52, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare52},
 
-                        {DataMatrixSize.Square64, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare64},
+                        {DataMatrixSize.S64x64, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare64},
 
-                        {DataMatrixSize.Square72, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare72},
+                        {DataMatrixSize.S72x72, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare72},
 
-                        {DataMatrixSize.Square80, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare80},
+                        {DataMatrixSize.S80x80, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare80},
 
-                        {DataMatrixSize.Square88, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare88},
+                        {DataMatrixSize.S88x88, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare88},
 
-                        {DataMatrixSize.Square96, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare96},
+                        {DataMatrixSize.S96x96, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare96},
 
-                        {DataMatrixSize.Square104, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare104},
+                        {DataMatrixSize.S104x104, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare104},
 
-                        {DataMatrixSize.Square120, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare120},
+                        {DataMatrixSize.S120x120, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare120},
 
-                        {DataMatrixSize.Square132, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare132},
+                        {DataMatrixSize.S132x132, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare132},
 
-                        {DataMatrixSize.Square144, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare144},
+                        {DataMatrixSize.S144x144, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare144},
 
-                        {DataMatrixSize.Square8x18, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare8x18},
+                        {DataMatrixSize.S8x18, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare8x18},
 
-                        {DataMatrixSize.Square8x32, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare8x32},
+                        {DataMatrixSize.S8x32, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare8x32},
 
-                        {DataMatrixSize.Square12x26, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare12x26},
+                        {DataMatrixSize.S12x26, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare12x26},
 
-                        {DataMatrixSize.Square12x36, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare12x36},
+                        {DataMatrixSize.S12x36, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare12x36},
 
-                        {DataMatrixSize.Square16x36, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare16x36},
+                        {DataMatrixSize.S16x36, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare16x36},
 
-                        {DataMatrixSize.Square16x48, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare16x48},
+                        {DataMatrixSize.S16x48, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixSizeSquare16x48},
                     };
                 }
             }
@@ -525,8 +526,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     {DataMatrixFormat.Default, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixFormatDefault },
                     {DataMatrixFormat.Industry, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixFormatIndustry },
-                    {DataMatrixFormat.Macro05, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixFormatMacro5 },
-                    {DataMatrixFormat.Macro06, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixFormatMacro6 },
+                    {DataMatrixFormat.Macro05, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixFormatMacro05 },
+                    {DataMatrixFormat.Macro06, ScanMaster.PropertyViewer.BarcodeResources.DataMatrixFormatMacro06 },
                 };
             }
             catch (Exception e)

@@ -108,18 +108,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         public void SetShapeList(IEnumerable<IxtadorShape> shapeList)
         {
             ObservableCollection<Shape2DViewModel> rectangleList = new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> groupList = new ObservableCollection<Shape2DViewModel>();
             ObservableCollection<Shape2DViewModel> picList =  new ObservableCollection<Shape2DViewModel>();
             ObservableCollection<Shape2DViewModel> symbolList =  new ObservableCollection<Shape2DViewModel>();
             ObservableCollection<Shape2DViewModel> drillList =  new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> profileList =  new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> rotateList =  new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> rotateCmdList =  new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> rotateYawList =  new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> rotatePitchList =  new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> rotatePitchCmdList =  new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> rotateRollList =  new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> rotateRollCmdList =  new ObservableCollection<Shape2DViewModel>();
             ObservableCollection<Shape2DViewModel> dynamicTextList =  new ObservableCollection<Shape2DViewModel>();
             ObservableCollection<Shape2DViewModel> textList =  new ObservableCollection<Shape2DViewModel>();
             ObservableCollection<Shape2DViewModel> linearBarcodeList =  new ObservableCollection<Shape2DViewModel>();
@@ -128,10 +119,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             ObservableCollection<Shape2DViewModel> microQrBarcodeList =  new ObservableCollection<Shape2DViewModel>();
             ObservableCollection<Shape2DViewModel> pdf417BarcodeList =  new ObservableCollection<Shape2DViewModel>();
             ObservableCollection<Shape2DViewModel> qrBarcodeList = new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> customList = new ObservableCollection<Shape2DViewModel>();
             ObservableCollection<Shape2DViewModel> nonGroupList = new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> contentList = new ObservableCollection<Shape2DViewModel>();
-            ObservableCollection<Shape2DViewModel> imageList =  new ObservableCollection<Shape2DViewModel>();
             ObservableCollection<Shape2DViewModel> allList = new ObservableCollection<Shape2DViewModel>();
             // Every shape is added to allList. It also goes into at most one kind list: a Group
             // with another manipulator type, or a barcode whose settings match none of the tested
@@ -139,68 +127,37 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             foreach (var item in shapeList)
             {
                 var shapeVM = Shape2DViewModel.Create(item, Shape2DPropertyPageService);
-                switch(shapeVM.Shape.ShapeType)
+                switch(shapeVM.Shape.Manipulator.ManipulatorType)
                 {
-                    case IxtadorShapeType.Rectangle:
+                    case IxtadorManipulatorType.Rectangle:
                         rectangleList.Add(shapeVM);
                         break;
-                    case IxtadorShapeType.EllipticalArc:
+                    case IxtadorManipulatorType.Ellipse:
                         symbolList.Add(shapeVM); 
                         break;
-                    case IxtadorShapeType.Polygon:
+                    case IxtadorManipulatorType.SymmetricPolygon:
                         symbolList.Add(shapeVM);
                         break;
-                    case IxtadorShapeType.Polyline:
+                    case IxtadorManipulatorType.Polyline:
                         symbolList.Add(shapeVM);
                         break;
-                    case IxtadorShapeType.Group:
+                    case IxtadorManipulatorType.Group:
+                    case IxtadorManipulatorType.DrillShape:
                         var manipulatorTypeA = shapeVM.Shape.Manipulator.ManipulatorType;
                         switch(manipulatorTypeA)
                         {
                             case IxtadorManipulatorType.DrillShape:
                                 drillList.Add(shapeVM);
                                 break;
-                            case IxtadorManipulatorType.Profile:
-                                profileList.Add(shapeVM);
-                                break;
-                            case IxtadorManipulatorType.Rotation:
-                                rotateList.Add(shapeVM);
-                                break;
-                            case IxtadorManipulatorType.CmdRotation:
-                                rotateCmdList.Add(shapeVM);
-                                break;
                         }
                         break;
-                    case IxtadorShapeType.DrillPattern:
-                        var manipulatorType = shapeVM.Shape.Manipulator.ManipulatorType;
-                        // Only yaw and pitch are tested here. Every other manipulator type,
-                        // including unexpected ones, goes to the roll list.
-                        if (manipulatorType == IxtadorManipulatorType.YawAxisRotation)
-                            rotateYawList.Add(shapeVM);
-                        else if (manipulatorType == IxtadorManipulatorType.PitchAxisRotation)
-                            rotatePitchList.Add(shapeVM);
-                        else
-                            rotateRollList.Add(shapeVM);
-                        break;
-                    case IxtadorShapeType.Text:
+                    case IxtadorManipulatorType.Text:
                         if (shapeVM.Shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic == true)
                             dynamicTextList.Add(shapeVM);
                         else
                             textList.Add(shapeVM);
                         break;
-                    case IxtadorShapeType.DrillId:
-                        groupList.Add(shapeVM); 
-                        break;
-                    case IxtadorShapeType.SessionText:
-                        if (shapeVM.Shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic == true)
-                            contentList.Add(shapeVM);
-                        else
-                            customList.Add(shapeVM);
-                        break;
-                    case IxtadorShapeType.ContentText:
-                        groupList.Add(shapeVM); 
-                        break;
-                    case IxtadorShapeType.Barcode:
+                    case IxtadorManipulatorType.Barcode:
                         // Separate is-checks rather than else-if, so a settings object that passes
                         // two of these tests would appear in two lists.
                         if ((shapeVM.Shape as IxtadorBarcode).BarcodeSettings is DataMatrixSettings)
@@ -216,31 +173,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         if ((shapeVM.Shape as IxtadorBarcode).BarcodeSettings is QRCodeSettings)
                             qrBarcodeList.Add(shapeVM); 
                         break;
-                    case IxtadorShapeType.Image:
+                    case IxtadorManipulatorType.Image:
                         picList.Add(shapeVM);
-                        break;
-                    case IxtadorShapeType.ExecCmdText:
-                        rotateCmdList .Add(shapeVM);
-                        break;
-                    case IxtadorShapeType.YawAxisExecCmdText:
-                        // YawAxisExecCmdText shares the yaw list with yaw DrillPattern shapes,
-                        // while the pitch and roll command texts have lists of their own.
-                        rotateYawList .Add(shapeVM);
-                        break;
-                    case IxtadorShapeType.PitchAxisExecCmdText:
-                        rotatePitchCmdList .Add(shapeVM); 
-                        break;
-                    case IxtadorShapeType.RollAxisExecCmdText:
-                        rotateRollCmdList.Add(shapeVM);
-                        break;
-                    case IxtadorShapeType.BatchNoText:
-                        profileList.Add(shapeVM);
-                        break;
-                    case IxtadorShapeType.IdCodeText:
-                        profileList.Add(shapeVM);
-                        break;
-                    case IxtadorShapeType.Dispatch:
-                        imageList.Add(shapeVM);
                         break;
                     default:
                         nonGroupList.Add(shapeVM);
@@ -259,30 +193,6 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
             if (drillList.Count > 0)
                 ShapeLists.Add(drillList);
-
-            if (profileList.Count > 0)
-                ShapeLists.Add(profileList);
-
-            if (rotateList.Count > 0)
-                ShapeLists.Add(rotateList);
-
-            if (rotateCmdList.Count > 0)
-                ShapeLists.Add(rotateCmdList);
-
-            if (rotateYawList.Count > 0)
-                ShapeLists.Add(rotateYawList);
-
-            if (rotatePitchList.Count > 0)
-                ShapeLists.Add(rotatePitchList);
-
-            if (rotateRollList.Count > 0)
-                ShapeLists.Add(rotateRollList);
-
-            if (rotatePitchCmdList.Count > 0)
-                ShapeLists.Add(rotatePitchCmdList);
-
-            if (rotateRollCmdList.Count > 0)
-                ShapeLists.Add(rotateRollCmdList);
 
             if (textList.Count > 0)
                 ShapeLists.Add(textList);
@@ -311,15 +221,6 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             if (picList.Count > 0)
                 ShapeLists.Add(picList);
 
-            if (customList.Count > 0)
-                ShapeLists.Add(customList);
-
-            if (contentList.Count > 0)
-                ShapeLists.Add(contentList);
-
-            if (imageList.Count > 0)
-                ShapeLists.Add(imageList);
-
             if (symbolList.Count > 0)
                 ShapeLists.Add(symbolList);
 
@@ -338,62 +239,36 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         }
         /// <summary>
         /// Maps one shape to its property page view model, which is given the whole list. The
-        /// choice follows ShapeType and then, for some types, the manipulator type, the dynamic
-        /// text flag or the barcode settings type. The result is null for a Group with any other
-        /// manipulator, for a barcode whose settings match none of the tested types, and for any
-        /// ShapeType not listed, including PolyLine and Dispatch.
+        /// choice follows the manipulator type (a rectangle, ellipse or polygon is a polyline or
+        /// arc shape told apart by its manipulator) and then the dynamic text flag or the barcode
+        /// settings type. The result is null for a Group, for a barcode whose settings match none
+        /// of the tested types, and for any manipulator type not listed, including Polyline.
         /// </summary>
         internal static TwoDShapePropertyPageVM GetViewModel(IxtadorShape shape, ObservableCollection<Shape2DViewModel> shapeVMList, IShape2DPropertyPageService service)
         {
             TwoDShapePropertyPageVM result = null;
-            switch(shape.ShapeType)
+            switch(shape.Manipulator.ManipulatorType)
             {
-                case IxtadorShapeType.Rectangle:
+                case IxtadorManipulatorType.Rectangle:
                     result = new A.RectanglePropertyPageVM(shapeVMList, service);
                     break;
-                case IxtadorShapeType.EllipticalArc:
+                case IxtadorManipulatorType.Ellipse:
                     result = new Shapes2D.EllipsePropertyPageVM(shapeVMList, service);
                     break;
-                case IxtadorShapeType.Polygon:
+                case IxtadorManipulatorType.SymmetricPolygon:
                     result = new PolygonPropertyPageVM(shapeVMList, service);
                     break;
-                case IxtadorShapeType.Group:
+                case IxtadorManipulatorType.Group:
+                case IxtadorManipulatorType.DrillShape:
                     var manipulatorType = shape.Manipulator.ManipulatorType;
                     switch(manipulatorType)
                     {
                         case IxtadorManipulatorType.DrillShape:
                             result = new DrillShapePropertyPageVM(shapeVMList, service);
                             break;
-                        case IxtadorManipulatorType.Profile:
-                            result = new ProfileShapePropertyPageVM(shapeVMList, service);
-                            break;
-                        case IxtadorManipulatorType.Rotation:
-                            result = new Shapes2D.RotationShapePropertyPageVM(shapeVMList, service);
-                            break;
-                        case IxtadorManipulatorType.CmdRotation:
-                            result = new Shapes2D.CmdRotationShapePropertyPageVM(shapeVMList, service);
-                            break;
                     }
                     break;
-                case IxtadorShapeType.DrillPattern:
-                    switch(shape.Manipulator.ManipulatorType)
-                    {
-                        case IxtadorManipulatorType.YawAxisRotation:
-                            result = new Shapes2D.YawRotationShapePropertyPageVM(shapeVMList, service);
-                            break;
-
-                        case IxtadorManipulatorType.PitchAxisRotation:
-                            result = new Shapes2D.PitchRotationShapePropertyPageVM(shapeVMList, service);
-                            break;
-
-                        // Any manipulator other than yaw or pitch falls through to the roll page.
-                        // This matches the roll list used in SetShapeList.
-                        default:
-                            result = new Shapes2D.RollRotationShapePropertyPageVM(shapeVMList, service);
-                            break;
-                    }
-                    break;
-                case IxtadorShapeType.Text:
+                case IxtadorManipulatorType.Text:
                     if (shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic == true)
                     {
                         result = new A.JTK(shapeVMList, service);
@@ -404,23 +279,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
                     }
                     break;
-                case IxtadorShapeType.DrillId:
-                    result = new ProfileShapePropertyPageVM(shapeVMList, service);
-                    break;
-                case IxtadorShapeType.SessionText:
-                    if (shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic == true)
-                    {
-                        result = new Shapes2D.ContentShapePropertyPageVM(shapeVMList, service);
-                    }
-                    else
-                    {
-                        result = new Shapes2D.CustomShapePropertyPageVM(shapeVMList, service);
-                    }
-                    break;
-                case IxtadorShapeType.ContentText:
-                    result = new ProfileShapePropertyPageVM(shapeVMList, service);
-                    break;
-                case IxtadorShapeType.Barcode:
+                case IxtadorManipulatorType.Barcode:
                     var bar = shape as IxtadorBarcode;
                     result = null;
                     // Linear is tested first here, while SetShapeList tests DataMatrix first. The
@@ -434,7 +293,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         else
                             result = new DataMatrixPropertyPageVM(shapeVMList, service, false);
                     else if (bar.BarcodeSettings is MacroPDF417BarcodeSetting)
-                        result = new View.Shapes2D.MacroPDF417BarcodePropertyPage(shapeVMList, service);
+                        result = new View.Shapes2D.MacroPDF417BarcodePropertyPageVM(shapeVMList, service);
                     else if (bar.BarcodeSettings is MicroQRCodeSettings)
                         result = new A.VTK(shapeVMList, service);
                     else if (bar.BarcodeSettings is PDF417BarcodeSetting)
@@ -442,32 +301,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     else if (bar.BarcodeSettings is QRCodeSettings)
                         result = new View.Shapes2D.QRBarcodePropertyPageViewModel(shapeVMList, service);
                     break;
-                case IxtadorShapeType.Image:
+                case IxtadorManipulatorType.Image:
                     result = new ImagePropertyPageVM(shapeVMList, service);
-                    break;
-
-                case IxtadorShapeType.ExecCmdText:
-                    result = new Shapes2D.CmdRotationShapePropertyPageVM(shapeVMList, service);
-                    break;
-
-                case IxtadorShapeType.YawAxisExecCmdText:
-                    result = new Shapes2D.YawRotationShapePropertyPageVM(shapeVMList, service);
-                    break;
-                
-                case IxtadorShapeType.PitchAxisExecCmdText:
-                    result = new Shapes2D.PitchRotationShapePropertyPageVM(shapeVMList, service);
-                    break;
-
-                case IxtadorShapeType.RollAxisExecCmdText:
-                    result = new Shapes2D.RollRotationShapePropertyPageVM(shapeVMList, service);
-                    break;
-
-                case IxtadorShapeType.BatchNoText:
-                    result = new Shapes2D.CustomShapePropertyPageVM(shapeVMList, service);
-                    break;
-
-                case IxtadorShapeType.IdCodeText:
-                    result = new Shapes2D.CustomShapePropertyPageVM(shapeVMList, service);
                     break;
 
             }
@@ -497,7 +332,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // when their settings give the same text.
                     if (IxtadorManipulatorType.Barcode == manip)
                         settings = (SelectedShapeList.First().Shape as IxtadorBarcode).BarcodeSettings.ToString();
-                    else if ((IxtadorManipulatorType.DynamicText == manip) || (IxtadorManipulatorType.DynamicDmText == manip))
+                    else if (IxtadorManipulatorType.Text == manip)
                         dyn = SelectedShapeList.First().Shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic;
 
                     foreach (var item in SelectedShapeList)
@@ -516,16 +351,6 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 continue;
                             var s_ = (item.Shape as IxtadorBarcode).BarcodeSettings.ToString();
                             if (settings == s_)
-                                continue;
-                            bMatch = false;
-                            break;
-                        }
-                        else if ((IxtadorManipulatorType.DynamicText == manip) || (IxtadorManipulatorType.DynamicDmText == manip))
-                        {
-                            if (IxtadorManipulatorType.Text != item.Shape.Manipulator.ManipulatorType)
-                                continue;
-                            var d_ = item.Shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic;
-                            if (dyn == d_)
                                 continue;
                             bMatch = false;
                             break;
