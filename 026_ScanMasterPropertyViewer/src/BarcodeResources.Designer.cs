@@ -833,6 +833,12 @@ namespace ScanMaster.PropertyViewer {
             }
         }
         
+        public static string PatterByPatternLineEveryLine {
+            get {
+                return ResourceManager.GetString("PatterByPatternLineEveryLine", resourceCulture);
+            }
+        }
+        
         public static string DataMatrixFormatMacro06 {
             get {
                 return ResourceManager.GetString("DataMatrixFormatMacro06", resourceCulture);

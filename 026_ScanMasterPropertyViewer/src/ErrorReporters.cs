@@ -20,3 +20,23 @@ namespace ScanMaster.PropertyViewer
         internal static void AddErrorData(this Exception e, params object[] args) { ZWK.A(e, args); }
     }
 }
+
+namespace ScanMaster.PropertyViewer
+{
+    using A;
+
+    internal static class Trap
+    {
+        internal static void trap(Exception e, params object[] args) { ZWK.A(e, args); }
+    }
+}
+
+namespace ScanMaster.PropertyViewer.Logger
+{
+    using A;
+
+    internal static class Logger
+    {
+        internal static void Log(Exception e, params object[] args) { ZWK.A(e, args); }
+    }
+}

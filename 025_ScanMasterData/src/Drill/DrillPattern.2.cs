@@ -19,6 +19,8 @@ namespace ScanMaster.Data.Drill
         JumpAndDrill,
         PointAndShoot,
         Circle,
-        Spiral
+        Spiral,
+        // The drill page's starting value for a pattern type it has not read yet.
+        None
     }
 }

@@ -247,9 +247,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
 		#endregion
 
-		public override bool IsPatternType { get { try { return DrillPatternVM.DrillPatternVMInfo(DrillPatternType.eCircle).Item1; } catch (Exception ex) { Logger.Logger.Log(ex, this); throw; } } }
+		public override bool IsPatternType { get { try { return DrillPatternVM.DrillPatternVMInfo(DrillPatternType.Circle).Item1; } catch (Exception ex) { Logger.Logger.Log(ex, this); throw; } } }
 
-		public override string DrillPatternName { get { try { return DrillPatternVM.DrillPatternVMInfo(DrillPatternType.eCircle).Item2; } catch (Exception ex) { Logger.Logger.Log(ex, this); throw; } } }
+		public override string DrillPatternName { get { try { return DrillPatternVM.DrillPatternVMInfo(DrillPatternType.Circle).Item2; } catch (Exception ex) { Logger.Logger.Log(ex, this); throw; } } }
 
 		/// <summary>
 		/// Raises change notifications for all circle pattern properties

@@ -473,7 +473,6 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // TryCreatePattern skips a type when no view model is returned.
                     TryCreatePattern(dpType, _CurrentShape);
                 }                
-                ShowDrillPassRecipesErrorMessageIfMotionParamMissing();
                 UpdateAllPassRecipes();
             }
             catch (Exception ex)
@@ -482,26 +481,6 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 throw;
             }
         }
-
-        private void ShowDrillPassRecipesErrorMessageIfMotionParamMissing()
-        {
-            string shapeName = string.Empty;
-            try
-            {
-                shapeName = _DrillShapePropertyPageVM.GetShapeNameIfMotionParamMissing(_CurrentShape);
-
-                if (!string.IsNullOrEmpty(shapeName))
-                {
-                    MessageBoxUtil.ShowWarning($"[{shapeName}]" + UIStrings.Get("INV_INITIALIZE") + UIStrings.Get("INV_ASK_USER_TO_FILL_MOTION_OPTIONS"));
-                }
-            }
-            catch (Exception ex)
-            {
-                Trap.trap(ex, this, shapeName);
-                throw;
-            }
-        }
-
 
         /// <summary>
         /// Called when the user leaves recipe mode. The manual-mode recipe is rebuilt from a clone
@@ -682,11 +661,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             passRecipeVM = new PointAndShootPassRecipeVM(_DrillShapePropertyPageVM, passRecipe);
                             break;
                         case DrillPassRecipeType.Circle:
-                            passRecipeVM = new CircularPassRecipeVM(_DrillShapePropertyPageVM, passRecipe);
+                            passRecipeVM = new CirclePassRecipeVM(_DrillShapePropertyPageVM, passRecipe);
                             break;
                         // Spiral passes use the same view model as circle passes.
                         case DrillPassRecipeType.Spiral:
-                            passRecipeVM = new CircularPassRecipeVM(_DrillShapePropertyPageVM, passRecipe);
+                            passRecipeVM = new CirclePassRecipeVM(_DrillShapePropertyPageVM, passRecipe);
                             break;
                     }
 
@@ -1410,7 +1389,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 // Default laser properties come from the project's modulation delay, pulse skew
                 // and laser-off lag.
                 jaDrillingLaserProps = new JumpAndDrillingLaserProperties(projectSettings.LaserModulationDelay, projectSettings.LaserPulseSkew, projectSettings.LaserOffLag);
-                drillRecipeConfigurator.SetDefaultLaserProp(jaDrillingLaserProps, _DrillShapePropertyPageVM.Shape2DPropertyPageService.CanvasDocumentUnit, ApplicationPreference.Instance.EnableReverseMappingFromFrequencyToWaveform);
+                drillRecipeConfigurator.SetJumpAndDrillingLaserProperties(jaDrillingLaserProps, _DrillShapePropertyPageVM.Shape2DPropertyPageService.CanvasDocumentUnit, ApplicationPreference.Instance.EnableReverseMappingFromFrequencyToWaveform);
 
                 if (newDrillingRecipe != null)
                 {
@@ -1418,7 +1397,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 }
                 if (oldDrillingRecipe != null)
                 {
-                    drillRecipeConfigurator.EditDrillRecipe(oldDrillingRecipe);
+                    drillRecipeConfigurator.UpdateDrillRecipe(oldDrillingRecipe);
                 }
 
                 return drillRecipeConfigurator.ShowConfigurationWidow();
@@ -1473,7 +1452,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 // always true.
                 if (AddUndoRedoAfterEachPropertyChange && this.PropertyPageService != null)
                 {
-                    flag = this.PropertyPageService.SetStringPropertyValue(setFunc, newRecipeName);
+                    flag = this.PropertyPageService.SetStringPropertyValue(setFunc, newRecipeName, false);
                 }
                 else
                 {

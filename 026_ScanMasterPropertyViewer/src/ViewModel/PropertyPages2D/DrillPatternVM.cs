@@ -10,7 +10,6 @@ using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;
 using Feature = ScanMasterDesigner.Framework.UsersAndGroups.Feature;
-using RuleMatrix = ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.DesignCanvasRule;
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {
 	/// <summary>
@@ -95,7 +94,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 		{
 			get
 			{
-				if (UserManager.IsFeatureAllowed((Feature)RuleMatrix.ModifyProperties.GemetricProperty))
+				if (UserManager.IsFeatureAllowed((Feature)RuleMatrix.DesignCanvasRule.ModifyProperties.GemetricProperty))
 				{
 					return IsLockedShapes == false;
 				}
@@ -194,20 +193,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 		}
 
 		/// <summary>
-		/// Any type not named here falls back to the every-line text.
+		/// Every pattern type of this version shows the every-line text.
 		/// </summary>
 		public string PointByPointLabelText
 		{
 			get
 			{
-				if (Pattern.DrillingType == DrillPatternType.DiamondAroundMedianLine)
-				{
-					return BarcodeResources.PatterByPatternLineEveryLine;
-				}
-				if (Pattern.DrillingType == DrillPatternType.Rectangle)
-				{
-					return BarcodeResources.PatterByPatternLineEveryShape;
-				}
 				return BarcodeResources.PatterByPatternLineEveryLine;
 			}
 		}
@@ -220,17 +211,17 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 			DrillPatternVM drillPatternVM = null;
 			switch (pattern.DrillingType)
 			{
+				case DrillPatternType.JumpAndDrill:
+					drillPatternVM = new JumpAndDrillPatternVM();
+					break;
+				case DrillPatternType.PointAndShoot:
+					drillPatternVM = new PointAndShootDrillPatternVM();
+					break;
 				case DrillPatternType.Circle:
 					drillPatternVM = new CircleDrillPatternVM();
 					break;
-				case DrillPatternType.Rectangle:
-					drillPatternVM = new RectangleDrillPatternVM();
-					break;
-				case DrillPatternType.DiamondAroundMedianLine:
-					drillPatternVM = new DiamondAroundMedianLineDrillPatternVM();
-					break;
-				case DrillPatternType.ParallelToMedianLine:
-					drillPatternVM = new ParallelToMedianLineDrillPatternVM();
+				case DrillPatternType.Spiral:
+					drillPatternVM = new SpiralPatternVM();
 					break;
 			}
 			return drillPatternVM;
@@ -279,6 +270,29 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 			Shape2DPropertyPageService.OnAllShapePropertyChanged();
 			Shape2DPropertyPageService.UpdateCanvas();
 			return true;
+		}
+
+		/// <summary>
+		/// A null value (a mixed selection) changes nothing and gives false; otherwise the same
+		/// notices as the other setters.
+		/// </summary>
+		protected bool SetBoolPropertyValue(Action<DrillPattern, bool> setBoolPropertyValue, bool? value)
+		{
+			if (!value.HasValue)
+			{
+				return false;
+			}
+			return SetEnumPropertyValue(setBoolPropertyValue, value.Value);
+		}
+
+		/// <summary>
+		/// Whether a pattern type is a pattern drilling, and the name it is shown under (its
+		/// type's name, as the point-and-shoot page compares it). Every drill pattern of this
+		/// version is a pattern drilling.
+		/// </summary>
+		public static Tuple<bool, string> DrillPatternVMInfo(DrillPatternType drillPatternType)
+		{
+			return Tuple.Create(true, drillPatternType.ToString());
 		}
 
 		protected float? GetFloatPropertyValue(Func<DrillPattern, float> getFloatShapeProperty)

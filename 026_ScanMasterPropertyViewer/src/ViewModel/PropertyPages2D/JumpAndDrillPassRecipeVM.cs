@@ -180,10 +180,10 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         /// </summary>
         public bool UsePulseBurstMode
         {
-            // False unless the shape has a pattern of type TwoAxisJumpAndDrill; the cast assumes
+            // False unless the shape has a pattern of type JumpAndDrill; the cast assumes
             // that type always holds a JumpAndDrillPattern.
             get => this.DrillShapeVM.DrillInfoVM.DrillPattern != null
-                        && this.DrillShapeVM.DrillInfoVM.DrillPattern.Pattern.DrillingType == DrillPatternType.TwoAxisJumpAndDrill ?
+                        && this.DrillShapeVM.DrillInfoVM.DrillPattern.Pattern.DrillingType == DrillPatternType.JumpAndDrill ?
                                      (this.DrillShapeVM.DrillInfoVM.DrillPattern.Pattern as JumpAndDrillPattern).UsePulseBurstMode :
                                      false;
         }
@@ -223,9 +223,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
         void UpdatePulseRecipeList()
         {
-            // Only SurfaceJumpAndDrill passes have pulse recipes; for other types the list keeps
+            // Only JumpAndDrill passes have pulse recipes; for other types the list keeps
             // its contents, and the selection is still reset below.
-            if (this.PassRecipe.PassRecipeType == DrillPassRecipeType.SurfaceJumpAndDrill)
+            if (this.PassRecipe.PassRecipeType == DrillPassRecipeType.JumpAndDrill)
             {
                 JumpAndDrillPassRecipe passRecipe = this.PassRecipe as JumpAndDrillPassRecipe;
                 this.m_PulseRecipes.Clear();
@@ -243,19 +243,19 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
         void DeletePulseRecipes()
         {
-            if (this.PassRecipe.PassRecipeType == DrillPassRecipeType.SurfaceJumpAndDrill)
+            if (this.PassRecipe.PassRecipeType == DrillPassRecipeType.JumpAndDrill)
             {
-                // Runs once per shape that SetToShapes visits, so with several shapes the same
+                // Runs once per shape that ApplyOnEachShape visits, so with several shapes the same
                 // pass is changed more than once.
-                var changed = this.DrillShapeVM.SetToShapes(reference=>DeletePulseRecipe(reference));
+                var changed = this.DrillShapeVM.ApplyOnEachShape(reference=>DeletePulseRecipe(reference));
             }
         }
 
         void AddPulseRecipes()
         {
-            if (this.PassRecipe.PassRecipeType == DrillPassRecipeType.SurfaceJumpAndDrill)
+            if (this.PassRecipe.PassRecipeType == DrillPassRecipeType.JumpAndDrill)
             {
-                var changed = this.DrillShapeVM.SetToShapes(shape=>AddPulseRecipe(shape));
+                var changed = this.DrillShapeVM.ApplyOnEachShape(shape=>AddPulseRecipe(shape));
             }
         }
 

@@ -51,7 +51,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
         public override bool IsPatternType => DrillPatternName == "PointAndShoot";
 
-        public override string DrillPatternName => SharedConstData.PointAndShootDrillPattern;
+        public override string DrillPatternName => DrillPatternVMInfo(DrillPatternType.PointAndShoot).Item2;
 
         public override void UpdatePatternVM()
         {

@@ -46,7 +46,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         }
                         else
                         {
-                            var error = MessageBoxUtil.ShowError(msg + Resources.DrillShapePropertyPage_ResetInnerRadius);
+                            var error = MessageBoxUtil.ShowError(msg + global::A.VPK.DrillShapePropertyPage_ResetInnerRadius);
                         }
                     }
                 }
@@ -76,7 +76,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         }
                         else
                         {
-                            var error = MessageBoxUtil.ShowError(msg + Resources.DrillShapePropertyPage_ResetOuterRadius);
+                            var error = MessageBoxUtil.ShowError(msg + global::A.VPK.DrillShapePropertyPage_ResetOuterRadius);
                         }
                     }
                 }
@@ -106,7 +106,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     }
                     else
                     {
-                        var error = MessageBoxUtil.ShowError(msg + Resources.DrillShapePropertyPage_ResetPitchValue);
+                        var error = MessageBoxUtil.ShowError(msg + global::A.VPK.DrillShapePropertyPage_ResetPitchValue);
                     }
                 }
             }
@@ -290,7 +290,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
             get
             {
-                return Resources.DrillShapePropertyPage_SpiralPattern;
+                return DrillPatternVMInfo(DrillPatternType.Spiral).Item2;
             }
         }
 
@@ -392,7 +392,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             bool result = ValidateVeryDenseInnerRadius(innerRadius, currentOuterRadius);
 
             if (!result)
-                errorMessage = string.Format(CultureInfo.CurrentCulture, Resources.DrillShapePropertyPage_InnerRadiusLessThanOuterRadius, currentOuterRadius);
+                errorMessage = string.Format(CultureInfo.CurrentCulture, global::A.VPK.DrillShapePropertyPage_InnerRadiusLessThanOuterRadius, currentOuterRadius);
 
             return result;
         }
@@ -405,7 +405,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             bool result = ValidateVeryDenseOuterRadius(outerRadius, (Pattern as SpiralDrillPattern).Pitch);
 
             if (!result)
-                errorMessage = Resources.DrillShapePropertyPage_VeryDenseWithOuterRadius;
+                errorMessage = global::A.VPK.DrillShapePropertyPage_VeryDenseWithOuterRadius;
 
             if (result)
             {
@@ -413,7 +413,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 result = ValidateVeryDenseInnerRadius(currentInnerRadius, outerRadius);
 
                 if (!result)
-                    errorMessage = string.Format(CultureInfo.CurrentCulture, Resources.DrillShapePropertyPage_OuterRadiusGreaterThanInnerRadius, currentInnerRadius);
+                    errorMessage = string.Format(CultureInfo.CurrentCulture, global::A.VPK.DrillShapePropertyPage_OuterRadiusGreaterThanInnerRadius, currentInnerRadius);
             }
 
             return result;
@@ -427,7 +427,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             bool result = ValidateVeryDenseOuterRadius((Pattern as SpiralDrillPattern).OuterRadius, pitch);
 
             if (!result)
-                errorMessage = Resources.DrillShapePropertyPage_VeryDenseWithPitchValue;
+                errorMessage = global::A.VPK.DrillShapePropertyPage_VeryDenseWithPitchValue;
 
             return result;
         }

@@ -1,0 +1,59 @@
+using ScanMaster.Data.Laser;
+using ScanMaster.PropertyViewer.View.LaserPropertyExplorer;
+using ScanMasterDesigner.Framework.Wpf;
+using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
+
+namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
+{
+    /// <summary>
+    /// The laser property page of a pass recipe, a drill pattern or a material library profile.
+    /// It works on its own copy of the laser properties it is given, so its owner compares the
+    /// copy with its own values and copies them back when it saves.
+    /// </summary>
+    [DataTemplateView(typeof(LaserPropertyPage))]
+    public class LaserPropertyPageVM : PropertyStoreViewModelBase
+    {
+        // The owner's units, laser settings and change notices, and whether a frequency maps back
+        // to a waveform.
+        private readonly ILaserPropertyViewService laserPropertyViewService;
+        private readonly bool isReverseMappingFromFrequencyToWaveformEnabled;
+
+        public LaserPropertyPageVM(ILaserPropertyViewService laserPropertyViewService, bool isReverseMappingFromFrequencyToWaveformEnabled)
+        {
+            this.laserPropertyViewService = laserPropertyViewService;
+            this.isReverseMappingFromFrequencyToWaveformEnabled = isReverseMappingFromFrequencyToWaveformEnabled;
+            ShowRepeatCount = laserPropertyViewService.ShowRepeatCount;
+        }
+
+        /// <summary>
+        /// Whether the page offers the repeat count; it starts as the owner's ShowRepeatCount.
+        /// </summary>
+        public bool ShowRepeatCount
+        {
+            get { return GetFromStore(() => ShowRepeatCount); }
+            private set { SetToStore(() => ShowRepeatCount, value); }
+        }
+
+        /// <summary>
+        /// The copy the page shows, or null when no laser properties are set.
+        /// </summary>
+        public LaserProperties LaserProperties
+        {
+            get { return GetFromStore(() => LaserProperties); }
+            private set { SetToStore(() => LaserProperties, value); }
+        }
+
+        public void EnableRepeatCount(bool enable)
+        {
+            ShowRepeatCount = enable;
+        }
+
+        /// <summary>
+        /// Shows a copy of the given laser properties; null clears the page.
+        /// </summary>
+        public void SetLaserProperties(LaserProperties laserProperties)
+        {
+            LaserProperties = laserProperties == null ? null : laserProperties.Clone();
+        }
+    }
+}
