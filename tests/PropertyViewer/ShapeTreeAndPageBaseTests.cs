@@ -23,7 +23,7 @@ namespace Tests.PropertyViewer
     public class ShapeTreeAndPageBaseTests
     {
         /// <summary>Records the notices the tree and the pages send to the canvas.</summary>
-        private class RecordingService : IShape2DPropertyPageService
+        internal class RecordingService : IShape2DPropertyPageService
         {
             public readonly List<string> Calls = new List<string>();
             public ShapeEditingStyle EditingMode = ShapeEditingStyle.SpecificShapeEditing;
@@ -42,7 +42,7 @@ namespace Tests.PropertyViewer
             public Unit CanvasDocumentUnit { get { return new Unit(); } }
             public float DeviceScaleFactor { get { throw new NotImplementedException(); } }
             public IxtadorLayer CanvasCurrentLayer { get { throw new NotImplementedException(); } }
-            public void OnSelectedShapeChanged(ObservableCollection<IxtadorShape> selectedShapes) { throw new NotImplementedException(); }
+            public void OnSelectedShapeChanged(ObservableCollection<IxtadorShape> selectedShapes) { Calls.Add("Selected"); }
             public void OnShapeVisibilityChanged(ShapeItemViewModel shape2DVM) { throw new NotImplementedException(); }
             public void ShowShapeEditDialog() { throw new NotImplementedException(); }
             public ShapeDocument ShapeDocument { get { throw new NotImplementedException(); } }
@@ -58,7 +58,7 @@ namespace Tests.PropertyViewer
         }
 
         /// <summary>Serial number services without a project: no variables.</summary>
-        private class NoProjectSerialNumbers : ISerialNumberServices
+        internal class NoProjectSerialNumbers : ISerialNumberServices
         {
             public string GetState(SerialNumberVariableSettings variable, bool ignoreControlChars) { return null; }
             public string GetState(int variableId, bool ignoreControlChars) { return null; }

@@ -22,14 +22,26 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         public DrillShapePropertyPageVM(ObservableCollection<Shape2DViewModel> shapeVMList, IShape2DPropertyPageService service)
             : base(shapeVMList, service)
         {
-            DrillInfoVM = new DrillInfoPageVM(this);
-            DrillInfoVM.LoadDrillInfoVM();
         }
 
+        private DrillInfoPageVM drillInfoVM;
+
         /// <summary>
-        /// The drill patterns and pass recipes of the selected shapes.
+        /// The drill patterns and pass recipes of the selected shapes, made and loaded (with the
+        /// stored recipe names) when first shown.
         /// </summary>
-        public DrillInfoPageVM DrillInfoVM { get; private set; }
+        public DrillInfoPageVM DrillInfoVM
+        {
+            get
+            {
+                if (drillInfoVM == null)
+                {
+                    drillInfoVM = new DrillInfoPageVM(this);
+                    drillInfoVM.LoadDrillInfoVM();
+                }
+                return drillInfoVM;
+            }
+        }
 
         /// <summary>
         /// The laser settings the drill recipe dialogs start from.
