@@ -247,6 +247,18 @@ namespace WelveVex.ScanDevice.LightningII.Job
         }
 
         /// <summary>
+        /// Sets the analog output port (opcode WriteAnalog of the job's opcodes).
+        /// </summary>
+        /// <param name="portNumber">The port number.</param>
+        /// <param name="portValue">The port value.</param>
+        public void SetWriteAnalogOut(int portNumber, int portValue)
+        {
+            binaryWriter.Write((int)0x400D); // Write Analog Port
+            binaryWriter.Write(portNumber);
+            binaryWriter.Write(portValue);
+        }
+
+        /// <summary>
         /// Sets the wobble.
         /// </summary>
         /// <param name="wobbleThickness">The wobble thickness.</param>

@@ -131,7 +131,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
             TextNativeMethods.FinishText(textH);
             TextNativeMethods.SetDefaults(textH);
             TextNativeMethods.SetFontFace(textH, fontFaceName);
-            TextNativeMethods.SetFontStyle(textH, fontStyle);
+            TextNativeMethods.SetFontStyle(textH, (TtfFontStyle)fontStyle);
             // Text height 1.0 and the letter "A" are used only to read line metrics for the
             // header.
             TextNativeMethods.SetTextHeight(textH, 1.0f);
@@ -157,8 +157,8 @@ namespace WelveVex.ScanDevice.LightningII.Job
             float underscorePosition;
             // Fonts named with the OVF or Hershey file extension get a fixed underscore position
             // of 0.5. Other fonts use the scaled strikeout position.
-            if (fontFaceName.EndsWith(NonLocalizingResources.OvfFileExtention, StringComparison.OrdinalIgnoreCase) ||
-                    fontFaceName.EndsWith(NonLocalizingResources.HersheyFileExtention, StringComparison.OrdinalIgnoreCase))
+            if (fontFaceName.EndsWith(EC1000.NonLocalizingResources.OvfFileExtention, StringComparison.OrdinalIgnoreCase) ||
+                    fontFaceName.EndsWith(EC1000.NonLocalizingResources.HersheyFileExtention, StringComparison.OrdinalIgnoreCase))
             {
                 underscorePosition = 0.5f;
             }
@@ -218,7 +218,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
             IxtadorPoint currentCorsur = new IxtadorPoint();
 
             IxtadorPoint endPoint, centerPoint, lowerLetfPoint, upperRightPoint;
-            IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorShapePolyline);
+            IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             IxtadorEllipticalArc arc = null;
             IxtadorDot dot = null;
 
@@ -239,12 +239,12 @@ namespace WelveVex.ScanDevice.LightningII.Job
             IntPtr textH = TextNativeMethods.CreateAndInitializeTextHandle();
             TextNativeMethods.SetDefaults(textH);
             TextNativeMethods.SetFontFace(textH, fontFaceName);
-            TextNativeMethods.SetFontStyle(textH, fontStyle);
+            TextNativeMethods.SetFontStyle(textH, (TtfFontStyle)fontStyle);
             TextNativeMethods.SetTextHeight(textH, 1.0f);
             TextNativeMethods.AppendCharacters(textH, ((char)characterId).ToString(CultureInfo.InvariantCulture));
 
             CharacterLineGapInfo[] gapInfo = TextUtil.GetCharacterLineGaps(textH);
-            pointData = TextUtil.GetTextData(textH, 0, metricsOfCharacter, TtfReturnType.BothCurves);
+            pointData = TextUtil.GetTextData(textH, 0, metricsOfCharacter, TtfReturnType.OutlineOnly);
 
             // Deltas accumulate from (0, Ascent) of the first line.
             currentCorsur.Y = gapInfo[0].Ascent;
@@ -288,7 +288,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
                             // Each move starts a fresh polyline whose first vertex is the new
                             // cursor. The pending arc and polyline are flushed above, so their
                             // records come before it.
-                            polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorShapePolyline);
+                            polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                             polyline.Vertices.Add(currentCorsur.Clone());
                             index++;
                             break;
@@ -311,7 +311,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
                                 WriteShapePolyline(polyline);
                             }
 
-                            polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorShapePolyline);
+                            polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
                             endPoint.X = currentCorsur.X + pointData[index++];
                             endPoint.Y = currentCorsur.Y + pointData[index++];
@@ -346,11 +346,11 @@ namespace WelveVex.ScanDevice.LightningII.Job
                             {
                                 WriteShapePolyline(polyline);
                             }
-                            polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorShapePolyline);
+                            polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
                             currentCorsur.X = currentCorsur.X + pointData[index++];
                             currentCorsur.Y = currentCorsur.Y + pointData[index++];
-                            dot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorShapeDot);
+                            dot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
                             dot.X = currentCorsur.X;
                             dot.Y = currentCorsur.Y;
 
@@ -480,7 +480,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
             // down, so the line is scaled back up, because WriteShapeLine scales again.
             if (polylineToWrite.Vertices.Count == 2)
             {
-                IxtadorLine line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorShapeLine);
+                IxtadorLine line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
                 line.StartPoint = polylineToWrite.Vertices[0];
                 line.EndPoint = polylineToWrite.Vertices[1];
 
@@ -530,13 +530,13 @@ namespace WelveVex.ScanDevice.LightningII.Job
             if (minLength != 0)
             {
                 var arcExplosionResult = ShapeExploder.ExplodeShapes((IxtadorShape)clonedArc,
-                                                                     ExplodeOption.ExplodeIntoEqualSegments,
+                                                                     ExplodeOption.DotsAndPolylines,
                                                                      true,
                                                                      minLength);
 
                 foreach (IxtadorShape shape in arcExplosionResult.ResultShapes)
                 {
-                    if (shape.ShapeType == IxtadorShapeType.IxtadorShapeLine)
+                    if (shape.ShapeType == IxtadorShapeType.Line)
                     {
                         WriteShapeLine((IxtadorLine)shape);
                     }
@@ -553,7 +553,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
             float minLength;
             // An arc of radius 5000 gives segments of 10. Another shape with a 3000 by 4000
             // bounding box has a diagonal of 5000 and gives 50.
-            if (shape.ShapeType == IxtadorShapeType.IxtadorShapeEllipticalArc)
+            if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
                 minLength = ((IxtadorEllipticalArc)shape).MajorLength / 500f;
             }
@@ -601,9 +601,9 @@ namespace WelveVex.ScanDevice.LightningII.Job
                 // Entry layout: code, A, B, C, YMin, YMax, entry count, then per entry six matrix
                 // values, the block size in bytes and its absolute offset.
                 writer.Write(offsetTable[i].CharacterCode);
-                writer.Write(offsetTable[i].A);
-                writer.Write(offsetTable[i].B);
-                writer.Write(offsetTable[i].C);
+                writer.Write(offsetTable[i].MinimumCharacterSize);
+                writer.Write(offsetTable[i].AverageCharWidth);
+                writer.Write(offsetTable[i].AverageCharHeight);
                 writer.Write(offsetTable[i].YMin);
                 writer.Write(offsetTable[i].YMax);
                 writer.Write(offsetTable[i].NumberOfOffsetEntries);
@@ -645,7 +645,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 
         private static IxtadorEllipticalArc CreateArc(IxtadorPoint startPoint, IxtadorPoint endPoint, IxtadorPoint centerPoint, IxtadorEllipticalArc arc, bool consecutiveArc)
         {
-            IxtadorEllipticalArc ixtadorArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.IxtadorShapeEllipticalArc);
+            IxtadorEllipticalArc ixtadorArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
 
             float endAngle = 0;
             float startAngle = 0;
@@ -677,7 +677,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 
             switch (tempDirection) //>>0: counterclock, 1: clock, 2: colinear, 3: the start and end is the same point
             {
-                case LogoArcDirection.Counterclock:
+                case LogoArcDirection.Counterclockwise:
                     // Counterclockwise sweeps end up in (-2π, 0]. A start of 1.0 and an end angle
                     // of 0.5 give a sweep of -0.5.
                     startAngle = (float)Math.Atan2(startPoint.Y - centerPoint.Y, startPoint.X - centerPoint.X);
@@ -705,7 +705,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 
 
                     break;
-                case LogoArcDirection.Clock:
+                case LogoArcDirection.Clockwise:
                     // Clockwise sweeps end up in [0, 2π). A start of 0.5 and an end angle of 1.0
                     // give a sweep of 0.5.
                     startAngle = (float)Math.Atan2(startPoint.Y - centerPoint.Y, startPoint.X - centerPoint.X);
@@ -734,9 +734,9 @@ namespace WelveVex.ScanDevice.LightningII.Job
                         arc.SweepAngle = arc.SweepAngle + sweepAngle;
                     }
                     break;
-                case LogoArcDirection.Colinear:
+                case LogoArcDirection.Error:
                     return null;
-                case LogoArcDirection.Identical:
+                case LogoArcDirection.Circle:
                     return null;
             }
 
@@ -760,7 +760,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
             LogFont logFont = new LogFont
             {
                 Height = height,
-                CharSet = FontCharSet.Default
+                CharacterSet = (byte)FontCharSet.DEFAULT_CHARSET
             };
 
             // Only the four combinations of Regular, Bold and Italic set weight or italic. A style
@@ -768,17 +768,17 @@ namespace WelveVex.ScanDevice.LightningII.Job
             switch ((int)fontStyle)
             {
                 case (int)FontStyle.Regular:
-                    logFont.Weight = FontWeight.Regular;
+                    logFont.Weight = FontWeight.FW_NORMAL;
                     break;
                 case (int)FontStyle.Bold:
-                    logFont.Weight = FontWeight.Bold;
+                    logFont.Weight = FontWeight.FW_BOLD;
                     break;
                 case (int)FontStyle.Italic:
                     logFont.Italic = true;
-                    logFont.Weight = FontWeight.Regular;
+                    logFont.Weight = FontWeight.FW_NORMAL;
                     break;
                 case (int)FontStyle.Bold + (int)FontStyle.Italic:
-                    logFont.Weight = FontWeight.Bold;
+                    logFont.Weight = FontWeight.FW_BOLD;
                     logFont.Italic = true;
                     break;
             }
@@ -804,10 +804,10 @@ namespace WelveVex.ScanDevice.LightningII.Job
             IntPtr dIc = Gdi32NativeMethods.CreateCompatibleDC(IntPtr.Zero);
             IntPtr oldFontH = Gdi32NativeMethods.SelectObject(dIc, fontH);
 
-            fixedData1.Fract = (short)1;
+            fixedData1.Fract = (ushort)1;
             fixedData1.FixedValue = (short)1;//1.0
 
-            fixedData2.Fract = (short)1;
+            fixedData2.Fract = (ushort)1;
             fixedData2.FixedValue = (short)0;
             mat.SetEM11(fixedData1);
             mat.SetEM22(fixedData1);

@@ -13,7 +13,7 @@ namespace WelveVex.ScanDevice.EC1000
         /// <summary>
         /// Defines the serialNumberSegmentScanTypeLookupTable.
         /// </summary>
-        private Dictionary<int, SerialNumberScanType> serialNumberSegmentScanTypeLookupTable;
+        private Dictionary<int, Job.StreamedVectorImage> serialNumberSegmentScanTypeLookupTable;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="SMCOfflineDevice"/> class.
@@ -31,12 +31,12 @@ namespace WelveVex.ScanDevice.EC1000
         [EnvironmentPermission(SecurityAction.LinkDemand, Unrestricted = true)]
         public byte[] StoreScanDocument(ScanningInformation scanningInfo, StoredScanDocumentEntry scanDocumentEntry)
         {
-            // A new table for each document, so serial-number scan types from an earlier call
-            // never leak into this one. ExecuteChunkLibrary fills it.
-            this.serialNumberSegmentScanTypeLookupTable = new Dictionary<int, SerialNumberScanType>();
+            // A new table for each document, so streamed images from an earlier call never leak
+            // into this one. Create fills it.
+            this.serialNumberSegmentScanTypeLookupTable = new Dictionary<int, Job.StreamedVectorImage>();
 
-            EC1000.Architectures.ChunkLibrary.ChunkExecutionDataProvider eC1000ExecutionDataProvider = new EC1000.Architectures.ChunkLibrary.ChunkExecutionDataProvider(scanningInfo.DistanceUnitType, scanningInfo.PreviewInfo);
-            var scanDocData = eC1000ExecutionDataProvider.ExecuteChunkLibrary(scanningInfo.ScanningImages, scanningInfo.Scripts, scanningInfo.TransformMatrix, scanningInfo.AfterCompletion, scanningInfo.BeforeStart, scanningInfo.EmbeddedFonts, this.serialNumberSegmentScanTypeLookupTable, scanningInfo.LaserVariables, scanningInfo.SerialNumberVariables, scanningInfo.Iterations, scanningInfo.UserName, scanningInfo.ScanDocumentName, scanningInfo.IsSaveAndUseSerailNumberState, scanningInfo.SerailNumberStateSaveDataExpirationTime, scanningInfo.TraceAlignLaserParameters);
+            Job.SMC.JobDataCreator eC1000ExecutionDataProvider = new Job.SMC.JobDataCreator(scanningInfo.DistanceUnitType, scanningInfo.PreviewInfo);
+            var scanDocData = eC1000ExecutionDataProvider.Create(scanningInfo.ScanningImages, scanningInfo.Scripts, scanningInfo.TransformMatrix, scanningInfo.AfterCompletion, scanningInfo.BeforeStart, scanningInfo.EmbeddedFonts, this.serialNumberSegmentScanTypeLookupTable, scanningInfo.LaserVariables, scanningInfo.SerialNumberVariables, scanningInfo.Iterations, scanningInfo.UserName, scanningInfo.ScanDocumentName, scanningInfo.IsSaveAndUseSerailNumberState, scanningInfo.SerailNumberStateSaveDataExpirationTime, scanningInfo.TraceAlignLaserParameters);
             // The stored bytes are whatever Serialize returns. IsStoredDocumentDataCompatible
             // later checks only their leading 4-byte magic number.
             var serializedData = scanDocData.Serialize(scanningInfo, null);
@@ -48,9 +48,9 @@ namespace WelveVex.ScanDevice.EC1000
         {
             // Unlike StoreScanDocument, this also passes Iterations to the constructor, so the
             // estimate can take the repeat count into account.
-            EC1000.Architectures.ChunkLibrary.ChunkExecutionDataProvider eC1000ExecutionDataProvider = new EC1000.Architectures.ChunkLibrary.ChunkExecutionDataProvider(scanningInformation.DistanceUnitType, scanningInformation.PreviewInfo, scanningInformation.Iterations);
-            this.serialNumberSegmentScanTypeLookupTable = new Dictionary<int, SerialNumberScanType>();
-            var scanDocData = eC1000ExecutionDataProvider.ExecuteChunkLibrary(scanningInformation.ScanningImages, scanningInformation.Scripts, scanningInformation.TransformMatrix, scanningInformation.AfterCompletion, scanningInformation.BeforeStart, scanningInformation.EmbeddedFonts, this.serialNumberSegmentScanTypeLookupTable, scanningInformation.LaserVariables, scanningInformation.SerialNumberVariables, scanningInformation.Iterations, scanningInformation.UserName, scanningInformation.ScanDocumentName, scanningInformation.IsSaveAndUseSerailNumberState, scanningInformation.SerailNumberStateSaveDataExpirationTime, scanningInformation.TraceAlignLaserParameters);
+            Job.SMC.JobDataCreator eC1000ExecutionDataProvider = new Job.SMC.JobDataCreator(scanningInformation.DistanceUnitType, scanningInformation.PreviewInfo, scanningInformation.Iterations);
+            this.serialNumberSegmentScanTypeLookupTable = new Dictionary<int, Job.StreamedVectorImage>();
+            var scanDocData = eC1000ExecutionDataProvider.Create(scanningInformation.ScanningImages, scanningInformation.Scripts, scanningInformation.TransformMatrix, scanningInformation.AfterCompletion, scanningInformation.BeforeStart, scanningInformation.EmbeddedFonts, this.serialNumberSegmentScanTypeLookupTable, scanningInformation.LaserVariables, scanningInformation.SerialNumberVariables, scanningInformation.Iterations, scanningInformation.UserName, scanningInformation.ScanDocumentName, scanningInformation.IsSaveAndUseSerailNumberState, scanningInformation.SerailNumberStateSaveDataExpirationTime, scanningInformation.TraceAlignLaserParameters);
 
             // The estimate is collected as a side effect of Serialize, so the flag must be on
             // before it and off afterwards. TimeEstimationState is static, so concurrent estimates

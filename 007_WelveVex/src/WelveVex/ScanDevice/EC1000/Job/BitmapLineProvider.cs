@@ -19,15 +19,15 @@ namespace WelveVex.ScanDevice.EC1000.Job
 
             switch (rasterScanCommand.RasterScanningDirection)
             {
-                case RasterScanningDirection.HorizontalForward:
-                case RasterScanningDirection.HorizontalBackward: 
+                case RasterScanningDirection.TopToBottom:
+                case RasterScanningDirection.BottomToTop: 
                     { 
                         TotalLineCount = bitmapData.Height; 
                         LineLength = bitmapData.Width; 
                         break; 
                     }
-                case RasterScanningDirection.VerticalForward:
-                case RasterScanningDirection.VerticalBackward: 
+                case RasterScanningDirection.LeftToRight:
+                case RasterScanningDirection.RightToLeft: 
                     { 
                         TotalLineCount = bitmapData.Width; 
                         LineLength = bitmapData.Height;
@@ -44,7 +44,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
         {
             byte* p = (byte*)(void*)bitmapData.Scan0;
 
-            if (RasterScanCommand.RasterScanningDirection == RasterScanningDirection.HorizontalForward || RasterScanCommand.RasterScanningDirection == RasterScanningDirection.HorizontalBackward)
+            if (RasterScanCommand.RasterScanningDirection == RasterScanningDirection.TopToBottom || RasterScanCommand.RasterScanningDirection == RasterScanningDirection.BottomToTop)
             {
                 // Rows are Stride bytes apart. Stride can be larger than Width * 4.
                 int lineIndex = ScanLineIndex * bitmapData.Stride;

@@ -24,23 +24,23 @@ namespace WelveVex.ScanDevice.EC1000.Job
             this.pixelCash = image.GetPixels();
             // Bytes per pixel in the arrays from GetArea. Pixel i starts at i * channels; for
             // example, with 3 channels pixel 5 starts at byte 15.
-            this.srcPixelIndexMultiplier = pixelCash.Channels;
+            this.srcPixelIndexMultiplier = (int)pixelCash.Channels;
             switch (rasterScanCommand.RasterScanningDirection)
             {
-                case RasterScanningDirection.HorizontalForward:
-                case RasterScanningDirection.HorizontalBackward:
+                case RasterScanningDirection.TopToBottom:
+                case RasterScanningDirection.BottomToTop:
                 {
                     // Horizontal scanning gives one line per image row; vertical scanning swaps
                     // the roles, so a line is a column.
-                    this.TotalLineCount = image.Height;
-                    this.LineLength = image.Width;
+                    this.TotalLineCount = (int)image.Height;
+                    this.LineLength = (int)image.Width;
                     break;
                 }
-                case RasterScanningDirection.VerticalForward:
-                case RasterScanningDirection.VerticalBackward:
+                case RasterScanningDirection.LeftToRight:
+                case RasterScanningDirection.RightToLeft:
                 {
-                    this.TotalLineCount = image.Width;
-                    this.LineLength = image.Height;
+                    this.TotalLineCount = (int)image.Width;
+                    this.LineLength = (int)image.Height;
                     break;
                 }
             }
@@ -54,10 +54,10 @@ namespace WelveVex.ScanDevice.EC1000.Job
             // LineData as it is.
             if (lastScannedLine != ScanLineIndex)
             {
-                if (RasterScanCommand.RasterScanningDirection == RasterScanningDirection.HorizontalForward || RasterScanCommand.RasterScanningDirection == RasterScanningDirection.HorizontalBackward)
+                if (RasterScanCommand.RasterScanningDirection == RasterScanningDirection.TopToBottom || RasterScanCommand.RasterScanningDirection == RasterScanningDirection.BottomToTop)
                 {
                     var line = ScanLineIndex;
-                    var bytes = pixelCash.GetArea(0, line, LineLength, 1);
+                    var bytes = pixelCash.GetArea(0, line, (uint)LineLength, 1);
 
                     // A backward line is stored reversed: LineData[0] takes the last pixel of the
                     // row.
@@ -76,7 +76,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                 {
                     // Reads column ScanLineIndex as a 1-pixel-wide area LineLength pixels tall, so
                     // consecutive pixels are again channels bytes apart.
-                    var bytes = pixelCash.GetArea(ScanLineIndex, 0, 1, LineLength);
+                    var bytes = pixelCash.GetArea(ScanLineIndex, 0, 1, (uint)LineLength);
 
                     if (ThisLineIsBackward)
                     {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using WelveVex.ScanDevice.Base;
+using WelveVex.ScanDevice.LightningII.Job;
 using WelveVex.ScanDevice.ScanInterface.Command;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Factory;
@@ -18,7 +19,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
         {
             // Only polylines are used; any other shape from the exploder is left out.
             // maximumSegmentationError sets how closely curves are split into straight segments.
-            foreach (var shape in ShapeExploder.ExplodeShapes(hatch, ExplodeOption.VERTEX, true, maximumSegmentationError).ResultShapes)
+            foreach (var shape in ShapeExploder.ExplodeShapes(hatch, ExplodeOption.DotsAndPolylines, true, maximumSegmentationError).ResultShapes)
             {
                 var shapeAsPolyline = shape as IxtadorPolyline;
                 if (shapeAsPolyline != null)
@@ -52,9 +53,9 @@ namespace WelveVex.ScanDevice.EC1000.Job
         /// </summary>
         internal static void AddHatchAfterExploding(BinaryVectorImage vectorImage, HatchShapeScanCommand hatchScanCommand)
         {
-            var hatch = ShapeFactory.CreateShape(IxtadorShapeType.IxtadorHatch) as IxtadorHatch;
+            var hatch = ShapeFactory.CreateShape(IxtadorShapeType.Hatch) as IxtadorHatch;
 
-            var patternList = new List<HatchPattern>();
+            var patternList = new List<Ixtador.Framework.Hatch.HatchPattern>();
             foreach (var pattern in hatchScanCommand.HatchPatternList)
             {
                 patternList.Add(pattern.ToFrameworkHatchPattern());

@@ -119,15 +119,15 @@ namespace WelveVex.ScanDevice.EC1000.Job
             int leadOutPixelCount = (int)(Math.Ceiling((float)rasterScanCommand.LeadOut * maxDotsPerUnitLength));
 
 
-            // In Modulation and Once modes, the lead-out is padded so the full line length is a
+            // In PulseWidth and Power modes, the lead-out is padded so the full line length is a
             // multiple of 4 pixels, or 32 pixels for 1-bit output. For example, 3 + 50 + 3 = 56
             // pixels at 1-bit gives a remainder of 24, so 8 pixels are added. SerializeRasterLine
             // repeats this same padding, and the two must stay in step.
-            if (rasterScanCommand.PixelModulation == PixelModulation.Modulation ||
-                rasterScanCommand.PixelModulation == PixelModulation.Once)
+            if (rasterScanCommand.PixelModulation == PixelModulation.PulseWidth ||
+                rasterScanCommand.PixelModulation == PixelModulation.Power)
             {
                 int pixelCountMultipleForAlignment = 4;
-                if (rasterScanCommand.OutputImageColorDepth == OutputImageColorDepthStyle.Monochrome_1Bit)
+                if (rasterScanCommand.OutputImageColorDepth == OutputImageColorDepthStyle.OneBpp)
                 {
                     pixelCountMultipleForAlignment = 32;
                 }
@@ -148,7 +148,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
             //Set marker
             switch (curPixelModulation)
             {
-                case PixelModulation.Once:
+                case PixelModulation.Power:
                     // Only ports 1, 2 and 4 are accepted. They map to 0, 1 and 2. Any other port
                     // throws, so an unsupported port aborts serialization after RASTER_DATA has
                     // already been written.
@@ -182,9 +182,9 @@ namespace WelveVex.ScanDevice.EC1000.Job
                         setMarkerState += (ushort)(originalPort & 0x03);
                     }
                     break;
-                case PixelModulation.Modulation:
+                case PixelModulation.PulseWidth:
                     break;
-                case PixelModulation.Pierce:
+                case PixelModulation.LaserOnTime:
                     ushort laserOnTime = (ushort)rasterScanCommand.LaserOnTime;
                     // The laser-on time is masked to 14 bits. On 4.2.54 firmware, where the mode
                     // starts at bit 12, bits 12-13 of this value are added onto the mode bits.
@@ -203,16 +203,16 @@ namespace WelveVex.ScanDevice.EC1000.Job
             ushort pixelDataType;
             switch (curPixelModulation)
             {
-                case PixelModulation.Pierce:
+                case PixelModulation.LaserOnTime:
                     {
-                        // The port is written offset by one, so that 0 can mean "no port". Bit 2
+                        // The port is written offset by one. Bit 2
                         // flags that raw image data is supplied.
-                        ushort next = (rasterScanCommand.Port == PowerPort.None) ? (ushort)0 : (ushort)((int)rasterScanCommand.Port + 1);
+                        ushort next = (ushort)((int)rasterScanCommand.Port + 1);
                         ushort dummy = (ushort)((rasterScanCommand.RawImageData != null ? 1 : 0) << 2 | next);
                         writer.Write(dummy); //pierce ext option
                     }
                     break;
-                case PixelModulation.Once:
+                case PixelModulation.Power:
                     writer.Write((ushort)rasterScanCommand.LaserOnTime);//padding
                     break;
                 default:
@@ -411,16 +411,16 @@ namespace WelveVex.ScanDevice.EC1000.Job
             // This is used as the alignment in pixels rather than as a bit size: 4 pixels
             // normally, 32 for 1-bit output. It matches the padding in Serialize.
             int pixelSizeInBits = 4;
-            //should be 32 if out rasterScanCommand.OutputImageColorDepth == Monochrome_1Bit;
-            if (outputImageColorDepthStyle == OutputImageColorDepthStyle.Monochrome_1Bit)
+            //should be 32 if out rasterScanCommand.OutputImageColorDepth == OneBpp;
+            if (outputImageColorDepthStyle == OutputImageColorDepthStyle.OneBpp)
             {
                 pixelSizeInBits = 32;
             }
 
             // In these modes the line must go out as a single span. All ranges are merged into
             // one, from the first marked pixel to the last.
-            if (rasterScanCommand.PixelModulation == PixelModulation.Modulation ||
-                rasterScanCommand.PixelModulation == PixelModulation.Once)
+            if (rasterScanCommand.PixelModulation == PixelModulation.PulseWidth ||
+                rasterScanCommand.PixelModulation == PixelModulation.Power)
             {
                 int pixelCountOfLine = leadInPixelCount + rasterLine.Length + leadOutPixelCount;
 
@@ -460,8 +460,8 @@ namespace WelveVex.ScanDevice.EC1000.Job
                         break;
                 }
             }
-            else if (rasterScanCommand.PixelModulation == PixelModulation.Pierce ||
-                     rasterScanCommand.PixelModulation == PixelModulation.Throw)
+            else if (rasterScanCommand.PixelModulation == PixelModulation.LaserOnTime ||
+                     rasterScanCommand.PixelModulation == PixelModulation.JumpAndFire)
             {
                 int tempThreshold = 0;
                 // This is a gap threshold in pixels. It compares the jump delay with the time a
@@ -513,8 +513,8 @@ namespace WelveVex.ScanDevice.EC1000.Job
                 }
 
                 IList<float> correctedPixelLocationLine = null;
-                if (rasterScanCommand.RasterScanningDirection == RasterScanningDirection.Top_To_Bottom ||
-                    rasterScanCommand.RasterScanningDirection == RasterScanningDirection.Bottom_To_Top)
+                if (rasterScanCommand.RasterScanningDirection == RasterScanningDirection.TopToBottom ||
+                    rasterScanCommand.RasterScanningDirection == RasterScanningDirection.BottomToTop)
                 {
                     // Top-to-bottom and bottom-to-top scans extend lead pixels along X. Other
                     // directions extend them along Y.
@@ -579,7 +579,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                 // position is updated in every mode.
                 if (TimeEstimationState.CalculateTimeEstimation)
                 {
-                    if (rasterScanCommand.PixelModulation == PixelModulation.Modulation)
+                    if (rasterScanCommand.PixelModulation == PixelModulation.PulseWidth)
                     {
                         float deltaX = endPointX - startPointX;
                         float deltaY = endPointY - startPointY;
@@ -672,7 +672,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
 
                         for (int i = 0; i < leadInPixelCount; ++i)
                         {
-                            if (outputImageColorDepthStyle == OutputImageColorDepthStyle.Monochrome_1Bit)
+                            if (outputImageColorDepthStyle == OutputImageColorDepthStyle.OneBpp)
                             {
                                 data |= (byte)((toEnergy > 0x80 ? 1 : 0) << index++);
                                 if (index == 8)
@@ -703,7 +703,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                             // The color code is truncated to a byte. Values above 255 wrap around.
                             byte colorCodeOfIndex = (byte)(rasterLine[i]);
 
-                            if (outputImageColorDepthStyle == OutputImageColorDepthStyle.Monochrome_1Bit)
+                            if (outputImageColorDepthStyle == OutputImageColorDepthStyle.OneBpp)
                             {
                                 colorCodeOfIndex = (byte)(energyProfile[(int)colorCodeOfIndex] * ((float)0xFF));
                                 data |= (byte)((colorCodeOfIndex > 0x80 ? 1 : 0) << index++);
@@ -723,7 +723,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                         for (int i = 0; i < leadOutPixelCount; ++i)
                         {
                             // raster line per index.
-                            if (outputImageColorDepthStyle == OutputImageColorDepthStyle.Monochrome_1Bit)
+                            if (outputImageColorDepthStyle == OutputImageColorDepthStyle.OneBpp)
                             {
                                 data |= (byte)((toEnergy > 0x80 ? 1 : 0) << index++);
                                 if (index == 8)
@@ -740,7 +740,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                             }
                         }
 
-                        if ((index != 0) && (outputImageColorDepthStyle == OutputImageColorDepthStyle.Monochrome_1Bit))
+                        if ((index != 0) && (outputImageColorDepthStyle == OutputImageColorDepthStyle.OneBpp))
                         {
                             writer.Write(data);
                         }
@@ -974,9 +974,9 @@ namespace WelveVex.ScanDevice.EC1000.Job
             List<PixelRange> pixelRangeList = new List<PixelRange>();
             bool inSpan = false;
             int start = 0;
-            // Pierce and Throw collect every run of non-skipped pixels. A run that reaches the
+            // LaserOnTime and JumpAndFire collect every run of non-skipped pixels. A run that reaches the
             // last pixel is closed there.
-            if (pixelModulation != PixelModulation.Modulation && pixelModulation != PixelModulation.Once)
+            if (pixelModulation != PixelModulation.PulseWidth && pixelModulation != PixelModulation.Power)
             {
                 for (int i = 0; i < rasterLine.Length; ++i)
                 {
@@ -1039,7 +1039,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
             float[] energyProfile = rasterScanCommand.GetEnergyProfile();
             switch (curPixelModulation)
             {
-                case PixelModulation.Modulation:
+                case PixelModulation.PulseWidth:
                     // Modulation truncates each energy value to a byte. The other modes round it.
                     // Each map is exactly 256 bytes.
                     for (int i = 0; i < 256; ++i)
@@ -1048,21 +1048,21 @@ namespace WelveVex.ScanDevice.EC1000.Job
                         writer.Write(converedEnergyValue);
                     }
                     break;
-                case PixelModulation.Once:
+                case PixelModulation.Power:
                     for (short i = 0; i < 256; ++i)
                     {
                         byte converedEnergyValue = (byte)(Math.Round(energyProfile[i] * 255.0f));
                         writer.Write(converedEnergyValue);
                     }
                     break;
-                case PixelModulation.Throw:
+                case PixelModulation.JumpAndFire:
                     for (int i = 0; i < 256; ++i)
                     {
                         byte converedEnergyValue = (byte)(Math.Round(energyProfile[i] * 255.0f));
                         writer.Write(converedEnergyValue);
                     }
                     break;
-                case PixelModulation.Pierce:
+                case PixelModulation.LaserOnTime:
                     for (int i = 0; i < 256; ++i)
                     {
                         byte converedEnergyValue = (byte)(Math.Round(energyProfile[i] * 255.0f));
@@ -1082,39 +1082,39 @@ namespace WelveVex.ScanDevice.EC1000.Job
 
             switch (rasterScanCommand.InterpolationAlgorithm)
             {
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BicubicInterpolationFine:
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BicubicInterpolationComfort:
+                case RasterInterpolationAlgorithm.Bicubic:
+                case RasterInterpolationAlgorithm.HighQualityBicubic:
                     result = PixelInterpolateMethod.Catrom;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BilinearInterpolation:
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BilinearInterpolationComfort:
+                case RasterInterpolationAlgorithm.Bilinear:
+                case RasterInterpolationAlgorithm.HighQualityBilinear:
                     result = PixelInterpolateMethod.Bilinear;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_NearestNeighbor:
+                case RasterInterpolationAlgorithm.NearestNeighbor:
                     result = PixelInterpolateMethod.Nearest;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_OriginalResolution:
+                case RasterInterpolationAlgorithm.Average:
                     result = PixelInterpolateMethod.Average;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_OriginalResolutionFixRatio:
+                case RasterInterpolationAlgorithm.Average16:
                     result = PixelInterpolateMethod.Average16;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BicubicInterpolationFineFixedRatio:
+                case RasterInterpolationAlgorithm.Average9:
                     result = PixelInterpolateMethod.Average9;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BicubicInterpolationComfortFixedRatio:
+                case RasterInterpolationAlgorithm.Background:
                     result = PixelInterpolateMethod.Background;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BilinearInterpolationFixedRatio:
+                case RasterInterpolationAlgorithm.Blend:
                     result = PixelInterpolateMethod.Blend;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BilinearInterpolationComfortFixedRatio:
+                case RasterInterpolationAlgorithm.Integer:
                     result = PixelInterpolateMethod.Integer;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_NearestNeighborFixedRatio:
+                case RasterInterpolationAlgorithm.Mesh:
                     result = PixelInterpolateMethod.Mesh;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_Random:
+                case RasterInterpolationAlgorithm.Spline:
                     result = PixelInterpolateMethod.Spline;
                     break;
             }
@@ -1176,7 +1176,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
 
                     PixelInterpolateMethod interpolationAlgorithm = GetMagickImagePixelInterpolationAlgorithm();
 
-                    interpolateMagickImage.InterpolativeResize(localNewWidth, localNewheight, interpolationAlgorithm);
+                    interpolateMagickImage.InterpolativeResize((uint)localNewWidth, (uint)localNewheight, interpolationAlgorithm);
                 }
                 else
                 {
@@ -1227,8 +1227,8 @@ namespace WelveVex.ScanDevice.EC1000.Job
             newHeight = (int)Math.Round(newHeight);
             newWidth = (int)Math.Round(newWidth);
 
-            if (curPixelModulation == PixelModulation.Modulation ||
-                 curPixelModulation == PixelModulation.Once)
+            if (curPixelModulation == PixelModulation.PulseWidth ||
+                 curPixelModulation == PixelModulation.Power)
             {
                 // Each side is rounded up to a multiple of 4. For example, 101 becomes 104.
                 newWidth += (4 - newWidth % 4) % 4;
@@ -1244,19 +1244,19 @@ namespace WelveVex.ScanDevice.EC1000.Job
 
             switch (rasterScanCommand.InterpolationAlgorithm)
             {
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BicubicInterpolationFine:
+                case RasterInterpolationAlgorithm.Bicubic:
                     g.InterpolationMode = InterpolationMode.Bicubic;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BilinearInterpolation:
+                case RasterInterpolationAlgorithm.Bilinear:
                     g.InterpolationMode = InterpolationMode.Bilinear;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BicubicInterpolationComfort:
+                case RasterInterpolationAlgorithm.HighQualityBicubic:
                     g.InterpolationMode = InterpolationMode.HighQualityBicubic;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_BilinearInterpolationComfort:
+                case RasterInterpolationAlgorithm.HighQualityBilinear:
                     g.InterpolationMode = InterpolationMode.HighQualityBilinear;
                     break;
-                case RasterInterpolationAlgorithm.RasterInterpolationAlgorithm_NearestNeighbor:
+                case RasterInterpolationAlgorithm.NearestNeighbor:
                     g.InterpolationMode = InterpolationMode.NearestNeighbor;
                     break;
             }

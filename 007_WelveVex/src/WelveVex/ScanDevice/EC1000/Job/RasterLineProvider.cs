@@ -111,7 +111,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
         public RasterLineProvider(RasterScanCommand rasterScanCommand)
         {
             this.rasterScanCommand = rasterScanCommand;
-            serpentine = rasterScanCommand.PixelScanningDirection == PixelScanningDirection.Forward_Backward;
+            serpentine = rasterScanCommand.PixelScanningDirection == PixelScanningDirection.Serpentine;
             backward = rasterScanCommand.PixelScanningDirection == PixelScanningDirection.Backward;
             startPoint = new Point3D();
             endPoint = new Point3D();
@@ -122,9 +122,9 @@ namespace WelveVex.ScanDevice.EC1000.Job
         {
             switch (rasterScanCommand.RasterScanningDirection)
             {
-                case RasterScanningDirection.Up_Down:
-                case RasterScanningDirection.Down_Up:
-                    // Down_Up and Up_Down share this: index 0 sits at the far Y edge, so with
+                case RasterScanningDirection.TopToBottom:
+                case RasterScanningDirection.BottomToTop:
+                    // BottomToTop and TopToBottom share this: index 0 sits at the far Y edge, so with
                     // TotalLineCount 5 and lineCount 5, index 0 gives Location.Y + 4*dy.
                     var currentY = rasterScanCommand.Location.Y + dy * ((TotalLineCount - 1 - scanLineIndex) % lineCount);
                     if (thisLineIsBackward)
@@ -190,13 +190,13 @@ namespace WelveVex.ScanDevice.EC1000.Job
         {
             switch (rasterScanCommand.RasterScanningDirection)
             {
-                case RasterScanningDirection.Up_Down:
-                case RasterScanningDirection.Left_Right:
+                case RasterScanningDirection.TopToBottom:
+                case RasterScanningDirection.LeftToRight:
                     this.scanLineIndex = 0;
                     lineIncrement = 1;
                     break;
-                case RasterScanningDirection.Down_Up:
-                case RasterScanningDirection.Right_Left:
+                case RasterScanningDirection.BottomToTop:
+                case RasterScanningDirection.RightToLeft:
                     // Reverse directions start at the last line and count down, so
                     // GetRasterDataAndMoveNext stops once the index falls below 0.
                     this.scanLineIndex = totalLineCount - 1;

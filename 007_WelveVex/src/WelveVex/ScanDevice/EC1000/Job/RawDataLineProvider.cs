@@ -16,15 +16,15 @@ namespace WelveVex.ScanDevice.EC1000.Job
             pixelHeight = (int)Math.Round(rasterScanCommand.Height * rasterScanCommand.DotsPerUnitLengthVertical);
             switch (rasterScanCommand.RasterScanningDirection)
             {
-                case Base.RasterScanningDirection.Up_Down:
-                case Base.RasterScanningDirection.Down_Up:
+                case Base.RasterScanningDirection.TopToBottom:
+                case Base.RasterScanningDirection.BottomToTop:
                     // Horizontal lines are image rows, so there is one line per pixel row and one
                     // value per column.
                     this.TotalLineCount = pixelHeight;
                     this.LineLength = pixelWidth;
                     break;
-                case Base.RasterScanningDirection.Left_Right:
-                case Base.RasterScanningDirection.Right_Left:
+                case Base.RasterScanningDirection.LeftToRight:
+                case Base.RasterScanningDirection.RightToLeft:
                     this.TotalLineCount = pixelWidth;
                     this.LineLength = pixelHeight;
                     break;
@@ -37,8 +37,8 @@ namespace WelveVex.ScanDevice.EC1000.Job
 
             switch (RasterScanCommand.RasterScanningDirection)
             {
-                case Base.RasterScanningDirection.Up_Down:
-                case Base.RasterScanningDirection.Down_Up:
+                case Base.RasterScanningDirection.TopToBottom:
+                case Base.RasterScanningDirection.BottomToTop:
                     if (ThisLineIsBackward)
                     {
                         // Offsets are in bytes: each pixel is two bytes in a row-major image that

@@ -24,24 +24,24 @@ namespace WelveVex.ScanDevice.EC1000.Job
             : base(rasterScanCommand)
         {
             this.pixelCash = imageData.GetPixels();
-            this.srcPixelIndexMultiplier = pixelCash.Channels;
+            this.srcPixelIndexMultiplier = (int)pixelCash.Channels;
             this.imageData = imageData;
             this.pixelLocations = pixelLocations;
             this.pixelSkippingCount = pixelSkippingCount;
             switch (rasterScanCommand.RasterScanningDirection)
             {
-                case RasterScanningDirection.HorizontalForward:
-                case RasterScanningDirection.HorizontalBackward:
+                case RasterScanningDirection.TopToBottom:
+                case RasterScanningDirection.BottomToTop:
                 {
-                    this.TotalLineCount = imageData.Height;
-                    this.LineLength = imageData.Width;
+                    this.TotalLineCount = (int)imageData.Height;
+                    this.LineLength = (int)imageData.Width;
                     break;
                 }
-                case RasterScanningDirection.VerticalForward:
-                case RasterScanningDirection.VerticalBackward:
+                case RasterScanningDirection.LeftToRight:
+                case RasterScanningDirection.RightToLeft:
                 {
-                    this.TotalLineCount = imageData.Width;
-                    this.LineLength = imageData.Height;
+                    this.TotalLineCount = (int)imageData.Width;
+                    this.LineLength = (int)imageData.Height;
                     break;
                 }
             }
@@ -53,7 +53,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
             // Positions and pixel bytes are only recomputed when the line index changes.
             if (lastScannedLine != ScanLineIndex)
             {
-                if (RasterScanCommand.RasterScanningDirection == RasterScanningDirection.HorizontalForward || RasterScanCommand.RasterScanningDirection == RasterScanningDirection.HorizontalBackward)
+                if (RasterScanCommand.RasterScanningDirection == RasterScanningDirection.TopToBottom || RasterScanCommand.RasterScanningDirection == RasterScanningDirection.BottomToTop)
                 {
                     CalculateRasterLineDataHorizontalScanning();
                 }
@@ -112,12 +112,12 @@ namespace WelveVex.ScanDevice.EC1000.Job
             int skippingIndex = pixelSkippingCount + 1;
             // Nodes in a row. Example: width 10 and skippingIndex 3 give 9 / 3 + 1 = 4 nodes, at
             // 0, 3, 6, 9. Width 11 gives a remainder, so a 5th node covers the last pixels.
-            int widthOfGrid = (imageData.Width - 1) / skippingIndex + 1;
-            if ((imageData.Width - 1) % skippingIndex != 0)
+            int widthOfGrid = ((int)imageData.Width - 1) / skippingIndex + 1;
+            if (((int)imageData.Width - 1) % skippingIndex != 0)
                 widthOfGrid++;
 
-            int heightOfGrid = (imageData.Height - 1) / skippingIndex + 1;
-            if ((imageData.Height - 1) % skippingIndex != 0)
+            int heightOfGrid = ((int)imageData.Height - 1) / skippingIndex + 1;
+            if (((int)imageData.Height - 1) % skippingIndex != 0)
                 heightOfGrid++;
 
             // The column being scanned lies between grid columns xGridIndexLast and
@@ -147,9 +147,9 @@ namespace WelveVex.ScanDevice.EC1000.Job
                 float x23 = (x2 - x3) * (ScanLineIndex - w0) / (w1 - w0) + x3;
                 float y23 = (y2 - y3) * (ScanLineIndex - w0) / (w1 - w0) + y3;
                 float z23 = (z2 - z3) * (ScanLineIndex - w0) / (w1 - w0) + z3;
-                int w = imageData.Height - 1;
+                int w = (int)imageData.Height - 1;
 
-                var pixelBytes = pixelCash.GetArea(ScanLineIndex, 0, 1, LineLength);
+                var pixelBytes = pixelCash.GetArea(ScanLineIndex, 0, 1, (uint)LineLength);
 
                 // j walks up from the bottom row. Positions are appended in that order, so the
                 // list runs bottom to top.
@@ -203,12 +203,12 @@ namespace WelveVex.ScanDevice.EC1000.Job
         private void VerticalTopToBottomScanning(List<float> positionList)
         {
             int skippingIndex = pixelSkippingCount + 1;
-            int widthOfGrid = (imageData.Width - 1) / skippingIndex + 1;
-            if ((imageData.Width - 1) % skippingIndex != 0)
+            int widthOfGrid = ((int)imageData.Width - 1) / skippingIndex + 1;
+            if (((int)imageData.Width - 1) % skippingIndex != 0)
                 widthOfGrid++;
 
-            int heightOfGrid = (imageData.Height - 1) / skippingIndex + 1;
-            if ((imageData.Height - 1) % skippingIndex != 0)
+            int heightOfGrid = ((int)imageData.Height - 1) / skippingIndex + 1;
+            if (((int)imageData.Height - 1) % skippingIndex != 0)
                 heightOfGrid++;
 
             int xGridIndexLast = ScanLineIndex / skippingIndex;
@@ -233,7 +233,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
             float y23 = (y2 - y3) * (ScanLineIndex - w0) / (w1 - w0) + y3;
             float z23 = (z2 - z3) * (ScanLineIndex - w0) / (w1 - w0) + z3;
 
-            var pixelBytes = pixelCash.GetArea(ScanLineIndex, 0, 1, LineLength);
+            var pixelBytes = pixelCash.GetArea(ScanLineIndex, 0, 1, (uint)LineLength);
 
             for (int i = 0; i < imageData.Height && xGridIndexNext < widthOfGrid; i++)
             {
@@ -281,12 +281,12 @@ namespace WelveVex.ScanDevice.EC1000.Job
         private void HoriZontalFowardScanning(List<float> positionList)
         {
             int skippingIndex = pixelSkippingCount + 1;
-            int widthOfGrid = (imageData.Width - 1) / skippingIndex + 1;
-            if ((imageData.Width - 1) % skippingIndex != 0)
+            int widthOfGrid = ((int)imageData.Width - 1) / skippingIndex + 1;
+            if (((int)imageData.Width - 1) % skippingIndex != 0)
                 widthOfGrid++;
 
-            int heightOfGrid = (imageData.Height - 1) / skippingIndex + 1;
-            if ((imageData.Height - 1) % skippingIndex != 0)
+            int heightOfGrid = ((int)imageData.Height - 1) / skippingIndex + 1;
+            if (((int)imageData.Height - 1) % skippingIndex != 0)
                 heightOfGrid++;
 
             int xGridIndexLast = 0, xGridIndexNext = 1;
@@ -319,7 +319,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                 float y23 = (y2 - y1) * (ScanLineIndex - h0) / (h3 - h0) + y1;
                 float z23 = (z2 - z1) * (ScanLineIndex - h0) / (h3 - h0) + z1;
                 
-                var pixelBytes = pixelCash.GetArea(0, ScanLineIndex, LineLength, 1);
+                var pixelBytes = pixelCash.GetArea(0, ScanLineIndex, (uint)LineLength, 1);
 
                 for (int j = 0; j < LineLength; j++)
                 {
@@ -362,12 +362,12 @@ namespace WelveVex.ScanDevice.EC1000.Job
         private void HoriZontalBackwardScanning(List<float> positionList)
         {
             int skippingIndex = pixelSkippingCount + 1;
-            int widthOfGrid = (imageData.Width - 1) / skippingIndex + 1;
-            if ((imageData.Width - 1) % skippingIndex != 0)
+            int widthOfGrid = ((int)imageData.Width - 1) / skippingIndex + 1;
+            if (((int)imageData.Width - 1) % skippingIndex != 0)
                 widthOfGrid++;
 
-            int heightOfGrid = (imageData.Height - 1) / skippingIndex + 1;
-            if ((imageData.Height - 1) % skippingIndex != 0)
+            int heightOfGrid = ((int)imageData.Height - 1) / skippingIndex + 1;
+            if (((int)imageData.Height - 1) % skippingIndex != 0)
                 heightOfGrid++;
 
             //because the pixel points is the centor of pixel,
@@ -396,9 +396,9 @@ namespace WelveVex.ScanDevice.EC1000.Job
                 float y23 = (y2 - y1) * (ScanLineIndex - h0) / (h3 - h0) + y1;
                 float z23 = (z2 - z1) * (ScanLineIndex - h0) / (h3 - h0) + z1;
 
-                int w = imageData.Width - 1;
+                int w = (int)imageData.Width - 1;
 
-                var pixelBytes = pixelCash.GetArea(0, ScanLineIndex, LineLength, 1);
+                var pixelBytes = pixelCash.GetArea(0, ScanLineIndex, (uint)LineLength, 1);
                 // Positions are appended from right to left, matching the scan direction of this
                 // line.
                 for (int j = w; j >= 0; j--)

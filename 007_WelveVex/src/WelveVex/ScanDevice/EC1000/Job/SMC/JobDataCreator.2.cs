@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Text;
 using WelveVex.ScanDevice.ScanInterface;
 using WelveVex.ScanDevice.Base;
-using Ixtador.Framework.Transform;
+using WelveVex.ScanDevice.LightningII.Job;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework;
 using Lorderia.Hardware.ScanDevice.ScanInterface;
@@ -135,7 +135,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                     // mismatch throws InvalidCastException.
                     switch (serialItem.SerialItemType)
                     {
-                        case SerialItemStyle.FixedLengthText:
+                        case SerialItemStyle.FixedText:
                             TextSerialItem text = (TextSerialItem)serialItem;
                             // Item names follow the pattern <serial>_<type>_<n>, where n counts
                             // only items of the same type within this serial number. Two fixed
@@ -147,7 +147,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                             scriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "{0}.Add({1})\n", new object[] { serialVariableName, varName }));
                             fixedLengthTextItemCount++;
                             break;
-                        case SerialItemStyle.User:
+                        case SerialItemStyle.UserName:
                             UserSerialItem user = (UserSerialItem)serialItem;
                             varName = serialVariableName + UserItemPostfix + userItemCount.ToString();
 
@@ -163,7 +163,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                             scriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "{0}.Add({1})\n", new object[] { serialVariableName, varName }));
                             newLineItemCount++;
                             break;
-                        case SerialItemStyle.NumberSequence:
+                        case SerialItemStyle.Number:
                             NumberSerialItem numberSequence = (NumberSerialItem)serialItem;
                             varName = serialVariableName + NumberSequenceCountPostfix + numberSequenceCount.ToString();
 
@@ -490,7 +490,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                     case DistanceUnit.Inches:
                         scanImageFunctions.Append("setunits(units.inches)\n");
                         break;
-                    case DistanceUnit.Metric:
+                    case DistanceUnit.Millimeters:
                         scanImageFunctions.Append("setunits(units.millimeters)\n");
                         break;
                     default:

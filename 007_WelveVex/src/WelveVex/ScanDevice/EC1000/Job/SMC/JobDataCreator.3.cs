@@ -9,6 +9,7 @@ using Ixtador.Framework.Shapes;
 using WelveVex.ScanDevice.ScanInterface;
 using WelveVex.ScanDevice.ScanInterface.Command;
 using WelveVex.ScanDevice.Base;
+using WelveVex.ScanDevice.LightningII.Job;
 
 namespace WelveVex.ScanDevice.EC1000.Job.SMC
 {
@@ -244,7 +245,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
             if (scanCommandSet.ScanCommands.Count == 1)
             {
                 ScanCommand scanCommand = scanCommandSet.ScanCommands[0];
-                if (scanCommand.ScanCommandType == ScanCommandType.HatchShape)
+                if (scanCommand.ScanCommandType == ScanCommandType.Hatch)
                 {
                     var hatchPatternList = ((HatchShapeScanCommand)scanCommand).HatchPatternList;
 

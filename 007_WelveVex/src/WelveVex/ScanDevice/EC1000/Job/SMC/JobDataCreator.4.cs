@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using WelveVex.ScanDevice.Base;
+using WelveVex.ScanDevice.LightningII.Job;
 using WelveVex.ScanDevice.ScanInterface;
 using WelveVex.ScanDevice.ScanInterface.Command;
 
@@ -578,7 +579,7 @@ internal partial class JobDataCreator
                     vectorImage.JumpAbs(dotScanCommand.X, dotScanCommand.Y, dotScanCommand.Z);
                     vectorImage.LaserOn(dotScanCommand.DotDurationMicroseconds);
                     break;
-                case ScanCommandType.Delay:  //  DelayedCommand
+                case ScanCommandType.LaserDelay:  //  DelayedCommand
                     DelayScanCommand delayScanCommand = scanCommand as DelayScanCommand;
                     vectorImage.SetLaserDelay(delayScanCommand.SleepTime);
                     break;
@@ -600,7 +601,7 @@ internal partial class JobDataCreator
                         vectorImage.SetWriteAnalogOut(writePortScanCommand.Port, writePortScanCommand.Value);
                     }
                     break;
-                case ScanCommandType.Degree3BezierPath:
+                case ScanCommandType.Degree3Bezier:
                     Degree3BezierPathScanCommand deg3BezierScanCommand = scanCommand as Degree3BezierPathScanCommand;
                     AddDegree3BezierScanCommand(vectorImage, deg3BezierScanCommand, scanningShapes, simulatedSkyWritingEnabled, laserVariables);
                     break;
@@ -620,7 +621,7 @@ internal partial class JobDataCreator
                     DrillShapeScanCommand drillShapeScanCommand = scanCommand as DrillShapeScanCommand;
                     AddDrillShapeScanCommand(vectorImage, drillShapeScanCommand);
                     break;
-                case ScanCommandType.HatchShape:
+                case ScanCommandType.Hatch:
                     HatchShapeScanCommand hatchShapeScanCommand = scanCommand as HatchShapeScanCommand;
                     AddHatchScanCommand(vectorImage, hatchShapeScanCommand);
                     break;

@@ -1,10 +1,10 @@
 using WelveVex.ScanDevice.Base;
+using WelveVex.ScanDevice.LightningII.Job;
 using WelveVex.ScanDevice.ScanInterface;
 using WelveVex.ScanDevice.ScanInterface.Command;
 using Ixtador.Framework;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Factory;
-using Ixtador.Framework.Imaging;
 using Ixtador.Framework.Shapes;
 using System;
 using System.Collections.Generic;
@@ -659,7 +659,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         /// </summary>
         private void ExplodeAndAddIxtadorShape(BinaryVectorImage vectorImage, IxtadorShape shape)
         {
-            var flags = ExplodeOption.CreateJump;
+            var flags = ExplodeOption.DotsAndPolylines;
             var result = ShapeExploder.ExplodeShapes(shape, flags, true, minimumSegmentSize);
             var resultShapes = result.ResultShapes;
 
@@ -696,7 +696,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         private void ExplodeAndAddIxtadorShape(BinaryVectorImage vectorImage, IxtadorShape shape, float maximumSegmentationError, ScanCommandSet scanningShapes,
             bool skyWritingEnabled, IEnumerable<LaserVariable> laserVariables)
         {
-            var flags = ExplodeOption.CreateJump;
+            var flags = ExplodeOption.DotsAndPolylines;
             var result = ShapeExploder.ExplodeShapes(shape, flags, true, maximumSegmentationError);
             var resultShapes = result.ResultShapes;
 
@@ -756,15 +756,15 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                     {
                         switch (scanCommand.ScanCommandType)
                         {
-                            case ScanCommandType.Text:
+                            case ScanCommandType.DynamicText:
                                 InitializeDynamicText(scanCommand, scriptBuilder);
                                 break;
 
-                            case ScanCommandType.ArcText:
+                            case ScanCommandType.DynamicArcText:
                                 InitializeDynamicArcText(scanCommand, scriptBuilder);
                                 break;
 
-                            case ScanCommandType.DataMatrixBarcode:
+                            case ScanCommandType.DataMatrix:
                                 InitializeDynamicDatamatrixBarcode(scanCommand, scriptBuilder);
                                 break;
 
@@ -772,19 +772,19 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                                 InitializeDynamicLinearBarcode(scanCommand, scriptBuilder);
                                 break;
 
-                            case ScanCommandType.QrCodeBarcode:
+                            case ScanCommandType.QRCode:
                                 InitializeDynamicQrCode(scanCommand, scriptBuilder);
                                 break;
 
-                            case ScanCommandType.MicroQrCodeBarcode:
+                            case ScanCommandType.MicroQRCode:
                                 InitializeDynamicMicroQrCode(scanCommand, scriptBuilder);
                                 break;
 
-                            case ScanCommandType.PDF417Barcode:
+                            case ScanCommandType.Pdf417:
                                 InitializePdf417(scanCommand, scriptBuilder);
                                 break;
 
-                            case ScanCommandType.MacroPdf417Barcode:
+                            case ScanCommandType.MacroPdf417:
                                 InitializeMacroPdf(scanCommand, scriptBuilder);
                                 break;
 

@@ -38,7 +38,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                     // The text goes through GenerateLuaDelimitString rather than plain quotes so
                     // that the string is emitted as a script literal, unlike the font name, which
                     // is wrapped in single quotes as it stands.
-                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.text = {1}\n", variableName, this.GenerateLuaDelimitString(pdf417.Text)));
+                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.text = {1}\n", variableName, GenerateLuaDelimitString(pdf417.Text)));
                 }
                 else
                 {
@@ -53,8 +53,8 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 // The hatch pattern lines are written before the scan direction lines further
                 // down, and both take the same HatchPattern value.
                 AppendBarcodeHatchPattern(pdf417.HatchPattern, variableName, scriptBuilder);
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.invert = {1}\n", variableName, this.ToString(pdf417.InvertImage)));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.quietzone = {1}\n", variableName, this.ToString(pdf417.QuietZone)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.invert = {1}\n", variableName, ToString(pdf417.InvertImage)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.quietzone = {1}\n", variableName, ToString(pdf417.QuietZone)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.x = {1}\n", variableName, pdf417.Location.X));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.y = {1}\n", variableName, pdf417.Location.Y));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.elevation = {1}\n", variableName, pdf417.Location.Z));
@@ -66,7 +66,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 // receives the controller's field name and not the C# member name.
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.errorcorrectionlevel = {1}\n", variableName, ScriptFieldAttribute.GetName(pdf417.ErrorCorrectionLevel)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.compactionmode = {1}\n", variableName, ScriptFieldAttribute.GetName(pdf417.CompactionMode)));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.autoexpand = {1}\n", variableName, this.ToString(pdf417.AutoExpand)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.autoexpand = {1}\n", variableName, ToString(pdf417.AutoExpand)));
                 // GetMarkingOrder turns the command's marking order into the value the script
                 // expects.
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.markingorder = {1}\n", variableName, GetMarkingOrder(pdf417.MarkingOrder)));
@@ -100,7 +100,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 // text starts empty.
                 if (string.IsNullOrEmpty(microQrCode.SerialNumberVariableName))
                 {
-                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.text = {1}\n", variableName, this.GenerateLuaDelimitString(microQrCode.Text)));
+                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.text = {1}\n", variableName, GenerateLuaDelimitString(microQrCode.Text)));
                 }
                 else
                 {
@@ -109,8 +109,8 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
 
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.height = {1}\n", variableName, microQrCode.Height));
                 AppendBarcodeHatchPattern(microQrCode.HatchPattern, variableName, scriptBuilder);
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.invert = {1}\n", variableName, this.ToString(microQrCode.InvertImage)));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.quietzone = {1}\n", variableName, this.ToString(microQrCode.QuietZone)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.invert = {1}\n", variableName, ToString(microQrCode.InvertImage)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.quietzone = {1}\n", variableName, ToString(microQrCode.QuietZone)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.x = {1}\n", variableName, microQrCode.Location.X));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.y = {1}\n", variableName, microQrCode.Location.Y));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.elevation = {1}\n", variableName, microQrCode.Location.Z));
@@ -120,7 +120,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.encodingmode = {1}\n", variableName, ScriptFieldAttribute.GetName(microQrCode.Mode)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.maskpattern = {1}\n", variableName, ScriptFieldAttribute.GetName(microQrCode.Mask)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.codesize = {1}\n", variableName, ScriptFieldAttribute.GetName(microQrCode.CodeSize)));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.autoexpand = {1}\n", variableName, this.ToString(microQrCode.AutoExpand)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.autoexpand = {1}\n", variableName, ToString(microQrCode.AutoExpand)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.markingorder = {1}\n", variableName, GetMarkingOrder(microQrCode.MarkingOrder)));
                 AppendBarcodeScanDirection(microQrCode.HatchPattern, microQrCode.HatchingDirection, microQrCode.HatchLineDirection, variableName, scriptBuilder);
                 this.dynamicShapes.Add(variableName, "");
@@ -147,7 +147,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 // empty string is written as a placeholder.
                 if (string.IsNullOrEmpty(QrCode.SerialNumberVariableName))
                 {
-                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.text = {1}\n", variableName, this.GenerateLuaDelimitString(QrCode.Text)));
+                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.text = {1}\n", variableName, GenerateLuaDelimitString(QrCode.Text)));
                 }
                 else
                 {
@@ -156,8 +156,8 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
 
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.height = {1}\n", variableName, QrCode.Height));
                 AppendBarcodeHatchPattern(QrCode.HatchPattern, variableName, scriptBuilder);
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.invert = {1}\n", variableName, this.ToString(QrCode.InvertImage)));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.quietzone = {1}\n", variableName, this.ToString(QrCode.QuietZone)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.invert = {1}\n", variableName, ToString(QrCode.InvertImage)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.quietzone = {1}\n", variableName, ToString(QrCode.QuietZone)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.x = {1}\n", variableName, QrCode.Location.X));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.y = {1}\n", variableName, QrCode.Location.Y));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.elevation = {1}\n", variableName, QrCode.Location.Z));
@@ -167,7 +167,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.encodingmode = {1}\n", variableName, ScriptFieldAttribute.GetName(QrCode.Mode)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.maskpattern = {1}\n", variableName, ScriptFieldAttribute.GetName(QrCode.Mask)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.codesize = {1}\n", variableName, ScriptFieldAttribute.GetName(QrCode.CodeSize)));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.autoexpand = {1}\n", variableName, this.ToString(QrCode.AutoExpand)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.autoexpand = {1}\n", variableName, ToString(QrCode.AutoExpand)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.markingorder = {1}\n", variableName, GetMarkingOrder(QrCode.MarkingOrder)));
                 AppendBarcodeScanDirection(QrCode.HatchPattern, QrCode.HatchingDirection, QrCode.HatchLineDirection, variableName, scriptBuilder);
                 this.dynamicShapes.Add(variableName, "");
@@ -201,7 +201,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 // it.
                 if (string.IsNullOrEmpty(linearBarcode.SerialNumberVariableName))
                 {
-                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.text = {1}\n", variableName, this.GenerateLuaDelimitString(linearBarcode.Text)));
+                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.text = {1}\n", variableName, GenerateLuaDelimitString(linearBarcode.Text)));
                 }
                 else
                 {
@@ -214,13 +214,13 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.x = {1}\n", variableName, linearBarcode.Location.X));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.y = {1}\n", variableName, linearBarcode.Location.Y));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.elevation = {1}\n", variableName, linearBarcode.Location.Z));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.invert = {1}\n", variableName, this.ToString(linearBarcode.InvertImage)));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.quietzone = {1}\n", variableName, this.ToString(linearBarcode.QuietZone)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.invert = {1}\n", variableName, ToString(linearBarcode.InvertImage)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.quietzone = {1}\n", variableName, ToString(linearBarcode.QuietZone)));
                 // Radians are turned into degrees before writing.
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.angle = {1}\n", variableName, (linearBarcode.Angle * 180.0f / Convert.ToSingle(Math.PI))));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.printratio = {1}\n", variableName, linearBarcode.PrintRatio));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.markingorder = {1}\n", variableName, GetMarkingOrder(linearBarcode.MarkingOrder)));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.showhumanreadabletext = {1}\n", variableName, this.ToString(linearBarcode.HumanReadableData.ShowHumanReadableText)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.showhumanreadabletext = {1}\n", variableName, ToString(linearBarcode.HumanReadableData.ShowHumanReadableText)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.humanreadablemarkingorder = {1}\n", variableName, GetMarkingOrder(linearBarcode.HumanReadableData.MarkingOrder)));
                 // The font name is put inside single quotes as it stands, with no delimiting, so a
                 // quote character inside the name would end the literal early.
@@ -232,10 +232,10 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.humanreadabletext.textheight = {1}\n", variableName, linearBarcode.HumanReadableData.TextHeight));
                 // The script asks whether to override the default, which is the reverse of
                 // AutoCalculateTextHeight, so true here means auto calculation is off.
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.humanreadabletext.overridedefaulttextheight = {1}\n", variableName, this.ToString((!linearBarcode.HumanReadableData.AutoCalculateTextHeight))));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.humanreadabletext.overridedefaulttextheight = {1}\n", variableName, ToString((!linearBarcode.HumanReadableData.AutoCalculateTextHeight))));
                 // This is inverted the same way: an automatic margin writes false.
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.humanreadabletext.overridedefaulttextmargin = {1}\n", variableName, this.ToString((!linearBarcode.HumanReadableData.AutoCalculateTextMargin))));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.humanreadabletext.justifytext = {1}\n", variableName, this.ToString(linearBarcode.HumanReadableData.JustifyText)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.humanreadabletext.overridedefaulttextmargin = {1}\n", variableName, ToString((!linearBarcode.HumanReadableData.AutoCalculateTextMargin))));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.humanreadabletext.justifytext = {1}\n", variableName, ToString(linearBarcode.HumanReadableData.JustifyText)));
                 // The four margins are written whatever the override flag is; whether they take
                 // effect is left to the script.
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.humanreadabletext.textmargin.top = {1}\n", variableName, linearBarcode.HumanReadableData.TextMargin.TopMargin));
@@ -265,7 +265,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 // Fixed text is written only when no serial number variable is named.
                 if (string.IsNullOrEmpty(datamatrixBarcodeScanCommand.SerialNumberVariableName))
                 {
-                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.text = {1}\n", variableName, this.GenerateLuaDelimitString(datamatrixBarcodeScanCommand.Text)));
+                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.text = {1}\n", variableName, GenerateLuaDelimitString(datamatrixBarcodeScanCommand.Text)));
                 }
                 else
                 {
@@ -274,9 +274,9 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
 
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.height = {1}\n", variableName, datamatrixBarcodeScanCommand.Height));
                 AppendBarcodeHatchPattern(datamatrixBarcodeScanCommand.HatchPattern, variableName, scriptBuilder);
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.autoexpand = {1}\n", variableName, this.ToString(datamatrixBarcodeScanCommand.AutoExpand)));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.invert = {1}\n", variableName, this.ToString(datamatrixBarcodeScanCommand.InvertImage)));
-                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.quietzone = {1}\n", variableName, this.ToString(datamatrixBarcodeScanCommand.QuietZone)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.autoexpand = {1}\n", variableName, ToString(datamatrixBarcodeScanCommand.AutoExpand)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.invert = {1}\n", variableName, ToString(datamatrixBarcodeScanCommand.InvertImage)));
+                scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.quietzone = {1}\n", variableName, ToString(datamatrixBarcodeScanCommand.QuietZone)));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.x = {1}\n", variableName, datamatrixBarcodeScanCommand.Location.X));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.y = {1}\n", variableName, datamatrixBarcodeScanCommand.Location.Y));
                 scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.elevation = {1}\n", variableName, datamatrixBarcodeScanCommand.Location.Z));
@@ -317,7 +317,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                     // is not empty.
                     if (string.IsNullOrEmpty(serviceMarkerArcTextScanCommand.SerialNumberVariableName))
                     {
-                        scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.Text={1}\n", variableName, this.GenerateLuaDelimitString(serviceMarkerArcTextScanCommand.DefaultText)));
+                        scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.Text={1}\n", variableName, GenerateLuaDelimitString(serviceMarkerArcTextScanCommand.DefaultText)));
                     }
                     else
                     {
@@ -330,8 +330,8 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                     scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.Elevation={1}\n", variableName, serviceMarkerArcTextScanCommand.Elevation));
                     // Booleans go through this.ToString so the script gets its own boolean form,
                     // not the C# True or False.
-                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.Clockwise={1}\n", variableName, this.ToString(serviceMarkerArcTextScanCommand.Clockwise)));
-                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.EvaluateVariableTags={1}\n", variableName, this.ToString(serviceMarkerArcTextScanCommand.EvaluateVariableTags)));
+                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.Clockwise={1}\n", variableName, ToString(serviceMarkerArcTextScanCommand.Clockwise)));
+                    scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.EvaluateVariableTags={1}\n", variableName, ToString(serviceMarkerArcTextScanCommand.EvaluateVariableTags)));
                     scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.CharacterGap={1}\n", variableName, serviceMarkerArcTextScanCommand.InterCharacterGap));
                     scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.Radius={1}\n", variableName, serviceMarkerArcTextScanCommand.Radius));
                     scriptBuilder.Append(String.Format(CultureInfo.InvariantCulture, "{0}.Align={1}\n", variableName, ScriptFieldAttribute.GetName(serviceMarkerArcTextScanCommand.TextAlign)));

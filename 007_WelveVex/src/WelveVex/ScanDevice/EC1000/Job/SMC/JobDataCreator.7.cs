@@ -8,10 +8,9 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
     using System.Linq;
     using System.Text;
 
-    using WelveVex.ScanDevice.EC1000.Job.SMC.FontMemory;
+    using WelveVex.ScanDevice.LightningII.Job;
     using WelveVex.ScanDevice.ScanInterface;
     using WelveVex.ScanDevice.ScanInterface.Command;
-    using WelveVex.ScanDevice.ScanInterface.Optimization;
 
     using Lorderia.Hardware.ScanDevice.ScanInterface;
 
@@ -67,7 +66,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                     // The marking order and reference position are passed through GetMarkingOrder
                     // and ScriptFieldAttribute.GetName so the script receives their script names,
                     // not the .NET enum text.
-                    scriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "{0}.markingorder = {1}\n", variableName, this.GetMarkingOrder(dynTextScanCommand.MarkingOrder)));
+                    scriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "{0}.markingorder = {1}\n", variableName, GetMarkingOrder(dynTextScanCommand.MarkingOrder)));
                     scriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "{0}.referencepositionstyle = {1}\n", variableName,
                         WelveVex.ScanDevice.Base.ScriptFieldAttribute.GetName((Enum)dynTextScanCommand.ReferencePosition)));
 
@@ -127,11 +126,11 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
             // The scan direction, skipped color ranges, energy profile, modulation and
             // non-progressive mode are appended after the base properties, so each helper writes
             // onto the shape already declared above.
-            this.SetRasterScaningDirection(scriptBuilder, dynamicRasterImageScanCommand);
-            this.SetSkippingColorRanges(scriptBuilder, dynamicRasterImageScanCommand);
-            this.SetEnergyProfile(scriptBuilder, dynamicRasterImageScanCommand);
-            this.SetPixelModulation(scriptBuilder, dynamicRasterImageScanCommand);
-            this.SetNonProgressiveMarkingMode(scriptBuilder, dynamicRasterImageScanCommand);
+            SetRasterScaningDirection(scriptBuilder, dynamicRasterImageScanCommand);
+            SetSkippingColorRanges(scriptBuilder, dynamicRasterImageScanCommand);
+            SetEnergyProfile(scriptBuilder, dynamicRasterImageScanCommand);
+            SetPixelModulation(scriptBuilder, dynamicRasterImageScanCommand);
+            SetNonProgressiveMarkingMode(scriptBuilder, dynamicRasterImageScanCommand);
         }
 
         /// <summary>
@@ -336,7 +335,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                         break;
                     }
 
-                    case Base.HatchingStyle.Offset:
+                    case Base.HatchingStyle.OffsetFill:
                     {
                         string varName = string.Format(CultureInfo.InvariantCulture, "{0}_OffsetFill_{1}", textVarName, graphicHatchPatternCounter);
                         var hatchPatternOffset = (Base.HatchPatternOffset)item;
@@ -382,7 +381,6 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                         break;
                     }
 
-                    case Base.HatchingStyle.Dot:
                     default:
                         break;
                 }
@@ -399,31 +397,27 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         }
 
         /// <summary>
-        /// StairStep is written as Hyphen. Every other style passes through by its enum name.
+        /// Every style passes through by its enum name.
         /// </summary>
         private string GetLineStyleText(Base.HatchLineStyle lineStyle)
         {
             string result = lineStyle.ToString();
-            if (lineStyle == Base.HatchLineStyle.StairStep)
-            {
-                result = Base.HatchLineStyle.Hyphen.ToString();
-            }
 
             return result;
         }
 
         /// <summary>
-        /// Only InToOut and OutToIn are given explicit text, which is the same as their enum names.
+        /// Only InwardToOut and OutToInward are given explicit text, InToOut and OutToIn.
         /// Any other value falls back to ToString.
         /// </summary>
         private string GetOffsetStyleText(Base.HatchOffsetStyle offsetStyle)
         {
             string result = offsetStyle.ToString();
-            if (offsetStyle == Base.HatchOffsetStyle.InToOut)
+            if (offsetStyle == Base.HatchOffsetStyle.InwardToOut)
             {
                 result = "InToOut";
             }
-            else if (offsetStyle == Base.HatchOffsetStyle.OutToIn)
+            else if (offsetStyle == Base.HatchOffsetStyle.OutToInward)
             {
                 result = "OutToIn";
             }

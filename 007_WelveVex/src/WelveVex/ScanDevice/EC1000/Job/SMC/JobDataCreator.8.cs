@@ -1,4 +1,5 @@
 using WelveVex.ScanDevice.Base;
+using WelveVex.ScanDevice.LightningII.Job;
 using WelveVex.ScanDevice.ScanInterface;
 using WelveVex.ScanDevice.ScanInterface.Command;
 
@@ -144,35 +145,35 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
             locationX = (command as LinearBarcodeScanCommand).Location.X;
             locationY = (command as LinearBarcodeScanCommand).Location.Y;
             break;
-          case ScanCommandType.DataMatrixBarcode:
+          case ScanCommandType.DataMatrix:
             variableName = (command as DataMatrixBarcodeScanCommand).VariableName;
             serialNumberVariableName = (command as DataMatrixBarcodeScanCommand).SerialNumberVariableName;
             ignoreNewLineCharacter = (command as DataMatrixBarcodeScanCommand).IgnoreNewLineCharacter;
             locationX = (command as DataMatrixBarcodeScanCommand).Location.X;
             locationY = (command as DataMatrixBarcodeScanCommand).Location.Y;
             break;
-          case ScanCommandType.QRCodeBarcode:
+          case ScanCommandType.QRCode:
             variableName = (command as QRCodeBarcodeScanCommand).VariableName;
             serialNumberVariableName = (command as QRCodeBarcodeScanCommand).SerialNumberVariableName;
             ignoreNewLineCharacter = (command as QRCodeBarcodeScanCommand).IgnoreNewLineCharacter;
             locationX = (command as QRCodeBarcodeScanCommand).Location.X;
             locationY = (command as QRCodeBarcodeScanCommand).Location.Y;
             break;
-          case ScanCommandType.MicroQRCodeBarcode:
+          case ScanCommandType.MicroQRCode:
             variableName = (command as MicroQRCodeBarcodeScanCommand).VariableName;
             serialNumberVariableName = (command as MicroQRCodeBarcodeScanCommand).SerialNumberVariableName;
             ignoreNewLineCharacter = (command as MicroQRCodeBarcodeScanCommand).IgnoreNewLineCharacter;
             locationX = (command as MicroQRCodeBarcodeScanCommand).Location.X;
             locationY = (command as MicroQRCodeBarcodeScanCommand).Location.Y;
             break;
-          case ScanCommandType.Pdf417Barcode:
+          case ScanCommandType.Pdf417:
             variableName = (command as Pdf417BarcodeScanCommand).VariableName;
             serialNumberVariableName = (command as Pdf417BarcodeScanCommand).SerialNumberVariableName;
             ignoreNewLineCharacter = (command as Pdf417BarcodeScanCommand).IgnoreNewLineCharacter;
             locationX = (command as Pdf417BarcodeScanCommand).Location.X;
             locationY = (command as Pdf417BarcodeScanCommand).Location.Y;
             break;
-          case ScanCommandType.MacroPdf417Barcode:
+          case ScanCommandType.MacroPdf417:
             variableName = (command as MacroPdf417BarcodeScanCommand).VariableName;
             serialNumberVariableName = (command as MacroPdf417BarcodeScanCommand).SerialNumberVariableName;
             ignoreNewLineCharacter = (command as MacroPdf417BarcodeScanCommand).IgnoreNewLineCharacter;
@@ -305,11 +306,11 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
             AddDynamicArcTextToScript(scanCommandSet, scriptBuilder, onlyVarImage, laserVariables, serializationVariableNameList, scanningImage.IsProcessedImage);
             break;
           case ScanCommandType.LinearBarcode:
-          case ScanCommandType.DataMatrixBarcode:
-          case ScanCommandType.QRCodeBarcode:
-          case ScanCommandType.MicroQRCodeBarcode:
-          case ScanCommandType.Pdf417Barcode:
-          case ScanCommandType.MacroPdf417Barcode:
+          case ScanCommandType.DataMatrix:
+          case ScanCommandType.QRCode:
+          case ScanCommandType.MicroQRCode:
+          case ScanCommandType.Pdf417:
+          case ScanCommandType.MacroPdf417:
             onlyVarImage = CreateInitialBinaryVectorImage(scanningImage, scanCommandSet, laserVariables, variPolyDelayEnabled);
             AddDynamicBarcodeToScript(scanCommandSet, scriptBuilder, onlyVarImage, laserVariables, serializationVariableNameList, scanningImage.IsProcessedImage);
             break;
@@ -366,9 +367,9 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
     {
       foreach (var scanCommand in scanCommands)
       {
-        if (scanCommand.ScanCommandType == ScanCommandType.LinearBarcode || scanCommand.ScanCommandType == ScanCommandType.DataMatrixBarcode||
-          scanCommand.ScanCommandType == ScanCommandType.QRCodeBarcode || scanCommand.ScanCommandType == ScanCommandType.MicroQRCodeBarcode ||
-          scanCommand.ScanCommandType == ScanCommandType.Pdf417Barcode || scanCommand.ScanCommandType == ScanCommandType.MacroPdf417Barcode)
+        if (scanCommand.ScanCommandType == ScanCommandType.LinearBarcode || scanCommand.ScanCommandType == ScanCommandType.DataMatrix||
+          scanCommand.ScanCommandType == ScanCommandType.QRCode || scanCommand.ScanCommandType == ScanCommandType.MicroQRCode ||
+          scanCommand.ScanCommandType == ScanCommandType.Pdf417 || scanCommand.ScanCommandType == ScanCommandType.MacroPdf417)
         {
           return true;
         }
@@ -407,27 +408,22 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         case BarcodeType.Code128B:
         case BarcodeType.Code128C:
           return "code128";
-        case BarcodeType.Code2Of5:
+        case BarcodeType.Code2Of5Interleaved:
           return "code2of5";
         case BarcodeType.Code39:
           return "code39";
         case BarcodeType.Code93:
-        case BarcodeType.ExtendedCode93:
+        case BarcodeType.Code93FullAscii:
           return "code93";
         case BarcodeType.Ean13:
-        case BarcodeType.Ean128:
-        case BarcodeType.Ean14:
         case BarcodeType.Ean8:
-        case BarcodeType.Ean99:
-        case BarcodeType.Ean99_128:
           return "ean";
-        case BarcodeType.Upc:
-        case BarcodeType.UpcA:
-        case BarcodeType.UpcSupplement5:
+        case BarcodeType.Upca:
+        case BarcodeType.UpcaP5:
           return "upca";
-        case BarcodeType.UpcE:
-        case BarcodeType.UpceSupplement2:
-        case BarcodeType.UpceSupplement5:
+        case BarcodeType.Upce:
+        case BarcodeType.UpceP2:
+        case BarcodeType.UpceP5:
           return "upce";
         case BarcodeType.Msi:
           return "msi";
@@ -449,19 +445,14 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         case BarcodeType.Code128B:
         case BarcodeType.Code128C:
         case BarcodeType.Code93:
-        case BarcodeType.ExtendedCode93:
+        case BarcodeType.Code93FullAscii:
         case BarcodeType.Ean13:
-        case BarcodeType.Ean128:
-        case BarcodeType.Ean14:
         case BarcodeType.Ean8:
-        case BarcodeType.Ean99:
-        case BarcodeType.Ean99_128:
-        case BarcodeType.Upc:
-        case BarcodeType.UpcA:
-        case BarcodeType.UpcSupplement5:
-        case BarcodeType.UpcE:
-        case BarcodeType.UpceSupplement2:
-        case BarcodeType.UpceSupplement5:
+        case BarcodeType.Upca:
+        case BarcodeType.UpcaP5:
+        case BarcodeType.Upce:
+        case BarcodeType.UpceP2:
+        case BarcodeType.UpceP5:
           return type.ToString().ToLower(CultureInfo.InvariantCulture);
         default:
           return string.Empty;

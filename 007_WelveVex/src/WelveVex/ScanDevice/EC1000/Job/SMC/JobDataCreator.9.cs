@@ -7,6 +7,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
     using System.Text;
 
     using WelveVex.ScanDevice.Base;
+    using WelveVex.ScanDevice.LightningII.Job;
     using WelveVex.ScanDevice.ScanInterface;
     using WelveVex.ScanDevice.ScanInterface.Command;
 
@@ -15,7 +16,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         /// <summary>
         /// Emits a SetScanDirection line that combines the raster direction, lower-cased
         /// invariantly, with a pixelization name. The pixel names differ between the left-start and
-        /// right-start raster groups: for example, Left gives "lefttoright" in the first group and
+        /// right-start raster groups: for example, Forward gives "lefttoright" in the first group and
         /// "toptobottom" in the second. An unmatched combination leaves the pixelization empty.
         /// </summary>
         private static void SetRasterScaningDirection(StringBuilder scriptBuilder, DynamicRasterImageScanCommand rasterImageScanCommand)
@@ -25,14 +26,14 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
 
             switch (rasterImageScanCommand.RasterScanningDirection)
             {
-                case RasterScanningDirection.LeftToRightBottomToTop:
-                case RasterScanningDirection.LeftToRightTopToBottom:
+                case RasterScanningDirection.BottomToTop:
+                case RasterScanningDirection.TopToBottom:
                     switch (rasterImageScanCommand.PixelScanningDirection)
                     {
-                        case PixelScanningDirection.Right:
+                        case PixelScanningDirection.Backward:
                             pixelScanDir = "righttoleft";
                             break;
-                        case PixelScanningDirection.Left:
+                        case PixelScanningDirection.Forward:
                             pixelScanDir = "lefttoright";
                             break;
                         case PixelScanningDirection.Serpentine:
@@ -41,14 +42,14 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                     }
 
                     break;
-                case RasterScanningDirection.RightToLeftTopToBottom:
-                case RasterScanningDirection.RightToLeftBottomToTop:
+                case RasterScanningDirection.LeftToRight:
+                case RasterScanningDirection.RightToLeft:
                     switch (rasterImageScanCommand.PixelScanningDirection)
                     {
-                        case PixelScanningDirection.Right:
+                        case PixelScanningDirection.Backward:
                             pixelScanDir = "bottomtotop";
                             break;
-                        case PixelScanningDirection.Left:
+                        case PixelScanningDirection.Forward:
                             pixelScanDir = "toptobottom";
                             break;
                         case PixelScanningDirection.Serpentine:
@@ -59,15 +60,15 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                     break;
             }
 
-            // Example: LeftToRightTopToBottom with Serpentine gives
-            // "Raster.ScanDirection.lefttorighttoptobottom.Pixelization.serpentine".
+            // Example: TopToBottom with Serpentine gives
+            // "Raster.ScanDirection.toptobottom.Pixelization.serpentine".
             var rasterdirection = string.Format(CultureInfo.InvariantCulture, "Raster.ScanDirection.{0}.Pixelization.{1}", rasterScanDir, pixelScanDir);
 
             scriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "{0}.SetScanDirection({1})\n", rasterImageScanCommand.VariableName, rasterdirection));
         }
 
         /// <summary>
-        /// Builds the modulation mode argument. JumpFire carries port, period, lead-in/out,
+        /// Builds the modulation mode argument. JumpAndFire carries port, period, lead-in/out,
         /// settling time and on-time in that order. An unmatched mode leaves the text after
         /// "Raster.PixelModulationModes." empty.
         /// </summary>
@@ -77,7 +78,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
 
             switch (rasterImageScanCommand.PixelModulation)
             {
-                case PixelModulation.JumpFire:
+                case PixelModulation.JumpAndFire:
                     pixelModulationParameters = string.Format(
                         CultureInfo.InvariantCulture,
                         "JumpAndFire({0}, {1}, {2}, {3}, {4}, {5})",
@@ -88,13 +89,13 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                         rasterImageScanCommand.SettlingTime,
                         rasterImageScanCommand.LaserOnTime);
                     break;
-                case PixelModulation.PixelTurnOnTime:
+                case PixelModulation.LaserOnTime:
                     pixelModulationParameters = string.Format(CultureInfo.InvariantCulture, "LaserOnTime({0})", rasterImageScanCommand.LaserOnTime);
                     break;
                 case PixelModulation.Power:
                     pixelModulationParameters = string.Format(CultureInfo.InvariantCulture, "Power({0})", GetPowerPort(rasterImageScanCommand.Port));
                     break;
-                case PixelModulation.PulsePeriod:
+                case PixelModulation.PulseWidth:
                     pixelModulationParameters = string.Format(CultureInfo.InvariantCulture, "PulseWidth()");
                     break;
             }
@@ -139,8 +140,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
 
         /// <summary>
         /// Hatches are generated on the card only when the command asks for it and every pattern is
-        /// plain line hatching with no border gap, no inner-outline line style and no incremental
-        /// rotation. The first pattern that fails any of these ends the check. An empty pattern
+        /// plain line hatching with no border gap and no incremental rotation. The first pattern that fails any of these ends the check. An empty pattern
         /// list with device generation requested counts as markable on the card.
         /// </summary>
         private static bool CanMarkHatchDirectlyInCardLevel(HatchShapeScanCommand hatchScanCommand)
@@ -151,23 +151,17 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
             {
                 foreach (var hatchPattern in hatchScanCommand.HatchPatternList)
                 {
-                    if (hatchPattern.Style != HatchingStyle.LineHatching)
+                    if (hatchPattern.Style != HatchingStyle.Line)
                     {
                         canMarkHatch = false;
                         break;
                     }
 
-                    // The cast is only reached for LineHatching patterns, which are expected to be
+                    // The cast is only reached for Line patterns, which are expected to be
                     // HatchPatternLine.
                     var hatchLinePattern = hatchPattern as HatchPatternLine;
 
                     if (hatchLinePattern.BorderGap > 0.0f)
-                    {
-                        canMarkHatch = false;
-                        break;
-                    }
-
-                    if (hatchLinePattern.LineStyle == HatchLineStyle.InnerOutline)
                     {
                         canMarkHatch = false;
                         break;

@@ -1,10 +1,5 @@
 using WelveVex.ScanDevice.Base;
-using WelveVex.ScanDevice.ScanInterface.Job;
-using WelveVex.ScanDevice.ScanInterface.Job.Shapes;
-using Ixtador.Framework.Laser;
 using System.Collections.Generic;
-using WelveVex.ScanDevice.ScanInterface.Job.Shapes.Utilities;
-using Renbetix.FTPClient;
 
 namespace WelveVex.ScanDevice.EC1000.Job.SMC
 {
@@ -55,7 +50,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
             // unchanged.
             this.minimumSegmentSize = 0.001f;
 
-            if (distanceUnitType == DistanceUnit.MILLIMETERS)
+            if (distanceUnitType == DistanceUnit.Millimeters)
             {
                 this.minimumSegmentSize *= 25.4f;
             }
@@ -78,7 +73,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
 
             this.minimumSegmentSize = 0.001f;
 
-            if (distanceUnitType == DistanceUnit.MILLIMETERS)
+            if (distanceUnitType == DistanceUnit.Millimeters)
             {
                 this.minimumSegmentSize *= 25.4f;
             }
@@ -97,7 +92,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         {
             this.minimumSegmentSize = 0.001f;
 
-            if (distanceUnitType == DistanceUnit.MILLIMETERS)
+            if (distanceUnitType == DistanceUnit.Millimeters)
             {
                 this.minimumSegmentSize *= 25.4f;
             }
@@ -108,9 +103,9 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         /// </summary>
         private static string GetDistanceUnitTypeEnumString(DistanceUnit distanceUnit)
         {
-            if (distanceUnit == DistanceUnit.INCHES)
+            if (distanceUnit == DistanceUnit.Inches)
                 return "Units.Inches";
-            else if (distanceUnit == DistanceUnit.MILLIMETERS)
+            else if (distanceUnit == DistanceUnit.Millimeters)
                 return "Units.Millimeters";
             else
                 return "Units.Bits";
@@ -119,7 +114,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         private static string GetAngleUnitTypeEnumString(AngleUnit angleUnit)
         {
             // Every value other than radians is written as degrees.
-            if (angleUnit == AngleUnit.RADIANS)
+            if (angleUnit == AngleUnit.Radians)
                 return "AngleUnits.Radians";
             else
                 return "AngleUnits.Degrees";
@@ -128,7 +123,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         private static string GetTimeUnitTypeEnumString(TimeUnit timeUnit)
         {
             // Every value other than seconds is written as microseconds.
-            if (timeUnit == TimeUnit.SECONDS)
+            if (timeUnit == TimeUnit.Seconds)
                 return "TimeUnits.Seconds";
             else
                 return "TimeUnits.Microseconds";
