@@ -3,6 +3,7 @@
 // stack (LorneLor.BroadcastMain, LorneLor.FTP, Renbetix.FirmwareLoader) talks to it. It answers
 // the channels of a session (LorneLor.SessionMain) too, in SessionChannel.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -32,6 +33,8 @@ namespace ControllerStandIn
         public int AdvertPeriodMs = 500;
 
         public readonly List<string> Processes = new List<string> { "SMCServer.elf", "LxServer.elf" };
+        /// <summary>The jobs the sessions sent to run, oldest first.</summary>
+        public readonly ConcurrentQueue<byte[]> Jobs = new ConcurrentQueue<byte[]>();
         private readonly List<TcpListener> m_lstListeners = new List<TcpListener>();
         private volatile bool m_bRunning;
         /// <summary>The event channel of the session last opened (null when it closed).</summary>

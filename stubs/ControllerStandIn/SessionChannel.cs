@@ -16,12 +16,16 @@ namespace ControllerStandIn
     /// acknowledged opcode most significant byte first: on the data channel for an opcode with
     /// the high bit set (ack asked), on the priority channel for a job abort, on the alive channel
     /// for every keep-alive. A job abort on the data channel (action opcode 3) is answered on the
-    /// event channel with the application event (0x5040) ProcessAbort (9001).
+    /// event channel with the application event (0x5040) ProcessAbort (9001). A job (opcode 4, or
+    /// 17 for a loop job, with or without the ack bit) on the data channel is queued to run, its
+    /// content as the session sent it, in the controller's Jobs.
     /// </summary>
     internal class SessionChannel
     {
         private const int HeaderSize = 32;
         private const uint AckAsked = 0x80000000u;
+        private const uint JobData = 4;
+        private const uint LoopJobData = 17;
         private const int AbortId = 1111;
         private const int AbortReasonJob = 0;
         private const uint ApplicationEvent = 0x5040;
@@ -66,6 +70,8 @@ namespace ControllerStandIn
                 if (m_eKind == ChannelKind.Alive || (m_eKind == ChannelKind.Priority && bJobAbort)
                     || (m_eKind == ChannelKind.Data && (uiOpcode & AckAsked) != 0))
                     oStream.Write(new byte[] { (byte)(uiOpcode >> 24), (byte)(uiOpcode >> 16), (byte)(uiOpcode >> 8), (byte)uiOpcode }, 0, 4);
+                if (m_eKind == ChannelKind.Data && ((uiOpcode & ~AckAsked) == JobData || (uiOpcode & ~AckAsked) == LoopJobData))
+                    m_oController.Jobs.Enqueue(arData);
                 if (m_eKind == ChannelKind.Data && uiOpcode == 3 && bJobAbort)
                     SendEvent(uiOpcode, ApplicationEvent | (ProcessAbort << 16), 0);
             }

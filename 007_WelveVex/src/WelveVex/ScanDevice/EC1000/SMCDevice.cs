@@ -3,6 +3,8 @@ namespace WelveVex.ScanDevice.EC1000
     using System;
     using System.Collections.Generic;
     using System.Globalization;
+    using System.Linq;
+    using System.Xml.Linq;
     using LorneLor.SessionMain;
     using WelveVex.ScanDevice.Base;
     using WelveVex.ScanDevice.ScanInterface;
@@ -10,7 +12,9 @@ namespace WelveVex.ScanDevice.EC1000
     /// <summary>
     /// An SMC controller found by the broadcast, as the gateway lists it: named by its MAC, reached
     /// through a session on its IP. The session's data channel is at SessionPort (the setting
-    /// RENBETIX_SESSION_PORT, else 5000, the controller stand-in's default).
+    /// RENBETIX_SESSION_PORT, else 5000, the controller stand-in's default). A scan document is
+    /// encoded by the offline device and sent as one job packet; stored documents are job files
+    /// (.job) in the controller's flash, USB or temp folder, moved by FTP.
     /// </summary>
     internal class SMCDevice : IScanDevice
     {
@@ -22,11 +26,20 @@ namespace WelveVex.ScanDevice.EC1000
 
         private const string _abortJobMessage = "<Data type=\"ServiceData\"><Msg id=\"Abort\" reason=\"Job\"/></Data>";
 
+        private const string _priorityMessage = "<Data type=\"ServiceData\"><Msg id=\"{0}\"{1}/></Data>";
+
+        /// <summary>The session's data type of a job file (saved with the .job extension).</summary>
+        private const int _jobDataType = 17;
+
+        private static readonly StorageLocation[] _jobLocations = { StorageLocation.Flash, StorageLocation.Usb, StorageLocation.TempOnDevice };
+
         private readonly Session session = new Session();
 
         private BroadcastSystemInfo systemInfo;
 
         private DeviceConnectionStatus connectionStatus = DeviceConnectionStatus.NotConnected;
+
+        private DeviceScanningStatus scanningStatus = DeviceScanningStatus.NotScanning;
 
         internal SMCDevice(NetDevice netDevice)
         {
@@ -81,7 +94,7 @@ namespace WelveVex.ScanDevice.EC1000
 
         public DeviceScanningStatus ScanningStatus
         {
-            get { return DeviceScanningStatus.NotScanning; }
+            get { return this.scanningStatus; }
         }
 
         public bool CanLoadConfigurationDataFromScanDevice
@@ -105,9 +118,18 @@ namespace WelveVex.ScanDevice.EC1000
         /// </summary>
         private void OnSessionMessage(uint payloadHigh, uint payloadLow)
         {
-            if ((payloadHigh & 0xFFFF) == _applicationEvent && (payloadHigh >> 16) == _processAbort && this.ScanningStatusChanged != null)
+            if ((payloadHigh & 0xFFFF) == _applicationEvent && (payloadHigh >> 16) == _processAbort)
             {
-                this.ScanningStatusChanged(this, new ScanningStatusEventArgs(DeviceScanningStatus.NotScanning, DeviceScanningStatusChangeReason.Aborted));
+                this.SetScanningStatus(DeviceScanningStatus.NotScanning, DeviceScanningStatusChangeReason.Aborted);
+            }
+        }
+
+        private void SetScanningStatus(DeviceScanningStatus status, DeviceScanningStatusChangeReason reason)
+        {
+            this.scanningStatus = status;
+            if (this.ScanningStatusChanged != null)
+            {
+                this.ScanningStatusChanged(this, new ScanningStatusEventArgs(status, reason));
             }
         }
 
@@ -234,35 +256,118 @@ namespace WelveVex.ScanDevice.EC1000
             };
         }
 
-        // The members below need the job encoder, the configuration files and the property pages
-        // of this part, which are not built yet (see the project's list of removed files).
-        public StartScanningStatus StartScanning(StorageLocation storageLocation, string jobName, JobExecutionStyle mode = JobExecutionStyle.ExecuteOnce) { throw NotBuilt(); }
+        /// <summary>Runs a job stored on the controller (the controller finds it by name).</summary>
+        public StartScanningStatus StartScanning(StorageLocation storageLocation, string jobName, JobExecutionStyle mode = JobExecutionStyle.ExecuteOnce)
+        {
+            string message = string.Format(CultureInfo.InvariantCulture, _priorityMessage, "ExecuteJob", " name=\"" + System.Security.SecurityElement.Escape(jobName) + "\"");
+            return this.Started(this.session.sendPriorityData(message, _sessionTimeout));
+        }
 
-        public StartScanningStatus StartScanning(ScanningInformation scanningInformation) { throw NotBuilt(); }
+        /// <summary>Encodes the document as a job and sends it as one job packet.</summary>
+        public StartScanningStatus StartScanning(ScanningInformation scanningInformation)
+        {
+            return this.StartScanning(new SMCOfflineDevice().StoreScanDocument(scanningInformation, null));
+        }
 
-        public StartScanningStatus StartScanning(byte[] storedDocumentData) { throw NotBuilt(); }
+        /// <summary>Sends a job encoded before (a stored document's data) as it is.</summary>
+        public StartScanningStatus StartScanning(byte[] storedDocumentData)
+        {
+            return this.Started(this.session.sendStreamData(storedDocumentData));
+        }
+
+        private StartScanningStatus Started(uint result)
+        {
+            if (result != 0)
+            {
+                return StartScanningStatus.DeviceCommunicationFailure(this.session.GetErrorCodeDescription(result));
+            }
+
+            this.SetScanningStatus(DeviceScanningStatus.Scanning, DeviceScanningStatusChangeReason.None);
+            return StartScanningStatus.Success;
+        }
+
+        /// <summary>Suspends the running job.</summary>
+        public uint PauseScanning()
+        {
+            uint result = this.session.sendPriorityData(string.Format(CultureInfo.InvariantCulture, _priorityMessage, "Suspend", string.Empty), _sessionTimeout);
+            if (result == 0)
+            {
+                this.SetScanningStatus(DeviceScanningStatus.Paused, DeviceScanningStatusChangeReason.None);
+            }
+
+            return result;
+        }
+
+        /// <summary>Resumes the suspended job.</summary>
+        public uint ResumeScanning()
+        {
+            uint result = this.session.sendPriorityData(string.Format(CultureInfo.InvariantCulture, _priorityMessage, "Resume", string.Empty), _sessionTimeout);
+            if (result == 0)
+            {
+                this.SetScanningStatus(DeviceScanningStatus.Scanning, DeviceScanningStatusChangeReason.None);
+            }
+
+            return result;
+        }
+
+        /// <summary>Stores the document's job as a job file in the entry's location.</summary>
+        public StoredScanDocumentOperationStatus StoreScanDocument(ScanningInformation scanningInfo, byte[] scanDocumentData, StoredScanDocumentEntry scanDocumentEntry)
+        {
+            return this.StoreScanDocument(new SMCOfflineDevice().StoreScanDocument(scanningInfo, scanDocumentEntry), scanDocumentEntry);
+        }
+
+        public StoredScanDocumentOperationStatus StoreScanDocument(byte[] storedDocumentData, StoredScanDocumentEntry scanDocumentEntry)
+        {
+            return this.Stored(this.session.sendBinaryData(_jobDataType, (int)scanDocumentEntry.StorageLocation, storedDocumentData, scanDocumentEntry.FileName, true, _sessionTimeout, true));
+        }
+
+        public StoredScanDocumentOperationStatus DeleteStoredScanDocument(StoredScanDocumentEntry scanDocumentEntry)
+        {
+            return this.Stored(this.session.manageJobData((int)scanDocumentEntry.StorageLocation, scanDocumentEntry.FileName, null, 0, _sessionTimeout));
+        }
+
+        public StoredScanDocumentOperationStatus RenameStoredScanDocument(StoredScanDocumentEntry scanDocumentEntry, string newFileName)
+        {
+            return this.Stored(this.session.manageJobData((int)scanDocumentEntry.StorageLocation, scanDocumentEntry.FileName, newFileName, 1, _sessionTimeout));
+        }
+
+        /// <summary>The job files of the flash, USB and temp folders.</summary>
+        public StoredScanDocumentEntry[] GetStoredScanDocumentList()
+        {
+            List<StoredScanDocumentEntry> entries = new List<StoredScanDocumentEntry>();
+            foreach (StorageLocation location in _jobLocations)
+            {
+                int count;
+                string jobList;
+                if (this.session.requestJobNameList((int)location, out count, out jobList, _sessionTimeout) == 0 && count > 0)
+                {
+                    entries.AddRange(XElement.Parse(jobList).Elements("Job").Select(job => new StoredScanDocumentEntry((string)job.Attribute("name"), location)));
+                }
+            }
+
+            return entries.ToArray();
+        }
+
+        private StoredScanDocumentOperationStatus Stored(uint result)
+        {
+            return new StoredScanDocumentOperationStatus(result == 0, result == 0 ? string.Empty : this.session.GetErrorCodeDescription(result));
+        }
+
+        public float GetEstimatedCycleTime(ScanningInformation scanningInformation)
+        {
+            return new SMCOfflineDevice().GetEstimatedCycleTime(scanningInformation);
+        }
+
+        // The members below need the configuration files and the property pages of this part,
+        // which are not built yet (see the project's list of removed files).
 
         public DeviceConnectStatus LoadConfigFiles() { throw NotBuilt(); }
 
         public CommandGenerationMode MarkingMode() { throw NotBuilt(); }
 
-        public uint PauseScanning() { throw NotBuilt(); }
-
-        public uint ResumeScanning() { throw NotBuilt(); }
-
         public uint SendCommand(string command, string[] args) { throw NotBuilt(); }
 
         public uint SendDataCommand(float[] commandBytes) { throw NotBuilt(); }
-
-        public StoredScanDocumentOperationStatus StoreScanDocument(ScanningInformation scanningInfo, byte[] scanDocumentData, StoredScanDocumentEntry scanDocumentEntry) { throw NotBuilt(); }
-
-        public StoredScanDocumentOperationStatus StoreScanDocument(byte[] storedDocumentData, StoredScanDocumentEntry scanDocumentEntry) { throw NotBuilt(); }
-
-        public StoredScanDocumentOperationStatus DeleteStoredScanDocument(StoredScanDocumentEntry scanDocumentEntry) { throw NotBuilt(); }
-
-        public StoredScanDocumentOperationStatus RenameStoredScanDocument(StoredScanDocumentEntry scanDocumentEntry, string newFileName) { throw NotBuilt(); }
-
-        public StoredScanDocumentEntry[] GetStoredScanDocumentList() { throw NotBuilt(); }
 
         public DigitalIOPinsCollection DigitalInputStatus { get { throw NotBuilt(); } }
 
@@ -305,8 +410,6 @@ namespace WelveVex.ScanDevice.EC1000
         public uint SetControllerTime() { throw NotBuilt(); }
 
         public string GetScannerInfo(uint gsbLoc) { throw NotBuilt(); }
-
-        public float GetEstimatedCycleTime(ScanningInformation scanningInformation) { throw NotBuilt(); }
 
         public bool GetMarkingMode(out CommandGenerationMode markingMode) { throw NotBuilt(); }
 

@@ -19,9 +19,10 @@ namespace WelveVex.ScanDevice.EC1000.Job
     internal class JobData
     {
         /// <summary>
-        /// Magic value that opens every job; the gateway checks it on stored documents.
+        /// Magic value that opens every job: the one the gateway checks on stored documents
+        /// (IsStoredDocumentDataCompatible).
         /// </summary>
-        public const uint Signature = 0xfc5ab4b2;
+        public const uint Signature = 4229599410u;
 
         private readonly Version version = new Version(2, 6, 0, 5);
         private readonly List<ScanningScriptChunk> scripts = new List<ScanningScriptChunk>();

@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using LorneLor.BroadcastMain;
+using Tests.LorneLorSession;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+using WelveVex.ScanDevice.EC1000;
+using WelveVex.ScanDevice.ScanInterface;
+using Xunit;
+
+namespace Tests.ScanDeviceEC1000
+{
+    /// <summary>
+    /// A scan document started on the SMC device made from the stand-in's adverts reaches the
+    /// stand-in as one job packet, and stored, as a job file in its flash folder.
+    /// </summary>
+    [Collection("Controller")]
+    public class SMCJobTests
+    {
+        private readonly ControllerFixture m_oFixture;
+
+        public SMCJobTests(ControllerFixture oFixture)
+        {
+            m_oFixture = oFixture;
+        }
+
+        private SMCDevice ConnectedDevice()
+        {
+            Broadcast broadcast = Broadcast.Instance;
+            int client = -1;
+            Assert.Equal(0u, broadcast.clientAttachBroadcast("127.0.0.1", "127.0.0.1", m_oFixture.Controller.AdvertTarget.Port, ref client));
+            string info = null;
+            for (int i = 0; i < 50 && broadcast.getBroadcastData(client, "SMC-StandIn", 1, out info) != 0; i++)
+                Thread.Sleep(100);
+            broadcast.clientDetachBroadcast(client);
+            NetDevice netDevice = new NetDevice { LecDevice = new LEC { MAC = "00-1B-2C-3D-4E-5F" }, BroadcastSystemInfo = BroadcastSystemInfo.Deserialize(info) };
+            SMCDevice device = new SMCDevice(netDevice) { SessionPort = m_oFixture.Controller.SessionPort };
+            Assert.Equal(ConnectCallStatus.Success, device.Connect().ConnectionStatus);
+            return device;
+        }
+
+        private static ScanDocument Plate(SMCDevice device)
+        {
+            var layer = new ScanLayer { LayerName = "Marking", LaserParameters = new LaserParameters { MarkingSpeed = 100, JumpSpeed = 1000, RepeatCount = 1 } };
+            layer.AddToShapeList(new LineShape { StartPoint = new Point3D(10, 0, 0), EndPoint = new Point3D(20, 0, 0) });
+            layer.AddToShapeList(new ArcShape { CenterPoint = new Point3D(5, 5, 0), Radius = 2, SweepAngle = (float)Math.PI });
+            var polyline = new PolylineShape();
+            polyline.AddVertex(new Point3D(30, 0, 0));
+            polyline.AddVertex(new Point3D(31, 1, 0));
+            polyline.AddVertex(new Point3D(32, 0, 0));
+            layer.AddToShapeList(polyline);
+            var document = new ScanDocument(device, DistanceUnit.Millimeters);
+            document.CreateVectorImage("Plate", new List<ScanLayer> { layer }, DistanceUnit.Millimeters);
+            return document;
+        }
+
+        /// <summary>The job's segments by type (the table's offset sits before the checksum).</summary>
+        private static List<KeyValuePair<int, byte[]>> Segments(byte[] job)
+        {
+            var segments = new List<KeyValuePair<int, byte[]>>();
+            for (int entry = BitConverter.ToInt32(job, job.Length - 8); entry < job.Length - 8; entry += 16)
+                segments.Add(new KeyValuePair<int, byte[]>(BitConverter.ToInt32(job, entry), job.Skip(BitConverter.ToInt32(job, entry + 8)).Take(BitConverter.ToInt32(job, entry + 12)).ToArray()));
+            return segments;
+        }
+
+        /// <summary>Whether the data holds the commands in a row: opcodes (int) and floats.</summary>
+        private static bool HasCommands(byte[] data, params object[] words)
+        {
+            byte[] pattern = words.SelectMany(w => w is int ? BitConverter.GetBytes((int)w) : BitConverter.GetBytes((float)w)).ToArray();
+            return Enumerable.Range(0, data.Length - pattern.Length + 1).Any(i => data.Skip(i).Take(pattern.Length).SequenceEqual(pattern));
+        }
+
+        [Fact]
+        public void StartedDocumentReachesTheControllerAsOneJob()
+        {
+            SMCDevice device = ConnectedDevice();
+            try
+            {
+                while (m_oFixture.Controller.Jobs.TryDequeue(out _)) { }
+                Plate(device).StartScanning();
+                byte[] job = null;
+                for (int i = 0; i < 50 && !m_oFixture.Controller.Jobs.TryDequeue(out job); i++)
+                    Thread.Sleep(100);
+
+                Assert.True(new SMCDeviceGateway().IsStoredDocumentDataCompatible(job));
+                var segments = Segments(job);
+                Assert.Equal(0, segments[0].Key);
+                byte[] vectorImage = Assert.Single(segments, s => s.Key == 1).Value;
+                Assert.True(HasCommands(vectorImage, 0xB000, 10f, 0f, 0f, 0xB003, 20f, 0f, 0f));
+                Assert.True(HasCommands(vectorImage, 0xD00E, 5f, 5f, 0f, 2f, 0f, (float)Math.PI));
+                Assert.True(HasCommands(vectorImage, 0xB000, 30f, 0f, 0f, 0xB003, 31f, 1f, 0f, 0xB000, 31f, 1f, 0f, 0xB003, 32f, 0f, 0f));
+                Assert.Equal(DeviceScanningStatus.Scanning, device.ScanningStatus);
+                Assert.True(m_oFixture.Controller.Jobs.IsEmpty);
+            }
+            finally
+            {
+                device.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void StoredDocumentArrivesAsAJobFile()
+        {
+            SMCDevice device = ConnectedDevice();
+            try
+            {
+                Plate(device).StoreScanDocument(new StoredScanDocumentEntry("Plate", StorageLocation.Flash));
+                string file = Assert.Single(Directory.GetFiles(m_oFixture.Controller.Root, "Plate.job", SearchOption.AllDirectories));
+                byte[] job = File.ReadAllBytes(file);
+                Assert.True(new SMCDeviceGateway().IsStoredDocumentDataCompatible(job));
+                Assert.Contains(Segments(job), s => s.Key == 1);
+            }
+            finally
+            {
+                device.Disconnect();
+            }
+        }
+    }
+}
