@@ -4,6 +4,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 	using System;
 	using System.Reflection;
 	using WelveVex.ScanDevice.Base;
+	using WelveVex.ScanDevice.EC1000.Job;
 	using WelveVex.ScanDevice.ScanInterface.Command;
 	using Lorderia.Hardware.ScanDevice.ScanInterface;
 	using WelveVex.ScanDevice.ScanInterface;
@@ -86,9 +87,9 @@ namespace WelveVex.ScanDevice.LightningII.Job
 		{
 			this.distanceUnitType = distanceUnitType;
 			this.previewInfo = previewInfo;
-			// Default of 0.001 segment size; for centimeters it becomes 0.001 × 25.4 = 0.0254.
+			// Default of 0.001 segment size; for millimeters it becomes 0.001 × 25.4 = 0.0254.
 			this.minimumSegmentSize = 0.001f;
-			if (distanceUnitType == DistanceUnit.Centimeters)
+			if (distanceUnitType == DistanceUnit.Millimeters)
 			{
 				this.minimumSegmentSize = this.minimumSegmentSize * 25.4f;
 			}
@@ -103,7 +104,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 			this.distanceUnitType = distanceUnitType;
 			this.previewInfo = previewInfo;
 			this.minimumSegmentSize = 0.001f;
-			if (distanceUnitType == DistanceUnit.Centimeters)
+			if (distanceUnitType == DistanceUnit.Millimeters)
 			{
 				this.minimumSegmentSize = this.minimumSegmentSize * 25.4f;
 			}
@@ -116,13 +117,13 @@ namespace WelveVex.ScanDevice.LightningII.Job
 
 		/// <summary>
 		/// Resets the minimum segment size from an image's own unit, so images in different units
-		/// each get their own value (0.001, or 0.0254 for centimeters).
+		/// each get their own value (0.001, or 0.0254 for millimeters).
 		/// </summary>
 		private void ModifyMinimumDistanceUnitAccordingToImageUnit(DistanceUnit distanceUnitType)
 		{
 			// Starts again from 0.001 on every call, so the scaling never compounds across images.
 			this.minimumSegmentSize = 0.001f;
-			if (distanceUnitType == DistanceUnit.Centimeters)
+			if (distanceUnitType == DistanceUnit.Millimeters)
 			{
 				this.minimumSegmentSize = this.minimumSegmentSize * 25.4f;
 			}
@@ -130,7 +131,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 
 		/// <summary>
 		/// Unit argument for laser.createprofile in the script. Any unit other than inches or
-		/// centimeters falls through to Units.Bits.
+		/// millimeters falls through to Units.Bits.
 		/// </summary>
 		private string GetUnitTypeEnumString()
 		{
@@ -138,7 +139,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 			{
 				return "Units.Inches";
 			}
-			else if (this.distanceUnitType == DistanceUnit.Centimeters)
+			else if (this.distanceUnitType == DistanceUnit.Millimeters)
 			{
 				return "Units.Millimeters";
 			}
@@ -252,7 +253,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 					SerialItem item = serialNumberVariable.SerialItemList[i];
 					 switch (item.SerialItemType)
 					{
-						case SerialItemStyle.Text:
+						case SerialItemStyle.FixedText:
 							TextSerialItem textSerialItem = (TextSerialItem)item;
 							string fixedText_variableName = variableName + FixedText_name + fixedText_Index.ToString();
 							scriptBuilder.Append(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} = SerialNumber.FixedLengthText()\n", fixedText_variableName));
@@ -264,7 +265,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 							fixedText_Index++;
 							break;
 
-						case SerialItemStyle.User:
+						case SerialItemStyle.UserName:
 							UserSerialItem userSerialItem = (UserSerialItem)item;
 							 string userName_variableName = variableName + User_name + User_Index.ToString();
 							scriptBuilder.Append(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} = SerialNumber.UserName()\n", userName_variableName));
@@ -486,10 +487,8 @@ namespace WelveVex.ScanDevice.LightningII.Job
 				//Set Distance Unit a tag in Image
 				switch (scanningImage.DistanceUnitType)
 				{
-					case DistanceUnit.Centimeters:
+					case DistanceUnit.Millimeters:
 						{
-							// Centimeters map to the script's millimeter units here, as in
-							// GetUnitTypeEnumString.
 							scriptBuilderAccordingToImageId.Append("setunits(units.millimeters)\n");
 							break;
 						}
@@ -861,7 +860,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 							vectorImage.LaserOn(dotScanCommand.DotDurationMicroseconds);
 							break;
 						}
-					case ScanCommandType.Delay:
+					case ScanCommandType.LaserDelay:
 						{
 							DelayScanCommand delayScanCommand = command as DelayScanCommand;
 							// The sleep time goes in as a laser delay in the command stream, not
@@ -1067,7 +1066,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 		/// </summary>
 		private void ExplodeAndAddIxtadorShape(BinaryVectorImage vectorImage, IxtadorShape shape)
 		{
-			var exploderResult = ShapeExploder.ExplodeShapes(shape, ExplodeOption.UseNumberOfSegments, true, this.minimumSegmentSize);
+			var exploderResult = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, this.minimumSegmentSize);
 			foreach (IxtadorShape ixtadorShape in exploderResult.ResultShapes)
 			{
 				if (ixtadorShape.ShapeType == IxtadorShapeType.Polyline)
@@ -1100,7 +1099,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 		/// </summary>
 		private static void ExplodeAndAddIxtadorShape(BinaryVectorImage vectorImage, IxtadorShape shape, float maximumSegmentationError)
 		{
-			var exploderResult = ShapeExploder.ExplodeShapes(shape, ExplodeOption.UseNumberOfSegments, true, maximumSegmentationError);
+			var exploderResult = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, maximumSegmentationError);
 			foreach (IxtadorShape ixtadorShape in exploderResult.ResultShapes)
 			{
 				if (ixtadorShape.ShapeType == IxtadorShapeType.Polyline)
@@ -1172,25 +1171,25 @@ namespace WelveVex.ScanDevice.LightningII.Job
 									break;
 								}
 
-							case ScanCommandType.DynamicDataMatrix:
+							case ScanCommandType.DataMatrix:
 								{
 									this.InitializeDynamicDatamatrixBarcode(command, scriptBuilder);
 									break;
 								}
 
-							case ScanCommandType.DynamicLinearBarCode:
+							case ScanCommandType.LinearBarcode:
 								{
 									this.InitializeDynamicLinearBarcode(command, scriptBuilder);
 									break;
 								}
 
-							case ScanCommandType.DynamicQRCode:
+							case ScanCommandType.QRCode:
 								{
 									this.InitializeDynamicQrCode(command, scriptBuilder);
 									break;
 								}
 
-							case ScanCommandType.DynamicMicroQRCode:
+							case ScanCommandType.MicroQRCode:
 								{
 									this.InitializeDynamicMicroQrCode(command, scriptBuilder);
 									break;
@@ -1634,7 +1633,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 						break;
 					}
 
-				case SciBarcodeHatchPatternType.OverlapDotCircle:
+				case SciBarcodeHatchPatternType.DotCircle:
 					{
 						scriptBuilder.Append(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}.hatchstyle = hatchstyle.circlewithdot\n", variableName));
 						SciDotCircleBarcodeHatchPattern dotCircleBarcodeHatchPattern = barcodeHatchPattern as SciDotCircleBarcodeHatchPattern;
@@ -1767,7 +1766,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 				bool ignoreNewLineCharacter = false;
 				switch (scanCommand.ScanCommandType)
 				{
-					case ScanCommandType.DynamicLinearBarCode:
+					case ScanCommandType.LinearBarcode:
 						{
 							variableName = (scanCommand as LinearBarcodeScanCommand).VariableName;
 							serializationString = (scanCommand as LinearBarcodeScanCommand).SerialNumberVariableName;
@@ -1775,7 +1774,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 							break;
 						}
 
-					case ScanCommandType.DynamicDataMatrix:
+					case ScanCommandType.DataMatrix:
 						{
 							variableName = (scanCommand as DataMatrixBarcodeScanCommand).VariableName;
 							serializationString = (scanCommand as DataMatrixBarcodeScanCommand).SerialNumberVariableName;
@@ -1783,7 +1782,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 							break;
 						}
 
-					case ScanCommandType.DynamicQRCode:
+					case ScanCommandType.QRCode:
 						{
 							variableName = (scanCommand as QRCodeBarcodeScanCommand).VariableName;
 							serializationString = (scanCommand as QRCodeBarcodeScanCommand).SerialNumberVariableName;
@@ -1791,7 +1790,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 							break;
 						}
 
-					case ScanCommandType.DynamicMicroQRCode:
+					case ScanCommandType.MicroQRCode:
 						{
 							variableName = (scanCommand as MicroQRCodeBarcodeScanCommand).VariableName;
 							serializationString = (scanCommand as MicroQRCodeBarcodeScanCommand).SerialNumberVariableName;
@@ -1854,7 +1853,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 		{
 			foreach (ScanCommand scanCommand in scanCommandSet.ScanCommands)
 			{
-				if (scanCommand.ScanCommandType == ScanCommandType.RasterShape)
+				if (scanCommand.ScanCommandType == ScanCommandType.RasterImage)
 				{
 					RasterScanCommand rasterScanCommand = scanCommand as RasterScanCommand;
 					scriptBuilder.Append("scanvectorimage(");
@@ -1941,10 +1940,10 @@ namespace WelveVex.ScanDevice.LightningII.Job
 							AddDynamicArcTextToScript(scanCommandSet, scriptBuilder, vectorImage, laserVariables, serializationVariableNameList);
 							break;
 						}
-					case ScanCommandType.DynamicLinearBarCode:
-					case ScanCommandType.DynamicDataMatrix:
-					case ScanCommandType.DynamicQRCode:
-					case ScanCommandType.DynamicMicroQRCode:
+					case ScanCommandType.LinearBarcode:
+					case ScanCommandType.DataMatrix:
+					case ScanCommandType.QRCode:
+					case ScanCommandType.MicroQRCode:
 					case ScanCommandType.Pdf417:
 					case ScanCommandType.MacroPdf417:
 						{
@@ -1960,7 +1959,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 							break;
 						}
 
-					case ScanCommandType.RasterShape:
+					case ScanCommandType.RasterImage:
 						{
 							vectorImage = CreateInitialBinaryVectorImage(scanningImage, scanCommandSet, laserVariables, variPolyDelayEnabled);
 							this.CreateAndAddRasterImageToScript(scanCommandSet, scriptBuilder, vectorImage, jobData, laserVariables);
@@ -1999,7 +1998,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 		{
 			foreach (ScanCommand scanCommand in scanCommands)
 			{
-				if (scanCommand.ScanCommandType == ScanCommandType.RasterShape)
+				if (scanCommand.ScanCommandType == ScanCommandType.RasterImage)
 				{
 					return true;
 				}
@@ -2011,10 +2010,10 @@ namespace WelveVex.ScanDevice.LightningII.Job
 		{
 			foreach (ScanCommand scanCommand in scanCommands)
 			{
-				if (scanCommand.ScanCommandType == ScanCommandType.DynamicLinearBarCode ||
-					scanCommand.ScanCommandType == ScanCommandType.DynamicDataMatrix ||
-					scanCommand.ScanCommandType == ScanCommandType.DynamicQRCode ||
-					scanCommand.ScanCommandType == ScanCommandType.DynamicMicroQRCode ||
+				if (scanCommand.ScanCommandType == ScanCommandType.LinearBarcode ||
+					scanCommand.ScanCommandType == ScanCommandType.DataMatrix ||
+					scanCommand.ScanCommandType == ScanCommandType.QRCode ||
+					scanCommand.ScanCommandType == ScanCommandType.MicroQRCode ||
 					scanCommand.ScanCommandType == ScanCommandType.Pdf417 ||
 					scanCommand.ScanCommandType == ScanCommandType.MacroPdf417)
 				{
@@ -2052,35 +2051,32 @@ namespace WelveVex.ScanDevice.LightningII.Job
 				case BarcodeType.Code128A:
 				case BarcodeType.Code128B:
 				case BarcodeType.Code128C:
-				case BarcodeType.Code128Raw:
 					return "code128";
 
-				case BarcodeType.Code2of5:
+				case BarcodeType.Code2Of5Interleaved:
 					return "code2of5";
 
 				case BarcodeType.Code39:
 					return "code39";
 
 				case BarcodeType.Code93:
-				case BarcodeType.Code93Extended:
+				case BarcodeType.Code93FullAscii:
 					return "code93";
 
 				case BarcodeType.Ean13:
 				case BarcodeType.Ean8:
-				case BarcodeType.Isbn:
-				case BarcodeType.Issn:
-				case BarcodeType.Upc2digit:
-				case BarcodeType.Upc5digit:
+				case BarcodeType.Ean13P2:
+				case BarcodeType.Ean13P5:
 					return "ean";
 
 				case BarcodeType.Upca:
-				case BarcodeType.Upcsupp1:
-				case BarcodeType.Upcsupp2:
+				case BarcodeType.UpcaP2:
+				case BarcodeType.UpcaP5:
 					return "upca";
 
 				case BarcodeType.Upce:
-				case BarcodeType.UpceSupp1:
-				case BarcodeType.UpceSupp2:
+				case BarcodeType.UpceP2:
+				case BarcodeType.UpceP5:
 					return "upce";
 
 				case BarcodeType.Msi:
@@ -2092,7 +2088,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 		}
 
 		/// <summary>
-		/// Sub-type name is the lowercase enum name, e.g. Code93Extended gives code93extended;
+		/// Sub-type name is the lowercase enum name, e.g. Code93FullAscii gives code93fullascii;
 		/// families with one variant give an empty string.
 		/// </summary>
 		private static string GetSubBarcodeTypeFromSubtypeEnum(BarcodeType type)
@@ -2101,22 +2097,19 @@ namespace WelveVex.ScanDevice.LightningII.Job
 			{
 				case BarcodeType.Code128A:
 				case BarcodeType.Code128B:
-				case BarcodeType.Code128Raw:
 				case BarcodeType.Code128C:
 				case BarcodeType.Code93:
-				case BarcodeType.Code93Extended:
+				case BarcodeType.Code93FullAscii:
 				case BarcodeType.Ean13:
 				case BarcodeType.Ean8:
-				case BarcodeType.Isbn:
-				case BarcodeType.Issn:
-				case BarcodeType.Upc2digit:
-				case BarcodeType.Upc5digit:
+				case BarcodeType.Ean13P2:
+				case BarcodeType.Ean13P5:
 				case BarcodeType.Upca:
-				case BarcodeType.Upcsupp1:
-				case BarcodeType.Upcsupp2:
+				case BarcodeType.UpcaP2:
+				case BarcodeType.UpcaP5:
 				case BarcodeType.Upce:
-				case BarcodeType.UpceSupp1:
-				case BarcodeType.UpceSupp2:
+				case BarcodeType.UpceP2:
+				case BarcodeType.UpceP5:
 					{
 						return type.ToString().ToLower(System.Globalization.CultureInfo.InvariantCulture);
 					}
@@ -2217,13 +2210,13 @@ namespace WelveVex.ScanDevice.LightningII.Job
 					{
 						switch (rasterImageScanCommand.PixelScanningDirection)
 						{
-							case PixelScanningDirection.RightToLeft:
+							case PixelScanningDirection.Backward:
 								{
 									pixelScanningDirection = "righttoleft";
 									break;
 								}
 
-							case PixelScanningDirection.LeftToRight:
+							case PixelScanningDirection.Forward:
 								{
 									pixelScanningDirection = "lefttoright";
 									break;
@@ -2243,13 +2236,13 @@ namespace WelveVex.ScanDevice.LightningII.Job
 					{
 						switch (rasterImageScanCommand.PixelScanningDirection)
 						{
-							case PixelScanningDirection.RightToLeft:
+							case PixelScanningDirection.Backward:
 								{
 									pixelScanningDirection = "bottomtotop";
 									break;
 								}
 
-							case PixelScanningDirection.LeftToRight:
+							case PixelScanningDirection.Forward:
 								{
 									pixelScanningDirection = "toptobottom";
 									break;
@@ -2353,36 +2346,29 @@ namespace WelveVex.ScanDevice.LightningII.Job
 		}
 
 		/// <summary>
-		/// Device-side hatching needs the flag set and every pattern to be radial, with no border
-		/// gap and no generated line style; one failing pattern sends the whole hatch to host
+		/// Device-side hatching needs the flag set and every pattern to be a line pattern, with no
+		/// border gap; one failing pattern sends the whole hatch to host
 		/// explosion. An empty pattern list keeps the flag as set.
 		/// </summary>
 		private static bool CanMarkHatchDirectlyInCardLevel(HatchShapeScanCommand hatchScanCommand)
 		{
 			var markHatchInScanDeviceLevel = hatchScanCommand.GenerateInScanDevice;
 
-			// check radial pattern
+			// check line patterns
 			if (hatchScanCommand.GenerateInScanDevice)
 			{
 				foreach (HatchPattern hatchPattern in hatchScanCommand.HatchPatternList)
 				{
-					if (hatchPattern.Style != HatchingStyle.Radial)
+					if (hatchPattern.Style != HatchingStyle.Line)
 					{
 						markHatchInScanDeviceLevel = false;
 						break;
 					}
-					// Radial patterns are taken to be line patterns here; the cast result is used
-					// without a null check.
+					// The cast result is used without a null check.
 					var hatchPatternLine = hatchPattern as HatchPatternLine;
 					if (hatchPatternLine.BorderGap > 0)
 					{
 						markHatchInScanDeviceLevel = false;
-						break;
-					}
-					if (hatchPatternLine.LineStyle == HatchLineStyle.Generated)
-					{
-						markHatchInScanDeviceLevel = false;
-						// hatch line will be exploded
 						break;
 					}
 				}
