@@ -503,23 +503,23 @@ namespace WelveVex.ScanDevice.EC1000
             XmlElement xOffset = xDoc.CreateElement(AnsiStrings.tmBrmpat_XOffset);
             XmlNode xOffsetBreadNode = xDoc.DocumentElement.AppendChild(xOffset);
             // Each offset value is written in invariant form and then passed through
-            // OffsetUnitFormatter with the one shared unit, so all three offsets carry the same
+            // OffsetUnitTypeParser.AppendUnit with the one shared unit, so all three offsets carry the same
             // unit.
-            XmlText xOffsetNode = xDoc.CreateTextNode(OffsetUnitFormatter.Format(XOffset.ToString(CultureInfo.InvariantCulture), this.OffsetUnitType));
+            XmlText xOffsetNode = xDoc.CreateTextNode(OffsetUnitTypeParser.AppendUnit(XOffset.ToString(CultureInfo.InvariantCulture), this.OffsetUnitType));
             XmlNode xOffsetNewNode = xOffset.AppendChild(xOffsetNode);
             XmlNode xOffsetAppendNode = broadcontrol.AppendChild(xOffset);
 
 
             XmlElement yOffset = xDoc.CreateElement(AnsiStrings.tmBrmpat_YOffset);
             XmlNode yOffsetBreadNode = xDoc.DocumentElement.AppendChild(xOffset);
-            XmlText yOffsetNode = xDoc.CreateTextNode(OffsetUnitFormatter.Format(YOffset.ToString(CultureInfo.InvariantCulture), this.OffsetUnitType));
+            XmlText yOffsetNode = xDoc.CreateTextNode(OffsetUnitTypeParser.AppendUnit(YOffset.ToString(CultureInfo.InvariantCulture), this.OffsetUnitType));
             XmlNode yOffsetNewNode = yOffset.AppendChild(yOffsetNode);
             XmlNode yOffsetAppendNode = broadcontrol.AppendChild(yOffset);
 
 
             XmlElement zOffset = xDoc.CreateElement(AnsiStrings.tmBrmpat_ZOffset);
             XmlNode zOffsetBreadNode = xDoc.DocumentElement.AppendChild(zOffset);
-            XmlText zOffsetNode = xDoc.CreateTextNode(OffsetUnitFormatter.Format(ZOffset.ToString(CultureInfo.InvariantCulture), this.OffsetUnitType));
+            XmlText zOffsetNode = xDoc.CreateTextNode(OffsetUnitTypeParser.AppendUnit(ZOffset.ToString(CultureInfo.InvariantCulture), this.OffsetUnitType));
             XmlNode zOffsetNewNode = zOffset.AppendChild(zOffsetNode);
             XmlNode zOffsetAppendNode = broadcontrol.AppendChild(zOffset);
 

@@ -1,3 +1,4 @@
+using LorneLor.CommonLib.Protocol;
 using WelveVex.ScanDevice.ScanInterface;
 
 
@@ -32,7 +33,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         private DeviceConfigurationVM CreateInterlocksBinding(object configurationData)
         {
             // The "as" cast gives null for any other type or a null input instead of throwing.
-            InterlockConfiguration configureInterlocks = (configurationData as InterlockConfiguration);
+            InterlockConfigData configureInterlocks = (configurationData as InterlockConfigData);
             InterlockConfigurationVM InterlockConfigurationVM = null;
             if (configureInterlocks != null)
             {
