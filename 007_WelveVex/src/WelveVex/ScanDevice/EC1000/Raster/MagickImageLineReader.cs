@@ -32,7 +32,7 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
         /// </summary>
         public MagickImageLineReader(RasterScanCommand command, MagickImage image, float[] correctionGrid, int gridInterval) : base(command) {
             pixels = image.GetPixels();
-            channelCount = pixels.Channels;
+            channelCount = (int)pixels.Channels;
 
             this.image = image;
             this.correctionGrid = correctionGrid;
@@ -40,13 +40,13 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
             switch (command.RasterScanningDirection) {
                 case RasterScanningDirection.TopToBottom:
                 case RasterScanningDirection.BottomToTop:
-                    LineCount = image.Height;
-                    PixelsPerLine = image.Width;
+                    LineCount = (int)image.Height;
+                    PixelsPerLine = (int)image.Width;
                     break;
                 case RasterScanningDirection.RightToLeft:
                 case RasterScanningDirection.LeftToRight:
-                    LineCount = image.Width;
-                    PixelsPerLine = image.Height;
+                    LineCount = (int)image.Width;
+                    PixelsPerLine = (int)image.Height;
                     break;
             }
             // -1 is never a valid line index, so the first LoadLine call always reads pixels.
@@ -121,12 +121,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
             // A node is placed on every cellSize-th pixel, and one more is added when the last
             // pixel is not on a node. Example: width 10 and cellSize 4 give nodes at 0, 4 and 8,
             // plus one more because 9 % 4 != 0, so 4 columns.
-            var gridColumns = (image.Width - 1) / cellSize + 1;
+            var gridColumns = ((int)image.Width - 1) / cellSize + 1;
             if ((image.Width - 1) % cellSize != 0) {
                 gridColumns++;
             }
 
-            var gridRows = (image.Height - 1) / cellSize + 1;
+            var gridRows = ((int)image.Height - 1) / cellSize + 1;
             if ((image.Height - 1) % cellSize != 0) {
                 gridRows++;
             }
@@ -166,7 +166,7 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                 var row2Y = (r2c2Y - r2c1Y) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Y;
                 var row2Z = (r2c2Z - r2c1Z) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Z;
                 var lastPixel = image.Height - 1;
-                byte[] columnData = pixels.GetArea(LineIndex, 0, 1, PixelsPerLine);
+                byte[] columnData = pixels.GetArea(LineIndex, 0, 1, (uint)PixelsPerLine);
 
                 // Pixels go in from the last index down, while columnData is read from the top.
                 // This places the values for the bottom-to-top order.
@@ -208,12 +208,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
 
         private void LoadColumnForward(List<float> corrections) {
             var cellSize = gridInterval + 1;
-            var gridColumns = (image.Width - 1) / cellSize + 1;
+            var gridColumns = ((int)image.Width - 1) / cellSize + 1;
             if ((image.Width - 1) % cellSize != 0) {
                 gridColumns++;
             }
 
-            var gridRows = (image.Height - 1) / cellSize + 1;
+            var gridRows = ((int)image.Height - 1) / cellSize + 1;
             if ((image.Height - 1) % cellSize != 0) {
                 gridRows++;
             }
@@ -246,7 +246,7 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
             var row2Y = (r2c2Y - r2c1Y) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Y;
             var row2Z = (r2c2Z - r2c1Z) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Z;
 
-            byte[] columnData = pixels.GetArea(LineIndex, 0, 1, PixelsPerLine);
+            byte[] columnData = pixels.GetArea(LineIndex, 0, 1, (uint)PixelsPerLine);
             // The cell moves down one grid row each time the pixel index reaches the next row
             // node. The loop stops when the last grid row has been used.
             for (var i = 0; i < image.Height && column2 < gridColumns; i++) {
@@ -288,12 +288,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
 
         private void LoadRowForward(List<float> corrections) {
             var cellSize = gridInterval + 1;
-            var gridColumns = (image.Width - 1) / cellSize + 1;
+            var gridColumns = ((int)image.Width - 1) / cellSize + 1;
             if ((image.Width - 1) % cellSize != 0) {
                 gridColumns++;
             }
 
-            var gridRows = (image.Height - 1) / cellSize + 1;
+            var gridRows = ((int)image.Height - 1) / cellSize + 1;
             if ((image.Height - 1) % cellSize != 0) {
                 gridRows++;
             }
@@ -337,7 +337,7 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                 var column2X = (r2c2X - r1c2X) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2X;
                 var column2Y = (r2c2Y - r1c2Y) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Y;
                 var column2Z = (r2c2Z - r1c2Z) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Z;
-                byte[] rowData = pixels.GetArea(0, LineIndex, PixelsPerLine, 1);
+                byte[] rowData = pixels.GetArea(0, LineIndex, (uint)PixelsPerLine, 1);
                 for (var i = 0; i < PixelsPerLine; i++) {
                     PixelValues[i] = rowData[i * channelCount];
                     float x = (column2X - column1X) * (i - column1Pixel) / (float)(column2Pixel - column1Pixel) + column1X;
@@ -372,12 +372,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
 
         private void LoadRowReversed(List<float> corrections) {
             var cellSize = gridInterval + 1;
-            var gridColumns = (image.Width - 1) / cellSize + 1;
+            var gridColumns = ((int)image.Width - 1) / cellSize + 1;
             if ((image.Width - 1) % cellSize != 0) {
                 gridColumns++;
             }
 
-            var gridRows = (image.Height - 1) / cellSize + 1;
+            var gridRows = ((int)image.Height - 1) / cellSize + 1;
             if ((image.Height - 1) % cellSize != 0) {
                 gridRows++;
             }
@@ -417,7 +417,7 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                 var column2Z = (r2c2Z - r1c2Z) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Z;
                 var lastPixel = image.Width - 1;
 
-                byte[] rowData = pixels.GetArea(0, LineIndex, PixelsPerLine, 1);
+                byte[] rowData = pixels.GetArea(0, LineIndex, (uint)PixelsPerLine, 1);
 
                 // Pixels fill from the last index down while rowData is read from the left.
                 for (var i = lastPixel; i >= 0; i--) {
