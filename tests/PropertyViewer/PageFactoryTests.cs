@@ -5,6 +5,7 @@ using System.Runtime.Remoting.Proxies;
 using Ixtador.Framework;
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Factory;
+using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using ScanMaster.Data.Drill;
@@ -114,6 +115,35 @@ namespace Tests.PropertyViewer
             pass.PulseWidth1 = 7f;
             Assert.Equal(7f, passRecipe.PulseWidth1);
             Assert.Equal(7f, pass.PulseWidth1);
+        }
+
+        private class BeamOf : IHatchPatternHelper
+        {
+            public float BeamWidth { get; set; }
+            public float HatchPatternLocationMinimumValue => -1000f;
+            public float HatchPatternLocationMaximumValue => 1000f;
+            public float HatchPatternLineGapMinimumValue => 0.001f;
+            public float HatchPatternLineGapMaximumValue => 100f;
+            public float HatchPatternBeamOverlapPercentageMinimumValue => -100f;
+            public HatchPatternVM ActiveHatchPatternVM { get; set; }
+            public global::Ixtador.Forms.Wpf.Controls.ErrorContainer ErrorContainer { get; set; }
+            public bool IsHatchPatternPropertyEditable => true;
+            public IxtadorPolyline RectangleHatchPatternBoundaryShape => null;
+        }
+
+        [Fact]
+        public void AnOffsetHatchPageSetsItsGapAndTheBeamOverlapItMakes()
+        {
+            // A hatch pattern's constructor reads a hidden constant, not shipped: made without it.
+            var pattern = (HatchPatternOffset)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(HatchPatternOffset));
+            pattern.Extender = new PropertyExtender();
+            pattern.Extender.RegisterProperty(ExtendedPropertyNames.HatchPatternGap, new HatchPatternGapProperties());
+            var page = (OffsetHatchPatternVM)HatchPatternVM.CreatePattern(pattern, false, false, null, new BeamOf { BeamWidth = 0.1f }, null);
+
+            page.OffsetGap = 0.075f;
+            Assert.Equal(0.075f, pattern.OffsetGap);
+            Assert.Equal(25f, page.BeamOverlapPercentage.Value, 3);
+            Assert.Equal(25f, pattern.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap).BeamOverlapPercentage, 3);
         }
     }
 }

@@ -25,5 +25,24 @@ namespace ScanMaster.Data.Util
             }
             return profile.HatchPatternList;
         }
+
+        /// <summary>
+        /// The beam overlap percentage of a gap between hatch lines: 0 when the lines just touch
+        /// (gap equal to the beam width), 100 when they lie on each other, negative when apart
+        /// wider than the beam. The hatch pattern pages show a gap both ways.
+        /// </summary>
+        public static float GetPercentageGap(float beamWidth, float? gap)
+        {
+            return (beamWidth - gap.GetValueOrDefault()) / beamWidth * 100f;
+        }
+
+        /// <summary>
+        /// The gap between hatch lines that gives the beam overlap percentage (the inverse of
+        /// GetPercentageGap).
+        /// </summary>
+        public static float GetAbsoluteGap(float beamWidth, float? beamOverlapPercentage)
+        {
+            return beamWidth * (1f - beamOverlapPercentage.GetValueOrDefault() / 100f);
+        }
     }
 }

@@ -266,8 +266,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         private void SetupHatchCornerStyles()
         {
             this.HatchCornerStyles = new Dictionary<HatchCornerStyle, string>();
-            this.HatchCornerStyles.Add(HatchCornerStyle.Sharp, Properties.Resources.HatchOffsetCornerStyleSharp);
-            this.HatchCornerStyles.Add(HatchCornerStyle.Smooth, Properties.Resources.HatchOffsetCornerStyleSmooth);
+            this.HatchCornerStyles.Add(HatchCornerStyle.Sharp, global::A.VPK.HatchOffsetCornerStyleSharp);
+            this.HatchCornerStyles.Add(HatchCornerStyle.Smooth, global::A.VPK.HatchOffsetCornerStyleSmooth);
         }
 
         private void OnApplyLaserProfileErrorStateChange()
@@ -301,7 +301,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     // The cast is reached only after ShapeType is Polyline, so the as-cast is
                     // expected to yield a IxtadorPolyline here.
-                    if ((tempShapeList[0] as IxtadorPolyline).Manipulator.ManipulatorType == ManipulatorType.Rectangle)
+                    if ((tempShapeList[0] as IxtadorPolyline).Manipulator.ManipulatorType == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Rectangle)
                     {
                         shapeIsRectangle = true;
                     }
@@ -328,21 +328,20 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             HatchingStyle style = pattern.Style;
             switch (style)
             {
-                case HatchingStyle.Lines:
-                    // Only plain Lines gets the rectangle-specific editor; RelativeLines always
-                    // uses the general line editor even on a rectangle.
-                    if (shapeIsRectangle)
+                case HatchingStyle.Line:
+                    // Only a rectangle's line pattern gets the rectangle-specific editor.
+                    if (shapeIsRectangle && pattern is HatchPatternRectLine)
                         vm = new RectLineHatchPatternVM();
                     else
                         vm = new LineHatchPatternVM();
                     break;
-                case HatchingStyle.RelativeLines:
-                    vm = new LineHatchPatternVM();
+                case HatchingStyle.RectLine:
+                    vm = new RectLineHatchPatternVM();
                     break;
                 case HatchingStyle.Offset:
                     vm = new OffsetHatchPatternVM();
                     break;
-                case HatchingStyle.RelativeOffset:
+                case HatchingStyle.OffsetInOut:
                     vm = new OffsetInOutHatchPatternVM();
                     break;
                 case HatchingStyle.Helix:
@@ -396,6 +395,17 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 return getBoolShapeProperty(this.Pattern);
             returnedValue = null;
             return returnedValue;
+        }
+
+        /// <summary>
+        /// A null value (nothing chosen) changes nothing and gives false; otherwise as the enum
+        /// setter.
+        /// </summary>
+        protected bool SetBoolPropertyValue(Action<HatchPattern, bool> setHatchPropertyValue, bool? value)
+        {
+            if (!value.HasValue)
+                return false;
+            return SetEnumPropertyValue((pattern, v) => setHatchPropertyValue(pattern, (bool)v), value.Value);
         }
 
         protected bool SetFloatPropertyValue(Action<HatchPattern, float> setHatchPropertyValue, float value)

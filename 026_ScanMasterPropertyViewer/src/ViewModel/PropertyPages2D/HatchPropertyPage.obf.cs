@@ -44,9 +44,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 Ixtador.Framework.Shapes.IxtadorHatch hatch = ShapeList[0].Shape as Ixtador.Framework.Shapes.IxtadorHatch;
                 IList<Ixtador.Framework.Shapes.IxtadorShape> boundaryShapeList = hatch.BoundaryShapeList;
                 // The boundary counts as a rectangle only when there is exactly one boundary shape
-                // and its manipulator is Generic. Only then is RectangleHatchPatternBoundaryShape
+                // and its manipulator is a rectangle's. Only then is RectangleHatchPatternBoundaryShape
                 // set.
-                isHatchBoundaryRectangle = boundaryShapeList.Count == 1 && boundaryShapeList[0].Manipulator.ManipulatorType == IxtadorManipulatorType.Generic;
+                isHatchBoundaryRectangle = boundaryShapeList.Count == 1 && boundaryShapeList[0].Manipulator.ManipulatorType == Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Rectangle;
                 if (isHatchBoundaryRectangle)
                 {
                     rectangleHatchPatternBoundaryShape = (boundaryShapeList[0] as Ixtador.Framework.Shapes.IxtadorPolyline);
@@ -77,7 +77,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             // The hatch data depends on elevation, so the cached data is
                             // invalidated for it to be recomputed.
                             ixtadorHatch.InvalidateLoadedData();
-                        }, value.Value, shouldRedraw: true);
+                        }, value.Value);
                         // The value is stored only if at least one shape actually changed.
                         if (changed)
                         {
@@ -114,7 +114,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         // cloned boundary.
                         ixtadorHatch.InvalidateLoadedData();
                     }
-                }, value, shouldRedraw: false))
+                }, value))
                 {
                     base.SetToStore(() => Associative, value);
                     base.RaisePropertyChanged(() => Associative);

@@ -57,13 +57,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // returned unchanged.
                     if (p.Extender != null)
                     {
-                        if (p.Extender.IsPropertyRegistered(ExtenderPropertyHelper.HatchGapProp))
+                        if (p.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                         {
-                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtenderPropertyHelper.HatchGapProp);
+                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
                             // In BeamPercentage mode the shown gap is derived from the beam width
                             // and the stored overlap percentage, so the stored HelixGap is not
                             // what the user sees.
-                            if (hatchGapProp.GapMode == HatchGapMode.BeamPercentage)
+                            if (hatchGapProp.GapMode == HatchGapMode.Percentage)
                             {
                                 gap = HatchSupportiveFunctions.GetAbsoluteGap(HatchPropertyHelper.BeamWidth, hatchGapProp.BeamOverlapPercentage);
                             }
@@ -85,11 +85,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // registered; otherwise only HelixGap is written.
                     if (p.Extender != null)
                     {
-                        if (p.Extender.IsPropertyRegistered(ExtenderPropertyHelper.HatchGapProp))
+                        if (p.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                         {
-                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtenderPropertyHelper.HatchGapProp);
+                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
                             hatchGapProp.BeamOverlapPercentage = gap;
-                            p.Extender.SetProperty(ExtenderPropertyHelper.HatchGapProp, hatchGapProp);
+                            p.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, hatchGapProp);
                         }
                     }
                 }, (float)value);
@@ -143,13 +143,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     var gapPercentage = 0.0f;
                     if (p.Extender != null)
                     {
-                        if (p.Extender.IsPropertyRegistered(ExtenderPropertyHelper.HatchGapProp))
+                        if (p.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                         {
-                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtenderPropertyHelper.HatchGapProp);
+                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
                             // In HelixGapPercentage mode the percentage is recomputed from the
                             // stored gap; in any other mode the extender's stored percentage is
                             // used.
-                            if (hatchGapProp.GapMode == HatchGapMode.HelixGapPercentage)
+                            if (hatchGapProp.GapMode == HatchGapMode.Percentage)
                             {
                                 gapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, ele.HelixGap);
                             }
@@ -185,11 +185,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     {
                         // The extender percentage is written only when gap properties are already
                         // registered; HelixGap is written in every case.
-                        if (p.Extender.IsPropertyRegistered(ExtenderPropertyHelper.HatchGapProp))
+                        if (p.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                         {
-                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtenderPropertyHelper.HatchGapProp);
+                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
                             hatchGapProp.BeamOverlapPercentage = q;
-                            p.Extender.SetProperty(ExtenderPropertyHelper.HatchGapProp, hatchGapProp);
+                            p.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, hatchGapProp);
                         }
                     }
                 }, (float)value);
@@ -215,14 +215,14 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     // BeamPercentage is reported whenever there is no extender or no registered
                     // gap properties.
-                    var gapMode = HatchGapMode.BeamPercentage;
+                    var gapMode = HatchGapMode.Percentage;
                     if (p.Extender != null)
                     {
-                        if (p.Extender.IsPropertyRegistered(ExtenderPropertyHelper.HatchGapProp))
+                        if (p.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                         {
-                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtenderPropertyHelper.HatchGapProp);
+                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
                             gapMode = hatchGapProp.GapMode;
-                            p.Extender.SetProperty(ExtenderPropertyHelper.HatchGapProp, hatchGapProp);
+                            p.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, hatchGapProp);
                         }
                     }
                     return gapMode;
@@ -237,18 +237,18 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     var ele = p as HatchPatternHelix;
                     if (p.Extender != null)
                     {
-                        if (p.Extender.IsPropertyRegistered(ExtenderPropertyHelper.HatchGapProp))
+                        if (p.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                         {
-                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtenderPropertyHelper.HatchGapProp);
+                            var hatchGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
                             // This must run before the mode is overwritten: when leaving
                             // HelixGapPercentage, the current gap is saved as the percentage, so
                             // the new mode starts from the value the user last saw.
-                            if (hatchGapProp.GapMode == HatchGapMode.HelixGapPercentage)
+                            if (hatchGapProp.GapMode == HatchGapMode.Percentage)
                             {
                                 hatchGapProp.BeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, ele.HelixGap);
                             }
                             hatchGapProp.GapMode = (HatchGapMode)q;
-                            p.Extender.SetProperty(ExtenderPropertyHelper.HatchGapProp, hatchGapProp);
+                            p.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, hatchGapProp);
                             // Returning here keeps the existing extender and skips the creation
                             // path below.
                             return;
@@ -257,12 +257,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // Reached only when there is no extender or no registered gap properties; any
                     // existing extender object is replaced by a new one.
                     p.Extender = new Ixtador.Framework.Shapes.PropertyExtender();
-                    var newGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtenderPropertyHelper.HatchGapProp);
+                    var newGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
                     newGapProp.GapMode = (HatchGapMode)q;
                     // The percentage is seeded from the current HelixGap, so the first mode switch
                     // keeps the displayed gap consistent.
                     newGapProp.BeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, ele.HelixGap);
-                    p.Extender.RegisterProperty(ExtenderPropertyHelper.HatchGapProp, newGapProp);
+                    p.Extender.RegisterProperty(ExtendedPropertyNames.HatchPatternGap, newGapProp);
                 }, (HatchGapMode)value);
                 if (result)
                 {
@@ -345,7 +345,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             get
             {
                 // The display name comes from the localized resources.
-                return ScanMaster.Properties.Resources.HatchPattern_HelixHatch;
+                return global::A.VPK.HatchPattern_HelixHatch;
             }
         }
 

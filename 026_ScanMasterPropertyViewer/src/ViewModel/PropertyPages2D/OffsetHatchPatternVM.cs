@@ -233,7 +233,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             get
             {
                 //BeginOverride HatchPatternName_Getter
-                return StringResources.HatchPattern_OffsetHatch;
+                return global::A.VPK.HatchPattern_OffsetHatch;
                 //EndOverride HatchPatternName_Getter
             }
         }
@@ -255,10 +255,10 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             //Special handling of ability to get percentage value from auxilary hatch gap properties extension
             if (hatchPattern.Extender != null)
             {
-                if (hatchPattern.Extender.IsPropertyRegistered(HatchPatternGapProperties.PropertyName))
+                if (hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                 {
-                    HatchPatternGapProperties gapProperties = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(HatchPatternGapProperties.PropertyName);
-                    if (gapProperties.GapMode == HatchGapMode.TrackOffsetHatchGapValueAndCalculatePercentageValue)
+                    HatchPatternGapProperties gapProperties = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
+                    if (gapProperties.GapMode == HatchGapMode.Percentage)
                     {
                         // In the combined tracking mode the absolute gap shown is derived from the
                         // stored overlap percentage and the beam width, not read from OffsetGap.
@@ -282,9 +282,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
             if (hatchPattern.Extender != null)
             {
-                if (hatchPattern.Extender.IsPropertyRegistered(HatchPatternGapProperties.PropertyName))
+                if (hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                 {
-                    HatchPatternGapProperties gapProperties = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(HatchPatternGapProperties.PropertyName);
+                    HatchPatternGapProperties gapProperties = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
 
                     // Writing the percentage back keeps BeamOverlapPercentage in step with the new
                     // absolute gap. Without it the percentage getter would show a stale value in
@@ -294,7 +294,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // SetProperty is called after the change so the extender holds the updated gap
                     // properties, whether GetProperty returned a shared instance or a separate
                     // one.
-                    hatchPattern.Extender.SetProperty(HatchPatternGapProperties.PropertyName, gapProperties);
+                    hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, gapProperties);
                 }
             }
         }
@@ -308,14 +308,14 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             //Special handling of ability to get percentage value from auxilary hatch gap properties
             if (hatchPattern.Extender != null)
             {
-                if (hatchPattern.Extender.IsPropertyRegistered(HatchPatternGapProperties.PropertyName))
+                if (hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                 {
-                    HatchPatternGapProperties gapProperties = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(HatchPatternGapProperties.PropertyName);
+                    HatchPatternGapProperties gapProperties = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
 
                     // In the combined tracking mode the percentage is derived from the absolute
                     // OffsetGap. In every other registered mode the stored percentage is shown as
                     // it is.
-                    if (gapProperties.GapMode == HatchGapMode.TrackOffsetHatchGapValueAndCalculatePercentageValue)
+                    if (gapProperties.GapMode == HatchGapMode.Percentage)
                     {
                         absGapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, hatchPattern.OffsetGap);
                     }
@@ -352,13 +352,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             //Special handling of ability to get percentage value from auxilary hatch gap properties
             if (hatchPattern.Extender != null)
             {
-                if (hatchPattern.Extender.IsPropertyRegistered(HatchPatternGapProperties.PropertyName))
+                if (hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                 {
-                    HatchPatternGapProperties gapProperties = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(HatchPatternGapProperties.PropertyName);
+                    HatchPatternGapProperties gapProperties = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
 
                     gapProperties.BeamOverlapPercentage = absGapPercentage;
 
-                    hatchPattern.Extender.SetProperty(HatchPatternGapProperties.PropertyName, gapProperties);
+                    hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, gapProperties);
                 }
             }
         }
@@ -366,19 +366,19 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         private HatchGapMode GetHatchGapMode(HatchPattern hp)
         {
             // Patterns without registered gap properties report the plain tracking mode.
-            HatchGapMode mode = HatchGapMode.TrackOffsetHatchGapValue;
+            HatchGapMode mode = HatchGapMode.Absolute;
             //Special handling of ability to get percentage value from auxilary hatch gap properties
             if (hp.Extender!= null)
             {
-                if (hp.Extender.IsPropertyRegistered(HatchPatternGapProperties.PropertyName))
+                if (hp.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                 {
-                    HatchPatternGapProperties gapProperties = hp.Extender.GetProperty<HatchPatternGapProperties>(HatchPatternGapProperties.PropertyName);
+                    HatchPatternGapProperties gapProperties = hp.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
 
                     mode = gapProperties.GapMode;
 
                     // The unchanged gap properties are written back after the mode is read, so
                     // this getter also calls SetProperty on the extender.
-                    hp.Extender.SetProperty(HatchPatternGapProperties.PropertyName, gapProperties);
+                    hp.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, gapProperties);
                 }
             }
 
@@ -391,22 +391,22 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
             if (hatchPattern.Extender !=  null)
             {
-                if (hatchPattern.Extender.IsPropertyRegistered(HatchPatternGapProperties.PropertyName))
+                if (hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                 {
-                    HatchPatternGapProperties gapProperties = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(HatchPatternGapProperties.PropertyName);
+                    HatchPatternGapProperties gapProperties = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
 
                     // The percentage is recomputed from the absolute gap while the old mode is
                     // still tracking the gap, before the mode changes. This way the stored
                     // percentage matches the gap the user last saw when the new mode starts to
                     // read it directly.
-                    if (gapProperties.GapMode == HatchGapMode.TrackOffsetHatchGapValueAndCalculatePercentageValue)
+                    if (gapProperties.GapMode == HatchGapMode.Percentage)
                     {
                         gapProperties.BeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, hatchPattern.OffsetGap);
                     }
 
                     gapProperties.GapMode = mode;
 
-                    hatchPattern.Extender.SetProperty(HatchPatternGapProperties.PropertyName, gapProperties);
+                    hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, gapProperties);
                     // The return keeps an already registered set of gap properties from falling
                     // through to the code that replaces the extender.
                     return;
@@ -420,9 +420,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
             // The gap properties come from the new extender before they are registered, and only
             // their overlap percentage is set here, taken from the current absolute offset gap.
-            HatchPatternGapProperties gp = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(HatchPatternGapProperties.PropertyName);
+            HatchPatternGapProperties gp = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
             gp.BeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, hatchPattern.OffsetGap);
-            hatchPattern.Extender.RegisterProperty(HatchPatternGapProperties.PropertyName, gp);
+            hatchPattern.Extender.RegisterProperty(ExtendedPropertyNames.HatchPatternGap, gp);
         }
         //EndAdditionalFile
     }

@@ -235,9 +235,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             HatchPatternOffsetInOut patternOffsetInOut = hatchPattern as HatchPatternOffsetInOut;
                             float num;
                             if (hatchPattern.Extender != null &&
-                                hatchPattern.Extender.IsPropertyRegistered(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58")))
+                                hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                             {
-                                HatchPatternOffsetInOutProperties offsetInOutProperties = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                HatchPatternOffsetInOutProperties offsetInOutProperties = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                 // In percent mode the stored percentage is returned as the user
                                 // entered it. In absolute mode, or with no stored record, the
                                 // percentage is recomputed from the absolute gap and the current
@@ -280,11 +280,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 float absoluteGap = HatchSupportiveFunctions.GetAbsoluteGap(stretchFactor, new float?(percentageGapValue));
                                 ((HatchPatternOffsetInOut)hatchPattern).InsideOffsetGap = absoluteGap;
                                 if (hatchPattern.Extender != null &&
-                                    hatchPattern.Extender.IsPropertyRegistered(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58")))
+                                    hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                                 {
-                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                     property.InsideOffsetBeamOverlapPercentage = percentageGapValue;
-                                    hatchPattern.Extender.SetProperty(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"), property);
+                                    hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, property);
                                 }
                             }
                             catch (Exception ex)
@@ -327,13 +327,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             // registered record.
                             HatchGapMode gapMode = HatchGapMode.Absolute;
                             if (hatchPattern.Extender != null &&
-                                hatchPattern.Extender.IsPropertyRegistered(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58")))
+                                hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                             {
-                                HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                 // The mode is read from the stored offset in/out record. The
                                 // record is then written back unchanged under the same key.
                                 gapMode = property.InsideOffsetGapMode;
-                                hatchPattern.Extender.SetProperty(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"), property);
+                                hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, property);
                             }
                             return (object)gapMode;
                         }
@@ -363,9 +363,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             HatchPatternOffsetInOut patternOffsetInOut = hatchPattern as HatchPatternOffsetInOut;
                             if (hatchPattern.Extender != null)
                             {
-                                if (hatchPattern.Extender.IsPropertyRegistered(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58")))
+                                if (hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                                 {
-                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                     // The percentage is captured only while the mode is still
                                     // Absolute, before the new mode is written below. The stored
                                     // percentage then matches the current absolute gap when the
@@ -374,7 +374,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                     if (property.InsideOffsetGapMode == HatchGapMode.Absolute)
                                         property.InsideOffsetBeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, new float?(patternOffsetInOut.InsideOffsetGap));
                                     property.InsideOffsetGapMode = (HatchGapMode)hatchGapMode;
-                                    hatchPattern.Extender.SetProperty(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"), property);
+                                    hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, property);
                                 }
                                 else
                                 {
@@ -382,13 +382,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                     // added with RegisterProperty rather than SetProperty, because
                                     // the key is not registered on it.
                                     hatchPattern.Extender = new PropertyExtender();
-                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                     // The pattern has no stored gap settings yet, so the
                                     // percentage is always taken from the current absolute gap
                                     // before the mode is applied.
                                     property.InsideOffsetBeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, new float?(patternOffsetInOut.InsideOffsetGap));
                                     property.InsideOffsetGapMode = (HatchGapMode)hatchGapMode;
-                                    hatchPattern.Extender.RegisterProperty(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"), property);
+                                    hatchPattern.Extender.RegisterProperty(ExtendedPropertyNames.HatchPatternGap, property);
                                 }
                             }
                             else
@@ -396,12 +396,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 // With no extender at all, one is created and the record is
                                 // registered under the same key that the getters check.
                                 hatchPattern.Extender = new PropertyExtender();
-                                HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                 // The same seeding as the unregistered branch: the new record
                                 // starts with a percentage derived from the current inside gap.
                                 property.InsideOffsetBeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, new float?(patternOffsetInOut.InsideOffsetGap));
                                 property.InsideOffsetGapMode = (HatchGapMode)hatchGapMode;
-                                hatchPattern.Extender.RegisterProperty(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"), property);
+                                hatchPattern.Extender.RegisterProperty(ExtendedPropertyNames.HatchPatternGap, property);
                             }
                         }
                         catch (Exception ex)
@@ -436,9 +436,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             HatchPatternOffsetInOut patternOffsetInOut = hatchPattern as HatchPatternOffsetInOut;
                             float num;
                             if (hatchPattern.Extender != null &&
-                                hatchPattern.Extender.IsPropertyRegistered(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58")))
+                                hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                             {
-                                HatchPatternOffsetInOutProperties offsetInOutProperties = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                HatchPatternOffsetInOutProperties offsetInOutProperties = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                 // The same rule as the inside percentage: the stored value is used
                                 // in percent mode, and otherwise it is computed from the outside
                                 // gap and the beam width.
@@ -479,11 +479,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 float absoluteGap = HatchSupportiveFunctions.GetAbsoluteGap(stretchFactor, new float?(percentageGapValue));
                                 ((HatchPatternOffsetInOut)hatchPattern).OutsideOffsetGap = absoluteGap;
                                 if (hatchPattern.Extender != null &&
-                                    hatchPattern.Extender.IsPropertyRegistered(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58")))
+                                    hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                                 {
-                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                     property.OutsideOffsetBeamOverlapPercentage = percentageGapValue;
-                                    hatchPattern.Extender.SetProperty(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"), property);
+                                    hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, property);
                                 }
                             }
                             catch (Exception ex)
@@ -524,13 +524,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             // stored.
                             HatchGapMode gapMode = HatchGapMode.Absolute;
                             if (hatchPattern.Extender != null &&
-                                hatchPattern.Extender.IsPropertyRegistered(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58")))
+                                hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                             {
-                                HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                 // The outside mode is read from the same record, which is then
                                 // written back under its key.
                                 gapMode = property.OutsideOffsetGapMode;
-                                hatchPattern.Extender.SetProperty(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"), property);
+                                hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, property);
                             }
                             return (object)gapMode;
                         }
@@ -560,36 +560,36 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             HatchPatternOffsetInOut patternOffsetInOut = hatchPattern as HatchPatternOffsetInOut;
                             if (hatchPattern.Extender != null)
                             {
-                                if (hatchPattern.Extender.IsPropertyRegistered(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58")))
+                                if (hatchPattern.Extender.IsPropertyRegistered(ExtendedPropertyNames.HatchPatternGap))
                                 {
-                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                     // The outside twin of the inside mode setter. The percentage
                                     // is captured from the current outside gap before the mode
                                     // changes, and only when the old mode is Absolute.
                                     if (property.OutsideOffsetGapMode == HatchGapMode.Absolute)
                                         property.OutsideOffsetBeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, new float?(patternOffsetInOut.OutsideOffsetGap));
                                     property.OutsideOffsetGapMode = (HatchGapMode)hatchGapMode;
-                                    hatchPattern.Extender.SetProperty(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"), property);
+                                    hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, property);
                                 }
                                 else
                                 {
                                     hatchPattern.Extender = new PropertyExtender();
-                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                    HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                     // The pattern has no stored record, so the percentage always
                                     // starts from the current outside gap.
                                     property.OutsideOffsetBeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, new float?(patternOffsetInOut.OutsideOffsetGap));
                                     property.OutsideOffsetGapMode = (HatchGapMode)hatchGapMode;
-                                    hatchPattern.Extender.RegisterProperty(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"), property);
+                                    hatchPattern.Extender.RegisterProperty(ExtendedPropertyNames.HatchPatternGap, property);
                                 }
                             }
                             else
                             {
                                 hatchPattern.Extender = new PropertyExtender();
-                                HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"));
+                                HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                 // The same seeding when the pattern had no extender at all.
                                 property.OutsideOffsetBeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, new float?(patternOffsetInOut.OutsideOffsetGap));
                                 property.OutsideOffsetGapMode = (HatchGapMode)hatchGapMode;
-                                hatchPattern.Extender.RegisterProperty(Guid.Parse("C0059E28-EE4C-4EF5-8679-0557A2837C58"), property);
+                                hatchPattern.Extender.RegisterProperty(ExtendedPropertyNames.HatchPatternGap, property);
                             }
                         }
                         catch (Exception ex)
@@ -711,7 +711,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return Resources.HatchPattern_OffsetInOutHatch;
+                    return global::A.VPK.HatchPattern_OffsetInOutHatch;
                 }
                 catch (Exception ex)
                 {

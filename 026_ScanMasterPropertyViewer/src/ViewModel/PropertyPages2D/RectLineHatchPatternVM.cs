@@ -25,7 +25,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D {
         /// <summary>
         /// Hatch Pattern Name
         /// </summary>
-        public override string HatchPatternName => Resources.HatchPattern_RectangularHatch;
+        public override string HatchPatternName => global::A.VPK.HatchPattern_RectangularHatch;
 
         /// <summary>
         /// Equalize the line distance or not
