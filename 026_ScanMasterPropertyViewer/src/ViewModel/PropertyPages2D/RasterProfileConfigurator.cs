@@ -3,7 +3,6 @@ using Ixtador.Framework;
 using ScanMaster.PropertyViewer.View;
 using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.View.Shapes2D;
-using ScanMaster.PropertyViewer.View.Dialogs;
 using System.Linq.Expressions;
 using ScanMasterDesigner.Framework;
 
