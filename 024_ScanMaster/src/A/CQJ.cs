@@ -116,18 +116,13 @@ namespace A
             // Each tool window lookup uses WE, which returns null for a type not in ToolWindows.
             // Every type used here must therefore be created in CreateToolWindows, or this line
             // throws.
-            this.WE<LOJ>().ScanProjectVM = scanProject;
-            this.WE<ZNJ>().ScanProjectVM = scanProject;
+            this.WE<PropertiesToolWindowVM>().ScanProjectVM = scanProject;
+            this.WE<OutputToolWindowVM>().ScanProjectVM = scanProject;
             this.WE<ZPJ>().ScanProjectVM = scanProject;
-            this.WE<VPJ>().ScanProjectVM = scanProject;
-            this.WE<TPJ>().ScanProjectVM = scanProject;
-            this.WE<KSJ>().ScanProjectVM = scanProject;
-            this.WE<LSJ>().ScanProjectVM = scanProject;
-            this.WE<DTJ>().ScanProjectVM = scanProject;
-            this.WE<XSJ>().ScanProjectVM = scanProject;
-            this.WE<GTJ>().ScanProjectVM = scanProject;
-            this.WE<STJ>().ScanProjectVM = scanProject;
-            this.WE<MSJ>().ScanProjectVM = scanProject;
+            this.WE<LaserPropertiesToolWindowVM>().ScanProjectVM = scanProject;
+            this.WE<ShapeTreeToolWindowVM>().ScanProjectVM = scanProject;
+            this.WE<ScanMasterDesigner.Modules.GraphicsPreview.ViewModels.LayersPropertiesVM>().ScanProjectVM = scanProject;
+            this.WE<EngravingSectionLaserPropertiesVM>().ScanProjectVM = scanProject;
             base.RaisePropertyChanged<ObservableCollection<ToolWindowVM>>(() => this.ToolWindows);
             // A null project still clears every tool window above. Only the repeat-marking push
             // and PF are skipped.
@@ -140,20 +135,15 @@ namespace A
         private void CreateToolWindows()
         {
             this.ToolWindows = new ObservableCollection<ToolWindowVM>();
-            this.ToolWindows.Add(new LOJ());
+            this.ToolWindows.Add(new PropertiesToolWindowVM());
             this.ToolWindows.Add(new ZPJ());
-            this.ToolWindows.Add(new WNJ());
-            this.ToolWindows.Add(new VPJ());
-            this.ToolWindows.Add(new ZNJ());
-            this.ToolWindows.Add(new UPJ());
-            this.ToolWindows.Add(new TPJ());
-            this.ToolWindows.Add(new KSJ());
-            this.ToolWindows.Add(new LSJ());
-            this.ToolWindows.Add(new STJ());
-            this.ToolWindows.Add(new XSJ());
-            this.ToolWindows.Add(new MSJ());
-            this.ToolWindows.Add(new DTJ());
-            this.ToolWindows.Add(new GTJ());
+            this.ToolWindows.Add(new DevicesToolWindowVM());
+            this.ToolWindows.Add(new LaserPropertiesToolWindowVM());
+            this.ToolWindows.Add(new OutputToolWindowVM());
+            this.ToolWindows.Add(new ScriptHelpToolWindowVM());
+            this.ToolWindows.Add(new ShapeTreeToolWindowVM());
+            this.ToolWindows.Add(new ScanMasterDesigner.Modules.GraphicsPreview.ViewModels.LayersPropertiesVM());
+            this.ToolWindows.Add(new EngravingSectionLaserPropertiesVM());
         }
         private void LoadLayout()
         {
@@ -184,8 +174,8 @@ namespace A
             }
             // These two windows take the project service directly on every load, whether or not a
             // layout was applied.
-            this.WE<UPJ>().WE(this.projectService);
-            this.WE<WNJ>().WE(this.projectService);
+            this.WE<ScriptHelpToolWindowVM>().LoadScriptHelpView(this.projectService);
+            this.WE<DevicesToolWindowVM>().WE(this.projectService);
         }
         public T WE<T>() where T : ToolWindowVM
         {

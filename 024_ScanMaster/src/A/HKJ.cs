@@ -50,34 +50,6 @@ namespace A
     }
 
     /// <summary>
-    /// The services a scan project gives its editors and actions: the session (ISessionContext)
-    /// and the project's view model, with the requests the editors send to it.
-    /// </summary>
-    internal interface HKJ : ISessionContext
-    {
-        /// <summary>
-        /// The project's view model (editors, images, models, marking processes).
-        /// </summary>
-        QPJ S { get; }
-
-        /// <summary>
-        /// Hands an image change of the composite image to the project.
-        /// </summary>
-        void A(ScanMaster.Service.ImageExtensionParams request);
-
-        /// <summary>
-        /// Opens a document in the project under the given name for the given devices.
-        /// </summary>
-        void Z(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys);
-
-        void AB();
-
-        void Y();
-
-        void UpdateLaserPropertiesOnUI();
-    }
-
-    /// <summary>
     /// Services the surface marking process gives its models (ATJ): the 3D viewer, the view type,
     /// the laser variables and the break length; JD runs an action against a model and tells
     /// whether it ran (the surface marking editor BTJ implements it).

@@ -57,7 +57,7 @@ namespace A
         internal abstract void EB(LaserPropertiesVM source);
     }
 
-    internal abstract class KKJ<T0> : JKJ
+    internal abstract class KKJ<T0> : JKJ where T0 : struct
     {
         /// <summary>
         /// Getter reads the row's config from the selection. Setter writes an edited value back to

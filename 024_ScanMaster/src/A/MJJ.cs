@@ -11,6 +11,13 @@ namespace A {
     // with the /str option, or rebuild your VS project.
     internal partial class MJJ {
         
+        internal static string ApplicationHeader {
+            get {
+                // The first line of a new project's user script.
+                return ResourceManager.GetString("ApplicationHeader", eh);
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to Pulse Width 1.
         /// </summary>

@@ -35,6 +35,12 @@ namespace A
         Shape3DPanViewport,
         Shape3DRotateViewport,
         Shape3DCanvasOperation,
-        SurfaceMarkingToolbar
+        SurfaceMarkingToolbar,
+        Export,
+        Pan,
+        RefreshView,
+        SelectAll,
+        ZoomAll,
+        ZoomToSelectedShape
     }
 }

@@ -323,6 +323,15 @@ namespace A
         /// gives "a_0.smp". The counter is appended to the original base name each time, so
         /// suffixes don't pile up.
         /// </summary>
+        /// <summary>
+        /// Makes the folder of the path if it is missing; the path is handed back.
+        /// </summary>
+        public static string EnsureDirectoryExists(string path)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            return path;
+        }
+
         public static string GetUniqueFileName(string path)
         {
             int num = default(int);

@@ -8,7 +8,7 @@ namespace A
     /// View model of one opened scan project: its editors (images, models, scripts, wizards,
     /// automation steps, marking processes) and the state the editors share.
     /// </summary>
-    internal class QPJ : PropertyStoreViewModelBase
+    internal partial class QPJ : PropertyStoreViewModelBase
     {
         /// <summary>
         /// The 2D project type manager builds the editor over the project it creates or reads
@@ -18,7 +18,13 @@ namespace A
         {
             ScanProject = scanProject;
             ProjectTypeManager = projectTypeManager;
+            InitializeEditors(isNewProject);
         }
+
+        /// <summary>
+        /// Builds the project's editors (QPJ.2.cs).
+        /// </summary>
+        partial void InitializeEditors(bool isNewProject);
 
         /// <summary>
         /// The project's data: images, scripts, automation objects, hardware, settings.

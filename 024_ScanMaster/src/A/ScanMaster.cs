@@ -6,7 +6,6 @@ using DevComponents.DotNetBar;
 using Ixtador.Forms;
 using ScanMaster;
 using ScanMaster.Properties;
-using ScanMaster.Resources;
 using ScanMaster.View;
 using ScanMaster.ViewModel;
 using ScanMasterDesigner.Framework;

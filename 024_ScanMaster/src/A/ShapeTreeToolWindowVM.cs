@@ -26,7 +26,7 @@ namespace A
                 {
                     // The project is kept in the base class store, keyed by this property, rather
                     // than in a field.
-                    return ((ToolWindowVM)this).GetFromStore<QPJ>(() => ScanProjectVM);
+                    return this.GetFromStore<QPJ>(() => ScanProjectVM);
                 }
                 catch (global::System.Exception _exception_)
                 {
@@ -38,7 +38,7 @@ namespace A
             {
                 try
                 {
-                    ((ToolWindowVM)this).SetToStore<QPJ>(() => ScanProjectVM, value);
+                    this.SetToStore<QPJ>(() => ScanProjectVM, value);
                 }
                 catch (global::System.Exception _exception_)
                 {

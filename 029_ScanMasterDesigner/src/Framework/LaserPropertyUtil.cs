@@ -1,4 +1,6 @@
 using System.IO;
+using Ixtador.Framework;
+using ScanMaster.Data.Laser;
 using WelveVex.ScanDevice.Base;
 
 namespace ScanMasterDesigner.Framework
@@ -30,6 +32,18 @@ namespace ScanMasterDesigner.Framework
         {
             string folder = Path.Combine(ApplicationFolders.ProfileFolder, folderName);
             return Directory.Exists(folder) ? Directory.GetFiles(folder, searchPattern) : new string[0];
+        }
+
+        /// <summary>
+        /// The laser properties a new image of a project starts with: the laser's default
+        /// modulation frequency and duty cycle, the other values those of new laser properties.
+        /// </summary>
+        public static LaserProperties GetLaserProperties(LaserSettings laserSettings, Unit unit)
+        {
+            LaserProperties laserProperties = new LaserProperties();
+            laserProperties.ModulationFrequency = (float)laserSettings.Config.Default.ModulationFrequencyDefault;
+            laserProperties.DutyCycleOne = (float)laserSettings.Config.Default.DutyCycleDefault;
+            return laserProperties;
         }
     }
 }

@@ -537,7 +537,7 @@ namespace ScanMaster.NewStructure
             var allMissingFontsWithoutDuplicates = allMissingFonts.Distinct();
             if (allMissingFontsWithoutDuplicates.Count() > 0)
             {
-                var vm = new FontMissingViewModel();
+                var vm = new MissingFontsViewModel();
                 foreach (var missingFont in allMissingFontsWithoutDuplicates)
                 {
                     // The dialog lists file names only, compared case-insensitively, so two paths
@@ -722,12 +722,12 @@ namespace ScanMaster.NewStructure
         private IEnumerator<IxtadorShape> GetSelectedShape()
         {
             // ActiveScanProjectVM is dereferenced without a check, so this needs an open project.
-            XNEditorVM editor = Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
+            XNJ editor = Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
             if (editor != null)
             {
-                if (editor.EditorType == EditorTypes.ScanImage)
+                if (editor.EditorType == YNJ.A)
                 {
-                    return ((ScanImageVM)editor).CanvasHelper.ShapeDocument.GetEnumerator();
+                    return ((ScanMaster.ViewModel.ScanImageVM)editor).CanvasHelper.ShapeDocument.GetEnumerator();
                 }
             }
 
@@ -1158,7 +1158,7 @@ namespace ScanMaster.NewStructure
 
             // Any extension other than the three handled ones is reported as InvalidFile without
             // touching the file.
-            return ProjectFileOpenStatus.InvalidFile;
+            return ProjectFileOpenStatus.NotSupported;
         }
 
         /// <summary>

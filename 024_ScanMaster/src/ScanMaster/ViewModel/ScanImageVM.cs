@@ -29,6 +29,7 @@ using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Wpf.Controls;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
+using LaserPropertiesVM = A.YKJ;
 using ScanMasterDesigner.License;
 using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
 using ScanMasterDesigner.Framework.UsersAndGroups;
@@ -648,7 +649,7 @@ namespace ScanMaster.ViewModel
         /// selection is cleared first so the canvas does not hold stale selected shapes while their
         /// geometry changes.
         /// </summary>
-        private void MoveRotateScaleCommand(ShapeManipulateParameters param)
+        private void MoveRotateScaleCommand(ScanMaster.Service.ImageExtensionParams param)
         {
             // These factors map values from the project default unit into the document unit. They
             // stay 1 when both units match. For example, with a millimetre default and an inch
@@ -659,12 +660,12 @@ namespace ScanMaster.ViewModel
             string logMessage = Localization.DynamicUIData_ScanImageEditor_ImageMoveCmd;
            
             
-            if (param.Action == ShapeManipulateOperationType.Rotate)
+            if (param.Action == ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Rotate)
             {
                 logMessage = Localization.DynamicUIData_ScanImageEditor_ImageRotateCmd;
             }
 
-            if (param.Action == ShapeManipulateOperationType.Scale)
+            if (param.Action == ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Scale)
             {
                 logMessage = Localization.DynamicUIData_ScanImageEditor_ImageScaleCmd;
             }
@@ -699,7 +700,7 @@ namespace ScanMaster.ViewModel
                     if (shape.ShapeType == IxtadorShapeType.Hatch)
                     {
                         IxtadorHatch hatch = shape as IxtadorHatch;
-                        if (param.Action == ShapeManipulateOperationType.Rotate)
+                        if (param.Action == ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Rotate)
                         {
                             IxtadorPoint rotationReferencePoint = param.ReferencePoint;
                             // The rotation reference point is brought into the document unit
@@ -719,7 +720,7 @@ namespace ScanMaster.ViewModel
                     // needs both the old and the new state to undo and redo.
                     IxtadorShape newShape = shape.Clone();
 
-                    if (param.Action == ShapeManipulateOperationType.Scale)
+                    if (param.Action == ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Scale)
                     {
                         // Rectangles use the boundary rectangle when one is supplied. All other
                         // shapes are scaled about the reference point alone.
@@ -733,7 +734,7 @@ namespace ScanMaster.ViewModel
                             shape.Scale(param.ScaleX, param.ScaleY, new IxtadorPoint(param.ReferencePoint.X * conversionFactorX, param.ReferencePoint.Y * conversionFactorY));
                         }
                     }
-                    else if (param.Action == ShapeManipulateOperationType.Rotate)
+                    else if (param.Action == ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Rotate)
                     {
                         shape.Rotate(param.RotationAngle, new IxtadorPoint(param.ReferencePoint.X * conversionFactorX, param.ReferencePoint.Y * conversionFactorY));
                     }
@@ -1511,19 +1512,19 @@ namespace ScanMaster.ViewModel
         /// Move, rotate and scale go through the unit-aware transform. Undo and redo go straight to
         /// the stack, with no license check or refresh.
         /// </summary>
-        public void Canvas_CommandCreated(ShapeManipulateParameters param)
+        public void Canvas_CommandCreated(ScanMaster.Service.ImageExtensionParams param)
         {
             switch (param.Action)
             {
-                case ShapeManipulateOperationType.Move:
-                case ShapeManipulateOperationType.Rotate:
-                case ShapeManipulateOperationType.Scale:
+                case ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Move:
+                case ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Rotate:
+                case ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Scale:
                     MoveRotateScaleCommand(param);
                     break;
-                case ShapeManipulateOperationType.Undo:
+                case ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Undo:
                     Canvas.UndoRedoStack.Undo();
                     break;
-                case ShapeManipulateOperationType.Redo:
+                case ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Redo:
                     Canvas.UndoRedoStack.Redo();
                     break;
             }
@@ -1723,9 +1724,9 @@ namespace ScanMaster.ViewModel
             {
                 Modes =
                 {
-                    { LaserMarkExecutionModeType.ScanProject, Localization.ScanningMode_ScanProject },
-                    { LaserMarkExecutionModeType.ScanActiveImage, Localization.ScanningMode_ScanActiveImage },
-                    { LaserMarkExecutionModeType.ScanSelectedshapes, Localization.ScanningMode_ScanSelectedshapes }
+                    { ScanningMode.ScanProject, Localization.ScanningMode_ScanProject },
+                    { ScanningMode.ScanActiveImage, Localization.ScanningMode_ScanActiveImage },
+                    { ScanningMode.ScanSelectedshapes, Localization.ScanningMode_ScanSelectedshapes }
                 }
             };
         }
@@ -1733,7 +1734,7 @@ namespace ScanMaster.ViewModel
         /// Returns false as soon as any shape on a visible layer fails the dynamic-variable check.
         /// No image, or no visible shapes, gives true.
         /// </summary>
-        public override bool IsLaserMarkingExecutionModeTypeEnabled(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection)
+        public override bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             bool isAllShapeDynamic = true;
             if (ScanImage != null)
@@ -1759,7 +1760,7 @@ namespace ScanMaster.ViewModel
         /// <summary>
         /// Same check over the selected shapes. An empty selection gives true.
         /// </summary>
-        public override bool AreShapesSelectedForLaserMarkingExecutionType(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection)
+        public override bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             bool isAllShapeDynamic = true;
             if (Canvas.SelectedShapes != null)
@@ -1775,12 +1776,12 @@ namespace ScanMaster.ViewModel
             }
             return isAllShapeDynamic;
         }
-        public override IxtadorRectangle RetrieveMarkingArea(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection)
+        public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             return ScanImage.ShapeDocument.DocumentBoundingBox;
         }
 
-        public override IxtadorRectangle RetrieveMarkingArea(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
+        public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
         {
             return ScanImage.ShapeDocument.GetDocumentBoundingBoxWithoutShapeFlags((IxtadorShapeFlags)(IxtadorShapeFlags.IxtadorShapeFlag_WireBoundsExclude | IxtadorShapeFlags.IxtadorShapeFlag_3DExclude));
         }
@@ -1790,7 +1791,7 @@ namespace ScanMaster.ViewModel
         /// when nothing is selected. For example, boxes from 0,0 to 5,5 and from 3,2 to 9,4 give
         /// 0,0 to 9,5.
         /// </summary>
-        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection)
+        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             if (Canvas.SelectedShapes.Count > 0)
             {
@@ -1836,7 +1837,7 @@ namespace ScanMaster.ViewModel
         /// Same union, but shapes with any of the given flags do not widen it. The seed still comes
         /// from the first selected shape.
         /// </summary>
-        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlags)
+        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlags)
         {
             
             if (Canvas.SelectedShapes.Count > 0)
@@ -1882,12 +1883,12 @@ namespace ScanMaster.ViewModel
             }
         }
 
-        public override Unit RetrieveShapeDocumentUnit(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection)
+        public override Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             return Canvas.Document.Units;
         }
 
-        public override Unit RetrieveLaserMarkingBoundingBoxUnit(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection)
+        public override Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             return Canvas.Document.Units;
         }
@@ -1896,7 +1897,7 @@ namespace ScanMaster.ViewModel
         /// Adds this image as a vector image to the scan document plus a script chunk for it. When
         /// marking is disabled, it only informs the user.
         /// </summary>
-        public override void WriteMarkScripting(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection)
+        public override void WriteMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             ScanImage scanImage = ScanImage;
 
@@ -1920,7 +1921,7 @@ namespace ScanMaster.ViewModel
         /// Builds the vector image from the selected canvas shapes only, with the same project
         /// settings as the whole-image path.
         /// </summary>
-        public override void WriteMarkScriptingForSelectedShapes(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection)
+        public override void WriteMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             Unit unit = Canvas.Document.Units;
             DistanceUnit distanceUnit = ModelConversionUtility.RetrieveDistanceUnit(unit.UnitType);
@@ -1942,7 +1943,7 @@ namespace ScanMaster.ViewModel
         /// to 50,50 in the project default unit, widened to take in the image bounds. For example,
         /// an image spanning 10,10 to 80,30 gives a rectangle from 0,0 to 80,50.
         /// </summary>
-        public override void WriteArrowMarkScripting(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection)
+        public override void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             const float dotSize = 10;
             const float outlineThickness = 4;
@@ -1991,7 +1992,7 @@ namespace ScanMaster.ViewModel
         /// Same alignment outline as the overload above, but the image bounds leave out shapes that
         /// carry any of the given flags.
         /// </summary>
-        public override void WriteArrowMarkScripting(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
+        public override void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
         {
             const float dotSize = 10;
             const float outlineThickness = 4;
@@ -2035,7 +2036,7 @@ namespace ScanMaster.ViewModel
         /// Alignment outline for the selected shapes only. Shape bounds come back in document
         /// units, so the merged box is scaled into the project default unit afterwards.
         /// </summary>
-        public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection)
+        public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             const float dotSize = 10;
             const float outlineThickness = 4;
@@ -2090,7 +2091,7 @@ namespace ScanMaster.ViewModel
         /// <summary>
         /// Same as the overload above, but skips selected shapes that carry any of the given flags.
         /// </summary>
-        public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
+        public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
         {
             const float dotSize = 10;
             const float outlineThickness = 4;
@@ -2230,33 +2231,33 @@ namespace ScanMaster.ViewModel
 
         public abstract LaserMarkExecutionModeCapable GetLaserMarkingExecutionModeTypeCapability();
 
-        public abstract bool IsLaserMarkingExecutionModeTypeEnabled(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+        public abstract bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
 
-        public abstract bool AreShapesSelectedForLaserMarkingExecutionType(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+        public abstract bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
 
-        public abstract IxtadorRectangle RetrieveMarkingArea(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
 
-        public abstract IxtadorRectangle RetrieveMarkingArea(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
+        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
 
-        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
 
-        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlags);
+        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlags);
 
-        public abstract Unit RetrieveShapeDocumentUnit(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+        public abstract Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
 
-        public abstract Unit RetrieveLaserMarkingBoundingBoxUnit(ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+        public abstract Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
 
-        public abstract void WriteMarkScripting(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+        public abstract void WriteMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
 
-        public abstract void WriteMarkScriptingForSelectedShapes(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+        public abstract void WriteMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
 
-        public abstract void WriteArrowMarkScripting(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+        public abstract void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
 
-        public abstract void WriteArrowMarkScripting(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
+        public abstract void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
 
-        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection);
+        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
 
-        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ShapeBoundaryInformationType boundaryInfoType, LaserMarkExecutionModeType currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
+        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
 
         /// <summary>
         /// The editor became the active one: it reads the settings that may have changed meanwhile.
@@ -2305,23 +2306,16 @@ namespace ScanMaster.ViewModel
     /// </summary>
     internal class LaserMarkExecutionModeCapable
     {
-        public System.Collections.Generic.Dictionary<LaserMarkExecutionModeType, string> Modes { get; } = new System.Collections.Generic.Dictionary<LaserMarkExecutionModeType, string>();
+        public System.Collections.Generic.Dictionary<ScanningMode, string> Modes { get; } = new System.Collections.Generic.Dictionary<ScanningMode, string>();
     }
 
     /// <summary>
     /// What a marking run marks.
     /// </summary>
-    internal enum LaserMarkExecutionModeType
+    internal enum ScanningMode
     {
         ScanProject,
         ScanActiveImage,
         ScanSelectedshapes
-    }
-
-    /// <summary>
-    /// Which bounds a marking run asks an image for.
-    /// </summary>
-    internal enum ShapeBoundaryInformationType
-    {
     }
 }

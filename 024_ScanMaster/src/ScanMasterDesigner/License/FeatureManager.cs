@@ -34,5 +34,13 @@ namespace ScanMasterDesigner.License
         {
             return Allows(feature);
         }
+
+        /// <summary>
+        /// Whether the product runs as a demo: with no licence verified, it does.
+        /// </summary>
+        public static bool IsDemoVersion
+        {
+            get { return true; }
+        }
     }
 }

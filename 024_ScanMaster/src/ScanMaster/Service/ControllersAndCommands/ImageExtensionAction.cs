@@ -10,6 +10,11 @@ namespace ScanMaster.Service.ControllersAndCommands
         A,
         B,
         C,
-        ChangeByScale
+        ChangeByScale,
+        Move,
+        Rotate,
+        Scale,
+        Undo,
+        Redo
     }
 }

@@ -10,6 +10,7 @@ using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.License;
 using A;
+using ScanMaster.Designer.Framework;
 
 namespace ScanMaster.Service.Helper
 {
@@ -91,7 +92,7 @@ namespace ScanMaster.Service.Helper
             //Selecting a full path that includes
             //a known folder name and a file name
             string pathAutoSave;
-            AutoSaveProjectFileInfo autoSaveFileInfo;
+            ProjectFileSaver autoSaveFileInfo;
             string drivePart;
             Collection<string> fileList;
 
@@ -107,31 +108,31 @@ namespace ScanMaster.Service.Helper
                     drivePart = SR.DriveName + Path.GetFileName(LastSavedFileName);
                     // For "C:\Jobs\Plate.sm" this gives "C:\Jobs\" + SR.DriveName + "Plate.sm".
                     pathAutoSave = Path.Combine(Path.GetDirectoryName(LastSavedFileName), drivePart);
-                    pathAutoSave = AutoSaveProjectFileInfo.EnsureDirectoryExists(pathAutoSave);
+                    pathAutoSave = ProjectFileSaver.EnsureDirectoryExists(pathAutoSave);
                 }
                 else
                 {
                     // same as before, only the backup file is located inside App Data path
                     pathAutoSave = Path.Combine(ApplicationFolders.AutoSavedFiles, SR.DriveName + projectService.ProjectName);
                     // The project name has no extension yet, so one is added here.
-                    pathAutoSave = Path.ChangeExtension(pathAutoSave, ProjectFileExtensions.ProjectFileExtension);
-                    pathAutoSave = AutoSaveProjectFileInfo.EnsureDirectoryExists(pathAutoSave);
+                    pathAutoSave = Path.ChangeExtension(pathAutoSave, ScanMasterDesignerMessage.ProjectFileExtension);
+                    pathAutoSave = ProjectFileSaver.EnsureDirectoryExists(pathAutoSave);
                 }
             }
 
             projectService.BeforeSave();
 
-            autoSaveFileInfo = new AutoSaveProjectFileInfo(projectService.ScanProject, SR.isCompressedSM, this.projectService.Scan2DHelper.GetScanningDataInBinary());
+            autoSaveFileInfo = new ProjectFileSaver(projectService.ScanProject, SR.isCompressedSM, this.projectService.Scan2DHelper.GetScanningDataInBinary());
 
             // The file is hidden only after a successful write; on failure the preference list is
             // left unchanged.
-            if (autoSaveFileInfo.SaveToFile(pathAutoSave, SR.IsSavedWithError))
+            if (autoSaveFileInfo.Save(pathAutoSave, SR.IsSavedWithError))
             {
-                File.SetAttributes(autoSaveFileInfo.FilePath, File.GetAttributes(autoSaveFileInfo.FilePath) | FileAttributes.Hidden);
+                File.SetAttributes(autoSaveFileInfo.SavedFilePath, File.GetAttributes(autoSaveFileInfo.SavedFilePath) | FileAttributes.Hidden);
 
                 // The preference list is rewritten only when the autosave path changed, not on
                 // every autosave.
-                if (autoSavedFile != autoSaveFileInfo.FilePath)
+                if (autoSavedFile != autoSaveFileInfo.SavedFilePath)
                 {
                     fileList = projectService.TwoDScanProjectService.ApplicationService.ApplicationPreference.AutoSavedDocuments;
 
@@ -141,7 +142,7 @@ namespace ScanMaster.Service.Helper
                         fileList.Remove(autoSavedFile);
                     }
 
-                    autoSavedFile = autoSaveFileInfo.FilePath;
+                    autoSavedFile = autoSaveFileInfo.SavedFilePath;
 
                     //add the new file if it's not already there
                     if (!fileList.Contains(autoSavedFile))
@@ -219,7 +220,7 @@ namespace ScanMaster.Service.Helper
             int minor;
             int build;
             float fileVersion;
-            AutoSaveProjectFileInfo autoSaveFileInfo;
+            ProjectFileSaver autoSaveFileInfo;
             bool fileSaved;
             bool itemAlreadyExists;
             IEnumerator<ReopenItem> reopenEnum;
@@ -265,18 +266,18 @@ namespace ScanMaster.Service.Helper
 
             projectService.BeforeSave();
 
-            autoSaveFileInfo = new AutoSaveProjectFileInfo(projectService.ScanProject, SR.isCompressedSM,
+            autoSaveFileInfo = new ProjectFileSaver(projectService.ScanProject, SR.isCompressedSM,
                                             this.projectService.Scan2DHelper.GetScanningDataInBinary());
 
             // Unlike SaveProject, this path neither stamps LatestVersion nor uses Save; it writes
             // through SaveToFile.
-            fileSaved = autoSaveFileInfo.SaveToFile(FileNameToSave);
+            fileSaved = autoSaveFileInfo.Save(FileNameToSave);
 
             if (fileSaved)
             {
                 // Must come before the reopen check below, because FileNameToSave reads this
                 // value.
-                LastSavedFileName = autoSaveFileInfo.FilePath;
+                LastSavedFileName = autoSaveFileInfo.SavedFilePath;
 
                 projectService.AfterSave();
                 projectService.VariableEditorVM.BF();
@@ -330,7 +331,7 @@ namespace ScanMaster.Service.Helper
             int minor;
             int build;
             float fileVersion;
-            AutoSaveProjectFileInfo autoSaveFileInfo;
+            ProjectFileSaver autoSaveFileInfo;
             bool fileSaved;
             bool itemAlreadyExists;
             IEnumerator<ReopenItem> reopenEnum;
@@ -376,14 +377,14 @@ namespace ScanMaster.Service.Helper
             // Stamped before serializing so the written file carries the latest version.
             projectService.ScanProject.CurrentFileVersion = ScanProject.LatestVersion;
 
-            autoSaveFileInfo = new AutoSaveProjectFileInfo(projectService.ScanProject, SR.isCompressedSM,
+            autoSaveFileInfo = new ProjectFileSaver(projectService.ScanProject, SR.isCompressedSM,
                                             this.projectService.Scan2DHelper.GetScanningDataInBinary());
 
             fileSaved = autoSaveFileInfo.Save(FileNameToSave);
 
             if (fileSaved)
             {
-                LastSavedFileName = autoSaveFileInfo.FilePath;
+                LastSavedFileName = autoSaveFileInfo.SavedFilePath;
 
                 projectService.AfterSave();
                 projectService.VariableEditorVM.BF();
@@ -443,7 +444,7 @@ namespace ScanMaster.Service.Helper
                     try
                     {
 
-                        path = Path.ChangeExtension(Path.Combine(folderPath, projectService.ProjectName), ProjectFileExtensions.ProjectFileExtension);
+                        path = Path.ChangeExtension(Path.Combine(folderPath, projectService.ProjectName), ScanMasterDesignerMessage.ProjectFileExtension);
                         i = 2;
                         // Appends 2, 3, and so on to the name built so far. For "Plate.sm", the
                         // next names tried are "Plate2.sm" and then "Plate23.sm", because each
@@ -452,7 +453,7 @@ namespace ScanMaster.Service.Helper
                         {
                             path = Path.Combine(Path.GetDirectoryName(path),
                                                  Path.ChangeExtension(Path.GetFileNameWithoutExtension(path) +
-                                                 i.ToString(System.Globalization.CultureInfo.CurrentCulture), ProjectFileExtensions.ProjectFileExtension));
+                                                 i.ToString(System.Globalization.CultureInfo.CurrentCulture), ScanMasterDesignerMessage.ProjectFileExtension));
                             ++i;
                         }
 
@@ -487,7 +488,7 @@ namespace ScanMaster.Service.Helper
                             // ignored.
                             if (File.Exists(path))
                             {
-                                newFilePath = string.Format(System.Globalization.CultureInfo.InvariantCulture, MessageStrings.NameOfFileSavedWithError, Path.GetFileNameWithoutExtension(path), Path.GetExtension(path));
+                                newFilePath = string.Format(System.Globalization.CultureInfo.InvariantCulture, MJJ.NameOfFileSavedWithError, Path.GetFileNameWithoutExtension(path), Path.GetExtension(path));
                                 File.Move(path, Path.Combine(Path.GetDirectoryName(path), newFilePath));
                             }
                         }

@@ -1,0 +1,700 @@
+namespace A
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.IO;
+    using System.Linq;
+    using Ixtador.Framework;
+    using Ixtador.Framework.Shapes;
+    using Ixtador.Forms.Cad;
+    using ScanMaster.Data.Image2D;
+    using ScanMaster.Data.Image3D;
+    using ScanMaster.Data.Laser;
+    using ScanMaster.Data.Project;
+    using ScanMaster.NewStructure;
+    using ScanMaster.PropertyViewer.ViewModel.SerialNumber;
+    using ScanMaster.Service;
+    using ScanMaster.Service.Helper;
+    using ScanMaster;
+    using ScanMaster.ViewModel;
+    using ScanMasterDesigner.Framework;
+    using ScanMasterDesigner.Framework.Extensions;
+    using ScanMasterDesigner.Framework.Hardware;
+    using ScanMasterDesigner.Framework.Wpf;
+    using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
+    using ScriptEditor.Intellisense;
+    using ThreeDCore;
+    using ScanMaster.Designer.Framework;
+    using Unit = Ixtador.Framework.Unit;
+
+    /// <summary>
+    /// View model of one opened scan project: its editors (images, models, scripts, wizards,
+    /// automation steps, marking processes) and the state the editors share. It is the project's
+    /// editor for the designer (IProjectEditor) and the session its editors work in (HKJ).
+    /// </summary>
+    internal partial class QPJ : IProjectEditor, HKJ
+    {
+        private ProjectSaveHelper scan2DProjectFileManager;
+        private Scan2DHelper scan2DHelper;
+        private ThreeDCoreMain threeDCoreProject;
+        private CBJ correction;
+        private Collection<ScanScriptFunction> userScriptFunctions;
+        private Collection<OJJ> projectVariableList;
+        private List<ProjectContextMenuItem> contextMenuItems;
+        private bool editorsInitialized;
+
+        partial void InitializeEditors(bool isNewProject)
+        {
+            TwoDScanProjectService = ProjectTypeManager as ITwoDScanProjectService;
+            this.scan2DProjectFileManager = new ProjectSaveHelper(this);
+            this.threeDCoreProject = new ThreeDCoreMain();
+            this.correction = new CBJ();
+            this.userScriptFunctions = new Collection<ScanScriptFunction>();
+            this.projectVariableList = new Collection<OJJ>();
+            this.contextMenuItems = new List<ProjectContextMenuItem>();
+            ScanImageVMCollection = new ObservableCollection<ScanImageVM>();
+            HardwareProfileIdentityVMCollection = new ObservableCollection<FXJ>();
+            ScanProjectTreeVM = new ScanProjectTreeVM(this);
+            CompositeImageVM = new VNJ(ScanImageVMCollection);
+            if (isNewProject)
+            {
+                InitializeEditorForNewlyCreatedProject();
+            }
+        }
+
+        /// <summary>
+        /// The 2D project type manager that made this editor (set again when the editor is added).
+        /// </summary>
+        public ITwoDScanProjectService TwoDScanProjectService { get; set; }
+
+        QPJ HKJ.S => this;
+
+        /// <summary>
+        /// The file the project was last saved to or read from.
+        /// </summary>
+        public string FileName
+        {
+            get { return GetFromStore(() => FileName); }
+            set { SetToStore(() => FileName, value); }
+        }
+
+        #region Editors
+
+        public ObservableCollection<ScanImageVM> ScanImageVMCollection { get; private set; }
+
+        /// <summary>
+        /// The hardware profiles the project uses.
+        /// </summary>
+        public ObservableCollection<FXJ> HardwareProfileIdentityVMCollection { get; private set; }
+
+        /// <summary>
+        /// The project's images seen as one composite image.
+        /// </summary>
+        public VNJ CompositeImageVM { get; private set; }
+
+        public AQJ VariableEditorVM { get; private set; }
+
+        public ScanProjectTreeVM ScanProjectTreeVM { get; private set; }
+
+        /// <summary>
+        /// The editor the canvas, ribbon and commands act on. The new editor is told it became the
+        /// active one (KC), and the ribbon's tiling groups follow it.
+        /// </summary>
+        public XNJ ActiveEditor
+        {
+            get { return GetFromStore(() => ActiveEditor); }
+            set
+            {
+                if (SetToStore(() => ActiveEditor, value))
+                {
+                    if (value != null)
+                    {
+                        value.KC();
+                    }
+                    if (TwoDScanProjectService != null)
+                    {
+                        TwoDScanProjectService.RefreshRibbon();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Every editor of the project.
+        /// </summary>
+        public IEnumerable<XNJ> exk()
+        {
+            foreach (ScanImageVM editor in ScanImageVMCollection)
+            {
+                yield return editor;
+            }
+            if (VariableEditorVM != null)
+            {
+                yield return VariableEditorVM;
+            }
+        }
+
+        /// <summary>
+        /// Builds the editors of the project's images, scripts and variables; the first image
+        /// becomes the active editor.
+        /// </summary>
+        public void InitializeEditorForNewlyCreatedProject()
+        {
+            editorsInitialized = true;
+            ScanImageVMCollection.Clear();
+            foreach (ScanImage scanImage in ScanProject.ScanImageList)
+            {
+                ScanImageVMCollection.Add(new ScanImageVM(scanImage, this));
+            }
+            HardwareProfileIdentityVMCollection.Clear();
+            foreach (HardwareProfileIdentity identity in ScanProject.Hardware)
+            {
+                HardwareProfileIdentityVMCollection.Add(new FXJ(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity)));
+            }
+            VariableEditorVM = new AQJ(this);
+            ActiveEditor = ScanImageVMCollection.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The editors are built and the project read: the project starts clean.
+        /// </summary>
+        public void FinishEditorLoading()
+        {
+            ProjectEditorDirty = false;
+        }
+
+        /// <summary>
+        /// Called when the workspace makes this project the active one.
+        /// </summary>
+        public void PF()
+        {
+            if (ActiveEditor != null)
+            {
+                ActiveEditor.KC();
+            }
+        }
+
+        /// <summary>
+        /// The application's or the type's preferences changed: every editor reads its settings
+        /// again.
+        /// </summary>
+        public void OnPropertiesChanged()
+        {
+            foreach (ScanImageVM editor in ScanImageVMCollection)
+            {
+                editor.RefreshSettings();
+            }
+        }
+
+        /// <summary>
+        /// Refreshes the editors for the shape kind the ribbon now shows.
+        /// </summary>
+        public void UpdateUI(string shapeKind)
+        {
+            if (ActiveEditor is ScanImageVM imageVM)
+            {
+                imageVM.RefreshCanvas();
+            }
+        }
+
+        /// <summary>
+        /// The images whose shapes are linked with the image (a composite image's members).
+        /// </summary>
+        public IEnumerable<ImageVM> GetAssociatedImageVMs(ScanImage scanImage)
+        {
+            return Enumerable.Empty<ImageVM>();
+        }
+
+        public void RemoveImageAssociations(ScanImage scanImage)
+        {
+        }
+
+        /// <summary>
+        /// The visibility of one image is given to the other selected images.
+        /// </summary>
+        public void CascadeSelectedScanImageListAttributes(ScanImage scanImage)
+        {
+            foreach (ScanImageVM imageVM in ScanImageVMCollection)
+            {
+                if (imageVM.IsSelected && imageVM.ScanImage != scanImage)
+                {
+                    imageVM.ScanImage.ScanImageAttributes = (imageVM.ScanImage.ScanImageAttributes & ~ScanImageAttributes.Hidden) | (scanImage.ScanImageAttributes & ScanImageAttributes.Hidden);
+                    imageVM.RefreshCanvas();
+                }
+            }
+            ProjectEditorDirty = true;
+        }
+
+        public void UpdateSerializationVariableStates()
+        {
+            foreach (ScanImageVM imageVM in ScanImageVMCollection)
+            {
+                imageVM.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();
+            }
+        }
+
+        #endregion
+
+        #region Commands of the ribbon and shortcuts
+
+        /// <summary>
+        /// An editor command (undo, delete, zoom...) goes to the active editor.
+        /// </summary>
+        public bool IC(OWJ command, object parameter)
+        {
+            return ActiveEditor != null && ActiveEditor.IC(command, parameter);
+        }
+
+        public void JC(OWJ command, object parameter)
+        {
+            if (ActiveEditor != null)
+            {
+                ActiveEditor.JC(command, parameter);
+            }
+        }
+
+        private ImageVM ActiveImageVM => ActiveEditor as ImageVM;
+
+        /// <summary>
+        /// The device commands of the ribbon: connecting and disconnecting take and give back the
+        /// selected device, the scan commands write the images (the active one, its selected
+        /// shapes or all markable ones) into a scan document of the device and start it.
+        /// </summary>
+        public void PerformOpenScanImageShape(OpenEditorImageTypes imageType, object parameter)
+        {
+            ScanMasterDesigner.Framework.Scanning.ScanningHelper scanningHelper = Scan2DHelper.ScanningHelper;
+            switch (imageType)
+            {
+                case OpenEditorImageTypes.HardwareDisconnect:
+                case OpenEditorImageTypes.HardwareStop:
+                case OpenEditorImageTypes.HardwareAbort:
+                case OpenEditorImageTypes.AbortAll:
+                case OpenEditorImageTypes.Disarm:
+                    scanningHelper.ReleaseDevice();
+                    IsMarkingStarted = false;
+                    break;
+                case OpenEditorImageTypes.ScanProject:
+                case OpenEditorImageTypes.ScanActiveImage:
+                case OpenEditorImageTypes.ScanActiveLayer:
+                case OpenEditorImageTypes.ScanSelectedShapes:
+                case OpenEditorImageTypes.TraceAlignActiveImage:
+                case OpenEditorImageTypes.TraceAlignProject:
+                    WelveVex.ScanDevice.ScanDocument scanDocument = scanningHelper.CreateScanDocument(Scan2DHelper.DistanceUnit, TwoDScanProjectService.ApplicationService.ApplicationPreference.KeepScanShapesWithLsjFile);
+                    if (scanDocument != null)
+                    {
+                        Scan2DHelper.WriteImages(scanDocument, imageType);
+                        IsMarkingStarted = scanningHelper.StartScanningScanDocument(scanDocument);
+                    }
+                    break;
+            }
+        }
+
+        public bool IsOpenScanImageShapeSelected(OpenEditorImageTypes imageType, object parameter)
+        {
+            return IsMarkingStarted;
+        }
+
+        /// <summary>
+        /// A canvas operation (move, rotate, zoom...) starts on the active editor's canvas.
+        /// </summary>
+        public void PerformCanvasOperation(CanvasOperation canvasOperation)
+        {
+            if (ActiveEditor != null && ActiveEditor.Canvas != null)
+            {
+                ActiveEditor.Canvas.StartOperation(canvasOperation);
+            }
+        }
+
+        public bool IsCanvasOperationSelected(CanvasOperation canvasOperation)
+        {
+            return ActiveEditor != null && ActiveEditor.Canvas != null;
+        }
+
+        /// <summary>
+        /// The insertion of a new shape starts on the active editor's canvas.
+        /// </summary>
+        public void PerformInsertingAction(InsertingAction insertingAction)
+        {
+            if (ActiveEditor != null && ActiveEditor.Canvas != null)
+            {
+                ActiveEditor.Canvas.StartInsertingNewShape(insertingAction);
+            }
+        }
+
+        public bool IsInsertingActionSelected()
+        {
+            return ActiveEditor != null && ActiveEditor.Canvas != null;
+        }
+
+        /// <summary>
+        /// Reads a drawing file into a new image of the project.
+        /// </summary>
+        public void ImportNewDrawingData(string fileName)
+        {
+            using (FileReaderHelper reader = new FileReaderHelper(fileName, true, false, false))
+            {
+                LaserProperties laserProperties = null;
+                ShapeDocument document = reader.ReadFile(ref laserProperties);
+                if (document != null)
+                {
+                    ((HKJ)this).Z(document, Path.GetFileNameWithoutExtension(fileName));
+                }
+            }
+        }
+
+        /// <summary>
+        /// A sensor control file holds a drawing like the drawing files.
+        /// </summary>
+        public void ImportSensorControlFile(string fileName)
+        {
+            ImportNewDrawingData(fileName);
+        }
+
+        #endregion
+
+        #region Saving
+
+        public ProjectSaveHelper Scan2DProjectFileManager => scan2DProjectFileManager;
+
+        /// <summary>
+        /// The scanning helper of the project and its device independent scanning data.
+        /// </summary>
+        public Scan2DHelper Scan2DHelper
+        {
+            get
+            {
+                if (scan2DHelper == null)
+                {
+                    scan2DHelper = new Scan2DHelper(this);
+                }
+                return scan2DHelper;
+            }
+        }
+
+        /// <summary>
+        /// Ends the editors' running actions, so the shapes they are drawing are in the project.
+        /// </summary>
+        public void BeforeSave()
+        {
+            foreach (ScanImageVM imageVM in ScanImageVMCollection)
+            {
+                imageVM.TerminateCurrentActions();
+            }
+        }
+
+        public void AfterSave()
+        {
+            ProjectEditorDirty = false;
+        }
+
+        #endregion
+
+        #region HKJ / ISessionContext
+
+        /// <summary>
+        /// The largest coordinate the active image's canvas takes.
+        /// </summary>
+        public float CanvasMaximumValue
+        {
+            get
+            {
+                ScanImageVM imageVM = (ActiveEditor as ScanImageVM) ?? ScanImageVMCollection.FirstOrDefault();
+                return imageVM == null ? 0f : imageVM.CanvasHelper.CanvasMaximumLimit;
+            }
+        }
+
+        public Collection<ScanScriptFunction> UserScriptFunctions => userScriptFunctions;
+
+        /// <summary>
+        /// The names of the project's serial number variables and laser variables.
+        /// </summary>
+        public ICollection<string> VariableNames
+        {
+            get
+            {
+                List<string> names = ScanProject.VariableList.Select(v => v.VariableName).ToList();
+                names.AddRange(ScanProject.LaserVariables.Keys);
+                return names;
+            }
+        }
+
+        public Collection<OJJ> ProjectVariableList => projectVariableList;
+
+        public CBJ Correction => correction;
+
+        public ThreeDCoreMain ThreeDCoreProject => threeDCoreProject;
+
+        public Unit CurrentDocumentUnits => ScanProject.ProjectSettings.DefaultUnit;
+
+        /// <summary>
+        /// The serial number services of the active image.
+        /// </summary>
+        public ISerialNumberServices SerialNumberServices
+        {
+            get
+            {
+                ScanImageVM imageVM = (ActiveEditor as ScanImageVM) ?? ScanImageVMCollection.FirstOrDefault();
+                return imageVM == null ? null : imageVM.CanvasHelper.SerialNumberServices;
+            }
+        }
+
+        public void RefreshDesign()
+        {
+            foreach (ScanImageVM imageVM in ScanImageVMCollection)
+            {
+                imageVM.RefreshCanvas();
+            }
+        }
+
+        public void RequestSnapping(SnappingInfo snappingInfo)
+        {
+            TwoDScanProjectService.ProjectTypePreference.SnappingInfo = snappingInfo;
+            foreach (ScanImageVM imageVM in ScanImageVMCollection)
+            {
+                imageVM.CanvasHelper.ApplySnappingInfo();
+            }
+        }
+
+        /// <summary>
+        /// The serial number variable of the name counts on from the value.
+        /// </summary>
+        public void SetSequence(string name, int value)
+        {
+            ScanMaster.Data.SerialNumber.SerialNumberVariableSettings variable = ScanProject.VariableList.OfType<ScanMaster.Data.SerialNumber.SerialNumberVariableSettings>().FirstOrDefault(v => v.VariableName == name);
+            if (variable != null)
+            {
+                foreach (ScanMaster.Data.SerialNumber.NumberSerialItemData number in variable.SerializationItemList.OfType<ScanMaster.Data.SerialNumber.NumberSerialItemData>())
+                {
+                    number.CurrentNumber = value;
+                }
+                UpdateSerializationVariableStates();
+            }
+        }
+
+        /// <summary>
+        /// Reads the laser properties of a preference file (their XML) into the given ones.
+        /// </summary>
+        public void ApplyPreference(Unit inputUnit, LaserProperties laserProperties, string preferenceFilePath)
+        {
+            using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(preferenceFilePath))
+            {
+                laserProperties.XmlDeserialize(reader);
+            }
+        }
+
+        /// <summary>
+        /// Reads a drawing file into the active image; false when it could not be read.
+        /// </summary>
+        public bool TryLoadFile(string path)
+        {
+            if (!File.Exists(path))
+            {
+                return false;
+            }
+            ImportNewDrawingData(path);
+            return true;
+        }
+
+        public void Reset()
+        {
+            ActiveEditor = ScanImageVMCollection.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Opens a document as a new image of the project.
+        /// </summary>
+        public void Initialize(ShapeDocument designerRenderer, string di, IEnumerable<DeviceLicenseKey> values)
+        {
+            ((HKJ)this).Z(designerRenderer, di, values.ToArray());
+        }
+
+        public void ShowWindow(BAJ windowTag)
+        {
+        }
+
+        public void OnBeforeStop()
+        {
+        }
+
+        /// <summary>
+        /// Hands an image change of the composite image to the project.
+        /// </summary>
+        void HKJ.A(ImageExtensionParams request)
+        {
+            if (request.ImageIndex >= 0 && request.ImageIndex < ScanImageVMCollection.Count)
+            {
+                ScanImageVMCollection[request.ImageIndex].Canvas_CommandCreated(request);
+                ProjectEditorDirty = true;
+            }
+        }
+
+        /// <summary>
+        /// Opens a document in the project under the given name for the given devices.
+        /// </summary>
+        void HKJ.Z(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys)
+        {
+            ScanImage image = new ScanImage(ScanProject.ProjectSettings);
+            image.ShapeDocument = document;
+            image.DocumentName = name;
+            image.LaserProperties = LaserPropertyUtil.GetLaserProperties(LaserSettings, ScanProject.ProjectSettings.DefaultUnit);
+            foreach (DeviceLicenseKey key in licenseKeys)
+            {
+                image.RequiredDeviceLicenseKeys.Add(key);
+            }
+            ScanProject.ScanImageList.Add(image);
+            // A project being read gets the editors of all its images once it is loaded.
+            if (editorsInitialized)
+            {
+                ScanImageVM imageVM = new ScanImageVM(image, this);
+                ScanImageVMCollection.Add(imageVM);
+                ActiveEditor = imageVM;
+            }
+            ProjectEditorDirty = true;
+        }
+
+        /// <summary>
+        /// The project tree and the active editor are refreshed.
+        /// </summary>
+        void HKJ.AB()
+        {
+            RefreshDesign();
+        }
+
+        void HKJ.Y()
+        {
+            UpdateSerializationVariableStates();
+        }
+
+        public void UpdateLaserPropertiesOnUI()
+        {
+            if (ActiveEditor is ScanImageVM imageVM)
+            {
+                imageVM.LaserPropertiesVM.WE(imageVM.Canvas.SelectedShapes);
+            }
+        }
+
+        #endregion
+
+        #region IProjectEditor
+
+        public void Selecting()
+        {
+            if (TwoDScanProjectService != null)
+            {
+                TwoDScanProjectService.Workspace2DVM.ActiveScanProjectVM = this;
+                TwoDScanProjectService.Activate();
+            }
+        }
+
+        public void Selected()
+        {
+            PF();
+        }
+
+        public void Deselecting()
+        {
+            if (TwoDScanProjectService != null)
+            {
+                TwoDScanProjectService.Deactivate();
+            }
+        }
+
+        public bool RequestClose(bool isSelfClosed)
+        {
+            ProjectClosingOption option = ProjectClosingOption.UnSpecified;
+            return RequestClose(isSelfClosed, ref option);
+        }
+
+        /// <summary>
+        /// A dirty project asks once whether to save (the answer can be reused by the caller for
+        /// the next projects); a cancelled answer keeps the project open.
+        /// </summary>
+        public bool RequestClose(bool isSelfClosed, ref ProjectClosingOption dirtyProjectSavingOption)
+        {
+            if (ProjectEditorDirty)
+            {
+                if (dirtyProjectSavingOption == ProjectClosingOption.UnSpecified)
+                {
+                    System.Windows.Forms.DialogResult answer = MessageBoxUtil.ShowQuestion(MJJ.ErrorMsg_Mainframe_SaveConfirm, System.Windows.Forms.MessageBoxButtons.YesNoCancel, ProjectName);
+                    dirtyProjectSavingOption = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
+                }
+                if (dirtyProjectSavingOption == ProjectClosingOption.Cancel)
+                {
+                    return false;
+                }
+                if (dirtyProjectSavingOption == ProjectClosingOption.SaveBeforeClosing && !Scan2DProjectFileManager.SaveProject())
+                {
+                    return false;
+                }
+            }
+            foreach (XNJ editor in exk().ToList())
+            {
+                editor.PC();
+            }
+            Scan2DProjectFileManager.RemoveAutoSaveFile();
+            ProjectTypeManager.ApplicationService.ProjectEditorManager.RemoveProjectEditor(this);
+            if (TwoDScanProjectService != null && TwoDScanProjectService.Workspace2DVM.ActiveScanProjectVM == this)
+            {
+                TwoDScanProjectService.Workspace2DVM.ActiveScanProjectVM = null;
+            }
+            return true;
+        }
+
+        public void RequestAutoSave()
+        {
+            Scan2DProjectFileManager.CheckAndAutoSaveScanProject();
+        }
+
+        /// <summary>
+        /// Writes the project into the folder without asking anything.
+        /// </summary>
+        public void SaveProjectOnCrashing(string savingFolder)
+        {
+            Scan2DProjectFileManager.SaveAs(savingFolder);
+        }
+
+        public System.Windows.Forms.ToolStripItem[] GetTabContextMenuItems()
+        {
+            return new System.Windows.Forms.ToolStripItem[0];
+        }
+
+        /// <summary>
+        /// Shortcut keys run the type manager's command of the same name on this project.
+        /// </summary>
+        public void DispatchShortcutKeyCommand(string command)
+        {
+            TwoDScanProjectService.OpenScanImageShape(command);
+        }
+
+        public bool CanExecuteCommand(string command)
+        {
+            return TwoDScanProjectService.IsShortcutCommandActive(command);
+        }
+
+        public ObservableCollection<RibbonTabData> RibbonTabDataCollection => TwoDScanProjectService.Ribbon2DManager.RibbonTabDataCollection;
+
+        public ObservableCollection<ContextualRibbonTabGroupData> ContextualRibbonTabGroupDataCollection => TwoDScanProjectService.Ribbon2DManager.ContextualRibbonTabGroupDataCollection;
+
+        /// <summary>
+        /// The 2D workspace shows the active project.
+        /// </summary>
+        public System.Windows.FrameworkElement View => TwoDScanProjectService.Workspace2DVM.View;
+
+        public void NavigateToScriptError(string chunkName, int lineNumber)
+        {
+        }
+
+        public void HighlightScriptError(string scriptName, int lineNumber)
+        {
+        }
+
+        public IList<ProjectContextMenuItem> ContextMenuItems => contextMenuItems;
+
+        public DelegateCommand CloseProjectCommand => new DelegateCommand(() => RequestClose(true));
+
+        public string SelectedDeviceUniqueName { get; set; }
+
+        #endregion
+    }
+}
