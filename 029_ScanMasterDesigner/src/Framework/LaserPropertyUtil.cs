@@ -1,10 +1,12 @@
 using System.IO;
+using Ixtador.Framework;
+using ScanMaster.Data.Laser;
 using WelveVex.ScanDevice.Base;
 
 namespace ScanMasterDesigner.Framework
 {
     /// <summary>
-    /// Laser property helpers: the recipe files the mapping editor offers.
+    /// Laser property helpers: the recipe files the mapping editor offers, unit scaling.
     /// </summary>
     public static partial class LaserPropertyUtil
     {
@@ -24,6 +26,20 @@ namespace ScanMasterDesigner.Framework
         public static string[] GetHatchRecipeNameList()
         {
             return GetProfileFiles("HatchProfile", "*.xml");
+        }
+
+        /// <summary>
+        /// Rescales the distance values of laser properties (jump and marking speed, wobble
+        /// thickness, maximum radial error) from one unit to another, as a drilling recipe's unit
+        /// change does.
+        /// </summary>
+        public static void ScaleLaserProperties(LaserProperties laserProperties, Unit fromUnit, Unit toUnit)
+        {
+            float scaleFactor = Unit.ConvertToUnits(fromUnit, toUnit, 1);
+            laserProperties.JumpSpeed *= scaleFactor;
+            laserProperties.MarkingSpeed *= scaleFactor;
+            laserProperties.WobbleThickness *= scaleFactor;
+            laserProperties.MaxRadialError *= scaleFactor;
         }
 
         private static string[] GetProfileFiles(string folderName, string searchPattern)

@@ -25,7 +25,8 @@ namespace ScanMasterDesigner.Framework
 
         /// <summary>
         /// A name can be a file name when it is not empty and holds no character a file name cannot
-        /// have; otherwise errorMessage says why.
+        /// have (of a path, its last part; the material library saves a profile under its full
+        /// path); otherwise errorMessage says why.
         /// </summary>
         public static bool IsValidFileName(string name, out string errorMessage)
         {
@@ -34,11 +35,21 @@ namespace ScanMasterDesigner.Framework
             {
                 errorMessage = "Enter a name.";
             }
-            else if (name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+            else if (name.IndexOfAny(Path.GetInvalidPathChars()) >= 0 || Path.GetFileName(name).IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
             {
                 errorMessage = string.Format("The name {0} holds a character a file name cannot have.", name);
             }
             return errorMessage.Length == 0;
+        }
+
+        /// <summary>
+        /// A material library item (profile file or folder) is listed when its name, without the
+        /// extension, can be a file name.
+        /// </summary>
+        public static bool IsValidLaserProfileName(string filePath)
+        {
+            string errorMessage;
+            return IsValidFileName(Path.GetFileNameWithoutExtension(filePath), out errorMessage);
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using ScanMaster.PropertyViewer.View.LaserPropertyExplorer.MaterialLibrary;
+using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary;
+using A;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -23,7 +25,7 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer
     {
         #region private fields
 
-        private PropertyExplorerViewModel m_PParentWindowModel;
+        private MaterialManager m_PParentWindowModel;
         private bool m_POverrideEnabled;
         private bool m_PIsMaterialLibrary;
         
@@ -31,7 +33,7 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer
 
         #region public interface
 
-        public MaterialListEditorViewModel(PropertyExplorerViewModel parentWindow, bool isMaterialLibrary)
+        public MaterialListEditorViewModel(MaterialManager parentWindow, bool isMaterialLibrary)
         {
             this.m_PParentWindowModel = parentWindow;
             this.m_PIsMaterialLibrary = isMaterialLibrary;
@@ -48,7 +50,7 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer
                     this.ItemList.Add(item);
                 }
 
-                this.Title = Properties.Resources.MaterialLibrary_MaterialList;
+                this.Title = PUK.MaterialLibrary_MaterialList;
             }
             else
             {
@@ -58,7 +60,7 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer
 
                     this.ItemList.Add(item);
                 }
-                this.Title = Properties.Resources.MaterialLibrary_ProcessList;
+                this.Title = PUK.MaterialLibrary_ProcessList;
             }
             // IsRemoveEnabled and IsRenameEnabled are computed from ItemList, so they are raised
             // once the list has been filled.
@@ -169,19 +171,19 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer
         private void AddMaterialOrProcess()
         {
             var renameDialog = new RenameDialogView();
-            RenameDialogViewModel rm;
+            RenameItemViewModel rm;
             if (this.m_PIsMaterialLibrary)
             {
                 // An empty starting name is used for adding. The current list is passed to the
                 // dialog, which gets both the list and the mode.
-                rm = new RenameDialogViewModel(string.Empty, Properties.Resources.MaterialLibrary_RenameTheMaterial, this.ItemList, this.m_PIsMaterialLibrary);
+                rm = new RenameItemViewModel(string.Empty, PUK.MaterialLibrary_RenameTheMaterial, this.ItemList, this.m_PIsMaterialLibrary);
             }
             else
             {
-                rm = new RenameDialogViewModel(String.Empty, Properties.Resources.MaterialLibrary_RenameTheProcess, this.ItemList, this.m_PIsMaterialLibrary);
+                rm = new RenameItemViewModel(String.Empty, PUK.MaterialLibrary_RenameTheProcess, this.ItemList, this.m_PIsMaterialLibrary);
             }
             renameDialog.DataContext = rm;
-            rm.Title = Properties.Resources.MaterialLibrary_Add;
+            rm.Title = PUK.MaterialLibrary_Add;
 
             var dr = WindowHelper.ShowDialog(renameDialog);
             // Only an accepted dialog with a non-empty name adds an entry. A cancel or an empty
@@ -209,11 +211,11 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer
             string strMessage = string.Empty;
             if (this.m_PIsMaterialLibrary)
             {
-                strMessage = Properties.Resources.MaterialListEditor_DoYouWantToRemoveTheMaterial;
+                strMessage = PUK.MaterialListEditor_DoYouWantToRemoveTheMaterial;
             }
             else
             {
-                strMessage = Properties.Resources.MaterialListEditor_DoYouWantToRemoveTheProcess;
+                strMessage = PUK.MaterialListEditor_DoYouWantToRemoveTheProcess;
             }
 
             // The confirmation is asked even when nothing is selected. A null or missing selection
@@ -250,17 +252,17 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer
                 // The index is taken before the dialog opens, because the old name is needed to
                 // find the slot that the new name overwrites.
                 var itemIndex = this.ItemList.IndexOf(this.SelectedItem);
-                RenameDialogViewModel rm;
+                RenameItemViewModel rm;
                 if (this.m_PIsMaterialLibrary)
                 {
-                    rm = new RenameDialogViewModel(this.SelectedItem, Properties.Resources.MaterialLibrary_RenameTheMaterial, this.ItemList, this.m_PIsMaterialLibrary);
+                    rm = new RenameItemViewModel(this.SelectedItem, PUK.MaterialLibrary_RenameTheMaterial, this.ItemList, this.m_PIsMaterialLibrary);
                 }
                 else
                 {
-                    rm = new RenameDialogViewModel(this.SelectedItem, Properties.Resources.MaterialLibrary_RenameTheProcess, this.ItemList, this.m_PIsMaterialLibrary);
+                    rm = new RenameItemViewModel(this.SelectedItem, PUK.MaterialLibrary_RenameTheProcess, this.ItemList, this.m_PIsMaterialLibrary);
                 }
 
-                rm.Title = Properties.Resources.MaterialLibrary_Rename;
+                rm.Title = PUK.MaterialLibrary_Rename;
                 renameDialog.DataContext = rm;
 
                 var dr = WindowHelper.ShowDialog(renameDialog);
@@ -284,7 +286,7 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer
         {
             // The library is always saved to the default profile file name inside the profile
             // folder, whichever file it was loaded from.
-            string profilePath = Path.Combine(ApplicationFolders.ProfileFolder, LaserProfileLibrary.DefaultProfileFilename);
+            string profilePath = Path.Combine(ApplicationFolders.ProfileFolder, FileNameResources.LaserProfileLibraryFileName);
             if (this.m_PIsMaterialLibrary)
             {
                 if (CheckDifferenceinMaterialOrProcessList(this.m_PParentWindowModel.LaserProfileLibrary.MaterialList, this.ItemList))

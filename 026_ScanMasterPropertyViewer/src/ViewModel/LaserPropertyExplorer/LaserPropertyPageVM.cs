@@ -2,6 +2,7 @@ using ScanMaster.Data.Laser;
 using ScanMaster.PropertyViewer.View.LaserPropertyExplorer;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
+using WelveVex.ScanDevice.Base;
 
 namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
 {
@@ -41,6 +42,46 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         {
             get { return GetFromStore(() => LaserProperties); }
             private set { SetToStore(() => LaserProperties, value); }
+        }
+
+        /// <summary>
+        /// The wobble pattern type of the copy by its name (Circular, Lissajous, Custom), or null
+        /// when no laser properties are set.
+        /// </summary>
+        public string SelectedWobbleType
+        {
+            get { return LaserProperties == null ? null : LaserProperties.WobblePatternType.ToString(); }
+        }
+
+        /// <summary>
+        /// The copy's wobble pattern when it is of that kind, else null.
+        /// </summary>
+        public CircularWobblePattern CircularWobblePattern
+        {
+            get { return LaserProperties == null ? null : LaserProperties.WobblePattern as CircularWobblePattern; }
+        }
+
+        public LissajousWobblePattern LissajousWobblePattern
+        {
+            get { return LaserProperties == null ? null : LaserProperties.WobblePattern as LissajousWobblePattern; }
+        }
+
+        public CustomWobblePattern CustomWobblePattern
+        {
+            get { return LaserProperties == null ? null : LaserProperties.WobblePattern as CustomWobblePattern; }
+        }
+
+        /// <summary>
+        /// Whether the copy applies a saved wobble recipe: it names one.
+        /// </summary>
+        public bool ApplyWobbleRecipe
+        {
+            get { return !string.IsNullOrEmpty(SelectedWobbleRecipeName); }
+        }
+
+        public string SelectedWobbleRecipeName
+        {
+            get { return LaserProperties == null ? null : LaserProperties.SelectedWobbleRecipeName; }
         }
 
         public void EnableRepeatCount(bool enable)

@@ -51,7 +51,7 @@ namespace ScanMasterDesigner.Framework.Extensions
             return MessageBox.Show( text, ApplicationInformation.ApplicationName, buttons, icon, defaultButton, Options );
         }
 
-        public static DialogResult ShowError( string message )
+        public static DialogResult ShowError( this string message )
         {
             return Show( message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1 );
         }

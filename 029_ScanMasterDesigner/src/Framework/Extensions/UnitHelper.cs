@@ -24,7 +24,7 @@ namespace ScanMasterDesigner.Framework.Extensions
         /// </summary>
         /// <param name="unitType">Unit type.</param>
         /// <returns>IxtadorFramework.Unit</returns>
-        public static Unit CreateUnit( UnitType unitType )
+        public static Unit CreateUnit( this UnitType unitType )
         {
             // Every unit type other than inches maps to millimetres.
             if ( unitType == UnitType.Inch )

@@ -8,6 +8,7 @@ using ScanMaster.Data.Laser;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
+using A;
 
 namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary
 {
@@ -164,7 +165,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             {
                 if (string.IsNullOrEmpty(this.SelectedMaterial))
                 {
-                    return Resources.ErrorMsg_MaterialError;
+                    return PUK.ErrorMsg_MaterialError;
                 }
                 else
                 {
@@ -179,7 +180,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             {
                 if (string.IsNullOrEmpty(this.SelectedLaser))
                 {
-                    return Resources.ErrorMsg_LaserError;
+                    return PUK.ErrorMsg_LaserError;
                 }
                 else
                 {
@@ -194,7 +195,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             {
                 if (string.IsNullOrEmpty(this.SelectedProcess))
                 {
-                    return Resources.ErrorMsg_ProcessError;
+                    return PUK.ErrorMsg_ProcessError;
                 }
                 else
                 {
@@ -244,8 +245,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
         private void LoadImage()
         {
             var fileDialog = new System.Windows.Forms.OpenFileDialog();
-            fileDialog.Title = Resources.OpenFileDialog_LoadImage;
-            fileDialog.Filter = Resources.LaserProfile_LoadImageFilter;
+            fileDialog.Title = PUK.OpenFileDialog_LoadImage;
+            fileDialog.Filter = PUK.LaserProfile_LoadImageFilter;
             if (fileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 // The bitmap and the stored string are built from the file separately; the string
@@ -397,7 +398,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             if (this.LaserPropertyPageVM.SelectedWobbleType == "Circular")
             {
                 this.LaserProfile.LaserProperties.WobblePattern = this.LaserPropertyPageVM.CircularWobblePattern;
-                this.LaserProfile.LaserProperties.WobblePatternType = WobblePatternType.CircularWobble;
+                this.LaserProfile.LaserProperties.WobblePatternType = WobblePatternType.Circular;
             }
             else if (this.LaserPropertyPageVM.SelectedWobbleType == "Lissajous")
             {

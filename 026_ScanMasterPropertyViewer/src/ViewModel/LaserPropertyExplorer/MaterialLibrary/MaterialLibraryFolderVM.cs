@@ -1,6 +1,7 @@
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
 using ScanMaster.PropertyViewer;
+using A;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
@@ -101,7 +102,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
                     // The root is recognised by exact string equality with the profile folder
                     // path. A trailing separator or different casing makes it show the plain
                     // directory name instead.
-                    return this.FilePath == rootDir? PropertyViewer.Properties.Resources.LaserRecipeRoot: new DirectoryInfo(this.FilePath).Name;
+                    return this.FilePath == rootDir? PUK.LaserRecipeRoot: new DirectoryInfo(this.FilePath).Name;
                 }
                 catch (Exception ex)
                 {
@@ -162,7 +163,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             // The toggle direction is taken from the current message text, so
             // SetShowInProfileMenuValues must keep ShowHideMessage and LinkContent in step with
             // the config file. Any other message value counts as "not shown" and leads to an add.
-            if (this.ShowHideMessage == PropertyViewer.Properties.Resources.ErrorMsg_MeterialLibraryLoadingDialog_ThisDirectoryIsShownInTheProfileMenu)
+            if (this.ShowHideMessage == PUK.ErrorMsg_MeterialLibraryLoadingDialog_ThisDirectoryIsShownInTheProfileMenu)
                 RemoveFromProfileMenu();
             else
                 AddToProfileMenu();
@@ -176,7 +177,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             string xmlData  = null;
             try
             {
-                xmlFile = Path.Combine(this.FilePath, FileIOUtil.FileName_DirConfigXml);
+                xmlFile = Path.Combine(this.FilePath, PropertyViewerDotNetBar.Resources.FileName_DirConfigXml);
                 // Any existing config file is overwritten with just this one setting.
                 xmlData = "<config><showInProfileMenu>true</showInProfileMenu></config>";
                 File.WriteAllText(xmlFile, xmlData);
@@ -187,11 +188,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             }
             catch (IOException)
             {
-                MessageBoxUtil.ShowError(PropertyViewer.Properties.Resources.ErrorMsg_MeterialLibraryLoadDialog_CouldNotAddToProfileMenu);
+                MessageBoxUtil.ShowError(PUK.ErrorMsg_MeterialLibraryLoadDialog_CouldNotAddToProfileMenu);
             }
             catch (System.UnauthorizedAccessException)
             {
-                DialogResult result = MessageBoxUtil.ShowError(PropertyViewer.Properties.Resources.ErrorMsg_MeterialLibraryLoadDialog_CouldNotAddToProfileMenu);
+                DialogResult result = MessageBoxUtil.ShowError(PUK.ErrorMsg_MeterialLibraryLoadDialog_CouldNotAddToProfileMenu);
             }            
         }
 
@@ -202,7 +203,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             string xmlFile = null;
             try
             {
-                xmlFile = Path.Combine(this.FilePath, FileIOUtil.FileName_DirConfigXml);
+                xmlFile = Path.Combine(this.FilePath, PropertyViewerDotNetBar.Resources.FileName_DirConfigXml);
                 // File.Delete does not throw when the file is already missing, so removing an
                 // absent config still ends in the "not shown" state.
                 File.Delete(xmlFile);
@@ -211,11 +212,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             }
             catch (IOException)
             {
-                MessageBoxUtil.ShowError(PropertyViewer.Properties.Resources.ErrorMsg_MeterialLibraryLoadDialog_CouldNotRemovedFromProfileMenu);
+                MessageBoxUtil.ShowError(PUK.ErrorMsg_MeterialLibraryLoadDialog_CouldNotRemovedFromProfileMenu);
             }
             catch (System.UnauthorizedAccessException)
             {
-                MessageBoxUtil.ShowError(PropertyViewer.Properties.Resources.ErrorMsg_MeterialLibraryLoadDialog_CouldNotRemovedFromProfileMenu);
+                MessageBoxUtil.ShowError(PUK.ErrorMsg_MeterialLibraryLoadDialog_CouldNotRemovedFromProfileMenu);
             }
         }
 
@@ -227,7 +228,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             string xmlFile              = null;
             try
             {
-                xmlFile = Path.Combine(filePath, FileIOUtil.FileName_DirConfigXml);
+                xmlFile = Path.Combine(filePath, PropertyViewerDotNetBar.Resources.FileName_DirConfigXml);
                 if (File.Exists(xmlFile))
                 {
                     var doc = new XmlDocument();
@@ -277,13 +278,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
         {
             if (showInProfileMenu)
             {
-                this.LinkContent  = PropertyViewer.Properties.Resources.RemoveThisFolderFromProfileMenu;
-                ShowHideMessage = PropertyViewer.Properties.Resources.ErrorMsg_MeterialLibraryLoadingDialog_ThisDirectoryIsShownInTheProfileMenu;
+                this.LinkContent  = PUK.RemoveThisFolderFromProfileMenu;
+                ShowHideMessage = PUK.ErrorMsg_MeterialLibraryLoadingDialog_ThisDirectoryIsShownInTheProfileMenu;
             }
             else
             {
-                this.LinkContent  = PropertyViewer.Properties.Resources.ShowThisFolderInProfileMenu;
-                ShowHideMessage = PropertyViewer.Properties.Resources.ErrorMsg_MeterialLibraryLoadingDialog_ThisDirectoryIsNotShownInTheProfileMenu;
+                this.LinkContent  = PUK.ShowThisFolderInProfileMenu;
+                ShowHideMessage = PUK.ErrorMsg_MeterialLibraryLoadingDialog_ThisDirectoryIsNotShownInTheProfileMenu;
             }
         }
 
@@ -312,11 +313,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
                     folders  = folders.Where(folder => folder.FilteredItems.Count() > 0);
                     // A criterion equal to the "any" keyword is skipped. The others require an
                     // exact match that ignores case, and all active criteria must hold together.
-                    if (filterCriteria.Laser         != Resources.MaterialLibrary_SearchKeywordAny)
+                    if (filterCriteria.Laser         != PUK.MaterialLibrary_SearchKeywordAny)
                         laserRecipes = laserRecipes.Where(item => String.Compare(item.SelectedLaser, filterCriteria.Laser, System.StringComparison.OrdinalIgnoreCase) == 0);
-                    if (filterCriteria.Material      != Resources.MaterialLibrary_SearchKeywordAny)
+                    if (filterCriteria.Material      != PUK.MaterialLibrary_SearchKeywordAny)
                         laserRecipes = laserRecipes.Where(item => String.Compare(item.SelectedMaterial, filterCriteria.Material, System.StringComparison.OrdinalIgnoreCase) == 0);
-                    if (filterCriteria.Process       != Resources.MaterialLibrary_SearchKeywordAny)
+                    if (filterCriteria.Process       != PUK.MaterialLibrary_SearchKeywordAny)
                         laserRecipes = laserRecipes.Where(item => String.Compare(item.SelectedProcess, filterCriteria.Process, System.StringComparison.OrdinalIgnoreCase) == 0);
                     // Once a description filter is set, a recipe with a null description never
                     // matches. An empty filter string means no description filter.
@@ -423,7 +424,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
             MessageBoxOptions msgBoxOptions = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft 
                                                 ? MessageBoxOptions.RtlReading
                                                 : 0;
-            var result = MessageBox.Show(Resources.MaterialLibrary_CouldNotCompleteOperation, ApplicationInformation.ApplicationName, 
+            var result = MessageBox.Show(PUK.MaterialLibrary_CouldNotCompleteOperation, ApplicationInformation.ApplicationName, 
                 MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1, msgBoxOptions);
         }
     }

@@ -11,6 +11,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
     /// </summary>
     public class MaterialLibraryMenuItemVM : PropertyStoreViewModelBase
     {
+        /// <summary>
+        /// The separator before an item's own name in its FilePath.
+        /// </summary>
+        public static readonly string SeparatorChar = Path.DirectorySeparatorChar.ToString();
+
         public MaterialLibraryMenuItemVM()
         {
 

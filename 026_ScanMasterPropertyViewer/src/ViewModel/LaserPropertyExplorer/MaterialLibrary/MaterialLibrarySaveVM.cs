@@ -1,5 +1,6 @@
 using ScanMaster.Data.Laser;
 using ScanMaster.Data.Project;
+using ScanMaster.PropertyViewer.View.LaserPropertyExplorer;
 using ScanMaster.PropertyViewer.View.LaserPropertyExplorer.MaterialLibrary;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
@@ -10,6 +11,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Ixtador.Framework;
+using A;
 
 namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary
 {
@@ -98,22 +100,22 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
         {
             if (this.LaserProfileVM.SelectedLaser == null)
             {
-                var result = MessageBoxUtil.ShowError(ErrorMessage.MaterialLibrary_SelectALaser);
+                var result = MessageBoxUtil.ShowError(PUK.MaterialLibrary_SelectALaser);
                 return;
             }
             if (this.LaserProfileVM.SelectedMaterial == null)
             {
-                MessageBoxUtil.ShowError(ErrorMessage.MaterialLibrary_SelectMaterial);
+                MessageBoxUtil.ShowError(PUK.MaterialLibrary_SelectMaterial);
                 return;
             }
             if (this.LaserProfileVM.SelectedProcess == null)
             {
-                var result = MessageBoxUtil.ShowError(ErrorMessage.MaterialLibrary_SelecProcess);
+                var result = MessageBoxUtil.ShowError(PUK.MaterialLibrary_SelecProcess);
                 return;
             }
             // The profile is refreshed from the current settings before the dialog, so the file
             // gets the values shown at that moment.
-            this.LaserProfileVM.UpdateLaserProfile();
+            this.LaserProfileVM.SetLaserProfile();
             SaveProfileDialogView saveProfileDialog = new SaveProfileDialogView();
             MaterialLibrarySaveViewModel viewModel = new MaterialLibrarySaveViewModel(this);
             saveProfileDialog.DataContext = viewModel;
@@ -135,16 +137,16 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
                     {
                         try
                         {
-                            this.LaserProfileVM.LaserProfile.SaveLaserProfile(fileName, ApplicationPreference.Instance.LaserProfileSaveMode);
+                            this.LaserProfileVM.LaserProfile.SaveLaserProfile(fileName, (ProfileSaveOption)ApplicationPreference.Instance.LaserProfileSaveMode);
                         }
                         catch (System.IO.IOException)
                         {
-                            var result = MessageBoxUtil.ShowError(ErrorMessage.MaterialLibrary_CouldNotSaveDueToError);
+                            var result = MessageBoxUtil.ShowError(PUK.MaterialLibrary_CouldNotSaveDueToError);
                             return;
                         }
                         catch (UnauthorizedAccessException)
                         {
-                            var result = MessageBoxUtil.ShowError(ErrorMessage.ErrorMsg_FilePermissionError);
+                            var result = MessageBoxUtil.ShowError(PUK.ErrorMsg_FilePermissionError);
                             return;
                         }
                     }

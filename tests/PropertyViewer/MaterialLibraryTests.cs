@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using Ixtador.Framework;
+using ScanMaster.Data.Laser;
+using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary;
+using WelveVex.ScanDevice.Base;
+using Xunit;
+
+namespace Tests.PropertyViewer
+{
+    public class MaterialLibraryTests
+    {
+        [Fact]
+        public void ALaserProfileSavedToTheLibraryLoadsBackInTheEditorsUnits()
+        {
+            string profileFolder = ApplicationFolders.ProfileFolder;
+            string folder = Path.Combine(Path.GetTempPath(), "matlib-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                ApplicationFolders.ProfileFolder = folder;
+                string file = Path.Combine(folder, "Steel cut.xml");
+
+                var saved = new LaserProfileVM(new MaterialLibraryLoadEditorVM(null, Unit.Millimeters, false, false), false);
+                saved.SelectedLaser = "Fiber";
+                saved.SelectedMaterial = "Steel";
+                saved.SelectedProcess = "Cut";
+                saved.Description = "deep";
+                saved.LaserPropertyPageVM.SetLaserProperties(new LaserProperties { MarkingSpeed = 254f, Power = 40f });
+                saved.SetLaserProfile();
+                saved.LaserProfile.SaveLaserProfile(file, ProfileSaveOption.Xml);
+
+                // Another editor shows inches: the speed comes back scaled, the file's material and
+                // process join the library's lists.
+                var editor = new MaterialLibraryLoadEditorVM(null, Unit.Inches, false, false);
+                var loaded = new LaserProfileVM(editor, false) { FilePath = file };
+                loaded.LoadFromFile();
+
+                Assert.Equal("Steel cut", loaded.Name);
+                Assert.Equal("Fiber", loaded.SelectedLaser);
+                Assert.Equal("deep", loaded.Description);
+                Assert.Equal(10f, loaded.LaserPropertyPageVM.LaserProperties.MarkingSpeed, 3);
+                Assert.Equal(40f, loaded.LaserPropertyPageVM.LaserProperties.Power);
+                Assert.Contains("Steel", editor.LaserProfileLibrary.MaterialList);
+                Assert.Contains("Cut", editor.LaserProfileLibrary.ProcessList);
+                Assert.False(loaded.CheckChanged(loaded.LaserProfile));
+            }
+            finally
+            {
+                ApplicationFolders.ProfileFolder = profileFolder;
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+    }
+}
