@@ -1,7 +1,7 @@
 namespace ScanMaster.PropertyViewer
 {
     /// <summary>
-    /// Names of the files the property viewer keeps in the profile folder.
+    /// Names of the files and folders the property viewer keeps in the profile folder.
     /// </summary>
     internal static class FileNameResources
     {
@@ -9,5 +9,18 @@ namespace ScanMaster.PropertyViewer
         /// The laser profile (material) library, the file MaterialManager reads the same library from.
         /// </summary>
         internal const string LaserProfileLibraryFileName = "MaterialLibrary.xml";
+
+        /// <summary>
+        /// The hatch profiles' folder, where the preferences save the default hatch profile.
+        /// </summary>
+        internal const string HatchProfileFolderPath = "HatchProfile";
+
+        /// <summary>
+        /// A library folder's config file (whether the folder shows in the profile menu).
+        /// </summary>
+        internal static string FileName_DirConfigXml
+        {
+            get { return PropertyViewerDotNetBar.Resources.FileName_DirConfigXml; }
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.IO;
 using Ixtador.Framework;
 using ScanMaster.Data.Laser;
 using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary;
+using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 using WelveVex.ScanDevice.Base;
 using Xunit;
 
@@ -43,6 +44,40 @@ namespace Tests.PropertyViewer
                 Assert.Contains("Steel", editor.LaserProfileLibrary.MaterialList);
                 Assert.Contains("Cut", editor.LaserProfileLibrary.ProcessList);
                 Assert.False(loaded.CheckChanged(loaded.LaserProfile));
+            }
+            finally
+            {
+                ApplicationFolders.ProfileFolder = profileFolder;
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        [Fact]
+        public void AHatchProfileLoadedInTheHatchEditorOffersTheLibrarysMaterials()
+        {
+            string profileFolder = ApplicationFolders.ProfileFolder;
+            string folder = Path.Combine(Path.GetTempPath(), "hatchlib-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                ApplicationFolders.ProfileFolder = folder;
+                Directory.CreateDirectory(folder);
+                var library = new LaserProfileLibrary();
+                library.MaterialList.Add("Steel");
+                library.MaterialList.Add("Brass");
+                library.XmlSerialize(Path.Combine(folder, "MaterialLibrary.xml"));
+                string file = Path.Combine(folder, "Fine.xml");
+                new ScanMaster.Data.HatchProfile { Laser = "Fiber", Material = "Brass", LaserProcess = "Anneal" }.SaveHatchProfile(file);
+
+                var editor = new HatchProfileConfigurationVM(null, false, Unit.Millimeters, 0.02f, null, 1f);
+                var profile = new HatchProfileVM(editor, editor, null, Unit.Millimeters, 0.02f) { FilePath = file };
+                profile.LoadFromFile();
+
+                Assert.Equal("Brass", profile.SelectedMaterial);
+                Assert.Equal("Anneal", profile.SelectedProcess);
+                Assert.Equal(new[] { "Steel", "Brass" }, profile.MaterialList);
             }
             finally
             {

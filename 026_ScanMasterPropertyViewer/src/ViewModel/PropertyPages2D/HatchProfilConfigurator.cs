@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using Ixtador.Framework;
+using StringResources = A.Resources;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {

@@ -20,6 +20,12 @@ using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
 using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
 using HatchingStyle = Ixtador.Framework.Hatch.HatchingStyle;
+using HatchPatternLine = Ixtador.Framework.Hatch.HatchPatternLine;
+using HatchPatternRectLine = Ixtador.Framework.Hatch.HatchPatternRectLine;
+using HatchPatternHelix = Ixtador.Framework.Hatch.HatchPatternHelix;
+using HatchPatternOffset = Ixtador.Framework.Hatch.HatchPatternOffset;
+using HatchPatternOffsetInOut = Ixtador.Framework.Hatch.HatchPatternOffsetInOut;
+using PUK = A.PUK;
 
 namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 {
@@ -230,7 +236,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 			{
 				if (string.IsNullOrEmpty(this.SelectedMaterial))
 				{
-					return Resources.ErrorMsg_MaterialError;
+					return PUK.ErrorMsg_MaterialError;
 				}
 				return string.Empty;
 			}
@@ -242,7 +248,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 			{
 				if (string.IsNullOrEmpty(this.SelectedLaser))
 				{
-					return Resources.ErrorMsg_LaserError;
+					return PUK.ErrorMsg_LaserError;
 				}
 				return string.Empty;
 			}
@@ -254,7 +260,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 			{
 				if (string.IsNullOrEmpty(this.SelectedProcess))
 				{
-					return Resources.ErrorMsg_ProcessError;
+					return PUK.ErrorMsg_ProcessError;
 				}
 				return string.Empty;
 			}
@@ -425,8 +431,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 		private void LoadImage()
 		{
 			OpenFileDialog openFileDialog = new OpenFileDialog();
-			openFileDialog.Title = Resources.OpenFileDialog_LoadImage;
-			openFileDialog.Filter = Resources.LaserProfile_LoadImageFilter;
+			openFileDialog.Title = PUK.OpenFileDialog_LoadImage;
+			openFileDialog.Filter = PUK.LaserProfile_LoadImageFilter;
 			if (openFileDialog.ShowDialog() == DialogResult.OK)
 			{
 				// The displayed bitmap and the stored Base64 string come from the same file.
@@ -943,7 +949,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 			{
 				// The beam width is kept in millimetres and converted to the editor unit on each
 				// read.
-				return Unit.ConvertToUnits(new Unit(UnitType.Mm), this.unit, this.beamWidthInMM);
+				return Unit.ConvertToUnits(new Unit(UnitType.Millimeter), this.unit, this.beamWidthInMM);
 			}
 		}
 
