@@ -14,7 +14,8 @@ namespace ScanMaster.Data.SerialNumber
         NewLine = 2,
         SerialNumeber = 3,
         DateCode = 4,
-        TimeCode = 5
+        TimeCode = 5,
+        None = 6
     }
 
     /// <summary>
@@ -35,6 +36,7 @@ namespace ScanMaster.Data.SerialNumber
         Second = 0,
         Minute = 1,
         Hour = 2,
+        RevertToMidnight = 3,
     }
 
     /// <summary>

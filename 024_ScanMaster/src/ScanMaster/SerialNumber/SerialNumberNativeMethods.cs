@@ -124,7 +124,7 @@ namespace ScanMaster.SerialNumber
             try
             {
                 serialNumber = new NumberSerialItemInfo();
-                serialNumber.SerializationType = SerialInfoType.NUMBER;
+                serialNumber.SerializationType = SerialInfoType.SERIAL_NUMBER;
                 serialNumber.CurrentNumber = numberData.CurrentNumber;
                 serialNumber.EndNumber = numberData.EndNumber;
 
@@ -183,7 +183,7 @@ namespace ScanMaster.SerialNumber
             try
             {
                 FixedLengthSerialItemInfo item = new FixedLengthSerialItemInfo();
-                item.SerializationType = SerialInfoType.TEXT;
+                item.SerializationType = SerialInfoType.FIXED_LENGTH_TEXT;
                 item.Text = textData.Text;
                 text = Marshal.AllocHGlobal(Marshal.SizeOf(item));
                 Marshal.StructureToPtr(item, text, false);
@@ -204,7 +204,7 @@ namespace ScanMaster.SerialNumber
             try
             {
                 item = new DateSerialItemInfo();
-                item.SerializationType = SerialInfoType.DATE;
+                item.SerializationType = SerialInfoType.DATE_CODE;
                 item.Day = dateData.Day;
                 item.Month = dateData.Month;
                 item.Year = dateData.Year;
@@ -250,7 +250,7 @@ namespace ScanMaster.SerialNumber
             try
             {
                 item = new TimeSerialItemInfo();
-                item.SerializationType = SerialInfoType.TIME;
+                item.SerializationType = SerialInfoType.TIME_CODE;
                 item.Hour = timeData.Hour;
                 item.Minute = timeData.Minute;
                 item.Second = timeData.Second;
@@ -310,31 +310,31 @@ namespace ScanMaster.SerialNumber
                 type = item.SerialItemType;
                 switch (type)
                 {
-                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.FixedLengthText:
+                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.FixedText:
                         {
                             itemPointer = SerialNumberNativeMethods.GetTextSerialItemTypePointer((ScanMaster.Data.SerialNumber.TextSerialItemData)item);
                             AddFixedLengthText(handle, itemPointer);
                             break;
                         }
-                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.FixedLengthUserName:
+                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.UserName:
                         {
                             // User-name and new-line items carry no data; the engine fills the
                             // user name from the value set by SetUserName.
                             AddFixedLengthUserName(handle);
                             break;
                         }
-                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.FixedLengthNewLine:
+                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.NewLine:
                         {
                             AddFixedLengthNewLine(handle);
                             break;
                         }
-                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.Number:
+                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.SerialNumeber:
                         {
                             itemPointer = SerialNumberNativeMethods.GetNumberSerialItemTypePointer((ScanMaster.Data.SerialNumber.NumberSerialItemData)item);
                             AddSerialNumber(handle, itemPointer);
                             break;
                         }
-                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.Date:
+                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.DateCode:
                         {
                             data = (ScanMaster.Data.SerialNumber.DateSerialItemData)item;
                             // The date format string is passed as ANSI, unlike the Unicode strings
@@ -371,7 +371,7 @@ namespace ScanMaster.SerialNumber
                             AddCurrentDate(handle, day, week, month, year, allocHGlobalStringPointer);
                             break;
                         }
-                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.Time:
+                    case ScanMaster.Data.SerialNumber.SerialItemDataStyle.TimeCode:
                         {
                             time = (ScanMaster.Data.SerialNumber.TimeSerialItemData)item;
                             allocHGlobaltime = Marshal.StringToHGlobalAnsi(time.CodeFormat);

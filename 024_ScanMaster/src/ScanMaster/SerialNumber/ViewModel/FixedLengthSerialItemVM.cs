@@ -49,11 +49,11 @@ namespace ScanMaster.SerialNumber.ViewModel
             {
                 // Any mismatch between the style and the kept object's type reads as an empty
                 // string rather than failing the cast.
-                if (SerializeStyle == SerialItemDataStyle.Text)
+                if (SerializeStyle == SerialItemDataStyle.FixedText)
                 {
                     if (_serialItemData != null)
                     {
-                        if (_serialItemData.SerialItemType == SerialItemDataStyle.Text)
+                        if (_serialItemData.SerialItemType == SerialItemDataStyle.FixedText)
                         {
                             var itemText = _serialItemData as TextSerialItemData;
                             return itemText.Text;
@@ -65,11 +65,11 @@ namespace ScanMaster.SerialNumber.ViewModel
             }
             set
             {
-                if (SerializeStyle == SerialItemDataStyle.Text)
+                if (SerializeStyle == SerialItemDataStyle.FixedText)
                 {
                     // A style change to Text discards a kept object of another type before the
                     // text is stored.
-                    if (_serialItemData == null || _serialItemData.SerialItemType != SerialItemDataStyle.Text)
+                    if (_serialItemData == null || _serialItemData.SerialItemType != SerialItemDataStyle.FixedText)
                     { _serialItemData = new TextSerialItemData(); }
 
                     // The data object is written only when the stored value actually changes, and
@@ -99,9 +99,9 @@ namespace ScanMaster.SerialNumber.ViewModel
             {
                 // User items have no description, so that style and None fall through to an empty
                 // string.
-                if (SerializeStyle == SerialItemDataStyle.Text)
+                if (SerializeStyle == SerialItemDataStyle.FixedText)
                 {
-                    if (_serialItemData != null && _serialItemData.SerialItemType == SerialItemDataStyle.Text)
+                    if (_serialItemData != null && _serialItemData.SerialItemType == SerialItemDataStyle.FixedText)
                     {
                         var item = _serialItemData as TextSerialItemData;
                         return item.Description;
@@ -120,11 +120,11 @@ namespace ScanMaster.SerialNumber.ViewModel
             }
             set
             {
-                if (SerializeStyle == SerialItemDataStyle.Text)
+                if (SerializeStyle == SerialItemDataStyle.FixedText)
                 {
                     // Text and NewLine keep their descriptions in different object types, so each
                     // branch first ensures the kept object matches the style.
-                    if (_serialItemData == null || _serialItemData.SerialItemType != SerialItemDataStyle.Text)
+                    if (_serialItemData == null || _serialItemData.SerialItemType != SerialItemDataStyle.FixedText)
                     { _serialItemData = new TextSerialItemData(); }
 
                     if (SetToStore(() => ItemDescription, value))
@@ -160,7 +160,7 @@ namespace ScanMaster.SerialNumber.ViewModel
         {
             _serialItemData = item;
             SerializeStyle = item.SerialItemType;
-            if (SerializeStyle == SerialItemDataStyle.Text)
+            if (SerializeStyle == SerialItemDataStyle.FixedText)
             {
                 var itemText = _serialItemData as TextSerialItemData;
 
@@ -181,12 +181,12 @@ namespace ScanMaster.SerialNumber.ViewModel
 
             switch (StyleOfItem)
             {
-                case SerialItemDataStyle.Text:
-                    if (_serialItemData == null || _serialItemData.SerialItemType != SerialItemDataStyle.Text)
+                case SerialItemDataStyle.FixedText:
+                    if (_serialItemData == null || _serialItemData.SerialItemType != SerialItemDataStyle.FixedText)
                     { _serialItemData = new TextSerialItemData(); }
                     break;
-                case SerialItemDataStyle.User:
-                    if (_serialItemData == null || _serialItemData.SerialItemType != SerialItemDataStyle.User)
+                case SerialItemDataStyle.UserName:
+                    if (_serialItemData == null || _serialItemData.SerialItemType != SerialItemDataStyle.UserName)
                     { _serialItemData = new UserSerialItemData(); }
                     break;
                 case SerialItemDataStyle.NewLine:

@@ -17,7 +17,7 @@ namespace ScanMaster.SerialNumber.ViewModel
 		internal SerialItemEditorVM(string title)
 		{
 			this.title = title;
-			SerializeStyle = ScanMaster.Data.SerialNumber.SerialItemDataStyle.Fixed;
+			SerializeStyle = ScanMaster.Data.SerialNumber.SerialItemDataStyle.FixedText;
 			RaisePropertyChanged(() => SerializeStyle);
 			InitializeItemVMForCurrentSerializeType();
 		}
@@ -40,11 +40,12 @@ namespace ScanMaster.SerialNumber.ViewModel
 			{
 				var value =
 					GetFromStore(() => SerializeStyle);
-				// Zero, Fixed and RelatedToFixedStyle all read back as Fixed, so the switch below
-				// never sees the Related or unset values for fixed text.
-				if ((value == 0) || (value == ScanMaster.Data.SerialNumber.SerialItemDataStyle.Fixed) || (value == ScanMaster.Data.SerialNumber.SerialItemDataStyle.RelatedToFixedStyle))
+				// Zero, the fixed text and the styles related to it (user name, new line, which the
+				// same editor makes) all read back as the fixed text, so the switch below never sees
+				// the related or unset values.
+				if ((value == 0) || (value == ScanMaster.Data.SerialNumber.SerialItemDataStyle.FixedText) || (value == ScanMaster.Data.SerialNumber.SerialItemDataStyle.UserName) || (value == ScanMaster.Data.SerialNumber.SerialItemDataStyle.NewLine))
 				{
-					value = ScanMaster.Data.SerialNumber.SerialItemDataStyle.Fixed;
+					value = ScanMaster.Data.SerialNumber.SerialItemDataStyle.FixedText;
 				}
 				return value;
 			}
@@ -86,24 +87,12 @@ namespace ScanMaster.SerialNumber.ViewModel
 			{
 				switch (SerializeStyle)
 				{
-					case ScanMaster.Data.SerialNumber.SerialItemDataStyle.Fixed:
+					case ScanMaster.Data.SerialNumber.SerialItemDataStyle.FixedText:
 						FixedLengthSerialItemVM fixedLengthVM = new FixedLengthSerialItemVM();
-						// Fixed, Ascending and Descending share one editor type; only the Related
-						// style given to it tells them apart.
-						fixedLengthVM.SerializeStyle = ScanMaster.Data.SerialNumber.SerialItemDataStyle.RelatedToFixedStyle;
+						fixedLengthVM.SerializeStyle = ScanMaster.Data.SerialNumber.SerialItemDataStyle.FixedText;
 						ItemVM = fixedLengthVM;
 						break;
-					case ScanMaster.Data.SerialNumber.SerialItemDataStyle.Ascending:
-						FixedLengthSerialItemVM ascendingVM = new FixedLengthSerialItemVM();
-						ascendingVM.SerializeStyle = ScanMaster.Data.SerialNumber.SerialItemDataStyle.RelatedToAscendingStyle;
-						ItemVM = ascendingVM;
-						break;
-					case ScanMaster.Data.SerialNumber.SerialItemDataStyle.Descending:
-						FixedLengthSerialItemVM descendingVM = new FixedLengthSerialItemVM();
-						descendingVM.SerializeStyle = ScanMaster.Data.SerialNumber.SerialItemDataStyle.RelatedToDescendingStyle;
-						ItemVM = descendingVM;
-						break;
-					case ScanMaster.Data.SerialNumber.SerialItemDataStyle.Number:
+					case ScanMaster.Data.SerialNumber.SerialItemDataStyle.SerialNumeber:
 						ItemVM = new NumberSerialItemVM();
 						break;
 					case ScanMaster.Data.SerialNumber.SerialItemDataStyle.DateCode:

@@ -31,7 +31,7 @@ namespace ScanMaster.SerialNumber.ViewModel
         {
             // Set before InitializeViewModel, so the time code always starts out sequential.
             // Initialize never reads or overwrites this style from the stored item.
-            SerializeStyle = SerialItemDataStyle.SEQUENTAIL;
+            SerializeStyle = SerialItemDataStyle.TimeCode;
             _timeFormatList = new List<DateTimeDataProvider>();
 
             // Call initialization funtion.
