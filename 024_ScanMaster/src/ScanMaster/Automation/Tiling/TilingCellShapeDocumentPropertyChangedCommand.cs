@@ -28,7 +28,6 @@ using System.Xml.Schema;
 using System.Data;
 
 using ScanMaster.Properties;
-using ScanMaster.Common;
 using System.Windows.Controls.Primitives;
 using ThreeDCore;
 using System.Xml.Serialization;

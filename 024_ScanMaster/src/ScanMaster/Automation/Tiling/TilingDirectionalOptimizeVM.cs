@@ -25,7 +25,6 @@ using System.Data.SqlClient;
 using System.Xml.Schema;
 
 using ScanMaster.Properties;
-using ScanMaster.Common;
 using System.Windows.Controls.Primitives;
 using ThreeDCore;
 using System.Xml.Serialization;
