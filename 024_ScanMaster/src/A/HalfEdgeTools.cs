@@ -517,6 +517,27 @@ namespace A
             }
         }
         /// <summary>
+        /// The box around all the structure's vertices (the outer boundary of its cells).
+        /// </summary>
+        public static Ixtador.Framework.Shapes.IxtadorRectangle GetBoundingRectangle(this Ixtador.Framework.DataStructures.HalfEdgeStructure structure)
+        {
+            float left = float.MaxValue, right = float.MinValue, bottom = float.MaxValue, top = float.MinValue;
+            try {
+                foreach (Ixtador.Framework.DataStructures.HEVertex vertex in structure.VertexList)
+                {
+                    left = System.Math.Min(left, vertex.X);
+                    right = System.Math.Max(right, vertex.X);
+                    bottom = System.Math.Min(bottom, vertex.Y);
+                    top = System.Math.Max(top, vertex.Y);
+                }
+                return new Ixtador.Framework.Shapes.IxtadorRectangle(left, right, bottom, top);
+            }
+            catch (System.Exception ex) {
+                QPK.E(ex, (object)structure, (object)left, (object)right, (object)bottom, (object)top);
+                throw;
+            }
+        }
+        /// <summary>
         /// Builds a closed polyline from new points, one for each vertex on the face's edge ring in
         /// Next order. Later edits to the polyline do not move the face's vertices.
         /// </summary>

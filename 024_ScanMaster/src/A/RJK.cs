@@ -500,8 +500,8 @@ namespace A
 		}
 
 		/// <summary>
-		/// Lists column centre X values with both loops stepping by 2, so only every second column
-		/// and row is visited; one value is added per visited cell, column by column.
+		/// Lists the cells' centre X values, one per cell, column by column (rows inner), the order
+		/// the scanning order list is read in.
 		/// </summary>
 		public static List<float> fhp(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
@@ -512,9 +512,9 @@ namespace A
 			try
 			{
 				centers = new List<float>();
-				for (column = 0; column < grid.XPositions.Count - 1; column += 2)
+				for (column = 0; column < grid.XPositions.Count - 1; column++)
 				{
-					for (row = 0; row < grid.YPositions.Count - 1; row += 2)
+					for (row = 0; row < grid.YPositions.Count - 1; row++)
 					{
 						center = (grid.XPositions[column] + grid.XPositions[column + 1]) * 0.5f;
 						centers.Add(center);
@@ -530,8 +530,8 @@ namespace A
 		}
 
 		/// <summary>
-		/// Lists row centre Y values over the same visited cells and in the same order as the X
-		/// list, so the two lists pair up by index.
+		/// Lists the cells' centre Y values in the same order as the X list, so the two lists pair
+		/// up by index.
 		/// </summary>
 		public static List<float> B(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
@@ -542,9 +542,9 @@ namespace A
 			try
 			{
 				centers = new List<float>();
-				for (column = 0; column < grid.XPositions.Count - 1; column += 2)
+				for (column = 0; column < grid.XPositions.Count - 1; column++)
 				{
-					for (row = 0; row < grid.YPositions.Count - 1; row += 2)
+					for (row = 0; row < grid.YPositions.Count - 1; row++)
 					{
 						center = (grid.YPositions[row] + grid.YPositions[row + 1]) * 0.5f;
 						centers.Add(center);
@@ -735,9 +735,9 @@ namespace A
 		}
 
 		/// <summary>
-		/// Collects friendly names from the name table, stepping rows and columns by 2 and going
-		/// column by column like the centre lists. Returns an empty list when there are no name
-		/// rows; every row is assumed to be as long as the first.
+		/// Collects the cells' friendly names from the name table ([row][column]), column by column
+		/// like the centre lists. Returns an empty list when there are no name rows; every row is
+		/// assumed to be as long as the first.
 		/// </summary>
 		public static IList<string> fht(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
@@ -753,9 +753,9 @@ namespace A
 				{
 					nameRowCount = grid.RowFriendlyNames.Count;
 					nameColumnCount = grid.RowFriendlyNames[0].Count;
-					for (column = 0; column < nameColumnCount; column += 2)
+					for (column = 0; column < nameColumnCount; column++)
 					{
-						for (row = 0; row < nameRowCount; row += 2)
+						for (row = 0; row < nameRowCount; row++)
 						{
 							names.Add(grid.RowFriendlyNames[row][column]);
 						}

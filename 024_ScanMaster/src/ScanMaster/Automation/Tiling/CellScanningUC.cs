@@ -18,7 +18,7 @@ namespace ScanMaster.Automation.Tiling
             // an empty structure with only the outer face gives zero cells.
             var numberOfLinearCells = mosaicCellTilingGrid.HalfEdgeStructure.FaceList.Count - 1; //Not include the outer face, whose ID is 0.
 
-            var rectangle = LJK.fhm(mosaicCellTilingGrid.HalfEdgeStructure);
+            var rectangle = HalfEdgeTools.GetBoundingRectangle(mosaicCellTilingGrid.HalfEdgeStructure);
             var numberOfRows = mosaicCellTilingGrid.InitialRowCount;
             int numberOfColumns;
             // When the stored row count is unusable, a near-square grid is estimated from the
