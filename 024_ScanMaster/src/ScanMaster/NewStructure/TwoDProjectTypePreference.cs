@@ -53,7 +53,7 @@ namespace ScanMaster.NewStructure
             // Assign the weak event handler for the ApplicationPreferenceChanged event
             applicationPreferenceChanged = new WeakEventHandler<ApplicationPreferenceChangedEventArgs>();
             // By Default the grid style is off
-            gridStyle = Ixtador.Forms.Cad.GridStyle.Off;
+            gridStyle = Ixtador.Forms.Cad.GridStyle.None;
             // Set the default font combo size
             textEditorFontComboSize = new Size(50, 20);
 
@@ -74,7 +74,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Gets or sets the text editor font combo size.
         /// </summary>
-        [ApplicationPreferences(PreferenceType.Application)]
+        [ApplicationPreferences(PreferenceType.ApplicationPreferences)]
         public Size TextEditorFontComboSize
         {
             get { return textEditorFontComboSize; }
@@ -83,7 +83,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Gets or sets the dock layout settings.
         /// </summary>
-        [ApplicationPreferences(PreferenceType.Application)]
+        [ApplicationPreferences(PreferenceType.ApplicationPreferences)]
         public string DockLayoutSettings
         {
             get { return dockLayoutSettings; }
@@ -102,7 +102,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Gets or sets the qat items.
         /// </summary>
-        [ApplicationPreferences(PreferenceType.Application)]
+        [ApplicationPreferences(PreferenceType.ApplicationPreferences)]
         public Collection<RibbonQatItem> QatItems
         {
             get { return qatItems; }
@@ -123,7 +123,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Gets or sets the grid style.
         /// </summary>
-        [ApplicationPreferences(PreferenceType.Application)]
+        [ApplicationPreferences(PreferenceType.ApplicationPreferences)]
         public GridStyle GridStyle
         {
             get { return gridStyle; }
@@ -141,7 +141,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Gets or sets the snapping info
         /// </summary>
-        [ApplicationPreferences(PreferenceType.Application)]
+        [ApplicationPreferences(PreferenceType.ApplicationPreferences)]
         public SnappingInfo SnappingInfo
         {
             get { return snappingInfo; }
@@ -151,7 +151,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Gets or sets the preferred designer colors.
         /// </summary>
-        [ApplicationPreferences(PreferenceType.Application)]
+        [ApplicationPreferences(PreferenceType.ApplicationPreferences)]
         public PreferredDesignerColors PreferredDesignerColors
         {
             get { return preferredDesignerColors; }
@@ -166,7 +166,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Gets or sets the surface marking preferences.
         /// </summary>
-        [ApplicationPreferences(PreferenceType.Application)]
+        [ApplicationPreferences(PreferenceType.ApplicationPreferences)]
         public SurfaceMarkingPreferences SurfaceMarkingPreferences
         {
             get { return surfaceMarkingPreferences; }
@@ -177,7 +177,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Gets the recently used font names.
         /// </summary>
-        [ApplicationPreferences(PreferenceType.Application)]
+        [ApplicationPreferences(PreferenceType.ApplicationPreferences)]
         public Collection<string> RecentlyUsedFontNames
         {
             get { return fontList; }
@@ -223,7 +223,7 @@ namespace ScanMaster.NewStructure
             // XML but leaves this instance unchanged.
             switch (preferenceType)
             {
-                case PreferenceType.Application:
+                case PreferenceType.ApplicationPreferences:
                     ApplyApplicationPreferences(twoDProjectTypePreference);
                     break;
             }

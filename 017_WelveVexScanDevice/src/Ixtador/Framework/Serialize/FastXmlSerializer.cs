@@ -45,5 +45,23 @@ namespace Ixtador.Framework.Serialize
         {
             new XmlSerializer(o.GetType()).Serialize(writer, o);
         }
+
+        /// <summary>
+        /// Writes the object as XML laid out by its own type's attributes, leaving out each of its
+        /// properties that the callback refuses (as a 2D project type's preferences are written
+        /// per preference type).
+        /// </summary>
+        public static void Serialize<T>(TextWriter writer, T o, PropertySerializationCallback callback)
+        {
+            XmlAttributeOverrides overrides = new XmlAttributeOverrides();
+            foreach (System.Reflection.PropertyInfo property in o.GetType().GetProperties())
+            {
+                if (callback != null && !callback(property))
+                {
+                    overrides.Add(property.DeclaringType, property.Name, new XmlAttributes { XmlIgnore = true });
+                }
+            }
+            new XmlSerializer(o.GetType(), overrides).Serialize(writer, o);
+        }
     }
 }

@@ -14,5 +14,13 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls.Ribbon
         /// The command name of the ribbon item the toolbar entry stands for.
         /// </summary>
         public string CommandName { get; set; }
+
+        /// <summary>
+        /// A copy of the entry, as the 2D project type's preferences keep the items they load.
+        /// </summary>
+        public RibbonQatItem Clone()
+        {
+            return new RibbonQatItem { CommandName = this.CommandName };
+        }
     }
 }
