@@ -20,6 +20,13 @@ using ScanMasterDesigner.Framework;
 
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
+using ScanMaster.AppObject;
+using ScanMaster.Data.Util;
+using ShapeType = Ixtador.Framework.Shapes.IxtadorShapeType;
+using ManipulatorType = Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType;
+using HatchingStyle = Ixtador.Framework.Hatch.HatchingStyle;
+using BarcodeType = Ixtador.Framework.Barcode.BarcodeType;
+using BarcodeHatchPatternType = Ixtador.Framework.Barcode.BarcodeHatchPatternType;
 
 namespace ScanMaster
 {
@@ -51,7 +58,7 @@ namespace ScanMaster
 
                 // The lead-in and lead-out settings are read from the polyline itself. The
                 // overload below takes them from the caller instead.
-                lilo = polyline.GetLILO();
+                lilo = polyline.GetLILOProperty();
                 AddShape(polyline,lilo,UHS, vectorBase);
             }
             catch (System.Exception error)
@@ -104,7 +111,7 @@ namespace ScanMaster
                 {
                     // Only a shape whose manipulator is CircleArc becomes a full circle. Any other
                     // ratio-1 arc is sent as a partial arc with its own sweep.
-                    if (ellipticalArc.Manipulator.ManipulatorType == ManipulatorType.CircleArc)
+                    if (ellipticalArc.Manipulator.ManipulatorType == ManipulatorType.Circle)
                     {
                         CircleShape circleShape = new CircleShape();
                         circleShape.CenterPoint = new Point3D(ellipticalArc.CenterPoint.X, ellipticalArc.CenterPoint.Y, ellipticalArc.CenterPoint.Z + UHS);
@@ -115,7 +122,7 @@ namespace ScanMaster
                         // circle.
                         circleShape.Clockwise = ellipticalArc.SweepAngle < PIMultiple2;
                         circleShape.MaximumSegmentationError = maximumSegmentationError;
-                        CutterCompensationProperties ccp = ellipticalArc.GetCutterCompensationProperties();
+                        CutterCompensationProperties ccp = ellipticalArc.GetCutterCompensationProperty();
                         if (ccp != null)
                         {
                             circleShape.CutterCompensationDirection = ccp.Direction;
@@ -134,7 +141,7 @@ namespace ScanMaster
                         arcShape.StartAngle = ellipticalArc.StartAngle + ellipticalArc.AxisAngle;
                         arcShape.SweepAngle = ellipticalArc.SweepAngle;
                         arcShape.MaximumSegmentationError = maximumSegmentationError;
-                        CutterCompensationProperties ccp = ellipticalArc.GetCutterCompensationProperties();
+                        CutterCompensationProperties ccp = ellipticalArc.GetCutterCompensationProperty();
                         if (ccp != null)
                         {
                             arcShape.CutterCompensationDirection = ccp.Direction;
@@ -159,7 +166,7 @@ namespace ScanMaster
                         ellipseShape.StartAngle = ellipticalArc.StartAngle;
                         ellipseShape.Clockwise = ellipticalArc.SweepAngle < PIMultiple2;
                         ellipseShape.MaximumSegmentationError = maximumSegmentationError;
-                        CutterCompensationProperties ccp = ellipticalArc.GetCutterCompensationProperties();
+                        CutterCompensationProperties ccp = ellipticalArc.GetCutterCompensationProperty();
                         if (ccp != null)
                         {
                             ellipseShape.CutterCompensationDirection = ccp.Direction;
@@ -205,7 +212,7 @@ namespace ScanMaster
                 // duration. Every branch below reads it.
                 BarcodeProperties barcodeProp = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
                 if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix ||
-                    barcode.BarcodeSettings.BarcodeType == BarcodeType.SEMI_T7_0514) // Data Matrix
+                    barcode.BarcodeSettings.BarcodeType == BarcodeType.SEMI_T7_0516) // Data Matrix
                 {
                     if (barcodeProp.IsDynamic == false)
                     {
@@ -228,7 +235,7 @@ namespace ScanMaster
                                 serialNumberData.IgnoreNewLineCharacter = barcodeProp.IsIgnoreNewLineInSerailizationText;
                                 ((VectorImage)vectorBase).AddDynamicBarcode(ConvertDataMatrixBarcodeShape(barcode, UHS), barcodeProp.VariableName, serialNumberData);
                             }
-                            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.SEMI_T7_0514)
+                            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.SEMI_T7_0516)
                             {
                                 ((VectorImage)vectorBase).AddDynamicBarcode(ConvertSEMI_T7_0516BarcodeShape(barcode, UHS), barcodeProp.VariableName);
                             }
@@ -401,7 +408,7 @@ namespace ScanMaster
                 // path whose ends meet is marked closed.
                 deg3Bezier.Closed = BezierUtil.IsBezierClosed(bezierPath);
                 ((IScanShape)deg3Bezier).MaximumSegmentationError = maximumSegmentationError;
-                CutterCompensationProperties ccp = bezierPath.GetCutterCompensationProperties();
+                CutterCompensationProperties ccp = bezierPath.GetCutterCompensationProperty();
                 if (ccp != null)
                 {
                     deg3Bezier.CutterCompensationDirection = ccp.Direction;
@@ -448,12 +455,12 @@ namespace ScanMaster
                                     BaseX = patternLine.BaseX,
                                     BaseY = patternLine.BaseY,
                                     BorderGap = patternLine.BorderGap,
-                                    BorderGapDirection = patternLine.BorderGapDirection,
-                                    CornerStyle = patternLine.CornerStyle,
-                                    LineStyle = patternLine.LineStyle,
+                                    BorderGapDirection = (WelveVex.ScanDevice.Base.HatchLineBorderGapDirection)patternLine.BorderGapDirection,
+                                    CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)patternLine.CornerStyle,
+                                    LineStyle = (WelveVex.ScanDevice.Base.HatchLineStyle)patternLine.LineStyle,
                                     Spacing = patternLine.Spacing,
                                     WithOffset = patternLine.WithOffset,
-                                    OffsetAlgorithm = patternLine.OffsetAlgorithm,
+                                    OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)patternLine.OffsetAlgorithm,
 
                                     ApplySmoothing = patternLine.ApplySmoothing,
                                     IndividualHatchLineRepeatCount = patternLine.IndividualHatchLineRepeatCount,
@@ -466,16 +473,16 @@ namespace ScanMaster
                                 };
                             }
                             break;
-                        case HatchingStyle.OffsetOnly:
+                        case HatchingStyle.Offset:
                             {
                                 Ixtador.Framework.Hatch.HatchPatternOffset patternOffset = (Ixtador.Framework.Hatch.HatchPatternOffset)hatchPattern;
                                 pattern = new WelveVex.ScanDevice.Base.HatchPatternOffset()
                                 {
                                     //Base functionalities
                                     OffsetGap = patternOffset.OffsetGap,
-                                    CornerStyle = patternOffset.CornerStyle,
-                                    OffsetAlgorithm = patternOffset.OffsetAlgorithm,
-                                    OffsetStyle = patternOffset.OffsetStyle,
+                                    CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)patternOffset.CornerStyle,
+                                    OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)patternOffset.OffsetAlgorithm,
+                                    OffsetStyle = (WelveVex.ScanDevice.Base.HatchOffsetStyle)patternOffset.OffsetStyle,
                                     ApplySmoothing = patternOffset.ApplySmoothing,
                                     IndividualHatchLineRepeatCount = patternOffset.IndividualHatchLineRepeatCount,
                                     LaserParameters = ConvertLaserParametersFromFile(patternOffset.LaserProfileName),
@@ -494,8 +501,8 @@ namespace ScanMaster
                                     InsideOffsetGap = patternOffsetInOut.InsideOffsetGap,
                                     OutsideOffsetCount = patternOffsetInOut.OutsideOffsetCount,
                                     OutsideOffsetGap = patternOffsetInOut.OutsideOffsetGap,
-                                    CornerStyle = patternOffsetInOut.CornerStyle,
-                                    OffsetAlgorithm = patternOffsetInOut.OffsetAlgorithm,
+                                    CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)patternOffsetInOut.CornerStyle,
+                                    OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)patternOffsetInOut.OffsetAlgorithm,
                                     ApplySmoothing = patternOffsetInOut.ApplySmoothing,
                                     IndividualHatchLineRepeatCount = patternOffsetInOut.IndividualHatchLineRepeatCount,
                                     LaserParameters = ConvertLaserParametersFromFile(patternOffsetInOut.LaserProfileName),
@@ -510,9 +517,9 @@ namespace ScanMaster
                                 {
                                     //Base functionalities
                                     HelixGap = patternHelix.HelixGap,
-                                    CornerStyle = patternHelix.CornerStyle,
-                                    OffsetAlgorithm = patternHelix.OffsetAlgorithm,
-                                    HelixStyle = patternHelix.HelixStyle,
+                                    CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)patternHelix.CornerStyle,
+                                    OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)patternHelix.OffsetAlgorithm,
+                                    HelixStyle = (WelveVex.ScanDevice.Base.HelixStyle)patternHelix.HelixStyle,
                                     ApplySmoothing = patternHelix.ApplySmoothing,
                                     IndividualHatchLineRepeatCount = patternHelix.IndividualHatchLineRepeatCount,
                                     LaserParameters = ConvertLaserParametersFromFile(patternHelix.LaserProfileName),
@@ -530,12 +537,12 @@ namespace ScanMaster
                                     BaseX = patternLine.BaseX,
                                     BaseY = patternLine.BaseY,
                                     BorderGap = patternLine.BorderGap,
-                                    BorderGapDirection = patternLine.BorderGapDirection,
-                                    CornerStyle = patternLine.CornerStyle,
-                                    LineStyle = patternLine.LineStyle,
+                                    BorderGapDirection = (WelveVex.ScanDevice.Base.HatchLineBorderGapDirection)patternLine.BorderGapDirection,
+                                    CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)patternLine.CornerStyle,
+                                    LineStyle = (WelveVex.ScanDevice.Base.HatchLineStyle)patternLine.LineStyle,
                                     Spacing = patternLine.Spacing,
                                     WithOffset = patternLine.WithOffset,
-                                    OffsetAlgorithm = patternLine.OffsetAlgorithm,
+                                    OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)patternLine.OffsetAlgorithm,
                                     ApplySmoothing = patternLine.ApplySmoothing,
                                     IndividualHatchLineRepeatCount = patternLine.IndividualHatchLineRepeatCount,
                                     IsIncrementalRotationEnabled = patternLine.IsIncrementalRotationEnabled,
@@ -608,7 +615,7 @@ namespace ScanMaster
                 BarcodeSettings barcodeSetting = barcode.BarcodeSettings;
                 Ixtador.Framework.Barcode.LinearBarcodeSettings linearBarcodeSettings = barcodeSetting as Ixtador.Framework.Barcode.LinearBarcodeSettings;
 
-                linearBarcodeShape.BarcodeType = linearBarcodeSettings.BarcodeType;
+                linearBarcodeShape.BarcodeType = (WelveVex.ScanDevice.Base.BarcodeType)linearBarcodeSettings.BarcodeType;
                 // The stored size is scaled by its ratio. For example, a height of 10 with a
                 // HeightRatio of 0.5 gives a marked height of 5. Width works the same way.
                 linearBarcodeShape.Height = (float)(linearBarcodeSettings.Height * linearBarcodeSettings.HeightRatio);
@@ -627,7 +634,7 @@ namespace ScanMaster
 
                 // The dot duration is used only by the Dot and DotCircle fill patterns.
                 linearBarcodeShape.HatchPattern = ConvertBarcodeHatchPattern(linearBarcodeSettings.HatchPattern, barcodeProperties.DotDuration);
-                linearBarcodeShape.MarkingOrder = linearBarcodeSettings.MarkingOrder;
+                linearBarcodeShape.MarkingOrder = (WelveVex.ScanDevice.Base.MarkingOrder)linearBarcodeSettings.MarkingOrder;
                 // A null human-readable block passes through as null, so no text is drawn under
                 // the barcode.
                 linearBarcodeShape.HumanReadableData = ConvertBarcodeHumanReadableData(linearBarcodeSettings.HumanReadableTextData);
@@ -654,8 +661,8 @@ namespace ScanMaster
                 dataMatrixBarcodeShape.InvertImage = dataMatrixBarcodeSettings.InvertImage;
                 dataMatrixBarcodeShape.QuietZone = dataMatrixBarcodeSettings.QuietZone;
                 dataMatrixBarcodeShape.Location = new Point3D(barcode.Location.X, barcode.Location.Y, barcode.Location.Z + (float)UHS);
-                dataMatrixBarcodeShape.DataMatrixFormat = dataMatrixBarcodeSettings.DataMatrixFormat;
-                dataMatrixBarcodeShape.DataMatrixSize = dataMatrixBarcodeSettings.DataMatrixSize;
+                dataMatrixBarcodeShape.DataMatrixFormat = (DataMatrixFormat)dataMatrixBarcodeSettings.DataFormat;
+                dataMatrixBarcodeShape.DataMatrixSize = (DataMatrixSize)dataMatrixBarcodeSettings.Size;
                 dataMatrixBarcodeShape.FlipHorizontally = barcode.FlipHorizontally;
                 dataMatrixBarcodeShape.FlipVertically = barcode.FlipVertically;
                 dataMatrixBarcodeShape.AutoExpand = dataMatrixBarcodeSettings.AutoExpand;
@@ -663,9 +670,9 @@ namespace ScanMaster
 
                 BarcodeProperties barcodeProperties = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
                 dataMatrixBarcodeShape.HatchPattern = ConvertBarcodeHatchPattern(dataMatrixBarcodeSettings.HatchPattern, barcodeProperties.DotDuration);
-                dataMatrixBarcodeShape.MarkingOrder = dataMatrixBarcodeSettings.MarkingOrder;
-                dataMatrixBarcodeShape.HatchingDirection = dataMatrixBarcodeSettings.HatchingDirection;
-                dataMatrixBarcodeShape.HatchLineDirection = dataMatrixBarcodeSettings.HatchLineDirection;
+                dataMatrixBarcodeShape.MarkingOrder = (WelveVex.ScanDevice.Base.MarkingOrder)dataMatrixBarcodeSettings.MarkingOrder;
+                dataMatrixBarcodeShape.HatchingDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)dataMatrixBarcodeSettings.HatchingDirection;
+                dataMatrixBarcodeShape.HatchLineDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)dataMatrixBarcodeSettings.HatchLineDirection;
                 return dataMatrixBarcodeShape;
             }
             catch (System.Exception error)
@@ -696,8 +703,8 @@ namespace ScanMaster
 
                 // The properties are read here, but none of their values are used by this shape.
                 BarcodeProperties barcodeProperties = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
-                semiT70516BarcodeShape.HatchingDirection = semiT70516BarcodeSettings.HatchingDirection;
-                semiT70516BarcodeShape.HatchLineDirection = semiT70516BarcodeSettings.HatchLineDirection;
+                semiT70516BarcodeShape.HatchingDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)semiT70516BarcodeSettings.HatchingDirection;
+                semiT70516BarcodeShape.HatchLineDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)semiT70516BarcodeSettings.HatchLineDirection;
                 return semiT70516BarcodeShape;
             }
             catch (System.Exception error)
@@ -719,19 +726,19 @@ namespace ScanMaster
                 qrCodeBarcodeShape.InvertImage = qrCodeBarcodeSettings.InvertImage;
                 qrCodeBarcodeShape.QuietZone = qrCodeBarcodeSettings.QuietZone;
                 qrCodeBarcodeShape.Location = new Point3D(barcode.Location.X, barcode.Location.Y, barcode.Location.Z + (float)UHS);
-                qrCodeBarcodeShape.CodeSize = qrCodeBarcodeSettings.QRCodeSize;
-                qrCodeBarcodeShape.EncodingMode = qrCodeBarcodeSettings.EncodingMode;
-                qrCodeBarcodeShape.ErrorCorrectionLevel = qrCodeBarcodeSettings.ErrorCorrectionLevel;
-                qrCodeBarcodeShape.MaskPattern = qrCodeBarcodeSettings.MaskPattern;
+                qrCodeBarcodeShape.CodeSize = (WelveVex.ScanDevice.Base.QRCodeSize)qrCodeBarcodeSettings.QRCodeSize;
+                qrCodeBarcodeShape.EncodingMode = (WelveVex.ScanDevice.Base.QRCodeEncodingMode)qrCodeBarcodeSettings.EncodingMode;
+                qrCodeBarcodeShape.ErrorCorrectionLevel = (WelveVex.ScanDevice.Base.QRCodeErrorCorrectionLevel)qrCodeBarcodeSettings.ErrorCorrectionLevel;
+                qrCodeBarcodeShape.MaskPattern = (WelveVex.ScanDevice.Base.QRCodeMaskPattern)qrCodeBarcodeSettings.MaskPattern;
                 qrCodeBarcodeShape.FlipHorizontally = barcode.FlipHorizontally;
                 qrCodeBarcodeShape.FlipVertically = barcode.FlipVertically;
                 qrCodeBarcodeShape.AutoExpand = qrCodeBarcodeSettings.AutoExpand;
 
                 BarcodeProperties barcodeProperties = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
                 qrCodeBarcodeShape.HatchPattern = ConvertBarcodeHatchPattern(qrCodeBarcodeSettings.HatchPattern, barcodeProperties.DotDuration);
-                qrCodeBarcodeShape.MarkingOrder = qrCodeBarcodeSettings.MarkingOrder;
-                qrCodeBarcodeShape.HatchingDirection = qrCodeBarcodeSettings.HatchingDirection;
-                qrCodeBarcodeShape.HatchLineDirection = qrCodeBarcodeSettings.HatchLineDirection;
+                qrCodeBarcodeShape.MarkingOrder = (WelveVex.ScanDevice.Base.MarkingOrder)qrCodeBarcodeSettings.MarkingOrder;
+                qrCodeBarcodeShape.HatchingDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)qrCodeBarcodeSettings.HatchingDirection;
+                qrCodeBarcodeShape.HatchLineDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)qrCodeBarcodeSettings.HatchLineDirection;
                 return qrCodeBarcodeShape;
             }
             catch (System.Exception error)
@@ -753,19 +760,19 @@ namespace ScanMaster
                 microQRCodeBarcodeShape.InvertImage = microQRCodeBarcodeSettings.InvertImage;
                 microQRCodeBarcodeShape.QuietZone = microQRCodeBarcodeSettings.QuietZone;
                 microQRCodeBarcodeShape.Location = new Point3D(barcode.Location.X, barcode.Location.Y, barcode.Location.Z + (float)UHS);
-                microQRCodeBarcodeShape.CodeSize = microQRCodeBarcodeSettings.QRCodeSize;
-                microQRCodeBarcodeShape.EncodingMode = microQRCodeBarcodeSettings.EncodingMode;
-                microQRCodeBarcodeShape.ErrorCorrectionLevel = microQRCodeBarcodeSettings.ErrorCorrectionLevel;
-                microQRCodeBarcodeShape.MaskPattern = microQRCodeBarcodeSettings.MaskPattern;
+                microQRCodeBarcodeShape.CodeSize = (MicroQRCodeSize)microQRCodeBarcodeSettings.Version;
+                microQRCodeBarcodeShape.EncodingMode = (MicroQRCodeEncodingMode)microQRCodeBarcodeSettings.EncodeMode;
+                microQRCodeBarcodeShape.ErrorCorrectionLevel = (WelveVex.ScanDevice.Base.MicroQRCodeErrorCorrectionLevel)microQRCodeBarcodeSettings.ErrorCorrectionLevel;
+                microQRCodeBarcodeShape.MaskPattern = (MicroQRCodeMaskPattern)microQRCodeBarcodeSettings.Mask;
                 microQRCodeBarcodeShape.FlipHorizontally = barcode.FlipHorizontally;
                 microQRCodeBarcodeShape.FlipVertically = barcode.FlipVertically;
                 microQRCodeBarcodeShape.AutoExpand = microQRCodeBarcodeSettings.AutoExpand;
 
                 BarcodeProperties barcodeProperties = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
                 microQRCodeBarcodeShape.HatchPattern = ConvertBarcodeHatchPattern(microQRCodeBarcodeSettings.HatchPattern, barcodeProperties.DotDuration);
-                microQRCodeBarcodeShape.MarkingOrder = microQRCodeBarcodeSettings.MarkingOrder;
-                microQRCodeBarcodeShape.HatchingDirection = microQRCodeBarcodeSettings.HatchingDirection;
-                microQRCodeBarcodeShape.HatchLineDirection = microQRCodeBarcodeSettings.HatchLineDirection;
+                microQRCodeBarcodeShape.MarkingOrder = (WelveVex.ScanDevice.Base.MarkingOrder)microQRCodeBarcodeSettings.MarkingOrder;
+                microQRCodeBarcodeShape.HatchingDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)microQRCodeBarcodeSettings.HatchingDirection;
+                microQRCodeBarcodeShape.HatchLineDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)microQRCodeBarcodeSettings.HatchLineDirection;
                 return microQRCodeBarcodeShape;
             }
             catch (System.Exception error)
@@ -796,18 +803,18 @@ namespace ScanMaster
                 // For pdf417 barcode
                 //
                 {
-                    pdfBarcodeShape.ErrorCorrectionLevel = pdfBarcodelinearBarcodeSettings.ErrorCorrectionLevel;
-                    pdfBarcodeShape.CompactMode = pdfBarcodelinearBarcodeSettings.CompactMode;
+                    pdfBarcodeShape.ErrorCorrectionLevel = (WelveVex.ScanDevice.Base.Pdf417ErrorCorrectionLevel)pdfBarcodelinearBarcodeSettings.ErrorCorrectionLevel;
+                    pdfBarcodeShape.CompactMode = (WelveVex.ScanDevice.Base.Pdf417CompactionMode)pdfBarcodelinearBarcodeSettings.CompactMode;
                     pdfBarcodeShape.Width = pdfBarcodelinearBarcodeSettings.Width;
-                    pdfBarcodeShape.NumberOfRows = pdfBarcodelinearBarcodeSettings.NumberOfRows;
-                    pdfBarcodeShape.NumberOfColumns = pdfBarcodelinearBarcodeSettings.NumberOfColomns;
+                    pdfBarcodeShape.NumberOfRows = pdfBarcodelinearBarcodeSettings.Rows;
+                    pdfBarcodeShape.NumberOfColumns = pdfBarcodelinearBarcodeSettings.Columns;
                 }
 
                 BarcodeProperties barcodeProperties = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
                 pdfBarcodeShape.HatchPattern = ConvertBarcodeHatchPattern(pdfBarcodelinearBarcodeSettings.HatchPattern, barcodeProperties.DotDuration);
-                pdfBarcodeShape.MarkingOrder = pdfBarcodelinearBarcodeSettings.MarkingOrder;
-                pdfBarcodeShape.HatchingDirection = pdfBarcodelinearBarcodeSettings.HatchingDirection;
-                pdfBarcodeShape.HatchLineDirection = pdfBarcodelinearBarcodeSettings.HatchLineDirection;
+                pdfBarcodeShape.MarkingOrder = (WelveVex.ScanDevice.Base.MarkingOrder)pdfBarcodelinearBarcodeSettings.MarkingOrder;
+                pdfBarcodeShape.HatchingDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)pdfBarcodelinearBarcodeSettings.HatchingDirection;
+                pdfBarcodeShape.HatchLineDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)pdfBarcodelinearBarcodeSettings.HatchLineDirection;
                 return pdfBarcodeShape;
             }
             catch (System.Exception error)
@@ -837,18 +844,18 @@ namespace ScanMaster
                 // For pdf417 barcode
                 //
                 {
-                    macroPdfBarcodeShape.ErrorCorrectionLevel = macroPdfBarcodeSettings.ErrorCorrectionLevel;
-                    macroPdfBarcodeShape.CompactMode = macroPdfBarcodeSettings.CompactMode;
+                    macroPdfBarcodeShape.ErrorCorrectionLevel = (WelveVex.ScanDevice.Base.MacroPdf417ErrorCorrectionLevel)macroPdfBarcodeSettings.ErrorCorrectionLevel;
+                    macroPdfBarcodeShape.CompactMode = (WelveVex.ScanDevice.Base.MacroPdf417CompactionMode)macroPdfBarcodeSettings.CompactMode;
                     macroPdfBarcodeShape.Width = macroPdfBarcodeSettings.Width;
-                    macroPdfBarcodeShape.NumberOfRows = macroPdfBarcodeSettings.NumberOfRows;
-                    macroPdfBarcodeShape.NumberOfColumns = macroPdfBarcodeSettings.NumberOfColomns;
+                    macroPdfBarcodeShape.NumberOfRows = macroPdfBarcodeSettings.Rows;
+                    macroPdfBarcodeShape.NumberOfColumns = macroPdfBarcodeSettings.Columns;
                 }
 
                 BarcodeProperties barcodeProperties = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
                 macroPdfBarcodeShape.HatchPattern = ConvertBarcodeHatchPattern(macroPdfBarcodeSettings.HatchPattern, barcodeProperties.DotDuration);
-                macroPdfBarcodeShape.MarkingOrder = macroPdfBarcodeSettings.MarkingOrder;
-                macroPdfBarcodeShape.HatchingDirection = macroPdfBarcodeSettings.HatchingDirection;
-                macroPdfBarcodeShape.HatchLineDirection = macroPdfBarcodeSettings.HatchLineDirection;
+                macroPdfBarcodeShape.MarkingOrder = (WelveVex.ScanDevice.Base.MarkingOrder)macroPdfBarcodeSettings.MarkingOrder;
+                macroPdfBarcodeShape.HatchingDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)macroPdfBarcodeSettings.HatchingDirection;
+                macroPdfBarcodeShape.HatchLineDirection = (WelveVex.ScanDevice.Base.BarcodeScanDirection)macroPdfBarcodeSettings.HatchLineDirection;
                 return macroPdfBarcodeShape;
             }
             catch (System.Exception error)
@@ -877,14 +884,14 @@ namespace ScanMaster
                     case BarcodeHatchPatternType.Helix:
                         {
                             Ixtador.Framework.Barcode.HelixBarcodeHatchPattern helixBarcodeHatchPattern = barcodeHatchPattern as Ixtador.Framework.Barcode.HelixBarcodeHatchPattern;
-                            return WelveVex.ScanDevice.BarcodeHatchPattern.CreateHelixHatchPattern(helixBarcodeHatchPattern.LineSpace);
+                            return WelveVex.ScanDevice.BarcodeHatchPattern.CreateHelixHatchPattern(helixBarcodeHatchPattern.Pitch);
                         }
                     case BarcodeHatchPatternType.Line:
                         {
                             Ixtador.Framework.Barcode.LineBarcodeHatchPattern linePattern = barcodeHatchPattern as Ixtador.Framework.Barcode.LineBarcodeHatchPattern;
                             // The line spacing, vertical flag, serpentine flag and cell merging
                             // are passed on unchanged.
-                            float lineSpace = (barcodeHatchPattern as Ixtador.Framework.Barcode.LineBarcodeHatchPattern).LineSpace;
+                            float lineSpace = (barcodeHatchPattern as Ixtador.Framework.Barcode.LineBarcodeHatchPattern).Spacing;
                             bool vertical = linePattern.Vertical;
                             bool serpentine = linePattern.Serpentine;
                             bool mergeCells = linePattern.MergeCells;
@@ -986,7 +993,7 @@ namespace ScanMaster
                 WelveVex.ScanDevice.Base.SerialNumberEx serialNumber = null;
                 // The conversion may yield no serial number, and in that case null is returned
                 // instead of a wrapper.
-                WelveVex.ScanDevice.Base.SerialNumber serialNumberData = serialNumberVariable.ConvertSerialNumberVariable();
+                WelveVex.ScanDevice.Base.SerialNumber serialNumberData = VectorDocumentUtil.CreateSerialNumber(serialNumberVariable);
                 if (serialNumberData != null)
                 {
                     serialNumber = new WelveVex.ScanDevice.Base.SerialNumberEx(serialNumberData);
@@ -1041,7 +1048,7 @@ namespace ScanMaster
 
                         vectorData.Closed = lineShape.Closed;
 
-                        CutterCompensationProperties ccp = ((IxtadorShape)lineShape).GetCutterCompensationProperties();
+                        CutterCompensationProperties ccp = ((IxtadorShape)lineShape).GetCutterCompensationProperty();
                         if (ccp != null)
                         {
                             vectorData.CutterCompensationDirection = ccp.Direction;
@@ -1051,12 +1058,12 @@ namespace ScanMaster
 
                         vectorimage.AddPolyline(vectorData);
                     }
-                    else if (shape.ShapeType == ShapeType.Arc)
+                    else if (shape.ShapeType == ShapeType.EllipticalArc)
                     {
                         IxtadorEllipticalArc eArc = (IxtadorEllipticalArc)shape;
                         // Each arc gets a segmentation error computed from its own geometry, not a
                         // shared one.
-                        AddShape(vectorimage, eArc, UHS, eArc.CalculateMaximumSegmentationError());
+                        AddShape(vectorimage, eArc, UHS, eArc.GetMaximumSegmentationError());
                     }
                 }
             }
@@ -1093,7 +1100,7 @@ namespace ScanMaster
                 //
                 // Set LILO (leadin and leadout)
                 //
-                LILOProperties lilo = hatch.GetLILO();
+                LILOProperties lilo = hatch.GetLILOProperty();
 
                 // Apply the lilo
                 if (hatch.BoundaryShapeList.Count > 0)
@@ -1115,7 +1122,7 @@ namespace ScanMaster
                             hatchShape.AddHatchPattern(pattern);
                         }
 
-                        float dz = hatch.GetZValue();
+                        float dz = hatch.GetElevation();
                         // The global preference decides whether the fill lines are generated by
                         // the scan device or by this side.
                         hatchShape.GenerateInScanDevice = ApplicationPreference.Instance.GenerateHatchInScanDevice;
@@ -1175,17 +1182,8 @@ namespace ScanMaster
                     }
                     else
                     {
-                        // If a freehand shape is involved, use flatten, otherwise use normalize explosion for the best approximation.
-                        if (prim.ShapeType == ShapeType.Freehand)
-                        {
-                            // Freehand shapes are flattened to lines within acc. Other shapes are
-                            // normalized so their arcs stay arcs, which gives a closer fit.
-                            explodeResult = ShapeExploder.ExplodeShapes(prim, ExplodeOption.Flatten, true, acc);
-                        }
-                        else
-                        {
-                            explodeResult = ShapeExploder.ExplodeShapes(prim, ExplodeOption.Normalize, true, acc);
-                        }
+                        // Shapes are normalized so their arcs stay arcs, which gives a closer fit.
+                        explodeResult = ShapeExploder.ExplodeShapes(prim, ExplodeOption.DotsLinesPolylinesAndArcs, true, acc);
 
                         // Only Line, Polyline and Arc results are kept. Any other result type from
                         // the explode is dropped without notice.
@@ -1202,7 +1200,7 @@ namespace ScanMaster
                             {
                                 AddShape((IxtadorPolyline)explodeResult.ResultShapes[i], hatchShape);
                             }
-                            else if (explodeResult.ResultShapes[i].ShapeType == ShapeType.Arc)
+                            else if (explodeResult.ResultShapes[i].ShapeType == ShapeType.EllipticalArc)
                             {
                                 IxtadorEllipticalArc arc = (IxtadorEllipticalArc)explodeResult.ResultShapes[i];
                                 // Arcs from the explode are added with acc as their segmentation
@@ -1316,7 +1314,7 @@ namespace ScanMaster
                                     MIN_SPACING_VALUE = patternLine.Spacing;
                             }
                             break;
-                        case HatchingStyle.OffsetOnly:
+                        case HatchingStyle.Offset:
                             {
                                 Ixtador.Framework.Hatch.HatchPatternOffset patternOffset = (Ixtador.Framework.Hatch.HatchPatternOffset)pattern;
                                 if (patternOffset.OffsetGap < MIN_SPACING_VALUE)
