@@ -76,7 +76,7 @@ internal class CutterCompensatedShapeManipulator : IShapeManipulator
   /// </summary>
   public IxtadorShape Clone(IxtadorShape shape)
   {
-    IxtadorShape clone = ShapeFactory.CreateShape(IxtadorShapeType.CutterCompensatedShape);
+    IxtadorShape clone = ShapeFactory.CreateShape(CutterCompensatedShape.CutterCompensatedShapeType);
     clone.Copy(shape);
     return clone;
   }
@@ -202,24 +202,24 @@ internal class CutterCompensatedShapeManipulator : IShapeManipulator
   }
 
   /// <summary>
-  /// Returns Unknown when there are no offset pieces. If every piece reports the same location,
-  /// that location is returned. If any two differ, the result is Crossing. An Unknown from the
-  /// first piece is replaced by the next piece's answer.
+  /// Returns Nondeterministic when there are no offset pieces. If every piece reports the same
+  /// location, that location is returned. If any two differ, the result is Nondeterministic. A
+  /// Nondeterministic from the first piece is replaced by the next piece's answer.
   /// </summary>
   public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
   {
     CutterCompensatedShape cutterCompensatedShape = (CutterCompensatedShape) shape;
-    PointLocation pointLocation1 = PointLocation.Unknown;
+    PointLocation pointLocation1 = PointLocation.Nondeterministic;
     if (cutterCompensatedShape.ResultedCutterShapeList.Count <= 0)
       return pointLocation1;
-    PointLocation pointLocation2 = PointLocation.Unknown;
+    PointLocation pointLocation2 = PointLocation.Nondeterministic;
     foreach (IxtadorShape cutterShape in cutterCompensatedShape.ResultedCutterShapeList)
     {
       pointLocation2 = cutterShape.WhereThePointIs(point);
-      if (pointLocation1 == PointLocation.Unknown)
+      if (pointLocation1 == PointLocation.Nondeterministic)
         pointLocation1 = pointLocation2;
       if (pointLocation2 != pointLocation1)
-        return PointLocation.Crossing;
+        return PointLocation.Nondeterministic;
     }
     return pointLocation1;
   }
