@@ -11,7 +11,6 @@ using Ixtador.Framework.Algorithms;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Framework;
 using Ixtador.Forms.Wpf.Controls;
-using ScanMaster.Resources;
 
 namespace ScanMaster.CadForms
 {
@@ -172,7 +171,7 @@ namespace ScanMaster.CadForms
         {
             get
             {
-                return CanvasDialogType.PolygonSymmetricInserting;
+                return CanvasDialogType.SymmetricPolylineInserting;
             }
         }
     }
