@@ -300,7 +300,7 @@ namespace ScanMaster.Misc
 
 		public IxtadorShape Clone(IxtadorShape shape)
 		{
-			IxtadorShape ixtadorShape = ShapeFactory.CreateShape(IxtadorShapeType.DrillShape);
+			IxtadorShape ixtadorShape = ShapeFactory.CreateShape(DrillShape.DrillShapeType);
 			ixtadorShape.Copy(shape);
 			return ixtadorShape;
 		}
@@ -577,9 +577,9 @@ namespace ScanMaster.Misc
 			IList<IxtadorShape> list = DrillShapeManipulator.CreatePatternShapes(drillShape);
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (list[i].WhereThePointIs(point) == PointLocation.On)
+				if (list[i].WhereThePointIs(point) == PointLocation.OnTheShape)
 				{
-					return PointLocation.On;
+					return PointLocation.OnTheShape;
 				}
 			}
 			return PointLocation.Outside;

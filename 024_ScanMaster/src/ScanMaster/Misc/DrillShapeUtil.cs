@@ -31,7 +31,7 @@ namespace ScanMaster.Misc
 				DrillPattern drillPattern = null;
 				// The pattern comes from this call, so the pass recipe list is filled only as a
 				// side effect and is then dropped.
-				DrillShapePropertyUtil.UpdatePassRecipeAndDrillPattern(drillShape, list, out drillPattern);
+				DrillShapePropertyUtil.UpdatePassRecipeAndDrillPattern(drillShape, list, ref drillPattern);
 				CircleDrillPattern circleDrillPattern = drillPattern as CircleDrillPattern;
 				SpiralDrillPattern spiralDrillPattern = drillPattern as SpiralDrillPattern;
 				// Stays true unless a circle or spiral pattern was drawn, and decides the
@@ -130,7 +130,7 @@ namespace ScanMaster.Misc
 				Matrix transformationMatrix = GetTransformationMatrix(drillShape);
 				IList<DrillPassRecipe> list = new List<DrillPassRecipe>();
 				DrillPattern drillPattern = null;
-				DrillShapePropertyUtil.UpdatePassRecipeAndDrillPattern(drillShape, list, out drillPattern);
+				DrillShapePropertyUtil.UpdatePassRecipeAndDrillPattern(drillShape, list, ref drillPattern);
 				graphics.DrawPoints(drillShape.DrillPointList, transformationMatrix);
 				transformationMatrix.Dispose();
 			}
@@ -151,7 +151,7 @@ namespace ScanMaster.Misc
 				Matrix transformationMatrix = GetTransformationMatrix(drillShape);
 				IList<DrillPassRecipe> list = new List<DrillPassRecipe>();
 				DrillPattern drillPattern = null;
-				DrillShapePropertyUtil.UpdatePassRecipeAndDrillPattern(drillShape, list, out drillPattern);
+				DrillShapePropertyUtil.UpdatePassRecipeAndDrillPattern(drillShape, list, ref drillPattern);
 				if (drillPattern is CircleDrillPattern circleDrillPattern && ApplicationPreference.Instance.ShowCircleDrillPatternFullContent)
 				{
 					float elements = transformationMatrix.Elements[0];
