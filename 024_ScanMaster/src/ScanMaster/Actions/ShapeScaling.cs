@@ -23,20 +23,20 @@ namespace ScanMaster.Actions
         {
             switch (shape.ShapeType)
             {
-                case IxtadorShapeType.SHAPE_DOT:
+                case IxtadorShapeType.Dot:
                     ((IxtadorDot)(object)shape).Z *= factor;
                     return;
-                case IxtadorShapeType.SHAPE_LINE:
+                case IxtadorShapeType.Line:
                     {
                         IxtadorLine ixtadorLine = (IxtadorLine)(object)shape;
                         ixtadorLine.StartPoint.Z *= factor;
                         ixtadorLine.EndPoint.Z *= factor;
                         return;
                     }
-                case IxtadorShapeType.SHAPE_ELLIPTICALARC:
+                case IxtadorShapeType.EllipticalArc:
                     (shape as IxtadorEllipticalArc).CenterPoint.Z *= factor;
                     return;
-                case IxtadorShapeType.SHAPE_POLYLINE:
+                case IxtadorShapeType.Polyline:
                     foreach (IxtadorPoint vertex in (shape as IxtadorPolyline).Vertices)
                     {
                         vertex.Z *= factor;
@@ -44,7 +44,7 @@ namespace ScanMaster.Actions
                     return;
                 // Location is read into a point, scaled and written back through SetLocation, so
                 // the change goes through the text's own setter.
-                case IxtadorShapeType.SHAPE_TEXT:
+                case IxtadorShapeType.Text:
                     {
                         IxtadorText ixtadorText = shape as IxtadorText;
                         IxtadorPoint point = (shape as IxtadorText).Location.ToIxtadorPoint();
@@ -54,7 +54,7 @@ namespace ScanMaster.Actions
                     }
                 // A new point is built from the logo location with only Z scaled, then applied
                 // with SetLocation.
-                case IxtadorShapeType.SHAPE_LOGO:
+                case IxtadorShapeType.Logo:
                     {
                         IxtadorLogo ixtadorLogo = shape as IxtadorLogo;
                         IxtadorPoint ixtadorPoint = new IxtadorPoint();
@@ -64,7 +64,7 @@ namespace ScanMaster.Actions
                         ixtadorLogo.SetLocation(ixtadorPoint);
                         return;
                     }
-                case IxtadorShapeType.SHAPE_BEZIERPATH:
+                case IxtadorShapeType.BezierPath:
                     foreach (IxtadorPoint controlPoint in (shape as IxtadorBezierPath).ControlPoints)
                     {
                         controlPoint.Z *= factor;
@@ -72,37 +72,37 @@ namespace ScanMaster.Actions
                     return;
                 // Groups, rectangular arrays and path text store no Z here; instead their
                 // "_RenderScale" extender value is multiplied, so 1.5 with factor 2 becomes 3.
-                case IxtadorShapeType.SHAPE_GROUP:
+                case IxtadorShapeType.Group:
                     {
                         IxtadorGroup ixtadorGroup = shape as IxtadorGroup;
                         ((IxtadorShape)ixtadorGroup).Extender.SetProperty("_RenderScale", ((IxtadorShape)ixtadorGroup).Extender.GetProperty<float>("_RenderScale") * factor);
                         return;
                     }
-                case IxtadorShapeType.SHAPE_PATH:
+                case IxtadorShapeType.Path:
                     (shape as IxtadorPath).StartPointOfPath.Z *= factor;
                     return;
-                case IxtadorShapeType.SHAPE_SPIRAL:
+                case IxtadorShapeType.Spiral:
                     (shape as IxtadorSpiral).CenterPoint.Z *= factor;
                     return;
-                case IxtadorShapeType.SHAPE_POLARARRAY:
+                case IxtadorShapeType.PolarArray:
                     (shape as IxtadorPolarArray).Center.Z *= factor;
                     return;
-                case IxtadorShapeType.SHAPE_RECTARRAY:
+                case IxtadorShapeType.RectangularArray:
                     {
                         IxtadorRectangularArray ixtadorRectangularArray = shape as IxtadorRectangularArray;
                         ((IxtadorShape)ixtadorRectangularArray).Extender.SetProperty("_RenderScale", ((IxtadorShape)ixtadorRectangularArray).Extender.GetProperty<float>("_RenderScale") * factor);
                         return;
                     }
-                case IxtadorShapeType.SHAPE_PATHTEXT:
+                case IxtadorShapeType.PathText:
                     {
                         IxtadorPathText ixtadorPathText = shape as IxtadorPathText;
                         ((IxtadorShape)ixtadorPathText).Extender.SetProperty("_RenderScale", ((IxtadorShape)ixtadorPathText).Extender.GetProperty<float>("_RenderScale") * factor);
                         return;
                     }
-                case IxtadorShapeType.SHAPE_IMAGE:
+                case IxtadorShapeType.Image:
                     (shape as IxtadorImage).Location.Z *= factor;
                     return;
-                case IxtadorShapeType.SHAPE_BARCODE:
+                case IxtadorShapeType.Barcode:
                     (shape as IxtadorBarcode).Location.Z *= factor;
                     return;
                 default:
@@ -157,13 +157,13 @@ namespace ScanMaster.Actions
         /// </summary>
         public static void ScaleDynamicText(IxtadorShape shape, float factor)
         {
-            if (shape.ShapeType == IxtadorShapeType.SHAPE_TEXT)
+            if (shape.ShapeType == IxtadorShapeType.Text)
             {
                 ScaleTextProperties((IxtadorText)(object)shape, factor);
                 return;
             }
 
-            if (shape.ShapeType == IxtadorShapeType.SHAPE_PATHTEXT)
+            if (shape.ShapeType == IxtadorShapeType.PathText)
             {
                 ScaleTextProperties((IxtadorPathText)(object)shape, factor);
             }
@@ -191,37 +191,27 @@ namespace ScanMaster.Actions
         }
 
         /// <summary>
-        /// True as soon as any direct child of a group, polar array or rectangular array is a
-        /// double line. Nested groups are not searched, and any other shape type gives false.
+        /// Whether a direct child of a group, polar array or rectangular array is a double line.
+        /// This version makes no double line (the check for that shape type is cut), so the
+        /// result is false.
         /// </summary>
         public static bool ContainsDLine(IxtadorShape shape)
         {
             IList<IxtadorShape> list = null;
-            if (shape.ShapeType == IxtadorShapeType.SHAPE_GROUP)
+            if (shape.ShapeType == IxtadorShapeType.Group)
             {
                 list = (shape as IxtadorGroup).ShapeList;
             }
-            else if (shape.ShapeType == IxtadorShapeType.SHAPE_POLARARRAY)
+            else if (shape.ShapeType == IxtadorShapeType.PolarArray)
             {
                 list = (shape as IxtadorPolarArray).BasicShapeList;
             }
-            else if (shape.ShapeType == IxtadorShapeType.SHAPE_RECTARRAY)
+            else if (shape.ShapeType == IxtadorShapeType.RectangularArray)
             {
                 list = (shape as IxtadorRectangularArray).BasicShapeList;
             }
 
             bool result = false;
-            if (list != null)
-            {
-                foreach (IxtadorShape child in list)
-                {
-                    if (child.ShapeType == IxtadorShapeType.SHAPE_DLINE)
-                    {
-                        return true;
-                    }
-                }
-            }
-
             return result;
         }
 
@@ -298,12 +288,12 @@ namespace ScanMaster.Actions
         /// </summary>
         public static void ScaleRtfText(IxtadorShape shape, float factor)
         {
-            if (shape.ShapeType == IxtadorShapeType.SHAPE_TEXT)
+            if (shape.ShapeType == IxtadorShapeType.Text)
             {
                 IxtadorText ixtadorText = (IxtadorText)(object)shape;
                 ixtadorText.Text = TextUtil.ScaleRtfText(ixtadorText.Text, factor, true);
             }
-            else if (shape.ShapeType == IxtadorShapeType.SHAPE_PATHTEXT)
+            else if (shape.ShapeType == IxtadorShapeType.PathText)
             {
                 IxtadorPathText ixtadorPathText = (IxtadorPathText)(object)shape;
                 ixtadorPathText.Text = TextUtil.ScaleRtfText(ixtadorPathText.Text, factor, true);
