@@ -488,7 +488,7 @@ namespace A
                         DeviceLockInfo tag = rKK.epe.AcquireScanningDevice(rKK.epf, ScanProjectVM);
                         try
                         {
-                            scanDocument = rKK.epe.CreateScanDocument(rKK.epf, tag, DistanceUnit.Milimeter, false);
+                            scanDocument = rKK.epe.CreateScanDocument(rKK.epf, tag, DistanceUnit.Millimeters, false);
                         }
                         catch (DeviceNotFoundException)
                         {
@@ -707,9 +707,7 @@ namespace A
             {
                 switch (this.TilingAutomationObject.TilingGrid.TilingGridType)
                 {
-                    // None is handled as a rectangular grid.
-                    case TilingGridType.None:
-                    case TilingGridType.Rectangular:
+                    case TilingGridType.RectangularCell:
                         return RJK.fhy(this.TilingAutomationObject.TilingGrid as RectangularCellTilingGrid);
                 }
                 // Any other grid type is read as a mosaic grid through its half-edge structure.
@@ -727,8 +725,7 @@ namespace A
             {
                 switch (this.TilingAutomationObject.TilingGrid.TilingGridType)
                 {
-                    case TilingGridType.None:
-                    case TilingGridType.Rectangular:
+                    case TilingGridType.RectangularCell:
                         return RJK.fho(this.TilingAutomationObject.TilingGrid as RectangularCellTilingGrid);
                 }
                 // Only rectangular (or None) grids give a point. Other grid types return null.

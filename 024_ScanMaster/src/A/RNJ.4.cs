@@ -556,7 +556,7 @@ namespace A {
                     else {
                         this.qq.ShowVideo = false;
                     }
-                    (this.pw as Ixtador.Forms.Cad.IActionReceiver).InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.Redraw, false);
+                    (this.pw as Ixtador.Forms.Cad.IActionReceiver).InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.All, false);
                     this.Canvas.UpdateDrawing();
                 }
             }

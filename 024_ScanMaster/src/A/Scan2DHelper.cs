@@ -41,7 +41,7 @@ namespace A
         /// </summary>
         public DistanceUnit DistanceUnit
         {
-            get { return ModelConversionUtility.RetrieveDistanceUnit(project.ScanProject.ProjectSettings.DefaultUnit.UnitType); }
+            get { return ScanMaster.PropertyViewer.ShapePropertyUtil.GetDistanceUnit(project.ScanProject.ProjectSettings.DefaultUnit.UnitType); }
         }
 
         /// <summary>

@@ -92,7 +92,7 @@ namespace A
         {
             get
             {
-                return this.useParentSettingsState.A;
+                return this.useParentSettingsState.Value;
             }
         }
 
@@ -155,7 +155,7 @@ namespace A
         {
             get
             {
-                return this.useVariableState.A;
+                return this.useVariableState.Value;
             }
         }
 
@@ -568,7 +568,7 @@ namespace A
                     {
                         wobblePattern = new LissajousWobblePattern(viewModel.LissajousXWidth, viewModel.LissajousYWidth, viewModel.LissajousXFrequency, viewModel.LissajousYFrequency, viewModel.LissajousPhase);
                     }
-                    else if (viewModel.SelectedWobblePatternType == WobblePatternType.Table)
+                    else if (viewModel.SelectedWobblePatternType == WobblePatternType.Custom)
                     {
                         wobblePattern = new CustomWobblePattern(viewModel.TableXValues, viewModel.TableYValues, viewModel.TableXFrequency, viewModel.TableYFrequency)
                         {
@@ -724,7 +724,7 @@ namespace A
                     {
                         wobblePattern = new LissajousWobblePattern(viewModel.LissajousXWidth, viewModel.LissajousYWidth, viewModel.LissajousXFrequency, viewModel.LissajousYFrequency, viewModel.LissajousPhase);
                     }
-                    else if (wobblePattern.WobblePatternType == WobblePatternType.Table)
+                    else if (wobblePattern.WobblePatternType == WobblePatternType.Custom)
                     {
                         wobblePattern = new CustomWobblePattern(viewModel.TableXValues, viewModel.TableYValues, viewModel.TableXFrequency, viewModel.TableYFrequency)
                         {
@@ -928,7 +928,7 @@ namespace A
         /// </summary>
         private void SetTableXFrequency(IxtadorShape shape, LaserProperties properties, float value)
         {
-            if (properties.WobblePattern == null || properties.WobblePattern.WobblePatternType != WobblePatternType.Table)
+            if (properties.WobblePattern == null || properties.WobblePattern.WobblePatternType != WobblePatternType.Custom)
             {
                 float[] xValues = new float[ROK.A(3516)];
                 float[] yValues = new float[ROK.A(3520)];
@@ -949,7 +949,7 @@ namespace A
 
         private void SetTableYFrequency(IxtadorShape shape, LaserProperties properties, float value)
         {
-            if (properties.WobblePattern == null || properties.WobblePattern.WobblePatternType != WobblePatternType.Table)
+            if (properties.WobblePattern == null || properties.WobblePattern.WobblePatternType != WobblePatternType.Custom)
             {
                 float[] xValues = new float[ROK.A(3620)];
                 float[] yValues = new float[ROK.A(3624)];
@@ -1335,13 +1335,13 @@ namespace A
                     Unit destinationUnit = UnitHelper.CreateUnit(laserProfile.DistanceUnit);
                     LaserPropertyUtil.ConvertUnits(laserProfile.LaserProperties, destinationUnit, this.LaserPropertyBinderService.ShapeDocument.Units);
                 }
-                if (laserProfile.AngleUnit != AngleUnitType.Degree)
+                if (laserProfile.AngleUnit != AngleUnitType.Degrees)
                 {
-                    LaserPropertyUtil.ConvertAngleUnits(laserProfile.LaserProperties, laserProfile.AngleUnit, AngleUnitType.Degree);
+                    LaserPropertyUtil.ConvertAngleUnits(laserProfile.LaserProperties, laserProfile.AngleUnit, AngleUnitType.Degrees);
                 }
-                if (laserProfile.TimeUnit != TimeUnitType.Microsecond)
+                if (laserProfile.TimeUnit != TimeUnitType.Microseconds)
                 {
-                    LaserPropertyUtil.ConvertTimeUnits(laserProfile.LaserProperties, laserProfile.TimeUnit, TimeUnitType.Microsecond);
+                    LaserPropertyUtil.ConvertTimeUnits(laserProfile.LaserProperties, laserProfile.TimeUnit, TimeUnitType.Microseconds);
                 }
                 // RB is called even for unnamed profiles; only the named branch uses its result.
                 LaserVariable laserVariable = this.LaserPropertyBinderService.RB(laserProfile);
@@ -1405,13 +1405,13 @@ namespace A
                         Unit destinationUnit = UnitHelper.CreateUnit(laserProfile.DistanceUnit);
                         LaserPropertyUtil.ConvertUnits(laserProfile.LaserProperties, destinationUnit, this.LaserPropertyBinderService.HB);
                     }
-                    if (laserProfile.AngleUnit != AngleUnitType.Degree)
+                    if (laserProfile.AngleUnit != AngleUnitType.Degrees)
                     {
-                        LaserPropertyUtil.ConvertAngleUnits(laserProfile.LaserProperties, laserProfile.AngleUnit, AngleUnitType.Degree);
+                        LaserPropertyUtil.ConvertAngleUnits(laserProfile.LaserProperties, laserProfile.AngleUnit, AngleUnitType.Degrees);
                     }
-                    if (laserProfile.TimeUnit != TimeUnitType.Microsecond)
+                    if (laserProfile.TimeUnit != TimeUnitType.Microseconds)
                     {
-                        LaserPropertyUtil.ConvertTimeUnits(laserProfile.LaserProperties, laserProfile.TimeUnit, TimeUnitType.Microsecond);
+                        LaserPropertyUtil.ConvertTimeUnits(laserProfile.LaserProperties, laserProfile.TimeUnit, TimeUnitType.Microseconds);
                     }
                     if (this.LaserPropertyBinderService.SB(laserProfile))
                     {

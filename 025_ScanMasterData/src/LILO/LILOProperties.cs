@@ -17,6 +17,11 @@ namespace ScanMaster.Data.LILO
 
         public const int LILOPropertyType = 20018;
 
+        /// <summary>
+        /// The name a shape's extender keeps its lead-in and lead-out under.
+        /// </summary>
+        public const string LILOPropertyName = "LILO Information";
+
         LILOParameter startParameter;
         LILOParameter endParameter;
         LILOUserInputInfo userInputData; 

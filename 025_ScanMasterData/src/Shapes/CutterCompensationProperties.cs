@@ -15,6 +15,11 @@ namespace ScanMaster.Data.Shapes
 
 		public const int CutterCompensationPropertyType = 20014;
 
+		/// <summary>
+		/// The name a shape's extender keeps its cutter compensation under.
+		/// </summary>
+		public const string CutterCompensationPropertyName = "Cutter Compensation";
+
 		private float width;
 
 		private CutterCompensationDirection direction;

@@ -125,8 +125,8 @@ namespace ScanMaster.ViewModel
             {
                 // Visibility is read from the view-type bits only. Other attribute bits do not
                 // affect it.
-                return (ScanImage.ScanImageAttributes & ScanImageAttributes.ImageViewTypeMask) ==
-                    ScanImageAttributes.ImageViewTypeVisible;
+                return (ScanImage.ScanImageAttributes & ScanImageAttributes.Hidden) ==
+                    ScanImageAttributes.None;
             }
             set
             {
@@ -136,11 +136,11 @@ namespace ScanMaster.ViewModel
                     {
                         // Making the image visible clears the view-type bits, and hiding it sets
                         // the invisible bit. The change is then cascaded to the selected images.
-                        ScanImage.ScanImageAttributes &= ~ScanImageAttributes.ImageViewTypeMask;
+                        ScanImage.ScanImageAttributes &= ~ScanImageAttributes.Hidden;
                     }
                     else
                     {
-                        ScanImage.ScanImageAttributes |= ScanImageAttributes.ImageViewTypeInvisible;
+                        ScanImage.ScanImageAttributes |= ScanImageAttributes.Hidden;
                     }
                     ScanProjectVM.CascadeSelectedScanImageListAttributes(ScanImage);
                     RaisePropertyChanged(() => IsScanImageVisible);
@@ -152,8 +152,8 @@ namespace ScanMaster.ViewModel
         {
             get
             {
-                return (ScanImage.ScanImageAttributes & ScanImageAttributes.ImageMarkMask) ==
-                    ScanImageAttributes.ImageMarkEnable;
+                return (ScanImage.ScanImageAttributes & ScanImageAttributes.NotMarkable) ==
+                    ScanImageAttributes.None;
             }
             set
             {
@@ -163,11 +163,11 @@ namespace ScanMaster.ViewModel
                     {
                         // Enabling marking clears the mark bits, and disabling it sets the disable
                         // bit.
-                        ScanImage.ScanImageAttributes &= ~ScanImageAttributes.ImageMarkMask;
+                        ScanImage.ScanImageAttributes &= ~ScanImageAttributes.NotMarkable;
                     }
                     else
                     {
-                        ScanImage.ScanImageAttributes |= ScanImageAttributes.ImageMarkDisable;
+                        ScanImage.ScanImageAttributes |= ScanImageAttributes.NotMarkable;
                     }
                     RaisePropertyChanged(() => IsMarkable);
                 }
@@ -549,7 +549,7 @@ namespace ScanMaster.ViewModel
                     {
                         if (image.Extender != null)
                         {
-                            var pixelModulation = image.Extender.GetProperty<ImageProperties>(ImageProperties.PropertyName).PixelModulation;
+                            var pixelModulation = image.Extender.GetProperty<ImageProperties>(ImageProperties.ImagePropertiesPropertyName).PixelModulation;
                             LaserProperties imageLaserPropertyValue = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(image, ScanImage);
 
                             // Multi-strobe images get their own clone of the effective laser
@@ -1223,7 +1223,7 @@ namespace ScanMaster.ViewModel
                             {
                                 ScanScriptVariable barcodeScanScriptVariable = new ScanScriptVariable(
                                     shapeBarcodeProperty.VariableName,
-                                    Scope.StorageClass_Global,
+                                    Scope.Global,
                                     0,
                                     2,
                                     false,
@@ -1236,12 +1236,12 @@ namespace ScanMaster.ViewModel
                         if (shape.ShapeType == IxtadorShapeType.Image)
                         {
                             IxtadorImage image = shape as IxtadorImage;
-                            ImageProperties shapeImageProperty = image.Extender.GetProperty<ImageProperties>(ImageProperties.PropertyName);
+                            ImageProperties shapeImageProperty = image.Extender.GetProperty<ImageProperties>(ImageProperties.ImagePropertiesPropertyName);
                             if (shapeImageProperty.IsDynamic == true)
                             {
                                 ScanScriptVariable imageScanScriptVariable = new ScanScriptVariable(
                                     shapeImageProperty.VariableName,
-                                    Scope.StorageClass_Global,
+                                    Scope.Global,
                                     0,
                                     6,
                                     false,
@@ -1260,7 +1260,7 @@ namespace ScanMaster.ViewModel
                                 {
                                     ScanScriptVariable textScanScriptVariable = new ScanScriptVariable(
                                         textProperty.VariableName,
-                                        Scope.StorageClass_Global,
+                                        Scope.Global,
                                         0,
                                         1,
                                         false,
@@ -1281,7 +1281,7 @@ namespace ScanMaster.ViewModel
                                 {
                                     ScanScriptVariable textScanScriptVariable = new ScanScriptVariable(
                                         pathTextProperty.VariableName,
-                                        Scope.StorageClass_Global,
+                                        Scope.Global,
                                         0,
                                         1,
                                         false,
@@ -1588,7 +1588,7 @@ namespace ScanMaster.ViewModel
                         {
                             IxtadorImage imageShape = (IxtadorImage)shape;
                             ImageProperties currentImageProperties =
-                                shape.Extender.GetProperty<ImageProperties>(ImageProperties.PropertyName);
+                                shape.Extender.GetProperty<ImageProperties>(ImageProperties.ImagePropertiesPropertyName);
                             if (currentImageProperties != null)
                             {
                                 currentImageProperties.PixelModulation = PixelModulation.FullRange;
@@ -1742,7 +1742,7 @@ namespace ScanMaster.ViewModel
                 foreach (IxtadorLayer layer in ScanImage.ShapeDocument.LayerList)
                 {
                     // Layers with the invisible flag set are skipped.
-                    if (((int)layer.LayerFlag & (int)IxtadorLayerFlags.Invisible) == 0)
+                    if (((int)layer.LayerFlag & (int)IxtadorLayerFlags.Hidden) == 0)
                     {
                         foreach (IxtadorShape shape in layer.ShapeList)
                         {
@@ -1901,10 +1901,10 @@ namespace ScanMaster.ViewModel
         {
             ScanImage scanImage = ScanImage;
 
-            if (scanImage.ScanImageAttributes != ScanImageAttributes.ImageMarkDisable)
+            if (scanImage.ScanImageAttributes != ScanImageAttributes.NotMarkable)
             {
                 Unit unit = Canvas.Document.Units;
-                DistanceUnit distanceUnit = ModelConversionUtility.RetrieveDistanceUnit(unit.UnitType);
+                DistanceUnit distanceUnit = ScanMaster.PropertyViewer.ShapePropertyUtil.GetDistanceUnit(unit.UnitType);
                 VectorImage vectorImage = scanDoc.CreateVectorImage(scanImage.DocumentName, distanceUnit);
                 vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
                 vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
@@ -1924,7 +1924,7 @@ namespace ScanMaster.ViewModel
         public override void WriteMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
         {
             Unit unit = Canvas.Document.Units;
-            DistanceUnit distanceUnit = ModelConversionUtility.RetrieveDistanceUnit(unit.UnitType);
+            DistanceUnit distanceUnit = ScanMaster.PropertyViewer.ShapePropertyUtil.GetDistanceUnit(unit.UnitType);
             VectorImage vectorImage = scanDoc.CreateVectorImage(ScanImage.DocumentName, distanceUnit);
             vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
@@ -1953,7 +1953,7 @@ namespace ScanMaster.ViewModel
             float maxX = 50;
             float maxY = 50;
             Unit calibrationUnit = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.DefaultUnit;
-            DistanceUnit vectorImageDistanceUnit = ModelConversionUtility.RetrieveDistanceUnit(calibrationUnit.UnitType);
+            DistanceUnit vectorImageDistanceUnit = ScanMaster.PropertyViewer.ShapePropertyUtil.GetDistanceUnit(calibrationUnit.UnitType);
             ScanImage selectedScanImage = ScanImage;
             // Find boundrectangle of the images
             IxtadorRectangle imageRect = selectedScanImage.ShapeDocument.DocumentBoundingBox;
@@ -2002,7 +2002,7 @@ namespace ScanMaster.ViewModel
             float maxX = 50;
             float maxY = 50;
             Unit calibrationUnit = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.DefaultUnit;
-            DistanceUnit vectorImageDistanceUnit = ModelConversionUtility.RetrieveDistanceUnit(calibrationUnit.UnitType);
+            DistanceUnit vectorImageDistanceUnit = ScanMaster.PropertyViewer.ShapePropertyUtil.GetDistanceUnit(calibrationUnit.UnitType);
             ScanImage selectedScanImage = ScanImage;
             // Find boundrectangle of the images
             IxtadorRectangle imageRect = selectedScanImage.ShapeDocument.GetDocumentBoundingBoxWithoutShapeFlags(shapeFlag);
@@ -2046,7 +2046,7 @@ namespace ScanMaster.ViewModel
             float maxX = 50;
             float maxY = 50;
             Unit calibrationUnit = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.DefaultUnit;
-            DistanceUnit vectorImageDistanceUnit = ModelConversionUtility.RetrieveDistanceUnit(calibrationUnit.UnitType);
+            DistanceUnit vectorImageDistanceUnit = ScanMaster.PropertyViewer.ShapePropertyUtil.GetDistanceUnit(calibrationUnit.UnitType);
 
             // Find boundrectangle of the selected shapes
             foreach (IxtadorShape shape in Canvas.SelectedShapes)
@@ -2101,7 +2101,7 @@ namespace ScanMaster.ViewModel
             float maxX = 50;
             float maxY = 50;
             Unit calibrationUnit = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.DefaultUnit;
-            DistanceUnit vectorImageDistanceUnit = ModelConversionUtility.RetrieveDistanceUnit(calibrationUnit.UnitType);
+            DistanceUnit vectorImageDistanceUnit = ScanMaster.PropertyViewer.ShapePropertyUtil.GetDistanceUnit(calibrationUnit.UnitType);
 
             // Find boundrectangle of the selected shapes
             foreach (IxtadorShape shape in Canvas.SelectedShapes)

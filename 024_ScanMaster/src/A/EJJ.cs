@@ -1,0 +1,62 @@
+namespace A
+{
+    /// <summary>
+    /// A yes/no state folded over the selected shapes and layers: the value they share, or null
+    /// when they differ (A folds one in, A() starts over).
+    /// </summary>
+    internal class EJJ
+    {
+        private bool empty = true;
+
+        public bool? Value { get; private set; }
+
+        public void A(bool value)
+        {
+            if (empty)
+            {
+                Value = value;
+                empty = false;
+            }
+            else if (Value != value)
+            {
+                Value = null;
+            }
+        }
+
+        public void A()
+        {
+            empty = true;
+            Value = null;
+        }
+    }
+
+    /// <summary>
+    /// A text (the laser variable's name) folded over the selected shapes and layers: the one they
+    /// share, or null when they differ.
+    /// </summary>
+    internal class FJJ
+    {
+        private bool empty = true;
+
+        public string Value { get; private set; }
+
+        public void A(string value)
+        {
+            if (empty)
+            {
+                Value = value;
+                empty = false;
+            }
+            else if (Value != value)
+            {
+                Value = null;
+            }
+        }
+
+        public void A()
+        {
+            empty = true;
+            Value = null;
+        }
+    }
+}
