@@ -40,6 +40,23 @@ namespace ScanMaster.PropertyViewer
             return GetOwnLaserProperties(layer.Extender);
         }
 
+        /// <summary>
+        /// The shape's own laser properties, else those of the layer the searcher finds it on in
+        /// the document, else the given fallback (the image's own).
+        /// </summary>
+        public static LaserProperties GetShapeLaserProperties(IxtadorShape shape, ShapeCompositeIndexSearcher searcher, LaserProperties fallback, ShapeDocument document)
+        {
+            return GetShapeLaserProperties(shape) ?? GetLayerLaserProperties(document.LayerList[searcher.FindShapeIndex(shape).LayerIndex], fallback);
+        }
+
+        /// <summary>
+        /// The layer's own laser properties, else the given fallback.
+        /// </summary>
+        public static LaserProperties GetLayerLaserProperties(IxtadorLayer layer, LaserProperties fallback)
+        {
+            return GetLayerLaserProperties(layer) ?? fallback;
+        }
+
         public static LaserProperties GetLayerLaserProperties(IxtadorLayer layer, ScanImage scanImage)
         {
             return JoiningAlgorithm.GetLayerLaserProperties(layer, scanImage);

@@ -1185,7 +1185,7 @@ namespace A
         private bool ApplyUseParentSettings(IxtadorShape shape, bool useParentSettings, ShapeCompositeIndexSearcher searcher)
         {
             bool result;
-            if (LaserPropertyUtil.IsShapeUseParentSettings(shape) != useParentSettings)
+            if ((LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape) == null) != useParentSettings)
             {
                 if (useParentSettings)
                 {
@@ -1197,7 +1197,7 @@ namespace A
                     LaserProperties property = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.LaserPropertyBinderService.ShapeDocument.LayerList[index.LayerIndex], this.LaserPropertyBinderService.IB);
                     // A clone is stored so later edits to the shape do not change the layer's
                     // properties.
-                    LaserPropertyUtil.SetLaserProperties(shape, property.Clone());
+                    LaserPropertiesUtilityFunctions.SetShapeLaserProperties(shape, property.Clone());
                 }
                 result = true;
             }
@@ -1215,7 +1215,7 @@ namespace A
         private bool ApplyUseParentSettings(IxtadorLayer layer, bool useParentSettings)
         {
             bool result;
-            if (LaserPropertyUtil.IsLayerUseParentSettings(layer) != useParentSettings)
+            if ((LaserPropertiesUtilityFunctions.GetLayerLaserProperties(layer) == null) != useParentSettings)
             {
                 if (useParentSettings)
                 {
@@ -1224,7 +1224,7 @@ namespace A
                 else
                 {
                     LaserProperties property = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(layer, this.LaserPropertyBinderService.IB);
-                    LaserPropertyUtil.SetLaserProperties(layer, property.Clone());
+                    LaserPropertiesUtilityFunctions.SetLayerLaserProperties(layer, property.Clone());
                 }
                 result = true;
             }
@@ -1449,7 +1449,7 @@ namespace A
                 foreach (IxtadorShape ixtadorShape in this.SelectedShapes)
                 {
                     IxtadorShape originalShape = ixtadorShape.Clone();
-                    LaserPropertyUtil.SetLaserProperties(ixtadorShape, laserProperties);
+                    LaserPropertiesUtilityFunctions.SetShapeLaserProperties(ixtadorShape, laserProperties);
                     this.LaserPropertyBinderService.LB(originalShape, ixtadorShape, shapeCompositeIndexSearcher);
                 }
                 this.LaserPropertyBinderService.QB();
@@ -1459,7 +1459,7 @@ namespace A
                 this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPropertyExplorer_LayerLaserPropertyChange);
                 IxtadorLayer layer = new IxtadorLayer();
                 layer.Copy(this.SelectedLayer);
-                LaserPropertyUtil.SetLaserProperties(this.SelectedLayer, laserProperties);
+                LaserPropertiesUtilityFunctions.SetLayerLaserProperties(this.SelectedLayer, laserProperties);
                 this.LaserPropertyBinderService.MB(layer, this.SelectedLayer);
             }
             else
@@ -1487,11 +1487,11 @@ namespace A
                 foreach (IxtadorShape ixtadorShape in this.SelectedShapes)
                 {
                     IxtadorShape originalShape = ixtadorShape.Clone();
-                    LaserProperties laserProperties = LaserPropertyUtil.GetShapeLaserProperties(ixtadorShape);
+                    LaserProperties laserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(ixtadorShape);
                     if (laserProperties == null)
                     {
                         laserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(ixtadorShape, shapeIndexSearcher, this.LaserPropertyBinderService.IB, this.LaserPropertyBinderService.ShapeDocument).Clone();
-                        LaserPropertyUtil.SetLaserProperties(ixtadorShape, laserProperties);
+                        LaserPropertiesUtilityFunctions.SetShapeLaserProperties(ixtadorShape, laserProperties);
                     }
                     laserProperties.SetLaserVariable(laserVariable, this.LaserPropertyBinderService.YB);
                     this.LaserPropertyBinderService.LB(originalShape, ixtadorShape, shapeIndexSearcher);
@@ -1506,7 +1506,7 @@ namespace A
                 // Inheritance is turned off first so the layer has its own properties object to
                 // bind the variable to.
                 bool flag = this.ApplyUseParentSettings(this.SelectedLayer, false);
-                LaserPropertyUtil.GetLayerLaserProperties(this.SelectedLayer).SetLaserVariable(laserVariable, this.LaserPropertyBinderService.YB);
+                LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.SelectedLayer).SetLaserVariable(laserVariable, this.LaserPropertyBinderService.YB);
                 this.LaserPropertyBinderService.MB(layer, this.SelectedLayer);
             }
             else

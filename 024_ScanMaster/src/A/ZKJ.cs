@@ -5,8 +5,73 @@ namespace A
     using Ixtador.Framework.UndoRedo;
     using ScanMaster.Data.Laser;
     using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
+    using System.Collections.Generic;
+    using Ixtador.Framework;
+    using ScanMaster.Data;
 
     
 
    
+    /// <summary>
+    /// What the laser panel (YKJ) asks of the image it edits: the image's document, laser settings
+    /// and variables, and the undoable changes of shapes, layers and the image's own laser
+    /// properties (the image's laser property binder implements it).
+    /// </summary>
+    internal interface ZKJ
+    {
+        ShapeDocument ShapeDocument { get; }
+
+        /// <summary>
+        /// Frequencies are shown instead of pulse periods.
+        /// </summary>
+        bool FB { get; }
+
+        LaserSettings GB { get; }
+
+        Unit HB { get; }
+
+        /// <summary>
+        /// The image's own laser properties (what shapes and layers without theirs use).
+        /// </summary>
+        LaserProperties IB { get; set; }
+
+        PolygonScanningHeadSettings JB { get; }
+
+        /// <summary>
+        /// The laser variable of the selection changed.
+        /// </summary>
+        void KB();
+
+        void LB(IxtadorShape shapeBefore, IxtadorShape shape, ShapeCompositeIndexSearcher searcher);
+
+        void MB(IxtadorLayer layerBefore, IxtadorLayer layer);
+
+        /// <summary>
+        /// The image's own laser properties changed from the given ones.
+        /// </summary>
+        void NB(LaserProperties previousProperties);
+
+        IEnumerable<LaserVariable> OB { get; }
+
+        void PB(string commandDescription);
+
+        void QB();
+
+        LaserVariable RB(LaserProfile laserProfile);
+
+        bool SB(LaserProfile laserProfile);
+
+        void TB(LaserProperties laserProperties);
+
+        LaserProfile UB();
+
+        void W(Unit unit, LaserProperties laserProperties, string message);
+
+        /// <summary>
+        /// An image's raster settings changed with its laser properties.
+        /// </summary>
+        void WB();
+
+        ILaserVariableService YB { get; }
+    }
 }

@@ -11,7 +11,6 @@ using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Laser;
 using ScanMaster.Data.Project;
 using ScanMaster.Data.Shapes;
-using ScanMaster.Design;
 using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 using ScanMasterDesigner.Framework;
@@ -23,7 +22,7 @@ namespace ScanMaster.UndoRedo
     /// <summary>
     /// Implementation of ILaserPropertyBinder for IxtadorLaserPropertyChangedCmd.
     /// </summary>
-    internal class IxtadorLaserPropertyBinder : ILaserPropertyBinder
+    internal class IxtadorLaserPropertyBinder : A.ZKJ
     {
         private int cmdStackUniqueId;
         private ShapeDocument myShapeDocument;
@@ -31,7 +30,7 @@ namespace ScanMaster.UndoRedo
         private ActionToken token;
         private UndoRedoStack undoRedoStack;
         private readonly IApplicationService appService;
-        private readonly IDesignSpace designSpace;
+        private readonly A.QPJ designSpace;
         private int shapeDocSubjectId;
         private int scanImageSubjectId;
         private readonly ILaserVariableService laserVariableService;
@@ -46,7 +45,7 @@ namespace ScanMaster.UndoRedo
         /// </summary>
         public event EventHandler CloseCommandsForImageMaterialLibraryEditor;
 
-        public IxtadorLaserPropertyBinder(IApplicationService applicationService, IDesignSpace designSpace, ILaserVariableService laserVariableService)
+        public IxtadorLaserPropertyBinder(IApplicationService applicationService, A.QPJ designSpace, ILaserVariableService laserVariableService)
         {
             appService = applicationService;
             this.designSpace = designSpace;
@@ -117,8 +116,8 @@ namespace ScanMaster.UndoRedo
         {
             // The view model at index 4 is returned only when the collection holds at least 10
             // items; otherwise the result is null.
-            if (designSpace.ScanImageList.ScanImageVMCollection.Count >= 10)
-                return designSpace.ScanImageList.ScanImageVMCollection[4].PropertyPage;
+            if (designSpace.ScanImageVMCollection.Count >= 10)
+                return designSpace.ScanImageVMCollection[4].PropertyPage;
             return null;
         }
 
@@ -392,5 +391,47 @@ namespace ScanMaster.UndoRedo
         public ILaserVariableService LaserVariableService => laserVariableService;
 
         public PolygonScanningHeadSettings PolygonScanningHeadSupportData => ProjectSettings.PolygonScanningHeadSupportData;
+
+        bool A.ZKJ.FB => ShowModulationAsFrequency;
+
+        LaserSettings A.ZKJ.GB => LaserSettings;
+
+        Unit A.ZKJ.HB => CurrentUnit;
+
+        LaserProperties A.ZKJ.IB
+        {
+            get { return IxtadorLaserProperties; }
+            set { myScanImage.LaserProperties = value; }
+        }
+
+        PolygonScanningHeadSettings A.ZKJ.JB => PolygonScanningHeadSupportData;
+
+        void A.ZKJ.KB() => LaserSettingChanged();
+
+        void A.ZKJ.LB(IxtadorShape shapeBefore, IxtadorShape shape, ShapeCompositeIndexSearcher searcher) => ShapePropertyChanged(shapeBefore, shape, searcher);
+
+        void A.ZKJ.MB(IxtadorLayer layerBefore, IxtadorLayer layer) => LayerPropertyChanged(layerBefore, layer);
+
+        void A.ZKJ.NB(LaserProperties previousProperties) => LaserPowerChanged(previousProperties);
+
+        IEnumerable<LaserVariable> A.ZKJ.OB => LaserVariables;
+
+        void A.ZKJ.PB(string commandDescription) => IssueNewToken(commandDescription);
+
+        void A.ZKJ.QB() => ReturnToken();
+
+        LaserVariable A.ZKJ.RB(LaserProfile laserProfile) => AddLaserVariable(laserProfile);
+
+        bool A.ZKJ.SB(LaserProfile laserProfile) => CanAddLaserVariable(laserProfile);
+
+        void A.ZKJ.TB(LaserProperties laserProperties) => SaveMaterialToLibraryEditor(laserProperties);
+
+        LaserProfile A.ZKJ.UB() => LoadMaterialLibraryEditor();
+
+        void A.ZKJ.W(Unit unit, LaserProperties laserProperties, string message) => UpdatePropertyPageUi(unit, laserProperties, message);
+
+        void A.ZKJ.WB() => OnCloseCommandsForImageMaterialLibraryEditor();
+
+        ILaserVariableService A.ZKJ.YB => LaserVariableService;
     }
 }

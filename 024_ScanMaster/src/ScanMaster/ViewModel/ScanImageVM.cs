@@ -429,17 +429,17 @@ namespace ScanMaster.ViewModel
         /// </summary>
         private void LaserPropertiesVM_Initialize()
         {
-            LaserPropertiesModel laserPropertiesModel = null;
+            ScanMaster.UndoRedo.IxtadorLaserPropertyBinder laserPropertiesModel = null;
             // Handlers are attached before Initialize, so state events raised during
             // initialisation reach this view model. This needs the canvas undo stack, so it must
             // run after the canvas is created.
             try
             {
-                laserPropertiesModel = new LaserPropertiesModel(ScanProjectVM.TwoDScanProjectService.ApplicationService, ScanProjectVM, this);
-                laserPropertiesModel.LaserStateChanged += new EventHandler(StateHasChanged);
-                laserPropertiesModel.LaserStateReset += new EventHandler(OnLaserStateReset);
-                laserPropertiesModel.Initialize(Canvas.UndoRedoStack);
-                laserPropertiesModel.Initialize(ScanImage);
+                laserPropertiesModel = new ScanMaster.UndoRedo.IxtadorLaserPropertyBinder(ScanProjectVM.TwoDScanProjectService.ApplicationService, ScanProjectVM, this);
+                laserPropertiesModel.CloseCommandsForImageMaterialLibraryEditor += new EventHandler(StateHasChanged);
+                laserPropertiesModel.CloseCommandsForVectorMaterialLibraryEditor += new EventHandler(OnLaserStateReset);
+                laserPropertiesModel.LaserPropertyChanged(Canvas.UndoRedoStack);
+                laserPropertiesModel.ScanImagePropertyChanged(ScanImage);
                 m_laserPropertiesVM = new LaserPropertiesVM(laserPropertiesModel);
                 m_laserPropertiesVM.Reset();
             }

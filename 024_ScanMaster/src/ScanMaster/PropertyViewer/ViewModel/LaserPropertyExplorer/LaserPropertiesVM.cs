@@ -43,7 +43,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
             private set { this._laserPropertiesUIConfig = value; }
         }
 
-        private ILaserPropertyBinderService LaserPropertyBinderService
+        private ZKJ LaserPropertyBinderService
         {
             get { return this._laserMaterialVM.LaserPropertyBinderService; }
         }
@@ -107,7 +107,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
                     {
                         // Last resort, so laserProperties is never null when the bind steps below
                         // run.
-                        laserProperties = this.LaserPropertyBinderService.OverrideOffSettings;
+                        laserProperties = this.LaserPropertyBinderService.IB;
                     }
                 }
             }
@@ -117,12 +117,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
                 if (laserProperties == null)
                 {
                     this.UseParentSettings = true;
-                    laserProperties = this.LaserPropertyBinderService.OverrideOffSettings;
+                    laserProperties = this.LaserPropertyBinderService.IB;
                 }
             }
             else
             {
-                laserProperties = this.LaserPropertyBinderService.OverrideOffSettings;
+                laserProperties = this.LaserPropertyBinderService.IB;
             }
 
             // Laser Lib Variable Bind
