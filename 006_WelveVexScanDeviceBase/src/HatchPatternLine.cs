@@ -97,5 +97,16 @@ namespace WelveVex.ScanDevice.Base
         [SmapiCppIncluded]
         [JsonProperty(PropertyName = "incremental_step_count")]
         public int IncrementalStepCount { get; set; }
+
+        /// <summary>
+        /// Whether the outline is marked before the hatch lines (SMAPI's hatch operations set it).
+        /// </summary>
+        public bool OutlineFirst { get; set; }
+
+        /// <summary>
+        /// Whether the hatch lines are optimised (SMAPI's hatch operation sets it for the line
+        /// patterns it makes).
+        /// </summary>
+        public bool OptimizerHatch { get; set; }
     }
 }

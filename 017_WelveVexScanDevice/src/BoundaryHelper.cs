@@ -1574,7 +1574,7 @@ namespace WelveVex.ScanDevice
             return result;
         }
 
-        private static ReferencePositionStyle GetReferenceStyle(Base.ReferencePositionType referencePositionType)
+        internal static ReferencePositionStyle GetReferenceStyle(Base.ReferencePositionType referencePositionType)
         {
             var referenceStyle = ReferencePositionStyle.CenterMiddle;
 

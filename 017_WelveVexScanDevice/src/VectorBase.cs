@@ -2382,7 +2382,7 @@ namespace WelveVex.ScanDevice
             return reverseResultShapesForCutterCompensation;
         }
 
-        private static ScanShape GetScanShape(IxtadorShape shape, bool addPrecisionCircleIfPossible, float offsetElevation, int dotDurationMicroSeconds, float maximumSegmentationError)
+        internal static ScanShape GetScanShape(IxtadorShape shape, bool addPrecisionCircleIfPossible, float offsetElevation, int dotDurationMicroSeconds, float maximumSegmentationError)
         {
             ScanShape scanShape = null;
             switch (shape.ShapeType)
@@ -2486,7 +2486,7 @@ namespace WelveVex.ScanDevice
             return ixtadorShapeList;
         }
 
-        private static IxtadorShape GetIxtadorHatchBoundaryShape(ScanShape shape)
+        internal static IxtadorShape GetIxtadorHatchBoundaryShape(ScanShape shape)
         {
             IxtadorShape gsShape = null;
             switch (shape.ShapeType)

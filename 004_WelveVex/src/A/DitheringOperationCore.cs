@@ -49,31 +49,25 @@ internal class DitheringOperationCore : BaseOperation, IOperation, IOperationInt
                 // Cloned so that each input layer maps to one output layer; shapes that are not
                 // images are carried over by the clone.
                 IxtadorLayer ixtadorLayer = item.CloneUnsafe();
-                foreach (IxtadorShape shape in item.GetDefaultPass().Shapes)
+                foreach (IxtadorShape shape in item.Shapes)
                 {
-                    if (shape.AsIxtadorShape() == IxtadorShapeType.Image)
+                    if (shape.ShapeType == IxtadorShapeType.Image)
                     {
                         IxtadorImage ixtadorImage = shape as IxtadorImage;
-                        AJE imageData = ixtadorImage.I();
                         ImageMagick.MagickImage magickImage = null;
-                        // Falls back to decoding the stored bytes only when no image is held in
-                        // memory; if both are empty, the image is skipped.
-                        if (ixtadorImage.F() != null)
+                        // An image with nothing held in memory is skipped.
+                        if (ixtadorImage.ImageMagickImageData != null)
                         {
-                            magickImage = ixtadorImage.F();
-                        }
-                        else if (!imageData.B.IsNullOrEmptyArray())
-                        {
-                            magickImage = imageData.B.I();
+                            magickImage = ixtadorImage.ImageMagickImageData;
                         }
                         if (magickImage != null)
                         {
                             // Bilevel reduces the image to pure black and white with no dither
                             // settings chosen here.
                             magickImage.ColorType = ColorType.Bilevel;
-                            // Replace receives the object it came from, so the original shape also
-                            // ends up changed.
-                            ixtadorImage.Replace(magickImage);
+                            // The image receives the object it came from, so the original shape
+                            // also ends up changed.
+                            ixtadorImage.ImageMagickImageData = magickImage;
                             ixtadorLayer.AddAware(ixtadorImage);
                         }
                     }

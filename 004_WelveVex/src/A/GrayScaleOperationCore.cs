@@ -60,22 +60,16 @@ internal class GrayScaleOperationCore : BaseOperation, IOperation, IOperationInt
                 // The layer is cloned so that the images changed below are added to the copy.
                 // Non-image shapes come only from the clone.
                 IxtadorLayer ixtadorLayer = item.CloneUnsafe();
-                foreach (IxtadorShape shape in item.GetDefaultPass().Shapes)
+                foreach (IxtadorShape shape in item.Shapes)
                 {
-                    if (shape.AsIxtadorShape() == IxtadorShapeType.Image)
+                    if (shape.ShapeType == IxtadorShapeType.Image)
                     {
                         IxtadorImage ixtadorImage = shape as IxtadorImage;
-                        AJE imageData = ixtadorImage.I();
                         ImageMagick.MagickImage magickImage = null;
-                        // The image held in memory is preferred over the stored bytes; with
-                        // neither, the image is skipped unchanged.
-                        if (ixtadorImage.F() != null)
+                        // An image with nothing held in memory is skipped unchanged.
+                        if (ixtadorImage.ImageMagickImageData != null)
                         {
-                            magickImage = ixtadorImage.F();
-                        }
-                        else if (!imageData.B.IsNullOrEmptyArray())
-                        {
-                            magickImage = imageData.B.I();
+                            magickImage = ixtadorImage.ImageMagickImageData;
                         }
                         if (magickImage != null)
                         {
@@ -83,14 +77,14 @@ internal class GrayScaleOperationCore : BaseOperation, IOperation, IOperationInt
                             // colour count produces.
                             QuantizeSettings quantizeSettings = new QuantizeSettings();
                             quantizeSettings.DitherMethod = DitherMethod.FloydSteinberg;
-                            quantizeSettings.Colors = colors;
+                            quantizeSettings.Colors = (uint)colors;
                             magickImage.Quantize(quantizeSettings);
                             // Alpha is dropped after quantizing, so transparent areas keep their
                             // underlying colour.
                             magickImage.HasAlpha = false;
                             // The same image object is changed in place, so the shape in the
                             // source layer is also affected.
-                            ixtadorImage.Replace(magickImage);
+                            ixtadorImage.ImageMagickImageData = magickImage;
                             ixtadorLayer.AddAware(ixtadorImage);
                         }
                     }

@@ -65,29 +65,24 @@ internal class ImageResamplingOperationCore : BaseOperation, IOperation, IOperat
             foreach (IxtadorLayer item in layers)
             {
                 IxtadorLayer ixtadorLayer = item.CloneUnsafe();
-                foreach (IxtadorShape shape in item.GetDefaultPass().Shapes)
+                foreach (IxtadorShape shape in item.Shapes)
                 {
-                    if (shape.AsIxtadorShape() == IxtadorShapeType.Image)
+                    if (shape.ShapeType == IxtadorShapeType.Image)
                     {
                         IxtadorImage ixtadorImage = shape as IxtadorImage;
-                        AJE imageData = ixtadorImage.I();
                         ImageMagick.MagickImage magickImage = null;
-                        if (ixtadorImage.F() != null)
+                        if (ixtadorImage.ImageMagickImageData != null)
                         {
-                            magickImage = ixtadorImage.F();
-                        }
-                        else if (!imageData.B.IsNullOrEmptyArray())
-                        {
-                            magickImage = imageData.B.I();
+                            magickImage = ixtadorImage.ImageMagickImageData;
                         }
                         if (magickImage != null)
                         {
                             // Resizes to exactly width by height with no aspect-ratio lock. Zero
                             // or negative sizes are not checked here.
-                            magickImage.InterpolativeResize(width, height, interpolateMethod);
+                            magickImage.InterpolativeResize((uint)width, (uint)height, interpolateMethod);
                             // The image is changed in place, so the shape in the input layer also
                             // ends up resized.
-                            ixtadorImage.Replace(magickImage);
+                            ixtadorImage.ImageMagickImageData = magickImage;
                             ixtadorLayer.AddAware(ixtadorImage);
                         }
                     }

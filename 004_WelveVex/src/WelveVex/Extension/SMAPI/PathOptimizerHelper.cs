@@ -29,7 +29,7 @@ namespace WelveVex.Extension.SMAPI
                 {
                     List<IxtadorShape> list = ONE.A();
                     // Passed to ExplodeAndOptimizeComplexShape as the layer index, so exploded
-                    // dots and Mtext get 10 stored under "laserMarkMode", not the real layer.
+                    // dots get 10 stored under "laserMarkMode", not the real layer.
                     int num = 10;
                     PathOptimizerHelper.ExplodeAndOptimizeComplexShape(shape, list, num, deltaLength);
                     int i = 0;
@@ -266,9 +266,8 @@ namespace WelveVex.Extension.SMAPI
         private static bool CanReverseDrawDirection(IxtadorShapeType shapeType)
         {
             bool result = false;
-            // Unlike the shape overload, this list also accepts Mtext, and the explode loop uses
-            // this one.
-            if (shapeType == IxtadorShapeType.Line || shapeType == IxtadorShapeType.Dot || shapeType == IxtadorShapeType.Mtext || shapeType == IxtadorShapeType.EllipticalArc || shapeType == IxtadorShapeType.Polyline || shapeType == IxtadorShapeType.BezierPath || shapeType == IxtadorShapeType.Path || shapeType == IxtadorShapeType.Spiral)
+            // The explode loop uses this overload.
+            if (shapeType == IxtadorShapeType.Line || shapeType == IxtadorShapeType.Dot || shapeType == IxtadorShapeType.EllipticalArc || shapeType == IxtadorShapeType.Polyline || shapeType == IxtadorShapeType.BezierPath || shapeType == IxtadorShapeType.Path || shapeType == IxtadorShapeType.Spiral)
             {
                 result = true;
             }
@@ -279,8 +278,7 @@ namespace WelveVex.Extension.SMAPI
         {
             bool flag = false;
             float num = deltaLength;
-            // Keeps exploding until some piece is reversible. Mtext counts as reversible here, so
-            // it is kept whole.
+            // Keeps exploding until some piece is reversible.
             while (!flag && !PathOptimizerHelper.CanReverseDrawDirection(VAF.A(shape)))
             {
                 ShapeExplodeResult shapeExplodeResult = XOE.A(shape, default(ExplodeOption), true, num);
@@ -329,7 +327,7 @@ namespace WelveVex.Extension.SMAPI
                         if (VAF.A(ixtadorShape) == IxtadorShapeType.Dot)
                         {
                             // Dots get the layer index only when the original has laser
-                            // parameters; Mtext gets it in the second pass whether or not it does.
+                            // parameters.
                             ZIE.A(ixtadorShape, "laserMarkMode", layerIndex);
                         }
                     }
@@ -340,25 +338,6 @@ namespace WelveVex.Extension.SMAPI
                     {
                         PNE.A(enumerator);
                     }
-                }
-            }
-            enumerator = LOE.A(shapeList);
-            try
-            {
-                while (QNE.A(enumerator))
-                {
-                    IxtadorShape ixtadorShape2 = KOE.A(enumerator);
-                    if (VAF.A(ixtadorShape2) == IxtadorShapeType.Mtext)
-                    {
-                        ZIE.A(ixtadorShape2, "laserMarkMode", layerIndex);
-                    }
-                }
-            }
-            finally
-            {
-                if (enumerator != null)
-                {
-                    PNE.A(enumerator);
                 }
             }
         }

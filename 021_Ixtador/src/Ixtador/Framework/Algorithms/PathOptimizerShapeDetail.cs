@@ -147,5 +147,13 @@ namespace Ixtador.Framework.Algorithms
             get { return this.upperRight; }
             set { this.upperRight = value; }
         }
+
+        /// <summary>
+        /// The shape's extent across the sort, from its low to its high side (the SMAPI
+        /// directional optimizer records them).
+        /// </summary>
+        public float MinimumOptimizationDimension { get; set; }
+
+        public float MaximumOptimizationDimension { get; set; }
     }
 }

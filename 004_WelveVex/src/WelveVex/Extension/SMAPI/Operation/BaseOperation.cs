@@ -15,6 +15,11 @@ public abstract class BaseOperation
         get;
     }
 
+    /// <summary>
+    /// The queue the operation was last added to.
+    /// </summary>
+    internal OperationQueue OperationQueue { get; set; }
+
     public BaseOperation()
     {
         // This calls the virtual OpeartionType before the derived constructor body has run. The

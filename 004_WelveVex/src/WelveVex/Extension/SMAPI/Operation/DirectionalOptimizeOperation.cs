@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using WelveVex.ScanDevice.Base;
 using WelveVex.ScanDevice;
-using ShapeFactory = Ixtador.Framework.Factory.ShapeFactory;
+using Ixtador.Framework.Util;
 
 namespace WelveVex.Extension.SMAPI.Operation
 {
@@ -58,7 +58,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         IxtadorShape ReplaceTextShape(IxtadorShape ixtadorShape)
         {
-            return IxtadorShapeHelper.ReplaceTextShape(ixtadorShape);
+            return PathOptimizerHelper.CreateReverseDrawDirectionShape(ixtadorShape);
         }
 
         #region Get Long Dimension
@@ -76,7 +76,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             if (currentShapeList.Count > 0)
             {
                 IxtadorRectangle rect = IxtadorRectangle.GetRectangle();
-                IxtadorShapeMethods.BoundingRectangle(currentShapeList, rect);
+                ShapeUtil.Boundary(currentShapeList, rect);
 
                 // The extent measured is the one across the sweep: width for vertical sweeps,
                 // height for horizontal ones.
@@ -142,7 +142,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             // Copies the layer list passed to SetInput, so the result follows whatever list was
             // last set.
-            return CopyUtil.CopyList(this, _inputLayerList);
+            return OperationHelper.GetOutputList(this, _inputLayerList);
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// </summary>
         public override OperationType OpeartionType
         {
-            get { return OperationType.DirectionalOptimize; }
+            get { return OperationType.DirectionalOptimization; }
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// <returns>Optimized IxtadorLayers output</returns>
         IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layers)
         {
-            this.LogHelper();
+            this.InitializeAfterAddInFeatureMachine();
             if (layers != null)
             {
                 // The default Unit value is passed on when shape details are built from the
@@ -223,15 +223,11 @@ namespace WelveVex.Extension.SMAPI.Operation
                 bool explodeComplexShapes = ExplodeComplexShapes;
                 SortDirection sortDir = GetSortDirection(SortDirectionType);
                 List<PathOptimizerShapeDetail> allOps = new List<PathOptimizerShapeDetail>();
-                IList<IxtadorShape> noneShapes = ShapeFactory.CreateList<IxtadorShape>();
-                IList<IxtadorShape> currentShapeList = ShapeFactory.CreateList<IxtadorShape>();
+                IList<IxtadorShape> noneShapes = new List<IxtadorShape>();
+                IList<IxtadorShape> currentShapeList = new List<IxtadorShape>();
 
-                //explode all complex shapes into primitives in the content
-                SetHatchSettingAction(layers);
-
-                //create path optimizer shape details from layers
-                var inputbackgroundHatchSetting = _param.BackgroundHatchSetting;
-                CopyUtil.CreatePathOptimizerShapeDetailsFromLayers(layers, inputUnit, explodeComplexShapes, inputbackgroundHatchSetting, allOps, noneShapes);
+                //create path optimizer shape details from layers, exploding complex shapes into primitives
+                PathOptimizerHelper.Execute(layers, inputUnit, explodeComplexShapes, DefaultValue.MinimumSegmentSize, allOps, noneShapes);
 
                 //put the shapes that are not optimized into layers of their own
                 foreach (IxtadorShape noneShape in noneShapes)
@@ -239,16 +235,16 @@ namespace WelveVex.Extension.SMAPI.Operation
                     foreach (IxtadorLayer layer in layers)
                     {
                         IxtadorLayer noneLayer = new IxtadorLayer();
-                        foreach (IxtadorShape shapeTemp in layer.Content)
+                        foreach (IxtadorShape shapeTemp in layer.Shapes)
                         {
                             if (shapeTemp == noneShape)
                             {
-                                noneLayer.Content.Add(noneShape);
+                                noneLayer.Shapes.Add(noneShape);
                             }
                         }
-                        if (noneLayer.Content.Count > 0)
+                        if (noneLayer.Shapes.Count > 0)
                         {
-                            CopyLayerSettings(noneLayer, layer);
+                            noneLayer.Copy(layer);
                             // Unordered shapes are added to the output ahead of the generated
                             // layer, so they come first in the returned list.
                             _output.Add(noneLayer);
@@ -259,7 +255,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 //Gather all the shapes that we are going to pass into the operation
                 foreach (PathOptimizerShapeDetail op in allOps)
                 {
-                    CopyUtil.AddRange(currentShapeList, op.Shape);
+                    currentShapeList.Add(op.Shape);
                 }
                 // Band width is a percentage of the job's extent across the sweep, e.g. an extent
                 // of 200 with TolerancePercentage 5 gives bands 10 wide. An empty job gives 0, so
@@ -272,10 +268,10 @@ namespace WelveVex.Extension.SMAPI.Operation
                 {
                     IxtadorRectangle boundingRectangle = IxtadorRectangle.GetRectangle();
 
-                    IList<IxtadorShape> tempShapeList = ShapeFactory.CreateList<IxtadorShape>();
+                    IList<IxtadorShape> tempShapeList = new List<IxtadorShape>();
 
-                    CopyUtil.AddRange(tempShapeList, op.Shape);
-                    if (IxtadorShapeMethods.BoundingRectangle(tempShapeList, boundingRectangle))
+                    tempShapeList.Add(op.Shape);
+                    if (ShapeUtil.Boundary(tempShapeList, boundingRectangle))
                     {
                         // Only Left and Right are recorded here, whatever the sweep direction; a
                         // shape with no bounding rectangle keeps the values it already had.
@@ -285,20 +281,21 @@ namespace WelveVex.Extension.SMAPI.Operation
                 }
 
                 //Calculate the bands needed to sort this data
-                PathOptimizerUtil.FillPathOptimizerBands(allOps, longDimension, sortDir, ReplaceTextShape);
+                DirectionalOptimizer.Sort(allOps, longDimension, sortDir, ReplaceTextShape);
 
                 //Build Layer 
-                IxtadorLayer outLayer = ShapeFactory.CreateLayer(Constants.SmapiAutoGeneratedLayer);
+                IxtadorLayer outLayer = new IxtadorLayer();
+                outLayer.LayerName = Properties.Resources.SmapiAutoGeneratedLayer;
 
 
-                IList<IxtadorShape> outShapes = ShapeFactory.CreateList<IxtadorShape>();
+                IList<IxtadorShape> outShapes = new List<IxtadorShape>();
                 // The generated layer takes the shapes in the order allOps has after band filling,
                 // so that order is the marking order.
                 for (int indx = 0; indx < allOps.Count; indx++)
                 {
                     outShapes.Add(allOps[indx].Shape);
                 }
-                outLayer.Content = outShapes;
+                outLayer.AddShapes(outShapes);
                 _output.Add(outLayer);
             }
             return _output;

@@ -14,5 +14,7 @@ public enum ExplodeMode
 	[SmapiCppIncluded]
 	DotsAndPolylines,
 	[SmapiCppIncluded]
-	DotsLinesPolylinesAndArcs
+	DotsLinesPolylinesAndArcs,
+	// The explode operation's starting mode.
+	Island
 }

@@ -144,13 +144,14 @@ namespace WelveVex.Extension.SMAPI.Operation
                 {
                     // Each layer is copied to a new layer that holds the exploded shapes. The
                     // input layer keeps its original shapes.
-                    IxtadorLayer explodeLayer = ScanUtil.CloneSoIxtadorLayer(layer);
+                    IxtadorLayer explodeLayer = new IxtadorLayer();
+                    explodeLayer.Copy(layer);
                     foreach (IxtadorShape shape in layer.Shapes)
                     {
                         // One shape can give several shapes; all of them are added in source
                         // order.
-                        IxtadorShapeList ixtadorShapeList = ScanStructureUtil.Explode(shape, this.ExplodeMode, this.MaximumSegmentationError);
-                        explodeLayer.Add(ixtadorShapeList);
+                        IList<IxtadorShape> ixtadorShapeList = A.SmapiShapeExploderHelper.Explode(shape, this.ExplodeMode, this.MaximumSegmentationError);
+                        explodeLayer.AddShapes(ixtadorShapeList);
                     }
 
                     mLayerListOutput.Add(explodeLayer);

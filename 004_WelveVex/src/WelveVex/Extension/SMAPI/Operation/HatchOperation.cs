@@ -9,6 +9,8 @@ using WelveVex.ScanDevice.Base;
 
 using Ixtador.Framework.Algorithms;
 using MarkingOrder = WelveVex.ScanDevice.Base.MarkingOrder;
+using ShapeFactory = Ixtador.Framework.Factory.ShapeFactory;
+using WelveVex.Extension.SMAPI.Util;
 
 namespace WelveVex.Extension.SMAPI.Operation
 {
@@ -40,7 +42,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         #region << Constructor/Destructor >>
 
         /// <summary>
-        /// Defaults are no patterns, MarkingOrder.Default and no operation-wide laser parameters.
+        /// Defaults are no patterns, MarkingOrder.HatchOnly and no operation-wide laser parameters.
         /// Until a pattern is added, Execute only passes the outlines through.
         /// </summary>
         public HatchOperation()
@@ -48,7 +50,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             this.resultList = new List<IxtadorLayer>();
             this.hatchPatternInfoList = new List<HatchPatternInfomation>();
 
-            this.markingOrder = MarkingOrder.Default;
+            this.markingOrder = MarkingOrder.HatchOnly;
             this.laserParam = null;
             this.bIslandFilling = false;
         }
@@ -109,7 +111,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         /// <summary>
         /// Hatching 이 종료된 결과의 Marking 순서 설정.
-        /// 설절값이 MarkingOrder.Default이면 마킹하지 않음.
+        /// 설절값이 MarkingOrder.HatchOnly이면 마킹하지 않음.
         /// </summary>
         public MarkingOrder MarkingOrder
         {
@@ -208,13 +210,13 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             HatchPatternLine aHatchPattern = new HatchPatternLine();
 
-            aHatchPattern.BoundaryGap = borderGap;
-            aHatchPattern.BoundaryGapDirection = borderGapDirection;
-            aHatchPattern.LineGap = lineGap;
-            aHatchPattern.LineAngle = lineAngle;
+            aHatchPattern.BorderGap = borderGap;
+            aHatchPattern.BorderGapDirection = borderGapDirection;
+            aHatchPattern.Spacing = lineGap;
+            aHatchPattern.Angle = lineAngle;
             aHatchPattern.BaseX = baseX;
             aHatchPattern.BaseY = baseY;
-            aHatchPattern.HatchStyle = hatchStyle;
+            aHatchPattern.LineStyle = hatchStyle;
             aHatchPattern.WithOffset = withOffset;
             aHatchPattern.CornerStyle = cornerStyle;
             // Optimizer hatching is always on for line patterns built here and cannot be chosen by
@@ -243,13 +245,13 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             HatchPatternLine aHatchPattern = new HatchPatternLine();
 
-            aHatchPattern.BoundaryGap = borderGap;
-            aHatchPattern.BoundaryGapDirection = borderGapDirection;
-            aHatchPattern.LineGap = lineGap;
-            aHatchPattern.LineAngle = lineAngle;
+            aHatchPattern.BorderGap = borderGap;
+            aHatchPattern.BorderGapDirection = borderGapDirection;
+            aHatchPattern.Spacing = lineGap;
+            aHatchPattern.Angle = lineAngle;
             aHatchPattern.BaseX = baseX;
             aHatchPattern.BaseY = baseY;
-            aHatchPattern.HatchStyle = hatchStyle;
+            aHatchPattern.LineStyle = hatchStyle;
             aHatchPattern.WithOffset = withOffset;
             aHatchPattern.CornerStyle = cornerStyle;
             aHatchPattern.OptimizerHatch = true;
@@ -273,11 +275,11 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             HatchPatternLine aHatchPattern = new HatchPatternLine();
 
-            aHatchPattern.BoundaryGap = borderGap;
-            aHatchPattern.BoundaryGapDirection = borderGapDirection;
-            aHatchPattern.LineGap = lineGap;
-            aHatchPattern.LineAngle = lineAngle;
-            aHatchPattern.HatchStyle = hatchStyle;
+            aHatchPattern.BorderGap = borderGap;
+            aHatchPattern.BorderGapDirection = borderGapDirection;
+            aHatchPattern.Spacing = lineGap;
+            aHatchPattern.Angle = lineAngle;
+            aHatchPattern.LineStyle = hatchStyle;
             aHatchPattern.WithOffset = withOffset;
             aHatchPattern.CornerStyle = cornerStyle;
             aHatchPattern.OptimizerHatch = true;
@@ -297,7 +299,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             HatchPatternOffset aHatchPattern = new HatchPatternOffset();
 
             aHatchPattern.OffsetGap = offsetGap;
-            aHatchPattern.HatchStyle = style;
+            aHatchPattern.OffsetStyle = style;
             aHatchPattern.CornerStyle = cornerStyle;
 
             this.hatchPatternInfoList.Add(new HatchPatternInfomation(aHatchPattern));
@@ -316,7 +318,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             HatchPatternOffset aHatchPattern = new HatchPatternOffset();
 
             aHatchPattern.OffsetGap = offsetGap;
-            aHatchPattern.HatchStyle = style;
+            aHatchPattern.OffsetStyle = style;
             aHatchPattern.CornerStyle = cornerStyle;
 
             this.hatchPatternInfoList.Add(new HatchPatternInfomation(aHatchPattern, laserParameters));
@@ -370,7 +372,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         public IList<ScanLayer> GetOutput()
         {
-            return GetLayerListAsScanLayerList(this, this.inputList);
+            return OperationHelper.GetOutputList(this, this.inputList);
         }
 
         public void SetInput(IList<ScanLayer> layerList)
@@ -391,10 +393,10 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             if (shapeList.Count > 0)
             {
-                // With MarkingOrder.None or no patterns nothing is hatched, and the exploded
+                // With MarkingOrder.OutlineOnly or no patterns nothing is hatched, and the exploded
                 // outlines pass through unchanged. An empty shapeList adds nothing at all, not
                 // even outlines.
-                if (this.markingOrder != MarkingOrder.None && this.hatchPatternInfoList.Count > 0)
+                if (this.markingOrder != MarkingOrder.OutlineOnly && this.hatchPatternInfoList.Count > 0)
                 {
                     // -----------------------------------
                     // 기본 값들 설정
@@ -404,9 +406,9 @@ namespace WelveVex.Extension.SMAPI.Operation
                     // parameters of their own.
                     LaserParameters hatchLaserParam = (null != this.laserParam) ? this.laserParam : baseLaserParam;
 
-                    IxtadorLayer tmpLayer = IxtadorObjectFactory.CreateIxtadorLayer();
-                    tmpLayer.Name = "TempLayer";
-                    tmpLayer.LaserParameters = hatchLaserParam;
+                    IxtadorLayer tmpLayer = new IxtadorLayer();
+                    tmpLayer.LayerName = "TempLayer";
+                    UtilHelper.SetLaserParameters(tmpLayer, hatchLaserParam);
 
                     // -----------------------------------
                     // HatchPatternList를 순회하면서 Hatch를 적용한다.
@@ -440,13 +442,13 @@ namespace WelveVex.Extension.SMAPI.Operation
                     // Default emits only the hatched layer, and the outlines are dropped.
                     // BeforeHatching puts the outlines ahead of the hatch and AfterHatching puts
                     // them behind it. Any other order value emits nothing.
-                    if (this.markingOrder == MarkingOrder.Default)
+                    if (this.markingOrder == MarkingOrder.HatchOnly)
                     {
                         AddHatchedLayer(tmpLayer);
 
                         return;
                     }
-                    else if (this.markingOrder == MarkingOrder.BeforeHatching)
+                    else if (this.markingOrder == MarkingOrder.OutlineBeforeHatch)
                     {
                         foreach (IxtadorLayer aLayer in aOutputList)
                         {
@@ -457,7 +459,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
                         return;
                     }
-                    else if (this.markingOrder == MarkingOrder.AfterHatching)
+                    else if (this.markingOrder == MarkingOrder.HatchBeforeOutline)
                     {
                         AddHatchedLayer(tmpLayer);
 
@@ -483,7 +485,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// </summary>
         private void AddHatchedLayer(IxtadorLayer hatchedLayer)
         {
-            if (hatchedLayer.LayerShapes.Count > 0)
+            if (hatchedLayer.Shapes.Count > 0)
             {
                 this.resultList.Add(hatchedLayer);
             }
@@ -491,32 +493,31 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         /// <summary>
         /// Builds one IxtadorHatch over all shapes, so the patterns are applied to the outlines as a
-        /// whole rather than one outline at a time. context must be set before this runs, because
-        /// its Transform is used for the explode.
+        /// whole rather than one outline at a time.
         /// </summary>
         private void HatchShapes(List<IxtadorShape> shapeList, IList<HatchPattern> hatchPatternList,
                     LaserParameters laserParameters, IxtadorLayer hatchedLayer)
         {
-            IxtadorHatch ixtadorHatch = (IxtadorHatch)IxtadorObjectFactory.CreateIxtadorShape(IxtadorShapeType.IxtadorHatch);
-            ixtadorHatch.AddShapes(shapeList);
+            IxtadorHatch ixtadorHatch = (IxtadorHatch)ShapeFactory.CreateShape(IxtadorShapeType.Hatch);
+            ixtadorHatch.AddBoundaryShapes(shapeList);
 
             List<Ixtador.Framework.Hatch.HatchPattern> hatchParams = new List<Ixtador.Framework.Hatch.HatchPattern>();
 
             foreach (HatchPattern aHatchPattern in hatchPatternList)
             {
-                hatchParams.Add(aHatchPattern.CreateHatchPattern());
+                hatchParams.Add(aHatchPattern.ToFrameworkHatchPattern());
             }
 
-            ixtadorHatch.HatchPatterns = hatchParams;
+            ixtadorHatch.AddHatchPatterns(hatchParams);
 
             // Exploding once turns the hatch object into plain marking shapes. These receive the
             // given laser parameters.
-            IList<IxtadorShape> shapes = Ixtador.Framework.Shapes.Operation.ExplodeSpline((IxtadorShape)ixtadorHatch, ExplodeMode.Once, this.context.Transform);
+            IList<IxtadorShape> shapes = ShapeExploder.ExplodeShapes((IxtadorShape)ixtadorHatch, ExplodeOption.OneLevel, true, DefaultValue.MinimumSegmentSize).ResultShapes;
 
             if (shapes.Count > 0)
             {
                 Utils.SetLaserParameters(shapes, laserParameters);
-                hatchedLayer.AddShape(shapes);
+                hatchedLayer.AddShapes(shapes);
             }
         }
 
@@ -553,9 +554,9 @@ namespace WelveVex.Extension.SMAPI.Operation
             List<ShapeNode> nodeList = new List<ShapeNode>();
             foreach (IxtadorLayer aLayer in layerList)
             {
-                foreach (IxtadorShape aShape in aLayer.LayerShapes)
+                foreach (IxtadorShape aShape in aLayer.Shapes)
                 {
-                    if (IxtadorShapeType.IxtadorPolyline == aShape.ShapeType)
+                    if (IxtadorShapeType.Polyline == aShape.ShapeType)
                     {
                         nodeList.Add(new ShapeNode(aShape));
                     }
@@ -588,9 +589,9 @@ namespace WelveVex.Extension.SMAPI.Operation
                     // Containment is judged by the first point of the candidate alone. A polyline
                     // that crosses the parent's edge is treated as inside or outside depending on
                     // where it starts.
-                    IxtadorPoint bNodePosition = ((IxtadorPolyline)bNode.shape).GetPoints()[0];
+                    IxtadorPoint bNodePosition = ((IxtadorPolyline)bNode.shape).Vertices[0];
 
-                    if (parentPolyline.IsContain(bNodePosition))
+                    if (parentPolyline.WhereThePointIs(bNodePosition) == PointLocation.Inside)
                     {
                         // A node is claimed by the first, largest outline that contains it and is
                         // never reassigned. Nested levels are flattened into that top-level group,
@@ -618,27 +619,27 @@ namespace WelveVex.Extension.SMAPI.Operation
                     // 독립적으로 있는 Node만 처리 진행
                     if (pNode.IsChild == false)
                     {
-                        IxtadorLayer newLayer = IxtadorObjectFactory.CreateIxtadorLayer();
-                        newLayer.LayerShapes.Add(pNode.shape);
+                        IxtadorLayer newLayer = new IxtadorLayer();
+                        newLayer.Shapes.Add(pNode.shape);
 
                         foreach (ShapeNode childNode in pNode.InnerList)
                         {
-                            newLayer.LayerShapes.Add(childNode.shape);
+                            newLayer.Shapes.Add(childNode.shape);
                         }
 
                         List<IxtadorShape> explodeShape = new List<IxtadorShape>();
 
-                        foreach (IxtadorShape aShape in newLayer.LayerShapes)
+                        foreach (IxtadorShape aShape in newLayer.Shapes)
                         {
-                            explodeShape.AddRange(Ixtador.Framework.Shapes.Operation.ExplodeSpline(aShape, ExplodeMode.Once, this.context.Transform));
+                            explodeShape.AddRange(ShapeExploder.ExplodeShapes(aShape, ExplodeOption.OneLevel, true, DefaultValue.MinimumSegmentSize).ResultShapes);
                         }
 
                         if (explodeShape.Count > 0)
                         {
                             inputShapeList.AddRange(explodeShape);
 
-                            IxtadorLayer newOutputLayer = IxtadorObjectFactory.vDupLayer(newLayer);
-                            newOutputLayer.AddShape(explodeShape);
+                            IxtadorLayer newOutputLayer = Utils.DuplicateLayer(newLayer);
+                            newOutputLayer.AddShapes(explodeShape);
 
                             outputLayerList.Add(newOutputLayer);
                         }
@@ -668,9 +669,9 @@ namespace WelveVex.Extension.SMAPI.Operation
                 {
                     List<IxtadorShape> explodeShape = new List<IxtadorShape>();
 
-                    foreach (IxtadorShape aShape in aLayer.LayerShapes)
+                    foreach (IxtadorShape aShape in aLayer.Shapes)
                     {
-                        explodeShape.AddRange(Ixtador.Framework.Shapes.Operation.ExplodeSpline(aShape, ExplodeMode.Once, this.context.Transform));
+                        explodeShape.AddRange(ShapeExploder.ExplodeShapes(aShape, ExplodeOption.OneLevel, true, DefaultValue.MinimumSegmentSize).ResultShapes);
                     }
 
                     // A layer whose shapes explode to nothing gets no outline layer and adds no
@@ -679,8 +680,8 @@ namespace WelveVex.Extension.SMAPI.Operation
                     {
                         inputShapeList.AddRange(explodeShape);
 
-                        IxtadorLayer newLayer = IxtadorObjectFactory.vDupLayer(aLayer);
-                        newLayer.AddShape(explodeShape);
+                        IxtadorLayer newLayer = Utils.DuplicateLayer(aLayer);
+                        newLayer.AddShapes(explodeShape);
 
                         outputLayerList.Add(newLayer);
                     }
@@ -700,7 +701,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             // Whichever path runs, the returned list is the resultList field itself, so the next
             // Execute clears the list held by an earlier caller.
-            base.__Init();
+            base.InitializeAfterAddInFeatureMachine();
 
             IList<IxtadorLayer> result = null;
 

@@ -36,9 +36,9 @@ namespace WelveVex.Extension.SMAPI.Operation
             this.resultList = new List<IxtadorLayer>();
 
             // The tolerance stays at float.MinValue until a constructor or the property sets it.
-            // The option defaults to MakeClosedContour unless a ClosingType is given.
+            // The option defaults to closing the contours unless a ClosingType is given.
             this.joiningTolerance = float.MinValue;
-            this.option = ClosingOption.MakeClosedContour;
+            this.option = ClosingOption.Close;
         }
 
         public JoinOperation(float joiningTolerance)
@@ -50,7 +50,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         public JoinOperation(ClosingType closingType, float joiningTolerance)
             : this(joiningTolerance)
         {
-            this.option = GetClosingOption(closingType);
+            this.option = OperationHelper.ConvertToClosingOption(closingType);
         }
 
         #endregion
@@ -95,7 +95,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         public IList<ScanLayer> GetOutput()
         {
-            return GetLayerListAsScanLayerList(this, this.inputList);
+            return OperationHelper.GetOutputList(this, this.inputList);
         }
 
         public void SetInput(IList<ScanLayer> layerList)
@@ -109,7 +109,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             {
                 foreach (IxtadorLayer aLayer in layerList)
                 {
-                    IxtadorLayer tmpLayer = IxtadorObjectFactory.vDupLayer(aLayer);
+                    IxtadorLayer tmpLayer = Utils.DuplicateLayer(aLayer);
 
                     this.resultList.Add(tmpLayer);
                 }
@@ -122,12 +122,12 @@ namespace WelveVex.Extension.SMAPI.Operation
             {
                 foreach (IxtadorLayer aLayer in layerList)
                 {
-                    IxtadorLayer tmpLayer = IxtadorObjectFactory.vDupLayer(aLayer);
+                    IxtadorLayer tmpLayer = Utils.DuplicateLayer(aLayer);
 
                     GapCloserElevationInfo outputInfo = new GapCloserElevationInfo();
-                    GapCloseResult result = ClosingProcess.Process(aLayer.LayerShapes, this.joiningTolerance,
+                    GapCloseResult result = GapCloser.JoinShapes(aLayer.Shapes, this.joiningTolerance,
                                                                    option, outputInfo);
-                    tmpLayer.AddShape(result.polylineList);
+                    tmpLayer.AddShapes(result.ResultShapes);
 
                     this.resultList.Add(tmpLayer);
                 }
@@ -145,34 +145,34 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// </summary>
         IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layerList)
         {
-            base.__Init();
+            base.InitializeAfterAddInFeatureMachine();
 
             if (layerList != null)
             {
-                IxtadorLayer tmpLayer = IxtadorObjectFactory.CreateIxtadorLayer();
-                tmpLayer.Name = "Temp_Layer";
+                IxtadorLayer tmpLayer = new IxtadorLayer();
+                tmpLayer.LayerName = "Temp_Layer";
 
                 List<IxtadorShape> outputShapeList = new List<IxtadorShape>();
 
-                GapClosingFailures failues = new GapClosingFailures();
+                GapCloserElevationInfo failues = new GapCloserElevationInfo();
 
                 // Layers are prepared before their shapes are collected, and gap closing runs on
                 // the collected list.
                 Utils.PrepareLayerList(layerList);
                 IList<IxtadorShape> newShapesList = Utils.GetShapeList(layerList);
 
-                // failues receives the closing failures but is not read afterwards.
-                GapClosingResult result = GapClosingProcess.Process(newShapesList, this.joiningTolerance, this.option, failues);
+                // failues takes the gap closer's elevation settings (the defaults) and is not read afterwards.
+                GapCloseResult result = GapCloser.JoinShapes(newShapesList, this.joiningTolerance, this.option, failues);
                 if (result != null)
                 {
                     // The closing shapes are added first and the remaining shapes after them, so
                     // this order is the order in the output layer.
-                    foreach (GapCloseShapeInfo aInfo in result.gapCloseShapeInfo)
+                    foreach (IxtadorShape aInfo in result.JoinedShapes)
                     {
-                        outputShapeList.Add(aInfo.gapCloseLineShape);
+                        outputShapeList.Add(aInfo);
                     }
 
-                    foreach (IxtadorShape aShape in result.shapeList)
+                    foreach (IxtadorShape aShape in result.NonJoinedShapes)
                     {
                         outputShapeList.Add(aShape);
                     }
@@ -182,7 +182,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                     outputShapeList.AddRange(newShapesList);
                 }
 
-                tmpLayer.AddShape(outputShapeList);
+                tmpLayer.AddShapes(outputShapeList);
 
                 this.resultList.Add(tmpLayer);
             }

@@ -3,6 +3,7 @@ using WelveVex.Extension.SMAPI.Util;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Shapes;
+using ScanMaster.Data.Util;
 
 namespace WelveVex.Extension.SMAPI.Operation
 {
@@ -94,7 +95,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             this.locationX = locationX;
             this.locationY = locationY;
             this.locationZ = locationZ;
-            this.referencePositionStyle = ModelExtensions.ToReferencePositionStyle(referencePositionType);
+            this.referencePositionStyle = BoundaryHelper.GetReferenceStyle(referencePositionType);
             // In absolute mode the deltas stay at zero and the shift is worked out in Execute from
             // the current reference point.
             this.referenceToCurrentShapeSet = true;
@@ -183,7 +184,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                         float height, heightRange;
                         foreach (IxtadorShape shape in layer.Shapes)
                         {
-                            height = ScanShapeUtil.GetShapeZ(shape);
+                            height = shape.GetElevation();
                             // The value passed to SetShapeZ is the difference between the target
                             // and the shape's current height, not the target itself.
                             heightRange = (float)this.locationZ - height;

@@ -129,13 +129,13 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             // Starts as an empty list so callers never get null when Execute returns null.
             IList<ScanLayer> outputScanLayerList = new List<ScanLayer>();
-            IList<IxtadorLayer> inputIxtadorLayerList = ModelExtensions.ToIxtadorShapeLayer(layerList);
+            IList<IxtadorLayer> inputIxtadorLayerList = UtilHelper.ToIxtadorLayers(layerList);
             // Every shown operation implements IOperationInternal. Any other IOperation would
             // throw InvalidCastException here.
             IList<IxtadorLayer> outputIxtadorLayerList = ((IOperationInternal)operation).Execute(inputIxtadorLayerList);
             if (outputIxtadorLayerList != null)
             {
-                outputScanLayerList = IxtadorExtensionMethods.ContructLayers(outputIxtadorLayerList);
+                outputScanLayerList = UtilHelper.ToScanLayers(outputIxtadorLayerList);
             }
 
             return outputScanLayerList;
@@ -195,21 +195,21 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// <returns>Closing option</returns>
         internal static ClosingOption ConvertToClosingOption(ClosingType closingType)
         {
-            // Any closing type not listed falls back to None.
-            ClosingOption closingOption = ClosingOption.None;
+            // Any closing type not listed falls back to leaving shapes unclosed.
+            ClosingOption closingOption = ClosingOption.LeaveUnclosedShapes;
             switch (closingType)
             {
                 case ClosingType.None:
-                    closingOption = ClosingOption.None;
+                    closingOption = ClosingOption.LeaveUnclosedShapes;
                     break;
                 case ClosingType.ShiftOneEnd:
-                    closingOption = ClosingOption.ShiftOneEnd;
+                    closingOption = ClosingOption.SnapEndPoints;
                     break;
                 case ClosingType.ExtendOrTrim:
-                    closingOption = ClosingOption.ExtendOrTrim;
+                    closingOption = ClosingOption.ExtendAndTrim;
                     break;
                 case ClosingType.JoinWithLine:
-                    closingOption = ClosingOption.JoinWithLine;
+                    closingOption = ClosingOption.Close;
                     break;
             }
 
@@ -317,24 +317,8 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             foreach (IxtadorLayer layer in layerList)
             {
-                // Shapes are scaled about the box's left-top, but image corners are scaled about
-                // the origin.
+                // Shapes are scaled about the box's left-top.
                 Ixtador.Framework.Util.ShapeUtil.Scale(layer.Shapes, scaleX, scaleY, boundingBox, boundingBox.LeftTop);
-                foreach (IxtadorShape shape in layer.Shapes)
-                {
-                    if (shape.ShapeType == IxtadorShapeType.Image)
-                    {
-                        ImageInfo imageInfo = ScanUtil.ConvertToImageInfo(shape as IxtadorImage);
-                        if (imageInfo != null)
-                        {
-                            Point3D[] corners = imageInfo.Corners;
-                            corners[0].Scale(scaleX, scaleY);
-                            corners[1].Scale(scaleX, scaleY);
-                            corners[2].Scale(scaleX, scaleY);
-                            corners[3].Scale(scaleX, scaleY);
-                        }
-                    }
-                }
             }
         }
 
@@ -352,21 +336,6 @@ namespace WelveVex.Extension.SMAPI.Operation
             foreach (IxtadorLayer layer in layerList)
             {
                 Ixtador.Framework.Util.ShapeUtil.Scale(layer.Shapes, scaleX, scaleY);
-                foreach (IxtadorShape shape in layer.Shapes)
-                {
-                    if (shape.ShapeType == IxtadorShapeType.Image)
-                    {
-                        ImageInfo imageInfo = ScanUtil.ConvertToImageInfo(shape as IxtadorImage);
-                        if (imageInfo != null)
-                        {
-                            Point3D[] corners = imageInfo.Corners;
-                            corners[0].Scale(scaleX, scaleY);
-                            corners[1].Scale(scaleX, scaleY);
-                            corners[2].Scale(scaleX, scaleY);
-                            corners[3].Scale(scaleX, scaleY);
-                        }
-                    }
-                }
             }
         }
 
@@ -382,26 +351,6 @@ namespace WelveVex.Extension.SMAPI.Operation
             foreach (IxtadorLayer layer in layerList)
             {
                 Ixtador.Framework.Util.ShapeUtil.Scale(layer.Shapes, scaleX, scaleY, center);
-                foreach (IxtadorShape shape in layer.Shapes)
-                {
-                    if (shape.ShapeType == IxtadorShapeType.Image)
-                    {
-                        ImageInfo imageInfo = ScanUtil.ConvertToImageInfo(shape as IxtadorImage);
-                        if (imageInfo != null)
-                        {
-                            // Each corner is moved to the center, scaled, and moved back, so it
-                            // scales about the center like the shapes do.
-                            Point3D[] corners = imageInfo.Corners;
-                            for (int i = 0; i < corners.Length; i++)
-                            {
-                                Point3D corner = corners[i];
-                                corner.Move(-center.X, -center.Y);
-                                corner.Scale(scaleX, scaleY);
-                                corner.Move(center.X, center.Y);
-                            }
-                        }
-                    }
-                }
             }
         }
 
@@ -416,21 +365,6 @@ namespace WelveVex.Extension.SMAPI.Operation
             foreach (IxtadorLayer layer in layerList)
             {
                 Ixtador.Framework.Util.ShapeUtil.Move(layer.Shapes, dx, dy);
-                foreach (IxtadorShape shape in layer.Shapes)
-                {
-                    if (shape.ShapeType == IxtadorShapeType.Image)
-                    {
-                        ImageInfo imageInfo = ScanUtil.ConvertToImageInfo(shape as IxtadorImage);
-                        if (imageInfo != null)
-                        {
-                            Point3D[] corners = imageInfo.Corners;
-                            corners[0].Move(dx, dy);
-                            corners[1].Move(dx, dy);
-                            corners[2].Move(dx, dy);
-                            corners[3].Move(dx, dy);
-                        }
-                    }
-                }
             }
         }
 

@@ -8,6 +8,7 @@ using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Shapes;
 using Ixtador.Conversion.Files;
 using WelveVex.Extension.SMAPI.Files;
+using WelveVex.Extension.SMAPI.Util;
 
 namespace WelveVex.Extension.SMAPI.Operation
 {
@@ -80,7 +81,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             // rather than the unprocessed input.
             if (this.outputLayers != null)
             {
-                result = IxtadorExtensionMethods.ContructLayers(this.outputLayers);
+                result = UtilHelper.ToScanLayers(this.outputLayers);
             }
 
             return result;
@@ -100,7 +101,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             {
                 // The layer grouping is flattened away here; callers that need layers should use
                 // GetOutput.
-                result = IxtadorExtensionMethods.ContructShapesFromLayers(this.outputLayers);
+                result = UtilHelper.ToScanShapes(this.outputLayers);
             }
 
             return result;
@@ -114,7 +115,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		{
             // Replaces any earlier input; the operation queue itself is kept, so the same
             // operations can be applied to new input.
-            this.ixtadorLayers = ModelExtensions.ToIxtadorShapeLayer(layerList);
+            this.ixtadorLayers = UtilHelper.ToIxtadorLayers(layerList);
 		}
 
         /// <summary>
@@ -125,11 +126,11 @@ namespace WelveVex.Extension.SMAPI.Operation
 		/// <param name="laserToolMapping">An LaserToolMapping structure which contain all the laser parameters for each of the tool indexes.</param>
 		public void SetInput(IList<ScanLayer> layerList, LaserToolMapping laserToolMapping)
 		{
-            this.ixtadorLayers = ModelExtensions.ToIxtadorShapeLayer(layerList);
+            this.ixtadorLayers = UtilHelper.ToIxtadorLayers(layerList);
 
             // The tool mapping is applied after conversion because it acts on the converted
             // layers, not on the scan layers passed in.
-            IxtadorExtensionMethods.SetLasertoolMappingForLayerList(this.ixtadorLayers, laserToolMapping);
+            UtilHelper.SetLaserToolMapping(this.ixtadorLayers, laserToolMapping);
         }
 
 		/// <summary>
@@ -140,10 +141,10 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void SetInput(ScanShape shape)
 		{
 			// A single shape becomes one new layer, and any earlier input is discarded.
-			IxtadorShape ixtadorShape = ModelExtensions.ToIxtadorShape(shape);
+			IxtadorShape ixtadorShape = A.BJE.A(shape);
 			
 			IxtadorLayer ixtadorLayer = new IxtadorLayer();
-			ixtadorLayer.AddShape(ixtadorShape);
+			ixtadorLayer.AddShapes(ixtadorShape);
 
 			this.ixtadorLayers = new List<IxtadorLayer>();
 			this.ixtadorLayers.Add(ixtadorLayer);
@@ -161,8 +162,8 @@ namespace WelveVex.Extension.SMAPI.Operation
 
 			foreach (ScanShape shape in shapeList)
 			{
-				IxtadorShape ixtadorShape = ModelExtensions.ToIxtadorShape(shape);
-				ixtadorLayer.AddShape(ixtadorShape);
+				IxtadorShape ixtadorShape = A.BJE.A(shape);
+				ixtadorLayer.AddShapes(ixtadorShape);
 			}
 
 			this.ixtadorLayers = new List<IxtadorLayer>();
@@ -215,7 +216,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 				
                 // Laser parameters are set only when a layer list was read; on a failed read the
                 // earlier input keeps its own parameters.
-                IxtadorExtensionMethods.SetLaserPropertiesForAllLayers(this.ixtadorLayers, laserParameters);
+                UtilHelper.SetLaserParameters(this.ixtadorLayers, laserParameters);
 			}
 		}
 
@@ -238,7 +239,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
 
                 // As above, the tool mapping is applied only after a successful read.
-                IxtadorExtensionMethods.SetLasertoolMappingForLayerList(this.ixtadorLayers, laserToolMapping);
+                UtilHelper.SetLaserToolMapping(this.ixtadorLayers, laserToolMapping);
 			}
 		}
 
@@ -304,7 +305,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
 
                 // Parameters are applied only on a successful read, as in the file-path overloads.
-                IxtadorExtensionMethods.SetLaserPropertiesForAllLayers(this.ixtadorLayers, laserParameters);
+                UtilHelper.SetLaserParameters(this.ixtadorLayers, laserParameters);
 			}
 		}
 
@@ -327,7 +328,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
 
                 // Tool mapping is applied only on a successful read.
-                IxtadorExtensionMethods.SetLasertoolMappingForLayerList(this.ixtadorLayers, laserToolMapping);
+                UtilHelper.SetLaserToolMapping(this.ixtadorLayers, laserToolMapping);
 			}
 		}
 
@@ -484,11 +485,11 @@ namespace WelveVex.Extension.SMAPI.Operation
 
 			hatchPattern.BorderGap = borderGap;
 			hatchPattern.BorderGapDirection = borderGapDirection;
-			hatchPattern.LineGap = lineGap;
-			hatchPattern.LineAngle = lineAngle;
+			hatchPattern.Spacing = lineGap;
+			hatchPattern.Angle = lineAngle;
 			hatchPattern.BaseX = baseX;
 			hatchPattern.BaseY = baseY;
-			hatchPattern.Style = hatchStyle;
+			hatchPattern.LineStyle = hatchStyle;
 			hatchPattern.WithOffset = withOffset;
 			hatchPattern.CornerStyle = cornerStyle;
 			// Overloads without laser parameters set OutlineFirst to true; the overloads that take
@@ -522,11 +523,11 @@ namespace WelveVex.Extension.SMAPI.Operation
 
 			hatchPattern.BorderGap = borderGap;
 			hatchPattern.BorderGapDirection = borderGapDirection;
-			hatchPattern.LineGap = lineGap;
-			hatchPattern.LineAngle = lineAngle;
+			hatchPattern.Spacing = lineGap;
+			hatchPattern.Angle = lineAngle;
 			hatchPattern.BaseX = baseX;
 			hatchPattern.BaseY = baseY;
-			hatchPattern.Style = hatchStyle;
+			hatchPattern.LineStyle = hatchStyle;
 			hatchPattern.WithOffset = withOffset;
 			hatchPattern.CornerStyle = cornerStyle;
 			// False here, unlike the overload without laser parameters.
@@ -562,9 +563,9 @@ namespace WelveVex.Extension.SMAPI.Operation
 
 			hatchPattern.BorderGap = borderGap;
 			hatchPattern.BorderGapDirection = borderGapDirection;
-			hatchPattern.LineGap = lineGap;
-			hatchPattern.LineAngle = lineAngle;
-			hatchPattern.Style = hatchStyle;
+			hatchPattern.Spacing = lineGap;
+			hatchPattern.Angle = lineAngle;
+			hatchPattern.LineStyle = hatchStyle;
 			hatchPattern.WithOffset = withOffset;
 			hatchPattern.CornerStyle = cornerStyle;
 			// True, matching the other overload without laser parameters.
@@ -595,9 +596,9 @@ namespace WelveVex.Extension.SMAPI.Operation
 
 			hatchPattern.BorderGap = borderGap;
 			hatchPattern.BorderGapDirection = borderGapDirection;
-			hatchPattern.LineGap = lineGap;
-			hatchPattern.LineAngle = lineAngle;
-			hatchPattern.Style = hatchStyle;
+			hatchPattern.Spacing = lineGap;
+			hatchPattern.Angle = lineAngle;
+			hatchPattern.LineStyle = hatchStyle;
 			hatchPattern.WithOffset = withOffset;
 			hatchPattern.CornerStyle = cornerStyle;
 			// False, matching the other overloads that take laser parameters.
@@ -624,7 +625,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 			HatchPatternOffset hatchPattern = new HatchPatternOffset();
 
 			hatchPattern.OffsetGap = offsetGap;
-			hatchPattern.Style = style;
+			hatchPattern.OffsetStyle = style;
 			hatchPattern.CornerStyle = cornerStyle;
 
 			AddOperation(new HatchOperation(hatchPattern, markingOrder));
@@ -646,7 +647,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 			HatchPatternOffset hatchPattern = new HatchPatternOffset();
 
 			hatchPattern.OffsetGap = offsetGap;
-			hatchPattern.Style = style;
+			hatchPattern.OffsetStyle = style;
 			hatchPattern.CornerStyle = cornerStyle;
 
 			HatchOperation hatchOperation = new HatchOperation(hatchPattern, markingOrder);
@@ -1018,7 +1019,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void AddDitheringOperation(int noOfColors)
 		{
 			// The colour count is passed through unchanged; no limit is checked here.
-			AddOperation(new DitheringOperation(noOfColors));
+			AddOperation(new A.GrayScaleOperationCore(noOfColors));
 		}
 
 		/// <summary>

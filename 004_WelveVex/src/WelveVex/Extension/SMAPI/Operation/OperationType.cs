@@ -27,5 +27,6 @@ public enum OperationType
 	GrayScale,
 	ImageResampling,
 	ClosedShapeExtractor,
-	OpenedShapeExtractor
+	OpenedShapeExtractor,
+	FlattenOperation
 }

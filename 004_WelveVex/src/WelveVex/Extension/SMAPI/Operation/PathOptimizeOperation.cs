@@ -4,6 +4,7 @@ using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework;
+using Ixtador.Framework.Util;
 
 namespace WelveVex.Extension.SMAPI.Operation {
     /// <summary>
@@ -86,7 +87,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
 
             // Copies the coordinates into the point created by the parameterless constructor
             // rather than replacing it.
-            HelperUtilities.ToIxtadorPoint(startLocation, startLocationPoint);
+            startLocationPoint.Set(startLocation.X, startLocation.Y, startLocation.Z);
 
             // Only this constructor chain sets sortDirection. Constructors that skip it leave the
             // enum at its default value.
@@ -114,7 +115,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
 
             // Runs after the chained constructor, so this style overrides the default that the
             // parameterless constructor set.
-            this.referencePositionStyle = ModelExtensions.ToReferencePositionStyle(startLocationType);
+            this.referencePositionStyle = BoundaryHelper.GetReferenceStyle(startLocationType);
         }
 
         #endregion
@@ -159,10 +160,6 @@ namespace WelveVex.Extension.SMAPI.Operation {
 
         #region Operation Logic
 
-        IxtadorShape Explode(IxtadorShape shape) {
-            return PathOptimizerShapeProvider.Explode(shape);
-        }
-
         /// <summary>
         /// Above the max-shape count, the tolerance becomes the bounding extent along the sort
         /// axis: width for horizontal sorts, height for vertical ones. For example, 200 shapes
@@ -175,7 +172,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
                 IxtadorRectangle boundingRectangle = IxtadorRectangle.Empty;
                 // The result is ignored. If no box is found, the extent read below comes from the
                 // empty rectangle and is then caught by the minimum check.
-                bool boundingRectangleAvailable = IxtadorShapeProvider.GetBoundingBox(shapes, boundingRectangle);
+                bool boundingRectangleAvailable = ShapeUtil.Boundary(shapes, boundingRectangle);
 
                 switch (sortDirection) {
                     case SortDirection.LeftToRight:
@@ -257,16 +254,13 @@ namespace WelveVex.Extension.SMAPI.Operation {
 
                 // The default Unit value is passed on to the shape provider unchanged.
                 Unit unit = default(Unit);
-                bool allowFrozenPowerParameters = AllowFrozenPowerParameters;
 
                 List<PathOptimizerShapeDetail> pathOptimizerShapes = new List<PathOptimizerShapeDetail>();
                 IList<IxtadorShape> bypassedShapes = new List<IxtadorShape>();
 
-                // Parent links are set before the shapes are collected.
-                HelperUtilities.SetParentRecursive(ixtadorLayerList);
                 // Splits every shape into either a path candidate or a bypassed shape. The two
                 // output lists are filled in place.
-                PathOptimizerShapeProvider.GetShapeList(ixtadorLayerList, unit, allowFrozenPowerParameters, operationContext.Settings,
+                PathOptimizerHelper.Execute(ixtadorLayerList, unit, this.explodeComplexShapes, DefaultValue.MinimumSegmentSize,
                         pathOptimizerShapes, bypassedShapes);
 
                 // Bypassed shapes are matched back to their source layer by reference. Each
@@ -286,7 +280,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
                     }
 
                     if (bypassedLayer.Shapes.Count > 0) {
-                        HelperUtilities.CopyProperties(bypassedLayer, ixtadorLayer);
+                        bypassedLayer.Copy(ixtadorLayer);
                         outputIxtadorLayerList.Add(bypassedLayer);
                     }
                 }
@@ -297,8 +291,8 @@ namespace WelveVex.Extension.SMAPI.Operation {
                     IxtadorRectangle clippingRectangle = IxtadorRectangle.Empty;
                     List<IxtadorShape> shapes = GetShapes(pathOptimizerShapes);
                     IxtadorRectangle boundingRectangle = IxtadorRectangle.Empty;
-                    if (IxtadorShapeProvider.GetBoundingBox(shapes, boundingRectangle)) {
-                        startLocationPoint = PathOptimizer.GetStartLocation(boundingRectangle, this.tolerancePercentage, this.sortDirection, this.referencePositionStyle, clippingRectangle);
+                    if (ShapeUtil.Boundary(shapes, boundingRectangle)) {
+                        startLocationPoint = ShapeUtil.CalculateStartLocation(boundingRectangle, this.tolerancePercentage, this.sortDirection, this.referencePositionStyle, clippingRectangle);
                     }
                 }
 
@@ -306,34 +300,22 @@ namespace WelveVex.Extension.SMAPI.Operation {
                 // Without affected-zone handling, the plain all-zone sort is used, and tolerance
                 // and direction are ignored.
                 if (this.considerAffectedZone == false) {
-                    optimizedlist = PathOptimizer.GetAllZonePathSort(pathOptimizerShapes, startLocationPoint);
+                    optimizedlist = PathOptimizer.FindClosestPath(pathOptimizerShapes, startLocationPoint);
                 } else {
 
-                    optimizedlist = PathOptimizer.GetOptimizedAffectedZoneCombi(pathOptimizerShapes, this.tolerancePercentage, this.sortDirection, startLocationPoint);
-                }
-
-                // Exploded shapes are mapped back to the shape they came from. A null result keeps
-                // the exploded shape as it is.
-                for (int i = 0; i < optimizedlist.Count; i += 1) {
-                    IxtadorShape pathOptimizerShape = optimizedlist[i].Shape;
-                    if (optimizedlist[i].IsExploded) {
-                        IxtadorShape originalShape = Explode(pathOptimizerShape);
-                        if (originalShape != null) {
-                            optimizedlist[i].SetOriginalShape(originalShape);
-                        }
-                    }
+                    optimizedlist = PathOptimizer.FindClosestPath(pathOptimizerShapes, this.tolerancePercentage, this.sortDirection, startLocationPoint);
                 }
 
                 // One layer holds the whole optimized sequence in marking order. It is added after
                 // the bypassed layers.
                 IxtadorLayer workingLayer = new IxtadorLayer();
-                workingLayer.Name = Resources.PATHOPTIMIZE_LAYERNAME;
+                workingLayer.LayerName = Properties.Resources.PATHOPTIMIZE_LAYERNAME;
                 IList<IxtadorShape> shapeList = new List<IxtadorShape>();
                 for (int i = 0; i < optimizedlist.Count; i += 1) {
                     IxtadorShape shape = optimizedlist[i].Shape;
                     shapeList.Add(shape);
                 }
-                workingLayer.Add(shapeList);
+                workingLayer.AddShapes(shapeList);
 
                 outputIxtadorLayerList.Add(workingLayer);
             }

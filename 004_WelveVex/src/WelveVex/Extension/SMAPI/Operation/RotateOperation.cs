@@ -30,7 +30,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         }
 
         public RotateOperation(float angle, ReferencePositionType referencePositionType): this(angle) {
-            this.referencePositionStyle = ModelExtensions.ToReferencePositionStyle(referencePositionType);
+            this.referencePositionStyle = BoundaryHelper.GetReferenceStyle(referencePositionType);
         }
 
         public RotateOperation(float angle, Point3D referencePoint) : this(angle) {
@@ -81,31 +81,6 @@ namespace WelveVex.Extension.SMAPI.Operation
                 if (centerPoint != null) {
                     foreach (IxtadorLayer ixtadorLayer in ixtadorLayerList) {
                         Ixtador.Framework.Util.ShapeUtil.Rotate(ixtadorLayer.Shapes, angle, centerPoint);
-                        foreach (IxtadorShape shape in ixtadorLayer.Shapes) {
-                            if (shape is IxtadorImage &&  shape.ShapeType == IxtadorShapeType.Image) {
-                                var polygon = ((IxtadorImage)shape).GetPolygon();
-                                if (polygon != null) {
-                                    Point3D tempPoint = null;
-                                    if (referencePoint != null) {
-                                        tempPoint = new Point3D(referencePoint.X, referencePoint.Y, referencePoint.Z);
-                                    } else {
-                                        // The reference point is recomputed for every image, after
-                                        // the shapes of this layer and of earlier layers have
-                                        // already been rotated.
-                                        IxtadorPoint ixtadorReferencePoint = OperationHelper.GetReferenceIxtadorPoint(referencePositionStyle, ixtadorLayerList);
-                                        tempPoint = new Point3D(ixtadorReferencePoint.X, ixtadorReferencePoint.Y, ixtadorReferencePoint.Z);
-                                    }
-
-                                    // Assumes the polygon has at least four corners. Only the
-                                    // first four are rotated.
-                                    Point3D[] points = polygon.Polygons;
-                                    Point3D.Rotate(points[0], angle, tempPoint);
-                                    Point3D.Rotate(points[1], angle, tempPoint);
-                                    Point3D.Rotate(points[2], angle, tempPoint);
-                                    Point3D.Rotate(points[3], angle, tempPoint);
-                                }
-                            }
-                        }
                         // Input layers are returned as they are, rotated in place, not copied.
                         outputIxtadorLayerList.Add(ixtadorLayer);
                     }

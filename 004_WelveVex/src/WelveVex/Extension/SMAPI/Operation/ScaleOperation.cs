@@ -33,7 +33,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
         }
 
         public ScaleOperation(float scaleX, float scaleY, ReferencePositionType referencePositionType): this(scaleX, scaleY) {
-            this.referencePositionStyle = ModelExtensions.ToReferencePositionStyle(referencePositionType);
+            this.referencePositionStyle = BoundaryHelper.GetReferenceStyle(referencePositionType);
         }
 
         /// <summary>

@@ -2,6 +2,9 @@ namespace WelveVex.Extension.SMAPI.Util
 {
     using System;
     using System.Collections.Generic;
+    using A;
+    using Ixtador.Framework.Shapes;
+    using WelveVex.Extension.SMAPI.Operation;
     using WelveVex.ScanDevice;
     using WelveVex.ScanDevice.Base;
 
@@ -76,6 +79,103 @@ namespace WelveVex.Extension.SMAPI.Util
             polyline.Closed = closed;
             shapes.Add(polyline);
             return shapes;
+        }
+
+        /// <summary>
+        /// New layers (each keeping its source layer's settings) holding the layers' shapes
+        /// flattened into dots and polylines within the tolerance.
+        /// </summary>
+        internal static IList<IxtadorLayer> PortingToOrFlatten(IList<IxtadorLayer> layerList, float tolerance)
+        {
+            List<IxtadorLayer> result = new List<IxtadorLayer>();
+            foreach (IxtadorLayer layer in layerList)
+            {
+                IxtadorLayer flatLayer = new IxtadorLayer();
+                flatLayer.Copy(layer);
+                foreach (IxtadorShape shape in layer.Shapes)
+                {
+                    flatLayer.AddShapes(SmapiShapeExploderHelper.Explode(shape, ExplodeMode.DotsAndPolylines, tolerance));
+                }
+                result.Add(flatLayer);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Raises the shapes by dz.
+        /// </summary>
+        internal static void Move(IList<IxtadorShape> shapes, float dz)
+        {
+            foreach (IxtadorShape shape in shapes)
+            {
+                SetShapeZ(shape, dz);
+            }
+        }
+
+        /// <summary>
+        /// Raises every point of the shape by dz (the points 025's GetElevation reads the height
+        /// from, and all the others).
+        /// </summary>
+        internal static void SetShapeZ(IxtadorShape shape, float dz)
+        {
+            switch (shape.ShapeType)
+            {
+                case IxtadorShapeType.Dot:
+                    ((IxtadorDot)shape).Z += dz;
+                    break;
+                case IxtadorShapeType.Line:
+                    ((IxtadorLine)shape).StartPoint.Z += dz;
+                    ((IxtadorLine)shape).EndPoint.Z += dz;
+                    break;
+                case IxtadorShapeType.Polyline:
+                    foreach (IxtadorPoint point in ((IxtadorPolyline)shape).Vertices)
+                    {
+                        point.Z += dz;
+                    }
+                    break;
+                case IxtadorShapeType.BezierPath:
+                    foreach (IxtadorPoint point in ((IxtadorBezierPath)shape).ControlPoints)
+                    {
+                        point.Z += dz;
+                    }
+                    break;
+                case IxtadorShapeType.EllipticalArc:
+                    ((IxtadorEllipticalArc)shape).CenterPoint.Z += dz;
+                    break;
+                case IxtadorShapeType.Spiral:
+                    ((IxtadorSpiral)shape).CenterPoint.Z += dz;
+                    break;
+                case IxtadorShapeType.Barcode:
+                    ((IxtadorBarcode)shape).Location.Z += dz;
+                    break;
+                case IxtadorShapeType.Text:
+                    IxtadorText text = (IxtadorText)shape;
+                    text.SetLocation(new IxtadorPoint(text.Location.X, text.Location.Y, text.Location.Z + dz));
+                    break;
+                case IxtadorShapeType.Image:
+                    ((IxtadorImage)shape).Location.Z += dz;
+                    break;
+                case IxtadorShapeType.Logo:
+                    IxtadorLogo logo = (IxtadorLogo)shape;
+                    logo.SetLocation(logo.Location.X, logo.Location.Y, logo.Location.Z + dz);
+                    break;
+                case IxtadorShapeType.Group:
+                    Move(((IxtadorGroup)shape).ShapeList, dz);
+                    break;
+                case IxtadorShapeType.Path:
+                    IxtadorPath path = (IxtadorPath)shape;
+                    IxtadorPoint start = new IxtadorPoint(path.StartPointOfPath.X, path.StartPointOfPath.Y, path.StartPointOfPath.Z);
+                    foreach (Subpath subpath in path.SubpathList)
+                    {
+                        IxtadorShape piece = subpath.GetShape(start);
+                        IxtadorPoint end = subpath.SubpathEndPoint;
+                        start = new IxtadorPoint(end.X, end.Y, end.Z);
+                        SetShapeZ(piece, dz);
+                        subpath.SetShape(piece);
+                    }
+                    path.StartPointOfPath.Z += dz;
+                    break;
+            }
         }
     }
 }

@@ -1,0 +1,249 @@
+using System.Collections.Generic;
+using Ixtador.Framework.Algorithms;
+using Ixtador.Framework.Shapes;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+using WelveVex.Extension.SMAPI.Operation;
+
+namespace A
+{
+    /// <summary>
+    /// Makes scan shapes and layers into the framework's. The outlines go through the scan
+    /// device's own converter (VectorBase, which builds framework shapes for hatch boundaries),
+    /// texts through ScanShapeSupporter; a dot, a group and a raster image become their framework
+    /// kinds here. A kind with no framework shape (hatches, barcodes, spirals, device commands)
+    /// gives null. Laser parameters ride in the framework shape's and layer's extender.
+    /// </summary>
+    internal static class BJE
+    {
+        internal const string LaserParametersKey = "LaserParameters";
+
+        // The raster shape an image came from, kept so that its raster settings come back with it.
+        internal const string RasterImageKey = "RasterImageShape";
+
+        internal static IxtadorShape A(ScanShape shape)
+        {
+            IxtadorShape result;
+            switch (shape.ShapeType)
+            {
+                case ScanShapeType.Dot:
+                    DotShape dot = (DotShape)shape;
+                    result = new IxtadorDot { X = dot.X, Y = dot.Y, Z = dot.Z };
+                    break;
+                case ScanShapeType.Text:
+                    result = ((TextShape)shape).GetIxtadorTextShape();
+                    break;
+                case ScanShapeType.ArcText:
+                    result = ScanShapeSupporter.GetIxtadorPathTextShape((ArcTextShape)shape);
+                    break;
+                case ScanShapeType.GroupShape:
+                    IxtadorGroup group = new IxtadorGroup();
+                    foreach (ScanShape child in ((GroupShape)shape).ShapeList)
+                    {
+                        IxtadorShape childShape = A(child);
+                        if (childShape != null)
+                        {
+                            group.AddShapes(new[] { childShape });
+                        }
+                    }
+                    result = group;
+                    break;
+                case ScanShapeType.RasterImage:
+                    RasterImageShape raster = (RasterImageShape)shape;
+                    IxtadorImage image = new IxtadorImage();
+                    image.Location = new IxtadorPoint(raster.Location.X, raster.Location.Y, raster.Location.Z);
+                    image.Width = raster.Width;
+                    image.Height = raster.Height;
+                    image.Angle = raster.Angle;
+                    image.ImageMagickImageData = raster.MagickImageData;
+                    ZIE.B(image).RegisterProperty(RasterImageKey, raster);
+                    result = image;
+                    break;
+                default:
+                    result = VectorBase.GetIxtadorHatchBoundaryShape(shape);
+                    break;
+            }
+            if (result != null && shape.LaserParameters != null)
+            {
+                ZIE.B(result).RegisterProperty(LaserParametersKey, shape.LaserParameters.Clone());
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The framework layer of a scan layer, without its shapes: its name and laser parameters.
+        /// </summary>
+        internal static IxtadorLayer B(ScanLayer layer)
+        {
+            IxtadorLayer result = new IxtadorLayer();
+            result.LayerName = layer.LayerName;
+            if (layer.LaserParameters != null)
+            {
+                result.Extender = new PropertyExtender();
+                result.Extender.RegisterProperty(LaserParametersKey, layer.LaserParameters.Clone());
+            }
+            return result;
+        }
+    }
+
+    /// <summary>
+    /// Makes framework shapes into scan shapes: dots, lines, polylines and arcs through the scan
+    /// device's converter (VectorBase.GetScanShape), an image as a raster image, anything else
+    /// exploded into those first, as the scan document does.
+    /// </summary>
+    internal static class ZIE
+    {
+
+        internal static IList<ScanShape> dqt(IxtadorShape shape)
+        {
+            List<ScanShape> result = new List<ScanShape>();
+            switch (shape.ShapeType)
+            {
+                case IxtadorShapeType.Dot:
+                case IxtadorShapeType.Line:
+                case IxtadorShapeType.Polyline:
+                case IxtadorShapeType.EllipticalArc:
+                    result.Add(VectorBase.GetScanShape(shape, false, 0f, 0, 0f));
+                    break;
+                case IxtadorShapeType.Image:
+                    result.Add(ToRasterImage((IxtadorImage)shape));
+                    break;
+                default:
+                    ShapeExplodeResult exploded = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsLinesPolylinesAndArcs, true, DefaultValue.MinimumSegmentSize);
+                    foreach (IxtadorShape piece in exploded.ResultShapes)
+                    {
+                        IxtadorShapeType type = piece.ShapeType;
+                        if (type == IxtadorShapeType.Dot || type == IxtadorShapeType.Line || type == IxtadorShapeType.Polyline || type == IxtadorShapeType.EllipticalArc)
+                        {
+                            result.Add(VectorBase.GetScanShape(piece, false, 0f, 0, 0f));
+                        }
+                    }
+                    break;
+            }
+            LaserParameters laserParameters = C(shape);
+            if (laserParameters != null)
+            {
+                foreach (ScanShape scanShape in result)
+                {
+                    scanShape.LaserParameters = laserParameters.Clone();
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Gives each shape of the list the laser parameters.
+        /// </summary>
+        internal static void A(IList<IxtadorShape> shapes, LaserParameters laserParameters)
+        {
+            if (laserParameters == null)
+            {
+                return;
+            }
+            foreach (IxtadorShape shape in shapes)
+            {
+                IPropertyExtender extender = B(shape);
+                if (extender.IsPropertyRegistered(BJE.LaserParametersKey))
+                {
+                    extender.SetProperty(BJE.LaserParametersKey, laserParameters.Clone());
+                }
+                else
+                {
+                    extender.RegisterProperty(BJE.LaserParametersKey, laserParameters.Clone());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gives the pieces of an exploded shape the laser parameters of the shape.
+        /// </summary>
+        internal static void A(IxtadorShape source, IList<IxtadorShape> pieces)
+        {
+            A(pieces, C(source));
+        }
+
+        /// <summary>
+        /// The laser parameters of one shape, and a shape given its own.
+        /// </summary>
+        internal static LaserParameters A(IxtadorShape shape)
+        {
+            return C(shape);
+        }
+
+        internal static void A(IxtadorShape shape, LaserParameters laserParameters)
+        {
+            A(new[] { shape }, laserParameters);
+        }
+
+        /// <summary>
+        /// A named value kept in the shape's extender, or null; and one set there.
+        /// </summary>
+        internal static object A(IxtadorShape shape, string name)
+        {
+            return shape.Extender != null && shape.Extender.IsPropertyRegistered(name) ? shape.Extender.GetProperty(name) : null;
+        }
+
+        internal static void A(IxtadorShape shape, string name, object value)
+        {
+            IPropertyExtender extender = B(shape);
+            if (extender.IsPropertyRegistered(name))
+            {
+                extender.SetProperty(name, value);
+            }
+            else
+            {
+                extender.RegisterProperty(name, value);
+            }
+        }
+
+        internal static IPropertyExtender B(IxtadorShape shape)
+        {
+            if (shape.Extender == null)
+            {
+                shape.Extender = new PropertyExtender();
+            }
+            return shape.Extender;
+        }
+
+        /// <summary>
+        /// The laser parameters a shape or layer carries, or null.
+        /// </summary>
+        internal static LaserParameters C(IxtadorShape shape)
+        {
+            return C(shape.Extender);
+        }
+
+        internal static LaserParameters C(IxtadorLayer layer)
+        {
+            return C(layer.Extender);
+        }
+
+        private static LaserParameters C(IPropertyExtender extender)
+        {
+            if (extender != null && extender.IsPropertyRegistered(BJE.LaserParametersKey))
+            {
+                return extender.GetProperty(BJE.LaserParametersKey) as LaserParameters;
+            }
+            return null;
+        }
+
+        private static RasterImageShape ToRasterImage(IxtadorImage image)
+        {
+            RasterImageShape raster = null;
+            if (image.Extender != null && image.Extender.IsPropertyRegistered(BJE.RasterImageKey))
+            {
+                raster = (image.Extender.GetProperty(BJE.RasterImageKey) as RasterImageShape)?.Clone() as RasterImageShape;
+            }
+            if (raster == null)
+            {
+                raster = new RasterImageShape();
+            }
+            raster.Location = new Point3D(image.Location.X, image.Location.Y, image.Location.Z);
+            raster.Width = image.Width;
+            raster.Height = image.Height;
+            raster.Angle = image.Angle;
+            raster.MagickImageData = image.ImageMagickImageData;
+            return raster;
+        }
+    }
+}
