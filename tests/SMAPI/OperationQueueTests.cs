@@ -61,5 +61,18 @@ namespace Tests.SMAPI
             Assert.Equal(new[] { ScanCommandType.Line, ScanCommandType.Polyline }, commands.Select(command => command.ScanCommandType).ToArray());
             Assert.Equal(10f, ((LineScanCommand)commands[0]).Endpoint.X);
         }
+
+        [Fact]
+        public void TwoDModelOfAQueueMovesItsShapes()
+        {
+            var queue = new OperationQueue();
+            queue.SetInput(TwoLayers());
+            var model = new WelveVex.Extension.SMAPI.Model2D(queue);
+            model.Move(5f, 1f);
+
+            var line = (LineShape)model.ScanLayerList[0].ShapeList[0];
+            Assert.Equal(new[] { 5f, 1f, 15f, 1f }, new[] { line.StartPoint.X, line.StartPoint.Y, line.EndPoint.X, line.EndPoint.Y });
+            Assert.Equal(new System.Drawing.RectangleF(5f, 1f, 10f, 10f), model.BoundingRectangle);
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace WelveVex.Extension.SMAPI
         /// <summary>
         /// Each access transforms and converts all layers again.
         /// </summary>
-        public IList<ScanLayer> ScanLayerList { get => ScanLayerConvertor.ToScanLayer(LayerList); }
+        public IList<ScanLayer> ScanLayerList { get => Util.UtilHelper.ToScanLayers(LayerList); }
 
         /// <summary>
         /// 变换后的图形列表（仅支持2维图形）
@@ -55,7 +55,7 @@ namespace WelveVex.Extension.SMAPI
                 if (LayerList != null)
                 {
                     var rect = new IxtadorRectangle();
-                    if (LayerList.GetBoundingRectangle(rect))
+                    if (Operation.OperationHelper.GetBoundingBox(LayerList, rect))
                     {
                         region.X = (float)rect.Left;
                         // Y is taken from Bottom, not Top.
@@ -116,26 +116,10 @@ namespace WelveVex.Extension.SMAPI
                         break;
                     case IxtadorShapeType.Line:
                         var line = (IxtadorLine)shape;
-                        line.Start.MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                        line.Start.Transform(reserveRatio, verticalMirrorAndReserveRatio,
                             horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
-                        line.End.MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                        line.End.Transform(reserveRatio, verticalMirrorAndReserveRatio,
                             horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
-                        break;
-                    // Only PixelPoints 1 to 4 are transformed here; index 0 is left as it is.
-                    case IxtadorShapeType.Image:
-                        var image = shape as IxtadorImage;
-                        var svgIMG = image.ExplodeContent as Operation.SVGExplodeContent_IMG;
-                        if (svgIMG != null)
-                        {
-                            svgIMG.PixelPoints[1].MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
-                                horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
-                            svgIMG.PixelPoints[2].MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
-                                horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
-                            svgIMG.PixelPoints[3].MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
-                                horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
-                            svgIMG.PixelPoints[4].MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
-                                horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
-                        }
                         break;
                     default:
                         break;
@@ -148,7 +132,7 @@ namespace WelveVex.Extension.SMAPI
         {
             foreach (var point in poly.Points)
             {
-                point.MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
+                point.Transform(reserveRatio, verticalMirrorAndReserveRatio,
                     horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, MovingDistanceX, MovingDistanceY);
             }
         }
@@ -173,7 +157,7 @@ namespace WelveVex.Extension.SMAPI
                         // Clone copies only the layer state, so the Shapes list is rebuilt below
                         // before the transform is applied; otherwise the source shapes would be
                         // moved.
-                        bmp = curLayer.Clone() as IxtadorLayer;
+                        bmp = Operation.Utils.DuplicateLayer(curLayer);
 
                         //注意：Clone后，copy仍与cur共享Shapes（即只复制了state，未复制Shapes）
                         IList<IxtadorShape> curShapes = curLayer.Shapes;
@@ -194,14 +178,14 @@ namespace WelveVex.Extension.SMAPI
                                     // primitives within MaximumSegmentationError, because
                                     // Transform and CalculateTightBoundary only handle polylines,
                                     // dots, lines and images.
-                                    newShapes.AddRange(curShape.ExplodeShape(Operation.ExplodeMode.UnPlay, MaximumSegmentationError));
+                                    newShapes.AddRange(A.SmapiShapeExploderHelper.Explode(curShape, Operation.ExplodeMode.DotsAndPolylines, MaximumSegmentationError));
                                     break;
                             }
                         }
                         this.Transform(newShapes);
                         //此时newShapes已是变换后的shapes，同时注意：同一个shape上的pen与brush引用关系，也在Clone深拷贝时被保留了，因此在变换后，自动也得到了相应更新
 
-                        bmp.Shapes = newShapes;
+                        bmp.AddShapes(newShapes);
 
                         bmps.Add(bmp);
                     }
@@ -269,10 +253,10 @@ namespace WelveVex.Extension.SMAPI
                                 break;
                             case IxtadorShapeType.Image:
                                 var img = (IxtadorImage)curShape;
-                                points.Add(new PointF((float)img.Point.X, (float)img.Point.Y));
-                                points.Add(new PointF(((float)img.Point.X + (float)img.Width), (float)img.Point.Y));
-                                points.Add(new PointF(((float)img.Point.X + (float)img.Width), (float)img.Point.Y + (float)img.Height));
-                                points.Add(new PointF(((float)img.Point.X), (float)img.Point.Y + (float)img.Height));
+                                points.Add(new PointF((float)img.Location.X, (float)img.Location.Y));
+                                points.Add(new PointF(((float)img.Location.X + (float)img.Width), (float)img.Location.Y));
+                                points.Add(new PointF(((float)img.Location.X + (float)img.Width), (float)img.Location.Y + (float)img.Height));
+                                points.Add(new PointF(((float)img.Location.X), (float)img.Location.Y + (float)img.Height));
                                 break;
                             default:
                                 break;
@@ -382,11 +366,11 @@ namespace WelveVex.Extension.SMAPI
 
                 // Layers are generated from the queue only when it has none yet. The unit is read
                 // from the queue before that step.
-                if (operationQueue.Layers == null)
+                if (operationQueue.OutputLayers == null)
                 {
-                    SVGUnitConverter.ConvertOperationQueue(operationQueue);
+                    operationQueue.Perform();
                 }
-                _layerList = operationQueue.Layers;
+                _layerList = operationQueue.OutputLayers;
             }
 
             if (_layerList == null)
@@ -394,110 +378,6 @@ namespace WelveVex.Extension.SMAPI
                 // An empty list keeps every later loop and bounding box call free of null checks.
                 _layerList = new List<IxtadorLayer>();
             }
-
-            // This must run after _layerList is assigned, because it fills the pixel data of the
-            // image shapes in that list.
-            this.ReplaceImgToImg2D(_layerList);
-        }
-
-        private void ReplaceImgToImg2D(IList<IxtadorLayer> layerList)
-        {
-            foreach (var curLayer in layerList)
-            {
-                IList<IxtadorShape> curShapes = curLayer.Shapes;
-                foreach (var curShape in curShapes)
-                {
-                    if (curShape.ShapeType == IxtadorShapeType.Image)
-                    {
-                        var img = curShape as IxtadorImage;
-                        Operation.SVGExplodeContent_IMG info = img.ExplodeContent as Operation.SVGExplodeContent_IMG;
-                        if (info != null)
-                        {
-                            float resolution = info.XResolution;
-                            float scale = info.Scale;
-                            PixelModulation pixelModulation = info.Pixelmodulation;
-
-                            var imgWidth = (double)(resolution * img.Width);
-                            var imgHeight = (double)(scale * img.Height);
-                            // This caps the pixel count at 30000. For example, 300 x 200 = 60000
-                            // gives a ratio of 2, so each side is divided by √2 to 212.1 x 141.4.
-                            // Ceiling that gives 213 x 142, which is 30246, slightly above the
-                            // cap.
-                            var maxSize = 30000;
-                            if (imgHeight * imgWidth > maxSize)
-                            {
-                                double ratio = (imgHeight * imgWidth) / maxSize;
-                                imgHeight = imgHeight / Math.Sqrt(ratio);
-                                imgWidth = imgWidth / Math.Sqrt(ratio);
-                            }
-                            imgHeight=(int)Math.Ceiling(imgHeight);
-                            imgWidth=(int)Math.Ceiling(imgWidth);
-                            if (pixelModulation == PixelModulation.EVENMODULING || pixelModulation == PixelModulation.ODDMODULING)
-                            {
-                                // This rounds each side up to a multiple of 8 for the two
-                                // modulation modes. For example, 213 becomes 216, 142 becomes 144,
-                                // and 144 stays 144 because the outer % 8 makes the padding zero.
-                                imgHeight = imgHeight + (8 - (imgHeight % 8)) % 8;
-                                imgWidth = imgWidth + (8 - (imgWidth % 8)) % 8;
-                            }
-                            Bitmap srcBmp = new Bitmap((int)imgWidth, (int)imgHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-
-                            Graphics g = Graphics.FromImage(srcBmp);
-                            g.CompositingMode = CompositingMode.SourceCopy;
-                            g.CompositingQuality = CompositingQuality.HighQuality;
-                            g.SmoothingMode = SmoothingMode.HighQuality;
-                            g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                            g.PixelOffsetMode = PixelOffsetMode.Half;
-                            var img2D = img.Image;
-                            // The whole source image is stretched to fill the new bitmap, so the
-                            // source aspect ratio is not kept once padding is added.
-                            g.DrawImage(img2D, new Rectangle(0, 0, (int)imgWidth, (int)imgHeight), 0, 0, img2D.Width, img2D.Height, GraphicsUnit.Pixel);
-                            g.Dispose();
-                            // The bitmap is 24bpp, but it is read as 32bpp ARGB, so GDI+ converts
-                            // the pixels on lock.
-                            var data = srcBmp.LockBits(new Rectangle(0, 0, srcBmp.Width, srcBmp.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                           
-                            this.FillArrayDataField(info, img.Point, data);
-                            srcBmp.Dispose();
-                            srcBmp = null;
-                        }
-                    }
-                }
-            }
-        }
-
-        private void FillArrayDataField(Operation.SVGExplodeContent_IMG info, IxtadorPoint point, System.Drawing.Imaging.BitmapData bmpFileData)
-        {
-            float[] pixelArray = null;
-            if (info!=null)
-            {
-                int width = bmpFileData.Width;
-                int height = bmpFileData.Height;
-                float distanceX = info.XResolution;
-                float distanceY = info.Scale;
-                // Five floats are reserved per pixel.
-                pixelArray = new float[(width * height) * 5];
-                // The third value starts at 300 and grows by 0.01 for each pixel written, row by
-                // row.
-                float averageColour = 300f;
-                for (int y = 0; y < height; y += 1)
-                {
-                    // Pixel positions start at the image point. X steps by XResolution and Y steps
-                    // by Scale, the same factors used to size the bitmap.
-                    var dy = (float)point.Y + (y * distanceY);
-                    for (int x = 0; x < width; x += 1)
-                    {
-                        var dx = (float)point.X + (x * distanceX);
-
-                        int pixelIndex = y * width + x;
-                        pixelArray[pixelIndex] = dx;
-                        pixelArray[pixelIndex + 1] = dy;
-                        pixelArray[pixelIndex + 2] = averageColour;
-                        averageColour += 0.01f;
-                    }
-                }
-            }
-            info.ArrayData = pixelArray;
         }
 
         /// <summary>
@@ -538,7 +418,7 @@ namespace WelveVex.Extension.SMAPI
         /// <param name="angle">角度（以x轴为基准，顺时针为正方向）</param>
         public void Rotate(float angle)
         {
-            Rotate(angle, ReferencePositionType.BoundCenter);
+            Rotate(angle, ReferencePositionType.CenterMiddle);
         }
 
         /// <summary>
@@ -556,7 +436,7 @@ namespace WelveVex.Extension.SMAPI
             var referencePoint = layerList.GetReferencePoint(referenceStyle);
             if (referencePoint != null)
             {
-                Rotate(angle, referencePoint.ToPoint3D());
+                Rotate(angle, new Point3D(referencePoint.X, referencePoint.Y, referencePoint.Z));
             }
 
         }
@@ -582,7 +462,7 @@ namespace WelveVex.Extension.SMAPI
         /// <param name="scaleY"></param>
         public void Scale(float scaleX, float scaleY)
         {
-            Scale(scaleX, scaleY, ReferencePositionType.BoundCenter);
+            Scale(scaleX, scaleY, ReferencePositionType.CenterMiddle);
         }
 
         public void Scale(float scaleX, float scaleY, ReferencePositionType referenceStyle)
@@ -613,7 +493,7 @@ namespace WelveVex.Extension.SMAPI
             IxtadorRectangle globalSize = new IxtadorRectangle();
             // The scale ratios come from the untransformed layers, not from the current matrix
             // result.
-            if (_layerList.GetBoundingRectangle(globalSize))
+            if (Operation.OperationHelper.GetBoundingBox(_layerList, globalSize))
             {
                 float scaleWidth = rectangle.Width / (float)globalSize.Width;
                 float scaleHeight = rectangle.Height / (float)globalSize.Height;
@@ -631,7 +511,7 @@ namespace WelveVex.Extension.SMAPI
                 // existing transform.
                 _transformationMatrix.Scale(scaleWidth, scaleHeight);
 
-                var point = _layerList.GetReferencePoint(ReferencePositionType.BoundCenter);
+                var point = _layerList.GetReferencePoint(ReferencePositionType.CenterMiddle);
                 if (point != null)
                 {
                     // The centre offset is measured from the untransformed bound centre to the
@@ -654,7 +534,7 @@ namespace WelveVex.Extension.SMAPI
         /// <param name="height"></param>
         public void Resize(float width, float height)
         {
-            Resize(width, height, ReferencePositionType.BoundCenter);
+            Resize(width, height, ReferencePositionType.CenterMiddle);
         }
 
 
@@ -667,7 +547,7 @@ namespace WelveVex.Extension.SMAPI
         public void Resize(float width, float height, ReferencePositionType referenceStyle)
         {
             IxtadorRectangle globalSize = new IxtadorRectangle();
-            if (_layerList.GetBoundingRectangle(globalSize))
+            if (Operation.OperationHelper.GetBoundingBox(_layerList, globalSize))
             {
                 var globalWidth = globalSize.Width;
                 var globalHeight = globalSize.Height;

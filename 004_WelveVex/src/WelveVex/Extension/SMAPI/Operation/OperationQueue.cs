@@ -47,6 +47,12 @@ namespace WelveVex.Extension.SMAPI.Operation
 		internal IList<IxtadorLayer> OutputLayers { get { return outputLayers; } }
 
 		/// <summary>
+		/// The unit the input was last read in (a design file read with a unit); the queue works
+		/// in millimetres otherwise.
+		/// </summary>
+		internal DistanceUnit Unit { get; private set; } = DistanceUnit.Millimeters;
+
+		/// <summary>
 		/// Stored only; nothing in this class reads it, and the explode operation takes its own
 		/// tolerance as an argument.
 		/// </summary>
@@ -262,6 +268,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 			if (ixtadorLayerList != null)
 			{
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
+                this.Unit = unit;
 			}
 		}
 
@@ -351,6 +358,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 			if (ixtadorLayerList != null)
 			{
                 this.ixtadorLayers = new List<IxtadorLayer>(ixtadorLayerList);
+                this.Unit = unit;
 			}
 		}
 #endregion
