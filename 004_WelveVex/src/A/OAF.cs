@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing.Drawing2D;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
+using WelveVex.ScanDevice.Base;
 
 namespace A
 {
@@ -32,6 +34,8 @@ namespace A
     internal static class IHF
     {
         internal static bool A(IxtadorShape shape, IxtadorRectangle boundary) { return shape.Boundary(boundary); }
+
+        internal static float[] A(Matrix matrix) { return matrix.Elements; }
     }
 
     internal static class JQF
@@ -257,6 +261,8 @@ namespace A
     internal static class PFH
     {
         internal static IList<BezierConnectionMode> A(IxtadorBezierPath bezierPath) { return bezierPath.ConnectionModes; }
+
+        internal static void A(IScanImageRenderer renderer, float x, float y, float z, int durationOfStay) { renderer.AddDot(x, y, z, durationOfStay); }
     }
 
     internal static class SFH
@@ -272,6 +278,11 @@ namespace A
     internal static class RFH
     {
         internal static void A(IList<BezierConnectionMode> list) { list.Clear(); }
+
+        internal static void A(IScanImageRenderer renderer, float startX, float startY, float startZ, float endX, float endY, float endZ)
+        {
+            renderer.AddLine(startX, startY, startZ, endX, endY, endZ);
+        }
     }
 
     internal static class NFH

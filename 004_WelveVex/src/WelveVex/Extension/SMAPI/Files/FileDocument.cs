@@ -41,7 +41,7 @@ namespace WelveVex.Extension.SMAPI.Files
 		{
 			foreach (var layer in Layers)
 			{
-				foreach (var shape in layer)
+				foreach (var shape in layer.ShapeList)
 					yield return shape;
 			}
 		}
@@ -58,12 +58,12 @@ namespace WelveVex.Extension.SMAPI.Files
 		/// </summary>
 		static void Compare(IxtadorPoint point, Point3D lowerLeftPoint, Point3D upperRightPoint)
 		{
-			FileDocument.Compare(IxtadorPointExtensions.X(point), IxtadorPointExtensions.Y(point), lowerLeftPoint, upperRightPoint);
+			FileDocument.Compare(point.X, point.Y, lowerLeftPoint, upperRightPoint);
 		}
 
 		static void Compare(Point3D point, Point3D lowerLeftPoint, Point3D upperRightPoint)
 		{
-			FileDocument.Compare(Point3DExtensions.X(point), Point3DExtensions.Y(point), lowerLeftPoint, upperRightPoint);
+			FileDocument.Compare(point.X, point.Y, lowerLeftPoint, upperRightPoint);
 		}
 
 		/// <summary>
@@ -72,19 +72,19 @@ namespace WelveVex.Extension.SMAPI.Files
 		/// </summary>
 		static void Compare(float x, float y, Point3D lowerLeftPoint, Point3D upperRightPoint)
 		{
-			Point3DExtensions.X(lowerLeftPoint, Math.Min(Point3DExtensions.X(lowerLeftPoint), x));
-			Point3DExtensions.Y(lowerLeftPoint, Math.Min(Point3DExtensions.Y(lowerLeftPoint), y));
-			Point3DExtensions.X(upperRightPoint, Math.Max(Point3DExtensions.X(upperRightPoint), x));
-			Point3DExtensions.Y(upperRightPoint, Math.Max(Point3DExtensions.Y(upperRightPoint), y));
+			lowerLeftPoint.X = Math.Min(lowerLeftPoint.X, x);
+			lowerLeftPoint.Y = Math.Min(lowerLeftPoint.Y, y);
+			upperRightPoint.X = Math.Max(upperRightPoint.X, x);
+			upperRightPoint.Y = Math.Max(upperRightPoint.Y, y);
 		}
 
 		static bool IsInitialized(Point3D point)
 		{
-			if (!IsInitialized(Point3DExtensions.X(point)))
+			if (!IsInitialized(point.X))
 				return false;
-			if (!IsInitialized(Point3DExtensions.Y(point)))
+			if (!IsInitialized(point.Y))
 				return false;
-			return IsInitialized(Point3DExtensions.Z(point));
+			return IsInitialized(point.Z);
 		}
 
 		static bool IsInitialized(float value)
@@ -102,13 +102,13 @@ namespace WelveVex.Extension.SMAPI.Files
 		{
 			// From
 			var inMils = 25400.0f;
-			if (from == DistanceUnit.INCH)
+			if (from == DistanceUnit.Inches)
 				inMils = 25400.0f;
-			else if (from == DistanceUnit.MM)
+			else if (from == DistanceUnit.Millimeters)
 				inMils /= 25.4f;
 
 			// To
-			if (to == DistanceUnit.MM)
+			if (to == DistanceUnit.Millimeters)
 				inMils *= 25.4f;
 
 			return inMils;
@@ -119,12 +119,12 @@ namespace WelveVex.Extension.SMAPI.Files
 		{
 			// Starting at opposite infinities lets the first point compared set both corners; if
 			// nothing is compared the corners stay infinite and the method returns false.
-			lowerLeftPoint = Point3DExtensions.Initialize(Single.PositiveInfinity, Single.PositiveInfinity, Single.PositiveInfinity);
-			upperRightPoint = Point3DExtensions.Initialize(Single.NegativeInfinity, Single.NegativeInfinity, Single.NegativeInfinity);
+			lowerLeftPoint = new Point3D(Single.PositiveInfinity, Single.PositiveInfinity, Single.PositiveInfinity);
+			upperRightPoint = new Point3D(Single.NegativeInfinity, Single.NegativeInfinity, Single.NegativeInfinity);
 
 			foreach (var layer in layers)
 			{
-				foreach (var shape in layer)
+				foreach (var shape in layer.ShapeList)
 					Compare(shape, lowerLeftPoint, upperRightPoint);
 			}
 
@@ -149,17 +149,17 @@ namespace WelveVex.Extension.SMAPI.Files
 			{
 				case ScanShapeType.Dot:
 					DotShape dotShape = shape as DotShape;
-					Compare(DotShapeExtensions.X(dotShape), DotShapeExtensions.Y(dotShape), lowerLeftPoint, upperRightPoint);
+					Compare(dotShape.X, dotShape.Y, lowerLeftPoint, upperRightPoint);
 					break;
 
 				case ScanShapeType.Line:
 					LineShape lineShape = shape as LineShape;
-					Compare(LineShapeExtensions.GetStart(shape as LineShape), lowerLeftPoint, upperRightPoint);
-					Compare(LineShapeExtensions.GetEnd(lineShape), lowerLeftPoint, upperRightPoint);
+					Compare(lineShape.StartPoint, lowerLeftPoint, upperRightPoint);
+					Compare(lineShape.EndPoint, lowerLeftPoint, upperRightPoint);
 					break;
 
 				case ScanShapeType.Polyline:
-					foreach (var point in PolylineShapeExtensions.GetPoints(shape as PolylineShape))
+					foreach (var point in (shape as PolylineShape).VerticeList)
 						Compare(point, lowerLeftPoint, upperRightPoint);
 					break;
 
@@ -167,38 +167,38 @@ namespace WelveVex.Extension.SMAPI.Files
 					ArcShape arcShape = shape as ArcShape;
 					var box = new BoundingBox();
 
-					arcShape.GetBoundingBox(box);
-					Compare(box.LowerLeft, lowerLeftPoint, upperRightPoint);
-					Compare(box.UpperRight, lowerLeftPoint, upperRightPoint);
+					arcShape.Boundary(box);
+					Compare(box.LowerLeftPoint, lowerLeftPoint, upperRightPoint);
+					Compare(box.UpperRightPoint, lowerLeftPoint, upperRightPoint);
 					break;
 
 				case ScanShapeType.Circle:
 					CircleShape circleShape = shape as CircleShape;
 					// A circle is bounded by its centre plus and minus the radius on both axes.
-					Compare(Point3DExtensions.X(CircleShapeExtensions.Center(circleShape)) - circleShape.Radius, Point3DExtensions.Y(CircleShapeExtensions.Center(circleShape)) - circleShape.Radius, lowerLeftPoint, upperRightPoint);
-					Compare(Point3DExtensions.X(CircleShapeExtensions.Center(circleShape)) + circleShape.Radius, Point3DExtensions.Y(CircleShapeExtensions.Center(circleShape)) + circleShape.Radius, lowerLeftPoint, upperRightPoint);
+					Compare(circleShape.CenterPoint.X - circleShape.Radius, circleShape.CenterPoint.Y - circleShape.Radius, lowerLeftPoint, upperRightPoint);
+					Compare(circleShape.CenterPoint.X + circleShape.Radius, circleShape.CenterPoint.Y + circleShape.Radius, lowerLeftPoint, upperRightPoint);
 					break;
 
 				case ScanShapeType.Text:
 					TextShape textShape = shape as TextShape;
 					box = new BoundingBox();
 
-					textShape.GetBoundingBox(box);
-					Compare(box.LowerLeft, lowerLeftPoint, upperRightPoint);
-					Compare(box.UpperRight, lowerLeftPoint, upperRightPoint);
+					textShape.Boundary(box);
+					Compare(box.LowerLeftPoint, lowerLeftPoint, upperRightPoint);
+					Compare(box.UpperRightPoint, lowerLeftPoint, upperRightPoint);
 					break;
 
 				case ScanShapeType.DynamicText:
 					DynamicTextShape dynamicTextShape = shape as DynamicTextShape;
 					box = new BoundingBox();
 
-					dynamicTextShape.GetBoundingBox(box);
-					Compare(box.LowerLeft, lowerLeftPoint, upperRightPoint);
-					Compare(box.UpperRight, lowerLeftPoint, upperRightPoint);
+					dynamicTextShape.Boundary(box);
+					Compare(box.LowerLeftPoint, lowerLeftPoint, upperRightPoint);
+					Compare(box.UpperRightPoint, lowerLeftPoint, upperRightPoint);
 					break;
 
 				case ScanShapeType.Hatch:
-					foreach (ScanShape s in HatchShapeExtensions.GetShapes(shape as HatchShape))
+					foreach (ScanShape s in (shape as HatchShape).BoundaryShapeList)
 						Compare(s, lowerLeftPoint, upperRightPoint);
 
 					break;
@@ -207,9 +207,9 @@ namespace WelveVex.Extension.SMAPI.Files
 					DynamicArcTextShape dynamicArcTextShape = shape as DynamicArcTextShape;
 					box = new BoundingBox();
 
-					dynamicArcTextShape.GetBoundingBox(box);
-					Compare(box.LowerLeft, lowerLeftPoint, upperRightPoint);
-					Compare(box.UpperRight, lowerLeftPoint, upperRightPoint);
+					dynamicArcTextShape.Boundary(box);
+					Compare(box.LowerLeftPoint, lowerLeftPoint, upperRightPoint);
+					Compare(box.UpperRightPoint, lowerLeftPoint, upperRightPoint);
 					break;
 			}
 		}
@@ -225,11 +225,11 @@ namespace WelveVex.Extension.SMAPI.Files
 
 			foreach (var layer in Layers)
 			{
-				foreach (var shape in layer)
+				foreach (var shape in layer.ShapeList)
 					shapes.Add(shape);
 			}
 
-			return new Visual.Base.Scannable(shapes, new Matrix(), dotDuration, distanceUnit);
+			return new Rendering.ShapeListScannable(shapes, new Matrix(), dotDuration, distanceUnit);
 		}
 
 		/// <summary>
@@ -242,11 +242,11 @@ namespace WelveVex.Extension.SMAPI.Files
 
 			foreach (var layer in Layers)
 			{
-				foreach (var shape in layer)
+				foreach (var shape in layer.ShapeList)
 					shapes.Add(shape);
 			}
 
-			return new Visual.Base.Scannable(shapes, matrix, dotDuration, distanceUnit);
+			return new Rendering.ShapeListScannable(shapes, matrix, dotDuration, distanceUnit);
 		}
 
 		[SmapiCppIncluded]
@@ -263,8 +263,8 @@ namespace WelveVex.Extension.SMAPI.Files
 				Matrix matrix = new Matrix();
 
 				// Tranform the shapes so we have a new 0,0-point to work with
-				float absoluteFileSizeX = Point3DExtensions.X(upperRightPoint) - Point3DExtensions.X(lowerLeftPoint);
-				float absoluteFileSizeY = Point3DExtensions.Y(upperRightPoint) - Point3DExtensions.Y(lowerLeftPoint);
+				float absoluteFileSizeX = upperRightPoint.X - lowerLeftPoint.X;
+				float absoluteFileSizeY = upperRightPoint.Y - lowerLeftPoint.Y;
 
 				// Taken before any transform; the multiply comes last so the scaled and offset fit
 				// box coordinates are converted as a whole from the fit box unit into the document
@@ -273,7 +273,7 @@ namespace WelveVex.Extension.SMAPI.Files
 
 				// Moves the lower-left corner to the origin first, so the scaling that follows
 				// keeps the design anchored at 0,0.
-				matrix.Translate(-Point3DExtensions.X(lowerLeftPoint), -Point3DExtensions.Y(lowerLeftPoint), MatrixOrder.Append);
+				matrix.Translate(-lowerLeftPoint.X, -lowerLeftPoint.Y, MatrixOrder.Append);
 
 				// The smaller size-to-box ratio decides the fit: when width/box width is below
 				// height/box height, height is the binding side, so both axes take the height

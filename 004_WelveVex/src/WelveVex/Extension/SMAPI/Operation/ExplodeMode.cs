@@ -16,5 +16,7 @@ public enum ExplodeMode
 	[SmapiCppIncluded]
 	DotsLinesPolylinesAndArcs,
 	// The explode operation's starting mode.
-	Island
+	Island,
+	// The mode the scannable of a design file explodes its curves in.
+	None
 }

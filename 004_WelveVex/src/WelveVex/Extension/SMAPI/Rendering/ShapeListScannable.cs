@@ -59,11 +59,7 @@ namespace WelveVex.Extension.SMAPI.Rendering
         {
             get
             {
-                if (unit == DistanceUnit.um)
-                {
-                    return 1E-06f;
-                }
-                else if (unit == DistanceUnit.mm)
+                if (unit == DistanceUnit.Millimeters)
                 {
                     return JNE.dtf(10476);
                 }
@@ -75,21 +71,10 @@ namespace WelveVex.Extension.SMAPI.Rendering
         private Matrix CreateRenderMatrix(Matrix source, IScanImageRenderer renderer)
         {
             float scale = 1000f;
-            if (unit == DistanceUnit.um)
-            {
-                scale = 1E+09f;
-            }
-            else if (unit == DistanceUnit.mm)
+            if (unit == DistanceUnit.Millimeters)
             {
                 // Dividing the default 1000 by one million gives 0.001 for millimetres.
                 scale /= 1000000f;
-            }
-
-            if (OFH.A(renderer) == ScanRotation.Rotate180)
-            {
-                // A 180 degree rotation is produced by negating both scale factors, which mirrors
-                // x and y through the origin.
-                scale *= -1f;
             }
 
             Matrix matrix = FVF.A(source);
@@ -102,13 +87,13 @@ namespace WelveVex.Extension.SMAPI.Rendering
         private void RenderExploded(ScanShape shape, IScanImageRenderer renderer, Matrix matrix)
         {
             // The tolerance is divided by the x scale element so the tolerance stays the same size
-            // after rendering. With a negative scale under rotation, this divisor is negative too.
+            // after rendering.
             IList<ScanShape> list = DJE.dsd(shape, ExplodeMode.None, ExplodeTolerance / IHF.A(matrix)[0]);
             foreach (ScanShape item in list)
             {
                 // Only polylines and dots from the broken-up shape are drawn. Any other type is
                 // skipped.
-                if (YZF.A(item) == ScanShapeType.ShapeType_Polyline)
+                if (YZF.A(item) == ScanShapeType.Polyline)
                 {
                     PolylineShape polylineShape = item as PolylineShape;
                     List<Point3D> list2 = EDF.A();
@@ -123,7 +108,7 @@ namespace WelveVex.Extension.SMAPI.Rendering
 
                     QFH.A(renderer, list2, OZF.A(polylineShape));
                 }
-                else if (YZF.A(item) == ScanShapeType.ShapeType_Dot)
+                else if (YZF.A(item) == ScanShapeType.Dot)
                 {
                     DotShape dotShape = item as DotShape;
                     // Dots from a broken-up shape are passed on without the render matrix, and
@@ -145,7 +130,7 @@ namespace WelveVex.Extension.SMAPI.Rendering
                 ScanShapeType scanShapeType = YZF.A(shape);
                 switch (scanShapeType)
                 {
-                    case ScanShapeType.ShapeType_Dot:
+                    case ScanShapeType.Dot:
                     {
                         DotShape dotShape = shape as DotShape;
                         TransformPoint(XZF.A(dotShape), WZF.A(dotShape), firstPoint, renderMatrix);
@@ -154,7 +139,7 @@ namespace WelveVex.Extension.SMAPI.Rendering
                         break;
                     }
 
-                    case ScanShapeType.ShapeType_Line:
+                    case ScanShapeType.Line:
                     {
                         LineShape lineShape = shape as LineShape;
                         TransformPoint(SZF.A(lineShape), firstPoint, renderMatrix);
@@ -163,7 +148,7 @@ namespace WelveVex.Extension.SMAPI.Rendering
                         break;
                     }
 
-                    case ScanShapeType.ShapeType_Polyline:
+                    case ScanShapeType.Polyline:
                     {
                         PolylineShape polylineShape = shape as PolylineShape;
                         List<Point3D> list2 = EDF.A();
