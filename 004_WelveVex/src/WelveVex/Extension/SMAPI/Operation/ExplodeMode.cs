@@ -14,5 +14,9 @@ public enum ExplodeMode
 	[SmapiCppIncluded]
 	DotsAndPolylines,
 	[SmapiCppIncluded]
-	DotsLinesPolylinesAndArcs
+	DotsLinesPolylinesAndArcs,
+	// The explode operation's starting mode.
+	Island,
+	// The mode the scannable of a design file explodes its curves in.
+	None
 }
