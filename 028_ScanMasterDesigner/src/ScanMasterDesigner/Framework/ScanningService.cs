@@ -95,7 +95,7 @@ namespace ScanMasterDesigner.Framework
 			{
 				MessageBoxUtil.ShowError(ex2.Message);
 			}
-			m_ScanningManager.GetType().GetMethod("RegisterPrn", BindingFlags.Static | BindingFlags.Public).Invoke(null, new object[1]);
+			m_ScanningManager.GetType().GetMethod("ScanMasterDesignerPresence", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[0]);
 		}
 
 		/// <summary>
