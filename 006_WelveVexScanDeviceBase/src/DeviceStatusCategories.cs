@@ -35,5 +35,15 @@ namespace WelveVex.ScanDevice.Base
     MOTF1Position = 0x4000,
     DeviceStatus = 0x8000,
     MotionStatus = 0x10000,
+    System = 0x20000,
+    Controller = 0x40000,
+    ScannerProperties = 0x80000,
+    CircuitSenses = 0x100000,
+    SensesExceptCircuit = 0x200000,
+    ScannerDiscreteIO = 0x400000,
+    ScannerGeneralStatus = 0x800000,
+    DistortionDataStatus = 0x1000000,
+    DeviceFailureSenses = 0x2000000,
+    PGTM = 0x4000000,
   }
 }

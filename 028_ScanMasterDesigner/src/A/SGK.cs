@@ -11,6 +11,7 @@ using ScanMasterDesigner;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
+using ScanMasterDesigner.View;
 
 namespace A
 {
@@ -20,7 +21,7 @@ namespace A
 	/// </summary>
 	internal class SGK : PropertyStoreViewModelBase, IDisposable
 	{
-		private ScanningService deviceManager;
+		private ScanMasterDesigner.Designer.ScanningService deviceManager;
 
 		private ScanningDevice selectedDevice;
 
@@ -32,20 +33,20 @@ namespace A
 
 		private bool disposed;
 
-		public SGK(ScanningService deviceManager)
+		public SGK(ScanMasterDesigner.Designer.ScanningService deviceManager)
 		{
 			this.refreshRateMinimumValue = 500f;
 			this.disposed = false;
 			this.deviceManager = deviceManager;
 			// OR-ed into the existing set, so categories enabled elsewhere stay on while this
 			// window adds the ones it reads.
-			deviceManager.EnabledStatusCategories = deviceManager.EnabledStatusCategories | DeviceStatusCategories.MOTF0 | DeviceStatusCategories.MOTF1 | DeviceStatusCategories.GSBStatus | DeviceStatusCategories.DIO | DeviceStatusCategories.XY2 | DeviceStatusCategories.PGTM;
+			deviceManager.EnabledStatusCategories = deviceManager.EnabledStatusCategories | DeviceStatusCategories.MOTF0Position | DeviceStatusCategories.MOTF1Position | DeviceStatusCategories.GSBGalvoStatus | DeviceStatusCategories.DigitalInputStatus | DeviceStatusCategories.DigitalOutputStatus | DeviceStatusCategories.XY2GalvoStatus | DeviceStatusCategories.PGTM;
 			// Blocks the constructing thread between widening the categories and capturing the
 			// device.
-			Thread.Sleep(deviceManager.A);
+			Thread.Sleep(deviceManager.StatusRefreshInterval);
 			// Captured once; later changes to SelectedDevice are not followed by this window.
 			selectedDevice = deviceManager.SelectedDevice;
-			DigitalIOPinCategories = new ObservableCollection<OGK>();
+			DigitalIOPinCategories = new ObservableCollection<PropertyCategory>();
 			// Eighty percent of the work-area height, e.g. a 1040-unit work area gives 832.
 			UIHeight = SystemParameters.WorkArea.Size.Height * 0.8;
 		}
@@ -85,13 +86,13 @@ namespace A
 			}
 		}
 
-		public ObservableCollection<OGK> DigitalIOPinCategories
+		public ObservableCollection<PropertyCategory> DigitalIOPinCategories
 		{
 			get
 			{
 				try
 				{
-					return base.GetFromStore<ObservableCollection<OGK>>(() => this.DigitalIOPinCategories);
+					return base.GetFromStore<ObservableCollection<PropertyCategory>>(() => this.DigitalIOPinCategories);
 				}
 				catch (Exception ex)
 				{
@@ -103,7 +104,7 @@ namespace A
 			{
 				try
 				{
-					base.SetToStore<ObservableCollection<OGK>>(() => this.DigitalIOPinCategories, value);
+					base.SetToStore<ObservableCollection<PropertyCategory>>(() => this.DigitalIOPinCategories, value);
 				}
 				catch (Exception ex)
 				{
@@ -386,7 +387,7 @@ namespace A
 				this.refreshTimer.Tick += this.OnTimerTick;
 				this.refreshTimer.Start();
 				this.deviceManager.DeviceStatusChanged += this.OnDeviceStatusChanged;
-				this.deviceManager.A += this.OnDevicesChanged;
+				this.deviceManager.DeviceListChanged += this.OnDevicesChanged;
 				this.ShowView();
 			}
 			catch (Exception ex)
@@ -435,7 +436,7 @@ namespace A
 				{
 					System.Windows.Forms.DialogResult dialogResult = MessageBoxUtil.ShowInfo(LocalizingResources.IOBitStatusDisplay_DeviceDisconnected);
 					// Unsubscribes itself so the disconnect message is shown once.
-					this.deviceManager.A -= this.OnDevicesChanged;
+					this.deviceManager.DeviceListChanged -= this.OnDevicesChanged;
 				}
 			}
 			catch (Exception ex)
@@ -490,13 +491,13 @@ namespace A
 					if (isOutputSelected)
 					{
 						digitalOutputStatus = deviceStatusSnapshot.DigitalOutputStatus;
-						this.AddPins(digitalOutputStatus, RGK.nw);
+						this.AddPins(digitalOutputStatus, PinTypeEnum.DigitalOut);
 					}
 					isInputSelected = this.IsInputSelected;
 					if (isInputSelected)
 					{
 						digitalInputStatus = deviceStatusSnapshot.DigitalInputStatus;
-						this.AddPins(digitalInputStatus, RGK.ow);
+						this.AddPins(digitalInputStatus, PinTypeEnum.DigitalIn);
 					}
 				}
 			}
@@ -511,9 +512,9 @@ namespace A
 		/// Groups pins by Category in first-seen order, appending a new category only when none
 		/// matches the name; an empty collection adds nothing.
 		/// </summary>
-		private void AddPins(DigitalIOPinsCollection pins, RGK pinType)
+		private void AddPins(DigitalIOPinsCollection pins, PinTypeEnum pinType)
 		{
-			OGK ogk = null;
+			PropertyCategory ogk = null;
 			int i = 0;
 			DigitalIOPin digitalIOPin = null;
 			bool flag = false;
@@ -528,7 +529,7 @@ namespace A
 					flag = ogk == null;
 					if (flag)
 					{
-						ogk = new OGK
+						ogk = new PropertyCategory
 						{
 							CategoryName = digitalIOPin.Category
 						};
@@ -547,13 +548,13 @@ namespace A
 			}
 		}
 
-		private void AddPin(OGK category, DigitalIOPin pin, RGK pinType)
+		private void AddPin(PropertyCategory category, DigitalIOPin pin, PinTypeEnum pinType)
 		{
-			PGK pgk = null;
+			HardwareIOPin pgk = null;
 			try
 			{
 				// Each row keeps the manager, device and source pin alongside the copied values.
-				pgk = new PGK(this.deviceManager, this.selectedDevice);
+				pgk = new HardwareIOPin(this.deviceManager, this.selectedDevice);
 				pgk.PinName = pin.PinName;
 				pgk.PinNumber = pin.PinNumber;
 				pgk.Category = pin.Category;
@@ -573,13 +574,13 @@ namespace A
 		/// Case-sensitive ordinal match that returns the first category with the name, or null if
 		/// none has it.
 		/// </summary>
-		private static OGK FindCategory(string name, ObservableCollection<OGK> categories)
+		private static PropertyCategory FindCategory(string name, ObservableCollection<PropertyCategory> categories)
 		{
-			OGK ogk = null;
+			PropertyCategory ogk = null;
 			int i = 0;
 			bool flag = false;
 			bool flag2 = false;
-			OGK result = null;
+			PropertyCategory result = null;
 			try
 			{
 				flag2 = i < categories.Count;

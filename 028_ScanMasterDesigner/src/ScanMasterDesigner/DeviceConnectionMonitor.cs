@@ -57,7 +57,7 @@ namespace ScanMasterDesigner
                 {
                     // Before the main window shows, there is no scanning service to tell.
                     var application = Application.Current?.MainWindow?.DataContext as MainframeApplication;
-                    (application?.ScanningService as ScanningService)?.RescanDevices();
+                    (application?.ScanningService as ScanMasterDesigner.Designer.ScanningService)?.RescanDevices();
                 }
             }
             return IntPtr.Zero;

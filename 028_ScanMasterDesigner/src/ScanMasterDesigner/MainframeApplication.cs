@@ -42,7 +42,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
 {
   private List<HardwareProfile> availableHardware;
   private Hashtable laserTypes;
-  private ScanningService scanningService;
+  private ScanMasterDesigner.Designer.ScanningService scanningService;
   private List<IProjectTypeManager> projectTypeManagers;
   private ServiceCatalog serviceCatalog;
   private List<ISmdExtension> smdExtensions;
@@ -63,7 +63,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     this.serviceCatalog = new ServiceCatalog();
     this.UserAccountManager = new UserAccountManager(this);
     FeatureManager.Initialize();
-    this.scanningService = new ScanningService(this);
+    this.scanningService = new ScanMasterDesigner.Designer.ScanningService(this);
     this.ProjectEditorManager = new ProjectEditorManager(this);
     // Project-type managers must exist before InitializePreferences, which registers their
     // preferences before the preference file is loaded.
@@ -72,7 +72,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     // below see the migrated files. ThemeHelper at the end also depends on the preferences loaded
     // here.
     this.InitializePreferences();
-    this.scanningService.InjectApplicationServiceForStartUp((IApplicationService) this);
+    this.scanningService.Initialize((IApplicationService) this);
     this.LoadExtensions();
     this.InitializeProjectTypeManagers();
     this.LoadAvailableHardware();
@@ -82,7 +82,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     FIK.Instance.WE();
     this.RibbonManager = new ViewModel.RibbonManager(this);
     this.DeviceExplorerView = this.scanningService.CreateDeviceExplorerView();
-    this.AutoSaveManager = this.scanningService.InitializeAutoSave();
+    this.AutoSaveManager = this.scanningService.CreateAutoSaveManager();
     ThemeHelper.UpdateNumericTextBoxFormat(ApplicationPreference.Instance.NumericTextBoxDecimalPlacesToShow);
   }
 

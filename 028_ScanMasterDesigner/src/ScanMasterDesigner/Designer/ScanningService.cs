@@ -16,6 +16,8 @@ using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;
+using ScanMasterDesigner.Resources;
+using A;
 
 namespace ScanMasterDesigner.Designer;
 
@@ -42,7 +44,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 
 	private ScanningDevice _selectedDevice;
 
-	private DeviceExplorerView _deviceExplorerView;
+	private DeviceExplorerViewModel _deviceExplorerView;
 
 	private EventHandler _deviceSelectionChanged;
 
@@ -60,7 +62,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this);
+				HYK.A(ex, this);
 				throw;
 			}
 		}
@@ -76,7 +78,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this);
+				HYK.A(ex, this);
 				throw;
 			}
 		}
@@ -92,7 +94,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this);
+				HYK.A(ex, this);
 				throw;
 			}
 		}
@@ -104,7 +106,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this, value);
+				HYK.A(ex, this, value);
 				throw;
 			}
 		}
@@ -120,7 +122,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this);
+				HYK.A(ex, this);
 				throw;
 			}
 		}
@@ -171,11 +173,11 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			{
 				MessageBoxUtil.ShowError(ex4.Message);
 			}
-			_deviceManager.GetType().GetMethod("PeriodicallyUpdateStatus", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, new object[0]);
+			_deviceManager.GetType().GetMethod("ScanMasterDesignerPresence", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[0]);
 		}
 		catch (Exception ex5)
 		{
-			AliasSystem.LogErrorInMethod(ex5, this, ex);
+			HYK.A(ex5, this, ex);
 			throw;
 		}
 	}
@@ -222,7 +224,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex5)
 		{
-			AliasSystem.LogErrorInMethod(ex5, this, uniqueName, text, messageBoxOptions, ex, ex2);
+			HYK.A(ex5, this, uniqueName, text, messageBoxOptions, ex, ex2);
 			throw;
 		}
 	}
@@ -250,7 +252,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex4)
 		{
-			AliasSystem.LogErrorInMethod(ex4, this, messageBoxOptions, ex);
+			HYK.A(ex4, this, messageBoxOptions, ex);
 			throw;
 		}
 	}
@@ -366,7 +368,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, array, flag, syncRoot, lockTaken, array2, num, text, flag2, num2, scanningDevice, scanningDevice2, num3, scanningDevice3, flag3, text2);
+			HYK.A(ex, this, array, flag, syncRoot, lockTaken, array2, num, text, flag2, num2, scanningDevice, scanningDevice2, num3, scanningDevice3, flag3, text2);
 			throw;
 		}
 	}
@@ -393,7 +395,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, sender, e, scanningDevice);
+			HYK.A(ex, this, sender, e, scanningDevice);
 			throw;
 		}
 	}
@@ -415,7 +417,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 				device.IsReachable = deviceStatusSnapshot.IsReachable;
 				// Once the status is anything other than NoConnection or Connecting, any project
 				// lock on the device is dropped.
-				if (device.ConnectionStatus != ConnectionStatus.NoConnection && device.ConnectionStatus != ConnectionStatus.Connecting)
+				if (device.ConnectionStatus != ConnectionStatus.NotConnected && device.ConnectionStatus != ConnectionStatus.Connecting)
 				{
 					ReleaseDevice(device);
 				}
@@ -430,14 +432,14 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 				}
 				catch (Exception ex)
 				{
-					AliasSystem.LogErrorInMethod(ex, this);
+					HYK.A(ex, this);
 					throw;
 				}
 			}), DispatcherPriority.Normal);
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, device, deviceStatusSnapshot);
+			HYK.A(ex, this, device, deviceStatusSnapshot);
 			throw;
 		}
 	}
@@ -469,7 +471,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, sender, e, messageBoxOptions, stringBuilder);
+			HYK.A(ex, this, sender, e, messageBoxOptions, stringBuilder);
 			throw;
 		}
 	}
@@ -511,7 +513,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, uniqueName, syncRoot, lockTaken, num, result);
+			HYK.A(ex, this, uniqueName, syncRoot, lockTaken, num, result);
 			throw;
 		}
 	}
@@ -526,7 +528,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, sender, e, messageBoxOptions);
+			HYK.A(ex, this, sender, e, messageBoxOptions);
 			throw;
 		}
 	}
@@ -549,7 +551,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, sender, e);
+			HYK.A(ex, this, sender, e);
 			throw;
 		}
 	}
@@ -574,7 +576,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 						current = enumerator.Current;
 						new Thread(AutoConnect)
 						{
-							Name = ThreadNames.ThreadName_ScanningDevice_StartAutoConnectThread,
+							Name = MHK.ThreadName_ScanningDevice_StartAutoConnectThread,
 							IsBackground = true
 						}.Start(current);
 					}
@@ -590,7 +592,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, enumerator, current);
+			HYK.A(ex, this, enumerator, current);
 			throw;
 		}
 	}
@@ -631,13 +633,13 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 							{
 								Thread.Sleep(200);
 								deviceStatusSnapshot = _deviceManager.GetDeviceStatusSnapshot(scanningDeviceAutoConnectInfo.UniqueName);
-								if (deviceStatusSnapshot != null && (deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.NoConnection || deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.Connecting))
+								if (deviceStatusSnapshot != null && (deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.NotConnected || deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.Connecting))
 								{
 									return;
 								}
 							}
 						}
-						else if (deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.NoConnection || deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.Ready)
+						else if (deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.NotConnected || deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.Connected)
 						{
 							return;
 						}
@@ -653,23 +655,23 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 				if (!_deviceManager.GetDeviceList().Contains(scanningDeviceAutoConnectInfo.UniqueName))
 				{
 					object[] messageArgs = new object[1] { scanningDeviceAutoConnectInfo.FriendlyName };
-					MessageBoxUtil.ShowWarning(LocalizingResources.ScanningService_ErrorMsg_AutoConnectFailed, messageArgs);
+					MessageBoxUtil.ShowWarning(LocalizingResources.ScanningService_AutoConnectFailed_DeviceNotPresent, messageArgs);
 				}
 				else if (deviceStatusSnapshot != null && deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.Connecting)
 				{
 					object[] messageArgs2 = new object[1] { scanningDeviceAutoConnectInfo.FriendlyName };
-					MessageBoxUtil.ShowWarning(LocalizingResources.ScanningService_ErrorMsg_AutoConnectTimeExceeded, messageArgs2);
+					MessageBoxUtil.ShowWarning(LocalizingResources.ScanningService_AutoConnectFailed_ConnectionNotEstablished, messageArgs2);
 				}
 				else
 				{
 					object[] messageArgs3 = new object[1] { scanningDeviceAutoConnectInfo.FriendlyName };
-					MessageBoxUtil.ShowWarning(LocalizingResources.ScanningService_ErrorMsg_AutoConnectTimeExceededBecauseOfNonFatalErrors, messageArgs3);
+					MessageBoxUtil.ShowWarning(LocalizingResources.ScanningService_AutoConnectFailed, messageArgs3);
 				}
 			}
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, state, now, scanningDeviceAutoConnectInfo, deviceStatusSnapshot, num, timeSpan);
+			HYK.A(ex, this, state, now, scanningDeviceAutoConnectInfo, deviceStatusSnapshot, num, timeSpan);
 			throw;
 		}
 	}
@@ -734,7 +736,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, flag, syncRoot, lockTaken, enumerator, current);
+			HYK.A(ex, this, flag, syncRoot, lockTaken, enumerator, current);
 			throw;
 		}
 	}
@@ -768,7 +770,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, syncRoot, lockTaken, array);
+			HYK.A(ex, this, syncRoot, lockTaken, array);
 			throw;
 		}
 	}
@@ -784,7 +786,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this);
+			HYK.A(ex, this);
 			throw;
 		}
 	}
@@ -809,7 +811,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, device);
+			HYK.A(ex, this, device);
 			throw;
 		}
 	}
@@ -824,12 +826,12 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		{
 			new Thread(ConnectToDevice)
 			{
-				Name = ThreadNames.ThreadName_ScanningDevice_ConnectToDeviceTryingThread
+				Name = MHK.ThreadName_ScanningDevice_ConnectToDeviceTryingThread
 			}.Start(uniqueName);
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, uniqueName);
+			HYK.A(ex, this, uniqueName);
 			throw;
 		}
 	}
@@ -851,7 +853,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, messageBoxOptions);
+			HYK.A(ex, this, messageBoxOptions);
 			throw;
 		}
 	}
@@ -867,7 +869,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this);
+			HYK.A(ex, this);
 			throw;
 		}
 	}
@@ -895,7 +897,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, resetType);
+			HYK.A(ex, this, resetType);
 			throw;
 		}
 	}
@@ -911,7 +913,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this);
+			HYK.A(ex, this);
 			throw;
 		}
 	}
@@ -930,7 +932,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, strPriorityMessage);
+			HYK.A(ex, this, strPriorityMessage);
 			throw;
 		}
 	}
@@ -949,7 +951,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, strData);
+			HYK.A(ex, this, strData);
 			throw;
 		}
 	}
@@ -968,7 +970,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this);
+			HYK.A(ex, this);
 			throw;
 		}
 	}
@@ -986,7 +988,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			if (_selectedDevice != null)
 			{
 				deviceStatusSnapshot = _deviceManager.GetDeviceStatusSnapshot(_selectedDevice.DeviceUniqueName);
-				if (deviceStatusSnapshot == null || (deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.NoConnection && deviceStatusSnapshot.ScanningStatus == ScanningStatus.Disconnected))
+				if (deviceStatusSnapshot == null || (deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.NotConnected))
 				{
 					messageBoxOptions = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RightAlign : default(MessageBoxOptions);
 					MessageBox.Show(LocalizingResources.ErrorMsg_General_DeviceIsNotConected, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, messageBoxOptions);
@@ -994,14 +996,14 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 				}
 				if (_deviceManager != null && _selectedDevice != null)
 				{
-					DeviceSettingsForm deviceSettingsForm = new DeviceSettingsForm(_deviceManager, _selectedDevice.DeviceUniqueName);
+					FormManageJobData deviceSettingsForm = new FormManageJobData(_deviceManager, _selectedDevice.DeviceUniqueName);
 					deviceSettingsForm.ShowDialog();
 				}
 			}
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, deviceStatusSnapshot, messageBoxOptions);
+			HYK.A(ex, this, deviceStatusSnapshot, messageBoxOptions);
 			throw;
 		}
 	}
@@ -1012,13 +1014,13 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		{
 			if (_selectedDevice != null)
 			{
-				DeviceToolWindow deviceToolWindow = new DeviceToolWindow(this);
-				deviceToolWindow.Open();
+				SGK deviceToolWindow = new SGK(this);
+				deviceToolWindow.RE();
 			}
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this);
+			HYK.A(ex, this);
 			throw;
 		}
 	}
@@ -1038,7 +1040,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 				deviceStatusSnapshot = _deviceManager.GetDeviceStatusSnapshot(_selectedDevice.DeviceUniqueName);
 				if (deviceStatusSnapshot != null)
 				{
-					if (deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.NoConnection && deviceStatusSnapshot.ScanningStatus == ScanningStatus.Disconnected)
+					if (deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.NotConnected)
 					{
 						messageBoxOptions = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RightAlign : default(MessageBoxOptions);
 						MessageBox.Show(LocalizingResources.ErrorMsg_General_DeviceIsNotConected, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, messageBoxOptions);
@@ -1053,7 +1055,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, deviceStatusSnapshot, messageBoxOptions);
+			HYK.A(ex, this, deviceStatusSnapshot, messageBoxOptions);
 			throw;
 		}
 	}
@@ -1072,7 +1074,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this);
+			HYK.A(ex, this);
 			throw;
 		}
 	}
@@ -1092,7 +1094,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, applicationService);
+			HYK.A(ex, this, applicationService);
 			throw;
 		}
 	}
@@ -1105,7 +1107,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, scanningDevice);
+			HYK.A(ex, this, scanningDevice);
 			throw;
 		}
 	}
@@ -1118,13 +1120,13 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			{
 				new Thread(LoadConfigurationFromDevice)
 				{
-					Name = ThreadNames.ThreadName_ScanningDevice_LoadConfigurationFromDeviceTryingThread
+					Name = MHK.ThreadName_ScanningDevice_LoadConfigurationFromDeviceTryingThread
 				}.Start();
 			}
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this);
+			HYK.A(ex, this);
 			throw;
 		}
 	}
@@ -1142,7 +1144,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this);
+				HYK.A(ex, this);
 				throw;
 			}
 		}
@@ -1202,7 +1204,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, scanningDevice, ownershipRequester, syncRoot, lockTaken, deviceLockInfo, result);
+			HYK.A(ex, this, scanningDevice, ownershipRequester, syncRoot, lockTaken, deviceLockInfo, result);
 			throw;
 		}
 	}
@@ -1247,7 +1249,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, scanningDevice, deviceLockInfo, distanceUnit, keepScanShapes, messageBoxOptions, result);
+			HYK.A(ex, this, scanningDevice, deviceLockInfo, distanceUnit, keepScanShapes, messageBoxOptions, result);
 			throw;
 		}
 	}
@@ -1288,7 +1290,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, deviceClassName, distanceUnit, keepScanShapes, messageBoxOptions, result);
+			HYK.A(ex, this, deviceClassName, distanceUnit, keepScanShapes, messageBoxOptions, result);
 			throw;
 		}
 	}
@@ -1299,12 +1301,12 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		{
 			// Each call replaces the view that RestoreSelectedDevice and
 			// SelectAcquiredScanningDevice read the selection from.
-			_deviceExplorerView = new DeviceExplorerView(_applicationService, this);
+			_deviceExplorerView = new DeviceExplorerViewModel(_applicationService, this);
 			return _deviceExplorerView;
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this);
+			HYK.A(ex, this);
 			throw;
 		}
 	}
@@ -1320,7 +1322,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this);
+			HYK.A(ex, this);
 			throw;
 		}
 	}
@@ -1336,7 +1338,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this);
+			HYK.A(ex, this);
 			throw;
 		}
 	}
@@ -1354,7 +1356,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this);
+				HYK.A(ex, this);
 				throw;
 			}
 		}
@@ -1383,7 +1385,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this, value, eventHandler, eventHandler2, value2);
+				HYK.A(ex, this, value, eventHandler, eventHandler2, value2);
 				throw;
 			}
 		}
@@ -1405,7 +1407,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this, value, eventHandler, eventHandler2, value2);
+				HYK.A(ex, this, value, eventHandler, eventHandler2, value2);
 				throw;
 			}
 		}
@@ -1431,7 +1433,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this, value, eventHandler, eventHandler2, value2);
+				HYK.A(ex, this, value, eventHandler, eventHandler2, value2);
 				throw;
 			}
 		}
@@ -1453,7 +1455,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this, value, eventHandler, eventHandler2, value2);
+				HYK.A(ex, this, value, eventHandler, eventHandler2, value2);
 				throw;
 			}
 		}
@@ -1479,7 +1481,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this, value, eventHandler, eventHandler2, value2);
+				HYK.A(ex, this, value, eventHandler, eventHandler2, value2);
 				throw;
 			}
 		}
@@ -1501,7 +1503,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			}
 			catch (Exception ex)
 			{
-				AliasSystem.LogErrorInMethod(ex, this, value, eventHandler, eventHandler2, value2);
+				HYK.A(ex, this, value, eventHandler, eventHandler2, value2);
 				throw;
 			}
 		}
@@ -1537,7 +1539,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, scanningDevice, syncRoot, lockTaken);
+			HYK.A(ex, this, scanningDevice, syncRoot, lockTaken);
 			throw;
 		}
 	}
@@ -1550,7 +1552,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, scanningDevice);
+			HYK.A(ex, this, scanningDevice);
 			throw;
 		}
 	}
@@ -1563,7 +1565,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, scanningDevice);
+			HYK.A(ex, this, scanningDevice);
 			throw;
 		}
 	}
@@ -1586,7 +1588,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		ScanningDevice current2 = null;
 		try
 		{
-			_deviceExplorerView.RefreshSelection();
+			_deviceExplorerView.SelectLastDevice();
 			_selectedDevice = _deviceExplorerView.SelectedDevice;
 			syncRoot = _acquiredDevices.SyncRoot;
 			lockTaken = false;
@@ -1620,7 +1622,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 									{
 										_selectedDevice = current2;
 										_deviceSelectionChanged(_selectedDevice, EventArgs.Empty);
-										_deviceExplorerView.RefreshSelection();
+										_deviceExplorerView.SelectLastDevice();
 									}
 									flag = false;
 									break;
@@ -1652,7 +1654,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, projectEditor, syncRoot, lockTaken, enumerator2, flag, syncRoot2, lockTaken2, enumerator4, current2);
+			HYK.A(ex, this, projectEditor, syncRoot, lockTaken, enumerator2, flag, syncRoot2, lockTaken2, enumerator4, current2);
 			throw;
 		}
 	}
@@ -1690,7 +1692,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		}
 		catch (Exception ex)
 		{
-			AliasSystem.LogErrorInMethod(ex, this, scanningDevice, syncRoot, lockTaken, result);
+			HYK.A(ex, this, scanningDevice, syncRoot, lockTaken, result);
 			throw;
 		}
 	}

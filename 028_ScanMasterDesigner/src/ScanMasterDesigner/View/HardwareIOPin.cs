@@ -14,12 +14,12 @@ namespace ScanMasterDesigner.View
     /// </summary>
     internal class HardwareIOPin : PropertyStoreViewModelBase
     {
-        private HardwareSimulationSubMenuViewModel _viewModel;
+        private ScanMasterDesigner.Designer.ScanningService _viewModel;
         private ScanningDevice _scanningDevice;
         private DigitalIOPin _digitalPin;
         private PinTypeEnum _pinType;
         #region Constructors
-        public HardwareIOPin(HardwareSimulationSubMenuViewModel viewModel, ScanningDevice scanningDevice)
+        public HardwareIOPin(ScanMasterDesigner.Designer.ScanningService viewModel, ScanningDevice scanningDevice)
         {
             _viewModel = viewModel;
             _scanningDevice = scanningDevice;
@@ -289,9 +289,9 @@ namespace ScanMasterDesigner.View
                     // The pin number comes from DigitalPin, not from this object's PinNumber, so
                     // DigitalPin must be set before a click. false maps to IOOff and true maps to
                     // IOOn.
-                    scriptMessage = string.Format(ResourcesResolver.PinM8_ValueTemplate
+                    scriptMessage = string.Format(global::A.OJK.A(1526)
                         , DigitalPin.PinNumber
-                        , value == false ? (int)PinState.IOOff : (int)PinState.IOOn);
+                        , value == false ? global::A.PJK.A(212) : global::A.PJK.A(216));
 
                     // The script goes through the view model to the currently selected device as
                     // priority data.
@@ -331,9 +331,9 @@ namespace ScanMasterDesigner.View
 
                     // InvariantCulture keeps the script text the same whatever the user's culture
                     // is.
-                    commandScript = string.Format(CultureInfo.InvariantCulture, ResourcesResolver.PinNameValueTemplate
+                    commandScript = string.Format(CultureInfo.InvariantCulture, global::A.OJK.A(1684)
                         , dio7Pin.PinName
-                        , isOn ? (int)PinState.IOOn : (int)PinState.IOOff);
+                        , isOn ? global::A.PJK.A(236) : global::A.PJK.A(232));
 
                     result.Scripts.Add(new ScanningScriptChunk("DIO", commandScript));
                 }

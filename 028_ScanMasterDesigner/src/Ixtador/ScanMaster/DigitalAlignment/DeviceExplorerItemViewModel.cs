@@ -10,7 +10,6 @@ using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;
-using CanScan = ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.DeviceManageRule.DeviceConfiguration;
 
 namespace Ixtador.ScanMaster.DigitalAlignment
 {
@@ -110,7 +109,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
                 // queried.
                 return new DelegateCommand(() =>
                 {
-                    this._parent.ScanningService.EnterJobManager();
+                    this._parent.ScanningService.ShowDeviceSettings();
                 }, () => this.CanManageJobs());
             }
         }
@@ -191,7 +190,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
             {
                 return new DelegateCommand(() =>
                 {
-                    this._parent.ScanningService.ViewIOStatus();
+                    this._parent.ScanningService.ShowDeviceTool();
                 }, () => this.CanViewIOStatus);
             }
         }
@@ -205,7 +204,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
             {
                 return new DelegateCommand(() =>
                 {
-                    this._parent.ScanningService.EnterConfigurationManager();
+                    this._parent.ScanningService.ShowDevicePropertyPages();
                 }, () => this.CanViewConfigurations);
             }
         }
@@ -219,7 +218,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
             {
                 return new DelegateCommand(() =>
                 {
-                    this._parent.ScanningService.EnterDeviceInfo();
+                    this._parent.ScanningService.ShowDeviceInformation();
                 });
             }
         }
@@ -260,20 +259,6 @@ namespace Ixtador.ScanMaster.DigitalAlignment
         }
 
         /// <summary>
-        /// Gets a command to trigger enter to Laser Diagnos.
-        /// </summary>
-        public DelegateCommand LaserDiagnosCommand
-        {
-            get
-            {
-                return new DelegateCommand(() =>
-                {
-                    this._parent.EnterLaserDiagnos();
-                }, () => this.CanDoLaserDiagnostic);
-            }
-        }
-
-        /// <summary>
         /// Gets a command to trigger connect to the device.
         /// </summary>
         public DelegateCommand ConnectCommand
@@ -282,7 +267,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
             {
                 return new DelegateCommand(() =>
                 {
-                    this._parent.ScanningService.Connect();
+                    this._parent.ScanningService.ConnectSelectedDevice();
                 }, () => this.CanConnect);
             }
         }
@@ -296,7 +281,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
             {
                 return new DelegateCommand(() =>
                 {
-                    this._parent.ScanningService.SyncConfigurationData();
+                    this._parent.ScanningService.LoadConfigurationFromSelectedDevice();
                 }, () => this.CanSyncConfigurationData);
             }
         }
@@ -312,11 +297,11 @@ namespace Ixtador.ScanMaster.DigitalAlignment
                 DeviceExplorerItemViewModel selected = this._parent.GetSelectedDeviceItem();
                 // Either Modify or ViewConfiguration permission is enough. After that the answer
                 // comes from the scanning service, and no connection state is checked here.
-                if (UserManager.IsFeatureAllowed((Feature)CanScan.Modify) || UserManager.IsFeatureAllowed((Feature)CanScan.ViewConfiguration))
+                if (UserManager.IsFeatureAllowed(RuleMatrix.DeviceManageRule.DeviceConfiguration.Modify) || UserManager.IsFeatureAllowed(RuleMatrix.DeviceManageRule.DeviceConfiguration.ViewConfiguration))
                 {
                     if (selected != null)
                     {
-                        result = this._parent.ScanningService.CanSyncConfigurationData;
+                        result = this._parent.ScanningService.CanLoadConfigurationFromSelectedDevice;
                     }
                 }
 
@@ -333,7 +318,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
             {
                 return new DelegateCommand(() =>
                 {
-                    this._parent.ScanningService.Disconnect();
+                    this._parent.ScanningService.DisconnectSelectedDevice();
                 }, () => this.CanChangeConnection);
             }
         }
@@ -367,12 +352,11 @@ namespace Ixtador.ScanMaster.DigitalAlignment
                     var deviceStatus = this._parent.ScanningService.GetDeviceStatusSnapshot(selectedDevice.ScanningDevice);
                     if (null != deviceStatus)
                     {
-                        if (deviceStatus.ConnectionStatus == ConnectionStatus.Connected
-                            || deviceStatus.ConnectionStatus == ConnectionStatus.Upgrading)
+                        if (deviceStatus.ConnectionStatus == ConnectionStatus.Connected)
                         {
                             // Scanning blocks these functions even while the device is connected
                             // or upgrading.
-                            if (deviceStatus.ScanningStatus == StatusType.NotScanning)
+                            if (deviceStatus.ScanningStatus == DocumentScanningStatus.NotScanning)
                             {
                                 result = true;
                             }
@@ -442,7 +426,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
         }
 
         /// <summary>
-        /// Allows Upgrading as well as Connected, unlike IO status and laser diagnostics.
+        /// Connected, then the ViewConfiguration permission.
         /// </summary>
         private bool CanViewConfigurations
         {
@@ -450,7 +434,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
             {
                 if (IsDeviceConnectedOrUpgrading())
                 {
-                    return UserManager.IsFeatureAllowed((Feature)CanScan.ViewConfiguration);
+                    return UserManager.IsFeatureAllowed(RuleMatrix.DeviceManageRule.DeviceConfiguration.ViewConfiguration);
                 }
 
                 return false;
@@ -498,8 +482,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
                     var isTargetAvailable = selectedDevice.ScanningDevice.IsReachable;
                     if (null != connectionStatus)
                     {
-                        if ((connectionStatus.ConnectionStatus == ConnectionStatus.Connected ||
-                            connectionStatus.ConnectionStatus == ConnectionStatus.Upgrading) &&
+                        if ((connectionStatus.ConnectionStatus == ConnectionStatus.Connected) &&
                             isTargetAvailable)
                         {
                             result = true;
@@ -602,8 +585,7 @@ namespace Ixtador.ScanMaster.DigitalAlignment
                 var connectionStatus = this._parent.ScanningService.GetDeviceStatusSnapshot(selectedDevice.ScanningDevice);
                 if (null != connectionStatus)
                 {
-                    if (connectionStatus.ConnectionStatus == ConnectionStatus.Connected
-                        || connectionStatus.ConnectionStatus == ConnectionStatus.Upgrading)
+                    if (connectionStatus.ConnectionStatus == ConnectionStatus.Connected)
                     {
                         result = true;
                     }
@@ -633,8 +615,8 @@ namespace Ixtador.ScanMaster.DigitalAlignment
                 string deviceClass = this._parent.ScanningService.GetDeviceClass(selectedDevice.ScanningDevice);
                 // The device class is matched against resource strings, ignoring case, so any
                 // other class never gets job management.
-                bool isSC500 = string.Compare(Resources.DeviceExplorerDeviceTypeSC500, deviceClass, StringComparison.OrdinalIgnoreCase) == 0;
-                bool isLightningII = string.Compare(Resources.DeviceExplorerDeviceTypeLightningII, deviceClass, StringComparison.OrdinalIgnoreCase) == 0;
+                bool isSC500 = string.Compare(ScanMasterDesigner.Resources.MHK.DeviceExplorerDeviceTypeSC500, deviceClass, StringComparison.OrdinalIgnoreCase) == 0;
+                bool isLightningII = string.Compare(ScanMasterDesigner.Resources.MHK.DeviceExplorerDeviceTypeLightningII, deviceClass, StringComparison.OrdinalIgnoreCase) == 0;
                 if (isSC500 | isLightningII)
                 {
                     result = true;

@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace ScanMasterDesigner
+{
+    /// <summary>
+    /// The IO status window; its DataContext is the IO status view model (SGK), set by it.
+    /// </summary>
+    public partial class IOBitStatusView : Window
+    {
+        public IOBitStatusView()
+        {
+            InitializeComponent();
+        }
+    }
+}
