@@ -8,7 +8,7 @@ internal class ApplicationPreferenceGroupViewModel : PropertyStoreViewModelBase
 	public ApplicationPreferenceGroupViewModel()
 	{
 		// Starts with an empty collection, so bindings see a list before any setter runs.
-		ApplicationPreferenceEditorControls = new ObservableCollection<VGK>();
+		ApplicationPreferenceEditorControls = new ObservableCollection<ScanMasterDesigner.Forms.ProjectTypePreference.ApplicationPreferenceEditorControlItem>();
 	}
 
 	public string Name
@@ -42,14 +42,14 @@ internal class ApplicationPreferenceGroupViewModel : PropertyStoreViewModelBase
 		}
 	}
 
-	public ObservableCollection<VGK> ApplicationPreferenceEditorControls
+	public ObservableCollection<ScanMasterDesigner.Forms.ProjectTypePreference.ApplicationPreferenceEditorControlItem> ApplicationPreferenceEditorControls
 	{
 		get
 		{
-			ObservableCollection<VGK> result = null;
+			ObservableCollection<ScanMasterDesigner.Forms.ProjectTypePreference.ApplicationPreferenceEditorControlItem> result = null;
 			try
 			{
-				return result = base.GetFromStore<ObservableCollection<VGK>>(() => ApplicationPreferenceEditorControls);
+				return result = base.GetFromStore<ObservableCollection<ScanMasterDesigner.Forms.ProjectTypePreference.ApplicationPreferenceEditorControlItem>>(() => ApplicationPreferenceEditorControls);
 			}
 			catch (Exception ex)
 			{
@@ -61,7 +61,7 @@ internal class ApplicationPreferenceGroupViewModel : PropertyStoreViewModelBase
 		{
 			try
 			{
-				base.SetToStore<ObservableCollection<VGK>>(() => ApplicationPreferenceEditorControls, value);
+				base.SetToStore<ObservableCollection<ScanMasterDesigner.Forms.ProjectTypePreference.ApplicationPreferenceEditorControlItem>>(() => ApplicationPreferenceEditorControls, value);
 			}
 			catch (Exception ex)
 			{

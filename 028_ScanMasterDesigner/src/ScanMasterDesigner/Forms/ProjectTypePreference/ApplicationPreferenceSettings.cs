@@ -13,7 +13,11 @@ using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Hardware;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using ScanMasterDesigner.Framework.Wpf;
+using ScanMasterDesigner.ApplicationPreferenceControls;
 using ScanMasterDesigner.ApplicationPreferenceControls.ViewModel;
+using ScanMasterDesigner.ApplicationPreferenceControls.ViewModels;
+using ScanMasterDesigner.ProjectType;
+using ApplicationPreferenceGroupViewModel = A.ApplicationPreferenceGroupViewModel;
 
 
 namespace ScanMasterDesigner.Forms.ProjectTypePreference
@@ -72,59 +76,6 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
 
         #region Commands
 
-        /// <summary>
-        /// Fills whichever user-role editor the field holds at that moment. The null check skips it
-        /// before InitializeApplicationPreferenceEditor has run.
-        /// </summary>
-        private void OnNewUserAndRoleAdded(object sender, UserDataEventArgs e)
-        {
-            // Get the user and role data
-            _userRolePreferenceEditor?.Initialize(e.UserRoleEditorData);
-        }
-
-        /// <summary>
-        /// Each call adds another user-role page and rebuilds the tree. The rebuild selects the
-        /// first item, and then the users-and-groups item is selected again. First throws
-        /// InvalidOperationException if no category carries the Application name or that category
-        /// lacks the users-and-groups item.
-        /// </summary>
-        private void OnExistingUserAndRoleEdited(object sender, UserDataEventArgs e)
-        {
-            UserAndRoleEditor editingUserAndRoleData = null;
-
-            if (_usersAndGroupPreferenceEditor?.UserRoleSettingsEditor != null)
-            {
-                editingUserAndRoleData = _usersAndGroupPreferenceEditor.UserRoleSettingsEditor.EditingUserAndRoleData;
-            }
-
-            // A blank editor is used when the settings editor holds no user being edited.
-            var hasEditing = editingUserAndRoleData != null;
-
-            if (hasEditing)
-            {
-                _userRolePreferenceEditor = new UserRolePreferenceEditor(editingUserAndRoleData);
-            }
-            else
-            {
-                _userRolePreferenceEditor = new UserRolePreferenceEditor();
-            }
-
-            // Add the tab
-            PreferenceEditors.Add(_userRolePreferenceEditor);
-
-            // Update the tree
-            UpdateApplicationPreferenceEditorTree();
-
-            // Get the new tab to select it
-            var itemCatagory = ApplicationPreferenceEditorCatagories.Where(p => p.Name == LocalizingResources.ApplicationPreferences_Application).First();
-
-            // Get the editor and flag as selected
-            var itemEditor = itemCatagory.ApplicationPreferenceEditorControls.Where(this.IsUsersAndGroupsItem).First();
-
-            // Select the new TAB
-            itemEditor.IsSelected = true;
-        }
-
         #endregion Commands
 
         #region Public Methods
@@ -166,46 +117,24 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
 
         #region Private Methods
         /// <summary>
-        /// The order of adding sets the order of items within each category. The user-role editor
-        /// created here is kept in a field but not added to the list, so it only gets a tree item
-        /// after an existing user is edited.
+        /// The order of adding sets the order of items within each category.
         /// </summary>
         private void InitializeApplicationPreferenceEditor()
         {
-            _usersAndGroupPreferenceEditor = new UsersAndGroupsVM();
-            _usersAndGroupPreferenceEditor.NewUserAndRoleAdded += OnNewUserAndRoleAdded;
-            _usersAndGroupPreferenceEditor.EditExistingUserAndRole += OnExistingUserAndRoleEdited;
-
-            _userRolePreferenceEditor = new UserRolePreferenceEditor();
-
-            _touchPreferenceEditor = new TouchPreferenceVM();
-            _laserPreferenceEditor = new LaserEditorControlVM();
-            _projectPreferenceEditor = new ProjectPreferenceVM();
-            _namePreferenceEditor = new NamePreferenceVM();
-            _visualPreferenceEditor = new VisualPreferenceVM();
-            _cameraPreferenceEditor = new CameraPreferenceVM();
-            _powerControlPage = new PowerControlVM();
-            _qualityControlPage = new QualityControlVM();
-            _focusPreferenceEditor = new FocusPreferenceVM();
-            _shortcutPreferenceEditor = new ShortcutCommandEditorVM();
-            _snapCameraPreferenceEditor = new SnapCameraPreferenceVM();
-            _adaptiveRadiksPreferenceEditor = new AdaptiveRadiksPreferenceVM();
+            _shortcutPreferenceEditor = new ShortcutCommandEditorVM(ApplicationService);
 
             // Application-level pages are added before project-type pages, so they come first
             // within any category they share.
-            PreferenceEditors.Add(_usersAndGroupPreferenceEditor);
-            PreferenceEditors.Add(_touchPreferenceEditor);
-            PreferenceEditors.Add(_laserPreferenceEditor);
-            PreferenceEditors.Add(_projectPreferenceEditor);
-            PreferenceEditors.Add(_namePreferenceEditor);
-            PreferenceEditors.Add(_visualPreferenceEditor);
-            PreferenceEditors.Add(_cameraPreferenceEditor);
-            PreferenceEditors.Add(_powerControlPage);
-            PreferenceEditors.Add(_qualityControlPage);
-            PreferenceEditors.Add(_focusPreferenceEditor);
+            PreferenceEditors.Add(new ApplicationFoldersViewModel());
+            PreferenceEditors.Add(new ApplicationPreferenceViewModel(ApplicationService));
+            PreferenceEditors.Add(new global::A.UserFilesPreferenceEditor());
+            PreferenceEditors.Add(new AutoConnectPreferenceVM(ApplicationService));
+            PreferenceEditors.Add(new MarkingAreaPreferenceViewModel(ApplicationService, this));
+            PreferenceEditors.Add(new TransformationPreferenceViewModel(ApplicationService, this));
+            PreferenceEditors.Add(new ProjectScriptsPreferenceViewModel());
+            PreferenceEditors.Add(new ScriptEditorPreferenceView(ApplicationService));
+            PreferenceEditors.Add(new global::A.Canvas2DPreferenceEditor(ApplicationService));
             PreferenceEditors.Add(_shortcutPreferenceEditor);
-            PreferenceEditors.Add(_snapCameraPreferenceEditor);
-            PreferenceEditors.Add(_adaptiveRadiksPreferenceEditor);
         }
 
         /// <summary>
@@ -232,7 +161,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
         /// </summary>
         private void UpdateApplicationPreferenceEditorTree()
         {
-            var editorCatagoryDictionary = new Dictionary<string, ApplicationPreferenceEditorCatagory>();
+            var editorCatagoryDictionary = new Dictionary<string, ApplicationPreferenceGroupViewModel>();
 
             // Add the child tree dynamically...
             foreach (var item in PreferenceEditors)
@@ -240,7 +169,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
                 // Use this category as the collection key
                 if (!editorCatagoryDictionary.ContainsKey(item.CategoryName))
                 {
-                    var editorCategory = new ApplicationPreferenceEditorCatagory { Name = item.CategoryName };
+                    var editorCategory = new ApplicationPreferenceGroupViewModel { Name = item.CategoryName };
 
                     editorCatagoryDictionary.Add(item.CategoryName, editorCategory);
                 }
@@ -253,7 +182,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
             // replaced and earlier selection flags are lost. At least one editor is required: the
             // first item of the first category is then selected, and an empty list makes that
             // indexing throw.
-            ApplicationPreferenceEditorCatagories = new ObservableCollection<ApplicationPreferenceEditorCatagory>();
+            ApplicationPreferenceEditorCatagories = new ObservableCollection<ApplicationPreferenceGroupViewModel>();
             var dictionaryOjbectList = editorCatagoryDictionary.Values.ToList();
 
             foreach (var item in dictionaryOjbectList)
@@ -305,16 +234,6 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
             }
 
             return returnItem;
-        }
-
-        /// <summary>
-        /// Checks whether the item holds the users and groups editor.
-        /// </summary>
-        private bool IsUsersAndGroupsItem(ApplicationPreferenceEditorControlItem item)
-        {
-            // Matches by reference against the current field, so a rebuilt tree still finds the
-            // item that wraps this instance.
-            return ReferenceEquals(item.ProjectTypePreferenceEditor, _usersAndGroupPreferenceEditor);
         }
 
         /// <summary>
@@ -385,6 +304,19 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
             ApplicationInformation.ShowInitializeHatchWindow = ApplicationPreference.Instance.ShowInitializeHatchWindow;
             ApplicationInformation.DefaultHatchPatterns = ScanMaster.Data.Util.HatchSupportiveFunctions.GetDefaultHatchPatterns(ApplicationPreference.Instance.DefaultHatchProfileName);
             ApplicationInformation.DefaultHatchPatternProperties = ApplicationPreference.Instance.DefaultHatchPatternProperties;
+        }
+
+        /// <summary>
+        /// Hands the committed preferences on to what reads them only at start: the application's
+        /// UI style and each project type's.
+        /// </summary>
+        private void RaiseApplicationLevelChanges()
+        {
+            ApplicationService.UpdateUIStyle(ApplicationPreferences.UIColorScheme, ApplicationPreferences.UIBaseSchemeColor);
+            foreach (IProjectTypeManager typeManager in ApplicationService.ProjectTypeManagers)
+            {
+                typeManager.UpdateUIStyle();
+            }
         }
 
         private bool ValidateValues()
@@ -512,17 +444,11 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
         /// <param name="disposing">If this value is true, then dispose of managed objects.</param>
         protected virtual void Dispose(bool disposing)
         {
-            // The flag makes later calls skip the managed cleanup. Only the laser and camera pages
-            // are disposed, and both fields are set by Initialize.
+            // The flag makes later calls skip the managed cleanup.
             if (!this.isDisposed)
             {
                 if (disposing)
                 {
-                    // This object is being used to Dispose of objects
-
-                    // Make Laser Preference Editor dispose its resources
-                    this._laserPreferenceEditor.Dispose();
-                    this._cameraPreferenceEditor.Dispose();
                 }
             }
 
@@ -557,20 +483,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
 
         #region Private Data Members
 
-        private UsersAndGroupsVM _usersAndGroupPreferenceEditor;
         private ShortcutCommandEditorVM _shortcutPreferenceEditor = null;
-        private UserRolePreferenceEditor _userRolePreferenceEditor;
-        private LaserEditorControlVM _laserPreferenceEditor;
-        private PowerControlVM _powerControlPage;
-        private ProjectPreferenceVM _projectPreferenceEditor;
-        private NamePreferenceVM _namePreferenceEditor;
-        private VisualPreferenceVM _visualPreferenceEditor;
-        private SnapCameraPreferenceVM _snapCameraPreferenceEditor;
-        private AdaptiveRadiksPreferenceVM _adaptiveRadiksPreferenceEditor;
-        private TouchPreferenceVM _touchPreferenceEditor;
-        private QualityControlVM _qualityControlPage;
-        private CameraPreferenceVM _cameraPreferenceEditor;
-        private FocusPreferenceVM _focusPreferenceEditor;
         private bool isDisposed;
         /// <summary>
         /// Static, so it is shared by every instance in the process.
@@ -599,9 +512,9 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
         }
 
         /// <summary>
-        /// Property for getting a binding to collection of ApplicationPreferenceEditorCatagory
+        /// Property for getting a binding to collection of ApplicationPreferenceGroupViewModel
         /// </summary>
-        public ObservableCollection<ApplicationPreferenceEditorCatagory> ApplicationPreferenceEditorCatagories
+        public ObservableCollection<ApplicationPreferenceGroupViewModel> ApplicationPreferenceEditorCatagories
         {
             get
             {
