@@ -45,7 +45,7 @@ namespace A
                 }
                 catch (System.Exception ex)
                 {
-                    Create_ExceptionLog(ex, this);
+                    OKK.D(ex, this);
                     throw;
                 }
             }
@@ -57,7 +57,7 @@ namespace A
                 }
                 catch (System.Exception ex)
                 {
-                    Create_ExceptionLog(ex, this, value);
+                    OKK.D(ex, this, value);
                     throw;
                 }
             }
@@ -72,7 +72,7 @@ namespace A
                 }
                 catch (System.Exception ex)
                 {
-                    Create_ExceptionLog(ex, this);
+                    OKK.D(ex, this);
                     throw;
                 }
             }
@@ -84,7 +84,7 @@ namespace A
                 }
                 catch (System.Exception ex)
                 {
-                    Create_ExceptionLog(ex, this, value);
+                    OKK.D(ex, this, value);
                     throw;
                 }
             }
@@ -99,7 +99,7 @@ namespace A
                 }
                 catch (System.Exception ex)
                 {
-                    Create_ExceptionLog(ex, this);
+                    OKK.D(ex, this);
                     throw;
                 }
             }
@@ -111,7 +111,7 @@ namespace A
                 }
                 catch (System.Exception ex)
                 {
-                    Create_ExceptionLog(ex, this, value);
+                    OKK.D(ex, this, value);
                     throw;
                 }
             }
@@ -126,7 +126,7 @@ namespace A
                 }
                 catch (System.Exception ex)
                 {
-                    Create_ExceptionLog(ex, this);
+                    OKK.D(ex, this);
                     throw;
                 }
             }
@@ -138,7 +138,7 @@ namespace A
                 }
                 catch (System.Exception ex)
                 {
-                    Create_ExceptionLog(ex, this, value);
+                    OKK.D(ex, this, value);
                     throw;
                 }
             }
@@ -159,7 +159,7 @@ namespace A
                 }
                 catch (System.Exception exception)
                 {
-                    Create_ExceptionLog(exception, this, ex);
+                    OKK.D(exception, this, ex);
                     throw;
                 }
             }
@@ -180,7 +180,7 @@ namespace A
                 }
                 catch (System.Exception exception)
                 {
-                    Create_ExceptionLog(exception, this, ex);
+                    OKK.D(exception, this, ex);
                     throw;
                 }
             }
@@ -198,7 +198,7 @@ namespace A
                 }
                 catch (System.Exception exception)
                 {
-                    Create_ExceptionLog(exception, this, ex);
+                    OKK.D(exception, this, ex);
                     throw;
                 }
             }
@@ -215,7 +215,7 @@ namespace A
                 }
                 catch (System.Exception exception)
                 {
-                    Create_ExceptionLog(exception, this, ex);
+                    OKK.D(exception, this, ex);
                     throw;
                 }
             }
@@ -231,11 +231,17 @@ namespace A
                 }
                 catch (System.Exception exception)
                 {
-                    Create_ExceptionLog(exception, this, value);
+                    OKK.D(exception, this, value);
                     throw;
                 }
             }
         }
+        /// <summary>
+        /// The selected profile's name, description and parameters can be edited; with a category
+        /// or nothing selected there is nothing to edit.
+        /// </summary>
+        public bool IsHardwareProfilePropertyEditingEnabled => SelectedHardwareProfile != null;
+
         /// <summary>
         /// This removes the selected profile from its category after the user confirms. Only the
         /// in-memory list changes here. The category's collection-changed handler records the item
@@ -288,7 +294,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, hasSelection, confirmed, categoryEnumerator, category, containsSelection);
+                OKK.D(exception, this, hasSelection, confirmed, categoryEnumerator, category, containsSelection);
                 throw;
             }
         }
@@ -358,7 +364,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, importViewModel, importView, accepted, dialogResult, importedProfile, categoryEnumerator, category, nameExists);
+                OKK.D(exception, this, importViewModel, importView, accepted, dialogResult, importedProfile, categoryEnumerator, category, nameExists);
                 throw;
             }
         }
@@ -394,7 +400,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, profile, category, hardwareItem, isNewCategory);
+                OKK.D(exception, this, profile, category, hardwareItem, isNewCategory);
                 throw;
             }
         }
@@ -418,7 +424,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, sender, e, isRemove);
+                OKK.D(exception, this, sender, e, isRemove);
                 throw;
             }
         }
@@ -484,7 +490,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, availableHardware, profileEnumerator, profile, hasHardware, firstProfile, hasFirstProfile, firstCategory);
+                OKK.D(exception, this, availableHardware, profileEnumerator, profile, hasHardware, firstProfile, hasFirstProfile, firstCategory);
                 throw;
             }
         }
@@ -512,7 +518,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, sender, e, isSelectionChange, isSelected);
+                OKK.D(exception, this, sender, e, isSelectionChange, isSelected);
                 throw;
             }
         }
@@ -540,7 +546,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, sender, e, isSelectionChange, hardwareItem, isSelected);
+                OKK.D(exception, this, sender, e, isSelectionChange, hardwareItem, isSelected);
                 throw;
             }
         }
@@ -568,7 +574,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, fileName, exists);
+                OKK.D(exception, fileName, exists);
                 throw;
             }
         }
@@ -589,7 +595,7 @@ namespace A
 
             try
             {
-                isInvalid = (UserTextInputValidator.IsValidEntityName(name,
+                isInvalid = (UserTextInputValidator.IsValidShapeOrLayerEntityName(name,
                 LocalizingResources.ApplicationPreferences_Hardware, out errorMessage) ? 1 : 0) == PJK.A(10508);
                 if (isInvalid)
                 {
@@ -646,7 +652,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, hardwareItem, name, errorMessage, isInvalid, result, categoryEnumerator, category, itemEnumerator, otherItem, isDuplicate);
+                OKK.D(exception, this, hardwareItem, name, errorMessage, isInvalid, result, categoryEnumerator, category, itemEnumerator, otherItem, isDuplicate);
                 throw;
             }
         }
@@ -663,7 +669,7 @@ namespace A
                 }
                 catch (System.Exception exception)
                 {
-                    Create_ExceptionLog(exception, this, ex);
+                    OKK.D(exception, this, ex);
                     throw;
                 }
             }
@@ -750,7 +756,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, removedEnumerator, removedItem, categoryEnumerator, category, itemEnumerator, hardwareItem, isDirty, filePath);
+                OKK.D(exception, this, removedEnumerator, removedItem, categoryEnumerator, category, itemEnumerator, hardwareItem, isDirty, filePath);
                 throw;
             }
         }
@@ -766,7 +772,7 @@ namespace A
                 }
                 catch (System.Exception exception)
                 {
-                    Create_ExceptionLog(exception, this, ex);
+                    OKK.D(exception, this, ex);
                     throw;
                 }
             }
@@ -781,7 +787,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, ex);
+                OKK.D(exception, this, ex);
                 throw;
             }
         }
@@ -807,7 +813,7 @@ namespace A
                 }
                 catch (System.Exception exception)
                 {
-                    Create_ExceptionLog(exception, this, ex, factory, template);
+                    OKK.D(exception, this, ex, factory, template);
                     throw;
                 }
             }
@@ -828,7 +834,7 @@ namespace A
                 }
                 catch (System.Exception exception)
                 {
-                    Create_ExceptionLog(exception, this, ex);
+                    OKK.D(exception, this, ex);
                     throw;
                 }
             }
@@ -842,7 +848,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this);
+                OKK.D(exception, this);
                 throw;
             }
         }
@@ -855,7 +861,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this);
+                OKK.D(exception, this);
                 throw;
             }
         }
@@ -879,7 +885,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this);
+                OKK.D(exception, this);
                 throw;
             }
         }
@@ -892,7 +898,7 @@ namespace A
             }
             catch (System.Exception exception)
             {
-                Create_ExceptionLog(exception, this, hardwareItem);
+                OKK.D(exception, this, hardwareItem);
                 throw;
             }
         }

@@ -190,7 +190,7 @@ namespace A
                     {
                         // The default button is No (Button2), so pressing Enter keeps the old
                         // name.
-                        dialog = LocalizingResources.HardwareNameChangeWarning.ShowQuestion(MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2);
+                        dialog = MessageBoxUtil.ShowQuestion(LocalizingResources.HardwareNameChangeWarning, MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2);
                         flag2 = dialog == DialogResult.Yes;
                         if (flag2)
                         {
@@ -201,7 +201,7 @@ namespace A
                     }
                     else
                     {
-                        DialogResult dialogResult = aentity.ShowError();
+                        DialogResult dialogResult = MessageBoxUtil.ShowError(aentity);
                     }
                 }
                 catch (Exception ex)

@@ -14,6 +14,14 @@ namespace ScanMasterDesigner.Framework.Wpf
 
         protected void RaisePropertyChanged(string propertyName)
         {
+            this.OnPropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// Every change passes here; a subclass that overrides it sees each one before the event.
+        /// </summary>
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
             this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 

@@ -128,6 +128,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
             PreferenceEditors.Add(new ApplicationFoldersViewModel());
             PreferenceEditors.Add(new ApplicationPreferenceViewModel(ApplicationService));
             PreferenceEditors.Add(new global::A.UserFilesPreferenceEditor());
+            PreferenceEditors.Add(new global::A.HardwarePreferencesViewModel(ApplicationService, HardwareInUse));
             PreferenceEditors.Add(new AutoConnectPreferenceVM(ApplicationService));
             PreferenceEditors.Add(new MarkingAreaPreferenceViewModel(ApplicationService, this));
             PreferenceEditors.Add(new TransformationPreferenceViewModel(ApplicationService, this));

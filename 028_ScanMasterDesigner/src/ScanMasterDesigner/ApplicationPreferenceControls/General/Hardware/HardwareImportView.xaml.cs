@@ -9,8 +9,15 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.General.Hardware
     {
         public HardwareImportView()
         {
-            // Loads the XAML, which declares no content, so the window opens empty.
             this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// The selected profile is imported.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
         }
     }
 }

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace A
+{
+    /// <summary>
+    /// The hardware preference page's view; its DataContext is HardwarePreferencesViewModel.
+    /// </summary>
+    internal partial class NIK : UserControl
+    {
+        public NIK()
+        {
+            this.InitializeComponent();
+        }
+    }
+}
