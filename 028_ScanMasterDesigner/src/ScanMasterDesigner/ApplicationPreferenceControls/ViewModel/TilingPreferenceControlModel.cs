@@ -16,7 +16,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
     class TilingPreferenceControlModel : PropertyStoreViewModelBase
     {
         private IApplicationService mApplicationService;
-        private TilingSettingsModel mTilingSettings;
+        private TilingPreferenceViewModel mTilingSettings;
         /// <summary>
         /// While true, setters only store values and skip the grid and selection refresh. Set it
         /// around a batch of assignments that would otherwise refresh after each one.
@@ -30,7 +30,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         /// </summary>
         private IList<IList<string>> mOldFriendlyNameData;
 
-        public TilingPreferenceControlModel(IApplicationService applicationService, TilingSettingsModel tilingSettings)
+        public TilingPreferenceControlModel(IApplicationService applicationService, TilingPreferenceViewModel tilingSettings)
         {
             this.mApplicationService = applicationService;
             mTilingSettings = tilingSettings;
@@ -243,15 +243,15 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             mMuteNotification = true;
             CellSelectionModes.Clear();
 
-            CellSelectionModes.Add(CellSelectionMode.Single, "Per Cell");
-            CellSelectionModes.Add(CellSelectionMode.Row, "Per Row");
-            CellSelectionModes.Add(CellSelectionMode.Column, "Per Column");
+            CellSelectionModes.Add(CellSelectionMode.SpecificCell, "Per Cell");
+            CellSelectionModes.Add(CellSelectionMode.SpecificRow, "Per Row");
+            CellSelectionModes.Add(CellSelectionMode.SpecificColumn, "Per Column");
             CellSelectionModes.Add(CellSelectionMode.All, "All");
-            CellSelectionModes.Add(CellSelectionMode.Empty, "Empty");
+            CellSelectionModes.Add(CellSelectionMode.None, "Empty");
 
             OnPropertyChanged("CellSelectionMode"); // for the combo
             this.RaisePropertyChanged(() => this.CellSelectionModes); // for the combo
-            this.SelectedMode = CellSelectionMode.Single;
+            this.SelectedMode = CellSelectionMode.SpecificCell;
             VerifyAndCorrectRowIndex();
             VerifyAndCorrectColumnIndex();
             mMuteNotification = false;
@@ -296,24 +296,24 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                     }
                     break;
 
-                case CellSelectionMode.Row:
+                case CellSelectionMode.SpecificRow:
                     // The name grid is indexed by SelectedRowIndex directly, because only the tile
                     // list is reversed.
                     UpdateSelectedCell(mOldFriendlyNameData[SelectedRowIndex], aValue);
                     break;
 
-                case CellSelectionMode.Column:
+                case CellSelectionMode.SpecificColumn:
                     foreach (IList<string> row in mOldFriendlyNameData)
                     {
                         row[SelectedColumnIndex] = aValue;
                     }
                     break;
 
-                case CellSelectionMode.Single:
+                case CellSelectionMode.SpecificCell:
                     mOldFriendlyNameData[SelectedRowIndex][SelectedColumnIndex] = aValue;
                     break;
 
-                case CellSelectionMode.Empty: // no update required
+                case CellSelectionMode.None: // no update required
                 default:
                     break;
             }
@@ -383,11 +383,11 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                         }
                         break;
 
-                    case CellSelectionMode.Row:
+                    case CellSelectionMode.SpecificRow:
                         found = FindCommonName(mOldFriendlyNameData[SelectedRowIndex], out name);
                         break;
 
-                    case CellSelectionMode.Column:
+                    case CellSelectionMode.SpecificColumn:
                         if (mOldFriendlyNameData.Count > 0)
                         {
                             // Every row must have an entry at SelectedColumnIndex. With no rows,
@@ -414,12 +414,12 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                         }
                         break;
 
-                    case CellSelectionMode.Single:
+                    case CellSelectionMode.SpecificCell:
                         found = true;
                         name = mOldFriendlyNameData[SelectedRowIndex][SelectedColumnIndex];
                         break;
 
-                    case CellSelectionMode.Empty:
+                    case CellSelectionMode.None:
                     default:
                         ;
                         break;
@@ -466,7 +466,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                         }
                         break;
 
-                    case CellSelectionMode.Row:
+                    case CellSelectionMode.SpecificRow:
                         rowIndex = 0;
                         foreach (FriendlyRowItem row in CellSelectionList)
                         {
@@ -478,7 +478,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                         }
                         break;
 
-                    case CellSelectionMode.Column:
+                    case CellSelectionMode.SpecificColumn:
                         columnIndex = 0;
                         rowIndex = 0;
                         foreach (FriendlyRowItem row in CellSelectionList)
@@ -496,7 +496,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                         }
                         break;
 
-                    case CellSelectionMode.Single:
+                    case CellSelectionMode.SpecificCell:
                         foreach (FriendlyRowItem row in CellSelectionList)
                         {
                             // Every tile is cleared before the one cell is marked, so at most one
@@ -506,7 +506,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                         UpdateSelectedCell(CellSelectionList[RowCount - (SelectedRowIndex + 1)].CellList[SelectedColumnIndex], true);
                         break;
 
-                    case CellSelectionMode.Empty:
+                    case CellSelectionMode.None:
                         foreach (FriendlyRowItem row in CellSelectionList)
                         {
                             UpdateSelectedCell(row.CellList, false); // set everything 'not selected' firstly
@@ -694,7 +694,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             this.SelectedColumnIndex = selectedCell.ColumnIndex;         
             mMuteNotification = false;
 
-            this.SelectedMode = CellSelectionMode.Single; //always single when user selected a cell
+            this.SelectedMode = CellSelectionMode.SpecificCell; //always single when user selected a cell
         }
 
         private void UpdateSummary()

@@ -54,7 +54,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             // because InitilalTilingGridType dereferences it and would throw if read while it is
             // still null.
             InitilaDataVM = new  TillingInitialDataPreferenceViewModel(applicationService);
-            CellFriendlyNameVM = new CellFriendlyNameViewModel(applicationService,this);
+            CellFriendlyNameVM = new TilingPreferenceControlModel(applicationService,this);
             PostProcessVM = new PostProcessPreferenceViewModel(applicationService);
 
         }
@@ -63,7 +63,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             get;
             set;
         }
-        public CellFriendlyNameViewModel CellFriendlyNameVM
+        public TilingPreferenceControlModel CellFriendlyNameVM
         {
             get;
             set;
@@ -105,7 +105,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             {
                 this.m_ApplicationService.ApplicationPreference.TilingPreferences.TilingGrid = new ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid();
             }
-            else if (this.InitilalTilingGridType == ScanMaster.Data.Automation.Tiling.TilingGridType.MosaicCell)
+            else if (this.InitilalTilingGridType == ScanMaster.Data.Automation.Tiling.TilingGridType.Mosaic)
             {
                 this.m_ApplicationService.ApplicationPreference.TilingPreferences.TilingGrid = new ScanMaster.Data.Automation.Tiling.MosaicCellTilingGrid();
             }
@@ -114,7 +114,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             // Each child view model writes its own edited values back, after the grid has been
             // swapped above.
             InitilaDataVM.ApplyChangesToPreference();
-            CellFriendlyNameVM.ApplyChangesToPreference();
+            CellFriendlyNameVM.SaveData();
             PostProcessVM.ApplyChangesToPreference();
         }
 

@@ -133,6 +133,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
             PreferenceEditors.Add(new MarkingAreaPreferenceViewModel(ApplicationService, this));
             PreferenceEditors.Add(new TransformationPreferenceViewModel(ApplicationService, this));
             PreferenceEditors.Add(new ProjectScriptsPreferenceViewModel());
+            PreferenceEditors.Add(new TilingPreferenceViewModel(ApplicationService));
             PreferenceEditors.Add(new ScriptEditorPreferenceView(ApplicationService));
             PreferenceEditors.Add(new global::A.Canvas2DPreferenceEditor(ApplicationService));
             PreferenceEditors.Add(_shortcutPreferenceEditor);
