@@ -2159,5 +2159,38 @@ namespace ScanMasterDesigner {
                 }
             }
         }
+
+        public static string ExternalToolr_AddExternalTool {
+            get {
+                try {
+                    return ResourceManager.GetString("ExternalToolr_AddExternalTool", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
+
+        public static string RasterProfileResolutionUnit_PixelsPerMillimeter {
+            get {
+                try {
+                    return ResourceManager.GetString("RasterProfileResolutionUnit_PixelsPerMillimeter", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
+
+        public static string RasterProfileResolutionUnit_PixelsPerInch {
+            get {
+                try {
+                    return ResourceManager.GetString("RasterProfileResolutionUnit_PixelsPerInch", resourceCulture);
+                } catch (global::System.Exception ex) {
+                    global::A.CBL.C(ex);
+                    throw;
+                }
+            }
+        }
     }
 }

@@ -11,6 +11,14 @@ namespace ScanMasterDesigner.Framework.Localizing
 {
     public static class ApplicationCulture
     {
+        /// <summary>
+        /// The culture names the general preference page offers, as ApplicationPreference keeps
+        /// them.
+        /// </summary>
+        public const string EnUsCulture = "en-US";
+
+        public const string ZhCnCulture = "zh-CN";
+
         private static CultureInfo uiCulture;
 
         /// <summary>

@@ -16,5 +16,18 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.View
             this.InitializeComponent();
             this.DataContext = externalToolWindowVM;
         }
+
+        /// <summary>
+        /// Saves the tools and closes once every tool is valid.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            var externalToolWindowVM = (ExternalToolWindowVM)this.DataContext;
+            externalToolWindowVM.SaveCommand.Execute(null);
+            if (externalToolWindowVM.CommitDone)
+            {
+                this.DialogResult = true;
+            }
+        }
     }
 }

@@ -546,6 +546,28 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         }
 
         /// <summary>
+        /// Gets a value indicating whether [show title error].
+        /// </summary>
+        /// <value><c>true</c> if [show title error]; otherwise, <c>false</c>.</value>
+        public bool ShowTitleError
+        {
+            get
+            {
+                bool result = false;
+                using (ExceptionLogger.LogStartFinish())
+                {
+                    if (this.selectedExternalTool != null)
+                    {
+                        // Reading this runs ValidateTitle, which also rewrites TitleError for the
+                        // selected tool.
+                        result = this.ValidateTitle(this.selectedExternalTool.Title);
+                    }
+                    return result;
+                }
+            }
+        }
+
+        /// <summary>
         /// Gets a value indicating whether [show working dir error].
         /// </summary>
         /// <value><c>true</c> if [show working dir error]; otherwise, <c>false</c>.</value>
@@ -845,7 +867,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             {
                 // True when no tool's title matches according to IsEqual; with an empty list All
                 // returns true.
-                return this.ExternalToolList.All((ExternalTool t) => userName.IsEqual(t.Title) == false);
+                return this.ExternalToolList.All((ExternalTool t) => userName.IsEqual(t.Title, true) == false);
             }
         }
 

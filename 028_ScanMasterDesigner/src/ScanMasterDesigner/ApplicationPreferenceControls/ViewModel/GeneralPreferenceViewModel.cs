@@ -20,6 +20,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
     using ScanMasterDesigner.Framework.Wpf.Controls;
     using ScanMasterDesigner.Framework.UsersAndGroups;
     using System.Windows.Forms;
+    using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
 
     /// <summary>
     /// View model of the general application preferences page. Most values live in the property
@@ -83,11 +84,8 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             FontList = BuildFontList();
 
             ResolutionUnitList = new Dictionary<RasterResolutionUnitStyle, string>();
-            ResolutionUnitList.Add(RasterResolutionUnitStyle.LinePerMillimeter, LocalizingResources.RasterProfileResolutionUnit_LinePerMillimeter);
-            ResolutionUnitList.Add(RasterResolutionUnitStyle.LinePerInch, LocalizingResources.RasterProfileResolutionUnit_LinePerInch);
-            ResolutionUnitList.Add(RasterResolutionUnitStyle.LinePerCentimeter, LocalizingResources.RasterProfileResolutionUnit_LinePerCentimeter);
-            ResolutionUnitList.Add(RasterResolutionUnitStyle.PixelsPerMillimeter, LocalizingResources.RasterProfileResolutionUnit_PixelsPerMillimeter);
-            ResolutionUnitList.Add(RasterResolutionUnitStyle.PixelsPerInch, LocalizingResources.RasterProfileResolutionUnit_PixelsPerInch);
+            ResolutionUnitList.Add(RasterResolutionUnitStyle.DotsPerMM, LocalizingResources.RasterProfileResolutionUnit_PixelsPerMillimeter);
+            ResolutionUnitList.Add(RasterResolutionUnitStyle.DotsPerInch, LocalizingResources.RasterProfileResolutionUnit_PixelsPerInch);
             ShapeBoundaryLineSize = 20F;
 
             // The three profile lists are filled before LoadAllPreferences, whose Select calls
@@ -246,7 +244,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                     this.SetToStore(() => this.NumericTextBoxDecimalPlacesToShow, value);
                     // Listeners are told only when the value actually changes, so loading an equal
                     // value sends nothing.
-                    this.ProjectTypePreferenceEditingService.OnApplicationPreferenceChanged(ApplicationPreferenceConst.GetDecimalPlacesToShowEventName(), value);
+                    this.ProjectTypePreferenceEditingService.OnApplicationPreferenceChanged("NumericTextBoxDecimalPlaces", value);
                 }
             }
         }
@@ -267,7 +265,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                 Unit newUnit = new Unit(value);
                 // This broadcast fires on every assignment, including the one made while loading
                 // and one that repeats the same unit.
-                this.ProjectTypePreferenceEditingService.OnApplicationPreferenceChanged(ApplicationPreferenceConst.GetCurrentProjectUnitTypeEventName(), newUnit);
+                this.ProjectTypePreferenceEditingService.OnApplicationPreferenceChanged(ApplicationPreference.ApplicationDefaultUnitPropertyName, newUnit);
 
                 this.MarkingProcessBreakLength = Unit.ConvertToUnits(currentUnit, newUnit, this.MarkingProcessBreakLength);
                 this.DashLineDashDistance = Unit.ConvertToUnits(currentUnit, newUnit, this.DashLineDashDistance);
@@ -298,7 +296,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                 // Unlike the decimal places, this notifies on every assignment, including the
                 // initial load.
                 this.ProjectTypePreferenceEditingService.OnApplicationPreferenceChanged(
-                    ApplicationPreferenceConst.GetShowCircleDrillPatternContentWindowEventName(), this.ShowCircleDrillPatternFullContent);
+                    nameof(ApplicationPreference.ShowCircleDrillPatternFullContent), this.ShowCircleDrillPatternFullContent);
             }
         }
 
@@ -336,18 +334,18 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             get
             {
-                return this.EditingStyle == ShapeEditingStyle.BondaryBoxStyle;
+                return this.EditingStyle == ShapeEditingStyle.BoundingBoxEditing;
             }
 
             set
             {
                 if (value)
                 {
-                    this.EditingStyle = ShapeEditingStyle.BondaryBoxStyle;
+                    this.EditingStyle = ShapeEditingStyle.BoundingBoxEditing;
                 }
                 else
                 {
-                    this.EditingStyle = ShapeEditingStyle.ControlPointStyle;
+                    this.EditingStyle = ShapeEditingStyle.SpecificShapeEditing;
                 }
             }
         }
@@ -375,7 +373,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                     case UnitType.Metric:
                         return LocalizingResources.GeneralUnitType_mm;
 
-                    case UnitType.English:
+                    case UnitType.USStandard:
                         return LocalizingResources.GeneralUnitType_Inches;
 
                     // Unit types other than metric and English fall back to the millimetre label.
@@ -840,7 +838,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             if (this.applicationServices.HatchProfileConfigurationEditor != null)
             {
-                this.applicationServices.HatchProfileConfigurationEditor.LoadHatchProfileConfigurationEditor(this.ApplicationServices, true, this.ApplicationServices.ApplicationPreference.ApplicationDefaultUnit, this.DefaultHatchProperties, this.ApplicationServices.ApplicationPreference.XFactor);
+                this.applicationServices.HatchProfileConfigurationEditor.LoadHatchProfileConfigurationEditor(this.ApplicationServices, true, this.ApplicationServices.ApplicationPreference.ApplicationDefaultUnit, Unit.ConvertToUnits(this.ApplicationServices.ApplicationPreference.ApplicationDefaultUnit, Unit.Millimeters, this.ApplicationServices.ApplicationPreference.LaserBeamWidth), this.DefaultHatchProperties, this.ApplicationServices.ApplicationPreference.XFactor);
                 var isOk = this.applicationServices.HatchProfileConfigurationEditor.ShowConfigurationWidow();
                 if (isOk == true)
                 {
@@ -896,7 +894,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
 
         /// <summary>
         /// Returns the names, without extension, of hatch profile files that exist in the
-        /// HatchPatterns profile folder.
+        /// HatchProfile profile folder.
         /// </summary>
         private static IList<string> BuildHatchProfileNameList()
         {
@@ -908,12 +906,12 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                 {
                     string profileFilePath = item;
                     // Paths from Directory.GetFiles are rooted whenever ProfileFolder is. For a
-                    // relative path the name is rebuilt under the HatchPatterns folder with the
+                    // relative path the name is rebuilt under the HatchProfile folder with the
                     // profile extension.
                     if (Path.IsPathRooted(item) == false)
                     {
-                        string profileName = Path.GetFileNameWithoutExtension(item) + WelveVex.ScanDevice.Base.ApplicationFolders.HatchPatternProfileExtensionName;
-                        profileFilePath = Path.Combine(ApplicationFolders.ProfileFolder, "HatchPatterns", profileName);
+                        string profileName = Path.GetFileNameWithoutExtension(item) + ".xml";
+                        profileFilePath = Path.Combine(ApplicationFolders.ProfileFolder, "HatchProfile", profileName);
                     }
 
                     // File.Exists drops files removed between listing and this check, so only
@@ -936,9 +934,9 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             try
             {
-                string extension = WelveVex.ScanDevice.Base.ApplicationFolders.HatchPatternProfileExtensionName;
-                string workDir = System.IO.Path.Combine(ApplicationFolders.ProfileFolder, "HatchPatterns");
-                // A missing HatchPatterns folder makes Directory.GetFiles throw. The catch
+                string extension = ".xml";
+                string workDir = System.IO.Path.Combine(ApplicationFolders.ProfileFolder, "HatchProfile");
+                // A missing HatchProfile folder makes Directory.GetFiles throw. The catch
                 // rethrows it unchanged, so the constructor fails with it.
                 string[] workDirList = System.IO.Directory.GetFiles(workDir, "*" + extension);
                 return workDirList;
@@ -1013,7 +1011,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                     string profileFilePath = item;
                     if (Path.IsPathRooted(item) == false)
                     {
-                        string profileName = Path.GetFileNameWithoutExtension(item) + WelveVex.ScanDevice.Base.ApplicationFolders.RasterProfileExtensionName;
+                        string profileName = Path.GetFileNameWithoutExtension(item) + ScanMasterDesigner.Resources.MHK.Raster_RecipeFileExtension;
                         profileFilePath = Path.Combine(ApplicationFolders.ProfileFolder, "RasterProfiles", profileName);
                     }
 
@@ -1035,7 +1033,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             try
             {
-                string extension = WelveVex.ScanDevice.Base.ApplicationFolders.RasterProfileExtensionName;
+                string extension = ScanMasterDesigner.Resources.MHK.Raster_RecipeFileExtension;
                 string workDir = System.IO.Path.Combine(ApplicationFolders.ProfileFolder, "RasterProfiles");
                 // A missing RasterProfiles folder throws here and is rethrown the same way.
                 string[] workDirList = System.IO.Directory.GetFiles(workDir, "*" + extension);

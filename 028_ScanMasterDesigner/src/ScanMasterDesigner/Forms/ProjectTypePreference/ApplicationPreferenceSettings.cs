@@ -125,6 +125,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
 
             // Application-level pages are added before project-type pages, so they come first
             // within any category they share.
+            PreferenceEditors.Add(new GeneralPreferenceViewModel(ApplicationService, this));
             PreferenceEditors.Add(new ApplicationFoldersViewModel());
             PreferenceEditors.Add(new ApplicationPreferenceViewModel(ApplicationService));
             PreferenceEditors.Add(new global::A.UserFilesPreferenceEditor());
