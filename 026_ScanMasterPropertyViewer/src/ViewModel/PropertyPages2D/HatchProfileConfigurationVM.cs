@@ -77,6 +77,14 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             set { SetToStore(() => this.SelectedLaserProfileVM, value); }
         }
 
+        /// <summary>
+        /// Chooses the profile the window's tree hands it.
+        /// </summary>
+        public DelegateCommand<HatchProfileVM> SelectProfileCommand
+        {
+            get { return new DelegateCommand<HatchProfileVM>(profile => this.SelectedLaserProfileVM = profile); }
+        }
+
         public bool ShowConfigurationWidow()
         {
             var view = new HatchProfileConfigurationView { DataContext = this };

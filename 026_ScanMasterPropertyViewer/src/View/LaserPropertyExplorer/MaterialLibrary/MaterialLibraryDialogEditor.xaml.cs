@@ -11,5 +11,13 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer.MaterialLibrary
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// OK closes the dialog with a true result.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
     }
 }
