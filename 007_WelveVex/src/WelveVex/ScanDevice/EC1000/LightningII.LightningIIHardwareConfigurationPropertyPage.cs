@@ -2,7 +2,6 @@ namespace WelveVex.ScanDevice.EC1000
 {
     using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
     using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
-    using Ixtador.Core.Diagnostics;
     using System;
     using System.Globalization;
     using System.Resources;

@@ -1194,7 +1194,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbCircleAckEvent.Size = new System.Drawing.Size(49, 21);
             this.cmbCircleAckEvent.TabIndex = 18;
             this.cmbCircleAckEvent.Visible = false;
-            this.cmbCircleAckEvent.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbCircleAckEvent.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // cmbCircleAckType
             // 
@@ -1205,7 +1205,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbCircleAckType.Size = new System.Drawing.Size(52, 21);
             this.cmbCircleAckType.TabIndex = 17;
             this.cmbCircleAckType.Visible = false;
-            this.cmbCircleAckType.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbCircleAckType.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // lblCircleMaxFreqRatio
             // 
@@ -1226,7 +1226,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbCircleMode.Size = new System.Drawing.Size(102, 21);
             this.cmbCircleMode.TabIndex = 1;
             this.cmbCircleMode.Visible = false;
-            this.cmbCircleMode.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbCircleMode.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // lblCircleMarkSpeed
             // 
@@ -1622,7 +1622,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbVectorAckEvent.Size = new System.Drawing.Size(120, 21);
             this.cmbVectorAckEvent.TabIndex = 12;
             this.cmbVectorAckEvent.Visible = false;
-            this.cmbVectorAckEvent.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbVectorAckEvent.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // cmbVectorAckType
             // 
@@ -1633,7 +1633,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbVectorAckType.Size = new System.Drawing.Size(120, 21);
             this.cmbVectorAckType.TabIndex = 11;
             this.cmbVectorAckType.Visible = false;
-            this.cmbVectorAckType.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbVectorAckType.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // lblVertexSettleTC
             // 
@@ -1654,7 +1654,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbVectorMode.Size = new System.Drawing.Size(120, 21);
             this.cmbVectorMode.TabIndex = 15;
             this.cmbVectorMode.Visible = false;
-            this.cmbVectorMode.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbVectorMode.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // lblMaxRadialError
             // 
@@ -1796,7 +1796,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbDirection.Size = new System.Drawing.Size(149, 21);
             this.cmbDirection.TabIndex = 5;
             this.cmbDirection.Visible = false;
-            this.cmbDirection.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbDirection.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // txtNumStarts
             // 
@@ -2077,7 +2077,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbSpiralAckEvent.Size = new System.Drawing.Size(149, 21);
             this.cmbSpiralAckEvent.TabIndex = 15;
             this.cmbSpiralAckEvent.Visible = false;
-            this.cmbSpiralAckEvent.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbSpiralAckEvent.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // cmbSpiralAckType
             // 
@@ -2088,7 +2088,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbSpiralAckType.Size = new System.Drawing.Size(149, 21);
             this.cmbSpiralAckType.TabIndex = 14;
             this.cmbSpiralAckType.Visible = false;
-            this.cmbSpiralAckType.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbSpiralAckType.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // lblSpiralMaxFreqRatio
             // 
@@ -2109,7 +2109,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbSpiralMode.Size = new System.Drawing.Size(148, 21);
             this.cmbSpiralMode.TabIndex = 1;
             this.cmbSpiralMode.Visible = false;
-            this.cmbSpiralMode.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbSpiralMode.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // lblSpiralMarkSpeed
             // 
@@ -2300,7 +2300,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbPointAckEvent.Size = new System.Drawing.Size(148, 21);
             this.cmbPointAckEvent.TabIndex = 6;
             this.cmbPointAckEvent.Visible = false;
-            this.cmbPointAckEvent.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbPointAckEvent.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // cmbPointAckType
             // 
@@ -2311,7 +2311,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbPointAckType.Size = new System.Drawing.Size(148, 21);
             this.cmbPointAckType.TabIndex = 5;
             this.cmbPointAckType.Visible = false;
-            this.cmbPointAckType.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbPointAckType.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // lblPointAckEvent
             // 
@@ -2333,7 +2333,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.cmbPointMode.Size = new System.Drawing.Size(148, 21);
             this.cmbPointMode.TabIndex = 1;
             this.cmbPointMode.Visible = false;
-            this.cmbPointMode.SelectedIndexChanged += new System.EventHandler(this.AllCmbBoxSelectedIndexChanged);
+            this.cmbPointMode.SelectedIndexChanged += new System.EventHandler(this.AllComboBoxSelectedIndexChanged);
             // 
             // lblPointLinkRate
             // 

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Forms;
 
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
-using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ServiceRepository;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
 
 
@@ -11,34 +10,6 @@ namespace WelveVex.ScanDevice.EC1000
 {
     partial class LightningIIHardwareConfigurationPropertyPage : DeviceConfigurationPageBase
     {
-        private TextBox txtSpiralDeltaRadius;
-        private TextBox txtNumStarts;
-        private TextBox txtSpiralLinkError;
-        private TextBox txtSpiralLinkSettleTC;
-        private TextBox txtSpiralMaxAccelRatio;
-        private TextBox txtSpiralMaxFrequencyRatio;
-        private TextBox txtSpiralMaxVelocity;
-        private TextBox txtSpiralLinkRate;
-        private TextBox txtSpiralMaxRadius;
-        private TextBox txtStartAngle;
-
-        private TextBox txtSpiralMinRadius;
-        private TextBox txtDeltaZ;
-        private TextBox txtCircleLinkError;
-        private TextBox txtCircleLinkRate;
-        private TextBox txtCircleSettleTC;
-        private TextBox txtRevsPerCircle;
-        private TextBox txtCircleMaxAccelRatio;
-        private TextBox txtMaxFrequencyRatio;
-        private TextBox txtCircleMaxVelocity;
-        private TextBox txtLinkRateOfCircle;
-
-        private TextBox txtCircleLinkSettleTC;
-
-        private ErrorProvider textBoxErrors;
-        private Dictionary<Control, UiControlPropertyManipulator> controlManipulatorMapper;
-
-        public IDevicePropertyPageEditorServices DevicePropertyPageServices { get; set; }
 
         private void CreateCircleParametersTextBoxManipulators(LightningIIConfigurationVM lightningIIConfigurationVM)
         {

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
-using Renbetix.Session;
 
 namespace WelveVex.ScanDevice.EC1000
 {
