@@ -344,7 +344,7 @@ namespace WelveVex.ScanDevice.EC1000
 
             this.controlManipulatorMapper.Add(this.cmbCommandGenerationMode, commandGenerationModeType);
 
-            // Choosing no micro-stepping forces a valid ISR selection and locks that box.
+            // The arm for No_Micro_Stepping, a mode this version lacks, is cut (see the README).
             UiControlPropertyManipulator microSteppingMode = new UiControlPropertyManipulator() {
                 Control = this.cmbMicroSteppingMode,
                 ErrorProvider = this.textBoxErrors,
@@ -355,18 +355,6 @@ namespace WelveVex.ScanDevice.EC1000
                     ComboBoxUIData<MicroStepMode> val = t as ComboBoxUIData<MicroStepMode>;
 
                     controlConfigurationVM.MicroStepMode = val.TagValue;
-                    if (val.TagValue == MicroStepMode.No_Micro_Stepping) // nomicrostep is 0
-                    {
-                        // Before disabling the ISR mode box, give it a selection if it has none,
-                        // so it never ends up locked with nothing chosen. Index 0 is the first
-                        // list entry.
-                        if (cmbIsrGenMode.SelectedIndex < 0)
-                            cmbIsrGenMode.SelectedIndex = 0;
-                        // With no micro-stepping, the ISR generation mode is not user-editable, so
-                        // its label and combo box are disabled together. This setter does not
-                        // re-enable them for other modes.
-                        cmbIsrGenMode.Enabled = lblISRgenMode.Enabled = false;
-                    }
 
                     return true;
                 },
@@ -409,16 +397,12 @@ namespace WelveVex.ScanDevice.EC1000
         }
 
         /// <summary>
-        /// Adjusts dependent controls after the command generation mode changes. Only
-        /// Write_To_Buffer has an effect: it disables both the micro-stepping and ISR generation
-        /// mode boxes. Every other mode returns without touching their Enabled state.
+        /// Adjusts dependent controls after the command generation mode changes. Its arm for
+        /// Write_To_Buffer, a mode this version lacks, is cut (see the README); the modes this
+        /// version has leave the micro-stepping and ISR boxes as they are.
         /// </summary>
         private void UpdateUiOnCommandgenerationModeChange(CommandGenerationMode commandGenerationMode)
         {
-            if (commandGenerationMode != CommandGenerationMode.Write_To_Buffer) // 0 write to buffer
-                return;
-            // Both boxes are disabled in one chained assignment, so they cannot disagree.
-            this.cmbMicroSteppingMode.Enabled = this.cmbIsrGenMode.Enabled = false;
         }
     }
 }

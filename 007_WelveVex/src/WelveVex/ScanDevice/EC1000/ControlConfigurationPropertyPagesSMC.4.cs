@@ -1,10 +1,10 @@
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
-using Ixtador.Cambox.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using LocalizingResources = A.WEJ;
 
 namespace WelveVex.ScanDevice.EC1000
 {

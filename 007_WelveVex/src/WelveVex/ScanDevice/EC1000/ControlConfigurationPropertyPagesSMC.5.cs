@@ -1,15 +1,9 @@
 using System.Windows.Forms;
-using WelveVex.ScanDevice.Base.Forms;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
-using WelveVex.ScanDevice.EC1000.ProductionEngineeringForms;
 using WelveVex.ScanDevice.ScanInterface;
-using Ixtador.Framework.ServiceProviders;
-using Ixtador.Hardware.Interface;
 using DevComponents.DotNetBar;
 using Ixtador.Framework.Interfaces;
-using Ixtador.Framework.Logbook;
 using System.Drawing.Imaging;
-using WelveVex.ScanDevice.EC1000.YAG_Panel;
 
 namespace WelveVex.ScanDevice.EC1000
 {
