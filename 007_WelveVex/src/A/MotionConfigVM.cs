@@ -2,13 +2,14 @@ using System.Xml;
 using WelveVex.ScanDevice.EC1000;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
+using WelveVex.ScanDevice.EC1000.DeviceConfigClasses;
 
 
 namespace A
 {
     internal class MotionConfigVM : DeviceConfigurationVM
     {
-        JIJ motionConfig;
+        MotionConfiguration motionConfig;
         IDevicePropertyPageEditorServices editorServices;
         MotionConfigVM[] motionConfigs;
         private int channel;
@@ -28,7 +29,7 @@ namespace A
         /// The constructor only stores references. MotionConfigs and the editable fields stay empty
         /// until InitializeVM copies them in.
         /// </summary>
-        public MotionConfigVM(JIJ config,IDevicePropertyPageEditorServices services)
+        public MotionConfigVM(MotionConfiguration config,IDevicePropertyPageEditorServices services)
         {
             motionConfig = config;
             editorServices = services;
@@ -109,7 +110,7 @@ namespace A
         {
             // This serializes the underlying configuration object, so edits made through the
             // properties show up here only after UpdateData has copied them back.
-            get { return motionConfig.A(); }
+            get { return motionConfig.Serialize(); }
         }
 
         public override ConfigurationCategory ConfigurationCategory
@@ -123,9 +124,9 @@ namespace A
             // Channel value, so channels must run 0 to Length-1 with no repeats. A channel equal
             // to or above Length throws IndexOutOfRangeException, and a repeated channel
             // overwrites the earlier entry and leaves some other slot null.
-            motionConfigs = new MotionConfigVM[motionConfig.A.Length];
+            motionConfigs = new MotionConfigVM[motionConfig.MotionConfigs.Length];
 
-            foreach (JIJ config in motionConfig.A)
+            foreach (MotionConfiguration config in motionConfig.MotionConfigs)
             {
                 // Each per-channel view model wraps its own channel entry. Its MotionConfigs array
                 // stays null unless InitializeVM is also called on that child.
@@ -153,9 +154,9 @@ namespace A
             UpdateConfig(motionConfig);
         }
 
-        internal override void A(string fileName) 
+        internal override void SaveCopyToDisk(string fileName) 
         {
-            JIJ config = new JIJ();
+            MotionConfiguration config = new MotionConfiguration();
             UpdateConfig(config);
             SaveConfig(fileName, config);
         }
@@ -164,65 +165,65 @@ namespace A
         /// This writes the current configuration object as it stands, without pulling in values
         /// from the edit fields first.
         /// </summary>
-        internal override void B(string fileName)
+        internal override void SaveToDisk(string fileName)
         {
             SaveConfig(fileName, motionConfig);
         }
 
-        internal override DeviceConfigurationVM C() 
+        internal override DeviceConfigurationVM Clone() 
         {
             MotionConfigVM returnConfig = new MotionConfigVM(motionConfig, editorServices);
 
             foreach (MotionConfigVM galilMotionVM in returnConfig.MotionConfigs)
             {
-                galilMotionVM.Channel = motionConfig.A[motionConfig.Channel].Channel;
-                galilMotionVM.FriendlyName = motionConfig.A[motionConfig.Channel].FriendlyName;
-                galilMotionVM.MotionType = motionConfig.A[motionConfig.Channel].MotionType;
-                galilMotionVM.HomeOffSetPos = motionConfig.A[motionConfig.Channel].HomeOffSetPos;
-                galilMotionVM.StepResolution = motionConfig.A[motionConfig.Channel].StepResolution;
-                galilMotionVM.MaxMotionLimit = motionConfig.A[motionConfig.Channel].MaxMotionLimit;
-                galilMotionVM.MinMotionLimit = motionConfig.A[motionConfig.Channel].MinMotionLimit;
-                galilMotionVM.AccelIntervals = motionConfig.A[motionConfig.Channel].AccelIntervals;
-                galilMotionVM.DefaultVelInMmPerSec = motionConfig.A[motionConfig.Channel].DefaultVelInMmPerSec;
-                galilMotionVM.DefaultAccelDistInMmPerSecPerSec = motionConfig.A[motionConfig.Channel].DefaultAccelDistInMmPerSecPerSec;
-                galilMotionVM.DefaultDecelDistInMmPerSecPerSec = motionConfig.A[motionConfig.Channel].DefaultDecelDistInMmPerSecPerSec;
+                galilMotionVM.Channel = motionConfig.MotionConfigs[motionConfig.Channel].Channel;
+                galilMotionVM.FriendlyName = motionConfig.MotionConfigs[motionConfig.Channel].FriendlyName;
+                galilMotionVM.MotionType = motionConfig.MotionConfigs[motionConfig.Channel].MotionType;
+                galilMotionVM.HomeOffSetPos = motionConfig.MotionConfigs[motionConfig.Channel].HomeOffSetPos;
+                galilMotionVM.StepResolution = motionConfig.MotionConfigs[motionConfig.Channel].StepResolution;
+                galilMotionVM.MaxMotionLimit = motionConfig.MotionConfigs[motionConfig.Channel].MaxMotionLimit;
+                galilMotionVM.MinMotionLimit = motionConfig.MotionConfigs[motionConfig.Channel].MinMotionLimit;
+                galilMotionVM.AccelIntervals = motionConfig.MotionConfigs[motionConfig.Channel].AccelIntervals;
+                galilMotionVM.DefaultVelInMmPerSec = motionConfig.MotionConfigs[motionConfig.Channel].DefaultVelInMmPerSec;
+                galilMotionVM.DefaultAccelDistInMmPerSecPerSec = motionConfig.MotionConfigs[motionConfig.Channel].DefaultAccelDistInMmPerSecPerSec;
+                galilMotionVM.DefaultDecelDistInMmPerSecPerSec = motionConfig.MotionConfigs[motionConfig.Channel].DefaultDecelDistInMmPerSecPerSec;
             }
             return returnConfig;
         }
 
-        private void UpdateConfig(JIJ config) 
+        private void UpdateConfig(MotionConfiguration config) 
         {
             int idx = 0;           
 
             // Slot idx in motionConfigs is paired with the idx-th entry by enumeration order. The
             // pairing is correct only when each entry's Channel equals its position, which is the
             // same layout InitializeVM relies on.
-            foreach (JIJ galilMotionConfig in motionConfig.A)
+            foreach (MotionConfiguration galilMotionConfig in motionConfig.MotionConfigs)
             {
-                galilMotionConfig.A[idx].Channel = motionConfigs [idx].Channel;
-                galilMotionConfig.A[idx].FriendlyName = motionConfigs[idx].FriendlyName;
-                galilMotionConfig.A[idx].MotionType = motionConfigs[idx].MotionType;
-                galilMotionConfig.A[idx].HomeOffSetPos = motionConfigs[idx].HomeOffSetPos;
-                galilMotionConfig.A[idx].StepResolution = motionConfigs[idx].StepResolution;
-                galilMotionConfig.A[idx].MaxMotionLimit = motionConfigs[idx].MaxMotionLimit;
-                galilMotionConfig.A[idx].MinMotionLimit = motionConfigs[idx].MinMotionLimit;
-                galilMotionConfig.A[idx].AccelIntervals = motionConfigs[idx].AccelIntervals;                
-                galilMotionConfig.A[idx].DefaultVelInMmPerSec = motionConfigs[idx].DefaultVelInMmPerSec;
-                galilMotionConfig.A[idx].DefaultAccelDistInMmPerSecPerSec = motionConfigs[idx].DefaultAccelDistInMmPerSecPerSec;
-                galilMotionConfig.A[idx].DefaultDecelDistInMmPerSecPerSec = motionConfigs[idx].DefaultDecelDistInMmPerSecPerSec;
+                galilMotionConfig.MotionConfigs[idx].Channel = motionConfigs [idx].Channel;
+                galilMotionConfig.MotionConfigs[idx].FriendlyName = motionConfigs[idx].FriendlyName;
+                galilMotionConfig.MotionConfigs[idx].MotionType = motionConfigs[idx].MotionType;
+                galilMotionConfig.MotionConfigs[idx].HomeOffSetPos = motionConfigs[idx].HomeOffSetPos;
+                galilMotionConfig.MotionConfigs[idx].StepResolution = motionConfigs[idx].StepResolution;
+                galilMotionConfig.MotionConfigs[idx].MaxMotionLimit = motionConfigs[idx].MaxMotionLimit;
+                galilMotionConfig.MotionConfigs[idx].MinMotionLimit = motionConfigs[idx].MinMotionLimit;
+                galilMotionConfig.MotionConfigs[idx].AccelIntervals = motionConfigs[idx].AccelIntervals;                
+                galilMotionConfig.MotionConfigs[idx].DefaultVelInMmPerSec = motionConfigs[idx].DefaultVelInMmPerSec;
+                galilMotionConfig.MotionConfigs[idx].DefaultAccelDistInMmPerSecPerSec = motionConfigs[idx].DefaultAccelDistInMmPerSecPerSec;
+                galilMotionConfig.MotionConfigs[idx].DefaultDecelDistInMmPerSecPerSec = motionConfigs[idx].DefaultDecelDistInMmPerSecPerSec;
                 // The counter moves once per entry, so with three entries it reaches 0, 1 and 2,
                 // matching the length of motionConfigs.
                 idx++;
             }
         }
 
-        private void SaveConfig(string fileName, JIJ galilMotionConfig)
+        private void SaveConfig(string fileName, MotionConfiguration galilMotionConfig)
         {
             // Parsing into an XmlDocument before handing it off means malformed XML from the
             // serializer raises XmlException here, and nothing is written to fileName.
             var xmlDocument = new XmlDocument();
-            xmlDocument.InnerXml = galilMotionConfig.A();
-            KEJ.A(fileName, xmlDocument);
+            xmlDocument.InnerXml = galilMotionConfig.Serialize();
+            TextFieldValidator.WriteXmlDocToFile(fileName, xmlDocument);
         }
     }
 }

@@ -1,4 +1,7 @@
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
+using LocalizingResources = A.WEJ;
+using MotionConfigurationVM = A.MotionConfigVM;
+using LorneLor.CommonLib.Protocol;
 
 namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
 {
@@ -16,7 +19,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
         /// <summary>
         /// Builds the property page for a view model's category and the editor's device type, then
         /// fills its controls from the view model. Returns null for categories not listed,
-        /// including every "Main" category.
+        /// including every "Main" category; the arms of pages that exist nowhere are cut (README).
         /// </summary>
         static internal DeviceConfigurationPageBase CreatePage(DeviceConfigurationVM deviceConfigurationVM,
             IDevicePropertyPageEditorServices propertyPageEditorServices)
@@ -26,100 +29,13 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
             // receives a page that already shows the current values.
             switch (deviceConfigurationVM.ConfigurationCategory)
             {
-                case ConfigurationCategory.AdminConfiguration:
-                    // Admin and controller pages treat any device type other than EC1000 as SMC,
-                    // while laser, lens and performance pages below accept only EC1000 or SMC and
-                    // otherwise return null.
-                    if (propertyPageEditorServices.DeviceType == DeviceType.EC1000)
-                        page = new AdminConfigurationPropertyPagesEC1000(deviceConfigurationVM,
-                            propertyPageEditorServices);
-                    else
-                        page = new AdminConfigurationPropertyPagesSMC(deviceConfigurationVM,
-                            propertyPageEditorServices);
-                    // Must not move out of the branch: page is non-null at this point only because
-                    // both branches assign it.
-                    page.UpdateUiFromViewModel();
-                    break;
                 case ConfigurationCategory.ControllerConfiguration:
-                    if (propertyPageEditorServices.DeviceType == DeviceType.EC1000)
-                        page = new ControlConfigurationPropertyPagesEC1000(deviceConfigurationVM,
-                            propertyPageEditorServices);
-                    else
-                        page = new ControlConfigurationPropertyPagesSMC(deviceConfigurationVM,
-                            propertyPageEditorServices);
-                    page.UpdateUiFromViewModel();
-                    break;
-                // Laser, lens and performance pages call UpdateUiFromViewModel inside each branch,
-                // because page stays null when neither branch matches.
-                case ConfigurationCategory.LaserConfiguration:
-                    if (propertyPageEditorServices.DeviceType == DeviceType.EC1000)
-                    {
-                        page = new LaserConfigurationPropertyPageEC1000(deviceConfigurationVM, propertyPageEditorServices);
-                        page.UpdateUiFromViewModel();
-                    }
-                    else if (propertyPageEditorServices.DeviceType == DeviceType.SMC)
-                    {
-                        page = new LaserConfigurationPropertyPageSMC(deviceConfigurationVM, propertyPageEditorServices);
-                        page.UpdateUiFromViewModel();
-                    }
-                    break;
-                case ConfigurationCategory.LensConfiguration:
-                    if (propertyPageEditorServices.DeviceType == DeviceType.EC1000)
-                    {
-                        page = new LensConfigurationPropertyPageEC1000(deviceConfigurationVM, propertyPageEditorServices);
-                        page.UpdateUiFromViewModel();
-                    }
-                    else if (propertyPageEditorServices.DeviceType == DeviceType.SMC)
-                    {
-                        page = new LensConfigurationPropertyPageSMC(deviceConfigurationVM, propertyPageEditorServices);
-                        page.UpdateUiFromViewModel();
-                    }
-                    break;
-                // Correction table, user, interlock, servo, Lightning II, sync master, polygon and
-                // motion pages do not depend on the device type.
-                case ConfigurationCategory.CorrectionTable:
-                    page = new CorrectionTablesPropertyPage(deviceConfigurationVM, propertyPageEditorServices);
-                    page.UpdateUiFromViewModel();
-                    break;
-                case ConfigurationCategory.PerformanceAdjustments:
-                    if (propertyPageEditorServices.DeviceType == DeviceType.EC1000)
-                    {
-                        page = new PerformanceAdjustmentsPropertyPageEC1000(deviceConfigurationVM,
-                            propertyPageEditorServices);
-                        page.UpdateUiFromViewModel();
-                    }
-                    else if (propertyPageEditorServices.DeviceType == DeviceType.SMC)
-                    {
-                        page = new PerformanceAdjustmentsPropertyPageSMC(deviceConfigurationVM, propertyPageEditorServices);
-                        page.UpdateUiFromViewModel();
-                    }
-                    break;
-                case ConfigurationCategory.UserConfiguration:
-                    page = new UserConfigurationPropertyPage(deviceConfigurationVM, propertyPageEditorServices);
-                    page.UpdateUiFromViewModel();
-                    break;
-                case ConfigurationCategory.InterlockConfiguration:
-                    page = new InterlockConfigurationPropertyPage(deviceConfigurationVM, propertyPageEditorServices);
-                    page.UpdateUiFromViewModel();
-                    break;
-                case ConfigurationCategory.ServoConfiguration:
-                    page = new ServoConfigurationPropertyPage(deviceConfigurationVM, propertyPageEditorServices);
+                    page = new ControlConfigurationPropertyPagesSMC(deviceConfigurationVM,
+                        propertyPageEditorServices);
                     page.UpdateUiFromViewModel();
                     break;
                 case ConfigurationCategory.LightningIIHardwareConfiguration:
                     page = new LightningIIHardwareConfigurationPropertyPage(deviceConfigurationVM, propertyPageEditorServices);
-                    page.UpdateUiFromViewModel();
-                    break;
-                case ConfigurationCategory.SyncMasterConfiguration:
-                    page = new SyncMasterConfigurationPage(deviceConfigurationVM, propertyPageEditorServices);
-                    page.UpdateUiFromViewModel();
-                    break;
-                case ConfigurationCategory.PolygonConfiguration:
-                    page = new PolygonConfigurationPage(deviceConfigurationVM, propertyPageEditorServices);
-                    page.UpdateUiFromViewModel();
-                    break;
-                case ConfigurationCategory.MotionConfiguration:
-                    page = new MotionConfigurationPage(deviceConfigurationVM, propertyPageEditorServices);
                     page.UpdateUiFromViewModel();
                     break;
             }
@@ -136,7 +52,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
             ConfigurationCategory catagory, IDevicePropertyPageEditorServices propertyPageEditorServices)
         {
             // Stays null for categories not listed below and for a laser section whose device type
-            // is neither EC1000 nor SMC; callers must handle null.
+            // is not SMC (the EC1000 laser arm is cut: see the README); callers must handle null.
             DeviceConfigurationVM viewModel = null;
 
             // Starts as a fresh state so the check after the switch has an instance to read when
@@ -154,12 +70,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
                     viewModel.InitializeVM();
                     break;
                 case ConfigurationCategory.LaserConfiguration:
-                    if (propertyPageEditorServices.DeviceType == DeviceType.EC1000)
-                    {
-                        viewModel = new LaserConfigurationEC1000VM(EC1000LaserConfiguration.Deserialize(xmlCode, out state));
-                        viewModel.InitializeVM();
-                    }
-                    else if (propertyPageEditorServices.DeviceType == DeviceType.SMC)
+                    if (propertyPageEditorServices.DeviceType == DeviceType.SMC)
                     {
                         viewModel = new LaserConfigurationSMCVM(SMCLaserConfiguration.Deserialize(xmlCode, out state));
                         viewModel.InitializeVM();
@@ -186,7 +97,9 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
                     viewModel.InitializeVM();
                     break;
                 case ConfigurationCategory.InterlockConfiguration:
-                    viewModel = new InterlockConfigurationVM(InterlockConfiguration.Deserialize(xmlCode));
+                    InterlockConfigData interlocks = new InterlockConfigData();
+                    interlocks.FromXML(xmlCode);
+                    viewModel = new InterlockConfigurationVM(interlocks);
                     viewModel.InitializeVM();
                     break;
                 case ConfigurationCategory.ServoConfiguration:
@@ -272,13 +185,8 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
                     break;
                 case ConfigurationCategory.LaserConfigurationMain:
                 case ConfigurationCategory.LaserConfiguration:
-                    // Device types other than EC1000 and SMC leave the laser view model null.
-                    if (propertyPageEditorServices.DeviceType == DeviceType.EC1000)
-                    {
-                        viewModel = new LaserConfigurationEC1000VM(new EC1000LaserConfiguration());
-                        viewModel.InitializeVM();
-                    }
-                    else if (propertyPageEditorServices.DeviceType == DeviceType.SMC)
+                    // Device types other than SMC leave the laser view model null (the EC1000 arm is cut).
+                    if (propertyPageEditorServices.DeviceType == DeviceType.SMC)
                     {
                         viewModel = new LaserConfigurationSMCVM(new SMCLaserConfiguration());
                         viewModel.InitializeVM();
@@ -301,7 +209,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
                     break;
                 case ConfigurationCategory.InterlockConfigurationMain:
                 case ConfigurationCategory.InterlockConfiguration:
-                    viewModel = new InterlockConfigurationVM(new InterlockConfiguration());
+                    viewModel = new InterlockConfigurationVM(new InterlockConfigData());
                     viewModel.InitializeVM();
                     break;
                 case ConfigurationCategory.UserConfigurationMain:
