@@ -7,7 +7,7 @@ namespace Tests.ScanDeviceEC1000
 {
     public class LightningIIConfigurationTests
     {
-        private const string HardwareXml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><Data type=\"L2HardwareConfig\">"
+        internal const string HardwareXml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><Data type=\"L2HardwareConfig\">"
             + "<ReadLicenseFromCard>1</ReadLicenseFromCard><IoConfigurationFile>io.xml</IoConfigurationFile>"
             + "<Transformation><FocalLength>0.16</FocalLength><FullFieldAngle>0.7</FullFieldAngle><CorrectionTableFile>head.ctb</CorrectionTableFile></Transformation>"
             + "<PointParameters><Velocity>2.5</Velocity><LinkError>0.001</LinkError><Mode>1</Mode></PointParameters>"

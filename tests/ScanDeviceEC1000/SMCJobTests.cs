@@ -27,7 +27,7 @@ namespace Tests.ScanDeviceEC1000
             m_oFixture = oFixture;
         }
 
-        private SMCDevice ConnectedDevice()
+        internal SMCDevice ConnectedDevice()
         {
             Broadcast broadcast = Broadcast.Instance;
             int client = -1;

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Windows.Forms;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
-using WelveVex.ScanDevice.LightningII;
 
 namespace WelveVex.ScanDevice.EC1000
 {
@@ -66,11 +65,11 @@ namespace WelveVex.ScanDevice.EC1000
             return true;
         }
 
-        /// <summary>The scan field's width: the lens's focal length times its full field angle (f-theta).</summary>
+        /// <summary>The scan field's width: the lens's focal length times its full field angle in radians (f-theta).</summary>
         private double GetFullFieldDistance()
         {
             var lightningIIConfigurationVM = DeviceConfigurationVM as LightningIIConfigurationVM;
-            return lightningIIConfigurationVM.FocalLength * lightningIIConfigurationVM.FullFieldAngle.ToRadian();
+            return lightningIIConfigurationVM.FocalLength * lightningIIConfigurationVM.FullFieldAngle;
         }
 
         /// <summary>A radial error reaches at most the scan field's radius.</summary>

@@ -41,6 +41,9 @@ namespace WelveVex.ScanDevice.EC1000
 
         private DeviceScanningStatus scanningStatus = DeviceScanningStatus.NotScanning;
 
+        /// <summary>The controller's configuration files, once read (LoadConfigFiles).</summary>
+        private SMCConfigurationEditor configuration;
+
         internal SMCDevice(NetDevice netDevice)
         {
             this.MAC = netDevice.LecDevice.MAC;
@@ -358,10 +361,50 @@ namespace WelveVex.ScanDevice.EC1000
             return new SMCOfflineDevice().GetEstimatedCycleTime(scanningInformation);
         }
 
-        // The members below need the configuration files and the property pages of this part,
-        // which are not built yet (see the project's list of removed files).
+        internal string GetErrorCodeDescription(uint result)
+        {
+            return this.session.GetErrorCodeDescription(result);
+        }
 
-        public DeviceConnectStatus LoadConfigFiles() { throw NotBuilt(); }
+        /// <summary>
+        /// Reads the controller's configuration: its control configuration file and the laser, lens
+        /// and user files it names.
+        /// </summary>
+        public DeviceConnectStatus LoadConfigFiles()
+        {
+            SMCConfigurationEditor editor = new SMCConfigurationEditor(this);
+            uint result = editor.Load();
+            if (result != 0)
+            {
+                return DeviceConnectStatus.DeviceConnectionFailed(this.session.GetErrorCodeDescription(result));
+            }
+
+            this.configuration = editor;
+            return DeviceConnectStatus.Success;
+        }
+
+        /// <summary>The configuration read by LoadConfigFiles (null before).</summary>
+        internal SMCConfigurationEditor Configuration
+        {
+            get { return this.configuration; }
+        }
+
+        /// <summary>
+        /// The controller's property pages over its configuration files (read first if they were
+        /// not); OK writes the edited files back to the controller.
+        /// </summary>
+        public void ShowDevicePropertyPages(bool OkEnabled)
+        {
+            if (this.configuration == null && this.LoadConfigFiles().ConnectionStatus != ConnectCallStatus.Success)
+            {
+                return;
+            }
+
+            this.configuration.ShowDialog(OkEnabled);
+        }
+
+        // The members below need the device's IO, galvo and reset commands, which this part's
+        // built files do not hold.
 
         public CommandGenerationMode MarkingMode() { throw NotBuilt(); }
 
@@ -386,8 +429,6 @@ namespace WelveVex.ScanDevice.EC1000
         public void OnDeviceStatusUpdating(DeviceStatusCategories categoriesToUpdate) { throw NotBuilt(); }
 
         public DeviceConfigurationData GetDeviceConfigurationData() { throw NotBuilt(); }
-
-        public void ShowDevicePropertyPages(bool OkEnabled) { throw NotBuilt(); }
 
         public void ShowDeviceInformation() { throw NotBuilt(); }
 
