@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using LorneLor.CommonLib.Protocol;
 
 namespace WelveVex.ScanDevice.LightningII
 {
