@@ -375,7 +375,7 @@ namespace WelveVex.ScanDevice.EC1000
         /// <summary>The startup job is one of the jobs stored on the controller.</summary>
         private void BtnBrowse_Click(object sender, EventArgs e)
         {
-            using (Form chooser = new Form { Text = lblStartupJobTitle, ClientSize = new System.Drawing.Size(260, 220), FormBorderStyle = FormBorderStyle.FixedDialog })
+            using (Form chooser = new Form { Text = "Startup job", ClientSize = new System.Drawing.Size(260, 220), FormBorderStyle = FormBorderStyle.FixedDialog })
             {
                 ListBox jobs = new ListBox { Dock = DockStyle.Top, Height = 180 };
                 foreach (StoredScanDocumentEntry entry in PropertyPageEditorServices.GetStoredScanDocumentList())
@@ -392,8 +392,6 @@ namespace WelveVex.ScanDevice.EC1000
                 }
             }
         }
-
-        private const string lblStartupJobTitle = "Startup job";
 
         private void AddFileFromDisk(ActiveFileType fileType, ComboBox comboBox, Func<IEnumerable<string>> files)
         {
