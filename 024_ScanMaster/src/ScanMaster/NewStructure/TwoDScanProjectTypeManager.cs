@@ -196,7 +196,7 @@ namespace ScanMaster.NewStructure
                 this.applicationService = value;
                 this.applicationService.DrillConfigurationEditor = new ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.DrillRecipeConfigurator(this.applicationService.GetLaserSettingOfLaserType(ApplicationPreference.Instance.PreferredLaserType), ApplicationPreference.Instance.ShowModulationAsFrequency);
                 this.applicationService.LaserConfigurationEditor = new MaterialLibraryLoadEditorVM(this.applicationService, ApplicationPreference.Instance.ApplicationDefaultUnit, ApplicationPreference.Instance.ShowModulationAsFrequency, ApplicationPreference.Instance.EnableReverseMappingFromFrequencyToWaveform);
-                this.applicationService.HatchConfigurationEditor = new HatchConfigurator(this.applicationService);
+                this.applicationService.HatchConfigurationEditor = new MDK(this.applicationService);
                 // The beam width from preferences is converted from points into the application's
                 // default unit before it is passed to the hatch profile editor.
                 float laserBeamWitdh = Unit.ConvertToUnits(ApplicationPreference.Instance.ApplicationDefaultUnit, new Unit(UnitType.Point), ApplicationPreference.Instance.LaserBeamWidth);
@@ -537,7 +537,7 @@ namespace ScanMaster.NewStructure
             var allMissingFontsWithoutDuplicates = allMissingFonts.Distinct();
             if (allMissingFontsWithoutDuplicates.Count() > 0)
             {
-                var vm = new FontMissingViewModel();
+                var vm = new MissingFontsViewModel();
                 foreach (var missingFont in allMissingFontsWithoutDuplicates)
                 {
                     // The dialog lists file names only, compared case-insensitively, so two paths
@@ -722,12 +722,12 @@ namespace ScanMaster.NewStructure
         private IEnumerator<IxtadorShape> GetSelectedShape()
         {
             // ActiveScanProjectVM is dereferenced without a check, so this needs an open project.
-            XNEditorVM editor = Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
+            XNJ editor = Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
             if (editor != null)
             {
-                if (editor.EditorType == EditorTypes.ScanImage)
+                if (editor.EditorType == YNJ.A)
                 {
-                    return ((ScanImageVM)editor).CanvasHelper.ShapeDocument.GetEnumerator();
+                    return ((ScanMaster.ViewModel.ScanImageVM)editor).CanvasHelper.ShapeDocument.GetEnumerator();
                 }
             }
 
@@ -1158,7 +1158,7 @@ namespace ScanMaster.NewStructure
 
             // Any extension other than the three handled ones is reported as InvalidFile without
             // touching the file.
-            return ProjectFileOpenStatus.InvalidFile;
+            return ProjectFileOpenStatus.NotSupported;
         }
 
         /// <summary>
