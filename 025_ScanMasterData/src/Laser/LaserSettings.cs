@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using Ixtador.Framework.Serialize;
@@ -78,6 +79,17 @@ namespace ScanMaster.Data.Laser
             /// The smallest and largest value of each laser property.
             /// </summary>
             public MinMaxInfo MinMax { get; set; }
+
+            /// <summary>
+            /// The laser's power is its first duty cycle: the two are set together.
+            /// </summary>
+            public bool PowerDependsOnDutyCycle { get; set; }
+
+            /// <summary>
+            /// The modulation frequency of each pulse waveform, indexed by waveform; null where the
+            /// laser has no such waveform.
+            /// </summary>
+            public List<float?> WaveformToFrequencyMap { get; set; } = new List<float?>();
         }
 
         public class DefaultValues
@@ -98,6 +110,8 @@ namespace ScanMaster.Data.Laser
             public bool CWModeVisibility { get; set; }
 
             public bool TraditionalModeControlsVisibility { get; set; }
+
+            public bool PulseWaveformVisibility { get; set; }
         }
     }
 }
