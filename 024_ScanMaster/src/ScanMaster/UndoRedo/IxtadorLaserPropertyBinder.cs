@@ -121,26 +121,9 @@ namespace ScanMaster.UndoRedo
             return null;
         }
 
-        /// <summary>
-        /// Gets the tree min stroke units.
-        /// </summary>
-        public float TreeMinStrokeUnits
-        {
-            get
-            {
-                // Divides by XFactor to get millimetres, then converts to the document's units.
-                // For example, a TreeMinStroke of 2 with an XFactor of 2 gives 1 mm, and 0.1 cm in
-                // a centimetre document.
-                var treeMinStrokeMM = ProjectSettings.TreeMinStroke / ProjectSettings.XFactor;
-                return Unit.ConvertToUnits(Unit.Millimeters, myShapeDocument.Units, treeMinStrokeMM);
-            }
-        }
-
         public void LaserSettingChanged()
         {
-            // Resets the modified laser setting first, then raises the event that closes the
-            // vector material library editor commands.
-            LaserSettingCommands.ResetModifyLaserSetting(designSpace);
+            // Raises the event that closes the vector material library editor commands.
             OnCloseCommandsForVectorMaterialLibraryEditor();
         }
 
@@ -169,11 +152,11 @@ namespace ScanMaster.UndoRedo
                     cmd = c;
                     break;
                 }
-                case IxtadorShapeType.DrillShape:
+                case DrillShape.DrillShapeType:
                 {
                     var c = new DrillShapeWithoutDrillPointsChangeCmd(shapeDocSubjectId, (DrillShape) shapeCopy,
                         shapeCompositeIndex.ShapeIndex, shapeCompositeIndex.LayerIndex);
-                    c.ShapePropertyChanged((DrillShape) shape);
+                    c.InitAfterState((DrillShape) shape);
                     cmd = c;
                     break;
                 }
@@ -263,7 +246,7 @@ namespace ScanMaster.UndoRedo
         /// <param name="message">The message.</param>
         public void UpdatePropertyPageUi(Unit transferData, LaserProperties group, string message)
         {
-            designSpace.UpdatePropertyPageUi(transferData, group, message);
+            designSpace.UpdateLaserPropertiesOnUI();
         }
 
         /// <summary>
@@ -280,7 +263,7 @@ namespace ScanMaster.UndoRedo
             {
                 if (!designSpace.ScanProject.LaserVariables.ContainsKey(profileShortcut.ProfileName))
                 {
-                    MessageBoxUtil.ShowError(StringTable.LaserPropertyBinderService_CanAddLaserVariable, MessageBoxButtons.OK);
+                    MessageBoxUtil.ShowError(A.MJJ.LaserPropertyBinderService_CanAddLaserVariable, MessageBoxButtons.OK);
                     return true;
                 }
             }
@@ -300,7 +283,7 @@ namespace ScanMaster.UndoRedo
                 if (designSpace.ScanProject.LaserVariables.ContainsKey(profileShortcut.ProfileName))
                 {
                     var dr = MessageBoxUtil.ShowQuestion(
-                        StringTable.LaserPropertyBinderService_LaserVariableWithSameName,
+                        A.MJJ.LaserPropertyBinderService_LaserVariableWithSameName,
                         MessageBoxButtons.YesNoCancel);
 
                     if (dr == DialogResult.Yes)
@@ -312,9 +295,9 @@ namespace ScanMaster.UndoRedo
                         // non-short-circuit & evaluates both sides for every candidate.
                         profileShortcut.ProfileName = UserTextInputValidator.GenerateUniqueVariableName(
                             profileShortcut.ProfileName, name =>
-                                variables.Any(x => StringExtensions.IsEqual(name, x, false)) &
+                                variables.Any(x => ScanMasterDesigner.Framework.Extensions.StringExtensions.IsEqual(name, x, false)) &
                                 !designSpace.ScanProject.LaserVariables.Keys.Any(
-                                    y => StringExtensions.IsEqual(name, y, false)
+                                    y => ScanMasterDesigner.Framework.Extensions.StringExtensions.IsEqual(name, y, false)
                                 )
                         );
 
