@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using WelveVex.ScanDevice.Base;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data.Laser;
 using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
@@ -470,5 +471,118 @@ namespace A
         }
 
         private List<KeyValuePair<int, string>> pulseWaveforms;
+    }
+
+    /// <summary>
+    /// Velocity compensation mode row (its help command on the base). An edit is passed to the
+    /// owning view model with the row's setter.
+    /// </summary>
+    internal class RKJ : KKJ<VelocityCompensationMode>
+    {
+        public RKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> getter, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter) : base(laserPropertiesVM, name, getter, setter, new GJJ<VelocityCompensationMode>())
+        {
+        }
+
+        public VelocityCompensationMode? Value
+        {
+            get
+            {
+                return this.DataProperty.Value;
+            }
+            set
+            {
+                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+            }
+        }
+
+        internal override void BB()
+        {
+            base.BB();
+            base.RaisePropertyChanged<VelocityCompensationMode?>(() => this.Value);
+        }
+    }
+
+    /// <summary>
+    /// Wobble pattern type row (its edit command on the base).
+    /// </summary>
+    internal class SKJ : KKJ<WobblePatternType>
+    {
+        public SKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> getter, Action<IxtadorShape, LaserProperties, WobblePatternType> setter) : base(laserPropertiesVM, name, getter, setter, new GJJ<WobblePatternType>())
+        {
+        }
+
+        public WobblePatternType? Value
+        {
+            get
+            {
+                return this.DataProperty.Value;
+            }
+            set
+            {
+                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+            }
+        }
+
+        internal override void BB()
+        {
+            base.BB();
+            base.RaisePropertyChanged<WobblePatternType?>(() => this.Value);
+        }
+    }
+
+    /// <summary>
+    /// Enable wobble row (its show patterns command on the base); unlike LKJ its value is edited.
+    /// </summary>
+    internal class TKJ : KKJ<bool>
+    {
+        public TKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new JJJ())
+        {
+        }
+
+        public bool? Value
+        {
+            get
+            {
+                return this.DataProperty.Value;
+            }
+            set
+            {
+                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+            }
+        }
+
+        internal override void BB()
+        {
+            base.BB();
+            base.RaisePropertyChanged<bool?>(() => this.Value);
+        }
+    }
+
+    /// <summary>
+    /// Circular wobble sub-type row.
+    /// </summary>
+    internal class UKJ : KKJ<CircularWobbleSubType>
+    {
+        public UKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> getter, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter) : base(laserPropertiesVM, name, getter, setter, new GJJ<CircularWobbleSubType>())
+        {
+        }
+
+        public CircularWobbleSubType? Value
+        {
+            get
+            {
+                return this.DataProperty.Value;
+            }
+            set
+            {
+                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+            }
+        }
+
+        internal override void BB()
+        {
+            base.BB();
+            base.RaisePropertyChanged<CircularWobbleSubType?>(() => this.Value);
+        }
     }
 }

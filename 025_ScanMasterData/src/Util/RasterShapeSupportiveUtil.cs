@@ -19,7 +19,7 @@ namespace ScanMaster.Data.Util
         /// horizontal scanning, horizontal DPI for every other direction. The image and unit
         /// arguments are not read.
         /// </summary>
-        private static float GetPixelPerInch(IxtadorImage rasterImage, ImageProperties imageProperties, Unit unit)
+        public static float GetPixelPerInch(IxtadorImage rasterImage, ImageProperties imageProperties, Unit unit)
         {
             float pixelPerInch = 0;
 

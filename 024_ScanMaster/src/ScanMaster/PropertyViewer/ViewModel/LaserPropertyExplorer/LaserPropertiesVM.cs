@@ -8,17 +8,13 @@ using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
 using ScanMaster.UndoRedo;
 using ScanMasterDesigner.Framework;
 using System.Collections.Generic;
+using WelveVex.ScanDevice.Base;
 
 namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
 {
     internal partial class LaserPropertiesVM
     {
         private LaserPropertiesUIConfig _laserPropertiesUIConfig;
-        /// <summary>
-        /// Only these three galvo filter values are offered; any other enum member is left out of
-        /// the list.
-        /// </summary>
-        private readonly IEnumerable<int> _filterValues = new[] { (int)GalvoScanFilter.Off, (int)GalvoScanFilter.Lag7, (int)GalvoScanFilter.Lag8 };
         private readonly IEnumerable<int> _waveformValues = LaserPropertyUtil.GetPulseWaveforms();
         private YKJ _laserMaterialVM;
         private IxtadorShape _shape;
@@ -142,57 +138,148 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
             this.BindPowerProperties(laserProperties, laserSettings);
             this.BindMarkingProperties(laserProperties, laserSettings);
 
-            // Created Overlap Bind
-            this.BindTXFillOverlap(laserProperties);
-
-            //Created Point Spacing Bind
-            this.BindTXSpacing(laserProperties);
-
-            // Scan Angle Bind
-            this.BindTXScanAngle(laserProperties);
-
-            // Hatch Lag Bind
-            this.BindLaserGalvoFilter(laserProperties);
-
             // Pulse Waveform Bind
             this.BindLaserPulseWaveform(laserProperties);
 
-            // Bind Laser Library
-            this.BindLaserLibrary(laserProperties);
-
             //Error Processing
             this.BindProcessingError(laserProperties);
-
-            this.BindLaserAccessCode(laserProperties);
-            this.BindLaserDriftCompensation(laserProperties);
-            this.BindLaserAcceleratedVectorTime(laserProperties);
 
             // Wobble stuff
             this.BindLaserWobble(laserProperties);
             this.BindLaserWobbleFrequency(laserProperties, laserSettings);
             this.BindLaserWobbleDiameter(laserProperties, laserSettings);
-            this.BindLaserWobbleTransverseSpeed(laserProperties);
             this.BindLaserWobbleOverlap(laserProperties);
+        }
 
-            this.BindLaserSource(laserProperties);
+        /// <summary>
+        /// Sets one row's value and state: editable only when the item has its own settings and no
+        /// laser variable (as the wobble overlap's step below), shown as asked.
+        /// </summary>
+        private void BindValue<T>(LaserPropertyUIConfig<T> config, T value, bool isVisible) where T : struct
+        {
+            config.Value = value;
+            config.IsEnabled = !this.UseParentSettings && string.IsNullOrEmpty(this.LaserVariable);
+            config.IsVisible = isVisible;
+        }
 
-            // Runs after the plain bind steps. The override bindings that follow take
-            // laserSettings and may change what those steps set, so this order matters.
-            this.BindOverrideSettings(laserProperties, laserSettings);
+        /// <summary>
+        /// Power and modulation: the frequency and duty cycles when the project shows modulation as
+        /// a frequency, else the pulse period and widths (a width is the period times the duty
+        /// cycle percentage, as the limits are set); a raster image's frequency is its pixel
+        /// frequency.
+        /// </summary>
+        private void BindPowerProperties(LaserProperties laserProperties, LaserSettings laserSettings)
+        {
+            bool showFrequency = this.LaserPropertyBinderService.FB;
+            LaserSettings.DisplayOptions display = laserSettings.Config.Display;
+            float frequency = LaserPropertiesUtilityFunctions.CalculateModulationFrequency(Shape, laserProperties, this.LaserPropertyBinderService.JB, this.LaserPropertyBinderService.ShapeDocument.Units);
+            float period = frequency == 0 ? 0 : 1 / frequency;
+            this.BindValue(this.LaserPropertiesUIConfig.Power, laserProperties.Power, true);
+            this.BindValue(this.LaserPropertiesUIConfig.Frequency, frequency, showFrequency);
+            this.BindValue(this.LaserPropertiesUIConfig.PulsePeriod, period, !showFrequency);
+            this.BindValue(this.LaserPropertiesUIConfig.DutyCycle1, laserProperties.DutyCycleOne, showFrequency && display.DutyCycleOneVisibility);
+            this.BindValue(this.LaserPropertiesUIConfig.DutyCycle2, laserProperties.DutyCycleTwo, showFrequency && display.DutyCycleTwoVisibility);
+            this.BindValue(this.LaserPropertiesUIConfig.PulseWidth1, period * laserProperties.DutyCycleOne / 100, !showFrequency && display.DutyCycleOneVisibility);
+            this.BindValue(this.LaserPropertiesUIConfig.PulseWidth2, period * laserProperties.DutyCycleTwo / 100, !showFrequency && display.DutyCycleTwoVisibility);
+        }
 
-            // Overrides
-            this.BindLaserGalvoFilter(laserProperties, laserSettings);
-            this.BindLaserPowerOnOffShape(laserProperties, laserSettings);
-            this.BindLaserFillGridCorrection(laserProperties, laserSettings);
-            this.BindLaserPointSpacing(laserProperties, laserSettings);
-            this.BindLaserPulseGridCorrection(laserProperties, laserSettings);
-            this.BindLaserFillContourMeander(laserProperties, laserSettings);
-            this.BindLaserPowerDuringLinejump(laserProperties, laserSettings);
-            this.BindLaserControlSignalDuringLinejump(laserProperties, laserSettings);
+        /// <summary>
+        /// Speeds (a raster image's marking speed its own), repeat count, delays and velocity
+        /// compensation.
+        /// </summary>
+        private void BindMarkingProperties(LaserProperties laserProperties, LaserSettings laserSettings)
+        {
+            Unit units = this.LaserPropertyBinderService.ShapeDocument.Units;
+            this.BindValue(this.LaserPropertiesUIConfig.MarkSpeed, LaserPropertiesUtilityFunctions.CalculateMarkingSpeeed(Shape, laserProperties, this.LaserPropertyBinderService.JB, units), true);
+            this.BindValue(this.LaserPropertiesUIConfig.JumpSpeed, LaserPropertiesUtilityFunctions.CalculateJumpSpeed(Shape, laserProperties, this.LaserPropertyBinderService.JB, units), true);
+            this.BindValue(this.LaserPropertiesUIConfig.RepeatCount, laserProperties.RepeatCount, true);
+            this.BindValue(this.LaserPropertiesUIConfig.MarkDelay, laserProperties.MarkDelay, true);
+            this.BindValue(this.LaserPropertiesUIConfig.JumpDelay, laserProperties.JumpDelay, true);
+            this.BindValue(this.LaserPropertiesUIConfig.PolyDelay, laserProperties.PolyDelay, true);
+            this.BindValue(this.LaserPropertiesUIConfig.LaserOnDelay, laserProperties.LaserOnDelay, true);
+            this.BindValue(this.LaserPropertiesUIConfig.LaserOffDelay, laserProperties.LaserOffDelay, true);
+            this.BindValue(this.LaserPropertiesUIConfig.PipelineDelay, laserProperties.PipelineDelay, true);
+            this.BindValue(this.LaserPropertiesUIConfig.VelocityCompensationMode, laserProperties.VelocityCompensationMode, true);
+            this.BindValue(this.LaserPropertiesUIConfig.VelocityCompensationLimit, laserProperties.VelocityCompensationLimit, true);
+            this.BindValue(this.LaserPropertiesUIConfig.VelocityCompensationAggressiveness, laserProperties.VelocityCompensationAggressiveness, true);
+        }
 
-            this.BindLaserTXFillOverlap(laserProperties, laserSettings);
-            this.BindLaserTXSpacing(laserProperties, laserSettings);
-            this.BindLaserTXScanAngle(laserProperties, laserSettings);
+        /// <summary>
+        /// The waveform (shown when the laser shows waveforms) and continuous wave mode (shown when
+        /// the laser shows it; on when the waveform is the laser's continuous wave waveform).
+        /// </summary>
+        private void BindLaserPulseWaveform(LaserProperties laserProperties)
+        {
+            LaserSettings laserSettings = this._laserMaterialVM.LaserSettings;
+            this.PulseWaveformItems = this._waveformValues;
+            this.BindValue(this.LaserPropertiesUIConfig.PulseWaveform, laserProperties.PulseWaveform, laserSettings.Config.Display.PulseWaveformVisibility);
+            this.BindValue(this.LaserPropertiesUIConfig.CWMode, LaserPropertyUtil.GetDefaultPulseWaveform(true, laserSettings) == laserProperties.PulseWaveform, laserSettings.Config.Display.CWModeVisibility);
+        }
+
+        /// <summary>
+        /// The accuracy: the largest radial error and the break angle.
+        /// </summary>
+        private void BindProcessingError(LaserProperties laserProperties)
+        {
+            this.BindValue(this.LaserPropertiesUIConfig.MaxRadialError, laserProperties.MaxRadialError, true);
+            this.BindValue(this.LaserPropertiesUIConfig.BreakAngle, laserProperties.BreakAngle, true);
+        }
+
+        /// <summary>
+        /// Wobble on or off, its pattern type, and the circular sub-type and Lissajous phase of a
+        /// pattern of that kind (the others keep the defaults Update gave).
+        /// </summary>
+        private void BindLaserWobble(LaserProperties laserProperties)
+        {
+            this.BindValue(this.LaserPropertiesUIConfig.EnableWobble, laserProperties.EnableWobble, true);
+            this.BindValue(this.LaserPropertiesUIConfig.WobblePatternType, laserProperties.WobblePatternType, true);
+            CircularWobblePattern circular = laserProperties.WobblePattern as CircularWobblePattern;
+            this.BindValue(this.LaserPropertiesUIConfig.CircularWobbleSubType, circular != null ? circular.CircularWobbleSubType : this.LaserPropertiesUIConfig.CircularWobbleSubType.Value, true);
+            LissajousWobblePattern lissajous = laserProperties.WobblePattern as LissajousWobblePattern;
+            this.BindValue(this.LaserPropertiesUIConfig.LissajousWobbleXPhase, lissajous != null ? lissajous.XPhase : this.LaserPropertiesUIConfig.LissajousWobbleXPhase.Value, true);
+        }
+
+        /// <summary>
+        /// The Lissajous and table patterns' frequencies.
+        /// </summary>
+        private void BindLaserWobbleFrequency(LaserProperties laserProperties, LaserSettings laserSettings)
+        {
+            LaserPropertiesUIConfig config = this.LaserPropertiesUIConfig;
+            LissajousWobblePattern lissajous = laserProperties.WobblePattern as LissajousWobblePattern;
+            CustomWobblePattern table = laserProperties.WobblePattern as CustomWobblePattern;
+            this.BindValue(config.LissajousWobbleXFrequency, lissajous != null ? lissajous.XFrequency : config.LissajousWobbleXFrequency.Value, true);
+            this.BindValue(config.LissajousWobbleYFrequency, lissajous != null ? lissajous.YFrequency : config.LissajousWobbleYFrequency.Value, true);
+            this.BindValue(config.TableWobbleXFrequency, table != null ? table.XFrequency : config.TableWobbleXFrequency.Value, true);
+            this.BindValue(config.TableWobbleYFrequency, table != null ? table.YFrequency : config.TableWobbleYFrequency.Value, true);
+        }
+
+        /// <summary>
+        /// The wobble's sizes: its thickness, the Lissajous widths, the circular thickness and its
+        /// second value (the overlap, or the period of the constant period sub-type).
+        /// </summary>
+        private void BindLaserWobbleDiameter(LaserProperties laserProperties, LaserSettings laserSettings)
+        {
+            LaserPropertiesUIConfig config = this.LaserPropertiesUIConfig;
+            LissajousWobblePattern lissajous = laserProperties.WobblePattern as LissajousWobblePattern;
+            CircularWobblePattern circular = laserProperties.WobblePattern as CircularWobblePattern;
+            this.BindValue(config.WobbleThickness, laserProperties.WobbleThickness, true);
+            this.BindValue(config.LissajousWobbleXWidth, lissajous != null ? lissajous.XWidth : config.LissajousWobbleXWidth.Value, true);
+            this.BindValue(config.LissajousWobbleYWidth, lissajous != null ? lissajous.YWidth : config.LissajousWobbleYWidth.Value, true);
+            this.BindValue(config.CircularThickness, circular != null ? circular.Thickness : config.CircularThickness.Value, true);
+            float secondValue = config.CircularOverlap.Value;
+            if (circular is ConstantFluenceCircularWobblePattern fluence)
+            {
+                secondValue = fluence.OverlapPercentage;
+            }
+            else if (circular is ConstantOverlapCircularWobblePattern overlap)
+            {
+                secondValue = overlap.OverlapPercentage;
+            }
+            else if (circular is ConstantPeriodCircularWobblePattern period)
+            {
+                secondValue = period.Period;
+            }
+            this.BindValue(config.CircularOverlap, secondValue, true);
         }
 
         private void BindLaserWobbleOverlap(LaserProperties laserProperties)
