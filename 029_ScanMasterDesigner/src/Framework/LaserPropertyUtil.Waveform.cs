@@ -95,5 +95,20 @@ namespace ScanMasterDesigner.Framework
             }
             return result;
         }
+
+        /// <summary>
+        /// The waveform a waveform becomes when the laser's settings changed: none while it is
+        /// still one of the laser's waveforms or in continuous wave mode, else the laser's first
+        /// waveform (none when the laser has no waveforms).
+        /// </summary>
+        public static int? GetUpdatedPulseWaveform(bool continuousWaveMode, int pulseWaveform, LaserSettings laserSettings)
+        {
+            List<float?> map = laserSettings.Config.WaveformToFrequencyMap;
+            if (continuousWaveMode || (map != null && pulseWaveform >= 0 && pulseWaveform < map.Count && map[pulseWaveform].HasValue))
+            {
+                return null;
+            }
+            return GetDefaultPulseWaveform(false, laserSettings);
+        }
     }
 }
