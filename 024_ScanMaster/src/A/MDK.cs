@@ -28,6 +28,11 @@ using Ixtador.Forms.Wpf.Controls;
 using System.Windows.Forms;
 using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
 using HatchingStyle = Ixtador.Framework.Hatch.HatchingStyle;
+using HatchPatternLine = Ixtador.Framework.Hatch.HatchPatternLine;
+using HatchPatternRectLine = Ixtador.Framework.Hatch.HatchPatternRectLine;
+using HatchPatternHelix = Ixtador.Framework.Hatch.HatchPatternHelix;
+using HatchPatternOffset = Ixtador.Framework.Hatch.HatchPatternOffset;
+using HatchPatternOffsetInOut = Ixtador.Framework.Hatch.HatchPatternOffsetInOut;
 
 namespace A
 {
@@ -751,7 +756,7 @@ namespace A
 		public virtual void Initialize(IList<HatchPattern> defaultHatchPatternList, IActionReceiver actReceiver)
 		{
 			InitializeErrorContainer();
-			Document document = actReceiver.Document;
+			ShapeDocument document = actReceiver.Document;
 			CuurentUnit = document.Units;
 			DialogTitle = QOK.A(214764);
 			locationMaxValue = actReceiver.Environment.OnscreenValueBoxesMaxValue;

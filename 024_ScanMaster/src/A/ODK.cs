@@ -1,0 +1,15 @@
+namespace A
+{
+    /// <summary>
+    /// The hatch configurator's modeless window, which the canvas's hatching actions show, hide and
+    /// close through MDK while they listen to MDK's values and termination themselves: NDK's view,
+    /// not shown as a dialog.
+    /// </summary>
+    internal sealed class ODK : NDK
+    {
+        public ODK(MDK configurator)
+            : base(configurator)
+        {
+        }
+    }
+}
