@@ -149,5 +149,14 @@ namespace ScanMaster.PropertyViewer
         {
             return laserProperties.DutyCycleOne;
         }
+
+        /// <summary>
+        /// Gives a shape that joins a document the extended properties every shape there holds:
+        /// its maximum segmentation error.
+        /// </summary>
+        public static void SetDefaultExtenderProperties(IxtadorShape shape, float maximumSegmentationError)
+        {
+            ShapePropertyUtil.UnProtectedSetProperties(shape, maximumSegmentationError);
+        }
     }
 }

@@ -510,6 +510,34 @@ namespace ScanMaster.PropertyViewer
             return dpiOffset;
         }
         #endregion // Private Methods
+
+        /// <summary>
+        /// Sets the shape's extended property of that name, registering it when the shape holds
+        /// none yet (an imported shape may hold none).
+        /// </summary>
+        public static void UnProtectedSetProperties(IxtadorShape shape, string propertyName, object value)
+        {
+            if (shape.Extender == null)
+            {
+                shape.Extender = new PropertyExtender();
+            }
+            if (shape.Extender.IsPropertyRegistered(propertyName))
+            {
+                shape.Extender.SetProperty(propertyName, value);
+            }
+            else
+            {
+                shape.Extender.RegisterProperty(propertyName, value);
+            }
+        }
+
+        /// <summary>
+        /// Sets the shape's maximum segmentation error.
+        /// </summary>
+        public static void UnProtectedSetProperties(IxtadorShape shape, float maximumSegmentationError)
+        {
+            UnProtectedSetProperties(shape, ScanMaster.Data.Shapes.ExtendedPropertyNames.MaximumSegmentationErrorName, maximumSegmentationError);
+        }
     }
 
     internal class ResourceConstants

@@ -33,6 +33,7 @@ using ScanMaster.PropertyViewer;
 using ScanMaster.Customize;
 
 using hyp = Ixtador.Framework.Util.MathUtil;
+using UserMessages = A.MJJ;
 
 namespace ScanMaster
 {
@@ -48,7 +49,7 @@ namespace ScanMaster
         private StringBuilder errorInformation;
 
         private FileReader shapeFileReader;
-        private DxfDocumentReader dxfReader;
+        private SviFileReader dxfReader;
         private JsonReader jsonReader;
 
         private string exceptionMessage;
@@ -88,6 +89,41 @@ namespace ScanMaster
             // hands this format to the drill reader it creates.
             this.DrillFileDataFormat.IntegerPart = 2;
             this.DrillFileDataFormat.DecimalPart = 6;
+
+            this.InitializeFileReader();
+        }
+
+        /// <summary>
+        /// Picks the reader of the file's kind: 019's shape file readers (their messages, fonts,
+        /// fillings and page questions handled here), the designer's JSON drawings, the masked
+        /// vector (.svi) files or images; a file of another kind gets no reader and reads nothing.
+        /// </summary>
+        private void InitializeFileReader()
+        {
+            string extension = Path.GetExtension(this.fileName).ToLower(CultureInfo.CurrentCulture);
+            this.shapeFileReader = FileReaderHelper.GetFileReader(this.fileName, this.DrillFileDataFormat);
+            if (this.shapeFileReader != null)
+            {
+                this.shapeFileReader.FileInformationHandling += this.UpdateFileInformationHandler;
+                this.shapeFileReader.UnsupportedVersionFound += this.HandleUnsupportedVersion;
+                this.shapeFileReader.FilledShapeFound += this.FillShapeHandling;
+                this.shapeFileReader.UnknownShapeFound += this.UnsupportedShapeHandling;
+                this.shapeFileReader.UnavailableFontsSubstituting += this.HandleFontsSubstituted;
+                this.shapeFileReader.ErrorInformationHandling += this.ErrorEventHandler;
+                this.shapeFileReader.PageNumberRequesting += this.noOfPages_Requesting;
+            }
+            else if (extension == ".json")
+            {
+                this.jsonReader = new JsonReader();
+            }
+            else if (extension == ".svi")
+            {
+                this.dxfReader = new SviFileReader();
+            }
+            else if (ImageFileReader.IsImageFile(this.fileName))
+            {
+                this.imageReader = new ImageFileReader();
+            }
         }
         #endregion Constructor / Initializer
 
@@ -196,6 +232,15 @@ namespace ScanMaster
                 default:
                     return null;
             }
+        }
+
+        /// <summary>
+        /// Forgets the messages of an earlier reading.
+        /// </summary>
+        private void ClearErrorInformation()
+        {
+            this.errorInformation.Clear();
+            this.exceptionMessage = null;
         }
 
         /// <summary>
@@ -600,7 +645,7 @@ namespace ScanMaster
         private static IxtadorShape GetCustomizedSmartTex(IxtadorShape shape)
         {
             // Any shape that is not a face comes back as the same instance.
-            if (shape.ShapeType == IxtadorShapeType.Face)
+            if (shape.ShapeType == IxtadorShapeType.ThreeDFace)
             {
                 shape = FileReaderHelper.GetCustomizedPolyline((Ixtador3DFace)shape);
             }
@@ -664,7 +709,7 @@ namespace ScanMaster
                 fontName = FontsStore;
                 // The later checks override the earlier ones. Precedence is: built-in default,
                 // then the preference default font, then a matching OVF or installed font.
-                String bestMatch = Ixtador.Framework.Util.TextUtil.DefaultFontName;
+                String bestMatch = Ixtador.Framework.Util.TtfFace.DEFAULT_FONT_NAME;
                 String niceFontName = String.Empty;
 
                 // First, check if the default font name exists.
@@ -751,7 +796,7 @@ namespace ScanMaster
                                 Spacing = 1,
                                 BorderGap = 0,
                                 LineStyle = HatchLineStyle.SolidWhiteWhiteOutlineHatch,
-                                CornerStyle = HatchCornerStyle.Straight,
+                                CornerStyle = HatchCornerStyle.Sharp,
                                 BorderGapDirection = HatchLineBorderGapDirection.Left
                             };
 
@@ -781,7 +826,7 @@ namespace ScanMaster
         private void AdjustHatchPatternUnit(HatchPattern pattern, Unit hatchPatternUnit, Unit documentUnit)
         {
             // With an undefined document unit, the pattern keeps its own unit unscaled.
-            if (documentUnit.UnitType != UnitType.Undefined)
+            if (documentUnit.UnitType != UnitType.Unitless)
             {
                 HatchUtil.ScaleHatchPattern(pattern, hatchPatternUnit, documentUnit);
             }
@@ -949,7 +994,7 @@ namespace ScanMaster
                             }
 
                             // This is used as boundary.
-                            var shapeAssociation = ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.Hatch, document);
+                            var shapeAssociation = ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.HatchAndShape, document);
                             shapeAssociation.Initialize(shape, boundaryShape);
 
                             // This registers the association between the child and parent member shape.
@@ -997,7 +1042,7 @@ namespace ScanMaster
                             }
 
                             // This is used as boundary.
-                            var shapeAssociation = ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.PathText, document);
+                            var shapeAssociation = ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.PathTextAndShape, document);
                             shapeAssociation.Initialize(pathText, boundaryShape);
 
                             // This registers the association between the child and parent member shape.
@@ -1047,7 +1092,7 @@ namespace ScanMaster
                             }
 
                             // This is used as boundary.
-                            var shapeAssociation = ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.Hatch, actionReceiver.Document);
+                            var shapeAssociation = ShapeFactory.GetAssociationHandler(IxtadorAssociationHandlerType.HatchAndShape, actionReceiver.Document);
                             shapeAssociation.Initialize(shape, boundaryShape);
 
                             // This registers the association between the child and parent member shape.

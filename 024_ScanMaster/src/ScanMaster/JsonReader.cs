@@ -24,6 +24,11 @@ using System.IO;
 using System.Linq;
 using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
 using BarcodeHatchPattern = Ixtador.Framework.Barcode.BarcodeHatchPattern;
+using BarcodeType = Ixtador.Framework.Barcode.BarcodeType;
+using LineBarcodeHatchPattern = Ixtador.Framework.Barcode.LineBarcodeHatchPattern;
+using CircleBarcodeHatchPattern = Ixtador.Framework.Barcode.CircleBarcodeHatchPattern;
+using DotBarcodeHatchPattern = Ixtador.Framework.Barcode.DotBarcodeHatchPattern;
+using HelixBarcodeHatchPattern = Ixtador.Framework.Barcode.HelixBarcodeHatchPattern;
 using WaitForIOPin = Ixtador.Framework.Shapes.WaitForIOPin;
 using WaitForIOTrigger = Ixtador.Framework.Shapes.WaitForIOTrigger;
 
@@ -313,17 +318,17 @@ namespace ScanMaster
         {
             if (project != null)
             {
-                Unit unit = new Unit(UnitType.mm);
+                Unit unit = new Unit(UnitType.Millimeter);
                 switch (project.UnitType)
                 {
                     case "mm":
-                        unit = new Unit(UnitType.mm);
+                        unit = new Unit(UnitType.Millimeter);
                         break;
                     case "inch":
-                        unit = new Unit(UnitType.inch);
+                        unit = new Unit(UnitType.Inch);
                         break;
                     case "cm":
-                        unit = new Unit(UnitType.cm);
+                        unit = new Unit(UnitType.Centimeter);
                         break;
                     default:
                         break;
@@ -526,7 +531,7 @@ namespace ScanMaster
         /// laser properties are changed only when "type" is "constantfluencecircular". Missing
         /// thickness and overlap values then default to 0.
         /// </summary>
-        private void ResetLaserProperties(Null.JsonObject jsObject, LaserProperties laserProperties)
+        private void ResetLaserProperties(LaserProperties laserProperties, Null.JsonObject jsObject)
         {
             Null.InfoObject propertyInfo = null; // Property object
             string strWobbleType = string.Empty;
@@ -738,7 +743,7 @@ namespace ScanMaster
             {
                 ellipticalArc = (IxtadorEllipticalArc)this.AddIxtadorShape(IxtadorShapeType.EllipticalArc);
                 IReadOnlyDictionary<string, Null.InfoObject> propertyList = jsObject.PropertyList;
-                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.IxtadorCircleManipulator);
+                ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                 ellipticalArc.RatioMinorMajor = 1.0f;
                 ellipticalArc.StartAngle = 0.0f;
                 ellipticalArc.SweepAngle = 360.0f;
@@ -821,7 +826,7 @@ namespace ScanMaster
             {
                 ath = (IxtadorEllipticalArc)this.AddIxtadorShape(IxtadorShapeType.EllipticalArc);
                 IReadOnlyDictionary<string, Null.InfoObject> propertyList = jsObject.PropertyList;
-                ath.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.IxtadorCircleManipulator);
+                ath.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                 ath.RatioMinorMajor = 1.0f;
                 ath.StartAngle = 0.0f;
                 // An arc with no "sweepangle" draws a quarter turn.
@@ -860,7 +865,7 @@ namespace ScanMaster
             {
                 ellipse = (IxtadorEllipticalArc)this.AddIxtadorShape(IxtadorShapeType.EllipticalArc);
                 IReadOnlyDictionary<string, Null.InfoObject> propertyList = jsObject.PropertyList;
-                ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.IxtadorCircleManipulator);
+                ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                 ellipse.RatioMinorMajor = 1.0f;
                 ellipse.StartAngle = 0.0f;
                 ellipse.SweepAngle = 360.0f;
@@ -919,7 +924,7 @@ namespace ScanMaster
             {
                 ath = (IxtadorEllipticalArc)this.AddIxtadorShape(IxtadorShapeType.EllipticalArc);
                 IReadOnlyDictionary<string, Null.InfoObject> propertyList = jsObject.PropertyList;
-                ath.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.IxtadorCircleManipulator);
+                ath.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                 ath.RatioMinorMajor = 1.0f;
                 ath.StartAngle = 0.0f;
                 ath.SweepAngle = 360.0f;
@@ -1035,7 +1040,7 @@ namespace ScanMaster
             if (jsObject.ShapeType.Equals("IxtadorPolyline", StringComparison.OrdinalIgnoreCase))
             {
                 polyline = (IxtadorPolyline)this.AddIxtadorShape(IxtadorShapeType.Polyline);
-                polyline.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.IxtadorPolylineManipulator);
+                polyline.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
 
                 IReadOnlyDictionary<string, Null.InfoObject> propertyList = jsObject.PropertyList;
                 foreach (string key in propertyList.Keys)
@@ -1076,7 +1081,7 @@ namespace ScanMaster
             if (jsObject.ShapeType.Equals("IxtadorRectangle", StringComparison.OrdinalIgnoreCase))
             {
                 polyline = (IxtadorPolyline)this.AddIxtadorShape(IxtadorShapeType.Polyline);
-                polyline.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.IxtadorPolylineManipulator);
+                polyline.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
 
                 IReadOnlyDictionary<string, Null.InfoObject> propertyList = jsObject.PropertyList;
                 float angle = 0.0f;
@@ -1205,7 +1210,7 @@ namespace ScanMaster
                     int iCount = path.ControlPoints.Count / 3;
                     for (int index = 0; index < iCount; index++)
                     {
-                        path.ConnectionModes.Add(BezierConnectionMode.Manual);
+                        path.ConnectionModes.Add(BezierConnectionMode.Cusp);
                     }
                 }
                 else
@@ -1223,7 +1228,7 @@ namespace ScanMaster
             if (jsObject.ShapeType.Equals("IxtadorRegularPolygon", StringComparison.OrdinalIgnoreCase))
             {
                 polyline = (IxtadorPolyline)this.AddIxtadorShape(IxtadorShapeType.Polyline);
-                polyline.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.IxtadorPolylineManipulator);
+                polyline.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
 
                 IReadOnlyDictionary<string, Null.InfoObject> propertyList = jsObject.PropertyList;
                 bool inscribed = false;
@@ -1443,7 +1448,7 @@ namespace ScanMaster
                 writePort.StausList.Clear();
                 for (int index = 0; index < iCount; index++)
                 {
-                    WritePinStatus status = WritePinStatus.Off;
+                    WritePinStatus status = WritePinStatus.Clear;
 
                     // Bit n of "state" sets pin n, starting from the lowest bit. For example,
                     // state 5 (binary 101) gives pins 0 and 2 On and the rest Off. The shift is
@@ -1451,7 +1456,7 @@ namespace ScanMaster
                     // bit.
                     if ((iState & 1) != 0)
                     {
-                        status = WritePinStatus.On;
+                        status = WritePinStatus.Set;
                     }
                     writePort.StausList.Add(status);
                     iState = iState >> 1;
@@ -1510,14 +1515,14 @@ namespace ScanMaster
                 writePort.StausList.Clear();
                 for (int index = 0; index < iCount; index++)
                 {
-                    WritePinStatus status = WritePinStatus.Off;
+                    WritePinStatus status = WritePinStatus.Clear;
 
                     // Same bit-to-pin mapping as in IxtadorWritePort: state 6 gives pin 1 and pin 2
                     // On. With 68 or 100 pins, every pin past bit 31 repeats the sign bit of the
                     // 32-bit state.
                     if ((iState & 1) != 0)
                     {
-                        status = WritePinStatus.On;
+                        status = WritePinStatus.Set;
                     }
                     writePort.StausList.Add(status);
                     iState = iState >> 1;
@@ -1690,7 +1695,7 @@ namespace ScanMaster
             foreach (IxtadorShape item in shapeList)
             {
                 IShapeAssociationHandler handler = ShapeFactory.GetAssociationHandler(
-                    IxtadorAssociationHandlerType.AssocReflectedVectorToLine, this._document);
+                    IxtadorAssociationHandlerType.HatchAndShape, this._document);
                 handler.Initialize(hatch, item);
                 this._document.ShapeAssociations.Register(item, handler);
             }
@@ -1772,7 +1777,7 @@ namespace ScanMaster
             IxtadorShape path = pathText.Path;
             pathText.Associativity = true;
             IShapeAssociationHandler handler = ShapeFactory.GetAssociationHandler(
-                IxtadorAssociationHandlerType.AssocTextAlongPath, this._document);
+                IxtadorAssociationHandlerType.PathTextAndShape, this._document);
             handler.Initialize(pathText, path);
             this._document.ShapeAssociations.Register(path, handler);
         }
@@ -2000,7 +2005,7 @@ namespace ScanMaster
                     switch (key)
                     {
                         case "linespace":
-                            linePattern.LineSpace = this.ConvertFloatValue(property);
+                            linePattern.Spacing = this.ConvertFloatValue(property);
                             break;
                         case "vertical":
                             linePattern.Vertical = this.ConvertBooleanValue(property);
@@ -2069,7 +2074,7 @@ namespace ScanMaster
                     Null.InfoObject property = propertyList[key];
                     if (key == "linespace")
                     {
-                        helixPattern.LineSpace = this.ConvertFloatValue(property);
+                        helixPattern.Pitch = this.ConvertFloatValue(property);
                     }
                 }
             }
@@ -2474,7 +2479,7 @@ namespace ScanMaster
         private WaitForIOPin ConvertWaitForIOPin(string strKey)
         {
             WaitForIOPin ixtadorWaitForIOPin = null;
-            WaitForIOPort waitForIOPort_Default = WaitForIOPort.CTRLInput15;
+            WaitForIOPort waitForIOPort_Default = WaitForIOPort.Aux_Gpi15;
             if (Enum.TryParse(strKey, out WaitForIOPort waitForIOPort_Type))
             {
                 waitForIOPort_Default = waitForIOPort_Type;
@@ -2494,7 +2499,7 @@ namespace ScanMaster
         {
             WaitForIOTrigger ixtadorWaitForIOTrigger = null;
             // An unparseable trigger name falls back to CheckRisingEdge.
-            WaitForIOTriggerPolarity enTriggerType = WaitForIOTriggerPolarity.CheckRisingEdge;
+            WaitForIOTriggerPolarity enTriggerType = WaitForIOTriggerPolarity.RisingEdge;
             if (Enum.TryParse(strKey, out WaitForIOTriggerPolarity waitForIOTriggerPolarity_Type))
             {
                 enTriggerType = waitForIOTriggerPolarity_Type;
@@ -2502,16 +2507,16 @@ namespace ScanMaster
 
             switch (enTriggerType)
             {
-                case WaitForIOTriggerPolarity.CheckHigh:
+                case WaitForIOTriggerPolarity.High:
                     ixtadorWaitForIOTrigger = new WaitForIOTrigger { TriggerIndex = 0, TriggerName = "CheckHigh", TriggerValue = 1 };
                     break;
-                case WaitForIOTriggerPolarity.CheckLow:
+                case WaitForIOTriggerPolarity.Low:
                     ixtadorWaitForIOTrigger = new WaitForIOTrigger { TriggerIndex = 1, TriggerName = "CheckLow", TriggerValue = 1 };
                     break;
-                case WaitForIOTriggerPolarity.CheckRisingEdge:
+                case WaitForIOTriggerPolarity.RisingEdge:
                     ixtadorWaitForIOTrigger = new WaitForIOTrigger { TriggerIndex = 2, TriggerName = "CheckRisingEdge", TriggerValue = 1 };
                     break;
-                case WaitForIOTriggerPolarity.CheckFallingEdge:
+                case WaitForIOTriggerPolarity.FallingEdge:
                     ixtadorWaitForIOTrigger = new WaitForIOTrigger { TriggerIndex = 3, TriggerName = "CheckFallingEdge", TriggerValue = 1 };
                     break;
             }
@@ -2815,7 +2820,7 @@ namespace ScanMaster
         /// Read a JSON shape file.
         /// </summary>
         /// <param name="fileName">File name</param>
-        /// <param name="newUnit">Unit type.Unit(UnitType.mm),inch.</param>
+        /// <param name="newUnit">Unit type.Unit(UnitType.Millimeter),inch.</param>
         /// <param name="imageLaserProperties"></param>
         /// <returns></returns>
         public ShapeDocument Read(string fileName, Unit newUnit, ref LaserProperties imageLaserProperties)

@@ -263,7 +263,7 @@ namespace ScanMaster
                                 // fall through to the default case.
                                 if (recordType == ROK.A(44859))
                                 {
-                                    dot = ShapeFactory.CreateShape(IxtadorShapeType.SviDot) as IxtadorDot;
+                                    dot = ShapeFactory.CreateShape(IxtadorShapeType.Dot) as IxtadorDot;
                                     dot.X = this.reader.ReadSingle() * this.scale;
                                     dot.Y = this.reader.ReadSingle() * this.scale;
                                     dot.Z = this.reader.ReadSingle() * this.scale;
@@ -277,7 +277,7 @@ namespace ScanMaster
                     }
                     else if (recordType == ROK.A(44863))
                     {
-                        line = ShapeFactory.CreateShape(IxtadorShapeType.SviLine) as IxtadorLine;
+                        line = ShapeFactory.CreateShape(IxtadorShapeType.Line) as IxtadorLine;
                         line.StartPoint.X = this.reader.ReadSingle() * this.scale;
                         line.StartPoint.Y = this.reader.ReadSingle() * this.scale;
                         line.StartPoint.Z = this.reader.ReadSingle() * this.scale;
@@ -288,10 +288,10 @@ namespace ScanMaster
                     }
                     else if (recordType == ROK.A(44867))
                     {
-                        arc = ShapeFactory.CreateShape(IxtadorShapeType.SviArc) as IxtadorEllipticalArc;
+                        arc = ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc) as IxtadorEllipticalArc;
                         // Arcs start with the arc manipulator and are switched to the ellipse
                         // manipulator below when the sweep is close enough to a fixed reference.
-                        arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.SviArc);
+                        arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                         arc.CenterPoint.X = this.reader.ReadSingle() * this.scale;
                         arc.CenterPoint.Y = this.reader.ReadSingle() * this.scale;
                         arc.CenterPoint.Z = this.reader.ReadSingle() * this.scale;
@@ -309,7 +309,7 @@ namespace ScanMaster
                     }
                     else if (recordType == ROK.A(44871))
                     {
-                        polyline = ShapeFactory.CreateShape(IxtadorShapeType.SviPolyline) as IxtadorPolyline;
+                        polyline = ShapeFactory.CreateShape(IxtadorShapeType.Polyline) as IxtadorPolyline;
                         vertexCount = this.reader.ReadInt32();
                         // Any nonzero value marks the polyline closed.
                         polyline.Closed = ((uint) this.reader.ReadInt32()) > 0;

@@ -94,5 +94,24 @@ namespace ScanMasterDesigner.Framework
             }
             return errorMessage.Length == 0;
         }
+
+        /// <summary>
+        /// The text made a valid variable name: its characters other than letters, digits and
+        /// underscores become underscores, and one that does not start with a letter or an
+        /// underscore gets an underscore before it.
+        /// </summary>
+        public static string GenerateValidVariableName(string text)
+        {
+            System.Text.StringBuilder name = new System.Text.StringBuilder();
+            foreach (char character in text ?? string.Empty)
+            {
+                name.Append(char.IsLetterOrDigit(character) ? character : '_');
+            }
+            if (name.Length == 0 || !(char.IsLetter(name[0]) || name[0] == '_'))
+            {
+                name.Insert(0, '_');
+            }
+            return name.ToString();
+        }
     }
 }

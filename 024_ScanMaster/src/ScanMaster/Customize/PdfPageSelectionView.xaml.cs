@@ -21,5 +21,20 @@ namespace ScanMaster.Customize
         }
 
         #endregion Public Constructors
+
+        /// <summary>
+        /// OK takes the page typed in, when it lies within the document, and closes the window
+        /// accepted.
+        /// </summary>
+        private void OnOkClick(object sender, RoutedEventArgs e)
+        {
+            PdfPageSelectionViewModel viewModel = DataContext as PdfPageSelectionViewModel;
+            int? page = PageNumberTextBox.Value;
+            if (viewModel != null && page.HasValue && page.Value >= 1 && page.Value <= viewModel.TotalNumberOfPages)
+            {
+                viewModel.SelectedPageNumber = page.Value;
+            }
+            DialogResult = true;
+        }
     }
 }

@@ -19,5 +19,26 @@ namespace Ixtador.Framework.Barcode
 		public bool JustifyText { get; set; }
 		public bool AutoCalculateTextMargin { get; set; }
 		public BarcodeHumanReadableTextMargin TextMargin { get; } = new BarcodeHumanReadableTextMargin();
+
+		/// <summary>
+		/// Takes over every value of the other text's, its margins included.
+		/// </summary>
+		public void Copy(HumanReadableTextInfo other)
+		{
+			ShowHumanReadableText = other.ShowHumanReadableText;
+			HumanReadableHatchLineAngle = other.HumanReadableHatchLineAngle;
+			HumanReadableHatchLineGap = other.HumanReadableHatchLineGap;
+			HumanReadableHatchType = other.HumanReadableHatchType;
+			HumanReadableTextHeight = other.HumanReadableTextHeight;
+			HumanReadableFontName = other.HumanReadableFontName;
+			UseDefaultTextHeight = other.UseDefaultTextHeight;
+			HumanReadableTextMarkingOrder = other.HumanReadableTextMarkingOrder;
+			JustifyText = other.JustifyText;
+			AutoCalculateTextMargin = other.AutoCalculateTextMargin;
+			TextMargin.LeftMargin = other.TextMargin.LeftMargin;
+			TextMargin.TopMargin = other.TextMargin.TopMargin;
+			TextMargin.RightMargin = other.TextMargin.RightMargin;
+			TextMargin.BottomMargin = other.TextMargin.BottomMargin;
+		}
 	}
 }

@@ -12,5 +12,6 @@ namespace Ixtador.Framework.Hatch
         Both,
         Horizontal,
         None,
+        Left,
     }
 }

@@ -23,5 +23,6 @@ namespace Ixtador.Framework.Hatch
         Footing,
         Setback,
         Steel,
+        SolidWhiteWhiteOutlineHatch,
     }
 }

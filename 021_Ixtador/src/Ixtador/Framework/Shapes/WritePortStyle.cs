@@ -11,6 +11,11 @@ namespace Ixtador.Framework.Shapes
 		AnalogPower,
 		AuxiliaryAnalogOutput,
 		SingleBitMode,
-		EightBitMode
+		EightBitMode,
+		Y1IMS160_V3,
+		Y2IMS160_V3,
+		LoadPort_V3,
+		DL_68_Pins_5010600,
+		DL_100_Pins_0600T76K
 	}
 }
