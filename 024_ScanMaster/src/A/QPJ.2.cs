@@ -696,5 +696,15 @@ namespace A
         public string SelectedDeviceUniqueName { get; set; }
 
         #endregion
+
+        private AutomationObjectEditorGroupVM automationObjectEditorGroupVM;
+
+        /// <summary>
+        /// The group of the project's automation object editors.
+        /// </summary>
+        public AutomationObjectEditorGroupVM AutomationObjectEditorGroupVM
+        {
+            get { return automationObjectEditorGroupVM ?? (automationObjectEditorGroupVM = new AutomationObjectEditorGroupVM(this)); }
+        }
     }
 }

@@ -79,5 +79,14 @@ namespace A
             get { return GetFromStore(() => ShowJumpsInsideShapes); }
             set { SetToStore(() => ShowJumpsInsideShapes, value); }
         }
+
+        /// <summary>
+        /// A message a script of the project's running scan document sends (its report or its
+        /// error) goes to the output, as the device errors of such a run do.
+        /// </summary>
+        internal void WE(WelveVex.ScanDevice.Base.ScriptMessage scriptMessage)
+        {
+            System.Console.WriteLine(scriptMessage.ToString());
+        }
     }
 }

@@ -1,0 +1,250 @@
+using System.Collections.Generic;
+using Ixtador.Forms.Cad;
+using Ixtador.Framework;
+using Ixtador.Framework.UndoRedo;
+using ScanMaster.Data.Automation.Tiling;
+using ScanMaster.Data.Laser;
+using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
+
+namespace A
+{
+    /// <summary>
+    /// The tiling panel's state: the project it edits a tiling of, its canvas (whose undo stack
+    /// holds the panel's grid edits), the cells' cache and editor, the grid's and the cells'
+    /// names' view models, and the change counter (dlk) against the one of the last
+    /// recalculation (C).
+    /// </summary>
+    internal sealed partial class CLK
+    {
+        private readonly QPJ A;
+
+        private readonly Ixtador.Forms.Canvas dkw;
+
+        private readonly UndoRedoHistoryVM undoHistoryData = new UndoRedoHistoryVM();
+
+        private readonly UndoRedoHistoryVM redoHistoryData = new UndoRedoHistoryVM();
+
+        private int dlk;
+
+        private int C;
+
+        private bool disposed;
+
+        public CLK(TilingAutomationObject tilingAutomationObject, QPJ scanProjectVM)
+            : base(tilingAutomationObject, scanProjectVM)
+        {
+            A = scanProjectVM;
+            Name = tilingAutomationObject.VariableName;
+            dkw = new Ixtador.Forms.Canvas();
+            CellEditingVM = new DLK();
+            GridVM = new WJK();
+            TilingCacheDataHolder = new GMK(this);
+            TilingFrindlyNameData = new TilingCellFriendlyNameVM(this);
+            dlg.AfterUndoAction += WE;
+            dlg.AfterRedoAction += XE;
+            dlg.ActionTokenIssued += WE;
+            dkw.ContextMenuRequested += WE;
+        }
+
+        public TilingAutomationObject TilingAutomationObject
+        {
+            get { return (TilingAutomationObject)AutomationBase; }
+        }
+
+        /// <summary>
+        /// The view model of the grid's lines.
+        /// </summary>
+        public WJK GridVM { get; private set; }
+
+        /// <summary>
+        /// The cells' names and their selection.
+        /// </summary>
+        public TilingCellFriendlyNameVM TilingFrindlyNameData { get; private set; }
+
+        public DLK CellEditingVM { get; private set; }
+
+        /// <summary>
+        /// The cells' contents and documents of the last calculation.
+        /// </summary>
+        public GMK TilingCacheDataHolder { get; private set; }
+
+        /// <summary>
+        /// Whether a recalculation keeps the path order and parameters edited in the cells.
+        /// </summary>
+        public bool PreservePathOrderingNParamEdits
+        {
+            get { return TilingAutomationObject.TilingGrid != null && TilingAutomationObject.TilingGrid.PreservePathOrderingNParamEdits; }
+        }
+
+        /// <summary>
+        /// Whether the grid's cells follow the scan images (their shapes are optimised, not the
+        /// cells' own edits).
+        /// </summary>
+        public bool IsSynchronizedWithScanImagesNeed
+        {
+            get { return TilingAutomationObject.TilingGrid != null && TilingAutomationObject.TilingGrid.IsSynchronizedWithScanImages; }
+        }
+
+        private UndoRedoStack dlg
+        {
+            get { return dkw.UndoRedoStack; }
+        }
+
+        public override ICanvas Canvas
+        {
+            get { return dkw; }
+        }
+
+        public override UndoRedoHistoryVM UndoHistoryData
+        {
+            get { return undoHistoryData; }
+        }
+
+        public override UndoRedoHistoryVM RedoHistoryData
+        {
+            get { return redoHistoryData; }
+        }
+
+        public override YNJ EditorType
+        {
+            get { return YNJ.H; }
+        }
+
+        public override bool CodeViewSelected
+        {
+            get { return GetFromStore(() => CodeViewSelected); }
+            set { SetToStore(() => CodeViewSelected, value); }
+        }
+
+        public Dictionary<string, LaserVariable> LaserVariables
+        {
+            get { return ScanProjectServices.ScanProject.LaserVariables; }
+        }
+
+        /// <summary>
+        /// Number of the canvas's units per project default unit.
+        /// </summary>
+        public float GetDistanceScaleFactor()
+        {
+            return Unit.ConvertToUnits(ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit, dkw.Document.Units, 1);
+        }
+
+        /// <summary>
+        /// Activated, the panel is brought up to date with the project.
+        /// </summary>
+        public override void KC()
+        {
+            IF();
+            CF(true);
+        }
+
+        /// <summary>
+        /// Deleted with its automation object, the panel lets go of what it holds.
+        /// </summary>
+        public override void LC()
+        {
+            Dispose();
+        }
+
+        protected override void CC()
+        {
+            GF();
+        }
+
+        public override bool IC(OWJ command, object parameter)
+        {
+            switch (command)
+            {
+                case OWJ.Undo:
+                    return dlg.UndoHistory.Length > 0;
+                case OWJ.Redo:
+                    return dlg.RedoHistory.Length > 0;
+                default:
+                    return false;
+            }
+        }
+
+        public override void JC(OWJ command, object parameter)
+        {
+            switch (command)
+            {
+                case OWJ.Undo:
+                    OF();
+                    break;
+                case OWJ.Redo:
+                    PF();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Redraws the panel's canvas.
+        /// </summary>
+        private void EG()
+        {
+            dkw.InvalidateView(InvalidateViewLevels.All);
+        }
+
+        /// <summary>
+        /// An undo or redo changed the grid: its lines' and cells' names' views follow it.
+        /// </summary>
+        private void EF()
+        {
+            DF(true);
+        }
+
+        /// <summary>
+        /// Marks the project changed, and refreshes the panel's values when asked to.
+        /// </summary>
+        private void FF(bool refreshValues)
+        {
+            A.ProjectEditorDirty = true;
+            if (refreshValues)
+            {
+                LF();
+            }
+        }
+
+        /// <summary>
+        /// After the XY table script: recalculates when due and refreshes the panel.
+        /// </summary>
+        private void BF(bool refreshFriendlyNames)
+        {
+            JF();
+            CF(refreshFriendlyNames);
+        }
+
+        /// <summary>
+        /// After an undo or redo command: recalculates when due and redraws.
+        /// </summary>
+        private void FG()
+        {
+            IF();
+            EG();
+        }
+
+        /// <summary>
+        /// The XY table reported where it stands: the grid's offsets to its origin.
+        /// </summary>
+        private void YF(float x, float y)
+        {
+            TilingAutomationObject.TilingGrid.XYTableXOffset = x;
+            TilingAutomationObject.TilingGrid.XYTableYOffset = y;
+            FF(true);
+        }
+
+        public void Dispose()
+        {
+            if (!disposed)
+            {
+                disposed = true;
+                dlg.AfterUndoAction -= WE;
+                dlg.AfterRedoAction -= XE;
+                dlg.ActionTokenIssued -= WE;
+                dkw.ContextMenuRequested -= WE;
+                dkw.Dispose();
+                CellEditingVM.TilingCellEditorControl.Canvas.Dispose();
+            }
+        }
+    }
+}

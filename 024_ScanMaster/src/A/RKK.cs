@@ -1,0 +1,25 @@
+namespace A
+{
+    using ScanMasterDesigner.Framework;
+    using WelveVex.ScanDevice;
+
+    /// <summary>
+    /// The device the tiling panel runs its XY table script on (CLK acquires it before the run),
+    /// released when the run's scan document stops scanning.
+    /// </summary>
+    internal sealed class RKK
+    {
+        internal IScanningService epe;
+
+        internal ScanningDevice epf;
+
+        internal void A(object sender, DocumentScanningStatusEventArgs e)
+        {
+            if (e.ScanningStatus != DocumentScanningStatus.Scanning)
+            {
+                ((ScanDocument)sender).DocumentScanningStatusChanged -= A;
+                epe.ReleaseDevice(epf);
+            }
+        }
+    }
+}
