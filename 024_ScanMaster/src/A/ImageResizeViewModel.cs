@@ -68,7 +68,7 @@ namespace A
                 // are still null here, so nothing changes yet. From now on every write to one dpi
                 // mirrors into the other until the flag is cleared.
                 this.IsMaintainAspectRatio = true;
-                this.ResizeMode = ImageResizeStyle.Pixel;
+                this.ResizeMode = ImageResizeStyle.Pixels;
                 // Dictionary.Add throws ArgumentException on a duplicate key, so each unit must
                 // appear only once.
                 this.ResolutionUnitList = new Dictionary<RasterResolutionUnitStyle, string>();

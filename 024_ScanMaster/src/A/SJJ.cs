@@ -234,7 +234,7 @@ namespace A {
           // these colours.
           magickImage = (MagickImage)magickImageCollection.AppendHorizontally();
           try {
-            IMagickErrorInfo magickErrorInfo = image.ImageMagickImageData.Map(magickImage, quantizeSettings);
+            IMagickErrorInfo magickErrorInfo = image.ImageMagickImageData.Remap(magickImage, quantizeSettings);
             // The output format is set to PNG after mapping.
             image.ImageMagickImageData.Format = MagickFormat.Png;
           } finally {
@@ -283,15 +283,15 @@ namespace A {
               num = (float)Math.Abs(image.ImageWidth) / customUnitsPerInch;
               width = (int)Math.Round((double)(dpiHorizontal.Value * num));
             } else {
-              width = image.ImageMagickImageData.Width;
+              width = (int)image.ImageMagickImageData.Width;
             }
             if (dpiVertical.HasValue) {
               num2 = (float)Math.Abs(image.ImageHeight) / customUnitsPerInch;
               height = (int)Math.Round((double)(dpiVertical.Value * num2));
             } else {
-              height = image.ImageMagickImageData.Height;
+              height = (int)image.ImageMagickImageData.Height;
             }
-            image.ImageMagickImageData.InterpolativeResize(width, height, interpolateMethod);
+            image.ImageMagickImageData.InterpolativeResize((uint)width, (uint)height, interpolateMethod);
             image.ImageDataChangeSequenceId = IdFactory.GetUniqueId();
             // The stored DPI is only updated when UseRasterProfile is off. It is written after the
             // resize.

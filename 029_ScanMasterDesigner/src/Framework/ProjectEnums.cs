@@ -70,7 +70,21 @@ public enum RasterResolutionUnitStyle
 
 	MMPerDot = 3,
 
-	MicronsPerDot = 4
+	MicronsPerDot = 4,
+
+	/// <summary>
+	/// The units the image resolution dialog offers for its resolution (pixels per pixel,
+	/// centimetre, inch, foot and hundredth of an inch).
+	/// </summary>
+	Pixel,
+
+	Centimeter,
+
+	Inch,
+
+	Feet,
+
+	Centiinch
 }
 
 /// <summary>

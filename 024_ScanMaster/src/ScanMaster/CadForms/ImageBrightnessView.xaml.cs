@@ -1,0 +1,24 @@
+using System.Windows;
+
+namespace ScanMaster.CadForms
+{
+    /// <summary>
+    /// The image brightness dialog of the canvas's context menu (its XAML was not shipped: the plain
+    /// form). Its data context is the view model the canvas host gives it.
+    /// </summary>
+    internal partial class ImageBrightnessView : Window
+    {
+        public ImageBrightnessView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the caller reads the view model only then.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
+    }
+}

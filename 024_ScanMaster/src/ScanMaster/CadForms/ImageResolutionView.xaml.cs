@@ -1,0 +1,24 @@
+using System.Windows;
+
+namespace ScanMaster.CadForms
+{
+    /// <summary>
+    /// The image resolution dialog of the canvas's context menu (its XAML was not shipped: the plain
+    /// form). Its data context is the view model the canvas host gives it.
+    /// </summary>
+    internal partial class ImageResolutionView : Window
+    {
+        public ImageResolutionView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the caller reads the view model only then.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
+    }
+}
