@@ -83,6 +83,22 @@ namespace ScanMaster.PropertyViewer
             SetOwnLaserProperties(layer.Extender, laserProperties);
         }
 
+        /// <summary>
+        /// Gives a shape added to the canvas the project's maximum segmentation error (in the
+        /// drawing's units) when it holds none of its own.
+        /// </summary>
+        public static void SetDefaultExtenderProperties(IxtadorShape shape, float maximumSegmentationError)
+        {
+            if (shape.Extender == null)
+            {
+                shape.Extender = new PropertyExtender();
+            }
+            if (!shape.Extender.IsPropertyRegistered(ScanMaster.Data.Shapes.ExtendedPropertyNames.MaximumSegmentationErrorName))
+            {
+                shape.Extender.RegisterProperty(ScanMaster.Data.Shapes.ExtendedPropertyNames.MaximumSegmentationErrorName, maximumSegmentationError);
+            }
+        }
+
         private static LaserProperties GetOwnLaserProperties(IPropertyExtender extender)
         {
             return extender != null && extender.IsPropertyRegistered(LaserProperties.LaserPropertiesPropertyName)
