@@ -146,7 +146,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 		{
 			// Shapes with any of the masked flag bits set are skipped entirely. They neither add a
 			// jump nor move lastPoint.
-			if ((shape.ShapeFlag & (global::Ixtador.Framework.Shapes.ShapeFlag)ROK.A(91071)) == 0)
+			if ((shape.ShapeFlag & (global::Ixtador.Framework.Shapes.IxtadorShapeFlags)ROK.A(91071)) == 0)
 			{
 				this.CollectJumps(shape, lastPoint);
 			}
@@ -286,7 +286,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 					// type itself, decides between one jump per drill point and pattern start/end
 					// pairs.
 					flag = ((ScanMasterDesigner.Framework.ApplicationPreference.Instance.ShowCircleDrillPatternFullContent ? 1 : 0) == ROK.A(91087));
-					if (!flag && (drillPattern.DrillingType == global::ScanMaster.Data.Drill.DrillPatternType.Manual || drillPattern.DrillingType == (global::ScanMaster.Data.Drill.DrillPatternType)ROK.A(91091)))
+					if (!flag && (drillPattern.DrillingType == global::ScanMaster.Data.Drill.DrillPatternType.PointAndShoot || drillPattern.DrillingType == (global::ScanMaster.Data.Drill.DrillPatternType)ROK.A(91091)))
 					{
 						flag = (ROK.A(91095) != 0);
 					}

@@ -697,4 +697,12 @@ namespace A
 
         #endregion
     }
+
+    /// <summary>
+    /// The project's laser settings, units and variable names, as the laser property pages of
+    /// its images edit them.
+    /// </summary>
+    internal partial class QPJ : ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.ILaserPropertyEditingHelperService
+    {
+    }
 }

@@ -63,12 +63,12 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
       // Set the re-entrancy guard before touching the tree, property page or laser panel, so
       // canvas events raised by those updates return early instead of recursing into this handler.
       qo = ROK.A(19279) != 0;
-      WE(evnt.Shapes);
+      UpdateSerializationStates(evnt.Shapes);
       // The tree drops the deleted shapes before the laser panel is refreshed for the current
       // layer, so the panel never reads nodes that are gone.
       A.Shape2DTreeVM.OnDeleteShapes(evnt.Shapes);
-      ZE(evnt);
-      pz.B();
+      UpdatePastedShapeVariables(evnt);
+      pz.RequestRebuild();
       A.LaserPropertiesVM.WE(Canvas.CurrentLayer);
       // The guard must be cleared on the normal path. If a step throws, the flag is not reset
       // here, and later guarded handlers keep returning early.
@@ -140,7 +140,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
       // from the canvas, which may hold more shapes than the event does.
       A.Shape2DTreeVM.SetShapePropertyChange(evnt.Shapes);
       A.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
-      pz.B();
+      pz.RequestRebuild();
       A.GC();
       qo = ROK.A(19291) != 0;
     }
@@ -163,13 +163,13 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
       // default extenders, then layer lock and disable flags. The tree is told last, so it shows
       // shapes that are already fully set up.
       qo = ROK.A(19295) != 0;
-      WE(evnt.Shapes);
-      ZE(evnt);
+      UpdateSerializationStates(evnt.Shapes);
+      UpdatePastedShapeVariables(evnt);
       YE(evnt);
       XE(evnt);
       WE(evnt);
       A.Shape2DTreeVM.OnAddShapes(evnt.Shapes);
-      pz.B();
+      pz.RequestRebuild();
       qo = ROK.A(19299) != 0;
     }
     catch (Exception ex)
@@ -331,7 +331,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
           // Every shape is reset to black first. Only a matching laser variable sets a colour, so
           // shapes with no variable always end up black.
           shape.Color = IxtadorColor.Black;
-          if (!LaserPropertyUtil.IsShapeUseParentSettings(shape))
+          if (LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape) != null)
           {
             shapeProperties = shape.Extender.GetProperty<LaserProperties>(LaserProperties.LaserPropertiesPropertyName);
             if (!string.IsNullOrEmpty(shapeProperties.VariableName))
@@ -369,7 +369,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
           }
           else
           {
-            inheritedProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, searcher, A.ScanImageVM.ScanImage);
+            inheritedProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, searcher, A.ScanImageVM.ScanImage.LaserProperties, A.ScanImageVM.ScanImage.ShapeDocument);
             // An inheriting shape whose resolved properties name an active project variable uses
             // that variable's current settings, so its colour follows later edits to the variable.
             variableProperties = XE(inheritedProperties);
@@ -387,10 +387,10 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
           // Shapes of this type that inherit get a cloned copy of the resolved properties written
           // onto them. The clone stops later edits to the parent from changing the shape's stored
           // settings.
-          if ((int)shape.ShapeType == ROK.A(19327) && LaserPropertyUtil.IsShapeUseParentSettings(shape))
+          if ((int)shape.ShapeType == ROK.A(19327) && LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape) == null)
           {
-            imageProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, searcher, A.ScanImageVM.ScanImage);
-            LaserPropertyUtil.SetLaserProperties(shape, (LaserProperties)imageProperties.Clone());
+            imageProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, searcher, A.ScanImageVM.ScanImage.LaserProperties, A.ScanImageVM.ScanImage.ShapeDocument);
+            LaserPropertiesUtilityFunctions.SetShapeLaserProperties(shape, (LaserProperties)imageProperties.Clone());
           }
         }
       }
@@ -697,8 +697,8 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
         // Toggles the jumps-inside-shapes setting, then refreshes the project view and the laser
         // panel so the drawing and the menu text match the new state.
         A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes = (A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes ? 1 : 0) == ROK.A(19483);
-        A.ScanImageVM.ScanProjectVM.JF();
-        pz.B();
+        A.ScanImageVM.ScanProjectVM.RefreshDesign();
+        pz.RequestRebuild();
       }
       else if (menuItem.Tag is CanvasOperation && UWJ.far((CanvasOperation)menuItem.Tag))
       {
@@ -770,7 +770,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
     UDK diffusionViewModel = default(UDK);
     ImageResolutionView resolutionView = default(ImageResolutionView);
     List<IxtadorImage> images = default(List<IxtadorImage>);
-    VDK resolutionViewModel = default(VDK);
+    ImageResizeViewModel resolutionViewModel = default(ImageResizeViewModel);
     LAK selectedAction = default(LAK);
     bool? dialogResult = default(bool?);
     IxtadorImage contrastImage = default(IxtadorImage);
@@ -809,7 +809,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
               image = (IxtadorImage)enumerator.Current;
               // The undo command is captured from the image before it is modified, so undo can
               // restore the earlier image data.
-              command = WE(image);
+              command = CreateImageWithRasterChangeCommand(image);
               if ((int)imageAction == ROK.A(19495))
               {
                 SJJ.A(image);
@@ -818,7 +818,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
               {
                 SJJ.B(image);
               }
-              WE(image, actionToken, command, changedShapes);
+              AddImageCommand(image, actionToken, command, changedShapes);
             }
           }
           finally
@@ -850,9 +850,9 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
               while (enumerator.MoveNext())
               {
                 contrastImage = (IxtadorImage)enumerator.Current;
-                contrastCommand = WE(contrastImage);
+                contrastCommand = CreateImageWithRasterChangeCommand(contrastImage);
                 SJJ.B(contrastImage, contrastViewModel.ContrastValue);
-                WE(contrastImage, actionToken, contrastCommand, changedShapes);
+                AddImageCommand(contrastImage, actionToken, contrastCommand, changedShapes);
               }
             }
             finally
@@ -880,9 +880,9 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
               while (enumerator.MoveNext())
               {
                 brightnessImage = (IxtadorImage)enumerator.Current;
-                brightnessCommand = WE(brightnessImage);
+                brightnessCommand = CreateImageWithRasterChangeCommand(brightnessImage);
                 SJJ.A(brightnessImage, brightnessViewModel.BrightnessValue);
-                WE(brightnessImage, actionToken, brightnessCommand, changedShapes);
+                AddImageCommand(brightnessImage, actionToken, brightnessCommand, changedShapes);
               }
             }
             finally
@@ -910,9 +910,9 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
               while (enumerator.MoveNext())
               {
                 diffusionImage = (IxtadorImage)enumerator.Current;
-                diffusionCommand = WE(diffusionImage);
+                diffusionCommand = CreateImageWithRasterChangeCommand(diffusionImage);
                 SJJ.C(diffusionImage, diffusionViewModel.DiffusionValue);
-                WE(diffusionImage, actionToken, diffusionCommand, changedShapes);
+                AddImageCommand(diffusionImage, actionToken, diffusionCommand, changedShapes);
               }
             }
             finally
@@ -953,7 +953,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
                 enumerator.Dispose();
               }
             }
-            resolutionViewModel = new VDK(images, Canvas.Document.Units);
+            resolutionViewModel = new ImageResizeViewModel(images, Canvas.Document.Units);
             resolutionView.DataContext = resolutionViewModel;
             dialogResult = WindowHelper.ShowDialog((Window)resolutionView);
             if (dialogResult.Value)
@@ -987,9 +987,9 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
                   // width or height. Images already at that size add no undo entry.
                   if (horizontalPixels.HasValue && horizontalPixels.Value != resizedImage.ImageMagickImageData.Width || verticalPixels.HasValue && verticalPixels.Value != resizedImage.ImageMagickImageData.Height)
                   {
-                    resizeCommand = WE(resizedImage);
+                    resizeCommand = CreateImageWithRasterChangeCommand(resizedImage);
                     SJJ.A(resizedImage, resolutionViewModel.HorizontalDpi, resolutionViewModel.VerticalDpi, resolutionViewModel.InterpolationMethod, Canvas.Document.Units);
-                    WE(resizedImage, actionToken, resizeCommand, changedShapes);
+                    AddImageCommand(resizedImage, actionToken, resizeCommand, changedShapes);
                   }
                 }
               }

@@ -31,7 +31,7 @@ namespace A
                 return;
             if (command == null) return;
             if (image == null) return;
-            WE(image, command);
+            UpdateImageWithRasterCommand(image, command);
             token.AddCommand(command);
             shapes.Add(image);
         }
@@ -66,7 +66,7 @@ namespace A
             this.pv.Y();
             this.A.GC();
 
-            this.EF();
+            this.UpdateUndoRedoHistory();
 
             this.WF();
 
@@ -84,7 +84,7 @@ namespace A
             int numOfM;
             if (this.pz != null)
             {
-                this.pz.B();
+                this.pz.RequestRebuild();
             }
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas,
@@ -93,19 +93,12 @@ namespace A
             this.IF();
 
             this.WF();
-            // Serialization variable states are refreshed only when the undone action touched
-            // variable read or write properties.
-            if ((int)(e.UndoRedoResponsibility & Ixtador.Framework.UndoRedo.UndoRedoResponsibilityTypes.ReadVariablesProperty) > 0
-                || (int)(e.UndoRedoResponsibility & Ixtador.Framework.UndoRedo.UndoRedoResponsibilityTypes.WriteVariablesProperty) > 0)
-            {
-                this.pv.SerialNumberServices.UpdateSerializationVariableStates();
-            }
 
             this.A.GC();
 
-            this.GF();
+            this.ApplyGridStyleAndSpacing();
 
-            this.EF();
+            this.UpdateUndoRedoHistory();
 
             numOfM = NumberOfModifications;
             NumberOfModifications = numOfM + 1;
@@ -124,7 +117,7 @@ namespace A
             int numOfM;
             if (this.pz != null)
             {
-                this.pz.B();
+                this.pz.RequestRebuild();
             }
 
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
@@ -134,17 +127,12 @@ namespace A
             this.IF();
 
             this.WF();
-            if ((int)(e.UndoRedoResponsibility & Ixtador.Framework.UndoRedo.UndoRedoResponsibilityTypes.ReadVariablesProperty) > 0
-                || (int)(e.UndoRedoResponsibility & Ixtador.Framework.UndoRedo.UndoRedoResponsibilityTypes.WriteVariablesProperty) > 0)
-            {
-                this.pv.SerialNumberServices.UpdateSerializationVariableStates();
-            }
 
             this.A.GC();
 
-            this.GF();
+            this.ApplyGridStyleAndSpacing();
 
-            this.EF();
+            this.UpdateUndoRedoHistory();
 
             numOfM = NumberOfModifications;
             NumberOfModifications = numOfM + 1;
@@ -189,7 +177,7 @@ namespace A
         {
             // Only the grid style preference matters at the application level. Other names are
             // ignored.
-            if (e.ChangedPropertyName == "Grid Style")
+            if (e.ChangedPropertyName == "GridStyle")
             {
                 this.ApplyGridStyle();
             }
@@ -209,7 +197,7 @@ namespace A
                 case "Canvas Snap":
                 case "Y Axis Origin":
                     {
-                        this.WE(pw, e.ChangedPropertyName);
+                        this.OnPreferenceChanged(pw, e.ChangedPropertyName);
 
                         break;
                     }
@@ -221,7 +209,7 @@ namespace A
                     }
                 case "Canvas Grid Style":
                     {
-                        this.pz.B();
+                        this.pz.RequestRebuild();
 
                         break;
                     }
@@ -574,7 +562,7 @@ namespace A
             // nothing unit-dependent leave the undo token unchanged.
             if (addCommand == true && isMof == true)
             {
-                var cmd = this.XE(original, shape);
+                var cmd = this.CreateShapePropertyChangeCommand(original, shape);
                 token.AddCommand(cmd);
             }
         }
@@ -655,7 +643,7 @@ namespace A
 
                         ScanMasterDesigner.Framework.LaserPropertyUtil.ScaleLaserProperties(laserProperties, factor);
 
-                        var cmd = this.WE(layerCopy, layer, layerIndex);
+                        var cmd = this.CreateLayerPropertyChangeCommand(layerCopy, layer, layerIndex);
                         token.AddCommand(cmd);
                     }
                 }

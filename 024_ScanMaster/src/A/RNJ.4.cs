@@ -8,6 +8,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using ScanMaster.Data.Laser;
+using ScanMaster.Actions;
 using ScanMaster.PropertyViewer;
 using ScanMaster.PropertyViewer.ShapeTree;
 using ScanMaster.PropertyViewer.ViewModel;
@@ -48,12 +49,12 @@ namespace A {
                             // the per-child calls that every child receives.
                             if (child.ShapeType == IxtadorShapeType.Hatch) {
                                 hatch = child as IxtadorHatch;
-                                WE(scale, hatch, token, false);
+                                ScaleHatch(scale, hatch, token, false);
                             }
-                            RXJ.B(child, scale);
-                            RXJ.D(child, scale);
-                            RXJ.A(child, scale);
-                            RXJ.C(child, scale);
+                            ShapeScaling.ScaleDynamicText(child, scale);
+                            ShapeScaling.ScaleRtfText(child, scale);
+                            ShapeScaling.ScaleZ(child, scale);
+                            ShapeScaling.ScaleLaserProperties(child, scale);
                         }
                     }
                     finally {
@@ -65,13 +66,13 @@ namespace A {
                     shapeType = shape.ShapeType;
                     switch (shapeType) {
                         case IxtadorShapeType.Group:
-                            WE(shape as IxtadorGroup, scale);
+                            ScaleGroup(shape as IxtadorGroup, scale);
                             break;
                         case IxtadorShapeType.RectangularArray:
-                            WE(shape as IxtadorRectangularArray, scale);
+                            ScaleRectangularArray(shape as IxtadorRectangularArray, scale);
                             break;
                         case IxtadorShapeType.PolarArray:
-                            WE(shape as IxtadorPolarArray, scale);
+                            ScalePolarArray(shape as IxtadorPolarArray, scale);
                             break;
                         case IxtadorShapeType.Text:
                             ShapeGeometryUtil.ScaleText(shape as IxtadorText, scale);
@@ -86,7 +87,7 @@ namespace A {
                 }
                 // The command is added to the caller's token, so all shapes scaled in one action
                 // undo together.
-                command = XE(original, shape);
+                command = CreateShapePropertyChangeCommand(original, shape);
                 token.AddCommand(command);
             }
             catch (Exception ex) {
@@ -169,7 +170,7 @@ namespace A {
                     this.Canvas.CurrentLayer = this.Canvas.Document.LayerList[0];
                 }
                 this.A.LaserPropertiesVM.WE(this.Canvas.CurrentLayer);
-                ewp(this.Canvas.CurrentLayer);
+                SelectTreeLayer(this.Canvas.CurrentLayer);
             }
             catch (Exception ex) {
                 ApplicationLog.AddException(ex, this);
@@ -185,7 +186,7 @@ namespace A {
                 if (ScanMasterDesigner.License.FeatureManager.PopupLicense(ScanMasterDesigner.License.FeatureMatrix.Marking.Standard.UndoRedo)) {
                     // count is passed straight to the undo stack without any range check here.
                     this.Canvas.UndoRedoStack.UndoMultiple(count);
-                    this.TF();
+                    this.ResetSelectionToCurrentLayer();
                 }
             }
             catch (Exception ex) {
@@ -200,7 +201,7 @@ namespace A {
             try {
                 if (ScanMasterDesigner.License.FeatureManager.PopupLicense(ScanMasterDesigner.License.FeatureMatrix.Marking.Standard.UndoRedo)) {
                     this.Canvas.UndoRedoStack.RedoMultiple(count);
-                    this.TF();
+                    this.ResetSelectionToCurrentLayer();
                 }
             }
             catch (Exception ex) {
@@ -279,8 +280,8 @@ namespace A {
             ICommand command = null;
             try {
                 original = line.Clone();
-                RXJ.A(line, scale);
-                command = XE(original, line);
+                ShapeScaling.ScaleLineStroke(line, scale);
+                command = CreateShapePropertyChangeCommand(original, line);
                 token.AddCommand(command);
             }
             catch (Exception ex) {
@@ -429,7 +430,7 @@ namespace A {
                 preferences = ApplicationPreference.Instance.CameraPreferences;
                 // With an empty camera name, the camera is neither renamed nor reinitialized, but
                 // the canvas is still redrawn.
-                if (propertyName == SystemReservedAttribute.Instance.CameraNameChanged) {
+                if (propertyName == nameof(CameraPreferences.CameraName)) {
                     if (!String.IsNullOrEmpty(preferences.CameraName)) {
                         // An attached camera is renamed in place. Without one, only availability
                         // is refreshed before the camera is reinitialized.
@@ -444,15 +445,15 @@ namespace A {
                     }
                     canvas.UpdateDrawing();
                 }
-                else if (propertyName == SystemReservedAttribute.Instance.ShowCameraImage) {
+                else if (propertyName == nameof(CameraPreferences.ShowVideo)) {
                     this.SetVideoEnabled(this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.ShowVideo);
                 }
-                else if (propertyName == SystemReservedAttribute.Instance.CameraCapabilityIndexChanged) {
+                else if (propertyName == nameof(CameraPreferences.CameraCapabilityIndex)) {
                     if (this.qq != null) {
                         this.pv.TwoDScanProjectService.CameraManager.ChangeCameraCapabilityIndex(this.qq, this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.CameraCapabilityIndex, true);
                     }
                 }
-                else if (propertyName == SystemReservedAttribute.Instance.CameraFrameRateChanged) {
+                else if (propertyName == nameof(CameraPreferences.VideoRefreshRate)) {
                     if (this.qq != null) {
                         this.pv.TwoDScanProjectService.CameraManager.ChangeCameraFrameRate(this.qq, this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.VideoRefreshRate, true);
                     }
@@ -607,7 +608,7 @@ namespace A {
             QPJ projectVM = null;
             Boolean modified = false;
             Int32 index = 0;
-            ScanImageVM imageVM = null;
+            ScanMaster.ViewModel.ScanImageVM imageVM = null;
             IEnumerator<IxtadorLayer> layerEnumerator = null;
             IxtadorLayer layer = null;
             LaserProperties layerLaser = null;
@@ -762,7 +763,7 @@ namespace A {
         /// </summary>
         public void KC() {
             try {
-                this.MF();
+                this.ApplySnappingInfo();
                 this.BF();
                 this.Canvas.ShowAllActionDialogs(true);
                 this.RefreshCamera();

@@ -5,6 +5,7 @@ using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework;
 using ScanMaster.UndoRedo;
 using ScanMaster.Data.Shapes;
+using ScanMaster.Actions;
 using System;
 using System.Linq;
 using Ixtador.Forms.Cad;
@@ -17,7 +18,6 @@ using Ixtador.Forms.CustomShapes.Camera;
 using ScanMaster.NewStructure;
 using System.Windows.Forms;
 using System.Reflection;
-using CanvasConfiguration=ScanMaster.Data.Project.CanvasConfiguration;
 using ScanMaster.PropertyViewer.ShapeTree;
 using ScanMaster.PropertyViewer.ViewModel;
 using Ixtador.Framework.Util;
@@ -41,9 +41,8 @@ namespace A
                 snappingInfo = this.pv.TwoDScanProjectService.ProjectTypePreference.SnappingInfo;
                 this.Canvas.Snap.SnappingTypesEnabled = snappingInfo.SnapTypes;
                 this.Canvas.Snap.ObjectSnappingTypesEnabled = snappingInfo.ObjectSnappingTypes;
-                // Grid snapping that is enforced maps to the Automatic threshold mode; otherwise
-                // the mode is Manual.
-                this.Canvas.Environment.SnapInfo.GridSnappingThresholdMode = snappingInfo.EnforceGridSnapping ? SnapThresholdMode.Automatic : SnapThresholdMode.Manual;
+                // Enforced grid snapping is the canvas's grid snapping threshold mode.
+                this.Canvas.Environment.SnapInfo.GridSnappingThresholdMode = snappingInfo.EnforceGridSnapping;
             }
             catch (Exception ex)
             {
@@ -90,7 +89,7 @@ namespace A
         {
             try
             {
-                this.pz.B();
+                this.pz.RequestRebuild();
             }
             catch (Exception ex)
             {
@@ -257,7 +256,7 @@ namespace A
                 // A null command or one of another type is ignored without error.
                 if (drillCommand == null)
                     return;
-                drillCommand.A(drillShape);
+                drillCommand.InitAfterState(drillShape);
             }
             catch (Exception ex)
             {
@@ -426,7 +425,7 @@ namespace A
                             line.BaseY = lineBase.Y;
                             changed = true;
                         }
-                        else if (style == HatchingStyle.Brick)
+                        else if (style == HatchingStyle.RectLine)
                         {
                             // The Brick pattern is used through its HatchPatternLine members, so
                             // the same angle and base fields are updated as for a plain line.
@@ -499,7 +498,7 @@ namespace A
                 // command.
                 originalHatch = (IxtadorHatch)((IxtadorShape)hatch).Clone();
                 ((IxtadorShape)hatch).Extender.SetProperty(QOK.A(82505), ((IxtadorShape)hatch).Extender.GetProperty<float>(QOK.A(82505)) * factor);
-                RXJ.A(hatch, factor);
+                ShapeScaling.ScaleHatch(hatch, factor);
                 // Callers that record the change themselves, such as the first pass of
                 // ChangeUnits, pass false. The hatch is still modified in that case.
                 if (!recordCommand)
@@ -574,9 +573,9 @@ namespace A
                 // already sees the new unit. The previous value is kept only for the call that
                 // receives both units.
                 this.Canvas.Document.Units = units;
-                this.GF();
-                this.WE(factor, previousUnits, units, token);
-                this.XE(factor, token);
+                this.ApplyGridStyleAndSpacing();
+                this.ScaleImageLaserProperties(factor, previousUnits, units, token);
+                this.ScaleShapes(factor, token);
                 layerEnumerator = this.Canvas.Document.LayerList.GetEnumerator();
                 try
                 {
@@ -585,7 +584,7 @@ namespace A
                         layer = layerEnumerator.Current;
                         if (layer != null)
                         {
-                            this.WE(layer, factor, token, layerIndex);
+                            this.ScaleLayerLaserProperties(layer, factor, token, layerIndex);
                             layerShapes = (IList<IxtadorShape>)new List<IxtadorShape>();
                             shapeEnumerator = layer.ShapeList.GetEnumerator();
                             try
@@ -600,7 +599,7 @@ namespace A
                                     layerShapes.Add(shape);
                                     shapeType = shape.ShapeType;
                                     if (shapeType == IxtadorShapeType.Line)
-                                        this.WE((IxtadorLine)shape, factor, token);
+                                        this.ScaleLine((IxtadorLine)shape, factor, token);
                                     else if (shapeType == IxtadorShapeType.Hatch)
                                         this.ScaleHatch(factor, (IxtadorHatch)shape, token, false);
                                 }
@@ -621,9 +620,9 @@ namespace A
                                 while (shapeEnumerator.MoveNext())
                                 {
                                     scaledShape = shapeEnumerator.Current;
-                                    if (RXJ.A(scaledShape))
+                                    if (ShapeScaling.ContainsDLine(scaledShape))
                                     {
-                                        this.WE(scaledShape, factor, token);
+                                        this.ScaleCompositeShape(scaledShape, factor, token);
                                     }
                                     else
                                     {
@@ -633,12 +632,12 @@ namespace A
                                         if (shapeType == IxtadorShapeType.Text)
                                         {
                                             ShapeGeometryUtil.ScaleText((IxtadorText)scaledShape, factor);
-                                            RXJ.B(scaledShape, factor);
-                                            RXJ.D(scaledShape, factor);
+                                            ShapeScaling.ScaleDynamicText(scaledShape, factor);
+                                            ShapeScaling.ScaleRtfText(scaledShape, factor);
                                             // Only this call uses the secondary factor. The other
                                             // helpers get the primary factor.
-                                            RXJ.A(scaledShape, secondaryFactor);
-                                            RXJ.C(scaledShape, factor);
+                                            ShapeScaling.ScaleZ(scaledShape, secondaryFactor);
+                                            ShapeScaling.ScaleLaserProperties(scaledShape, factor);
                                             command = this.CreateShapePropertyChangeCommand(originalShape, scaledShape);
                                             token.AddCommand(command);
                                         }
@@ -656,30 +655,30 @@ namespace A
                                             if (pathText.Associativity)
                                                 originalPathText.Path = pathText.Path;
                                             ShapeGeometryUtil.ScalePathText((IxtadorPathText)scaledShape, factor);
-                                            RXJ.B(scaledShape, factor);
-                                            RXJ.D(scaledShape, factor);
-                                            RXJ.A(scaledShape, secondaryFactor);
-                                            RXJ.C(scaledShape, factor);
+                                            ShapeScaling.ScaleDynamicText(scaledShape, factor);
+                                            ShapeScaling.ScaleRtfText(scaledShape, factor);
+                                            ShapeScaling.ScaleZ(scaledShape, secondaryFactor);
+                                            ShapeScaling.ScaleLaserProperties(scaledShape, factor);
                                             pathTextCommands = this.CreatePathTextPropertyChangeCommands(originalPathText, pathText);
                                             token.AddCommand(pathTextCommands);
                                         }
-                                        else if (shapeType == IxtadorShapeType.Drill)
+                                        else if (shapeType == DrillShape.DrillShapeType)
                                         {
                                             // Drill shapes get the general Scale plus two
                                             // drill-specific passes, and not ScaleShape.
                                             scaledShape.Scale(factor);
-                                            this.XE(scaledShape as DrillShape, factor);
-                                            this.WE(scaledShape as DrillShape, factor);
-                                            RXJ.A(scaledShape, secondaryFactor);
-                                            RXJ.C(scaledShape, factor);
+                                            ScaleDrillPattern(scaledShape as DrillShape, factor);
+                                            ScaleDrillPointRadii(scaledShape as DrillShape, factor);
+                                            ShapeScaling.ScaleZ(scaledShape, secondaryFactor);
+                                            ShapeScaling.ScaleLaserProperties(scaledShape, factor);
                                             command = this.CreateShapePropertyChangeCommand(originalShape, scaledShape);
                                             token.AddCommand(command);
                                         }
                                         else
                                         {
                                             this.ScaleShape(scaledShape, factor);
-                                            RXJ.A(scaledShape, secondaryFactor);
-                                            RXJ.C(scaledShape, factor);
+                                            ShapeScaling.ScaleZ(scaledShape, secondaryFactor);
+                                            ShapeScaling.ScaleLaserProperties(scaledShape, factor);
                                             command = this.CreateShapePropertyChangeCommand(originalShape, scaledShape);
                                             token.AddCommand(command);
                                         }
@@ -772,22 +771,22 @@ namespace A
                 {
                     this.ScaleGroup((IxtadorGroup)shape, factor);
                 }
-                else if (shape.ShapeType == IxtadorShapeType.RectangleArray)
+                else if (shape.ShapeType == IxtadorShapeType.RectangularArray)
                 {
                     this.ScaleRectangularArray((IxtadorRectangularArray)shape, factor);
                 }
                 else if (shape.ShapeType == IxtadorShapeType.PolarArray)
                 {
-                    this.WE((IxtadorPolarArray)shape, factor);
+                    this.ScalePolarArray((IxtadorPolarArray)shape, factor);
                 }
                 else
                 {
-                    if (shape.ShapeType != IxtadorShapeType.LeadInLeadOut)
+                    if (shape.ShapeType != LeadInLeadOutShape.LeadInLeadOutShapeType)
                     {
                         shape.Scale(factor);
                         return;
                     }
-                    this.WE((LeadInLeadOutShape)shape, factor);
+                    this.ScaleLeadInLeadOut((LeadInLeadOutShape)shape, factor);
                 }
             }
             catch (Exception ex)
@@ -832,6 +831,98 @@ namespace A
             catch (Exception ex)
             {
                 QPK.F(ex, this, group, factor, index, member, memberType);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// As for a rectangular array: the members of the exploded array shapes are scaled, text
+        /// and path text by their own scaling and groups through ScaleGroup.
+        /// </summary>
+        private void ScalePolarArray(IxtadorPolarArray array, float factor)
+        {
+            IEnumerator<IxtadorShape> shapeEnumerator = default(IEnumerator<IxtadorShape>);
+            IxtadorShape member = default(IxtadorShape);
+            IxtadorShapeType memberType = default(IxtadorShapeType);
+            try
+            {
+                shapeEnumerator = array.ExplodedArrayShapes.GetEnumerator();
+                try
+                {
+                    while (shapeEnumerator.MoveNext())
+                    {
+                        member = shapeEnumerator.Current;
+                        memberType = member.ShapeType;
+                        switch (memberType)
+                        {
+                            case IxtadorShapeType.Text:
+                                ShapeGeometryUtil.ScaleText((IxtadorText)member, factor);
+                                break;
+                            case IxtadorShapeType.PathText:
+                                ShapeGeometryUtil.ScalePathText((IxtadorPathText)member, factor);
+                                break;
+                            case IxtadorShapeType.Group:
+                                this.ScaleGroup((IxtadorGroup)member, factor);
+                                break;
+                            default:
+                                member.Scale(factor);
+                                break;
+                        }
+                    }
+                }
+                finally
+                {
+                    if (shapeEnumerator != null)
+                        shapeEnumerator.Dispose();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.F(ex, this, array, factor, shapeEnumerator, member, memberType);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// A lead-in/lead-out shape is scaled about the origin in two steps: in place about its
+        /// boundary's centre, with its lead lengths, radii, clip and overlap distances, then moved
+        /// so that centre lands on its scaled position. Without a boundary nothing changes.
+        /// </summary>
+        private void ScaleLeadInLeadOut(LeadInLeadOutShape shape, float factor)
+        {
+            IxtadorRectangle boundary = default(IxtadorRectangle);
+            IxtadorPoint center = default(IxtadorPoint);
+            IxtadorRectangle newBoundary = default(IxtadorRectangle);
+            try
+            {
+                boundary = new IxtadorRectangle();
+                if (!shape.Boundary(boundary))
+                    return;
+                center = boundary.Center.Clone();
+                shape.Scale(factor, factor, boundary.Center);
+                shape.LeadInOutProperties.UserInputData.ClipDistance *= factor;
+                shape.LeadInOutProperties.UserInputData.OverlapDistance *= factor;
+                if (shape.LeadInOutProperties.UserInputData.LeadInOutData is ScanMaster.Data.LILO.LILOArcInfo arc)
+                {
+                    arc.StartLILOLength *= factor;
+                    arc.EndLILOLength *= factor;
+                    arc.StartArcRadius *= factor;
+                    arc.EndArcRadius *= factor;
+                }
+                else if (shape.LeadInOutProperties.UserInputData.LeadInOutData is ScanMaster.Data.LILO.LILOLineInfo line)
+                {
+                    line.StartLILOLength *= factor;
+                    line.EndLILOLength *= factor;
+                }
+                shape.InvalidateShape();
+                center.Scale(factor);
+                newBoundary = new IxtadorRectangle();
+                if (shape.Boundary(newBoundary))
+                    shape.Move(center.X - newBoundary.Center.X, center.Y - newBoundary.Center.Y);
+            }
+            catch (Exception ex)
+            {
+                QPK.F(ex, this, shape, factor, boundary, center, newBoundary);
                 throw;
             }
         }

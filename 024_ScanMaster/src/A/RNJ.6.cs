@@ -79,14 +79,14 @@ namespace A
                 {
                     // Images and drills keep their own snapshots, qm and qn, instead of the clone
                     // in qb. They are checked first so the generic clone path never handles them.
-                    if (shapeAfterChange.ShapeType == ShapeType.IMAGE && qm != null)
+                    if (shapeAfterChange.ShapeType == IxtadorShapeType.Image && qm != null)
                     {
-                        XE((IxtadorImage)shapeAfterChange, qm);
+                        UpdateImageWithoutRasterCommand((IxtadorImage)shapeAfterChange, qm);
                         qa.AddCommand(qm);
                     }
-                    else if (shapeAfterChange.ShapeType == ShapeType.DRILL && qn != null)
+                    else if (shapeAfterChange.ShapeType == DrillShape.DrillShapeType && qn != null)
                     {
-                        WE((DrillShape)shapeAfterChange, qn);
+                        UpdateDrillShapeCommand((DrillShape)shapeAfterChange, qn);
                         qa.AddCommand(qn);
                     }
                     else if (qb != null)
@@ -94,14 +94,14 @@ namespace A
                         // Hatch and path-text shapes depend on other shapes, a boundary or a path.
                         // Their commands come from dedicated builders that compare the cloned
                         // state in qb with the new state.
-                        if (shapeAfterChange.ShapeType == ShapeType.HATCH)
+                        if (shapeAfterChange.ShapeType == IxtadorShapeType.Hatch)
                         {
-                            hatchCommands = ewq((IxtadorHatch)qb, (IxtadorHatch)shapeAfterChange);
+                            hatchCommands = CreateHatchPropertyChangeCommands((IxtadorHatch)qb, (IxtadorHatch)shapeAfterChange);
                             qa.AddCommand(hatchCommands);
                         }
-                        else if (shapeAfterChange.ShapeType == ShapeType.PATHTEXT)
+                        else if (shapeAfterChange.ShapeType == IxtadorShapeType.PathText)
                         {
-                            pathTextCommands = WE((IxtadorPathText)qb, (IxtadorPathText)shapeAfterChange);
+                            pathTextCommands = CreatePathTextPropertyChangeCommands((IxtadorPathText)qb, (IxtadorPathText)shapeAfterChange);
                             qa.AddCommand(pathTextCommands);
                         }
                         else
@@ -111,7 +111,7 @@ namespace A
                             // within the token.
                             shapeAssociationCommands = Canvas.Document.ShapeAssociations.ShapePropertyChanged(shapeAfterChange, qd);
                             qa.AddCommand(shapeAssociationCommands);
-                            shapeCommand = XE(qb, shapeAfterChange);
+                            shapeCommand = CreateShapePropertyChangeCommand(qb, shapeAfterChange);
                             qa.AddCommand(shapeCommand);
                         }
                         // The snapshot is used only once. Clearing it lets the next Changing call
@@ -200,7 +200,7 @@ namespace A
                                 while (shapeEnumerator.MoveNext())
                                 {
                                     shape = shapeEnumerator.Current;
-                                    if (shape.ShapeType == ShapeType.PATHTEXT)
+                                    if (shape.ShapeType == IxtadorShapeType.PathText)
                                     {
                                         pathText = (IxtadorPathText)shape;
                                         WE(pathText);
@@ -283,14 +283,14 @@ namespace A
                 {
                     // Images are not cloned. XE produces a separate image snapshot in qm, which
                     // OnEachShapePropertyChanged consumes.
-                    if (shapeBeforeChange.ShapeType == ShapeType.IMAGE)
+                    if (shapeBeforeChange.ShapeType == IxtadorShapeType.Image)
                     {
-                        qm = XE((IxtadorImage)shapeBeforeChange);
+                        qm = CreateImageWithoutRasterChangeCommand((IxtadorImage)shapeBeforeChange);
                     }
                     else
                     {
                         qb = shapeBeforeChange.Clone();
-                        if (shapeBeforeChange.ShapeType == ShapeType.HATCH)
+                        if (shapeBeforeChange.ShapeType == IxtadorShapeType.Hatch)
                         {
                             hatch = shapeBeforeChange as IxtadorHatch;
                             ((IxtadorHatch)qb).Associativity = hatch.Associativity;
@@ -299,7 +299,7 @@ namespace A
                             ql = new List<IxtadorShape>();
                             ql.AddRange(hatch.BoundaryShapeList);
                         }
-                        else if (shapeBeforeChange.ShapeType == ShapeType.PATHTEXT)
+                        else if (shapeBeforeChange.ShapeType == IxtadorShapeType.PathText)
                         {
                             pathText = shapeBeforeChange as IxtadorPathText;
                             ((IxtadorPathText)qb).Associativity = pathText.Associativity;
@@ -313,11 +313,11 @@ namespace A
                 // Later shapes reuse the token whatever their type.
                 if (qa == null)
                 {
-                    if (shapeBeforeChange.ShapeType == ShapeType.HATCH)
+                    if (shapeBeforeChange.ShapeType == IxtadorShapeType.Hatch)
                     {
                         qa = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.CanvasHelper_HatchPropertyChanged);
                     }
-                    else if (shapeBeforeChange.ShapeType == ShapeType.PATHTEXT)
+                    else if (shapeBeforeChange.ShapeType == IxtadorShapeType.PathText)
                     {
                         qa = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.CanvasHelper_PathTextPropertyChanged);
                     }
@@ -372,7 +372,7 @@ namespace A
         {
             try
             {
-                pz.B();
+                pz.RequestRebuild();
                 Canvas.UpdateDrawing();
             }
             catch (Exception ex)
@@ -741,6 +741,74 @@ namespace A
             }
         }
         /// <summary>
+        /// The largest value the canvas's value boxes accept, as the canvas's onscreen limit was
+        /// last set for the project's factors and the document's unit.
+        /// </summary>
+        public Single CanvasMaximumLimit
+        {
+            get
+            {
+                try
+                {
+                    return Canvas.Environment.OnscreenValueBoxesMaxValue;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
+        public Ixtador.Framework.Unit CanvasDocumentUnit
+        {
+            get
+            {
+                try
+                {
+                    return Canvas.Document.Units;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
+        /// <summary>
+        /// The project's X factor (scan controller bits per unit), which the pages' line gap
+        /// limits are computed from.
+        /// </summary>
+        public Single DeviceScaleFactor
+        {
+            get
+            {
+                try
+                {
+                    return pv.ScanProject.ProjectSettings.XFactor;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
+        public ShapeDocument ShapeDocument
+        {
+            get
+            {
+                try
+                {
+                    return Canvas.Document;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
+        /// <summary>
         /// Makes a layer the active selection. Shape selection and the property page are cleared
         /// first, and then the layer's laser properties are shown. With multiSelectionEnabled set,
         /// nothing happens.
@@ -829,7 +897,7 @@ namespace A
                     A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
                     A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                     A.GC();
-                    pz.B();
+                    pz.RequestRebuild();
                     qo = false;
                 }
             }
@@ -938,7 +1006,7 @@ namespace A
                     A.LaserPropertiesVM.CanShowLaserProperties = true;
                     A.LaserPropertiesVM.IF();
                     A.Shape2DTreeVM.SelectScanImage();
-                    pz.B();
+                    pz.RequestRebuild();
                     A.GC();
                     qo = false;
                 }
@@ -968,7 +1036,7 @@ namespace A
         {
             try
             {
-                WE(value);
+                UndoMultiple(value);
             }
             catch (Exception ex)
             {
@@ -980,7 +1048,7 @@ namespace A
         {
             try
             {
-                XE(value);
+                RedoMultiple(value);
             }
             catch (Exception ex)
             {

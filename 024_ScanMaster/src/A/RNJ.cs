@@ -13,6 +13,7 @@ using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Shapes;
 using ScanMaster.PropertyViewer.ViewModel;
 using ScanMaster.PropertyViewer.ShapeTree;
+using Ixtador.Forms.Cad.Dialog;
 namespace A
 {
     internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, IShape2DPropertyPageService, IMultiSelectShapeTreeService, IMultiSelectShapeTreeSupportive
@@ -40,7 +41,7 @@ namespace A
         {
             try
             {
-                return NJJ.ResourceManager.GetString(locKey);
+                return ActionResources.ResourceManager.GetString(locKey);
             }
             catch (Exception ex)
             {
@@ -116,7 +117,7 @@ namespace A
                         }
                         else
                         {
-                            menuItem.Click += new System.EventHandler(ZE);
+                            menuItem.Click += new System.EventHandler(OnContextMenuItemClick);
                         }
                         // The Tag keeps the source description so the shared click handler can
                         // tell which entry was chosen. Every item built here, except separators,
@@ -134,15 +135,15 @@ namespace A
             }
         }
         /// <summary>
-        /// Forwards the event's shapes together with a constant flag, then calls pz.B(). Keep this
-        /// order: pz.B() runs only after the shapes have been handled.
+        /// Forwards the event's shapes together with a constant flag, then calls pz.RequestRebuild(). Keep this
+        /// order: pz.RequestRebuild() runs only after the shapes have been handled.
         /// </summary>
         private void WE(object sender, ShapeEventArgs e)
         {
             try
             {
                 WE(e.Shapes, ROK.A(19275) != 0);
-                pz.B();
+                pz.RequestRebuild();
             }
             catch (Exception ex)
             {
@@ -202,8 +203,8 @@ namespace A
             {
                 try
                 {
-                    WE(pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences);
-                    WE(value);
+                    InitializeCamera(pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences);
+                    SetVideoEnabled(value);
                 }
                 catch (Exception ex)
                 {
@@ -777,6 +778,315 @@ namespace A
             }
         }
 
+        /// <summary>
+        /// Hosts an image's canvas: the panels beside it (ONJ), the jump overlay drawn on it, the
+        /// undo targets and histories, and the handlers of the canvas's, undo stack's and
+        /// preferences' events; the canvas takes the project's grid, colours, snapping and logo
+        /// view.
+        /// </summary>
+        public RNJ(HKJ services, ScanMaster.ViewModel.ScanImageVM scanImageVM, Ixtador.Forms.Canvas canvas)
+        {
+            try
+            {
+                pv = services;
+                pw = canvas;
+                A = new ONJ(scanImageVM);
+                qh = canvas.CanvasId;
+                qp = new ShapeCompositeIndexSearcher(canvas.Document);
+                RegisterUndoRedoTargets();
+                qi = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = UndoHistoryClickCommand };
+                qj = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = RedoHistoryClickCommand };
+                pz = new JumpPathOverlay(scanImageVM, pv.TwoDScanProjectService);
+                Canvas.AddCustomShape(pz);
+                W = new ContextMenuItemInfo(string.Empty, string.Empty, new EventHandler(WE));
+                W.Tag = (LAK)ROK.A(19479);
+                canvas.MouseMove += WE;
+                canvas.KeyDown += WE;
+                canvas.ViewportChanged += WE;
+                canvas.ShapesDeleted += XE;
+                canvas.ShapesSelected += YE;
+                canvas.ShapesAdded += ZE;
+                canvas.ShapeDocumentChanged += AF;
+                canvas.ShapePropertyEditDialogRequested += BF;
+                canvas.ShapePropertyChanged += WE;
+                canvas.ContextMenuRequested += WE;
+                canvas.UndoRedoStack.ActionTokenIssued += OnActionTokenIssued;
+                canvas.UndoRedoStack.AfterUndoAction += OnUndoPerformed;
+                canvas.UndoRedoStack.AfterRedoAction += OnRedoPerformed;
+                pv.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged += OnApplicationPreferenceChanged;
+                pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged += OnCanvasPreferenceChanged;
+                JF();
+                ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasProperties(Canvas);
+                ApplyGridStyle();
+                ApplySnappingInfo();
+                XE();
+            }
+            catch (Exception ex)
+            {
+                QPK.E(ex, this, services, scanImageVM, canvas);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The canvas's context menu: the items of its running actions and the jumps toggle, made
+        /// into a menu shown where it was asked for.
+        /// </summary>
+        private void WE(object sender, ContextMenuRequestedEventArgs evnt)
+        {
+            try
+            {
+                if (evnt.Handled)
+                {
+                    return;
+                }
+                YE();
+                evnt.Menus.Add(W);
+                KF();
+                py = new ContextMenuStrip();
+                py.Items.AddRange(WE(evnt.Menus).ToArray());
+                py.Show(evnt.Control, evnt.Point);
+                evnt.Handled = true;
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, sender, evnt);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The zoom shown on the ribbon follows the canvas's.
+        /// </summary>
+        private void KE()
+        {
+            try
+            {
+                KE(pv, pw);
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The canvas's zoom factor scaled as NC scales the typed zoom down, shown in the ribbon's
+        /// zoom box with the precision chosen for its size.
+        /// </summary>
+        private static void KE(HKJ viewModel, ICanvas canvas)
+        {
+            float zoom = default(float);
+            try
+            {
+                zoom = canvas.ZoomFactor * ROK.esw(19459);
+                viewModel.TwoDScanProjectService.Ribbon2DManager.UpdateZoomValue(zoom, WE(zoom));
+            }
+            catch (Exception ex)
+            {
+                QPK.C(ex, viewModel, canvas, zoom);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The snapping and grid switches read the canvas live: bindings are told they may have
+        /// changed (the project's snapping is applied to the canvas when it becomes active).
+        /// </summary>
+        private void BF()
+        {
+            try
+            {
+                RaisePropertyChanged(() => IsSnapToEndPointEnabled);
+                RaisePropertyChanged(() => IsSnapToMidPointEnabled);
+                RaisePropertyChanged(() => IsSnapToCenterEnabled);
+                RaisePropertyChanged(() => IsSnapToNodeEnabled);
+                RaisePropertyChanged(() => IsSnapToQuadrantEnabled);
+                RaisePropertyChanged(() => IsSnapToIntersectionEnabled);
+                RaisePropertyChanged(() => IsSnapToExtensionEnabled);
+                RaisePropertyChanged(() => IsSnapToTrackingEnabled);
+                RaisePropertyChanged(() => IsObjectSnappingEnabled);
+                RaisePropertyChanged(() => IsPolarSnappingEnabled);
+                RaisePropertyChanged(() => IsGridSnappingEnabled);
+                RaisePropertyChanged(() => IsGridSnappingEnforced);
+                RaisePropertyChanged(() => IsPolarObjectSnappingEnabled);
+                RaisePropertyChanged(() => CanvasGridStyle);
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// After a change of the document's unit the cursor coordinates read in the new unit.
+        /// </summary>
+        private void DF()
+        {
+            try
+            {
+                RaisePropertyChanged(() => CanvasCursorX);
+                RaisePropertyChanged(() => CanvasCursorY);
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The tree, the property page and the laser panel follow the canvas's selection (the
+        /// whole document in the tree when isFull is set), or its current layer when nothing is
+        /// selected.
+        /// </summary>
+        private void WE(IEnumerable<IxtadorShape> selectedShapes, bool isFull)
+        {
+            try
+            {
+                if (qo)
+                {
+                    return;
+                }
+                qo = true;
+                A.LaserPropertiesVM.CanShowLaserProperties = true;
+                if (Canvas.SelectedShapes.Count > 0)
+                {
+                    if (!isFull)
+                    {
+                        A.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
+                    }
+                    else
+                    {
+                        A.Shape2DTreeVM.SetShapeDocumentFullySelect();
+                    }
+                    A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                }
+                else
+                {
+                    A.Shape2DTreeVM.SetSelectedLayer(Canvas.CurrentLayer);
+                    A.LaserPropertiesVM.WE(Canvas.CurrentLayer);
+                }
+                A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
+                A.GC();
+                qo = false;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, selectedShapes, isFull);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The tree shows the layer as the selected one.
+        /// </summary>
+        private void SelectTreeLayer(IxtadorLayer layer)
+        {
+            try
+            {
+                A.Shape2DTreeVM.SetSelectedLayer(layer);
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, layer);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The edit dialog of the one selected shape, for the kinds the canvas has a dialog for
+        /// (hatch, polar array, rectangular array). On OK the dialog's values are applied and the
+        /// change is recorded as one undo step; reselecting pushes it to the panels.
+        /// </summary>
+        private void SF()
+        {
+            IxtadorShape shape = default(IxtadorShape);
+            IxtadorShape original = default(IxtadorShape);
+            ActionToken token = default(ActionToken);
+            try
+            {
+                if (Canvas.SelectedShapes.Count != 1)
+                {
+                    return;
+                }
+                shape = Canvas.SelectedShapes[0];
+                original = shape.Clone();
+                if (shape.ShapeType == IxtadorShapeType.Hatch)
+                {
+                    IxtadorHatch hatch = (IxtadorHatch)shape;
+                    IHatchEditingDialog dialog = (IHatchEditingDialog)pw.CanvasDialogFactory.CreateDialog(CanvasDialogType.HatchingEditing);
+                    dialog.Initialize(hatch, pw);
+                    if (dialog.ShowFormModal() != DialogResult.OK)
+                    {
+                        return;
+                    }
+                    ((IxtadorHatch)original).Associativity = hatch.Associativity;
+                    token = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.CanvasHelper_HatchPropertyChanged);
+                    hatch.ClearHatchPatterns();
+                    hatch.AddHatchPatterns(Ixtador.Framework.Util.HatchUtil.CreateDeepClone(dialog.PatternList));
+                    hatch.InvalidateLoadedData();
+                    pw.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    ((IActionReceiver)pw).ShapePropertyChanged(hatch);
+                    token.AddCommand(CreateHatchPropertyChangeCommands((IxtadorHatch)original, hatch));
+                }
+                else if (shape.ShapeType == IxtadorShapeType.PolarArray)
+                {
+                    IxtadorPolarArray polarArray = (IxtadorPolarArray)shape;
+                    IPolarArrayEditingDialog dialog = (IPolarArrayEditingDialog)pw.CanvasDialogFactory.CreateDialog(CanvasDialogType.PolarArrayEditing);
+                    dialog.Initialize(pw, polarArray);
+                    if (dialog.ShowFormModal() != DialogResult.OK)
+                    {
+                        return;
+                    }
+                    token = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
+                    polarArray.AngleBetweenItems = dialog.AngleBetweenItems;
+                    polarArray.NumberOfItems = dialog.NumberOfItems;
+                    polarArray.ShapeListBasePoint.X = dialog.BasePointX;
+                    polarArray.ShapeListBasePoint.Y = dialog.BasePointY;
+                    polarArray.RotateEachItem = dialog.RotateEachItem;
+                    polarArray.Center.Copy(dialog.CenterX, dialog.CenterY);
+                    pw.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    ((IActionReceiver)pw).ShapePropertyChanged(polarArray);
+                    token.AddCommand(CreateShapePropertyChangeCommand(original, polarArray));
+                }
+                else if (shape.ShapeType == IxtadorShapeType.RectangularArray)
+                {
+                    IxtadorRectangularArray array = (IxtadorRectangularArray)shape;
+                    IRectangularArrayEditingDialog dialog = (IRectangularArrayEditingDialog)pw.CanvasDialogFactory.CreateDialog(CanvasDialogType.RectangularArrayEditing);
+                    dialog.Initialize(array, pw);
+                    if (dialog.ShowFormModal() != DialogResult.OK)
+                    {
+                        return;
+                    }
+                    token = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
+                    array.ArrayAngle = dialog.ArrayAngle;
+                    array.ColumnCount = dialog.ColumnCount;
+                    array.ColumnOffset = dialog.ColumnOffset;
+                    array.RowCount = dialog.RowCount;
+                    array.RowOffset = dialog.RowOffset;
+                    array.ArrayScanDirection = dialog.RectangularArrayScanningDirection;
+                    array.CellScanDirection = dialog.RectangularArrayCellScanningDirection;
+                    pw.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    ((IActionReceiver)pw).ShapePropertyChanged(array);
+                    token.AddCommand(CreateShapePropertyChangeCommand(original, array));
+                }
+                else
+                {
+                    return;
+                }
+                Canvas.UndoRedoStack.ReturnToken(token);
+                Canvas.SelectShapes(Canvas.SelectedShapes);
+            }
+            catch (Exception ex)
+            {
+                QPK.E(ex, this, shape, original, token);
+                throw;
+            }
+        }
+
         private ONJ A;
         private HKJ pv;
         private Ixtador.Forms.Canvas pw;
@@ -811,7 +1121,7 @@ namespace A
         private ContextMenuItemInfo CB;
         private ContextMenuItemInfo DB;
         private ContextMenuStrip py;
-        private MBK pz;
+        private JumpPathOverlay pz;
         private ActionToken qa;
         private IxtadorShape qb;
         private IxtadorLayer qc;
@@ -834,5 +1144,41 @@ namespace A
         private ManagementEventWatcher qt;
         private bool qu;
         private int qv;
+    }
+
+    /// <summary>
+    /// The panels beside an image's canvas, as the canvas host reaches them: the image's view
+    /// model, its shape tree, property page and laser panel. GC runs after every change the host
+    /// hands on: the commands of the ribbon and toolbars are asked again whether they can run.
+    /// </summary>
+    internal sealed class ONJ : IShapeEditorPanels
+    {
+        public ONJ(ScanMaster.ViewModel.ScanImageVM scanImageVM)
+        {
+            ScanImageVM = scanImageVM;
+        }
+
+        public ScanMaster.ViewModel.ScanImageVM ScanImageVM { get; }
+
+        public MultiSelectShapeTreeVM Shape2DTreeVM => ScanImageVM.Shape2DTreeVM;
+
+        public ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.PropertyPageTwoDViewModel PropertyPage => ScanImageVM.PropertyPage;
+
+        public YKJ LaserPropertiesVM => ScanImageVM.LaserPropertiesVM;
+
+        public void RefreshShapeTree()
+        {
+            Shape2DTreeVM.UpdateShapeTree();
+        }
+
+        public void RefreshPropertyPage()
+        {
+            PropertyPage.SetShapeList(ScanImageVM.Canvas.SelectedShapes);
+        }
+
+        public void GC()
+        {
+            System.Windows.Input.CommandManager.InvalidateRequerySuggested();
+        }
     }
 }

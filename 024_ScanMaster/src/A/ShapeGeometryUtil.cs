@@ -319,7 +319,7 @@ namespace A
 					switch (rasterScanningDirection)
 					{
 					case RasterScanningDirection.BottomToTop:
-						if (pixelScanningDirection == PixelScanningDirection.LeftToRight)
+						if (pixelScanningDirection == PixelScanningDirection.Forward)
 						{
 							startPoint.Copy(corners[ROK.A(74379)]);
 							endPoint.Copy(corners[ROK.A(74383)]);
@@ -349,7 +349,7 @@ namespace A
 						}
 						break;
 					case RasterScanningDirection.LeftToRight:
-						if (pixelScanningDirection == PixelScanningDirection.LeftToRight)
+						if (pixelScanningDirection == PixelScanningDirection.Forward)
 						{
 							startPoint.Copy(corners[ROK.A(74423)]);
 							endPoint.Copy(corners[ROK.A(74427)]);
@@ -376,7 +376,7 @@ namespace A
 						}
 						break;
 					case RasterScanningDirection.TopToBottom:
-						if (pixelScanningDirection == PixelScanningDirection.LeftToRight)
+						if (pixelScanningDirection == PixelScanningDirection.Forward)
 						{
 							startPoint.Copy(corners[ROK.A(74467)]);
 							endPoint.Copy(corners[ROK.A(74471)]);
@@ -402,7 +402,7 @@ namespace A
 						}
 						break;
 					case RasterScanningDirection.RightToLeft:
-						if (pixelScanningDirection == PixelScanningDirection.LeftToRight)
+						if (pixelScanningDirection == PixelScanningDirection.Forward)
 						{
 							startPoint.Copy(corners[ROK.A(74511)]);
 							endPoint.Copy(corners[ROK.A(74515)]);
