@@ -250,7 +250,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
 }
 
-namespace ScanMaster.UndoRedo
+namespace ScanMaster
 {
     using A;
 

@@ -704,5 +704,22 @@ namespace A
     /// </summary>
     internal partial class QPJ : ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.ILaserPropertyEditingHelperService
     {
+        /// <summary>
+        /// An automation object's script: the user script of that tag name takes it, or a new one
+        /// is added under the tag.
+        /// </summary>
+        public void AddAutomationScript(string script, string tagName)
+        {
+            ScanMaster.Data.Script.ScriptChunk chunk = ScanProject.UserScripts.FirstOrDefault(item => item.Name == tagName);
+            if (chunk != null)
+            {
+                chunk.Script = script;
+            }
+            else
+            {
+                ScanProject.UserScripts.Add(new ScanMaster.Data.Script.ScriptChunk(tagName, script));
+            }
+            ProjectEditorDirty = true;
+        }
     }
 }

@@ -152,9 +152,9 @@ namespace ScanMaster.UndoRedo
                 _imageObject.ShapeDocument.Units = previousUnit;
                 // The product is computed in double because of the 1.0 literal. A scaleFactor of
                 // zero gives infinity here and wipes out the speeds.
-                _imageObject.LaserProperties.MarkingSpeed = _imageObject.LaserProperties.MarkingSpeed * (1.0 / scaleFactor * timeScale);
-                _imageObject.LaserProperties.JumpSpeed = _imageObject.LaserProperties.JumpSpeed * (1.0 / scaleFactor * timeScale);
-                _imageObject.LaserProperties.WobbleThickness = _imageObject.LaserProperties.WobbleThickness * (1.0 / scaleFactor);
+                _imageObject.LaserProperties.MarkingSpeed = (float)(_imageObject.LaserProperties.MarkingSpeed * (1.0 / scaleFactor * timeScale));
+                _imageObject.LaserProperties.JumpSpeed = (float)(_imageObject.LaserProperties.JumpSpeed * (1.0 / scaleFactor * timeScale));
+                _imageObject.LaserProperties.WobbleThickness = (float)(_imageObject.LaserProperties.WobbleThickness * (1.0 / scaleFactor));
             }
             catch (Exception ex)
             {
@@ -231,7 +231,7 @@ namespace ScanMaster.UndoRedo
                 // Undo divides the origin and passes 1 / scaleFactor for the grid, the inverse of
                 // Redo. A scaleFactor of zero here gives infinite or NaN coordinates.
                 _canvas.UpdateViewport(_canvas.ViewOriginX / scaleFactor, _canvas.ViewOriginY / scaleFactor, _canvas.ZoomFactor);
-                ScanMasterDesigner.Framework.CanvasConfigurationUtility.ScaleTheCanvasGrid(_canvas, 1.0 / scaleFactor);
+                ScanMasterDesigner.Framework.CanvasConfigurationUtility.ScaleTheCanvasGrid(_canvas, (float)(1.0 / scaleFactor));
                 _canvas.UpdateDrawing();
             }
             catch (Exception ex)
@@ -325,7 +325,7 @@ namespace ScanMaster.Common
             }
         }
 
-        public static string EditAutomationScript(string tagName, ScanProjectDocument scanProject, string seedName)
+        public static string EditAutomationScript(string tagName, A.QPJ scanProject, string seedName)
         {
             AutomationScriptEditor _automationScriptEditor = null;
             string _script = null;
@@ -335,7 +335,7 @@ namespace ScanMaster.Common
                 // empty string without opening the editor.
                 if (scanProject.ScanProject.UserScripts.Count == 0)
                 {
-                    System.Windows.Forms.DialogResult _dr = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(ScanMaster.MessagesTextResource.AutomationObject_AtLeastOneScript);
+                    System.Windows.Forms.DialogResult _dr = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowError(A.MJJ.AutomationObject_AtLeastOneScript);
                 }
                 else
                 {
@@ -577,7 +577,7 @@ namespace ScanMaster.Automation.TrayMarking
         {
             try
             {
-                ScanMaster.Common.TrayAutomationObject _trayAutomationObject = (ScanMaster.Common.TrayAutomationObject)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetId);
+                A.ITrayMarkingEditorServices _trayAutomationObject = (A.ITrayMarkingEditorServices)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetId);
                 // Copy writes into the tray's existing ReferencePoint object rather than replacing
                 // it. Anything holding a reference to that point will see the change.
                 _trayAutomationObject.ReferencePoint.Copy(this.referencePointAfterState);
@@ -593,7 +593,7 @@ namespace ScanMaster.Automation.TrayMarking
         {
             try
             {
-                ScanMaster.Common.TrayAutomationObject _trayAutomationObject = (ScanMaster.Common.TrayAutomationObject)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetId);
+                A.ITrayMarkingEditorServices _trayAutomationObject = (A.ITrayMarkingEditorServices)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetId);
                 _trayAutomationObject.ReferencePoint.Copy(this.referencePointBeforeState);
             }
             catch (Exception ex)
@@ -712,8 +712,6 @@ namespace ScanMaster.Automation.TrayMarking
         readonly List<string> itemList = new List<string>();
 
         string everyUniqueItem = "Every Unique";
-        string waferIdAlphaNumericItem = ScanMaster.MessagesTextResource.TrayAutomation_TraySerial_WaferIdCellLocationAlphaNumeric;
-        string waferIdNumericItem = ScanMaster.MessagesTextResource.TrayAutomation_TraySerial_WaferIdCellLocationNumeric;
         string autoIncrementItem = "Auto Increment";
 
         #region  Constructor
@@ -724,17 +722,12 @@ namespace ScanMaster.Automation.TrayMarking
             this.key = serialNumberVariableSettings.VariableName;
             // The initial selection comes from the stored criteria. Any other criteria value
             // leaves the selection empty.
-            if (serialNumberVariableSettings.SelectedSerialMarkingCriteria == ScanMaster.Data.Automation.TrayMarking.TrayCellSerialMarkingCriteria.EveryUniquePerCell)
+            if (serialNumberVariableSettings.SelectedSerialMarkingCriteria == ScanMaster.Data.Automation.TrayMarking.TrayCellSerialMarkingCriteria.CellWise)
                 selectedItem = everyUniqueItem;
-            else if (serialNumberVariableSettings.SelectedSerialMarkingCriteria == ScanMaster.Data.Automation.TrayMarking.TrayCellSerialMarkingCriteria.WaferIdCellLocationAlphaNumeric)
-                selectedItem = waferIdAlphaNumericItem;
-            else if (serialNumberVariableSettings.SelectedSerialMarkingCriteria == ScanMaster.Data.Automation.TrayMarking.TrayCellSerialMarkingCriteria.WaferIdCellLocationNumeric)
-                selectedItem = waferIdNumericItem;
             else if (serialNumberVariableSettings.SelectedSerialMarkingCriteria == ScanMaster.Data.Automation.TrayMarking.TrayCellSerialMarkingCriteria.ScriptDrivenKeyVariable)
                 selectedItem = autoIncrementItem;
 
-            // Only "Auto Increment" and "Every Unique" are offered in the list. The two wafer-id
-            // texts can be selected on load but are never offered as choices.
+            // Only "Auto Increment" and "Every Unique" are offered in the list.
             this.itemList.Add(autoIncrementItem);
             this.itemList.Add(everyUniqueItem);
         }
@@ -782,15 +775,7 @@ namespace ScanMaster.Automation.TrayMarking
                     // texts compared here must stay identical.
                     if (value == everyUniqueItem)
                     {
-                        this.serialNumberVariableSettings.SelectedSerialMarkingCriteria = ScanMaster.Data.Automation.TrayMarking.TrayCellSerialMarkingCriteria.EveryUniquePerCell;
-                    }
-                    else if (value == waferIdAlphaNumericItem)
-                    {
-                        this.serialNumberVariableSettings.SelectedSerialMarkingCriteria = ScanMaster.Data.Automation.TrayMarking.TrayCellSerialMarkingCriteria.WaferIdCellLocationAlphaNumeric;
-                    }
-                    else if (value == waferIdNumericItem)
-                    {
-                        this.serialNumberVariableSettings.SelectedSerialMarkingCriteria = ScanMaster.Data.Automation.TrayMarking.TrayCellSerialMarkingCriteria.WaferIdCellLocationNumeric;
+                        this.serialNumberVariableSettings.SelectedSerialMarkingCriteria = ScanMaster.Data.Automation.TrayMarking.TrayCellSerialMarkingCriteria.CellWise;
                     }
                     else if (value == autoIncrementItem)
                     {

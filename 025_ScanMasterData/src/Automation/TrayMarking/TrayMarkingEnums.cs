@@ -23,7 +23,9 @@ namespace ScanMaster.Data.Automation.TrayMarking
         SameForAll = 1,
         CellWise = 2,
         RowWise = 3,
-        ColumnWise = 4
+        ColumnWise = 4,
+        // The tray's serial data map sets it for its "Auto Increment" choice.
+        ScriptDrivenKeyVariable
     }
 
     /// <summary>
