@@ -27,5 +27,9 @@ namespace WelveVex.ScanDevice.Base
         [SmapiCppIncluded]
         JumpAndFire,
         None,
+        /// <summary>
+        /// The full modulation range, which a polygon scanning head sets on its raster images.
+        /// </summary>
+        FullRange,
     }
 }

@@ -123,6 +123,11 @@ namespace A
          /// The zoom chosen on the ribbon, for the active editor.
          /// </summary>
          void G(string zoomText);
+
+         /// <summary>
+         /// An editor's code view was switched on or off: the ribbon's commands follow it.
+         /// </summary>
+         void C();
      }
 
      /// <summary>

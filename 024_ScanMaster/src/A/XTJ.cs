@@ -87,30 +87,24 @@ namespace A
 		}
 
 		/// <summary>
-		/// Skips reference layers and reference shapes. A layer's own laser properties replace the
-		/// defaults only when they are registered and non-null.
+		/// A layer's own laser properties replace the defaults only when they are registered and
+		/// non-null.
 		/// </summary>
 		private void WriteLayers()
 		{
 			foreach (IxtadorLayer layer in document.LayerList)
 			{
-				if ((layer.LayerFlag & LayerFlags.Reference) == LayerFlags.None)
+				LaserProperties laserProperties = defaultLaserProperties;
+				if (layer.Extender != null && layer.Extender.IsPropertyRegistered(LaserProperties.LaserPropertiesPropertyName) && layer.Extender.GetProperty<LaserProperties>(LaserProperties.LaserPropertiesPropertyName) != null)
 				{
-					LaserProperties laserProperties = defaultLaserProperties;
-					if (layer.Extender != null && layer.Extender.IsPropertyRegistered(LaserProperties.LaserPropertiesPropertyName) && layer.Extender.GetProperty<LaserProperties>(LaserProperties.LaserPropertiesPropertyName) != null)
-					{
-						laserProperties = layer.Extender.GetProperty<LaserProperties>(LaserProperties.LaserPropertiesPropertyName);
-					}
-					foreach (IxtadorShape shape in layer.ShapeList)
-					{
-						if ((shape.ShapeFlag & ShapeFlags.Reference) == 0)
-						{
-							// Settings are emitted before every shape, so a reader can apply them
-							// in stream order before drawing.
-							WriteShapeLaserProperties(shape, laserProperties);
-							WriteShape(shape);
-						}
-					}
+					laserProperties = layer.Extender.GetProperty<LaserProperties>(LaserProperties.LaserPropertiesPropertyName);
+				}
+				foreach (IxtadorShape shape in layer.ShapeList)
+				{
+					// Settings are emitted before every shape, so a reader can apply them
+					// in stream order before drawing.
+					WriteShapeLaserProperties(shape, laserProperties);
+					WriteShape(shape);
 				}
 			}
 		}
@@ -137,15 +131,14 @@ namespace A
 		}
 
 		/// <summary>
-		/// Dots, lines, simple arcs and polylines have their own records. Comment boxes and markers
-		/// are broken into simpler shapes that come back through here, while any other type writes
+		/// Dots, lines, simple arcs and polylines have their own records; any other type writes
 		/// nothing.
 		/// </summary>
 		private void WriteShape(IxtadorShape shape)
 		{
 			switch (shape.ShapeType)
 			{
-			case IxtadorShapeType.PolyLine:
+			case IxtadorShapeType.Polyline:
 				WritePolyline(shape as IxtadorPolyline);
 				return;
 			case IxtadorShapeType.EllipticalArc:
@@ -159,9 +152,6 @@ namespace A
 			case IxtadorShapeType.Line:
 				WriteLine(shape as IxtadorLine);
 				return;
-			case IxtadorShapeType.CommentBox:
-			case IxtadorShapeType.Marker:
-				break;
 			}
 			ExplodeShape(shape);
 		}
@@ -384,7 +374,7 @@ namespace A
 			}
 			if (num != 0f)
 			{
-				IEnumerator<IxtadorShape> enumerator = ShapeExploder.ExplodeShapes(shape, ExplodeOption.KeepSingleCurves, true, num).ResultShapes.GetEnumerator();
+				IEnumerator<IxtadorShape> enumerator = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsLinesPolylinesAndArcs, true, num).ResultShapes.GetEnumerator();
 				try
 				{
 					while (enumerator.MoveNext())

@@ -1118,7 +1118,7 @@ namespace ScanMaster.AppObject {
 		/// <param name="scanImage"></param>
 		/// <param name="document"></param>
 		/// <param name="isDryRun"></param>
-		public static void UpdateScanImageVectorDocument(ApplicationManager manager, ScanProject project, ScanImage scanImage,
+		public static void UpdateScanImageVectorDocument(A.ITwoDScanProjectService manager, ScanProject project, ScanImage scanImage,
 														 VectorImage document, bool isDryRun) {
 			try {
 				LaserProperties laserProperties = null;
@@ -1165,7 +1165,7 @@ namespace ScanMaster.AppObject {
 		/// <param name="shapes"></param>
 		/// <param name="document"></param>
 		/// <param name="isDryRun"></param>
-		public static void UpdateScanImageVectorDocument(ApplicationManager manager, ScanProject project, ScanImage scanImage,
+		public static void UpdateScanImageVectorDocument(A.ITwoDScanProjectService manager, ScanProject project, ScanImage scanImage,
 														 IEnumerable<IxtadorShape> shapes, VectorImage document, bool isDryRun) {
 			try {
 				ShapeCompositeIndexSearcher searcher = new ShapeCompositeIndexSearcher(scanImage.ShapeDocument);
@@ -1288,7 +1288,7 @@ namespace ScanMaster.AppObject {
 		/// <param name="manager"></param>
 		/// <param name="document"></param>
 		/// <param name="project"></param>
-		public static void UpdateVectorDocumentLaserVariables(ApplicationManager manager, ScanDocument document, ScanProject project) {
+		public static void UpdateVectorDocumentLaserVariables(A.ITwoDScanProjectService manager, ScanDocument document, ScanProject project) {
 			LaserSettings laserSettings = manager.ApplicationService.GetLaserSettingOfLaserType(project.ProjectSettings.LaserType);
 			Collection<LaserParameters> laserParametersList = new Collection<LaserParameters>();
 
@@ -1362,11 +1362,11 @@ namespace ScanMaster.AppObject {
 		/// <param name="document"></param>
 		/// <param name="project"></param>
 		public static void UpdateVectorDocumentSerialNumbers(ScanDocument document, ScanProject project) {
-			Collection<SerialNumber> serialNumberList = new Collection<SerialNumber>();
+			Collection<WelveVex.ScanDevice.Base.SerialNumber> serialNumberList = new Collection<WelveVex.ScanDevice.Base.SerialNumber>();
 			foreach(Variable variable in project.VariableList) {
 				SerialNumberVariableSettings variableSetting = variable as SerialNumberVariableSettings;
 				if (variableSetting != null) {
-					SerialNumber serialNumber = CreateSerialNumber(variableSetting);
+					WelveVex.ScanDevice.Base.SerialNumber serialNumber = CreateSerialNumber(variableSetting);
 					serialNumberList.Add(serialNumber);
 				}
 			}
@@ -1395,7 +1395,7 @@ namespace ScanMaster.AppObject {
 		/// <param name="manager"></param>
 		/// <param name="document"></param>
 		/// <param name="project"></param>
-		public static void UpdateVectorDocumentName(ApplicationManager manager, ScanDocument document, ScanProject project) {
+		public static void UpdateVectorDocumentName(A.ITwoDScanProjectService manager, ScanDocument document, ScanProject project) {
 			string name = manager.Workspace2DVM.ActiveScanProjectVM.ProjectName;
 			string projectID = project.ProjectId.ToString();
 
@@ -1563,8 +1563,8 @@ namespace ScanMaster.AppObject {
 			return ret;
 		}
 
-		public static SerialNumber CreateSerialNumber(SerialNumberVariableSettings variable) {
-			SerialNumber serialNumber = new SerialNumber(variable.VariableName);
+		public static WelveVex.ScanDevice.Base.SerialNumber CreateSerialNumber(SerialNumberVariableSettings variable) {
+			WelveVex.ScanDevice.Base.SerialNumber serialNumber = new WelveVex.ScanDevice.Base.SerialNumber(variable.VariableName);
 			for(int ii = 0; ii < variable.SerializationItemList.Count; ii++) {
 				SerialItemData item = variable.SerializationItemList[ii];
 				// Serial items are added in list order. An item type not handled below adds

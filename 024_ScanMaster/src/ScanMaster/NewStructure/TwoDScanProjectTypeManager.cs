@@ -815,7 +815,7 @@ namespace ScanMaster.NewStructure
         {
             for (int i = 0; i < TwoDScanProjectEditor.ScanImageVMCollection.Count; i++)
             {
-                TwoDScanProjectEditor.ScanImageVMCollection[i].CanvasHelper.ScanImagePostLoad();
+                TwoDScanProjectEditor.ScanImageVMCollection[i].CanvasHelper.IF();
             }
         }
 
@@ -1970,6 +1970,14 @@ namespace ScanMaster.NewStructure
             {
                 this.Workspace2DVM.ActiveScanProjectVM.ActiveEditor.NC(zoomText);
             }
+        }
+
+        /// <summary>
+        /// An editor's code view was switched: the ribbon is refreshed for the commands it allows.
+        /// </summary>
+        void ITwoDScanProjectService.C()
+        {
+            ((ITwoDScanProjectService)this).RefreshRibbon();
         }
 
         /// <summary>

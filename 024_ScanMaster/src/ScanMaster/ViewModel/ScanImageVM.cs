@@ -1,6 +1,7 @@
 using A;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -24,6 +25,7 @@ using ScanMaster.PropertyViewer.ShapeTree;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 using ScanMaster.UndoRedo;
 using ScanMaster.View;
+using ScanMaster.CycleTimeViewer.BusinessLayer;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
@@ -43,13 +45,13 @@ namespace ScanMaster.ViewModel
     {
         private Ixtador.Forms.Canvas m_canvasControl;
         private LaserPropertiesVM m_laserPropertiesVM;
-        private CycleTimeViewInformation m_cycleTimeViewInfo;
+        private CycleTimeCalculator m_cycleTimeViewInfo;
         private RNJ m_scanImageCanvasUtilityClass;
         private MultiSelectShapeTreeVM m_shape2DTreeVM;
         private Dictionary<int, string> m_laserVariableStateDictionary;
         private bool m_disposed;
         private ScanImage m_scanImage;
-        private ShapeToolBar m_shapeToolBarVM;
+        private Shape2DToolBarViewModel m_shapeToolBarVM;
         private PropertyPageTwoDViewModel m_shapePropertyPages;
 
         #region Constructor
@@ -63,9 +65,9 @@ namespace ScanMaster.ViewModel
             LaserPropertiesVM_Initialize();
             ScriptEditorControlVM = new ScriptEditorControlVM();
             ScriptEditorControlVM.ReadOnly = true;
-            ShapeToolBarVM = new ShapeToolBar();
-            ShapeToolBarVM.Initialize(Canvas);
-            m_cycleTimeViewInfo = new CycleTimeViewInformation(scanImage, scanProjectVM, scanProjectVM.Scan2DHelper.ScanningHelper);
+            ShapeToolBarVM = new Shape2DToolBarViewModel();
+            ShapeToolBarVM.SetCanvas(Canvas);
+            m_cycleTimeViewInfo = new CycleTimeCalculator(scanImage, scanProjectVM, scanProjectVM.Scan2DHelper.ScanningHelper);
             this.PropertyPage = new PropertyPageTwoDViewModel();
             this.PropertyPage.Shape2DPropertyPageService = m_scanImageCanvasUtilityClass;
             m_laserVariableStateDictionary = new Dictionary<int, string>();
@@ -114,7 +116,7 @@ namespace ScanMaster.ViewModel
                     ScanImage.DocumentName = value;
                     RaisePropertyChanged(() => Name);
 
-                    m_scanImageCanvasUtilityClass.UpdateProjectTree();
+                    Shape2DTreeVM.UpdateShapeTree();
                 }
             }
         }
@@ -274,7 +276,7 @@ namespace ScanMaster.ViewModel
             }
         }
 
-        public ShapeToolBar ShapeToolBarVM
+        public Shape2DToolBarViewModel ShapeToolBarVM
         {
             get { return m_shapeToolBarVM; }
             private set { m_shapeToolBarVM = value; }
@@ -295,7 +297,7 @@ namespace ScanMaster.ViewModel
                 {
                     UpdateScanScriptText();
                 }
-                ScanProjectVM.TwoDScanProjectService.AddScanScriptUndoAction();
+                ScanProjectVM.TwoDScanProjectService.C();
             }
         }
 
@@ -381,7 +383,7 @@ namespace ScanMaster.ViewModel
             }
         }
 
-        public CycleTimeViewInformation CycleTimeViewInfo
+        public CycleTimeCalculator CycleTimeViewInfo
         {
             get { return m_cycleTimeViewInfo; }
         }
@@ -395,7 +397,7 @@ namespace ScanMaster.ViewModel
                 if (m_shape2DTreeVM == null)
                 {
                     m_shape2DTreeVM = new MultiSelectShapeTreeVM(m_scanImageCanvasUtilityClass, m_scanImageCanvasUtilityClass, Canvas);
-                    m_scanImageCanvasUtilityClass.UpdateShape2DTreeSelection(Canvas.CurrentLayer);
+                    m_scanImageCanvasUtilityClass.SelectLayer(Canvas.CurrentLayer, false);
                 }
                 return m_shape2DTreeVM;
             }
@@ -441,11 +443,11 @@ namespace ScanMaster.ViewModel
                 laserPropertiesModel.LaserPropertyChanged(Canvas.UndoRedoStack);
                 laserPropertiesModel.ScanImagePropertyChanged(ScanImage);
                 m_laserPropertiesVM = new LaserPropertiesVM(laserPropertiesModel);
-                m_laserPropertiesVM.Reset();
+                m_laserPropertiesVM.NF();
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, laserPropertiesModel, exc);
+                ExceptionHandler.HandleException(exc, this, laserPropertiesModel);
                 throw;
             }
         }
@@ -475,7 +477,7 @@ namespace ScanMaster.ViewModel
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, mainWindow, exc);
+                ExceptionHandler.HandleException(exc, this, mainWindow);
                 throw;
             }
         }
@@ -491,7 +493,7 @@ namespace ScanMaster.ViewModel
             {
                 if (shape.ShapeType == IxtadorShapeType.Image)
                 {
-                    DialogResult userSelection = MessageBoxUtil.ShowError(Localization.ErrorMsg_ScanImageEditor_RasterImageFoundNotExported);
+                    DialogResult userSelection = MessageBoxUtil.ShowError(MJJ.ErrorMsg_ScanImageEditor_RasterImageFoundNotExported);
                     return false;
                 }
                 else if (shape.ShapeType == IxtadorShapeType.Group)
@@ -518,9 +520,9 @@ namespace ScanMaster.ViewModel
                         return false;
                     }
                 }
-                else if (shape.ShapeType == IxtadorShapeType.Drill)
+                else if (shape.ShapeType == DrillShape.DrillShapeType)
                 {
-                    MessageBoxUtil.ShowError(Localization.ErrorMsg_ScanImageEditor_DrillShapeFoundNotExported);
+                    MessageBoxUtil.ShowError(MJJ.ErrorMsg_ScanImageEditor_DrillShapeFoundNotExported);
                     return false;
                 }
 
@@ -538,7 +540,7 @@ namespace ScanMaster.ViewModel
             {
                 Canvas.SelectShapes(new List<IxtadorShape>(Canvas.SelectedShapes));
                 Canvas.UpdateDrawing();
-                m_scanImageCanvasUtilityClass.RefreshView();
+                m_scanImageCanvasUtilityClass.UpdateCanvas();
 
                 foreach (IxtadorShape shape in e.Shapes)
                 {
@@ -550,18 +552,11 @@ namespace ScanMaster.ViewModel
                         if (image.Extender != null)
                         {
                             var pixelModulation = image.Extender.GetProperty<ImageProperties>(ImageProperties.ImagePropertiesPropertyName).PixelModulation;
-                            LaserProperties imageLaserPropertyValue = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(image, ScanImage);
+                            LaserProperties imageLaserPropertyValue = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(image, new ShapeCompositeIndexSearcher(ScanImage.ShapeDocument), ScanImage.LaserProperties, ScanImage.ShapeDocument);
 
-                            // Multi-strobe images get their own clone of the effective laser
-                            // properties, with both duty cycles forced to 50. Unmodulated images
-                            // get a plain clone. Other modulation kinds are left as they are.
-                            if (pixelModulation == PixelModulation.MultiStrobe)
-                            {
-                                LaserPropertyUtil.SetLaserProperties(image, imageLaserPropertyValue.Clone());
-                                image.Extender.GetProperty<LaserProperties>(LaserProperties.LaserPropertiesPropertyName).DutyCycleOne = 50;
-                                image.Extender.GetProperty<LaserProperties>(LaserProperties.LaserPropertiesPropertyName).DutyCycleTwo = 50;
-                            }
-                            else if (pixelModulation == PixelModulation.None)
+                            // Unmodulated images get a plain clone of the effective laser
+                            // properties. Other modulation kinds are left as they are.
+                            if (pixelModulation == PixelModulation.None)
                             {
                                 LaserPropertyUtil.SetLaserProperties(shape, imageLaserPropertyValue.Clone());
                             }
@@ -569,11 +564,11 @@ namespace ScanMaster.ViewModel
                     }
                 }
 
-                m_laserPropertiesVM.UpdateCanvasLaserPropertiesView(e.Shapes);
+                m_laserPropertiesVM.WE(e.Shapes);
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, sender, e, exc);
+                ExceptionHandler.HandleException(exc, this, sender, e);
                 throw;
             }
         }
@@ -586,7 +581,7 @@ namespace ScanMaster.ViewModel
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, sender, e, exc);
+                ExceptionHandler.HandleException(exc, this, sender, e);
                 throw;
             }
         }
@@ -615,7 +610,7 @@ namespace ScanMaster.ViewModel
                     saveFileDialog = new SaveFileDialog
                     {
                         FileName = Path.GetFileNameWithoutExtension(ScanImage.DocumentName),
-                        Filter = Constant.StaticVectorImageFilterName,
+                        Filter = ScanMasterDesignerMessage.StaticVectorImageFilterName,
                         RestoreDirectory = true,
                     };
 
@@ -623,7 +618,7 @@ namespace ScanMaster.ViewModel
 
                     if (saveFileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        ExportSvi vectorImageWriter = new ExportSvi();
+                        XTJ vectorImageWriter = new XTJ();
                         // FileMode.Create replaces an existing file of the same name.
                         modelFileStream = new FileStream(saveFileDialog.FileName, FileMode.Create, FileAccess.Write);
                         vectorImageWriter.Write(
@@ -639,7 +634,7 @@ namespace ScanMaster.ViewModel
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, saveFileDialog, modelFileStream, exc);
+                ExceptionHandler.HandleException(exc, this, saveFileDialog, modelFileStream);
                 throw;
             }
         }
@@ -657,17 +652,17 @@ namespace ScanMaster.ViewModel
             Single conversionFactorX = 1;
             Single conversionFactorY = 1;
             Canvas.SelectShapes(new List<IxtadorShape>());
-            string logMessage = Localization.DynamicUIData_ScanImageEditor_ImageMoveCmd;
+            string logMessage = MJJ.DynamicUIData_ScanImageEditor_ImageMoveCmd;
            
             
             if (param.Action == ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Rotate)
             {
-                logMessage = Localization.DynamicUIData_ScanImageEditor_ImageRotateCmd;
+                logMessage = MJJ.DynamicUIData_ScanImageEditor_ImageRotateCmd;
             }
 
             if (param.Action == ScanMaster.Service.ControllersAndCommands.ImageExtensionAction.Scale)
             {
-                logMessage = Localization.DynamicUIData_ScanImageEditor_ImageScaleCmd;
+                logMessage = MJJ.DynamicUIData_ScanImageEditor_ImageScaleCmd;
             }
 
             // Every command of this operation goes into this one token, so a single undo reverses
@@ -706,7 +701,7 @@ namespace ScanMaster.ViewModel
                             // The rotation reference point is brought into the document unit
                             // before the hatch is rotated about it.
                             rotationReferencePoint.Scale(Unit.ConvertToUnits(ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit, ScanImage.ShapeDocument.Units, 1));
-                            CanvasHelper.RotateObject(hatch, actionToken, param.RotationAngle, rotationReferencePoint);
+                            CanvasHelper.RotateHatchPatterns(hatch, actionToken, param.RotationAngle, rotationReferencePoint);
                         }
                     }
                 }
@@ -743,7 +738,7 @@ namespace ScanMaster.ViewModel
                         shape.Move(param.XOffset * conversionFactorX, param.YOffset * conversionFactorY);
                     }
 
-                    ICommand com = CanvasHelper.SetObjectTransformation(newShape, shape);
+                    ICommand com = CanvasHelper.CreateShapePropertyChangeCommand(newShape, shape);
                     actionToken.AddCommand(com);
 
                     int layerTargetId = Canvas.UndoRedoStack.RegisterTarget(Canvas.Document);
@@ -758,7 +753,7 @@ namespace ScanMaster.ViewModel
             // The token must be returned before the redraw so that the stack holds the finished
             // action.
             Canvas.UndoRedoStack.ReturnToken(actionToken);
-            m_scanImageCanvasUtilityClass.RefreshView();
+            m_scanImageCanvasUtilityClass.UpdateCanvas();
             Canvas.UpdateDrawing();
         }
         private void UndoCommand(int numberOfTimes)
@@ -769,7 +764,7 @@ namespace ScanMaster.ViewModel
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, numberOfTimes, exc);
+                ExceptionHandler.HandleException(exc, this, numberOfTimes);
                 throw;
             }
         }
@@ -782,7 +777,7 @@ namespace ScanMaster.ViewModel
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, numberOfTimes, exc);
+                ExceptionHandler.HandleException(exc, this, numberOfTimes);
                 throw;
             }
         }
@@ -793,29 +788,21 @@ namespace ScanMaster.ViewModel
         /// </summary>
         private static string GetBarcodeTypeText(IxtadorBarcode barcode)
         {
-            if (barcode.BarcodeSettings.BarcodeType == BarcodeSymbology.PDF417)
+            if (barcode.BarcodeSettings.BarcodeType == BarcodeType.PDF417)
             {
                 return "PDF417";
             }
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeSymbology.MaxiCode)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.MaxiCode)
             {
                 return "MaxiCode";
             }
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeSymbology.DataMatrix)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix)
             {
                 return "DataMatrix";
             }
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeSymbology.QRCode)
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.QRCode)
             {
                 return "QR Code";
-            }
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeSymbology.Aztec)
-            {
-                return "Aztec";
-            }
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeSymbology.Chinese)
-            {
-                return "Chinese";
             }
             else
             {
@@ -834,12 +821,12 @@ namespace ScanMaster.ViewModel
                 if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.UndoRedo))
                 {
                     Canvas.UndoRedoStack.Undo();
-                    m_scanImageCanvasUtilityClass.RefreshAfterUndoRedo();
+                    m_scanImageCanvasUtilityClass.UpdateCanvas();
                 }
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this,  exc);
+                ExceptionHandler.HandleException(exc, this);
                 throw;
             }
         }
@@ -851,12 +838,12 @@ namespace ScanMaster.ViewModel
                 if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.UndoRedo))
                 {
                     Canvas.UndoRedoStack.Redo();
-                    m_scanImageCanvasUtilityClass.RefreshAfterUndoRedo();
+                    m_scanImageCanvasUtilityClass.UpdateCanvas();
                 }
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this,  exc);
+                ExceptionHandler.HandleException(exc, this);
                 throw;
             }
         }
@@ -876,34 +863,21 @@ namespace ScanMaster.ViewModel
                 }
             }
             Canvas.SelectShapes(shapeList);
-            m_scanImageCanvasUtilityClass.UpdateCanvasSelection(shapeList, false);
+            m_scanImageCanvasUtilityClass.OnSelectedShapeChanged(new ObservableCollection<IxtadorShape>(shapeList));
         }
-        public override void UpdateLinkDataInformation()
-        {
-            try
-            {
-                m_scanImageCanvasUtilityClass.UpdateLinkDataInformation();
-            }
-            catch (Exception exc)
-            {
-                ExceptionHandler.HandleException(this,  exc);
-                throw;
-            }
-        }
-
         public override void RefreshCanvas()
         {
-            m_scanImageCanvasUtilityClass.RefreshCanvas();
+            m_scanImageCanvasUtilityClass.UpdateCanvas();
         }
 
         public override void RefreshShapes()
         {
-            m_scanImageCanvasUtilityClass.RefreshShapes();
+            m_scanImageCanvasUtilityClass.UpdateCanvas();
         }
 
         public override void RefreshLayers()
         {
-            m_scanImageCanvasUtilityClass.RefreshLayers();
+            m_scanImageCanvasUtilityClass.UpdateCanvas();
         }
 
         /// <summary>
@@ -928,11 +902,11 @@ namespace ScanMaster.ViewModel
                         associatedImageNames.Append(associatedImageVMList[index].Name);
                         associatedImageNames.Append(index == associatedImageVMList.Count() - 2 ? " and " : index == associatedImageVMList.Count() - 1 ? string.Empty : ", ");
                     }
-                    userSelection = MessageBoxUtil.ShowQuestion(Localization.ScanImage_DeleteAssociatedImage, MessageBoxButtons.YesNo, Name, associatedImageNames);
+                    userSelection = MessageBoxUtil.ShowQuestion(MJJ.ScanImage_DeleteAssociatedImage, MessageBoxButtons.YesNo, Name, associatedImageNames);
                 }
                 else
                 {
-                    userSelection = MessageBoxUtil.ShowQuestion(Localization.ScanMaster_DeleteImage, MessageBoxButtons.YesNo, Name);
+                    userSelection = MessageBoxUtil.ShowQuestion(MJJ.ScanMaster_DeleteImage, MessageBoxButtons.YesNo, Name);
                 }
                 deleteConfirmed = userSelection == DialogResult.Yes;
             }
@@ -948,7 +922,7 @@ namespace ScanMaster.ViewModel
                 // The canvas actions are ended and the canvas cleared before Dispose, which
                 // releases the canvas control.
                 Canvas.TerminateCurrentActions();
-                CanvasHelper.Clear();
+                CanvasHelper.ClearSelection();
                 ScanProjectVM.ProjectEditorDirty = true;
                 Dispose();
             }
@@ -956,8 +930,8 @@ namespace ScanMaster.ViewModel
 
         protected override void Rename()
         {
-            InputBox inputBox = new InputBox { Title = Localization.ScanMaster_EnterNewName };
-            InputBoxStringDataItem nameItem = inputBox.AddInputBoxDataItem(Localization.Entity_Name, Name, new Func<string, string>(ValidateImageName));
+            InputBox inputBox = new InputBox { Title = MJJ.ScanMaster_EnterNewName };
+            InputBoxStringDataItem nameItem = inputBox.AddInputBoxDataItem(MJJ.Entity_Name, Name, new Func<string, string>(ValidateImageName));
             bool? dialogResult = WindowHelper.ShowDialog(inputBox);
             if (dialogResult.Value)
             {
@@ -1072,7 +1046,7 @@ namespace ScanMaster.ViewModel
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
                         PropertiesSelect();
-                        CanvasHelper.CopyShapes();
+                        Canvas.Copy();
                     }
                     break;
                 case OWJ.Cut:
@@ -1080,7 +1054,7 @@ namespace ScanMaster.ViewModel
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
                         PropertiesSelect();
-                        CanvasHelper.CutShapes();
+                        Canvas.Cut();
                     }
                     break;
                 case OWJ.Delete:
@@ -1104,7 +1078,7 @@ namespace ScanMaster.ViewModel
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
                         PropertiesSelect();
-                        CanvasHelper.PasteShapes();
+                        Canvas.Paste();
                     }
                     break;
                 case OWJ.ShowField:
@@ -1162,11 +1136,11 @@ namespace ScanMaster.ViewModel
                     }
                     break;
                 case OWJ.RefreshView:
-                    // Reassigning the active tool to itself runs its setter again.
-                    ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.ActiveTool = ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.ActiveTool;
+                    // The ribbon reads the active tool again.
+                    ScanProjectServices.TwoDScanProjectService.RefreshRibbon();
                     if (UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.ChangeCanvasView))
                     {
-                        CanvasHelper.RefreshView();
+                        CanvasHelper.UpdateCanvas();
                     }
                     break;
                 case OWJ.Find:
@@ -1298,7 +1272,7 @@ namespace ScanMaster.ViewModel
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, scanScriptIntellisenseDataBlock, layerCount, shapeCount, layer, shape, exc);
+                ExceptionHandler.HandleException(exc, this, scanScriptIntellisenseDataBlock, layerCount, shapeCount, layer, shape);
                 throw;
             }
         }
@@ -1314,13 +1288,13 @@ namespace ScanMaster.ViewModel
                 // No script is built while the project view model is null.
                 if (ScanProjectVM != null)
                 {
-                    scriptText = ScanScriptUtilityFunctions.BuildScanScript(ScanProjectVM.LaserSettings, ScanImage);
+                    scriptText = ImageScriptBuilder.GenerateScript(ScanProjectVM.LaserSettings, ScanImage);
                     ScriptEditorControlVM.Script = scriptText;
                 }
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, scriptText, exc);
+                ExceptionHandler.HandleException(exc, this, scriptText);
                 throw;
             }
         }
@@ -1330,11 +1304,11 @@ namespace ScanMaster.ViewModel
             try
             {
                 Canvas.TerminateCurrentActions();
-                m_scanImageCanvasUtilityClass.ClearMouseHandling();
+                m_scanImageCanvasUtilityClass.KF();
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this,  exc);
+                ExceptionHandler.HandleException(exc, this);
                 throw;
             }
         }
@@ -1357,16 +1331,16 @@ namespace ScanMaster.ViewModel
 
                 if (oldUnit.UnitType != newUnit.UnitType)
                 {
-                    m_scanImageCanvasUtilityClass.ChangeUnit(measurementScale, measurmentAlignScale, newUnit);
+                    m_scanImageCanvasUtilityClass.ChangeUnits(measurementScale, measurmentAlignScale, newUnit);
                 }
 
-                m_laserPropertiesVM.UpdateCanvasLaserPropertiesView();
+                m_laserPropertiesVM.MF();
                 m_scanImageCanvasUtilityClass.SelectImage();
                 UnitType = newUnit.UnitType;
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, newUnit, measurementScale, measurmentAlignScale, oldUnit, exc);
+                ExceptionHandler.HandleException(exc, this, newUnit, measurementScale, measurmentAlignScale, oldUnit);
                 throw;
             }
         }
@@ -1375,11 +1349,11 @@ namespace ScanMaster.ViewModel
         {
             try
             {
-                m_scanImageCanvasUtilityClass.DisplayPropertyPage();
+                m_scanImageCanvasUtilityClass.ShowShapeEditDialog();
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this,  exc);
+                ExceptionHandler.HandleException(exc, this);
                 throw;
             }
         }
@@ -1396,7 +1370,7 @@ namespace ScanMaster.ViewModel
                 {
                     if (m_cycleTimeViewInfo != null)
                     {
-                        m_cycleTimeViewInfo.UnregisterEvents();
+                        m_cycleTimeViewInfo.Stop();
                         m_cycleTimeViewInfo.Dispose();
                     }
                     m_canvasControl.Parent = null;
@@ -1415,7 +1389,7 @@ namespace ScanMaster.ViewModel
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this,  exc);
+                ExceptionHandler.HandleException(exc, this);
                 throw;
             }
         }
@@ -1428,7 +1402,7 @@ namespace ScanMaster.ViewModel
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, exc);
+                ExceptionHandler.HandleException(exc, this);
                 throw;
             }
         }
@@ -1440,8 +1414,8 @@ namespace ScanMaster.ViewModel
         public void ApplyManualLaserProperties()
         {
             int pulseWaveform = 0;
-            float modulationFrequency = LaserPropertyUtil.GetModulationFrequencyFromPulseWaveform(pulseWaveform);
-            ActionToken actionToken = Canvas.UndoRedoStack.IssueNewToken(Canvas.CanvasId, UndoRedoLocalization.ScanImage_ProjectLaserPropertyChange);
+            float modulationFrequency = LaserPropertyUtil.GetModulationFrequencyFromPulseWaveform(pulseWaveform, ScanProjectVM.LaserSettings);
+            ActionToken actionToken = Canvas.UndoRedoStack.IssueNewToken(Canvas.CanvasId, EMJ.ScanImage_ProjectLaserPropertyChange);
             // The old properties are cloned before they change so the command can restore them.
             LaserProperties oldLaserProperty = ScanImage.LaserProperties.Clone();
 
@@ -1537,7 +1511,7 @@ namespace ScanMaster.ViewModel
             {
                 shapeSelection.Add(shape.Id);
             }
-            m_cycleTimeViewInfo.DisplayCycleTimeSimulation(shapeSelection, ScanProjectVM.ScanProject.ProjectSettings.VariablePolyDelayEnabled);
+            m_cycleTimeViewInfo.UpdateSelectedShapes(shapeSelection, ScanProjectVM.ScanProject.ProjectSettings.VariablePolyDelayEnabled);
         }
 
         public void PropertiesSelect()
@@ -1547,25 +1521,20 @@ namespace ScanMaster.ViewModel
             Canvas.SelectShapes(selectedShapeList);
         }
 
-        public override void DisplayLinkData(string linkDataFilePathname)
-        {
-            m_scanImageCanvasUtilityClass.DisplayLinkData(linkDataFilePathname);
-        }
-
         public void UpdateShapeTree()
         {
-            m_scanImageCanvasUtilityClass.UpdateShapeTree();
+            Shape2DTreeVM.UpdateShapeTree();
         }
 
         public void RefreshShapeSelection()
         {
             List<IxtadorShape> selectedShapeList = new List<IxtadorShape>(Canvas.SelectedShapes);
-            m_scanImageCanvasUtilityClass.UpdateCanvasSelection(selectedShapeList, false);
+            m_scanImageCanvasUtilityClass.OnSelectedShapeChanged(new ObservableCollection<IxtadorShape>(selectedShapeList));
         }
 
         public override void RefreshSettings()
         {
-            m_scanImageCanvasUtilityClass.RefreshSettings();
+            m_scanImageCanvasUtilityClass.KC();
         }
 
         #region Polygon Scanning Head Functionality
@@ -1592,7 +1561,7 @@ namespace ScanMaster.ViewModel
                             if (currentImageProperties != null)
                             {
                                 currentImageProperties.PixelModulation = PixelModulation.FullRange;
-                                currentImageProperties.OutputImageColorDepth = OutputImageColorDepthStyle.BitMapColorDepthBlackOn;
+                                currentImageProperties.OutputImageColorDepth = OutputImageColorDepthStyle.OneBpp;
                             }
                         }
                     }
@@ -1615,7 +1584,7 @@ namespace ScanMaster.ViewModel
                 if (ScanImage.LaserProperties != null)
                 {
                     Int32 pulseWaveform = ScanImage.LaserProperties.PulseWaveform;
-                    changeSet = ScanImage.LaserProperties.PulseWaveform == (int)LaserPulseWaveform.ContinuousWave;
+                    changeSet = ScanImage.LaserProperties.PulseWaveform == ROK.A(3768);
                     if (RunLaserConfigurationUpdatePolygeonHeadForLayer(changeSet, ref pulseWaveform, ref updatedFrequency))
                     {
                         ScanImage.LaserProperties.PulseWaveform = pulseWaveform;
@@ -1630,7 +1599,7 @@ namespace ScanMaster.ViewModel
                     if (layerLaserPropertyValue != null)
                     {
                         Int32 pulseWaveform = layerLaserPropertyValue.PulseWaveform;
-                        changeSet = layerLaserPropertyValue.PulseWaveform == (int)LaserPulseWaveform.ContinuousWave;
+                        changeSet = layerLaserPropertyValue.PulseWaveform == ROK.A(3768);
                         if (RunLaserConfigurationUpdatePolygeonHeadForLayer(changeSet, ref pulseWaveform, ref updatedFrequency))
                         {
                             layerLaserPropertyValue.PulseWaveform = pulseWaveform;
@@ -1646,7 +1615,7 @@ namespace ScanMaster.ViewModel
                         if (shapeLaserPropertyValue != null)
                         {
                             Int32 pulseWaveform = shapeLaserPropertyValue.PulseWaveform;
-                            changeSet = shapeLaserPropertyValue.PulseWaveform == (int)LaserPulseWaveform.ContinuousWave;
+                            changeSet = shapeLaserPropertyValue.PulseWaveform == ROK.A(3768);
                             if (RunLaserConfigurationUpdatePolygeonHeadForLayer(changeSet, ref pulseWaveform, ref updatedFrequency))
                             {
                                 shapeLaserPropertyValue.PulseWaveform = pulseWaveform;
@@ -1655,7 +1624,7 @@ namespace ScanMaster.ViewModel
                         }
                     }
                 }
-                m_laserPropertiesVM.UpdateLaserProperties();
+                m_laserPropertiesVM.LF();
             }
         }
         /// <summary>
@@ -1691,7 +1660,7 @@ namespace ScanMaster.ViewModel
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, id, value, exc);
+                ExceptionHandler.HandleException(exc, this, id, value);
                 throw;
             }
         }
@@ -1710,7 +1679,7 @@ namespace ScanMaster.ViewModel
             }
             catch (Exception exc)
             {
-                ExceptionHandler.HandleException(this, id, value, exc);
+                ExceptionHandler.HandleException(exc, this, id, value);
                 throw;
             }
             
@@ -1724,9 +1693,9 @@ namespace ScanMaster.ViewModel
             {
                 Modes =
                 {
-                    { ScanningMode.ScanProject, Localization.ScanningMode_ScanProject },
-                    { ScanningMode.ScanActiveImage, Localization.ScanningMode_ScanActiveImage },
-                    { ScanningMode.ScanSelectedshapes, Localization.ScanningMode_ScanSelectedshapes }
+                    { ScanningMode.ScanProject, MJJ.ScanningMode_ScanProject },
+                    { ScanningMode.ScanActiveImage, MJJ.ScanningMode_ScanActiveImage },
+                    { ScanningMode.ScanSelectedshapes, MJJ.ScanningMode_ScanSelectedshapes }
                 }
             };
         }
@@ -1783,7 +1752,7 @@ namespace ScanMaster.ViewModel
 
         public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
         {
-            return ScanImage.ShapeDocument.GetDocumentBoundingBoxWithoutShapeFlags((IxtadorShapeFlags)(IxtadorShapeFlags.IxtadorShapeFlag_WireBoundsExclude | IxtadorShapeFlags.IxtadorShapeFlag_3DExclude));
+            return ScanImage.ShapeDocument.GetDocumentBoundingBoxWithoutShapeFlags(IxtadorShapeFlags.None);
         }
 
         /// <summary>
@@ -1909,11 +1878,11 @@ namespace ScanMaster.ViewModel
                 vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
                 vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
                 ModelConversionUtility.CreateScanData(boundaryInfoType, currentLaserMarkingModeTypeSelection.ScanProject, scanImage, vectorImage, false);
-                scanDoc.Scripts.Add(new ScanningScriptChunk(Setting.BlockNameScanImage, string.Empty));
+                scanDoc.Scripts.Add(new ScanningScriptChunk(ScanMasterDesignerMessage.ScriptName, string.Empty));
             }
             else
             {
-                DialogResult result = MessageBoxUtil.ShowInfo(Localization.ScanImage_ActiveImageNotMarkable,MessageBoxButtons.OK);
+                DialogResult result = MessageBoxUtil.ShowInfo(MJJ.ScanImage_ActiveImageNotMarkable,MessageBoxButtons.OK);
             }
         }
 
@@ -1935,7 +1904,7 @@ namespace ScanMaster.ViewModel
                 Canvas.SelectedShapes,
                 vectorImage,
                 false);
-            scanDoc.Scripts.Add(new ScanningScriptChunk(Setting.BlockNameScanImage, string.Empty));
+            scanDoc.Scripts.Add(new ScanningScriptChunk(ScanMasterDesignerMessage.ScriptName, string.Empty));
         }
 
         /// <summary>
@@ -1970,7 +1939,7 @@ namespace ScanMaster.ViewModel
             }
 
             // Create arrow alignment image
-            VectorImage vectorImage = scanDoc.CreateVectorImage(Constant.AlignImageName, vectorImageDistanceUnit);
+            VectorImage vectorImage = scanDoc.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, vectorImageDistanceUnit);
             vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
             vectorImage.SetMarkSpeed(ModelConversionUtility.RetrieveScanSpeedFromProjectSettings(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
@@ -2016,7 +1985,7 @@ namespace ScanMaster.ViewModel
             }
 
             // Create arrow alignment image
-            VectorImage vectorImage = scanDoc.CreateVectorImage(Constant.AlignImageName, vectorImageDistanceUnit);
+            VectorImage vectorImage = scanDoc.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, vectorImageDistanceUnit);
             vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
             vectorImage.SetMarkSpeed(ModelConversionUtility.RetrieveScanSpeedFromProjectSettings(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
@@ -2063,7 +2032,7 @@ namespace ScanMaster.ViewModel
             }
 
             // Create arrow alignment image
-            VectorImage vectorImage = scanDoc.CreateVectorImage(Constant.AlignImageName, vectorImageDistanceUnit);
+            VectorImage vectorImage = scanDoc.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, vectorImageDistanceUnit);
             vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
             vectorImage.SetMarkSpeed(ModelConversionUtility.RetrieveScanSpeedFromProjectSettings(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
@@ -2121,7 +2090,7 @@ namespace ScanMaster.ViewModel
             }
 
             // Create arrow alignment image
-            VectorImage vectorImage = scanDoc.CreateVectorImage(Constant.AlignImageName, vectorImageDistanceUnit);
+            VectorImage vectorImage = scanDoc.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, vectorImageDistanceUnit);
             vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
             vectorImage.SetMarkSpeed(ModelConversionUtility.RetrieveScanSpeedFromProjectSettings(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
@@ -2163,12 +2132,12 @@ namespace ScanMaster.ViewModel
         private string ValidateImageName(string imageName)
         {
             string errorMessage;
-            if (UserTextInputValidator.IsValidShapeOrLayerEntityName(imageName, Localization.Entity_Image, out errorMessage))
+            if (UserTextInputValidator.IsValidShapeOrLayerEntityName(imageName, MJJ.Entity_Image, out errorMessage))
             {
                 if (ScanProjectVM.ScanProject.ScanImageList.Any(image =>
                     image.DocumentName.IsEqual(imageName, true) && !ScanImage.DocumentName.IsEqual(imageName, true)))
                 {
-                    errorMessage = Localization.ErrorMsg_ScanProjectExplorer_ImageNameDuplicated;
+                    errorMessage = MJJ.ErrorMsg_ScanProjectExplorer_ImageNameDuplicated;
                 }
             }
             return errorMessage;
@@ -2203,8 +2172,6 @@ namespace ScanMaster.ViewModel
         /// </summary>
         public bool SuppressDeleteMessageShowToUser { get; set; }
 
-        public abstract void UpdateLinkDataInformation();
-
         public abstract void RefreshCanvas();
 
         public abstract void RefreshShapes();
@@ -2224,8 +2191,6 @@ namespace ScanMaster.ViewModel
         public abstract void UpdateCanvas();
 
         public abstract void OnRemoving();
-
-        public abstract void DisplayLinkData(string linkDataFilePathname);
 
         public abstract void RefreshSettings();
 
@@ -2290,6 +2255,22 @@ namespace ScanMaster.ViewModel
         public override void OC()
         {
             OnRemoving();
+        }
+
+        /// <summary>
+        /// The zoom typed on the ribbon goes to the image's canvas.
+        /// </summary>
+        public override void NC(string zoomText)
+        {
+            ((ScanImageVM)this).CanvasHelper.NC(zoomText);
+        }
+
+        /// <summary>
+        /// The deleted image's editor leaves the project's editors, so no view shows it any longer.
+        /// </summary>
+        protected void RemoveFromView()
+        {
+            ScanProjectVM.ScanImageVMCollection.Remove((ScanImageVM)this);
         }
     }
 
