@@ -118,7 +118,7 @@ internal partial class AQJ : XNJ
 			{
 				// After selection changes, the project's variable editor rerenders its content.
 				base.IsSelected = value;
-				((XNJ)ScanProjectVM.VariableEditorVM).WE();
+				ScanProjectVM.VariableEditorVM.BF();
 			}
 			catch (global::System.Exception a)
 			{

@@ -381,7 +381,7 @@ internal class SerialVariableEditorViewModel : PropertyStoreViewModelBase
 			error = string.Empty;
 			// originalVariableName is passed along with the candidate name; it is empty for a new
 			// variable and set to the loaded name in LoadVariable.
-			bool result = VariableNameSupportiveFunctions.A(name, originalVariableName, owner, ref error);
+			bool result = VariableNameSupportiveFunctions.IsValidNewVariableName(name, originalVariableName, owner, ref error);
 			SerializationVariableNameError = error;
 			return result;
 		}

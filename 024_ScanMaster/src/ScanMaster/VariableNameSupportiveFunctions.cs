@@ -1,12 +1,13 @@
 using ScanMaster.Data.Laser;
 using ScanMasterDesigner.Framework;
 using System;
+using A;
 
 namespace ScanMaster
 {
     public static class VariableNameSupportiveFunctions
     {
-        internal static bool IsValidNewVariableName(string variableName, string originalName, ScanDocument document
+        internal static bool IsValidNewVariableName(string variableName, string originalName, HKJ document
                                                 , ref string errorMessage)
         {
             errorMessage = string.Empty;
@@ -28,14 +29,14 @@ namespace ScanMaster
                 {
                     return true;
                 }
-                errorMessage = BarcodeFormSR.ErrorMsg_FormBarcode_VariableNameAlreadyUsed;
+                errorMessage = MJJ.ErrorMsg_FormBarcode_VariableNameAlreadyUsed;
                 return false;
             }
             return true;
         }
 
 
-        internal static bool IsVariableNameUsed(string variableName, ScanDocument document)
+        internal static bool IsVariableNameUsed(string variableName, HKJ document)
         {
             // With no document, no name counts as used.
             if (document != null)

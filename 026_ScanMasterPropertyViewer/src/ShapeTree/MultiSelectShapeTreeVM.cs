@@ -8,6 +8,21 @@ namespace ScanMaster.PropertyViewer.ShapeTree
     /// </summary>
     public class MultiSelectShapeTreeVM
     {
+        private readonly IMultiSelectShapeTreeService shapeTreeService;
+        private readonly IMultiSelectShapeTreeSupportive shapeTreeSupportive;
+        private readonly Ixtador.Forms.Cad.ICanvas canvas;
+
+        /// <summary>
+        /// The tree over an image's canvas: the service selects on the canvas what is chosen in the
+        /// tree, the supportive side records the edits made in it.
+        /// </summary>
+        public MultiSelectShapeTreeVM(IMultiSelectShapeTreeService shapeTreeService, IMultiSelectShapeTreeSupportive shapeTreeSupportive, Ixtador.Forms.Cad.ICanvas canvas)
+        {
+            this.shapeTreeService = shapeTreeService;
+            this.shapeTreeSupportive = shapeTreeSupportive;
+            this.canvas = canvas;
+        }
+
         public event EventHandler<VisibleItemChangeInfo> VisibleItemChanged;
     }
 }

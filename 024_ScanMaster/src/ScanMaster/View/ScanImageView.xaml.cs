@@ -1,0 +1,30 @@
+using System.Windows;
+
+namespace ScanMaster.View
+{
+    /// <summary>
+    /// The 2D image editor's view: the image's design canvas (a WinForms control, hosted), or the
+    /// image's script when the code view is selected.
+    /// </summary>
+    internal partial class ScanImageView : System.Windows.Controls.UserControl
+    {
+        /// <summary>
+        /// The canvas the view model holds; the host shows it.
+        /// </summary>
+        public static readonly DependencyProperty CanvasControlProperty = DependencyProperty.Register(
+            "CanvasControl", typeof(System.Windows.Forms.Control), typeof(ScanImageView),
+            new PropertyMetadata(null, (d, e) => ((ScanImageView)d).CanvasHost.Child = (System.Windows.Forms.Control)e.NewValue));
+
+        public ScanImageView()
+        {
+            InitializeComponent();
+            SetBinding(CanvasControlProperty, new System.Windows.Data.Binding("CanvasControl"));
+        }
+
+        public System.Windows.Forms.Control CanvasControl
+        {
+            get { return (System.Windows.Forms.Control)GetValue(CanvasControlProperty); }
+            set { SetValue(CanvasControlProperty, value); }
+        }
+    }
+}
