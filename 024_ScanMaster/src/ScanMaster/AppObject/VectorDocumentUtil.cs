@@ -14,7 +14,6 @@ using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
-using ScanMaster.Common;
 using ScanMaster.Data.Drill;
 using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Laser;

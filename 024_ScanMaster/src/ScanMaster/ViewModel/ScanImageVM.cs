@@ -25,6 +25,8 @@ using ScanMaster.PropertyViewer.ShapeTree;
 using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 using ScanMaster.UndoRedo;
 using ScanMaster.View;
+using ScanMaster.AppObject;
+using ScanMaster.Designer.Framework;
 using ScanMaster.CycleTimeViewer.BusinessLayer;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
@@ -520,7 +522,7 @@ namespace ScanMaster.ViewModel
                         return false;
                     }
                 }
-                else if (shape.ShapeType == DrillShape.DrillShapeType)
+                else if (shape.ShapeType == ScanMaster.Data.Shapes.DrillShape.DrillShapeType)
                 {
                     MessageBoxUtil.ShowError(MJJ.ErrorMsg_ScanImageEditor_DrillShapeFoundNotExported);
                     return false;
@@ -788,19 +790,19 @@ namespace ScanMaster.ViewModel
         /// </summary>
         private static string GetBarcodeTypeText(IxtadorBarcode barcode)
         {
-            if (barcode.BarcodeSettings.BarcodeType == BarcodeType.PDF417)
+            if (barcode.BarcodeSettings.BarcodeType == Ixtador.Framework.Barcode.BarcodeType.PDF417)
             {
                 return "PDF417";
             }
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.MaxiCode)
+            else if (barcode.BarcodeSettings.BarcodeType == Ixtador.Framework.Barcode.BarcodeType.MaxiCode)
             {
                 return "MaxiCode";
             }
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix)
+            else if (barcode.BarcodeSettings.BarcodeType == Ixtador.Framework.Barcode.BarcodeType.DataMatrix)
             {
                 return "DataMatrix";
             }
-            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.QRCode)
+            else if (barcode.BarcodeSettings.BarcodeType == Ixtador.Framework.Barcode.BarcodeType.QRCode)
             {
                 return "QR Code";
             }
@@ -1715,7 +1717,7 @@ namespace ScanMaster.ViewModel
                     {
                         foreach (IxtadorShape shape in layer.ShapeList)
                         {
-                            isAllShapeDynamic &= ModelConversionUtility.CheckDynamicVariable(shape);
+                            isAllShapeDynamic &= shape.ShapeType != IxtadorShapeType.Text || VectorDocumentUtil.ValidateTextShape(shape);
                             if (!isAllShapeDynamic)
                             {
                                 return false;
@@ -1736,7 +1738,7 @@ namespace ScanMaster.ViewModel
             {
                 foreach (IxtadorShape shape in Canvas.SelectedShapes)
                 {
-                    isAllShapeDynamic &= ModelConversionUtility.CheckDynamicVariable(shape);
+                    isAllShapeDynamic &= shape.ShapeType != IxtadorShapeType.Text || VectorDocumentUtil.ValidateTextShape(shape);
                     if (!isAllShapeDynamic)
                     {
                         return false;
@@ -1877,7 +1879,7 @@ namespace ScanMaster.ViewModel
                 VectorImage vectorImage = scanDoc.CreateVectorImage(scanImage.DocumentName, distanceUnit);
                 vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
                 vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-                ModelConversionUtility.CreateScanData(boundaryInfoType, currentLaserMarkingModeTypeSelection.ScanProject, scanImage, vectorImage, false);
+                VectorDocumentUtil.UpdateScanImageVectorDocument(boundaryInfoType, currentLaserMarkingModeTypeSelection.ScanProject, scanImage, vectorImage, false);
                 scanDoc.Scripts.Add(new ScanningScriptChunk(ScanMasterDesignerMessage.ScriptName, string.Empty));
             }
             else
@@ -1897,7 +1899,7 @@ namespace ScanMaster.ViewModel
             VectorImage vectorImage = scanDoc.CreateVectorImage(ScanImage.DocumentName, distanceUnit);
             vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            ModelConversionUtility.CreateScanData(
+            VectorDocumentUtil.UpdateScanImageVectorDocument(
                 boundaryInfoType,
                 currentLaserMarkingModeTypeSelection.ScanProject,
                 ScanImage,
@@ -1931,7 +1933,7 @@ namespace ScanMaster.ViewModel
                 // The bounding box is converted into the project default unit before merging,
                 // because the alignment vector image is created in that unit and not in the
                 // document unit.
-                ModelConversionUtility.ConvertUnit(imageRect, selectedScanImage.ShapeDocument.Units, currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.DefaultUnit);
+                VectorDocumentUtil.ScaleIxtadorRectangle(imageRect, selectedScanImage.ShapeDocument.Units, currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.DefaultUnit);
                 minX = Math.Min(minX, imageRect.LowerLeftPoint.X);
                 minY = Math.Min(minY, imageRect.LowerLeftPoint.Y);
                 maxX = Math.Max(maxX, imageRect.UpperRightPoint.X);
@@ -1942,7 +1944,7 @@ namespace ScanMaster.ViewModel
             VectorImage vectorImage = scanDoc.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, vectorImageDistanceUnit);
             vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            vectorImage.SetMarkSpeed(ModelConversionUtility.RetrieveScanSpeedFromProjectSettings(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
+            vectorImage.SetMarkSpeed(VectorDocumentUtil.GetPolygonHeadSpeed(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
             vectorImage.SetRepeatCount(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 
             // A dot is written instead of a rectangle only when the merged box has no width and no
@@ -1977,7 +1979,7 @@ namespace ScanMaster.ViewModel
             IxtadorRectangle imageRect = selectedScanImage.ShapeDocument.GetDocumentBoundingBoxWithoutShapeFlags(shapeFlag);
             if (imageRect != null)
             {
-                ModelConversionUtility.ConvertUnit(imageRect, selectedScanImage.ShapeDocument.Units, currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.DefaultUnit);
+                VectorDocumentUtil.ScaleIxtadorRectangle(imageRect, selectedScanImage.ShapeDocument.Units, currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.DefaultUnit);
                 minX = Math.Min(minX, imageRect.LowerLeftPoint.X);
                 minY = Math.Min(minY, imageRect.LowerLeftPoint.Y);
                 maxX = Math.Max(maxX, imageRect.UpperRightPoint.X);
@@ -1988,7 +1990,7 @@ namespace ScanMaster.ViewModel
             VectorImage vectorImage = scanDoc.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, vectorImageDistanceUnit);
             vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            vectorImage.SetMarkSpeed(ModelConversionUtility.RetrieveScanSpeedFromProjectSettings(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
+            vectorImage.SetMarkSpeed(VectorDocumentUtil.GetPolygonHeadSpeed(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
             vectorImage.SetRepeatCount(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 
             if (minX == maxX && minY == maxY)
@@ -2035,7 +2037,7 @@ namespace ScanMaster.ViewModel
             VectorImage vectorImage = scanDoc.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, vectorImageDistanceUnit);
             vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            vectorImage.SetMarkSpeed(ModelConversionUtility.RetrieveScanSpeedFromProjectSettings(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
+            vectorImage.SetMarkSpeed(VectorDocumentUtil.GetPolygonHeadSpeed(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
             vectorImage.SetRepeatCount(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 
             // Converts from the document unit to the project default unit. With a factor of 25.4,
@@ -2093,7 +2095,7 @@ namespace ScanMaster.ViewModel
             VectorImage vectorImage = scanDoc.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, vectorImageDistanceUnit);
             vectorImage.VariablePolyDelayEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             vectorImage.SkyWritingEnabled = currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            vectorImage.SetMarkSpeed(ModelConversionUtility.RetrieveScanSpeedFromProjectSettings(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
+            vectorImage.SetMarkSpeed(VectorDocumentUtil.GetPolygonHeadSpeed(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference, currentLaserMarkingModeTypeSelection.ScanProject));
             vectorImage.SetRepeatCount(currentLaserMarkingModeTypeSelection.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 
             float conversionFactor = Unit.ConvertToUnits(ScanImage.ShapeDocument.Units, currentLaserMarkingModeTypeSelection.ScanProject.ProjectSettings.DefaultUnit, 1);
