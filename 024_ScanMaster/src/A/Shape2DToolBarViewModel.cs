@@ -71,7 +71,7 @@ namespace A
 		#endregion
 
 		/// <summary>
-		/// Looks up a static string property of ShapeToolTipTitles by name, public or not. Returns
+		/// Looks up a static string property of TMJ (the tool tip titles) by name, public or not. Returns
 		/// string.Empty if no property has that name. Returns null if the property exists but is
 		/// not a string. The key is matched exactly and case-sensitively.
 		/// </summary>
@@ -79,7 +79,7 @@ namespace A
 		{
 			string result = string.Empty;
 
-			Type resType = typeof(ShapeToolTipTitles);
+			Type resType = typeof(TMJ);
 			PropertyInfo resProperty = resType.GetProperty(key, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
 			if (resProperty != null)
 			{
@@ -92,14 +92,14 @@ namespace A
 		}
 
 		/// <summary>
-		/// Same lookup as GetToolTipTitle, against ShapeToolTipDescriptions. A missing key gives
+		/// Same lookup as GetToolTipTitle, against VMJ (the tool tip descriptions). A missing key gives
 		/// string.Empty; a non-string property gives null.
 		/// </summary>
 		static string GetToolTipDescription(string key)
 		{
 			string result = string.Empty;
 
-			Type resType = typeof(ShapeToolTipDescriptions);
+			Type resType = typeof(VMJ);
 			PropertyInfo resProperty = resType.GetProperty(key, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
 			if (resProperty != null)
 			{
@@ -142,8 +142,8 @@ namespace A
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.Dot.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.Dot.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Dot,
-				ImageUri = CanvasToolBarIconUri.Dot,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Dot,
+				ImageUri = ScriptHelpTopics.Dot,
 				ButtonAction = InsertingAction.Dot
 			});
 			// The lambda captures the button variable and reads ButtonAction only when the command
@@ -166,24 +166,24 @@ namespace A
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.Delay.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.Delay.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Delay,
-				ImageUri = CanvasToolBarIconUri.Delay,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Delay,
+				ImageUri = ScriptHelpTopics.Delay,
 				ButtonAction = InsertingAction.Delay
 			});
 			delayBtn.SubButtonItems.Add(new ButtonVM()
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.WaitForIO.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.WaitForIO.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_WaitForIO,
-				ImageUri = CanvasToolBarIconUri.WaitForIO,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_WaitForIO,
+				ImageUri = ScriptHelpTopics.WaitForIO,
 				ButtonAction = InsertingAction.WaitForIO
 			});
 			delayBtn.SubButtonItems.Add(new ButtonVM()
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.WritePort.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.WritePort.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_WritePort,
-				ImageUri = CanvasToolBarIconUri.WritePort,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_WritePort,
+				ImageUri = ScriptHelpTopics.WritePort,
 				ButtonAction = InsertingAction.WritePort
 			});
 			#endregion
@@ -192,44 +192,44 @@ namespace A
 			MainButtonVM lineBtn = new MainButtonVM();
 			lineBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.Line.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.Line.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Line2Pt,
-				ImageUri = CanvasToolBarIconUri.Line,
-				ButtonAction = InsertingAction.Line
+				ToolTipTitle = GetToolTipTitle(InsertingAction.LineSLA.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.LineSLA.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Line2Pt,
+				ImageUri = ScriptHelpTopics.Line,
+				ButtonAction = InsertingAction.LineSLA
 			});
 			lineBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.Line2PT.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.Line.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_LineSLA,
-				ImageUri = CanvasToolBarIconUri.Line2PT,
-				ButtonAction = InsertingAction.Line2PT
+				ToolTipTitle = GetToolTipTitle(InsertingAction.Line2Pt.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.LineSLA.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_LineSLA,
+				ImageUri = ScriptHelpTopics.Line2PT,
+				ButtonAction = InsertingAction.Line2Pt
 			});
 			lineBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(lineBtn.ButtonAction));
-			lineBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.Line.ToString());
+			lineBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.LineSLA.ToString());
 			#endregion
 
 			#region DashedLine
 			MainButtonVM dashedLineBtn = new MainButtonVM();
 			dashedLineBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(CustomInsertingType.DashLine.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.Line.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Line2Pt,
-				ImageUri = CanvasToolBarIconUri.DashLine,
-				ButtonAction = CustomInsertingType.DashLine
+				ToolTipTitle = GetToolTipTitle(CustomInsertingType.DashLineSLA.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.LineSLA.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Line2Pt,
+				ImageUri = ScriptHelpTopics.DashLine,
+				ButtonAction = CustomInsertingType.DashLineSLA
 			});
 			dashedLineBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(CustomInsertingType.DashLine2PT.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.Line.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_LineSLA,
-				ImageUri = CanvasToolBarIconUri.DashLine2PT,
-				ButtonAction = CustomInsertingType.DashLine2PT
+				ToolTipTitle = GetToolTipTitle(CustomInsertingType.DashLine2Pt.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.LineSLA.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_LineSLA,
+				ImageUri = ScriptHelpTopics.DashLine2PT,
+				ButtonAction = CustomInsertingType.DashLine2Pt
 			});
 			dashedLineBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(dashedLineBtn.ButtonAction));
-			dashedLineBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.Line.ToString());
+			dashedLineBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.LineSLA.ToString());
 			#endregion
 
 			#region Circle
@@ -240,46 +240,46 @@ namespace A
 			};
 			circleByBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.CircleDiameter.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.CircleDiameter.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Circle2Pt,
-				ImageUri = CanvasToolBarIconUri.Circle2Point,
-				ButtonAction = InsertingAction.CircleDiameter
+				ToolTipTitle = GetToolTipTitle(InsertingAction.Circle2Pt.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.Circle2Pt.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Circle2Pt,
+				ImageUri = ScriptHelpTopics.Circle2Point,
+				ButtonAction = InsertingAction.Circle2Pt
 			});
 			circleByBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.CircleThreePoints.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.CircleThreePoints.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Circle3Pt,
-				ImageUri = CanvasToolBarIconUri.Circle3Point,
-				ButtonAction = InsertingAction.CircleThreePoints
+				ToolTipTitle = GetToolTipTitle(InsertingAction.Circle3Pt.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.Circle3Pt.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Circle3Pt,
+				ImageUri = ScriptHelpTopics.Circle3Point,
+				ButtonAction = InsertingAction.Circle3Pt
 			});
 			circleByBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.CircleCenterRadius.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.CircleCenterRadius.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_CircleCR,
-				ImageUri = CanvasToolBarIconUri.CircleCenterRadius,
-				ButtonAction = InsertingAction.CircleCenterRadius
+				ToolTipTitle = GetToolTipTitle(InsertingAction.CircleCR.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.CircleCR.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_CircleCR,
+				ImageUri = ScriptHelpTopics.CircleCenterRadius,
+				ButtonAction = InsertingAction.CircleCR
 			});
 			circleByBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.CircleCenterDiameter.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.CircleCenterDiameter.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_CircleCD,
-				ImageUri = CanvasToolBarIconUri.CircleCenterDiameter,
-				ButtonAction = InsertingAction.CircleCenterDiameter
+				ToolTipTitle = GetToolTipTitle(InsertingAction.CircleCD.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.CircleCD.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_CircleCD,
+				ImageUri = ScriptHelpTopics.CircleCenterDiameter,
+				ButtonAction = InsertingAction.CircleCD
 			});
 			circleByBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.CircleTwoTangentsRadius.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.CircleTwoTangentsRadius.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_CircleTTR,
-				ImageUri = CanvasToolBarIconUri.CircleTTRadius,
-				ButtonAction = InsertingAction.CircleTwoTangentsRadius
+				ToolTipTitle = GetToolTipTitle(InsertingAction.CircleTTR.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.CircleTTR.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_CircleTTR,
+				ImageUri = ScriptHelpTopics.CircleTTRadius,
+				ButtonAction = InsertingAction.CircleTTR
 			});
 			circleByBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(circleByBtn.ButtonAction));
-			circleByBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.CircleDiameter.ToString());
+			circleByBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.Circle2Pt.ToString());
 			#endregion
 
 			#region Arc
@@ -291,137 +291,137 @@ namespace A
 			// The key here is the value of a ShapeToolBarStrings resource, not an enum name. A
 			// tooltip is found only if that value equals a property name in the tooltip resources.
 			// If the resource text changes, for example through localisation, the lookup can
-			// return an empty string. This applies to every key taken from ShapeToolBarStrings.
+			// return an empty string. This applies to every key taken from ScanMaster.Properties.Resources.
 			arcBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Arc),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.ArcStartEndCenter.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_ArcSEC,
-				ImageUri = CanvasToolBarIconUri.ArcStartEndCenter,
-				ButtonAction = InsertingAction.ArcStartEndCenter
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Arc),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.ArcSEC.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_ArcSEC,
+				ImageUri = ScriptHelpTopics.ArcStartEndCenter,
+				ButtonAction = InsertingAction.ArcSEC
 			});
 			arcBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Arc),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.ArcStartCenterSweepAngle.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_ArcSCEA,
-				ImageUri = CanvasToolBarIconUri.ArcStartCenterSweepAngle,
-				ButtonAction = InsertingAction.ArcStartCenterSweepAngle
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Arc),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.ArcSCEA.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_ArcSCEA,
+				ImageUri = ScriptHelpTopics.ArcStartCenterSweepAngle,
+				ButtonAction = InsertingAction.ArcSCEA
 			});
 			arcBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Arc),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.ArcCenterStartSweepAngle.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_ArcCSEA,
-				ImageUri = CanvasToolBarIconUri.ArcCenterStartSweepAngle,
-				ButtonAction = InsertingAction.ArcCenterStartSweepAngle
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Arc),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.ArcCSEA.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_ArcCSEA,
+				ImageUri = ScriptHelpTopics.ArcCenterStartSweepAngle,
+				ButtonAction = InsertingAction.ArcCSEA
 			});
 			arcBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Arc),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.Arc3Points.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Arc3Pt,
-				ImageUri = CanvasToolBarIconUri.Arc3Point,
-				ButtonAction = InsertingAction.Arc3Points
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Arc),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.Arc3Pt.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Arc3Pt,
+				ImageUri = ScriptHelpTopics.Arc3Point,
+				ButtonAction = InsertingAction.Arc3Pt
 			});
 			arcBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(arcBtn.ButtonAction));
-			arcBtn.ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Arc);
+			arcBtn.ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Arc);
 			#endregion
 
 			#region Polyline
 			MainButtonVM polylineBtn = new MainButtonVM();
 			polylineBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Polyline),
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Polyline),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.PolylinePoints.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_PolylinePoints,
-				ImageUri = CanvasToolBarIconUri.PolylinePoints,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_PolylinePoints,
+				ImageUri = ScriptHelpTopics.PolylinePoints,
 				ButtonAction = InsertingAction.PolylinePoints
 			});
 			polylineBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Polyline),
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Polyline),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.PolylineLA.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_PolylineLA,
-				ImageUri = CanvasToolBarIconUri.PolylineLA,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_PolylineLA,
+				ImageUri = ScriptHelpTopics.PolylineLA,
 				ButtonAction = InsertingAction.PolylineLA
 			});
 			polylineBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(polylineBtn.ButtonAction));
-			polylineBtn.ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Polyline);
+			polylineBtn.ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Polyline);
 			#endregion
 
 			#region Rectangle
 			MainButtonVM rectangleBtn = new MainButtonVM();
 			rectangleBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Rectangle),
-				ToolTipDescription = GetToolTipDescription(ShapeToolBarStrings.ShapeToolBar_Rectangle),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Rectangle,
-				ImageUri = CanvasToolBarIconUri.Rectangle,
-				ButtonAction = InsertingAction.RectangleLL
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Rectangle),
+				ToolTipDescription = GetToolTipDescription(ScanMaster.Properties.Resources.ShapeToolBar_Rectangle),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Rectangle,
+				ImageUri = ScriptHelpTopics.Rectangle,
+				ButtonAction = InsertingAction.Rectangle2Pt
 			});
 			rectangleBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(rectangleBtn.ButtonAction));
-			rectangleBtn.ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Rectangle);
-			rectangleBtn.ToolTipDescription = GetToolTipDescription(ShapeToolBarStrings.ShapeToolBar_Rectangle);
+			rectangleBtn.ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Rectangle);
+			rectangleBtn.ToolTipDescription = GetToolTipDescription(ScanMaster.Properties.Resources.ShapeToolBar_Rectangle);
 			#endregion
 
 			#region Polygon
 			MainButtonVM polygonBtn = new MainButtonVM();
 			polygonBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.Polygon.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.Polygon.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_SymmetricPolygon,
-				ImageUri = CanvasToolBarIconUri.Polygon,
-				ButtonAction = InsertingAction.Polygon
+				ToolTipTitle = GetToolTipTitle(InsertingAction.InscribeSymmetricPolygon.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.InscribeSymmetricPolygon.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_SymmetricPolygon,
+				ImageUri = ScriptHelpTopics.Polygon,
+				ButtonAction = InsertingAction.InscribeSymmetricPolygon
 			});
 			polygonBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(polygonBtn.ButtonAction));
-			polygonBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.Polygon.ToString());
-			polygonBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.Polygon.ToString());
+			polygonBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.InscribeSymmetricPolygon.ToString());
+			polygonBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.InscribeSymmetricPolygon.ToString());
 			#endregion
 
 			#region Ellipse
 			MainButtonVM ellipseBtn = new MainButtonVM();
 			ellipseBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Ellipse),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.EllipseCenterMajorMinor.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_EllipseCAB,
-				ImageUri = CanvasToolBarIconUri.EllipseCenterMajorMinor,
-				ButtonAction = InsertingAction.EllipseCenterMajorMinor
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Ellipse),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.EllipseCAB.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_EllipseCAB,
+				ImageUri = ScriptHelpTopics.EllipseCenterMajorMinor,
+				ButtonAction = InsertingAction.EllipseCAB
 			});
 			ellipseBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Ellipse),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.EllipseMajorMinorEnds.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_EllipseAB,
-				ImageUri = CanvasToolBarIconUri.EllipseMajorMinor,
-				ButtonAction = InsertingAction.EllipseMajorMinorEnds
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Ellipse),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.EllipseAB.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_EllipseAB,
+				ImageUri = ScriptHelpTopics.EllipseMajorMinor,
+				ButtonAction = InsertingAction.EllipseAB
 			});
 			ellipseBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(ellipseBtn.ButtonAction));
-			ellipseBtn.ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_Ellipse);
+			ellipseBtn.ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_Ellipse);
 			#endregion
 
 			#region Elliptical Arc
 			MainButtonVM ellipticalArcByBtn = new MainButtonVM();
 			ellipticalArcByBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_EllipticalArc),
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_EllipticalArc),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.EllipticalArcABSAEA.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_EllipticalArcABSAEA,
-				ImageUri = CanvasToolBarIconUri.EllipticalArcABSAEA,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_EllipticalArcABSAEA,
+				ImageUri = ScriptHelpTopics.EllipticalArcABSAEA,
 				ButtonAction = InsertingAction.EllipticalArcABSAEA
 			});
 			ellipticalArcByBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_EllipticalArc),
+				ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_EllipticalArc),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.EllipticalArcCABSAEA.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_EllipticalArcCABSAEA,
-				ImageUri = CanvasToolBarIconUri.EllipticalArcCABSAEA,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_EllipticalArcCABSAEA,
+				ImageUri = ScriptHelpTopics.EllipticalArcCABSAEA,
 				ButtonAction = InsertingAction.EllipticalArcCABSAEA
 			});
 			ellipticalArcByBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(ellipticalArcByBtn.ButtonAction));
-			ellipticalArcByBtn.ToolTipTitle = GetToolTipTitle(ShapeToolBarStrings.ShapeToolBar_EllipticalArc);
+			ellipticalArcByBtn.ToolTipTitle = GetToolTipTitle(ScanMaster.Properties.Resources.ShapeToolBar_EllipticalArc);
 			#endregion
 
 			#region BezierPath
@@ -430,16 +430,16 @@ namespace A
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.BezierPath.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.BezierPath.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_BezierPath,
-				ImageUri = CanvasToolBarIconUri.BezierPath,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_BezierPath,
+				ImageUri = ScriptHelpTopics.BezierPath,
 				ButtonAction = InsertingAction.BezierPath
 			});
 			bezierPathBtn.SubButtonItems.Add(new ButtonVM()
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.FreehandPath.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.FreehandPath.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_FreehandPath,
-				ImageUri = CanvasToolBarIconUri.Freehand,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_FreehandPath,
+				ImageUri = ScriptHelpTopics.Freehand,
 				ButtonAction = InsertingAction.FreehandPath
 			});
 			bezierPathBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(bezierPathBtn.ButtonAction));
@@ -452,8 +452,8 @@ namespace A
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.Path.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.Path.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Path,
-				ImageUri = CanvasToolBarIconUri.Path,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Path,
+				ImageUri = ScriptHelpTopics.Path,
 				ButtonAction = InsertingAction.Path
 			});
 			pathBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(pathBtn.ButtonAction));
@@ -465,31 +465,31 @@ namespace A
 			MainButtonVM textBtn = new MainButtonVM();
 			textBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.Text.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.Text.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Text,
-				ImageUri = CanvasToolBarIconUri.Text,
-				ButtonAction = InsertingAction.Text
+				ToolTipTitle = GetToolTipTitle(InsertingAction.TextHorizontal.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.TextHorizontal.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Text,
+				ImageUri = ScriptHelpTopics.Text,
+				ButtonAction = InsertingAction.TextHorizontal
 			});
 			textBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(textBtn.ButtonAction));
-			textBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.Text.ToString());
-			textBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.Text.ToString());
+			textBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.TextHorizontal.ToString());
+			textBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.TextHorizontal.ToString());
 			// The main button's own icon is set here, in addition to the sub-button's icon.
-			textBtn.ImageUri = CanvasToolBarIconUri.Text;
+			textBtn.ImageUri = ScriptHelpTopics.Text;
 			#endregion
 
 			#region PathText
 			MainButtonVM pathTextBtn = new MainButtonVM();
 			pathTextBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(pathTextBtn.ButtonAction));
-			pathTextBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.Text.ToString());
-			pathTextBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.Text.ToString());
-			pathTextBtn.ImageUri = CanvasToolBarIconUri.PathText;
+			pathTextBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.TextHorizontal.ToString());
+			pathTextBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.TextHorizontal.ToString());
+			pathTextBtn.ImageUri = ScriptHelpTopics.PathText;
 			pathTextBtn.SubButtonItems.Add(new ButtonVM()
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.PathText.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.PathText.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_PathText,
-				ImageUri = CanvasToolBarIconUri.PathText,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_PathText,
+				ImageUri = ScriptHelpTopics.PathText,
 				ButtonAction = InsertingAction.PathText
 			});
 			#endregion
@@ -497,25 +497,25 @@ namespace A
 			#region Raster Image
 			MainButtonVM logoBtn = new MainButtonVM();
 			logoBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(logoBtn.ButtonAction));
-			logoBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.RasterImage.ToString());
-			logoBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.RasterImage.ToString());
+			logoBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.Image.ToString());
+			logoBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.Image.ToString());
 			// The main button shows the absolute-units icon. That is the icon of the second
 			// sub-button, not the first.
-			logoBtn.ImageUri = CanvasToolBarIconUri.RasterImageWithAbsoluteUnits;
+			logoBtn.ImageUri = ScriptHelpTopics.RasterImageWithAbsoluteUnits;
 			logoBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.RasterImage.ToString()),
-				ToolTipDescription = GetToolTipDescription(InsertingAction.RasterImage.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Logo,
-				ImageUri = CanvasToolBarIconUri.RasterImageWithLocationAndSize,
-				ButtonAction = InsertingAction.RasterImage
+				ToolTipTitle = GetToolTipTitle(InsertingAction.Image.ToString()),
+				ToolTipDescription = GetToolTipDescription(InsertingAction.Image.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Logo,
+				ImageUri = ScriptHelpTopics.RasterImageWithLocationAndSize,
+				ButtonAction = InsertingAction.Image
 			});
 			logoBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(InsertingAction.RasterImage.ToString()),
+				ToolTipTitle = GetToolTipTitle(InsertingAction.Image.ToString()),
 				ToolTipDescription = GetToolTipDescription(CustomInsertingType.RasterImageUnscaled.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_LogoUnScaled,
-				ImageUri = CanvasToolBarIconUri.RasterImageWithAbsoluteUnits,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_LogoUnScaled,
+				ImageUri = ScriptHelpTopics.RasterImageWithAbsoluteUnits,
 				ButtonAction = (InsertingAction)CustomInsertingType.RasterImageUnscaled
 			});
 			#endregion
@@ -525,22 +525,22 @@ namespace A
 			logoShapeBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(logoShapeBtn.ButtonAction));
 			logoShapeBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.Logo.ToString());
 			logoShapeBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.Logo.ToString());
-			logoShapeBtn.ImageUri = CanvasToolBarIconUri.LogoWithAbsoluteUnits;
+			logoShapeBtn.ImageUri = ScriptHelpTopics.LogoWithAbsoluteUnits;
 			logoShapeBtn.SubButtonItems.Add(new ButtonVM()
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.Logo.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.Logo.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Logo,
-				ImageUri = CanvasToolBarIconUri.LogoWithLocationAndSize,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Logo,
+				ImageUri = ScriptHelpTopics.LogoWithLocationAndSize,
 				ButtonAction = InsertingAction.Logo
 			});
 			logoShapeBtn.SubButtonItems.Add(new ButtonVM()
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.Logo.ToString()),
-				ToolTipDescription = GetToolTipDescription(CustomInsertingType.LogoUnscaled.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_LogoUnScaled,
-				ImageUri = CanvasToolBarIconUri.LogoWithAbsoluteUnits,
-				ButtonAction = (InsertingAction)CustomInsertingType.LogoUnscaled
+				ToolTipDescription = GetToolTipDescription(CustomInsertingType.LogoUnScaled.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_LogoUnScaled,
+				ImageUri = ScriptHelpTopics.LogoWithAbsoluteUnits,
+				ButtonAction = (InsertingAction)CustomInsertingType.LogoUnScaled
 			});
 			#endregion
 
@@ -549,24 +549,24 @@ namespace A
 			// The command is typed on CustomInsertingType, unlike the other buttons. Its parameter
 			// is ignored like the others, and ButtonAction is still what goes to StartInserting.
 			drillshapeBtn.CommandX = new DelegateCommand<CustomInsertingType>(action => StartInserting(drillshapeBtn.ButtonAction));
-			drillshapeBtn.ToolTipTitle = GetToolTipTitle(CustomInsertingType.DrillImage.ToString());
-			drillshapeBtn.ToolTipDescription = GetToolTipDescription(CustomInsertingType.DrillImage.ToString());
-			drillshapeBtn.ImageUri = CanvasToolBarIconUri.DrillShapeWithAbsoluteUnits;
+			drillshapeBtn.ToolTipTitle = GetToolTipTitle(CustomInsertingType.DrillShape.ToString());
+			drillshapeBtn.ToolTipDescription = GetToolTipDescription(CustomInsertingType.DrillShape.ToString());
+			drillshapeBtn.ImageUri = ScriptHelpTopics.DrillShapeWithAbsoluteUnits;
 			drillshapeBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(CustomInsertingType.DrillImage.ToString()),
-				ToolTipDescription = GetToolTipDescription(CustomInsertingType.DrillImage.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Logo,
-				ImageUri = CanvasToolBarIconUri.DrillShapeWithLocationAndSize,
-				ButtonAction = (InsertingAction)CustomInsertingType.DrillImage
+				ToolTipTitle = GetToolTipTitle(CustomInsertingType.DrillShape.ToString()),
+				ToolTipDescription = GetToolTipDescription(CustomInsertingType.DrillShape.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Logo,
+				ImageUri = ScriptHelpTopics.DrillShapeWithLocationAndSize,
+				ButtonAction = (InsertingAction)CustomInsertingType.DrillShape
 			});
 			drillshapeBtn.SubButtonItems.Add(new ButtonVM()
 			{
-				ToolTipTitle = GetToolTipTitle(CustomInsertingType.DrillImageUnscaled.ToString()),
-				ToolTipDescription = GetToolTipDescription(CustomInsertingType.DrillImageUnscaled.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_LogoUnScaled,
-				ImageUri = CanvasToolBarIconUri.DrillShapeWithAbsoluteUnits,
-				ButtonAction = (InsertingAction)CustomInsertingType.DrillImageUnscaled
+				ToolTipTitle = GetToolTipTitle(CustomInsertingType.DrillShapeUnScaled.ToString()),
+				ToolTipDescription = GetToolTipDescription(CustomInsertingType.DrillShapeUnScaled.ToString()),
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_LogoUnScaled,
+				ImageUri = ScriptHelpTopics.DrillShapeWithAbsoluteUnits,
+				ButtonAction = (InsertingAction)CustomInsertingType.DrillShapeUnScaled
 			});
 			#endregion
 
@@ -575,13 +575,13 @@ namespace A
 			barcodeBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(barcodeBtn.ButtonAction));
 			barcodeBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.Barcode.ToString());
 			barcodeBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.Barcode.ToString());
-			barcodeBtn.ImageUri = CanvasToolBarIconUri.Barcode;
+			barcodeBtn.ImageUri = ScriptHelpTopics.Barcode;
 			barcodeBtn.SubButtonItems.Add(new ButtonVM()
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.Barcode.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.Barcode.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Barcode,
-				ImageUri = CanvasToolBarIconUri.Barcode,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Barcode,
+				ImageUri = ScriptHelpTopics.Barcode,
 				ButtonAction = InsertingAction.Barcode
 			});
 			#endregion
@@ -591,13 +591,13 @@ namespace A
 			spiralBtn.CommandX = new DelegateCommand<InsertingAction>(action => StartInserting(spiralBtn.ButtonAction));
 			spiralBtn.ToolTipTitle = GetToolTipTitle(InsertingAction.Spiral.ToString());
 			spiralBtn.ToolTipDescription = GetToolTipDescription(InsertingAction.Spiral.ToString());
-			spiralBtn.ImageUri = CanvasToolBarIconUri.Spiral;
+			spiralBtn.ImageUri = ScriptHelpTopics.Spiral;
 			spiralBtn.SubButtonItems.Add(new ButtonVM()
 			{
 				ToolTipTitle = GetToolTipTitle(InsertingAction.Spiral.ToString()),
 				ToolTipDescription = GetToolTipDescription(InsertingAction.Spiral.ToString()),
-				Caption = ShapeToolBarStrings.ShapeToolBar_Spiral,
-				ImageUri = CanvasToolBarIconUri.Spiral,
+				Caption = ScanMaster.Properties.Resources.ShapeToolBar_Spiral,
+				ImageUri = ScriptHelpTopics.Spiral,
 				ButtonAction = InsertingAction.Spiral
 			});
 			#endregion
