@@ -20,5 +20,9 @@ namespace WelveVex.ScanDevice.Base
         /// Centimetres (read by SMAPI's MathUtil unit conversion).
         /// </summary>
         Centimeter,
+        /// <summary>
+        /// No unit chosen yet.
+        /// </summary>
+        Unknown,
     }
 }

@@ -158,9 +158,8 @@ namespace A
             rasterImageShape.DotsPerUnitLengthHorizontal = Ixtador.Framework.Unit.ConvertToUnits(unit, Ixtador.Framework.Unit.Inches, property.DpiHorizontal);
             rasterImageShape.DotsPerUnitLengthVertical = Ixtador.Framework.Unit.ConvertToUnits(unit, Ixtador.Framework.Unit.Inches, property.DpiVertical);
             rasterImageShape.LaserOnTime = property.LaserOnTime;
-            // With constant clock the stored pulse period is used. Otherwise the period is derived
-            // from the laser's modulation frequency: 20 gives 1000 / 20 = 50.
-            rasterImageShape.PulsePeriod = property.PixelModulation == PixelModulationType.ConstantClock ? property.PulsePeriod : 1000f / laserProperties.ModulationFrequency;
+            // The period is derived from the laser's modulation frequency: 20 gives 1000 / 20 = 50.
+            rasterImageShape.PulsePeriod = 1000f / laserProperties.ModulationFrequency;
             rasterImageShape.RasterScanningDirection = property.RasterScanningDirection;
             rasterImageShape.PixelScanningDirection = property.PixelScanningDirection;
             rasterImageShape.Port = property.Port;
@@ -200,10 +199,10 @@ namespace A
             rasterImageShape.PixelModulation = property.PixelModulation;
             WelveVex.ScanDevice.Base.DistanceUnit pDistanceUnit = WelveVex.ScanDevice.Base.DistanceUnit.Unknown;
             // Any unit that is not millimetres is passed to the device as inches.
-            if (unit.UnitType == Ixtador.Framework.UnitType.UnitInMm)
-                pDistanceUnit = WelveVex.ScanDevice.Base.DistanceUnit.Millimeter;
+            if (unit.UnitType == Ixtador.Framework.UnitType.Millimeter)
+                pDistanceUnit = WelveVex.ScanDevice.Base.DistanceUnit.Millimeters;
             else
-                pDistanceUnit = WelveVex.ScanDevice.Base.DistanceUnit.Inch;
+                pDistanceUnit = WelveVex.ScanDevice.Base.DistanceUnit.Inches;
             // The profile is applied last, after every individual property is set. Whatever it
             // sets on the shape follows those values.
             if (property.UseRasterProfile && !string.IsNullOrEmpty(property.RasterProfileName))
@@ -554,7 +553,7 @@ namespace A
                     }
                 }
             }
-            else if (shape.ShapeType == IxtadorShapeType.Drill)
+            else if (shape.ShapeType == ScanMaster.Data.Shapes.DrillShape.DrillShapeType)
             {
                 if (shape is ScanMaster.Data.Shapes.DrillShape drillShape)
                 {
@@ -594,7 +593,7 @@ namespace A
             {
                 // Curves and text are broken into segments within the segmentation error, adjusted
                 // for this shape's unit.
-                System.Collections.Generic.IEnumerable<IxtadorShape> resultShapes = ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeAll, true, ScanMaster.PropertyViewer.LaserPropertiesUtilityFunctions.GetSegmentationErrorBasedOnUnit(shape, segmentationError)).ResultShapes;
+                System.Collections.Generic.IEnumerable<IxtadorShape> resultShapes = ShapeExploder.ExplodeShapes(shape, ExplodeOption.EXPLODE_ALL, true, ScanMaster.PropertyViewer.LaserPropertiesUtilityFunctions.GetSegmentationErrorBasedOnUnit(shape, segmentationError)).ResultShapes;
                 System.Collections.Generic.IEnumerator<IxtadorShape> enumerator = resultShapes.GetEnumerator();
                 try
                 {
@@ -611,7 +610,7 @@ namespace A
                                 // Dashed lines are drawn dash by dash here rather than with a pen
                                 // dash style. This keeps the dash and space lengths in document
                                 // units.
-                                if (line.PatternType == LineStrokePatternType.Dash)
+                                if (line.PatternType == StrokePatternType.Dash)
                                 {
                                     DashStrokeSettings lineStrokeSettings = line.LineStrokeSettings as DashStrokeSettings;
                                     ShapeImageUtil.DrawDashedLine(startPoint.X, startPoint.Y, endPoint.X, endPoint.Y, lineStrokeSettings.DashDistance, lineStrokeSettings.SpaceDistance, graphics, pen);
@@ -770,12 +769,12 @@ namespace A
             ((IxtadorShape)ixtadorPolyline).Rotate(image.ImageAngle);
             ((IxtadorShape)ixtadorPolyline).Move(image.Location.X, image.Location.Y);
             if ((double)image.ImageWidth < 0.0 && (double)image.ImageHeight > 0.0)
-                return new Point3D((double)ixtadorPolyline.Vertices[0].X, (double)ixtadorPolyline.Vertices[2].Y, (double)image.Location.Z);
+                return new Point3D((float)ixtadorPolyline.Vertices[0].X, (float)ixtadorPolyline.Vertices[2].Y, (float)image.Location.Z);
             if ((double)image.ImageWidth > 0.0 && (double)image.ImageHeight < 0.0)
-                return new Point3D((double)ixtadorPolyline.Vertices[2].X, (double)ixtadorPolyline.Vertices[0].Y, (double)image.Location.Z);
+                return new Point3D((float)ixtadorPolyline.Vertices[2].X, (float)ixtadorPolyline.Vertices[0].Y, (float)image.Location.Z);
             // When neither side is negative, including a zero width or height, the image location
             // is used as it is.
-            return (double)image.ImageWidth < 0.0 && (double)image.ImageHeight < 0.0 ? new Point3D((double)ixtadorPolyline.Vertices[1].X, (double)ixtadorPolyline.Vertices[2].Y, (double)image.Location.Z) : new Point3D((double)image.Location.X, (double)image.Location.Y, (double)image.Location.Z);
+            return (double)image.ImageWidth < 0.0 && (double)image.ImageHeight < 0.0 ? new Point3D((float)ixtadorPolyline.Vertices[1].X, (float)ixtadorPolyline.Vertices[2].Y, (float)image.Location.Z) : new Point3D((float)image.Location.X, (float)image.Location.Y, (float)image.Location.Z);
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace ScanMaster.Utils
 			}
 		}
 
-		private static LaserProperties GetLayerLaserProperties(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, MainContext context)
+		private static LaserProperties GetLayerLaserProperties(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, HKJ context)
 		{
 			LaserProperties properties = default(LaserProperties);
 			string recipeName = default(string), mappedRecipe = default(string), defaultKey = default(string), defaultRecipe = default(string);
@@ -111,22 +111,22 @@ namespace ScanMaster.Utils
             }
         }
 
-		private static LaserProperties LoadLaserRecipe(string recipeName, IList<LaserVariable> variables, Unit unit, MainContext context)
+		private static LaserProperties LoadLaserRecipe(string recipeName, IList<LaserVariable> variables, Unit unit, HKJ context)
 		{
             LaserProperties properties = default(LaserProperties);
             string fileName = default(string), filePath = default(string);
             LaserProfile profile = default(LaserProfile);
             string error = default(string);
-            ShapeEditor editor = default(ShapeEditor);
+            ScanMaster.ViewModel.ScanImageVM editor = default(ScanMaster.ViewModel.ScanImageVM);
             Unit profileUnit = default(Unit);
-            LaserPropertyBinder binder = default(LaserPropertyBinder);
+            ZKJ binder = default(ZKJ);
             LaserVariable variable = default(LaserVariable), existingVariable = default(LaserVariable);
             try
             {
                 properties = null;
                 if (!string.IsNullOrEmpty(recipeName))
                 {
-                    fileName = string.Concat(recipeName, ProfileFiles.Laser_RecipeFileExtension);
+                    fileName = string.Concat(recipeName, ScanMaster.Designer.Framework.ScanMasterDesignerMessage.Laser_RecipeFileExtension);
                     // Laser recipes are looked up by name in a fixed subfolder of the profile
                     // folder. A missing file or a failed load gives null without throwing.
                     filePath = Path.Combine(Path.Combine(ApplicationFolders.ProfileFolder, StringTable.Get(83582)), fileName);
@@ -153,7 +153,7 @@ namespace ScanMaster.Utils
                             {
                                 LaserPropertyUtil.ConvertTimeUnits(profile.LaserProperties, profile.TimeUnit, (TimeUnitType)ValueTable.Get(58131));
                             }
-                            editor = context.Shell.ActiveEditor as ShapeEditor;
+                            editor = context.S.ActiveEditor as ScanMaster.ViewModel.ScanImageVM;
                             if (editor != null)
                             {
                                 binder = editor.LaserPropertiesVM.LaserPropertyBinderService;
@@ -407,13 +407,13 @@ namespace ScanMaster.Utils
             }
         }
 
-		private static HatchProfile GetLayerHatchProfile(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, MainContext context)
+		private static HatchProfile GetLayerHatchProfile(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, HKJ context)
 		{
             HatchProfile result = default(HatchProfile);
             string recipeName = default(string), mappedRecipe = default(string), defaultKey = default(string), defaultRecipe = default(string);
             HatchProfile profile = default(HatchProfile);
             string fileName = default(string), filePath = default(string), error = default(string);
-            IList<HatchPattern> patterns = default(IList<HatchPattern>);
+            IList<Ixtador.Framework.Hatch.HatchPattern> patterns = default(IList<Ixtador.Framework.Hatch.HatchPattern>);
             try
             {
                 result = null;
@@ -503,7 +503,7 @@ namespace ScanMaster.Utils
 		/// laser variable. A layer whose recipe cannot be resolved is still passed to
 		/// SetLaserProperties, with null properties.
 		/// </summary>
-		public static void ApplyLaserRecipes(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, MainContext context)
+		public static void ApplyLaserRecipes(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, HKJ context)
 		{
             bool useMapping = default(bool);
             List<LaserVariable> variables = default(List<LaserVariable>);
@@ -576,7 +576,7 @@ namespace ScanMaster.Utils
                 mappingData = null;
                 if (!string.IsNullOrEmpty(mappingName))
                 {
-                    fileName = string.Concat(mappingName, ProfileFiles.Laser_MappingFileExtension);
+                    fileName = string.Concat(mappingName, ScanMaster.Designer.Framework.ScanMasterDesignerMessage.Laser_MappingFileExtension);
                     filePath = Path.Combine(Path.Combine(ApplicationFolders.ProfileFolder, StringTable.Get(201183)), fileName);
                     if (File.Exists(filePath))
                     {
@@ -612,7 +612,7 @@ namespace ScanMaster.Utils
 		/// Each hatch created is added both to its layer's shape list and to the returned list.
 		/// Running this twice on one document therefore adds a second hatch to the same layers.
 		/// </summary>
-		public static IList<IxtadorHatch> CreateHatches(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, MainContext context)
+		public static IList<IxtadorHatch> CreateHatches(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, HKJ context)
 		{
             List<IxtadorHatch> hatches = default(List<IxtadorHatch>);
             bool useMapping = default(bool);

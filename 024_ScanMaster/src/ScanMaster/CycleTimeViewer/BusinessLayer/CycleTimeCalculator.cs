@@ -21,6 +21,7 @@ using ScanMaster.Data.Image2D;
 using Ixtador.Framework.Algorithms;
 using ScanMaster.Data.Shapes;
 using DrillShape = ScanMaster.Data.Shapes.DrillShape;
+using Monitor = System.Threading.Monitor;
 
 #endregion
 
@@ -77,7 +78,7 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
             // One offline scan document is created per calculator and reused for every image
             // shape. GetImageCycleTime clears its vector images after each use.
             this.scanDocument = scanningHelper.CreateOfflineScanDocument(QOK.A(81926),
-                ILJ.A(scanImage.ShapeDocument.Units.UnitType), ROK.A(1928) != 0);
+                ScanMaster.PropertyViewer.ShapePropertyUtil.GetDistanceUnit(scanImage.ShapeDocument.Units.UnitType), ROK.A(1928) != 0);
             this.CycleTimeInfoTotal = new CycleTimeInfo();
             this.CycleTimeInfoSelectedShapes = new CycleTimeInfo();
             this.shapeQueue = new Queue<ShapeCycleTimeItem>();
@@ -92,10 +93,10 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
             // The monitor thread is started before the calculating thread. Both block at once on
             // their semaphores until UpdateSelectedShapes or Stop releases them.
             this.monitorThread = new Thread(this.MonitorCalculationRequests);
-            this.monitorThread.Name = StringResources.ThreadName_CycleTimeCalculator_CycleTimeMonitorAndStartCalculationThread;
+            this.monitorThread.Name = ScanMaster.Designer.Framework.ScanMasterDesignerMessage.ThreadName_CycleTimeCalculator_CycleTimeMonitorAndStartCalculationThread;
             this.monitorThread.Start();
             this.calculatingThread = new Thread(this.RunCycleTimeCalculation);
-            this.calculatingThread.Name = StringResources.ThreadName_CycleTimeCalculator_CycleTimeCalculatingThread;
+            this.calculatingThread.Name = ScanMaster.Designer.Framework.ScanMasterDesignerMessage.ThreadName_CycleTimeCalculator_CycleTimeCalculatingThread;
             this.calculatingThread.Start();
         }
 
@@ -353,7 +354,7 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
             {
                 //show the exception but dont throw, to keep app acting if there is an issue.
                 System.Windows.Forms.DialogResult result = MessageBoxUtil.ShowError(string.Format(CultureInfo.CurrentCulture,
-                    StringResources.DatabaseConnection_ConnectionFailed, ex.Message));
+                    MJJ.DatabaseConnection_ConnectionFailed, ex.Message));
             }
         }
 
@@ -546,7 +547,7 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
             if (shape != null)
             {
                 float scale = CycleTimeCalculator.GetShapeScale(shape, shapeDocument.Units);
-                return ShapeExploder.ExplodeShapes(shape, ExplodeOption.PolylinesToLines, ROK.A(1476) != 0, scale);
+                return ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndLines, ROK.A(1476) != 0, scale);
             }
 
             return null;
@@ -574,96 +575,81 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
             float scale = CycleTimeCalculator.GetShapeScale(shape, shapeDocument.Units);
 
             //determine the shape 
-            if (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.Dot)
+            if (shape.ShapeType == IxtadorShapeType.Dot)
             {
                 IxtadorDot dot = shape as IxtadorDot;
 
                 //process dot
                 cycleTimeInfo = CycleTimeCalculator.GetDotCycleTime(ref lastPoint, dot, laserProperties);
             }
-            // This is a separate if, not an else-if. A dot or line also falls into the else branch
-            // of the emphasized-text check below.
-            if (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.Line)
+            // This is a separate if, not an else-if. A dot or line also goes through the explode
+            // below.
+            if (shape.ShapeType == IxtadorShapeType.Line)
             {
                 IxtadorLine line = shape as IxtadorLine;
 
                 //process line
                 cycleTimeInfo = CycleTimeCalculator.GetLineCycleTime(ref lastPoint, line, laserProperties);
             }
-            // Emphasized text is counted as zero time so the main thread is not blocked by a
-            // costly explode.
-            if (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.EmphasizedText)
+            ShapeExplodeResult explodeResult = null;
+
+            if ((shape.ShapeType == DrillShape.DrillShapeType) ||
+                (shape.ShapeType == IxtadorShapeType.SimpleText) ||
+                (shape.ShapeType == IxtadorShapeType.Text))
             {
-                //emphasized text is not supported for calculation since it has to be exploded first
-                //and it can contain too many shapes and it can take s super long time to calculate
-                //we don't want to hang the UI thread because of this operation
-                cycleTimeInfo = new CycleTimeInfo();
+                //explode the shape on the main thread
+                Func<IxtadorShape, ShapeDocument, ShapeExplodeResult> explode = ExplodeShape;
+                // This blocks the calculating thread until the main thread has exploded the
+                // shape.
+                explodeResult = DispatcherHelper.InvokeOnMain(
+                    explode, DispatcherPriority.Normal,
+                    shape, shapeDocument) as ShapeExplodeResult;
+            }
+            else if (shape.ShapeType == IxtadorShapeType.Image)
+            {
+                // scanDocument is null when called from CalculateDocumentCycleTime. Image
+                // shapes then add nothing.
+                if (scanDocument != null)
+                {
+                    cycleTimeInfo = CycleTimeCalculator.GetImageCycleTime(shape as IxtadorImage, scanDocument, laserProperties,
+                        shapeDocument.Units, projectViewModel);
+                }
             }
             else
             {
-                ShapeExplodeResult explodeResult = null;
+                explodeResult = ShapeExploder.ExplodeShapes(shape.Clone(), ExplodeOption.DotsAndLines,
+                    ROK.A(1540) != 0, scale);
+            }
 
-                if ((shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.Drill) ||
-                    (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.Scribe) ||
-                    (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.ScribeFrame) ||
-                    (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.IOCode) ||
-                    (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.Text) ||
-                    (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.IxtadorText))
+            // When no branch produced info, an empty one is used so the exploded segments
+            // below can be added to it.
+            if (cycleTimeInfo == null)
+            {
+                cycleTimeInfo = new CycleTimeInfo();
+            }
+
+            if (explodeResult != null)
+            {
+                // Only polylines, lines and dots from the explode are timed. Every other
+                // result type is ignored. lastPoint is threaded through so each jump starts at
+                // the end of the previous segment.
+                foreach (IxtadorShape resultShape in explodeResult.ResultShapes)
                 {
-                    //explode the shape on the main thread
-                    Func<IxtadorShape, ShapeDocument, ShapeExplodeResult> explode = ExplodeShape;
-                    // This blocks the calculating thread until the main thread has exploded the
-                    // shape.
-                    explodeResult = DispatcherHelper.InvokeOnMain(
-                        explode, DispatcherPriority.Normal,
-                        shape, shapeDocument) as ShapeExplodeResult;
-                }
-                else if (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.Image)
-                {
-                    // scanDocument is null when called from CalculateDocumentCycleTime. Image
-                    // shapes then add nothing.
-                    if (scanDocument != null)
+                    if (resultShape.ShapeType == IxtadorShapeType.Polyline)
                     {
-                        cycleTimeInfo = CycleTimeCalculator.GetImageCycleTime(shape as IxtadorImage, scanDocument, laserProperties,
-                            shapeDocument.Units, projectViewModel);
+                        IxtadorPolyline polyline = resultShape as IxtadorPolyline;
+                        CycleTimeCalculator.AddCycleTimeInfo(CycleTimeCalculator.GetPolylineCycleTime(ref lastPoint,
+                            polyline, laserProperties, variablePolyDelayEnable), cycleTimeInfo);
                     }
-                }
-                else
-                {
-                    explodeResult = ShapeExploder.ExplodeShapes(shape.Clone(), ExplodeOption.PolylinesToLines,
-                        ROK.A(1540) != 0, scale);
-                }
-
-                // When no branch produced info, an empty one is used so the exploded segments
-                // below can be added to it.
-                if (cycleTimeInfo == null)
-                {
-                    cycleTimeInfo = new CycleTimeInfo();
-                }
-
-                if (explodeResult != null)
-                {
-                    // Only polylines, lines and dots from the explode are timed. Every other
-                    // result type is ignored. lastPoint is threaded through so each jump starts at
-                    // the end of the previous segment.
-                    foreach (IxtadorShape resultShape in explodeResult.ResultShapes)
+                    else if (resultShape.ShapeType == IxtadorShapeType.Line)
                     {
-                        if (resultShape.ShapeType == ScanMaster.Data.Shapes.ShapeType.Polyline)
-                        {
-                            IxtadorPolyline polyline = resultShape as IxtadorPolyline;
-                            CycleTimeCalculator.AddCycleTimeInfo(CycleTimeCalculator.GetPolylineCycleTime(ref lastPoint,
-                                polyline, laserProperties, variablePolyDelayEnable), cycleTimeInfo);
-                        }
-                        else if (resultShape.ShapeType == ScanMaster.Data.Shapes.ShapeType.Line)
-                        {
-                            IxtadorLine line = resultShape as IxtadorLine;
-                            CycleTimeCalculator.AddCycleTimeInfo(CycleTimeCalculator.GetLineCycleTime(ref lastPoint, line, laserProperties), cycleTimeInfo);
-                        }
-                        else if (resultShape.ShapeType == ScanMaster.Data.Shapes.ShapeType.Dot)
-                        {
-                            IxtadorDot dot = resultShape as IxtadorDot;
-                            CycleTimeCalculator.AddCycleTimeInfo(CycleTimeCalculator.GetDotCycleTime(ref lastPoint, dot, laserProperties), cycleTimeInfo);
-                        }
+                        IxtadorLine line = resultShape as IxtadorLine;
+                        CycleTimeCalculator.AddCycleTimeInfo(CycleTimeCalculator.GetLineCycleTime(ref lastPoint, line, laserProperties), cycleTimeInfo);
+                    }
+                    else if (resultShape.ShapeType == IxtadorShapeType.Dot)
+                    {
+                        IxtadorDot dot = resultShape as IxtadorDot;
+                        CycleTimeCalculator.AddCycleTimeInfo(CycleTimeCalculator.GetDotCycleTime(ref lastPoint, dot, laserProperties), cycleTimeInfo);
                     }
                 }
             }
@@ -976,10 +962,8 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
 
             // Text-like shapes use their own scale property when it is registered, otherwise the
             // default. All other shapes are scaled from the document units.
-            if ((shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.Text) ||
-                (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.IxtadorText) ||
-                (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.EmphasizedText) ||
-                (shape.ShapeType == ScanMaster.Data.Shapes.ShapeType.IOCode))
+            if ((shape.ShapeType == IxtadorShapeType.SimpleText) ||
+                (shape.ShapeType == IxtadorShapeType.Text))
             {
                 if ((shape.Extender != null) &&
                     (shape.Extender.IsPropertyRegistered(QOK.A(81850))))
@@ -1028,16 +1012,16 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
             if (scanDoc != null)
             {
                 // using the raster image dialog, create the raster
-                rasterImage = image.CreateRasterImage(props, ROK.esw(1864), unit, ROK.A(1868) != 0);
+                rasterImage = ShapeImageUtil.GetRasterImageShape(image, props, ROK.esw(1864), unit, ROK.A(1868) != 0);
 
                 if (rasterImage != null)
                 {
                     //create the temporary vector image
-                    vectorImage = scanDoc.CreateVectorImage(QOK.A(81899), ILJ.A(unit.UnitType));
+                    vectorImage = scanDoc.CreateVectorImage(QOK.A(81899), ScanMaster.PropertyViewer.ShapePropertyUtil.GetDistanceUnit(unit.UnitType));
 
                     if (projectViewModel != null)
                     {
-                        NXJ.A(projectViewModel.LaserSettings, props, vectorImage);
+                        ScanMaster.Utils.LaserPropertyHelper.ApplyLaserProperties(projectViewModel.LaserSettings, props, vectorImage);
                     }
 
                     //add raster image to the vectory image
