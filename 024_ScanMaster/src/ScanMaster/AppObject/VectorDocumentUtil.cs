@@ -28,6 +28,7 @@ using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using DrillShape = ScanMaster.Data.Shapes.DrillShape;
 using DrillPattern = ScanMaster.Data.Drill.DrillPattern;
+using A;
 
 namespace ScanMaster.AppObject {
 	/// <summary>
@@ -49,20 +50,20 @@ namespace ScanMaster.AppObject {
 				bool ret = false;
 				IxtadorShapeType shapeType = shape.ShapeType;
 				switch (shapeType) {
-					case IxtadorShapeType.IxtadorDrill2D:
+					case DrillShape.DrillShapeType:
 						VectorDocumentUtil.DrillShape2D(shape as DrillShape, laserProperties, drawingZ, vectorDocument, projectSettings, stageViewUnit, isDryRun);
 						break;
-					case IxtadorShapeType.IxtadorDot:
+					case IxtadorShapeType.Dot:
 						IxtadorDot dot = shape as IxtadorDot;
 						// The dot duration comes from the extender property, not from the laser
 						// settings.
-						vectorDocument.AddDot(dot.X, dot.Y, dot.Z + drawingZ, ((IxtadorShape)dot).Extender.GetProperty<int>(CommonProperties.DotDuration));
+						vectorDocument.AddDot(dot.X, dot.Y, dot.Z + drawingZ, ((IxtadorShape)dot).Extender.GetProperty<int>(ExtendedPropertyNames.DotDurationName));
 						break;
-					case IxtadorShapeType.IxtadorDelay:
+					case IxtadorShapeType.Delay:
 						IxtadorDelay delay = shape as IxtadorDelay;
 						vectorDocument.AddDelay((int)delay.SleepParameterValue);
 						break;
-					case IxtadorShapeType.IxtadorWaitForIO:
+					case IxtadorShapeType.WaitForIO:
 						IxtadorWaitForIO waitForIO = shape as IxtadorWaitForIO;
 						// The pin index and trigger value are cast straight to the device enums,
 						// so their numbering must match those enums.
@@ -70,7 +71,7 @@ namespace ScanMaster.AppObject {
 						WaitForIOTriggerPolarity triggerPolarity = (WaitForIOTriggerPolarity)waitForIO.SelectedTrigger.TriggerValue;
 						vectorDocument.AddWaitForIO(waitForIOPort, triggerPolarity, (int)waitForIO.WaitTime, (int)waitForIO.DebounceTime);
 						break;
-					case IxtadorShapeType.IxtadorWritePort:
+					case IxtadorShapeType.WritePort:
 						IxtadorWritePort writePort = shape as IxtadorWritePort;
 						IList<WritePinStatus> statusList = writePort.StausList;
 						// Pin styles write each changed pin on its own, and NoChange pins produce
@@ -114,7 +115,7 @@ namespace ScanMaster.AppObject {
 							vectorDocument.AddWritePort(port, portValue);
 						}
 						break;
-					case IxtadorShapeType.IxtadorLine:
+					case IxtadorShapeType.Line:
 						IxtadorLine line = shape as IxtadorLine;
 						StrokePatternType patternType = line.PatternType;
 						switch (patternType) {
@@ -136,17 +137,17 @@ namespace ScanMaster.AppObject {
 						}
 
 						break;
-					case IxtadorShapeType.IxtadorEllipticalArc:
+					case IxtadorShapeType.EllipticalArc:
 						IxtadorEllipticalArc eA = shape as IxtadorEllipticalArc;
-						Shape2DMarkingUtil.ProcessMarkingAShape2D_IxtadorEllipticalArc(vectorDocument, eA, drawingZ, eA.GetShapeResolution());
+						ScanDeviceShapeConverter.AddShape(vectorDocument, eA, drawingZ, HXJ.A((IxtadorShape)eA));
 						break;
-					case IxtadorShapeType.IxtadorPolyline:
-						Shape2DMarkingUtil.ProcessMarkingAShape2D_IxtadorPolyline(vectorDocument, shape as IxtadorPolyline, drawingZ);
+					case IxtadorShapeType.Polyline:
+						ScanDeviceShapeConverter.AddShape(vectorDocument, shape as IxtadorPolyline, drawingZ);
 						break;
-					case IxtadorShapeType.IxtadorHatch:
-						Shape2DMarkingUtil.ProcessMarkingAShape2D_IxtadorHatch(vectorDocument, shape as IxtadorHatch, drawingZ);
+					case IxtadorShapeType.Hatch:
+						ScanDeviceShapeConverter.AddShape(vectorDocument, shape as IxtadorHatch, drawingZ);
 						break;
-					case IxtadorShapeType.IxtadorText:
+					case IxtadorShapeType.Text:
 						IxtadorText ixtadorText = shape as IxtadorText;
 						TextProperties textProperties = ixtadorText.Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
 
@@ -157,48 +158,43 @@ namespace ScanMaster.AppObject {
 							if (serialNumberVariableSettings != null) {
 								// A new serial object is made for each shape, so shapes sharing
 								// one variable still get separate objects.
-								sNumber = Shape2DMarkingUtil.CreateSerialObject(serialNumberVariableSettings);
+								sNumber = ScanDeviceShapeConverter.ConvertSerialNumberVariable(serialNumberVariableSettings);
 								sNumber.IgnoreNewLineCharacter = textProperties.IsIgnoreNewLineInSerailizationText;
 							}
 
-							vectorDocument.AddDynamicText(Util.CreateDynamicText(ixtadorText, drawingZ), sNumber);
+							vectorDocument.AddDynamicText(CIJ.A(ixtadorText, drawingZ), sNumber);
 						}
 						else
 							ProcessMarkingAnExplodedShape(shape, laserSettings, laserProperties, serialNumberVariableSettings, drawingZ, vectorDocument,
 														  projectSettings, stageViewUnit, isDryRun);
 						break;
-					case IxtadorShapeType.IxtadorPathText:
+					case IxtadorShapeType.PathText:
 						IxtadorPathText gpt = shape as IxtadorPathText;
 						TextProperties properties = gpt.Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
 
 						if (properties.IsDynamic) {
 							SerialNumberEx sNumber = null;
 							if (serialNumberVariableSettings != null) {
-								sNumber = Shape2DMarkingUtil.CreateSerialObject(serialNumberVariableSettings);
+								sNumber = ScanDeviceShapeConverter.ConvertSerialNumberVariable(serialNumberVariableSettings);
 								sNumber.IgnoreNewLineCharacter = properties.IsIgnoreNewLineInSerailizationText;
 							}
 
-							vectorDocument.AddDynamicArcText(ApplicationUtil.CreateDynamicArcText(gpt, drawingZ), sNumber);
+							vectorDocument.AddDynamicArcText(BIJ.A(gpt, drawingZ), sNumber);
 						} else
 							ProcessMarkingAnExplodedShape(shape, laserSettings, laserProperties, serialNumberVariableSettings, drawingZ, vectorDocument,
 														  projectSettings, stageViewUnit, isDryRun);
 						break;
-					case IxtadorShapeType.IxtadorBarcode:
-						ret = Shape2DMarkingUtil.ProcessMarkingAShape2D_IxtadorBarcode(vectorDocument, shape as IxtadorBarcode, serialNumberVariableSettings, drawingZ);
+					case IxtadorShapeType.Barcode:
+						ret = ScanDeviceShapeConverter.AddShape(vectorDocument, shape as IxtadorBarcode, serialNumberVariableSettings, drawingZ);
 						break;
-					case IxtadorShapeType.IxtadorVariableText:
-						ProcessMarkingAnExplodedShape(shape, laserSettings, laserProperties, serialNumberVariableSettings, drawingZ, vectorDocument,
-													  projectSettings, stageViewUnit, isDryRun);
-
+					case IxtadorShapeType.BezierPath:
+						ScanDeviceShapeConverter.AddShape(vectorDocument, shape as IxtadorBezierPath, drawingZ, HXJ.A((IxtadorShape)shape));
 						break;
-					case IxtadorShapeType.IxtadorBezierPath:
-						Shape2DMarkingUtil.ProcessMarkingAShape2D_IxtadorBezierPath(vectorDocument, shape as IxtadorBezierPath, drawingZ, shape.GetShapeResolution());
-						break;
-					case IxtadorShapeType.IxtadorPath:
+					case IxtadorShapeType.Path:
 						IxtadorPath ixtadorPath = shape as IxtadorPath;
 
-						CutterCompensationProperties cutterCompensationProperties = ixtadorPath.GetCutterCompensationProperties();
-						LILOProperties liLoProperties = ixtadorPath.GetLeadInOutProperties();
+						CutterCompensationProperties cutterCompensationProperties = HXJ.fbd(ixtadorPath);
+						LILOProperties liLoProperties = HXJ.fbe(ixtadorPath);
 
 						/// LAYER LEADIN/LEADOUT
 						if (liLoProperties != null) {
@@ -206,44 +202,39 @@ namespace ScanMaster.AppObject {
 																	drawingZ, vectorDocument, projectSettings, stageViewUnit, isDryRun);
 						} else if (cutterCompensationProperties != null && cutterCompensationProperties.Width > 0) {
 							/// LAYER CUTTER COMPPENSATION orientation
-							float resolution = ixtadorPath.GetShapeResolution();
-							float shapeZ = ixtadorPath.GetLocationZ();
+							float resolution = HXJ.A((IxtadorShape)ixtadorPath);
+							float shapeZ = HXJ.B((IxtadorShape)ixtadorPath);
 							IEnumerator<IxtadorShape> enumerator = ShapeExploder.ExplodeShapes(ixtadorPath,
-																						   ExplodeOption.ExplodeConnectedLinesIntoOnePolyline,
+																						   ExplodeOption.DotsLinesPolylinesAndArcs,
 																						   false, resolution).ResultShapes.GetEnumerator();
 							while (enumerator.MoveNext()) {
 								IxtadorShape s = enumerator.Current;
 								// Each exploded piece gets Z 0 while the path's Z is added to
 								// drawingZ. This way the path height is counted exactly once.
-								s.SetLocationZ(0f);
+								HXJ.B(s, 0f);
 								// Every piece carries the path's compensation settings, so the
 								// recursive call handles each piece as a compensated shape.
-								s.SetCutterCompensationProperties(cutterCompensationProperties);
+								HXJ.A(s, cutterCompensationProperties);
 								ProcessMarkingAShape(s, laserSettings, laserProperties,
 													 serialNumberVariableSettings, drawingZ + shapeZ, vectorDocument, projectSettings,
 													 stageViewUnit, isDryRun);
 							}
 						} else {
-							float resolution = ixtadorPath.GetShapeResolution();
-							float shapeZ = ixtadorPath.GetLocationZ();
+							float resolution = HXJ.A((IxtadorShape)ixtadorPath);
+							float shapeZ = HXJ.B((IxtadorShape)ixtadorPath);
 							IEnumerator<IxtadorShape> enumerator =
-								ShapeExploder.ExplodeShapes((IxtadorShape)ixtadorPath, ExplodeOption.ExplodeConnectedLinesIntoOnePolyline,
+								ShapeExploder.ExplodeShapes((IxtadorShape)ixtadorPath, ExplodeOption.DotsLinesPolylinesAndArcs,
 															false, resolution).ResultShapes.GetEnumerator();
 							while (enumerator.MoveNext()) {
 								IxtadorShape s = enumerator.Current;
-								if (s.ShapeType == IxtadorShapeType.IxtadorPolyline || s.ShapeType == IxtadorShapeType.IxtadorBezierPath) {
-									// Curved pieces get a corner check distance equal to the
-									// explode resolution.
-									s.SetCornerLaserPropertyVerfificationDistance(resolution);
-								}
-								s.SetLocationZ(0f);
+								HXJ.B(s, 0f);
 								ProcessMarkingAShape(s, laserSettings, laserProperties,
 													 serialNumberVariableSettings, drawingZ + shapeZ, vectorDocument, projectSettings,
 													 stageViewUnit, isDryRun);
 							}
 						}
 						break;
-					case IxtadorShapeType.IxtadorGroup:
+					case IxtadorShapeType.Group:
 						IxtadorGroup ixtadorGroup = shape as IxtadorGroup;
 						// With no document the group is walked only for its side effects. The null
 						// document is passed down to every child.
@@ -254,7 +245,7 @@ namespace ScanMaster.AppObject {
 						} else {
 							// Only this branch adds the group's own Z. ProcessMarkingAGroupShape
 							// adds it itself.
-							float z = ixtadorGroup.GetLocationZ();
+							float z = HXJ.B((IxtadorShape)ixtadorGroup);
 							IEnumerator<IxtadorShape> enumerator = ixtadorGroup.ShapeList.GetEnumerator();
 							while(enumerator.MoveNext()) {
 								ProcessMarkingAShape(enumerator.Current, laserSettings, laserProperties,
@@ -262,13 +253,13 @@ namespace ScanMaster.AppObject {
 							}
 						}
 						break;
-					case IxtadorShapeType.IxtadorSpiral:
+					case IxtadorShapeType.Spiral:
 						IxtadorSpiral spiral = shape as IxtadorSpiral;
-						VectorDocumentUtil.ProcessMarkingAShape2D_IxtadorSpiral(shape, drawingZ, vectorDocument, spiral.GetShapeResolution());
+						VectorDocumentUtil.ProcessMarkingAShape2D_IxtadorSpiral(shape, drawingZ, vectorDocument, HXJ.A((IxtadorShape)spiral));
 						break;
-					case IxtadorShapeType.IxtadorRectangularArray: 
+					case IxtadorShapeType.RectangularArray: 
 						IxtadorRectangularArray rectangularArrayShape = shape as IxtadorRectangularArray;
-						float rectangularShapeLocationZ = (shape as IxtadorRectangularArray).GetLocationZ();
+						float rectangularShapeLocationZ = HXJ.B((IxtadorShape)(shape as IxtadorRectangularArray));
 						IEnumerator<IxtadorShape> rectangularArrayShapeEnumerator = rectangularArrayShape.ExplodedArrayShapes.GetEnumerator();
 						while(rectangularArrayShapeEnumerator.MoveNext()) {
 							ProcessMarkingAShape(rectangularArrayShapeEnumerator.Current, laserSettings, laserProperties,
@@ -276,9 +267,9 @@ namespace ScanMaster.AppObject {
 												 projectSettings, stageViewUnit, isDryRun);
 						}
 						break;
-					case IxtadorShapeType.IxtadorPolarArray: 
+					case IxtadorShapeType.PolarArray: 
 						IxtadorPolarArray polarArrayShape = shape as IxtadorPolarArray;
-						float polarShapeLocationZ = (shape as IxtadorPolarArray).GetLocationZ();
+						float polarShapeLocationZ = HXJ.B((IxtadorShape)(shape as IxtadorPolarArray));
 						IEnumerator<IxtadorShape> polarArrayShapeEnumerator = polarArrayShape.ExplodedArrayShapes.GetEnumerator();
 						while (polarArrayShapeEnumerator.MoveNext()) {
 							ProcessMarkingAShape(polarArrayShapeEnumerator.Current, laserSettings, laserProperties,
@@ -286,32 +277,21 @@ namespace ScanMaster.AppObject {
 												 projectSettings, stageViewUnit, isDryRun);
 						}
 						break;
-					case IxtadorShapeType.IxtadorImage:
+					case IxtadorShapeType.Image:
 						IxtadorImage ixtadorImage = shape as IxtadorImage;
 						IxtadorRectangle ixtadorImageRect = new IxtadorRectangle();
 						// The boundary result is not used to build the raster image.
 						bool res = ixtadorImage.Boundary(ixtadorImageRect);
-						RasterImageShape rasterImageShape = RasterImageUtil.CreateVectorDocumentRasterImage(ixtadorImage, laserProperties, drawingZ, stageViewUnit, isDryRun);
-						if (ixtadorImage.HasExtenderProperty(CommonProperties.ImageProperty) &&
-							ixtadorImage.Extender.GetProperty<ImageProperties>(CommonProperties.ImageProperty).IsDynamic) {
+						RasterImageShape rasterImageShape = ShapeImageUtil.GetRasterImageShape(ixtadorImage, laserProperties, drawingZ, stageViewUnit, isDryRun);
+						if (HXJ.A((IxtadorShape)ixtadorImage, ImageProperties.ImagePropertiesPropertyName) &&
+							ixtadorImage.Extender.GetProperty<ImageProperties>(ImageProperties.ImagePropertiesPropertyName).IsDynamic) {
 							vectorDocument.AddDynamicRasterImage(rasterImageShape);
 						}
 						else {
 							vectorDocument.AddRasterImage(rasterImageShape);
 						}
 						break;
-					// These shape types add nothing to the document.
-					case IxtadorShapeType.IxtadorStroke:
-						break;
-					case IxtadorShapeType.IxtadorContour:
-						break;
-					case IxtadorShapeType.IxtadorTexture:
-						break;
-					case IxtadorShapeType.IxtadorScan3DShape:
-						break;
-					case IxtadorShapeType.IxtadorStack3DShape:
-						break;
-					case IxtadorShapeType.CutterCompensated:
+					case CutterCompensatedShape.CutterCompensatedShapeType:
 						// Compensated pieces use the same drawingZ, with no extra Z of their own.
 						CutterCompensatedShape cutterCompensationPathShape = shape as CutterCompensatedShape;
 
@@ -321,17 +301,17 @@ namespace ScanMaster.AppObject {
 												 serialNumberVariableSettings, drawingZ, vectorDocument, projectSettings, stageViewUnit, isDryRun);
 						}
 						break;
-					case IxtadorShapeType.LeadInLeadOut:
+					case LeadInLeadOutShape.LeadInLeadOutShapeType:
 						LeadInLeadOutShape leadInOutShape = shape as LeadInLeadOutShape;
 
 						/// LAYER LEADIN/LEADOUT
 						if (leadInOutShape.OriginalShape != null) {
 							LILOProperties leadInOutProperties = leadInOutShape.LeadInOutProperties;
 
-							if (leadInOutShape.OriginalShape.ShapeType == IxtadorShapeType.IxtadorPolyline) {
-								Shape2DMarkingUtil.ProcessMarkingAShape2D_IxtadorPolyline(vectorDocument, leadInOutShape.OriginalShape as IxtadorPolyline,
+							if (leadInOutShape.OriginalShape.ShapeType == IxtadorShapeType.Polyline) {
+								ScanDeviceShapeConverter.AddShape(vectorDocument, leadInOutShape.OriginalShape as IxtadorPolyline,
 																					  leadInOutProperties, drawingZ);
-							} else if (leadInOutShape.OriginalShape.ShapeType == IxtadorShapeType.IxtadorPath) {
+							} else if (leadInOutShape.OriginalShape.ShapeType == IxtadorShapeType.Path) {
 								VectorDocumentUtil.ProcessMarkingAShape(leadInOutShape.OriginalShape as IxtadorPath, leadInOutProperties, laserSettings, 
 																		laserProperties, serialNumberVariableSettings, drawingZ, vectorDocument,
 																		projectSettings, stageViewUnit, isDryRun);
@@ -357,12 +337,12 @@ namespace ScanMaster.AppObject {
 														  ProjectSettings projectSettings, Unit stageViewUnit, bool isDryRun) {
 			// Exploded pieces have their Z reset to 0 and the source shape's Z is folded into
 			// drawingZ. This keeps nested offsets from adding up twice.
-			float shapeZ = shape.GetLocationZ();
-			IEnumerator<IxtadorShape> enumerator = ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeConnectedLinesIntoOnePolyline,
-																		   false, shape.GetShapeResolution()).ResultShapes.GetEnumerator();
+			float shapeZ = HXJ.B((IxtadorShape)shape);
+			IEnumerator<IxtadorShape> enumerator = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsLinesPolylinesAndArcs,
+																		   false, HXJ.A((IxtadorShape)shape)).ResultShapes.GetEnumerator();
 			while (enumerator.MoveNext()) {
 				IxtadorShape s = enumerator.Current;
-				s.SetLocationZ(0f);
+				HXJ.B(s, 0f);
 				ProcessMarkingAShape(s, laserSettings, laserProperties, serialNumberVariableSettings, shapeZ + drawingZ, vectorDocument,
 									 projectSettings, stageViewUnit, isDryRun);
 			}
@@ -640,8 +620,8 @@ namespace ScanMaster.AppObject {
 			if(shape is IxtadorGroup) {
 				IxtadorGroup gsigroup = shape as IxtadorGroup;
 
-				if ((gsigroup.Extender != null) && gsigroup.Extender.IsPropertyRegistered(CommonProperties.VectorVariableProperties) &&
-					gsigroup.Extender.GetProperty<bool>(CommonProperties.VectorVariableProperties)) {
+				if ((gsigroup.Extender != null) && gsigroup.Extender.IsPropertyRegistered(EYJ.A(3757)) &&
+					gsigroup.Extender.GetProperty<bool>(EYJ.A(3757))) {
 					return null;
 				}
 			}
@@ -657,8 +637,8 @@ namespace ScanMaster.AppObject {
 			if (shape is IxtadorGroup) {
 				IxtadorGroup gsigroup = shape as IxtadorGroup;
 
-				if ((gsigroup.Extender != null) && gsigroup.Extender.IsPropertyRegistered(CommonProperties.VectorVariableProperties) &&
-					gsigroup.Extender.GetProperty<bool>(CommonProperties.VectorVariableProperties)) {
+				if ((gsigroup.Extender != null) && gsigroup.Extender.IsPropertyRegistered(EYJ.A(3757)) &&
+					gsigroup.Extender.GetProperty<bool>(EYJ.A(3757))) {
 					// A group whose shapes carry their own properties takes the layer properties,
 					// because each child is resolved separately later.
 					return LaserPropertiesUtilityFunctions.GetLayerLaserProperties(layer, scanImage);
@@ -668,7 +648,7 @@ namespace ScanMaster.AppObject {
 			LaserProperties laserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, layer, scanImage);
 
 			if(laserProperties != null) {
-				if(shape.ShapeType == IxtadorShapeType.IxtadorImage) {
+				if(shape.ShapeType == IxtadorShapeType.Image) {
 					IxtadorImage ixtadorImage = (IxtadorImage)shape;
 					// Image properties are cloned so that changing the speed does not alter the
 					// shared layer or shape properties.
@@ -938,12 +918,12 @@ namespace ScanMaster.AppObject {
                 bool enablesRepeatCountingIfApplicable = false;
 
                 if(group.Extender != null) {
-                    if(group.Extender.IsPropertyRegistered(CommonProperties.VectorVariableProperties)) {
-                        individualShapesHaveOwnLaserProperty = group.Extender.GetProperty<bool>(CommonProperties.VectorVariableProperties);
+                    if(group.Extender.IsPropertyRegistered(EYJ.A(3757))) {
+                        individualShapesHaveOwnLaserProperty = group.Extender.GetProperty<bool>(EYJ.A(3757));
                     }
 
-                    if(group.Extender.IsPropertyRegistered(CommonProperties.VectorEnablesRepeatMarking)) {
-                        enablesRepeatCountingIfApplicable = group.Extender.GetProperty<bool>(CommonProperties.VectorEnablesRepeatMarking);
+                    if(group.Extender.IsPropertyRegistered(EYJ.A(3780))) {
+                        enablesRepeatCountingIfApplicable = group.Extender.GetProperty<bool>(EYJ.A(3780));
                     }
                 }
 
@@ -965,7 +945,7 @@ namespace ScanMaster.AppObject {
                     return;
                 }
 
-                float groupLocationZ = group.GetLocationZ();
+                float groupLocationZ = HXJ.B((IxtadorShape)group);
 
                 // The whole group is marked repeatCount times. With a repeat count of 0 nothing in
                 // the group is marked.
@@ -1006,7 +986,7 @@ namespace ScanMaster.AppObject {
             // Prepares lead-in/out for one shape and stores a working copy under
             // LeadInOutEntityKey. The key is removed when there is no input data or the shape is
             // not supported, so no earlier lead-in/out data is left behind.
-            LILOProperties liloProperty = shape.GetLeadInOutProperties();
+            LILOProperties liloProperty = HXJ.fbe(shape);
             if (liloProperty == null) {
                 return;
             }
@@ -1017,8 +997,8 @@ namespace ScanMaster.AppObject {
             }
 
             /// supported LILO shapes are a closed polyline or a closed path
-            if (((shape.ShapeType == IxtadorShapeType.IxtadorPolyline) && ((IxtadorPolyline)shape).Closed) ||
-                ((shape.ShapeType == IxtadorShapeType.IxtadorPath) && ((IxtadorPath)shape).Closed))
+            if (((shape.ShapeType == IxtadorShapeType.Polyline) && ((IxtadorPolyline)shape).Closed) ||
+                ((shape.ShapeType == IxtadorShapeType.Path) && ((IxtadorPath)shape).Closed))
             {
                 // A clone is filled in so the shape's own lead-in/out properties stay unchanged.
                 LILOProperties copyLILO = liloProperty.Clone();
@@ -1043,7 +1023,7 @@ namespace ScanMaster.AppObject {
 												 LaserProperties laserProperties, ScanMaster.Data.SerialNumber.SerialNumberVariableSettings serialNumberVariableSettings,
 												 float drawingZ, VectorImage vectorDocument, ProjectSettings projectSettings,
 												 Unit stageViewUnit, bool isDryRun) {
-			float shapeZ = shape.GetLocationZ();
+			float shapeZ = HXJ.B((IxtadorShape)shape);
 			// The lead-in/out pieces are built with drawingZ, and the recursive call adds the
 			// path's Z again.
 			IEnumerator<IxtadorShape> enumerator = LeadInOutUtil.CreateResultedShapes(shape, properties, drawingZ).GetEnumerator();
@@ -1059,7 +1039,7 @@ namespace ScanMaster.AppObject {
 			// An id of 0 or less means there is none.
 			SerialNumberVariableSettings ret = null;
 			int variableId = 0;
-			if(shape.ShapeType == IxtadorShapeType.IxtadorBarcode) {
+			if(shape.ShapeType == IxtadorShapeType.Barcode) {
 				BarcodeProperties barcodeProperties = shape.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
 
 				if (barcodeProperties.IsDynamic) {
@@ -1067,13 +1047,13 @@ namespace ScanMaster.AppObject {
 						variableId = barcodeProperties.SerializationVariableId;
 					}
 				}
-            } else if(shape.ShapeType == IxtadorShapeType.IxtadorText) {
+            } else if(shape.ShapeType == IxtadorShapeType.Text) {
                 TextProperties iprop = shape.Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
 
                 if (iprop.IsDynamic && iprop.IsSerializationSupport) {
                     variableId = iprop.SerializationVariableId;
                 }
-            } else if(shape.ShapeType == IxtadorShapeType.IxtadorPathText) {
+            } else if(shape.ShapeType == IxtadorShapeType.PathText) {
 				TextProperties iprop = shape.Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
 
 				if (iprop.IsDynamic) {
@@ -1445,12 +1425,12 @@ namespace ScanMaster.AppObject {
 		/// <param name="shape"></param>
 		public static void GetEmbeddingFontInformationFromShapeRecursively(List<EmbeddingFont> fontCollection, IxtadorShape shape) {
 			// Groups are searched to any depth. Shapes of other types are ignored.
-			if ((shape.ShapeType == IxtadorShapeType.IxtadorText) || (shape.ShapeType == IxtadorShapeType.IxtadorPathText) ||
-					(shape.ShapeType == IxtadorShapeType.IxtadorBarcode)) {
+			if ((shape.ShapeType == IxtadorShapeType.Text) || (shape.ShapeType == IxtadorShapeType.PathText) ||
+					(shape.ShapeType == IxtadorShapeType.Barcode)) {
 				UpdateEmbeddingTargetFromShape(fontCollection, shape);
 			}
 
-			if(shape.ShapeType == IxtadorShapeType.IxtadorGroup) {
+			if(shape.ShapeType == IxtadorShapeType.Group) {
 				IEnumerator<IxtadorShape> enumerator = ((IxtadorGroup)shape).ShapeList.GetEnumerator();
 				while (enumerator.MoveNext()) {
 					IxtadorShape nestedShape = enumerator.Current;
@@ -1472,7 +1452,7 @@ namespace ScanMaster.AppObject {
 			BarcodeProperties barcodeProperty = new BarcodeProperties();
 			IxtadorBarcode barcode = null;
 			LinearBarcodeSettings barcodeSetting = null;
-			if(shape.ShapeType == IxtadorShapeType.IxtadorText) {
+			if(shape.ShapeType == IxtadorShapeType.Text) {
 				IxtadorText textShape = (IxtadorText)shape;
 				if(textShape.Extender != null) {
 					if (textShape.Extender.GetProperty<TextProperties>(TextProperties.PropertyName).IsDynamic) {
@@ -1480,7 +1460,7 @@ namespace ScanMaster.AppObject {
 						isDynamicFontData = true;
 					}
 				}
-            } else if(shape.ShapeType == IxtadorShapeType.IxtadorPathText) {
+            } else if(shape.ShapeType == IxtadorShapeType.PathText) {
                 IxtadorPathText pathShape = (IxtadorPathText)shape;
 				if(pathShape.Extender != null) {
 					if (pathShape.Extender.GetProperty<TextProperties>(TextProperties.PropertyName).IsDynamic) {
@@ -1488,7 +1468,7 @@ namespace ScanMaster.AppObject {
 						isDynamicFontData = true;
 					}
 				}
-            }else if(shape.ShapeType == IxtadorShapeType.IxtadorBarcode) {
+            }else if(shape.ShapeType == IxtadorShapeType.Barcode) {
 				barcode = (IxtadorBarcode)shape;
 				// Only linear barcodes with human-readable text contribute a font.
 				barcodeSetting = barcode.BarcodeSettings as LinearBarcodeSettings;
@@ -1552,7 +1532,7 @@ namespace ScanMaster.AppObject {
 			// Only shapes without DoNotMouseInteract that are plain text are validated. Everything
 			// else returns false.
 			if ((shape.ShapeFlag & ShapeFlags.DoNotMouseInteract) == 0) {
-				if (shape.ShapeType == IxtadorShapeType.IxtadorText) {
+				if (shape.ShapeType == IxtadorShapeType.Text) {
 					TextShapeValidator validator = new TextShapeValidator();
 					IxtadorText ixtadorText = shape as IxtadorText;
 					ret = validator.Validate(ixtadorText);
