@@ -23,6 +23,7 @@ namespace A
 	using System.Text;
 	using ThreeDCore;
 	using ScanMaster.ViewModel;
+	using ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking;
 	using Forms = System.Windows.Forms;
 
 	/// <summary>
@@ -41,7 +42,7 @@ namespace A
 
 		private int undoRedoTargetId;
 
-		private SyncedCollection<SurfaceMarkingShapeData, FTJ> shapeVMCollection;
+		private SyncedCollection<SurfaceMarkingShapeData, SurfaceMarkingShapeVM> shapeVMCollection;
 
 		private SurfaceMarkingModelData surfaceMarkingModelData;
 
@@ -67,7 +68,7 @@ namespace A
 
 		public event System.EventHandler Deleted;
 
-		public SyncedCollection<SurfaceMarkingShapeData, FTJ> SurfaceMarkingShapeVMCollection
+		public SyncedCollection<SurfaceMarkingShapeData, SurfaceMarkingShapeVM> SurfaceMarkingShapeVMCollection
 		{
 			get
 			{
@@ -655,7 +656,7 @@ namespace A
 			// clear on the model collection creates or drops a shape view model through
 			// ConvertShapeData. Code that edits the model list therefore changes this collection
 			// as well.
-			this.SurfaceMarkingShapeVMCollection = new SyncedCollection<SurfaceMarkingShapeData, FTJ>(this.SurfaceMarkingModelData.SurfaceMarkingShapeCollection, new System.Converter<SurfaceMarkingShapeData, FTJ>(this.ConvertShapeData));
+			this.SurfaceMarkingShapeVMCollection = new SyncedCollection<SurfaceMarkingShapeData, SurfaceMarkingShapeVM>(this.SurfaceMarkingModelData.SurfaceMarkingShapeCollection, new System.Converter<SurfaceMarkingShapeData, SurfaceMarkingShapeVM>(this.ConvertShapeData));
 			this.AspectRatioMaintained = ROK.A(41895) != 0;
 			this.ScaleBasePoint = (LogoBasePoint)ROK.A(41899);
 			this.RotationBasePoint = (LogoBasePoint)ROK.A(41903);
@@ -831,7 +832,7 @@ namespace A
 		/// </summary>
 		public void WE(VectorImage vectorImage)
 		{
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				vectorImage.SetMarkSpeed(this.SurfaceMarkingModelData.LaserProperties.MarkingSpeed);
@@ -870,9 +871,9 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						FTJ current = enumerator.Current;
-						LaserProperties laserProperties = current.ezl();
-						current.WE(vectorImage);
+						SurfaceMarkingShapeVM current = enumerator.Current;
+						LaserProperties laserProperties = current.GetLaserProperties();
+						current.AddToVectorImage(vectorImage);
 					}
 				}
 				finally
@@ -1003,8 +1004,8 @@ namespace A
 		/// </summary>
 		public void WE(System.Boolean isSelected)
 		{
-			IEnumerator<FTJ> enumerator = null;
-			FTJ current = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
+			SurfaceMarkingShapeVM current = null;
 			try
 			{
 				this.IsSelected = isSelected;
@@ -1061,8 +1062,8 @@ namespace A
 		private void Show2DSurfaceMarkingImage(System.Boolean value)
 		{
 			List<IntPtr> shapeDataHolders = null;
-			IEnumerator<FTJ> enumerator = null;
-			FTJ fTJ = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
+			SurfaceMarkingShapeVM fTJ = null;
 			try
 			{
 				if (!this.IsApplied && this.SurfaceMarkingModelData.Method == default(SurfaceMarkingMethod))
@@ -1097,7 +1098,7 @@ namespace A
 
 		public void YE()
 		{
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				enumerator = this.SurfaceMarkingShapeVMCollection.GetEnumerator();
@@ -1105,7 +1106,7 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						enumerator.Current.WE();
+						enumerator.Current.ApplyTransformation();
 					}
 				}
 				finally
@@ -1130,7 +1131,7 @@ namespace A
 		/// </summary>
 		private void ApplyScale()
 		{
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				this.SurfaceMarkingModelData.ScaleX = this.SurfaceMarkingModelData.ScaleX * this.PropertyPage.ScaleX;
@@ -1140,8 +1141,8 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						FTJ current = enumerator.Current;
-						current.WE(this.PropertyPage.ScaleX, this.PropertyPage.ScaleY, this.PropertyPage.ScaleBasePoint);
+						SurfaceMarkingShapeVM current = enumerator.Current;
+						current.ScaleLogo(this.PropertyPage.ScaleX, this.PropertyPage.ScaleY, this.PropertyPage.ScaleBasePoint);
 					}
 				}
 				finally
@@ -1162,7 +1163,7 @@ namespace A
 
 		private void ApplyMove()
 		{
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				enumerator = this.SurfaceMarkingShapeVMCollection.GetEnumerator();
@@ -1170,8 +1171,8 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						FTJ current = enumerator.Current;
-						current.YE(this.PropertyPage.MoveX, this.PropertyPage.MoveY);
+						SurfaceMarkingShapeVM current = enumerator.Current;
+						current.MoveLogo(this.PropertyPage.MoveX, this.PropertyPage.MoveY);
 					}
 				}
 				finally
@@ -1192,7 +1193,7 @@ namespace A
 
 		private void ApplyRotation()
 		{
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				// The angle is kept as a running sum of each step's difference. Shapes are rotated
@@ -1203,8 +1204,8 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						FTJ current = enumerator.Current;
-						current.WE(this.PropertyPage.AngleDifference, this.PropertyPage.RotationBasePoint);
+						SurfaceMarkingShapeVM current = enumerator.Current;
+						current.RotateLogo(this.PropertyPage.AngleDifference, this.PropertyPage.RotationBasePoint);
 					}
 				}
 				finally
@@ -1225,7 +1226,7 @@ namespace A
 
 		private void ApplyHorizontalFlip()
 		{
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				enumerator = this.SurfaceMarkingShapeVMCollection.GetEnumerator();
@@ -1233,8 +1234,8 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						FTJ current = enumerator.Current;
-						current.ZE();
+						SurfaceMarkingShapeVM current = enumerator.Current;
+						current.FlipLogoHorizontal();
 					}
 				}
 				finally
@@ -1255,7 +1256,7 @@ namespace A
 
 		private void ApplyVerticalFlip()
 		{
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				enumerator = this.SurfaceMarkingShapeVMCollection.GetEnumerator();
@@ -1263,8 +1264,8 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						FTJ current = enumerator.Current;
-						current.AF();
+						SurfaceMarkingShapeVM current = enumerator.Current;
+						current.FlipLogoVertical();
 					}
 				}
 				finally
@@ -1285,7 +1286,7 @@ namespace A
 
 		private void ApplyKeystone()
 		{
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				// Keystone ratios are absolute values, not steps, so they overwrite the model and
@@ -1297,8 +1298,8 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						FTJ current = enumerator.Current;
-						current.BF(this.PropertyPage.VerticalCorrectionRatio, this.PropertyPage.HorizontalCorrectionRatio);
+						SurfaceMarkingShapeVM current = enumerator.Current;
+						current.SetKeystone(this.PropertyPage.VerticalCorrectionRatio, this.PropertyPage.HorizontalCorrectionRatio);
 					}
 				}
 				finally
@@ -1370,7 +1371,7 @@ namespace A
 			Double screenZ = 0;
 			Double positionX = 0;
 			Double positionY = 0;
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				viewX = ROK.esx(41403);
@@ -1388,7 +1389,7 @@ namespace A
 					{
 						while (enumerator.MoveNext())
 						{
-							FTJ current = enumerator.Current;
+							SurfaceMarkingShapeVM current = enumerator.Current;
 							ThreeDCoreMain.SetProjectionAxisForSurfaceMarking(current.ShapeDataHolder, viewX, viewY, viewZ, screenX, screenY, screenZ);
 							ThreeDCoreMain.OnMoveSurfaceMarkingLogoInPixels(current.ShapeDataHolder, positionX, positionY);
 						}
@@ -1454,7 +1455,7 @@ namespace A
 		/// </summary>
 		public void CF()
 		{
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				// If there are no shapes, the intersection step is skipped, but the count,
@@ -1468,7 +1469,7 @@ namespace A
 					{
 						while (enumerator.MoveNext())
 						{
-							enumerator.Current.WE(this.ShapeIntersectorHolder);
+							enumerator.Current.ProcessTargetObject(this.ShapeIntersectorHolder);
 						}
 					}
 					finally
@@ -1505,8 +1506,8 @@ namespace A
 		/// </summary>
 		private void RemoveShapesFromViewer()
 		{
-			IEnumerator<FTJ> enumerator = null;
-			FTJ fTJ = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
+			SurfaceMarkingShapeVM fTJ = null;
 			try
 			{
 				if (this.IsApplied)
@@ -1673,7 +1674,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// Sender must be an FTJ. Any other sender throws on the IsSelected read.
+		/// Sender must be an SurfaceMarkingShapeVM. Any other sender throws on the IsSelected read.
 		/// </summary>
 		private void OnShapeSelectionChanged(object sender, EventArgs e)
 		{
@@ -1683,7 +1684,7 @@ namespace A
 				{
 					this.ShapeVMSelectionChanged(sender, EventArgs.Empty);
 				}
-				if ((sender as FTJ).IsSelected)
+				if ((sender as SurfaceMarkingShapeVM).IsSelected)
 				{
 					this.IsExpanded = ROK.A(41787) != 0;
 				}
@@ -1698,13 +1699,13 @@ namespace A
 
 		private void OnShapeDeleted(object sender, EventArgs e)
 		{
-			FTJ fTJ = null;
+			SurfaceMarkingShapeVM fTJ = null;
 			Int32 num = 0;
 			SurfaceMarkingShapeDeleteCommand surfaceMarkingShapeDeleteCommand = null;
 			ActionToken actionToken = null;
 			try
 			{
-				fTJ = sender as FTJ;
+				fTJ = sender as SurfaceMarkingShapeVM;
 				// Registration with the undo stack is lazy and happens only on the first shape
 				// deletion. UndoRedoStack must therefore be assigned before any shape can raise
 				// ShapeDeleted, or this line throws.
@@ -1741,12 +1742,12 @@ namespace A
 			}
 		}
 
-		private FTJ CreateShapeViewModel(SurfaceMarkingShapeData shapeData)
+		private SurfaceMarkingShapeVM CreateShapeViewModel(SurfaceMarkingShapeData shapeData)
 		{
-			FTJ fTJ;
+			SurfaceMarkingShapeVM fTJ;
 			try
 			{
-				fTJ = new FTJ(shapeData, this);
+				fTJ = new SurfaceMarkingShapeVM(shapeData, this);
 				fTJ.SelectionChanged += new System.EventHandler(this.OnShapeSelectionChanged);
 				fTJ.ShapeDeleted += new System.EventHandler(this.OnShapeDeleted);
 			}
@@ -1781,7 +1782,7 @@ namespace A
 		public Ixtador.Framework.Shapes.IxtadorRectangle ezc()
 		{
 			Ixtador.Framework.Shapes.IxtadorRectangle ixtadorRectangle;
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			IxtadorRectangle ixtadorRectangle1 = null;
 			IxtadorRectangle ixtadorRectangle2 = null;
 			try
@@ -1792,7 +1793,7 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						ixtadorRectangle1 = enumerator.Current.ezk();
+						ixtadorRectangle1 = enumerator.Current.GetLogoBoundary();
 						if (ixtadorRectangle1 == null)
 						{
 							continue;
@@ -1851,8 +1852,8 @@ namespace A
 		{
 			Int32 num = 0;
 			Boolean flag = false;
-			IEnumerator<FTJ> enumerator = null;
-			FTJ current = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
+			SurfaceMarkingShapeVM current = null;
 			try
 			{
 				num = ROK.A(41339);
@@ -1914,8 +1915,8 @@ namespace A
 		/// </summary>
 		public void ezb()
 		{
-			IEnumerator<FTJ> enumerator = null;
-			FTJ current = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
+			SurfaceMarkingShapeVM current = null;
 			try
 			{
 				if (this.IsSelected)
@@ -1950,7 +1951,7 @@ namespace A
 
 		public void YC(Ixtador.Framework.Unit fromUnit, Ixtador.Framework.Unit toUnit)
 		{
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				enumerator = this.SurfaceMarkingShapeVMCollection.GetEnumerator();
@@ -1958,8 +1959,8 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						FTJ current = enumerator.Current;
-						current.YC(fromUnit, toUnit);
+						SurfaceMarkingShapeVM current = enumerator.Current;
+						current.ScaleLaserProperties(fromUnit, toUnit);
 					}
 				}
 				finally
@@ -2011,7 +2012,7 @@ namespace A
 			{
 				if (this.SurfaceMarkingShapeVMCollection.Count > ROK.A(41523))
 				{
-					this.SurfaceMarkingShapeVMCollection[ROK.A(41527)].XE();
+					this.SurfaceMarkingShapeVMCollection[ROK.A(41527)].ProjectBoundary();
 				}
 				this.XE();
 				this.ZE();
@@ -2060,8 +2061,8 @@ namespace A
 
 		public void FF()
 		{
-			IEnumerator<FTJ> enumerator = null;
-			FTJ current = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
+			SurfaceMarkingShapeVM current = null;
 			try
 			{
 				if (this.IsApplied)
@@ -2104,7 +2105,7 @@ namespace A
 		public void EF()
 		{
 			Single scale = 0f;
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				Boolean hasBoundary = ShapeUtil.Boundary(this.AssociatedScanImageVM.ScanImage.ShapeDocument, this.boundary);
@@ -2116,7 +2117,7 @@ namespace A
 				{
 					while (enumerator.MoveNext())
 					{
-						enumerator.Current.WE(this.boundary);
+						enumerator.Current.CreateShapeData(this.boundary);
 					}
 				}
 				finally
@@ -2205,7 +2206,7 @@ namespace A
 			try
 			{
 				flag = ROK.A(41579) != 0;
-				if (this.SurfaceMarkingShapeVMCollection.Count<FTJ>() > ROK.A(41583))
+				if (this.SurfaceMarkingShapeVMCollection.Count<SurfaceMarkingShapeVM>() > ROK.A(41583))
 				{
 					xMin = ROK.esx(41587);
 					yMin = ROK.esx(41595);
@@ -2216,31 +2217,31 @@ namespace A
 						flag = ROK.A(41619) != 0;
 						switch (basePoint)
 						{
-							case LogoBasePoint.LowerLeft:
+							case LogoBasePoint.BottomLeft:
 							{
 								x = xMin;
 								y = yMax;
 								break;
 							}
-							case LogoBasePoint.LowerRight:
+							case LogoBasePoint.BottomRight:
 							{
 								x = xMax;
 								y = yMax;
 								break;
 							}
-							case LogoBasePoint.Center:
+							case LogoBasePoint.Middle:
 							{
 								x = (xMin + xMax) / ROK.esx(41623);
 								y = (yMin + yMax) / ROK.esx(41631);
 								break;
 							}
-							case LogoBasePoint.UpperLeft:
+							case LogoBasePoint.TopLeft:
 							{
 								x = xMin;
 								y = yMin;
 								break;
 							}
-							case LogoBasePoint.UpperRight:
+							case LogoBasePoint.TopRight:
 							{
 								x = xMax;
 								y = yMin;
@@ -2274,11 +2275,11 @@ namespace A
 			Double shapeMinY = 0;
 			Double shapeMaxX = 0;
 			Double shapeMaxY = 0;
-			IEnumerator<FTJ> enumerator = null;
+			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
 			{
 				flag = ROK.A(41639) != 0;
-				if (this.SurfaceMarkingShapeVMCollection.Count<FTJ>() > ROK.A(41643))
+				if (this.SurfaceMarkingShapeVMCollection.Count<SurfaceMarkingShapeVM>() > ROK.A(41643))
 				{
 					minX = ROK.esx(41647);
 					minY = ROK.esx(41655);
@@ -2288,13 +2289,13 @@ namespace A
 					shapeMinY = ROK.esx(41687);
 					shapeMaxX = ROK.esx(41695);
 					shapeMaxY = ROK.esx(41703);
-					this.SurfaceMarkingShapeVMCollection[ROK.A(41711)].WE(ref minX, ref minY, ref maxX, ref maxY, unit);
+					this.SurfaceMarkingShapeVMCollection[ROK.A(41711)].GetDataBoundingBox(ref minX, ref maxX, ref minY, ref maxY, unit);
 					enumerator = this.SurfaceMarkingShapeVMCollection.GetEnumerator();
 					try
 					{
 						while (enumerator.MoveNext())
 						{
-							enumerator.Current.WE(ref shapeMinX, ref shapeMinY, ref shapeMaxX, ref shapeMaxY, unit);
+							enumerator.Current.GetDataBoundingBox(ref shapeMinX, ref shapeMaxX, ref shapeMinY, ref shapeMaxY, unit);
 							if (shapeMinX < minX)
 							{
 								minX = shapeMinX;
@@ -2337,7 +2338,7 @@ namespace A
 			return flag;
 		}
 
-		private FTJ ConvertShapeData(SurfaceMarkingShapeData shapeData)
+		private SurfaceMarkingShapeVM ConvertShapeData(SurfaceMarkingShapeData shapeData)
 		{
 			try
 			{

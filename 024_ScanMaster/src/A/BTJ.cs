@@ -30,6 +30,7 @@ using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
 using RALVELIO;
 using ScanMaster.AutoBuild;
+using ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking;
 using Unit = Ixtador.Framework.Unit;
 using Model3D = ScanMaster.Data.Image3D.Model3D;
 using Point3D = WelveVex.ScanDevice.Base.Point3D;
@@ -43,7 +44,7 @@ namespace A;
 /// alignment outlines.
 /// </summary>
 [DataTemplateView(typeof(FNJ))]
-internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WSJ, ILaserVariableService
+internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, ISurfaceMarkingModelGroup, ILaserVariableService
 {
 	private string scriptInstanceId;
 
@@ -569,7 +570,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 			foreach (ATJ item in SurfaceMarkingModelDataCollection)
 			{
 				item.IsSelected = false;
-				foreach (FTJ shape in item.SurfaceMarkingShapeVMCollection)
+				foreach (SurfaceMarkingShapeVM shape in item.SurfaceMarkingShapeVMCollection)
 				{
 					shape.IsSelected = false;
 				}
@@ -737,7 +738,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 
 	private void OnShapeSelectionChanged(object sender, EventArgs e)
 	{
-		FTJ fTJ = sender as FTJ;
+		SurfaceMarkingShapeVM fTJ = sender as SurfaceMarkingShapeVM;
 		bool selected = false;
 		if (fTJ.IsSelected)
 		{
@@ -1076,7 +1077,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		foreach (ATJ item in SurfaceMarkingModelDataCollection)
 		{
 			item.IsSelected = false;
-			foreach (FTJ shape in item.SurfaceMarkingShapeVMCollection)
+			foreach (SurfaceMarkingShapeVM shape in item.SurfaceMarkingShapeVMCollection)
 			{
 				shape.IsSelected = false;
 			}
@@ -1203,9 +1204,9 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 				{
 				case SurfaceMarkingOperation.Add2DImage:
 				{
-					USJ uSJ = new USJ(ScanProjectServices, this, ThreeDViewerControl, SurfaceMarkingModelDataCollection);
-					uSJ.WE += OnAdd2DImageAccepted;
-					uSJ.XE += OnAdd2DImageClosed;
+					SurfaceMarkingVM uSJ = new SurfaceMarkingVM(ScanProjectServices, this, ThreeDViewerControl, SurfaceMarkingModelDataCollection);
+					uSJ.Confirmed += OnAdd2DImageAccepted;
+					uSJ.Cancelled += OnAdd2DImageClosed;
 					add2DImageWindow = new Add2DImage();
 					add2DImageWindow.DataContext = uSJ;
 					// The window is kept in the field so it can be hidden when the editor is
@@ -1258,7 +1259,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	private void OnAdd2DImageAccepted(object sender, EventArgs e)
 	{
 		bool added = false;
-		USJ uSJ = sender as USJ;
+		SurfaceMarkingVM uSJ = sender as SurfaceMarkingVM;
 		if (uSJ != null)
 		{
 			// The first image that is not applied is dropped before the new one is added, so at
@@ -1451,9 +1452,9 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		{
 			return (SelectedViewModel as ATJ).ezc();
 		}
-		if (SelectedViewModel is FTJ)
+		if (SelectedViewModel is SurfaceMarkingShapeVM)
 		{
-			return (SelectedViewModel as FTJ).ezk();
+			return (SelectedViewModel as SurfaceMarkingShapeVM).GetLogoBoundary();
 		}
 		return null;
 	}
@@ -1480,7 +1481,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		int repeatCount = 1;
 		method.Invoke(document, new object[] { "placeholder", repeatCount.ToString(CultureInfo.InvariantCulture) });
 		Unit units = Units;
-		DistanceUnit distanceUnit = ILJ.A(units.UnitType);
+		DistanceUnit distanceUnit = TWI.A(units.UnitType);
 		// Vector images are created in collection order with the same names XE writes, so the
 		// script matches the document.
 		for (int index = 0; index < SurfaceMarkingModelDataCollection.Count; index++)
@@ -1508,11 +1509,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	public override void N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit unit = K(scanMode, services);
-		DistanceUnit distanceUnit = ILJ.A(unit.UnitType);
+		DistanceUnit distanceUnit = TWI.A(unit.UnitType);
 		VectorImage alignImage = document.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
 		alignImage.VariablePolyDelayEnabled = services.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
 		alignImage.SkyWritingEnabled = services.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-		alignImage.SetMarkSpeed(ILJ.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
+		alignImage.SetMarkSpeed(TWI.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
 		alignImage.SetRepeatCount(services.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 		IxtadorRectangle bounds = G(scanMode, services);
 		List<Point3D> list = new List<Point3D>();
@@ -1534,15 +1535,15 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	public override void P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit units = Units;
-		DistanceUnit distanceUnit = ILJ.A(units.UnitType);
+		DistanceUnit distanceUnit = TWI.A(units.UnitType);
 		VectorImage testImage = document.CreateVectorImage("SurfaceMarkingTestImage", distanceUnit);
 		if (SelectedViewModel is ATJ)
 		{
 			(SelectedViewModel as ATJ).WE(testImage);
 		}
-		else if (SelectedViewModel is FTJ)
+		else if (SelectedViewModel is SurfaceMarkingShapeVM)
 		{
-			(SelectedViewModel as FTJ).WE(testImage);
+			(SelectedViewModel as SurfaceMarkingShapeVM).AddToVectorImage(testImage);
 		}
 		string script = "placeholder";
 		document.Scripts.Add(new ScanningScriptChunk("SurfaceMarkingTestImageCommands", script));
@@ -1551,11 +1552,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	public override void Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit unit = K(scanMode, services);
-		DistanceUnit distanceUnit = ILJ.A(unit.UnitType);
+		DistanceUnit distanceUnit = TWI.A(unit.UnitType);
 		VectorImage alignImage = document.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
 		alignImage.VariablePolyDelayEnabled = services.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
 		alignImage.SkyWritingEnabled = services.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-		alignImage.SetMarkSpeed(ILJ.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
+		alignImage.SetMarkSpeed(TWI.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
 		alignImage.SetRepeatCount(services.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 		// Same outline as N, but only around the selected image or shape.
 		IxtadorRectangle bounds = I(scanMode, services);

@@ -41,6 +41,10 @@ namespace A
         RefreshView,
         SelectAll,
         ZoomAll,
-        ZoomToSelectedShape
+        ZoomToSelectedShape,
+        Save,
+        Comment,
+        Uncomment,
+        Replace
     }
 }

@@ -115,12 +115,12 @@ namespace A
 
         public bool CanExecuteExport => UserManager.IsFeatureAllowed(RuleMatrix.ProjectManagementRule.ExportProject);
 
-        public override DelegateCommand DeleteCommand => new DelegateCommand(this.ExecuteDeleteCommand, () => UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.AddRemove));
-        public override DelegateCommand RenameCommand => new DelegateCommand(this.ExecuteRenameCommand, () => UserManager.IsFeatureAllowed(RuleMatrix.ProjectManagementRule.ModifyProjectElements.ElementRename));
+        public DelegateCommand DeleteCommand => new DelegateCommand(this.ExecuteDeleteCommand, () => UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.AddRemove));
+        public DelegateCommand RenameCommand => new DelegateCommand(this.ExecuteRenameCommand, () => UserManager.IsFeatureAllowed(RuleMatrix.ProjectManagementRule.ModifyProjectElements.ElementRename));
 
-        public override bool CanUndo => this.ScriptEditorControlVM.CanUndo;
+        public bool CanUndo => this.ScriptEditorControlVM.CanUndo;
 
-        public override bool CanRedo => this.ScriptEditorControlVM.CanRedo;
+        public bool CanRedo => this.ScriptEditorControlVM.CanRedo;
 
         public override UndoRedoHistoryVM UndoHistoryData => this.undoHistoryData;
 
@@ -277,14 +277,14 @@ namespace A
         {
             this.ScanProjectVM.ScanProjectTreeVM.ClearSelection();
             this.IsSelected = true;
-            this.ExecuteDelete();
+            this.LC();
         }
 
         private void ExecuteRenameCommand()
         {
             this.ScanProjectVM.ScanProjectTreeVM.ClearSelection();
             this.IsSelected = true;
-            this.ExecuteRename();
+            this.CC();
         }
 
         private void ExecuteUndoHistoryClick(Int32 steps)
@@ -305,12 +305,12 @@ namespace A
         /// Deleting is refused while this is the last script editor in the project, so at least one
         /// script always remains.
         /// </summary>
-        protected override Boolean CanExecuteDelete()
+        protected Boolean CanExecuteDelete()
         {
             return this.ScanProjectVM.ScriptEditorVMCollection.Count > 1;
         }
         
-        public override void ExecuteDelete()
+        public override void LC()
         {
             // When the prompt is suppressed, deletion goes ahead without asking.
             Boolean confirmedToDelete = this.SuppressDeleteMessageShowToUser;
@@ -334,7 +334,7 @@ namespace A
             }
         }
 
-        protected override void ExecuteRename()
+        protected override void CC()
         {
             InputBox inputBox = new InputBox
             {
@@ -374,7 +374,7 @@ namespace A
         #endregion rotected Methods
 
         #region Public Methods
-        public override void ContentRendered()
+        public override void KC()
         {
 
             // Intellisense data is fetched and handed to the editor each time content is rendered,
@@ -411,59 +411,59 @@ namespace A
             this.ScriptEditorControlVM.ClearBookmarks();
         }
 
-        public override Boolean ChildCanExecuteCommand(CommandIdScanProjectTreeItem commandId, Object arg)
+        public override Boolean IC(OWJ commandId, Object arg)
         {
             switch (commandId)
             {
-                case CommandIdScanProjectTreeItem.Undo: return this.CanUndo;
-                case CommandIdScanProjectTreeItem.Redo: return this.CanRedo;
+                case OWJ.Undo: return this.CanUndo;
+                case OWJ.Redo: return this.CanRedo;
                 // PopupLicense is called during can-execute evaluation, so querying command state
                 // here may itself show the licence prompt.
-                case CommandIdScanProjectTreeItem.Cut: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Cut) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
-                case CommandIdScanProjectTreeItem.Copy: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Copy) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
-                case CommandIdScanProjectTreeItem.Paste: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Paste) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
-                case CommandIdScanProjectTreeItem.Delete: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Delete) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
-                case CommandIdScanProjectTreeItem.Save: return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case OWJ.Cut: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Cut) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case OWJ.Copy: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Copy) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case OWJ.Paste: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Paste) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case OWJ.Delete: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Delete) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case OWJ.Save: return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
                 // Find and GoTo are always enabled here, but execution still requires the View
                 // permission.
-                case CommandIdScanProjectTreeItem.Find:
-                case CommandIdScanProjectTreeItem.GoTo: return true;
-                case CommandIdScanProjectTreeItem.Comment:
-                case CommandIdScanProjectTreeItem.Uncomment:
-                case CommandIdScanProjectTreeItem.Replace: return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case OWJ.Find:
+                case OWJ.GoTo: return true;
+                case OWJ.Comment:
+                case OWJ.Uncomment:
+                case OWJ.Replace: return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
                 default: return false;
             }
         }
-        public override void ChildExecuteCommand(CommandIdScanProjectTreeItem commandId, Object arg)
+        public override void JC(OWJ commandId, Object arg)
         {
             switch (commandId)
             {
-                case CommandIdScanProjectTreeItem.Copy:
+                case OWJ.Copy:
                     if (License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Copy) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.CopyText();
                     }
                     break;
-                case CommandIdScanProjectTreeItem.Cut:
+                case OWJ.Cut:
                     if (License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Cut) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.CutText();
                     }
                     break;
-                case CommandIdScanProjectTreeItem.Delete:
+                case OWJ.Delete:
                     if (License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Delete) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.DeleteText();
                     }
                     break;
-                case CommandIdScanProjectTreeItem.Paste:
+                case OWJ.Paste:
                     if (License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Paste) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.PasteText();
                     }
                     break;
 
-                case CommandIdScanProjectTreeItem.Save:
+                case OWJ.Save:
                     // Save checks the licence with Allows rather than PopupLicense, so no prompt
                     // appears, and here it requires the export feature rather than a save feature.
                     if (License.FeatureManager.Allows(License.FeatureMatrix.Marking.ImportExport.ExportSvi) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
@@ -472,41 +472,41 @@ namespace A
                     }
                     break;
 
-                case CommandIdScanProjectTreeItem.Comment:
+                case OWJ.Comment:
                     if (UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.CommentText();
                     }
                     break;
-                case CommandIdScanProjectTreeItem.Uncomment:
+                case OWJ.Uncomment:
                     if (UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.UncommentText();
                     }
                     break;
 
-                case CommandIdScanProjectTreeItem.Find:
+                case OWJ.Find:
                     if (UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.View))
                     {
                         this.ScriptEditorControlVM.StartFind();
                     }
                     break;
 
-                case CommandIdScanProjectTreeItem.Replace:
+                case OWJ.Replace:
                     if (UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.StartReplace();
                     }
                     break;
 
-                case CommandIdScanProjectTreeItem.GoTo:
+                case OWJ.GoTo:
                     if (UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.View))
                     {
                         this.ScriptEditorControlVM.StartGoTo();
                     }
                     break;
 
-                case CommandIdScanProjectTreeItem.Undo:
+                case OWJ.Undo:
                     if (this.CanUndo)
                     {
                         // Single-step undo and redo refresh the history lists directly, because
@@ -517,7 +517,7 @@ namespace A
                     }
                     break;
 
-                case CommandIdScanProjectTreeItem.Redo:
+                case OWJ.Redo:
                     if (this.CanRedo)
                     {
                         this.ScriptEditorControlVM.RedoText();
@@ -527,7 +527,7 @@ namespace A
             }
         }
 
-        public override void OnRemoving()
+        public override void OC()
         {
             this.ScriptEditorControlVM.OnRemoving();
         }

@@ -1184,7 +1184,7 @@ namespace A
         /// Builds the whole image: every layer and shape in document order, skipping shapes flagged
         /// Adjust. Laser properties and lead-in/out are refreshed per shape before it is added.
         /// </summary>
-        public static void A(UHJ owner, ScanProject project, ScanImage scanImage, VectorImage vectorImage, bool silent)
+        public static void A(ITwoDScanProjectService owner, ScanProject project, ScanImage scanImage, VectorImage vectorImage, bool silent)
         {
             LaserSettings laserSettings = owner.ApplicationService.GetLaserSettingOfLaserType(project.ProjectSettings.LaserType);
             List<ShapeOffsetHolder> offsetHolders = GetShapeOffsetHolders(scanImage);
@@ -1213,7 +1213,7 @@ namespace A
         /// Same as the whole-image overload, but only for the given shapes. Each shape's layer is
         /// looked up so that layer-level laser properties resolve correctly.
         /// </summary>
-        public static void A(UHJ owner, ScanProject project, ScanImage scanImage, IEnumerable<IxtadorShape> shapes, VectorImage vectorImage, bool silent)
+        public static void A(ITwoDScanProjectService owner, ScanProject project, ScanImage scanImage, IEnumerable<IxtadorShape> shapes, VectorImage vectorImage, bool silent)
         {
             ShapeCompositeIndexSearcher shapeCompositeIndexSearcher = new ShapeCompositeIndexSearcher(scanImage.ShapeDocument);
             LaserSettings laserSettings = owner.ApplicationService.GetLaserSettingOfLaserType(project.ProjectSettings.LaserType);
@@ -1303,7 +1303,7 @@ namespace A
         /// <summary>
         /// Sends every project laser variable to the document, in dictionary order.
         /// </summary>
-        public static void A(UHJ owner, ScanDocument scanDocument, ScanProject project)
+        public static void A(ITwoDScanProjectService owner, ScanDocument scanDocument, ScanProject project)
         {
             LaserSettings laserSettings = owner.ApplicationService.GetLaserSettingOfLaserType(project.ProjectSettings.LaserType);
             Collection<LaserParameters> collection = new Collection<LaserParameters>();
@@ -1411,7 +1411,7 @@ namespace A
         /// The document name is the project id, then a separator, then the project name. It is set
         /// only when the name is not empty.
         /// </summary>
-        public static void B(UHJ owner, ScanDocument scanDocument, ScanProject project)
+        public static void B(ITwoDScanProjectService owner, ScanDocument scanDocument, ScanProject project)
         {
             string projectName = owner.Workspace2DVM.ActiveScanProjectVM.ProjectName;
             Guid projectId = project.ProjectId;

@@ -103,5 +103,10 @@ namespace A
         {
             return null;
         }
+
+        /// <summary>
+        /// Set when the editor is deleted without asking the user first.
+        /// </summary>
+        public bool SuppressDeleteMessageShowToUser { get; set; }
     }
 }

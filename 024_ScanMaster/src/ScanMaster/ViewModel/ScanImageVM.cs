@@ -2198,11 +2198,6 @@ namespace ScanMaster.ViewModel
 
         public abstract bool CanExecuteDelete { get; }
 
-        /// <summary>
-        /// Set when the image is deleted without asking the user first.
-        /// </summary>
-        public bool SuppressDeleteMessageShowToUser { get; set; }
-
         public abstract void UpdateLinkDataInformation();
 
         public abstract void RefreshCanvas();

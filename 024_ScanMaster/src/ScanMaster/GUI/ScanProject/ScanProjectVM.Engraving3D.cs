@@ -38,12 +38,13 @@ using ScanMaster.Scan3D.ViewModel.Engraving;
 using ScriptEditor.ViewModel;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMaster.Scan3D.Misc;
+using ScanMaster.AutoBuild;
 using Unit = Ixtador.Framework.Unit;
 
 namespace ScanMaster.GUI.ScanProject
 {
     [DataTemplateView( typeof( Engraving3DView ) )]
-    internal sealed class Engraving3DVM : ScanProjectItemVM, ILaserPropertyViewService
+    internal sealed class Engraving3DVM : FSJ, ILaserPropertyViewService
     {
         private RALVELIO.EngravedLayerVisibility _engravedLayerVisibility;
         private string _scriptId;
@@ -116,9 +117,9 @@ namespace ScanMaster.GUI.ScanProject
                 // The undo stack is created after the initial setup, so DoCommand calls made
                 // during construction are not recorded.
                 this.UndoRedoStack = new UndoRedoStack();
-                this.UndoRedoStack.AfterUndoAction += new EventHandler<UndoRedoEventArgs>( this.UndoRedoStack_AfterUndoAction );
-                this.UndoRedoStack.AfterRedoAction += new EventHandler<UndoRedoEventArgs>( this.UndoRedoStack_AfterRedoAction );
-                this.UndoRedoStack.ActionTokenReturned += new EventHandler<ActionTokenIssueEventArgs>( this.UndoRedoStack_AfterUndoAction );
+                this.UndoRedoStack.AfterUndoAction += new EventHandler<UndoRedoEventArgs>( this.WE );
+                this.UndoRedoStack.AfterRedoAction += new EventHandler<UndoRedoEventArgs>( this.XE );
+                this.UndoRedoStack.ActionTokenReturned += new EventHandler<ActionTokenIssueEventArgs>( this.WE );
                 this.UndoRedoTargetId = this.UndoRedoStack.RegisterTarget( engravingProcess );
                 // Baseline snapshot for the first undoable change.
                 this._oldEngravingProcess = engravingProcess.Clone() as ScanMaster.Data.Image3D.Engraving.EngravingProcess;
@@ -179,7 +180,7 @@ namespace ScanMaster.GUI.ScanProject
             {
                 if( this.EngravingProcess.Name != value )
                 {
-                    if( ValidateEditorName( value ) )
+                    if( ews( value ) )
                     {
                         this.EngravingProcess.Name = value;
                         RaisePropertyChanged( () => Name );
@@ -303,7 +304,7 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public Model3DVM Associated3DModel
+        public JSJ Associated3DModel
         {
             get
             {
@@ -316,7 +317,7 @@ namespace ScanMaster.GUI.ScanProject
         {
             get
             {
-                Model3DVM model3DVM;
+                JSJ model3DVM;
                 if( this._threeDViewer == null )
                 {
                     model3DVM = this.ScanProjectServices.ThreeDScanProjectService.Model3DVMCollection.First( this.ReturnModel3DVM );
@@ -349,11 +350,11 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override ScanMasterEditorType EditorType
+        public override YNJ EditorType
         {
             get
             {
-                return ScanMasterEditorType._3DEngraving;
+                return YNJ._3DEngraving;
             }
         }
 
@@ -770,7 +771,7 @@ namespace ScanMaster.GUI.ScanProject
         }
 
         #region Commands Impletations
-        protected override void AddCommand()
+        protected override void CC()
         {
             ScanMasterDesigner.Framework.Wpf.Controls.InputBox dialog = 
                     new ScanMasterDesigner.Framework.Wpf.Controls.InputBox()
@@ -790,27 +791,27 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override bool CanExecuteCommand( EditorCommandType command, object parameter )
+        public override bool IC( OWJ command, object parameter )
         {
             switch( command )
             {
-                case EditorCommandType.Undo:
+                case OWJ.Undo:
                     return this.UndoRedoStack.CanUndo;
-                case EditorCommandType.Redo:
+                case OWJ.Redo:
                     return this.UndoRedoStack.CanRedo;
-                case EditorCommandType.ZoomIn:
-                case EditorCommandType.ZoomOut:
-                case EditorCommandType.Pan:
-                case EditorCommandType.FitToScreen:
-                case EditorCommandType.Rotate:
-                case EditorCommandType.ZoomWindow:
-                case EditorCommandType.ShowField:
-                case EditorCommandType.EngravingMarking:
+                case OWJ.ZoomIn:
+                case OWJ.ZoomOut:
+                case OWJ.Pan:
+                case OWJ.FitToScreen:
+                case OWJ.Rotate:
+                case OWJ.ZoomWindow:
+                case OWJ.ShowField:
+                case OWJ.EngravingMarking:
                     // View commands are available only in the engraving view.
                     return this.IsEngravingViewAcive;
-                case EditorCommandType.Copy:
-                case EditorCommandType.Find:
-                case EditorCommandType.GoTo:
+                case OWJ.Copy:
+                case OWJ.Find:
+                case OWJ.GoTo:
                     if( !this.CodeViewSelected )
                     {
                         return false;
@@ -821,53 +822,53 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void ExecuteCommand( EditorCommandType command, object parameter )
+        public override void JC( OWJ command, object parameter )
         {
             // Outside the engraving view only Undo and Redo are handled.
             if( this.IsEngravingViewAcive )
             {
                 switch( command )
                 {
-                    case EditorCommandType.Undo:
+                    case OWJ.Undo:
                         this.UndoRedoStack.Undo();
-                        this.AfterUndoRedo();
+                        this.ED();
                         break;
-                    case EditorCommandType.Redo:
+                    case OWJ.Redo:
                         this.UndoRedoStack.Redo();
-                        this.AfterUndoRedo();
+                        this.ED();
                         break;
-                    case EditorCommandType.ZoomIn:
+                    case OWJ.ZoomIn:
                         this.ThreeDViewerControl.ZoomIn();
                         break;
-                    case EditorCommandType.ZoomOut:
+                    case OWJ.ZoomOut:
                         this.ThreeDViewerControl.ZoomOut();
                         break;
-                    case EditorCommandType.FitToScreen:
+                    case OWJ.FitToScreen:
                         this.ThreeDViewerControl.FitToScreen();
                         break;
-                    case EditorCommandType.Pan:
+                    case OWJ.Pan:
                         this.ThreeDViewerControl.StartOperation( OperationMode.Pan );
                         break;
-                    case EditorCommandType.Rotate:
+                    case OWJ.Rotate:
                         this.ThreeDViewerControl.StartOperation( OperationMode.Rotate );
                         break;
-                    case EditorCommandType.ZoomWindow:
+                    case OWJ.ZoomWindow:
                         this.ThreeDViewerControl.StartOperation( OperationMode.ZoomWindow );
                         break;
-                    case EditorCommandType.Copy:
+                    case OWJ.Copy:
                         this.ScriptEditorControlVM.CopyText();
                         break;
-                    case EditorCommandType.Find:
+                    case OWJ.Find:
                         this.ScriptEditorControlVM.StartFind();
                         break;
-                    case EditorCommandType.GoTo:
+                    case OWJ.GoTo:
                         this.ScriptEditorControlVM.StartGoTo();
                         break;
-                    case EditorCommandType.ShowField:
+                    case OWJ.ShowField:
                         this.ThreeDViewerControl.ShowField();
                         this.ShowAllLayerAndSetToActive( false );
                         break;
-                    case EditorCommandType.EngravingMarking:
+                    case OWJ.EngravingMarking:
                         // The parameter must be an EngravingMarkingOperation; any other type
                         // throws on the cast.
                         switch( ( EngravingMarkingOperation )parameter )
@@ -895,19 +896,19 @@ namespace ScanMaster.GUI.ScanProject
                         break;
                 }
             }
-            else if( command == EditorCommandType.Undo )
+            else if( command == OWJ.Undo )
             {
                 this.UndoRedoStack.Undo();
-                this.AfterUndoRedo();
+                this.ED();
             }
-            else if( command == EditorCommandType.Redo )
+            else if( command == OWJ.Redo )
             {
                 this.UndoRedoStack.Redo();
-                this.AfterUndoRedo();
+                this.ED();
             }
         }
 
-        public override void OnEditorActivated()
+        public override void KC()
         {
             EngravingSectionVM sectionHasError;
             this.ThreeDViewerControl.BindEvents();
@@ -942,7 +943,7 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void OnEditorDeactivated()
+        public override void QC()
         {
             // A running simulation is stopped when the editor loses focus.
             if( this.IsSimulationRunning )
@@ -1441,12 +1442,12 @@ namespace ScanMaster.GUI.ScanProject
         }
 
         #endregion
-        private bool MatchModel3D( Model3DVM modelVM )
+        private bool MatchModel3D( JSJ modelVM )
         {
             return modelVM.Model3D.Id == this.EngravingProcess.IdModel3D;
         }
 
-        private bool ReturnModel3DVM( Model3DVM model3DVM )
+        private bool ReturnModel3DVM( JSJ model3DVM )
         {
             return model3DVM.Model3D.Id == this.EngravingProcess.IdModel3D;
         }
@@ -1457,7 +1458,7 @@ namespace ScanMaster.GUI.ScanProject
         }
 
         #region Methods inherited
-        protected override void ClearLayerFunctionName( bool isBefore )
+        protected override void DD( bool isBefore )
         {
             if( isBefore )
             {
@@ -1468,7 +1469,7 @@ namespace ScanMaster.GUI.ScanProject
                 this.AfterLayerFunctionName = null;
             }
         }
-        protected override string SetLayerFuctionNameRelatedForProcess( bool isBefore )
+        protected override string CD( bool isBefore )
         {
             string viewFunctionTypeInfo, functionName;
             if( !isBefore )
@@ -1627,7 +1628,7 @@ namespace ScanMaster.GUI.ScanProject
             this.RaisePropertyChanged( () => this.IsEngravingPropertiesOk );
         }
 
-        protected override void AfterUndoRedo()
+        protected override void ED()
         {
             // In the engraving view, undo and redo rebuild all native data. Otherwise only the
             // bound properties are refreshed and the first section is selected.
@@ -1681,12 +1682,12 @@ namespace ScanMaster.GUI.ScanProject
         #endregion
         #region Command stuff
 
-        public override Unit GetDefaultDistanceUnit( ClassificationType classificationType, QPJ items )
+        public override Unit K( ITwoDScanProjectService classificationType, HKJ items )
         {
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
 
-        public override Ixtador.Framework.Shapes.IxtadorRectangle GetBoundaryRectangle( ClassificationType classificationType, QPJ items )
+        public override Ixtador.Framework.Shapes.IxtadorRectangle G( ITwoDScanProjectService classificationType, HKJ items )
         {
             IxtadorRectangle retRect = null;
 
@@ -1727,12 +1728,12 @@ namespace ScanMaster.GUI.ScanProject
             return retRect;
         }
 
-        public override IxtadorRectangle GetBoundaryRectangle( ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
+        public override IxtadorRectangle H( ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            return this.GetBoundaryRectangle( classificationType, items );
+            return this.G( classificationType, items );
         }
 
-        public override Ixtador.Framework.Shapes.IxtadorRectangle GetActiveItemBoundary( ClassificationType classificationType, QPJ items )
+        public override Ixtador.Framework.Shapes.IxtadorRectangle I( ITwoDScanProjectService classificationType, HKJ items )
         {
             IxtadorRectangle retRect = null;
             if( this.PropertyPage is EngravingSectionVM )
@@ -1757,17 +1758,17 @@ namespace ScanMaster.GUI.ScanProject
             return retRect;
         }
 
-        public override IxtadorRectangle GetActiveItemBoundaryRectangle( ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
+        public override IxtadorRectangle J( ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            return this.GetActiveItemBoundary( classificationType, items );
+            return this.I( classificationType, items );
         }
 
-        public override Unit GetBoundaryUnit( ClassificationType classificationType, QPJ items )
+        public override Unit L( ITwoDScanProjectService classificationType, HKJ items )
         {
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
 
-        public override void ProcessOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
+        public override void FD( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
             string script;
@@ -1799,17 +1800,17 @@ namespace ScanMaster.GUI.ScanProject
             script = GenerateScript();
             scanDocument.Scripts.Add( new ScanningScriptChunk( this.Name + Resources.Strings_Script.ScriptFileExtension, script ) );
         }
-        public override void DryRunOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
+        public override void M( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
-            this.ProcessOutput( scanDocument, classificationType, items );
+            this.FD( scanDocument, classificationType, items );
             scanDocument.Scripts.Add( new ScanningScriptChunk( Resources.Strings_Script.Main,
                     string.Format( System.Globalization.CultureInfo.InvariantCulture, Resources.Strings_Script.RunInvokationFormat, this.Name ) ) );
         }
 
-        public override void ProcessOnlySelectedOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
+        public override void N( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
-            Unit currentUnit = this.GetDefaultDistanceUnit( classificationType, items );
+            Unit currentUnit = this.K( classificationType, items );
             distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
 
             VectorImage alignV = scanDocument.CreateVectorImage( ScanProjectConstants.AlignImageName, distanceUnit );
@@ -1821,7 +1822,7 @@ namespace ScanMaster.GUI.ScanProject
             alignV.SetRepeatCount( items.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount );
 
             List<Point3D> pl = new List<Point3D>();
-            IxtadorRectangle rectBExtents = this.GetBoundaryRectangle( classificationType, items );
+            IxtadorRectangle rectBExtents = this.G( classificationType, items );
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.UpperRightPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
@@ -1830,12 +1831,12 @@ namespace ScanMaster.GUI.ScanProject
             alignV.AddPolyline( pl );
         }
 
-        public override void ProcessSelectedItemOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
+        public override void O( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            this.ProcessOnlySelectedOutput( scanDocument, classificationType, items );
+            this.N( scanDocument, classificationType, items );
         }
 
-        public override void DryRunOutputSelected( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
+        public override void P( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
             string script;
@@ -1846,7 +1847,7 @@ namespace ScanMaster.GUI.ScanProject
                 int scriptBlockType = 3;
                 mi.Invoke( scanDocument, new object[] { Resources.Strings_Script.ScanDocument_StartScriptBlock_Method_Arg, scriptBlockType.ToString( System.Globalization.CultureInfo.InvariantCulture ) } );
                 this.BreakPointCurrentThreeD();
-                Unit currentUnit = this.GetDefaultDistanceUnit( classificationType, items );
+                Unit currentUnit = this.K( classificationType, items );
                 distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
 
                 StringBuilder layerNames = new StringBuilder();
@@ -1917,10 +1918,10 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void DryRunOnlySelectedOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
+        public override void Q( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
-            Unit currentUnit = this.GetDefaultDistanceUnit( classificationType, items );
+            Unit currentUnit = this.K( classificationType, items );
             distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
 
             VectorImage alignV = scanDocument.CreateVectorImage( ScanProjectConstants.AlignImageName, distanceUnit );
@@ -1930,7 +1931,7 @@ namespace ScanMaster.GUI.ScanProject
             alignV.SetRepeatCount( items.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount );
 
             List<Point3D> pl = new List<Point3D>();
-            IxtadorRectangle rectBExtents = this.GetActiveItemBoundary( classificationType, items );
+            IxtadorRectangle rectBExtents = this.I( classificationType, items );
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.UpperRightPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
@@ -1938,12 +1939,12 @@ namespace ScanMaster.GUI.ScanProject
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             alignV.AddPolyline( pl );
         }
-        public override void DryRunSelectedItemOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
+        public override void R( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            DryRunOnlySelectedOutput( scanDocument, classificationType, items );
+            Q( scanDocument, classificationType, items );
         }
         #endregion
-        internal override IntellisenseDataBlock GetIntellisenseData()
+        internal override IntellisenseDataBlock GD()
         {
             ScanScriptVariable newVariable;
             IntellisenseDataBlock blockInfo = new IntellisenseDataBlock();
@@ -1993,7 +1994,7 @@ namespace ScanMaster.GUI.ScanProject
                 this._oldEngravingProcess = ( ( ScanMaster.Data.Image3D.MarkingProcess )this.EngravingProcess ).Clone() as ScanMaster.Data.Image3D.Engraving.EngravingProcess;
             }
         }
-        internal override bool IsModel3DMatch( ScanMaster.Data.Image3D.Model3D updatedModel3D )
+        internal override bool HD( ScanMaster.Data.Image3D.Model3D updatedModel3D )
         {
             bool ret = false;
             if( updatedModel3D.Id == this.EngravingProcess.IdModel3D )
@@ -2003,7 +2004,7 @@ namespace ScanMaster.GUI.ScanProject
 
             return ret;
         }
-        public override void ZoomCommand( string parameter )
+        public override void NC( string parameter )
         {
             double zoomValue = 100;
             bool goToPostKeyUp = false;
@@ -2035,7 +2036,7 @@ namespace ScanMaster.GUI.ScanProject
                 this.SetZoomStatusBarValue();
             }
         }
-        internal override IntellisenseDataBlock GetInteractiveIntellisenseData()
+        internal override IntellisenseDataBlock ZB()
         {
             ScanScriptVariable newVariable;
             IntellisenseDataBlock blockInfo = new IntellisenseDataBlock();
@@ -2045,7 +2046,7 @@ namespace ScanMaster.GUI.ScanProject
             return blockInfo;
         }
 
-        internal override void Model3DRelatedModelChanged( ScanMaster.Data.Image3D.Model3D updatedModel3D )
+        internal override void ID( ScanMaster.Data.Image3D.Model3D updatedModel3D )
         {
             // Only marks the model as changed. The rebuild happens on the next activation or when
             // MinimumZ or MaximumZ is read.
@@ -2054,9 +2055,9 @@ namespace ScanMaster.GUI.ScanProject
                 this.IsModel3DModified = true;
             }
         }
-        public override ScanningModeHelper GetScanningMode()
+        public override ItemNameMap D()
         {
-            ScanningModeHelper retScanningMode = new ScanningModeHelper()
+            ItemNameMap retScanningMode = new ItemNameMap()
             {
                 ScanningModeList =
                 {
@@ -2089,7 +2090,7 @@ namespace ScanMaster.GUI.ScanProject
         {
         }
 
-        public override void ChangeOfProjectUnit( Unit newUnit )
+        public override void YC( Unit newUnit )
         {
             Unit eskiUnit;
             try

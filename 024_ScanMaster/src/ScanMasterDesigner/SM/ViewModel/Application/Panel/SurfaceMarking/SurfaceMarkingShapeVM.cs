@@ -29,11 +29,11 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
         private IxtadorShape shape2D;
         private IntPtr shapeDataHolder;
         private SurfaceMarkingShapeData surfaceMarkingShapeData;
-        private VSJ surfaceMarkingModelDataServices;
+        private A.VSJ surfaceMarkingModelDataServices;
 
         private LaserPropertyPageVM laserPropertyPageVM;
 
-        public SurfaceMarkingShapeVM(SurfaceMarkingShapeData shapeData, VSJ modelDataServices)
+        public SurfaceMarkingShapeVM(SurfaceMarkingShapeData shapeData, A.VSJ modelDataServices)
         {
             SurfaceMarkingShapeData = shapeData;
             SurfaceMarkingModelDataServices = modelDataServices;
@@ -86,7 +86,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
             }
         }
 
-        public VSJ SurfaceMarkingModelDataServices
+        public A.VSJ SurfaceMarkingModelDataServices
         {
             get
             {
@@ -270,7 +270,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
 
             List<double> vertexData = GetShapeVertexData();
 
-            if (SurfaceMarkingModelDataServices.SurfaceMarkingModelData.Method == SurfaceMarkingMethod.PROJECTION)
+            if (SurfaceMarkingModelDataServices.SurfaceMarkingModelData.Method == SurfaceMarkingMethod.Projection)
             {
                 ShapeDataHolder = GetProjectionDataHolder(vertexData, boundary, SurfaceMarkingModelDataServices.SurfaceMarkingProcessServices.MarkingProceeBreakLength);
             }
@@ -283,7 +283,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
             // holder is built.
             switch (SurfaceMarkingModelDataServices.SurfaceMarkingModelData.Method)
             {
-                case SurfaceMarkingMethod.PROJECTION:
+                case SurfaceMarkingMethod.Projection:
                     // A PROJECTION method is expected to come with ProjectionModelData; any other
                     // type gives null here and fails on the next line.
                     ProjectionModelData projectionData = SurfaceMarkingModelDataServices.SurfaceMarkingModelData as ProjectionModelData;
@@ -291,7 +291,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
                     ThreeDCoreMain.SetProjectionAxisForSurfaceMarking(ShapeDataHolder, projectionData.ViewDirectionX, projectionData.ViewDirectionY, projectionData.ViewDirectionZ, projectionData.XScreenDirectionX, projectionData.XScreenDirectionY, projectionData.XScreenDirectionZ);
 
                     break;
-                case SurfaceMarkingMethod.WRAPPING:
+                case SurfaceMarkingMethod.Wrapping:
                     WrappingModelData wrappingData = SurfaceMarkingModelDataServices.SurfaceMarkingModelData as WrappingModelData;
 
                     SurfaceMarkingModelDataServices.SurfaceMarkingProcessServices.ThreeDViewerControl.SetWrappingFacesFromIndexes(ShapeDataHolder, wrappingData.WrappingShapeId, wrappingData.GetWrappingFaceIndexes());
@@ -314,7 +314,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
 
         public void ProcessTargetObject(IntPtr shapeIntersectorHolder)
         {
-            Process3D process = ProcessFactory3D.CreateProcess(Process3DType.ProcessTargetObjectForShape3D);
+            Process3D process = ProcessFactory3D.CreateProcess(Process3DType.SurfaceMarking);
 
             process.DataModel = SurfaceMarkingModelDataServices.SurfaceMarkingProcessServices.ThreeDViewerControl.DataModel;
 
@@ -327,7 +327,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
 
         public void ProjectBoundary()
         {
-            Process3D process = ProcessFactory3D.CreateProcess(Process3DType.SurfaceMarkingShapeProject);
+            Process3D process = ProcessFactory3D.CreateProcess(Process3DType.SurfaceMarking);
 
             process.DataModel = SurfaceMarkingModelDataServices.SurfaceMarkingProcessServices.ThreeDViewerControl.DataModel;
 
@@ -508,7 +508,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
             {
                 if (Shape2D != null)
                 {
-                    LaserProperties shapeLaserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(Shape2D, SurfaceMarkingModelDataServices.AssociatedScanImageVM.ScanImage);
+                    LaserProperties shapeLaserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(Shape2D, new ShapeCompositeIndexSearcher(SurfaceMarkingModelDataServices.AssociatedScanImageVM.ScanImage.ShapeDocument), SurfaceMarkingModelDataServices.AssociatedScanImageVM.ScanImage.LaserProperties, SurfaceMarkingModelDataServices.AssociatedScanImageVM.ScanImage.ShapeDocument);
 
                     if (shapeLaserProperties != null)
                     {
@@ -557,9 +557,9 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
 
             if (Shape2D.Extender != null)
             {
-                if (Shape2D.Extender.IsPropertyRegistered(Constants.EXTENDER_PROPERTY_UI))
+                if (Shape2D.Extender.IsPropertyRegistered(ScanMaster.Data.Shapes.ExtendedPropertyNames.MaximumSegmentationErrorName))
                 {
-                    segmentationError = Shape2D.Extender.GetProperty<float>(Constants.EXTENDER_PROPERTY_UI);
+                    segmentationError = Shape2D.Extender.GetProperty<float>(ScanMaster.Data.Shapes.ExtendedPropertyNames.MaximumSegmentationErrorName);
                 }
             }
 
@@ -572,7 +572,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
             // the same units as Units.
             float scale = UnitHelper3D.Convert(documentUnit, Units, 1f);
 
-            foreach (IxtadorShape shape in ShapeExploder.ExplodeShapes(Shape2D, ExplodeOption.ExplodeText, true, segmentationError).ResultShapes)
+            foreach (IxtadorShape shape in ShapeExploder.ExplodeShapes(Shape2D, ExplodeOption.DotsAndPolylines, true, segmentationError).ResultShapes)
             {
                 IxtadorPolyline polyline = shape as IxtadorPolyline;
 
@@ -620,7 +620,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
         }
 
         /// <summary>
-        /// Falls back to the manipulator type for extended, group and image shapes, and to the
+        /// Falls back to the manipulator type for group and image shapes, and to the
         /// shape type otherwise, when the shape has no name.
         /// </summary>
         private string GetShapeName()
@@ -631,8 +631,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
             {
                 switch (Shape2D.ShapeType)
                 {
-                    case IxtadorShapeType.ExtendedShape:
-                    case IxtadorShapeType.GroupShape:
+                    case IxtadorShapeType.Group:
                     case IxtadorShapeType.Image:
                         IxtadorManipulatorType manipulatorType = Shape2D.Manipulator.ManipulatorType;
 

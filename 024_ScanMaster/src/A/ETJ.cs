@@ -1,0 +1,24 @@
+namespace A
+{
+    using ScanMaster.Data.Image3D.SurfaceMarking;
+    using ScanMasterDesigner.Framework.Extensions;
+    using ScanMasterDesigner.Framework.Wpf;
+
+    /// <summary>
+    /// The tree of a surface marking process that its editor shows: the process by name, under it
+    /// its images (ATJ), each with its shapes.
+    /// </summary>
+    internal class ETJ : ViewModelBase
+    {
+        private readonly ISurfaceMarkingModelGroup group;
+
+        public ETJ(ISurfaceMarkingModelGroup group)
+        {
+            this.group = group;
+        }
+
+        public string Name => group.Name;
+
+        public SyncedCollection<SurfaceMarkingModelData, ATJ> Items => group.SurfaceMarkingModelDataCollection;
+    }
+}

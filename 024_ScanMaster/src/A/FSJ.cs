@@ -1,0 +1,224 @@
+namespace A
+{
+    using System;
+    using Ixtador.Framework;
+    using Ixtador.Framework.Shapes;
+    using Ixtador.Framework.UndoRedo;
+    using ScanMaster.Data.Image3D;
+    using ScanMasterDesigner.Framework;
+    using ScanMasterDesigner.Framework.Extensions;
+    using ScanMasterDesigner.Framework.Wpf;
+    using ScanMasterDesigner.Framework.Wpf.Controls;
+    using ScriptEditor.Intellisense;
+    using WelveVex.ScanDevice;
+
+    /// <summary>
+    /// Base of the editors of a project's marking processes (surface marking BTJ, 3D engraving):
+    /// the process, its undo stack and history lists, the zoom, the rename and delete the project
+    /// tree asks for, and what the scan document builder (JLJ) asks of them: FD writes the
+    /// process's images and script into a project marking, the GKJ members its batch and job
+    /// marking.
+    /// </summary>
+    internal abstract class FSJ : XNJ, GKJ
+    {
+        private readonly MarkingProcess markingProcess;
+
+        protected FSJ(MarkingProcess markingProcess, HKJ services)
+            : base(services)
+        {
+            this.markingProcess = markingProcess;
+        }
+
+        public MarkingProcess MarkingProcess => markingProcess;
+
+        public UndoRedoStack UndoRedoStack { get; set; }
+
+        public int UndoRedoTargetId { get; set; }
+
+        public double ZoomFactor { get; set; }
+
+        /// <summary>
+        /// A step picked in the undo or redo history drop-down undoes or redoes that many steps.
+        /// </summary>
+        protected DelegateCommand<int> UndoHistoryClickCommand => new DelegateCommand<int>(steps => { UndoRedoStack.UndoMultiple(steps); ED(); });
+
+        protected DelegateCommand<int> RedoHistoryClickCommand => new DelegateCommand<int>(steps => { UndoRedoStack.RedoMultiple(steps); ED(); });
+
+        /// <summary>
+        /// The undo stack undid a step or took a new one: the history lists follow it.
+        /// </summary>
+        protected void WE(object sender, EventArgs e)
+        {
+            UpdateHistory();
+        }
+
+        /// <summary>
+        /// The undo stack redid a step.
+        /// </summary>
+        protected void XE(object sender, EventArgs e)
+        {
+            UpdateHistory();
+        }
+
+        private void UpdateHistory()
+        {
+            if (UndoHistoryData != null)
+            {
+                UndoHistoryData.UpdateHistory(UndoRedoStack.UndoHistory);
+            }
+            if (RedoHistoryData != null)
+            {
+                RedoHistoryData.UpdateHistory(UndoRedoStack.RedoHistory);
+            }
+        }
+
+        /// <summary>
+        /// The message that rejects a process name, null when the name is valid.
+        /// </summary>
+        protected string GenerateProcessName(string name)
+        {
+            string errorMessage;
+            UserTextInputValidator.IsValidShapeOrLayerEntityName(name, MJJ.Entity_Name, out errorMessage);
+            return errorMessage;
+        }
+
+        /// <summary>
+        /// A name given in the project tree: a rejected one is shown and not taken.
+        /// </summary>
+        protected bool ews(string name)
+        {
+            string errorMessage = GenerateProcessName(name);
+            if (!string.IsNullOrEmpty(errorMessage))
+            {
+                MessageBoxUtil.ShowError(errorMessage);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Rename dialog; GenerateProcessName rejects bad names before OK can be pressed.
+        /// </summary>
+        protected override void CC()
+        {
+            InputBox inputBox = new InputBox
+            {
+                Title = MJJ.ScanMaster_EnterNewName
+            };
+            InputBoxStringDataItem nameItem = inputBox.AddInputBoxDataItem(MJJ.Entity_Name, Name, GenerateProcessName);
+            bool? result = WindowHelper.ShowDialog(inputBox);
+            if (result == true)
+            {
+                Name = nameItem.Value;
+                ScanProjectVM.ProjectEditorDirty = true;
+            }
+        }
+
+        /// <summary>
+        /// Deletes the process from the project (its editor goes with it); suppressing the
+        /// message counts as a yes.
+        /// </summary>
+        public override void LC()
+        {
+            bool confirmed = SuppressDeleteMessageShowToUser;
+            if (!SuppressDeleteMessageShowToUser)
+            {
+                confirmed = MessageBoxUtil.ShowQuestion(MJJ.ScanMaster_DoYouWantToDelete, System.Windows.Forms.MessageBoxButtons.YesNo, Name) == System.Windows.Forms.DialogResult.Yes;
+            }
+            if (confirmed)
+            {
+                ScanProjectVM.ScanProject.MarkingProcessList.Remove(markingProcess);
+                PC();
+                ScanProjectVM.ProjectEditorDirty = true;
+            }
+        }
+
+        /// <summary>
+        /// The editor is no longer the active one.
+        /// </summary>
+        public abstract void QC();
+
+        /// <summary>
+        /// The scanning modes the process offers, with the names shown for them.
+        /// </summary>
+        public abstract ItemNameMap D();
+
+        /// <summary>
+        /// A model of the project changed.
+        /// </summary>
+        internal abstract void ID(Model3D model);
+
+        /// <summary>
+        /// The process marks on the model.
+        /// </summary>
+        internal abstract bool HD(Model3D model);
+
+        /// <summary>
+        /// Runs after an undo or redo.
+        /// </summary>
+        protected abstract void ED();
+
+        /// <summary>
+        /// Clears the process's before or after function.
+        /// </summary>
+        protected abstract void DD(bool before);
+
+        /// <summary>
+        /// Makes a new before or after function in the project's scripts; its name, empty when
+        /// none was made.
+        /// </summary>
+        protected abstract string CD(bool before);
+
+        /// <summary>
+        /// The process's variable for the script editors' intellisense.
+        /// </summary>
+        internal abstract IntellisenseDataBlock GD();
+
+        /// <summary>
+        /// The process's variable in the interactive scripts.
+        /// </summary>
+        internal abstract IntellisenseDataBlock ZB();
+
+        /// <summary>
+        /// Writes the process's images and script into a document that marks the project.
+        /// </summary>
+        public abstract void FD(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+
+        /// <summary>
+        /// A process has nothing to check before batch or job marking.
+        /// </summary>
+        public virtual bool E(ITwoDScanProjectService scanMode, HKJ services)
+        {
+            return true;
+        }
+
+        public virtual bool F(ITwoDScanProjectService scanMode, HKJ services)
+        {
+            return true;
+        }
+
+        public abstract IxtadorRectangle G(ITwoDScanProjectService scanMode, HKJ services);
+
+        public abstract IxtadorRectangle H(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+
+        public abstract IxtadorRectangle I(ITwoDScanProjectService scanMode, HKJ services);
+
+        public abstract IxtadorRectangle J(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+
+        public abstract Unit K(ITwoDScanProjectService scanMode, HKJ services);
+
+        public abstract Unit L(ITwoDScanProjectService scanMode, HKJ services);
+
+        public abstract void M(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+
+        public abstract void N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+
+        public abstract void O(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+
+        public abstract void P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+
+        public abstract void Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+
+        public abstract void R(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+    }
+}
