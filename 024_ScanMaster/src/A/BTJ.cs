@@ -312,7 +312,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 			{
 				eze();
 			}
-			ScanProjectVM.TwoDScanProjectService.C();
+			ScanProjectVM.TwoDScanProjectService.RefreshRibbon();
 		}
 	}
 
@@ -488,7 +488,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		// model created for it takes this stack.
 		UndoRedoStack = new Ixtador.Framework.UndoRedo.UndoRedoStack();
 		Units = ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
-		SurfaceMarkingViewType = SurfaceMarkingViewType.Image;
+		SurfaceMarkingViewType = SurfaceMarkingViewType.ThreeDImageOnly;
 		// Model data and view models stay paired: inserts and removes on the process collection
 		// show up here at the same index.
 		SurfaceMarkingModelDataCollection = new SyncedCollection<SurfaceMarkingModelData, ATJ>(process.SurfaceMarkingModelDataCollection, (SurfaceMarkingModelData iter) => CreateSurfaceMarkingDataVM(iter));
@@ -825,7 +825,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	private void RedrawImages(bool redraw)
 	{
 		ThreeDViewerControl.Clear2DImageInlayer();
-		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.Image;
+		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
 		foreach (ATJ item in SurfaceMarkingModelDataCollection)
 		{
 			item.GF(redraw, isImageView);
@@ -924,7 +924,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 
 	private void UpdateRibbonViewType()
 	{
-		ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.A(SurfaceMarkingViewType);
+		ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.SetSurfaceMarkingViewType(SurfaceMarkingViewType);
 	}
 
 	private void InitializeAssociatedModel()
@@ -1061,7 +1061,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 						}
 					}
 					ThreeDViewerControl.Clear2DImageInlayer();
-					bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.Image;
+					bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
 					foreach (ATJ item in SurfaceMarkingModelDataCollection)
 					{
 						item.GF(keepApplied, isImageView);
@@ -1166,10 +1166,10 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 				ThreeDViewerControl.FitToScreen();
 				break;
 			case OWJ.RotateView:
-				ThreeDViewerControl.StartOperation(OperationMode.Rotate);
+				ThreeDViewerControl.StartOperation(OperationMode.ViewRotation);
 				break;
 			case OWJ.ZoomWindow:
-				ThreeDViewerControl.StartOperation(OperationMode.ZoomWindow);
+				ThreeDViewerControl.StartOperation(OperationMode.WindowZooming);
 				break;
 			case OWJ.PanView:
 				ThreeDViewerControl.StartOperation(OperationMode.Pan);
@@ -1202,7 +1202,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 				// throws here.
 				switch ((SurfaceMarkingOperation)parameter)
 				{
-				case SurfaceMarkingOperation.Add2DImage:
+				case SurfaceMarkingOperation.Insert2DImage:
 				{
 					SurfaceMarkingVM uSJ = new SurfaceMarkingVM(ScanProjectServices, this, ThreeDViewerControl, SurfaceMarkingModelDataCollection);
 					uSJ.Confirmed += OnAdd2DImageAccepted;
@@ -1215,39 +1215,38 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 					WindowHelper.Show(add2DImageWindow);
 					break;
 				}
-				case SurfaceMarkingOperation.ApplyShape:
+				case SurfaceMarkingOperation.Apply:
 					ApplyCurrentImage();
 					ThreeDViewerControl.ShowApply2DImageButton(true);
 					break;
-				case SurfaceMarkingOperation.ShowImage:
+				case SurfaceMarkingOperation.ThreeDImageOnly:
 				{
 					ThreeDViewerControl.RemoveAll();
 					// Images are drawn again with redraw set only when leaving the stacked view.
-					bool wasStacked = SurfaceMarkingViewType == SurfaceMarkingViewType.Stacked;
-					SurfaceMarkingViewType = SurfaceMarkingViewType.Image;
+					bool wasStacked = SurfaceMarkingViewType == SurfaceMarkingViewType.ShapeAndMappedImage;
+					SurfaceMarkingViewType = SurfaceMarkingViewType.ThreeDImageOnly;
 					RedrawImages(wasStacked);
 					break;
 				}
-				case SurfaceMarkingOperation.ShowStacked:
+				case SurfaceMarkingOperation.ShapeAndMappedImage:
 				{
-					if (SurfaceMarkingViewType == SurfaceMarkingViewType.Image)
+					if (SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly)
 					{
 						ThreeDViewerControl.RedrawModel();
 					}
-					bool wasAxisView = SurfaceMarkingViewType != SurfaceMarkingViewType.Image;
-					SurfaceMarkingViewType = SurfaceMarkingViewType.Stacked;
+					bool wasAxisView = SurfaceMarkingViewType != SurfaceMarkingViewType.ThreeDImageOnly;
+					SurfaceMarkingViewType = SurfaceMarkingViewType.ShapeAndMappedImage;
 					RedrawImages(wasAxisView);
 					break;
 				}
-				case SurfaceMarkingOperation.ShowImageAndSelectedAxis:
+				case SurfaceMarkingOperation.ShapeAndBoundingBox:
 				{
-					if (SurfaceMarkingViewType == SurfaceMarkingViewType.Image)
+					if (SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly)
 					{
 						ThreeDViewerControl.RedrawModel();
 					}
-					bool wasNegativeAxis = SurfaceMarkingViewType == SurfaceMarkingViewType.ImageAndNegativeAxis;
-					SurfaceMarkingViewType = SurfaceMarkingViewType.ImageAndSelectedAxis;
-					RedrawImages(wasNegativeAxis);
+					SurfaceMarkingViewType = SurfaceMarkingViewType.BoundingBoxAndShape;
+					RedrawImages(false);
 					break;
 				}
 				}
@@ -1279,8 +1278,8 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 				{
 					ProjectionModelData projectionData = new ProjectionModelData();
 					projectionData.LaserProperties = DefaultLaserProperties;
-					projectionData.PositionStep = ScanProjectServices.TwoDScanProjectService.A.SurfaceMarkingPreferences.SurfaceMarkingMoveStep;
-					projectionData.AngleStep = ScanProjectServices.TwoDScanProjectService.A.SurfaceMarkingPreferences.SurfaceMarkingRotationStep;
+					projectionData.PositionStep = ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.SurfaceMarkingPreferences.SurfaceMarkingMoveStep;
+					projectionData.AngleStep = ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.SurfaceMarkingPreferences.SurfaceMarkingRotationStep;
 					projectionData.Associated2DImageId = uSJ.SelectedScanImageVM.ScanImage.Id;
 					AddSurfaceMarkingModelData(projectionData);
 					ThreeDViewerControl.ShowApply2DImageButton(false);
@@ -1290,8 +1289,8 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 				{
 					WrappingModelData wrappingData = new WrappingModelData();
 					wrappingData.LaserProperties = DefaultLaserProperties;
-					wrappingData.PositionStep = ScanProjectServices.TwoDScanProjectService.A.SurfaceMarkingPreferences.SurfaceMarkingMoveStep;
-					wrappingData.AngleStep = ScanProjectServices.TwoDScanProjectService.A.SurfaceMarkingPreferences.SurfaceMarkingRotationStep;
+					wrappingData.PositionStep = ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.SurfaceMarkingPreferences.SurfaceMarkingMoveStep;
+					wrappingData.AngleStep = ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.SurfaceMarkingPreferences.SurfaceMarkingRotationStep;
 					wrappingData.Associated2DImageId = uSJ.SelectedScanImageVM.ScanImage.Id;
 					string shapeId = null;
 					int[] faces = new int[0];
@@ -1337,7 +1336,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		{
 			ThreeDViewerControl.BindEvents();
 			ZoomFactor = ThreeDViewerControl.ZoomPercentage;
-			if (SurfaceMarkingViewType == SurfaceMarkingViewType.Image)
+			if (SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly)
 			{
 				ThreeDViewerControl.RemoveAll();
 			}
@@ -1577,7 +1576,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	internal override IntellisenseDataBlock GD()
 	{
 		IntellisenseDataBlock intellisenseDataBlock = new IntellisenseDataBlock();
-		ScanScriptVariable scanScriptVariable = new ScanScriptVariable(Name, Scope.Function, 0, 0, false, "// Surface marking processes are stored in TwoDImageCollection.", "placeholder");
+		ScanScriptVariable scanScriptVariable = new ScanScriptVariable(Name, Scope.Local, 0, 0, false, "// Surface marking processes are stored in TwoDImageCollection.", "placeholder");
 		intellisenseDataBlock.VariableSet.Add(scanScriptVariable);
 		return intellisenseDataBlock;
 	}
@@ -1716,7 +1715,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	internal override IntellisenseDataBlock ZB()
 	{
 		IntellisenseDataBlock intellisenseDataBlock = new IntellisenseDataBlock();
-		ScanScriptVariable scanScriptVariable = new ScanScriptVariable(Name, Scope.Function, 0, 0, false, "// Surface marking processes are stored in TwoDImageCollection.", "placeholder");
+		ScanScriptVariable scanScriptVariable = new ScanScriptVariable(Name, Scope.Local, 0, 0, false, "// Surface marking processes are stored in TwoDImageCollection.", "placeholder");
 		intellisenseDataBlock.VariableSet.Add(scanScriptVariable);
 		return intellisenseDataBlock;
 	}
@@ -1732,7 +1731,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		CurrentSurfaceMarkingDataVM = dataVM;
 		RecordModelPropertyChange(index, previousData);
 		ScanProjectVM.ProjectEditorDirty = true;
-		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.Image;
+		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
 		bool redraw = false;
 		CurrentSurfaceMarkingDataVM.GF(redraw, isImageView);
 		ThreeDViewerControl.RedrawThreeDView();

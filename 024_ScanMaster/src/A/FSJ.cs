@@ -49,7 +49,7 @@ namespace A
         /// </summary>
         protected void WE(object sender, EventArgs e)
         {
-            UpdateHistory();
+            WE();
         }
 
         /// <summary>
@@ -57,10 +57,13 @@ namespace A
         /// </summary>
         protected void XE(object sender, EventArgs e)
         {
-            UpdateHistory();
+            WE();
         }
 
-        private void UpdateHistory()
+        /// <summary>
+        /// The undo and redo history lists show the undo stack's.
+        /// </summary>
+        protected void WE()
         {
             if (UndoHistoryData != null)
             {

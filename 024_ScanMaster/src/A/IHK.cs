@@ -123,6 +123,11 @@ namespace A
          /// The zoom chosen on the ribbon, for the active editor.
          /// </summary>
          void G(string zoomText);
+
+         /// <summary>
+         /// Shows the active editor's zoom (in percent); the hint is the editor's zoom text or icon.
+         /// </summary>
+         void H(float zoomFactor, string zoomHint);
      }
 
      /// <summary>

@@ -119,7 +119,7 @@ namespace A
                             scanningHelper.ReleaseDevice();
                             markingViewModel.S.IsMarkingStarted = false;
 
-                            mainViewModel.Ribbon2DManager.D.RaiseCanExecuteChanged();
+                            mainViewModel.Ribbon2DManager.RibbonCommand.RaiseCanExecuteChanged();
                         }
                     }
 
@@ -474,7 +474,7 @@ namespace A
                             layer = layers.Current;
                             // Layers flagged invisible are skipped, so their texts are never
                             // validated.
-                            if ((layer.LayerFlag & IxtadorLayerFlags.Invisible) == 0)
+                            if ((layer.LayerFlag & IxtadorLayerFlags.Hidden) == 0)
                             {
                                 shapes = layer.ShapeList.GetEnumerator();
                                 try
@@ -526,13 +526,13 @@ namespace A
             {
                 result = true;
                 // Invisible shapes and all non-text shapes pass without checks.
-                if ((shape.ShapeFlag & IxtadorShapeFlags.Invisible) == 0)
+                if ((shape.ShapeFlag & IxtadorShapeFlags.Hidden) == 0)
                 {
                     switch (shape.ShapeType)
                     {
                         case IxtadorShapeType.Text:
                             text = shape as IxtadorText;
-                            result = new NMJ().A(text);
+                            result = new ZXI().Check(text);
                             break;
                     }
                 }
@@ -576,7 +576,7 @@ namespace A
                     TWI.B(this.mainViewModel, this.scanDocument, this.scanProject);
                     TWI.A(this.scanDocument);
                     TWI.A(this.mainViewModel, this.scanDocument, this.scanProject);
-                    TWI.ety(this.scanDocument, this.scanProject);
+                    TWI.ehw(this.scanDocument, this.scanProject);
 
                     // Automation objects are applied before the hardware scripts are added, so any
                     // scripts they add come earlier in the document's list.
@@ -587,8 +587,8 @@ namespace A
                     imageIndex = 0;
                     while (imageIndex < this.scanProject.ScanImageList.Count)
                     {
-                        // Images carrying the Ignore flag, alone or combined, get no vector image.
-                        if ((this.scanProject.ScanImageList[imageIndex].ScanImageAttributes & ImageAttributes.Ignore) == 0)
+                        // Images carrying the NotMarkable flag, alone or combined, get no vector image.
+                        if ((this.scanProject.ScanImageList[imageIndex].ScanImageAttributes & ScanImageAttributes.NotMarkable) == 0)
                         {
                             unit = this.scanProject.ScanImageList[imageIndex].ShapeDocument.Units;
                             distanceUnit = TWI.A(unit.UnitType);
@@ -734,7 +734,7 @@ namespace A
                         imageIndex = 0;
                         while (imageIndex < this.scanProject.ScanImageList.Count)
                         {
-                            if (this.scanProject.ScanImageList[imageIndex].ScanImageAttributes != ImageAttributes.Ignore)
+                            if (this.scanProject.ScanImageList[imageIndex].ScanImageAttributes != ScanImageAttributes.NotMarkable)
                             {
                                 bounds = this.scanProject.ScanImageList[imageIndex].ShapeDocument.DocumentBoundingBox;
                                 if (bounds != null)
@@ -850,11 +850,11 @@ namespace A
                         imageIndex = 0;
                         while (imageIndex < this.scanProject.ScanImageList.Count)
                         {
-                            if (this.scanProject.ScanImageList[imageIndex].ScanImageAttributes != ImageAttributes.Ignore)
+                            if (this.scanProject.ScanImageList[imageIndex].ScanImageAttributes != ScanImageAttributes.NotMarkable)
                             {
                                 // Unlike CreateAlignImage, invisible shapes are left out of each
                                 // box, so the outline covers only shapes that will be marked.
-                                bounds = this.scanProject.ScanImageList[imageIndex].ShapeDocument.GetDocumentBoundingBoxWithoutShapeFlags(IxtadorShapeFlags.Invisible);
+                                bounds = this.scanProject.ScanImageList[imageIndex].ShapeDocument.GetDocumentBoundingBoxWithoutShapeFlags(IxtadorShapeFlags.Hidden);
                                 if (bounds != null)
                                 {
                                     TWI.A(bounds, this.scanProject.ScanImageList[imageIndex].ShapeDocument.Units, this.scanProject.ProjectSettings.DefaultUnit);
@@ -969,7 +969,7 @@ namespace A
                         TWI.B(this.mainViewModel, this.scanDocument, this.scanProject);
                         TWI.A(this.scanDocument);
                         TWI.A(this.mainViewModel, this.scanDocument, this.scanProject);
-                        TWI.ety(this.scanDocument, this.scanProject);
+                        TWI.ehw(this.scanDocument, this.scanProject);
 
                         // Create marking processes
                         this.alignViewModel.M(this.scanDocument, this.mainViewModel, this.markingViewModel);
@@ -1054,7 +1054,7 @@ namespace A
                 if (!ignoreMarginCheck && this.alignViewModel != null)
                 {
                     // Check margin with no shape flags
-                    bounds = this.alignViewModel.H(this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Invisible);
+                    bounds = this.alignViewModel.H(this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
                     if (bounds != null)
                     {
                         unit = this.alignViewModel.K(this.mainViewModel, this.markingViewModel);
@@ -1078,7 +1078,7 @@ namespace A
                 {
                     // Invisible shapes are excluded from both the margin bounds and the created
                     // outline.
-                    this.alignViewModel.O(this.scanDocument, this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Invisible);
+                    this.alignViewModel.O(this.scanDocument, this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
                     result = true;
                 }
 
@@ -1139,7 +1139,7 @@ namespace A
                     TWI.B(this.mainViewModel, this.scanDocument, this.scanProject);
                     TWI.A(this.scanDocument);
                     TWI.A(this.mainViewModel, this.scanDocument, this.scanProject);
-                    TWI.ety(this.scanDocument, this.scanProject);
+                    TWI.ehw(this.scanDocument, this.scanProject);
 
                     // Create marking processes
                     this.alignViewModel.P(this.scanDocument, this.mainViewModel, this.markingViewModel);
@@ -1225,7 +1225,7 @@ namespace A
                     if (this.alignViewModel != null)
                     {
                         // Check margin with no shape flags
-                        bounds = this.alignViewModel.J(this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Invisible);
+                        bounds = this.alignViewModel.J(this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
                         if (bounds != null)
                         {
                             unit = this.alignViewModel.L(this.mainViewModel, this.markingViewModel);
@@ -1248,7 +1248,7 @@ namespace A
 
                 if (proceed)
                 {
-                    this.alignViewModel.R(this.scanDocument, this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Invisible);
+                    this.alignViewModel.R(this.scanDocument, this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
                     result = true;
                 }
 
@@ -1290,7 +1290,7 @@ namespace A
                     automationIndex = 0;
                     while (automationIndex < this.scanProject.AutomationObjects.Count)
                     {
-                        if (this.scanProject.AutomationObjects[automationIndex].AutomationObjectType == AutomationObjectType.TilingAutomationObject)
+                        if (this.scanProject.AutomationObjects[automationIndex].AutomationObjectType == AutomationObjectType.Tiling)
                         {
                             tiling = (TilingAutomationObject)this.scanProject.AutomationObjects[automationIndex];
                             imageIdEnumerator = imageIds.GetEnumerator();
@@ -1334,7 +1334,7 @@ namespace A
                 {
                     // Only images whose attributes equal exactly Ignore are skipped. Combined
                     // flags still get checked.
-                    if (this.scanProject.ScanImageList[imageIndex].ScanImageAttributes != ImageAttributes.Ignore)
+                    if (this.scanProject.ScanImageList[imageIndex].ScanImageAttributes != ScanImageAttributes.NotMarkable)
                     {
                         // All images are checked only when no tiling object leaves an image
                         // uncovered and either no automation exists or some non-tiling automation
@@ -1414,7 +1414,7 @@ namespace A
                     minX = minX / scanProject.ProjectSettings.XFactor;
                     minY = minY / scanProject.ProjectSettings.YFactor;
                 }
-                else if (unitType == UnitType.English)
+                else if (unitType == UnitType.USStandard)
                 {
                     maxX = maxX / scanProject.ProjectSettings.XFactor * Constants.InchInMM;
                     maxY = maxY / scanProject.ProjectSettings.YFactor * Constants.InchInMM;
@@ -1770,7 +1770,7 @@ namespace A
                         automationType = automation.AutomationObjectType;
                         switch (automationType)
                         {
-                            case AutomationObjectType.TilingAutomationObject:
+                            case AutomationObjectType.Tiling:
                                 laserSettings = this.mainViewModel.ApplicationService.GetLaserSettingOfLaserType(this.scanProject.ProjectSettings.LaserType);
 
                                 // The editor is cast to CLK through object, so a tiling editor of
@@ -1786,7 +1786,7 @@ namespace A
                                 new AMK((ILaserVariableService)((object)editor as CLK));
                                 FMK.A(automation as TilingAutomationObject, this.markingViewModel, (ILaserVariableService)((object)editor as CLK), laserSettings, this.scanDocument);
                                 break;
-                            case AutomationObjectType.TrayMarkingAutomationObject:
+                            case AutomationObjectType.TrayMarking:
                                 trayMarking = automation as TrayMarkingAutomationObject;
                                 // The as-casts let a mismatched automation object be skipped
                                 // without error.
@@ -1796,19 +1796,19 @@ namespace A
                                 }
 
                                 break;
-                            case AutomationObjectType.DatabaseConnectionAutomationObject:
+                            case AutomationObjectType.DatabaseConnectivity:
                                 databaseConnection = automation as DatabaseConnectionAutomationObject;
                                 if (databaseConnection != null)
                                 {
-                                    PNK.A(databaseConnection, this.scanDocument);
+                                    DatabaseConnectivityHelper.AddScript(databaseConnection, this.scanDocument);
                                 }
 
                                 break;
-                            case AutomationObjectType.DllManipulationObject:
+                            case AutomationObjectType.DllManipulation:
                                 dllManipulation = automation as DllManipulationObject;
                                 if (dllManipulation != null)
                                 {
-                                    CNK.A(dllManipulation, this.scanDocument);
+                                    CNK.AddScanngingScriptChunkBlock(dllManipulation, this.scanDocument);
                                 }
 
                                 break;
@@ -1846,7 +1846,7 @@ namespace A
                     while (identities.MoveNext())
                     {
                         identity = identities.Current;
-                        profile = this.mainViewModel.K(identity);
+                        profile = this.mainViewModel.GetHardwareProfile(identity);
                         // When a profile is missing, a script that names it is still added, under
                         // a comment that marks it as disabled.
                         if (profile == null)

@@ -133,6 +133,10 @@ namespace A
             {
                 yield return VariableEditorVM;
             }
+            foreach (XNJ editor in Editors3D())
+            {
+                yield return editor;
+            }
         }
 
         /// <summary>
@@ -153,6 +157,7 @@ namespace A
                 HardwareProfileIdentityVMCollection.Add(new FXJ(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity)));
             }
             VariableEditorVM = new AQJ(this);
+            InitializeEditors3D();
             ActiveEditor = ScanImageVMCollection.FirstOrDefault();
         }
 

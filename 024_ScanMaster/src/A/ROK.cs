@@ -78,7 +78,7 @@ namespace A
         internal static float esw(int offset) { return ConstantTable.Single(offset); }
     }
 
-    internal static class Constants
+    internal static partial class Constants
     {
         internal static int GetInt(int offset) { return ConstantTable.Int32(offset); }
     }

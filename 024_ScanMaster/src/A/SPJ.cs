@@ -90,7 +90,7 @@ namespace A
 
         public override YNJ EditorType
         {
-            get { return EditorType.ScriptEditor; }
+            get { return YNJ.C; }
         }
                 
         public override bool IsSelected
@@ -104,7 +104,7 @@ namespace A
                 base.IsSelected = value;
 
                 // Notify if we changed selection
-                this.ScanProjectVM.ScriptEditorGroupVM.RaiseCommandsCanExecuteChanged();
+                System.Windows.Input.CommandManager.InvalidateRequerySuggested();
             }
         }
         /// <summary>
@@ -259,7 +259,7 @@ namespace A
         /// </summary>
         private void ExecuteSave()
         {
-            this.ScanProjectVM.ScanProjectTreeVM.ClearSelection();
+            this.ScanProjectVM.ScanProjectTreeVM.SelectNone();
             this.IsSelected = true;
             this.ScriptEditorControlVM.Save(this.Name);
         }
@@ -275,14 +275,14 @@ namespace A
         /// </summary>
         private void ExecuteDeleteCommand()
         {
-            this.ScanProjectVM.ScanProjectTreeVM.ClearSelection();
+            this.ScanProjectVM.ScanProjectTreeVM.SelectNone();
             this.IsSelected = true;
             this.LC();
         }
 
         private void ExecuteRenameCommand()
         {
-            this.ScanProjectVM.ScanProjectTreeVM.ClearSelection();
+            this.ScanProjectVM.ScanProjectTreeVM.SelectNone();
             this.IsSelected = true;
             this.CC();
         }
@@ -330,7 +330,7 @@ namespace A
                 // The chunk is removed and the project marked dirty before the editor is torn down
                 // and the document closed.
                 this.ScriptEditorControlVM.OnRemoving();
-                this.RaiseClosing();
+                this.PC();
             }
         }
 
@@ -359,8 +359,8 @@ namespace A
             {
                 // The name is checked for duplicates only after the general name rules pass.
                 // Keeping the current name is allowed: a match is ignored when the value equals
-                // this script's own name. Comparison uses IsEqual on both sides.
-                if (this.ScanProjectVM.ScanProject.UserScripts.Any(chunk => chunk.Name.IsEqual(value) && !this.ScriptChunk.Name.IsEqual(value)))
+                // this script's own name. Comparison uses IsEqual, without case, on both sides.
+                if (this.ScanProjectVM.ScanProject.UserScripts.Any(chunk => chunk.Name.IsEqual(value, true) && !this.ScriptChunk.Name.IsEqual(value, true)))
                 {
                     errorMessage = MJJ.ErrorMsg_ScanProjectExplorer_ScriptNameDuplicated;
                 }

@@ -1571,7 +1571,7 @@ namespace A
             {
                 ZXI zxi = new ZXI();
                 IxtadorText ixtadorText = shape as IxtadorText;
-                result = zxi.A(ixtadorText);
+                result = zxi.Check(ixtadorText);
             }
             return result;
         }

@@ -85,6 +85,11 @@ namespace ScanMaster.Data.Laser
             public double DutyCycleDefault { get; set; }
 
             public double ModulationFrequencyDefault { get; set; }
+
+            /// <summary>
+            /// The simmer current a marking starts with (a project's own overrides it).
+            /// </summary>
+            public float SimmerCurrentDefault { get; set; }
         }
 
         public class DisplayOptions

@@ -2,9 +2,18 @@ namespace ScanMaster.NewStructure
 {
     /// <summary>
     /// The surface marking steps, kept with the 2D project type preference (its members are those
-    /// the surface marking editor reads; none is read by what builds yet).
+    /// the surface marking editor reads).
     /// </summary>
     public class SurfaceMarkingPreferences
     {
+        /// <summary>
+        /// The step a new surface marking image moves by.
+        /// </summary>
+        public double SurfaceMarkingMoveStep { get; set; }
+
+        /// <summary>
+        /// The step a new surface marking image turns by, in degrees.
+        /// </summary>
+        public double SurfaceMarkingRotationStep { get; set; }
     }
 }

@@ -1973,6 +1973,15 @@ namespace ScanMaster.NewStructure
         }
 
         /// <summary>
+        /// The ribbon's zoom box shows the active editor's zoom in whole percent; the ribbon has
+        /// no place for the editor's hint.
+        /// </summary>
+        void ITwoDScanProjectService.H(float zoomFactor, string zoomHint)
+        {
+            this.Ribbon2DManager.UpdateZoomValue(zoomFactor, "0");
+        }
+
+        /// <summary>
         /// Gets the Ribbon2DManager
         /// </summary>
         public HMJ Ribbon2DManager

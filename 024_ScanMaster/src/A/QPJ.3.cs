@@ -1,0 +1,87 @@
+namespace A
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using ScanMaster.AutoBuild;
+    using ScanMaster.Data.Image3D;
+    using ScanMaster.Data.Image3D.Engraving;
+    using ScanMaster.Data.Image3D.SurfaceMarking;
+    using ScanMaster.Data.Script;
+    using ScanMaster.GUI.ScanProject;
+    using ScanMasterDesigner.Framework.Extensions;
+    using ScriptEditor.Intellisense;
+
+    /// <summary>
+    /// The project's 3D models, scripts and marking processes with their editors (JSJ, SPJ and
+    /// the marking process editors FSJ), each kept in step with the project's list.
+    /// </summary>
+    internal partial class QPJ
+    {
+        public SyncedCollection<Model3D, JSJ> Model3DVMCollection { get; private set; }
+
+        public SyncedCollection<ScriptChunk, SPJ> ScriptEditorVMCollection { get; private set; }
+
+        public SyncedCollection<MarkingProcess, FSJ> MarkingProcessVMCollection { get; private set; }
+
+        /// <summary>
+        /// Builds the editors of the models first, as a marking process's editor finds its model
+        /// among them, then those of the scripts and the marking processes.
+        /// </summary>
+        private void InitializeEditors3D()
+        {
+            Model3DVMCollection = new SyncedCollection<Model3D, JSJ>(ScanProject.Model3DList, model => new JSJ(model, this));
+            ScriptEditorVMCollection = new SyncedCollection<ScriptChunk, SPJ>(ScanProject.UserScripts, script => new SPJ(script, this));
+            MarkingProcessVMCollection = new SyncedCollection<MarkingProcess, FSJ>(ScanProject.MarkingProcessList, CreateMarkingProcessEditor);
+        }
+
+        /// <summary>
+        /// A surface marking process gets the surface marking editor, an engraving the engraving
+        /// editor (the tool path editor of another version is not built: a tool path process
+        /// fails the cast).
+        /// </summary>
+        private FSJ CreateMarkingProcessEditor(MarkingProcess process)
+        {
+            SurfaceMarkingProcess surfaceMarkingProcess = process as SurfaceMarkingProcess;
+            if (surfaceMarkingProcess != null)
+            {
+                return new BTJ(surfaceMarkingProcess, this);
+            }
+            return new Engraving3DVM((EngravingProcess)process, this);
+        }
+
+        /// <summary>
+        /// The editors of the models, scripts and marking processes.
+        /// </summary>
+        private IEnumerable<XNJ> Editors3D()
+        {
+            IEnumerable<XNJ> models = Model3DVMCollection ?? Enumerable.Empty<JSJ>();
+            IEnumerable<XNJ> scripts = ScriptEditorVMCollection ?? Enumerable.Empty<SPJ>();
+            IEnumerable<XNJ> processes = MarkingProcessVMCollection ?? Enumerable.Empty<FSJ>();
+            return models.Concat(scripts).Concat(processes);
+        }
+
+        /// <summary>
+        /// The user functions of every script, as the script editors and the marking processes'
+        /// function lists offer them; a script editor asks for them when it is shown.
+        /// </summary>
+        public void SubscrInitializeSVIElements(SPJ scriptEditor)
+        {
+            UserScriptFunctions.Clear();
+            foreach (SPJ editor in ScriptEditorVMCollection)
+            {
+                foreach (ScanScriptFunction function in editor.ScriptEditorControlVM.GetUserFunctionList())
+                {
+                    UserScriptFunctions.Add(function);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The variables the marking processes give the scripts' intellisense.
+        /// </summary>
+        public List<IntellisenseDataBlock> GetIntellisenseDataBlocksList()
+        {
+            return MarkingProcessVMCollection.Select(process => process.GD()).ToList();
+        }
+    }
+}

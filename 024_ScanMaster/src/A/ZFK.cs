@@ -1,0 +1,53 @@
+namespace A
+{
+    using System.Globalization;
+    using System.IO;
+    using System.Linq;
+    using ScanMasterDesigner.Framework;
+    using ScanMasterDesigner.Framework.Wpf;
+    using ScanMasterDesigner.Framework.Wpf.Controls;
+
+    /// <summary>
+    /// Makes the project's script functions that an editor asks for.
+    /// </summary>
+    internal static class ZFK
+    {
+        /// <summary>
+        /// Makes a new function at the end of the project's first script (its editor's text), as a marking process's before or
+        /// after function: the user names it (a variable name), its text is the template resource
+        /// (its {0} the name) after the comment line (its {0} the active editor's name). The name,
+        /// empty when the user cancels. The templates are resources this build does not ship: the
+        /// path stops there at run time.
+        /// </summary>
+        public static string A(string templateResourceName, HKJ services, string comment)
+        {
+            string template;
+            using (Stream stream = typeof(ZFK).Assembly.GetManifestResourceStream(templateResourceName))
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                template = reader.ReadToEnd();
+            }
+            InputBox inputBox = new InputBox
+            {
+                Title = MJJ.ScanMaster_EnterNewName
+            };
+            InputBoxStringDataItem nameItem = inputBox.AddInputBoxDataItem(MJJ.Entity_Name, string.Empty, ValidateFunctionName);
+            if (WindowHelper.ShowDialog(inputBox) != true)
+            {
+                return string.Empty;
+            }
+            string functionName = nameItem.Value;
+            string editorName = services.S.ActiveEditor == null ? string.Empty : services.S.ActiveEditor.Name;
+            services.S.ScriptEditorVMCollection.First().AppendText(string.Format(CultureInfo.InvariantCulture, comment, editorName) + string.Format(CultureInfo.InvariantCulture, template, functionName));
+            services.S.ProjectEditorDirty = true;
+            return functionName;
+        }
+
+        private static string ValidateFunctionName(string name)
+        {
+            string errorMessage;
+            UserTextInputValidator.IsValidVariableName(name, out errorMessage);
+            return errorMessage;
+        }
+    }
+}
