@@ -228,7 +228,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	{
 		get
 		{
-			return YNJ.SurfaceMarkingEditor;
+			return YNJ.J;
 		}
 	}
 

@@ -45,6 +45,7 @@ namespace A
         Save,
         Comment,
         Uncomment,
-        Replace
+        Replace,
+        EngravingMarking
     }
 }

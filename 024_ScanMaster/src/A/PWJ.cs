@@ -14,6 +14,8 @@ namespace A
         AutomationObjectPropertyName,
         ProjectScanningMode,
         SurfaceMarkingScanningMode,
-        SelectedSurfaceMarkingScanningMode
+        SelectedSurfaceMarkingScanningMode,
+        EngravingScanningMode,
+        LayerScanningMode
     }
 }

@@ -449,7 +449,7 @@ namespace ScanMaster.AutoBuild
             {
                 try
                 {
-                    return YNJ.Model3D;
+                    return YNJ.I;
                 }
                 catch (Exception ex)
                 {

@@ -12,7 +12,7 @@ namespace ScanMaster.Properties {
 	// with the /str option, or rebuild your VS project.
 	[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
-	internal class Resources {
+	internal partial class Resources {
 		
 		private static global::System.Resources.ResourceManager resourceMan;
 		

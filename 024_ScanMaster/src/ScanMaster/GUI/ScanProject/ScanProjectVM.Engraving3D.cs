@@ -40,6 +40,7 @@ using ScanMasterDesigner.Framework.Extensions;
 using ScanMaster.Scan3D.Misc;
 using ScanMaster.AutoBuild;
 using Unit = Ixtador.Framework.Unit;
+using Resources = ScanMaster.Properties.Resources;
 
 namespace ScanMaster.GUI.ScanProject
 {
@@ -75,7 +76,7 @@ namespace ScanMaster.GUI.ScanProject
                 if( this.EngravingProcess.LaserProperties != null && this.EngravingProcess.LaserProperties.WobblePattern == null )
                 {
                     float defaultRadius = 0.25f;
-                    if( this.Units.UnitType == UnitType.Inches )
+                    if( this.Units.UnitType == UnitType.Inch )
                     {
                         // The 0.25 default radius is divided by 254 in inch mode, giving about
                         // 0.000984.
@@ -136,11 +137,11 @@ namespace ScanMaster.GUI.ScanProject
                 // ExcludeLayerBoundaryWhenMarking setter applies the same mapping.
                 if( this.EngravingProcess.ExcludeLayerBoundaryWhenMarking )
                 {
-                    this._engravedLayerVisibility = EngravedLayerVisibility.AllAvailableLayers;
+                    this._engravedLayerVisibility = EngravedLayerVisibility.LayerHatch;
                 }
                 else
                 {
-                    this._engravedLayerVisibility = EngravedLayerVisibility.CurrentLayer;
+                    this._engravedLayerVisibility = EngravedLayerVisibility.LayerBoundaryAndHatch;
                 }
         }
 
@@ -309,7 +310,7 @@ namespace ScanMaster.GUI.ScanProject
             get
             {
                 // First throws when no model matches IdModel3D.
-                return this.ScanProjectServices.ThreeDScanProjectService.Model3DVMCollection.First( this.MatchModel3D );
+                return this.ScanProjectServices.S.Model3DVMCollection.First( this.MatchModel3D );
             }
         }
 
@@ -320,7 +321,7 @@ namespace ScanMaster.GUI.ScanProject
                 JSJ model3DVM;
                 if( this._threeDViewer == null )
                 {
-                    model3DVM = this.ScanProjectServices.ThreeDScanProjectService.Model3DVMCollection.First( this.ReturnModel3DVM );
+                    model3DVM = this.ScanProjectServices.S.Model3DVMCollection.First( this.ReturnModel3DVM );
                     if( model3DVM != null )
                     {
                         // The viewer is created only once, from the associated model's viewer, and
@@ -354,7 +355,7 @@ namespace ScanMaster.GUI.ScanProject
         {
             get
             {
-                return YNJ._3DEngraving;
+                return YNJ.K;
             }
         }
 
@@ -393,16 +394,16 @@ namespace ScanMaster.GUI.ScanProject
         }
         public override bool CodeViewSelected
         {
-            get { return this.GetFromStore( () => base.CodeViewSelected ); }
+            get { return this.GetFromStore( () => this.CodeViewSelected ); }
             set
             {
-                bool changed = this.SetToStore( () => base.CodeViewSelected, value );
+                bool changed = this.SetToStore( () => this.CodeViewSelected, value );
                 if( value )
                 {
                     SetScriptEditorControl();
                 }
 
-                this.ScanProjectVM.TwoDScanProjectService.UpdateScanProjectControlVisibility();
+                this.ScanProjectVM.TwoDScanProjectService.RefreshRibbon();
             }
         }
 
@@ -466,10 +467,10 @@ namespace ScanMaster.GUI.ScanProject
                 UnitType unitType = Units.UnitType;
                 switch( unitType )
                 {
-                    case UnitType.Inches: unitString = SoftwareResources.DynamicUIData_General_InchWithinBrackets;
+                    case UnitType.Inch: unitString = MJJ.DynamicUIData_General_InchWithinBrackets;
                         break;
 
-                    case UnitType.Millimeters: unitString = SoftwareResources.DynamicUIData_General_Mm;
+                    case UnitType.Millimeter: unitString = MJJ.DynamicUIData_General_Mm;
                         break;
                     default: 
                         break;
@@ -522,7 +523,7 @@ namespace ScanMaster.GUI.ScanProject
             get
             {
                 Unit unit = this.Units;
-                if( unit.UnitType == UnitType.Millimeters )
+                if( unit.UnitType == UnitType.Millimeter )
                 {
                     return Shape3D.MaximumDimensionsMillimeterMode;
                 }
@@ -565,11 +566,11 @@ namespace ScanMaster.GUI.ScanProject
                     // Keeps the marking visibility consistent with the boundary-exclusion setting.
                     if( this.EngravingProcess.ExcludeLayerBoundaryWhenMarking )
                     {
-                        this.EngravedLayerVisibility = EngravedLayerVisibility.AllAvailableLayers;
+                        this.EngravedLayerVisibility = EngravedLayerVisibility.LayerHatch;
                     }
                     else
                     {
-                        this.EngravedLayerVisibility = EngravedLayerVisibility.CurrentLayer;
+                        this.EngravedLayerVisibility = EngravedLayerVisibility.LayerBoundaryAndHatch;
                     }
                 }
             }
@@ -776,11 +777,11 @@ namespace ScanMaster.GUI.ScanProject
             ScanMasterDesigner.Framework.Wpf.Controls.InputBox dialog = 
                     new ScanMasterDesigner.Framework.Wpf.Controls.InputBox()
                 {
-                    Title = SoftwareResources.ScanMaster_EnterNewName
+                    Title = MJJ.ScanMaster_EnterNewName
                 };
 
             ScanMasterDesigner.Framework.Wpf.Controls.InputBoxStringDataItem inputItem =
-                    dialog.AddInputBoxDataItem( SoftwareResources.Entity_Name, this.Name, this.GetProcessName );
+                    dialog.AddInputBoxDataItem( MJJ.Entity_Name, this.Name, this.GetProcessName );
 
             bool? result = WindowHelper.ShowDialog( dialog );
             // A cancelled dialog leaves the name and dirty state unchanged.
@@ -801,9 +802,9 @@ namespace ScanMaster.GUI.ScanProject
                     return this.UndoRedoStack.CanRedo;
                 case OWJ.ZoomIn:
                 case OWJ.ZoomOut:
-                case OWJ.Pan:
+                case OWJ.PanView:
                 case OWJ.FitToScreen:
-                case OWJ.Rotate:
+                case OWJ.RotateView:
                 case OWJ.ZoomWindow:
                 case OWJ.ShowField:
                 case OWJ.EngravingMarking:
@@ -846,14 +847,14 @@ namespace ScanMaster.GUI.ScanProject
                     case OWJ.FitToScreen:
                         this.ThreeDViewerControl.FitToScreen();
                         break;
-                    case OWJ.Pan:
+                    case OWJ.PanView:
                         this.ThreeDViewerControl.StartOperation( OperationMode.Pan );
                         break;
-                    case OWJ.Rotate:
-                        this.ThreeDViewerControl.StartOperation( OperationMode.Rotate );
+                    case OWJ.RotateView:
+                        this.ThreeDViewerControl.StartOperation( OperationMode.ViewRotation );
                         break;
                     case OWJ.ZoomWindow:
-                        this.ThreeDViewerControl.StartOperation( OperationMode.ZoomWindow );
+                        this.ThreeDViewerControl.StartOperation( OperationMode.WindowZooming );
                         break;
                     case OWJ.Copy:
                         this.ScriptEditorControlVM.CopyText();
@@ -873,14 +874,14 @@ namespace ScanMaster.GUI.ScanProject
                         // throws on the cast.
                         switch( ( EngravingMarkingOperation )parameter )
                         {
-                            case EngravingMarkingOperation.ShowCurrentLayer:
-                                this.EngravedLayerVisibility = EngravedLayerVisibility.CurrentLayer;
+                            case EngravingMarkingOperation.BoundaryAndHatch:
+                                this.EngravedLayerVisibility = EngravedLayerVisibility.LayerBoundaryAndHatch;
                                 break;
-                            case EngravingMarkingOperation.ShowAvailableLayers:
-                                this.EngravedLayerVisibility = EngravedLayerVisibility.AllAvailableLayers;
+                            case EngravingMarkingOperation.HatchOnly:
+                                this.EngravedLayerVisibility = EngravedLayerVisibility.LayerHatch;
                                 break;
-                            case EngravingMarkingOperation.ShowAllLayers:
-                                this.EngravedLayerVisibility = EngravedLayerVisibility.AllLayers;
+                            case EngravingMarkingOperation.BoundaryOnly:
+                                this.EngravedLayerVisibility = EngravedLayerVisibility.LayerBoundary;
                                 break;
                             case EngravingMarkingOperation.StartSimulation:
                                 this.SimulateEngraving();
@@ -956,22 +957,22 @@ namespace ScanMaster.GUI.ScanProject
         static private string ZValueToLayerTreeNodeLabel( float ZValue )
         {
             if( ZValue > 0 )
-                return SoftwareResources.ScanProject_LayerTreeNodeLabelPositiveZValue;
+                return MJJ.ScanProject_LayerTreeNodeLabelPositiveZValue;
             else if( ZValue > 0 )
-                return SoftwareResources.ScanProject_LayerTreeNodeLabelZero;
+                return MJJ.ScanProject_LayerTreeNodeLabelZero;
             else
-                return SoftwareResources.ScanProject_LayerTreeNodeLabelNegitiveZValue;
+                return MJJ.ScanProject_LayerTreeNodeLabelNegitiveZValue;
         }
         private void SetZoomStatusBarValue()
         {
             string zoomValueString = "";
             zoomValueString = ZValueToLayerTreeNodeLabel( ( float )this.ZoomFactor );
-            this.ScanProjectServices.TwoDScanProjectService.SetZoomValueToStatusBar( ( float )this.ZoomFactor, zoomValueString );
+            this.ScanProjectServices.TwoDScanProjectService.H( ( float )this.ZoomFactor, zoomValueString );
         }
 
         private void UpdateEngravedLayerVisibilityRibbonButtons()
         {
-            this.ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.UpdateEngravingLayerVisibilityButtons( this.EngravedLayerVisibility );
+            this.ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.SetEngravedLayerVisibility( this.EngravedLayerVisibility );
         }
 
         void SetScriptEditorControl()
@@ -1218,7 +1219,7 @@ namespace ScanMaster.GUI.ScanProject
                             {
                                 vectorImage.AddLine( x, y, sectionZPosition, xn, yn, sectionZPosition );
                             }
-                            Ixtador.Framework.Shapes.IxtadorLine line = ( Ixtador.Framework.Shapes.IxtadorLine )Ixtador.Framework.Factory.ShapeFactory.CreateShape( Ixtador.Framework.Shapes.IxtadorShapeType.Segment );
+                            Ixtador.Framework.Shapes.IxtadorLine line = ( Ixtador.Framework.Shapes.IxtadorLine )Ixtador.Framework.Factory.ShapeFactory.CreateShape( Ixtador.Framework.Shapes.IxtadorShapeType.Line );
                             line.StartPoint.X = x;
                             line.StartPoint.Y = y;
                             line.StartPoint.Z = sectionZPosition;
@@ -1281,7 +1282,7 @@ namespace ScanMaster.GUI.ScanProject
                     WelveVex.ScanDevice.Base.HatchPattern thepattern = null;
                     switch( hatchPattern.Style )
                     {
-                        case HatchingStyle.Lines:
+                        case Ixtador.Framework.Hatch.HatchingStyle.Line:
                             HatchPatternLineVM _tph = ( HatchPatternLineVM )tphp;
                             thepattern = new WelveVex.ScanDevice.Base.HatchPatternLine()
                             {
@@ -1289,35 +1290,33 @@ namespace ScanMaster.GUI.ScanProject
                                 BaseX = _tph.BaseX,
                                 BaseY = _tph.BaseY,
                                 BorderGap = _tph.BorderGap,
-                                BorderGapDirection = _tph.BorderGapDirection,
-                                CornerStyle = _tph.CornerStyle,
-                                LineStyle = _tph.LineStyle,
+                                BorderGapDirection = (WelveVex.ScanDevice.Base.HatchLineBorderGapDirection)_tph.BorderGapDirection,
+                                CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)_tph.CornerStyle,
+                                LineStyle = (WelveVex.ScanDevice.Base.HatchLineStyle)_tph.LineStyle,
                                 Spacing = _tph.Spacing,
                                 WithOffset = _tph.WithOffset,
-                                OffsetAlgorithm = _tph.OffsetAlgorithm,
+                                OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)_tph.OffsetAlgorithm,
                             };
                             break;
-                        case HatchingStyle.Offset:
+                        case Ixtador.Framework.Hatch.HatchingStyle.Offset:
                             HatchPatternOffsetVM phpov = ( HatchPatternOffsetVM )tphp;
                             thepattern = new WelveVex.ScanDevice.Base.HatchPatternOffset()
                             {
                                 OffsetGap = phpov.OffsetGap,
-                                CornerStyle = phpov.CornerStyle,
-                                OffsetAlgorithm = phpov.OffsetAlgorithm,
-                                OffsetStyle = phpov.OffsetStyle,
+                                CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)phpov.CornerStyle,
+                                OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)phpov.OffsetAlgorithm,
+                                OffsetStyle = (WelveVex.ScanDevice.Base.HatchOffsetStyle)phpov.OffsetStyle,
                                 EnableRandomStartings = false,
                             };
                             break;
-                        case HatchingStyle.Curve:
-                            break;
-                        case HatchingStyle.Helix:
+                        case Ixtador.Framework.Hatch.HatchingStyle.Helix:
                             HatchPatternHelixVM tphelix = ( HatchPatternHelixVM )tphp;
                             thepattern = new WelveVex.ScanDevice.Base.HatchPatternHelix()
                                 {
                                     HelixGap = tphelix.HelixGap,
-                                    CornerStyle = tphelix.CornerStyle,
-                                    OffsetAlgorithm = tphelix.OffsetAlgorithm,
-                                    HelixStyle = tphelix.HelixStyle,
+                                    CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)tphelix.CornerStyle,
+                                    OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)tphelix.OffsetAlgorithm,
+                                    HelixStyle = (WelveVex.ScanDevice.Base.HelixStyle)tphelix.HelixStyle,
                                 };
                             break;
                         default:
@@ -1336,7 +1335,7 @@ namespace ScanMaster.GUI.ScanProject
         {
             foreach( var item in boundaryShapeList )
             {
-                if( item.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Segment )
+                if( item.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Line )
                 {
                     Ixtador.Framework.Shapes.IxtadorLine line = ( Ixtador.Framework.Shapes.IxtadorLine )item;
                     hatchShape.AddLine2D( line.StartPoint.X, line.StartPoint.Y, line.EndPoint.X, line.EndPoint.Y );
@@ -1400,7 +1399,7 @@ namespace ScanMaster.GUI.ScanProject
 
         void CalculateBoundingBox3D()
         {
-            var boundingBox = this.Associated3DModel.ViewModelBoundingBox3D();
+            var boundingBox = this.Associated3DModel.eyq();
             var measureUnit = Associated3DModel.Model3D.Unit;
             var currentUnit = this.Units;
             var factor = ScanMaster.Scan3D.Util.UnitHelper3D.Convert( measureUnit, currentUnit, 1.0f );
@@ -1474,11 +1473,11 @@ namespace ScanMaster.GUI.ScanProject
             string viewFunctionTypeInfo, functionName;
             if( !isBefore )
             {
-                viewFunctionTypeInfo = SoftwareResources.After;
+                viewFunctionTypeInfo = MJJ.After;
             }
             else
             {
-                viewFunctionTypeInfo = SoftwareResources.Before;
+                viewFunctionTypeInfo = MJJ.Before;
             }
 
             functionName = string.Empty;
@@ -1492,7 +1491,7 @@ namespace ScanMaster.GUI.ScanProject
             {
                 defaultLayerFunctionName = Resources.Strings_Intellisense.Default_AfterLayerFunctionName;
             }
-            functionName = ScanProjectHelperService.ScanDocumentOperationNameDefinition( defaultLayerFunctionName, this.ScanProjectServices, viewFunctionTypeInfo );
+            functionName = ZFK.A( defaultLayerFunctionName, this.ScanProjectServices, viewFunctionTypeInfo );
 
             //assign seleced operation
             if( !string.IsNullOrWhiteSpace( functionName ) )
@@ -1557,7 +1556,7 @@ namespace ScanMaster.GUI.ScanProject
                 this._engravingSettingsChanged = false;
                 CalculateBoundingBox3D();
 
-                ThreeDCore.Process3D prepare = ProcessFactory3D.CreateProcess( Process3DType.EngravingProcess );
+                ThreeDCore.Process3D prepare = ProcessFactory3D.CreateProcess( Process3DType.Engraving );
 
                 prepare.DataModel = this.Associated3DModel.DataModel;
                 // An existing holder is kept and only re-processed. Callers that need new section
@@ -1592,7 +1591,7 @@ namespace ScanMaster.GUI.ScanProject
                 ThreeDCore.ThreeDCoreMain.ClearSectionHatchList( secno, this.EngravingNativeDataHolder );
                 ThreeDCore.ThreeDCoreMain.AddHatchPatterns( secno, this.EngravingNativeDataHolder, sectionVM.EngravingSection.EngravingSectionData.HatchPatternList, sectionVM.Unit );
 
-                ThreeDCore.EngravingProcess3D prepareHatchMarking = ProcessFactory3D.CreateProcess( Process3DType.EngravingProcess ) as EngravingProcess3D;
+                ThreeDCore.EngravingProcess3D prepareHatchMarking = ProcessFactory3D.CreateProcess( Process3DType.Engraving ) as EngravingProcess3D;
                 if( prepareHatchMarking != null )
                 {
                     prepareHatchMarking.DataModel = this.Associated3DModel.DataModel;
@@ -1606,7 +1605,7 @@ namespace ScanMaster.GUI.ScanProject
             {
                 // Outside the engraving view the native data is not updated. The dirty flag is
                 // still cleared, and the hatch takes effect on the next regeneration.
-                System.Windows.Forms.DialogResult res = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowInfo( SoftwareResources.Info_EngravingProcess_ApplyHatching );
+                System.Windows.Forms.DialogResult res = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowInfo( MJJ.Info_EngravingProcess_ApplyHatching );
                 sectionVM.IsHatchDataDirty = false;
             }
         }
@@ -1781,7 +1780,7 @@ namespace ScanMaster.GUI.ScanProject
             // settings.
             this.BreakPointCurrentThreeD();
             Unit currentUnit = this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
-            distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
+            distanceUnit = TWI.A( currentUnit.UnitType );
             for( int sectionId = 0; sectionId < this.EngravingLayerTree.EngravingSectionVMList.Count; sectionId++ )
             {
                 EngravingSectionVM sectionEntry = this.EngravingLayerTree.EngravingSectionVMList[ sectionId ];
@@ -1811,14 +1810,14 @@ namespace ScanMaster.GUI.ScanProject
         {
             DistanceUnit distanceUnit;
             Unit currentUnit = this.K( classificationType, items );
-            distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
+            distanceUnit = TWI.A( currentUnit.UnitType );
 
-            VectorImage alignV = scanDocument.CreateVectorImage( ScanProjectConstants.AlignImageName, distanceUnit );
+            VectorImage alignV = scanDocument.CreateVectorImage( ScanMaster.Designer.Framework.ScanMasterDesignerMessage.AlignImageName, distanceUnit );
             // The alignment image traces the bounding rectangle as a closed five-point polyline at
             // the lower-left Z. It uses the dry-run repeat count.
             alignV.VariablePolyDelayEnabled = items.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             alignV.SkyWritingEnabled = items.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            alignV.SetMarkSpeed( ScanDeviceHelper.GetMarkSpeed( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
+            alignV.SetMarkSpeed( TWI.A( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
             alignV.SetRepeatCount( items.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount );
 
             List<Point3D> pl = new List<Point3D>();
@@ -1848,7 +1847,7 @@ namespace ScanMaster.GUI.ScanProject
                 mi.Invoke( scanDocument, new object[] { Resources.Strings_Script.ScanDocument_StartScriptBlock_Method_Arg, scriptBlockType.ToString( System.Globalization.CultureInfo.InvariantCulture ) } );
                 this.BreakPointCurrentThreeD();
                 Unit currentUnit = this.K( classificationType, items );
-                distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
+                distanceUnit = TWI.A( currentUnit.UnitType );
 
                 StringBuilder layerNames = new StringBuilder();
                 StringBuilder zValue = new StringBuilder();
@@ -1922,12 +1921,12 @@ namespace ScanMaster.GUI.ScanProject
         {
             DistanceUnit distanceUnit;
             Unit currentUnit = this.K( classificationType, items );
-            distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
+            distanceUnit = TWI.A( currentUnit.UnitType );
 
-            VectorImage alignV = scanDocument.CreateVectorImage( ScanProjectConstants.AlignImageName, distanceUnit );
+            VectorImage alignV = scanDocument.CreateVectorImage( ScanMaster.Designer.Framework.ScanMasterDesignerMessage.AlignImageName, distanceUnit );
             alignV.VariablePolyDelayEnabled = items.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             alignV.SkyWritingEnabled = items.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            alignV.SetMarkSpeed( ScanDeviceHelper.GetMarkSpeed( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
+            alignV.SetMarkSpeed( TWI.A( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
             alignV.SetRepeatCount( items.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount );
 
             List<Point3D> pl = new List<Point3D>();
@@ -1948,7 +1947,7 @@ namespace ScanMaster.GUI.ScanProject
         {
             ScanScriptVariable newVariable;
             IntellisenseDataBlock blockInfo = new IntellisenseDataBlock();
-            newVariable = new ScanScriptVariable( this.Name, Scope.ThreeDEngravingParameter, 57, 34, false, Resources.Strings_IntellisenseDescription.StructOperations_ThreeDEngravingParameter, Resources.Strings_Intellisense.Signature_ThreeDEngravingParameterType );
+            newVariable = new ScanScriptVariable( this.Name, Scope.Local, 57, 34, false, Resources.Strings_IntellisenseDescription.StructOperations_ThreeDEngravingParameter, Resources.Strings_Intellisense.Signature_ThreeDEngravingParameterType );
             blockInfo.VariableSet.Add( newVariable );
 
             return blockInfo;
@@ -1968,7 +1967,7 @@ namespace ScanMaster.GUI.ScanProject
             // project dirty but is not recorded for undo.
             if( this.UndoRedoStack != null )
             {
-                ActionToken token = this.UndoRedoStack.IssueNewToken( this.UndoRedoTargetId, EngravingProcessCommandKeys.EngravingProcess_PropertyChanged );
+                ActionToken token = this.UndoRedoStack.IssueNewToken( this.UndoRedoTargetId, EMJ.EngravingProcess_PropertyChanged );
                 ScanMaster.Scan3D.UndoRedoCommands.EngravingPropertyChangeCommand command = new ScanMaster.Scan3D.UndoRedoCommands.EngravingPropertyChangeCommand( this.UndoRedoTargetId,
                     this.EngravingProcess, this._oldEngravingProcess );
                 token.AddCommand( command );
@@ -1984,7 +1983,7 @@ namespace ScanMaster.GUI.ScanProject
         {
             if( this.UndoRedoStack != null )
             {
-                ActionToken token = this.UndoRedoStack.IssueNewToken( this.UndoRedoTargetId, EngravingProcessCommandKeys.EngravingProcess_PropertyChanged );
+                ActionToken token = this.UndoRedoStack.IssueNewToken( this.UndoRedoTargetId, EMJ.EngravingProcess_PropertyChanged );
                 ScanMaster.Scan3D.UndoRedoCommands.EngravingPropertyChangeCommand command = new ScanMaster.Scan3D.UndoRedoCommands.EngravingPropertyChangeCommand( this.UndoRedoTargetId,
                     this.EngravingProcess, this._oldEngravingProcess );
                 token.AddCommand( command );
@@ -2040,7 +2039,7 @@ namespace ScanMaster.GUI.ScanProject
         {
             ScanScriptVariable newVariable;
             IntellisenseDataBlock blockInfo = new IntellisenseDataBlock();
-            newVariable = new ScanScriptVariable( this.Name, Scope.ThreeDEngravingInteractiveParameter, 71, 27, false, Resources.Strings_IntellisenseDescription.StructOperations_ThreeDEngravingParameter + "<Interactive>", Resources.Strings_Intellisense.Signature_ThreeDEngravingParameterType );
+            newVariable = new ScanScriptVariable( this.Name, Scope.Local, 71, 27, false, Resources.Strings_IntellisenseDescription.StructOperations_ThreeDEngravingParameter + "<Interactive>", Resources.Strings_Intellisense.Signature_ThreeDEngravingParameterType );
             blockInfo.VariableSet.Add( newVariable );
 
             return blockInfo;
@@ -2059,11 +2058,11 @@ namespace ScanMaster.GUI.ScanProject
         {
             ItemNameMap retScanningMode = new ItemNameMap()
             {
-                ScanningModeList =
+                Names =
                 {
-                    { ProjectContentRule.Project, SoftwareResources.ScanningMode_ScanProject },
-                    { ProjectContentRule.Engraving, SoftwareResources.ScanningMode_ScanEngraving },
-                    { ProjectContentRule.Layer, SoftwareResources.ScanningMode_ScanLayers }
+                    { PWJ.ProjectScanningMode, MJJ.ScanningMode_ScanProject },
+                    { PWJ.EngravingScanningMode, MJJ.ScanningMode_ScanEngraving },
+                    { PWJ.LayerScanningMode, MJJ.ScanningMode_ScanLayers }
                 }
             };
             return retScanningMode;
@@ -2114,7 +2113,7 @@ namespace ScanMaster.GUI.ScanProject
                 }
 
                 // Redrawing only applies when this editor is the active one in the 3D service.
-                if( ScanProjectServices.ThreeDScanProjectService.ActiveEditor.Equals( this ) )
+                if( ScanProjectServices.S.ActiveEditor.Equals( this ) )
                 {
                     this._threeDViewer.RedrawGrid();
                     this.ShowAllLayerAndSetToActive( false );
@@ -2127,7 +2126,7 @@ namespace ScanMaster.GUI.ScanProject
                 // the old unit and would restore them unconverted.
                 this._oldEngravingProcess = this.EngravingProcess.Clone() as ScanMaster.Data.Image3D.Engraving.EngravingProcess;
                 this.UndoRedoStack.ClearUndoRedoStack();
-                this.UpdateUndoRedoButtonUnits();
+                this.WE();
             }
             catch( Exception ex )
             {
