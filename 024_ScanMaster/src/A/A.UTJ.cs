@@ -190,7 +190,7 @@ internal class UTJ : PropertyStoreViewModelBase
         {
             try
             {
-                if (Model.Unit == Unit.MM)
+                if (Model.Unit == Unit.Millimeter)
                 {
                     return ROK.esx(44595);
                 }
@@ -210,7 +210,7 @@ internal class UTJ : PropertyStoreViewModelBase
         {
             try
             {
-                if (Model.Unit == Unit.MM)
+                if (Model.Unit == Unit.Millimeter)
                 {
                     return ROK.esx(44611);
                 }
@@ -230,7 +230,7 @@ internal class UTJ : PropertyStoreViewModelBase
         {
             try
             {
-                if (Model.Unit == Unit.MM)
+                if (Model.Unit == Unit.Millimeter)
                 {
                     return ROK.esx(44627);
                 }
@@ -860,23 +860,17 @@ internal class UTJ : PropertyStoreViewModelBase
                     // An unsupported extension clears the path and the name and leaves without
                     // reading geometry. IsFilePathValid then turns false, which disables
                     // confirmation.
-                    if (!(extension == ".OBJ"))
-                    {
-                        FileType = FileType3D.Unknown;
-                        FilePath = null;
-                        ModelName = null;
-                        RaisePropertyChanged(() => IsEnableOkButton);
-                        return;
-                    }
-                    FileType = FileType3D.Mesh;
+                    FileType = FileType3D.UnknownFile;
+                    FilePath = null;
+                    ModelName = null;
+                    RaisePropertyChanged(() => IsEnableOkButton);
+                    return;
                 }
             }
             else
             {
                 return;
             }
-            // OBJ (Mesh) matches no case in the switch, so it keeps this freshly constructed box
-            // and its default extents are used as the dimensions.
             boundingBox = new ThreeDCore.BoundingBox();
             selectedFileType = FileType;
             switch (selectedFileType)

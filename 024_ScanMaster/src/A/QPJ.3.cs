@@ -24,12 +24,18 @@ namespace A
         public SyncedCollection<MarkingProcess, FSJ> MarkingProcessVMCollection { get; private set; }
 
         /// <summary>
+        /// The project tree's group of the models.
+        /// </summary>
+        public GOJ Model3DEditorGroupVM { get; private set; }
+
+        /// <summary>
         /// Builds the editors of the models first, as a marking process's editor finds its model
         /// among them, then those of the scripts and the marking processes.
         /// </summary>
         private void InitializeEditors3D()
         {
             Model3DVMCollection = new SyncedCollection<Model3D, JSJ>(ScanProject.Model3DList, model => new JSJ(model, this));
+            Model3DEditorGroupVM = new GOJ(Model3DVMCollection);
             ScriptEditorVMCollection = new SyncedCollection<ScriptChunk, SPJ>(ScanProject.UserScripts, script => new SPJ(script, this));
             MarkingProcessVMCollection = new SyncedCollection<MarkingProcess, FSJ>(ScanProject.MarkingProcessList, CreateMarkingProcessEditor);
         }
@@ -58,6 +64,17 @@ namespace A
             IEnumerable<XNJ> scripts = ScriptEditorVMCollection ?? Enumerable.Empty<SPJ>();
             IEnumerable<XNJ> processes = MarkingProcessVMCollection ?? Enumerable.Empty<FSJ>();
             return models.Concat(scripts).Concat(processes);
+        }
+
+        /// <summary>
+        /// A model changed: the marking processes on it are told.
+        /// </summary>
+        public void ID(Model3D model)
+        {
+            foreach (FSJ process in MarkingProcessVMCollection)
+            {
+                process.ID(model);
+            }
         }
 
         /// <summary>

@@ -734,16 +734,16 @@ namespace ScanMaster.AutoBuild
                                 ThreeDViewerControl.ZoomOut();
                                 break;
                             case OWJ.ZoomWindow:
-                                ThreeDViewerControl.StartOperation(OperationMode.Shape3D_Zoom);
+                                ThreeDViewerControl.StartOperation(OperationMode.WindowZooming);
                                 break;
                             case OWJ.ZoomFit:
                                 ThreeDViewerControl.FitToScreen();
                                 break;
                             case OWJ.Shape3DRotateViewport:
-                                ThreeDViewerControl.StartOperation(OperationMode.Shape3D_Rotate);
+                                ThreeDViewerControl.StartOperation(OperationMode.ViewRotation);
                                 break;
                             case OWJ.Shape3DPanViewport:
-                                ThreeDViewerControl.StartOperation(OperationMode.Shape3D_Pan);
+                                ThreeDViewerControl.StartOperation(OperationMode.Pan);
                                 break;
                             case OWJ.ShowField:
                                 ThreeDViewerControl.ShowField();
@@ -926,7 +926,7 @@ namespace ScanMaster.AutoBuild
                                 case ThreeDCore.ShapeType.Mesh:
                                     shape3DViewModel = new Mesh3DViewModel(shape3D as ThreeDCore.MeshShape3D, DataModel);
                                     break;
-                                case ThreeDCore.ShapeType.General:
+                                case ThreeDCore.ShapeType.GeneralShape:
                                     shape3DViewModel = new General3DViewModel(shape3D as ThreeDCore.GeneralShape3D, DataModel);
                                     break;
                                 case ThreeDCore.ShapeType.TwoDExtrude:
@@ -1308,10 +1308,10 @@ namespace ScanMaster.AutoBuild
             ObjectSelectionMode objectSelectionMode = default(ObjectSelectionMode);
             try
             {
-                if (CanvasHelper.SelectionMode != ObjectSelectionMode.None)
+                if (CanvasHelper.SelectionMode != ObjectSelectionMode.Neutral)
                 {
                     objectSelectionMode = CanvasHelper.SelectionMode;
-                    CanvasHelper.SelectionMode = ObjectSelectionMode.None;
+                    CanvasHelper.SelectionMode = ObjectSelectionMode.Neutral;
                     ThreeDViewerControl.Undo();
                     ThreeDViewerControl.RedrawModel();
                     CanvasHelper.SelectionMode = objectSelectionMode;
@@ -1337,10 +1337,10 @@ namespace ScanMaster.AutoBuild
             ObjectSelectionMode objectSelectionMode = default(ObjectSelectionMode);
             try
             {
-                if (CanvasHelper.SelectionMode != ObjectSelectionMode.None)
+                if (CanvasHelper.SelectionMode != ObjectSelectionMode.Neutral)
                 {
                     objectSelectionMode = CanvasHelper.SelectionMode;
-                    CanvasHelper.SelectionMode = ObjectSelectionMode.None;
+                    CanvasHelper.SelectionMode = ObjectSelectionMode.Neutral;
                     ThreeDViewerControl.Redo();
                     ThreeDViewerControl.RedrawModel();
                     CanvasHelper.SelectionMode = objectSelectionMode;
@@ -1481,15 +1481,15 @@ namespace ScanMaster.AutoBuild
                         fileType3D = vm.FileType;
                         switch (fileType3D)
                         {
-                            case ThreeDCore.FileType3D.IGES:
+                            case ThreeDCore.FileType3D.Iges:
                                 collection = ThreeDCore.ThreeDCoreMain.OpenIGESFile(DataModel,
                                     vm.FilePath, vm.Ratio, vm.MoveToOrigin);
                                 break;
-                            case ThreeDCore.FileType3D.STEP:
+                            case ThreeDCore.FileType3D.Step:
                                 collection = ThreeDCore.ThreeDCoreMain.OpenSTEPFile(DataModel,
                                     vm.FilePath, vm.Ratio, vm.MoveToOrigin);
                                 break;
-                            case ThreeDCore.FileType3D.STL:
+                            case ThreeDCore.FileType3D.Stl:
                                 collection = ThreeDCore.ThreeDCoreMain.OpenSTLFile(DataModel,
                                     vm.FilePath, vm.Ratio, vm.MoveToOrigin);
                                 tokenString = string.Format(CultureInfo.CurrentCulture, EMJ.UndoRedoToken_Model3D_ShapeInsert,
@@ -1558,7 +1558,7 @@ namespace ScanMaster.AutoBuild
                     objectSelectionMode = CanvasHelper.SelectionMode;
                     // Shape mode is forced during creation and the previous mode is restored at
                     // the end. If an exception occurs, the mode stays on Shape.
-                    CanvasHelper.SelectionMode = ObjectSelectionMode.Shape;
+                    CanvasHelper.SelectionMode = ObjectSelectionMode.Neutral;
                     enumerator = glyphs.GetEnumerator();
                     while (enumerator.MoveNext())
                     {
@@ -1770,20 +1770,20 @@ namespace ScanMaster.AutoBuild
             try
             {
                 result = new ViewerConfigurations();
-                result.DefaultObjectColor = base.ScanProjectServices.TwoDScanProjectService.A.PreferredDesignerColors.ObjectColor;
-                result.RulerColor = base.ScanProjectServices.TwoDScanProjectService.A.PreferredDesignerColors.RulerColor;
-                result.MarkingAreaColor = base.ScanProjectServices.TwoDScanProjectService.A.PreferredDesignerColors.MarkingAreaColor;
-                result.MarkingAreaLineColor = base.ScanProjectServices.TwoDScanProjectService.A.PreferredDesignerColors.MarkingAreaLineColor;
-                result.GradientUpColor = base.ScanProjectServices.TwoDScanProjectService.A.PreferredDesignerColors.BackgroundGradientTopColor;
-                result.GradientDownColor = base.ScanProjectServices.TwoDScanProjectService.A.PreferredDesignerColors.BackgroundGradientBottomColor;
-                result.GridColor = base.ScanProjectServices.TwoDScanProjectService.A.PreferredDesignerColors.GridColor;
-                result.SurfaceMarkingColor = base.ScanProjectServices.TwoDScanProjectService.A.PreferredDesignerColors.SurfaceMarkingLogoColor;
-                result.RulerTextColor = base.ScanProjectServices.TwoDScanProjectService.A.PreferredDesignerColors.RulerTextColor;
+                result.DefaultObjectColor = base.ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.PreferredDesignerColors.ObjectColor;
+                result.RulerColor = base.ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.PreferredDesignerColors.RulerColor;
+                result.MarkingAreaColor = base.ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.PreferredDesignerColors.MarkingAreaColor;
+                result.MarkingAreaLineColor = base.ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.PreferredDesignerColors.MarkingAreaLineColor;
+                result.GradientUpColor = base.ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.PreferredDesignerColors.BackgroundGradientTopColor;
+                result.GradientDownColor = base.ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.PreferredDesignerColors.BackgroundGradientBottomColor;
+                result.GridColor = base.ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.PreferredDesignerColors.GridColor;
+                result.SurfaceMarkingColor = base.ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.PreferredDesignerColors.SurfaceMarkingLogoColor;
+                result.RulerTextColor = base.ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.PreferredDesignerColors.RulerTextColor;
                 result.GridSpacingInch = base.ScanProjectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.GridSpacingInchModeIn3D;
                 result.GridSpacingMM = base.ScanProjectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.GridSpacingMMModeIn3D;
-                result.GridSize = 10.0f;
+                result.GridSize = 10;
                 result.ZoomStep = 1.1;
-                result.SetAntiAliasingOn = base.ScanProjectServices.TwoDScanProjectService.A.PreferredDesignerColors.IsAntiAliasingEnabled;
+                result.SetAntiAliasingOn = base.ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.PreferredDesignerColors.IsAntiAliasingEnabled;
                 result.CanvasZoomDirection = base.ScanProjectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.CanvasZoomDirectionIn3D;
                 // This is null while the constructor is still running. On later calls the new
                 // settings are also pushed to the existing viewer.
@@ -1842,9 +1842,7 @@ namespace ScanMaster.AutoBuild
                 {
                     // Colour and zoom direction changes are applied and redrawn at once. Grid
                     // spacing only swaps the configuration and takes effect on the next redraw.
-                    case nameof(ScanMasterDesigner.Framework.ApplicationPreference.PreferredDesignerColors):
-                    case nameof(ScanMasterDesigner.Framework.ApplicationPreference.SelectedColorType):
-                    case nameof(ScanMasterDesigner.Framework.ApplicationPreference.CanvasZoomDirectionIn2D):
+                    case nameof(ScanMaster.NewStructure.TwoDProjectTypePreference.PreferredDesignerColors):
                         config = CreateViewerConfigurations();
                         ThreeDViewerControl.SetConfiguration(config);
                         ThreeDViewerControl.RedrawGrid();
@@ -2167,7 +2165,7 @@ namespace ScanMaster.AutoBuild
                 while (enumerator.MoveNext())
                 {
                     lightBase = enumerator.Current;
-                    if (lightBase.LightType == LightType.Spotlight)
+                    if (lightBase.LightType == ThreeDCore.LightType.Spot)
                     {
                         item = (lightBase as ScanMaster.Data.Image3D.Lighting.Spotlight);
                         item.TargetX = UnitHelper3D.Convert(fromUnit, toUnit, (float)item.TargetX);
@@ -2177,7 +2175,7 @@ namespace ScanMaster.AutoBuild
                         item.PositionY = UnitHelper3D.Convert(fromUnit, toUnit, (float)item.PositionY);
                         item.PositionZ = UnitHelper3D.Convert(fromUnit, toUnit, (float)item.PositionZ);
                     }
-                    if (lightBase.LightType == LightType.PointLight)
+                    if (lightBase.LightType == ThreeDCore.LightType.Point)
                     {
                         item2 = (lightBase as ScanMaster.Data.Image3D.Lighting.PointLight);
                         item2.PointX = UnitHelper3D.Convert(fromUnit, toUnit, (float)item2.PointX);
@@ -2255,9 +2253,9 @@ namespace ScanMaster.AutoBuild
                 result = true;
                 switch (operation)
                 {
-                    case Canvas3DOperation.Union:
-                    case Canvas3DOperation.Diff:
-                    case Canvas3DOperation.Intersect:
+                    case Canvas3DOperation.Fuse:
+                    case Canvas3DOperation.Cut:
+                    case Canvas3DOperation.Common:
                         visibleCount = 0;
                         idEnumerator = ThreeDViewerControl.SelectedObjectIds.GetEnumerator();
                         while (idEnumerator.MoveNext())
@@ -2278,28 +2276,19 @@ namespace ScanMaster.AutoBuild
                         // shapes do not count.
                         result = visibleCount == 2;
                         break;
-                    case Canvas3DOperation.AlignCenterX:
-                    case Canvas3DOperation.AlignCenterY:
-                    case Canvas3DOperation.AlignCenterZ:
-                    case Canvas3DOperation.AlignLeft:
-                    case Canvas3DOperation.AlignRight:
-                    case Canvas3DOperation.AlignFront:
-                    case Canvas3DOperation.AlignBack:
-                    case Canvas3DOperation.AlignTop:
-                    case Canvas3DOperation.AlignBottom:
-                    case Canvas3DOperation.Rotate45CWPlaneX:
-                    case Canvas3DOperation.Rotate45CWPlaneY:
-                    case Canvas3DOperation.ScaleHalfOpposite:
+                    case Canvas3DOperation.CenterXAlign:
+                    case Canvas3DOperation.CenterYAlign:
+                    case Canvas3DOperation.CenterZAlign:
+                    case Canvas3DOperation.LeftAlign:
+                    case Canvas3DOperation.RightAlign:
+                    case Canvas3DOperation.FrontAlign:
+                    case Canvas3DOperation.BackAlign:
+                    case Canvas3DOperation.TopAlign:
+                    case Canvas3DOperation.BottomAlign:
+                    case Canvas3DOperation.Rotate:
+                    case Canvas3DOperation.Scale:
                     case Canvas3DOperation.Mirror:
-                    case Canvas3DOperation.MovePlus1PlaneX:
-                    case Canvas3DOperation.MovePlus1PlaneY:
-                    case Canvas3DOperation.MovePlus1PlaneZ:
-                    case Canvas3DOperation.MoveMinus1PlaneX:
-                    case Canvas3DOperation.MoveMinus1PlaneY:
-                    case Canvas3DOperation.MoveMinus1PlaneZ:
-                    case Canvas3DOperation.MoveHalfPlusPlaneX:
-                    case Canvas3DOperation.MoveHalfPlusPlaneY:
-                    case Canvas3DOperation.MoveHalfPlusPlaneZ:
+                    case Canvas3DOperation.Move:
                         // Align, move, rotate, scale and mirror need at least one visible selected
                         // shape.
                         result = false;
@@ -2322,7 +2311,7 @@ namespace ScanMaster.AutoBuild
                                 break;
                             }
                         }
-                        if (operation == Canvas3DOperation.Rotate45CWPlaneX || operation == Canvas3DOperation.Rotate45CWPlaneY)
+                        if (operation == Canvas3DOperation.Rotate)
                         {
                             // Rotations finish through ShapeListChanged and are recorded there as
                             // well.
@@ -2387,20 +2376,20 @@ namespace ScanMaster.AutoBuild
                 tokenString = null;
                 switch (operation)
                 {
-                    case Canvas3DOperation.Union:
-                    case Canvas3DOperation.Diff:
-                    case Canvas3DOperation.Intersect:
+                    case Canvas3DOperation.Fuse:
+                    case Canvas3DOperation.Cut:
+                    case Canvas3DOperation.Common:
                         tokenString = EMJ.UndoRedoToken_Model3D_BooleanOperation;
                         break;
-                    case Canvas3DOperation.AlignCenterX:
-                    case Canvas3DOperation.AlignCenterY:
-                    case Canvas3DOperation.AlignCenterZ:
-                    case Canvas3DOperation.AlignLeft:
-                    case Canvas3DOperation.AlignRight:
-                    case Canvas3DOperation.AlignFront:
-                    case Canvas3DOperation.AlignBack:
-                    case Canvas3DOperation.AlignTop:
-                    case Canvas3DOperation.AlignBottom:
+                    case Canvas3DOperation.CenterXAlign:
+                    case Canvas3DOperation.CenterYAlign:
+                    case Canvas3DOperation.CenterZAlign:
+                    case Canvas3DOperation.LeftAlign:
+                    case Canvas3DOperation.RightAlign:
+                    case Canvas3DOperation.FrontAlign:
+                    case Canvas3DOperation.BackAlign:
+                    case Canvas3DOperation.TopAlign:
+                    case Canvas3DOperation.BottomAlign:
                         tokenString = EMJ.UndoRedoToken_Model3D_AlignShapes;
                         break;
                     case Canvas3DOperation.FaceExtrusion:
@@ -2418,29 +2407,14 @@ namespace ScanMaster.AutoBuild
                     case Canvas3DOperation.Mirror:
                         tokenString = EMJ.UndoRedoToken_Model3D_MirrorShapes;
                         break;
-                    case Canvas3DOperation.MovePlus1PlaneX:
-                    case Canvas3DOperation.MovePlus1PlaneY:
-                    case Canvas3DOperation.MovePlus1PlaneZ:
-                    case Canvas3DOperation.MoveMinus1PlaneX:
-                    case Canvas3DOperation.MoveMinus1PlaneY:
-                    case Canvas3DOperation.MoveMinus1PlaneZ:
-                    case Canvas3DOperation.MoveHalfPlusPlaneX:
-                    case Canvas3DOperation.MoveHalfPlusPlaneY:
-                    case Canvas3DOperation.MoveHalfPlusPlaneZ:
+                    case Canvas3DOperation.Move:
                         tokenString = EMJ.UndoRedoToken_Model3D_MoveShapes;
                         break;
-                    case Canvas3DOperation.Rotate45CWPlaneX:
-                    case Canvas3DOperation.Rotate45CWPlaneY:
+                    case Canvas3DOperation.Rotate:
                         tokenString = EMJ.UndoRedoToken_Model3D_RotateShapes;
                         break;
-                    case Canvas3DOperation.ScaleHalfOpposite:
+                    case Canvas3DOperation.Scale:
                         tokenString = EMJ.UndoRedoToken_Model3D_ScaleShapes;
-                        break;
-                    case Canvas3DOperation.AbortCurrentOperation:
-                    case Canvas3DOperation.ShowCirculaPoints:
-                    case Canvas3DOperation.HideCirculaPoints:
-                    case Canvas3DOperation.CirculaPointsSelected:
-                        tokenString = null;
                         break;
                     default:
                         tokenString = EMJ.UndoRedoToken_Model3D_Canvas3DOperation;

@@ -80,12 +80,12 @@ namespace ScanMaster.UndoRedo
 
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ((PMAC_2DGalvo_Model3DScene.MainWindow)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).UpdateLightsByLightList(lightListAfter, isDefautLightOnAfter);
+            ((ScanMaster.AutoBuild.JSJ)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).WE(lightListAfter, isDefautLightOnAfter);
         }
 
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ((PMAC_2DGalvo_Model3DScene.MainWindow)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).UpdateLightsByLightList(lightListBefore, isDefautLightOnBefore);
+            ((ScanMaster.AutoBuild.JSJ)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).WE(lightListBefore, isDefautLightOnBefore);
         }
 
         /// <summary>

@@ -48,12 +48,12 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                // The cast yields null if the id resolves to something other than a Model3D, and
+                // The cast yields null if the id resolves to something other than a 3D model editor (JSJ), and
                 // the next call then throws, which is logged and rethrown.
-                Model3D model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as Model3D;
+                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
                 // Redo asks the model to recompute its points; the model holds the state that is
                 // restored here.
-                model.UpdateSinglePoints();
+                model.CF();
             }
             catch (Exception exception)
             {
@@ -66,10 +66,10 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                Model3D model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as Model3D;
+                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
                 // Undo steps the model back to its previous vertex state; repeated undo relies on
                 // the model keeping that history.
-                model.PreviousVertex();
+                model.BF();
             }
             catch (Exception exception)
             {
@@ -123,10 +123,10 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                Model3D model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as Model3D;
+                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
                 // Redo and Undo each set an absolute unit, so calling either twice gives the same
                 // result.
-                model.ChangeUnit(unitAfter);
+                model.XE(unitAfter);
             }
             catch (Exception exception)
             {
@@ -139,8 +139,8 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                Model3D model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as Model3D;
-                model.ChangeUnit(unitBefore);
+                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
+                model.XE(unitBefore);
             }
             catch (Exception exception)
             {
@@ -287,7 +287,7 @@ namespace ScanMaster.UndoRedo
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
             // get the document from the target id to find the fitting shape
-            IScanProject project = null; // TP-DNA015668
+            A.HKJ project = null; // TP-DNA015668
 
             // object needs to be resetted after usage for serialization, but it is needed after deserialization for the
             // associative path text options
@@ -309,7 +309,7 @@ namespace ScanMaster.UndoRedo
                     // The project is only resolved on this remapping path, so on a command that
                     // was never stored project stays null and the serial number state update below
                     // does nothing.
-                    project = (IScanProject)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
+                    project = (A.HKJ)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
 
                     // get layer first.          
                     layer =
@@ -360,7 +360,7 @@ namespace ScanMaster.UndoRedo
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
             // get the document from the target id to find the fitting shape
-            IScanProject project = null; // TP-DNA015668
+            A.HKJ project = null; // TP-DNA015668
 
             IxtadorLayer layer = null;
             Boolean associativity = false;
@@ -375,7 +375,7 @@ namespace ScanMaster.UndoRedo
                     //obtaining target type is document.
                     referenceMappingInvalid = false;
 
-                    project = (IScanProject)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
+                    project = (A.HKJ)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
 
                     // get layer first.          
                     layer =
@@ -453,7 +453,7 @@ namespace ScanMaster.UndoRedo
         /// Updates SMX global serialization state.
         /// </summary>
         /// <param name="project">Scan project instance owning the document.</param>
-        private void UpdateSMXGlobalSerializationState(IScanProject project)
+        private void UpdateSMXGlobalSerializationState(A.HKJ project)
         {
             IxtadorPathText beforeShape = null;
             IxtadorPathText afterShape = null;
@@ -672,7 +672,7 @@ namespace ScanMaster.UndoRedo
         /// Updates SMX global serialization state.
         /// </summary>
         /// <param name="project">Scan project instance owning the document.</param>
-        private void UpdateSMXGlobalSerializationState(IScanProject project)
+        private void UpdateSMXGlobalSerializationState(A.HKJ project)
         {
             IxtadorText beforeText = null;
             IxtadorText afterText = null;
@@ -714,7 +714,7 @@ namespace ScanMaster.UndoRedo
         /// <param name="undoRedoInfoProvider">Reference to IUndoRedoInfoProvider implemented object.</param>
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            IScanProject project = null;
+            A.HKJ project = null;
 
             IxtadorLayer layer=null;
 
@@ -727,7 +727,7 @@ namespace ScanMaster.UndoRedo
                     //obtaining target type is document.
                     referenceMappingInvalid = false;
 
-                    project = (IScanProject)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
+                    project = (A.HKJ)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
 
                     // get layer first.          
                     layer =
@@ -765,7 +765,7 @@ namespace ScanMaster.UndoRedo
         /// <param name="undoRedoInfoProvider">Reference to IUndoRedoInfoProvider implemented object.</param>
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            IScanProject project=null;
+            A.HKJ project=null;
 
             IxtadorLayer layer=null;
 
@@ -776,7 +776,7 @@ namespace ScanMaster.UndoRedo
                     //obtaining target type is document.
                     referenceMappingInvalid = false;
 
-                    project = (IScanProject)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
+                    project = (A.HKJ)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
 
                     // get layer first.          
                     layer =

@@ -1,0 +1,24 @@
+namespace A
+{
+    using System.Windows;
+
+    /// <summary>
+    /// The dialog that imports a 3D model file into a model (its data context is UTJ).
+    /// </summary>
+    internal partial class KNJ : Window
+    {
+        public KNJ()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the model's editor imports the file only on a true
+        /// DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
+    }
+}

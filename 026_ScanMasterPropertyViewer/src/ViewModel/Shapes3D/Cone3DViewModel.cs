@@ -1,0 +1,17 @@
+using System;
+using ThreeDCore;
+
+namespace ScanMaster.PropertyViewer.ViewModel.Shapes3D
+{
+    /// <summary>
+    /// A cone as the property pages show it.
+    /// </summary>
+    public class Cone3DViewModel : Shape3DViewModel
+    {
+        public Cone3DViewModel(ConeShape3D shape, IntPtr dataModel)
+        {
+            this.DataModel = dataModel;
+            this.Shape = shape;
+        }
+    }
+}

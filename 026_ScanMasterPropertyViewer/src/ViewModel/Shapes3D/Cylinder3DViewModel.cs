@@ -1,0 +1,17 @@
+using System;
+using ThreeDCore;
+
+namespace ScanMaster.PropertyViewer.ViewModel.Shapes3D
+{
+    /// <summary>
+    /// A cylinder as the property pages show it.
+    /// </summary>
+    public class Cylinder3DViewModel : Shape3DViewModel
+    {
+        public Cylinder3DViewModel(CylinderShape3D shape, IntPtr dataModel)
+        {
+            this.DataModel = dataModel;
+            this.Shape = shape;
+        }
+    }
+}

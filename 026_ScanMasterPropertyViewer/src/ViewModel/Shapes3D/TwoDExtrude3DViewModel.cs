@@ -1,0 +1,17 @@
+using System;
+using ThreeDCore;
+
+namespace ScanMaster.PropertyViewer.ViewModel.Shapes3D
+{
+    /// <summary>
+    /// A shape extruded from 2D shapes as the property pages show it.
+    /// </summary>
+    public class TwoDExtrude3DViewModel : Shape3DViewModel
+    {
+        public TwoDExtrude3DViewModel(TwoDExtrudeShape3D shape, IntPtr dataModel)
+        {
+            this.DataModel = dataModel;
+            this.Shape = shape;
+        }
+    }
+}
