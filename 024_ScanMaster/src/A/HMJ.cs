@@ -2371,5 +2371,17 @@ internal partial class HMJ
         HatchContourOffset = contourOffset;
         HatchProfileName = newHatchProfileName;
     }
+
+    /// <summary>
+    /// The 3D tab groups follow the active editor: the modeling group for a 3D model, the surface
+    /// marking group for a surface marking process, the engraving group for an engraving.
+    /// </summary>
+    public void Update3DGroups()
+    {
+        XNJ editor = mainViewModel.Workspace2DVM.ActiveScanProjectVM == null ? null : mainViewModel.Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
+        modelingTabGroup.IsVisible = editor is ScanMaster.AutoBuild.JSJ;
+        surfaceMarkingTabGroup.IsVisible = editor is BTJ;
+        engravingTabGroup.IsVisible = editor is ScanMaster.GUI.ScanProject.Engraving3DVM;
+    }
 }
 }

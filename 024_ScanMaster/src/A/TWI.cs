@@ -156,15 +156,15 @@ namespace A
                 IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)shape;
                 // The second OIJ.A result is passed as an extra parameter to the arc helper. It is
                 // evaluated on the arc shape itself.
-                PIJ.A(target, ixtadorEllipticalArc, zOffset, OIJ.A((IxtadorShape)ixtadorEllipticalArc));
+                global::ScanMaster.ScanDeviceShapeConverter.AddShape(target, ixtadorEllipticalArc, zOffset, OIJ.A((IxtadorShape)ixtadorEllipticalArc));
             }
             else if (shape.ShapeType == IxtadorShapeType.Polyline)
             {
-                PIJ.A(target, shape as IxtadorPolyline, zOffset);
+                global::ScanMaster.ScanDeviceShapeConverter.AddShape(target, shape as IxtadorPolyline, zOffset);
             }
             else if (shape.ShapeType == IxtadorShapeType.Hatch)
             {
-                PIJ.A(target, shape as IxtadorHatch, zOffset);
+                global::ScanMaster.ScanDeviceShapeConverter.AddShape(target, shape as IxtadorHatch, zOffset);
             }
             else if (shape.ShapeType == IxtadorShapeType.Text)
             {
@@ -212,7 +212,7 @@ namespace A
                     TextProperties textProperties = ((IxtadorShape)ixtadorText).Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
                     if (serialNumberSettings != null)
                     {
-                        SerialNumberEx serialNumberEx = PIJ.A(serialNumberSettings);
+                        SerialNumberEx serialNumberEx = global::ScanMaster.ScanDeviceShapeConverter.ConvertSerialNumberVariable(serialNumberSettings);
                         // The shape's newline setting overrides the one on the serial number built
                         // from the shared settings. A fresh object is built per call, so this does
                         // not affect other shapes.
@@ -263,7 +263,7 @@ namespace A
                     TextProperties textProperties = ((IxtadorShape)ixtadorPathText).Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
                     if (serialNumberSettings != null)
                     {
-                        SerialNumberEx serialNumberEx = PIJ.A(serialNumberSettings);
+                        SerialNumberEx serialNumberEx = global::ScanMaster.ScanDeviceShapeConverter.ConvertSerialNumberVariable(serialNumberSettings);
                         serialNumberEx.IgnoreNewLineCharacter = textProperties.IsIgnoreNewLineInSerailizationText;
                         ((VectorImage)target).AddDynamicArcText(PVI.A(ixtadorPathText, zOffset), serialNumberEx);
                     }
@@ -281,7 +281,7 @@ namespace A
             {
                 // The barcode helper decides whether the barcode fits this target. A false result
                 // sends the caller down the same outer-target retry path used for text.
-                added = PIJ.A(target, shape as IxtadorBarcode, serialNumberSettings, zOffset);
+                added = global::ScanMaster.ScanDeviceShapeConverter.AddShape(target, shape as IxtadorBarcode, serialNumberSettings, zOffset);
             }
             else if (shape.ShapeType == IxtadorShapeType.Logo)
             {
@@ -308,7 +308,7 @@ namespace A
             }
             else if (shape.ShapeType == IxtadorShapeType.BezierPath)
             {
-                PIJ.A(target, shape as IxtadorBezierPath, zOffset, OIJ.A(shape));
+                global::ScanMaster.ScanDeviceShapeConverter.AddShape(target, shape as IxtadorBezierPath, zOffset, OIJ.A(shape));
             }
             else if (shape.ShapeType == IxtadorShapeType.Path)
             {
@@ -498,7 +498,7 @@ namespace A
                     LILOProperties leadInOutProperties = leadInLeadOutShape.LeadInOutProperties;
                     if (leadInLeadOutShape.OriginalShape.ShapeType == IxtadorShapeType.Polyline)
                     {
-                        PIJ.A(target, leadInLeadOutShape.OriginalShape as IxtadorPolyline, leadInOutProperties, zOffset);
+                        global::ScanMaster.ScanDeviceShapeConverter.AddShape(target, leadInLeadOutShape.OriginalShape as IxtadorPolyline, leadInOutProperties, zOffset);
                     }
                     else if (leadInLeadOutShape.OriginalShape.ShapeType == IxtadorShapeType.Path)
                     {

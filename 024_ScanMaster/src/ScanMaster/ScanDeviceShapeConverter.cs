@@ -20,7 +20,6 @@ using ScanMasterDesigner.Framework;
 
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
-using ScanMaster.AppObject;
 using ScanMaster.Data.Util;
 using ShapeType = Ixtador.Framework.Shapes.IxtadorShapeType;
 using ManipulatorType = Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType;
@@ -993,7 +992,7 @@ namespace ScanMaster
                 WelveVex.ScanDevice.Base.SerialNumberEx serialNumber = null;
                 // The conversion may yield no serial number, and in that case null is returned
                 // instead of a wrapper.
-                WelveVex.ScanDevice.Base.SerialNumber serialNumberData = VectorDocumentUtil.CreateSerialNumber(serialNumberVariable);
+                WelveVex.ScanDevice.Base.SerialNumber serialNumberData = A.TWI.A(serialNumberVariable);
                 if (serialNumberData != null)
                 {
                     serialNumber = new WelveVex.ScanDevice.Base.SerialNumberEx(serialNumberData);

@@ -1539,6 +1539,7 @@ namespace ScanMaster.NewStructure
         void ITwoDScanProjectService.RefreshRibbon()
         {
             this.Ribbon2DManager.UpdateTilingGroups();
+            this.Ribbon2DManager.Update3DGroups();
         }
 
         /// <summary>

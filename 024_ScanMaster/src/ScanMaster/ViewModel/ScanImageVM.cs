@@ -2185,7 +2185,7 @@ namespace ScanMaster.ViewModel
     /// the images use, and what marking asks of an image (its modes, areas, bounds, units and the
     /// marking script it writes into a scan document).
     /// </summary>
-    internal abstract class ImageVM : XNJ
+    internal abstract class ImageVM : XNJ, GKJ
     {
         protected ImageVM(QPJ scanProjectVM)
             : base(scanProjectVM)
@@ -2286,6 +2286,36 @@ namespace ScanMaster.ViewModel
         {
             OnRemoving();
         }
+
+        // The scan document builder (JLJ) marks the active image in batch mode (the whole image)
+        // and job mode (its selected shapes) through GKJ.
+        bool GKJ.E(ITwoDScanProjectService scanMode, HKJ services) => IsLaserMarkingExecutionModeTypeEnabled(scanMode, services);
+
+        bool GKJ.F(ITwoDScanProjectService scanMode, HKJ services) => AreShapesSelectedForLaserMarkingExecutionType(scanMode, services);
+
+        IxtadorRectangle GKJ.G(ITwoDScanProjectService scanMode, HKJ services) => RetrieveMarkingArea(scanMode, services);
+
+        IxtadorRectangle GKJ.H(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveMarkingArea(scanMode, services, flags);
+
+        IxtadorRectangle GKJ.I(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBox(scanMode, services);
+
+        IxtadorRectangle GKJ.J(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveLaserMarkingBoundingBox(scanMode, services, flags);
+
+        Unit GKJ.K(ITwoDScanProjectService scanMode, HKJ services) => RetrieveShapeDocumentUnit(scanMode, services);
+
+        Unit GKJ.L(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBoxUnit(scanMode, services);
+
+        void GKJ.M(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScripting(document, scanMode, services);
+
+        void GKJ.N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScripting(document, scanMode, services);
+
+        void GKJ.O(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScripting(document, scanMode, services, flags);
+
+        void GKJ.P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScriptingForSelectedShapes(document, scanMode, services);
+
+        void GKJ.Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services);
+
+        void GKJ.R(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services, flags);
     }
 
     /// <summary>
