@@ -30,6 +30,7 @@ using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
 using RALVELIO;
 using ScanMaster.AutoBuild;
+using ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking;
 using Unit = Ixtador.Framework.Unit;
 using Model3D = ScanMaster.Data.Image3D.Model3D;
 using Point3D = WelveVex.ScanDevice.Base.Point3D;
@@ -43,7 +44,7 @@ namespace A;
 /// alignment outlines.
 /// </summary>
 [DataTemplateView(typeof(FNJ))]
-internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WSJ, ILaserVariableService
+internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, ISurfaceMarkingModelGroup, ILaserVariableService
 {
 	private string scriptInstanceId;
 
@@ -227,7 +228,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	{
 		get
 		{
-			return YNJ.SurfaceMarkingEditor;
+			return YNJ.J;
 		}
 	}
 
@@ -311,7 +312,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 			{
 				eze();
 			}
-			ScanProjectVM.TwoDScanProjectService.C();
+			ScanProjectVM.TwoDScanProjectService.RefreshRibbon();
 		}
 	}
 
@@ -487,7 +488,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		// model created for it takes this stack.
 		UndoRedoStack = new Ixtador.Framework.UndoRedo.UndoRedoStack();
 		Units = ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
-		SurfaceMarkingViewType = SurfaceMarkingViewType.Image;
+		SurfaceMarkingViewType = SurfaceMarkingViewType.ThreeDImageOnly;
 		// Model data and view models stay paired: inserts and removes on the process collection
 		// show up here at the same index.
 		SurfaceMarkingModelDataCollection = new SyncedCollection<SurfaceMarkingModelData, ATJ>(process.SurfaceMarkingModelDataCollection, (SurfaceMarkingModelData iter) => CreateSurfaceMarkingDataVM(iter));
@@ -569,7 +570,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 			foreach (ATJ item in SurfaceMarkingModelDataCollection)
 			{
 				item.IsSelected = false;
-				foreach (FTJ shape in item.SurfaceMarkingShapeVMCollection)
+				foreach (SurfaceMarkingShapeVM shape in item.SurfaceMarkingShapeVMCollection)
 				{
 					shape.IsSelected = false;
 				}
@@ -737,7 +738,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 
 	private void OnShapeSelectionChanged(object sender, EventArgs e)
 	{
-		FTJ fTJ = sender as FTJ;
+		SurfaceMarkingShapeVM fTJ = sender as SurfaceMarkingShapeVM;
 		bool selected = false;
 		if (fTJ.IsSelected)
 		{
@@ -824,7 +825,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	private void RedrawImages(bool redraw)
 	{
 		ThreeDViewerControl.Clear2DImageInlayer();
-		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.Image;
+		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
 		foreach (ATJ item in SurfaceMarkingModelDataCollection)
 		{
 			item.GF(redraw, isImageView);
@@ -923,7 +924,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 
 	private void UpdateRibbonViewType()
 	{
-		ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.A(SurfaceMarkingViewType);
+		ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.SetSurfaceMarkingViewType(SurfaceMarkingViewType);
 	}
 
 	private void InitializeAssociatedModel()
@@ -1060,7 +1061,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 						}
 					}
 					ThreeDViewerControl.Clear2DImageInlayer();
-					bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.Image;
+					bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
 					foreach (ATJ item in SurfaceMarkingModelDataCollection)
 					{
 						item.GF(keepApplied, isImageView);
@@ -1076,7 +1077,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		foreach (ATJ item in SurfaceMarkingModelDataCollection)
 		{
 			item.IsSelected = false;
-			foreach (FTJ shape in item.SurfaceMarkingShapeVMCollection)
+			foreach (SurfaceMarkingShapeVM shape in item.SurfaceMarkingShapeVMCollection)
 			{
 				shape.IsSelected = false;
 			}
@@ -1165,10 +1166,10 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 				ThreeDViewerControl.FitToScreen();
 				break;
 			case OWJ.RotateView:
-				ThreeDViewerControl.StartOperation(OperationMode.Rotate);
+				ThreeDViewerControl.StartOperation(OperationMode.ViewRotation);
 				break;
 			case OWJ.ZoomWindow:
-				ThreeDViewerControl.StartOperation(OperationMode.ZoomWindow);
+				ThreeDViewerControl.StartOperation(OperationMode.WindowZooming);
 				break;
 			case OWJ.PanView:
 				ThreeDViewerControl.StartOperation(OperationMode.Pan);
@@ -1201,11 +1202,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 				// throws here.
 				switch ((SurfaceMarkingOperation)parameter)
 				{
-				case SurfaceMarkingOperation.Add2DImage:
+				case SurfaceMarkingOperation.Insert2DImage:
 				{
-					USJ uSJ = new USJ(ScanProjectServices, this, ThreeDViewerControl, SurfaceMarkingModelDataCollection);
-					uSJ.WE += OnAdd2DImageAccepted;
-					uSJ.XE += OnAdd2DImageClosed;
+					SurfaceMarkingVM uSJ = new SurfaceMarkingVM(ScanProjectServices, this, ThreeDViewerControl, SurfaceMarkingModelDataCollection);
+					uSJ.Confirmed += OnAdd2DImageAccepted;
+					uSJ.Cancelled += OnAdd2DImageClosed;
 					add2DImageWindow = new Add2DImage();
 					add2DImageWindow.DataContext = uSJ;
 					// The window is kept in the field so it can be hidden when the editor is
@@ -1214,39 +1215,38 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 					WindowHelper.Show(add2DImageWindow);
 					break;
 				}
-				case SurfaceMarkingOperation.ApplyShape:
+				case SurfaceMarkingOperation.Apply:
 					ApplyCurrentImage();
 					ThreeDViewerControl.ShowApply2DImageButton(true);
 					break;
-				case SurfaceMarkingOperation.ShowImage:
+				case SurfaceMarkingOperation.ThreeDImageOnly:
 				{
 					ThreeDViewerControl.RemoveAll();
 					// Images are drawn again with redraw set only when leaving the stacked view.
-					bool wasStacked = SurfaceMarkingViewType == SurfaceMarkingViewType.Stacked;
-					SurfaceMarkingViewType = SurfaceMarkingViewType.Image;
+					bool wasStacked = SurfaceMarkingViewType == SurfaceMarkingViewType.ShapeAndMappedImage;
+					SurfaceMarkingViewType = SurfaceMarkingViewType.ThreeDImageOnly;
 					RedrawImages(wasStacked);
 					break;
 				}
-				case SurfaceMarkingOperation.ShowStacked:
+				case SurfaceMarkingOperation.ShapeAndMappedImage:
 				{
-					if (SurfaceMarkingViewType == SurfaceMarkingViewType.Image)
+					if (SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly)
 					{
 						ThreeDViewerControl.RedrawModel();
 					}
-					bool wasAxisView = SurfaceMarkingViewType != SurfaceMarkingViewType.Image;
-					SurfaceMarkingViewType = SurfaceMarkingViewType.Stacked;
+					bool wasAxisView = SurfaceMarkingViewType != SurfaceMarkingViewType.ThreeDImageOnly;
+					SurfaceMarkingViewType = SurfaceMarkingViewType.ShapeAndMappedImage;
 					RedrawImages(wasAxisView);
 					break;
 				}
-				case SurfaceMarkingOperation.ShowImageAndSelectedAxis:
+				case SurfaceMarkingOperation.ShapeAndBoundingBox:
 				{
-					if (SurfaceMarkingViewType == SurfaceMarkingViewType.Image)
+					if (SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly)
 					{
 						ThreeDViewerControl.RedrawModel();
 					}
-					bool wasNegativeAxis = SurfaceMarkingViewType == SurfaceMarkingViewType.ImageAndNegativeAxis;
-					SurfaceMarkingViewType = SurfaceMarkingViewType.ImageAndSelectedAxis;
-					RedrawImages(wasNegativeAxis);
+					SurfaceMarkingViewType = SurfaceMarkingViewType.BoundingBoxAndShape;
+					RedrawImages(false);
 					break;
 				}
 				}
@@ -1258,7 +1258,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	private void OnAdd2DImageAccepted(object sender, EventArgs e)
 	{
 		bool added = false;
-		USJ uSJ = sender as USJ;
+		SurfaceMarkingVM uSJ = sender as SurfaceMarkingVM;
 		if (uSJ != null)
 		{
 			// The first image that is not applied is dropped before the new one is added, so at
@@ -1278,8 +1278,8 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 				{
 					ProjectionModelData projectionData = new ProjectionModelData();
 					projectionData.LaserProperties = DefaultLaserProperties;
-					projectionData.PositionStep = ScanProjectServices.TwoDScanProjectService.A.SurfaceMarkingPreferences.SurfaceMarkingMoveStep;
-					projectionData.AngleStep = ScanProjectServices.TwoDScanProjectService.A.SurfaceMarkingPreferences.SurfaceMarkingRotationStep;
+					projectionData.PositionStep = ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.SurfaceMarkingPreferences.SurfaceMarkingMoveStep;
+					projectionData.AngleStep = ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.SurfaceMarkingPreferences.SurfaceMarkingRotationStep;
 					projectionData.Associated2DImageId = uSJ.SelectedScanImageVM.ScanImage.Id;
 					AddSurfaceMarkingModelData(projectionData);
 					ThreeDViewerControl.ShowApply2DImageButton(false);
@@ -1289,8 +1289,8 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 				{
 					WrappingModelData wrappingData = new WrappingModelData();
 					wrappingData.LaserProperties = DefaultLaserProperties;
-					wrappingData.PositionStep = ScanProjectServices.TwoDScanProjectService.A.SurfaceMarkingPreferences.SurfaceMarkingMoveStep;
-					wrappingData.AngleStep = ScanProjectServices.TwoDScanProjectService.A.SurfaceMarkingPreferences.SurfaceMarkingRotationStep;
+					wrappingData.PositionStep = ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.SurfaceMarkingPreferences.SurfaceMarkingMoveStep;
+					wrappingData.AngleStep = ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.SurfaceMarkingPreferences.SurfaceMarkingRotationStep;
 					wrappingData.Associated2DImageId = uSJ.SelectedScanImageVM.ScanImage.Id;
 					string shapeId = null;
 					int[] faces = new int[0];
@@ -1336,7 +1336,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		{
 			ThreeDViewerControl.BindEvents();
 			ZoomFactor = ThreeDViewerControl.ZoomPercentage;
-			if (SurfaceMarkingViewType == SurfaceMarkingViewType.Image)
+			if (SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly)
 			{
 				ThreeDViewerControl.RemoveAll();
 			}
@@ -1451,9 +1451,9 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		{
 			return (SelectedViewModel as ATJ).ezc();
 		}
-		if (SelectedViewModel is FTJ)
+		if (SelectedViewModel is SurfaceMarkingShapeVM)
 		{
-			return (SelectedViewModel as FTJ).ezk();
+			return (SelectedViewModel as SurfaceMarkingShapeVM).GetLogoBoundary();
 		}
 		return null;
 	}
@@ -1480,7 +1480,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		int repeatCount = 1;
 		method.Invoke(document, new object[] { "placeholder", repeatCount.ToString(CultureInfo.InvariantCulture) });
 		Unit units = Units;
-		DistanceUnit distanceUnit = ILJ.A(units.UnitType);
+		DistanceUnit distanceUnit = TWI.A(units.UnitType);
 		// Vector images are created in collection order with the same names XE writes, so the
 		// script matches the document.
 		for (int index = 0; index < SurfaceMarkingModelDataCollection.Count; index++)
@@ -1508,11 +1508,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	public override void N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit unit = K(scanMode, services);
-		DistanceUnit distanceUnit = ILJ.A(unit.UnitType);
+		DistanceUnit distanceUnit = TWI.A(unit.UnitType);
 		VectorImage alignImage = document.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
 		alignImage.VariablePolyDelayEnabled = services.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
 		alignImage.SkyWritingEnabled = services.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-		alignImage.SetMarkSpeed(ILJ.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
+		alignImage.SetMarkSpeed(TWI.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
 		alignImage.SetRepeatCount(services.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 		IxtadorRectangle bounds = G(scanMode, services);
 		List<Point3D> list = new List<Point3D>();
@@ -1534,15 +1534,15 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	public override void P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit units = Units;
-		DistanceUnit distanceUnit = ILJ.A(units.UnitType);
+		DistanceUnit distanceUnit = TWI.A(units.UnitType);
 		VectorImage testImage = document.CreateVectorImage("SurfaceMarkingTestImage", distanceUnit);
 		if (SelectedViewModel is ATJ)
 		{
 			(SelectedViewModel as ATJ).WE(testImage);
 		}
-		else if (SelectedViewModel is FTJ)
+		else if (SelectedViewModel is SurfaceMarkingShapeVM)
 		{
-			(SelectedViewModel as FTJ).WE(testImage);
+			(SelectedViewModel as SurfaceMarkingShapeVM).AddToVectorImage(testImage);
 		}
 		string script = "placeholder";
 		document.Scripts.Add(new ScanningScriptChunk("SurfaceMarkingTestImageCommands", script));
@@ -1551,11 +1551,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	public override void Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit unit = K(scanMode, services);
-		DistanceUnit distanceUnit = ILJ.A(unit.UnitType);
+		DistanceUnit distanceUnit = TWI.A(unit.UnitType);
 		VectorImage alignImage = document.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
 		alignImage.VariablePolyDelayEnabled = services.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
 		alignImage.SkyWritingEnabled = services.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-		alignImage.SetMarkSpeed(ILJ.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
+		alignImage.SetMarkSpeed(TWI.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
 		alignImage.SetRepeatCount(services.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 		// Same outline as N, but only around the selected image or shape.
 		IxtadorRectangle bounds = I(scanMode, services);
@@ -1576,7 +1576,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	internal override IntellisenseDataBlock GD()
 	{
 		IntellisenseDataBlock intellisenseDataBlock = new IntellisenseDataBlock();
-		ScanScriptVariable scanScriptVariable = new ScanScriptVariable(Name, Scope.Function, 0, 0, false, "// Surface marking processes are stored in TwoDImageCollection.", "placeholder");
+		ScanScriptVariable scanScriptVariable = new ScanScriptVariable(Name, Scope.Local, 0, 0, false, "// Surface marking processes are stored in TwoDImageCollection.", "placeholder");
 		intellisenseDataBlock.VariableSet.Add(scanScriptVariable);
 		return intellisenseDataBlock;
 	}
@@ -1715,7 +1715,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 	internal override IntellisenseDataBlock ZB()
 	{
 		IntellisenseDataBlock intellisenseDataBlock = new IntellisenseDataBlock();
-		ScanScriptVariable scanScriptVariable = new ScanScriptVariable(Name, Scope.Function, 0, 0, false, "// Surface marking processes are stored in TwoDImageCollection.", "placeholder");
+		ScanScriptVariable scanScriptVariable = new ScanScriptVariable(Name, Scope.Local, 0, 0, false, "// Surface marking processes are stored in TwoDImageCollection.", "placeholder");
 		intellisenseDataBlock.VariableSet.Add(scanScriptVariable);
 		return intellisenseDataBlock;
 	}
@@ -1731,7 +1731,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, WS
 		CurrentSurfaceMarkingDataVM = dataVM;
 		RecordModelPropertyChange(index, previousData);
 		ScanProjectVM.ProjectEditorDirty = true;
-		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.Image;
+		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
 		bool redraw = false;
 		CurrentSurfaceMarkingDataVM.GF(redraw, isImageView);
 		ThreeDViewerControl.RedrawThreeDView();

@@ -128,6 +128,11 @@ namespace A
          /// An editor's code view was switched on or off: the ribbon's commands follow it.
          /// </summary>
          void C();
+
+         /// <summary>
+         /// Shows the active editor's zoom (in percent); the hint is the editor's zoom text or icon.
+         /// </summary>
+         void H(float zoomFactor, string zoomHint);
      }
 
      /// <summary>

@@ -41,6 +41,11 @@ namespace A
         RefreshView,
         SelectAll,
         ZoomAll,
-        ZoomToSelectedShape
+        ZoomToSelectedShape,
+        Save,
+        Comment,
+        Uncomment,
+        Replace,
+        EngravingMarking
     }
 }

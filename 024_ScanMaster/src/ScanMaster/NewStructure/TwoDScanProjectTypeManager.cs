@@ -1539,6 +1539,7 @@ namespace ScanMaster.NewStructure
         void ITwoDScanProjectService.RefreshRibbon()
         {
             this.Ribbon2DManager.UpdateTilingGroups();
+            this.Ribbon2DManager.Update3DGroups();
         }
 
         /// <summary>
@@ -1978,6 +1979,15 @@ namespace ScanMaster.NewStructure
         void ITwoDScanProjectService.C()
         {
             ((ITwoDScanProjectService)this).RefreshRibbon();
+        }
+
+        /// <summary>
+        /// The ribbon's zoom box shows the active editor's zoom in whole percent; the ribbon has
+        /// no place for the editor's hint.
+        /// </summary>
+        void ITwoDScanProjectService.H(float zoomFactor, string zoomHint)
+        {
+            this.Ribbon2DManager.UpdateZoomValue(zoomFactor, "0");
         }
 
         /// <summary>

@@ -48,12 +48,12 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                // The cast yields null if the id resolves to something other than a Model3D, and
+                // The cast yields null if the id resolves to something other than a 3D model editor (JSJ), and
                 // the next call then throws, which is logged and rethrown.
-                Model3D model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as Model3D;
+                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
                 // Redo asks the model to recompute its points; the model holds the state that is
                 // restored here.
-                model.UpdateSinglePoints();
+                model.CF();
             }
             catch (Exception exception)
             {
@@ -66,10 +66,10 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                Model3D model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as Model3D;
+                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
                 // Undo steps the model back to its previous vertex state; repeated undo relies on
                 // the model keeping that history.
-                model.PreviousVertex();
+                model.BF();
             }
             catch (Exception exception)
             {
@@ -123,10 +123,10 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                Model3D model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as Model3D;
+                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
                 // Redo and Undo each set an absolute unit, so calling either twice gives the same
                 // result.
-                model.ChangeUnit(unitAfter);
+                model.XE(unitAfter);
             }
             catch (Exception exception)
             {
@@ -139,8 +139,8 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                Model3D model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as Model3D;
-                model.ChangeUnit(unitBefore);
+                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
+                model.XE(unitBefore);
             }
             catch (Exception exception)
             {

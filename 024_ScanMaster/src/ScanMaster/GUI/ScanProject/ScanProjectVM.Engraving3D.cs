@@ -38,12 +38,14 @@ using ScanMaster.Scan3D.ViewModel.Engraving;
 using ScriptEditor.ViewModel;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMaster.Scan3D.Misc;
+using ScanMaster.AutoBuild;
 using Unit = Ixtador.Framework.Unit;
+using Resources = ScanMaster.Properties.Resources;
 
 namespace ScanMaster.GUI.ScanProject
 {
     [DataTemplateView( typeof( Engraving3DView ) )]
-    internal sealed class Engraving3DVM : ScanProjectItemVM, ILaserPropertyViewService
+    internal sealed class Engraving3DVM : FSJ, ILaserPropertyViewService
     {
         private RALVELIO.EngravedLayerVisibility _engravedLayerVisibility;
         private string _scriptId;
@@ -74,7 +76,7 @@ namespace ScanMaster.GUI.ScanProject
                 if( this.EngravingProcess.LaserProperties != null && this.EngravingProcess.LaserProperties.WobblePattern == null )
                 {
                     float defaultRadius = 0.25f;
-                    if( this.Units.UnitType == UnitType.Inches )
+                    if( this.Units.UnitType == UnitType.Inch )
                     {
                         // The 0.25 default radius is divided by 254 in inch mode, giving about
                         // 0.000984.
@@ -116,9 +118,9 @@ namespace ScanMaster.GUI.ScanProject
                 // The undo stack is created after the initial setup, so DoCommand calls made
                 // during construction are not recorded.
                 this.UndoRedoStack = new UndoRedoStack();
-                this.UndoRedoStack.AfterUndoAction += new EventHandler<UndoRedoEventArgs>( this.UndoRedoStack_AfterUndoAction );
-                this.UndoRedoStack.AfterRedoAction += new EventHandler<UndoRedoEventArgs>( this.UndoRedoStack_AfterRedoAction );
-                this.UndoRedoStack.ActionTokenReturned += new EventHandler<ActionTokenIssueEventArgs>( this.UndoRedoStack_AfterUndoAction );
+                this.UndoRedoStack.AfterUndoAction += new EventHandler<UndoRedoEventArgs>( this.WE );
+                this.UndoRedoStack.AfterRedoAction += new EventHandler<UndoRedoEventArgs>( this.XE );
+                this.UndoRedoStack.ActionTokenReturned += new EventHandler<ActionTokenIssueEventArgs>( this.WE );
                 this.UndoRedoTargetId = this.UndoRedoStack.RegisterTarget( engravingProcess );
                 // Baseline snapshot for the first undoable change.
                 this._oldEngravingProcess = engravingProcess.Clone() as ScanMaster.Data.Image3D.Engraving.EngravingProcess;
@@ -135,11 +137,11 @@ namespace ScanMaster.GUI.ScanProject
                 // ExcludeLayerBoundaryWhenMarking setter applies the same mapping.
                 if( this.EngravingProcess.ExcludeLayerBoundaryWhenMarking )
                 {
-                    this._engravedLayerVisibility = EngravedLayerVisibility.AllAvailableLayers;
+                    this._engravedLayerVisibility = EngravedLayerVisibility.LayerHatch;
                 }
                 else
                 {
-                    this._engravedLayerVisibility = EngravedLayerVisibility.CurrentLayer;
+                    this._engravedLayerVisibility = EngravedLayerVisibility.LayerBoundaryAndHatch;
                 }
         }
 
@@ -179,7 +181,7 @@ namespace ScanMaster.GUI.ScanProject
             {
                 if( this.EngravingProcess.Name != value )
                 {
-                    if( ValidateEditorName( value ) )
+                    if( ews( value ) )
                     {
                         this.EngravingProcess.Name = value;
                         RaisePropertyChanged( () => Name );
@@ -303,12 +305,12 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public Model3DVM Associated3DModel
+        public JSJ Associated3DModel
         {
             get
             {
                 // First throws when no model matches IdModel3D.
-                return this.ScanProjectServices.ThreeDScanProjectService.Model3DVMCollection.First( this.MatchModel3D );
+                return this.ScanProjectServices.S.Model3DVMCollection.First( this.MatchModel3D );
             }
         }
 
@@ -316,10 +318,10 @@ namespace ScanMaster.GUI.ScanProject
         {
             get
             {
-                Model3DVM model3DVM;
+                JSJ model3DVM;
                 if( this._threeDViewer == null )
                 {
-                    model3DVM = this.ScanProjectServices.ThreeDScanProjectService.Model3DVMCollection.First( this.ReturnModel3DVM );
+                    model3DVM = this.ScanProjectServices.S.Model3DVMCollection.First( this.ReturnModel3DVM );
                     if( model3DVM != null )
                     {
                         // The viewer is created only once, from the associated model's viewer, and
@@ -349,11 +351,11 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override ScanMasterEditorType EditorType
+        public override YNJ EditorType
         {
             get
             {
-                return ScanMasterEditorType._3DEngraving;
+                return YNJ.K;
             }
         }
 
@@ -392,16 +394,16 @@ namespace ScanMaster.GUI.ScanProject
         }
         public override bool CodeViewSelected
         {
-            get { return this.GetFromStore( () => base.CodeViewSelected ); }
+            get { return this.GetFromStore( () => this.CodeViewSelected ); }
             set
             {
-                bool changed = this.SetToStore( () => base.CodeViewSelected, value );
+                bool changed = this.SetToStore( () => this.CodeViewSelected, value );
                 if( value )
                 {
                     SetScriptEditorControl();
                 }
 
-                this.ScanProjectVM.TwoDScanProjectService.UpdateScanProjectControlVisibility();
+                this.ScanProjectVM.TwoDScanProjectService.RefreshRibbon();
             }
         }
 
@@ -465,10 +467,10 @@ namespace ScanMaster.GUI.ScanProject
                 UnitType unitType = Units.UnitType;
                 switch( unitType )
                 {
-                    case UnitType.Inches: unitString = SoftwareResources.DynamicUIData_General_InchWithinBrackets;
+                    case UnitType.Inch: unitString = MJJ.DynamicUIData_General_InchWithinBrackets;
                         break;
 
-                    case UnitType.Millimeters: unitString = SoftwareResources.DynamicUIData_General_Mm;
+                    case UnitType.Millimeter: unitString = MJJ.DynamicUIData_General_Mm;
                         break;
                     default: 
                         break;
@@ -521,7 +523,7 @@ namespace ScanMaster.GUI.ScanProject
             get
             {
                 Unit unit = this.Units;
-                if( unit.UnitType == UnitType.Millimeters )
+                if( unit.UnitType == UnitType.Millimeter )
                 {
                     return Shape3D.MaximumDimensionsMillimeterMode;
                 }
@@ -564,11 +566,11 @@ namespace ScanMaster.GUI.ScanProject
                     // Keeps the marking visibility consistent with the boundary-exclusion setting.
                     if( this.EngravingProcess.ExcludeLayerBoundaryWhenMarking )
                     {
-                        this.EngravedLayerVisibility = EngravedLayerVisibility.AllAvailableLayers;
+                        this.EngravedLayerVisibility = EngravedLayerVisibility.LayerHatch;
                     }
                     else
                     {
-                        this.EngravedLayerVisibility = EngravedLayerVisibility.CurrentLayer;
+                        this.EngravedLayerVisibility = EngravedLayerVisibility.LayerBoundaryAndHatch;
                     }
                 }
             }
@@ -770,16 +772,16 @@ namespace ScanMaster.GUI.ScanProject
         }
 
         #region Commands Impletations
-        protected override void AddCommand()
+        protected override void CC()
         {
             ScanMasterDesigner.Framework.Wpf.Controls.InputBox dialog = 
                     new ScanMasterDesigner.Framework.Wpf.Controls.InputBox()
                 {
-                    Title = SoftwareResources.ScanMaster_EnterNewName
+                    Title = MJJ.ScanMaster_EnterNewName
                 };
 
             ScanMasterDesigner.Framework.Wpf.Controls.InputBoxStringDataItem inputItem =
-                    dialog.AddInputBoxDataItem( SoftwareResources.Entity_Name, this.Name, this.GetProcessName );
+                    dialog.AddInputBoxDataItem( MJJ.Entity_Name, this.Name, this.GetProcessName );
 
             bool? result = WindowHelper.ShowDialog( dialog );
             // A cancelled dialog leaves the name and dirty state unchanged.
@@ -790,27 +792,27 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override bool CanExecuteCommand( EditorCommandType command, object parameter )
+        public override bool IC( OWJ command, object parameter )
         {
             switch( command )
             {
-                case EditorCommandType.Undo:
+                case OWJ.Undo:
                     return this.UndoRedoStack.CanUndo;
-                case EditorCommandType.Redo:
+                case OWJ.Redo:
                     return this.UndoRedoStack.CanRedo;
-                case EditorCommandType.ZoomIn:
-                case EditorCommandType.ZoomOut:
-                case EditorCommandType.Pan:
-                case EditorCommandType.FitToScreen:
-                case EditorCommandType.Rotate:
-                case EditorCommandType.ZoomWindow:
-                case EditorCommandType.ShowField:
-                case EditorCommandType.EngravingMarking:
+                case OWJ.ZoomIn:
+                case OWJ.ZoomOut:
+                case OWJ.PanView:
+                case OWJ.FitToScreen:
+                case OWJ.RotateView:
+                case OWJ.ZoomWindow:
+                case OWJ.ShowField:
+                case OWJ.EngravingMarking:
                     // View commands are available only in the engraving view.
                     return this.IsEngravingViewAcive;
-                case EditorCommandType.Copy:
-                case EditorCommandType.Find:
-                case EditorCommandType.GoTo:
+                case OWJ.Copy:
+                case OWJ.Find:
+                case OWJ.GoTo:
                     if( !this.CodeViewSelected )
                     {
                         return false;
@@ -821,65 +823,65 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void ExecuteCommand( EditorCommandType command, object parameter )
+        public override void JC( OWJ command, object parameter )
         {
             // Outside the engraving view only Undo and Redo are handled.
             if( this.IsEngravingViewAcive )
             {
                 switch( command )
                 {
-                    case EditorCommandType.Undo:
+                    case OWJ.Undo:
                         this.UndoRedoStack.Undo();
-                        this.AfterUndoRedo();
+                        this.ED();
                         break;
-                    case EditorCommandType.Redo:
+                    case OWJ.Redo:
                         this.UndoRedoStack.Redo();
-                        this.AfterUndoRedo();
+                        this.ED();
                         break;
-                    case EditorCommandType.ZoomIn:
+                    case OWJ.ZoomIn:
                         this.ThreeDViewerControl.ZoomIn();
                         break;
-                    case EditorCommandType.ZoomOut:
+                    case OWJ.ZoomOut:
                         this.ThreeDViewerControl.ZoomOut();
                         break;
-                    case EditorCommandType.FitToScreen:
+                    case OWJ.FitToScreen:
                         this.ThreeDViewerControl.FitToScreen();
                         break;
-                    case EditorCommandType.Pan:
+                    case OWJ.PanView:
                         this.ThreeDViewerControl.StartOperation( OperationMode.Pan );
                         break;
-                    case EditorCommandType.Rotate:
-                        this.ThreeDViewerControl.StartOperation( OperationMode.Rotate );
+                    case OWJ.RotateView:
+                        this.ThreeDViewerControl.StartOperation( OperationMode.ViewRotation );
                         break;
-                    case EditorCommandType.ZoomWindow:
-                        this.ThreeDViewerControl.StartOperation( OperationMode.ZoomWindow );
+                    case OWJ.ZoomWindow:
+                        this.ThreeDViewerControl.StartOperation( OperationMode.WindowZooming );
                         break;
-                    case EditorCommandType.Copy:
+                    case OWJ.Copy:
                         this.ScriptEditorControlVM.CopyText();
                         break;
-                    case EditorCommandType.Find:
+                    case OWJ.Find:
                         this.ScriptEditorControlVM.StartFind();
                         break;
-                    case EditorCommandType.GoTo:
+                    case OWJ.GoTo:
                         this.ScriptEditorControlVM.StartGoTo();
                         break;
-                    case EditorCommandType.ShowField:
+                    case OWJ.ShowField:
                         this.ThreeDViewerControl.ShowField();
                         this.ShowAllLayerAndSetToActive( false );
                         break;
-                    case EditorCommandType.EngravingMarking:
+                    case OWJ.EngravingMarking:
                         // The parameter must be an EngravingMarkingOperation; any other type
                         // throws on the cast.
                         switch( ( EngravingMarkingOperation )parameter )
                         {
-                            case EngravingMarkingOperation.ShowCurrentLayer:
-                                this.EngravedLayerVisibility = EngravedLayerVisibility.CurrentLayer;
+                            case EngravingMarkingOperation.BoundaryAndHatch:
+                                this.EngravedLayerVisibility = EngravedLayerVisibility.LayerBoundaryAndHatch;
                                 break;
-                            case EngravingMarkingOperation.ShowAvailableLayers:
-                                this.EngravedLayerVisibility = EngravedLayerVisibility.AllAvailableLayers;
+                            case EngravingMarkingOperation.HatchOnly:
+                                this.EngravedLayerVisibility = EngravedLayerVisibility.LayerHatch;
                                 break;
-                            case EngravingMarkingOperation.ShowAllLayers:
-                                this.EngravedLayerVisibility = EngravedLayerVisibility.AllLayers;
+                            case EngravingMarkingOperation.BoundaryOnly:
+                                this.EngravedLayerVisibility = EngravedLayerVisibility.LayerBoundary;
                                 break;
                             case EngravingMarkingOperation.StartSimulation:
                                 this.SimulateEngraving();
@@ -895,19 +897,19 @@ namespace ScanMaster.GUI.ScanProject
                         break;
                 }
             }
-            else if( command == EditorCommandType.Undo )
+            else if( command == OWJ.Undo )
             {
                 this.UndoRedoStack.Undo();
-                this.AfterUndoRedo();
+                this.ED();
             }
-            else if( command == EditorCommandType.Redo )
+            else if( command == OWJ.Redo )
             {
                 this.UndoRedoStack.Redo();
-                this.AfterUndoRedo();
+                this.ED();
             }
         }
 
-        public override void OnEditorActivated()
+        public override void KC()
         {
             EngravingSectionVM sectionHasError;
             this.ThreeDViewerControl.BindEvents();
@@ -942,7 +944,7 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void OnEditorDeactivated()
+        public override void QC()
         {
             // A running simulation is stopped when the editor loses focus.
             if( this.IsSimulationRunning )
@@ -955,22 +957,22 @@ namespace ScanMaster.GUI.ScanProject
         static private string ZValueToLayerTreeNodeLabel( float ZValue )
         {
             if( ZValue > 0 )
-                return SoftwareResources.ScanProject_LayerTreeNodeLabelPositiveZValue;
+                return MJJ.ScanProject_LayerTreeNodeLabelPositiveZValue;
             else if( ZValue > 0 )
-                return SoftwareResources.ScanProject_LayerTreeNodeLabelZero;
+                return MJJ.ScanProject_LayerTreeNodeLabelZero;
             else
-                return SoftwareResources.ScanProject_LayerTreeNodeLabelNegitiveZValue;
+                return MJJ.ScanProject_LayerTreeNodeLabelNegitiveZValue;
         }
         private void SetZoomStatusBarValue()
         {
             string zoomValueString = "";
             zoomValueString = ZValueToLayerTreeNodeLabel( ( float )this.ZoomFactor );
-            this.ScanProjectServices.TwoDScanProjectService.SetZoomValueToStatusBar( ( float )this.ZoomFactor, zoomValueString );
+            this.ScanProjectServices.TwoDScanProjectService.H( ( float )this.ZoomFactor, zoomValueString );
         }
 
         private void UpdateEngravedLayerVisibilityRibbonButtons()
         {
-            this.ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.UpdateEngravingLayerVisibilityButtons( this.EngravedLayerVisibility );
+            this.ScanProjectServices.TwoDScanProjectService.Ribbon2DManager.SetEngravedLayerVisibility( this.EngravedLayerVisibility );
         }
 
         void SetScriptEditorControl()
@@ -1217,7 +1219,7 @@ namespace ScanMaster.GUI.ScanProject
                             {
                                 vectorImage.AddLine( x, y, sectionZPosition, xn, yn, sectionZPosition );
                             }
-                            Ixtador.Framework.Shapes.IxtadorLine line = ( Ixtador.Framework.Shapes.IxtadorLine )Ixtador.Framework.Factory.ShapeFactory.CreateShape( Ixtador.Framework.Shapes.IxtadorShapeType.Segment );
+                            Ixtador.Framework.Shapes.IxtadorLine line = ( Ixtador.Framework.Shapes.IxtadorLine )Ixtador.Framework.Factory.ShapeFactory.CreateShape( Ixtador.Framework.Shapes.IxtadorShapeType.Line );
                             line.StartPoint.X = x;
                             line.StartPoint.Y = y;
                             line.StartPoint.Z = sectionZPosition;
@@ -1280,7 +1282,7 @@ namespace ScanMaster.GUI.ScanProject
                     WelveVex.ScanDevice.Base.HatchPattern thepattern = null;
                     switch( hatchPattern.Style )
                     {
-                        case HatchingStyle.Lines:
+                        case Ixtador.Framework.Hatch.HatchingStyle.Line:
                             HatchPatternLineVM _tph = ( HatchPatternLineVM )tphp;
                             thepattern = new WelveVex.ScanDevice.Base.HatchPatternLine()
                             {
@@ -1288,35 +1290,33 @@ namespace ScanMaster.GUI.ScanProject
                                 BaseX = _tph.BaseX,
                                 BaseY = _tph.BaseY,
                                 BorderGap = _tph.BorderGap,
-                                BorderGapDirection = _tph.BorderGapDirection,
-                                CornerStyle = _tph.CornerStyle,
-                                LineStyle = _tph.LineStyle,
+                                BorderGapDirection = (WelveVex.ScanDevice.Base.HatchLineBorderGapDirection)_tph.BorderGapDirection,
+                                CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)_tph.CornerStyle,
+                                LineStyle = (WelveVex.ScanDevice.Base.HatchLineStyle)_tph.LineStyle,
                                 Spacing = _tph.Spacing,
                                 WithOffset = _tph.WithOffset,
-                                OffsetAlgorithm = _tph.OffsetAlgorithm,
+                                OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)_tph.OffsetAlgorithm,
                             };
                             break;
-                        case HatchingStyle.Offset:
+                        case Ixtador.Framework.Hatch.HatchingStyle.Offset:
                             HatchPatternOffsetVM phpov = ( HatchPatternOffsetVM )tphp;
                             thepattern = new WelveVex.ScanDevice.Base.HatchPatternOffset()
                             {
                                 OffsetGap = phpov.OffsetGap,
-                                CornerStyle = phpov.CornerStyle,
-                                OffsetAlgorithm = phpov.OffsetAlgorithm,
-                                OffsetStyle = phpov.OffsetStyle,
+                                CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)phpov.CornerStyle,
+                                OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)phpov.OffsetAlgorithm,
+                                OffsetStyle = (WelveVex.ScanDevice.Base.HatchOffsetStyle)phpov.OffsetStyle,
                                 EnableRandomStartings = false,
                             };
                             break;
-                        case HatchingStyle.Curve:
-                            break;
-                        case HatchingStyle.Helix:
+                        case Ixtador.Framework.Hatch.HatchingStyle.Helix:
                             HatchPatternHelixVM tphelix = ( HatchPatternHelixVM )tphp;
                             thepattern = new WelveVex.ScanDevice.Base.HatchPatternHelix()
                                 {
                                     HelixGap = tphelix.HelixGap,
-                                    CornerStyle = tphelix.CornerStyle,
-                                    OffsetAlgorithm = tphelix.OffsetAlgorithm,
-                                    HelixStyle = tphelix.HelixStyle,
+                                    CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)tphelix.CornerStyle,
+                                    OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)tphelix.OffsetAlgorithm,
+                                    HelixStyle = (WelveVex.ScanDevice.Base.HelixStyle)tphelix.HelixStyle,
                                 };
                             break;
                         default:
@@ -1335,7 +1335,7 @@ namespace ScanMaster.GUI.ScanProject
         {
             foreach( var item in boundaryShapeList )
             {
-                if( item.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Segment )
+                if( item.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Line )
                 {
                     Ixtador.Framework.Shapes.IxtadorLine line = ( Ixtador.Framework.Shapes.IxtadorLine )item;
                     hatchShape.AddLine2D( line.StartPoint.X, line.StartPoint.Y, line.EndPoint.X, line.EndPoint.Y );
@@ -1399,7 +1399,7 @@ namespace ScanMaster.GUI.ScanProject
 
         void CalculateBoundingBox3D()
         {
-            var boundingBox = this.Associated3DModel.ViewModelBoundingBox3D();
+            var boundingBox = this.Associated3DModel.eyq();
             var measureUnit = Associated3DModel.Model3D.Unit;
             var currentUnit = this.Units;
             var factor = ScanMaster.Scan3D.Util.UnitHelper3D.Convert( measureUnit, currentUnit, 1.0f );
@@ -1441,12 +1441,12 @@ namespace ScanMaster.GUI.ScanProject
         }
 
         #endregion
-        private bool MatchModel3D( Model3DVM modelVM )
+        private bool MatchModel3D( JSJ modelVM )
         {
             return modelVM.Model3D.Id == this.EngravingProcess.IdModel3D;
         }
 
-        private bool ReturnModel3DVM( Model3DVM model3DVM )
+        private bool ReturnModel3DVM( JSJ model3DVM )
         {
             return model3DVM.Model3D.Id == this.EngravingProcess.IdModel3D;
         }
@@ -1457,7 +1457,7 @@ namespace ScanMaster.GUI.ScanProject
         }
 
         #region Methods inherited
-        protected override void ClearLayerFunctionName( bool isBefore )
+        protected override void DD( bool isBefore )
         {
             if( isBefore )
             {
@@ -1468,16 +1468,16 @@ namespace ScanMaster.GUI.ScanProject
                 this.AfterLayerFunctionName = null;
             }
         }
-        protected override string SetLayerFuctionNameRelatedForProcess( bool isBefore )
+        protected override string CD( bool isBefore )
         {
             string viewFunctionTypeInfo, functionName;
             if( !isBefore )
             {
-                viewFunctionTypeInfo = SoftwareResources.After;
+                viewFunctionTypeInfo = MJJ.After;
             }
             else
             {
-                viewFunctionTypeInfo = SoftwareResources.Before;
+                viewFunctionTypeInfo = MJJ.Before;
             }
 
             functionName = string.Empty;
@@ -1491,7 +1491,7 @@ namespace ScanMaster.GUI.ScanProject
             {
                 defaultLayerFunctionName = Resources.Strings_Intellisense.Default_AfterLayerFunctionName;
             }
-            functionName = ScanProjectHelperService.ScanDocumentOperationNameDefinition( defaultLayerFunctionName, this.ScanProjectServices, viewFunctionTypeInfo );
+            functionName = ZFK.A( defaultLayerFunctionName, this.ScanProjectServices, viewFunctionTypeInfo );
 
             //assign seleced operation
             if( !string.IsNullOrWhiteSpace( functionName ) )
@@ -1556,7 +1556,7 @@ namespace ScanMaster.GUI.ScanProject
                 this._engravingSettingsChanged = false;
                 CalculateBoundingBox3D();
 
-                ThreeDCore.Process3D prepare = ProcessFactory3D.CreateProcess( Process3DType.EngravingProcess );
+                ThreeDCore.Process3D prepare = ProcessFactory3D.CreateProcess( Process3DType.Engraving );
 
                 prepare.DataModel = this.Associated3DModel.DataModel;
                 // An existing holder is kept and only re-processed. Callers that need new section
@@ -1591,7 +1591,7 @@ namespace ScanMaster.GUI.ScanProject
                 ThreeDCore.ThreeDCoreMain.ClearSectionHatchList( secno, this.EngravingNativeDataHolder );
                 ThreeDCore.ThreeDCoreMain.AddHatchPatterns( secno, this.EngravingNativeDataHolder, sectionVM.EngravingSection.EngravingSectionData.HatchPatternList, sectionVM.Unit );
 
-                ThreeDCore.EngravingProcess3D prepareHatchMarking = ProcessFactory3D.CreateProcess( Process3DType.EngravingProcess ) as EngravingProcess3D;
+                ThreeDCore.EngravingProcess3D prepareHatchMarking = ProcessFactory3D.CreateProcess( Process3DType.Engraving ) as EngravingProcess3D;
                 if( prepareHatchMarking != null )
                 {
                     prepareHatchMarking.DataModel = this.Associated3DModel.DataModel;
@@ -1605,7 +1605,7 @@ namespace ScanMaster.GUI.ScanProject
             {
                 // Outside the engraving view the native data is not updated. The dirty flag is
                 // still cleared, and the hatch takes effect on the next regeneration.
-                System.Windows.Forms.DialogResult res = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowInfo( SoftwareResources.Info_EngravingProcess_ApplyHatching );
+                System.Windows.Forms.DialogResult res = ScanMasterDesigner.Framework.Extensions.MessageBoxUtil.ShowInfo( MJJ.Info_EngravingProcess_ApplyHatching );
                 sectionVM.IsHatchDataDirty = false;
             }
         }
@@ -1627,7 +1627,7 @@ namespace ScanMaster.GUI.ScanProject
             this.RaisePropertyChanged( () => this.IsEngravingPropertiesOk );
         }
 
-        protected override void AfterUndoRedo()
+        protected override void ED()
         {
             // In the engraving view, undo and redo rebuild all native data. Otherwise only the
             // bound properties are refreshed and the first section is selected.
@@ -1681,12 +1681,12 @@ namespace ScanMaster.GUI.ScanProject
         #endregion
         #region Command stuff
 
-        public override Unit GetDefaultDistanceUnit( ClassificationType classificationType, QPJ items )
+        public override Unit K( ITwoDScanProjectService classificationType, HKJ items )
         {
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
 
-        public override Ixtador.Framework.Shapes.IxtadorRectangle GetBoundaryRectangle( ClassificationType classificationType, QPJ items )
+        public override Ixtador.Framework.Shapes.IxtadorRectangle G( ITwoDScanProjectService classificationType, HKJ items )
         {
             IxtadorRectangle retRect = null;
 
@@ -1727,12 +1727,12 @@ namespace ScanMaster.GUI.ScanProject
             return retRect;
         }
 
-        public override IxtadorRectangle GetBoundaryRectangle( ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
+        public override IxtadorRectangle H( ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            return this.GetBoundaryRectangle( classificationType, items );
+            return this.G( classificationType, items );
         }
 
-        public override Ixtador.Framework.Shapes.IxtadorRectangle GetActiveItemBoundary( ClassificationType classificationType, QPJ items )
+        public override Ixtador.Framework.Shapes.IxtadorRectangle I( ITwoDScanProjectService classificationType, HKJ items )
         {
             IxtadorRectangle retRect = null;
             if( this.PropertyPage is EngravingSectionVM )
@@ -1757,17 +1757,17 @@ namespace ScanMaster.GUI.ScanProject
             return retRect;
         }
 
-        public override IxtadorRectangle GetActiveItemBoundaryRectangle( ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
+        public override IxtadorRectangle J( ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            return this.GetActiveItemBoundary( classificationType, items );
+            return this.I( classificationType, items );
         }
 
-        public override Unit GetBoundaryUnit( ClassificationType classificationType, QPJ items )
+        public override Unit L( ITwoDScanProjectService classificationType, HKJ items )
         {
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
 
-        public override void ProcessOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
+        public override void FD( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
             string script;
@@ -1780,7 +1780,7 @@ namespace ScanMaster.GUI.ScanProject
             // settings.
             this.BreakPointCurrentThreeD();
             Unit currentUnit = this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
-            distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
+            distanceUnit = TWI.A( currentUnit.UnitType );
             for( int sectionId = 0; sectionId < this.EngravingLayerTree.EngravingSectionVMList.Count; sectionId++ )
             {
                 EngravingSectionVM sectionEntry = this.EngravingLayerTree.EngravingSectionVMList[ sectionId ];
@@ -1799,29 +1799,29 @@ namespace ScanMaster.GUI.ScanProject
             script = GenerateScript();
             scanDocument.Scripts.Add( new ScanningScriptChunk( this.Name + Resources.Strings_Script.ScriptFileExtension, script ) );
         }
-        public override void DryRunOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
+        public override void M( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
-            this.ProcessOutput( scanDocument, classificationType, items );
+            this.FD( scanDocument, classificationType, items );
             scanDocument.Scripts.Add( new ScanningScriptChunk( Resources.Strings_Script.Main,
                     string.Format( System.Globalization.CultureInfo.InvariantCulture, Resources.Strings_Script.RunInvokationFormat, this.Name ) ) );
         }
 
-        public override void ProcessOnlySelectedOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
+        public override void N( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
-            Unit currentUnit = this.GetDefaultDistanceUnit( classificationType, items );
-            distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
+            Unit currentUnit = this.K( classificationType, items );
+            distanceUnit = TWI.A( currentUnit.UnitType );
 
-            VectorImage alignV = scanDocument.CreateVectorImage( ScanProjectConstants.AlignImageName, distanceUnit );
+            VectorImage alignV = scanDocument.CreateVectorImage( ScanMaster.Designer.Framework.ScanMasterDesignerMessage.AlignImageName, distanceUnit );
             // The alignment image traces the bounding rectangle as a closed five-point polyline at
             // the lower-left Z. It uses the dry-run repeat count.
             alignV.VariablePolyDelayEnabled = items.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             alignV.SkyWritingEnabled = items.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            alignV.SetMarkSpeed( ScanDeviceHelper.GetMarkSpeed( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
+            alignV.SetMarkSpeed( TWI.A( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
             alignV.SetRepeatCount( items.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount );
 
             List<Point3D> pl = new List<Point3D>();
-            IxtadorRectangle rectBExtents = this.GetBoundaryRectangle( classificationType, items );
+            IxtadorRectangle rectBExtents = this.G( classificationType, items );
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.UpperRightPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
@@ -1830,12 +1830,12 @@ namespace ScanMaster.GUI.ScanProject
             alignV.AddPolyline( pl );
         }
 
-        public override void ProcessSelectedItemOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
+        public override void O( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            this.ProcessOnlySelectedOutput( scanDocument, classificationType, items );
+            this.N( scanDocument, classificationType, items );
         }
 
-        public override void DryRunOutputSelected( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
+        public override void P( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
             string script;
@@ -1846,8 +1846,8 @@ namespace ScanMaster.GUI.ScanProject
                 int scriptBlockType = 3;
                 mi.Invoke( scanDocument, new object[] { Resources.Strings_Script.ScanDocument_StartScriptBlock_Method_Arg, scriptBlockType.ToString( System.Globalization.CultureInfo.InvariantCulture ) } );
                 this.BreakPointCurrentThreeD();
-                Unit currentUnit = this.GetDefaultDistanceUnit( classificationType, items );
-                distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
+                Unit currentUnit = this.K( classificationType, items );
+                distanceUnit = TWI.A( currentUnit.UnitType );
 
                 StringBuilder layerNames = new StringBuilder();
                 StringBuilder zValue = new StringBuilder();
@@ -1917,20 +1917,20 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void DryRunOnlySelectedOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items )
+        public override void Q( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
-            Unit currentUnit = this.GetDefaultDistanceUnit( classificationType, items );
-            distanceUnit = ScanDeviceHelper.ToDistanceUnit( currentUnit.UnitType );
+            Unit currentUnit = this.K( classificationType, items );
+            distanceUnit = TWI.A( currentUnit.UnitType );
 
-            VectorImage alignV = scanDocument.CreateVectorImage( ScanProjectConstants.AlignImageName, distanceUnit );
+            VectorImage alignV = scanDocument.CreateVectorImage( ScanMaster.Designer.Framework.ScanMasterDesignerMessage.AlignImageName, distanceUnit );
             alignV.VariablePolyDelayEnabled = items.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             alignV.SkyWritingEnabled = items.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            alignV.SetMarkSpeed( ScanDeviceHelper.GetMarkSpeed( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
+            alignV.SetMarkSpeed( TWI.A( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
             alignV.SetRepeatCount( items.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount );
 
             List<Point3D> pl = new List<Point3D>();
-            IxtadorRectangle rectBExtents = this.GetActiveItemBoundary( classificationType, items );
+            IxtadorRectangle rectBExtents = this.I( classificationType, items );
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.UpperRightPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
@@ -1938,16 +1938,16 @@ namespace ScanMaster.GUI.ScanProject
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             alignV.AddPolyline( pl );
         }
-        public override void DryRunSelectedItemOutput( ScanDocument scanDocument, ClassificationType classificationType, QPJ items, IxtadorShapeFlags flags )
+        public override void R( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            DryRunOnlySelectedOutput( scanDocument, classificationType, items );
+            Q( scanDocument, classificationType, items );
         }
         #endregion
-        internal override IntellisenseDataBlock GetIntellisenseData()
+        internal override IntellisenseDataBlock GD()
         {
             ScanScriptVariable newVariable;
             IntellisenseDataBlock blockInfo = new IntellisenseDataBlock();
-            newVariable = new ScanScriptVariable( this.Name, Scope.ThreeDEngravingParameter, 57, 34, false, Resources.Strings_IntellisenseDescription.StructOperations_ThreeDEngravingParameter, Resources.Strings_Intellisense.Signature_ThreeDEngravingParameterType );
+            newVariable = new ScanScriptVariable( this.Name, Scope.Local, 57, 34, false, Resources.Strings_IntellisenseDescription.StructOperations_ThreeDEngravingParameter, Resources.Strings_Intellisense.Signature_ThreeDEngravingParameterType );
             blockInfo.VariableSet.Add( newVariable );
 
             return blockInfo;
@@ -1967,7 +1967,7 @@ namespace ScanMaster.GUI.ScanProject
             // project dirty but is not recorded for undo.
             if( this.UndoRedoStack != null )
             {
-                ActionToken token = this.UndoRedoStack.IssueNewToken( this.UndoRedoTargetId, EngravingProcessCommandKeys.EngravingProcess_PropertyChanged );
+                ActionToken token = this.UndoRedoStack.IssueNewToken( this.UndoRedoTargetId, EMJ.EngravingProcess_PropertyChanged );
                 ScanMaster.Scan3D.UndoRedoCommands.EngravingPropertyChangeCommand command = new ScanMaster.Scan3D.UndoRedoCommands.EngravingPropertyChangeCommand( this.UndoRedoTargetId,
                     this.EngravingProcess, this._oldEngravingProcess );
                 token.AddCommand( command );
@@ -1983,7 +1983,7 @@ namespace ScanMaster.GUI.ScanProject
         {
             if( this.UndoRedoStack != null )
             {
-                ActionToken token = this.UndoRedoStack.IssueNewToken( this.UndoRedoTargetId, EngravingProcessCommandKeys.EngravingProcess_PropertyChanged );
+                ActionToken token = this.UndoRedoStack.IssueNewToken( this.UndoRedoTargetId, EMJ.EngravingProcess_PropertyChanged );
                 ScanMaster.Scan3D.UndoRedoCommands.EngravingPropertyChangeCommand command = new ScanMaster.Scan3D.UndoRedoCommands.EngravingPropertyChangeCommand( this.UndoRedoTargetId,
                     this.EngravingProcess, this._oldEngravingProcess );
                 token.AddCommand( command );
@@ -1993,7 +1993,7 @@ namespace ScanMaster.GUI.ScanProject
                 this._oldEngravingProcess = ( ( ScanMaster.Data.Image3D.MarkingProcess )this.EngravingProcess ).Clone() as ScanMaster.Data.Image3D.Engraving.EngravingProcess;
             }
         }
-        internal override bool IsModel3DMatch( ScanMaster.Data.Image3D.Model3D updatedModel3D )
+        internal override bool HD( ScanMaster.Data.Image3D.Model3D updatedModel3D )
         {
             bool ret = false;
             if( updatedModel3D.Id == this.EngravingProcess.IdModel3D )
@@ -2003,7 +2003,7 @@ namespace ScanMaster.GUI.ScanProject
 
             return ret;
         }
-        public override void ZoomCommand( string parameter )
+        public override void NC( string parameter )
         {
             double zoomValue = 100;
             bool goToPostKeyUp = false;
@@ -2035,17 +2035,17 @@ namespace ScanMaster.GUI.ScanProject
                 this.SetZoomStatusBarValue();
             }
         }
-        internal override IntellisenseDataBlock GetInteractiveIntellisenseData()
+        internal override IntellisenseDataBlock ZB()
         {
             ScanScriptVariable newVariable;
             IntellisenseDataBlock blockInfo = new IntellisenseDataBlock();
-            newVariable = new ScanScriptVariable( this.Name, Scope.ThreeDEngravingInteractiveParameter, 71, 27, false, Resources.Strings_IntellisenseDescription.StructOperations_ThreeDEngravingParameter + "<Interactive>", Resources.Strings_Intellisense.Signature_ThreeDEngravingParameterType );
+            newVariable = new ScanScriptVariable( this.Name, Scope.Local, 71, 27, false, Resources.Strings_IntellisenseDescription.StructOperations_ThreeDEngravingParameter + "<Interactive>", Resources.Strings_Intellisense.Signature_ThreeDEngravingParameterType );
             blockInfo.VariableSet.Add( newVariable );
 
             return blockInfo;
         }
 
-        internal override void Model3DRelatedModelChanged( ScanMaster.Data.Image3D.Model3D updatedModel3D )
+        internal override void ID( ScanMaster.Data.Image3D.Model3D updatedModel3D )
         {
             // Only marks the model as changed. The rebuild happens on the next activation or when
             // MinimumZ or MaximumZ is read.
@@ -2054,15 +2054,15 @@ namespace ScanMaster.GUI.ScanProject
                 this.IsModel3DModified = true;
             }
         }
-        public override ScanningModeHelper GetScanningMode()
+        public override ItemNameMap D()
         {
-            ScanningModeHelper retScanningMode = new ScanningModeHelper()
+            ItemNameMap retScanningMode = new ItemNameMap()
             {
-                ScanningModeList =
+                Names =
                 {
-                    { ProjectContentRule.Project, SoftwareResources.ScanningMode_ScanProject },
-                    { ProjectContentRule.Engraving, SoftwareResources.ScanningMode_ScanEngraving },
-                    { ProjectContentRule.Layer, SoftwareResources.ScanningMode_ScanLayers }
+                    { PWJ.ProjectScanningMode, MJJ.ScanningMode_ScanProject },
+                    { PWJ.EngravingScanningMode, MJJ.ScanningMode_ScanEngraving },
+                    { PWJ.LayerScanningMode, MJJ.ScanningMode_ScanLayers }
                 }
             };
             return retScanningMode;
@@ -2089,7 +2089,7 @@ namespace ScanMaster.GUI.ScanProject
         {
         }
 
-        public override void ChangeOfProjectUnit( Unit newUnit )
+        public override void YC( Unit newUnit )
         {
             Unit eskiUnit;
             try
@@ -2113,7 +2113,7 @@ namespace ScanMaster.GUI.ScanProject
                 }
 
                 // Redrawing only applies when this editor is the active one in the 3D service.
-                if( ScanProjectServices.ThreeDScanProjectService.ActiveEditor.Equals( this ) )
+                if( ScanProjectServices.S.ActiveEditor.Equals( this ) )
                 {
                     this._threeDViewer.RedrawGrid();
                     this.ShowAllLayerAndSetToActive( false );
@@ -2126,7 +2126,7 @@ namespace ScanMaster.GUI.ScanProject
                 // the old unit and would restore them unconverted.
                 this._oldEngravingProcess = this.EngravingProcess.Clone() as ScanMaster.Data.Image3D.Engraving.EngravingProcess;
                 this.UndoRedoStack.ClearUndoRedoStack();
-                this.UpdateUndoRedoButtonUnits();
+                this.WE();
             }
             catch( Exception ex )
             {
