@@ -31,6 +31,7 @@ using ScanMasterDesigner.Framework.Hardware;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using DrillShape = ScanMaster.Data.Shapes.DrillShape;
+using ScanMaster.AppObject;
 
 namespace A {
 internal class AMK
@@ -1404,7 +1405,7 @@ internal class AMK
             jumpLabels.Append(imageName);
             jumpLabels.Append(": \r\n");
 
-            DistanceUnit hardwareUnit = ILJ.A(scanProject.ProjectSettings.DefaultUnit.UnitType);
+            DistanceUnit hardwareUnit = VectorDocumentUtil.ConvertSourceUnitType(scanProject.ProjectSettings.DefaultUnit.UnitType);
 
             ShapeDocument cellDocument = cellDocuments[cellIndex];
             IList<IxtadorShape> makableShapes = TilingUtil.GetMakableShapeList(cellDocument);
@@ -1477,7 +1478,7 @@ internal class AMK
                         shapeLaserProperties = documentLaserProperties;
                     }
 
-                    ILJ.A(settings, shape, shapeLaserProperties, scanProject, vectorImage, scanProject.ProjectSettings.DefaultUnit, true);
+                    VectorDocumentUtil.UpdateScanImageVectorDocument(settings, shape, shapeLaserProperties, scanProject, vectorImage, scanProject.ProjectSettings.DefaultUnit, true);
                 }
             }
         }

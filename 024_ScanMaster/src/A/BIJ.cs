@@ -83,10 +83,10 @@ internal static class BIJ
 					dynamicArcTextShape.StartAngle = ixtadorEllipticalArc.StartAngle + ixtadorEllipticalArc.AxisAngle + num3;
 					dynamicArcTextShape.Clockwise = true;
 				}
-				dynamicArcTextShape.Align = ixtadorPathText.TextAlign;
+				dynamicArcTextShape.Align = (ArcTextAlign)ixtadorPathText.TextAlign;
 				dynamicArcTextShape.TransformationMatrix = ixtadorPathText.TransformationMatrix.Clone();
-				dynamicArcTextShape.MarkingOrder = ixtadorPathText.MarkingOrder;
-				foreach (HatchPattern item in FVJ.A(property.HatchPatternList))
+				dynamicArcTextShape.MarkingOrder = (WelveVex.ScanDevice.Base.MarkingOrder)ixtadorPathText.MarkingOrder;
+				foreach (HatchPattern item in global::ScanMaster.ScanDeviceShapeConverter.AddHatchPattern(property.HatchPatternList))
 				{
 					dynamicArcTextShape.AddHatchPattern(item);
 				}

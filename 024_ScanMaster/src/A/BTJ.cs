@@ -35,6 +35,7 @@ using Unit = Ixtador.Framework.Unit;
 using Model3D = ScanMaster.Data.Image3D.Model3D;
 using Point3D = WelveVex.ScanDevice.Base.Point3D;
 using SurfaceMarkingOperation = ScanMaster.Scan3D.Misc.SurfaceMarkingOperation;
+using ScanMaster.AppObject;
 
 namespace A;
 
@@ -1480,7 +1481,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		int repeatCount = 1;
 		method.Invoke(document, new object[] { "placeholder", repeatCount.ToString(CultureInfo.InvariantCulture) });
 		Unit units = Units;
-		DistanceUnit distanceUnit = TWI.A(units.UnitType);
+		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(units.UnitType);
 		// Vector images are created in collection order with the same names XE writes, so the
 		// script matches the document.
 		for (int index = 0; index < SurfaceMarkingModelDataCollection.Count; index++)
@@ -1508,11 +1509,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	public override void N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit unit = K(scanMode, services);
-		DistanceUnit distanceUnit = TWI.A(unit.UnitType);
+		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType);
 		VectorImage alignImage = document.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
 		alignImage.VariablePolyDelayEnabled = services.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
 		alignImage.SkyWritingEnabled = services.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-		alignImage.SetMarkSpeed(TWI.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
+		alignImage.SetMarkSpeed(VectorDocumentUtil.GetPolygonHeadSpeed(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
 		alignImage.SetRepeatCount(services.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 		IxtadorRectangle bounds = G(scanMode, services);
 		List<Point3D> list = new List<Point3D>();
@@ -1534,7 +1535,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	public override void P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit units = Units;
-		DistanceUnit distanceUnit = TWI.A(units.UnitType);
+		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(units.UnitType);
 		VectorImage testImage = document.CreateVectorImage("SurfaceMarkingTestImage", distanceUnit);
 		if (SelectedViewModel is ATJ)
 		{
@@ -1551,11 +1552,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	public override void Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit unit = K(scanMode, services);
-		DistanceUnit distanceUnit = TWI.A(unit.UnitType);
+		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType);
 		VectorImage alignImage = document.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
 		alignImage.VariablePolyDelayEnabled = services.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
 		alignImage.SkyWritingEnabled = services.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-		alignImage.SetMarkSpeed(TWI.A(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
+		alignImage.SetMarkSpeed(VectorDocumentUtil.GetPolygonHeadSpeed(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
 		alignImage.SetRepeatCount(services.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 		// Same outline as N, but only around the selected image or shape.
 		IxtadorRectangle bounds = I(scanMode, services);

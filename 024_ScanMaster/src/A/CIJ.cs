@@ -66,10 +66,10 @@ internal static class CIJ
 				dynamicTextShape.ScaleY = ixtadorText.ScaleY;
 				dynamicTextShape.Angle = ixtadorText.TextAngle;
 				dynamicTextShape.DotDurationInMicroseconds = ((IxtadorShape)text).Extender.GetProperty<int>("DotDurationInMicroseconds");
-				dynamicTextShape.ReferencePosition = ((IxtadorShape)ixtadorText).ReferencePosition;
+				dynamicTextShape.ReferencePosition = (ReferencePositionType)((IxtadorShape)ixtadorText).ReferencePosition;
 				dynamicTextShape.TransformationMatrix = ixtadorText.TransformationMatrix.Clone();
-				dynamicTextShape.MarkingOrder = ixtadorText.MarkingOrder;
-				foreach (HatchPattern item in FVJ.A(property.HatchPatternList))
+				dynamicTextShape.MarkingOrder = (WelveVex.ScanDevice.Base.MarkingOrder)ixtadorText.MarkingOrder;
+				foreach (HatchPattern item in global::ScanMaster.ScanDeviceShapeConverter.AddHatchPattern(property.HatchPatternList))
 				{
 					dynamicTextShape.AddHatchPattern(item);
 				}
@@ -110,42 +110,40 @@ internal static class CIJ
 					num = array[0].X;
 					num2 = array[3].Y;
 					break;
-				case ReferencePositionStyle.MiddleBottom:
+				case ReferencePositionStyle.LowerMiddle:
 					num = (array[0].X + array[1].X) / 2f;
 					num2 = array[3].Y;
 					break;
-				case ReferencePositionStyle.BottomRight:
+				case ReferencePositionStyle.LowerRight:
 					num = array[1].X;
 					num2 = array[2].Y;
 					break;
-				case ReferencePositionStyle.MiddleLeft:
+				case ReferencePositionStyle.CenterLeft:
 					num = array[0].X;
 					num2 = (array[1].Y + array[3].Y) / 2f;
 					break;
-				case ReferencePositionStyle.MiddleCenter:
+				case ReferencePositionStyle.CenterMiddle:
 					num = (array[0].X + array[1].X) / 2f;
 					num2 = (array[1].Y + array[3].Y) / 2f;
 					break;
-				case ReferencePositionStyle.MiddleRight:
+				case ReferencePositionStyle.CenterRight:
 					num = array[1].X;
 					num2 = (array[0].Y + array[2].Y) / 2f;
 					break;
-				case ReferencePositionStyle.TopLeft:
+				case ReferencePositionStyle.UpperLeft:
 					num = array[0].X;
 					num2 = array[1].Y;
 					break;
-				case ReferencePositionStyle.MiddleTop:
+				case ReferencePositionStyle.UpperMiddle:
 					num = (array[0].X + array[1].X) / 2f;
 					num2 = array[0].Y;
 					break;
-				case ReferencePositionStyle.TopRight:
+				case ReferencePositionStyle.UpperRight:
 					num = array[2].X;
 					num2 = array[0].Y;
 					break;
-				case ReferencePositionStyle.Center:
 				case ReferencePositionStyle.Origin:
-				case ReferencePositionStyle.Bottom:
-					// These styles take their point from the shape's own bounding-box helper. That
+					// This style takes its point from the shape's own bounding-box helper. That
 					// point is then mapped through the inverse transform instead of the
 					// mirror-free one.
 					IxtadorPoint ixtadorPoint = ShapeUtil.FindPointOfShapeAccordingToBoundaryBox(text.ReferencePosition, text).ToIxtadorPoint();
@@ -176,16 +174,16 @@ internal static class CIJ
 	}
 
 	/// <summary>
-	/// When both flip flags are set the result is Both. With neither flag set it stays Normal.
+	/// When both flip flags are set the result is HorizontalAndVertical. With neither flag set it stays None.
 	/// </summary>
 	public static FlipType A(FlipStyleFlags flipStyle)
 	{
-		FlipType result = FlipType.Normal;
+		FlipType result = FlipType.None;
 		try
 		{
 			if ((flipStyle & FlipStyleFlags.Horizontal) != 0 && (flipStyle & FlipStyleFlags.Vertical) != 0)
 			{
-				result = FlipType.Both;
+				result = FlipType.HorizontalAndVertical;
 			}
 			else if ((flipStyle & FlipStyleFlags.Horizontal) != 0)
 			{

@@ -24,6 +24,7 @@ using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Hardware;
 using ScanMasterDesigner.Framework.Scanning;
+using ScanMaster.AppObject;
 
 namespace A
 {
@@ -567,16 +568,16 @@ namespace A
                 {
                     // This runs only after margins pass or are ignored. If it returns false, no
                     // settings, scripts or images are added.
-                    proceed = TWI.A(this.scanDocument, this.scanProject);
+                    proceed = VectorDocumentUtil.EmbedProjectFonts(this.scanDocument, this.scanProject);
                 }
 
                 if (proceed)
                 {
                     // Set Document Settings
-                    TWI.B(this.mainViewModel, this.scanDocument, this.scanProject);
-                    TWI.A(this.scanDocument);
-                    TWI.A(this.mainViewModel, this.scanDocument, this.scanProject);
-                    TWI.ehw(this.scanDocument, this.scanProject);
+                    VectorDocumentUtil.UpdateVectorDocumentName(this.mainViewModel, this.scanDocument, this.scanProject);
+                    VectorDocumentUtil.UpdateVectorDocumentUserName(this.scanDocument);
+                    VectorDocumentUtil.UpdateVectorDocumentLaserVariables(this.mainViewModel, this.scanDocument, this.scanProject);
+                    VectorDocumentUtil.UpdateVectorDocumentSerialNumbers(this.scanDocument, this.scanProject);
 
                     // Automation objects are applied before the hardware scripts are added, so any
                     // scripts they add come earlier in the document's list.
@@ -591,7 +592,7 @@ namespace A
                         if ((this.scanProject.ScanImageList[imageIndex].ScanImageAttributes & ScanImageAttributes.NotMarkable) == 0)
                         {
                             unit = this.scanProject.ScanImageList[imageIndex].ShapeDocument.Units;
-                            distanceUnit = TWI.A(unit.UnitType);
+                            distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType);
                             // Each vector image uses its own image's unit, not the project
                             // default.
                             vectorImage = this.scanDocument.CreateVectorImage(this.scanProject.ScanImageList[imageIndex].DocumentName, distanceUnit);
@@ -631,7 +632,7 @@ namespace A
 
                             // Shape content is filled in after the laser settings are set on the
                             // vector image.
-                            TWI.A(this.mainViewModel, this.scanProject, this.scanProject.ScanImageList[imageIndex], vectorImage, ignoreMarginCheck);
+                            VectorDocumentUtil.UpdateScanImageVectorDocument(this.mainViewModel, this.scanProject, this.scanProject.ScanImageList[imageIndex], vectorImage, ignoreMarginCheck);
                         }
 
                         imageIndex++;
@@ -711,7 +712,7 @@ namespace A
                 result = false;
                 options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading : 0;
                 unit = this.scanProject.ProjectSettings.DefaultUnit;
-                distanceUnit = TWI.A(unit.UnitType);
+                distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType);
                 // The margin check and outline both need at least one bounding box, so empty
                 // projects stop here.
                 if (this.HasBoundingBox())
@@ -742,7 +743,7 @@ namespace A
                                     // Each box is converted from its image's unit to the project
                                     // default unit before merging, so all extremes share one unit
                                     // with the align image.
-                                    TWI.A(bounds, this.scanProject.ScanImageList[imageIndex].ShapeDocument.Units, this.scanProject.ProjectSettings.DefaultUnit);
+                                    VectorDocumentUtil.ScaleIxtadorRectangle(bounds, this.scanProject.ScanImageList[imageIndex].ShapeDocument.Units, this.scanProject.ProjectSettings.DefaultUnit);
                                     minX = Math.Min(minX, bounds.LowerLeftPoint.X);
                                     minY = Math.Min(minY, bounds.LowerLeftPoint.Y);
                                     maxX = Math.Max(maxX, bounds.UpperRightPoint.X);
@@ -832,7 +833,7 @@ namespace A
                 result = false;
                 options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading : 0;
                 unit = this.scanProject.ProjectSettings.DefaultUnit;
-                distanceUnit = TWI.A(unit.UnitType);
+                distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType);
                 if (this.HasBoundingBox())
                 {
                     proceed = true;
@@ -857,7 +858,7 @@ namespace A
                                 bounds = this.scanProject.ScanImageList[imageIndex].ShapeDocument.GetDocumentBoundingBoxWithoutShapeFlags(IxtadorShapeFlags.Hidden);
                                 if (bounds != null)
                                 {
-                                    TWI.A(bounds, this.scanProject.ScanImageList[imageIndex].ShapeDocument.Units, this.scanProject.ProjectSettings.DefaultUnit);
+                                    VectorDocumentUtil.ScaleIxtadorRectangle(bounds, this.scanProject.ScanImageList[imageIndex].ShapeDocument.Units, this.scanProject.ProjectSettings.DefaultUnit);
                                     minX = Math.Min(minX, bounds.LowerLeftPoint.X);
                                     minY = Math.Min(minY, bounds.LowerLeftPoint.Y);
                                     maxX = Math.Max(maxX, bounds.UpperRightPoint.X);
@@ -960,16 +961,16 @@ namespace A
 
                     if (proceed)
                     {
-                        proceed = TWI.A(this.scanDocument, this.scanProject);
+                        proceed = VectorDocumentUtil.EmbedProjectFonts(this.scanDocument, this.scanProject);
                     }
 
                     if (proceed)
                     {
                         // Set Document Settings
-                        TWI.B(this.mainViewModel, this.scanDocument, this.scanProject);
-                        TWI.A(this.scanDocument);
-                        TWI.A(this.mainViewModel, this.scanDocument, this.scanProject);
-                        TWI.ehw(this.scanDocument, this.scanProject);
+                        VectorDocumentUtil.UpdateVectorDocumentName(this.mainViewModel, this.scanDocument, this.scanProject);
+                        VectorDocumentUtil.UpdateVectorDocumentUserName(this.scanDocument);
+                        VectorDocumentUtil.UpdateVectorDocumentLaserVariables(this.mainViewModel, this.scanDocument, this.scanProject);
+                        VectorDocumentUtil.UpdateVectorDocumentSerialNumbers(this.scanDocument, this.scanProject);
 
                         // Create marking processes
                         this.alignViewModel.M(this.scanDocument, this.mainViewModel, this.markingViewModel);
@@ -1130,16 +1131,16 @@ namespace A
 
                 if (proceed)
                 {
-                    proceed = TWI.A(this.scanDocument, this.scanProject);
+                    proceed = VectorDocumentUtil.EmbedProjectFonts(this.scanDocument, this.scanProject);
                 }
 
                 if (proceed)
                 {
                     // Set Document Settings
-                    TWI.B(this.mainViewModel, this.scanDocument, this.scanProject);
-                    TWI.A(this.scanDocument);
-                    TWI.A(this.mainViewModel, this.scanDocument, this.scanProject);
-                    TWI.ehw(this.scanDocument, this.scanProject);
+                    VectorDocumentUtil.UpdateVectorDocumentName(this.mainViewModel, this.scanDocument, this.scanProject);
+                    VectorDocumentUtil.UpdateVectorDocumentUserName(this.scanDocument);
+                    VectorDocumentUtil.UpdateVectorDocumentLaserVariables(this.mainViewModel, this.scanDocument, this.scanProject);
+                    VectorDocumentUtil.UpdateVectorDocumentSerialNumbers(this.scanDocument, this.scanProject);
 
                     // Create marking processes
                     this.alignViewModel.P(this.scanDocument, this.mainViewModel, this.markingViewModel);
@@ -1905,7 +1906,7 @@ namespace A
                 unit = this.scanProject.ProjectSettings.DefaultUnit;
                 // Each call replaces the stored document, so a builder instance holds only the
                 // latest one.
-                this.scanDocument = this.scanningHelper.CreateScanDocument(TWI.A(unit.UnitType), isSimulation);
+                this.scanDocument = this.scanningHelper.CreateScanDocument(VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType), isSimulation);
                 this.BuildDocument(markingMode, documentType, ignoreMarginCheck);
                 return this.scanDocument;
             }
@@ -1927,7 +1928,7 @@ namespace A
             {
                 unit = this.scanProject.ProjectSettings.DefaultUnit;
 
-                this.scanDocument = this.scanningHelper.CreateOfflineScanDocument(fileName, TWI.A(unit.UnitType), isSimulation);
+                this.scanDocument = this.scanningHelper.CreateOfflineScanDocument(fileName, VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType), isSimulation);
                 // Offline documents use fixed mode and type, so callers cannot request align or
                 // job output here.
                 this.BuildDocument(PWJ.B, PLJ.A, ignoreMarginCheck);

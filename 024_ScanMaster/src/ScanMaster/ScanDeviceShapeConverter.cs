@@ -992,7 +992,7 @@ namespace ScanMaster
                 WelveVex.ScanDevice.Base.SerialNumberEx serialNumber = null;
                 // The conversion may yield no serial number, and in that case null is returned
                 // instead of a wrapper.
-                WelveVex.ScanDevice.Base.SerialNumber serialNumberData = A.TWI.A(serialNumberVariable);
+                WelveVex.ScanDevice.Base.SerialNumber serialNumberData = ScanMaster.AppObject.VectorDocumentUtil.CreateSerialNumber(serialNumberVariable);
                 if (serialNumberData != null)
                 {
                     serialNumber = new WelveVex.ScanDevice.Base.SerialNumberEx(serialNumberData);

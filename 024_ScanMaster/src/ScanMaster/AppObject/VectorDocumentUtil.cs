@@ -28,6 +28,7 @@ using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using DrillShape = ScanMaster.Data.Shapes.DrillShape;
 using DrillPattern = ScanMaster.Data.Drill.DrillPattern;
+using DrillPatternType = ScanMaster.Data.Drill.DrillPatternType;
 using A;
 
 namespace ScanMaster.AppObject {
@@ -76,17 +77,17 @@ namespace ScanMaster.AppObject {
 						IList<WritePinStatus> statusList = writePort.StausList;
 						// Pin styles write each changed pin on its own, and NoChange pins produce
 						// no command. Port styles write the whole port in one call.
-						if (writePort.WritePortStyle == WritePortStyle.DigitalOutputPins || writePort.WritePortStyle == WritePortStyle.LaserSignalPins) {
+						if (writePort.WritePortStyle == WritePortStyle.Extended || writePort.WritePortStyle == WritePortStyle.System) {
 							/// every changed pin is written on its own
-							int portOffset = (int)WritePort.DigitalOutput0;
-							if (writePort.WritePortStyle == WritePortStyle.LaserSignalPins) {
-								portOffset = (int)WritePort.LaserSignal0;
+							int portOffset = (int)WritePort.Ext_DOut0;
+							if (writePort.WritePortStyle == WritePortStyle.System) {
+								portOffset = (int)WritePort.Aux_JobActive;
 							}
 							for (int ii = 0; ii < statusList.Count; ii++) {
 								WritePinStatus pinStatus = statusList[ii];
 								if (pinStatus != WritePinStatus.NoChange) {
 									int pinValue = 0;
-									if (pinStatus == WritePinStatus.High) {
+									if (pinStatus == WritePinStatus.Set) {
 										pinValue = 1;
 									}
 									vectorDocument.AddWritePort((WritePort)(ii + portOffset), pinValue);
@@ -100,17 +101,17 @@ namespace ScanMaster.AppObject {
 							// counts as 0 here.
 							for (int ii = statusList.Count - 1; ii >= 0; ii--) {
 								portValue = portValue << 1;
-								if (statusList[ii] == WritePinStatus.High) {
+								if (statusList[ii] == WritePinStatus.Set) {
 									portValue += 1;
 								}
 							}
-							// Any port style other than the two extension ports writes to the
-							// digital output port.
-							WritePort port = WritePort.DigitalOutputPort;
-							if (writePort.WritePortStyle == WritePortStyle.ExtensionPort1) {
-								port = WritePort.ExtensionPort1;
-							} else if (writePort.WritePortStyle == WritePortStyle.ExtensionPort2) {
-								port = WritePort.ExtensionPort2;
+							// Any port style other than the two analog ports writes to the
+							// digital power port.
+							WritePort port = WritePort.DigitalPower;
+							if (writePort.WritePortStyle == WritePortStyle.AnalogPower) {
+								port = WritePort.AnalogPower;
+							} else if (writePort.WritePortStyle == WritePortStyle.AuxiliaryAnalogOutput) {
+								port = WritePort.AuxiliaryAnalogOutput;
 							}
 							vectorDocument.AddWritePort(port, portValue);
 						}
@@ -434,11 +435,11 @@ namespace ScanMaster.AppObject {
 					if(UpdateDrillPatternList(drillShape, drillPattern, drillPassRecipeList, drillPatternList,
 											  laserProperties) && drillPatternList.Count > 0) {
 						/// creating a vector drill pattern to send drilling data to the marking device.
-						if(drillPattern.DrillingType == DrillPatternType.PointAndShootDrillPattern) {
+						if(drillPattern.DrillingType == DrillPatternType.PointAndShoot) {
 							PointAndShootDrillPattern spd = (PointAndShootDrillPattern)drillPattern;
 							WelveVex.ScanDevice.Base.DrillPatternExecuteMode mode =
-								(spd.DrillPatternExecutionMode == DrillPatternExecutionMode.All) ? WelveVex.ScanDevice.Base.DrillPatternExecuteMode.All :
-									WelveVex.ScanDevice.Base.DrillPatternExecuteMode.First;
+								(spd.DrillPatternExecutionMode == ScanMaster.Data.Drill.DrillPatternExecuteMode.WholeShape) ? WelveVex.ScanDevice.Base.DrillPatternExecuteMode.WholeShape :
+									WelveVex.ScanDevice.Base.DrillPatternExecuteMode.PointByPoint;
 							WelveVex.ScanDevice.DrillShape ixtadorDrillShape = new WelveVex.ScanDevice.DrillShape(drillPatternList, mode);
 							foreach(DrillPoint dp in drillShape.DrillPointList) {
 								float drawingPointX = m11 * dp.X + m12 * dp.Y + offsetX;
@@ -447,11 +448,11 @@ namespace ScanMaster.AppObject {
 							}
 
 							vectorDocument.AddDrill(ixtadorDrillShape);
-						} else if(drillPattern.DrillingType == DrillPatternType.CircleDrillPattern) {
+						} else if(drillPattern.DrillingType == DrillPatternType.Circle) {
 							CircleDrillPattern drillCirclePattern = (CircleDrillPattern)drillPattern;
 							WelveVex.ScanDevice.Base.DrillPatternExecuteMode mode =
-								(drillCirclePattern.DrillPatternExecutionMode == DrillPatternExecutionMode.All) ? WelveVex.ScanDevice.Base.DrillPatternExecuteMode.All :
-									WelveVex.ScanDevice.Base.DrillPatternExecuteMode.First;
+								(drillCirclePattern.DrillPatternExecutionMode == ScanMaster.Data.Drill.DrillPatternExecuteMode.WholeShape) ? WelveVex.ScanDevice.Base.DrillPatternExecuteMode.WholeShape :
+									WelveVex.ScanDevice.Base.DrillPatternExecuteMode.PointByPoint;
 
 							WelveVex.ScanDevice.DrillShape ixtadorDrillShape = new WelveVex.ScanDevice.DrillShape(drillPatternList, mode);
 							// Either each point uses its own radius, or every point uses the
@@ -471,11 +472,11 @@ namespace ScanMaster.AppObject {
 								}
 							}
 							vectorDocument.AddDrill(ixtadorDrillShape);
-						} else if(drillPattern.DrillingType == DrillPatternType.SpiralDrillPattern) {
+						} else if(drillPattern.DrillingType == DrillPatternType.Spiral) {
 							SpiralDrillPattern spiral = (SpiralDrillPattern)drillPattern;
 							WelveVex.ScanDevice.Base.DrillPatternExecuteMode mode =
-								(spiral.DrillPatternExecutionMode == DrillPatternExecutionMode.All) ? WelveVex.ScanDevice.Base.DrillPatternExecuteMode.All :
-									WelveVex.ScanDevice.Base.DrillPatternExecuteMode.First;
+								(spiral.DrillPatternExecutionMode == ScanMaster.Data.Drill.DrillPatternExecuteMode.WholeShape) ? WelveVex.ScanDevice.Base.DrillPatternExecuteMode.WholeShape :
+									WelveVex.ScanDevice.Base.DrillPatternExecuteMode.PointByPoint;
 							WelveVex.ScanDevice.DrillShape ixtadorDrillShape = new WelveVex.ScanDevice.DrillShape(drillPatternList, mode);
 							foreach(DrillPoint dp in drillShape.DrillPointList) {
 								float drawingPointX = m11 * dp.X + m12 * dp.Y + offsetX;
@@ -497,22 +498,22 @@ namespace ScanMaster.AppObject {
 					string name = drillShape.GetName();
 
 					if(string.IsNullOrEmpty(name))
-						name = ApplicationConstants.DrillShapeDefaultName;
+						name = EYJ.A(3837);
 
 					// The message names the recipe only when the shape is in use-recipe mode.
 					if(drillShape.UseDrillingRecipe) {
-						string str1 = string.Format(CommonResource.common_text_CouldNotConvertDrillingPattern_For_Shape_UsingRecipe,
+						string str1 = string.Format(EYJ.A(3860),
 													drillShape.DrillRecipeOfUseRecipeMode.DrillingName, name);
-						string str2 = CommonResource.common_text_PotentialConflictBetweenRecipeAndDrillingPattern;
+						string str2 = EYJ.A(3979);
 						errstr = str1 + Environment.NewLine + str2;
-						string str3 = string.Format(CommonResource.common_text_YouMayNeedReloadRecipePriorToAdjust, name);
+						string str3 = string.Format(EYJ.A(4114), name);
 						errstr = errstr + Environment.NewLine + str3;
 					} else {
-						string str1 = string.Format(CommonResource.common_text_CouldNotConvertDrillingPattern_For_Shape_UsingDefault,
+						string str1 = string.Format(EYJ.A(4225),
 													name);
-						string str2 = CommonResource.common_text_DrillingPatternInconsistentWithItsDrillingRecipe;
+						string str2 = EYJ.A(4280);
 						errstr = str1 + Environment.NewLine + str2;
-						string str3 = string.Format(CommonResource.common_text_YouMayNeedReloadRecipePriorToAdjust, name);
+						string str3 = string.Format(EYJ.A(4114), name);
 						errstr = errstr + Environment.NewLine + str3;
 					}
 
@@ -556,8 +557,8 @@ namespace ScanMaster.AppObject {
 			laserParameters.Name = variableProperties.VariableName;
 
 			laserParameters.SetDistanceUnit(ConvertSourceUnitType(sourceUnit.UnitType));
-            laserParameters.SetAngleUnit(AngleUnit.Radian);
-            laserParameters.SetTimeUnit(TimeUnit.Microsecond);
+            laserParameters.SetAngleUnit(AngleUnit.Radians);
+            laserParameters.SetTimeUnit(TimeUnit.Microseconds);
 			laserParameters.MarkingPowerPercentage = variableProperties.Power;
 			laserParameters.MarkingSpeed = variableProperties.MarkingSpeed;
 			laserParameters.JumpSpeed = variableProperties.JumpSpeed;
@@ -683,7 +684,7 @@ namespace ScanMaster.AppObject {
 		/// <param name="laserProperties"></param>
 		/// <param name="vectorDocument"></param>
 		private static void SetCurrentLaserSettings(LaserSettings currentLaserSettings, LaserProperties laserProperties, VectorImage vectorDocument) {
-			LaserSettingsHelper.SetCurrentLaserSettings(currentLaserSettings, laserProperties, vectorDocument);
+			ScanMaster.Utils.LaserPropertyHelper.ApplyLaserProperties(currentLaserSettings, laserProperties, vectorDocument);
 		}
 
 		/// <summary>
@@ -695,8 +696,8 @@ namespace ScanMaster.AppObject {
 			foreach(DeviceLicenseKey licenseKey in scanImage.RequiredDeviceLicenseKeys) {
 				// The method is looked up by name through reflection. One call is made per
 				// required key, with the key's integer value formatted in invariant culture.
-				MethodInfo type = vectorDocument.GetType().GetMethod(ScanMasterConstant.MethodName_AddDeviceLicenseKey, BindingFlags.Instance | BindingFlags.Public);
-				object ret = type.Invoke(vectorDocument, new object[] { ScanMasterConstant.DeviceLicenseKeyProductName,
+				MethodInfo type = vectorDocument.GetType().GetMethod(EYJ.A(4345), BindingFlags.Instance | BindingFlags.Public);
+				object ret = type.Invoke(vectorDocument, new object[] { EYJ.A(4368),
 																		((int)licenseKey).ToString(CultureInfo.InvariantCulture) });
 			}
 		}
@@ -715,14 +716,14 @@ namespace ScanMaster.AppObject {
 			bool checkList = true;
 			// Jump-and-drill patterns return true here without adding anything, because they are
 			// handled by UpdateJumpAndDrillPatternList.
-			if(drillPattern.DrillingType != DrillPatternType.JumpAndDrillPattern) {
+			if(drillPattern.DrillingType != DrillPatternType.JumpAndDrill) {
 				checkList = true;
 				// Each pass adds one device pattern in recipe order. The casts assume the pass
 				// type matches the pattern type.
 				foreach(DrillPassRecipe passRecipe in drillPassRecipe) {
 					DrillPassRecipeType passRecipeType = passRecipe.PassRecipeType;
 					switch(passRecipeType) {
-						case DrillPassRecipeType.CirclePass:
+						case DrillPassRecipeType.Circle:
 							CirclePassRecipe circlePassRecipe = (CirclePassRecipe)passRecipe;
 							CircleDrillPattern circleDrillPattern = (CircleDrillPattern)drillPattern;
 							
@@ -735,7 +736,7 @@ namespace ScanMaster.AppObject {
 							drillPatternList.Add(circlePattern);
 
 							break;
-						case DrillPassRecipeType.SpiralPass:
+						case DrillPassRecipeType.Spiral:
 							SpiralPassRecipe spiralPassRecipe = (SpiralPassRecipe)passRecipe;
 							SpiralDrillPattern spiralDrillPattern = (SpiralDrillPattern)drillPattern;
 
@@ -747,7 +748,7 @@ namespace ScanMaster.AppObject {
 							drillPatternList.Add(spiralPattern);
 
 							break;
-						case DrillPassRecipeType.PointAndShootPass:
+						case DrillPassRecipeType.PointAndShoot:
 							PointAndShootPassRecipe pasPassRecipe = (PointAndShootPassRecipe)passRecipe;
 							PointAndShootDrillPattern pasDrillPattern = (PointAndShootDrillPattern)drillPattern;
 							// In pulse burst mode no laser parameters are set. The device uses its
@@ -756,7 +757,7 @@ namespace ScanMaster.AppObject {
 							if(pasDrillPattern.UsePulseBurstMode) {
 								/// it creates drill and does not sets laser parameters as drill uses current laser settings burst mode data pass recipe laser on time
 								/// to modify current burst mode laser on time and off time.
-								if(pasPassRecipe.PassRecipeType == DrillPassRecipeType.PointAndShootPass) {
+								if(pasPassRecipe.PassRecipeType == DrillPassRecipeType.PointAndShoot) {
 									List<WelveVex.ScanDevice.Base.DrillPulse> drillPulseList = new List<WelveVex.ScanDevice.Base.DrillPulse>();
 									foreach(DrillPulseRecipe recipe in pasPassRecipe.PulseRecipeList) {
 										WelveVex.ScanDevice.Base.DrillPulse drillBurst =
@@ -807,10 +808,10 @@ namespace ScanMaster.AppObject {
 
 			// Only jump-and-drill patterns are handled. Any other pass type in the list makes the
 			// result false, while the jump-and-drill passes are still added.
-			if(pattern.DrillingType == DrillPatternType.JumpAndDrillPattern) {
+			if(pattern.DrillingType == DrillPatternType.JumpAndDrill) {
 				check = true;
 				foreach(DrillPassRecipe recipe in drillRecipe) {
-					if(recipe.PassRecipeType == DrillPassRecipeType.JumpAndDrillPass) {
+					if(recipe.PassRecipeType == DrillPassRecipeType.JumpAndDrill) {
 						JumpAndDrillPassRecipe jumpAndDrillPassRecipe = (JumpAndDrillPassRecipe)recipe;
 						JumpAndDrillPattern jumpAndDrillPattern = (JumpAndDrillPattern)pattern;
 						WelveVex.ScanDevice.Base.JumpAndDrillShapePattern dPattern =
@@ -845,7 +846,7 @@ namespace ScanMaster.AppObject {
 
 			// Jump-and-drill passes always use the shape's properties. Other passes use their own
 			// properties unless UseShapeLaserProperties is set.
-			if (passRecipe.PassRecipeType != DrillPassRecipeType.JumpAndDrillPass) {
+			if (passRecipe.PassRecipeType != DrillPassRecipeType.JumpAndDrill) {
 				PointAndShootPassRecipe pasPassRecipe = passRecipe as PointAndShootPassRecipe;
 				CirclePassRecipe circlePassRecipe = passRecipe as CirclePassRecipe;
 				SpiralPassRecipe spiralPassRecipe = passRecipe as SpiralPassRecipe;
@@ -983,8 +984,8 @@ namespace ScanMaster.AppObject {
 		#region static methods
 
         private static void PopulateLILOShapeOffsetHolderWithShape(IxtadorShape shape, List<ShapeOffsetHolder> shapeOffsetHolderList) {
-            // Prepares lead-in/out for one shape and stores a working copy under
-            // LeadInOutEntityKey. The key is removed when there is no input data or the shape is
+            // Prepares lead-in/out for one shape and stores a working copy under the
+            // lead-in/out entity key. The key is removed when there is no input data or the shape is
             // not supported, so no earlier lead-in/out data is left behind.
             LILOProperties liloProperty = HXJ.fbe(shape);
             if (liloProperty == null) {
@@ -992,7 +993,7 @@ namespace ScanMaster.AppObject {
             }
 
             if (liloProperty.UserInputData == null) {
-                shape.Extender.UnregisterProperty(AppLiterals.LeadInOutEntityKey);
+                shape.Extender.UnregisterProperty(EYJ.A(4401));
                 return;
             }
 
@@ -1001,13 +1002,13 @@ namespace ScanMaster.AppObject {
                 ((shape.ShapeType == IxtadorShapeType.Path) && ((IxtadorPath)shape).Closed))
             {
                 // A clone is filled in so the shape's own lead-in/out properties stay unchanged.
-                LILOProperties copyLILO = liloProperty.Clone();
+                LILOProperties copyLILO = (LILOProperties)liloProperty.Clone();
 
                 LeadInOutUtil.CreateLeadInOut(shape, copyLILO, shapeOffsetHolderList);
 
-                shape.Extender.SetProperty(AppLiterals.LeadInOutEntityKey, copyLILO);
+                shape.Extender.SetProperty(EYJ.A(4401), copyLILO);
             } else {
-                shape.Extender.UnregisterProperty(AppLiterals.LeadInOutEntityKey);
+                shape.Extender.UnregisterProperty(EYJ.A(4401));
             }
         }
 
@@ -1109,8 +1110,8 @@ namespace ScanMaster.AppObject {
 					for(int ii2 = 0; ii2 < layer.ShapeList.Count; ii2++) {
 						IxtadorShape shape = layer.ShapeList[ii2];
 
-						// Shapes flagged DoNotMouseInteract are never added to the document.
-						if ((shape.ShapeFlag & ShapeFlags.DoNotMouseInteract) == 0) {
+						// Shapes flagged NotMarkable are never added to the document.
+						if ((shape.ShapeFlag & IxtadorShapeFlags.NotMarkable) == 0) {
 							laserProperties = GetShapeLaserProperties(shape, layer, scanImage, project.ProjectSettings);
 							SetCurrentLaserSettings(laserSettings, laserProperties, document);
 
@@ -1118,7 +1119,7 @@ namespace ScanMaster.AppObject {
 							PopulateLILOShapeOffsetHolderWithShape(shape, shapeOffsetHolderList);
 							SerialNumberVariableSettings serVariableSettings = GetSerialNumberVariableSettings(shape, project);
 
-							bool ret = ProcessMarkingAShape(shape, laserSettings, laserProperties, serVariableSettings, ZValue.Top, document,
+							bool ret = ProcessMarkingAShape(shape, laserSettings, laserProperties, serVariableSettings, 0f, document,
 															project.ProjectSettings, scanImage.ShapeDocument.Units, isDryRun);
 						}
 
@@ -1152,9 +1153,9 @@ namespace ScanMaster.AppObject {
 				LaserSettings laserSettings = manager.ApplicationService.GetLaserSettingOfLaserType(project.ProjectSettings.LaserType);
 				List<ShapeOffsetHolder> shapeOffsetHolderList = GetShapeOffsetHolderList(scanImage);
 				foreach(IxtadorShape shape in shapes) {
-					// Same rule as the whole-image overload: shapes flagged DoNotMouseInteract are
+					// Same rule as the whole-image overload: shapes flagged NotMarkable are
 					// skipped.
-					if ((shape.ShapeFlag & ShapeFlags.DoNotMouseInteract) != ShapeFlags.DoNotMouseInteract) {
+					if ((shape.ShapeFlag & IxtadorShapeFlags.NotMarkable) != IxtadorShapeFlags.NotMarkable) {
 						// The layer is looked up from the shape's position in the scan image, so
 						// every shape passed in must belong to that image's shape document.
 						int layerIndex = searcher.FindShapeIndex(shape).LayerIndex;
@@ -1166,7 +1167,7 @@ namespace ScanMaster.AppObject {
 						PopulateLILOShapeOffsetHolderWithShape(shape, shapeOffsetHolderList);
 						SerialNumberVariableSettings serVariableSettings = GetSerialNumberVariableSettings(shape, project);
 
-						bool ret = ProcessMarkingAShape(shape, laserSettings, laserProperties, serVariableSettings, ZValue.Top, document,
+						bool ret = ProcessMarkingAShape(shape, laserSettings, laserProperties, serVariableSettings, 0f, document,
 														project.ProjectSettings, scanImage.ShapeDocument.Units, isDryRun);
 					}
 
@@ -1201,7 +1202,7 @@ namespace ScanMaster.AppObject {
 				}
 
 				SerialNumberVariableSettings serializationVariableSettings = GetSerialNumberVariableSettings(shape, project);
-				bool ret = ProcessMarkingAShape(shape, laserSettings, laserProperties, serializationVariableSettings, ZValue.Top, vectorDocument,
+				bool ret = ProcessMarkingAShape(shape, laserSettings, laserProperties, serializationVariableSettings, 0f, vectorDocument,
 												project.ProjectSettings, stageViewUnit, isDryRun);
 			} catch(Exception ex) {
 				throw;
@@ -1214,14 +1215,11 @@ namespace ScanMaster.AppObject {
 		/// <param name="unitType"></param>
 		/// <returns></returns>
 		public static WelveVex.ScanDevice.Base.DistanceUnit ConvertSourceUnitType(Ixtador.Framework.UnitType unitType) {
-			// Units other than inch and point, centimeter included, map to millimeter.
-			WelveVex.ScanDevice.Base.DistanceUnit sourceUnit = WelveVex.ScanDevice.Base.DistanceUnit.Millimeter;
+			// Units other than inch, centimeter included, map to millimeter.
+			WelveVex.ScanDevice.Base.DistanceUnit sourceUnit = WelveVex.ScanDevice.Base.DistanceUnit.Millimeters;
 			switch(unitType) {
 				case Ixtador.Framework.UnitType.Inch:
-                    sourceUnit = DistanceUnit.Inch;
-                    break;
-				case Ixtador.Framework.UnitType.Point:
-                    sourceUnit = DistanceUnit.Point;
+                    sourceUnit = DistanceUnit.Inches;
                     break;
 				default:
 					break;
@@ -1243,11 +1241,11 @@ namespace ScanMaster.AppObject {
 			float polygonHeadSpeed = Ixtador.Framework.Unit.ConvertToUnits(sourcePreference.ApplicationDefaultUnit, sourceProject.ProjectSettings.DefaultUnit,
 																	   preference.DryRunSpeed);
 			Unit sourceUnit = preference.ApplicationDefaultUnit;
-			if (sourceUnit.UnitType == UnitType.Cm) {
+			if (sourceUnit.UnitType == UnitType.Centimeter) {
 				polygonHeadSpeed = polygonHeadSpeed * 10;
 			}
 			sourceUnit = sourceProject.ProjectSettings.DefaultUnit;
-			if (sourceUnit.UnitType == UnitType.Cm) {
+			if (sourceUnit.UnitType == UnitType.Centimeter) {
 				polygonHeadSpeed = polygonHeadSpeed / 10;
 			}
 
@@ -1296,10 +1294,10 @@ namespace ScanMaster.AppObject {
 			foreach (EmbeddingFont embeddingFont in embeddingFonts) {
 				string fontFileName = embeddingFont.FontName;
 				// Checks whether this is a collection of fonts or simply one font face.
-				if (Path.GetExtension(embeddingFont.FontName).Equals(CommonConstants.SubTypeNameOfFontCollectionFile,
+				if (Path.GetExtension(embeddingFont.FontName).Equals(EYJ.A(4434),
 																			  StringComparison.OrdinalIgnoreCase)) {
 					fontFileName = Path.Combine(ApplicationFolders.Fonts, embeddingFont.FontName);
-				} else if (Path.GetExtension(embeddingFont.FontName).Equals(CommonConstants.SubTypeNameOfFontFile,
+				} else if (Path.GetExtension(embeddingFont.FontName).Equals(EYJ.A(4443),
 																			StringComparison.OrdinalIgnoreCase)) {
 					fontFileName = Path.Combine(ApplicationFolders.Fonts, embeddingFont.FontName);
 				}
@@ -1313,7 +1311,7 @@ namespace ScanMaster.AppObject {
 					if (embeddingFont.FontEmbedData.EmbedIndexCollection != null) {
 						document.EmbedFont(fontFileName, FontStyle.Regular, embeddingFont.FontEmbedData.EmbedIndexCollection);
 					} else {
-						DialogResult dialogResult = MessageBox.Show(CommonResource.ErrorMsg_MarkingNotProceed_EmptyCharacterSetEmbedFonts,
+						DialogResult dialogResult = MessageBox.Show(MJJ.ErrorMsg_MarkingNotProceed_EmptyCharacterSetEmbedFonts,
 																	ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error,
 																	MessageBoxDefaultButton.Button1, option); 
 						return false;
@@ -1382,7 +1380,7 @@ namespace ScanMaster.AppObject {
 			// set when the name is empty.
 			if (!string.IsNullOrEmpty(name)) {
 				if (!string.IsNullOrEmpty(projectID)) {
-					string projectName = projectID + ApplicationConstants.ProjectNameStringCombination + name;
+					string projectName = projectID + EYJ.A(4452) + name;
 					if (!string.IsNullOrEmpty(projectName)) {
 						document.SetScanDocumentName(projectName);
 					}
@@ -1529,13 +1527,13 @@ namespace ScanMaster.AppObject {
 		/// <returns></returns>
 		public static bool ValidateTextShape(IxtadorShape shape) {
 			bool ret = false;
-			// Only shapes without DoNotMouseInteract that are plain text are validated. Everything
+			// Only shapes without NotMarkable that are plain text are validated. Everything
 			// else returns false.
-			if ((shape.ShapeFlag & ShapeFlags.DoNotMouseInteract) == 0) {
+			if ((shape.ShapeFlag & IxtadorShapeFlags.NotMarkable) == 0) {
 				if (shape.ShapeType == IxtadorShapeType.Text) {
-					TextShapeValidator validator = new TextShapeValidator();
+					ZXI validator = new ZXI();
 					IxtadorText ixtadorText = shape as IxtadorText;
-					ret = validator.Validate(ixtadorText);
+					ret = validator.Check(ixtadorText);
 				}
 			}
 
@@ -1551,11 +1549,11 @@ namespace ScanMaster.AppObject {
 				SerialItem serialItem = null;
 
 				switch(item.SerialItemType) {
-					case SerialItemDataStyle.Text:
+					case SerialItemDataStyle.FixedText:
 						TextSerialItemData textItem = (TextSerialItemData)item;
 						serialItem = new TextSerialItem { Text = textItem.Text };
 						break;
-					case SerialItemDataStyle.User:
+					case SerialItemDataStyle.UserName:
 						UserSerialItemData userItem = (UserSerialItemData)item;
 						serialItem = new UserSerialItem();
 						break;
@@ -1563,7 +1561,7 @@ namespace ScanMaster.AppObject {
 						NewLineSerialItemData newLineItem = (NewLineSerialItemData)item;
 						serialItem = new NewLineSerialItem();
 						break;
-					case SerialItemDataStyle.Number:
+					case SerialItemDataStyle.SerialNumeber:
 						NumberSerialItemData numberItem = (NumberSerialItemData)item;
 						NumberSerialItem numSerialItem = new NumberSerialItem();
 						numSerialItem.StartNumber = numberItem.StartNumber;
@@ -1575,7 +1573,7 @@ namespace ScanMaster.AppObject {
 						numSerialItem.IsCurrentNumberEnabled = numberItem.IsCurrentNumberEnabled;
 						numSerialItem.IsEndNumberEnabled = numberItem.IsEndNumberEnabled;
 						numSerialItem.IsRemoveLeadingZero = numberItem.IsRemoveLeadingZero;
-						numSerialItem.NumarelRepresentation = numberItem.NumarelRepresentation;
+						numSerialItem.NumarelRepresentation = (WelveVex.ScanDevice.Base.NumberSystemStyle)numberItem.NumarelRepresentation;
 						numSerialItem.RepeatCount = numberItem.RepeatCount;
 						// Each reset time keeps only its hour, minute and second plus the enabled
 						// flag.
@@ -1588,7 +1586,7 @@ namespace ScanMaster.AppObject {
 						serialItem = numSerialItem;
 
 						break;
-					case SerialItemDataStyle.Date:
+					case SerialItemDataStyle.DateCode:
 						DateSerialItemData dateItem = (DateSerialItemData)item;
 						DateSerialItem dateSerialItem = new DateSerialItem();
 						dateSerialItem.CodeFormat = dateItem.CodeFormat;
@@ -1599,16 +1597,16 @@ namespace ScanMaster.AppObject {
                             if (increment > 0) {
                                 DateCodeModifyStyle adjustMode = dateItem.ModifyStyle;
                                 switch (adjustMode) {
-                                    case DateCodeModifyStyle.Days:
+                                    case DateCodeModifyStyle.Day:
                                         dateSerialItem.AdjustDay(increment);
                                         break;
-                                    case DateCodeModifyStyle.Weeks:
+                                    case DateCodeModifyStyle.Week:
                                         dateSerialItem.AdjustWeek(increment);
                                         break;
-                                    case DateCodeModifyStyle.Months:
+                                    case DateCodeModifyStyle.Month:
                                         dateSerialItem.AdjustMonth(increment);
                                         break;
-                                    case DateCodeModifyStyle.Years:
+                                    case DateCodeModifyStyle.Year:
                                         dateSerialItem.AdjustYear(increment);
                                         break;
                                 }
@@ -1616,7 +1614,7 @@ namespace ScanMaster.AppObject {
                         }
                         serialItem = dateSerialItem;
 						break;
-					case SerialItemDataStyle.Time:
+					case SerialItemDataStyle.TimeCode:
 						TimeSerialItemData timeItem = (TimeSerialItemData)item;
 						TimeSerialItem timeSerialItem = new TimeSerialItem();
 						timeSerialItem.CodeFormat = timeItem.CodeFormat;

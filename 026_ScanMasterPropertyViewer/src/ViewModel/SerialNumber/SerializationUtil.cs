@@ -75,6 +75,14 @@ namespace ScanMaster.PropertyViewer.ViewModel.SerialNumber
         }
 
         /// <summary>
+        /// The project's serial number variable of this id; null when it has none.
+        /// </summary>
+        public static SerialNumberVariableSettings GetSerializationVariable(int variableId, ScanProject project)
+        {
+            return project.VariableList.OfType<SerialNumberVariableSettings>().FirstOrDefault(v => v.VariableId == variableId);
+        }
+
+        /// <summary>
         /// The id of the variable a dynamic text, path text or barcode is serialized from; 0 when
         /// it has none.
         /// </summary>

@@ -39,6 +39,7 @@ using ScriptEditor.ViewModel;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMaster.Scan3D.Misc;
 using ScanMaster.AutoBuild;
+using ScanMaster.AppObject;
 using Unit = Ixtador.Framework.Unit;
 using Resources = ScanMaster.Properties.Resources;
 
@@ -1780,7 +1781,7 @@ namespace ScanMaster.GUI.ScanProject
             // settings.
             this.BreakPointCurrentThreeD();
             Unit currentUnit = this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
-            distanceUnit = TWI.A( currentUnit.UnitType );
+            distanceUnit = VectorDocumentUtil.ConvertSourceUnitType( currentUnit.UnitType );
             for( int sectionId = 0; sectionId < this.EngravingLayerTree.EngravingSectionVMList.Count; sectionId++ )
             {
                 EngravingSectionVM sectionEntry = this.EngravingLayerTree.EngravingSectionVMList[ sectionId ];
@@ -1810,14 +1811,14 @@ namespace ScanMaster.GUI.ScanProject
         {
             DistanceUnit distanceUnit;
             Unit currentUnit = this.K( classificationType, items );
-            distanceUnit = TWI.A( currentUnit.UnitType );
+            distanceUnit = VectorDocumentUtil.ConvertSourceUnitType( currentUnit.UnitType );
 
             VectorImage alignV = scanDocument.CreateVectorImage( ScanMaster.Designer.Framework.ScanMasterDesignerMessage.AlignImageName, distanceUnit );
             // The alignment image traces the bounding rectangle as a closed five-point polyline at
             // the lower-left Z. It uses the dry-run repeat count.
             alignV.VariablePolyDelayEnabled = items.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             alignV.SkyWritingEnabled = items.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            alignV.SetMarkSpeed( TWI.A( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
+            alignV.SetMarkSpeed( VectorDocumentUtil.GetPolygonHeadSpeed( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
             alignV.SetRepeatCount( items.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount );
 
             List<Point3D> pl = new List<Point3D>();
@@ -1847,7 +1848,7 @@ namespace ScanMaster.GUI.ScanProject
                 mi.Invoke( scanDocument, new object[] { Resources.Strings_Script.ScanDocument_StartScriptBlock_Method_Arg, scriptBlockType.ToString( System.Globalization.CultureInfo.InvariantCulture ) } );
                 this.BreakPointCurrentThreeD();
                 Unit currentUnit = this.K( classificationType, items );
-                distanceUnit = TWI.A( currentUnit.UnitType );
+                distanceUnit = VectorDocumentUtil.ConvertSourceUnitType( currentUnit.UnitType );
 
                 StringBuilder layerNames = new StringBuilder();
                 StringBuilder zValue = new StringBuilder();
@@ -1921,12 +1922,12 @@ namespace ScanMaster.GUI.ScanProject
         {
             DistanceUnit distanceUnit;
             Unit currentUnit = this.K( classificationType, items );
-            distanceUnit = TWI.A( currentUnit.UnitType );
+            distanceUnit = VectorDocumentUtil.ConvertSourceUnitType( currentUnit.UnitType );
 
             VectorImage alignV = scanDocument.CreateVectorImage( ScanMaster.Designer.Framework.ScanMasterDesignerMessage.AlignImageName, distanceUnit );
             alignV.VariablePolyDelayEnabled = items.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
             alignV.SkyWritingEnabled = items.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
-            alignV.SetMarkSpeed( TWI.A( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
+            alignV.SetMarkSpeed( VectorDocumentUtil.GetPolygonHeadSpeed( items.TwoDScanProjectService.ApplicationService.ApplicationPreference, items.ScanProject ) );
             alignV.SetRepeatCount( items.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount );
 
             List<Point3D> pl = new List<Point3D>();
