@@ -38,9 +38,10 @@ namespace A
   using DynamicTextItem = QUJ;
   using DynamicDataMatrixItem = MUJ;
   using GroupItem = SUJ;
-  using ErrorReport = QPK;
   using ScriptStrings = MJJ;
-  using TextLocation = CKJ;
+  using BarcodeType = Ixtador.Framework.Barcode.BarcodeType;
+  using ManipulatorType = Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType;
+  using TextLocation = CIJ;
 
   /// <summary>
   /// Builds the controller script as an ordered list of script items. Laser settings are tracked
@@ -937,7 +938,7 @@ namespace A
           if (text.Extender.IsPropertyRegistered(TextProperties.PropertyName) && text.Extender.GetProperty<TextProperties>(TextProperties.PropertyName) != null && text.Extender.GetProperty<TextProperties>(TextProperties.PropertyName).IsDynamic)
           {
             TextProperties property = text.Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
-            location = TextLocation.lorderia(text);
+            location = TextLocation.eoz(text);
             // The text angle is scaled by 360/180, so it is doubled. For example, 45 becomes 90.
             item = new DynamicTextItem(property, text.ScaleX, text.ScaleY, text.TextAngle * 360f / 180f, location.X, location.Y, location.Z);
             // The definition goes in at _insertIndex. The line that runs it, "#" plus item.C, is
@@ -989,7 +990,7 @@ namespace A
               // Forward text starts at StartAngle and moves along the sweep, so it is reversed
               // only for a negative sweep. Backward text starts at the far end of the sweep. For
               // example, start 0, sweep 90 and offset 0.5 give 89.5, reversed.
-              if (textDirection == PathTextDirection.Forward)
+              if (textDirection == PathTextDirection.StartToEnd)
               {
                 if (arc.SweepAngle >= 0f)
                 {
@@ -1053,7 +1054,7 @@ namespace A
           dataMatrixSettings = barcode.BarcodeSettings as DataMatrixSettings;
           // The true here is the only difference from AddDynamicGs1Barcode, which passes false to
           // the same item type.
-          item = new DynamicDataMatrixItem(barcodeProperties.VariableName, barcode.Angle * 360f / 180f, dataMatrixSettings.AutoExpand, barcodeProperties.DotDuration, barcode.Location.Z, dataMatrixSettings.DataMatrixFormat, dataMatrixSettings.HatchPattern, dataMatrixSettings.Height, dataMatrixSettings.InvertImage, dataMatrixSettings.DataMatrixSize, dataMatrixSettings.QuietZone, dataMatrixSettings.Text, true, barcode.Location.X, barcode.Location.Y);
+          item = new DynamicDataMatrixItem(barcodeProperties.VariableName, barcode.Angle * 360f / 180f, dataMatrixSettings.AutoExpand, barcodeProperties.DotDuration, barcode.Location.Z, dataMatrixSettings.DataFormat, dataMatrixSettings.HatchPattern, dataMatrixSettings.Height, dataMatrixSettings.InvertImage, dataMatrixSettings.Size, dataMatrixSettings.QuietZone, dataMatrixSettings.Text, true, barcode.Location.X, barcode.Location.Y);
           _items.Insert(_insertIndex, item);
           comment = new ScriptText(ScriptStrings.DynamicUIData_Comment_ScanDynamicDatamatrixBarcode);
           commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
@@ -1083,7 +1084,7 @@ namespace A
           {
             barcodeProperties = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
             dataMatrixSettings = barcode.BarcodeSettings as DataMatrixSettings;
-            item = new DynamicDataMatrixItem(barcodeProperties.VariableName, barcode.Angle * 360f / 180f, dataMatrixSettings.AutoExpand, barcodeProperties.DotDuration, barcode.Location.Z, dataMatrixSettings.DataMatrixFormat, dataMatrixSettings.HatchPattern, dataMatrixSettings.Height, dataMatrixSettings.InvertImage, dataMatrixSettings.DataMatrixSize, dataMatrixSettings.QuietZone, dataMatrixSettings.Text, false, barcode.Location.X, barcode.Location.Y);
+            item = new DynamicDataMatrixItem(barcodeProperties.VariableName, barcode.Angle * 360f / 180f, dataMatrixSettings.AutoExpand, barcodeProperties.DotDuration, barcode.Location.Z, dataMatrixSettings.DataFormat, dataMatrixSettings.HatchPattern, dataMatrixSettings.Height, dataMatrixSettings.InvertImage, dataMatrixSettings.Size, dataMatrixSettings.QuietZone, dataMatrixSettings.Text, false, barcode.Location.X, barcode.Location.Y);
             _items.Insert(_insertIndex, item);
             comment = new ScriptText(ScriptStrings.DynamicUIData_Comment_ScanDynamicDatamatrixBarcode);
             commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
@@ -1226,9 +1227,9 @@ namespace A
       try
       {
         text = "Millimeters";
-        if (unitType != UnitType.Inches)
+        if (unitType != UnitType.Inch)
         {
-          if (unitType == UnitType.Millimeters)
+          if (unitType == UnitType.Millimeter)
           {
             text = "Millimeters";
           }
@@ -1728,22 +1729,22 @@ namespace A
             // before reading IsDynamic.
             if (barcode.Extender != null && barcode.Extender.IsPropertyRegistered(BarcodeProperties.PropertyName) && barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName).IsDynamic)
             {
-              if (barcode.BarcodeSettings.BarcodeType == BarcodeType.Datamatrix)
+              if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix)
               {
                 builder.AddDynamicDataMatrix(barcode);
                 break;
               }
-              if (barcode.BarcodeSettings.BarcodeType == BarcodeType.QR)
+              if (barcode.BarcodeSettings.BarcodeType == BarcodeType.QRCode)
               {
                 builder.AddDynamicQRCode(barcode);
                 break;
               }
-              // Dynamic Pdf417, Postnet and Isbn barcodes produce nothing in the script.
-              if (barcode.BarcodeSettings.BarcodeType == BarcodeType.Pdf417 || barcode.BarcodeSettings.BarcodeType == BarcodeType.Postnet || barcode.BarcodeSettings.BarcodeType == BarcodeType.Isbn)
+              // Dynamic PDF417 barcodes produce nothing in the script.
+              if (barcode.BarcodeSettings.BarcodeType == BarcodeType.PDF417)
               {
                 break;
               }
-              if (barcode.BarcodeSettings.BarcodeType == BarcodeType.Gs1128)
+              if (barcode.BarcodeSettings.BarcodeType == BarcodeType.GS1DataMatrix)
               {
                 builder.AddDynamicGs1Barcode(barcode);
               }
@@ -1955,13 +1956,7 @@ namespace A
             }
             break;
           }
-          case IxtadorShapeType.Model:
-          {
-            builder.AddCommand("UNREADABLE_STRING_1");
-            builder.AddCommand("UNREADABLE_STRING_2");
-            break;
-          }
-          case IxtadorShapeType.Multiple:
+          case CutterCompensatedShape.CutterCompensatedShapeType:
           {
             // Each shape from cutter compensation is added recursively in order, with the same
             // builder and the current settings.
@@ -1979,7 +1974,7 @@ namespace A
             }
             break;
           }
-          case IxtadorShapeType.Layer:
+          case LeadInLeadOutShape.LeadInLeadOutShapeType:
           {
             leadInLeadOutShape = shape as LeadInLeadOutShape;
             if (leadInLeadOutShape.OriginalShape != null)

@@ -1,0 +1,147 @@
+namespace A
+{
+    using System.Globalization;
+    using Ixtador.Framework.Shapes;
+    using ScanMaster.Data.Shapes;
+    using WelveVex.ScanDevice.Base;
+    using BarcodeType = Ixtador.Framework.Barcode.BarcodeType;
+    using BarcodeHatchPattern = Ixtador.Framework.Barcode.BarcodeHatchPattern;
+    using QRCodeSize = Ixtador.Framework.Barcode.QRCodeSize;
+    using QRCodeErrorCorrectionLevel = Ixtador.Framework.Barcode.QRCodeErrorCorrectionLevel;
+    using QRCodeEncodingMode = Ixtador.Framework.Barcode.QRCodeEncodingMode;
+    using QRCodeMaskPattern = Ixtador.Framework.Barcode.QRCodeMaskPattern;
+
+    /// <summary>
+    /// An exploded shape's definition, named by its kind and its number among that kind (Arc0,
+    /// Arc1, Text0 ...): its wobble thickness, then the polylines and dots it explodes into.
+    /// </summary>
+    internal sealed class RUJ : XUJ
+    {
+        public RUJ(IxtadorShape shape, float wobbleThickness, IxtadorShapeType shapeType, int index)
+        {
+            C = string.Format(CultureInfo.InvariantCulture, "{0}{1}", shapeType, index);
+            BeginDefinition(C);
+            AddCommand("WobbleThickness", wobbleThickness);
+            AddExplodedGeometry(shape);
+            EndDefinition();
+        }
+
+        /// <summary>
+        /// The name the run line calls.
+        /// </summary>
+        public string C { get; private set; }
+    }
+
+    /// <summary>
+    /// A group's definition, named Group0, Group1 ...: the polylines and dots its shapes explode
+    /// into.
+    /// </summary>
+    internal sealed class SUJ : XUJ
+    {
+        public SUJ(IxtadorGroup group, int index)
+        {
+            C = string.Format(CultureInfo.InvariantCulture, "Group{0}", index);
+            BeginDefinition(C);
+            AddExplodedGeometry(group);
+            EndDefinition();
+        }
+
+        public string C { get; private set; }
+    }
+
+    /// <summary>
+    /// A dynamic text's definition, named by its variable: "$ScanDynamicText variable font height
+    /// scaleX scaleY angle x y z".
+    /// </summary>
+    internal sealed class QUJ : XUJ
+    {
+        public QUJ(TextProperties properties, float scaleX, float scaleY, float angle, float x, float y, float z)
+        {
+            C = properties.VariableName;
+            BeginDefinition(C);
+            AddCommand("ScanDynamicText", properties.VariableName, properties.FontName, properties.TextHeight, scaleX, scaleY, angle, x, y, z);
+            EndDefinition();
+        }
+
+        public string C { get; private set; }
+    }
+
+    /// <summary>
+    /// A dynamic text on an arc, named by its variable: "$ScanDynamicPathText variable font height
+    /// x y z radius startAngle reversed align".
+    /// </summary>
+    internal sealed class OUJ : XUJ
+    {
+        public OUJ(TextProperties properties, float centerX, float centerY, float centerZ, float majorLength, float startAngle, bool reversed, ArcTextAlign textAlign)
+        {
+            C = properties.VariableName;
+            BeginDefinition(C);
+            AddCommand("ScanDynamicPathText", properties.VariableName, properties.FontName, properties.TextHeight, centerX, centerY, centerZ, majorLength, startAngle, reversed, textAlign);
+            EndDefinition();
+        }
+
+        public string C { get; private set; }
+    }
+
+    /// <summary>
+    /// A dynamic linear barcode, named by its variable: "$ScanDynamicLinearBarcode variable type
+    /// angle x y z height width printRatio invert quietZone hatch" and its sample text.
+    /// </summary>
+    internal sealed class NUJ : XUJ
+    {
+        public NUJ(string variableName, BarcodeType barcodeType, float angle, float z, BarcodeHatchPattern hatchPattern, float height, bool invertImage, float printRatio, bool quietZone, string text, float width, float x, float y)
+        {
+            C = variableName;
+            BeginDefinition(C);
+            AddCommand("ScanDynamicLinearBarcode", variableName, barcodeType, angle, x, y, z, height, width, printRatio, invertImage, quietZone, HatchName(hatchPattern));
+            AddCommand("Text", text);
+            EndDefinition();
+        }
+
+        public string C { get; private set; }
+
+        internal static object HatchName(BarcodeHatchPattern hatchPattern)
+        {
+            return hatchPattern == null ? (object)"None" : hatchPattern.BarcodeHatchPatternType;
+        }
+    }
+
+    /// <summary>
+    /// A dynamic QR code, named by its variable: "$ScanDynamicQRCode variable angle x y z height
+    /// size errorCorrection mode mask autoExpand dotDuration invert quietZone hatch" and its sample
+    /// text.
+    /// </summary>
+    internal sealed class PUJ : XUJ
+    {
+        public PUJ(string variableName, float angle, bool autoExpand, int dotDuration, float z, BarcodeHatchPattern hatchPattern, float height, bool invertImage, bool quietZone, string text, float x, float y, QRCodeErrorCorrectionLevel errorCorrectionLevel, QRCodeSize size, QRCodeEncodingMode encodingMode, QRCodeMaskPattern maskPattern)
+        {
+            C = variableName;
+            BeginDefinition(C);
+            AddCommand("ScanDynamicQRCode", variableName, angle, x, y, z, height, size, errorCorrectionLevel, encodingMode, maskPattern, autoExpand, dotDuration, invertImage, quietZone, NUJ.HatchName(hatchPattern));
+            AddCommand("Text", text);
+            EndDefinition();
+        }
+
+        public string C { get; private set; }
+    }
+
+    /// <summary>
+    /// A dynamic Data Matrix, named by its variable: "$ScanDynamicDataMatrix variable angle x y z
+    /// height format size autoExpand dotDuration invert quietZone hatch", then whether it is a plain
+    /// Data Matrix (false for a GS1 one) and its sample text.
+    /// </summary>
+    internal sealed class MUJ : XUJ
+    {
+        public MUJ(string variableName, float angle, bool autoExpand, int dotDuration, float z, int format, BarcodeHatchPattern hatchPattern, float height, bool invertImage, int size, bool quietZone, string text, bool plainDataMatrix, float x, float y)
+        {
+            C = variableName;
+            BeginDefinition(C);
+            AddCommand("ScanDynamicDataMatrix", variableName, angle, x, y, z, height, format, size, autoExpand, dotDuration, invertImage, quietZone, NUJ.HatchName(hatchPattern));
+            AddCommand("DataMatrix", plainDataMatrix);
+            AddCommand("Text", text);
+            EndDefinition();
+        }
+
+        public string C { get; private set; }
+    }
+}
