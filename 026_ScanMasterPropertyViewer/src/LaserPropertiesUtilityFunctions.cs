@@ -158,5 +158,19 @@ namespace ScanMaster.PropertyViewer
         {
             ShapePropertyUtil.UnProtectedSetProperties(shape, maximumSegmentationError);
         }
+
+        /// <summary>
+        /// The segmentation error to break a shape into segments with: the shape's own maximum
+        /// segmentation error, kept in its document's unit, where it holds one; else the given one.
+        /// </summary>
+        public static float GetSegmentationErrorBasedOnUnit(IxtadorShape shape, float segmentationError)
+        {
+            string name = ScanMaster.Data.Shapes.ExtendedPropertyNames.MaximumSegmentationErrorName;
+            if (shape.Extender != null && shape.Extender.IsPropertyRegistered(name))
+            {
+                return shape.Extender.GetProperty<float>(name);
+            }
+            return segmentationError;
+        }
     }
 }

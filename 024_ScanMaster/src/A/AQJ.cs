@@ -794,6 +794,44 @@ internal partial class AQJ : XNJ
 	}
 
 	/// <summary>
+	/// The serial number variable's configuration as the controller's job script writes it (in
+	/// 007's form): a header, then each item's kind under a name of the variable, a separator of
+	/// the kind and a one-based count per kind (a fixed text with its value), and the line adding
+	/// it to the variable. Only each item's kind and a fixed text's value are written here.
+	/// </summary>
+	private static void WE(SerialNumberVariableSettings variable, StringBuilder script)
+	{
+		Dictionary<SerialItemDataStyle, int> counts = new Dictionary<SerialItemDataStyle, int>();
+		script.Append(string.Format(CultureInfo.InvariantCulture, "// SerialNumber_{0} Config\r\n", variable.VariableName));
+		foreach (SerialItemData item in variable.SerializationItemList)
+		{
+			string kind;
+			string separator;
+			switch (item.SerialItemType)
+			{
+			case SerialItemDataStyle.FixedText: kind = "Text"; separator = "__"; break;
+			case SerialItemDataStyle.UserName: kind = "User"; separator = "$"; break;
+			case SerialItemDataStyle.NewLine: kind = "NewLine"; separator = "#"; break;
+			case SerialItemDataStyle.SerialNumeber: kind = "Number"; separator = "AA"; break;
+			case SerialItemDataStyle.DateCode: kind = "Date"; separator = "\\"; break;
+			case SerialItemDataStyle.TimeCode: kind = "Time"; separator = "^"; break;
+			default: continue;
+			}
+			int count;
+			counts.TryGetValue(item.SerialItemType, out count);
+			counts[item.SerialItemType] = ++count;
+			string itemName = variable.VariableName + separator + count.ToString(CultureInfo.InvariantCulture);
+			script.Append(string.Format(CultureInfo.InvariantCulture, "{0}_SerialItemType = <SerialItemStyle.{1}>\r\n", itemName, kind));
+			TextSerialItemData text = item as TextSerialItemData;
+			if (text != null)
+			{
+				script.Append(string.Format(CultureInfo.InvariantCulture, "{0}_TextValue = <{1}>\r\n", itemName, text.Text));
+			}
+			script.Append(string.Format(CultureInfo.InvariantCulture, "SerialData_{0}_Add<{1}_SerialItemType>\r\n", variable.VariableName, itemName));
+		}
+	}
+
+	/// <summary>
 	/// The key joins the project id and name with a separator; it is empty when the project name is
 	/// null or empty.
 	/// </summary>

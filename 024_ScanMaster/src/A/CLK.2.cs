@@ -215,6 +215,23 @@ namespace A
         }
 
         /// <summary>
+        /// A recalculation is due: the grid changed since the last one.
+        /// </summary>
+        public bool WE()
+        {
+            return dlk != C;
+        }
+
+        /// <summary>
+        /// Recalculates the tiling now.
+        /// </summary>
+        public void YE()
+        {
+            KF();
+            C = dlk;
+        }
+
+        /// <summary>
         /// After an undo or redo command: recalculates when due and redraws.
         /// </summary>
         private void FG()

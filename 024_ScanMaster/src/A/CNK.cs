@@ -9,6 +9,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using PropertyStrings = ScanMaster.PropertyView.Properties.ResourceMessage;
+using MemberType = System.Reflection.MemberTypes;
 
 namespace A
 {

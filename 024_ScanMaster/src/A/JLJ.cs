@@ -1750,8 +1750,8 @@ namespace A
 
         private void ApplyAutomationObjects()
         {
-            IEnumerator<NNJ> editors = default;
-            NNJ editor = default;
+            IEnumerator<AutomationObjectVM> editors = default;
+            AutomationObjectVM editor = default;
             AutomationBase automation = default;
             LaserSettings laserSettings = default;
             TrayMarkingAutomationObject trayMarking = default;
@@ -1781,9 +1781,6 @@ namespace A
                                     ((CLK)(object)editor).YE();
                                 }
 
-                                // The instance is not stored, so only its constructor's effects
-                                // matter.
-                                new AMK((ILaserVariableService)((object)editor as CLK));
                                 FMK.A(automation as TilingAutomationObject, this.markingViewModel, (ILaserVariableService)((object)editor as CLK), laserSettings, this.scanDocument);
                                 break;
                             case AutomationObjectType.TrayMarking:

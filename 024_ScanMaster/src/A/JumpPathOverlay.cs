@@ -27,7 +27,7 @@ internal class JumpPathOverlay : Ixtador.Forms.Cad.CustomShape.ICustomShape
 			bool result;
 			try
 			{
-				result = this.mainForm.Ribbon2DManager.A;
+				result = this.mainForm.Ribbon2DManager.ImageOptimizeEnabled;
 			}
 			catch (global::System.Exception ex)
 			{

@@ -5,6 +5,7 @@ namespace A
     using System.Collections.ObjectModel;
     using System.IO;
     using System.Linq;
+    using System.Runtime.InteropServices;
     using Ixtador.Framework;
     using Ixtador.Framework.Shapes;
     using Ixtador.Forms.Cad;
@@ -12,6 +13,8 @@ namespace A
     using ScanMaster.Data.Image3D;
     using ScanMaster.Data.Laser;
     using ScanMaster.Data.Project;
+    using ScanMaster.Data.SerialNumber;
+    using ScanMaster.SerialNumber;
     using ScanMaster.NewStructure;
     using ScanMaster.PropertyViewer.ViewModel.SerialNumber;
     using ScanMaster.Service;
@@ -33,7 +36,7 @@ namespace A
     /// automation steps, marking processes) and the state the editors share. It is the project's
     /// editor for the designer (IProjectEditor) and the session its editors work in (HKJ).
     /// </summary>
-    internal partial class QPJ : IProjectEditor, HKJ
+    internal partial class QPJ : IProjectEditor, HKJ, ISerialNumberServices
     {
         private ProjectSaveHelper scan2DProjectFileManager;
         private Scan2DHelper scan2DHelper;
@@ -231,12 +234,85 @@ namespace A
             ProjectEditorDirty = true;
         }
 
+        /// <summary>
+        /// Each serial number variable of the project is built again in the serialization engine
+        /// from its items (so its state follows them), and the images are redrawn.
+        /// </summary>
         public void UpdateSerializationVariableStates()
         {
-            foreach (ScanImageVM imageVM in ScanImageVMCollection)
+            foreach (SerialNumberVariableSettings variable in ScanProject.VariableList.OfType<SerialNumberVariableSettings>())
             {
-                imageVM.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();
+                AddVariable(variable);
             }
+            RefreshDesign();
+        }
+
+        /// <summary>
+        /// The variable's engine instance is built (again) from its items; false when the engine
+        /// gives none.
+        /// </summary>
+        public bool AddVariable(SerialNumberVariableSettings serializationVariable)
+        {
+            return SerialNumberNativeMethods.AddSerializationVariable(serializationVariable) != IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// The variable's current text (its engine instance built first when it has none).
+        /// </summary>
+        public string GetState(SerialNumberVariableSettings serializationVariable, bool ignoreControlChars)
+        {
+            if (serializationVariable == null || (!serializationVariable.IsVariableHandlerAvaiable && !AddVariable(serializationVariable)))
+            {
+                return string.Empty;
+            }
+            IntPtr state = SerialNumberNativeMethods.GetState(serializationVariable.VariableHandler, ignoreControlChars);
+            if (state == IntPtr.Zero)
+            {
+                return string.Empty;
+            }
+            string text = Marshal.PtrToStringAuto(state);
+            Marshal.FreeHGlobal(state);
+            return text ?? string.Empty;
+        }
+
+        public string GetState(int serializationVariableId, bool ignoreControlChars)
+        {
+            return GetState(FindSerialNumberVariable(serializationVariableId), ignoreControlChars);
+        }
+
+        public void MoveNextState(int serializationVariableId)
+        {
+            SerialNumberVariableSettings variable = FindSerialNumberVariable(serializationVariableId);
+            if (variable != null && (variable.IsVariableHandlerAvaiable || AddVariable(variable)))
+            {
+                SerialNumberNativeMethods.CreateNextState(variable.VariableHandler);
+            }
+        }
+
+        public void ResetState(int variableId)
+        {
+            SerialNumberVariableSettings variable = FindSerialNumberVariable(variableId);
+            if (variable != null && (variable.IsVariableHandlerAvaiable || AddVariable(variable)))
+            {
+                SerialNumberNativeMethods.ResetState(variable.VariableHandler);
+            }
+        }
+
+        /// <summary>
+        /// The image of the active editor, else the first image.
+        /// </summary>
+        public ScanImage ScanImage
+        {
+            get
+            {
+                ScanImageVM imageVM = (ActiveEditor as ScanImageVM) ?? ScanImageVMCollection.FirstOrDefault();
+                return imageVM == null ? null : imageVM.ScanImage;
+            }
+        }
+
+        private SerialNumberVariableSettings FindSerialNumberVariable(int variableId)
+        {
+            return ScanProject.VariableList.OfType<SerialNumberVariableSettings>().FirstOrDefault(v => v.VariableId == variableId);
         }
 
         #endregion
@@ -433,15 +509,12 @@ namespace A
         public Unit CurrentDocumentUnits => ScanProject.ProjectSettings.DefaultUnit;
 
         /// <summary>
-        /// The serial number services of the active image.
+        /// The project's serial number services: the project editor itself (each image's canvas
+        /// helper hands on this one).
         /// </summary>
         public ISerialNumberServices SerialNumberServices
         {
-            get
-            {
-                ScanImageVM imageVM = (ActiveEditor as ScanImageVM) ?? ScanImageVMCollection.FirstOrDefault();
-                return imageVM == null ? null : imageVM.CanvasHelper.SerialNumberServices;
-            }
+            get { return this; }
         }
 
         public void RefreshDesign()

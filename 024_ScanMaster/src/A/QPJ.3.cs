@@ -3,6 +3,8 @@ namespace A
     using System.Collections.Generic;
     using System.Linq;
     using ScanMaster.AutoBuild;
+    using ScanMaster.Data.Automation;
+    using ScanMaster.Data.Automation.Tiling;
     using ScanMaster.Data.Image3D;
     using ScanMaster.Data.Image3D.Engraving;
     using ScanMaster.Data.Image3D.SurfaceMarking;
@@ -24,6 +26,12 @@ namespace A
         public SyncedCollection<MarkingProcess, FSJ> MarkingProcessVMCollection { get; private set; }
 
         /// <summary>
+        /// The editors of the project's automation objects: a tiling's is the tiling panel (CLK);
+        /// the other kinds' editors are not built here (null in their place).
+        /// </summary>
+        public SyncedCollection<AutomationBase, AutomationObjectVM> AutomationObjectEditorVMCollection { get; private set; }
+
+        /// <summary>
         /// The project tree's group of the models.
         /// </summary>
         public GOJ Model3DEditorGroupVM { get; private set; }
@@ -38,6 +46,13 @@ namespace A
             Model3DEditorGroupVM = new GOJ(Model3DVMCollection);
             ScriptEditorVMCollection = new SyncedCollection<ScriptChunk, SPJ>(ScanProject.UserScripts, script => new SPJ(script, this));
             MarkingProcessVMCollection = new SyncedCollection<MarkingProcess, FSJ>(ScanProject.MarkingProcessList, CreateMarkingProcessEditor);
+            AutomationObjectEditorVMCollection = new SyncedCollection<AutomationBase, AutomationObjectVM>(ScanProject.AutomationObjects, CreateAutomationEditor);
+        }
+
+        private AutomationObjectVM CreateAutomationEditor(AutomationBase automation)
+        {
+            TilingAutomationObject tiling = automation as TilingAutomationObject;
+            return tiling == null ? null : new CLK(tiling, this);
         }
 
         /// <summary>
@@ -56,14 +71,15 @@ namespace A
         }
 
         /// <summary>
-        /// The editors of the models, scripts and marking processes.
+        /// The editors of the models, scripts, marking processes and automation objects.
         /// </summary>
         private IEnumerable<XNJ> Editors3D()
         {
             IEnumerable<XNJ> models = Model3DVMCollection ?? Enumerable.Empty<JSJ>();
             IEnumerable<XNJ> scripts = ScriptEditorVMCollection ?? Enumerable.Empty<SPJ>();
             IEnumerable<XNJ> processes = MarkingProcessVMCollection ?? Enumerable.Empty<FSJ>();
-            return models.Concat(scripts).Concat(processes);
+            IEnumerable<XNJ> automations = (AutomationObjectEditorVMCollection ?? Enumerable.Empty<AutomationObjectVM>()).Where(editor => editor != null);
+            return models.Concat(scripts).Concat(processes).Concat(automations);
         }
 
         /// <summary>

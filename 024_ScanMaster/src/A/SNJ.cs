@@ -824,7 +824,7 @@ namespace A
 		public static bool A(ScanImageVM owner, ICanvas canvas)
 		{
 			bool result = ROK.A(22023) != 0;
-			if (owner.ScanProjectVM.TwoDScanProjectService.Ribbon2DManager.A)
+			if (owner.ScanProjectVM.TwoDScanProjectService.Ribbon2DManager.ImageOptimizeEnabled)
 			{
 				IList<IxtadorShape> selectedShapes = canvas.SelectedShapes;
 				if (selectedShapes.Count > ROK.A(22027))

@@ -43,6 +43,28 @@ namespace A
             return functionName;
         }
 
+        /// <summary>
+        /// A script template: the embedded resource of the name in the folder. The templates are
+        /// resources this build does not ship: the path stops there at run time.
+        /// </summary>
+        public static string A(string resourceFolder, string resourceName)
+        {
+            using (Stream stream = typeof(ZFK).Assembly.GetManifestResourceStream(resourceFolder + "." + resourceName))
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        /// <summary>
+        /// A suffix that keeps a script chunk's name apart from the others: a random number below
+        /// the bound.
+        /// </summary>
+        public static string A(int bound)
+        {
+            return new System.Random().Next(bound).ToString(CultureInfo.InvariantCulture);
+        }
+
         private static string ValidateFunctionName(string name)
         {
             string errorMessage;

@@ -143,7 +143,7 @@ namespace ScanMaster.Utils
                             if (profile.DistanceUnit != unit.UnitType)
                             {
                                 profileUnit = UnitHelper.CreateUnit(profile.DistanceUnit);
-                                LaserPropertyUtil.ConvertUnits(profile.LaserProperties, profileUnit, unit);
+                                LaserPropertyUtil.ScaleLaserProperties(profile.LaserProperties, profileUnit, unit);
                             }
                             if (profile.AngleUnit != default(AngleUnitType))
                             {
@@ -160,7 +160,7 @@ namespace ScanMaster.Utils
                                 // The properties are linked to a variable only when an editor is
                                 // active and the binder accepts the profile. Otherwise the cloned
                                 // properties are returned without a variable.
-                                if (binder.CanBind(profile))
+                                if (binder.SB(profile))
                                 {
                                     variable = null;
                                     // An existing variable is reused when its variable name equals
@@ -174,13 +174,13 @@ namespace ScanMaster.Utils
                                     }
                                     else
                                     {
-                                        variable = binder.CreateVariable(profile);
+                                        variable = binder.RB(profile);
                                         // A new variable is added to the shared list, so a later
                                         // layer with the same recipe finds it at the lookup above
                                         // instead of creating a second one.
                                         variables.Add(variable);
                                     }
-                                    properties.SetLaserVariable(variable, binder.VariableSource);
+                                    properties.SetLaserVariable(variable, binder.YB);
                                 }
                             }
                         }
@@ -536,7 +536,7 @@ namespace ScanMaster.Utils
                         key = GetColorKey(layer.Color);
                     }
                     properties = GetLayerLaserProperties(key, useMapping, mapping, variables, unit, context);
-                    LaserPropertyUtil.SetLaserProperties(layer, properties);
+                    ScanMaster.PropertyViewer.LaserPropertiesUtilityFunctions.SetLayerLaserProperties(layer, properties);
                     layerIndex += ValueTable.Get(58395);
                 }
             }

@@ -560,7 +560,7 @@ namespace ScanMaster.ViewModel
                             // properties. Other modulation kinds are left as they are.
                             if (pixelModulation == PixelModulation.None)
                             {
-                                LaserPropertyUtil.SetLaserProperties(shape, imageLaserPropertyValue.Clone());
+                                LaserPropertiesUtilityFunctions.SetShapeLaserProperties(shape, imageLaserPropertyValue.Clone());
                             }
                         }
                     }
