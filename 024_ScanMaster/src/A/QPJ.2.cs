@@ -639,9 +639,13 @@ namespace A
             RefreshDesign();
         }
 
+        /// <summary>
+        /// An image's canvas started an edit (its undo token) or committed an image change: the
+        /// project holds changes not yet saved.
+        /// </summary>
         void HKJ.Y()
         {
-            UpdateSerializationVariableStates();
+            ProjectEditorDirty = true;
         }
 
         public void UpdateLaserPropertiesOnUI()
@@ -738,16 +742,52 @@ namespace A
         }
 
         /// <summary>
-        /// Shortcut keys run the type manager's command of the same name on this project.
+        /// The application menu's save, save as, export and close commands act on this project
+        /// (save as forgets the file, so the writer asks for one, and keeps it when none is
+        /// chosen; export is the active image's); shortcut keys run the type manager's command
+        /// of the same name on this project.
         /// </summary>
         public void DispatchShortcutKeyCommand(string command)
         {
-            TwoDScanProjectService.OpenScanImageShape(command);
+            switch (command)
+            {
+                case "SaveCommand":
+                    Scan2DProjectFileManager.SaveProjectWithPermission();
+                    break;
+                case "SaveAsCommand":
+                    string savedFileName = Scan2DProjectFileManager.LastSavedFileName;
+                    Scan2DProjectFileManager.LastSavedFileName = null;
+                    if (!Scan2DProjectFileManager.SaveProjectWithPermission())
+                    {
+                        Scan2DProjectFileManager.LastSavedFileName = savedFileName;
+                    }
+                    break;
+                case "ExportCommand":
+                    (ActiveEditor as ScanImageVM)?.ExportCommand.Execute(null);
+                    break;
+                case "CloseCommand":
+                    RequestClose(true);
+                    break;
+                default:
+                    TwoDScanProjectService.OpenScanImageShape(command);
+                    break;
+            }
         }
 
         public bool CanExecuteCommand(string command)
         {
-            return TwoDScanProjectService.IsShortcutCommandActive(command);
+            switch (command)
+            {
+                case "SaveCommand":
+                case "SaveAsCommand":
+                    return ScanMasterDesigner.License.FeatureManager.Allows(ScanMasterDesigner.License.FeatureMatrix.Marking.Standard.SaveScanProject) && ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.SaveProject);
+                case "ExportCommand":
+                    return ActiveEditor is ScanImageVM imageVM && imageVM.CanExecuteExport;
+                case "CloseCommand":
+                    return true;
+                default:
+                    return TwoDScanProjectService.IsShortcutCommandActive(command);
+            }
         }
 
         public ObservableCollection<RibbonTabData> RibbonTabDataCollection => TwoDScanProjectService.Ribbon2DManager.RibbonTabDataCollection;
