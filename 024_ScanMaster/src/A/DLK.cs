@@ -19,5 +19,11 @@ namespace A
         {
             get { return TilingCellEditorControl.Canvas.UndoRedoStack; }
         }
+
+        /// <summary>
+        /// The cell chosen for editing (its document and place in the grid); none until a cell
+        /// is chosen.
+        /// </summary>
+        public ScanMaster.Automation.Tiling.CellData SelectedCellData { get; set; }
     }
 }

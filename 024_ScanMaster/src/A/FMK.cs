@@ -141,6 +141,15 @@ namespace A
         }
 
         /// <summary>
+        /// The cells' documents of a tiling: the contents its scan images give its cells (B), one
+        /// document each (A), in the project's unit.
+        /// </summary>
+        internal static IList<ShapeDocument> A(TilingAutomationObject tiling, HKJ context, ILaserVariableService laserVariableService, bool assignTrackingIds)
+        {
+            return A(B(tiling, context.ScanProject, laserVariableService, assignTrackingIds), context.ScanProject, laserVariableService);
+        }
+
+        /// <summary>
         /// The cells of a rectangular grid are made from its lines; a mosaic has its own.
         /// </summary>
         private static IList<IxtadorPolyline> GetCellPolygons(TilingGridBase grid)

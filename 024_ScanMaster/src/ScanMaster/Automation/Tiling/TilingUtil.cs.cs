@@ -158,7 +158,7 @@ namespace ScanMaster.Automation.Tiling
         {
             try
             {
-                return ShapePathHelper.fct(shape);
+                return ShapePathHelper.ReverseShape(shape);
             }
             catch (Exception ex)
             {
@@ -478,7 +478,7 @@ namespace ScanMaster.Automation.Tiling
                     // Clones are used so that reordering and later edits do not touch the
                     // documents held by the grid.
                     clonedShapeDocumentList = GetClonedShapeDocumentList(tilingGrid.TilingGridCellList);
-                    if (tilingGrid.TilingGridType == TilingGridType.RectangularCellTilingGrid || tilingGrid.TilingGridType == (TilingGridType)EncodedValues.A(157874))
+                    if (tilingGrid.TilingGridType == TilingGridType.RectangularCell || tilingGrid.TilingGridType == (TilingGridType)EncodedValues.A(157874))
                     {
                         cellTilingGrid = (tilingGrid as RectangularCellTilingGrid);
                         tileScanningOrder = cellTilingGrid.GetTileScanningOrder();
@@ -788,7 +788,7 @@ namespace ScanMaster.Automation.Tiling
                 {
                     while (enumerator.MoveNext())
                     {
-                        ShapePathHelper.A(enumerator.Current.Clone(), unit, preserveGroups, detailList, remainingShapes);
+                        ShapePathHelper.CollectPathOptimizerDetails(enumerator.Current.Clone(), unit, preserveGroups, detailList, remainingShapes);
                         while (boundaryIndex < detailList.Count)
                         {
                             ixtadorRectangle = new IxtadorRectangle();
@@ -921,7 +921,7 @@ namespace ScanMaster.Automation.Tiling
                     {
                         // Members are flattened with a constant flag instead of the caller's
                         // preserveGroups value.
-                        ShapePathHelper.A(enumerator.Current.Clone(), unit, EncodedValues.A(158154) != 0, detailList, remainingShapes);
+                        ShapePathHelper.CollectPathOptimizerDetails(enumerator.Current.Clone(), unit, EncodedValues.A(158154) != 0, detailList, remainingShapes);
                     }
                 }
                 DirectionalOptimizer.Sort(detailList, sortTolerance, direction, new Func<IxtadorShape, IxtadorShape>(ReverseShape));
@@ -999,7 +999,7 @@ namespace ScanMaster.Automation.Tiling
                 {
                     while (enumerator.MoveNext())
                     {
-                        ShapePathHelper.A(enumerator.Current, unit, preserveGroups, detailList, remainingShapes);
+                        ShapePathHelper.CollectPathOptimizerDetails(enumerator.Current, unit, preserveGroups, detailList, remainingShapes);
                     }
                 }
                 closestPath = PathOptimizer.FindClosestPath(detailList);
@@ -1010,7 +1010,7 @@ namespace ScanMaster.Automation.Tiling
                     // null, the unreversed shape is kept.
                     if (closestPath[pathIndex].ShapeReversed)
                     {
-                        reversedShape = ShapePathHelper.fct(shape);
+                        reversedShape = ShapePathHelper.ReverseShape(shape);
                         if (reversedShape != null)
                         {
                             closestPath[pathIndex].Shape = reversedShape;
