@@ -76,12 +76,12 @@ namespace Ixtador.Framework.DataStructures
         }
 
         /// <summary>
-        /// Casts a ray from (x, y) toward +x and counts each boundary edge it crosses. The result
-        /// is the parity of proof, which starts at 1.
+        /// Casts a ray from (x, y) toward +x and counts each boundary edge it crosses: the point
+        /// is inside when the count is odd.
         /// </summary>
         public bool IsPointInFace(float x, float y)
         {
-            int proof = 1;
+            int proof = 0;
             HalfEdge currentEdge = Edge;
             do
             {

@@ -5,14 +5,15 @@ namespace Ixtador.Framework.DataStructures
 	public class HalfEdge
 	{
 		/// <summary>
-		/// Gives the direction from this edge's vertex to the next edge's vertex in the XY plane,
-		/// in radians between -π and π. Z is ignored.
+		/// Gives the direction from this edge's vertex to its end, the vertex of its pair, in the
+		/// XY plane, in radians between -π and π. Z is ignored. The structure sorts edges by it
+		/// before it links them, so it cannot take the end from the next edge.
 		/// </summary>
 		public double Angle
 		{
 			get
 			{
-				HEVertex item = this.Next.Vertex;
+				HEVertex item = this.Pair.Vertex;
 				return Math.Atan2(item.Y - this.Vertex.Y, item.X - this.Vertex.X);
 			}
 		}

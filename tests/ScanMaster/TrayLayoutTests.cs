@@ -1,0 +1,36 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using A;
+using Ixtador.Framework.Shapes;
+using ScanMaster.Data.Automation.TrayMarking;
+using Xunit;
+
+namespace Tests.ScanMasterPart
+{
+    // Job 4, tray automation: a tray of 5 rows by 3 columns of 10 x 4 cells, with gaps, margins and
+    // rows grouped in twos, is laid out: its size and the outline drawn at its place, turned by its
+    // angle.
+    public class TrayLayoutTests
+    {
+        [Fact]
+        public void ATrayIsSizedByItsCellsGapsMarginsAndGroupsAndOutlinedAtItsPlace()
+        {
+            var tray = new Tray { RowCount = 5, ColumnCount = 3, RowGap = 2, ColumnGap = 1, MarginX = 3, MarginY = 1, RowsPerGroup = 2, GroupRowGap = 5 };
+            tray.Location = new IxtadorPoint(100, 50);
+            tray.Angle = (float)(Math.PI / 2);
+            for (int i = 0; i < 15; i++)
+            {
+                tray.CellList.Add(new RectangularCell { Width = 10, Height = 4 });
+            }
+
+            Assert.Equal(new SizeF(10, 4), tray.fgi());
+            Assert.Equal(new SizeF(38, 40), tray.A(tray.fgi()));
+
+            var outline = (IxtadorPolyline)Assert.Single(tray.A());
+            Assert.True(outline.Closed);
+            var corners = outline.Vertices.Select(v => (Math.Round(v.X, 3), Math.Round(v.Y, 3)));
+            Assert.Equal(new[] { (100.0, 50.0), (100.0, 88.0), (60.0, 88.0), (60.0, 50.0) }, corners);
+        }
+    }
+}
