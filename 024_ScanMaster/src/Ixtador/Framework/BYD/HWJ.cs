@@ -11,6 +11,7 @@ using ScanMasterDesigner.Framework;
 using Ixtador.Framework;
 using Ixtador.Conversion.Files;
 using Ixtador.Framework.Util;
+using A;
 
 namespace Ixtador.Framework.BYD {
     /// <summary>
