@@ -42,14 +42,14 @@ namespace ScanMaster.Customize
             UpperLeftDirection = 11,
         }
 
-		internal CustomGroupEditingAction(ScanMasterMainForm writeFieldForm)
+		internal CustomGroupEditingAction(A.HKJ writeFieldForm)
 		{
             // The action starts idle. Until MouseDown picks a handle, the body or rotation, Draw
             // shows the real group with its handles.
             this.resizeDir = ResizeDirections.None;
             // This holder only receives clones of the member shapes, built in
             // GroupEditShapeResources, so previews never touch the real group.
-            this.tmpEditingGroup = (IxtadorGroup)Ixtador.Framework.Factory.ShapeFactory.CreateShape(ScanMaster.Data.Shapes.ScanMasterDataShapeTypes.Group);
+            this.tmpEditingGroup = (IxtadorGroup)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.Group);
             // These are the cumulative preview scale factors. 1 means the preview is still the
             // original size.
             this.xscale = 1.0f;
@@ -93,7 +93,7 @@ namespace ScanMaster.Customize
         /// the difference from it.
         /// </summary>
         float angle = 0.0f;
-        ScanMasterMainForm writeFieldForm = null;
+        A.HKJ writeFieldForm = null;
 
         /// <summary>
         /// A clone is returned so callers cannot shift the group's base point through the returned
@@ -375,7 +375,7 @@ namespace ScanMaster.Customize
                             break;
                     }
 
-                    this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.LayerData);
+                    this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
                 }
 
                 if (resized)
@@ -383,7 +383,7 @@ namespace ScanMaster.Customize
                     // resizeDir is reset before ClearResources, so Draw falls back to the real
                     // group while the action completes.
                     this.resizeDir = ResizeDirections.None;
-                    this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.LayerData);
+                    this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
                     // This disposes the preview clones and signals completion. The undo command
                     // below is built from editingGroup, which is not disposed.
                     ClearResources();
@@ -602,17 +602,17 @@ namespace ScanMaster.Customize
                 var shapes = Ixtador.Framework.Util.ShapeUtil.CreateDeepClone(this.editingGroup.ShapeList);
                 // Every lead-in/lead-out member gets the scope object of a freshly created
                 // lead-in/lead-out shape. This is applied to the clones before they are inserted.
-                var scope = ((LeadInLeadOutShape)Ixtador.Framework.Factory.ShapeFactory.CreateShape(ScanMasterDataShapeTypes.LeadInLeadOut)).GetShapeScope;
+                var scope = ((LeadInLeadOutShape)Ixtador.Framework.Factory.ShapeFactory.CreateShape(LeadInLeadOutShape.LeadInLeadOutShapeType)).GetShapeScope;
                 foreach(var shape in shapes)
                 {
-                    if(shape.ShapeType == ScanMasterDataShapeTypes.LeadInLeadOut)
+                    if(shape.ShapeType == LeadInLeadOutShape.LeadInLeadOutShapeType)
                     {
                         shape.GetShapeScope = scope;
                     }
                 }
 
 
-                var token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Ixtador.Resources.Strings.Command_UnGroupShape);
+                var token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, A.ActionResources.GroupEditing_Ungroup);
                 // The clones are inserted relative to the group before the group is deleted, so
                 // they can take its place.
                 this.IActionReceiver.InsertShapes(this.editingGroup, shapes);
@@ -622,7 +622,7 @@ namespace ScanMaster.Customize
                 // This completes the action without a termination result, after the selection has
                 // already moved to the clones.
                 this.ClearResources(new Ixtador.Forms.Cad.ActionResultEventArgs(false, false));
-                this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.LayerData);
+                this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
                 this.IActionReceiver.UndoRedoStack.ReturnToken(token);
             }
         }
@@ -857,7 +857,7 @@ namespace ScanMaster.Customize
             var token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "CustomGroupEditingAction");
             var oldShape = this.editingGroup.Clone();
             this.editingGroup.Rotate(rotationAngle, this.RotationRefPoint);
-            this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.LayerData);
+            this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
             this.ClearResources();
 
             this.IActionReceiver.ShapePropertyChanged(this.editingGroup);
@@ -947,7 +947,7 @@ namespace ScanMaster.Customize
         {
             if (keyEventArgs == null) throw new ArgumentNullException("keyEventArgs");
 
-            if (keyEventArgs.KeyCode == System.Windows.Input.Key.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 // Escape cancels an edit in progress without committing. The resize modes must
                 // also end their point action, which then reports termination to AcquirePoint.
@@ -970,12 +970,12 @@ namespace ScanMaster.Customize
                     // Completion is reported with a result built from false, as for ungroup and
                     // Terminate.
                     this.ClearResources(new Ixtador.Forms.Cad.ActionResultEventArgs(false));
-                    this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.LayerData);
+                    this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
                     keyEventArgs.Handled = true;
                 }
 
                 // The group-editing cursor is set whether or not an edit was cancelled.
-                this.IActionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(Ixtador.Forms.Cad.CanvasCursorType.GroupEditing);
+                this.IActionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(Ixtador.Forms.Cad.CanvasCursorType.Moving);
                 return;
             }
             else
@@ -1115,11 +1115,11 @@ namespace ScanMaster.Customize
             // arrow is shown.
             if (this.resizeDir == ResizeDirections.LowerLeftDirection || this.IActionReceiver.Environment.AllowEditing && this.resizeDir == ResizeDirections.None && (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) || isNear) && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))
             {
-                this.IActionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(Ixtador.Forms.Cad.CanvasCursorType.GroupEditing);
+                this.IActionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(Ixtador.Forms.Cad.CanvasCursorType.Moving);
             }
             else
             {
-                this.IActionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(Ixtador.Forms.Cad.CanvasCursorType.SelectArrow);
+                this.IActionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(Ixtador.Forms.Cad.CanvasCursorType.Selecting);
             }
 
             if (this.resizeDir == ResizeDirections.LowerLeftDirection)
@@ -1129,12 +1129,12 @@ namespace ScanMaster.Customize
                 this.tmpEditingGroup.Move(mouseEventArgs.X - this.rotationRefPoint.X, mouseEventArgs.Y - this.rotationRefPoint.Y);
                 this.rotationRefPoint.Copy(mouseEventArgs.X, mouseEventArgs.Y);
 
-                this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.LayerData);
+                this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
             }
             else if (this.resizeDir != ResizeDirections.None)
             {
                 this.MoveEditingGroup();
-                this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.LayerData);
+                this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
             }
 
             mouseEventArgs.Handled = true;
@@ -1155,7 +1155,7 @@ namespace ScanMaster.Customize
 
                 this.editingGroup.Move(mouseEventArgs.X - this.prevPoint.X, mouseEventArgs.Y - this.prevPoint.Y);
 
-                this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.LayerData);
+                this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
 
                 // ClearResources runs before the undo command is built. The command reads
                 // editingGroup and oldShape, not the disposed preview.
@@ -1183,7 +1183,7 @@ namespace ScanMaster.Customize
             base.AppendToContextMenu(menus);
 
             // Here menus is checked after the base call has already received it.
-            if (menus == null) throw new ArgumentNullException(Ixtador.Resources.Strings.ArgMenus);
+            if (menus == null) throw new ArgumentNullException(nameof(menus));
 
             if (this.IsShapeEditable(this.editingGroup))
             {
@@ -1193,8 +1193,7 @@ namespace ScanMaster.Customize
                     {
                         if (this.ungroupMenu == null)
                         {
-                            this.ungroupMenu = new Ixtador.Forms.Cad.ContextMenuItemInfo(Ixtador.Resources.Strings.Menu_Ungroup, Ixtador.Resources.Strings.Command_UnGroupShape, new EventHandler(this.OnUngroup));
-                            this.ungroupMenu.Image = Ixtador.Resources.Images.Ungroup;
+                            this.ungroupMenu = new Ixtador.Forms.Cad.ContextMenuItemInfo(A.MJJ.DynamicUIData_ScanImageEditor_GroupEditing_Ungroup, A.ActionResources.GroupEditing_Ungroup, new EventHandler(this.OnUngroup));
                         }
                         menus.Add(this.ungroupMenu);
                     }
@@ -1227,8 +1226,8 @@ namespace ScanMaster.Customize
             // The reference is dropped after ClearResources, so later code cannot terminate the
             // same point action twice.
             this.pointGettingAction = null;
-            this.IActionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(Ixtador.Forms.Cad.CanvasCursorType.SelectArrow);
-            this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.LayerData);
+            this.IActionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(Ixtador.Forms.Cad.CanvasCursorType.Selecting);
+            this.IActionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ShapeLayers);
         }
     }
 }
