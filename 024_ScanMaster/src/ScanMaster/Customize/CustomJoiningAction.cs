@@ -26,7 +26,7 @@ namespace ScanMaster.Customize
     {
         #region Member Variable
         private IActionReceiver m_ActionReceiver;
-        private Ixtador.Forms.Cad.Dialog.IJoiningToleranceDialog m_Dialog;
+        private IJoiningDialog m_Dialog;
         private IList<IxtadorShape> m_ShapesToJoin;
         private List<JoinResultShapeData> m_JoinedShapeDataList;
         private DialogPurpose m_DialogPurpose;
@@ -338,7 +338,7 @@ namespace ScanMaster.Customize
                 {
                     m_DialogPurpose = DialogPurpose.GatheredForPreview;
 
-                    m_Dialog = (Ixtador.Forms.Cad.Dialog.IJoiningToleranceDialog)m_ActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.JoiningTolerance);
+                    m_Dialog = (IJoiningDialog)m_ActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.ShapeJoiningDialog);
                     m_Dialog.Initialize(m_ActionReceiver);
 
                     m_Dialog.m_PreviewButtonClicked += new EventHandler(PreviewButtonClickedHandler);

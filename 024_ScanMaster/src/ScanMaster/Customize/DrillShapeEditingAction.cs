@@ -402,7 +402,7 @@ namespace ScanMaster.Customize
                     ICommand cmd = this.CreateShapePropertyChangedCmd(oldDrillShape, this.editingDrillShape);
                     t.AddCommand(cmd);
                     this.IActionReceiver.UndoRedoStack.ReturnToken(t);
-                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.Shape);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
                     // The first argument passed here is true and the second false; Terminate
                     // passes the same pair.
@@ -1249,7 +1249,7 @@ namespace ScanMaster.Customize
             {
                 // An edge dragged onto the opposite side would leave zero height, so the edit is
                 // refused.
-                if (MathUtil.FloatEq(t4.Y, delta.Y))
+                if (MathUtil.FloatEq(t4.Y, delta.Y, 0F))
                 {
                     return false;
                 }
@@ -1386,7 +1386,7 @@ namespace ScanMaster.Customize
                 // Refuses the edit when the edge would land on corner 0, which would make the
                 // width zero. Sign(Width) turns the local offset into a change of the signed
                 // width.
-                if (MathUtil.FloatEq(Math.Sign(this.editingDrillShape.Width) * delta.X, -this.editingDrillShape.Width))
+                if (MathUtil.FloatEq(Math.Sign(this.editingDrillShape.Width) * delta.X, -this.editingDrillShape.Width, 0F))
                 {
                     return false;
                 }
@@ -1522,7 +1522,7 @@ namespace ScanMaster.Customize
             {
                 // The sign of Width, not of Height, is applied to the local Y offset, both here
                 // and in the height update below.
-                if (MathUtil.FloatEq(Math.Sign(this.editingDrillShape.Width) * delta.Y, -this.editingDrillShape.Height))
+                if (MathUtil.FloatEq(Math.Sign(this.editingDrillShape.Width) * delta.Y, -this.editingDrillShape.Height, 0F))
                 {
                     return false;
                 }
@@ -1656,7 +1656,7 @@ namespace ScanMaster.Customize
             {
                 // The offset is compared with +Width because this edge moves toward corner 1, so a
                 // drag equal to the width would collapse the shape.
-                if (MathUtil.FloatEq(Math.Sign(this.editingDrillShape.Width) * delta.X, this.editingDrillShape.Width))
+                if (MathUtil.FloatEq(Math.Sign(this.editingDrillShape.Width) * delta.X, this.editingDrillShape.Width, 0F))
                 {
                     return false;
                 }
@@ -1817,7 +1817,7 @@ namespace ScanMaster.Customize
             token.AddCommand(cmd);
             this.IActionReceiver.UndoRedoStack.ReturnToken(token);
 
-            this.IActionReceiver.InvalidateView(InvalidateViewLevels.Shape);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             this.PerformActionCompleted();
             this.IActionReceiver.ShapePropertyChanged(this.editingDrillShape);
         }
@@ -2072,7 +2072,7 @@ namespace ScanMaster.Customize
                 t.AddCommand(cmd);
 
                 this.IActionReceiver.UndoRedoStack.ReturnToken(t);
-                this.IActionReceiver.InvalidateView(InvalidateViewLevels.Shape);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 this.PerformActionCompleted();
 
                 // Send this message to call the code that updates where the margin seems drawn on e.g drill shape will need to this to update where the marginline needs to be shown
@@ -2081,7 +2081,7 @@ namespace ScanMaster.Customize
             else
             {
                 this.PerformActionCompleted();
-                this.IActionReceiver.InvalidateView(InvalidateViewLevels.Shape);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
             }
         }
 
@@ -2127,8 +2127,8 @@ namespace ScanMaster.Customize
                 this.PerformActionCompleted(new ActionResultEventArgs(true));
                 this.editingActivity = EditActivities.NoEditing;
                 this.pntGettingAction = null;
-                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.PointAndGetFocused);
-                this.IActionReceiver.InvalidateView(InvalidateViewLevels.Shape);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 // Handled stays false, so Return also reaches the canvas.
                 keyEventArgs.Handled = false;
                 return;
@@ -2154,7 +2154,7 @@ namespace ScanMaster.Customize
                 throw new ArgumentNullException(MH.S("ShapeEditingAction.MouseDown() 0"));
             }
 
-            if (this.IsShapeEditable(this.editingDrillShape) && mouseEventArgs.Button == Literals.LeftMouseButton)
+            if (this.IsShapeEditable(this.editingDrillShape) && mouseEventArgs.Button == MouseButtons.Left)
             {
                 if (this.editingActivity == EditActivities.NoEditing)
                 {
@@ -2183,7 +2183,7 @@ namespace ScanMaster.Customize
                                 this.grabbedPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                                 this.currPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                                 mouseEventArgs.Handled = true;
-                                this.IActionReceiver.InvalidateView(InvalidateViewLevels.Shape);
+                                this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                             }
                         }
                     }
@@ -2223,17 +2223,17 @@ namespace ScanMaster.Customize
                  this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) &&
                  !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)))
             {
-                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.MoveMode);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else
             {
-                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.PointAndGetFocused);
+                this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
             mouseEventArgs.Handled = false;
             // The whole view is invalidated on every move, so previews and the cursor state
             // redraw.
-            this.IActionReceiver.InvalidateView(InvalidateViewLevels.Everything);
+            this.IActionReceiver.InvalidateView(InvalidateViewLevels.All);
         }
 
         public override void MouseUp(CanvasMouseEventArgs mouseEventArgs)
@@ -2261,7 +2261,7 @@ namespace ScanMaster.Customize
                     ICommand cmd = this.CreateShapePropertyChangedCmd(oldDrillShape, this.editingDrillShape);
                     t.AddCommand(cmd);
                     this.IActionReceiver.UndoRedoStack.ReturnToken(t);
-                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.Shape);
+                    this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     this.PerformActionCompleted();
 
                     // Send this message to call the code that updates where the margin seems drawn on e.g drill shape will need to this to update where the marginline needs to be shown
@@ -2300,7 +2300,7 @@ namespace ScanMaster.Customize
                     break;
             }
 
-            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.PointAndGetFocused);
+            this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             this.PerformActionCompleted(new ActionResultEventArgs(true, false));
         }
 
