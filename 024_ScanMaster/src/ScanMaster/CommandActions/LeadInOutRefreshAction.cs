@@ -76,18 +76,18 @@ namespace ScanMaster.CommandActions
 			// without lead-in/lead-out shapes leaves the undo stack untouched.
 			if (list.Count > 0 && list2.Count > 0)
 			{
-				ActionToken actionToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, UndoRedoCommandKey.LILOResultsUpdate);
+				ActionToken actionToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, MJJ.LILOResultsUpdate);
 				this.actionReceiver.ShapePropertyChanged(list);
 				actionToken.AddCommand(list2);
 				this.actionReceiver.UndoRedoStack.ReturnToken(actionToken);
 			}
 			this.actionReceiver.ClearSelectedShapes();
-			this.actionReceiver.InvalidateView(InvalidateViewLevels.DrawingArea, true);
+			this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, true);
 			if (this.ActionCompleted != null)
 			{
 				this.ActionCompleted(this, new ActionResultEventArgs(true, false));
 			}
-			this.actionReceiver.InvalidateView(InvalidateViewLevels.DrawingArea);
+			this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 		}
 
 		/// <summary>
@@ -111,11 +111,11 @@ namespace ScanMaster.CommandActions
 		private bool InvalidateLeadInOutResult(IxtadorShape shape, bool changed)
 		{
 			bool result = changed;
-			if (shape.ShapeType == ShapeType.Group)
+			if (shape.ShapeType == IxtadorShapeType.Group)
 			{
 				result = this.InvalidateLeadInOutResults((((IxtadorGroup)shape)).ShapeList, result);
 			}
-			else if (shape.ShapeType == ShapeType.LileAndLineout)
+			else if (shape.ShapeType == LeadInLeadOutShape.LeadInLeadOutShapeType)
 			{
 				LeadInLeadOutShape leadInLeadOutShape = shape as LeadInLeadOutShape;
 				if (leadInLeadOutShape != null)
@@ -157,7 +157,7 @@ namespace ScanMaster.CommandActions
 			{
 				this.ActionCompleted(this, new ActionResultEventArgs(false, false));
 			}
-			this.actionReceiver.InvalidateView(InvalidateViewLevels.DrawingArea);
+			this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 		}
 
 		private IActionReceiver actionReceiver;
