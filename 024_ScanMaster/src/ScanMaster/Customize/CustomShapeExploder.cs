@@ -41,7 +41,7 @@ namespace ScanMaster.Customize
 
 		private static bool ExplodeShape(IxtadorShape shape, ExplodeOption option, ExplodePurpose purpose, ShapeExplodeResult result, float minimumSegmentSize)
 		{
-			if (shape.ShapeType == ShapeType.CutterCompensate)
+			if (shape.ShapeType == CutterCompensatedShape.CutterCompensatedShapeType)
 			{
 				CutterCompensatedShape cutterCompensatedShape = (CutterCompensatedShape)shape;
 				// With no explode option the compensated result shapes are copied one to one as
@@ -58,7 +58,7 @@ namespace ScanMaster.Customize
 			}
 			else
 			{
-				if (shape.ShapeType == ShapeType.LileAndLineout)
+				if (shape.ShapeType == LeadInLeadOutShape.LeadInLeadOutShapeType)
 				{
 					LeadInLeadOutShape leadInLeadOutShape = (LeadInLeadOutShape)shape;
 					// For viewing or copying, only the original shape is used; the generated
@@ -90,13 +90,13 @@ namespace ScanMaster.Customize
 			// For any other original the list stays empty and false is returned without adding
 			// anything.
 			IList<IxtadorShape> ixtadorShapes = new List<IxtadorShape>();
-			if (shape.OriginalShape.ShapeType == ShapeType.Polyline)
+			if (shape.OriginalShape.ShapeType == IxtadorShapeType.Polyline)
 			{
-				ixtadorShapes = LeadInOutUtil.CreateResultedShapes((IxtadorPolyline)(shape.OriginalShape), shape.LeadInOutProperties, false);
+				ixtadorShapes = LeadInOutUtil.CreateResultedShapes((IxtadorPolyline)(shape.OriginalShape), shape.LeadInOutProperties, 0F);
 			}
-			else if (shape.OriginalShape.ShapeType == ShapeType.CompoundPath)
+			else if (shape.OriginalShape.ShapeType == IxtadorShapeType.Path)
 			{
-				ixtadorShapes = LeadInOutUtil.CreateResultedShapes((IxtadorPath)(shape.OriginalShape), shape.LeadInOutProperties, false);
+				ixtadorShapes = LeadInOutUtil.CreateResultedShapes((IxtadorPath)(shape.OriginalShape), shape.LeadInOutProperties, 0F);
 			}
 			IList<IxtadorShape> ixtadorShapes1 = CustomShapeExploder.RemoveDegenerateShapes(ixtadorShapes);
 			if (option != ExplodeOption.None)
@@ -125,7 +125,7 @@ namespace ScanMaster.Customize
 			IList<IxtadorShape> list = new List<IxtadorShape>();
 			foreach (IxtadorShape item in shapes)
 			{
-				if (item.ShapeType == ShapeType.EllipticalArc)
+				if (item.ShapeType == IxtadorShapeType.EllipticalArc)
 				{
 					IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)item;
 					if (ixtadorEllipticalArc.MajorLength != 0.0)
@@ -133,7 +133,7 @@ namespace ScanMaster.Customize
 						list.Add(ixtadorEllipticalArc);
 					}
 				}
-				else if (item.ShapeType == ShapeType.Line)
+				else if (item.ShapeType == IxtadorShapeType.Line)
 				{
 					IxtadorLine ixtadorLine = (IxtadorLine)item;
 					if (ixtadorLine.StartPoint.DistanceTo(ixtadorLine.EndPoint) != 0.0)
@@ -141,7 +141,7 @@ namespace ScanMaster.Customize
 						list.Add(ixtadorLine);
 					}
 				}
-				else if (item.ShapeType == ShapeType.Polyline)
+				else if (item.ShapeType == IxtadorShapeType.Polyline)
 				{
 					IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)item;
 					IxtadorPoint ixtadorPoint = null;

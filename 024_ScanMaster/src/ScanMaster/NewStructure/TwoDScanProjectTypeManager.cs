@@ -144,6 +144,7 @@ namespace ScanMaster.NewStructure
 
             ShapeFactory.AddCustomShapeFactoryInstance(twoDExtendedCustomShapeFactory);
             HatchPatternFactory.ChangeCustomHatchPatternFactoryInstance(new ExtendedHatchPatternFactory());
+            Ixtador.Framework.Algorithms.ShapeExploder.SetCustomExploder(new ScanMaster.Customize.CustomShapeExploder());
             this.preference = new TwoDProjectTypePreference();
             // Both camera watchers are started here, in the constructor, and are stopped only by
             // Dispose.
