@@ -12,6 +12,10 @@ namespace ScanMaster.Customize
     /// </summary>
     public class PathOptimizeUtil
     {
+        // The whole extent as one section, so the start point is a corner of the shapes' whole
+        // boundary (004's path optimize operation starts with the same 100 percent).
+        private const float WholeExtentPercentage = 100F;
+
         /// <summary>
         /// Uses a for path optimizing algorithm to change the cutting order such that the 
         /// distance between shapes is minimized.
@@ -33,7 +37,7 @@ namespace ScanMaster.Customize
                 // The start point is one corner of the job's outline, chosen by the reference
                 // style and the preferred sort direction.
                 startPoint = ShapeUtil.CalculateStartLocation(boundary,
-                                                   ODTO.Units.DefaultUnits,
+                                                   WholeExtentPercentage,
                                                    sortDirection,
                                                    startLocationStyle,
                                                    referenceRect);
@@ -64,11 +68,11 @@ namespace ScanMaster.Customize
             {
                 // Each shape is cloned before it is handed on, so splitting it into segments does
                 // not change the shapes in the caller's list.
-                PathOptimizer.AddShapeVertices(currentShape.Clone(), documentUnits, ATO.Compatibility.SegmentedShapes, shapeDetailList, doNotOptimize);
+                A.ShapeGeometryUtil.CollectPathOptimizerDetails(currentShape.Clone(), documentUnits, true, shapeDetailList, doNotOptimize);
             }
 
             //this where all of the magic takes place
-            IList<PathOptimizerShapeDetail> reorderedShapes = PathOptimizer.FindClosestPath(shapeDetailList, Units.DefaultUnits, sortDirection, startPoint);
+            IList<PathOptimizerShapeDetail> reorderedShapes = PathOptimizer.FindClosestPath(shapeDetailList, WholeExtentPercentage, sortDirection, startPoint);
 
             // Sized by reorderedShapes rather than shapeList, since segmenting can change how many
             // entries the optimizer returns.
@@ -86,7 +90,7 @@ namespace ScanMaster.Customize
                 if (reorderedShapes[i].ShapeReversed)
                 {
                     // do not override the style of the shape, using FlipLineOrientation override the style.
-                    currentShape = ShapeUtil.Reverse(currentShape);
+                    currentShape = A.ShapeGeometryUtil.ReverseShape(currentShape);
                 }
                 // Output order follows the optimizer's order exactly, one shape per reordered
                 // entry.
