@@ -181,7 +181,7 @@ namespace ScanMaster
 
             item = new DevComponents.DotNetBar.ComboBoxItem();
             item.Text = MJJ.DynamicUIData_UploadJobDialog_Temp;
-            item.Tag = StorageLocation.Temp;
+            item.Tag = StorageLocation.TempOnDevice;
             index = comboBoxDestStorageLoc.Items.Add(item);
 
             // Index 0 is the Usb entry added first above, so local saves default to USB. This
@@ -299,7 +299,7 @@ namespace ScanMaster
                     // matters for local saves.
                     if (checkBoxUpload.Checked)
                     {
-                        return StorageLocation.Temp;
+                        return StorageLocation.TempOnDevice;
                     }
                     else
                     {
