@@ -50,7 +50,7 @@ namespace Ixtador.Forms.Cad.Edit
         
         private float m_rotationAngle;
 
-        private AbscissaViewInformation mViewInfo;
+        private A.HKJ mViewInfo;
 
         private IxtadorPoint[] m_hotspots;
 
@@ -80,7 +80,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         /// <param name="shape">Spiral shape.</param>
         /// <param name="info">Spiral information</param>
-        public IxtadorSpiralEditingAction(IxtadorSpiral shape, AbscissaViewInformation info)
+        public IxtadorSpiralEditingAction(IxtadorSpiral shape, A.HKJ info)
         {
             m_spiral = shape;
             m_newSpiral = (IxtadorSpiral)m_spiral.Clone();
