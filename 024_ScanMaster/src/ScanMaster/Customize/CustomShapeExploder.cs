@@ -184,29 +184,31 @@ namespace ScanMaster.Customize
 			return list;
 		}
 
+		// 021's ShapeExploder takes true as "exploded"; ExplodeShape answers true for a shape it
+		// left alone, so each answer is turned round.
 		public bool ExplodeToDotsAndLines(IxtadorShape shape, ExplodePurpose explodePurpose, ShapeExplodeResult shapeExplodeResult, float minimumSegmentSize)
 		{
-			return CustomShapeExploder.ExplodeShape(shape, ExplodeOption.DotsAndLines, explodePurpose, shapeExplodeResult, minimumSegmentSize);
+			return !CustomShapeExploder.ExplodeShape(shape, ExplodeOption.DotsAndLines, explodePurpose, shapeExplodeResult, minimumSegmentSize);
 		}
 
 		public bool ExplodeToDotsAndPolylines(IxtadorShape shape, ExplodePurpose explodePurpose, ShapeExplodeResult shapeExplodeResult, float minimumSegmentSize)
 		{
-			return CustomShapeExploder.ExplodeShape(shape, ExplodeOption.DotsAndPolylines, explodePurpose, shapeExplodeResult, minimumSegmentSize);
+			return !CustomShapeExploder.ExplodeShape(shape, ExplodeOption.DotsAndPolylines, explodePurpose, shapeExplodeResult, minimumSegmentSize);
 		}
 
 		public bool ExplodeToDotsLinesAndArcs(IxtadorShape shape, ExplodePurpose explodePurpose, ShapeExplodeResult shapeExplodeResult, float minimumSegmentSize)
 		{
-			return CustomShapeExploder.ExplodeShape(shape, ExplodeOption.DotsLinesAndArcs, explodePurpose, shapeExplodeResult, minimumSegmentSize);
+			return !CustomShapeExploder.ExplodeShape(shape, ExplodeOption.DotsLinesAndArcs, explodePurpose, shapeExplodeResult, minimumSegmentSize);
 		}
 
 		public bool ExplodeToDotsLinesPolylinesAndArcs(IxtadorShape shape, ExplodePurpose explodePurpose, ShapeExplodeResult shapeExplodeResult, float minimumSegmentSize)
 		{
-			return CustomShapeExploder.ExplodeShape(shape, ExplodeOption.DotsLinesPolylinesAndArcs, explodePurpose, shapeExplodeResult, minimumSegmentSize);
+			return !CustomShapeExploder.ExplodeShape(shape, ExplodeOption.DotsLinesPolylinesAndArcs, explodePurpose, shapeExplodeResult, minimumSegmentSize);
 		}
 
 		public bool ExplodeOneLevel(IxtadorShape shape, ExplodePurpose explodePurpose, ShapeExplodeResult shapeExplodeResult, float minimumSegmentSize)
 		{
-			return CustomShapeExploder.ExplodeShape(shape, ExplodeOption.OneLevel, explodePurpose, shapeExplodeResult, minimumSegmentSize);
+			return !CustomShapeExploder.ExplodeShape(shape, ExplodeOption.OneLevel, explodePurpose, shapeExplodeResult, minimumSegmentSize);
 		}
 	}
 }
