@@ -107,7 +107,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
                     var messageOption = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.ServiceNotification | MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading : MessageBoxOptions.ServiceNotification;
                     // No is the default button, so pressing Enter cancels the operation instead of
                     // editing locked layers.
-                    var isOk = MessageBox.Show(Properties.Resources.PathOptimizationAction_ShapesInLockedLayers, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2, messageOption);
+                    var isOk = MessageBox.Show(A.MJJ.PathOptimizationAction_ShapesInLockedLayers, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2, messageOption);
 
                     if (isOk == DialogResult.No)
                     {
@@ -120,7 +120,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
                 // 잠금 항목
                 if (result)
                 {
-                    var optimizeSettingContext = new DirectionalOptimizeSettingContext(this.isComplexShapeExplode);
+                    var optimizeSettingContext = new DirectionalOptimizeVM(this.isComplexShapeExplode);
                     this.directionalOptimizeWindow = new DirectionalOptimizeWindow(optimizeSettingContext);
                     this.mode = OperationMode.None;
                     // The mode is None while the dialog is modal. It switches to Out only after
@@ -148,7 +148,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
                             // The shape is cloned before parsing, so the document's originals stay
                             // untouched until FinalProcess deletes them and adds the reordered
                             // clones.
-                            PathOptimizerHelper.ParseCompositeType(shape.Clone(), this.receiver.Document.Units, this.isComplexShapeExplode, shapeList, nonoptShapeList);
+                            A.ShapeGeometryUtil.CollectPathOptimizerDetails(shape.Clone(), this.receiver.Document.Units, this.isComplexShapeExplode, shapeList, nonoptShapeList);
                             // The counter i lives outside the foreach because shapeList grows
                             // across all selected shapes. It resumes where the previous shape's
                             // entries ended, so each detail gets its bounds filled exactly once.
@@ -252,7 +252,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
 
                 this.mode = OperationMode.None;
                 keyEventArgs.Handled = true;
-                this.receiver.InvalidateView(InvalidateViewLevels.Overlay);
+                this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 
                 if (this.ActionCompleted != null)
                 {
@@ -322,7 +322,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
                 this.ActionCompleted(this, new ActionResultEventArgs(false, false));
             }
 
-            this.receiver.InvalidateView(InvalidateViewLevels.Overlay);
+            this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
         /// <summary>
@@ -409,23 +409,9 @@ namespace ScanMaster.CadForms.DirectionalOptimization
             foreach (var shape in this.receiver.SelectedShapes)
             {
                 // Any shape with the PrintOff flag set is excluded, because it is not marked.
-                if ((shape.ShapeFlag & IxtadorShapeFlags.PrintOff) <= 0)
+                if ((shape.ShapeFlag & IxtadorShapeFlags.NotMarkable) <= 0)
                 {
-                    // MarkingStartPoint는 마킹에 적용되지 않는 표시용 화살표이므로 제거함
-                    // 함유속성이 null임
-                    if (shape.ShapeType == IxtadorShapeType.MarkingStartPoint)
-                    {
-                        // A marking start point is only a display arrow. It is kept only when it
-                        // has no skip-marking property.
-                        if (ShapeSupportiveExtensions.GetSkipMarkingProperty(shape) == null)
-                        {
-                            this.coreShapeList.Add(shape);
-                        }
-                    }
-                    else
-                    {
-                        this.coreShapeList.Add(shape);
-                    }
+                    this.coreShapeList.Add(shape);
                 }
             }
         }
@@ -477,7 +463,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
         private void OperationComplete()
         {
             this.mode = OperationMode.None;
-            this.receiver.InvalidateView(InvalidateViewLevels.Overlay);
+            this.receiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 
             // 실행 완료
             if (this.ActionCompleted != null)
@@ -495,7 +481,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
         {
             // This is passed to the sorter as a callback that maps a parsed shape back through the
             // polyline parser.
-            return PathOptimizerHelper.ParsePolyLineShape(source);
+            return A.ShapeGeometryUtil.ReverseShape(source);
         }
 
         /// <summary>
@@ -532,7 +518,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
             {
                 // Everything up to ReturnToken is recorded under one token, so delete, add,
                 // reselect and layer flag changes undo in a single step.
-                var token = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, Properties.Resources.DirectionalOptimizationAction_DirectionalOptimization);
+                var token = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, A.MJJ.DirectionalOptimizationAction_DirectionalOptimization);
                 // Locked layers are unlocked first so the delete and add below can act on their
                 // shapes. They are locked again at the end, inside the same undo token.
                 UnlockLayer(lockedLayerList);
@@ -568,7 +554,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
                 this.receiver.AddToSelectedShapes(nonOptShapeList);
 
                 // 다시그림
-                this.receiver.InvalidateView(InvalidateViewLevels.Document);
+                this.receiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
                 LockLayer(lockedLayerList);
                 this.receiver.UndoRedoStack.ReturnToken(token);
@@ -596,7 +582,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
             {
                 // Inside a group, composite children are always exploded, whatever the top-level
                 // explode setting is.
-                PathOptimizerHelper.ParseCompositeType(shape.Clone(), this.receiver.Document.Units, true, underShapeList, underOnlyShapeList);
+                A.ShapeGeometryUtil.CollectPathOptimizerDetails(shape.Clone(), this.receiver.Document.Units, true, underShapeList, underOnlyShapeList);
             }
 
             // 도형 분해전에 마진을 구함
