@@ -124,7 +124,7 @@ namespace ScanMaster.Sheets.UserInterface.Actions
             if (this._state == ActionState.SelectingVertices || this._state == ActionState.DeselectingVertices)
             {
                 this._state = ActionState.Idle;
-                _actionReceiver.InvalidateView(InvalidateViewLevels.ShapesOnly);
+                _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
                 if (ActionCompleted != null)
                 {
@@ -148,7 +148,7 @@ namespace ScanMaster.Sheets.UserInterface.Actions
             {
                 ActionCompleted(this, new ActionResultEventArgs(true, false));
             }
-            _actionReceiver.InvalidateView(InvalidateViewLevels.ShapesOnly);
+            _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
         
         /// <summary>
@@ -169,7 +169,7 @@ namespace ScanMaster.Sheets.UserInterface.Actions
 
             this._state = ActionState.Idle;
             this._simplifyPolyDlg.CloseForm();
-            _actionReceiver.InvalidateView(InvalidateViewLevels.ShapesOnly);
+            _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         /// <summary>
@@ -242,16 +242,6 @@ namespace ScanMaster.Sheets.UserInterface.Actions
 
                     // add to the cloned grid
                     clonedPolyCurr.Vertices.AddRange(tempPoly1.Vertices);
-                    // A knot-based manipulator is swapped for none only when the vertex count
-                    // changed. When simplification removed nothing, the original manipulator is
-                    // kept.
-                    if (clonedPolyCurr.Manipulator.ManipulatorType == IxtadorManipulatorType.LineMultiKnot || clonedPolyCurr.Manipulator.ManipulatorType == IxtadorManipulatorType.LineKnot)
-                    {
-                        if (clonedPolyCurr.Vertices.Count != currentPolygon.Vertices.Count)
-                        {
-                            clonedPolyCurr.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.NoManipulator);
-                        }
-                    }
 
                     // add the shapes
                     existingShapes.Add(currentPolygon);
@@ -262,13 +252,6 @@ namespace ScanMaster.Sheets.UserInterface.Actions
                     // just need to perform simplification
                     IxtadorPolyline clonedPoly = (IxtadorPolyline)currentPolygon.Clone();
                     PolylineSimplifier.SimplifyPolyline(clonedPoly, this._simplifyPolyDlg.SimplifyTolerance);
-                    if (clonedPoly.Manipulator.ManipulatorType == IxtadorManipulatorType.LineMultiKnot || clonedPoly.Manipulator.ManipulatorType == IxtadorManipulatorType.LineKnot)
-                    {
-                        if (clonedPoly.Vertices.Count != currentPolygon.Vertices.Count)
-                        {
-                            clonedPoly.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.NoManipulator);
-                        }
-                    }
                     existingShapes.Add(currentPolygon);
                     newShapes.Add(clonedPoly);
                 }
@@ -370,7 +353,7 @@ namespace ScanMaster.Sheets.UserInterface.Actions
             this._modifiedPolylines = modifiedPolylines;
 
             // refresh the view
-            this._actionReceiver.InvalidateView(InvalidateViewLevels.ShapesAndBackdrop, false);
+            this._actionReceiver.InvalidateView(InvalidateViewLevels.All, false);
         }
 
         /// <summary>
@@ -631,7 +614,7 @@ namespace ScanMaster.Sheets.UserInterface.Actions
                 {
                     ActionCompleted(this, new ActionResultEventArgs());
                 }
-                _actionReceiver.InvalidateView(InvalidateViewLevels.ShapesOnly);
+                _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 keyEventArgs.Handled = true;
             }
         }
@@ -707,7 +690,7 @@ namespace ScanMaster.Sheets.UserInterface.Actions
             mouseEventArgs.Handled = true;
             // The view is redrawn on every move so the brush circle follows the cursor even when
             // no button is pressed.
-            _actionReceiver.InvalidateView(InvalidateViewLevels.ShapesOnly);
+            _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         /// <summary>
@@ -742,7 +725,7 @@ namespace ScanMaster.Sheets.UserInterface.Actions
             {
                 ActionCompleted(this, new ActionResultEventArgs(true, false));
             }
-            _actionReceiver.InvalidateView(InvalidateViewLevels.ShapesOnly);
+            _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
         }
 
         #region IDisposable Members
