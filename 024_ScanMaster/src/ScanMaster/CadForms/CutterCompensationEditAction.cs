@@ -440,7 +440,7 @@ namespace ScanMaster.CadForms
                     command = base.CreateShapePropertyChangedCmd(oldShape, editedShape);
                     token.AddCommand(command);
                     base.IActionReceiver.ShapePropertyChanged(editedShape);
-                    base.IActionReceiver.InvalidateView(InvalidateViewLevels.ResultedData);
+                    base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     base.IActionReceiver.UndoRedoStack.ReturnToken(token);
 
                     // Terminate
@@ -564,7 +564,7 @@ namespace ScanMaster.CadForms
                 // The new shape is selected after the token is returned, so the selection change
                 // is not recorded as part of the undo step.
                 base.IActionReceiver.AddToSelectedShapes(originalShape);
-                base.IActionReceiver.InvalidateView(InvalidateViewLevels.SelectedShapesAndResultedData, true);
+                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers | InvalidateViewLevels.ActionLayers, true);
 
                 // Terminate
                 FinishEditing();
@@ -683,7 +683,7 @@ namespace ScanMaster.CadForms
                 }
                 // The view is invalidated on every exit path, so the preview overlay drawn while
                 // the dialog was showing is cleared.
-                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ResultedData);
+                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 // Terminate
                 FinishEditing();
                 base.PerformActionCompleted();
@@ -700,7 +700,7 @@ namespace ScanMaster.CadForms
             {
                 editingStep = EditingStep.None;
                 cutterCompensationDialog.CloseWindow();
-                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ResultedData);
+                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 // Terminate
                 FinishEditing();
                 base.PerformActionCompleted();
@@ -717,7 +717,7 @@ namespace ScanMaster.CadForms
             try
             {
                 ApplyCutterCompensationProperties(previewShape);
-                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ResultedData, true);
+                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, true);
             }
             catch (Exception ex) { ex.Log(this, sender, e); throw; }
         }
@@ -730,7 +730,7 @@ namespace ScanMaster.CadForms
             try
             {
                 showCompensatedOutputOnly = cutterCompensationDialog.ShowCutterCompensatedOutputOnly;
-                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ResultedData, true);
+                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, true);
             }
             catch (Exception ex) { ex.Log(this, sender, e); throw; }
         }
@@ -749,7 +749,7 @@ namespace ScanMaster.CadForms
                 // Defaults and previews change only the preview shape. The edited shape is
                 // untouched until ValueEntered.
                 ApplyCutterCompensationProperties(previewShape);
-                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ResultedData, true);
+                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, true);
             }
             catch (Exception ex) { ex.Log(this, sender, e); throw; }
         }
@@ -767,7 +767,7 @@ namespace ScanMaster.CadForms
                 if (editingStep == EditingStep.DialogShowing)
                 {
                     editingStep = EditingStep.None;
-                    base.IActionReceiver.InvalidateView(InvalidateViewLevels.ResultedData);
+                    base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     FinishEditing();
                     base.PerformActionCompleted();
                 }
@@ -1074,7 +1074,7 @@ namespace ScanMaster.CadForms
                 token.AddCommand(command);
                 base.IActionReceiver.ShapePropertyChanged(editedShape);
                 base.IActionReceiver.UndoRedoStack.ReturnToken(token);
-                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ResultedData);
+                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
                 // Terminate
                 FinishEditing();
@@ -1143,7 +1143,7 @@ namespace ScanMaster.CadForms
                         // outline, not on the compensated result. If the original shape is missing
                         // or not editable, this sub-action stays null and every helper that
                         // delegates to it returns false or draws nothing.
-                        multipleEditingAction = base.IActionReceiver.EditingActionFactory.CreateEditingAction(editedShape.OriginalShape, ShapeEditingStyle.MultipleEditing);
+                        multipleEditingAction = base.IActionReceiver.EditingActionFactory.CreateEditingAction(editedShape.OriginalShape, ShapeEditingStyle.SpecificShapeEditing);
                         if (multipleEditingAction != null)
                         {
                             multipleEditingAction.Initialize(actReceiver);
@@ -1325,8 +1325,8 @@ namespace ScanMaster.CadForms
                             base.IActionReceiver.ClearSelectedShapes();
                         }
                         keyEventArgs.Handled = true;
-                        base.IActionReceiver.InvalidateView(InvalidateViewLevels.AllViews);
-                        base.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
+                        base.IActionReceiver.InvalidateView(InvalidateViewLevels.All);
+                        base.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                         break;
                     default:
                         // Keys other than Escape nudge the edited shape, the compensated shape as
@@ -1375,7 +1375,7 @@ namespace ScanMaster.CadForms
                         editingStep = EditingStep.None;
                         mouseEventArgs.Handled = true;
                         ClearMultipleHotspotsSelections();
-                        base.IActionReceiver.InvalidateView(InvalidateViewLevels.SelectedShapes);
+                        base.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                     }
                 }
                 if (mouseEventArgs.Button == MouseButtons.Left)
@@ -1388,7 +1388,7 @@ namespace ScanMaster.CadForms
                         {
                             if (ToggleMultipleHotspotsSelections(mouseEventArgs))
                             {
-                                base.IActionReceiver.InvalidateView(InvalidateViewLevels.SelectedShapes);
+                                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                                 mouseEventArgs.Handled = true;
                             }
                         }
@@ -1409,7 +1409,7 @@ namespace ScanMaster.CadForms
                                 mouseEventArgs.Handled = true;
                                 mouseDownPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                                 pointGettingAction.AcquiredPoint.Copy(mouseDownPoint);
-                                base.IActionReceiver.InvalidateView(InvalidateViewLevels.SelectedShapes);
+                                base.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                             }
                             else
                             {
@@ -1447,7 +1447,7 @@ namespace ScanMaster.CadForms
                 // once, on mouse up, which keeps a single undo entry per drag.
                 if (editingStep == EditingStep.ShapeMoving || editingStep == EditingStep.MultipleEditing)
                 {
-                    base.IActionReceiver.InvalidateView(InvalidateViewLevels.SelectedShapes);
+                    base.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                     if (editingStep == EditingStep.ShapeMoving)
                     {
                         movingPoint.X = mouseEventArgs.X;
@@ -1458,11 +1458,11 @@ namespace ScanMaster.CadForms
                 // over a hotspot it does not. During a move it shows regardless.
                 if ((base.IActionReceiver.Environment.AllowEditing == true && (IsOnShape(mouseEventArgs) == true && IsOnHotspots(mouseEventArgs) == false && editingStep == 0)) || editingStep == EditingStep.ShapeMoving)
                 {
-                    base.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Move);
+                    base.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
                 }
                 else
                 {
-                    base.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
+                    base.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 }
                 mouseEventArgs.Handled = true;
             }
@@ -1492,7 +1492,7 @@ namespace ScanMaster.CadForms
                     command = base.CreateShapePropertyChangedCmd(oldShape, editedShape);
                     base.IActionReceiver.ShapePropertyChanged(editedShape);
 
-                    base.IActionReceiver.InvalidateView(InvalidateViewLevels.SelectedShapes);
+                    base.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                     editingStep = EditingStep.None;
                     token.AddCommand(command);
                     base.IActionReceiver.UndoRedoStack.ReturnToken(token);
