@@ -51,5 +51,16 @@ namespace ScanMasterDesigner.Framework
                 window.FlowDirection = flowDirection;
             }
         }
+
+        private static ResourceDictionary genericDictionary;
+
+        /// <summary>
+        /// The shared dictionary of themed styles that a view merges into its own resources; this
+        /// version ships no theme of its own, so it holds none.
+        /// </summary>
+        public static ResourceDictionary GenericDictionary
+        {
+            get { return genericDictionary ?? (genericDictionary = new ResourceDictionary()); }
+        }
     }
 }
