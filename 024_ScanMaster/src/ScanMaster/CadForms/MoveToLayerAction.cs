@@ -18,13 +18,13 @@ namespace ScanMaster.CadForms
     {
         private EventHandler<ActionResultEventArgs> actionCompleted;
         private IActionReceiver actionReceiver;
-        private CadFormsVM vm;
+        private A.HKJ vm;
 
         /// <summary>
         /// コンストラクタです。
         /// </summary>
         /// <param name="vm"></param>
-        public MoveToLayerAction(CadFormsVM vm)
+        public MoveToLayerAction(A.HKJ vm)
         {
             this.vm = vm;
         }
@@ -174,7 +174,7 @@ namespace ScanMaster.CadForms
                 if (layer != null)
                 {
                     selLayerName = layer.LayerName;
-                    this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapesOnly, false);
+                    this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, false);
                 }
             }
             else if (layerVM.ExistingLayerSelect)
@@ -229,7 +229,7 @@ namespace ScanMaster.CadForms
                     // Returning the token closes the step, so the layer creation, the deletions
                     // and the additions undo together as one step.
                     this.actionReceiver.UndoRedoStack.ReturnToken(actionToken);
-                    this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapesOnly, false);
+                    this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers, false);
                 }
             }
         }
@@ -245,7 +245,7 @@ namespace ScanMaster.CadForms
 
             IxtadorLayer newLayer = new IxtadorLayer();
             newLayer.LayerName = newLayerName;
-            newLayer.LayerFlag = IxtadorLayerFlags.Normal;
+            newLayer.LayerFlag = IxtadorLayerFlags.None;
 
             // The new layer copies the settings of the first layer; this throws if the document
             // has no layers.
