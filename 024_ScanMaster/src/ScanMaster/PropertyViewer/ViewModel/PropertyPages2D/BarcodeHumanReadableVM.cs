@@ -1,3 +1,4 @@
+using A;
 using ScanMaster.Designer.Framework;
 using System;
 using System.Collections.Generic;
@@ -591,7 +592,7 @@ internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 				{
 					
 					return HumanReadableMarkingOrder == 
-					   MarkingOrder.LineHatch;
+					   MarkingOrder.FrameType;
 				}
 				return false;
 			}
@@ -839,7 +840,7 @@ internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 					names.Add(
 							System.IO.Path.GetFileNameWithoutExtension(
 								files[i])
-					   + OLJ
+					   + ScanMasterDesignerMessage
 								.OvfFontExtension);
 				}
 				string[] files2 = 
@@ -850,7 +851,7 @@ internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 					names.Add(
 							System.IO.Path.GetFileNameWithoutExtension(
 								files2[i])
-					   + OLJ
+					   + ScanMasterDesignerMessage
 								.HersheyFontExtension);
 				}
 			}
@@ -1027,7 +1028,7 @@ internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 				if (System.IO.Path
 						.GetExtension(
 								existingFontName)
-						.Equals(OLJ
+						.Equals(ScanMasterDesignerMessage
 							.OvfFontExtension))
 				{
 					result = System.IO.Path
@@ -1367,7 +1368,7 @@ internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 			SelectedFont = 
 					FindFont(
 					   text);
-			HumanReadableMarkingOrder = MarkingOrder.Line;
+			HumanReadableMarkingOrder = MarkingOrder.OutlineOnly;
 			OverrideDefaultTextHeight = false;
 			OverrideDefaultTextMargins = false;
 			JustifyText = true;
