@@ -1054,7 +1054,7 @@ namespace A
           dataMatrixSettings = barcode.BarcodeSettings as DataMatrixSettings;
           // The true here is the only difference from AddDynamicGs1Barcode, which passes false to
           // the same item type.
-          item = new DynamicDataMatrixItem(barcodeProperties.VariableName, barcode.Angle * 360f / 180f, dataMatrixSettings.AutoExpand, barcodeProperties.DotDuration, barcode.Location.Z, dataMatrixSettings.DataFormat, dataMatrixSettings.HatchPattern, dataMatrixSettings.Height, dataMatrixSettings.InvertImage, dataMatrixSettings.Size, dataMatrixSettings.QuietZone, dataMatrixSettings.Text, true, barcode.Location.X, barcode.Location.Y);
+          item = new DynamicDataMatrixItem(barcodeProperties.VariableName, barcode.Angle * 360f / 180f, dataMatrixSettings.AutoExpand, barcodeProperties.DotDuration, barcode.Location.Z, (WelveVex.ScanDevice.Base.DataMatrixFormat)dataMatrixSettings.DataFormat, dataMatrixSettings.HatchPattern, dataMatrixSettings.Height, dataMatrixSettings.InvertImage, (WelveVex.ScanDevice.Base.DataMatrixSize)dataMatrixSettings.Size, dataMatrixSettings.QuietZone, dataMatrixSettings.Text, true, barcode.Location.X, barcode.Location.Y);
           _items.Insert(_insertIndex, item);
           comment = new ScriptText(ScriptStrings.DynamicUIData_Comment_ScanDynamicDatamatrixBarcode);
           commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
@@ -1084,7 +1084,7 @@ namespace A
           {
             barcodeProperties = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
             dataMatrixSettings = barcode.BarcodeSettings as DataMatrixSettings;
-            item = new DynamicDataMatrixItem(barcodeProperties.VariableName, barcode.Angle * 360f / 180f, dataMatrixSettings.AutoExpand, barcodeProperties.DotDuration, barcode.Location.Z, dataMatrixSettings.DataFormat, dataMatrixSettings.HatchPattern, dataMatrixSettings.Height, dataMatrixSettings.InvertImage, dataMatrixSettings.Size, dataMatrixSettings.QuietZone, dataMatrixSettings.Text, false, barcode.Location.X, barcode.Location.Y);
+            item = new DynamicDataMatrixItem(barcodeProperties.VariableName, barcode.Angle * 360f / 180f, dataMatrixSettings.AutoExpand, barcodeProperties.DotDuration, barcode.Location.Z, (WelveVex.ScanDevice.Base.DataMatrixFormat)dataMatrixSettings.DataFormat, dataMatrixSettings.HatchPattern, dataMatrixSettings.Height, dataMatrixSettings.InvertImage, (WelveVex.ScanDevice.Base.DataMatrixSize)dataMatrixSettings.Size, dataMatrixSettings.QuietZone, dataMatrixSettings.Text, false, barcode.Location.X, barcode.Location.Y);
             _items.Insert(_insertIndex, item);
             comment = new ScriptText(ScriptStrings.DynamicUIData_Comment_ScanDynamicDatamatrixBarcode);
             commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));

@@ -20,7 +20,7 @@ namespace A
             B();
         }
 
-        public IList<YUJ> A
+        public override IList<YUJ> A
         {
             get
             {
@@ -128,7 +128,7 @@ namespace A
             B();
         }
 
-        public IList<YUJ> A
+        public override IList<YUJ> A
         {
             get
             {
@@ -179,7 +179,7 @@ namespace A
             B();
         }
 
-        public IList<YUJ> A
+        public override IList<YUJ> A
         {
             get
             {
@@ -422,7 +422,7 @@ namespace A
             B();
         }
 
-        public IList<YUJ> A
+        public override IList<YUJ> A
         {
             get
             {
@@ -472,7 +472,7 @@ namespace A
             this.B();
         }
 
-        public IList<YUJ> A
+        public override IList<YUJ> A
         {
             get
             {
@@ -526,7 +526,7 @@ namespace A
             this.B();
         }
 
-        public IList<YUJ> A
+        public override IList<YUJ> A
         {
             get
             {
@@ -633,7 +633,7 @@ namespace A
             }
         }
 
-        public IList<YUJ> A
+        public override IList<YUJ> A
         {
             get
             {
@@ -738,7 +738,7 @@ namespace A
                         // The cast yields null when the pattern object is not the matching
                         // subclass, so the type reported by the pattern must agree with its real
                         // class or this line throws.
-                        lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196198), (pattern as HelixBarcodeHatchPattern).LineSpace)));
+                        lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196198), (pattern as HelixBarcodeHatchPattern).Pitch)));
                         return;
                     case (BarcodeHatchPatternType)0:
                         // Same rule as the other cases: a pattern whose type says line but whose
@@ -765,7 +765,7 @@ namespace A
                         {
                             lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(196312))));
                         }
-                        lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196198), lineBarcodeHatchPattern.LineSpace)));
+                        lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196198), lineBarcodeHatchPattern.Spacing)));
                         return;
                     case (BarcodeHatchPatternType)3:
                         lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(88722))));

@@ -124,24 +124,4 @@ namespace A
 
         public string C { get; private set; }
     }
-
-    /// <summary>
-    /// A dynamic Data Matrix, named by its variable: "$ScanDynamicDataMatrix variable angle x y z
-    /// height format size autoExpand dotDuration invert quietZone hatch", then whether it is a plain
-    /// Data Matrix (false for a GS1 one) and its sample text.
-    /// </summary>
-    internal sealed class MUJ : XUJ
-    {
-        public MUJ(string variableName, float angle, bool autoExpand, int dotDuration, float z, int format, BarcodeHatchPattern hatchPattern, float height, bool invertImage, int size, bool quietZone, string text, bool plainDataMatrix, float x, float y)
-        {
-            C = variableName;
-            BeginDefinition(C);
-            AddCommand("ScanDynamicDataMatrix", variableName, angle, x, y, z, height, format, size, autoExpand, dotDuration, invertImage, quietZone, NUJ.HatchName(hatchPattern));
-            AddCommand("DataMatrix", plainDataMatrix);
-            AddCommand("Text", text);
-            EndDefinition();
-        }
-
-        public string C { get; private set; }
-    }
 }

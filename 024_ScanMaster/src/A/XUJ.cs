@@ -21,7 +21,7 @@ namespace A
         /// <summary>
         /// The item's lines, in order.
         /// </summary>
-        public IList<YUJ> A
+        public virtual IList<YUJ> A
         {
             get { return lines; }
         }
@@ -100,13 +100,22 @@ namespace A
     /// </summary>
     internal sealed class YUJ
     {
+        public YUJ()
+        {
+        }
+
+        public YUJ(string text)
+        {
+            A = text;
+        }
+
         public YUJ(string text, int indent)
         {
             A = text;
             Indent = indent;
         }
 
-        public string A { get; private set; }
+        public string A { get; set; }
 
         internal int Indent { get; private set; }
     }
@@ -120,17 +129,6 @@ namespace A
         public static int A(this YUJ line)
         {
             return line.Indent;
-        }
-    }
-
-    /// <summary>
-    /// A line of plain script text: a comment, a run line or a fixed command.
-    /// </summary>
-    internal sealed class JUJ : XUJ
-    {
-        public JUJ(string text)
-        {
-            AddLine(text);
         }
     }
 
