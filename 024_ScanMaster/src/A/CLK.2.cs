@@ -37,7 +37,7 @@ namespace A
             Name = tilingAutomationObject.VariableName;
             dkw = new Ixtador.Forms.Canvas();
             CellEditingVM = new DLK();
-            GridVM = new WJK();
+            GridVM = tilingAutomationObject.TilingGrid is MosaicCellTilingGrid ? new OJK(this) : new WJK();
             TilingCacheDataHolder = new GMK(this);
             TilingFrindlyNameData = new TilingCellFriendlyNameVM(this);
             dlg.AfterUndoAction += WE;
@@ -196,7 +196,7 @@ namespace A
         /// <summary>
         /// Marks the project changed, and refreshes the panel's values when asked to.
         /// </summary>
-        private void FF(bool refreshValues)
+        internal void FF(bool refreshValues)
         {
             A.ProjectEditorDirty = true;
             if (refreshValues)
@@ -262,6 +262,25 @@ namespace A
                 dkw.Dispose();
                 CellEditingVM.TilingCellEditorControl.Canvas.Dispose();
             }
+        }
+
+        /// <summary>
+        /// A change of the mosaic grid's scan order (OJK): made, the project marked changed and
+        /// a recalculation due.
+        /// </summary>
+        internal void WE(System.Action change)
+        {
+            change();
+            dlk++;
+            FF(false);
+        }
+
+        /// <summary>
+        /// After a scan order change (OJK): recalculates when due and refreshes the panel.
+        /// </summary>
+        internal void ZF()
+        {
+            BF(false);
         }
     }
 }

@@ -167,7 +167,7 @@ namespace A
         {
             try
             {
-                var result = ShapeFactory.CreateShape(IxtadorShapeType.LeadInLeadOut);
+                var result = ShapeFactory.CreateShape(LeadInLeadOutShape.LeadInLeadOutShapeType);
                 result.Copy(shape);
                 return result;
             }
@@ -400,7 +400,7 @@ namespace A
                 leadInLeadOutShape = (LeadInLeadOutShape)shape;
                 return leadInLeadOutShape.OriginalShape != null
                     ? leadInLeadOutShape.OriginalShape.WhereThePointIs(point)
-                    : PointLocation.OnTheRightSideOfTheShape;
+                    : PointLocation.Outside;
             }
             catch (Exception ex)
             {

@@ -253,7 +253,7 @@ namespace A
 			get
 			{
 				Ixtador.Framework.UnitType unitType = ProjectUnit.UnitType;
-				if (unitType != Ixtador.Framework.UnitType.Inches)
+				if (unitType != Ixtador.Framework.UnitType.Inch)
 				{
 					return 10f;
 				}
@@ -273,7 +273,7 @@ namespace A
 			get
 			{
 				Ixtador.Framework.UnitType unitType = ProjectUnit.UnitType;
-				if (unitType != Ixtador.Framework.UnitType.Inches)
+				if (unitType != Ixtador.Framework.UnitType.Inch)
 				{
 					return 0.0001f;
 				}
@@ -293,11 +293,11 @@ namespace A
 			get
 			{
 				Ixtador.Framework.UnitType unitType = ProjectUnit.UnitType;
-				if (unitType == Ixtador.Framework.UnitType.Inches)
+				if (unitType == Ixtador.Framework.UnitType.Inch)
 				{
 					return MJJ.LaserProjectSettings_LaserBeamWidthInch;
 				}
-				if (unitType == Ixtador.Framework.UnitType.Millimeters)
+				if (unitType == Ixtador.Framework.UnitType.Millimeter)
 				{
 					return MJJ.LaserProjectSettings_LaserBeamWidthMM;
 				}
@@ -408,7 +408,7 @@ namespace A
 		private string GetUnitName()
 		{
 			Ixtador.Framework.UnitType unitType = ProjectUnit.UnitType;
-			if (unitType != Ixtador.Framework.UnitType.Inches)
+			if (unitType != Ixtador.Framework.UnitType.Inch)
 			{
 				return MJJ.DynamicUIData_General_milimeters;
 			}

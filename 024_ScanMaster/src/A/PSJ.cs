@@ -853,7 +853,7 @@ namespace A
         {
             EngravingProcess engravingProcess = default;
             LaserProperties laserProperties = default;
-            RTJ autoGenerateMarkingBeamMovement2DEditorVM = default;
+            ScanMaster.GUI.ScanProject.Engraving3DVM autoGenerateMarkingBeamMovement2DEditorVM = default;
             IEnumerator<EngravingSectionVM> enumerator = default;
             EngravingSectionVM section = default;
             try
@@ -889,10 +889,10 @@ namespace A
                 // editor view model is read back from MarkingProcessVMCollection, so this relies
                 // on that collection being synced and placing the new entry last.
                 parent.ScanProject.MarkingProcessList.Add(engravingProcess);
-                // The cast uses "as", so if the last entry is not an RTJ the result is null and
+                // The cast uses "as", so if the last entry is not an engraving editor the result is null and
                 // the next line throws. GenerateHatchData and ShowFirstLayerOfEngraveView are not
                 // stored on the process; they go to the editor view model instead.
-                autoGenerateMarkingBeamMovement2DEditorVM = parent.S.MarkingProcessVMCollection.LastOrDefault() as RTJ;
+                autoGenerateMarkingBeamMovement2DEditorVM = parent.S.MarkingProcessVMCollection.LastOrDefault() as ScanMaster.GUI.ScanProject.Engraving3DVM;
                 autoGenerateMarkingBeamMovement2DEditorVM.GenerateHatchData = GenerateHatchData;
                 autoGenerateMarkingBeamMovement2DEditorVM.ShowFirstLayerOfEngraveView = ShowFirstLayerOfEngraveView;
                 // Setting ActiveEditor last opens the new process only after its hatch and

@@ -122,7 +122,7 @@ namespace A
         {
             get
             {
-                return _modellingViewModel.IsSynchronizedDataEnabled;
+                return _modellingViewModel.IsSynchronizedWithScanImagesNeed;
             }
         }
 

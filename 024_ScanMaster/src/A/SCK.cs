@@ -220,7 +220,7 @@ namespace A
                 throw new ArgumentNullException(MJJ.General_MouseEventArgs);
             }
 
-            if (mouseEventArgs.Button == CanvasMouseButtons.Left)
+            if (mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 // Recomputed on every click, so the hotspots are tested against where the shapes
                 // are now.
@@ -305,26 +305,26 @@ namespace A
                         if (!this.IsOnControlPoint(mouseEventArgs.X, mouseEventArgs.Y))
                         {
                             // 点移動候補状態ではない
-                            this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Move);
+                            this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
                         }
                         else
                         {
-                            this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
+                            this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                         }
                     }
                     else
                     {
-                        this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
+                        this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                     }
                 }
                 else
                 {
-                    this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
+                    this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 }
             }
             else
             {
-                this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
+                this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
             // Every clone is rescaled toward the point reported by the point-getting action, not
@@ -1065,10 +1065,8 @@ namespace A
                 IxtadorRectangle rectBefore = GetBoundary(this.targetShapes);
 
                 //編集対象シェイプスケール実行
-                ScanMaster.UndoRedo.CompositeImageShapeChangedCmd command = new CompositeImageShapeChangedCmd(this.editor.UndoRedoTargetDocumentId, imageIndex);
-
-                // The command is created before the shape is scaled. The scale is applied to the
-                // original shape with the factor and fixed corner taken from the last drag.
+                // The scale is applied to the original shape with the factor and fixed corner
+                // taken from the last drag.
                 shapeObject.Scale(scaleX, scaleY, rectBefore, this.scaleBasePoint);
 
                 //変更後の外接矩形
@@ -1080,9 +1078,6 @@ namespace A
                 //再描画
                 this.actionReceiver.InvalidateView(InvalidateViewLevels.All);
 
-                // The command is only queued here; the stack receives it when the token is
-                // returned.
-                transaction.AddCommand(command);
             }
 
             this.actionReceiver.UndoRedoStack.ReturnToken(transaction);
