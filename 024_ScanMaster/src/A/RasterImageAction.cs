@@ -239,7 +239,7 @@ namespace A
 								selectionBounds.LowerLeftPoint.X -= margin;
 								selectionBounds.UpperRightPoint.X += margin;
 								image = (IxtadorImage)ShapeFactory.CreateShape((IxtadorShapeType)ROK.A(7220));
-								bitmap = CreateSelectionBitmap(selectionBounds, resolutionDialog.A, resolutionDialog.A, resolutionDialog.A);
+								bitmap = CreateSelectionBitmap(selectionBounds, resolutionDialog.A, resolutionDialog.D, resolutionDialog.E);
 								bitmap = PXJ.A(bitmap);
 								// A null bitmap means rendering reported an error or
 								// post-processing failed; nothing is added and no undo entry is
