@@ -13,5 +13,13 @@ namespace A
         void L(ImageExtensionParams request);
 
         void M();
+
+        /// <summary>
+        /// Undoes (N) or redoes (O) the image edit of the image at imageIndex in the project's
+        /// image list, as the cell editor's change command asks on undo and redo.
+        /// </summary>
+        void N(int imageIndex);
+
+        void O(int imageIndex);
     }
 }

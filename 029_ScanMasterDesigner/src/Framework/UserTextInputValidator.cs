@@ -113,5 +113,20 @@ namespace ScanMasterDesigner.Framework
             }
             return name.ToString();
         }
+
+        /// <summary>
+        /// A script function name follows the rule of a variable name (it starts with a letter or
+        /// an underscore and holds only letters, digits and underscores); otherwise errorMessage
+        /// says why.
+        /// </summary>
+        public static bool IsValidFunctionName(string name, out string errorMessage)
+        {
+            bool valid = IsValidVariableName(name, out errorMessage);
+            if (!valid)
+            {
+                errorMessage = errorMessage.Replace("variable name", "function name");
+            }
+            return valid;
+        }
     }
 }

@@ -71,7 +71,7 @@ namespace ScanMaster.UndoRedo
                         var result = scanProject.ScanProject.LaserVariables.Remove(newLaserProfile.LaserProperties.VariableName);
                     }
                     break;
-                case LaserVariableEditAction.Delete:
+                case LaserVariableEditAction.Remove:
                     {
                         // Undo of a delete restores a clone of the old entry, but only when the
                         // name is free, so an existing entry is never replaced.
@@ -81,8 +81,7 @@ namespace ScanMaster.UndoRedo
                         scanProject.ScanProject.LaserVariables.Add(oldLaserProfile.LaserProperties.VariableName, oldLaserProfile.Clone());
                     }
                     break;
-                case LaserVariableEditAction.Default:
-                case LaserVariableEditAction.Modify:
+                case LaserVariableEditAction.Update:
                     {
                         // Remove then add handles renames: the new name is dropped and the old
                         // name restored. If both names are equal, the old value replaces the new
@@ -124,7 +123,7 @@ namespace ScanMaster.UndoRedo
                         scanProject.ScanProject.LaserVariables.Add(newLaserProfile.LaserProperties.VariableName, newLaserProfile.Clone());
                     }
                     break;
-                case LaserVariableEditAction.Delete:
+                case LaserVariableEditAction.Remove:
                     {
                         if (!scanProject.ScanProject.LaserVariables.ContainsKey(oldLaserProfile.LaserProperties.VariableName))
                             return;
@@ -132,8 +131,7 @@ namespace ScanMaster.UndoRedo
                         var result = scanProject.ScanProject.LaserVariables.Remove(oldLaserProfile.LaserProperties.VariableName);
                     }
                     break;
-                case LaserVariableEditAction.Default:
-                case LaserVariableEditAction.Modify:
+                case LaserVariableEditAction.Update:
                     {
                         // Mirror of the undo branch: drop the old name, then insert a clone of the
                         // new profile.

@@ -76,14 +76,14 @@ namespace ScanMaster.UndoRedo
         /// <param name="undoRedoInfoProvider">The carrier of undoRedo information that might be particular to the application</param>
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ItermHoleList iterHole = null;
+            A.CLK iterHole = null;
             
             try
             {
-                iterHole = (ItermHoleList)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                iterHole = (A.CLK)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 // The target is looked up by id on every call rather than held, so the command
                 // keeps working after the target is reloaded. A target that is not an
-                // ItermHoleList throws InvalidCastException, which is logged and rethrown.
+                // A.CLK throws InvalidCastException, which is logged and rethrown.
                 CopyTilingObject(tilingBeforeState, iterHole.TilingAutomationObject);
             }
             catch (Exception ex)
@@ -99,11 +99,11 @@ namespace ScanMaster.UndoRedo
         /// <param name="undoRedoInfoProvider">The carrier of undoRedo information that might be particular to the application</param>
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ItermHoleList iterHole = null;
+            A.CLK iterHole = null;
 
             try
             {
-                iterHole = (ItermHoleList)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                iterHole = (A.CLK)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 CopyTilingObject( tilingAfterState, iterHole.TilingAutomationObject);
             }
             catch (Exception ex)

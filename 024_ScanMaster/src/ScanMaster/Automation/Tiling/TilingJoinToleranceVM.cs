@@ -21,6 +21,11 @@ namespace ScanMaster.Automation.Tiling
         private EventHandler m_terminated;
         private EventHandler m_previewRequested;
         private ClosingOption m_ClosingOption; 
+
+        /// <summary>
+        /// Micrometres in an inch.
+        /// </summary>
+        private const float UM_IN_INCH = 25400f;
         #endregion // Fields
 
         #region Events
@@ -59,11 +64,11 @@ namespace ScanMaster.Automation.Tiling
         {
             m_actionReceiver = actionReceiver;
             // Setting this first runs UpdateClosingOption, so the closing option starts as
-            // ExtendBeyond.
+            // ExtendAndTrim.
             ExtendOrTrim = true;
             // The tolerance starts at the environment's on-screen maximum divided by
-            // Misc.UM_IN_INCH, the same expression that the range bounds use.
-            JoiningTolerance = m_actionReceiver.Environment.OnscreenValueBoxesMaxValue / Misc.UM_IN_INCH;
+            // UM_IN_INCH, the same expression that the range bounds use.
+            JoiningTolerance = m_actionReceiver.Environment.OnscreenValueBoxesMaxValue / UM_IN_INCH;
         }
         #endregion // Constructor
 
@@ -130,13 +135,13 @@ namespace ScanMaster.Automation.Tiling
         /// </summary>
         public float MaxJoiningTolerance
         {
-            get { return m_actionReceiver.Environment.OnscreenValueBoxesMaxValue / Misc.UM_IN_INCH; }
+            get { return m_actionReceiver.Environment.OnscreenValueBoxesMaxValue / UM_IN_INCH; }
         }
 
         /// <summary>
         /// Gets the minimum of the joining tolerance.
         /// </summary>
-        public float MinJoiningTolerance => m_actionReceiver.Environment.OnscreenValueBoxesMaxValue / Misc.UM_IN_INCH;
+        public float MinJoiningTolerance => m_actionReceiver.Environment.OnscreenValueBoxesMaxValue / UM_IN_INCH;
 
         /// <summary>
         /// The tiling joining z value.
@@ -352,11 +357,11 @@ namespace ScanMaster.Automation.Tiling
             // The order sets the priority. ExtendOrTrim wins over InsertLines, which wins over
             // ShiftOneEnd. If all three are false, the previous option is kept.
             if (ExtendOrTrim)
-                m_ClosingOption = ClosingOption.ExtendBeyond;
+                m_ClosingOption = ClosingOption.ExtendAndTrim;
             else if (InsertLines)
-                m_ClosingOption = ClosingOption.InsertLine;
+                m_ClosingOption = ClosingOption.MakeItDiscontinuous;
             else if (ShiftOneEnd)
-                m_ClosingOption = ClosingOption.ShiftOneEnd;
+                m_ClosingOption = ClosingOption.MakeItContinuous;
             // A preview is requested only while the stored tolerance lies inside the allowed
             // range.
             if (UpdateBoxValue(JoiningTolerance))

@@ -77,8 +77,8 @@ namespace ScanMaster.Automation.TrayMarking
 			{
 				// The target is looked up on each call instead of being held, so undo and redo act
 				// on whatever object currently has this id. The cast throws if the target is not a
-				// GHK.
-				trayMarkingAutomationObject = ((GHK)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).TrayMarkingObject;
+				// ITrayMarkingEditorServices.
+				trayMarkingAutomationObject = ((ITrayMarkingEditorServices)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).TrayMarkingObject;
 				CopyState(trayMarkingAfterState, trayMarkingAutomationObject);
 			}
 			catch (Exception ex)
@@ -93,7 +93,7 @@ namespace ScanMaster.Automation.TrayMarking
 			TrayMarkingAutomationObject trayMarkingAutomationObject = default(TrayMarkingAutomationObject);
 			try
 			{
-				trayMarkingAutomationObject = ((GHK)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).TrayMarkingObject;
+				trayMarkingAutomationObject = ((ITrayMarkingEditorServices)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).TrayMarkingObject;
 				CopyState(trayMarkingBeforeState, trayMarkingAutomationObject);
 			}
 			catch (Exception ex)

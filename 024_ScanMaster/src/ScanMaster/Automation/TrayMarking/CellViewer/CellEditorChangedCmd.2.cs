@@ -49,10 +49,10 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
             try
             {
                 //get the document...
-                CellViewerDocument document = (CellViewerDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
+                global::A.AJK document = (global::A.AJK)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
 
                 //revert to the undo buffer
-                document.UndoCellEdits(imageIndex);
+                document.N(imageIndex);
             }
             catch (Exception ex)
             {
@@ -68,10 +68,10 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
             try
             {
                 //get the document...
-                CellViewerDocument document = (CellViewerDocument)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
+                global::A.AJK document = (global::A.AJK)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
 
                 //reapply the redo buffer
-                document.RedoCellEdits(imageIndex);
+                document.O(imageIndex);
             }
             catch (Exception ex)
             {
