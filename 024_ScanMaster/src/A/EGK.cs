@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
+using ScanMaster.Automation.TrayMarking;
 using ScanMaster.Data.Automation.TrayMarking;
 
 namespace A;
@@ -20,7 +21,7 @@ internal static class EGK
 	internal static HHK A(this TrayMarkingAutomationObject automationObject, HKJ options)
 	{
 		HHK result = null;
-		List<LHK> cellItems = null;
+		List<SentinelArguments> cellItems = null;
 		int cellIndex = 0;
 		Tray markingTray = null;
 		List<IxtadorShape> outline = null;
@@ -29,7 +30,7 @@ internal static class EGK
 		try
 		{
 			result = new HHK();
-			cellItems = new List<LHK>();
+			cellItems = new List<SentinelArguments>();
 			cellIndex = 0;
 			markingTray = automationObject.MarkingTray;
 			for (row = 0; row < markingTray.RowCount; row++)
@@ -38,7 +39,7 @@ internal static class EGK
 				{
 					// Each cell gets the tray angle, its row and column data and whether it sits
 					// on the tray border.
-					cellItems.Add(markingTray.CellList[cellIndex].A(options, automationObject, markingTray.Angle, markingTray.A(row), markingTray.fgh(column), markingTray.IsEdgeCell(row, column)));
+					cellItems.Add(markingTray.CellList[cellIndex].GetMarkingAlgorithmShape(options, automationObject, markingTray.Angle, markingTray.A(row), markingTray.fgh(column), markingTray.IsEdgeCell(row, column)));
 					cellIndex += 1;
 				}
 			}
@@ -367,7 +368,7 @@ internal static class EGK
 			// cells, so the outline still has an area.
 			if (tray.CellList.Count > 0)
 			{
-				cellSize = tray.CellList[0].fgy();
+				cellSize = tray.CellList[0].GetCellSizeAsSizeF();
 			}
 			else
 			{
@@ -409,7 +410,7 @@ internal static class EGK
 				{
 					if (result.IsEmpty)
 					{
-						result = tray.CellList[cellIndex].fgy();
+						result = tray.CellList[cellIndex].GetCellSizeAsSizeF();
 						break;
 					}
 				}

@@ -170,8 +170,8 @@ namespace A
 								// The source's own cell instance is resized and added, not a copy.
 								// After this the source and the target share the same cell object.
 								sameTypeCell = GetCell(source, cellRow, cellColumn);
-								JIK.A(sameTypeCell, cellSize);
-								sameTypeCell.CenterPoint = GetCellCenter(target, JIK.fgy(sameTypeCell), cellRow, cellColumn);
+								GeometryUtility.SetCellSize(sameTypeCell, cellSize);
+								sameTypeCell.CenterPoint = GetCellCenter(target, GeometryUtility.GetCellSizeAsSizeF(sameTypeCell), cellRow, cellColumn);
 								target.CellList.Add(sameTypeCell);
 							}
 							else
@@ -184,16 +184,16 @@ namespace A
 								convertedCell.OffsetY = sourceCell.OffsetY;
 								convertedCell.Marking = sourceCell.Marking;
 								convertedCell.Angle = sourceCell.Angle;
-								JIK.A(convertedCell, cellSize);
-								convertedCell.CenterPoint = GetCellCenter(target, JIK.fgy(convertedCell), cellRow, cellColumn);
+								GeometryUtility.SetCellSize(convertedCell, cellSize);
+								convertedCell.CenterPoint = GetCellCenter(target, GeometryUtility.GetCellSizeAsSizeF(convertedCell), cellRow, cellColumn);
 								target.CellList.Add(convertedCell);
 							}
 						}
 						else
 						{
 							newCell = CellBase.CreateCell(target.MarkingCellType);
-							JIK.A(newCell, cellSize);
-							newCell.CenterPoint = GetCellCenter(target, JIK.fgy(newCell), cellRow, cellColumn);
+							GeometryUtility.SetCellSize(newCell, cellSize);
+							newCell.CenterPoint = GetCellCenter(target, GeometryUtility.GetCellSizeAsSizeF(newCell), cellRow, cellColumn);
 							target.CellList.Add(newCell);
 						}
 						cellColumn += ROK.A(129918);
@@ -286,8 +286,8 @@ namespace A
 								if (cellType == original.MarkingCellType)
 								{
 									sameTypeCell = GetCell(original, cellRow, cellColumn);
-									JIK.A(sameTypeCell, cellSize);
-									sameTypeCell.CenterPoint = GetCellCenter(tray, JIK.fgy(sameTypeCell), cellRow, cellColumn);
+									GeometryUtility.SetCellSize(sameTypeCell, cellSize);
+									sameTypeCell.CenterPoint = GetCellCenter(tray, GeometryUtility.GetCellSizeAsSizeF(sameTypeCell), cellRow, cellColumn);
 									tray.CellList.Add(sameTypeCell);
 									continue;
 								}
@@ -297,15 +297,15 @@ namespace A
 								convertedCell.OffsetY = sourceCell.OffsetY;
 								convertedCell.Marking = sourceCell.Marking;
 								convertedCell.Angle = sourceCell.Angle;
-								JIK.A(convertedCell, cellSize);
-								convertedCell.CenterPoint = GetCellCenter(tray, JIK.fgy(convertedCell), cellRow, cellColumn);
+								GeometryUtility.SetCellSize(convertedCell, cellSize);
+								convertedCell.CenterPoint = GetCellCenter(tray, GeometryUtility.GetCellSizeAsSizeF(convertedCell), cellRow, cellColumn);
 								tray.CellList.Add(convertedCell);
 								continue;
 							}
 						}
 						newCell = CellBase.CreateCell(cellType);
-						JIK.A(newCell, cellSize);
-						newCell.CenterPoint = GetCellCenter(tray, JIK.fgy(newCell), cellRow, cellColumn);
+						GeometryUtility.SetCellSize(newCell, cellSize);
+						newCell.CenterPoint = GetCellCenter(tray, GeometryUtility.GetCellSizeAsSizeF(newCell), cellRow, cellColumn);
 						tray.CellList.Add(newCell);
 					}
 				}
@@ -369,7 +369,7 @@ namespace A
 			{
 				if (tray.CellList.Count > ROK.A(130098))
 				{
-					return JIK.A(tray.CellList[ROK.A(130102)]);
+					return GeometryUtility.GetCellSize(tray.CellList[ROK.A(130102)]);
 				}
 				return GetDefaultCellSize(cellType);
 			}
@@ -411,7 +411,7 @@ namespace A
 		{
 			try
 			{
-				if (cellType != CellType.Rectangle)
+				if (cellType != CellType.Rectangular)
 				{
 					if ((int)cellType == ROK.A(130114))
 					{
@@ -509,7 +509,7 @@ namespace A
 				startingCell = tray.StartingCell;
 				switch (startingCell)
 				{
-				case ScanStartingCell.TopLeft:
+				case ScanStartingCell.UpperLeft:
 					direction = tray.ScanDirection;
 					switch (direction)
 					{
@@ -535,7 +535,7 @@ namespace A
 						return rowCount * column + (rowCount - row - ROK.A(130166));
 					}
 					break;
-				case ScanStartingCell.TopRight:
+				case ScanStartingCell.UpperRight:
 					direction = tray.ScanDirection;
 					switch (direction)
 					{
@@ -560,7 +560,7 @@ namespace A
 						return rowCount * (columnCount - column - ROK.A(130202)) + (rowCount - row - ROK.A(130206));
 					}
 					break;
-				case ScanStartingCell.BottomLeft:
+				case ScanStartingCell.LowerLeft:
 					direction = tray.ScanDirection;
 					switch (direction)
 					{
@@ -582,7 +582,7 @@ namespace A
 						return rowCount * column + row;
 					}
 					break;
-				case ScanStartingCell.BottomRight:
+				case ScanStartingCell.LowerRight:
 					direction = tray.ScanDirection;
 					switch (direction)
 					{
@@ -676,7 +676,7 @@ namespace A
 				{
 				default:
 					return;
-				case ScanStartingCell.TopLeft:
+				case ScanStartingCell.UpperLeft:
 					switch (cellDirection)
 					{
 					default:
@@ -698,7 +698,7 @@ namespace A
 						cellScanningDirection = (CellScanningDirection)ROK.A(130370);
 						return;
 					}
-				case ScanStartingCell.TopRight:
+				case ScanStartingCell.UpperRight:
 					switch (cellDirection)
 					{
 					default:
@@ -720,7 +720,7 @@ namespace A
 						cellScanningDirection = (CellScanningDirection)ROK.A(130402);
 						return;
 					}
-				case ScanStartingCell.BottomLeft:
+				case ScanStartingCell.LowerLeft:
 					switch (cellDirection)
 					{
 					default:
@@ -742,7 +742,7 @@ namespace A
 						cellScanningDirection = (CellScanningDirection)ROK.A(130434);
 						return;
 					}
-				case ScanStartingCell.BottomRight:
+				case ScanStartingCell.LowerRight:
 					switch (cellDirection)
 					{
 					default:

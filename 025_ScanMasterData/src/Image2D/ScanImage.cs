@@ -337,5 +337,25 @@ namespace ScanMaster.Data.Image2D
         }
 
         #endregion public methods
+
+        /// <summary>
+        /// Copies of the shapes of the image's layers, scaled from the document's unit into unit;
+        /// the image's own shapes are left as they are.
+        /// </summary>
+        public System.Collections.Generic.List<IxtadorShape> GetShapes(Unit unit)
+        {
+            float scale = Unit.ConvertToUnits(ShapeDocument.Units, unit, 1f);
+            System.Collections.Generic.List<IxtadorShape> shapes = new System.Collections.Generic.List<IxtadorShape>();
+            foreach (IxtadorLayer layer in ShapeDocument.LayerList)
+            {
+                foreach (IxtadorShape shape in layer.ShapeList)
+                {
+                    IxtadorShape copy = shape.Clone();
+                    copy.Scale(scale, scale, new IxtadorPoint());
+                    shapes.Add(copy);
+                }
+            }
+            return shapes;
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace ScanMaster.ViewModel
     class AutomationFolderVM : TreeItemVMBase
     {
         public AutomationFolderVM(QPJ scanProjectVM,
-            SyncedCollection<AutomationBase, AutomationObjectEditorVM> automationObjectEditorVMCollection) : base(scanProjectVM)
+            SyncedCollection<AutomationBase, AutomationObjectVM> automationObjectEditorVMCollection) : base(scanProjectVM)
         {
             this.AutomationObjectEditorVMCollection = automationObjectEditorVMCollection;
         }
@@ -23,6 +23,6 @@ namespace ScanMaster.ViewModel
         /// </summary>
         public override string Name => StringTable.Get(159585);
 
-        public SyncedCollection<AutomationBase, AutomationObjectEditorVM> AutomationObjectEditorVMCollection { get; private set; }
+        public SyncedCollection<AutomationBase, AutomationObjectVM> AutomationObjectEditorVMCollection { get; private set; }
     }
 }

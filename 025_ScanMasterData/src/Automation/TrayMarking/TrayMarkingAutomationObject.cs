@@ -124,5 +124,15 @@ namespace ScanMaster.Data.Automation.TrayMarking
             clonedObject.MarkingTray = this.MarkingTray.Clone();
             return clonedObject;
         }
+
+        /// <summary>
+        /// The row and column of a cell of this tray, found by its place in the tray's row-major
+        /// cell list; null for a cell the tray does not hold.
+        /// </summary>
+        public CellIndex GetCellIndex(CellBase cell)
+        {
+            int index = MarkingTray.CellList.IndexOf(cell);
+            return index < 0 || MarkingTray.ColumnCount <= 0 ? null : new CellIndex(index / MarkingTray.ColumnCount, index % MarkingTray.ColumnCount);
+        }
     }
 }

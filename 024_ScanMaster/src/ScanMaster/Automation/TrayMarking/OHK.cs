@@ -103,7 +103,7 @@ namespace ScanMaster.Automation.TrayMarking
         /// matching project image are ignored, and each shape is created in the project's default
         /// unit.
         /// </summary>
-        public static IList<IxtadorShape> GetAssignedScanImageShapes(this CellBase cell, TrayMarkingAutomationProcessor data, TrayMarkingAutomationObject settings)
+        public static IList<IxtadorShape> GetAssignedScanImageShapes(this CellBase cell, global::A.HKJ data, TrayMarkingAutomationObject settings)
         {
             var shapes = new List<IxtadorShape>();
 
@@ -132,7 +132,7 @@ namespace ScanMaster.Automation.TrayMarking
         /// <param name="trayColumn"></param>
         /// <param name="addSequenceNumber"></param>
         /// <returns></returns>
-        public static SentinelArguments GetMarkingAlgorithmShape(this CellBase cell, TrayMarkingAutomationProcessor automationProcessor,
+        public static SentinelArguments GetMarkingAlgorithmShape(this CellBase cell, global::A.HKJ automationProcessor,
                                                                  TrayMarkingAutomationObject settings, float cellDepth, TrayRow trayRow, TrayColumn trayColumn, bool addSequenceNumber)
         {
             // Any type other than Rectangular is treated as circular. A cell whose runtime type
@@ -145,7 +145,7 @@ namespace ScanMaster.Automation.TrayMarking
                                                                          trayRow, trayColumn, addSequenceNumber);
         }
 
-        private static SentinelArguments GetCircularMarkingAlgorithmShape(this CircularCell cell, TrayMarkingAutomationProcessor automationProcessor,
+        private static SentinelArguments GetCircularMarkingAlgorithmShape(this CircularCell cell, global::A.HKJ automationProcessor,
                                                                   TrayMarkingAutomationObject settings, float cellDepth, TrayRow trayRow, TrayColumn trayColumn, bool addSequenceNumber)
         {
             // Cell rotation is its own Angle plus the tray-level cellDepth; the artwork, the cross
@@ -178,7 +178,7 @@ namespace ScanMaster.Automation.TrayMarking
             // The full 360° arc is exploded into straight segments; the first result shape is
             // taken as the cell outline polyline.
             var polyline = (IxtadorPolyline)ShapeExploder.ExplodeShapes(ellipticalArc,
-                ExplodeOption.Specification, false, deviation).ResultShapes[0];
+                ExplodeOption.DotsAndPolylines, false, deviation).ResultShapes[0];
 
             circularArguments.SetPoints(polyline);
 
@@ -216,7 +216,7 @@ namespace ScanMaster.Automation.TrayMarking
                 var tray = settings.MarkingTray;
                 var index = settings.GetCellIndex(cell);
 
-                var id = tray.GetStartingSequenceIndex(index.RowIndex, index.ColumnIndex);
+                var id = global::A.TrayLayout.GetScanOrder(tray, index.RowIndex, index.ColumnIndex);
                 // The text shown is the starting sequence index plus one, formatted with the
                 // current culture.
                 circularArguments.Text = (id + 1).ToString(System.Globalization.CultureInfo.CurrentCulture);
@@ -288,14 +288,14 @@ namespace ScanMaster.Automation.TrayMarking
         /// arguments associated with the corresponding cell
         /// </summary>
         /// <param name="cell">Cell to find properties for</param>
-        /// <param name="automationProcessor"><see cref="TrayMarkingAutomationProcessor"/></param>
+        /// <param name="automationProcessor"><see cref="global::A.HKJ"/></param>
         /// <param name="settings"><see cref="TrayMarkingAutomationObject"/></param>
         /// <param name="cellDepth"></param>
         /// <param name="trayRow"><see cref="TrayRow"/> (Repeat entry)</param>
         /// <param name="trayColumn"><see cref="TrayColumn"/> (Repeat entry)</param>
         /// <param name="addSequenceNumber">True if it should find sequence number, false otherwise</param>
         /// <returns></returns>
-        private static SentinelArguments GetRectangleMarkingAlgorithmShape(this RectangularCell cell, TrayMarkingAutomationProcessor automationProcessor,
+        private static SentinelArguments GetRectangleMarkingAlgorithmShape(this RectangularCell cell, global::A.HKJ automationProcessor,
                                                                         TrayMarkingAutomationObject settings, float cellDepth, TrayRow trayRow, TrayColumn trayColumn, bool addSequenceNumber)
         {
             // The rectangle corners are built axis-aligned around centerPoint and then rotated by
@@ -362,7 +362,7 @@ namespace ScanMaster.Automation.TrayMarking
                 var tray = settings.MarkingTray;
                 var index = settings.GetCellIndex(cell);
 
-                var id = tray.GetStartingSequenceIndex(index.RowIndex, index.ColumnIndex);
+                var id = global::A.TrayLayout.GetScanOrder(tray, index.RowIndex, index.ColumnIndex);
 
                 // Unlike the circular cell text, the starting sequence index is shown as returned,
                 // with no offset.
@@ -547,7 +547,7 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
 
     /// <summary>
     /// An undo/redo entry for a cell editor image change. It records only the target document id
-    /// and the image index; undo and redo act on the TrayViewControl resolved from that id.
+    /// and the image index; undo and redo act on the tray cell editor (AJK) resolved from that id.
     /// </summary>
     [Serializable]
     internal class CellEditorImageChangedCmd : ICommand, System.Runtime.Serialization.ISerializable
@@ -576,16 +576,16 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
         #region ICommand Members
 
         /// <summary>
-        /// The target must resolve to a TrayViewControl; otherwise the cast throws.
+        /// The target must resolve to the tray cell editor (AJK); otherwise the cast throws.
         /// </summary>
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ((TrayViewControl)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).IndexScanImageUndoRedoOperationFinished(imageIndex);
+            ((global::A.AJK)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).N(imageIndex);
         }
 
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ((TrayViewControl)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).IncrementScanImageUndoRedoOperationFinished(imageIndex);
+            ((global::A.AJK)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).O(imageIndex);
         }
 
         /// <summary>
