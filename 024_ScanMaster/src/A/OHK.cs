@@ -16,9 +16,20 @@ using ScanMaster.Data.Automation.TrayMarking;
 using ScanMaster.Data.Image2D;
 using ScanMaster.Data.SerialNumber;
 using ScanMaster.PropertyViewer.ViewModel.SerialNumber;
+using ScanMaster.Automation.TrayMarking;
+using ScanMaster.Common;
+using ScanMaster.AppObject;
 
 namespace A
 {
+	using HatchPattern = Ixtador.Framework.Hatch.HatchPattern;
+	using HatchingStyle = Ixtador.Framework.Hatch.HatchingStyle;
+	using HatchPatternLine = Ixtador.Framework.Hatch.HatchPatternLine;
+	using HatchPatternRectLine = Ixtador.Framework.Hatch.HatchPatternRectLine;
+	using HatchPatternOffset = Ixtador.Framework.Hatch.HatchPatternOffset;
+	using HatchPatternOffsetInOut = Ixtador.Framework.Hatch.HatchPatternOffsetInOut;
+	using HatchPatternHelix = Ixtador.Framework.Hatch.HatchPatternHelix;
+
 	internal static class OHK
 	{
 		public static IList<IxtadorShape> A(ScanImage scanImage, Unit targetUnit)
@@ -26,19 +37,18 @@ namespace A
 			try
 			{
 				List<IxtadorShape> list = new List<IxtadorShape>();
-				// Images flagged DelayDrawing contribute no shapes.
-				if ((scanImage.ScanImageAttributes & ScanImageAttributes.DelayDrawing) != ScanImageAttributes.DelayDrawing)
+				// Hidden images contribute no shapes.
+				if ((scanImage.ScanImageAttributes & ScanImageAttributes.Hidden) != ScanImageAttributes.Hidden)
 				{
 					foreach (IxtadorLayer layer in scanImage.ShapeDocument.LayerList)
 					{
-						// Layer and shape flags are tested with "<= 0", so a layer is taken only
-						// when neither its Markable nor its Visible bit is set. The same pattern
-						// applies to Solid and Printable on shapes.
-						if ((layer.LayerFlag & IxtadorLayerFlag.Markable) <= 0 && (layer.LayerFlag & IxtadorLayerFlag.Visible) <= 0)
+						// A layer is taken only when neither its NotMarkable nor its Hidden bit is
+						// set; the same test applies to shapes.
+						if ((layer.LayerFlag & IxtadorLayerFlags.NotMarkable) <= 0 && (layer.LayerFlag & IxtadorLayerFlags.Hidden) <= 0)
 						{
 							foreach (IxtadorShape item in OHK.A(layer.ShapeList, scanImage.ShapeDocument.Units, targetUnit))
 							{
-								if ((item.ShapeFlag & ShapeFlagEnum.Solid) <= 0 && (item.ShapeFlag & ShapeFlagEnum.Printable) <= 0)
+								if ((item.ShapeFlag & IxtadorShapeFlags.Hidden) <= 0 && (item.ShapeFlag & IxtadorShapeFlags.NotMarkable) <= 0)
 								{
 									list.Add(item);
 								}
@@ -68,9 +78,9 @@ namespace A
 				string markOnLine = string.Format(CultureInfo.InvariantCulture, QOK.A(240150), variableName);
 				string prefixText = QOK.A(240209);
 				string suffixText = QOK.A(240226);
-				ScanMaster.Automation.TrayMarking.TrayScanningDirection trayScanningDirection = ScanMaster.Automation.TrayMarking.TrayScanningDirection.LeftToRight_TopToBottom;
-				ScanMaster.Automation.TrayMarking.CellScanningDirection cellScanningDirection = ScanMaster.Automation.TrayMarking.CellScanningDirection.Increasing;
-				QHK.A(trayObject.MarkingTray.StartingCell, trayObject.MarkingTray.ScanDirection, out trayScanningDirection, out cellScanningDirection);
+				ScanMaster.Automation.TrayMarking.TrayScanningDirection trayScanningDirection = ScanMaster.Automation.TrayMarking.TrayScanningDirection.RowWiseTopToBottom;
+				ScanMaster.Automation.TrayMarking.CellScanningDirection cellScanningDirection = ScanMaster.Automation.TrayMarking.CellScanningDirection.LeftToRight;
+				TrayLayout.ConvertScanDirection(trayObject.MarkingTray.StartingCell, trayObject.MarkingTray.ScanDirection, out trayScanningDirection, out cellScanningDirection);
 				string trayDirectionLine = string.Format(CultureInfo.InvariantCulture, QOK.A(240249), trayScanningDirection.ToString());
 				string cellDirectionLine = string.Format(CultureInfo.InvariantCulture, QOK.A(240300), cellScanningDirection.ToString());
 				string cellName = string.Empty;
@@ -205,7 +215,7 @@ namespace A
 						linePattern.BaseY *= factor;
 						break;
 					}
-					case HatchingStyle.Rectangle:
+					case HatchingStyle.RectLine:
 					{
 						HatchPatternRectLine rectPattern = (HatchPatternRectLine)pattern;
 						rectPattern.Spacing *= factor;
@@ -244,7 +254,7 @@ namespace A
 		{
 			try
 			{
-				foreach (LHK cell in layout.Cells)
+				foreach (SentinelArguments cell in layout.Cells)
 				{
 					if (cell.Outline.ShortestDistanceFromPoint(point) <= tolerance)
 					{
@@ -264,7 +274,7 @@ namespace A
 		{
 			try
 			{
-				if (tray.MarkingCellType == CellType.Grid)
+				if (tray.MarkingCellType == CellType.Rectangular)
 				{
 					foreach (IxtadorShape item in OHK.B(tray))
 					{
@@ -274,7 +284,7 @@ namespace A
 						}
 					}
 				}
-				else if (tray.MarkingCellType == CellType.Polar)
+				else if (tray.MarkingCellType == CellType.Circular)
 				{
 					foreach (IxtadorShape item2 in OHK.A(tray))
 					{
@@ -302,9 +312,9 @@ namespace A
 			try
 			{
 				index = 0;
-				foreach (LHK cell in layout.Cells)
+				foreach (SentinelArguments cell in layout.Cells)
 				{
-					if (cell.Outline.WhereThePointIs(point) == WhereThePointIs.Inside)
+					if (cell.Outline.WhereThePointIs(point) == PointLocation.Inside)
 					{
 						return true;
 					}
@@ -323,7 +333,14 @@ namespace A
 		{
 			try
 			{
-				return EGK.A(trayObject, project);
+				HHK layout = EGK.A(trayObject, project);
+				for (int i = 0; i < layout.Cells.Count; i++)
+				{
+					// A cell's key is its row-major index in the tray's cell list, as the serial
+					// update criteria look cells up.
+					layout.Cells[i].Key = i.ToString(CultureInfo.InvariantCulture);
+				}
+				return layout;
 			}
 			catch (Exception ex)
 			{
@@ -340,9 +357,9 @@ namespace A
 			try
 			{
 				CellType markingCellType = trayObject.MarkingTray.MarkingCellType;
-				if (markingCellType != CellType.Grid)
+				if (markingCellType != CellType.Rectangular)
 				{
-					if (markingCellType == CellType.Polar)
+					if (markingCellType == CellType.Circular)
 					{
 						return OHK.A(trayObject.MarkingTray);
 					}
@@ -365,8 +382,8 @@ namespace A
 			try
 			{
 				List<IxtadorShape> list = new List<IxtadorShape>();
-				IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.CircularArc);
-				ixtadorEllipticalArc.MajorLength = (float)QHK.A(tray, CellType.Polar);
+				IxtadorEllipticalArc ixtadorEllipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+				ixtadorEllipticalArc.MajorLength = (float)TrayLayout.GetCellSize(tray, CellType.Circular);
 				ixtadorEllipticalArc.StartAngle = 0f;
 				ixtadorEllipticalArc.SweepAngle = 360f;
 				list.Add(ixtadorEllipticalArc);
@@ -384,7 +401,7 @@ namespace A
 			try
 			{
 				List<IxtadorShape> list = new List<IxtadorShape>();
-				SizeF sizeF = (SizeF)QHK.A(tray, CellType.Grid);
+				SizeF sizeF = (SizeF)TrayLayout.GetCellSize(tray, CellType.Rectangular);
 				IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 				// Closed rectangle centred on the origin, with vertices in the order lower-left,
 				// upper-left, upper-right, lower-right.
@@ -554,20 +571,20 @@ namespace A
 		/// StepAll, each followed by the 114062 separator. An empty lookup yields just the opening
 		/// and closing text.
 		/// </summary>
-		public static string A(Dictionary<string, List<DGK>> lookup)
+		public static string A(Dictionary<string, List<TraySerialUpdateItem>> lookup)
 		{
 			try
 			{
 				string text = QOK.A(163068);
 				for (int i = 0; i < lookup.Count; i++)
 				{
-					List<DGK> value = lookup.ElementAt(i).Value;
+					List<TraySerialUpdateItem> value = lookup.ElementAt(i).Value;
 					string line = QOK.A(163068);
-					foreach (DGK item in value)
+					foreach (TraySerialUpdateItem item in value)
 					{
 						if (item.Operation == TraySerialUpdateOperation.StepAll)
 						{
-							SerialNumberVariableSettings data = item.Data;
+							SerialNumberVariableSettings data = item.VariableSettings;
 							line = line + data.VariableName + QOK.A(114062);
 						}
 					}
@@ -584,20 +601,20 @@ namespace A
 			}
 		}
 
-		public static string B(Dictionary<string, List<DGK>> lookup)
+		public static string B(Dictionary<string, List<TraySerialUpdateItem>> lookup)
 		{
 			try
 			{
 				string text = QOK.A(163068);
 				for (int i = 0; i < lookup.Count; i++)
 				{
-					List<DGK> value = lookup.ElementAt(i).Value;
+					List<TraySerialUpdateItem> value = lookup.ElementAt(i).Value;
 					string line = QOK.A(163068);
-					foreach (DGK item in value)
+					foreach (TraySerialUpdateItem item in value)
 					{
 						if (item.Operation == TraySerialUpdateOperation.IncrementAll)
 						{
-							SerialNumberVariableSettings data = item.Data;
+							SerialNumberVariableSettings data = item.VariableSettings;
 							line = line + data.VariableName + QOK.A(114062);
 						}
 					}
@@ -617,9 +634,9 @@ namespace A
 		/// <summary>
 		/// Builds serial update criteria per cell key while walking cells in list order. column
 		/// counts from 1 to columnCount and wraps, so the list is treated as row-major. Only the
-		/// first DGK per serial variable per cell is kept.
+		/// first TraySerialUpdateItem per serial variable per cell is kept.
 		/// </summary>
-		public static Dictionary<string, List<DGK>> A(TrayMarkingAutomationObject trayObject, HKJ project, IList<LHK> cells)
+		public static Dictionary<string, List<TraySerialUpdateItem>> A(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -630,11 +647,11 @@ namespace A
 				int unmarkedCount = 1;
 				int rowCount = trayObject.MarkingTray.RowCount;
 				int columnCount = trayObject.MarkingTray.ColumnCount;
-				Dictionary<string, List<DGK>> dictionary = new Dictionary<string, List<DGK>>();
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = new Dictionary<string, List<TraySerialUpdateItem>>();
 				// columnMarking[c] is false when column c has exactly columnCount unmarked cells
 				// across all rows. The comparison is against columnCount, not the row count.
 				List<bool> columnMarking = OHK.A(cells, columnCount);
-				foreach (LHK cell in cells)
+				foreach (SentinelArguments cell in cells)
 				{
 					if (!cell.Marking)
 					{
@@ -642,19 +659,19 @@ namespace A
 					}
 					foreach (IxtadorShape shape in cell.Shapes)
 					{
-						if (shape.ShapeType != IxtadorShapeType.TextString && shape.ShapeType != IxtadorShapeType.TextStringOnPath && shape.ShapeType != IxtadorShapeType.TextOnCircularPath)
+						if (shape.ShapeType != IxtadorShapeType.Text && shape.ShapeType != IxtadorShapeType.PathText && shape.ShapeType != IxtadorShapeType.PathText)
 						{
 							continue;
 						}
-						SerialNumberVariableSettings serialVariable = SerializationUtil.GetSerialVariable(shape, project);
+						SerialNumberVariableSettings serialVariable = VectorDocumentUtil.GetSerialNumberVariableSettings(shape, project.ScanProject);
 						if (serialVariable == null)
 						{
 							continue;
 						}
-						List<DGK> list = null;
+						List<TraySerialUpdateItem> list = null;
 						if (!dictionary.ContainsKey(cell.Key))
 						{
-							list = new List<DGK>();
+							list = new List<TraySerialUpdateItem>();
 							dictionary[cell.Key] = list;
 						}
 						else
@@ -662,58 +679,35 @@ namespace A
 							list = dictionary[cell.Key];
 						}
 						bool found = false;
-						foreach (DGK item in list)
+						foreach (TraySerialUpdateItem item in list)
 						{
-							if (item.A() == serialVariable.VariableId)
+							if (item.GetVariableId() == serialVariable.VariableId)
 							{
 								found = true;
 								break;
 							}
 						}
-						if (found || serialVariable.SelectedSerialMarkingCriteria == SerialMarkingCriteria.None)
+						if (found || serialVariable.SelectedSerialMarkingCriteria == TrayCellSerialMarkingCriteria.SameForAll)
 						{
 							continue;
 						}
-						if (serialVariable.SelectedSerialMarkingCriteria == SerialMarkingCriteria.FirstCellOnly)
-						{
-							if (cell.Marking)
-							{
-								list.Add(new DGK(TraySerialUpdateCriteria.TrayWithSerialMarking, serialVariable));
-							}
-						}
-						else if (serialVariable.SelectedSerialMarkingCriteria == SerialMarkingCriteria.LastCellOnly)
-						{
-							// LastCellOnly criteria are attached only to a cell in the last
-							// column.
-							if (column == columnCount)
-							{
-								if (unmarkedCount == columnCount)
-								{
-									list.Add(new DGK(TraySerialUpdateCriteria.RowWithSerialMarkingAndLastCell, serialVariable));
-								}
-								else
-								{
-									list.Add(new DGK(TraySerialUpdateCriteria.RowWithSerialMarking, serialVariable));
-								}
-							}
-						}
-						else if (serialVariable.SelectedSerialMarkingCriteria == SerialMarkingCriteria.UpdateOnceAfterRow)
+						if (serialVariable.SelectedSerialMarkingCriteria == TrayCellSerialMarkingCriteria.RowWise)
 						{
 							// column is 1-based here while columnMarking is 0-based, hence the -1.
 							if (!columnMarking[column - 1])
 							{
 								if (column == columnCount)
 								{
-									list.Add(new DGK(TraySerialUpdateCriteria.RowWithSerialMarkingAndLastCell, serialVariable));
+									list.Add(new TraySerialUpdateItem(TraySerialUpdateCriteria.RowWithSerialMarkingAndLastCell, serialVariable));
 								}
 								else
 								{
-									list.Add(new DGK(TraySerialUpdateCriteria.RowWithSerialMarking, serialVariable));
+									list.Add(new TraySerialUpdateItem(TraySerialUpdateCriteria.RowWithSerialMarking, serialVariable));
 								}
 							}
 							else if (column == columnCount)
 							{
-								list.Add(new DGK(TraySerialUpdateCriteria.LastCellOnly, serialVariable));
+								list.Add(new TraySerialUpdateItem(TraySerialUpdateCriteria.LastCellOnly, serialVariable));
 							}
 						}
 					}
@@ -744,11 +738,11 @@ namespace A
 		/// Starts with an empty list for every cell, then adds FirstCellOnRow for serial variables
 		/// set to UpdateOnEachCell on marked cells.
 		/// </summary>
-		public static Dictionary<string, List<DGK>> B(TrayMarkingAutomationObject trayObject, HKJ project, IList<LHK> cells)
+		public static Dictionary<string, List<TraySerialUpdateItem>> B(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
-				Dictionary<string, List<DGK>> dictionary = OHK.A(cells);
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = OHK.A(cells);
 				OHK.A(dictionary, project, cells);
 				return dictionary;
 			}
@@ -759,14 +753,14 @@ namespace A
 			}
 		}
 
-		private static Dictionary<string, List<DGK>> A(IList<LHK> cells)
+		private static Dictionary<string, List<TraySerialUpdateItem>> A(IList<SentinelArguments> cells)
 		{
 			try
 			{
-				Dictionary<string, List<DGK>> dictionary = new Dictionary<string, List<DGK>>();
-				foreach (LHK cell in cells)
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = new Dictionary<string, List<TraySerialUpdateItem>>();
+				foreach (SentinelArguments cell in cells)
 				{
-					dictionary[cell.Key] = new List<DGK>();
+					dictionary[cell.Key] = new List<TraySerialUpdateItem>();
 					// Writes each cell key to the console as it is registered.
 					Console.WriteLine(QOK.A(241707) + cell.Key);
 				}
@@ -779,36 +773,36 @@ namespace A
 			}
 		}
 
-		private static void A(Dictionary<string, List<DGK>> lookup, HKJ project, IList<LHK> cells)
+		private static void A(Dictionary<string, List<TraySerialUpdateItem>> lookup, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
-				foreach (LHK cell in cells)
+				foreach (SentinelArguments cell in cells)
 				{
 					foreach (IxtadorShape shape in cell.Shapes)
 					{
-						if (shape.ShapeType != IxtadorShapeType.TextString && shape.ShapeType != IxtadorShapeType.TextStringOnPath && shape.ShapeType != IxtadorShapeType.TextOnCircularPath)
+						if (shape.ShapeType != IxtadorShapeType.Text && shape.ShapeType != IxtadorShapeType.PathText && shape.ShapeType != IxtadorShapeType.PathText)
 						{
 							continue;
 						}
-						SerialNumberVariableSettings serialVariable = SerializationUtil.GetSerialVariable(shape, project);
+						SerialNumberVariableSettings serialVariable = VectorDocumentUtil.GetSerialNumberVariableSettings(shape, project.ScanProject);
 						if (serialVariable == null)
 						{
 							continue;
 						}
-						List<DGK> list = lookup[cell.Key];
+						List<TraySerialUpdateItem> list = lookup[cell.Key];
 						bool found = false;
-						foreach (DGK item in list)
+						foreach (TraySerialUpdateItem item in list)
 						{
-							if (item.A() == serialVariable.VariableId)
+							if (item.GetVariableId() == serialVariable.VariableId)
 							{
 								found = true;
 								break;
 							}
 						}
-						if (!found && serialVariable.SelectedSerialMarkingCriteria == SerialMarkingCriteria.UpdateOnEachCell && cell.Marking)
+						if (!found && serialVariable.SelectedSerialMarkingCriteria == TrayCellSerialMarkingCriteria.CellWise && cell.Marking)
 						{
-							list.Add(new DGK(TraySerialUpdateCriteria.FirstCellOnRow, serialVariable));
+							list.Add(new TraySerialUpdateItem(TraySerialUpdateCriteria.FirstCellOnRow, serialVariable));
 						}
 					}
 				}
@@ -824,19 +818,19 @@ namespace A
 			}
 		}
 
-		private static void A(Dictionary<string, List<DGK>> lookup, TrayMarkingAutomationObject trayObject, HKJ project, IList<LHK> cells)
+		private static void A(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
 				int rowCount = trayObject.MarkingTray.RowCount;
 				_ = trayObject.MarkingTray.ColumnCount;
-				Dictionary<string, List<DGK>> dictionary = null;
-				if (trayObject.MarkingTray.ScanDirection == CellScanDirection.FirstRowLeftToRight || trayObject.MarkingTray.ScanDirection == CellScanDirection.FirstRowRightToLeft)
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = null;
+				if (trayObject.MarkingTray.ScanDirection == CellScanDirection.Horizontal || trayObject.MarkingTray.ScanDirection == CellScanDirection.HorizontalSerpentine)
 				{
 					dictionary = OHK.D(trayObject, project, cells);
 					OHK.B(dictionary, trayObject);
 				}
-				else if (trayObject.MarkingTray.ScanDirection == CellScanDirection.FirstColumnUpToDown || trayObject.MarkingTray.ScanDirection == CellScanDirection.FirstColumnDownToUp)
+				else if (trayObject.MarkingTray.ScanDirection == CellScanDirection.Vertical || trayObject.MarkingTray.ScanDirection == CellScanDirection.VerticalSerpentine)
 				{
 					dictionary = OHK.C(trayObject, project, cells);
 					OHK.A(dictionary, trayObject);
@@ -847,12 +841,12 @@ namespace A
 				}
 				foreach (string key in dictionary.Keys)
 				{
-					List<DGK> list = dictionary[key];
+					List<TraySerialUpdateItem> list = dictionary[key];
 					if (list == null || list.Count <= 0)
 					{
 						continue;
 					}
-					foreach (DGK item in list)
+					foreach (TraySerialUpdateItem item in list)
 					{
 						lookup[key].Add(item);
 					}
@@ -865,13 +859,13 @@ namespace A
 			}
 		}
 
-		private static void A(Dictionary<string, List<DGK>> lookup, TrayMarkingAutomationObject trayObject)
+		private static void A(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject)
 		{
 			try
 			{
 				_ = trayObject.MarkingTray.RowCount;
 				int columnCount = trayObject.MarkingTray.ColumnCount;
-				if (trayObject.MarkingTray.StartingCell == ScanStartingCell.TopLeft)
+				if (trayObject.MarkingTray.StartingCell == ScanStartingCell.UpperLeft)
 				{
 					CellScanDirection scanDirection = trayObject.MarkingTray.ScanDirection;
 				}
@@ -889,27 +883,27 @@ namespace A
 		/// enumeration order matching cell index order. Any start or direction combination not
 		/// handled here clears every list.
 		/// </summary>
-		private static void B(Dictionary<string, List<DGK>> lookup, TrayMarkingAutomationObject trayObject)
+		private static void B(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject)
 		{
 			try
 			{
 				int rowCount = trayObject.MarkingTray.RowCount;
 				int columnCount = trayObject.MarkingTray.ColumnCount;
 				int start = 0;
-				if (trayObject.MarkingTray.StartingCell == ScanStartingCell.TopLeft)
+				if (trayObject.MarkingTray.StartingCell == ScanStartingCell.UpperLeft)
 				{
-					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.FirstRowRightToLeft)
+					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.HorizontalSerpentine)
 					{
 						for (int i = 0; i < rowCount; i += 2)
 						{
 							start = i * columnCount;
-							List<List<DGK>> reversed = new List<List<DGK>>();
+							List<List<TraySerialUpdateItem>> reversed = new List<List<TraySerialUpdateItem>>();
 							// This branch steps j and k by two. Only every second cell is
 							// reversed, and only every second criterion of each is kept.
 							for (int j = start; j < start + columnCount; j += 2)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
-								List<DGK> copy = new List<DGK>();
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> copy = new List<TraySerialUpdateItem>();
 								for (int k = 0; k < criteria.Count; k += 2)
 								{
 									copy.Add(criteria[k]);
@@ -920,33 +914,33 @@ namespace A
 							int position = 0;
 							for (int j = start; j < start + columnCount; j += 2)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
 								criteria.Clear();
 								criteria.AddRange(reversed[position++]);
 							}
 						}
 						return;
 					}
-					if (trayObject.MarkingTray.ScanDirection != CellScanDirection.FirstRowLeftToRight)
+					if (trayObject.MarkingTray.ScanDirection != CellScanDirection.Horizontal)
 					{
-						foreach (KeyValuePair<string, List<DGK>> item in lookup)
+						foreach (KeyValuePair<string, List<TraySerialUpdateItem>> item in lookup)
 						{
 							item.Value.Clear();
 						}
 					}
 				}
-				else if (trayObject.MarkingTray.StartingCell == ScanStartingCell.BottomLeft)
+				else if (trayObject.MarkingTray.StartingCell == ScanStartingCell.LowerLeft)
 				{
-					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.FirstRowRightToLeft)
+					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.HorizontalSerpentine)
 					{
 						for (int i = 0; i < rowCount; i += 2)
 						{
 							start = i * columnCount;
-							List<List<DGK>> reversed = new List<List<DGK>>();
+							List<List<TraySerialUpdateItem>> reversed = new List<List<TraySerialUpdateItem>>();
 							for (int j = start; j < start + columnCount; j++)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
-								List<DGK> copy = new List<DGK>();
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> copy = new List<TraySerialUpdateItem>();
 								for (int k = 0; k < criteria.Count; k++)
 								{
 									copy.Add(criteria[k]);
@@ -957,33 +951,33 @@ namespace A
 							int position = 0;
 							for (int j = start; j < start + columnCount; j++)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
 								criteria.Clear();
 								criteria.AddRange(reversed[position++]);
 							}
 						}
 						return;
 					}
-					if (trayObject.MarkingTray.ScanDirection != CellScanDirection.FirstRowLeftToRight)
+					if (trayObject.MarkingTray.ScanDirection != CellScanDirection.Horizontal)
 					{
-						foreach (KeyValuePair<string, List<DGK>> item in lookup)
+						foreach (KeyValuePair<string, List<TraySerialUpdateItem>> item in lookup)
 						{
 							item.Value.Clear();
 						}
 					}
 				}
-				else if (trayObject.MarkingTray.StartingCell == ScanStartingCell.BottomRight)
+				else if (trayObject.MarkingTray.StartingCell == ScanStartingCell.LowerRight)
 				{
-					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.FirstRowLeftToRight)
+					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.Horizontal)
 					{
 						for (int i = 0; i < rowCount; i += 2)
 						{
 							start = i * columnCount;
-							List<List<DGK>> reversed = new List<List<DGK>>();
+							List<List<TraySerialUpdateItem>> reversed = new List<List<TraySerialUpdateItem>>();
 							for (int j = start; j < start + columnCount; j++)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
-								List<DGK> copy = new List<DGK>();
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> copy = new List<TraySerialUpdateItem>();
 								for (int k = 0; k < criteria.Count; k++)
 								{
 									copy.Add(criteria[k]);
@@ -994,23 +988,23 @@ namespace A
 							int position = 0;
 							for (int j = start; j < start + columnCount; j++)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
 								criteria.Clear();
 								criteria.AddRange(reversed[position++]);
 							}
 						}
 						return;
 					}
-					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.FirstRowRightToLeft)
+					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.HorizontalSerpentine)
 					{
 						for (int i = 0; i < rowCount; i += 2)
 						{
 							start = i * columnCount;
-							List<List<DGK>> reversed = new List<List<DGK>>();
+							List<List<TraySerialUpdateItem>> reversed = new List<List<TraySerialUpdateItem>>();
 							for (int j = start; j < start + columnCount; j++)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
-								List<DGK> copy = new List<DGK>();
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> copy = new List<TraySerialUpdateItem>();
 								// Keeps the odd-indexed criteria (1, 3, 5...) of each cell before
 								// reversing the row.
 								int k = 1;
@@ -1025,30 +1019,30 @@ namespace A
 							int position = 0;
 							for (int j = start; j < start + columnCount; j++)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
 								criteria.Clear();
 								criteria.AddRange(reversed[position++]);
 							}
 						}
 						return;
 					}
-					foreach (KeyValuePair<string, List<DGK>> item in lookup)
+					foreach (KeyValuePair<string, List<TraySerialUpdateItem>> item in lookup)
 					{
 						item.Value.Clear();
 					}
 				}
-				else if (trayObject.MarkingTray.StartingCell == ScanStartingCell.TopRight)
+				else if (trayObject.MarkingTray.StartingCell == ScanStartingCell.UpperRight)
 				{
-					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.FirstRowLeftToRight)
+					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.Horizontal)
 					{
 						for (int i = 0; i < rowCount; i += 2)
 						{
 							start = i * columnCount;
-							List<List<DGK>> reversed = new List<List<DGK>>();
+							List<List<TraySerialUpdateItem>> reversed = new List<List<TraySerialUpdateItem>>();
 							for (int j = start; j < start + columnCount; j++)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
-								List<DGK> copy = new List<DGK>();
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> copy = new List<TraySerialUpdateItem>();
 								for (int k = 0; k < criteria.Count; k++)
 								{
 									copy.Add(criteria[k]);
@@ -1059,23 +1053,23 @@ namespace A
 							int position = 0;
 							for (int j = start; j < start + columnCount; j++)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
 								criteria.Clear();
 								criteria.AddRange(reversed[position++]);
 							}
 						}
 						return;
 					}
-					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.FirstRowRightToLeft)
+					if (trayObject.MarkingTray.ScanDirection == CellScanDirection.HorizontalSerpentine)
 					{
 						for (int i = 0; i < rowCount; i += 2)
 						{
 							start = i * columnCount;
-							List<List<DGK>> reversed = new List<List<DGK>>();
+							List<List<TraySerialUpdateItem>> reversed = new List<List<TraySerialUpdateItem>>();
 							for (int j = start; j < start + columnCount; j++)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
-								List<DGK> copy = new List<DGK>();
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> copy = new List<TraySerialUpdateItem>();
 								int k = 1;
 								while (k < criteria.Count)
 								{
@@ -1088,14 +1082,14 @@ namespace A
 							int position = 0;
 							for (int j = start; j < start + columnCount; j++)
 							{
-								List<DGK> criteria = lookup.ElementAt(j).Value;
+								List<TraySerialUpdateItem> criteria = lookup.ElementAt(j).Value;
 								criteria.Clear();
 								criteria.AddRange(reversed[position++]);
 							}
 						}
 						return;
 					}
-					foreach (KeyValuePair<string, List<DGK>> item in lookup)
+					foreach (KeyValuePair<string, List<TraySerialUpdateItem>> item in lookup)
 					{
 						item.Value.Clear();
 					}
@@ -1111,7 +1105,7 @@ namespace A
 			}
 		}
 
-		private static Dictionary<string, List<DGK>> C(TrayMarkingAutomationObject trayObject, HKJ project, IList<LHK> cells)
+		private static Dictionary<string, List<TraySerialUpdateItem>> C(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -1119,8 +1113,8 @@ namespace A
 				int unmarkedCount = 1;
 				int rowCount = trayObject.MarkingTray.RowCount;
 				int columnCount = trayObject.MarkingTray.ColumnCount;
-				Dictionary<string, List<DGK>> dictionary = OHK.A(cells);
-				Dictionary<string, List<DGK>> dictionary2 = new Dictionary<string, List<DGK>>();
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = OHK.A(cells);
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary2 = new Dictionary<string, List<TraySerialUpdateItem>>();
 				// Rebuilds the dictionary in numeric key order "0" through rowCount*columnCount-1,
 				// so later ElementAt access follows cell index. It throws KeyNotFoundException if
 				// any cell key is missing from that range.
@@ -1128,7 +1122,7 @@ namespace A
 				{
 					dictionary2.Add(i.ToString(), dictionary[i.ToString()]);
 				}
-				foreach (LHK cell in cells)
+				foreach (SentinelArguments cell in cells)
 				{
 					if (!cell.Marking)
 					{
@@ -1136,37 +1130,37 @@ namespace A
 					}
 					foreach (IxtadorShape shape in cell.Shapes)
 					{
-						if (shape.ShapeType != IxtadorShapeType.TextString && shape.ShapeType != IxtadorShapeType.TextStringOnPath && shape.ShapeType != IxtadorShapeType.TextOnCircularPath)
+						if (shape.ShapeType != IxtadorShapeType.Text && shape.ShapeType != IxtadorShapeType.PathText && shape.ShapeType != IxtadorShapeType.PathText)
 						{
 							continue;
 						}
-						SerialNumberVariableSettings serialVariable = SerializationUtil.GetSerialVariable(shape, project);
+						SerialNumberVariableSettings serialVariable = VectorDocumentUtil.GetSerialNumberVariableSettings(shape, project.ScanProject);
 						if (serialVariable == null)
 						{
 							continue;
 						}
-						List<DGK> list = dictionary2[cell.Key];
+						List<TraySerialUpdateItem> list = dictionary2[cell.Key];
 						bool found = false;
-						foreach (DGK item in list)
+						foreach (TraySerialUpdateItem item in list)
 						{
-							if (item.A() == serialVariable.VariableId)
+							if (item.GetVariableId() == serialVariable.VariableId)
 							{
 								found = true;
 								break;
 							}
 						}
-						if (!found && serialVariable.SelectedSerialMarkingCriteria == SerialMarkingCriteria.UpdateOnEachCell)
+						if (!found && serialVariable.SelectedSerialMarkingCriteria == TrayCellSerialMarkingCriteria.CellWise)
 						{
 							// position is 1-based. Cells with position >= total - columnCount,
 							// that is the last row plus the last cell of the row before it, get
 							// LastCellOnEachColumn. Example with 3x4: positions 8 through 12.
 							if (position >= rowCount * columnCount - columnCount)
 							{
-								list.Add(new DGK(TraySerialUpdateCriteria.LastCellOnEachColumn, serialVariable));
+								list.Add(new TraySerialUpdateItem(TraySerialUpdateCriteria.LastCellOnEachColumn, serialVariable));
 							}
 							else
 							{
-								list.Add(new DGK(TraySerialUpdateCriteria.FirstCellOnEachColumn, serialVariable));
+								list.Add(new TraySerialUpdateItem(TraySerialUpdateCriteria.FirstCellOnEachColumn, serialVariable));
 							}
 						}
 					}
@@ -1185,7 +1179,7 @@ namespace A
 			}
 		}
 
-		private static Dictionary<string, List<DGK>> D(TrayMarkingAutomationObject trayObject, HKJ project, IList<LHK> cells)
+		private static Dictionary<string, List<TraySerialUpdateItem>> D(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -1193,8 +1187,8 @@ namespace A
 				int unmarkedCount = 1;
 				_ = trayObject.MarkingTray.RowCount;
 				int columnCount = trayObject.MarkingTray.ColumnCount;
-				Dictionary<string, List<DGK>> dictionary = OHK.A(cells);
-				foreach (LHK cell in cells)
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = OHK.A(cells);
+				foreach (SentinelArguments cell in cells)
 				{
 					if (!cell.Marking)
 					{
@@ -1202,20 +1196,20 @@ namespace A
 					}
 					foreach (IxtadorShape shape in cell.Shapes)
 					{
-						if (shape.ShapeType != IxtadorShapeType.TextString && shape.ShapeType != IxtadorShapeType.TextStringOnPath && shape.ShapeType != IxtadorShapeType.TextOnCircularPath)
+						if (shape.ShapeType != IxtadorShapeType.Text && shape.ShapeType != IxtadorShapeType.PathText && shape.ShapeType != IxtadorShapeType.PathText)
 						{
 							continue;
 						}
-						SerialNumberVariableSettings serialVariable = SerializationUtil.GetSerialVariable(shape, project);
+						SerialNumberVariableSettings serialVariable = VectorDocumentUtil.GetSerialNumberVariableSettings(shape, project.ScanProject);
 						if (serialVariable == null)
 						{
 							continue;
 						}
-						List<DGK> list = dictionary[cell.Key];
+						List<TraySerialUpdateItem> list = dictionary[cell.Key];
 						bool found = false;
-						foreach (DGK item in list)
+						foreach (TraySerialUpdateItem item in list)
 						{
-							if (item.A() == serialVariable.VariableId)
+							if (item.GetVariableId() == serialVariable.VariableId)
 							{
 								found = true;
 								break;
@@ -1223,7 +1217,7 @@ namespace A
 						}
 						// Applies only at the last column of a row, and only when that row is not
 						// fully unmarked by the unmarkedCount rule above.
-						if (!found && serialVariable.SelectedSerialMarkingCriteria == SerialMarkingCriteria.UpdateOnEachCell && column == columnCount && unmarkedCount != columnCount)
+						if (!found && serialVariable.SelectedSerialMarkingCriteria == TrayCellSerialMarkingCriteria.CellWise && column == columnCount && unmarkedCount != columnCount)
 						{
 							if (!cell.Marking)
 							{
@@ -1238,14 +1232,14 @@ namespace A
 									index--;
 									if (OHK.A(cells, index.ToString()))
 									{
-										dictionary[index.ToString()].Add(new DGK(TraySerialUpdateCriteria.StartOfNextRowOrTillThis, serialVariable));
+										dictionary[index.ToString()].Add(new TraySerialUpdateItem(TraySerialUpdateCriteria.StartOfNextRowOrTillThis, serialVariable));
 										break;
 									}
 								}
 							}
 							else
 							{
-								list.Add(new DGK(TraySerialUpdateCriteria.FirstCellOnRowAfterVeryFirstRow, serialVariable));
+								list.Add(new TraySerialUpdateItem(TraySerialUpdateCriteria.FirstCellOnRowAfterVeryFirstRow, serialVariable));
 							}
 						}
 					}
@@ -1272,12 +1266,12 @@ namespace A
 			}
 		}
 
-		private static bool A(IList<LHK> cells, string key)
+		private static bool A(IList<SentinelArguments> cells, string key)
 		{
 			try
 			{
 				bool result = false;
-				foreach (LHK cell in cells)
+				foreach (SentinelArguments cell in cells)
 				{
 					if (cell.Key == key)
 					{
@@ -1293,14 +1287,14 @@ namespace A
 			}
 		}
 
-		private static List<bool> A(IList<LHK> cells, int columnCount)
+		private static List<bool> A(IList<SentinelArguments> cells, int columnCount)
 		{
 			try
 			{
 				int column = 0;
 				List<bool> list = new List<bool>(Enumerable.Repeat(element: true, columnCount));
 				List<int> unmarkedPerColumn = new List<int>(Enumerable.Repeat(0, columnCount));
-				foreach (LHK cell in cells)
+				foreach (SentinelArguments cell in cells)
 				{
 					if (!cell.Marking)
 					{
@@ -1356,7 +1350,7 @@ namespace A
 				float multiplier = Unit.ConvertToUnits(fromUnit, toUnit, 1f);
 				foreach (IxtadorShape shape in shapes)
 				{
-					if (shape.ShapeFlag != ShapeFlagEnum.ShapePrintBoundary)
+					if (shape.ShapeFlag != IxtadorShapeFlags.NotMarkable)
 					{
 						IxtadorShape item = shape.Clone();
 						list.Add(item);
@@ -1366,7 +1360,7 @@ namespace A
 							{
 								// Hatches are exploded and their pieces scaled instead of calling
 								// Scale on the hatch itself.
-								ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(item, ExplodeOption.ExplodeHatch, true, 1E-05f);
+								ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(item, ExplodeOption.DotsAndPolylines, true, 1E-05f);
 								for (int i = explodeResult.ExplodedShapes.Count - 1; i >= 0; i--)
 								{
 									explodeResult.ExplodedShapes[i].Scale(multiplier);
@@ -1611,7 +1605,7 @@ namespace A
 						// FirstOrDefault returns null when an assigned id has no image in the
 						// project. The attribute test on the next line then throws.
 						ScanImage scanImage = project.ScanProject.ScanImageList.FirstOrDefault((ScanImage img) => img.Id == imageId);
-						if ((scanImage.ScanImageAttributes & ScanImageAttributes.TrayMarkingAssignmentIgnore) == 0)
+						if ((scanImage.ScanImageAttributes & ScanImageAttributes.NotMarkable) == 0)
 						{
 							string documentName = scanImage.DocumentName;
 							imageAssignments += string.Format(CultureInfo.InvariantCulture, QOK.A(241874), documentName);
@@ -1734,7 +1728,7 @@ namespace A
 						for (int l = 0; l < imageGroups.Count; l++)
 						{
 							Collection<Guid> imageIds = imageGroups[l];
-							if (OHK.A(JIK.A(cellBase, trayObject), imageIds))
+							if (OHK.A(cellBase.GetInclusionList(trayObject), imageIds))
 							{
 								found = true;
 								array[j][k] = l;
@@ -1744,7 +1738,7 @@ namespace A
 						}
 						if (!found)
 						{
-							imageGroups.Add(JIK.A(cellBase, trayObject));
+							imageGroups.Add(cellBase.GetInclusionList(trayObject));
 							array[j][k] = imageGroups.Count - 1;
 							groupCounts.Add(1);
 						}

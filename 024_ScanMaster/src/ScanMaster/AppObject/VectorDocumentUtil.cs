@@ -1035,7 +1035,7 @@ namespace ScanMaster.AppObject {
 			}
 		}
 
-		private static SerialNumberVariableSettings GetSerialNumberVariableSettings(IxtadorShape shape, ScanProject project) {
+		internal static SerialNumberVariableSettings GetSerialNumberVariableSettings(IxtadorShape shape, ScanProject project) {
 			// Only dynamic text, path text or barcodes with serialization enabled get a variable.
 			// An id of 0 or less means there is none.
 			SerialNumberVariableSettings ret = null;

@@ -628,6 +628,18 @@ namespace ScanMaster.Common
                 }
             }
         }
+
+        /// <summary>
+        /// What the tray script (A.OHK) does with the variable at the item's cell: this version's
+        /// Increment update increments it, the cell criteria the tray script sets step it.
+        /// </summary>
+        public TraySerialUpdateOperation Operation
+        {
+            get
+            {
+                return this.updateCriteria == ScanMaster.Data.Automation.TrayMarking.TraySerialUpdateCriteria.Increment ? TraySerialUpdateOperation.IncrementAll : TraySerialUpdateOperation.StepAll;
+            }
+        }
     }
 }
 

@@ -37,6 +37,15 @@ namespace ScanMaster.Data.Automation.TrayMarking
         Increment = 2,
         Reset = 3,
         Hold = 4,
-        Resume = 5
+        Resume = 5,
+        // The cells the tray script (024's A.OHK) updates a serial variable at.
+        RowWithSerialMarking,
+        RowWithSerialMarkingAndLastCell,
+        LastCellOnly,
+        FirstCellOnRow,
+        FirstCellOnEachColumn,
+        LastCellOnEachColumn,
+        StartOfNextRowOrTillThis,
+        FirstCellOnRowAfterVeryFirstRow
     }
 }

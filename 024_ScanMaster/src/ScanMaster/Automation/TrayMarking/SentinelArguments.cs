@@ -83,5 +83,11 @@ namespace ScanMaster.Automation.TrayMarking
             shapes.Clear();
             shapes.AddRange(inclusionShapes);
         }
+
+        /// <summary>
+        /// The cell's row-major index in the tray's cell list, as text: the key the tray script's
+        /// serial update criteria (A.OHK) look cells up by.
+        /// </summary>
+        public string Key { get; set; }
     }
 }
