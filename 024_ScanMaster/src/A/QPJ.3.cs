@@ -52,7 +52,12 @@ namespace A
         private AutomationObjectVM CreateAutomationEditor(AutomationBase automation)
         {
             TilingAutomationObject tiling = automation as TilingAutomationObject;
-            return tiling == null ? null : new CLK(tiling, this);
+            if (tiling != null)
+            {
+                return new CLK(tiling, this);
+            }
+            ScanMaster.Data.Automation.DllAutomation.DllManipulationObject dll = automation as ScanMaster.Data.Automation.DllAutomation.DllManipulationObject;
+            return dll == null ? null : new ZMK(dll, this);
         }
 
         /// <summary>

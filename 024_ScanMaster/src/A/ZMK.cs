@@ -14,11 +14,12 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using ScanMaster.ExtensionElementChooserLogic;
 
 namespace A
 {
     [DataTemplateView(typeof(ANK))]
-    internal class ZMK : NNJ
+    internal class ZMK : AutomationObjectVM
     {
         public ScriptEditorControlVM ScriptEditorControlVM { get; set; }
 
@@ -120,7 +121,7 @@ namespace A
                 base.SetToStore<bool>(() => this.CodeViewSelected, value);
                 if (value)
                 {
-                    this.ScriptEditorControlVM.Script = CNK.A(this.DllManipulationObject);
+                    this.ScriptEditorControlVM.Script = CNK.GenerateSetUpScript(this.DllManipulationObject);
                 }
                 ScanProjectVM.TwoDScanProjectService.C();
             }
@@ -170,14 +171,14 @@ namespace A
             }
         }
 
-
-        public override GKJ EditorControl
+        /// <summary>
+        /// A name the editors' naming rules accept (they give no message for it).
+        /// </summary>
+        private bool ews(string name)
         {
-            get
-            {
-                return this;
-            }
+            return string.IsNullOrEmpty(NameValidationRules(name));
         }
+
 
         #region Namespace Changing
 
@@ -193,7 +194,7 @@ namespace A
             bool? result = null;
             window = new BNK();
             namespaceSelection = new WMK(this.DllManipulationObject.FilePath, this);
-            if (namespaceSelection.WE())
+            if (namespaceSelection.SelectData())
             {
                 window.DataContext = namespaceSelection;
                 result = ScanMasterDesigner.Framework.Wpf.WindowHelper.ShowDialog(window);
@@ -202,7 +203,7 @@ namespace A
                 {
                     // The new list is set on the data object first, and the view then reads it
                     // back from there, so both hold the same list.
-                    this.DllManipulationObject.SetNamespaceList(namespaceSelection.fjq());
+                    this.DllManipulationObject.SetNamespaceList(namespaceSelection.SelectedNamespaceDetails());
                     this.NamespaceList = this.DllManipulationObject.NamespaceList;
                     this.PrepareClassNamespaceList();
                 }
@@ -257,9 +258,9 @@ namespace A
                             classVM.SelectedProperties = GetSelectedProperties(dllClass);
                             // These group names are shown as labels, and the group order here is
                             // the display order.
-                            classVM.SelectedMemberCollections.Add(new KMK { Name = "Constructors", MemberCollection = classVM.SelectedConstructors });
-                            classVM.SelectedMemberCollections.Add(new KMK { Name = "Properties", MemberCollection = classVM.SelectedProperties });
-                            classVM.SelectedMemberCollections.Add(new KMK { Name = "Methods", MemberCollection = classVM.SelectedMethods });
+                            classVM.SelectedMemberCollections.Add(new ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MemberCollectionViewModel { Name = "Constructors", MemberCollection = classVM.SelectedConstructors });
+                            classVM.SelectedMemberCollections.Add(new ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MemberCollectionViewModel { Name = "Properties", MemberCollection = classVM.SelectedProperties });
+                            classVM.SelectedMemberCollections.Add(new ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MemberCollectionViewModel { Name = "Methods", MemberCollection = classVM.SelectedMethods });
                             classVMs.Add(classVM);
                         }
                     }
@@ -288,26 +289,26 @@ namespace A
         /// Only members whose MemberType is class_Property are copied, and each is cast to
         /// ClassProperty. The cast depends on the type tag matching the runtime type.
         /// </summary>
-        private static ObservableCollection<NMK> GetSelectedProperties(DllClass dllClass)
+        private static ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> GetSelectedProperties(DllClass dllClass)
         {
-            ObservableCollection<NMK> properties = null;
+            ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> properties = null;
             IEnumerator<ClassMember> enumerator = default;
             ClassMember member = null;
             ClassProperty classProperty = null;
-            JMK propertyVM = null;
-            properties = new ObservableCollection<NMK>();
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.PropertyViewModel propertyVM = null;
+            properties = new ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel>();
             enumerator = dllClass.SelectedMembers.GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
                 {
                     member = enumerator.Current;
-                    if (member.MemberType != MemberType.class_Property)
+                    if (member.MemberType != System.Reflection.MemberTypes.Property)
                     {
                         continue;
                     }
                     classProperty = (ClassProperty)member;
-                    propertyVM = new JMK();
+                    propertyVM = new ScanMaster.Controls.ThreeDTab.Automation.ViewModel.PropertyViewModel();
                     propertyVM.Name = member.Name;
                     propertyVM.CanRead = classProperty.CanRead;
                     propertyVM.CanWrite = classProperty.CanWrite;
@@ -330,30 +331,30 @@ namespace A
         /// Only class_Method members are copied, together with their parameter list. A class with
         /// no such members yields an empty collection, never null.
         /// </summary>
-        private static ObservableCollection<NMK> GetSelectedMethods(DllClass dllClass)
+        private static ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> GetSelectedMethods(DllClass dllClass)
         {
-            ObservableCollection<NMK> methods = null;
-            ObservableCollection<NMK> result = null;
+            ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> methods = null;
+            ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> result = null;
             IEnumerator<ClassMember> enumerator = default;
             ClassMember member = null;
             ClassMethod classMethod = null;
-            HMK methodVM = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel methodVM = null;
             IEnumerator<MemberParameterInfo> enumerator1 = default;
             MemberParameterInfo parameterInfo = null;
-            RMK parameterVM = null;
-            methods = new ObservableCollection<NMK>();
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ParameterDataTypeViewModel parameterVM = null;
+            methods = new ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel>();
             enumerator = dllClass.SelectedMembers.GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
                 {
                     member = enumerator.Current;
-                    if (member.MemberType != MemberType.class_Method)
+                    if (member.MemberType != System.Reflection.MemberTypes.Method)
                     {
                         continue;
                     }
                     classMethod = (ClassMethod)member;
-                    methodVM = new HMK();
+                    methodVM = new ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel();
                     methodVM.Name = member.Name;
                     methodVM.MethodReturnType = classMethod.MethodReturnType;
                     methodVM.IsStatic = classMethod.IsStatic;
@@ -363,9 +364,9 @@ namespace A
                         while (enumerator1.MoveNext())
                         {
                             parameterInfo = enumerator1.Current;
-                            parameterVM = new RMK();
-                            parameterVM.A = parameterInfo.Parameter;
-                            parameterVM.A = parameterInfo.DataType;
+                            parameterVM = new ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ParameterDataTypeViewModel();
+                            parameterVM.ParameterName = parameterInfo.Parameter;
+                            parameterVM.ParameterDataType = parameterInfo.DataType;
                             methodVM.ParameterTypes.Add(parameterVM);
                         }
                     }
@@ -406,9 +407,9 @@ namespace A
             int num = 0;
             ScanScriptFunction constructor = null;
             ScanScriptFunctionOverload overload = null;
-            IEnumerator<NMK> enumerator = default;
+            IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> enumerator = default;
             scriptClass = new ScanScriptClass();
-            scriptClass.ImageKey = ScriptEditor.Intellisense.ImageType.intellisense_DLLclass_png_ico;
+            scriptClass.ImageKey = ScriptEditor.Intellisense.ImageType.ScanScriptClass;
             scriptClass.Name = DllHelper.GetClassNameWithoutNamespace(classVM.ClassName);
             scriptClass.Descriptions.Add(new ScriptEditor.Intellisense.Description("Description", MJJ.Intellisense_DllClass));
             dllObject.ClassSet.Add(scriptClass);
@@ -418,7 +419,7 @@ namespace A
             // this object.
             objectName = string.Format(CultureInfo.InvariantCulture, "{0}_{1}", this.DllManipulationObject.VariableName, DllHelper.GetClassNameWithoutNamespace(classVM.ClassName));
             classObject = new ScanScriptObject();
-            classObject.ImageKey = ScriptEditor.Intellisense.ImageType.intellisense_DLLconstructor_PNG_ico;
+            classObject.ImageKey = ScriptEditor.Intellisense.ImageType.ScanScriptFunction;
             classObject.Name = objectName;
             classObject.Descriptions.Add(new ScriptEditor.Intellisense.Description("Description", MJJ.Intellisense_DllClass));
             num = 0;
@@ -437,7 +438,7 @@ namespace A
                 {
                     constructor.Name = string.Concat("New", num.ToString(CultureInfo.InvariantCulture));
                 }
-                constructor.ImageKey = ScriptEditor.Intellisense.ImageType.intellisense_DLLconstructor_PNG_ico;
+                constructor.ImageKey = ScriptEditor.Intellisense.ImageType.ScanScriptFunction;
                 constructor.Descriptions.Add(new ScriptEditor.Intellisense.Description("Description", MJJ.Intellisense_CreateClassInstance));
                 overload = new ScanScriptFunctionOverload();
                 overload.Descriptions.Add(new ScriptEditor.Intellisense.Description("Description", MJJ.Intellisense_CreateClassInstance));
@@ -479,13 +480,13 @@ namespace A
             dataBlock.ObjectSet.Add(classObject);
         }
 
-        private static void AddPropertyIntellisense(NMK member, ScanScriptObject classObject, ScanScriptClass scriptClass)
+        private static void AddPropertyIntellisense(ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel member, ScanScriptObject classObject, ScanScriptClass scriptClass)
         {
-            JMK propertyVM = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.PropertyViewModel propertyVM = null;
             ScanScriptProperty instanceProperty = null;
             DotNetDataType dataType;
             ScanScriptProperty staticProperty = null;
-            propertyVM = (JMK)member;
+            propertyVM = (ScanMaster.Controls.ThreeDTab.Automation.ViewModel.PropertyViewModel)member;
             // Instance properties attach to the class object and static ones to the script class.
             // The description text is the same in both cases: type, object name and property name.
             if (!member.IsStatic)
@@ -508,16 +509,16 @@ namespace A
             }
         }
 
-        private static void AddMethodIntellisense(NMK member, ScanScriptObject classObject, ScanScriptClass scriptClass)
+        private static void AddMethodIntellisense(ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel member, ScanScriptObject classObject, ScanScriptClass scriptClass)
         {
-            HMK methodVM = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel methodVM = null;
             ScanScriptFunction instanceMethod = null;
             ScanScriptFunctionOverload instanceOverload = null;
             DotNetDataType dataType;
-            IEnumerator<RMK> enumerator = default;
+            IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ParameterDataTypeViewModel> enumerator = default;
             ScanScriptFunction staticMethod = null;
             ScanScriptFunctionOverload staticOverload = null;
-            methodVM = (HMK)member;
+            methodVM = (ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel)member;
             // Instance methods go on the per-class object and static methods on the script class.
             // Each branch checks for an existing name only within its own set, so an instance
             // method and a static method with the same name stay separate entries.
@@ -527,7 +528,7 @@ namespace A
                 {
                     instanceMethod = new ScanScriptFunction();
                     instanceMethod.Name = member.Name;
-                    instanceMethod.ImageKey = ScriptEditor.Intellisense.ImageType.intellisense_DLLmethod_PNG_ico;
+                    instanceMethod.ImageKey = ScriptEditor.Intellisense.ImageType.ScanScriptFunction;
                     dataType = methodVM.MethodReturnType;
                     instanceMethod.Descriptions.Add(new ScriptEditor.Intellisense.Description("Description", string.Format(CultureInfo.InvariantCulture, MJJ.DllMaipulation_Intellisense_Returns, dataType.ToString())));
                     instanceOverload = new ScanScriptFunctionOverload();
@@ -558,7 +559,7 @@ namespace A
                 {
                     staticMethod = new ScanScriptFunction();
                     staticMethod.Name = member.Name;
-                    staticMethod.ImageKey = ScriptEditor.Intellisense.ImageType.intellisense_DLLmethod_PNG_ico;
+                    staticMethod.ImageKey = ScriptEditor.Intellisense.ImageType.ScanScriptFunction;
                     dataType = methodVM.MethodReturnType;
                     staticMethod.Descriptions.Add(new ScriptEditor.Intellisense.Description("Description", string.Format(CultureInfo.InvariantCulture, "Static Method- Returns: {0}", dataType.ToString())));
                     staticOverload = new ScanScriptFunctionOverload();
@@ -589,13 +590,13 @@ namespace A
         /// Builds a completion parameter from the parameter view model. The type is written as the
         /// DotNetDataType's string form.
         /// </summary>
-        private static void AddParameter(RMK parameterVM, Collection<ScanScriptFunctionParameter> parameters)
+        private static void AddParameter(ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ParameterDataTypeViewModel parameterVM, Collection<ScanScriptFunctionParameter> parameters)
         {
             ScanScriptFunctionParameter parameter = null;
             DotNetDataType dataType;
             parameter = new ScanScriptFunctionParameter();
-            parameter.ParameterName = parameterVM.A;
-            dataType = parameterVM.A;
+            parameter.ParameterName = parameterVM.ParameterName;
+            dataType = parameterVM.ParameterDataType;
             parameter.FunctionParameterType = dataType.ToString();
             parameters.Add(parameter);
         }
@@ -606,7 +607,7 @@ namespace A
         /// share one completion entry. Returns false when nothing matches, or when the set is
         /// empty, and then the caller builds a new function.
         /// </summary>
-        private static bool AddOverloadIfExists(NMK member, Collection<ScanScriptFunction> functions)
+        private static bool AddOverloadIfExists(ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel member, Collection<ScanScriptFunction> functions)
         {
             bool flag = false;
             int num = 0;
@@ -625,7 +626,7 @@ namespace A
                 else
                 {
                     overload = new ScanScriptFunctionOverload();
-                    dataType = ((HMK)member).MethodReturnType;
+                    dataType = ((ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel)member).MethodReturnType;
                     overload.ReturnTypes.Add(dataType.ToString());
                     functions[num].FunctionOverloads.Add(overload);
                     flag = true;
@@ -666,24 +667,24 @@ namespace A
         /// Each constructor entry takes the class name as its name, because constructors have no
         /// member name of their own.
         /// </summary>
-        public static ObservableCollection<NMK> YE(DllClass dllClass)
+        public static ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> YE(DllClass dllClass)
         {
-            ObservableCollection<NMK> constructors = null;
+            ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> constructors = null;
             IEnumerator<ClassMember> enumerator = default;
             ClassMember member = null;
             MMK constructorVM = null;
             IEnumerator<MemberParameterInfo> enumerator1 = default;
             MemberParameterInfo parameterInfo = null;
-            RMK parameterVM = null;
-            constructors = new ObservableCollection<NMK>();
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ParameterDataTypeViewModel parameterVM = null;
+            constructors = new ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel>();
             enumerator = dllClass.SelectedMembers.GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
                 {
                     member = enumerator.Current;
-                    MemberType memberType = member.MemberType;
-                    if (memberType != MemberType.class_Constructor)
+                    System.Reflection.MemberTypes memberType = member.MemberType;
+                    if (memberType != System.Reflection.MemberTypes.Constructor)
                     {
                         continue;
                     }
@@ -696,9 +697,9 @@ namespace A
                         while (enumerator1.MoveNext())
                         {
                             parameterInfo = enumerator1.Current;
-                            parameterVM = new RMK();
-                            parameterVM.A = parameterInfo.Parameter;
-                            parameterVM.A = parameterInfo.DataType;
+                            parameterVM = new ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ParameterDataTypeViewModel();
+                            parameterVM.ParameterName = parameterInfo.Parameter;
+                            parameterVM.ParameterDataType = parameterInfo.DataType;
                             constructorVM.ParameterTypes.Add(parameterVM);
                         }
                     }
@@ -862,7 +863,7 @@ namespace A
         /// The menu header and the property name are set to empty strings, and the scanning mode is
         /// fixed to scan-project mode.
         /// </summary>
-        public override ItemNameMap D()
+        public ItemNameMap D()
         {
             return new ItemNameMap()
             {
@@ -878,7 +879,7 @@ namespace A
         /// and one object entry for each class in the editing tree. Because the tree is the source,
         /// only selected members appear.
         /// </summary>
-        public override IntellisenseDataBlock ZB()
+        public override IntellisenseDataBlock CreateAutomationScriptIntellisenseProperties()
         {
             IntellisenseDataBlock dataBlock = null;
             ScanScriptVariable variable = null;
@@ -890,15 +891,15 @@ namespace A
             IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = default;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classVM = null;
             dataBlock = new IntellisenseDataBlock();
-            variable = new ScanScriptVariable(this.DllManipulationObject.VariableName, Scope.local, 9, 6, false, this.DllManipulationObject.VariableName, "Automation Object - DLL");
+            variable = new ScanScriptVariable(this.DllManipulationObject.VariableName, Scope.Local, 9, 6, false, this.DllManipulationObject.VariableName, "Automation Object - DLL");
             dataBlock.VariableSet.Add(variable);
             dllObject = new ScanScriptObject();
-            dllObject.ImageKey = ScriptEditor.Intellisense.ImageType.intellisense_dll_PNG_ico;
+            dllObject.ImageKey = ScriptEditor.Intellisense.ImageType.ScanScriptLibrary;
             dllObject.Name = this.DllManipulationObject.VariableName;
             dllObject.Descriptions.Add(new ScriptEditor.Intellisense.Description("Description", MJJ.IntellisenseDataBlock_DllAutomationObject));
             loadFunction = new ScanScriptFunction();
             loadFunction.Name = "Load";
-            loadFunction.ImageKey = ScriptEditor.Intellisense.ImageType.intellisense_dllConstructor_PNG_ico;
+            loadFunction.ImageKey = ScriptEditor.Intellisense.ImageType.ScanScriptFunction;
             loadFunction.Descriptions.Add(new ScriptEditor.Intellisense.Description("Description", MJJ.IntellisenseDataBlock_Dll_LoadTheDll));
             loadOverload = new ScanScriptFunctionOverload();
             loadOverload.Descriptions.Add(new ScriptEditor.Intellisense.Description("Description", MJJ.IntellisenseDataBlock_Dll_LoadTheDll));
@@ -906,7 +907,7 @@ namespace A
             loadFunction.FunctionOverloads.Add(loadOverload);
             filePathProperty = new ScanScriptProperty();
             filePathProperty.Name = "FilePath";
-            filePathProperty.ImageKey = ScriptEditor.Intellisense.ImageType.intellisense_DLLProperty_PNG_ico;
+            filePathProperty.ImageKey = ScriptEditor.Intellisense.ImageType.ScanScriptProperty;
             filePathProperty.PropertyType = "IJL.UJL.A.NJL.String";
             filePathProperty.Descriptions.Add(new ScriptEditor.Intellisense.Description("Description", MJJ.IntellisenseDataBlock_Dll_SpecifyThePath));
             dllObject.PropertySet.Add(filePathProperty);

@@ -242,10 +242,10 @@ namespace ScanMaster.ExtensionElementChooserLogic
         {
             ScanMaster.Data.Automation.DllAutomation.ClassNamespace matchingNamespace = null;
             ScanMaster.Data.Automation.DllAutomation.DllClass matchingClass = null;
-            System.Collections.Generic.IEnumerator<NMK> enumerator0 = null;
-            NMK constructorItem = null;
-            NMK methodItem = null;
-            NMK propertyItem = null;
+            System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> enumerator0 = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel constructorItem = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel methodItem = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel propertyItem = null;
             try
             {
                 // FirstOrDefault takes the first saved namespace with this name; any duplicate
@@ -269,7 +269,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                 // only, so a saved method never ticks a constructor.
                                 constructorItem.IsSelected = matchingClass.SelectedMembers.OfType<ClassConstructor>()
                                    .Any(
-                                     item => constructorItem.NE(item));
+                                     item => constructorItem.EqualMember(item));
                             }
                         }
                         finally
@@ -287,7 +287,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
                             {
                                 methodItem = enumerator0.Current;
                                 methodItem.IsSelected = matchingClass.SelectedMembers.OfType<ClassMethod>().Any(
-                                                                 item => methodItem.NE(item));
+                                                                 item => methodItem.EqualMember(item));
                             }
                         }
                         finally
@@ -306,7 +306,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                 propertyItem = enumerator0.Current;
                                 propertyItem.IsSelected = matchingClass.SelectedMembers.OfType<ClassProperty>()
                                    .Any(
-                                     item => propertyItem.NE(item));
+                                     item => propertyItem.EqualMember(item));
                             }
                         }
                         finally
@@ -347,9 +347,9 @@ namespace ScanMaster.ExtensionElementChooserLogic
             System.Collections.Generic.IEnumerator<QMK> enumerator0 = null;
             System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;
-            System.Collections.Generic.IEnumerator<NMK> enumerator2 = null;
-            HMK method = null;
-            JMK property = null;
+            System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> enumerator2 = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel method = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.PropertyViewModel property = null;
             try
             {
                 // NamespaceList must be loaded first; before a successful SelectData it may be
@@ -373,9 +373,9 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                 {
                                     while (enumerator2.MoveNext())
                                     {
-                                        // The hard cast assumes every method item is an HMK; any
-                                        // other NMK throws InvalidCastException.
-                                        method = (HMK)enumerator2.Current;
+                                        // The hard cast assumes every method item is an ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel; any
+                                        // other ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel throws InvalidCastException.
+                                        method = (ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel)enumerator2.Current;
                                         if (method.MethodReturnType != default(DotNetDataType))
                                         {
                                             method.IsSelected = 0 == 0;
@@ -395,7 +395,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                 {
                                     while (enumerator2.MoveNext())
                                     {
-                                        property = (JMK)enumerator2.Current;
+                                        property = (ScanMaster.Controls.ThreeDTab.Automation.ViewModel.PropertyViewModel)enumerator2.Current;
                                         if (property.PropertyDataType != default(DotNetDataType))
                                         {
                                             property.IsSelected = 0 == 0;
@@ -468,7 +468,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
             System.Collections.Generic.IEnumerator<QMK> enumerator0 = null;
             System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;
-            System.Collections.Generic.IEnumerator<NMK> enumerator2 = null;
+            System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> enumerator2 = null;
             try
             {
                 enumerator0 = this.NamespaceList.GetEnumerator();
@@ -498,7 +498,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                 enumerator2 = classItem.Methods.GetEnumerator();
                                 try
                                 {
-                                    while (enumerator2.MoveNext()) ((HMK)enumerator2.Current).IsSelected = 0 != 0;
+                                    while (enumerator2.MoveNext()) ((ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel)enumerator2.Current).IsSelected = 0 != 0;
                                 }
                                 finally
                                 {
@@ -511,7 +511,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                 enumerator2 = classItem.Properties.GetEnumerator();
                                 try
                                 {
-                                    while (enumerator2.MoveNext()) ((JMK)enumerator2.Current).IsSelected = 0 != 0;
+                                    while (enumerator2.MoveNext()) ((ScanMaster.Controls.ThreeDTab.Automation.ViewModel.PropertyViewModel)enumerator2.Current).IsSelected = 0 != 0;
                                 }
                                 finally
                                 {
@@ -568,10 +568,10 @@ namespace ScanMaster.ExtensionElementChooserLogic
             System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;
             ScanMaster.Data.Automation.DllAutomation.DllClass dllClass = null;
-            System.Collections.Generic.IEnumerator<NMK> enumerator2 = null;
-            HMK method = null;
+            System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> enumerator2 = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel method = null;
             MMK constructor = null;
-            JMK property = null;
+            ScanMaster.Controls.ThreeDTab.Automation.ViewModel.PropertyViewModel property = null;
             try
             {
                 result = new System.Collections.ObjectModel.ObservableCollection<ScanMaster.Data.Automation
@@ -607,13 +607,13 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                 {
                                     while (enumerator2.MoveNext())
                                     {
-                                        method = (HMK)enumerator2.Current;
+                                        method = (ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel)enumerator2.Current;
                                         if (method.IsSelected)
                                         {
                                             // Members are added in the order methods, then
                                             // constructors, then properties; each one is converted
                                             // by OE.
-                                            dllClass.SelectedMembers.Add(method.OE());
+                                            dllClass.SelectedMembers.Add(method.CreateMemberObject());
                                         }
                                     }
                                 }
@@ -633,7 +633,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                         constructor = (MMK)enumerator2.Current;
                                         if (constructor.IsSelected)
                                         {
-                                            dllClass.SelectedMembers.Add(constructor.OE());
+                                            dllClass.SelectedMembers.Add(constructor.CreateMemberObject());
                                         }
                                     }
                                 }
@@ -650,10 +650,10 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                 {
                                     while (enumerator2.MoveNext())
                                     {
-                                        property = (JMK)enumerator2.Current;
+                                        property = (ScanMaster.Controls.ThreeDTab.Automation.ViewModel.PropertyViewModel)enumerator2.Current;
                                         if (property.IsSelected)
                                         {
-                                            dllClass.SelectedMembers.Add(property.OE());
+                                            dllClass.SelectedMembers.Add(property.CreateMemberObject());
                                         }
                                     }
                                 }

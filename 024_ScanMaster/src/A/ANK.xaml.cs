@@ -1,0 +1,16 @@
+namespace A
+{
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// The DLL automation editor's view (its data context is ZMK): the library's file, the
+    /// members chosen from it and, in code view, the script it makes.
+    /// </summary>
+    internal partial class ANK : UserControl
+    {
+        public ANK()
+        {
+            InitializeComponent();
+        }
+    }
+}
