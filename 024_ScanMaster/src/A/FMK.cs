@@ -1,8 +1,12 @@
 namespace A
 {
+    using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Globalization;
+    using System.IO;
     using System.Linq;
+    using System.Text;
     using Ixtador.Framework.DataStructures;
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.Util;
@@ -12,6 +16,9 @@ namespace A
     using ScanMaster.Data.Laser;
     using ScanMaster.Data.Project;
     using ScanMaster.PropertyViewer;
+    using ScanMaster.AppObject;
+    using WelveVex.ScanDevice;
+    using WelveVex.ScanDevice.Base;
 
     /// <summary>
     /// Builds the cells' documents of a tiling: the shapes of the tiling's scan images, given to
@@ -138,6 +145,108 @@ namespace A
                 documents.Add(document);
             }
             return documents;
+        }
+
+        /// <summary>
+        /// Writes a tiling into the scan document the marking builds: one vector image per cell
+        /// document of its grid (named by the tiling's variable, the cell's index and a suffix drawn
+        /// for this call), holding the cell's markable shapes with their own laser properties, or
+        /// else its layer's, moved to the cell's middle when the tiling's data are relative; then
+        /// the tiling script over those images, from the part's script template (the XY table's
+        /// when the tiling drives one) filled with the cells' middles, bounds, names, estimated
+        /// cycle times and the tiling's hooks. The templates are resources this build does not
+        /// ship, so the script step stops there at run time, after the images are written.
+        /// </summary>
+        internal static void A(TilingAutomationObject tiling, HKJ context, ILaserVariableService laserVariableService, LaserSettings laserSettings, ScanDocument scanDocument)
+        {
+            if (tiling.TilingGrid == null)
+            {
+                return;
+            }
+            ScanProject project = context.ScanProject;
+            IList<ShapeDocument> cellDocuments = tiling.TilingGrid.TilingGridCellList;
+            IList<IxtadorPolyline> cells = GetCellPolygons(tiling.TilingGrid);
+            RectangularCellTilingGrid rectangularGrid = tiling.TilingGrid as RectangularCellTilingGrid;
+            IList<string> cellNames = rectangularGrid != null ? rectangularGrid.fht() : ((MosaicCellTilingGrid)tiling.TilingGrid).CellFriendlyNames;
+            string suffix = new Random().Next(1090000000, 1100000000).ToString(CultureInfo.InvariantCulture);
+            DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(project.ProjectSettings.DefaultUnit.UnitType);
+            StringBuilder[] lists = Enumerable.Range(0, 9).Select(i => new StringBuilder()).ToArray();
+            for (int cellIndex = 0; cellIndex < cellDocuments.Count; cellIndex++)
+            {
+                string imageName = string.Format(CultureInfo.InvariantCulture, "{0}_{1}_{2}", tiling.VariableName, cellIndex, suffix);
+                IxtadorRectangle cellBounds = new IxtadorRectangle();
+                cells[cellIndex].Boundary(cellBounds);
+                IxtadorPoint middle = cellBounds.Center;
+                VectorImage vectorImage = scanDocument.CreateVectorImage(imageName, distanceUnit);
+                IxtadorRectangle bounds = new IxtadorRectangle();
+                bool hasBounds = false;
+                foreach (IxtadorLayer layer in cellDocuments[cellIndex].LayerList)
+                {
+                    foreach (IxtadorShape cellShape in layer.ShapeList.Where(s => (s.ShapeFlag & IxtadorShapeFlags.NotMarkable) == 0))
+                    {
+                        IxtadorShape shape = cellShape.Clone();
+                        if (tiling.TilingDataMode == TilingDataMode.Relative)
+                        {
+                            shape.Move(-middle.X, -middle.Y);
+                        }
+                        IxtadorRectangle shapeBounds = new IxtadorRectangle();
+                        shape.Boundary(shapeBounds);
+                        bounds = hasBounds ? bounds.Union(shapeBounds) : shapeBounds;
+                        hasBounds = true;
+                        LaserProperties laserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape) ?? LaserPropertiesUtilityFunctions.GetLayerLaserProperties(layer);
+                        VectorDocumentUtil.UpdateScanImageVectorDocument(laserSettings, shape, laserProperties, project, vectorImage, project.ProjectSettings.DefaultUnit, true);
+                    }
+                }
+                object[] values = { middle.X, middle.Y, hasBounds ? bounds.LowerLeftPoint.X : middle.X, hasBounds ? bounds.LowerLeftPoint.Y : middle.Y, hasBounds ? bounds.Width : 0f, hasBounds ? bounds.Height : 0f, vectorImage.GetEstimatedCycleTime() };
+                for (int i = 0; i < values.Length; i++)
+                {
+                    lists[i].Append(((float)values[i]).ToString(CultureInfo.InvariantCulture)).Append(",");
+                }
+                lists[7].Append("JUMP ").Append(imageName).Append(": \r\n");
+                lists[8].Append("JUMP ").Append(cellIndex < cellNames.Count ? cellNames[cellIndex] : imageName).Append(": \r\n");
+            }
+            string beforeTilingName = string.Empty, afterTilingName = string.Empty, beforeTilingSize = string.Empty, afterTilingSize = string.Empty;
+            string beforeCellAttributes = string.Empty, afterCellAttributes = string.Empty, beforeCellAppend = string.Empty, afterCellAppend = string.Empty;
+            if (!string.IsNullOrEmpty(tiling.BeforeTilingFunctionName))
+            {
+                beforeTilingName = string.Format(CultureInfo.InvariantCulture, "and set_string(SRN_MID, SSTR_NAME_S, \"{0}\")", tiling.BeforeTilingFunctionName);
+                beforeTilingSize = string.Format(CultureInfo.InvariantCulture, "struct_append(&{0}->Attributes, SRN_MID, SSTR_SIZE_S, \"FLOAT3,{1},{1},0.0\", empty_string, empty_string, empty_string, empty_string, empty_string, empty_string, empty_string)", tiling.BeforeTilingFunctionName, tiling.TotalPartSize);
+            }
+            if (!string.IsNullOrEmpty(tiling.AfterTilingFunctionName))
+            {
+                afterTilingName = string.Format(CultureInfo.InvariantCulture, "and set_string(SRN_MID, SSTR_NAME_S, \"{0}\")", tiling.AfterTilingFunctionName);
+                afterTilingSize = string.Format(CultureInfo.InvariantCulture, "struct_append(&{0}->Attributes, SRN_MID, SSTR_SIZE_S, \"FLOAT3,{1},{1},0.0\", empty_string, empty_string, empty_string, empty_string, empty_string, empty_string, empty_string)", tiling.AfterTilingFunctionName, tiling.TotalPartSize);
+            }
+            if (!string.IsNullOrEmpty(tiling.BeforeCellFunctionName))
+            {
+                beforeCellAttributes = string.Format(CultureInfo.InvariantCulture, "&{0}->Attributes", tiling.BeforeCellFunctionName);
+                beforeCellAppend = string.Format(CultureInfo.InvariantCulture, "struct_append({0}, SRN_MID, SSTR_SET_S, \"{1}\", empty_string, empty_string, empty_string, empty_string, empty_string, empty_string, empty_string)", tiling.VariableName, tiling.BeforeCellFunctionName);
+            }
+            if (!string.IsNullOrEmpty(tiling.AfterCellFunctionName))
+            {
+                afterCellAttributes = string.Format(CultureInfo.InvariantCulture, "&{0}->Attributes", tiling.AfterCellFunctionName);
+                afterCellAppend = string.Format(CultureInfo.InvariantCulture, "struct_append({0}, SRN_MID, SSTR_SET_S, \"{1}\", empty_string, empty_string, empty_string, empty_string, empty_string, empty_string, empty_string)", tiling.VariableName, tiling.AfterCellFunctionName);
+            }
+            // The XY table's template takes its offsets after the middles and its name after the
+            // cells' hooks.
+            bool withXYTable = tiling.XYTableIdentity != null;
+            List<object> arguments = new List<object> { tiling.VariableName, suffix, lists[7].ToString(), lists[0].ToString(), lists[1].ToString() };
+            if (withXYTable)
+            {
+                arguments.AddRange(new object[] { tiling.TilingGrid.XYTableXOffset, tiling.TilingGrid.XYTableYOffset });
+            }
+            arguments.AddRange(new object[] { tiling.BeforeTilingFunctionName, tiling.AfterTilingFunctionName, tiling.BeforeCellFunctionName, tiling.AfterCellFunctionName });
+            if (withXYTable)
+            {
+                arguments.Add(tiling.XYTableIdentity.Name);
+            }
+            arguments.AddRange(new object[] { beforeTilingName, afterTilingName, beforeCellAttributes, afterCellAttributes, beforeTilingSize, beforeCellAppend, afterCellAppend, afterTilingSize, lists[2], lists[3], lists[4], lists[5], lists[8].ToString(), MJJ.DynamicUIData_Comment_EstimatedCycleTimeInSeconds, lists[6] });
+            string template;
+            using (StreamReader reader = new StreamReader(typeof(FMK).Assembly.GetManifestResourceStream(withXYTable ? "ScanMaster.Automation.Tiling.01.baf" : "ScanMaster.Automation.Tiling.baf")))
+            {
+                template = reader.ReadToEnd();
+            }
+            scanDocument.Scripts.Add(new ScanningScriptChunk(string.Format(CultureInfo.InvariantCulture, "hostJobProperties.script{0}{1}", tiling.VariableName, suffix), string.Format(CultureInfo.InvariantCulture, template, arguments.ToArray())));
         }
 
         /// <summary>
