@@ -35,15 +35,15 @@ namespace ScanMaster.ViewModel
             get => this;
 		}
 
-        public ProjectTreeViewModel ScanProjectTreeVM
+        public ScanProjectTreeVM ScanProjectTreeVM
         {
-            get => this.scanProjectVM.HardwareProfileVM.ScanProjectTreeVM;
+            get => this.scanProjectVM.ScanProjectTreeVM;
         }
 
         public void NotifyTreeItemChanged()
 		{
 			// The change notice is skipped while the tree view model suppresses parent updates.
-			if (!this.scanProjectVM.HardwareProfileVM.ScanProjectTreeVM.SuppressParentPropertyUpdate)
+			if (!this.scanProjectVM.ScanProjectTreeVM.SuppressParentPropertyUpdate)
 				this.RaisePropertyChanged(() => this.TreeItemVM);
 		}
 	}
