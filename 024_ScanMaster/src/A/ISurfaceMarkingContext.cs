@@ -16,7 +16,7 @@ namespace A
     internal interface ISurfaceMarkingContext
     {
 
-        RDJ Associated3DModel { get; }
+        ScanMaster.AutoBuild.JSJ Associated3DModel { get; }
 
         bool IsModel3DModified { get; }
 
@@ -26,7 +26,7 @@ namespace A
 
         double MarkingProceeBreakLength { get; }
 
-        bool TryExecute(Action method, IEJ memento);
+        bool TryExecute(Action method, ATJ memento);
 
         ILaserVariableService LaserVariableService { get; }
 
