@@ -69,7 +69,7 @@ namespace A
             {
                 if (this.Import3DFile)
                 {
-                    WizardPageVM m_1 = new TSJ(wizard)
+                    WizardPageVM m_1 = new ScanMaster.Model3DWizardPage_SelectFile(wizard)
                     {
                         Model = new Model3D
                         {

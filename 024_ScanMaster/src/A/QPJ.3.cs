@@ -116,5 +116,13 @@ namespace A
         {
             return MarkingProcessVMCollection.Select(process => process.GD()).ToList();
         }
+
+        /// <summary>
+        /// The editor of a 3D model of the project (null when the model has none yet).
+        /// </summary>
+        public XNJ WE(ScanMaster.Data.Image3D.Model3D model)
+        {
+            return Model3DVMCollection.FirstOrDefault(editor => editor.Model3D == model);
+        }
     }
 }

@@ -26,7 +26,7 @@ namespace ScanMaster
 
         private bool isRaiseCycle;
 
-        private FileType3D fileType = FileType3D.None;
+        private FileType3D fileType = FileType3D.UnknownFile;
 
         private Model3D model;
 
@@ -176,7 +176,7 @@ namespace ScanMaster
             {
 
                 // The size boxes stay disabled for STL files and whenever the path does not exist.
-                return IsFilePathValid ? (this.fileType != (FileType3D.StlFile)) : false;
+                return IsFilePathValid ? (this.fileType != (FileType3D.Stl)) : false;
             }
         }
 
@@ -303,26 +303,26 @@ namespace ScanMaster
                 if (extension.Equals("." + ROK.errp(ROK.fusyto(34290))) ||
                      extension.Equals("." + ROK.errp(ROK.fusyto(34263))))
                 {
-                    this.fileType = FileType3D.StlFile;
+                    this.fileType = FileType3D.Stl;
                 }
                 else if (extension.Equals("." + ROK.errp(ROK.fusyto(34254))) ||
                           extension.Equals("." + ROK.errp(ROK.fusyto(34273))))
                 {
-                    this.fileType = FileType3D.IgesFile;
+                    this.fileType = FileType3D.Iges;
                 }
                 else if (extension.Equals("." + ROK.errp(ROK.fusyto(34237))))
                 {
-                    this.fileType = FileType3D.StepFile;
+                    this.fileType = FileType3D.Step;
                 }
                 else if (extension.Equals("." + ROK.errp(ROK.fusyto(34315))))
                 {
-                    this.fileType = FileType3D.S3MFile;
+                    this.fileType = FileType3D.SM3DMFile;
                 }
                 else
                 {
                     // For an unknown extension the path and name are cleared, so finishing the
                     // page stays disabled.
-                    this.fileType = FileType3D.None;
+                    this.fileType = FileType3D.UnknownFile;
                     this.FilePath = null;
                     this.ModelName = null;
                     return;
@@ -337,14 +337,14 @@ namespace ScanMaster
             BoundingBox boundingBox = new BoundingBox();
             switch (this.fileType)
             {
-                case(FileType3D.IgesFile):
+                case(FileType3D.Iges):
                     // model.Unit is read here, so Model must be set before a file is browsed.
                     boundingBox = ThreeDCoreMain.ReadAndGetBoundingBoxForIGESFile(openFileDialog.FileName,model.Unit);
                     break;
-                case FileType3D.StepFile:
+                case FileType3D.Step:
                     boundingBox = ThreeDCoreMain.ReadAndGetBoundingBoxForSTEPFile(openFileDialog.FileName, model.Unit);
                     break;
-                case FileType3D.StlFile:
+                case FileType3D.Stl:
                     boundingBox = ThreeDCoreMain.ReadAndGetBoundingBoxForSTLFile(openFileDialog.FileName, model.Unit);
                     break;
             }
@@ -389,7 +389,7 @@ namespace ScanMaster
 
             // Only non-S3M imports are limited. Any new size above 1020 on one axis blocks
             // finishing. S3M files always clear the error.
-            if (this.fileType != FileType3D.S3MFile)
+            if (this.fileType != FileType3D.SM3DMFile)
             {
                 if (this.NewWidth > 1020 ||
                         this.NewLength > 1020 ||
@@ -411,7 +411,7 @@ namespace ScanMaster
                 // shapes are loaded. The S3M path adds the model later, after it is deserialized.
                 if (!this.AddToExistingDocument)
                 {
-                    if (fileType != FileType3D.S3MFile)
+                    if (fileType != FileType3D.SM3DMFile)
                     {
                         this.model.Name = this.ModelName;
                         this.vm.ScanProject.Model3DList.Add(this.model);
@@ -419,26 +419,26 @@ namespace ScanMaster
                 }
                 // Shapes load only when the model's entry is a JSJ. Otherwise the page still
                 // navigates without importing anything.
-                var db = vm.S.WE(this.model) as JSJ;
+                var db = vm.S.WE(this.model) as AutoBuild.JSJ;
                 if (db != null)
                 {
                     switch (this.fileType)
                     {
-                        case FileType3D.IgesFile:
+                        case FileType3D.Iges:
                             var igesShapesColl = ThreeDCoreMain.OpenIGESFile(db.DataModel, this.FilePath, this.lastScalingValue, this.MoveToOrigin);
                             
                             break;
 
-                        case FileType3D.StepFile:
+                        case FileType3D.Step:
                             var iges = ThreeDCoreMain.OpenSTEPFile(db.DataModel, this.FilePath, this.lastScalingValue, this.MoveToOrigin);
 
                             break;
 
-                        case FileType3D.StlFile:
+                        case FileType3D.Stl:
                             ThreeDCoreMain.OpenSTLFile(db.DataModel, this.FilePath, this.lastScalingValue, this.MoveToOrigin);
                             break;
 
-                        case FileType3D.S3MFile:
+                        case FileType3D.SM3DMFile:
                             // The unit is saved before deserializing and then restored, so the
                             // unit chosen in the wizard wins over the one stored in the file.
                             var unit = this.model.Unit;

@@ -267,10 +267,10 @@ namespace ScanMaster.ViewModel
             var mode = treeItemSelectionInfo.SelectionMode;
             switch (mode)
             {
-                case TreeItemSelectionMode.None:
+                case TreeItemSelectionMode.Single:
                     SetTreeViewItemFromDataItem(parentTreeView, treeViewItem);
                     break;
-                case TreeItemSelectionMode.Add:
+                case TreeItemSelectionMode.ContinuousPlusRandom:
                     // In Add mode the anchor moves to the clicked item only when there is no
                     // anchor or Ctrl+Shift is held, and only if that item is now marked selected.
                     if (this.GetTreeViewItemFromDataItem(parentTreeView) == null ||
@@ -282,7 +282,7 @@ namespace ScanMaster.ViewModel
                     break;
                 // A plain range leaves the anchor in place, so repeated Shift clicks all extend
                 // from the same start.
-                case TreeItemSelectionMode.Range:
+                case TreeItemSelectionMode.Continuous:
                     break;
             }
         }
@@ -295,7 +295,7 @@ namespace ScanMaster.ViewModel
         /// <param name="treeItemSelectionInfo">Tree item selection information.</param>
         private static void InitializeAddSelectionInfo(TreeView parentTreeView, TreeViewItem currentTreeItem, ProjectTreeItemSelectionInfo treeItemSelectionInfo)
         {
-            treeItemSelectionInfo.SelectionMode = TreeItemSelectionMode.None;
+            treeItemSelectionInfo.SelectionMode = TreeItemSelectionMode.Single;
             treeItemSelectionInfo.SelectionStartItem = currentTreeItem;
         }
 
@@ -325,10 +325,10 @@ namespace ScanMaster.ViewModel
                 else
                 {
                     performSingleItemSelection = true;
-                    treeItemSelectionInfo.SelectionMode = TreeItemSelectionMode.Range;
+                    treeItemSelectionInfo.SelectionMode = TreeItemSelectionMode.Continuous;
                     if (enableAddSelect)
                     {
-                        treeItemSelectionInfo.SelectionMode = TreeItemSelectionMode.Add;
+                        treeItemSelectionInfo.SelectionMode = TreeItemSelectionMode.ContinuousPlusRandom;
                     }
                     treeItemSelectionInfo.SelectionStartItem = treeViewSelectionStartItem;
                     treeItemSelectionInfo.SelectionEndItem = currentTreeItem;
@@ -438,7 +438,7 @@ namespace ScanMaster.ViewModel
         {
             // Every single selection also becomes the new range anchor.
             SetTreeViewItemFromDataItem(parentTreeView, currentTreeItem);
-            treeItemSelectionInfo.SelectionMode = TreeItemSelectionMode.None;
+            treeItemSelectionInfo.SelectionMode = TreeItemSelectionMode.Single;
             treeItemSelectionInfo.SelectionStartItem = currentTreeItem;
         }
         #endregion Selection
