@@ -1,4 +1,5 @@
 using System;
+using A;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
 using Ixtador.Forms.Cad;
@@ -15,9 +16,9 @@ namespace ScanMaster
  
         private IActionReceiver receiver;
         private bool allowZeroOuterRadius;
-        private MainViewModel mainViewModel;
+        private HKJ mainViewModel;
  
-        public SpiralEditorViewModel(MainViewModel mainViewModel)
+        public SpiralEditorViewModel(HKJ mainViewModel)
         {
             this.mainViewModel = mainViewModel;
         }
@@ -30,7 +31,7 @@ namespace ScanMaster
  
         public CanvasDialogType DialogType
         {
-            get { return CanvasDialogType.Spiral; }
+            get { return CanvasDialogType.SpiralEditing; }
         }
  
         public float? Pitch
@@ -51,7 +52,7 @@ namespace ScanMaster
                     }
                     else
                     {
-                        MessageBoxUtil.ShowError(failureString + Resources.SpiralEditor_ResetPitchToPreviousValue);
+                        MessageBoxUtil.ShowError(failureString + MJJ.SpiralEditor_ResetPitchToPreviousValue);
                     }
                 }
             }
@@ -71,7 +72,7 @@ namespace ScanMaster
                 }
                 else
                 {
-                    MessageBoxUtil.ShowError(failureString + Resources.SpiralEditor_ResetInnerRadiusToPreviousValue);
+                    MessageBoxUtil.ShowError(failureString + MJJ.SpiralEditor_ResetInnerRadiusToPreviousValue);
                 }
             }
         }
@@ -103,7 +104,7 @@ namespace ScanMaster
                 }
                 else
                 {
-                    MessageBoxUtil.ShowError(failureString + Resources.SpiralEditor_ResetOuterRadiusToPreviousValue);
+                    MessageBoxUtil.ShowError(failureString + MJJ.SpiralEditor_ResetOuterRadiusToPreviousValue);
                 }
             }
         }
@@ -297,7 +298,7 @@ namespace ScanMaster
             if (!IsPitchLessThanRadius(radius, spiral.Pitch))
             {
                 ret = false;
-                failureString = Resources.SpiralEditor_IncreasePitchValueFirst;
+                failureString = MJJ.SpiralEditor_IncreasePitchValueFirst;
             }
  
             if (ret)
@@ -305,7 +306,7 @@ namespace ScanMaster
                 if (!IsInnerRadiusLessThanOuterRadius(radius, spiral.InnerRadius))
                 {
                     (ret) = false;
-                    failureString = Resources.SpiralEditor_OuterRadiusGreaterThanInnerRadius;
+                    failureString = MJJ.SpiralEditor_OuterRadiusGreaterThanInnerRadius;
                 }
             }
  
@@ -320,7 +321,7 @@ namespace ScanMaster
             if (!IsInnerRadiusLessThanOuterRadius(spiral.OuterRadius, radius))
             {
                 (ret) = false;
-                failureString = Resources.SpiralEditor_InnerRadiusLessThanOuterRadius;
+                failureString = MJJ.SpiralEditor_InnerRadiusLessThanOuterRadius;
             }
  
             return ret;
@@ -334,7 +335,7 @@ namespace ScanMaster
             if (!IsPitchLessThanRadius(spiral.OuterRadius, pitchValue))
             {
                 (ret) = false;
-                failureString = Resources.SpiralEditor_ReduceOuterRadiusFirst;
+                failureString = MJJ.SpiralEditor_ReduceOuterRadiusFirst;
             }
             return ret;
         }
