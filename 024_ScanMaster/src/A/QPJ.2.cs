@@ -339,8 +339,11 @@ namespace A
 
         /// <summary>
         /// The device commands of the ribbon: connecting and disconnecting take and give back the
-        /// selected device, the scan commands write the images (the active one, its selected
-        /// shapes or all markable ones) into a scan document of the device and start it.
+        /// selected device; the scan commands have the scan document builder JLJ write the project
+        /// (mode A), the active editor's content (batch mode B) or its selected shapes (job mode C)
+        /// into a scan document of the device, as marks or, for trace and align, as their outline,
+        /// checking the margins when the preferences ask to warn of shapes outside the field, and
+        /// start it.
         /// </summary>
         public void PerformOpenScanImageShape(OpenEditorImageTypes imageType, object parameter)
         {
@@ -361,10 +364,12 @@ namespace A
                 case OpenEditorImageTypes.ScanSelectedShapes:
                 case OpenEditorImageTypes.TraceAlignActiveImage:
                 case OpenEditorImageTypes.TraceAlignProject:
-                    WelveVex.ScanDevice.ScanDocument scanDocument = scanningHelper.CreateScanDocument(Scan2DHelper.DistanceUnit, TwoDScanProjectService.ApplicationService.ApplicationPreference.KeepScanShapesWithLsjFile);
+                    ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
+                    PWJ markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? PWJ.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? PWJ.A : PWJ.B;
+                    PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
+                    WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                     if (scanDocument != null)
                     {
-                        Scan2DHelper.WriteImages(scanDocument, imageType);
                         IsMarkingStarted = scanningHelper.StartScanningScanDocument(scanDocument);
                     }
                     break;
