@@ -79,7 +79,7 @@ namespace A
             // falls back to a single blank entry.
             try
             {
-                dataReader = OleDbEnumerator.GetEnumerator(Type.GetTypeFromCLSID(COK.dvn));
+                dataReader = OleDbEnumerator.GetEnumerator(Type.GetTypeFromCLSID(OdbcNativeMethods.ProviderGuid));
                 using (dataReader)
                 {
                     dataTable.Load(dataReader);
@@ -177,13 +177,13 @@ namespace A
             result = -1;
             try
             {
-                result = COK.A(out environmentHandle);
-                if (!COK.A(result))
+                result = OdbcNativeMethods.SQLAllocEnv(out environmentHandle);
+                if (!OdbcNativeMethods.Succeeded(result))
                 {
                     MessageBox.Show(MJJ.OdbcConnection_SQLAllocConnectFailed, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, messageBoxOptions);
                 }
-                result = COK.A(environmentHandle, out connectionHandle);
-                if (!COK.A(result))
+                result = OdbcNativeMethods.SQLAllocConnect(environmentHandle, out connectionHandle);
+                if (!OdbcNativeMethods.Succeeded(result))
                 {
                     DialogResult dialogResult = MessageBox.Show(MJJ.OdbcConnection_SQLAllocConnectFailed, ApplicationInformation.ApplicationName, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, messageBoxOptions);
                 }
@@ -192,20 +192,20 @@ namespace A
                 completedLength = 0;
                 // The driver fills a 1024-character buffer with the completed string and reports
                 // its length, and only a positive length is copied back into the text box.
-                result = COK.A(connectionHandle, this.ParentForm.Handle, connectionString, (short)connectionString.Length, completedConnectionString, 1024, out completedLength, 0);
-                if (!COK.A(result) && result != 1)
+                result = OdbcNativeMethods.SQLDriverConnect(connectionHandle, this.ParentForm.Handle, connectionString, (short)connectionString.Length, completedConnectionString, 1024, out completedLength, 0);
+                if (!OdbcNativeMethods.Succeeded(result) && result != 1)
                 {
                     // This second attempt passes no input string, so the driver's dialog starts
                     // empty instead of from the values built in the panel.
-                    result = COK.A(connectionHandle, this.ParentForm.Handle, null, 0, completedConnectionString, 1024, out completedLength, 3);
+                    result = OdbcNativeMethods.SQLDriverConnect(connectionHandle, this.ParentForm.Handle, null, 0, completedConnectionString, 1024, out completedLength, 3);
                 }
-                if (!COK.A(result) && result != 100)
+                if (!OdbcNativeMethods.Succeeded(result) && result != 100)
                 {
                     DialogResult dialogResult2 = MessageBox.Show(MJJ.OdbcConnection_SQLDriverConnectFailed, ApplicationInformation.ApplicationName, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, messageBoxOptions);
                 }
                 else
                 {
-                    short disconnectResult = COK.A(connectionHandle);
+                    short disconnectResult = OdbcNativeMethods.SQLDisconnect(connectionHandle);
                 }
                 // When the dialog returns nothing, the text box and the data-source list are left
                 // as they were.
@@ -224,11 +224,11 @@ namespace A
                 // handle was obtained from the environment handle, so it is released first.
                 if (connectionHandle != IntPtr.Zero)
                 {
-                    short freeResult = COK.B(connectionHandle);
+                    short freeResult = OdbcNativeMethods.SQLFreeConnect(connectionHandle);
                 }
                 if (environmentHandle != IntPtr.Zero)
                 {
-                    short freeResult = COK.C(environmentHandle);
+                    short freeResult = OdbcNativeMethods.SQLFreeEnv(environmentHandle);
                 }
             }
          } catch (Exception ex) { QPK.H(ex, this, sender, e, messageBoxOptions, environmentHandle, connectionHandle, result, connectionString, completedConnectionString, completedLength); throw; } }
