@@ -1,6 +1,6 @@
 using System;
-using ConstantTable = A.DPG;
-using ErrorHandler = A.KPG;
+using ConstantTable = A.ROK;
+using ErrorHandler = A.QPK;
 using ScanMaster.ViewModel.WinMarkProConverter;
 
 namespace A
