@@ -58,7 +58,7 @@ namespace A
                         while (shapes.MoveNext())
                         {
                             var shape = shapes.Current;
-                            shapeProperties = LaserPropertyUtil.GetShapeLaserProperties(shape);
+                            shapeProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape);
                             // A shape with no laser properties of its own falls back to its
                             // layer's properties; only if both are missing does it get black.
                             shapeProperties ??= layerProperties;

@@ -59,5 +59,13 @@ namespace ScanMasterDesigner.Framework
             laserProperties.DutyCycleOne = (float)laserSettings.Config.Default.DutyCycleDefault;
             return laserProperties;
         }
+
+        /// <summary>
+        /// Gives a shape the colour the canvas draws it in (its laser variable's, or black).
+        /// </summary>
+        public static void AssignColor(Ixtador.Framework.Shapes.IxtadorShape shape, int color)
+        {
+            shape.Color = color;
+        }
     }
 }
