@@ -116,5 +116,10 @@ namespace A
         {
             return MarkingProcessVMCollection.Select(process => process.GD()).ToList();
         }
+
+        /// <summary>
+        /// The open wizard editors; each removes itself from the list when its wizard completes.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<BQJ> WizardEditorVMCollection { get; } = new System.Collections.ObjectModel.ObservableCollection<BQJ>();
     }
 }
