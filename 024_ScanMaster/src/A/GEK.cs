@@ -192,89 +192,89 @@ namespace A
             {
                 switch (p_direction)
                 {
-                    case RectangularArrayScanningDirection.Horizontal:
+                    case RectangularArrayScanningDirection.RowWiseBottomToTop:
 
                         switch (p_wellScanningDirection)
                         {
-                            case RectangularArrayCellScanningDirection.Horizontal:
+                            case RectangularArrayCellScanningDirection.Forward:
                                 // StartingCell is assigned before CellScanDirection. Each setter
                                 // raises change notifications for the other, so bindings briefly
                                 // see the new corner with the old scan direction.
                                 this.StartingCell = (StartingCell)ROK.A(101203);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101207);
                                 break;
-                            case RectangularArrayCellScanningDirection.HorizontalSerpentine:
+                            case RectangularArrayCellScanningDirection.Backward:
                                 this.StartingCell = (StartingCell)ROK.A(101211);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101215);
                                 break;
-                            case RectangularArrayCellScanningDirection.Vertical:
+                            case RectangularArrayCellScanningDirection.SerpentineForward:
                                 this.StartingCell = (StartingCell)ROK.A(101219);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101223);
                                 break;
-                            case RectangularArrayCellScanningDirection.VerticalSerpentine:
+                            case RectangularArrayCellScanningDirection.SerpentineBackward:
                                 this.StartingCell = (StartingCell)ROK.A(101227);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101231);
                                 break;
                         }
                         break;
-                    case RectangularArrayScanningDirection.HorizontalSerpentine:
+                    case RectangularArrayScanningDirection.RowWiseTopToBottom:
                         switch (p_wellScanningDirection)
                         {
-                            case RectangularArrayCellScanningDirection.Horizontal:
+                            case RectangularArrayCellScanningDirection.Forward:
                                 this.StartingCell = (StartingCell)ROK.A(101235);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101239);
                                 break;
-                            case RectangularArrayCellScanningDirection.HorizontalSerpentine:
+                            case RectangularArrayCellScanningDirection.Backward:
                                 this.StartingCell = (StartingCell)ROK.A(101243);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101247);
                                 break;
-                            case RectangularArrayCellScanningDirection.Vertical:
+                            case RectangularArrayCellScanningDirection.SerpentineForward:
                                 this.StartingCell = (StartingCell)ROK.A(101251);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101255);
                                 break;
-                            case RectangularArrayCellScanningDirection.VerticalSerpentine:
+                            case RectangularArrayCellScanningDirection.SerpentineBackward:
                                 this.StartingCell = (StartingCell)ROK.A(101259);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101263);
                                 break;
                         }
                         break;
-                    case RectangularArrayScanningDirection.Vertical:
+                    case RectangularArrayScanningDirection.ColumnWiseLeftToRight:
                         switch (p_wellScanningDirection)
                         {
-                            case RectangularArrayCellScanningDirection.Horizontal:
+                            case RectangularArrayCellScanningDirection.Forward:
                                 this.StartingCell = (StartingCell)ROK.A(101267);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101271);
                                 break;
-                            case RectangularArrayCellScanningDirection.HorizontalSerpentine:
+                            case RectangularArrayCellScanningDirection.Backward:
                                 this.StartingCell = (StartingCell)ROK.A(101275);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101279);
                                 break;
-                            case RectangularArrayCellScanningDirection.Vertical:
+                            case RectangularArrayCellScanningDirection.SerpentineForward:
                                 this.StartingCell = (StartingCell)ROK.A(101283);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101287);
                                 break;
-                            case RectangularArrayCellScanningDirection.VerticalSerpentine:
+                            case RectangularArrayCellScanningDirection.SerpentineBackward:
                                 this.StartingCell = (StartingCell)ROK.A(101291);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101295);
                                 break;
                         }
                         break;
-                    case RectangularArrayScanningDirection.VerticalSerpentine:
+                    case RectangularArrayScanningDirection.ColumnWiseRightToLeft:
                         switch (p_wellScanningDirection)
                         {
-                            case RectangularArrayCellScanningDirection.Horizontal:
+                            case RectangularArrayCellScanningDirection.Forward:
                                 this.StartingCell = (StartingCell)ROK.A(101299);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101303);
                                 break;
-                            case RectangularArrayCellScanningDirection.HorizontalSerpentine:
+                            case RectangularArrayCellScanningDirection.Backward:
                                 this.StartingCell = (StartingCell)ROK.A(101307);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101311);
                                 break;
-                            case RectangularArrayCellScanningDirection.Vertical:
+                            case RectangularArrayCellScanningDirection.SerpentineForward:
                                 this.StartingCell = (StartingCell)ROK.A(101315);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101319);
                                 break;
-                            case RectangularArrayCellScanningDirection.VerticalSerpentine:
+                            case RectangularArrayCellScanningDirection.SerpentineBackward:
                                 this.StartingCell = (StartingCell)ROK.A(101323);
                                 this.CellScanDirection = (CellScanDirection)ROK.A(101327);
                                 break;
