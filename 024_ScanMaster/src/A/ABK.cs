@@ -2873,7 +2873,7 @@ namespace A
                                             if (editor != null)
                                             {
                                                 editor.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();
-                                                cmd = editor.CanvasHelper.XE(copy, _text);
+                                                cmd = editor.CanvasHelper.CreateShapePropertyChangeCommand(copy, _text);
                                                 token.AddCommand(cmd);
                                             }
                                             base.IActionReceiver.UndoRedoStack.ReturnToken(token);
