@@ -129,5 +129,10 @@ namespace A
         {
             return Model3DVMCollection.FirstOrDefault(editor => editor.Model3D == model);
         }
+
+        /// <summary>
+        /// The open wizard editors; each removes itself from the list when its wizard completes.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<BQJ> WizardEditorVMCollection { get; } = new System.Collections.ObjectModel.ObservableCollection<BQJ>();
     }
 }
