@@ -219,5 +219,32 @@ namespace WelveVex.ScanDevice.Base
         {
             get { return tableWobbleYDefaultFreqInHz; }
         }
+
+		/// <summary>
+		/// A new table wobble starts with five control points, and its sample arrays have the
+		/// length a CustomWobblePattern's X and Y must have (1024).
+		/// </summary>
+		private static int cPointsInitCount = 5;
+		private static int cPointsValuesCount = 1024;
+
+		public static int CPointsInitCount
+        {
+            get { return cPointsInitCount; }
+        }
+
+		public static int CPointsValuesCount
+        {
+            get { return cPointsValuesCount; }
+        }
+
+		/// <summary>
+		/// The extension of a wobble recipe file, the one WobbleUtil.LoadWobbleRecepies lists.
+		/// </summary>
+		private static string wobbleRecipeExtension = ".wpf";
+
+		public static string WobbleRecipeExtension
+        {
+            get { return wobbleRecipeExtension; }
+        }
     }
 }

@@ -543,6 +543,222 @@ namespace A
         }
 
         /// <summary>
+        /// Opens the pattern dialog and applies the result to the selection, or to the layer when
+        /// no shape is selected. Shapes with no wobble pattern are left unchanged; each target gets
+        /// its own clone. The undo machinery used by WE is not used here.
+        /// </summary>
+        private void ShowWobblePatterns()
+        {
+            if (this.SelectedShapes != null || this.SelectedLayer != null)
+            {
+                WobbleEditor wobbleEditor = new WobbleEditor();
+                WobbleEditorVM viewModel = new WobbleEditorVM();
+                Unit unit = this.LaserPropertyBinderService.ShapeDocument.Units;
+                UnitType distanceUnit = unit.UnitType;
+                viewModel.DistanceUnit = distanceUnit;
+                wobbleEditor.SetDataContext(viewModel);
+                Dictionary<string, object> dictionary = WobbleUtil.LoadWobbleRecepies(System.IO.Path.Combine(ApplicationFolders.ProfileFolder, QOK.A(83607)), distanceUnit);
+                viewModel.AddExistingWobbleRecepeList(dictionary);
+                // Value assumes the dialog returns a non-null result.
+                bool? flag = WindowHelper.ShowDialog(wobbleEditor);
+                if (flag.Value)
+                {
+                    WobblePattern wobblePattern = null;
+                    if (viewModel.SelectedWobblePatternType == WobblePatternType.Lissajous)
+                    {
+                        wobblePattern = new LissajousWobblePattern(viewModel.LissajousXWidth, viewModel.LissajousYWidth, viewModel.LissajousXFrequency, viewModel.LissajousYFrequency, viewModel.LissajousPhase);
+                    }
+                    else if (viewModel.SelectedWobblePatternType == WobblePatternType.Custom)
+                    {
+                        wobblePattern = new CustomWobblePattern(viewModel.TableXValues, viewModel.TableYValues, viewModel.TableXFrequency, viewModel.TableYFrequency)
+                        {
+                            CPointXVals = viewModel.CPointXVals,
+                            CPointYVals = viewModel.CPointYVals,
+                            EnableControlPoints = viewModel.EnableControlPoints
+                        };
+                    }
+                    else if (viewModel.SelectedWobblePatternType == WobblePatternType.Circular)
+                    {
+                        CircularWobblePattern circularWobblePattern = null;
+                        if (viewModel.CircularWobbleSubType == CircularWobbleSubType.ConstantFluence)
+                        {
+                            circularWobblePattern = new ConstantFluenceCircularWobblePattern(viewModel.CircularThickness, viewModel.CircularOverlapPct);
+                        }
+                        else if (viewModel.CircularWobbleSubType == CircularWobbleSubType.ConstantOverlap)
+                        {
+                            circularWobblePattern = new ConstantOverlapCircularWobblePattern(viewModel.CircularThickness, viewModel.CircularOverlapPct);
+                        }
+                        else if (viewModel.CircularWobbleSubType == CircularWobbleSubType.ConstantPeriod)
+                        {
+                            circularWobblePattern = new ConstantPeriodCircularWobblePattern(viewModel.CircularThickness, viewModel.CircularPeriod);
+                        }
+                        wobblePattern = circularWobblePattern;
+                    }
+                    if (wobblePattern != null)
+                    {
+                        if (this.SelectedShapes != null)
+                        {
+                            foreach (IxtadorShape shape in this.SelectedShapes)
+                            {
+                                LaserProperties shapeLaserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape);
+                                if (shapeLaserProperties != null && shapeLaserProperties.WobblePattern != null)
+                                {
+                                    shapeLaserProperties.WobblePattern = (WobblePattern)wobblePattern.Clone();
+                                    shapeLaserProperties.WobblePatternType = wobblePattern.WobblePatternType;
+                                }
+                            }
+                            this.LF();
+                        }
+                        else if (this.SelectedLayer != null)
+                        {
+                            LaserProperties layerLaserProperties = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.SelectedLayer);
+                            if (layerLaserProperties != null)
+                            {
+                                layerLaserProperties.WobblePattern = (WobblePattern)wobblePattern.Clone();
+                                layerLaserProperties.WobblePatternType = wobblePattern.WobblePatternType;
+                            }
+                            this.LF();
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Edits starting from the first selected shape that has a pattern. The result is copied to
+        /// every selected shape that already has a pattern, whatever its type.
+        /// </summary>
+        private void EditWobblePattern()
+        {
+            if (this.SelectedShapes != null)
+            {
+                WobblePattern wobblepattern = null;
+                foreach (IxtadorShape ixtadorShape in this.SelectedShapes)
+                {
+                    LaserProperties shapeLaserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(ixtadorShape);
+                    if (shapeLaserProperties != null)
+                    {
+                        if (shapeLaserProperties.WobblePattern != null)
+                        {
+                            wobblepattern = shapeLaserProperties.WobblePattern;
+                            break;
+                        }
+                    }
+                }
+                if (wobblepattern != null)
+                {
+                    WobblePattern wobblepattern2 = this.ShowWobbleEditor((WobblePattern)wobblepattern.Clone());
+                    if (wobblepattern2 != null)
+                    {
+                        foreach (IxtadorShape ixtadorShape in this.SelectedShapes)
+                        {
+                            LaserProperties shapeLaserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(ixtadorShape);
+                            if (shapeLaserProperties != null)
+                            {
+                                if (shapeLaserProperties.WobblePattern != null)
+                                {
+                                    shapeLaserProperties.WobblePattern = (WobblePattern)wobblepattern2.Clone();
+                                }
+                            }
+                        }
+                        this.LF();
+                        this.UpdateWobbleLabels(wobblepattern2);
+                    }
+                }
+            }
+            else if (this.SelectedLayer != null)
+            {
+                LaserProperties layerLaserProperties = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.SelectedLayer);
+                if (layerLaserProperties != null)
+                {
+                    WobblePattern wobblePattern = layerLaserProperties.WobblePattern;
+                    if (wobblePattern != null)
+                    {
+                        WobblePattern wobblepattern3 = this.ShowWobbleEditor((WobblePattern)wobblePattern.Clone());
+                        if (wobblepattern3 != null)
+                        {
+                            layerLaserProperties.WobblePattern = (WobblePattern)wobblepattern3.Clone();
+                            this.LF();
+                            this.UpdateWobbleLabels(wobblepattern3);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Only circular patterns rename their rows; the loop variable is unused, so the relabel
+        /// runs once per row.
+        /// </summary>
+        private void UpdateWobbleLabels(WobblePattern wobblePattern)
+        {
+            if (wobblePattern.WobblePatternType == WobblePatternType.Circular)
+            {
+                foreach (JKJ property in this.CircularWobbleLaserProperties)
+                {
+                    this.UpdateCircularWobbleLabels(((CircularWobblePattern)wobblePattern).CircularWobbleSubType);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns a new pattern of the same type as the input, or null when the dialog is
+        /// cancelled or the input is null. Unlike ShowWobblePatterns it does not copy
+        /// EnableControlPoints for table patterns.
+        /// </summary>
+        private WobblePattern ShowWobbleEditor(WobblePattern wobblePattern)
+        {
+            if (wobblePattern != null)
+            {
+                WobbleEditor wobbleEditor = new WobbleEditor();
+                WobbleEditorVM viewModel = new WobbleEditorVM();
+                Unit unit = this.LaserPropertyBinderService.ShapeDocument.Units;
+                UnitType distanceUnit = unit.UnitType;
+                viewModel.DistanceUnit = distanceUnit;
+                wobbleEditor.SetDataContext(viewModel);
+                viewModel.SetupUIForCurrentlyDisplyWobblePattern(wobblePattern.WobblePatternType, wobblePattern);
+                bool? flag = WindowHelper.ShowDialog(wobbleEditor);
+                if (flag.Value)
+                {
+                    if (wobblePattern.WobblePatternType == WobblePatternType.Lissajous)
+                    {
+                        wobblePattern = new LissajousWobblePattern(viewModel.LissajousXWidth, viewModel.LissajousYWidth, viewModel.LissajousXFrequency, viewModel.LissajousYFrequency, viewModel.LissajousPhase);
+                    }
+                    else if (wobblePattern.WobblePatternType == WobblePatternType.Custom)
+                    {
+                        wobblePattern = new CustomWobblePattern(viewModel.TableXValues, viewModel.TableYValues, viewModel.TableXFrequency, viewModel.TableYFrequency)
+                        {
+                            CPointXVals = viewModel.CPointXVals,
+                            CPointYVals = viewModel.CPointYVals
+                        };
+                    }
+                    else if (wobblePattern.WobblePatternType == WobblePatternType.Circular)
+                    {
+                        CircularWobblePattern circularWobblePattern = null;
+                        if (viewModel.CircularWobbleSubType == CircularWobbleSubType.ConstantFluence)
+                        {
+                            circularWobblePattern = new ConstantFluenceCircularWobblePattern(viewModel.CircularThickness, viewModel.CircularOverlapPct);
+                        }
+                        else if (viewModel.CircularWobbleSubType == CircularWobbleSubType.ConstantOverlap)
+                        {
+                            circularWobblePattern = new ConstantOverlapCircularWobblePattern(viewModel.CircularThickness, viewModel.CircularOverlapPct);
+                        }
+                        else if (viewModel.CircularWobbleSubType == CircularWobbleSubType.ConstantPeriod)
+                        {
+                            circularWobblePattern = new ConstantPeriodCircularWobblePattern(viewModel.CircularThickness, viewModel.CircularPeriod);
+                        }
+                        wobblePattern = circularWobblePattern;
+                    }
+                }
+                else
+                {
+                    wobblePattern = null;
+                }
+            }
+            return wobblePattern;
+        }
+
+        /// <summary>
         /// Changing the waveform also resets the modulation frequency to the one tied to that
         /// waveform for the configured laser.
         /// </summary>
@@ -1415,8 +1631,8 @@ namespace A
             // The entered angle is scaled by a fixed ratio before it is stored, so the stored
             // value is not in the units shown.
             this.AddAccuracyProperty(QOK.A(83635), item => item.LaserPropertiesUIConfig.BreakAngle, (shape, properties, value) => properties.BreakAngle = value * ROK.esw(165949) / ROK.esw(165953));
-            this.AddEnableWobbleProperty(MJJ.LaserProperties_EnableWobble, item => item.LaserPropertiesUIConfig.EnableWobble, this.SetEnableWobble, null);
-            this.AddWobbleTypeProperty(MJJ.LaserProperties_WobbleType, item => item.LaserPropertiesUIConfig.WobblePatternType, this.SetWobblePatternType, null);
+            this.AddEnableWobbleProperty(MJJ.LaserProperties_EnableWobble, item => item.LaserPropertiesUIConfig.EnableWobble, this.SetEnableWobble, new DelegateCommand(new Action(this.ExecuteShowWobblePatterns)));
+            this.AddWobbleTypeProperty(MJJ.LaserProperties_WobbleType, item => item.LaserPropertiesUIConfig.WobblePatternType, this.SetWobblePatternType, new DelegateCommand(new Action(this.ExecuteEditWobblePattern)));
             this.AddLissajousWobbleProperty(LaserPropertyUtil.GetLissajousWobbleXWidthText(this.LaserPropertyBinderService.ShapeDocument.Units), item => item.LaserPropertiesUIConfig.LissajousWobbleXWidth, this.SetLissajousXWidth);
             this.AddLissajousWobbleProperty(LaserPropertyUtil.GetLissajousWobbleYWidthText(this.LaserPropertyBinderService.ShapeDocument.Units), item => item.LaserPropertiesUIConfig.LissajousWobbleYWidth, this.SetLissajousYWidth);
             this.AddLissajousWobbleProperty(MJJ.LaserProperties_XFrequency, item => item.LaserPropertiesUIConfig.LissajousWobbleXFrequency, this.SetLissajousXFrequency);
@@ -1975,6 +2191,16 @@ namespace A
                     this.LaserPropertyBinderService.WB();
                 }
             }
+        }
+
+        private void ExecuteShowWobblePatterns()
+        {
+            this.ShowWobblePatterns();
+        }
+
+        private void ExecuteEditWobblePattern()
+        {
+            this.EditWobblePattern();
         }
 
         private void OnLibraryProfileSelected(MaterialLibraryMenuItemVM item)

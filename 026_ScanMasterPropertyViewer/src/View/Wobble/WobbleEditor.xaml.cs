@@ -91,14 +91,14 @@ namespace ScanMaster.PropertyViewer.View.Wobble
             float _speed;
             float _desiredsamplerate;
 
-            if (wobblePatternType == WobblePatternType.LissajousPattern || wobblePatternType == WobblePatternType.TablePattern)
+            if (wobblePatternType == WobblePatternType.Lissajous || wobblePatternType == WobblePatternType.Custom)
             {
                 _speed = ((WobbleEditorVM)DataContext).LissajousSpeedValue;
                 _desiredsamplerate = ((WobbleEditorVM)DataContext).LissajousDesiredFreqValue * 1000;
 
                 // Table patterns first read the Lissajous speed and rate, then overwrite them with
                 // the table values. Only the table values are used.
-                if (wobblePatternType == WobblePatternType.TablePattern)
+                if (wobblePatternType == WobblePatternType.Custom)
                 {
                     _speed = ((WobbleEditorVM)DataContext).TableSpeedValue;
                     _desiredsamplerate = ((WobbleEditorVM)DataContext).TableDesiredFreqValue * 1000;
@@ -129,16 +129,16 @@ namespace ScanMaster.PropertyViewer.View.Wobble
                     _xd_i = _xd_i + _skipspowof;
                 }
 
-                if (wobblePatternType == WobblePatternType.LissajousPattern)
+                if (wobblePatternType == WobblePatternType.Lissajous)
                 {
                     ProcessAndPlotTimeGraph(_xvals, _yvals);
                 }
-                else if (wobblePatternType == WobblePatternType.TablePattern)
+                else if (wobblePatternType == WobblePatternType.Custom)
                 {
                     LoadTimeGraph(_xvals, _yvals);
                 }
             }
-            else if (wobblePatternType == WobblePatternType.CircularPattern)
+            else if (wobblePatternType == WobblePatternType.Circular)
             {
                 var _sampleperiod = 1.0 / _devicesamplerate;
                 _speed = ((WobbleEditorVM)DataContext).CircularSpeedValue;
@@ -155,7 +155,7 @@ namespace ScanMaster.PropertyViewer.View.Wobble
                     double _xstep = 0;
                     var _fillSamples = false;
 
-                    if (((WobbleEditorVM)DataContext).CircularWobbleSubType == CircularWobbleSubType.EqualOverlap)
+                    if (((WobbleEditorVM)DataContext).CircularWobbleSubType == CircularWobbleSubType.ConstantFluence)
                     {
                         var _overlappct = ((WobbleEditorVM)DataContext).CircularOverlapPct;
                         var _pitch = (1 - _overlappct / 100) * _thickness;
@@ -168,7 +168,7 @@ namespace ScanMaster.PropertyViewer.View.Wobble
                         _xstep = _pitchperperiod * _sampleperiod;
                         _fillSamples = true;
                     }
-                    else if (((WobbleEditorVM)DataContext).CircularWobbleSubType == CircularWobbleSubType.LinearSpeed)
+                    else if (((WobbleEditorVM)DataContext).CircularWobbleSubType == CircularWobbleSubType.ConstantOverlap)
                     {
                         var _overlappct = ((WobbleEditorVM)DataContext).CircularOverlapPct;
                         // Overlap is capped at 99 so the pitch factor (1 - overlap/100) never
@@ -317,7 +317,7 @@ namespace ScanMaster.PropertyViewer.View.Wobble
             LissajousGraphView.Plot.AxisAuto();
 
             LissajousGraphView.Refresh();
-            GenerateSamplePointsFromFunction(xd, yd, WobblePatternType.LissajousPattern);
+            GenerateSamplePointsFromFunction(xd, yd, WobblePatternType.Lissajous);
             
         }
 
@@ -335,12 +335,12 @@ namespace ScanMaster.PropertyViewer.View.Wobble
 
         private void Action_CircularPatternDataChanged(object sender, EventArgs param)
         {
-            if (((WobbleEditorVM)DataContext).CircularWobbleSubType == CircularWobbleSubType.EqualOverlap)
+            if (((WobbleEditorVM)DataContext).CircularWobbleSubType == CircularWobbleSubType.ConstantFluence)
             {
                 ConstantFluenceRadioButton.IsChecked = true;
                 DrawCircularPatternGraph();
             }
-            else if (((WobbleEditorVM)DataContext).CircularWobbleSubType == CircularWobbleSubType.LinearSpeed)
+            else if (((WobbleEditorVM)DataContext).CircularWobbleSubType == CircularWobbleSubType.ConstantOverlap)
             {
                 LinearSpeedRadioButton.IsChecked = true;
                 DrawCircularPatternGraph();
@@ -415,7 +415,7 @@ namespace ScanMaster.PropertyViewer.View.Wobble
                 ReducePlotSize();
             }
 
-            GenerateSamplePointsFromFunction(xd, yd, WobblePatternType.CircularPattern);
+            GenerateSamplePointsFromFunction(xd, yd, WobblePatternType.Circular);
             
         }
 
@@ -438,13 +438,13 @@ namespace ScanMaster.PropertyViewer.View.Wobble
 
         private void CheckBox_ConstantFluenceClick(object sender, RoutedEventArgs e)
         {
-            ((WobbleEditorVM)DataContext).CircularWobbleSubType = CircularWobbleSubType.EqualOverlap;
+            ((WobbleEditorVM)DataContext).CircularWobbleSubType = CircularWobbleSubType.ConstantFluence;
         }
 
 
         private void CheckBox_LinearSpeedClick(object sender, RoutedEventArgs e)
         {
-            ((WobbleEditorVM)DataContext).CircularWobbleSubType = CircularWobbleSubType.LinearSpeed;
+            ((WobbleEditorVM)DataContext).CircularWobbleSubType = CircularWobbleSubType.ConstantOverlap;
         }
 
 
@@ -542,7 +542,7 @@ namespace ScanMaster.PropertyViewer.View.Wobble
             {
                 if (_xFinalValues != null && _yFinalValues != null)
                 {
-                    GenerateSamplePointsFromFunction(_xFinalValues, _yFinalValues, WobblePatternType.TablePattern);
+                    GenerateSamplePointsFromFunction(_xFinalValues, _yFinalValues, WobblePatternType.Custom);
                 }
             }
         }
@@ -798,7 +798,7 @@ namespace ScanMaster.PropertyViewer.View.Wobble
                     var index = TablePatternItems_ListView.Items.Add(new TablePatternItem() { Id = i, XVal = Math.Round(_xFinalValues[i], 5), YVal = Math.Round(_yFinalValues[i], 5) });
                 }
 
-                GenerateSamplePointsFromFunction(_xFinalValues, _yFinalValues, WobblePatternType.TablePattern);
+                GenerateSamplePointsFromFunction(_xFinalValues, _yFinalValues, WobblePatternType.Custom);
             }
         }
 

@@ -43,7 +43,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
         /// pattern, and the single redraw follows once it is set back to true.
         /// </summary>
         bool PatternEditUpdateCircularThickness = false;
-        UnitType WobbleDistyanceUnit = UnitType.mm;
+        UnitType WobbleDistyanceUnit = UnitType.Millimeter;
         public event EventHandler<EventArgs> ActionLissajousPatternDataChanged;
         public event EventHandler<EventArgs> ActionTablePatternDataChanged;
         public event EventHandler<EventArgs> ActionTablePatternTimeGraphDataChanged;
@@ -54,7 +54,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
         /// mm limit becomes 0.005. The um and other branches also reset TableSpeedValue, but the mm
         /// branch does not.
         /// </summary>
-        public UnitType DistanceUnit { get { return WobbleDistyanceUnit; } set { WobbleDistyanceUnit = value; if (WobbleDistyanceUnit == UnitType.um) { LissajousXWidthMin = WobbleConstants.LissajousXWidthMinInMM / 1000.0F; LissajousXWidthMax = WobbleConstants.LissajousXWidthMaxInMM / 1000.0F; LissajousTimePlotSpeedMin = WobbleConstants.LissajousTimePlotSpeedMinInMM / 1000.0F; LissajousTimePlotSpeedMax = WobbleConstants.LissajousTimePlotSpeedMaxInMM / 1000.0F; LissajousSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM / 1000.0F; CircularThicknessMax = WobbleConstants.CircularThicknessMaxinMM / 1000.0F; CircularThicknessMin = WobbleConstants.CircularThicknessMininMM / 1000.0F; CircularSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM / 1000.0F; CustomTimePlotSpeedMin = WobbleConstants.CustomTimePlotSpeedMinInMM / 1000.0F; CustomTimePlotSpeedMax = WobbleConstants.CustomTimePlotSpeedMaxInMM / 1000.0F; TableSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM / 1000.0F; TimeGraphSpeedText = "(mm/s)"; } else if (WobbleDistyanceUnit == UnitType.mm) { LissajousXWidthMin = WobbleConstants.LissajousXWidthMinInMM; LissajousXWidthMax = WobbleConstants.LissajousXWidthMaxInMM; LissajousTimePlotSpeedMin = WobbleConstants.LissajousTimePlotSpeedMinInMM; LissajousTimePlotSpeedMax = WobbleConstants.LissajousTimePlotSpeedMaxInMM; LissajousSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM; CircularThicknessMax = WobbleConstants.CircularThicknessMaxinMM; CircularThicknessMin = WobbleConstants.CircularThicknessMininMM; CircularSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM; CustomTimePlotSpeedMin = WobbleConstants.CustomTimePlotSpeedMinInMM; CustomTimePlotSpeedMax = WobbleConstants.CustomTimePlotSpeedMaxInMM; TimeGraphSpeedText = "(mm/s)"; } else { LissajousXWidthMin = WobbleConstants.LissajousXWidthMinInMM; LissajousXWidthMax = WobbleConstants.LissajousXWidthMaxInMM; LissajousTimePlotSpeedMin = WobbleConstants.LissajousTimePlotSpeedMinInMM; LissajousTimePlotSpeedMax = WobbleConstants.LissajousTimePlotSpeedMaxInMM; LissajousSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM; CircularThicknessMax = WobbleConstants.CircularThicknessMaxinMM; CircularThicknessMin = WobbleConstants.CircularThicknessMininMM; CircularSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM; CustomTimePlotSpeedMin = WobbleConstants.CustomTimePlotSpeedMinInMM; CustomTimePlotSpeedMax = WobbleConstants.CustomTimePlotSpeedMaxInMM; TableSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM; TimeGraphSpeedText = "(mm/s)"; } LissajousXFreqMin = WobbleConstants.LissajousXFreqMin; LissajousXFreqMax = WobbleConstants.LissajousXFreqMax; } }
+        public UnitType DistanceUnit { get { return WobbleDistyanceUnit; } set { WobbleDistyanceUnit = value; if (WobbleDistyanceUnit == UnitType.Micrometer) { LissajousXWidthMin = WobbleConstants.LissajousXWidthMinInMM / 1000.0F; LissajousXWidthMax = WobbleConstants.LissajousXWidthMaxInMM / 1000.0F; LissajousTimePlotSpeedMin = WobbleConstants.LissajousTimePlotSpeedMinInMM / 1000.0F; LissajousTimePlotSpeedMax = WobbleConstants.LissajousTimePlotSpeedMaxInMM / 1000.0F; LissajousSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM / 1000.0F; CircularThicknessMax = WobbleConstants.CircularThicknessMaxinMM / 1000.0F; CircularThicknessMin = WobbleConstants.CircularThicknessMininMM / 1000.0F; CircularSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM / 1000.0F; CustomTimePlotSpeedMin = WobbleConstants.CustomTimePlotSpeedMinInMM / 1000.0F; CustomTimePlotSpeedMax = WobbleConstants.CustomTimePlotSpeedMaxInMM / 1000.0F; TableSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM / 1000.0F; TimeGraphSpeedText = "(mm/s)"; } else if (WobbleDistyanceUnit == UnitType.Millimeter) { LissajousXWidthMin = WobbleConstants.LissajousXWidthMinInMM; LissajousXWidthMax = WobbleConstants.LissajousXWidthMaxInMM; LissajousTimePlotSpeedMin = WobbleConstants.LissajousTimePlotSpeedMinInMM; LissajousTimePlotSpeedMax = WobbleConstants.LissajousTimePlotSpeedMaxInMM; LissajousSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM; CircularThicknessMax = WobbleConstants.CircularThicknessMaxinMM; CircularThicknessMin = WobbleConstants.CircularThicknessMininMM; CircularSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM; CustomTimePlotSpeedMin = WobbleConstants.CustomTimePlotSpeedMinInMM; CustomTimePlotSpeedMax = WobbleConstants.CustomTimePlotSpeedMaxInMM; TimeGraphSpeedText = "(mm/s)"; } else { LissajousXWidthMin = WobbleConstants.LissajousXWidthMinInMM; LissajousXWidthMax = WobbleConstants.LissajousXWidthMaxInMM; LissajousTimePlotSpeedMin = WobbleConstants.LissajousTimePlotSpeedMinInMM; LissajousTimePlotSpeedMax = WobbleConstants.LissajousTimePlotSpeedMaxInMM; LissajousSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM; CircularThicknessMax = WobbleConstants.CircularThicknessMaxinMM; CircularThicknessMin = WobbleConstants.CircularThicknessMininMM; CircularSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM; CustomTimePlotSpeedMin = WobbleConstants.CustomTimePlotSpeedMinInMM; CustomTimePlotSpeedMax = WobbleConstants.CustomTimePlotSpeedMaxInMM; TableSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM; TimeGraphSpeedText = "(mm/s)"; } LissajousXFreqMin = WobbleConstants.LissajousXFreqMin; LissajousXFreqMax = WobbleConstants.LissajousXFreqMax; } }
         public ObservableCollection<WPatternItem> WobbleItemList { get { return wobbleItemList; } set { wobbleItemList = value; } }
         public WobblePatternType SelectedWobblePatternType { get; private set; }
         public string TimeGraphSpeedText { get { return GetFromStore(() => TimeGraphSpeedText); } set { SetToStore(() => TimeGraphSpeedText, value);} }
@@ -110,7 +110,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
             TableWobblePlotDataUpdatable = false;
 
             PatternEditUpdateCircularThickness = true;
-            WobbleDistyanceUnit = UnitType.mm;
+            WobbleDistyanceUnit = UnitType.Millimeter;
             this.wobbleItemList = new ObservableCollection<WPatternItem>();
             SelectedWobbleRecipeName = string.Empty;
             RecipePanelVisibility = AppDialogInfo.AddWobbleVisible;
@@ -118,16 +118,16 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
             TopSectionRightColumnLength = 200;
 
             LissajousSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM;
-            LissajousDesiredFreqValue = WobbleConstants.LissajousTimePlotDefaultFreqInHz;
+            LissajousDesiredFreqValue = WobbleEditorConstants.LissajousTimePlotDefaultFreqInHz;
 
             TableSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM;
-            TableDesiredFreqValue = WobbleConstants.LissajousTimePlotDefaultFreqInHz;
+            TableDesiredFreqValue = WobbleEditorConstants.LissajousTimePlotDefaultFreqInHz;
 
             // The circular defaults use their own circular speed constant. The DistanceUnit
             // setter, however, resets CircularSpeedValue from the Lissajous default speed
             // constant.
-            CircularSpeedValue = WobbleConstants.CircularTimePlotDefaultSpeedInMM;
-            CircularDesiredFreqValue = WobbleConstants.CircularTimePlotDefaultFreqInHz;
+            CircularSpeedValue = WobbleEditorConstants.CircularTimePlotDefaultSpeedInMM;
+            CircularDesiredFreqValue = WobbleEditorConstants.CircularTimePlotDefaultFreqInHz;
             CircularOverlapPct = WobbleConstants.CircularOverlapPctDefualt;
 
 
@@ -149,7 +149,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
 
             CircularPeriodMin = WobbleConstants.CircularPeriodMin;
             CircularPeriodMax = WobbleConstants.CircularPeriodMax;
-            CircularPeriod = WobbleConstants.CircularPeriodChangeValue;
+            CircularPeriod = WobbleEditorConstants.CircularPeriodChangeValue;
 
             TimeGraphSpeedText = "(mm/s)";
         }
@@ -172,7 +172,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
         private void AddWobblePattern()
         {
             AddWobble addWobbleWindow = new AddWobble();
-            var wobbleViewModel = new AddWobbleVM();
+            var wobbleViewModel = new RWobbleAddViewModel();
             wobbleViewModel.SelectedWobbleType = AppDialogInfo.WobbleLissajous;
             foreach (WPatternItem item in wobbleItemList)
             {
@@ -190,13 +190,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                     float xWidth = WobbleConstants.LissajousDefaultXWidthInMM;
                     float xFreq = WobbleConstants.LissajousDefaultXFrequency;
 
-                    if(WobbleDistyanceUnit == UnitType.um)
+                    if(WobbleDistyanceUnit == UnitType.Micrometer)
                     {
                         // The width default is stored in mm, so it is scaled to um with the same
                         // divide-by-1000 used in DistanceUnit.
                         xWidth = xWidth / 1000.0F;
                     }
-                    LissajousWobblePattern lissajous = new LissajousWobblePattern( xWidth, xWidth, xFreq, xFreq, WobbleConstants.LissajousDefaultPhase);
+                    LissajousWobblePattern lissajous = new LissajousWobblePattern( xWidth, xWidth, xFreq, xFreq, WobbleEditorConstants.LissajousDefaultPhase);
                     addedWobbleItem = new WPatternItem();
                     addedWobbleItem.Name = wobbleViewModel.WobbleName;
                     addedWobbleItem.IsSelected = false;
@@ -211,20 +211,20 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                     double[] cPointX = new double[WobbleConstants.CPointsInitCount];
                     double[] cPointY = new double[WobbleConstants.CPointsInitCount];
 
-                    cPointX[0] = WobbleConstants.CPointsInitialX1Value;
-                    cPointY[0] = WobbleConstants.CPointsInitialY1Value;
+                    cPointX[0] = WobbleEditorConstants.CPointsInitialX1Value;
+                    cPointY[0] = WobbleEditorConstants.CPointsInitialY1Value;
 
-                    cPointX[1] = WobbleConstants.CPointsInitialX2Value;
-                    cPointY[1] = WobbleConstants.CPointsInitialY2Value;
+                    cPointX[1] = WobbleEditorConstants.CPointsInitialX2Value;
+                    cPointY[1] = WobbleEditorConstants.CPointsInitialY2Value;
 
-                    cPointX[2] = WobbleConstants.CPointsInitialX3Value;
-                    cPointY[2] = WobbleConstants.CPointsInitialY3Value;
+                    cPointX[2] = WobbleEditorConstants.CPointsInitialX3Value;
+                    cPointY[2] = WobbleEditorConstants.CPointsInitialY3Value;
 
-                    cPointX[3] = WobbleConstants.CPointsInitialX4Value;
-                    cPointY[3] = WobbleConstants.CPointsInitialY4Value;
+                    cPointX[3] = WobbleEditorConstants.CPointsInitialX4Value;
+                    cPointY[3] = WobbleEditorConstants.CPointsInitialY4Value;
 
-                    cPointX[4] = WobbleConstants.CPointsInitialX5Value;
-                    cPointY[4] = WobbleConstants.CPointsInitialY5Value;
+                    cPointX[4] = WobbleEditorConstants.CPointsInitialX5Value;
+                    cPointY[4] = WobbleEditorConstants.CPointsInitialY5Value;
 
                     float[] X = new float[WobbleConstants.CPointsValuesCount];
                     float[] Y = new float[WobbleConstants.CPointsValuesCount];
@@ -239,7 +239,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                         X[i] = n / 10000.0F;
                         Y[i] = n / 10000.0F;
                     }
-                    CustomWobblePattern table = new CustomWobblePattern(X, Y, WobbleConstants.CPointsDefaultXFreq, WobbleConstants.CPointsDefaultYFreq);
+                    CustomWobblePattern table = new CustomWobblePattern(X, Y, WobbleConstants.TableWobbleXDefaultFreqInHz, WobbleConstants.TableWobbleYDefaultFreqInHz);
                     table.CPointXVals = cPointX;
                     table.CPointYVals = cPointY;
                     table.EnableControlPoints = false;
@@ -255,7 +255,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                 {
                     float cirThickness = WobbleConstants.CircularDefaultThicknessInMM;
 
-                    if (WobbleDistyanceUnit == UnitType.um)
+                    if (WobbleDistyanceUnit == UnitType.Micrometer)
                     {
                         cirThickness = cirThickness / 1000.0F;
                     }
@@ -443,7 +443,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                                                         System.Windows.MessageBoxImage.Question);
                 if (result == System.Windows.MessageBoxResult.Yes)
                 {
-                    string fileFullName = WobbleConstants.WobbleRecipeName + SelectedWobbleRecipeName + WobbleConstants.WobbleRecipeExtension;
+                    string fileFullName = WobbleEditorConstants.WobbleRecipeName + SelectedWobbleRecipeName + WobbleConstants.WobbleRecipeExtension;
                     string filePath = Path.Combine(ApplicationFolders.ProfileFolder, fileFullName);
 
                     int currIndex = 0;
@@ -493,7 +493,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
         /// </summary>
         private void SaveWobbleRecipe()
         {
-            if (this.WobbleEditDisplyMode == WobbleEditDisplyMode.Recipe)
+            if (this.WobbleEditDisplyMode == WobbleEditDisplyMode.DisplayAllItems)
             {
                 string message = "Are you sure to update the wobble recipe '" + SelectedWobbleRecipeName + "'";
                 System.Windows.MessageBoxResult result = System.Windows.MessageBox.Show(message, "Update? ",
@@ -501,7 +501,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
 
                 // The file name is composed the same way as in DoDeletePattern, so the save and
                 // delete paths must stay in step.
-                string fileFullName = WobbleConstants.WobbleRecipeName + SelectedWobbleRecipeName + WobbleConstants.WobbleRecipeExtension;
+                string fileFullName = WobbleEditorConstants.WobbleRecipeName + SelectedWobbleRecipeName + WobbleConstants.WobbleRecipeExtension;
                 if (result == System.Windows.MessageBoxResult.Yes)
                 {
                     string filePath = Path.Combine(ApplicationFolders.ProfileFolder, fileFullName);
@@ -528,12 +528,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                     }
                 }
             }
-            else if (this.WobbleEditDisplyMode == WobbleEditDisplyMode.Device)
+            else if (this.WobbleEditDisplyMode == WobbleEditDisplyMode.DisplayCurrentItem)
             {
                 System.Windows.Forms.SaveFileDialog saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
                 saveFileDialog1.Filter = "XML File|*.xml";
                 saveFileDialog1.Title = "Save As new Wobble Recipe..";
-                saveFileDialog1.InitialDirectory = Path.Combine(ApplicationFolders.ProfileFolder, WobbleConstants.WobbleRecipeFolderName);
+                saveFileDialog1.InitialDirectory = Path.Combine(ApplicationFolders.ProfileFolder, WobbleEditorConstants.WobbleRecipeFolderName);
                 saveFileDialog1.FileName = SelectedWPatternItem.Name;
                 if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -581,12 +581,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
         public void SetupUIForCurrentlyDisplyWobblePattern(WobblePatternType wobblePatternType, object wobblePattern)
         {
             RecipePanelVisibility = AppDialogInfo.AddWobbleCollapsed;
-            this.WobbleEditDisplyMode = WobbleEditDisplyMode.Device;
+            this.WobbleEditDisplyMode = WobbleEditDisplyMode.DisplayCurrentItem;
 
             WPatternItem wobbleInfo = new WPatternItem();
             wobbleInfo.IsModified = false;
             wobbleInfo.IsSelected = false;
-            wobbleInfo.Name = WobbleConstants.AppliedWobbleName;
+            wobbleInfo.Name = WobbleEditorConstants.AppliedWobbleName;
             wobbleInfo.WobblePatternType = wobblePatternType;
 
             SelectedWPatternItem = wobbleInfo;
@@ -618,8 +618,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
         public float LissajousTimePlotSpeedMax { get { return GetFromStore(() => LissajousTimePlotSpeedMax); } set { SetToStore(() => LissajousTimePlotSpeedMax, value); } }
         public float CustomTimePlotSpeedMin { get { return GetFromStore(() => CustomTimePlotSpeedMin); } set { SetToStore(() => CustomTimePlotSpeedMin, value); } }
         public float CustomTimePlotSpeedMax { get { return GetFromStore(() => CustomTimePlotSpeedMax); } set { SetToStore(() => CustomTimePlotSpeedMax, value); } }
-        public string LissajousXWidthText { get { if (WobbleDistyanceUnit == UnitType.um) { return "X-Width(um)"; } else if (WobbleDistyanceUnit == UnitType.mm) { return "X-Width(mm)"; } return "X-Width"; } }
-        public string LissajousYWidthText { get { if (WobbleDistyanceUnit == UnitType.um) { return "Y-Width(um)"; } else if (WobbleDistyanceUnit == UnitType.mm) { return "Y-Width(mm)"; } return "Y-Width"; } }
+        public string LissajousXWidthText { get { if (WobbleDistyanceUnit == UnitType.Micrometer) { return "X-Width(um)"; } else if (WobbleDistyanceUnit == UnitType.Millimeter) { return "X-Width(mm)"; } return "X-Width"; } }
+        public string LissajousYWidthText { get { if (WobbleDistyanceUnit == UnitType.Micrometer) { return "Y-Width(um)"; } else if (WobbleDistyanceUnit == UnitType.Millimeter) { return "Y-Width(mm)"; } return "Y-Width"; } }
 
         /// <summary>
         /// Each Lissajous parameter setter refreshes the plot first and then writes to the selected
@@ -1126,7 +1126,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
         public float CircularPeriodMax { get { return GetFromStore(() => CircularPeriodMax); } set { SetToStore(() => CircularPeriodMax, value); } }
 
 
-        public string CircularThicknessText { get { if (WobbleDistyanceUnit == UnitType.um) { return "Thickness(um)"; } else if (WobbleDistyanceUnit == UnitType.mm) { return "Thickness(mm)"; } return "Thickness"; } }
+        public string CircularThicknessText { get { if (WobbleDistyanceUnit == UnitType.Micrometer) { return "Thickness(um)"; } else if (WobbleDistyanceUnit == UnitType.Millimeter) { return "Thickness(mm)"; } return "Thickness"; } }
 
         /// <summary>
         /// The plot is refreshed before the value is written back to the pattern, so a handler that
