@@ -5,8 +5,8 @@ namespace A
 {
     /// <summary>
     /// Stands where this part's packed resources (hidden strings, constants, embedded assemblies)
-    /// would be unpacked. It unpacks and decodes nothing: a missing resource gives null, and a
-    /// present one is refused.
+    /// would be unpacked. It unpacks and decodes nothing: a missing resource and a present one
+    /// are both refused, so a reader over it stops at its first use.
     /// </summary>
     internal static class GDL
     {
@@ -14,7 +14,7 @@ namespace A
         {
             if (stream == null)
             {
-                return null;
+                throw new System.Resources.MissingManifestResourceException();
             }
             throw new NotSupportedException();
         }

@@ -6,8 +6,8 @@ namespace A
 {
     /// <summary>
     /// Reads this part's hidden strings by byte offset from the part's own string resource, in
-    /// the shape of ConstantTable. The resource is not shipped, so data stays null and every read
-    /// throws.
+    /// the shape of ConstantTable. The resource is not shipped, so loading it throws and so does every
+    /// read.
     /// </summary>
     internal static class HDL
     {
