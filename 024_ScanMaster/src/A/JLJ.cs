@@ -1403,24 +1403,24 @@ namespace A
             float minX = default, maxX = default, minY = default, maxY = default;
             try
             {
-                minX = Single.MaxValue;
-                maxX = Single.MaxValue;
-                minY = Single.MinValue;
-                maxY = Single.MinValue;
+                minX = Int16.MinValue;
+                maxX = Int16.MaxValue;
+                minY = Int16.MinValue;
+                maxY = Int16.MaxValue;
                 // Calculate margin limits
-                if (unitType == UnitType.Metric)
+                if (unitType == UnitType.Millimeter)
                 {
                     maxX = maxX / scanProject.ProjectSettings.XFactor;
                     maxY = maxY / scanProject.ProjectSettings.YFactor;
                     minX = minX / scanProject.ProjectSettings.XFactor;
                     minY = minY / scanProject.ProjectSettings.YFactor;
                 }
-                else if (unitType == UnitType.USStandard)
+                else if (unitType == UnitType.Inch)
                 {
-                    maxX = maxX / scanProject.ProjectSettings.XFactor * Constants.InchInMM;
-                    maxY = maxY / scanProject.ProjectSettings.YFactor * Constants.InchInMM;
-                    minX = minX / scanProject.ProjectSettings.XFactor * Constants.InchInMM;
-                    minY = minY / scanProject.ProjectSettings.YFactor * Constants.InchInMM;
+                    maxX = maxX / scanProject.ProjectSettings.XFactor / Constants.InchInMM;
+                    maxY = maxY / scanProject.ProjectSettings.YFactor / Constants.InchInMM;
+                    minX = minX / scanProject.ProjectSettings.XFactor / Constants.InchInMM;
+                    minY = minY / scanProject.ProjectSettings.YFactor / Constants.InchInMM;
                 }
 
                 // A null bounds never counts as inside the margins.
