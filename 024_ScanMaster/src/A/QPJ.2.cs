@@ -418,6 +418,11 @@ namespace A
         /// </summary>
         public void ImportNewDrawingData(string fileName)
         {
+            if (Path.GetExtension(fileName).ToLower(System.Globalization.CultureInfo.CurrentCulture) == ".mkh")
+            {
+                ((HKJ)this).Z(new ImportHelper().ReadDrawing(fileName), Path.GetFileNameWithoutExtension(fileName));
+                return;
+            }
             using (FileReaderHelper reader = new FileReaderHelper(fileName, true, false, false))
             {
                 LaserProperties laserProperties = null;
