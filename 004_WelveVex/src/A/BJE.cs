@@ -28,7 +28,11 @@ namespace A
             {
                 case ScanShapeType.Dot:
                     DotShape dot = (DotShape)shape;
-                    result = new IxtadorDot { X = dot.X, Y = dot.Y, Z = dot.Z };
+                    IxtadorDot ixtadorDot = (IxtadorDot)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.Dot);
+                    ixtadorDot.X = dot.X;
+                    ixtadorDot.Y = dot.Y;
+                    ixtadorDot.Z = dot.Z;
+                    result = ixtadorDot;
                     break;
                 case ScanShapeType.Text:
                     result = ((TextShape)shape).GetIxtadorTextShape();

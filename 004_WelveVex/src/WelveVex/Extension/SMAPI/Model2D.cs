@@ -72,6 +72,7 @@ namespace WelveVex.Extension.SMAPI
         {
             get
             {
+                _tightBoundaryPoints = null;
                 CalculateTightBoundary();
                 if (_tightBoundaryPoints != null)
                 {
@@ -111,7 +112,7 @@ namespace WelveVex.Extension.SMAPI
                         var dot = (IxtadorDot)shape;
                         var dotPointX = dot.X;
                         var dotPointY = dot.Y;
-                        dot.X = (float)(dotPointX * reserveRatio + dotPointY * verticalMirrorAndReserveRatio+ matrixMoveX);
+                        dot.X = (float)(dotPointX * reserveRatio + dotPointY * horizontalMirrorAndReserveRatio+ matrixMoveX);
                         dot.Y = (float)(dotPointX * verticalMirrorAndReserveRatio + dotPointY * horizontalAndVerticalMirrorAndReserveRatio + matrixMoveY);
                         break;
                     case IxtadorShapeType.Line:
@@ -199,20 +200,9 @@ namespace WelveVex.Extension.SMAPI
         {
             var result = new List<Point3D>();
 
-            float reserveRatio = _transformationMatrix.Elements[0];
-            float verticalMirrorAndReserveRatio = _transformationMatrix.Elements[1];
-
-            float horizontalMirrorAndReserveRatio = _transformationMatrix.Elements[2];
-            float horizontalAndVerticalMirrorAndReserveRatio = _transformationMatrix.Elements[3];
-
-            float matrixMoveX = _transformationMatrix.Elements[4];
-            float matrixMoveY = _transformationMatrix.Elements[5];
-
             foreach (var point in points)
             {
                 var point3D = new Point3D(point.X, point.Y, point.Z);
-                point3D.MatrixOperation(reserveRatio, verticalMirrorAndReserveRatio,
-                    horizontalMirrorAndReserveRatio, horizontalAndVerticalMirrorAndReserveRatio, matrixMoveX, matrixMoveY);
                 result.Add(point3D);
             }
             return result;
@@ -223,8 +213,8 @@ namespace WelveVex.Extension.SMAPI
         /// </summary>
         private void CalculateTightBoundary()
         {
-            // The outline is computed only once, while the field is null, and that result is
-            // reused by later reads.
+            // The outline is computed from the transformed layers, so its points are output
+            // coordinates.
             if (_tightBoundaryPoints == null)
             {
                 var layers = LayerList;
@@ -403,8 +393,8 @@ namespace WelveVex.Extension.SMAPI
                 //[d,-b;-c,a]              
                 //2〕再用逆矩阵乘结果；[x;y]=[a'd'b'c'e'f']*[u;v]=[a'u+c'v+e';b'u+d'v+f']              
 
-                var dx_div = (m22 * dx - m12 * dy) / div;
-                var dy_div = (-m21 * dx + m11 * dy) / div;
+                var dx_div = (m22 * dx - m21 * dy) / div;
+                var dy_div = (-m12 * dx + m11 * dy) / div;
                 dx = dx_div;
                 dy = dy_div;
 
@@ -448,10 +438,10 @@ namespace WelveVex.Extension.SMAPI
         /// <param name="referencePoint">旋转中心</param>
         public void Rotate(float angle, Point3D referencePoint)
         {
-            // All three steps are prepended, so the last one prepended acts on the points first.
-            _transformationMatrix.Translate(-referencePoint.X, -referencePoint.Y, MatrixOrder.Prepend);
-            _transformationMatrix.Rotate(angle * 180 / 3.14f, MatrixOrder.Prepend);
-            _transformationMatrix.Translate(referencePoint.X, referencePoint.Y, MatrixOrder.Prepend);
+            // All three steps are appended, as the reference point is in output coordinates.
+            _transformationMatrix.Translate(-referencePoint.X, -referencePoint.Y, MatrixOrder.Append);
+            _transformationMatrix.Rotate((float)(angle * 180 / Math.PI), MatrixOrder.Append);
+            _transformationMatrix.Translate(referencePoint.X, referencePoint.Y, MatrixOrder.Append);
 
         }
 
@@ -475,11 +465,11 @@ namespace WelveVex.Extension.SMAPI
             if (referencePoint != null)
             {
                 //1、移动到目标坐标系原点，即:the_matrix.translate(-targetPosition.x, -targetPosition.y);
-                _transformationMatrix.Translate(-referencePoint.X, -referencePoint.Y, MatrixOrder.Prepend);
+                _transformationMatrix.Translate(-referencePoint.X, -referencePoint.Y, MatrixOrder.Append);
                 //2、相对新原点进行缩放
-                _transformationMatrix.Scale(scaleX, scaleY, MatrixOrder.Prepend);
+                _transformationMatrix.Scale(scaleX, scaleY, MatrixOrder.Append);
                 //3、还原至正常坐标系，即:the_matrix.translate(targetPosition.x, targetPosition.y);
-                _transformationMatrix.Translate(referencePoint.X, referencePoint.Y, MatrixOrder.Prepend);
+                _transformationMatrix.Translate(referencePoint.X, referencePoint.Y, MatrixOrder.Append);
             }
         }
 
@@ -491,9 +481,8 @@ namespace WelveVex.Extension.SMAPI
         public void Scale(RectangleF rectangle, bool maintainAspectRatio)
         {
             IxtadorRectangle globalSize = new IxtadorRectangle();
-            // The scale ratios come from the untransformed layers, not from the current matrix
-            // result.
-            if (Operation.OperationHelper.GetBoundingBox(_layerList, globalSize))
+            // The scale ratios come from the transformed layers, the current matrix result.
+            if (Operation.OperationHelper.GetBoundingBox(LayerList, globalSize))
             {
                 float scaleWidth = rectangle.Width / (float)globalSize.Width;
                 float scaleHeight = rectangle.Height / (float)globalSize.Height;
@@ -507,15 +496,15 @@ namespace WelveVex.Extension.SMAPI
                     scaleHeight = zoom;
                 }
 
-                // Matrix.Scale prepends by default, so it scales the source coordinates before any
-                // existing transform.
-                _transformationMatrix.Scale(scaleWidth, scaleHeight);
+                // The scale is appended, so it scales the output coordinates after any existing
+                // transform.
+                _transformationMatrix.Scale(scaleWidth, scaleHeight, MatrixOrder.Append);
 
-                var point = _layerList.GetReferencePoint(ReferencePositionType.CenterMiddle);
+                var point = LayerList.GetReferencePoint(ReferencePositionType.CenterMiddle);
                 if (point != null)
                 {
-                    // The centre offset is measured from the untransformed bound centre to the
-                    // rectangle centre, and then passed to Move in output units.
+                    // The centre offset is measured from the scaled bound centre to the rectangle
+                    // centre, and then passed to Move in output units.
                     var distanceX = rectangle.X + rectangle.Width / 2f - point.X;
                     var distanceY = rectangle.Y + rectangle.Height / 2f - point.Y;
 
@@ -547,7 +536,7 @@ namespace WelveVex.Extension.SMAPI
         public void Resize(float width, float height, ReferencePositionType referenceStyle)
         {
             IxtadorRectangle globalSize = new IxtadorRectangle();
-            if (Operation.OperationHelper.GetBoundingBox(_layerList, globalSize))
+            if (Operation.OperationHelper.GetBoundingBox(LayerList, globalSize))
             {
                 var globalWidth = globalSize.Width;
                 var globalHeight = globalSize.Height;

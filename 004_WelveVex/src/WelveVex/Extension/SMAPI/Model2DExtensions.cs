@@ -8,8 +8,8 @@ using WelveVex.ScanDevice.Base;
 namespace WelveVex.Extension.SMAPI
 {
     /// <summary>
-    /// The point and list helpers the 2D model calls: the layers' reference point, the matrix on a
-    /// scan point, and the list and vector steps of its convex hull.
+    /// The point and list helpers the 2D model calls: the layers' reference point, and the list
+    /// and vector steps of its convex hull.
     /// </summary>
     internal static class Model2DExtensions
     {
@@ -22,17 +22,6 @@ namespace WelveVex.Extension.SMAPI
             IxtadorRectangle boundingBox = new IxtadorRectangle();
             return OperationHelper.GetBoundingBox(layers, boundingBox)
                 ? IxtadorRectangle.GetReferencePoint(BoundaryHelper.GetReferenceStyle(referenceStyle), boundingBox) : null;
-        }
-
-        /// <summary>
-        /// Applies the affine matrix given by its elements in Matrix order to X and Y, as
-        /// IxtadorPoint.Transform does.
-        /// </summary>
-        internal static void MatrixOperation(this Point3D point, float m11, float m12, float m21, float m22, float dx, float dy)
-        {
-            float x = point.X;
-            point.X = m11 * x + m21 * point.Y + dx;
-            point.Y = m12 * x + m22 * point.Y + dy;
         }
 
         /// <summary>

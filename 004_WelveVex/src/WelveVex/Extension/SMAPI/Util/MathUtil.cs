@@ -12,8 +12,8 @@ namespace WelveVex.Extension.SMAPI.Util
         #region Private Methods
 
         /// <summary>
-        /// Returns how many of the unit fit in one inch: 10 for Centimeter and 25.4 for every other
-        /// DistanceUnit value, so any unit other than Centimeter is handled as millimetres.
+        /// Returns how many of the unit fit in one inch: 1 for Inches, 2.54 for Centimeter and 25.4
+        /// for every other DistanceUnit value, so any other unit is handled as millimetres.
         /// </summary>
         private static float GetDistanceFactor(DistanceUnit source)
         {
@@ -21,8 +21,11 @@ namespace WelveVex.Extension.SMAPI.Util
 
             switch (source)
             {
+                case DistanceUnit.Inches:
+                    factor = 1;
+                    break;
                 case DistanceUnit.Centimeter:
-                    factor = 10;
+                    factor = 2.54f;
                     break;
                 default:
                     factor = 25.4f;
@@ -270,11 +273,9 @@ namespace WelveVex.Extension.SMAPI.Util
             float valueToConvert)
         {
             var factor = 25.4f;
-            // factor = per-inch count of the destination divided by that of the source. Example:
-            // Centimeter to any other unit gives 25.4 / 10 * 25.4 / 25.4 = 2.54... wait, it is
-            // 25.4 / 10 = 2.54 times 25.4, divided back through the source, giving 10 per source
-            // unit for cm to mm. Same unit in and out gives 1.
-            factor = 25.4f / GetDistanceFactor(sourceUnit);
+            // factor = per-inch count of the destination divided by that of the source: 10 for cm
+            // to mm, 1 for the same unit in and out.
+            factor = 1f / GetDistanceFactor(sourceUnit);
             factor *= GetDistanceFactor(destinationUnit);
             return valueToConvert * factor;
         }
