@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Ixtador.Framework.Algorithm;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 using ScanMaster.Customize;
 using Xunit;
 
@@ -152,6 +154,29 @@ namespace Tests.Ixtador
             Assert.Same(lines[3], result.NonJoinedShapes.Single());
             IList<IxtadorShape> outline = ShapeExploder.ExplodeShapes(path, ExplodeOption.DotsAndLines, true, 0.01f).ResultShapes;
             Assert.Equal(new[] { "10,0 0,0", "0,0 0,0.02", "0,0.02 10,10", "10,10 10,0.05", "10,0.05 10,0" }, outline.Select(Text));
+        }
+
+        // A layer's chains split into closed and open ones, two shapes as well as more; an arc's
+        // length leads back to its angle.
+        [Fact]
+        public void ClosedAndOpenChainsSplitAndArcLengthsGiveTheirAngles()
+        {
+            var square = new IxtadorLayer();
+            square.ShapeList.Add(Polyline(true, 0, 0, 10, 0, 10, 10, 0, 10));
+            square.ShapeList.Add(Line(20, 0, 30, 0));
+            var corner = new IxtadorLayer();
+            corner.ShapeList.Add(Line(0, 0, 5, 0));
+            corner.ShapeList.Add(Line(5, 0, 5, 5));
+
+            Assert.Same(square.ShapeList[0], ClosedShapeExtractor.ExtractClosedShapes(new[] { square }, 0.01f).Single().ShapeList.Single());
+            Assert.Same(square.ShapeList[1], ClosedShapeExtractor.ExtractOpenedShapes(new[] { square }, 0.01f).Single().ShapeList.Single());
+            Assert.Equal(corner.ShapeList, ClosedShapeExtractor.ExtractOpenedShapes(new[] { corner }, 0.01f).Single().ShapeList);
+
+            // A quarter of a half circle of radius 10 from 0; 2 of a circle's arc from 1; an ellipse.
+            Assert.Equal(Math.PI / 2, EllipseUtil.FindAngleForArcLength((float)(5 * Math.PI), 0f, (float)Math.PI, 10f, 10f), 3);
+            Assert.Equal(1.2, EllipseUtil.FindAngleForArcLength(2f, 1f, 2f, 10f, 10f), 3);
+            float length = EllipseUtil.FindLengthOfEllipticalArc(0f, 0.7f, 20f, 10f);
+            Assert.Equal(0.7, EllipseUtil.FindAngleForArcLength(length, 0f, (float)Math.PI, 20f, 10f), 3);
         }
 
         [Fact]

@@ -104,13 +104,6 @@ namespace Ixtador.Framework.Algorithm
                         if (ShapeUtil.UpdateEndPoints(ixtadorShape, startPoint, endPoint))
                         {
                             list2.Add(ixtadorShape);
-                            // With exactly two shapes only the first one is classified, and the
-                            // second shape is never examined.
-                            if (item2.ShapeList.Count == 2)
-                            {
-                                AddChain(startPoint, endPoint, maximumDistance, list2, ref num, list, item);
-                                continue;
-                            }
                             for (int i = 1; i < item2.ShapeList.Count; i++)
                             {
                                 IxtadorShape shapeAt = item2.ShapeList[i];

@@ -683,7 +683,7 @@ namespace Ixtador.Framework.Util
             float prevAngle = Units.Degree180, lengthFound;
             float angle = startAngle;
             float endAngle = sweepAngle + startAngle;
-            float bufferZone = Units.Degree360;
+            float bufferZone = Units.Epsilon;
 
             // endAngle is brought into the range (angle, angle + 2PI] for a positive sweep, and
             // [angle - 2PI, angle) otherwise, so the bisection below works on a single turn.

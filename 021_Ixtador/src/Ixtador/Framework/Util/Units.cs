@@ -15,7 +15,6 @@ namespace Ixtador.Framework.Util
         public const float PiOfDegree270 = 3 * Pi / 2;
         public const float PiOfDegree360 = 2 * Pi;
         public const float Degree180 = 180f;
-        public const float Degree360 = 360f;
         public const float Two = 2f;
         /// <summary>
         /// Tolerance of an angle comparison: IxtadorPoint's GSIPOINT_EPSILON.
