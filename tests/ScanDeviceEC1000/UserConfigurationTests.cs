@@ -28,5 +28,22 @@ namespace Tests.ScanDeviceEC1000
             Assert.Equal("Lot", saved.UserVar1);
             Assert.Equal("Shift", saved.UserVar2);
         }
+
+        // The controller reads an offset with a decimal point as millimetres and a whole number
+        // as bits; a file the page saves in millimetres reads back in millimetres.
+        [Fact]
+        public void OffsetsWithADecimalPointAreMillimetres()
+        {
+            const string File = "<?xml version=\"1.0\"?><Data type=\"UserConfigData\" rev=\"3.0\"><XOff>{0}</XOff><YOff>-4</YOff></Data>";
+            Assert.Equal(OffsetUnitType.Millimeters, UserConfiguration.Deserialize(string.Format(File, "3.0")).OffsetUnitType);
+            Assert.Equal(OffsetUnitType.Millimeters, UserConfiguration.Deserialize(string.Format(File, "2.5")).OffsetUnitType);
+            UserConfiguration bits = UserConfiguration.Deserialize(string.Format(File, "12"));
+            Assert.Equal(OffsetUnitType.Bits, bits.OffsetUnitType);
+
+            bits.OffsetUnitType = OffsetUnitType.Millimeters;
+            UserConfiguration saved = UserConfiguration.Deserialize(bits.Serialize());
+            Assert.Equal(OffsetUnitType.Millimeters, saved.OffsetUnitType);
+            Assert.Equal(12f, saved.XOffset);
+        }
     }
 }

@@ -347,7 +347,7 @@ namespace WelveVex.ScanDevice.EC1000
                                     // offset switches it to Millimeters, it is never switched back
                                     // during this parse.
                                     userConfiguration.XOffset = Convert.ToSingle(childNode.InnerText, CultureInfo.InvariantCulture);
-                                    if ( childNode.InnerText.EndsWith("mm", StringComparison.CurrentCulture))
+                                    if ( OffsetUnitTypeParser.IsMillimeters(childNode.InnerText))
                                     {
                                         userConfiguration.OffsetUnitType = OffsetUnitType.Millimeters;
                                     }
@@ -355,7 +355,7 @@ namespace WelveVex.ScanDevice.EC1000
 
                                 case AnsiStrings.tmBrmpat_YOffset:
                                     userConfiguration.YOffset = Convert.ToSingle(childNode.InnerText, CultureInfo.InvariantCulture);
-                                    if (childNode.InnerText.EndsWith("mm", StringComparison.CurrentCulture))
+                                    if (OffsetUnitTypeParser.IsMillimeters(childNode.InnerText))
                                     {
                                         userConfiguration.OffsetUnitType = OffsetUnitType.Millimeters;
                                     }
@@ -363,7 +363,7 @@ namespace WelveVex.ScanDevice.EC1000
 
                                 case AnsiStrings.tmBrmpat_ZOffset:
                                     userConfiguration.ZOffset = Convert.ToSingle(childNode.InnerText, CultureInfo.InvariantCulture);
-                                    if (childNode.InnerText.EndsWith("mm", StringComparison.CurrentCulture))
+                                    if (OffsetUnitTypeParser.IsMillimeters(childNode.InnerText))
                                     {
                                         userConfiguration.OffsetUnitType = OffsetUnitType.Millimeters;
                                     }
