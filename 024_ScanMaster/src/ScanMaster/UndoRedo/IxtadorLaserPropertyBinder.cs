@@ -405,7 +405,7 @@ namespace ScanMaster.UndoRedo
 
         LaserVariable A.ZKJ.RB(LaserProfile laserProfile) => AddLaserVariable(laserProfile);
 
-        bool A.ZKJ.SB(LaserProfile laserProfile) => CanAddLaserVariable(laserProfile);
+        bool A.ZKJ.SB(LaserProfile laserProfile) => !CanAddLaserVariable(laserProfile);
 
         void A.ZKJ.TB(LaserProperties laserProperties) => SaveMaterialToLibraryEditor(laserProperties);
 
