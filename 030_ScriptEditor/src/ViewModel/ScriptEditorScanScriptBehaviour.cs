@@ -13,7 +13,7 @@ namespace ScriptEditor.ViewModel
     /// Attached to an AvalonEdit TextEditor; routes keys and typed text to the
     /// ScriptEditorControlVM in DataContext and owns the completion and insight popups.
     /// </summary>
-    internal class ScriptEditorScanScriptBehaviour : Behavior<TextEditor> 
+    public class ScriptEditorScanScriptBehaviour : Behavior<TextEditor> 
     {
         #region Dependency Properties
         /// <summary>

@@ -6,7 +6,7 @@ namespace ScriptEditor.ViewModel.Utilities
     /// <summary>
     /// Holds the caret's line and column as bindable values.
     /// </summary>
-    internal class CaretLocation: PropertyStoreViewModelBase
+    public class CaretLocation: PropertyStoreViewModelBase
     {
         #region Properties
 
