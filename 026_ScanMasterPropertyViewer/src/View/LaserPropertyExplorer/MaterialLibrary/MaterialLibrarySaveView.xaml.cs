@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows;
 
 namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer.MaterialLibrary
@@ -10,6 +11,27 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer.MaterialLibrary
         public MaterialLibrarySaveView()
         {
             InitializeComponent();
+            DataContextChanged += OnDataContextChanged;
+        }
+
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            INotifyPropertyChanged viewModel = e.NewValue as INotifyPropertyChanged;
+            if (viewModel != null)
+            {
+                viewModel.PropertyChanged += OnViewModelPropertyChanged;
+            }
+        }
+
+        /// <summary>
+        /// The window closes with a true result once the view model has saved the profile.
+        /// </summary>
+        private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "CommitDone")
+            {
+                DialogResult = true;
+            }
         }
     }
 }
