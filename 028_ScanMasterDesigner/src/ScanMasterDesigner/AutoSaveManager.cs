@@ -46,6 +46,14 @@ namespace ScanMasterDesigner
             }
         }
 
+        /// <summary>
+        /// The list of the recorded backups to pick from; made when there is at least one.
+        /// </summary>
+        public AutoSaveViewer AutoSaveViewer
+        {
+            get { return autoSaveViewer; }
+        }
+
         public System.Collections.ObjectModel.ObservableCollection<AutoSaveFileVM> RecoveryListDataCollection
         {
             get { return GetFromStore(() => this.RecoveryListDataCollection); }
