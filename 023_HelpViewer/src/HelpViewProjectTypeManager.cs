@@ -11,6 +11,8 @@ using System.Collections.ObjectModel;
 using System.Reflection;
 using System.Windows;
 
+[assembly: ProjectTypeManager(typeof(HelpViewer.HelpViewProjectTypeManager))]
+
 namespace HelpViewer
 {
     /// <summary>
