@@ -246,8 +246,9 @@ namespace Xceed.Wpf.AvalonDock.Controls
     }
 
     /// <summary>
-    /// A pane's tab: its content is the pane's item, shown through the manager's template selector;
-    /// its own data is itself, so a style binds the item as Model.
+    /// A pane's tab: its content is the pane's item, shown through the manager's template selector
+    /// in a presenter of its own, so the view and its data stay while another tab is chosen; the
+    /// tab's own data is itself, so a style binds the item as Model.
     /// </summary>
     public class LayoutItem : TabItem
     {
@@ -262,8 +263,7 @@ namespace Xceed.Wpf.AvalonDock.Controls
             LayoutElement = layoutElement;
             Model = layoutElement.Content;
             DataContext = this;
-            Content = Model;
-            ContentTemplateSelector = manager.LayoutItemTemplateSelector;
+            Content = new ContentPresenter { Content = Model, ContentTemplateSelector = manager.LayoutItemTemplateSelector };
             if (layoutElement.IsDocument)
             {
                 Header = layoutElement;
