@@ -279,7 +279,7 @@ namespace Xceed.Wpf.AvalonDock.Controls
             }
         }
 
-        public LayoutContent LayoutElement { get; }
+        internal LayoutContent LayoutElement { get; }
 
         /// <summary>The item of the source that the pane shows.</summary>
         public object Model { get; }
@@ -349,11 +349,11 @@ namespace Xceed.Wpf.AvalonDock.Layout
 
         public string ContentId { get; set; }
 
-        public string Title { get; set; }
+        internal string Title { get; set; }
 
         public object Content { get; set; }
 
-        public bool IsSelected { get; set; }
+        internal bool IsSelected { get; set; }
 
         /// <summary>Takes the pane out of the layout.</summary>
         public void Close()
