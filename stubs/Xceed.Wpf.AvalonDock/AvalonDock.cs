@@ -232,7 +232,7 @@ namespace Xceed.Wpf.AvalonDock
             }
             if (pane == documentPane && documentPane.SelectedItem != null && e.RemovedItems.Count > 0)
             {
-                ActiveContent = ((LayoutItem)documentPane.SelectedItem).Model;
+                SetCurrentValue(ActiveContentProperty, ((LayoutItem)documentPane.SelectedItem).Model);
             }
         }
     }
