@@ -1,9 +1,13 @@
 namespace ScanMasterDesigner.View {
     using A;
     using System;
+    using System.Collections;
+    using System.Collections.ObjectModel;
+    using System.Collections.Specialized;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Ribbon;
+    using System.Windows.Input;
     using System.Windows.Media;
 
     public partial class MainWindow : RibbonWindow {
@@ -15,6 +19,37 @@ namespace ScanMasterDesigner.View {
             this.InitializeComponent();
             this.SizeChanged += this.MainWindow_SizeChanged;
             this.StateChanged += this.MainWindow_StateChanged;
+            this.DataContextChanged += this.MainWindow_DataContextChanged;
+        }
+
+        /// <summary>
+        /// The window's key bindings are the ribbon manager's shortcut bindings, copied again each
+        /// time the manager rebuilds them (a shortcut preference changed, another editor active).
+        /// </summary>
+        private void MainWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e) {
+            MainframeApplication application = default(MainframeApplication);
+            ObservableCollection<InputBinding> inputBindings = default(ObservableCollection<InputBinding>);
+            try {
+                application = e.NewValue as MainframeApplication;
+                if (application != null) {
+                    inputBindings = ((ViewModel.RibbonManager)application.RibbonManager).InputBindingCollection;
+                    inputBindings.CollectionChanged += this.InputBindingCollection_CollectionChanged;
+                    this.InputBindingCollection_CollectionChanged(inputBindings, null);
+                }
+            } catch (Exception ex) {
+                CBL.B(ex, this, sender, (object)e, application, inputBindings);
+                throw;
+            }
+        }
+
+        private void InputBindingCollection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
+            try {
+                this.InputBindings.Clear();
+                this.InputBindings.AddRange((ICollection)sender);
+            } catch (Exception ex) {
+                CBL.B(ex, this, sender, e);
+                throw;
+            }
         }
 
         public Ribbon Ribbon {
