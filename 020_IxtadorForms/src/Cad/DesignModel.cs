@@ -219,7 +219,21 @@ namespace Ixtador.Forms.Cad
 
         Select,
 
-        ZoomSelection
+        ZoomSelection,
+
+        PathOptimization,
+
+        CutterCompensation,
+
+        DirectionalOptimization,
+
+        LeadInLeadOut,
+
+        PercOptimize,
+
+        NickOptimize,
+
+        MarkingQuality
     }
       
     /// <summary>

@@ -747,15 +747,18 @@ namespace A
         }
 
         /// <summary>
-        /// The application menu's save, save as, export and close commands act on this project
-        /// (save as forgets the file, so the writer asks for one, and keeps it when none is
-        /// chosen; export is the active image's); shortcut keys run the type manager's command
-        /// of the same name on this project.
+        /// The application menu's open, save, save as, export and close commands act on this
+        /// project (open asks for a project file to open beside it; save as forgets the file, so
+        /// the writer asks for one, and keeps it when none is chosen; export is the active
+        /// image's); shortcut keys run the type manager's command of the same name on this project.
         /// </summary>
         public void DispatchShortcutKeyCommand(string command)
         {
             switch (command)
             {
+                case "OpenCommand":
+                    TwoDScanProjectService.ApplicationService.ProjectEditorManager.OpenFile();
+                    break;
                 case "SaveCommand":
                     Scan2DProjectFileManager.SaveProjectWithPermission();
                     break;
@@ -788,6 +791,7 @@ namespace A
                     return ScanMasterDesigner.License.FeatureManager.Allows(ScanMasterDesigner.License.FeatureMatrix.Marking.Standard.SaveScanProject) && ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.SaveProject);
                 case "ExportCommand":
                     return ActiveEditor is ScanImageVM imageVM && imageVM.CanExecuteExport;
+                case "OpenCommand":
                 case "CloseCommand":
                     return true;
                 default:

@@ -1,7 +1,9 @@
 namespace ScanMaster.NewStructure
 {
     /// <summary>
-    /// The device commands a 2D project's ribbon and shortcuts start on the selected device.
+    /// What a 2D project's ribbon and shortcuts start through the project: the device commands on
+    /// the selected device, then the elements, automation objects, marking processes and hardware
+    /// that the Project tab adds to the project (and the script assistant it starts).
     /// </summary>
     public enum OpenEditorImageTypes
     {
@@ -16,6 +18,23 @@ namespace ScanMaster.NewStructure
         ScanActiveLayer,
         ScanSelectedShapes,
         TraceAlignActiveImage,
-        TraceAlignProject
+        TraceAlignProject,
+        TwoDImage,
+        Model3D,
+        Script,
+        Import,
+        Import2DImage,
+        Import3DModel,
+        ImportScript,
+        Tiling,
+        TrayMarking,
+        DatabaseConnectivity,
+        DllAutomation,
+        ScriptAssistant,
+        SyncMaster,
+        Engraving,
+        SurfaceMarking,
+        ToolPath,
+        Hardware
     }
 }

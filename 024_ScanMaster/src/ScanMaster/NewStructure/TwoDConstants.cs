@@ -1,11 +1,14 @@
 namespace ScanMaster.NewStructure
 {
-    using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Windows.Input;
+    using A;
     using Ixtador.Forms.Cad;
     using ScanMaster.Customize;
+    using ScanMaster.Scan3D.Misc;
     using ScanMasterDesigner.Framework;
+    using ScanMasterDesigner.Framework.Wpf;
 
     /// <summary>
     /// Constants of the 2D project type.
@@ -13,24 +16,227 @@ namespace ScanMaster.NewStructure
     internal static class TwoDConstants
     {
         /// <summary>
-        /// The 2D commands that the ribbon and the shortcut keys start by name: a command is named
-        /// after the action it starts (a device command, a canvas operation or a shape to insert).
+        /// The 2D commands that the ribbon and the shortcut keys start by name (the names of
+        /// Commands): each starts a device command or adds an element (OpenEditorImageTypes), a
+        /// canvas operation, a shape to insert, an editor command (OWJ, with the operation it hands
+        /// on) or the project's command of the application menu of the same action.
         /// </summary>
         internal static class UIShortcutCommand
         {
             public const string CloseActiveScanProject = "CloseActiveScanProject";
 
-            private static readonly Type[] actionTypes = { typeof(OpenEditorImageTypes), typeof(CanvasOperation), typeof(InsertingAction), typeof(CustomInsertingType) };
+            private static readonly Dictionary<string, object> actions = new Dictionary<string, object>();
+
+            private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+            static UIShortcutCommand()
+            {
+                Add(Commands.StandardOpen, "OpenCommand");
+                Add(Commands.StandardSave, "SaveCommand");
+                Add(Commands.StandardSaveAs, "SaveAsCommand");
+                Add(Commands.StandardExport, "ExportCommand");
+                Add(Commands.StandardClose, "CloseCommand");
+                Add(Commands.StandardCut, OWJ.Cut);
+                Add(Commands.StandardCopy, OWJ.Copy);
+                Add(Commands.StandardPaste, OWJ.Paste);
+                Add(Commands.StandardDelete, OWJ.Delete);
+                Add(Commands.StandardUndo, OWJ.Undo);
+                Add(Commands.StandardRedo, OWJ.Redo);
+                Add(Commands.StandardSelectShape, CanvasOperation.Select);
+                Add(Commands.SelectAll, OWJ.SelectAll);
+
+                Add(Commands.ViewZoomIn, OWJ.ZoomIn);
+                Add(Commands.ViewZoomOut, OWJ.ZoomOut);
+                Add(Commands.ViewPan, OWJ.Pan);
+                Add(Commands.ViewRotate, OWJ.RotateView);
+                Add(Commands.ViewShowField, OWJ.ShowField);
+                Add(Commands.ViewFitToAll, OWJ.ZoomAll);
+                Add(Commands.ViewFitToSelectedShape, OWJ.ZoomToSelectedShape);
+                Add(Commands.ViewZoomWindow, OWJ.ZoomWindow);
+
+                Add(Commands.MarkingStop, OpenEditorImageTypes.HardwareStop);
+                Add(Commands.MarkingTrace, OpenEditorImageTypes.TraceAlignActiveImage);
+                Add(Commands.MarkingAlign, OpenEditorImageTypes.TraceAlignProject);
+                Add(Commands.MarkingScanProject, OpenEditorImageTypes.ScanProject);
+                Add(Commands.MarkingScanActiveImage, OpenEditorImageTypes.ScanActiveImage);
+                Add(Commands.MarkingScanSelectedShapes, OpenEditorImageTypes.ScanSelectedShapes);
+
+                Add(Commands.BasicElementsTwoDImage, OpenEditorImageTypes.TwoDImage);
+                Add(Commands.BasicElementsModel3D, OpenEditorImageTypes.Model3D);
+                Add(Commands.BasicElementsScript, OpenEditorImageTypes.Script);
+                Add(Commands.BasicElementsImport, OpenEditorImageTypes.Import);
+                Add(Commands.BasicElementsImport2DImage, OpenEditorImageTypes.Import2DImage);
+                Add(Commands.BasicElementsImport3DModel, OpenEditorImageTypes.Import3DModel);
+                Add(Commands.BasicElementsImportScript, OpenEditorImageTypes.ImportScript);
+                Add(Commands.AutomationTiling, OpenEditorImageTypes.Tiling);
+                Add(Commands.AutomationTrayMarking, OpenEditorImageTypes.TrayMarking);
+                Add(Commands.AutomationDatabaseConnectivity, OpenEditorImageTypes.DatabaseConnectivity);
+                Add(Commands.AutomationDllAutomation, OpenEditorImageTypes.DllAutomation);
+                Add(Commands.AutomationScriptAssistant, OpenEditorImageTypes.ScriptAssistant);
+                Add(Commands.AutomationSyncMaster, OpenEditorImageTypes.SyncMaster);
+                Add(Commands.ProcessesEngraving, OpenEditorImageTypes.Engraving);
+                Add(Commands.ProcessesSurfaceMarking, OpenEditorImageTypes.SurfaceMarking);
+                Add(Commands.ProcessesToolPath, OpenEditorImageTypes.ToolPath);
+                Add(Commands.Hardware, OpenEditorImageTypes.Hardware);
+
+                Add(Commands.ShapesDot, InsertingAction.Dot);
+                Add(Commands.ShapesLine, InsertingAction.LineSLA);
+                Add(Commands.ShapesPolyline, InsertingAction.PolylinePoints);
+                Add(Commands.ShapesRectangle, InsertingAction.Rectangle2Pt);
+                Add(Commands.ShapesPolygon, InsertingAction.InscribeSymmetricPolygon);
+                Add(Commands.ShapesArc, InsertingAction.ArcSEC);
+                Add(Commands.ShapesCircle, InsertingAction.Circle2Pt);
+                Add(Commands.ShapesEllipse, InsertingAction.EllipseCAB);
+                Add(Commands.ShapesEllipticalArc, InsertingAction.EllipticalArcABSAEA);
+                Add(Commands.ShapesSpiral, InsertingAction.Spiral);
+                Add(Commands.ShapesPath, InsertingAction.Path);
+                Add(Commands.ShapesBezierPath, InsertingAction.BezierPath);
+                Add(Commands.ShapesText, InsertingAction.TextHorizontal);
+                Add(Commands.ShapesPathText, InsertingAction.PathText);
+                Add(Commands.ShapesLogo, InsertingAction.Logo);
+                Add(Commands.ShapesBarcode, InsertingAction.Barcode);
+                Add(Commands.ShapesImage, InsertingAction.Image);
+                Add(Commands.ShapesDrillShape, CustomInsertingType.DrillShape);
+
+                Add(Commands.TransformRotate, CanvasOperation.Rotate);
+                Add(Commands.TransformScale, CanvasOperation.Scale);
+                Add(Commands.TransformMove, CanvasOperation.Move);
+                Add(Commands.TransformMoveToOrigin, CanvasOperation.MoveToOrigin);
+                Add(Commands.TransformMirror, CanvasOperation.Mirror);
+                Add(Commands.TransformMirrorOnXAxis, CanvasOperation.MirrorOnXAxis);
+                Add(Commands.TransformMirrorOnYAxis, CanvasOperation.MirrorOnYAxis);
+                Add(Commands.TransformMirrorOnGivenAxis, CanvasOperation.MirrorOnGivenAxis);
+                Add(Commands.TransformMirrorFlipHorizontal, CanvasOperation.FlipHorizontal);
+                Add(Commands.TransformMirrorFlipVertical, CanvasOperation.FlipVertical);
+                Add(Commands.ArrayPolarArray, CanvasOperation.PolarArray);
+                Add(Commands.ArrayRectangularArray, CanvasOperation.RectangularArray);
+                Add(Commands.ModifyTrim, CanvasOperation.Trim);
+                Add(Commands.ModifyExtend, CanvasOperation.Extend);
+                Add(Commands.ModifyJoin, CanvasOperation.Join);
+                Add(Commands.ModifyBreak, CanvasOperation.Break);
+                Add(Commands.ModifyDivide, CanvasOperation.Divide);
+                Add(Commands.ModifyExplode, CanvasOperation.Explode);
+                Add(Commands.ModifyExplodePrimitives, CanvasOperation.ExplodeToPrimitives);
+                Add(Commands.ModifyGroup, CanvasOperation.Group);
+                Add(Commands.ModifyFillet, CanvasOperation.Fillet);
+                Add(Commands.ModifyChamfer, CanvasOperation.Chamfer);
+                Add(Commands.ModifyBridge, CanvasOperation.Bridge);
+                Add(Commands.ModifyAreaOperationsIntersection, CanvasOperation.Intersection);
+                Add(Commands.ModifyAreaOperationsUnion, CanvasOperation.Union);
+                Add(Commands.ModifyAreaOperationsDifference, CanvasOperation.Difference);
+                Add(Commands.HatchLineHatch, CanvasOperation.HatchLine);
+                Add(Commands.HatchOffsetHatch, CanvasOperation.HatchOffset);
+                Add(Commands.HatchOffsetInOut, CanvasOperation.HatchOffsetInOut);
+                Add(Commands.HatchHelixHatch, CanvasOperation.HatchHelix);
+                Add(Commands.OptimizeRemoveOverlaps, CanvasOperation.RemoveOverlaps);
+                Add(Commands.OptimizeSimplifyPolylines, CanvasOperation.SimplifyPolylines);
+                Add(Commands.OptimizeMarkingQuality, CanvasOperation.MarkingQuality);
+                Add(Commands.OptimizeMarkingOrder, CanvasOperation.SequenceEdit);
+                Add(Commands.OptimizePathOptimize, CanvasOperation.PathOptimization);
+                Add(Commands.OptimizeCutterCompensation, CanvasOperation.CutterCompensation);
+                Add(Commands.OptimizeDirectionalOptimize, CanvasOperation.DirectionalOptimization);
+                Add(Commands.OptimizeLeadInLeadOut, CanvasOperation.LeadInLeadOut);
+                Add(Commands.OptimizePercSupport, CanvasOperation.PercOptimize);
+                Add(Commands.OptimizeNickSupport, CanvasOperation.NickOptimize);
+
+                Add(Commands.AlignTopEdges, CanvasOperation.AlignTopEdge);
+                Add(Commands.AlignLeftEdges, CanvasOperation.AlignLeftEdge);
+                Add(Commands.AlignRightEdges, CanvasOperation.AlignRightEdge);
+                Add(Commands.AlignBottomEdges, CanvasOperation.AlignBottomEdge);
+                Add(Commands.AlignCentersHorizontally, CanvasOperation.AlignCentersHorizontal);
+                Add(Commands.AlignCentersVertically, CanvasOperation.AlignCentersVertical);
+                Add(Commands.AlignCenters, CanvasOperation.AlignCentersHorizontalAndVertical);
+                Add(Commands.MakeSameSizeSameWidth, CanvasOperation.MakeSameWidth);
+                Add(Commands.MakeSameSizeSameHeight, CanvasOperation.MakeSameHeight);
+                Add(Commands.MakeSameSizeSameSize, CanvasOperation.MakeSameSize);
+                Add(Commands.HorizontallyDistributeLeftEdges, CanvasOperation.DistributeLeftEdgesHorizontally);
+                Add(Commands.HorizontallyDistributeCenters, CanvasOperation.DistributeCenterHorizontally);
+                Add(Commands.HorizontallyDistributeRightEdges, CanvasOperation.DistributeRightEdgesHorizontally);
+                Add(Commands.VerticallyDistributeTopEdges, CanvasOperation.DistributeTopEdgesVertically);
+                Add(Commands.VerticallyDistributeCenters, CanvasOperation.DistributeCenterVertically);
+                Add(Commands.VerticallyDistributeBottomEdges, CanvasOperation.DistributeBottomEdgesVertically);
+                Add(Commands.SpacingHorizontallyEvenly, CanvasOperation.DistributeHorizontally);
+                Add(Commands.SpacingVerticallyEvenly, CanvasOperation.DistributeVertically);
+                Add(Commands.MeasureLinear, CanvasOperation.LinearLengthMeasurement);
+
+                Add(Commands.ScriptComment, OWJ.Comment);
+                Add(Commands.ScriptUncomment, OWJ.Uncomment);
+                Add(Commands.ScriptFind, OWJ.Find);
+                Add(Commands.ScriptReplace, OWJ.Replace);
+                Add(Commands.ScriptGoto, OWJ.GoTo);
+
+                Add(Commands.PrimitivesBox, OWJ.Add3DShape, Primitive3DShape.Box);
+                Add(Commands.PrimitivesCylinder, OWJ.Add3DShape, Primitive3DShape.Cylinder);
+                Add(Commands.PrimitivesCone, OWJ.Add3DShape, Primitive3DShape.Cone);
+                Add(Commands.PrimitivesSphere, OWJ.Add3DShape, Primitive3DShape.Sphere);
+                Add(Commands.ThreeDModelLighting, OWJ.Shape3DLighting);
+                Add(Commands.SolidEditingCut, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Cut);
+                Add(Commands.SolidEditingFuse, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Fuse);
+                Add(Commands.SolidEditingCommon, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Common);
+                Add(Commands.SolidOperationsFaceRevolve, OWJ.Shape3DCanvasOperation, Canvas3DOperation.FaceRevolve);
+                Add(Commands.SolidOperationsFaceExtrusion, OWJ.Shape3DCanvasOperation, Canvas3DOperation.FaceExtrusion);
+                Add(Commands.SolidOperationsFillet, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Fillet);
+                Add(Commands.SolidOperationsSelectionModeVertices, OWJ.Shape3DCanvasOperation, Canvas3DOperation.VerticesSelection);
+                Add(Commands.SolidOperationsSelectionModeEdges, OWJ.Shape3DCanvasOperation, Canvas3DOperation.EdgesSelection);
+                Add(Commands.SolidOperationsSelectionModeFaces, OWJ.Shape3DCanvasOperation, Canvas3DOperation.FacesSelection);
+                Add(Commands.SolidOperationsSelectionModeNeutral, OWJ.Shape3DCanvasOperation, Canvas3DOperation.NeutralSelection);
+                Add(Commands.TransformationsRotate, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Rotate);
+                Add(Commands.TransformationsRotateOnCanvas, OWJ.Shape3DCanvasOperation, Canvas3DOperation.RotateOnCanvas);
+                Add(Commands.TransformationsScale, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Scale);
+                Add(Commands.TransformationsMirror, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Mirror);
+                Add(Commands.TransformationsMove, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Move);
+                Add(Commands.TransformationsMoveOnCanvas, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveOnCanvas);
+                Add(Commands.TransformationsMoveToOriginCenterOfBoundingBox, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfBoundingBox);
+                Add(Commands.TransformationsMoveToOriginCenterOfFront, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfFront);
+                Add(Commands.TransformationsMoveToOriginCenterOfLeft, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfLeft);
+                Add(Commands.TransformationsMoveToOriginCenterOfRight, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfRight);
+                Add(Commands.TransformationsMoveToOriginCenterOfBack, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfBack);
+                Add(Commands.TransformationsMoveToOriginCenterOfTop, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfTop);
+                Add(Commands.TransformationsMoveToOriginCenterOfBottom, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfBottom);
+                Add(Commands.TransformationsAligningTop, OWJ.Shape3DCanvasOperation, Canvas3DOperation.TopAlign);
+                Add(Commands.TransformationsAligningBottom, OWJ.Shape3DCanvasOperation, Canvas3DOperation.BottomAlign);
+                Add(Commands.TransformationsAligningLeft, OWJ.Shape3DCanvasOperation, Canvas3DOperation.LeftAlign);
+                Add(Commands.TransformationsAligningRight, OWJ.Shape3DCanvasOperation, Canvas3DOperation.RightAlign);
+                Add(Commands.TransformationsAligningFront, OWJ.Shape3DCanvasOperation, Canvas3DOperation.FrontAlign);
+                Add(Commands.TransformationsAligningBack, OWJ.Shape3DCanvasOperation, Canvas3DOperation.BackAlign);
+                Add(Commands.TransformationsAligningCenterX, OWJ.Shape3DCanvasOperation, Canvas3DOperation.CenterXAlign);
+                Add(Commands.TransformationsAligningCenterY, OWJ.Shape3DCanvasOperation, Canvas3DOperation.CenterYAlign);
+                Add(Commands.TransformationsAligningCenterZ, OWJ.Shape3DCanvasOperation, Canvas3DOperation.CenterZAlign);
+                Add(Commands.TransformationsFaceOrientedAlignment, OWJ.Shape3DCanvasOperation, Canvas3DOperation.FaceOrientedAlignment);
+
+                Add(Commands.SurfaceMarkingAdd2DImage, OWJ.SurfaceMarkingToolbar, SurfaceMarkingOperation.Insert2DImage);
+                Add(Commands.SurfaceMarkingApply, OWJ.SurfaceMarkingToolbar, SurfaceMarkingOperation.Apply);
+                Add(Commands.ViewSurfaceMarkingObjectsShapeAndMappedImage, OWJ.SurfaceMarkingToolbar, SurfaceMarkingOperation.ShapeAndMappedImage);
+                Add(Commands.ViewSurfaceMarkingObjectsShapeAndBoundingBox, OWJ.SurfaceMarkingToolbar, SurfaceMarkingOperation.ShapeAndBoundingBox);
+                Add(Commands.ViewSurfaceMarkingObjectsMappedImageOnly, OWJ.SurfaceMarkingToolbar, SurfaceMarkingOperation.ThreeDImageOnly);
+                Add(Commands.ViewEngravedObjectsBoundaryOnly, OWJ.EngravingMarking, EngravingMarkingOperation.BoundaryOnly);
+                Add(Commands.ViewEngravedObjectsHatchOnly, OWJ.EngravingMarking, EngravingMarkingOperation.HatchOnly);
+                Add(Commands.ViewEngravedObjectsBoundaryAndHatch, OWJ.EngravingMarking, EngravingMarkingOperation.BoundaryAndHatch);
+                Add(Commands.EngravingSimulationStart, OWJ.EngravingMarking, EngravingMarkingOperation.StartSimulation);
+                Add(Commands.EngravingSimulationStop, OWJ.EngravingMarking, EngravingMarkingOperation.StopSimulation);
+            }
 
             /// <summary>
-            /// The shortcut keys of the 2D commands; none has a key until the user assigns one.
+            /// The shortcut keys of the 2D commands, those the type manager starts itself included;
+            /// none has a key (Key.None) until the user assigns one.
             /// </summary>
             public static IEnumerable<ShortcutKey> Values
             {
                 get
                 {
-                    return actionTypes.SelectMany(type => Enum.GetNames(type)).Concat(new[] { CloseActiveScanProject }).Select(name => new ShortcutKey(name, null, true));
+                    return actions.Keys.Concat(new[] { Commands.MarkingStart, Commands.OptimizeShowJumps, CloseActiveScanProject }).Select(name => new ShortcutKey(name, new CustomKeyGesture(Key.None), true));
                 }
+            }
+
+            private static void Add(string command, object action)
+            {
+                actions.Add(command, action);
+            }
+
+            private static void Add(string command, object action, object value)
+            {
+                actions.Add(command, action);
+                values.Add(command, value);
             }
 
             /// <summary>
@@ -38,22 +244,43 @@ namespace ScanMaster.NewStructure
             /// </summary>
             public static object GetAddShapeFromShortcut(string command)
             {
-                foreach (Type type in actionTypes)
+                object action;
+                if (command != null && actions.TryGetValue(command, out action))
                 {
-                    if (!string.IsNullOrEmpty(command) && Enum.GetNames(type).Contains(command))
-                    {
-                        return Enum.Parse(type, command);
-                    }
+                    return action;
                 }
                 return null;
             }
 
             /// <summary>
-            /// The value the command hands to its action: none of the 2D commands carries one.
+            /// The value the command hands to its action (the shape or operation of a 3D, surface
+            /// marking or engraving command), or null.
             /// </summary>
             public static object GetValueFromShortcut(string command)
             {
+                object value;
+                if (command != null && values.TryGetValue(command, out value))
+                {
+                    return value;
+                }
                 return null;
+            }
+
+            /// <summary>
+            /// The scan that the Mark group's start runs in the marking mode its scope buttons
+            /// select: the project (A), the active element (B) or its selected shapes (C).
+            /// </summary>
+            public static OpenEditorImageTypes GetScanOfProjectType(PWJ projectType)
+            {
+                switch (projectType)
+                {
+                    case PWJ.A:
+                        return OpenEditorImageTypes.ScanProject;
+                    case PWJ.C:
+                        return OpenEditorImageTypes.ScanSelectedShapes;
+                    default:
+                        return OpenEditorImageTypes.ScanActiveImage;
+                }
             }
         }
     }

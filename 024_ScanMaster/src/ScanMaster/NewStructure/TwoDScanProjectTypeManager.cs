@@ -1551,7 +1551,7 @@ namespace ScanMaster.NewStructure
         {
             if (this.Workspace2DVM.ActiveScanProjectVM != null)
             {
-                object image = TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(scan2DImageName);
+                object image = this.GetShortcutAction(scan2DImageName);
                 object insertType = TwoDConstants.UIShortcutCommand.GetValueFromShortcut(scan2DImageName);
 
                 // Device commands are sent to the device logic; other editor image types open
@@ -1590,6 +1590,20 @@ namespace ScanMaster.NewStructure
                     InsertingAction insertingAction = (InsertingAction)image;
                     this.Workspace2DVM.ActiveScanProjectVM.PerformInsertingAction(insertingAction);
                 }
+                else if (image is OWJ)
+                {
+                    this.Workspace2DVM.ActiveScanProjectVM.JC((OWJ)image, insertType);
+                }
+                else if (image is string)
+                {
+                    this.Workspace2DVM.ActiveScanProjectVM.DispatchShortcutKeyCommand((string)image);
+                }
+                else if (scan2DImageName == Commands.OptimizeShowJumps)
+                {
+                    // The jumps between shapes are drawn while the toggle is on.
+                    this.Ribbon2DManager.ImageOptimizeEnabled = !this.Ribbon2DManager.ImageOptimizeEnabled;
+                    this.Workspace2DVM.ActiveScanProjectVM.RefreshDesign();
+                }
                 else if (scan2DImageName == TwoDConstants.UIShortcutCommand.CloseActiveScanProject)
                 {
                     this.CloseActiveScanProject();
@@ -1606,7 +1620,7 @@ namespace ScanMaster.NewStructure
         {
             if (this.Workspace2DVM.ActiveScanProjectVM != null)
             {
-                object image = TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(shortcutCommand);
+                object image = this.GetShortcutAction(shortcutCommand);
                 object insertType = TwoDConstants.UIShortcutCommand.GetValueFromShortcut(shortcutCommand);
 
                 if (image is OpenEditorImageTypes)
@@ -1642,13 +1656,35 @@ namespace ScanMaster.NewStructure
                 {
                     return this.Workspace2DVM.ActiveScanProjectVM.IsInsertingActionSelected();
                 }
-                else if (shortcutCommand == TwoDConstants.UIShortcutCommand.CloseActiveScanProject)
+                else if (image is OWJ)
+                {
+                    return this.Workspace2DVM.ActiveScanProjectVM.IC((OWJ)image, insertType);
+                }
+                else if (image is string)
+                {
+                    return this.Workspace2DVM.ActiveScanProjectVM.CanExecuteCommand((string)image);
+                }
+                else if (shortcutCommand == Commands.OptimizeShowJumps || shortcutCommand == TwoDConstants.UIShortcutCommand.CloseActiveScanProject)
                 {
                     return true;
                 }
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// The action a 2D command starts; the Mark group's start runs the scan of the marking mode
+        /// that the group's scope buttons select.
+        /// </summary>
+        private object GetShortcutAction(string shortcutCommand)
+        {
+            if (shortcutCommand == Commands.MarkingStart)
+            {
+                return TwoDConstants.UIShortcutCommand.GetScanOfProjectType(this.Ribbon2DManager.SelectedProjectType);
+            }
+
+            return TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(shortcutCommand);
         }
 
         /// <summary>

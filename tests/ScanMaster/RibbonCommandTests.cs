@@ -1,0 +1,53 @@
+using System.Linq;
+using A;
+using Ixtador.Forms.Cad;
+using ScanMaster.NewStructure;
+using ScanMaster.Scan3D.Misc;
+using Xunit;
+
+namespace Tests.ScanMasterPart
+{
+    // The 2D ribbon's buttons and the shortcut keys hand the command's name to the type manager
+    // (HMJ.ExecuteCommand, QPJ.DispatchShortcutKeyCommand), which starts what the name's lookup
+    // gives: a shape to insert, a canvas operation, a new element of the project, an editor
+    // command. The type manager and the project editor are WPF view models that do not load here,
+    // so the lookup they dispatch on is run.
+    public class RibbonCommandTests
+    {
+        [Fact]
+        public void TheRibbonsNamesStartTheActionsTheyName()
+        {
+            Assert.Equal(InsertingAction.LineSLA, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.ShapesLine));
+            Assert.Equal(CanvasOperation.Explode, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.ModifyExplode));
+            Assert.Equal(OpenEditorImageTypes.Import, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.BasicElementsImport));
+            Assert.Equal(OWJ.Undo, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.StandardUndo));
+            Assert.Null(TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.StandardUndo));
+            Assert.Equal(OWJ.Add3DShape, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.PrimitivesBox));
+            Assert.Equal(Primitive3DShape.Box, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.PrimitivesBox));
+        }
+
+        // Every shortcut the type manager offers must have a gesture (the ribbon manager keys its
+        // bindings by gesture, and a null one throws) and a name that starts something.
+        [Fact]
+        public void EveryShortcutHasAGestureAndStartsAnAction()
+        {
+            string[] startedByTheTypeManager = { Commands.MarkingStart, Commands.OptimizeShowJumps, TwoDConstants.UIShortcutCommand.CloseActiveScanProject };
+            var shortcuts = TwoDConstants.UIShortcutCommand.Values.ToList();
+
+            Assert.All(shortcuts, shortcut => Assert.NotNull(shortcut.Keys));
+            Assert.All(shortcuts, shortcut => Assert.True(startedByTheTypeManager.Contains(shortcut.Command) || TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(shortcut.Command) != null, shortcut.Command));
+            Assert.Equal(shortcuts.Count, shortcuts.Select(shortcut => shortcut.Command).Distinct().Count());
+            Assert.Null(TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(null));
+        }
+
+        // The Mark group's start marks what its scope buttons choose, in the marking mode the
+        // project editor gives each scan (project A, active element B, selected shapes C).
+        [Fact]
+        public void StartMarksTheChosenScope()
+        {
+            Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.A));
+            Assert.Equal(OpenEditorImageTypes.ScanActiveImage, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.B));
+            Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.C));
+        }
+    }
+}
