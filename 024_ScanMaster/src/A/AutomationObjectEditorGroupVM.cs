@@ -1,14 +1,19 @@
 namespace A
 {
+    using ScanMaster.Data.Automation;
+    using ScanMaster.ViewModel;
+    using ScanMasterDesigner.Framework.Extensions;
+
     /// <summary>
-    /// The group of a project's automation object editors: a change of their selection updates
-    /// the ribbon, whose automation tools follow the selected editor.
+    /// The project tree's folder of a project's automation object editors: a change of their
+    /// selection updates the ribbon, whose automation tools follow the selected editor.
     /// </summary>
-    internal sealed class AutomationObjectEditorGroupVM
+    internal sealed class AutomationObjectEditorGroupVM : AutomationFolderVM
     {
         private readonly QPJ scanProjectVM;
 
-        public AutomationObjectEditorGroupVM(QPJ scanProjectVM)
+        public AutomationObjectEditorGroupVM(QPJ scanProjectVM, SyncedCollection<AutomationBase, AutomationObjectVM> automationObjectEditorVMCollection)
+            : base(scanProjectVM, automationObjectEditorVMCollection)
         {
             this.scanProjectVM = scanProjectVM;
         }

@@ -107,7 +107,7 @@ namespace A
 
         public override YNJ EditorType
         {
-            get { return YNJ.H; }
+            get { return YNJ.F; }
         }
 
         public override bool CodeViewSelected

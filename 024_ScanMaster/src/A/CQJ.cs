@@ -123,6 +123,11 @@ namespace A
             this.WE<ShapeTreeToolWindowVM>().ScanProjectVM = scanProject;
             this.WE<ScanMasterDesigner.Modules.GraphicsPreview.ViewModels.LayersPropertiesVM>().ScanProjectVM = scanProject;
             this.WE<EngravingSectionLaserPropertiesVM>().ScanProjectVM = scanProject;
+            this.WE<DTJ>().ScanProjectVM = scanProject;
+            this.WE<XSJ>().ScanProjectVM = scanProject;
+            this.WE<GTJ>().ScanProjectVM = scanProject;
+            this.WE<global::ScanMaster.ViewModel.ProjectExplorerViewModel>().ScanProjectVM = scanProject;
+            this.WE<MSJ>().ScanProjectVM = scanProject;
             base.RaisePropertyChanged<ObservableCollection<ToolWindowVM>>(() => this.ToolWindows);
             // A null project still clears every tool window above. Only the repeat-marking push
             // and PF are skipped.
@@ -144,6 +149,11 @@ namespace A
             this.ToolWindows.Add(new ShapeTreeToolWindowVM());
             this.ToolWindows.Add(new ScanMasterDesigner.Modules.GraphicsPreview.ViewModels.LayersPropertiesVM());
             this.ToolWindows.Add(new EngravingSectionLaserPropertiesVM());
+            this.ToolWindows.Add(new global::ScanMaster.ViewModel.ProjectExplorerViewModel());
+            this.ToolWindows.Add(new XSJ());
+            this.ToolWindows.Add(new MSJ());
+            this.ToolWindows.Add(new DTJ());
+            this.ToolWindows.Add(new GTJ());
         }
         private void LoadLayout()
         {

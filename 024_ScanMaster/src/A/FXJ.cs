@@ -4,19 +4,61 @@ namespace A
 
     /// <summary>
     /// A hardware profile a project uses (its identity's name), with the profile the application
-    /// holds under that name.
+    /// holds under that name: a node of the project tree, selected and deleted as the editors are.
     /// </summary>
-    internal class FXJ
+    internal class FXJ : XNJ
     {
-        public FXJ(HardwareProfileIdentity identity, HardwareProfile profile)
+        public FXJ(HardwareProfileIdentity identity, HardwareProfile profile, HKJ scanProjectServices)
+            : base(scanProjectServices)
         {
+            HardwareProfileIdentity = identity;
             Name = identity.Name;
             HardwareProfileVM = new HardwareProfileItem(profile);
         }
 
-        public string Name { get; }
+        public HardwareProfileIdentity HardwareProfileIdentity { get; }
 
         public HardwareProfileItem HardwareProfileVM { get; }
+
+        public override YNJ EditorType
+        {
+            get { return YNJ.D; }
+        }
+
+        public override bool CodeViewSelected
+        {
+            get { return false; }
+            set { }
+        }
+
+        public override void KC()
+        {
+        }
+
+        /// <summary>
+        /// The profile no longer is one the project uses.
+        /// </summary>
+        public override void LC()
+        {
+            ScanProjectVM.ScanProject.Hardware.Remove(HardwareProfileIdentity);
+            ScanProjectVM.ProjectEditorDirty = true;
+        }
+
+        protected override void CC()
+        {
+        }
+
+        /// <summary>
+        /// A hardware profile takes no editor command.
+        /// </summary>
+        public override bool IC(OWJ command, object parameter)
+        {
+            return false;
+        }
+
+        public override void JC(OWJ command, object parameter)
+        {
+        }
 
         /// <summary>
         /// The profile itself.

@@ -57,9 +57,8 @@ namespace A
             this.projectVariableList = new Collection<OJJ>();
             this.contextMenuItems = new List<ProjectContextMenuItem>();
             ScanImageVMCollection = new ObservableCollection<ScanImageVM>();
-            HardwareProfileIdentityVMCollection = new ObservableCollection<FXJ>();
-            ScanProjectTreeVM = new ScanProjectTreeVM(this);
-            CompositeImageVM = new VNJ(ScanImageVMCollection);
+            ScanProjectTreeVM = new SOJ(this);
+            CompositeImageVM = new VNJ(ScanImageVMCollection, this);
             if (isNewProject)
             {
                 InitializeEditorForNewlyCreatedProject();
@@ -87,9 +86,14 @@ namespace A
         public ObservableCollection<ScanImageVM> ScanImageVMCollection { get; private set; }
 
         /// <summary>
-        /// The hardware profiles the project uses.
+        /// The hardware profiles the project uses, kept in step with the project's list.
         /// </summary>
-        public ObservableCollection<FXJ> HardwareProfileIdentityVMCollection { get; private set; }
+        public SyncedCollection<HardwareProfileIdentity, FXJ> HardwareProfileIdentityVMCollection { get; private set; }
+
+        /// <summary>
+        /// The project tree's folder of the hardware profiles.
+        /// </summary>
+        public ScannerHardwareFolderVM HardwareProfileIdentityGroupVM { get; private set; }
 
         /// <summary>
         /// The project's images seen as one composite image.
@@ -98,7 +102,17 @@ namespace A
 
         public AQJ VariableEditorVM { get; private set; }
 
-        public ScanProjectTreeVM ScanProjectTreeVM { get; private set; }
+        public SOJ ScanProjectTreeVM { get; private set; }
+
+        /// <summary>
+        /// Set while the project tree selects several editors at once.
+        /// </summary>
+        public bool MultiEditorSelectionModeEnabled { get; set; }
+
+        /// <summary>
+        /// While set, an editor that becomes selected does not become the active editor.
+        /// </summary>
+        public bool SuspendActiveEditorSelecting { get; set; }
 
         /// <summary>
         /// The editor the canvas, ribbon and commands act on. The new editor is told it became the
@@ -154,11 +168,8 @@ namespace A
             {
                 ScanImageVMCollection.Add(new ScanImageVM(scanImage, this));
             }
-            HardwareProfileIdentityVMCollection.Clear();
-            foreach (HardwareProfileIdentity identity in ScanProject.Hardware)
-            {
-                HardwareProfileIdentityVMCollection.Add(new FXJ(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity)));
-            }
+            HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, FXJ>(ScanProject.Hardware, identity => new FXJ(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
+            HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
             VariableEditorVM = new AQJ(this);
             InitializeEditors3D();
             ActiveEditor = ScanImageVMCollection.FirstOrDefault();
@@ -820,15 +831,10 @@ namespace A
 
         #endregion
 
-        private AutomationObjectEditorGroupVM automationObjectEditorGroupVM;
-
         /// <summary>
-        /// The group of the project's automation object editors.
+        /// The project tree's folder of the project's automation object editors.
         /// </summary>
-        public AutomationObjectEditorGroupVM AutomationObjectEditorGroupVM
-        {
-            get { return automationObjectEditorGroupVM ?? (automationObjectEditorGroupVM = new AutomationObjectEditorGroupVM(this)); }
-        }
+        public AutomationObjectEditorGroupVM AutomationObjectEditorGroupVM { get; private set; }
     }
 
     /// <summary>

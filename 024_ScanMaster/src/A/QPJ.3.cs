@@ -10,6 +10,7 @@ namespace A
     using ScanMaster.Data.Image3D.SurfaceMarking;
     using ScanMaster.Data.Script;
     using ScanMaster.GUI.ScanProject;
+    using ScanMaster.ViewModel;
     using ScanMasterDesigner.Framework.Extensions;
     using ScriptEditor.Intellisense;
 
@@ -32,9 +33,13 @@ namespace A
         public SyncedCollection<AutomationBase, AutomationObjectVM> AutomationObjectEditorVMCollection { get; private set; }
 
         /// <summary>
-        /// The project tree's group of the models.
+        /// The project tree's folders of the models, scripts and marking processes.
         /// </summary>
-        public GOJ Model3DEditorGroupVM { get; private set; }
+        public Model3DFolderVM Model3DEditorGroupVM { get; private set; }
+
+        public ScriptEditorFolderVM ScriptEditorGroupVM { get; private set; }
+
+        public MarkingProcessFolderVM MarkingProcessEditorGroupVM { get; private set; }
 
         /// <summary>
         /// Builds the editors of the models first, as a marking process's editor finds its model
@@ -43,10 +48,13 @@ namespace A
         private void InitializeEditors3D()
         {
             Model3DVMCollection = new SyncedCollection<Model3D, JSJ>(ScanProject.Model3DList, model => new JSJ(model, this));
-            Model3DEditorGroupVM = new GOJ(Model3DVMCollection);
+            Model3DEditorGroupVM = new Model3DFolderVM(this, Model3DVMCollection);
             ScriptEditorVMCollection = new SyncedCollection<ScriptChunk, SPJ>(ScanProject.UserScripts, script => new SPJ(script, this));
+            ScriptEditorGroupVM = new ScriptEditorFolderVM(this, ScriptEditorVMCollection);
             MarkingProcessVMCollection = new SyncedCollection<MarkingProcess, FSJ>(ScanProject.MarkingProcessList, CreateMarkingProcessEditor);
+            MarkingProcessEditorGroupVM = new MarkingProcessFolderVM(this, MarkingProcessVMCollection);
             AutomationObjectEditorVMCollection = new SyncedCollection<AutomationBase, AutomationObjectVM>(ScanProject.AutomationObjects, CreateAutomationEditor);
+            AutomationObjectEditorGroupVM = new AutomationObjectEditorGroupVM(this, AutomationObjectEditorVMCollection);
         }
 
         private AutomationObjectVM CreateAutomationEditor(AutomationBase automation)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 
+using ScanMaster.AutoBuild;
 using ScanMaster.ViewModel;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMaster.PropertyViewer.ShapeTree;
@@ -237,7 +238,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   public bool HasAutomationObjects {
     get {
       try {
-        return projectVM.AutomationObjectEditorVMCollection.Any<NNJ>();
+        return projectVM.AutomationObjectEditorVMCollection.Any<AutomationObjectVM>();
       }
       catch (Exception e) {
         QPK.A(e, this);
@@ -421,7 +422,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
         case YNJ.F:
         case YNJ.G:
         case YNJ.H: {
-            index = projectVM.AutomationObjectEditorVMCollection.IndexOf(editor as NNJ);
+            index = projectVM.AutomationObjectEditorVMCollection.IndexOf(editor as AutomationObjectVM);
             count = projectVM.AutomationObjectEditorVMCollection.Count;
             targetIndex = (index < count - ROK.A(25291)) ? index + ROK.A(25299) : index - ROK.A(25295);
 
@@ -514,7 +515,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     var imageIndex = 0;
     SPJ svm = null;
     var scriptIndex = 0;
-    NNJ avm = null;
+    AutomationObjectVM avm = null;
     var automationIndex = 0;
     FXJ hvm = null;
     var hardwareIndex = 0;
@@ -546,8 +547,8 @@ internal partial class SOJ : PropertyStoreViewModelBase {
       }
 
       // automaton
-      else if (xvm is NNJ) {
-        avm = xvm as NNJ;
+      else if (xvm is AutomationObjectVM) {
+        avm = xvm as AutomationObjectVM;
         automationIndex = scanProject.AutomationObjects.IndexOf(avm.AutomationBase);
         projectVM.ScanProject.AutomationObjects.Move(automationIndex, automationIndex - ROK.A(25423));
         projectVM.ProjectEditorDirty = ROK.A(25427) != 0;
@@ -580,7 +581,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     var imageIndex = 0;
     SPJ svm = null;
     var scriptIndex = 0;
-    NNJ avm = null;
+    AutomationObjectVM avm = null;
     var automationIndex = 0;
     FXJ hvm = null;
     var hardwareIndex = 0;
@@ -607,8 +608,8 @@ internal partial class SOJ : PropertyStoreViewModelBase {
       }
 
       // automaton
-      else if (xvm is NNJ) {
-        avm = xvm as NNJ;
+      else if (xvm is AutomationObjectVM) {
+        avm = xvm as AutomationObjectVM;
         automationIndex = scanProject.AutomationObjects.IndexOf(avm.AutomationBase);
         projectVM.ScanProject.AutomationObjects.Move(automationIndex, automationIndex + ROK.A(25503));
         projectVM.ProjectEditorDirty = ROK.A(25507) != 0;
@@ -639,16 +640,16 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     TreeViewItem toggleItem = null;
     XNJ toggleEditorVM = null;
     var mode = default(TreeItemSelectionMode);
-    DOJ groupVM = null;
+    TreeItemVMBase groupVM = null;
     ItemCollection items = null;
-    DOJ toggleGroupVM = null;
+    TreeItemVMBase toggleGroupVM = null;
     ItemCollection toggleItems = null;
     try {
       // A null info is ignored. With Clear or Single mode, SelectionStartItem is not read.
       if (info != null) {
         mode = info.SelectionMode;
         switch (mode) {
-          case ScanMaster.PropertyViewer.ShapeTree.TreeItemSelectionMode.SelectRange:
+          case ScanMaster.PropertyViewer.ShapeTree.TreeItemSelectionMode.Single:
             // get target item
             startItem = info.SelectionStartItem;
             // get item's data context - should be editorvm
@@ -660,14 +661,14 @@ internal partial class SOJ : PropertyStoreViewModelBase {
               // is multi-select turned on.
               selectEditor(editorVM, ROK.A(25567) != 0, (int)editorVM.EditorType == ROK.A(25571));
             }
-            else if ((groupVM = startItem.DataContext as DOJ) != null) {
+            else if ((groupVM = startItem.DataContext as TreeItemVMBase) != null) {
               clearSelection();
               items = startItem.Items;
               selectGroup(groupVM, items, ROK.A(25575) != 0, ROK.A(25579) != 0);
             }
 
             break;
-          case ScanMaster.PropertyViewer.ShapeTree.TreeItemSelectionMode.Toggle:
+          case ScanMaster.PropertyViewer.ShapeTree.TreeItemSelectionMode.Random:
             // get target item
             toggleItem = info.SelectionStartItem;
             // get item's data context - should be editorvm
@@ -678,17 +679,17 @@ internal partial class SOJ : PropertyStoreViewModelBase {
               // clearSelection.
               selectEditor(toggleEditorVM, ROK.A(25583) != 0, ROK.A(25587) != 0);
             }
-            else if ((toggleGroupVM = toggleItem.DataContext as DOJ) != null) {
+            else if ((toggleGroupVM = toggleItem.DataContext as TreeItemVMBase) != null) {
               toggleItems = toggleItem.Items;
               selectGroup(toggleGroupVM, toggleItems, ROK.A(25591) != 0, ROK.A(25595) != 0);
             }
             break;
-          case ScanMaster.PropertyViewer.ShapeTree.TreeItemSelectionMode.Clear:
+          case ScanMaster.PropertyViewer.ShapeTree.TreeItemSelectionMode.Continuous:
             // Clear and Single both go through selectItems. They differ only in the clearFirst
             // value.
             selectItems(info, ROK.A(25599) != 0);
             break;
-          case ScanMaster.PropertyViewer.ShapeTree.TreeItemSelectionMode.Single:
+          case ScanMaster.PropertyViewer.ShapeTree.TreeItemSelectionMode.ContinuousPlusRandom:
             selectItems(info, ROK.A(25603) != 0);
             break;
         }
@@ -805,7 +806,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// Handles selection of project tree items within a project tree item. Selects only one item if this
   /// tree item was selected by itself (without using the SHIFT or CTRL keys).
   /// </summary>
-  private void selectGroup(DOJ group, ItemCollection items, bool toggle, bool multiSelect) {
+  private void selectGroup(TreeItemVMBase group, ItemCollection items, bool toggle, bool multiSelect) {
     var selecting = false;
     XNJ editor = null;
     try {
@@ -863,7 +864,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// Set the group view model to selected state based on whether the editor previously was selected, and the
   /// flag whether this is a range selection activity is occurring.
   /// </summary>
-  private void setGroupSelected(DOJ group, bool selecting) {
+  private void setGroupSelected(TreeItemVMBase group, bool selecting) {
     try {
       if (selecting) {
         group.IsSelected = ROK.A(25783) != 0;
@@ -911,11 +912,11 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     XNJ xvm = null;
     TreeViewItem treeItem = null;
     VNJ projectEditorVM = null;
-    HOJ scriptGroupVM = null;
-    GOJ model3dGroupVM = null;
-    COJ automationGroupVM = null;
-    FOJ markingProcessGroupVM = null;
-    EOJ hardwareProfileIdentityGroupVM = null;
+    ScriptEditorFolderVM scriptGroupVM = null;
+    Model3DFolderVM model3dGroupVM = null;
+    AutomationFolderVM automationGroupVM = null;
+    MarkingProcessFolderVM markingProcessGroupVM = null;
+    ScannerHardwareFolderVM hardwareProfileIdentityGroupVM = null;
     try {
       selectedItems = info.SelectedItemList;
 
@@ -961,12 +962,12 @@ internal partial class SOJ : PropertyStoreViewModelBase {
           }
 
           // if last element is a domain, set IsSelected on all vms in domain
-          else if (treeItem.DataContext is DOJ) {
-            scriptGroupVM = treeItem.DataContext as HOJ;
-            model3dGroupVM = treeItem.DataContext as GOJ;
-            automationGroupVM = treeItem.DataContext as COJ;
-            markingProcessGroupVM = treeItem.DataContext as FOJ;
-            hardwareProfileIdentityGroupVM = treeItem.DataContext as EOJ;
+          else if (treeItem.DataContext is TreeItemVMBase) {
+            scriptGroupVM = treeItem.DataContext as ScriptEditorFolderVM;
+            model3dGroupVM = treeItem.DataContext as Model3DFolderVM;
+            automationGroupVM = treeItem.DataContext as AutomationFolderVM;
+            markingProcessGroupVM = treeItem.DataContext as MarkingProcessFolderVM;
+            hardwareProfileIdentityGroupVM = treeItem.DataContext as ScannerHardwareFolderVM;
 
             if (scriptGroupVM != null) {
               foreach (var item in scriptGroupVM.ScriptEditorVMCollection) item.IsSelected = ROK.A(25835) != 0;
@@ -1038,12 +1039,12 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// </summary>
   private void updateGroupSelectionStates() {
     try {
-      ((XNJ)projectVM.CompositeImageVM).WE();
-      projectVM.ScriptEditorGroupVM.WE();
-      projectVM.Model3DEditorGroupVM.WE();
-      projectVM.AutomationObjectEditorGroupVM.WE();
-      projectVM.MarkingProcessEditorGroupVM.WE();
-      projectVM.HardwareProfileIdentityGroupVM.WE();
+      projectVM.CompositeImageVM.UpdateIsSelected();
+      projectVM.ScriptEditorGroupVM.NotifyTreeItemChanged();
+      projectVM.Model3DEditorGroupVM.NotifyTreeItemChanged();
+      projectVM.AutomationObjectEditorGroupVM.NotifyTreeItemChanged();
+      projectVM.MarkingProcessEditorGroupVM.NotifyTreeItemChanged();
+      projectVM.HardwareProfileIdentityGroupVM.NotifyTreeItemChanged();
     }
     catch (Exception e) {
       QPK.A(e, this);
@@ -1094,7 +1095,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
           case YNJ.E:
           case YNJ.F:
           case YNJ.G:
-          case YNJ.H: return projectVM.AutomationObjectEditorVMCollection.IndexOf(projectVM.ActiveEditor as NNJ) > ROK.A(25995);
+          case YNJ.H: return projectVM.AutomationObjectEditorVMCollection.IndexOf(projectVM.ActiveEditor as AutomationObjectVM) > ROK.A(25995);
         }
       }
 
@@ -1120,7 +1121,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
           case YNJ.E:
           case YNJ.F:
           case YNJ.G:
-          case YNJ.H: return projectVM.AutomationObjectEditorVMCollection.IndexOf(projectVM.ActiveEditor as NNJ) < projectVM.AutomationObjectEditorVMCollection.Count - ROK.A(26015);
+          case YNJ.H: return projectVM.AutomationObjectEditorVMCollection.IndexOf(projectVM.ActiveEditor as AutomationObjectVM) < projectVM.AutomationObjectEditorVMCollection.Count - ROK.A(26015);
         }
       }
 
@@ -1269,7 +1270,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     try {
       // Delete forwards to the project VM's parameterless WE. This is a different method from this
       // class's WE(bool).
-      WE();
+      projectVM.WE();
     }
     catch (Exception e) {
       QPK.A(e, this);

@@ -259,7 +259,7 @@ namespace A
         /// </summary>
         private void ExecuteSave()
         {
-            this.ScanProjectVM.ScanProjectTreeVM.SelectNone();
+            this.ScanProjectVM.ScanProjectTreeVM.FF();
             this.IsSelected = true;
             this.ScriptEditorControlVM.Save(this.Name);
         }
@@ -275,14 +275,14 @@ namespace A
         /// </summary>
         private void ExecuteDeleteCommand()
         {
-            this.ScanProjectVM.ScanProjectTreeVM.SelectNone();
+            this.ScanProjectVM.ScanProjectTreeVM.FF();
             this.IsSelected = true;
             this.LC();
         }
 
         private void ExecuteRenameCommand()
         {
-            this.ScanProjectVM.ScanProjectTreeVM.SelectNone();
+            this.ScanProjectVM.ScanProjectTreeVM.FF();
             this.IsSelected = true;
             this.CC();
         }

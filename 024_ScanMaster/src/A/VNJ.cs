@@ -3,35 +3,65 @@ namespace A
     using System.Collections.ObjectModel;
     using System.Linq;
     using ScanMaster.ViewModel;
-    using ScanMasterDesigner.Framework.Wpf;
 
     /// <summary>
-    /// The project's images seen together (the composite image): it is selected when all of them
-    /// are.
+    /// The project's images seen together (the composite image): the project tree's node of the
+    /// project, selected when all of its images are.
     /// </summary>
-    internal class VNJ : PropertyStoreViewModelBase
+    internal class VNJ : XNJ
     {
         private readonly ObservableCollection<ScanImageVM> scanImageVMCollection;
 
-        public VNJ(ObservableCollection<ScanImageVM> scanImageVMCollection)
+        public VNJ(ObservableCollection<ScanImageVM> scanImageVMCollection, HKJ scanProjectServices)
+            : base(scanProjectServices)
         {
             this.scanImageVMCollection = scanImageVMCollection;
         }
 
         public ObservableCollection<ScanImageVM> ScanImageVMCollection => scanImageVMCollection;
 
-        public bool IsSelected
+        public override YNJ EditorType
         {
-            get { return GetFromStore(() => IsSelected); }
-            set { SetToStore(() => IsSelected, value); }
+            get { return YNJ.B; }
+        }
+
+        public override bool CodeViewSelected
+        {
+            get { return false; }
+            set { }
         }
 
         /// <summary>
-        /// Reads the selection again from the images.
+        /// Reads the selection again from the images; this does not make the composite image the
+        /// active editor.
         /// </summary>
         public void UpdateIsSelected()
         {
-            IsSelected = scanImageVMCollection.Count > 0 && scanImageVMCollection.All(image => image.IsSelected);
+            SetToStore(() => IsSelected, scanImageVMCollection.Count > 0 && scanImageVMCollection.All(image => image.IsSelected));
+        }
+
+        public override void KC()
+        {
+        }
+
+        /// <summary>
+        /// The project itself is not deleted from the tree.
+        /// </summary>
+        public override void LC()
+        {
+        }
+
+        protected override void CC()
+        {
+        }
+
+        public override bool IC(OWJ command, object parameter)
+        {
+            return false;
+        }
+
+        public override void JC(OWJ command, object parameter)
+        {
         }
     }
 }

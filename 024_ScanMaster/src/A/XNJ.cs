@@ -30,10 +30,21 @@ namespace A
 
         public abstract YNJ EditorType { get; }
 
+        /// <summary>
+        /// An editor that becomes selected while the project does not hold back its selecting (the
+        /// project tree selecting several at once) becomes the project's active editor.
+        /// </summary>
         public virtual bool IsSelected
         {
             get { return GetFromStore(() => IsSelected); }
-            set { SetToStore(() => IsSelected, value); }
+            set
+            {
+                SetToStore(() => IsSelected, value);
+                if (value && !ScanProjectVM.SuspendActiveEditorSelecting)
+                {
+                    ScanProjectVM.ActiveEditor = this;
+                }
+            }
         }
 
         public abstract bool CodeViewSelected { get; set; }

@@ -20,6 +20,7 @@ namespace A
         QUJ,
         Dll,
         Model3D,
-        SurfaceMarkingEditor
+        SurfaceMarkingEditor,
+        B
     }
 }

@@ -433,7 +433,7 @@ namespace ScanMaster.AutoBuild
                 try
                 {
                     base.IsSelected = value;
-                    ScanProjectVM.Model3DEditorGroupVM.WE();
+                    ScanProjectVM.Model3DEditorGroupVM.NotifyTreeItemChanged();
                 }
                 catch (Exception ex)
                 {

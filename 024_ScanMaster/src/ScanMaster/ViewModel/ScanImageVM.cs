@@ -185,7 +185,7 @@ namespace ScanMaster.ViewModel
             // the change.
             set
             {
-                ScanProjectVM.ScanProjectTreeVM.SelectNone();
+                ScanProjectVM.ScanProjectTreeVM.FF();
                 IsSelected = true;
                 ScanImage.IsStreamed = value;
                 RaisePropertyChanged(() => IsStreamed);
@@ -607,7 +607,7 @@ namespace ScanMaster.ViewModel
                 {
                     // Selecting only this image first makes the project tree show which image is
                     // being exported.
-                    ScanProjectVM.ScanProjectTreeVM.SelectNone();
+                    ScanProjectVM.ScanProjectTreeVM.FF();
                     IsSelected = true;
                     saveFileDialog = new SaveFileDialog
                     {

@@ -35,7 +35,7 @@ namespace ScanMaster.ViewModel
             get => this;
 		}
 
-        public ScanProjectTreeVM ScanProjectTreeVM
+        public SOJ ScanProjectTreeVM
         {
             get => this.scanProjectVM.ScanProjectTreeVM;
         }

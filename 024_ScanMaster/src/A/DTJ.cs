@@ -1,0 +1,22 @@
+namespace A
+{
+    using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
+
+    /// <summary>
+    /// A tool window of the 2D workspace (CQJ makes it and hands it the active project); it shows
+    /// no view of its own.
+    /// </summary>
+    internal sealed class DTJ : ToolWindowVM
+    {
+        public DTJ()
+        {
+            ContentId = "DTJ";
+        }
+
+        public QPJ ScanProjectVM
+        {
+            get { return GetFromStore(() => ScanProjectVM); }
+            set { SetToStore(() => ScanProjectVM, value); }
+        }
+    }
+}
