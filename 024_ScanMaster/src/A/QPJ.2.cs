@@ -354,7 +354,7 @@ namespace A
         /// (mode A), the active editor's content (batch mode B) or its selected shapes (job mode C)
         /// into a scan document of the device, as marks or, for trace and align, as their outline,
         /// checking the margins when the preferences ask to warn of shapes outside the field, and
-        /// start it.
+        /// start it. The basic element and automation commands add their element to the project.
         /// </summary>
         public void PerformOpenScanImageShape(OpenEditorImageTypes imageType, object parameter)
         {
@@ -383,6 +383,33 @@ namespace A
                     {
                         IsMarkingStarted = scanningHelper.StartScanningScanDocument(scanDocument);
                     }
+                    break;
+                case OpenEditorImageTypes.TwoDImage:
+                    DF();
+                    break;
+                case OpenEditorImageTypes.Model3D:
+                    EF();
+                    break;
+                case OpenEditorImageTypes.Script:
+                    HF();
+                    break;
+                case OpenEditorImageTypes.Import2DImage:
+                    GF();
+                    break;
+                case OpenEditorImageTypes.Import3DModel:
+                    FF();
+                    break;
+                case OpenEditorImageTypes.ImportScript:
+                    IF();
+                    break;
+                case OpenEditorImageTypes.Tiling:
+                    AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.Tiling);
+                    break;
+                case OpenEditorImageTypes.TrayMarking:
+                    AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.TrayMarking);
+                    break;
+                case OpenEditorImageTypes.DataBaseConnectivity:
+                    AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.DatabaseConnectivity);
                     break;
             }
         }

@@ -1,7 +1,8 @@
 namespace ScanMaster.NewStructure
 {
     /// <summary>
-    /// The device commands a 2D project's ribbon and shortcuts start on the selected device.
+    /// The commands a 2D project's ribbon and shortcuts hand to the project: the device commands
+    /// it starts on the selected device, and the basic elements and automation objects it adds.
     /// </summary>
     public enum OpenEditorImageTypes
     {
@@ -16,6 +17,15 @@ namespace ScanMaster.NewStructure
         ScanActiveLayer,
         ScanSelectedShapes,
         TraceAlignActiveImage,
-        TraceAlignProject
+        TraceAlignProject,
+        TwoDImage,
+        Model3D,
+        Script,
+        Import2DImage,
+        Import3DModel,
+        ImportScript,
+        Tiling,
+        TrayMarking,
+        DataBaseConnectivity
     }
 }
