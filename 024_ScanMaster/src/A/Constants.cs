@@ -6,8 +6,8 @@ namespace A
     /// and the hardware profiles' script names. The prescript and postscript chunks carry the
     /// designer's reserved script names; the simmer sentinel is the project's default simmer
     /// current; the code gives no other value, so the others are made from their names (the
-    /// markscript template, a resource this build does not ship, stops its path before the tags
-    /// are used).
+    /// markscript template TraceAlignScriptResource takes the markscript's id, its tagged scripts
+    /// and the marking count).
     /// </summary>
     internal static partial class Constants
     {

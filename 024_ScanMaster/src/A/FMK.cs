@@ -154,8 +154,9 @@ namespace A
         /// else its layer's, moved to the cell's middle when the tiling's data are relative; then
         /// the tiling script over those images, from the part's script template (the XY table's
         /// when the tiling drives one) filled with the cells' middles, bounds, names, estimated
-        /// cycle times and the tiling's hooks. The templates are resources this build does not
-        /// ship, so the script step stops there at run time, after the images are written.
+        /// cycle times and the tiling's hooks. The script's comment on the cycle times is MJJ's text,
+        /// whose resource is not shipped, so the script step stops there at run time, after the
+        /// images are written.
         /// </summary>
         internal static void A(TilingAutomationObject tiling, HKJ context, ILaserVariableService laserVariableService, LaserSettings laserSettings, ScanDocument scanDocument)
         {
@@ -241,12 +242,21 @@ namespace A
                 arguments.Add(tiling.XYTableIdentity.Name);
             }
             arguments.AddRange(new object[] { beforeTilingName, afterTilingName, beforeCellAttributes, afterCellAttributes, beforeTilingSize, beforeCellAppend, afterCellAppend, afterTilingSize, lists[2], lists[3], lists[4], lists[5], lists[8].ToString(), MJJ.DynamicUIData_Comment_EstimatedCycleTimeInSeconds, lists[6] });
+            scanDocument.Scripts.Add(new ScanningScriptChunk(string.Format(CultureInfo.InvariantCulture, "hostJobProperties.script{0}{1}", tiling.VariableName, suffix), TilingScript(withXYTable, arguments.ToArray())));
+        }
+
+        /// <summary>
+        /// The tiling script: the part's template (the XY table's when the tiling drives one) filled
+        /// with the tiling's values.
+        /// </summary>
+        internal static string TilingScript(bool withXYTable, object[] arguments)
+        {
             string template;
             using (StreamReader reader = new StreamReader(typeof(FMK).Assembly.GetManifestResourceStream(withXYTable ? "ScanMaster.Automation.Tiling.01.baf" : "ScanMaster.Automation.Tiling.baf")))
             {
                 template = reader.ReadToEnd();
             }
-            scanDocument.Scripts.Add(new ScanningScriptChunk(string.Format(CultureInfo.InvariantCulture, "hostJobProperties.script{0}{1}", tiling.VariableName, suffix), string.Format(CultureInfo.InvariantCulture, template, arguments.ToArray())));
+            return string.Format(CultureInfo.InvariantCulture, template, arguments);
         }
 
         /// <summary>

@@ -27,8 +27,9 @@ namespace A
         public SyncedCollection<MarkingProcess, FSJ> MarkingProcessVMCollection { get; private set; }
 
         /// <summary>
-        /// The editors of the project's automation objects: a tiling's is the tiling panel (CLK);
-        /// the other kinds' editors are not built here (null in their place).
+        /// The editors of the project's automation objects: a tiling's is the tiling panel (CLK), a
+        /// tray's TrayMarkingEditorVM, a database connection's DatabaseConnectivityEditorVM, a DLL's
+        /// ZMK.
         /// </summary>
         public SyncedCollection<AutomationBase, AutomationObjectVM> AutomationObjectEditorVMCollection { get; private set; }
 
@@ -63,6 +64,16 @@ namespace A
             if (tiling != null)
             {
                 return new CLK(tiling, this);
+            }
+            ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject tray = automation as ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject;
+            if (tray != null)
+            {
+                return new TrayMarkingEditorVM(tray, this);
+            }
+            ScanMaster.Data.Automation.Database.DatabaseConnectionAutomationObject database = automation as ScanMaster.Data.Automation.Database.DatabaseConnectionAutomationObject;
+            if (database != null)
+            {
+                return new DatabaseConnectivityEditorVM(database, this);
             }
             ScanMaster.Data.Automation.DllAutomation.DllManipulationObject dll = automation as ScanMaster.Data.Automation.DllAutomation.DllManipulationObject;
             return dll == null ? null : new ZMK(dll, this);

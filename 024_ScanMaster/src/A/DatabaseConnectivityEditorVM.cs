@@ -1,0 +1,109 @@
+namespace A
+{
+    using System.Windows.Forms;
+    using ScanMaster.Data.Automation.Database;
+    using ScanMaster.View;
+    using ScanMasterDesigner.Framework.Extensions;
+    using ScanMasterDesigner.Framework.Wpf;
+    using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
+
+    /// <summary>
+    /// The editor of a database connectivity object of the project: its connection is edited in
+    /// the database connection dialog (the object's provider's editor), the marking reads its
+    /// object (the database step writes its script), and deleting it removes the object from the
+    /// project.
+    /// </summary>
+    [DataTemplateView(typeof(DatabaseConnectivityEditorView))]
+    internal sealed class DatabaseConnectivityEditorVM : AutomationObjectVM, ONK
+    {
+        public DatabaseConnectivityEditorVM(DatabaseConnectionAutomationObject databaseConnectionAutomationObject, QPJ scanProjectVM)
+            : base(databaseConnectionAutomationObject, scanProjectVM)
+        {
+            Name = databaseConnectionAutomationObject.VariableName;
+        }
+
+        public DatabaseConnectionAutomationObject DatabaseConnectionAutomationObject
+        {
+            get { return (DatabaseConnectionAutomationObject)AutomationBase; }
+        }
+
+        public string ConnectionString
+        {
+            get { return DatabaseConnectionAutomationObject.ConnectionString; }
+        }
+
+        public DelegateCommand EditConnectionCommand
+        {
+            get { return new DelegateCommand(EditConnection); }
+        }
+
+        /// <summary>
+        /// The dialog shows the object's provider's connection editor; the connection it gives on
+        /// OK becomes the object's.
+        /// </summary>
+        private void EditConnection()
+        {
+            using (DatabaseConnectionDialog dialog = new DatabaseConnectionDialog())
+            {
+                dialog.InvariantProviderName = DatabaseConnectionAutomationObject.InvariantProviderName;
+                dialog.InvariantProviderText = DatabaseConnectionAutomationObject.InvariantProviderName;
+                dialog.LoadEditor();
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    DatabaseConnectionAutomationObject.ConnectionString = dialog.ConnectionString;
+                    ScanProjectVM.ProjectEditorDirty = true;
+                    IF();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The object's values changed (an edit, an undo or a redo): the view reads them again.
+        /// </summary>
+        public void IF()
+        {
+            RaisePropertyChanged(() => ConnectionString);
+        }
+
+        public override YNJ EditorType
+        {
+            get { return YNJ.G; }
+        }
+
+        public override bool CodeViewSelected
+        {
+            get { return false; }
+            set { }
+        }
+
+        public override void KC()
+        {
+        }
+
+        /// <summary>
+        /// Asked first (unless the deletion is not to be shown), the object leaves the project and
+        /// the editor closes.
+        /// </summary>
+        public override void LC()
+        {
+            if (SuppressDeleteMessageShowToUser || MessageBoxUtil.ShowQuestion(MJJ.ScanMaster_DoYouWantToDelete, MessageBoxButtons.YesNo, new object[] { Name }) == DialogResult.Yes)
+            {
+                ScanProjectVM.ScanProject.AutomationObjects.Remove(DatabaseConnectionAutomationObject);
+                ScanProjectVM.ProjectEditorDirty = true;
+                PC();
+            }
+        }
+
+        /// <summary>
+        /// The connection takes no canvas command.
+        /// </summary>
+        public override bool IC(OWJ command, object parameter)
+        {
+            return false;
+        }
+
+        public override void JC(OWJ command, object parameter)
+        {
+        }
+    }
+}
