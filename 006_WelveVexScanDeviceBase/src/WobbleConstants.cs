@@ -238,6 +238,85 @@ namespace WelveVex.ScanDevice.Base
         }
 
 		/// <summary>
+		/// The wobble editor's time plots: the frequency each plot starts with (its sample rate is
+		/// the frequency times 1000, stepped through the pattern in units of 500), the circular
+		/// plot's speed (the Lissajous default, which a unit change sets it back to) and the period
+		/// a constant period circular wobble starts with.
+		/// </summary>
+		private static float lissajousTimePlotDefaultFreqInHz = 1.0f;
+		private static float circularTimePlotDefaultSpeedInMM = 1000.00f;
+		private static float circularTimePlotDefaultFreqInHz = 1.0f;
+
+		public static float LissajousTimePlotDefaultFreqInHz
+        {
+            get { return lissajousTimePlotDefaultFreqInHz; }
+        }
+
+		public static float CircularTimePlotDefaultSpeedInMM
+        {
+            get { return circularTimePlotDefaultSpeedInMM; }
+        }
+
+		public static float CircularTimePlotDefaultFreqInHz
+        {
+            get { return circularTimePlotDefaultFreqInHz; }
+        }
+
+		public static float CircularPeriodChangeValue
+        {
+            get { return circularPeriodDefault; }
+        }
+
+		/// <summary>
+		/// A new Lissajous wobble's X phase in degrees: with equal widths and frequencies, 90
+		/// degrees traces a circle.
+		/// </summary>
+		private static float lissajousDefaultPhase = 90.0f;
+
+		public static float LissajousDefaultPhase
+        {
+            get { return lissajousDefaultPhase; }
+        }
+
+		/// <summary>
+		/// The five control points a new table wobble starts with, in the -1 to 1 range of the
+		/// table's samples: one closed loop through the four sides of the square.
+		/// </summary>
+		public static double CPointsInitialX1Value { get { return 0.0; } }
+		public static double CPointsInitialY1Value { get { return 0.5; } }
+		public static double CPointsInitialX2Value { get { return 0.5; } }
+		public static double CPointsInitialY2Value { get { return 0.0; } }
+		public static double CPointsInitialX3Value { get { return 0.0; } }
+		public static double CPointsInitialY3Value { get { return -0.5; } }
+		public static double CPointsInitialX4Value { get { return -0.5; } }
+		public static double CPointsInitialY4Value { get { return 0.0; } }
+		public static double CPointsInitialX5Value { get { return 0.0; } }
+		public static double CPointsInitialY5Value { get { return 0.5; } }
+
+		/// <summary>
+		/// Wobble recipes are files of the profile folder's recipe folder: the folder, the prefix a
+		/// recipe's name takes to be a path below the profile folder, and the name the editor
+		/// gives the pattern a shape or layer applies.
+		/// </summary>
+		private static string wobbleRecipeFolderName = "WobbleRecipes";
+		private static string appliedWobbleName = "Applied Wobble";
+
+		public static string WobbleRecipeFolderName
+        {
+            get { return wobbleRecipeFolderName; }
+        }
+
+		public static string WobbleRecipeName
+        {
+            get { return wobbleRecipeFolderName + System.IO.Path.DirectorySeparatorChar; }
+        }
+
+		public static string AppliedWobbleName
+        {
+            get { return appliedWobbleName; }
+        }
+
+		/// <summary>
 		/// The extension of a wobble recipe file, the one WobbleUtil.LoadWobbleRecepies lists.
 		/// </summary>
 		private static string wobbleRecipeExtension = ".wpf";

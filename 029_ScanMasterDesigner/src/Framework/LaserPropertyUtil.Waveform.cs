@@ -57,15 +57,21 @@ namespace ScanMasterDesigner.Framework
         }
 
         /// <summary>
-        /// The waveform a mode starts with: the laser's first waveform out of continuous wave mode.
-        /// No setting names a continuous wave waveform, so that mode and a laser without waveforms
-        /// give none.
+        /// The pulse waveform of continuous wave mode: no pulse waveform (a laser parameter's
+        /// starting value, and the value the frequency rule gives in that mode). Its frequency is
+        /// the laser's default one.
+        /// </summary>
+        public const int ContinuousWavePulseWaveform = -1;
+
+        /// <summary>
+        /// The waveform a mode starts with: the continuous wave waveform in that mode, else the
+        /// laser's first waveform (none for a laser without waveforms).
         /// </summary>
         public static int? GetDefaultPulseWaveform(bool continuousWaveMode, LaserSettings laserSettings)
         {
             if (continuousWaveMode)
             {
-                return null;
+                return ContinuousWavePulseWaveform;
             }
             List<KeyValuePair<int, string>> waveforms = GetPulseWaveforms(null, laserSettings, true);
             return waveforms.Count == 0 ? (int?)null : waveforms[0].Key;

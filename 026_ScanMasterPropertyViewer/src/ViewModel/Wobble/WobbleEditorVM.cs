@@ -118,16 +118,16 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
             TopSectionRightColumnLength = 200;
 
             LissajousSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM;
-            LissajousDesiredFreqValue = WobbleEditorConstants.LissajousTimePlotDefaultFreqInHz;
+            LissajousDesiredFreqValue = WobbleConstants.LissajousTimePlotDefaultFreqInHz;
 
             TableSpeedValue = WobbleConstants.LissajousTimePlotDefaultSpeedInMM;
-            TableDesiredFreqValue = WobbleEditorConstants.LissajousTimePlotDefaultFreqInHz;
+            TableDesiredFreqValue = WobbleConstants.LissajousTimePlotDefaultFreqInHz;
 
             // The circular defaults use their own circular speed constant. The DistanceUnit
             // setter, however, resets CircularSpeedValue from the Lissajous default speed
             // constant.
-            CircularSpeedValue = WobbleEditorConstants.CircularTimePlotDefaultSpeedInMM;
-            CircularDesiredFreqValue = WobbleEditorConstants.CircularTimePlotDefaultFreqInHz;
+            CircularSpeedValue = WobbleConstants.CircularTimePlotDefaultSpeedInMM;
+            CircularDesiredFreqValue = WobbleConstants.CircularTimePlotDefaultFreqInHz;
             CircularOverlapPct = WobbleConstants.CircularOverlapPctDefualt;
 
 
@@ -149,7 +149,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
 
             CircularPeriodMin = WobbleConstants.CircularPeriodMin;
             CircularPeriodMax = WobbleConstants.CircularPeriodMax;
-            CircularPeriod = WobbleEditorConstants.CircularPeriodChangeValue;
+            CircularPeriod = WobbleConstants.CircularPeriodChangeValue;
 
             TimeGraphSpeedText = "(mm/s)";
         }
@@ -196,7 +196,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                         // divide-by-1000 used in DistanceUnit.
                         xWidth = xWidth / 1000.0F;
                     }
-                    LissajousWobblePattern lissajous = new LissajousWobblePattern( xWidth, xWidth, xFreq, xFreq, WobbleEditorConstants.LissajousDefaultPhase);
+                    LissajousWobblePattern lissajous = new LissajousWobblePattern( xWidth, xWidth, xFreq, xFreq, WobbleConstants.LissajousDefaultPhase);
                     addedWobbleItem = new WPatternItem();
                     addedWobbleItem.Name = wobbleViewModel.WobbleName;
                     addedWobbleItem.IsSelected = false;
@@ -211,20 +211,20 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                     double[] cPointX = new double[WobbleConstants.CPointsInitCount];
                     double[] cPointY = new double[WobbleConstants.CPointsInitCount];
 
-                    cPointX[0] = WobbleEditorConstants.CPointsInitialX1Value;
-                    cPointY[0] = WobbleEditorConstants.CPointsInitialY1Value;
+                    cPointX[0] = WobbleConstants.CPointsInitialX1Value;
+                    cPointY[0] = WobbleConstants.CPointsInitialY1Value;
 
-                    cPointX[1] = WobbleEditorConstants.CPointsInitialX2Value;
-                    cPointY[1] = WobbleEditorConstants.CPointsInitialY2Value;
+                    cPointX[1] = WobbleConstants.CPointsInitialX2Value;
+                    cPointY[1] = WobbleConstants.CPointsInitialY2Value;
 
-                    cPointX[2] = WobbleEditorConstants.CPointsInitialX3Value;
-                    cPointY[2] = WobbleEditorConstants.CPointsInitialY3Value;
+                    cPointX[2] = WobbleConstants.CPointsInitialX3Value;
+                    cPointY[2] = WobbleConstants.CPointsInitialY3Value;
 
-                    cPointX[3] = WobbleEditorConstants.CPointsInitialX4Value;
-                    cPointY[3] = WobbleEditorConstants.CPointsInitialY4Value;
+                    cPointX[3] = WobbleConstants.CPointsInitialX4Value;
+                    cPointY[3] = WobbleConstants.CPointsInitialY4Value;
 
-                    cPointX[4] = WobbleEditorConstants.CPointsInitialX5Value;
-                    cPointY[4] = WobbleEditorConstants.CPointsInitialY5Value;
+                    cPointX[4] = WobbleConstants.CPointsInitialX5Value;
+                    cPointY[4] = WobbleConstants.CPointsInitialY5Value;
 
                     float[] X = new float[WobbleConstants.CPointsValuesCount];
                     float[] Y = new float[WobbleConstants.CPointsValuesCount];
@@ -443,7 +443,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                                                         System.Windows.MessageBoxImage.Question);
                 if (result == System.Windows.MessageBoxResult.Yes)
                 {
-                    string fileFullName = WobbleEditorConstants.WobbleRecipeName + SelectedWobbleRecipeName + WobbleConstants.WobbleRecipeExtension;
+                    string fileFullName = WobbleConstants.WobbleRecipeName + SelectedWobbleRecipeName + WobbleConstants.WobbleRecipeExtension;
                     string filePath = Path.Combine(ApplicationFolders.ProfileFolder, fileFullName);
 
                     int currIndex = 0;
@@ -501,7 +501,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
 
                 // The file name is composed the same way as in DoDeletePattern, so the save and
                 // delete paths must stay in step.
-                string fileFullName = WobbleEditorConstants.WobbleRecipeName + SelectedWobbleRecipeName + WobbleConstants.WobbleRecipeExtension;
+                string fileFullName = WobbleConstants.WobbleRecipeName + SelectedWobbleRecipeName + WobbleConstants.WobbleRecipeExtension;
                 if (result == System.Windows.MessageBoxResult.Yes)
                 {
                     string filePath = Path.Combine(ApplicationFolders.ProfileFolder, fileFullName);
@@ -533,7 +533,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                 System.Windows.Forms.SaveFileDialog saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
                 saveFileDialog1.Filter = "XML File|*.xml";
                 saveFileDialog1.Title = "Save As new Wobble Recipe..";
-                saveFileDialog1.InitialDirectory = Path.Combine(ApplicationFolders.ProfileFolder, WobbleEditorConstants.WobbleRecipeFolderName);
+                saveFileDialog1.InitialDirectory = Path.Combine(ApplicationFolders.ProfileFolder, WobbleConstants.WobbleRecipeFolderName);
                 saveFileDialog1.FileName = SelectedWPatternItem.Name;
                 if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -586,7 +586,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
             WPatternItem wobbleInfo = new WPatternItem();
             wobbleInfo.IsModified = false;
             wobbleInfo.IsSelected = false;
-            wobbleInfo.Name = WobbleEditorConstants.AppliedWobbleName;
+            wobbleInfo.Name = WobbleConstants.AppliedWobbleName;
             wobbleInfo.WobblePatternType = wobblePatternType;
 
             SelectedWPatternItem = wobbleInfo;
