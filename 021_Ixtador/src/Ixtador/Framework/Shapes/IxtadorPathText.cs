@@ -429,10 +429,10 @@ namespace Ixtador.Framework.Shapes
         public IxtadorPointReadOnly UpperRightBoundaryCorner { get { return CbnUpperRight; } }
 
         /// <summary>
-        /// The em size the manipulator scales; the text's own font sizes are in its text, so this
-        /// is held as it is set.
+        /// The em size the manipulator scales: the vertical scale the layout gives the glyphs
+        /// (ScaleY, which multiplies the heights the text's own rtf gives).
         /// </summary>
-        public float FontEmSize { get; set; }
+        public float FontEmSize { get { return ScaleY; } set { ScaleY = value; HandleValueChanged(); } }
 
         /// <summary>
         /// The path text as its undo commands name it: whether it follows a live path (its

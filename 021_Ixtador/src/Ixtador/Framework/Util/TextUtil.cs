@@ -152,7 +152,7 @@ namespace Ixtador.Framework.Util
     /// Both hatch-plus-outline orders request DistinctHatchAndOutline; the order between hatch and
     /// outline is applied later by the caller. Unknown values map to AllOutline.
     /// </summary>
-    private static TtfReturnType ConvertMarkingOrderToTtfReturnType(MarkingOrder value)
+    internal static TtfReturnType ConvertMarkingOrderToTtfReturnType(MarkingOrder value)
     {
       TtfReturnType result = TtfReturnType.AllOutline;
       if (value == MarkingOrder.HatchBeforeOutline)
