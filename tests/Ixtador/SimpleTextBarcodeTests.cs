@@ -1,5 +1,10 @@
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Ixtador.Framework;
+using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
@@ -54,6 +59,24 @@ namespace Tests.Ixtador
             var loaded = Load(first, IxtadorVersions.FIRST);
             Assert.Equal("AB12", loaded.TextString);
             Assert.Equal(1f, loaded.ScaleX);
+        }
+
+        [Fact]
+        public void SimpleTextExplodesIntoItsGlyphLinesPlacedAsItsManipulatorPlacesIt()
+        {
+            var text = Text();
+            // The font engine's codes for one glyph stroke: a move to (1, 0), draws to (3, 0) and
+            // (3, 1).
+            typeof(IxtadorSimpleText).GetField("loadedData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(text, new[] { 0x28, 1, 0, 0x29, 2, 0, 0x29, 0, 1, XYCode.XYCode_EOT });
+            typeof(IxtadorSimpleText).GetField("invalidateDataDeserialized", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(text, false);
+            text.Width = 2f;
+            text.Height = 3f;
+            text.Pivot = new IxtadorPoint(10f, 5f);
+
+            IList<IxtadorShape> lines = ShapeExploder.ExplodeShapes(text, ExplodeOption.DotsAndLines, false, 0.01f).ResultShapes;
+
+            Assert.Equal(new[] { "12,5 16,5", "16,5 16,8" }, lines.Select(line => string.Format(CultureInfo.InvariantCulture, "{0},{1} {2},{3}",
+                ((IxtadorLine)line).StartPoint.X, ((IxtadorLine)line).StartPoint.Y, ((IxtadorLine)line).EndPoint.X, ((IxtadorLine)line).EndPoint.Y)));
         }
 
         [Fact]

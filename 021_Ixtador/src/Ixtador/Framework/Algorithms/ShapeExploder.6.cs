@@ -158,12 +158,26 @@ namespace Ixtador.Framework.Algorithms
         }
 
         /// <summary>
-        /// The glyph codes of a simple text are in the text's own coordinates and nothing here
-        /// places them in the drawing, so a simple text is not exploded.
+        /// The glyph codes of a simple text are CBN data in the text's own coordinates; they are
+        /// placed in the drawing as the simple text manipulator places the text: scaled by its
+        /// width and height, sheared by its slant, rotated by its orientation and moved to its
+        /// pivot.
         /// </summary>
         private static bool ExplodeSimpletext(IxtadorSimpleText simpleText, ShapeExplodeResult shapeResult, float filterOffset)
         {
-            return false;
+            int[] codes = simpleText.GetLoadedData();
+            float[] cbnData = new float[codes.Length];
+            for (int index = 0; index < codes.Length; index++)
+            {
+                cbnData[index] = codes[index];
+            }
+
+            Matrix matrix = new Matrix();
+            matrix.Scale(simpleText.Width / IxtadorSimpleText.UnitSize, simpleText.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
+            matrix.Shear((float)Math.Tan(simpleText.Slant), 0.0f, MatrixOrder.Append);
+            matrix.Rotate(simpleText.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            matrix.Translate(simpleText.Pivot.X, simpleText.Pivot.Y, MatrixOrder.Append);
+            return ExplodeChildShapes(LogoUtil.ConvertCbnToShapes(cbnData, matrix), shapeResult, filterOffset);
         }
 
         /// <summary>

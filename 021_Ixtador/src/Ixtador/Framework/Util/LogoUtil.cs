@@ -1551,6 +1551,7 @@ namespace Ixtador.Framework.Util
 					if (polyline == null)
 					{
 						polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+						polyline.Closed = false;
 						shapes.Add(polyline);
 						float x = (currentX * sx) + (currentY * syx) + tx;
 						float y = (currentX * sy) + (currentY * syy) + ty;
