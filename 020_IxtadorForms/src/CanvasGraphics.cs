@@ -4,16 +4,19 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Ixtador.Forms.Cad;
+using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
 
 namespace Ixtador.Forms
 {
     /// <summary>
     /// Draws on a <see cref="Canvas"/> with GDI+: coordinates are drawing units, turned into
     /// pixels by the canvas's view. Colours are ARGB values (an alpha of 0 counts as opaque).
-    /// Lines, polylines, elliptical arcs, beziers, dots, groups and images (their frame) are drawn
-    /// as they are; shapes whose outline is computed elsewhere (paths, hatches, texts and the
-    /// rest) are drawn as their bounding box.
+    /// Lines, polylines, elliptical arcs, beziers, dots and groups are drawn as they are, images as
+    /// their bitmap in their frame; the other shapes (paths, hatches, texts, path texts, barcodes,
+    /// spirals, arrays) as the lines, arcs and dots the exploder turns them into for marking, and a
+    /// shape it keeps whole as its bounding box.
     /// </summary>
     internal sealed class CanvasGraphics : IShapeDraw
     {
@@ -297,17 +300,38 @@ namespace Ixtador.Forms
 
         public void DrawPath(IxtadorPath path)
         {
-            DrawBoundary(path);
+            DrawExploded(path);
         }
 
         public void DrawHatch(IxtadorHatch hatch)
         {
-            DrawBoundary(hatch);
+            DrawExploded(hatch);
         }
 
+        /// <summary>
+        /// The bitmap fills the image's frame: the width along the image's angle from its
+        /// insertion point, the height across it, slanted by the skew (AuxY); an image without
+        /// data shows its frame.
+        /// </summary>
         public void DrawImage(IxtadorImage image)
         {
-            DrawBoundary(image);
+            IxtadorPoint insertion = image.InsertionPoint;
+            IxtadorPoint widthEnd = new IxtadorPoint(insertion.X + image.Width, insertion.Y);
+            IxtadorPoint heightEnd = new IxtadorPoint(insertion.X + (float)(image.Height * Math.Tan(image.AuxY)), insertion.Y + image.Height);
+            widthEnd.Rotate(image.Angle, insertion);
+            heightEnd.Rotate(image.Angle, insertion);
+            Bitmap bitmap = ImageUtil.GetBitmap(image);
+            if (bitmap == null)
+            {
+                PointF corner = Pixel(widthEnd.X + heightEnd.X - insertion.X, widthEnd.Y + heightEnd.Y - insertion.Y);
+                DrawPixelLines(new[] { Pixel(insertion.X, insertion.Y), Pixel(widthEnd.X, widthEnd.Y), corner, Pixel(heightEnd.X, heightEnd.Y) }, true);
+                return;
+            }
+            using (bitmap)
+            {
+                PointF topRight = Pixel(widthEnd.X + heightEnd.X - insertion.X, widthEnd.Y + heightEnd.Y - insertion.Y);
+                graphics.DrawImage(bitmap, new[] { Pixel(heightEnd.X, heightEnd.Y), topRight, Pixel(insertion.X, insertion.Y) });
+            }
         }
 
         public void DrawImage(Bitmap bitmap, float x, float y)
@@ -337,6 +361,31 @@ namespace Ixtador.Forms
         public void DrawRectangle(float minX, float minY, float maxX, float maxY)
         {
             DrawPolyline(true, minX, minY, maxX, minY, maxX, maxY, minX, maxY);
+        }
+
+        /// <summary>
+        /// The shape as the exploder makes it for marking (lines, polylines, arcs and dots, its
+        /// chords within a pixel); a member it does not explode (an image in a group or array) is
+        /// drawn on its own, and a shape it keeps whole as its bounding box.
+        /// </summary>
+        private void DrawExploded(IxtadorShape shape)
+        {
+            ShapeExplodeResult result = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsLinesPolylinesAndArcs, false, Math.Max(DistanceToReal(1f), float.Epsilon));
+            foreach (IxtadorShape piece in result.ResultShapes)
+            {
+                DrawShapes(piece);
+            }
+            foreach (IxtadorShape member in result.ResultShapesNotMatchingDestinationTypes)
+            {
+                if (!result.NonExplodedShapes.Contains(member))
+                {
+                    DrawShapes(member);
+                }
+            }
+            foreach (IxtadorShape whole in result.NonExplodedShapes)
+            {
+                DrawBoundary(whole);
+            }
         }
 
         private void DrawBoundary(IxtadorShape shape)
@@ -378,8 +427,11 @@ namespace Ixtador.Forms
                 case IxtadorGroup group:
                     DrawShapes(group.ShapeList);
                     break;
+                case IxtadorImage image:
+                    DrawImage(image);
+                    break;
                 default:
-                    DrawBoundary(shape);
+                    DrawExploded(shape);
                     break;
             }
         }

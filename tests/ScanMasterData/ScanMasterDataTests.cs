@@ -196,6 +196,29 @@ namespace Tests.ScanMasterData
         }
 
         [Fact]
+        public void ThumbnailDrawsEachImagesShapesInItsOwnCell()
+        {
+            var project = new ScanProject();
+            var bent = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            bent.Vertices.AddRange(new[] { new IxtadorPoint(0, 0), new IxtadorPoint(10, 0), new IxtadorPoint(10, 10) });
+            bent.Closed = false;
+            foreach (IxtadorShape shape in new IxtadorShape[] { bent, Line(0, 0, 10, 0) })
+            {
+                var image = new ScanImage(project.ProjectSettings);
+                image.ShapeDocument.LayerList[0].AddShapes(new[] { shape });
+                project.ScanImageList.Add(image);
+            }
+
+            var thumbnail = new System.Drawing.Bitmap(new MemoryStream(FileThumbnailViewSupportiveFunctions.SerializeScanProjectThumbnail(project, 100, 100, global::ScanMaster.ThumbnailSavingMode.AllImagesClearView)));
+            Func<int, int, bool> inked = (x, y) => thumbnail.GetPixel(x, y).R < 128 || thumbnail.GetPixel(x, y + 1).R < 128 || thumbnail.GetPixel(x + 1, y).R < 128;
+
+            Assert.True(inked(25, 72) && inked(47, 50));
+            Assert.False(inked(3, 28) || inked(25, 50));
+            Assert.True(inked(75, 49));
+            Assert.False(inked(75, 72));
+        }
+
+        [Fact]
         public void ReadingATruncatedProjectFileTellsThatItMayBeCorrupted()
         {
             var error = Assert.Throws<InvalidFileFormatException>(() => new ScanProject().Deserialize(new BinaryReader(new MemoryStream(new byte[4])), null, null));

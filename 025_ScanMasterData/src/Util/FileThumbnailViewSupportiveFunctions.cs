@@ -1,19 +1,26 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using Ixtador.Framework.Algorithms;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
+using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Project;
 
 namespace ScanMaster.Data.Util
 {
     /// <summary>
-    /// The thumbnail stored in a project file. Drawing the project's shapes needs the designer's
-    /// renderer, which is not part of this library: the thumbnail written here is a blank image of
-    /// the requested size.
+    /// The thumbnail stored in a project file: the images' shapes drawn black on white, each as the
+    /// lines and dots the exploder turns it into for marking (a shape it keeps whole as its
+    /// bounding box), fitted into the thumbnail.
     /// </summary>
     public static class FileThumbnailViewSupportiveFunctions
     {
         /// <summary>
-        /// Returns the thumbnail as PNG bytes.
+        /// Returns the thumbnail as PNG bytes: the first image alone, all images over each other,
+        /// or each image in its own cell of a square grid (clear view).
         /// </summary>
         public static byte[] SerializeScanProjectThumbnail(ScanProject project, int width, int height, ThumbnailSavingMode mode)
         {
@@ -23,9 +30,84 @@ namespace ScanMaster.Data.Util
                 using (Graphics graphics = Graphics.FromImage(bitmap))
                 {
                     graphics.Clear(Color.White);
+                    List<ScanImage> images = new List<ScanImage>(project.ScanImageList);
+                    if (mode == ThumbnailSavingMode.AllImagesClearView)
+                    {
+                        int columns = (int)Math.Ceiling(Math.Sqrt(images.Count));
+                        int rows = columns == 0 ? 0 : (images.Count + columns - 1) / columns;
+                        for (int index = 0; index < images.Count; index++)
+                        {
+                            RectangleF cell = new RectangleF((float)width * (index % columns) / columns, (float)height * (index / columns) / rows, (float)width / columns, (float)height / rows);
+                            DrawThumbnailShapes(graphics, images[index].ShapeDocument, cell);
+                        }
+                    }
+                    else
+                    {
+                        List<IxtadorShape> shapes = new List<IxtadorShape>();
+                        for (int index = 0; index < images.Count && (index == 0 || mode == ThumbnailSavingMode.AllImagesOverlapped); index++)
+                        {
+                            shapes.AddRange(images[index].ShapeDocument);
+                        }
+                        DrawThumbnailShapes(graphics, shapes, new RectangleF(0f, 0f, width, height));
+                    }
                 }
                 bitmap.Save(stream, ImageFormat.Png);
                 return stream.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Draws the shapes fitted into the cell with a margin of a twentieth, the drawing's Y axis
+        /// pointing up, chords within a pixel.
+        /// </summary>
+        private static void DrawThumbnailShapes(Graphics graphics, IEnumerable<IxtadorShape> shapes, RectangleF cell)
+        {
+            IxtadorRectangle bounds = new IxtadorRectangle();
+            if (!ShapeUtil.Boundary(shapes, bounds))
+            {
+                return;
+            }
+            float scale = 0.9f * Math.Min(cell.Width / Math.Max(bounds.width, 1e-6f), cell.Height / Math.Max(bounds.height, 1e-6f));
+            float offsetX = cell.X + (cell.Width - bounds.width * scale) / 2f - bounds.LowerLeft.X * scale;
+            float offsetY = cell.Y + (cell.Height + bounds.height * scale) / 2f + bounds.LowerLeft.Y * scale;
+            Func<IxtadorPoint, PointF> pixel = delegate(IxtadorPoint point) { return new PointF(offsetX + point.X * scale, offsetY - point.Y * scale); };
+            ShapeExplodeResult result = ShapeExploder.ExplodeShapes(shapes, ExplodeOption.DotsAndPolylines, true, 1f / scale);
+            using (Pen pen = new Pen(Color.Black))
+            {
+                foreach (IxtadorShape piece in result.ResultShapes)
+                {
+                    if (piece.ShapeType == IxtadorShapeType.Line)
+                    {
+                        graphics.DrawLine(pen, pixel(((IxtadorLine)piece).StartPoint), pixel(((IxtadorLine)piece).EndPoint));
+                    }
+                    else if (piece.ShapeType == IxtadorShapeType.Polyline && ((IxtadorPolyline)piece).Vertices.Count > 1)
+                    {
+                        List<PointF> points = new List<PointF>();
+                        foreach (IxtadorPoint vertex in ((IxtadorPolyline)piece).Vertices)
+                        {
+                            points.Add(pixel(vertex));
+                        }
+                        if (((IxtadorPolyline)piece).Closed)
+                        {
+                            graphics.DrawPolygon(pen, points.ToArray());
+                        }
+                        else
+                        {
+                            graphics.DrawLines(pen, points.ToArray());
+                        }
+                    }
+                    else if (piece.ShapeType == IxtadorShapeType.Dot)
+                    {
+                        PointF dot = pixel(new IxtadorPoint(((IxtadorDot)piece).X, ((IxtadorDot)piece).Y));
+                        graphics.FillRectangle(Brushes.Black, dot.X, dot.Y, 1f, 1f);
+                    }
+                    else if (piece.Boundary(bounds))
+                    {
+                        PointF lowerLeft = pixel(bounds.LowerLeft);
+                        PointF upperRight = pixel(bounds.UpperRight);
+                        graphics.DrawRectangle(pen, lowerLeft.X, upperRight.Y, upperRight.X - lowerLeft.X, lowerLeft.Y - upperRight.Y);
+                    }
+                }
             }
         }
 
