@@ -11,6 +11,7 @@ namespace A
     using Ixtador.Forms.Cad;
     using ScanMaster.Data.Image2D;
     using ScanMaster.Data.Image3D;
+    using ScanMaster.Data.Image3D.SurfaceMarking;
     using ScanMaster.Data.Laser;
     using ScanMaster.Data.Project;
     using ScanMaster.Data.SerialNumber;
@@ -207,15 +208,52 @@ namespace A
         }
 
         /// <summary>
-        /// The images whose shapes are linked with the image (a composite image's members).
+        /// The surface marking processes that place the image on a model (a surface marking data
+        /// whose associated 2D image is the image).
         /// </summary>
-        public IEnumerable<ImageVM> GetAssociatedImageVMs(ScanImage scanImage)
+        public IEnumerable<FSJ> GetAssociatedImageVMs(ScanImage scanImage)
         {
-            return Enumerable.Empty<ImageVM>();
+            List<FSJ> associatedProcesses = new List<FSJ>();
+            foreach (FSJ process in MarkingProcessVMCollection)
+            {
+                BTJ surfaceMarkingProcess = process as BTJ;
+                if (surfaceMarkingProcess != null && GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage).Count > 0)
+                {
+                    associatedProcesses.Add(process);
+                }
+            }
+            return associatedProcesses;
         }
 
+        /// <summary>
+        /// The surface marking data that place the image on a model leave their processes.
+        /// </summary>
         public void RemoveImageAssociations(ScanImage scanImage)
         {
+            foreach (FSJ process in MarkingProcessVMCollection)
+            {
+                BTJ surfaceMarkingProcess = process as BTJ;
+                if (surfaceMarkingProcess != null)
+                {
+                    foreach (SurfaceMarkingModelData modelData in GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage))
+                    {
+                        surfaceMarkingProcess.SurfaceMarkingProcess.SurfaceMarkingModelDataCollection.Remove(modelData);
+                    }
+                }
+            }
+        }
+
+        private static List<SurfaceMarkingModelData> GetAssociatedModelData(SurfaceMarkingProcess process, ScanImage scanImage)
+        {
+            List<SurfaceMarkingModelData> associatedModelData = new List<SurfaceMarkingModelData>();
+            foreach (SurfaceMarkingModelData modelData in process.SurfaceMarkingModelDataCollection)
+            {
+                if (modelData.Associated2DImageId == scanImage.Id)
+                {
+                    associatedModelData.Add(modelData);
+                }
+            }
+            return associatedModelData;
         }
 
         /// <summary>

@@ -889,7 +889,7 @@ namespace ScanMaster.ViewModel
         public override void Delete()
         {
             DialogResult userSelection = DialogResult.None;
-            List<ImageVM> associatedImageVMList = ScanProjectVM.GetAssociatedImageVMs(ScanImage).ToList();
+            List<FSJ> associatedImageVMList = ScanProjectVM.GetAssociatedImageVMs(ScanImage).ToList();
             bool deleteConfirmed = SuppressDeleteMessageShowToUser;
 
             if (!SuppressDeleteMessageShowToUser)
