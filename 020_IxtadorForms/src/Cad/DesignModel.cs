@@ -219,7 +219,17 @@ namespace Ixtador.Forms.Cad
 
         Select,
 
-        ZoomSelection
+        ZoomSelection,
+
+        DirectionalOptimize,
+
+        CutterCompensation,
+
+        LeadInLeadOut,
+
+        MoveToLayer,
+
+        MoveToImage
     }
       
     /// <summary>

@@ -1,0 +1,28 @@
+using System;
+using Ixtador.Forms.Cad;
+using Ixtador.Forms.Cad.Operation;
+using Xunit;
+
+namespace Tests.ScanMasterPart
+{
+    /// <summary>
+    /// The image canvas's operation factory (A.TJJ, set on each image's canvas): the operations the
+    /// 2D ribbon starts by value reach the editor's own actions, the others the base factory's.
+    /// The directional optimisation action holds a WPF window, which Mono does not load.
+    /// </summary>
+    public class ImageCanvasOperationTests
+    {
+        [Theory]
+        [InlineData(CanvasOperation.CutterCompensation, typeof(ScanMaster.CadForms.CutterCompensationEditAction))]
+        [InlineData(CanvasOperation.LeadInLeadOut, typeof(ScanMaster.CommandActions.LeadInOutRefreshAction))]
+        [InlineData(CanvasOperation.MoveToLayer, typeof(ScanMaster.CadForms.MoveToLayerAction))]
+        [InlineData(CanvasOperation.MoveToImage, typeof(A.MoveToImageAction))]
+        [InlineData(CanvasOperation.SimplifyPolylines, typeof(ScanMaster.Sheets.UserInterface.Actions.SimplifyPolylineAction))]
+        [InlineData(CanvasOperation.SequenceEdit, typeof(SequenceEditingAction))]
+        [InlineData(CanvasOperation.Rotate, typeof(RotatingAction))]
+        public void EachOperationReachesItsAction(CanvasOperation operation, Type action)
+        {
+            Assert.IsType(action, new A.TJJ(null, null).CreateOperationAction(operation));
+        }
+    }
+}
