@@ -81,6 +81,19 @@ namespace Tests.Ixtador
         }
 
         [Fact]
+        public void ScaledPathTextScalesItsGlyphHeightWithItsPath()
+        {
+            var line = Line(0, 0, 10, 0);
+            var pathText = (IxtadorPathText)ShapeFactory.CreateShape(IxtadorShapeType.PathText);
+            pathText.Path = line;
+
+            pathText.Scale(2f, 2f);
+
+            Assert.Equal(20, line.EndPoint.X, 3);
+            Assert.Equal(2f, pathText.ScaleY, 3);
+        }
+
+        [Fact]
         public void TextMovesAndTurnsItsLocationAndAngle()
         {
             var text = (IxtadorText)ShapeFactory.CreateShape(IxtadorShapeType.Text);
