@@ -225,7 +225,7 @@ namespace Ixtador.Forms.Cad
 
         CutterCompensation,
 
-        DirectionalOptimization,
+        DirectionalOptimize,
 
         LeadInLeadOut,
 
@@ -233,7 +233,11 @@ namespace Ixtador.Forms.Cad
 
         NickOptimize,
 
-        MarkingQuality
+        MarkingQuality,
+
+        MoveToLayer,
+
+        MoveToImage
     }
       
     /// <summary>

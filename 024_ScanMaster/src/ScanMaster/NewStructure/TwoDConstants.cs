@@ -134,7 +134,7 @@ namespace ScanMaster.NewStructure
                 Add(Commands.OptimizeMarkingOrder, CanvasOperation.SequenceEdit);
                 Add(Commands.OptimizePathOptimize, CanvasOperation.PathOptimization);
                 Add(Commands.OptimizeCutterCompensation, CanvasOperation.CutterCompensation);
-                Add(Commands.OptimizeDirectionalOptimize, CanvasOperation.DirectionalOptimization);
+                Add(Commands.OptimizeDirectionalOptimize, CanvasOperation.DirectionalOptimize);
                 Add(Commands.OptimizeLeadInLeadOut, CanvasOperation.LeadInLeadOut);
                 Add(Commands.OptimizePercSupport, CanvasOperation.PercOptimize);
                 Add(Commands.OptimizeNickSupport, CanvasOperation.NickOptimize);
