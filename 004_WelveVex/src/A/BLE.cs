@@ -4,7 +4,7 @@ using Ixtador.Framework.Shapes;
 namespace A
 {
     /// <summary>
-    /// The working side of an operation (this build's name for it): it runs on the framework's
+    /// The working side of an operation: it runs on the framework's
     /// layers with the context the queue gives it.
     /// </summary>
     internal interface BLE

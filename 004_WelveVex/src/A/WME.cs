@@ -6,9 +6,8 @@ using System.Text;
 namespace A
 {
     /// <summary>
-    /// Reads this part's hidden strings by byte offset from the part's own string resource, in the
-    /// shape of the designer's string reader, and stands where its packed resources would be
-    /// unpacked. The resource is not shipped, so data stays null and every read throws.
+    /// Reads this part's hidden strings by byte offset from the part's own string resource;
+    /// without the resource, data stays null and every read throws.
     /// </summary>
     internal static class WME
     {

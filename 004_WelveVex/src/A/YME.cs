@@ -4,9 +4,8 @@ using System.Reflection;
 namespace A
 {
     /// <summary>
-    /// Reads this part's hidden constants by byte offset from the part's own constant resource, in
-    /// the shape of the designer's ConstantTable. The resource is not shipped, so data stays null
-    /// and every read throws.
+    /// Reads this part's hidden constants by byte offset from the part's own constant resource;
+    /// without the resource, data stays null and every read throws.
     /// </summary>
     internal static class YME
     {
@@ -34,7 +33,7 @@ namespace A
     }
 
     /// <summary>
-    /// The other names the files read the hidden constants and strings by; each reads the same
+    /// Other names by which this part reads its hidden constants and strings; each reads the same
     /// tables as YME and WME.
     /// </summary>
     internal static class JNE

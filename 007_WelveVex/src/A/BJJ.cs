@@ -6,9 +6,8 @@ namespace A
     using System.Text;
 
     /// <summary>
-    /// Reader of this part's hidden strings, in the shape of the other parts' readers (024's QOK):
-    /// the strings sit in this assembly's embedded resource "BJJ", which is not shipped, so the
-    /// first read stops at run time.
+    /// Reader of this part's hidden strings: they sit in this assembly's embedded resource "BJJ";
+    /// without it the first read throws.
     /// </summary>
     internal class BJJ
     {

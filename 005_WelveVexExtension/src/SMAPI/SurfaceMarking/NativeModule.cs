@@ -5,9 +5,8 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
 {
     /// <summary>
     /// The native half of the edge profile extractor: the entry points its callers use, in the
-    /// native module (NativeModule.dll), a host that is not shipped here, so every call fails at
-    /// run time. Each gives the profile as rows of (x, z) values, which the module allocates and
-    /// frees.
+    /// native module (NativeModule.dll). Each gives the profile as rows of (x, z) values, which the
+    /// module allocates and frees.
     /// </summary>
     internal static class NativeModule
     {

@@ -3,8 +3,8 @@ using System.ComponentModel;
 namespace Ixtador.Framework
 {
     /// <summary>
-    /// Checks the signed licence that a module library carries as its "ApiLicense" resource. No
-    /// licence of this product can be verified here, so every one is refused.
+    /// Checks the signed licence that a module library carries as its "ApiLicense" resource;
+    /// every one is refused.
     /// </summary>
     public static class LicenseValidator
     {
@@ -14,8 +14,8 @@ namespace Ixtador.Framework
         }
 
         /// <summary>
-        /// The external validation mode the designer asks for while debugging its extensions. It
-        /// is not available here: it is refused like every licence.
+        /// The external validation mode the designer asks for while debugging its extensions; it
+        /// is refused like every licence.
         /// </summary>
         public static void ActivateExternalLicenseValidationMode()
         {

@@ -344,7 +344,6 @@ namespace WelveVex.ScanDevice.EC1000
 
             this.controlManipulatorMapper.Add(this.cmbCommandGenerationMode, commandGenerationModeType);
 
-            // The arm for No_Micro_Stepping, a mode this version lacks, is cut (see the README).
             UiControlPropertyManipulator microSteppingMode = new UiControlPropertyManipulator() {
                 Control = this.cmbMicroSteppingMode,
                 ErrorProvider = this.textBoxErrors,
@@ -397,9 +396,8 @@ namespace WelveVex.ScanDevice.EC1000
         }
 
         /// <summary>
-        /// Adjusts dependent controls after the command generation mode changes. Its arm for
-        /// Write_To_Buffer, a mode this version lacks, is cut (see the README); the modes this
-        /// version has leave the micro-stepping and ISR boxes as they are.
+        /// Adjusts dependent controls after the command generation mode changes; every mode leaves
+        /// the micro-stepping and ISR boxes as they are.
         /// </summary>
         private void UpdateUiOnCommandgenerationModeChange(CommandGenerationMode commandGenerationMode)
         {

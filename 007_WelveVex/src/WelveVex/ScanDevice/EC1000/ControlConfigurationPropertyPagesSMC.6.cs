@@ -8,9 +8,9 @@ using WelveVex.ScanDevice.Base;
 namespace WelveVex.ScanDevice.EC1000
 {
     /// <summary>
-    /// The members of the SMC control configuration page that its other pieces call and none
-    /// declares: its controls (as its InitializeComponent makes them), its construction, the
-    /// filling of its controls from the view model, its errors and its buttons' handlers.
+    /// The SMC control configuration page's controls (as its InitializeComponent makes them), its
+    /// construction, the filling of its controls from the view model, its errors and its buttons'
+    /// handlers.
     /// </summary>
     internal partial class ControlConfigurationPropertyPagesSMC
     {

@@ -12,8 +12,8 @@ namespace WelveVex.ScanDevice.EC1000
     /// The controller's control configuration file (ControlConfigData, ControlConfig.xml) as the
     /// control configuration page edits it. It is LorneLor's ControlConfigData: the elements that
     /// class reads and writes go through it (the page's names of them forward to its members);
-    /// the elements of this version's file that it lacks, and those it reads but does not write,
-    /// are read and written here, beside its own, under their members' names.
+    /// the file's other elements, and those it reads but does not write, are read and written
+    /// here, beside its own, under their members' names.
     /// </summary>
     internal class ControllerConfiguration : ControlConfigData, IBaseXmlWriter
     {

@@ -6,8 +6,8 @@ using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
 namespace WelveVex.ScanDevice.EC1000
 {
     /// <summary>
-    /// The members of the Lightning II page that its other pieces call and none declares: the point
-    /// parameters' lists, the shape list's panels, the page's errors and the scan field's limits.
+    /// The Lightning II page's point parameters' lists, the shape list's panels, the page's errors
+    /// and the scan field's limits.
     /// </summary>
     internal partial class LightningIIHardwareConfigurationPropertyPage
     {

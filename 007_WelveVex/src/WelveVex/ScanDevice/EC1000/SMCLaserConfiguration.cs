@@ -14,7 +14,7 @@ namespace WelveVex.ScanDevice.EC1000
     /// It is LorneLor's LaserConfigData: the page's values of the file's elements go through that
     /// class's members (the ranges, first pulse killer, standby pulses, correction table and init
     /// strings as the page's objects, copied to and from them when the file is read or written);
-    /// the elements of this version's file that it lacks are read and written here, beside its own.
+    /// the file's other elements are read and written here, beside its own.
     /// </summary>
     internal class SMCLaserConfiguration : LaserConfigData, IBaseXmlWriter
     {

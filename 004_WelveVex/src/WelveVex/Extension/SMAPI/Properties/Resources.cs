@@ -1,8 +1,7 @@
 namespace WelveVex.Extension.SMAPI.Properties
 {
     /// <summary>
-    /// The part's messages. Their resource file is not part of the first commit; the texts say
-    /// what the names say.
+    /// The part's messages.
     /// </summary>
     internal static class Resources
     {

@@ -19,7 +19,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
         /// <summary>
         /// Builds the property page for a view model's category and the editor's device type, then
         /// fills its controls from the view model. Returns null for categories not listed,
-        /// including every "Main" category; the arms of pages that exist nowhere are cut (README).
+        /// including every "Main" category.
         /// </summary>
         static internal DeviceConfigurationPageBase CreatePage(DeviceConfigurationVM deviceConfigurationVM,
             IDevicePropertyPageEditorServices propertyPageEditorServices)
@@ -52,7 +52,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
             ConfigurationCategory catagory, IDevicePropertyPageEditorServices propertyPageEditorServices)
         {
             // Stays null for categories not listed below and for a laser section whose device type
-            // is not SMC (the EC1000 laser arm is cut: see the README); callers must handle null.
+            // is not SMC; callers must handle null.
             DeviceConfigurationVM viewModel = null;
 
             // Starts as a fresh state so the check after the switch has an instance to read when
@@ -185,7 +185,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages
                     break;
                 case ConfigurationCategory.LaserConfigurationMain:
                 case ConfigurationCategory.LaserConfiguration:
-                    // Device types other than SMC leave the laser view model null (the EC1000 arm is cut).
+                    // Device types other than SMC leave the laser view model null.
                     if (propertyPageEditorServices.DeviceType == DeviceType.SMC)
                     {
                         viewModel = new LaserConfigurationSMCVM(new SMCLaserConfiguration());
