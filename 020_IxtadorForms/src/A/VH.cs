@@ -5,9 +5,8 @@ using System.Reflection;
 namespace A
 {
     /// <summary>
-    /// Reads this part's hidden strings by byte offset from the part's own embedded resource, in
-    /// the shape of the framework's string table. The resource is not shipped with the build, so
-    /// data stays null and every read throws; a present resource is not decoded here.
+    /// Reads this part's hidden strings by byte offset from the part's own embedded resource;
+    /// without the resource, data stays null and every read throws, and a present one is refused.
     /// </summary>
     internal static class VH
     {
@@ -15,7 +14,7 @@ namespace A
 
         static VH()
         {
-            // This is null when no resource has that name, as in this build.
+            // This is null when no resource has that name.
             Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Ixtador.Forms%");
             if (stream != null)
             {

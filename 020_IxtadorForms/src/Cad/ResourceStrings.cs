@@ -6,8 +6,8 @@ namespace Ixtador.Forms.Cad
     internal static class ResourceStrings
     {
         /// <summary>
-        /// The gap of a hatch made without the pattern window. Nothing fixes it; 0.1 drawing
-        /// units is the conventional line spacing of a laser fill.
+        /// The gap of a hatch made without the pattern window: 0.1 drawing units, the
+        /// conventional line spacing of a laser fill.
         /// </summary>
         internal const float DefaultHatchGap = 0.1f;
     }

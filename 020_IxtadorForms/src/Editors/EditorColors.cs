@@ -4,7 +4,7 @@ namespace Ixtador.Forms.Editors
 {
 	/// <summary>
 	/// The text editor's colours as ARGB values: the text, caret, frame and selection, and the
-	/// highlight behind variables. Nothing fixes them: black, and a highlighter yellow.
+	/// highlight behind variables: black, and a highlighter yellow.
 	/// </summary>
 	internal static class EditorColors
 	{

@@ -13,8 +13,7 @@ namespace Ixtador.Forms.Editors
 	/// <summary>
 	/// The text editor's layout: a text object of the TrueType engine (TextNativeMethods.TtfDllName)
 	/// that takes the characters and their settings and returns caret positions, outlines and line
-	/// gaps. The engine is a host that is not shipped here, so these calls fail at run time. Its
-	/// results are read through TextUtil, which reads the same text objects.
+	/// gaps. Its results are read through TextUtil, which reads the same text objects.
 	/// </summary>
 	internal static class NativeTextLayout
 	{

@@ -1,8 +1,8 @@
 namespace A
 {
     /// <summary>
-    /// Result of HatchGeometry.IntersectSegments. Every value is a hidden constant cast in by the
-    /// method, so no value is named here.
+    /// Result of HatchGeometry.IntersectSegments. Every value is a hidden constant the method
+    /// casts in.
     /// </summary>
     internal enum CB
     {

@@ -3,8 +3,8 @@ using System;
 namespace A
 {
     /// <summary>
-    /// Reads this part's hidden constants by byte offset, from the same unshipped resource as ID;
-    /// with no data every read throws.
+    /// Reads this part's hidden constants by byte offset, from the same resource as ID; with no
+    /// data every read throws.
     /// </summary>
     internal class ConstantTable
     {

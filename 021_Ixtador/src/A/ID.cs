@@ -5,8 +5,8 @@ using System.Reflection;
 namespace A
 {
     /// <summary>
-    /// Reads this part's hidden constants by byte offset from the part's own embedded resource.
-    /// The resource is not shipped with the build, so data stays null and every read throws.
+    /// Reads this part's hidden constants by byte offset from the part's own embedded resource;
+    /// without the resource, data stays null and every read throws.
     /// </summary>
     internal class ID
     {
@@ -18,14 +18,13 @@ namespace A
             {
                 return;
             }
-            // This is null when no resource has that name, as in this build.
+            // This is null when no resource has that name.
             Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Ixtador.Framework%");
             data = ID.B(manifestResourceStream);
         }
 
         /// <summary>
-        /// Stands where the packed resource would be unpacked. It unpacks and decodes nothing: a
-        /// missing resource gives null, and a present one is refused.
+        /// Unpacks and decodes nothing: a missing resource gives null, and a present one is refused.
         /// </summary>
         private static byte[] B(Stream stream)
         {

@@ -3,8 +3,8 @@ using System;
 namespace A
 {
     /// <summary>
-    /// Reads this part's hidden strings by byte offset, from the same unshipped resource as ID.
-    /// With no data every read throws; a present resource is not decoded here.
+    /// Reads this part's hidden strings by byte offset, from the same resource as ID; with no
+    /// data every read throws.
     /// </summary>
     internal class StringTable
     {

@@ -6,8 +6,8 @@ namespace App.Fonts
     using System.Text;
 
     /// <summary>
-    /// Reads this part's hidden strings by byte offset from the part's own embedded resource. The
-    /// resource is not shipped with the build, so the data stays null and every read throws.
+    /// Reads this part's hidden strings by byte offset from the part's own embedded resource;
+    /// without the resource, the data stays null and every read throws.
     /// </summary>
     internal class StringTable
     {
@@ -26,8 +26,7 @@ namespace App.Fonts
         }
 
         /// <summary>
-        /// Stands where the packed resource would be unpacked. It unpacks and decodes nothing: a
-        /// missing resource gives null, and a present one is refused.
+        /// Unpacks and decodes nothing: a missing resource gives null, and a present one is refused.
         /// </summary>
         private static byte[] B(Stream stream)
         {

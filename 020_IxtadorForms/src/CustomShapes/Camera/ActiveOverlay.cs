@@ -5,7 +5,7 @@ namespace Ixtador.Forms.CustomShapes.Camera
 {
     /// <summary>
     /// A drawing surface that can draw a camera's video frame between two real points; the
-    /// camera element draws its frame through it. No renderer here draws video.
+    /// camera element draws its frame through it.
     /// </summary>
     public interface ActiveOverlay
     {

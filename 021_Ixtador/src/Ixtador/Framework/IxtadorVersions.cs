@@ -1,9 +1,9 @@
 namespace Ixtador.Framework
 {
 	/// <summary>
-	/// Save versions of the simple text's binary record. Nothing fixes their numbers: they are
-	/// taken from the framework's own versions (IxtadorVersion), the first framework version and
-	/// the one after it, so a document saved at FileHeader.Version writes the current layout.
+	/// Save versions of the simple text's binary record: the framework's own versions
+	/// (IxtadorVersion), the first framework version and the one after it, so a document saved
+	/// at FileHeader.Version writes the current layout.
 	/// </summary>
 	public static class IxtadorVersions
 	{

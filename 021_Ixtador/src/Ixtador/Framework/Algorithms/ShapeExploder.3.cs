@@ -984,7 +984,7 @@ namespace Ixtador.Framework.Algorithms
             
             return true;
         }
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.cs
         private static bool ExplodeGroup(IxtadorGroup groupToExplode,
                                          ShapeExplodeResult result,
                                          float estimatedEllipseElementLenght,
@@ -1012,7 +1012,7 @@ namespace Ixtador.Framework.Algorithms
             return true;
         }
 #endif
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.cs
         private static bool ExplodeRectangularArray(IxtadorRectangularArray rectangularArrayToExplode,
                                                     ShapeExplodeResult result,
                                                     float estimatedEllipseElementLenght,
@@ -1039,7 +1039,7 @@ namespace Ixtador.Framework.Algorithms
             return true;
         }
 #endif
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.cs
         private static bool ExplodePolarArray(IxtadorPolarArray polarArrayToExplode,
                                               ShapeExplodeResult result,
                                               float estimatedEllipseElementLenght,

@@ -19,7 +19,7 @@ namespace Ixtador.Framework.Algorithms
 
 	public sealed partial class ShapeExploder
 	{
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.5.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.5.cs
 		private static bool ExplodeText(IxtadorText text, ShapeExplodeResult result)
 		{
 			// Glyph outlines come back flat, so every piece is given the text's Z here.
@@ -62,7 +62,7 @@ namespace Ixtador.Framework.Algorithms
 		/// Works like ExplodeText, but every glyph piece gets a fixed Z rather than one taken from
 		/// the text.
 		/// </summary>
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.5.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.5.cs
 		private static bool ExplodePathText(IxtadorPathText text, ShapeExplodeResult result)
 		{
 			float z = 0.025f;
@@ -159,7 +159,7 @@ namespace Ixtador.Framework.Algorithms
 		/// <summary>
 		/// Simple shapes are cloned, so the result never shares instances with the source drawing.
 		/// </summary>
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.3.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.3.cs
 		private static bool ExplodeShape(IxtadorShape shape, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			switch (shape.ShapeType)
@@ -220,7 +220,7 @@ namespace Ixtador.Framework.Algorithms
 		/// copied into Shapes only when keepUnexploded is set. The group itself always reports
 		/// success.
 		/// </summary>
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.cs
 		private static bool ExplodeGroup(IxtadorGroup group, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			foreach (IxtadorShape current in group.Shapes)
@@ -241,7 +241,7 @@ namespace Ixtador.Framework.Algorithms
 		/// <summary>
 		/// Same rule as ExplodeGroup, applied to the array's member shapes.
 		/// </summary>
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.cs
 		private static bool ExplodeRectangularArray(IxtadorRectangularArray array, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			foreach (IxtadorShape current in array.Shapes)
@@ -262,7 +262,7 @@ namespace Ixtador.Framework.Algorithms
 		/// <summary>
 		/// Same rule as ExplodeGroup, applied to the array's member shapes.
 		/// </summary>
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.cs
 		private static bool ExplodePolarArray(IxtadorPolarArray array, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			foreach (IxtadorShape current in array.Shapes)
@@ -280,7 +280,7 @@ namespace Ixtador.Framework.Algorithms
 		}
 #endif
 
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.2.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.2.cs
 		private static bool ExplodeHatch(IxtadorHatch hatch, ShapeExplodeResult result, float tolerance)
 		{
 			ExplodeHatchData(hatch.PathData, result.Shapes, tolerance);
@@ -411,7 +411,7 @@ namespace Ixtador.Framework.Algorithms
 			}
 		}
 
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.2.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.2.cs
 		private static bool ExplodeLogo(IxtadorLogo logo, ShapeExplodeResult result, float tolerance)
 		{
 			// Without bounds the logo cannot be scaled to its size, so it is reported as not
@@ -642,7 +642,7 @@ namespace Ixtador.Framework.Algorithms
 			}
 		}
 
-#if DUPLICATE_MEMBER // also declared in ShapeExploder.2.cs; built once there
+#if DUPLICATE_MEMBER // declared in ShapeExploder.2.cs
 		private static bool ExplodePath(IxtadorPath path, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			bool flag = false;

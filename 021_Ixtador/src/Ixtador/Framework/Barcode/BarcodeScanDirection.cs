@@ -10,7 +10,7 @@ namespace Ixtador.Framework.Barcode
 		RightToLeft,
 		LeftToRight,
 		// The line hatch's encode and start directions the barcode property page hands to its
-		// direction hooks; nothing in this version reads them.
+		// direction hooks; nothing reads them.
 		Btc,
 		Ctb,
 		Cbt,

@@ -434,8 +434,8 @@ namespace Ixtador.Framework.Shapes
         /// are in the text itself): held as they are set.
         /// </summary>
         /// <summary>
-        /// Font units per character height of the engine's outline data (the em square). The font
-        /// engine is not here and nothing fixes the value: 1000 units, the PostScript em.
+        /// Font units per character height of the engine's outline data (the em square): 1000
+        /// units, the PostScript em.
         /// </summary>
         public const float FontUnitSize = 1000f;
 

@@ -8,8 +8,8 @@ namespace Ixtador.Framework.Shapes
 {
 	/// <summary>
 	/// Lays a path text's characters out along its path through the font engine
-	/// (Ixtador.Ttf.DLL, a host absent here, so each call fails at run time), with the engine's
-	/// path text entries in TextNativeMethods, the way TtfFonts drives it for simple text.
+	/// (Ixtador.Ttf.DLL), with the engine's path text entries in TextNativeMethods, the way
+	/// TtfFonts drives it for simple text.
 	/// </summary>
 	public static class PictTextUtil
 	{

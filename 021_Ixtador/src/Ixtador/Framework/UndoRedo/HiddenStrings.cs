@@ -1,7 +1,7 @@
 namespace Ixtador.Framework.UndoRedo
 {
     // Holders of the undo/redo commands' hidden strings (their serialization keys). Each reads
-    // its value from the part's unshipped string resource, so the first use throws.
+    // its value from the part's string resource; without it the first use throws.
 
     internal static class U04cd151c29df4d02aae99ebfcc4b86c3 { internal static readonly string Uacc7c78744d24296a666292c8e62fc75 = global::A.StringTable.Get("U04cd151c29df4d02aae99ebfcc4b86c3.Uacc7c78744d24296a666292c8e62fc75"); }
     internal static class U17b07e745d324f23990c9bd0c02c3e09 { internal static readonly string Uaf7fc1312f1948e2a63ac2759537e0fa = global::A.StringTable.Get("U17b07e745d324f23990c9bd0c02c3e09.Uaf7fc1312f1948e2a63ac2759537e0fa"); }

@@ -6,7 +6,7 @@ namespace Ixtador.Framework.Util
     public static class MathHelper
     {
         /// <summary>
-        /// Tolerance of a 0 to 1 segment parameter (chosen: IxtadorPoint's GSIPOINT_EPSILON).
+        /// Tolerance of a 0 to 1 segment parameter: IxtadorPoint's GSIPOINT_EPSILON.
         /// </summary>
         public const double ZeroTolerance = 0.0001;
 

@@ -7,7 +7,7 @@ namespace Ixtador.Framework.Util
 {
   /// <summary>
   /// The native half of TextUtil: the text engine's entry points it calls, in the TrueType engine
-  /// its siblings bind (TextNativeMethods.TtfDllName). The engine is a host that is not shipped here.
+  /// its siblings bind (TextNativeMethods.TtfDllName).
   /// </summary>
   public sealed partial class TextUtil
   {

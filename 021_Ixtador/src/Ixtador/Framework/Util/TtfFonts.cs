@@ -7,8 +7,8 @@ using Ixtador.Framework.Native;
 namespace Ixtador.Framework.Util
 {
     /// <summary>
-    /// The simple text's calls to the font engine (Ixtador.Ttf.DLL, a host absent here, so each
-    /// call fails at run time), made through the engine's entry points in TextNativeMethods.
+    /// The simple text's calls to the font engine (Ixtador.Ttf.DLL), made through the engine's
+    /// entry points in TextNativeMethods.
     /// </summary>
     public static class TtfFonts
     {

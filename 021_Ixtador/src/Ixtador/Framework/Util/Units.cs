@@ -21,7 +21,7 @@ namespace Ixtador.Framework.Util
         /// </summary>
         public const float Epsilon = 0.0001f;
         /// <summary>
-        /// Looser tolerance for a float tangent that is nearly vertical (chosen: ten times Epsilon).
+        /// Looser tolerance for a float tangent that is nearly vertical: ten times Epsilon.
         /// </summary>
         public const float EpsilonLoose = 10 * Epsilon;
         public const int MaxPoints = 9;

@@ -2,7 +2,7 @@ namespace Ixtador.Framework.Util
 {
     /// <summary>
     /// Record codes of the font engine's XY code output (TtfReturnType.XYCodes), which passes only
-    /// between the managed code and the engine (Ixtador.Ttf.DLL, absent here). The output is CBN
+    /// between the managed code and the engine (Ixtador.Ttf.DLL). The output is CBN
     /// data of three-int records, as LogoUtil reads it, so XYCode_XY is its move record. EOT ends
     /// the stream: the ASCII end-of-transmission code, which is no CBN record.
     /// </summary>

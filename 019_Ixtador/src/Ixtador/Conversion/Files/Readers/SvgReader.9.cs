@@ -14,8 +14,8 @@ using Ixtador.Framework.Shapes;
 namespace Ixtador.Conversion.Files.Readers
 {
 	/// <summary>
-	/// The reader's steps its other parts call and no part declares: reading the body of a text
-	/// or image element, the line commands of a path, the font check of text, and linked drawings.
+	/// The reader's steps for the body of a text or image element, the line commands of a path,
+	/// the font check of text, and linked drawings.
 	/// </summary>
 	public sealed partial class SvgReader : FileReader, IDisposable
 	{

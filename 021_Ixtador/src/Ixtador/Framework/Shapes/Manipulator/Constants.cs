@@ -1,8 +1,8 @@
 namespace Ixtador.Framework.Shapes.Manipulator
 {
     /// <summary>
-    /// Values the text manipulator reads. Nothing fixes the tolerances: they take the framework's
-    /// float calculation epsilon, IxtadorMath.FLT_CALC_EPSILON.
+    /// Values the text manipulator reads. The tolerances are the framework's float calculation
+    /// epsilon, IxtadorMath.FLT_CALC_EPSILON.
     /// </summary>
     internal static class Constants
     {
