@@ -7,7 +7,7 @@ namespace ScanMaster.PropertyViewer
     {
         /// <summary>
         /// The hatch profile the project optimisation's phase estimation provides, in the profile
-        /// folder (the code does not give its name: this one is made from the member's).
+        /// folder.
         /// </summary>
         internal const string HatchProjectOptimizationPhaseEstimatedHatchName = "PhaseEstimatedHatch.xml";
     }

@@ -5,8 +5,8 @@ namespace ScanMaster.PropertyViewer
     /// </summary>
     public static class AutoCalculateValues
     {
-        // Nothing fixes these: the whole numbers around the print ratio range (0.5 to 4 inclusive)
-        // that 009's LinearBarcodeScanCommand.PrintRatio documents.
+        // The whole numbers around the print ratio range (0.5 to 4 inclusive) that 009's
+        // LinearBarcodeScanCommand.PrintRatio documents.
         public const int PrintRatioMinimum = 0;
 
         public const int PrintRatioMaximum = 4;

@@ -2,8 +2,7 @@ namespace ScanMaster.PropertyViewer.Default
 {
     /// <summary>
     /// The page setting the polyline page reads as Default.Default and passes as its setters'
-    /// preserveReferencePosition. Nothing sets it here: it is off, so the page edits as the other
-    /// pages do.
+    /// preserveReferencePosition. It is off, so the page edits as the other pages do.
     /// </summary>
     internal static class Default
     {

@@ -133,7 +133,7 @@ namespace ScanMaster.PropertyViewer
         }
 
         /// <summary>
-        /// Nothing gives a jump speed that follows the frequency: the laser's own stays.
+        /// The jump speed does not follow the frequency: the laser's own stays.
         /// </summary>
         public static float CalculateJumpSpeed(IxtadorShape shape, LaserProperties laserProperties,
                                                PolygonScanningHeadSettings polygonScanningHeadData, Unit units)
@@ -142,8 +142,8 @@ namespace ScanMaster.PropertyViewer
         }
 
         /// <summary>
-        /// Nothing gives a duty cycle that follows the frequency: channel one's stays, and the
-        /// caller gives it to both channels.
+        /// The duty cycle does not follow the frequency: channel one's stays, and the caller gives
+        /// it to both channels.
         /// </summary>
         public static float CalculateDutyCycle(IxtadorShape shape, LaserProperties laserProperties)
         {

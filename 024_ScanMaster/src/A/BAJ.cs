@@ -1,8 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// Tag of a window the session or the undo target manager shows (ShowWindow). No tag value is
-    /// named in these files.
+    /// Tag of a window the session or the undo target manager shows (ShowWindow).
     /// </summary>
     internal enum BAJ
     {

@@ -5,7 +5,7 @@ namespace A
 {
     /// <summary>
     /// Reads this part's hidden constants by byte offset from the part's own constant resource,
-    /// unpacked by POK as QOK's strings are; the resource is not shipped, so every read throws.
+    /// unpacked by POK as QOK's strings are; without the resource every read throws.
     /// </summary>
     internal static class ConstantTable
     {

@@ -5,9 +5,8 @@ namespace A
     /// script chunks' names, the tags of the trace and align markscript, the simmer current code
     /// and the hardware profiles' script names. The prescript and postscript chunks carry the
     /// designer's reserved script names; the simmer sentinel is the project's default simmer
-    /// current; the code gives no other value, so the others are made from their names (the
-    /// markscript template TraceAlignScriptResource takes the markscript's id, its tagged scripts
-    /// and the marking count).
+    /// current; the markscript template TraceAlignScriptResource takes the markscript's id, its
+    /// tagged scripts and the marking count.
     /// </summary>
     internal static partial class Constants
     {

@@ -1,8 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// The tiling panel CLK as the parts it hands itself to know it. No member of the panel is
-    /// called through this name in the shipped files, so it declares none.
+    /// The tiling panel CLK as the parts it hands itself to know it; it declares no member.
     /// </summary>
     internal interface EJK
     {

@@ -154,9 +154,7 @@ namespace A
         /// else its layer's, moved to the cell's middle when the tiling's data are relative; then
         /// the tiling script over those images, from the part's script template (the XY table's
         /// when the tiling drives one) filled with the cells' middles, bounds, names, estimated
-        /// cycle times and the tiling's hooks. The script's comment on the cycle times is MJJ's text,
-        /// whose resource is not shipped, so the script step stops there at run time, after the
-        /// images are written.
+        /// cycle times and the tiling's hooks. The script's comment on the cycle times is MJJ's text.
         /// </summary>
         internal static void A(TilingAutomationObject tiling, HKJ context, ILaserVariableService laserVariableService, LaserSettings laserSettings, ScanDocument scanDocument)
         {

@@ -3,7 +3,7 @@ namespace A
     /// <summary>
     /// The scan image editor's own commands that are not canvas operations (the image
     /// adjustments of the context menu, the jumps toggle), as its menu items and shortcuts tag
-    /// them. Their values come from the part's hidden constants; no member is named in the code.
+    /// them. Their values come from the part's hidden constants.
     /// </summary>
     internal enum LAK
     {

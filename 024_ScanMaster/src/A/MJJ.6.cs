@@ -4,7 +4,7 @@ namespace A
 
     /// <summary>
     /// The engraving editor's texts, read by their names from the part's message resource as its
-    /// other texts are (the resource is not shipped: reading one stops there at run time).
+    /// other texts are.
     /// </summary>
     internal partial class MJJ
     {

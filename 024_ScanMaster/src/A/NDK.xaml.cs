@@ -5,9 +5,9 @@ using System.Windows;
 namespace A
 {
     /// <summary>
-    /// The hatch configurator's window (MDK is its DataContext; its XAML was not shipped: the plain
-    /// form). Shown as a dialog, it closes accepted when MDK's values are entered and refused when
-    /// MDK is terminated; closing it runs MDK's closing command.
+    /// The hatch configurator's window (MDK is its DataContext). Shown as a dialog, it closes
+    /// accepted when MDK's values are entered and refused when MDK is terminated; closing it runs
+    /// MDK's closing command.
     /// </summary>
     internal partial class NDK : Window
     {

@@ -2,8 +2,7 @@ namespace A
 {
     /// <summary>
     /// The commands an editor is asked whether it supports (IC) and to run (JC), and that the
-    /// shortcut table registers. The members are those the editors name; the shortcut table casts
-    /// stored command codes to it.
+    /// shortcut table registers; the shortcut table casts stored command codes to it.
     /// </summary>
     internal enum OWJ
     {

@@ -1,8 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// The kind of scan document the marking document builder (JLJ) makes; the members are those
-    /// the callers name.
+    /// The kind of scan document the marking document builder (JLJ) makes.
     /// </summary>
     internal enum PLJ
     {

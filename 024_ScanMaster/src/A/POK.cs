@@ -4,8 +4,8 @@ using System.IO;
 namespace A
 {
     /// <summary>
-    /// Stands where this part's packed resources (hidden strings and constants) would be unpacked.
-    /// It unpacks and decodes nothing: a missing resource gives null, and a present one is refused.
+    /// The unpacker of this part's packed resources (hidden strings and constants). It unpacks and
+    /// decodes nothing: a missing resource gives null, and a present one is refused.
     /// </summary>
     internal static class POK
     {

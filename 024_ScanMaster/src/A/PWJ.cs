@@ -1,8 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// Keys of the project's marking modes and of the names shown for its items (ItemNameMap);
-    /// the members are those the callers name.
+    /// Keys of the project's marking modes and of the names shown for its items (ItemNameMap).
     /// </summary>
     internal enum PWJ
     {

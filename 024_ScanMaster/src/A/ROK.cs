@@ -2,7 +2,7 @@ namespace A
 {
     /// <summary>
     /// Reads this part's hidden constants by byte offset through ConstantTable, which holds the
-    /// part's own constant resource (not shipped, so every read throws).
+    /// part's own constant resource.
     /// </summary>
     internal static class ROK
     {
@@ -49,7 +49,7 @@ namespace A
 
     /// <summary>
     /// Other short names by which this part's code reads its hidden strings (through QOK) and
-    /// constants (through ConstantTable); with the resources not shipped every read throws.
+    /// constants (through ConstantTable).
     /// </summary>
     internal static class StringDecoder
     {

@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// The laser properties tool window's view (LaserPropertiesToolWindowVM names it as its data template) (its XAML was not shipped: the plain form).
+    /// The laser properties tool window's view (LaserPropertiesToolWindowVM names it as its data template).
     /// </summary>
     internal partial class ToolPathLaserPropertiesView : System.Windows.Controls.UserControl
     {

@@ -2,7 +2,7 @@ namespace A
 {
     /// <summary>
     /// The length units the plot open dialog offers for a file (its unit list and the unit read
-    /// from the file); the members are those the dialog names.
+    /// from the file).
     /// </summary>
     internal enum XVJ
     {

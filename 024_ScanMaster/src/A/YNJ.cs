@@ -1,8 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// The kind of an editor of the project (its EditorType). The members are those the editors
-    /// and the project tree name.
+    /// The kind of an editor of the project (its EditorType).
     /// </summary>
     internal enum YNJ
     {

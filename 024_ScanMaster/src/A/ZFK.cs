@@ -16,8 +16,7 @@ namespace A
         /// Makes a new function at the end of the project's first script (its editor's text), as a marking process's before or
         /// after function: the user names it (a variable name), its text is the template resource
         /// (its {0} the name) after the comment line (its {0} the active editor's name). The name,
-        /// empty when the user cancels. The templates are resources this build does not ship: the
-        /// path stops there at run time.
+        /// empty when the user cancels.
         /// </summary>
         public static string A(string templateResourceName, HKJ services, string comment)
         {
@@ -44,8 +43,7 @@ namespace A
         }
 
         /// <summary>
-        /// A script template: the embedded resource of the name in the folder. The templates are
-        /// resources this build does not ship: the path stops there at run time.
+        /// A script template: the embedded resource of the name in the folder.
         /// </summary>
         public static string A(string resourceFolder, string resourceName)
         {

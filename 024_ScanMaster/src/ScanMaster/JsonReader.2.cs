@@ -25,8 +25,8 @@ namespace ScanMaster
 {
     /// <summary>
     /// The readers of texts, texts along a path, images, barcode settings, hatch patterns and the
-    /// human readable font of a linear barcode. Their keys follow the shipped readers: a value is
-    /// named after the property it sets, in lower case; lengths are in the drawing's unit and
+    /// human readable font of a linear barcode. A value's key is the name of the property it
+    /// sets, in lower case; lengths are in the drawing's unit and
     /// angles in degrees. A text's characters share the font keys ("fontname", "height",
     /// "fontstyle", "kerning", "rotation", "obliqueangle", "horizontalgap", "invert", "upsidedown",
     /// "backward", "scalex", "scaley", "hatchpatternlist"), which an entry of its "characters"

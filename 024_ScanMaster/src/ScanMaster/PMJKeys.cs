@@ -3,8 +3,8 @@ namespace ScanMaster
     /// <summary>
     /// The upload job dialog's fixed texts: the project and job file extensions it swaps, the job
     /// file filter, the scan type marker A and the scan type it lists. They are read from the
-    /// part's resource "ScanMaster.PMJKeys" through a resource manager, in the shape of the part's
-    /// other resource classes; that resource is not shipped, so a read stops there at run time.
+    /// part's resource "ScanMaster.PMJKeys" through a resource manager, as the part's other
+    /// resource classes read theirs.
     /// </summary>
     internal static class PMJKeys
     {

@@ -18,7 +18,7 @@ namespace ScanMaster.Data.Script
         private static readonly Regex RtfFont = new Regex(@"\{\\f\d+[^ ;{}]*\s+([^;{}]+);\}");
 
         /// <summary>
-        /// Images that need a device licence key are not licensed: no key can be verified here.
+        /// Images that need a device licence key are not licensed.
         /// </summary>
         public bool AreShapesLicensed(ScanProject scanProject)
         {

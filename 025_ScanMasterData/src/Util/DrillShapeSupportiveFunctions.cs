@@ -6,8 +6,8 @@ using ScanMaster.Data.Shapes;
 namespace ScanMaster.Data.Util
 {
     /// <summary>
-    /// Supportive functions of the drill shape (written from its callers in the designer: the drill
-    /// manipulator, the drill drawing and the shapes that explode, tile or optimise drill points).
+    /// Supportive functions of the drill shape, for the drill manipulator, the drill drawing and
+    /// the shapes that explode, tile or optimise drill points.
     /// </summary>
     public static class DrillShapeSupportiveFunctions
     {

@@ -6,9 +6,8 @@ using System.Text;
 namespace A
 {
     /// <summary>
-    /// Reads this part's hidden constants by byte offset, in the shape of ResourceConstants, from
-    /// the part's own constant resource. The resource is not shipped, so data stays null and every
-    /// read throws.
+    /// Reads this part's hidden constants by byte offset from the part's own constant resource;
+    /// without the resource, data stays null and every read throws.
     /// </summary>
     internal static class AWK
     {

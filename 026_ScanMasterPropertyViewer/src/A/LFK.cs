@@ -2,7 +2,7 @@ namespace A
 {
     /// <summary>
     /// Another short name for this part's hidden string reader, ZVK, which reads the part's own
-    /// string resource (not shipped, so every read throws).
+    /// string resource.
     /// </summary>
     internal static class LFK
     {

@@ -4,9 +4,9 @@ using System.IO;
 namespace A
 {
     /// <summary>
-    /// Stands where this part's packed resources (hidden strings, constants, the embedded assembly)
-    /// would be unpacked. It unpacks and decodes nothing: a missing resource gives null, and a
-    /// present one is refused.
+    /// The unpacker of this part's packed resources (hidden strings, constants, the embedded
+    /// assembly). It unpacks and decodes nothing: a missing resource gives null, and a present one
+    /// is refused.
     /// </summary>
     internal static class YVK
     {

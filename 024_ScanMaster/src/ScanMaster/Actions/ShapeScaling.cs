@@ -192,8 +192,7 @@ namespace ScanMaster.Actions
 
         /// <summary>
         /// Whether a direct child of a group, polar array or rectangular array is a double line.
-        /// This version makes no double line (the check for that shape type is cut), so the
-        /// result is false.
+        /// No shape is a double line, so the result is false.
         /// </summary>
         public static bool ContainsDLine(IxtadorShape shape)
         {

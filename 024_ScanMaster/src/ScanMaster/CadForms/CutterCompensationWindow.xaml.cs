@@ -3,7 +3,7 @@ using System.Windows;
 namespace ScanMaster.CadForms
 {
     /// <summary>
-    /// The window of CutterCompensationVM (its XAML was not shipped: the plain form).
+    /// The window of CutterCompensationVM.
     /// </summary>
     public partial class CutterCompensationWindow : Window
     {

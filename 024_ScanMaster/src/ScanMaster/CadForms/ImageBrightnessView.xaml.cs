@@ -3,8 +3,8 @@ using System.Windows;
 namespace ScanMaster.CadForms
 {
     /// <summary>
-    /// The image brightness dialog of the canvas's context menu (its XAML was not shipped: the plain
-    /// form). Its data context is the view model the canvas host gives it.
+    /// The image brightness dialog of the canvas's context menu. Its data context is the view model
+    /// the canvas host gives it.
     /// </summary>
     internal partial class ImageBrightnessView : Window
     {

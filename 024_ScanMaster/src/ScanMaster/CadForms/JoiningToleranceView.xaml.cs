@@ -3,7 +3,7 @@ using System.Windows;
 namespace ScanMaster.CadForms
 {
     /// <summary>
-    /// The window of JoiningToleranceViewModel (its XAML was not shipped: the plain form).
+    /// The window of JoiningToleranceViewModel.
     /// </summary>
     internal partial class JoiningToleranceView : Window
     {

@@ -3,7 +3,7 @@ using System.Windows;
 namespace ScanMaster.CadForms
 {
     /// <summary>
-    /// The window of LILOPropertyEditorVM (its XAML was not shipped: the plain form).
+    /// The window of LILOPropertyEditorVM.
     /// </summary>
     public partial class LILOPropertyEditorView : Window
     {

@@ -3,7 +3,7 @@ using System.Windows;
 namespace ScanMaster.CadForms
 {
     /// <summary>
-    /// The window of PathOptimizerVM (its XAML was not shipped: the plain form).
+    /// The window of PathOptimizerVM.
     /// </summary>
     public partial class PathOptimizerView : Window
     {

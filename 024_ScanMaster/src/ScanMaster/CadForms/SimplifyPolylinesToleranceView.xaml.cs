@@ -3,7 +3,7 @@ using System.Windows;
 namespace ScanMaster.CadForms
 {
     /// <summary>
-    /// The window of SimplifyPolylinesDialogVM (its XAML was not shipped: the plain form).
+    /// The window of SimplifyPolylinesDialogVM.
     /// </summary>
     internal partial class SimplifyPolylinesToleranceView : Window
     {

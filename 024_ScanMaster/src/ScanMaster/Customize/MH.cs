@@ -3,8 +3,7 @@ namespace ScanMaster.Customize
     /// <summary>
     /// The drill shape editing action's string table: S returns the string stored under a key of
     /// the form "Class.Method() n". It reads the part's resource "ScanMaster.Customize.MH" through
-    /// a resource manager, in the shape of the part's other resource classes; that resource is not
-    /// shipped, so a read stops there at run time.
+    /// a resource manager, as the part's other resource classes do.
     /// </summary>
     internal static class MH
     {

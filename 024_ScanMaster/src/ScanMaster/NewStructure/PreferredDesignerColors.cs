@@ -3,8 +3,8 @@ namespace ScanMaster.NewStructure
     using RALVELIO;
 
     /// <summary>
-    /// The designer's colours, kept with the 2D project type preference (its members are those the
-    /// 3D viewer's setup reads).
+    /// The designer's colours, kept with the 2D project type preference; the 3D viewer's setup
+    /// reads them.
     /// </summary>
     public class PreferredDesignerColors
     {

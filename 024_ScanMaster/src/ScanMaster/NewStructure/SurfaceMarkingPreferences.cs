@@ -1,8 +1,8 @@
 namespace ScanMaster.NewStructure
 {
     /// <summary>
-    /// The surface marking steps, kept with the 2D project type preference (its members are those
-    /// the surface marking editor reads).
+    /// The surface marking steps, kept with the 2D project type preference; the surface marking
+    /// editor reads them.
     /// </summary>
     public class SurfaceMarkingPreferences
     {

@@ -3,8 +3,7 @@ namespace ScanMaster.Properties
     /// <summary>
     /// The texts the 3D engraving editor writes into its scripts and intellisense, as the surface
     /// marking editor writes its own: the script chunks' names, the invocation of the process's
-    /// script, its layers' vector image names and its before and after layer functions. The
-    /// script templates are resources this build does not ship.
+    /// script, its layers' vector image names and its before and after layer functions.
     /// </summary>
     internal partial class Resources
     {

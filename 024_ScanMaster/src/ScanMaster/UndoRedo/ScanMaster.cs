@@ -630,8 +630,8 @@ namespace ScanMaster.Common
         }
 
         /// <summary>
-        /// What the tray script (A.OHK) does with the variable at the item's cell: this version's
-        /// Increment update increments it, the cell criteria the tray script sets step it.
+        /// What the tray script (A.OHK) does with the variable at the item's cell: the Increment
+        /// update increments it, the cell criteria the tray script sets step it.
         /// </summary>
         public TraySerialUpdateOperation Operation
         {

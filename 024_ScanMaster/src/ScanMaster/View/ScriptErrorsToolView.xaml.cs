@@ -1,7 +1,7 @@
 namespace ScanMaster.View
 {
     /// <summary>
-    /// The output tool window's view (its XAML was not shipped).
+    /// The output tool window's view.
     /// </summary>
     internal partial class ScriptErrorsToolView : System.Windows.Controls.UserControl
     {

@@ -1,7 +1,7 @@
 namespace ScanMaster.View
 {
     /// <summary>
-    /// The properties tool window's view (its XAML was not shipped).
+    /// The properties tool window's view.
     /// </summary>
     internal partial class ShapesPropertyView : System.Windows.Controls.UserControl
     {

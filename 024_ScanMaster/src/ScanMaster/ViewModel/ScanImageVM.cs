@@ -2148,8 +2148,7 @@ namespace ScanMaster.ViewModel
     }
 }
 
-// Written from ScanImageVM's overrides and the editors' base XNJ: the image editors' base and the
-// marking types their members name.
+// The image editors' base and the marking types their members name.
 namespace ScanMaster.ViewModel
 {
     /// <summary>

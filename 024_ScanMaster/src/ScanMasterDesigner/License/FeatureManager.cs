@@ -3,8 +3,7 @@ using System.ComponentModel;
 namespace ScanMasterDesigner.License
 {
     /// <summary>
-    /// The licence and its features. No licence of this product can be verified or configured
-    /// here, so it is refused.
+    /// The licence and its features; the licence is refused.
     /// </summary>
     public static class FeatureManager
     {

@@ -193,7 +193,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 		}
 
 		/// <summary>
-		/// Every pattern type of this version shows the every-line text.
+		/// Every pattern type shows the every-line text.
 		/// </summary>
 		public string PointByPointLabelText
 		{
@@ -287,8 +287,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
 		/// <summary>
 		/// Whether a pattern type is a pattern drilling, and the name it is shown under (its
-		/// type's name, as the point-and-shoot page compares it). Every drill pattern of this
-		/// version is a pattern drilling.
+		/// type's name, as the point-and-shoot page compares it). Every drill pattern is a pattern
+		/// drilling.
 		/// </summary>
 		public static Tuple<bool, string> DrillPatternVMInfo(DrillPatternType drillPatternType)
 		{

@@ -2,8 +2,7 @@ namespace Ixtador.Framework.Barcode
 {
     /// <summary>
     /// The barcode families the barcode editor offers, each holding its BarcodeType kinds
-    /// (TwoDCode stands for the 2D codes together); the members are those the editor names, in the
-    /// order it lists them.
+    /// (TwoDCode stands for the 2D codes together), in the order the editor lists them.
     /// </summary>
     internal enum BarcodeBaseType
     {

@@ -3,7 +3,7 @@ using System.Windows;
 namespace ScanMaster.Automation.Tiling
 {
     /// <summary>
-    /// The dialog that asks whether to tile again when tiling-defining parameters change (ReTilingConfirmationViewModel is its DataContext) (its XAML was not shipped: the plain form).
+    /// The dialog that asks whether to tile again when tiling-defining parameters change (ReTilingConfirmationViewModel is its DataContext).
     /// </summary>
     public partial class ReTilingConfirmationDialog : Window
     {

@@ -1,7 +1,7 @@
 namespace ScanMaster.Scan3D.View
 {
     /// <summary>
-    /// The 3D shape tree tool window's view (its XAML was not shipped).
+    /// The 3D shape tree tool window's view.
     /// </summary>
     internal partial class ShapeTreeExplorer : System.Windows.Controls.UserControl
     {

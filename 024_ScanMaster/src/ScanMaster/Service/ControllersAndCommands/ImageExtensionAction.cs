@@ -1,9 +1,8 @@
 namespace ScanMaster.Service.ControllersAndCommands
 {
     /// <summary>
-    /// The change an ImageExtensionParams record asks for on one image of a composite image. The
-    /// member names are those its callers use; the editing actions also cast stored action codes
-    /// to it.
+    /// The change an ImageExtensionParams record asks for on one image of a composite image; the
+    /// editing actions also cast stored action codes to it.
     /// </summary>
     internal enum ImageExtensionAction
     {
