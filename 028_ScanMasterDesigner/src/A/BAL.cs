@@ -3,8 +3,8 @@ using System.IO;
 namespace A
 {
 	/// <summary>
-	/// Unpacker of the string table. The packed resource is not shipped and this unpacker decodes
-	/// nothing: it gives no data, so every string read fails at run time.
+	/// Unpacker of the string table. It decodes nothing: it gives no data, so every string read
+	/// fails at run time.
 	/// </summary>
 	internal static class BAL
 	{

@@ -1,8 +1,7 @@
 namespace A
 {
 	/// <summary>
-	/// Reads this part's hidden strings at byte offsets from its string table (see StringTable,
-	/// whose resource is not shipped here).
+	/// Reads this part's hidden strings at byte offsets from its string table (see StringTable).
 	/// </summary>
 	internal static class HXK
 	{

@@ -2,7 +2,7 @@ namespace A;
 
 /// <summary>
 /// Reads this part's hidden constants at byte offsets from its embedded constant data (see
-/// EmbeddedConstantData, whose resource is not shipped here).
+/// EmbeddedConstantData).
 /// </summary>
 internal static class IXK
 {

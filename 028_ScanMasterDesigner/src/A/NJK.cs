@@ -3,8 +3,8 @@ using System.IO;
 namespace A;
 
 /// <summary>
-/// Unpacker of the embedded constant data. The packed resource is not shipped and this unpacker
-/// decodes nothing: it gives no data, so every constant read fails at run time.
+/// Unpacker of the embedded constant data. It decodes nothing: it gives no data, so every
+/// constant read fails at run time.
 /// </summary>
 internal static class NJK
 {

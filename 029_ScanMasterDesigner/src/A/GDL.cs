@@ -4,9 +4,9 @@ using System.IO;
 namespace A
 {
     /// <summary>
-    /// Stands where this part's packed resources (hidden strings, constants, embedded assemblies)
-    /// would be unpacked. It unpacks and decodes nothing: a missing resource and a present one
-    /// are both refused, so a reader over it stops at its first use.
+    /// The unpacker of this part's packed resources (hidden strings, constants, embedded
+    /// assemblies). It unpacks and decodes nothing: a missing resource and a present one are both
+    /// refused, so a reader over it stops at its first use.
     /// </summary>
     internal static class GDL
     {

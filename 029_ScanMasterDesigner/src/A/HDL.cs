@@ -5,9 +5,8 @@ using System.Text;
 namespace A
 {
     /// <summary>
-    /// Reads this part's hidden strings by byte offset from the part's own string resource, in
-    /// the shape of ConstantTable. The resource is not shipped, so loading it throws and so does every
-    /// read.
+    /// Reads this part's hidden strings by byte offset from the part's own string resource;
+    /// without the resource, loading it throws and so does every read.
     /// </summary>
     internal static class HDL
     {

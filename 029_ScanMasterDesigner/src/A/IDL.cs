@@ -2,7 +2,7 @@ namespace A
 {
     /// <summary>
     /// Reads this part's hidden constants by byte offset through ConstantTable, which holds the
-    /// part's own constant resource (not shipped, so every read throws).
+    /// part's own constant resource.
     /// </summary>
     internal static class IDL
     {

@@ -1,8 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// Reads this part's hidden constants by byte offset through ConstantTable (not shipped, so
-    /// every read throws).
+    /// Reads this part's hidden constants by byte offset through ConstantTable.
     /// </summary>
     internal static class NAL
     {

@@ -30,8 +30,7 @@ namespace ScanMasterDesigner.Framework
 		/// </summary>
 		public const string XFactorPropertyName = nameof(XFactor);
 
-		// The script assistant accepts ports from 1025 to 65534; nothing fixes the default, so a
-		// free port in that range is taken.
+		// The script assistant accepts ports from 1025 to 65534; the default is one of them.
 		private const int DefaultScriptAssistantPort = 5000;
 
 		private static ApplicationPreference instance;

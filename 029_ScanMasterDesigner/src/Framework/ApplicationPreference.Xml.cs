@@ -352,13 +352,13 @@ namespace ScanMasterDesigner.Framework
 		}
 
 		/// <summary>
-		/// This version keeps no job bank settings: the operator file holds its root alone.
+		/// No job bank settings are kept: the operator file holds its root alone.
 		/// </summary>
 		private void WriteXmlForJobBankingApplication(XmlDocument document)
 		{
 		}
 
-		// Elements of older preference files for settings this version no longer keeps (motion,
+		// Elements of older preference files for settings no longer kept (motion,
 		// machining, plot and laser devices, laser output control, the IMS port, the scanning event
 		// log, the script folder and polling timeout, random position modulation, lanes, marking
 		// layer colours and skipping): they are skipped, as Restore skips any element it does not

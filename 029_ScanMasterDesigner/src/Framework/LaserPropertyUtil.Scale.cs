@@ -5,7 +5,7 @@ namespace ScanMasterDesigner.Framework
 {
     /// <summary>
     /// Laser property helpers: scaling the distance-based properties when a shape or document
-    /// changes size or unit (written from the designer's callers).
+    /// changes size or unit.
     /// </summary>
     public static partial class LaserPropertyUtil
     {

@@ -7,7 +7,7 @@ namespace ScanMasterDesigner.Framework
 {
     /// <summary>
     /// Laser property helpers for a laser profile of other units, and the laser panel's labels
-    /// that name the document's unit (written from the laser panel's callers).
+    /// that name the document's unit.
     /// </summary>
     public static partial class LaserPropertyUtil
     {

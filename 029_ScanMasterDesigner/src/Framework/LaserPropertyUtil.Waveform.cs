@@ -7,7 +7,7 @@ using ScanMaster.Data.Laser;
 namespace ScanMasterDesigner.Framework
 {
     /// <summary>
-    /// Pulse waveform rules (written from the laser panel's callers): a laser's waveforms are the
+    /// Pulse waveform rules of the laser panel: a laser's waveforms are the
     /// entries of its settings' waveform to frequency map that hold a frequency.
     /// </summary>
     public static partial class LaserPropertyUtil

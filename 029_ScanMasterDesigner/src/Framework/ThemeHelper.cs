@@ -55,8 +55,8 @@ namespace ScanMasterDesigner.Framework
         private static ResourceDictionary genericDictionary;
 
         /// <summary>
-        /// The shared dictionary of themed styles that a view merges into its own resources; this
-        /// version ships no theme of its own, so it holds none.
+        /// The shared dictionary of themed styles that a view merges into its own resources; it
+        /// holds none.
         /// </summary>
         public static ResourceDictionary GenericDictionary
         {

@@ -6,8 +6,8 @@ namespace ScanMasterDesigner.Framework
 {
     /// <summary>
     /// An event's subscriber list that holds each handler's target weakly, so a long-lived
-    /// publisher (a project type's preferences) does not keep its subscribers alive. Written from
-    /// its callers (024's TwoDProjectTypePreference): AddHandler, RemoveHandler and Invoke.
+    /// publisher (a project type's preferences) does not keep its subscribers alive; 024's
+    /// TwoDProjectTypePreference uses AddHandler, RemoveHandler and Invoke.
     /// </summary>
     public sealed class WeakEventHandler<TEventArgs> where TEventArgs : EventArgs
     {

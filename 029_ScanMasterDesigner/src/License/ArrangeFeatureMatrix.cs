@@ -1,8 +1,8 @@
 namespace ScanMasterDesigner.License
 {
     /// <summary>
-    /// The arrange features the marking designer checks. No table fixes their ids: they continue the
-    /// plain numbering of the device, shape and measure tool features (1 to 29).
+    /// The arrange features the marking designer checks; their ids continue the plain numbering of
+    /// the device, shape and measure tool features (1 to 29).
     /// </summary>
     public sealed class ArrangeFeatureMatrix
     {

@@ -10,7 +10,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
     {
         private TextBox m_TextBox;
 
-        // Nothing gives the limit; 255 characters is the usual bound of a one-line entry.
+        // 255 characters, the usual bound of a one-line entry.
         private const int MAX_TEXT_LENGTH = 255;
 
         public RibbonComboBox()
