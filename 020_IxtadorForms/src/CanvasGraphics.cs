@@ -407,28 +407,28 @@ namespace Ixtador.Forms
 
         public void DrawShapes(IxtadorShape shape)
         {
-            switch (shape)
+            switch (shape.ShapeType)
             {
-                case IxtadorLine line:
-                    DrawLine(line);
+                case IxtadorShapeType.Line:
+                    DrawLine((IxtadorLine)shape);
                     break;
-                case IxtadorPolyline polyline:
-                    DrawPolyline(polyline);
+                case IxtadorShapeType.Polyline:
+                    DrawPolyline((IxtadorPolyline)shape);
                     break;
-                case IxtadorEllipticalArc arc:
-                    DrawEllipticalArc(arc);
+                case IxtadorShapeType.EllipticalArc:
+                    DrawEllipticalArc((IxtadorEllipticalArc)shape);
                     break;
-                case IxtadorBezierPath bezierPath:
-                    DrawBezierPath(bezierPath);
+                case IxtadorShapeType.BezierPath:
+                    DrawBezierPath((IxtadorBezierPath)shape);
                     break;
-                case IxtadorDot dot:
-                    DrawDot(dot);
+                case IxtadorShapeType.Dot:
+                    DrawDot((IxtadorDot)shape);
                     break;
-                case IxtadorGroup group:
-                    DrawShapes(group.ShapeList);
+                case IxtadorShapeType.Group:
+                    DrawShapes(((IxtadorGroup)shape).ShapeList);
                     break;
-                case IxtadorImage image:
-                    DrawImage(image);
+                case IxtadorShapeType.Image:
+                    DrawImage((IxtadorImage)shape);
                     break;
                 default:
                     DrawExploded(shape);
