@@ -16,7 +16,7 @@ namespace WelveVex.ScanDevice.Base
     None = 0,
     /// <summary>
     /// Each member is a single bit, so categories can be OR-combined. A new member needs the next
-    /// free bit, 0x20000.
+    /// free bit, 0x8000.
     /// </summary>
     ConnectionStatus = 1,
     ScanningStatus = 2,
@@ -33,17 +33,21 @@ namespace WelveVex.ScanDevice.Base
     GSBGalvoStatus = 0x1000,
     MOTF0Position = 0x2000,
     MOTF1Position = 0x4000,
-    DeviceStatus = 0x8000,
-    MotionStatus = 0x10000,
-    System = 0x20000,
-    Controller = 0x40000,
-    ScannerProperties = 0x80000,
-    CircuitSenses = 0x100000,
-    SensesExceptCircuit = 0x200000,
-    ScannerDiscreteIO = 0x400000,
-    ScannerGeneralStatus = 0x800000,
-    DistortionDataStatus = 0x1000000,
-    DeviceFailureSenses = 0x2000000,
-    PGTM = 0x4000000,
+    /// <summary>
+    /// The names below group the categories above by what they report: the device's connection
+    /// and scanning state, its scan heads, sensors, IO and encoders.
+    /// </summary>
+    DeviceStatus = ConnectionStatus | ScanningStatus,
+    MotionStatus = MOTF0Position | MOTF1Position,
+    System = ConnectionStatus | ScanningStatus,
+    Controller = ConnectionStatus | ScanningStatus,
+    ScannerProperties = XY2GalvoStatus | GSBGalvoStatus,
+    CircuitSenses = Temperature | AnalogInputStatus,
+    SensesExceptCircuit = ShutterStatus | AnalogInputStatus,
+    ScannerDiscreteIO = DigitalInputStatus | DigitalOutputStatus,
+    ScannerGeneralStatus = LaserPositionStatus | XY2GalvoStatus | GSBGalvoStatus,
+    DistortionDataStatus = DeviceSpecific,
+    DeviceFailureSenses = Interlocks,
+    PGTM = DeviceSpecific,
   }
 }
