@@ -1030,10 +1030,10 @@ namespace ScanMaster
                 // Lead-in and lead-out are expanded into real line and arc segments first, with
                 // UHS already applied. The segments are then sent one by one.
                 var resultShapes = LeadInOutUtil.CreateResultedShapes(polyline, lIprop, UHS);
-                // Result shapes that are neither Line nor Arc are not sent.
+                // Result shapes that are neither polyline nor arc are not sent.
                 foreach (IxtadorShape shape in resultShapes)
                 {
-                    if (shape.ShapeType == ShapeType.Line)
+                    if (shape.ShapeType == ShapeType.Polyline)
                     {
                         IxtadorPolyline lineShape = (IxtadorPolyline)shape;
 
