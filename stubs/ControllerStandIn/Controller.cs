@@ -24,6 +24,8 @@ namespace ControllerStandIn
         public string Root;
         public string Name = "SMC-StandIn";
         public string Mac = "00-1B-2C-3D-4E-5F";
+        /// <summary>Its machine serial number: an SMC controller's begins with "SMC".</summary>
+        public string Msn = "SMC0001";
         public int FtpPort = 2121;
         public int TelnetPort = 2323;
         /// <summary>A session's data channel; priority, event and alive are the next three ports.</summary>
@@ -35,10 +37,59 @@ namespace ControllerStandIn
         public readonly List<string> Processes = new List<string> { "SMCServer.elf", "LxServer.elf" };
         /// <summary>The jobs the sessions sent to run, oldest first.</summary>
         public readonly ConcurrentQueue<byte[]> Jobs = new ConcurrentQueue<byte[]>();
+        /// <summary>The commands the sessions sent to its script: the name, then the arguments.</summary>
+        public readonly ConcurrentQueue<string[]> Commands = new ConcurrentQueue<string[]>();
+        /// <summary>Its digital inputs and outputs (bits 0 to 3) and its tripped interlocks (bits 0 to 3 for 1 to 4).</summary>
+        public volatile int Inputs, Outputs, TrippedInterlocks;
+        /// <summary>The status registers of its XY2-100 and GSB scan heads.</summary>
+        public volatile uint XY2Status, GSBStatus;
+        /// <summary>The encoder counts of its two mark-on-the-fly axes.</summary>
+        public volatile int Motf0Position, Motf1Position;
+        /// <summary>Where the galvos point, in bits (X, Y, Z).</summary>
+        public readonly int[] Position = new int[3];
+        /// <summary>The calibration factors (bits per mm) of its four heads, X, Y and Z of each.</summary>
+        public readonly float[] CalFactors = { 500, 500, 500, 500, 500, 500, 500, 500, 500, 500, 500, 500 };
+        /// <summary>The scan heads on its galvo serial bus, by location: their firmware version.</summary>
+        public readonly Dictionary<uint, uint[]> Scanners = new Dictionary<uint, uint[]> { { 0, new uint[] { 1, 0 } } };
+        /// <summary>How often its scan heads' and its own server were restarted.</summary>
+        public int ScannerRestarts, Restarts;
+        /// <summary>How far its clock is set from this machine's.</summary>
+        public TimeSpan ClockOffset;
         private readonly List<TcpListener> m_lstListeners = new List<TcpListener>();
         private volatile bool m_bRunning;
         /// <summary>The event channel of the session last opened (null when it closed).</summary>
         internal volatile NetworkStream EventStream;
+        /// <summary>The session channels open now.</summary>
+        internal readonly List<TcpClient> SessionClients = new List<TcpClient>();
+
+        /// <summary>Its clock.</summary>
+        public DateTime Clock
+        {
+            get { return DateTime.Now + ClockOffset; }
+        }
+
+        /// <summary>
+        /// Restarts its server: the sessions are closed and SMCServer.elf is down (the adverts say
+        /// not available) for half a second.
+        /// </summary>
+        internal void RestartServer()
+        {
+            Restarts++;
+            lock (Processes)
+                Processes.Remove("SMCServer.elf");
+            lock (SessionClients)
+            {
+                foreach (TcpClient oClient in SessionClients)
+                    oClient.Close();
+                SessionClients.Clear();
+            }
+            StartThread(() =>
+            {
+                Thread.Sleep(500);
+                lock (Processes)
+                    Processes.Insert(0, "SMCServer.elf");
+            });
+        }
 
         public void Start()
         {
@@ -114,7 +165,7 @@ namespace ControllerStandIn
             {
                 while (m_bRunning)
                 {
-                    string strSystem = "<Broadcast><FriendlyName>" + Name + "</FriendlyName><MSN>0001</MSN><MAC>" + Mac + "</MAC><AVer>1.0.0</AVer>"
+                    string strSystem = "<Broadcast><FriendlyName>" + Name + "</FriendlyName><MSN>" + Msn + "</MSN><MAC>" + Mac + "</MAC><AVer>1.0.0</AVer>"
                         + "<FPGAFirmVer>1.0</FPGAFirmVer><ObjExtVer>1.0</ObjExtVer><IP>127.0.0.1</IP><NetMask>255.0.0.0</NetMask>"
                         + "<Port>" + FtpPort + "</Port><StateCode>" + (Processes.Count == 2 ? 0 : 128) + "</StateCode>"
                         + "<FreePermStorage>" + FreeSpaceKb() + "</FreePermStorage></Broadcast>";

@@ -2,6 +2,8 @@
 // data, priority, event and alive channels that LorneLor.SessionMain.Session opens on the
 // controller's session port + 0, + 1, + 2 and + 3.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
@@ -18,7 +20,8 @@ namespace ControllerStandIn
     /// for every keep-alive. A job abort on the data channel (action opcode 3) is answered on the
     /// event channel with the application event (0x5040) ProcessAbort (9001). A job (opcode 4, or
     /// 17 for a loop job, with or without the ack bit) on the data channel is queued to run, its
-    /// content as the session sent it, in the controller's Jobs.
+    /// content as the session sent it, in the controller's Jobs. The priority requests that ask
+    /// for data are answered on the event channel from the controller's state (Answer).
     /// </summary>
     internal class SessionChannel
     {
@@ -30,6 +33,9 @@ namespace ControllerStandIn
         private const int AbortReasonJob = 0;
         private const uint ApplicationEvent = 0x5040;
         private const uint ProcessAbort = 9001;
+        private const int Registers = 1118, Interlocks = 1119, Restart = 1122, StopAllSequences = 1124, SendCommand = 1130,
+            DataRequest = 1135, GetCalFactors = 1137, LIIMessage = 1142, SetSMCTime = 1146;
+        private const uint ReadFunction = 8, RestartDsp = 15, VersionFunction = 23;
 
         private readonly Controller m_oController;
         private readonly TcpClient m_oClient;
@@ -43,6 +49,21 @@ namespace ControllerStandIn
         }
 
         public void Run()
+        {
+            lock (m_oController.SessionClients)
+                m_oController.SessionClients.Add(m_oClient);
+            try
+            {
+                Serve();
+            }
+            finally
+            {
+                lock (m_oController.SessionClients)
+                    m_oController.SessionClients.Remove(m_oClient);
+            }
+        }
+
+        private void Serve()
         {
             NetworkStream oStream = m_oClient.GetStream();
             m_oController.Log("session " + m_eKind + " channel open");
@@ -74,7 +95,116 @@ namespace ControllerStandIn
                     m_oController.Jobs.Enqueue(arData);
                 if (m_eKind == ChannelKind.Data && uiOpcode == 3 && bJobAbort)
                     SendEvent(uiOpcode, ApplicationEvent | (ProcessAbort << 16), 0);
+                if (m_eKind == ChannelKind.Priority && uiOpcode == 3 && arData.Length >= 4)
+                    Answer(BitConverter.ToInt32(arData, 0), new BinaryReader(new MemoryStream(arData, 4, arData.Length - 4)));
             }
+        }
+
+        /// <summary>
+        /// Carries out a priority request (its ID, then its fields) on the controller's state; a
+        /// request for data is answered with a data event: registers (3, the count of 32-bit
+        /// registers), data request results (7, key/value texts), calibration factors (8, the count
+        /// of floats) and scan head messages (9).
+        /// </summary>
+        private void Answer(int iId, BinaryReader oFields)
+        {
+            Controller c = m_oController;
+            MemoryStream oData = new MemoryStream();
+            BinaryWriter oWriter = new BinaryWriter(oData);
+            switch (iId)
+            {
+                case Registers:
+                    uint[] arRegisters = new uint[43];
+                    arRegisters[10] = c.GSBStatus;
+                    arRegisters[28] = c.XY2Status;
+                    arRegisters[29] = 1u << 16;     // the laser timing register: the layout of revision 2.0
+                    arRegisters[32] = (uint)c.Motf0Position;
+                    arRegisters[33] = (uint)((c.Inputs & 0xF) | ((c.TrippedInterlocks & 0xF) << 6) | ((c.Outputs & 0xF) << 10));
+                    arRegisters[34] = (uint)c.Motf1Position;
+                    for (int i = 0; i < 3; i++)
+                        arRegisters[38 + i] = (uint)c.Position[i];
+                    foreach (uint uiRegister in arRegisters)
+                        oWriter.Write(uiRegister);
+                    SendData(3, (uint)arRegisters.Length, oData.ToArray());
+                    break;
+                case GetCalFactors:
+                    foreach (float fFactor in c.CalFactors)
+                        oWriter.Write(fFactor);
+                    SendData(8, (uint)c.CalFactors.Length, oData.ToArray());
+                    break;
+                case DataRequest:
+                    int iCount = oFields.ReadByte();
+                    oWriter.Write((byte)iCount);
+                    for (int i = 0; i < iCount; i++)
+                    {
+                        string strKey = Encoding.UTF8.GetString(oFields.ReadBytes(oFields.ReadUInt16()));
+                        string strValue = strKey == "Name" ? c.Name : strKey == "MAC" ? c.Mac : strKey == "Time" ? c.Clock.ToString("yyyy-MM-dd HH:mm:ss") : "";
+                        foreach (string strText in new[] { strKey, strValue })
+                        {
+                            byte[] arText = Encoding.UTF8.GetBytes(strText);
+                            oWriter.Write((ushort)arText.Length);
+                            oWriter.Write(arText);
+                        }
+                    }
+                    SendData(7, (uint)oData.Length, oData.ToArray());
+                    break;
+                case LIIMessage:
+                    uint uiType = oFields.ReadUInt32(), uiLocation = oFields.ReadUInt32(), uiFunction = oFields.ReadUInt32(), uiSubFunction = oFields.ReadUInt32();
+                    uint[] arVersion;
+                    bool bFound;
+                    lock (c.Scanners)
+                        bFound = c.Scanners.TryGetValue(uiLocation, out arVersion);
+                    uint[] arWords = bFound && uiType == ReadFunction && uiFunction == VersionFunction ? arVersion : new uint[0];
+                    if (bFound && uiType == RestartDsp)
+                        c.ScannerRestarts++;
+                    foreach (uint uiWord in new[] { bFound ? 0u : 11u, uiType, uiLocation, uiFunction, uiSubFunction, (uint)arWords.Length * 4 })
+                        oWriter.Write(uiWord);
+                    foreach (uint uiWord in arWords)
+                        oWriter.Write(uiWord);
+                    SendData(9, (uint)oData.Length, oData.ToArray());
+                    break;
+                case Restart:
+                    c.RestartServer();
+                    break;
+                case StopAllSequences:
+                    byte[] arJob;
+                    while (c.Jobs.TryDequeue(out arJob)) { }
+                    break;
+                case SetSMCTime:
+                    string strTime = Encoding.ASCII.GetString(oFields.ReadBytes((int)(oFields.BaseStream.Length - oFields.BaseStream.Position))).TrimEnd('\0');
+                    c.ClockOffset = DateTime.ParseExact(strTime, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) - DateTime.Now;
+                    break;
+                case Interlocks:
+                    c.TrippedInterlocks &= ~oFields.ReadInt32();
+                    break;
+                case SendCommand:
+                    List<string> lstCommand = new List<string> { Encoding.Unicode.GetString(oFields.ReadBytes(oFields.ReadInt32())) };
+                    for (int i = oFields.ReadInt32(); i > 0; i--)
+                        lstCommand.Add(Encoding.Unicode.GetString(oFields.ReadBytes(oFields.ReadInt32())));
+                    c.Commands.Enqueue(lstCommand.ToArray());
+                    break;
+            }
+        }
+
+        /// <summary>Sends one data event: its ID, the count its kind gives, then the data.</summary>
+        private void SendData(uint uiId, uint uiCount, byte[] arData)
+        {
+            NetworkStream oEvents = m_oController.EventStream;
+            if (oEvents == null)
+                return;
+            MemoryStream oPacket = new MemoryStream();
+            BinaryWriter oWriter = new BinaryWriter(oPacket);
+            oWriter.Write(Encoding.ASCII.GetBytes("LECt"));
+            oWriter.Write(1u);
+            oWriter.Write(new byte[] { 127, 0, 0, 1, 0, 0, 0, 0, 127, 0, 0, 1, 0, 0, 0, 0 });
+            oWriter.Write(3u);
+            oWriter.Write((uint)(8 + arData.Length));
+            oWriter.Write(uiId);
+            oWriter.Write(uiCount);
+            oWriter.Write(arData);
+            lock (oEvents)
+                oEvents.Write(oPacket.ToArray(), 0, (int)oPacket.Length);
+            m_oController.Log("session data event " + uiId + " sent, " + arData.Length + " bytes");
         }
 
         /// <summary>
@@ -95,7 +225,8 @@ namespace ControllerStandIn
             oWriter.Write(8u);
             oWriter.Write(uiPayloadHigh);
             oWriter.Write(uiPayloadLow);
-            oEvents.Write(oPacket.ToArray(), 0, (int)oPacket.Length);
+            lock (oEvents)
+                oEvents.Write(oPacket.ToArray(), 0, (int)oPacket.Length);
             m_oController.Log("session event 0x" + uiPayloadHigh.ToString("X") + " sent");
         }
 

@@ -58,7 +58,7 @@ namespace Tests.ScanDeviceEC1000
         }
 
         /// <summary>The job's segments by type (the table's offset sits before the checksum).</summary>
-        private static List<KeyValuePair<int, byte[]>> Segments(byte[] job)
+        internal static List<KeyValuePair<int, byte[]>> Segments(byte[] job)
         {
             var segments = new List<KeyValuePair<int, byte[]>>();
             for (int entry = BitConverter.ToInt32(job, job.Length - 8); entry < job.Length - 8; entry += 16)
@@ -67,7 +67,7 @@ namespace Tests.ScanDeviceEC1000
         }
 
         /// <summary>Whether the data holds the commands in a row: opcodes (int) and floats.</summary>
-        private static bool HasCommands(byte[] data, params object[] words)
+        internal static bool HasCommands(byte[] data, params object[] words)
         {
             byte[] pattern = words.SelectMany(w => w is int ? BitConverter.GetBytes((int)w) : BitConverter.GetBytes((float)w)).ToArray();
             return Enumerable.Range(0, data.Length - pattern.Length + 1).Any(i => data.Skip(i).Take(pattern.Length).SequenceEqual(pattern));

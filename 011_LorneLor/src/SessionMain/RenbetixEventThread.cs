@@ -249,6 +249,16 @@ namespace LorneLor.SessionMain
 							Array.Copy( dataBytes, i+LorneLor.CommonLib.Protocol.EventData.ToBytesSize, dateRequestResultData, 0, (int)eventData.PayloadLow);
 							m_strDataRequestResultData = m_strRequestedData = DataRequestDataToText(dateRequestResultData);
 							i += (int)eventData.PayloadLow;
+							// unblock commands waiting for this response
+							lock (m_waitingForDataLock)
+							{
+								if (m_bWaitingForData == true)
+								{
+									m_bWaitingForData = false;
+									m_oRequestedDataEvent.Set();
+									continue;
+								}
+							}
 						}
 						else if ((eventData.PayloadHigh & 0xffff) == 4)	// script msgs
 						{

@@ -19,10 +19,12 @@ namespace WelveVex.ScanDevice.EC1000
     /// </summary>
     internal class NetDeviceMgr
     {
-        const string BroadcastIP = "224.168.100.2";
+        // The controllers' advert group and port; the settings RENBETIX_BROADCAST_ADDRESS and
+        // RENBETIX_BROADCAST_PORT name others, as for the firmware loader.
+        readonly string BroadcastIP = Environment.GetEnvironmentVariable("RENBETIX_BROADCAST_ADDRESS") ?? "224.168.100.2";
         const string ZeroesIP = "0.0.0.0";
 
-        const int BroadcastPort = 11000;
+        readonly int BroadcastPort = Convert.ToInt32(Environment.GetEnvironmentVariable("RENBETIX_BROADCAST_PORT") ?? "11000");
         const int BroadcastSystemInfoId = 1;
         const int BroadcastStatusInfoId = 7;
         const int ApplicationID = 1;
@@ -195,8 +197,10 @@ namespace WelveVex.ScanDevice.EC1000
                 clientIDs = new List<int>();
             }
 
-            // Get local IP
-            List<string> lstIp = GetLocalIpAddresses();
+            // Get local IP; adverts sent straight to an address of this machine (not a multicast
+            // group) need no adapter to join a group: one client on that address hears them.
+            byte firstByte = IPAddress.Parse(BroadcastIP).GetAddressBytes()[0];
+            List<string> lstIp = firstByte >= 224 && firstByte <= 239 ? GetLocalIpAddresses() : new List<string> { BroadcastIP };
 
             uint returnStatus = 0;
             foreach (string s in lstIp)

@@ -3,10 +3,17 @@ namespace WelveVex.ScanDevice.EC1000
     using System;
     using System.Collections.Generic;
     using System.Globalization;
+    using System.IO;
     using System.Linq;
+    using System.Security;
+    using System.Text;
+    using System.Windows.Forms;
     using System.Xml.Linq;
+    using System.Xml.Serialization;
+    using LorneLor.CommonLib.Protocol;
     using LorneLor.SessionMain;
     using WelveVex.ScanDevice.Base;
+    using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
     using WelveVex.ScanDevice.ScanInterface;
 
     /// <summary>
@@ -33,6 +40,25 @@ namespace WelveVex.ScanDevice.EC1000
 
         private static readonly StorageLocation[] _jobLocations = { StorageLocation.Flash, StorageLocation.Usb, StorageLocation.TempOnDevice };
 
+        /// <summary>The session's errors "bad parameter" and "requested data not found".</summary>
+        private const uint _badParameter = 9;
+
+        private const uint _dataNotFound = 11;
+
+        /// <summary>The form of the time SetSMCTime sets.</summary>
+        private const string _timeFormat = "yyyy-MM-dd HH:mm:ss";
+
+        /// <summary>The controller's user inputs and outputs, bits 0 to 3 of its DIO register.</summary>
+        private const string _pinCategory = "DIO";
+
+        private static readonly string[] _inputPins = { "UserIn1", "UserIn2", "UserIn3", "UserIn4" };
+
+        private static readonly string[] _outputPins = { "UserOut1", "UserOut2", "UserOut3", "UserOut4" };
+
+        /// <summary>The status categories the controller's registers answer.</summary>
+        private const DeviceStatusCategories _registerCategories = DeviceStatusCategories.DigitalInputStatus | DeviceStatusCategories.DigitalOutputStatus | DeviceStatusCategories.LaserPositionStatus
+            | DeviceStatusCategories.XY2GalvoStatus | DeviceStatusCategories.GSBGalvoStatus | DeviceStatusCategories.MOTF0Position | DeviceStatusCategories.MOTF1Position;
+
         private readonly Session session = new Session();
 
         private BroadcastSystemInfo systemInfo;
@@ -43,6 +69,29 @@ namespace WelveVex.ScanDevice.EC1000
 
         /// <summary>The controller's configuration files, once read (LoadConfigFiles).</summary>
         private SMCConfigurationEditor configuration;
+
+        /// <summary>The registers of the last read (OnDeviceStatusUpdating).</summary>
+        private int inputs;
+
+        private int outputs;
+
+        private uint xy2GalvoStatus;
+
+        private uint gsbGalvoStatus;
+
+        private int motf0Position;
+
+        private int motf1Position;
+
+        private Point3D laserPosition = new Point3D();
+
+        /// <summary>The calibration factors of the session, once read.</summary>
+        private DeviceConfigurationData calibration;
+
+        /// <summary>The inputs watched (EnableFastIOMonitoring): whether a rise, a fall raises the status change.</summary>
+        private readonly Dictionary<string, bool[]> watchedInputs = new Dictionary<string, bool[]>();
+
+        private readonly Dictionary<string, object> internalInformation = new Dictionary<string, object>();
 
         internal SMCDevice(NetDevice netDevice)
         {
@@ -150,6 +199,7 @@ namespace WelveVex.ScanDevice.EC1000
             }
 
             this.connectionStatus = DeviceConnectionStatus.Connected;
+            this.calibration = null;
             return DeviceConnectStatus.Success;
         }
 
@@ -403,62 +453,397 @@ namespace WelveVex.ScanDevice.EC1000
             this.configuration.ShowDialog(OkEnabled);
         }
 
-        // The members below need the device's IO, galvo and reset commands, which this part's
-        // built files do not hold.
-
-        public CommandGenerationMode MarkingMode() { throw NotBuilt(); }
-
-        public uint SendCommand(string command, string[] args) { throw NotBuilt(); }
-
-        public uint SendDataCommand(float[] commandBytes) { throw NotBuilt(); }
-
-        public DigitalIOPinsCollection DigitalInputStatus { get { throw NotBuilt(); } }
-
-        public DigitalIOPinsCollection DigitalOutputStatus { get { throw NotBuilt(); } }
-
-        public Point3D LaserPositionStatus { get { throw NotBuilt(); } }
-
-        public uint XY2GalvoStatus { get { throw NotBuilt(); } }
-
-        public uint GSBGalvoStatus { get { throw NotBuilt(); } }
-
-        public int MOTF0Position { get { throw NotBuilt(); } }
-
-        public int MOTF1Position { get { throw NotBuilt(); } }
-
-        public void OnDeviceStatusUpdating(DeviceStatusCategories categoriesToUpdate) { throw NotBuilt(); }
-
-        public DeviceConfigurationData GetDeviceConfigurationData() { throw NotBuilt(); }
-
-        public void ShowDeviceInformation() { throw NotBuilt(); }
-
-        public uint ClearInterlock(string interlockName) { throw NotBuilt(); }
-
-        public object GetDeviceInternalInformation(string key) { throw NotBuilt(); }
-
-        public void SetDeviceInternalInformation(string key, object info) { throw NotBuilt(); }
-
-        public uint EnableFastIOMonitoring(string pinName, bool raiseOnHigh, bool raiseOnLow) { throw NotBuilt(); }
-
-        public CorrectionFileUploadStatus UploadCorrectionFile(string correctionTableFileData, string correctionTableFileName, bool makeActive, int correctionTableNumber) { throw NotBuilt(); }
-
-        public uint ResetController() { throw NotBuilt(); }
-
-        public uint ResetScanners() { throw NotBuilt(); }
-
-        public uint RestartController() { throw NotBuilt(); }
-
-        public uint SetControllerTime() { throw NotBuilt(); }
-
-        public string GetScannerInfo(uint gsbLoc) { throw NotBuilt(); }
-
-        public bool GetMarkingMode(out CommandGenerationMode markingMode) { throw NotBuilt(); }
-
-        public bool SetMarkingMode(CommandGenerationMode markingMode) { throw NotBuilt(); }
-
-        private static NotSupportedException NotBuilt()
+        /// <summary>
+        /// The control configuration's command generation mode (the controller's configuration is
+        /// read first if it was not); ScanPack, the configuration's default, when it can't be read.
+        /// </summary>
+        public CommandGenerationMode MarkingMode()
         {
-            return new NotSupportedException("SMC device: this operation's driver files are not built yet.");
+            CommandGenerationMode markingMode;
+            this.GetMarkingMode(out markingMode);
+            return markingMode;
+        }
+
+        public bool GetMarkingMode(out CommandGenerationMode markingMode)
+        {
+            ControlConfigurationVM control;
+            bool read = this.ReadControlConfiguration(out control) == 0;
+            markingMode = read ? control.CommandGenerationModeType : CommandGenerationMode.ScanPack;
+            return read;
+        }
+
+        /// <summary>Writes the mode into the controller's control configuration file.</summary>
+        public bool SetMarkingMode(CommandGenerationMode markingMode)
+        {
+            ControlConfigurationVM control;
+            if (this.ReadControlConfiguration(out control) != 0)
+            {
+                return false;
+            }
+
+            control.CommandGenerationModeType = markingMode;
+            control.IsDirty = true;
+            return this.configuration.Save() == 0;
+        }
+
+        /// <summary>The active control configuration's view model; the session's error when it can't be read.</summary>
+        private uint ReadControlConfiguration(out ControlConfigurationVM control)
+        {
+            control = null;
+            if (this.configuration == null)
+            {
+                SMCConfigurationEditor editor = new SMCConfigurationEditor(this);
+                uint result = editor.Load();
+                if (result != 0)
+                {
+                    return result;
+                }
+
+                this.configuration = editor;
+            }
+
+            control = this.configuration.GetDevicePropertyPageVM(ActiveFileType.ActiveControlConfigFile) as ControlConfigurationVM;
+            return control == null ? _dataNotFound : 0;
+        }
+
+        /// <summary>Passes a command and its arguments to the script the controller runs.</summary>
+        public uint SendCommand(string command, string[] args)
+        {
+            XElement message = new XElement("Msg", new XAttribute("id", "SendCommand"), new XElement("Command", command));
+            foreach (string arg in args)
+            {
+                message.Add(new XElement("Arg", arg));
+            }
+
+            return this.session.sendPriorityData(new XElement("Data", new XAttribute("type", "ServiceData"), message).ToString(), _sessionTimeout);
+        }
+
+        /// <summary>Sends the floats as a command stream, as SendDataCommand sends bytes.</summary>
+        public uint SendDataCommand(float[] commandBytes)
+        {
+            byte[] bytes = new byte[commandBytes.Length * sizeof(float)];
+            Buffer.BlockCopy(commandBytes, 0, bytes, 0, bytes.Length);
+            return this.SendDataCommand(bytes);
+        }
+
+        /// <summary>The controller's user inputs at the last register read (OnDeviceStatusUpdating).</summary>
+        public DigitalIOPinsCollection DigitalInputStatus
+        {
+            get { return Pins(_inputPins, this.inputs); }
+        }
+
+        /// <summary>The controller's user outputs at the last register read.</summary>
+        public DigitalIOPinsCollection DigitalOutputStatus
+        {
+            get { return Pins(_outputPins, this.outputs); }
+        }
+
+        /// <summary>Where the galvos pointed at the last register read, in mm (their bits over the first head's calibration factors).</summary>
+        public Point3D LaserPositionStatus
+        {
+            get { return this.laserPosition; }
+        }
+
+        public uint XY2GalvoStatus
+        {
+            get { return this.xy2GalvoStatus; }
+        }
+
+        public uint GSBGalvoStatus
+        {
+            get { return this.gsbGalvoStatus; }
+        }
+
+        public int MOTF0Position
+        {
+            get { return this.motf0Position; }
+        }
+
+        public int MOTF1Position
+        {
+            get { return this.motf1Position; }
+        }
+
+        private static DigitalIOPinsCollection Pins(string[] names, int levels)
+        {
+            string[] categories = new string[names.Length];
+            int[] numbers = new int[names.Length];
+            bool[] values = new bool[names.Length];
+            for (int i = 0; i < names.Length; i++)
+            {
+                categories[i] = _pinCategory;
+                numbers[i] = i + 1;
+                values[i] = (levels & (1 << i)) != 0;
+            }
+
+            return new DigitalIOPinsCollection(categories, names, numbers, values);
+        }
+
+        /// <summary>
+        /// Reads the controller's registers (GetRegisters) when the manager asks for the IO,
+        /// position, galvo or encoder categories, or an input is watched; the status members
+        /// answer from that read. A watched input that rose or fell as asked raises the device's
+        /// status change.
+        /// </summary>
+        public void OnDeviceStatusUpdating(DeviceStatusCategories categoriesToUpdate)
+        {
+            if (this.connectionStatus != DeviceConnectionStatus.Connected || ((categoriesToUpdate & _registerCategories) == DeviceStatusCategories.None && this.watchedInputs.Count == 0))
+            {
+                return;
+            }
+
+            string registers;
+            if (this.session.getPriorityData(string.Format(CultureInfo.InvariantCulture, _priorityMessage, "GetRegisters", string.Empty), out registers, _sessionTimeout) != 0 || string.IsNullOrEmpty(registers))
+            {
+                return;
+            }
+
+            XElement data = XElement.Parse(registers);
+            int previousInputs = this.inputs;
+            this.inputs = (int)Register(data, "DIO.IN");
+            this.outputs = (int)Register(data, "DIO.OUT");
+            this.xy2GalvoStatus = Register(data, "XY2Status");
+            this.gsbGalvoStatus = Register(data, "GSBStatus");
+            this.motf0Position = (int)Register(data, "MOTF0Position");
+            this.motf1Position = (int)Register(data, "MOTF1Position");
+            DeviceConfigurationData factors = this.calibration;
+            if ((categoriesToUpdate & DeviceStatusCategories.LaserPositionStatus) != DeviceStatusCategories.None && (factors != null || this.ReadCalibration(out factors) == 0))
+            {
+                this.calibration = factors;
+                this.laserPosition = new Point3D((int)Register(data, "XVectCmd") / factors.XFactor, (int)Register(data, "YVectCmd") / factors.YFactor, (int)Register(data, "ZVectCmd") / factors.ZFactor);
+            }
+
+            bool changed = false;
+            lock (this.watchedInputs)
+            {
+                foreach (KeyValuePair<string, bool[]> input in this.watchedInputs)
+                {
+                    int bit = 1 << Array.IndexOf(_inputPins, input.Key);
+                    changed |= (input.Value[0] && (previousInputs & bit) == 0 && (this.inputs & bit) != 0) || (input.Value[1] && (previousInputs & bit) != 0 && (this.inputs & bit) == 0);
+                }
+            }
+
+            if (changed && this.StatusChanged != null)
+            {
+                this.StatusChanged(this, new StatusChangedEventArgs(this.UniqueName));
+            }
+        }
+
+        /// <summary>A register of the session's register list: hexadecimal (0x...) or decimal.</summary>
+        private static uint Register(XElement registers, string name)
+        {
+            string value = (string)registers.Element(name);
+            return value.StartsWith("0x", StringComparison.Ordinal) ? uint.Parse(value.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture) : (uint)int.Parse(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The controller's calibration factors (GetCalFactors), the first head's bits per mm on X,
+        /// Y and Z, read as the device manager's GetCalfactor reads them.
+        /// </summary>
+        public DeviceConfigurationData GetDeviceConfigurationData()
+        {
+            DeviceConfigurationData configurationData;
+            uint result = this.ReadCalibration(out configurationData);
+            if (result != 0)
+            {
+                throw new PriorityMessageFailedException("Error code: " + result.ToString(CultureInfo.InvariantCulture));
+            }
+
+            this.calibration = configurationData;
+            return configurationData;
+        }
+
+        private uint ReadCalibration(out DeviceConfigurationData configurationData)
+        {
+            configurationData = null;
+            string factors;
+            uint result = this.session.getPriorityData(string.Format(CultureInfo.InvariantCulture, _priorityMessage, "GetCalFactors", string.Empty), out factors, _sessionTimeout);
+            if (result != 0 || string.IsNullOrEmpty(factors))
+            {
+                return result != 0 ? result : _dataNotFound;
+            }
+
+            Data data;
+            using (TextReader reader = new StringReader(factors))
+            {
+                data = (Data)new XmlSerializer(typeof(Data)).Deserialize(reader);
+            }
+
+            configurationData = new DeviceConfigurationData { XFactor = Convert.ToSingle(data.XKFactor1), YFactor = Convert.ToSingle(data.YKFactor1), ZFactor = Convert.ToSingle(data.ZKFactor1) };
+            return 0;
+        }
+
+        /// <summary>Shows the controller's advert (GetDeviceInformation).</summary>
+        public void ShowDeviceInformation()
+        {
+            StringBuilder text = new StringBuilder();
+            foreach (KeyValuePair<string, string> field in this.GetDeviceInformation())
+            {
+                text.AppendLine(field.Key + ": " + field.Value);
+            }
+
+            MessageBox.Show(text.ToString(), this.FriendlyName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>
+        /// Clears a tripped interlock (Interlock1 to Interlock4; any other name clears all four):
+        /// SetInterlockEnable names the interlocks the controller re-arms.
+        /// </summary>
+        public uint ClearInterlock(string interlockName)
+        {
+            ExternalPauseControlPinType pin;
+            int interlocks = Enum.TryParse(interlockName, out pin) && pin >= ExternalPauseControlPinType.Interlock1 && pin <= ExternalPauseControlPinType.Interlock4 ? 1 << (pin - ExternalPauseControlPinType.Interlock1) : 0xF;
+            return this.SendPriority("SetInterlockEnable", " config=\"" + interlocks.ToString("X", CultureInfo.InvariantCulture) + "\"");
+        }
+
+        /// <summary>The value set here for the key, else the controller's (DataRequest); null when it has none.</summary>
+        public object GetDeviceInternalInformation(string key)
+        {
+            object info;
+            if (this.internalInformation.TryGetValue(key, out info))
+            {
+                return info;
+            }
+
+            string values;
+            if (this.session.getPriorityData(string.Format(CultureInfo.InvariantCulture, _priorityMessage, "DataRequest", " keys=\"" + SecurityElement.Escape(key) + "\""), out values, _sessionTimeout) != 0 || string.IsNullOrEmpty(values))
+            {
+                return null;
+            }
+
+            XElement value = XElement.Parse(values).Elements("DataValue").FirstOrDefault(element => (string)element.Attribute("key") == key);
+            return value == null ? null : value.Value;
+        }
+
+        public void SetDeviceInternalInformation(string key, object info)
+        {
+            this.internalInformation[key] = info;
+        }
+
+        /// <summary>
+        /// Watches a user input (UserIn1 to UserIn4; 9, a bad parameter, for another pin) in the
+        /// register reads: one that finds it risen (raiseOnHigh) or fallen (raiseOnLow) raises the
+        /// device's status change.
+        /// </summary>
+        public uint EnableFastIOMonitoring(string pinName, bool raiseOnHigh, bool raiseOnLow)
+        {
+            if (Array.IndexOf(_inputPins, pinName) < 0)
+            {
+                return _badParameter;
+            }
+
+            lock (this.watchedInputs)
+            {
+                this.watchedInputs[pinName] = new[] { raiseOnHigh, raiseOnLow };
+            }
+
+            return 0;
+        }
+
+        /// <summary>
+        /// Writes the correction table into the controller's config folder as the name's .xml file;
+        /// makeActive makes it the control configuration's table of that number (1 to 4, 0 the
+        /// first) and writes the configuration back.
+        /// </summary>
+        public CorrectionFileUploadStatus UploadCorrectionFile(string correctionTableFileData, string correctionTableFileName, bool makeActive, int correctionTableNumber)
+        {
+            uint result = this.session.sendFixedData(correctionTableFileData, correctionTableFileName, _sessionTimeout);
+            ControlConfigurationVM control;
+            if (result == 0 && makeActive && (result = this.ReadControlConfiguration(out control)) == 0)
+            {
+                string fileName = Path.GetFileNameWithoutExtension(correctionTableFileName) + ".xml";
+                switch (correctionTableNumber)
+                {
+                    case 0:
+                    case 1:
+                        control.ActiveCorrectionFile1 = fileName;
+                        break;
+                    case 2:
+                        control.ActiveCorrectionFile2 = fileName;
+                        break;
+                    case 3:
+                        control.ActiveCorrectionFile3 = fileName;
+                        break;
+                    case 4:
+                        control.ActiveCorrectionFile4 = fileName;
+                        break;
+                    default:
+                        result = _badParameter;
+                        break;
+                }
+
+                if (result == 0)
+                {
+                    control.IsDirty = true;
+                    result = this.configuration.Save();
+                }
+            }
+
+            return result == 0 ? CorrectionFileUploadStatus.Success : CorrectionFileUploadStatus.Failure(this.session.GetErrorCodeDescription(result));
+        }
+
+        /// <summary>Stops every sequence the controller runs or holds (StopAllSequences): its job ends.</summary>
+        public uint ResetController()
+        {
+            uint result = this.SendPriority("StopAllSequences", string.Empty);
+            if (result == 0)
+            {
+                this.SetScanningStatus(DeviceScanningStatus.NotScanning, DeviceScanningStatusChangeReason.Aborted);
+            }
+
+            return result;
+        }
+
+        /// <summary>Restarts the DSP of the scan head at the first location of the galvo serial bus (an L-II message).</summary>
+        public uint ResetScanners()
+        {
+            LIIMessageReader reply;
+            return new LIIMessage(this.session).sendAndGetL2Priority(out reply, 0, LIIMessageType.L2MSG_RESTART_DSP, LIIMessageFunctionId.L2MSG_NULL);
+        }
+
+        /// <summary>
+        /// Restarts the controller's server (Restart), which ends the session: the device is
+        /// disconnected and raises its status change.
+        /// </summary>
+        public uint RestartController()
+        {
+            uint result = this.SendPriority("Restart", string.Empty);
+            if (result == 0)
+            {
+                this.Disconnect();
+                if (this.StatusChanged != null)
+                {
+                    this.StatusChanged(this, new StatusChangedEventArgs(this.UniqueName));
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>Sets the controller's clock to this computer's (SetSMCTime).</summary>
+        public uint SetControllerTime()
+        {
+            return this.SendPriority("SetSMCTime", " time=\"" + DateTime.Now.ToString(_timeFormat, CultureInfo.InvariantCulture) + "\"");
+        }
+
+        /// <summary>
+        /// The firmware version of the scan head at that location of the galvo serial bus (an L-II
+        /// version read), its words joined by dots; empty when no head answers there.
+        /// </summary>
+        public string GetScannerInfo(uint gsbLoc)
+        {
+            LIIMessageReader reply;
+            if (new LIIMessage(this.session).sendAndGetL2Priority(out reply, (int)gsbLoc, LIIMessageType.L2MSG_READ_FUNCTION, LIIMessageFunctionId.L2MSG_VERSION) != 0 || reply.Data == null)
+            {
+                return string.Empty;
+            }
+
+            return string.Join(".", reply.Data);
+        }
+
+        private uint SendPriority(string id, string attributes)
+        {
+            return this.session.sendPriorityData(string.Format(CultureInfo.InvariantCulture, _priorityMessage, id, attributes), _sessionTimeout);
         }
     }
 }
