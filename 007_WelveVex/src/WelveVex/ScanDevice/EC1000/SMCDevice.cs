@@ -217,8 +217,11 @@ namespace WelveVex.ScanDevice.EC1000
 
         public void Disconnect()
         {
-            this.session.logoutSession(_sessionTimeout);
-            this.connectionStatus = DeviceConnectionStatus.NotConnected;
+            lock (this.session)
+            {
+                this.session.logoutSession(_sessionTimeout);
+                this.connectionStatus = DeviceConnectionStatus.NotConnected;
+            }
         }
 
         public void Detach()
@@ -587,15 +590,27 @@ namespace WelveVex.ScanDevice.EC1000
         /// </summary>
         public void OnDeviceStatusUpdating(DeviceStatusCategories categoriesToUpdate)
         {
-            if (this.connectionStatus != DeviceConnectionStatus.Connected || ((categoriesToUpdate & _registerCategories) == DeviceStatusCategories.None && this.watchedInputs.Count == 0))
-            {
-                return;
-            }
-
             string registers;
-            if (this.session.getPriorityData(string.Format(CultureInfo.InvariantCulture, _priorityMessage, "GetRegisters", string.Empty), out registers, _sessionTimeout) != 0 || string.IsNullOrEmpty(registers))
+            DeviceConfigurationData factors = this.calibration;
+            bool position = (categoriesToUpdate & DeviceStatusCategories.LaserPositionStatus) != DeviceStatusCategories.None;
+
+            // The requests and the session's logout (Disconnect) take turns.
+            lock (this.session)
             {
-                return;
+                if (this.connectionStatus != DeviceConnectionStatus.Connected || ((categoriesToUpdate & _registerCategories) == DeviceStatusCategories.None && this.watchedInputs.Count == 0))
+                {
+                    return;
+                }
+
+                if (this.session.getPriorityData(string.Format(CultureInfo.InvariantCulture, _priorityMessage, "GetRegisters", string.Empty), out registers, _sessionTimeout) != 0 || string.IsNullOrEmpty(registers))
+                {
+                    return;
+                }
+
+                if (position && factors == null && this.ReadCalibration(out factors) == 0)
+                {
+                    this.calibration = factors;
+                }
             }
 
             XElement data = XElement.Parse(registers);
@@ -606,10 +621,8 @@ namespace WelveVex.ScanDevice.EC1000
             this.gsbGalvoStatus = Register(data, "GSBStatus");
             this.motf0Position = (int)Register(data, "MOTF0Position");
             this.motf1Position = (int)Register(data, "MOTF1Position");
-            DeviceConfigurationData factors = this.calibration;
-            if ((categoriesToUpdate & DeviceStatusCategories.LaserPositionStatus) != DeviceStatusCategories.None && (factors != null || this.ReadCalibration(out factors) == 0))
+            if (position && factors != null)
             {
-                this.calibration = factors;
                 this.laserPosition = new Point3D((int)Register(data, "XVectCmd") / factors.XFactor, (int)Register(data, "YVectCmd") / factors.YFactor, (int)Register(data, "ZVectCmd") / factors.ZFactor);
             }
 

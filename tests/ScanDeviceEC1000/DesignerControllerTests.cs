@@ -1,0 +1,119 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Shapes.Manipulator;
+using ScanMaster;
+using ScanMasterDesigner.Framework;
+using Tests.LorneLorSession;
+using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.Base;
+using WelveVex.ScanDevice.EC1000;
+using Xunit;
+
+namespace Tests.ScanDeviceEC1000
+{
+    /// <summary>
+    /// Job 9 from the designer's scanning service (028 Designer.ScanningService) as the main window's
+    /// application starts it: its device manager loads the shipped hardware configuration (the SMC
+    /// gateway), starts the hardware and the status thread, finds the controller stand-in through the
+    /// gateway's adverts (settings point them at 127.0.0.1), connects, reads its status and IO, marks a
+    /// polyline and an arc converted by ScanDeviceShapeConverter and restarts the controller. The
+    /// service's constructor and Initialize read the application service, and its device list
+    /// handler refreshes WPF's commands: Mono loads neither (WPF's assemblies), so the test runs the
+    /// constructor's lists and Initialize's device manager step itself and takes that handler off
+    /// before the first list change; every other step is the service's or its manager's.
+    /// </summary>
+    [Collection("Controller")]
+    public class DesignerControllerTests
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        private readonly ControllerFixture m_oFixture;
+
+        public DesignerControllerTests(ControllerFixture oFixture)
+        {
+            m_oFixture = oFixture;
+        }
+
+        [Fact]
+        public void TheScanningServiceFindsConnectsReadsMarksAndRestartsTheController()
+        {
+            ControllerStandIn.Controller controller = m_oFixture.Controller;
+            Environment.SetEnvironmentVariable("RENBETIX_BROADCAST_ADDRESS", "127.0.0.1");
+            Environment.SetEnvironmentVariable("RENBETIX_BROADCAST_PORT", controller.AdvertTarget.Port.ToString());
+            Environment.SetEnvironmentVariable("RENBETIX_SESSION_PORT", controller.SessionPort.ToString());
+            Type serviceType = Assembly.Load("ScanMasterDesigner").GetType("ScanMasterDesigner.Designer.ScanningService");
+            object service = FormatterServices.GetUninitializedObject(serviceType);
+            serviceType.GetField("_detectedDevices", Private).SetValue(service, new List<ScanningDevice>());
+            serviceType.GetField("_acquiredDevices", Private).SetValue(service, new Hashtable());
+            Func<string, object[], object> call = (name, args) => serviceType.GetMethod(name, Private).Invoke(service, args);
+            ScanDeviceManager manager;
+            lock (((ICollection)NetDeviceMgr.Instance.ConnectedNetDeviceList).SyncRoot)
+            {
+                call("InitializeDeviceManager", new object[0]);
+                manager = (ScanDeviceManager)serviceType.GetProperty("DeviceManager").GetValue(service);
+                manager.DeviceListChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), service, serviceType.GetMethod("OnDeviceListChanged", Private));
+            }
+            try
+            {
+                string mac = SMCRequestTests.Until(() => manager.GetDeviceList(), list => list.Length == 1).Single();
+                Assert.Equal(controller.Mac, mac);
+                ScanningDevice device = new ScanningDevice(mac, manager.GetDeviceFriendlyName(mac));
+                Func<DeviceStatusSnapshot> snapshot = () => (DeviceStatusSnapshot)call("GetDeviceStatusSnapshot", new object[] { device });
+
+                call("ConnectToDevice", new object[] { mac });
+                SMCRequestTests.Until(snapshot, s => s.ConnectionStatus == ConnectionStatus.Connected);
+                Assert.Equal(DocumentScanningStatus.NotScanning, snapshot().ScanningStatus);
+
+                // The IO status window's categories.
+                controller.Inputs = 0x5;
+                controller.Outputs = 0x2;
+                controller.XY2Status = 0x21;
+                controller.Motf0Position = 1234;
+                serviceType.GetProperty("EnabledStatusCategories").SetValue(service, manager.EnabledStatusCategories | DeviceStatusCategories.MOTF0Position | DeviceStatusCategories.MOTF1Position
+                    | DeviceStatusCategories.GSBGalvoStatus | DeviceStatusCategories.DigitalInputStatus | DeviceStatusCategories.DigitalOutputStatus | DeviceStatusCategories.XY2GalvoStatus | DeviceStatusCategories.PGTM);
+                DeviceStatusSnapshot status = SMCRequestTests.Until(snapshot, s => s.MOTF0Position == 1234);
+                Assert.Equal(new[] { true, false, true, false }, Enumerable.Range(0, 4).Select(i => status.DigitalInputStatus[i].PinValue).ToArray());
+                Assert.Equal("UserOut2", Enumerable.Range(0, 4).Select(i => status.DigitalOutputStatus[i]).Single(pin => pin.PinValue).PinName);
+                Assert.Equal(0x21u, status.XY2Status);
+
+                ScanDocument document = manager.CreateScanDocument(mac, DistanceUnit.Millimeters, true);
+                VectorImage image = document.CreateVectorImage("Plate", DistanceUnit.Millimeters);
+                var polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                polyline.Vertices.AddRange(new[] { new IxtadorPoint(30f, 0f), new IxtadorPoint(31f, 1f), new IxtadorPoint(32f, 0f) });
+                var arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+                arc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
+                arc.CenterPoint = new IxtadorPoint(5f, 5f);
+                arc.MajorLength = 2f;
+                arc.RatioMinorMajor = 1f;
+                arc.SweepAngle = (float)Math.PI;
+                image.AddShape(polyline, 0f);
+                image.AddShape(arc, 0f, 0.01f);
+                while (controller.Jobs.TryDequeue(out _)) { }
+                document.StartScanning();
+                byte[] job = SMCRequestTests.Until(() => { byte[] sent; return controller.Jobs.TryDequeue(out sent) ? sent : null; }, sent => sent != null);
+                byte[] vectorImage = SMCJobTests.Segments(job).Single(s => s.Key == 1).Value;
+                Assert.True(SMCJobTests.HasCommands(vectorImage, 0xB000, 30f, 0f, 0f, 0xB003, 31f, 1f, 0f, 0xB000, 31f, 1f, 0f, 0xB003, 32f, 0f, 0f));
+                Assert.True(SMCJobTests.HasCommands(vectorImage, 0xD00E, 5f, 5f, 0f, 2f, 0f, (float)Math.PI));
+
+                serviceType.GetField("_selectedDevice", Private).SetValue(service, device);
+                call("RestartSelectedDeviceController", new object[0]);
+                Assert.Equal(1, controller.Restarts);
+                SMCRequestTests.Until(snapshot, s => s.ConnectionStatus == ConnectionStatus.NotConnected);
+            }
+            finally
+            {
+                call("Close", new object[0]);
+                Environment.SetEnvironmentVariable("RENBETIX_BROADCAST_ADDRESS", null);
+                Environment.SetEnvironmentVariable("RENBETIX_BROADCAST_PORT", null);
+                Environment.SetEnvironmentVariable("RENBETIX_SESSION_PORT", null);
+            }
+        }
+    }
+}
