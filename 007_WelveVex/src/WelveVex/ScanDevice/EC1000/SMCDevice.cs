@@ -19,7 +19,7 @@ namespace WelveVex.ScanDevice.EC1000
     /// <summary>
     /// An SMC controller found by the broadcast, as the gateway lists it: named by its MAC, reached
     /// through a session on its IP. The session's data channel is at SessionPort (the setting
-    /// RENBETIX_SESSION_PORT, else 5000, the controller stand-in's default). A scan document is
+    /// RENBETIX_SESSION_PORT, else 5000). A scan document is
     /// encoded by the offline device and sent as one job packet; stored documents are job files
     /// (.job) in the controller's flash, USB or temp folder, moved by FTP.
     /// </summary>
