@@ -98,7 +98,12 @@ namespace Ixtador.Forms
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
             UndoRedoStack = new UndoRedoStack();
             Document = new ShapeDocument();
-            environment.EnvironmentChanged += (sender, e) => InvalidateView(InvalidateViewLevels.All);
+            environment.EnvironmentChanged += (sender, e) =>
+            {
+                UpdateRulers();
+                InvalidateView(InvalidateViewLevels.All);
+            };
+            UpdateRulers();
         }
 
         public event EventHandler<ShapeEventArgs> ShapePropertyChanged;
@@ -955,6 +960,94 @@ namespace Ixtador.Forms
             InvalidateView(InvalidateViewLevels.Rulers);
         }
 
+        /// <summary>
+        /// Shows the rulers that the environment's ruler information asks for, and hides the others.
+        /// </summary>
+        private void UpdateRulers()
+        {
+            RulerInfo rulerInfo = environment.RulerInfo;
+            if (rulerManager != null)
+            {
+                rulerManager.Update(rulerInfo);
+            }
+            ShowRuler(RulerEdge.Left, rulerInfo.ShowLeftRuler);
+            ShowRuler(RulerEdge.Right, rulerInfo.ShowRightRuler);
+            ShowRuler(RulerEdge.Top, rulerInfo.ShowTopRuler);
+            ShowRuler(RulerEdge.Bottom, rulerInfo.ShowBottomRuler);
+        }
+
+        private void ShowRuler(RulerEdge rulerEdge, bool show)
+        {
+            Ruler ruler;
+            if (rulers.TryGetValue(rulerEdge, out ruler))
+            {
+                if (!show)
+                {
+                    rulers.Remove(rulerEdge);
+                    ((IDisposable)ruler).Dispose();
+                }
+                return;
+            }
+            if (!show)
+            {
+                return;
+            }
+            switch (rulerEdge)
+            {
+                case RulerEdge.Left:
+                    SetRuler(new LeftRuler(), rulerEdge);
+                    break;
+                case RulerEdge.Right:
+                    SetRuler(new RightRuler(), rulerEdge);
+                    break;
+                case RulerEdge.Top:
+                    SetRuler(new TopRuler(), rulerEdge);
+                    break;
+                default:
+                    SetRuler(new BottomRuler(), rulerEdge);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Draws a ruler along its edge. Top and bottom rulers reserve a corner square for each
+        /// side ruler, so they start a ruler width left of the view when the left ruler is shown.
+        /// </summary>
+        private void DrawRuler(Graphics target, RulerEdge rulerEdge, Ruler ruler)
+        {
+            int width = rulerManager.RulerWidth;
+            int left = rulerManager.ShowLeft ? width : 0;
+            int right = rulerManager.ShowRight ? width : 0;
+            if (width <= 0 || ClientSize.Width <= 0 || ClientSize.Height <= 0)
+            {
+                return;
+            }
+            Rectangle area;
+            switch (rulerEdge)
+            {
+                case RulerEdge.Left:
+                    area = new Rectangle(0, 0, width, ClientSize.Height);
+                    break;
+                case RulerEdge.Right:
+                    area = new Rectangle(ClientSize.Width - width, 0, width, ClientSize.Height);
+                    break;
+                case RulerEdge.Top:
+                    area = new Rectangle(-left, 0, ClientSize.Width + left + right, width);
+                    break;
+                default:
+                    area = new Rectangle(-left, ClientSize.Height - width, ClientSize.Width + left + right, width);
+                    break;
+            }
+            using (Bitmap bitmap = new Bitmap(area.Width, area.Height))
+            {
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    ruler.Draw(graphics);
+                }
+                target.DrawImageUnscaled(bitmap, area.X, area.Y);
+            }
+        }
+
         void IActionReceiver.Invalidate(InvalidateViewLevels level) => InvalidateView(level);
 
         void IActionReceiver.Invalidate(InvalidateViewLevels level, bool force) => InvalidateView(level, force);
@@ -1036,9 +1129,9 @@ namespace Ixtador.Forms
             {
                 customShape.DrawOnTopOfSnapping(graphics);
             }
-            foreach (Ruler ruler in rulers.Values)
+            foreach (KeyValuePair<RulerEdge, Ruler> ruler in rulers)
             {
-                ruler.Draw(e.Graphics);
+                DrawRuler(e.Graphics, ruler.Key, ruler.Value);
             }
         }
 

@@ -25,22 +25,22 @@ namespace Ixtador.Forms.Cad.Rulers
         }
         public override void Draw(Graphics gdiGraphics)
         {
-            Pen rulerTick=rManager.RulerTickPen;
-            Pen rulerBackground=rManager.RulerBackgroundPen;
+            Pen rulerTick=rManager.TickColor;
+            Pen rulerBackground=rManager.BackColor;
             Font rulerTickFont=rManager.TickFont;
             int rWidth=rManager.RulerWidth;
-            bool showleft=rManager.ShowLeftRuler;
-            bool showright=rManager.ShowRightRuler;
+            bool showleft=rManager.ShowLeft;
+            bool showright=rManager.ShowRight;
             int ht1=rWidth/2;
             int ht2=rWidth/4*3;
             
-            Pen mousePosPen=rManager.RulerPositionMarkerPen;
+            Pen mousePosPen=rManager.PositionMarkerColor;
             gdiGraphics.ResetTransform();
-            double gXmin=actReceiver.ViewTLX;
-            double gXmax=actReceiver.ViewBRX;
+            double gXmin=actReceiver.ClippingRectangleLeft;
+            double gXmax=actReceiver.ClippingRectangleRight;
             
             double invXScale = gXmax - gXmin;
-            double invXPixScale=actReceiver.GetViewRulerPixelsForXDistance((float)invXScale);
+            double invXPixScale=actReceiver.DistanceToPixel((float)invXScale);
             float diffw;
             float gdiOffsetX=0;
             float gdiRightOffsetX=0;
@@ -170,10 +170,20 @@ namespace Ixtador.Forms.Cad.Rulers
                         int rlpos=(int) Math.Round((gdivaluex - gXmin) * invXPixScale / invXScale) - 1;
                         // The ticks run from half the ruler width down to its bottom edge.
                         offscreenGraphics1.DrawLine(rulerTick,rlpos+gdiOffsetX,ht1,rlpos+gdiOffsetX,rWidth);
-                        gdiva luex = 0;
+                        gdivaluex = gdivaluex + tDvltick;
                     }
                 }
             }
+            gdiGraphics.DrawImageUnscaled(Ruler, 0, 0);
+            // The position marker is drawn on each call, over the cached image.
+            int markpos=(int) Math.Round((lastMouseX - gXmin) * invXPixScale / invXScale);
+            gdiGraphics.DrawLine(mousePosPen,markpos+gdiOffsetX,0,markpos+gdiOffsetX,rWidth);
+        }
+
+        public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
+        {
+            lastMouseX=(float)mouseEventArgs.X;
+            rManager.SetRedrawInvalid(true);
         }
 
         public void Dispose()
