@@ -42,5 +42,15 @@ namespace A
         internal static string ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty;
 
         internal static string ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions;
+
+        internal static string ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability => ScanMasterDesigner.Framework.Properties.Resources.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability;
+
+        internal static string ErrorMsg_UserRoleEditor_CannotRemoveOwnAccount => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserRoleEditor_CannotRemoveOwnAccount;
+
+        internal static string ErrorMsg_UserRoleEditor_CannotRemoveRoleCannotLosePremissionEditCapability => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserRoleEditor_CannotRemoveRoleCannotLosePremissionEditCapability;
+
+        internal static string ErrorMsg_UserRoleEditor_RoleRemoveConfirmation => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserRoleEditor_RoleRemoveConfirmation;
+
+        internal static string ErrorMsg_UserRoleEditor_UserRemoveConfirmation => ScanMasterDesigner.Framework.Properties.Resources.ErrorMsg_UserRoleEditor_UserRemoveConfirmation;
     }
 }

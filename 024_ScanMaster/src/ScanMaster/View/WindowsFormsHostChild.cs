@@ -5,9 +5,9 @@ namespace ScanMaster.View
 
     /// <summary>
     /// Lets a view bind the WinForms control a WindowsFormsHost shows (the 3D viewer of the 3D
-    /// editors), as the host's Child cannot be bound.
+    /// editors, the user and role editor of the preferences), as the host's Child cannot be bound.
     /// </summary>
-    internal static class WindowsFormsHostChild
+    public static class WindowsFormsHostChild
     {
         public static readonly DependencyProperty ControlProperty = DependencyProperty.RegisterAttached(
             "Control", typeof(System.Windows.Forms.Control), typeof(WindowsFormsHostChild), new PropertyMetadata(null, OnControlChanged));

@@ -277,6 +277,16 @@ namespace ScanMasterDesigner.Framework.Properties
 
         internal static string ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions => ResourceManager.GetString("ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions", Culture);
 
+        internal static string ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability => ResourceManager.GetString("ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability", Culture);
+
+        internal static string ErrorMsg_UserRoleEditor_CannotRemoveOwnAccount => ResourceManager.GetString("ErrorMsg_UserRoleEditor_CannotRemoveOwnAccount", Culture);
+
+        internal static string ErrorMsg_UserRoleEditor_CannotRemoveRoleCannotLosePremissionEditCapability => ResourceManager.GetString("ErrorMsg_UserRoleEditor_CannotRemoveRoleCannotLosePremissionEditCapability", Culture);
+
+        internal static string ErrorMsg_UserRoleEditor_RoleRemoveConfirmation => ResourceManager.GetString("ErrorMsg_UserRoleEditor_RoleRemoveConfirmation", Culture);
+
+        internal static string ErrorMsg_UserRoleEditor_UserRemoveConfirmation => ResourceManager.GetString("ErrorMsg_UserRoleEditor_UserRemoveConfirmation", Culture);
+
         internal static string ErrorMsg_AddNewUser_NameWithSpaceCharacter => ResourceManager.GetString("ErrorMsg_AddNewUser_NameWithSpaceCharacter", Culture);
 
         internal static string ErrorMsg_EntityRenameDlg_EnterNew0Name => ResourceManager.GetString("ErrorMsg_EntityRenameDlg_EnterNew0Name", Culture);

@@ -334,7 +334,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     }
                     if (flag)
                     {
-                        selectedUser.A.Remove(selectedRole.RoleId);
+                        selectedUser.AssignedRoles.Remove(selectedRole.RoleId);
                     }
                     else
                     {
@@ -347,7 +347,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 }
                 else
                 {
-                    selectedUser.A.Add(selectedRole.RoleId);
+                    selectedUser.AssignedRoles.Add(selectedRole.RoleId);
                 }
                 // Both panes are rebuilt so the user view and the role view show the same
                 // membership. The busy flag stops the rebuild from firing ItemCheck back into this
@@ -466,10 +466,10 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 // The dialog works on a clone. The live data is replaced only on OK, so cancelling
                 // leaves everything as it was.
                 dialog = new AddNewUserRoleDialog(UserRoleEditType.User, this._Data.Clone());
-                dialog.A();
+                dialog.InitializeDialog();
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    this._Data = dialog.c_;
+                    this._Data = dialog.UserAndRoleData;
                     this._host.ReceiveUserAndRoleData(this._Data);
                     // The trees are rebuilt from the new data, because the old nodes still point
                     // at objects from the replaced data.
@@ -523,10 +523,10 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             try
             {
                 dialog = new AddNewUserRoleDialog(UserRoleEditType.Role, this._Data.Clone());
-                dialog.A();
+                dialog.InitializeDialog();
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    this._Data = dialog.c_;
+                    this._Data = dialog.UserAndRoleData;
                     this._host.ReceiveUserAndRoleData(this._Data);
                     this.PopulateTrees();
                     this._dirty = true;
@@ -569,9 +569,9 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                                 while (enumerator.MoveNext())
                                 {
                                     current = enumerator.Current;
-                                    if (current.A.Contains(selectedRole.RoleId))
+                                    if (current.AssignedRoles.Contains(selectedRole.RoleId))
                                     {
-                                        current.A.Remove(selectedRole.RoleId);
+                                        current.AssignedRoles.Remove(selectedRole.RoleId);
                                     }
                                 }
                             }
@@ -711,7 +711,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     // returns true.
                     if (nullable.Value)
                     {
-                        item.A(dataContext.WE());
+                        item.ReplaceDictionaryValues(dataContext.GetRuleMatrixUpdatedValue());
                         this._dirty = true;
                     }
                 }
@@ -756,7 +756,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     // For example, "roles.txt" is saved under the same base name with that
                     // extension.
                     filename = Path.ChangeExtension(dialog.FileName, HDL.A(49124));
-                    this._Data.A(filename);
+                    this._Data.ExportToFile(filename);
                 }
             }
             catch (Exception exception)
@@ -783,7 +783,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     // files are not loaded, and a warning is shown instead.
                     if (string.Compare(Path.GetExtension(filename), HDL.A(49124), StringComparison.OrdinalIgnoreCase) == 0)
                     {
-                        ds = UserAndRoleData.ahj(filename);
+                        ds = UserAndRoleData.ImportFromFile(filename);
                         // The imported data is merged into the current data rather than replacing
                         // it, and the logged-on user is passed to the merge.
                         UserManagerHelper.MergeUserAndRoleData(this._Data, ds, this._currentUser);

@@ -35,7 +35,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 				// The editor gets a fully deserialized copy of the user and role data, loaded
 				// fresh each time one is built.
 				UserAndRoleData d = UserAndRoleData.DeserializeFully();
-				this.editor = new UserRoleEditor(this, UserManager.CurrentUser.A(), d);
+				this.editor = new UserRoleEditor(this, UserManager.CurrentUser.Clone(), d);
 				this.editor.Dock = (DockStyle)global::A.IDL.A(12424);
 				Controls.Add(this.editor);
 			}
@@ -48,7 +48,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 				try
 				{
 					// Before log-on no editor exists, so this returns null rather than throwing.
-					return (this.editor != null) ? this.editor.A : null;
+					return (this.editor != null) ? this.editor.UserRoleData : null;
 				}
 				catch (Exception ex)
 				{
@@ -66,7 +66,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 				{
 					// Without an editor there is nothing edited, so the result falls back to a
 					// fixed value.
-					return (this.editor != null) ? this.editor.A : (global::A.IDL.A(12372) != 0);
+					return (this.editor != null) ? this.editor.IsDataChanged : (global::A.IDL.A(12372) != 0);
 				}
 				catch (Exception ex)
 				{

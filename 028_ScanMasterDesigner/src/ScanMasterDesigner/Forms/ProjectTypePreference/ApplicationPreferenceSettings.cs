@@ -121,10 +121,13 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
         /// </summary>
         private void InitializeApplicationPreferenceEditor()
         {
+            _usersAndGroupPreferenceEditor = new UsersAndGroupsVM();
+
             _shortcutPreferenceEditor = new ShortcutCommandEditorVM(ApplicationService);
 
             // Application-level pages are added before project-type pages, so they come first
             // within any category they share.
+            PreferenceEditors.Add(_usersAndGroupPreferenceEditor);
             PreferenceEditors.Add(new GeneralPreferenceViewModel(ApplicationService, this));
             PreferenceEditors.Add(new ApplicationFoldersViewModel());
             PreferenceEditors.Add(new ApplicationPreferenceViewModel(ApplicationService));
@@ -486,6 +489,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
 
         #region Private Data Members
 
+        private UsersAndGroupsVM _usersAndGroupPreferenceEditor;
         private ShortcutCommandEditorVM _shortcutPreferenceEditor = null;
         private bool isDisposed;
         /// <summary>
