@@ -102,6 +102,11 @@ namespace ScanMaster.Data.Laser
             /// The simmer current a marking starts with (a project's own overrides it).
             /// </summary>
             public float SimmerCurrentDefault { get; set; }
+
+            /// <summary>
+            /// The laser power a test fire starts with.
+            /// </summary>
+            public double PowerDefault { get; set; }
         }
 
         public class DisplayOptions

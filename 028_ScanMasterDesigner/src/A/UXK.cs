@@ -89,11 +89,11 @@ namespace A
             var mmPerInch = 25.4F;
             if ((int)unit.UnitType == (int)UnitType.Metric)
             {
-                this._distanceUnit = DistanceUnit.MILLIMETER;
+                this._distanceUnit = DistanceUnit.Millimeters;
             }
             else
             {
-                this._distanceUnit = DistanceUnit.INCH;
+                this._distanceUnit = DistanceUnit.Inches;
                 // Imperial mode scales the pulse limits by 1/1000 and relabels them in ns.
                 mmPerInch = (25.4F / 1000);
                 this.lblPulseWidthM.Text = "ns";
@@ -141,9 +141,9 @@ namespace A
             this.checkBoxX1.Checked = showPulseWaveformControls;
 
             this.txtSimmerCurrent.TextBoxValue = laserSettings.Config.Default.SimmerCurrentDefault;
-            this.txtPower.TextBoxValue = laserSettings.Config.Default.PowerDefault;
-            this.txtModulationFrequency.TextBoxValue = laserSettings.Config.Default.ModulationFrequencyDefault;
-            this.txtDutyCycle.TextBoxValue = laserSettings.Config.Default.DutyCycleDefault;
+            this.txtPower.TextBoxValue = (float)laserSettings.Config.Default.PowerDefault;
+            this.txtModulationFrequency.TextBoxValue = (float)laserSettings.Config.Default.ModulationFrequencyDefault;
+            this.txtDutyCycle.TextBoxValue = (float)laserSettings.Config.Default.DutyCycleDefault;
 
             this.ResumeLayout(false);
 
@@ -526,7 +526,7 @@ namespace A
                 {
                     connectionStatus = snapshot.ConnectionStatus;
 
-                    if (connectionStatus == ConnectionStatus.Ready)
+                    if (connectionStatus == ConnectionStatus.Connected)
                     {
                         this._laserManualControlPanel.Enabled = true;
                     }
@@ -536,9 +536,9 @@ namespace A
                         this._startStopButtonPanel.Enabled = false;
                     }
                     else if (
-                        (connectionStatus == ConnectionStatus.NotSupported) ||
-                        (connectionStatus == ConnectionStatus.Invalid) ||
-                        (connectionStatus == ConnectionStatus.Suspended))
+                        (connectionStatus == ConnectionStatus.NotAvailableForConnection) ||
+                        (connectionStatus == ConnectionStatus.NotConnectedInError) ||
+                        (connectionStatus == ConnectionStatus.ConnectionLost))
                     {
                         this._isDevicePermanentlyInvalid = true;
                     }
@@ -754,7 +754,7 @@ namespace A
                 scanDocument = null;
                 scanningDevice = this._scanningService.SelectedDevice;
 
-                if (scanningDevice.ConnectionStatus == ConnectionStatus.Ready)
+                if (scanningDevice.ConnectionStatus == ConnectionStatus.Connected)
                 {
                     scanDocument = this._scanningService.CreateScanDocument(scanningDevice, lockInfo, this._distanceUnit, true);
 
@@ -887,7 +887,7 @@ namespace A
             try
             {
                 // when scanning of laser diagnosis data completed
-                if (e.ScanningStatus == ScanningStatus.ScanningCompleted)
+                if (e.ScanningStatus == DocumentScanningStatus.NotScanning)
                 {
                     this._scanningService.ReleaseDevice(this._scanningService.SelectedDevice);
                     this._isScanningServiceBusy = false;
@@ -928,7 +928,7 @@ namespace A
                         (clientRectangle.Width - strSize.Width) / 2, 0f);
                 }
 
-                warningimage = IYK.laserDiagnosticWarning;
+                warningimage = DesignerResources.laserDiagnosticWarning;
                 clientRectangle = this._startStopButtonPanel.ClientRectangle;
                 g.DrawImage(warningimage,
                     (clientRectangle.Width - warningimage.Width) / 2,

@@ -2,6 +2,8 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using A;
+using Ixtador.Framework;
 using Ixtador.ScanMaster.DigitalAlignment;
 using ScanMasterDesigner.Framework.Wpf;
 
@@ -45,6 +47,19 @@ namespace ScanMasterDesigner.Framework
 		public DelegateCommand ResetScannerCommand => new DelegateCommand(() => ScanningService.ResetSelectedDevice(UIConstants.DeviceResetType.Scanhead), CanResetDevice);
 
 		public DelegateCommand RestartControllerCommand => new DelegateCommand(() => ScanningService.RestartSelectedDeviceController(), CanResetDevice);
+
+		/// <summary>
+		/// Opens the test-fire dialog on the selected device, metric unless the application works
+		/// in inches.
+		/// </summary>
+		public void EnterLaserDiagnos()
+		{
+			UnitType unitType = m_ApplicationService.ApplicationPreference.ApplicationDefaultUnit.UnitType == UnitType.Inch ? UnitType.USStandard : UnitType.Metric;
+			using (UXK dialog = new UXK(m_ApplicationService, new Unit(unitType)))
+			{
+				dialog.ShowDialog();
+			}
+		}
 
 		/// <summary>
 		/// Selects the device the scanning service selected last, or nothing when that device is

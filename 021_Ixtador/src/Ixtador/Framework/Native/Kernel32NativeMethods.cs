@@ -10,5 +10,9 @@ namespace Ixtador.Framework.Native
     {
         [DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         public static extern IntPtr LoadLibrary(string lpFileName);
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool Beep(uint dwFreq, uint dwDuration);
     }
 }

@@ -259,6 +259,20 @@ namespace Ixtador.ScanMaster.DigitalAlignment
         }
 
         /// <summary>
+        /// Gets a command to trigger enter to Laser Diagnos.
+        /// </summary>
+        public DelegateCommand LaserDiagnosCommand
+        {
+            get
+            {
+                return new DelegateCommand(() =>
+                {
+                    this._parent.EnterLaserDiagnos();
+                }, () => this.CanDoLaserDiagnostic);
+            }
+        }
+
+        /// <summary>
         /// Gets a command to trigger connect to the device.
         /// </summary>
         public DelegateCommand ConnectCommand
