@@ -123,4 +123,16 @@ namespace ScanMaster.Data
         }
     }
 
+
+    /// <summary>
+    /// The values of PolygonScanningHeadSettings.SpeedControlMode: the head turns at one of its
+    /// discrete speeds, or at its variable speed set point (read for mode 1 when a raster is laid
+    /// out, RasterShapeSupportiveUtil).
+    /// </summary>
+    public static class PolygonSpeedControlMode
+    {
+        public const int DiscreteSpeed = 0;
+
+        public const int VariableSpeed = 1;
+    }
 }

@@ -1087,6 +1087,24 @@ namespace ScanMasterDesigner {
             }
         }
         
+        /// <summary>
+        ///   The polygon head's labels of the laser preference page.
+        /// </summary>
+        public static class Laser {
+            
+            public static string DiscreteSpeeds_Label {
+                get { return "Discrete Speeds (lines/sec)"; }
+            }
+            
+            public static string ScanFieldInDegrees {
+                get { return "Scan Field (degrees)"; }
+            }
+            
+            public static string VariableSpeedSetPointInLinesPerSec {
+                get { return "Variable Speed Set-Point (lines/sec)"; }
+            }
+        }
+        
         public static string LaserDiagnostic_AutomaticallyTurnOff {
             get {
                 try {

@@ -30,6 +30,26 @@ namespace ScanMasterDesigner.Framework
 		/// </summary>
 		public const string XFactorPropertyName = nameof(XFactor);
 
+		/// <summary>
+		/// The highest dry run speed the laser page takes: the laser settings' highest jump or mark
+		/// speed, 50000 mm/s, and the same speed in inches.
+		/// </summary>
+		public const float MaximumDryRunSpeed_MM = 50000f;
+
+		public const float MaximumDryRunSpeed_Inches = MaximumDryRunSpeed_MM / 25.4f;
+
+		/// <summary>
+		/// The laser beam width the laser page takes: from the resolution, 0.0001 mm, to 10 mm (the
+		/// project settings' limits), and the same widths in inches.
+		/// </summary>
+		public const float MaximumLaserBeamWidth_MM = 10f;
+
+		public const float MaximumLaserBeamWidth_Inches = MaximumLaserBeamWidth_MM / 25.4f;
+
+		public const float MinimumLaserBeamWidth_MM = 0.0001f;
+
+		public const float MinimumLaserBeamWidth_Inches = MinimumLaserBeamWidth_MM / 25.4f;
+
 		// The script assistant accepts ports from 1025 to 65534; nothing fixes the default, so a
 		// free port in that range is taken.
 		private const int DefaultScriptAssistantPort = 5000;

@@ -10,6 +10,7 @@ using ScanMasterDesigner.Framework.UsersAndGroups;
 using Ixtador.Framework;
 using ScanMaster.Data;
 
+using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using ScanMaster.Data.Laser;
 using System.Windows.Controls;
@@ -19,6 +20,7 @@ using ScanMasterDesigner.Framework;
 using ScanMaster.Data.Util;
 using ScanMasterDesigner.Framework.Drill;
 using ScanMasterDesigner.Framework.Extensions;
+using ProfileSaveOption = ScanMaster.Data.ProfileSaveOption;
 
 #endregion // using
 
@@ -143,9 +145,9 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             {
                 Unit unit = this.ApplicationUnit;
                 UnitType type = unit.UnitType;
-                if (type == UnitType.Inches)
+                if (type == UnitType.Inch)
                     return LocalizingResources.LaserEditor_DryRunSpeedInch;
-                else if (type == UnitType.Millimeters)
+                else if (type == UnitType.Millimeter)
                     return LocalizingResources.LaserEditor_DryRunSpeedMM;
                 else
                 {
@@ -165,9 +167,9 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             {
                 Unit unit = this.ApplicationUnit;
                 UnitType type = unit.UnitType;
-                if (type == UnitType.Inches)
+                if (type == UnitType.Inch)
                     return LocalizingResources.LaserEditor_DryJumpSpeedInch;
-                else if (type == UnitType.Millimeters)
+                else if (type == UnitType.Millimeter)
                     return LocalizingResources.LaserEditor_DryJumpSpeedMM;
                 else
                 {
@@ -308,11 +310,11 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                 Unit applicationUnit = this.ApplicationUnit;
                 switch (applicationUnit.UnitType)
                 {
-                    case UnitType.Inches:
+                    case UnitType.Inch:
                         {
                             return ApplicationPreference.MaximumDryRunSpeed_Inches;
                         }
-                    case UnitType.Millimeters:
+                    case UnitType.Millimeter:
                         {
                             return ApplicationPreference.MaximumDryRunSpeed_MM;
                         }
@@ -419,9 +421,9 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             {
                 Unit unit = this.ApplicationUnit;
                 UnitType type = unit.UnitType;
-                if (type == UnitType.Inches)
+                if (type == UnitType.Inch)
                     return LocalizingResources.LaserEditor_LaserBeamWidthInch;
-                else if (type == UnitType.Millimeters)
+                else if (type == UnitType.Millimeter)
                     return LocalizingResources.LaserEditor_LaserBeamWidthMM;
                 else
                     return string.Empty;
@@ -453,7 +455,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             get
             {
                 Unit unit = this.ApplicationUnit;
-                if (unit.UnitType == UnitType.Inches)
+                if (unit.UnitType == UnitType.Inch)
                 {
                     return ApplicationPreference.MaximumLaserBeamWidth_Inches;
                 }
@@ -473,7 +475,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             get
             {
                 Unit unit = this.ApplicationUnit;
-                if (unit.UnitType == UnitType.Inches)
+                if (unit.UnitType == UnitType.Inch)
                 {
                     return ApplicationPreference.MinimumLaserBeamWidth_Inches;
                 }
@@ -547,7 +549,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             {
                 String unitType = LocalizingResources.GeneralUnitType_mm;
                 Unit unit = this.ApplicationUnit;
-                if (unit.UnitType == UnitType.Inches)
+                if (unit.UnitType == UnitType.Inch)
                 {
                     unitType = LocalizingResources.GeneralUnitType_Inches;
                 }
@@ -734,9 +736,9 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                 
                 Unit unit = this.ApplicationUnit;
                 UnitType type = unit.UnitType;
-                if (type == UnitType.Inches)
+                if (type == UnitType.Inch)
                     return LocalizingResources.LaserEditor_MarkingSpeedInch;
-                else if (type == UnitType.Millimeters)
+                else if (type == UnitType.Millimeter)
                     return LocalizingResources.LaserEditor_MarkingSpeedMM;
                 else
                 {
@@ -757,9 +759,9 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
 
                 Unit unit = this.ApplicationUnit;
                 UnitType type = unit.UnitType;
-                if (type == UnitType.Inches)
+                if (type == UnitType.Inch)
                     return LocalizingResources.LaserEditor_JumpSpeedInch;
-                else if (type == UnitType.Millimeters)
+                else if (type == UnitType.Millimeter)
                     return LocalizingResources.LaserEditor_JumpSpeedMM;
                 else
                 {
@@ -1205,7 +1207,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                 // Same formula as the segmentation minimum, but with the new XFactor. For example,
                 // XFactor 1000 gives 3 inches, converted to the application unit. The segmentation
                 // minimum is not recomputed here.
-                this._defaultNormalSpeed = Unit.ConvertToUnits(new Unit(UnitType.Inches),this.ApplicationUnit, (const_speed_of_light / 1e09f * 10000.0f / xFactor));
+                this._defaultNormalSpeed = Unit.ConvertToUnits(new Unit(UnitType.Inch),this.ApplicationUnit, (const_speed_of_light / 1e09f * 10000.0f / xFactor));
             }
         }
 
@@ -1315,6 +1317,15 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                 }
             }
         }
+
+        /// <summary>
+        /// Stops following the preference changes of the dialog that made this page.
+        /// </summary>
+        public void Dispose()
+        {
+            this._applicationPreferenceEditingServices.ApplicationPreferenceChanged -= new EventHandler<ApplicationPreferenceChangedEventArgs>(this.OnApplicationPreferenceChanged);
+        }
+
         #endregion // Methods
     }
 }

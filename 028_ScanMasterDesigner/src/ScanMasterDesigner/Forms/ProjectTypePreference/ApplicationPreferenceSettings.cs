@@ -123,11 +123,14 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
         {
             _usersAndGroupPreferenceEditor = new UsersAndGroupsVM();
 
+            _laserPreferenceEditor = new LaserEditorControlVM(ApplicationService, this);
+
             _shortcutPreferenceEditor = new ShortcutCommandEditorVM(ApplicationService);
 
             // Application-level pages are added before project-type pages, so they come first
             // within any category they share.
             PreferenceEditors.Add(_usersAndGroupPreferenceEditor);
+            PreferenceEditors.Add(_laserPreferenceEditor);
             PreferenceEditors.Add(new GeneralPreferenceViewModel(ApplicationService, this));
             PreferenceEditors.Add(new ApplicationFoldersViewModel());
             PreferenceEditors.Add(new ApplicationPreferenceViewModel(ApplicationService));
@@ -450,11 +453,16 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
         /// <param name="disposing">If this value is true, then dispose of managed objects.</param>
         protected virtual void Dispose(bool disposing)
         {
-            // The flag makes later calls skip the managed cleanup.
+            // The flag makes later calls skip the managed cleanup. Only the laser and camera pages
+            // are disposed, and both fields are set by Initialize.
             if (!this.isDisposed)
             {
                 if (disposing)
                 {
+                    // This object is being used to Dispose of objects
+
+                    // Make Laser Preference Editor dispose its resources
+                    this._laserPreferenceEditor.Dispose();
                 }
             }
 
@@ -490,6 +498,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
         #region Private Data Members
 
         private UsersAndGroupsVM _usersAndGroupPreferenceEditor;
+        private LaserEditorControlVM _laserPreferenceEditor;
         private ShortcutCommandEditorVM _shortcutPreferenceEditor = null;
         private bool isDisposed;
         /// <summary>
