@@ -1,7 +1,8 @@
 namespace ScanMasterDesigner
 {
     /// <summary>
-    /// The names by which copies of the designer find each other (see InstanceWatcher).
+    /// The names by which copies of the designer find each other (see InstanceWatcher), and the
+    /// camera preference page's defaults and limits.
     /// </summary>
     internal static class Constants
     {
@@ -39,5 +40,35 @@ namespace ScanMasterDesigner
         internal const long LSP = 0x08000000L;
 
         internal const long PART = 0x08000000L;
+
+        /// <summary>
+        /// The unit the camera page keeps the video boundary in, as the marking area page keeps
+        /// its limits.
+        /// </summary>
+        internal const Ixtador.Framework.UnitType CameraPropertyUnitType = Ixtador.Framework.UnitType.Millimeter;
+
+        /// <summary>
+        /// The video boundary's corners lie within this distance of the field centre: the marking
+        /// area's largest width, 1000 mm.
+        /// </summary>
+        internal const float CameraMaximumLocationPointBoundary = 1000f;
+
+        /// <summary>
+        /// The refresh rate with no camera: 30 frames a second, as the camera preferences start.
+        /// </summary>
+        internal const float CameraVideoRefreshRateDefault = 30f;
+
+        /// <summary>
+        /// The refresh rates offered when no camera format gives its range: from 1 up to the
+        /// default rate.
+        /// </summary>
+        internal const float CameraMinimumRefreshRateDefault = 1f;
+
+        internal const float CameraMaximumRefreshRateDefault = CameraVideoRefreshRateDefault;
+
+        /// <summary>
+        /// The capability saved when no video format is chosen: the default format's, 0.
+        /// </summary>
+        internal const int CameraVideoFormatNumberDefault = 0;
     }
 }

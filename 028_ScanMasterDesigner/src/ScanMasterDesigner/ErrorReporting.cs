@@ -51,6 +51,14 @@ namespace ScanMasterDesigner
         }
     }
 
+    internal static class ExceptionBox
+    {
+        internal static void Show(Exception e, params object[] args)
+        {
+            OKK.A(e, args);
+        }
+    }
+
     internal static class ExceptionLogExtensions
     {
         internal static void Log(this Exception e, params object[] args)

@@ -1088,6 +1088,13 @@ namespace ScanMasterDesigner {
         }
         
         /// <summary>
+        ///   The camera preference page's entry for no camera and no video format.
+        /// </summary>
+        public static string CameraPreferences_Default {
+            get { return "Default"; }
+        }
+        
+        /// <summary>
         ///   The polygon head's labels of the laser preference page.
         /// </summary>
         public static class Laser {

@@ -33,7 +33,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             try
             {
-                CameraCalibration form = new CameraCalibration(Path.Combine(ApplicationFolders.AllUsersProfilePath, Constants.CameraCalibrationFileName));
+                CameraCalibration form = new CameraCalibration(Path.Combine(ApplicationFolders.AllUsersProfilePath, ScanMasterDesigner.Resources.MHK.CameraCalibrationFileName));
                 form.ShowDialog();
             }
             catch (Exception ex)
@@ -1132,7 +1132,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             {
                 // Only changes of the default unit are handled; every other preference change is
                 // ignored. The comparison is ordinal, so the name must match exactly.
-                if (string.Compare(e.ChangedPropertyName, Constants.ApplicationPreferenceApplicationDefaultUnitPropertyName, StringComparison.Ordinal) == 0)
+                if (string.Compare(e.ChangedPropertyName, ApplicationPreference.ApplicationDefaultUnitPropertyName, StringComparison.Ordinal) == 0)
                 {
                     // Not suppressed here, so the current boundary values are converted first.
                     // PopulateUnitText then replaces them with the saved preference values in the

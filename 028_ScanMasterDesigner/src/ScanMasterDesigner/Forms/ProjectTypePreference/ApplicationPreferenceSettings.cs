@@ -124,6 +124,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
             _usersAndGroupPreferenceEditor = new UsersAndGroupsVM();
 
             _laserPreferenceEditor = new LaserEditorControlVM(ApplicationService, this);
+            _cameraPreferenceEditor = new CameraPreferenceVM(ApplicationService, this);
 
             _shortcutPreferenceEditor = new ShortcutCommandEditorVM(ApplicationService);
 
@@ -131,6 +132,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
             // within any category they share.
             PreferenceEditors.Add(_usersAndGroupPreferenceEditor);
             PreferenceEditors.Add(_laserPreferenceEditor);
+            PreferenceEditors.Add(_cameraPreferenceEditor);
             PreferenceEditors.Add(new GeneralPreferenceViewModel(ApplicationService, this));
             PreferenceEditors.Add(new ApplicationFoldersViewModel());
             PreferenceEditors.Add(new ApplicationPreferenceViewModel(ApplicationService));
@@ -463,6 +465,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
 
                     // Make Laser Preference Editor dispose its resources
                     this._laserPreferenceEditor.Dispose();
+                    this._cameraPreferenceEditor.Dispose();
                 }
             }
 
@@ -499,6 +502,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
 
         private UsersAndGroupsVM _usersAndGroupPreferenceEditor;
         private LaserEditorControlVM _laserPreferenceEditor;
+        private CameraPreferenceVM _cameraPreferenceEditor;
         private ShortcutCommandEditorVM _shortcutPreferenceEditor = null;
         private bool isDisposed;
         /// <summary>
