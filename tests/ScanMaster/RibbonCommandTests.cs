@@ -24,6 +24,10 @@ namespace Tests.ScanMasterPart
             Assert.Null(TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.StandardUndo));
             Assert.Equal(OWJ.Add3DShape, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.PrimitivesBox));
             Assert.Equal(Primitive3DShape.Box, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.PrimitivesBox));
+            // No part holds a SyncMaster element and no editor a new tool path: their buttons
+            // start nothing, so they read as disabled.
+            Assert.Null(TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.AutomationSyncMaster));
+            Assert.Null(TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.ProcessesToolPath));
         }
 
         // Every shortcut the type manager offers must have a gesture (the ribbon manager keys its

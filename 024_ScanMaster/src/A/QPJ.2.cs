@@ -392,7 +392,9 @@ namespace A
         /// (mode A), the active editor's content (batch mode B) or its selected shapes (job mode C)
         /// into a scan document of the device, as marks or, for trace and align, as their outline,
         /// checking the margins when the preferences ask to warn of shapes outside the field, and
-        /// start it. The basic element and automation commands add their element to the project.
+        /// start it. The basic element, automation, marking process and hardware commands add their
+        /// element to the project (the import menu's own command imports a drawing, as its first
+        /// entry does); the script assistant starts with the port of the preferences.
         /// </summary>
         public void PerformOpenScanImageShape(OpenEditorImageTypes imageType, object parameter)
         {
@@ -449,12 +451,41 @@ namespace A
                 case OpenEditorImageTypes.DatabaseConnectivity:
                     AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.DatabaseConnectivity);
                     break;
+                case OpenEditorImageTypes.DllAutomation:
+                    AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.DllManipulation);
+                    break;
+                case OpenEditorImageTypes.Import:
+                    GF();
+                    break;
+                case OpenEditorImageTypes.ScriptAssistant:
+                    TwoDScanProjectService.ApplicationService.StartScriptAssistant();
+                    break;
+                case OpenEditorImageTypes.Engraving:
+                    AddEngravingProcess();
+                    break;
+                case OpenEditorImageTypes.SurfaceMarking:
+                    AddSurfaceMarkingProcess();
+                    break;
+                case OpenEditorImageTypes.Hardware:
+                    AddHardwareProfile();
+                    break;
             }
         }
 
+        /// <summary>
+        /// Whether the element command can run: an engraving or a surface marking process marks a
+        /// 3D model, so it needs one; the other elements can always be added.
+        /// </summary>
         public bool IsOpenScanImageShapeSelected(OpenEditorImageTypes imageType, object parameter)
         {
-            return IsMarkingStarted;
+            switch (imageType)
+            {
+                case OpenEditorImageTypes.Engraving:
+                case OpenEditorImageTypes.SurfaceMarking:
+                    return Model3DVMCollection.Count > 0;
+                default:
+                    return true;
+            }
         }
 
         /// <summary>

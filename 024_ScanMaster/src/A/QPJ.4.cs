@@ -6,14 +6,17 @@ namespace A
     using System.Windows.Forms;
     using ScanMaster.Data.Automation;
     using ScanMaster.Data.Image2D;
+    using ScanMaster.Data.Image3D.SurfaceMarking;
     using ScanMaster.Data.Script;
     using ScanMaster.ViewModel;
     using ScanMasterDesigner.Framework;
+    using ScanMasterDesigner.Framework.Hardware;
+    using ScanMasterDesigner.Framework.Wizards;
 
     /// <summary>
     /// The elements the project tree's and the ribbon's commands add to the project (images, 3D
-    /// models, scripts, automation objects), each becoming the active editor, and the deletion of
-    /// the active editor.
+    /// models, scripts, automation objects, marking processes, hardware), each becoming the active
+    /// editor, and the deletion of the active editor.
     /// </summary>
     internal partial class QPJ
     {
@@ -94,7 +97,7 @@ namespace A
         }
 
         /// <summary>
-        /// A new automation object of the kind (tiling, tray marking, database connectivity), under
+        /// A new automation object of the kind (tiling, tray marking, database connectivity, DLL), under
         /// a variable name no other variable of the project has; its editor is made by the editors'
         /// list as the object joins the project.
         /// </summary>
@@ -126,7 +129,59 @@ namespace A
             ProjectEditorDirty = true;
         }
 
-        private void OpenModelWizard(CreateNewModelPageVM page)
+        /// <summary>
+        /// A new engraving of the active 3D model (else the first): the wizard editor on the
+        /// sectioning page, whose next step adds the engraving process.
+        /// </summary>
+        public void AddEngravingProcess()
+        {
+            ScanMaster.AutoBuild.JSJ model = (ActiveEditor as ScanMaster.AutoBuild.JSJ) ?? Model3DVMCollection.FirstOrDefault();
+            if (model != null)
+            {
+                PSJ page = new PSJ(this);
+                page.AssociatedModel3DVM = model;
+                OpenModelWizard(page);
+            }
+        }
+
+        /// <summary>
+        /// A new surface marking process on the active 3D model (else the first), under a name no
+        /// other marking process has; its editor is made by the marking processes' list.
+        /// </summary>
+        public void AddSurfaceMarkingProcess()
+        {
+            ScanMaster.AutoBuild.JSJ model = (ActiveEditor as ScanMaster.AutoBuild.JSJ) ?? Model3DVMCollection.FirstOrDefault();
+            if (model != null)
+            {
+                SurfaceMarkingProcess process = new SurfaceMarkingProcess();
+                process.Name = UserTextInputValidator.GenerateUniqueVariableName(MJJ.DefaultUniqueName_SurfaceMarking, name => !ScanProject.MarkingProcessList.Any(item => item.Name == name));
+                process.IdModel3D = model.Model3D.Id;
+                ScanProject.MarkingProcessList.Add(process);
+                ActiveEditor = MarkingProcessVMCollection.Last();
+                ProjectEditorDirty = true;
+            }
+        }
+
+        /// <summary>
+        /// The first of the application's hardware profiles that the project does not use yet
+        /// joins the project's hardware; its node is made by the hardware list.
+        /// </summary>
+        public void AddHardwareProfile()
+        {
+            foreach (HardwareProfile profile in TwoDScanProjectService.ApplicationService.AvailableHardware)
+            {
+                HardwareProfileIdentity identity = new HardwareProfileIdentity { Name = profile.Name, HardwareType = profile.HardwareType };
+                if (!ScanProject.Hardware.Any(item => item.IsEqual(identity)))
+                {
+                    ScanProject.Hardware.Add(identity);
+                    ActiveEditor = HardwareProfileIdentityVMCollection.Last();
+                    ProjectEditorDirty = true;
+                    return;
+                }
+            }
+        }
+
+        private void OpenModelWizard(WizardPageVM page)
         {
             BQJ wizardEditor = new BQJ(page.Title, page, this);
             WizardEditorVMCollection.Add(wizardEditor);

@@ -31,10 +31,8 @@ namespace ScanMaster.NewStructure
         DatabaseConnectivity,
         DllAutomation,
         ScriptAssistant,
-        SyncMaster,
         Engraving,
         SurfaceMarking,
-        ToolPath,
         Hardware
     }
 }

@@ -73,10 +73,8 @@ namespace ScanMaster.NewStructure
                 Add(Commands.AutomationDatabaseConnectivity, OpenEditorImageTypes.DatabaseConnectivity);
                 Add(Commands.AutomationDllAutomation, OpenEditorImageTypes.DllAutomation);
                 Add(Commands.AutomationScriptAssistant, OpenEditorImageTypes.ScriptAssistant);
-                Add(Commands.AutomationSyncMaster, OpenEditorImageTypes.SyncMaster);
                 Add(Commands.ProcessesEngraving, OpenEditorImageTypes.Engraving);
                 Add(Commands.ProcessesSurfaceMarking, OpenEditorImageTypes.SurfaceMarking);
-                Add(Commands.ProcessesToolPath, OpenEditorImageTypes.ToolPath);
                 Add(Commands.Hardware, OpenEditorImageTypes.Hardware);
 
                 Add(Commands.ShapesDot, InsertingAction.Dot);
