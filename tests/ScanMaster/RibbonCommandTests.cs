@@ -3,6 +3,7 @@ using A;
 using Ixtador.Forms.Cad;
 using ScanMaster.NewStructure;
 using ScanMaster.Scan3D.Misc;
+using WelveVex.ScanDevice;
 using Xunit;
 
 namespace Tests.ScanMasterPart
@@ -28,6 +29,8 @@ namespace Tests.ScanMasterPart
             // start nothing, so they read as disabled.
             Assert.Null(TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.AutomationSyncMaster));
             Assert.Null(TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.ProcessesToolPath));
+            Assert.Equal(OpenEditorImageTypes.HardwarePause, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.MarkingPause));
+            Assert.Equal(OpenEditorImageTypes.DownloadJob, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.MarkingDownload));
         }
 
         // Every shortcut the type manager offers must have a gesture (the ribbon manager keys its
@@ -35,7 +38,7 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void EveryShortcutHasAGestureAndStartsAnAction()
         {
-            string[] startedByTheTypeManager = { Commands.MarkingStart, Commands.OptimizeShowJumps, TwoDConstants.UIShortcutCommand.CloseActiveScanProject };
+            string[] startedByTheTypeManager = { Commands.MarkingStart, Commands.MarkingToggleStartStop, Commands.OptimizeShowJumps, TwoDConstants.UIShortcutCommand.CloseActiveScanProject };
             var shortcuts = TwoDConstants.UIShortcutCommand.Values.ToList();
 
             Assert.All(shortcuts, shortcut => Assert.NotNull(shortcut.Keys));
@@ -52,6 +55,17 @@ namespace Tests.ScanMasterPart
             Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.A));
             Assert.Equal(OpenEditorImageTypes.ScanActiveImage, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.B));
             Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.C));
+        }
+
+        // The start/stop toggle stops a job that runs or is paused, and otherwise starts the scan
+        // of the chosen scope.
+        [Fact]
+        public void TheToggleStopsARunningJobAndStartsOtherwise()
+        {
+            Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Scanning, PWJ.A));
+            Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Paused, PWJ.A));
+            Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Idle, PWJ.C));
+            Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.None, PWJ.A));
         }
     }
 }

@@ -47,6 +47,7 @@ namespace A
         private Collection<OJJ> projectVariableList;
         private List<ProjectContextMenuItem> contextMenuItems;
         private bool editorsInitialized;
+        private WelveVex.ScanDevice.ScanDocument scanningDocument;
 
         partial void InitializeEditors(bool isNewProject)
         {
@@ -392,9 +393,11 @@ namespace A
         /// (mode A), the active editor's content (batch mode B) or its selected shapes (job mode C)
         /// into a scan document of the device, as marks or, for trace and align, as their outline,
         /// checking the margins when the preferences ask to warn of shapes outside the field, and
-        /// start it. The basic element, automation, marking process and hardware commands add their
-        /// element to the project (the import menu's own command imports a drawing, as its first
-        /// entry does); the script assistant starts with the port of the preferences.
+        /// start it; the pause pauses the started job, or resumes it when paused, and the download
+        /// stores the project's job on the device. The basic element, automation, marking process
+        /// and hardware commands add their element to the project (the import menu's own command
+        /// imports a drawing, as its first entry does); the script assistant starts with the port
+        /// of the preferences.
         /// </summary>
         public void PerformOpenScanImageShape(OpenEditorImageTypes imageType, object parameter)
         {
@@ -408,6 +411,7 @@ namespace A
                 case OpenEditorImageTypes.Disarm:
                     scanningHelper.ReleaseDevice();
                     IsMarkingStarted = false;
+                    scanningDocument = null;
                     break;
                 case OpenEditorImageTypes.ScanProject:
                 case OpenEditorImageTypes.ScanActiveImage:
@@ -422,7 +426,24 @@ namespace A
                     if (scanDocument != null)
                     {
                         IsMarkingStarted = scanningHelper.StartScanningScanDocument(scanDocument);
+                        scanningDocument = IsMarkingStarted ? scanDocument : null;
                     }
+                    break;
+                case OpenEditorImageTypes.HardwarePause:
+                    if (scanningDocument != null)
+                    {
+                        if (scanningHelper.ScanningStatus == WelveVex.ScanDevice.DocumentScanningStatus.Paused)
+                        {
+                            scanningDocument.ResumeScanning();
+                        }
+                        else
+                        {
+                            scanningDocument.PauseScanning();
+                        }
+                    }
+                    break;
+                case OpenEditorImageTypes.DownloadJob:
+                    DownloadJob(scanningHelper);
                     break;
                 case OpenEditorImageTypes.TwoDImage:
                     DF();
@@ -473,8 +494,9 @@ namespace A
         }
 
         /// <summary>
-        /// Whether the element command can run: an engraving or a surface marking process marks a
-        /// 3D model, so it needs one; the other elements can always be added.
+        /// Whether the command can run: an engraving or a surface marking process marks a 3D
+        /// model, so it needs one; the pause needs the job this project started, the download a
+        /// connected device; the other elements can always be added.
         /// </summary>
         public bool IsOpenScanImageShapeSelected(OpenEditorImageTypes imageType, object parameter)
         {
@@ -483,8 +505,45 @@ namespace A
                 case OpenEditorImageTypes.Engraving:
                 case OpenEditorImageTypes.SurfaceMarking:
                     return Model3DVMCollection.Count > 0;
+                case OpenEditorImageTypes.HardwarePause:
+                    return scanningDocument != null && IsMarkingStarted;
+                case OpenEditorImageTypes.DownloadJob:
+                    ScanningDevice device = TwoDScanProjectService.ApplicationService.ScanningService.SelectedDevice;
+                    return device != null && device.ConnectionStatus == WelveVex.ScanDevice.ConnectionStatus.Connected;
                 default:
                     return true;
+            }
+        }
+
+        /// <summary>
+        /// The upload dialog names the job and where the device keeps it; the project is built
+        /// into a scan document of the selected device (mode A) and stored there under that name.
+        /// A failed store is reported; the device is released afterwards.
+        /// </summary>
+        private void DownloadJob(ScanMasterDesigner.Framework.Scanning.ScanningHelper scanningHelper)
+        {
+            ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
+            using (UploadJobDialog dialog = new UploadJobDialog(ProjectName, false, TwoDScanProjectService.ApplicationService.ScanningService.DeviceClasses))
+            {
+                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    try
+                    {
+                        WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(PWJ.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                        if (scanDocument != null)
+                        {
+                            scanDocument.StoreScanDocument(new WelveVex.ScanDevice.Base.StoredScanDocumentEntry(dialog.UploadingFile, dialog.DestinationStorageLocation));
+                        }
+                    }
+                    catch (WelveVex.ScanDevice.StoredScanDocumentOperationFailedException ex)
+                    {
+                        MessageBoxUtil.ShowError(MJJ.ErrorMsg_ScanProjectEditor_JobFileUploadingFailed, ex.Message);
+                    }
+                    finally
+                    {
+                        scanningHelper.ReleaseDevice();
+                    }
+                }
             }
         }
 

@@ -3,7 +3,8 @@ namespace ScanMaster.NewStructure
     /// <summary>
     /// What a 2D project's ribbon and shortcuts start through the project: the device commands on
     /// the selected device, then the elements, automation objects, marking processes and hardware
-    /// that the Project tab adds to the project (and the script assistant it starts).
+    /// that the Project tab adds to the project (and the script assistant it starts), then the
+    /// pause of the running job and the job's download to the device.
     /// </summary>
     public enum OpenEditorImageTypes
     {
@@ -33,6 +34,8 @@ namespace ScanMaster.NewStructure
         ScriptAssistant,
         Engraving,
         SurfaceMarking,
-        Hardware
+        Hardware,
+        HardwarePause,
+        DownloadJob
     }
 }

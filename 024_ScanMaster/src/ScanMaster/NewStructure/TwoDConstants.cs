@@ -9,6 +9,7 @@ namespace ScanMaster.NewStructure
     using ScanMaster.Scan3D.Misc;
     using ScanMasterDesigner.Framework;
     using ScanMasterDesigner.Framework.Wpf;
+    using WelveVex.ScanDevice;
 
     /// <summary>
     /// Constants of the 2D project type.
@@ -60,6 +61,8 @@ namespace ScanMaster.NewStructure
                 Add(Commands.MarkingScanProject, OpenEditorImageTypes.ScanProject);
                 Add(Commands.MarkingScanActiveImage, OpenEditorImageTypes.ScanActiveImage);
                 Add(Commands.MarkingScanSelectedShapes, OpenEditorImageTypes.ScanSelectedShapes);
+                Add(Commands.MarkingPause, OpenEditorImageTypes.HardwarePause);
+                Add(Commands.MarkingDownload, OpenEditorImageTypes.DownloadJob);
 
                 Add(Commands.BasicElementsTwoDImage, OpenEditorImageTypes.TwoDImage);
                 Add(Commands.BasicElementsModel3D, OpenEditorImageTypes.Model3D);
@@ -222,7 +225,7 @@ namespace ScanMaster.NewStructure
             {
                 get
                 {
-                    return actions.Keys.Concat(new[] { Commands.MarkingStart, Commands.OptimizeShowJumps, CloseActiveScanProject }).Select(name => new ShortcutKey(name, new CustomKeyGesture(Key.None), true));
+                    return actions.Keys.Concat(new[] { Commands.MarkingStart, Commands.MarkingToggleStartStop, Commands.OptimizeShowJumps, CloseActiveScanProject }).Select(name => new ShortcutKey(name, new CustomKeyGesture(Key.None), true));
                 }
             }
 
@@ -279,6 +282,19 @@ namespace ScanMaster.NewStructure
                     default:
                         return OpenEditorImageTypes.ScanActiveImage;
                 }
+            }
+
+            /// <summary>
+            /// What the start/stop toggle runs: the stop while the device scans or is paused, else
+            /// the scan the Mark group's scope buttons select.
+            /// </summary>
+            public static OpenEditorImageTypes GetStartOrStop(DocumentScanningStatus scanningStatus, PWJ projectType)
+            {
+                if (scanningStatus == DocumentScanningStatus.Scanning || scanningStatus == DocumentScanningStatus.Paused)
+                {
+                    return OpenEditorImageTypes.HardwareStop;
+                }
+                return GetScanOfProjectType(projectType);
             }
         }
     }

@@ -1675,13 +1675,20 @@ namespace ScanMaster.NewStructure
 
         /// <summary>
         /// The action a 2D command starts; the Mark group's start runs the scan of the marking mode
-        /// that the group's scope buttons select.
+        /// that the group's scope buttons select, the start/stop toggle that scan or, while the
+        /// selected device scans, the stop.
         /// </summary>
         private object GetShortcutAction(string shortcutCommand)
         {
             if (shortcutCommand == Commands.MarkingStart)
             {
                 return TwoDConstants.UIShortcutCommand.GetScanOfProjectType(this.Ribbon2DManager.SelectedProjectType);
+            }
+
+            if (shortcutCommand == Commands.MarkingToggleStartStop)
+            {
+                ScanningDevice scanningDevice = this.applicationService.ScanningService.SelectedDevice;
+                return TwoDConstants.UIShortcutCommand.GetStartOrStop(scanningDevice == null ? DocumentScanningStatus.None : scanningDevice.ScanningStatus, this.Ribbon2DManager.SelectedProjectType);
             }
 
             return TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(shortcutCommand);
