@@ -7,7 +7,8 @@ namespace Tests.ScanMasterPart
 {
     /// <summary>
     /// The image canvas's operation factory (A.TJJ, set on each image's canvas): the operations the
-    /// 2D ribbon starts by value reach the editor's own actions, the others the base factory's.
+    /// 2D ribbon starts by value reach the editor's own actions, the others the base factory's; the
+    /// same for its insert factory.
     /// The directional optimisation action holds a WPF window, which Mono does not load.
     /// </summary>
     public class ImageCanvasOperationTests
@@ -23,6 +24,16 @@ namespace Tests.ScanMasterPart
         public void EachOperationReachesItsAction(CanvasOperation operation, Type action)
         {
             Assert.IsType(action, new A.TJJ(null, null).CreateOperationAction(operation));
+        }
+
+        // The image canvas's insert factory (A.CustomInsertingActionFactory) makes the spiral
+        // insert, which 020's factory lacks, and leaves the other inserts to it.
+        [Theory]
+        [InlineData(InsertingAction.Spiral, typeof(ScanMaster.Actions.SpiralInsertingAction))]
+        [InlineData(InsertingAction.Circle2Pt, typeof(global::Ixtador.Forms.Cad.Insert.Circle2PtInsertingAction))]
+        public void EachInsertReachesItsAction(InsertingAction insert, Type action)
+        {
+            Assert.IsType(action, new A.CustomInsertingActionFactory(null, null).CreateInsertingAction(insert));
         }
     }
 }

@@ -9,6 +9,7 @@ namespace ScanMaster.Actions
     using Ixtador.Framework.Shapes;
     using Ixtador.Forms.Cad;
     using Ixtador.Framework.Factory;
+    using Ixtador.Framework.UndoRedo;
     using ScanMasterDesigner.Framework.Wpf;
     using A;
 
@@ -50,10 +51,13 @@ namespace ScanMaster.Actions
         // ==========================================================
         // terminated
         private EventHandler<ActionResultEventArgs> actionCompleted;
-        #region [ Constructor ]
-        public SpiralInsertingAction()
-        {
 
+        // the project, whose settings the spiral dialog reads
+        private HKJ context;
+        #region [ Constructor ]
+        public SpiralInsertingAction(HKJ context)
+        {
+            this.context = context;
         }
         #endregion
 
@@ -93,7 +97,7 @@ namespace ScanMaster.Actions
                         // in Completed, so Draw stops previewing.
                         this.acquireState = AcquireState.CenterPoint;
                         // invalidate the view
-                        this.actionReceiver.InvalidateView(InvalidateViewLevels.UiAndShapesData);
+                        this.actionReceiver.InvalidateView(InvalidateViewLevels.All);
 
                         // last selected shape
                         this.actionReceiver.ClearSelectedShapes();
@@ -176,7 +180,7 @@ namespace ScanMaster.Actions
                     // circle drawn and complete
                     this.acquireState = AcquireState.Completed;
                     // invalidate the view
-                    this.actionReceiver.InvalidateView(InvalidateViewLevels.UiAndShapesData);
+                    this.actionReceiver.InvalidateView(InvalidateViewLevels.All);
 
                     // last selected shape
                     this.actionReceiver.ClearSelectedShapes();
@@ -372,17 +376,16 @@ namespace ScanMaster.Actions
         public void Initialize(IActionReceiver actReceiver)
         {
             // Declared outside the try so the catch can record the dialog and its result.
-            ScanMasterDesigner.Framework.WPF.UI.Controls.spirals.CanvasDialogAcquireSpiral spiralTypeSelector = null;
+            ScanMaster.SpiralEditorViewModel spiralTypeSelector = null;
             bool? okOrCancel = false;
             try
             {
                 this.actionReceiver = actReceiver;
                 this.acquireState = AcquireState.CenterPoint;
-                spiralTypeSelector = (ScanMasterDesigner.Framework.WPF.UI.Controls.spirals.CanvasDialogAcquireSpiral)
-                    this.actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.Spiral);
+                spiralTypeSelector = new ScanMaster.SpiralEditorViewModel(this.context);
                 // The dialog edits a fresh spiral from the shape factory. The shape actually
                 // inserted is the one the dialog returns as Spiral after OK.
-                spiralTypeSelector.Initialize(ShapeFactory.CreateShape(IxtadorShapeType.Spiral) as IxtadorSpiral, this.actionReceiver);
+                spiralTypeSelector.Initialize(ShapeFactory.CreateShape(IxtadorShapeType.Spiral) as IxtadorSpiral, this.actionReceiver, false);
                 // set false for forbidding zero radius
                 spiralTypeSelector.AllowZeroOuterRadiusValue = true;
                 // Modal dialog; the center point is not requested until the user confirms the
@@ -410,14 +413,14 @@ namespace ScanMaster.Actions
                 }
                 else
                 {
-                    this.actionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(CanvasCursorType.Selector);
+                    this.actionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                     if (this.actionCompleted != null)
                     {
                         // Cancelling the dialog raises completion without the termination flag.
                         this.actionCompleted(this, new ActionResultEventArgs());
                     }
                     // invalidate the view
-                    actionReceiver.InvalidateView(InvalidateViewLevels.UiAndShapesData);
+                    actionReceiver.InvalidateView(InvalidateViewLevels.All);
                 }
             }
             catch (Exception exception)
@@ -578,8 +581,8 @@ namespace ScanMaster.Actions
                 }
                 // The selector cursor and a redraw are restored after listeners are notified, so
                 // any preview circles are cleared.
-                this.actionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(CanvasCursorType.Selector);
-                this.actionReceiver.InvalidateView(InvalidateViewLevels.UiAndShapesData);
+                this.actionReceiver.CanvasCursor = Ixtador.Forms.Cad.CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                this.actionReceiver.InvalidateView(InvalidateViewLevels.All);
             }
             catch (Exception exception)
             {
