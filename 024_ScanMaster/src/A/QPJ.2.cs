@@ -4,7 +4,6 @@ namespace A
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.IO;
-    using System.Linq;
     using System.Runtime.InteropServices;
     using Ixtador.Framework;
     using Ixtador.Framework.Shapes;
@@ -51,19 +50,27 @@ namespace A
 
         partial void InitializeEditors(bool isNewProject)
         {
-            TwoDScanProjectService = ProjectTypeManager as ITwoDScanProjectService;
-            this.scan2DProjectFileManager = new ProjectSaveHelper(this);
-            this.threeDCoreProject = new ThreeDCoreMain();
-            this.correction = new CBJ();
-            this.userScriptFunctions = new Collection<ScanScriptFunction>();
-            this.projectVariableList = new Collection<OJJ>();
-            this.contextMenuItems = new List<ProjectContextMenuItem>();
-            ScanImageVMCollection = new ObservableCollection<ScanImageVM>();
-            ScanProjectTreeVM = new SOJ(this);
-            CompositeImageVM = new VNJ(ScanImageVMCollection, this);
-            if (isNewProject)
+            try
             {
-                InitializeEditorForNewlyCreatedProject();
+                TwoDScanProjectService = ProjectTypeManager as ITwoDScanProjectService;
+                this.scan2DProjectFileManager = new ProjectSaveHelper(this);
+                this.threeDCoreProject = new ThreeDCoreMain();
+                this.correction = new CBJ();
+                this.userScriptFunctions = new Collection<ScanScriptFunction>();
+                this.projectVariableList = new Collection<OJJ>();
+                this.contextMenuItems = new List<ProjectContextMenuItem>();
+                ScanImageVMCollection = new ObservableCollection<ScanImageVM>();
+                ScanProjectTreeVM = new SOJ(this);
+                CompositeImageVM = new VNJ(ScanImageVMCollection, this);
+                if (isNewProject)
+                {
+                    InitializeEditorForNewlyCreatedProject();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, isNewProject);
+                throw;
             }
         }
 
@@ -72,15 +79,51 @@ namespace A
         /// </summary>
         public ITwoDScanProjectService TwoDScanProjectService { get; set; }
 
-        QPJ HKJ.S => this;
+        QPJ HKJ.S
+        {
+            get
+            {
+                try
+                {
+                    return this;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
         /// <summary>
         /// The file the project was last saved to or read from.
         /// </summary>
         public string FileName
         {
-            get { return GetFromStore(() => FileName); }
-            set { SetToStore(() => FileName, value); }
+            get
+            {
+                try
+                {
+                    return GetFromStore(() => FileName);
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+            set
+            {
+                try
+                {
+                    SetToStore(() => FileName, value);
+                }
+                catch (Exception ex)
+                {
+                    QPK.D(ex, this, value);
+                    throw;
+                }
+            }
         }
 
         #region Editors
@@ -122,19 +165,38 @@ namespace A
         /// </summary>
         public XNJ ActiveEditor
         {
-            get { return GetFromStore(() => ActiveEditor); }
+            get
+            {
+                try
+                {
+                    return GetFromStore(() => ActiveEditor);
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
             set
             {
-                if (SetToStore(() => ActiveEditor, value))
+                try
                 {
-                    if (value != null)
+                    if (SetToStore(() => ActiveEditor, value))
                     {
-                        value.KC();
+                        if (value != null)
+                        {
+                            value.KC();
+                        }
+                        if (TwoDScanProjectService != null)
+                        {
+                            TwoDScanProjectService.RefreshRibbon();
+                        }
                     }
-                    if (TwoDScanProjectService != null)
-                    {
-                        TwoDScanProjectService.RefreshRibbon();
-                    }
+                }
+                catch (Exception ex)
+                {
+                    QPK.D(ex, this, value);
+                    throw;
                 }
             }
         }
@@ -144,17 +206,24 @@ namespace A
         /// </summary>
         public IEnumerable<XNJ> exk()
         {
-            foreach (ScanImageVM editor in ScanImageVMCollection)
+            try
             {
-                yield return editor;
+                List<XNJ> editors = new List<XNJ>();
+                foreach (ScanImageVM editor in ScanImageVMCollection)
+                {
+                    editors.Add(editor);
+                }
+                if (VariableEditorVM != null)
+                {
+                    editors.Add(VariableEditorVM);
+                }
+                editors.AddRange(Editors3D());
+                return editors;
             }
-            if (VariableEditorVM != null)
+            catch (Exception ex)
             {
-                yield return VariableEditorVM;
-            }
-            foreach (XNJ editor in Editors3D())
-            {
-                yield return editor;
+                QPK.A(ex, this);
+                throw;
             }
         }
 
@@ -164,17 +233,25 @@ namespace A
         /// </summary>
         public void InitializeEditorForNewlyCreatedProject()
         {
-            editorsInitialized = true;
-            ScanImageVMCollection.Clear();
-            foreach (ScanImage scanImage in ScanProject.ScanImageList)
+            try
             {
-                ScanImageVMCollection.Add(new ScanImageVM(scanImage, this));
+                editorsInitialized = true;
+                ScanImageVMCollection.Clear();
+                foreach (ScanImage scanImage in ScanProject.ScanImageList)
+                {
+                    ScanImageVMCollection.Add(new ScanImageVM(scanImage, this));
+                }
+                HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, FXJ>(ScanProject.Hardware, identity => new FXJ(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
+                HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
+                VariableEditorVM = new AQJ(this);
+                InitializeEditors3D();
+                ActiveEditor = FirstScanImageVM();
             }
-            HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, FXJ>(ScanProject.Hardware, identity => new FXJ(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
-            HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
-            VariableEditorVM = new AQJ(this);
-            InitializeEditors3D();
-            ActiveEditor = ScanImageVMCollection.FirstOrDefault();
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -182,7 +259,15 @@ namespace A
         /// </summary>
         public void FinishEditorLoading()
         {
-            ProjectEditorDirty = false;
+            try
+            {
+                ProjectEditorDirty = false;
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -190,9 +275,17 @@ namespace A
         /// </summary>
         public void PF()
         {
-            if (ActiveEditor != null)
+            try
             {
-                ActiveEditor.KC();
+                if (ActiveEditor != null)
+                {
+                    ActiveEditor.KC();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
@@ -202,9 +295,17 @@ namespace A
         /// </summary>
         public void OnPropertiesChanged()
         {
-            foreach (ScanImageVM editor in ScanImageVMCollection)
+            try
             {
-                editor.RefreshSettings();
+                foreach (ScanImageVM editor in ScanImageVMCollection)
+                {
+                    editor.RefreshSettings();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
@@ -213,9 +314,18 @@ namespace A
         /// </summary>
         public void UpdateUI(string shapeKind)
         {
-            if (ActiveEditor is ScanImageVM imageVM)
+            try
             {
-                imageVM.RefreshCanvas();
+                ScanImageVM imageVM = ActiveEditor as ScanImageVM;
+                if (imageVM != null)
+                {
+                    imageVM.RefreshCanvas();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, shapeKind);
+                throw;
             }
         }
 
@@ -225,16 +335,24 @@ namespace A
         /// </summary>
         public IEnumerable<FSJ> GetAssociatedImageVMs(ScanImage scanImage)
         {
-            List<FSJ> associatedProcesses = new List<FSJ>();
-            foreach (FSJ process in MarkingProcessVMCollection)
+            try
             {
-                BTJ surfaceMarkingProcess = process as BTJ;
-                if (surfaceMarkingProcess != null && GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage).Count > 0)
+                List<FSJ> associatedProcesses = new List<FSJ>();
+                foreach (FSJ process in MarkingProcessVMCollection)
                 {
-                    associatedProcesses.Add(process);
+                    BTJ surfaceMarkingProcess = process as BTJ;
+                    if (surfaceMarkingProcess != null && GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage).Count > 0)
+                    {
+                        associatedProcesses.Add(process);
+                    }
                 }
+                return associatedProcesses;
             }
-            return associatedProcesses;
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, scanImage);
+                throw;
+            }
         }
 
         /// <summary>
@@ -242,30 +360,46 @@ namespace A
         /// </summary>
         public void RemoveImageAssociations(ScanImage scanImage)
         {
-            foreach (FSJ process in MarkingProcessVMCollection)
+            try
             {
-                BTJ surfaceMarkingProcess = process as BTJ;
-                if (surfaceMarkingProcess != null)
+                foreach (FSJ process in MarkingProcessVMCollection)
                 {
-                    foreach (SurfaceMarkingModelData modelData in GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage))
+                    BTJ surfaceMarkingProcess = process as BTJ;
+                    if (surfaceMarkingProcess != null)
                     {
-                        surfaceMarkingProcess.SurfaceMarkingProcess.SurfaceMarkingModelDataCollection.Remove(modelData);
+                        foreach (SurfaceMarkingModelData modelData in GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage))
+                        {
+                            surfaceMarkingProcess.SurfaceMarkingProcess.SurfaceMarkingModelDataCollection.Remove(modelData);
+                        }
                     }
                 }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, scanImage);
+                throw;
             }
         }
 
         private static List<SurfaceMarkingModelData> GetAssociatedModelData(SurfaceMarkingProcess process, ScanImage scanImage)
         {
-            List<SurfaceMarkingModelData> associatedModelData = new List<SurfaceMarkingModelData>();
-            foreach (SurfaceMarkingModelData modelData in process.SurfaceMarkingModelDataCollection)
+            try
             {
-                if (modelData.Associated2DImageId == scanImage.Id)
+                List<SurfaceMarkingModelData> associatedModelData = new List<SurfaceMarkingModelData>();
+                foreach (SurfaceMarkingModelData modelData in process.SurfaceMarkingModelDataCollection)
                 {
-                    associatedModelData.Add(modelData);
+                    if (modelData.Associated2DImageId == scanImage.Id)
+                    {
+                        associatedModelData.Add(modelData);
+                    }
                 }
+                return associatedModelData;
             }
-            return associatedModelData;
+            catch (Exception ex)
+            {
+                QPK.D(ex, process, scanImage);
+                throw;
+            }
         }
 
         /// <summary>
@@ -273,15 +407,23 @@ namespace A
         /// </summary>
         public void CascadeSelectedScanImageListAttributes(ScanImage scanImage)
         {
-            foreach (ScanImageVM imageVM in ScanImageVMCollection)
+            try
             {
-                if (imageVM.IsSelected && imageVM.ScanImage != scanImage)
+                foreach (ScanImageVM imageVM in ScanImageVMCollection)
                 {
-                    imageVM.ScanImage.ScanImageAttributes = (imageVM.ScanImage.ScanImageAttributes & ~ScanImageAttributes.Hidden) | (scanImage.ScanImageAttributes & ScanImageAttributes.Hidden);
-                    imageVM.RefreshCanvas();
+                    if (imageVM.IsSelected && imageVM.ScanImage != scanImage)
+                    {
+                        imageVM.ScanImage.ScanImageAttributes = (imageVM.ScanImage.ScanImageAttributes & ~ScanImageAttributes.Hidden) | (scanImage.ScanImageAttributes & ScanImageAttributes.Hidden);
+                        imageVM.RefreshCanvas();
+                    }
                 }
+                ProjectEditorDirty = true;
             }
-            ProjectEditorDirty = true;
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, scanImage);
+                throw;
+            }
         }
 
         /// <summary>
@@ -290,11 +432,23 @@ namespace A
         /// </summary>
         public void UpdateSerializationVariableStates()
         {
-            foreach (SerialNumberVariableSettings variable in ScanProject.VariableList.OfType<SerialNumberVariableSettings>())
+            try
             {
-                AddVariable(variable);
+                foreach (Variable item in ScanProject.VariableList)
+                {
+                    SerialNumberVariableSettings variable = item as SerialNumberVariableSettings;
+                    if (variable != null)
+                    {
+                        AddVariable(variable);
+                    }
+                }
+                RefreshDesign();
             }
-            RefreshDesign();
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -303,7 +457,15 @@ namespace A
         /// </summary>
         public bool AddVariable(SerialNumberVariableSettings serializationVariable)
         {
-            return SerialNumberNativeMethods.AddSerializationVariable(serializationVariable) != IntPtr.Zero;
+            try
+            {
+                return SerialNumberNativeMethods.AddSerializationVariable(serializationVariable) != IntPtr.Zero;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, serializationVariable);
+                throw;
+            }
         }
 
         /// <summary>
@@ -311,40 +473,76 @@ namespace A
         /// </summary>
         public string GetState(SerialNumberVariableSettings serializationVariable, bool ignoreControlChars)
         {
-            if (serializationVariable == null || (!serializationVariable.IsVariableHandlerAvaiable && !AddVariable(serializationVariable)))
+            try
             {
-                return string.Empty;
+                if (serializationVariable == null || (!serializationVariable.IsVariableHandlerAvaiable && !AddVariable(serializationVariable)))
+                {
+                    return string.Empty;
+                }
+                IntPtr state = SerialNumberNativeMethods.GetState(serializationVariable.VariableHandler, ignoreControlChars);
+                if (state == IntPtr.Zero)
+                {
+                    return string.Empty;
+                }
+                string text = Marshal.PtrToStringAuto(state);
+                Marshal.FreeHGlobal(state);
+                if (text == null)
+                {
+                    return string.Empty;
+                }
+                return text;
             }
-            IntPtr state = SerialNumberNativeMethods.GetState(serializationVariable.VariableHandler, ignoreControlChars);
-            if (state == IntPtr.Zero)
+            catch (Exception ex)
             {
-                return string.Empty;
+                QPK.B(ex, this, serializationVariable, ignoreControlChars);
+                throw;
             }
-            string text = Marshal.PtrToStringAuto(state);
-            Marshal.FreeHGlobal(state);
-            return text ?? string.Empty;
         }
 
         public string GetState(int serializationVariableId, bool ignoreControlChars)
         {
-            return GetState(FindSerialNumberVariable(serializationVariableId), ignoreControlChars);
+            try
+            {
+                return GetState(FindSerialNumberVariable(serializationVariableId), ignoreControlChars);
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, serializationVariableId, ignoreControlChars);
+                throw;
+            }
         }
 
         public void MoveNextState(int serializationVariableId)
         {
-            SerialNumberVariableSettings variable = FindSerialNumberVariable(serializationVariableId);
-            if (variable != null && (variable.IsVariableHandlerAvaiable || AddVariable(variable)))
+            try
             {
-                SerialNumberNativeMethods.CreateNextState(variable.VariableHandler);
+                SerialNumberVariableSettings variable = FindSerialNumberVariable(serializationVariableId);
+                if (variable != null && (variable.IsVariableHandlerAvaiable || AddVariable(variable)))
+                {
+                    SerialNumberNativeMethods.CreateNextState(variable.VariableHandler);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, serializationVariableId);
+                throw;
             }
         }
 
         public void ResetState(int variableId)
         {
-            SerialNumberVariableSettings variable = FindSerialNumberVariable(variableId);
-            if (variable != null && (variable.IsVariableHandlerAvaiable || AddVariable(variable)))
+            try
             {
-                SerialNumberNativeMethods.ResetState(variable.VariableHandler);
+                SerialNumberVariableSettings variable = FindSerialNumberVariable(variableId);
+                if (variable != null && (variable.IsVariableHandlerAvaiable || AddVariable(variable)))
+                {
+                    SerialNumberNativeMethods.ResetState(variable.VariableHandler);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, variableId);
+                throw;
             }
         }
 
@@ -355,14 +553,62 @@ namespace A
         {
             get
             {
-                ScanImageVM imageVM = (ActiveEditor as ScanImageVM) ?? ScanImageVMCollection.FirstOrDefault();
-                return imageVM == null ? null : imageVM.ScanImage;
+                try
+                {
+                    ScanImageVM imageVM = ActiveEditor as ScanImageVM;
+                    if (imageVM == null)
+                    {
+                        imageVM = FirstScanImageVM();
+                    }
+                    return imageVM == null ? null : imageVM.ScanImage;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
             }
         }
 
         private SerialNumberVariableSettings FindSerialNumberVariable(int variableId)
         {
-            return ScanProject.VariableList.OfType<SerialNumberVariableSettings>().FirstOrDefault(v => v.VariableId == variableId);
+            try
+            {
+                foreach (Variable item in ScanProject.VariableList)
+                {
+                    SerialNumberVariableSettings variable = item as SerialNumberVariableSettings;
+                    if (variable != null && variable.VariableId == variableId)
+                    {
+                        return variable;
+                    }
+                }
+                return null;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, variableId);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The editor of the project's first image (null when the project has none).
+        /// </summary>
+        private ScanImageVM FirstScanImageVM()
+        {
+            try
+            {
+                if (ScanImageVMCollection.Count == 0)
+                {
+                    return null;
+                }
+                return ScanImageVMCollection[0];
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         #endregion
@@ -374,18 +620,32 @@ namespace A
         /// </summary>
         public bool IC(OWJ command, object parameter)
         {
-            return ActiveEditor != null && ActiveEditor.IC(command, parameter);
+            try
+            {
+                return ActiveEditor != null && ActiveEditor.IC(command, parameter);
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, command, parameter);
+                throw;
+            }
         }
 
         public void JC(OWJ command, object parameter)
         {
-            if (ActiveEditor != null)
+            try
             {
-                ActiveEditor.JC(command, parameter);
+                if (ActiveEditor != null)
+                {
+                    ActiveEditor.JC(command, parameter);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, command, parameter);
+                throw;
             }
         }
-
-        private ImageVM ActiveImageVM => ActiveEditor as ImageVM;
 
         /// <summary>
         /// The device commands of the ribbon: connecting and disconnecting take and give back the
@@ -401,95 +661,103 @@ namespace A
         /// </summary>
         public void PerformOpenScanImageShape(OpenEditorImageTypes imageType, object parameter)
         {
-            ScanMasterDesigner.Framework.Scanning.ScanningHelper scanningHelper = Scan2DHelper.ScanningHelper;
-            switch (imageType)
+            try
             {
-                case OpenEditorImageTypes.HardwareDisconnect:
-                case OpenEditorImageTypes.HardwareStop:
-                case OpenEditorImageTypes.HardwareAbort:
-                case OpenEditorImageTypes.AbortAll:
-                case OpenEditorImageTypes.Disarm:
-                    scanningHelper.ReleaseDevice();
-                    IsMarkingStarted = false;
-                    scanningDocument = null;
-                    break;
-                case OpenEditorImageTypes.ScanProject:
-                case OpenEditorImageTypes.ScanActiveImage:
-                case OpenEditorImageTypes.ScanActiveLayer:
-                case OpenEditorImageTypes.ScanSelectedShapes:
-                case OpenEditorImageTypes.TraceAlignActiveImage:
-                case OpenEditorImageTypes.TraceAlignProject:
-                    ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
-                    PWJ markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? PWJ.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? PWJ.A : PWJ.B;
-                    PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
-                    WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
-                    if (scanDocument != null)
-                    {
-                        IsMarkingStarted = scanningHelper.StartScanningScanDocument(scanDocument);
-                        scanningDocument = IsMarkingStarted ? scanDocument : null;
-                    }
-                    break;
-                case OpenEditorImageTypes.HardwarePause:
-                    if (scanningDocument != null)
-                    {
-                        if (scanningHelper.ScanningStatus == WelveVex.ScanDevice.DocumentScanningStatus.Paused)
+                ScanMasterDesigner.Framework.Scanning.ScanningHelper scanningHelper = Scan2DHelper.ScanningHelper;
+                switch (imageType)
+                {
+                    case OpenEditorImageTypes.HardwareDisconnect:
+                    case OpenEditorImageTypes.HardwareStop:
+                    case OpenEditorImageTypes.HardwareAbort:
+                    case OpenEditorImageTypes.AbortAll:
+                    case OpenEditorImageTypes.Disarm:
+                        scanningHelper.ReleaseDevice();
+                        IsMarkingStarted = false;
+                        scanningDocument = null;
+                        break;
+                    case OpenEditorImageTypes.ScanProject:
+                    case OpenEditorImageTypes.ScanActiveImage:
+                    case OpenEditorImageTypes.ScanActiveLayer:
+                    case OpenEditorImageTypes.ScanSelectedShapes:
+                    case OpenEditorImageTypes.TraceAlignActiveImage:
+                    case OpenEditorImageTypes.TraceAlignProject:
+                        ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
+                        PWJ markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? PWJ.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? PWJ.A : PWJ.B;
+                        PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
+                        WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                        if (scanDocument != null)
                         {
-                            scanningDocument.ResumeScanning();
+                            IsMarkingStarted = scanningHelper.StartScanningScanDocument(scanDocument);
+                            scanningDocument = IsMarkingStarted ? scanDocument : null;
                         }
-                        else
+                        break;
+                    case OpenEditorImageTypes.HardwarePause:
+                        if (scanningDocument != null)
                         {
-                            scanningDocument.PauseScanning();
+                            if (scanningHelper.ScanningStatus == WelveVex.ScanDevice.DocumentScanningStatus.Paused)
+                            {
+                                scanningDocument.ResumeScanning();
+                            }
+                            else
+                            {
+                                scanningDocument.PauseScanning();
+                            }
                         }
-                    }
-                    break;
-                case OpenEditorImageTypes.DownloadJob:
-                    DownloadJob(scanningHelper);
-                    break;
-                case OpenEditorImageTypes.TwoDImage:
-                    DF();
-                    break;
-                case OpenEditorImageTypes.Model3D:
-                    EF();
-                    break;
-                case OpenEditorImageTypes.Script:
-                    HF();
-                    break;
-                case OpenEditorImageTypes.Import2DImage:
-                    GF();
-                    break;
-                case OpenEditorImageTypes.Import3DModel:
-                    FF();
-                    break;
-                case OpenEditorImageTypes.ImportScript:
-                    IF();
-                    break;
-                case OpenEditorImageTypes.Tiling:
-                    AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.Tiling);
-                    break;
-                case OpenEditorImageTypes.TrayMarking:
-                    AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.TrayMarking);
-                    break;
-                case OpenEditorImageTypes.DatabaseConnectivity:
-                    AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.DatabaseConnectivity);
-                    break;
-                case OpenEditorImageTypes.DllAutomation:
-                    AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.DllManipulation);
-                    break;
-                case OpenEditorImageTypes.Import:
-                    GF();
-                    break;
-                case OpenEditorImageTypes.ScriptAssistant:
-                    TwoDScanProjectService.ApplicationService.StartScriptAssistant();
-                    break;
-                case OpenEditorImageTypes.Engraving:
-                    AddEngravingProcess();
-                    break;
-                case OpenEditorImageTypes.SurfaceMarking:
-                    AddSurfaceMarkingProcess();
-                    break;
-                case OpenEditorImageTypes.Hardware:
-                    AddHardwareProfile();
-                    break;
+                        break;
+                    case OpenEditorImageTypes.DownloadJob:
+                        DownloadJob(scanningHelper);
+                        break;
+                    case OpenEditorImageTypes.TwoDImage:
+                        DF();
+                        break;
+                    case OpenEditorImageTypes.Model3D:
+                        EF();
+                        break;
+                    case OpenEditorImageTypes.Script:
+                        HF();
+                        break;
+                    case OpenEditorImageTypes.Import2DImage:
+                        GF();
+                        break;
+                    case OpenEditorImageTypes.Import3DModel:
+                        FF();
+                        break;
+                    case OpenEditorImageTypes.ImportScript:
+                        IF();
+                        break;
+                    case OpenEditorImageTypes.Tiling:
+                        AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.Tiling);
+                        break;
+                    case OpenEditorImageTypes.TrayMarking:
+                        AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.TrayMarking);
+                        break;
+                    case OpenEditorImageTypes.DatabaseConnectivity:
+                        AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.DatabaseConnectivity);
+                        break;
+                    case OpenEditorImageTypes.DllAutomation:
+                        AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.DllManipulation);
+                        break;
+                    case OpenEditorImageTypes.Import:
+                        GF();
+                        break;
+                    case OpenEditorImageTypes.ScriptAssistant:
+                        TwoDScanProjectService.ApplicationService.StartScriptAssistant();
+                        break;
+                    case OpenEditorImageTypes.Engraving:
+                        AddEngravingProcess();
+                        break;
+                    case OpenEditorImageTypes.SurfaceMarking:
+                        AddSurfaceMarkingProcess();
+                        break;
+                    case OpenEditorImageTypes.Hardware:
+                        AddHardwareProfile();
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, imageType, parameter);
+                throw;
             }
         }
 
@@ -500,18 +768,26 @@ namespace A
         /// </summary>
         public bool IsOpenScanImageShapeSelected(OpenEditorImageTypes imageType, object parameter)
         {
-            switch (imageType)
+            try
             {
-                case OpenEditorImageTypes.Engraving:
-                case OpenEditorImageTypes.SurfaceMarking:
-                    return Model3DVMCollection.Count > 0;
-                case OpenEditorImageTypes.HardwarePause:
-                    return scanningDocument != null && IsMarkingStarted;
-                case OpenEditorImageTypes.DownloadJob:
-                    ScanningDevice device = TwoDScanProjectService.ApplicationService.ScanningService.SelectedDevice;
-                    return device != null && device.ConnectionStatus == WelveVex.ScanDevice.ConnectionStatus.Connected;
-                default:
-                    return true;
+                switch (imageType)
+                {
+                    case OpenEditorImageTypes.Engraving:
+                    case OpenEditorImageTypes.SurfaceMarking:
+                        return Model3DVMCollection.Count > 0;
+                    case OpenEditorImageTypes.HardwarePause:
+                        return scanningDocument != null && IsMarkingStarted;
+                    case OpenEditorImageTypes.DownloadJob:
+                        ScanningDevice device = TwoDScanProjectService.ApplicationService.ScanningService.SelectedDevice;
+                        return device != null && device.ConnectionStatus == WelveVex.ScanDevice.ConnectionStatus.Connected;
+                    default:
+                        return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, imageType, parameter);
+                throw;
             }
         }
 
@@ -522,28 +798,36 @@ namespace A
         /// </summary>
         private void DownloadJob(ScanMasterDesigner.Framework.Scanning.ScanningHelper scanningHelper)
         {
-            ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
-            using (UploadJobDialog dialog = new UploadJobDialog(ProjectName, false, TwoDScanProjectService.ApplicationService.ScanningService.DeviceClasses))
+            try
             {
-                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
+                using (UploadJobDialog dialog = new UploadJobDialog(ProjectName, false, TwoDScanProjectService.ApplicationService.ScanningService.DeviceClasses))
                 {
-                    try
+                    if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(PWJ.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
-                        if (scanDocument != null)
+                        try
                         {
-                            scanDocument.StoreScanDocument(new WelveVex.ScanDevice.Base.StoredScanDocumentEntry(dialog.UploadingFile, dialog.DestinationStorageLocation));
+                            WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(PWJ.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                            if (scanDocument != null)
+                            {
+                                scanDocument.StoreScanDocument(new WelveVex.ScanDevice.Base.StoredScanDocumentEntry(dialog.UploadingFile, dialog.DestinationStorageLocation));
+                            }
+                        }
+                        catch (WelveVex.ScanDevice.StoredScanDocumentOperationFailedException ex)
+                        {
+                            MessageBoxUtil.ShowError(MJJ.ErrorMsg_ScanProjectEditor_JobFileUploadingFailed, ex.Message);
+                        }
+                        finally
+                        {
+                            scanningHelper.ReleaseDevice();
                         }
                     }
-                    catch (WelveVex.ScanDevice.StoredScanDocumentOperationFailedException ex)
-                    {
-                        MessageBoxUtil.ShowError(MJJ.ErrorMsg_ScanProjectEditor_JobFileUploadingFailed, ex.Message);
-                    }
-                    finally
-                    {
-                        scanningHelper.ReleaseDevice();
-                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, scanningHelper);
+                throw;
             }
         }
 
@@ -552,15 +836,31 @@ namespace A
         /// </summary>
         public void PerformCanvasOperation(CanvasOperation canvasOperation)
         {
-            if (ActiveEditor != null && ActiveEditor.Canvas != null)
+            try
             {
-                ActiveEditor.Canvas.StartOperation(canvasOperation);
+                if (ActiveEditor != null && ActiveEditor.Canvas != null)
+                {
+                    ActiveEditor.Canvas.StartOperation(canvasOperation);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, canvasOperation);
+                throw;
             }
         }
 
         public bool IsCanvasOperationSelected(CanvasOperation canvasOperation)
         {
-            return ActiveEditor != null && ActiveEditor.Canvas != null;
+            try
+            {
+                return ActiveEditor != null && ActiveEditor.Canvas != null;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, canvasOperation);
+                throw;
+            }
         }
 
         /// <summary>
@@ -568,15 +868,31 @@ namespace A
         /// </summary>
         public void PerformInsertingAction(InsertingAction insertingAction)
         {
-            if (ActiveEditor != null && ActiveEditor.Canvas != null)
+            try
             {
-                ActiveEditor.Canvas.StartInsertingNewShape(insertingAction);
+                if (ActiveEditor != null && ActiveEditor.Canvas != null)
+                {
+                    ActiveEditor.Canvas.StartInsertingNewShape(insertingAction);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, insertingAction);
+                throw;
             }
         }
 
         public bool IsInsertingActionSelected()
         {
-            return ActiveEditor != null && ActiveEditor.Canvas != null;
+            try
+            {
+                return ActiveEditor != null && ActiveEditor.Canvas != null;
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -584,19 +900,27 @@ namespace A
         /// </summary>
         public void ImportNewDrawingData(string fileName)
         {
-            if (Path.GetExtension(fileName).ToLower(System.Globalization.CultureInfo.CurrentCulture) == ".mkh")
+            try
             {
-                ((HKJ)this).Z(new ImportHelper().ReadDrawing(fileName), Path.GetFileNameWithoutExtension(fileName));
-                return;
-            }
-            using (FileReaderHelper reader = new FileReaderHelper(fileName, true, false, false))
-            {
-                LaserProperties laserProperties = null;
-                ShapeDocument document = reader.ReadFile(ref laserProperties);
-                if (document != null)
+                if (Path.GetExtension(fileName).ToLower(System.Globalization.CultureInfo.CurrentCulture) == ".mkh")
                 {
-                    ((HKJ)this).Z(document, Path.GetFileNameWithoutExtension(fileName));
+                    ((HKJ)this).Z(new ImportHelper().ReadDrawing(fileName), Path.GetFileNameWithoutExtension(fileName));
+                    return;
                 }
+                using (FileReaderHelper reader = new FileReaderHelper(fileName, true, false, false))
+                {
+                    LaserProperties laserProperties = null;
+                    ShapeDocument document = reader.ReadFile(ref laserProperties);
+                    if (document != null)
+                    {
+                        ((HKJ)this).Z(document, Path.GetFileNameWithoutExtension(fileName));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, fileName);
+                throw;
             }
         }
 
@@ -605,14 +929,36 @@ namespace A
         /// </summary>
         public void ImportSensorControlFile(string fileName)
         {
-            ImportNewDrawingData(fileName);
+            try
+            {
+                ImportNewDrawingData(fileName);
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, fileName);
+                throw;
+            }
         }
 
         #endregion
 
         #region Saving
 
-        public ProjectSaveHelper Scan2DProjectFileManager => scan2DProjectFileManager;
+        public ProjectSaveHelper Scan2DProjectFileManager
+        {
+            get
+            {
+                try
+                {
+                    return scan2DProjectFileManager;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
         /// <summary>
         /// The scanning helper of the project and its device independent scanning data.
@@ -621,11 +967,19 @@ namespace A
         {
             get
             {
-                if (scan2DHelper == null)
+                try
                 {
-                    scan2DHelper = new Scan2DHelper(this);
+                    if (scan2DHelper == null)
+                    {
+                        scan2DHelper = new Scan2DHelper(this);
+                    }
+                    return scan2DHelper;
                 }
-                return scan2DHelper;
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
             }
         }
 
@@ -634,15 +988,31 @@ namespace A
         /// </summary>
         public void BeforeSave()
         {
-            foreach (ScanImageVM imageVM in ScanImageVMCollection)
+            try
             {
-                imageVM.TerminateCurrentActions();
+                foreach (ScanImageVM imageVM in ScanImageVMCollection)
+                {
+                    imageVM.TerminateCurrentActions();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
         public void AfterSave()
         {
-            ProjectEditorDirty = false;
+            try
+            {
+                ProjectEditorDirty = false;
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         #endregion
@@ -656,12 +1026,38 @@ namespace A
         {
             get
             {
-                ScanImageVM imageVM = (ActiveEditor as ScanImageVM) ?? ScanImageVMCollection.FirstOrDefault();
-                return imageVM == null ? 0f : imageVM.CanvasHelper.CanvasMaximumLimit;
+                try
+                {
+                    ScanImageVM imageVM = ActiveEditor as ScanImageVM;
+                    if (imageVM == null)
+                    {
+                        imageVM = FirstScanImageVM();
+                    }
+                    return imageVM == null ? 0f : imageVM.CanvasHelper.CanvasMaximumLimit;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
             }
         }
 
-        public Collection<ScanScriptFunction> UserScriptFunctions => userScriptFunctions;
+        public Collection<ScanScriptFunction> UserScriptFunctions
+        {
+            get
+            {
+                try
+                {
+                    return userScriptFunctions;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
         /// <summary>
         /// The names of the project's serial number variables and laser variables.
@@ -670,19 +1066,87 @@ namespace A
         {
             get
             {
-                List<string> names = ScanProject.VariableList.Select(v => v.VariableName).ToList();
-                names.AddRange(ScanProject.LaserVariables.Keys);
-                return names;
+                try
+                {
+                    List<string> names = new List<string>();
+                    foreach (Variable variable in ScanProject.VariableList)
+                    {
+                        names.Add(variable.VariableName);
+                    }
+                    names.AddRange(ScanProject.LaserVariables.Keys);
+                    return names;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
             }
         }
 
-        public Collection<OJJ> ProjectVariableList => projectVariableList;
+        public Collection<OJJ> ProjectVariableList
+        {
+            get
+            {
+                try
+                {
+                    return projectVariableList;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
-        public CBJ Correction => correction;
+        public CBJ Correction
+        {
+            get
+            {
+                try
+                {
+                    return correction;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
-        public ThreeDCoreMain ThreeDCoreProject => threeDCoreProject;
+        public ThreeDCoreMain ThreeDCoreProject
+        {
+            get
+            {
+                try
+                {
+                    return threeDCoreProject;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
-        public Unit CurrentDocumentUnits => ScanProject.ProjectSettings.DefaultUnit;
+        public Unit CurrentDocumentUnits
+        {
+            get
+            {
+                try
+                {
+                    return ScanProject.ProjectSettings.DefaultUnit;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
         /// <summary>
         /// The project's serial number services: the project editor itself (each image's canvas
@@ -690,23 +1154,50 @@ namespace A
         /// </summary>
         public ISerialNumberServices SerialNumberServices
         {
-            get { return this; }
+            get
+            {
+                try
+                {
+                    return this;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
         }
 
         public void RefreshDesign()
         {
-            foreach (ScanImageVM imageVM in ScanImageVMCollection)
+            try
             {
-                imageVM.RefreshCanvas();
+                foreach (ScanImageVM imageVM in ScanImageVMCollection)
+                {
+                    imageVM.RefreshCanvas();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
         public void RequestSnapping(SnappingInfo snappingInfo)
         {
-            TwoDScanProjectService.ProjectTypePreference.SnappingInfo = snappingInfo;
-            foreach (ScanImageVM imageVM in ScanImageVMCollection)
+            try
             {
-                imageVM.CanvasHelper.ApplySnappingInfo();
+                TwoDScanProjectService.ProjectTypePreference.SnappingInfo = snappingInfo;
+                foreach (ScanImageVM imageVM in ScanImageVMCollection)
+                {
+                    imageVM.CanvasHelper.ApplySnappingInfo();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, snappingInfo);
+                throw;
             }
         }
 
@@ -715,14 +1206,35 @@ namespace A
         /// </summary>
         public void SetSequence(string name, int value)
         {
-            ScanMaster.Data.SerialNumber.SerialNumberVariableSettings variable = ScanProject.VariableList.OfType<ScanMaster.Data.SerialNumber.SerialNumberVariableSettings>().FirstOrDefault(v => v.VariableName == name);
-            if (variable != null)
+            try
             {
-                foreach (ScanMaster.Data.SerialNumber.NumberSerialItemData number in variable.SerializationItemList.OfType<ScanMaster.Data.SerialNumber.NumberSerialItemData>())
+                ScanMaster.Data.SerialNumber.SerialNumberVariableSettings variable = null;
+                foreach (ScanMaster.Data.SerialNumber.Variable item in ScanProject.VariableList)
                 {
-                    number.CurrentNumber = value;
+                    ScanMaster.Data.SerialNumber.SerialNumberVariableSettings serialNumberVariable = item as ScanMaster.Data.SerialNumber.SerialNumberVariableSettings;
+                    if (serialNumberVariable != null && serialNumberVariable.VariableName == name)
+                    {
+                        variable = serialNumberVariable;
+                        break;
+                    }
                 }
-                UpdateSerializationVariableStates();
+                if (variable != null)
+                {
+                    foreach (ScanMaster.Data.SerialNumber.SerialItemData item in variable.SerializationItemList)
+                    {
+                        ScanMaster.Data.SerialNumber.NumberSerialItemData number = item as ScanMaster.Data.SerialNumber.NumberSerialItemData;
+                        if (number != null)
+                        {
+                            number.CurrentNumber = value;
+                        }
+                    }
+                    UpdateSerializationVariableStates();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, name, value);
+                throw;
             }
         }
 
@@ -731,9 +1243,17 @@ namespace A
         /// </summary>
         public void ApplyPreference(Unit inputUnit, LaserProperties laserProperties, string preferenceFilePath)
         {
-            using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(preferenceFilePath))
+            try
             {
-                laserProperties.XmlDeserialize(reader);
+                using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(preferenceFilePath))
+                {
+                    laserProperties.XmlDeserialize(reader);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.E(ex, this, inputUnit, laserProperties, preferenceFilePath);
+                throw;
             }
         }
 
@@ -742,17 +1262,33 @@ namespace A
         /// </summary>
         public bool TryLoadFile(string path)
         {
-            if (!File.Exists(path))
+            try
             {
-                return false;
+                if (!File.Exists(path))
+                {
+                    return false;
+                }
+                ImportNewDrawingData(path);
+                return true;
             }
-            ImportNewDrawingData(path);
-            return true;
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, path);
+                throw;
+            }
         }
 
         public void Reset()
         {
-            ActiveEditor = ScanImageVMCollection.FirstOrDefault();
+            try
+            {
+                ActiveEditor = FirstScanImageVM();
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -760,15 +1296,39 @@ namespace A
         /// </summary>
         public void Initialize(ShapeDocument designerRenderer, string di, IEnumerable<DeviceLicenseKey> values)
         {
-            ((HKJ)this).Z(designerRenderer, di, values.ToArray());
+            try
+            {
+                ((HKJ)this).Z(designerRenderer, di, new List<DeviceLicenseKey>(values).ToArray());
+            }
+            catch (Exception ex)
+            {
+                QPK.E(ex, this, designerRenderer, di, values);
+                throw;
+            }
         }
 
         public void ShowWindow(BAJ windowTag)
         {
+            try
+            {
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, windowTag);
+                throw;
+            }
         }
 
         public void OnBeforeStop()
         {
+            try
+            {
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -776,10 +1336,18 @@ namespace A
         /// </summary>
         void HKJ.A(ImageExtensionParams request)
         {
-            if (request.ImageIndex >= 0 && request.ImageIndex < ScanImageVMCollection.Count)
+            try
             {
-                ScanImageVMCollection[request.ImageIndex].Canvas_CommandCreated(request);
-                ProjectEditorDirty = true;
+                if (request.ImageIndex >= 0 && request.ImageIndex < ScanImageVMCollection.Count)
+                {
+                    ScanImageVMCollection[request.ImageIndex].Canvas_CommandCreated(request);
+                    ProjectEditorDirty = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, request);
+                throw;
             }
         }
 
@@ -788,23 +1356,31 @@ namespace A
         /// </summary>
         void HKJ.Z(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys)
         {
-            ScanImage image = new ScanImage(ScanProject.ProjectSettings);
-            image.ShapeDocument = document;
-            image.DocumentName = name;
-            image.LaserProperties = LaserPropertyUtil.GetLaserProperties(LaserSettings, ScanProject.ProjectSettings.DefaultUnit);
-            foreach (DeviceLicenseKey key in licenseKeys)
+            try
             {
-                image.RequiredDeviceLicenseKeys.Add(key);
+                ScanImage image = new ScanImage(ScanProject.ProjectSettings);
+                image.ShapeDocument = document;
+                image.DocumentName = name;
+                image.LaserProperties = LaserPropertyUtil.GetLaserProperties(LaserSettings, ScanProject.ProjectSettings.DefaultUnit);
+                foreach (DeviceLicenseKey key in licenseKeys)
+                {
+                    image.RequiredDeviceLicenseKeys.Add(key);
+                }
+                ScanProject.ScanImageList.Add(image);
+                // A project being read gets the editors of all its images once it is loaded.
+                if (editorsInitialized)
+                {
+                    ScanImageVM imageVM = new ScanImageVM(image, this);
+                    ScanImageVMCollection.Add(imageVM);
+                    ActiveEditor = imageVM;
+                }
+                ProjectEditorDirty = true;
             }
-            ScanProject.ScanImageList.Add(image);
-            // A project being read gets the editors of all its images once it is loaded.
-            if (editorsInitialized)
+            catch (Exception ex)
             {
-                ScanImageVM imageVM = new ScanImageVM(image, this);
-                ScanImageVMCollection.Add(imageVM);
-                ActiveEditor = imageVM;
+                QPK.E(ex, this, document, name, licenseKeys);
+                throw;
             }
-            ProjectEditorDirty = true;
         }
 
         /// <summary>
@@ -812,7 +1388,15 @@ namespace A
         /// </summary>
         void HKJ.AB()
         {
-            RefreshDesign();
+            try
+            {
+                RefreshDesign();
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -821,14 +1405,31 @@ namespace A
         /// </summary>
         void HKJ.Y()
         {
-            ProjectEditorDirty = true;
+            try
+            {
+                ProjectEditorDirty = true;
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         public void UpdateLaserPropertiesOnUI()
         {
-            if (ActiveEditor is ScanImageVM imageVM)
+            try
             {
-                imageVM.LaserPropertiesVM.WE(imageVM.Canvas.SelectedShapes);
+                ScanImageVM imageVM = ActiveEditor as ScanImageVM;
+                if (imageVM != null)
+                {
+                    imageVM.LaserPropertiesVM.WE(imageVM.Canvas.SelectedShapes);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
@@ -838,30 +1439,62 @@ namespace A
 
         public void Selecting()
         {
-            if (TwoDScanProjectService != null)
+            try
             {
-                TwoDScanProjectService.Workspace2DVM.ActiveScanProjectVM = this;
-                TwoDScanProjectService.Activate();
+                if (TwoDScanProjectService != null)
+                {
+                    TwoDScanProjectService.Workspace2DVM.ActiveScanProjectVM = this;
+                    TwoDScanProjectService.Activate();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
         public void Selected()
         {
-            PF();
+            try
+            {
+                PF();
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         public void Deselecting()
         {
-            if (TwoDScanProjectService != null)
+            try
             {
-                TwoDScanProjectService.Deactivate();
+                if (TwoDScanProjectService != null)
+                {
+                    TwoDScanProjectService.Deactivate();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
         public bool RequestClose(bool isSelfClosed)
         {
-            ProjectClosingOption option = ProjectClosingOption.UnSpecified;
-            return RequestClose(isSelfClosed, ref option);
+            try
+            {
+                ProjectClosingOption option = ProjectClosingOption.UnSpecified;
+                return RequestClose(isSelfClosed, ref option);
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, isSelfClosed);
+                throw;
+            }
         }
 
         /// <summary>
@@ -870,38 +1503,54 @@ namespace A
         /// </summary>
         public bool RequestClose(bool isSelfClosed, ref ProjectClosingOption dirtyProjectSavingOption)
         {
-            if (ProjectEditorDirty)
+            try
             {
-                if (dirtyProjectSavingOption == ProjectClosingOption.UnSpecified)
+                if (ProjectEditorDirty)
                 {
-                    System.Windows.Forms.DialogResult answer = MessageBoxUtil.ShowQuestion(MJJ.ErrorMsg_Mainframe_SaveConfirm, System.Windows.Forms.MessageBoxButtons.YesNoCancel, ProjectName);
-                    dirtyProjectSavingOption = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
+                    if (dirtyProjectSavingOption == ProjectClosingOption.UnSpecified)
+                    {
+                        System.Windows.Forms.DialogResult answer = MessageBoxUtil.ShowQuestion(MJJ.ErrorMsg_Mainframe_SaveConfirm, System.Windows.Forms.MessageBoxButtons.YesNoCancel, ProjectName);
+                        dirtyProjectSavingOption = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
+                    }
+                    if (dirtyProjectSavingOption == ProjectClosingOption.Cancel)
+                    {
+                        return false;
+                    }
+                    if (dirtyProjectSavingOption == ProjectClosingOption.SaveBeforeClosing && !Scan2DProjectFileManager.SaveProject())
+                    {
+                        return false;
+                    }
                 }
-                if (dirtyProjectSavingOption == ProjectClosingOption.Cancel)
+                foreach (XNJ editor in exk())
                 {
-                    return false;
+                    editor.PC();
                 }
-                if (dirtyProjectSavingOption == ProjectClosingOption.SaveBeforeClosing && !Scan2DProjectFileManager.SaveProject())
+                Scan2DProjectFileManager.RemoveAutoSaveFile();
+                ProjectTypeManager.ApplicationService.ProjectEditorManager.RemoveProjectEditor(this);
+                if (TwoDScanProjectService != null && TwoDScanProjectService.Workspace2DVM.ActiveScanProjectVM == this)
                 {
-                    return false;
+                    TwoDScanProjectService.Workspace2DVM.ActiveScanProjectVM = null;
                 }
+                return true;
             }
-            foreach (XNJ editor in exk().ToList())
+            catch (Exception ex)
             {
-                editor.PC();
+                QPK.B(ex, this, isSelfClosed, dirtyProjectSavingOption);
+                throw;
             }
-            Scan2DProjectFileManager.RemoveAutoSaveFile();
-            ProjectTypeManager.ApplicationService.ProjectEditorManager.RemoveProjectEditor(this);
-            if (TwoDScanProjectService != null && TwoDScanProjectService.Workspace2DVM.ActiveScanProjectVM == this)
-            {
-                TwoDScanProjectService.Workspace2DVM.ActiveScanProjectVM = null;
-            }
-            return true;
         }
 
         public void RequestAutoSave()
         {
-            Scan2DProjectFileManager.CheckAndAutoSaveScanProject();
+            try
+            {
+                Scan2DProjectFileManager.CheckAndAutoSaveScanProject();
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -909,12 +1558,28 @@ namespace A
         /// </summary>
         public void SaveProjectOnCrashing(string savingFolder)
         {
-            Scan2DProjectFileManager.SaveAs(savingFolder);
+            try
+            {
+                Scan2DProjectFileManager.SaveAs(savingFolder);
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, savingFolder);
+                throw;
+            }
         }
 
         public System.Windows.Forms.ToolStripItem[] GetTabContextMenuItems()
         {
-            return new System.Windows.Forms.ToolStripItem[0];
+            try
+            {
+                return new System.Windows.Forms.ToolStripItem[0];
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -925,71 +1590,178 @@ namespace A
         /// </summary>
         public void DispatchShortcutKeyCommand(string command)
         {
-            switch (command)
+            try
             {
-                case "OpenCommand":
-                    TwoDScanProjectService.ApplicationService.ProjectEditorManager.OpenFile();
-                    break;
-                case "SaveCommand":
-                    Scan2DProjectFileManager.SaveProjectWithPermission();
-                    break;
-                case "SaveAsCommand":
-                    string savedFileName = Scan2DProjectFileManager.LastSavedFileName;
-                    Scan2DProjectFileManager.LastSavedFileName = null;
-                    if (!Scan2DProjectFileManager.SaveProjectWithPermission())
-                    {
-                        Scan2DProjectFileManager.LastSavedFileName = savedFileName;
-                    }
-                    break;
-                case "ExportCommand":
-                    (ActiveEditor as ScanImageVM)?.ExportCommand.Execute(null);
-                    break;
-                case "CloseCommand":
-                    RequestClose(true);
-                    break;
-                default:
-                    TwoDScanProjectService.OpenScanImageShape(command);
-                    break;
+                switch (command)
+                {
+                    case "OpenCommand":
+                        TwoDScanProjectService.ApplicationService.ProjectEditorManager.OpenFile();
+                        break;
+                    case "SaveCommand":
+                        Scan2DProjectFileManager.SaveProjectWithPermission();
+                        break;
+                    case "SaveAsCommand":
+                        string savedFileName = Scan2DProjectFileManager.LastSavedFileName;
+                        Scan2DProjectFileManager.LastSavedFileName = null;
+                        if (!Scan2DProjectFileManager.SaveProjectWithPermission())
+                        {
+                            Scan2DProjectFileManager.LastSavedFileName = savedFileName;
+                        }
+                        break;
+                    case "ExportCommand":
+                        ScanImageVM imageVM = ActiveEditor as ScanImageVM;
+                        if (imageVM != null)
+                        {
+                            imageVM.ExportCommand.Execute(null);
+                        }
+                        break;
+                    case "CloseCommand":
+                        RequestClose(true);
+                        break;
+                    default:
+                        TwoDScanProjectService.OpenScanImageShape(command);
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, command);
+                throw;
             }
         }
 
         public bool CanExecuteCommand(string command)
         {
-            switch (command)
+            try
             {
-                case "SaveCommand":
-                case "SaveAsCommand":
-                    return ScanMasterDesigner.License.FeatureManager.Allows(ScanMasterDesigner.License.FeatureMatrix.Marking.Standard.SaveScanProject) && ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.SaveProject);
-                case "ExportCommand":
-                    return ActiveEditor is ScanImageVM imageVM && imageVM.CanExecuteExport;
-                case "OpenCommand":
-                case "CloseCommand":
-                    return true;
-                default:
-                    return TwoDScanProjectService.IsShortcutCommandActive(command);
+                switch (command)
+                {
+                    case "SaveCommand":
+                    case "SaveAsCommand":
+                        return ScanMasterDesigner.License.FeatureManager.Allows(ScanMasterDesigner.License.FeatureMatrix.Marking.Standard.SaveScanProject) && ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.SaveProject);
+                    case "ExportCommand":
+                        ScanImageVM imageVM = ActiveEditor as ScanImageVM;
+                        return imageVM != null && imageVM.CanExecuteExport;
+                    case "OpenCommand":
+                    case "CloseCommand":
+                        return true;
+                    default:
+                        return TwoDScanProjectService.IsShortcutCommandActive(command);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, command);
+                throw;
             }
         }
 
-        public ObservableCollection<RibbonTabData> RibbonTabDataCollection => TwoDScanProjectService.Ribbon2DManager.RibbonTabDataCollection;
+        public ObservableCollection<RibbonTabData> RibbonTabDataCollection
+        {
+            get
+            {
+                try
+                {
+                    return TwoDScanProjectService.Ribbon2DManager.RibbonTabDataCollection;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
-        public ObservableCollection<ContextualRibbonTabGroupData> ContextualRibbonTabGroupDataCollection => TwoDScanProjectService.Ribbon2DManager.ContextualRibbonTabGroupDataCollection;
+        public ObservableCollection<ContextualRibbonTabGroupData> ContextualRibbonTabGroupDataCollection
+        {
+            get
+            {
+                try
+                {
+                    return TwoDScanProjectService.Ribbon2DManager.ContextualRibbonTabGroupDataCollection;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
         /// <summary>
         /// The 2D workspace shows the active project.
         /// </summary>
-        public System.Windows.FrameworkElement View => TwoDScanProjectService.Workspace2DVM.View;
+        public System.Windows.FrameworkElement View
+        {
+            get
+            {
+                try
+                {
+                    return TwoDScanProjectService.Workspace2DVM.View;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
         public void NavigateToScriptError(string chunkName, int lineNumber)
         {
+            try
+            {
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, chunkName, lineNumber);
+                throw;
+            }
         }
 
         public void HighlightScriptError(string scriptName, int lineNumber)
         {
+            try
+            {
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, scriptName, lineNumber);
+                throw;
+            }
         }
 
-        public IList<ProjectContextMenuItem> ContextMenuItems => contextMenuItems;
+        public IList<ProjectContextMenuItem> ContextMenuItems
+        {
+            get
+            {
+                try
+                {
+                    return contextMenuItems;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
-        public DelegateCommand CloseProjectCommand => new DelegateCommand(() => RequestClose(true));
+        public DelegateCommand CloseProjectCommand
+        {
+            get
+            {
+                try
+                {
+                    return new DelegateCommand(() => RequestClose(true));
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
 
         public string SelectedDeviceUniqueName { get; set; }
 
@@ -1013,16 +1785,32 @@ namespace A
         /// </summary>
         public void AddAutomationScript(string script, string tagName)
         {
-            ScanMaster.Data.Script.ScriptChunk chunk = ScanProject.UserScripts.FirstOrDefault(item => item.Name == tagName);
-            if (chunk != null)
+            try
             {
-                chunk.Script = script;
+                ScanMaster.Data.Script.ScriptChunk chunk = null;
+                foreach (ScanMaster.Data.Script.ScriptChunk item in ScanProject.UserScripts)
+                {
+                    if (item.Name == tagName)
+                    {
+                        chunk = item;
+                        break;
+                    }
+                }
+                if (chunk != null)
+                {
+                    chunk.Script = script;
+                }
+                else
+                {
+                    ScanProject.UserScripts.Add(new ScanMaster.Data.Script.ScriptChunk(tagName, script));
+                }
+                ProjectEditorDirty = true;
             }
-            else
+            catch (Exception ex)
             {
-                ScanProject.UserScripts.Add(new ScanMaster.Data.Script.ScriptChunk(tagName, script));
+                QPK.B(ex, this, script, tagName);
+                throw;
             }
-            ProjectEditorDirty = true;
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace A
 {
+    using System;
     using System.Collections.Generic;
-    using System.Linq;
     using ScanMaster.AutoBuild;
     using ScanMaster.Data.Automation;
     using ScanMaster.Data.Automation.Tiling;
@@ -48,50 +48,73 @@ namespace A
         /// </summary>
         private void InitializeEditors3D()
         {
-            Model3DVMCollection = new SyncedCollection<Model3D, JSJ>(ScanProject.Model3DList, model => new JSJ(model, this));
-            Model3DEditorGroupVM = new Model3DFolderVM(this, Model3DVMCollection);
-            ScriptEditorVMCollection = new SyncedCollection<ScriptChunk, SPJ>(ScanProject.UserScripts, script => new SPJ(script, this));
-            ScriptEditorGroupVM = new ScriptEditorFolderVM(this, ScriptEditorVMCollection);
-            MarkingProcessVMCollection = new SyncedCollection<MarkingProcess, FSJ>(ScanProject.MarkingProcessList, CreateMarkingProcessEditor);
-            MarkingProcessEditorGroupVM = new MarkingProcessFolderVM(this, MarkingProcessVMCollection);
-            AutomationObjectEditorVMCollection = new SyncedCollection<AutomationBase, AutomationObjectVM>(ScanProject.AutomationObjects, CreateAutomationEditor);
-            AutomationObjectEditorGroupVM = new AutomationObjectEditorGroupVM(this, AutomationObjectEditorVMCollection);
+            try
+            {
+                Model3DVMCollection = new SyncedCollection<Model3D, JSJ>(ScanProject.Model3DList, model => new JSJ(model, this));
+                Model3DEditorGroupVM = new Model3DFolderVM(this, Model3DVMCollection);
+                ScriptEditorVMCollection = new SyncedCollection<ScriptChunk, SPJ>(ScanProject.UserScripts, script => new SPJ(script, this));
+                ScriptEditorGroupVM = new ScriptEditorFolderVM(this, ScriptEditorVMCollection);
+                MarkingProcessVMCollection = new SyncedCollection<MarkingProcess, FSJ>(ScanProject.MarkingProcessList, CreateMarkingProcessEditor);
+                MarkingProcessEditorGroupVM = new MarkingProcessFolderVM(this, MarkingProcessVMCollection);
+                AutomationObjectEditorVMCollection = new SyncedCollection<AutomationBase, AutomationObjectVM>(ScanProject.AutomationObjects, CreateAutomationEditor);
+                AutomationObjectEditorGroupVM = new AutomationObjectEditorGroupVM(this, AutomationObjectEditorVMCollection);
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         private AutomationObjectVM CreateAutomationEditor(AutomationBase automation)
         {
-            TilingAutomationObject tiling = automation as TilingAutomationObject;
-            if (tiling != null)
+            try
             {
-                return new CLK(tiling, this);
+                TilingAutomationObject tiling = automation as TilingAutomationObject;
+                if (tiling != null)
+                {
+                    return new CLK(tiling, this);
+                }
+                ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject tray = automation as ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject;
+                if (tray != null)
+                {
+                    return new TrayMarkingEditorVM(tray, this);
+                }
+                ScanMaster.Data.Automation.Database.DatabaseConnectionAutomationObject database = automation as ScanMaster.Data.Automation.Database.DatabaseConnectionAutomationObject;
+                if (database != null)
+                {
+                    return new DatabaseConnectivityEditorVM(database, this);
+                }
+                ScanMaster.Data.Automation.DllAutomation.DllManipulationObject dll = automation as ScanMaster.Data.Automation.DllAutomation.DllManipulationObject;
+                return dll == null ? null : new ZMK(dll, this);
             }
-            ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject tray = automation as ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject;
-            if (tray != null)
+            catch (Exception ex)
             {
-                return new TrayMarkingEditorVM(tray, this);
+                QPK.D(ex, this, automation);
+                throw;
             }
-            ScanMaster.Data.Automation.Database.DatabaseConnectionAutomationObject database = automation as ScanMaster.Data.Automation.Database.DatabaseConnectionAutomationObject;
-            if (database != null)
-            {
-                return new DatabaseConnectivityEditorVM(database, this);
-            }
-            ScanMaster.Data.Automation.DllAutomation.DllManipulationObject dll = automation as ScanMaster.Data.Automation.DllAutomation.DllManipulationObject;
-            return dll == null ? null : new ZMK(dll, this);
         }
 
         /// <summary>
         /// A surface marking process gets the surface marking editor, an engraving the engraving
-        /// editor (the tool path editor of another version is not built: a tool path process
-        /// fails the cast).
+        /// editor (a process of any other kind fails the cast).
         /// </summary>
         private FSJ CreateMarkingProcessEditor(MarkingProcess process)
         {
-            SurfaceMarkingProcess surfaceMarkingProcess = process as SurfaceMarkingProcess;
-            if (surfaceMarkingProcess != null)
+            try
             {
-                return new BTJ(surfaceMarkingProcess, this);
+                SurfaceMarkingProcess surfaceMarkingProcess = process as SurfaceMarkingProcess;
+                if (surfaceMarkingProcess != null)
+                {
+                    return new BTJ(surfaceMarkingProcess, this);
+                }
+                return new Engraving3DVM((EngravingProcess)process, this);
             }
-            return new Engraving3DVM((EngravingProcess)process, this);
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, process);
+                throw;
+            }
         }
 
         /// <summary>
@@ -99,11 +122,47 @@ namespace A
         /// </summary>
         private IEnumerable<XNJ> Editors3D()
         {
-            IEnumerable<XNJ> models = Model3DVMCollection ?? Enumerable.Empty<JSJ>();
-            IEnumerable<XNJ> scripts = ScriptEditorVMCollection ?? Enumerable.Empty<SPJ>();
-            IEnumerable<XNJ> processes = MarkingProcessVMCollection ?? Enumerable.Empty<FSJ>();
-            IEnumerable<XNJ> automations = (AutomationObjectEditorVMCollection ?? Enumerable.Empty<AutomationObjectVM>()).Where(editor => editor != null);
-            return models.Concat(scripts).Concat(processes).Concat(automations);
+            try
+            {
+                List<XNJ> editors = new List<XNJ>();
+                if (Model3DVMCollection != null)
+                {
+                    foreach (JSJ editor in Model3DVMCollection)
+                    {
+                        editors.Add(editor);
+                    }
+                }
+                if (ScriptEditorVMCollection != null)
+                {
+                    foreach (SPJ editor in ScriptEditorVMCollection)
+                    {
+                        editors.Add(editor);
+                    }
+                }
+                if (MarkingProcessVMCollection != null)
+                {
+                    foreach (FSJ editor in MarkingProcessVMCollection)
+                    {
+                        editors.Add(editor);
+                    }
+                }
+                if (AutomationObjectEditorVMCollection != null)
+                {
+                    foreach (AutomationObjectVM editor in AutomationObjectEditorVMCollection)
+                    {
+                        if (editor != null)
+                        {
+                            editors.Add(editor);
+                        }
+                    }
+                }
+                return editors;
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -111,9 +170,17 @@ namespace A
         /// </summary>
         public void ID(Model3D model)
         {
-            foreach (FSJ process in MarkingProcessVMCollection)
+            try
             {
-                process.ID(model);
+                foreach (FSJ process in MarkingProcessVMCollection)
+                {
+                    process.ID(model);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, model);
+                throw;
             }
         }
 
@@ -123,13 +190,21 @@ namespace A
         /// </summary>
         public void SubscrInitializeSVIElements(SPJ scriptEditor)
         {
-            UserScriptFunctions.Clear();
-            foreach (SPJ editor in ScriptEditorVMCollection)
+            try
             {
-                foreach (ScanScriptFunction function in editor.ScriptEditorControlVM.GetUserFunctionList())
+                UserScriptFunctions.Clear();
+                foreach (SPJ editor in ScriptEditorVMCollection)
                 {
-                    UserScriptFunctions.Add(function);
+                    foreach (ScanScriptFunction function in editor.ScriptEditorControlVM.GetUserFunctionList())
+                    {
+                        UserScriptFunctions.Add(function);
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, scriptEditor);
+                throw;
             }
         }
 
@@ -138,7 +213,20 @@ namespace A
         /// </summary>
         public List<IntellisenseDataBlock> GetIntellisenseDataBlocksList()
         {
-            return MarkingProcessVMCollection.Select(process => process.GD()).ToList();
+            try
+            {
+                List<IntellisenseDataBlock> dataBlocks = new List<IntellisenseDataBlock>();
+                foreach (FSJ process in MarkingProcessVMCollection)
+                {
+                    dataBlocks.Add(process.GD());
+                }
+                return dataBlocks;
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -146,12 +234,43 @@ namespace A
         /// </summary>
         public XNJ WE(ScanMaster.Data.Image3D.Model3D model)
         {
-            return Model3DVMCollection.FirstOrDefault(editor => editor.Model3D == model);
+            try
+            {
+                foreach (JSJ editor in Model3DVMCollection)
+                {
+                    if (editor.Model3D == model)
+                    {
+                        return editor;
+                    }
+                }
+                return null;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, model);
+                throw;
+            }
         }
+
+        private System.Collections.ObjectModel.ObservableCollection<BQJ> wizardEditorVMCollection = new System.Collections.ObjectModel.ObservableCollection<BQJ>();
 
         /// <summary>
         /// The open wizard editors; each removes itself from the list when its wizard completes.
         /// </summary>
-        public System.Collections.ObjectModel.ObservableCollection<BQJ> WizardEditorVMCollection { get; } = new System.Collections.ObjectModel.ObservableCollection<BQJ>();
+        public System.Collections.ObjectModel.ObservableCollection<BQJ> WizardEditorVMCollection
+        {
+            get
+            {
+                try
+                {
+                    return wizardEditorVMCollection;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
     }
 }

@@ -1,8 +1,8 @@
 namespace A
 {
+    using System;
     using System.Globalization;
     using System.IO;
-    using System.Linq;
     using System.Windows.Forms;
     using ScanMaster.Data.Automation;
     using ScanMaster.Data.Image2D;
@@ -25,19 +25,27 @@ namespace A
         /// </summary>
         public void DF()
         {
-            int number = ScanProject.ScanImageList.Count + 1;
-            while (ScanProject.ScanImageList.Any(image => image.DocumentName == string.Format(CultureInfo.InvariantCulture, "Image ({0})", number)))
+            try
             {
-                number++;
+                int number = ScanProject.ScanImageList.Count + 1;
+                while (IsImageNameUsed(string.Format(CultureInfo.InvariantCulture, "Image ({0})", number)))
+                {
+                    number++;
+                }
+                ScanImage scanImage = new ScanImage(ScanProject.ProjectSettings);
+                scanImage.LaserProperties = LaserPropertyUtil.GetLaserProperties(LaserSettings, ScanProject.ProjectSettings.DefaultUnit);
+                scanImage.DocumentName = string.Format(CultureInfo.InvariantCulture, "Image ({0})", number);
+                ScanProject.ScanImageList.Add(scanImage);
+                ScanImageVM imageVM = new ScanImageVM(scanImage, this);
+                ScanImageVMCollection.Add(imageVM);
+                ActiveEditor = imageVM;
+                ProjectEditorDirty = true;
             }
-            ScanImage scanImage = new ScanImage(ScanProject.ProjectSettings);
-            scanImage.LaserProperties = LaserPropertyUtil.GetLaserProperties(LaserSettings, ScanProject.ProjectSettings.DefaultUnit);
-            scanImage.DocumentName = string.Format(CultureInfo.InvariantCulture, "Image ({0})", number);
-            ScanProject.ScanImageList.Add(scanImage);
-            ScanImageVM imageVM = new ScanImageVM(scanImage, this);
-            ScanImageVMCollection.Add(imageVM);
-            ActiveEditor = imageVM;
-            ProjectEditorDirty = true;
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -45,7 +53,15 @@ namespace A
         /// </summary>
         public void EF()
         {
-            OpenModelWizard(new CreateNewModelPageVM(this));
+            try
+            {
+                OpenModelWizard(new CreateNewModelPageVM(this));
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -54,10 +70,18 @@ namespace A
         /// </summary>
         public void FF()
         {
-            CreateNewModelPageVM page = new CreateNewModelPageVM(this);
-            page.CreateBlankModel = false;
-            page.Import3DFile = true;
-            OpenModelWizard(page);
+            try
+            {
+                CreateNewModelPageVM page = new CreateNewModelPageVM(this);
+                page.CreateBlankModel = false;
+                page.Import3DFile = true;
+                OpenModelWizard(page);
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -65,12 +89,20 @@ namespace A
         /// </summary>
         public void GF()
         {
-            using (OpenFileDialog dialog = new OpenFileDialog())
+            try
             {
-                if (dialog.ShowDialog() == DialogResult.OK)
+                using (OpenFileDialog dialog = new OpenFileDialog())
                 {
-                    ImportNewDrawingData(dialog.FileName);
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                    {
+                        ImportNewDrawingData(dialog.FileName);
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
@@ -79,7 +111,15 @@ namespace A
         /// </summary>
         public void HF()
         {
-            AddScript("Script", string.Empty);
+            try
+            {
+                AddScript("Script", string.Empty);
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -87,12 +127,20 @@ namespace A
         /// </summary>
         public void IF()
         {
-            using (OpenFileDialog dialog = new OpenFileDialog())
+            try
             {
-                if (dialog.ShowDialog() == DialogResult.OK)
+                using (OpenFileDialog dialog = new OpenFileDialog())
                 {
-                    AddScript(Path.GetFileNameWithoutExtension(dialog.FileName), File.ReadAllText(dialog.FileName));
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                    {
+                        AddScript(Path.GetFileNameWithoutExtension(dialog.FileName), File.ReadAllText(dialog.FileName));
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
@@ -103,11 +151,19 @@ namespace A
         /// </summary>
         public void AddAutomationObject(AutomationObjectType automationObjectType)
         {
-            AutomationBase automation = AutomationBase.CreateAutomationObject(automationObjectType, ScanProject);
-            automation.VariableName = UserTextInputValidator.GenerateUniqueVariableName(automationObjectType.ToString(), name => !VariableNames.Contains(name) && !ScanProject.AutomationObjects.Any(item => item.VariableName == name));
-            ScanProject.AutomationObjects.Add(automation);
-            ActiveEditor = AutomationObjectEditorVMCollection.Last();
-            ProjectEditorDirty = true;
+            try
+            {
+                AutomationBase automation = AutomationBase.CreateAutomationObject(automationObjectType, ScanProject);
+                automation.VariableName = UserTextInputValidator.GenerateUniqueVariableName(automationObjectType.ToString(), IsUnusedVariableName);
+                ScanProject.AutomationObjects.Add(automation);
+                ActiveEditor = AutomationObjectEditorVMCollection[AutomationObjectEditorVMCollection.Count - 1];
+                ProjectEditorDirty = true;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, automationObjectType);
+                throw;
+            }
         }
 
         /// <summary>
@@ -115,18 +171,34 @@ namespace A
         /// </summary>
         public void WE()
         {
-            if (ActiveEditor != null)
+            try
             {
-                ActiveEditor.LC();
+                if (ActiveEditor != null)
+                {
+                    ActiveEditor.LC();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
         private void AddScript(string baseName, string script)
         {
-            string name = UserTextInputValidator.GenerateUniqueVariableName(baseName, item => !ScanProject.UserScripts.Any(chunk => chunk.Name == item));
-            ScanProject.UserScripts.Add(new ScriptChunk(name, script));
-            ActiveEditor = ScriptEditorVMCollection.Last();
-            ProjectEditorDirty = true;
+            try
+            {
+                string name = UserTextInputValidator.GenerateUniqueVariableName(baseName, IsUnusedScriptName);
+                ScanProject.UserScripts.Add(new ScriptChunk(name, script));
+                ActiveEditor = ScriptEditorVMCollection[ScriptEditorVMCollection.Count - 1];
+                ProjectEditorDirty = true;
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, baseName, script);
+                throw;
+            }
         }
 
         /// <summary>
@@ -135,12 +207,20 @@ namespace A
         /// </summary>
         public void AddEngravingProcess()
         {
-            ScanMaster.AutoBuild.JSJ model = (ActiveEditor as ScanMaster.AutoBuild.JSJ) ?? Model3DVMCollection.FirstOrDefault();
-            if (model != null)
+            try
             {
-                PSJ page = new PSJ(this);
-                page.AssociatedModel3DVM = model;
-                OpenModelWizard(page);
+                ScanMaster.AutoBuild.JSJ model = ActiveOrFirstModel3DVM();
+                if (model != null)
+                {
+                    PSJ page = new PSJ(this);
+                    page.AssociatedModel3DVM = model;
+                    OpenModelWizard(page);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
@@ -150,15 +230,23 @@ namespace A
         /// </summary>
         public void AddSurfaceMarkingProcess()
         {
-            ScanMaster.AutoBuild.JSJ model = (ActiveEditor as ScanMaster.AutoBuild.JSJ) ?? Model3DVMCollection.FirstOrDefault();
-            if (model != null)
+            try
             {
-                SurfaceMarkingProcess process = new SurfaceMarkingProcess();
-                process.Name = UserTextInputValidator.GenerateUniqueVariableName(MJJ.DefaultUniqueName_SurfaceMarking, name => !ScanProject.MarkingProcessList.Any(item => item.Name == name));
-                process.IdModel3D = model.Model3D.Id;
-                ScanProject.MarkingProcessList.Add(process);
-                ActiveEditor = MarkingProcessVMCollection.Last();
-                ProjectEditorDirty = true;
+                ScanMaster.AutoBuild.JSJ model = ActiveOrFirstModel3DVM();
+                if (model != null)
+                {
+                    SurfaceMarkingProcess process = new SurfaceMarkingProcess();
+                    process.Name = UserTextInputValidator.GenerateUniqueVariableName(MJJ.DefaultUniqueName_SurfaceMarking, IsUnusedMarkingProcessName);
+                    process.IdModel3D = model.Model3D.Id;
+                    ScanProject.MarkingProcessList.Add(process);
+                    ActiveEditor = MarkingProcessVMCollection[MarkingProcessVMCollection.Count - 1];
+                    ProjectEditorDirty = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
@@ -168,24 +256,158 @@ namespace A
         /// </summary>
         public void AddHardwareProfile()
         {
-            foreach (HardwareProfile profile in TwoDScanProjectService.ApplicationService.AvailableHardware)
+            try
             {
-                HardwareProfileIdentity identity = new HardwareProfileIdentity { Name = profile.Name, HardwareType = profile.HardwareType };
-                if (!ScanProject.Hardware.Any(item => item.IsEqual(identity)))
+                foreach (HardwareProfile profile in TwoDScanProjectService.ApplicationService.AvailableHardware)
                 {
-                    ScanProject.Hardware.Add(identity);
-                    ActiveEditor = HardwareProfileIdentityVMCollection.Last();
-                    ProjectEditorDirty = true;
-                    return;
+                    HardwareProfileIdentity identity = new HardwareProfileIdentity { Name = profile.Name, HardwareType = profile.HardwareType };
+                    bool used = false;
+                    foreach (HardwareProfileIdentity item in ScanProject.Hardware)
+                    {
+                        if (item.IsEqual(identity))
+                        {
+                            used = true;
+                            break;
+                        }
+                    }
+                    if (!used)
+                    {
+                        ScanProject.Hardware.Add(identity);
+                        ActiveEditor = HardwareProfileIdentityVMCollection[HardwareProfileIdentityVMCollection.Count - 1];
+                        ProjectEditorDirty = true;
+                        return;
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
             }
         }
 
         private void OpenModelWizard(WizardPageVM page)
         {
-            BQJ wizardEditor = new BQJ(page.Title, page, this);
-            WizardEditorVMCollection.Add(wizardEditor);
-            ActiveEditor = wizardEditor;
+            try
+            {
+                BQJ wizardEditor = new BQJ(page.Title, page, this);
+                WizardEditorVMCollection.Add(wizardEditor);
+                ActiveEditor = wizardEditor;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, page);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The active editor when it is a 3D model's, else the first 3D model's editor (null when
+        /// the project has no model).
+        /// </summary>
+        private ScanMaster.AutoBuild.JSJ ActiveOrFirstModel3DVM()
+        {
+            try
+            {
+                ScanMaster.AutoBuild.JSJ model = ActiveEditor as ScanMaster.AutoBuild.JSJ;
+                if (model == null && Model3DVMCollection.Count > 0)
+                {
+                    model = Model3DVMCollection[0];
+                }
+                return model;
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        private bool IsImageNameUsed(string documentName)
+        {
+            try
+            {
+                foreach (ScanImage image in ScanProject.ScanImageList)
+                {
+                    if (image.DocumentName == documentName)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, documentName);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// No variable and no automation object of the project has the name.
+        /// </summary>
+        private bool IsUnusedVariableName(string name)
+        {
+            try
+            {
+                if (VariableNames.Contains(name))
+                {
+                    return false;
+                }
+                foreach (AutomationBase item in ScanProject.AutomationObjects)
+                {
+                    if (item.VariableName == name)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, name);
+                throw;
+            }
+        }
+
+        private bool IsUnusedScriptName(string name)
+        {
+            try
+            {
+                foreach (ScriptChunk chunk in ScanProject.UserScripts)
+                {
+                    if (chunk.Name == name)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, name);
+                throw;
+            }
+        }
+
+        private bool IsUnusedMarkingProcessName(string name)
+        {
+            try
+            {
+                foreach (ScanMaster.Data.Image3D.MarkingProcess item in ScanProject.MarkingProcessList)
+                {
+                    if (item.Name == name)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, name);
+                throw;
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 namespace A
 {
+    using System;
     using ScanMaster.Data.Project;
     using ScanMasterDesigner.Framework;
     using ScanMasterDesigner.Framework.Wpf;
@@ -38,13 +39,46 @@ namespace A
         /// </summary>
         public ScanMaster.Data.Laser.LaserSettings LaserSettings
         {
-            get { return ProjectTypeManager.ApplicationService.GetLaserSettingOfLaserType(ScanProject.ProjectSettings.LaserType); }
+            get
+            {
+                try
+                {
+                    return ProjectTypeManager.ApplicationService.GetLaserSettingOfLaserType(ScanProject.ProjectSettings.LaserType);
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
         }
 
         public string ProjectName
         {
-            get { return GetFromStore(() => ProjectName); }
-            set { SetToStore(() => ProjectName, value); }
+            get
+            {
+                try
+                {
+                    return GetFromStore(() => ProjectName);
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+            set
+            {
+                try
+                {
+                    SetToStore(() => ProjectName, value);
+                }
+                catch (Exception ex)
+                {
+                    QPK.D(ex, this, value);
+                    throw;
+                }
+            }
         }
 
         /// <summary>
@@ -52,8 +86,30 @@ namespace A
         /// </summary>
         public bool ProjectEditorDirty
         {
-            get { return GetFromStore(() => ProjectEditorDirty); }
-            set { SetToStore(() => ProjectEditorDirty, value); }
+            get
+            {
+                try
+                {
+                    return GetFromStore(() => ProjectEditorDirty);
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+            set
+            {
+                try
+                {
+                    SetToStore(() => ProjectEditorDirty, value);
+                }
+                catch (Exception ex)
+                {
+                    QPK.D(ex, this, value);
+                    throw;
+                }
+            }
         }
 
         /// <summary>
@@ -61,14 +117,58 @@ namespace A
         /// </summary>
         public bool IsRepeatMarking
         {
-            get { return GetFromStore(() => IsRepeatMarking); }
-            set { SetToStore(() => IsRepeatMarking, value); }
+            get
+            {
+                try
+                {
+                    return GetFromStore(() => IsRepeatMarking);
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+            set
+            {
+                try
+                {
+                    SetToStore(() => IsRepeatMarking, value);
+                }
+                catch (Exception ex)
+                {
+                    QPK.D(ex, this, value);
+                    throw;
+                }
+            }
         }
 
         public bool IsMarkingStarted
         {
-            get { return GetFromStore(() => IsMarkingStarted); }
-            set { SetToStore(() => IsMarkingStarted, value); }
+            get
+            {
+                try
+                {
+                    return GetFromStore(() => IsMarkingStarted);
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+            set
+            {
+                try
+                {
+                    SetToStore(() => IsMarkingStarted, value);
+                }
+                catch (Exception ex)
+                {
+                    QPK.D(ex, this, value);
+                    throw;
+                }
+            }
         }
 
         /// <summary>
@@ -76,8 +176,30 @@ namespace A
         /// </summary>
         public bool ShowJumpsInsideShapes
         {
-            get { return GetFromStore(() => ShowJumpsInsideShapes); }
-            set { SetToStore(() => ShowJumpsInsideShapes, value); }
+            get
+            {
+                try
+                {
+                    return GetFromStore(() => ShowJumpsInsideShapes);
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+            set
+            {
+                try
+                {
+                    SetToStore(() => ShowJumpsInsideShapes, value);
+                }
+                catch (Exception ex)
+                {
+                    QPK.D(ex, this, value);
+                    throw;
+                }
+            }
         }
 
         /// <summary>
@@ -86,7 +208,15 @@ namespace A
         /// </summary>
         internal void WE(WelveVex.ScanDevice.Base.ScriptMessage scriptMessage)
         {
-            System.Console.WriteLine(scriptMessage.ToString());
+            try
+            {
+                System.Console.WriteLine(scriptMessage.ToString());
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, scriptMessage);
+                throw;
+            }
         }
     }
 }
