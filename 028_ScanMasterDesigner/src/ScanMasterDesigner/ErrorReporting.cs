@@ -1,5 +1,5 @@
-// The error reporter under the names the designer's own files call it by. Each name keeps the
-// caller's values with the caught exception through OKK, as the reporter's short names do.
+// The error reporter's named entries: each keeps the caller's values with the caught exception
+// through OKK, as the reporter's short names do.
 namespace ScanMasterDesigner.Framework
 {
     using System;
@@ -8,8 +8,7 @@ namespace ScanMasterDesigner.Framework
     internal static class ExceptionUtility
     {
         /// <summary>
-        /// Whether a failure while starting is thrown on instead of reported; nothing sets it, so
-        /// it is reported.
+        /// When set, a failure while starting is thrown on instead of reported.
         /// </summary>
         internal static bool RethrowExceptions;
 

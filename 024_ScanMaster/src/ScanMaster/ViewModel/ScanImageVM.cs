@@ -2149,13 +2149,13 @@ namespace ScanMaster.ViewModel
     }
 }
 
-// The image editors' base and the marking types their members name.
+// The image editors' base, and the marking modes an image offers.
 namespace ScanMaster.ViewModel
 {
     /// <summary>
-    /// Base of the project's image editors (the 2D scan image): the editor's hooks under the names
-    /// the images use, and what marking asks of an image (its modes, areas, bounds, units and the
-    /// marking script it writes into a scan document).
+    /// Base of the project's image editors (the 2D scan image): it passes the editor's hooks (XNJ)
+    /// on to the image's own members, and declares what marking asks of an image (its modes, areas,
+    /// bounds, units and the marking script it writes into a scan document).
     /// </summary>
     internal abstract class ImageVM : XNJ, GKJ
     {

@@ -3,8 +3,8 @@ using System;
 namespace ScanMasterDesigner.Framework.UsersAndGroups
 {
     /// <summary>
-    /// The name by which some feature areas pass a caught exception and their values to the
-    /// error reporter before rethrowing.
+    /// Passes a caught exception and the caller's values to the error reporter (the caller
+    /// rethrows).
     /// </summary>
     internal static class ErrorHandling
     {

@@ -1,8 +1,8 @@
 namespace ScanMasterDesigner.Framework.UsersAndGroups
 {
     /// <summary>
-    /// The name by which some feature areas read this part's hidden strings (see A.HDL), and by
-    /// which the log-on screens read their messages from Properties.Resources.
+    /// This part's hidden strings by offset (A.HDL), and the log-on screens' messages from
+    /// Properties.Resources.
     /// </summary>
     internal static class StringTable
     {

@@ -3,8 +3,8 @@ using System;
 namespace ScanMasterDesigner.Framework.UsersAndGroups.ExceptionHandler
 {
     /// <summary>
-    /// The name by which Feature passes a caught exception and its values to the error reporter
-    /// before rethrowing.
+    /// Passes a caught exception and the caller's values to the error reporter (the caller,
+    /// Feature, rethrows).
     /// </summary>
     internal class ExceptionHandler
     {
