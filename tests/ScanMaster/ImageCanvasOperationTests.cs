@@ -9,7 +9,8 @@ namespace Tests.ScanMasterPart
     /// The image canvas's operation factory (A.TJJ, set on each image's canvas): the operations the
     /// 2D ribbon starts by value reach the editor's own actions, the others the base factory's; the
     /// same for its insert factory.
-    /// The directional optimisation action holds a WPF window, which Mono does not load.
+    /// The directional, path and nick optimisation and marking quality actions hold WPF windows,
+    /// which Mono does not load.
     /// </summary>
     public class ImageCanvasOperationTests
     {
@@ -21,6 +22,7 @@ namespace Tests.ScanMasterPart
         [InlineData(CanvasOperation.SimplifyPolylines, typeof(ScanMaster.Sheets.UserInterface.Actions.SimplifyPolylineAction))]
         [InlineData(CanvasOperation.SequenceEdit, typeof(SequenceEditingAction))]
         [InlineData(CanvasOperation.Rotate, typeof(RotatingAction))]
+        [InlineData(CanvasOperation.PercOptimize, typeof(ScanMaster.Customize.PercOptimizeAction))]
         public void EachOperationReachesItsAction(CanvasOperation operation, Type action)
         {
             Assert.IsType(action, new A.TJJ(null, null).CreateOperationAction(operation));

@@ -102,7 +102,8 @@ namespace Ixtador.Forms.Cad
         MoveToLayer,
         PointLocation,
         CutterCompensation,
-        LILOPropertyEditor
+        LILOPropertyEditor,
+        Others
     }
 
     /// <summary>

@@ -16,11 +16,13 @@ using ScanMaster.CadForms;
 using ScanMaster.CadForms.DirectionalOptimization;
 using ScanMaster.CommandActions;
 using ScanMaster.Sheets.UserInterface.Actions;
+using ScanMaster.CadForms.Actions;
 namespace A {
   /// <summary>
   /// The image canvas's operations: sequence editing, and the editor's own polyline
-  /// simplification, directional optimisation, cutter compensation, lead-in/out refresh and moves
-  /// to another layer or image. Returning null leaves creation to the base factory.
+  /// simplification, directional optimisation, cutter compensation, lead-in/out refresh, moves
+  /// to another layer or image, path, percussion and nick optimisation and marking quality.
+  /// Returning null leaves creation to the base factory.
   /// </summary>
   internal class TJJ : CanvasOperationActionFactory {
     private ScanImageVM document;
@@ -77,6 +79,18 @@ namespace A {
         if (operationType == CanvasOperation.MoveToImage) {
           return new MoveToImageAction(this.controller);
         }
+        if (operationType == CanvasOperation.PathOptimization) {
+          return CreatePathOptimizationAction();
+        }
+        if (operationType == CanvasOperation.PercOptimize) {
+          return new PercOptimizeAction(this.controller);
+        }
+        if (operationType == CanvasOperation.NickOptimize) {
+          return CreateNickOptimizeAction();
+        }
+        if (operationType == CanvasOperation.MarkingQuality) {
+          return CreateShowSegmentationAction();
+        }
         // Commands not listed here return null.
         return null;
       } catch (Exception ex2) {
@@ -92,6 +106,22 @@ namespace A {
     /// </summary>
     private static IAction CreateDirectionalOptimizationAction() {
       return new DirectionalOptimizationAction();
+    }
+
+    /// <summary>
+    /// The path and nick optimisation and the marking quality actions hold WPF windows too, so
+    /// they are made apart from the factory's other operations.
+    /// </summary>
+    private IAction CreatePathOptimizationAction() {
+      return new PathOptimizationAction(this.controller);
+    }
+
+    private IAction CreateNickOptimizeAction() {
+      return new NickOptimizeAction(this.controller);
+    }
+
+    private static IAction CreateShowSegmentationAction() {
+      return new ShowSegmentationAction();
     }
 
     /// <summary>

@@ -54,7 +54,7 @@ namespace ScanMaster.CadForms
             // PropertyChanged, so DPI bindings only see the value read at binding time.
             this.Resolution = ScanMaster.Acquire.APIs.Percussion.DefaultResolution / PERCLIMIT;
 
-            this.StartPositionType = ScanMaster.Misc.PercPositionStyle.FirstChannel;
+            this.StartPositionType = ScanMaster.Misc.PercPositionStyle.Auto;
             this.IsSerpentineEnabled = true;
             this.AddAsNewImage = true;
         }

@@ -26,7 +26,7 @@ namespace ScanMaster.Customize
         /// <summary>
         /// The scan project view model.
         /// </summary>
-        private A.QPJ scanProjectVM;
+        private A.HKJ scanProjectVM;
 
         /// <summary>
         /// The PreProcessing Optimizer  View Model.
@@ -47,7 +47,7 @@ namespace ScanMaster.Customize
         /// Initializes a new instance of the <see cref="NickOptimizeAction"/> class.
         /// </summary>
         /// <param name="scanProjectVM">The scan project view model.</param>
-        internal NickOptimizeAction(A.QPJ scanProjectVM)
+        internal NickOptimizeAction(A.HKJ scanProjectVM)
         {
             this.scanProjectVM = scanProjectVM;
             this.selectedShapes = new List<Ixtador.Framework.Shapes.IxtadorShape>();
@@ -78,7 +78,7 @@ namespace ScanMaster.Customize
                         var layerIndex = found_index.LayerIndex;
                         // A layer counts as locked when its Lock flag bit is set.
                         if ((shapeDocument.LayerList[layerIndex].LayerFlag
-                               & Ixtador.Framework.Shapes.LayerFlags.Lock) > 0)
+                               & Ixtador.Framework.Shapes.IxtadorLayerFlags.Locked) > 0)
                         {
                             isShapeAdded = true;
                             lockedLayerList.Add(shapeDocument.LayerList[layerIndex]);
@@ -101,7 +101,7 @@ namespace ScanMaster.Customize
         /// </summary>
         private void InvokeActionCompletedEvent()
         {
-            this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.EditLayer);
+            this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
 
             this.actionCompleted?.Invoke(this, new ActionResultEventArgs(true));
         }
@@ -396,11 +396,9 @@ namespace ScanMaster.Customize
         /// </summary>
         private void FindPathOptimizedLayers()
         {
-            // The selection is swapped for the canvas shapes of the active 2D editor before any
-            // settings are read.
-            this.selectedShapes =
-                            ScanMaster.Utilities.Helpers.NickOptimizeUtil.GetCanvasShapesFromTwoDEditorWindow(this.selectedShapes,
-                                            this.scanProjectVM.ParentVM.ActiveEditor as ScanMaster.ViewModel.TwoDEditorVM);
+            // The selection is read again from the canvas of the active image before any settings
+            // are read.
+            this.selectedShapes = this.actionReceiver.SelectedShapes;
 
             var lowSpeedSegmentationError = this.preProcessingOptimizerVM.MaxSegmentationError;
             var simplifyPolyLineTolerance = this.preProcessingOptimizerVM.SimplifyTolerance;
@@ -450,7 +448,7 @@ namespace ScanMaster.Customize
                                                                 float segmentationError)
         {
             var segmentedShape = new List<Ixtador.Framework.Shapes.IxtadorShape>();
-            Ixtador.Framework.Algorithms.ExplodeOption explodeOption = Ixtador.Framework.Algorithms.ExplodeOption.NONE;
+            Ixtador.Framework.Algorithms.ExplodeOption explodeOption = Ixtador.Framework.Algorithms.ExplodeOption.DotsAndPolylines;
             var explodeResult = Ixtador.Framework.Algorithms.ShapeExploder.ExplodeShapes(shape, explodeOption, false, segmentationError);
             // Children are renamed before they are merged with the shapes that could not be
             // exploded. Those keep their own names.
@@ -619,7 +617,7 @@ namespace ScanMaster.Customize
             var assumedTolerance = longestShape * 2 / 100;
             foreach (var shape in shapeList)
             {
-                ScanMaster.Utilities.Helpers.NickOptimizeUtil.AddToPathOptimizerShape(shape, units, true,
+                A.ShapeGeometryUtil.CollectPathOptimizerDetails(shape, units, true,
                                                                                 pathOptimizeInput, tempShapeList);
             }
 
@@ -643,7 +641,7 @@ namespace ScanMaster.Customize
         /// <returns>The cloned shape.</returns>
         private Ixtador.Framework.Shapes.IxtadorShape CloneShape(Ixtador.Framework.Shapes.IxtadorShape shape)
         {
-            return ScanMaster.Utilities.Helpers.NickOptimizeUtil.CloneShape(shape);
+            return shape.Clone();
         }
 
         /// <summary>
@@ -662,7 +660,7 @@ namespace ScanMaster.Customize
                 var resultInfo = ScanMaster.Data.Util.JoiningAlgorithm.JoinShapes(
                                                                 shapes,
                                                                 joiningTolerance,
-                                                                Ixtador.Framework.Algorithms.ClosingOption.LinkByShortLines,
+                                                                Ixtador.Framework.Algorithms.ClosingOption.MakeItDiscontinuous,
                                                                 conflictData);
                 // If joining gives no result, the input shapes pass through unchanged.
                 if (resultInfo is object)
@@ -697,7 +695,7 @@ namespace ScanMaster.Customize
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         private void OnOptimizerPropertyChanged(object sender, EventArgs e)
         {
-            this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.EditLayer, true);
+            this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers, true);
         }
 
         /// <summary>
@@ -726,7 +724,7 @@ namespace ScanMaster.Customize
         {
             this.windowState = WindowState.Cancel;
             this.preProcessingOptimizerVM.CloseWindow();
-            this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.EditLayer);
+            this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
             this.actionCompleted?.Invoke(this, new ActionResultEventArgs(true));
         }
 
@@ -743,7 +741,7 @@ namespace ScanMaster.Customize
             if (this.windowState == WindowState.Apply)
             {
                 this.windowState = WindowState.Cancel;
-                this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.EditLayer);
+                this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
                 this.actionCompleted?.Invoke(this, new ActionResultEventArgs(true));
             }
         }
@@ -808,10 +806,10 @@ namespace ScanMaster.Customize
         {
             foreach (var shape in shapes)
             {
-                // The level is written only for arcs, circles, ellipses, lines and polylines. The
-                // low-speed value below also covers splines and XShapes.
-                if (shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Arc || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Circle
-                    || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Ellipse || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Line
+                // The level is written only for elliptical arcs, lines and polylines. The low-speed
+                // value below also covers splines.
+                if (shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.EllipticalArc
+                    || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Line
                     || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Polyline)
                 {
                     if (shape.Extender == null)
@@ -829,10 +827,9 @@ namespace ScanMaster.Customize
                     shape.Extender.SetProperty("LevelIndexProperty", levelIndex);
                 }
 
-                if (shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Arc || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Circle
-                    || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Ellipse || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Line
-                    || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Polyline || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Spline
-                    || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.XShape)
+                if (shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.EllipticalArc
+                    || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Line
+                    || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Polyline || shape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Spline)
                 {
                     if (shape.Extender == null)
                     {
@@ -948,7 +945,7 @@ namespace ScanMaster.Customize
                                                  this.actionReceiver.Document.Units);
                 scanImage.DocumentName
                                 = ScanMasterDesigner.Framework.UserTextInputValidator.GenerateUniqueVariableName(
-                                                                        ScanMaster.Properties.Resources.DynamicUIData_General_DefaultImageNamePrefix,
+                                                                        A.MJJ.DynamicUIData_General_DefaultImageNamePrefix,
                                                                         (i) => scanProj.ScanImageList.All(
                                                                                                x => i.IsEqual(x.DocumentName, true)
                                                                                                             == false));
@@ -972,9 +969,9 @@ namespace ScanMaster.Customize
 
                 // The last view model in the collection is taken as the editor for the image just
                 // added.
-                var scanImageVM = this.scanProjectVM.ParentVM.ScanImageVMCollection.LastOrDefault();
-                this.scanProjectVM.ParentVM.ActiveEditor = scanImageVM;
-                this.scanProjectVM.ParentVM.ProjectEditorDirty = true;
+                var scanImageVM = this.scanProjectVM.S.ScanImageVMCollection.LastOrDefault();
+                this.scanProjectVM.S.ActiveEditor = scanImageVM;
+                this.scanProjectVM.S.ProjectEditorDirty = true;
             }
             else
             {
@@ -983,7 +980,7 @@ namespace ScanMaster.Customize
                 {
                     // The token brackets AddNewShapes, so all added layers are undone as one step.
                     var actionToken = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId,
-                                                                      ScanMaster.Properties.Resources.NickOptimizationAction_NickOptimization);
+                                                                      A.MJJ.NickOptimizationAction_NickOptimization);
                     var pathOptimizedShapeDocument = new Ixtador.Framework.Shapes.ShapeDocument();
                     pathOptimizedShapeDocument.LayerList.Clear();
                     var count = 1;
@@ -997,7 +994,7 @@ namespace ScanMaster.Customize
 
                         // Names are made unique against the layers already in the drawing, so
                         // existing layers are never matched by name.
-                        eachShape.LayerName = ScanMaster.Utilities.Helpers.NickOptimizeUtil.GenerateUniqueName(prefixName,
+                        eachShape.LayerName = A.ShapeGeometryUtil.GetUniqueLayerName(prefixName,
                                                                                     this.actionReceiver.Document.LayerList);
                         pathOptimizedShapeDocument.LayerList.Add(eachShape);
                     }
@@ -1089,7 +1086,7 @@ namespace ScanMaster.Customize
                     // going on. Cancel completes the action without optimizing.
                     if (this.AddLockedLayerOfShape(lockedLayerList))
                     {
-                        var message = ScanMaster.Properties.Resources.PathOptimizationAction_ShapesInLockedLayers;
+                        var message = A.MJJ.PathOptimizationAction_ShapesInLockedLayers;
                         // Right-to-left cultures get RtlReading. All others use
                         // ServiceNotification.
                         var option = System.Globalization.CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ?
@@ -1119,7 +1116,7 @@ namespace ScanMaster.Customize
                         this.preProcessingOptimizerVM.Initialize(this.actionReceiver);
                         // Redraws before the dialog is shown, so the canvas is up to date behind
                         // it.
-                        this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.EditLayer, true);
+                        this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers, true);
                         this.preProcessingOptimizerVM.ShowWindow();
                     }
                     else
@@ -1166,7 +1163,7 @@ namespace ScanMaster.Customize
 
                     // Invalidates the region of the ViewPort where shapes are cleared, as well as
                     // where the currently drawn shape is removed.
-                    this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.EditLayer);
+                    this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
                     this.actionCompleted?.Invoke(this, new ActionResultEventArgs());
                 }
             }
@@ -1242,7 +1239,7 @@ namespace ScanMaster.Customize
 
                 this.windowState = WindowState.Cancel;
                 this.actionCompleted?.Invoke(this, new ActionResultEventArgs());
-                this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.EditLayer);
+                this.actionReceiver.InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.ActionLayers);
             }
             catch
             {

@@ -36,9 +36,9 @@ namespace ScanMaster.Customize
 	{
 		private IActionReceiver actionReceiver;
 		private IList<IxtadorShape> selectedCircularShapes;
-		private ScanAreaEditVM createScanImageVM;
+		private A.HKJ createScanImageVM;
 
-		internal PercOptimizeAction(ScanAreaEditVM createScanImageVM)
+		internal PercOptimizeAction(A.HKJ createScanImageVM)
 		{
 			this.createScanImageVM = createScanImageVM;
 
@@ -69,7 +69,7 @@ namespace ScanMaster.Customize
 				IList<IxtadorLayer> lockedLayers = new List<IxtadorLayer>();
 				if (this.HasLockedLayers(lockedLayers))
 				{
-					string message = MuiStringResLoader.PathOptimizationAction_ShapesInLockedLayers;
+					string message = A.MJJ.PathOptimizationAction_ShapesInLockedLayers;
 					MessageBoxOptions options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading) : 0;
 					if (MessageBox.Show(message, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) != DialogResult.Yes)
 					{
@@ -78,7 +78,7 @@ namespace ScanMaster.Customize
 				}
 				if (confirm)
 				{
-					PercOptimizerVM percOptimizer = (PercOptimizerVM)this.actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.PercentationOptimize);
+					PercOptimizerVM percOptimizer = new PercOptimizerVM();
 					percOptimizer.Initialize();
 					bool? showResult = WindowHelper.ShowDialog(new PercOptimizerView(percOptimizer));
 					// A closed dialog returning null would throw here, because .Value is read
@@ -110,7 +110,7 @@ namespace ScanMaster.Customize
 			if (keyEventArgs.KeyCode == Keys.Escape)
 			{
 				keyEventArgs.Handled = true;
-				this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeDraw);
+				this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 				if (this.ActionCompleted != null)
 				{
 					this.ActionCompleted(this, new ActionResultEventArgs());
@@ -145,7 +145,7 @@ namespace ScanMaster.Customize
 			{
 				this.ActionCompleted(this, new ActionResultEventArgs(false, true));
 			}
-			this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeDraw);
+			this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 		}
 
 		private void SelectShapes()
@@ -193,7 +193,7 @@ namespace ScanMaster.Customize
 
 		private void OnActionCompleted()
 		{
-			this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeDraw);
+			this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 			if (this.ActionCompleted != null)
 			{
 				this.ActionCompleted(this, new ActionResultEventArgs(true));
@@ -220,35 +220,34 @@ namespace ScanMaster.Customize
 				LaserSettings laserSettings = this.createScanImageVM.TwoDScanProjectService.ApplicationService.GetLaserSettingOfLaserType(project.ProjectSettings.LaserType);
 				outputImage = new ScanImage(project.ProjectSettings);
 				outputImage.LaserProperties = LaserPropertyUtil.GetLaserProperties(laserSettings, project.ProjectSettings.DefaultUnit);
-				outputImage.DocumentName = UserTextInputValidator.GenerateUniqueVariableName(MuiStringResLoader.DynamicUIData_General_DefaultImageNamePrefix, name => Enumerable.All<ScanImage>(project.ScanImageList, img => !StringExtensions.IsEqual(name, img.DocumentName, false)));
+				outputImage.DocumentName = UserTextInputValidator.GenerateUniqueVariableName(A.MJJ.DynamicUIData_General_DefaultImageNamePrefix, name => Enumerable.All<ScanImage>(project.ScanImageList, img => !ScanMasterDesigner.Framework.Extensions.StringExtensions.IsEqual(name, img.DocumentName, false)));
 				project.ScanImageList.Add(outputImage);
 				// The new image's default layers are cleared so it holds only the three output
 				// layers added below.
 				outputImage.ShapeDocument.LayerList.Clear();
 				layerList = outputImage.ShapeDocument.LayerList;
 			}
-			// When no new image is made, AddNewLayer adds the layers to the current document's
-			// list before the undo token is issued.
-			IxtadorLayer hLayer = CadShapeUtil.AddNewLayer(MuiStringResLoader.PercOptLayer_HorizontalScanLineLayerName, layerList);
+			// Each layer is named uniquely against the target list; the layers reach it below.
+			IxtadorLayer hLayer = A.ShapeGeometryUtil.CreateUniqueLayer(A.MJJ.PercOptLayer_HorizontalScanLineLayerName, layerList);
 			this.OutputShapes(horizontalScanLineList, hLayer, imageIndexForOutputShapes, dpi);
-			IxtadorLayer vLayer = CadShapeUtil.AddNewLayer(MuiStringResLoader.PercOptLayer_VerticalScanLineLayerName, layerList);
+			IxtadorLayer vLayer = A.ShapeGeometryUtil.CreateUniqueLayer(A.MJJ.PercOptLayer_VerticalScanLineLayerName, layerList);
 			this.OutputShapes(verticalScanLineList, vLayer, imageIndexForOutputShapes, dpi);
-			IxtadorLayer aLayer = CadShapeUtil.AddNewLayer(MuiStringResLoader.PercOptLayer_AngledScanLineLayerName, layerList);
+			IxtadorLayer aLayer = A.ShapeGeometryUtil.CreateUniqueLayer(A.MJJ.PercOptLayer_AngledScanLineLayerName, layerList);
 			this.OutputShapes(angledScanLineList, aLayer, imageIndexForOutputShapes, dpi);
 			if (outputImage != null)
 			{
 				outputImage.ShapeDocument.LayerList.Add(hLayer);
 				outputImage.ShapeDocument.LayerList.Add(vLayer);
 				outputImage.ShapeDocument.LayerList.Add(aLayer);
-				ScanImageVM newActiveEditor = Enumerable.LastOrDefault<ScanImageVM>(this.createScanImageVM.ProjectEditor.ScanImageVMCollection);
-				this.createScanImageVM.ProjectEditor.ActiveEditor = newActiveEditor;
-				this.createScanImageVM.ProjectEditor.ProjectEditorDirty = true;
+				ScanMaster.ViewModel.ScanImageVM newActiveEditor = Enumerable.LastOrDefault<ScanMaster.ViewModel.ScanImageVM>(this.createScanImageVM.S.ScanImageVMCollection);
+				this.createScanImageVM.S.ActiveEditor = newActiveEditor;
+				this.createScanImageVM.S.ProjectEditorDirty = true;
 			}
 			else
 			{
 				// The token groups the addition of all three layers into one undo step, and it
 				// must be returned after AddNewShapes.
-				ActionToken token = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, MuiStringResLoader.PercOptimizationAction_PercOptimization);
+				ActionToken token = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, A.MJJ.PercOptimizationAction_PercOptimization);
 				ShapeDocument newShapeDoc = new ShapeDocument();
 				newShapeDoc.LayerList.Clear();
 				this.AddNewLayer(hLayer, newShapeDoc);
@@ -306,7 +305,7 @@ namespace ScanMaster.Customize
 				IxtadorShape line2 = sortedLines[i].Shape;
 				if (sortedLines[i].ShapeReversed)
 				{
-					IxtadorShape reversedLine = CadShapeUtil.CreateReversedLineSegment(line2);
+					IxtadorShape reversedLine = A.ShapeGeometryUtil.ReverseShape(line2);
 					if (reversedLine != null)
 					{
 						line2 = reversedLine;
@@ -689,7 +688,7 @@ namespace ScanMaster.Customize
 			IList<IxtadorShape> startShapeList = new List<IxtadorShape>();
 			foreach (IxtadorShape shape in shapes)
 			{
-				if (shape.ShapeType == IxtadorShapeType.Circle)
+				if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
 				{
 					float angularSegmentLength = PercOptimizeAction.GetSegmentLength(shape);
 					// Circles are first split into polylines and then into lines with the same
@@ -754,7 +753,7 @@ namespace ScanMaster.Customize
 			// The polyline passed in is simplified in place, so a selected polyline shape itself
 			// is changed.
 			PolylineSimplifier.SimplifyPolyline(polyline, tolerance);
-			foreach (IxtadorShape shape in ShapeExploder.ExplodeShapes(polyline, ExplodeOption.ToLines, true, percSegmentLength).ResultShapes)
+			foreach (IxtadorShape shape in ShapeExploder.ExplodeShapes(polyline, ExplodeOption.DotsAndLines, true, percSegmentLength).ResultShapes)
 			{
 				if (shape.ShapeType == IxtadorShapeType.Line)
 				{
@@ -781,7 +780,7 @@ namespace ScanMaster.Customize
 		{
 			List<IxtadorLine> lineList = scanLine.LineList;
 			IxtadorImage image = ShapeFactory.CreateShape(IxtadorShapeType.Image) as IxtadorImage;
-			image.SetReferencePointStyle(ReferencePositionStyle.Auto, true);
+			image.SetReferencePointStyle(ReferencePositionStyle.Automatic, true);
 			IxtadorRectangle rect = new IxtadorRectangle();
 			if (Ixtador.Framework.Util.ShapeUtil.Boundary(lineList, rect))
 			{
@@ -817,13 +816,13 @@ namespace ScanMaster.Customize
 					image.ImageHeight = height;
 					image.ImageWidth = width;
 					image.Location = rect.LowerLeftPoint;
-					image.SetReferencePointStyle(ReferencePositionStyle.Auto, true);
+					image.SetReferencePointStyle(ReferencePositionStyle.Automatic, true);
 					image.Rotate(angle, image.BasePoint.ToIxtadorPoint());
-					ImageProperties properties = (ImageProperties)PropertyFactory.CreateProperty("ImageProperties");
+					ImageProperties properties = (ImageProperties)PropertyFactory.CreateProperty(ImageProperties.ImagePropertiesPropertyType);
 					properties.DpiHorizontal = percDpi;
 					properties.DpiVertical = percDpi;
 					properties.AdjustPercPixelAlignment = false;
-					properties.PixelScanningDirection = WelveVex.ScanDevice.Base.PixelScanningDirection.Unidirectional;
+					properties.PixelScanningDirection = WelveVex.ScanDevice.Base.PixelScanningDirection.Forward;
 					// For a descending row the image is turned 180 degrees, mirrored with Flop,
 					// and moved back to its former base point. This keeps its place and makes
 					// pixels run in the row's scan direction.
@@ -841,7 +840,7 @@ namespace ScanMaster.Customize
 					{
 						if (this.createScanImageVM.ScanProject.ProjectSettings.PolygonScanningHeadSupportData.PolygonScanningEnabled)
 						{
-							properties.OutputImageColorDepth = WelveVex.ScanDevice.Base.OutputImageColorDepthStyle.OneBit;
+							properties.OutputImageColorDepth = WelveVex.ScanDevice.Base.OutputImageColorDepthStyle.OneBpp;
 						}
 					}
 					ScanMaster.Data.Shapes.BezierCurveEnergyProfile energyProfile = new ScanMaster.Data.Shapes.BezierCurveEnergyProfile();
@@ -931,7 +930,7 @@ namespace ScanMaster.Customize
 			}
 			if (!isAlright)
 			{
-				Graphics g = Graphics.FromImage(resultImage);
+				System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(resultImage);
 				g.Clear(System.Drawing.Color.White);
 				g.SmoothingMode = SmoothingMode.Default;
 				g.InterpolationMode = InterpolationMode.NearestNeighbor;
@@ -941,7 +940,7 @@ namespace ScanMaster.Customize
 			return resultImage;
 		}
 
-		private static void RenderBasisLine(Graphics g, float modifiedScanDpi, int imageIndex, IEnumerator<IxtadorLine> lineListEmuerator, float mmUnitFactor, float widthOfBoundary, float heightOfBoundary, IxtadorPoint offsetPoint, PercOptimizeAction.PercScanLineType scanLineType)
+		private static void RenderBasisLine(System.Drawing.Graphics g, float modifiedScanDpi, int imageIndex, IEnumerator<IxtadorLine> lineListEmuerator, float mmUnitFactor, float widthOfBoundary, float heightOfBoundary, IxtadorPoint offsetPoint, PercOptimizeAction.PercScanLineType scanLineType)
 		{
 			// The Y axis is flipped so document Y increases upward, and the origin is moved so the
 			// row centre (offsetPoint) falls at the bitmap centre.
@@ -965,7 +964,7 @@ namespace ScanMaster.Customize
 			pen.Dispose();
 		}
 
-		private static void DrawBasisLine(IxtadorLine line, Graphics g, Pen pen, Brush brush, IxtadorPoint offsetPoint, float horizontalScale, float verticalScale, float mmUnitFactor, PercOptimizeAction.PercScanLineType scanLineType, float pixelSize)
+		private static void DrawBasisLine(IxtadorLine line, System.Drawing.Graphics g, Pen pen, Brush brush, IxtadorPoint offsetPoint, float horizontalScale, float verticalScale, float mmUnitFactor, PercOptimizeAction.PercScanLineType scanLineType, float pixelSize)
 		{
 			IxtadorLine basisLine = line;
 			if (scanLineType == PercOptimizeAction.PercScanLineType.Vertical)

@@ -8,7 +8,11 @@ namespace ScanMaster.Misc
         LowerLeft = 0,
         LowerRight = 1,
         UpperLeft = 2,
-        UpperRight = 3
+        UpperRight = 3,
+        /// <summary>
+        /// No corner: rows start at the lowest row and scan toward +X.
+        /// </summary>
+        Auto
     }
 
     

@@ -309,6 +309,7 @@ namespace Ixtador.Framework.Algorithms
                     return ShapeExploder.ExplodeDotsAndLines(shapeList, forceToExplode, minimumSegmentSize);
 
                 case ExplodeOption.DotsAndPolylines:
+                case ExplodeOption.ToPolylines:
                     return ShapeExploder.ExplodeDotsAndPolylines(shapeList, forceToExplode, minimumSegmentSize);
 
                 case ExplodeOption.DotsLinesAndArcs:

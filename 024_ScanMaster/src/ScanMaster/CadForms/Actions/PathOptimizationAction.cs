@@ -17,6 +17,8 @@ using ScanMaster.Data.Laser;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Data.Util;
 using ScanMaster.PropertyViewer;
+using ScanMaster.ViewModel;
+using A;
 
 namespace ScanMaster.CadForms.Actions
 {
@@ -53,7 +55,7 @@ namespace ScanMaster.CadForms.Actions
     private IList<IxtadorShape> _SelectedList;
 
     /// <summary>Main form hosting the active editor</summary>
-    private MainForm _MainForm;
+    private HKJ _MainForm;
 
     /// <summary>Laser properties of the active scan image</summary>
     private LaserProperties _LaserProperties;
@@ -70,10 +72,10 @@ namespace ScanMaster.CadForms.Actions
 
     /// <summary>Create the path optimization action</summary>
     /// <param name="mainForm">Main form hosting the active editor</param>
-    public PathOptimizationAction(MainForm mainForm)
+    public PathOptimizationAction(HKJ mainForm)
     {
       // Local Declarations
-      ScanImageEditor editor;
+      ScanImageVM editor;
 
       // Defaults keep the fields usable when no editor is active. The lists stay empty until
       // Initialize fills them.
@@ -85,7 +87,7 @@ namespace ScanMaster.CadForms.Actions
       _SelectedList = new List<IxtadorShape>();
 
       // Retrieve the laser properties and the current layer from the active editor
-      editor = mainForm.EditorManager.ActiveEditor as ScanImageEditor;
+      editor = mainForm.S.ActiveEditor as ScanImageVM;
       // Default laser properties are replaced only when the active editor is a ScanImageEditor.
       // Otherwise _CurrentLayer stays null and ReplaceShapesAfterPathOptimizer does nothing.
       _LaserProperties = new LaserProperties();
@@ -121,7 +123,7 @@ namespace ScanMaster.CadForms.Actions
         {
           // Retrieve the active token as we are going to break this action it means that the action 
           // needs be stored within the same token as the previous actions
-          actionToken = _ActionReceiver.UndoRedoStack.IssueNewToken(_ActionReceiver.CanvasId, LanguageSupport.PathOptimizationAction_PathOptimization);
+          actionToken = _ActionReceiver.UndoRedoStack.IssueNewToken(_ActionReceiver.CanvasId, MJJ.PathOptimizationAction_PathOptimization);
 
           // UnLock all the layers and assigned newly selectable properties
           UnlockAllLayersBeforeOperation(layers);
@@ -155,7 +157,7 @@ namespace ScanMaster.CadForms.Actions
           _ActionReceiver.AddToSelectedShapes(shapeProcessedList);
 
           // Invalidate drawing on the view level
-          _ActionReceiver.InvalidateView(InvalidateViewLevels.AllViewShapesDrawing);
+          _ActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
           // Return the activated virgin layers back to the locked stage, only restore the layers
           // that were locked earlier
@@ -166,7 +168,7 @@ namespace ScanMaster.CadForms.Actions
         }
 
         // Indicate that the view needs to be re-drawn again
-        _ActionReceiver.InvalidateView(InvalidateViewLevels.AllViewShapesDrawing);
+        _ActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
         // Because the action has now completed we need to make sure that the top layer component
         // can get to know that it can get as a return value
@@ -246,7 +248,7 @@ namespace ScanMaster.CadForms.Actions
           PostPathOptimizationAlgorithm(shape);
 
           // Record the change as a property change of the shape
-          actionToken = _ActionReceiver.UndoRedoStack.IssueNewToken(_ActionReceiver.CanvasId, LanguageSupport.PathOptimizationAction_PathOptimization);
+          actionToken = _ActionReceiver.UndoRedoStack.IssueNewToken(_ActionReceiver.CanvasId, MJJ.PathOptimizationAction_PathOptimization);
           command = CreatePropertyChangeCommand(originalShape, shape);
           _ActionReceiver.ShapePropertyChanged(shape);
           actionToken.AddCommand(command);
@@ -256,7 +258,7 @@ namespace ScanMaster.CadForms.Actions
           _ActionReceiver.AddToSelectedShapes(shape);
 
           // Invalidate drawing on the view level
-          _ActionReceiver.InvalidateView(InvalidateViewLevels.AllViewShapesDrawing);
+          _ActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
           // Return the layers back to the locked stage
           RestoreAllVirginLayersAfterOperation(layers);
@@ -266,7 +268,7 @@ namespace ScanMaster.CadForms.Actions
         }
 
         // Indicate that the view needs to be re-drawn again
-        _ActionReceiver.InvalidateView(InvalidateViewLevels.AllViewShapesDrawing);
+        _ActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
         // Indicate that the action has completed
         if (__ActionCompleted != null)
@@ -408,7 +410,7 @@ namespace ScanMaster.CadForms.Actions
         _CurrentState = ActionState.Terminated;
 
         // Update the Idle state and view of the document
-        _ActionReceiver.InvalidateView(InvalidateViewLevels.IdleState);
+        _ActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 
         if (__ActionCompleted != null)
         {
@@ -435,10 +437,10 @@ namespace ScanMaster.CadForms.Actions
           // Skip locked shapes
           if ((shape.ShapeFlag & IxtadorShapeFlags.Locked) == 0)
           {
-            // Complex shapes that skip marking are left out
-            if (shape.ShapeType == IxtadorShapeType.ComplexShape)
+            // Groups that skip marking are left out
+            if (shape.ShapeType == IxtadorShapeType.Group)
             {
-              // Complex shapes carrying a skip-marking property are left out. Locked shapes have
+              // Groups carrying a skip-marking property are left out. Locked shapes have
               // already been skipped above.
               if (ShapeSupportiveExtensions.GetSkipMarkingProperty(shape) == null)
               {
@@ -463,7 +465,7 @@ namespace ScanMaster.CadForms.Actions
     private void PathOptimizerView_StartLocationChanged(object sender, EventArgs e)
     {
       // Local Declarations
-      SortDirection sortDirection = SortDirection.TopLeft;
+      SortDirection sortDirection = SortDirection.LeftToRight;
       float tolerancePercentage = 0.0f;
 
       try
@@ -471,7 +473,7 @@ namespace ScanMaster.CadForms.Actions
         if (_PathOptimizerView != null)
         {
           // Use the entire area unless a localized optimization is requested
-          sortDirection = SortDirection.TopLeft;
+          sortDirection = SortDirection.LeftToRight;
           // At 100 percent the section covers the whole boundary. This is used when localized
           // optimization is off.
           tolerancePercentage = 100.0f;
@@ -502,7 +504,7 @@ namespace ScanMaster.CadForms.Actions
           }
         }
 
-        _ActionReceiver.InvalidateView(InvalidateViewLevels.IdleState, AppConstants.IDLE_STATE);
+        _ActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, AppConstants.IDLE_STATE);
       }
       catch (Exception exception)
       {
@@ -568,7 +570,7 @@ namespace ScanMaster.CadForms.Actions
           {
             // The reversed shape replaces the entry only when ReverseShape returns one. Otherwise
             // the entry keeps its original shape.
-            reversedShape = ComplexShapeUtility.ReverseShape(shape);
+            reversedShape = ShapeGeometryUtil.ReverseShape(shape);
             if (reversedShape != null)
             {
               optimizedList[index].Shape = reversedShape;
@@ -593,7 +595,7 @@ namespace ScanMaster.CadForms.Actions
         _CurrentState = ActionState.Terminated;
         // The dialog itself requests termination, so the action reports an unsuccessful result.
         _PathOptimizerView.CloseWindow();
-        _ActionReceiver.InvalidateView(InvalidateViewLevels.IdleState);
+        _ActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 
         if (__ActionCompleted != null)
         {
@@ -617,7 +619,7 @@ namespace ScanMaster.CadForms.Actions
         if (_CurrentState == ActionState.ViewActive)
         {
           _CurrentState = ActionState.Terminated;
-          _ActionReceiver.InvalidateView(InvalidateViewLevels.IdleState);
+          _ActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 
           if (__ActionCompleted != null)
           {
@@ -648,7 +650,7 @@ namespace ScanMaster.CadForms.Actions
         {
           foreach (IxtadorShape shape in _SelectedList)
           {
-            ComplexShapeUtility.PrepareShapeForProcessing(GetShapeForProcessing(shape, searcher), _ActionReceiver.Document.Units, _ExplodeComplexShapes, shapeDetailList, processedShapeList);
+            ShapeGeometryUtil.CollectPathOptimizerDetails(GetShapeForProcessing(shape, searcher), _ActionReceiver.Document.Units, _ExplodeComplexShapes, shapeDetailList, processedShapeList);
           }
         }
         else
@@ -656,7 +658,7 @@ namespace ScanMaster.CadForms.Actions
           foreach (IxtadorShape shape in _SelectedList)
           {
             // Drill shapes are sorted in the requested direction
-            if (shape.ShapeType == IxtadorShapeType.DrillShape)
+            if (shape.ShapeType == DrillShape.DrillShapeType)
             {
               // In localized mode, drill shapes take their corner points from the sort direction
               // instead of going through the general preparation.
@@ -664,7 +666,7 @@ namespace ScanMaster.CadForms.Actions
             }
             else
             {
-              ComplexShapeUtility.PrepareShapeForProcessing(GetShapeForProcessing(shape, searcher), _ActionReceiver.Document.Units, _ExplodeComplexShapes, shapeDetailList, processedShapeList);
+              ShapeGeometryUtil.CollectPathOptimizerDetails(GetShapeForProcessing(shape, searcher), _ActionReceiver.Document.Units, _ExplodeComplexShapes, shapeDetailList, processedShapeList);
             }
           }
         }
@@ -684,7 +686,7 @@ namespace ScanMaster.CadForms.Actions
     {
       try
       {
-        return ComplexShapeUtility.GetProcessingShape(shape, searcher, _LaserProperties, _ActionReceiver.Document);
+        return ShapeGeometryUtil.CloneShapeWithLaserProperties(shape, searcher, _LaserProperties, _ActionReceiver.Document);
       }
       catch (Exception e)
       {
@@ -745,7 +747,7 @@ namespace ScanMaster.CadForms.Actions
           shape = pathOptimizerShapeDetailList[index].Shape;
 
           // Check whether the shape is a drill shape and the drill point need to be re-organized
-          if (shape.ShapeType == IxtadorShapeType.DrillShape)
+          if (shape.ShapeType == DrillShape.DrillShapeType)
           {
             // Drill points inside the shape are re-sequenced starting from where the previous
             // shape ended.
@@ -816,7 +818,7 @@ namespace ScanMaster.CadForms.Actions
         }
 
         // Refresh the line
-        if (shape.ShapeType == IxtadorShapeType.DrillShape)
+        if (shape.ShapeType == DrillShape.DrillShapeType)
         {
           ReDrawDrillShape((DrillShape)shape, startPoint, boundaryRectangleList);
         }
@@ -901,28 +903,28 @@ namespace ScanMaster.CadForms.Actions
           // Based on the sort direction defined by the user
           switch (sortDirection)
           {
-            case SortDirection.TopLeft:
+            case SortDirection.LeftToRight:
               {
                 startPoint.Copy(cornerPoint1);
                 endPoint.Copy(cornerPoint2);
                 break;
               }
 
-            case SortDirection.BottomRight:
+            case SortDirection.RightToLeft:
               {
                 startPoint.Copy(cornerPoint2);
                 endPoint.Copy(cornerPoint1);
                 break;
               }
 
-            case SortDirection.BottomLeft:
+            case SortDirection.TopToBottom:
               {
                 startPoint.Copy(cornerPoint1.X, cornerPoint2.Y);
                 endPoint.Copy(cornerPoint2.X, cornerPoint1.Y);
                 break;
               }
 
-            case SortDirection.TopRight:
+            case SortDirection.BottomToTop:
               {
                 startPoint.Copy(cornerPoint2.X, cornerPoint1.Y);
                 endPoint.Copy(cornerPoint1.X, cornerPoint2.Y);
@@ -1205,7 +1207,7 @@ namespace ScanMaster.CadForms.Actions
         shape = shapeDetail.Shape;
 
         // Determine the shape indentation accordingly
-        if (shape.ShapeType == IxtadorShapeType.DrillShape)
+        if (shape.ShapeType == DrillShape.DrillShapeType)
         {
           // Convert this to a drill shape
           drillShape = (DrillShape)shape;
@@ -1230,25 +1232,6 @@ namespace ScanMaster.CadForms.Actions
 
             // Perform the copy operation here
             endPoint.Copy(point);
-          }
-        }
-        // Check for instances where the shape is a complex shape. In this case we need to use the 
-        // actual field point
-        else if (shape.ShapeType == IxtadorShapeType.ComplexShape)
-        {
-          // Get the end point (field point) from the complex shape properties
-          ixtadorPoint = new IxtadorPoint();
-          point = new IxtadorPoint();
-
-          // Check for the field point using the laser system
-          if (ComplexShapeUtility.GetFieldPoint(shape.Clone(), _ActionReceiver.Document.Units, ixtadorPoint, point))
-          {
-            endPoint.Copy(point);
-          }
-          else
-          {
-            // Fall back to the default option
-            endPoint.Copy(shapeDetail.EndPoint);
           }
         }
         // All other shapes use the end point of the detail
@@ -1298,7 +1281,7 @@ namespace ScanMaster.CadForms.Actions
           {
             // Every member is cloned before preparation. If the optimizer yields nothing, the
             // group keeps its original members untouched.
-            ComplexShapeUtility.PrepareShapeForProcessing(partialShape.Clone(), _ActionReceiver.Document.Units, _ExplodeComplexShapes, shapeDetailList, processingShapeList);
+            ShapeGeometryUtil.CollectPathOptimizerDetails(partialShape.Clone(), _ActionReceiver.Document.Units, _ExplodeComplexShapes, shapeDetailList, processingShapeList);
           }
 
           // Send this point list for further path optimization
@@ -1536,7 +1519,7 @@ namespace ScanMaster.CadForms.Actions
             string message;
             // The text warns that shapes lie on locked layers. Message box options switch to
             // right-to-left reading for right-to-left UI cultures.
-            message = LanguageSupport.PathOptimizationAction_ShapesInLockedLayers;
+            message = MJJ.PathOptimizationAction_ShapesInLockedLayers;
 
             // Based on the culture text reading type decide the type of the message box to appear
             option = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign : 0;
@@ -1573,7 +1556,7 @@ namespace ScanMaster.CadForms.Actions
 
             // Indicate that the idle state change and that a redraw of the view is
             // required
-            _ActionReceiver.InvalidateView(InvalidateViewLevels.IdleState, AppConstants.IDLE_STATE);
+            _ActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, AppConstants.IDLE_STATE);
 
             // Invoke the method
             _PathOptimizerView.ShowWindow();
@@ -1631,7 +1614,7 @@ namespace ScanMaster.CadForms.Actions
 
           // Update the Idle state and view of the document to remove the unnecessary 
           // dotted line
-          _ActionReceiver.InvalidateView(InvalidateViewLevels.IdleState);
+          _ActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 
           // Indicate that the action has completed
           if (__ActionCompleted != null)
@@ -1745,7 +1728,7 @@ namespace ScanMaster.CadForms.Actions
 
         // Update the Idle state and view of the document to remove the unnecessary 
         // dotted line
-        _ActionReceiver.InvalidateView(InvalidateViewLevels.IdleState);
+        _ActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
       }
       catch (Exception e)
       {

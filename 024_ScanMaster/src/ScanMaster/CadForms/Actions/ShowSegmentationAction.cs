@@ -248,13 +248,13 @@ namespace ScanMaster.CadForms.Actions
 
                 shapeGettingAction.Initialize(actionReceiver);
 
-                shapeGettingAction.ValidSelectionMethod = SelectionMethods.RectangleSelection | SelectionMethods.CircleFence | SelectionMethods.SinglePicking;
+                shapeGettingAction.ValidSelectionMethod = SelectionMethods.CrossingWindow | SelectionMethods.ClickOnTheShape;
                 shapeGettingAction.MultipleSelectionEnabled = true;
 
                 shapeGettingAction.HighlightShapesAtMouseMove = true;
-                shapeGettingAction.SelectionTypesEnabled = SelectionType.Layer | SelectionType.Shape | SelectionType.LooseShape | SelectionType.PolyPath;
+                shapeGettingAction.SelectionTypesEnabled = SelectionType.ShapesOnly;
 
-                actionReceiver.InvalidateView(InvalidateViewLevels.Canvas);
+                actionReceiver.InvalidateView(InvalidateViewLevels.All);
             }
         }
 
@@ -297,8 +297,6 @@ namespace ScanMaster.CadForms.Actions
                 {
                     if (shapeList[0].ShapeType == IxtadorShapeType.Dot 
                         || shapeList[0].ShapeType == IxtadorShapeType.EllipticalArc 
-                        || shapeList[0].ShapeType == IxtadorShapeType.LineArc 
-                        || shapeList[0].ShapeType == IxtadorShapeType.Circle 
                         || shapeList[0].ShapeType == IxtadorShapeType.Polyline)
                     {
                         highlightedShape = shapeList[0];
@@ -306,7 +304,7 @@ namespace ScanMaster.CadForms.Actions
                 }
             }
 
-            actionReceiver.InvalidateView(InvalidateViewLevels.Canvas);
+            actionReceiver.InvalidateView(InvalidateViewLevels.All);
         }
 
         public void MouseUp(CanvasMouseEventArgs mouseEventArgs)
@@ -378,9 +376,7 @@ namespace ScanMaster.CadForms.Actions
                     {
                         if (shape.ShapeType == IxtadorShapeType.EllipticalArc
                             || shape.ShapeType == IxtadorShapeType.Path
-                            || shape.ShapeType == IxtadorShapeType.Circle
                             || shape.ShapeType == IxtadorShapeType.Polyline
-                            || shape.ShapeType == IxtadorShapeType.PolyLogo
                             || shape.ShapeType == IxtadorShapeType.BezierPath
                             || shape.ShapeType == IxtadorShapeType.Spiral)
                         {
@@ -398,11 +394,9 @@ namespace ScanMaster.CadForms.Actions
                 {
                     foreach (IxtadorShape shape in shapeClones.Values)
                     {
-                        if (shape.ShapeType == IxtadorShapeType.Circle
-                            || shape.ShapeType == IxtadorShapeType.Path
+                        if (shape.ShapeType == IxtadorShapeType.Path
                             || shape.ShapeType == IxtadorShapeType.Polyline
                             || shape.ShapeType == IxtadorShapeType.EllipticalArc
-                            || shape.ShapeType == IxtadorShapeType.PolyLogo
                             || shape.ShapeType == IxtadorShapeType.BezierPath
                             || shape.ShapeType == IxtadorShapeType.Spiral)
                         {
@@ -420,7 +414,7 @@ namespace ScanMaster.CadForms.Actions
                 // GetClones throws KeyNotFoundException if selectedShapes is null. With an empty
                 // selection it counts zero lines.
                 errorViewModel.SetLineCount(CountLines(this.GetClones(selectedShapes)));
-                actionReceiver.InvalidateView(InvalidateViewLevels.Canvas, true);
+                actionReceiver.InvalidateView(InvalidateViewLevels.All, true);
             }
         }
 
@@ -461,9 +455,7 @@ namespace ScanMaster.CadForms.Actions
             {
                 if (shape.ShapeType != IxtadorShapeType.EllipticalArc
                     && shape.ShapeType != IxtadorShapeType.Path
-                    && shape.ShapeType != IxtadorShapeType.Circle
                     && shape.ShapeType != IxtadorShapeType.Polyline
-                    && shape.ShapeType != IxtadorShapeType.PolyLogo
                     && shape.ShapeType != IxtadorShapeType.BezierPath
                     && shape.ShapeType != IxtadorShapeType.Spiral)
                 {
@@ -478,7 +470,7 @@ namespace ScanMaster.CadForms.Actions
                         // empty undo entry.
                         if (actToken == null)
                         {
-                            actToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, MJJ.ShowSegmentationAction_ChangreMaximumSegmentation);
+                            actToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, A.MJJ.ShowSegmentationAction_ChangreMaximumSegmentation);
                         }
 
                         // The clone is taken before SetProperty so the undo command captures the
@@ -599,14 +591,14 @@ namespace ScanMaster.CadForms.Actions
 
                 shapeGettingAction.Initialize(actionReceiver);
 
-                shapeGettingAction.ValidSelectionMethod = SelectionMethods.RectangleSelection | SelectionMethods.CircleFence | SelectionMethods.SinglePicking;
+                shapeGettingAction.ValidSelectionMethod = SelectionMethods.CrossingWindow | SelectionMethods.ClickOnTheShape;
                 shapeGettingAction.MultipleSelectionEnabled = true;
 
                 shapeGettingAction.HighlightShapesAtMouseMove = true;
-                shapeGettingAction.SelectionTypesEnabled = SelectionType.Layer | SelectionType.Shape | SelectionType.LooseShape | SelectionType.PolyPath;
+                shapeGettingAction.SelectionTypesEnabled = SelectionType.ShapesOnly;
             }
 
-            actionReceiver.InvalidateView(InvalidateViewLevels.Canvas, true);
+            actionReceiver.InvalidateView(InvalidateViewLevels.All, true);
         }
 
         /// <summary>
@@ -623,7 +615,7 @@ namespace ScanMaster.CadForms.Actions
                 actionReceiver.AddToMaskedShapes(selectedShapes);
             }
 
-            actionReceiver.InvalidateView(InvalidateViewLevels.Canvas, true);
+            actionReceiver.InvalidateView(InvalidateViewLevels.All, true);
         }
 
         /// <summary>
@@ -681,9 +673,7 @@ namespace ScanMaster.CadForms.Actions
                 {
                     if (shape.ShapeType != IxtadorShapeType.EllipticalArc 
                         && shape.ShapeType != IxtadorShapeType.Path
-                        && shape.ShapeType != IxtadorShapeType.Circle
                         && shape.ShapeType != IxtadorShapeType.Polyline
-                        && shape.ShapeType != IxtadorShapeType.PolyLogo
                         && shape.ShapeType != IxtadorShapeType.BezierPath
                         && shape.ShapeType != IxtadorShapeType.Spiral)
                     {
@@ -754,20 +744,19 @@ namespace ScanMaster.CadForms.Actions
 
             foreach (IxtadorShape shape in shapes)
             {
-                // Types outside this list, Circle among them, are exploded at the document's
+                // Types outside this list are exploded at the document's
                 // minimum gap, not their own property. Types inside it use their own property and
                 // are skipped if they lack it.
                 if (shape.ShapeType != IxtadorShapeType.EllipticalArc
                     && shape.ShapeType != IxtadorShapeType.BezierPath
                     && shape.ShapeType != IxtadorShapeType.Spiral
-                    && shape.ShapeType != IxtadorShapeType.PolyLogo
                     && shape.ShapeType != IxtadorShapeType.Polyline
                     && shape.ShapeType != IxtadorShapeType.Path
                     && shape.ShapeType != IxtadorShapeType.Hatch)
                 {
                     float minimumCostGap = GetMinimumCostGap(actionReceiver);
 
-                    foreach (IxtadorShape explodeShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeRecursive, true, minimumCostGap).ResultShapes)
+                    foreach (IxtadorShape explodeShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, minimumCostGap).ResultShapes)
                     {
                         if (explodeShape.ShapeType == IxtadorShapeType.Polyline)
                         {
@@ -805,18 +794,11 @@ namespace ScanMaster.CadForms.Actions
 
                 float costGap = shape.Extender.GetProperty<float>(SegmentationErrorVM.MaximumCostGapProperty);
 
-                foreach (IxtadorShape explodeShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
+                foreach (IxtadorShape explodeShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, costGap).ResultShapes)
                 {
                     if (explodeShape.ShapeType == IxtadorShapeType.Polyline)
                     {
                         IxtadorPolyline polyline = explodeShape as IxtadorPolyline;
-                        if (shape.ShapeType == IxtadorShapeType.PolyLogo)
-                        {
-                            // Logos are simplified to the same tolerance before counting, matching
-                            // what is drawn.
-                            PolylineSimplifier.SimplifyPolyline(polyline, costGap);
-                        }
-
                         if (polyline.Vertices.Count > 1)
                         {
                             if (polyline.Vertices[0].X == polyline.Vertices[polyline.Vertices.Count - 1].X
@@ -895,7 +877,7 @@ namespace ScanMaster.CadForms.Actions
                     if (ellipticalArc.Extender.IsPropertyRegistered(SegmentationErrorVM.MaximumCostGapProperty))
                     {
                         var costGap = ellipticalArc.Extender.GetProperty<float>(SegmentationErrorVM.MaximumCostGapProperty);
-                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
+                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, costGap).ResultShapes)
                         {
                             if (exShape.ShapeType == IxtadorShapeType.Polyline)
                             {
@@ -918,7 +900,7 @@ namespace ScanMaster.CadForms.Actions
                     if (path.Extender.IsPropertyRegistered(SegmentationErrorVM.MaximumCostGapProperty))
                     {
                         var costGap = path.Extender.GetProperty<float>(SegmentationErrorVM.MaximumCostGapProperty);
-                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
+                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, costGap).ResultShapes)
                         {
                             if (exShape.ShapeType == IxtadorShapeType.Polyline)
                             {
@@ -941,7 +923,7 @@ namespace ScanMaster.CadForms.Actions
                     if (bezierPath.Extender.IsPropertyRegistered(SegmentationErrorVM.MaximumCostGapProperty))
                     {
                         var costGap = bezierPath.Extender.GetProperty<float>(SegmentationErrorVM.MaximumCostGapProperty);
-                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
+                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, costGap).ResultShapes)
                         {
                             if (exShape.ShapeType == IxtadorShapeType.Polyline)
                             {
@@ -964,7 +946,7 @@ namespace ScanMaster.CadForms.Actions
                     if (spiral.Extender.IsPropertyRegistered(SegmentationErrorVM.MaximumCostGapProperty))
                     {
                         var costGap = spiral.Extender.GetProperty<float>(SegmentationErrorVM.MaximumCostGapProperty);
-                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
+                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, costGap).ResultShapes)
                         {
                             if (exShape.ShapeType == IxtadorShapeType.Polyline)
                             {
@@ -996,15 +978,14 @@ namespace ScanMaster.CadForms.Actions
                     || boundaryShape.ShapeType == IxtadorShapeType.EllipticalArc
                     || boundaryShape.ShapeType == IxtadorShapeType.BezierPath
                     || boundaryShape.ShapeType == IxtadorShapeType.Spiral
-                    || boundaryShape.ShapeType == IxtadorShapeType.Polyline
-                    || boundaryShape.ShapeType == IxtadorShapeType.PolyLogo)
+                    || boundaryShape.ShapeType == IxtadorShapeType.Polyline)
                 {
                     if (boundaryShape.Extender != null)
                     {
                         if (boundaryShape.Extender.IsPropertyRegistered(SegmentationErrorVM.MaximumCostGapProperty))
                         {
                             var costGap = boundaryShape.Extender.GetProperty<float>(SegmentationErrorVM.MaximumCostGapProperty);
-                            foreach (IxtadorShape bShape in ShapeExploder.ExplodeShapes(boundaryShape, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
+                            foreach (IxtadorShape bShape in ShapeExploder.ExplodeShapes(boundaryShape, ExplodeOption.DotsAndPolylines, true, costGap).ResultShapes)
                             {
                                 shapeList.Add(bShape);
                             }
@@ -1017,43 +998,11 @@ namespace ScanMaster.CadForms.Actions
                     continue;
                 }
 
-                // Circle boundaries are exploded into arcs, and each arc is tagged with the
-                // circle's gap so the hatch explode segments them at that tolerance. This reads
-                // the property with no extender or registration check.
-                if (boundaryShape.ShapeType == IxtadorShapeType.Circle)
-                {
-                    var costGap = boundaryShape.Extender.GetProperty<float>(SegmentationErrorVM.MaximumCostGapProperty);
-                    foreach (IxtadorShape bShape in ShapeExploder.ExplodeShapes(boundaryShape, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
-                    {
-                        if (bShape.ShapeType == IxtadorShapeType.EllipticalArc)
-                        {
-                            IxtadorEllipticalArc ellipticalArc = bShape as IxtadorEllipticalArc;
-                            if (ellipticalArc.Extender == null)
-                            {
-                                ellipticalArc.Extender = new PropertyExtender();
-                            }
-
-                            if (!ellipticalArc.Extender.IsPropertyRegistered(SegmentationErrorVM.MaximumCostGapProperty))
-                            {
-                                ellipticalArc.Extender.RegisterProperty(SegmentationErrorVM.MaximumCostGapProperty, costGap);
-                            }
-                            else
-                            {
-                                ellipticalArc.Extender.SetProperty(SegmentationErrorVM.MaximumCostGapProperty, costGap);
-                            }
-                        }
-
-                        shapeList.Add(bShape);
-                    }
-
-                    continue;
-                }
-
                 shapeList.Add(boundaryShape);
             }
 
             newHatch.AddBoundaryShapes(shapeList);
-            foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(newHatch, ExplodeOption.ExplodeRecursive, true, ShapeExploder.MinimumCostGap).ResultShapes)
+            foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(newHatch, ExplodeOption.DotsAndPolylines, true, ShapeExploder.MinimumCostGap).ResultShapes)
             {
                 if (exShape.ShapeType == IxtadorShapeType.Polyline)
                 {
@@ -1073,7 +1022,7 @@ namespace ScanMaster.CadForms.Actions
                     if (logo.Extender.IsPropertyRegistered(SegmentationErrorVM.MaximumCostGapProperty))
                     {
                         var costGap = logo.Extender.GetProperty<float>(SegmentationErrorVM.MaximumCostGapProperty);
-                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
+                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, costGap).ResultShapes)
                         {
                             if (exShape.ShapeType == IxtadorShapeType.Polyline)
                             {
@@ -1089,7 +1038,7 @@ namespace ScanMaster.CadForms.Actions
                             {
                                 // Arcs inside a logo need a second explode to become polylines.
                                 // Every result is assumed to be a polyline.
-                                foreach (IxtadorShape polyline in ShapeExploder.ExplodeShapes(exShape as IxtadorEllipticalArc, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
+                                foreach (IxtadorShape polyline in ShapeExploder.ExplodeShapes(exShape as IxtadorEllipticalArc, ExplodeOption.DotsAndPolylines, true, costGap).ResultShapes)
                                 {
                                     IxtadorPolyline poly = polyline as IxtadorPolyline;
                                     graphics.DrawPolyline(poly);
@@ -1116,7 +1065,7 @@ namespace ScanMaster.CadForms.Actions
                     if (text.Extender.IsPropertyRegistered(SegmentationErrorVM.MaximumCostGapProperty))
                     {
                         var costGap = text.Extender.GetProperty<float>(SegmentationErrorVM.MaximumCostGapProperty);
-                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
+                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, costGap).ResultShapes)
                         {
                             if (exShape.ShapeType == IxtadorShapeType.Polyline)
                             {
@@ -1142,7 +1091,7 @@ namespace ScanMaster.CadForms.Actions
                     if (pathText.Extender.IsPropertyRegistered(SegmentationErrorVM.MaximumCostGapProperty))
                     {
                         var costGap = pathText.Extender.GetProperty<float>(SegmentationErrorVM.MaximumCostGapProperty);
-                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeRecursive, true, costGap).ResultShapes)
+                        foreach (IxtadorShape exShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, costGap).ResultShapes)
                         {
                             if (exShape.ShapeType == IxtadorShapeType.Polyline)
                             {
@@ -1157,9 +1106,8 @@ namespace ScanMaster.CadForms.Actions
         }
 
         /// <summary>
-        /// Routes a clone to the drawer for its type. Circle, Polyline and PolyLogo are first
-        /// exploded at the library minimum, and the pieces recurse through here. Each piece's own
-        /// gap, not the parent's, decides how it is segmented.
+        /// Routes a clone to the drawer for its type. A polyline is its own segments and is drawn as
+        /// it is, like the types without a drawer.
         /// </summary>
         private static void DrawSegmented(IxtadorShape shape, IShapeDraw graphics)
         {
@@ -1182,15 +1130,6 @@ namespace ScanMaster.CadForms.Actions
             else if (shape.ShapeType == IxtadorShapeType.Hatch)
             {
                 DrawHatch(shape, graphics);
-            }
-            else if (shape.ShapeType == IxtadorShapeType.Circle 
-                || shape.ShapeType == IxtadorShapeType.Polyline
-                || shape.ShapeType == IxtadorShapeType.PolyLogo)
-            {
-                foreach (IxtadorShape extenderShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.ExplodeRecursive, true, ShapeExploder.MinimumCostGap).ResultShapes)
-                {
-                    DrawSegmented(extenderShape, graphics);
-                }
             }
             else if (shape.ShapeType == IxtadorShapeType.Logo)
             {
@@ -1252,7 +1191,7 @@ namespace ScanMaster.CadForms.Actions
                     shapeGettingAction.Terminate();
                 }
 
-                actionReceiver.InvalidateView(InvalidateViewLevels.Canvas);
+                actionReceiver.InvalidateView(InvalidateViewLevels.All);
                 if (actionCompleted != null)
                 {
                     actionCompleted(this, new ActionResultEventArgs(true));

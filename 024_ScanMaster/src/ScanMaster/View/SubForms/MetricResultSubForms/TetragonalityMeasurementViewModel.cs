@@ -15,7 +15,7 @@ namespace ScanMaster.View.SubForms.MetricResultSubForms
         {
             // Starting values are set through the store-backed setters, so the store holds an
             // entry for each property as soon as the object is built.
-            DiffusionValue = Constants.GetInt(99855);
+            DiffusionValue = A.Constants.GetInt(99855);
             ErrorContainer = new ErrorContainer();
         }
 
