@@ -11,5 +11,13 @@ namespace ScanMaster.PropertyViewer.View.LaserPropertyExplorer.MaterialLibrary
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// OK closes the editor with a true result, so the selected entry is taken.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
     }
 }
