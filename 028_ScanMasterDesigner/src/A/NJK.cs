@@ -1,12 +1,20 @@
+using System;
 using System.IO;
 
 namespace A;
 
 /// <summary>
-/// Unpacker of the embedded constant data. It decodes nothing: it gives no data, so every
-/// constant read fails at run time.
+/// Unpacker of the embedded constant data. It unpacks and decodes nothing: a missing resource and
+/// a present one are both refused, so the constant data stops at its first use.
 /// </summary>
 internal static class NJK
 {
-	internal static byte[] A(int kind, Stream stream) => null;
+	internal static byte[] A(int kind, Stream stream)
+	{
+		if (stream == null)
+		{
+			throw new System.Resources.MissingManifestResourceException();
+		}
+		throw new NotSupportedException();
+	}
 }
