@@ -5,7 +5,10 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Ixtador.Framework;
+using Ixtador.Framework.Shapes;
 using Newtonsoft.Json.Linq;
+using ScanMaster;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using WinMarkProConverter;
@@ -77,6 +80,9 @@ namespace Tests.WinMarkProConverter
             return path;
         }
 
+        // The JSON opens in the designer's reader of .json files, JsonReader, as FileReaderHelper
+        // calls it (whose layer naming then reads a hidden string, MJJ.Entity_Layer, and stops
+        // there): the drawing's polyline and quarter arc, in inches.
         [Fact]
         public void DrawingBecomesDesignerJson()
         {
@@ -85,14 +91,21 @@ namespace Tests.WinMarkProConverter
             reader.ReadDrawing(path);
 
             string json = Path.Combine(Path.GetDirectoryName(path), "WinMark To SMD", "sample.json");
-            JToken[] shapes = JObject.Parse(File.ReadAllText(json))["Layers"][0]["Shapes"].ToArray();
-            Assert.Equal(new[] { "Polyline", "arc", "barcode" }, shapes.Select(s => (string)s["Shape"]));
-            Assert.Equal(new[] { 1f, -0.5f, 0f }, shapes[0]["Points"][1].Select(v => (float)v));
+            JToken[] shapes = JObject.Parse(File.ReadAllText(json))["LayerList"][0]["Shapes"].ToArray();
             Assert.Equal(80f, (float)shapes[0]["Laser_Properties"]["Power_Percentage"]);
-            Assert.Equal(new[] { 1f, -1f, 0f }, shapes[1]["Center"].Select(v => (float)v));
-            Assert.Equal(90f, (float)shapes[1]["Sweep_Angle"]);
             Assert.Equal("12345", (string)shapes[2]["Text"]);
             Assert.Equal(2f, (float)shapes[2]["Width"]);
+
+            var laserProperties = new ScanMaster.Data.Laser.LaserProperties();
+            ShapeDocument document = new JsonReader().Read(json, new Unit(UnitType.Pixel), ref laserProperties);
+            Assert.Equal(UnitType.Inch, document.Units.UnitType);
+            var read = document.LayerList[0].ShapeList;
+            Assert.Equal(2, read.Count);
+            var polyline = Assert.IsType<IxtadorPolyline>(read[0]);
+            Assert.Equal(new[] { 0f, 0f, 1f, -0.5f }, polyline.Vertices.SelectMany(v => new[] { v.X, v.Y }));
+            var arc = Assert.IsType<IxtadorEllipticalArc>(read[1]);
+            Assert.Equal(new[] { 1f, -1f, 0.5f, 0f }, new[] { arc.CenterPoint.X, arc.CenterPoint.Y, arc.MajorLength, arc.StartAngle });
+            Assert.Equal(Math.PI / 2, arc.SweepAngle, 5);
 
             ScanShape[] preview = reader.ListOfShapeBase.ToArray();
             Assert.IsType<PolylineShape>(preview[0]);

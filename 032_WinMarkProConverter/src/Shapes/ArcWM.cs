@@ -2,6 +2,7 @@ using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using WinMarkProConverter.Variables;
 
 namespace WinMarkProConverter.Shapes
@@ -20,8 +21,9 @@ namespace WinMarkProConverter.Shapes
         }
         public string Shape
         {
-            get { return "arc"; }
+            get { return "IxtadorArc"; }
         }
+        [JsonProperty("Point")]
         public List<float> Center
         {
             get { return arcE.Center; }
@@ -30,10 +32,12 @@ namespace WinMarkProConverter.Shapes
         {
             get { return arcE.Radius; }
         }
+        [JsonProperty("StartAngle")]
         public float Start_Angle { 
             get { return arcE.Start_Angle; } 
         }
 
+        [JsonProperty("SweepAngle")]
         public float Sweep_Angle
         {
             get { return arcE.Sweep_Angle; }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using WinMarkProConverter.Variables;
 using WelveVex.ScanDevice.Base;
 using WelveVex.ScanDevice;
@@ -17,9 +18,10 @@ namespace WinMarkProConverter.Shapes
         }
         public string Shape
         {
-            get { return "circle"; }
+            get { return "IxtadorCircle"; }
         }
 
+        [JsonProperty("Point")]
         public List<float> Center
         {
             get { return arcE.Center; }

@@ -17,7 +17,7 @@ namespace WinMarkProConverter.Shapes
         }
         public string Shape
         {
-            get { return "Dot"; }
+            get { return "IxtadorDot"; }
         }
         public List<float> Location
         {

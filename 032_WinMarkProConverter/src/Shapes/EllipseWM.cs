@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using WinMarkProConverter.Variables;
 using WelveVex.Extension.SMAPI.Util;
 using WelveVex.ScanDevice;
@@ -21,25 +22,30 @@ namespace WinMarkProConverter.Shapes
         }
         public string Shape
         {
-            get { return "ellipse"; }
+            get { return "IxtadorEllipse"; }
         }
+        [JsonProperty("Point")]
         public List<float> Center
         {
             get { return arcE.Center; }
         }
 
+        [JsonProperty("MajorLength")]
         public float Major_Length
         {
             get { return arcE.Major_Length; }
         }
+        [JsonProperty("MinorLength")]
         public float Minor_Length
         {
             get { return arcE.Minor_Length; }
         }
+        [JsonProperty("AxisAngle")]
         public float Major_Axis_Angle
         {
             get { return arcE.Major_Axis_Angle; }
         }
+        [JsonProperty("Clockwise")]
         public bool Is_Clockwise
         {
             get { return arcE.Is_Clockwise; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using WinMarkProConverter.Variables;
 using WelveVex.ScanDevice;
 using WelveVex.Extension.SMAPI.Util;
@@ -19,27 +20,33 @@ namespace WinMarkProConverter.Shapes
         }
         public string Shape
         {
-            get { return "elliptical_arc"; }
+            get { return "IxtadorEllipticalArc"; }
         }
+        [JsonProperty("Point")]
         public List<float> Center
         {
             get { return arcE.Center; }
         }
+        [JsonProperty("MajorLength")]
         public float Major_Length
         {
             get { return arcE.Major_Length; }
         }
+        [JsonProperty("MinorLength")]
         public float Minor_Length
         {
             get { return arcE.Minor_Length; }
         }
+        [JsonProperty("AxisAngle")]
         public float Major_Axis_Angle
         {
             get { return arcE.Major_Axis_Angle; }
         }
+        [JsonProperty("StartAngle")]
         public float Start_Angle { 
             get { return arcE.Start_Angle; } 
         }
+        [JsonProperty("SweepAngle")]
         public float Sweep_Angle
         {
             get { return arcE.Sweep_Angle; }

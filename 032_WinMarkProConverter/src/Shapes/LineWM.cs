@@ -1,6 +1,7 @@
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using WinMarkProConverter.Variables;
 
 namespace WinMarkProConverter.Shapes
@@ -32,12 +33,14 @@ namespace WinMarkProConverter.Shapes
         }
         public string Shape
         {
-            get { return "Line"; }
+            get { return "IxtadorLine"; }
         }
+        [JsonProperty("StartPoint")]
         public List<float> Start
         {
             get { return StartPoint; }
         }
+        [JsonProperty("EndPoint")]
         public List<float> End
         {
             get { return EndPoint; }

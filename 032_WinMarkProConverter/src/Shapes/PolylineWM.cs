@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using System.Windows.Forms;
 using WelveVex.ScanDevice.Base;
 using WelveVex.ScanDevice;
@@ -42,12 +43,14 @@ namespace WinMarkProConverter.Shapes
 
         public string Shape
         {
-            get { return "Polyline"; }
+            get { return "IxtadorPolyline"; }
         }
+        [JsonProperty("Vertices")]
         public List<List<float>> Points
         {
             get { return points; }
         }
+        [JsonProperty("Closed")]
         public bool Is_Closed
         {
             get { return isClosed; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using System.Windows.Forms;
 using System.Drawing;
 using WelveVex.ScanDevice.Base;
@@ -28,8 +29,9 @@ namespace WinMarkProConverter.Shapes
         public string Shape
         {
             get
-            { return "Rectangle"; }
+            { return "IxtadorRectangle"; }
         }
+        [JsonProperty("Origin")]
         public List<float> Lower_Left
         {
             get
@@ -50,6 +52,7 @@ namespace WinMarkProConverter.Shapes
             get
             { return polyE.Angle; }
         }
+        [JsonProperty("Clockwise")]
         public bool Is_Clockwise
         {
             get

@@ -70,6 +70,7 @@ namespace WinMarkProConverter.Variables
         public string Name { get; set; }
         public string Unit { get; set; }
 
+        [JsonProperty("LayerList")]
         public List<LayerLaserProperties> Layers
         {
             get { return layerLevelList; }
@@ -106,7 +107,7 @@ namespace WinMarkProConverter.Variables
             layerLevelList.Add(new LayerLaserProperties());
             Version = "1.0";
             Name = "MKH_JSON";
-            Unit = "Inches";
+            Unit = "inch";
             nCount++;
         }
 
