@@ -826,7 +826,7 @@ namespace ScanMaster
             {
                 ath = (IxtadorEllipticalArc)this.AddIxtadorShape(IxtadorShapeType.EllipticalArc);
                 IReadOnlyDictionary<string, Null.InfoObject> propertyList = jsObject.PropertyList;
-                ath.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
+                ath.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 ath.RatioMinorMajor = 1.0f;
                 ath.StartAngle = 0.0f;
                 // An arc with no "sweepangle" draws a quarter turn.
@@ -924,7 +924,7 @@ namespace ScanMaster
             {
                 ath = (IxtadorEllipticalArc)this.AddIxtadorShape(IxtadorShapeType.EllipticalArc);
                 IReadOnlyDictionary<string, Null.InfoObject> propertyList = jsObject.PropertyList;
-                ath.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
+                ath.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 ath.RatioMinorMajor = 1.0f;
                 ath.StartAngle = 0.0f;
                 ath.SweepAngle = 360.0f;
