@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using System.Net;
 using System.Net.Sockets;
 using LorneLor.CommonLib.Protocol;
@@ -43,6 +44,23 @@ namespace Tests.LorneLorSession
             Assert.Equal(0u, oSession.logoutSession(10));
             Assert.False(oSession.SessionActive);
             Assert.False(bAlive);
+        }
+
+        // A data request waiting for its reply when the session logs out (the alive thread's
+        // logout when the connection drops, the device's disconnect) gives what it has, and one
+        // made after the logout sends nothing and times out.
+        [Fact]
+        public void ADataRequestOutlivesTheLogout()
+        {
+            Session oSession = new Session();
+            Assert.Equal(0u, oSession.loginSession("", "127.0.0.1", m_oFixture.Controller.SessionPort, "", "", 10));
+            Thread oLogout = new Thread(() => { Thread.Sleep(300); oSession.logoutSession(10); });
+            oLogout.Start();
+            string strData;
+            oSession.getPriorityData("<Data type=\"ServiceData\"><Msg id=\"Resume\"/></Data>", out strData, 1);
+            oLogout.Join();
+            Assert.Equal("", strData);
+            Assert.Equal((uint)cmdError.cmdTimedOut, oSession.getPriorityData("<Data type=\"ServiceData\"><Msg id=\"GetRegisters\"/></Data>", out strData, 1));
         }
 
         [Fact]

@@ -601,20 +601,23 @@ namespace LorneLor.SessionMain
 
             int msLeft = (int)uiTimeout;
 
-            bool bTryAgain = true;
+            // The session's logout (the alive thread's, when the connection drops) clears the event
+            // thread: a request keeps the one it started with, and without one it sends nothing.
+            RenbetixEventThread oEventThread = m_oEventThread;
+            bool bTryAgain = oEventThread != null;
             while (bTryAgain)
             {
                 // Only one data request may be outstanding at a time. The flag is checked and set
                 // under the event thread's lock, so two callers can never both claim the waiting
                 // slot.
-                lock (m_oEventThread.m_waitingForDataLock)
+                lock (oEventThread.m_waitingForDataLock)
                 {
-                    if (!m_oEventThread.m_bWaitingForData)
+                    if (!oEventThread.m_bWaitingForData)
                     {
-                        m_oEventThread.m_bWaitingForData = true;
+                        oEventThread.m_bWaitingForData = true;
                         // The event is reset before sending, so a signal left over from an earlier
                         // reply cannot end this wait early.
-                        m_oEventThread.m_oRequestedDataEvent.Reset();
+                        oEventThread.m_oRequestedDataEvent.Reset();
                         // Both the elapsed time and msLeft are in seconds here, because uiTimeout
                         // is treated as seconds throughout this method. For example, with
                         // uiTimeout 10 and 2.4 s elapsed, msLeft rounds to 8. It is clamped at 0
@@ -652,42 +655,42 @@ namespace LorneLor.SessionMain
                     // 8000. The return value of WaitOne is ignored, so on a timeout the caller
                     // gets whatever the selected field held at that moment, and uiStatus still
                     // reports only the result of the send.
-                    m_oEventThread.m_oRequestedDataEvent.WaitOne(msLeft * 1000, false);
+                    oEventThread.m_oRequestedDataEvent.WaitOne(msLeft * 1000, false);
                 }
 
                 switch (id)
                 {
                     case PriorityIDs.License:
                         {
-                            pstrRequestedData = m_oEventThread.m_strLicenseData;
+                            pstrRequestedData = oEventThread.m_strLicenseData;
                         }
                         break;
                     case PriorityIDs.LicenseFile:
                         {
-                            pstrRequestedData = m_oEventThread.m_strLicenseFileData;
+                            pstrRequestedData = oEventThread.m_strLicenseFileData;
                         }
                         break;
                     case PriorityIDs.Registers:
                         {
-                            pstrRequestedData = m_oEventThread.m_strRegistersData;
+                            pstrRequestedData = oEventThread.m_strRegistersData;
                         }
                         break;
 
                     case PriorityIDs.DataRequestResult:
                         {
-                            pstrRequestedData = m_oEventThread.m_strDataRequestResultData;
+                            pstrRequestedData = oEventThread.m_strDataRequestResultData;
                         }
                         break;
 
                     case PriorityIDs.Cal_Factors:
                         {
-                            pstrRequestedData = m_oEventThread.m_strCalFactorsData;
+                            pstrRequestedData = oEventThread.m_strCalFactorsData;
                         }
                         break;
 
                     case PriorityIDs.LII_Message:
                         {
-                            pstrRequestedData = m_oEventThread.m_strLIIMessageData;
+                            pstrRequestedData = oEventThread.m_strLIIMessageData;
                         }
                         break;
 
@@ -695,7 +698,7 @@ namespace LorneLor.SessionMain
                     default:
                         if (uiTimeout > 0)
                         {
-                            pstrRequestedData = m_oEventThread.m_strRequestedData;
+                            pstrRequestedData = oEventThread.m_strRequestedData;
                         }
                         break;
                 }
