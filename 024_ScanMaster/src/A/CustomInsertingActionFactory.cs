@@ -1,6 +1,8 @@
 using System;
 using Ixtador.Forms.Cad;
 using Ixtador.Forms.Cad.Factory;
+using ScanMaster.Customize;
+using ScanMaster.Project.Marking.Input.Vector.Actions;
 using ScanMaster.ViewModel;
 
 namespace A
@@ -42,13 +44,24 @@ namespace A
 
         /// <summary>
         /// Maps an insert kind to its action: the spiral insert, whose dialog reads the project's
-        /// settings; the other kinds are the base factory's.
+        /// settings, and the drill shape inserts of the editor's own kinds (CustomInsertingType);
+        /// the other kinds are the base factory's.
         /// </summary>
         protected override IAction CreateCustomInsertingAction(InsertingAction insertActType)
         {
             if (insertActType == InsertingAction.Spiral)
             {
                 return new ScanMaster.Actions.SpiralInsertingAction(this.context);
+            }
+            // The drill shape is fitted into the box the user drags; the unscaled one keeps the
+            // drill file's own coordinates.
+            if ((int)insertActType == (int)CustomInsertingType.DrillShape)
+            {
+                return new DrillShapeInsertingAction(false);
+            }
+            if ((int)insertActType == (int)CustomInsertingType.DrillShapeUnScaled)
+            {
+                return new DrillShapeInsertingAction(true);
             }
             return null;
         }

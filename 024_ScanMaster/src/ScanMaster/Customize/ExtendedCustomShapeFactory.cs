@@ -1,20 +1,39 @@
 using System;
 using System.Collections.Generic;
+using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
+using ScanMaster.Data.Shapes;
+using ScanMaster.Misc;
 namespace ScanMaster.Customize
 {
     /// <summary>
-    /// The 2D project's shape factory: the framework's shapes, with the shapes selected in the
-    /// active editor at hand through the delegate the type manager gives it.
+    /// The 2D project's shape factory: the framework's shapes and the drill shape, with the shapes
+    /// selected in the active editor at hand through the delegate the type manager gives it.
     /// </summary>
     public class ExtendedCustomShapeFactory : CustomShapeFactory
     {
         private Func<IEnumerator<IxtadorShape>> getSelectedShape;
 
+        private DrillShapeManipulator drillShapeManipulator = new DrillShapeManipulator();
+
         public void InitializeGetSelectedShape(Func<IEnumerator<IxtadorShape>> getSelectedShape)
         {
             this.getSelectedShape = getSelectedShape;
+        }
+
+        /// <summary>
+        /// A drill shape gets the drill shape manipulator; the other kinds are the framework's.
+        /// </summary>
+        protected override IxtadorShape CreateShapeOfNewType(IxtadorShapeType shapeType)
+        {
+            if (shapeType == DrillShape.DrillShapeType)
+            {
+                IxtadorShape shape = new DrillShape();
+                ShapeOperations.SetBaseManipulator(shape, drillShapeManipulator);
+                return shape;
+            }
+            return null;
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using WelveVex.ScanDevice.Base;
 using Ixtador.Conversion.Files;
+using Ixtador.Conversion.Files.Readers;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework;
 using Ixtador.Framework.Factory;
@@ -17,10 +18,12 @@ using ScanMaster.Data.Drill;
 using ScanMaster.Data.Laser;
 using ScanMaster.Data.Shapes;
 using ScanMaster.PropertyViewer;
+using ScanMaster.Designer.Framework;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Drill;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.License;
+using A;
 
 namespace ScanMaster.Project.Marking.Input.Vector.Actions
 {
@@ -80,7 +83,7 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 					this.mPointGettingAction = this.mActionReceiver.CreatePointGettingAction();
 					this.mPointGettingAction.ActionCompleted += this.PointGettingAction_ActionCompleted;
 					this.mPointGettingAction.Initialize(this.mActionReceiver);
-					this.mPointGettingAction.Tooltip = DynamicallyAssignedUIData.DrillShapeInsertingAction_SpecifySize;
+					this.mPointGettingAction.Tooltip = MJJ.DrillShapeInsertingAction_SpecifySize;
 					this.mActionReceiver.PushAction(this.mPointGettingAction);
 					this.mCurrentState = DrillShapeInsertingAction.State.GotFirstLocration;
 					return;
@@ -102,7 +105,7 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 						this.PrepareDrillShape(list, num, num2, num3, num4, text);
 						// Everything up to ReturnToken is recorded under this one token, so a
 						// single undo removes the whole insertion.
-						ActionToken actionToken = this.mActionReceiver.UndoRedoStack.IssueNewToken(this.mActionReceiver.CanvasId, UndoRedoTokenNames.UndoRedoToken_VectorImageInsertingAction_DrillShapeInsert);
+						ActionToken actionToken = this.mActionReceiver.UndoRedoStack.IssueNewToken(this.mActionReceiver.CanvasId, EMJ.UndoRedoToken_VectorImageInsertingAction_DrillShapeInsert);
 						this.mActionReceiver.ClearSelectedShapes();
 						if (splitedLayerList != null)
 						{
@@ -205,7 +208,7 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 			List<IxtadorLayer> list = null;
 			if (!createLayerForEachDrillShape || shapeDocumentOfDrillFile.LayerList.Count == 1)
 			{
-				DrillShape drillShape = (DrillShape)ShapeFactory.CreateShape(IxtadorShapeType.DrillShape);
+				DrillShape drillShape = (DrillShape)ShapeFactory.CreateShape(DrillShape.DrillShapeType);
 				foreach (IxtadorShape ixtadorShape in shapeDocumentOfDrillFile)
 				{
 					IxtadorDot ixtadorDot = ixtadorShape as IxtadorDot;
@@ -383,13 +386,13 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 			List<IxtadorLayer> list = new List<IxtadorLayer>();
 			list.AddRange(this.mActionReceiver.Document.LayerList);
 			List<IxtadorLayer> list2 = new List<IxtadorLayer>();
-			string text = DynamicallyAssignedUIData.DrillShapeInsertingAction_SplitedLayerForMappedShapeName;
+			string text = MJJ.DrillShapeInsertingAction_SplitedLayerForMappedShapeName;
 			string text2 = this.GenerateUnduplicatedName(text, list);
 			IxtadorLayer ixtadorLayer = new IxtadorLayer();
 			ixtadorLayer.LayerName = text2;
 			list.Add(ixtadorLayer);
 			list2.Add(ixtadorLayer);
-			string text3 = DynamicallyAssignedUIData.DrillShapeInsertingAction_SplitedLayerForUnmappedShapeName;
+			string text3 = MJJ.DrillShapeInsertingAction_SplitedLayerForUnmappedShapeName;
 			string text4 = this.GenerateUnduplicatedName(text3, list);
 			IxtadorLayer ixtadorLayer2 = new IxtadorLayer();
 			ixtadorLayer2.LayerName = text4;
@@ -408,11 +411,11 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 					string text5 = ixtadorShape.GetName();
 					if (!string.IsNullOrEmpty(layerName))
 					{
-						text5 = layerName + DynamicallyAssignedUIData.DrillShapeInsertingAction_LayerNameAndShapeNameDelimeter + text5;
+						text5 = layerName + MJJ.DrillShapeInsertingAction_LayerNameAndShapeNameDelimeter + text5;
 					}
 					ixtadorShape.SetName(text5);
 					// The rotate call runs before the clone, so both copies go through it.
-					ixtadorShape.Rotate(0.0);
+					ixtadorShape.Rotate(0f);
 					ixtadorLayer.ShapeList.Add(ixtadorShape);
 					IxtadorShape ixtadorShape2 = ixtadorShape.Clone();
 					ixtadorShape2.Move(num, num2);
@@ -461,7 +464,7 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 			Dictionary<string, string> dictionary = null;
 			if (!string.IsNullOrEmpty(mappingFilePath))
 			{
-				string text = mappingFilePath + FixedUIData.DrillShape_MappingFileExtension;
+				string text = mappingFilePath + ScanMasterDesignerMessage.DrillShape_MappingFileExtension;
 				string text2 = Path.Combine(Path.Combine(ApplicationFolders.ProfileFolder, "DrillPatterns"), text);
 				if (File.Exists(text2))
 				{
@@ -611,7 +614,7 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 
 		private static DrillShape PrepareDrillShape_InternalCreateDrillShape(IList<IxtadorShape> ixtadorShapeList, string shapeName)
 		{
-			DrillShape drillShape = (DrillShape)ShapeFactory.CreateShape(IxtadorShapeType.DrillShape);
+			DrillShape drillShape = (DrillShape)ShapeFactory.CreateShape(DrillShape.DrillShapeType);
 			drillShape.SetName(shapeName);
 			foreach (IxtadorShape ixtadorShape in ixtadorShapeList)
 			{
@@ -660,19 +663,19 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 		public static string GetOpenFileFilter()
 		{
 			string filters = string.Empty;
-			string allSupportedFilter = FixedUIData.AllSupportedFilesOpenFilterName;
-			string filesName = DynamicallyAssignedUIData.DynamicUIData_General_FilesNameForFilter;
+			string allSupportedFilter = ScanMasterDesignerMessage.AllSupportedFilesOpenFilterName;
+			string filesName = MJJ.DynamicUIData_General_FilesNameForFilter;
 			if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ImportDxf))
 			{
-				filters += string.Format(CultureInfo.CurrentCulture, FixedUIData.NCDrillFilesOpenFilterName, filesName);
-				allSupportedFilter += FixedUIData.DrdFilesOpenFilter;
-				allSupportedFilter += FixedUIData.DrlFilesOpenFilter;
-				allSupportedFilter += FixedUIData.TapFilesOpenFilter;
-				filters += string.Format(CultureInfo.CurrentCulture, FixedUIData.CsvDrillFilesOpenFilterName, filesName);
-				allSupportedFilter += FixedUIData.CsvFilesOpenFilter;
-				allSupportedFilter += FixedUIData.TxtFilesOpenFilter;
-				filters += string.Format(CultureInfo.CurrentCulture, FixedUIData.SADrillFilesOpenFilterName, filesName);
-				allSupportedFilter += FixedUIData.SADrillFilesOpenFilter;
+				filters += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.NCDrillFilesOpenFilterName, filesName);
+				allSupportedFilter += ScanMasterDesignerMessage.DrdFilesOpenFilter;
+				allSupportedFilter += ScanMasterDesignerMessage.DrlFilesOpenFilter;
+				allSupportedFilter += ScanMasterDesignerMessage.TapFilesOpenFilter;
+				filters += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.CsvDrillFilesOpenFilterName, filesName);
+				allSupportedFilter += ScanMasterDesignerMessage.CsvFilesOpenFilter;
+				allSupportedFilter += ScanMasterDesignerMessage.TxtFilesOpenFilter;
+				filters += string.Format(CultureInfo.CurrentCulture, ScanMasterDesignerMessage.SADrillFilesOpenFilterName, filesName);
+				allSupportedFilter += ScanMasterDesignerMessage.SADrillFilesOpenFilter;
 			}
 			// The trailing '|' and ';' separators left by the appended fragments are trimmed
 			// before joining, so no empty filter entry appears.
@@ -697,18 +700,17 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 			MessageBoxOptions messageBoxOptions = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft
 				? (MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading)
 				: (MessageBoxOptions)0;
-			this.mAcquiredData = new DrillFileOpeningData(MyFileOpenType.DrillFile, this.mActionReceiver.Document.Units);
+			this.mAcquiredData = new DrillFileOpeningData(MyFileOpenType.Drill, this.mActionReceiver.Document.Units);
 			this.mAcquiredData.CanChangeLocation = this.mAllowSizeRatioChange;
-			this.mAcquiredData.Title = DynamicallyAssignedUIData.DrillShapeInsertingAction_OpenFileDialogCaption;
+			this.mAcquiredData.Title = MJJ.DrillShapeInsertingAction_OpenFileDialogCaption;
 			this.mAcquiredData.Filter = DrillShapeInsertingAction.GetOpenFileFilter();
 			this.mAcquiredData.FilterIndex = 1;
 			bool actionStarted = false;
 			if (this.mAcquiredData.ShowDialog() == DialogResult.OK)
 			{
-				DrillFileReader drillFileReader = new DrillFileReader(this.mAcquiredData.FileName, false, false, false);
+				DrillFileReader drillFileReader = new DrillFileReader();
 				drillFileReader.DrillFileDataFormat = this.mAcquiredData.DrillFileDataFormat;
-				LaserProperties laserProperties = new LaserProperties();
-				this.mShapeDocumentOfDrillFile = drillFileReader.Read(ref laserProperties);
+				this.mShapeDocumentOfDrillFile = drillFileReader.Read(this.mAcquiredData.FileName);
 				if (this.mShapeDocumentOfDrillFile != null)
 				{
 					actionStarted = true;
@@ -727,7 +729,7 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 								IList<IxtadorLayer> splitedLayerList = DrillShapeInsertingAction.GenerateAndGetSplitedLayerList(this.mShapeDocumentOfDrillFile, this.mAcquiredData.AddPrefixOfLayerNameToShape, list);
 								string mappingFilePath = this.mAcquiredData.EnableShapeNameMapping ? this.mAcquiredData.MappingFileName : string.Empty;
 								this.PrepareDrillShapeAtOriginalLocation(list, mappingFilePath);
-								ActionToken actionToken = this.mActionReceiver.UndoRedoStack.IssueNewToken(this.mActionReceiver.CanvasId, UndoRedoTokenNames.UndoRedoToken_VectorImageInsertingAction_DrillShapeInsert);
+								ActionToken actionToken = this.mActionReceiver.UndoRedoStack.IssueNewToken(this.mActionReceiver.CanvasId, EMJ.UndoRedoToken_VectorImageInsertingAction_DrillShapeInsert);
 								this.mActionReceiver.ClearSelectedShapes();
 								if (splitedLayerList != null)
 								{
@@ -751,20 +753,20 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 								this.mPointGettingAction = this.mActionReceiver.CreatePointGettingAction();
 								this.mPointGettingAction.ActionCompleted += this.PointGettingAction_ActionCompleted;
 								this.mPointGettingAction.Initialize(this.mActionReceiver);
-								this.mPointGettingAction.Tooltip = DynamicallyAssignedUIData.DrillShapeInsertingAction_SpecifyLocation;
+								this.mPointGettingAction.Tooltip = MJJ.DrillShapeInsertingAction_SpecifyLocation;
 								this.mActionReceiver.PushAction(this.mPointGettingAction);
 								this.mCurrentState = DrillShapeInsertingAction.State.None;
 							}
 						}
 						else
 						{
-							MessageBox.Show(DynamicallyAssignedUIData.ErrorMsg_DrillShapeInsertingAction_ZeroBoundaryDrawing, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, messageBoxOptions);
+							MessageBox.Show(MJJ.ErrorMsg_DrillShapeInsertingAction_ZeroBoundaryDrawing, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, messageBoxOptions);
 							actionStarted = false;
 						}
 					}
 					else
 					{
-						MessageBox.Show(DynamicallyAssignedUIData.ErrorMsg_DrillShapeInsertingAction_EmptyDrawing, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, messageBoxOptions);
+						MessageBox.Show(MJJ.ErrorMsg_DrillShapeInsertingAction_EmptyDrawing, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, messageBoxOptions);
 						actionStarted = false;
 					}
 				}
@@ -772,7 +774,7 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 			if (!actionStarted)
 			{
 				this.mAcquiredData.Dispose();
-				this.mActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
+				this.mActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 				if (this.mActionCompleted != null)
 				{
 					this.mActionCompleted(this, new ActionResultEventArgs(true, false));

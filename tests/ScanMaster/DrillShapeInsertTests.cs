@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using Ixtador.Conversion.Files.EventArguments;
+using Ixtador.Conversion.Files.Readers.DrillFile;
+using Ixtador.Forms.Cad;
+using Ixtador.Framework;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Shapes;
+using ScanMaster.Customize;
+using ScanMaster.Data.Drill;
+using ScanMaster.Data.Shapes;
+using ScanMaster.Project.Marking.Input.Vector.Actions;
+using Xunit;
+
+namespace Tests.ScanMasterPart
+{
+    /// <summary>
+    /// Job 3 (drill points): Shapes.DrillShape inserts a drill file as a drill shape. The insert
+    /// comes from the image canvas's insert factory; its file dialog and the undo step's name (a
+    /// resource not shipped) do not run here, and 019's DrillFileReader starts in a hidden string,
+    /// so the file is read by the CSV drill reader it hands a .csv to, and the action's own steps
+    /// turn the read document into its drill shapes.
+    /// </summary>
+    public class DrillShapeInsertTests
+    {
+        static DrillShapeInsertTests()
+        {
+            // The 2D type manager registers the project's shape factory, which makes drill shapes.
+            ShapeFactory.AddCustomShapeFactoryInstance(new ExtendedCustomShapeFactory());
+        }
+
+        private static ShapeDocument ReadCsv(string text)
+        {
+            var document = new ShapeDocument();
+            var reader = new CsvDrillFileReader();
+            reader.SetErrorInformation(new ErrorInformationEventArgs());
+            reader.SetDocument(document);
+            reader.SetReader(new StreamReader(new MemoryStream(Encoding.ASCII.GetBytes(text))));
+            reader.ReadFile();
+            return document;
+        }
+
+        private static DrillShapeInsertingAction ActionFor(CustomInsertingType kind, ShapeDocument file)
+        {
+            var action = (DrillShapeInsertingAction)new A.CustomInsertingActionFactory(null, null).CreateInsertingAction((InsertingAction)kind);
+            Set(action, "mShapeDocumentOfDrillFile", file);
+            Set(action, "mDataBoundaryLowerLeft", file.DocumentBoundingBox.LowerLeftPoint.Clone2D());
+            Set(action, "mDataBoundaryUpperRight", file.DocumentBoundingBox.UpperRightPoint.Clone2D());
+            return action;
+        }
+
+        private static void Set(object action, string field, object value)
+        {
+            typeof(DrillShapeInsertingAction).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(action, value);
+        }
+
+        private static object Call(object action, string method, params object[] arguments)
+        {
+            return typeof(DrillShapeInsertingAction).GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).Invoke(action, arguments);
+        }
+
+        private static List<DrillShape> Shapes(DrillShapeInsertingAction action, ShapeDocument file)
+        {
+            var shapes = new List<DrillShape>();
+            Assert.Null(Call(action, "GenerateAndGetSplitedLayerList", file, false, shapes));
+            return shapes;
+        }
+
+        [Fact]
+        public void ADrillFileBecomesOneDrillShapeFittedIntoTheDraggedBox()
+        {
+            ShapeDocument file = ReadCsv("10,20,0.6\n30,20,0.6\n30,30,0.6\nEND\n");
+            DrillShapeInsertingAction action = ActionFor(CustomInsertingType.DrillShape, file);
+            List<DrillShape> shapes = Shapes(action, file);
+
+            Call(action, "PrepareDrillShape", shapes, 100f, 50f, 140f, 70f, string.Empty);
+
+            DrillShape drill = Assert.Single(shapes);
+            Assert.Equal(3, drill.DrillPointList.Count);
+            Assert.Equal(30f, drill.DrillPointList[2].X, 3);
+            Assert.Equal(100f, drill.Location.X, 3);
+            Assert.Equal(50f, drill.Location.Y, 3);
+            Assert.Equal(40f, drill.Width, 3);
+            Assert.Equal(20f, drill.Height, 3);
+            // A shape with no recipe of its name is drilled by one jump-and-drill pass.
+            Assert.IsType<JumpAndDrillPattern>(drill.DrillRecipeOfManualMode.DrillPattern);
+            Assert.Single(drill.DrillRecipeOfManualMode.PassRecipeList);
+        }
+
+        [Fact]
+        public void TheUnscaledKindKeepsTheFilesMillimetresInTheDocumentsUnit()
+        {
+            ShapeDocument file = ReadCsv("25.4,50.8,0.6\n76.2,101.6,0.6\nEND\n");
+            DrillShapeInsertingAction action = ActionFor(CustomInsertingType.DrillShapeUnScaled, file);
+            Set(action, "mAcquiredData", new DrillFileOpeningData(ScanMaster.MyFileOpenType.Drill, Unit.Inches));
+            List<DrillShape> shapes = Shapes(action, file);
+
+            Call(action, "PrepareDrillShapeAtOriginalLocation", shapes, string.Empty);
+
+            DrillShape drill = Assert.Single(shapes);
+            Assert.True((bool)typeof(DrillShapeInsertingAction).GetField("mAllowSizeRatioChange", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(action));
+            Assert.Equal(1f, drill.Location.X, 3);
+            Assert.Equal(2f, drill.Location.Y, 3);
+            Assert.Equal(2f, drill.Width, 3);
+            Assert.Equal(2f, drill.Height, 3);
+        }
+    }
+}
