@@ -26,10 +26,12 @@ namespace Tests.ScanMasterPart
             Assert.IsType(action, new A.TJJ(null, null).CreateOperationAction(operation));
         }
 
-        // The image canvas's insert factory (A.CustomInsertingActionFactory) makes the spiral and
-        // drill shape inserts, which 020's factory lacks, and leaves the other inserts to it.
+        // The image canvas's insert factory (A.CustomInsertingActionFactory) makes the spiral,
+        // barcode and drill shape inserts, which 020's factory lacks, and leaves the other inserts
+        // to it.
         [Theory]
         [InlineData(InsertingAction.Spiral, typeof(ScanMaster.Actions.SpiralInsertingAction))]
+        [InlineData(InsertingAction.Barcode, typeof(ScanMaster.Plugin.Action.BarcodeInsertAction))]
         [InlineData((InsertingAction)ScanMaster.Customize.CustomInsertingType.DrillShape, typeof(ScanMaster.Project.Marking.Input.Vector.Actions.DrillShapeInsertingAction))]
         [InlineData(InsertingAction.Circle2Pt, typeof(global::Ixtador.Forms.Cad.Insert.Circle2PtInsertingAction))]
         public void EachInsertReachesItsAction(InsertingAction insert, Type action)

@@ -16,5 +16,10 @@ namespace A
 			// unresolved.
 			this.DataContext = A;
 		}
+
+		private void OnAccept(object sender, RoutedEventArgs e)
+		{
+			this.DialogResult = true;
+		}
 	}
 }

@@ -43,15 +43,19 @@ namespace A
         }
 
         /// <summary>
-        /// Maps an insert kind to its action: the spiral insert, whose dialog reads the project's
-        /// settings, and the drill shape inserts of the editor's own kinds (CustomInsertingType);
-        /// the other kinds are the base factory's.
+        /// Maps an insert kind to its action: the spiral and barcode inserts, whose dialogs read the
+        /// project's settings, and the drill shape inserts of the editor's own kinds
+        /// (CustomInsertingType); the other kinds are the base factory's.
         /// </summary>
         protected override IAction CreateCustomInsertingAction(InsertingAction insertActType)
         {
             if (insertActType == InsertingAction.Spiral)
             {
                 return new ScanMaster.Actions.SpiralInsertingAction(this.context);
+            }
+            if (insertActType == InsertingAction.Barcode)
+            {
+                return new ScanMaster.Plugin.Action.BarcodeInsertAction(this.context);
             }
             // The drill shape is fitted into the box the user drags; the unscaled one keeps the
             // drill file's own coordinates.

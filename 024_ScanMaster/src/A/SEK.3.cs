@@ -2,6 +2,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Barcode;
 using Ixtador.Forms.Cad;
 using Ixtador.Forms.Wpf.Controls;
+using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 using ScanMasterDesigner.Framework.Wpf;
 using System;
 using System.Collections.Generic;
@@ -157,7 +158,7 @@ namespace A
                 try
                 {
                     selectedBarcodeSubType = this.SelectedBarcodeSubType;
-                    barcodeType = BarcodeType.SEMI_T1_95_2D;
+                    barcodeType = BarcodeType.SemiT195;
                     return (selectedBarcodeSubType.GetValueOrDefault() == barcodeType ? selectedBarcodeSubType.HasValue : false);
                 }
                 catch (Exception ex)
@@ -233,13 +234,13 @@ namespace A
                 try
                 {
                     selectedBarcodeSubType = this.SelectedBarcodeSubType;
-                    barcodeType = BarcodeType.PDF417Common;
-                    // True for either PDF417Common or PDF417Text. Plain PDF417 and MacroPDF417
-                    // have their own flags and give false here.
+                    barcodeType = BarcodeType.PDF417;
+                    // True for either kind of PDF417, plain or macro; each also has its own
+                    // flag.
                     if (selectedBarcodeSubType.GetValueOrDefault() != barcodeType || !selectedBarcodeSubType.HasValue)
                     {
                         selectedBarcodeSubType = this.SelectedBarcodeSubType;
-                        barcodeType = BarcodeType.PDF417Text;
+                        barcodeType = BarcodeType.MacroPDF417;
                         return (selectedBarcodeSubType.GetValueOrDefault() == barcodeType ? selectedBarcodeSubType.HasValue : false);
                     }
                     return true;
@@ -340,8 +341,8 @@ namespace A
             {
                 try
                 {
-                    // Always Simple; the value does not depend on state.
-                    return CanvasDialogType.Simple;
+                    // Always the barcode dialog; the value does not depend on state.
+                    return CanvasDialogType.BarcodeEditing;
                 }
                 catch (Exception ex)
                 {
@@ -479,9 +480,9 @@ namespace A
             {
                 try
                 {
-                    // Only LineOrHelix itself. IsLineOrHelixHatchSelected also accepts
-                    // LineOrHelixPreCut, so the two differ for that value.
-                    return HatchStyle == BarcodeHatchPatternType.LineOrHelix;
+                    // Only the line pattern. IsLineOrHelixHatchSelected also accepts the helix,
+                    // so the two differ for that value.
+                    return HatchStyle == BarcodeHatchPatternType.Line;
                 }
                 catch (Exception ex)
                 {
@@ -496,8 +497,8 @@ namespace A
             {
                 try
                 {
-                    // Both random-dot variants count as dot hatching.
-                    return HatchStyle == BarcodeHatchPatternType.RandomDots || HatchStyle == BarcodeHatchPatternType.RandomDotsPreCut;
+                    // The dot pattern counts as dot hatching.
+                    return HatchStyle == BarcodeHatchPatternType.Dot;
                 }
                 catch (Exception ex)
                 {
@@ -512,8 +513,8 @@ namespace A
             {
                 try
                 {
-                    // Accepts the PreCut variant as well, unlike IsLineHatchSelected.
-                    return HatchStyle == BarcodeHatchPatternType.LineOrHelix || HatchStyle == BarcodeHatchPatternType.LineOrHelixPreCut;
+                    // Accepts the helix as well, unlike IsLineHatchSelected.
+                    return HatchStyle == BarcodeHatchPatternType.Line || HatchStyle == BarcodeHatchPatternType.Helix;
                 }
                 catch (Exception ex)
                 {
@@ -528,8 +529,8 @@ namespace A
             {
                 try
                 {
-                    // Circle and its PreCut variant both count.
-                    return HatchStyle == BarcodeHatchPatternType.Circle || HatchStyle == BarcodeHatchPatternType.CirclePreCut;
+                    // Only the circle pattern counts.
+                    return HatchStyle == BarcodeHatchPatternType.Circle;
                 }
                 catch (Exception ex)
                 {
@@ -544,7 +545,7 @@ namespace A
             {
                 try
                 {
-                    // DotCircle has no PreCut variant in this check.
+                    // Only the dot circle pattern counts.
                     return HatchStyle == BarcodeHatchPatternType.DotCircle;
                 }
                 catch (Exception ex)
@@ -601,7 +602,7 @@ namespace A
                     {
                         // The error-correction level is enabled only for Micro QR sizes other than
                         // M1. Every other family gives false.
-                        flag = MicroQRCodeSize != MicroQRCodeSize.M1;
+                        flag = MicroQRCodeSize != WelveVex.ScanDevice.Base.MicroQRCodeSize.S11x11;
                     }
                     return flag;
                 }
@@ -645,7 +646,7 @@ namespace A
                 }
             }
         }
-        public SDK HumanReadableDataVM
+        public BarcodeHumanReadableVM HumanReadableDataVM
         {
             get
             {
@@ -795,9 +796,9 @@ namespace A
             {
                 try
                 {
-                    // Needs the plain LineOrHelix pattern; the PreCut variant gives false, see
-                    // IsLineHatchSelected. 2D and PDF417Common/Text families and MacroPDF417
-                    // disable it. Plain PDF417 and the SEMI families keep it.
+                    // Needs the line pattern; the helix gives false, see IsLineHatchSelected.
+                    // The 2D families and both PDF417 kinds disable it; the SEMI families keep
+                    // it.
                     return IsLineHatchSelected && !IsDataMatrixSelected && !IsQRCodeSelected && !IsMicroQRCodeSelected && !IsPDF417CommonSelected && !IsMacroPDF417Selected;
                 }
                 catch (Exception ex)

@@ -9,6 +9,10 @@ using Ixtador.Framework.Barcode;
 using ScanMaster.Data.SerialNumber;
 
 using ScanMasterDesigner.Framework.Wpf;
+using DataMatrixFormat = WelveVex.ScanDevice.Base.DataMatrixFormat;
+using DataMatrixSize = WelveVex.ScanDevice.Base.DataMatrixSize;
+using MicroQRCodeSize = WelveVex.ScanDevice.Base.MicroQRCodeSize;
+using MicroQRCodeMaskPattern = WelveVex.ScanDevice.Base.MicroQRCodeMaskPattern;
 
 namespace A
 {
@@ -65,7 +69,7 @@ namespace A
                 this.IsHatchLineMergeCells = ROK.A(105279) != 0;
                 // The human-readable settings and the final step run only after all barcode fields
                 // are set, so they see the complete default state.
-                this.HumanReadableDataVM.fer();
+                this.HumanReadableDataVM.SetDefaults();
                 this.NF();
             }
             catch (Exception ex)

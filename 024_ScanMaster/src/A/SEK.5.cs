@@ -50,7 +50,7 @@ namespace A
                     case BarcodeBaseType.Code2of5IATA:
                         return new Dictionary<BarcodeType, string>
                     {
-                         { BarcodeType.Code2of5IATA,MJJ.BarcodeType_Code2of5 }
+                         { BarcodeType.Code2Of5Interleaved,MJJ.BarcodeType_Code2of5 }
                     };
                     case BarcodeBaseType.Code39:
                         return new Dictionary<BarcodeType, string>
@@ -61,7 +61,7 @@ namespace A
                         return new Dictionary<BarcodeType, string>
                     {
                          { BarcodeType.Code93,MJJ.BarcodeType_Code93 }
-                    , { BarcodeType.Code93FullASCII,MJJ.BarcodeType_Code93FullASCII }
+                    , { BarcodeType.Code93FullAscii,MJJ.BarcodeType_Code93FullASCII }
                     };
                     case BarcodeBaseType.DataMatrix:
                         return new Dictionary<BarcodeType, string>
@@ -73,17 +73,17 @@ namespace A
                     case BarcodeBaseType.EAN13:
                         return new Dictionary<BarcodeType, string>
                     {
-                         { BarcodeType.EAN13,MJJ.BarcodeType_EAN13 }
-                    , { BarcodeType.EAN13P2,MJJ.BarcodeType_EAN13P2 }
-                    , { BarcodeType.EAN13P5,MJJ.BarcodeType_EAN13P5 }
-                    , { BarcodeType.EAN8,MJJ.BarcodeType_EAN8 }
-                    , { BarcodeType.EAN8P2,MJJ.BarcodeType_EAN8P2 }
-                    , { BarcodeType.EAN8P5,MJJ.BarcodeType_EAN8P5 }
+                         { BarcodeType.Ean13,MJJ.BarcodeType_EAN13 }
+                    , { BarcodeType.Ean13P2,MJJ.BarcodeType_EAN13P2 }
+                    , { BarcodeType.Ean13P5,MJJ.BarcodeType_EAN13P5 }
+                    , { BarcodeType.Ean8,MJJ.BarcodeType_EAN8 }
+                    , { BarcodeType.Ean8P2,MJJ.BarcodeType_EAN8P2 }
+                    , { BarcodeType.Ean8P5,MJJ.BarcodeType_EAN8P5 }
                     };
                     case BarcodeBaseType.MSI:
                         return new Dictionary<BarcodeType, string>
                     {
-                         { BarcodeType.MSI,MJJ.BarcodeType_MSI }
+                         { BarcodeType.Msi,MJJ.BarcodeType_MSI }
                     };
                     case BarcodeBaseType.QRCode:
                         return new Dictionary<BarcodeType, string>
@@ -108,21 +108,21 @@ namespace A
                     case BarcodeBaseType.UPCA:
                         return new Dictionary<BarcodeType, string>
                     {
-                         { BarcodeType.UPCA,MJJ.BarcodeType_UPCA }
-                    , { BarcodeType.UPCAP2,MJJ.BarcodeType_UPCAP2 }
-                    , { BarcodeType.UPCAP5,MJJ.BarcodeType_UPCAP5 }
+                         { BarcodeType.Upca,MJJ.BarcodeType_UPCA }
+                    , { BarcodeType.UpcaP2,MJJ.BarcodeType_UPCAP2 }
+                    , { BarcodeType.UpcaP5,MJJ.BarcodeType_UPCAP5 }
                     };
                     case BarcodeBaseType.UPCE:
                         return new Dictionary<BarcodeType, string>
                     {
-                         { BarcodeType.UPCE,MJJ.BarcodeType_UPCE }
-                    , { BarcodeType.UPCEP2,MJJ.BarcodeType_UPCEP2 }
-                    , { BarcodeType.UPCEP5,MJJ.BarcodeType_UPCEP5 }
+                         { BarcodeType.Upce,MJJ.BarcodeType_UPCE }
+                    , { BarcodeType.UpceP2,MJJ.BarcodeType_UPCEP2 }
+                    , { BarcodeType.UpceP5,MJJ.BarcodeType_UPCEP5 }
                     };
                     case BarcodeBaseType.SemiT70516:
                         return new Dictionary<BarcodeType, string>
                     {
-                         { BarcodeType.SemiT70516,MJJ.BarcodeType_SEMI_T7_0516 }
+                         { BarcodeType.SEMI_T7_0516,MJJ.BarcodeType_SEMI_T7_0516 }
                     };
                     // Any family not listed above has no variants to show; the null is stored as
                     // is by InitializeBarcodeTypes.
@@ -148,24 +148,24 @@ namespace A
             {
                 // A fresh dictionary replaces any earlier one, so calling this twice does not hit
                 // duplicate keys.
-                A = new Dictionary<BarcodeBaseType, Dictionary<BarcodeType, string>>();
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Codabar, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Codabar));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.SemiT195, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.SemiT195));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Code11, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Code11));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Code128, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Code128));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Code2of5IATA, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Code2of5IATA));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Code39, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Code39));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Code93, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Code93));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.DataMatrix, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.DataMatrix));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.EAN13, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.EAN13));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.MSI, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.MSI));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.QRCode, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.QRCode));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.MicroQRCode, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.MicroQRCode));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.PDF417, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.PDF417));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.MacroPDF417, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.MacroPDF417));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.UPCA, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.UPCA));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.UPCE, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.UPCE));
-                A.Add(Ixtador.Framework.Barcode.BarcodeBaseType.SemiT70516, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.SemiT70516));
+                m_barcodeTypeDetails = new Dictionary<BarcodeBaseType, Dictionary<BarcodeType, string>>();
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Codabar, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Codabar));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.SemiT195, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.SemiT195));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Code11, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Code11));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Code128, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Code128));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Code2of5IATA, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Code2of5IATA));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Code39, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Code39));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.Code93, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.Code93));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.DataMatrix, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.DataMatrix));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.EAN13, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.EAN13));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.MSI, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.MSI));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.QRCode, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.QRCode));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.MicroQRCode, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.MicroQRCode));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.PDF417, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.PDF417));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.MacroPDF417, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.MacroPDF417));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.UPCA, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.UPCA));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.UPCE, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.UPCE));
+                m_barcodeTypeDetails.Add(Ixtador.Framework.Barcode.BarcodeBaseType.SemiT70516, GetBarcodeTypeNames(Ixtador.Framework.Barcode.BarcodeBaseType.SemiT70516));
             }
             catch (Exception ex)
             {
@@ -363,9 +363,9 @@ namespace A
 
                 barOutlineArray = new PointF[barOutlinePoints.Count];
                 barOutlinePoints.CopyTo(barOutlineArray);
-                // Only Code2of5IATA, Code128 and Code128A set this flag; WE receives it when it
-                // fits the matrix.
-                adjustTransform = settings.BarcodeType == BarcodeType.Code2of5IATA || settings.BarcodeType == BarcodeType.Code128 || settings.BarcodeType == BarcodeType.Code128A;
+                // Only Code2Of5Interleaved, Code128 and Code128A set this flag; WE receives it
+                // when it fits the matrix.
+                adjustTransform = settings.BarcodeType == BarcodeType.Code2Of5Interleaved || settings.BarcodeType == BarcodeType.Code128 || settings.BarcodeType == BarcodeType.Code128A;
                 linearSettings = (settings as LinearBarcodeSettings);
                 if (linearSettings != null)
                 {
@@ -373,7 +373,7 @@ namespace A
                     // because neither of the other branches runs.
                     if (linearSettings.LinearBarcodeDataHolder != null)
                     {
-                        textMarkingOrder = linearSettings.HumanReadableTextData.HumanReadableTextMarkingOrder;
+                        textMarkingOrder = (MarkingOrder)linearSettings.HumanReadableTextData.HumanReadableTextMarkingOrder;
                         textOutlineArray = null;
                         textOutlineData = BarcodeUtil.GetTextOutlineData(data, settings);
                         textFilledData = BarcodeUtil.GetTextFilledData(data, settings);
@@ -420,21 +420,21 @@ namespace A
                             // The marking order decides which of outline and fill is drawn first
                             // and whether each is drawn at all. An order that matches none of the
                             // four cases draws no bars here.
-                            if (barcodeMarkingOrder == MarkingOrder.FirstBarcoeThenBarline_LineOutline)
+                            if (barcodeMarkingOrder == MarkingOrder.OutlineBeforeHatch)
                             {
                                 WE(barOutlineArray, pen, graphics);
                                 WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                             }
-                            else if (barcodeMarkingOrder == MarkingOrder.FirstBarlineThenBarcode_LineOutline)
+                            else if (barcodeMarkingOrder == MarkingOrder.HatchBeforeOutline)
                             {
                                 WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                                 WE(barOutlineArray, pen, graphics);
                             }
-                            else if (barcodeMarkingOrder == MarkingOrder.Bolt)
+                            else if (barcodeMarkingOrder == MarkingOrder.OutlineOnly)
                             {
                                 WE(barOutlineArray, pen, graphics);
                             }
-                            else if (barcodeMarkingOrder == MarkingOrder.RunIn)
+                            else if (barcodeMarkingOrder == MarkingOrder.HatchOnly)
                             {
                                 WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                             }
@@ -468,17 +468,17 @@ namespace A
                             // Unlike the bar branch, any text order other than the three named
                             // ones falls through to drawing the text fill. Text fill always uses
                             // the default fill type, not the barcode's own fill type.
-                            if (textMarkingOrder == MarkingOrder.FirstBarcoeThenBarline_LineOutline)
+                            if (textMarkingOrder == MarkingOrder.OutlineBeforeHatch)
                             {
                                 WE(textOutlineArray, pen, graphics);
                                 WE(textFilledArray, data.CellRadius, default(BarcodeFilledDataType), pen, graphics);
                             }
-                            else if (textMarkingOrder == MarkingOrder.FirstBarlineThenBarcode_LineOutline)
+                            else if (textMarkingOrder == MarkingOrder.HatchBeforeOutline)
                             {
                                 WE(textFilledArray, data.CellRadius, default(BarcodeFilledDataType), pen, graphics);
                                 WE(textOutlineArray, pen, graphics);
                             }
-                            else if (textMarkingOrder == MarkingOrder.Bolt)
+                            else if (textMarkingOrder == MarkingOrder.OutlineOnly)
                             {
                                 WE(textOutlineArray, pen, graphics);
                             }
@@ -541,21 +541,21 @@ namespace A
                     }
 
                     outlineMarkingOrder = settings.MarkingOrder;
-                    if (outlineMarkingOrder == MarkingOrder.FirstBarcoeThenBarline_LineOutline)
+                    if (outlineMarkingOrder == MarkingOrder.OutlineBeforeHatch)
                     {
                         WE(barOutlineArray, pen, graphics);
                         WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                     }
-                    else if (outlineMarkingOrder == MarkingOrder.FirstBarlineThenBarcode_LineOutline)
+                    else if (outlineMarkingOrder == MarkingOrder.HatchBeforeOutline)
                     {
                         WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                         WE(barOutlineArray, pen, graphics);
                     }
-                    else if (outlineMarkingOrder == MarkingOrder.Bolt)
+                    else if (outlineMarkingOrder == MarkingOrder.OutlineOnly)
                     {
                         WE(barOutlineArray, pen, graphics);
                     }
-                    else if (outlineMarkingOrder == MarkingOrder.RunIn)
+                    else if (outlineMarkingOrder == MarkingOrder.HatchOnly)
                     {
                         WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                     }

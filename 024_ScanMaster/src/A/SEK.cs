@@ -3,6 +3,7 @@ using Ixtador.Framework;
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data.SerialNumber;
+using ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 using ScanMasterDesigner.Framework.Wpf;
 using System;
 using System.Collections.Generic;
@@ -31,7 +32,7 @@ namespace A
         private string password;
         private HKJ m_scanProjectServices;
         private Unit _unit;
-        private SDK m_elementPropertiesModel;
+        private BarcodeHumanReadableVM m_elementPropertiesModel;
 
         /// <summary>
         /// The initialisation steps run in this order because later steps use what earlier ones

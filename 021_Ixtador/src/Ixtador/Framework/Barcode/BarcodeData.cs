@@ -84,6 +84,14 @@ namespace Ixtador.Framework.Barcode
 		/// </summary>
 		public float[] OutlineData { get; set; }
 
+		/// <summary>
+		/// The kind of the filled modules and, for round ones, their radius, as the barcode
+		/// dialog's preview draws them.
+		/// </summary>
+		public BarcodeFilledDataType FilledDataType { get; set; }
+
+		public float CellRadius { get; set; }
+
 		#endregion
 	}
 }

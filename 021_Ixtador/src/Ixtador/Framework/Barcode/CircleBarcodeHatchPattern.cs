@@ -8,6 +8,18 @@ namespace Ixtador.Framework.Barcode
 	/// </summary>
 	public class CircleBarcodeHatchPattern : BarcodeHatchPattern
 	{
+		public CircleBarcodeHatchPattern()
+		{
+		}
+
+		/// <summary>
+		/// Circles of the given radius, as the barcode dialog builds them.
+		/// </summary>
+		public CircleBarcodeHatchPattern(float circleRadius)
+		{
+			CircleRadius = circleRadius;
+		}
+
 		public override BarcodeHatchPatternType BarcodeHatchPatternType
 		{
 			get { return BarcodeHatchPatternType.Circle; }

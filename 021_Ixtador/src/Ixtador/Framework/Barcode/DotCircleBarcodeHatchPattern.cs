@@ -8,6 +8,19 @@ namespace Ixtador.Framework.Barcode
 	/// </summary>
 	public class DotCircleBarcodeHatchPattern : BarcodeHatchPattern
 	{
+		public DotCircleBarcodeHatchPattern()
+		{
+		}
+
+		/// <summary>
+		/// Circles of dots of the given radius and count, as the barcode dialog builds them.
+		/// </summary>
+		public DotCircleBarcodeHatchPattern(float circleRadius, int dotsPerCircle)
+		{
+			CircleRadius = circleRadius;
+			DotsPerCircle = dotsPerCircle;
+		}
+
 		public override BarcodeHatchPatternType BarcodeHatchPatternType
 		{
 			get { return BarcodeHatchPatternType.DotCircle; }

@@ -8,6 +8,18 @@ namespace Ixtador.Framework.Barcode
 	/// </summary>
 	public class HelixBarcodeHatchPattern : BarcodeHatchPattern
 	{
+		public HelixBarcodeHatchPattern()
+		{
+		}
+
+		/// <summary>
+		/// A helix of the given pitch, as the barcode dialog builds it.
+		/// </summary>
+		public HelixBarcodeHatchPattern(float pitch)
+		{
+			Pitch = pitch;
+		}
+
 		public override BarcodeHatchPatternType BarcodeHatchPatternType
 		{
 			get { return BarcodeHatchPatternType.Helix; }

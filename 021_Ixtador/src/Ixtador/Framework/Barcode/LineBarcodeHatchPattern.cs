@@ -10,6 +10,21 @@ namespace Ixtador.Framework.Barcode
 	/// </summary>
 	public class LineBarcodeHatchPattern : BarcodeHatchPattern
 	{
+		public LineBarcodeHatchPattern()
+		{
+		}
+
+		/// <summary>
+		/// Lines of the given spacing, as the barcode dialog builds them.
+		/// </summary>
+		public LineBarcodeHatchPattern(float spacing, bool vertical, bool serpentine, bool mergeCells)
+		{
+			Spacing = spacing;
+			Vertical = vertical;
+			Serpentine = serpentine;
+			MergeCells = mergeCells;
+		}
+
 		public override BarcodeHatchPatternType BarcodeHatchPatternType
 		{
 			get { return BarcodeHatchPatternType.Line; }

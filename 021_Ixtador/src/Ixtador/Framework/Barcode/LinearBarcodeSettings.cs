@@ -60,6 +60,23 @@ namespace Ixtador.Framework.Barcode
 		public HumanReadableTextInfo HumanReadableTextData { get; set; } = new HumanReadableTextInfo();
 
 		/// <summary>
+		/// The lengths of the bars and the readable text of the barcode data last generated, or
+		/// null before any.
+		/// </summary>
+		public LinearBarcodeData LinearBarcodeDataHolder { get; set; }
+
+		/// <summary>
+		/// Generates the barcode data and keeps the lengths of its parts in LinearBarcodeDataHolder.
+		/// </summary>
+		public override BarcodeData GetBarcodeData(out int errorIndex)
+		{
+			LinearBarcodeData linearBarcodeDataHolder;
+			BarcodeData barcodeData = Native.BarcodeNativeMethods.GenerateBarcodeData(this, out errorIndex, out linearBarcodeDataHolder);
+			LinearBarcodeDataHolder = linearBarcodeDataHolder;
+			return barcodeData;
+		}
+
+		/// <summary>
 		/// Builds the native specification block of this barcode, or IntPtr.Zero for a type that
 		/// is not linear. The caller frees the block.
 		/// </summary>

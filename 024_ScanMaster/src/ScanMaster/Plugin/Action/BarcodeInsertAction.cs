@@ -8,11 +8,10 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Barcode;
 using System.Windows.Input;
-using Renbetix;
 using ScanMaster.Data.Shapes;
 using ScanMaster.PropertyViewer;
 using ScanMasterDesigner.Framework.Wpf;
-using LocaleKeys = ScanMaster.Plugin.Properties.Locale;
+using A;
 
 namespace ScanMaster.Plugin.Action
 {
@@ -27,7 +26,9 @@ namespace ScanMaster.Plugin.Action
         //PointGettingAction action
         PointGettingAction m_pointGettingAction;
         //dialog 
-        BarcodeInsertDialog m_barcodeInsertDialog;
+        SEK m_barcodeInsertDialog;
+        // the project, whose settings and variables the barcode dialog reads
+        HKJ m_context;
 
         /// <summary>
         /// NONE is the state before or after a cancelled dialog. INSERT_POINT_GETTING is the state
@@ -42,6 +43,12 @@ namespace ScanMaster.Plugin.Action
         /// </summary>
         event EventHandler<ActionResultEventArgs> m_ActionCompleted;
         #endregion
+
+        public BarcodeInsertAction(HKJ context)
+        {
+            this.m_context = context;
+        }
+
         #region IAction 멤버
 
         /// <summary>
@@ -70,19 +77,19 @@ namespace ScanMaster.Plugin.Action
                
                 // Each settings class carries its own Width and Height, so the type decides which
                 // cast is used. Any type not listed here is read as LinearBarcodeSettings.
-                if ((BarcodeType.DATA_MATRIX == this.m_barcodeSettings.BarcodeType)) {
+                if ((BarcodeType.DataMatrix == this.m_barcodeSettings.BarcodeType)) {
                     height = ((DataMatrixSettings)this.m_barcodeSettings as DataMatrixSettings).Height;
                     width = (this.m_barcodeSettings as DataMatrixSettings).Width;
                 }
-                else if ((BarcodeType.DATA_MATRIX_ITF14 == this.m_barcodeSettings.BarcodeType)) {
+                else if ((BarcodeType.SEMI_T7_0516 == this.m_barcodeSettings.BarcodeType)) {
                     height = ((DataMatrixSettings)this.m_barcodeSettings as DataMatrixSettings).Height;
                     width = (this.m_barcodeSettings as DataMatrixSettings).Width;
                 }
-                else if ((BarcodeType.QRCODE == this.m_barcodeSettings.BarcodeType)) {
+                else if ((BarcodeType.QRCode == this.m_barcodeSettings.BarcodeType)) {
                     height = ((BarcodeSettings)this.m_barcodeSettings as QRCodeSettings).Height;
                     width = (this.m_barcodeSettings as QRCodeSettings).Width;
                 }
-                else if ((BarcodeType.QRCODE_MICRO == this.m_barcodeSettings.BarcodeType)) {
+                else if ((BarcodeType.MicroQRCode == this.m_barcodeSettings.BarcodeType)) {
                     height = ((MicroQRCodeSettings)this.m_barcodeSettings as MicroQRCodeSettings).Height;
                     width = (this.m_barcodeSettings as MicroQRCodeSettings).Width;
                 }
@@ -90,7 +97,7 @@ namespace ScanMaster.Plugin.Action
                     height = ((BarcodeSettings)this.m_barcodeSettings as PDF417BarcodeSetting).Height;
                     width = (this.m_barcodeSettings as PDF417BarcodeSetting).Width;
                 }
-                else if ((BarcodeType.MACRO_PDF417 == this.m_barcodeSettings.BarcodeType)) {
+                else if ((BarcodeType.MacroPDF417 == this.m_barcodeSettings.BarcodeType)) {
                     height = ((BarcodeSettings)this.m_barcodeSettings as MacroPDF417BarcodeSetting).Height;
                     width = (this.m_barcodeSettings as MacroPDF417BarcodeSetting).Width;
                 }
@@ -136,18 +143,18 @@ namespace ScanMaster.Plugin.Action
                 this.m_insertStatus = INSERT_STATUSES.NONE;
 
                 //dialog
-                m_barcodeInsertDialog = this.m_actionReceiever.CanvasDialogFactory.CreateDialog(CanvasDialogType.BARCODE_INSERT)as BarcodeInsertDialog;
+                m_barcodeInsertDialog = new SEK(this.m_context);
                 m_barcodeInsertDialog.ActiveUnit = m_actionReceiever.Document.Units;
                
-                if (WindowHelper.ShowDialog(new BarcodeInsertWindow(m_barcodeInsertDialog)).Value) {
+                if (WindowHelper.ShowDialog(new BELTARA(m_barcodeInsertDialog)).Value) {
                     //barcode setting 가져오기
-                    this.m_barcodeSettings = m_barcodeInsertDialog.GetBarcodeSettings();
+                    this.m_barcodeSettings = m_barcodeInsertDialog.ffg();
                     //높이와 폭 수정해주기
                     BarcodePropertyUtil.UpdateBarcodeSettingsDimensions(m_barcodeSettings);
 
                     //point getting action
                     m_pointGettingAction = actReceiver.CreatePointGettingAction();
-                    m_pointGettingAction.Tooltip = LocaleKeys.BarcodeInsertingAction_LowerLeftCorner;
+                    m_pointGettingAction.Tooltip = MJJ.BarcodeInsertingAction_LowerLeftCorner;
                     // The point-getting action is pushed and initialized before its completion
                     // handler is attached. The handler only needs to be in place before the user
                     // clicks.
@@ -162,12 +169,12 @@ namespace ScanMaster.Plugin.Action
                 else {
                     // When the dialog is cancelled, the action completes at once without a
                     // termination flag. It restores the arrow cursor and redraws everything.
-                    actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ARROW);
+                    actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                     if (m_ActionCompleted != null) {
                         m_ActionCompleted(this, new ActionResultEventArgs());
                     }
 
-                    actReceiver.InvalidateView(InvalidateViewLevels.ALL);
+                    actReceiver.InvalidateView(InvalidateViewLevels.All);
 
                 }
             }
@@ -191,13 +198,13 @@ namespace ScanMaster.Plugin.Action
             if (!e.TerminationOccurred) {
 
                 //new shape
-                var barcode = (IxtadorBarcode)ShapeFactory.CreateShape(IxtadorShapeType.BARCODE);
+                var barcode = (IxtadorBarcode)ShapeFactory.CreateShape(IxtadorShapeType.Barcode);
                 barcode.BarcodeSettings = this.m_barcodeSettings;
                 barcode.FlipHorizontally = this.m_barcodeInsertDialog.FlipHorizontally;
                 barcode.FlipVertically = this.m_barcodeInsertDialog.FlipVertically;
 
                 BarcodeProperties barcodeProperties = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
-                this.m_barcodeInsertDialog.SetBarcodeProperties(barcodeProperties);
+                this.m_barcodeInsertDialog.WE(barcodeProperties);
                 barcodeProperties.IsDynamic = this.m_barcodeInsertDialog.IsDynamic;
                 barcodeProperties.VariableName = this.m_barcodeInsertDialog.VariableName;
                 
@@ -220,14 +227,14 @@ namespace ScanMaster.Plugin.Action
 
                 // The token brackets AddNewShapes so the insert is recorded as one undo step under
                 // this name. ReturnToken has to follow the add.
-                var undoredoToken = this.m_actionReceiever.UndoRedoStack.IssueNewToken(this.m_actionReceiever.CanvasId, ApplicationStrings.UndoRedoToken_BarcodeInsertingAction_BarcodeInsert);
+                var undoredoToken = this.m_actionReceiever.UndoRedoStack.IssueNewToken(this.m_actionReceiever.CanvasId, EMJ.UndoRedoToken_BarcodeInsertingAction_BarcodeInsert);
                 this.m_actionReceiever.AddNewShapes(barcode);//canvasview에 추가됨
                 this.m_actionReceiever.UndoRedoStack.ReturnToken(undoredoToken);
 
                 // Moving out of the point-getting state stops Draw from painting the preview
                 // outline on the redraw that follows.
                 m_insertStatus = INSERT_STATUSES.FINISHED;
-                this.m_actionReceiever.InvalidateView(InvalidateViewLevels.ONLY_DRAW);
+                this.m_actionReceiever.InvalidateView(InvalidateViewLevels.ActionLayers);
 
                 // After insertion, the new barcode becomes the only selected shape.
                 this.m_actionReceiever.ClearSelectedShapes();//selectedshapes 초기화시킴
@@ -259,8 +266,8 @@ namespace ScanMaster.Plugin.Action
                     m_ActionCompleted(this, new ActionResultEventArgs(true));
                 }
 
-                this.m_actionReceiever.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ARROW);
-                this.m_actionReceiever.InvalidateView(InvalidateViewLevels.ALL);
+                this.m_actionReceiever.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                this.m_actionReceiever.InvalidateView(InvalidateViewLevels.All);
             }
             catch {
                 throw;
@@ -276,7 +283,7 @@ namespace ScanMaster.Plugin.Action
             try {
 				// Escape cancels through Terminate and is marked handled so no other handler acts
 				// on it.
-				if (keyEventArgs.KeyCode == Key.Escape) {
+				if (keyEventArgs.KeyCode == System.Windows.Forms.Keys.Escape) {
                     this.Terminate();
                     keyEventArgs.Handled = true;
                 }
@@ -317,7 +324,7 @@ namespace ScanMaster.Plugin.Action
             try {
                 // Only a draw-level invalidate is needed because the preview is an overlay and the
                 // shapes are unchanged.
-                this.m_actionReceiever.InvalidateView(InvalidateViewLevels.ONLY_DRAW);
+                this.m_actionReceiever.InvalidateView(InvalidateViewLevels.ActionLayers);
                 mouseEventArgs.Handled = true;
             }
             catch {
