@@ -33,6 +33,18 @@ namespace Tests.ScanMasterPart
             Assert.Equal(OpenEditorImageTypes.DownloadJob, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.MarkingDownload));
         }
 
+        // The tiling tab's names reach the tiling panel as its editor command with the tab's
+        // command, the cell mode ones as their own.
+        [Fact]
+        public void TheTilingTabsNamesReachThePanelsCommands()
+        {
+            Assert.Equal(OWJ.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingPathOptimization));
+            Assert.Equal(CMK.PathOptimization, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingPathOptimization));
+            Assert.Equal(OWJ.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingCellModeExplode));
+            Assert.Equal(CMK.CellModeExplode, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingCellModeExplode));
+            Assert.Equal(CMK.CellModeShowJumps, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingCellModeShowJumps));
+        }
+
         // Every shortcut the type manager offers must have a gesture (the ribbon manager keys its
         // bindings by gesture, and a null one throws) and a name that starts something.
         [Fact]

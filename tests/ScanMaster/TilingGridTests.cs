@@ -1,4 +1,5 @@
 using A;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data.Automation.Tiling;
 using Xunit;
@@ -20,6 +21,37 @@ namespace Tests.ScanMasterPart
             Assert.Equal(new[] { 10f, 15f, 20f, 25f }, grid.XPositions);
             Assert.Equal(new[] { 12.5f, 17.5f, 22.5f, 22.5f, 17.5f, 12.5f }, RJK.C(grid));
             Assert.Equal(new[] { 22f, 22f, 22f, 26f, 26f, 26f }, RJK.D(grid));
+        }
+
+        // The join's preview draws the grid's lines across the shapes of all its cells.
+        [Fact]
+        public void TheCellsShapesSpanFromTheirLowestToTheirHighestCorner()
+        {
+            var grid = new RectangularCellTilingGrid();
+            grid.TilingGridCellList.Add(Cell(Line(12, 2, 18, 8)));
+            grid.TilingGridCellList.Add(new ShapeDocument());
+            grid.TilingGridCellList.Add(Cell(Line(21, 12, 29, 18)));
+
+            Assert.Equal(12f, grid.GetMinPointFromAllCellDocument().X);
+            Assert.Equal(2f, grid.GetMinPointFromAllCellDocument().Y);
+            Assert.Equal(29f, grid.GetMaxPointFromAllCellDocument().X);
+            Assert.Equal(18f, grid.GetMaxPointFromAllCellDocument().Y);
+        }
+
+        private static ShapeDocument Cell(IxtadorShape shape)
+        {
+            var cell = new ShapeDocument();
+            cell.LayerList.Add(new IxtadorLayer());
+            cell.LayerList[0].AddShapes(new[] { shape });
+            return cell;
+        }
+
+        private static IxtadorLine Line(float x0, float y0, float x1, float y1)
+        {
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.StartPoint.Set(x0, y0);
+            line.EndPoint.Set(x1, y1);
+            return line;
         }
     }
 }

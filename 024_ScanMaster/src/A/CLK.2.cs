@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework;
 using Ixtador.Framework.UndoRedo;
+using ScanMaster.Automation.Tiling;
 using ScanMaster.Data.Automation.Tiling;
+using ScanMaster.Layer.Processing.Tiling.Actions;
 using ScanMaster.Data.Laser;
 using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
 
@@ -29,6 +31,14 @@ namespace A
         private int C;
 
         private bool disposed;
+
+        private TLK jumpsOverlay;
+
+        private LLK originalShapesOverlay;
+
+        private IAction runningAction;
+
+        private Ixtador.Forms.Canvas runningActionCanvas;
 
         public CLK(TilingAutomationObject tilingAutomationObject, QPJ scanProjectVM)
             : base(tilingAutomationObject, scanProjectVM)
@@ -62,6 +72,12 @@ namespace A
         public TilingCellFriendlyNameVM TilingFrindlyNameData { get; private set; }
 
         public DLK CellEditingVM { get; private set; }
+
+        /// <summary>
+        /// Whether the tiling's commands work on the cell chosen for editing (CellEditMode) or on
+        /// all the cells (GeneralMode).
+        /// </summary>
+        public TilingEditMode TilingViewMode { get; set; }
 
         /// <summary>
         /// The cells' contents and documents of the last calculation.
@@ -159,6 +175,8 @@ namespace A
                     return dlg.UndoHistory.Length > 0;
                 case OWJ.Redo:
                     return dlg.RedoHistory.Length > 0;
+                case OWJ.TilingToolbar:
+                    return IsTilingCommandEnabled((CMK)parameter);
                 default:
                     return false;
             }
@@ -174,7 +192,156 @@ namespace A
                 case OWJ.Redo:
                     PF();
                     break;
+                case OWJ.TilingToolbar:
+                    RunTilingCommand((CMK)parameter);
+                    break;
             }
+        }
+
+        /// <summary>
+        /// The views can always be switched; the other commands need the tiling's grid, and in
+        /// cell mode the cell chosen for editing.
+        /// </summary>
+        private bool IsTilingCommandEnabled(CMK command)
+        {
+            switch (command)
+            {
+                case CMK.ShowJumps:
+                case CMK.ShowCutterCompensation:
+                case CMK.ShowMarkingOrder:
+                case CMK.CellModeShowJumps:
+                case CMK.CellModeShowCutterCompensation:
+                case CMK.CellModeShowMarkingOrder:
+                    return true;
+                case CMK.DirectionalOptimization:
+                case CMK.PathOptimization:
+                case CMK.JoinOperation:
+                    return TilingAutomationObject.TilingGrid != null;
+                default:
+                    return TilingAutomationObject.TilingGrid != null && CellEditingVM.SelectedCellData != null;
+            }
+        }
+
+        /// <summary>
+        /// Runs a command of the tiling tab: a cell mode command on the cell chosen for editing,
+        /// on its editor's canvas, the others on all the cells, on the panel's canvas. The views
+        /// switch the ribbon's tiling view toggles.
+        /// </summary>
+        private void RunTilingCommand(CMK command)
+        {
+            bool cellMode = command >= CMK.CellModeDirectionalOptimization;
+            Ixtador.Forms.Canvas canvas = cellMode ? CellEditingVM.TilingCellEditorControl.Canvas : dkw;
+            TilingViewMode = cellMode ? TilingEditMode.CellEditMode : TilingEditMode.GeneralMode;
+            switch (command)
+            {
+                case CMK.DirectionalOptimization:
+                case CMK.CellModeDirectionalOptimization:
+                    RunDirectionalOptimization(canvas);
+                    break;
+                case CMK.PathOptimization:
+                case CMK.CellModePathOptimization:
+                    RunPathOptimization(canvas);
+                    break;
+                case CMK.JoinOperation:
+                case CMK.CellModeJoinOperation:
+                    RunJoinOperation(canvas);
+                    break;
+                case CMK.CellModeExplode:
+                    canvas.StartOperation(CanvasOperation.Explode);
+                    break;
+                case CMK.ShowJumps:
+                case CMK.CellModeShowJumps:
+                    HMJ ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+                    ribbon.TilingViewFirstEnabled = !ribbon.TilingViewFirstEnabled;
+                    AddOverlays();
+                    AD();
+                    break;
+                case CMK.ShowCutterCompensation:
+                case CMK.CellModeShowCutterCompensation:
+                    ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+                    ribbon.TilingViewSecondEnabled = !ribbon.TilingViewSecondEnabled;
+                    AddOverlays();
+                    AD();
+                    break;
+                case CMK.ShowMarkingOrder:
+                case CMK.CellModeShowMarkingOrder:
+                    ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+                    ribbon.TilingViewThirdEnabled = !ribbon.TilingViewThirdEnabled;
+                    AD();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The directional optimisation asks its settings in a WPF window; it is made here so that
+        /// the panel's other commands do not need WPF loaded.
+        /// </summary>
+        private void RunDirectionalOptimization(Ixtador.Forms.Canvas canvas)
+        {
+            DirectionalOptimizationAction action = new DirectionalOptimizationAction(this);
+            StartAction(canvas, action);
+            action.InitializeWithSynchronizationCheck(canvas);
+        }
+
+        private void RunPathOptimization(Ixtador.Forms.Canvas canvas)
+        {
+            TilingPathOptimizerAction action = new TilingPathOptimizerAction(this);
+            StartAction(canvas, action);
+            action.Initialize(canvas);
+        }
+
+        private void RunJoinOperation(Ixtador.Forms.Canvas canvas)
+        {
+            TilingJoinShapesAction action = new TilingJoinShapesAction(this, A);
+            StartAction(canvas, action);
+            action.Initialize(canvas);
+        }
+
+        /// <summary>
+        /// The jumps and cutter compensation overlays join the panel's canvas when a view is first
+        /// switched; each draws while its ribbon toggle is on.
+        /// </summary>
+        private void AddOverlays()
+        {
+            if (jumpsOverlay == null)
+            {
+                jumpsOverlay = new TLK(this, A);
+                originalShapesOverlay = new LLK(this, A);
+                dkw.AddCustomShape(jumpsOverlay);
+                dkw.AddCustomShape(originalShapesOverlay);
+            }
+        }
+
+        /// <summary>
+        /// A tiling action takes the canvas it works on until it ends (AD).
+        /// </summary>
+        private void StartAction(Ixtador.Forms.Canvas canvas, IAction action)
+        {
+            canvas.TerminateCurrentActions();
+            runningAction = action;
+            runningActionCanvas = canvas;
+            canvas.PushAction(action);
+        }
+
+        /// <summary>
+        /// The tiling action ended or a view was switched: the action's canvas goes back to
+        /// picking shapes, and the panel, its jumps and cutter compensation overlays and the cell
+        /// are redrawn.
+        /// </summary>
+        internal void AD()
+        {
+            if (runningAction != null)
+            {
+                runningAction = null;
+                runningActionCanvas.TerminatePanOrZoom();
+            }
+            if (jumpsOverlay != null)
+            {
+                jumpsOverlay.C();
+                originalShapesOverlay.RequestRefresh();
+            }
+            EG();
+            CellEditingVM.TilingCellEditorControl.WE();
         }
 
         /// <summary>
@@ -208,7 +375,7 @@ namespace A
         /// <summary>
         /// After the XY table script: recalculates when due and refreshes the panel.
         /// </summary>
-        private void BF(bool refreshFriendlyNames)
+        internal void BF(bool refreshFriendlyNames)
         {
             JF();
             CF(refreshFriendlyNames);

@@ -8,6 +8,8 @@ namespace A
     /// </summary>
     internal sealed class DLK
     {
+        private ScanMaster.Automation.Tiling.CellData selectedCellData;
+
         public DLK()
         {
             TilingCellEditorControl = new TilingCellEditorControl();
@@ -22,8 +24,17 @@ namespace A
 
         /// <summary>
         /// The cell chosen for editing (its document and place in the grid); none until a cell
-        /// is chosen.
+        /// is chosen. The editor's canvas shows the cell's document, so its edits are undone on
+        /// the editor's stack.
         /// </summary>
-        public ScanMaster.Automation.Tiling.CellData SelectedCellData { get; set; }
+        public ScanMaster.Automation.Tiling.CellData SelectedCellData
+        {
+            get { return selectedCellData; }
+            set
+            {
+                selectedCellData = value;
+                TilingCellEditorControl.Canvas.Document = value != null ? value.Document : null;
+            }
+        }
     }
 }

@@ -4,9 +4,9 @@ using Ixtador.Forms.Cad;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
-using ScanMaster.Automation.Tiling;
+using A;
 
-namespace A
+namespace ScanMaster.Automation.Tiling
 {
     /// <summary>
     /// This is a canvas action that shows the directional optimization dialog once. It then
@@ -92,64 +92,64 @@ namespace A
                         cmlCell.TilingAutomationObject.TilingDirectionalOptimizeInfo.Tolerance = directionalOptimizeVM.TolerancePercentage;
                         cmlCell.TilingAutomationObject.IsDirectionalOptimizationApplied = true;
                     }
-                    else if (cmlCell.TilingViewMode == TilingViewMode.TilingCellEditor)
+                    else if (cmlCell.TilingViewMode == TilingEditMode.CellEditMode)
                     {
                         //Get the latest updated rectangles on ShapeDocument for potential wrong optimization
                         directionalOptimizeComplexShapes = new List<IxtadorShape>();
                         // The list is filled by this call and read by the count check below. It
                         // must be a fresh list on each run.
-                        currentShapeDocument = TilingUtil.A(cmlCell, directionalOptimizeComplexShapes);
+                        currentShapeDocument = TilingUtil.GetSelectedCellShapesIfNotSynchronized(cmlCell, directionalOptimizeComplexShapes);
 
                         //We should try to perform the directional optimization since there are complex shape(s)
                         if (directionalOptimizeComplexShapes.Count > 0)
                         {
                             // A token is issued only when there are complex shapes. An empty
                             // result leaves the undo stack and the view unchanged.
-                            undoRedoToken = actReceiver.UndoRedoStack.IssueNewToken(actReceiver.CanvasId, AnalysisSuiteResources.DirectionalOptimizationAction_DirectionalOptimization);
+                            undoRedoToken = actReceiver.UndoRedoStack.IssueNewToken(actReceiver.CanvasId, MJJ.DirectionalOptimizationAction_DirectionalOptimization);
 
                             //Clone the shape document for undoRedo purpose
                             shapeDocumentClone = ScanMaster.Data.Util.TilingSupportiveFunctions.CloneShapeDocument(currentShapeDocument);
 
                             //Perform the DirectionalOptimization on all updated rectangles and add its directional optimized results to layer 0
-                            directionalOptimizedShapes = TilingUtil.A(directionalOptimizeComplexShapes, directionalOptimizeVM.IsExplodeComplexShapes, directionalOptimizeVM.TolerancePercentage, directionalOptimizeVM.SortDirection);
-                            // fjm runs on the document before the optimized shapes are added to
+                            directionalOptimizedShapes = TilingUtil.SortShapesDirectional(directionalOptimizeComplexShapes, directionalOptimizeVM.IsExplodeComplexShapes, directionalOptimizeVM.TolerancePercentage, directionalOptimizeVM.SortDirection);
+                            // ClearShapeDocument runs on the document before the optimized shapes are added to
                             // layer 0. With the order swapped, it would also act on the newly
                             // added shapes.
-                            TilingUtil.fjm(currentShapeDocument);
+                            TilingUtil.ClearShapeDocument(currentShapeDocument);
                             currentShapeDocument.LayerList[0].AddShapes(directionalOptimizedShapes);
 
                             //Undo/Redo related operations
-                            propertyChangedCommand = new TilingCellShapeDocumentPropertyChangedCommand(cmlCell.CellEditingVM.TilingCellEditorControl.WE, currentShapeDocument, shapeDocumentClone);
+                            propertyChangedCommand = new TilingCellShapeDocumentPropertyChangedCommand(cmlCell.CellEditingVM.TilingCellEditorControl.Canvas.UndoRedoTargetDocumentId, currentShapeDocument, shapeDocumentClone);
                             undoRedoToken.AddCommand(propertyChangedCommand);
                             // The selection is cleared before the token is returned, because the
                             // selected shapes may no longer exist in the document after the
                             // change.
                             actReceiver.ClearSelectedShapes();
                             actReceiver.UndoRedoStack.ReturnToken(undoRedoToken);
-                            actReceiver.InvalidateView(InvalidateViewLevels.Content);
+                            actReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                         }
                     }
-                    else if (cmlCell.TilingViewMode == TilingViewMode.TilingToWaferLayout)
+                    else if (cmlCell.TilingViewMode == TilingEditMode.GeneralMode)
                     {
                         // Every cell on all sheets is processed inside the delegate passed to WE.
                         // This branch issues no undo token, so the layout-wide optimization cannot
                         // be undone through the undo stack.
                         cmlCell.WE(() =>
                         {
-                            foreach (ShapeDocument shapeDocument in TilingUtil.A(cmlCell))
+                            foreach (ShapeDocument shapeDocument in TilingUtil.GetCellDocumentListIfNotSynchronized(cmlCell))
                             {
-                                IList<IxtadorShape> complexShapes = TilingUtil.A(shapeDocument);
-                                // Documents without complex shapes are left as they are; fjm is
+                                IList<IxtadorShape> complexShapes = TilingUtil.GetShapeList(shapeDocument);
+                                // Documents without complex shapes are left as they are; ClearShapeDocument is
                                 // not run on them.
                                 if (complexShapes.Count > 0)
                                 {
-                                    IList<IxtadorShape> optimizedShapes = TilingUtil.A(complexShapes, directionalOptimizeVM.IsExplodeComplexShapes, directionalOptimizeVM.TolerancePercentage, directionalOptimizeVM.SortDirection);
-                                    TilingUtil.fjm(shapeDocument);
+                                    IList<IxtadorShape> optimizedShapes = TilingUtil.SortShapesDirectional(complexShapes, directionalOptimizeVM.IsExplodeComplexShapes, directionalOptimizeVM.TolerancePercentage, directionalOptimizeVM.SortDirection);
+                                    TilingUtil.ClearShapeDocument(shapeDocument);
                                     shapeDocument.LayerList[0].AddShapes(optimizedShapes);
                                 }
                             }
                         });
-                        actReceiver.InvalidateView(InvalidateViewLevels.Content);
+                        actReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     }
                 }
             }
@@ -206,57 +206,57 @@ namespace A
             if (dialogResult.Value)
             {
                 //Tiling Cell editor: Perform directional optimization on the current selected cell
-                if (cmlCell.TilingViewMode == TilingViewMode.TilingCellEditor)
+                if (cmlCell.TilingViewMode == TilingEditMode.CellEditMode)
                 {
                     //Get the latest updated rectangles on ShapeDocument for potential wrong optimization
                     complexShapes = new List<IxtadorShape>();
-                    currentShapeDocument = TilingUtil.B(cmlCell, complexShapes);
+                    currentShapeDocument = TilingUtil.GetSelectedCellShapes(cmlCell, complexShapes);
 
                     // With no complex shapes, nothing is changed, no undo entry is created and the
                     // view is not redrawn.
                     if (complexShapes.Count > 0)
                     {
-                        undoRedoToken = actReceiver.UndoRedoStack.IssueNewToken(actReceiver.CanvasId, AnalysisSuiteResources.DirectionalOptimizationAction_DirectionalOptimization);
+                        undoRedoToken = actReceiver.UndoRedoStack.IssueNewToken(actReceiver.CanvasId, MJJ.DirectionalOptimizationAction_DirectionalOptimization);
 
                         //Clone the shape document for undoRedo purpose
                         shapeDocumentClone = ScanMaster.Data.Util.TilingSupportiveFunctions.CloneShapeDocument(currentShapeDocument);
 
                         //Perform the DirectionalOptimization on all updated rectangles and add its directional optimized results to layer 0
-                        optimizedShapes = TilingUtil.A(complexShapes, directionalOptimizeVM.IsExplodeComplexShapes, directionalOptimizeVM.TolerancePercentage, directionalOptimizeVM.SortDirection);
-                        // fjm must come before the new shapes are added to layer 0, so it only
+                        optimizedShapes = TilingUtil.SortShapesDirectional(complexShapes, directionalOptimizeVM.IsExplodeComplexShapes, directionalOptimizeVM.TolerancePercentage, directionalOptimizeVM.SortDirection);
+                        // ClearShapeDocument must come before the new shapes are added to layer 0, so it only
                         // sees the document's earlier content.
-                        TilingUtil.fjm(currentShapeDocument);
+                        TilingUtil.ClearShapeDocument(currentShapeDocument);
                         currentShapeDocument.LayerList[0].AddShapes(optimizedShapes);
 
                         //Undo/Redo related operations
-                        propertyChangedCommand = new TilingCellShapeDocumentPropertyChangedCommand(cmlCell.CellEditingVM.TilingCellEditorControl.WE, currentShapeDocument, shapeDocumentClone);
+                        propertyChangedCommand = new TilingCellShapeDocumentPropertyChangedCommand(cmlCell.CellEditingVM.TilingCellEditorControl.Canvas.UndoRedoTargetDocumentId, currentShapeDocument, shapeDocumentClone);
                         undoRedoToken.AddCommand(propertyChangedCommand);
                         actReceiver.ClearSelectedShapes();
                         actReceiver.UndoRedoStack.ReturnToken(undoRedoToken);
-                        actReceiver.InvalidateView(InvalidateViewLevels.Content);
+                        actReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     }
                 }
                 //Tiling to Wafer layout: Perform Directional Optimization on all cells on all sheets
-                else if (cmlCell.TilingViewMode == TilingViewMode.TilingToWaferLayout)
+                else if (cmlCell.TilingViewMode == TilingEditMode.GeneralMode)
                 {
                     // Every cell on all sheets is processed inside the delegate passed to WE. No
                     // undo token is issued here, unlike the cell-editor branch.
                     cmlCell.WE(() =>
                     {
-                        foreach (ShapeDocument shapeDocument in TilingUtil.A(cmlCell))
+                        foreach (ShapeDocument shapeDocument in TilingUtil.GetCellDocumentListIfNotSynchronized(cmlCell))
                         {
-                            IList<IxtadorShape> documentComplexShapes = TilingUtil.A(shapeDocument);
-                            // Documents without complex shapes are skipped entirely, so fjm only
+                            IList<IxtadorShape> documentComplexShapes = TilingUtil.GetShapeList(shapeDocument);
+                            // Documents without complex shapes are skipped entirely, so ClearShapeDocument only
                             // runs where new shapes will be added.
                             if (documentComplexShapes.Count > 0)
                             {
-                                IList<IxtadorShape> documentOptimizedShapes = TilingUtil.A(documentComplexShapes, directionalOptimizeVM.IsExplodeComplexShapes, directionalOptimizeVM.TolerancePercentage, directionalOptimizeVM.SortDirection);
-                                TilingUtil.fjm(shapeDocument);
+                                IList<IxtadorShape> documentOptimizedShapes = TilingUtil.SortShapesDirectional(documentComplexShapes, directionalOptimizeVM.IsExplodeComplexShapes, directionalOptimizeVM.TolerancePercentage, directionalOptimizeVM.SortDirection);
+                                TilingUtil.ClearShapeDocument(shapeDocument);
                                 shapeDocument.LayerList[0].AddShapes(documentOptimizedShapes);
                             }
                         }
                     });
-                    actReceiver.InvalidateView(InvalidateViewLevels.Content);
+                    actReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                 }
             }
 
@@ -279,7 +279,7 @@ namespace A
         /// </summary>
         public void KeyDown(CanvasKeyEventArgs keyEventArgs)
         {
-            if (keyEventArgs.KeyCode == KeyCodes.K)
+            if (keyEventArgs.KeyCode == System.Windows.Forms.Keys.K)
             {
 
                 if (ActionCompleted != null)

@@ -27,7 +27,6 @@ using Ixtador.Sectioning;
 using ScanMaster;
 using ScanMaster.Automation;
 using ScanMaster.Automation.Tiling;
-using ScanMaster.Project;
 
 
 using RALVELIO;
@@ -66,7 +65,7 @@ namespace A
         {
           // Reads the ribbon toggle on every draw, so switching it takes effect on the next
           // repaint without a refresh request.
-          return projectHost.TwoDScanProjectService.Ribbon2DManager.D;
+          return projectHost.TwoDScanProjectService.Ribbon2DManager.TilingViewSecondEnabled;
         }
         catch (Exception ex)
         {
@@ -101,7 +100,7 @@ namespace A
     /// <summary>
     /// Rebuilds the outline list. While scan images still need syncing nothing from the current
     /// view is added. In one view mode the outlines come only from the current view's shapes; the
-    /// flag can instead route collection through every document that TilingUtil.B returns.
+    /// flag can instead route collection through every document that TilingUtil.GetCellDocumentList returns.
     /// </summary>
     private void RefreshOriginalShapes()
     {
@@ -127,7 +126,7 @@ namespace A
         else if ((int)tilingView.TilingViewMode == ROK.A(148014))
         {
           list = new List<IxtadorShape>();
-          TilingUtil.A(tilingView, list);
+          TilingUtil.GetSelectedCellShapesIfNotSynchronized(tilingView, list);
           if (list.Count > 0)
           {
             enumerator = list.GetEnumerator();
@@ -160,12 +159,12 @@ namespace A
         // already filled the list, so nothing here removes duplicates between the two passes.
         if (flag)
         {
-          enumerator2 = TilingUtil.B(tilingView).GetEnumerator();
+          enumerator2 = TilingUtil.GetCellDocumentList(tilingView).GetEnumerator();
           try
           {
             while (enumerator2.MoveNext())
             {
-              list2 = TilingUtil.A(enumerator2.Current);
+              list2 = TilingUtil.GetShapeList(enumerator2.Current);
               if (list2.Count > 0)
               {
                 enumerator = list2.GetEnumerator();

@@ -45,6 +45,7 @@ namespace A
         Comment,
         Uncomment,
         Replace,
-        EngravingMarking
+        EngravingMarking,
+        TilingToolbar
     }
 }

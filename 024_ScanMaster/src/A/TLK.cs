@@ -36,7 +36,7 @@ internal class TLK : ICustomShape
             {
                 // Any failure is logged with this instance and then rethrown, so the draw call
                 // also fails.
-                return services.TwoDScanProjectService.Ribbon2DManager.C;
+                return services.TwoDScanProjectService.Ribbon2DManager.TilingViewFirstEnabled;
             }
             catch (Exception ex)
             {
@@ -240,13 +240,13 @@ internal class TLK : ICustomShape
 
             if (drawAllTiles)
             {
-                documents = ScanMaster.Automation.Tiling.TilingUtil.B(tilingView)
+                documents = ScanMaster.Automation.Tiling.TilingUtil.GetCellDocumentList(tilingView)
                     .GetEnumerator();
                 try
                 {
                     while (documents.MoveNext())
                     {
-                        shapes = ScanMaster.Automation.Tiling.TilingUtil.A(documents.Current);
+                        shapes = ScanMaster.Automation.Tiling.TilingUtil.GetShapeList(documents.Current);
                         if (shapes.Count > ROK.A(149278))
                         {
                             shapeEnumerator = shapes.GetEnumerator();
@@ -314,7 +314,7 @@ internal class TLK : ICustomShape
         {
             lastEnd = new IxtadorPoint();
             cellIndex = tilingView.CellEditingVM.SelectedCellData.CellIndex;
-            documents = FMK.A(tilingView.TilingAutomationObject);
+            documents = ScanMaster.Automation.Tiling.TilingUtil.GetScanOrderedCellDocuments(tilingView.TilingAutomationObject);
             TilingGridBase grid = tilingView.TilingAutomationObject.TilingGrid;
             rectangularGrid = grid as RectangularCellTilingGrid;
             mosaicGrid = grid as MosaicCellTilingGrid;
@@ -346,7 +346,7 @@ internal class TLK : ICustomShape
                 // none exists, lastEnd keeps its fresh starting value.
                 for (; !found && previous > ROK.A(149334); previous -= ROK.A(149330))
                 {
-                    previousShapes = ScanMaster.Automation.Tiling.TilingUtil.A(documents[previous]);
+                    previousShapes = ScanMaster.Automation.Tiling.TilingUtil.GetShapeList(documents[previous]);
                     if (previousShapes.Count > ROK.A(149306))
                     {
                         shapeIndex = previousShapes.Count - ROK.A(149310);
@@ -370,7 +370,7 @@ internal class TLK : ICustomShape
                     }
                 }
 
-                currentShapes = ScanMaster.Automation.Tiling.TilingUtil.A(documents[current]);
+                currentShapes = ScanMaster.Automation.Tiling.TilingUtil.GetShapeList(documents[current]);
                 if (currentShapes.Count > ROK.A(149338))
                 {
                     shapeEnumerator = currentShapes.GetEnumerator();

@@ -20,7 +20,8 @@ namespace ScanMaster.NewStructure
         /// The 2D commands that the ribbon and the shortcut keys start by name (the names of
         /// Commands): each starts a device command or adds an element (OpenEditorImageTypes), a
         /// canvas operation, a shape to insert, an editor command (OWJ, with the operation it hands
-        /// on) or the project's command of the application menu of the same action.
+        /// on, a tiling tab's command CMK to the tiling panel) or the project's command of the
+        /// application menu of the same action.
         /// </summary>
         internal static class UIShortcutCommand
         {
@@ -159,6 +160,20 @@ namespace ScanMaster.NewStructure
                 Add(Commands.SpacingHorizontallyEvenly, CanvasOperation.DistributeHorizontally);
                 Add(Commands.SpacingVerticallyEvenly, CanvasOperation.DistributeVertically);
                 Add(Commands.MeasureLinear, CanvasOperation.LinearLengthMeasurement);
+
+                Add(Commands.TilingDirectionalOptimization, OWJ.TilingToolbar, CMK.DirectionalOptimization);
+                Add(Commands.TilingShowJumps, OWJ.TilingToolbar, CMK.ShowJumps);
+                Add(Commands.TilingPathOptimization, OWJ.TilingToolbar, CMK.PathOptimization);
+                Add(Commands.TilingJoinOperation, OWJ.TilingToolbar, CMK.JoinOperation);
+                Add(Commands.TilingShowCutterCompensation, OWJ.TilingToolbar, CMK.ShowCutterCompensation);
+                Add(Commands.TilingShowMarkingOrder, OWJ.TilingToolbar, CMK.ShowMarkingOrder);
+                Add(Commands.TilingCellModeDirectionalOptimization, OWJ.TilingToolbar, CMK.CellModeDirectionalOptimization);
+                Add(Commands.TilingCellModeShowJumps, OWJ.TilingToolbar, CMK.CellModeShowJumps);
+                Add(Commands.TilingCellModePathOptimization, OWJ.TilingToolbar, CMK.CellModePathOptimization);
+                Add(Commands.TilingCellModeJoinOperation, OWJ.TilingToolbar, CMK.CellModeJoinOperation);
+                Add(Commands.TilingCellModeShowCutterCompensation, OWJ.TilingToolbar, CMK.CellModeShowCutterCompensation);
+                Add(Commands.TilingCellModeShowMarkingOrder, OWJ.TilingToolbar, CMK.CellModeShowMarkingOrder);
+                Add(Commands.TilingCellModeExplode, OWJ.TilingToolbar, CMK.CellModeExplode);
 
                 Add(Commands.ScriptComment, OWJ.Comment);
                 Add(Commands.ScriptUncomment, OWJ.Uncomment);

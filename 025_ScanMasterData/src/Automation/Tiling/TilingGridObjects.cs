@@ -496,6 +496,37 @@ namespace ScanMaster.Data.Automation.Tiling
             // Serialize index out of range.
             this.tileScanningOrder = tileScanningOrder;
         }
+
+        /// <summary>
+        /// The lower left corner of the shapes of all the cells' documents.
+        /// </summary>
+        public IxtadorPoint GetMinPointFromAllCellDocument()
+        {
+            return GetCellDocumentsBoundary().LowerLeftPoint;
+        }
+
+        /// <summary>
+        /// The upper right corner of the shapes of all the cells' documents.
+        /// </summary>
+        public IxtadorPoint GetMaxPointFromAllCellDocument()
+        {
+            return GetCellDocumentsBoundary().UpperRightPoint;
+        }
+
+        private IxtadorRectangle GetCellDocumentsBoundary()
+        {
+            List<IxtadorShape> shapes = new List<IxtadorShape>();
+            foreach (ShapeDocument document in TilingGridCellList)
+            {
+                foreach (IxtadorShape shape in document)
+                {
+                    shapes.Add(shape);
+                }
+            }
+            IxtadorRectangle boundary = new IxtadorRectangle();
+            Ixtador.Framework.Util.ShapeUtil.Boundary(shapes, boundary);
+            return boundary;
+        }
     }
 
     /// <summary>

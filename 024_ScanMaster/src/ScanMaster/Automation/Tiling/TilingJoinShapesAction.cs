@@ -13,6 +13,8 @@ using ScanMaster.Data.Laser;
 using ScanMaster.Data.Util;
 
 using ScanMaster.PropertyViewer;
+using TilingControlManager = global::A.CLK;
+using TilingAutomationViewModel = global::A.HKJ;
 
 namespace ScanMaster.Automation.Tiling
 {
@@ -60,25 +62,20 @@ namespace ScanMaster.Automation.Tiling
         }
 
         /// <summary>
-        /// Teardown order is fixed: stop the preview, notify listeners, clear the action, then
-        /// refresh the preview. Listeners therefore see the action finish while it is still the
-        /// current action.
+        /// Teardown order is fixed: notify listeners, then clear the action. Listeners therefore
+        /// see the action finish while it is still the current action.
         /// </summary>
         private void DoTerminatedOperation()
         {
             try
             {
-                _tilingControlManager.StopPreviewing(true);
-
                 if (ActionCompleted != null)
                 {
                     //notify the action is finished
                     ActionCompleted(this, new ActionResultEventArgs());
                 }
 
-                _tilingControlManager.ClearAction();
-
-                _tilingControlManager.RefreshPreviewing(false);
+                _tilingControlManager.AD();
             }
             catch (Exception exc)
             {
@@ -127,16 +124,16 @@ namespace ScanMaster.Automation.Tiling
                     _tilingControlManager.TilingAutomationObject.TilingJoinOperationInfo.Copy(operationInfo);
                     _tilingControlManager.TilingAutomationObject.IsJoinOperationApplied = true;
                 }
-                else if(_tilingControlManager.TilingViewMode == TilingViewMode.CellDocumentEditMode) //cell mode
+                else if(_tilingControlManager.TilingViewMode == TilingEditMode.CellEditMode) //cell mode
                 {
                     List<IxtadorShape> changedShapeList = new List<IxtadorShape>();
                     // changedShapeList is filled by this call. If it stays empty, the cell is left
                     // untouched and no undo token is issued.
-                    ShapeDocument curShapeDocument = TilingUtil.GetCellDocumentFromTilingGrid(_tilingControlManager, changedShapeList);
+                    ShapeDocument curShapeDocument = TilingUtil.GetSelectedCellShapes(_tilingControlManager, changedShapeList);
 
                     if (changedShapeList.Count > 0)
                     {
-                        ActionToken actionToken = _actionReceiver.UndoRedoStack.IssueNewToken(_actionReceiver.CanvasId, Properties.Resources.JoinOperationAction_JoinShapes);
+                        ActionToken actionToken = _actionReceiver.UndoRedoStack.IssueNewToken(_actionReceiver.CanvasId, A.MJJ.JoinOperationAction_JoinShapes);
 
                         // The snapshot must be taken before any shape is changed. The undo command
                         // restores this copy.
@@ -146,16 +143,16 @@ namespace ScanMaster.Automation.Tiling
                         // carry each source shape's settings.
                         AddOverridingElevation(changedShapeList, curShapeDocument);
 
-                        IList<IxtadorShape> resultShapeList = TilingUtil.GetResultShape(changedShapeList, operationInfo);
+                        IList<IxtadorShape> resultShapeList = TilingUtil.JoinShapes(changedShapeList, operationInfo);
 
                         // The old shapes are removed, and all result shapes then go into the first
                         // layer, whatever layer the sources were on.
-                        TilingUtil.RemoveAllIxtadorShapes(curShapeDocument);
+                        TilingUtil.ClearShapeDocument(curShapeDocument);
 
                         //add result shape
                         curShapeDocument.LayerList[0].AddShapes(resultShapeList);
 
-                        TilingCellShapeDocumentPropertyChangedCommand command = new TilingCellShapeDocumentPropertyChangedCommand(_tilingControlManager.CellEditingVM.TilingCellEditorControl.TilingCellEditor, curShapeDocument, oldShapeDocument);
+                        TilingCellShapeDocumentPropertyChangedCommand command = new TilingCellShapeDocumentPropertyChangedCommand(_tilingControlManager.CellEditingVM.TilingCellEditorControl.Canvas.UndoRedoTargetDocumentId, curShapeDocument, oldShapeDocument);
 
                         actionToken.AddCommand(command);
 
@@ -165,23 +162,23 @@ namespace ScanMaster.Automation.Tiling
                         // the whole cell replacement as one step.
                         _actionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-                        _actionReceiver.InvalidateView(InvalidateViewLevels.EditingData_IxtadorShapes);
+                        _actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     }
                 }
-                else if(_tilingControlManager.TilingViewMode == TilingViewMode.TilingEditMode)
+                else if(_tilingControlManager.TilingViewMode == TilingEditMode.GeneralMode)
                 {                
                     // Every cell of the grid is joined inside the cell editor's action process.
                     // This branch issues no undo token of its own.
-                    _tilingControlManager.DoActionProcessOnTilingCellEditor(new Action(
+                    _tilingControlManager.WE(new Action(
                     delegate
                     {
                         try
                         {
-                            IList<ShapeDocument> shapeDocumentList = TilingUtil.GetCellDocumentListFromTilingGrid(_tilingControlManager);
+                            IList<ShapeDocument> shapeDocumentList = TilingUtil.GetCellDocumentList(_tilingControlManager);
 
                             foreach (ShapeDocument shapeDocument in shapeDocumentList)
                             {
-                                IList<IxtadorShape> ixtadorShapeList = TilingUtil.GetIxtadorShapeDataFromShapeDocument(shapeDocument);
+                                IList<IxtadorShape> ixtadorShapeList = TilingUtil.GetShapeList(shapeDocument);
 
                                 // Cells with no shapes are skipped and keep their documents as
                                 // they are.
@@ -189,9 +186,9 @@ namespace ScanMaster.Automation.Tiling
                                 {
                                     AddOverridingElevation(ixtadorShapeList, shapeDocument);
 
-                                    IList<IxtadorShape> resultShapeList = TilingUtil.GetResultShape(ixtadorShapeList, operationInfo);
+                                    IList<IxtadorShape> resultShapeList = TilingUtil.JoinShapes(ixtadorShapeList, operationInfo);
 
-                                    TilingUtil.RemoveAllIxtadorShapes(shapeDocument);
+                                    TilingUtil.ClearShapeDocument(shapeDocument);
 
                                     //add result shape
                                     shapeDocument.LayerList[0].AddShapes(resultShapeList);
@@ -206,7 +203,7 @@ namespace ScanMaster.Automation.Tiling
                     }));
 
                     // Invalidation happens after the whole all-cell pass, not per cell.
-                    _actionReceiver.InvalidateView(InvalidateViewLevels.TilingCellEditorControl_TilingGrid_TilingControlManager);
+                    _actionReceiver.InvalidateView(InvalidateViewLevels.All);
                 }
 
                 DoTerminatedOperation();
@@ -226,7 +223,7 @@ namespace ScanMaster.Automation.Tiling
                 // from the live grid.
                 BuildJoiningInfo();
 
-                _actionReceiver.InvalidateView(InvalidateViewLevels.CanvasControl_Canvas, false);
+                _actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
             }
             catch (Exception exc)
             {
@@ -259,7 +256,7 @@ namespace ScanMaster.Automation.Tiling
                 
                 if(!_isImageSynchronizingMode)
                 {
-                    if(_tilingControlManager.TilingViewMode == TilingViewMode.CellDocumentEditMode) //cell mode
+                    if(_tilingControlManager.TilingViewMode == TilingEditMode.CellEditMode) //cell mode
                     {
                         isAllCellMode = false;
                     }
@@ -603,7 +600,7 @@ namespace ScanMaster.Automation.Tiling
                         foreach (var resultShapeData in resultShapeDataList)
                         {
                             // Text shapes are left out of the preview.
-                            if (resultShapeData.ResultShape.ShapeType != ShapeType.TextShape)
+                            if (resultShapeData.ResultShape.ShapeType != IxtadorShapeType.Text)
                             {
                                 DrawResultShapeData(resultShapeData, graphics);
                             }
@@ -634,7 +631,7 @@ namespace ScanMaster.Automation.Tiling
                     bool drawingMode = true;
                     if(!_isImageSynchronizingMode)
                     {
-                        if(_tilingControlManager.TilingViewMode == TilingViewMode.CellDocumentEditMode)
+                        if(_tilingControlManager.TilingViewMode == TilingEditMode.CellEditMode)
                         {
                             drawingMode = false;
                         }
@@ -688,7 +685,7 @@ namespace ScanMaster.Automation.Tiling
                         // Each cloned shape gets its resolved laser properties before any preview.
                         // This lets the join algorithm compare elevation and laser settings across
                         // shapes.
-                        AddOverridingElevation(TilingUtil.GetIxtadorShapeDataFromShapeDocument(documentFromCell), documentFromCell);
+                        AddOverridingElevation(TilingUtil.GetShapeList(documentFromCell), documentFromCell);
                     }
 
                     _tilingJoinToleranceVM = new TilingJoinToleranceVM(actReceiver);
@@ -730,7 +727,7 @@ namespace ScanMaster.Automation.Tiling
                         ActionCompleted(this, new ActionResultEventArgs());
                     }
 
-                    _tilingControlManager.ClearAction();
+                    _tilingControlManager.AD();
                 }
             }
             catch (Exception exc)
@@ -810,7 +807,7 @@ namespace ScanMaster.Automation.Tiling
                     ActionCompleted(this, new ActionResultEventArgs());
                 }
 
-                _tilingControlManager.ClearAction();
+                _tilingControlManager.AD();
             }
             catch (Exception exc)
             {

@@ -7,6 +7,7 @@ using Ixtador.Framework.UndoRedo;
 using ScanMaster.Automation.Tiling;
 using ScanMaster.Data.Util;
 using ScanMasterDesigner.Framework.Wpf;
+using TilingProcessingLayer = global::A.CLK;
 
 namespace ScanMaster.Layer.Processing.Tiling.Actions
 {
@@ -86,10 +87,10 @@ namespace ScanMaster.Layer.Processing.Tiling.Actions
         /// </summary>
         public void Initialize(IActionReceiver actReceiver)
         {
-            // The dialog is shown only in synchronised mode and only while optimisation is not yet
-            // marked applied. Every other case goes to the else branch.
-            if (this.IsSynchronizedWithScanImagesNeed
-                    && (this._layer.TilingAutomationObject.IsPathOptimizationApplied) == false)
+            // The dialog opens unless synchronised mode already has the optimisation applied. In
+            // that case a second invocation clears the flag, acting as a toggle.
+            if (!this.IsSynchronizedWithScanImagesNeed
+                    || (this._layer.TilingAutomationObject.IsPathOptimizationApplied) == false)
             {
                 // The dialog opens with the stored explode setting, so the last choice is the
                 // default.
@@ -107,29 +108,29 @@ namespace ScanMaster.Layer.Processing.Tiling.Actions
                     }
                     else
                     {
-                        if (this._layer.TilingViewMode == CustomerParameters.General_TilingViewMode.Single)
+                        if (this._layer.TilingViewMode == TilingEditMode.CellEditMode)
                         {
                             // Single view mode edits only the current cell, as one undoable step.
                             List<IxtadorShape> allShapes = new List<IxtadorShape>();
-                            ShapeDocument shapeDoc = TilingUtil.CollectTilingCellShapes(this._layer, allShapes);
+                            ShapeDocument shapeDoc = TilingUtil.GetSelectedCellShapes(this._layer, allShapes);
                             // With zero or one shape, nothing is changed and no undo token is
                             // issued.
                             if (allShapes.Count > 1)
                             {
-                                ActionToken token = actReceiver.UndoRedoStack.IssueNewToken(actReceiver.CanvasId, Strings.PathOptimizationAction_PathOptimization);
+                                ActionToken token = actReceiver.UndoRedoStack.IssueNewToken(actReceiver.CanvasId, A.MJJ.PathOptimizationAction_PathOptimization);
 
                                 // The snapshot must be taken before the layers are cleared, or
                                 // undo would restore an empty document.
                                 ShapeDocument oldShapeDoc = TilingSupportiveFunctions.CloneShapeDocument(shapeDoc);
 
-                                IList<IxtadorShape> explodedShapes = TilingUtil.ExplodeShapesIfNeeded(allShapes, vm.ExplodeComplexShapes);
+                                IList<IxtadorShape> explodedShapes = TilingUtil.SortShapesByClosestPath(allShapes, vm.ExplodeComplexShapes);
 
                                 // Every layer is emptied and all result shapes go into the first
                                 // layer. The cell ends up with a single populated layer.
-                                TilingUtil.ClearAllLayers(shapeDoc);
+                                TilingUtil.ClearShapeDocument(shapeDoc);
 
                                 shapeDoc.LayerList[0].AddShapes(explodedShapes);
-                                ScanMaster.Automation.Tiling.TilingCellShapeDocumentPropertyChangedCommand oCommand = new ScanMaster.Automation.Tiling.TilingCellShapeDocumentPropertyChangedCommand(this._layer.CellEditingVM.TilingCellEditorControl.ShapeRenderingAgent, shapeDoc, oldShapeDoc);
+                                ScanMaster.Automation.Tiling.TilingCellShapeDocumentPropertyChangedCommand oCommand = new ScanMaster.Automation.Tiling.TilingCellShapeDocumentPropertyChangedCommand(this._layer.CellEditingVM.TilingCellEditorControl.Canvas.UndoRedoTargetDocumentId, shapeDoc, oldShapeDoc);
                                 token.AddCommand(oCommand);
                                 // The old selection may point at shapes that were just replaced,
                                 // so it is cleared.
@@ -140,23 +141,23 @@ namespace ScanMaster.Layer.Processing.Tiling.Actions
                                 actReceiver.InvalidateView(InvalidateViewLevels.All);
                             }
                         }
-                        else if (this._layer.TilingViewMode == CustomerParameters.General_TilingViewMode.All)
+                        else if (this._layer.TilingViewMode == TilingEditMode.GeneralMode)
                         {
                             // All view mode rewrites every cell on the UI thread, with no undo
                             // command.
-                            this._layer.ExecuteOnTryCatchOnUI(() =>
+                            this._layer.WE(() =>
                             {
-                                foreach (var shapeDoc in TilingUtil.AllCellDocuments(this._layer))
+                                foreach (var shapeDoc in TilingUtil.GetCellDocumentList(this._layer))
                                 {
-                                    var allShapes = TilingUtil.CollectTilingCellShapes(shapeDoc);
+                                    var allShapes = TilingUtil.GetShapeList(shapeDoc);
 
                                     // Cells with two or fewer shapes are left unchanged here.
                                     // Single mode's threshold is more than one.
                                     if (allShapes.Count > 2)
                                     {
-                                        var explodedShapes = TilingUtil.ExplodeShapesIfNeeded(allShapes, vm.ExplodeComplexShapes);
+                                        var explodedShapes = TilingUtil.SortShapesByClosestPath(allShapes, vm.ExplodeComplexShapes);
 
-                                        TilingUtil.ClearAllLayers(shapeDoc);
+                                        TilingUtil.ClearShapeDocument(shapeDoc);
 
                                         shapeDoc.LayerList[0].AddShapes(explodedShapes);
                                     }
@@ -169,20 +170,17 @@ namespace ScanMaster.Layer.Processing.Tiling.Actions
             }
             else
             {
-                // Reached when not synchronised or already applied. The applied flag is reset to
-                // false if it was set.
+                // Reached when synchronised and already applied: the applied flag is reset.
                 if (this._layer.TilingAutomationObject.IsPathOptimizationApplied)
                     this._layer.TilingAutomationObject.IsPathOptimizationApplied = !this._layer.TilingAutomationObject.IsPathOptimizationApplied;
             }
 
-            // Runs on every path, so the operation is not requested again.
-            this._layer.NeedRunPathOptimizationOperation = false;
             if (_actionCompleted != null)
             {
                 // Listeners are notified before the action detaches from the layer.
                 _actionCompleted(this, new ActionResultEventArgs());
             }
-            this._layer.RemoveCustomizedAction();
+            this._layer.AD();
         }
 
         /// <summary>
@@ -191,13 +189,13 @@ namespace ScanMaster.Layer.Processing.Tiling.Actions
         /// </summary>
         public void KeyDown(CanvasKeyEventArgs keyEventArgs)
         {
-            if (keyEventArgs.KeyCode == System.Windows.Input.Key.Escape)
+            if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 if (_actionCompleted != null)
                 {
                     _actionCompleted(this, new ActionResultEventArgs());
                 }
-                this._layer.RemoveCustomizedAction();
+                this._layer.AD();
             }
         }
 
@@ -227,7 +225,7 @@ namespace ScanMaster.Layer.Processing.Tiling.Actions
             {
                 _actionCompleted(this, new ActionResultEventArgs());
             }
-            this._layer.RemoveCustomizedAction();
+            this._layer.AD();
         }
         #endregion
     }
