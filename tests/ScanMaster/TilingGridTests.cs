@@ -1,3 +1,4 @@
+using System.Linq;
 using A;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
@@ -21,6 +22,27 @@ namespace Tests.ScanMasterPart
             Assert.Equal(new[] { 10f, 15f, 20f, 25f }, grid.XPositions);
             Assert.Equal(new[] { 12.5f, 17.5f, 22.5f, 22.5f, 17.5f, 12.5f }, RJK.C(grid));
             Assert.Equal(new[] { 22f, 22f, 22f, 26f, 26f, 26f }, RJK.D(grid));
+        }
+
+        // The tiling's marking order view joins the cells' centres in the order they are marked,
+        // for a rectangular grid and a mosaic; a grid without a scan order has none.
+        [Fact]
+        public void TheMarkingOrderJoinsTheCellCentresInScanOrder()
+        {
+            var grid = new RectangularCellTilingGrid { CellScanInfo = new CellScanInfo(StartingCell.LowerLeft, CellScanDirection.HorizontalSerpentine) };
+            grid.A(new IxtadorPoint(10f, 20f), 3, 2, 5f, 4f);
+            Assert.Empty(TilingMarkingOrderOverlay.GetCellCentresInMarkingOrder(grid));
+            grid.fhn();
+
+            var centres = TilingMarkingOrderOverlay.GetCellCentresInMarkingOrder(grid);
+            Assert.Equal(RJK.C(grid), centres.Select(centre => centre.X));
+            Assert.Equal(RJK.D(grid), centres.Select(centre => centre.Y));
+
+            var mosaic = new MosaicCellTilingGrid();
+            mosaic.HalfEdgeStructure.GridInitialize(new[] { 0f, 10f, 20f }, new[] { 0f, 4f });
+            mosaic.ScanningOrder.Add(1);
+            mosaic.ScanningOrder.Add(0);
+            Assert.Equal(new[] { 15f, 5f }, TilingMarkingOrderOverlay.GetCellCentresInMarkingOrder(mosaic).Select(centre => centre.X));
         }
 
         // The join's preview draws the grid's lines across the shapes of all its cells.

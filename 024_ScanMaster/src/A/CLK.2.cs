@@ -267,6 +267,7 @@ namespace A
                 case CMK.CellModeShowMarkingOrder:
                     ribbon = A.TwoDScanProjectService.Ribbon2DManager;
                     ribbon.TilingViewThirdEnabled = !ribbon.TilingViewThirdEnabled;
+                    AddOverlays();
                     AD();
                     break;
             }
@@ -298,8 +299,8 @@ namespace A
         }
 
         /// <summary>
-        /// The jumps and cutter compensation overlays join the panel's canvas when a view is first
-        /// switched; each draws while its ribbon toggle is on.
+        /// The jumps, cutter compensation and marking order overlays join the panel's canvas when
+        /// a view is first switched; each draws while its ribbon toggle is on.
         /// </summary>
         private void AddOverlays()
         {
@@ -309,6 +310,7 @@ namespace A
                 originalShapesOverlay = new LLK(this, A);
                 dkw.AddCustomShape(jumpsOverlay);
                 dkw.AddCustomShape(originalShapesOverlay);
+                dkw.AddCustomShape(new TilingMarkingOrderOverlay(this, A));
             }
         }
 
@@ -325,8 +327,7 @@ namespace A
 
         /// <summary>
         /// The tiling action ended or a view was switched: the action's canvas goes back to
-        /// picking shapes, and the panel, its jumps and cutter compensation overlays and the cell
-        /// are redrawn.
+        /// picking shapes, and the panel, its overlays and the cell are redrawn.
         /// </summary>
         internal void AD()
         {

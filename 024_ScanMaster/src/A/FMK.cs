@@ -269,7 +269,7 @@ namespace A
         /// <summary>
         /// The cells of a rectangular grid are made from its lines; a mosaic has its own.
         /// </summary>
-        private static IList<IxtadorPolyline> GetCellPolygons(TilingGridBase grid)
+        internal static IList<IxtadorPolyline> GetCellPolygons(TilingGridBase grid)
         {
             HalfEdgeStructure structure = new HalfEdgeStructure();
             RectangularCellTilingGrid rectangularGrid = grid as RectangularCellTilingGrid;
