@@ -152,6 +152,7 @@ namespace A
         {
             IF();
             CF(true);
+            UpdateTilingToggles();
         }
 
         /// <summary>
@@ -343,6 +344,19 @@ namespace A
             }
             EG();
             CellEditingVM.TilingCellEditorControl.WE();
+            UpdateTilingToggles();
+        }
+
+        /// <summary>
+        /// The ribbon's edit and optimise toggles show whether the join, the directional and the
+        /// path optimisation are applied to the tiling.
+        /// </summary>
+        private void UpdateTilingToggles()
+        {
+            HMJ ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+            ribbon.TilingEditChecked = TilingAutomationObject.IsJoinOperationApplied;
+            ribbon.TilingOptimizeFirstChecked = TilingAutomationObject.IsDirectionalOptimizationApplied;
+            ribbon.TilingOptimizeSecondChecked = TilingAutomationObject.IsPathOptimizationApplied;
         }
 
         /// <summary>
