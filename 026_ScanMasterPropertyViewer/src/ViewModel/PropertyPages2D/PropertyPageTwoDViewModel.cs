@@ -275,7 +275,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     }
                     else
                     {
-                        result = new TextShapePropertyPageVM(shapeVMList, service);
+                        result = new Shapes2D.TextPropertyPage(shapeVMList, service);
 
                     }
                     break;
