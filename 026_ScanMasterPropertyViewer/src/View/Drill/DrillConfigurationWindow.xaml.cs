@@ -11,5 +11,13 @@ namespace ScanMaster.PropertyViewer.View.Drill
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// OK closes the window with a true result, so the recipes are saved.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
     }
 }

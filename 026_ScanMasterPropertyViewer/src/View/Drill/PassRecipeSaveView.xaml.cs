@@ -19,5 +19,13 @@ namespace ScanMaster.PropertyViewer.View.Drill
             InitializeComponent();
             DataContext = passRecipeSaveVM;
         }
+
+        /// <summary>
+        /// OK closes the dialog with a true result, so the passes are saved into the chosen recipe.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
     }
 }

@@ -13,5 +13,13 @@ namespace ScanMaster.PropertyViewer.View.Raster
             // Builds the XAML tree before the window is shown; named elements are null until then.
             InitializeComponent();
         }
+
+        /// <summary>
+        /// OK closes the window with a true result, so the configuration is accepted.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
     }
 }
