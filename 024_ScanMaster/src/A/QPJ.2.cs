@@ -687,6 +687,7 @@ namespace A
                         WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                         if (scanDocument != null)
                         {
+                            scanDocument.ScriptMessageReceived += OnScriptMessageReceived;
                             IsMarkingStarted = scanningHelper.StartScanningScanDocument(scanDocument);
                             scanningDocument = IsMarkingStarted ? scanDocument : null;
                         }
@@ -1707,10 +1708,24 @@ namespace A
             }
         }
 
+        /// <summary>
+        /// The script whose scan chunk is named (a marked script's chunk takes the script's name)
+        /// becomes the active editor, with the error's line marked; a chunk of no script of the
+        /// project does nothing.
+        /// </summary>
         public void NavigateToScriptError(string chunkName, int lineNumber)
         {
             try
             {
+                foreach (SPJ scriptEditor in ScriptEditorVMCollection)
+                {
+                    if (scriptEditor.Name == chunkName)
+                    {
+                        ActiveEditor = scriptEditor;
+                        HighlightScriptError(chunkName, lineNumber);
+                        break;
+                    }
+                }
             }
             catch (Exception ex)
             {
@@ -1719,10 +1734,20 @@ namespace A
             }
         }
 
+        /// <summary>
+        /// The named script's editor marks the line as an error and brings it into view.
+        /// </summary>
         public void HighlightScriptError(string scriptName, int lineNumber)
         {
             try
             {
+                foreach (SPJ scriptEditor in ScriptEditorVMCollection)
+                {
+                    if (scriptEditor.Name == scriptName)
+                    {
+                        scriptEditor.AddBookmark(lineNumber);
+                    }
+                }
             }
             catch (Exception ex)
             {

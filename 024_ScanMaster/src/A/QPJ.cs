@@ -202,19 +202,58 @@ namespace A
             }
         }
 
+        private readonly System.Collections.ObjectModel.ObservableCollection<WelveVex.ScanDevice.Base.ScriptMessage> scriptMessages = new System.Collections.ObjectModel.ObservableCollection<WelveVex.ScanDevice.Base.ScriptMessage>();
+
+        /// <summary>
+        /// The messages the scripts of the project's scan documents sent, oldest first: the output
+        /// tool window shows them.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<WelveVex.ScanDevice.Base.ScriptMessage> ScriptMessages
+        {
+            get
+            {
+                try
+                {
+                    return scriptMessages;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
+
         /// <summary>
         /// A message a script of the project's running scan document sends (its report or its
-        /// error) goes to the output, as the device errors of such a run do.
+        /// error) goes to the output, as the device errors of such a run do. The scan document
+        /// raises it on its own thread, so the list is added to on the main thread.
         /// </summary>
         internal void WE(WelveVex.ScanDevice.Base.ScriptMessage scriptMessage)
         {
             try
             {
-                System.Console.WriteLine(scriptMessage.ToString());
+                DispatcherHelper.BeginInvokeOnMain(new Action<WelveVex.ScanDevice.Base.ScriptMessage>(ScriptMessages.Add), scriptMessage);
             }
             catch (Exception ex)
             {
                 QPK.D(ex, this, scriptMessage);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The messages of a scan document the project marks.
+        /// </summary>
+        private void OnScriptMessageReceived(object sender, WelveVex.ScanDevice.Base.ScriptMessageEventArgs e)
+        {
+            try
+            {
+                WE(e.ScriptMessage);
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, sender, e);
                 throw;
             }
         }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq.Expressions;
 using WelveVex.ScanDevice.Base;
+using WelveVex.ScanDevice.Base.ScriptMessaging;
 using DevComponents.DotNetBar;
 using Ixtador.Forms;
 using ScanMaster;
@@ -56,6 +57,44 @@ namespace A
 		}
 
 		/// <summary>
+		/// Empties the active project's list of script messages.
+		/// </summary>
+		public DelegateCommand ClearCommand
+		{
+			get
+			{
+				try
+				{
+					return new DelegateCommand(ClearScriptMessages);
+				}
+				catch (Exception ex)
+				{
+					QPK.A(ex, this);
+					throw;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Takes the message chosen in the list: an error opens its script at its line.
+		/// </summary>
+		public DelegateCommand<ScriptMessage> NavigateToScriptErrorCommand
+		{
+			get
+			{
+				try
+				{
+					return new DelegateCommand<ScriptMessage>(NavigateToScriptError);
+				}
+				catch (Exception ex)
+				{
+					QPK.A(ex, this);
+					throw;
+				}
+			}
+		}
+
+		/// <summary>
 		/// Name is the shown caption and ContentId the docking identity. ContentId must stay the
 		/// same across versions, or saved layouts will not find this window again.
 		/// </summary>
@@ -63,6 +102,51 @@ namespace A
 		{
 			base.Name = MJJ.ToolWindow_Name_Output;
 			base.ContentId = QOK.A(159354);
+		}
+
+		private void ClearScriptMessages()
+		{
+			try
+			{
+				if (ScanProjectVM != null)
+				{
+					ScanProjectVM.ScriptMessages.Clear();
+				}
+			}
+			catch (Exception ex)
+			{
+				QPK.A(ex, this);
+				throw;
+			}
+		}
+
+		/// <summary>
+		/// An error goes to the first frame of its stack that names a script (where it arose); a
+		/// report, or no message, goes nowhere.
+		/// </summary>
+		private void NavigateToScriptError(ScriptMessage scriptMessage)
+		{
+			ErrorMessage errorMessage = default(ErrorMessage);
+			try
+			{
+				errorMessage = scriptMessage as ErrorMessage;
+				if (ScanProjectVM != null && errorMessage != null)
+				{
+					foreach (ScriptStackFrame frame in errorMessage.ScriptStackFrames)
+					{
+						if (!string.IsNullOrEmpty(frame.ChunkName))
+						{
+							ScanProjectVM.NavigateToScriptError(frame.ChunkName, frame.LineNumber);
+							break;
+						}
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				QPK.B(ex, this, scriptMessage, errorMessage);
+				throw;
+			}
 		}
 	}
 	[DataTemplateView(typeof(ScriptHelpTreeView))]
