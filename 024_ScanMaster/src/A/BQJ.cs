@@ -8,7 +8,7 @@ using ScanMasterDesigner.Framework.Wizards;
 
 namespace A
 {
-    [DataTemplateView(typeof(RMJ))]
+    [DataTemplateView(typeof(ScanMaster.View.RealMeasurementDocument))]
     internal sealed class BQJ : XNJ
     {
         public WizardVM Wizard
