@@ -1499,25 +1499,32 @@ namespace A
         }
 
         /// <summary>
-        /// A dirty project asks once whether to save (the answer can be reused by the caller for
-        /// the next projects); a cancelled answer keeps the project open.
+        /// A dirty project asks whether to save through the save confirmation (JOJ); its answer
+        /// is handed back to the caller for the next projects when it is to apply to all. A
+        /// cancelled answer keeps the project open.
         /// </summary>
         public bool RequestClose(bool isSelfClosed, ref ProjectClosingOption dirtyProjectSavingOption)
         {
+            ProjectClosingOption option = dirtyProjectSavingOption;
             try
             {
                 if (ProjectEditorDirty)
                 {
-                    if (dirtyProjectSavingOption == ProjectClosingOption.UnSpecified)
+                    if (option == ProjectClosingOption.UnSpecified)
                     {
-                        System.Windows.Forms.DialogResult answer = MessageBoxUtil.ShowQuestion(MJJ.ErrorMsg_Mainframe_SaveConfirm, System.Windows.Forms.MessageBoxButtons.YesNoCancel, ProjectName);
-                        dirtyProjectSavingOption = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
+                        JOJ saveConfirm = new JOJ(ProjectName);
+                        System.Windows.Forms.DialogResult answer = saveConfirm.ewu();
+                        option = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
+                        if (saveConfirm.IsApplyDecisionToAll)
+                        {
+                            dirtyProjectSavingOption = option;
+                        }
                     }
-                    if (dirtyProjectSavingOption == ProjectClosingOption.Cancel)
+                    if (option == ProjectClosingOption.Cancel)
                     {
                         return false;
                     }
-                    if (dirtyProjectSavingOption == ProjectClosingOption.SaveBeforeClosing && !Scan2DProjectFileManager.SaveProject())
+                    if (option == ProjectClosingOption.SaveBeforeClosing && !Scan2DProjectFileManager.SaveProject())
                     {
                         return false;
                     }
@@ -1536,7 +1543,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                QPK.B(ex, this, isSelfClosed, dirtyProjectSavingOption);
+                QPK.B(ex, this, isSelfClosed, dirtyProjectSavingOption, option);
                 throw;
             }
         }

@@ -13,5 +13,13 @@ namespace ScanMaster.View
             // Loads the notice layout; call before showing this window.
             this.InitializeComponent();
         }
+
+        /// <summary>
+        /// OK closes the window as confirmed; the project's missing fonts are replaced only then.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }
