@@ -687,6 +687,7 @@ namespace A
                         WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                         if (scanDocument != null)
                         {
+                            scanDocument.ScriptMessageReceived += OnScriptMessageReceived;
                             IsMarkingStarted = scanningHelper.StartScanningScanDocument(scanDocument);
                             scanningDocument = IsMarkingStarted ? scanDocument : null;
                         }
@@ -1498,25 +1499,32 @@ namespace A
         }
 
         /// <summary>
-        /// A dirty project asks once whether to save (the answer can be reused by the caller for
-        /// the next projects); a cancelled answer keeps the project open.
+        /// A dirty project asks whether to save through the save confirmation (JOJ); its answer
+        /// is handed back to the caller for the next projects when it is to apply to all. A
+        /// cancelled answer keeps the project open.
         /// </summary>
         public bool RequestClose(bool isSelfClosed, ref ProjectClosingOption dirtyProjectSavingOption)
         {
+            ProjectClosingOption option = dirtyProjectSavingOption;
             try
             {
                 if (ProjectEditorDirty)
                 {
-                    if (dirtyProjectSavingOption == ProjectClosingOption.UnSpecified)
+                    if (option == ProjectClosingOption.UnSpecified)
                     {
-                        System.Windows.Forms.DialogResult answer = MessageBoxUtil.ShowQuestion(MJJ.ErrorMsg_Mainframe_SaveConfirm, System.Windows.Forms.MessageBoxButtons.YesNoCancel, ProjectName);
-                        dirtyProjectSavingOption = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
+                        JOJ saveConfirm = new JOJ(ProjectName);
+                        System.Windows.Forms.DialogResult answer = saveConfirm.ewu();
+                        option = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
+                        if (saveConfirm.IsApplyDecisionToAll)
+                        {
+                            dirtyProjectSavingOption = option;
+                        }
                     }
-                    if (dirtyProjectSavingOption == ProjectClosingOption.Cancel)
+                    if (option == ProjectClosingOption.Cancel)
                     {
                         return false;
                     }
-                    if (dirtyProjectSavingOption == ProjectClosingOption.SaveBeforeClosing && !Scan2DProjectFileManager.SaveProject())
+                    if (option == ProjectClosingOption.SaveBeforeClosing && !Scan2DProjectFileManager.SaveProject())
                     {
                         return false;
                     }
@@ -1535,7 +1543,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                QPK.B(ex, this, isSelfClosed, dirtyProjectSavingOption);
+                QPK.B(ex, this, isSelfClosed, dirtyProjectSavingOption, option);
                 throw;
             }
         }
@@ -1707,10 +1715,24 @@ namespace A
             }
         }
 
+        /// <summary>
+        /// The script whose scan chunk is named (a marked script's chunk takes the script's name)
+        /// becomes the active editor, with the error's line marked; a chunk of no script of the
+        /// project does nothing.
+        /// </summary>
         public void NavigateToScriptError(string chunkName, int lineNumber)
         {
             try
             {
+                foreach (SPJ scriptEditor in ScriptEditorVMCollection)
+                {
+                    if (scriptEditor.Name == chunkName)
+                    {
+                        ActiveEditor = scriptEditor;
+                        HighlightScriptError(chunkName, lineNumber);
+                        break;
+                    }
+                }
             }
             catch (Exception ex)
             {
@@ -1719,10 +1741,20 @@ namespace A
             }
         }
 
+        /// <summary>
+        /// The named script's editor marks the line as an error and brings it into view.
+        /// </summary>
         public void HighlightScriptError(string scriptName, int lineNumber)
         {
             try
             {
+                foreach (SPJ scriptEditor in ScriptEditorVMCollection)
+                {
+                    if (scriptEditor.Name == scriptName)
+                    {
+                        scriptEditor.AddBookmark(lineNumber);
+                    }
+                }
             }
             catch (Exception ex)
             {
