@@ -174,6 +174,7 @@ namespace A
             {
                 string imageName = string.Format(CultureInfo.InvariantCulture, "{0}_{1}_{2}", tiling.VariableName, cellIndex, suffix);
                 IxtadorRectangle cellBounds = new IxtadorRectangle();
+                cells[cellIndex].Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Polyline);
                 cells[cellIndex].Boundary(cellBounds);
                 IxtadorPoint middle = cellBounds.Center;
                 VectorImage vectorImage = scanDocument.CreateVectorImage(imageName, distanceUnit);
