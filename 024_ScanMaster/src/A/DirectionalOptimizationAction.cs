@@ -72,10 +72,11 @@ namespace ScanMaster.Automation.Tiling
             {
                 //Create a VM that combine IsExplodeComplexShapes, SortDirection and Tolerance
                 TilingDirectionalOptimizeWindow directionalOptimizeWindow = new TilingDirectionalOptimizeWindow();
-                // The sort direction starts at RightBottom until an optimization has been applied.
-                // After that the stored direction is used. Explode and tolerance are always taken
-                // from the stored info.
-                sortDirection = cmlCell.TilingAutomationObject.IsDirectionalOptimizationApplied ? cmlCell.TilingAutomationObject.TilingDirectionalOptimizeInfo.SortDirection : SortDirection.RightBottom;
+                // The sort direction starts at the right bottom (TopToBottom: the right column
+                // first, each from its bottom) until an optimization has been applied. After that
+                // the stored direction is used. Explode and tolerance are always taken from the
+                // stored info.
+                sortDirection = cmlCell.TilingAutomationObject.IsDirectionalOptimizationApplied ? cmlCell.TilingAutomationObject.TilingDirectionalOptimizeInfo.SortDirection : SortDirection.TopToBottom;
                 directionalOptimizeVM = new TilingDirectionalOptimizeVM(cmlCell.TilingAutomationObject.TilingDirectionalOptimizeInfo.IsExplodeComplexShapes, sortDirection, cmlCell.TilingAutomationObject.TilingDirectionalOptimizeInfo.Tolerance);
                 directionalOptimizeWindow.DataContext = directionalOptimizeVM;
                 directionalOptimizeDialogForUpdatedRectanglesResult = ScanMasterDesigner.Framework.Wpf.WindowHelper.ShowDialog(directionalOptimizeWindow);
@@ -194,10 +195,10 @@ namespace ScanMaster.Automation.Tiling
 
             //Create a VM that combine IsExplodeComplexShapes, SortDirection and Tolerance
             TilingDirectionalOptimizeWindow directionalOptimizeWindow = new TilingDirectionalOptimizeWindow();
-            // The sort direction starts at RightBottom until an optimization has been applied.
-            // Explode and tolerance are always taken from the stored info, whether or not an
-            // optimization was applied.
-            sortDirection = cmlCell.TilingAutomationObject.IsDirectionalOptimizationApplied ? cmlCell.TilingAutomationObject.TilingDirectionalOptimizeInfo.SortDirection : SortDirection.RightBottom;
+            // The sort direction starts at the right bottom (TopToBottom: the right column first,
+            // each from its bottom) until an optimization has been applied. Explode and tolerance
+            // are always taken from the stored info, whether or not an optimization was applied.
+            sortDirection = cmlCell.TilingAutomationObject.IsDirectionalOptimizationApplied ? cmlCell.TilingAutomationObject.TilingDirectionalOptimizeInfo.SortDirection : SortDirection.TopToBottom;
             directionalOptimizeVM = new TilingDirectionalOptimizeVM(cmlCell.TilingAutomationObject.TilingDirectionalOptimizeInfo.IsExplodeComplexShapes, sortDirection, cmlCell.TilingAutomationObject.TilingDirectionalOptimizeInfo.Tolerance);
             directionalOptimizeWindow.DataContext = directionalOptimizeVM;
             dialogResult = ScanMasterDesigner.Framework.Wpf.WindowHelper.ShowDialog(directionalOptimizeWindow);

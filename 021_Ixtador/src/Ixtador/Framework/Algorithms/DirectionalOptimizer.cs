@@ -108,6 +108,51 @@ namespace Ixtador.Framework.Algorithms
         }
 
         /// <summary>
+        /// Orders by the angle of the first point about the middle of all the first points,
+        /// clockwise from straight up, then by the distance from that middle.
+        /// </summary>
+        static Comparison<PathOptimizerShapeDetail> SortClockwiseUp(List<PathOptimizerShapeDetail> shapeDetailList)
+        {
+            float minX = float.MaxValue;
+            float minY = float.MaxValue;
+            float maxX = float.MinValue;
+            float maxY = float.MinValue;
+            foreach (PathOptimizerShapeDetail detail in shapeDetailList)
+            {
+                minX = Math.Min(minX, detail.FirstPoint.X);
+                minY = Math.Min(minY, detail.FirstPoint.Y);
+                maxX = Math.Max(maxX, detail.FirstPoint.X);
+                maxY = Math.Max(maxY, detail.FirstPoint.Y);
+            }
+
+            IxtadorPoint middle = new IxtadorPoint((minX + maxX) / 2f, (minY + maxY) / 2f);
+            return delegate (PathOptimizerShapeDetail s1, PathOptimizerShapeDetail s2)
+            {
+                int result = GetClockwiseAngle(s1.FirstPoint, middle).CompareTo(GetClockwiseAngle(s2.FirstPoint, middle));
+                if (result == 0)
+                {
+                    result = middle.GetDistanceTo(s1.FirstPoint).CompareTo(middle.GetDistanceTo(s2.FirstPoint));
+                }
+
+                return result;
+            };
+        }
+
+        /// <summary>
+        /// The angle from straight up to the point about the middle, clockwise, from 0 to 2 pi.
+        /// </summary>
+        static double GetClockwiseAngle(IxtadorPoint point, IxtadorPoint middle)
+        {
+            double angle = Math.Atan2(point.X - middle.X, point.Y - middle.Y);
+            if (angle < 0)
+            {
+                angle += 2 * Math.PI;
+            }
+
+            return angle;
+        }
+
+        /// <summary>
         /// Returns the bounding value of the shape that matches the direction; the result is passed
         /// by reference, so the shape call may keep or replace the initial value.
         /// </summary>
@@ -357,11 +402,18 @@ namespace Ixtador.Framework.Algorithms
                     case SortDirection.TopToBottom:
                         comparison = SortReverseVertical;
                         break;
+
+                    case SortDirection.ClockwiseUp:
+                        comparison = SortClockwiseUp(shapeDetailList);
+                        break;
                 }
 
                 // List.Sort is not stable, so shapes that compare equal on both keys may end up in
-                // any order.
-                shapeDetailList.Sort(comparison);
+                // any order. Auto and None name no direction: the list keeps its order.
+                if (comparison != null)
+                {
+                    shapeDetailList.Sort(comparison);
+                }
 
                 List<PathOptimizerShapeDetail> segmentList = new List<PathOptimizerShapeDetail>();
             }

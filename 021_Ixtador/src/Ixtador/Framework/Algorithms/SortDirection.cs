@@ -15,9 +15,5 @@ namespace Ixtador.Framework.Algorithms
         /// Clockwise, starting upward (the nick optimizer's default order).
         /// </summary>
         ClockwiseUp,
-        /// <summary>
-        /// The direction the tiling's directional optimisation offers first.
-        /// </summary>
-        RightBottom,
     }
 }
