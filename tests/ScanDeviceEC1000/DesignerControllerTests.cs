@@ -103,8 +103,9 @@ namespace Tests.ScanDeviceEC1000
                 Assert.True(SMCJobTests.HasCommands(vectorImage, 0xD00E, 5f, 5f, 0f, 2f, 0f, (float)Math.PI));
 
                 serviceType.GetField("_selectedDevice", Private).SetValue(service, device);
+                int restarts = controller.Restarts;
                 call("RestartSelectedDeviceController", new object[0]);
-                Assert.Equal(1, controller.Restarts);
+                Assert.Equal(restarts + 1, controller.Restarts);
                 SMCRequestTests.Until(snapshot, s => s.ConnectionStatus == ConnectionStatus.NotConnected);
             }
             finally

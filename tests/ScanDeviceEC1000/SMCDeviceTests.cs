@@ -56,5 +56,34 @@ namespace Tests.ScanDeviceEC1000
                 broadcast.clientDetachBroadcast(client);
             }
         }
+
+        // A restart from another session ends this one: the device reports the lost connection
+        // through its status change and connects again.
+        [Fact]
+        public void ASessionTheControllerDropsLeavesTheDeviceNotConnected()
+        {
+            SMCJobTests sessions = new SMCJobTests(m_oFixture);
+            SMCDevice device = sessions.ConnectedDevice();
+            SMCDevice other = sessions.ConnectedDevice();
+            try
+            {
+                int changes = 0;
+                device.StatusChanged += (sender, e) => Interlocked.Increment(ref changes);
+
+                Assert.Equal(0u, other.RestartController());
+
+                // The session finds the drop at its next heartbeats, some seconds on.
+                for (int i = 0; i < 300 && changes == 0; i++)
+                    Thread.Sleep(100);
+                Assert.Equal(1, changes);
+                Assert.Equal(DeviceConnectionStatus.NotConnected, device.ConnectionStatus);
+                Assert.Equal(ConnectCallStatus.Success, device.Connect().ConnectionStatus);
+            }
+            finally
+            {
+                device.Disconnect();
+                other.Disconnect();
+            }
+        }
     }
 }

@@ -103,6 +103,7 @@ namespace WelveVex.ScanDevice.EC1000
             string port = Environment.GetEnvironmentVariable("RENBETIX_SESSION_PORT");
             this.SessionPort = string.IsNullOrEmpty(port) ? 5000 : int.Parse(port, CultureInfo.InvariantCulture);
             this.session.OnMessageEvent += this.OnSessionMessage;
+            this.session.OnConnectionEvent += this.OnSessionConnection;
         }
 
         public event EventHandler<ScanningStatusEventArgs> ScanningStatusChanged;
@@ -173,6 +174,23 @@ namespace WelveVex.ScanDevice.EC1000
             if ((payloadHigh & 0xFFFF) == _applicationEvent && (payloadHigh >> 16) == _processAbort)
             {
                 this.SetScanningStatus(DeviceScanningStatus.NotScanning, DeviceScanningStatusChangeReason.Aborted);
+            }
+        }
+
+        /// <summary>
+        /// The session's connection events: a session that ended (the controller dropped it, its
+        /// heartbeat was lost, a restart) leaves the device not connected, and the device raises
+        /// its status change.
+        /// </summary>
+        private void OnSessionConnection(string name, bool connected)
+        {
+            if (!connected && this.connectionStatus != DeviceConnectionStatus.NotConnected)
+            {
+                this.connectionStatus = DeviceConnectionStatus.NotConnected;
+                if (this.StatusChanged != null)
+                {
+                    this.StatusChanged(this, new StatusChangedEventArgs(this.UniqueName));
+                }
             }
         }
 
