@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using Ixtador.Conversion.Files.EventArguments;
+using Ixtador.Conversion.Files.Readers;
 using Ixtador.Conversion.Files.Readers.DrillFile;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework;
@@ -105,6 +106,28 @@ namespace Tests.ScanMasterPart
             Assert.Equal(2f, drill.Location.Y, 3);
             Assert.Equal(2f, drill.Width, 3);
             Assert.Equal(2f, drill.Height, 3);
+        }
+
+        // Job 5 (import): a drill file imported through FileReaderHelper gets 019's DrillFileReader
+        // for each extension that reader and the drill file dialog take, with the format its
+        // caller sets on the helper (the read then stops in 019's FileReader, a hidden string).
+        [Theory]
+        [InlineData(".drd")]
+        [InlineData(".drl")]
+        [InlineData(".tap")]
+        [InlineData(".csv")]
+        [InlineData(".txt")]
+        [InlineData(".sa")]
+        public void ADrillFileImportedGetsTheDrillReaderWithItsCallersFormat(string extension)
+        {
+            using (var helper = new ScanMaster.FileReaderHelper("holes" + extension, true, true, false))
+            {
+                var format = new DrillFileDataFormatInfo { IntegerPart = 3, DecimalPart = 3 };
+                helper.DrillFileDataFormat = format;
+
+                object reader = typeof(ScanMaster.FileReaderHelper).GetField("shapeFileReader", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(helper);
+                Assert.Same(format, Assert.IsType<DrillFileReader>(reader).DrillFileDataFormat);
+            }
         }
     }
 }

@@ -138,12 +138,21 @@ namespace ScanMaster
         }
 
         /// <summary>
-        /// Gets or sets DrillFileParameter of this entity. 
+        /// Gets or sets DrillFileParameter of this entity; the drill reader picked for the file
+        /// takes it too.
         /// </summary>
         public DrillFileDataFormatInfo DrillFileDataFormat
         {
             get { return this.inputParameter; }
-            set { this.inputParameter = value; }
+            set
+            {
+                this.inputParameter = value;
+                DrillFileReader drillFileReader = this.shapeFileReader as DrillFileReader;
+                if (drillFileReader != null)
+                {
+                    drillFileReader.DrillFileDataFormat = value;
+                }
+            }
         }
 
         /// <summary>
@@ -226,6 +235,11 @@ namespace ScanMaster
                 case ".ncd":
                 case ".ndf":
                 case ".drl":
+                case ".drd":
+                case ".tap":
+                case ".csv":
+                case ".txt":
+                case ".sa":
                     return new DrillFileReader { DrillFileDataFormat = dataFormatInfo };
                 case ".svg":
                     return new SvgReader();
