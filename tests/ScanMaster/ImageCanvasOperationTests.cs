@@ -40,5 +40,18 @@ namespace Tests.ScanMasterPart
         {
             Assert.IsType(action, new A.CustomInsertingActionFactory(null, null).CreateInsertingAction(insert));
         }
+
+        // The image canvas's dialog factory (A.JAK) gives the designer's own dialogs, among them the
+        // layer question of the optimisations (a layer select dialog); the other kinds are the base
+        // factory's. Its hatch, number of sides, symmetric polygon, scale factor and cutter
+        // compensation dialogs hold WPF windows, which Mono does not load.
+        [Theory]
+        [InlineData(CanvasDialogType.LayerSelect, typeof(ScanMaster.CadForms.MoveToLayerVM))]
+        [InlineData(CanvasDialogType.SequenceEdit, typeof(global::Ixtador.Forms.Cad.Dialog.SequenceEditorDialog))]
+        [InlineData(CanvasDialogType.TextEditing, typeof(global::Ixtador.Forms.Cad.Dialog.TextEditing))]
+        public void EachDialogKindGivesItsDialog(CanvasDialogType kind, Type dialog)
+        {
+            Assert.IsType(dialog, new A.JAK(null).CreateDialog(kind));
+        }
     }
 }

@@ -40,83 +40,56 @@ namespace A
         {
             switch (dialogType)
             {
-                // Both symmetric cases share one dialog type and differ only in the shape type
-                // passed in, so each must stay paired with its own value.
-                case CanvasDialogType.SymetricApolloneus:
-                    VEK vm = new VEK((IxtadorShapeType)ROK.A(81815), controller);
-                    return vm;
-                case CanvasDialogType.SymetricEvoWobbleCircle:
-                    VEK vm2 = new VEK((IxtadorShapeType)ROK.A(81819), controller);
-                    return vm2;
-                case CanvasDialogType.Flags:
-                    return new ScanMaster.PropertyViewer.ArrayCreatingDlgVM(controller);
-                // Bezier path and spline open the same dialog; each call returns a new instance,
-                // so no state is shared between them.
-                case CanvasDialogType.BezierPath:
-                    return new MDK(this.controller);
-                case CanvasDialogType.Spline:
-                    return new MDK(this.controller);
-                case CanvasDialogType.SymmetricPolyline:
-                    return new SymmetricPolylineNoOfSidesVM();
-                case CanvasDialogType.SymmetricPolygon:
-                    return new SymmetricPolygonVM();
-                case CanvasDialogType.ScanGrid:
-                    AEK vm3 = new AEK(this.controller);
-                    return vm3;
-                case CanvasDialogType.ETherCatEditor:
-                    return new VFK(this.controller);
-                case CanvasDialogType.RotationWithAngle:
-                    return new HEK();
-                case CanvasDialogType.Pattern:
-                    return new KDK();
-                case CanvasDialogType.Ellipse:
+                // The hatch's inserting and editing open the same dialog; each call returns a new
+                // instance, so no state is shared between them.
+                case CanvasDialogType.HatchingInserting:
+                    return CreateHatchDialog();
+                case CanvasDialogType.HatchingEditing:
+                    return CreateHatchDialog();
+                case CanvasDialogType.SymmetricPolylineNoOfSides:
+                    return CreateNumberOfSidesDialog();
+                case CanvasDialogType.SymmetricPolylineInserting:
+                    return CreatePolygonDialog();
+                case CanvasDialogType.ScaleFactor:
+                    return CreateScaleFactorDialog();
+                case CanvasDialogType.LayerSelect:
                     return new MoveToLayerVM();
-                // Flip and mirror fall through to one case and both get a mirror dialog.
-                case CanvasDialogType.FlipHorizontalAndVertical:
-                case CanvasDialogType.Mirror:
-                    return new MirrorVM();
-                case CanvasDialogType.CutShape:
-                    return new YDK();
                 case CanvasDialogType.CutterCompensation:
-                    return new IEK();
-                case CanvasDialogType.BezierPathSmoothness:
-                    return new BezierPathSmoothnessVM();
+                    return CreateCutterCompensationDialog();
                 default:
-                    // Types outside the named enum members are handled as an offset from a base
-                    // value, so case 0 is the base itself and case 8 is eight past it.
-                    int adjustedDialogType = (int)dialogType - ROK.A(81823);
-                    switch (adjustedDialogType)
-                    {
-                        case 0:
-                            return new SEK(this.controller);
-                        case 1:
-                            return new SequenceEditorDialog();
-                        // Offsets 2 and 3 both build the same dialog with the controller.
-                        case 2:
-                            return new WFK(this.controller);
-                        case 3:
-                            return new WFK(this.controller);
-                        case 4:
-                            return new CutterCompensationVM();
-                        case 5:
-                            return new LILOPropertyEditorVM();
-                        case 6:
-                            return new WDK();
-                        case 7:
-                            return new ExtrudeVM();
-                        case 8:
-                            return new PercOptimizerVM();
-                    }
-
-                    // Reached only when the offset matches no case, so this second way of reaching
-                    // the sequence editor needs a value outside the offset range 0 to 8.
-                    if ((int)dialogType == ROK.A(81827))
-                    {
-                        return new SequenceEditorDialog();
-                    }
                     // Null tells the base factory this type has no custom dialog here.
                     return null;
             }
+        }
+
+        /// <summary>
+        /// The hatch, number of sides, symmetric polygon, scale factor and cutter compensation
+        /// dialogs hold their WPF windows in fields; they are made apart so that the factory's
+        /// other dialogs do not need WPF loaded.
+        /// </summary>
+        private ICanvasDialog CreateHatchDialog()
+        {
+            return new MDK(this.controller);
+        }
+
+        private static ICanvasDialog CreateNumberOfSidesDialog()
+        {
+            return new SymmetricPolylineNoOfSidesVM();
+        }
+
+        private static ICanvasDialog CreatePolygonDialog()
+        {
+            return new SymmetricPolygonVM();
+        }
+
+        private static ICanvasDialog CreateScaleFactorDialog()
+        {
+            return new HEK();
+        }
+
+        private static ICanvasDialog CreateCutterCompensationDialog()
+        {
+            return new CutterCompensationVM();
         }
 
     }
