@@ -17,5 +17,13 @@ namespace ScanMaster.CadForms
 
             DataContext = directionalOptimizeVM;
         }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the action optimises only on a true DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

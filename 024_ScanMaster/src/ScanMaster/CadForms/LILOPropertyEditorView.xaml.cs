@@ -11,5 +11,14 @@ namespace ScanMaster.CadForms
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the editor takes the values only on a true
+        /// DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }
