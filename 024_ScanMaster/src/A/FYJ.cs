@@ -7,6 +7,7 @@ using WelveVex.ScanDevice.Base;
 using Ixtador.Framework;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.UndoRedo;
 using Ixtador.Forms.Cad;
 using ScanMaster.CadForms;
@@ -391,7 +392,7 @@ namespace A
         foreach (IxtadorShape selectedShape in shapes)
         {
           // Backup Shape.
-          if (selectedShape.ShapeType == IxtadorShapeType.CutterCompensatedShape)
+          if (selectedShape.ShapeType == CutterCompensatedShape.CutterCompensatedShapeType)
           {
             ccs = (CutterCompensatedShape)selectedShape;
             backupShapes.Add(selectedShape, ccs.OriginalShape.Clone());
@@ -498,16 +499,15 @@ namespace A
           switch (shape.ShapeType)
           {
             case IxtadorShapeType.Line:
-            case IxtadorShapeType.Arc:
             case IxtadorShapeType.Polyline:
               flag = true;
               break;
-            case IxtadorShapeType.CircularArc:
-              // A circular arc is offset by changing its major length. Outer 2 with length 10
-              // gives 12. Inner 2 gives 8. An inner width of 10 or more is skipped, because a
-              // length of zero or less would turn the arc inside out.
-              if (shape.Manipulator.ManipulatorType == ManipulatorType.Circular ||
-                  shape.Manipulator.ManipulatorType == ManipulatorType.CircDivide)
+            case IxtadorShapeType.EllipticalArc:
+              // A circle or circular arc is offset by changing its major length. Outer 2 with
+              // length 10 gives 12. Inner 2 gives 8. An inner width of 10 or more is skipped,
+              // because a length of zero or less would turn the arc inside out.
+              if (shape.Manipulator.ManipulatorType == IxtadorManipulatorType.Circle ||
+                  shape.Manipulator.ManipulatorType == IxtadorManipulatorType.CircularArc)
               {
                 IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)shape.Clone();
                 if (direction == CutterCompensationDirection.Outer)
@@ -588,7 +588,7 @@ namespace A
         // assigns all three. They only matter if that call throws.
         width = this.defaultCutterCompensationWidth;
         direction = new CutterCompensationDirection?(CutterCompensationDirection.Outer);
-        extensionStyle = new CutterCompensationExtensionStyle?(CutterCompensationExtensionStyle.Square);
+        extensionStyle = new CutterCompensationExtensionStyle?(CutterCompensationExtensionStyle.ExtendToPerpendicular);
         this.suppressPreview = true;
         supportCutterCompensation = GetCommonCutterCompensation(shapes, ref width, ref direction, ref extensionStyle);
         cutterCompensationVM.SupportCutterCompensation = supportCutterCompensation;
@@ -636,8 +636,8 @@ namespace A
       float? width2 = new float?((float)0);
       CutterCompensationDirection? direction1 = new CutterCompensationDirection?(CutterCompensationDirection.Outer);
       CutterCompensationDirection? direction2 = new CutterCompensationDirection?(CutterCompensationDirection.Outer);
-      CutterCompensationExtensionStyle? extensionStyle1 = new CutterCompensationExtensionStyle?(CutterCompensationExtensionStyle.Square);
-      CutterCompensationExtensionStyle? extensionStyle2 = new CutterCompensationExtensionStyle?(CutterCompensationExtensionStyle.Square);
+      CutterCompensationExtensionStyle? extensionStyle1 = new CutterCompensationExtensionStyle?(CutterCompensationExtensionStyle.ExtendToPerpendicular);
+      CutterCompensationExtensionStyle? extensionStyle2 = new CutterCompensationExtensionStyle?(CutterCompensationExtensionStyle.ExtendToPerpendicular);
       bool widthDiffers = false;
       bool directionDiffers = false;
       bool extensionStyleDiffers = false;
@@ -759,7 +759,7 @@ namespace A
           extensionStyle = new CutterCompensationExtensionStyle?(ccp.ExtensionStyle);
           dataExtracted = true;
         }
-        else if (shape.ShapeType == IxtadorShapeType.CutterCompensatedShape)
+        else if (shape.ShapeType == CutterCompensatedShape.CutterCompensatedShapeType)
         {
           compensationInfo = ((CutterCompensatedShape)shape).CutterCompensationInfo;
           width = new float?(compensationInfo.Width);
@@ -872,7 +872,7 @@ namespace A
         // Find all shapes with cutter compensation properties.
         previewShapes.Clear();
         GeneratePreviewShapes(selectedShapes, previewShapes);
-        actionReceiver.InvalidateView(InvalidateViewLevels.ActionShapesOnly, false);
+        actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
       }
       catch (Exception ex)
       {
@@ -887,15 +887,11 @@ namespace A
       try
       {
         flag = false;
-        if (shape.ShapeType == IxtadorShapeType.Circle)
+        if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
         {
           flag = true;
         }
         else if (shape.ShapeType == IxtadorShapeType.Line)
-        {
-          flag = true;
-        }
-        else if (shape.ShapeType == IxtadorShapeType.Arc)
         {
           flag = true;
         }
@@ -1196,7 +1192,7 @@ namespace A
           {
             CutterCompensationProperties ccp = backupShapes[key].Extender.GetProperty<CutterCompensationProperties>(QOK.A(158314));
             // Check if tag data has changed before making changes on the shape.
-            if (key.ShapeType == IxtadorShapeType.CutterCompensatedShape)
+            if (key.ShapeType == CutterCompensatedShape.CutterCompensatedShapeType)
             {
               CutterCompensatedShape ccs = (CutterCompensatedShape)key;
               // The unchanged copy is taken before ApplyProperties changes ccs in place, because
@@ -1213,7 +1209,7 @@ namespace A
             else
             {
               // Add new one laser wd shape into current cutter compensation properties by default.
-              CutterCompensatedShape cutterShape = (CutterCompensatedShape)ShapeFactory.CreateShape(IxtadorShapeType.CutterCompensatedShape);
+              CutterCompensatedShape cutterShape = (CutterCompensatedShape)ShapeFactory.CreateShape(CutterCompensatedShape.CutterCompensatedShapeType);
               cutterShape.OriginalShape = key.Clone();
 
               // The laser settings travel with the wrapper, so the replacement marks with the same
@@ -1379,7 +1375,7 @@ namespace A
         // To update the drawing lines.
         UpdatePreview();
 
-        actionReceiver.InvalidateView(InvalidateViewLevels.ActionShapesOnly, false);
+        actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
       }
       catch (Exception ex)
       {

@@ -3,6 +3,7 @@ using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Forms.Cad.Factory;
 using Ixtador.Framework.Shapes;
 using ScanMaster.CadForms;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -64,29 +65,34 @@ namespace A
 
         /// <summary>
         /// The hatch, number of sides, symmetric polygon, scale factor and cutter compensation
-        /// dialogs hold their WPF windows in fields; they are made apart so that the factory's
-        /// other dialogs do not need WPF loaded.
+        /// dialogs hold their WPF windows in fields; they are made apart, and not inlined, so that
+        /// the factory's other dialogs do not need WPF loaded.
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private ICanvasDialog CreateHatchDialog()
         {
             return new MDK(this.controller);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static ICanvasDialog CreateNumberOfSidesDialog()
         {
             return new SymmetricPolylineNoOfSidesVM();
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static ICanvasDialog CreatePolygonDialog()
         {
             return new SymmetricPolygonVM();
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static ICanvasDialog CreateScaleFactorDialog()
         {
             return new HEK();
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static ICanvasDialog CreateCutterCompensationDialog()
         {
             return new CutterCompensationVM();

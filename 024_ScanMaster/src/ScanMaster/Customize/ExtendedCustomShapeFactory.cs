@@ -5,11 +5,13 @@ using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Misc;
+using ScanMaster.Shapes.Manipulators;
 namespace ScanMaster.Customize
 {
     /// <summary>
-    /// The 2D project's shape factory: the framework's shapes and the drill shape, with the shapes
-    /// selected in the active editor at hand through the delegate the type manager gives it.
+    /// The 2D project's shape factory: the framework's shapes, the drill shape and the cutter
+    /// compensated shape, with the shapes selected in the active editor at hand through the
+    /// delegate the type manager gives it.
     /// </summary>
     public class ExtendedCustomShapeFactory : CustomShapeFactory
     {
@@ -17,13 +19,16 @@ namespace ScanMaster.Customize
 
         private DrillShapeManipulator drillShapeManipulator = new DrillShapeManipulator();
 
+        private CutterCompensatedShapeManipulator cutterCompensatedShapeManipulator = new CutterCompensatedShapeManipulator();
+
         public void InitializeGetSelectedShape(Func<IEnumerator<IxtadorShape>> getSelectedShape)
         {
             this.getSelectedShape = getSelectedShape;
         }
 
         /// <summary>
-        /// A drill shape gets the drill shape manipulator; the other kinds are the framework's.
+        /// A drill shape gets the drill shape manipulator, a cutter compensated shape its own; the
+        /// other kinds are the framework's.
         /// </summary>
         protected override IxtadorShape CreateShapeOfNewType(IxtadorShapeType shapeType)
         {
@@ -31,6 +36,12 @@ namespace ScanMaster.Customize
             {
                 IxtadorShape shape = new DrillShape();
                 ShapeOperations.SetBaseManipulator(shape, drillShapeManipulator);
+                return shape;
+            }
+            if (shapeType == CutterCompensatedShape.CutterCompensatedShapeType)
+            {
+                IxtadorShape shape = new CutterCompensatedShape();
+                ShapeOperations.SetBaseManipulator(shape, cutterCompensatedShapeManipulator);
                 return shape;
             }
             return null;
