@@ -15,7 +15,7 @@ namespace Tests.ScanMasterPart
     public class ImageCanvasOperationTests
     {
         [Theory]
-        [InlineData(CanvasOperation.CutterCompensation, typeof(ScanMaster.CadForms.CutterCompensationEditAction))]
+        [InlineData(CanvasOperation.CutterCompensation, typeof(A.FYJ))]
         [InlineData(CanvasOperation.LeadInLeadOut, typeof(ScanMaster.CommandActions.LeadInOutRefreshAction))]
         [InlineData(CanvasOperation.MoveToLayer, typeof(ScanMaster.CadForms.MoveToLayerAction))]
         [InlineData(CanvasOperation.MoveToImage, typeof(A.MoveToImageAction))]

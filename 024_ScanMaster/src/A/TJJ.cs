@@ -68,7 +68,7 @@ namespace A {
           return CreateDirectionalOptimizationAction();
         }
         if (operationType == CanvasOperation.CutterCompensation) {
-          return new CutterCompensationEditAction(this.controller);
+          return new FYJ(this.controller);
         }
         if (operationType == CanvasOperation.LeadInLeadOut) {
           return new LeadInOutRefreshAction();
