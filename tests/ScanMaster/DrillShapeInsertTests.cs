@@ -19,10 +19,10 @@ namespace Tests.ScanMasterPart
 {
     /// <summary>
     /// Job 3 (drill points): Shapes.DrillShape inserts a drill file as a drill shape. The insert
-    /// comes from the image canvas's insert factory; its file dialog and the undo step's name (a
-    /// resource not shipped) do not run here, and 019's DrillFileReader starts in a hidden string,
-    /// so the file is read by the CSV drill reader it hands a .csv to, and the action's own steps
-    /// turn the read document into its drill shapes.
+    /// comes from the image canvas's insert factory; its file dialog and its clicks on the canvas
+    /// (whose undo step's name, EMJ's, is null: the resource gives no text) do not run here, and
+    /// 019's DrillFileReader starts in a hidden string, so the file is read by the CSV drill reader
+    /// it hands a .csv to, and the action's own steps turn the read document into its drill shapes.
     /// </summary>
     public class DrillShapeInsertTests
     {

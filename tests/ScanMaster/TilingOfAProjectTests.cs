@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Resources;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using A;
@@ -61,9 +60,10 @@ namespace Tests.ScanMasterPart
         }
     
         // The marking's tiling step writes an image per cell document, its shapes moved to the
-        // middle of its cell (a polygon the grid's lines make), then fills the tiling script, whose
-        // comment on the cycle times is MJJ's text, not shipped: the step stops there. The shapes
-        // carry no laser properties, whose constants are hidden.
+        // middle of its cell (a polygon the grid's lines make), then the tiling script from its
+        // template, with the cells' middles; the comment on the cycle times is MJJ's text, which
+        // its resource doesn't give (null, an empty comment). The shapes carry no laser
+        // properties, whose constants are hidden.
         [Fact]
         public void TheMarkingWritesEachCellsImageAroundTheCellsMiddle()
         {
@@ -77,13 +77,16 @@ namespace Tests.ScanMasterPart
             var unit = VectorDocumentUtil.ConvertSourceUnitType(project.ProjectSettings.DefaultUnit.UnitType);
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(unit, true);
 
-            var stop = Assert.Throws<MissingManifestResourceException>(() => FMK.A(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument));
+            FMK.A(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
 
-            Assert.Contains("MJJ.get_DynamicUIData_Comment_EstimatedCycleTimeInSeconds", stop.StackTrace);
             var images = scanDocument.GetVectorImages();
             Assert.Equal(2, images.Count);
             var line = (LineScanCommand)images[1].ScanCommandSets.SelectMany(set => set.ScanCommands).Last();
             Assert.Equal(new[] { 3f, 3f }, new[] { line.Endpoint.X, line.Endpoint.Y });
+            var script = scanDocument.Scripts.Single();
+            var suffix = script.Name.Substring("hostJobProperties.scriptPlate".Length);
+            Assert.Equal("Plate_1_" + suffix, images[1].Name);
+            Assert.Contains("float Plate" + suffix + "_MiddleX[] = { 5,15, };", script.Script);
         }
     }
 }
