@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Ixtador.Forms;
+using Ixtador.Forms.Cad;
+using Ixtador.Forms.Cad.Dialog;
+using Ixtador.Forms.Cad.Factory;
+using Ixtador.Framework.Algorithms;
+using ScanMasterDesigner.Framework.UsersAndGroups;
+using WelveVex.ScanDevice;
+using Xunit;
+
+namespace Tests.ScanMasterDesigner
+{
+    /// <summary>
+    /// The WinForms dialogs that take their texts and layout from their form resources: each is
+    /// made as the program makes it (the canvas's dialog factory, the user editor, the device
+    /// explorer) and shows its controls inside their parents and apart from each other, with its
+    /// OK and Cancel buttons inside the dialog. The user dialogs' permission lists read hidden
+    /// strings (RuleMatrix): the user dialog is laid out before it fills them, the job file
+    /// editor has no users to list.
+    /// </summary>
+    public class DialogLayoutTests
+    {
+        public static IEnumerable<object[]> Dialogs()
+        {
+            foreach (string name in new[] { "JoiningTolerance", "SimplifyPolylinesTolerance", "OverlapRemoving", "Mirroring", "Divide",
+                "HatchingInserting", "HatchingEditing", "BezierPathFreehandSmoothness", "CurveFitting",
+                "ChangePassword", "EntityRename", "AddNewUserRole", "UserFileBrowser", "UserJobFileEditor", "ManageJobData" })
+                yield return new object[] { name };
+        }
+
+        private static Control Make(string name)
+        {
+            var users = new UserAndRoleData();
+            users.AllUsers.Add(new User("anna", "secret"));
+            var role = new Role("Operators");
+            users.AllRoles.Add(role.RoleId, role);
+            switch (name)
+            {
+                case "CurveFitting":
+                    return new CurveFittingDialog();
+                case "ChangePassword":
+                    return new ChangePasswordDialog(users.AllUsers[0]);
+                case "EntityRename":
+                    return new EntityRenameDialog(UserRoleEditType.User, "anna", users);
+                case "AddNewUserRole":
+                    return new AddNewUserRoleDialog(UserRoleEditType.User, users);
+                case "UserFileBrowser":
+                    return new UserFileBrowser("anna", new List<string>(), null);
+                case "UserJobFileEditor":
+                    return new UserJobFileEditor(new UserAndRoleData());
+                case "ManageJobData":
+                    Type form = Assembly.Load("ScanMasterDesigner").GetType("A.FormManageJobData");
+                    return (Control)Activator.CreateInstance(form, new object[] { new ScanDeviceManager(), "none" });
+                default:
+                    var kind = (CanvasDialogType)Enum.Parse(typeof(CanvasDialogType), name);
+                    return (Control)new CanvasDialogFactory().CreateDialog(kind);
+            }
+        }
+
+        // Each visible control lies in its parent's client area; controls placed side by side
+        // (not docked) do not overlap.
+        private static void AssertLaidOut(Control parent)
+        {
+            List<Control> shown = parent.Controls.Cast<Control>().Where(c => c.Visible).ToList();
+            foreach (Control control in shown)
+            {
+                Assert.True(parent.ClientRectangle.Contains(control.Bounds), control.Name + " " + control.Bounds + " outside " + parent.Name + " " + parent.ClientRectangle);
+                AssertLaidOut(control);
+            }
+            List<Control> placed = shown.Where(c => c.Dock == DockStyle.None).ToList();
+            for (int i = 0; i < placed.Count; i++)
+                for (int j = i + 1; j < placed.Count; j++)
+                    Assert.False(placed[i].Bounds.IntersectsWith(placed[j].Bounds), placed[i].Name + " overlaps " + placed[j].Name);
+        }
+
+        [Theory]
+        [MemberData(nameof(Dialogs))]
+        public void EachDialogIsMadeWithItsControlsLaidOut(string name)
+        {
+            Control made = Make(name);
+            Form form = made as Form ?? new Form { Text = name, ClientSize = made.Size, Controls = { made } };
+            try
+            {
+                form.Show();
+                Assert.NotEqual("", form.Text);
+                AssertLaidOut(form);
+                foreach (IButtonControl button in new[] { form.AcceptButton, form.CancelButton })
+                {
+                    var control = button as Control;
+                    if (control == null)
+                        continue;
+                    Assert.True(control.Visible && control.Text != "", name + ": " + control.Name);
+                    Rectangle bounds = form.RectangleToClient(control.RectangleToScreen(control.ClientRectangle));
+                    Assert.True(form.ClientRectangle.Contains(bounds), name + ": " + control.Name + " outside the dialog");
+                }
+            }
+            finally
+            {
+                form.Close();
+                form.Dispose();
+            }
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        private static void Invoke(object target, string handler)
+        {
+            target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { null, EventArgs.Empty });
+        }
+
+        // Job 4, joining: the dialog hands on the closing method checked and, on OK, a tolerance
+        // within its limits; a tolerance past them keeps it open.
+        [Fact]
+        public void TheJoiningDialogHandsOnItsToleranceAndClosingMethod()
+        {
+            using (var dialog = new JoiningToleranceDialog())
+            {
+                int previews = 0, entered = 0;
+                dialog.PreviewRequested += delegate { previews++; };
+                dialog.ValuesEntered += delegate { entered++; };
+                Find<RadioButton>(dialog, "m_radioButtonGeometricRobust").Checked = true;
+                Assert.Equal(ClosingOption.GEOMETRIC_ROBUST, dialog.ClosingOption);
+
+                var tolerance = Find<NumericTextBox>(dialog, "m_nudJoinTolerance");
+                tolerance.Text = "20000";
+                Invoke(dialog, "OnOkBtnClick");
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+                Assert.Equal(0, entered);
+
+                tolerance.Text = "0.5";
+                Invoke(dialog, "OnOkBtnClick");
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                Assert.Equal(1, entered);
+                Assert.Equal(0.5f, dialog.JoiningTolerance);
+                Assert.True(previews > 0);
+            }
+        }
+
+        // Job 1, the password change: the dialog closes with OK only for the signed-in user's
+        // password and a new one typed the same twice, and hands on the new one's hash.
+        [Fact]
+        public void ThePasswordChangeTakesTheOldPasswordAndTheNewOneTwice()
+        {
+            var data = new UserAndRoleData();
+            data.AllUsers.Add(new User("anna", "secret"));
+            UserManager.LoadedData = data;
+            try
+            {
+                using (var dialog = new ChangePasswordDialog(data.AllUsers[0]))
+                {
+                    void Type(string current, string password, string confirm)
+                    {
+                        Find<TextBox>(dialog, "mTxtCurrentPassword").Text = current;
+                        Find<TextBox>(dialog, "mTxtPassword").Text = password;
+                        Find<TextBox>(dialog, "mTxtConfirmPassword").Text = confirm;
+                        Invoke(dialog, "pBtnOk_Click");
+                    }
+
+                    Type("wrong", "new", "new");
+                    Assert.Equal(DialogResult.None, dialog.DialogResult);
+                    Type("secret", "new", "other");
+                    Assert.Equal(DialogResult.None, dialog.DialogResult);
+                    Type("secret", "new", "new");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                    Assert.Equal(UserManagerHelper.CreateMD5Hash("new"), dialog.NewPasswordHash);
+                    Assert.Equal('*', Find<TextBox>(dialog, "mTxtPassword").PasswordChar);
+                }
+            }
+            finally
+            {
+                UserManager.LoadedData = null;
+            }
+        }
+    }
+}
