@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Ixtador.Forms;
 using Ixtador.Forms.Cad;
@@ -11,6 +12,9 @@ using Ixtador.Forms.Cad.Factory;
 using Ixtador.Framework.Algorithms;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using WelveVex.ScanDevice;
+using WelveVex.ScanDevice.EC1000;
+using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
+using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
 using Xunit;
 
 namespace Tests.ScanMasterDesigner
@@ -29,7 +33,8 @@ namespace Tests.ScanMasterDesigner
         {
             foreach (string name in new[] { "JoiningTolerance", "SimplifyPolylinesTolerance", "OverlapRemoving", "Mirroring", "Divide",
                 "HatchingInserting", "HatchingEditing", "BezierPathFreehandSmoothness", "CurveFitting",
-                "ChangePassword", "EntityRename", "AddNewUserRole", "UserFileBrowser", "UserJobFileEditor", "ManageJobData" })
+                "ChangePassword", "EntityRename", "AddNewUserRole", "UserFileBrowser", "UserJobFileEditor", "ManageJobData",
+                "UploadJob", "ControllerConfigurationPage" })
                 yield return new object[] { name };
         }
 
@@ -37,8 +42,6 @@ namespace Tests.ScanMasterDesigner
         {
             var users = new UserAndRoleData();
             users.AllUsers.Add(new User("anna", "secret"));
-            var role = new Role("Operators");
-            users.AllRoles.Add(role.RoleId, role);
             switch (name)
             {
                 case "CurveFitting":
@@ -56,14 +59,34 @@ namespace Tests.ScanMasterDesigner
                 case "ManageJobData":
                     Type form = Assembly.Load("ScanMasterDesigner").GetType("A.FormManageJobData");
                     return (Control)Activator.CreateInstance(form, new object[] { new ScanDeviceManager(), "none" });
+                case "UploadJob":
+                    return LaidOut(typeof(ScanMaster.UploadJobDialog));
+                case "ControllerConfigurationPage":
+                    var services = new SMCConfigurationEditor(null);
+                    DeviceConfigurationVM viewModel = ConfigurationPageFactory.CreateViewModel(
+                        new ControllerConfiguration().Serialize(DeviceType.SMC), "ControlConfig.xml", ConfigurationCategory.ControllerConfiguration, services);
+                    return LaidOut(typeof(ControlConfigurationPropertyPagesSMC), viewModel, services);
                 default:
                     var kind = (CanvasDialogType)Enum.Parse(typeof(CanvasDialogType), name);
                     return (Control)new CanvasDialogFactory().CreateDialog(kind);
             }
         }
 
+        // The upload dialog and the controller's configuration page go on, after their layout, to
+        // read hidden strings (the upload texts PMJKeys, the page's list texts A.WEJ), where their
+        // constructors stop: the test runs their base constructor and their InitializeComponent.
+        private static Control LaidOut(Type type, params object[] baseArguments)
+        {
+            object control = FormatterServices.GetUninitializedObject(type);
+            ConstructorInfo constructor = type.BaseType.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+                .Single(c => c.GetParameters().Length == baseArguments.Length);
+            constructor.Invoke(control, baseArguments);
+            type.GetMethod("InitializeComponent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, null);
+            return (Control)control;
+        }
+
         // Each visible control lies in its parent's client area; controls placed side by side
-        // (not docked) do not overlap.
+        // (not docked) do not overlap. A tabbed page is checked on each of its tabs.
         private static void AssertLaidOut(Control parent)
         {
             List<Control> shown = parent.Controls.Cast<Control>().Where(c => c.Visible).ToList();
@@ -89,6 +112,13 @@ namespace Tests.ScanMasterDesigner
                 form.Show();
                 Assert.NotEqual("", form.Text);
                 AssertLaidOut(form);
+                foreach (TabControl tabs in form.Controls.Find("tabControlControlConfig", true))
+                    foreach (TabPage page in tabs.TabPages)
+                    {
+                        tabs.SelectedTab = page;
+                        Assert.NotEqual("", page.Text);
+                        AssertLaidOut(form);
+                    }
                 foreach (IButtonControl button in new[] { form.AcceptButton, form.CancelButton })
                 {
                     var control = button as Control;

@@ -1532,7 +1532,7 @@ namespace WelveVex.ScanDevice.EC1000 {
             // tableLayoutPanel5
             // 
             resources.ApplyResources(tableLayoutPanel5, "tableLayoutPanel5");
-            tableLayoutPanel5.Controls.Add(panel16, 0, 5);
+            tableLayoutPanel5.Controls.Add(panel16, 1, 5);
             tableLayoutPanel5.Controls.Add(panel13, 1, 3);
             tableLayoutPanel5.Controls.Add(panel12, 1, 2);
             tableLayoutPanel5.Controls.Add(panel11, 1, 1);
