@@ -107,6 +107,16 @@ namespace ScanMaster.Data.Laser
             /// The laser power a test fire starts with.
             /// </summary>
             public double PowerDefault { get; set; }
+
+            /// <summary>
+            /// The pulse waveform the laser starts with (the continuous wave one in that mode).
+            /// </summary>
+            public int PulseWaveformDefault { get; set; }
+
+            /// <summary>
+            /// The laser starts in continuous wave mode.
+            /// </summary>
+            public bool CWModeDefault { get; set; }
         }
 
         public class DisplayOptions
@@ -122,6 +132,10 @@ namespace ScanMaster.Data.Laser
             public bool TraditionalModeControlsVisibility { get; set; }
 
             public bool PulseWaveformVisibility { get; set; }
+
+            public bool ShowMaxRadialErrorAndBreakAngle { get; set; }
+
+            public bool ShowVelocityCompensation { get; set; }
         }
     }
 }

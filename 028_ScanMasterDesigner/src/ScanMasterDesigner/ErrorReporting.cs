@@ -58,6 +58,25 @@ namespace ScanMasterDesigner
         }
     }
 
+    /// <summary>
+    /// The error reporter as one shared logger: LogException keeps the caller's values with the
+    /// caught exception through OKK.
+    /// </summary>
+    internal sealed class DebugLogger
+    {
+        private static readonly DebugLogger instance = new DebugLogger();
+
+        internal static DebugLogger Instance()
+        {
+            return instance;
+        }
+
+        internal void LogException(Exception e, params object[] args)
+        {
+            OKK.A(e, args);
+        }
+    }
+
     internal static class ExceptionLogExtensions
     {
         internal static void Log(this Exception e, params object[] args)

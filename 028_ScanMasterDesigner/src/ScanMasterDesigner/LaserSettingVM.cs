@@ -94,7 +94,7 @@ namespace ScanMasterDesigner
                     // nearest to the stored frequency is picked from that table. This runs
                     // whatever _isReverseMappingFromFrequencyToWaveformEnabled says.
                     InitializePulseWaveformMapping(PulseWaveformValues);
-                    UpdateUIOnModulationFrequencyValueChanged(LaserSettings.Config.Default.ModulationFrequencyDefault);
+                    UpdateUIOnModulationFrequencyValueChanged((float)LaserSettings.Config.Default.ModulationFrequencyDefault);
                 }
                 catch (Exception ex)
                 {
@@ -186,7 +186,7 @@ namespace ScanMasterDesigner
         {
             get
             {
-                return this.LaserSettings.Config.Default.ModulationFrequencyDefault;
+                return (float)this.LaserSettings.Config.Default.ModulationFrequencyDefault;
             }
             set
             {
@@ -196,7 +196,7 @@ namespace ScanMasterDesigner
                 // the nearest table entry; otherwise the waveform stays as stored.
                 if (this._isReverseMappingFromFrequencyToWaveformEnabled)
                 {
-                    UpdateUIOnModulationFrequencyValueChanged(this.LaserSettings.Config.Default.ModulationFrequencyDefault);
+                    UpdateUIOnModulationFrequencyValueChanged((float)this.LaserSettings.Config.Default.ModulationFrequencyDefault);
                 }
             }
         }
@@ -752,7 +752,7 @@ namespace ScanMasterDesigner
         {
             get
             {
-                return LaserSettings.Config.Default.DutyCycleDefault;
+                return (float)LaserSettings.Config.Default.DutyCycleDefault;
             }
             set
             {
@@ -906,7 +906,7 @@ namespace ScanMasterDesigner
         {
             get
             {
-                return LaserSettings.Config.Default.PowerDefault;
+                return (float)LaserSettings.Config.Default.PowerDefault;
             }
             set
             {
@@ -957,6 +957,22 @@ namespace ScanMasterDesigner
 
         private const int VERY_BIG_WAVEFORM_VALUE = 127;
 
+        // The continuous wave mode's pulse waveform, as the laser panel sets it.
+        private const int CONTINUOUS_WAVE_MODE_PULSE_WAVEFORM = LaserPropertyUtil.ContinuousWavePulseWaveform;
+
+        // A pulse period is the inverse of its frequency, as the laser property page's limits take
+        // it; frequencies at or below 1 give no period.
+        private const float THE_MINIMUM_MODULATION_FREQUENCY = 1.0f;
+
+        private const float HUNDRED_PERCENT = 100.0f;
+
+        // With no minimum frequency, the longest pulse period is the period of this frequency.
+        private const float VeryBigNumber = float.MaxValue;
+
+        private const string HELP_INFO_CAPTION = "Laser type in use";
+
+        private const string HELP_INFO_MESSAGE = "An open project uses this laser type.";
+
         private void UpdateDutyCycle(float pulseWidth)
         {
             var modulationFrequency = LaserSettings.Config.Default.ModulationFrequencyDefault;
@@ -972,8 +988,8 @@ namespace ScanMasterDesigner
 
         private float GetPulseWidth()
         {
-            return GetPulseWidth(LaserSettings.Config.Default.ModulationFrequencyDefault,
-                LaserSettings.Config.Default.DutyCycleDefault);
+            return GetPulseWidth((float)LaserSettings.Config.Default.ModulationFrequencyDefault,
+                (float)LaserSettings.Config.Default.DutyCycleDefault);
         }
 
         private void UpdateModulationFrequency(float pulsePeriod)//in micro seconds
@@ -983,7 +999,7 @@ namespace ScanMasterDesigner
 
         private float GetPulsePeriod()
         {
-            return PeriodInMicroSeconds(LaserSettings.Config.Default.ModulationFrequencyDefault);
+            return PeriodInMicroSeconds((float)LaserSettings.Config.Default.ModulationFrequencyDefault);
         }
 
         private float GetPulseWidth(float modulationFrequency, float dutyCycle)
@@ -1018,7 +1034,7 @@ namespace ScanMasterDesigner
                 // Only an OK result replaces the table; any other result leaves it untouched. The
                 // list is then rebuilt and the selection matched again by waveform, because the
                 // rebuild creates new entries.
-                LaserSettings.Config.WaveformToFrequencyMap = viewModel.WaveformToFrequencyMapList;
+                LaserSettings.Config.WaveformToFrequencyMap = new List<float?>(viewModel.WaveformToFrequencyMapList);
                 InitializePulseWaveformMapping(PulseWaveformValues);
                 UpdatePulseWaveformMappingValueOnApplyTheLaserSettings(true);
             }

@@ -25,5 +25,14 @@ namespace ScanMasterDesigner
             // Reassigning this later leaves DataContext unchanged.
             set { _laserSettingsViewModel = value; }
         }
+
+        /// <summary>
+        /// OK writes the laser types to their files and closes the dialog.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.LaserSettingsViewModel.CommitChangesCommand.Execute(null);
+            this.DialogResult = true;
+        }
     }
 }

@@ -1095,6 +1095,13 @@ namespace ScanMasterDesigner {
         }
         
         /// <summary>
+        ///   The laser settings' range message when a minimum is above its maximum.
+        /// </summary>
+        public static string Tools_General_CenterMinToMax {
+            get { return "The minimum must not be greater than the maximum."; }
+        }
+        
+        /// <summary>
         ///   The polygon head's labels of the laser preference page.
         /// </summary>
         public static class Laser {

@@ -7,36 +7,20 @@ namespace ScanMasterDesigner.Laser
     /// <summary>
     /// Interaction logic for PulseWaveformMappingEditorView.xaml
     /// </summary>
-    public class PulseWaveformMappingEditorView : Window, System.Windows.Markup.IComponentConnector
+    public partial class PulseWaveformMappingEditorView : Window, System.Windows.Markup.IComponentConnector
     {
-        private bool _contentLoaded;
-
         public PulseWaveformMappingEditorView(PulseWaveformMappingEditorVM mappingEditorVM)
         {
             this.InitializeComponent();            
             this.DataContext = mappingEditorVM;
         }
 
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
+        /// <summary>
+        /// OK closes the dialog as confirmed; the laser's settings take the edited map only then.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
         {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("Laser/PulseWaveformMappingEditorView.xaml", System.UriKind.Relative);
-
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            this._contentLoaded = true;
+            this.DialogResult = true;
         }
     }
 }

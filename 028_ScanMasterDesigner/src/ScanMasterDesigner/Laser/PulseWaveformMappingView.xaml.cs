@@ -10,7 +10,7 @@ namespace ScanMasterDesigner.Laser
         #region Constructor
 
         /// <summary>
-        /// Shown for PulseWaveformMappingEditorVM through that class's DataTemplateView attribute.
+        /// Shows PulseWaveformMappingEditorVM (its DataTemplateView) in the mapping editor window.
         /// </summary>
         public PulseWaveformMappingView()
         {
