@@ -11,8 +11,8 @@ namespace ScanMasterDesigner.Framework.Laser
     public partial class LaserMappingDataView : UserControl
     {
         /// <summary>
-        /// The XAML root declares no content, so this view renders nothing unless content is set
-        /// elsewhere.
+        /// Shows one mapping file's rows; the laser recipe mapping editor places it for the file
+        /// selected there.
         /// </summary>
         public LaserMappingDataView()
         {
