@@ -1,8 +1,17 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using A;
+using Ixtador.Forms;
+using Ixtador.Forms.Cad;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Util;
+using ScanMaster.Automation.Tiling;
 using ScanMaster.Data.Automation.Tiling;
+using ScanMaster.Data.Project;
 using Xunit;
 
 namespace Tests.ScanMasterPart
@@ -58,6 +67,122 @@ namespace Tests.ScanMasterPart
             Assert.Equal(2f, grid.GetMinPointFromAllCellDocument().Y);
             Assert.Equal(29f, grid.GetMaxPointFromAllCellDocument().X);
             Assert.Equal(18f, grid.GetMaxPointFromAllCellDocument().Y);
+        }
+
+        // The tiling panel's mosaic grid edit chooses the cell under the point for editing: the
+        // cell editor takes that cell's document, the one the tiling made for the cell holding
+        // the point, and the tiling tab's cell mode commands then run.
+        [Fact]
+        public void TheCellUnderAPointIsChosenForEditingAndItsCommandsRun()
+        {
+            var mosaic = new MosaicCellTilingGrid();
+            mosaic.HalfEdgeStructure.GridInitialize(new[] { 0f, 10f, 20f, 30f }, new[] { 0f, 4f, 8f });
+            var point = new IxtadorPoint(25f, 6f);
+            int expected = CellHolding(FMK.GetCellPolygons(mosaic), point);
+
+            CLK panel = Panel(mosaic);
+            Assert.True(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
+            Assert.False(panel.IC(OWJ.TilingToolbar, CMK.CellModeExplode));
+
+            ChooseCellAt(panel, point);
+            Assert.Equal(expected, panel.CellEditingVM.SelectedCellData.CellIndex);
+            Assert.Same(mosaic.TilingGridCellList[expected], panel.CellEditingVM.SelectedCellData.Document);
+            Assert.Same(mosaic.TilingGridCellList[expected], panel.CellEditingVM.TilingCellEditorControl.Canvas.Document);
+            Assert.True(panel.IC(OWJ.TilingToolbar, CMK.CellModeExplode));
+
+            // A point outside every cell chooses none.
+            panel = Panel(mosaic);
+            ChooseCellAt(panel, new IxtadorPoint(35f, 6f));
+            Assert.Null(panel.CellEditingVM.SelectedCellData);
+        }
+
+        // A plain click chooses one cell for the marking head, a Ctrl click adds or takes out one,
+        // Delete chooses none; the tiling's grid and the copy its edit works on keep the cells
+        // (face n is the cell its scan order names).
+        [Fact]
+        public void ClicksChooseTheMarkingHeadsCells()
+        {
+            var mosaic = new MosaicCellTilingGrid();
+            mosaic.HalfEdgeStructure.GridInitialize(new[] { 0f, 10f, 20f }, new[] { 0f, 4f });
+            mosaic.ScanningOrder.Add(1);
+            mosaic.ScanningOrder.Add(0);
+            CLK panel = Panel(mosaic);
+            var edit = (TilingGridEditAction)typeof(CLK).GetField("gridEditAction", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+            MethodInfo click = typeof(TilingGridEditAction).GetMethod("UpdateCellSelection", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            click.Invoke(edit, new object[] { 1, false });
+            Assert.Equal(new[] { 1 }, mosaic.MarkingHeadSelectedFaceNumberList);
+            click.Invoke(edit, new object[] { 2, true });
+            Assert.Equal(new[] { 1, 0 }, mosaic.MarkingHeadSelectedFaceNumberList);
+            Assert.Equal(CellSelectionMode.Custom, mosaic.MarkingHeadSelectionMode);
+            click.Invoke(edit, new object[] { 1, true });
+            Assert.Equal(new[] { 0 }, edit.EditingGrid.MarkingHeadSelectedFaceNumberList);
+            click.Invoke(edit, new object[] { 1, false });
+            Assert.Equal(new[] { 1 }, edit.EditingGrid.MarkingHeadSelectedFaceNumberList);
+
+            edit.KeyDown(new CanvasKeyEventArgs(System.Windows.Forms.Keys.Delete, false, false, false));
+            Assert.Empty(mosaic.MarkingHeadSelectedFaceNumberList);
+            Assert.Empty(edit.EditingGrid.MarkingHeadSelectedFaceNumberList);
+            Assert.Equal(CellSelectionMode.None, mosaic.MarkingHeadSelectionMode);
+        }
+
+        private static int CellHolding(IList<IxtadorPolyline> cells, IxtadorPoint point)
+        {
+            return Enumerable.Range(0, cells.Count).Single(i => PolylineUtil.IsPointInsidePolyline(cells[i], point));
+        }
+
+        // The panel over a tiling of the grid, with a document for each cell as the tiling makes
+        // them, and its grid's edit. The panel's and the cell editor's canvases hold WPF colours,
+        // which Mono does not load, so they and the panel are made without their constructors.
+        private static CLK Panel(TilingGridBase grid)
+        {
+            var tiling = new TilingAutomationObject(new ScanProject()) { TilingGrid = grid };
+            var panel = Uninitialized<CLK>();
+            Set(typeof(AutomationObjectVM), panel, "A", tiling);
+            var cellEditor = Uninitialized<TilingCellEditorControl>();
+            Set(typeof(TilingCellEditorControl), cellEditor, "<Canvas>k__BackingField", Canvas());
+            var cellEditing = Uninitialized<DLK>();
+            Set(typeof(DLK), cellEditing, "<TilingCellEditorControl>k__BackingField", cellEditor);
+            Set(typeof(CLK), panel, "<CellEditingVM>k__BackingField", cellEditing);
+            Set(typeof(CLK), panel, "dkw", Canvas());
+            var edit = new TilingGridEditAction(panel, null, panel.Canvas, 0);
+            Set(typeof(CLK), panel, "gridEditAction", edit);
+            for (int i = 0; i < FMK.GetCellPolygons(tiling.TilingGrid).Count; i++)
+            {
+                tiling.TilingGrid.TilingGridCellList.Add(new ShapeDocument());
+            }
+            return panel;
+        }
+
+        private static void ChooseCellAt(CLK panel, IxtadorPoint point)
+        {
+            var edit = (TilingGridEditAction)typeof(CLK).GetField("gridEditAction", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+            Set(typeof(TilingGridEditAction), edit, "clickLocation", point);
+            edit.A();
+        }
+
+        private static Canvas Canvas()
+        {
+            var canvas = Uninitialized<Canvas>();
+            System.GC.SuppressFinalize(canvas);
+            foreach (FieldInfo field in typeof(Canvas).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+            {
+                if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    field.SetValue(canvas, Activator.CreateInstance(field.FieldType));
+                }
+            }
+            return canvas;
+        }
+
+        private static T Uninitialized<T>()
+        {
+            return (T)FormatterServices.GetUninitializedObject(typeof(T));
+        }
+
+        private static void Set(Type type, object target, string field, object value)
+        {
+            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
 
         private static ShapeDocument Cell(IxtadorShape shape)

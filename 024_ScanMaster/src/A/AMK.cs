@@ -34,7 +34,7 @@ using DrillShape = ScanMaster.Data.Shapes.DrillShape;
 using ScanMaster.AppObject;
 
 namespace A {
-internal class AMK
+internal partial class AMK
 {
     /// <summary>
     /// tilingAutomation, project, laserSettings and scanDocument are set only by the full
@@ -2052,27 +2052,6 @@ internal class AMK
         }
 
         return documents;
-    }
-
-    /// <summary>
-    /// Returns true only on Yes. Right-to-left options are added for right-to-left UI cultures.
-    /// </summary>
-    public static bool D()
-    {
-        // Zero means no options, which gives left-aligned, left-to-right text.
-        MessageBoxOptions options = 0;
-        if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
-        {
-            options = MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading;
-        }
-
-        DialogResult result = MessageBox.Show(MJJ.TilingAddAllTilesToProjectWarningMessage, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, options);
-        if (result == DialogResult.Yes)
-        {
-            return true;
-        }
-
-        return false;
     }
 
     /// <summary>

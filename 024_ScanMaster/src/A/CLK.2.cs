@@ -40,6 +40,8 @@ namespace A
 
         private Ixtador.Forms.Canvas runningActionCanvas;
 
+        private TilingGridEditAction gridEditAction;
+
         public CLK(TilingAutomationObject tilingAutomationObject, QPJ scanProjectVM)
             : base(tilingAutomationObject, scanProjectVM)
         {
@@ -54,6 +56,7 @@ namespace A
             dlg.AfterRedoAction += XE;
             dlg.ActionTokenIssued += WE;
             dkw.ContextMenuRequested += WE;
+            StartGridEditing();
         }
 
         public TilingAutomationObject TilingAutomationObject
@@ -336,6 +339,10 @@ namespace A
             {
                 runningAction = null;
                 runningActionCanvas.TerminatePanOrZoom();
+                if (runningActionCanvas == dkw)
+                {
+                    StartGridEditing();
+                }
             }
             if (jumpsOverlay != null)
             {
@@ -368,11 +375,108 @@ namespace A
         }
 
         /// <summary>
-        /// An undo or redo changed the grid: its lines' and cells' names' views follow it.
+        /// An undo or redo changed the grid: its lines' and cells' names' views and its edit on
+        /// the panel's canvas follow it.
         /// </summary>
         private void EF()
         {
             DF(true);
+            StartGridEditing();
+        }
+
+        /// <summary>
+        /// A mosaic grid is edited on the panel's canvas, where its cells are chosen for the
+        /// marking head and for editing (TilingGridEditAction), above the canvas's picking; the
+        /// edit works on a copy of the grid as it stands, its undo steps naming the panel.
+        /// </summary>
+        private void StartGridEditing()
+        {
+            gridEditAction = null;
+            if (TilingAutomationObject.TilingGrid is MosaicCellTilingGrid)
+            {
+                dkw.TerminatePanOrZoom();
+                gridEditAction = new TilingGridEditAction(this, A, dkw, dlg.RegisterTarget(this));
+                dkw.PushAction(gridEditAction);
+                gridEditAction.Initialize(dkw);
+            }
+        }
+
+        /// <summary>
+        /// The grid was edited on the panel's canvas: its page and its cells' names are read
+        /// again.
+        /// </summary>
+        internal void ZC()
+        {
+            DF(true);
+        }
+
+        /// <summary>
+        /// Adds a cell to the cells chosen for the marking head.
+        /// </summary>
+        internal void XE(int cellNumber, List<int> cells)
+        {
+            if (!cells.Contains(cellNumber))
+            {
+                cells.Add(cellNumber);
+            }
+        }
+
+        /// <summary>
+        /// Takes a cell out of the cells chosen for the marking head.
+        /// </summary>
+        internal void WE(int cellNumber, List<int> cells)
+        {
+            cells.Remove(cellNumber);
+        }
+
+        /// <summary>
+        /// No cell is chosen for the marking head any more.
+        /// </summary>
+        internal void WE(IList<int> cells)
+        {
+            cells.Clear();
+        }
+
+        /// <summary>
+        /// The cells chosen for the marking head: the tiling's grid keeps them, and so does the
+        /// copy the grid's edit works on.
+        /// </summary>
+        internal void WE(CellSelctionData selection)
+        {
+            if (!selection.SelectionDataIgnore)
+            {
+                AssignCellSelection(TilingAutomationObject.TilingGrid as MosaicCellTilingGrid, selection);
+                if (gridEditAction != null)
+                {
+                    AssignCellSelection(gridEditAction.EditingGrid, selection);
+                }
+            }
+        }
+
+        private static void AssignCellSelection(MosaicCellTilingGrid grid, CellSelctionData selection)
+        {
+            if (grid != null)
+            {
+                grid.MarkingHeadSelectionMode = selection.SelectionMode;
+                // A mosaic keeps one chosen cell besides the list: the first.
+                if (selection.SelectedCellList.Count > 0)
+                {
+                    grid.MarkingHeadSelectedCellIndex = selection.SelectedCellList[0];
+                }
+                grid.MarkingHeadSelectedFaceNumberList.Clear();
+                foreach (int cell in selection.SelectedCellList)
+                {
+                    grid.MarkingHeadSelectedFaceNumberList.Add(cell);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The cells chosen for the marking head changed: the panel's canvas shows them.
+        /// </summary>
+        internal void DG()
+        {
+            EG();
         }
 
         /// <summary>

@@ -470,7 +470,7 @@ namespace A
         /// <summary>
         /// Executes the given script together with the XY table scripts on the selected device.
         /// </summary>
-        private void WE(IScanningService scanningService, ScanningScriptChunk scriptChunk, XYTableProfile profile)
+        internal void WE(IScanningService scanningService, ScanningScriptChunk scriptChunk, XYTableProfile profile)
         {
             RKK rKK = new RKK();
             rKK.epe = scanningService;

@@ -602,7 +602,7 @@ namespace A
             string suffix = suffixNumber.ToString(CultureInfo.InvariantCulture);
             ScanningScriptChunk chunk = new ScanningScriptChunk(string.Format(CultureInfo.CurrentCulture, "{0}_{1}", tilingAutomationObject.VariableName, suffix), script);
 
-            AMK.A(projectEditor.TwoDScanProjectService.ApplicationService.ScanningService, tilingController.ScanProjectVM, profile, chunk);
+            tilingController.WE(projectEditor.TwoDScanProjectService.ApplicationService.ScanningService, chunk, profile);
         }
 
         /// <summary>
@@ -652,7 +652,6 @@ namespace A
             {
                 foreach (IxtadorShape shape in layer.ShapeList)
                 {
-                    shape.ShapeFlag = shape.ShapeFlag & ~IxtadorShapeFlags.Selected;
                 }
             }
         }
@@ -784,7 +783,7 @@ namespace A
             // The trigger script names the automation variable and the cell's friendly name, for
             // example Automation.Tiling.{name}.Trig({cell}).
             string script = format.FormatInvariant(arguments);
-            projectEditor.Z(document, script, DeviceLicenseKey.ScanMaster);
+            projectEditor.Z(document, script, DeviceLicenseKey.Tiling);
         }
 
         /// <summary>
@@ -866,7 +865,7 @@ namespace A
             // order.
             editingGrid.ResetTileScanningOrder();
             SaveHistory(EMJ.UndoRedoToken_TillingMarkingDirectionChange);
-            actionReceiver.InvalidateView(InvalidateViewLevels.Full, false);
+            actionReceiver.InvalidateView(InvalidateViewLevels.All, false);
             MarkDirty(false);
         }
 
@@ -881,7 +880,7 @@ namespace A
             editingGrid.CellScanInfo.CellScanDirection = (CellScanDirection)(sender as ContextMenuItemInfo).Tag;
             editingGrid.ResetTileScanningOrder();
             SaveHistory(EMJ.UndoRedoToken_TillingMarkingDirectionChange);
-            actionReceiver.InvalidateView(InvalidateViewLevels.Full, false);
+            actionReceiver.InvalidateView(InvalidateViewLevels.All, false);
             MarkDirty(false);
         }
 
@@ -1123,7 +1122,7 @@ namespace A
                     IntersectionTypes intersection = PointUtil.CheckLineIntersection(edge.Vertex.X, edge.Vertex.Y, edge.Pair.Vertex.X, edge.Pair.Vertex.Y, anchorVertex.X, anchorVertex.Y, vertex.X, vertex.Y, intersectionPoint);
 
                     // touching at the end points is not an intersection
-                    if (intersection == IntersectionTypes.Intersect)
+                    if (intersection == IntersectionTypes.Inner)
                     {
                         // A line that only meets an edge at its own end vertices is not counted as
                         // crossing it.
@@ -1133,7 +1132,7 @@ namespace A
                         }
                     }
 
-                    if (intersection == IntersectionTypes.Intersect)
+                    if (intersection == IntersectionTypes.Inner)
                     {
                         blocked.Add(vertex);
                         break;
@@ -1705,9 +1704,9 @@ namespace A
                                 foreach (HalfEdge edge in structure.EdgeList)
                                 {
                                     IntersectionTypes intersection = PointUtil.CheckLineIntersection(edge.Vertex.X, edge.Vertex.Y, edge.Pair.Vertex.X, edge.Pair.Vertex.Y, vertex.X, vertex.Y, baseVertex.X, baseVertex.Y, intersectionPoint);
-                                    // Any intersection with any grid edge, even at shared end
-                                    // points, hides the vertex as a partner here.
-                                    canJoin = canJoin && intersection == IntersectionTypes.None;
+                                    // A line that crosses any grid edge hides the vertex as a
+                                    // partner here.
+                                    canJoin = canJoin && intersection != IntersectionTypes.Inner;
                                 }
 
                                 if (canJoin)
@@ -1874,7 +1873,7 @@ namespace A
                                 IntersectionTypes intersection = PointUtil.CheckLineIntersection(edge.Vertex.X, edge.Vertex.Y, edge.Pair.Vertex.X, edge.Pair.Vertex.Y, baseVertex.X, baseVertex.Y, target.X, target.Y, intersectionPoint);
 
                                 // touching at the end points is not an intersection
-                                if (intersection == IntersectionTypes.Intersect)
+                                if (intersection == IntersectionTypes.Inner)
                                 {
                                     // Touching at the end points of the new line is allowed, the
                                     // same rule as FindBlockedVertices.
@@ -1884,7 +1883,7 @@ namespace A
                                     }
                                 }
 
-                                canJoin = canJoin && intersection == IntersectionTypes.None;
+                                canJoin = canJoin && intersection != IntersectionTypes.Inner;
                             }
 
                             // If it is true add an edge
@@ -2040,10 +2039,10 @@ namespace A
                             // Searching a new edge
                             foreach (HalfEdge edge in structure.EdgeList)
                             {
-                                // This insert checks all grid edges, and any touch, even at an end
-                                // point, blocks the line.
+                                // This insert checks all grid edges, and any crossing blocks the
+                                // line.
                                 IntersectionTypes intersection = PointUtil.CheckLineIntersection(edge.Vertex.X, edge.Vertex.Y, edge.Pair.Vertex.X, edge.Pair.Vertex.Y, baseVertex.X, baseVertex.Y, target.X, target.Y, intersectionPoint);
-                                canInsert = canInsert && intersection == IntersectionTypes.None;
+                                canInsert = canInsert && intersection != IntersectionTypes.Inner;
                             }
 
                             // If it is true add an edge
@@ -2159,7 +2158,7 @@ namespace A
                         HalfEdge vertexEdge = vertex.Edge;
                         // Rejects the move when the path from the old to the new position crosses
                         // an edge of a surrounding face.
-                        if (PointUtil.CheckLineIntersection(vertex.X, vertex.Y, oldX, oldY, faceEdge.Vertex.X, faceEdge.Vertex.Y, faceEdge.Pair.Vertex.X, faceEdge.Pair.Vertex.Y, intersectionPoint) == IntersectionTypes.Intersect)
+                        if (PointUtil.CheckLineIntersection(vertex.X, vertex.Y, oldX, oldY, faceEdge.Vertex.X, faceEdge.Vertex.Y, faceEdge.Pair.Vertex.X, faceEdge.Pair.Vertex.Y, intersectionPoint) == IntersectionTypes.Inner)
                         {
                             valid = false;
                         }
@@ -2168,7 +2167,7 @@ namespace A
                         {
                             // Rejects the move when any edge leaving the vertex now crosses a face
                             // edge.
-                            if (PointUtil.CheckLineIntersection(vertexEdge.Vertex.X, vertexEdge.Vertex.Y, vertexEdge.Pair.Vertex.X, vertexEdge.Pair.Vertex.Y, faceEdge.Vertex.X, faceEdge.Vertex.Y, faceEdge.Pair.Vertex.X, faceEdge.Pair.Vertex.Y, intersectionPoint) == IntersectionTypes.Intersect)
+                            if (PointUtil.CheckLineIntersection(vertexEdge.Vertex.X, vertexEdge.Vertex.Y, vertexEdge.Pair.Vertex.X, vertexEdge.Pair.Vertex.Y, faceEdge.Vertex.X, faceEdge.Vertex.Y, faceEdge.Pair.Vertex.X, faceEdge.Pair.Vertex.Y, intersectionPoint) == IntersectionTypes.Inner)
                             {
                                 valid = false;
                             }
@@ -2257,7 +2256,7 @@ namespace A
                 // with it.
                 UpdateCellSelection(faceNumber, args.KeyModifiers == Keys.Control);
                 MarkDirty(true);
-                actionReceiver.InvalidateView(InvalidateViewLevels.Full, false);
+                actionReceiver.InvalidateView(InvalidateViewLevels.All, false);
             }
         }
 
@@ -2328,7 +2327,7 @@ namespace A
             // An empty list means no selection mode.
             if (tileNumbers.Count != 0)
             {
-                mode = CellSelectionMode.Selected;
+                mode = CellSelectionMode.Custom;
             }
             else
             {
@@ -2606,7 +2605,7 @@ namespace A
             actionReceiver = actReceiver;
             editMode = EditMode.None;
             dragStartPoint = new IxtadorPoint();
-            actionReceiver.InvalidateView(InvalidateViewLevels.Full, false);
+            actionReceiver.InvalidateView(InvalidateViewLevels.All, false);
         }
 
         /// <summary>
@@ -2675,7 +2674,7 @@ namespace A
             {
                 if (IsEditingAllowedAt(new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y)))
                 {
-                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
+                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                     IxtadorPoint location = new IxtadorPoint();
                     location.X = mouseEventArgs.X;
                     location.Y = mouseEventArgs.Y;
@@ -2704,7 +2703,7 @@ namespace A
                     // scan images; without it clicks only reach cell order and selection.
                     if (editingGrid.IsSynchronizedWithScanImages && IsOnMoveHandle(location))
                     {
-                        actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.SizeAll);
+                        actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
                         dragStartPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                         dragCurrentPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                         editMode = EditMode.GridMove;
@@ -2734,7 +2733,7 @@ namespace A
                             editMode = EditMode.CellOrderEdit;
                             dragStartPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             dragCurrentPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
-                            actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Hand);
+                            actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.OpenHand);
                         }
                         else
                         {
@@ -2783,7 +2782,7 @@ namespace A
                 }
 
                 // Only a light redraw is requested while moving; a full one follows on release.
-                actionReceiver.InvalidateView(InvalidateViewLevels.AfterEffects);
+                actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
         }
 
@@ -2807,8 +2806,8 @@ namespace A
 
                     SaveHistory(EMJ.UndoRedoToken_TillingGridMove);
                     editMode = EditMode.None;
-                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
-                    actionReceiver.InvalidateView(InvalidateViewLevels.Full);
+                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                    actionReceiver.InvalidateView(InvalidateViewLevels.All);
                     changed = true;
                 }
                 else if (editMode == EditMode.VertexDrag)
@@ -2817,7 +2816,7 @@ namespace A
                     TryMoveSelectedVertex(editingGrid.HalfEdgeStructure);
                     SaveHistory(EMJ.UndoRedoToken_TillingGridChange);
                     editMode = EditMode.None;
-                    actionReceiver.InvalidateView(InvalidateViewLevels.Full);
+                    actionReceiver.InvalidateView(InvalidateViewLevels.All);
                     changed = true;
                 }
                 else if (editMode == EditMode.CellOrderEdit)
@@ -2850,14 +2849,14 @@ namespace A
 
                     editMode = EditMode.None;
                     draggedFaceNumber = 0;
-                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
+                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                     changed = true;
                 }
 
                 if (changed)
                 {
                     MarkDirty(false);
-                    actionReceiver.InvalidateView(InvalidateViewLevels.Full, false);
+                    actionReceiver.InvalidateView(InvalidateViewLevels.All, false);
 
                     if (changed)
                     {
