@@ -387,11 +387,16 @@ namespace A
         /// <summary>
         /// A mosaic grid is edited on the panel's canvas, where its cells are chosen for the
         /// marking head and for editing (TilingGridEditAction), above the canvas's picking; the
-        /// edit works on a copy of the grid as it stands, its undo steps naming the panel.
+        /// edit works on a copy of the grid as it stands, its undo steps naming the panel. An
+        /// edit of the grid as it stood before ends.
         /// </summary>
         private void StartGridEditing()
         {
-            gridEditAction = null;
+            if (gridEditAction != null)
+            {
+                dkw.TerminatePanOrZoom();
+                gridEditAction = null;
+            }
             if (TilingAutomationObject.TilingGrid is MosaicCellTilingGrid)
             {
                 dkw.TerminatePanOrZoom();
