@@ -219,9 +219,10 @@ namespace A
          ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject TrayMarkingObject { get; }
 
          /// <summary>
-         /// Records old and new objects so the change can be undone on the tray marking undo stack.
+         /// Records the changed object and its state before the change so the change can be undone
+         /// on the tray marking undo stack.
          /// </summary>
-         void RecordChange(string description, ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject oldObject, ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject newObject);
+         void RecordChange(string description, ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject newObject, ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject oldObject);
 
          void UpdateTrayLayout();
 

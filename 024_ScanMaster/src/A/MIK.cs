@@ -135,7 +135,7 @@ namespace A
             ((Ixtador.Forms.Cad.ICanvas)canvas).SetCanvasOperationActionFactory(new LIK(this));
             // Two different preference sources are subscribed. The first drives only the grid
             // style. The second forwards every changed property name to the canvas configuration.
-            project.TwoDScanProjectService.A.ApplicationPreferenceChanged += OnApplicationPreferenceChanged;
+            project.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged += OnApplicationPreferenceChanged;
             project.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged += OnCanvasPreferenceChanged;
         }
 
@@ -410,7 +410,7 @@ namespace A
                     // the half-extent. For example, X from -30 to 20 gives max(30, 20) = 30, which
                     // is then multiplied by the configured factor. The upper-right value is not
                     // passed through Abs.
-                    host.XD((float)Math.Max(Math.Abs(boundary.LowerLeftPoint.X), boundary.UpperRightPoint.X) * (float)ROK.esw(133598), (float)Math.Max(Math.Abs(boundary.LowerLeftPoint.Y), boundary.UpperRightPoint.Y) * (float)ROK.esw(133602));
+                    host.MoveReferencePoint((float)Math.Max(Math.Abs(boundary.LowerLeftPoint.X), boundary.UpperRightPoint.X) * (float)ROK.esw(133598), (float)Math.Max(Math.Abs(boundary.LowerLeftPoint.Y), boundary.UpperRightPoint.Y) * (float)ROK.esw(133602));
                 }
             }
             catch (Exception ex)
@@ -508,7 +508,7 @@ namespace A
                         imageShape = shapeEnumerator.Current as QIK;
                         if (imageShape != null)
                         {
-                            memberEnumerator = imageShape.A.GetEnumerator();
+                            memberEnumerator = imageShape.Shapes.GetEnumerator();
                             try
                             {
                                 while (memberEnumerator.MoveNext())
@@ -978,9 +978,9 @@ namespace A
             {
                 // The canvas is redrawn only when the grid style actually differs, which avoids
                 // repaints on repeated notifications.
-                if (H.Environment.GridInfo.GridStyle != projectContext.TwoDScanProjectService.A.GridStyle)
+                if (H.Environment.GridInfo.GridStyle != projectContext.TwoDScanProjectService.ProjectTypePreference.GridStyle)
                 {
-                    H.Environment.GridInfo.GridStyle = projectContext.TwoDScanProjectService.A.GridStyle;
+                    H.Environment.GridInfo.GridStyle = projectContext.TwoDScanProjectService.ProjectTypePreference.GridStyle;
                     H.UpdateDrawing();
                 }
             }
@@ -1032,8 +1032,8 @@ namespace A
                         imageShape = (QIK)Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)ROK.A(133814));
                         // The shape records the image's position in ScanImageList, not its id. Any
                         // reordering of that list invalidates the stored index.
-                        imageShape.A = index;
-                        imageShape.A(imageShapes);
+                        imageShape.ImageIndex = index;
+                        imageShape.AddShapes(imageShapes);
                         if (((int)image.ScanImageAttributes & ROK.A(133818)) == ROK.A(133822))
                         {
                             imageShape.ShapeFlag |= (IxtadorShapeFlags)ROK.A(133826);
@@ -1287,7 +1287,7 @@ namespace A
         {
             try
             {
-                host.WD();
+                host.RedrawCanvas();
             }
             catch (Exception ex)
             {

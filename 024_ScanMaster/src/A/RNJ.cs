@@ -875,7 +875,7 @@ namespace A
         /// The canvas's zoom factor scaled as NC scales the typed zoom down, shown in the ribbon's
         /// zoom box with the precision chosen for its size.
         /// </summary>
-        private static void KE(HKJ viewModel, ICanvas canvas)
+        internal static void KE(HKJ viewModel, ICanvas canvas)
         {
             float zoom = default(float);
             try

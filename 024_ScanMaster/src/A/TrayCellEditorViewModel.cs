@@ -11,7 +11,7 @@ using ScanMaster.Data.Image2D;
 
 namespace A
 {
-	internal class TrayCellEditorViewModel : PropertyStoreViewModelBase, YHK
+	internal class TrayCellEditorViewModel : PropertyStoreViewModelBase, ImageTemplateColumnResource
 	{
 		public TrayCellEditorViewModel(ITrayMarkingEditorServices editorServices, HKJ projectServices)
 		{
@@ -24,7 +24,7 @@ namespace A
 			this.ColumnList = new ObservableCollection<int>();
 			this.ToRowList = new ObservableCollection<int>();
 			this.ToColumnList = new ObservableCollection<int>();
-			this.TrayCellImageDataCollection = new ObservableCollection<ZHK>();
+			this.TrayCellImageDataCollection = new ObservableCollection<ImageTemplateColumnItem>();
 			this.InitializeModes();
 		}
 
@@ -469,13 +469,13 @@ namespace A
 			}
 		}
 
-		public ObservableCollection<ZHK> TrayCellImageDataCollection
+		public ObservableCollection<ImageTemplateColumnItem> TrayCellImageDataCollection
 		{
 			get
 			{
 				try
 				{
-					return base.GetFromStore<ObservableCollection<ZHK>>(() => this.TrayCellImageDataCollection);
+					return base.GetFromStore<ObservableCollection<ImageTemplateColumnItem>>(() => this.TrayCellImageDataCollection);
 				}
 				catch (Exception exception)
 				{
@@ -487,7 +487,7 @@ namespace A
 			{
 				try
 				{
-					base.SetToStore<ObservableCollection<ZHK>>(() => this.TrayCellImageDataCollection, value);
+					base.SetToStore<ObservableCollection<ImageTemplateColumnItem>>(() => this.TrayCellImageDataCollection, value);
 				}
 				catch (Exception exception)
 				{
@@ -651,7 +651,7 @@ namespace A
 					// suspended, each assignment would write straight back into the tray.
 					this.SuspendObjectUpdate = ROK.A(130610) != 0;
 					this.LoadSelectedCellValues();
-					this.TrayMarkingEditorServices.UD();
+					this.TrayMarkingEditorServices.UpdateTrayLayout();
 					this.SuspendObjectUpdate = wasSuspended;
 				}
 			}
@@ -885,7 +885,7 @@ namespace A
 			IEnumerator<ScanImage> enumerator = default(IEnumerator<ScanImage>);
 			ScanImage scanImage = default(ScanImage);
 			bool allContain = default(bool);
-			ZHK imageData = default(ZHK);
+			ImageTemplateColumnItem imageData = default(ImageTemplateColumnItem);
 			try
 			{
 				if (this.TrayMarkingObject.MarkingTray.CellList.Count > ROK.A(130706))
@@ -941,9 +941,9 @@ namespace A
 							// Image state has three values. It is selected when every affected
 							// cell has the image, null when only some do, and a fixed value when
 							// none do.
-							bool anyContains = cells.Any(cell => JIK.A(cell, this.TrayMarkingObject).Contains(scanImage.Id));
-							allContain = cells.All(cell => JIK.A(cell, this.TrayMarkingObject).Contains(scanImage.Id));
-							imageData = new ZHK(this)
+							bool anyContains = cells.Any(cell => CellBaseExtensions.GetInclusionList(cell, this.TrayMarkingObject).Contains(scanImage.Id));
+							allContain = cells.All(cell => CellBaseExtensions.GetInclusionList(cell, this.TrayMarkingObject).Contains(scanImage.Id));
+							imageData = new ImageTemplateColumnItem(this)
 							{
 								Name = scanImage.DocumentName,
 								ScanImageId = scanImage.Id
@@ -1160,7 +1160,7 @@ namespace A
 				}
 				// The view is updated after every mode, including a mode that matches no case and
 				// changes nothing.
-				this.TrayMarkingEditorServices.UD();
+				this.TrayMarkingEditorServices.UpdateTrayLayout();
 			}
 			catch (Exception exception)
 			{
@@ -1176,7 +1176,7 @@ namespace A
 			CellBase cellBase = default(CellBase);
 			try
 			{
-				// The state is cloned before any change, so TD receives both the old and the new
+				// The state is cloned before any change, so RecordChange receives both the old and the new
 				// tray.
 				previousState = (TrayMarkingAutomationObject)((AutomationBase)this.TrayMarkingObject).Clone();
 				enumerator = this.TrayMarkingObject.MarkingTray.CellList.GetEnumerator();
@@ -1200,12 +1200,12 @@ namespace A
 						enumerator.Dispose();
 					}
 				}
-				// This closing sequence (redraw, mark the project changed, VD, then TD) is the
+				// This closing sequence (redraw, mark the project changed, UpdateCanvas, then RecordChange) is the
 				// same in every apply path.
 				this.TrayMarkingEditorServices.RedrawRequired = ROK.A(130926) != 0;
 				this.projectServices.ProjectEditorDirty = ROK.A(130930) != 0;
-				this.TrayMarkingEditorServices.VD();
-				this.TrayMarkingEditorServices.TD(EMJ.TrayViewer_TrayMarkingPropertyChanged, this.TrayMarkingObject, previousState);
+				this.TrayMarkingEditorServices.UpdateCanvas();
+				this.TrayMarkingEditorServices.RecordChange(EMJ.TrayViewer_TrayMarkingPropertyChanged, this.TrayMarkingObject, previousState);
 			}
 			catch (Exception exception)
 			{
@@ -1283,8 +1283,8 @@ namespace A
 				this.ApplyImageSelection(ROK.A(130990) != 0, ROK.A(130994) != 0, ROK.A(130998) != 0, ROK.A(131002) != 0, ROK.A(131006), ROK.A(131010));
 				this.TrayMarkingEditorServices.RedrawRequired = ROK.A(131014) != 0;
 				this.projectServices.ProjectEditorDirty = ROK.A(131018) != 0;
-				this.TrayMarkingEditorServices.VD();
-				this.TrayMarkingEditorServices.TD(EMJ.TrayViewer_TrayMarkingPropertyChanged, this.TrayMarkingObject, previousState);
+				this.TrayMarkingEditorServices.UpdateCanvas();
+				this.TrayMarkingEditorServices.RecordChange(EMJ.TrayViewer_TrayMarkingPropertyChanged, this.TrayMarkingObject, previousState);
 			}
 			catch (Exception exception)
 			{
@@ -1345,8 +1345,8 @@ namespace A
 				this.ApplyImageSelection(firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				this.TrayMarkingEditorServices.RedrawRequired = ROK.A(131074) != 0;
 				this.projectServices.ProjectEditorDirty = ROK.A(131078) != 0;
-				this.TrayMarkingEditorServices.VD();
-				this.TrayMarkingEditorServices.TD(EMJ.TrayViewer_TrayMarkingPropertyChanged, this.TrayMarkingObject, previousState);
+				this.TrayMarkingEditorServices.UpdateCanvas();
+				this.TrayMarkingEditorServices.RecordChange(EMJ.TrayViewer_TrayMarkingPropertyChanged, this.TrayMarkingObject, previousState);
 			}
 			catch (Exception exception)
 			{
@@ -1361,7 +1361,7 @@ namespace A
 			int column = default(int);
 			CellBase cellBase = default(CellBase);
 			int i = default(int);
-			ZHK imageData = default(ZHK);
+			ImageTemplateColumnItem imageData = default(ImageTemplateColumnItem);
 			bool? flag = default(bool?);
 			try
 			{
@@ -1383,11 +1383,11 @@ namespace A
 									flag = imageData.IsSelected;
 									if (flag.Value)
 									{
-										JIK.A(cellBase, imageData.ScanImageId);
+										CellBaseExtensions.AddImage(cellBase, imageData.ScanImageId);
 									}
 									else
 									{
-										JIK.B(cellBase, imageData.ScanImageId);
+										CellBaseExtensions.RemoveImage(cellBase, imageData.ScanImageId);
 									}
 								}
 							}
@@ -1429,8 +1429,8 @@ namespace A
 				this.ApplyToCell(cellBase);
 				this.TrayMarkingEditorServices.RedrawRequired = ROK.A(131162) != 0;
 				this.projectServices.ProjectEditorDirty = ROK.A(131166) != 0;
-				this.TrayMarkingEditorServices.VD();
-				this.TrayMarkingEditorServices.TD(EMJ.TrayViewer_TrayMarkingPropertyChanged, this.TrayMarkingObject, previousState);
+				this.TrayMarkingEditorServices.UpdateCanvas();
+				this.TrayMarkingEditorServices.RecordChange(EMJ.TrayViewer_TrayMarkingPropertyChanged, this.TrayMarkingObject, previousState);
 			}
 			catch (Exception exception)
 			{
@@ -1446,7 +1446,7 @@ namespace A
 			float? value = default(float?);
 			bool? flag = default(bool?);
 			int i = default(int);
-			ZHK imageData = default(ZHK);
+			ImageTemplateColumnItem imageData = default(ImageTemplateColumnItem);
 			try
 			{
 				CellIndex cellIndex = OHK.A(this.TrayMarkingObject, cell);
@@ -1486,11 +1486,11 @@ namespace A
 						flag = imageData.IsSelected;
 						if (flag.Value)
 						{
-							JIK.A(cell, imageData.ScanImageId);
+							CellBaseExtensions.AddImage(cell, imageData.ScanImageId);
 						}
 						else
 						{
-							JIK.B(cell, imageData.ScanImageId);
+							CellBaseExtensions.RemoveImage(cell, imageData.ScanImageId);
 						}
 					}
 				}
@@ -1506,7 +1506,7 @@ namespace A
 		/// An image tick calls this. It is ignored while object updates are suspended, so loading
 		/// the image list does not write back.
 		/// </summary>
-		void YHK.AE()
+		void ImageTemplateColumnResource.HandleSelectedChanged()
 		{
 			try
 			{

@@ -1,19 +1,49 @@
 namespace A
 {
+    using System;
+    using System.Collections.Generic;
+    using Ixtador.Framework;
+    using Ixtador.Framework.Shapes;
+    using Ixtador.Framework.UndoRedo;
+    using ScanMaster.Automation.TrayMarking;
     using ScanMaster.Data.Automation.TrayMarking;
+    using ScanMaster.View;
     using ScanMasterDesigner.Framework.Extensions;
+    using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 
     /// <summary>
-    /// The editor of a tray marking object of the project: the project tree selects it, the
-    /// marking reads its object (the tray step writes the tray script), and deleting it removes the
-    /// object from the project.
+    /// The editor of a tray marking object of the project: the project tree selects it, its view
+    /// shows the tray's layout values, its cells laid out, the selected cells' content (the cell
+    /// editor TrayCellEditorViewModel) and the tray cell editor's canvas (MIK, with the cell's
+    /// outline TrayMarkingOverlayShape and the tray's scan images); it is the services the cell
+    /// editor and the canvas ask (ITrayMarkingEditorServices), its undo stack holds their changes.
+    /// The marking reads its object (the tray step writes the tray script), and deleting it removes
+    /// the object from the project.
     /// </summary>
-    internal sealed class TrayMarkingEditorVM : AutomationObjectVM
+    [DataTemplateView(typeof(TrayMarkingEditorView))]
+    internal sealed class TrayMarkingEditorVM : AutomationObjectVM, ITrayMarkingEditorServices
     {
-        public TrayMarkingEditorVM(TrayMarkingAutomationObject trayMarkingObject, QPJ scanProjectVM)
-            : base(trayMarkingObject, scanProjectVM)
+        private readonly UndoRedoStack undoRedoStack = new UndoRedoStack();
+
+        private readonly int undoRedoTargetId;
+
+        private readonly List<int> selectedCells = new List<int>();
+
+        private MIK trayCanvas;
+
+        private TrayCellEditorViewModel cellEditor;
+
+        private HHK layout;
+
+        private IxtadorPoint referencePoint = new IxtadorPoint();
+
+        public TrayMarkingEditorVM(TrayMarkingAutomationObject trayMarkingObject, HKJ scanProjectServices)
+            : base(trayMarkingObject, scanProjectServices)
         {
             Name = trayMarkingObject.VariableName;
+            undoRedoTargetId = undoRedoStack.RegisterTarget(this);
+            undoRedoStack.AfterUndoAction += OnUndoneOrRedone;
+            undoRedoStack.AfterRedoAction += OnUndoneOrRedone;
         }
 
         public TrayMarkingAutomationObject TrayMarkingObject
@@ -32,8 +62,397 @@ namespace A
             set { }
         }
 
+        /// <summary>
+        /// The tray cell editor's canvas, made when the view first shows it.
+        /// </summary>
+        public MIK TrayCanvas
+        {
+            get
+            {
+                try
+                {
+                    if (trayCanvas == null)
+                    {
+                        trayCanvas = new MIK(ScanProjectServices, TrayMarkingObject, this);
+                        trayCanvas.P(new TrayMarkingOverlayShape(TrayMarkingObject));
+                        trayCanvas.P(TrayMarkingObject.ScanImageIds);
+                    }
+                    return trayCanvas;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
+
+        public override Ixtador.Forms.Cad.ICanvas Canvas
+        {
+            get { return trayCanvas == null ? null : ((FGK)trayCanvas).H; }
+        }
+
+        /// <summary>
+        /// The selected cells' content (offsets, angle, marking, scan images), made when the view
+        /// first shows it.
+        /// </summary>
+        public TrayCellEditorViewModel CellEditor
+        {
+            get
+            {
+                try
+                {
+                    if (cellEditor == null)
+                    {
+                        cellEditor = new TrayCellEditorViewModel(this, ScanProjectServices);
+                    }
+                    return cellEditor;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The tray laid out: its cells in the row-major order of its cell list, and its outline.
+        /// </summary>
+        public HHK Layout
+        {
+            get
+            {
+                try
+                {
+                    if (layout == null)
+                    {
+                        layout = OHK.fgm(TrayMarkingObject, ScanProjectServices);
+                    }
+                    return layout;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
+
+        public IList<SentinelArguments> Cells
+        {
+            get { return Layout.Cells; }
+        }
+
+        /// <summary>
+        /// The cell chosen in the view's cell list (its index in the tray's cell list), -1 for none;
+        /// choosing one makes it the only selected cell.
+        /// </summary>
+        public int SelectedCellIndex
+        {
+            get { return selectedCells.Count == 0 ? -1 : selectedCells[0]; }
+            set
+            {
+                if (value < 0)
+                {
+                    ClearSelection();
+                }
+                else
+                {
+                    SelectCell(value);
+                }
+            }
+        }
+
+        public UndoRedoStack TrayMarkingEditorUndoRedoStack
+        {
+            get { return undoRedoStack; }
+        }
+
+        public int UndoRedoStackTargetDocumentID
+        {
+            get { return undoRedoTargetId; }
+        }
+
+        public bool IsCellSelected(CellBase cell)
+        {
+            try
+            {
+                return selectedCells.Contains(TrayMarkingObject.MarkingTray.CellList.IndexOf(cell));
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, cell);
+                throw;
+            }
+        }
+
+        public bool IsCellSelected(CellIndex cellIndex)
+        {
+            try
+            {
+                return selectedCells.Contains(cellIndex.RowIndex * TrayMarkingObject.MarkingTray.ColumnCount + cellIndex.ColumnIndex);
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, cellIndex);
+                throw;
+            }
+        }
+
+        public void SelectCell(int index)
+        {
+            SelectCell(index, false);
+        }
+
+        public void SelectCell(int index, bool addToSelection)
+        {
+            try
+            {
+                if (!addToSelection)
+                {
+                    selectedCells.Clear();
+                }
+                if (index >= 0 && index < TrayMarkingObject.MarkingTray.CellList.Count && !selectedCells.Contains(index))
+                {
+                    selectedCells.Add(index);
+                }
+                RefreshCells();
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, index, addToSelection);
+                throw;
+            }
+        }
+
+        public void DeselectCell(int index)
+        {
+            try
+            {
+                selectedCells.Remove(index);
+                RefreshCells();
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, index);
+                throw;
+            }
+        }
+
+        public void ClearSelection()
+        {
+            try
+            {
+                selectedCells.Clear();
+                RefreshCells();
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The selected cells become the cells the cell editor edits (its cells picked one by
+        /// one), and the tray is redrawn.
+        /// </summary>
+        public void RefreshCells()
+        {
+            List<CellIndex> cellIndexes = default(List<CellIndex>);
+            try
+            {
+                if (cellEditor != null)
+                {
+                    cellIndexes = new List<CellIndex>();
+                    foreach (int index in selectedCells)
+                    {
+                        cellIndexes.Add(TrayMarkingObject.GetCellIndex(TrayMarkingObject.MarkingTray.CellList[index]));
+                    }
+                    cellEditor.SelectedCellIndexes = cellIndexes;
+                    cellEditor.SelectedMode = CellAdjustmentMode.MultipleCells;
+                }
+                RaisePropertyChanged(() => SelectedCellIndex);
+                RedrawCanvas();
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, cellIndexes);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Records a change of the tray on the editor's undo stack: the tray as changed and its
+        /// state before the change, which undoing restores.
+        /// </summary>
+        public void RecordChange(string description, TrayMarkingAutomationObject newObject, TrayMarkingAutomationObject oldObject)
+        {
+            ActionToken token = default(ActionToken);
+            try
+            {
+                token = undoRedoStack.IssueNewToken(undoRedoTargetId, description);
+                token.AddCommand(new TrayMarkingObjectPropertyChangedCommand(undoRedoTargetId, newObject, oldObject));
+                undoRedoStack.ReturnToken(token);
+            }
+            catch (Exception ex)
+            {
+                QPK.E(ex, this, description, newObject, oldObject, token);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The tray is laid out again from its object, and the view's cell list follows.
+        /// </summary>
+        public void UpdateTrayLayout()
+        {
+            try
+            {
+                layout = null;
+                RaisePropertyChanged(() => Layout);
+                RaisePropertyChanged(() => Cells);
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The canvas shows the tray's scan images again and is redrawn.
+        /// </summary>
+        public void UpdateCanvas()
+        {
+            try
+            {
+                if (trayCanvas != null)
+                {
+                    trayCanvas.P(TrayMarkingObject.ScanImageIds);
+                }
+                RedrawCanvas();
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        public void RedrawCanvas()
+        {
+            try
+            {
+                RedrawRequired = true;
+                if (trayCanvas != null)
+                {
+                    ((FGK)trayCanvas).H.UpdateDrawing();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        public void MoveReferencePoint(float x, float y)
+        {
+            try
+            {
+                ReferencePoint = new IxtadorPoint(x, y);
+                RedrawCanvas();
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, x, y);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The tray is fitted into the canvas's view.
+        /// </summary>
+        public void ResetView()
+        {
+            try
+            {
+                if (trayCanvas != null)
+                {
+                    ((FGK)trayCanvas).D();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// A tray cell turns by at most a full turn either way; margins, gaps and positions stay
+        /// within the project's canvas.
+        /// </summary>
+        public float AngleMaximum
+        {
+            get { return 360f; }
+        }
+
+        public float AngleMinimum
+        {
+            get { return -360f; }
+        }
+
+        public float MarginsAndGapsMinimum
+        {
+            get { return 0f; }
+        }
+
+        public float MarginsAndGapsMaximum
+        {
+            get { return CanvasMaximumLimit; }
+        }
+
+        public float CanvasMaximumLimit
+        {
+            get { return ScanProjectServices.CanvasMaximumValue; }
+        }
+
+        public float CanvasMimimumLimit
+        {
+            get { return -ScanProjectServices.CanvasMaximumValue; }
+        }
+
+        public bool RedrawRequired { get; set; }
+
+        public IxtadorPoint ReferencePoint
+        {
+            get { return referencePoint; }
+            set { referencePoint = value; }
+        }
+
+        /// <summary>
+        /// Activated, the editor lays the tray out again, and its canvas fits the tray when asked
+        /// to and shows its zoom on the ribbon.
+        /// </summary>
         public override void KC()
         {
+            try
+            {
+                UpdateTrayLayout();
+                if (trayCanvas != null)
+                {
+                    trayCanvas.V();
+                    ((FGK)trayCanvas).J();
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
         }
 
         /// <summary>
@@ -51,15 +470,124 @@ namespace A
         }
 
         /// <summary>
-        /// The tray takes no canvas command.
+        /// Closed, the editor lets go of its canvas.
+        /// </summary>
+        public override void OC()
+        {
+            if (trayCanvas != null)
+            {
+                trayCanvas.Dispose();
+                trayCanvas = null;
+            }
+        }
+
+        /// <summary>
+        /// The project's unit changed: the canvas shows the tray's images in the new unit.
+        /// </summary>
+        public override void YC(Unit unit)
+        {
+            try
+            {
+                if (trayCanvas != null)
+                {
+                    trayCanvas.P(unit, ScanProjectServices.ScanProject.ProjectSettings.XFactor, ScanProjectServices.ScanProject.ProjectSettings.YFactor, TrayMarkingObject.ScanImageIds);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, unit);
+                throw;
+            }
+        }
+
+        public override void NC(string zoomText)
+        {
+            try
+            {
+                if (trayCanvas != null)
+                {
+                    ((FGK)trayCanvas).I(zoomText);
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, zoomText);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The tray takes undo and redo of its changes, and the view commands of its canvas once
+        /// the canvas is shown.
         /// </summary>
         public override bool IC(OWJ command, object parameter)
         {
-            return false;
+            switch (command)
+            {
+                case OWJ.Undo:
+                    return undoRedoStack.CanUndo;
+                case OWJ.Redo:
+                    return undoRedoStack.CanRedo;
+                case OWJ.ShowField:
+                case OWJ.ZoomIn:
+                case OWJ.ZoomOut:
+                case OWJ.ZoomWindow:
+                case OWJ.ZoomAll:
+                case OWJ.Pan:
+                    return trayCanvas != null;
+                default:
+                    return false;
+            }
         }
 
         public override void JC(OWJ command, object parameter)
         {
+            try
+            {
+                switch (command)
+                {
+                    case OWJ.Undo:
+                        undoRedoStack.Undo();
+                        break;
+                    case OWJ.Redo:
+                        undoRedoStack.Redo();
+                        break;
+                    default:
+                        if (IC(command, parameter))
+                        {
+                            trayCanvas.P(command);
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, command, parameter);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// An undone or redone change of the tray: the tray is laid out again, the cell editor's
+        /// rows, columns and values follow it, and the project holds changes not yet saved.
+        /// </summary>
+        private void OnUndoneOrRedone(object sender, UndoRedoEventArgs e)
+        {
+            try
+            {
+                UpdateTrayLayout();
+                if (cellEditor != null)
+                {
+                    cellEditor.RefreshTrayLayout();
+                }
+                UpdateCanvas();
+                ScanProjectServices.ProjectEditorDirty = true;
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, sender, e);
+                throw;
+            }
         }
     }
 }

@@ -7,7 +7,7 @@ using Ixtador.Framework.Util;
 using System;
 
 /// <summary>
-/// Manipulator for composite shape type 1255: each operation is applied to every child in A in
+/// Manipulator for composite shape type 1255: each operation is applied to every child in Shapes in
 /// order, and the whole shape counts as hit if any child is hit.
 /// </summary>
 internal class UIK : IShapeManipulator
@@ -57,9 +57,9 @@ internal class UIK : IShapeManipulator
 			// rethrows it.
 			composite = (QIK)shape;
 			index = 0;
-			while (index < composite.A.Count)
+			while (index < composite.Shapes.Count)
 			{
-				composite.A[index].Move(dx, dy);
+				composite.Shapes[index].Move(dx, dy);
 				index += 1;
 			}
 		}
@@ -78,9 +78,9 @@ internal class UIK : IShapeManipulator
 		{
 			composite = (QIK)shape;
 			index = 0;
-			while (index < composite.A.Count)
+			while (index < composite.Shapes.Count)
 			{
-				composite.A[index].Rotate(angle);
+				composite.Shapes[index].Rotate(angle);
 				index += 1;
 			}
 		}
@@ -99,9 +99,9 @@ internal class UIK : IShapeManipulator
 		{
 			composite = (QIK)shape;
 			index = 0;
-			while (index < composite.A.Count)
+			while (index < composite.Shapes.Count)
 			{
-				composite.A[index].Rotate(angle, refPoint);
+				composite.Shapes[index].Rotate(angle, refPoint);
 				index += 1;
 			}
 		}
@@ -120,9 +120,9 @@ internal class UIK : IShapeManipulator
 		{
 			composite = (QIK)shape;
 			index = 0;
-			while (index < composite.A.Count)
+			while (index < composite.Shapes.Count)
 			{
-				composite.A[index].Scale(scaleFactor);
+				composite.Shapes[index].Scale(scaleFactor);
 				index += 1;
 			}
 		}
@@ -146,9 +146,9 @@ internal class UIK : IShapeManipulator
 			{
 				composite = (QIK)shape;
 				index = 0;
-				while (index < composite.A.Count)
+				while (index < composite.Shapes.Count)
 				{
-					composite.A[index].Scale(scaleX, scaleY);
+					composite.Shapes[index].Scale(scaleX, scaleY);
 					index++;
 				}
 			}
@@ -171,9 +171,9 @@ internal class UIK : IShapeManipulator
 			{
 				composite = (QIK)shape;
 				index = 0;
-				while (index < composite.A.Count)
+				while (index < composite.Shapes.Count)
 				{
-					composite.A[index].Scale(scaleX, scaleY, refPoint);
+					composite.Shapes[index].Scale(scaleX, scaleY, refPoint);
 					index++;
 				}
 			}
@@ -210,11 +210,11 @@ internal class UIK : IShapeManipulator
 			composite = (QIK)shape;
 			transformed = (QIK)ShapeFactory.CreateShape((IxtadorShapeType)1255);
 			index = 0;
-			while (index < composite.A.Count)
+			while (index < composite.Shapes.Count)
 			{
 				// Each child is cloned before transforming, so the source composite stays
 				// unchanged and the returned composite holds only new children.
-				transformed.A.Add(composite.A[index].Clone().Transform(a, b, c, d, xShift, yShift));
+				transformed.Shapes.Add(composite.Shapes[index].Clone().Transform(a, b, c, d, xShift, yShift));
 				index += 1;
 			}
 			return transformed;
@@ -235,9 +235,9 @@ internal class UIK : IShapeManipulator
 		{
 			result = false;
 			composite = (QIK)shape;
-			for (index = 0; index < composite.A.Count; index++)
+			for (index = 0; index < composite.Shapes.Count; index++)
 			{
-				if (composite.A[index].IsPointOnTheShape(point))
+				if (composite.Shapes[index].IsPointOnTheShape(point))
 				{
 					result = true;
 					break;
@@ -275,9 +275,9 @@ internal class UIK : IShapeManipulator
 		{
 			result = false;
 			composite = (QIK)shape;
-			for (index = 0; index < composite.A.Count; index++)
+			for (index = 0; index < composite.Shapes.Count; index++)
 			{
-				if (composite.A[index].CrossesRectangle(rect))
+				if (composite.Shapes[index].CrossesRectangle(rect))
 				{
 					result = true;
 					break;
@@ -301,10 +301,10 @@ internal class UIK : IShapeManipulator
 		{
 			result = false;
 			composite = (QIK)shape;
-			for (index = 0; index < composite.A.Count; index++)
+			for (index = 0; index < composite.Shapes.Count; index++)
 			{
 				// True as soon as any one child lies inside rect, not only when all children do.
-				if (composite.A[index].InsideRectangle(rect))
+				if (composite.Shapes[index].InsideRectangle(rect))
 				{
 					result = true;
 					break;
@@ -328,9 +328,9 @@ internal class UIK : IShapeManipulator
 		{
 			result = false;
 			composite = (QIK)shape;
-			for (index = 0; index < composite.A.Count; index++)
+			for (index = 0; index < composite.Shapes.Count; index++)
 			{
-				if (composite.A[index].CrossesOrInsideRectangle(rect))
+				if (composite.Shapes[index].CrossesOrInsideRectangle(rect))
 				{
 					result = true;
 					break;
@@ -355,12 +355,12 @@ internal class UIK : IShapeManipulator
 		{
 			composite = (QIK)shape;
 			// An empty composite reports -1, the same value as when no child yields a distance.
-			if (composite.A.Count > 0)
+			if (composite.Shapes.Count > 0)
 			{
 				shortest = float.MaxValue;
-				for (index = 0; index < composite.A.Count; index++)
+				for (index = 0; index < composite.Shapes.Count; index++)
 				{
-					distance = composite.A[index].ShortestDistanceFromPoint(point);
+					distance = composite.Shapes[index].ShortestDistanceFromPoint(point);
 					// Negative child distances are skipped, so a child reporting -1 never wins as
 					// the nearest.
 					if (distance >= 0f)
@@ -399,15 +399,15 @@ internal class UIK : IShapeManipulator
 		try
 		{
 			composite = (QIK)shape;
-			if (composite.A.Count > 0)
+			if (composite.Shapes.Count > 0)
 			{
 				// Stays null if every child returns null, so callers must handle null even for a
 				// non-empty composite.
 				result = null;
 				shortest = float.MaxValue;
-				for (index = 0; index < composite.A.Count; index++)
+				for (index = 0; index < composite.Shapes.Count; index++)
 				{
-					candidate = composite.A[index].ClosestPointTo(point);
+					candidate = composite.Shapes[index].ClosestPointTo(point);
 					// The object cast tests the reference itself, so any overloaded equality
 					// operator on IxtadorPoint is bypassed.
 					if ((object)candidate != null)
@@ -437,7 +437,7 @@ internal class UIK : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryMinimumX(((QIK)shape).A, ref minimumX);
+			return ShapeUtil.BoundaryMinimumX(((QIK)shape).Shapes, ref minimumX);
 		}
 		catch (Exception error)
 		{
@@ -450,7 +450,7 @@ internal class UIK : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryMinimumY(((QIK)shape).A, ref minimumY);
+			return ShapeUtil.BoundaryMinimumY(((QIK)shape).Shapes, ref minimumY);
 		}
 		catch (Exception error)
 		{
@@ -463,7 +463,7 @@ internal class UIK : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryMaximumX(((QIK)shape).A, ref maximumX);
+			return ShapeUtil.BoundaryMaximumX(((QIK)shape).Shapes, ref maximumX);
 		}
 		catch (Exception error)
 		{
@@ -476,7 +476,7 @@ internal class UIK : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryMaximumY(((QIK)shape).A, ref maximumY);
+			return ShapeUtil.BoundaryMaximumY(((QIK)shape).Shapes, ref maximumY);
 		}
 		catch (Exception error)
 		{
@@ -489,7 +489,7 @@ internal class UIK : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryHeight(((QIK)shape).A, ref height);
+			return ShapeUtil.BoundaryHeight(((QIK)shape).Shapes, ref height);
 		}
 		catch (Exception error)
 		{
@@ -502,7 +502,7 @@ internal class UIK : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryWidth(((QIK)shape).A, ref width);
+			return ShapeUtil.BoundaryWidth(((QIK)shape).Shapes, ref width);
 		}
 		catch (Exception error)
 		{
@@ -515,7 +515,7 @@ internal class UIK : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryLowerLeftCorner(((QIK)shape).A, lowerLeftCorner);
+			return ShapeUtil.BoundaryLowerLeftCorner(((QIK)shape).Shapes, lowerLeftCorner);
 		}
 		catch (Exception error)
 		{
@@ -528,7 +528,7 @@ internal class UIK : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryUpperRightCorner(((QIK)shape).A, upperRightCorner);
+			return ShapeUtil.BoundaryUpperRightCorner(((QIK)shape).Shapes, upperRightCorner);
 		}
 		catch (Exception error)
 		{
@@ -550,7 +550,7 @@ internal class UIK : IShapeManipulator
 		try
 		{
 			composite = (QIK)shape;
-			if (composite.A.Count > 0)
+			if (composite.Shapes.Count > 0)
 			{
 				// The same two point objects are reused as out buffers for every child; only the
 				// min and max fields collect the result.
@@ -560,11 +560,11 @@ internal class UIK : IShapeManipulator
 				upperRight = new IxtadorPoint(float.MinValue, float.MinValue);
 				maxX = float.MinValue;
 				maxY = float.MinValue;
-				for (index = 0; index < composite.A.Count; index++)
+				for (index = 0; index < composite.Shapes.Count; index++)
 				{
 					// A child whose corner query returns false adds nothing to the bounds, so
 					// children without a boundary are skipped.
-					if (composite.A[index].BoundaryLowerLeftCorner(lowerLeft))
+					if (composite.Shapes[index].BoundaryLowerLeftCorner(lowerLeft))
 					{
 						if (lowerLeft.X < minX)
 						{
@@ -575,7 +575,7 @@ internal class UIK : IShapeManipulator
 							minY = lowerLeft.Y;
 						}
 					}
-					if (composite.A[index].BoundaryUpperRightCorner(upperRight))
+					if (composite.Shapes[index].BoundaryUpperRightCorner(upperRight))
 					{
 						if (upperRight.X > maxX)
 						{

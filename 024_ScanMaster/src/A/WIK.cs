@@ -85,7 +85,7 @@ namespace A {
                     if (this.actionCompleted != null) {
                         this.actionCompleted(this, new ActionResultEventArgs(true));
                     }
-                    actReceiver.InvalidateView(InvalidateViewLevels.Normal);
+                    actReceiver.InvalidateView(InvalidateViewLevels.All);
                     return;
                 }
                 // The selection is assumed to contain only QIK items. Any other type fails the
@@ -132,10 +132,10 @@ namespace A {
             // The custom cursor shows only when editing is allowed, the tool is idle, the pointer
             // is near a shape or the box edge, and the pointer is not over a corner hotspot.
             if (this.receiver.Environment.AllowEditing && this.state == EditState.Idle && (this.IsNearShape(mouseEventArgs.X, mouseEventArgs.Y) || nearBoundary) && !this.IsOverHotspot(mouseEventArgs.X, mouseEventArgs.Y)) {
-                this.receiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Custom_Cursor_2);
+                this.receiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
             else {
-                this.receiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Arrow);
+                this.receiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
             if (this.state == EditState.DragLowerLeft || this.state == EditState.DragLowerRight || this.state == EditState.DragUpperRight || this.state == EditState.DragUpperLeft) {
                 // This is the factor already applied to the previews. Only scaleX is passed
@@ -145,7 +145,7 @@ namespace A {
                     QIK shape = this.previewShapes[i];
                     this.ScalePreview(shape, this.pointGettingAction.AcquiredPoint, this.state, currentScale);
                 }
-                this.receiver.InvalidateView(InvalidateViewLevels.Normal);
+                this.receiver.InvalidateView(InvalidateViewLevels.All);
             }
             mouseEventArgs.Handled = true;
         }
@@ -169,7 +169,7 @@ namespace A {
                 this.actionCompleted(this, new ActionResultEventArgs(false, true));
             }
             this.state = EditState.Idle;
-            this.receiver.InvalidateView(InvalidateViewLevels.Normal);
+            this.receiver.InvalidateView(InvalidateViewLevels.All);
         }
         private void DrawShapes(IShapeDraw graphics, List<IxtadorShape> list) {
             List<IxtadorRectangle> rectangles = new List<IxtadorRectangle>();
@@ -179,7 +179,7 @@ namespace A {
                 if (shape.Boundary(shapeBounds)) {
                     rectangles.Add(shapeBounds);
                     graphics.SetDrawingColor(this.receiver.Environment.EditingShapeColor);
-                    graphics.DrawShapes(shape.A);
+                    graphics.DrawShapes(shape.Shapes);
                 }
             }
             IxtadorRectangle outline = WIK.MergeRectangles(rectangles);
@@ -238,7 +238,7 @@ namespace A {
                 if (shape.Boundary(shapeBounds)) {
                     rectangles.Add(shapeBounds);
                     graphics.SetDrawingColor(this.receiver.Environment.EditingShapeColor);
-                    graphics.DrawShapes(shape.A);
+                    graphics.DrawShapes(shape.Shapes);
                 }
             }
             IxtadorRectangle outline = WIK.MergeRectangles(rectangles);
@@ -507,7 +507,7 @@ namespace A {
                 this.scaleX = 1f;
                 this.scaleY = 1f;
                 this.state = EditState.Finished;
-                this.receiver.InvalidateView(InvalidateViewLevels.Normal);
+                this.receiver.InvalidateView(InvalidateViewLevels.All);
                 // The owning editor is notified only after every shape and its change record have
                 // been updated.
                 this.owner.M();
@@ -521,7 +521,7 @@ namespace A {
             ActionToken actionToken = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, MJJ.DynamicUIData_ScanImageEditor_ImageScaleCmd);
             for (int i = 0; i < this.shapes.Count; i++) {
                 QIK shape = (QIK)this.shapes[i];
-                int imageIndex = shape.A;
+                int imageIndex = shape.ImageIndex;
                 ImageExtensionParams change = new ImageExtensionParams();
                 change.ImageIndex = imageIndex;
                 change.Action = ImageExtensionAction.B;
@@ -535,7 +535,7 @@ namespace A {
                 // The owner receives the same factors and reference point that were applied to the
                 // shape, so its stored image data matches the canvas.
                 this.owner.L(change);
-                this.receiver.InvalidateView(InvalidateViewLevels.Normal);
+                this.receiver.InvalidateView(InvalidateViewLevels.All);
                 actionToken.AddCommand(item);
             }
             this.receiver.UndoRedoStack.ReturnToken(actionToken);

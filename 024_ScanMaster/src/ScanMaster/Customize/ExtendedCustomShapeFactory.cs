@@ -21,14 +21,16 @@ namespace ScanMaster.Customize
 
         private CutterCompensatedShapeManipulator cutterCompensatedShapeManipulator = new CutterCompensatedShapeManipulator();
 
+        private A.UIK trayCellImageManipulator = new A.UIK();
+
         public void InitializeGetSelectedShape(Func<IEnumerator<IxtadorShape>> getSelectedShape)
         {
             this.getSelectedShape = getSelectedShape;
         }
 
         /// <summary>
-        /// A drill shape gets the drill shape manipulator, a cutter compensated shape its own; the
-        /// other kinds are the framework's.
+        /// A drill shape gets the drill shape manipulator, a cutter compensated shape and a scan
+        /// image of the tray cell editor (A.QIK) their own; the other kinds are the framework's.
         /// </summary>
         protected override IxtadorShape CreateShapeOfNewType(IxtadorShapeType shapeType)
         {
@@ -42,6 +44,12 @@ namespace ScanMaster.Customize
             {
                 IxtadorShape shape = new CutterCompensatedShape();
                 ShapeOperations.SetBaseManipulator(shape, cutterCompensatedShapeManipulator);
+                return shape;
+            }
+            if (shapeType == A.QIK.CustomShapeType)
+            {
+                IxtadorShape shape = new A.QIK();
+                ShapeOperations.SetBaseManipulator(shape, trayCellImageManipulator);
                 return shape;
             }
             return null;

@@ -14,14 +14,12 @@ namespace ScanMaster.Automation.TrayMarking
     {
 
         /// <summary>
-        /// Six selection and software modes show the control whatever the parameter is. Move,
-        /// Refresh and Jog show it only when the parameter names the same mode.
-        /// Selected_Perm_FullOffset also shows it when the parameter is Software_Executed.
+        /// Every mode shows the control, whatever the parameter is.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var mode = CellAdjustmentMode.Refresh;
-            var param_mode = CellAdjustmentMode.Refresh;
+            var mode = default(CellAdjustmentMode);
+            var param_mode = default(CellAdjustmentMode);
             try
             {
                 // Both casts throw when the value or the parameter is not a CellAdjustmentMode,
@@ -31,45 +29,6 @@ namespace ScanMaster.Automation.TrayMarking
                 param_mode = (CellAdjustmentMode)parameter;
                 switch (mode)
                 {
-                    case CellAdjustmentMode.Selected_Perm_HalfOffset:
-                    case CellAdjustmentMode.Selected_Temp_FullOffset:
-                    case CellAdjustmentMode.Selected_Temp_HalfOffset:
-                    case CellAdjustmentMode.SelectedError_Perm_FullNudge:
-                    case CellAdjustmentMode.SelectedError_Temp_FullNudge:
-                    case CellAdjustmentMode.Software_Executed:
-                        return Visibility.Visible;
-
-                    case CellAdjustmentMode.Move:
-                        if (param_mode == CellAdjustmentMode.Move)
-                        {
-                            return Visibility.Visible;
-                        }
-                        else { return Visibility.Hidden; }
-
-                    // A control tagged Software_Executed stays visible in this mode as well as in
-                    // its own.
-                    case CellAdjustmentMode.Selected_Perm_FullOffset:
-                        if (param_mode == CellAdjustmentMode.Selected_Perm_FullOffset || param_mode == CellAdjustmentMode.Software_Executed)
-                        {
-                            return Visibility.Visible;
-                        }
-                        else { return Visibility.Hidden; }
-
-                    case CellAdjustmentMode.Refresh:
-                        if (param_mode == CellAdjustmentMode.Refresh)
-                        {
-                            return Visibility.Visible;
-                        }
-                        else { return Visibility.Hidden; }
-
-                    case CellAdjustmentMode.Jog:
-                        if (param_mode == CellAdjustmentMode.Jog)
-                        {
-                            return Visibility.Visible;
-                        }
-                        else { return Visibility.Hidden; }
-                    // Modes with no case of their own fall through to Visible, so a new mode shows
-                    // every control until it gets a case.
                     default:
                         return Visibility.Visible;
 

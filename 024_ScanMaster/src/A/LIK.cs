@@ -1,0 +1,37 @@
+using System;
+using Ixtador.Forms.Cad;
+using Ixtador.Forms.Cad.Factory;
+
+namespace A
+{
+    /// <summary>
+    /// The tray cell editor's (MIK) canvas operations: scaling scales its selected scan images
+    /// (WIK) and hands each scale to its image; the other operations are the canvas's own.
+    /// </summary>
+    internal class LIK : CanvasOperationActionFactory
+    {
+        private AJK owner;
+
+        public LIK(AJK owner)
+        {
+            this.owner = owner;
+        }
+
+        protected override IAction CreateCustomOperationAction(CanvasOperation operationType)
+        {
+            try
+            {
+                if (operationType == CanvasOperation.Scale)
+                {
+                    return new WIK(owner);
+                }
+                return null;
+            }
+            catch (Exception ex)
+            {
+                QPK.D(ex, this, operationType);
+                throw;
+            }
+        }
+    }
+}

@@ -1,0 +1,168 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using A;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.UndoRedo;
+using ScanMaster.Automation.TrayMarking.CellViewer;
+using ScanMaster.Customize;
+using ScanMaster.Data.Automation.TrayMarking;
+using ScanMaster.Data.Project;
+using ScanMaster.Service;
+using ScanMaster.Service.ControllersAndCommands;
+using Xunit;
+
+namespace Tests.ScanMasterPart
+{
+    // Job 4, tray automation: the editor the project makes for a tray object (TrayMarkingEditorVM)
+    // lays the tray out for its view, selects its cells and undoes the changes recorded against
+    // it. Its canvas (MIK) and cell editor (TrayCellEditorViewModel) read hidden constants as they
+    // are made, so they are not made here; the tray starts at its upper left and is scanned row by
+    // row, the one scan order that reads none.
+    public class TrayMarkingEditorTests
+    {
+        static TrayMarkingEditorTests()
+        {
+            ShapeFactory.AddCustomShapeFactoryInstance(new ExtendedCustomShapeFactory());
+        }
+
+        /// <summary>The project's services: its project, and whether it was marked changed.</summary>
+        private class ProjectServices : RealProxy
+        {
+            private readonly ScanProject project;
+            public bool Dirty;
+            public ProjectServices(ScanProject project) : base(typeof(HKJ)) { this.project = project; }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                if (call.MethodName == "set_ProjectEditorDirty")
+                {
+                    Dirty = (bool)call.InArgs[0];
+                }
+                return new ReturnMessage(call.MethodName == "get_ScanProject" ? project : null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>A tray of 2 rows by 3 columns of 10 x 4 cells, 12 apart in x and 6 in y.</summary>
+        private static TrayMarkingAutomationObject Tray()
+        {
+            var tray = new TrayMarkingAutomationObject();
+            tray.MarkingTray.RowCount = 2;
+            tray.MarkingTray.ColumnCount = 3;
+            tray.MarkingTray.StartingCell = ScanStartingCell.UpperLeft;
+            tray.MarkingTray.ScanDirection = CellScanDirection.Horizontal;
+            for (int row = 0; row < 2; row++)
+            {
+                tray.MarkingTray.RowData.Add(new TrayRow());
+                for (int column = 0; column < 3; column++)
+                {
+                    tray.MarkingTray.CellList.Add(new RectangularCell { Width = 10, Height = 4, CenterPoint = new IxtadorPoint(column * 12, row * 6) });
+                }
+            }
+            for (int column = 0; column < 3; column++)
+            {
+                tray.MarkingTray.ColumnData.Add(new TrayColumn());
+            }
+            return tray;
+        }
+
+        [Fact]
+        public void TheEditorLaysOutItsTrayAndSelectsItsCells()
+        {
+            var tray = Tray();
+            tray.MarkingTray.CellList[4].Marking = false;
+            var editor = new TrayMarkingEditorVM(tray, (HKJ)new ProjectServices(new ScanProject()).GetTransparentProxy());
+
+            Assert.Equal(6, editor.Cells.Count);
+            Assert.Equal(new[] { "0,0", "0,1", "0,2", "1,0", "1,1", "1,2" }, editor.Cells.Select(cell => cell.Id.RowIndex + "," + cell.Id.ColumnIndex));
+            var outline = editor.Cells[5].Outline;
+            Assert.Equal(new[] { 19f, 29f, 29f, 19f }, outline.Vertices.Select(vertex => vertex.X));
+            Assert.Equal(new[] { 4f, 4f, 8f, 8f }, outline.Vertices.Select(vertex => vertex.Y));
+            Assert.Empty(editor.Cells[3].MarkingShapes);
+            Assert.Single(editor.Cells[4].MarkingShapes);
+
+            editor.SelectedCellIndex = 4;
+            Assert.True(editor.IsCellSelected(new CellIndex(1, 1)));
+            Assert.True(editor.IsCellSelected(tray.MarkingTray.CellList[4]));
+            editor.SelectCell(1, true);
+            editor.SelectCell(99, true);
+            Assert.True(editor.IsCellSelected(new CellIndex(0, 1)));
+            Assert.Equal(4, editor.SelectedCellIndex);
+            editor.SelectCell(2);
+            Assert.False(editor.IsCellSelected(new CellIndex(1, 1)));
+            editor.DeselectCell(2);
+            Assert.Equal(-1, editor.SelectedCellIndex);
+        }
+
+        // A change the cell editor records (the tray as changed, then its state before) is undone
+        // and redone on the tray through the editor's undo stack; the layout and the project follow.
+        [Fact]
+        public void ARecordedChangeIsUndoneAndRedoneOnTheTray()
+        {
+            var tray = Tray();
+            var services = new ProjectServices(new ScanProject());
+            var editor = new TrayMarkingEditorVM(tray, (HKJ)services.GetTransparentProxy());
+            var before = (TrayMarkingAutomationObject)tray.Clone();
+            tray.MarkingTray.CellList[0].OffsetX = 2;
+            tray.MarkingTray.CellList[0].Marking = false;
+            editor.RecordChange("Cell", tray, before);
+            Assert.False(editor.Cells[0].Marking);
+            Assert.False(editor.IC(OWJ.Redo, null));
+
+            Assert.True(editor.IC(OWJ.Undo, null));
+            editor.JC(OWJ.Undo, null);
+            Assert.Equal(0f, tray.MarkingTray.CellList[0].OffsetX);
+            Assert.True(editor.Cells[0].Marking);
+            Assert.True(services.Dirty);
+
+            editor.JC(OWJ.Redo, null);
+            Assert.Equal(2f, tray.MarkingTray.CellList[0].OffsetX);
+            Assert.False(editor.Cells[0].Marking);
+            Assert.Equal(-3f, editor.Cells[0].Outline.Vertices[0].X);
+        }
+
+        /// <summary>The tray cell editor's canvas as its actions see it.</summary>
+        private class CellCanvas : AJK
+        {
+            public readonly List<ImageExtensionParams> Changes = new List<ImageExtensionParams>();
+            public int CellsChanged;
+            public int K { get { return 7; } }
+            public void L(ImageExtensionParams request) { Changes.Add(request); }
+            public void M() { CellsChanged++; }
+            public void N(int imageIndex) { }
+            public void O(int imageIndex) { }
+        }
+
+        // A scan image on the tray cell editor's canvas is a shape of type 1255 that the 2D
+        // project's factory makes with its manipulator; dragging it moves its shapes and hands the
+        // move to its image in the project, with the undo step that undoes it there.
+        [Fact]
+        public void AnImageOfTheCellCanvasIsMovedAndItsMoveHandedToItsImage()
+        {
+            var image = (QIK)ShapeFactory.CreateShape((IxtadorShapeType)1255);
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.EndPoint.Copy(10, 5, 0);
+            image.ImageIndex = 2;
+            image.AddShapes(new IxtadorShape[] { line });
+            var canvas = new CellCanvas();
+            var undoCommands = new List<ICommand>();
+
+            new SIK(canvas) { A = image }.MoveShape(3, 1, undoCommands);
+
+            Assert.Equal(3f, line.StartPoint.X);
+            Assert.Equal(6f, line.EndPoint.Y);
+            var change = Assert.Single(canvas.Changes);
+            Assert.Equal(ImageExtensionAction.Move, change.Action);
+            Assert.Equal(2, change.ImageIndex);
+            Assert.Equal(3f, change.XOffset);
+            Assert.Equal(1f, change.YOffset);
+            Assert.IsType<CellEditorChangedCmd>(Assert.Single(undoCommands));
+            Assert.Equal(1, canvas.CellsChanged);
+            var bounds = new IxtadorRectangle();
+            Assert.True(image.Boundary(bounds));
+            Assert.Equal(13f, bounds.UpperRightPoint.X);
+        }
+    }
+}
