@@ -1,17 +1,22 @@
 using System.Collections.Generic;
+using System;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Remoting.Messaging;
+using System.Runtime.Serialization;
 using System.Runtime.Remoting.Proxies;
 using A;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
+using ScanMaster.Automation.TrayMarking;
 using ScanMaster.Automation.TrayMarking.CellViewer;
 using ScanMaster.Customize;
 using ScanMaster.Data.Automation.TrayMarking;
 using ScanMaster.Data.Project;
 using ScanMaster.Service;
 using ScanMaster.Service.ControllersAndCommands;
+using ScanMasterDesigner.Framework.Wpf;
 using Xunit;
 
 namespace Tests.ScanMasterPart
@@ -163,6 +168,25 @@ namespace Tests.ScanMasterPart
             var bounds = new IxtadorRectangle();
             Assert.True(image.Boundary(bounds));
             Assert.Equal(13f, bounds.UpperRightPoint.X);
+        }
+
+        // The cell editor's image list: an image ticked or unticked reaches the cells through the
+        // cell editor unless the editor is loading its values; a mixed (null) entry never does. The
+        // cell editor is made without its constructor (its modes are hidden constants), and its
+        // applying stops at the first of them.
+        [Fact]
+        public void AnImageTickReachesTheCellsOnlyWhenTheCellEditorIsNotLoading()
+        {
+            var cellEditor = (TrayCellEditorViewModel)FormatterServices.GetUninitializedObject(typeof(TrayCellEditorViewModel));
+            typeof(PropertyStoreViewModelBase).GetField("_store", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cellEditor, new Dictionary<string, object>());
+            var entry = new ImageTemplateColumnItem(cellEditor) { Name = "Image (1)" };
+
+            cellEditor.SuspendObjectUpdate = true;
+            entry.IsSelected = true;
+            cellEditor.SuspendObjectUpdate = false;
+            entry.IsSelected = null;
+            var stop = Assert.ThrowsAny<Exception>(() => entry.IsSelected = false);
+            Assert.Contains("ConstantTable", stop.StackTrace);
         }
     }
 }
