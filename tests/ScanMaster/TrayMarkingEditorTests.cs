@@ -99,6 +99,7 @@ namespace Tests.ScanMasterPart
             Assert.False(editor.IsCellSelected(new CellIndex(1, 1)));
             editor.DeselectCell(2);
             Assert.Equal(-1, editor.SelectedCellIndex);
+            editor.OC();
         }
 
         // A change the cell editor records (the tray as changed, then its state before) is undone
@@ -126,6 +127,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(2f, tray.MarkingTray.CellList[0].OffsetX);
             Assert.False(editor.Cells[0].Marking);
             Assert.Equal(-3f, editor.Cells[0].Outline.Vertices[0].X);
+            editor.OC();
         }
 
         /// <summary>The tray cell editor's canvas as its actions see it.</summary>

@@ -470,7 +470,7 @@ namespace A
         }
 
         /// <summary>
-        /// Closed, the editor lets go of its canvas.
+        /// Closed, the editor lets go of its canvas and its undo stack (whose files it deletes).
         /// </summary>
         public override void OC()
         {
@@ -479,6 +479,7 @@ namespace A
                 trayCanvas.Dispose();
                 trayCanvas = null;
             }
+            undoRedoStack.Dispose();
         }
 
         /// <summary>
