@@ -147,6 +147,28 @@ namespace Ixtador.Framework.Algorithms
             return ExplodeChildShapes(LogoUtil.ConvertCbnToShapes(hatch.GetLoadedData(), new Matrix()), shapeResult, filterOffset);
         }
 
+        /// <summary>
+        /// The shapes with each hatch replaced by the shapes of its loaded data: a polyline for
+        /// each run of strokes (an offset ring is one), its arcs and its dots.
+        /// </summary>
+        private static List<IxtadorShape> ExplodeHatches(IEnumerable<IxtadorShape> shapeList)
+        {
+            List<IxtadorShape> shapes = new List<IxtadorShape>();
+            foreach (IxtadorShape shape in shapeList)
+            {
+                if (shape.ShapeType == IxtadorShapeType.Hatch)
+                {
+                    shapes.AddRange(LogoUtil.ConvertCbnToShapes(((IxtadorHatch)shape).GetLoadedData(), new Matrix()));
+                }
+                else
+                {
+                    shapes.Add(shape);
+                }
+            }
+
+            return shapes;
+        }
+
         private static bool ExplodeText(IxtadorText text, ShapeExplodeResult shapeResult, float filterOffset)
         {
             return ExplodeChildShapes(TextUtil.ConvertTextDataToShapes(text.GetLoadedData(), text.TransformationMatrix, text), shapeResult, filterOffset);

@@ -306,13 +306,25 @@ namespace Ixtador.Framework.Algorithms
             switch (option)
             {
                 case ExplodeOption.DotsAndLines:
+                case ExplodeOption.EXPLODE_ALL:
+                case ExplodeOption.StandardLines:
                     return ShapeExploder.ExplodeDotsAndLines(shapeList, forceToExplode, minimumSegmentSize);
 
                 case ExplodeOption.DotsAndPolylines:
                 case ExplodeOption.ToPolylines:
+                case ExplodeOption.None:
+                case ExplodeOption.Default:
+                case ExplodeOption.AllPoints:
+                case ExplodeOption.NumberOfPoints:
+                case ExplodeOption.PointBased:
+                case ExplodeOption.PreserveLine:
                     return ShapeExploder.ExplodeDotsAndPolylines(shapeList, forceToExplode, minimumSegmentSize);
 
+                case ExplodeOption.ExplodeHatches:
+                    return ShapeExploder.ExplodeDotsAndPolylines(ShapeExploder.ExplodeHatches(shapeList), forceToExplode, minimumSegmentSize);
+
                 case ExplodeOption.DotsLinesAndArcs:
+                case ExplodeOption.Strict:
                     return ShapeExploder.ExplodeDotsLinesAndArcs(shapeList, forceToExplode, minimumSegmentSize);
 
                 case ExplodeOption.DotsLinesPolylinesAndArcs:
@@ -363,6 +375,7 @@ namespace Ixtador.Framework.Algorithms
                     return ShapeExploder.ExplodeDotsAndLines(shapeList, forceToExplode, minimumSegmentSize);
 
                 case ExplodeOption.DotsAndPolylines:
+                case ExplodeOption.SplitCircleAndArcByAngle:
                     return ShapeExploder.ExplodeDotsAndPolylines(shapeList, forceToExplode, minimumSegmentSize);
 
                 case ExplodeOption.DotsLinesAndArcs:
