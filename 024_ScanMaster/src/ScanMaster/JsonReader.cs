@@ -746,7 +746,7 @@ namespace ScanMaster
                 ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                 ellipticalArc.RatioMinorMajor = 1.0f;
                 ellipticalArc.StartAngle = 0.0f;
-                ellipticalArc.SweepAngle = 360.0f;
+                ellipticalArc.SweepAngle = (float)(2 * Math.PI);
 
                 // It may be anticlockwise, also may be clockwise.
                 List<IxtadorPoint> CWPointList = new List<IxtadorPoint>();
@@ -766,7 +766,7 @@ namespace ScanMaster
                         case "clockwise":
                             if (this.ConvertBooleanValue(property))
                             {
-                                // A negative sweep means clockwise. For example, 360 becomes -360.
+                                // A negative sweep means clockwise: 2π becomes -2π.
                                 ellipticalArc.SweepAngle = -ellipticalArc.SweepAngle; // Clockwise and Anticlockwise reverse
                             }
                             break;
@@ -830,7 +830,7 @@ namespace ScanMaster
                 ath.RatioMinorMajor = 1.0f;
                 ath.StartAngle = 0.0f;
                 // An arc with no "sweepangle" draws a quarter turn.
-                ath.SweepAngle = 90.0f;
+                ath.SweepAngle = (float)(Math.PI / 2);
 
                 foreach (string key in propertyList.Keys)
                 {
@@ -865,10 +865,10 @@ namespace ScanMaster
             {
                 ellipse = (IxtadorEllipticalArc)this.AddIxtadorShape(IxtadorShapeType.EllipticalArc);
                 IReadOnlyDictionary<string, Null.InfoObject> propertyList = jsObject.PropertyList;
-                ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
+                ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
                 ellipse.RatioMinorMajor = 1.0f;
                 ellipse.StartAngle = 0.0f;
-                ellipse.SweepAngle = 360.0f;
+                ellipse.SweepAngle = (float)(2 * Math.PI);
 
                 float minorAxisLength = 0.0f;
 
@@ -927,7 +927,7 @@ namespace ScanMaster
                 ath.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 ath.RatioMinorMajor = 1.0f;
                 ath.StartAngle = 0.0f;
-                ath.SweepAngle = 360.0f;
+                ath.SweepAngle = (float)(2 * Math.PI);
 
                 float minorAxisLength = 0.0f;
 

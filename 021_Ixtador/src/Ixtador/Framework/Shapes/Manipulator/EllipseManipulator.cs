@@ -226,7 +226,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
         #region IShapeManipulator Members
 
-        public IxtadorManipulatorType ManipulatorType { get => IxtadorManipulatorType.EllipticalArc; }
+        public IxtadorManipulatorType ManipulatorType { get => IxtadorManipulatorType.Ellipse; }
 
         /// <summary>
         /// The copy is a fresh shape from the factory filled from the source by Copy.
