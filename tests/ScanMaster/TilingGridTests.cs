@@ -1,17 +1,25 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Runtime.Serialization;
 using A;
 using Ixtador.Forms;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.UndoRedo;
 using Ixtador.Framework.Util;
 using ScanMaster.Automation.Tiling;
+using ScanMaster.Automation.TrayMarking;
 using ScanMaster.Data.Automation.Tiling;
+using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Project;
+using ScanMasterDesigner.Framework.Hardware;
+using ScanMasterDesigner.Framework.Wpf;
 using Xunit;
 
 namespace Tests.ScanMasterPart
@@ -124,6 +132,158 @@ namespace Tests.ScanMasterPart
             Assert.Empty(mosaic.MarkingHeadSelectedFaceNumberList);
             Assert.Empty(edit.EditingGrid.MarkingHeadSelectedFaceNumberList);
             Assert.Equal(CellSelectionMode.None, mosaic.MarkingHeadSelectionMode);
+        }
+
+        // The tiling panel refreshes its settings as it is activated (CLK.LF), each read from its
+        // tiling as the panel's view binds it: the XY table among the project's, the grid's
+        // offsets and lower left, the lengths' limits, the scan images ticked as the tiling takes
+        // them; reading them changes nothing.
+        [Fact]
+        public void ThePanelShowsItsTilingsSettings()
+        {
+            ScanProject project = Project();
+            var grid = Grid();
+            grid.XYTableXOffset = 3f;
+            ProjectServices services;
+            CLK panel = SettingsPanel(grid, project, out services);
+            panel.TilingAutomationObject.XYTableIdentity = new HardwareProfileIdentity { Name = "TABLE", HardwareType = HardwareType.XYTable };
+            panel.TilingAutomationObject.ScanImageIds.Add(project.ScanImageList[1].Id);
+            panel.TilingAutomationObject.OverlappingLength = 0.5f;
+            var values = new Dictionary<string, object>();
+            panel.PropertyChanged += (sender, e) => values[e.PropertyName] = typeof(CLK).GetProperty(e.PropertyName).GetValue(panel);
+
+            panel.LF();
+
+            Assert.Equal(18, values.Count);
+            Assert.Equal(new[] { project.Hardware[1] }, values["XYTables"]);
+            Assert.Same(project.Hardware[1], values["XYTable"]);
+            Assert.Equal(3f, values["XYTableOffsetX"]);
+            Assert.Equal(10f, values["LowerLeftX"]);
+            Assert.Equal(20f, values["LowerLeftY"]);
+            Assert.Equal(0.5f, values["OverlappingLength"]);
+            Assert.Equal(-50f, values["MinimumValue"]);
+            Assert.Equal(50f, values["MaximumValue"]);
+            var images = ((IEnumerable)values["ScanImageItems"]).Cast<ImageTemplateColumnItem>();
+            Assert.Equal(new bool?[] { false, true }, images.Select(image => image.IsSelected));
+            Assert.False(services.Dirty);
+            Assert.Empty(((Canvas)panel.Canvas).UndoRedoStack.UndoHistory);
+        }
+
+        // A setting edited in the panel reaches its tiling as an undo step of the panel's canvas
+        // (the XY table as a copy of the project's, the lower left moving the grid, a ticked scan
+        // image taken); undone, the tiling is as it stood, redone as edited. A value left as it is
+        // makes no step.
+        [Fact]
+        public void ASettingEditedInThePanelIsAnUndoStep()
+        {
+            ScanProject project = Project();
+            var grid = Grid();
+            ProjectServices services;
+            CLK panel = SettingsPanel(grid, project, out services);
+            TilingAutomationObject tiling = panel.TilingAutomationObject;
+            UndoRedoStack stack = ((Canvas)panel.Canvas).UndoRedoStack;
+
+            panel.OverlappingLength = 2f;
+            panel.XYTable = project.Hardware[1];
+            panel.LowerLeftX = 15f;
+            panel.ScanImageItems.Cast<ImageTemplateColumnItem>().First().IsSelected = true;
+            panel.OverlappingLength = 2f;
+
+            Assert.True(services.Dirty);
+            Assert.Equal(4, stack.UndoHistory.Length);
+            Assert.Equal(2f, tiling.OverlappingLength);
+            Assert.True(project.Hardware[1].IsEqual(tiling.XYTableIdentity));
+            Assert.NotSame(project.Hardware[1], tiling.XYTableIdentity);
+            Assert.Equal(new[] { 15f, 20f, 25f, 30f }, ((RectangularCellTilingGrid)tiling.TilingGrid).XPositions);
+            Assert.Equal(new[] { project.ScanImageList[0].Id }, tiling.ScanImageIds);
+
+            stack.Undo();
+            Assert.Empty(tiling.ScanImageIds);
+            stack.Undo();
+            Assert.Equal(10f, panel.LowerLeftX);
+            stack.Undo();
+            Assert.Null(tiling.XYTableIdentity);
+            stack.Undo();
+            Assert.Equal(0f, tiling.OverlappingLength);
+            stack.Redo();
+            Assert.Equal(2f, panel.OverlappingLength);
+        }
+
+        // A tiling without a grid takes its settings as they are edited, with no undo step (the
+        // step restores the tiling through its grid); the grid's own values read as none and are
+        // not taken.
+        [Fact]
+        public void ATilingWithoutAGridTakesItsSettingsWithNoUndoStep()
+        {
+            ProjectServices services;
+            CLK panel = SettingsPanel(null, Project(), out services);
+
+            panel.BeforeCellFunctionName = "BeforeCell";
+            panel.IsRecalculateTilingEnabled = true;
+            panel.XYTableOffsetX = 4f;
+            panel.LowerLeftX = 4f;
+
+            Assert.Equal("BeforeCell", panel.TilingAutomationObject.BeforeCellFunctionName);
+            Assert.True(panel.TilingAutomationObject.RecalculateTilingGridNeed);
+            Assert.True(services.Dirty);
+            Assert.Equal(0f, panel.XYTableOffsetX);
+            Assert.Null(panel.LowerLeftX);
+            Assert.Empty(((Canvas)panel.Canvas).UndoRedoStack.UndoHistory);
+        }
+
+        /// <summary>The project's services: its project and canvas limit, and whether it was marked changed.</summary>
+        private class ProjectServices : RealProxy
+        {
+            private readonly ScanProject project;
+            public bool Dirty;
+            public ProjectServices(ScanProject project) : base(typeof(HKJ)) { this.project = project; }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                if (call.MethodName == "set_ProjectEditorDirty")
+                {
+                    Dirty = (bool)call.InArgs[0];
+                }
+                object result = call.MethodName == "get_ScanProject" ? project : call.MethodName == "get_CanvasMaximumValue" ? (object)50f : null;
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>A project with a scanner and an XY table, and two scan images.</summary>
+        private static ScanProject Project()
+        {
+            var project = new ScanProject();
+            project.Hardware.Add(new HardwareProfileIdentity { Name = "Scanner", HardwareType = HardwareType.General });
+            project.Hardware.Add(new HardwareProfileIdentity { Name = "Table", HardwareType = HardwareType.XYTable });
+            project.ScanImageList.Add(new ScanImage(project.ProjectSettings) { DocumentName = "Front" });
+            project.ScanImageList.Add(new ScanImage(project.ProjectSettings) { DocumentName = "Back" });
+            return project;
+        }
+
+        /// <summary>3 columns by 2 rows of 5 x 4 cells from (10, 20).</summary>
+        private static RectangularCellTilingGrid Grid()
+        {
+            var grid = new RectangularCellTilingGrid { CellScanInfo = new CellScanInfo(StartingCell.LowerLeft, CellScanDirection.HorizontalSerpentine) };
+            grid.A(new IxtadorPoint(10f, 20f), 3, 2, 5f, 4f);
+            grid.fhn();
+            return grid;
+        }
+
+        // The panel over a tiling of the grid in the project, with its canvas's undo stack; made
+        // without its constructor, as the project view model and the canvases do not load here.
+        private static CLK SettingsPanel(TilingGridBase grid, ScanProject project, out ProjectServices services)
+        {
+            var tiling = new TilingAutomationObject(project) { TilingGrid = grid };
+            var panel = Uninitialized<CLK>();
+            Set(typeof(AutomationObjectVM), panel, "A", tiling);
+            Set(typeof(PropertyStoreViewModelBase), panel, "_store", new Dictionary<string, object>());
+            services = new ProjectServices(project);
+            Set(typeof(XNJ), panel, "scanProjectServices", services.GetTransparentProxy());
+            Set(typeof(CLK), panel, "scanImageItems", new List<ImageTemplateColumnItem>());
+            Canvas canvas = Canvas();
+            Set(typeof(Canvas), canvas, "undoRedoStack", new UndoRedoStack());
+            Set(typeof(CLK), panel, "dkw", canvas);
+            return panel;
         }
 
         private static int CellHolding(IList<IxtadorPolyline> cells, IxtadorPoint point)

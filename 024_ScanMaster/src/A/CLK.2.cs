@@ -489,7 +489,7 @@ namespace A
         /// </summary>
         internal void FF(bool refreshValues)
         {
-            A.ProjectEditorDirty = true;
+            ScanProjectServices.ProjectEditorDirty = true;
             if (refreshValues)
             {
                 LF();

@@ -6,10 +6,10 @@ namespace A
 
     /// <summary>
     /// Base of the editors a scan project opens (images, models, scripts, wizards, automation
-    /// steps): the project's services, the editor's name and selection, and the hooks the project
-    /// calls when the editor is activated, deleted, renamed, closed or sent a command.
+    /// steps), each a docked pane (DockAreaVM: the editor's name and selection): the project's
+    /// services, and the hooks the project calls when the editor is activated, deleted, renamed, closed or sent a command.
     /// </summary>
-    internal abstract class XNJ : PropertyStoreViewModelBase
+    internal abstract class XNJ : ScanMasterDesigner.Framework.Wpf.Controls.Docking.DockAreaVM
     {
         private readonly HKJ scanProjectServices;
 
@@ -22,24 +22,18 @@ namespace A
 
         public QPJ ScanProjectVM => scanProjectServices.S;
 
-        public virtual string Name
-        {
-            get { return GetFromStore(() => Name); }
-            set { SetToStore(() => Name, value); }
-        }
-
         public abstract YNJ EditorType { get; }
 
         /// <summary>
         /// An editor that becomes selected while the project does not hold back its selecting (the
         /// project tree selecting several at once) becomes the project's active editor.
         /// </summary>
-        public virtual bool IsSelected
+        public override bool IsSelected
         {
-            get { return GetFromStore(() => IsSelected); }
+            get { return base.IsSelected; }
             set
             {
-                SetToStore(() => IsSelected, value);
+                base.IsSelected = value;
                 if (value && !ScanProjectVM.SuspendActiveEditorSelecting)
                 {
                     ScanProjectVM.ActiveEditor = this;
