@@ -1,10 +1,11 @@
 using System.Windows;
+using ScanMasterDesigner.Framework.Wpf.Controls;
 
 namespace ScanMaster.View
 {
     /// <summary>
-    /// The 2D image editor's view: the image's design canvas (a WinForms control, hosted), or the
-    /// image's script when the code view is selected.
+    /// The 2D image editor's view: the shape toolbar above the image's design canvas (a WinForms
+    /// control, hosted), or the image's script when the code view is selected.
     /// </summary>
     internal partial class ScanImageView : System.Windows.Controls.UserControl
     {
@@ -25,6 +26,18 @@ namespace ScanMaster.View
         {
             get { return (System.Windows.Forms.Control)GetValue(CanvasControlProperty); }
             set { SetValue(CanvasControlProperty, value); }
+        }
+
+        /// <summary>
+        /// A shape toolbar button: as the entry's split button does, the button's shape becomes
+        /// its entry's action, and the entry's command inserts it on the canvas.
+        /// </summary>
+        private void OnShapeButtonClick(object sender, RoutedEventArgs e)
+        {
+            FrameworkElement button = (FrameworkElement)sender;
+            MainButtonVM entry = (MainButtonVM)button.Tag;
+            entry.ButtonAction = ((ButtonVM)button.DataContext).ButtonAction;
+            entry.CommandX.Execute(null);
         }
     }
 }
