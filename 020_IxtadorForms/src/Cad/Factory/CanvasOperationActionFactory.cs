@@ -190,6 +190,7 @@ namespace Ixtador.Forms.Cad.Factory
                         operationAction = new ArrayCreatingAction(true);
                         break;
                     case CanvasOperation.Explode:
+                    case CanvasOperation.ExplodeToPrimitives:
                         operationAction = new ExplodingAction();
                         break;
                     case CanvasOperation.SimplifyPolylines:
