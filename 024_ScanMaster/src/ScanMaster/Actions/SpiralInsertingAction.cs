@@ -406,10 +406,9 @@ namespace ScanMaster.Actions
                     this.pointGettingAction.Initialize(actionReceiver);
 
                     this.pointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(this.OnCenterPointAcquired);
-                    // After the center point action is pushed the state reads OuterRadius, so Draw
-                    // starts previewing circles only once OnCenterPointAcquired has created the
-                    // length action and Terminate picks its target from this value.
-                    this.acquireState = AcquireState.OuterRadius;
+                    // The state stays CenterPoint until OnCenterPointAcquired has created the
+                    // length action, so Draw previews no circles and Terminate ends the point
+                    // action while the center is picked.
                 }
                 else
                 {
