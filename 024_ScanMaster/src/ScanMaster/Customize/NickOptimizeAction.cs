@@ -609,11 +609,9 @@ namespace ScanMaster.Customize
 
             var pathOptimizeInput = new List<Ixtador.Framework.Algorithms.PathOptimizerShapeDetail>();
             var tempShapeList = new List<Ixtador.Framework.Shapes.IxtadorShape>();
-            var measuredShapes = new List<Ixtador.Framework.Shapes.IxtadorShape>();
-            var longestShape = this.FindShapeWithLongestDimension(measuredShapes, direction);
-            // The sort tolerance is two percent of the longest extent. A length of 250 gives 5,
-            // and the minimum of 10 gives 0.2. An empty list gives a length of 0 and so a
-            // tolerance of 0.
+            var longestShape = this.FindShapeWithLongestDimension(this.selectedShapes, direction);
+            // The sort tolerance is two percent of the selected shapes' longest extent. A length
+            // of 250 gives 5, and the minimum of 10 gives 0.2.
             var assumedTolerance = longestShape * 2 / 100;
             foreach (var shape in shapeList)
             {
