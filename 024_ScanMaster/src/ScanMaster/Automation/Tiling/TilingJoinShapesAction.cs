@@ -88,11 +88,8 @@ namespace ScanMaster.Automation.Tiling
         {
             try
             {
-                // Closing the dialog without entering values still marks the join as applied on
-                // the automation object. The next Initialize in synchronizing mode reads this
-                // flag.
-                _tilingControlManager.TilingAutomationObject.IsJoinOperationApplied = true;
-
+                // Closing the dialog without entering values leaves the join's applied flag as
+                // it was; only OK sets it.
                 DoTerminatedOperation();
             }
             catch (Exception exc)
