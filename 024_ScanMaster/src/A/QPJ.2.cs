@@ -910,11 +910,14 @@ namespace A
                 }
                 using (FileReaderHelper reader = new FileReaderHelper(fileName, true, false, false))
                 {
-                    LaserProperties laserProperties = null;
+                    // The image's defaults, which a drawing file's own image laser properties replace.
+                    LaserProperties laserProperties = LaserPropertyUtil.GetLaserProperties(LaserSettings, ScanProject.ProjectSettings.DefaultUnit);
                     ShapeDocument document = reader.ReadFile(ref laserProperties);
                     if (document != null)
                     {
                         ((HKJ)this).Z(document, Path.GetFileNameWithoutExtension(fileName));
+                        ScanProject.ScanImageList[ScanProject.ScanImageList.Count - 1].LaserProperties.Copy(laserProperties);
+                        UpdateLaserPropertiesOnUI();
                     }
                 }
             }
