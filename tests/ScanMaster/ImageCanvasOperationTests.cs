@@ -23,6 +23,7 @@ namespace Tests.ScanMasterPart
         [InlineData(CanvasOperation.SequenceEdit, typeof(SequenceEditingAction))]
         [InlineData(CanvasOperation.Rotate, typeof(RotatingAction))]
         [InlineData(CanvasOperation.PercOptimize, typeof(ScanMaster.Customize.PercOptimizeAction))]
+        [InlineData(CanvasOperation.ExplodeToPrimitives, typeof(ExplodingAction))]
         public void EachOperationReachesItsAction(CanvasOperation operation, Type action)
         {
             Assert.IsType(action, new A.TJJ(null, null).CreateOperationAction(operation));

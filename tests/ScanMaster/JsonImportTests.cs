@@ -6,6 +6,7 @@ using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using ScanMaster;
 using ScanMaster.Data.Laser;
+using ScanMasterDesigner.Framework;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using WelveVex.ScanDevice.ScanInterface.Command;
@@ -72,6 +73,28 @@ namespace Tests.ScanMasterPart
             Assert.Equal(new[] { 5f, 1f, (float)(2 * Math.PI) }, new[] { commands[0].MajorAxisLength, commands[0].RatioMinorMajor, commands[0].SweepAngle });
             Assert.Equal(new[] { 10f, 0.4f, (float)(-2 * Math.PI) }, new[] { commands[1].MajorAxisLength, commands[1].RatioMinorMajor, commands[1].SweepAngle });
             Assert.Equal(Math.PI / 6, commands[1].AxisAngle, 5);
+        }
+
+        // The project editor (QPJ.ImportNewDrawingData) hands the reader the image's defaults of
+        // the project's laser type (LaserPropertyUtil.GetLaserProperties) and gives the new image
+        // what the reader leaves in them: the drawing's image laser properties (its wobble) over
+        // those defaults. QPJ (a WPF view's editor) does not load here, and FileReaderHelper
+        // names the read layers through hidden strings, so the reader is run as it hands on.
+        [Fact]
+        public void TheDrawingsImageLaserPropertiesComeOverTheImagesDefaults()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
+            File.WriteAllText(path, "{\"Unit\":\"mm\",\"LaserProperties\":{\"Type\":\"constantfluencecircular\",\"WobbleThickness\":0.5,\"WobbleOverlapPercentage\":20.0},"
+                + "\"LayerList\":[{\"Name\":\"Plate\",\"Shapes\":[{\"ShapeType\":\"IxtadorCircle\",\"Point\":[0.0,0.0,0.0],\"Radius\":5.0}]}]}");
+            var settings = new LaserSettings();
+            settings.Config.Default.ModulationFrequencyDefault = 30000;
+            LaserProperties laserProperties = LaserPropertyUtil.GetLaserProperties(settings, new Unit(UnitType.Millimeter));
+            new JsonReader().Read(path, new Unit(UnitType.Pixel), ref laserProperties);
+            File.Delete(path);
+
+            Assert.Equal(30000f, laserProperties.ModulationFrequency);
+            Assert.Equal(new[] { 0.5f, 20f }, new[] { laserProperties.WobbleThickness, laserProperties.WobbleOverlapPercentage });
+            Assert.IsType<ConstantFluenceCircularWobblePattern>(laserProperties.WobblePattern);
         }
     }
 }
