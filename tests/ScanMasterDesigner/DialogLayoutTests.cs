@@ -136,6 +136,28 @@ namespace Tests.ScanMasterDesigner
             }
         }
 
+        // Job 9, the device explorer's laser test fire (EnterLaserDiagnos makes A.UXK): its form
+        // resources give the start button, the captions and the fields their texts and places, up
+        // to the pulse period's limits, which are the part's hidden constants: the layout stops
+        // there (its constructor hands the dialog the selected device first).
+        [Fact]
+        public void TheTestFireDialogTakesItsFormResourcesUpToItsHiddenConstants()
+        {
+            Type type = Assembly.Load("ScanMasterDesigner").GetType("A.UXK");
+            var dialog = (Form)FormatterServices.GetUninitializedObject(type);
+            type.BaseType.GetConstructor(Type.EmptyTypes).Invoke(dialog, null);
+
+            var error = Assert.Throws<TargetInvocationException>(() => type.GetMethod("InitializeComponent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, null));
+
+            Assert.IsType<TypeInitializationException>(error.InnerException);
+            Control Field(string name) => (Control)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            Assert.Equal("Start", Field("_startStopButton").Text);
+            Assert.Equal("Close", Field("btnClose").Text);
+            Assert.Equal("Duty cycle:", Field("lblDutyCycleM").Text);
+            Assert.Equal(new Rectangle(272, 8, 70, 20), Field("txtPulsePeriod").Bounds);
+            dialog.Dispose();
+        }
+
         private static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
