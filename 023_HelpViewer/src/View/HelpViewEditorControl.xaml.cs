@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -23,7 +24,34 @@ namespace HelpViewer.View
 
         private void HelpViewEditorControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            (this.DataContext as ViewModel.HelpViewEditorControlVM).WebBrowser = webBrowser;
+            if (e.OldValue is ViewModel.HelpViewEditorControlVM previous)
+            {
+                previous.PropertyChanged -= HelpViewEditorControlVM_PropertyChanged;
+            }
+
+            var viewModel = this.DataContext as ViewModel.HelpViewEditorControlVM;
+            viewModel.WebBrowser = webBrowser;
+            viewModel.PropertyChanged += HelpViewEditorControlVM_PropertyChanged;
+            NavigateToLink(viewModel);
+        }
+
+        /// <summary>
+        /// A topic chosen in the contents tree sets the editor's link; the browser opens it.
+        /// </summary>
+        private void HelpViewEditorControlVM_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(ViewModel.HelpViewEditorControlVM.Link))
+            {
+                NavigateToLink((ViewModel.HelpViewEditorControlVM)sender);
+            }
+        }
+
+        private void NavigateToLink(ViewModel.HelpViewEditorControlVM viewModel)
+        {
+            if (!string.IsNullOrEmpty(viewModel.Link))
+            {
+                webBrowser.Navigate(viewModel.Link);
+            }
         }
 
         /// <summary>

@@ -18,8 +18,9 @@ namespace HelpViewer.View
         /// </summary>
         public HelpViewProjectUI()
         {
-            // Builds the XAML-declared content, an empty Grid; without this call the control shows
-            // nothing and its x:Class markup is never applied.
+            // Builds the XAML-declared content, the help page control, which takes this view's
+            // data; without this call the control shows nothing and its x:Class markup is never
+            // applied.
             InitializeComponent();
         }
 
