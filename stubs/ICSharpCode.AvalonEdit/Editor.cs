@@ -9,6 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ICSharpCode.AvalonEdit.Document;
 using ICSharpCode.AvalonEdit.Editing;
+using ICSharpCode.AvalonEdit.Highlighting;
 using ICSharpCode.AvalonEdit.Indentation;
 using ICSharpCode.AvalonEdit.Rendering;
 
@@ -37,6 +38,9 @@ namespace ICSharpCode.AvalonEdit
         public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(
             "IsReadOnly", typeof(bool), typeof(TextEditor), new FrameworkPropertyMetadata(false));
 
+        public static readonly DependencyProperty SyntaxHighlightingProperty = DependencyProperty.Register(
+            "SyntaxHighlighting", typeof(IHighlightingDefinition), typeof(TextEditor), new FrameworkPropertyMetadata(null));
+
         public TextEditor()
         {
             TextArea = new TextArea();
@@ -59,6 +63,13 @@ namespace ICSharpCode.AvalonEdit
         {
             get => (bool)GetValue(IsReadOnlyProperty);
             set => SetValue(IsReadOnlyProperty, value);
+        }
+
+        /// <summary>The highlighting the text is shown with; nothing is drawn here.</summary>
+        public IHighlightingDefinition SyntaxHighlighting
+        {
+            get => (IHighlightingDefinition)GetValue(SyntaxHighlightingProperty);
+            set => SetValue(SyntaxHighlightingProperty, value);
         }
 
         public string Text
