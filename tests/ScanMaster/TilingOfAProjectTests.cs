@@ -1,14 +1,20 @@
+using System;
 using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
 using A;
+using Ixtador.Framework;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
+using ScanMaster.Data.Automation;
 using ScanMaster.Data.Automation.Tiling;
 using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Laser;
 using ScanMaster.Data.Project;
 using ScanMaster.AppObject;
+using ScanMasterDesigner.Framework;
+using ScanMasterDesigner.Framework.EditorPreferences;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.ScanInterface.Command;
 using Xunit;
@@ -57,6 +63,58 @@ namespace Tests.ScanMasterPart
             var middles = documents.Select(document => string.Join(" ", document.LayerList[0].ShapeList.Cast<IxtadorLine>()
                 .Select(line => (line.StartPoint.X + line.EndPoint.X) / 2 + "," + (line.StartPoint.Y + line.EndPoint.Y) / 2)));
             Assert.Equal(new[] { "", "", "", "", "15,5", "25,15 25,15" }, middles.OrderBy(text => text.Length).ThenBy(text => text));
+        }
+
+        // A tiling added to a new project (as QPJ.AddAutomationObject adds it) takes the tiling
+        // preference's initial grid on the project's canvas (here 200 x 100 inches about the
+        // origin): 4 x 2 cells filling it, each with its document, so its panel's commands are
+        // enabled and the marking writes the tiling's script with each cell. A linear initial
+        // grid with cells of a given size (in the application's unit) gives a linear grid of
+        // them. (A mosaic's scan order reads hidden constants, so that one stops here.)
+        [Fact]
+        public void ANewTilingTakesThePreferencesInitialGridOnTheCanvas()
+        {
+            var project = new ScanProject();
+            project.ProjectSettings.DefaultUnit = Unit.Inches;
+            project.ProjectSettings.XFactor = 327.68f;
+            project.ProjectSettings.YFactor = 655.36f;
+            var preference = (ApplicationPreference)Activator.CreateInstance(typeof(ApplicationPreference), true);
+            preference.TilingPreferences = (TilingPreference)FormatterServices.GetUninitializedObject(typeof(TilingPreference));
+            preference.TilingPreferences.TilingGrid = new RectangularCellTilingGrid();
+            preference.TilingPreferences.TilingGrid.CellGridInfo.Columns = 4;
+            preference.TilingPreferences.TilingGrid.CellGridInfo.Rows = 2;
+            var context = (HKJ)new ProjectServices(project).GetTransparentProxy();
+            var tiling = (TilingAutomationObject)AutomationBase.CreateAutomationObject(AutomationObjectType.Tiling, project);
+            tiling.VariableName = "Plate";
+            var panel = (CLK)FormatterServices.GetUninitializedObject(typeof(CLK));
+            typeof(AutomationObjectVM).GetField("A", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(panel, tiling);
+            Assert.False(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
+
+            FMK.TakeInitialGrid(tiling, preference, context);
+
+            var grid = Assert.IsType<RectangularCellTilingGrid>(tiling.TilingGrid);
+            Assert.Equal(new[] { -100f, -50f, 0f, 50f, 100f }, grid.XPositions);
+            Assert.Equal(new[] { -50f, 0f, 50f }, grid.YPositions);
+            Assert.Equal(8, grid.TilingGridCellList.Count);
+            Assert.True(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
+            ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(UnitType.Inch), true);
+            FMK.A(tiling, context, null, new LaserSettings(), scanDocument);
+            Assert.Equal(8, scanDocument.GetVectorImages().Count);
+            var script = scanDocument.Scripts.Single();
+            var suffix = script.Name.Substring("hostJobProperties.scriptPlate".Length);
+            Assert.Contains("float Plate" + suffix + "_MiddleX[] = { -75,-75,-25,-25,25,25,75,75, };", script.Script);
+            Assert.Contains("float Plate" + suffix + "_MiddleY[] = { -25,25,-25,25,-25,25,-25,25, };", script.Script);
+
+            preference.TilingPreferences.TilingGrid = new LinearCellTilingGrid();
+            preference.TilingPreferences.TilingGrid.CellGridInfo.Mode = TilingMode.Value;
+            preference.TilingPreferences.TilingGrid.CellGridInfo.CellWidthValue = 254f;
+            preference.TilingPreferences.TilingGrid.CellGridInfo.CellHeightValue = 508f;
+            preference.TilingPreferences.TilingGrid.CellGridInfo.Columns = 4;
+            FMK.TakeInitialGrid(tiling, preference, context);
+
+            var linear = Assert.IsType<LinearCellTilingGrid>(tiling.TilingGrid);
+            Assert.Equal(new[] { -20f, -10f, 0f, 10f, 20f }, linear.XPositions);
+            Assert.Equal(new[] { -10f, 10f }, linear.YPositions);
         }
     
         // The marking's tiling step writes an image per cell document, its shapes moved to the

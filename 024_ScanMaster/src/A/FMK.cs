@@ -268,6 +268,46 @@ namespace A
         }
 
         /// <summary>
+        /// A new tiling takes the tiling preference's initial grid, of its type: its columns and
+        /// rows of cells laid out on the project's canvas (the grid box the canvas takes for the
+        /// project's factors, about the origin), each cell its share of the canvas, the
+        /// preference's percentage of it or the preference's size (in the application's unit) by
+        /// the grid's mode, scanned in the default order; a mosaic takes that grid's lines. Each
+        /// cell gets its document from the project, as a recalculation makes them.
+        /// </summary>
+        internal static void TakeInitialGrid(TilingAutomationObject tiling, ScanMasterDesigner.Framework.ApplicationPreference preference, HKJ context)
+        {
+            TilingGridBase initialGrid = preference.TilingPreferences.TilingGrid;
+            CellGridInfo info = initialGrid.CellGridInfo;
+            ProjectSettings settings = context.ScanProject.ProjectSettings;
+            float canvasWidth = 2f * ScanMasterDesigner.Framework.Limit.MAX_BEAM_X / settings.XFactor * settings.DefaultUnit.CustomUnitsPerInch;
+            float canvasHeight = 2f * ScanMasterDesigner.Framework.Limit.MAX_BEAM_Y / settings.YFactor * settings.DefaultUnit.CustomUnitsPerInch;
+            float cellWidth = canvasWidth / info.Columns;
+            float cellHeight = canvasHeight / info.Rows;
+            if (info.Mode == TilingMode.PercentageOfFOV)
+            {
+                cellWidth = canvasWidth * info.CellWidthPercentage / 100f;
+                cellHeight = canvasHeight * info.CellHeightPercentage / 100f;
+            }
+            else if (info.Mode == TilingMode.Value)
+            {
+                cellWidth = Ixtador.Framework.Unit.ConvertToUnits(preference.ApplicationDefaultUnit, settings.DefaultUnit, info.CellWidthValue);
+                cellHeight = Ixtador.Framework.Unit.ConvertToUnits(preference.ApplicationDefaultUnit, settings.DefaultUnit, info.CellHeightValue);
+            }
+            RectangularCellTilingGrid grid = initialGrid is LinearCellTilingGrid ? new LinearCellTilingGrid() : new RectangularCellTilingGrid();
+            grid.CellGridInfo = info.Clone();
+            grid.A(new IxtadorPoint(-cellWidth * info.Columns / 2f, -cellHeight * info.Rows / 2f), info.Columns, info.Rows, cellWidth, cellHeight);
+            grid.fhn();
+            tiling.TilingGrid = grid;
+            if (initialGrid is MosaicCellTilingGrid)
+            {
+                tiling.TilingGrid = grid.fhr();
+                tiling.TilingGrid.CellGridInfo = grid.CellGridInfo;
+            }
+            tiling.TilingGrid.TilingGridCellList = A(tiling, context, null, false);
+        }
+
+        /// <summary>
         /// The cells of a rectangular grid are made from its lines; a mosaic has its own.
         /// </summary>
         internal static IList<IxtadorPolyline> GetCellPolygons(TilingGridBase grid)

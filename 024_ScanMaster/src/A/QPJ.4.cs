@@ -146,14 +146,19 @@ namespace A
 
         /// <summary>
         /// A new automation object of the kind (tiling, tray marking, database connectivity, DLL), under
-        /// a variable name no other variable of the project has; its editor is made by the editors'
-        /// list as the object joins the project.
+        /// a variable name no other variable of the project has; a tiling takes the tiling
+        /// preference's initial grid. Its editor is made by the editors' list as the object joins
+        /// the project.
         /// </summary>
         public void AddAutomationObject(AutomationObjectType automationObjectType)
         {
             try
             {
                 AutomationBase automation = AutomationBase.CreateAutomationObject(automationObjectType, ScanProject);
+                if (automation is ScanMaster.Data.Automation.Tiling.TilingAutomationObject)
+                {
+                    FMK.TakeInitialGrid((ScanMaster.Data.Automation.Tiling.TilingAutomationObject)automation, TwoDScanProjectService.ApplicationService.ApplicationPreference, this);
+                }
                 automation.VariableName = UserTextInputValidator.GenerateUniqueVariableName(automationObjectType.ToString(), IsUnusedVariableName);
                 ScanProject.AutomationObjects.Add(automation);
                 ActiveEditor = AutomationObjectEditorVMCollection[AutomationObjectEditorVMCollection.Count - 1];

@@ -5,17 +5,17 @@ namespace ScanMasterDesigner.Framework
     /// beam with signed 16-bit values, so from the field's centre to its edge it reaches 32768
     /// bits on each axis; the project's X and Y factors give the bits per millimetre.
     /// </summary>
-    internal static class Limit
+    public static class Limit
     {
         /// <summary>
         /// The beam's reach from the centre along X, in controller bits.
         /// </summary>
-        internal const float MAX_BEAM_X = 32768f;
+        public const float MAX_BEAM_X = 32768f;
 
         /// <summary>
         /// The beam's reach from the centre along Y, in controller bits.
         /// </summary>
-        internal const float MAX_BEAM_Y = 32768f;
+        public const float MAX_BEAM_Y = 32768f;
 
         /// <summary>
         /// The X reach per inch: divided by the bits per millimetre it gives the reach in inches.
