@@ -8,8 +8,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
 {
     /// <summary>
     /// The laser property page of a pass recipe, a drill pattern or a material library profile.
-    /// It works on its own copy of the laser properties it is given, so its owner compares the
-    /// copy with its own values and copies them back when it saves.
+    /// It edits the laser properties it is given in place, so its owner's object holds the edits.
     /// </summary>
     [DataTemplateView(typeof(LaserPropertyPage))]
     public class LaserPropertyPageVM : PropertyStoreViewModelBase
@@ -36,7 +35,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         }
 
         /// <summary>
-        /// The copy the page shows, or null when no laser properties are set.
+        /// The laser properties the page shows and edits, or null when none are set.
         /// </summary>
         public LaserProperties LaserProperties
         {
@@ -45,7 +44,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         }
 
         /// <summary>
-        /// The wobble pattern type of the copy by its name (Circular, Lissajous, Custom), or null
+        /// The wobble pattern type by its name (Circular, Lissajous, Custom), or null
         /// when no laser properties are set.
         /// </summary>
         public string SelectedWobbleType
@@ -54,7 +53,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         }
 
         /// <summary>
-        /// The copy's wobble pattern when it is of that kind, else null.
+        /// The wobble pattern when it is of that kind, else null.
         /// </summary>
         public CircularWobblePattern CircularWobblePattern
         {
@@ -72,7 +71,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         }
 
         /// <summary>
-        /// Whether the copy applies a saved wobble recipe: it names one.
+        /// Whether the properties apply a saved wobble recipe: it names one.
         /// </summary>
         public bool ApplyWobbleRecipe
         {
@@ -90,11 +89,15 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         }
 
         /// <summary>
-        /// Shows a copy of the given laser properties; null clears the page.
+        /// Shows the given laser properties for editing; null clears the page. The same object
+        /// handed again (its owner has copied new values into it) is shown again too.
         /// </summary>
         public void SetLaserProperties(LaserProperties laserProperties)
         {
-            LaserProperties = laserProperties == null ? null : laserProperties.Clone();
+            if (!SetToStore(() => LaserProperties, laserProperties))
+            {
+                RaisePropertyChanged(() => LaserProperties);
+            }
         }
     }
 }
