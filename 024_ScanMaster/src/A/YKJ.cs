@@ -87,12 +87,21 @@ namespace A
 
         /// <summary>
         /// Null means the selected items disagree, as set by the aggregate in LoadPropertyValues.
+        /// A choice is applied to the selection as one undo step; writes during refresh and of the
+        /// present value are skipped.
         /// </summary>
         public bool? UseParentSettings
         {
             get
             {
                 return this.useParentSettingsState.Value;
+            }
+            set
+            {
+                if (value.HasValue && !this.isRefreshing && value != this.UseParentSettings)
+                {
+                    this.SetUseParentSettings(value.Value);
+                }
             }
         }
 
