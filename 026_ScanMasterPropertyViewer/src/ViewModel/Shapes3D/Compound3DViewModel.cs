@@ -1,9 +1,11 @@
 using System;
 
+using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using ThreeDCore;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Shapes3D
 {
+    [DataTemplateView(typeof(View.Shapes3D.Compound3DPropertyPage))]
     public class Compound3DViewModel : Shape3DViewModel
     {
        

@@ -1,9 +1,11 @@
 using System;
 
+using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using ThreeDCore;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Shapes3D
 {
+	[DataTemplateView(typeof(View.Shapes3D.Mesh3DPropertyPage))]
 	public class Mesh3DViewModel : Shape3DViewModel
 	{
 		MeshShape3D MeshShape;

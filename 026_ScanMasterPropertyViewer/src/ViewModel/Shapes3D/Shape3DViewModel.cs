@@ -47,6 +47,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes3D
         public double MaxZ => this.Shape.MaxZ;
 
         /// <summary>
+        /// Sends the location and sizes entered on the page to the shape in its data model; the
+        /// model's editor hears of it through the shape's ShapePropertyChange.
+        /// </summary>
+        public DelegateCommand ModifyCommand => new DelegateCommand(() => this.Shape.ModifyShape(this.DataModel));
+
+        /// <summary>
         /// The shape is shown in the 3D viewer; a change is told through VisibilityChanged.
         /// </summary>
         public bool Visibility

@@ -1,4 +1,5 @@
 using System;
+using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using ThreeDCore;
 
 namespace ScanMaster.PropertyViewer.ViewModel.Shapes3D
@@ -6,6 +7,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes3D
     /// <summary>
     /// A sphere as the property pages show it.
     /// </summary>
+    [DataTemplateView(typeof(View.Shapes3D.SpherePropertyPage))]
     public class Sphere3DViewModel : Shape3DViewModel
     {
         public Sphere3DViewModel(SphereShape3D shape, IntPtr dataModel)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using ScanMaster.Data.Image3D.Engraving;
 using ScanMaster.Scan3D.Util;
@@ -58,7 +59,24 @@ namespace ScanMaster.GUI.ScanProject
             EngravingSectionVMList.Clear();
             foreach (EngravingSection section in engraving3DVM.EngravingProcess.EngravingSectionList)
             {
-                EngravingSectionVMList.Add(new EngravingSectionVM(section, UnitHelper3D.Get3DUnit(engraving3DVM.Units)));
+                EngravingSectionVM sectionVM = new EngravingSectionVM(section, UnitHelper3D.Get3DUnit(engraving3DVM.Units));
+                sectionVM.SelectionChanged += OnItemSelectionChanged;
+                EngravingSectionVMList.Add(sectionVM);
+            }
+        }
+
+        /// <summary>
+        /// A section or layer chosen in the tree becomes the editor's page.
+        /// </summary>
+        private void OnItemSelectionChanged(object sender, EventArgs e)
+        {
+            if (sender is EngravingSectionVM sectionVM && sectionVM.IsSelected)
+            {
+                engraving3DVM.EngravingSectionVM_PositionChanged(sectionVM);
+            }
+            else if (sender is EngravingLayerVM layerVM && layerVM.IsSelected)
+            {
+                engraving3DVM.EngravingLayerVM_PositionChanged(layerVM);
             }
         }
 
@@ -81,6 +99,7 @@ namespace ScanMaster.GUI.ScanProject
                         LayerId = layerId++,
                         ZValue = sectionVM.MaximumZ - index * sectionVM.LayerGap
                     };
+                    layerVM.SelectionChanged += OnItemSelectionChanged;
                     sectionVM.LayerList.Add(layerVM);
                 }
             }
