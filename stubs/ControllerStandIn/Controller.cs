@@ -39,8 +39,9 @@ namespace ControllerStandIn
         public readonly ConcurrentQueue<byte[]> Jobs = new ConcurrentQueue<byte[]>();
         /// <summary>The commands the sessions sent to its script: the name, then the arguments.</summary>
         public readonly ConcurrentQueue<string[]> Commands = new ConcurrentQueue<string[]>();
-        /// <summary>Its digital inputs and outputs (bits 0 to 3) and its tripped interlocks (bits 0 to 3 for 1 to 4).</summary>
-        public volatile int Inputs, Outputs, TrippedInterlocks;
+        /// <summary>Its digital inputs and outputs (bits 0 to 3).</summary>
+        public volatile int Inputs, Outputs;
+        private int m_iTrippedInterlocks;
         /// <summary>The status registers of its XY2-100 and GSB scan heads.</summary>
         public volatile uint XY2Status, GSBStatus;
         /// <summary>The encoder counts of its two mark-on-the-fly axes.</summary>
@@ -61,6 +62,22 @@ namespace ControllerStandIn
         internal volatile NetworkStream EventStream;
         /// <summary>The session channels open now.</summary>
         internal readonly List<TcpClient> SessionClients = new List<TcpClient>();
+
+        /// <summary>
+        /// Its tripped interlocks (bits 0 to 3 for 1 to 4); an interlock that trips is reported to
+        /// the session as the application event Interlock with the tripped bits.
+        /// </summary>
+        public int TrippedInterlocks
+        {
+            get { return m_iTrippedInterlocks; }
+            set
+            {
+                int iTripped = value & ~m_iTrippedInterlocks;
+                m_iTrippedInterlocks = value;
+                if (iTripped != 0)
+                    SessionChannel.SendEvent(this, 3, SessionChannel.ApplicationEvent | (SessionChannel.Interlock << 16), (uint)iTripped);
+            }
+        }
 
         /// <summary>Its clock.</summary>
         public DateTime Clock

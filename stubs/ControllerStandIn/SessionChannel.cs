@@ -18,7 +18,8 @@ namespace ControllerStandIn
     /// acknowledged opcode most significant byte first: on the data channel for an opcode with
     /// the high bit set (ack asked), on the priority channel for a job abort, on the alive channel
     /// for every keep-alive. A job abort on the data channel (action opcode 3) is answered on the
-    /// event channel with the application event (0x5040) ProcessAbort (9001). A job (opcode 4, or
+    /// event channel with the application event (0x5040) ProcessAbort (9001), an interlock that
+    /// trips with Interlock (9021) and the tripped bits. A job (opcode 4, or
     /// 17 for a loop job, with or without the ack bit) on the data channel is queued to run, its
     /// content as the session sent it, in the controller's Jobs. The priority requests that ask
     /// for data are answered on the event channel from the controller's state (Answer).
@@ -31,8 +32,9 @@ namespace ControllerStandIn
         private const uint LoopJobData = 17;
         private const int AbortId = 1111;
         private const int AbortReasonJob = 0;
-        private const uint ApplicationEvent = 0x5040;
+        internal const uint ApplicationEvent = 0x5040;
         private const uint ProcessAbort = 9001;
+        internal const uint Interlock = 9021;
         private const int Registers = 1118, Interlocks = 1119, Restart = 1122, StopAllSequences = 1124, SendCommand = 1130,
             DataRequest = 1135, GetCalFactors = 1137, LIIMessage = 1142, SetSMCTime = 1146;
         private const uint ReadFunction = 8, RestartDsp = 15, VersionFunction = 23;
@@ -94,7 +96,7 @@ namespace ControllerStandIn
                 if (m_eKind == ChannelKind.Data && ((uiOpcode & ~AckAsked) == JobData || (uiOpcode & ~AckAsked) == LoopJobData))
                     m_oController.Jobs.Enqueue(arData);
                 if (m_eKind == ChannelKind.Data && uiOpcode == 3 && bJobAbort)
-                    SendEvent(uiOpcode, ApplicationEvent | (ProcessAbort << 16), 0);
+                    SendEvent(m_oController, uiOpcode, ApplicationEvent | (ProcessAbort << 16), 0);
                 if (m_eKind == ChannelKind.Priority && uiOpcode == 3 && arData.Length >= 4)
                     Answer(BitConverter.ToInt32(arData, 0), new BinaryReader(new MemoryStream(arData, 4, arData.Length - 4)));
             }
@@ -209,11 +211,11 @@ namespace ControllerStandIn
 
         /// <summary>
         /// Sends one event record (PayloadHigh: event id in the low 16 bits, its argument in the
-        /// high 16 bits; PayloadLow) on the event channel, if a session holds one.
+        /// high 16 bits; PayloadLow) on the controller's event channel, if a session holds one.
         /// </summary>
-        private void SendEvent(uint uiOpcode, uint uiPayloadHigh, uint uiPayloadLow)
+        internal static void SendEvent(Controller oController, uint uiOpcode, uint uiPayloadHigh, uint uiPayloadLow)
         {
-            NetworkStream oEvents = m_oController.EventStream;
+            NetworkStream oEvents = oController.EventStream;
             if (oEvents == null)
                 return;
             MemoryStream oPacket = new MemoryStream();
@@ -227,7 +229,7 @@ namespace ControllerStandIn
             oWriter.Write(uiPayloadLow);
             lock (oEvents)
                 oEvents.Write(oPacket.ToArray(), 0, (int)oPacket.Length);
-            m_oController.Log("session event 0x" + uiPayloadHigh.ToString("X") + " sent");
+            oController.Log("session event 0x" + uiPayloadHigh.ToString("X") + " sent");
         }
 
         private static byte[] ReadExactly(Stream oStream, int iCount)

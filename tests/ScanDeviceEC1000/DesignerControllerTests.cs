@@ -9,7 +9,10 @@ using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
 using ScanMaster;
+using ScanMaster.NewStructure;
 using ScanMasterDesigner.Framework;
+using ScanMasterDesigner.Framework.Scanning;
+using ScanMasterDesigner.Framework.Wpf;
 using Tests.LorneLorSession;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
@@ -41,8 +44,11 @@ namespace Tests.ScanDeviceEC1000
             m_oFixture = oFixture;
         }
 
-        [Fact]
-        public void TheScanningServiceFindsConnectsReadsMarksAndRestartsTheController()
+        /// <summary>
+        /// The scanning service with its device manager, its WPF list handler taken off; call runs
+        /// its members.
+        /// </summary>
+        private object StartService(out Func<string, object[], object> call, out ScanDeviceManager manager)
         {
             ControllerStandIn.Controller controller = m_oFixture.Controller;
             Environment.SetEnvironmentVariable("RENBETIX_BROADCAST_ADDRESS", "127.0.0.1");
@@ -52,14 +58,32 @@ namespace Tests.ScanDeviceEC1000
             object service = FormatterServices.GetUninitializedObject(serviceType);
             serviceType.GetField("_detectedDevices", Private).SetValue(service, new List<ScanningDevice>());
             serviceType.GetField("_acquiredDevices", Private).SetValue(service, new Hashtable());
-            Func<string, object[], object> call = (name, args) => serviceType.GetMethod(name, Private).Invoke(service, args);
-            ScanDeviceManager manager;
+            call = (name, args) => serviceType.GetMethod(name, Private).Invoke(service, args);
             lock (((ICollection)NetDeviceMgr.Instance.ConnectedNetDeviceList).SyncRoot)
             {
                 call("InitializeDeviceManager", new object[0]);
                 manager = (ScanDeviceManager)serviceType.GetProperty("DeviceManager").GetValue(service);
                 manager.DeviceListChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), service, serviceType.GetMethod("OnDeviceListChanged", Private));
             }
+            return service;
+        }
+
+        private static void StopService(Func<string, object[], object> call)
+        {
+            call("Close", new object[0]);
+            Environment.SetEnvironmentVariable("RENBETIX_BROADCAST_ADDRESS", null);
+            Environment.SetEnvironmentVariable("RENBETIX_BROADCAST_PORT", null);
+            Environment.SetEnvironmentVariable("RENBETIX_SESSION_PORT", null);
+        }
+
+        [Fact]
+        public void TheScanningServiceFindsConnectsReadsMarksAndRestartsTheController()
+        {
+            ControllerStandIn.Controller controller = m_oFixture.Controller;
+            Func<string, object[], object> call;
+            ScanDeviceManager manager;
+            object service = StartService(out call, out manager);
+            Type serviceType = service.GetType();
             try
             {
                 string mac = SMCRequestTests.Until(() => manager.GetDeviceList(), list => list.Length == 1).Single();
@@ -110,10 +134,74 @@ namespace Tests.ScanDeviceEC1000
             }
             finally
             {
-                call("Close", new object[0]);
-                Environment.SetEnvironmentVariable("RENBETIX_BROADCAST_ADDRESS", null);
-                Environment.SetEnvironmentVariable("RENBETIX_BROADCAST_PORT", null);
-                Environment.SetEnvironmentVariable("RENBETIX_SESSION_PORT", null);
+                StopService(call);
+            }
+        }
+
+        /// <summary>
+        /// The Mark group from where WPF lets it run: for each scope (project, active image,
+        /// selection) the start/stop toggle reads the selected device's status as the service keeps
+        /// it and starts that scope's scan; its job, started by the designer's ScanningHelper,
+        /// reaches the controller; the toggle then stops, and the stop the project editor gives
+        /// (StopScanning) reaches the controller, whose abort ends the document's scanning, so the
+        /// toggle starts again. An interlock tripped on the controller reaches the device manager's
+        /// event through the device and its gateway, and is cleared as the service clears it once
+        /// its message is read.
+        /// </summary>
+        [Fact]
+        public void EachScopeStartsAJobThatStopsAndATrippedInterlockIsReportedAndCleared()
+        {
+            ControllerStandIn.Controller controller = m_oFixture.Controller;
+            Func<string, object[], object> call;
+            ScanDeviceManager manager;
+            object service = StartService(out call, out manager);
+            DispatcherHelper.Initialize();
+            try
+            {
+                string mac = SMCRequestTests.Until(() => manager.GetDeviceList(), list => list.Length == 1).Single();
+                ScanningDevice device = new ScanningDevice(mac, manager.GetDeviceFriendlyName(mac));
+                ((List<ScanningDevice>)service.GetType().GetField("_detectedDevices", Private).GetValue(service)).Add(device);
+                call("ConnectToDevice", new object[] { mac });
+                SMCRequestTests.Until(() => device.ConnectionStatus, status => status == ConnectionStatus.Connected);
+                var helper = new ScanningHelper(null);
+                foreach (A.PWJ scope in new[] { A.PWJ.A, A.PWJ.B, A.PWJ.C })
+                {
+                    Assert.Equal(TwoDConstants.UIShortcutCommand.GetScanOfProjectType(scope), TwoDConstants.UIShortcutCommand.GetStartOrStop(device.ScanningStatus, scope));
+                    ScanDocument document = manager.CreateScanDocument(mac, DistanceUnit.Millimeters, true);
+                    var polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+                    polyline.Vertices.AddRange(new[] { new IxtadorPoint(1f, 0f), new IxtadorPoint(2f, 2f) });
+                    document.CreateVectorImage("Plate", DistanceUnit.Millimeters).AddShape(polyline, 0f);
+                    var ends = new List<DocumentScanningStatusEventArgs>();
+                    document.DocumentScanningStatusChanged += (sender, e) => { lock (ends) ends.Add(e); };
+                    while (controller.Jobs.TryDequeue(out _)) { }
+
+                    Assert.True(helper.StartScanningScanDocument(document));
+                    byte[] job = SMCRequestTests.Until(() => { byte[] sent; return controller.Jobs.TryDequeue(out sent) ? sent : null; }, sent => sent != null);
+                    Assert.True(SMCJobTests.HasCommands(SMCJobTests.Segments(job).Single(s => s.Key == 1).Value, 0xB000, 1f, 0f, 0f, 0xB003, 2f, 2f, 0f));
+                    SMCRequestTests.Until(() => device.ScanningStatus, status => status == DocumentScanningStatus.Scanning);
+                    Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(device.ScanningStatus, scope));
+
+                    document.StopScanning();
+                    DocumentScanningStatusEventArgs end = SMCRequestTests.Until(() => { lock (ends) return ends.LastOrDefault(); }, e => e != null && e.ScanningStatus == DocumentScanningStatus.NotScanning);
+                    Assert.Equal(DocumentScanningStatusChangeReason.Aborted, end.ScanningStatusChangeReason);
+                    SMCRequestTests.Until(() => device.ScanningStatus, status => status == DocumentScanningStatus.NotScanning);
+                    // The document wakes its script worker a second after the job ends; the next
+                    // document disposes this one, and Mono aborts on a release of a closed semaphore.
+                    Thread.Sleep(1100);
+                }
+                Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetStartOrStop(device.ScanningStatus, A.PWJ.A));
+
+                var interlocks = new List<DeviceInterlockEventArgs>();
+                manager.DeviceInterlockTriggered -= (EventHandler<DeviceInterlockEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<DeviceInterlockEventArgs>), service, service.GetType().GetMethod("OnDeviceInterlockTriggered", Private));
+                manager.DeviceInterlockTriggered += (sender, e) => { lock (interlocks) interlocks.Add(e); manager.ClearInterlock(e.DeviceUniqueName, e.InterlockName); };
+                controller.TrippedInterlocks = 0x2;
+                DeviceInterlockEventArgs tripped = SMCRequestTests.Until(() => { lock (interlocks) return interlocks.SingleOrDefault(); }, e => e != null);
+                Assert.Equal(new[] { mac, "Interlock2" }, new[] { tripped.DeviceUniqueName, tripped.InterlockName });
+                SMCRequestTests.Until(() => controller.TrippedInterlocks, bits => bits == 0);
+            }
+            finally
+            {
+                StopService(call);
             }
         }
     }

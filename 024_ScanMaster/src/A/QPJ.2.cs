@@ -648,13 +648,14 @@ namespace A
         }
 
         /// <summary>
-        /// The device commands of the ribbon: connecting and disconnecting take and give back the
-        /// selected device; the scan commands have the scan document builder JLJ write the project
-        /// (mode A), the active editor's content (batch mode B) or its selected shapes (job mode C)
-        /// into a scan document of the device, as marks or, for trace and align, as their outline,
-        /// checking the margins when the preferences ask to warn of shapes outside the field, and
-        /// start it; the pause pauses the started job, or resumes it when paused, and the download
-        /// stores the project's job on the device. The basic element, automation, marking process
+        /// The device commands of the ribbon: disconnecting gives back the selected device, and
+        /// stop, abort and disarm stop the running job too; the scan commands have the scan
+        /// document builder JLJ write the project (mode A), the active editor's content (batch
+        /// mode B) or its selected shapes (job mode C) into a scan document of the device, as marks
+        /// or, for trace and align, as their outline, checking the margins when the preferences
+        /// ask to warn of shapes outside the field, and start it, the project becoming the
+        /// device's project until the job ends; the pause pauses the started job, or resumes it
+        /// when paused, and the download stores the project's job on the device. The basic element, automation, marking process
         /// and hardware commands add their element to the project (the import menu's own command
         /// imports a drawing, as its first entry does); the script assistant starts with the port
         /// of the preferences.
@@ -671,8 +672,12 @@ namespace A
                     case OpenEditorImageTypes.HardwareAbort:
                     case OpenEditorImageTypes.AbortAll:
                     case OpenEditorImageTypes.Disarm:
-                        scanningHelper.ReleaseDevice();
+                        scanningHelper.ReleaseDevice(TwoDScanProjectService.ApplicationService.ScanningService.SelectedDevice);
                         IsMarkingStarted = false;
+                        if (scanningDocument != null)
+                        {
+                            scanningDocument.StopScanning();
+                        }
                         scanningDocument = null;
                         break;
                     case OpenEditorImageTypes.ScanProject:
@@ -688,8 +693,10 @@ namespace A
                         if (scanDocument != null)
                         {
                             scanDocument.ScriptMessageReceived += OnScriptMessageReceived;
+                            scanDocument.DocumentScanningStatusChanged += OnDocumentScanningStatusChanged;
                             IsMarkingStarted = scanningHelper.StartScanningScanDocument(scanDocument);
                             scanningDocument = IsMarkingStarted ? scanDocument : null;
+                            scanningHelper.SetScanDeviceProject(IsMarkingStarted ? this : null);
                         }
                         break;
                     case OpenEditorImageTypes.HardwarePause:

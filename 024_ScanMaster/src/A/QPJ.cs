@@ -257,5 +257,27 @@ namespace A
                 throw;
             }
         }
+
+        /// <summary>
+        /// A job that ends (done or aborted) gives the device back with its project cleared, so
+        /// the start/stop toggle starts again.
+        /// </summary>
+        private void OnDocumentScanningStatusChanged(object sender, WelveVex.ScanDevice.DocumentScanningStatusEventArgs e)
+        {
+            try
+            {
+                if (e.ScanningStatus == WelveVex.ScanDevice.DocumentScanningStatus.Stopped && sender == scanningDocument)
+                {
+                    Scan2DHelper.ScanningHelper.ReleaseDevice(TwoDScanProjectService.ApplicationService.ScanningService.SelectedDevice);
+                    IsMarkingStarted = false;
+                    scanningDocument = null;
+                }
+            }
+            catch (Exception ex)
+            {
+                QPK.B(ex, this, sender, e);
+                throw;
+            }
+        }
     }
 }

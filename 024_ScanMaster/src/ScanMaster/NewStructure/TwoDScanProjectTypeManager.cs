@@ -1900,7 +1900,7 @@ namespace ScanMaster.NewStructure
                             return;
                         }
 
-                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
+                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ ?? this.Workspace2DVM.ActiveScanProjectVM;
                         projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.Disarm, twoDPreference);
                         return;
                     }
@@ -1913,7 +1913,7 @@ namespace ScanMaster.NewStructure
                         }
 
                         //Always abort the project editor which is scanning...
-                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
+                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ ?? this.Workspace2DVM.ActiveScanProjectVM;
                         projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.AbortAll, twoDPreference);
                         return;
                     }
@@ -1921,7 +1921,7 @@ namespace ScanMaster.NewStructure
                     {
                         if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
                         {
-                            QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
+                            QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ ?? this.Workspace2DVM.ActiveScanProjectVM;
                             if (projectEditor != null)
                             {
                                 projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.ScanProject, twoDPreference);

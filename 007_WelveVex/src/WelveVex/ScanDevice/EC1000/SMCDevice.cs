@@ -31,6 +31,9 @@ namespace WelveVex.ScanDevice.EC1000
 
         private const uint _processAbort = 9001;
 
+        /// <summary>The controller's event of tripped interlocks: bits 0 to 3 of its low payload for Interlock1 to Interlock4.</summary>
+        private const uint _interlock = 9021;
+
         private const string _abortJobMessage = "<Data type=\"ServiceData\"><Msg id=\"Abort\" reason=\"Job\"/></Data>";
 
         private const string _priorityMessage = "<Data type=\"ServiceData\"><Msg id=\"{0}\"{1}/></Data>";
@@ -117,6 +120,9 @@ namespace WelveVex.ScanDevice.EC1000
         /// <summary>Raised when the controller's advertised state changes.</summary>
         internal event EventHandler<StatusChangedEventArgs> StatusChanged;
 
+        /// <summary>Raised for each interlock the controller reports tripped.</summary>
+        internal event EventHandler<InterlockEventArgs> EmergeStoped;
+
         public string MAC { get; private set; }
 
         public string IP { get; set; }
@@ -167,13 +173,24 @@ namespace WelveVex.ScanDevice.EC1000
 
         /// <summary>
         /// The controller's events (the session passes them on only while it has a listener): a
-        /// job it aborted ends the scanning.
+        /// job it aborted ends the scanning; each interlock it reports tripped is raised by name
+        /// (Interlock1 to Interlock4, as ClearInterlock takes them).
         /// </summary>
         private void OnSessionMessage(uint payloadHigh, uint payloadLow)
         {
             if ((payloadHigh & 0xFFFF) == _applicationEvent && (payloadHigh >> 16) == _processAbort)
             {
                 this.SetScanningStatus(DeviceScanningStatus.NotScanning, DeviceScanningStatusChangeReason.Aborted);
+            }
+            else if ((payloadHigh & 0xFFFF) == _applicationEvent && (payloadHigh >> 16) == _interlock && this.EmergeStoped != null)
+            {
+                for (int i = 0; i < 4; i++)
+                {
+                    if ((payloadLow & (1u << i)) != 0)
+                    {
+                        this.EmergeStoped(this, new InterlockEventArgs(this.UniqueName, (ExternalPauseControlPinType.Interlock1 + i).ToString(), null));
+                    }
+                }
             }
         }
 

@@ -446,8 +446,8 @@ namespace WelveVex.ScanDevice.EC1000
         }
 
         /// <summary>
-        /// The device for a connected entry, its status changes raised through the gateway's
-        /// event; null for no entry, or one whose adverts have not arrived.
+        /// The device for a connected entry, its status changes and tripped interlocks raised
+        /// through the gateway's events; null for no entry, or one whose adverts have not arrived.
         /// </summary>
         /// <param name="netDevice">The netDevice<see cref="NetDevice"/>.</param>
         /// <returns>The <see cref="SMCDevice"/>.</returns>
@@ -460,6 +460,7 @@ namespace WelveVex.ScanDevice.EC1000
 
             SMCDevice ecDevice = new SMCDevice(netDevice);
             ecDevice.StatusChanged += this.OnDeviceStatusChanged;
+            ecDevice.EmergeStoped += this.OnDeviceEmergeStoped;
             return ecDevice;
         }
 
