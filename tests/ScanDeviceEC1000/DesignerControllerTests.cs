@@ -164,10 +164,11 @@ namespace Tests.ScanDeviceEC1000
                 call("ConnectToDevice", new object[] { mac });
                 SMCRequestTests.Until(() => device.ConnectionStatus, status => status == ConnectionStatus.Connected);
                 var helper = new ScanningHelper(null);
+                ScanDocument document = null;
                 foreach (A.PWJ scope in new[] { A.PWJ.A, A.PWJ.B, A.PWJ.C })
                 {
                     Assert.Equal(TwoDConstants.UIShortcutCommand.GetScanOfProjectType(scope), TwoDConstants.UIShortcutCommand.GetStartOrStop(device.ScanningStatus, scope));
-                    ScanDocument document = manager.CreateScanDocument(mac, DistanceUnit.Millimeters, true);
+                    document = manager.CreateScanDocument(mac, DistanceUnit.Millimeters, true);
                     var polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                     polyline.Vertices.AddRange(new[] { new IxtadorPoint(1f, 0f), new IxtadorPoint(2f, 2f) });
                     document.CreateVectorImage("Plate", DistanceUnit.Millimeters).AddShape(polyline, 0f);
@@ -189,6 +190,8 @@ namespace Tests.ScanDeviceEC1000
                     // document disposes this one, and Mono aborts on a release of a closed semaphore.
                     Thread.Sleep(1100);
                 }
+                // For the same reason the last one goes before the service's Close aborts the marks.
+                document.Dispose();
                 Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetStartOrStop(device.ScanningStatus, A.PWJ.A));
 
                 var interlocks = new List<DeviceInterlockEventArgs>();
