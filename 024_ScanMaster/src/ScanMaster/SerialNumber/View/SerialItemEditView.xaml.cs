@@ -1,3 +1,5 @@
+using System.Windows;
+
 namespace ScanMaster.SerialNumber.View
 {
     /// <summary>
@@ -8,6 +10,15 @@ namespace ScanMaster.SerialNumber.View
         public SerialItemEditView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the variable editor takes the item only on a true
+        /// DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
         }
     }
 }

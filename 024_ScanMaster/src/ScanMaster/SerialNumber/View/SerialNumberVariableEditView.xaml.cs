@@ -1,3 +1,5 @@
+using System.Windows;
+
 namespace ScanMaster.SerialNumber.View
 {
     /// <summary>
@@ -8,6 +10,15 @@ namespace ScanMaster.SerialNumber.View
         public SerialNumberVariableEditView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// OK closes the dialog as confirmed; the variable is added or changed only on a true
+        /// DialogResult.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
         }
     }
 }
