@@ -4,9 +4,11 @@ using ScanMaster.Data.Image3D;
 using ScanMaster.Scan3D.Util;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wizards;
+using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 
 namespace A
 {
+    [DataTemplateView(typeof(ScanMaster.View.CreateNewModelPageView))]
     internal class CreateNewModelPageVM : WizardPageVM
     {
         private HKJ wizard;

@@ -9,6 +9,7 @@ using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wizards;
 using ScanMasterDesigner.Framework.Wpf;
+using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -22,6 +23,7 @@ using ScanMaster.AutoBuild;
 
 namespace A
 {
+    [DataTemplateView(typeof(ScanMaster.View.SectioningOptionsPageView))]
     internal class PSJ : ScanMasterDesigner.Framework.Wizards.WizardPageVM
     {
         private readonly HKJ parent;

@@ -4,6 +4,7 @@ using ScanMaster.Data.Image3D;
 using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wizards;
 using ScanMasterDesigner.Framework.Wpf;
+using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using System.Windows;
 using ThreeDCore;
 using System;
@@ -16,6 +17,7 @@ using System.IO;
 
 namespace ScanMaster
 {
+    [DataTemplateView(typeof(ScanMaster.View.Model3DWizardSelectFileView))]
     internal class Model3DWizardPage_SelectFile: WizardPageVM
     {
         #region fields

@@ -6,7 +6,8 @@ namespace ScanMasterDesigner.Framework.Wizards
 {
     /// <summary>
     /// A wizard over its pages: it starts on the first page, Next goes to the current page's
-    /// NextPage, Back to the page before it, and Finish raises Completed.
+    /// NextPage (on a last page it raises Completed), Back to the page before it, and Finish raises
+    /// Completed.
     /// </summary>
     public class WizardVM : PropertyStoreViewModelBase
     {
@@ -39,6 +40,12 @@ namespace ScanMasterDesigner.Framework.Wizards
             if (CurrentPage.OnPageNavigating(WizardButtonTypes.Next))
             {
                 WizardPageVM nextPage = CurrentPage.NextPage;
+                // A page with no page after it (one that does its work on Next) ends the wizard.
+                if (nextPage == null)
+                {
+                    Completed?.Invoke(this, EventArgs.Empty);
+                    return;
+                }
                 previousPages.Push(CurrentPage);
                 CurrentPage = nextPage;
                 CurrentPage.OnActivated();

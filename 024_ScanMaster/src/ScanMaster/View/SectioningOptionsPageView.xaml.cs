@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace ScanMaster.View
+{
+    /// <summary>
+    /// The view of the engraving wizard's sectioning page, A.PSJ.
+    /// </summary>
+    internal partial class SectioningOptionsPageView : UserControl
+    {
+        public SectioningOptionsPageView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}
