@@ -42,7 +42,7 @@ namespace Tests.ScanMasterPart
             Assert.IsType<FixedLengthSerialItemVM>(editor.ItemVM);
             Assert.Same(userName, editor.GenerateSerializationItem());
         }
-    
+
         /// <summary>The project's services, of which the variable dialog reads the variable names and the project.</summary>
         private class ProjectServices : RealProxy
         {
