@@ -58,7 +58,7 @@ namespace Ixtador.Forms.Cad.Operation
 			if (selectedShapes.Count > 0)
 			{
 				this._shapes = new List<IxtadorShape>();
-				// True only when the scan met no Polyline, Hatch or Picture at top level and no
+				// True only when the scan met no open Polyline, Hatch or Picture at top level and no
 				// Hatch or Picture inside a group or array; every other shape, group or array is
 				// collected in _shapes.
 				needWait = HatchingAction.IsAllowHatch(selectedShapes, this._shapes);
@@ -359,13 +359,13 @@ namespace Ixtador.Forms.Cad.Operation
 		}
 
 		/// <summary>
-		/// Returns true for Polyline, Hatch and Picture, which blocks the hatch; any other type is
-		/// added to targetList.
+		/// Returns true for an open Polyline, Hatch and Picture, which blocks the hatch; any other
+		/// type, a closed polyline among them, is added to targetList.
 		/// </summary>
 		private static bool FilterSelectedShapes(IxtadorShape shape, List<IxtadorShape> targetList)
 		{
 			bool result = true;
-			if (shape.ShapeType != IxtadorShapeType.Polyline 
+			if ((shape.ShapeType != IxtadorShapeType.Polyline || ((IxtadorPolyline)shape).Closed)
 				&& shape.ShapeType != IxtadorShapeType.Hatch 
 				&& shape.ShapeType != IxtadorShapeType.Image)
 			{
