@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Ixtador.Forms;
+using Ixtador.Forms.Cad;
+using Ixtador.Forms.Cad.Dialog;
+using Ixtador.Forms.Cad.Factory;
+using Ixtador.Forms.Cad.Rulers;
+using Ixtador.Forms.Cad.Snap;
+using Ixtador.Framework;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Hatch;
+using Ixtador.Framework.Shapes;
+using Ixtador.Framework.UndoRedo;
+using Xunit;
+
+namespace Tests.IxtadorForms
+{
+    /// <summary>
+    /// Jobs on the canvas itself, driven by its own mouse handlers: inserting, dragging and panning
+    /// with the canvas's cursors, and hatching a rectangle.
+    /// </summary>
+    public class CanvasEditingTests
+    {
+        private static void Set(Type type, object target, string field, object value)
+        {
+            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        // The canvas's environment holds WPF colours, which Mono does not load, so the canvas gets
+        // its control's constructor and its own fields' first values here, and an environment with
+        // the defaults its constructor gives for selecting and editing. The canvas is 200 x 200
+        // pixels, drawing point (0, 0) at its middle.
+        private static Canvas NewCanvas()
+        {
+            var canvas = (Canvas)FormatterServices.GetUninitializedObject(typeof(Canvas));
+            typeof(UserControl).GetConstructor(Type.EmptyTypes).Invoke(canvas, null);
+            var environment = (CanvasEnvironmentVariables)FormatterServices.GetUninitializedObject(typeof(CanvasEnvironmentVariables));
+            var values = new Dictionary<string, object>
+            {
+                { "snapInfo", new SnapInfo() }, { "gridInfo", new GridInfo() }, { "rulerInfo", new RulerInfo() },
+                { "canvasTooltipInfo", new CanvasTooltipInfo() }, { "allowSelection", true }, { "allowEditing", true },
+                { "selectionMethod", CanvasSelectionMethods.ClickOnTheShape | CanvasSelectionMethods.CrossingWindow | CanvasSelectionMethods.ShiftToRemove | CanvasSelectionMethods.ClearSelectionWhenNothingSelected },
+            };
+            foreach (var value in values)
+                Set(typeof(CanvasEnvironmentVariables), environment, value.Key, value.Value);
+            Set(typeof(Canvas), canvas, "environment", environment);
+            foreach (string field in new[] { "selectedShapes", "maskedShapes", "customShapes", "actions", "rulers", "dialogFactory", "operationActionFactory", "editingActionFactory", "insertingActionFactory", "currentMousePoint" })
+                Set(typeof(Canvas), canvas, field, Activator.CreateInstance(typeof(Canvas).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
+            Set(typeof(Canvas), canvas, "zoomFactor", 1f);
+            Set(typeof(Canvas), canvas, "fixedZoomFactor", 1f);
+            canvas.Size = new System.Drawing.Size(200, 200);
+            canvas.UndoRedoStack = new UndoRedoStack();
+            canvas.Document = new ShapeDocument();
+            return canvas;
+        }
+
+        private static void Mouse(Canvas canvas, string what, MouseButtons button, int x, int y)
+        {
+            typeof(Canvas).GetMethod("OnMouse" + what, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(canvas, new object[] { new MouseEventArgs(button, 1, 100 + x, 100 - y, 0) });
+        }
+
+        private static void Click(Canvas canvas, int x, int y)
+        {
+            Mouse(canvas, "Move", MouseButtons.None, x, y);
+            Mouse(canvas, "Down", MouseButtons.Left, x, y);
+            Mouse(canvas, "Up", MouseButtons.Left, x, y);
+        }
+
+        private static IEnumerable<IxtadorShape> Shapes(Canvas canvas)
+        {
+            return canvas.Document.Layers.SelectMany(layer => layer.ShapeList);
+        }
+
+        [Fact]
+        public void InsertDragAndPan_ShowTheirCursors()
+        {
+            Canvas canvas = NewCanvas();
+
+            // A polyline through three clicks, ended from the context menu.
+            canvas.StartInsertingNewShape(InsertingAction.PolylinePoints);
+            Assert.True(CanvasCursors.GetCursor(CanvasCursorType.Inserting) == canvas.Cursor);
+            Click(canvas, 0, 0);
+            Click(canvas, 30, 0);
+            Click(canvas, 30, 20);
+            IList<ContextMenuItemInfo> menu = null;
+            canvas.ContextMenuRequested += (sender, e) => menu = e.Menus;
+            Mouse(canvas, "Down", MouseButtons.Right, 30, 20);
+            menu.Single(item => item.Key == "PolylineEnd").PerformClick();
+            var polyline = (IxtadorPolyline)Shapes(canvas).Single();
+            Assert.Equal("0,0 30,0 30,20", string.Join(" ", polyline.Vertices.Select(p => Math.Round(p.X) + "," + Math.Round(p.Y))));
+
+            // A line picked, then dragged by its body (away from its hotspots).
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.StartPoint = new IxtadorPoint(-40, -30);
+            line.EndPoint = new IxtadorPoint(40, -30);
+            canvas.AddNewShapes(line);
+            Click(canvas, 20, -30);
+            Assert.Equal(new IxtadorShape[] { line }, canvas.SelectedShapes);
+            Mouse(canvas, "Move", MouseButtons.None, 20, -30);
+            Assert.True(CanvasCursors.GetCursor(CanvasCursorType.Moving) == canvas.Cursor);
+            Mouse(canvas, "Down", MouseButtons.Left, 20, -30);
+            Mouse(canvas, "Move", MouseButtons.Left, 25, -20);
+            Mouse(canvas, "Up", MouseButtons.Left, 25, -20);
+            Assert.Equal(-35f, line.StartPoint.X, 3);
+            Assert.Equal(-20f, line.StartPoint.Y, 3);
+
+            // Panning: the open hand, the closed one while dragging, the view following the drag.
+            canvas.StartOperation(CanvasOperation.Pan);
+            Assert.True(CanvasCursors.GetCursor(CanvasCursorType.OpenHand) == canvas.Cursor);
+            Mouse(canvas, "Down", MouseButtons.Left, 0, 0);
+            Assert.True(CanvasCursors.GetCursor(CanvasCursorType.ClosedHand) == canvas.Cursor);
+            Mouse(canvas, "Move", MouseButtons.Left, 30, 0);
+            Assert.Equal(-30f, canvas.ViewOriginX, 3);
+        }
+
+        // The pattern dialog as the program's hatch dialog hands back: its patterns entered as soon
+        // as it is shown (here none: a pattern's constructor reads 021's hidden constants).
+        private class PatternDialog : IHatchInsertingDialog
+        {
+            public event EventHandler ValuesEntered;
+            public event EventHandler Terminated;
+            public event EventHandler DialogClosed;
+            public CanvasDialogType DialogType => CanvasDialogType.HatchingInserting;
+            public List<HatchPattern> PatternList { get; } = new List<HatchPattern>();
+            public void Initialize(IList<HatchPattern> defaultHatchPatternList, IActionReceiver actReceiver) { }
+            public void ShowForm() => ValuesEntered(this, EventArgs.Empty);
+            public void CloseForm() { }
+            public void LoadInitialPattern(HatchingStyle hatchStyle) { }
+            public void HideForm() { }
+        }
+
+        private class PatternDialogFactory : CanvasDialogFactory
+        {
+            protected override ICanvasDialog CreateCustomDialog(CanvasDialogType dialogType)
+            {
+                return dialogType == CanvasDialogType.HatchingInserting ? new PatternDialog() : null;
+            }
+        }
+
+        [Fact]
+        public void ARectangleIsHatched()
+        {
+            Canvas canvas = NewCanvas();
+            canvas.SetDialogFactory(new PatternDialogFactory());
+            ApplicationInformation.ShowInitializeHatchWindow = true;
+            canvas.StartInsertingNewShape(InsertingAction.Rectangle2Pt);
+            Click(canvas, -20, -10);
+            Click(canvas, 20, 10);
+            var rectangle = (IxtadorPolyline)Shapes(canvas).Single();
+            Assert.True(rectangle.Closed);
+            Click(canvas, 20, 0);
+            Assert.Equal(new IxtadorShape[] { rectangle }, canvas.SelectedShapes);
+
+            // A refused selection shows a message box; the timer closes it, so the test fails
+            // instead of waiting.
+            using (var timer = new Timer { Interval = 2000 })
+            {
+                timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(form => form.Close());
+                timer.Start();
+                canvas.StartOperation(CanvasOperation.HatchLine);
+            }
+
+            var hatch = Shapes(canvas).OfType<IxtadorHatch>().Single();
+            Assert.Equal(new IxtadorShape[] { rectangle }, hatch.BoundaryShapeList);
+        }
+    }
+}
