@@ -6,13 +6,16 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Serialization;
 using System.Runtime.Remoting.Proxies;
 using A;
+using Ixtador.Forms.Cad;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 using ScanMaster.Automation.TrayMarking;
 using ScanMaster.Automation.TrayMarking.CellViewer;
 using ScanMaster.Customize;
+using ScanMaster.Data.Automation;
 using ScanMaster.Data.Automation.TrayMarking;
+using ScanMaster.Data.Image2D;
 using ScanMaster.Data.Project;
 using ScanMaster.Service;
 using ScanMaster.Service.ControllersAndCommands;
@@ -38,7 +41,7 @@ namespace Tests.ScanMasterPart
         {
             private readonly ScanProject project;
             public bool Dirty;
-            public ProjectServices(ScanProject project) : base(typeof(HKJ)) { this.project = project; }
+            public ProjectServices(ScanProject project, Type type = null) : base(type ?? typeof(HKJ)) { this.project = project; }
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
@@ -46,8 +49,34 @@ namespace Tests.ScanMasterPart
                 {
                     Dirty = (bool)call.InArgs[0];
                 }
-                return new ReturnMessage(call.MethodName == "get_ScanProject" ? project : null, null, 0, call.LogicalCallContext, call);
+                object result = call.MethodName == "get_ScanProject" ? project : null;
+                if (call.MethodName == "get_SerialNumberServices")
+                {
+                    result = new ProjectServices(project, typeof(ScanMaster.PropertyViewer.ViewModel.SerialNumber.ISerialNumberServices)).GetTransparentProxy();
+                }
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
             }
+        }
+
+        /// <summary>A canvas as an action sees it (distances in pixels are real), or its drawing.</summary>
+        private class CanvasPart : RealProxy
+        {
+            public readonly List<IMethodCallMessage> Calls = new List<IMethodCallMessage>();
+            private readonly CanvasEnvironmentVariables environment = (CanvasEnvironmentVariables)FormatterServices.GetUninitializedObject(typeof(CanvasEnvironmentVariables));
+            public CanvasPart(Type type) : base(type) { environment.HotspotPixelSize = 2; environment.SelectionPixelDistance = 1; }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                Calls.Add(call);
+                object result = call.MethodName == "DistanceToReal" ? call.InArgs[0] : call.MethodName == "get_Environment" ? environment : null;
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+            public IEnumerable<object> Args(string method, int index) { return Calls.Where(c => c.MethodName == method).Select(c => c.InArgs[index]); }
+        }
+
+        private static CanvasMouseEventArgs Mouse(System.Windows.Forms.MouseButtons button, float x, float y)
+        {
+            return new CanvasMouseEventArgs(button, 1, 0, new IxtadorPoint(x, y), System.Windows.Forms.Keys.None);
         }
 
         /// <summary>A tray of 2 rows by 3 columns of 10 x 4 cells, 12 apart in x and 6 in y.</summary>
@@ -189,6 +218,54 @@ namespace Tests.ScanMasterPart
             entry.IsSelected = null;
             var stop = Assert.ThrowsAny<Exception>(() => entry.IsSelected = false);
             Assert.Contains("ConstantTable", stop.StackTrace);
+        }
+    
+        // Job 4, a tray on its canvas: a tray added to a project gets its cells (TrayLayout, which
+        // reads hidden constants, so it stops there, as do the factory's choice of the layout
+        // action, the tray's rebuild after a move and its layout values' rebuild); the layout
+        // action FIK, as the factory makes it, draws each cell in place and numbered with the
+        // marked image's shapes, picks a cell, and takes the tray at its edge to move it.
+        [Fact]
+        public void ATrayIsLaidOutOnItsCanvasWhereItsCellsArePickedAndItIsMoved()
+        {
+            var project = new ScanProject();
+            var added = (TrayMarkingAutomationObject)AutomationBase.CreateAutomationObject(AutomationObjectType.TrayMarking, project);
+            Assert.Contains("ConstantTable", Assert.ThrowsAny<Exception>(() => TrayLayout.InitializeCells(added.MarkingTray)).StackTrace);
+
+            var image = new ScanImage(project.ProjectSettings);
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.EndPoint.Copy(1, 0, 0);
+            image.ShapeDocument.LayerList[0].AddShapes(new IxtadorShape[] { line });
+            project.ScanImageList.Add(image);
+            var tray = Tray();
+            tray.ScanImageIds.Add(image.Id);
+            var services = new ProjectServices(project);
+            var editor = new TrayMarkingEditorVM(tray, (HKJ)services.GetTransparentProxy());
+            var factory = new TrayMarkingOperationActionFactory(tray, (HKJ)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID, editor);
+            Assert.Contains("ConstantTable", Assert.ThrowsAny<Exception>(() => factory.CreateOperationAction(CanvasOperation.Move)).StackTrace);
+
+            var action = new FIK(tray, editor, (HKJ)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID);
+            var receiver = new CanvasPart(typeof(IActionReceiver));
+            action.Initialize((IActionReceiver)receiver.GetTransparentProxy());
+            var drawing = new CanvasPart(typeof(IShapeDraw));
+            action.Draw((IShapeDraw)drawing.GetTransparentProxy());
+            Assert.False(editor.RedrawRequired);
+            var outlines = drawing.Args("DrawShapes", 0).OfType<IxtadorPolyline>().ToList();
+            Assert.Equal(new[] { -5f, 7f, 19f, -5f, 7f, 19f }, outlines.Take(6).Select(outline => outline.Vertices[0].X));
+            Assert.Equal(new object[] { "0", "1", "2", "3", "4", "5" }, drawing.Args("DrawText", 6));
+            var marked = drawing.Args("DrawShapes", 0).OfType<IEnumerable<IxtadorShape>>().Take(6).Select(shapes => shapes.OfType<IxtadorLine>().Single()).ToList();
+            Assert.Equal(new[] { 0f, 12f, 24f, 0f, 12f, 24f }, marked.Select(cellLine => cellLine.StartPoint.X));
+
+            action.MouseDown(Mouse(System.Windows.Forms.MouseButtons.Left, 12, 6.5f));
+            Assert.Equal(4, editor.SelectedCellIndex);
+            drawing.Calls.Clear();
+            action.Draw((IShapeDraw)drawing.GetTransparentProxy());
+            Assert.Equal(7f, ((IxtadorPolyline)Assert.Single(drawing.Args("FillPolygon", 0))).Vertices[0].X);
+
+            action.MouseDown(Mouse(System.Windows.Forms.MouseButtons.Left, -5, 0));
+            Assert.Contains("ConstantTable", Assert.ThrowsAny<Exception>(() => action.MouseUp(Mouse(System.Windows.Forms.MouseButtons.Left, 0, 3))).StackTrace);
+            Assert.Contains("ConstantTable", Assert.ThrowsAny<Exception>(() => editor.RowCount = 3).StackTrace);
+            editor.OC();
         }
     }
 }

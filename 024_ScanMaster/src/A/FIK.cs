@@ -13,6 +13,8 @@ using Ixtador.Forms.Cad.Snap;
 using Ixtador.Framework.Text;
 using ScanMaster.PropertyViewer.ViewModel.SerialNumber;
 using Ixtador.Framework.UndoRedo;
+using ScanMaster.Automation.TrayMarking;
+using ScanMaster.Common;
 
 namespace A
 {
@@ -90,13 +92,14 @@ namespace A
             if (pixelSize > 25)
                 pixelSize = 25;
             // The tray visual is rebuilt only when the view model asks for a redraw or none exists
-            // yet, and never while in state Dk. Rebuilding also refills serial text, so it must
-            // not run on every paint.
+            // yet, and only in the idle state Dk, not while the tray is dragged or a point or an
+            // angle is taken. Rebuilding also refills serial text, so it must not run on every
+            // paint.
             if (!itemViewModel.RedrawRequired && trayVisual != null)
             {
                 /// Do nothing.
             }
-            else if (actionState != IIK.Dk)
+            else if (actionState == IIK.Dk)
             {
                 // The visual must be rebuilt before the serial steps below, because
                 // UpdateScanProgress writes text into this new visual's cell shapes.
@@ -104,7 +107,7 @@ namespace A
 
                 // Serial variables are initialized before any text is filled, so the walk through
                 // the cells starts from the initial variable state each rebuild.
-                ScanMaster.PropertyViewer.ViewModel.SerialNumber.SerializationUtil.InitializeVariables(viewModel.SerialNumberServices);
+                viewModel.SerialNumberServices.UpdateSerializationVariableStates();
 
                 #region [!] ------------------------ INITIALIZE TEXT MARKING WITH VARIABLE
 
@@ -123,48 +126,49 @@ namespace A
             int defectTextColor = IxtadorColor.GetIxtadorColor(Color.FromArgb(255, Color.Red));
             int doneTextColor = IxtadorColor.GetIxtadorColor(Color.FromArgb(255, Color.Green));
 
-            foreach (var cell in trayVisual.LEt)
+            foreach (var cell in trayVisual.Cells)
             {
                 // 버튼 아우라인
                 graphics.SetDrawingColor(cellOutlineColor);
-                graphics.DrawShapes(cell.EMs);
+                graphics.DrawShapes(cell.Outline);
 
                 // 트레이 테두리 텍스트 그리기
-                if (!string.IsNullOrEmpty(cell.Number))
+                if (!string.IsNullOrEmpty(cell.Text))
                 {
                     IxtadorPoint pt = cell.LocalPointToGlobal(pixelSize);
-                    SizeF size = cell.fgl(pixelSize);
-                    graphics.DrawText("굴림", FontStyle.Bold, pt.X, pt.Y, size.Height, cell.Number, cell.NumberColor);
+                    SizeF size = cell.TextSize(pixelSize);
+                    graphics.SetDrawingColor(cellNumberFontColor);
+                    graphics.DrawText("굴림", FontStyle.Bold, pt.X, pt.Y, size.Height, cell.TextRadians, cell.Text);
                 }
 
                 // A cell that did not pass normal scan draws its defect polygons filled in red
                 // instead of its marking shapes.
-                if (cell.DidNormalScan)
+                if (cell.Marking)
                 {
                     graphics.SetDrawingColor(cellNumberFontColor);
-                    graphics.DrawShapes(cell.ILt);
+                    graphics.DrawShapes(cell.Shapes);
                 }
                 else
                 {
                     graphics.SetDrawingColor(defectTextColor);
-                    foreach (IxtadorShape auraShapes in cell.DpIt)
+                    foreach (IxtadorShape auraShapes in cell.MarkingShapes)
                     {
                         graphics.FillPolygon((IxtadorPolyline)auraShapes);
                     }
                 }
 
                 // 설비 마킹시 반환한 스캔 플래그가 true일 경우 마킹을 완료한 표시
-                if (itemViewModel.OD(cell.Index))
+                if (itemViewModel.IsCellSelected(cell.Id))
                 {
                     graphics.SetDrawingColor(doneTextColor);
-                    graphics.FillPolygon(cell.AIt);
+                    graphics.FillPolygon(cell.Outline);
                 }
             }
 
             //엔드 포인트
             graphics.SetDrawingColor(cellOutlineColor);
             graphics.EnableDashMode();
-            graphics.DrawShapes(trayVisual.EMs);
+            graphics.DrawShapes(trayVisual.Outline);
             graphics.DisableDashMode();
 
             //마킹 트레이 오프셋
@@ -173,7 +177,7 @@ namespace A
                 // EMs[4] is cloned so the preview can be moved without shifting the tray's own
                 // end-point square. It is then shifted so its vertex 1 X and vertex 0 Y line up
                 // with the tray location, showing where the end point would land.
-                IxtadorPolyline cloneEndPointSquare = (IxtadorPolyline)((IxtadorShape)trayVisual.EMs[4] as IxtadorPolyline).Clone();
+                IxtadorPolyline cloneEndPointSquare = (IxtadorPolyline)((IxtadorShape)trayVisual.Outline[0] as IxtadorPolyline).Clone();
                 float moveX = automationObject.MarkingTray.Location.X - cloneEndPointSquare.Vertices[1].X;
                 float moveY = automationObject.MarkingTray.Location.Y - cloneEndPointSquare.Vertices[0].Y;
                 cloneEndPointSquare.Move(moveX, moveY);
@@ -217,7 +221,7 @@ namespace A
                 graphics.DrawCircle(itemViewModel.ReferencePoint.X, itemViewModel.ReferencePoint.Y, radius);
                 // A clone of the end-point square is rotated about the reference point by the
                 // angle acquired so far, so the preview never alters the tray itself.
-                IxtadorPolyline endPointSquare = (IxtadorPolyline)((IxtadorShape)trayVisual.EMs[4] as IxtadorPolyline).Clone();
+                IxtadorPolyline endPointSquare = (IxtadorPolyline)((IxtadorShape)trayVisual.Outline[0] as IxtadorPolyline).Clone();
                 endPointSquare.Rotate(angleGettingAction.AcquiredAngle, itemViewModel.ReferencePoint);
                 graphics.EnableDashMode();
                 graphics.DrawShapes(endPointSquare);
@@ -249,11 +253,11 @@ namespace A
                 else if (actionState == IIK.mu)
                     pointGettingAction.Terminate();
                 else if (actionState == IIK.Dk)
-                    itemViewModel.SD();
+                    itemViewModel.RefreshCells();
 
                 actionState = IIK.Dk;
-                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
-                actionReceiver.InvalidateView(InvalidateViewLevels.Front);
+                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                 keyEventArgs.Handled = true;
             }
 
@@ -262,7 +266,7 @@ namespace A
                 // Ctrl+M triggers the same view-model call that Escape makes in state Dk.
                 if (keyEventArgs.Control)
                 {
-                    itemViewModel.SD();
+                    itemViewModel.RefreshCells();
                     keyEventArgs.Handled = true;
                 }
             }
@@ -312,19 +316,19 @@ namespace A
                             // The first Ctrl-click calls PD with true. Later Ctrl-clicks call QD,
                             // and every Ctrl-click is counted.
                             if (ctrlClickCount > 0)
-                                itemViewModel.QD(index);
+                                itemViewModel.DeselectCell(index);
                             else
-                                itemViewModel.PD(index, true);
+                                itemViewModel.SelectCell(index, true);
                             ctrlClickCount++;
                         }
                         else
                         {
-                            itemViewModel.PD(index);
+                            itemViewModel.SelectCell(index);
                             // After a plain click, RD runs and the counter resets only when more
                             // than two Ctrl-clicks had been counted.
                             if (ctrlClickCount > 2)
                             {
-                                itemViewModel.RD();
+                                itemViewModel.ClearSelection();
                                 ctrlClickCount = 0;
                             }
                         }
@@ -367,7 +371,7 @@ namespace A
                         // diagonally opposite corner.
                         for (int i = 0; i < listPoint.Count; i += 2)
                         {
-                            listObjectSnapPoint.Add(new ObjectSnapPoint(listPoint[i].Clone(), shape, ObjectSnappingTypes.RelativeVertex));
+                            listObjectSnapPoint.Add(new ObjectSnapPoint(listPoint[i].Clone(), shape, ObjectSnappingTypes.EndPoint));
                         }
                         pointGettingAction.Initialize(actionReceiver, listObjectSnapPoint);
 
@@ -416,12 +420,12 @@ namespace A
             if (actionState == IIK.Dk)
             {
                 if (HitTestTray(mouseEventArgs.X, mouseEventArgs.Y))
-                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Enumerator);
+                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.OpenHand);
                 else
-                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
+                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 
                 if (HitTestReferencePoint(mouseEventArgs.X, mouseEventArgs.Y) || HitTestAngleHotspot(mouseEventArgs.X, mouseEventArgs.Y))
-                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.CrossHair);
+                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
             }
 
 
@@ -429,7 +433,7 @@ namespace A
             {
                 if (actionState == IIK.vu)
                 {
-                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Scroll);
+                    actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ClosedHand);
                     // Only the movement since the previous event is applied. lastMousePoint is
                     // then updated so the same delta is never applied twice.
                     mouseMoveX = mouseEventArgs.X - lastMousePoint.X;
@@ -438,7 +442,7 @@ namespace A
                     EGK.A(automationObject.MarkingTray, mouseMoveX, mouseMoveY);
                     lastMousePoint.Copy(mouseEventArgs.X, mouseEventArgs.Y);
 
-                    actionReceiver.InvalidateView(InvalidateViewLevels.Front);
+                    actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                 }
 
                 mouseEventArgs.Handled = true;
@@ -458,7 +462,7 @@ namespace A
             if (actionState == IIK.vu)
             {
                 // 마킹 트레이 오프셋 액션 하위 액션이 종료됬을 때 mouse up이 호출되여 여기에 추가시킴
-                QHK.A(automationObject);
+                TrayLayout.Rebuild(automationObject);
                 itemViewModel.RedrawRequired = true;
 
                 // 프로퍼티 변경 사항을 기록합니다.
@@ -473,11 +477,11 @@ namespace A
                 token.AddCommand(command);
                 undoStack.ReturnToken(token);
 
-                itemViewModel.ZD();
+                itemViewModel.UpdateTrayLayout();
 
                 actionState = IIK.Dk;
-                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
-                actionReceiver.InvalidateView(InvalidateViewLevels.Front, false);
+                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
             }
         }
 
@@ -506,10 +510,10 @@ namespace A
         /// </summary>
         private void UpdateScanProgress()
         {
-            IList<LHK> listCell = trayVisual.LEt;
+            IList<SentinelArguments> listCell = trayVisual.Cells;
             // OHK.A groups the scanned entries by cell Index. Cells whose Index is not a key in
             // this dictionary are left unchanged.
-            Dictionary<string, List<DGK>> scanCellDict = OHK.A(automationObject, viewModel, listCell);
+            Dictionary<string, List<TraySerialUpdateItem>> scanCellDict = OHK.A(automationObject, viewModel, listCell);
 
             ApplyScanResults(scanCellDict);
         }
@@ -517,29 +521,29 @@ namespace A
         /// <summary>
         /// 일반적인 스캔 진행을 표시합니다.
         /// </summary>
-        private void ApplyScanResultsInRowOrder(Dictionary<string, List<DGK>> scanCellDict)
+        private void ApplyScanResultsInRowOrder(Dictionary<string, List<TraySerialUpdateItem>> scanCellDict)
         {
-            IList<LHK> cells = trayVisual.LEt;
+            IList<SentinelArguments> cells = trayVisual.Cells;
 
             List<int> cellIndex = GetRowOrderCellIndices();
 
             for (int i = 0; i < cellIndex.Count; i++)
             {
                 int cellIndexFillingDone = cellIndex[i];
-                LHK cell = cells[cellIndexFillingDone];
-                List<DGK> scanCells = null;
+                SentinelArguments cell = cells[cellIndexFillingDone];
+                List<TraySerialUpdateItem> scanCells = null;
 
                 // 스캔한 인덱스와 일치하는지 확인
-                if (scanCellDict.ContainsKey(cell.Index))
+                if (scanCellDict.ContainsKey(cell.Key))
                 {
-                    scanCells = scanCellDict[cell.Index];
+                    scanCells = scanCellDict[cell.Key];
                 }
 
                 // 스캔한 셀이 null값이 아닐 경우
                 if (scanCells != null)
                 {
                     // 셀의 셀넘버 텍스트를 변경 한다.
-                    foreach (var shape in cell.ILt)
+                    foreach (var shape in cell.Shapes)
                     {
                         // 셀번호 텍스트 채움
                         if (shape.ShapeType == IxtadorShapeType.Text ||
@@ -547,32 +551,15 @@ namespace A
                             shape.ShapeType == IxtadorShapeType.PathText)
                         {
                             SerialNumberVariableSettings variableSettings =
-                                ScanMaster.PropertyViewer.ViewModel.SerialNumber.SerializationUtil.GetSerialVariable(shape, viewModel);
+                                ScanMaster.AppObject.VectorDocumentUtil.GetSerialNumberVariableSettings(shape, viewModel.ScanProject);
 
                             if (variableSettings != null)
                             {
-                                if (variableSettings.SelectedSerialMarkingCriteria == SerialNumberMarkingCriteriaValue.EachPanelMarking)
+                                if (variableSettings.SelectedSerialMarkingCriteria == TrayCellSerialMarkingCriteria.CellWise)
                                 {
                                     var text = GetVariableState(variableSettings, true);
                                     ReplaceText(shape, text);
                                 }
-                            }
-                        }
-                    }
-
-                    // 스캔한 셀의 변수 상태를 갱신한다
-                    foreach (DGK scanCell in scanCells)
-                    {
-                        if (scanCell.VariableSettings.SelectedSerialMarkingCriteria == SerialNumberMarkingCriteriaValue.EachPanelMarking)
-                        {
-                            if (scanCell.SerialNumberUsageType == SerialNumberUsageType.Input)
-                            {
-                                RefreshVariableState(scanCell.VariableSettings);
-                            }
-                            // 출력일 경우 상태를 초기화
-                            else if (scanCell.SerialNumberUsageType == SerialNumberUsageType.Output)
-                            {
-                                ResetVariableState(scanCell.VariableSettings);
                             }
                         }
                     }
@@ -592,7 +579,7 @@ namespace A
             List<int> resultList = new List<int>();
 
             // 스캔 순서에 따라 리스트의 인덱스를 등록합니다
-            if (startingCell == ScanStartingCell.LeftUpper || startingCell == ScanStartingCell.RightUpper)
+            if (startingCell == ScanStartingCell.UpperLeft || startingCell == ScanStartingCell.UpperRight)
             {
                 // Only the upper starting cells produce indices here. Lower starting cells yield
                 // an empty list.
@@ -608,28 +595,28 @@ namespace A
         /// <summary>
         /// 오른쪽 아래 스캔 진행을 표시합니다.
         /// </summary>
-        private void ApplyScanResultsFromLowerRows(Dictionary<string, List<DGK>> scanCellDict)
+        private void ApplyScanResultsFromLowerRows(Dictionary<string, List<TraySerialUpdateItem>> scanCellDict)
         {
-            IList<LHK> cells = trayVisual.LEt;
+            IList<SentinelArguments> cells = trayVisual.Cells;
             List<int> cellIndex = GetLowerRowCellIndices();
 
             for (int i = 0; i < cellIndex.Count; i++)
             {
                 int cellIndexFillingDone = cellIndex[i];
-                LHK cell = cells[cellIndexFillingDone];
-                List<DGK> scanCells = null;
+                SentinelArguments cell = cells[cellIndexFillingDone];
+                List<TraySerialUpdateItem> scanCells = null;
 
                 // 스캔한 인덱스와 일치하는지 확인
-                if (scanCellDict.ContainsKey(cell.Index))
+                if (scanCellDict.ContainsKey(cell.Key))
                 {
-                    scanCells = scanCellDict[cell.Index];
+                    scanCells = scanCellDict[cell.Key];
                 }
 
                 // 스캔한 셀이 null값이 아닐 경우
                 if (scanCells != null)
                 {
                     // 셀의 셀넘버 텍스트를 변경 한다.
-                    foreach (var shape in cell.ILt)
+                    foreach (var shape in cell.Shapes)
                     {
                         // 셀번호 텍스트 채움
                         if (shape.ShapeType == IxtadorShapeType.Text ||
@@ -637,32 +624,15 @@ namespace A
                             shape.ShapeType == IxtadorShapeType.PathText)
                         {
                             SerialNumberVariableSettings variableSettings =
-                                ScanMaster.PropertyViewer.ViewModel.SerialNumber.SerializationUtil.GetSerialVariable(shape, viewModel);
+                                ScanMaster.AppObject.VectorDocumentUtil.GetSerialNumberVariableSettings(shape, viewModel.ScanProject);
 
                             if (variableSettings != null)
                             {
-                                if (variableSettings.SelectedSerialMarkingCriteria == SerialNumberMarkingCriteriaValue.EachPanelMarking)
+                                if (variableSettings.SelectedSerialMarkingCriteria == TrayCellSerialMarkingCriteria.CellWise)
                                 {
                                     var text = GetVariableState(variableSettings, true);
                                     ReplaceText(shape, text);
                                 }
-                            }
-                        }
-                    }
-
-                    // 스캔한 셀의 변수 상태를 갱신한다
-                    foreach (DGK scanCell in scanCells)
-                    {
-                        if (scanCell.VariableSettings.SelectedSerialMarkingCriteria == SerialNumberMarkingCriteriaValue.EachPanelMarking)
-                        {
-                            if (scanCell.SerialNumberUsageType == SerialNumberUsageType.Input)
-                            {
-                                RefreshVariableState(scanCell.VariableSettings);
-                            }
-                            // 출력일 경우 상태를 초기화
-                            else if (scanCell.SerialNumberUsageType == SerialNumberUsageType.Output)
-                            {
-                                ResetVariableState(scanCell.VariableSettings);
                             }
                         }
                     }
@@ -682,7 +652,7 @@ namespace A
             List<int> resultList = new List<int>();
 
             // 스캔 순서에 따라 리스트의 인덱스를 등록합니다
-            if (startingCell == ScanStartingCell.LeftUpper || startingCell == ScanStartingCell.RightUpper)
+            if (startingCell == ScanStartingCell.UpperLeft || startingCell == ScanStartingCell.UpperRight)
             {
                 for (int i = 0; i < rowCount * columnCount; i++)
                 {
@@ -690,7 +660,7 @@ namespace A
                 }
             }
             // 스캔 방향 처리 W 자 스캔
-            else if (startingCell == ScanStartingCell.LeftLower || startingCell == ScanStartingCell.RightLower)
+            else if (startingCell == ScanStartingCell.LowerLeft || startingCell == ScanStartingCell.LowerRight)
             {
                 for (int i = rowCount - 1; i >= 0; i -= 2)
                 {
@@ -707,9 +677,9 @@ namespace A
         /// <summary>
         /// 스캔 순서에 따라 스캔 진행을 표시합니다.
         /// </summary>
-        private void ApplyScanResults(Dictionary<string, List<DGK>> scanCellDict)
+        private void ApplyScanResults(Dictionary<string, List<TraySerialUpdateItem>> scanCellDict)
         {
-            IList<LHK> cells = trayVisual.LEt;
+            IList<SentinelArguments> cells = trayVisual.Cells;
             // Visiting cells in scan order, not list order, is what makes serial text follow the
             // configured starting cell and direction.
             List<int> cellIndex = GetScanOrderCellIndices();
@@ -720,20 +690,20 @@ namespace A
                 // Cells are looked up by list position, so every scan-order index must be below
                 // the cell count. A RowCount × ColumnCount that differs from the cell list size
                 // throws here.
-                LHK cell = cells[cellIndexFillingDone];
-                List<DGK> scanCells = null;
+                SentinelArguments cell = cells[cellIndexFillingDone];
+                List<TraySerialUpdateItem> scanCells = null;
 
                 // 스캔한 인덱스와 일치하는지 확인
-                if (scanCellDict.ContainsKey(cell.Index))
+                if (scanCellDict.ContainsKey(cell.Key))
                 {
-                    scanCells = scanCellDict[cell.Index];
+                    scanCells = scanCellDict[cell.Key];
                 }
 
                 // 스캔한 셀이 null값이 아닐 경우
                 if (scanCells != null)
                 {
                     // 셀의 셀넘버 텍스트를 변경 한다.
-                    foreach (var shape in cell.ILt)
+                    foreach (var shape in cell.Shapes)
                     {
                         // 셀번호 텍스트 채움
                         if (shape.ShapeType == IxtadorShapeType.Text ||
@@ -741,11 +711,11 @@ namespace A
                             shape.ShapeType == IxtadorShapeType.PathText)
                         {
                             SerialNumberVariableSettings variableSettings =
-                                ScanMaster.PropertyViewer.ViewModel.SerialNumber.SerializationUtil.GetSerialVariable(shape, viewModel);
+                                ScanMaster.AppObject.VectorDocumentUtil.GetSerialNumberVariableSettings(shape, viewModel.ScanProject);
 
                             if (variableSettings != null)
                             {
-                                if (variableSettings.SelectedSerialMarkingCriteria == SerialNumberMarkingCriteriaValue.EachPanelMarking)
+                                if (variableSettings.SelectedSerialMarkingCriteria == TrayCellSerialMarkingCriteria.CellWise)
                                 {
                                     // With the increase flag set, each matching text shape takes
                                     // the next serial value. The order in which cells are visited
@@ -755,20 +725,6 @@ namespace A
                                     var text = GetVariableState(variableSettings, true);
                                     ReplaceText(shape, text);
                                 }
-                            }
-                        }
-                    }
-
-                    // 입력 변수인 스캔한 셀의 상태를 갱신한다
-                    foreach (DGK scanCell in scanCells)
-                    {
-                        // Only Input entries set to EachPanelMarking are refreshed here. Output
-                        // entries are not reset on this path.
-                        if (scanCell.SerialNumberUsageType == SerialNumberUsageType.Input)
-                        {
-                            if (scanCell.VariableSettings.SelectedSerialMarkingCriteria == SerialNumberMarkingCriteriaValue.EachPanelMarking)
-                            {
-                                RefreshVariableState(scanCell.VariableSettings);
                             }
                         }
                     }
@@ -789,7 +745,7 @@ namespace A
             List<int> resultList = new List<int>();
 
             // 스캔 순서에 따라 리스트의 인덱스를 등록합니다
-            if (startingCell == ScanStartingCell.LeftUpper)
+            if (startingCell == ScanStartingCell.UpperLeft)
             {
                 // 좌측 상단 스캔 => 작은 인덱스에서 부터 큰인덱스(전체행열)까지 오름차순으로 정렬
                 for (int i = 0; i < rowCount * columnCount; i++)
@@ -797,7 +753,7 @@ namespace A
                     resultList.Add(i);
                 }
             }
-            else if (startingCell == ScanStartingCell.RightUpper)
+            else if (startingCell == ScanStartingCell.UpperRight)
             {
                 // 상단 오른쪽 스캔 => 큰 인덱스에서 부터 오름차순으로 행에 해당 하는 리스트 인덱스 정렬
                 for (int i = rowCount * columnCount - 1; i >= 0; i--)
@@ -805,10 +761,10 @@ namespace A
                     resultList.Add(i);
                 }
             }
-            else if (startingCell == ScanStartingCell.LeftLower || startingCell == ScanStartingCell.RightLower)
+            else if (startingCell == ScanStartingCell.LowerLeft || startingCell == ScanStartingCell.LowerRight)
             {
                 // 하단 왼쪽 스캔
-                if (startingCell == ScanStartingCell.LeftLower)
+                if (startingCell == ScanStartingCell.LowerLeft)
                 {
                     // Example with 2 × 3: LeftLower keeps row order but reverses the columns,
                     // giving 2,1,0,5,4,3.
@@ -821,7 +777,7 @@ namespace A
                     }
                 }
                 // 하단 오른쪽 스캔
-                else if (startingCell == ScanStartingCell.RightLower)
+                else if (startingCell == ScanStartingCell.LowerRight)
                 {
                     // Example with 2 × 3: RightLower reverses the rows but keeps column order,
                     // giving 3,4,5,0,1,2.
@@ -840,14 +796,14 @@ namespace A
             List<int> revertList = new List<int>();
 
             // 세로 스캔 => 행으로 정렬 함
-            if (scanDirection == CellScanDirection.Vertical)
+            if (scanDirection == CellScanDirection.Horizontal)
             {
                 // Vertical returns the base order unchanged. Any direction not matched below
                 // returns an empty list, so no cell gets serial text.
                 resultListVertical = resultList;
             }
             // 지그 재그 스캔 처리 (S 자 스캔)
-            else if (scanDirection == CellScanDirection.LeftToRightToLet)
+            else if (scanDirection == CellScanDirection.HorizontalSerpentine)
             {
                 // Reverses every odd row of the base order. From 0..5 in a 2 × 3 tray this gives
                 // 0,1,2,5,4,3.
@@ -878,7 +834,7 @@ namespace A
                 }
             }
             // 세로 지그재그 스캔 처리
-            else if (scanDirection == CellScanDirection.TopToBottomToTop)
+            else if (scanDirection == CellScanDirection.Vertical)
             {
                 // Rebuilds the base order as a row × column grid and then reads it column by
                 // column. From 0..5 in a 2 × 3 tray this gives 0,3,1,4,2,5.
@@ -899,7 +855,7 @@ namespace A
                     }
                 }
             }
-            else if (scanDirection == CellScanDirection.TopToBottomToTopBackward)
+            else if (scanDirection == CellScanDirection.VerticalSerpentine)
             {
                 // Reads the grid column by column as well, but reverses every odd column. From
                 // 0..5 in a 2 × 3 tray this gives 0,3,4,1,2,5.
@@ -977,12 +933,12 @@ namespace A
         /// </summary>
         private string GetVariableState(SerialNumberVariableSettings variableSettings)
         {
-            return ScanMaster.PropertyViewer.ViewModel.SerialNumber.SerializationUtil.GetVariableCurrentState(variableSettings.VariableId, viewModel.SerialNumberServices);
+            return viewModel.SerialNumberServices.GetState(variableSettings.VariableId, true);
         }
 
         private void RefreshVariableState(SerialNumberVariableSettings variableSettings)
         {
-            string currentState = ScanMaster.PropertyViewer.ViewModel.SerialNumber.SerializationUtil.GetVariableCurrentState(variableSettings.VariableId, viewModel.SerialNumberServices);
+            string currentState = viewModel.SerialNumberServices.GetState(variableSettings.VariableId, true);
         }
 
         /// <summary>
@@ -990,7 +946,12 @@ namespace A
         /// </summary>
         private string GetVariableState(SerialNumberVariableSettings variableSettings, bool increase)
         {
-            return ScanMaster.PropertyViewer.ViewModel.SerialNumber.SerializationUtil.GetVariableCurrentState(variableSettings.VariableId, viewModel.SerialNumberServices, increase);
+            // The cell takes the variable's current text; with increase the variable then moves to
+            // its next value for the next cell.
+            string currentState = viewModel.SerialNumberServices.GetState(variableSettings.VariableId, true);
+            if (increase)
+                viewModel.SerialNumberServices.MoveNextState(variableSettings.VariableId);
+            return currentState;
         }
 
         /// <summary>
@@ -999,7 +960,7 @@ namespace A
         /// <param name="variableSettings"></param>
         private void ResetVariableState(SerialNumberVariableSettings variableSettings)
         {
-            ScanMaster.PropertyViewer.ViewModel.SerialNumber.SerializationUtil.ResetState(variableSettings.VariableId, viewModel.SerialNumberServices);
+            viewModel.SerialNumberServices.ResetState(variableSettings.VariableId);
         }
 
         /// <summary>
@@ -1080,7 +1041,7 @@ namespace A
             {
                 // 트레이 오프셋 회전
                 EGK.A(automationObject.MarkingTray, angleGettingAction.AcquiredAngle, itemViewModel.ReferencePoint);
-                QHK.A(automationObject);
+                TrayLayout.Rebuild(automationObject);
                 itemViewModel.RedrawRequired = true;
 
                 // 프로퍼티 변경 사항을 기록합니다.
@@ -1090,10 +1051,10 @@ namespace A
                 token.AddCommand(command);
                 undoStack.ReturnToken(token);
 
-                itemViewModel.ZD();
+                itemViewModel.UpdateTrayLayout();
 
-                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
-                actionReceiver.InvalidateView(InvalidateViewLevels.Front, false);
+                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
 
                 // 전체 액션 종료
                 actionState = IIK.Dk;
@@ -1119,17 +1080,17 @@ namespace A
                 token.AddCommand(command);
                 undoStack.ReturnToken(token);
 
-                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Default);
-                actionReceiver.InvalidateView(InvalidateViewLevels.Front, false);
+                actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
+                actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
                 actionState = IIK.Dk;
             }
         }
 
         private void LoadVariableTexts()
         {
-            foreach (LHK cellVM in trayVisual.LEt)
+            foreach (SentinelArguments cellVM in trayVisual.Cells)
             {
-                string text = cellVM.VariableText;
+                string text = cellVM.Text;
             }
         }
     }

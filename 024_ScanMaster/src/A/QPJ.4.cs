@@ -5,6 +5,7 @@ namespace A
     using System.IO;
     using System.Windows.Forms;
     using ScanMaster.Data.Automation;
+    using ScanMaster.Data.Automation.TrayMarking;
     using ScanMaster.Data.Image2D;
     using ScanMaster.Data.Image3D.SurfaceMarking;
     using ScanMaster.Data.Script;
@@ -154,6 +155,10 @@ namespace A
             try
             {
                 AutomationBase automation = AutomationBase.CreateAutomationObject(automationObjectType, ScanProject);
+                if (automation is TrayMarkingAutomationObject)
+                {
+                    TrayLayout.InitializeCells(((TrayMarkingAutomationObject)automation).MarkingTray);
+                }
                 automation.VariableName = UserTextInputValidator.GenerateUniqueVariableName(automationObjectType.ToString(), IsUnusedVariableName);
                 ScanProject.AutomationObjects.Add(automation);
                 ActiveEditor = AutomationObjectEditorVMCollection[AutomationObjectEditorVMCollection.Count - 1];

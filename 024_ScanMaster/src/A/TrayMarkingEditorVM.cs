@@ -2,6 +2,7 @@ namespace A
 {
     using System;
     using System.Collections.Generic;
+    using Ixtador.Forms.Cad;
     using Ixtador.Framework;
     using Ixtador.Framework.Shapes;
     using Ixtador.Framework.UndoRedo;
@@ -30,6 +31,8 @@ namespace A
         private readonly List<int> selectedCells = new List<int>();
 
         private MIK trayCanvas;
+
+        private Ixtador.Forms.Canvas trayLayoutCanvas;
 
         private TrayCellEditorViewModel cellEditor;
 
@@ -85,6 +88,113 @@ namespace A
                     throw;
                 }
             }
+        }
+
+        /// <summary>
+        /// The tray laid out on its canvas, made when the view first shows it: the tray layout
+        /// action (FIK, of TrayMarkingOperationActionFactory) draws the cells in place and
+        /// numbered, picks them, and moves and turns the tray and sets its reference point, each
+        /// an undo step on this editor's stack.
+        /// </summary>
+        public Ixtador.Forms.Canvas TrayLayoutCanvas
+        {
+            get
+            {
+                try
+                {
+                    if (trayLayoutCanvas == null)
+                    {
+                        trayLayoutCanvas = new Ixtador.Forms.Canvas();
+                        trayLayoutCanvas.SetCanvasOperationActionFactory(new TrayMarkingOperationActionFactory(TrayMarkingObject, ScanProjectServices, undoRedoStack, undoRedoTargetId, this));
+                        trayLayoutCanvas.StartOperation((CanvasOperation)ROK.A(132850));
+                    }
+                    return trayLayoutCanvas;
+                }
+                catch (Exception ex)
+                {
+                    QPK.A(ex, this);
+                    throw;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The tray's layout values as the view edits them: each change lays the cells out again
+        /// through TrayLayout (new counts and cell types included) and is an undo step.
+        /// </summary>
+        public CellType MarkingCellType
+        {
+            get { return TrayMarkingObject.MarkingTray.MarkingCellType; }
+            set { ChangeLayout(value, RowCount, ColumnCount, null); }
+        }
+
+        public int RowCount
+        {
+            get { return TrayMarkingObject.MarkingTray.RowCount; }
+            set { ChangeLayout(MarkingCellType, value, ColumnCount, null); }
+        }
+
+        public int ColumnCount
+        {
+            get { return TrayMarkingObject.MarkingTray.ColumnCount; }
+            set { ChangeLayout(MarkingCellType, RowCount, value, null); }
+        }
+
+        public float RowGap
+        {
+            get { return TrayMarkingObject.MarkingTray.RowGap; }
+            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.RowGap = value); }
+        }
+
+        public float ColumnGap
+        {
+            get { return TrayMarkingObject.MarkingTray.ColumnGap; }
+            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.ColumnGap = value); }
+        }
+
+        public float MarginX
+        {
+            get { return TrayMarkingObject.MarkingTray.MarginX; }
+            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.MarginX = value); }
+        }
+
+        public float MarginY
+        {
+            get { return TrayMarkingObject.MarkingTray.MarginY; }
+            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.MarginY = value); }
+        }
+
+        public float Angle
+        {
+            get { return TrayMarkingObject.MarkingTray.Angle; }
+            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.Angle = value); }
+        }
+
+        public ScanStartingCell StartingCell
+        {
+            get { return TrayMarkingObject.MarkingTray.StartingCell; }
+            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.StartingCell = value); }
+        }
+
+        public CellScanDirection ScanDirection
+        {
+            get { return TrayMarkingObject.MarkingTray.ScanDirection; }
+            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.ScanDirection = value); }
+        }
+
+        public Array CellTypes
+        {
+            get { return Enum.GetValues(typeof(CellType)); }
+        }
+
+        public Array StartingCells
+        {
+            get { return Enum.GetValues(typeof(ScanStartingCell)); }
+        }
+
+        public Array ScanDirections
+        {
+            get { return Enum.GetValues(typeof(CellScanDirection)); }
         }
 
         public override Ixtador.Forms.Cad.ICanvas Canvas
@@ -313,6 +423,10 @@ namespace A
                 layout = null;
                 RaisePropertyChanged(() => Layout);
                 RaisePropertyChanged(() => Cells);
+                foreach (string name in new[] { "MarkingCellType", "RowCount", "ColumnCount", "RowGap", "ColumnGap", "MarginX", "MarginY", "Angle", "StartingCell", "ScanDirection" })
+                {
+                    RaisePropertyChanged(name);
+                }
             }
             catch (Exception ex)
             {
@@ -349,6 +463,10 @@ namespace A
                 if (trayCanvas != null)
                 {
                     ((FGK)trayCanvas).H.UpdateDrawing();
+                }
+                if (trayLayoutCanvas != null)
+                {
+                    trayLayoutCanvas.InvalidateView(InvalidateViewLevels.All);
                 }
             }
             catch (Exception ex)
@@ -474,6 +592,11 @@ namespace A
         /// </summary>
         public override void OC()
         {
+            if (trayLayoutCanvas != null)
+            {
+                trayLayoutCanvas.Dispose();
+                trayLayoutCanvas = null;
+            }
             if (trayCanvas != null)
             {
                 trayCanvas.Dispose();
@@ -569,8 +692,36 @@ namespace A
         }
 
         /// <summary>
-        /// An undone or redone change of the tray: the tray is laid out again, the cell editor's
-        /// rows, columns and values follow it, and the project holds changes not yet saved.
+        /// The tray takes the layout change (if any) and is rebuilt with the cell type and counts
+        /// through TrayLayout (a new cell type takes its default cell size); the change is an undo
+        /// step, the cells and the canvases follow it and the project holds it.
+        /// </summary>
+        private void ChangeLayout(CellType cellType, int rowCount, int columnCount, Action<Tray> change)
+        {
+            TrayMarkingAutomationObject before = default(TrayMarkingAutomationObject);
+            try
+            {
+                Tray tray = TrayMarkingObject.MarkingTray;
+                before = (TrayMarkingAutomationObject)TrayMarkingObject.Clone();
+                if (change != null)
+                {
+                    change(tray);
+                }
+                TrayLayout.Rebuild(tray, cellType, cellType == tray.MarkingCellType ? TrayLayout.GetCellSize(tray, cellType) : TrayLayout.GetDefaultCellSize(cellType), rowCount, columnCount);
+                RecordChange(EMJ.TrayViewer_TrayMarkingPropertyChanged, TrayMarkingObject, before);
+                OnUndoneOrRedone(this, null);
+            }
+            catch (Exception ex)
+            {
+                QPK.E(ex, this, cellType, rowCount, columnCount, change, before);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// An undone or redone change of the tray (or one of its layout values): the tray is laid
+        /// out again, the cell editor's rows, columns and values follow it, and the project holds
+        /// changes not yet saved.
         /// </summary>
         private void OnUndoneOrRedone(object sender, UndoRedoEventArgs e)
         {

@@ -68,6 +68,24 @@ namespace ScanMaster.Automation.TrayMarking
         /// </summary>
         public CellIndex Id { get; set; }
 
+        /// <summary>
+        /// Where the cell's number is drawn at that text height: inside the first corner of its
+        /// outline.
+        /// </summary>
+        public IxtadorPoint LocalPointToGlobal(float textHeight)
+        {
+            IxtadorPoint corner = Outline.Vertices[0];
+            return new IxtadorPoint(corner.X + textHeight / 4, corner.Y + textHeight / 4);
+        }
+
+        /// <summary>
+        /// The size of the cell's number at that text height, a height wide for each character.
+        /// </summary>
+        public SizeF TextSize(float textHeight)
+        {
+            return new SizeF(textHeight * Text.Length, textHeight);
+        }
+
         public void SetPoints(IxtadorPolyline outline)
         {
             Outline = outline;

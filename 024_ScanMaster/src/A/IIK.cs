@@ -1,0 +1,23 @@
+namespace A
+{
+    /// <summary>
+    /// The states of the tray layout action FIK on the tray editor's canvas.
+    /// </summary>
+    internal enum IIK
+    {
+        /// <summary>Idle: cells are picked, the tray and its hotspots are hit-tested.</summary>
+        Dk,
+        /// <summary>The tray is dragged, or turned about the reference point.</summary>
+        vu,
+        /// <summary>The reference point is being taken.</summary>
+        mu,
+        /// <summary>The reference point waits for the click that takes it.</summary>
+        su,
+        /// <summary>The reference point's hotspot is selected.</summary>
+        tu,
+        /// <summary>The tray's turn is shown before it is taken.</summary>
+        lu,
+        /// <summary>The tray's offset is shown before it is taken.</summary>
+        Ek
+    }
+}
