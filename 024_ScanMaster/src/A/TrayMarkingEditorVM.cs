@@ -120,66 +120,67 @@ namespace A
 
         /// <summary>
         /// The tray's layout values as the view edits them: each change lays the cells out again
-        /// through TrayLayout (new counts and cell types included) and is an undo step.
+        /// through TrayLayout (new counts and cell types included) and is an undo step; the value
+        /// it already has changes nothing.
         /// </summary>
         public CellType MarkingCellType
         {
             get { return TrayMarkingObject.MarkingTray.MarkingCellType; }
-            set { ChangeLayout(value, RowCount, ColumnCount, null); }
+            set { if (value != MarkingCellType) ChangeLayout(value, RowCount, ColumnCount, null); }
         }
 
         public int RowCount
         {
             get { return TrayMarkingObject.MarkingTray.RowCount; }
-            set { ChangeLayout(MarkingCellType, value, ColumnCount, null); }
+            set { if (value != RowCount) ChangeLayout(MarkingCellType, value, ColumnCount, null); }
         }
 
         public int ColumnCount
         {
             get { return TrayMarkingObject.MarkingTray.ColumnCount; }
-            set { ChangeLayout(MarkingCellType, RowCount, value, null); }
+            set { if (value != ColumnCount) ChangeLayout(MarkingCellType, RowCount, value, null); }
         }
 
         public float RowGap
         {
             get { return TrayMarkingObject.MarkingTray.RowGap; }
-            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.RowGap = value); }
+            set { if (value != RowGap) ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.RowGap = value); }
         }
 
         public float ColumnGap
         {
             get { return TrayMarkingObject.MarkingTray.ColumnGap; }
-            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.ColumnGap = value); }
+            set { if (value != ColumnGap) ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.ColumnGap = value); }
         }
 
         public float MarginX
         {
             get { return TrayMarkingObject.MarkingTray.MarginX; }
-            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.MarginX = value); }
+            set { if (value != MarginX) ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.MarginX = value); }
         }
 
         public float MarginY
         {
             get { return TrayMarkingObject.MarkingTray.MarginY; }
-            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.MarginY = value); }
+            set { if (value != MarginY) ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.MarginY = value); }
         }
 
         public float Angle
         {
             get { return TrayMarkingObject.MarkingTray.Angle; }
-            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.Angle = value); }
+            set { if (value != Angle) ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.Angle = value); }
         }
 
         public ScanStartingCell StartingCell
         {
             get { return TrayMarkingObject.MarkingTray.StartingCell; }
-            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.StartingCell = value); }
+            set { if (value != StartingCell) ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.StartingCell = value); }
         }
 
         public CellScanDirection ScanDirection
         {
             get { return TrayMarkingObject.MarkingTray.ScanDirection; }
-            set { ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.ScanDirection = value); }
+            set { if (value != ScanDirection) ChangeLayout(MarkingCellType, RowCount, ColumnCount, tray => tray.ScanDirection = value); }
         }
 
         public Array CellTypes
