@@ -5,6 +5,7 @@ namespace A
     using System.IO;
     using System.Windows.Forms;
     using ScanMaster.Data.Automation;
+    using ScanMaster.Data.Automation.TrayMarking;
     using ScanMaster.Data.Image2D;
     using ScanMaster.Data.Image3D.SurfaceMarking;
     using ScanMaster.Data.Script;
@@ -158,6 +159,10 @@ namespace A
                 if (automation is ScanMaster.Data.Automation.Tiling.TilingAutomationObject)
                 {
                     FMK.TakeInitialGrid((ScanMaster.Data.Automation.Tiling.TilingAutomationObject)automation, TwoDScanProjectService.ApplicationService.ApplicationPreference, this);
+                }
+                else if (automation is TrayMarkingAutomationObject)
+                {
+                    TrayLayout.InitializeCells(((TrayMarkingAutomationObject)automation).MarkingTray);
                 }
                 automation.VariableName = UserTextInputValidator.GenerateUniqueVariableName(automationObjectType.ToString(), IsUnusedVariableName);
                 ScanProject.AutomationObjects.Add(automation);
