@@ -1872,7 +1872,7 @@ namespace ScanMaster.NewStructure
                             return;
                         }
 
-                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
+                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ ?? this.Workspace2DVM.ActiveScanProjectVM;
                         projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.HardwareConnect, twoDPreference);
                         return;
                     }
@@ -1887,7 +1887,7 @@ namespace ScanMaster.NewStructure
 
                         if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
                         {
-                            QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ;
+                            QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ ?? this.Workspace2DVM.ActiveScanProjectVM;
                             projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.HardwareDisconnect, null);
                             return;
                         }
