@@ -12,6 +12,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
         {
         }
 
+        public override string HatchPatternName
+        {
+            get { return global::A.VPK.HatchPattern_LineHatch; }
+        }
+
         /// <summary>
         /// The Y of the line the hatch lines are counted from.
         /// </summary>
