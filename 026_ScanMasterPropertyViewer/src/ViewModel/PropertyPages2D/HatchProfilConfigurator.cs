@@ -250,21 +250,20 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             object droppedItem = null;
             try
             {
-                //Is this a material library dir item?
-                droppedItem = data.DragDropEventArgs.Data.GetData(typeof(ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary.MaterialLibraryFolderVM));
+                //Is this a hatch profile dir item?
+                droppedItem = data.DragDropEventArgs.Data.GetData(typeof(HatchProfileFolderVM));
 
-                // Folder data is tried first; a LaserProfileVM is only looked for when no folder
+                // Folder data is tried first; a HatchProfileVM is only looked for when no folder
                 // is in the drag data.
                 if (droppedItem == null)
                 {
                     //Must be a file item then
-                    droppedItem = data.DragDropEventArgs.Data.GetData(typeof(ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary.LaserProfileVM));
+                    droppedItem = data.DragDropEventArgs.Data.GetData(typeof(HatchProfileVM));
                 }
 
                 // If neither type is present, dropped is null and the next Drop call throws on
                 // dropped.FilePath, which is then rethrown with context.
-                ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary.MaterialLibraryMenuItemVM dropped =
-                    droppedItem as ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary.MaterialLibraryMenuItemVM;
+                HatchProfileMenuItemVM dropped = droppedItem as HatchProfileMenuItemVM;
 
                 Drop(dropped);
 
@@ -278,9 +277,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             }
         }
 
-        private void Drop(ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibrary.MaterialLibraryMenuItemVM dropped)
+        private void Drop(HatchProfileMenuItemVM dropped)
         {
-            //Is this a material library folder item?
+            //Is this a hatch profile folder item?
             string newFilePath = null;
             string newDirPath = null;
             try
