@@ -39,5 +39,13 @@ namespace ScanMaster.View
             entry.ButtonAction = ((ButtonVM)button.DataContext).ButtonAction;
             entry.CommandX.Execute(null);
         }
+
+        /// <summary>
+        /// The cycle time button: the image's calculator times the shapes selected on the canvas.
+        /// </summary>
+        private void OnCycleTimeClick(object sender, RoutedEventArgs e)
+        {
+            ((ScanMaster.ViewModel.ScanImageVM)DataContext).DisplayCycleTimeSimulation();
+        }
     }
 }

@@ -582,8 +582,6 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
                 //process dot
                 cycleTimeInfo = CycleTimeCalculator.GetDotCycleTime(ref lastPoint, dot, laserProperties);
             }
-            // This is a separate if, not an else-if. A dot or line also goes through the explode
-            // below.
             if (shape.ShapeType == IxtadorShapeType.Line)
             {
                 IxtadorLine line = shape as IxtadorLine;
@@ -615,8 +613,10 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
                         shapeDocument.Units, projectViewModel);
                 }
             }
-            else
+            else if (cycleTimeInfo == null)
             {
+                // A dot or a line is timed by its own arm above: exploded, it would come back as
+                // itself and be counted twice.
                 explodeResult = ShapeExploder.ExplodeShapes(shape.Clone(), ExplodeOption.DotsAndLines,
                     ROK.A(1540) != 0, scale);
             }
