@@ -1476,10 +1476,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 
 	public override void FD(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
-		// SetRepeatCount is looked up and called by name with a count of 1.
-		MethodInfo method = document.GetType().GetMethod("SetRepeatCount", BindingFlags.Instance | BindingFlags.Public);
-		int repeatCount = 1;
-		method.Invoke(document, new object[] { "placeholder", repeatCount.ToString(CultureInfo.InvariantCulture) });
+		// Opens the process's script block, of type 1, through the scan document's non-public
+		// metadata write, as the engraving opens its own.
+		MethodInfo method = document.GetType().GetMethod(ScanMaster.Properties.Resources.Strings_Script.ScanDocument_StartScriptBlock_Method, BindingFlags.Instance | BindingFlags.NonPublic);
+		int scriptBlockType = 1;
+		method.Invoke(document, new object[] { ScanMaster.Properties.Resources.Strings_Script.ScanDocument_StartScriptBlock_Method_Arg, scriptBlockType.ToString(CultureInfo.InvariantCulture) });
 		Unit units = Units;
 		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(units.UnitType);
 		// Vector images are created in collection order with the same names XE writes, so the
