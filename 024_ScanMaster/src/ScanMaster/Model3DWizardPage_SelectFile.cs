@@ -419,10 +419,11 @@ namespace ScanMaster
                         this.vm.ScanProject.Model3DList.Add(this.model);
                     }
                 }
-                // Shapes load only when the model's entry is a JSJ. Otherwise the page still
-                // navigates without importing anything.
+                // Shapes load only when the model's entry is a JSJ; an S3M model, not yet in the
+                // project, has none and is read and added by its own arm below. Otherwise the page
+                // still navigates without importing anything.
                 var db = vm.S.WE(this.model) as AutoBuild.JSJ;
-                if (db != null)
+                if (db != null || this.fileType == FileType3D.SM3DMFile)
                 {
                     switch (this.fileType)
                     {
