@@ -1,8 +1,16 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using A;
+using Ixtador.Framework;
 using ScanMaster.Data.Automation.DllAutomation;
+using ScanMaster.Data.Image3D.Engraving;
+using ScanMaster.Data.Laser;
+using ScanMaster.GUI.ScanProject;
+using ScanMasterDesigner.Framework.Wpf;
 using WelveVex.ScanDevice;
 using WelveVex.ScanDevice.Base;
 using Xunit;
@@ -64,6 +72,53 @@ namespace Tests.ScanMasterPart
             var order = new[] { "ScanMaster 2;Automation;NewTable.classes;MetaNewDll", "ScanMaster 2;Automation;NewTable", "ScanMaster 3;SetMember;XYMove'1';Xscale;'*3'", "////ScanMaster 2;DllInitialize;'*0';dll;;" }.Select(text => lines.IndexOf(text)).ToArray();
             Assert.True(order[0] > 0);
             Assert.Equal(order.OrderBy(index => index), order);
+        }
+
+        // Job 8, 3D projects: a surface marking process marked into a scan document opens its
+        // script block there through the scan document's metadata write, as the engraving does,
+        // and its template takes the thirteen values its script writer hands it (its editor BTJ
+        // does not load under Mono: it holds a WPF window); an engraving's script takes its
+        // layers' names and heights; a new before or after function is its template named, taking
+        // the argument the process's script hands it. The engraving editor needs the project
+        // editor QPJ, so it is taken with the state its constructor gives it.
+        [Fact]
+        public void TheThreeDProcessesScriptsAreFilledFromTheirTemplates()
+        {
+            ScanDocument document = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
+            typeof(ScanDocument).GetMethod(ScanMaster.Properties.Resources.Strings_Script.ScanDocument_StartScriptBlock_Method, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(document, new object[] { ScanMaster.Properties.Resources.Strings_Script.ScanDocument_StartScriptBlock_Method_Arg, "1" });
+            var metaData = (Dictionary<string, string>)typeof(ScanDocument).GetField("metaData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(document);
+            Assert.Equal("1", metaData["ScriptBlock"]);
+            var values = Values(13);
+            var script = string.Format(CultureInfo.InvariantCulture, ZFK.A("ScanMaster.Scan3D.Resources", "MarkingProcessTemplate_FreeStyle.txt"), values);
+            Assert.All(values, value => Assert.Contains((string)value, script));
+
+            var engraving = new EngravingProcess { Name = "Relief", BeforeLayerFunctionName = "Focus" };
+            var section = new EngravingSection(new LaserProperties());
+            section.EngravingSectionData.MaximumZ = 2;
+            section.EngravingSectionData.NoOfLayers = 3;
+            engraving.EngravingSectionList.Add(section);
+            var engraver = (Engraving3DVM)FormatterServices.GetUninitializedObject(typeof(Engraving3DVM));
+            typeof(PropertyStoreViewModelBase).GetField("_store", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engraver, new Dictionary<string, object>());
+            typeof(Engraving3DVM).GetField("_engravingProcess", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engraver, engraving);
+            typeof(Engraving3DVM).GetProperty("Units").SetValue(engraver, Unit.Millimeters);
+            typeof(Engraving3DVM).GetField("_scriptId", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engraver, "123456789");
+            var tree = new EngravingLayerTreeVM(engraver);
+            typeof(Engraving3DVM).GetField("_engravingLayerTree", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engraver, tree);
+            tree.RepopulateEngravingLayerTree();
+
+            var engravingScript = (string)typeof(Engraving3DVM).GetMethod("GenerateScript", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(engraver, null);
+
+            Assert.Contains("123456789", engravingScript);
+            Assert.Contains("\"Relief_0_0\",\"Relief_0_1\",\"Relief_0_2\"", engravingScript);
+            Assert.Contains(string.Join(",", tree.EngravingSectionVMList[0].LayerList.Select(layer => layer.ZValue)), engravingScript);
+            Assert.Contains("EditorFunctionScripts.Focus(layer3D);", engravingScript);
+
+            foreach (var template in new[] { "BeforeMarkingFunction_MakeNew:image3D", "AfterMarkingFunction_MakeNew:image3D", "BeforeLayerFunction_MakeNew:layer3D", "AfterLayerFunction_MakeNew:layer3D" })
+            {
+                string[] parts = template.Split(':');
+                Assert.StartsWith("function Polish(" + parts[1] + ")", string.Format(CultureInfo.InvariantCulture, ZFK.A("ScanMaster.Scan3D.Resources", parts[0] + ".txt"), "Polish"));
+            }
         }
     }
 }
