@@ -18,7 +18,12 @@ namespace ScanMaster.View
         {
             var viewModel = e.NewValue as ViewModel.ProjectExplorerViewModel;
             if (viewModel != null)
+            {
                 viewModel.PropertyChanged += projectExplorerToolWindow_PropertyChanged;
+                // A pane given a view model that already holds its project shows that project's tree.
+                if (viewModel.ScanProject != null)
+                    projectExplorerToolWindow_PropertyChanged(viewModel, new System.ComponentModel.PropertyChangedEventArgs("ScanProject"));
+            }
         }
 
         /// <summary>
