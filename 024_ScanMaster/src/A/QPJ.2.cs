@@ -128,6 +128,10 @@ namespace A
 
         #region Editors
 
+        /// <summary>
+        /// The editors of the project's images, kept in the order of the project's list once the
+        /// editors are built.
+        /// </summary>
         public ObservableCollection<ScanImageVM> ScanImageVMCollection { get; private set; }
 
         /// <summary>
@@ -236,11 +240,8 @@ namespace A
             try
             {
                 editorsInitialized = true;
-                ScanImageVMCollection.Clear();
-                foreach (ScanImage scanImage in ScanProject.ScanImageList)
-                {
-                    ScanImageVMCollection.Add(new ScanImageVM(scanImage, this));
-                }
+                ScanImageVMCollection = new SyncedCollection<ScanImage, ScanImageVM>(ScanProject.ScanImageList, scanImage => new ScanImageVM(scanImage, this));
+                CompositeImageVM = new VNJ(ScanImageVMCollection, this);
                 HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, FXJ>(ScanProject.Hardware, identity => new FXJ(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
                 HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
                 VariableEditorVM = new AQJ(this);
@@ -1381,9 +1382,7 @@ namespace A
                 // A project being read gets the editors of all its images once it is loaded.
                 if (editorsInitialized)
                 {
-                    ScanImageVM imageVM = new ScanImageVM(image, this);
-                    ScanImageVMCollection.Add(imageVM);
-                    ActiveEditor = imageVM;
+                    ActiveEditor = ScanImageVMCollection[ScanImageVMCollection.Count - 1];
                 }
                 ProjectEditorDirty = true;
             }

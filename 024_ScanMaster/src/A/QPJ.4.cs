@@ -37,9 +37,7 @@ namespace A
                 scanImage.LaserProperties = LaserPropertyUtil.GetLaserProperties(LaserSettings, ScanProject.ProjectSettings.DefaultUnit);
                 scanImage.DocumentName = string.Format(CultureInfo.InvariantCulture, "Image ({0})", number);
                 ScanProject.ScanImageList.Add(scanImage);
-                ScanImageVM imageVM = new ScanImageVM(scanImage, this);
-                ScanImageVMCollection.Add(imageVM);
-                ActiveEditor = imageVM;
+                ActiveEditor = ScanImageVMCollection[ScanImageVMCollection.Count - 1];
                 ProjectEditorDirty = true;
             }
             catch (Exception ex)
