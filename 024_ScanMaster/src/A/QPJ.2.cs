@@ -690,6 +690,7 @@ namespace A
                         ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
                         PWJ markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? PWJ.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? PWJ.A : PWJ.B;
                         PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
+                        UpdateScriptChunks();
                         WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                         if (scanDocument != null)
                         {
@@ -816,6 +817,7 @@ namespace A
                     {
                         try
                         {
+                            UpdateScriptChunks();
                             WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(PWJ.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                             if (scanDocument != null)
                             {
@@ -996,7 +998,8 @@ namespace A
         }
 
         /// <summary>
-        /// Ends the editors' running actions, so the shapes they are drawing are in the project.
+        /// Ends the editors' running actions, so the shapes they are drawing are in the project, and
+        /// the scripts take what their editors hold.
         /// </summary>
         public void BeforeSave()
         {
@@ -1005,6 +1008,30 @@ namespace A
                 foreach (ScanImageVM imageVM in ScanImageVMCollection)
                 {
                     imageVM.TerminateCurrentActions();
+                }
+                UpdateScriptChunks();
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The script editors write what was typed into the project's scripts, which saving and
+        /// marking read.
+        /// </summary>
+        private void UpdateScriptChunks()
+        {
+            try
+            {
+                if (ScriptEditorVMCollection != null)
+                {
+                    foreach (SPJ editor in ScriptEditorVMCollection)
+                    {
+                        editor.UpdateScriptChunk();
+                    }
                 }
             }
             catch (Exception ex)
