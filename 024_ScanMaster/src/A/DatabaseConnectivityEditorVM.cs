@@ -9,7 +9,7 @@ namespace A
 
     /// <summary>
     /// The editor of a database connectivity object of the project: its connection is edited in
-    /// the database connection dialog (the object's provider's editor), the marking reads its
+    /// the database connection dialog (the ODBC connection editor), the marking reads its
     /// object (the database step writes its script), and deleting it removes the object from the
     /// project.
     /// </summary>
@@ -38,23 +38,40 @@ namespace A
         }
 
         /// <summary>
-        /// The dialog shows the object's provider's connection editor; the connection it gives on
-        /// OK becomes the object's.
+        /// The provider of the connections the dialog's editor (the ODBC editor DOK) builds.
+        /// </summary>
+        internal const string OdbcProviderName = "System.Data.Odbc";
+
+        /// <summary>
+        /// The dialog shows the ODBC connection editor; the connection it gives on OK becomes the
+        /// object's.
         /// </summary>
         private void EditConnection()
         {
             using (DatabaseConnectionDialog dialog = new DatabaseConnectionDialog())
             {
-                dialog.InvariantProviderName = DatabaseConnectionAutomationObject.InvariantProviderName;
-                dialog.InvariantProviderText = DatabaseConnectionAutomationObject.InvariantProviderName;
+                dialog.InvariantProviderName = OdbcProviderName;
+                dialog.InvariantProviderText = OdbcProviderName;
                 dialog.LoadEditor();
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    DatabaseConnectionAutomationObject.ConnectionString = dialog.ConnectionString;
+                    SetConnection(dialog.ConnectionString);
                     ScanProjectVM.ProjectEditorDirty = true;
                     IF();
                 }
             }
+        }
+
+        /// <summary>
+        /// The object reads the database through the ODBC connection given: its type is the
+        /// database connection (not a file) and its provider ODBC's, which the marking's script
+        /// hands to the script assistant with the connection.
+        /// </summary>
+        internal void SetConnection(string connectionString)
+        {
+            DatabaseConnectionAutomationObject.ConnectionString = connectionString;
+            DatabaseConnectionAutomationObject.SelectedDatabaseType = DatabaseType.DatabaseFromOleDBConnection;
+            DatabaseConnectionAutomationObject.InvariantProviderName = OdbcProviderName;
         }
 
         /// <summary>
