@@ -143,7 +143,7 @@ namespace A
         { 
             get
             {
-                return YNJ.Dll;
+                return YNJ.H;
             }
         }
 
