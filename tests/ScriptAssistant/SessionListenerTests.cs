@@ -3,11 +3,13 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using EC1000ScriptAssistant;
 using EC1000ScriptAssistant.Logging;
+using ScanMaster.Data.Automation.Database;
 using Xunit;
 
 namespace Tests.ScriptAssistant
@@ -150,6 +152,28 @@ namespace Tests.ScriptAssistant
                 var query = Call(client, (int)db[1], "ExecuteQuery", "SELECT id, name FROM parts ORDER BY id");
                 Assert.Equal(new object[] { 1, true, 2, 2, "id", "name" }, query.Where((v, i) => i != 1).ToArray());
                 Assert.Equal(new object[] { 1, 2, "mirror" }, Call(client, (int)query[1], "GetRecord", 1));
+            }
+        }
+
+        // The designer's database object (024): the connection chosen in its editor makes it an
+        // ODBC connection (not a file), whose string and provider the marking's script hands the
+        // assistant. The script's writer DatabaseConnectivityHelper reads hidden strings from its
+        // start, so the object's values are handed here as it hands them.
+        [Fact]
+        public void DatabaseObjectMadeInTheEditorIsReadThroughItsConnection()
+        {
+            var database = new DatabaseConnectionAutomationObject();
+            var editor = (A.DatabaseConnectivityEditorVM)FormatterServices.GetUninitializedObject(typeof(A.DatabaseConnectivityEditorVM));
+            editor.AutomationBase = database;
+            editor.SetConnection("Driver={PostgreSQL Unicode};Server=localhost;Port=5432;Database=scriptassistant;Uid=scriptassistant;Pwd=scriptassistant");
+
+            Assert.Equal(DatabaseType.DatabaseFromOleDBConnection, database.SelectedDatabaseType);
+            using (var client = Connect())
+            {
+                var db = Call(client, 0, "NewDatabase", database.ConnectionString, database.InvariantProviderName);
+                Assert.Equal(1, db[0]);
+                var query = Call(client, (int)db[1], "ExecuteQuery", "SELECT id, name FROM parts ORDER BY id");
+                Assert.Equal(new object[] { 1, 1, "lens" }, Call(client, (int)query[1], "GetRecord", 0));
             }
         }
 
