@@ -128,6 +128,10 @@ namespace A
 
         #region Editors
 
+        /// <summary>
+        /// The editors of the project's images, kept in the order of the project's list once the
+        /// editors are built.
+        /// </summary>
         public ObservableCollection<ScanImageVM> ScanImageVMCollection { get; private set; }
 
         /// <summary>
@@ -236,11 +240,8 @@ namespace A
             try
             {
                 editorsInitialized = true;
-                ScanImageVMCollection.Clear();
-                foreach (ScanImage scanImage in ScanProject.ScanImageList)
-                {
-                    ScanImageVMCollection.Add(new ScanImageVM(scanImage, this));
-                }
+                ScanImageVMCollection = new SyncedCollection<ScanImage, ScanImageVM>(ScanProject.ScanImageList, scanImage => new ScanImageVM(scanImage, this));
+                CompositeImageVM = new VNJ(ScanImageVMCollection, this);
                 HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, FXJ>(ScanProject.Hardware, identity => new FXJ(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
                 HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
                 VariableEditorVM = new AQJ(this);
@@ -689,6 +690,7 @@ namespace A
                         ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
                         PWJ markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? PWJ.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? PWJ.A : PWJ.B;
                         PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
+                        UpdateScriptChunks();
                         WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                         if (scanDocument != null)
                         {
@@ -815,6 +817,7 @@ namespace A
                     {
                         try
                         {
+                            UpdateScriptChunks();
                             WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(PWJ.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                             if (scanDocument != null)
                             {
@@ -995,7 +998,8 @@ namespace A
         }
 
         /// <summary>
-        /// Ends the editors' running actions, so the shapes they are drawing are in the project.
+        /// Ends the editors' running actions, so the shapes they are drawing are in the project, and
+        /// the scripts take what their editors hold.
         /// </summary>
         public void BeforeSave()
         {
@@ -1004,6 +1008,30 @@ namespace A
                 foreach (ScanImageVM imageVM in ScanImageVMCollection)
                 {
                     imageVM.TerminateCurrentActions();
+                }
+                UpdateScriptChunks();
+            }
+            catch (Exception ex)
+            {
+                QPK.A(ex, this);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The script editors write what was typed into the project's scripts, which saving and
+        /// marking read.
+        /// </summary>
+        private void UpdateScriptChunks()
+        {
+            try
+            {
+                if (ScriptEditorVMCollection != null)
+                {
+                    foreach (SPJ editor in ScriptEditorVMCollection)
+                    {
+                        editor.UpdateScriptChunk();
+                    }
                 }
             }
             catch (Exception ex)
@@ -1381,9 +1409,7 @@ namespace A
                 // A project being read gets the editors of all its images once it is loaded.
                 if (editorsInitialized)
                 {
-                    ScanImageVM imageVM = new ScanImageVM(image, this);
-                    ScanImageVMCollection.Add(imageVM);
-                    ActiveEditor = imageVM;
+                    ActiveEditor = ScanImageVMCollection[ScanImageVMCollection.Count - 1];
                 }
                 ProjectEditorDirty = true;
             }
