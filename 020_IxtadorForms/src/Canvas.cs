@@ -1305,7 +1305,16 @@ namespace Ixtador.Forms
         {
             base.OnKeyDown(e);
             CanvasKeyEventArgs args = new CanvasKeyEventArgs(e.KeyCode, e.Control, e.Alt, e.Shift);
-            TopAction?.KeyDown(args);
+            IAction[] running = actions.ToArray();
+            for (int i = running.Length - 1; i >= 0 && !args.Handled; i--)
+            {
+                // A key that the top action leaves goes on to the actions below it, the one that
+                // started it first (Enter ends a polyline while its vertex pick runs).
+                if (actions.Contains(running[i]))
+                {
+                    running[i].KeyDown(args);
+                }
+            }
             if (args.Handled)
             {
                 e.Handled = true;

@@ -125,6 +125,7 @@ namespace Ixtador.Forms.Cad.Insert
                 {
                     IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                     polyline.Vertices.AddRange(m_pointList);
+                    polyline.Closed = false;
                     //添加Undo/Redo的会恢复令牌
                     ActionToken undoRedoToken = m_actionReceiver.UndoRedoStack.IssueNewToken(m_actionReceiver.CanvasId, IxtadorCommandNames.Undo_PolylineInsert);
                     //添加Shape，修改Undo/Redo会恢复令牌，记录会恢复信息，最后该会退令牌
@@ -258,6 +259,7 @@ namespace Ixtador.Forms.Cad.Insert
 
                     IxtadorPolyline polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
                     polyline.Vertices.AddRange(m_pointList);
+                    polyline.Closed = false;
                     //添加Undo/Redo的会恢复令牌
                     ActionToken undoRedoToken = m_actionReceiver.UndoRedoStack.IssueNewToken(m_actionReceiver.CanvasId, IxtadorCommandNames.Undo_PolylineInsert);
                     //添加Shape，修改Undo/Redo会恢复令牌，记录会恢复信息，最后该会退令牌
