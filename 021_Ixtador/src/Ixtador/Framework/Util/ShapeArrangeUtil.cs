@@ -247,10 +247,11 @@ namespace Ixtador.Framework.Util
                         for (int i = 1; i < shapeDisList.Count - 1; i++)
                         {
                             IxtadorShape current = shapeDisList[i].CurrentShape;
-                            // The previous right edge is read from the shape itself, not from the
-                            // list. Moves are only recorded in shapeDetails here and are not yet
-                            // applied to the shapes.
-                            shapeDisList[i - 1].CurrentShape.GetRight(ref previousRight);
+                            // The previous right edge is the moved left edge the list holds for
+                            // that shape plus its width, as moves are only recorded in
+                            // shapeDetails here and not yet applied to the shapes.
+                            shapeDisList[i - 1].CurrentShape.GetWidth(ref previousRight);
+                            previousRight += shapeDisList[i - 1].Horizontal;
                             // This is the offset that puts this shape's left edge one gap past the
                             // previous shape's right edge. With a previous right edge of 20 and
                             // this left edge at 25, a gap of 20 gives an offset of 15.
@@ -508,9 +509,10 @@ namespace Ixtador.Framework.Util
                     {
                         IxtadorShape currentShape = shapeDisList[i].CurrentShape;
 
-                        // Reads the previous shape's top from the shape itself. Moves are only
-                        // recorded, so this is its current, unmoved top.
-                        shapeDisList[i - 1].CurrentShape.GetTop(ref previousTop);
+                        // The previous top is the moved bottom the list holds for that shape
+                        // plus its height, as moves are only recorded, not yet applied.
+                        shapeDisList[i - 1].CurrentShape.GetHeight(ref previousTop);
+                        previousTop += shapeDisList[i - 1].Horizontal;
                         // This offset moves this shape so that its bottom sits one gap above the
                         // previous shape's top.
                         shapeDisBottom = shapeDisTop - (shapeDisList[i].Horizontal - previousTop);

@@ -512,7 +512,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (coordinates.Count > IxtadorNumber.Int0)
             {
-                minimumX = IxtadorNumber.Float0;
+                minimumX = coordinates[IxtadorNumber.Int0].X;
 
                 for (int k = IxtadorNumber.Int0; k < coordinates.Count; k += 1)
                 {
@@ -538,7 +538,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (coordinates.Count > IxtadorNumber.Int0)
             {
-                minimumY = IxtadorNumber.Float0;
+                minimumY = coordinates[IxtadorNumber.Int0].Y;
 
                 for (int k = IxtadorNumber.Int0; k < coordinates.Count; k += 1)
                 {
@@ -564,7 +564,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (coordinates.Count > IxtadorNumber.Int0)
             {
-                maximumX = IxtadorNumber.Float0;
+                maximumX = coordinates[IxtadorNumber.Int0].X;
 
                 for (int k = IxtadorNumber.Int0; k < coordinates.Count; k += 1)
                 {
@@ -590,7 +590,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (coordinates.Count > IxtadorNumber.Int0)
             {
-                maximumY = IxtadorNumber.Float0;
+                maximumY = coordinates[IxtadorNumber.Int0].Y;
 
                 for (int k = IxtadorNumber.Int0; k < coordinates.Count; k += 1)
                 {
@@ -616,8 +616,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (coordinates.Count > IxtadorNumber.Int0)
             {
-                lowerLeftCorner.X = IxtadorNumber.Float0;
-                lowerLeftCorner.Y = IxtadorNumber.Float0;
+                lowerLeftCorner.X = coordinates[IxtadorNumber.Int0].X;
+                lowerLeftCorner.Y = coordinates[IxtadorNumber.Int0].Y;
 
                 for (int k = IxtadorNumber.Int0; k < coordinates.Count; k += 1)
                 {
@@ -646,8 +646,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (coordinates.Count > IxtadorNumber.Int0)
             {
-                upperRightCorner.X = IxtadorNumber.Float0;
-                upperRightCorner.Y = IxtadorNumber.Float0;
+                upperRightCorner.X = coordinates[IxtadorNumber.Int0].X;
+                upperRightCorner.Y = coordinates[IxtadorNumber.Int0].Y;
 
                 for (int k = IxtadorNumber.Int0; k < coordinates.Count; k += 1)
                 {
@@ -676,11 +676,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (coordinates.Count > IxtadorNumber.Int0)
             {
-                shapeBoundary.LowerLeftCorner.X = IxtadorNumber.Float0;
-                shapeBoundary.LowerLeftCorner.Y = IxtadorNumber.Float0;
+                shapeBoundary.LowerLeftCorner.X = coordinates[IxtadorNumber.Int0].X;
+                shapeBoundary.LowerLeftCorner.Y = coordinates[IxtadorNumber.Int0].Y;
 
-                shapeBoundary.UpperRightCorner.X = IxtadorNumber.Float0;
-                shapeBoundary.UpperRightCorner.Y = IxtadorNumber.Float0;                
+                shapeBoundary.UpperRightCorner.X = coordinates[IxtadorNumber.Int0].X;
+                shapeBoundary.UpperRightCorner.Y = coordinates[IxtadorNumber.Int0].Y;                
 
                 for (int k = IxtadorNumber.Int0; k < coordinates.Count; k += 1)
                 {
@@ -715,8 +715,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (coordinates.Count > IxtadorNumber.Int0)
             {
-                float maxX = IxtadorNumber.Float0;
-                float minX = IxtadorNumber.Float0;
+                float maxX = coordinates[IxtadorNumber.Int0].X;
+                float minX = coordinates[IxtadorNumber.Int0].X;
 
                 for (int k = IxtadorNumber.Int0; k < coordinates.Count; k += 1)
                 {
@@ -746,8 +746,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (coordinates.Count > IxtadorNumber.Int0)
             {
-                float maxY = IxtadorNumber.Float0;
-                float minY = IxtadorNumber.Float0;
+                float maxY = coordinates[IxtadorNumber.Int0].Y;
+                float minY = coordinates[IxtadorNumber.Int0].Y;
 
                 for (int k = IxtadorNumber.Int0; k < coordinates.Count; k += 1)
                 {
