@@ -506,11 +506,12 @@ namespace A
         }
 
         /// <summary>
-        /// A recalculation is due: the grid changed since the last one.
+        /// A recalculation is due: the grid changed since the last one, or it has no cells yet (a
+        /// tiling opened from a file keeps its cells only with PreservePathOrderingNParamEdits).
         /// </summary>
         public bool WE()
         {
-            return dlk != C;
+            return dlk != C || (TilingAutomationObject.TilingGrid != null && TilingAutomationObject.TilingGrid.TilingGridCellList.Count == 0);
         }
 
         /// <summary>

@@ -155,9 +155,10 @@ namespace A
         {
             try
             {
-                // KF runs only when dlk differs from the value recorded in C. Several changes
-                // therefore trigger one recalculation, and an unchanged state triggers none.
-                if (dlk != C)
+                // KF runs only when a recalculation is due (WE): dlk differs from the value
+                // recorded in C, or the grid has no cells yet. Several changes therefore trigger
+                // one recalculation, and an unchanged state triggers none.
+                if (WE())
                 {
                     KF();
                     // C is recorded after KF succeeds. If KF throws, the counters stay different
@@ -175,7 +176,7 @@ namespace A
         {
             try
             {
-                if (dlk != C)
+                if (WE())
                 {
                     KF();
                     C = dlk;

@@ -148,8 +148,8 @@ namespace A
         /// <summary>
         /// A new automation object of the kind (tiling, tray marking, database connectivity, DLL), under
         /// a variable name no other variable of the project has; a tiling takes the tiling
-        /// preference's initial grid. Its editor is made by the editors' list as the object joins
-        /// the project.
+        /// preference's initial grid, a tray its cells, laid out as an edited tray's are. Its
+        /// editor is made by the editors' list as the object joins the project.
         /// </summary>
         public void AddAutomationObject(AutomationObjectType automationObjectType)
         {
@@ -163,6 +163,7 @@ namespace A
                 else if (automation is TrayMarkingAutomationObject)
                 {
                     TrayLayout.InitializeCells(((TrayMarkingAutomationObject)automation).MarkingTray);
+                    TrayLayout.Rebuild((TrayMarkingAutomationObject)automation);
                 }
                 automation.VariableName = UserTextInputValidator.GenerateUniqueVariableName(automationObjectType.ToString(), IsUnusedVariableName);
                 ScanProject.AutomationObjects.Add(automation);
