@@ -5,6 +5,7 @@ using System.Linq;
 using Ixtador.Framework.DataStructures;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.Util;
 using Xunit;
 
@@ -83,6 +84,39 @@ namespace Tests.Ixtador
             Assert.Same(middle, detail.Shape);
             Assert.Equal(10, detail.Dx, 4);
             Assert.Equal(0, detail.Dy, 4);
+        }
+
+        // Rectangles drawn as the rectangle insert makes them (a closed polyline with the
+        // rectangle manipulator) are bounded by their own corners, and four of them distributed
+        // with even gaps, across and up, come out with equal gaps.
+        [Fact]
+        public void DrawnRectanglesAreBoundedByTheirCornersAndDistributedWithEqualGaps()
+        {
+            Func<float, float, float, float, IxtadorShape> rectangle = (x0, y0, x1, y1) =>
+            {
+                IxtadorPolyline drawn = Polyline(true, x0, y0, x1, y0, x1, y1, x0, y1);
+                drawn.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Rectangle);
+                return drawn;
+            };
+            var shapes = new List<IxtadorShape> { rectangle(-100, -60, -60, -30), rectangle(-20, 10, 30, 50), rectangle(60, -20, 90, 0), rectangle(120, 70, 130, 90) };
+            var bounds = new IxtadorRectangle();
+            Assert.True(shapes[2].Boundary(bounds));
+            Assert.Equal(new[] { 60f, -20f, 90f, 0f }, new[] { bounds.Left, bounds.Bottom, bounds.Right, bounds.Top });
+
+            foreach (bool across in new[] { true, false })
+            {
+                var details = new List<ShapeArrangeDetails>();
+                ShapeArrangeUtil.Distribute(shapes, across ? DistributeStyle.Horizontally : DistributeStyle.Vertically, details);
+                var moved = shapes.Select(shape =>
+                {
+                    var box = new IxtadorRectangle();
+                    shape.Boundary(box);
+                    float move = details.Where(detail => detail.Shape == shape).Sum(detail => across ? detail.Dx : detail.Dy);
+                    return across ? new[] { box.Left + move, box.Right + move } : new[] { box.Bottom + move, box.Top + move };
+                }).OrderBy(edges => edges[0]).ToList();
+                var gaps = Enumerable.Range(1, 3).Select(i => Math.Round(moved[i][0] - moved[i - 1][1], 3));
+                Assert.Equal(across ? new[] { 33.333, 33.333, 33.333 } : new[] { 13.333, 13.333, 13.333 }, gaps);
+            }
         }
 
         [Fact]

@@ -117,6 +117,42 @@ namespace Tests.IxtadorForms
             Assert.Equal(-30f, canvas.ViewOriginX, 3);
         }
 
+        // Three clicks of a polyline end as an open polyline by Enter, by Escape and by its end
+        // menu (the keys reach it past its vertex pick), and as a closed one by its close menu;
+        // Escape after one vertex makes none.
+        [Fact]
+        public void APolylineEndsOpenByItsKeysAndEndMenuAndClosedByItsCloseMenu()
+        {
+            Canvas canvas = NewCanvas();
+            IList<ContextMenuItemInfo> menu = null;
+            canvas.ContextMenuRequested += (sender, e) => menu = e.Menus;
+            Action<Keys> key = code => typeof(Canvas).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(canvas, new object[] { new KeyEventArgs(code) });
+            Func<object, IxtadorPolyline> draw = end =>
+            {
+                canvas.StartInsertingNewShape(InsertingAction.PolylinePoints);
+                Click(canvas, 0, 0);
+                Click(canvas, 30, 0);
+                Click(canvas, 30, 20);
+                if (end is Keys)
+                {
+                    key((Keys)end);
+                }
+                else
+                {
+                    Mouse(canvas, "Down", MouseButtons.Right, 30, 20);
+                    menu.Single(item => item.Key == (string)end).PerformClick();
+                }
+                return (IxtadorPolyline)Shapes(canvas).Last();
+            };
+
+            Assert.Equal(new[] { false, false, false, true }, new object[] { Keys.Enter, Keys.Escape, "PolylineEnd", "PolylineUndo" }.Select(end => draw(end).Closed));
+            Assert.Equal(new[] { 3, 3, 3, 3 }, Shapes(canvas).Cast<IxtadorPolyline>().Select(polyline => polyline.Vertices.Count));
+            canvas.StartInsertingNewShape(InsertingAction.PolylinePoints);
+            Click(canvas, 0, 0);
+            key(Keys.Escape);
+            Assert.Equal(4, Shapes(canvas).Count());
+        }
+
         // The pattern dialog as the program's hatch dialog hands back: its patterns entered as soon
         // as it is shown (here none: a pattern's constructor reads 021's hidden constants).
         private class PatternDialog : IHatchInsertingDialog

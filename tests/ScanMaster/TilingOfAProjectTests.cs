@@ -117,6 +117,66 @@ namespace Tests.ScanMasterPart
             Assert.Equal(new[] { -10f, 10f }, linear.YPositions);
         }
     
+        // Two 3 x 5 tilings of an empty image saved in their project and opened: the file keeps
+        // the cells only of the one with PreservePathOrderingNParamEdits (with a shape the user
+        // added to a cell). The marking (JLJ) rebuilds a tiling's cells first when due (its
+        // panel's WE, then YE): the other tiling's cells are built again and each is written as
+        // an image; the kept cells stay as they were saved. (The image's shapes would be marked
+        // with laser properties, whose constants are hidden.)
+        [Fact]
+        public void AnOpenedTilingHasItsCellsRebuiltUnlessItsFileKeptThem()
+        {
+            var project = new ScanProject();
+            var image = new ScanImage(project.ProjectSettings);
+            project.ScanImageList.Add(image);
+            foreach (bool preserve in new[] { false, true })
+            {
+                var grid = new RectangularCellTilingGrid { PreservePathOrderingNParamEdits = preserve };
+                grid.A(new IxtadorPoint(0, 0), 3, 5, 10, 10);
+                grid.fhn();
+                var tiling = new TilingAutomationObject(project) { TilingGrid = grid, VariableName = preserve ? "Kept" : "Plate" };
+                tiling.ScanImageIds.Add(image.Id);
+                grid.TilingGridCellList = FMK.A(FMK.B(tiling, project, null, false), project, null);
+                project.AutomationObjects.Add(tiling);
+            }
+            project.AutomationObjects.OfType<TilingAutomationObject>().Last().TilingGrid.TilingGridCellList[0].LayerList[0].AddShapes(new IxtadorShape[] { Line(1, 1, 2, 2) });
+            string path = System.IO.Path.GetTempFileName();
+            Assert.True(new ProjectFileSaver(project, true, null).Save(path));
+            PropertyFactory.AddCustomPropertyFactoryInstance(new ScanMaster.Customize.ExtendedPropertyFactory());
+            var opened = new ScanProject();
+            using (var reader = new System.IO.BinaryReader(System.IO.File.Open(path, System.IO.FileMode.Open)))
+            {
+                opened.Deserialize(reader, null, null);
+            }
+            var context = (HKJ)new ProjectServices(opened).GetTransparentProxy();
+
+            var counts = opened.AutomationObjects.OfType<TilingAutomationObject>().Select(tiling =>
+            {
+                int saved = tiling.TilingGrid.TilingGridCellList.Count;
+                var panel = (CLK)FormatterServices.GetUninitializedObject(typeof(CLK));
+                Set(typeof(AutomationObjectVM), panel, "A", tiling);
+                Set(typeof(XNJ), panel, "scanProjectServices", context);
+                var canvas = (global::Ixtador.Forms.Canvas)FormatterServices.GetUninitializedObject(typeof(global::Ixtador.Forms.Canvas));
+                System.GC.SuppressFinalize(canvas);
+                Set(typeof(CLK), panel, "dkw", canvas);
+                Set(typeof(CLK), panel, "<TilingCacheDataHolder>k__BackingField", new GMK(panel));
+                if (panel.WE())
+                {
+                    panel.YE();
+                }
+                ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(opened.ProjectSettings.DefaultUnit.UnitType), true);
+                FMK.A(tiling, context, null, new LaserSettings(), scanDocument);
+                return saved + " " + scanDocument.GetVectorImages().Count + " " + tiling.TilingGrid.TilingGridCellList.Sum(cell => cell.LayerList.Sum(layer => layer.ShapeList.Count));
+            });
+
+            Assert.Equal(new[] { "0 15 0", "15 15 1" }, counts);
+        }
+
+        private static void Set(Type type, object target, string field, object value)
+        {
+            type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+        }
+
         // The marking's tiling step writes an image per cell document, its shapes moved to the
         // middle of its cell (a polygon the grid's lines make), then the tiling script from its
         // template, with the cells' middles; the comment on the cycle times is MJJ's text, which
