@@ -156,9 +156,13 @@ namespace WelveVex.ScanDevice.EC1000
             get { return this.scanningStatus; }
         }
 
+        /// <summary>
+        /// The configuration files are read through the session, so they can be loaded while one
+        /// is open (connected or attached).
+        /// </summary>
         public bool CanLoadConfigurationDataFromScanDevice
         {
-            get { return false; }
+            get { return this.connectionStatus != DeviceConnectionStatus.NotConnected; }
         }
 
         internal void UpdateBroadcastSystemInfo(BroadcastSystemInfo info)
