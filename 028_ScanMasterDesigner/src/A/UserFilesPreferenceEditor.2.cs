@@ -105,10 +105,23 @@ internal class UserFilesPreferenceEditor : IProjectTypePreferenceEditor
 		}
 	}
 
+	/// <summary>
+	/// Writes the users' edited job files to the log-on file when the editor changed them, and
+	/// reads the users and roles again as a log-on does, so the running program sees them.
+	/// </summary>
 	public void CommitValues()
 	{
 		try
 		{
+			if (UserJobFileEditor.IsDirty)
+			{
+				UserJobFileEditor.EditingUserAndRoleData.Serialize();
+				UserManager.LoadedData = UserAndRoleData.Deserialize();
+				if (UserManager.CurrentUser != null)
+				{
+					UserManager.UpdateUser(UserManager.CurrentUser);
+				}
+			}
 		}
 		catch (Exception ex)
 		{

@@ -172,10 +172,21 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                 }
             }
         }
+        /// <summary>
+        /// Writes the edited users and roles to the log-on file when the editor changed them, and
+        /// reads them again as a log-on does, so the running program sees them.
+        /// </summary>
         public void CommitValues()
         {
             try
             {
+                if (UserRoleSettingsEditor.IsDirty)
+                {
+                    UserRoleSettingsEditor.EditingUserAndRoleData.Serialize();
+                    Framework.UsersAndGroups.UserManager.LoadedData = Framework.UsersAndGroups.UserAndRoleData.Deserialize();
+                    if (Framework.UsersAndGroups.UserManager.CurrentUser != null)
+                        Framework.UsersAndGroups.UserManager.UpdateUser(Framework.UsersAndGroups.UserManager.CurrentUser);
+                }
             }
             catch (Exception ex)
             {

@@ -117,11 +117,80 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
 
         #region Private Methods
         /// <summary>
+        /// Hands the users and roles edited in the users and groups page (a user or role added,
+        /// changed or removed) to the user files page. The null check skips it before
+        /// InitializeApplicationPreferenceEditor has run.
+        /// </summary>
+        private void OnNewUserAndRoleAdded(object sender, UserDataEventArgs e)
+        {
+            // Get the user and role data
+            _userRolePreferenceEditor?.Initialize(e.UserRoleEditorData);
+        }
+
+        /// <summary>
+        /// Once a user has logged on in the users and groups page, the user files page is made
+        /// again over the data that page edits, in the place of the one the list holds, and the
+        /// tree is rebuilt. The rebuild selects the first item, and then the users-and-groups item
+        /// is selected again. First throws InvalidOperationException if no category carries the
+        /// Application name or that category lacks the users-and-groups item.
+        /// </summary>
+        private void OnExistingUserAndRoleEdited(object sender, UserDataEventArgs e)
+        {
+            UserAndRoleData editingUserAndRoleData = null;
+
+            if (_usersAndGroupPreferenceEditor?.UserRoleSettingsEditor != null)
+            {
+                editingUserAndRoleData = _usersAndGroupPreferenceEditor.UserRoleSettingsEditor.EditingUserAndRoleData;
+            }
+
+            int index = PreferenceEditors.IndexOf(_userRolePreferenceEditor);
+
+            // A page over its own copy is used when the settings editor holds no data being edited.
+            if (editingUserAndRoleData != null)
+            {
+                _userRolePreferenceEditor = new global::A.UserFilesPreferenceEditor(editingUserAndRoleData);
+            }
+            else
+            {
+                _userRolePreferenceEditor = new global::A.UserFilesPreferenceEditor();
+            }
+
+            // Replace the tab
+            PreferenceEditors[index] = _userRolePreferenceEditor;
+
+            // Update the tree
+            UpdateApplicationPreferenceEditorTree();
+
+            // Get the users and groups tab to select it
+            var itemCatagory = ApplicationPreferenceEditorCatagories.Where(p => p.Name == LocalizingResources.ApplicationPreferences_Application).First();
+
+            // Get the editor and flag as selected
+            var itemEditor = itemCatagory.ApplicationPreferenceEditorControls.Where(IsUsersAndGroupsItem).First();
+
+            // Select the TAB
+            itemEditor.IsSelected = true;
+        }
+
+        /// <summary>
+        /// Checks whether the item holds the users and groups editor.
+        /// </summary>
+        private bool IsUsersAndGroupsItem(ApplicationPreferenceEditorControlItem item)
+        {
+            // Matches by reference against the current field, so a rebuilt tree still finds the
+            // item that wraps this instance.
+            return ReferenceEquals(item.ProjectTypePreferenceEditor, _usersAndGroupPreferenceEditor);
+        }
+
+        /// <summary>
         /// The order of adding sets the order of items within each category.
         /// </summary>
         private void InitializeApplicationPreferenceEditor()
         {
             _usersAndGroupPreferenceEditor = new UsersAndGroupsVM();
+            _usersAndGroupPreferenceEditor.UserRoleDataChanged += OnNewUserAndRoleAdded;
+            _usersAndGroupPreferenceEditor.LogOnSucceeded += OnExistingUserAndRoleEdited;
+
+            _userRolePreferenceEditor = new global::A.UserFilesPreferenceEditor();
 
             _laserPreferenceEditor = new LaserEditorControlVM(ApplicationService, this);
             _cameraPreferenceEditor = new CameraPreferenceVM(ApplicationService, this);
@@ -136,7 +205,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
             PreferenceEditors.Add(new GeneralPreferenceViewModel(ApplicationService, this));
             PreferenceEditors.Add(new ApplicationFoldersViewModel());
             PreferenceEditors.Add(new ApplicationPreferenceViewModel(ApplicationService));
-            PreferenceEditors.Add(new global::A.UserFilesPreferenceEditor());
+            PreferenceEditors.Add(_userRolePreferenceEditor);
             PreferenceEditors.Add(new global::A.HardwarePreferencesViewModel(ApplicationService, HardwareInUse));
             PreferenceEditors.Add(new AutoConnectPreferenceVM(ApplicationService));
             PreferenceEditors.Add(new MarkingAreaPreferenceViewModel(ApplicationService, this));
@@ -501,6 +570,7 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
         #region Private Data Members
 
         private UsersAndGroupsVM _usersAndGroupPreferenceEditor;
+        private global::A.UserFilesPreferenceEditor _userRolePreferenceEditor;
         private LaserEditorControlVM _laserPreferenceEditor;
         private CameraPreferenceVM _cameraPreferenceEditor;
         private ShortcutCommandEditorVM _shortcutPreferenceEditor = null;
