@@ -139,6 +139,46 @@ namespace Tests.ScanDeviceEC1000
         }
 
         /// <summary>
+        /// The device explorer's load configuration: the service answers from the selected device
+        /// (no session, nothing to load), and once connected its device manager reads the
+        /// controller's control configuration and the laser file it names into the SMC device. The
+        /// service runs the load on a thread named by a hidden string, so the test runs the
+        /// manager's call that thread makes.
+        /// </summary>
+        [Fact]
+        public void TheSelectedControllersConfigurationLoadsOnceConnected()
+        {
+            Func<string, object[], object> call;
+            ScanDeviceManager manager;
+            object service = StartService(out call, out manager);
+            Type serviceType = service.GetType();
+            try
+            {
+                string mac = SMCRequestTests.Until(() => manager.GetDeviceList(), list => list.Length == 1).Single();
+                ScanningDevice device = new ScanningDevice(mac, manager.GetDeviceFriendlyName(mac));
+                serviceType.GetField("_selectedDevice", Private).SetValue(service, device);
+                Func<bool> canLoad = () => (bool)serviceType.GetProperty("CanLoadConfigurationFromSelectedDevice").GetValue(service);
+                var smc = (SMCDevice)manager.GetType().GetMethod("GetDevice", Private).Invoke(manager, new object[] { mac });
+                Assert.False(canLoad());
+                manager.LoadConfigurationDataFromScanDevice(mac);
+                Assert.Null(smc.Configuration);
+
+                call("ConnectToDevice", new object[] { mac });
+                SMCRequestTests.Until(() => smc.ConnectionStatus, status => status == WelveVex.ScanDevice.ScanInterface.DeviceConnectionStatus.Connected);
+                Assert.True(canLoad());
+                manager.SendConfigData(mac, new LorneLor.CommonLib.Protocol.ControlConfigData { LaserFile = "Fiber30", PipelineDelay = 7 }.ToXML(), "ControlConfig.xml", 10);
+                manager.SendConfigData(mac, new LorneLor.CommonLib.Protocol.LaserConfigData { LaserName = "Fiber", MaxBits = 127 }.ToXML(), "Fiber30.xml", 10);
+                manager.LoadConfigurationDataFromScanDevice(mac);
+                Assert.Equal(7, ((WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel.ControlConfigurationVM)smc.Configuration.ViewModels["ControlConfig.xml"]).LaserPipelineDelay);
+                Assert.Equal(127, ((WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel.LaserConfigurationSMCVM)smc.Configuration.ViewModels["Fiber30.xml"]).BitValueMax);
+            }
+            finally
+            {
+                StopService(call);
+            }
+        }
+
+        /// <summary>
         /// The Mark group from where WPF lets it run: for each scope (project, active image,
         /// selection) the start/stop toggle reads the selected device's status as the service keeps
         /// it and starts that scope's scan; its job, started by the designer's ScanningHelper,

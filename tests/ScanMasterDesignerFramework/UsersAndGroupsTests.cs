@@ -1,7 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Ixtador.Framework.Serialize;
 using ScanMasterDesigner.Framework.UsersAndGroups;
 using Xunit;
 
@@ -83,6 +85,63 @@ namespace Tests.ScanMasterDesignerFramework
             finally
             {
                 UserManager.LoadedData = null;
+            }
+        }
+
+        // Job 1, the log-on view the main window shows while logged off (LogOnControlVM): no
+        // password or a wrong one leaves no user logged on, with the reason and the password
+        // cleared; the right one makes the user current and reads its roles from the log-on file
+        // (UserManager.UpdateUser), whose check of this computer's disk (SystemFingerprint.DiskId,
+        // System.Management) Mono does not implement, so the log-on stops there here (and its error
+        // reporter at this part's hidden constants). A user added then is written to the log-on
+        // file by UserAndRoleData.Serialize (the preference dialog's OK), which stops at the same
+        // disk id.
+        [Fact]
+        public void TheLogOnViewLogsOnOnlyTheRightPasswordAndTheUsersAreWritten()
+        {
+            string file = UserManager.LogOnDataFileName;
+            byte[] saved = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            var data = new UserAndRoleData { LogOnEnabled = true };
+            var anna = new User("anna", "secret");
+            data.AllUsers.Add(anna);
+            UserManager.LoadedData = data;
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                using (var writer = new BinaryWriter(File.Create(file)))
+                {
+                    SerializeHelper.SerializeStringAsBytes(writer, "disk");
+                    writer.Write(UserAndRoleData.Version2200);
+                }
+                var logOn = new LogOnControlVM(null) { SelectedUserName = "anna" };
+                Assert.Equal(new[] { "anna" }, logOn.UserNames);
+
+                logOn.LogOnCommand.Execute(null);
+                Assert.Equal(StringTable.ErrorMsg_LogOnControl_EmptyPassword, logOn.ErrorText);
+                logOn.SelectedPassword = "wrong";
+                logOn.LogOnCommand.Execute(null);
+                Assert.Equal(StringTable.ErrorMsg_LogOnControl_InvalidUserNameOrPassword, logOn.ErrorText);
+                Assert.Empty(logOn.SelectedPassword);
+                Assert.Null(UserManager.CurrentUser);
+
+                logOn.SelectedPassword = "secret";
+                Assert.Throws<TypeInitializationException>(() => logOn.LogOnCommand.Execute(null));
+                Assert.Same(anna, UserManager.CurrentUser);
+                Assert.Empty(logOn.ErrorText);
+                Assert.Throws<NotImplementedException>(() => UserManager.UpdateUser(anna));
+
+                data.AllUsers.Add(new User("bob", "pw"));
+                Assert.Throws<NotImplementedException>(() => data.Serialize());
+            }
+            finally
+            {
+                UserManager.LoadedData = null;
+                UserManager.CurrentUser = null;
+                File.Delete(file);
+                if (saved != null)
+                {
+                    File.WriteAllBytes(file, saved);
+                }
             }
         }
 
