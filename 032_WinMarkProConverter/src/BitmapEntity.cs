@@ -190,10 +190,9 @@ namespace WinMarkProConverter
             String absoluteFilePath = filePath; // Assume that it's already an absolute path
             if (!System.IO.Path.IsPathRooted(filePath))
             {
-                // turn the relative path into an absolute path
-                String executingFileLocation = Assembly.GetExecutingAssembly().Location;
-                String executingFileDirectory = System.IO.Path.GetDirectoryName(executingFileLocation);
-                absoluteFilePath = System.IO.Path.Combine(executingFileDirectory, filePath);
+                // turn the relative path into an absolute path: it was written relative to the
+                // current directory, as a drawing given by its bare name is read
+                absoluteFilePath = System.IO.Path.GetFullPath(filePath);
             }
             return absoluteFilePath;
         }
@@ -209,12 +208,12 @@ namespace WinMarkProConverter
             {
                 // Put folder next to where Synrad markpro files are. 
                 string workingDir = System.IO.Path.GetDirectoryName(MKHFullFillName);
-                string parentFolderName = $"{workingDir}//WinMark To SMD";
+                string parentFolderName = System.IO.Path.Combine(workingDir, "WinMark To SMD");
                 if (!System.IO.Directory.Exists(parentFolderName))
                 {
                     System.IO.Directory.CreateDirectory(parentFolderName);
                 }
-                string otherFileName = $"{parentFolderName}//Resources";
+                string otherFileName = System.IO.Path.Combine(parentFolderName, "Resources");
                 if (!System.IO.Directory.Exists(otherFileName))
                 {
                     System.IO.Directory.CreateDirectory(otherFileName);
