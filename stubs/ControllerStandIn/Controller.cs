@@ -79,6 +79,16 @@ namespace ControllerStandIn
             }
         }
 
+        /// <summary>
+        /// Its script reports a text: the session gets the script message data event (4, its
+        /// argument 0 for a report) with the message's XML.
+        /// </summary>
+        public void Report(string strText)
+        {
+            byte[] arXml = Encoding.UTF8.GetBytes(new System.Xml.Linq.XElement("ScriptError", new System.Xml.Linq.XElement("ScriptErrorMessage", strText)).ToString());
+            SessionChannel.SendData(this, 4, (uint)arXml.Length, arXml);
+        }
+
         /// <summary>Its clock.</summary>
         public DateTime Clock
         {

@@ -106,7 +106,7 @@ namespace ControllerStandIn
         /// Carries out a priority request (its ID, then its fields) on the controller's state; a
         /// request for data is answered with a data event: registers (3, the count of 32-bit
         /// registers), data request results (7, key/value texts), calibration factors (8, the count
-        /// of floats) and scan head messages (9).
+        /// of floats) and scan head messages (9); a script's message is the data event 4 (Controller.Report).
         /// </summary>
         private void Answer(int iId, BinaryReader oFields)
         {
@@ -127,12 +127,12 @@ namespace ControllerStandIn
                         arRegisters[38 + i] = (uint)c.Position[i];
                     foreach (uint uiRegister in arRegisters)
                         oWriter.Write(uiRegister);
-                    SendData(3, (uint)arRegisters.Length, oData.ToArray());
+                    SendData(c, 3, (uint)arRegisters.Length, oData.ToArray());
                     break;
                 case GetCalFactors:
                     foreach (float fFactor in c.CalFactors)
                         oWriter.Write(fFactor);
-                    SendData(8, (uint)c.CalFactors.Length, oData.ToArray());
+                    SendData(c, 8, (uint)c.CalFactors.Length, oData.ToArray());
                     break;
                 case DataRequest:
                     int iCount = oFields.ReadByte();
@@ -148,7 +148,7 @@ namespace ControllerStandIn
                             oWriter.Write(arText);
                         }
                     }
-                    SendData(7, (uint)oData.Length, oData.ToArray());
+                    SendData(c, 7, (uint)oData.Length, oData.ToArray());
                     break;
                 case LIIMessage:
                     uint uiType = oFields.ReadUInt32(), uiLocation = oFields.ReadUInt32(), uiFunction = oFields.ReadUInt32(), uiSubFunction = oFields.ReadUInt32();
@@ -163,7 +163,7 @@ namespace ControllerStandIn
                         oWriter.Write(uiWord);
                     foreach (uint uiWord in arWords)
                         oWriter.Write(uiWord);
-                    SendData(9, (uint)oData.Length, oData.ToArray());
+                    SendData(c, 9, (uint)oData.Length, oData.ToArray());
                     break;
                 case Restart:
                     c.RestartServer();
@@ -188,10 +188,10 @@ namespace ControllerStandIn
             }
         }
 
-        /// <summary>Sends one data event: its ID, the count its kind gives, then the data.</summary>
-        private void SendData(uint uiId, uint uiCount, byte[] arData)
+        /// <summary>Sends one data event: its ID (the argument in its high 16 bits), the count its kind gives, then the data.</summary>
+        internal static void SendData(Controller oController, uint uiId, uint uiCount, byte[] arData)
         {
-            NetworkStream oEvents = m_oController.EventStream;
+            NetworkStream oEvents = oController.EventStream;
             if (oEvents == null)
                 return;
             MemoryStream oPacket = new MemoryStream();
@@ -206,7 +206,7 @@ namespace ControllerStandIn
             oWriter.Write(arData);
             lock (oEvents)
                 oEvents.Write(oPacket.ToArray(), 0, (int)oPacket.Length);
-            m_oController.Log("session data event " + uiId + " sent, " + arData.Length + " bytes");
+            oController.Log("session data event " + uiId + " sent, " + arData.Length + " bytes");
         }
 
         /// <summary>

@@ -34,6 +34,9 @@ namespace WelveVex.ScanDevice.EC1000
         /// <summary>The controller's event of tripped interlocks: bits 0 to 3 of its low payload for Interlock1 to Interlock4.</summary>
         private const uint _interlock = 9021;
 
+        /// <summary>The session's data event of a script's message: its argument the message's ScriptMessageType, its data the message's XML.</summary>
+        private const uint _scriptMessageData = 4;
+
         private const string _abortJobMessage = "<Data type=\"ServiceData\"><Msg id=\"Abort\" reason=\"Job\"/></Data>";
 
         private const string _priorityMessage = "<Data type=\"ServiceData\"><Msg id=\"{0}\"{1}/></Data>";
@@ -107,6 +110,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.SessionPort = string.IsNullOrEmpty(port) ? 5000 : int.Parse(port, CultureInfo.InvariantCulture);
             this.session.OnMessageEvent += this.OnSessionMessage;
             this.session.OnConnectionEvent += this.OnSessionConnection;
+            this.session.OnDataEvent += this.OnSessionData;
         }
 
         public event EventHandler<ScanningStatusEventArgs> ScanningStatusChanged;
@@ -191,6 +195,19 @@ namespace WelveVex.ScanDevice.EC1000
                         this.EmergeStoped(this, new InterlockEventArgs(this.UniqueName, (ExternalPauseControlPinType.Interlock1 + i).ToString(), null));
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// The controller's data events: a script's report or error message is raised as
+        /// ScriptMessageReceived.
+        /// </summary>
+        private void OnSessionData(uint payloadHigh, uint payloadLow, string data)
+        {
+            if ((payloadHigh & 0xFFFF) == _scriptMessageData && this.ScriptMessageReceived != null)
+            {
+                ScriptMessage message = LightningII.ScriptMessageFactory.CreateScriptMessage((ScriptMessageType)(payloadHigh >> 16), data);
+                this.ScriptMessageReceived(this, new ScriptMessageEventArgs(message));
             }
         }
 
