@@ -101,6 +101,27 @@ namespace Tests.ScanDeviceEC1000
             }
         }
 
+        // The output pane lists what the document's ScriptMessageReceived gives (QPJ, WPF here).
+        [Fact]
+        public void AReportOfTheControllersScriptReachesTheStartedDocument()
+        {
+            SMCDevice device = ConnectedDevice();
+            try
+            {
+                ScanDocument document = Plate(device);
+                var received = new System.Collections.Concurrent.BlockingCollection<ScriptMessage>();
+                document.ScriptMessageReceived += (sender, e) => received.Add(e.ScriptMessage);
+                document.StartScanning();
+                m_oFixture.Controller.Report("Part 7 marked");
+                Assert.True(received.TryTake(out ScriptMessage message, 5000));
+                Assert.Equal("Part 7 marked", Assert.IsType<WelveVex.ScanDevice.Base.ScriptMessaging.ReportMessage>(message).Text);
+            }
+            finally
+            {
+                device.Disconnect();
+            }
+        }
+
         [Fact]
         public void StoredDocumentArrivesAsAJobFile()
         {

@@ -113,6 +113,34 @@ namespace Tests.WinMarkProConverter
             Assert.Equal(BarcodeType.Code128, ((LinearBarcodeShape)preview[2]).BarcodeType);
         }
 
+        // Run as the README runs it, from the drawing's folder by its bare name: the bitmap's bytes
+        // go to "WinMark To SMD/Resources" beside the drawing, and the JSON names that file.
+        [Fact]
+        public void BitmapOfADrawingGivenByBareNameIsWrittenBesideIt()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "mkh-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            byte[] pixels = { 0x42, 0x4D, 1, 2, 3, 4, 5, 6 };
+            using (var w = new BinaryWriter(File.Create(Path.Combine(dir, "picture.mkh"))))
+            {
+                w.Write(0); w.Write(5); w.Write(1); Props(w);
+                w.Write(0); w.Write(1); w.Write(1);
+                Text(w, "BitmapEntity");
+                w.Write(0); w.Write(2);
+                Props(w, "ArrayRows", "1", "ArrayColumns", "1", "Resolution", "100");
+                w.Write(128); w.Write(pixels.Length); w.Write(pixels); // white level, the image's bytes
+                Points(w, 0f, 0f, 1f, 0f, 1f, 1f, 0f, 1f);
+            }
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WinMarkProConverter.exe");
+            var start = new System.Diagnostics.ProcessStartInfo("mono", $"\"{exe}\" picture.mkh") { WorkingDirectory = dir, UseShellExecute = false };
+            using (var converter = System.Diagnostics.Process.Start(start)) Assert.True(converter.WaitForExit(60000));
+
+            string bitmap = Path.Combine(dir, "WinMark To SMD", "Resources", "Untitled0.bmp");
+            Assert.Equal(pixels, File.ReadAllBytes(bitmap));
+            JToken raster = JObject.Parse(File.ReadAllText(Path.Combine(dir, "WinMark To SMD", "picture.json")))["LayerList"][0]["Shapes"][0];
+            Assert.Equal(Path.GetFullPath(bitmap), (string)raster["Path"]);
+        }
+
         // The converter reports a failed read only in its "Warning" box: close it and give its
         // message (Mono's message box keeps the text in msgbox_text). It is closed until the read
         // returns: a close before the box's modal loop runs is lost, and the list of open forms may
