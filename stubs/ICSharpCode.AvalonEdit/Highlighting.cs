@@ -1,6 +1,7 @@
 // Stand-in for the syntax highlighting registry of ICSharpCode.AvalonEdit (not served by NuGet
 // here): only the members that 030_ScriptEditor calls. Definitions are read and registered by name
-// and file extension, and XAML names them by name; WPF does not run here, so nothing is coloured.
+// and file extension, and XAML names them by name; their colours are not read, so the editor shows
+// the text in one colour.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -26,6 +26,8 @@ namespace ICSharpCode.AvalonEdit.Indentation
             {
                 return;
             }
+            // The line is read again by its number, as edits before it may have moved it.
+            line = document.GetLineByNumber(line.LineNumber);
             string indent = LeadingWhiteSpace(document.GetText(document.GetLineByNumber(line.LineNumber - 1)));
             string own = LeadingWhiteSpace(document.GetText(line));
             if (indent != own)
