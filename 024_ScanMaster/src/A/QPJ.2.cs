@@ -1604,7 +1604,7 @@ namespace A
         /// The application menu's open, save, save as, export and close commands act on this
         /// project (open asks for a project file to open beside it; save as forgets the file, so
         /// the writer asks for one, and keeps it when none is chosen; export is the active
-        /// image's); shortcut keys run the type manager's command of the same name on this project.
+        /// image's, or saves the active script to a file); shortcut keys run the type manager's command of the same name on this project.
         /// </summary>
         public void DispatchShortcutKeyCommand(string command)
         {
@@ -1628,9 +1628,14 @@ namespace A
                         break;
                     case "ExportCommand":
                         ScanImageVM imageVM = ActiveEditor as ScanImageVM;
+                        SPJ scriptVM = ActiveEditor as SPJ;
                         if (imageVM != null)
                         {
                             imageVM.ExportCommand.Execute(null);
+                        }
+                        else if (scriptVM != null && scriptVM.ExportCommand.CanExecute(null))
+                        {
+                            scriptVM.ExportCommand.Execute(null);
                         }
                         break;
                     case "CloseCommand":
@@ -1659,7 +1664,8 @@ namespace A
                         return ScanMasterDesigner.License.FeatureManager.Allows(ScanMasterDesigner.License.FeatureMatrix.Marking.Standard.SaveScanProject) && ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.SaveProject);
                     case "ExportCommand":
                         ScanImageVM imageVM = ActiveEditor as ScanImageVM;
-                        return imageVM != null && imageVM.CanExecuteExport;
+                        SPJ scriptVM = ActiveEditor as SPJ;
+                        return imageVM != null ? imageVM.CanExecuteExport : scriptVM != null && scriptVM.CanExecuteExport;
                     case "OpenCommand":
                     case "CloseCommand":
                         return true;

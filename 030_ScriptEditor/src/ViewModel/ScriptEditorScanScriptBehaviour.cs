@@ -65,6 +65,9 @@ namespace ScriptEditor.ViewModel
             AssociatedObject.DataContextChanged += AssociatedObject_DataContextChanged;
             AssociatedObject.MouseRightButtonDown += AssociatedObject_MouseRightButtonDown;
             AssociatedObject.TextArea.Caret.PositionChanged += Caret_PositionChanged;
+
+            // The left margin shows the bookmarks of the view model in DataContext.
+            ScriptEditorHelper.SetLeftMargin(AssociatedObject, new Bookmarking.BookmarkMargin());
         }
 
 
