@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.UndoRedo;
 
@@ -12,7 +13,7 @@ namespace Ixtador.Forms.Cad.Insert
     {
         protected override IxtadorShape CreateShape(IxtadorPoint point)
         {
-            IxtadorDelay delay = new IxtadorDelay();
+            IxtadorDelay delay = (IxtadorDelay)ShapeFactory.CreateShape(IxtadorShapeType.Delay);
             delay.X = point.X;
             delay.Y = point.Y;
             return delay;
@@ -26,7 +27,7 @@ namespace Ixtador.Forms.Cad.Insert
     {
         protected override IxtadorShape CreateShape(IxtadorPoint point)
         {
-            IxtadorWaitForIO waitForIO = new IxtadorWaitForIO();
+            IxtadorWaitForIO waitForIO = (IxtadorWaitForIO)ShapeFactory.CreateShape(IxtadorShapeType.WaitForIO);
             waitForIO.X = point.X;
             waitForIO.Y = point.Y;
             return waitForIO;
@@ -40,7 +41,7 @@ namespace Ixtador.Forms.Cad.Insert
     {
         protected override IxtadorShape CreateShape(IxtadorPoint point)
         {
-            IxtadorWritePort writePort = new IxtadorWritePort();
+            IxtadorWritePort writePort = (IxtadorWritePort)ShapeFactory.CreateShape(IxtadorShapeType.WritePort);
             writePort.X = point.X;
             writePort.Y = point.Y;
             return writePort;
