@@ -140,13 +140,19 @@ namespace Ixtador.Framework.Shapes
 
         /// <summary>
         /// Copies point values into this object's own instances, so the source and the copy share
-        /// no points.
+        /// no points, then the delay's time, wait type, location and trigger.
         /// </summary>
         protected override void CopyShape(IxtadorShape sourceShape)
         {
             IxtadorDelay ixtadorDelay = (IxtadorDelay)sourceShape;
             IxtadorPoint.Copy(this.m_endPoint, ixtadorDelay.m_endPoint);
             IxtadorPoint.Copy(this._startPoint, ixtadorDelay._startPoint);
+            this._height = ixtadorDelay._height;
+            this._attachedTo = ixtadorDelay._attachedTo;
+            this._x = ixtadorDelay._x;
+            this._y = ixtadorDelay._y;
+            this._angle = ixtadorDelay._angle;
+            this.TriggerType = ixtadorDelay.TriggerType;
         }
 
         /// <summary>
