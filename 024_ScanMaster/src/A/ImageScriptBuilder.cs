@@ -745,9 +745,9 @@ namespace A
         dotDuration = 0;
         if (dot.Extender != null)
         {
-          if (dot.Extender.IsPropertyRegistered("DotDuration"))
+          if (dot.Extender.IsPropertyRegistered(ExtendedPropertyNames.DotDurationName))
           {
-            dotDuration = dot.Extender.GetProperty<int>("DotDuration");
+            dotDuration = dot.Extender.GetProperty<int>(ExtendedPropertyNames.DotDurationName);
           }
           if (dot.Extender.IsPropertyRegistered("DotOffset"))
           {

@@ -5,6 +5,7 @@ using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using ScanMaster.Data.Shapes;
 using ScanMaster.Misc;
+using ScanMaster.PropertyViewer;
 using ScanMaster.Shapes.Manipulators;
 namespace ScanMaster.Customize
 {
@@ -53,6 +54,19 @@ namespace ScanMaster.Customize
                 return shape;
             }
             return null;
+        }
+
+        /// <summary>
+        /// A new dot, delay or wait for input carries the dot duration (in microseconds) that the
+        /// marking and their property pages read: 1000, as the surface marking takes for a dot
+        /// that holds none.
+        /// </summary>
+        protected override void SetShapeExtender(IxtadorShape shape)
+        {
+            if (shape is IxtadorDot || shape is IxtadorDelay || shape is IxtadorWaitForIO)
+            {
+                ShapePropertyUtil.UnProtectedSetProperties(shape, ExtendedPropertyNames.DotDurationName, 1000);
+            }
         }
     }
 }

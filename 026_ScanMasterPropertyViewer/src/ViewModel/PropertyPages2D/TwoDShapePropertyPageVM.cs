@@ -43,7 +43,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
         public static string DotDurationMSName
         {
-            get { return "<DotDurationMSName>"; }
+            get { return ExtendedPropertyNames.DotDurationName; }
         }
 
         public static string ElevationName
