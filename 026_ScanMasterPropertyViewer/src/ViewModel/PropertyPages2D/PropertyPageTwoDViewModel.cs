@@ -304,6 +304,18 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 case IxtadorManipulatorType.Image:
                     result = new ImagePropertyPageVM(shapeVMList, service);
                     break;
+                case IxtadorManipulatorType.Dot:
+                    result = new DotPropertyPageVM(shapeVMList, service);
+                    break;
+                case IxtadorManipulatorType.Delay:
+                    result = new DelayPropertyPageVM(shapeVMList, service);
+                    break;
+                case IxtadorManipulatorType.WaitForIO:
+                    result = new View.Shapes2D.WaitForIOProperties(shapeVMList, service);
+                    break;
+                case IxtadorManipulatorType.WritePort:
+                    result = new Shapes2D.WritePortPropertyPageVM(shapeVMList, service);
+                    break;
 
             }
             return result;

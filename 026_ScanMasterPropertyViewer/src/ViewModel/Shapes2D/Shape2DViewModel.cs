@@ -129,6 +129,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                 case IxtadorShapeType.Dot:
                     shapeVM = new DotViewModel();
                     break;
+                case IxtadorShapeType.Delay:
+                case IxtadorShapeType.WaitForIO:
+                case IxtadorShapeType.WritePort:
+                    shapeVM = new ScanCommandViewModel();
+                    break;
                 case IxtadorShapeType.Image:
                     shapeVM = new ImageViewModel();
                     break;

@@ -24,6 +24,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         CutterCompensationShape,
         LeadInLeadOutShape,
         Spiral,
-        Text
+        Text,
+        ScanCommand
     }
 }

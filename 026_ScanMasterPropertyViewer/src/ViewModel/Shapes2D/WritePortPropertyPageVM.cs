@@ -75,7 +75,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
       }
 
       /// <summary>
-      /// Gets or sets the selected port type (Digital, Analog, Serial Number)
+      /// Gets or sets the selected port type (Digital, Analog)
       /// </summary>
       public WritePortStyle SelectedPortType
       {
@@ -118,7 +118,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
          get { return this.vPowerPortValue; }
          // SetIntPropertyValue is defined outside this class; the shape's pins are rebuilt from
          // the bits of this value.
-         set { bool result = this.SetIntPropertyValue( this.SetPowerPortValue, value ); }
+         set { bool result = this.SetIntPropertyValue( this.SetPowerPortValue, value, false ); }
       }
 
       /// <summary>
@@ -134,16 +134,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 
             switch (currentPortStyle)
             {
-               case WritePortStyle.Digital:
+               case WritePortStyle.DigitalPower:
                   statusPinText = "Digital is Selected";
                   break;
 
-               case WritePortStyle.Analog:
+               case WritePortStyle.AnalogPower:
                   statusPinText = "Analog is Selected";
-                  break;
-
-               case WritePortStyle.SerialNumber:
-                  statusPinText = "Serial Number is Selected";
                   break;
             }
             return statusPinText;
@@ -152,18 +148,15 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 
       public bool IsAnalogPortStyleEnabled
       {
-         // True for Analog and SerialNumber only; Digital, Serial and SecondaryPortAddress give
-         // false.
-         get { return (this.SelectedPortType == WritePortStyle.Analog) ? true : ((this.SelectedPortType == WritePortStyle.SerialNumber) ? true : false); }
+         // True for Analog only.
+         get { return (this.SelectedPortType == WritePortStyle.AnalogPower) ? true : false; }
       }
 
       public bool ShowPortValue
       {
          get
          {
-            // Same set as IsAnalogPortStyleEnabled, since the SerialNumber test is already covered
-            // there.
-            return (this.SelectedPortType == WritePortStyle.SerialNumber) ? true : this.IsAnalogPortStyleEnabled;
+            return this.IsAnalogPortStyleEnabled;
          }
       }
 
@@ -178,10 +171,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
          {
             int result = 1;
 
-            if ((this.SelectedPortType == WritePortStyle.SerialNumber) || (this.SelectedPortType == WritePortStyle.Analog))
+            if (this.SelectedPortType == WritePortStyle.AnalogPower)
             {
-               // Analog and SerialNumber get a five-bit range, 0 to 31; every other style is
-               // limited to 0 or 1.
+               // Analog gets a five-bit range, 0 to 31; every other style is limited to 0 or 1.
                result = 31;
             }
 
@@ -208,11 +200,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 
          // Keys are added once per page instance; adding them a second time would throw on the
          // duplicate key.
-         this.vWritePortStyles.Add( WritePortStyle.Digital, "Digital");
-         this.vWritePortStyles.Add( WritePortStyle.Serial, "Serial");
-         this.vWritePortStyles.Add( WritePortStyle.Analog, "Analog" );
-         this.vWritePortStyles.Add( WritePortStyle.SerialNumber, "Serial Number" );
-         this.vWritePortStyles.Add( WritePortStyle.SecondaryPortAddress, "Secondary Port Address");
+         this.vWritePortStyles.Add( WritePortStyle.DigitalPower, "Digital");
+         this.vWritePortStyles.Add( WritePortStyle.AnalogPower, "Analog" );
 
          // Computes the displayed port value from the existing pins, so it matches the shape as
          // loaded.
@@ -232,7 +221,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 
          switch (currentPortStyle)
          {
-            case WritePortStyle.Digital:
+            case WritePortStyle.DigitalPower:
                // In Digital mode only indexes 0 to 7 have text; higher pin indexes get an empty
                // tooltip.
                switch (dataValue)
@@ -264,11 +253,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                }
                break;
 
-            case WritePortStyle.Analog:
-               toolTip = "Write at test step.\nClear end of step.\n" + Convert.ToString(dataValue) + " test step early.";
-               break;
-
-            case WritePortStyle.SerialNumber:
+            case WritePortStyle.AnalogPower:
                toolTip = "Write at test step.\nClear end of step.\n" + Convert.ToString(dataValue) + " test step early.";
                break;
          }
@@ -292,31 +277,15 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             //march the write port status for each selected write port mode
             switch (currentPortStyle)
             { 
-               case WritePortStyle.Digital:
-                  // Digital gets 10 pins, all other handled styles get 5; a style not listed
-                  // leaves the list empty.
+               case WritePortStyle.DigitalPower:
+                  // Digital gets 10 pins, Analog 5; a style not listed leaves the list empty.
                   for ( i = 0; i < 10; i += 1 )
                   {
                      this.vSelectedShape.StausList.Add( WritePinStatus.NoChange );
                   }
                   break;
 
-               case WritePortStyle.Analog:
-                  for ( i = 0; i < 5; i += 1 )
-                  {
-                     this.vSelectedShape.StausList.Add( WritePinStatus.NoChange );
-                  }
-                  break;
-
-               case WritePortStyle.SerialNumber:
-                  for ( i = 0; i < 5; i += 1 )
-                  {
-                     this.vSelectedShape.StausList.Add( WritePinStatus.NoChange );
-                  }
-                  break;
-
-               case WritePortStyle.SecondaryPortAddress:
-               case WritePortStyle.Serial:
+               case WritePortStyle.AnalogPower:
                   for ( i = 0; i < 5; i += 1 )
                   {
                      this.vSelectedShape.StausList.Add( WritePinStatus.NoChange );
@@ -338,7 +307,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
       private void UpdateViewModel( IxtadorWritePort writePort )
       {
          //setting the flag for showing nochange mode
-         bool noChange = (this.SelectedPortType == WritePortStyle.Serial) ? false : true;
+         bool noChange = true;
 
          //Clearing the view model collection all the time
 
@@ -424,7 +393,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
       }
 
       /// <summary>
-      /// Sets the port style for the selected write port (Digital/Analog/Serial/Serial Number)
+      /// Sets the port style for the selected write port (Digital/Analog)
       /// </summary>
       /// <param name="writePortStyle">Input Write port style</param>
       private void SetSelectedWritePortStyle(WritePortStyle writePortStyle)
@@ -439,9 +408,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
       {
          if (selectedShape != null)
          {
-            // The value is recomputed only in SerialNumber, Analog and Digital; for other styles
-            // the last value is kept and only re-notified.
-            if ( ( selectedShape.WritePortStyle == WritePortStyle.SerialNumber ) || (selectedShape.WritePortStyle == WritePortStyle.Analog) || (selectedShape.WritePortStyle == WritePortStyle.Digital) )
+            // The value is recomputed only in Analog and Digital; for other styles the last value
+            // is kept and only re-notified.
+            if ( (selectedShape.WritePortStyle == WritePortStyle.AnalogPower) || (selectedShape.WritePortStyle == WritePortStyle.DigitalPower) )
             {
                //Getting the status list for particlar shape
                IList<WritePinStatus> statusList = selectedShape.StausList;
@@ -453,7 +422,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                   // Pins are read from last to first so pin 0 ends as the lowest bit: pins High,
                   // Low, High give 1 + 4 = 5.
                   this.vPowerPortValue = this.vPowerPortValue << 1;
-                  if (statusList[index] == WritePinStatus.High)
+                  if (statusList[index] == WritePinStatus.Set)
                   {
                      this.vPowerPortValue += 1;
                   }
@@ -556,27 +525,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 
          IList<WritePinStatus> statusList = writePort.StausList;
 
-         //In case of sreial mode default status will Nomode so need to be skipped
-         if ( writePort.WritePortStyle == WritePortStyle.Serial)
+         //default will be nochange, so while checking it can be skipped
+         foreach ( var statusValue in statusList )
          {
-            foreach ( var statusValue in statusList )
+            if (statusValue != WritePinStatus.NoChange)
             {
-               if (statusValue == WritePinStatus.NoMode)
-               {
-                  bStatusChanged = true;
-                  break;
-               }
-            }
-         }
-         else //for other modes default will be nochange, so while checking it can be skipped
-         {
-            foreach ( var statusValue in statusList )
-            {
-               if (statusValue != WritePinStatus.NoChange)
-               {
-                  bStatusChanged = true;
-                  break;
-               }
+               bStatusChanged = true;
+               break;
             }
          }
 
@@ -647,15 +602,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 
          switch ( writePortStyle )
          {
-            case WritePortStyle.Digital:
-               // Digital and unlisted styles rebuild 12 pins, Analog and SerialNumber 8, which can
-               // differ from the counts set when the style was chosen.
+            case WritePortStyle.DigitalPower:
+               // Digital and unlisted styles rebuild 12 pins, Analog 8, which can differ from the
+               // counts set when the style was chosen.
                pinsCount = 12;
                break;
-            case WritePortStyle.Analog:
-               pinsCount = 8;
-               break;
-            case WritePortStyle.SerialNumber:
+            case WritePortStyle.AnalogPower:
                pinsCount = 8;
                break;
             default:
@@ -668,13 +620,13 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
          this.vSelectedShape.StausList.Clear();
          for ( int index = 0; index < pinsCount; index = index + 1 )
          {
-            var writePinStatus = WritePinStatus.Low;
+            var writePinStatus = WritePinStatus.Clear;
 
             // Bit 0 goes to pin 0: value 5 with 8 pins gives High, Low, High, then five Low; bits
             // above the pin count are dropped.
             if ((tempPortValue & 1) != 0)
             {
-               writePinStatus = WritePinStatus.High;
+               writePinStatus = WritePinStatus.Set;
             }
             this.vSelectedShape.StausList.Add(writePinStatus);
             tempPortValue = tempPortValue >> 1;
