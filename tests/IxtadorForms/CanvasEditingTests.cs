@@ -34,7 +34,7 @@ namespace Tests.IxtadorForms
         // its control's constructor and its own fields' first values here, and an environment with
         // the defaults its constructor gives for selecting and editing. The canvas is 200 x 200
         // pixels, drawing point (0, 0) at its middle.
-        private static Canvas NewCanvas()
+        internal static Canvas NewCanvas()
         {
             var canvas = (Canvas)FormatterServices.GetUninitializedObject(typeof(Canvas));
             typeof(UserControl).GetConstructor(Type.EmptyTypes).Invoke(canvas, null);
@@ -58,12 +58,12 @@ namespace Tests.IxtadorForms
             return canvas;
         }
 
-        private static void Mouse(Canvas canvas, string what, MouseButtons button, int x, int y)
+        internal static void Mouse(Canvas canvas, string what, MouseButtons button, int x, int y)
         {
             typeof(Canvas).GetMethod("OnMouse" + what, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(canvas, new object[] { new MouseEventArgs(button, 1, 100 + x, 100 - y, 0) });
         }
 
-        private static void Click(Canvas canvas, int x, int y)
+        internal static void Click(Canvas canvas, int x, int y)
         {
             Mouse(canvas, "Move", MouseButtons.None, x, y);
             Mouse(canvas, "Down", MouseButtons.Left, x, y);
