@@ -94,7 +94,7 @@ namespace Tests.PropertyViewer
             var circle = new IxtadorEllipticalArc { RatioMinorMajor = 1f, SweepAngle = (float)(2 * Math.PI) };
             var arc = new IxtadorEllipticalArc { RatioMinorMajor = 1f, SweepAngle = 1f };
             var polygon = new IxtadorPolyline { Closed = true };
-            var layerVM = LayerOf(new RecordingService(), Line(0, 1), circle, arc, polygon, new IxtadorDelay());
+            var layerVM = LayerOf(new RecordingService(), Line(0, 1), circle, arc, polygon, new IxtadorHeightMap());
 
             Assert.Equal(new[] { "LineViewModel", "CircleViewModel", "ArcViewModel", "PolygonViewModel" },
                          layerVM.Shapes.Select(s => s.GetType().Name));
