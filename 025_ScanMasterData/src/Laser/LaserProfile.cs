@@ -146,11 +146,12 @@ namespace ScanMaster.Data.Laser
             {
                 if (!string.IsNullOrEmpty(value))
                 {
-                    // Matching ignores case. An empty or unrecognised name keeps the constructor
-                    // default, Millimeters.
+                    // Matching ignores case; the unit's own name, which the getter writes, is read
+                    // too. An empty or unrecognised name keeps the constructor default, Millimeters.
                     if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase)) { distanceUnit = UnitType.Millimeter; }
                     else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase)) { distanceUnit = UnitType.Inch; }
                     else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase)) { distanceUnit = UnitType.Centimeter; }
+                    else if (Enum.TryParse(value, true, out UnitType unitType)) { distanceUnit = unitType; }
                 }
             }
         }

@@ -26,9 +26,10 @@ namespace ScanMasterDesigner.Framework.Extensions
         /// <returns>IxtadorFramework.Unit</returns>
         public static Unit CreateUnit( this UnitType unitType )
         {
-            // Every unit type other than inches maps to millimetres.
-            if ( unitType == UnitType.Inch )
-                return Unit.Inches;
+            // Inches and the metric lengths keep their unit (a project's default is micrometres);
+            // every other unit type maps to millimetres.
+            if ( unitType == UnitType.Inch || unitType == UnitType.Centimeter || unitType == UnitType.Micrometer )
+                return new Unit( unitType );
 
             return Unit.Millimeters;
         }
