@@ -187,7 +187,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
 
         private void AddItems(string path, MaterialLibraryFolderVM folder)
         {
-            var selectionCommand = new DelegateCommand<MaterialLibraryMenuItemVM>(item => this.SelectedItem = item);
+            var selectionCommand = new DelegateCommand<MaterialLibraryMenuItemVM>(this.OnItemSelected);
             foreach (string directory in Directory.GetDirectories(path))
             {
                 var subFolder = new MaterialLibraryFolderVM(directory, this) { SelectionCommand = selectionCommand };
@@ -201,6 +201,15 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
                 profile.SetMaterialLibraryLoadEditorVM(this);
                 folder.AddMaterialLibraryMenuItems(profile);
             }
+        }
+
+        /// <summary>
+        /// A chosen profile is read from its file, so the editor holds its values.
+        /// </summary>
+        private void OnItemSelected(MaterialLibraryMenuItemVM item)
+        {
+            (item as LaserProfileVM)?.LoadFromFile();
+            this.SelectedItem = item;
         }
 
         private static MaterialLibraryMenuItemVM FindItem(MaterialLibraryFolderVM folder, string filePath)

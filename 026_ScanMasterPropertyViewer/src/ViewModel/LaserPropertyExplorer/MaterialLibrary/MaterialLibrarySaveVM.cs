@@ -137,6 +137,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
                     {
                         try
                         {
+                            // The library folder is made on the first save, as the load dialog
+                            // makes it when it reads the library.
+                            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fileName));
                             this.LaserProfileVM.LaserProfile.SaveLaserProfile(fileName, (ProfileSaveOption)ApplicationPreference.Instance.LaserProfileSaveMode);
                         }
                         catch (System.IO.IOException)
