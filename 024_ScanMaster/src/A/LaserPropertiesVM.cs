@@ -138,7 +138,7 @@ namespace A
     }
 
     /// <summary>
-    /// Yes/no row. Value is read-only here, so this row passes no edits back.
+    /// Yes/no row. An edited value is passed to the owning view model with the row's setter.
     /// </summary>
     internal class LKJ : KKJ<bool>
     {
@@ -152,6 +152,10 @@ namespace A
             get
             {
                 return this.boolPropertyData.Value;
+            }
+            set
+            {
+                base.LaserPropertiesVM.WE(base.Setter, value.Value);
             }
         }
 

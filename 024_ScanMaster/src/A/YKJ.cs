@@ -1294,8 +1294,9 @@ namespace A
 
         /// <summary>
         /// Puts the effective properties on the clipboard as a LaserProfile tagged with distance
-        /// unit and laser name, so a paste into a document with other units can convert them. The
-        /// color is taken from the matching variable when the properties carry a variable name.
+        /// unit, angle unit (the properties hold degrees) and laser name, so a paste into a
+        /// document with other units can convert them. The color is taken from the matching
+        /// variable when the properties carry a variable name.
         /// </summary>
         private void CopyLaserProperties()
         {
@@ -1303,6 +1304,7 @@ namespace A
             LaserProfile laserProfile = new LaserProfile();
             Unit unit = this.LaserPropertyBinderService.ShapeDocument.Units;
             laserProfile.DistanceUnit = unit.UnitType;
+            laserProfile.AngleUnit = AngleUnitType.Degrees;
             laserProfile.Laser = this.LaserPropertyBinderService.GB.Laser.Name;
             laserProfile.LaserProperties = laserProperties;
             laserProfile.ProfileName = laserProperties.VariableName;
@@ -1446,8 +1448,8 @@ namespace A
         }
 
         /// <summary>
-        /// Replaces properties wholesale in the current scope inside one undo group. The same
-        /// instance is given to every shape, so they share one object.
+        /// Replaces properties wholesale in the current scope inside one undo group. Each shape
+        /// gets its own copy.
         /// </summary>
         private void ApplyLaserProperties(LaserProperties laserProperties)
         {
@@ -1458,7 +1460,7 @@ namespace A
                 foreach (IxtadorShape ixtadorShape in this.SelectedShapes)
                 {
                     IxtadorShape originalShape = ixtadorShape.Clone();
-                    LaserPropertiesUtilityFunctions.SetShapeLaserProperties(ixtadorShape, laserProperties);
+                    LaserPropertiesUtilityFunctions.SetShapeLaserProperties(ixtadorShape, laserProperties.Clone());
                     this.LaserPropertyBinderService.LB(originalShape, ixtadorShape, shapeCompositeIndexSearcher);
                 }
                 this.LaserPropertyBinderService.QB();
@@ -1656,6 +1658,8 @@ namespace A
 
         private void LoadMaterialLibraryItems()
         {
+            // The library folder is made on a new machine, as the library's load dialog makes it.
+            Directory.CreateDirectory(this.materialLibraryPath);
             this.Items.Clear();
             MaterialLibraryFolderVM materialLibraryFolderVM = new MaterialLibraryFolderVM(this.materialLibraryPath, this);
             this.WE(this.materialLibraryPath, materialLibraryFolderVM);
