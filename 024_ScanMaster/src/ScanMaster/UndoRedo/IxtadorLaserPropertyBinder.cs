@@ -239,14 +239,17 @@ namespace ScanMaster.UndoRedo
         }
 
         /// <summary>
-        /// Updates the property page UI.
+        /// Opens the laser variable editor with the project's laser variables, the given one
+        /// chosen; a variable added there is made of the given laser properties.
         /// </summary>
         /// <param name="transferData">The transfer data.</param>
         /// <param name="group">The group.</param>
         /// <param name="message">The message.</param>
         public void UpdatePropertyPageUi(Unit transferData, LaserProperties group, string message)
         {
-            designSpace.UpdateLaserPropertiesOnUI();
+            var view = new PropertyViewer.View.LaserPropertyExplorer.LaserVariableEditorWindow
+                { DataContext = new PropertyViewer.ViewModel.LaserPropertyExplorer.LaserVariableEditorVM(this, group, message) };
+            WindowHelper.ShowDialog(view);
         }
 
         /// <summary>
