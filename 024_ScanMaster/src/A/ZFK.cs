@@ -37,9 +37,7 @@ namespace A
             }
             string functionName = nameItem.Value;
             string editorName = services.S.ActiveEditor == null ? string.Empty : services.S.ActiveEditor.Name;
-            // A comment with no text (the engraving's before or after label) writes no comment line.
-            string commentLine = string.IsNullOrEmpty(comment) ? string.Empty : string.Format(CultureInfo.InvariantCulture, comment, editorName);
-            services.S.ScriptEditorVMCollection.First().AppendText(commentLine + string.Format(CultureInfo.InvariantCulture, template, functionName));
+            services.S.ScriptEditorVMCollection.First().AppendText(string.Format(CultureInfo.InvariantCulture, comment, editorName) + string.Format(CultureInfo.InvariantCulture, template, functionName));
             services.S.ProjectEditorDirty = true;
             return functionName;
         }
