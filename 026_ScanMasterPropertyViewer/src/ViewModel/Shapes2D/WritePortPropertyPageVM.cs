@@ -419,8 +419,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                //looping each status, if the page is high set the corresponding bit
                for (int index = statusList.Count - 1; index >= 0; index -= 1)
                {
-                  // Pins are read from last to first so pin 0 ends as the lowest bit: pins High,
-                  // Low, High give 1 + 4 = 5.
+                  // Pins are read from last to first so pin 0 ends as the lowest bit: pins Set,
+                  // Clear, Set give 1 + 4 = 5.
                   this.vPowerPortValue = this.vPowerPortValue << 1;
                   if (statusList[index] == WritePinStatus.Set)
                   {
@@ -622,7 +622,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
          {
             var writePinStatus = WritePinStatus.Clear;
 
-            // Bit 0 goes to pin 0: value 5 with 8 pins gives High, Low, High, then five Low; bits
+            // Bit 0 goes to pin 0: value 5 with 8 pins gives Set, Clear, Set, then five Clear; bits
             // above the pin count are dropped.
             if ((tempPortValue & 1) != 0)
             {
