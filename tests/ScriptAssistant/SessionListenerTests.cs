@@ -139,28 +139,12 @@ namespace Tests.ScriptAssistant
             }
         }
 
-        [Fact]
-        public void DatabaseQueryThroughOdbcGivesColumnsAndRecords()
-        {
-            using (var client = Connect())
-            {
-                var db = Call(client, 0, "NewDatabase",
-                    "Driver={PostgreSQL Unicode};Server=localhost;Port=5432;Database=scriptassistant;Uid=scriptassistant;Pwd=scriptassistant",
-                    "System.Data.Odbc");
-                Assert.Equal(1, db[0]);
-
-                var query = Call(client, (int)db[1], "ExecuteQuery", "SELECT id, name FROM parts ORDER BY id");
-                Assert.Equal(new object[] { 1, true, 2, 2, "id", "name" }, query.Where((v, i) => i != 1).ToArray());
-                Assert.Equal(new object[] { 1, 2, "mirror" }, Call(client, (int)query[1], "GetRecord", 1));
-            }
-        }
-
         // The designer's database object (024): the connection chosen in its editor makes it an
         // ODBC connection (not a file), whose string and provider the marking's script hands the
         // assistant. The script's writer DatabaseConnectivityHelper reads hidden strings from its
         // start, so the object's values are handed here as it hands them.
         [Fact]
-        public void DatabaseObjectMadeInTheEditorIsReadThroughItsConnection()
+        public void DatabaseObjectMadeInTheEditorIsQueriedThroughItsOdbcConnection()
         {
             var database = new DatabaseConnectionAutomationObject();
             var editor = (A.DatabaseConnectivityEditorVM)FormatterServices.GetUninitializedObject(typeof(A.DatabaseConnectivityEditorVM));
@@ -172,8 +156,10 @@ namespace Tests.ScriptAssistant
             {
                 var db = Call(client, 0, "NewDatabase", database.ConnectionString, database.InvariantProviderName);
                 Assert.Equal(1, db[0]);
+
                 var query = Call(client, (int)db[1], "ExecuteQuery", "SELECT id, name FROM parts ORDER BY id");
-                Assert.Equal(new object[] { 1, 1, "lens" }, Call(client, (int)query[1], "GetRecord", 0));
+                Assert.Equal(new object[] { 1, true, 2, 2, "id", "name" }, query.Where((v, i) => i != 1).ToArray());
+                Assert.Equal(new object[] { 1, 2, "mirror" }, Call(client, (int)query[1], "GetRecord", 1));
             }
         }
 
