@@ -131,7 +131,7 @@ namespace A
         }
 
         /// <summary>
-        /// Copies an image shape's geometry and its IMAGEPROPERTIES settings into a new
+        /// Copies an image shape's geometry and its ImageProperties settings into a new
         /// RasterImageShape. It returns null when a requested raster profile cannot be applied.
         /// When silent is false, that failure is also reported in a message box.
         /// </summary>
@@ -151,7 +151,7 @@ namespace A
             rasterImageShape.Height = System.Math.Abs(image.ImageHeight);
             rasterImageShape.Angle = image.ImageAngle;
             rasterImageShape.MagickImageData = image.ImageMagickImageData;
-            ScanMaster.Data.Shapes.ImageProperties property = ((IxtadorShape)image).Extender.GetProperty<ScanMaster.Data.Shapes.ImageProperties>("IMAGEPROPERTIES");
+            ScanMaster.Data.Shapes.ImageProperties property = ((IxtadorShape)image).Extender.GetProperty<ScanMaster.Data.Shapes.ImageProperties>(ScanMaster.Data.Shapes.ImageProperties.ImagePropertiesPropertyName);
             rasterImageShape.VariableName = property.VariableName;
             // DPI is converted to dots per document unit, so the device resolution follows
             // whichever unit the document uses.

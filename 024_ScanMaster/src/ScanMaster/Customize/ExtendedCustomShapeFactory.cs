@@ -54,5 +54,45 @@ namespace ScanMaster.Customize
             }
             return null;
         }
+
+        /// <summary>
+        /// A text, path text, barcode or image gets the designer's properties of its kind, with
+        /// their defaults, as it is made: the inserts, the marking and the pages read them at once.
+        /// </summary>
+        protected override void SetShapeExtender(IxtadorShape shape)
+        {
+            if (shape == null)
+            {
+                return;
+            }
+            string name;
+            object properties;
+            switch (shape.ShapeType)
+            {
+                case IxtadorShapeType.Text:
+                case IxtadorShapeType.PathText:
+                    name = TextProperties.PropertyName;
+                    properties = new TextProperties();
+                    break;
+                case IxtadorShapeType.Barcode:
+                    name = BarcodeProperties.PropertyName;
+                    properties = new BarcodeProperties();
+                    break;
+                case IxtadorShapeType.Image:
+                    name = ImageProperties.ImagePropertiesPropertyName;
+                    properties = new ImageProperties();
+                    break;
+                default:
+                    return;
+            }
+            if (shape.Extender == null)
+            {
+                shape.Extender = new PropertyExtender();
+            }
+            if (!shape.Extender.IsPropertyRegistered(name))
+            {
+                shape.Extender.RegisterProperty(name, properties);
+            }
+        }
     }
 }
