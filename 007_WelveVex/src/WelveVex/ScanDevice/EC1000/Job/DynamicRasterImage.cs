@@ -39,7 +39,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
             int stride;
             PixelFormat pixelFormat;
 
-            Bitmap bitmap = null;
+            Bitmap bitmap = Ixtador.Framework.Util.ImageUtil.GetBitmap(rasterScanCommand.MagickImageData);
             var data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, bitmap.PixelFormat);
             width = data.Width;
             height = data.Height;

@@ -788,7 +788,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                                 InitializeMacroPdf(scanCommand, scriptBuilder);
                                 break;
 
-                            case ScanCommandType.RasterImage:
+                            case ScanCommandType.DynamicRasterImage:
                                 InitializeDynamicRasterImage(scanCommand, scriptBuilder);
                                 break;
                         }

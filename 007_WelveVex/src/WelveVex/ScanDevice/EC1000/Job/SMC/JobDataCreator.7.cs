@@ -103,7 +103,6 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         /// </summary>
         private void InitializeDynamicRasterImage(ScanCommand scanCommand, StringBuilder scriptBuilder)
         {
-            // A command of any other type casts to null and fails on the first member access.
             DynamicRasterImageScanCommand dynamicRasterImageScanCommand = scanCommand as DynamicRasterImageScanCommand;
             scriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "\n"));
 
