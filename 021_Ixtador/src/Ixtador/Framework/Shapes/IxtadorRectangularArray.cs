@@ -105,8 +105,8 @@ namespace Ixtador.Framework.Shapes
 			}
 		}
 
-		public float XSpacing { get { return ColumnOffset; } set { ColumnOffset = value; } }
-		public float YSpacing { get { return RowOffset; } set { RowOffset = value; } }
+		public float XSpacing { get { return RowOffset; } set { RowOffset = value; } }
+		public float YSpacing { get { return ColumnOffset; } set { ColumnOffset = value; } }
 		public float Rotation { get { return ArrayAngle; } set { ArrayAngle = value; } }
 
 		public IList< IxtadorShape > BasicShapeList
