@@ -304,6 +304,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 case IxtadorManipulatorType.Image:
                     result = new ImagePropertyPageVM(shapeVMList, service);
                     break;
+                case IxtadorManipulatorType.PolarArray:
+                    result = new PolarArrayPropertyPageVM(shapeVMList, service);
+                    break;
 
             }
             return result;

@@ -151,6 +151,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                 case IxtadorShapeType.Spiral:
                     shapeVM = new SpiralVM();
                     break;
+                case IxtadorShapeType.PolarArray:
+                    shapeVM = new PolarArrayViewModel();
+                    break;
+                case IxtadorShapeType.RectangularArray:
+                    shapeVM = new RectangularArrayViewModel();
+                    break;
                 case DrillShape.DrillShapeType:
                     shapeVM = new DrillViewModel();
                     break;

@@ -24,6 +24,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         CutterCompensationShape,
         LeadInLeadOutShape,
         Spiral,
-        Text
+        Text,
+        PolarArray,
+        RectangularArray
     }
 }
