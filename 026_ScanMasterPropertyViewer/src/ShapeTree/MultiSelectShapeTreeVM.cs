@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using Ixtador.Forms.Cad;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.UndoRedo;
+using ScanMasterDesigner.Framework.Extensions;
+using ScanMasterDesigner.Framework.Wpf;
 
 namespace ScanMaster.PropertyViewer.ShapeTree
 {
@@ -54,7 +58,8 @@ namespace ScanMaster.PropertyViewer.ShapeTree
                 LayerItemViewModel layerItem = NewItem(new LayerItemViewModel { Layer = layer, DisplayName = layer.LayerName }, ImageItem);
                 foreach (IxtadorShape shape in layer.ShapeList)
                 {
-                    NewItem(new ShapeItemViewModel { Shape = shape, DisplayName = shape.ShapeType.ToString() }, layerItem);
+                    string name = shape.GetName();
+                    NewItem(new ShapeItemViewModel { Shape = shape, DisplayName = string.IsNullOrEmpty(name) ? shape.ShapeType.ToString() : name }, layerItem);
                 }
             }
             SetShapePropertyChange(ShapeItems.Select(item => item.Shape));
@@ -71,17 +76,44 @@ namespace ScanMaster.PropertyViewer.ShapeTree
         }
 
         /// <summary>
-        /// The nodes of the given shapes take their shapes' hidden and markable state again.
+        /// The nodes of the given shapes show their shapes' hidden and markable state again.
         /// </summary>
         public void SetShapePropertyChange(IEnumerable<IxtadorShape> shapes)
         {
             HashSet<IxtadorShape> changed = new HashSet<IxtadorShape>(shapes);
             foreach (ShapeItemViewModel item in ShapeItems.Where(item => changed.Contains(item.Shape)))
             {
-                item.IsHidden = (item.Shape.ShapeFlag & IxtadorShapeFlags.Hidden) != 0;
-                item.IsMarkable = (item.Shape.ShapeFlag & IxtadorShapeFlags.NotMarkable) == 0;
+                item.OnPropertyChanged(() => item.IsHidden);
+                item.OnPropertyChanged(() => item.IsMarkable);
                 item.RefreshTreeItemVM();
             }
+        }
+
+        /// <summary>
+        /// Adds a layer while the host allows it.
+        /// </summary>
+        public DelegateCommand AddLayerCommand => new DelegateCommand(AddLayer, () => supportive.CanAddLayer);
+
+        /// <summary>
+        /// Adds a layer after the others, named by the first free number (Layer1, Layer2..), as one
+        /// undo step of the canvas, and makes it the active layer.
+        /// </summary>
+        public void AddLayer()
+        {
+            IList<IxtadorLayer> layers = canvas.Document.LayerList;
+            int number = 1;
+            while (layers.Any(layer => layer.LayerName == A.VPK.Entity_Layer + number.ToString(CultureInfo.CurrentCulture)))
+            {
+                number++;
+            }
+            IxtadorLayer newLayer = new IxtadorLayer { LayerName = A.VPK.Entity_Layer + number.ToString(CultureInfo.CurrentCulture) };
+            UndoRedoStack stack = canvas.UndoRedoStack;
+            ActionToken token = stack.IssueNewToken(canvas.CanvasId, A.VPK.UndoRedoToken_TreeExplorer_NewLayer);
+            token.AddCommand(new LayerAddCmd(stack.RegisterTarget(canvas.Document), newLayer, layers.Count));
+            layers.Add(newLayer);
+            stack.ReturnToken(token);
+            UpdateShapeTree();
+            treeService.SelectLayer(newLayer, false);
         }
 
         public void SetSelectedShapes(IEnumerable<IxtadorShape> shapes)

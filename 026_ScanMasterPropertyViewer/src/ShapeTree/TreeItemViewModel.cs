@@ -12,6 +12,7 @@ namespace ScanMaster.PropertyViewer.ShapeTree
     using System.Windows.Threading;
     using ScanMasterDesigner.Framework.UsersAndGroups;
     using ScanMasterDesigner.Framework.Wpf;
+    using ScanMasterDesigner.Framework.Wpf.Controls;
     using ScanMasterDesigner.Framework.Wpf.TreeViewHelper;
 
     /// <summary>
@@ -155,6 +156,26 @@ namespace ScanMaster.PropertyViewer.ShapeTree
 
         public virtual void RenameSelectedItem()
         {
+        }
+
+        /// <summary>
+        /// Asks for the item's new name in the input box, its display name given; null when the
+        /// box is cancelled. The name is checked as an entity name of the kind, then by the
+        /// check given (an error text, or null for none).
+        /// </summary>
+        protected string AskNewName(string entityName, Func<string, string> check)
+        {
+            InputBox inputBox = new InputBox { Title = A.VPK.PropertyViewer_EnterNewName };
+            InputBoxStringDataItem input = inputBox.AddInputBoxDataItem(A.VPK.Entity_Name, DisplayName, newName =>
+            {
+                string error;
+                if (!ScanMasterDesigner.Framework.UserTextInputValidator.IsValidShapeOrLayerEntityName(newName, entityName, out error))
+                {
+                    return error;
+                }
+                return check?.Invoke(newName);
+            });
+            return WindowHelper.ShowDialog(inputBox) == true ? input.Value : null;
         }
 
         #region IShapeNode Members

@@ -47,5 +47,13 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// OK accepts the values: the box closes with a true dialog result.
+        /// </summary>
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
     }
 }
