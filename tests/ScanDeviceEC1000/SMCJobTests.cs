@@ -101,6 +101,39 @@ namespace Tests.ScanDeviceEC1000
             }
         }
 
+        // ImageMagick's native library does not load beside Mono's GDI+ here, so the image is its
+        // raw pixels: 8 x 6, grey, one dot a millimetre, scanned row by row.
+        [Fact]
+        public void ARasterImageReachesTheControllerOneRasterLineAPixelRow()
+        {
+            SMCDevice device = ConnectedDevice();
+            try
+            {
+                while (m_oFixture.Controller.Jobs.TryDequeue(out _)) { }
+                var document = new ScanDocument(device, DistanceUnit.Millimeters);
+                VectorImage image = document.CreateVectorImage("Raster", DistanceUnit.Millimeters);
+                image.SetLaserProperties(new LaserParameters { MarkingSpeed = 100, JumpSpeed = 1000, RepeatCount = 1 });
+                image.AddRasterImage(new RasterImageShape
+                {
+                    RawImageData = Enumerable.Repeat(new byte[] { 128, 0 }, 48).SelectMany(pixel => pixel).ToArray(),
+                    Width = 8, Height = 6, DotsPerUnitLengthHorizontal = 1, DotsPerUnitLengthVertical = 1,
+                    PixelModulation = PixelModulation.JumpAndFire, RasterScanningDirection = RasterScanningDirection.TopToBottom,
+                });
+                document.StartScanning();
+                byte[] job = null;
+                for (int i = 0; i < 50 && !m_oFixture.Controller.Jobs.TryDequeue(out job); i++)
+                    Thread.Sleep(100);
+
+                byte[] raster = Assert.Single(Segments(job), s => s.Key == 2).Value;
+                Assert.Equal(0xD005, BitConverter.ToInt32(raster, 0));
+                Assert.Equal(6, Enumerable.Range(0, raster.Length - 3).Count(i => BitConverter.ToInt32(raster, i) == 0xD107));
+            }
+            finally
+            {
+                device.Disconnect();
+            }
+        }
+
         [Fact]
         public void StoredDocumentArrivesAsAJobFile()
         {
