@@ -57,15 +57,50 @@ namespace ScanMaster.Customize
         }
 
         /// <summary>
+        /// A text, path text, barcode or image gets the designer's properties of its kind, with
+        /// their defaults, as it is made: the inserts, the marking and the pages read them at once.
         /// A new dot, delay or wait for input carries the dot duration (in microseconds) that the
         /// marking and their property pages read: 1000, as the surface marking takes for a dot
         /// that holds none.
         /// </summary>
         protected override void SetShapeExtender(IxtadorShape shape)
         {
+            if (shape == null)
+            {
+                return;
+            }
             if (shape is IxtadorDot || shape is IxtadorDelay || shape is IxtadorWaitForIO)
             {
                 ShapePropertyUtil.UnProtectedSetProperties(shape, ExtendedPropertyNames.DotDurationName, 1000);
+                return;
+            }
+            string name;
+            object properties;
+            switch (shape.ShapeType)
+            {
+                case IxtadorShapeType.Text:
+                case IxtadorShapeType.PathText:
+                    name = TextProperties.PropertyName;
+                    properties = new TextProperties();
+                    break;
+                case IxtadorShapeType.Barcode:
+                    name = BarcodeProperties.PropertyName;
+                    properties = new BarcodeProperties();
+                    break;
+                case IxtadorShapeType.Image:
+                    name = ImageProperties.ImagePropertiesPropertyName;
+                    properties = new ImageProperties();
+                    break;
+                default:
+                    return;
+            }
+            if (shape.Extender == null)
+            {
+                shape.Extender = new PropertyExtender();
+            }
+            if (!shape.Extender.IsPropertyRegistered(name))
+            {
+                shape.Extender.RegisterProperty(name, properties);
             }
         }
     }

@@ -316,6 +316,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 case IxtadorManipulatorType.WritePort:
                     result = new Shapes2D.WritePortPropertyPageVM(shapeVMList, service);
                     break;
+                case IxtadorManipulatorType.PolarArray:
+                    result = new PolarArrayPropertyPageVM(shapeVMList, service);
+                    break;
 
             }
             return result;

@@ -25,6 +25,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         LeadInLeadOutShape,
         Spiral,
         Text,
-        ScanCommand
+        ScanCommand,
+        PolarArray,
+        RectangularArray
     }
 }
