@@ -329,22 +329,23 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private IxtadorPoint CalculatePosLine()
         {
-            // The X spacing hotspot lies one YSpacing from the base corner along the rotation
-            // direction. A negative value puts it on the opposite side.
+            // The X spacing hotspot lies one XSpacing from the base corner along the rotation
+            // direction, where the array's next copy along X stands. A negative value puts it on
+            // the opposite side.
             IxtadorPoint refPoint = CalculateLCorner();
 
-            refPoint.Offset(this.editingArray.YSpacing * (float)System.Math.Cos(-this.editingArray.Rotation),
-                this.editingArray.YSpacing * (float)System.Math.Sin(-this.editingArray.Rotation));
+            refPoint.Offset(this.editingArray.XSpacing * (float)System.Math.Cos(-this.editingArray.Rotation),
+                this.editingArray.XSpacing * (float)System.Math.Sin(-this.editingArray.Rotation));
             return refPoint;
         }
         private IxtadorPoint CalculatePosLine1()
         {
-            // The Y spacing hotspot lies one XSpacing from the base corner along the
+            // The Y spacing hotspot lies one YSpacing from the base corner along the
             // perpendicular, so its place changes as the spacing changes.
             IxtadorPoint refPoint = CalculateLCorner();
 
-            refPoint.Offset(this.editingArray.XSpacing * (float)System.Math.Sin(-this.editingArray.Rotation),
-                -this.editingArray.XSpacing * (float)System.Math.Cos(-this.editingArray.Rotation));
+            refPoint.Offset(this.editingArray.YSpacing * (float)System.Math.Sin(-this.editingArray.Rotation),
+                -this.editingArray.YSpacing * (float)System.Math.Cos(-this.editingArray.Rotation));
             return refPoint;
         }
         /// <summary>
@@ -783,7 +784,7 @@ namespace Ixtador.Forms.Cad.Edit
                             float angle = lCorner.AngleBetweenPoints(y1);
                             // The length direction follows the sign of the spacing, so the typed
                             // length keeps the sign the array already has.
-                            if (this.editingArray.YSpacing < 0)
+                            if (this.editingArray.XSpacing < 0)
                             {
                                 angle = angle + (float)System.Math.PI;
                             }
@@ -800,7 +801,7 @@ namespace Ixtador.Forms.Cad.Edit
                             this.lGettingAction.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this.OnLengthResult);
                             this.IActionReceiver.PushAction(this.lGettingAction);
                             float angle1 = lCorner.AngleBetweenPoints(x1);
-                            if (this.editingArray.XSpacing < 0) angle1 = angle1 + (float)System.Math.PI;
+                            if (this.editingArray.YSpacing < 0) angle1 = angle1 + (float)System.Math.PI;
                             this.lGettingAction.Initialize(this.IActionReceiver, lCorner, angle1, new System.EventHandler<LengthValidationEventArgs>(this.OnLengthValidate));
 
                             mouseEventArgs.Cancel = true;
