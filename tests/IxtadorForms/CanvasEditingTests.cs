@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Ixtador.Forms;
 using Ixtador.Forms.Cad;
 using Ixtador.Forms.Cad.Dialog;
+using Ixtador.Forms.Cad.Edit;
 using Ixtador.Forms.Cad.Factory;
 using Ixtador.Forms.Cad.Rulers;
 using Ixtador.Forms.Cad.Snap;
@@ -115,6 +116,32 @@ namespace Tests.IxtadorForms
             Assert.True(CanvasCursors.GetCursor(CanvasCursorType.ClosedHand) == canvas.Cursor);
             Mouse(canvas, "Move", MouseButtons.Left, 30, 0);
             Assert.Equal(-30f, canvas.ViewOriginX, 3);
+        }
+
+        // A picked rectangular array shows its X spacing handle one X spacing along X from the
+        // outline's base corner (10, 0), where its next copy along X ends, and its Y spacing handle
+        // one Y spacing down; pressed, the X handle starts the X spacing's edit.
+        [Fact]
+        public void ARectangularArraysSpacingHandlesStandAtTheSpacingsTheyEdit()
+        {
+            Canvas canvas = NewCanvas();
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.EndPoint = new IxtadorPoint(10, 0);
+            var array = (IxtadorRectangularArray)ShapeFactory.CreateShape(IxtadorShapeType.RectangularArray);
+            array.BasicShapeList.Add(line);
+            array.RowCount = 2;
+            array.ColumnCount = 2;
+            array.XSpacing = 30;
+            array.YSpacing = 20;
+            canvas.AddNewShapes(array);
+
+            Click(canvas, 5, 0);
+            var editing = (RectangularArrayEditingAction)typeof(Canvas).GetProperty("TopAction", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(canvas);
+            Assert.True(editing.OnHotspots(40, 0));
+            Assert.True(editing.OnHotspots(10, -20));
+            Assert.False(editing.OnHotspots(30, 0));
+            Mouse(canvas, "Down", MouseButtons.Left, 40, 0);
+            Assert.Equal("EditingXSpacing", typeof(RectangularArrayEditingAction).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editing).ToString());
         }
 
         // Three clicks of a polyline end as an open polyline by Enter, by Escape and by its end
