@@ -88,5 +88,35 @@ namespace Tests.PropertyViewer
                 }
             }
         }
+
+        [Fact]
+        public void AFolderIsAddedToTheProfileMenuByItsLinkAndRemovedAgain()
+        {
+            string profileFolder = ApplicationFolders.ProfileFolder;
+            string folder = Path.Combine(Path.GetTempPath(), "matlibmenu-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                ApplicationFolders.ProfileFolder = folder;
+                Directory.CreateDirectory(Path.Combine(folder, "Laser Profiles", "Steel"));
+                var steel = (MaterialLibraryFolderVM)new MaterialLibraryLoadEditorVM(null, Unit.Millimeters, false, false).RootFolder.Items[0];
+                string config = Path.Combine(steel.FilePath, "DirConfig.xml");
+
+                steel.AddRemoveFoldersCommand.Execute(null);
+                Assert.True(File.Exists(config));
+                Assert.Equal("Remove this folder from profile menu", steel.LinkContent);
+
+                steel.AddRemoveFoldersCommand.Execute(null);
+                Assert.False(File.Exists(config));
+                Assert.Equal("Show this folder in profile menu", steel.LinkContent);
+            }
+            finally
+            {
+                ApplicationFolders.ProfileFolder = profileFolder;
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
     }
 }
