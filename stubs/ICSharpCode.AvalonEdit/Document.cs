@@ -53,6 +53,9 @@ namespace ICSharpCode.AvalonEdit.Document
         public string RemovedText { get; }
 
         public string InsertedText { get; }
+
+        /// <summary>Where an offset stands after the change: one after the removed text moves with the text after it, one inside it stays within the inserted text.</summary>
+        internal int GetNewOffset(int offset) => offset > Offset && offset >= Offset + RemovedText.Length ? offset + InsertedText.Length - RemovedText.Length : Math.Min(offset, Offset + InsertedText.Length);
     }
 
     public interface IUndoableOperation

@@ -216,11 +216,13 @@ namespace ICSharpCode.AvalonEdit.Editing
             {
                 if (document != null)
                 {
+                    document.Changed -= OnDocumentChanged;
                     document.TextChanged -= OnDocumentTextChanged;
                 }
                 document = value;
                 if (document != null)
                 {
+                    document.Changed += OnDocumentChanged;
                     document.TextChanged += OnDocumentTextChanged;
                 }
                 OnDocumentTextChanged(this, EventArgs.Empty);
@@ -502,6 +504,15 @@ namespace ICSharpCode.AvalonEdit.Editing
             InvalidateMeasure();
         }
 
+        /// <summary>The selection and the caret keep to the text they stood at.</summary>
+        private void OnDocumentChanged(object sender, DocumentChangeEventArgs e)
+        {
+            int selectionEnd = e.GetNewOffset(selectionStart + selectionLength);
+            selectionStart = e.GetNewOffset(selectionStart);
+            selectionLength = selectionEnd - selectionStart;
+            Caret.OnDocumentChanged(e);
+        }
+
         private void OnDocumentTextChanged(object sender, EventArgs e)
         {
             InvalidateMeasure();
@@ -613,6 +624,8 @@ namespace ICSharpCode.AvalonEdit.Editing
                 }
             }
         }
+
+        internal void OnDocumentChanged(DocumentChangeEventArgs e) => Offset = e.GetNewOffset(offset);
 
         public int Line => textArea.Document == null ? 1 : textArea.Document.GetLineByOffset(Offset).LineNumber;
 
