@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
+using EC1000ScriptAssistant.Logging;
 using Ixtador.Forms;
 using Ixtador.Forms.Cad;
 using Ixtador.Forms.Cad.Dialog;
@@ -25,7 +26,7 @@ namespace Tests.ScanMasterDesigner
     /// explorer) and shows its controls inside their parents and apart from each other, with its
     /// OK and Cancel buttons inside the dialog. The user dialogs' permission lists read hidden
     /// strings (RuleMatrix): the user dialog is laid out before it fills them, the job file
-    /// editor has no users to list.
+    /// editor has no users to list, the script assistant's log window no logs.
     /// </summary>
     public class DialogLayoutTests
     {
@@ -34,7 +35,7 @@ namespace Tests.ScanMasterDesigner
             foreach (string name in new[] { "JoiningTolerance", "SimplifyPolylinesTolerance", "OverlapRemoving", "Mirroring", "Divide",
                 "HatchingInserting", "HatchingEditing", "BezierPathFreehandSmoothness", "CurveFitting",
                 "ChangePassword", "EntityRename", "AddNewUserRole", "UserFileBrowser", "UserJobFileEditor", "ManageJobData",
-                "UploadJob", "ControllerConfigurationPage" })
+                "UploadJob", "ControllerConfigurationPage", "LoggerView" })
                 yield return new object[] { name };
         }
 
@@ -66,10 +67,20 @@ namespace Tests.ScanMasterDesigner
                     DeviceConfigurationVM viewModel = ConfigurationPageFactory.CreateViewModel(
                         new ControllerConfiguration().Serialize(DeviceType.SMC), "ControlConfig.xml", ConfigurationCategory.ControllerConfiguration, services);
                     return LaidOut(typeof(ControlConfigurationPropertyPagesSMC), viewModel, services);
+                case "LoggerView":
+                    return new LoggerView(new NoLogs());
                 default:
                     var kind = (CanvasDialogType)Enum.Parse(typeof(CanvasDialogType), name);
                     return (Control)new CanvasDialogFactory().CreateDialog(kind);
             }
+        }
+
+        private class NoLogs : ILoggerManagerServices
+        {
+            public List<Filter> MessageFilters { get; } = new List<Filter>();
+            public List<Log> LogList { get; } = new List<Log>();
+            public IEnumerable<Log> GetSelectedLogs() => LogList;
+            public void SaveLog() { }
         }
 
         // The upload dialog and the controller's configuration page go on, after their layout, to
