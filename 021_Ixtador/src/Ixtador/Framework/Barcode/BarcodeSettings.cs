@@ -22,6 +22,7 @@ namespace Ixtador.Framework.Barcode
 		protected BarcodeSettings()
 		{
 			text = string.Empty;
+			hatchPattern = new DotBarcodeHatchPattern();
 		}
 
 		public virtual BarcodeType BarcodeType
@@ -184,8 +185,8 @@ namespace Ixtador.Framework.Barcode
 		}
 
 		/// <summary>
-		/// Reads what Serialize writes. A stored hatch pattern is read by a pattern of the same
-		/// kind as the current one, which must therefore be set beforehand.
+		/// Reads what Serialize writes. A stored hatch pattern is read into a new pattern of the
+		/// kind its type code names.
 		/// </summary>
 		public virtual void Deserialize(BinaryReader reader, float deserializeVersion)
 		{
@@ -195,7 +196,14 @@ namespace Ixtador.Framework.Barcode
 			invertImage = reader.ReadBoolean();
 			if (reader.ReadBoolean())
 			{
-				reader.ReadInt16();
+				switch ((BarcodeHatchPatternType)reader.ReadInt16())
+				{
+					case BarcodeHatchPatternType.Dot: hatchPattern = new DotBarcodeHatchPattern(); break;
+					case BarcodeHatchPatternType.Helix: hatchPattern = new HelixBarcodeHatchPattern(); break;
+					case BarcodeHatchPatternType.Line: hatchPattern = new LineBarcodeHatchPattern(); break;
+					case BarcodeHatchPatternType.Circle: hatchPattern = new CircleBarcodeHatchPattern(); break;
+					case BarcodeHatchPatternType.DotCircle: hatchPattern = new DotCircleBarcodeHatchPattern(); break;
+				}
 				hatchPattern.Deserialize(reader, deserializeVersion);
 			}
 			quietZone = reader.ReadBoolean();
