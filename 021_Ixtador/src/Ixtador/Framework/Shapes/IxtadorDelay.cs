@@ -104,8 +104,6 @@ namespace Ixtador.Framework.Shapes
             }
         }
 
-        private int TriggerType { get; set; }
-
         private IxtadorPoint m_endPoint
         {
             get;
@@ -140,7 +138,7 @@ namespace Ixtador.Framework.Shapes
 
         /// <summary>
         /// Copies point values into this object's own instances, so the source and the copy share
-        /// no points, then the delay's time, wait type, location and trigger.
+        /// no points, then the delay's time, wait type and location.
         /// </summary>
         protected override void CopyShape(IxtadorShape sourceShape)
         {
@@ -152,12 +150,11 @@ namespace Ixtador.Framework.Shapes
             this._x = ixtadorDelay._x;
             this._y = ixtadorDelay._y;
             this._angle = ixtadorDelay._angle;
-            this.TriggerType = ixtadorDelay.TriggerType;
         }
 
         /// <summary>
-        /// The order must match Serialize. TriggerType is read only when its flag is true, which
-        /// Serialize always writes.
+        /// The order must match Serialize. The delay's time is read only when its flag is true,
+        /// which Serialize always writes.
         /// </summary>
         public override void Deserialize(BinaryReader reader, float deserializeVersion)
         {
@@ -180,7 +177,7 @@ namespace Ixtador.Framework.Shapes
             }
             if (reader.ReadBoolean())
             {
-                this.TriggerType = reader.ReadInt32();
+                this.SleepParameterValue = reader.ReadInt32();
             }
         }
 
@@ -206,7 +203,7 @@ namespace Ixtador.Framework.Shapes
                 this.m_endPoint.Serialize(writer);
             }
             writer.Write(true);
-            writer.Write((int)this.TriggerType);
+            writer.Write((int)this.SleepParameterValue);
         }
 
         public override string ToString()
