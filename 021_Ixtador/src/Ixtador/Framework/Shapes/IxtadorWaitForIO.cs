@@ -125,15 +125,22 @@ namespace Ixtador.Framework.Shapes
         }
 
         /// <summary>
-        /// Copies only the start and end points; pin, trigger, wait time and debounce time keep
-        /// this shape's own values. IxtadorPoint.Assign writes into the existing point objects,
-        /// which are null after loading a file that stored no point.
+        /// Copies the start and end points, then the pin, trigger, wait time, debounce time and
+        /// location. IxtadorPoint.Assign writes into the existing point objects, which are null
+        /// after loading a file that stored no point.
         /// </summary>
         protected override void CopyShape(IxtadorShape sourceShape)
         {
             IxtadorWaitForIO sourceWait = (IxtadorWaitForIO)sourceShape;
             IxtadorPoint.Assign(this.EndPoint, sourceWait.EndPoint);
             IxtadorPoint.Assign(this.StartPoint, sourceWait.StartPoint);
+            this.m_selectedPin = sourceWait.m_selectedPin;
+            this.m_selectedTrigger = sourceWait.m_selectedTrigger;
+            this.m_waitTime = sourceWait.m_waitTime;
+            this.m_debouncedTime = sourceWait.m_debouncedTime;
+            this.m_x = sourceWait.m_x;
+            this.m_y = sourceWait.m_y;
+            this.m_z = sourceWait.m_z;
         }
 
         public override string ToString()

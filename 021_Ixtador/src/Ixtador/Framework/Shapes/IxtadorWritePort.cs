@@ -134,13 +134,16 @@ namespace Ixtador.Framework.Shapes
         }
                
         /// <summary>
-        /// Copies the style and pin states only; the list items are enum values, so the two shapes
-        /// do not share state. The list is cleared before copying, so copying a shape onto itself
-        /// would leave it empty.
+        /// Copies the location, style and pin states; the list items are enum values, so the two
+        /// shapes do not share state. The list is cleared before copying, so copying a shape onto
+        /// itself would leave it empty.
         /// </summary>
         protected override void CopyShape(IxtadorShape sourceShape)
         {
             IxtadorWritePort sourceWrite = (IxtadorWritePort)sourceShape;
+            this.m_x = sourceWrite.m_x;
+            this.m_y = sourceWrite.m_y;
+            this.m_z = sourceWrite.m_z;
             this.m_writePortStyle = sourceWrite.WritePortStyle;
             this.m_stausList.Clear();
 
