@@ -189,10 +189,10 @@ namespace Ixtador.Forms.Cad.Edit
             float rotate = this.editingArray.Rotation;
             float baseDistX = this.arrayRect.Width;
             float baseDistY = this.arrayRect.Height;
-            float dxAbs = System.Math.Abs(this.editingArray.XSpacing);
-            float dyAbs = System.Math.Abs(this.editingArray.YSpacing);
-            int numX = this.editingArray.ColumnCount;
-            int numY = this.editingArray.RowCount;
+            float dxAbs = System.Math.Abs(this.editingArray.YSpacing);
+            float dyAbs = System.Math.Abs(this.editingArray.XSpacing);
+            int numX = this.editingArray.RowCount;
+            int numY = this.editingArray.ColumnCount;
             if (this.editingArray.XSpacing < 0 && this.editingArray.YSpacing < 0)
             {
                 rotate = rotate + (float)System.Math.PI;
@@ -200,8 +200,8 @@ namespace Ixtador.Forms.Cad.Edit
             else if (this.editingArray.XSpacing < 0)
             {
                 rotate = rotate + (float)(System.Math.PI / 2);
-                // When only one spacing is negative the frame is a quarter turn round, so the Y
-                // spacing and the column count take the roles of the X spacing and the row count.
+                // When only one spacing is negative the frame is a quarter turn round, so the X
+                // spacing and the row count take the roles of the Y spacing and the column count.
                 dxAbs = dyAbs;
                 numY = numX;
             }
@@ -263,13 +263,13 @@ namespace Ixtador.Forms.Cad.Edit
             float baseDistY = this.arrayRect.Height;
             float dxAbs = System.Math.Abs(this.editingArray.XSpacing);
             float dyAbs = System.Math.Abs(this.editingArray.YSpacing);
-            int numX = this.editingArray.ColumnCount;
-            int numY = this.editingArray.RowCount;
+            int numX = this.editingArray.RowCount;
+            int numY = this.editingArray.ColumnCount;
             float cosir = (float)System.Math.Cos(-rotate);
             float sinir = (float)System.Math.Sin(-rotate);
             rotate = MathUtil.GetAngleInZeroTo2PI(this.editingArray.Rotation);
-            float rowLength = dyAbs * (numX - 1);
-            float colLength = dxAbs * (numY - 1);
+            float rowLength = dxAbs * (numX - 1);
+            float colLength = dyAbs * (numY - 1);
             float k;
             float u;
             if (rotate >= 0 && rotate <= HalfPi)
@@ -306,12 +306,12 @@ namespace Ixtador.Forms.Cad.Edit
                 x = start.X - k * cosir;
                 y = start.Y - k * sinir;
             }
-            else if (xNegative)
+            else if (yNegative)
             {
                 x = start.X - u * sinir;
                 y = start.Y + u * cosir;
             }
-            else if (yNegative)
+            else if (xNegative)
             {
                 x = start.X + u * sinir;
                 y = start.Y - u * cosir;
@@ -416,26 +416,26 @@ namespace Ixtador.Forms.Cad.Edit
         {
             float num = -1;
 
-            if (this.editingArray.XSpacing != 0)
+            if (this.editingArray.YSpacing != 0)
             {
                 float cosir = (float)System.Math.Cos(-this.editingArray.Rotation);
                 float sinir = (float)System.Math.Sin(-this.editingArray.Rotation);
                 float rotate = MathUtil.GetAngleInZeroTo2PI(this.editingArray.Rotation);
                 if (rotate >= 0 && rotate <= HalfPi)
                 {
-                    num = (xValue - this.arrayRect.Width * sinir + this.arrayRect.Height * cosir) / this.editingArray.XSpacing;
+                    num = (xValue - this.arrayRect.Width * sinir + this.arrayRect.Height * cosir) / this.editingArray.YSpacing;
                 }
                 else if (rotate > HalfPi && rotate <= System.Math.PI)
                 {
-                    num = (xValue + this.arrayRect.Width * sinir + this.arrayRect.Height * cosir) / this.editingArray.XSpacing;
+                    num = (xValue + this.arrayRect.Width * sinir + this.arrayRect.Height * cosir) / this.editingArray.YSpacing;
                 }
                 else if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
                 {
-                    num = (xValue + this.arrayRect.Width * sinir - this.arrayRect.Height * cosir) / this.editingArray.XSpacing;
+                    num = (xValue + this.arrayRect.Width * sinir - this.arrayRect.Height * cosir) / this.editingArray.YSpacing;
                 }
                 else if (rotate > ThreeHalfPi && rotate <= TwoPi)
                 {
-                    num = (xValue - this.arrayRect.Width * sinir - this.arrayRect.Height * cosir) / this.editingArray.XSpacing;
+                    num = (xValue - this.arrayRect.Width * sinir - this.arrayRect.Height * cosir) / this.editingArray.YSpacing;
                 }
                 // Abs makes a drag on either side of the base corner give a positive count.
                 num = System.Math.Abs(num) + 1;
@@ -446,26 +446,26 @@ namespace Ixtador.Forms.Cad.Edit
         private int XDist(float yValue)
         {
             float num = -1;
-            if (this.editingArray.YSpacing != 0)
+            if (this.editingArray.XSpacing != 0)
             {
                 float cosir = (float)System.Math.Cos(-this.editingArray.Rotation);
                 float sinir = (float)System.Math.Sin(-this.editingArray.Rotation);
                 float rotate = MathUtil.GetAngleInZeroTo2PI(this.editingArray.Rotation);
                 if (rotate >= 0 && rotate <= HalfPi)
                 {
-                    num = (yValue + this.arrayRect.Width * cosir - this.arrayRect.Height * sinir) / this.editingArray.YSpacing;
+                    num = (yValue + this.arrayRect.Width * cosir - this.arrayRect.Height * sinir) / this.editingArray.XSpacing;
                 }
                 else if (rotate > HalfPi && rotate <= System.Math.PI)
                 {
-                    num = (yValue + this.arrayRect.Width * cosir + this.arrayRect.Height * sinir) / this.editingArray.YSpacing;
+                    num = (yValue + this.arrayRect.Width * cosir + this.arrayRect.Height * sinir) / this.editingArray.XSpacing;
                 }
                 else if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
                 {
-                    num = (yValue - this.arrayRect.Width * cosir + this.arrayRect.Height * sinir) / this.editingArray.YSpacing;
+                    num = (yValue - this.arrayRect.Width * cosir + this.arrayRect.Height * sinir) / this.editingArray.XSpacing;
                 }
                 else if (rotate > ThreeHalfPi && rotate <= TwoPi)
                 {
-                    num = (yValue - this.arrayRect.Width * cosir - this.arrayRect.Height * sinir) / this.editingArray.YSpacing;
+                    num = (yValue - this.arrayRect.Width * cosir - this.arrayRect.Height * sinir) / this.editingArray.XSpacing;
                 }
                 num = System.Math.Abs(num) + 1;
             }
@@ -537,10 +537,10 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (this.state == EditState.EditingColumnCount)
                 {
-                    // The picked point is turned into a signed distance measured at a right angle
-                    // to the rotation, which is the axis YDist maps to columns. Rows use the
-                    // rotation axis itself.
-                    float angle = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation + (float)(System.Math.PI / 2), this.pGettingAction.AcquiredPoint);
+                    // The picked point is turned into its distance from the rotation axis, along
+                    // the array's Y, which YDist maps to columns. Rows use the distance at a right
+                    // angle to it, along the array's X.
+                    float angle = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation, this.pGettingAction.AcquiredPoint);
                     int num = this.YDist(angle);
                     // A count of zero or less means the spacing was zero, so no undo entry is
                     // made. The edit still ends and the view is redrawn.
@@ -559,7 +559,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (this.state == EditState.EditingRowCount)
                 {
-                    float angle1 = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation,
+                    float angle1 = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation + (float)(System.Math.PI / 2),
                         this.pGettingAction.AcquiredPoint);
                     int num1 = this.XDist(angle1);
                     if (num1 > 0)
@@ -900,13 +900,13 @@ namespace Ixtador.Forms.Cad.Edit
                     // Live preview: the same count mapping as OnArrayRowOrColFinished, but only
                     // currentArray is changed, so nothing reaches undo until the pick is
                     // confirmed.
-                    float angle = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation + (float)(System.Math.PI / 2), this.pGettingAction.AcquiredPoint);
+                    float angle = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation, this.pGettingAction.AcquiredPoint);
                     int num = this.YDist(angle);
                     if (num > 0) this.currentArray.ColumnCount = num;
                 }
                 else if (state == EditState.EditingRowCount)
                 {
-                    float angle2 = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation, this.pGettingAction.AcquiredPoint);
+                    float angle2 = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation + (float)(System.Math.PI / 2), this.pGettingAction.AcquiredPoint);
                     int num2 = this.XDist(angle2);
                     if (num2 > 0) this.currentArray.RowCount = num2;
                 }
