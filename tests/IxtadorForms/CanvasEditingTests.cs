@@ -118,29 +118,42 @@ namespace Tests.IxtadorForms
             Assert.Equal(-30f, canvas.ViewOriginX, 3);
         }
 
-        // A picked rectangular array shows its X spacing handle one X spacing along X from the
-        // outline's base corner (10, 0), where its next copy along X ends, and its Y spacing handle
-        // one Y spacing down; pressed, the X handle starts the X spacing's edit.
+        // A picked rectangular array of a dot, 2 rows 10 apart along X and 4 columns 5 apart down
+        // (copies to x = 10, y = -15), shows its X spacing handle one X spacing along X from the
+        // outline's base corner (0, 0) and its Y spacing handle one Y spacing down; its outline
+        // reaches the copies' ends, and the count arrow 6 units beside each end sets the count
+        // along its own axis: the -Y one, dragged two Y spacings further down, 6 columns, the X one,
+        // dragged two X spacings along X, 4 rows. With the Y spacing turned negative the columns
+        // and the outline run up, to y = 25. Pressed, the X handle starts the X spacing's edit.
         [Fact]
-        public void ARectangularArraysSpacingHandlesStandAtTheSpacingsTheyEdit()
+        public void ARectangularArraysHandlesAndCountArrowsFollowItsLayout()
         {
             Canvas canvas = NewCanvas();
-            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
-            line.EndPoint = new IxtadorPoint(10, 0);
             var array = (IxtadorRectangularArray)ShapeFactory.CreateShape(IxtadorShapeType.RectangularArray);
-            array.BasicShapeList.Add(line);
+            array.BasicShapeList.Add(ShapeFactory.CreateShape(IxtadorShapeType.Dot));
             array.RowCount = 2;
-            array.ColumnCount = 2;
-            array.XSpacing = 30;
-            array.YSpacing = 20;
+            array.ColumnCount = 4;
+            array.XSpacing = 10;
+            array.YSpacing = 5;
             canvas.AddNewShapes(array);
 
-            Click(canvas, 5, 0);
+            Click(canvas, 0, 0);
             var editing = (RectangularArrayEditingAction)typeof(Canvas).GetProperty("TopAction", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(canvas);
-            Assert.True(editing.OnHotspots(40, 0));
-            Assert.True(editing.OnHotspots(10, -20));
-            Assert.False(editing.OnHotspots(30, 0));
-            Mouse(canvas, "Down", MouseButtons.Left, 40, 0);
+            Assert.True(editing.OnHotspots(10, 0));
+            Assert.True(editing.OnHotspots(0, -5));
+            Assert.False(editing.OnHotspots(5, 0));
+            Assert.True(editing.OnHotspots(0, -15));
+            Mouse(canvas, "Down", MouseButtons.Left, -6, -15);
+            Click(canvas, -6, -25);
+            Click(canvas, 0, 0);
+            Mouse(canvas, "Down", MouseButtons.Left, 10, 6);
+            Click(canvas, 30, 6);
+            Assert.Equal(new[] { 4, 6 }, new[] { array.RowCount, array.ColumnCount });
+            array.YSpacing = -5;
+            Click(canvas, 0, 0);
+            editing = (RectangularArrayEditingAction)typeof(Canvas).GetProperty("TopAction", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(canvas);
+            Assert.True(editing.OnHotspots(0, 25));
+            Mouse(canvas, "Down", MouseButtons.Left, 10, 0);
             Assert.Equal("EditingXSpacing", typeof(RectangularArrayEditingAction).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editing).ToString());
         }
 
