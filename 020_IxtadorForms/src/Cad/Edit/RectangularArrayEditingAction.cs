@@ -134,9 +134,10 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool ShapeRotatable => true;
 
         /// <summary>
-        /// Finds the base corner of the outline from arrayRect and the rotation. A negative spacing
-        /// turns the frame by a quarter or half turn first, so the same four quadrant formulas
-        /// serve every sign combination.
+        /// Finds the base corner of the outline from arrayRect and the rotation: the corner of the
+        /// element box's outline in the array's frame that lies least along its X and most along
+        /// its Y. A negative spacing turns the frame by a quarter or half turn first, so the same
+        /// four quadrant formulas serve every sign combination.
         /// </summary>
         private IxtadorPoint CalculateLCorner()
         {
@@ -156,7 +157,7 @@ namespace Ixtador.Forms.Cad.Edit
             rotate = MathUtil.GetAngleInZeroTo2PI(rotate);
             float baseDistX = this.arrayRect.Width;
             float baseDistY = this.arrayRect.Height;
-            if (rotate >= 0 && rotate <= HalfPi)
+            if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
             {
                 x = (this.arrayRect.LowerLeftCorner.X) + baseDistX * cosir * cosir;
                 y = (this.arrayRect.LowerLeftCorner.Y) + baseDistX * cosir * sinir;
@@ -166,7 +167,7 @@ namespace Ixtador.Forms.Cad.Edit
                 x = (this.arrayRect.LowerLeftCorner.X) + baseDistX + baseDistY * cosir * sinir;
                 y = (this.arrayRect.LowerLeftCorner.Y) + baseDistY * sinir * sinir;
             }
-            else if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
+            else if (rotate >= 0 && rotate <= HalfPi)
             {
                 x = (this.arrayRect.LowerLeftCorner.X) + baseDistX * sinir * sinir;
                 y = (this.arrayRect.LowerLeftCorner.Y) + baseDistY - baseDistX * cosir * sinir;
@@ -216,7 +217,7 @@ namespace Ixtador.Forms.Cad.Edit
             float sinir = (float)System.Math.Sin(-rotate);
             rotate = MathUtil.GetAngleInZeroTo2PI(rotate);
             IxtadorPoint center = CalculateLCorner();
-            if (rotate >= 0 && rotate <= HalfPi)
+            if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
             {
                 x = (center.X) + (dxAbs * (numY - 1) + baseDistX * sinir - baseDistY * cosir) * sinir;
                 y = (center.Y) - (dxAbs * (numY - 1) + baseDistX * sinir - baseDistY * cosir) * cosir;
@@ -226,7 +227,7 @@ namespace Ixtador.Forms.Cad.Edit
                 x = (center.X) + (dxAbs * (numY - 1) - baseDistX * sinir - baseDistY * cosir) * sinir;
                 y = (center.Y) - (dxAbs * (numY - 1) - baseDistX * sinir - baseDistY * cosir) * cosir;
             }
-            else if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
+            else if (rotate >= 0 && rotate <= HalfPi)
             {
                 x = (center.X) + (dxAbs * (numY - 1) - baseDistX * sinir + baseDistY * cosir) * sinir;
                 y = (center.Y) - (dxAbs * (numY - 1) - baseDistX * sinir + baseDistY * cosir) * cosir;
@@ -272,7 +273,7 @@ namespace Ixtador.Forms.Cad.Edit
             float colLength = dyAbs * (numY - 1);
             float k;
             float u;
-            if (rotate >= 0 && rotate <= HalfPi)
+            if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
             {
                 k = rowLength - baseDistX * cosir + baseDistY * sinir;
                 u = colLength + baseDistX * sinir - baseDistY * cosir;
@@ -282,7 +283,7 @@ namespace Ixtador.Forms.Cad.Edit
                 k = rowLength - baseDistX * cosir - baseDistY * sinir;
                 u = colLength - baseDistX * sinir - baseDistY * cosir;
             }
-            else if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
+            else if (rotate >= 0 && rotate <= HalfPi)
             {
                 k = rowLength + baseDistX * cosir - baseDistY * sinir;
                 u = colLength - baseDistX * sinir + baseDistY * cosir;
@@ -421,7 +422,7 @@ namespace Ixtador.Forms.Cad.Edit
                 float cosir = (float)System.Math.Cos(-this.editingArray.Rotation);
                 float sinir = (float)System.Math.Sin(-this.editingArray.Rotation);
                 float rotate = MathUtil.GetAngleInZeroTo2PI(this.editingArray.Rotation);
-                if (rotate >= 0 && rotate <= HalfPi)
+                if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
                 {
                     num = (xValue - this.arrayRect.Width * sinir + this.arrayRect.Height * cosir) / this.editingArray.YSpacing;
                 }
@@ -429,7 +430,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     num = (xValue + this.arrayRect.Width * sinir + this.arrayRect.Height * cosir) / this.editingArray.YSpacing;
                 }
-                else if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
+                else if (rotate >= 0 && rotate <= HalfPi)
                 {
                     num = (xValue + this.arrayRect.Width * sinir - this.arrayRect.Height * cosir) / this.editingArray.YSpacing;
                 }
@@ -451,7 +452,7 @@ namespace Ixtador.Forms.Cad.Edit
                 float cosir = (float)System.Math.Cos(-this.editingArray.Rotation);
                 float sinir = (float)System.Math.Sin(-this.editingArray.Rotation);
                 float rotate = MathUtil.GetAngleInZeroTo2PI(this.editingArray.Rotation);
-                if (rotate >= 0 && rotate <= HalfPi)
+                if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
                 {
                     num = (yValue + this.arrayRect.Width * cosir - this.arrayRect.Height * sinir) / this.editingArray.XSpacing;
                 }
@@ -459,7 +460,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     num = (yValue + this.arrayRect.Width * cosir + this.arrayRect.Height * sinir) / this.editingArray.XSpacing;
                 }
-                else if (rotate > System.Math.PI && rotate <= ThreeHalfPi)
+                else if (rotate >= 0 && rotate <= HalfPi)
                 {
                     num = (yValue - this.arrayRect.Width * cosir + this.arrayRect.Height * sinir) / this.editingArray.XSpacing;
                 }
@@ -537,10 +538,10 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (this.state == EditState.EditingColumnCount)
                 {
-                    // The picked point is turned into its distance from the rotation axis, along
-                    // the array's Y, which YDist maps to columns. Rows use the distance at a right
-                    // angle to it, along the array's X.
-                    float angle = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation, this.pGettingAction.AcquiredPoint);
+                    // The picked point is turned into its distance from the array's X axis, which
+                    // the layout turns by -Rotation, so the distance is along the array's Y and
+                    // YDist maps it to columns. Rows use the distance from its Y axis, along X.
+                    float angle = lCorner.PerpendicularDistanceTo(-this.editingArray.Rotation, this.pGettingAction.AcquiredPoint);
                     int num = this.YDist(angle);
                     // A count of zero or less means the spacing was zero, so no undo entry is
                     // made. The edit still ends and the view is redrawn.
@@ -559,7 +560,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else if (this.state == EditState.EditingRowCount)
                 {
-                    float angle1 = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation + (float)(System.Math.PI / 2),
+                    float angle1 = lCorner.PerpendicularDistanceTo(-this.editingArray.Rotation + (float)(System.Math.PI / 2),
                         this.pGettingAction.AcquiredPoint);
                     int num1 = this.XDist(angle1);
                     if (num1 > 0)
@@ -900,13 +901,13 @@ namespace Ixtador.Forms.Cad.Edit
                     // Live preview: the same count mapping as OnArrayRowOrColFinished, but only
                     // currentArray is changed, so nothing reaches undo until the pick is
                     // confirmed.
-                    float angle = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation, this.pGettingAction.AcquiredPoint);
+                    float angle = lCorner.PerpendicularDistanceTo(-this.editingArray.Rotation, this.pGettingAction.AcquiredPoint);
                     int num = this.YDist(angle);
                     if (num > 0) this.currentArray.ColumnCount = num;
                 }
                 else if (state == EditState.EditingRowCount)
                 {
-                    float angle2 = lCorner.PerpendicularDistanceTo(this.editingArray.Rotation + (float)(System.Math.PI / 2), this.pGettingAction.AcquiredPoint);
+                    float angle2 = lCorner.PerpendicularDistanceTo(-this.editingArray.Rotation + (float)(System.Math.PI / 2), this.pGettingAction.AcquiredPoint);
                     int num2 = this.XDist(angle2);
                     if (num2 > 0) this.currentArray.RowCount = num2;
                 }
