@@ -118,41 +118,50 @@ namespace Tests.IxtadorForms
             Assert.Equal(-30f, canvas.ViewOriginX, 3);
         }
 
-        // A picked rectangular array of a dot, 2 rows 10 apart along X and 4 columns 5 apart down
-        // (copies to x = 10, y = -15), shows its X spacing handle one X spacing along X from the
-        // outline's base corner (0, 0) and its Y spacing handle one Y spacing down; its outline
-        // reaches the copies' ends, and the count arrow 6 units beside each end sets the count
-        // along its own axis: the -Y one, dragged two Y spacings further down, 6 columns, the X one,
-        // dragged two X spacings along X, 4 rows. With the Y spacing turned negative the columns
-        // and the outline run up, to y = 25. Pressed, the X handle starts the X spacing's edit.
+        // A picked rectangular array of a line (0, 0)-(2, 1), 2 rows 10 apart along X and 4 columns
+        // 5 apart down (copies to x = 12, y = -15), its hotspots a unit round: the outline starts at
+        // the line's box's upper left (0, 1), the X spacing handle one X spacing along X from there,
+        // the Y spacing handle one Y spacing down; the outline's far corners reach the copies' ends,
+        // and the count arrow 6 units beside each, dropped two spacings past the last copy along its
+        // own axis, sets 6 columns, 4 rows. So too turned 30 degrees (the layout turns clockwise),
+        // at the rounded places. With the Y spacing then turned negative the 6 columns and the
+        // outline run up, to y = 26. Pressed, the X handle starts the X spacing's edit.
         [Fact]
         public void ARectangularArraysHandlesAndCountArrowsFollowItsLayout()
         {
             Canvas canvas = NewCanvas();
+            canvas.Environment.HotspotPixelSize = 2;
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.EndPoint = new IxtadorPoint(2, 1);
             var array = (IxtadorRectangularArray)ShapeFactory.CreateShape(IxtadorShapeType.RectangularArray);
-            array.BasicShapeList.Add(ShapeFactory.CreateShape(IxtadorShapeType.Dot));
-            array.RowCount = 2;
-            array.ColumnCount = 4;
+            array.BasicShapeList.Add(line);
             array.XSpacing = 10;
             array.YSpacing = 5;
             canvas.AddNewShapes(array);
-
-            Click(canvas, 0, 0);
-            var editing = (RectangularArrayEditingAction)typeof(Canvas).GetProperty("TopAction", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(canvas);
-            Assert.True(editing.OnHotspots(10, 0));
-            Assert.True(editing.OnHotspots(0, -5));
-            Assert.False(editing.OnHotspots(5, 0));
-            Assert.True(editing.OnHotspots(0, -15));
-            Mouse(canvas, "Down", MouseButtons.Left, -6, -15);
-            Click(canvas, -6, -25);
-            Click(canvas, 0, 0);
-            Mouse(canvas, "Down", MouseButtons.Left, 10, 6);
-            Click(canvas, 30, 6);
-            Assert.Equal(new[] { 4, 6 }, new[] { array.RowCount, array.ColumnCount });
+            RectangularArrayEditingAction editing = null;
+            // The turn in degrees; the X and Y spacing handles; the outline's corners down -Y and
+            // along X; the column arrow and its drop; the row arrow and its drop.
+            foreach (int[] c in new[] { new[] { 30, 9, -3, -2, -2, -8, -13, 11, -4, -13, -16, -13, -21, 8, 1, 28, -14 }, new[] { 0, 10, 1, 0, -4, 0, -15, 12, 1, -6, -15, -6, -25, 12, 7, 32, 7 } })
+            {
+                array.Rotation = (float)(c[0] * Math.PI / 180);
+                array.RowCount = 2;
+                array.ColumnCount = 4;
+                Click(canvas, 0, 0);
+                editing = (RectangularArrayEditingAction)typeof(Canvas).GetProperty("TopAction", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(canvas);
+                for (int i = 1; i < 9; i += 2)
+                    Assert.True(editing.OnHotspots(c[i], c[i + 1]), c[0] + " degrees: " + c[i] + ", " + c[i + 1]);
+                Mouse(canvas, "Down", MouseButtons.Left, c[9], c[10]);
+                Click(canvas, c[11], c[12]);
+                Click(canvas, 0, 0);
+                Mouse(canvas, "Down", MouseButtons.Left, c[13], c[14]);
+                Click(canvas, c[15], c[16]);
+                Assert.Equal(new[] { c[0], 4, 6 }, new[] { c[0], array.RowCount, array.ColumnCount });
+            }
+            Assert.False(editing.OnHotspots(5, 1));
             array.YSpacing = -5;
             Click(canvas, 0, 0);
             editing = (RectangularArrayEditingAction)typeof(Canvas).GetProperty("TopAction", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(canvas);
-            Assert.True(editing.OnHotspots(0, 25));
+            Assert.True(editing.OnHotspots(0, 26));
             Mouse(canvas, "Down", MouseButtons.Left, 10, 0);
             Assert.Equal("EditingXSpacing", typeof(RectangularArrayEditingAction).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editing).ToString());
         }
