@@ -581,6 +581,7 @@ namespace LorneLor.CommonLib.General
                     string outputStr = null;
 
                     m_oLog.Close();
+                    m_oLog = null;
                     using (var rdr = new StreamReader(m_strLogFile))
                     {
                         // Position is set in bytes. A multi-byte UTF-8 character can be split
