@@ -462,10 +462,16 @@ namespace LorneLor.CommonLib.Protocol
                             pxmlRead.Read();
                             if (pxmlRead.NodeType == XmlNodeType.Text)
                             {
-                                // The prefix is added on every read, while ToXML writes the
-                                // element "LogFile", not "LogFileName", so a value that was
-                                // written is not read back by this case.
+                                // The prefix is added on every read. ToXML writes the element
+                                // "LogFile", which the next case reads back without a prefix.
                                 LogFile = "/Disk/SMC/" + pxmlRead.Value;
+                            }
+                            break;
+                        case "LogFile":
+                            pxmlRead.Read();
+                            if (pxmlRead.NodeType == XmlNodeType.Text)
+                            {
+                                LogFile = pxmlRead.Value;
                             }
                             break;
                         case "ControlFile":
