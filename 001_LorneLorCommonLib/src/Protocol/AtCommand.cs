@@ -1797,7 +1797,6 @@ namespace LorneLor.CommonLib.Protocol
 					return 8;
 				
 				case SMCOpcodes.MotfResetJump:
-				case SMCOpcodes.CalibrateJumpTime:
 				case SMCOpcodes.SetLaserPulse:
 				case SMCOpcodes.SetLaserStandby:
 				case SMCOpcodes.WaitForIO:
@@ -1811,6 +1810,7 @@ namespace LorneLor.CommonLib.Protocol
 				case SMCOpcodes.MarkAbs:
 				case SMCOpcodes.MarkRel:
 				case SMCOpcodes.MotfResetJumpEx:
+				case SMCOpcodes.CalibrateJumpTime:
 				case SMCOpcodes.SetSettleCheckMode:
 				case SMCOpcodes.SetPMFieldOffsetEx:
 				case SMCOpcodes.SetHeadOffset:
@@ -1821,6 +1821,8 @@ namespace LorneLor.CommonLib.Protocol
 				case SMCOpcodes.SetTransform:
 				case SMCOpcodes.MarkAbsEx:
 				case SMCOpcodes.JumpAbsEx:
+				case SMCOpcodes.MarkRelEx:
+				case SMCOpcodes.JumpRelEx:
 				case SMCOpcodes.LaserRegulation:
 				case SMCOpcodes.SetVelocityCompFilters:
 				case SMCOpcodes.SpeedRegulation:
