@@ -88,12 +88,12 @@ namespace LorneLor.CommonLib.Protocol
                         {
                         // This steps onto the element's text node. For an empty element, Value is
                         // the empty string.
-                        xmlReader.Read();
+                        if (!xmlReader.IsEmptyElement) xmlReader.Read();
                         Command = xmlReader.Value;
                         }
                     else if (xmlReader.Name.CompareTo("Arg") == 0)
                         {
-                        xmlReader.Read();
+                        if (!xmlReader.IsEmptyElement) xmlReader.Read();
                         // Args keep the order of their elements.
                         aList.Add(xmlReader.Value);
                         }
