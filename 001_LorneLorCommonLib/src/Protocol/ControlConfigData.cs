@@ -226,10 +226,10 @@ namespace LorneLor.CommonLib.Protocol
 			
 			/* Write MOTF parameters */
 			poWrite.WriteWhitespace("\r\n"+strTabs+"\t"); poWrite.WriteElementString("MotfCapable",(MotfCapable).ToString());
-			// Only MotfEncoderCal is formatted with en-US. MotfCalGain and the other values use
-			// the current culture, so a decimal comma may appear there.
+			// Only MotfEncoderCal and MotfCalGain are formatted with en-US. The other values use
+			// the current culture.
 			poWrite.WriteWhitespace("\r\n"+strTabs+"\t"); poWrite.WriteElementString("MotfEncoderCal",(MotfEncoderCal).ToString(usCulture));
-			poWrite.WriteWhitespace("\r\n"+strTabs+"\t"); poWrite.WriteElementString("MotfCalGain",(MotfCalGain).ToString());
+			poWrite.WriteWhitespace("\r\n"+strTabs+"\t"); poWrite.WriteElementString("MotfCalGain",(MotfCalGain).ToString(usCulture));
 			poWrite.WriteWhitespace("\r\n"+strTabs+"\t"); poWrite.WriteElementString("MotfMode",(MotfMode).ToString());
 			poWrite.WriteWhitespace("\r\n"+strTabs+"\t"); poWrite.WriteElementString("MotfDirection",(MotfDirection).ToString());
 			
