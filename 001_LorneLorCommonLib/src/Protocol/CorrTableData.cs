@@ -80,12 +80,14 @@ namespace LorneLor.CommonLib.Protocol
     #region object overrides
     public override bool Equals(object obj)
     {
-      // Only tables of exactly the same runtime type can be equal. Points are compared by value up
-      // to TotalPoints, so both tables need at least that many points.
+      // Only tables of exactly the same runtime type can be equal. Tables with different point
+      // counts are unequal; otherwise points are compared by value up to TotalPoints.
       if (obj == null || GetType() != obj.GetType())
         return false;
       CorrTableData obj2 = obj as CorrTableData;
       if (obj2 == null)
+        return false;
+      if (TotalPoints != obj2.TotalPoints)
         return false;
 
       for(int i=0; i<TotalPoints; i++)
