@@ -16,8 +16,8 @@ namespace LorneLor.CommonLib.Protocol
 		{
             int iSize = pbPacketStream.Length;
 
-            // An empty packet leaves JobContent null, so ToBytes on such an instance throws
-            // instead of returning null.
+            // An empty packet leaves JobContent null, and ToBytes on such an instance
+            // returns null.
             if (iSize == 0)
                 return;
                             
@@ -32,7 +32,7 @@ namespace LorneLor.CommonLib.Protocol
 		public byte[] ToBytes()
 		{
             // Empty content returns null instead of an empty array; callers must handle null.
-            if (JobContent.Length == 0)
+            if (JobContent == null || JobContent.Length == 0)
                 return null;
                         
             // Returns a copy, so the caller can change it without affecting JobContent.
