@@ -234,7 +234,7 @@ namespace LorneLor.CommonLib.Protocol
 				w.WriteElementString("SubFunction", SubFunction.ToString());
 				index += 4;
 				w.WriteWhitespace("\r\n\t");
-				DataLength = (uint)Math.Ceiling((BitConverter.ToUInt32(LIIData, index) / 4.0));
+				DataLength = (uint)Math.Min(Math.Ceiling((BitConverter.ToUInt32(LIIData, index) / 4.0)), (LIIData.Length - 24) / 4);
 				w.WriteElementString("DataLength", DataLength.ToString());
 				index += 4;
 				w.WriteWhitespace("\r\n\t");
