@@ -831,9 +831,9 @@ namespace LorneLor.CommonLib.Protocol
 			poWrite.WriteWhitespace("\r\n" + strSpacer + "\t");
 			poWrite.WriteElementString("InitBits", InitBits.ToString());
 			poWrite.WriteWhitespace("\r\n" + strSpacer + "\t");
-			poWrite.WriteElementString("FpsPos", FpsPosition.ToString());
+			poWrite.WriteElementString("FpsPos", FpsPosition.ToString(usCulture.NumberFormat));
 			poWrite.WriteWhitespace("\r\n" + strSpacer + "\t");
-			poWrite.WriteElementString("FpsWidth", FpsWidth.ToString());
+			poWrite.WriteElementString("FpsWidth", FpsWidth.ToString(usCulture.NumberFormat));
 			poWrite.WriteWhitespace("\r\n" + strSpacer + "\t");
 			poWrite.WriteElementString("LsrPwrDly", LaserPowerDelay.ToString());
 			poWrite.WriteWhitespace("\r\n" + strSpacer + "\t");
