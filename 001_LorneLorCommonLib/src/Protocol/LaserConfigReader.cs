@@ -759,22 +759,21 @@ namespace LorneLor.CommonLib.Protocol
                             
                             case "LaserFPK":
                                 // A missing attribute gives 0 here, because Convert.ToSingle(null)
-                                // returns 0. These two attributes are parsed with the current
-                                // culture, unlike the other decimals, which use the fixed en-US
-                                // culture.
-                                FpsPosition = System.Convert.ToSingle(pxmlRead.GetAttribute("position"));
-                                FpsWidth = System.Convert.ToSingle(pxmlRead.GetAttribute("width"));
+                                // returns 0. These two attributes are parsed with the fixed en-US
+                                // culture, like the other decimals.
+                                FpsPosition = System.Convert.ToSingle(pxmlRead.GetAttribute("position")?.Replace(',', '.'), usCulture);
+                                FpsWidth = System.Convert.ToSingle(pxmlRead.GetAttribute("width")?.Replace(',', '.'), usCulture);
                                 pxmlRead.Read();
                                 break;
                             case "FpsPos":
                                 pxmlRead.Read();
                                 if (pxmlRead.NodeType == XmlNodeType.Text)
-                                    FpsPosition = System.Convert.ToSingle(pxmlRead.Value);
+                                    FpsPosition = System.Convert.ToSingle(pxmlRead.Value.Replace(',', '.'), usCulture);
                                 break;
                             case "FpsWidth":
                                 pxmlRead.Read();
                                 if (pxmlRead.NodeType == XmlNodeType.Text)
-                                    FpsWidth = System.Convert.ToSingle(pxmlRead.Value);
+                                    FpsWidth = System.Convert.ToSingle(pxmlRead.Value.Replace(',', '.'), usCulture);
                                 break;
                             case "LaserPowerDelay":
                             case "LsrPwrDly":
