@@ -493,14 +493,14 @@ namespace LorneLor.CommonLib.Protocol
 				sw.WriteLine(@"zcalfactor=" + ZKFactor.ToString());
 				sw.WriteLine(@"3D=" + ZMode.ToString());
 
-				// Any write error is swallowed, and the caller cannot tell a partly written file
-				// from a finished one.
+				// Any write error is passed on to the caller after the writer is closed.
 				sw.Close();
 			}
 			catch
 			{
 				if (sw != null)
 					sw.Close();
+				throw;
 			}
 		}
 
