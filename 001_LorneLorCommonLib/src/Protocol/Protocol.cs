@@ -24,12 +24,11 @@ namespace LorneLor.CommonLib.Protocol
 
 		#region Constructors
 		/// <summary>
-		/// poMarkJumpParams stays null on this path, so ProcessCommands would throw on the first
-		/// settings or move command.
+		/// poMarkJumpParams gets default values on this path.
 		/// </summary>
 		public AtObject()
 		{
-			GlobalMarkJumpParams markJumpParams = new GlobalMarkJumpParams(); 
+			poMarkJumpParams = new GlobalMarkJumpParams(); 
 		}
 
 		public AtObject(ref GlobalMarkJumpParams oMarkJumpParams)
@@ -86,13 +85,14 @@ namespace LorneLor.CommonLib.Protocol
 		}
 
 		/// <summary>
-		/// Resets neither m_bProcessCommands nor the size and time totals, so commands added after
-		/// Clear are not processed again.
+		/// Resets m_bProcessCommands but not the size and time totals, so commands added after
+		/// Clear are processed again.
 		/// </summary>
 		public void Clear()
 		{
 			m_lstInstructions.Clear();
 			objIndex = -1;
+			m_bProcessCommands = false;
 		}
 
 		public int Count
@@ -656,11 +656,11 @@ namespace LorneLor.CommonLib.Protocol
 										double dAggregateAngle = dAngle;
 										double dPreviousAggregateAngle = dPrevPolyAngle;
 										// This variant folds any difference above 180 by
-										// subtracting 180, which is not the same as the 360-based
+										// subtracting it from 360, like the 360-based
 										// folding used in the MarkAbs branch.
 										double dScaleDelayParam = (dPreviousAggregateAngle>dAggregateAngle) ? (dPreviousAggregateAngle - dAggregateAngle) : (dAggregateAngle - dPreviousAggregateAngle);
 										if (dScaleDelayParam > 180)
-											dScaleDelayParam -= 180;
+											dScaleDelayParam = 360 - dScaleDelayParam;
 
 										// Parameters[0] is the delay slot inserted at the start of
 										// this case, so the previous MarkAbsEx's delay is
