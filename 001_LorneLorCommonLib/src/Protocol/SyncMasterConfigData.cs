@@ -206,8 +206,9 @@ namespace LorneLor.CommonLib.Protocol
 								ModelName = Convert.ToString(pxmlRead.Value);
 								continue;
 							case "Version":
+								bool lbEmptyVersion = pxmlRead.IsEmptyElement;
 								pxmlRead.Read();
-								VersionNumber = Convert.ToString(pxmlRead.Value);
+								VersionNumber = lbEmptyVersion ? "" : Convert.ToString(pxmlRead.Value);
 								continue;
 							case "Protocol":
 								pxmlRead.Read();
@@ -218,10 +219,9 @@ namespace LorneLor.CommonLib.Protocol
 								IPAddress = Convert.ToString(pxmlRead.Value);
 								continue;
 							case "Port":
-								// This is parsed as a 16-bit value although Port is an int. A port
-								// above 32767, for example 40000, throws OverflowException here.
+								// This is parsed as a 32-bit value, matching the int Port.
 								pxmlRead.Read();
-								Port = Convert.ToInt16(pxmlRead.Value);
+								Port = Convert.ToInt32(pxmlRead.Value);
 								continue;
 							case "XYAxisOrientationToGalvoAxis":
 								pxmlRead.Read();
@@ -408,8 +408,7 @@ namespace LorneLor.CommonLib.Protocol
 
 			poWrite.WriteWhitespace("\r\n" + lstrIndent + "\t");
 			poWrite.WriteWhitespace("\t");
-			// The int is written in full, but FromXML reads it back through Convert.ToInt16. Only
-			// values up to 32767 round-trip.
+			// The int is written in full, and FromXML reads it back through Convert.ToInt32.
 			poWrite.WriteElementString("Port",this.Port.ToString());
 
 			poWrite.WriteWhitespace("\r\n" + lstrIndent + "\t");
