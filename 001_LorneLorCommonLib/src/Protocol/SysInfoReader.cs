@@ -205,12 +205,30 @@ namespace LorneLor.CommonLib.Protocol
 			get
 			{
 				//return converted string version e.g. 6.0.0 to int
-				return Convert.ToInt32(ApplicationVersion.Substring(0, 5).Remove(1, 1).Remove(2, 1));
+				return VersionToInt(ApplicationVersion);
 			}
 			set
 			{
 
 			}
+		}
+
+		/// <summary>
+		/// Joins the leading digits of the first three version components, e.g. 6.0.0 to 600.
+		/// </summary>
+		private static int VersionToInt(String pstrVersion)
+		{
+			String[] lastrParts = pstrVersion.Split('.');
+			StringBuilder lsbDigits = new StringBuilder();
+			for (int i = 0; i < 3; i++)
+			{
+				String lstrPart = i < lastrParts.Length ? lastrParts[i] : "";
+				int liLen = 0;
+				while (liLen < lstrPart.Length && lstrPart[liLen] >= '0' && lstrPart[liLen] <= '9')
+					liLen++;
+				lsbDigits.Append(liLen > 0 ? lstrPart.Substring(0, liLen) : "0");
+			}
+			return Convert.ToInt32(lsbDigits.ToString());
 		}
 
 		public String ObjectExtensionVersion
