@@ -45,14 +45,14 @@ namespace LorneLor.CommonLib.Protocol
                 return;
             }
             iIndex += Protocol.Length;
-            if (iIndex >= pbPacketStream.Length)
+            if (pbPacketStream.Length - iIndex < 4)
             {
                 return;
             }
 
             this.ProtocolVersion = BitConverter.ToUInt32(pbPacketStream, iIndex);
             iIndex += 4;
-            if (iIndex >= pbPacketStream.Length)
+            if (pbPacketStream.Length - iIndex < 4)
             {
                 return;
             }
@@ -60,7 +60,7 @@ namespace LorneLor.CommonLib.Protocol
             String strIp = String.Format("{0}.{1}.{2}.{3}", Convert.ToInt32(pbPacketStream[iIndex]), Convert.ToInt32(pbPacketStream[iIndex + 1]), Convert.ToInt32(pbPacketStream[iIndex + 2]), Convert.ToInt32(pbPacketStream[iIndex + 3]));
             this.Address = IPAddress.Parse(strIp);
             iIndex += IPLength;
-            if (iIndex >= pbPacketStream.Length)
+            if (pbPacketStream.Length - iIndex < 4)
             {
                 return;
             }
@@ -68,13 +68,13 @@ namespace LorneLor.CommonLib.Protocol
             strIp = String.Format("{0}.{1}.{2}.{3}", Convert.ToInt32(pbPacketStream[iIndex]), Convert.ToInt32(pbPacketStream[iIndex + 1]), Convert.ToInt32(pbPacketStream[iIndex + 2]), Convert.ToInt32(pbPacketStream[iIndex + 3]));
             this.RequestAddress = IPAddress.Parse(strIp);
             iIndex += IPLength;
-            if (iIndex >= pbPacketStream.Length)
+            if (pbPacketStream.Length - iIndex < 4)
             {
                 return;
             }
 
             this.Opcode = (uint)BitConverter.ToInt32(pbPacketStream, iIndex); iIndex += 4;
-            if (iIndex >= pbPacketStream.Length)
+            if (pbPacketStream.Length - iIndex < 4)
             {
                 return;
             }
