@@ -89,8 +89,14 @@ namespace LorneLor.CommonLib.Threading
 			try
 			{
 
-				// Reset so the wait below sees only the worker's loop-exit signal.
-				mainNotifyEvent.Reset();
+				lock (this)
+				{
+					if (!IsThreadRunning)
+						return true;
+
+					// Reset so the wait below sees only the worker's loop-exit signal.
+					mainNotifyEvent.Reset();
+				}
 				Logging.Instance.Log(3 , this.ToString() + ".BaseThread.StopThread() - mainNotifyEvent reset.\n");
 
 				// The override gets abort=true first, so it can unblock any work in progress
