@@ -220,16 +220,26 @@ public class ECBroadcast
         // about three seconds.
         for (int j = 0; j < iPollCnt; j++)
         {
+            List<string> lstRoundNames = new List<string>();
             for (int i = 0; i < ClientIDs.Count; i++)
             {
                 if (-1 != (int)ClientIDs[i])
                 {
-                    // Each client overwrites the count and list, so the result comes from the last
-                    // client id in the last round, not a total.
-                    ret = cA.getServerList((int)ClientIDs[i], out iServerCount, out strServerList);
-                    cA.DbgWrite(0, "Server count: " + iServerCount.ToString("0 "));
+                    // The lists of all client ids are combined, each name once, so the result
+                    // covers every attached interface in the last round.
+                    int iClientCount;
+                    string strClientList;
+                    ret = cA.getServerList((int)ClientIDs[i], out iClientCount, out strClientList);
+                    cA.DbgWrite(0, "Server count: " + iClientCount.ToString("0 "));
+                    foreach (string strName in strClientList.Split(','))
+                    {
+                        if (strName.Length > 0 && !lstRoundNames.Contains(strName))
+                            lstRoundNames.Add(strName);
+                    }
                 }
             }
+            iServerCount = lstRoundNames.Count;
+            strServerList = string.Join(",", lstRoundNames.ToArray());
             System.Threading.Thread.Sleep(1000);
         }
         oECUtils.LogWrite(0, " - Poll found " + iServerCount.ToString() + " target(s)");
