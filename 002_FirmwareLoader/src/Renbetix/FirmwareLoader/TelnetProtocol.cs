@@ -114,9 +114,8 @@ namespace Renbetix.FirmwareLoader
                 // later waits.
                 SendCommand(t, t.CR);
                 string response;
-                // Only the newer prompt is accepted here, so an already logged-in session on
-                // another prompt fails this check.
-                result = WaitforEcho("SMC:~", out response, 5);
+                // Both known shell prompts contain ":~", so either one is accepted here.
+                result = WaitforEcho(":~", out response, 5);
                 if (result)
                 {
                     Thread.Sleep(100);
@@ -215,9 +214,9 @@ namespace Renbetix.FirmwareLoader
                             break;
                         }
                     }
-                    strTelRcv = "";
-                    SendCommand(t, t.CR);
                 }
+                strTelRcv = "";
+                SendCommand(t, t.CR);
             }
             // Three attempts without a recognised shell, or no password prompt on the last
             // attempt, means failure. A break on success leaves retries below 3.
@@ -452,10 +451,10 @@ namespace Renbetix.FirmwareLoader
                     // Check to see if the remount script exsists before continuing
 
                     remountMediaFileExists = true;
-                    // On success the output holds the echoed text directly before the prompt, so
-                    // the wait below looks for both joined together.
+                    // On success the output holds the echoed text on its own line, so the wait
+                    // below looks for it followed by a line break.
                     SendCommand(t, "test -e /mnt/SMC/remountMediaRW.sh && echo 'File found' || 'File not found'" + t.CR);
-                    bSuccess = WaitforEcho("File found" + prompt, out response, 5);
+                    bSuccess = WaitforEcho("File found" + t.CRLF, out response, 5);
                     if(!bSuccess)
                     {
                         // Without the remount script, the method falls back to only stopping the
