@@ -1181,6 +1181,11 @@ namespace A
                     }
                 }
                 transform = null;
+                foreach (IntPtr fontHandle in fontHandles)
+                {
+                    Marshal.FreeHGlobal(fontHandle);
+                }
+                fontHandles.Clear();
             }
             catch (Exception ex)
             {
