@@ -245,7 +245,7 @@ namespace A
             separatorIndex = WBE.A(A, (char) RI.A(39220), position);
             if (separatorIndex == RI.A(39224))
             {
-              lastToken = DJC.A(A, position, KHC.A(A) - position);
+              lastToken = DJC.A(A, start, KHC.A(A) - start);
               lastToken = GF.J(lastToken);
               CBE.A(arrayList, lastToken);
               break;
