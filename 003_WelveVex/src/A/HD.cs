@@ -237,10 +237,12 @@ internal class HD : IDisposable {
                     arcCenter.X = current.X + commands[index++];
                     arcCenter.Y = current.Y + commands[index++];
                     // Consecutive arc commands are handed to CreateArc for merging. A pending arc
-                    // is written here only when the previous command was not an arc.
-                    if (!afterArc && arc != null)
+                    // is written here unless CreateArc merged the new segment into it.
+                    IxtadorEllipticalArc next = CreateArc(current, arcEnd, arcCenter, arc, afterArc);
+                    if (arc != null && next != arc)
                         this.WriteArc(arc);
-                    arc      = CreateArc(current, arcEnd, arcCenter, arc, afterArc);
+                    arc      = next;
+                    current  = arcEnd;
                     afterArc = true;
                     break;
                 }
