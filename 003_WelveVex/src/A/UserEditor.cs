@@ -1112,10 +1112,10 @@ namespace A
 			{
 				processStartInfo = GCE.A(path, string.Empty);
 				FCE.A(processStartInfo, false);
-				// The document is started with the "Open" verb and a hidden window style, with an
+				// The document is started with the "Open" verb and a normal window style, with an
 				// empty argument string.
 				ECE.A(processStartInfo, "Open");
-				DCE.A(processStartInfo, global::System.Diagnostics.ProcessWindowStyle.Hidden);
+				DCE.A(processStartInfo, global::System.Diagnostics.ProcessWindowStyle.Normal);
 				CCE.A(processStartInfo);
 			}
 			catch (global::System.Exception ex)
