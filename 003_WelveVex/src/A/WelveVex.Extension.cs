@@ -21,9 +21,10 @@ namespace A {
             int j = default(int);
             WelveVex.ScanDevice.Base.Point3D itemCenter = default(WelveVex.ScanDevice.Base.Point3D);
             try {
-                // The group branch runs only when the count check passes. The per-item branch is
-                // the else of that check, so the two never both run in one call.
-                if ((items.Count > RI.A(15648))) {
+                // The group branch runs only when the mode is not per-item and the count check
+                // passes. The per-item branch is the else of that check, so the two never both run
+                // in one call.
+                if (((int)this.centerMode != 0) && (items.Count > RI.A(15648))) {
                     box = new WelveVex.Extension.Shapes.BoundingBox();
                     if (WelveVex.Extension.Util.ShapeUtil.A(items, box)) {
                         center = RYB.A(box);
