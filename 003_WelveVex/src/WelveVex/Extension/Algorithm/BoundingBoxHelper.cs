@@ -385,6 +385,11 @@ namespace WelveVex.Extension.Algorithm
                     throw;
                 }
 
+                if (pointArray == null)
+                {
+                    return false;
+                }
+
                 // Rotates the corners by −Angle around corner 0, which stays fixed and becomes the
                 // box origin. Width and height are then read as plain coordinate differences, and
                 // the box keeps textShape.Angle. Matrix.RotateAt takes degrees, so an Angle of π/6
@@ -412,7 +417,7 @@ namespace WelveVex.Extension.Algorithm
                 throw;
             }
 
-            // Every path that does not throw returns true.
+            // Every path that does not throw and has corner points returns true.
             return true;
         }
 
