@@ -615,7 +615,7 @@ namespace WelveVex.Extension.Algorithm.ScanDevice
 			}
 			foreach (Character current in textShape.Characters)
 			{
-				CharacterSetting characterSetting = current.ToCharacterSetting();
+				CharacterSetting characterSetting = ToCharacterSetting(current);
 				// The text shape's ReverseColor overrides each character's own value.
 				characterSetting.ReverseColor = textShape.ReverseColor;
 				characterSetting.HatchPatterns.AddRange(list2);
@@ -627,8 +627,8 @@ namespace WelveVex.Extension.Algorithm.ScanDevice
 		}
 
 		/// <summary>
-		/// Builds one identical CharacterSetting per char of Data, with the same font, size, pitch
-		/// and order. An empty Data gives an empty list, and a null Data throws.
+		/// Builds one CharacterSetting per char of Data, holding that char, with the same font, size,
+		/// pitch and order. An empty Data gives an empty list, and a null Data throws.
 		/// </summary>
 		public static IxtadorText GetDynamicTextShape(DynamicTextShape dynamicTextShape)
 		{
@@ -650,6 +650,7 @@ namespace WelveVex.Extension.Algorithm.ScanDevice
 				characterSetting.FontName = dynamicTextShape.FontName;
 				characterSetting.LinePitch = dynamicTextShape.LinePitch;
 				characterSetting.MarkingOrder = dynamicTextShape.MarkingOrder;
+				characterSetting.Code = array[i];
 				list.Add(characterSetting);
 			}
 			RtfGenerator rtfGenerator = new RtfGenerator();
@@ -677,7 +678,7 @@ namespace WelveVex.Extension.Algorithm.ScanDevice
 				}
 			}
 			innerHatch.ShapeDataCollection.AddRange(list2);
-			return ixtadorHatch;
+			return innerHatch;
 		}
 
 		/// <summary>
@@ -707,6 +708,7 @@ namespace WelveVex.Extension.Algorithm.ScanDevice
 				characterSetting.FontName = dynamicArcTextShape.FontName;
 				characterSetting.LinePitch = dynamicArcTextShape.LinePitch;
 				characterSetting.MarkingOrder = dynamicArcTextShape.MarkingOrder;
+				characterSetting.Code = array[i];
 				list.Add(characterSetting);
 			}
 			RtfGenerator rtfGenerator = new RtfGenerator();
