@@ -460,7 +460,7 @@ namespace WelveVex.Extension.Algorithm
                 }
                 rtfGenerator = InvokeHelper.Invoke(() => { return new RtfGenerator(); });
                 TextRenderResult renderResult = TextRenderUtil.RenderEx(rtfGenerator.Generate(charSettingList), textShape.CharacterHeight,
-                    textShape.CharacterSpace, textShape.LineSpace, textShape.Location.X, textShape.Location.Y, textShape.Rotation,
+                    textShape.CharacterSpace, textShape.LineSpace, 0f, 0f, 0f,
                     textShape.HorizontalAlign, textShape.VerticalAlign, textShape.IsStroke, textShape.AlignmentPoint, 
                     textShape.LineSpaceStyle, TtfReturnType.FLATTEN);
                 result = new Collection<ICollection<ShapeBase>>();
@@ -483,7 +483,7 @@ namespace WelveVex.Extension.Algorithm
                                 var subGlyph = e4.Current;
                                 var copy = subGlyph;
                                 copy.SetLineWidth(textShape.CharacterSpace, textShape.LineSpace);
-                                copy.Rotate(textShape.Location.X, textShape.Location.Y, textShape.Rotation);
+                                copy.Rotate(0f, 0f, textShape.Rotation);
                                 copy.Translate(textShape.Location.X, textShape.Location.Y);
                                 var z = textShape.Location.Z;
                                 // Each sub-glyph is converted at the text's location Z and
