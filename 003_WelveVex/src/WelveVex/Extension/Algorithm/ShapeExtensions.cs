@@ -62,7 +62,7 @@ namespace WelveVex.Extension.Algorithm
                         var ixtadorArc = IxtadorShapeFactory.CreateIxtadorShape(IxtadorShapeType.Arc) as IxtadorEllipticalArc;
                         ixtadorArc.Center = arc.Center.ToPoint();
                         ixtadorArc.XRadius = arc.XRadius;
-                        ixtadorArc.YRadius = 0f;
+                        ixtadorArc.YRadius = arc.XRadius;
                         ixtadorArc.StartAngle = arc.StartAngle;
                         ixtadorArc.SweepAngle = arc.SweepAngle;
                         return ixtadorArc;
@@ -72,7 +72,7 @@ namespace WelveVex.Extension.Algorithm
                         var ixtadorCircle = IxtadorShapeFactory.CreateIxtadorShape(IxtadorShapeType.Circle) as IxtadorEllipticalArc;
                         ixtadorCircle.Center = circle.Center.ToPoint();
                         ixtadorCircle.XRadius = circle.Radius;
-                        ixtadorCircle.YRadius = 0f;
+                        ixtadorCircle.YRadius = circle.Radius;
                         // A device circle becomes a full 0 to 360 degree sweep.
                         ixtadorCircle.StartAngle = 0f;
                         ixtadorCircle.SweepAngle = 360f;
@@ -476,7 +476,7 @@ namespace WelveVex.Extension.Algorithm
 
                     case ScanDevice.BarcodeHatchPatternType.Circle:
                         var circleBarcodeHatchPattern = new CircleBarcodeHatchPattern();
-                        circleBarcodeHatchPattern.Radius = (p_devBarcodeHatchPattern as ScanDevice.CircleBarcodeHatchPattern).Diameter;
+                        circleBarcodeHatchPattern.Radius = (p_devBarcodeHatchPattern as ScanDevice.CircleBarcodeHatchPattern).Diameter / 2;
                         return circleBarcodeHatchPattern;
 
                     case ScanDevice.BarcodeHatchPatternType.DotCircle:
@@ -602,13 +602,20 @@ namespace WelveVex.Extension.Algorithm
                         {
                             // Uses the same explosion arguments as the composite types below.
                             explodeResult = p_ixtadorShape.Explode(ExplodeOption.Normal, false, 0.1f);
-                            // If explosion gives null or at most one piece, control reaches the
+                            // If explosion gives null or no pieces, control reaches the
                             // break and the method returns null.
                             if (null != explodeResult.ExplodedShapes)
                             {
                                 // X, Y值相等时，按照圆弧处理；否则按照线条处理
                                 if (1 < explodeResult.ExplodedShapes.Count)
-                                    return (Polyline)explodeResult.ExplodedShapes.First().ToDevShape();
+                                {
+                                    devGroup = new Group();
+                                    foreach (var explodedShape in explodeResult.ExplodedShapes)
+                                        devGroup.Shapes.Add(explodedShape.ToDevShape());
+                                    return devGroup;
+                                }
+                                if (1 == explodeResult.ExplodedShapes.Count)
+                                    return explodeResult.ExplodedShapes.First().ToDevShape();
                             }
                         }
                         break;
