@@ -524,7 +524,7 @@ namespace WelveVex.Extension
 			IxtadorEllipticalArc arc = null;
 			float startAngleFirst = first.StartAngle;
 			float startAngleSecond = second.StartAngle;
-			float commonStartAngle = second.StartAngle;
+			float commonStartAngle = second.StartAngle + second.SweepAngle;
 			// Arcs are joined only when the shape type, which carries the turning direction, and
 			// both radii are exactly equal. Otherwise null is returned.
 			if (first.IxtadorShapeType == second.IxtadorShapeType && first.MajorRadius == second.MajorRadius && first.MinorRadius == second.MinorRadius)
@@ -540,7 +540,7 @@ namespace WelveVex.Extension
 					{
 						// Both arcs leave the shared start point, so they must turn opposite ways.
 						// Example: first start 90, sweep 30 and second start 90, sweep -45 give
-						// start 90, sweep 75. A zero sweep on either arc makes the product 0, so
+						// start 45, sweep 75. A zero sweep on either arc makes the product 0, so
 						// such an arc never joins in any branch.
 						if (first.SweepAngle * second.SweepAngle < 0f)
 						{
