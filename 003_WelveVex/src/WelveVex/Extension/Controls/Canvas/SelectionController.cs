@@ -280,6 +280,7 @@ namespace WelveVex.Extension.Controls.Canvas
                 Point3D point3D = new Point3D(e.X, e.Y, 0f);
                 this.selectedShapes.Clear();
                 this.PickShapes(point3D, (IList<ShapeBase>) this.selectedShapes);
+                this.hasSelection = this.selectedShapes.Count > 0;
                 if (this.selectedShapes.Count > 0)
                 {
                     EventHandler<EventArgs> eventHandler = this.SelectionChanged;
@@ -331,6 +332,7 @@ namespace WelveVex.Extension.Controls.Canvas
                 this.state = SelectionState.None;
                 this.endPoint.Set(e.X, e.Y, 0f);
                 this.SelectInRectangle((IList<ShapeBase>) this.selectedShapes);
+                this.hasSelection = this.selectedShapes.Count > 0;
                 EventHandler<EventArgs> eventHandler = this.SelectionChanged;
                 if (eventHandler != null)
                     eventHandler(this, EventArgs.Empty);
