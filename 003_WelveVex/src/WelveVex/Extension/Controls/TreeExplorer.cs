@@ -1268,7 +1268,7 @@ namespace WelveVex.Extension.Controls
             ShapeImageMapper shapeImageMapper;
 
             // Built-in types keep their images and only other types are added. Each mapped index
-            // is the entry count before the call plus the item's position in shapeImageMapList. A
+            // is the entry count before the call plus the number of types added before it. A
             // type already in the map throws, as Hashtable.Add rejects duplicate keys.
             sizeOfImageList = _shapeMapper.Count;
 
@@ -1293,8 +1293,9 @@ namespace WelveVex.Extension.Controls
                         }
                     default:
                         {
-                            _shapeMapper.Add(shapeImageMapper.ShapeType, sizeOfImageList + itemIndex);
+                            _shapeMapper.Add(shapeImageMapper.ShapeType, sizeOfImageList);
                             _imageList.Images.Add(shapeImageMapper.Image);
+                            sizeOfImageList += 1;
                             break;
                         }
                 }
