@@ -134,7 +134,8 @@ namespace WelveVex.Extension
             // reads.
             ConvertHelper convertHelper = new ConvertHelper();
             // Convert reads the document's unit and layers, so it expects a non-null document.
-            return Convert(convertHelper.ReadShapeDocument(fileName, fileReadingLog));
+            ShapeDocument shapeDocument = convertHelper.ReadShapeDocument(fileName, fileReadingLog);
+            return shapeDocument == null ? null : Convert(shapeDocument);
         }
 
         /// <summary>
@@ -146,7 +147,8 @@ namespace WelveVex.Extension
         public static IList<ScanLayer> ReadScanLayers(string fileName, StringBuilder fileReadingLog)
         {
             ConvertHelper convertHelper = new ConvertHelper();
-            return ToScanLayers(convertHelper.ReadShapeDocument(fileName, fileReadingLog));
+            ShapeDocument shapeDocument = convertHelper.ReadShapeDocument(fileName, fileReadingLog);
+            return shapeDocument == null ? null : ToScanLayers(shapeDocument);
         }
 
         /// <summary>
@@ -158,7 +160,7 @@ namespace WelveVex.Extension
         public static IList<IxtadorLayer> ReadIxtadorLayers(string fileName, StringBuilder fileReadingLog)
         {
             ConvertHelper convertHelper = new ConvertHelper();
-            return convertHelper.ReadShapeDocument(fileName, fileReadingLog).Layers;
+            return convertHelper.ReadShapeDocument(fileName, fileReadingLog)?.Layers;
         }
 
         /// <summary>
