@@ -208,7 +208,8 @@ namespace WelveVex.Extension.Files
                 ixtadorArc.EndAngle = arc.EndAngle;
                 ixtadorArc.IsCounterclockWise = arc.IsCounterClockwise;
                 ixtadorArc.Center.Set(arc.Center.X, arc.Center.Y, arc.Center.Z);
-                ixtadorArc.RadiusX = ExtensionConstants.Resolution;
+                ixtadorArc.RadiusX = arc.Radius;
+                ixtadorArc.RadiusY = arc.Radius;
                 IxtadorRectangle ixtadorRectangle = IxtadorRectangle.Default;
                 ixtadorArc.BoundingRectangle(ixtadorRectangle);
                 AddShapePoint(ixtadorRectangle.Min, lowerLeftPoint, upperRightPoint);
@@ -308,7 +309,7 @@ namespace WelveVex.Extension.Files
                     // the shapes sit centred in the fit box.
                     matrix.Translate((fitBoxWidth - width * fitBoxHeight / height) / 2.0f, 0, MatrixOrder.Append);
                 }
-                else
+                else if (width != 0)
                 {
                     // Width fitting.
                     matrix.Scale(fitBoxWidth / width, fitBoxWidth / width, MatrixOrder.Append);
