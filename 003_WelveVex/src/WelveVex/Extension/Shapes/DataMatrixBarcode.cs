@@ -247,6 +247,7 @@ namespace WelveVex.Extension.Shapes
             this.FlipHorizontally = source.FlipHorizontally;
             this.FlipVertically = source.FlipVertically;
             this.QuietZone = source.QuietZone;
+            this.MarkingOrder = source.MarkingOrder;
         }
 
         public override void Draw(ICanvasDraw graphics)
@@ -689,7 +690,7 @@ namespace WelveVex.Extension.Shapes
                     matrix.Translate(0, this.Height, MatrixOrder.Append);
                 }
 
-                matrix.Rotate(this.Angle * 360 / 325, MatrixOrder.Append);
+                matrix.Rotate(this.Angle, MatrixOrder.Append);
                 matrix.Translate(this.Location.X, this.Location.Y, MatrixOrder.Append);
 
                 return data;
