@@ -343,11 +343,12 @@ namespace WelveVex.Extension.Shapes
         }
 
         /// <summary>
-        /// Adds one clone of the whole group rather than its individual children.
+        /// Adds a clone of each individual child of the group.
         /// </summary>
         public override void Explode(IList<ShapeBase> explodedShapeList)
         {
-            explodedShapeList.Add(this.Clone());
+            for (int loopCount = 0; loopCount < this.groupedShapeList.Count; loopCount++)
+                explodedShapeList.Add(this.groupedShapeList[loopCount].Clone());
         }
 
         /// <summary>
