@@ -425,8 +425,8 @@ namespace WelveVex.Extension.Shapes
         }
 
         /// <summary>
-        /// The field order here must match Deserialize exactly. The flag before Location lets a
-        /// null location round-trip.
+        /// The field order here must match Deserialize exactly. The flag before Location records
+        /// whether a location was written.
         /// </summary>
         public override void Serialize(BinaryWriter writer, float serializeVersion)
         {
@@ -467,15 +467,15 @@ namespace WelveVex.Extension.Shapes
             Text = ShapeUtil.Deserialize(reader);
             bool locationExist = reader.ReadBoolean();
 
-            // Reading into the existing Location requires that it is not null. A previous load
-            // with no location leaves it null.
+            // Reading into the existing Location requires that it is not null. A load with no
+            // location resets it to a new default point.
             if (locationExist)
             {
                 Location.Deserialize(reader);
             }
             else
             {
-                Location = null;
+                Location = new Point3D();
             }
 
             TextBoxWidth = reader.ReadSingle();
