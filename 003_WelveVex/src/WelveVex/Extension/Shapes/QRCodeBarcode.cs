@@ -206,6 +206,7 @@ namespace WelveVex.Extension.Shapes
 			this.FlipHorizontally = source.FlipHorizontally;
 			this.FlipVertically = source.FlipVertically;
 			this.AutoExpand = source.AutoExpand;
+			this.MarkingOrder = source.MarkingOrder;
 		}
 
 		public override void Draw(ICanvasDraw graphics)
