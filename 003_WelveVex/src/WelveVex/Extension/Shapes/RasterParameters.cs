@@ -547,8 +547,8 @@ internal class RasterParameters : ICloneable
 		skippingColorRanges = new Collection<SkippingColorRange>();
 		pixelFormat = 24;
 		bitmapPixelWidth = 1;
-		// The array holds two entries. CopyFrom writes into this same array by the source's index,
-		// so a source with more than two quad points raises IndexOutOfRangeException.
+		// The array holds two entries. CopyFrom replaces it with a new array sized to the source's
+		// quad points.
 		quadPoints = new Point3D[2];
 		interpolationAlgorithm = RasterInterpolationAlgorithm.Linear;
 	}
@@ -634,6 +634,7 @@ internal class RasterParameters : ICloneable
 		}
 		bitmapPixelWidth = source.bitmapPixelWidth;
 		// Each point is rebuilt with the Point3D copy constructor rather than assigned directly.
+		quadPoints = new Point3D[source.quadPoints.Length];
 		for (int num5 = 0; num5 < source.quadPoints.Length; num5++)
 		{
 			Point3D point = source.quadPoints[num5];
