@@ -24,7 +24,7 @@ namespace WelveVex.Extension.Shapes
                 // Set before any check so the error report shows the input even when resolution
                 // fails.
                 resolved = font;
-                if (string.Compare(Path.GetExtension(font), "file", StringComparison.OrdinalIgnoreCase) == 0)
+                if (string.Compare(Path.GetExtension(font), ".file", StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     // Relative names resolve against the folder of the executing assembly, not the
                     // working directory.
@@ -107,7 +107,7 @@ namespace WelveVex.Extension.Shapes
             try
             {
                 A2 = font;
-                if (string.Compare(Path.GetExtension(font), "file", StringComparison.OrdinalIgnoreCase) == 0)
+                if (string.Compare(Path.GetExtension(font), ".file", StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     // Drops both the folder and the extension. Names without that extension are
                     // returned as given.
