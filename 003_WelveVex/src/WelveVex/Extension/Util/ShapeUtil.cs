@@ -555,11 +555,13 @@ public static class ShapeUtil
                 float endX = x * m11 + y * m21 + dx;
                 float endY = x * m12 + y * m22 + dy;
                 linePoints.Add(new PointF(endX, endY));
+                i += 2;
             }
             else if (commands[i] == MoveCommand)
             {
                 x += commands[i + 1];
                 y += commands[i + 2];
+                i += 2;
             }
             else if (commands[i] == DotCommand)
             {
@@ -568,6 +570,7 @@ public static class ShapeUtil
                 float dotX = x * m11 + y * m21 + dx;
                 float dotY = x * m12 + y * m22 + dy;
                 dotPoints.Add(new PointF(dotX, dotY));
+                i += 2;
             }
             else if (commands[i] == ArcCommand)
             {
@@ -695,6 +698,7 @@ public static class ShapeUtil
                 case MoveCommand:
                     x += commands[i + 1];
                     y += commands[i + 2];
+                    i += 2;
                     break;
                 case LineCommand:
                     ExtendBounds(x, y, minPoint, maxPoint);
@@ -702,6 +706,7 @@ public static class ShapeUtil
                     y += commands[i + 2];
                     ExtendBounds(x, y, minPoint, maxPoint);
                     result = true;
+                    i += 2;
                     break;
                 case ArcCommand:
                 {
@@ -724,6 +729,7 @@ public static class ShapeUtil
                     y += commands[i + 2];
                     ExtendBounds(x, y, minPoint, maxPoint);
                     result = true;
+                    i += 2;
                     break;
             }
         }
