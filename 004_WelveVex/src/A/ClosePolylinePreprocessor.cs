@@ -347,9 +347,9 @@ namespace A
                 LaserParameters parameters = GetLaserParameters(sourceShape, context);
                 if (parameters == null)
                 {
-                    // A default parameter set is used when the source has none, so the new shape
-                    // always receives an entry.
-                    parameters = new LaserParameters();
+                    // Nothing is written when the source has none, so the new shape keeps the
+                    // parameters it inherits.
+                    return;
                 }
                 SetLaserParameters(shape, parameters, copyParameters);
             }
