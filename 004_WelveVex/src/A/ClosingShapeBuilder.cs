@@ -203,16 +203,15 @@ namespace A
                             SubpathType.Polyline)
                         {
                             IxtadorPolyline polyline = (IxtadorPolyline)ToPolyline(closingPath, 0);
-                            // Inserting at index 0 twice leaves the order Point1, Point2, then the
+                            // Inserting at index 0 twice leaves the order Point2, Point1, then the
                             // rail points, which are pushed back in the list.
-                            polyline.Points.Insert(0, bowOpener.Point2.Clone());
-                            // The test uses index 1 because the first insert has already moved the
-                            // rail's first point there. Skipping a point equal to the rail start
-                            // avoids a zero-length segment.
-                            if (!IxtadorPoint.Same(bowOpener.Point1, polyline.Points[1]))
+                            // The test uses index 0 because the rail's first point is still there.
+                            // Skipping a point equal to the rail start avoids a zero-length segment.
+                            if (!IxtadorPoint.Same(bowOpener.Point1, polyline.Points[0]))
                             {
                                 polyline.Points.Insert(0, bowOpener.Point1.Clone());
                             }
+                            polyline.Points.Insert(0, bowOpener.Point2.Clone());
 
                             // Because points were put in front, the path's start point must be
                             // moved to the new first point, or the path would begin on the old
@@ -230,7 +229,7 @@ namespace A
                                 points.Add(railStart.Clone());
 
                             PolylineSubpath subpath = new PolylineSubpath(points);
-                            closingPath.Subpaths[0] = subpath;
+                            closingPath.Subpaths.Insert(0, subpath);
                             closingPath.StartPoint = points[0].Clone();
                         }
                     }
@@ -253,7 +252,7 @@ namespace A
                             points.Add(railStart.Clone());
 
                             PolylineSubpath subpath = new PolylineSubpath(points);
-                            closingPath.Subpaths[0] = subpath;
+                            closingPath.Subpaths.Insert(0, subpath);
                             closingPath.StartPoint = points[0].Clone();
                         }
                     }
@@ -354,13 +353,13 @@ namespace A
                             SubpathType.Polyline)
                         {
                             IxtadorPolyline polyline = (IxtadorPolyline)ToPolyline(closingPath, 0);
-                            polyline.Points.Insert(0, bowOpener.Point1.Clone());
-                            // After the first insert the rail's first point sits at index 1. The
-                            // opener's Point2 is added only if it differs from that point.
-                            if (!IxtadorPoint.Same(bowOpener.Point2, polyline.Points[1]))
+                            // The rail's first point sits at index 0. The opener's Point2 is added
+                            // only if it differs from that point.
+                            if (!IxtadorPoint.Same(bowOpener.Point2, polyline.Points[0]))
                             {
                                 polyline.Points.Insert(0, bowOpener.Point2.Clone());
                             }
+                            polyline.Points.Insert(0, bowOpener.Point1.Clone());
 
                             closingPath.Subpaths[0].Shape = polyline;
                             closingPath.StartPoint = polyline.Points[0].Clone();
@@ -373,7 +372,7 @@ namespace A
                                 points.Add(railStart.Clone());
 
                             PolylineSubpath subpath = new PolylineSubpath(points);
-                            closingPath.Subpaths[0] = subpath;
+                            closingPath.Subpaths.Insert(0, subpath);
                             closingPath.StartPoint = points[0].Clone();
                         }
                     }
@@ -396,7 +395,7 @@ namespace A
                             points.Add(railStart.Clone());
 
                             PolylineSubpath subpath = new PolylineSubpath(points);
-                            closingPath.Subpaths[0] = subpath;
+                            closingPath.Subpaths.Insert(0, subpath);
                             closingPath.StartPoint = points[0].Clone();
                         }
                     }
@@ -524,7 +523,7 @@ namespace A
                         // Neighbouring cubic segments share an end point, so each segment starts
                         // where the last one ended and the index moves on by three.
                         for (int index = 0;
-                            index < railPoints.Count - 4; index += 3)
+                            index < railPoints.Count - 3; index += 3)
                         {
                             start = railPoints[index];
                             control1 = railPoints[index + 1];
@@ -552,7 +551,7 @@ namespace A
                         closingPath.Subpaths.Add(lineSubpath);
 
                         for (int index = 0;
-                            index < railPoints.Count - 4; index += 3)
+                            index < railPoints.Count - 3; index += 3)
                         {
                             start = railPoints[index];
                             control1 = railPoints[index + 1];
@@ -576,7 +575,7 @@ namespace A
                             IxtadorShapeType.Path);
 
                         for (int index = 0;
-                            index < railPoints.Count - 4; index += 3)
+                            index < railPoints.Count - 3; index += 3)
                         {
                             start = railPoints[index];
                             control1 = railPoints[index + 1];
@@ -609,7 +608,7 @@ namespace A
                             IxtadorShapeType.Path);
 
                         for (int index = 0;
-                            index < railPoints.Count - 4; index += 3)
+                            index < railPoints.Count - 3; index += 3)
                         {
                             start = railPoints[index];
                             control1 = railPoints[index + 1];
@@ -650,7 +649,7 @@ namespace A
                         closingPath.Subpaths.Add(lineSubpath);
 
                         for (int index = 0;
-                            index < railPoints.Count - 4; index += 3)
+                            index < railPoints.Count - 3; index += 3)
                         {
                             start = railPoints[index];
                             control1 = railPoints[index + 1];
@@ -678,7 +677,7 @@ namespace A
                         closingPath.Subpaths.Add(lineSubpath);
 
                         for (int index = 0;
-                            index < railPoints.Count - 4; index += 3)
+                            index < railPoints.Count - 3; index += 3)
                         {
                             start = railPoints[index];
                             control1 = railPoints[index + 1];
@@ -700,7 +699,7 @@ namespace A
                             IxtadorShapeType.Path);
 
                         for (int index = 0;
-                            index < railPoints.Count - 4; index += 3)
+                            index < railPoints.Count - 3; index += 3)
                         {
                             start = railPoints[index];
                             control1 = railPoints[index + 1];
@@ -728,7 +727,7 @@ namespace A
                             IxtadorShapeType.Path);
 
                         for (int index = 0;
-                            index < railPoints.Count - 4; index += 3)
+                            index < railPoints.Count - 3; index += 3)
                         {
                             start = railPoints[index];
                             control1 = railPoints[index + 1];
