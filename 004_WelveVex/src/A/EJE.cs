@@ -81,14 +81,15 @@ namespace A
             }
 
             // Patterns come from the setting as it stands after the last state change in the text,
-            // not from the state at the start. Only patterns passing AAG are added to the shape.
+            // not from the state at the start. Each pattern takes the AAG check of the pattern converter
+            // below before it is added to the shape.
             var patternEnumerator = PRF.A(MSF.A(this.currentSetting));
             try
             {
                 while (MRF.A(ref patternEnumerator))
                 {
                     var pattern = ORF.A(ref patternEnumerator);
-                    if (AAG.A(pattern))
+                    if (!AAG.A(pattern))
                     {
                         ZZF.A(textShape, GJE.B(pattern));
                     }
@@ -358,6 +359,7 @@ namespace A
                     }
 
                     var plainText = (TextShape)NWF.A(A);
+                    PCG.A(RSF.A(plainText));
 
                     var plainEnumerator = EAG.A(group);
                     try
