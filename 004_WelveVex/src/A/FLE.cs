@@ -326,9 +326,9 @@ internal sealed partial class FLE
     private static IxtadorShape A(IxtadorPolyline lhs, IxtadorPolyline rhs, FLE.BLE lineType, float space, ClosingOption option, TKE operation)
     {
         int joinable;
-        // Joining needs lhs to pass both point-count checks and both MDF tests. Otherwise null is
-        // returned and no points are read.
-        if (UBF.A(QAF.A(lhs)) > JNE.A(10784) && UBF.A(QAF.A(lhs)) > JNE.A(10788) && !MDF.A(lhs)) joinable = (MDF.A(rhs) ? 1 : 0) == JNE.A(10792) ? 1 : 0; else joinable = JNE.A(10796);
+        // Joining needs lhs and rhs to pass their point-count checks and both MDF tests. Otherwise
+        // null is returned and no points are read.
+        if (UBF.A(QAF.A(lhs)) > JNE.A(10784) && UBF.A(QAF.A(rhs)) > JNE.A(10788) && !MDF.A(lhs)) joinable = (MDF.A(rhs) ? 1 : 0) == JNE.A(10792) ? 1 : 0; else joinable = JNE.A(10796);
         if ((byte)joinable != 0)
         {
             IxtadorPoint lhsStart = PAF.A(QAF.A(lhs), JNE.A(10800));
