@@ -77,6 +77,7 @@ internal class GrayScaleOperationCore : BaseOperation, IOperation, IOperationInt
                             // colour count produces.
                             QuantizeSettings quantizeSettings = new QuantizeSettings();
                             quantizeSettings.DitherMethod = DitherMethod.FloydSteinberg;
+                            quantizeSettings.ColorSpace = ColorSpace.Gray;
                             quantizeSettings.Colors = (uint)colors;
                             magickImage.Quantize(quantizeSettings);
                             // Alpha is dropped after quantizing, so transparent areas keep their
