@@ -488,11 +488,11 @@ internal sealed partial class PKE
 	private static Ixtador.Framework.Shapes.IxtadorEllipticalArc B(Ixtador.Framework.Shapes.IxtadorEllipticalArc first, Ixtador.Framework.Shapes.IxtadorEllipticalArc second, float tolerance, KKE connection)
 	{
 		Ixtador.Framework.Shapes.IxtadorEllipticalArc ixtadorEllipticalArc = null;
-		// num is first's start angle, and num2 and num3 both hold second's start angle. Each
-		// branch uses one of them as the merged start.
+		// num is first's start angle, num2 holds second's start angle and num3 holds second's end
+		// angle. Each branch uses one of them as the merged start.
 		float num = GEF.A(first);
 		float num2 = GEF.A(second);
-		float num3 = GEF.A(second);
+		float num3 = GEF.A(second) + DEF.A(second);
 		if (RQF.A(SQF.A(first)) == RQF.A(SQF.A(second)) && KEF.A(first) == KEF.A(second) && IEF.A(first) == IEF.A(second))
 		{
 			Ixtador.Framework.Shapes.IxtadorPoint ixtadorPoint = A(first, GEF.A(first));
