@@ -166,7 +166,8 @@ namespace A
             // A new instance is created per call because log and fileName are per-read state that
             // the event handlers write to.
             ShapeFileReader reader = new ShapeFileReader();
-            return ToFileDocument(reader.ReadShapeDocument(fileName, fileReadingLog));
+            ShapeDocument shapeDocument = reader.ReadShapeDocument(fileName, fileReadingLog);
+            return shapeDocument != null ? ToFileDocument(shapeDocument) : null;
         }
 
         public static FileDocument ReadFile(Stream fileStream, FileReaderType fileType, StringBuilder fileReadingLog)
