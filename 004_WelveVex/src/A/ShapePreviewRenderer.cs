@@ -448,11 +448,11 @@ namespace A
                     ArcDirection direction = GetArcDirection(strokes[index + 8], strokes[index + 9], strokes[index + 10] - strokes[index + 8], strokes[index + 11] - strokes[index + 9]);
                     if (direction == ArcDirection.CounterClockwise)
                     {
-                        // Atan2 is given the components as (x, y) here rather than (y, x), and the
+                        // Atan2 is given the components as (y, x), and the
                         // same argument order is used for both angles. Keep it consistent if
                         // either line changes.
-                        float startAngle = (float)Math.Atan2(-strokes[index + 4], -strokes[index + 5]);
-                        float endAngle = (float)Math.Atan2(strokes[index + 6] - strokes[index + 2], strokes[index + 7] - strokes[index + 3]);
+                        float startAngle = (float)Math.Atan2(-strokes[index + 5], -strokes[index + 4]);
+                        float endAngle = (float)Math.Atan2(strokes[index + 7] - strokes[index + 3], strokes[index + 6] - strokes[index + 2]);
                         // These two loops bring endAngle to within one turn at or above
                         // startAngle, so the sweep runs forward for a counter-clockwise arc.
                         while (endAngle > startAngle)
@@ -492,8 +492,8 @@ namespace A
                     {
                         // Mirror of the counter-clockwise case: endAngle is normalised to within
                         // one turn at or below startAngle, and the sweep walks downward.
-                        float startAngle = (float)Math.Atan2(-strokes[index + 4], -strokes[index + 5]);
-                        float endAngle = (float)Math.Atan2(strokes[index + 6] - strokes[index + 2], strokes[index + 7] - strokes[index + 3]);
+                        float startAngle = (float)Math.Atan2(-strokes[index + 5], -strokes[index + 4]);
+                        float endAngle = (float)Math.Atan2(strokes[index + 7] - strokes[index + 3], strokes[index + 6] - strokes[index + 2]);
                         while (endAngle < startAngle)
                         {
                             endAngle += 2f * pi;
@@ -1890,6 +1890,7 @@ namespace A
         public void DrawRasterImage(RasterImageShape rasterImageShape)
         {
             Image image = null;
+            bool ownsImage = false;
             if (!NFF.A(CPF.A(rasterImageShape)))
             {
                 image = CZH.A(CPF.A(rasterImageShape));
@@ -1902,7 +1903,12 @@ namespace A
                 AZH.A(AQF.A(rasterImageShape), pngStream, MagickFormat.Png);
                 pngStream.Seek(0L, SeekOrigin.Begin);
                 pngStream.CopyTo(deflateStream);
-                image = Image.FromStream(pngStream);
+                pngStream.Seek(0L, SeekOrigin.Begin);
+                using (Image decoded = Image.FromStream(pngStream))
+                {
+                    image = new Bitmap(decoded);
+                }
+                ownsImage = true;
                 pngStream.Close();
                 deflateStream.Close();
                 compressedStream.Close();
@@ -1939,6 +1945,7 @@ namespace A
                 Marshal.Copy(pixels, 0, bitmapData.Scan0, pixels.Length);
                 bitmap.UnlockBits(bitmapData);
                 image = bitmap;
+                ownsImage = true;
             }
             if (image != null)
             {
@@ -1951,6 +1958,10 @@ namespace A
                 graphics.RotateTransform((float)((double)(0f - rasterImageShape.RotateAngle) * 180.0 / Math.PI));
                 graphics.DrawImage(image, 0f, 0f, ToScreenLength(rasterImageShape.realLinesInterval), ToScreenLength(rasterImageShape.realPointsInterval));
                 graphics.Restore(gstate);
+                if (ownsImage)
+                {
+                    image.Dispose();
+                }
             }
         }
 
