@@ -72,14 +72,14 @@ namespace A
         /// </summary>
         System.Drawing.Drawing2D.Matrix CreateRenderMatrix(System.Drawing.Drawing2D.Matrix source, IScanImageRenderer renderer)
         {
-            float scale = 1f;
+            float scale = this.UnitScale;
             if (this.distanceUnit == DistanceUnit.um)
             {
                 scale = 0.001f;
             }
             else if (this.distanceUnit == DistanceUnit.mm)
             {
-                scale /= 1.198871E+07f;
+                scale = 1f;
             }
             // Only ALLSHAPES halves the scale. Any other value that is not NONE leaves it as it
             // is.
@@ -132,7 +132,9 @@ namespace A
                     else if (current.ScanShapeType == ScanShapeType.DOT)
                     {
                         DotShape dotShape = current as DotShape;
-                        renderer.RenderDot(dotShape.X, dotShape.Y, dotShape.LaserPower, dotShape.DwellTime);
+                        Point3D dotPoint = new Point3D();
+                        ShapeListScannable.Transform(dotShape.X, dotShape.Y, dotPoint, matrix);
+                        renderer.RenderDot(dotPoint.X, dotPoint.Y, dotShape.LaserPower, dotShape.DwellTime);
                     }
                 }
             }
