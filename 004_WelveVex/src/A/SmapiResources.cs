@@ -96,9 +96,9 @@ namespace A
             System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap);
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             Matrix matrix = new Matrix();
-            // The translate is zero when the height is 1024. The negative Y scale flips the y-up
+            // The translate moves the origin to the bottom edge. The negative Y scale flips the y-up
             // glyph coordinates to screen space. Example: size 80 gives a scale of about 6.58.
-            matrix.Translate(0f, (float)(height - 1024));
+            matrix.Translate(0f, (float)height);
             float num = fontSize / 12.1580677f;
             matrix.Scale(num, -num);
             graphics.Transform = matrix;
