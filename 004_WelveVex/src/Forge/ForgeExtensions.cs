@@ -274,8 +274,8 @@ namespace Forge
                                     // This is the same direction check for the base arc, made
                                     // against its starting angle.
                                     if (((baseArc.IncludedAngle >= 0) &&
-                                        (Ixtador.Framework.Util.Util.NormalizeAngle(elementIndex) < Ixtador.Framework.Util.Util.NormalizeAngle(baseArc.StartingAngle))) ||
-                                          ((baseArc.IncludedAngle < 0) && (Ixtador.Framework.Util.Util.NormalizeAngle(elementIndex) > Ixtador.Framework.Util.Util.NormalizeAngle(baseArc.StartingAngle))))
+                                        (Ixtador.Framework.Util.Util.NormalizeAngle(elementIndex) > Ixtador.Framework.Util.Util.NormalizeAngle(baseArc.StartingAngle))) ||
+                                          ((baseArc.IncludedAngle < 0) && (Ixtador.Framework.Util.Util.NormalizeAngle(elementIndex) < Ixtador.Framework.Util.Util.NormalizeAngle(baseArc.StartingAngle))))
                                     {
 
                                         //build the two paths
@@ -353,10 +353,10 @@ namespace Forge
                         {
                             var result = (IxtadorEllipticalArc)arc.CopyShape();
                             result.SetIxtadorManipulator(new IxtadorManipulatorFactory(IxtadorManipulatorType.CircularArcWith3PointsAndEndpoints));
-                            // The result keeps the copied geometry but gets a fixed start and
-                            // sweep of 0 and 0.5.
+                            // The result keeps the copied geometry but gets a start of 0 and a
+                            // full-turn sweep.
                             result.StartingAngle = 0;
-                            result.IncludedAngle = 0.5f;
+                            result.IncludedAngle = (float)(2.0 * Math.PI);
                             return result;
                         }
 
@@ -365,7 +365,7 @@ namespace Forge
                             var result = (IxtadorEllipticalArc)arc.CopyShape();
                             result.SetIxtadorManipulator(new IxtadorManipulatorFactory(IxtadorManipulatorType.CircularArcWithCenterAndEndpoints));
                             result.StartingAngle = 0;
-                            result.IncludedAngle = 0.5f;
+                            result.IncludedAngle = (float)(2.0 * Math.PI);
 
                             return result;
                         }
@@ -811,10 +811,10 @@ namespace Forge
                 targetShape = null;
                 sourceShape = currentShape;
 
-                if (globalProperties == null && isFirstShape)
+                if (globalProperties == null && isFirstShape && currentShape.Properties != null)
                 {
-                    // Properties are taken from the first shape of the first chain. If
-                    // currentShape.Properties is null, this line throws.
+                    // Properties are taken from the first shape of the first chain. A shape
+                    // without properties is skipped.
                     globalProperties = currentShape.Properties.Clone();
                 }
 
