@@ -91,8 +91,11 @@ namespace WelveVex.Extension.SMAPI
                         if (movingExtended != null && movingExtended.GetPoints().Count > 1)
                         {
                             var clone = CloneShape(target);
-                            clone.StartPoint = new IxtadorPoint(movingExtended.GetPoints()[0]);
-                            clone.GetSubpaths()[0].Update(movingExtended);
+                            if (targetSubpaths.Count == 1)
+                            {
+                                clone.StartPoint = new IxtadorPoint(movingExtended.GetPoints()[0]);
+                            }
+                            clone.GetSubpaths()[targetSubpaths.Count - 1].Update(movingExtended);
                             rval = clone;
                         }
                     }
@@ -103,9 +106,12 @@ namespace WelveVex.Extension.SMAPI
                         if (movingExtended != null)
                         {
                             rval = (IxtadorPath)CloneShape(target);
-                            rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
-                            rval.GetSubpaths().RemoveAt(0);
-                            rval.InsertSubpaths(0, movingExtended.GetSubpaths());
+                            if (targetSubpaths.Count == 1)
+                            {
+                                rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
+                            }
+                            rval.GetSubpaths().RemoveAt(targetSubpaths.Count - 1);
+                            rval.InsertSubpaths(targetSubpaths.Count - 1, movingExtended.GetSubpaths());
                         }
                     }
                 }
@@ -154,8 +160,11 @@ namespace WelveVex.Extension.SMAPI
                         {
                             //result is the target path with moving polyline starting at its first point
                             var clone = CloneShape(target);
-                            clone.StartPoint = new IxtadorPoint(movingExtended.GetPoints()[0]);
-                            clone.GetSubpaths()[0].Update(movingExtended);
+                            if (targetSubpaths.Count == 1)
+                            {
+                                clone.StartPoint = new IxtadorPoint(movingExtended.GetPoints()[0]);
+                            }
+                            clone.GetSubpaths()[targetSubpaths.Count - 1].Update(movingExtended);
                             rval = clone;
                         }
                     }
@@ -166,9 +175,12 @@ namespace WelveVex.Extension.SMAPI
                         if (movingExtended != null)
                         {
                             rval = (IxtadorPath)CloneShape(target);
-                            rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
-                            rval.GetSubpaths().RemoveAt(0);
-                            rval.InsertSubpaths(0, movingExtended.GetSubpaths());
+                            if (targetSubpaths.Count == 1)
+                            {
+                                rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
+                            }
+                            rval.GetSubpaths().RemoveAt(targetSubpaths.Count - 1);
+                            rval.InsertSubpaths(targetSubpaths.Count - 1, movingExtended.GetSubpaths());
                         }
                     }
                 }
@@ -237,9 +249,12 @@ namespace WelveVex.Extension.SMAPI
                         {
                             movingExtended = CloneShape(movingExtended);
                             rval = (IxtadorPath)CloneShape(target);
-                            rval.GetSubpaths().RemoveAt(0);
-                            rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
-                            rval.InsertSubpaths(0, movingExtended.GetSubpaths());
+                            rval.GetSubpaths().RemoveAt(targetSubpaths.Count - 1);
+                            if (targetSubpaths.Count == 1)
+                            {
+                                rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
+                            }
+                            rval.InsertSubpaths(targetSubpaths.Count - 1, movingExtended.GetSubpaths());
                         }
                     }
                     else if (targetSubpaths[targetSubpaths.Count - 1].GetSubpathType() == SubpathType.EllipticalArc)
@@ -251,9 +266,12 @@ namespace WelveVex.Extension.SMAPI
                         if (movingExtended != null)
                         {
                             rval = (IxtadorPath)CloneShape(target);
-                            rval.GetSubpaths().RemoveAt(0);
-                            rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
-                            rval.InsertSubpaths(0, movingExtended.GetSubpaths());
+                            rval.GetSubpaths().RemoveAt(targetSubpaths.Count - 1);
+                            if (targetSubpaths.Count == 1)
+                            {
+                                rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
+                            }
+                            rval.InsertSubpaths(targetSubpaths.Count - 1, movingExtended.GetSubpaths());
                         }
                     }
                 }
@@ -306,9 +324,12 @@ namespace WelveVex.Extension.SMAPI
                             movingExtended = CloneShape(movingExtended);
 
                             rval = (IxtadorPath)CloneShape(target);
-                            rval.GetSubpaths().RemoveAt(0);
-                            rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
-                            rval.InsertSubpaths(0, movingExtended.GetSubpaths());
+                            rval.GetSubpaths().RemoveAt(targetSubpaths.Count - 1);
+                            if (targetSubpaths.Count == 1)
+                            {
+                                rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
+                            }
+                            rval.InsertSubpaths(targetSubpaths.Count - 1, movingExtended.GetSubpaths());
                         }
                     }
                     else if (targetSubpaths[targetSubpaths.Count - 1].GetSubpathType() == SubpathType.EllipticalArc)
@@ -321,9 +342,12 @@ namespace WelveVex.Extension.SMAPI
                         if (movingExtended != null)
                         {
                             rval = (IxtadorPath)CloneShape(target);
-                            rval.GetSubpaths().RemoveAt(0);
-                            rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
-                            rval.InsertSubpaths(0, movingExtended.GetSubpaths());
+                            rval.GetSubpaths().RemoveAt(targetSubpaths.Count - 1);
+                            if (targetSubpaths.Count == 1)
+                            {
+                                rval.StartPoint = new IxtadorPoint(movingExtended.StartPoint);
+                            }
+                            rval.InsertSubpaths(targetSubpaths.Count - 1, movingExtended.GetSubpaths());
                         }
                     }
                 }
@@ -360,7 +384,7 @@ namespace WelveVex.Extension.SMAPI
                             // The last subpath is dropped because the joined result brings its own
                             // version of it.
                             rval.GetSubpaths().RemoveAt(shapeSubpaths.Count - 1);
-                            rval.SetSubpaths(result.GetSubpaths());
+                            rval.InsertSubpaths(shapeSubpaths.Count - 1, result.GetSubpaths());
                         }
                     }
                     else if (shapeSubpaths[shapeSubpaths.Count - 1].GetSubpathType() == SubpathType.EllipticalArc)
@@ -371,7 +395,7 @@ namespace WelveVex.Extension.SMAPI
                         {
                             rval = (IxtadorPath)shapeClone.Clone();
                             rval.GetSubpaths().RemoveAt(shapeSubpaths.Count - 1);
-                            rval.SetSubpaths(result.GetSubpaths());
+                            rval.InsertSubpaths(shapeSubpaths.Count - 1, result.GetSubpaths());
                         }
                     }
                 }
@@ -387,7 +411,7 @@ namespace WelveVex.Extension.SMAPI
                         {
                             rval = (IxtadorPath)shapeClone.Clone();
                             rval.GetSubpaths().RemoveAt(shapeSubpaths.Count - 1);
-                            rval.SetSubpaths(result.GetSubpaths());
+                            rval.InsertSubpaths(shapeSubpaths.Count - 1, result.GetSubpaths());
                         }
                     }
                     else if (shapeSubpaths[shapeSubpaths.Count - 1].GetSubpathType() == SubpathType.EllipticalArc)
@@ -398,7 +422,7 @@ namespace WelveVex.Extension.SMAPI
                         {
                             rval = (IxtadorPath)shapeClone.Clone();
                             rval.GetSubpaths().RemoveAt(shapeSubpaths.Count - 1);
-                            rval.SetSubpaths(result.GetSubpaths());
+                            rval.InsertSubpaths(shapeSubpaths.Count - 1, result.GetSubpaths());
                         }
                     }
                 }
@@ -414,7 +438,7 @@ namespace WelveVex.Extension.SMAPI
                         {
                             rval = (IxtadorPath)shapeClone.Clone();
                             rval.GetSubpaths().RemoveAt(shapeSubpaths.Count - 1);
-                            rval.SetSubpaths(result.GetSubpaths());
+                            rval.InsertSubpaths(shapeSubpaths.Count - 1, result.GetSubpaths());
                         }
                     }
                     else if (shapeSubpaths[shapeSubpaths.Count - 1].GetSubpathType() == SubpathType.EllipticalArc)
@@ -425,7 +449,7 @@ namespace WelveVex.Extension.SMAPI
                         {
                             rval = (IxtadorPath)shapeClone.Clone();
                             rval.GetSubpaths().RemoveAt(shapeSubpaths.Count - 1);
-                            rval.SetSubpaths(result.GetSubpaths());
+                            rval.InsertSubpaths(shapeSubpaths.Count - 1, result.GetSubpaths());
                         }
                     }
                 }
@@ -441,7 +465,7 @@ namespace WelveVex.Extension.SMAPI
                         {
                             rval = (IxtadorPath)shapeClone.Clone();
                             rval.GetSubpaths().RemoveAt(shapeSubpaths.Count - 1);
-                            rval.SetSubpaths(result.GetSubpaths());
+                            rval.InsertSubpaths(shapeSubpaths.Count - 1, result.GetSubpaths());
                         }
                     }
                     else if (shapeSubpaths[shapeSubpaths.Count - 1].GetSubpathType() == SubpathType.EllipticalArc)
@@ -452,7 +476,7 @@ namespace WelveVex.Extension.SMAPI
                         {
                             rval = (IxtadorPath)shapeClone.Clone();
                             rval.GetSubpaths().RemoveAt(shapeSubpaths.Count - 1);
-                            rval.SetSubpaths(result.GetSubpaths());
+                            rval.InsertSubpaths(shapeSubpaths.Count - 1, result.GetSubpaths());
                         }
                     }
                 }
@@ -472,6 +496,8 @@ namespace WelveVex.Extension.SMAPI
         {
             IxtadorPath rval = null;
 
+            shape = (IxtadorPath)CloneShape(shape);
+            target = (IxtadorPath)CloneShape(target);
             var shapeSubpaths = shape.GetSubpaths();
             var targetSubpaths = target.GetSubpaths();
             var path = new List<IxtadorPoint>();
@@ -563,7 +589,7 @@ namespace WelveVex.Extension.SMAPI
 
             var shapeStartAngle = shape.StartAngle;
             var targetStartAngle = target.StartAngle;
-            var targetAngle = target.StartAngle;
+            var targetAngle = target.StartAngle + target.SweepAngle;
 
             // first check for identity
             if (shape.Manipulator.ManipulatorType == target.Manipulator.ManipulatorType &&
@@ -576,7 +602,7 @@ namespace WelveVex.Extension.SMAPI
                 var targetEndPoint = GetPointAtAngle(target, target.StartAngle + target.SweepAngle);
                 var diff = 0.0f;
                 // Both compares the two start points and requires opposite sweep signs. The result
-                // starts at the target start angle with sweep shape - target. Example: shape +30
+                // starts at the target end angle with sweep shape - target. Example: shape +30
                 // and target -20 give a sweep of 50.
                 if (closingDirection == ClosingDirection.Both)
                 {
