@@ -16,11 +16,12 @@ internal class ExtendedTreeView : TreeView
 		if (m.Msg == 20416)
 		{
 			IntPtr lParam = m.LParam;
-			// The reply is set only when wParam is non-zero; the message is still passed on to the
-			// base handler either way.
+			// The reply is set only when wParam is non-zero; otherwise the message is passed on to the
+			// base handler.
 			if (lParam.ToInt32() == 20420 && m.WParam != IntPtr.Zero)
 			{
 				m.Result = Font.ToHfont();
+				return;
 			}
 		}
 		base.WndProc(ref m);
