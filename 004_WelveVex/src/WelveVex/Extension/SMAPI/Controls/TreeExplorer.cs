@@ -583,7 +583,7 @@ namespace WelveVex.Extension.SMAPI.Controls
 
 		private static bool IsPageNode(TreeNode node)
 		{
-			return node.Text.IndexOf(Properties.Resources.PageText, StringComparison.CurrentCulture) >= 0;
+			return node.Tag is DummyTreeNodeData;
 		}
 
 		/// <summary>
@@ -1150,14 +1150,14 @@ namespace WelveVex.Extension.SMAPI.Controls
 		/// <returns></returns>
 		private static bool IncludeRequestedFeedbackOnlyCheckBox(TreeNode node, int x, int y)
 		{
-			// The state image strip sits left of the node text; 3 * 16 + 3 places a 16x16 hit box
-			// 51 pixels left of the node bounds, one icon further out than the rejected box. A
-			// click outside it changes no decision, only the selection.
+			// The state image strip sits left of the node text; 3 * 16 + 3 starts a 32x16 hit box
+			// 51 pixels left of the node bounds, covering the questionable box and the rejected
+			// box. A click outside it changes no decision, only the selection.
 			int xOffset = 3 * 16 + 3;
 			int startX = node.Bounds.Left - xOffset;
 			int endY = node.Bounds.Top;
 
-			var clickLocation = new System.Drawing.Rectangle(startX, endY, 16, 16);
+			var clickLocation = new System.Drawing.Rectangle(startX, endY, 2 * 16, 16);
 
 			return clickLocation.Contains(x, y);
 		}
