@@ -131,6 +131,7 @@ namespace WelveVex.Extension.SMAPI
                 Point3D startPoint = _initialPoint;
                 Point3D endPoint = new Point3D(args.X, args.Y, 0);
                 MoveShapes(_shapes, startPoint, endPoint);
+                _state = State.Completed;
 
                 _control.Cursor = Cursors.Default;
                 _control.Invalidate();
