@@ -478,9 +478,10 @@ namespace WelveVex.Extension.SMAPI.Files
         public static IList<ScanLayer> ReadScanLayers(string fileName,StringBuilder fileReadingLog)
         {
             FileLoader loader = new FileLoader();
-            // The document is passed to ToScanLayers without a null check, and ToScanLayers reads
-            // shapeDocument.Layers.
-            return ToScanLayers(loader.ReadShapeDocument(fileName,fileReadingLog));
+            // A failed read gives a null document, which is passed through as null; ToScanLayers
+            // reads shapeDocument.Layers.
+            ShapeDocument shapeDocument = loader.ReadShapeDocument(fileName,fileReadingLog);
+            return shapeDocument != null ? ToScanLayers(shapeDocument) : null;
         }
 
         /// <summary>
@@ -492,7 +493,8 @@ namespace WelveVex.Extension.SMAPI.Files
         public static IList<IxtadorLayer> ReadIxtadorLayers(string fileName,StringBuilder fileReadingLog)
         {
             FileLoader loader = new FileLoader();
-            return loader.ReadShapeDocument(fileName,fileReadingLog).Layers;
+            ShapeDocument shapeDocument = loader.ReadShapeDocument(fileName,fileReadingLog);
+            return shapeDocument != null ? shapeDocument.Layers : null;
         }
 
         /// <summary>
@@ -506,9 +508,9 @@ namespace WelveVex.Extension.SMAPI.Files
         {
             FileLoader loader = new FileLoader();
             ShapeDocument shapeDocument = loader.ReadShapeDocument(filePath,fileReadingLog);
-            // ApplyUnitScale ignores a null document. The Layers access on the next line does not.
+            // ApplyUnitScale ignores a null document, and a null document gives null layers.
             ApplyUnitScale(shapeDocument,unit);
-            return shapeDocument.Layers;
+            return shapeDocument != null ? shapeDocument.Layers : null;
         }
 
         /// <summary>
@@ -590,9 +592,9 @@ namespace WelveVex.Extension.SMAPI.Files
         public static IList<IxtadorLayer> ReadIxtadorLayers(Stream fileStream,FileReaderType fileType,StringBuilder fileReadingLog)
         {
             FileLoader loader = new FileLoader();
-            // The result of ReadShapeDocument is used without a null check, just as in the path
-            // overload.
-            return loader.ReadShapeDocument(fileStream,fileType,fileReadingLog).Layers;
+            // A null result of ReadShapeDocument gives null layers, just as in the path overload.
+            ShapeDocument shapeDocument = loader.ReadShapeDocument(fileStream,fileType,fileReadingLog);
+            return shapeDocument != null ? shapeDocument.Layers : null;
         }
 
         /// <summary>
@@ -609,7 +611,7 @@ namespace WelveVex.Extension.SMAPI.Files
             ShapeDocument shapeDocument = loader.ReadShapeDocument(fileStream,fileType,fileReadingLog);
             // Scaling changes the shapes in place before the layers are returned.
             ApplyUnitScale(shapeDocument,unit);
-            return shapeDocument.Layers;
+            return shapeDocument != null ? shapeDocument.Layers : null;
         }
 
         /// <summary>
