@@ -43,7 +43,7 @@ namespace WelveVex.Extension.SMAPI.Helpers
 
 						// Each Bezier subpath takes four consecutive control points, starting at
 						// indices 0, 4, 8 and so on.
-						for (int i = 0; i < bezierControlpoints.Count - 4; i = i + 4)
+						for (int i = 0; i <= bezierControlpoints.Count - 4; i = i + 4)
 						{
 							IxtadorPoint point1 = bezierControlpoints[i];
 							IxtadorPoint point2 = bezierControlpoints[i + 1];
