@@ -176,7 +176,7 @@ namespace WelveVex.Extension.SMAPI.Internal
 		public static WelveVex.ScanDevice.Base.HatchPattern ToScanHatchPattern(Ixtador.Framework.Hatch.HatchPattern pattern)
 		{
 			Ixtador.Framework.Hatch.HatchingStyle hatchingStyle = pattern.HatchingStyle;
-			// RectLine has no case here, so a framework RectLine pattern gives null.
+			// Styles without a case here give null.
 			switch (hatchingStyle)
 			{
 				case Ixtador.Framework.Hatch.HatchingStyle.Line:
@@ -232,6 +232,26 @@ namespace WelveVex.Extension.SMAPI.Internal
 					helix.Enabled = ixtadorHelix.Enabled;
 					helix.RepeatCount = ixtadorHelix.RepeatCount;
 					return helix;
+				case Ixtador.Framework.Hatch.HatchingStyle.RectLine:
+					Ixtador.Framework.Hatch.HatchPatternRectLine ixtadorRectLine = pattern as Ixtador.Framework.Hatch.HatchPatternRectLine;
+					WelveVex.ScanDevice.Base.HatchPatternRectLine rectLine = new WelveVex.ScanDevice.Base.HatchPatternRectLine();
+					rectLine.Angle = ixtadorRectLine.Angle;
+					rectLine.LineSpacing = ixtadorRectLine.LineSpacing;
+					rectLine.BorderGap = ixtadorRectLine.BorderGap;
+					rectLine.LineExtension = ixtadorRectLine.LineExtension;
+					rectLine.BorderGapDirection = (WelveVex.ScanDevice.Base.HatchLineBorderGapDirection)ixtadorRectLine.BorderGapDirection;
+					rectLine.CornerStyle = (WelveVex.ScanDevice.Base.HatchCornerStyle)ixtadorRectLine.CornerStyle;
+					rectLine.LineStyle = (WelveVex.ScanDevice.Base.HatchLineStyle)ixtadorRectLine.LineStyle;
+					rectLine.Offset = ixtadorRectLine.Offset;
+					rectLine.Bidirectional = ixtadorRectLine.Bidirectional;
+					rectLine.OffsetAlgorithm = (WelveVex.ScanDevice.Base.HatchOffsetAlgorithm)ixtadorRectLine.OffsetAlgorithm;
+					rectLine.Enabled = ixtadorRectLine.Enabled;
+					rectLine.RepeatCount = ixtadorRectLine.RepeatCount;
+					rectLine.AutoRotate = ixtadorRectLine.AutoRotate;
+					rectLine.RotationAngle = ixtadorRectLine.RotationAngle;
+					rectLine.MaxRotationAngle = ixtadorRectLine.MaxRotationAngle;
+					rectLine.PassCount = ixtadorRectLine.PassCount;
+					return rectLine;
 				default:
 					return null;
 			}
