@@ -519,12 +519,12 @@ namespace WelveVex.Extension.SMAPI
 			if (image.Width < 0
 			   && image.Height > 0)
 			{
-				return Point3D.Create(poly.Points[0].X, poly.Points[1].Y, image.Origin.Z);
+				return Point3D.Create(poly.Points[1].X, poly.Points[1].Y, image.Origin.Z);
 			}
 			if (image.Width > 0
 				&& image.Height < 0)
 			{
-				return Point3D.Create(poly.Points[3].X, poly.Points[0].Y, image.Origin.Z);
+				return Point3D.Create(poly.Points[3].X, poly.Points[3].Y, image.Origin.Z);
 			}
 			if (image.Width < 0
 				&& image.Height < 0)
