@@ -1297,9 +1297,9 @@ namespace WelveVex.Extension.SMAPI
         {
             // Half the arc angle is the mirror axis. For example, an ArcAngle of 120 gives 60.
             float angle = arcTextShape.ArcAngle * 1.0f / 2.0f;
-            if (!arcTextShape.LetterSpacingUniform)
+            if (arcTextShape.LetterSpacingUniform)
             {
-                // When letter spacing is not uniform, the axis is widened by 180/170. For example,
+                // When letter spacing is uniform, the axis is widened by 180/170. For example,
                 // 60 becomes about 63.53, which matches the span stretch applied in
                 // DynamicPathTextToPathText.
                 angle *= 180.0f / 170.0f;
