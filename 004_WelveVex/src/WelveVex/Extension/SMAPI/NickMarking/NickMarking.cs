@@ -165,9 +165,8 @@ namespace WelveVex.Extension.SMAPI.NickMarking
                 float yMin = NickMarkingConstants.DefaultOuterMinY;
                 float xMax = NickMarkingConstants.DefaultOuterMaxX;
                 float yMax = NickMarkingConstants.DefaultOuterMaxY;
-                // Layers without a bounding box get no box, so i counts only the layers that have
-                // one. If any layer is skipped, the stored indices no longer match positions in
-                // reorderedLayers.
+                // Layers without a bounding box get no box, but i still counts every layer, so the
+                // stored indices match positions in reorderedLayers.
                 if (layer.TryGetLayerBoundingBox(out xMin, out yMin, out xMax, out yMax))
                 {
                     PolylineShape bbox = new PolylineShape();
@@ -179,9 +178,9 @@ namespace WelveVex.Extension.SMAPI.NickMarking
                     // The tag holds the layer index, so the sorted boxes can be mapped back to
                     // their layers.
                     bbox.PropertyExtenders.Add(NickMarkingPropertyName, new LayerName(i));
-                    i += NickMarkingConstants.ShapeIndexIncrement;
                     bboxShapes.Add(bbox);
                 }
+                i += NickMarkingConstants.ShapeIndexIncrement;
             }
 
             OperationQueue phase5 = new OperationQueue();
@@ -512,13 +511,13 @@ namespace WelveVex.Extension.SMAPI.NickMarking
         }
 
         /// <summary>
-        /// For a line this copies P1, the same point GetStartPoint returns.
+        /// For a line this copies P2, the end point of the line.
         /// </summary>
         private void GetEndPoint(ScanShape shape, Point3D point)
         {
             if (shape.ShapeType == ScanShapeType.Line)
             {
-                point.CopyFrom((shape as LineShape).P1);
+                point.CopyFrom((shape as LineShape).P2);
             }
             else if (shape.ShapeType == ScanShapeType.Polyline)
             {
