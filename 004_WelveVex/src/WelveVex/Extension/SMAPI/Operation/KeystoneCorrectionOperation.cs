@@ -116,7 +116,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         /// <summary>
         /// Works out the trapezoid from the shapes' bounding box. Example: top 0, height 100,
-        /// horizontal ratio 0.8 gives ySubOrDiv 20, so the left side runs 40..60 and the right side
+        /// horizontal ratio 0.8 gives ySubOrDiv 80, so the left side runs 10..90 and the right side
         /// keeps 0..100.
         /// </summary>
         private void CalculateTheTrapezoidalDomain(double leftTop, double top, double rightTop, double rightDown)
@@ -130,7 +130,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             // the domain is left as a rectangle.
             if (this.m_horizontalRatioPercentage < 1.0)
             {
-                ySubOrDiv = this.m_domainHeight * (1 - this.m_horizontalRatioPercentage * 1.0);
+                ySubOrDiv = this.m_domainHeight * this.m_horizontalRatioPercentage * 1.0;
                 this.m_yD = top + (this.m_domainHeight - ySubOrDiv) / 2;
                 this.m_y2 = top;
                 this.m_y0 = top + this.m_domainHeight;
@@ -151,7 +151,7 @@ namespace WelveVex.Extension.SMAPI.Operation
             // edge, from 1.0 upward the bottom edge.
             if (this.m_verticalRatioPercentage < 1.0)
             {
-                xSubOrDiv = this.m_domainWidth * (1 - this.m_verticalRatioPercentage * 1.0);
+                xSubOrDiv = this.m_domainWidth * this.m_verticalRatioPercentage * 1.0;
                 this.m_xLU = leftTop + (this.m_domainWidth - xSubOrDiv) / 2;
                 this.m_xRU = leftTop + (this.m_domainWidth + xSubOrDiv) / 2;
                 this.m_xRD = leftTop + this.m_domainWidth;
