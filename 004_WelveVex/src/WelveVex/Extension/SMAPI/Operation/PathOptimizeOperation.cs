@@ -91,6 +91,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
 
             // Only this constructor chain sets sortDirection. Constructors that skip it leave the
             // enum at its default value.
+            this.sortDirectionType = sortDirectionType;
             switch (sortDirectionType) {
                 case SortDirectionType.LeftToRight:
                     this.sortDirection = SortDirection.LeftToRight;
@@ -138,8 +139,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
         }
 
         /// <summary>
-        /// Setting this does not update sortDirection, which Execute actually uses. A change made
-        /// after construction has no effect on the sort.
+        /// Setting this also updates sortDirection, which Execute actually uses.
         /// </summary>
         public SortDirectionType SortDirectionType {
             get {
@@ -147,6 +147,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
             }
             set {
                 sortDirectionType = value;
+                sortDirection = GetSortDirection(value);
             }
         }
 
