@@ -96,10 +96,12 @@ namespace WelveVex.Extension.SMAPI.Operation {
                     // returns them.
                     if (success) {
                         // Example: a 50 by 20 job fitted into a 100 by 100 rectangle gives scaleX
-                        // = 2 and scaleY = 5. A zero width or height gives an infinite or NaN
-                        // factor.
+                        // = 2 and scaleY = 5. A zero width or height takes the factor of the other
+                        // axis, or the fixed factor when both are zero.
                         scaleX = boundingRectangle.Width / rectangle.Width;
                         scaleY = boundingRectangle.Height / rectangle.Height;
+                        if (rectangle.Width == 0) scaleX = rectangle.Height == 0 ? scalingX : scaleY;
+                        if (rectangle.Height == 0) scaleY = rectangle.Width == 0 ? scalingY : scaleX;
 
                         if (this.maintainAspectRatio) {
                             // Uses the smaller factor, so the whole job fits inside the target. In
