@@ -60,6 +60,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             // Runs before the null check, so it happens even when there is no input.
             D();
+            outputLayers = new List<IxtadorLayer>();
             if (layerList != null)
             {
                 IEnumerator<IxtadorLayer> enumerator = UBF.A(layerList);
@@ -112,8 +113,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                     }
                 }
             }
-            // outputLayers is created once and is not cleared here, so running the operation again
-            // adds to the layers from earlier runs.
+            // outputLayers is created anew on each run, so it holds only the layers from this run.
             return outputLayers;
         }
     }
