@@ -99,10 +99,10 @@ namespace WelveVex.Extension.SMAPI
             }
             if (_operation == Operation.Pan)
             {
-                // The pan is recomputed from the current PanLeft and PanTop on every move, so the
-                // offset is applied relative to the live pan value and not to the saved start.
-                float dx = _manipControl.PanLeft - mouseEvent.X + _panOrigin.X;
-                float dy = _manipControl.PanTop - mouseEvent.Y + _panOrigin.Y;
+                // The pan is recomputed on every move, so the offset is applied relative to the
+                // pan saved at the start of the drag and not to the live pan value.
+                float dx = _leftDis - mouseEvent.X + _panOrigin.X;
+                float dy = _topDis - mouseEvent.Y + _panOrigin.Y;
                 _manipControl.SetPan(dx, dy, _manipControl.CurrentZoom);
             }
             // Moves are marked handled even when no pan is in progress, so no other handler sees
@@ -121,8 +121,8 @@ namespace WelveVex.Extension.SMAPI
             // Releasing a button other than left or right does not end a pan in progress.
             if (_operation == Operation.Pan && (mouseEvent.Button == MouseButtons.Left || mouseEvent.Button == MouseButtons.Right))
             {
-                float dx = _manipControl.PanLeft - mouseEvent.X + _panOrigin.X;
-                float dy = _manipControl.PanTop - mouseEvent.Y + _panOrigin.Y;
+                float dx = _leftDis - mouseEvent.X + _panOrigin.X;
+                float dy = _topDis - mouseEvent.Y + _panOrigin.Y;
                 _manipControl.SetPan(dx, dy, _manipControl.CurrentZoom);
 
                 // Clear the variables to defaults... 
