@@ -310,7 +310,7 @@ namespace WelveVex.Extension.SMAPI.Rendering
 					// The circle's start and end both lie at angle 0 on the X radius: Y is 0 for
 					// both, so the jump lands at (center.X + RadiusX, center.Y) and the position
 					// stays there.
-					end.SetXYZ(Circle.RadiusX, BarcodeConstants.PI, BarcodeConstants.THREE_HALF_PI);
+					end.SetXYZ(Circle.RadiusX, 0, BarcodeConstants.THREE_HALF_PI);
 					start.Offset(Circle.Center.GetX(), Circle.Center.GetY(), Circle.Center.GetZ());
 					end.Offset(Circle.Center.GetX(), Circle.Center.GetY(), Circle.Center.GetZ());
 					DrawTrajectory(start, end, currentPos);
