@@ -1259,13 +1259,13 @@ namespace WelveVex.Extension.SMAPI
         }
 
         /// <summary>
-        /// The image is an axis-aligned rectangle spanning upward from Location by Height. The
+        /// The image is an axis-aligned rectangle spanning downward from Location by Height. The
         /// query point is turned by −Angle about Location into that frame, and a point inside
         /// counts as distance 0.
         /// </summary>
         static float GetDistance(RasterImageShape shape, Point3D point)
         {
-            IxtadorRectangle rect = ShapeHelper.CreateRectangle(shape.Location.X, shape.Location.X + shape.Width, shape.Location.Y, shape.Location.Y + shape.Height);
+            IxtadorRectangle rect = ShapeHelper.CreateRectangle(shape.Location.X, shape.Location.X + shape.Width, shape.Location.Y - shape.Height, shape.Location.Y);
             IxtadorPoint localPoint = new IxtadorPoint(point.X, point.Y);
             localPoint.Rotate(-shape.Angle, new IxtadorPoint(shape.Location.X, shape.Location.Y));
             if (rect.Contains(localPoint))
@@ -1682,8 +1682,8 @@ namespace WelveVex.Extension.SMAPI
         /// <summary>
         /// First the optional full rings are tested, then the spiral body is walked inward. The
         /// walk covers only the turns whose radius falls between the box's nearest and farthest
-        /// distances from the centre. Here direction comes from Clockwise alone and phase is always
-        /// tied to the outer radius.
+        /// distances from the centre. Direction and phase follow Clockwise and InsideOut as in the
+        /// spiral tracing code.
         /// </summary>
         static bool IsCrossing(SpiralShape spiral, IxtadorRectangle rect)
         {
@@ -1708,9 +1708,9 @@ namespace WelveVex.Extension.SMAPI
             float outerTurns = spiral.OuterRadius / pitch;
             float centerX = spiral.Center.X;
             float centerY = spiral.Center.Y;
-            int direction = spiral.Clockwise ? -1 : 1;
+            int direction = (spiral.InsideOut ? spiral.Clockwise : !spiral.Clockwise) ? -1 : 1;
             float startX = spiral.OuterRadius * (float)Math.Cos(startAngle);
-            float phase = (float)(Math.Atan2(direction * spiral.OuterRadius * (float)Math.Sin(startAngle) / pitch / outerTurns, startX / pitch / outerTurns) - 2 * Math.PI * outerTurns);
+            float phase = (float)(Math.Atan2(direction * spiral.OuterRadius * (float)Math.Sin(startAngle) / pitch / outerTurns, startX / pitch / outerTurns) - 2 * Math.PI * (spiral.InsideOut ? innerTurns : outerTurns));
 
             // The first corner is repeated at the end so that edges i to i+1 close the box.
             IxtadorPoint[] corners = new IxtadorPoint[5];
@@ -2188,9 +2188,9 @@ namespace WelveVex.Extension.SMAPI
             float startAngle = spiral.StartAngle;
             float innerTurns = spiral.InnerRadius / pitch;
             float outerTurns = spiral.OuterRadius / pitch;
-            int direction = spiral.Clockwise ? -1 : 1;
+            int direction = (spiral.InsideOut ? spiral.Clockwise : !spiral.Clockwise) ? -1 : 1;
             float startX = spiral.OuterRadius * (float)Math.Cos(startAngle);
-            float phase = (float)(Math.Atan2(direction * spiral.OuterRadius * (float)Math.Sin(startAngle) / pitch / outerTurns, startX / pitch / outerTurns) - 2 * Math.PI * outerTurns);
+            float phase = (float)(Math.Atan2(direction * spiral.OuterRadius * (float)Math.Sin(startAngle) / pitch / outerTurns, startX / pitch / outerTurns) - 2 * Math.PI * (spiral.InsideOut ? innerTurns : outerTurns));
             float lastTurn = outerTurns;
             // Without an outer ring only the outermost turn is sampled. The inner turns are taken
             // to lie inside it; this holds for the spiral body, whose radius only shrinks toward
@@ -3040,9 +3040,12 @@ namespace WelveVex.Extension.SMAPI
                     float offsetX = text.Location.X - anchor.X;
                     float offsetY = text.Location.Y - anchor.Y;
                     matrix.Translate(dynamicText.Location.X + offsetX, dynamicText.Location.Y + offsetY, MatrixOrder.Append);
-                    // ToMatrix returns a separate matrix and that one is the target of Multiply.
-                    // The matrix returned here does not receive the Transform.
-                    dynamicText.Transform.ToMatrix().Multiply(matrix, MatrixOrder.Append);
+                    // ToMatrix returns a separate matrix; the placement is appended to it and it
+                    // becomes the returned matrix.
+                    Matrix transform = dynamicText.Transform.ToMatrix();
+                    transform.Multiply(matrix, MatrixOrder.Append);
+                    matrix.Dispose();
+                    matrix = transform;
                     break;
                 case ScanShapeType.DynamicArcText:
                     matrix = ((DynamicArcTextShape)shape).Transform.ToMatrix();
