@@ -127,9 +127,8 @@ namespace WelveVex.Extension.SMAPI
 
                                 if (onLimit)
                                 {
-                                    // With several visible shapes the first hit on this layer is
-                                    // taken. Later layers can still replace it.
-                                    if (visibleShapeCount > 1)
+                                    // With a single visible shape its hit is taken at once.
+                                    if (visibleShapeCount <= 1)
                                     {
                                         frontShape = shape;
                                         break;
