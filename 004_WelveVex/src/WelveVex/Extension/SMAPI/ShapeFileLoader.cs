@@ -176,7 +176,7 @@ namespace WelveVex.Extension.SMAPI
 
             ShapeDocument document = loader.ReadShapeDocument(fileName, fileReadingLog);
 
-            FileDocument fileDocument = ShapeFileLoader.ConvertToFileDocument(document);
+            FileDocument fileDocument = document == null ? new FileDocument() : ShapeFileLoader.ConvertToFileDocument(document);
 
             return fileDocument;
         }
@@ -187,7 +187,7 @@ namespace WelveVex.Extension.SMAPI
 
             ShapeDocument document = loader.ReadShapeDocument(fileName, fileReadingLog);
 
-            IList<WelveVex.ScanDevice.ScanLayer> scanLayers = ShapeFileLoader.ConvertToScanLayers(document);
+            IList<WelveVex.ScanDevice.ScanLayer> scanLayers = document == null ? new List<WelveVex.ScanDevice.ScanLayer>() : ShapeFileLoader.ConvertToScanLayers(document);
 
             return scanLayers;
         }
@@ -198,7 +198,7 @@ namespace WelveVex.Extension.SMAPI
 
             ShapeDocument document = loader.ReadShapeDocument(fileName, fileReadingLog);
 
-            IList<Ixtador.Framework.Shapes.IxtadorLayer> layers = document.Layers;
+            IList<Ixtador.Framework.Shapes.IxtadorLayer> layers = document == null ? (IList<Ixtador.Framework.Shapes.IxtadorLayer>)new List<Ixtador.Framework.Shapes.IxtadorLayer>() : document.Layers;
 
             return layers;
         }
@@ -211,7 +211,7 @@ namespace WelveVex.Extension.SMAPI
 
             ShapeFileLoader.ScaleShapes(document, unit);
 
-            IList<Ixtador.Framework.Shapes.IxtadorLayer> layers = document.Layers;
+            IList<Ixtador.Framework.Shapes.IxtadorLayer> layers = document == null ? (IList<Ixtador.Framework.Shapes.IxtadorLayer>)new List<Ixtador.Framework.Shapes.IxtadorLayer>() : document.Layers;
 
             return layers;
         }
