@@ -103,9 +103,9 @@ namespace WelveVex.Extension.SMAPI
                 var ellipticalArc = new EllipticalArcShape();
                 ellipticalArc.CenterPoint = new Point3D(arc.CenterPoint.X, arc.CenterPoint.Y, arc.CenterPoint.Z);
                 ellipticalArc.CenterPoint.Scale(scaleX, scaleY);
-                ellipticalArc.Ratio = 1.0f;
-                ellipticalArc.Rotation = 0.0f;
-                ellipticalArc.SemiMajor = arc.Radius;
+                ellipticalArc.Ratio = ratio;
+                ellipticalArc.Rotation = rotation;
+                ellipticalArc.SemiMajor = radius;
                 ellipticalArc.StartAngle = startAngle;
                 ellipticalArc.SweepAngle = sweepAngle;
                 ellipticalArc.Pen = arc.Pen;
@@ -176,8 +176,8 @@ namespace WelveVex.Extension.SMAPI
                 var ellipse = new EllipseShape();
                 ellipse.CenterPoint = new Point3D(circle.CenterPoint.X, circle.CenterPoint.Y, circle.CenterPoint.Z);
                 ellipse.CenterPoint.Scale(scaleX, scaleY);
-                ellipse.Ratio = 1.0f;
-                ellipse.Rotation = 0.0f;
+                ellipse.Ratio = ratio;
+                ellipse.Rotation = rotation;
                 ellipse.SemiMajor = radius;
                 ellipse.StartAngle = circle.StartAngle;
                 ellipse.Pen = circle.Pen;
