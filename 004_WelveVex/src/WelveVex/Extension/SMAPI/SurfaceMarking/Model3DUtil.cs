@@ -170,20 +170,20 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
         }
 
         /// <summary>
-        /// Seeds minimum from point 0 and maximum from point 1, then scans from index 2 up to
-        /// counter; at least two points are required.
+        /// Seeds minimum and maximum from point 0, then scans from index 1 up to
+        /// counter; at least one point is required.
         /// </summary>
         private static void GetBoundingBox(IxtadorPoint[] points, int counter, ref double XMin, ref double XMax, ref double YMin, ref double YMax, ref double ZMin, ref double ZMax) {
             XMin = points[0].X;
-            XMax = points[1].X;
+            XMax = points[0].X;
 
             YMin = points[0].Y;
-            YMax = points[1].Y;
+            YMax = points[0].Y;
 
             ZMin = points[0].Z;
-            ZMax = points[1].Z;
+            ZMax = points[0].Z;
 
-            for (int index = 2; index < counter; index++) {
+            for (int index = 1; index < counter; index++) {
                 double X = points[index].X;
                 double Y = points[index].Y;
                 double Z = points[index].Z;
