@@ -735,6 +735,7 @@ namespace WelveVex.Extension.SMAPI
 					double secondY = second.Y;
 					double secondX = second.X;
 					double secondZ = second.Z;
+					RotateFromAxis(axisX, axisY, axisZ, second);
 					result = new RevolveMarkerIntersectResult();
 					result.HitPoint = second;
 					result.ReferenceAngle = Math.Atan2(secondY, secondX);
@@ -917,7 +918,7 @@ namespace WelveVex.Extension.SMAPI
 
 		/// <summary>
 		/// Bounds start from the same 0,0 to 254,254 box as CenterLayers. The right-side styles
-		/// take half of rightTop.X, not rightTop.X itself. Unlisted styles return null.
+		/// take rightTop.X itself. Unlisted styles return null.
 		/// </summary>
 		public static IxtadorPoint GetReferencePoint(ReferencePositionStyle style, IList<IxtadorLayer> layers)
 		{
@@ -934,7 +935,7 @@ namespace WelveVex.Extension.SMAPI
 				result = GeoHelper.Create((leftBottom.X + rightTop.X) / 2f, leftBottom.Y);
 				break;
 			case ReferencePositionStyle.pRightBottom:
-				result = GeoHelper.Create(rightTop.X / 2f, leftBottom.Y);
+				result = GeoHelper.Create(rightTop.X, leftBottom.Y);
 				break;
 			case ReferencePositionStyle.pLeftMid:
 				result = GeoHelper.Create(leftBottom.X, (leftBottom.Y + rightTop.Y) / 2f);
@@ -952,7 +953,7 @@ namespace WelveVex.Extension.SMAPI
 				result = GeoHelper.Create((leftBottom.X + rightTop.X) / 2f, rightTop.Y);
 				break;
 			case ReferencePositionStyle.pRightTop:
-				result = GeoHelper.Create(rightTop.X / 2f, rightTop.Y);
+				result = GeoHelper.Create(rightTop.X, rightTop.Y);
 				break;
 			}
 			return result;
