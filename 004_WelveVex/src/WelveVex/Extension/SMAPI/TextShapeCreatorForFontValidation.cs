@@ -45,6 +45,7 @@ namespace WelveVex.Extension.SMAPI
 			// Reset before parsing so the result reflects only this text; a failure left over from
 			// an earlier call would otherwise make valid text fail.
 			this.repsFonts = new List<string>();
+			this.tmpFontAdded = null;
 			try
 			{
 				// The shape itself is not used; building it drives the parser callbacks that fill
