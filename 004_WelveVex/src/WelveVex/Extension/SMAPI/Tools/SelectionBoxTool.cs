@@ -79,10 +79,10 @@ namespace WelveVex.Extension.SMAPI.Tools
             if (_state == State.Dragging)
             {
                 // Shifts the view by the change since Down: a mouse move from x=100 to x=130
-                // lowers PositionX by 30. This assumes PositionX is relative to that same start
-                // point.
-                float x = _control.PositionX - args.X + _point.X;
-                float y = _control.PositionY - args.Y + _point.Y;
+                // lowers PositionX by 30. The new position is computed from the position stored
+                // at Down.
+                float x = _initialPositionX - args.X + _point.X;
+                float y = _initialPositionY - args.Y + _point.Y;
                 _control.SetTranslation(x, y, _control.RotationAngle);
             }
             // Capture stays on so the drag keeps getting moves outside the canvas.
@@ -100,9 +100,10 @@ namespace WelveVex.Extension.SMAPI.Tools
             {
                 if (args.Buttons == MouseButtons.Left || args.Buttons == MouseButtons.Right)
                 {
-                    float x = _control.PositionX - args.X + _point.X;
-                    float y = _control.PositionY - args.Y + _point.Y;
+                    float x = _initialPositionX - args.X + _point.X;
+                    float y = _initialPositionY - args.Y + _point.Y;
                     _control.SetTranslation(x, y, _control.RotationAngle);
+                    _state = State.Create;
                     _control.Cursor = _cursor;
                     if (Completed != null)
                     {
@@ -132,8 +133,8 @@ namespace WelveVex.Extension.SMAPI.Tools
 
         public void Exit()
         {
-            // Exit after Up still restores the start position, because Up leaves the state at
-            // Dragging.
+            // Exit after Up keeps the completed pan, because Up returns the state to
+            // Create.
             if (_state == State.Dragging)
             {
                 _control.SetTranslation(_initialPositionX, _initialPositionY, _control.RotationAngle);
