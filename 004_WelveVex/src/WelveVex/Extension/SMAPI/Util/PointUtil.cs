@@ -222,10 +222,10 @@ namespace WelveVex.Extension.SMAPI.Util
         {
             double cosAlpha = Math.Cos(lineDirection);
             double sinAlpha = Math.Sin(lineDirection);
-            // This is the signed distance of pointToProject from the line through lineStart,
-            // measured along the direction (cos a, -sin a), as an absolute value. Example:
-            // lineStart (0,0), a = 0, point (3,5) gives |-3| = 3.
-            return (float)Math.Abs((-pointToProject.X * cosAlpha) + (pointToProject.Y * sinAlpha) +
+            // This is the signed distance from lineStart to the projection of pointToProject,
+            // measured along the direction (cos a, sin a), as an absolute value. Example:
+            // lineStart (0,0), a = 0, point (3,5) gives |3| = 3.
+            return (float)Math.Abs((pointToProject.X * cosAlpha) + (pointToProject.Y * sinAlpha) -
                 (lineStart.X * cosAlpha) - (lineStart.Y * sinAlpha));
         }
 
