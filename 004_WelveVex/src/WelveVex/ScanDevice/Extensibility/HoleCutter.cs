@@ -178,9 +178,9 @@ namespace WelveVex.ScanDevice.Extensibility {
                     // Add the cord in front of the path, running over both points of the line
                     if (closingMethod == ClosingOption.Close || cordPath != null || closingMethod == ClosingOption.DoubleClose) {
 
-                        // The cord is built on a clone so the caller's path is never changed. The
-                        // clone also replaces whatever the closing arc step above returned.
-                        cordPath = (IxtadorPath)ixtadorPath.Clone();
+                        // The cord is built on a clone so the caller's path is never changed. When
+                        // the closing arc step above returned a path, that path is cloned instead.
+                        cordPath = (IxtadorPath)(cordPath ?? ixtadorPath).Clone();
 
                         if (cordPath.Subpaths[0].Type == IxtadorShapeType.Polyline) {
 
@@ -259,7 +259,7 @@ namespace WelveVex.ScanDevice.Extensibility {
                     // Add the cord behind the path, running over both points of the line
                     if (closingMethod == ClosingOption.Close || cordPath != null || closingMethod == ClosingOption.DoubleClose) {
 
-                        cordPath = (IxtadorPath)ixtadorPath.Clone();
+                        cordPath = (IxtadorPath)(cordPath ?? ixtadorPath).Clone();
                         // Count is at least 1 here because of the check above, so lastIndex is 0
                         // or more.
                         int lastIndex = cordPath.Subpaths.Count - 1;
@@ -331,7 +331,7 @@ namespace WelveVex.ScanDevice.Extensibility {
                     // Add the cord in front of the path, running over the line in reverse
                     if (closingMethod == ClosingOption.Close || cordPath != null || closingMethod == ClosingOption.DoubleClose) {
 
-                        cordPath = (IxtadorPath)ixtadorPath.Clone();
+                        cordPath = (IxtadorPath)(cordPath ?? ixtadorPath).Clone();
 
                         if (cordPath.Subpaths[0].Type == IxtadorShapeType.Polyline) {
 
@@ -404,7 +404,7 @@ namespace WelveVex.ScanDevice.Extensibility {
                     // Add the cord behind the path, running over the line in reverse
                     if (closingMethod == ClosingOption.Close || cordPath != null || closingMethod == ClosingOption.DoubleClose) {
 
-                        cordPath = (IxtadorPath)ixtadorPath.Clone();
+                        cordPath = (IxtadorPath)(cordPath ?? ixtadorPath).Clone();
                         int lastIndex = cordPath.Subpaths.Count - 1;
 
                         if (cordPath.Subpaths[lastIndex].Type == IxtadorShapeType.Polyline) {
