@@ -63,28 +63,28 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
         }
         
         /// <summary>
-        /// Setters store values unconverted; getters convert with GetUnit(), so a value read back
-        /// may differ from the one set.
+        /// Setters take values in the unit from GetUnit() and store them in the stored unit;
+        /// getters convert with GetUnit(), so a value read back matches the one set.
         /// </summary>
         [JsonProperty(PropertyName = "base_radius")]
         [SmapiCppIncluded]
         public float BaseRadius
         {
-            set { mBaseRadius = value; }
+            set { mBaseRadius = value / LengthUnitConverter.ToTarget(1f, GetUnit()); }
             get { return LengthUnitConverter.ToTarget(mBaseRadius, GetUnit()); }
         }
         [JsonProperty(PropertyName = "top_radius")]
         [SmapiCppIncluded]
         public float TopRadius
         {
-            set { mTopRadius = value; }
+            set { mTopRadius = value / LengthUnitConverter.ToTarget(1f, GetUnit()); }
             get { return LengthUnitConverter.ToTarget(mTopRadius, GetUnit()); }
         }
         [JsonProperty(PropertyName = "height")]
         [SmapiCppIncluded]
         public float Height
         {
-            set { mHeight = value; }
+            set { mHeight = value / LengthUnitConverter.ToTarget(1f, GetUnit()); }
             get { return LengthUnitConverter.ToTarget(mHeight, GetUnit()); }
         }
     }
