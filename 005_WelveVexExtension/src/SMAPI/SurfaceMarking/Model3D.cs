@@ -115,7 +115,7 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
 			set
 			{
 				float[] _values = value;
-				if (_values.Length > SMAPIS3DConstant.VECTOR_AXIS3D)
+				if (_values.Length >= SMAPIS3DConstant.VECTOR_AXIS3D)
 				{
 					axis = new ModelAxisVector();
 					axis.Ui = (float)_values[SMAPIS3DConstant.I];
