@@ -80,7 +80,7 @@ namespace WelveVex.ScanDevice.Base
        
         public void ConvertToUnits(Ixtador.Framework.UnitType targetUnitType)
         {
-            // Only millimetre and inch pairs scale; any other pair keeps the scaler at 1 but still
+            // Millimetre, centimetre and inch pairs scale; any other pair keeps the scaler at 1 but still
             // retags the unit. For example 0.5 inch becomes 12.7 millimetres.
             if (distanceUnit != targetUnitType)
             {
@@ -93,6 +93,22 @@ namespace WelveVex.ScanDevice.Base
                 {
                     // This is 1 / 25.4, so 10 millimetres becomes about 0.3937 inch.
                     toUnitScaler = 0.03937008f;
+                }
+                else if (targetUnitType == Ixtador.Framework.UnitType.Millimeter && distanceUnit == Ixtador.Framework.UnitType.Centimeter)
+                {
+                    toUnitScaler = 10f;
+                }
+                else if (targetUnitType == Ixtador.Framework.UnitType.Centimeter && distanceUnit == Ixtador.Framework.UnitType.Millimeter)
+                {
+                    toUnitScaler = 0.1f;
+                }
+                else if (targetUnitType == Ixtador.Framework.UnitType.Inch && distanceUnit == Ixtador.Framework.UnitType.Centimeter)
+                {
+                    toUnitScaler = 0.3937008f;
+                }
+                else if (targetUnitType == Ixtador.Framework.UnitType.Centimeter && distanceUnit == Ixtador.Framework.UnitType.Inch)
+                {
+                    toUnitScaler = 2.54f;
                 }
 
                 Thickness *= toUnitScaler;
