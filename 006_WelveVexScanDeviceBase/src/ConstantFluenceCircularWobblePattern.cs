@@ -25,7 +25,7 @@ namespace WelveVex.ScanDevice.Base
         [JsonProperty(PropertyName = "distance_unit_name")]
         public string DistanceUnitName
         {
-            // Writes the enum name, which the setter below does not recognise when read back.
+            // Writes the enum name; the setter below accepts both the enum name and the plural name.
             get
             {
                 return distanceUnit.ToString(); ;
@@ -36,15 +36,15 @@ namespace WelveVex.ScanDevice.Base
                 // Unrecognised or empty names keep the unit the constructor set, millimetres.
                 if (!string.IsNullOrEmpty(value))
                 {
-                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase))
+                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase) || value.Equals(UnitType.Millimeter.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Millimeter;
                     }
-                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase))
+                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase) || value.Equals(UnitType.Inch.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Inch;
                     }
-                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase))
+                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase) || value.Equals(UnitType.Centimeter.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Centimeter;
                     }
@@ -70,7 +70,7 @@ namespace WelveVex.ScanDevice.Base
 
         public override object Clone()
         {
-            // The distance unit is carried over here; the other subtypes' clones drop it.
+            // The distance unit is carried over, as in the other subtypes' clones.
             return new ConstantFluenceCircularWobblePattern(Thickness, OverlapPercentage) { distanceUnit=this.distanceUnit };
         }
 
