@@ -25,8 +25,7 @@ namespace WelveVex.ScanDevice.Base
         [JsonProperty(PropertyName = "distance_unit_name")]
         public string DistanceUnitName
         {
-            // Returns the enum name, which the setter below does not match, so saved units read
-            // back as millimetres.
+            // Returns the enum name, which the setter below also matches.
             get
             {
                 return distanceUnit.ToString();
@@ -37,15 +36,15 @@ namespace WelveVex.ScanDevice.Base
                 // Unrecognised or empty names keep the current unit.
                 if (!string.IsNullOrEmpty(value))
                 {
-                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase))
+                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase) || value.Equals("Millimeter", StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Millimeter;
                     }
-                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase))
+                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase) || value.Equals("Inch", StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Inch;
                     }
-                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase))
+                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase) || value.Equals("Centimeter", StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Centimeter;
                     }
@@ -70,8 +69,10 @@ namespace WelveVex.ScanDevice.Base
 
         public override object Clone()
         {
-            // The clone starts in millimetres; the source unit is not copied.
-            return new ConstantOverlapCircularWobblePattern(Thickness, OverlapPercentage);
+            // The clone keeps the source unit.
+            ConstantOverlapCircularWobblePattern clone = new ConstantOverlapCircularWobblePattern(Thickness, OverlapPercentage);
+            clone.distanceUnit = distanceUnit;
+            return clone;
         }
 
         public void Copy(CircularWobblePattern sourceCircularWobble)
