@@ -27,7 +27,7 @@ namespace WelveVex.ScanDevice.Base
         {
             get
             {
-                // Returns the enum name, which the setter below does not match when read back.
+                // Returns the enum name; the setter below accepts it when read back.
                 return distanceUnit.ToString(); ;
             }
             set
@@ -36,15 +36,15 @@ namespace WelveVex.ScanDevice.Base
                 // Empty or unrecognised names leave the unit unchanged.
                 if (!string.IsNullOrEmpty(value))
                 {
-                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase))
+                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase) || value.Equals(UnitType.Millimeter.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Millimeter;
                     }
-                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase))
+                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase) || value.Equals(UnitType.Inch.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Inch;
                     }
-                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase))
+                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase) || value.Equals(UnitType.Centimeter.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Centimeter;
                     }
@@ -69,8 +69,10 @@ namespace WelveVex.ScanDevice.Base
 
         public override object Clone()
         {
-            // The clone restarts in millimetres; the source unit is not kept.
-            return new ConstantPeriodCircularWobblePattern(Thickness, Period);
+            // The clone keeps the source unit.
+            ConstantPeriodCircularWobblePattern clone = new ConstantPeriodCircularWobblePattern(Thickness, Period);
+            clone.distanceUnit = distanceUnit;
+            return clone;
         }
 
         public void Copy(CircularWobblePattern sourceCircularWobble)
