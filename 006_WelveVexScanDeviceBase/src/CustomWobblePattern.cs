@@ -225,15 +225,15 @@ namespace WelveVex.ScanDevice.Base
             {
                 if (string.IsNullOrEmpty(value) == false)
                 {
-                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase))
+                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase) || value.Equals("Millimeter", StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Millimeter;
                     }
-                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase))
+                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase) || value.Equals("Inch", StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Inch;
                     }
-                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase))
+                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase) || value.Equals("Centimeter", StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Centimeter;
                     }
@@ -247,15 +247,16 @@ namespace WelveVex.ScanDevice.Base
         /// <param name="writer"></param>
         public override void Serialize(BinaryWriter writer)
         {
-            // Requires both control point arrays to be non-null and of equal length, otherwise
-            // this throws before anything else is written.
+            // Missing control points are written as a count of zero; when present, both control
+            // point arrays must be of equal length.
             writer.Write(CurrentVersion);
 
             writer.Write(XFrequency);
             writer.Write(YFrequency);
 
-            writer.Write(CPointXVals.Length);
-            for (int i = 0; i < CPointXVals.Length; ++i)
+            int cPointCount = CPointXVals != null ? CPointXVals.Length : 0;
+            writer.Write(cPointCount);
+            for (int i = 0; i < cPointCount; ++i)
             {
                 writer.Write(CPointXVals[i]);
                 writer.Write(CPointYVals[i]);
@@ -353,8 +354,7 @@ namespace WelveVex.ScanDevice.Base
         {
             if (this.distanceUnit != targetUnitType)
             {
-                // A centimeter source or target keeps a factor of 1, so only the unit label
-                // changes.
+                // Each supported pair of units gets its own scale factor.
                 float conversionFactor = 1.0f;
                 if ((targetUnitType == UnitType.Millimeter) && (distanceUnit == UnitType.Inch))
                 {
@@ -363,6 +363,22 @@ namespace WelveVex.ScanDevice.Base
                 else if ((targetUnitType == UnitType.Inch) && (distanceUnit == UnitType.Millimeter))
                 {
                     conversionFactor = 0.03937008f;
+                }
+                else if ((targetUnitType == UnitType.Millimeter) && (distanceUnit == UnitType.Centimeter))
+                {
+                    conversionFactor = 10.0f;
+                }
+                else if ((targetUnitType == UnitType.Centimeter) && (distanceUnit == UnitType.Millimeter))
+                {
+                    conversionFactor = 0.1f;
+                }
+                else if ((targetUnitType == UnitType.Centimeter) && (distanceUnit == UnitType.Inch))
+                {
+                    conversionFactor = 2.54f;
+                }
+                else if ((targetUnitType == UnitType.Inch) && (distanceUnit == UnitType.Centimeter))
+                {
+                    conversionFactor = 0.3937008f;
                 }
 
                 // Control points and table samples are both lengths, so both are scaled;
