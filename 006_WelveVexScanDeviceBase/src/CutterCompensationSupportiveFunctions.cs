@@ -661,8 +661,8 @@ namespace WelveVex.ScanDevice.Base
                     }
                     else
                     {
-                        lIpY = lPrev.Y;
-                        lIpX = lIpY / lPdSlope - lPdIntercept;
+                        lIpX = lPrev.X;
+                        lIpY = lPdSlope * lIpX + lPdIntercept;
                     }
 
                     // The crossing must lie inside the edge's bounding box and within 1.2 times
