@@ -33,7 +33,7 @@ namespace WelveVex.ScanDevice.Base
         {
             // Runs on the finalizer thread; the list is a separate managed object, so nothing here
             // frees unmanaged resources.
-            DrillPulseList.Clear();
+            DrillPulseList = null;
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace WelveVex.ScanDevice.Base
         /// </summary>
         ~JumpAndFireDrillShapePattern()
         {
-            DrillPulseList.Clear();
+            DrillPulseList = null;
         }
 
         /// <summary>
