@@ -833,9 +833,9 @@ namespace WelveVex.ScanDevice.Base
                                 int index = 0;
                                 foreach (var xValues in xValueList)
                                 {
-                                    // Convert.ToSingle parses with the current culture, unlike the
-                                    // XmlConvert calls elsewhere in this file.
-                                    x[index++] = Convert.ToSingle(xValues);
+                                    // Convert.ToSingle parses with the invariant culture, matching
+                                    // the XmlConvert calls elsewhere in this file.
+                                    x[index++] = Convert.ToSingle(xValues, CultureInfo.InvariantCulture);
                                 }
                             }
                         }
@@ -850,7 +850,7 @@ namespace WelveVex.ScanDevice.Base
                                 int index = 0;
                                 foreach (var yValues in yValueList)
                                 {
-                                    y[index++] = Convert.ToSingle(yValues);
+                                    y[index++] = Convert.ToSingle(yValues, CultureInfo.InvariantCulture);
                                 }
                             }
                         }
