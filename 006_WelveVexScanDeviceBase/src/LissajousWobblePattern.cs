@@ -34,8 +34,8 @@ namespace WelveVex.ScanDevice.Base
         {
             get
             {
-                // Returns the enum name, such as "Millimeter", not the plural forms the setter
-                // accepts.
+                // Returns the enum name, such as "Millimeter", which the setter accepts as well as
+                // the plural forms.
                 return distanceUnit.ToString();
             }
             set
@@ -44,15 +44,15 @@ namespace WelveVex.ScanDevice.Base
                 // ignores case.
                 if (string.IsNullOrEmpty(value) == false)
                 {
-                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase))
+                    if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase) || value.Equals(UnitType.Millimeter.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Millimeter;
                     }
-                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase))
+                    else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase) || value.Equals(UnitType.Inch.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Inch;
                     }
-                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase))
+                    else if (value.Equals("Centimeters", StringComparison.InvariantCultureIgnoreCase) || value.Equals(UnitType.Centimeter.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Centimeter;
                     }
@@ -122,7 +122,7 @@ namespace WelveVex.ScanDevice.Base
             writer.Write(YFrequency);
             writer.Write(XPhase);
             // Written as the enum name (for example "Millimeter"), which the DistanceUnitName
-            // setter does not match, so reading it back leaves the unit unchanged.
+            // setter also matches when reading it back.
             writer.Write(DistanceUnitName);
         }
 
@@ -174,8 +174,7 @@ namespace WelveVex.ScanDevice.Base
         /// <param name="targetUnitType"></param>
         public void ConvertToUnits(UnitType targetUnitType)
         {
-            // Only inch and millimeter conversions change values; any pair involving centimeters
-            // uses a factor of 1 and only relabels the unit.
+            // Converts widths between millimeters, centimeters and inches.
             if (this.distanceUnit != targetUnitType)
             {
                 float conversionFactor = 1.0f;
@@ -188,6 +187,22 @@ namespace WelveVex.ScanDevice.Base
                 {
                     // 1 / 25.4, so 12.7 mm becomes about 0.5 inch.
                     conversionFactor = 0.03937008f;
+                }
+                else if ((targetUnitType == UnitType.Millimeter) && (distanceUnit == UnitType.Centimeter))
+                {
+                    conversionFactor = 10.0f;
+                }
+                else if ((targetUnitType == UnitType.Centimeter) && (distanceUnit == UnitType.Millimeter))
+                {
+                    conversionFactor = 0.1f;
+                }
+                else if ((targetUnitType == UnitType.Centimeter) && (distanceUnit == UnitType.Inch))
+                {
+                    conversionFactor = 2.54f;
+                }
+                else if ((targetUnitType == UnitType.Inch) && (distanceUnit == UnitType.Centimeter))
+                {
+                    conversionFactor = 0.3937008f;
                 }
 
                 // Frequencies and phase have no length unit and are left as they are.
