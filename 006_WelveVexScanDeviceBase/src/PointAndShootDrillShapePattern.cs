@@ -110,14 +110,15 @@ namespace WelveVex.ScanDevice.Base
 		[SmapiCppIgnored]
 		public override DrillPattern Clone()
         {
-			// The pulse list reference is shared with the clone, and UsePulseBurstMode is not
-			// copied, so the clone reports false. LaserParameters.Clone throws if the parameters
+			// The clone gets its own copy of the pulse list and the same UsePulseBurstMode.
+			// LaserParameters.Clone throws if the parameters
 			// are null.
 			return new PointAndShootDrillShapePattern()
 			{
 				LaserOnTime = this.LaserOnTime,
 				LaserParameters = this.LaserParameters.Clone(),
-				DrillPulseList = this.DrillPulseList
+				DrillPulseList = this.DrillPulseList == null ? null : new List<DrillPulse>(this.DrillPulseList),
+				UsePulseBurstMode = this.UsePulseBurstMode
 			};
         }
 
