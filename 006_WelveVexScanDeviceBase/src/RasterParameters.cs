@@ -275,7 +275,10 @@ namespace WelveVex.ScanDevice.Base
             Name = source.Name;
             DpiHorizontal = source.DpiHorizontal;
             DpiVertical = source.DpiVertical;
-            PixelModulation = source.PixelModulation;
+            PixelModulation = (PixelModulationBase)Activator.CreateInstance(source.PixelModulation.GetType());
+            // The modulations' own Copy leaves lead-in and lead-out out, so they are taken here.
+            PixelModulation.LeadIn = source.PixelModulation.LeadIn;
+            PixelModulation.LeadOut = source.PixelModulation.LeadOut;
             RasterScanningDirection = source.RasterScanningDirection;
             PixelScanningDirection = source.PixelScanningDirection;
             LaserOffDelay = source.LaserOffDelay;
