@@ -115,7 +115,7 @@ namespace A
                     // an existing file.
                     if (MessageBox.Show(WEJ.ErrorMsg_General_FileAlreadyExisting, WEJ.MsgBoxTitle_ConfigurationEditor, MessageBoxButtons.YesNo, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button2, messageBoxOptions) == DialogResult.Yes)
                     {
-                        this.DeviceConfigVM.ControlDisplayName = txtControlName.Text;
+                        this.DeviceConfigVM.ControlDisplayName = System.IO.Path.ChangeExtension(txtControlName.Text, YEJ.xmlFileExtention);
                         this.DialogResult = DialogResult.OK;
                     }
                 }
