@@ -50,11 +50,10 @@ namespace A
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145339), variableName, dynamicArcTextScanCommand.DotDurationInMicroseconds));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144216), variableName, ASI.A(dynamicArcTextScanCommand.MarkingOrder)));
 				// Matrix.Elements gives the six affine values in order m11, m12, m21, m22, dx, dy.
-				// All six are joined into one list value. Each element uses a plain ToString(), so
-				// it is formatted with the current culture and not with the invariant culture
-				// passed to Format.
+				// All six are joined into one list value. Each element is formatted with the
+				// invariant culture, the same culture passed to Format.
 				float[] elements = dynamicArcTextScanCommand.TransformationMatrix.Elements;
-				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156541), variableName, QUI.A(156604) + elements[0].ToString() + QUI.A(36368) + elements[1].ToString() + QUI.A(36368) + elements[2].ToString() + QUI.A(36368) + elements[3].ToString() + QUI.A(36368) + elements[4].ToString() + QUI.A(36368) + elements[5].ToString() + QUI.A(156607)));
+				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156541), variableName, QUI.A(156604) + elements[0].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[1].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[2].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[3].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[4].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[5].ToString(CultureInfo.InvariantCulture) + QUI.A(156607)));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156610), variableName, dynamicArcTextScanCommand.ScaleX));
 				// The script receives either the single primitive line pattern or the full pattern
 				// list, never both.
@@ -106,7 +105,7 @@ namespace A
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144216), variableName, ASI.A(dynamicTextScanCommand.MarkingOrder)));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156645), variableName, ScriptFieldAttribute.GetName(dynamicTextScanCommand.ReferencePosition)));
 				float[] elements = dynamicTextScanCommand.TransformationMatrix.Elements;
-				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156541), variableName, QUI.A(156604) + elements[0].ToString() + QUI.A(36368) + elements[1].ToString() + QUI.A(36368) + elements[2].ToString() + QUI.A(36368) + elements[3].ToString() + QUI.A(36368) + elements[4].ToString() + QUI.A(36368) + elements[5].ToString() + QUI.A(156607)));
+				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156541), variableName, QUI.A(156604) + elements[0].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[1].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[2].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[3].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[4].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[5].ToString(CultureInfo.InvariantCulture) + QUI.A(156607)));
 				if (dynamicTextScanCommand.IsPrimitiveLineHatchPatternSet)
 				{
 					this.A(dynamicTextScanCommand.HatchPattern, variableName, builder);
