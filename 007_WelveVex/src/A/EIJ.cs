@@ -1804,6 +1804,20 @@ namespace A
                                 MaxVelocityX = this.MaxVelocityX,
                                 PositionFFX = this.PositionFFX,
                                 VelocityFFX = this.VelocityFFX,
+                                DAC_FullScaleVoltsX = this.DAC_FullScaleVoltsX,
+                                CommandFilterTypeX = this.CommandFilterTypeX,
+                                CommandFilterFrequencyX = this.CommandFilterFrequencyX,
+                                CommandFilterDecayX = this.CommandFilterDecayX,
+                                CurrentLoopPole1X = this.CurrentLoopPole1X,
+                                CurrentLoopPole2X = this.CurrentLoopPole2X,
+                                ResPoleX = this.ResPoleX,
+                                PID_DelayX = this.PID_DelayX,
+                                ResistanceX = this.ResistanceX,
+                                InductanceX = this.InductanceX,
+                                TorqueConnstX = this.TorqueConnstX,
+                                InertiaX = this.InertiaX,
+                                LimiterTypeX = this.LimiterTypeX,
+                                ModelDelayX = this.ModelDelayX,
                                 AxisIDY = this.AxisIDY,
                                 CommandGainY = this.CommandGainY,
                                 AccelFFY = this.AccelFFY,
@@ -1814,7 +1828,21 @@ namespace A
                                 MaxAccelY = this.MaxAccelY,
                                 MaxVelocityY = this.MaxVelocityY,
                                 PositionFFY = this.PositionFFY,
-                                VelocityFFY = this.VelocityFFY
+                                VelocityFFY = this.VelocityFFY,
+                                DAC_FullScaleVoltsY = this.DAC_FullScaleVoltsY,
+                                CommandFilterTypeY = this.CommandFilterTypeY,
+                                CommandFilterFrequencyY = this.CommandFilterFrequencyY,
+                                CommandFilterDecayY = this.CommandFilterDecayY,
+                                CurrentLoopPole1Y = this.CurrentLoopPole1Y,
+                                CurrentLoopPole2Y = this.CurrentLoopPole2Y,
+                                ResPoleY = this.ResPoleY,
+                                PID_DelayY = this.PID_DelayY,
+                                ResistanceY = this.ResistanceY,
+                                InductanceY = this.InductanceY,
+                                TorqueConnstY = this.TorqueConnstY,
+                                InertiaY = this.InertiaY,
+                                LimiterTypeY = this.LimiterTypeY,
+                                ModelDelayY = this.ModelDelayY
                             };
             // Z values are copied only when this instance's configuration holds Z parameters.
             // Otherwise the copy keeps the defaults its fields started with.
@@ -1831,6 +1859,20 @@ namespace A
                 item.MaxVelocityZ = this.MaxVelocityZ;
                 item.PositionFFZ = this.PositionFFZ;
                 item.VelocityFFZ = this.VelocityFFZ;
+                item.DAC_FullScaleVoltsZ = this.DAC_FullScaleVoltsZ;
+                item.CommandFilterTypeZ = this.CommandFilterTypeZ;
+                item.CommandFilterFrequencyZ = this.CommandFilterFrequencyZ;
+                item.CommandFilterDecayZ = this.CommandFilterDecayZ;
+                item.CurrentLoopPole1Z = this.CurrentLoopPole1Z;
+                item.CurrentLoopPole2Z = this.CurrentLoopPole2Z;
+                item.ResPoleZ = this.ResPoleZ;
+                item.PID_DelayZ = this.PID_DelayZ;
+                item.ResistanceZ = this.ResistanceZ;
+                item.InductanceZ = this.InductanceZ;
+                item.TorqueConnstZ = this.TorqueConnstZ;
+                item.InertiaZ = this.InertiaZ;
+                item.LimiterTypeZ = this.LimiterTypeZ;
+                item.ModelDelayZ = this.ModelDelayZ;
             }
 
             return item;
