@@ -599,8 +599,7 @@ namespace A
         /// </summary>
         internal override DeviceConfigurationVM C()
         {
-            // XHomeOffFromEndOfTravel and YHomeOffFromEndOfTravel are not in this initialiser, so
-            // the copy holds them at zero until InitializeVM runs on it.
+            // Every editable field, including both home offsets, is copied by this initialiser.
             return new GIJ(_configuration, _editorServices)
             {
                 VendorName = VendorName,
@@ -611,6 +610,8 @@ namespace A
                 Port = Port,
                 XTravelRange = XTravelRange,
                 YTravelRange = YTravelRange,
+                XHomeOffFromEndOfTravel = XHomeOffFromEndOfTravel,
+                YHomeOffFromEndOfTravel = YHomeOffFromEndOfTravel,
                 TrackingDelay = TrackingDelay,
                 XGalvoOriginOffset = XGalvoOriginOffset,
                 YGalvoOriginOffset = YGalvoOriginOffset,
